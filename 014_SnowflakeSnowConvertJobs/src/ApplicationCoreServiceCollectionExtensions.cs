@@ -40,6 +40,8 @@ using Snowflake.SnowConvert.Jobs.Services.Telemetry;
 using Snowflake.SnowConvert.Jobs.Services.Writers;
 using Snowflake.SnowConvert.Jobs.Services.YamlReader;
 using Snowflake.SnowConvert.Arrange;
+using Snowflake.SnowConvert.Jobs.Orchestrators.TestGen;
+using Snowflake.SnowConvert.Testing.Seed;
 
 namespace Snowflake.SnowConvert.Jobs;
 
@@ -135,6 +137,9 @@ public static class ApplicationCoreServiceCollectionExtensions
         services.AddSingleton<IDataMigrationOrchestrator, DataMigrationOrchestrator>();
         services.AddSingleton<IDataValidationOrchestrator, CSnakesDataValidationOrchestrator>();
         services.AddSingleton<ISmaConversionOrchestrator, SmaConversionOrchestrator>();
+        // Test seeding (090): the seeder's services, and the job that runs it.
+        services.AddSeedServices();
+        services.AddSingleton<ITestSeedOrchestrator, TestSeedOrchestrator>();
         services.AddSingleton<CloudDataMigrationOrchestrator>();
         services.AddSingleton<CloudDataValidationOrchestrator>();
 

@@ -27,8 +27,8 @@ namespace Miberia.Snow.HvToSnow
             {
                 // Plain SQL DML files and HQL files are the only file kinds counted in a Hive
                 // assessment.
-                yield return SqlDML;
-                yield return FileKind.HQL;
+                yield return FileKind.Sql;
+                yield return FileKind.Hql;
             }
         }
 
@@ -49,8 +49,8 @@ namespace Miberia.Snow.HvToSnow
         private static Dictionary<string, FileExtensions> fileExtensions =
           new Dictionary<string, FileExtensions>
           {
-              {".sql", SQL},
-              {".hql", FileExtensions.HQL},
+              {".sql", FileExtensions.Sql},
+              {".hql", FileExtensions.Hql},
           };
     }
 }

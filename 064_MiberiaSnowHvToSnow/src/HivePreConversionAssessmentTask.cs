@@ -28,7 +28,7 @@ public class HivePreConversionAssessmentTask : SourceAssessmentPreprocessor<PreC
     {
         // Each source gets a fresh symbol resolver, and its locator token is set so assessment
         // findings point at that file.
-        return new PreConversionAssessmentContext(builder, SymbolTable.CreateSymbolResolver(), null)
+        return new PreConversionAssessmentContext(builder, (IAnsiSymbolResolver)SymbolTable.CreateSymbolResolver(), null)
         {
             CurrentFileLocator = source.GetLocatorToken()
         };

@@ -10,7 +10,7 @@ namespace Miberia.Snow.HvToSnow
     /// </summary>
     public class HqlFileLanguage :FileLanguage
     {
-        public override FileExtensions Kind => FileExtensions.HQL;
+        public override FileExtensions Kind => FileExtensions.Hql;
         public override ImmutableHashSet<string> Extensions => ImmutableHashSet.Create<string>(StringComparer.OrdinalIgnoreCase, ".hql");
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace Miberia.Snow.HvToSnow
         {
             // Status is recorded on the original node so the assessment report sees the source
             // call, not the rewritten one.
-            AssessmentDecorations.SetMigrationStatus((ISqlNodeWithSignature)ctx.OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.Converted);
+            AssessmentDecorations.SetMigrationStatus((ISqlNodeWithSignature)ctx.OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
 
             // Snowflake takes the searched value first and the array second, so the two arguments
             // are swapped; with any other count the whole list is simply reversed.

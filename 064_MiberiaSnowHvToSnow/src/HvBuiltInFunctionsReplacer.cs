@@ -133,14 +133,14 @@ namespace Miberia.Snow.HvToSnow
             // Names with an entry are marked Converted before base.NewNode renames them.
             if (FunctionsMappings.ContainsKey(functionName))
             {
-                AssessmentDecorations.SetMigrationStatus((ISqlNodeWithSignature)ctx.OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.Converted);
+                AssessmentDecorations.SetMigrationStatus((ISqlNodeWithSignature)ctx.OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
                 return base.NewNode(node, ctx);
             }
 
             // Unmapped names keep their source spelling and get an Assessment1011 warning placed
             // after the call, naming the function; the node is returned unchanged.
-            AssessmentDecorations.SetMigrationStatus((ISqlNodeWithSignature)ctx.OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.Default);
-            base.EwiProcessor.AddEwiDecoration(node, ctx, Issues.IssueName.Assessment1011, CommentPos.After, node.GetFunctionName());
+            AssessmentDecorations.SetMigrationStatus((ISqlNodeWithSignature)ctx.OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.Pending);
+            base.EwiProcessor.AddEwiDecoration(node, ctx, Issues.IssueName.Assessment1011, CommentPos.Right, node.GetFunctionName());
             return node;
         }
     }

@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using static Zenletia.Common.AST.TokenKinds;
 
 namespace Miberia.Snow.HvToSnow
 {

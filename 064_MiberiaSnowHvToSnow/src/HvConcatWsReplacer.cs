@@ -45,21 +45,21 @@ namespace Miberia.Snow.HvToSnow
             }
             else
             {
-                arraySource = BaseReplaceAstDelegate.Sql.FunctionExpr(
-                    BaseReplaceAstDelegate.Sql.SingleNameExpr((SqlIdent)"ARRAY_CONSTRUCT"),
-                    BaseReplaceAstDelegate.Sql.ArgumentList(restArgs));
+                arraySource = Sql.FunctionExpr(
+                    Sql.SingleNameExpr((SqlIdent)"ARRAY_CONSTRUCT"),
+                    Sql.ArgumentList(restArgs));
             }
 
             var newArgs = new List<SqlArgumentBase>
             {
                 firstArg,
-                BaseReplaceAstDelegate.Sql.Argument(arraySource),
+                Sql.Argument(arraySource),
             };
 
             // Copy keeps the node's other data and only swaps the name and the arguments.
             return node.Copy(
-                BaseReplaceAstDelegate.Sql.SingleNameExpr((SqlIdent)ConcatWsUdf),
-                BaseReplaceAstDelegate.Sql.ArgumentList(newArgs),
+                Sql.SingleNameExpr((SqlIdent)ConcatWsUdf),
+                Sql.ArgumentList(newArgs),
                 ctx);
         }
     }

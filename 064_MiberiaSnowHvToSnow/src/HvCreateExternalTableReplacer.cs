@@ -46,7 +46,7 @@ namespace Miberia.Snow.HvToSnow
             this.externalTableManager = externalTableManager;
         }
 
-        public override PriorityLevel SCPriority => PriorityLevel.Default;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         /// <summary>
         /// The conversion runs only when the migration settings ask for external tables to become
@@ -134,7 +134,7 @@ namespace Miberia.Snow.HvToSnow
         {
             // Dots and dashes are not allowed in an unquoted identifier, so both become
             // underscores: "db.sales-raw" gives the format name "SC_DB_SALES_RAW_FORMAT".
-            var tableName = node.TableName.GetName(NameFormat.Unquoted).Replace('.', '_').Replace('-', '_');
+            var tableName = node.TableName.GetName(NameFormat.SimpleQualified).Replace('.', '_').Replace('-', '_');
             // INFER_SCHEMA reads this name, so it must be set before CreateInferSchema runs.
             context.CurrentExternalTableFileFormatName = $"SC_{tableName.ToUpper()}_FORMAT";
 
@@ -166,7 +166,7 @@ namespace Miberia.Snow.HvToSnow
                 select);
 
             // For AVRO files the template table comes with a warning about the bulk load.
-            if (context.ExternalTableFileType == (int)Miberia.SnowFlake.Sql.Ast.FileType.AVRO)
+            if (context.ExternalTableFileType == (int)Miberia.SnowFlake.Sql.Ast.FileType.Avro)
             {
                 this.EwiProcessor.AddEwiDecoration(usingTemplateTableSource, context, Issues.IssueName.CreateExternalTableCopyIntoWarning);
             }

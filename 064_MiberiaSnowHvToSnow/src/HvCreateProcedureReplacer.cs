@@ -41,7 +41,7 @@ namespace Miberia.Snow.HvToSnow
             // A null fallback means no issue is attached, and the procedure passes through with no
             // flag.
             if (fallback is not null)
-                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.UnsupportedProcedureConversion, CommentPos.End, fallback.GetReasonListText());
+                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.UnsupportedProcedureConversion, CommentPos.Right, fallback.GetReasonListText());
 
             return true;
         }

@@ -36,7 +36,7 @@ namespace Miberia.Snow.HvToSnow
     {
         private const string FormatParameter = "format";
 
-        public override PriorityLevel SCPriority => PriorityLevel.MEDIUM_HIGH;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override object SelectionKey => "DATE_FORMAT";
 
@@ -65,7 +65,7 @@ namespace Miberia.Snow.HvToSnow
             // A non-literal, non-null format could not be translated, so the output is flagged to
             // show that Hive format tokens may reach TO_VARCHAR unconverted.
             if (formatExpr is not SqlLiteralExpr && !ExpressionUtils.IsNullExpression(formatExpr))
-                EwiProcessor.AddEwiDecoration(castToVarcharExpr, ctx, IssueName.QuestionableTypeAssumed, CommentPos.End, FormatParameter);
+                EwiProcessor.AddEwiDecoration(castToVarcharExpr, ctx, IssueName.QuestionableTypeAssumed, CommentPos.Right, FormatParameter);
 
             return castToVarcharExpr;
         }

@@ -11,7 +11,7 @@ namespace Miberia.Snow.HvToSnow
     [Export("Dbx->Snow", typeof(IExtensibleAstDelegate))]
     public class HvDateSubBaseReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, SqlExpr, HvToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.MEDIUM_HIGH;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override object SelectionKey => "DATE_SUB";
 

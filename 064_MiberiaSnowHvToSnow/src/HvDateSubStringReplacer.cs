@@ -14,7 +14,7 @@ namespace Miberia.Snow.HvToSnow
         /// The HIGH priority lets this subclass take string-typed calls before the MEDIUM_HIGH base
         /// replacer handles the general case.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.HIGH;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override bool IsApplicable(SqlFunctionExpr node, HvToSnowContext context)
         {

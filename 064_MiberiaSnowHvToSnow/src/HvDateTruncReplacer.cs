@@ -31,7 +31,7 @@ namespace Miberia.Snow.HvToSnow
             AssessmentDecorations.SetMigrationStatus(
                 ctx.OriginalNode as ISqlNodeWithSignature,
                 ctx.ItemInstance,
-                FunctionMigrationStatus.WithOutput
+                FunctionMigrationStatus.Transformation
             );
 
             // The second argument is the value being truncated; the first, the unit, is passed
@@ -40,7 +40,7 @@ namespace Miberia.Snow.HvToSnow
 
             // The truncated value is cast to DATE, so it reaches DATE_TRUNC as a date rather than
             // as text or a timestamp.
-            SqlExplicitCast castArg = Sql.ExplicitCast(timestampArg, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.date)));
+            SqlExplicitCast castArg = Sql.ExplicitCast(timestampArg, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Date)));
             SqlArgumentBase[] args = [node.GetArgumentAt(0), Sql.Argument(castArg)];
 
             // Passing null as the name keeps the name DATE_TRUNC, so only the argument list

@@ -45,7 +45,7 @@ namespace Miberia.Snow.HvToSnow
             AssessmentDecorations.SetMigrationStatus(
                 ctx.OriginalNode as ISqlNodeWithSignature,
                 ctx.ItemInstance,
-                FunctionMigrationStatus.WithOutput
+                FunctionMigrationStatus.Transformation
             );
 
             // Only the first argument is read, and the rebuilt list holds just the cast, so any
@@ -53,7 +53,7 @@ namespace Miberia.Snow.HvToSnow
             SqlArgumentBase dateArg = node.GetArgumentAt(0);
             // HOUR, MINUTE and SECOND are listed among the keys, so their argument is also cast to
             // DATE.
-            SqlExplicitCast castArg = Sql.ExplicitCast(dateArg, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.date)));
+            SqlExplicitCast castArg = Sql.ExplicitCast(dateArg, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Date)));
             SqlArgument[] args = [Sql.Argument(castArg)];
 
             // Passing null as the name keeps the original function name, such as DAYOFWEEK.

@@ -3,7 +3,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
-using Miberia.Snow.AstAssessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.HvToSnow.Utilities;
 using System;
@@ -37,7 +36,7 @@ namespace Miberia.Snow.HvToSnow
             AssessmentDecorations.SetMigrationStatus(
                 ctx.OriginalNode as ISqlNodeWithSignature,
                 ctx.ItemInstance,
-                FunctionMigrationStatus.WithOutput
+                FunctionMigrationStatus.Transformation
             );
             
             SqlFunctionExpr toTimestamp = Sql.FunctionExpr(

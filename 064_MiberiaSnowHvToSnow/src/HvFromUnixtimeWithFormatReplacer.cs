@@ -54,7 +54,7 @@ namespace Miberia.Snow.HvToSnow
                 SqlExplicitCast explicitCast =>
                     ContainsNullExpression(explicitCast.Expr),
                 SqlLiteralExpr literalExpr =>
-                    literalExpr.Literal.Kind == LiteralKind.NullLit,
+                    literalExpr.Literal.Kind == LiteralKind.Null,
                 _ => false
             };
     }

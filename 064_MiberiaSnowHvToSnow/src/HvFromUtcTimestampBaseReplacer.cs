@@ -29,14 +29,14 @@ namespace Miberia.Snow.HvToSnow
             var node = BuildConvertTimezoneCore(timestampExpr, timezoneExpr, ctx);
             // A column or expression zone cannot be mapped at conversion time, so the node is
             // flagged; a literal or a NULL zone needs no warning.
-            if (timezoneExpr is not SqlLiteralExpr && !ExpressionUtils.IsNullExpression(timezoneExpr)) EwiProcessor.AddEwiDecoration(node, ctx, ConversionIssues.PARAMETRIC_FUNCTION_CONTENT_NOT_SUPPORTED, CommentPos.Infront, TimezoneParameter);
+            if (timezoneExpr is not SqlLiteralExpr && !ExpressionUtils.IsNullExpression(timezoneExpr)) EwiProcessor.AddEwiDecoration(node, ctx, IssueName.FunctionParameterNotSupported, CommentPos.Left, TimezoneParameter);
             return node;
         }
 
         private SqlFunctionExpr BuildConvertTimezoneCore(SqlExpr timestampExpr, SqlExpr timezoneExpr, HvToSnowContext ctx)
         {
             // Marked as a productivity replacement on every path, including NULL input.
-            Assessment.Decorations.AssessmentDecorations.SetMigrationStatus(ctx.OriginalNode, ctx.ItemInstance, Assessment.FunctionMigrationStatus.ProductivityReplacement);
+            Assessment.Decorations.AssessmentDecorations.SetMigrationStatus((ISqlCompound)ctx.OriginalNode, ctx.ItemInstance, Assessment.FunctionMigrationStatus.Transformation);
 
             // Runs before the argument list is built, so a literal like 'GMT+5' reaches
             // CONVERT_TIMEZONE as 'Etc/GMT-5'.

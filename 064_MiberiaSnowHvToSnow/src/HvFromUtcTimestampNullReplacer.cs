@@ -18,7 +18,7 @@ namespace Miberia.Snow.HvToSnow
         /// Highest priority so a literal NULL is taken here before any type-based replacer inspects
         /// it.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.Highest;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         protected override bool IsApplicable(SqlFunctionExpr node, HvToSnowContext context)
         {

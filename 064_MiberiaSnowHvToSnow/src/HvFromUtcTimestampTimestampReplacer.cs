@@ -37,7 +37,7 @@ namespace Miberia.Snow.HvToSnow
             // fall through to the date replacer.
             return tsKnd is SqlType.Timestamp
                           or SqlType.Timestamp_LTZ
-                          or SqlType.Timestamp_TZ;
+                          or SqlType.Timestamptz;
         }
 
         protected override SqlExpr NewNode(SqlFunctionExpr node, HvToSnowContext ctx)

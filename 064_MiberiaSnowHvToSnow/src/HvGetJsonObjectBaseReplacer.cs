@@ -50,16 +50,16 @@ namespace Miberia.Snow.HvToSnow
     {
       // LTRIM treats '$.' as a set of characters, not a prefix, so every leading '$' and '.' is
       // removed at runtime, e.g. '$..a' becomes 'a'.
-      SqlArgumentList args = this.Sql.ArgumentList(new SqlArgumentBase[]
+      SqlArgumentList args = Sql.ArgumentList(new SqlArgumentBase[]
       {
-        this.Sql.Argument(pathExpr),
-        this.Sql.Argument(this.Sql.LiteralExpr((SqlLiteral)"$."))
+        Sql.Argument(pathExpr),
+        Sql.Argument(Sql.LiteralExpr((SqlLiteral)"$."))
       });
 
       // The result is a fresh function node; the caller is responsible for placing it in the
       // argument list.
-      return this.Sql.FunctionExpr(
-        this.Sql.SingleNameExpr(this.Sql.Ident("LTRIM")),
+      return Sql.FunctionExpr(
+        Sql.SingleNameExpr(Sql.Ident("LTRIM")),
         args
       );
     }

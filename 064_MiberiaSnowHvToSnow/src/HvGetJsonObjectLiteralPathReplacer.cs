@@ -60,20 +60,20 @@ namespace Miberia.Snow.HvToSnow
       {
         // Only a bare '$' path, in single or double quotes, reaches this branch; '$.' falls
         // through and yields an empty path.
-        SqlSingleNameExpr snowParseFunc = this.Sql.SingleNameExpr(this.Sql.Ident("PARSE_JSON"));
+        SqlSingleNameExpr snowParseFunc = Sql.SingleNameExpr(Sql.Ident("PARSE_JSON"));
         SqlEmit sqlEmit = Sql;
         Sequence<SqlArgumentBase, SqlComma> snowParseFuncParams = new List<SqlArgumentBase> { Sql.Argument(jsonExpr) };
         SqlArgumentList snowParseFuncArgs = sqlEmit.ArgumentList(snowParseFuncParams);
         // Copying from the original node carries its context over to the replacement call.
         SqlFunctionExpr snowParseFuncExpr = node.Copy(snowParseFunc, snowParseFuncArgs, ctx);
-        return this.Sql.ExplicitCast(snowParseFuncExpr, this.Sf.StringType());
+        return Sql.ExplicitCast(snowParseFuncExpr, Sf.StringType());
       }
 
       // Strip the "$."/"$" prefix from the path, since Snowflake's JSON_EXTRACT_PATH_TEXT expects a path without it.
       string pathLiteralWithoutJsonPrefix = StripJsonPathPrefix(pathLiteralValue);
 
       // Create new literal for the path string
-      SqlLiteralExpr newPathExpr = this.Sql.LiteralExpr((SqlLiteral)pathLiteralWithoutJsonPrefix);
+      SqlLiteralExpr newPathExpr = Sql.LiteralExpr((SqlLiteral)pathLiteralWithoutJsonPrefix);
 
       // Build the new arguments list: (jsonExpr, 'path')
       List<SqlArgumentBase> paramsList = new() {
@@ -82,11 +82,11 @@ namespace Miberia.Snow.HvToSnow
       };
 
       // Create new function: JSON_EXTRACT_PATH_TEXT(jsonExpr, 'path')
-      SqlSingleNameExpr newFuncName = this.Sql.SingleNameExpr(
-        this.Sql.Ident("JSON_EXTRACT_PATH_TEXT")
+      SqlSingleNameExpr newFuncName = Sql.SingleNameExpr(
+        Sql.Ident("JSON_EXTRACT_PATH_TEXT")
       );
 
-      SqlArgumentList newArgs = this.Sql.ArgumentList(paramsList);
+      SqlArgumentList newArgs = Sql.ArgumentList(paramsList);
       
       // StripJsonPathPrefix returns the path without quotes, so the new literal is built from bare
       // text, e.g. 'user.name' from '$.user.name'.

@@ -59,11 +59,11 @@ namespace Miberia.Snow.HvToSnow
       };
 
       // Create new function: JSON_EXTRACT_PATH_TEXT(jsonExpr, LTRIM(pathExpr, '$.'))
-      SqlSingleNameExpr newFuncName = this.Sql.SingleNameExpr(
-        this.Sql.Ident("JSON_EXTRACT_PATH_TEXT")
+      SqlSingleNameExpr newFuncName = Sql.SingleNameExpr(
+        Sql.Ident("JSON_EXTRACT_PATH_TEXT")
       );
 
-      SqlArgumentList newArgs = this.Sql.ArgumentList(paramsList);
+      SqlArgumentList newArgs = Sql.ArgumentList(paramsList);
       
       // The json argument is reused as is; only the path argument gets the LTRIM wrapper.
       return node.Copy(newFuncName, newArgs, ctx);

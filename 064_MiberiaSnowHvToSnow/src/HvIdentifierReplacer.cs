@@ -26,7 +26,7 @@ namespace Miberia.Snow.HvToSnow
     /// <summary>
     /// Runs at low priority relative to replacers that declare higher levels.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.LOW;
+    public override PriorityLevel SCPriority => PriorityLevel.Low;
 
     /// <summary>
     /// Only process identifiers that are backtick-quoted
@@ -48,11 +48,11 @@ namespace Miberia.Snow.HvToSnow
       {
         // Embedded double quotes are not escaped, so the text is wrapped exactly as it stands.
         string quotedText = $"\"{unquotedText}\"";
-        return this.Sql.Ident(quotedText);
+        return Sql.Ident(quotedText);
       }
       else
       {
-        return this.Sql.Ident(unquotedText);
+        return Sql.Ident(unquotedText);
       }
     }
 

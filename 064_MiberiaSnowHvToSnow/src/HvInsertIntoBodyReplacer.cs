@@ -21,13 +21,13 @@ namespace Miberia.Snow.HvToSnow
         /// </summary>
         protected override HvInsertIntoBody NewNode(HvInsertIntoBody node, HvToSnowContext ctx)
         {
-            return node.Copy<HvInsertIntoBody>(
-                overwriteInto: default(HvOverwriteIntoKeyword),
+            return node.Copy(
+                keywordWriteInto: default(HvOverwriteIntoKeyword),
                 into: false,
                 table: null,
-                partitionSpec: Option<HvPartitionClause>.Empty,
-                rest: null,
-                context: ctx
+                partitionClause: Option<HvPartitionClause>.Empty,
+                insertBody: null,
+                trackerTokenSource: ctx
             );
         }
     }

@@ -16,13 +16,13 @@ namespace Miberia.Snow.HvToSnow
     [Export("Hv->Snow", typeof(IExtensibleAstDelegate))]
     public class HvInsertOverwriteReplacer : SingleReplaceAstDelegate<SqlInsertStatement, SqlInsertStatement, HvToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Default + 100;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium + 100;
         protected override bool IsApplicable(SqlInsertStatement node, HvToSnowContext context)
         {
             // Only INSERT OVERWRITE written without INTO matches. A body that already has INTO is
             // left alone, so INTO is never added twice.
             return node.Body is HvInsertIntoBody body
-            && body.KeywordWriteInto.Kind == HvSqlStatementKind.INSERT_OVERWRITE
+            && body.KeywordWriteInto.Kind == (Miberia.Hv.Sql.Ast.Keyword)OverwriteInto.Overwrite
             && body.Into.HasValue == false;
         }
         protected override SqlInsertStatement NewNode(SqlInsertStatement node, HvToSnowContext ctx)
@@ -30,14 +30,14 @@ namespace Miberia.Snow.HvToSnow
             // isOverwriteInto: true makes the body render as Snowflake INSERT OVERWRITE INTO. The
             // null branch is never taken, because IsApplicable has already checked the body type.
             var body = node.Body is HvInsertIntoBody hvBody 
-                ? hvBody.Copy<HvInsertIntoBody>(
-                        overwriteInto: default(HvOverwriteIntoKeyword),
-                        isOverwriteInto: true,
-                        context: ctx
+                ? hvBody.Copy(
+                        keywordWriteInto: default(HvOverwriteIntoKeyword),
+                        into: true,
+                        trackerTokenSource: ctx
                     )
                 : null;
 
-            return node.Copy(start: null, body: body, ctx: ctx);
+            return node.Copy(insertStart: null, body: body, trackerTokenSource: ctx);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Miberia.Snow.HvToSnow
     /// <summary>
     /// Runs at medium priority relative to the low-priority identifier replacer.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.MEDIUM;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     protected override bool IsApplicable(SqlInsertStatement node, HvToSnowContext context)
     {
@@ -41,10 +41,10 @@ namespace Miberia.Snow.HvToSnow
 
       // Both names are rendered in the same single-name format so that the ordinal comparison
       // treats them alike.
-      var currentFullName = targetName.InsertionTarget.GetName(NameFormat.SingleNameFormat);
+      var currentFullName = targetName.InsertionTarget.GetName(NameFormat.SimpleQualified);
       // The replacer applies only when qualification would change the text; this stops an
       // already-qualified target from being rewritten again.
-      var qualifiedName = currentSqlName.GetName(NameFormat.SingleNameFormat);
+      var qualifiedName = currentSqlName.GetName(NameFormat.SimpleQualified);
 
       // Only skip if the fully qualified name would be identical 
       return !string.Equals(currentFullName, qualifiedName, StringComparison.Ordinal);
@@ -73,7 +73,7 @@ namespace Miberia.Snow.HvToSnow
       // Create a NEW body preserving the InsertBody
       SqlInsertIntoBody newBody = Sql.InsertIntoBody(
         insertionTarget: newInsertionTarget,
-        specialColNames: true,
+        into: true,
         insertBody: insertIntoBody.InsertBody.Value
       );
 

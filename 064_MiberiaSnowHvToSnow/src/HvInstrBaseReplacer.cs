@@ -81,7 +81,7 @@ namespace Miberia.Snow.HvToSnow
       {
         var positionDesc = "position";
         // The "position" text is passed to the performance warning as its argument.
-        ctx.EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.MayEffectToPerformance, CommentPos.Before, positionDesc);
+        ctx.EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.MayEffectToPerformance, CommentPos.Left, positionDesc);
       }
     }
   }

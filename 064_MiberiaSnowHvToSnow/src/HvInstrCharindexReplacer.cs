@@ -39,8 +39,8 @@ namespace Miberia.Snow.HvToSnow
 
       var argList = Sequence.Create<SqlArgumentBase, SqlComma>(reorderedArgs);
 
-      var funcName = this.Sql.SingleNameExpr(this.Sql.Ident("CHARINDEX"));
-      var newFunc = this.Sql.FunctionExpr(funcName, this.Sql.ArgumentList(argList));
+      var funcName = Sql.SingleNameExpr(Sql.Ident("CHARINDEX"));
+      var newFunc = Sql.FunctionExpr(funcName, Sql.ArgumentList(argList));
 
       // Warnings are checked against the original INSTR node, whose argument order the helpers
       // expect, but are attached to the new node.

@@ -23,7 +23,7 @@ namespace Miberia.Snow.HvToSnow
             // unchanged.
             this.errorMessageCustomizer = errorMessageCustomizer;
         }
-        public SourceLanguage Language => SourceLanguage.Hv;
+        public SourceLanguage Language => SourceLanguage.Hive;
 
         public IRepoLoader GetLoader()
         {

@@ -51,8 +51,8 @@ namespace Miberia.Snow.HvToSnow
             // With existing qualification the tag schema wins over the schema parameter; otherwise
             // the parameter wins.
             var schema = UseExistingNameQualification 
-                ? CoalesceSchemasAndDatabases(SchemaFromTag, SchemaParameter, PublicSchema)
-                : CoalesceSchemasAndDatabases(SchemaParameter, SchemaFromTag, PublicSchema);
+                ? CoalesceSchemasAndDatabases(new[] { SchemaFromTag, SchemaParameter, PublicSchema })
+                : CoalesceSchemasAndDatabases(new[] { SchemaParameter, SchemaFromTag, PublicSchema });
             var database = UseExistingNameQualification ? databaseName : !string.IsNullOrEmpty(DatabaseParameter) ? DatabaseParameter : databaseName;
             
             return $"{database}.{schema}.{tableName}";
@@ -67,6 +67,6 @@ namespace Miberia.Snow.HvToSnow
             return $"{database}.{schema}.{thirdPart}";
         }
 
-        private string GetSchemaToApply() => CoalesceSchemasAndDatabases(SchemaParameter, SchemaFromTag, PublicSchema);
+        private string GetSchemaToApply() => CoalesceSchemasAndDatabases(new[] { SchemaParameter, SchemaFromTag, PublicSchema });
     }
 }

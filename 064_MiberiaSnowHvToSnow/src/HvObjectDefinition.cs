@@ -19,12 +19,12 @@ namespace Miberia.Snow.HvToSnow
         public override Dictionary<string, TopLevelType> TopLevelObjectTypeNames { get; } = new Dictionary<string, TopLevelType>
         {
             {"SqlCreateTable", Table},
-            {"SqlCreateExternalTable", ExternalTable},
+            {"SqlCreateExternalTable", TopLevelType.ExternalTable},
             {"SqlCreateView", View},
             {"SqlCreateMaterializedView", MaterializedView},
             {"SqlCreateProcedure", Procedure},
             {"SqlCreateFunction", Function},
-            {"HvAnalyzeTable", AnalyzeTable},
+            {"HvAnalyzeTable", TopLevelType.AnalyzeTable},
         };
 
         /// <summary>
@@ -33,13 +33,13 @@ namespace Miberia.Snow.HvToSnow
         /// </summary>
         public override Dictionary<string, TopLevelType> TopLevelQueryTypeNames { get; } = new Dictionary<string, TopLevelType>
         {
-            { "SqlInsertStatement", DataManipulationStatement },
-            { "HvInsertFromClause", DataManipulationStatement },
-            { "SqlDeleteStatement", DeleteStatement },
-            { "SqlUpdateStatement", UpdateStatement },
-            { "SqlSelect", Query },
-            { "SqlSetOperation", Query },
-            { "SqlWithCte", QueryWithCTE },
+            { "SqlInsertStatement", Insert },
+            { "HvInsertFromClause", Insert },
+            { "SqlDeleteStatement", Delete },
+            { "SqlUpdateStatement", Update },
+            { "SqlSelect", Select },
+            { "SqlSetOperation", Select },
+            { "SqlWithCte", WithCte },
         };
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace Miberia.Snow.HvToSnow
 
         protected override SqlNullPredicate NewNode(SqlFunctionExpr node, HvToSnowContext ctx)
         {
-            ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Partial);
+            ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
 
             SqlExpr content = node.ArgumentList.Arguments[0].ToRegularArgument().Expr;
             // The argument is wrapped in parentheses so that a compound expression binds as a
@@ -60,14 +60,14 @@ namespace Miberia.Snow.HvToSnow
         /// </summary>
         protected override SqlFunctionExpr NewNode(SqlFunctionExpr node, HvToSnowContext ctx)
         {
-            ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Partial);
+            ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
 
             var newFuncName = Sql.SingleNameExpr((Miberia.AnsiSql.AST.SqlIdent)"OBJECT_CONSTRUCT");
 
             // Every argument, keys and values alike, is cast to VARCHAR; for example MAP(1, x)
             // becomes OBJECT_CONSTRUCT(CAST(1 AS VARCHAR), CAST(x AS VARCHAR)). With no arguments,
             // the result is an empty call.
-            var newArgs = node.ArgumentList.Arguments.Select(item => Sql.Argument(Sql.ExplicitCast((SqlExpr)item, Sql.SimpleDataType(Sql.TypeAliasKeyword(Miberia.AnsiSql.AST.SqlTypeAlias.VARCHAR), null)))).ToList();
+            var newArgs = node.ArgumentList.Arguments.Select(item => Sql.Argument(Sql.ExplicitCast((SqlExpr)item, Sql.SimpleDataType(Sql.TypeAliasKeyword(Miberia.AnsiSql.AST.SqlTypeAlias.Varchar), null)))).ToList<SqlArgumentBase>();
 
             return node.Copy(newFuncName, Sql.ArgumentList(newArgs), ctx);
         }
@@ -87,13 +87,13 @@ namespace Miberia.Snow.HvToSnow
 
         protected override SqlFunctionExpr NewNode(SqlFunctionExpr node, HvToSnowContext ctx)
         {
-            ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Partial);
+            ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
 
             var newFuncName = Sql.SingleNameExpr((Miberia.AnsiSql.AST.SqlIdent)"MONTHS_BETWEEN");
 
             // Both operands are cast to DATE, which makes a timestamp input lose its time-of-day
             // part before the month difference is computed.
-            var newArgs = node.ArgumentList.Arguments.Select(item => Sql.Argument(Sql.ExplicitCast((SqlExpr)item, Sql.SimpleDataType(Sql.TypeAliasKeyword(Miberia.AnsiSql.AST.SqlTypeAlias.DATE), null)))).ToList();
+            var newArgs = node.ArgumentList.Arguments.Select(item => Sql.Argument(Sql.ExplicitCast((SqlExpr)item, Sql.SimpleDataType(Sql.TypeAliasKeyword(Miberia.AnsiSql.AST.SqlTypeAlias.Date), null)))).ToList<SqlArgumentBase>();
 
             return node.Copy(newFuncName, Sql.ArgumentList(newArgs), ctx);
         }
@@ -125,8 +125,8 @@ namespace Miberia.Snow.HvToSnow
             
             var newName = provider.GetNewName(node, context.IsScript);
 
-            var originalValue = node.GetName();
-            var newValue = newName.GetName();
+            var originalValue = node.GetName(NameFormat.SimpleQualified);
+            var newValue = newName.GetName(NameFormat.SimpleQualified);
 
             // The rewrite applies only when the qualified name differs by ordinal comparison, so
             // an unchanged name never triggers a replacement.

@@ -52,7 +52,7 @@ namespace Miberia.Snow.HvToSnow
             if (patternExpr is SqlLiteralExpr literal)
             {
                 // literal pattern → escape
-                var escapedPattern = literal.Literal.Text.EscapeRegexForSnowflake();
+                var escapedPattern = RegexUtils.EscapeRegexForSnowflake(literal.Literal.Text);
                 // The argument order must stay the same as the input so that position and
                 // occurrence keep their meaning after the rename.
                 var escapedArguments = Sequence.Create(
@@ -70,7 +70,7 @@ namespace Miberia.Snow.HvToSnow
                     Sql.Ident("REGEXP_INSTR"));
                 // This builds a fresh call instead of copying the node, so nothing from the source
                 // call carries over except the warnings applied next.
-                var finalFunction = Sql.FunctionExpr(functionName, Sql.ArgumentList(escapedArguments));
+                var finalFunction = Sql.FunctionExpr(functionName, Sql.ArgumentList(escapedArguments.ToList()));
 
                 // Keep warnings
                 ApplyPositionWarnings((SqlFunctionExpr)ctx.OriginalNode, finalFunction, ctx);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Miberia.Snow.Assessment;
+using static Miberia.Snow.HvToSnow.ReportFieldKey;
 
 namespace Miberia.Snow.HvToSnow
 {

@@ -16,7 +16,7 @@ namespace Miberia.Snow.HvToSnow;
 [Export("Dbx->Snow", typeof(IExtensibleAstDelegate))]
 public class HvStoredAsReplacer : BaseRemoveNodeReplacer<HvStored, HvToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.RemoveStoredAs;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     protected override bool ReplaceNode(HvStored node, HvToSnowContext context, out HvStored result)
     {

@@ -10,7 +10,6 @@ using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
-using Miberia.SnowFlake.Builders;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.SnowFlake.SymbolTable;
 using System.ComponentModel.Composition;
@@ -40,7 +39,7 @@ public class HvStructFieldAccessReplacer : SingleReplaceAstDelegate<SqlQualified
         // never rewritten.
         return (typeLeft?.Value) switch
         {
-            SqlType.Struct or SqlType.Variant => true,
+            SqlType.Struct or SqlType.VARIANT => true,
             _ => false
         };
     }
@@ -49,7 +48,7 @@ public class HvStructFieldAccessReplacer : SingleReplaceAstDelegate<SqlQualified
     {
         // The field name keeps its original spelling because semi-structured keys are case
         // sensitive.
-        return Sf.SemiStructuredAccessExpression(node.Left, Sql.SimpleName(Sql.Ident(node.Right.GetName(NameFormat.Original))));
+        return Sf.SemiStructuredAccessExpression(node.Left, Sql.SimpleName(Sql.Ident(node.Right.GetName(NameFormat.Simple))));
     }
 }
 #endregion

@@ -32,7 +32,7 @@ public class HvStructFunctionReplacer : SingleReplaceAstDelegate<SqlFunctionExpr
 
     protected override SqlFunctionExpr NewNode(SqlFunctionExpr node, HvToSnowContext ctx)
     {
-        ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Directly);
+        ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Direct);
         var functionName = Sql.SingleNameExpr(Sql.Ident("OBJECT_CONSTRUCT"));
         var newArguments = new List<SqlArgumentBase>();
         var colIndex = 1;

@@ -1,5 +1,4 @@
 using Zenletia.Common.Tools.Composition;
-using Miberia.Assessment.Common.Interfaces;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using System.ComponentModel.Composition;
@@ -14,11 +13,11 @@ namespace Miberia.Snow.HvToSnow;
 [Export("Dbx->Snow", typeof(IExtensibleAstDelegate))]
 public class HvTableNameExprReplacer : SingleReplaceAstDelegate<SqlExprName, SqlExprName, HvToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.TableNameExpr;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     protected override bool IsApplicable(SqlExprName node, HvToSnowContext context)
     {
-        var oldName = node.GetName(NameFormat.QualifiedOriginal);
+        var oldName = node.GetName(NameFormat.SimpleQualified);
         var oldNameParts = node.Names.Count();
 
 
@@ -41,8 +40,8 @@ public class HvTableNameExprReplacer : SingleReplaceAstDelegate<SqlExprName, Sql
         var nameProvider = new HvNameProvider(context.CustomSchemaName ?? string.Empty, context.CustomDatabaseName ?? string.Empty, context.CustomSchemaNameFromTag ?? string.Empty, context.UseExistingNameQualification);
         var newName = nameProvider.GetNewName(node, context.IsScript);
 
-        var oldNameStr = node.GetName(NameFormat.QualifiedOriginal);
-        var newNameStr = newName.GetName(NameFormat.QualifiedOriginal);
+        var oldNameStr = node.GetName(NameFormat.SimpleQualified);
+        var newNameStr = newName.GetName(NameFormat.SimpleQualified);
 
         // Only a name that actually changes is rewritten, which avoids replacing a node with an
         // identical one.
@@ -56,7 +55,7 @@ public class HvTableNameExprReplacer : SingleReplaceAstDelegate<SqlExprName, Sql
 
         // The whole qualified name goes into one identifier, so the result is a single name node,
         // not separate parts.
-        var newIdent = Sql.Ident(newName.GetName(NameFormat.QualifiedOriginal));
+        var newIdent = Sql.Ident(newName.GetName(NameFormat.SimpleQualified));
         var result = Sql.SingleNameExpr(newIdent);
 
         return result;

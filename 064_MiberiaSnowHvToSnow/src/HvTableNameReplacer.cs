@@ -1,6 +1,5 @@
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
-using Miberia.Assessment.Common.Interfaces;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using System.ComponentModel.Composition;
@@ -16,7 +15,7 @@ namespace Miberia.Snow.HvToSnow;
 [Export("Dbx->Snow", typeof(IExtensibleAstDelegate))]
 public class HvTableNameReplacer : SingleReplaceAstDelegate<SqlTableOrQueryFactor, SqlTableOrQueryFactor, HvToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.TableName;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     protected override bool IsApplicable(SqlTableOrQueryFactor node, HvToSnowContext context)
     {
@@ -26,7 +25,7 @@ public class HvTableNameReplacer : SingleReplaceAstDelegate<SqlTableOrQueryFacto
             return false;
         }
 
-        var oldName = node.TableOrQuery.GetName(NameFormat.QualifiedOriginal);
+        var oldName = node.TableOrQuery.GetName(NameFormat.SimpleQualified);
         var oldNameParts = node.TableOrQuery.Names.Count();
         // Unlike the expression variant, this does not check that the symbol is a known table, so
         // an unresolved name is still qualified.
@@ -48,8 +47,8 @@ public class HvTableNameReplacer : SingleReplaceAstDelegate<SqlTableOrQueryFacto
         var nameProvider = new HvNameProvider(context.CustomSchemaName ?? string.Empty, context.CustomDatabaseName ?? string.Empty, context.CustomSchemaNameFromTag ?? string.Empty, context.UseExistingNameQualification);
         var newName = nameProvider.GetNewName(node.TableOrQuery, context.IsScript);
 
-        var oldNameStr = node.TableOrQuery.GetName(NameFormat.QualifiedOriginal);
-        var newNameStr = newName.GetName(NameFormat.QualifiedOriginal);
+        var oldNameStr = node.TableOrQuery.GetName(NameFormat.SimpleQualified);
+        var newNameStr = newName.GetName(NameFormat.SimpleQualified);
 
         return string.Compare(oldNameStr, newNameStr, StringComparison.Ordinal) != 0;
     }

@@ -1,9 +1,6 @@
 using System;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.AnsiSql.SymbolTable.Common;
-using Miberia.AnsiSql.SymbolTable.Definitions;
-using Miberia.AnsiSql.SymbolTable.Handlers;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Hv.Sql.Ast;
 using Miberia.Hv.SymbolTable;
@@ -44,12 +41,12 @@ namespace Miberia.Snow.HvToSnow
         /// <inheritdoc/>
         public override Dictionary<string, FileType> FileTypeMappings { get; set; } = new Dictionary<string, FileType>(StringComparer.OrdinalIgnoreCase)
         {
-            { "CSV", FileType.CSV },
-            { "PARQUET", FileType.PARQUET },
-            { "ORC", FileType.ORC },
-            { "XML", FileType.XML },
-            { "JSON", FileType.JSON },
-            { "AVRO", FileType.AVRO },
+            { "CSV", FileType.Csv },
+            { "PARQUET", FileType.Parquet },
+            { "ORC", FileType.Orc },
+            { "XML", FileType.Xml },
+            { "JSON", FileType.Json },
+            { "AVRO", FileType.Avro },
         };
     }
 }

@@ -34,7 +34,7 @@ public class HvToUtcTimestampReplacer : SingleReplaceAstDelegate<SqlFunctionExpr
         var firstArg = FunctionArgumentUtils.GetArgumentAt(node, 0);
         var secondArg = FunctionArgumentUtils.GetArgumentAt(node, 1);
 
-        ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Directly);
+        ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Direct);
 
         // The cast to timestamp without time zone selects the three-argument CONVERT_TIMEZONE
         // form, which reads the value as local time in the source zone. For example, 2024-01-01

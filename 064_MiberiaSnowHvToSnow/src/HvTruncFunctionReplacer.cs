@@ -35,9 +35,9 @@ namespace Miberia.Snow.HvToSnow
             // The call is marked Transformed on the original node, so the assessment report counts
             // it even though a new node replaces it.
             AssessmentDecorations.SetMigrationStatus(
-                ctx.OriginalNode,
+                (ISqlCompound)ctx.OriginalNode,
                 ctx.ItemInstance,
-                FunctionMigrationStatus.Transformed
+                FunctionMigrationStatus.Transformation
             );
             // Get first argument (value)
             var valueArg = FunctionArgumentUtils.GetArgumentAt(node, 0);
@@ -45,10 +45,10 @@ namespace Miberia.Snow.HvToSnow
             // Cast to TIMESTAMP: CAST(value AS TIMESTAMP)
             var castedValue = Sql.Argument(
                 Sql.ExplicitCast(
-                    expression: (SqlExpr)valueArg,
-                    targetType: Sql.SimpleDataType(
-                        dataTypeName: Sql.TypeAliasKeyword(
-                            alias: SqlTypeAlias.SqlTimestamp
+                    expr: (SqlExpr)valueArg,
+                    dataType: Sql.SimpleDataType(
+                        typeAlias: Sql.TypeAliasKeyword(
+                            kind: SqlTypeAlias.Timestamp
                         )
                     )
                 )
@@ -62,10 +62,10 @@ namespace Miberia.Snow.HvToSnow
 
             // Only the first argument is wrapped, and the arguments from index 1 on keep their
             // order. For example, TRUNC(d, 'MM') becomes TRUNC(CAST(d AS TIMESTAMP), 'MM').
-            return node.Copy<SqlFunctionExpr>(
+            return node.Copy(
                 name: null,
-                arguments: Sql.ArgumentList(arguments),
-                ctx: ctx
+                argumentList: Sql.ArgumentList(arguments),
+                trackerTokenSource: ctx
             );
         }
     }

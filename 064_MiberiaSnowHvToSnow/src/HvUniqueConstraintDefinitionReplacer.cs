@@ -51,7 +51,7 @@ namespace Miberia.Snow.HvToSnow
                 node.Unique,
                 node.Lpar.HasValue,
                 node.ColumnList,
-                node.OverlapsSpecification,
+                node.OverlapsSpecification.Value,
                 node.Rpar.HasValue
             );
         }
@@ -63,7 +63,7 @@ namespace Miberia.Snow.HvToSnow
         /// </summary>
         private bool ShouldStripDisableOption(HvToSnowContext ctx)
         {
-            if (migrationDataService.HybridTableConversionMode != Miberia.Snow.Constants.HybridTableConversionMode.Conditional)
+            if (migrationDataService.HybridTableConversionMode != Miberia.Snow.Constants.HybridTableConversionMode.Selective)
             {
                 return false;
             }

@@ -1,4 +1,3 @@
-using Zenletia.Common.FormattedExpressions;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
 using Miberia.Snow.Assessment;
@@ -39,14 +38,14 @@ namespace Miberia.Snow.HvToSnow
         protected SqlExpr BuildDatePartEpochSecond(SqlExpr timestampExpr, HvToSnowContext ctx)
         {
             AssessmentDecorations.SetMigrationStatus(
-                 ctx.OriginalNode,
+                 (ISqlCompound)ctx.OriginalNode,
                  ctx.ItemInstance,
-                 FunctionMigrationStatus.Transformed
+                 FunctionMigrationStatus.Transformation
              );
             // Build: DATE_PART('epoch_second', <timestamp>)
             var dateFunction = Sql.FunctionExpr(
                 name: Sql.SingleNameExpr((SqlIdent)"DATE_PART"),
-                arguments: Sql.ArgumentList(new List<SqlArgumentBase> {
+                argumentList: Sql.ArgumentList(new List<SqlArgumentBase> {
                     Sql.Argument(Sql.SingleNameExpr((SqlIdent)EpochSecond)),
                     Sql.Argument(timestampExpr)
                 })
@@ -56,7 +55,7 @@ namespace Miberia.Snow.HvToSnow
             // count of seconds.
             return Sql.ExplicitCast(
                 dateFunction,
-                Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.SqlInt))
+                Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Int))
             );
         }
 
@@ -88,7 +87,7 @@ namespace Miberia.Snow.HvToSnow
     [Export("Dbx->Snow", typeof(IExtensibleAstDelegate))]
     public class HvUnixTimestampNoArgsReplacer : HvUnixTimestampBaseReplacer
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Default + 10;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium + 10;
         protected override bool IsApplicable(SqlFunctionExpr node, HvToSnowContext context)
         {
             // Matches UNIX_TIMESTAMP() only, giving CAST(DATE_PART(epoch_second,
@@ -100,7 +99,7 @@ namespace Miberia.Snow.HvToSnow
         {
             var currentTimestampFunc = Sql.FunctionExpr(
                name: Sql.SingleNameExpr((SqlIdent)"CURRENT_TIMESTAMP"),
-               arguments: Sql.ArgumentList(new List<SqlArgumentBase>{})
+               argumentList: Sql.ArgumentList(new List<SqlArgumentBase>{})
             );
             return BuildDatePartEpochSecond(currentTimestampFunc, ctx);
         }
@@ -156,7 +155,7 @@ namespace Miberia.Snow.HvToSnow
             // AS INT), where f' is the mapped format.
             var toDateCall = Sql.FunctionExpr(
                 name: Sql.SingleNameExpr((SqlIdent)ToTimestampNtz),
-                arguments: Sql.ArgumentList(new List<SqlArgumentBase> {
+                argumentList: Sql.ArgumentList(new List<SqlArgumentBase> {
                     Sql.Argument((SqlExpr)stringExpr),
                     Sql.Argument(formatExpr)
                 })

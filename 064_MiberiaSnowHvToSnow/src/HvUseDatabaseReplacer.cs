@@ -74,7 +74,7 @@ namespace Miberia.Snow.HvToSnow
 
             // The extended-format name is the key for both Register and TryGetToken, so the two
             // calls must use the same string.
-            string originalName = databaseName.GetName(NameFormat.Extended);
+            string originalName = databaseName.GetName(NameFormat.SimpleQualified);
             // Registration comes before the lookup so the token can be found. If no token is
             // returned, the original name is kept.
             registry.Register(originalName);

@@ -1,7 +1,6 @@
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.AST;
-using Miberia.Hv.Script.SymbolTable;
 using Miberia.Snow.Common;
 using Miberia.Hv.Script.Ast;
 using Miberia.Hv.Sql.Ast;

@@ -49,7 +49,7 @@ public abstract class HvRegexpExtractBaseReplacer : SingleReplaceAstDelegate<Sql
         // Only an INTEGER literal whose text parses as an int counts; a value outside the int
         // range, a negative expression or a column name gives null.
         if (thirdExpr is SqlLiteralExpr literal &&
-            literal.Literal.Kind == LiteralKind.INTEGER &&
+            literal.Literal.Kind == LiteralKind.Integer &&
             int.TryParse(literal.Literal.Text, out var idx))
         {
             return idx;
@@ -229,7 +229,7 @@ public class HvRegexpExtractDynamicIndexReplacer : HvRegexpExtractBaseReplacer
     protected override SqlExpr NewNode(SqlFunctionExpr node, HvToSnowContext ctx)
     {
         // Report migration status - Help transformation triggered
-        AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)ctx.OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.Help);
+        AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)ctx.OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         
         var strExpr = ExtractExpression(FunctionArgumentUtils.GetArgumentAt(node, 0));
         var patternExpr = ExtractExpression(FunctionArgumentUtils.GetArgumentAt(node, 1));

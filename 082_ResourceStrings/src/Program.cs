@@ -1,6 +1,8 @@
 using System.Threading.Tasks;
-using Miberia.Common.Utils;
+using CodeProcessorHost;
+using LoggerUtils = Miberia.Common.Utils.LoggerUtils;
 using Miberia.Snow.Configuration;
+using ParameterValidation;
 using ResourceStrings;
 using Snowflake.SnowConvertDesktop.Common.Utils;
 
@@ -21,20 +23,20 @@ public class Program
         // Summary mode fixes the log level at Information; otherwise null is passed and the
         // processor picks its level.
         var snowProcessor = isSummary
-            ? new SnowProcessor(codeProcessorConfiguration, StringTable.GetThirdString(), LoggerUtils.LogLevel.Information)
-            : new SnowProcessor(codeProcessorConfiguration, StringTable.GetThirdString(), null);
+            ? new SnowCodeProcessor(codeProcessorConfiguration, StringTable.GetThirdString(), LoggerUtils.LogLevel.Info)
+            : new SnowCodeProcessor(codeProcessorConfiguration, StringTable.GetThirdString(), null);
 
         // await using disposes the session asynchronously after c completes or throws.
         await using var codeProcessor =
-            new ProcessorSession(
+            new CodeProcessorPipeHost(
                 snowProcessor,
                 isSummary,
                 default(IExecutionParametersProcessor),
                 outputPath,
-                snowProcessor.A,
-                snowProcessor.a
+                snowProcessor.RunArrangeOnly,
+                snowProcessor.RunEtlArrangeOnly
             );
 
-        await codeProcessor.c();
+        await codeProcessor.RunAsync();
     }
 }

@@ -99,10 +99,10 @@ namespace Miberia.Snow.DrToSnow
                     {
                         return remainingPosts.Count == 0
                             ? Sql.FunctionExpr(Sql.SingleNameExpr(functionName), Sql.ArgumentList(Sql.Argument(
-                                Sql.CaseExpr(options: Sql.CaseWhen(filterClause.Where.Condition, valueExpression)))))
+                                Sql.CaseExpr(caseOption: Zenletia.Common.AST.Sequence.Create<SqlCaseOption>(Sql.CaseWhen(filterClause.Where.Condition, valueExpression))))))
                             : Sql.CompositeFunction(Sql.SingleNameExpr(functionName),
                                 Sql.ArgumentList(Sql.Argument(Sql.CaseExpr(
-                                    options: Sql.CaseWhen(filterClause.Where.Condition, valueExpression)))),
+                                    caseOption: Zenletia.Common.AST.Sequence.Create<SqlCaseOption>(Sql.CaseWhen(filterClause.Where.Condition, valueExpression))))),
                                 remainingPosts);
                     }
                 }

@@ -40,7 +40,7 @@ namespace Miberia.Snow.DrToSnow
             return Sql.FunctionExpr(
                 Sql.SingleNameExpr("TRANSFORM"),
                 Sql.ArgumentList(
-                    Sql.Argument(node.CastOperand.Operand),
+                    Sql.Argument(node.CastOperand.Operand.Value1),
                     Sql.Argument(transformLambda)));
         }
     }

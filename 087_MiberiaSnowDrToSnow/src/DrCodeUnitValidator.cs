@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Extensions;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;

@@ -15,10 +15,10 @@ namespace Miberia.Snow.DrToSnow
 		protected override CalExplain NewNode(CalExplain node, DrToSnowContext ctx)
 		{
             return node.Copy(
-				verbose: false,
-				analyze: false, 
-				stmt: null, 
-				tokenSource: ctx);
+				plan: false,
+				@for: false, 
+				statement: null, 
+				trackerTokenSource: ctx);
         }
 	}
 }

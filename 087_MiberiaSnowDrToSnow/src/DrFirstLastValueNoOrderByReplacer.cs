@@ -1,5 +1,4 @@
 using Zenletia.Common.Tools.Composition;
-using Zenletia.Common.Tools.SemanticVersioning;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;

@@ -1,6 +1,7 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.Druid.Sql.Ast;
@@ -26,9 +27,9 @@ namespace Miberia.Snow.DrToSnow
             var newNode = Sql.InsertIntoBody(node.InsertionTarget, node.Into.HasValue, node.InsertBody.Value);
 
             if (hasPartitionBy)
-                EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.PartitionByClause, CommentPos.After);
+                EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.PartitionByClause, CommentPos.Right);
             if (hasClusterBy)
-                EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.ClusterByClause, CommentPos.After);
+                EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.ClusterByClause, CommentPos.Right);
 
             return newNode;
         }

@@ -47,7 +47,7 @@ public class DrJsonExtractReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, S
                         // Only JSON_VALUE gets the cast; adding it to JSON_QUERY would turn
                         // structured results into text.
                         return Sql.ExplicitCast(extract,
-                            Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR)));
+                            Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar)));
                     }
 
                     return extract;
@@ -57,7 +57,7 @@ public class DrJsonExtractReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, S
 
         // Fallback keeps the original call unchanged and names the function in the marker so the
         // log shows which call failed.
-        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.json_extract_path, CommentPos.Append,
+        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.json_extract_path, CommentPos.Right,
             FunctionArgumentUtils.GetFunctionName(node, NameFormat.CaseInsensitive));
         return node;
     }

@@ -36,7 +36,7 @@ public class DrJsonKeysReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, SqlE
         }
 
         // Unsupported paths share the json_extract_path marker with the extract replacer.
-        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.json_extract_path, CommentPos.Append,
+        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.json_extract_path, CommentPos.Right,
             FunctionArgumentUtils.GetFunctionName(node, NameFormat.CaseInsensitive));
         return node;
     }

@@ -23,7 +23,7 @@ public class DrLookupReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, SqlExp
         // A copy is returned rather than the node itself, so the marker attaches to the emitted
         // node.
         var copy = node.Copy(null, null, ctx);
-        EwiProcessor.AddEwiDecoration(copy, ctx, IssueName.lookup_recreation, CommentPos.Append);
+        EwiProcessor.AddEwiDecoration(copy, ctx, IssueName.lookup_recreation, CommentPos.Right);
         return copy;
     }
 }

@@ -24,7 +24,7 @@ public class DrMvFilterOnlyReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, 
         var replacement = node.Copy(Sql.SingleNameExpr("ARRAY_INTERSECTION"), null, ctx);
         // Element order of the intersection may differ, so every rewritten call is marked.
         EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.implicit_sorting,
-            CommentPos.Append);
+            CommentPos.Right);
 
         return replacement;
     }

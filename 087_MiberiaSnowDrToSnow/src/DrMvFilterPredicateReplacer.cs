@@ -93,7 +93,7 @@ public class DrMvFilterPredicateReplacer : SingleReplaceAstDelegate<SqlFunctionE
         if (isRegex)
         {
             EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.regex_semantics_differences,
-                CommentPos.Append);
+                CommentPos.Right);
         }
 
         return replacement;

@@ -79,7 +79,7 @@ public class DrNativeAggregationQueryTransformer : BaseTransformAstDelegate<DrNa
         var comment = ewiFormatter.CreateEwiComment(issue);
         var result = NodeCommentsUtils.AddCommentInPosition(
             select,
-            CommentPos.BeforeNoSpaces,
+            CommentPos.Left,
             " " + comment,
             Sql,
             ctx.ItemInstance);
@@ -122,7 +122,7 @@ public class DrNativeAggregationQueryTransformer : BaseTransformAstDelegate<DrNa
         {
             outerColumns.Add(Sql.ExprAlias(
                 QuoteReservedNamesDeep(postAggregation.Expression),
-                Sql.AsClause(ToName(postAggregation.OutputName), quoteIfReserved: true)));
+                Sql.AsClause(ToName(postAggregation.OutputName))));
         }
 
         var outerClauses = new List<SqlSelectBodyClause>();
@@ -146,9 +146,9 @@ public class DrNativeAggregationQueryTransformer : BaseTransformAstDelegate<DrNa
     private SqlSelect Select(List<SqlExpr> columns, List<SqlSelectBodyClause> clauses)
     {
         return Sql.Select(Sql.SelectBody(
-            selectOptions: null,
-            selectList: Sequence.Create<SqlExpr, SqlComma>(columns, null),
-            clauses: Sequence.Create(clauses)));
+            startOptions: null,
+            columns: Sequence.Create<SqlExpr, SqlComma>(columns, null),
+            selectBodyClauses: Sequence.Create(clauses)));
     }
 
     private List<SqlExpr> BuildAggregationColumns(DrNativeAggregationQuery node)
@@ -157,7 +157,7 @@ public class DrNativeAggregationQueryTransformer : BaseTransformAstDelegate<DrNa
 
         if (node.Granularity.HasValue)
         {
-            columns.Add(Sql.ExprAlias(TimeBucket(node.Granularity.Value), Sql.AsClause(Sql.SimpleName(TimeBucketAlias), quoteIfReserved: true)));
+            columns.Add(Sql.ExprAlias(TimeBucket(node.Granularity.Value), Sql.AsClause(Sql.SimpleName(TimeBucketAlias))));
         }
 
         foreach (var dimension in node.Dimensions)
@@ -268,13 +268,13 @@ public class DrNativeAggregationQueryTransformer : BaseTransformAstDelegate<DrNa
     private SqlQualify BuildPerBucketQualify(DrNativeAggregationQuery node, SqlExpr partition, DrLimitSpec limitSpec, SqlExpr threshold)
     {
         var windowSpec = Sql.WindowSpecification(
-            windowName: null,
-            windowPartitionClause: Sql.WindowPartitionClause(
+            existingWindowName: null,
+            partitionClause: Sql.WindowPartitionClause(
                 false,
                 Sequence.Create<SqlExpr, SqlComma>(new List<SqlExpr> { partition }, null),
-                quantifier: false),
-            windowOrderClause: BuildOrderBy(node, limitSpec),
-            windowFrameClause: null);
+                rpar: false),
+            orderByClause: BuildOrderBy(node, limitSpec),
+            frameClause: null);
 
         var rowNumber = Sql.CompositeFunction(
             Sql.SingleNameExpr("ROW_NUMBER"),
@@ -477,7 +477,7 @@ public class DrNativeAggregationQueryTransformer : BaseTransformAstDelegate<DrNa
     {
         var expression = QuoteReservedName(dimension.Expression);
         return dimension.OutputName.HasValue
-            ? Sql.ExprAlias(expression, Sql.AsClause(ToName(dimension.OutputName.Value), quoteIfReserved: true))
+            ? Sql.ExprAlias(expression, Sql.AsClause(ToName(dimension.OutputName.Value)))
             : expression;
     }
 
@@ -489,7 +489,7 @@ public class DrNativeAggregationQueryTransformer : BaseTransformAstDelegate<DrNa
         }
 
         var call = AggregateCall(aggregation);
-        return Sql.ExprAlias(call, Sql.AsClause(ToName(aggregation.OutputName), quoteIfReserved: true));
+        return Sql.ExprAlias(call, Sql.AsClause(ToName(aggregation.OutputName)));
     }
 
     private SqlExpr AggregateCall(DrAggregation aggregation) => aggregation switch
@@ -502,9 +502,9 @@ public class DrNativeAggregationQueryTransformer : BaseTransformAstDelegate<DrNa
 
     private SqlExpr LowerJavascriptAggregation(DrAggregation aggregation)
     {
-        var value = Sql.ExprAlias(Sql.SingleNameExpr("NULL"), Sql.AsClause(ToName(aggregation.OutputName), quoteIfReserved: true));
+        var value = Sql.ExprAlias(Sql.SingleNameExpr("NULL"), Sql.AsClause(ToName(aggregation.OutputName)));
         var comment = ewiFormatter.CreateEwiComment(IssueName.AggregationMarkedAsNullBecauseItRequiresCustomResolution);
-        return NodeCommentsUtils.AddCommentInPosition(value, CommentPos.AfterNoSpaces, comment);
+        return NodeCommentsUtils.AddCommentInPosition(value, CommentPos.Right, comment);
     }
 
     private static string FunctionNameFor(DrAggregation aggregation) => aggregation switch

@@ -147,7 +147,7 @@ internal sealed class DrNativeColumnRenaming
                 return function.Copy(
                     null,
                     Sql.ArgumentList(function.ArgumentList.Arguments
-                        .Select<SqlArgumentBase>(argument => Sql.Argument(MapLeaves(FunctionArgumentUtils.GetExpression(argument), leaf)))
+                        .Select<SqlArgumentBase, SqlArgumentBase>(argument => Sql.Argument(MapLeaves(FunctionArgumentUtils.GetExpression(argument), leaf)))
                         .ToList()));
             case SqlCastSpecification cast:
                 return CopyCast(cast, operand => MapLeaves(operand, leaf));
@@ -182,7 +182,7 @@ internal sealed class DrNativeColumnRenaming
         }
         // Both the condition and the result of each WHEN are mapped, so names inside results are
         // renamed too; unknown option kinds are kept as they are.
-        var options = caseExpr.CaseOption.Select<SqlCaseOption>(option => option switch
+        var options = caseExpr.CaseOption.Select<SqlCaseOption, SqlCaseOption>(option => option switch
         {
             SqlCaseWhen caseWhen
                 => caseWhen.Copy(transform(caseWhen.Condition), transform(caseWhen.Expr)),

@@ -90,7 +90,7 @@ internal static class DrNativeQueryLowering
         var items = new List<SqlOrderByValue>();
         foreach (var column in columns)
         {
-            var direction = Sql.AscDescDirection(Sql.DirectionKeyword(column is DrOrderByDesc ? Direction.DESC : Direction.ASC));
+            var direction = Sql.AscDescDirection(Sql.DirectionKeyword(column is DrOrderByDesc ? Direction.Desc : Direction.Asc));
             var dimension = remapColumn != null ? remapColumn(column.Dimension) : column.Dimension;
             items.Add(Sql.OrderDirection(dimension, direction));
         }

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Transform;
 using Miberia.Assessment.AssessmentMode;

@@ -33,7 +33,7 @@ public class DrNativeScanQueryTransformer
         // The renaming is recomputed on every Transform, because one exported instance can lower
         // queries over different data sources; a stale value would remap against the wrong source.
         columnRenaming = DrNativeColumnRenaming.For(node.DataSource, ctx);
-        target.As<ISequenceBuilder<IScriptStat>>().Add(Cals.StatWithTermination(BuildSelect(node, ctx)));
+        ((ISequenceBuilder<IScriptStat>)target).Add(Cals.StatWithTermination(BuildSelect(node, ctx)));
     }
 
     private SqlSelect BuildSelect(DrNativeScanQuery node, DrNativeQueryToSqlContext ctx)

@@ -39,7 +39,7 @@ public class DrNativeSearchQueryTransformer
         // This must run after the renaming is set, because the time column reference is built from
         // the renaming's quote function.
         timeColumn = DrNativeTimeColumn.For(ctx, columnRenaming);
-        target.As<ISequenceBuilder<IScriptStat>>().Add(Cals.StatWithTermination(BuildSelect(node)));
+        ((ISequenceBuilder<IScriptStat>)target).Add(Cals.StatWithTermination(BuildSelect(node)));
     }
 
     private SqlSelect BuildSelect(DrNativeSearchQuery node)

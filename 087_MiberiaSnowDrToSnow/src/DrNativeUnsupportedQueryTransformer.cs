@@ -36,7 +36,7 @@ public class DrNativeUnsupportedQueryTransformer
 
     protected override void Transform(DrNativeUnsupportedQuery node, IBuilderSlot target, DrNativeQueryToSqlContext ctx)
     {
-        ISequenceBuilder<IScriptStat> statements = target.As<ISequenceBuilder<IScriptStat>>();
+        ISequenceBuilder<IScriptStat> statements = ((ISequenceBuilder<IScriptStat>)target);
         // A native query already rejected by the native-query assessment pre-pass emits nothing here.
         if (DrsNativeQueryUnitTransformer.IsRejectedQueryAssessmentMarker(node)) return;
         // The type literal is stripped of surrounding quotes, so 'scan' or "scan" both report as
@@ -46,9 +46,9 @@ public class DrNativeUnsupportedQueryTransformer
             : "native query";
         string comment = ewiFormatter.CreateEwiComment(
             IssueName.Dr_Unsupported_UnfulfiledRequirements_DrNativeQuery, queryType);
-        SfEmptyQuery statement = Sf.EmptyQuery().AddCommentInPosition(CommentPos.PreNodeStandAlone, comment);
+        SfEmptyQuery statement = Sf.EmptyQuery().AddCommentInPosition(CommentPos.Above, comment);
         // No terminator is added, since the empty query carries only the comment.
-        statements.Add(Cals.StatWithTermination(statement, withTermination: false));
+        statements.Add(Cals.StatWithTermination(statement, semicolon: false));
         // The EWI is raised once on the processor for the file and again on the current code unit,
         // and each is skipped when there is no replacer context.
         base.EwiProcessor.ProcessEWI(

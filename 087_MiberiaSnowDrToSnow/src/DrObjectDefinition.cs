@@ -12,7 +12,7 @@ namespace Miberia.Snow.DrToSnow
         public override Dictionary<string, TopLevelType> TopLevelObjectTypeNames { get;  } = new Dictionary<string, TopLevelType>
         {
             { "SqlCreateTable", TopLevelType.Table },
-            { "SqlCreateExternalTable", TopLevelType.Stage },
+            { "SqlCreateExternalTable", TopLevelType.ExternalTable },
             { "SqlCreateView", TopLevelType.View }
         };
 

@@ -51,7 +51,7 @@ namespace Miberia.Snow.DrToSnow
 
             // For ORDINAL variants, add 1 for 1-based indexing
             // Check function name case-insensitively to avoid false positives
-            var funcName = FunctionArgumentUtils.GetFunctionName(node, NameFormat.UpperCase).ToUpperInvariant();
+            var funcName = FunctionArgumentUtils.GetFunctionName(node, NameFormat.Simple).ToUpperInvariant();
             // Only the ORDINAL names get the +1; the OFFSET names return ARRAY_POSITION as is. For
             // example, a result of 2 from ARRAY_POSITION becomes 3 for ARRAY_ORDINAL_OF.
             if (funcName == "ARRAY_ORDINAL_OF" || funcName == "MV_ORDINAL_OF")

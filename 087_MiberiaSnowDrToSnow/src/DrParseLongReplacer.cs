@@ -63,7 +63,7 @@ namespace Miberia.Snow.DrToSnow
                 node,
                 ctx,
                 IssueName.DR_PARSE_LONG_UNSUPPORTED_RADIX,
-                CommentPos.Before);
+                CommentPos.Left);
 
             return node;
         }
@@ -75,7 +75,7 @@ namespace Miberia.Snow.DrToSnow
             // Only an unsigned integer literal that fits in an int is accepted, so a column, a
             // parameter or a negative value returns false and is treated as unsupported.
             return radixExpr is SqlLiteralExpr radixLiteral &&
-                   radixLiteral.Literal.Kind == LiteralKind.UINT &&
+                   radixLiteral.Literal.Kind == LiteralKind.UInt &&
                    int.TryParse(
                        radixLiteral.Literal.Text,
                        NumberStyles.Integer,
@@ -92,7 +92,7 @@ namespace Miberia.Snow.DrToSnow
                 converted,
                 ctx,
                 IssueName.DR_PARSE_LONG_CONVERTED,
-                CommentPos.Before);
+                CommentPos.Left);
 
             return converted;
         }

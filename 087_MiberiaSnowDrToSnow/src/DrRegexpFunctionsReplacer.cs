@@ -41,7 +41,7 @@ namespace Miberia.Snow.DrToSnow
         protected override SqlExpr NewNode(SqlFunctionExpr node, DrToSnowContext ctx)
         {
             // Check function name case-insensitively to handle various cases (RegExp_Like, etc.)
-            var funcName = FunctionArgumentUtils.GetFunctionName(node, NameFormat.UpperCase).ToUpperInvariant();
+            var funcName = FunctionArgumentUtils.GetFunctionName(node, NameFormat.Simple).ToUpperInvariant();
 
             switch (funcName)
             {
@@ -162,7 +162,7 @@ namespace Miberia.Snow.DrToSnow
             );
 
             // Apply EWI annotation; replaced node is tracked by the EWI processor.
-            EwiProcessor.AddEwiDecoration(target, ctx, IssueName.DR_REGEXP_LIKE_PARTIAL_MATCH, Zenletia.Common.AST.CommentPos.Before);
+            EwiProcessor.AddEwiDecoration(target, ctx, IssueName.DR_REGEXP_LIKE_PARTIAL_MATCH, Zenletia.Common.AST.CommentPos.Left);
 
             return target;
         }

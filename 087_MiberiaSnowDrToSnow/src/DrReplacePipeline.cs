@@ -1,12 +1,10 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.ExtensionMethods;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Druid.Sql.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Replacers;
-using Miberia.Snow.DrToSnow.Visitor;
 using Miberia.Snow.Issues;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -49,14 +47,14 @@ public class DrReplaceStatementReplacer : SingleReplaceAstDelegate<DrReplaceStat
         // Create the INSERT operation (replaces REPLACE INTO)
         var intoBody = Sql.InsertIntoBody(
             insertionTarget: node.InsertionTarget,
-            constructWithColumns: true,
-            source: node.Values);
+            into: true,
+            insertBody: node.Values);
 
         // OVERWRITE ALL keeps the REPLACE/OVERWRITE emphasis: INSERT OVERWRITE INTO ...
         // OVERWRITE WHERE replaces only matching rows, so default INSERT INTO is used
         // (as Snowflake has no equivalent INSERT start keyword).
         var insertStartClause = isOverwriteAll
-            ? Sf.InsertStatementStart(overwrite: true)
+            ? (SqlInsertStatementStart)Sf.InsertStatementStart(overwrite: true)
             : Sql.InsertStartKeyword();
         var insertStatement = Sql.InsertStatement(insertStartClause, intoBody);
 
@@ -84,6 +82,7 @@ public class DrReplaceStatementReplacer : SingleReplaceAstDelegate<DrReplaceStat
                 insertStatement,
                 ctx,
                 IssueName.REPLACE_INTO_OVERWRITE_WHERE,
+                default,
                 target,
                 predicate);
         }
@@ -151,11 +150,11 @@ public class DrLastValueDefaultFrameReplacer : SingleReplaceAstDelegate<SqlWindo
     protected override SqlWindowSpecification NewNode(SqlWindowSpecification node, DrToSnowContext ctx)
     {
         return node.Copy(
-            windowName: default,
-            partitioning: default,
-            order: default,
-            frame: DrWindowFunctionParent.CurrentRowFrame(),
-            tok: ctx);
+            existingWindowName: default,
+            partitionClause: default,
+            orderByClause: default,
+            frameClause: DrWindowFunctionParent.CurrentRowFrame(),
+            trackerTokenSource: ctx);
     }
 }
 
@@ -195,15 +194,15 @@ public class DrOrderDirectionReplacer : SingleReplaceAstDelegate<SqlOrderDirecti
                          string.Equals(direction.Direction.Text, DescKeyword, System.StringComparison.OrdinalIgnoreCase);
 
         var nullsDirection = SqlEmit.Instance.NullsFirstLast(
-            descending ? NullDirection.NULLS_LAST : NullDirection.NULLS_FIRST);
+            descending ? NullDirection.Last : NullDirection.First);
 
         // expr is passed as null and direc as default, and only the null direction is set; the
         // sort expression and ASC/DESC are expected to be kept.
         return node.Copy(
             expr: null,
             direc: default,
-            nullDirec: nullsDirection,
-            tok: ctx);
+            nullsDirec: nullsDirection,
+            trackerTokenSource: ctx);
     }
 }
 
@@ -224,7 +223,7 @@ public class DrOverWindowNameReplacer : SingleReplaceAstDelegate<SqlWindowNameOr
 {
     protected override bool IsApplicable(SqlWindowNameOrSpecification node, DrToSnowContext context)
     {
-        var windowName = node.NameOrSpec.Value1?.GetName(NameFormat.NameForCode);
+        var windowName = node.NameOrSpec.Value1?.GetName(NameFormat.Simple);
         // An empty name means the OVER clause holds an inline specification, not a name reference,
         // so there is nothing to expand.
         if (string.IsNullOrEmpty(windowName))
@@ -246,7 +245,7 @@ public class DrOverWindowNameReplacer : SingleReplaceAstDelegate<SqlWindowNameOr
     {
         // NewNode repeats the IsApplicable checks rather than relying on them, and returns null
         // when the reference cannot be resolved.
-        var windowName = node.NameOrSpec.Value1?.GetName(NameFormat.NameForCode);
+        var windowName = node.NameOrSpec.Value1?.GetName(NameFormat.Simple);
         if (string.IsNullOrEmpty(windowName))
         {
             return null;
@@ -279,11 +278,11 @@ public class DrOverWindowNameReplacer : SingleReplaceAstDelegate<SqlWindowNameOr
             // The copy passes only the frame; windowName, partitioning and order are passed as
             // default, and the reordered columns set above are expected to be kept.
             copied = copied.Copy(
-                windowName: default,
-                partitioning: default,
-                order: default,
-                frame: DrWindowFunctionParent.CurrentRowFrame(),
-                tok: ctx);
+                existingWindowName: default,
+                partitionClause: default,
+                orderByClause: default,
+                frameClause: DrWindowFunctionParent.CurrentRowFrame(),
+                trackerTokenSource: ctx);
         }
 
         // FIRST_VALUE/LAST_VALUE without an explicit ORDER BY in the window depend on the
@@ -306,7 +305,7 @@ public class DrOverWindowNameReplacer : SingleReplaceAstDelegate<SqlWindowNameOr
         // with the WINDOW clause.
         if (specification.OrderByClause.Value is not SqlOrderBy order)
         {
-            return specification.Copy(tok: ctx);
+            return specification.Copy(trackerTokenSource: ctx);
         }
 
         var columns = new List<SqlOrderByValue>();
@@ -316,8 +315,8 @@ public class DrOverWindowNameReplacer : SingleReplaceAstDelegate<SqlWindowNameOr
         }
 
         return specification.Copy(
-            order: Sql.OrderBy(columns),
-            tok: ctx);
+            orderByClause: Sql.OrderBy(columns),
+            trackerTokenSource: ctx);
     }
 
     /// <summary>
@@ -346,7 +345,7 @@ public class DrOverWindowNameReplacer : SingleReplaceAstDelegate<SqlWindowNameOr
     {
         return windowClause?.WindowDefinitionList
             ?.FirstOrDefault(definition => string.Equals(
-                definition.WindowName.GetName(NameFormat.NameForCode),
+                definition.WindowName.GetName(NameFormat.Simple),
                 windowName,
                 System.StringComparison.OrdinalIgnoreCase))
             ?.Specification;

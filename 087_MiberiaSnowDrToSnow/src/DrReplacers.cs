@@ -103,7 +103,7 @@ namespace Miberia.Snow.DrToSnow
                     this.codeUnitStateHandler.AddCodeUnit(supported.Stat, ctx.ReplacerContext);
                     SetIntrinsicStatus(
                         ctx.ReplacerContext,
-                        Miberia.Common.Contracts.AssessmentModel.Enums.ConversionResult.Ok);
+                        Miberia.Common.Contracts.AssessmentModel.Enums.ConversionResult.Success);
                     break;
                 }
 
@@ -114,7 +114,7 @@ namespace Miberia.Snow.DrToSnow
                     this.codeUnitStateHandler.AddCodeUnit(unsupported, ctx.ReplacerContext);
                     SetIntrinsicStatus(
                         ctx.ReplacerContext,
-                        Miberia.Common.Contracts.AssessmentModel.Enums.ConversionResult.Error);
+                        Miberia.Common.Contracts.AssessmentModel.Enums.ConversionResult.Failed);
                     break;
                 }
             }
@@ -127,7 +127,7 @@ namespace Miberia.Snow.DrToSnow
             var builder = (ISequenceBuilder<IScriptStat>)target;
             while (builder.Count > 0)
             {
-                builder.Remove(builder.Count - 1);
+                builder.RemoveAt(builder.Count - 1);
             }
 
             var replacedAnyStatement = false;
@@ -189,7 +189,7 @@ namespace Miberia.Snow.DrToSnow
 
             if (queryType is ISqlLiteral literal)
             {
-                return (literal.GetLiteral(LiteralFormat.BeautyPrint) ?? string.Empty)
+                return (literal.GetLiteral(LiteralFormat.Raw) ?? string.Empty)
                     .Contains("__rejected_native_query__", StringComparison.Ordinal);
             }
 

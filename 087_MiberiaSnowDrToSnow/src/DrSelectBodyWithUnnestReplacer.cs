@@ -59,7 +59,7 @@ namespace Miberia.Snow.DrToSnow
 
 				// An unnest factor with no correlation name adds nothing, since its columns cannot
 				// be qualified by an alias.
-				var alias = factor.GetOption<SqlAsCorrelationName>()?.CorrelationName.Value?.GetName();
+				var alias = factor.GetOption<SqlAsCorrelationName>()?.CorrelationName.Value?.GetName(NameFormat.SimpleQualified);
 				if (alias != null)
 				{
 					aliases.Add(alias);
@@ -79,7 +79,7 @@ namespace Miberia.Snow.DrToSnow
 			// TABLE(FLATTEN(...)) counts as an unnest as well; only the first argument is
 			// inspected.
 			if (factor is SqlTableValuedFunctionCall function &&
-				function.Name.GetName().Equals("TABLE", StringComparison.OrdinalIgnoreCase) &&
+				function.Name.GetName(NameFormat.SimpleQualified).Equals("TABLE", StringComparison.OrdinalIgnoreCase) &&
 				function.ArgumentList.Arguments.Count > 0)
 			{
 				var argument = ((SqlExpr)function.ArgumentList.Arguments.First).GetExpr() as SqlFunctionExpr;
@@ -96,8 +96,8 @@ namespace Miberia.Snow.DrToSnow
 				return column;
 			}
 
-			var prefix = qualifiedColumn.GetLeftPart()?.GetName();
-			var columnName = qualifiedColumn.GetRightPart()?.GetName();
+			var prefix = qualifiedColumn.GetLeftPart()?.GetName(NameFormat.SimpleQualified);
+			var columnName = qualifiedColumn.GetRightPart()?.GetName(NameFormat.SimpleQualified);
 			if (prefix == null || columnName == null || !unnestTableAliases.Contains(prefix))
 			{
 				return column;

@@ -8,7 +8,7 @@ namespace Miberia.Snow.DrToSnow
     [Export("Dr->Snow", typeof(IExtensibleAstDelegate))]
     public class DrSignedNumericLiteralReplacer : SingleReplaceAstDelegate<SqlSignedNumericLiteral, SqlExpr, DrToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.ScriptAndSQL;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         protected override bool IsApplicable(SqlSignedNumericLiteral node, DrToSnowContext context)
         {
@@ -28,12 +28,12 @@ namespace Miberia.Snow.DrToSnow
                 null,
                 node.Literal.ToUnformattedLiteral(),
                 ctx);
-            var target_type = SqlTypeAlias.DOUBLE;
+            var target_type = SqlTypeAlias.Double;
             char last_char = node.Literal.Text[^1];
             // f/F becomes REAL and d/D becomes DOUBLE, so 2.5f gives a cast of 2.5 to REAL.
             if (last_char == 'F' || last_char == 'f')
             {
-                target_type = SqlTypeAlias.REAL;
+                target_type = SqlTypeAlias.Real;
             }
             return Sql.ExplicitCast(literal, Sql.SimpleDataType(Sql.TypeAliasKeyword(target_type)));
         }

@@ -38,10 +38,10 @@ internal static class DrSqlHelper
     /// literal kinds.
     /// </summary>
     internal static bool IsStringLiteralKind(Miberia.AnsiSql.AST.LiteralKind kind) => kind
-        is Miberia.AnsiSql.AST.LiteralKind.Character
-           or Miberia.AnsiSql.AST.LiteralKind.NationalCharacter
-           or Miberia.AnsiSql.AST.LiteralKind.QuotedIdentifier
-           or Miberia.AnsiSql.AST.LiteralKind.HexString;
+        is Miberia.AnsiSql.AST.LiteralKind.String
+           or Miberia.AnsiSql.AST.LiteralKind.NLiteral
+           or Miberia.AnsiSql.AST.LiteralKind.Backtick
+           or Miberia.AnsiSql.AST.LiteralKind.Blob;
 
     /// <summary>
     /// Returns the dataSource string contents of every argument when every
@@ -68,7 +68,7 @@ internal static class DrSqlHelper
             {
                 // The plain format is used so the stored name is the literal's contents rather
                 // than its SQL spelling.
-                names.Add(lit.GetLiteral(Miberia.AnsiSql.AST.LiteralFormat.Plain));
+                names.Add(lit.GetLiteral(Miberia.AnsiSql.AST.LiteralFormat.Unquoted));
                 continue;
             }
 

@@ -49,7 +49,7 @@ public class DrStringAggReplacer : SingleReplaceAstDelegate<
 
         var funcExpr = Sql.CompositeFunction(
             Sql.SingleNameExpr("LISTAGG"),
-            Sql.ArgumentList(argumentsBuilder),
+            Sql.ArgumentList(argumentsBuilder.Build()),
             new List<ISqlPostFunction>
             {
                 Sql.WithinGroup(
@@ -61,7 +61,7 @@ public class DrStringAggReplacer : SingleReplaceAstDelegate<
 
         // A warning is attached to every rewritten call, because the LISTAGG form sorts by value
         // and its output may not match the Druid result.
-        EwiProcessor.AddEwiDecoration(funcExpr, ctx, SemanticalAndCoreEWI.DruidStringAggOutput);
+        EwiProcessor.AddEwiDecoration(funcExpr, ctx, IssueName.StringAggOrderNotGuaranteed);
 
         return funcExpr;
     }

@@ -30,9 +30,9 @@ namespace Miberia.Snow.DrToSnow
 
 		protected override SqlTableOrQueryFactor NewNode(SqlTableOrQueryFactor node, DrToSnowContext ctx)
 		{
-			var objectName = node.TableOrQuery.GetName();
+			var objectName = node.TableOrQuery.GetName(NameFormat.SimpleQualified);
 			// The node is kept unchanged and only gets a leading warning that names the object.
-			EwiProcessor.AddEwiDecoration(node, ctx, IssueName.DrUnsupportedSystemSchema, CommentPos.Leading, objectName);
+			EwiProcessor.AddEwiDecoration(node, ctx, IssueName.DrUnsupportedSystemSchema, CommentPos.Left, objectName);
 			return node;
 		}
 

@@ -24,7 +24,7 @@ public class DrTableAppendArgumentsReplacer : SingleReplaceAstDelegate<
         // unchanged either way, and APPEND() with no arguments is also flagged.
         if (DrSqlHelper.TryGetAppendDatasourceNames(node) is null)
         {
-            EwiProcessor.AddEwiDecoration(node, ctx, SemanticalAndCoreEWI.UnsupportedFeatureTableAppendArguments);
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.DruidAppendInvalidArguments);
         }
 
         return node;

@@ -3,6 +3,7 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 
@@ -54,7 +55,7 @@ namespace Miberia.Snow.DrToSnow
             var union = Sql.SetOperation(first, parts);
             // The union is wrapped as a derived table so it can stand where the table function
             // stood and carry the same alias.
-            var derived = Sql.SubQuery(union, compileTimeProjection: true, outerRelation: true);
+            var derived = Sql.SubQuery(union);
 
             var emitted = alias is null
                 ? Sql.DerivedTableFactor(derived)
@@ -62,7 +63,7 @@ namespace Miberia.Snow.DrToSnow
 
             // Only the multi-datasource union is flagged for review; the single-name case returns
             // before this.
-            EwiProcessor.AddEwiDecoration(emitted, ctx, IssueName.DrTableAppend, CommentPos.AfterNode);
+            EwiProcessor.AddEwiDecoration(emitted, ctx, IssueName.DrTableAppend, CommentPos.Right);
             return emitted;
         }
 

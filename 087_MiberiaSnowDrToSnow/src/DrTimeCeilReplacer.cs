@@ -1,6 +1,7 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common.AST;
 using Miberia.Snow.Issues;
 
 namespace Miberia.Snow.DrToSnow
@@ -33,7 +34,7 @@ namespace Miberia.Snow.DrToSnow
                 Sql.Argument(Sql.LiteralExpr(EndMarker)));
 
             // Every ceiling rewrite is flagged for review, whatever the period.
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.DrTimeCeil, CommentPos.AfterNode);
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.DrTimeCeil, CommentPos.Right);
             return result;
         }
     }

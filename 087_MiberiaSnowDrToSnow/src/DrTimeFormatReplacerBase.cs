@@ -65,11 +65,11 @@ namespace Miberia.Snow.DrToSnow
                         ((ReplaceState)ctx).OriginalNode,
                         ctx,
                         IssueName.DrSnowTimeFormat,
-                        CommentPos.Default,
+                        default(CommentPos),
                         pattern);
                     // Marks the source function as needing review, so assessment counts it
                     // separately from clean migrations.
-                    originalFunction.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.NeedsReview);
+                    originalFunction.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Pending);
                 }
             }
 

@@ -69,7 +69,7 @@ namespace Miberia.Snow.DrToSnow
             SqlGtEq lowerBound = Sql.GtEq(timestampExpr, Sql.LiteralExpr(startLiteral));
             SqlLt upperBound = Sql.Lt(otherTimestampExpr, Sql.LiteralExpr(endLiteral));
 
-            SqlAndOp combined = Sql.And(lowerBound, upperBound);
+            SqlAnd combined = Sql.And(lowerBound, upperBound);
             return Sql.ParenthesizedExpr(new List<SqlExpr> { combined });
         }
 

@@ -19,7 +19,7 @@ namespace Miberia.Snow.DrToSnow
                 return node;
             }
 
-            string tableAliasName = alias.GetName(NameFormat.ExactNameOptDoubleQuote);
+            string tableAliasName = alias.GetName(NameFormat.Simple);
 
             var flattenFunctionCall = Sql.FunctionExpr(
                 Sql.SingleNameExpr("FLATTEN"),

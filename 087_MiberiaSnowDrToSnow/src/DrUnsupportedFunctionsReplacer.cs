@@ -45,7 +45,7 @@ namespace Miberia.Snow.DrToSnow
                 return node;
 
             // The call itself is kept as is; only a warning comment is attached after it.
-            EwiProcessor.AddEwiDecoration(node, ctx, ewi, CommentPos.After);
+            EwiProcessor.AddEwiDecoration(node, ctx, ewi, CommentPos.Right);
             return node;
         }
     }

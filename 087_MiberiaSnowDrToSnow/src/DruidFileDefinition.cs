@@ -7,8 +7,8 @@ namespace Miberia.Snow.DrToSnow
     {
         private static Dictionary<string, FileExtensions> fileExtensions = new Dictionary<string, FileExtensions>
         {
-            { ".sql", FileExtensions.SQL },
-            { ".json", FileExtensions.SQL }
+            { ".sql", FileExtensions.Sql },
+            { ".json", FileExtensions.Sql }
         };
 
         public DruidFileDefinition() : base(fileExtensions)
@@ -19,7 +19,7 @@ namespace Miberia.Snow.DrToSnow
         {
             get
             {
-                yield return FileKind.SQL;
+                yield return FileKind.Sql;
             }
         }
 
@@ -37,7 +37,7 @@ namespace Miberia.Snow.DrToSnow
 
     public class JsonFileLanguage : FileLanguage
     {
-        public override FileExtensions Kind => FileExtensions.SQL;
+        public override FileExtensions Kind => FileExtensions.Sql;
 
         public override System.Collections.Immutable.ImmutableHashSet<string> Extensions
         {

@@ -104,7 +104,7 @@ namespace Miberia.DB2.Sql.Ast
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected internal Db2AlterTableLocksize (ref LocationInfo locationInfo)
-            : base (ref locationInfo, isEmpty : true)
+            : base (ref locationInfo, true)
         {
             _ = InitToken;
         }

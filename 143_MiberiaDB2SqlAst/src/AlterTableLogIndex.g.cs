@@ -114,7 +114,7 @@ namespace Miberia.DB2.Sql.Ast
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected internal Db2AlterTableLogIndex (ref LocationInfo locationInfo)
-            : base (ref locationInfo, isEmpty : true)
+            : base (ref locationInfo, true)
         {
             _ = InitToken;
         }

@@ -63,7 +63,7 @@ namespace Miberia.DB2.Sql.Ast
 			{
 				// All three special register nodes report PreAccess precedence, so they compare
 				// equally when the printer decides where parentheses are needed.
-				return (global::Miberia.AnsiSql.AST.Precedence)Db2Precedence.PreAccess;
+				return global::Miberia.AnsiSql.AST.Precedence.Atomic;
 			}
 		}
 
@@ -320,7 +320,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			get
 			{
-				return (global::Miberia.AnsiSql.AST.Precedence)Db2Precedence.PreAccess;
+				return global::Miberia.AnsiSql.AST.Precedence.Atomic;
 			}
 		}
 
@@ -559,7 +559,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			get
 			{
-				return (global::Miberia.AnsiSql.AST.Precedence)Db2Precedence.PreAccess;
+				return global::Miberia.AnsiSql.AST.Precedence.Atomic;
 			}
 		}
 

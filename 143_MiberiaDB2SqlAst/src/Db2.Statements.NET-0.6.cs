@@ -349,7 +349,7 @@ namespace Miberia.DB2.Sql.Ast
 				if (origin != null)
 				{
 					this.rowCount.Value = origin.RowCount;
-					this.rowRows = origin.RowRows.Kind;
+					this.rowRows = (RowRowsKeyword)origin.RowRows.Kind;
 				}
 			}
 

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Symbol;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 
@@ -254,10 +253,10 @@ namespace Miberia.DB2.Sql.Ast
 				ACCORDING,
 				To,
 				XMLSCHEMA,
-				@in.HasValue ? (@in.Value ? (Option<SqlKeyword>)Keyword.IN : Option.Empty) : this.In,
-				lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)Punctuator.LeftParen : Option.Empty) : this.Lpar,
+				@in.HasValue ? (@in.Value ? (Option<SqlKeyword>)Miberia.AnsiSql.AST.Keyword.In : Option.Empty) : this.In,
+				lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)Miberia.AnsiSql.AST.Punctuator.Lpar : Option.Empty) : this.Lpar,
 				elements ?? this.Elements,
-				rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)Punctuator.RightParen : Option.Empty) : this.Rpar);
+				rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)Miberia.AnsiSql.AST.Punctuator.Rpar : Option.Empty) : this.Rpar);
 			// Links the copy to its source so later rewrites can follow it; this step is applied
 			// on Copy only, not on Replace.
 			TrackCopy(copy, trackerTokenSource);

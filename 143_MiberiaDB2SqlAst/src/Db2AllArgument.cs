@@ -1,3 +1,4 @@
+using static Zenletia.Common.AST.Compound;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;

@@ -179,9 +179,7 @@ namespace Miberia.DB2.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723740027256L;
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         /// <summary>
         /// The factory is created lazily without a lock, so concurrent first calls may each build
@@ -234,7 +232,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             var newNode = Db2Emit.Instance.CreateAlterNicknameAlterColumn(
                 this.Alter,
-                column == null ? this.Column : column.Value ? SqlKeyword.Column : Option.Empty,
+                column == null ? this.Column : column.Value ? (SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Column : Option.Empty,
                 columnName ?? this.ColumnName,
                 columnActions ?? this.ColumnActions,
                 optionActions != null ? optionActions.Value : this.OptionActions);

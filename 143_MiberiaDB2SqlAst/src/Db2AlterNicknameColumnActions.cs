@@ -9,7 +9,6 @@ using System.ComponentModel.Composition;
 using System.Collections.Immutable;
 using Miberia.DB2.Sql.Ast;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Serialization;
 namespace Miberia.DB2.Sql.Ast
 {
     /// <summary>

@@ -4,7 +4,6 @@ namespace Miberia.DB2.Sql.Ast
     using Zenletia.Common.AST;
     using Zenletia.Common.Serialization;
     using Miberia.AnsiSql.AST;
-    using Miberia.AnsiSql.Ast;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.Tools;
     /// <summary>

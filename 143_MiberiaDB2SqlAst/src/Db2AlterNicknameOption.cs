@@ -43,7 +43,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// ignored and callers pass 0.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
-		protected Db2AlterNicknameOption(Db2AddSetDropKeyword keywordAddSetDrop, SqlName nicknameOptionName, Option<SqlLiteral> stringConstant, int __filler) : base()
+		protected Db2AlterNicknameOption(Db2AddSetDropKeyword keywordAddSetDrop, SqlName nicknameOptionName, Option<SqlLiteral> stringConstant, int __filler) : base(0)
 		{
 			this.KeywordAddSetDrop = keywordAddSetDrop;
 			this.NicknameOptionName = nicknameOptionName;
@@ -190,9 +190,7 @@ namespace Miberia.DB2.Sql.Ast
 			}
 		}
 
-		[ExcludeFromCodeCoverage]
 		static NodeFactory factory = null;
-		[ExcludeFromCodeCoverage]
 		const long uniqueKey = 639276723740036652L;
 	}
 }

@@ -2,8 +2,6 @@ namespace Miberia.DB2.Sql.Ast
 {
     using Zenletia.Common.AST;
     using Miberia.AnsiSql.AST;
-    using Miberia.AnsiSql.Ast;
-    using Miberia.AnsiSql.Emit;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.Tools;
     /// <summary>

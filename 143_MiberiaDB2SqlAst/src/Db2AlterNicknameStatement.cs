@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
-using SW = System.Collections.Generic.ICollection<Zenletia.Common.Script.Ast.ScriptWarning>;
 using System;
 using System.Collections.Generic;
 using Zenletia.Common.Serialization;
@@ -28,7 +27,7 @@ public class Db2AlterNicknameStatement : SqlAlterStatement, IDb2Ast {
     public const string NodeName = "AlterNicknameStatement";
     
     public override ElementKind GetElementKind() {
-        return ElementKind.DB2Statement;
+        return ElementKind.AlterNickname;
     }
     
     [ExcludeFromCodeCoverage]

@@ -17,7 +17,6 @@ namespace Miberia.DB2.Sql.Ast
         public readonly  Option<SqlKeyword> Query;
         public readonly  SqlSubQuery SubQuery;
         public readonly  Db2RefreshableTable RefreshableTable;
-        [field: ExcludeFromCodeCoverage]
         public const string NodeName = "AlterTableAddMaterialized";
         
         /// <summary>
@@ -26,7 +25,6 @@ namespace Miberia.DB2.Sql.Ast
         /// </summary>
         private const long uniqueKey = 639276723739963098L;
         
-        [field: ExcludeFromCodeCoverage]
         static readonly Nil InitToken = Db2LanguageServices.InitToken;
         
         [ExcludeFromCodeCoverage]
@@ -169,7 +167,6 @@ namespace Miberia.DB2.Sql.Ast
         /// <summary>
         /// The factory is created lazily on first access to Factory.
         /// </summary>
-        [field: ExcludeFromCodeCoverage]
         static NodeFactory factory;
         
         [ExcludeFromCodeCoverage]
@@ -186,8 +183,8 @@ namespace Miberia.DB2.Sql.Ast
             // unchanged.
             var node = Db2Emit.Instance.CreateAlterTableAddMaterialized(
                 Add,
-                materialized==true? SqlKeyword.Materialized: materialized==false?Option.Empty:Materialized,
-                query==true? SqlKeyword.Query: query==false?Option.Empty:Query,
+                materialized==true? (SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Materialized: materialized==false?Option.Empty:Materialized,
+                query==true? (SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Query: query==false?Option.Empty:Query,
                 subQuery ?? SubQuery,
                 refreshableTable ?? RefreshableTable
             );
@@ -258,11 +255,11 @@ namespace Miberia.DB2.Sql.Ast
                 // Deserialization uses the filler constructor, so members read back are not
                 // null-checked here.
                 return new  Db2AlterTableAddMaterialized(
-                    ctx.Read(),
+                    ctx.Read<SqlKeyword>(),
                     Option<SqlKeyword>.Read(ctx),
                     Option<SqlKeyword>.Read(ctx),
-                    ctx.Read(),
-                    ctx.Read(),
+                    ctx.Read<SqlSubQuery>(),
+                    ctx.Read<Db2RefreshableTable>(),
                     0
                 );
             }

@@ -4,7 +4,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.CoreAST;
 using System.ComponentModel.Composition;
 using System;
 using Miberia.AnsiSql.AST;

@@ -1,6 +1,5 @@
 using System;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Errors;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;

@@ -4,7 +4,6 @@ namespace Miberia.DB2.Sql.Ast
 	using Zenletia.Common.AST;
 	using Zenletia.Common.Tools;
 	using Zenletia.Common.Serialization;
-	using Zenletia.Common.SemanticModel;
 	using Zenletia.Common.Visitor;
 	using System.ComponentModel.Composition;
 	using System.Diagnostics.CodeAnalysis;

@@ -5,12 +5,10 @@ namespace Miberia.DB2.Sql.Ast
 	using Zenletia.Common.AST;
 	using Zenletia.Common.Tools;
 	using Zenletia.Common.Serialization;
-	using Zenletia.Common.SemanticModel;
 	using Zenletia.Common.Visitor;
 	using System.ComponentModel.Composition;
 	using System.Diagnostics.CodeAnalysis;
     using Miberia.AnsiSql.AST;
-	using Literal = Zenletia.Common.AST.Literal;
 
 
 	#line 56 "..\..\Common\Db2\ast\alter table\alter.xml"

@@ -5,7 +5,6 @@ namespace Miberia.DB2.Sql.Ast
 	using Zenletia.Common.Serialization;
 	using Miberia.AnsiSql.AST;
 	using SnowFlake.Common.Script.Ast;
-	using SnowFlake.Common.Script.Visitor;
 	using System;
 	using System.ComponentModel.Composition;
 	using System.Diagnostics.CodeAnalysis;
@@ -210,7 +209,7 @@ namespace Miberia.DB2.Sql.Ast
 				try
 				{
 					return Db2Emit.Instance.AlterTableAlterForeignKey(
-						Comments: Comments
+						comments: Comments
 					);
 				}
 				catch (ArgumentNullException ane)

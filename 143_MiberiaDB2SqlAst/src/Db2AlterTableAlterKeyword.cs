@@ -3,7 +3,6 @@ namespace Miberia.DB2.Sql.Ast
 {
 	using Zenletia.Common.AST;
 	using Miberia.AnsiSql.AST;
-	using SnowFlake.Common.Script.Visitor;
 	using System.Diagnostics.CodeAnalysis;
 
 	/// <summary>

@@ -201,7 +201,7 @@ namespace Miberia.DB2.Sql.Ast
 				{
 					// Only the ON/OFF kind is copied into the builder; any comments on the
 					// original keyword are kept only if Keyword is never set.
-					keyword = ((SqlKeyword)origin.Keyword).Kind;
+					keyword = (OnOffKeyword)((SqlKeyword)origin.Keyword).Kind;
 				}
 			}
 
@@ -230,8 +230,8 @@ namespace Miberia.DB2.Sql.Ast
 					// With no origin, a builder whose Keyword was never set uses the default
 					// OnOffKeyword value.
 					return Db2Emit.Instance.AlterTableAppend(
-						Keyword: keyword,
-						Comments: Comments
+						keyword: keyword,
+						comments: Comments
 					);
 				}
 				catch (ArgumentNullException ane)

@@ -2,7 +2,6 @@ namespace Miberia.DB2.Sql.Ast
 {
 	using Zenletia.Common;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.Extensions;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
 	using Zenletia.Common.Visitor;

@@ -2,7 +2,6 @@ namespace Miberia.DB2.Sql.Ast
 {
 	using Zenletia.Common;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.Extensions;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
 	using Zenletia.Common.Visitor;
@@ -90,7 +89,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// A null argument keeps the current keyword. True inserts MATERIALIZED and false
 			// removes it.
-			var t = Db2Emit.Instance.CreateAlterTableDropQuery((materialized !=null) ? ((bool)materialized == true ? (Option<SqlKeyword>)(SqlKeyword)Keyword.MATERIALIZED : Option.Empty) : this.Materialized, this.Query);
+			var t = Db2Emit.Instance.CreateAlterTableDropQuery((materialized !=null) ? ((bool)materialized == true ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Materialized : Option.Empty) : this.Materialized, this.Query);
 			TrackCopy(t, trackerTokenSource);
 			return t;
 		}
@@ -113,6 +112,12 @@ namespace Miberia.DB2.Sql.Ast
 				throw new ArgumentNullException(pm, "Db2AlterTableDropQuery must not contain null members.");
 			return true;
 		}
+
+		[ExcludeFromCodeCoverage]
+		internal Db2AlterTableDropQuery(Option<SqlKeyword> materialized, SqlKeyword query) : this(materialized, query, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal Db2AlterTableDropQuery(Option<SqlKeyword> materialized, SqlKeyword query, ref LocationInfo locationInfo) : this(ref locationInfo, materialized, query) { }
 
 		[ExcludeFromCodeCoverage]
 		protected Db2AlterTableDropQuery(Option<SqlKeyword> materialized, SqlKeyword query, int __filler) : base(0)

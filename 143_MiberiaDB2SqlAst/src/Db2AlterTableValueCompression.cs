@@ -1,3 +1,4 @@
+using Zenletia.Common;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
@@ -11,7 +12,6 @@ using System.ComponentModel.Composition;
 using System.Collections.Immutable;
 using Miberia.DB2.Sql.Ast;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Serialization;
 namespace Miberia.DB2.Sql.Ast
 {
     /// <summary>

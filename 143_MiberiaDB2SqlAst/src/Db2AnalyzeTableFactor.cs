@@ -1,3 +1,4 @@
+using Zenletia.Common;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;

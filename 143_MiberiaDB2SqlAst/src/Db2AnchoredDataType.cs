@@ -7,7 +7,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using SnowFlake.Common.Script.AST;
 using Miberia.AnsiSql.AST;
 
 using ThisNodeType = Miberia.DB2.Sql.Ast.Db2AnchoredDataType;
@@ -48,7 +47,7 @@ namespace Miberia.DB2.Sql.Ast
 
 		public override SqlType Value
 		{
-			get { return SqlType.Anchored; }
+			get { return SqlType.UserDefined; }
 		}
 
 		/// <summary>
@@ -57,7 +56,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		public override string GetName(NameFormat format)
 		{
-			return "ANCHOR " + Name.GetName(NameFormat.Full);
+			return "ANCHOR " + Name.GetName(NameFormat.Fullname);
 		}
 
 		#region Constructors
@@ -240,7 +239,6 @@ namespace Miberia.DB2.Sql.Ast
 		/// The factory is created lazily without locking, so two threads may each build one;
 		/// nothing shown depends on there being only one.
 		/// </summary>
-		[ExcludeFromCodeCoverage]
 		private static ThisNodeType.NodeFactory factory;
 		[ExcludeFromCodeCoverage]
 		public static Factory<ThisNodeType, ThisNodeType.Builder> Factory
@@ -262,7 +260,7 @@ namespace Miberia.DB2.Sql.Ast
 			// Each bool? follows one rule: null keeps the current keyword, true inserts the
 			// standard keyword, and false clears the option. Passing name replaces Name, and null
 			// keeps the current Name.
-			var copy = Db2Emit.Instance.CreateAnchoredDataType(ANCHOR, data.HasValue ? data.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.DATA : Option.Empty : Data, type.HasValue ? type.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.TYPE : Option.Empty : Type, to.HasValue ? to.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.TO : Option.Empty : To, row.HasValue ? row.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.ROW : Option.Empty : Row, of.HasValue ? of.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.OF : Option.Empty : Of, name ?? Name);
+			var copy = Db2Emit.Instance.CreateAnchoredDataType(ANCHOR, data.HasValue ? data.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Data : Option.Empty : Data, type.HasValue ? type.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Type : Option.Empty : Type, to.HasValue ? to.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.To : Option.Empty : To, row.HasValue ? row.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Row : Option.Empty : Row, of.HasValue ? of.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Of : Option.Empty : Of, name ?? Name);
 			TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Text;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common;
@@ -10,7 +9,6 @@ using System.ComponentModel.Composition;
 
 namespace Miberia.DB2.Sql.Ast
 {
-    using Snowflake.AST;
     using AnsiSql.AST;
     /// <summary>
     /// AST node Db2AppendOption.

@@ -134,7 +134,7 @@ namespace Miberia.DB2.Sql.Ast
 						dataType: dataType.GetValue(),
 						expr: expr.Builder?.Build() ?? expr.Value,
 						dataType2: dataType2.Builder?.Build() ?? dataType2.Value,
-						commentsFrom: Comments);
+						comments: Comments);
 				}
 				catch (ArgumentNullException e)
 				{

@@ -46,7 +46,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// <summary>Nodes SqlType enum value.</summary>
 		public override SqlType Value
 		{
-			get { return SqlType.SqlArrayType; }
+			get { return SqlType.Array; }
 		}
 
 		/// <summary>Adds to <paramref name="format"/> the nodes name and attributes.
@@ -56,7 +56,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// The format argument is ignored; the element type is always named schema-less, e.g.
 			// an INTEGER element gives "Array INTEGER".
-			return "Array " + DataType.GetName(NameFormat.SchemaLess);
+			return "Array " + DataType.GetName(NameFormat.Name);
 		}
 
 		/// <summary>

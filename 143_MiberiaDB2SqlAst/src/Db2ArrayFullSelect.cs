@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Symbol;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 
@@ -41,7 +40,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		protected override Precedence Precedence
 		{
-			get { return Precedence.DataType; }
+			get { return Precedence.Atomic; }
 		}
 
 

@@ -35,6 +35,12 @@ namespace Miberia.DB2.Sql.Ast
     /// list is kept here.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal Db2AsCorrelationName(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> aas, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlName> correlationName, Zenletia.Common.AST.Option<Db2ColumnList> columnNameList) : this(MemberValidation() ? aas : default, correlationName, columnNameList, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal Db2AsCorrelationName(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> aas, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlName> correlationName, Zenletia.Common.AST.Option<Db2ColumnList> columnNameList, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? aas : default, correlationName, columnNameList) { }
+
+    [ExcludeFromCodeCoverage]
     protected Db2AsCorrelationName (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> aas, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlName> correlationName, Zenletia.Common.AST.Option<Db2ColumnList> columnNameList, int __filler)
       : base (aas, correlationName, 0)
     {
@@ -132,7 +138,7 @@ namespace Miberia.DB2.Sql.Ast
       // false sets it empty; for example Copy(aas: false) drops AS but keeps the name and the
       // column list.
       var node = Db2Emit.Instance.CreateAsCorrelationName(
-        aas: aas.HasValue ? aas.Value ? (Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.AS : (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)Zenletia.Common.AST.Option.Empty : this.Aas,
+        aas: aas.HasValue ? aas.Value ? (Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.Aas : (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)Zenletia.Common.AST.Option.Empty : this.Aas,
         correlationName: correlationName.HasValue ? correlationName.Value : this.CorrelationName,
         columnNameList: columnNameList.HasValue ? columnNameList.Value : this.ColumnNameList);
 
@@ -355,10 +361,8 @@ namespace Miberia.DB2.Sql.Ast
 
     private static readonly Zenletia.Common.Nil InitToken;
     /// <summary>The factory instance.</summary>
-    [ExcludeFromCodeCoverage]
     private static NodeFactory factory;
     /// <summary>Unique key value used on serialization.</summary>
-    [ExcludeFromCodeCoverage]
     private const long uniqueKey = 639276723740307142L;
     /// <summary>The slot containing the ColumnNameList member.</summary>
     public readonly Zenletia.Common.AST.Option<Db2ColumnList> ColumnNameList;

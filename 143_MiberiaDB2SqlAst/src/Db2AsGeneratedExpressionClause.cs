@@ -5,10 +5,8 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Text;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Mathematics;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.BinaryTreeUtilities;
 using Miberia.AnsiSql.AST;
 namespace Miberia.DB2.Sql.Ast
 {                    

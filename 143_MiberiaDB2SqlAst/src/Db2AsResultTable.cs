@@ -2,13 +2,10 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.EnvInfo;
-using Zenletia.Common.Parsing;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Annotations;
 using System.Collections.Immutable;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
@@ -145,7 +142,6 @@ namespace Miberia.DB2.Sql.Ast
 			}
 		}
 
-		[ExcludeFromCodeCoverage]
 		static NodeFactory factory;
 		[ExcludeFromCodeCoverage]
 		public static Factory<Db2AsResultTable, Builder> Factory

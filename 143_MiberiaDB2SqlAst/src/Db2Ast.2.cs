@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Expressions;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
@@ -56,6 +55,12 @@ class Db2FunctionalDependency :Db2Compound
 	/// Assigns without validation. It is used by deserialization, where members are trusted to
 	/// match what was written.
 	/// </summary>
+	[ExcludeFromCodeCoverage]
+	internal Db2FunctionalDependency(Choice<SqlName,SqlColumnNameList> firstValue, Db2Keyword dETERMINED, SqlKeyword by, Choice<SqlName,SqlColumnNameList> secondValue) : this(firstValue, dETERMINED, by, secondValue, 0) { }
+
+	[ExcludeFromCodeCoverage]
+	internal Db2FunctionalDependency(Choice<SqlName,SqlColumnNameList> firstValue, Db2Keyword dETERMINED, SqlKeyword by, Choice<SqlName,SqlColumnNameList> secondValue, ref LocationInfo locationInfo) : this(ref locationInfo, firstValue, dETERMINED, by, secondValue) { }
+
 	[ExcludeFromCodeCoverage]
 	protected
 	Db2FunctionalDependency(

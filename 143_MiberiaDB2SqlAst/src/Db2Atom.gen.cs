@@ -7,18 +7,8 @@ using Zenletia.Common.Visitor;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Expressions;
-using Miberia.AnsiSql.AST.Statements;
-using Miberia.AnsiSql.AST.Queries;
-using Miberia.AnsiSql.AST.Clauses;
 using Miberia.AnsiSql.AST.Enums;
-using Zenletia.Common.Script.Ast;
 using Miberia.DB2.Sql.Ast;
-using Miberia.DB2.Sql.Ast.Statements;
-using Miberia.DB2.Sql.Ast.Queries;
-using Miberia.DB2.Sql.Ast.Clauses;
-using Miberia.DB2.Sql.Ast.Expressions;
-using Miberia.DB2.Sql.Ast.Enums;
 
 namespace Miberia.DB2.Sql.Ast
 {
@@ -49,7 +39,7 @@ namespace Miberia.DB2.Sql.Ast
 		protected Db2DurationLabel() : base() { }
 
 		internal Db2DurationLabel(string text, DurationLabel kind, ref AtomMetadata md)
-			: base(text, kind, ref md)
+			: base(text, (Keyword)kind, ref md)
 		{
 		}
 
@@ -57,7 +47,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// Used when a node is emitted from its kind alone, with no source text.
 		/// </summary>
 		internal Db2DurationLabel(DurationLabel kind, ref EmitMetadata md)
-			: base(kind, ref md)
+			: base((Keyword)kind, ref md)
 		{
 		}
 
@@ -108,7 +98,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// Maps a LiteralKind to its DB2 text by using the enum value as an index into
 		/// Db2KeywordExt.Values.
 		/// </summary>
-		public override string GetText(LiteralKind kw)
+		public override string GetText(Miberia.AnsiSql.AST.LiteralKind kw)
 		{
 			// An enum value outside the table throws IndexOutOfRangeException here, not the
 			// missing-keyword error.
@@ -155,12 +145,12 @@ namespace Miberia.DB2.Sql.Ast
 		protected Db2InclusiveExclusiveKeyword() : base() { }
 
 		internal Db2InclusiveExclusiveKeyword(string text, InclusiveExclusive kind, ref AtomMetadata md)
-			: base(text, kind, ref md)
+			: base(text, (Keyword)kind, ref md)
 		{
 		}
 
 		internal Db2InclusiveExclusiveKeyword(InclusiveExclusive kind, ref EmitMetadata md)
-			: base(kind, ref md)
+			: base((Keyword)kind, ref md)
 		{
 		}
 
@@ -208,12 +198,12 @@ namespace Miberia.DB2.Sql.Ast
 		protected Db2IndexLongKeyword() : base() { }
 
 		internal Db2IndexLongKeyword(string text, IndexLong kind, ref AtomMetadata md)
-			: base(text, kind, ref md)
+			: base(text, (Keyword)kind, ref md)
 		{
 		}
 
 		internal Db2IndexLongKeyword(IndexLong kind, ref EmitMetadata md)
-			: base(kind, ref md)
+			: base((Keyword)kind, ref md)
 		{
 		}
 
@@ -256,12 +246,12 @@ namespace Miberia.DB2.Sql.Ast
 		protected Db2InheritNoneKeyword() : base() { }
 
 		internal Db2InheritNoneKeyword(string text, InheritNone kind, ref AtomMetadata md)
-			: base(text, kind, ref md)
+			: base(text, (Keyword)kind, ref md)
 		{
 		}
 
 		internal Db2InheritNoneKeyword(InheritNone kind, ref EmitMetadata md)
-			: base(kind, ref md)
+			: base((Keyword)kind, ref md)
 		{
 		}
 
@@ -304,12 +294,12 @@ namespace Miberia.DB2.Sql.Ast
 		protected Db2IsolationLevelKeyword() : base() { }
 
 		internal Db2IsolationLevelKeyword(string text, IsolationLevelKeyword kind, ref AtomMetadata md)
-			: base(text, kind, ref md)
+			: base(text, (Keyword)kind, ref md)
 		{
 		}
 
 		internal Db2IsolationLevelKeyword(IsolationLevelKeyword kind, ref EmitMetadata md)
-			: base(kind, ref md)
+			: base((Keyword)kind, ref md)
 		{
 		}
 

@@ -6,18 +6,8 @@ using Zenletia.Common.Visitor;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Expressions;
-using Miberia.AnsiSql.AST.Statements;
-using Miberia.AnsiSql.AST.Queries;
-using Miberia.AnsiSql.AST.Clauses;
 using Miberia.AnsiSql.AST.Enums;
-using Zenletia.Common.Script.Ast;
 using Miberia.DB2.Sql.Ast;
-using Miberia.DB2.Sql.Ast.Statements;
-using Miberia.DB2.Sql.Ast.Queries;
-using Miberia.DB2.Sql.Ast.Clauses;
-using Miberia.DB2.Sql.Ast.Expressions;
-using Miberia.DB2.Sql.Ast.Enums;
 
 namespace Miberia.DB2.Sql.Ast
 {
@@ -50,7 +40,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// Used when parsing: it keeps the source text as written together with the parsed kind.
 		/// </summary>
 		internal Db2DropElementKeywordValue(string text, DropElementKeyword kind, ref AtomMetadata md)
-			: base(text, kind, ref md)
+			: base(text, (Keyword)kind, ref md)
 		{
 		}
 
@@ -58,7 +48,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// Used when generating output: there is no source text, only the kind.
 		/// </summary>
 		internal Db2DropElementKeywordValue(DropElementKeyword kind, ref EmitMetadata md)
-			: base(kind, ref md)
+			: base((Keyword)kind, ref md)
 		{
 		}
 
@@ -111,12 +101,12 @@ namespace Miberia.DB2.Sql.Ast
 		protected Db2EncodingValueKeyword() : base() { }
 
 		internal Db2EncodingValueKeyword(string text, EncodingValue kind, ref AtomMetadata md)
-			: base(text, kind, ref md)
+			: base(text, (Keyword)kind, ref md)
 		{
 		}
 
 		internal Db2EncodingValueKeyword(EncodingValue kind, ref EmitMetadata md)
-			: base(kind, ref md)
+			: base((Keyword)kind, ref md)
 		{
 		}
 
@@ -159,12 +149,12 @@ namespace Miberia.DB2.Sql.Ast
 		protected Db2FileDeviceKeyword() : base() { }
 
 		internal Db2FileDeviceKeyword(string text, FileDevice kind, ref AtomMetadata md)
-			: base(text, kind, ref md)
+			: base(text, (Keyword)kind, ref md)
 		{
 		}
 
 		internal Db2FileDeviceKeyword(FileDevice kind, ref EmitMetadata md)
-			: base(kind, ref md)
+			: base((Keyword)kind, ref md)
 		{
 		}
 
@@ -207,12 +197,12 @@ namespace Miberia.DB2.Sql.Ast
 		protected Db2FormatFileFormatKeyword() : base() { }
 
 		internal Db2FormatFileFormatKeyword(string text, FormatFileFormat kind, ref AtomMetadata md)
-			: base(text, kind, ref md)
+			: base(text, (Keyword)kind, ref md)
 		{
 		}
 
 		internal Db2FormatFileFormatKeyword(FormatFileFormat kind, ref EmitMetadata md)
-			: base(kind, ref md)
+			: base((Keyword)kind, ref md)
 		{
 		}
 
@@ -255,12 +245,12 @@ namespace Miberia.DB2.Sql.Ast
 		protected Db2FoundOpenKeyword() : base() { }
 
 		internal Db2FoundOpenKeyword(string text, FoundOpen kind, ref AtomMetadata md)
-			: base(text, kind, ref md)
+			: base(text, (Keyword)kind, ref md)
 		{
 		}
 
 		internal Db2FoundOpenKeyword(FoundOpen kind, ref EmitMetadata md)
-			: base(kind, ref md)
+			: base((Keyword)kind, ref md)
 		{
 		}
 
@@ -303,12 +293,12 @@ namespace Miberia.DB2.Sql.Ast
 		protected Db2IgnoreZeroTrimNullsKeyword() : base() { }
 
 		internal Db2IgnoreZeroTrimNullsKeyword(string text, IgnoreZeroTrimNulls kind, ref AtomMetadata md)
-			: base(text, kind, ref md)
+			: base(text, (Keyword)kind, ref md)
 		{
 		}
 
 		internal Db2IgnoreZeroTrimNullsKeyword(IgnoreZeroTrimNulls kind, ref EmitMetadata md)
-			: base(kind, ref md)
+			: base((Keyword)kind, ref md)
 		{
 		}
 
@@ -351,12 +341,12 @@ namespace Miberia.DB2.Sql.Ast
 		protected Db2ImplicitlyNotKeyword() : base() { }
 
 		internal Db2ImplicitlyNotKeyword(string text, ImplicitlyNot kind, ref AtomMetadata md)
-			: base(text, kind, ref md)
+			: base(text, (Keyword)kind, ref md)
 		{
 		}
 
 		internal Db2ImplicitlyNotKeyword(ImplicitlyNot kind, ref EmitMetadata md)
-			: base(kind, ref md)
+			: base((Keyword)kind, ref md)
 		{
 		}
 
@@ -399,12 +389,12 @@ namespace Miberia.DB2.Sql.Ast
 		protected Db2IncludeHeaderColumnNamesKeyword() : base() { }
 
 		internal Db2IncludeHeaderColumnNamesKeyword(string text, IncludeHeaderColumnNames kind, ref AtomMetadata md)
-			: base(text, kind, ref md)
+			: base(text, (Keyword)kind, ref md)
 		{
 		}
 
 		internal Db2IncludeHeaderColumnNamesKeyword(IncludeHeaderColumnNames kind, ref EmitMetadata md)
-			: base(kind, ref md)
+			: base((Keyword)kind, ref md)
 		{
 		}
 

@@ -32,6 +32,12 @@ namespace Miberia.DB2.Sql.Ast
     /// happens here, so the serialized data must already contain Atomic.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal Db2AtomicOption(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> not, Miberia.AnsiSql.AST.SqlKeyword atomic) : this(MemberValidation(atomic) ? not : default, atomic, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal Db2AtomicOption(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> not, Miberia.AnsiSql.AST.SqlKeyword atomic, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(atomic) ? not : default, atomic) { }
+
+    [ExcludeFromCodeCoverage]
     protected Db2AtomicOption (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> not, Miberia.AnsiSql.AST.SqlKeyword atomic, int __filler)
       : base (0)
     {
@@ -108,7 +114,7 @@ namespace Miberia.DB2.Sql.Ast
       // A null argument keeps the current NOT; true sets NOT and false removes it. Atomic is
       // always carried over unchanged, because Copy has no parameter for it.
       var node = Db2Emit.Instance.CreateAtomicOption (
-        not: not.HasValue ? not.Value ? (Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.NOT : (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)Zenletia.Common.AST.Option.Empty : this.Not,
+        not: not.HasValue ? not.Value ? (Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.Not : (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)Zenletia.Common.AST.Option.Empty : this.Not,
         atomic: this.Atomic);
 
       TrackCopy (node, trackerTokenSource);
@@ -236,10 +242,8 @@ namespace Miberia.DB2.Sql.Ast
     }
 
     /// <summary>The factory instance.</summary>
-    [ExcludeFromCodeCoverage]
     private static NodeFactory factory;
     /// <summary>Unique key value used on serialization.</summary>
-    [ExcludeFromCodeCoverage]
     private const long uniqueKey = 639276723740308803L;
     /// <summary>The slot containing the Not member.</summary>
     public readonly Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> Not;

@@ -37,6 +37,12 @@ namespace Miberia.DB2.Sql.Ast
             }
             return true;
         }
+        [ExcludeFromCodeCoverage]
+        internal Db2AttachOption(Choice<Db2BuildMissingIndexes, Db2RequireMatchingIndexes> value) : this(MemberValidation(value) ? value : default, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal Db2AttachOption(Choice<Db2BuildMissingIndexes, Db2RequireMatchingIndexes> value, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(value) ? value : default) { }
+
         protected Db2AttachOption(Choice<Db2BuildMissingIndexes, Db2RequireMatchingIndexes> value, int __filler) : base( 0)
         {
             Value = value;

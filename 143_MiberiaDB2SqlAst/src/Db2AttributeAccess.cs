@@ -10,7 +10,7 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.DB2.Sql.Ast {
 	using Cmp = Db2AttributeAccess;
-	using Builder = Cmp.Builder;
+	using Builder = Db2AttributeAccess.Builder;
 
 	/// <summary>
 	/// Node for access to a named attribute after a double dot; both members are required and

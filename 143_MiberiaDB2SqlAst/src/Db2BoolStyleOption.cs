@@ -2,13 +2,11 @@ namespace Miberia.DB2.Sql.Ast
 {
     using Zenletia.Common.AST;
     using Zenletia.Common.Serialization;
-    using Zenletia.Common.ObjectProcessing;
     using System;
     using System.Diagnostics.CodeAnalysis;
     using System.Collections.Immutable;
     using Miberia.AnsiSql.AST;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Tools.Materialization;
 
     /// <summary>
     /// Represents a Db2BoolStyleOption node of a Abstract Syntax Tree (AST).

@@ -12,7 +12,7 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.DB2.Sql.Ast {
 	using Cmp = Db2BooleanPredicate;
-	using Builder = Cmp.Builder;
+	using Builder = Db2BooleanPredicate.Builder;
 
 	/// <summary>
 	/// Node for "expression IS [NOT] keyword", where the keyword is an on/off mode keyword; the NOT
@@ -32,7 +32,7 @@ namespace Miberia.DB2.Sql.Ast {
 		/// The precedence level is used when deciding whether the predicate needs parentheses
 		/// inside a larger expression.
 		/// </summary>
-		protected override Precedence Precedence => Precedence.P11;
+		protected override Precedence Precedence => Precedence.RelationalAndTypeTesting;
 		#endregion
 
 		#region Factory
@@ -57,7 +57,7 @@ namespace Miberia.DB2.Sql.Ast {
 			// A null not keeps the current Not; true puts in a NOT keyword and false removes it. A
 			// null keyword keeps the existing keyword node, otherwise a new one is built from the
 			// enum value.
-			var ret = Db2Emit.Instance.CreateBooleanPredicate(expr ?? Expr, Is, not.HasValue ? not.Value ? (Option<SqlKeyword>) (SqlKeyword) Miberia.AnsiSql.AST.Keyword.NOT : (Option<SqlKeyword>) Option.Empty : Not, keyword == null ? Keyword : Db2Emit.Instance.OnOffModeKeyword(keyword.Value));
+			var ret = Db2Emit.Instance.CreateBooleanPredicate(expr ?? Expr, Is, not.HasValue ? not.Value ? (Option<SqlKeyword>) (SqlKeyword) Miberia.AnsiSql.AST.Keyword.Not : (Option<SqlKeyword>) Option.Empty : Not, keyword == null ? Keyword : Db2Emit.Instance.OnOffModeKeyword(keyword.Value));
 			TrackCopy(ret, trackerTokenSource);
 			return ret;
 		}

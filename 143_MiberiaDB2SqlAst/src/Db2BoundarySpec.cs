@@ -43,6 +43,12 @@ namespace Miberia.DB2.Sql.Ast
 		/// The unused int parameter only tells this overload apart from the others; it stores
 		/// members without validation, which is how the serializer rebuilds a node.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal Db2BoundarySpec(Option<Db2StartingClause> startingClause, Option<Db2StartingEndingOptions> startingOptions, Db2EndingClause endingClause, Db2StartingEndingOptions endingOptions) : this(MemberValidation(endingClause, endingOptions) ? startingClause : default, startingOptions, endingClause, endingOptions, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal Db2BoundarySpec(Option<Db2StartingClause> startingClause, Option<Db2StartingEndingOptions> startingOptions, Db2EndingClause endingClause, Db2StartingEndingOptions endingOptions, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(endingClause, endingOptions) ? startingClause : default, startingOptions, endingClause, endingOptions) { }
+
 		protected Db2BoundarySpec(Option<Db2StartingClause> startingClause, Option<Db2StartingEndingOptions> startingOptions, Db2EndingClause endingClause, Db2StartingEndingOptions endingOptions, int __filler) : base(0)
 		{
 			this.StartingClause = startingClause;

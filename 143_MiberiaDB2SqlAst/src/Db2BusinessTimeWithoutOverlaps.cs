@@ -2,13 +2,10 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.EnvInfo;
-using Zenletia.Common.Parsing;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Annotations;
 using System.Collections.Immutable;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
@@ -40,6 +37,12 @@ namespace Miberia.DB2.Sql.Ast
 		/// <summary>
 		/// The unused int marks the overload that skips null checks, used by deserialization.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal Db2BusinessTimeWithoutOverlaps(Option<SqlPunctuator> comma, Db2Keyword bUSINESS_TIME, SqlKeyword without, SqlKeyword overlaps) : this(MemberValidation(bUSINESS_TIME, without, overlaps) ? comma : default, bUSINESS_TIME, without, overlaps, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal Db2BusinessTimeWithoutOverlaps(Option<SqlPunctuator> comma, Db2Keyword bUSINESS_TIME, SqlKeyword without, SqlKeyword overlaps, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(bUSINESS_TIME, without, overlaps) ? comma : default, bUSINESS_TIME, without, overlaps) { }
+
 		[ExcludeFromCodeCoverage]
 		protected Db2BusinessTimeWithoutOverlaps(Option<SqlPunctuator> comma, Db2Keyword bUSINESS_TIME, SqlKeyword without, SqlKeyword overlaps, int __filler)
 		: base(without, overlaps, 0)
@@ -140,7 +143,6 @@ namespace Miberia.DB2.Sql.Ast
 			}
 		}
 
-		[ExcludeFromCodeCoverage]
 		static NodeFactory factory;
 		[ExcludeFromCodeCoverage]
 		public static Factory<Db2BusinessTimeWithoutOverlaps, Builder> Factory
@@ -157,7 +159,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// A null comma keeps the existing one; true adds a fresh comma punctuator and false
 			// removes it.
-			var result = Db2Emit.Instance.CreateBusinessTimeWithoutOverlaps(comma != null ? comma ?? false ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Comma : Option.Empty : Comma, BUSINESS_TIME, Without, Overlaps);
+			var result = Db2Emit.Instance.CreateBusinessTimeWithoutOverlaps(comma != null ? comma ?? false ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Comma : Option.Empty : Comma, BUSINESS_TIME, Without, Overlaps);
 			TrackCopy(result, trackerTokenSource);
 			return result;
 		}

@@ -41,11 +41,11 @@ namespace Miberia.DB2.Sql.Ast
         {
         }
         internal Db2CcsiClauseKeywordValue(string text, CcsiClauseKeywordValue kind, ref AtomMetadata md)
-            : base(text, kind, ref md)
+            : base(text, (Keyword)kind, ref md)
         {
         }
         internal Db2CcsiClauseKeywordValue(CcsiClauseKeywordValue kind, ref EmitMetadata md)
-            : base(kind, ref md)
+            : base((Keyword)kind, ref md)
         {
         }
         /// <summary>

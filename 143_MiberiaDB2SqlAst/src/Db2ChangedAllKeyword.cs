@@ -37,11 +37,11 @@ namespace Miberia.DB2.Sql.Ast
         {
         }
         internal Db2ChangedAllKeyword(string text, ChangedAll kind, ref AtomMetadata md)
-            : base(text, kind, ref md)
+            : base(text, (Keyword)kind, ref md)
         {
         }
         internal Db2ChangedAllKeyword(ChangedAll kind, ref EmitMetadata md)
-            : base(kind, ref md)
+            : base((Keyword)kind, ref md)
         {
         }
         /// <summary>

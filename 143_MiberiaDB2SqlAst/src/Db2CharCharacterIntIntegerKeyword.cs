@@ -39,11 +39,11 @@ namespace Miberia.DB2.Sql.Ast
         {
         }
         internal Db2CharCharacterIntIntegerKeyword(string text, CharCharacterIntInteger kind, ref AtomMetadata md)
-            : base(text, kind, ref md)
+            : base(text, (Keyword)kind, ref md)
         {
         }
         internal Db2CharCharacterIntIntegerKeyword(CharCharacterIntInteger kind, ref EmitMetadata md)
-            : base(kind, ref md)
+            : base((Keyword)kind, ref md)
         {
         }
         /// <summary>

@@ -8,7 +8,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Script.Ast;
 
 namespace Miberia.DB2.Sql.Ast
 {

@@ -40,11 +40,11 @@ namespace Miberia.DB2.Sql.Ast
         /// The kind enum here is UniqueCheckConstraint, not a type named after this class.
         /// </summary>
         internal Db2CheckConstraintKeyword(string text, UniqueCheckConstraint kind, ref AtomMetadata md)
-            : base(text, kind, ref md)
+            : base(text, (Keyword)kind, ref md)
         {
         }
         internal Db2CheckConstraintKeyword(UniqueCheckConstraint kind, ref EmitMetadata md)
-            : base(kind, ref md)
+            : base((Keyword)kind, ref md)
         {
         }
         /// <summary>

@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
-using SW = System.Collections.Generic.ICollection<Zenletia.Common.Script.Ast.ScriptWarning>;
 using System;
 using System.Collections.Generic;
 using Zenletia.Common.Serialization;

@@ -20,7 +20,7 @@ public class Db2ClientKeyword : Miberia.AnsiSql.AST.SqlExpr, IDb2Ast
 	public readonly Db2ClientKeywordValue Keyword;
 
 	#endregion
-	protected override Miberia.AnsiSql.AST.Precedence Precedence => Miberia.AnsiSql.AST.Precedence.Postfix;
+	protected override Miberia.AnsiSql.AST.Precedence Precedence => Miberia.AnsiSql.AST.Precedence.Primary;
 	public const string NodeName = "ClientKeyword";
 	[ExcludeFromCodeCoverage()]
 	internal Db2ClientKeyword(Db2Keyword cLIENT, Db2ClientKeywordValue keyword) : this(MemberValidation(cLIENT, keyword) ? cLIENT : null, keyword, 0) { }

@@ -42,6 +42,12 @@ namespace Miberia.DB2.Sql.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal Db2Cluster(Option<Miberia.AnsiSql.AST.SqlKeyword> not, Miberia.AnsiSql.AST.SqlKeyword cluster) : this(MemberValidation(cluster) ? not : default, cluster, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal Db2Cluster(Option<Miberia.AnsiSql.AST.SqlKeyword> not, Miberia.AnsiSql.AST.SqlKeyword cluster, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(cluster) ? not : default, cluster) { }
+
+		[ExcludeFromCodeCoverage]
         protected Db2Cluster(Option<Miberia.AnsiSql.AST.SqlKeyword> not, Miberia.AnsiSql.AST.SqlKeyword cluster, int __filler) : base(0)
 		{
 			this.Not = not;
@@ -111,7 +117,7 @@ namespace Miberia.DB2.Sql.Ast
 			// Null keeps the current Not, true puts in a fresh NOT keyword, and false drops it. A
 			// freshly made NOT does not reuse the original token.
 			var result = Db2Emit.Instance.CreateCluster(
-				not.HasValue ? not.Value ? (Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.NOT : Option.Empty : Not,
+				not.HasValue ? not.Value ? (Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.Not : Option.Empty : Not,
 				Cluster
 			);
 			TrackCopy(result, trackerTokenSource);

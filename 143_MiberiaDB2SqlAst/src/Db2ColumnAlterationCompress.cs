@@ -20,7 +20,7 @@ namespace Miberia.DB2.Sql.Ast
     using System.Collections.Immutable;
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
-    using static Zenletia.Common.Option;
+    using static Zenletia.Common.AST.Option;
     
 
     [ExcludeFromCodeCoverage]

@@ -50,8 +50,8 @@ namespace Miberia.DB2.Sql.Ast
         /// null validation so deserialization can rebuild a node exactly as written.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected Db2ColumnAlterationDropGenerated(SqlKeyword drop, SqlKeyword generated, int _)
-            : base(default)
+        protected Db2ColumnAlterationDropGenerated(SqlKeyword drop, SqlKeyword generated, int __filler)
+            : base(0)
         {
             // Reading the static field forces the type initializer, which pulls in the Db2
             // language services before any instance exists.

@@ -48,8 +48,8 @@ namespace Miberia.DB2.Sql.Ast
         /// value as read.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected Db2ColumnAlterationSecured(Db2SecuredWithSecurity value, int _)
-            : base(default)
+        protected Db2ColumnAlterationSecured(Db2SecuredWithSecurity value, int __filler)
+            : base(0)
         {
             // Reading the static field forces the type initializer, so the Db2 language services
             // are set up before the instance is used.

@@ -2,9 +2,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Aether;
 using System;
-using Cool = Zenletia.Common.AST.Cool;
 
 namespace Miberia.DB2.Sql.Ast
 {

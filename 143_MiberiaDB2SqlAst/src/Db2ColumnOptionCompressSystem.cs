@@ -3,7 +3,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.Comments;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -106,7 +105,6 @@ namespace Miberia.DB2.Sql.Ast
         [ExcludeFromCodeCoverage]
         public static Factory<Db2ColumnOptionCompressSystem, Builder> Factory => factory ?? (factory = new NodeFactory());
 
-        [ExcludeFromCodeCoverage]
         public const string NodeName = "ColumnOptionCompressSystem";
 
         // Memebers
@@ -131,7 +129,6 @@ namespace Miberia.DB2.Sql.Ast
             return Db2Emit.Instance.CreateColumnOptionCompressSystem(ctx.Apply(COMPRESS), ctx.Apply(System), ctx.Apply(Default));
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         private class NodeFactory : Factory<Db2ColumnOptionCompressSystem, Builder>
@@ -151,7 +148,6 @@ namespace Miberia.DB2.Sql.Ast
                 return new Builder(node);
             }
         }
-        [ExcludeFromCodeCoverage]
         private const Int64 uniqueKey = 639276723740085599L;
 
         [ExcludeFromCodeCoverage]

@@ -3,7 +3,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.Comments;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -88,7 +87,6 @@ namespace Miberia.DB2.Sql.Ast
         [ExcludeFromCodeCoverage]
         public static Factory<Db2ColumnOptionHidden, Builder> Factory => factory ?? (factory = new NodeFactory());
 
-        [ExcludeFromCodeCoverage]
         public const string NodeName = "ColumnOptionHidden";
 
         // Memebers
@@ -111,7 +109,6 @@ namespace Miberia.DB2.Sql.Ast
             return Db2Emit.Instance.CreateColumnOptionHidden(ctx.Apply(Keyword), ctx.Apply(HIDDEN));
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         private class NodeFactory : Factory<Db2ColumnOptionHidden, Builder>
@@ -131,7 +128,6 @@ namespace Miberia.DB2.Sql.Ast
                 return new Builder(node);
             }
         }
-        [ExcludeFromCodeCoverage]
         private const Int64 uniqueKey = 639276723740087117L;
 
         [ExcludeFromCodeCoverage]

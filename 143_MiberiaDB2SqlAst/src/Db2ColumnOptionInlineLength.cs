@@ -3,7 +3,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.Comments;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -97,7 +96,6 @@ namespace Miberia.DB2.Sql.Ast
         [ExcludeFromCodeCoverage]
         public static Factory<Db2ColumnOptionInlineLength, Builder> Factory => factory ?? (factory = new NodeFactory());
 
-        [ExcludeFromCodeCoverage]
         public const string NodeName = "ColumnOptionInlineLength";
 
         // Memebers
@@ -121,7 +119,6 @@ namespace Miberia.DB2.Sql.Ast
             return Db2Emit.Instance.CreateColumnOptionInlineLength(ctx.Apply(Inline), ctx.Apply(Length), ctx.Apply(Integer));
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         private class NodeFactory : Factory<Db2ColumnOptionInlineLength, Builder>
@@ -141,7 +138,6 @@ namespace Miberia.DB2.Sql.Ast
                 return new Builder(node);
             }
         }
-        [ExcludeFromCodeCoverage]
         private const Int64 uniqueKey = 639276723740088720L;
 
         [ExcludeFromCodeCoverage]

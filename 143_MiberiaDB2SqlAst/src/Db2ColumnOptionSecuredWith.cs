@@ -48,6 +48,12 @@ namespace Miberia.DB2.Sql.Ast
 		/// <param name="secured">Value to use as the <see cref="Secured"/> member of the new node.</param>
 		/// <param name="__filler">Unused. Simply identifies the constructor variant.</param>
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal Db2ColumnOptionSecuredWith(Option<SqlKeyword> column, Db2SecuredWithSecurity secured) : this(MemberValidation(secured) ? column : default, secured, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal Db2ColumnOptionSecuredWith(Option<SqlKeyword> column, Db2SecuredWithSecurity secured, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(secured) ? column : default, secured) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected Db2ColumnOptionSecuredWith(Option<SqlKeyword> column, Db2SecuredWithSecurity secured, int __filler)
 			: base(0)
 		{
@@ -172,7 +178,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// For column, null keeps the current Column, true sets the COLUMN keyword and false
 			// clears it. A null secured keeps the current Secured.
-			var newCopy = Db2Emit.Instance.CreateColumnOptionSecuredWith(column.HasValue ? column.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Column : Option.Empty : Column, secured ?? Secured);
+			var newCopy = Db2Emit.Instance.CreateColumnOptionSecuredWith(column.HasValue ? column.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Column : Option.Empty : Column, secured ?? Secured);
 			TrackCopy(newCopy, trackerTokenSource);
 			return newCopy;
 		}

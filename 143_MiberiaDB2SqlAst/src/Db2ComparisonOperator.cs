@@ -37,11 +37,11 @@ namespace Miberia.DB2.Sql.Ast
         {
         }
         internal Db2ComparisonOperator(ComparisonOperator kind, ref EmitMetadata md)
-            : base(kind, ref md)
+            : base((Operator)kind, ref md)
         {
         }
         internal Db2ComparisonOperator(string text, ComparisonOperator kind, ref AtomMetadata md)
-            : base(text, kind, ref md)
+            : base(text, (Operator)kind, ref md)
         {
         }
         /// <summary>

@@ -267,9 +267,9 @@ namespace Miberia.DB2.Sql.Ast
 
 				try {
 					return Db2Emit.Instance.CompressClause(
-						YesNo: yesNo,
-						StaticAdaptive: staticAdaptive,
-						preComments: Comments);
+						yesNo: yesNo,
+						staticAdaptive: staticAdaptive,
+						comments: Comments);
 				} catch (ArgumentNullException __missing) {
 					// Converts the null-argument failure into the builder's missing-member error.
 					throw GetMissingMemberException(__missing);
@@ -287,9 +287,9 @@ namespace Miberia.DB2.Sql.Ast
 			ICopyTrackerTokenSource trackerTokenSource = null)
 		{
 			var __result = Db2Emit.Instance.CreateCompressClause(
-				COMPRESS: COMPRESS,
-				YesNo: yesNo ?? this.YesNo,
-				StaticAdaptive: staticAdaptive ?? this.StaticAdaptive
+				cOMPRESS: COMPRESS,
+				yesNo: yesNo ?? this.YesNo,
+				staticAdaptive: staticAdaptive ?? this.StaticAdaptive
 			);
 			TrackCopy(__result, trackerTokenSource);
 			return __result;

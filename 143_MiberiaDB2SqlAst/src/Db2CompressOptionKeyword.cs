@@ -36,11 +36,11 @@ namespace Miberia.DB2.Sql.Ast
         {
         }
         internal Db2CompressOptionKeyword(string text, CompressOption kind, ref AtomMetadata md)
-            : base(text, kind, ref md)
+            : base(text, (Keyword)kind, ref md)
         {
         }
         internal Db2CompressOptionKeyword(CompressOption kind, ref EmitMetadata md)
-            : base(kind, ref md)
+            : base((Keyword)kind, ref md)
         {
         }
         /// <summary>

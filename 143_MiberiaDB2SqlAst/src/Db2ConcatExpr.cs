@@ -6,7 +6,6 @@ using System.Diagnostics.Contracts;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Generators;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -26,7 +25,7 @@ namespace Miberia.DB2.Sql.Ast
         private static readonly Zenletia.Common.Nil InitToken;
         protected override Precedence Precedence
         {
-            get { return Miberia.AnsiSql.AST.Precedence.Concatenation; }
+            get { return Miberia.AnsiSql.AST.Precedence.Additive; }
         }
 
         /// <summary>
@@ -113,7 +112,6 @@ namespace Miberia.DB2.Sql.Ast
         {
             get { return 3; }
         }
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         public static new Factory<Db2ConcatExpr, Builder> Factory

@@ -172,7 +172,7 @@ namespace Miberia.DB2.Sql.Ast
             // The FOR flag is tri-state. Null keeps the current For, true puts in a new FOR
             // keyword, and false clears it. Declare and Condition are always reused from this
             // node.
-            var result = Db2Emit.Instance.CreateConditionDeclaration(Declare, conditionName ?? ConditionName, Condition, @for.HasValue ? (@for.Value ? (Option<SqlKeyword>) (SqlKeyword) Keyword.For : Option.Empty) : For, stateBody ?? StateBody);
+            var result = Db2Emit.Instance.CreateConditionDeclaration(Declare, conditionName ?? ConditionName, Condition, @for.HasValue ? (@for.Value ? (Option<SqlKeyword>) (SqlKeyword) Miberia.AnsiSql.AST.Keyword.For : Option.Empty) : For, stateBody ?? StateBody);
             TrackCopy(result, trackerTokenSource);
             return result;
         }

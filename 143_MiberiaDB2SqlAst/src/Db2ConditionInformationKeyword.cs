@@ -36,11 +36,11 @@ namespace Miberia.DB2.Sql.Ast
         {
         }
         internal Db2ConditionInformationKeyword(string text, ConditionInformationKeyword kind, ref AtomMetadata md)
-            : base(text, kind, ref md)
+            : base(text, (Keyword)kind, ref md)
         {
         }
         internal Db2ConditionInformationKeyword(ConditionInformationKeyword kind, ref EmitMetadata md)
-            : base(kind, ref md)
+            : base((Keyword)kind, ref md)
         {
         }
         /// <summary>

@@ -896,6 +896,9 @@ public class Db2Constants
     public static readonly int BooleanPredicate = _BooleanPredicate;
     public static readonly int ConcatExpr = _ConcatExpr;
     public static readonly int CurrentServerExpr = _CurrentServerExpr;
+    // Node names of the nodes that declare NodeName from here (Db2ConcatExpr, Db2CurrentServerExpr).
+    public const string ConcatExpr_NodeName = "ConcatExpr";
+    public const string CurrentServerExpr_NodeName = "CurrentServerExpr";
     public static readonly int CursorPredicate = _CursorPredicate;
     public static readonly int FormatJsonBson = _FormatJsonBson;
     public static readonly int FunctionCastExpr = _FunctionCastExpr;

@@ -98,7 +98,7 @@ namespace Miberia.DB2.Sql.Ast {
         public Db2ContinueHandler Copy(Sequence<Db2SpecificContinueValue, SqlComma> conditionValue = null, bool? within = null, ICopyTrackerTokenSource trackerTokenSource = null) {
             // Return, Data and Until are always reused from this node; only the condition list and
             // the WITHIN flag can change through Copy.
-            Db2ContinueHandler replacement = Db2Emit.Instance.CreateContinueHandler(Return, Data, Until, conditionValue ?? ConditionValue, within.HasValue ? (within.Value ? ((Option<SqlKeyword>)(SqlKeyword)Keyword.WITHIN) : Option.Empty) : Within);
+            Db2ContinueHandler replacement = Db2Emit.Instance.CreateContinueHandler(Return, Data, Until, conditionValue ?? ConditionValue, within.HasValue ? (within.Value ? ((Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Within) : Option.Empty) : Within);
             TrackCopy(replacement, trackerTokenSource);
             return replacement;
         }

@@ -1,13 +1,11 @@
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.AST;
 using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Visitor.Accept;
 using Zenletia.Common;
-using Zenletia.Common.Search.Attrib;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
 

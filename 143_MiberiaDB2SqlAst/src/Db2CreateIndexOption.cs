@@ -4,7 +4,6 @@ using Zenletia.Common.Visitor;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Msg = Zenletia.Common.Messages.ZenletiaMessages;
 namespace Miberia.DB2.Sql.Ast
 {
     ///<summary>

@@ -265,8 +265,8 @@ namespace Miberia.DB2.Sql.Ast
 
 				try {
 					return Db2Emit.Instance.CreateTableOptionsClause(
-						Elements: elementsBuilder?.Build() ?? elements,
-						preComments: Comments);
+						elements: elementsBuilder?.Build() ?? elements,
+						comments: Comments);
 				} catch (ArgumentNullException __missing) {
 					// Without an origin, a missing Elements fails here and is reported as a
 					// missing member.
@@ -286,10 +286,10 @@ namespace Miberia.DB2.Sql.Ast
 			// Only the elements can change; the keyword and parentheses tokens are always carried
 			// over from this node.
 			var __result = Db2Emit.Instance.CreateCreateTableOptionsClause(
-				OPTIONS: OPTIONS,
-				Lpar: Lpar,
-				Elements: elements ?? this.Elements,
-				Rpar: Rpar
+				oPTIONS: OPTIONS,
+				lpar: Lpar,
+				elements: elements ?? this.Elements,
+				rpar: Rpar
 			);
 			TrackCopy(__result, trackerTokenSource);
 			return __result;

@@ -424,7 +424,7 @@ namespace Miberia.DB2.Sql.Ast
         where TNode: Db2CreateTablespaceMode
         where TBuilder: BaseBuilder, IAstBuilder<TNode>
       {
-        return LazyGetBuilder<Db2CreateTablespaceMode, TNode, TBuilder>(factory, ref this.mode);
+        return GetBuilder<Db2CreateTablespaceMode, TNode, TBuilder>(factory, ref this.mode);
       }
       [DebuggerStepThrough][ExcludeFromCodeCoverage]
       public void SetModeBuilder<TNode>(
@@ -463,7 +463,7 @@ namespace Miberia.DB2.Sql.Ast
         where TNode: Miberia.AnsiSql.AST.SqlName
         where TBuilder: BaseBuilder, IAstBuilder<TNode>
       {
-        return LazyGetBuilder<Miberia.AnsiSql.AST.SqlName, TNode, TBuilder>(factory, ref this.tablespaceName);
+        return GetBuilder<Miberia.AnsiSql.AST.SqlName, TNode, TBuilder>(factory, ref this.tablespaceName);
       }
       [DebuggerStepThrough][ExcludeFromCodeCoverage]
       public void SetTablespaceNameBuilder<TNode>(

@@ -5,7 +5,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Emit;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Text;
@@ -27,7 +26,7 @@ namespace Miberia.DB2.Sql.Ast
 
         private static NodeFactory factory;
 
-        protected override Precedence Precedence { get { return Precedence.LevelError; } }
+        protected override Precedence Precedence { get { return Precedence.Atomic; } }
 
         [ExcludeFromCodeCoverage]
         internal Db2CurrentClientKeyword(SqlKeyword current, Db2CurrentClientKeywordValue keyword)

@@ -37,11 +37,11 @@ namespace Miberia.DB2.Sql.Ast
         {
         }
         internal Db2CurrentClientKeywordValue(string text, CurrentClientKeyword kind, ref AtomMetadata md)
-            : base(text, kind, ref md)
+            : base(text, (Keyword)kind, ref md)
         {
         }
         internal Db2CurrentClientKeywordValue(CurrentClientKeyword kind, ref EmitMetadata md)
-            : base(kind, ref md)
+            : base((Keyword)kind, ref md)
         {
         }
         /// <summary>

@@ -5,7 +5,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Emit;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Text;
@@ -29,7 +28,7 @@ namespace Miberia.DB2.Sql.Ast
 
         private static NodeFactory factory;
 
-        protected override Precedence Precedence { get { return Precedence.LevelError; } }
+        protected override Precedence Precedence { get { return Precedence.Atomic; } }
 
         [ExcludeFromCodeCoverage]
         internal Db2CurrentDecfloatRoundingMode(SqlKeyword current, SqlKeyword decfloat, Db2Keyword rOUNDING, Db2Keyword mODE)

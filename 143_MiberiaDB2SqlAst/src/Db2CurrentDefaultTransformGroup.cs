@@ -6,14 +6,11 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Areas;
-using Zenletia.Common.Commands;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.HeadlessIde;
 namespace Miberia.DB2.Sql.Ast
 {
 public class Db2CurrentDefaultTransformGroup : SqlExpr, IDb2Ast
@@ -122,7 +119,7 @@ public Db2CurrentDefaultTransformGroup Copy(ICopyTrackerTokenSource trackerToken
 }
 
 [ExcludeFromCodeCoverage]
-protected override Compound Replace(Tools.ReplacerContext ctx)
+protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
 	=> Db2Emit.Instance.CreateCurrentDefaultTransformGroup(ctx.Apply(Current), ctx.Apply(Default), ctx.Apply(Transform), ctx.Apply(Group));
 [ExcludeFromCodeCoverage]
 public override LanguageServices Services => Db2LanguageServices.Instance;

@@ -6,14 +6,11 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Areas;
-using Zenletia.Common.Commands;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.HeadlessIde;
 namespace Miberia.DB2.Sql.Ast
 {
 public class Db2CurrentDegree : SqlExpr, IDb2Ast
@@ -114,7 +111,7 @@ public Db2CurrentDegree Copy(ICopyTrackerTokenSource trackerTokenSource = defaul
 }
 
 [ExcludeFromCodeCoverage]
-protected override Compound Replace(Tools.ReplacerContext ctx)
+protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
 	=> Db2Emit.Instance.CreateCurrentDegree(ctx.Apply(Current), ctx.Apply(DEGREE));
 [ExcludeFromCodeCoverage]
 public override LanguageServices Services => Db2LanguageServices.Instance;

@@ -142,7 +142,7 @@ namespace Miberia.DB2.Sql.Ast
 		protected override int SlotCount => 3;
 
 		/// <inheritdoc/>
-		protected override Precedence Precedence => Precedence.HigherPrecedence;
+		protected override Precedence Precedence => Precedence.Atomic;
 
 		private static NodeFactory factory = null;
 

@@ -6,10 +6,8 @@ using Zenletia.Common;
 
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
-using Zenletia.Common.AST.TreeStreamBuilding;
 using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.VisitorIterators;
 
 namespace Miberia.DB2.Sql.Ast
 {
@@ -50,7 +48,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// Gets the precendence of the CurrentLockTimeout node.
 		/// </summary>
 		protected override Precedence Precedence {
-			get { return Precedence.Atom; }
+			get { return Precedence.Atomic; }
 		}
 		#pragma warning restore 0162
 

@@ -1,10 +1,7 @@
 using System;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Scannerless.PEG;
-using Zenletia.Common.Triggers;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Annotations;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -46,7 +43,7 @@ namespace Miberia.DB2.Sql.Ast
         /// <summary>
         /// Returns the <see cref="Miberia.AnsiSql.AST.Precedence"/> of this <see cref="Db2CurrentMdcRolloutMode"/>.
         /// </summary>
-        protected override Miberia.AnsiSql.AST.Precedence Precedence { get { return Db2Precedence.Expression; } }
+        protected override Miberia.AnsiSql.AST.Precedence Precedence { get { return Miberia.AnsiSql.AST.Precedence.Atomic; } }
         #endregion
         #region Constructor
         /// <summary>

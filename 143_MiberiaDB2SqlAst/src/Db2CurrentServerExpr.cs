@@ -6,7 +6,6 @@ using System.Diagnostics.Contracts;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Generators;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -25,7 +24,7 @@ namespace Miberia.DB2.Sql.Ast
         private static readonly Zenletia.Common.Nil InitToken;
         protected override Precedence Precedence
         {
-            get { return Miberia.AnsiSql.AST.Precedence.Concatenation; }
+            get { return Miberia.AnsiSql.AST.Precedence.Additive; }
         }
 
         /// <summary>
@@ -103,7 +102,6 @@ namespace Miberia.DB2.Sql.Ast
         {
             get { return 2; }
         }
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [ExcludeFromCodeCoverage]
         public static new Factory<Db2CurrentServerExpr, Builder> Factory

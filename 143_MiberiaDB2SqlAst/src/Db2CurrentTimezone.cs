@@ -28,7 +28,7 @@ namespace Miberia.DB2.Sql.Ast
 
         protected override Precedence Precedence
         {
-            get { return Precedence.arg; }
+            get { return Precedence.Atomic; }
         }
 
         static Db2CurrentTimezone()

@@ -3,9 +3,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.SymbolTables;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 
@@ -31,7 +29,7 @@ namespace Miberia.DB2.Sql.Ast {public class Db2CursorPredicate : Miberia.AnsiSql
             private static NodeFactory factory;
             private const long uniqueKey = 639276723740537344L;
 
-            protected override Miberia.AnsiSql.AST.Precedence Precedence => Miberia.AnsiSql.AST.Precedence.Binary81;
+            protected override Miberia.AnsiSql.AST.Precedence Precedence => Miberia.AnsiSql.AST.Precedence.RelationalAndTypeTesting;
 
             [ExcludeFromCodeCoverage]
             internal Db2CursorPredicate(Miberia.AnsiSql.AST.SqlExpr expr, Miberia.AnsiSql.AST.SqlKeyword @is, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> @not, Db2FoundOpenKeyword keyword) :
@@ -226,7 +224,7 @@ namespace Miberia.DB2.Sql.Ast {public class Db2CursorPredicate : Miberia.AnsiSql
             [ExcludeFromCodeCoverage]
             public new class Builder : CompoundBuilder<Db2CursorPredicate>
             {
-	            Zenletia.Common.AST.BaseBuilder.Member<Miberia.AnsiSql.AST.SqlExpr> expr = null;
+	            Zenletia.Common.AST.BaseBuilder.Member<Miberia.AnsiSql.AST.SqlExpr> expr;
 	            /// <summary>
 	            /// A null value means "no change" when copying from Origin. The constructor maps an
 	            /// empty Not to null, not false, so Not stays as it was unless set.

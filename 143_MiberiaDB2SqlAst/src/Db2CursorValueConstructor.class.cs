@@ -44,6 +44,12 @@ namespace Miberia.DB2.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal Db2CursorValueConstructor(Option<SqlPunctuator> lpar, Option<SqlCursorSensitivity> sensitivity, SqlKeyword cursor, Option<Db2CursorParameterContainer> parameterContainer, Option<SqlCursorHoldability> holdability, SqlKeyword @for, SqlCursorSetQueryOrName forValue, Option<SqlPunctuator> rpar) : this(MemberValidation(cursor, @for, forValue) ? lpar : default, sensitivity, cursor, parameterContainer, holdability, @for, forValue, rpar, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal Db2CursorValueConstructor(Option<SqlPunctuator> lpar, Option<SqlCursorSensitivity> sensitivity, SqlKeyword cursor, Option<Db2CursorParameterContainer> parameterContainer, Option<SqlCursorHoldability> holdability, SqlKeyword @for, SqlCursorSetQueryOrName forValue, Option<SqlPunctuator> rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(cursor, @for, forValue) ? lpar : default, sensitivity, cursor, parameterContainer, holdability, @for, forValue, rpar) { }
+
+        [ExcludeFromCodeCoverage]
         protected Db2CursorValueConstructor(Option<SqlPunctuator> lpar, Option<SqlCursorSensitivity> sensitivity, SqlKeyword cursor, Option<Db2CursorParameterContainer> parameterContainer, Option<SqlCursorHoldability> holdability, SqlKeyword @for, SqlCursorSetQueryOrName forValue, Option<SqlPunctuator> rpar, int __filler)
             : base(0)
         {
@@ -159,14 +165,14 @@ namespace Miberia.DB2.Sql.Ast
             // parenthesis punctuator and false removes it; the original token is kept only when
             // the argument is null. Cursor and For are always carried over unchanged.
             var ret = Db2Emit.Instance.CreateCursorValueConstructor(
-                lpar == null ? Lpar : lpar.Value ? (Option<SqlPunctuator>)Punctuator.LeftParenthesis : Option.Empty, 
+                lpar == null ? Lpar : lpar.Value ? (Option<SqlPunctuator>)Miberia.AnsiSql.AST.Punctuator.Lpar : Option.Empty, 
                 sensitivity == null ? Sensitivity : sensitivity.Value, 
                 Cursor, 
                 parameterContainer == null ? ParameterContainer : parameterContainer.Value, 
                 holdability == null ? Holdability : holdability.Value, 
                 For, 
                 forValue ?? ForValue, 
-                rpar == null ? Rpar : rpar.Value ? (Option<SqlPunctuator>)Punctuator.RightParenthesis : Option.Empty
+                rpar == null ? Rpar : rpar.Value ? (Option<SqlPunctuator>)Miberia.AnsiSql.AST.Punctuator.Rpar : Option.Empty
                 );
             // Links the copy to this node for copy tracking; Replace does not do this.
             TrackCopy(ret, trackerTokenSource);

@@ -46,7 +46,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// one.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected Db2DateTimeDelimOption(Db2Keyword dATETIMEDELIM, SqlExpr name, int __filler) : base(default) {
+        protected Db2DateTimeDelimOption(Db2Keyword dATETIMEDELIM, SqlExpr name, int __filler) : base(0) {
             DATETIMEDELIM = dATETIMEDELIM;
             Name = name;
         }

@@ -46,7 +46,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// over the validating one.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected Db2DateTimeExpression(SqlDateTimeValueFunction dateTime, int __filler) : base(default) {
+        protected Db2DateTimeExpression(SqlDateTimeValueFunction dateTime, int __filler) : base(0) {
             var _ = InitToken; // To make the compiler emit the call to the static constructor.
             DateTime = dateTime;
         }

@@ -36,11 +36,11 @@ namespace Miberia.DB2.Sql.Ast
         {
         }
         internal Db2DateTimeSpecialRegisterKeyword(string text, DateTimeSpecialRegister kind, ref AtomMetadata md)
-            : base(text, kind, ref md)
+            : base(text, (Keyword)kind, ref md)
         {
         }
         internal Db2DateTimeSpecialRegisterKeyword(DateTimeSpecialRegister kind, ref EmitMetadata md)
-            : base(kind, ref md)
+            : base((Keyword)kind, ref md)
         {
         }
         /// <summary>

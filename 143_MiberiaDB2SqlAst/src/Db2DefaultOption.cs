@@ -5,7 +5,7 @@ namespace Miberia.DB2.Sql.Ast
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
@@ -80,6 +80,12 @@ namespace Miberia.DB2.Sql.Ast
         /// This constructor skips MemberValidation. The serializer calls it with values that were
         /// already validated when they were written.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal Db2DefaultOption(Option<SqlKeyword> with, SqlKeyword @default, Option<SqlDefaultOption> defaultOption) : this(with, @default, defaultOption, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal Db2DefaultOption(Option<SqlKeyword> with, SqlKeyword @default, Option<SqlDefaultOption> defaultOption, ref LocationInfo locationInfo) : this(ref locationInfo, with, @default, defaultOption) { }
+
         [ExcludeFromCodeCoverage()]
         protected Db2DefaultOption(Option<SqlKeyword> with, SqlKeyword @default, Option<SqlDefaultOption> defaultOption, int __filler)
             : base(@default, defaultOption, 0)
@@ -182,7 +188,7 @@ namespace Miberia.DB2.Sql.Ast
         [ExcludeFromCodeCoverage()]
         public new Db2DefaultOption Copy(Nullable<bool> with = null, Nullable<Option<SqlDefaultOption>> defaultOption = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var copy = Db2Emit.Instance.CreateDefaultOption(with != null ? (with.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.WITH : (Option<SqlKeyword>)Option.Empty) : this.With, this.Default, defaultOption != null ? defaultOption.Value : this.DefaultOption);
+            var copy = Db2Emit.Instance.CreateDefaultOption(with != null ? (with.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.With : (Option<SqlKeyword>)Option.Empty) : this.With, this.Default, defaultOption != null ? defaultOption.Value : this.DefaultOption);
             this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }

@@ -6,7 +6,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
-using Msg = Zenletia.Common.Messages.ZenletiaMessages;
 namespace Miberia.DB2.Sql.Ast
 {
     ///<summary>

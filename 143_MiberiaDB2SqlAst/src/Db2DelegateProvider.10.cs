@@ -1,9 +1,7 @@
 using System.Collections.Immutable;
-using Zenletia.Common.Ast;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
-using Zenletia.Common.CoreAST;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.DB2.Sql.Ast

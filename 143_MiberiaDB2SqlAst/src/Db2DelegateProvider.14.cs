@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
@@ -13,9 +13,8 @@ namespace Miberia.DB2.Sql.Ast
 	/// measured for it. A subclass that overrides a dialect hook and does not call base cuts off
 	/// the parent hook for that node type.
 	/// </summary>
-	[ExcludeFromCodeCoverage]
 	[DelegateProviderRoot( 1, 515 )]
-	public abstract class Db2DelegateProvider< TContext > : SqlDelegateProvider<TContext>
+	public abstract partial class Db2DelegateProvider< TContext > : SqlDelegateProvider<TContext>
 	{
 		/// <summary>
 		/// Every hook is bound to its node type through this attribute, not through its name. The

@@ -7,7 +7,7 @@ namespace Miberia.DB2.Sql.Ast
 	using System.Collections.Immutable;
 	using System.ComponentModel.Composition;
 	using System.Diagnostics.CodeAnalysis;
-	using Zenletia.Common.Tools.DelegateProviderBase;
+	using static Zenletia.Common.Tools.DelegateProviderBase;
 	using Zenletia.Common.Visitor;
 	using Miberia.AnsiSql.AST;
 	
@@ -22,7 +22,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 200, VisitorRequest.Exit)]
+		[DelegateRequest(1, 200, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeColumn(Db2Column node, TContext ctx)
 		{
 			ExitNodeCompound(node, ctx);
@@ -79,7 +79,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 201, VisitorRequest.Enter)]
+		[DelegateRequest(1, 201, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeColumnDelimiterOption(Db2ColumnDelimiterOption node, TContext ctx)
 		{
 			EnterNodeImportingOption(node, ctx);
@@ -93,7 +93,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 201, VisitorRequest.Exit)]
+		[DelegateRequest(1, 201, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeColumnDelimiterOption(Db2ColumnDelimiterOption node, TContext ctx)
 		{
 			ExitNodeImportingOption(node, ctx);
@@ -150,7 +150,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 202, VisitorRequest.Enter)]
+		[DelegateRequest(1, 202, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeColumnList(Db2ColumnList node, TContext ctx)
 		{
 			EnterNodeCompound(node, ctx);
@@ -164,7 +164,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 202, VisitorRequest.Exit)]
+		[DelegateRequest(1, 202, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeColumnList(Db2ColumnList node, TContext ctx)
 		{
 			ExitNodeCompound(node, ctx);
@@ -221,7 +221,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 203, VisitorRequest.Enter)]
+		[DelegateRequest(1, 203, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCompoundStat(Db2CompoundStat node, TContext ctx)
 		{
 			EnterNodeCompoundStat((SqlCompoundStat)node, ctx);
@@ -235,7 +235,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 203, VisitorRequest.Exit)]
+		[DelegateRequest(1, 203, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCompoundStat(Db2CompoundStat node, TContext ctx)
 		{
 			ExitNodeCompoundStat((SqlCompoundStat)node, ctx);
@@ -292,7 +292,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 204, VisitorRequest.Enter)]
+		[DelegateRequest(1, 204, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCompressOption(Db2CompressOption node, TContext ctx)
 		{
 			EnterNodeImportingOption(node, ctx);
@@ -306,7 +306,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 204, VisitorRequest.Exit)]
+		[DelegateRequest(1, 204, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCompressOption(Db2CompressOption node, TContext ctx)
 		{
 			ExitNodeImportingOption(node, ctx);
@@ -363,7 +363,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 205, VisitorRequest.Enter)]
+		[DelegateRequest(1, 205, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeConditionInformation(Db2ConditionInformation node, TContext ctx)
 		{
 			EnterNodeDiagnosticsInformation((SqlDiagnosticsInformation)node, ctx);
@@ -377,7 +377,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 205, VisitorRequest.Exit)]
+		[DelegateRequest(1, 205, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeConditionInformation(Db2ConditionInformation node, TContext ctx)
 		{
 			ExitNodeDiagnosticsInformation((SqlDiagnosticsInformation)node, ctx);
@@ -434,7 +434,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 206, VisitorRequest.Enter)]
+		[DelegateRequest(1, 206, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeConditionInformationItem(Db2ConditionInformationItem node, TContext ctx)
 		{
 			EnterNodeCompound(node, ctx);
@@ -448,7 +448,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 206, VisitorRequest.Exit)]
+		[DelegateRequest(1, 206, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeConditionInformationItem(Db2ConditionInformationItem node, TContext ctx)
 		{
 			ExitNodeCompound(node, ctx);
@@ -505,7 +505,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 207, VisitorRequest.Enter)]
+		[DelegateRequest(1, 207, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeContainerOption(Db2ContainerOption node, TContext ctx)
 		{
 			EnterNodeImportingOption(node, ctx);
@@ -519,7 +519,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 207, VisitorRequest.Exit)]
+		[DelegateRequest(1, 207, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeContainerOption(Db2ContainerOption node, TContext ctx)
 		{
 			ExitNodeImportingOption(node, ctx);
@@ -576,7 +576,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 208, VisitorRequest.Enter)]
+		[DelegateRequest(1, 208, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeContinueHandler(Db2ContinueHandler node, TContext ctx)
 		{
 			EnterNodeCompound(node, ctx);
@@ -590,7 +590,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 208, VisitorRequest.Exit)]
+		[DelegateRequest(1, 208, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeContinueHandler(Db2ContinueHandler node, TContext ctx)
 		{
 			ExitNodeCompound(node, ctx);
@@ -647,7 +647,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 209, VisitorRequest.Enter)]
+		[DelegateRequest(1, 209, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCrInStringOption(Db2CrInStringOption node, TContext ctx)
 		{
 			EnterNodeImportingOption(node, ctx);
@@ -661,7 +661,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 209, VisitorRequest.Exit)]
+		[DelegateRequest(1, 209, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCrInStringOption(Db2CrInStringOption node, TContext ctx)
 		{
 			ExitNodeImportingOption(node, ctx);
@@ -718,7 +718,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 210, VisitorRequest.Enter)]
+		[DelegateRequest(1, 210, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeCtrlCharsOption(Db2CtrlCharsOption node, TContext ctx)
 		{
 			EnterNodeImportingOption(node, ctx);
@@ -732,7 +732,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 210, VisitorRequest.Exit)]
+		[DelegateRequest(1, 210, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeCtrlCharsOption(Db2CtrlCharsOption node, TContext ctx)
 		{
 			ExitNodeImportingOption(node, ctx);
@@ -789,7 +789,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 211, VisitorRequest.Enter)]
+		[DelegateRequest(1, 211, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDataInsertStatement(Db2DataInsertStatement node, TContext ctx)
 		{
 			EnterNodeDataInsertStatement((SqlDataInsertStatement)node, ctx);
@@ -803,7 +803,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 211, VisitorRequest.Exit)]
+		[DelegateRequest(1, 211, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDataInsertStatement(Db2DataInsertStatement node, TContext ctx)
 		{
 			ExitNodeDataInsertStatement((SqlDataInsertStatement)node, ctx);
@@ -860,7 +860,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 212, VisitorRequest.Enter)]
+		[DelegateRequest(1, 212, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDataObjectOption(Db2DataObjectOption node, TContext ctx)
 		{
 			EnterNodeImportingOption(node, ctx);
@@ -874,7 +874,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 212, VisitorRequest.Exit)]
+		[DelegateRequest(1, 212, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDataObjectOption(Db2DataObjectOption node, TContext ctx)
 		{
 			ExitNodeImportingOption(node, ctx);
@@ -931,7 +931,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 213, VisitorRequest.Enter)]
+		[DelegateRequest(1, 213, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDateDelimOption(Db2DateDelimOption node, TContext ctx)
 		{
 			EnterNodeImportingOption(node, ctx);
@@ -945,7 +945,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 213, VisitorRequest.Exit)]
+		[DelegateRequest(1, 213, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDateDelimOption(Db2DateDelimOption node, TContext ctx)
 		{
 			ExitNodeImportingOption(node, ctx);
@@ -1002,7 +1002,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 214, VisitorRequest.Enter)]
+		[DelegateRequest(1, 214, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDateFormatOption(Db2DateFormatOption node, TContext ctx)
 		{
 			EnterNodeImportingOption(node, ctx);
@@ -1016,7 +1016,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 214, VisitorRequest.Exit)]
+		[DelegateRequest(1, 214, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDateFormatOption(Db2DateFormatOption node, TContext ctx)
 		{
 			ExitNodeImportingOption(node, ctx);
@@ -1073,7 +1073,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 215, VisitorRequest.Enter)]
+		[DelegateRequest(1, 215, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDateStyleOption(Db2DateStyleOption node, TContext ctx)
 		{
 			EnterNodeImportingOption(node, ctx);
@@ -1087,7 +1087,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 215, VisitorRequest.Exit)]
+		[DelegateRequest(1, 215, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDateStyleOption(Db2DateStyleOption node, TContext ctx)
 		{
 			ExitNodeImportingOption(node, ctx);
@@ -1144,7 +1144,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 216, VisitorRequest.Enter)]
+		[DelegateRequest(1, 216, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDateTimeDelimOption(Db2DateTimeDelimOption node, TContext ctx)
 		{
 			EnterNodeImportingOption(node, ctx);
@@ -1158,7 +1158,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 216, VisitorRequest.Exit)]
+		[DelegateRequest(1, 216, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDateTimeDelimOption(Db2DateTimeDelimOption node, TContext ctx)
 		{
 			ExitNodeImportingOption(node, ctx);
@@ -1215,7 +1215,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 217, VisitorRequest.Enter)]
+		[DelegateRequest(1, 217, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDateTimeExpression(Db2DateTimeExpression node, TContext ctx)
 		{
 			EnterNodeExpr((SqlExpr)node, ctx);
@@ -1229,7 +1229,7 @@ namespace Miberia.DB2.Sql.Ast
 		/// </summary>
 		/// <param name="node">The element being visited.</param>
 		/// <param name="ctx">The context in which the node is being visit.</param>
-		[DelegateRequest(1, 217, VisitorRequest.Exit)]
+		[DelegateRequest(1, 217, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDateTimeExpression(Db2DateTimeExpression node, TContext ctx)
 		{
 			ExitNodeExpr((SqlExpr)node, ctx);

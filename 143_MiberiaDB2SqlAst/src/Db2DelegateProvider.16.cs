@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
@@ -47,7 +47,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Id 219 groups the five handlers for Db2DecimalDelimOption, and each one forwards to the
         /// matching importing-option handler.
         /// </summary>
-        [DelegateRequest(219, VisitorRequest.VisitNode)]
+        [DelegateRequest(219, VisitorRequest.Visit)]
         protected virtual void VisitDecimalDelimOption(Db2DecimalDelimOption node, TContext ctx)
         {
             VisitImportingOption(node, ctx);
@@ -81,7 +81,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Id 220 groups the handlers for Db2DecPlusBlankOption. Like the other option nodes, it
         /// has no handling of its own.
         /// </summary>
-        [DelegateRequest(220, VisitorRequest.VisitNode)]
+        [DelegateRequest(220, VisitorRequest.Visit)]
         protected virtual void VisitDecPlusBlankOption(Db2DecPlusBlankOption node, TContext ctx)
         {
             VisitImportingOption(node, ctx);
@@ -115,7 +115,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Id 221 groups the delete-statement handlers. These five are the only ones in this part
         /// that share their method names with the base handlers they call.
         /// </summary>
-        [DelegateRequest(221, VisitorRequest.VisitNode)]
+        [DelegateRequest(221, VisitorRequest.Visit)]
         protected virtual void VisitDeleteStatement(Db2DeleteStatement node, TContext ctx)
         {
             // The cast to SqlDeleteStatement is required. Without it, overload resolution would
@@ -161,7 +161,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Id 222 groups the handlers for Db2DelimiterOption, and each one forwards to the
         /// importing-option handler.
         /// </summary>
-        [DelegateRequest(222, VisitorRequest.VisitNode)]
+        [DelegateRequest(222, VisitorRequest.Visit)]
         protected virtual void VisitDelimiterOption(Db2DelimiterOption node, TContext ctx)
         {
             VisitImportingOption(node, ctx);
@@ -194,7 +194,7 @@ namespace Miberia.DB2.Sql.Ast
         /// <summary>
         /// Id 223 groups the Db2ElementOf handlers, and each one forwards to the compound handlers.
         /// </summary>
-        [DelegateRequest(223, VisitorRequest.VisitNode)]
+        [DelegateRequest(223, VisitorRequest.Visit)]
         protected virtual void VisitElementOf(Db2ElementOf node, TContext ctx)
         {
             // The method names differ, so this cast does not prevent recursion. It fixes the call
@@ -231,7 +231,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Id 224 groups the Db2ElseIgnore handlers. The node is passed without a cast, so overload
         /// resolution picks the most specific VisitCompound that can accept it.
         /// </summary>
-        [DelegateRequest(224, VisitorRequest.VisitNode)]
+        [DelegateRequest(224, VisitorRequest.Visit)]
         protected virtual void VisitElseIgnore(Db2ElseIgnore node, TContext ctx)
         {
             VisitCompound(node, ctx);
@@ -265,7 +265,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Id 225 groups the Db2EncodingOption handlers, and each one forwards to the
         /// importing-option handler.
         /// </summary>
-        [DelegateRequest(225, VisitorRequest.VisitNode)]
+        [DelegateRequest(225, VisitorRequest.Visit)]
         protected virtual void VisitEncodingOption(Db2EncodingOption node, TContext ctx)
         {
             VisitImportingOption(node, ctx);
@@ -299,7 +299,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Id 226 groups the Db2ExecuteBodyForClause handlers. This node is treated as an
         /// execute-body option and not as an importing option.
         /// </summary>
-        [DelegateRequest(226, VisitorRequest.VisitNode)]
+        [DelegateRequest(226, VisitorRequest.Visit)]
         protected virtual void VisitExecuteBodyForClause(Db2ExecuteBodyForClause node, TContext ctx)
         {
             VisitExecuteBodyOption(node, ctx);
@@ -334,7 +334,7 @@ namespace Miberia.DB2.Sql.Ast
         /// table-factor handlers, so this reference goes through the same steps as any other table
         /// factor in a FROM list.
         /// </summary>
-        [DelegateRequest(227, VisitorRequest.VisitNode)]
+        [DelegateRequest(227, VisitorRequest.Visit)]
         protected virtual void VisitExternalTableReference(Db2ExternalTableReference node, TContext ctx)
         {
             VisitTableFactor(node, ctx);
@@ -368,7 +368,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Id 228 groups the Db2FileNameOption handlers, and each one forwards to the
         /// importing-option handler.
         /// </summary>
-        [DelegateRequest(228, VisitorRequest.VisitNode)]
+        [DelegateRequest(228, VisitorRequest.Visit)]
         protected virtual void VisitFileNameOption(Db2FileNameOption node, TContext ctx)
         {
             VisitImportingOption(node, ctx);
@@ -402,7 +402,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Id 229 groups the Db2FillRecordOption handlers, and each one forwards to the
         /// importing-option handler.
         /// </summary>
-        [DelegateRequest(229, VisitorRequest.VisitNode)]
+        [DelegateRequest(229, VisitorRequest.Visit)]
         protected virtual void VisitFillRecordOption(Db2FillRecordOption node, TContext ctx)
         {
             VisitImportingOption(node, ctx);
@@ -436,7 +436,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Id 230 groups the Db2FormatFileFormatOption handlers, and each one forwards to the
         /// importing-option handler.
         /// </summary>
-        [DelegateRequest(230, VisitorRequest.VisitNode)]
+        [DelegateRequest(230, VisitorRequest.Visit)]
         protected virtual void VisitFormatFileFormatOption(Db2FormatFileFormatOption node, TContext ctx)
         {
             VisitImportingOption(node, ctx);
@@ -470,7 +470,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Id 231 groups the Db2ForPeriodClause handlers. Each one forwards to the ForKeywordTime
         /// handlers, so a period clause is handled like a FOR time clause.
         /// </summary>
-        [DelegateRequest(231, VisitorRequest.VisitNode)]
+        [DelegateRequest(231, VisitorRequest.Visit)]
         protected virtual void VisitForPeriodClause(Db2ForPeriodClause node, TContext ctx)
         {
             VisitForKeywordTime(node, ctx);
@@ -504,7 +504,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Id 232 groups the Db2FunctionalDependency handlers, and each one forwards to the
         /// compound handlers.
         /// </summary>
-        [DelegateRequest(232, VisitorRequest.VisitNode)]
+        [DelegateRequest(232, VisitorRequest.Visit)]
         protected virtual void VisitFunctionalDependency(Db2FunctionalDependency node, TContext ctx)
         {
             VisitCompound(node, ctx);
@@ -538,7 +538,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Id 233 groups the Db2IgnoreZeroTrimNullsOption handlers, and each one forwards to the
         /// importing-option handler.
         /// </summary>
-        [DelegateRequest(233, VisitorRequest.VisitNode)]
+        [DelegateRequest(233, VisitorRequest.Visit)]
         protected virtual void VisitIgnoreZeroTrimNullsOption(Db2IgnoreZeroTrimNullsOption node, TContext ctx)
         {
             VisitImportingOption(node, ctx);
@@ -572,7 +572,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Id 234 groups the handlers for Db2ImportingOptionWithSeparator. These handlers ignore
         /// the separator and treat the node as a plain importing option.
         /// </summary>
-        [DelegateRequest(234, VisitorRequest.VisitNode)]
+        [DelegateRequest(234, VisitorRequest.Visit)]
         protected virtual void VisitImportingOptionWithSeparator(Db2ImportingOptionWithSeparator node, TContext ctx)
         {
             VisitImportingOption(node, ctx);
@@ -605,7 +605,7 @@ namespace Miberia.DB2.Sql.Ast
         /// <summary>
         /// Id 235 is used by Db2IncludeColumns, which forwards to the compound handler.
         /// </summary>
-        [DelegateRequest(235, VisitorRequest.VisitNode)]
+        [DelegateRequest(235, VisitorRequest.Visit)]
         protected virtual void VisitIncludeColumns(Db2IncludeColumns node, TContext ctx)
         {
             VisitCompound(node, ctx);

@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 using Miberia.AnsiSql.AST;
 
@@ -44,7 +44,7 @@ namespace Miberia.DB2.Sql.Ast
         /// type that handler accepts. Because the handler's name differs from this method's, no
         /// cast is needed and there is no risk of recursion.
         /// </summary>
-        [DelegateRequest(1, 236, VisitorRequest.VisitNode)]
+        [DelegateRequest(1, 236, VisitorRequest.Visit)]
         protected virtual void VisitIncludeHeaderColumnNamesOption(Db2IncludeHeaderColumnNamesOption node, TContext ctx)
             => VisitImportingOption(node, ctx); 
 
@@ -68,7 +68,7 @@ namespace Miberia.DB2.Sql.Ast
 
         #region Include Hidden Option
 
-        [DelegateRequest(1, 237, VisitorRequest.VisitNode)]
+        [DelegateRequest(1, 237, VisitorRequest.Visit)]
         protected virtual void VisitIncludeHiddenOption(Db2IncludeHiddenOption node, TContext ctx)
             => VisitImportingOption(node, ctx); 
 
@@ -97,7 +97,7 @@ namespace Miberia.DB2.Sql.Ast
         /// AfterChildren, EnterNode and ExitNode steps each go to the matching Compound handler, so
         /// the order of steps is whatever the walker's order is for compounds.
         /// </summary>
-        [DelegateRequest(1, 238, VisitorRequest.VisitNode)]
+        [DelegateRequest(1, 238, VisitorRequest.Visit)]
         protected virtual void VisitIncludeLongVarColumns(Db2IncludeLongVarColumns node, TContext ctx)
             => VisitCompound(node, ctx); 
 
@@ -125,7 +125,7 @@ namespace Miberia.DB2.Sql.Ast
         /// An input sequence is walked as an ORDER BY value. Anything the generic OrderByValue
         /// handlers record in the context also happens for this node.
         /// </summary>
-        [DelegateRequest(1, 239, VisitorRequest.VisitNode)]
+        [DelegateRequest(1, 239, VisitorRequest.Visit)]
         protected virtual void VisitInputSequence(Db2InputSequence node, TContext ctx)
             => VisitOrderByValue(node, ctx); 
 
@@ -155,7 +155,7 @@ namespace Miberia.DB2.Sql.Ast
         /// until the stack overflows. The cast forces the call onto the generic ANSI handler of the
         /// same name.
         /// </summary>
-        [DelegateRequest(1, 240, VisitorRequest.VisitNode)]
+        [DelegateRequest(1, 240, VisitorRequest.Visit)]
         protected virtual void VisitLateralTableFactor(Db2LateralTableFactor node, TContext ctx)
             => VisitLateralTableFactor((SqlLateralTableFactor)node, ctx); 
 
@@ -183,7 +183,7 @@ namespace Miberia.DB2.Sql.Ast
 
         #region Lf In String Option
 
-        [DelegateRequest(1, 241, VisitorRequest.VisitNode)]
+        [DelegateRequest(1, 241, VisitorRequest.Visit)]
         protected virtual void VisitLfInStringOption(Db2LfInStringOption node, TContext ctx)
             => VisitImportingOption(node, ctx); 
 
@@ -212,7 +212,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Behaviour for this clause changes only through an override here or a change to the
         /// Compound handlers.
         /// </summary>
-        [DelegateRequest(1, 242, VisitorRequest.VisitNode)]
+        [DelegateRequest(1, 242, VisitorRequest.Visit)]
         protected virtual void VisitLockRequestClause(Db2LockRequestClause node, TContext ctx)
             => VisitCompound(node, ctx); 
 
@@ -240,7 +240,7 @@ namespace Miberia.DB2.Sql.Ast
         /// The numeric limit options are still routed as ordinary importing options at every step.
         /// Any check on their values has to live in an override or in the ImportingOption handlers.
         /// </summary>
-        [DelegateRequest(1, 243, VisitorRequest.VisitNode)]
+        [DelegateRequest(1, 243, VisitorRequest.Visit)]
         protected virtual void VisitMaxErrorsOption(Db2MaxErrorsOption node, TContext ctx)
             => VisitImportingOption(node, ctx); 
 
@@ -264,7 +264,7 @@ namespace Miberia.DB2.Sql.Ast
 
         #region Max Rows Option
 
-        [DelegateRequest(1, 244, VisitorRequest.VisitNode)]
+        [DelegateRequest(1, 244, VisitorRequest.Visit)]
         protected virtual void VisitMaxRowsOption(Db2MaxRowsOption node, TContext ctx)
             => VisitImportingOption(node, ctx); 
 
@@ -292,7 +292,7 @@ namespace Miberia.DB2.Sql.Ast
         /// The cast to SqlMergeDeleteSpecification selects the base overload that shares this
         /// method's name. Without it, this method would call itself.
         /// </summary>
-        [DelegateRequest(1, 245, VisitorRequest.VisitNode)]
+        [DelegateRequest(1, 245, VisitorRequest.Visit)]
         protected virtual void VisitMergeDeleteSpecification(Db2MergeDeleteSpecification node, TContext ctx)
             => VisitMergeDeleteSpecification((SqlMergeDeleteSpecification)node, ctx); 
 
@@ -321,7 +321,7 @@ namespace Miberia.DB2.Sql.Ast
         /// through implicit conversion to a method with a different name, so no cast is needed
         /// here, unlike the merge regions that call a same-named overload.
         /// </summary>
-        [DelegateRequest(1, 246, VisitorRequest.VisitNode)]
+        [DelegateRequest(1, 246, VisitorRequest.Visit)]
         protected virtual void VisitMergeSignalStatement(Db2MergeSignalStatement node, TContext ctx)
             => VisitMergeQuerySpecification(node, ctx); 
 
@@ -349,7 +349,7 @@ namespace Miberia.DB2.Sql.Ast
         /// The cast to SqlMergeStatement is needed because the ANSI handler has the same name as
         /// this one. An uncast call binds back to this Db2 overload and recurses.
         /// </summary>
-        [DelegateRequest(1, 247, VisitorRequest.VisitNode)]
+        [DelegateRequest(1, 247, VisitorRequest.Visit)]
         protected virtual void VisitMergeStatement(Db2MergeStatement node, TContext ctx)
             => VisitMergeStatement((SqlMergeStatement)node, ctx); 
 
@@ -377,7 +377,7 @@ namespace Miberia.DB2.Sql.Ast
         /// The cast to SqlMergeUpdateSpecification selects the generic handler. Without it, the
         /// call resolves to this method and never returns.
         /// </summary>
-        [DelegateRequest(1, 248, VisitorRequest.VisitNode)]
+        [DelegateRequest(1, 248, VisitorRequest.Visit)]
         protected virtual void VisitMergeUpdateSpecification(Db2MergeUpdateSpecification node, TContext ctx)
             => VisitMergeUpdateSpecification((SqlMergeUpdateSpecification)node, ctx); 
 
@@ -401,7 +401,7 @@ namespace Miberia.DB2.Sql.Ast
 
         #region Meridian Delim Option
 
-        [DelegateRequest(1, 249, VisitorRequest.VisitNode)]
+        [DelegateRequest(1, 249, VisitorRequest.Visit)]
         protected virtual void VisitMeridianDelimOption(Db2MeridianDelimOption node, TContext ctx)
             => VisitImportingOption(node, ctx); 
 
@@ -430,7 +430,7 @@ namespace Miberia.DB2.Sql.Ast
         /// some of the five steps while leaving the others on the TableFactor handlers can leave
         /// Enter and Exit or Before and After work unpaired in the context.
         /// </summary>
-        [DelegateRequest(1, 250, VisitorRequest.VisitNode)]
+        [DelegateRequest(1, 250, VisitorRequest.Visit)]
         protected virtual void VisitNestedTableExpression(Db2NestedTableExpression node, TContext ctx)
             => VisitTableFactor(node, ctx); 
 

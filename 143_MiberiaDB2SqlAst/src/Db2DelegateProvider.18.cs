@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
@@ -18,7 +18,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// for a node must each forward to the same general node kind, or a subclass that handles
         /// that kind would see only some stages for this node.
         /// </summary>
-        [DelegateRequest(enums: Requests.Visit)]
+        [DelegateRequest(1, 251, VisitorRequest.Visit)]
         protected virtual void VisitNoLogOption(Db2NoLogOption node, TContext ctx) {
 
             // NoLogOption is an importing option by default, so overriding the ImportingOption
@@ -30,7 +30,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Before Children for NoLogOption node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.BeforeChildren)]
+        [DelegateRequest(1, 251, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNoLogOption(Db2NoLogOption node, TContext ctx) {
 
             BeforeChildrenImportingOption(node, ctx);
@@ -40,7 +40,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method After Children for NoLogOption node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.AfterChildren)]
+        [DelegateRequest(1, 251, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNoLogOption(Db2NoLogOption node, TContext ctx) {
 
             AfterChildrenImportingOption(node, ctx);
@@ -49,7 +49,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Enter node for NoLogOption node.
         /// </summary>
-        [DelegateRequest(enums: Requests.EnterNode)]
+        [DelegateRequest(1, 251, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNoLogOption(Db2NoLogOption node, TContext ctx) {
 
             EnterNodeImportingOption(node, ctx);
@@ -58,7 +58,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Exit node for NoLogOption node.
         /// </summary>
-        [DelegateRequest(enums: Requests.ExitNode)]
+        [DelegateRequest(1, 251, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNoLogOption(Db2NoLogOption node, TContext ctx) {
 
             ExitNodeImportingOption(node, ctx);
@@ -68,7 +68,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// NoWait has no more specific general counterpart than a compound node, so all five of its
         /// stages fall back to the Compound handlers.
         /// </summary>
-        [DelegateRequest(enums: Requests.Visit)]
+        [DelegateRequest(1, 252, VisitorRequest.Visit)]
         protected virtual void VisitNoWait(Db2NoWait node, TContext ctx) {
 
             // Any Compound override in a subclass also runs for NoWait nodes unless this method is
@@ -80,7 +80,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Before Children for NoWait node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.BeforeChildren)]
+        [DelegateRequest(1, 252, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNoWait(Db2NoWait node, TContext ctx) {
 
             BeforeChildrenCompound(node, ctx);
@@ -90,7 +90,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method After Children for NoWait node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.AfterChildren)]
+        [DelegateRequest(1, 252, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNoWait(Db2NoWait node, TContext ctx) {
 
             AfterChildrenCompound(node, ctx);
@@ -99,7 +99,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Enter node for NoWait node.
         /// </summary>
-        [DelegateRequest(enums: Requests.EnterNode)]
+        [DelegateRequest(1, 252, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNoWait(Db2NoWait node, TContext ctx) {
 
             EnterNodeCompound(node, ctx);
@@ -108,7 +108,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Exit node for NoWait node.
         /// </summary>
-        [DelegateRequest(enums: Requests.ExitNode)]
+        [DelegateRequest(1, 252, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNoWait(Db2NoWait node, TContext ctx) {
 
             ExitNodeCompound(node, ctx);
@@ -118,7 +118,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// NToNArgument and PartitionList both fall back to the PartitionArgument handlers, so one
         /// override of those covers both node kinds.
         /// </summary>
-        [DelegateRequest(enums: Requests.Visit)]
+        [DelegateRequest(1, 253, VisitorRequest.Visit)]
         protected virtual void VisitNToNArgument(Db2NToNArgument node, TContext ctx) {
 
             // Forwards to the partition argument handler. Overriding this method alone changes
@@ -130,7 +130,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Before Children for NToNArgument node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.BeforeChildren)]
+        [DelegateRequest(1, 253, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNToNArgument(Db2NToNArgument node, TContext ctx) {
 
             BeforeChildrenPartitionArgument(node, ctx);
@@ -140,7 +140,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method After Children for NToNArgument node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.AfterChildren)]
+        [DelegateRequest(1, 253, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNToNArgument(Db2NToNArgument node, TContext ctx) {
 
             AfterChildrenPartitionArgument(node, ctx);
@@ -149,7 +149,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Enter node for NToNArgument node.
         /// </summary>
-        [DelegateRequest(enums: Requests.EnterNode)]
+        [DelegateRequest(1, 253, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNToNArgument(Db2NToNArgument node, TContext ctx) {
 
             EnterNodePartitionArgument(node, ctx);
@@ -158,7 +158,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Exit node for NToNArgument node.
         /// </summary>
-        [DelegateRequest(enums: Requests.ExitNode)]
+        [DelegateRequest(1, 253, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNToNArgument(Db2NToNArgument node, TContext ctx) {
 
             ExitNodePartitionArgument(node, ctx);
@@ -169,7 +169,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// RecordDelimOption, RemoteSourceOption and RequiredQuotesOption all share the
         /// ImportingOption fallback, as does NoLogOption.
         /// </summary>
-        [DelegateRequest(enums: Requests.Visit)]
+        [DelegateRequest(1, 254, VisitorRequest.Visit)]
         protected virtual void VisitNullValueOption(Db2NullValueOption node, TContext ctx) {
 
             VisitImportingOption(node, ctx);
@@ -179,7 +179,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Before Children for NullValueOption node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.BeforeChildren)]
+        [DelegateRequest(1, 254, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNullValueOption(Db2NullValueOption node, TContext ctx) {
 
             BeforeChildrenImportingOption(node, ctx);
@@ -189,7 +189,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method After Children for NullValueOption node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.AfterChildren)]
+        [DelegateRequest(1, 254, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNullValueOption(Db2NullValueOption node, TContext ctx) {
 
             AfterChildrenImportingOption(node, ctx);
@@ -198,7 +198,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Enter node for NullValueOption node.
         /// </summary>
-        [DelegateRequest(enums: Requests.EnterNode)]
+        [DelegateRequest(1, 254, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNullValueOption(Db2NullValueOption node, TContext ctx) {
 
             EnterNodeImportingOption(node, ctx);
@@ -207,7 +207,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Exit node for NullValueOption node.
         /// </summary>
-        [DelegateRequest(enums: Requests.ExitNode)]
+        [DelegateRequest(1, 254, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNullValueOption(Db2NullValueOption node, TContext ctx) {
 
             ExitNodeImportingOption(node, ctx);
@@ -217,7 +217,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// An ORDER OF table designator is treated as an ORDER BY value by default, so ORDER BY
         /// handling in a subclass also sees these nodes.
         /// </summary>
-        [DelegateRequest(enums: Requests.Visit)]
+        [DelegateRequest(1, 255, VisitorRequest.Visit)]
         protected virtual void VisitOrderOfTableDesignator(Db2OrderOfTableDesignator node, TContext ctx) {
 
             // Forwards to the OrderByValue handler. Override all five stages together if this node
@@ -229,7 +229,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Before Children for OrderOfTableDesignator node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.BeforeChildren)]
+        [DelegateRequest(1, 255, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOrderOfTableDesignator(Db2OrderOfTableDesignator node, TContext ctx) {
 
             BeforeChildrenOrderByValue(node, ctx);
@@ -239,7 +239,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method After Children for OrderOfTableDesignator node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.AfterChildren)]
+        [DelegateRequest(1, 255, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOrderOfTableDesignator(Db2OrderOfTableDesignator node, TContext ctx) {
 
             AfterChildrenOrderByValue(node, ctx);
@@ -248,7 +248,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Enter node for OrderOfTableDesignator node.
         /// </summary>
-        [DelegateRequest(enums: Requests.EnterNode)]
+        [DelegateRequest(1, 255, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOrderOfTableDesignator(Db2OrderOfTableDesignator node, TContext ctx) {
 
             EnterNodeOrderByValue(node, ctx);
@@ -257,7 +257,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Exit node for OrderOfTableDesignator node.
         /// </summary>
-        [DelegateRequest(enums: Requests.ExitNode)]
+        [DelegateRequest(1, 255, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOrderOfTableDesignator(Db2OrderOfTableDesignator node, TContext ctx) {
 
             ExitNodeOrderByValue(node, ctx);
@@ -267,7 +267,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// The Db2 node shares its handler name with the ANSI node it derives from, so every stage
         /// below uses an explicit cast to reach the general handler.
         /// </summary>
-        [DelegateRequest(enums: Requests.Visit)]
+        [DelegateRequest(1, 256, VisitorRequest.Visit)]
         protected virtual void VisitParameterDeclarationValue(Db2ParameterDeclarationValue node, TContext ctx) {
 
             // The cast is what keeps this from calling itself. Both overloads share one name, and
@@ -281,7 +281,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Before Children for ParameterDeclarationValue node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.BeforeChildren)]
+        [DelegateRequest(1, 256, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenParameterDeclarationValue(Db2ParameterDeclarationValue node, TContext ctx) {
 
             // Same rule as the Visit stage: the cast to SqlParameterDeclarationValue picks the
@@ -293,7 +293,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method After Children for ParameterDeclarationValue node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.AfterChildren)]
+        [DelegateRequest(1, 256, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenParameterDeclarationValue(Db2ParameterDeclarationValue node, TContext ctx) {
 
             // The cast to SqlParameterDeclarationValue is required; without it, this same-named
@@ -304,7 +304,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Enter node for ParameterDeclarationValue node.
         /// </summary>
-        [DelegateRequest(enums: Requests.EnterNode)]
+        [DelegateRequest(1, 256, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeParameterDeclarationValue(Db2ParameterDeclarationValue node, TContext ctx) {
 
             // Keep the cast. The general and Db2 handlers share this name, so only the
@@ -315,7 +315,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Exit node for ParameterDeclarationValue node.
         /// </summary>
-        [DelegateRequest(enums: Requests.ExitNode)]
+        [DelegateRequest(1, 256, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeParameterDeclarationValue(Db2ParameterDeclarationValue node, TContext ctx) {
 
             // Keep the cast to SqlParameterDeclarationValue; without it the call binds back to
@@ -327,7 +327,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// PartitionList shares the PartitionArgument fallback with NToNArgument, so a subclass
         /// that tells them apart must override these methods.
         /// </summary>
-        [DelegateRequest(enums: Requests.Visit)]
+        [DelegateRequest(1, 257, VisitorRequest.Visit)]
         protected virtual void VisitPartitionList(Db2PartitionList node, TContext ctx) {
 
             VisitPartitionArgument(node, ctx);
@@ -337,7 +337,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Before Children for PartitionList node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.BeforeChildren)]
+        [DelegateRequest(1, 257, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPartitionList(Db2PartitionList node, TContext ctx) {
 
             BeforeChildrenPartitionArgument(node, ctx);
@@ -347,7 +347,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method After Children for PartitionList node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.AfterChildren)]
+        [DelegateRequest(1, 257, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPartitionList(Db2PartitionList node, TContext ctx) {
 
             AfterChildrenPartitionArgument(node, ctx);
@@ -356,7 +356,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Enter node for PartitionList node.
         /// </summary>
-        [DelegateRequest(enums: Requests.EnterNode)]
+        [DelegateRequest(1, 257, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePartitionList(Db2PartitionList node, TContext ctx) {
 
             EnterNodePartitionArgument(node, ctx);
@@ -365,7 +365,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Exit node for PartitionList node.
         /// </summary>
-        [DelegateRequest(enums: Requests.ExitNode)]
+        [DelegateRequest(1, 257, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePartitionList(Db2PartitionList node, TContext ctx) {
 
             ExitNodePartitionArgument(node, ctx);
@@ -375,7 +375,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// PartitionOption is an importing option here, not a partition argument, so it reaches the
         /// ImportingOption handlers and not the PartitionArgument ones.
         /// </summary>
-        [DelegateRequest(enums: Requests.Visit)]
+        [DelegateRequest(1, 258, VisitorRequest.Visit)]
         protected virtual void VisitPartitionOption(Db2PartitionOption node, TContext ctx) {
 
             VisitImportingOption(node, ctx);
@@ -385,7 +385,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Before Children for PartitionOption node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.BeforeChildren)]
+        [DelegateRequest(1, 258, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPartitionOption(Db2PartitionOption node, TContext ctx) {
 
             BeforeChildrenImportingOption(node, ctx);
@@ -395,7 +395,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method After Children for PartitionOption node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.AfterChildren)]
+        [DelegateRequest(1, 258, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPartitionOption(Db2PartitionOption node, TContext ctx) {
 
             AfterChildrenImportingOption(node, ctx);
@@ -404,7 +404,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Enter node for PartitionOption node.
         /// </summary>
-        [DelegateRequest(enums: Requests.EnterNode)]
+        [DelegateRequest(1, 258, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePartitionOption(Db2PartitionOption node, TContext ctx) {
 
             EnterNodeImportingOption(node, ctx);
@@ -413,7 +413,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Exit node for PartitionOption node.
         /// </summary>
-        [DelegateRequest(enums: Requests.ExitNode)]
+        [DelegateRequest(1, 258, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePartitionOption(Db2PartitionOption node, TContext ctx) {
 
             ExitNodeImportingOption(node, ctx);
@@ -423,7 +423,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// A procedure body falls back to the general routine body handlers, so routine body logic
         /// in a subclass also applies here.
         /// </summary>
-        [DelegateRequest(enums: Requests.Visit)]
+        [DelegateRequest(1, 259, VisitorRequest.Visit)]
         protected virtual void VisitProcedureBody(Db2ProcedureBody node, TContext ctx) {
 
             // Forwards to the RoutineBody handler. The enter and exit stages below forward to the
@@ -435,7 +435,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Before Children for ProcedureBody node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.BeforeChildren)]
+        [DelegateRequest(1, 259, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenProcedureBody(Db2ProcedureBody node, TContext ctx) {
 
             BeforeChildrenRoutineBody(node, ctx);
@@ -445,7 +445,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method After Children for ProcedureBody node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.AfterChildren)]
+        [DelegateRequest(1, 259, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenProcedureBody(Db2ProcedureBody node, TContext ctx) {
 
             AfterChildrenRoutineBody(node, ctx);
@@ -454,7 +454,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Enter node for ProcedureBody node.
         /// </summary>
-        [DelegateRequest(enums: Requests.EnterNode)]
+        [DelegateRequest(1, 259, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeProcedureBody(Db2ProcedureBody node, TContext ctx) {
 
             EnterNodeRoutineBody(node, ctx);
@@ -463,7 +463,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Exit node for ProcedureBody node.
         /// </summary>
-        [DelegateRequest(enums: Requests.ExitNode)]
+        [DelegateRequest(1, 259, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeProcedureBody(Db2ProcedureBody node, TContext ctx) {
 
             ExitNodeRoutineBody(node, ctx);
@@ -473,7 +473,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// A procedure declaration is handled as a plain statement by default, so anything a
         /// subclass does for SqlStat also runs for this node unless this method is overridden.
         /// </summary>
-        [DelegateRequest(enums: Requests.Visit)]
+        [DelegateRequest(1, 260, VisitorRequest.Visit)]
         protected virtual void VisitProcedureDeclaration(Db2ProcedureDeclaration node, TContext ctx) {
 
             // The explicit cast to SqlStat fixes which overload receives the node, so binding
@@ -485,7 +485,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Before Children for ProcedureDeclaration node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.BeforeChildren)]
+        [DelegateRequest(1, 260, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenProcedureDeclaration(Db2ProcedureDeclaration node, TContext ctx) {
 
             // Forwards to the statement handler with the same explicit SqlStat cast as the Visit
@@ -497,7 +497,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method After Children for ProcedureDeclaration node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.AfterChildren)]
+        [DelegateRequest(1, 260, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenProcedureDeclaration(Db2ProcedureDeclaration node, TContext ctx) {
 
             // Keeps the SqlStat cast so the after-children stage binds to the statement handler,
@@ -508,7 +508,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Enter node for ProcedureDeclaration node.
         /// </summary>
-        [DelegateRequest(enums: Requests.EnterNode)]
+        [DelegateRequest(1, 260, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeProcedureDeclaration(Db2ProcedureDeclaration node, TContext ctx) {
 
             // The SqlStat cast keeps enter-node handling on the statement overload, consistent
@@ -519,7 +519,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Exit node for ProcedureDeclaration node.
         /// </summary>
-        [DelegateRequest(enums: Requests.ExitNode)]
+        [DelegateRequest(1, 260, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeProcedureDeclaration(Db2ProcedureDeclaration node, TContext ctx) {
 
             // The SqlStat cast sends exit-node handling to the statement handler, so enter and
@@ -530,7 +530,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// QuotedNullOption falls back to the importing option handlers, like the other DB2 import
         /// options in this class.
         /// </summary>
-        [DelegateRequest(enums: Requests.Visit)]
+        [DelegateRequest(1, 261, VisitorRequest.Visit)]
         protected virtual void VisitQuotedNullOption(Db2QuotedNullOption node, TContext ctx) {
 
             VisitImportingOption(node, ctx);
@@ -540,7 +540,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Before Children for QuotedNullOption node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.BeforeChildren)]
+        [DelegateRequest(1, 261, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenQuotedNullOption(Db2QuotedNullOption node, TContext ctx) {
 
             BeforeChildrenImportingOption(node, ctx);
@@ -550,7 +550,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method After Children for QuotedNullOption node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.AfterChildren)]
+        [DelegateRequest(1, 261, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenQuotedNullOption(Db2QuotedNullOption node, TContext ctx) {
 
             AfterChildrenImportingOption(node, ctx);
@@ -559,7 +559,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Enter node for QuotedNullOption node.
         /// </summary>
-        [DelegateRequest(enums: Requests.EnterNode)]
+        [DelegateRequest(1, 261, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeQuotedNullOption(Db2QuotedNullOption node, TContext ctx) {
 
             EnterNodeImportingOption(node, ctx);
@@ -568,7 +568,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Exit node for QuotedNullOption node.
         /// </summary>
-        [DelegateRequest(enums: Requests.ExitNode)]
+        [DelegateRequest(1, 261, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeQuotedNullOption(Db2QuotedNullOption node, TContext ctx) {
 
             ExitNodeImportingOption(node, ctx);
@@ -578,7 +578,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// The string delimiter option goes through the ImportingOption handlers, like the other
         /// import options.
         /// </summary>
-        [DelegateRequest(enums: Requests.Visit)]
+        [DelegateRequest(1, 262, VisitorRequest.Visit)]
         protected virtual void VisitQuotedValueStringDelimiterOption(Db2QuotedValueStringDelimiterOption node, TContext ctx) {
 
             VisitImportingOption(node, ctx);
@@ -588,7 +588,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Before Children for QuotedValueStringDelimiterOption node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.BeforeChildren)]
+        [DelegateRequest(1, 262, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenQuotedValueStringDelimiterOption(Db2QuotedValueStringDelimiterOption node, TContext ctx) {
 
             BeforeChildrenImportingOption(node, ctx);
@@ -598,7 +598,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method After Children for QuotedValueStringDelimiterOption node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.AfterChildren)]
+        [DelegateRequest(1, 262, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenQuotedValueStringDelimiterOption(Db2QuotedValueStringDelimiterOption node, TContext ctx) {
 
             AfterChildrenImportingOption(node, ctx);
@@ -607,7 +607,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Enter node for QuotedValueStringDelimiterOption node.
         /// </summary>
-        [DelegateRequest(enums: Requests.EnterNode)]
+        [DelegateRequest(1, 262, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeQuotedValueStringDelimiterOption(Db2QuotedValueStringDelimiterOption node, TContext ctx) {
 
             EnterNodeImportingOption(node, ctx);
@@ -616,7 +616,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Exit node for QuotedValueStringDelimiterOption node.
         /// </summary>
-        [DelegateRequest(enums: Requests.ExitNode)]
+        [DelegateRequest(1, 262, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeQuotedValueStringDelimiterOption(Db2QuotedValueStringDelimiterOption node, TContext ctx) {
 
             ExitNodeImportingOption(node, ctx);
@@ -625,7 +625,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// The record delimiter option falls back to the ImportingOption handlers in every stage.
         /// </summary>
-        [DelegateRequest(enums: Requests.Visit)]
+        [DelegateRequest(1, 263, VisitorRequest.Visit)]
         protected virtual void VisitRecordDelimOption(Db2RecordDelimOption node, TContext ctx) {
 
             VisitImportingOption(node, ctx);
@@ -635,7 +635,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Before Children for RecordDelimOption node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.BeforeChildren)]
+        [DelegateRequest(1, 263, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRecordDelimOption(Db2RecordDelimOption node, TContext ctx) {
 
             BeforeChildrenImportingOption(node, ctx);
@@ -645,7 +645,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method After Children for RecordDelimOption node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.AfterChildren)]
+        [DelegateRequest(1, 263, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRecordDelimOption(Db2RecordDelimOption node, TContext ctx) {
 
             AfterChildrenImportingOption(node, ctx);
@@ -654,7 +654,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Enter node for RecordDelimOption node.
         /// </summary>
-        [DelegateRequest(enums: Requests.EnterNode)]
+        [DelegateRequest(1, 263, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRecordDelimOption(Db2RecordDelimOption node, TContext ctx) {
 
             EnterNodeImportingOption(node, ctx);
@@ -663,7 +663,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Exit node for RecordDelimOption node.
         /// </summary>
-        [DelegateRequest(enums: Requests.ExitNode)]
+        [DelegateRequest(1, 263, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRecordDelimOption(Db2RecordDelimOption node, TContext ctx) {
 
             ExitNodeImportingOption(node, ctx);
@@ -673,7 +673,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// The remote source option is handled as an importing option unless a subclass overrides
         /// these methods.
         /// </summary>
-        [DelegateRequest(enums: Requests.Visit)]
+        [DelegateRequest(1, 264, VisitorRequest.Visit)]
         protected virtual void VisitRemoteSourceOption(Db2RemoteSourceOption node, TContext ctx) {
 
             VisitImportingOption(node, ctx);
@@ -683,7 +683,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Before Children for RemoteSourceOption node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.BeforeChildren)]
+        [DelegateRequest(1, 264, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRemoteSourceOption(Db2RemoteSourceOption node, TContext ctx) {
 
             BeforeChildrenImportingOption(node, ctx);
@@ -693,7 +693,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method After Children for RemoteSourceOption node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.AfterChildren)]
+        [DelegateRequest(1, 264, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRemoteSourceOption(Db2RemoteSourceOption node, TContext ctx) {
 
             AfterChildrenImportingOption(node, ctx);
@@ -702,7 +702,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Enter node for RemoteSourceOption node.
         /// </summary>
-        [DelegateRequest(enums: Requests.EnterNode)]
+        [DelegateRequest(1, 264, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRemoteSourceOption(Db2RemoteSourceOption node, TContext ctx) {
 
             EnterNodeImportingOption(node, ctx);
@@ -711,7 +711,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Exit node for RemoteSourceOption node.
         /// </summary>
-        [DelegateRequest(enums: Requests.ExitNode)]
+        [DelegateRequest(1, 264, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRemoteSourceOption(Db2RemoteSourceOption node, TContext ctx) {
 
             ExitNodeImportingOption(node, ctx);
@@ -720,7 +720,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// The required quotes option forwards every stage to the ImportingOption handlers.
         /// </summary>
-        [DelegateRequest(enums: Requests.Visit)]
+        [DelegateRequest(1, 265, VisitorRequest.Visit)]
         protected virtual void VisitRequiredQuotesOption(Db2RequiredQuotesOption node, TContext ctx) {
 
             VisitImportingOption(node, ctx);
@@ -730,7 +730,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Before Children for RequiredQuotesOption node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.BeforeChildren)]
+        [DelegateRequest(1, 265, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRequiredQuotesOption(Db2RequiredQuotesOption node, TContext ctx) {
 
             BeforeChildrenImportingOption(node, ctx);
@@ -740,7 +740,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method After Children for RequiredQuotesOption node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.AfterChildren)]
+        [DelegateRequest(1, 265, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRequiredQuotesOption(Db2RequiredQuotesOption node, TContext ctx) {
 
             AfterChildrenImportingOption(node, ctx);
@@ -749,7 +749,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Enter node for RequiredQuotesOption node.
         /// </summary>
-        [DelegateRequest(enums: Requests.EnterNode)]
+        [DelegateRequest(1, 265, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRequiredQuotesOption(Db2RequiredQuotesOption node, TContext ctx) {
 
             EnterNodeImportingOption(node, ctx);
@@ -758,7 +758,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Exit node for RequiredQuotesOption node.
         /// </summary>
-        [DelegateRequest(enums: Requests.ExitNode)]
+        [DelegateRequest(1, 265, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRequiredQuotesOption(Db2RequiredQuotesOption node, TContext ctx) {
 
             ExitNodeImportingOption(node, ctx);
@@ -768,7 +768,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// RequireMatchingIndexes and SecuredWithSecurity, like NoWait, fall back to the Compound
         /// handlers in every stage.
         /// </summary>
-        [DelegateRequest(enums: Requests.Visit)]
+        [DelegateRequest(1, 266, VisitorRequest.Visit)]
         protected virtual void VisitRequireMatchingIndexes(Db2RequireMatchingIndexes node, TContext ctx) {
 
             VisitCompound(node, ctx);
@@ -778,7 +778,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Before Children for RequireMatchingIndexes node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.BeforeChildren)]
+        [DelegateRequest(1, 266, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRequireMatchingIndexes(Db2RequireMatchingIndexes node, TContext ctx) {
 
             BeforeChildrenCompound(node, ctx);
@@ -788,7 +788,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method After Children for RequireMatchingIndexes node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.AfterChildren)]
+        [DelegateRequest(1, 266, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRequireMatchingIndexes(Db2RequireMatchingIndexes node, TContext ctx) {
 
             AfterChildrenCompound(node, ctx);
@@ -797,7 +797,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Enter node for RequireMatchingIndexes node.
         /// </summary>
-        [DelegateRequest(enums: Requests.EnterNode)]
+        [DelegateRequest(1, 266, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRequireMatchingIndexes(Db2RequireMatchingIndexes node, TContext ctx) {
 
             EnterNodeCompound(node, ctx);
@@ -806,7 +806,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Exit node for RequireMatchingIndexes node.
         /// </summary>
-        [DelegateRequest(enums: Requests.ExitNode)]
+        [DelegateRequest(1, 266, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRequireMatchingIndexes(Db2RequireMatchingIndexes node, TContext ctx) {
 
             ExitNodeCompound(node, ctx);
@@ -816,7 +816,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// SecuredWithSecurity reaches the Compound handlers, so generic compound handling also
         /// applies to it.
         /// </summary>
-        [DelegateRequest(enums: Requests.Visit)]
+        [DelegateRequest(1, 267, VisitorRequest.Visit)]
         protected virtual void VisitSecuredWithSecurity(Db2SecuredWithSecurity node, TContext ctx) {
 
             VisitCompound(node, ctx);
@@ -826,7 +826,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Before Children for SecuredWithSecurity node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.BeforeChildren)]
+        [DelegateRequest(1, 267, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSecuredWithSecurity(Db2SecuredWithSecurity node, TContext ctx) {
 
             BeforeChildrenCompound(node, ctx);
@@ -836,7 +836,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method After Children for SecuredWithSecurity node.
         /// </summary>    
-        [DelegateRequest(enums: Requests.AfterChildren)]
+        [DelegateRequest(1, 267, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSecuredWithSecurity(Db2SecuredWithSecurity node, TContext ctx) {
 
             AfterChildrenCompound(node, ctx);
@@ -845,7 +845,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Enter node for SecuredWithSecurity node.
         /// </summary>
-        [DelegateRequest(enums: Requests.EnterNode)]
+        [DelegateRequest(1, 267, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSecuredWithSecurity(Db2SecuredWithSecurity node, TContext ctx) {
 
             EnterNodeCompound(node, ctx);
@@ -854,7 +854,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Virtual method Exit node for SecuredWithSecurity node.
         /// </summary>
-        [DelegateRequest(enums: Requests.ExitNode)]
+        [DelegateRequest(1, 267, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSecuredWithSecurity(Db2SecuredWithSecurity node, TContext ctx) {
 
             ExitNodeCompound(node, ctx);
@@ -864,7 +864,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// SKIP LOCKED is visited as a SELECT body clause, so SelectBodyClause handling in a
         /// subclass also sees this node.
         /// </summary>
-        [DelegateRequest(enums: Requests.Visit)]
+        [DelegateRequest(1, 268, VisitorRequest.Visit)]
         protected virtual void VisitSkipLocked(Db2SkipLocked node, TContext ctx) {
 
             // Forwards to the SelectBodyClause handler; override this method to treat SKIP LOCKED

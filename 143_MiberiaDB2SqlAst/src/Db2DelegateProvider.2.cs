@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
 namespace Miberia.DB2.Sql.Ast;
@@ -11,7 +11,7 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
     /// arguments and differ only in the VisitorRequest. Each type here uses its own second
     /// argument, one higher than the type before it.
     /// </summary>
-    [DelegateRequest(1, 14, VisitorRequest.Enter)]
+    [DelegateRequest(1, 14, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableAddPartition(Db2AlterTableAddPartition node, TContext ctx)
     {
         // The cast selects the overload taking SqlAlterTableAction, so the general action handler
@@ -24,7 +24,7 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
     /// Exit goes to the same family as Enter. Overriding only one of them to stop forwarding leaves
     /// the general handlers with an enter for this node but no exit, or the reverse.
     /// </summary>
-    [DelegateRequest(1, 14, VisitorRequest.Exit)]
+    [DelegateRequest(1, 14, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableAddPartition(Db2AlterTableAddPartition node, TContext ctx)
     {
         this.ExitNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
@@ -61,13 +61,13 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
         this.AfterChildrenAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
     }
 
-    [DelegateRequest(1, 15, VisitorRequest.Enter)]
+    [DelegateRequest(1, 15, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableAddPeriod(Db2AlterTableAddPeriod node, TContext ctx)
     {
         this.EnterNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
     }
 
-    [DelegateRequest(1, 15, VisitorRequest.Exit)]
+    [DelegateRequest(1, 15, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableAddPeriod(Db2AlterTableAddPeriod node, TContext ctx)
     {
         this.ExitNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
@@ -91,13 +91,13 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
         this.AfterChildrenAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
     }
 
-    [DelegateRequest(1, 16, VisitorRequest.Enter)]
+    [DelegateRequest(1, 16, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableAddRestrict(Db2AlterTableAddRestrict node, TContext ctx)
     {
         this.EnterNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
     }
 
-    [DelegateRequest(1, 16, VisitorRequest.Exit)]
+    [DelegateRequest(1, 16, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableAddRestrict(Db2AlterTableAddRestrict node, TContext ctx)
     {
         this.ExitNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
@@ -121,13 +121,13 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
         this.AfterChildrenAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
     }
 
-    [DelegateRequest(1, 17, VisitorRequest.Enter)]
+    [DelegateRequest(1, 17, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableAddSecurityPolicy(Db2AlterTableAddSecurityPolicy node, TContext ctx)
     {
         this.EnterNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
     }
 
-    [DelegateRequest(1, 17, VisitorRequest.Exit)]
+    [DelegateRequest(1, 17, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableAddSecurityPolicy(Db2AlterTableAddSecurityPolicy node, TContext ctx)
     {
         this.ExitNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
@@ -151,13 +151,13 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
         this.AfterChildrenAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
     }
 
-    [DelegateRequest(1, 18, VisitorRequest.Enter)]
+    [DelegateRequest(1, 18, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableAddVersioning(Db2AlterTableAddVersioning node, TContext ctx)
     {
         this.EnterNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
     }
 
-    [DelegateRequest(1, 18, VisitorRequest.Exit)]
+    [DelegateRequest(1, 18, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableAddVersioning(Db2AlterTableAddVersioning node, TContext ctx)
     {
         this.ExitNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
@@ -187,13 +187,13 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
         this.AfterChildrenAlterTableAlterKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 19, VisitorRequest.Enter)]
+    [DelegateRequest(1, 19, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableAlterCheck(Db2AlterTableAlterCheck node, TContext ctx)
     {
         this.EnterNodeAlterTableAlterKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 19, VisitorRequest.Exit)]
+    [DelegateRequest(1, 19, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableAlterCheck(Db2AlterTableAlterCheck node, TContext ctx)
     {
         this.ExitNodeAlterTableAlterKeyword(node, ctx);
@@ -221,13 +221,13 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
         this.AfterChildrenAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
     }
 
-    [DelegateRequest(1, 20, VisitorRequest.Enter)]
+    [DelegateRequest(1, 20, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableAlterConstraint(Db2AlterTableAlterConstraint node, TContext ctx)
     {
         this.EnterNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
     }
 
-    [DelegateRequest(1, 20, VisitorRequest.Exit)]
+    [DelegateRequest(1, 20, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableAlterConstraint(Db2AlterTableAlterConstraint node, TContext ctx)
     {
         this.ExitNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
@@ -256,13 +256,13 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
         this.AfterChildrenAlterTableAlterKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 21, VisitorRequest.Enter)]
+    [DelegateRequest(1, 21, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableAlterForeignKey(Db2AlterTableAlterForeignKey node, TContext ctx)
     {
         this.EnterNodeAlterTableAlterKeyword(node, ctx);
     }
 
-    [DelegateRequest(1, 21, VisitorRequest.Exit)]
+    [DelegateRequest(1, 21, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableAlterForeignKey(Db2AlterTableAlterForeignKey node, TContext ctx)
     {
         this.ExitNodeAlterTableAlterKeyword(node, ctx);
@@ -290,13 +290,13 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
         this.AfterChildrenAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
     }
 
-    [DelegateRequest(1, 22, VisitorRequest.Enter)]
+    [DelegateRequest(1, 22, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableAppend(Db2AlterTableAppend node, TContext ctx)
     {
         this.EnterNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
     }
 
-    [DelegateRequest(1, 22, VisitorRequest.Exit)]
+    [DelegateRequest(1, 22, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableAppend(Db2AlterTableAppend node, TContext ctx)
     {
         this.ExitNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
@@ -326,13 +326,13 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
         this.AfterChildrenAlterTableAttachPartition((AnsiSql.AST.SqlAlterTableAttachPartition)node, ctx);
     }
 
-    [DelegateRequest(1, 23, VisitorRequest.Enter)]
+    [DelegateRequest(1, 23, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableAttachPartition(Db2AlterTableAttachPartition node, TContext ctx)
     {
         this.EnterNodeAlterTableAttachPartition((AnsiSql.AST.SqlAlterTableAttachPartition)node, ctx);
     }
 
-    [DelegateRequest(1, 23, VisitorRequest.Exit)]
+    [DelegateRequest(1, 23, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableAttachPartition(Db2AlterTableAttachPartition node, TContext ctx)
     {
         this.ExitNodeAlterTableAttachPartition((AnsiSql.AST.SqlAlterTableAttachPartition)node, ctx);
@@ -360,13 +360,13 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
         this.AfterChildrenAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
     }
 
-    [DelegateRequest(1, 24, VisitorRequest.Enter)]
+    [DelegateRequest(1, 24, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableCompress(Db2AlterTableCompress node, TContext ctx)
     {
         this.EnterNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
     }
 
-    [DelegateRequest(1, 24, VisitorRequest.Exit)]
+    [DelegateRequest(1, 24, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableCompress(Db2AlterTableCompress node, TContext ctx)
     {
         this.ExitNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
@@ -390,13 +390,13 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
         this.AfterChildrenAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
     }
 
-    [DelegateRequest(1, 25, VisitorRequest.Enter)]
+    [DelegateRequest(1, 25, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableDataCapture(Db2AlterTableDataCapture node, TContext ctx)
     {
         this.EnterNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
     }
 
-    [DelegateRequest(1, 25, VisitorRequest.Exit)]
+    [DelegateRequest(1, 25, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableDataCapture(Db2AlterTableDataCapture node, TContext ctx)
     {
         this.ExitNodeAlterTableAction((AnsiSql.AST.SqlAlterTableAction)node, ctx);
@@ -425,13 +425,13 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
         this.AfterChildrenAlterTableDetachPartition((AnsiSql.AST.SqlAlterTableDetachPartition)node, ctx);
     }
 
-    [DelegateRequest(1, 26, VisitorRequest.Enter)]
+    [DelegateRequest(1, 26, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableDetachPartition(Db2AlterTableDetachPartition node, TContext ctx)
     {
         this.EnterNodeAlterTableDetachPartition((AnsiSql.AST.SqlAlterTableDetachPartition)node, ctx);
     }
 
-    [DelegateRequest(1, 26, VisitorRequest.Exit)]
+    [DelegateRequest(1, 26, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableDetachPartition(Db2AlterTableDetachPartition node, TContext ctx)
     {
         this.ExitNodeAlterTableDetachPartition((AnsiSql.AST.SqlAlterTableDetachPartition)node, ctx);
@@ -460,13 +460,13 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
         this.AfterChildrenDropTableElement((AnsiSql.AST.SqlDropTableElement)node, ctx);
     }
 
-    [DelegateRequest(1, 27, VisitorRequest.Enter)]
+    [DelegateRequest(1, 27, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableDropConstraintName(Db2AlterTableDropConstraintName node, TContext ctx)
     {
         this.EnterNodeDropTableElement((AnsiSql.AST.SqlDropTableElement)node, ctx);
     }
 
-    [DelegateRequest(1, 27, VisitorRequest.Exit)]
+    [DelegateRequest(1, 27, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableDropConstraintName(Db2AlterTableDropConstraintName node, TContext ctx)
     {
         this.ExitNodeDropTableElement((AnsiSql.AST.SqlDropTableElement)node, ctx);
@@ -494,13 +494,13 @@ public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AS
         this.AfterChildrenDropTableElement((AnsiSql.AST.SqlDropTableElement)node, ctx);
     }
 
-    [DelegateRequest(1, 28, VisitorRequest.Enter)]
+    [DelegateRequest(1, 28, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAlterTableDropDistribution(Db2AlterTableDropDistribution node, TContext ctx)
     {
         this.EnterNodeDropTableElement((AnsiSql.AST.SqlDropTableElement)node, ctx);
     }
 
-    [DelegateRequest(1, 28, VisitorRequest.Exit)]
+    [DelegateRequest(1, 28, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAlterTableDropDistribution(Db2AlterTableDropDistribution node, TContext ctx)
     {
         this.ExitNodeDropTableElement((AnsiSql.AST.SqlDropTableElement)node, ctx);

@@ -1,8 +1,7 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Miberia.DB2.Sql.Ast;
-using SnowFlake.Common.Script.AST;
 
 namespace Miberia.DB2.Sql.Ast
 {
@@ -60,7 +59,7 @@ namespace Miberia.DB2.Sql.Ast
         /// in a derived class therefore changes this node and every other Expr-routed node below,
         /// unless they are overridden here individually.
         /// </summary>
-        [DelegateRequestAttribute(1, 302, VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(1, 302, VisitorRequest.Visit)]
         protected virtual void VisitIsValidatedPredicate(Db2IsValidatedPredicate node, TContext ctx)
         {
             // To add behaviour for this node and keep the generic handling, an override should
@@ -101,7 +100,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Db2JsonExistsFunction is routed to the expression hooks like the predicate above. Its id
         /// is 303 on all five hooks.
         /// </summary>
-        [DelegateRequestAttribute(1, 303, VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(1, 303, VisitorRequest.Visit)]
         protected virtual void VisitJsonExistsFunction(Db2JsonExistsFunction node, TContext ctx)
         {
             VisitExpr(node, ctx);
@@ -136,7 +135,7 @@ namespace Miberia.DB2.Sql.Ast
         /// <summary>
         /// Db2OfDynamicType is routed to the expression hooks. Its id is 304 on all five hooks.
         /// </summary>
-        [DelegateRequestAttribute(1, 304, VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(1, 304, VisitorRequest.Visit)]
         protected virtual void VisitOfDynamicType(Db2OfDynamicType node, TContext ctx)
         {
             VisitExpr(node, ctx);
@@ -172,7 +171,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Db2OnErrorClause is a clause rather than an expression, so all its hooks fall back to
         /// the compound family. Overrides of the Expr hooks never reach it.
         /// </summary>
-        [DelegateRequestAttribute(1, 305, VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(1, 305, VisitorRequest.Visit)]
         protected virtual void VisitOnErrorClause(Db2OnErrorClause node, TContext ctx)
         {
             // Moving this node to VisitExpr would also need its other four hooks moved. Mixing
@@ -210,7 +209,7 @@ namespace Miberia.DB2.Sql.Ast
         /// <summary>
         /// Db2PreviousValueExpr uses the expression hooks. Its id is 306 on all five hooks.
         /// </summary>
-        [DelegateRequestAttribute(1, 306, VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(1, 306, VisitorRequest.Visit)]
         protected virtual void VisitPreviousValueExpr(Db2PreviousValueExpr node, TContext ctx)
         {
             VisitExpr(node, ctx);
@@ -245,7 +244,7 @@ namespace Miberia.DB2.Sql.Ast
         /// <summary>
         /// Db2RowChangeExpression uses the expression hooks. Its id is 307 on all five hooks.
         /// </summary>
-        [DelegateRequestAttribute(1, 307, VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(1, 307, VisitorRequest.Visit)]
         protected virtual void VisitRowChangeExpression(Db2RowChangeExpression node, TContext ctx)
         {
             VisitExpr(node, ctx);
@@ -280,7 +279,7 @@ namespace Miberia.DB2.Sql.Ast
         /// <summary>
         /// Db2Selectivity is routed to the expression hooks. Its id is 308 on all five hooks.
         /// </summary>
-        [DelegateRequestAttribute(1, 308, VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(1, 308, VisitorRequest.Visit)]
         protected virtual void VisitSelectivity(Db2Selectivity node, TContext ctx)
         {
             VisitExpr(node, ctx);
@@ -315,7 +314,7 @@ namespace Miberia.DB2.Sql.Ast
         /// <summary>
         /// Db2TypeStringConstantExpr uses the expression hooks. Its id is 309 on all five hooks.
         /// </summary>
-        [DelegateRequestAttribute(1, 309, VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(1, 309, VisitorRequest.Visit)]
         protected virtual void VisitTypeStringConstantExpr(Db2TypeStringConstantExpr node, TContext ctx)
         {
             VisitExpr(node, ctx);
@@ -350,7 +349,7 @@ namespace Miberia.DB2.Sql.Ast
         /// <summary>
         /// Db2VariableAttribute is routed to the expression hooks. Its id is 310 on all five hooks.
         /// </summary>
-        [DelegateRequestAttribute(1, 310, VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(1, 310, VisitorRequest.Visit)]
         protected virtual void VisitVariableAttribute(Db2VariableAttribute node, TContext ctx)
         {
             VisitExpr(node, ctx);
@@ -386,7 +385,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Db2XmlExistsFunction goes through the generic expression hooks, not the XML schema ones.
         /// Only the Db2XmlSchema* nodes further down use the XmlSchemaElement family.
         /// </summary>
-        [DelegateRequestAttribute(1, 311, VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(1, 311, VisitorRequest.Visit)]
         protected virtual void VisitXmlExistsFunction(Db2XmlExistsFunction node, TContext ctx)
         {
             VisitExpr(node, ctx);
@@ -423,7 +422,7 @@ namespace Miberia.DB2.Sql.Ast
         /// uses the expression hooks. A walker handling the whole XMLEXISTS construct has to
         /// override both families, or override both nodes directly.
         /// </summary>
-        [DelegateRequestAttribute(1, 312, VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(1, 312, VisitorRequest.Visit)]
         protected virtual void VisitXmlExistsPassing(Db2XmlExistsPassing node, TContext ctx)
         {
             VisitCompound(node, ctx);
@@ -459,7 +458,7 @@ namespace Miberia.DB2.Sql.Ast
         /// The four Db2XmlSchema* nodes, ids 313 to 316, fall back to the XmlSchemaElement hooks.
         /// Overriding that family in a derived walker covers all four at once.
         /// </summary>
-        [DelegateRequestAttribute(1, 313, VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(1, 313, VisitorRequest.Visit)]
         protected virtual void VisitXmlSchemaIdName(Db2XmlSchemaIdName node, TContext ctx)
         {
             // As with the other fallbacks, an override should call this base method to keep the
@@ -497,7 +496,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Db2XmlSchemaNoNamespace uses the XML schema element family. Its id is 314 on all five
         /// hooks.
         /// </summary>
-        [DelegateRequestAttribute(1, 314, VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(1, 314, VisitorRequest.Visit)]
         protected virtual void VisitXmlSchemaNoNamespace(Db2XmlSchemaNoNamespace node, TContext ctx)
         {
             VisitXmlSchemaElement(node, ctx);
@@ -533,7 +532,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Db2XmlSchemaUriLocationValue uses the XML schema element family. Its id is 315 on all
         /// five hooks.
         /// </summary>
-        [DelegateRequestAttribute(1, 315, VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(1, 315, VisitorRequest.Visit)]
         protected virtual void VisitXmlSchemaUriLocationValue(Db2XmlSchemaUriLocationValue node, TContext ctx)
         {
             VisitXmlSchemaElement(node, ctx);
@@ -569,7 +568,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Db2XmlSchemaUriNoNamespaceLocation uses the XML schema element family. Its id is 316 on
         /// all five hooks.
         /// </summary>
-        [DelegateRequestAttribute(1, 316, VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(1, 316, VisitorRequest.Visit)]
         protected virtual void VisitXmlSchemaUriNoNamespaceLocation(Db2XmlSchemaUriNoNamespaceLocation node, TContext ctx)
         {
             VisitXmlSchemaElement(node, ctx);
@@ -605,7 +604,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Db2XQueryArgument is routed to the compound hooks, like Db2XmlExistsPassing. Its id is
         /// 317 on all five hooks.
         /// </summary>
-        [DelegateRequestAttribute(1, 317, VisitorRequest.VisitNode)]
+        [DelegateRequestAttribute(1, 317, VisitorRequest.Visit)]
         protected virtual void VisitXQueryArgument(Db2XQueryArgument node, TContext ctx)
         {
             VisitCompound(node, ctx);

@@ -1,6 +1,6 @@
 namespace Miberia.DB2.Sql.Ast
 {
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
     using Zenletia.Common.Visitor;
 
     public abstract partial class Db2DelegateProvider<TContext> : global::Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
@@ -12,7 +12,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Db2CurrentOptimizationProfile in this class. A Visit or Before request for this node
         /// type gets no hook here. If you add those hooks, reuse priority 333 and the same AstName.
         /// </summary>
-        [DelegateRequest(AstName = ("Db2CurrentOptimizationProfile"), AstPriority = 333, Request = (VisitorRequest.AfterChildren))]
+        [DelegateRequest(1, 333, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCurrentOptimizationProfile(Db2CurrentOptimizationProfile node, TContext ctx)
         {
             // The Db2 node is passed straight to the generic expression hook, so this register
@@ -26,7 +26,7 @@ namespace Miberia.DB2.Sql.Ast
         /// renaming the class does not update it, and the hook would then no longer be bound to
         /// that node type.
         /// </summary>
-        [DelegateRequest(AstName = ("Db2CurrentOptimizationProfile"), AstPriority = 333, Request = (VisitorRequest.EnterNode))]
+        [DelegateRequest(1, 333, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCurrentOptimizationProfile(Db2CurrentOptimizationProfile node, TContext ctx)
         {
             this.EnterNodeExpr(node, ctx);
@@ -36,7 +36,7 @@ namespace Miberia.DB2.Sql.Ast
         /// ExitNode is paired with the EnterNode hook above. Both forward to the Expr pair, so any
         /// state the shared visitor opens on enter is closed for this node as well.
         /// </summary>
-        [DelegateRequest(AstName = ("Db2CurrentOptimizationProfile"), AstPriority = 333, Request = (VisitorRequest.ExitNode))]
+        [DelegateRequest(1, 333, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCurrentOptimizationProfile(Db2CurrentOptimizationProfile node, TContext ctx)
         {
             this.ExitNodeExpr(node, ctx);
@@ -50,7 +50,7 @@ namespace Miberia.DB2.Sql.Ast
         /// this file uses its own value, rising by one from 333 to 348. Give a new hook for an
         /// existing type that type's value, and give a new type the next free number.
         /// </summary>
-        [DelegateRequest(AstName = ("Db2CurrentPackagePath"), AstPriority = 334, Request = (VisitorRequest.Visit))]
+        [DelegateRequest(1, 334, VisitorRequest.Visit)]
         protected virtual void VisitCurrentPackagePath(Db2CurrentPackagePath node, TContext ctx)
         {
             this.VisitExpr(node, ctx);
@@ -60,7 +60,7 @@ namespace Miberia.DB2.Sql.Ast
         /// The request value is VisitorRequest.Before, not BeforeChildren, even though the method
         /// name says BeforeChildren. Keep the enum member as written when copying this pattern.
         /// </summary>
-        [DelegateRequest(AstName = ("Db2CurrentPackagePath"), AstPriority = 334, Request = (VisitorRequest.Before))]
+        [DelegateRequest(1, 334, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCurrentPackagePath(Db2CurrentPackagePath node, TContext ctx)
         {
             this.BeforeChildrenExpr(node, ctx);
@@ -71,19 +71,19 @@ namespace Miberia.DB2.Sql.Ast
         /// Expr hook at the same stage. That keeps before-children and after-children work for this
         /// register in step with other expressions.
         /// </summary>
-        [DelegateRequest(AstName = ("Db2CurrentPackagePath"), AstPriority = 334, Request = (VisitorRequest.AfterChildren))]
+        [DelegateRequest(1, 334, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCurrentPackagePath(Db2CurrentPackagePath node, TContext ctx)
         {
             this.AfterChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentPackagePath"), AstPriority = 334, Request = (VisitorRequest.EnterNode))]
+        [DelegateRequest(1, 334, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCurrentPackagePath(Db2CurrentPackagePath node, TContext ctx)
         {
             this.EnterNodeExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentPackagePath"), AstPriority = 334, Request = (VisitorRequest.ExitNode))]
+        [DelegateRequest(1, 334, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCurrentPackagePath(Db2CurrentPackagePath node, TContext ctx)
         {
             this.ExitNodeExpr(node, ctx);
@@ -96,31 +96,31 @@ namespace Miberia.DB2.Sql.Ast
         /// Like every special-register region below, this one registers all five requests and
         /// forwards each to the Expr hook with the same name stem.
         /// </summary>
-        [DelegateRequest(AstName = ("Db2CurrentPath"), AstPriority = 335, Request = (VisitorRequest.Visit))]
+        [DelegateRequest(1, 335, VisitorRequest.Visit)]
         protected virtual void VisitCurrentPath(Db2CurrentPath node, TContext ctx)
         {
             this.VisitExpr(node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2CurrentPath"), AstPriority = 335, Request = (VisitorRequest.Before))]
+        [DelegateRequest(1, 335, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCurrentPath(Db2CurrentPath node, TContext ctx)
         {
             this.BeforeChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentPath"), AstPriority = 335, Request = (VisitorRequest.AfterChildren))]
+        [DelegateRequest(1, 335, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCurrentPath(Db2CurrentPath node, TContext ctx)
         {
             this.AfterChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentPath"), AstPriority = 335, Request = (VisitorRequest.EnterNode))]
+        [DelegateRequest(1, 335, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCurrentPath(Db2CurrentPath node, TContext ctx)
         {
             this.EnterNodeExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentPath"), AstPriority = 335, Request = (VisitorRequest.ExitNode))]
+        [DelegateRequest(1, 335, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCurrentPath(Db2CurrentPath node, TContext ctx)
         {
             this.ExitNodeExpr(node, ctx);
@@ -129,31 +129,31 @@ namespace Miberia.DB2.Sql.Ast
 
         
         #region CurrentQueryOptimization
-        [DelegateRequest(AstName = ("Db2CurrentQueryOptimization"), AstPriority = 336, Request = (VisitorRequest.Visit))]
+        [DelegateRequest(1, 336, VisitorRequest.Visit)]
         protected virtual void VisitCurrentQueryOptimization(Db2CurrentQueryOptimization node, TContext ctx)
         {
             this.VisitExpr(node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2CurrentQueryOptimization"), AstPriority = 336, Request = (VisitorRequest.Before))]
+        [DelegateRequest(1, 336, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCurrentQueryOptimization(Db2CurrentQueryOptimization node, TContext ctx)
         {
             this.BeforeChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentQueryOptimization"), AstPriority = 336, Request = (VisitorRequest.AfterChildren))]
+        [DelegateRequest(1, 336, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCurrentQueryOptimization(Db2CurrentQueryOptimization node, TContext ctx)
         {
             this.AfterChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentQueryOptimization"), AstPriority = 336, Request = (VisitorRequest.EnterNode))]
+        [DelegateRequest(1, 336, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCurrentQueryOptimization(Db2CurrentQueryOptimization node, TContext ctx)
         {
             this.EnterNodeExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentQueryOptimization"), AstPriority = 336, Request = (VisitorRequest.ExitNode))]
+        [DelegateRequest(1, 336, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCurrentQueryOptimization(Db2CurrentQueryOptimization node, TContext ctx)
         {
             this.ExitNodeExpr(node, ctx);
@@ -162,31 +162,31 @@ namespace Miberia.DB2.Sql.Ast
 
         
         #region CurrentRefreshAge
-        [DelegateRequest(AstName = ("Db2CurrentRefreshAge"), AstPriority = 337, Request = (VisitorRequest.Visit))]
+        [DelegateRequest(1, 337, VisitorRequest.Visit)]
         protected virtual void VisitCurrentRefreshAge(Db2CurrentRefreshAge node, TContext ctx)
         {
             this.VisitExpr(node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2CurrentRefreshAge"), AstPriority = 337, Request = (VisitorRequest.Before))]
+        [DelegateRequest(1, 337, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCurrentRefreshAge(Db2CurrentRefreshAge node, TContext ctx)
         {
             this.BeforeChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentRefreshAge"), AstPriority = 337, Request = (VisitorRequest.AfterChildren))]
+        [DelegateRequest(1, 337, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCurrentRefreshAge(Db2CurrentRefreshAge node, TContext ctx)
         {
             this.AfterChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentRefreshAge"), AstPriority = 337, Request = (VisitorRequest.EnterNode))]
+        [DelegateRequest(1, 337, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCurrentRefreshAge(Db2CurrentRefreshAge node, TContext ctx)
         {
             this.EnterNodeExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentRefreshAge"), AstPriority = 337, Request = (VisitorRequest.ExitNode))]
+        [DelegateRequest(1, 337, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCurrentRefreshAge(Db2CurrentRefreshAge node, TContext ctx)
         {
             this.ExitNodeExpr(node, ctx);
@@ -195,31 +195,31 @@ namespace Miberia.DB2.Sql.Ast
 
         
         #region CurrentSqlCcflags
-        [DelegateRequest(AstName = ("Db2CurrentSqlCcflags"), AstPriority = 338, Request = (VisitorRequest.Visit))]
+        [DelegateRequest(1, 338, VisitorRequest.Visit)]
         protected virtual void VisitCurrentSqlCcflags(Db2CurrentSqlCcflags node, TContext ctx)
         {
             this.VisitExpr(node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2CurrentSqlCcflags"), AstPriority = 338, Request = (VisitorRequest.Before))]
+        [DelegateRequest(1, 338, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCurrentSqlCcflags(Db2CurrentSqlCcflags node, TContext ctx)
         {
             this.BeforeChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentSqlCcflags"), AstPriority = 338, Request = (VisitorRequest.AfterChildren))]
+        [DelegateRequest(1, 338, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCurrentSqlCcflags(Db2CurrentSqlCcflags node, TContext ctx)
         {
             this.AfterChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentSqlCcflags"), AstPriority = 338, Request = (VisitorRequest.EnterNode))]
+        [DelegateRequest(1, 338, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCurrentSqlCcflags(Db2CurrentSqlCcflags node, TContext ctx)
         {
             this.EnterNodeExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentSqlCcflags"), AstPriority = 338, Request = (VisitorRequest.ExitNode))]
+        [DelegateRequest(1, 338, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCurrentSqlCcflags(Db2CurrentSqlCcflags node, TContext ctx)
         {
             this.ExitNodeExpr(node, ctx);
@@ -228,31 +228,31 @@ namespace Miberia.DB2.Sql.Ast
 
         
         #region CurrentTemporalBusinessTime
-        [DelegateRequest(AstName = ("Db2CurrentTemporalBusinessTime"), AstPriority = 339, Request = (VisitorRequest.Visit))]
+        [DelegateRequest(1, 339, VisitorRequest.Visit)]
         protected virtual void VisitCurrentTemporalBusinessTime(Db2CurrentTemporalBusinessTime node, TContext ctx)
         {
             this.VisitExpr(node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2CurrentTemporalBusinessTime"), AstPriority = 339, Request = (VisitorRequest.Before))]
+        [DelegateRequest(1, 339, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCurrentTemporalBusinessTime(Db2CurrentTemporalBusinessTime node, TContext ctx)
         {
             this.BeforeChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentTemporalBusinessTime"), AstPriority = 339, Request = (VisitorRequest.AfterChildren))]
+        [DelegateRequest(1, 339, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCurrentTemporalBusinessTime(Db2CurrentTemporalBusinessTime node, TContext ctx)
         {
             this.AfterChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentTemporalBusinessTime"), AstPriority = 339, Request = (VisitorRequest.EnterNode))]
+        [DelegateRequest(1, 339, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCurrentTemporalBusinessTime(Db2CurrentTemporalBusinessTime node, TContext ctx)
         {
             this.EnterNodeExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentTemporalBusinessTime"), AstPriority = 339, Request = (VisitorRequest.ExitNode))]
+        [DelegateRequest(1, 339, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCurrentTemporalBusinessTime(Db2CurrentTemporalBusinessTime node, TContext ctx)
         {
             this.ExitNodeExpr(node, ctx);
@@ -261,31 +261,31 @@ namespace Miberia.DB2.Sql.Ast
 
         
         #region CurrentTemporalSystemTime
-        [DelegateRequest(AstName = ("Db2CurrentTemporalSystemTime"), AstPriority = 340, Request = (VisitorRequest.Visit))]
+        [DelegateRequest(1, 340, VisitorRequest.Visit)]
         protected virtual void VisitCurrentTemporalSystemTime(Db2CurrentTemporalSystemTime node, TContext ctx)
         {
             this.VisitExpr(node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2CurrentTemporalSystemTime"), AstPriority = 340, Request = (VisitorRequest.Before))]
+        [DelegateRequest(1, 340, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCurrentTemporalSystemTime(Db2CurrentTemporalSystemTime node, TContext ctx)
         {
             this.BeforeChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentTemporalSystemTime"), AstPriority = 340, Request = (VisitorRequest.AfterChildren))]
+        [DelegateRequest(1, 340, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCurrentTemporalSystemTime(Db2CurrentTemporalSystemTime node, TContext ctx)
         {
             this.AfterChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentTemporalSystemTime"), AstPriority = 340, Request = (VisitorRequest.EnterNode))]
+        [DelegateRequest(1, 340, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCurrentTemporalSystemTime(Db2CurrentTemporalSystemTime node, TContext ctx)
         {
             this.EnterNodeExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentTemporalSystemTime"), AstPriority = 340, Request = (VisitorRequest.ExitNode))]
+        [DelegateRequest(1, 340, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCurrentTemporalSystemTime(Db2CurrentTemporalSystemTime node, TContext ctx)
         {
             this.ExitNodeExpr(node, ctx);
@@ -294,31 +294,31 @@ namespace Miberia.DB2.Sql.Ast
 
         
         #region CurrentTimezone
-        [DelegateRequest(AstName = ("Db2CurrentTimezone"), AstPriority = 341, Request = (VisitorRequest.Visit))]
+        [DelegateRequest(1, 341, VisitorRequest.Visit)]
         protected virtual void VisitCurrentTimezone(Db2CurrentTimezone node, TContext ctx)
         {
             this.VisitExpr(node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2CurrentTimezone"), AstPriority = 341, Request = (VisitorRequest.Before))]
+        [DelegateRequest(1, 341, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCurrentTimezone(Db2CurrentTimezone node, TContext ctx)
         {
             this.BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2CurrentTimezone"), AstPriority = 341, Request = (VisitorRequest.AfterChildren))]
+        [DelegateRequest(1, 341, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCurrentTimezone(Db2CurrentTimezone node, TContext ctx)
         {
             this.AfterChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2CurrentTimezone"), AstPriority = 341, Request = (VisitorRequest.EnterNode))]
+        [DelegateRequest(1, 341, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCurrentTimezone(Db2CurrentTimezone node, TContext ctx)
         {
             this.EnterNodeExpr(node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2CurrentTimezone"), AstPriority = 341, Request = (VisitorRequest.ExitNode))]
+        [DelegateRequest(1, 341, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCurrentTimezone(Db2CurrentTimezone node, TContext ctx)
         {
             this.ExitNodeExpr(node, ctx);
@@ -327,31 +327,31 @@ namespace Miberia.DB2.Sql.Ast
 
         
         #region CurrentUnderscoreServer
-        [DelegateRequest(AstName = ("Db2CurrentUnderscoreServer"), AstPriority = 342, Request = (VisitorRequest.Visit))]
+        [DelegateRequest(1, 342, VisitorRequest.Visit)]
         protected virtual void VisitCurrentUnderscoreServer(Db2CurrentUnderscoreServer node, TContext ctx)
         {
             this.VisitExpr(node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2CurrentUnderscoreServer"), AstPriority = 342, Request = (VisitorRequest.Before))]
+        [DelegateRequest(1, 342, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCurrentUnderscoreServer(Db2CurrentUnderscoreServer node, TContext ctx)
         {
             this.BeforeChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentUnderscoreServer"), AstPriority = 342, Request = (VisitorRequest.AfterChildren))]
+        [DelegateRequest(1, 342, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCurrentUnderscoreServer(Db2CurrentUnderscoreServer node, TContext ctx)
         {
             this.AfterChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentUnderscoreServer"), AstPriority = 342, Request = (VisitorRequest.EnterNode))]
+        [DelegateRequest(1, 342, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCurrentUnderscoreServer(Db2CurrentUnderscoreServer node, TContext ctx)
         {
             this.EnterNodeExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentUnderscoreServer"), AstPriority = 342, Request = (VisitorRequest.ExitNode))]
+        [DelegateRequest(1, 342, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCurrentUnderscoreServer(Db2CurrentUnderscoreServer node, TContext ctx)
         {
             this.ExitNodeExpr(node, ctx);
@@ -360,31 +360,31 @@ namespace Miberia.DB2.Sql.Ast
 
         
         #region CurrentUnderscoreTimezone
-        [DelegateRequest(AstName = ("Db2CurrentUnderscoreTimezone"), AstPriority = 343, Request = (VisitorRequest.Visit))]
+        [DelegateRequest(1, 343, VisitorRequest.Visit)]
         protected virtual void VisitCurrentUnderscoreTimezone(Db2CurrentUnderscoreTimezone node, TContext ctx)
         {
             this.VisitExpr(node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2CurrentUnderscoreTimezone"), AstPriority = 343, Request = (VisitorRequest.Before))]
+        [DelegateRequest(1, 343, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCurrentUnderscoreTimezone(Db2CurrentUnderscoreTimezone node, TContext ctx)
         {
             this.BeforeChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentUnderscoreTimezone"), AstPriority = 343, Request = (VisitorRequest.AfterChildren))]
+        [DelegateRequest(1, 343, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCurrentUnderscoreTimezone(Db2CurrentUnderscoreTimezone node, TContext ctx)
         {
             this.AfterChildrenExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentUnderscoreTimezone"), AstPriority = 343, Request = (VisitorRequest.EnterNode))]
+        [DelegateRequest(1, 343, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCurrentUnderscoreTimezone(Db2CurrentUnderscoreTimezone node, TContext ctx)
         {
             this.EnterNodeExpr(node, ctx);
         }
         
-        [DelegateRequest(AstName = ("Db2CurrentUnderscoreTimezone"), AstPriority = 343, Request = (VisitorRequest.ExitNode))]
+        [DelegateRequest(1, 343, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCurrentUnderscoreTimezone(Db2CurrentUnderscoreTimezone node, TContext ctx)
         {
             this.ExitNodeExpr(node, ctx);
@@ -397,7 +397,7 @@ namespace Miberia.DB2.Sql.Ast
         /// hooks forwards to the Compound family, so the shared visitor treats it like any other
         /// compound block.
         /// </summary>
-        [DelegateRequest(AstName = ("Db2ControlAction"), AstPriority = 344, Request = (VisitorRequest.Visit))]
+        [DelegateRequest(1, 344, VisitorRequest.Visit)]
         protected virtual void VisitControlAction(Db2ControlAction node, TContext ctx)
         {
             // The node is passed without a cast. The shorter Compound name is already a different
@@ -405,25 +405,25 @@ namespace Miberia.DB2.Sql.Ast
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2ControlAction"), AstPriority = 344, Request = (VisitorRequest.Before))]
+        [DelegateRequest(1, 344, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenControlAction(Db2ControlAction node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2ControlAction"), AstPriority = 344, Request = (VisitorRequest.AfterChildren))]
+        [DelegateRequest(1, 344, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenControlAction(Db2ControlAction node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2ControlAction"), AstPriority = 344, Request = (VisitorRequest.EnterNode))]
+        [DelegateRequest(1, 344, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeControlAction(Db2ControlAction node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2ControlAction"), AstPriority = 344, Request = (VisitorRequest.ExitNode))]
+        [DelegateRequest(1, 344, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeControlAction(Db2ControlAction node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -435,7 +435,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Role names keep the generic method names and only change the parameter type. This makes
         /// each Db2 hook an overload of the shared hook with the same name.
         /// </summary>
-        [DelegateRequest(AstName = ("Db2RoleName"), AstPriority = 345, Request = (VisitorRequest.Visit))]
+        [DelegateRequest(1, 345, VisitorRequest.Visit)]
         protected virtual void VisitRoleName(Db2RoleName node, TContext ctx)
         {
             // The cast is required. Without it, overload resolution would choose this Db2RoleName
@@ -445,7 +445,7 @@ namespace Miberia.DB2.Sql.Ast
             this.VisitRoleName((Miberia.AnsiSql.AST.SqlRoleName)node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2RoleName"), AstPriority = 345, Request = (VisitorRequest.Before))]
+        [DelegateRequest(1, 345, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRoleName(Db2RoleName node, TContext ctx)
         {
             // The same cast rule applies here: drop the cast and this hook calls itself instead of
@@ -453,21 +453,21 @@ namespace Miberia.DB2.Sql.Ast
             this.BeforeChildrenRoleName((Miberia.AnsiSql.AST.SqlRoleName)node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2RoleName"), AstPriority = 345, Request = (VisitorRequest.AfterChildren))]
+        [DelegateRequest(1, 345, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRoleName(Db2RoleName node, TContext ctx)
         {
             // The cast keeps this call on the shared SqlRoleName overload and off this method.
             this.AfterChildrenRoleName((Miberia.AnsiSql.AST.SqlRoleName)node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2RoleName"), AstPriority = 345, Request = (VisitorRequest.EnterNode))]
+        [DelegateRequest(1, 345, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRoleName(Db2RoleName node, TContext ctx)
         {
             // The cast keeps this call on the shared SqlRoleName overload and off this method.
             this.EnterNodeRoleName((Miberia.AnsiSql.AST.SqlRoleName)node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2RoleName"), AstPriority = 345, Request = (VisitorRequest.ExitNode))]
+        [DelegateRequest(1, 345, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRoleName(Db2RoleName node, TContext ctx)
         {
             // The cast keeps this call on the shared SqlRoleName overload and off this method.
@@ -481,7 +481,7 @@ namespace Miberia.DB2.Sql.Ast
         /// the same generic error-state hooks. Their specific syntax only becomes visible if a
         /// subclass overrides these methods.
         /// </summary>
-        [DelegateRequest(AstName = ("Db2ErrorStateWithEscapeCondition"), AstPriority = 346, Request = (VisitorRequest.Visit))]
+        [DelegateRequest(1, 346, VisitorRequest.Visit)]
         protected virtual void VisitErrorStateWithEscapeCondition(Db2ErrorStateWithEscapeCondition node, TContext ctx)
         {
             // The cast fixes the call to the overload that takes SqlErrorStateCondition, so the
@@ -489,25 +489,25 @@ namespace Miberia.DB2.Sql.Ast
             this.VisitErrorStateCondition((Miberia.AnsiSql.AST.SqlErrorStateCondition)node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2ErrorStateWithEscapeCondition"), AstPriority = 346, Request = (VisitorRequest.Before))]
+        [DelegateRequest(1, 346, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenErrorStateWithEscapeCondition(Db2ErrorStateWithEscapeCondition node, TContext ctx)
         {
             this.BeforeChildrenErrorStateCondition((Miberia.AnsiSql.AST.SqlErrorStateCondition)node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2ErrorStateWithEscapeCondition"), AstPriority = 346, Request = (VisitorRequest.AfterChildren))]
+        [DelegateRequest(1, 346, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenErrorStateWithEscapeCondition(Db2ErrorStateWithEscapeCondition node, TContext ctx)
         {
             this.AfterChildrenErrorStateCondition((Miberia.AnsiSql.AST.SqlErrorStateCondition)node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2ErrorStateWithEscapeCondition"), AstPriority = 346, Request = (VisitorRequest.EnterNode))]
+        [DelegateRequest(1, 346, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeErrorStateWithEscapeCondition(Db2ErrorStateWithEscapeCondition node, TContext ctx)
         {
             this.EnterNodeErrorStateCondition((Miberia.AnsiSql.AST.SqlErrorStateCondition)node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2ErrorStateWithEscapeCondition"), AstPriority = 346, Request = (VisitorRequest.ExitNode))]
+        [DelegateRequest(1, 346, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeErrorStateWithEscapeCondition(Db2ErrorStateWithEscapeCondition node, TContext ctx)
         {
             this.ExitNodeErrorStateCondition((Miberia.AnsiSql.AST.SqlErrorStateCondition)node, ctx);
@@ -519,7 +519,7 @@ namespace Miberia.DB2.Sql.Ast
         /// This priority, 347, follows the escape form's 346. The two node types share their target
         /// hooks but are registered separately.
         /// </summary>
-        [DelegateRequest(AstName = ("Db2ErrorStateWithParenthesizedCondition"), AstPriority = 347, Request = (VisitorRequest.Visit))]
+        [DelegateRequest(1, 347, VisitorRequest.Visit)]
         protected virtual void VisitErrorStateWithParenthesizedCondition(Db2ErrorStateWithParenthesizedCondition node, TContext ctx)
         {
             // This uses the same cast and target as the escape-condition form, so both Db2 forms
@@ -527,25 +527,25 @@ namespace Miberia.DB2.Sql.Ast
             this.VisitErrorStateCondition((Miberia.AnsiSql.AST.SqlErrorStateCondition)node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2ErrorStateWithParenthesizedCondition"), AstPriority = 347, Request = (VisitorRequest.Before))]
+        [DelegateRequest(1, 347, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenErrorStateWithParenthesizedCondition(Db2ErrorStateWithParenthesizedCondition node, TContext ctx)
         {
             this.BeforeChildrenErrorStateCondition((Miberia.AnsiSql.AST.SqlErrorStateCondition)node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2ErrorStateWithParenthesizedCondition"), AstPriority = 347, Request = (VisitorRequest.AfterChildren))]
+        [DelegateRequest(1, 347, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenErrorStateWithParenthesizedCondition(Db2ErrorStateWithParenthesizedCondition node, TContext ctx)
         {
             this.AfterChildrenErrorStateCondition((Miberia.AnsiSql.AST.SqlErrorStateCondition)node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2ErrorStateWithParenthesizedCondition"), AstPriority = 347, Request = (VisitorRequest.EnterNode))]
+        [DelegateRequest(1, 347, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeErrorStateWithParenthesizedCondition(Db2ErrorStateWithParenthesizedCondition node, TContext ctx)
         {
             this.EnterNodeErrorStateCondition((Miberia.AnsiSql.AST.SqlErrorStateCondition)node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2ErrorStateWithParenthesizedCondition"), AstPriority = 347, Request = (VisitorRequest.ExitNode))]
+        [DelegateRequest(1, 347, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeErrorStateWithParenthesizedCondition(Db2ErrorStateWithParenthesizedCondition node, TContext ctx)
         {
             this.ExitNodeErrorStateCondition((Miberia.AnsiSql.AST.SqlErrorStateCondition)node, ctx);
@@ -557,20 +557,20 @@ namespace Miberia.DB2.Sql.Ast
         /// A specific condition name is handled as a generic exception condition, not an
         /// error-state condition.
         /// </summary>
-        [DelegateRequest(AstName = ("Db2SpecificConditionName"), AstPriority = 348, Request = (VisitorRequest.Visit))]
+        [DelegateRequest(1, 348, VisitorRequest.Visit)]
         protected virtual void VisitSpecificConditionName(Db2SpecificConditionName node, TContext ctx)
         {
             // The cast selects the SqlExceptionCondition overload of the shared hook.
             this.VisitExceptionCondition((Miberia.AnsiSql.AST.SqlExceptionCondition)node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2SpecificConditionName"), AstPriority = 348, Request = (VisitorRequest.Before))]
+        [DelegateRequest(1, 348, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSpecificConditionName(Db2SpecificConditionName node, TContext ctx)
         {
             this.BeforeChildrenExceptionCondition((Miberia.AnsiSql.AST.SqlExceptionCondition)node, ctx);
         }
 
-        [DelegateRequest(AstName = ("Db2SpecificConditionName"), AstPriority = 348, Request = (VisitorRequest.AfterChildren))]
+        [DelegateRequest(1, 348, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSpecificConditionName(Db2SpecificConditionName node, TContext ctx)
         {
             this.AfterChildrenExceptionCondition((Miberia.AnsiSql.AST.SqlExceptionCondition)node, ctx);
@@ -581,7 +581,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Visit, Before, AfterChildren and EnterNode are forwarded. If you add one, forward it to
         /// ExitNodeExceptionCondition with the same cast and priority 348.
         /// </summary>
-        [DelegateRequest(AstName = ("Db2SpecificConditionName"), AstPriority = 348, Request = (VisitorRequest.EnterNode))]
+        [DelegateRequest(1, 348, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSpecificConditionName(Db2SpecificConditionName node, TContext ctx)
         {
             // The cast selects the SqlExceptionCondition overload, as in the other hooks of this

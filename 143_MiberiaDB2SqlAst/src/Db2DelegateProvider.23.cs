@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 using Miberia.AnsiSql.AST;
 
@@ -10,7 +10,6 @@ namespace Miberia.DB2.Sql.Ast
     /// Represents the delegate provider for DB2 only commands. Other commands are passed to SQL provider
     /// </summary>
     [DelegateProviderRoot]
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvider<TContext>
     {
         /// <summary>

@@ -3,13 +3,9 @@
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
-using Zenletia.Common.Traversal;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.CoreAST.Commons;
-using Zenletia.Common.CoreAST.TsqlRelated;
 
 using Miberia.AnsiSql.AST;
 
@@ -36,7 +32,7 @@ namespace Miberia.DB2.Sql.Ast {
         #region Db2DelegateProvider
         // SqlSelectBodyClause
 
-        [DelegateRequest(DelegateName = "Db2ReadOnlyClause", RequestType = VisitorRequest.OnExit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 378, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeReadOnlyClause(Db2ReadOnlyClause node, TContext ctx)
         {
             // Db2ReadOnlyClause only has an exit hook here, unlike the other nodes, and it
@@ -48,10 +44,10 @@ namespace Miberia.DB2.Sql.Ast {
 
         // SqlSelect
 
-        [DelegateRequest(DelegateName = "Db2Select", RequestType = VisitorRequest.Visit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 379, VisitorRequest.Visit)]
         protected virtual void VisitSelect(Db2Select node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)this).VisitSelect((SqlSelect)node, ctx);
+            this.VisitSelect((SqlSelect)node, ctx);
         }
 
 
@@ -61,10 +57,10 @@ namespace Miberia.DB2.Sql.Ast {
         /// overload again and recurse until the stack overflows. Casting `this` only changes where
         /// name lookup starts, not which override runs.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2Select", RequestType = VisitorRequest.BeforeChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 379, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSelect(Db2Select node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)this).BeforeChildrenSelect((SqlSelect)node, ctx);
+            this.BeforeChildrenSelect((SqlSelect)node, ctx);
         }
 
 
@@ -72,10 +68,10 @@ namespace Miberia.DB2.Sql.Ast {
         /// Same rule as the before-children hook. The SqlSelect cast routes the call to the generic
         /// overload instead of back into this same-named Db2Select method.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2Select", RequestType = VisitorRequest.AfterChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 379, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSelect(Db2Select node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)this).AfterChildrenSelect((SqlSelect)node, ctx);
+            this.AfterChildrenSelect((SqlSelect)node, ctx);
         }
 
 
@@ -83,10 +79,10 @@ namespace Miberia.DB2.Sql.Ast {
         /// The node cast is what prevents self-recursion, because EnterNodeSelect exists here for
         /// Db2Select and in the base for SqlSelect.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2Select", RequestType = VisitorRequest.OnEnter, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 379, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSelect(Db2Select node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)this).EnterNodeSelect((SqlSelect)node, ctx);
+            this.EnterNodeSelect((SqlSelect)node, ctx);
         }
 
 
@@ -94,16 +90,16 @@ namespace Miberia.DB2.Sql.Ast {
         /// Exit follows the same pattern. Keep both casts when editing, or the call resolves back
         /// to this method.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2Select", RequestType = VisitorRequest.OnExit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 379, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSelect(Db2Select node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)this).ExitNodeSelect((SqlSelect)node, ctx);
+            this.ExitNodeSelect((SqlSelect)node, ctx);
         }
 
 
         // SqlSelectBodyClause
 
-        [DelegateRequest(DelegateName = "Db2UpdateClause", RequestType = VisitorRequest.Visit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 380, VisitorRequest.Visit)]
         protected virtual void VisitUpdateClause(Db2UpdateClause node, TContext ctx)
         {
             // The Db2UpdateClause node is handled as a generic select-body clause. The method
@@ -118,7 +114,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// matching generic select-body phase. Keep the phases paired, so enter maps to enter and
         /// exit to exit, or the generic handlers see unbalanced calls.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2UpdateClause", RequestType = VisitorRequest.BeforeChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 380, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUpdateClause(Db2UpdateClause node, TContext ctx)
         {
             // This forwards to the generic before-children phase without adding Db2-specific work.
@@ -130,7 +126,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// After-children for the update clause maps to the generic select-body after-children
         /// phase.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2UpdateClause", RequestType = VisitorRequest.AfterChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 380, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUpdateClause(Db2UpdateClause node, TContext ctx)
         {
             // This must stay the after-children counterpart of the before-children call above.
@@ -142,7 +138,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// Enter maps to the generic enter handler. Any state it opens is closed by the exit hook
         /// below.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2UpdateClause", RequestType = VisitorRequest.OnEnter, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 380, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUpdateClause(Db2UpdateClause node, TContext ctx)
         {
             // This forwards unchanged. Override this method to add Db2-only behaviour on entry.
@@ -154,7 +150,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// The exit hook pairs with the enter hook above and must reach the same generic type's
         /// exit handler.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2UpdateClause", RequestType = VisitorRequest.OnExit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 380, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUpdateClause(Db2UpdateClause node, TContext ctx)
         {
             // This forwards to the generic select-body exit phase.
@@ -164,7 +160,7 @@ namespace Miberia.DB2.Sql.Ast {
 
         // SqlCompound
 
-        [DelegateRequest(DelegateName = "Db2ValuesClause", RequestType = VisitorRequest.Visit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 381, VisitorRequest.Visit)]
         protected virtual void VisitValuesClause(Db2ValuesClause node, TContext ctx)
         {
             // The values clause is treated as a generic compound node. Because the handler name
@@ -177,7 +173,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Before-children is forwarded to the generic compound phase.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2ValuesClause", RequestType = VisitorRequest.BeforeChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 381, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenValuesClause(Db2ValuesClause node, TContext ctx)
         {
             // No Db2-specific handling happens before the rows are visited.
@@ -188,7 +184,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// After-children is forwarded to the generic compound phase.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2ValuesClause", RequestType = VisitorRequest.AfterChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 381, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenValuesClause(Db2ValuesClause node, TContext ctx)
         {
             // This runs after every row child has been visited.
@@ -199,7 +195,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Enter is forwarded to the generic compound enter handler.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2ValuesClause", RequestType = VisitorRequest.OnEnter, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 381, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeValuesClause(Db2ValuesClause node, TContext ctx)
         {
             // This is paired with ExitNodeCompound in the exit hook below.
@@ -210,7 +206,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Exit is forwarded to the generic compound exit handler.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2ValuesClause", RequestType = VisitorRequest.OnExit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 381, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeValuesClause(Db2ValuesClause node, TContext ctx)
         {
             // This closes what the enter hook opened for this node.
@@ -220,10 +216,10 @@ namespace Miberia.DB2.Sql.Ast {
 
         // SqlCompound
 
-        [DelegateRequest(DelegateName = "Db2ValuesRow", RequestType = VisitorRequest.Visit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 382, VisitorRequest.Visit)]
         protected virtual void VisitValuesRow(Db2ValuesRow node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)this).VisitCompound((SqlCompound)node, ctx);
+            this.VisitCompound((SqlCompound)node, ctx);
         }
 
 
@@ -231,49 +227,49 @@ namespace Miberia.DB2.Sql.Ast {
         /// A values row uses explicit casts, unlike the values clause. The handler name differs
         /// from the Db2 method name, so the casts do not change which method is chosen.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2ValuesRow", RequestType = VisitorRequest.BeforeChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 382, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenValuesRow(Db2ValuesRow node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)this).BeforeChildrenCompound((SqlCompound)node, ctx);
+            this.BeforeChildrenCompound((SqlCompound)node, ctx);
         }
 
 
         /// <summary>
         /// After-children for a row maps to the generic compound after-children phase.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2ValuesRow", RequestType = VisitorRequest.AfterChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 382, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenValuesRow(Db2ValuesRow node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)this).AfterChildrenCompound((SqlCompound)node, ctx);
+            this.AfterChildrenCompound((SqlCompound)node, ctx);
         }
 
 
         /// <summary>
         /// Enter for a row maps to the generic compound enter phase.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2ValuesRow", RequestType = VisitorRequest.OnEnter, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 382, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeValuesRow(Db2ValuesRow node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)this).EnterNodeCompound((SqlCompound)node, ctx);
+            this.EnterNodeCompound((SqlCompound)node, ctx);
         }
 
 
         /// <summary>
         /// Exit for a row maps to the generic compound exit phase, matching the enter hook.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2ValuesRow", RequestType = VisitorRequest.OnExit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 382, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeValuesRow(Db2ValuesRow node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)this).ExitNodeCompound((SqlCompound)node, ctx);
+            this.ExitNodeCompound((SqlCompound)node, ctx);
         }
 
 
         // SqlStat
 
-        [DelegateRequest(DelegateName = "Db2SetVariable", RequestType = VisitorRequest.Visit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 383, VisitorRequest.Visit)]
         protected virtual void VisitSetVariable(Db2SetVariable node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)this).VisitStat((SqlStat)node, ctx);
+            this.VisitStat((SqlStat)node, ctx);
         }
 
 
@@ -281,10 +277,10 @@ namespace Miberia.DB2.Sql.Ast {
         /// The SET variable statement is handled as a generic SqlStat, so statement-level handlers
         /// see it like any other statement.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2SetVariable", RequestType = VisitorRequest.BeforeChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 383, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetVariable(Db2SetVariable node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)this).BeforeChildrenStat((SqlStat)node, ctx);
+            this.BeforeChildrenStat((SqlStat)node, ctx);
         }
 
 
@@ -292,36 +288,36 @@ namespace Miberia.DB2.Sql.Ast {
         /// After-children is forwarded to the generic statement phase once all assignment elements
         /// have been visited.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2SetVariable", RequestType = VisitorRequest.AfterChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 383, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetVariable(Db2SetVariable node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)this).AfterChildrenStat((SqlStat)node, ctx);
+            this.AfterChildrenStat((SqlStat)node, ctx);
         }
 
 
         /// <summary>
         /// Enter is forwarded to the generic statement enter handler.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2SetVariable", RequestType = VisitorRequest.OnEnter, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 383, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetVariable(Db2SetVariable node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)this).EnterNodeStat((SqlStat)node, ctx);
+            this.EnterNodeStat((SqlStat)node, ctx);
         }
 
 
         /// <summary>
         /// Exit is forwarded to the generic statement exit handler, paired with the enter hook.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2SetVariable", RequestType = VisitorRequest.OnExit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 383, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetVariable(Db2SetVariable node, TContext ctx)
         {
-            ((SqlDelegateProvider<TContext>)this).ExitNodeStat((SqlStat)node, ctx);
+            this.ExitNodeStat((SqlStat)node, ctx);
         }
 
 
         // SqlCompound
 
-        [DelegateRequest(DelegateName = "Db2SetVariableElement", RequestType = VisitorRequest.Visit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 384, VisitorRequest.Visit)]
         protected virtual void VisitSetVariableElement(Db2SetVariableElement node, TContext ctx)
         {
             // Each assignment element inside a SET statement is visited as a generic compound
@@ -333,7 +329,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Before-children for an element is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2SetVariableElement", RequestType = VisitorRequest.BeforeChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 384, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetVariableElement(Db2SetVariableElement node, TContext ctx)
         {
             // No element-specific work happens before its children.
@@ -344,7 +340,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// After-children for an element is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2SetVariableElement", RequestType = VisitorRequest.AfterChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 384, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetVariableElement(Db2SetVariableElement node, TContext ctx)
         {
             // This runs after the element's children.
@@ -355,7 +351,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Enter for an element is forwarded to the compound enter handler.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2SetVariableElement", RequestType = VisitorRequest.OnEnter, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 384, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetVariableElement(Db2SetVariableElement node, TContext ctx)
         {
             // This is paired with the exit hook below.
@@ -366,7 +362,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Exit for an element is forwarded to the compound exit handler.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2SetVariableElement", RequestType = VisitorRequest.OnExit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 384, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetVariableElement(Db2SetVariableElement node, TContext ctx)
         {
             // This closes the element's compound scope.
@@ -376,7 +372,7 @@ namespace Miberia.DB2.Sql.Ast {
 
         // SqlCompound
 
-        [DelegateRequest(DelegateName = "Db2Autoresize", RequestType = VisitorRequest.Visit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 385, VisitorRequest.Visit)]
         protected virtual void VisitAutoresize(Db2Autoresize node, TContext ctx)
         {
             // The autoresize option is visited as a generic compound node, not as a tablespace
@@ -388,7 +384,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Before-children is forwarded to the compound phase.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2Autoresize", RequestType = VisitorRequest.BeforeChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 385, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAutoresize(Db2Autoresize node, TContext ctx)
         {
             // This is forwarded unchanged.
@@ -399,7 +395,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// After-children is forwarded to the compound phase.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2Autoresize", RequestType = VisitorRequest.AfterChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 385, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAutoresize(Db2Autoresize node, TContext ctx)
         {
             // This is forwarded unchanged.
@@ -410,7 +406,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Enter is forwarded to the compound phase.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2Autoresize", RequestType = VisitorRequest.OnEnter, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 385, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAutoresize(Db2Autoresize node, TContext ctx)
         {
             // This is paired with the exit hook below.
@@ -421,7 +417,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Exit is forwarded to the compound phase.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2Autoresize", RequestType = VisitorRequest.OnExit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 385, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAutoresize(Db2Autoresize node, TContext ctx)
         {
             // This closes the enter call above.
@@ -431,7 +427,7 @@ namespace Miberia.DB2.Sql.Ast {
 
         // SqlTablespaceBodyOption
 
-        [DelegateRequest(DelegateName = "Db2BufferPool", RequestType = VisitorRequest.Visit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 386, VisitorRequest.Visit)]
         protected virtual void VisitBufferPool(Db2BufferPool node, TContext ctx)
         {
             // The buffer pool option is handled by the generic tablespace body option handlers.
@@ -442,7 +438,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Before-children is forwarded to the tablespace option phase.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2BufferPool", RequestType = VisitorRequest.BeforeChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 386, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBufferPool(Db2BufferPool node, TContext ctx)
         {
             // This is forwarded unchanged.
@@ -453,7 +449,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// After-children is forwarded to the tablespace option phase.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2BufferPool", RequestType = VisitorRequest.AfterChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 386, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBufferPool(Db2BufferPool node, TContext ctx)
         {
             // This is forwarded unchanged.
@@ -464,7 +460,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Enter is forwarded to the tablespace option phase.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2BufferPool", RequestType = VisitorRequest.OnEnter, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 386, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBufferPool(Db2BufferPool node, TContext ctx)
         {
             // This is paired with the exit hook below.
@@ -475,7 +471,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Exit is forwarded to the tablespace option phase.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2BufferPool", RequestType = VisitorRequest.OnExit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 386, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBufferPool(Db2BufferPool node, TContext ctx)
         {
             // This closes the enter call above.
@@ -485,7 +481,7 @@ namespace Miberia.DB2.Sql.Ast {
 
         // SqlCompound
 
-        [DelegateRequest(DelegateName = "Db2ContainerClause", RequestType = VisitorRequest.Visit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 387, VisitorRequest.Visit)]
         protected virtual void VisitContainerClause(Db2ContainerClause node, TContext ctx)
         {
             // The container clause is visited as a generic compound node.
@@ -496,7 +492,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Before-children runs before the container items are visited.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2ContainerClause", RequestType = VisitorRequest.BeforeChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 387, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenContainerClause(Db2ContainerClause node, TContext ctx)
         {
             // This is forwarded unchanged.
@@ -507,7 +503,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// After-children runs after all container items have been visited.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2ContainerClause", RequestType = VisitorRequest.AfterChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 387, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenContainerClause(Db2ContainerClause node, TContext ctx)
         {
             // This is forwarded unchanged.
@@ -518,7 +514,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Enter is forwarded to the compound phase.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2ContainerClause", RequestType = VisitorRequest.OnEnter, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 387, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeContainerClause(Db2ContainerClause node, TContext ctx)
         {
             // This is paired with the exit hook below.
@@ -529,7 +525,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Exit is forwarded to the compound phase.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2ContainerClause", RequestType = VisitorRequest.OnExit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 387, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeContainerClause(Db2ContainerClause node, TContext ctx)
         {
             // This closes the enter call above.
@@ -539,7 +535,7 @@ namespace Miberia.DB2.Sql.Ast {
 
         // SqlCompound
 
-        [DelegateRequest(DelegateName = "Db2ContainerItem", RequestType = VisitorRequest.Visit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 388, VisitorRequest.Visit)]
         protected virtual void VisitContainerItem(Db2ContainerItem node, TContext ctx)
         {
             // A single container item is visited as a generic compound node.
@@ -550,7 +546,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Before-children is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2ContainerItem", RequestType = VisitorRequest.BeforeChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 388, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenContainerItem(Db2ContainerItem node, TContext ctx)
         {
             // This is forwarded to the compound phase.
@@ -561,7 +557,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// After-children is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2ContainerItem", RequestType = VisitorRequest.AfterChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 388, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenContainerItem(Db2ContainerItem node, TContext ctx)
         {
             // This is forwarded to the compound phase.
@@ -572,7 +568,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Enter is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2ContainerItem", RequestType = VisitorRequest.OnEnter, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 388, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeContainerItem(Db2ContainerItem node, TContext ctx)
         {
             // This is paired with the exit hook below.
@@ -583,7 +579,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Exit is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2ContainerItem", RequestType = VisitorRequest.OnExit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 388, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeContainerItem(Db2ContainerItem node, TContext ctx)
         {
             // This closes the enter call above.
@@ -593,7 +589,7 @@ namespace Miberia.DB2.Sql.Ast {
 
         // SqlDataDefinitionLanguage
 
-        [DelegateRequest(DelegateName = "Db2CreateTablespace", RequestType = VisitorRequest.Visit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 389, VisitorRequest.Visit)]
         protected virtual void VisitCreateTablespace(Db2CreateTablespace node, TContext ctx)
         {
             // CREATE TABLESPACE is handled as generic DDL, so DDL-level handlers see it. The cast
@@ -605,7 +601,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Before-children runs before the tablespace options and containers are visited.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2CreateTablespace", RequestType = VisitorRequest.BeforeChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 389, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateTablespace(Db2CreateTablespace node, TContext ctx)
         {
             // This is forwarded to the generic DDL phase.
@@ -616,7 +612,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// After-children runs after all tablespace options have been visited.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2CreateTablespace", RequestType = VisitorRequest.AfterChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 389, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateTablespace(Db2CreateTablespace node, TContext ctx)
         {
             // This is forwarded to the generic DDL phase.
@@ -627,7 +623,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Enter is forwarded to the generic DDL handler.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2CreateTablespace", RequestType = VisitorRequest.OnEnter, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 389, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateTablespace(Db2CreateTablespace node, TContext ctx)
         {
             // This is paired with the exit hook below.
@@ -638,7 +634,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Exit is forwarded to the generic DDL handler.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2CreateTablespace", RequestType = VisitorRequest.OnExit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 389, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateTablespace(Db2CreateTablespace node, TContext ctx)
         {
             // This closes the enter call above.
@@ -648,7 +644,7 @@ namespace Miberia.DB2.Sql.Ast {
 
         // SqlCompound
 
-        [DelegateRequest(DelegateName = "Db2DatabaseContainer", RequestType = VisitorRequest.Visit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 390, VisitorRequest.Visit)]
         protected virtual void VisitDatabaseContainer(Db2DatabaseContainer node, TContext ctx)
         {
             // The database container node is visited as a generic compound node.
@@ -659,7 +655,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Before-children is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2DatabaseContainer", RequestType = VisitorRequest.BeforeChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 390, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDatabaseContainer(Db2DatabaseContainer node, TContext ctx)
         {
             // This is forwarded to the compound phase.
@@ -670,7 +666,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// After-children is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2DatabaseContainer", RequestType = VisitorRequest.AfterChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 390, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDatabaseContainer(Db2DatabaseContainer node, TContext ctx)
         {
             // This is forwarded to the compound phase.
@@ -681,7 +677,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Enter is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2DatabaseContainer", RequestType = VisitorRequest.OnEnter, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 390, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDatabaseContainer(Db2DatabaseContainer node, TContext ctx)
         {
             // This is paired with the exit hook below.
@@ -692,7 +688,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Exit is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2DatabaseContainer", RequestType = VisitorRequest.OnExit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 390, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDatabaseContainer(Db2DatabaseContainer node, TContext ctx)
         {
             // This closes the enter call above.
@@ -702,7 +698,7 @@ namespace Miberia.DB2.Sql.Ast {
 
         // SqlTablespaceBodyOption
 
-        [DelegateRequest(DelegateName = "Db2DataTag", RequestType = VisitorRequest.Visit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 391, VisitorRequest.Visit)]
         protected virtual void VisitDataTag(Db2DataTag node, TContext ctx)
         {
             // The data tag option is handled as a generic tablespace body option.
@@ -713,7 +709,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Before-children is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2DataTag", RequestType = VisitorRequest.BeforeChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 391, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDataTag(Db2DataTag node, TContext ctx)
         {
             // This is forwarded to the tablespace option phase.
@@ -724,7 +720,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// After-children is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2DataTag", RequestType = VisitorRequest.AfterChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 391, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDataTag(Db2DataTag node, TContext ctx)
         {
             // This is forwarded to the tablespace option phase.
@@ -735,7 +731,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Enter is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2DataTag", RequestType = VisitorRequest.OnEnter, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 391, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDataTag(Db2DataTag node, TContext ctx)
         {
             // This is paired with the exit hook below.
@@ -746,7 +742,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Exit is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2DataTag", RequestType = VisitorRequest.OnExit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 391, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDataTag(Db2DataTag node, TContext ctx)
         {
             // This closes the enter call above.
@@ -756,7 +752,7 @@ namespace Miberia.DB2.Sql.Ast {
 
         // SqlTablespaceBodyOption
 
-        [DelegateRequest(DelegateName = "Db2DroppedTableRecovery", RequestType = VisitorRequest.Visit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 392, VisitorRequest.Visit)]
         protected virtual void VisitDroppedTableRecovery(Db2DroppedTableRecovery node, TContext ctx)
         {
             // The dropped table recovery option is handled as a generic tablespace body option.
@@ -767,7 +763,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Before-children is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2DroppedTableRecovery", RequestType = VisitorRequest.BeforeChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 392, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDroppedTableRecovery(Db2DroppedTableRecovery node, TContext ctx)
         {
             // This is forwarded to the tablespace option phase.
@@ -778,7 +774,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// After-children is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2DroppedTableRecovery", RequestType = VisitorRequest.AfterChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 392, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDroppedTableRecovery(Db2DroppedTableRecovery node, TContext ctx)
         {
             // This is forwarded to the tablespace option phase.
@@ -789,7 +785,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Enter is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2DroppedTableRecovery", RequestType = VisitorRequest.OnEnter, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 392, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDroppedTableRecovery(Db2DroppedTableRecovery node, TContext ctx)
         {
             // This is paired with the exit hook below.
@@ -800,7 +796,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Exit is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2DroppedTableRecovery", RequestType = VisitorRequest.OnExit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 392, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDroppedTableRecovery(Db2DroppedTableRecovery node, TContext ctx)
         {
             // This closes the enter call above.
@@ -810,7 +806,7 @@ namespace Miberia.DB2.Sql.Ast {
 
         // SqlTablespaceBodyOption
 
-        [DelegateRequest(DelegateName = "Db2ExtentSize", RequestType = VisitorRequest.Visit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 393, VisitorRequest.Visit)]
         protected virtual void VisitExtentSize(Db2ExtentSize node, TContext ctx)
         {
             // The extent size option is handled as a generic tablespace body option.
@@ -821,7 +817,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Before-children is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2ExtentSize", RequestType = VisitorRequest.BeforeChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 393, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExtentSize(Db2ExtentSize node, TContext ctx)
         {
             // This is forwarded to the tablespace option phase.
@@ -832,7 +828,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// After-children is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2ExtentSize", RequestType = VisitorRequest.AfterChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 393, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExtentSize(Db2ExtentSize node, TContext ctx)
         {
             // This is forwarded to the tablespace option phase.
@@ -843,7 +839,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Enter is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2ExtentSize", RequestType = VisitorRequest.OnEnter, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 393, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExtentSize(Db2ExtentSize node, TContext ctx)
         {
             // This is paired with the exit hook below.
@@ -854,7 +850,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Exit is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2ExtentSize", RequestType = VisitorRequest.OnExit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 393, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExtentSize(Db2ExtentSize node, TContext ctx)
         {
             // This closes the enter call above.
@@ -864,7 +860,7 @@ namespace Miberia.DB2.Sql.Ast {
 
         // SqlTablespaceBodyOption
 
-        [DelegateRequest(DelegateName = "Db2FileSystemCaching", RequestType = VisitorRequest.Visit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 394, VisitorRequest.Visit)]
         protected virtual void VisitFileSystemCaching(Db2FileSystemCaching node, TContext ctx)
         {
             // The file system caching option is handled as a generic tablespace body option.
@@ -875,7 +871,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Before-children is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2FileSystemCaching", RequestType = VisitorRequest.BeforeChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 394, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFileSystemCaching(Db2FileSystemCaching node, TContext ctx)
         {
             // This is forwarded to the tablespace option phase.
@@ -886,7 +882,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// After-children is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2FileSystemCaching", RequestType = VisitorRequest.AfterChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 394, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFileSystemCaching(Db2FileSystemCaching node, TContext ctx)
         {
             // This is forwarded to the tablespace option phase.
@@ -897,7 +893,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Enter is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2FileSystemCaching", RequestType = VisitorRequest.OnEnter, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 394, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFileSystemCaching(Db2FileSystemCaching node, TContext ctx)
         {
             // This is paired with the exit hook below.
@@ -908,7 +904,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Exit is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2FileSystemCaching", RequestType = VisitorRequest.OnExit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 394, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFileSystemCaching(Db2FileSystemCaching node, TContext ctx)
         {
             // This closes the enter call above.
@@ -918,7 +914,7 @@ namespace Miberia.DB2.Sql.Ast {
 
         // SqlCompound
 
-        [DelegateRequest(DelegateName = "Db2FromNToM", RequestType = VisitorRequest.Visit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 395, VisitorRequest.Visit)]
         protected virtual void VisitFromNToM(Db2FromNToM node, TContext ctx)
         {
             // Db2FromNToM is visited as a generic compound node.
@@ -929,7 +925,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Before-children is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2FromNToM", RequestType = VisitorRequest.BeforeChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 395, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFromNToM(Db2FromNToM node, TContext ctx)
         {
             // This is forwarded to the compound phase.
@@ -940,7 +936,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// After-children is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2FromNToM", RequestType = VisitorRequest.AfterChildren, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 395, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFromNToM(Db2FromNToM node, TContext ctx)
         {
             // This is forwarded to the compound phase.
@@ -951,7 +947,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Enter is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2FromNToM", RequestType = VisitorRequest.OnEnter, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 395, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFromNToM(Db2FromNToM node, TContext ctx)
         {
             // This is paired with the exit hook below.
@@ -962,7 +958,7 @@ namespace Miberia.DB2.Sql.Ast {
         /// <summary>
         /// Exit is forwarded unchanged.
         /// </summary>
-        [DelegateRequest(DelegateName = "Db2FromNToM", RequestType = VisitorRequest.OnExit, OwnerTypeName = "Db2DelegateProvider")]
+        [DelegateRequest(1, 395, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFromNToM(Db2FromNToM node, TContext ctx)
         {
             // This closes the enter call above.

@@ -1,5 +1,5 @@
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
 namespace Miberia.DB2.Sql.Ast;
@@ -20,11 +20,11 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     /// ctx in one should be popped in the other, or sibling and parent nodes will see leftover
     /// state.
     /// </summary>
-    [DelegateRequest(VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 396, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenIncreaseSize(Db2IncreaseSize node, TContext ctx) =>
        this.BeforeChildrenCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 396, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenIncreaseSize(Db2IncreaseSize node, TContext ctx) =>
        this.AfterChildrenCompound(node, ctx);
 
@@ -33,11 +33,11 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     /// still gets the Compound behaviour for the other, so any state set up in the override must
     /// not depend on a matching teardown that never runs.
     /// </summary>
-    [DelegateRequest(VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 396, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeIncreaseSize(Db2IncreaseSize node, TContext ctx) =>
         this.EnterNodeCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 396, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeIncreaseSize(Db2IncreaseSize node, TContext ctx) =>
         this.ExitNodeCompound(node, ctx);
     /// <summary>
@@ -48,19 +48,19 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     [DelegateRequest (VisitorRequest.Visit)]
     protected virtual void VisitInDatabasePartitionGroup(Db2InDatabasePartitionGroup node, TContext ctx) => this.VisitTablespaceBodyOption(node, ctx);
 
-    [DelegateRequest(VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 397, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenInDatabasePartitionGroup(Db2InDatabasePartitionGroup node, TContext ctx) =>
        this.BeforeChildrenTablespaceBodyOption(node, ctx);
 
-    [DelegateRequest(VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 397, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenInDatabasePartitionGroup(Db2InDatabasePartitionGroup node, TContext ctx) =>
        this.AfterChildrenTablespaceBodyOption(node, ctx);
 
-    [DelegateRequest(VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 397, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeInDatabasePartitionGroup(Db2InDatabasePartitionGroup node, TContext ctx) =>
         this.EnterNodeTablespaceBodyOption(node, ctx);
 
-    [DelegateRequest(VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 397, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeInDatabasePartitionGroup(Db2InDatabasePartitionGroup node, TContext ctx) =>
         this.ExitNodeTablespaceBodyOption(node, ctx);
     /// <summary>
@@ -70,19 +70,19 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     [DelegateRequest (VisitorRequest.Visit)]
     protected virtual void VisitInitialSize(Db2InitialSize node, TContext ctx) => this.VisitCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 398, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenInitialSize(Db2InitialSize node, TContext ctx) =>
        this.BeforeChildrenCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 398, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenInitialSize(Db2InitialSize node, TContext ctx) =>
        this.AfterChildrenCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 398, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeInitialSize(Db2InitialSize node, TContext ctx) =>
         this.EnterNodeCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 398, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeInitialSize(Db2InitialSize node, TContext ctx) =>
         this.ExitNodeCompound(node, ctx);
     /// <summary>
@@ -93,19 +93,19 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     [DelegateRequest (VisitorRequest.Visit)]
     protected virtual void VisitLargeOrRegularMode(Db2LargeOrRegularMode node, TContext ctx) => this.VisitCreateTablespaceMode(node, ctx);
 
-    [DelegateRequest(VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 399, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenLargeOrRegularMode(Db2LargeOrRegularMode node, TContext ctx) =>
        this.BeforeChildrenCreateTablespaceMode(node, ctx);
 
-    [DelegateRequest(VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 399, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenLargeOrRegularMode(Db2LargeOrRegularMode node, TContext ctx) =>
        this.AfterChildrenCreateTablespaceMode(node, ctx);
 
-    [DelegateRequest(VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 399, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeLargeOrRegularMode(Db2LargeOrRegularMode node, TContext ctx) =>
         this.EnterNodeCreateTablespaceMode(node, ctx);
 
-    [DelegateRequest(VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 399, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeLargeOrRegularMode(Db2LargeOrRegularMode node, TContext ctx) =>
         this.ExitNodeCreateTablespaceMode(node, ctx);
     /// <summary>
@@ -116,55 +116,55 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     [DelegateRequest (VisitorRequest.Visit)]
     protected virtual void VisitManagedByAutomaticStorage(Db2ManagedByAutomaticStorage node, TContext ctx) => this.VisitManagedBy(node, ctx);
 
-    [DelegateRequest(VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 400, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenManagedByAutomaticStorage(Db2ManagedByAutomaticStorage node, TContext ctx) =>
        this.BeforeChildrenManagedBy(node, ctx);
 
-    [DelegateRequest(VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 400, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenManagedByAutomaticStorage(Db2ManagedByAutomaticStorage node, TContext ctx) =>
        this.AfterChildrenManagedBy(node, ctx);
 
-    [DelegateRequest(VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 400, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeManagedByAutomaticStorage(Db2ManagedByAutomaticStorage node, TContext ctx) =>
         this.EnterNodeManagedBy(node, ctx);
 
-    [DelegateRequest(VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 400, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeManagedByAutomaticStorage(Db2ManagedByAutomaticStorage node, TContext ctx) =>
         this.ExitNodeManagedBy(node, ctx);
     [DelegateRequest (VisitorRequest.Visit)]
     protected virtual void VisitManagedByDatabase(Db2ManagedByDatabase node, TContext ctx) => this.VisitManagedBy(node, ctx);
 
-    [DelegateRequest(VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 401, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenManagedByDatabase(Db2ManagedByDatabase node, TContext ctx) =>
        this.BeforeChildrenManagedBy(node, ctx);
 
-    [DelegateRequest(VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 401, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenManagedByDatabase(Db2ManagedByDatabase node, TContext ctx) =>
        this.AfterChildrenManagedBy(node, ctx);
 
-    [DelegateRequest(VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 401, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeManagedByDatabase(Db2ManagedByDatabase node, TContext ctx) =>
         this.EnterNodeManagedBy(node, ctx);
 
-    [DelegateRequest(VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 401, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeManagedByDatabase(Db2ManagedByDatabase node, TContext ctx) =>
         this.ExitNodeManagedBy(node, ctx);
     [DelegateRequest (VisitorRequest.Visit)]
     protected virtual void VisitManagedBySystem(Db2ManagedBySystem node, TContext ctx) => this.VisitManagedBy(node, ctx);
 
-    [DelegateRequest(VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 402, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenManagedBySystem(Db2ManagedBySystem node, TContext ctx) =>
        this.BeforeChildrenManagedBy(node, ctx);
 
-    [DelegateRequest(VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 402, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenManagedBySystem(Db2ManagedBySystem node, TContext ctx) =>
        this.AfterChildrenManagedBy(node, ctx);
 
-    [DelegateRequest(VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 402, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeManagedBySystem(Db2ManagedBySystem node, TContext ctx) =>
         this.EnterNodeManagedBy(node, ctx);
 
-    [DelegateRequest(VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 402, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeManagedBySystem(Db2ManagedBySystem node, TContext ctx) =>
         this.ExitNodeManagedBy(node, ctx);
     /// <summary>
@@ -174,19 +174,19 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     [DelegateRequest (VisitorRequest.Visit)]
     protected virtual void VisitMaxsize(Db2Maxsize node, TContext ctx) => this.VisitCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 403, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenMaxsize(Db2Maxsize node, TContext ctx) =>
        this.BeforeChildrenCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 403, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenMaxsize(Db2Maxsize node, TContext ctx) =>
        this.AfterChildrenCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 403, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeMaxsize(Db2Maxsize node, TContext ctx) =>
         this.EnterNodeCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 403, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeMaxsize(Db2Maxsize node, TContext ctx) =>
         this.ExitNodeCompound(node, ctx);
     /// <summary>
@@ -196,37 +196,37 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     [DelegateRequest (VisitorRequest.Visit)]
     protected virtual void VisitOnDBPartitionsClause(Db2OnDBPartitionsClause node, TContext ctx) => this.VisitCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 404, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenOnDBPartitionsClause(Db2OnDBPartitionsClause node, TContext ctx) =>
        this.BeforeChildrenCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 404, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenOnDBPartitionsClause(Db2OnDBPartitionsClause node, TContext ctx) =>
        this.AfterChildrenCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 404, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeOnDBPartitionsClause(Db2OnDBPartitionsClause node, TContext ctx) =>
         this.EnterNodeCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 404, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeOnDBPartitionsClause(Db2OnDBPartitionsClause node, TContext ctx) =>
         this.ExitNodeCompound(node, ctx);
     [DelegateRequest (VisitorRequest.Visit)]
     protected virtual void VisitOverhead(Db2Overhead node, TContext ctx) => this.VisitTablespaceBodyOption(node, ctx);
 
-    [DelegateRequest(VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 405, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenOverhead(Db2Overhead node, TContext ctx) =>
        this.BeforeChildrenTablespaceBodyOption(node, ctx);
 
-    [DelegateRequest(VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 405, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenOverhead(Db2Overhead node, TContext ctx) =>
        this.AfterChildrenTablespaceBodyOption(node, ctx);
 
-    [DelegateRequest(VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 405, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeOverhead(Db2Overhead node, TContext ctx) =>
         this.EnterNodeTablespaceBodyOption(node, ctx);
 
-    [DelegateRequest(VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 405, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeOverhead(Db2Overhead node, TContext ctx) =>
         this.ExitNodeTablespaceBodyOption(node, ctx);
     /// <summary>
@@ -236,37 +236,37 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     [DelegateRequest (VisitorRequest.Visit)]
     protected virtual void VisitPageSizeClause(Db2PageSizeClause node, TContext ctx) => this.VisitTablespaceBodyOption(node, ctx);
 
-    [DelegateRequest(VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 406, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPageSizeClause(Db2PageSizeClause node, TContext ctx) =>
        this.BeforeChildrenTablespaceBodyOption(node, ctx);
 
-    [DelegateRequest(VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 406, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPageSizeClause(Db2PageSizeClause node, TContext ctx) =>
        this.AfterChildrenTablespaceBodyOption(node, ctx);
 
-    [DelegateRequest(VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 406, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePageSizeClause(Db2PageSizeClause node, TContext ctx) =>
         this.EnterNodeTablespaceBodyOption(node, ctx);
 
-    [DelegateRequest(VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 406, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePageSizeClause(Db2PageSizeClause node, TContext ctx) =>
         this.ExitNodeTablespaceBodyOption(node, ctx);
     [DelegateRequest (VisitorRequest.Visit)]
     protected virtual void VisitPrefetchSize(Db2PrefetchSize node, TContext ctx) => this.VisitTablespaceBodyOption(node, ctx);
 
-    [DelegateRequest(VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 407, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPrefetchSize(Db2PrefetchSize node, TContext ctx) =>
        this.BeforeChildrenTablespaceBodyOption(node, ctx);
 
-    [DelegateRequest(VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 407, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPrefetchSize(Db2PrefetchSize node, TContext ctx) =>
        this.AfterChildrenTablespaceBodyOption(node, ctx);
 
-    [DelegateRequest(VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 407, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePrefetchSize(Db2PrefetchSize node, TContext ctx) =>
         this.EnterNodeTablespaceBodyOption(node, ctx);
 
-    [DelegateRequest(VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 407, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePrefetchSize(Db2PrefetchSize node, TContext ctx) =>
         this.ExitNodeTablespaceBodyOption(node, ctx);
     /// <summary>
@@ -277,19 +277,19 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     [DelegateRequest (VisitorRequest.Visit)]
     protected virtual void VisitSizeAttributes(Db2SizeAttributes node, TContext ctx) => this.VisitCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 408, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSizeAttributes(Db2SizeAttributes node, TContext ctx) =>
        this.BeforeChildrenCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 408, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSizeAttributes(Db2SizeAttributes node, TContext ctx) =>
        this.AfterChildrenCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 408, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSizeAttributes(Db2SizeAttributes node, TContext ctx) =>
         this.EnterNodeCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 408, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSizeAttributes(Db2SizeAttributes node, TContext ctx) =>
         this.ExitNodeCompound(node, ctx);
     /// <summary>
@@ -299,19 +299,19 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     [DelegateRequest (VisitorRequest.Visit)]
     protected virtual void VisitStorageGroup(Db2StorageGroup node, TContext ctx) => this.VisitCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 409, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenStorageGroup(Db2StorageGroup node, TContext ctx) =>
        this.BeforeChildrenCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 409, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenStorageGroup(Db2StorageGroup node, TContext ctx) =>
        this.AfterChildrenCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 409, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeStorageGroup(Db2StorageGroup node, TContext ctx) =>
         this.EnterNodeCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 409, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeStorageGroup(Db2StorageGroup node, TContext ctx) =>
         this.ExitNodeCompound(node, ctx);
     /// <summary>
@@ -321,19 +321,19 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     [DelegateRequest (VisitorRequest.Visit)]
     protected virtual void VisitSystemContainer(Db2SystemContainer node, TContext ctx) => this.VisitCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 410, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSystemContainer(Db2SystemContainer node, TContext ctx) =>
        this.BeforeChildrenCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 410, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSystemContainer(Db2SystemContainer node, TContext ctx) =>
        this.AfterChildrenCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 410, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSystemContainer(Db2SystemContainer node, TContext ctx) =>
         this.EnterNodeCompound(node, ctx);
 
-    [DelegateRequest(VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 410, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSystemContainer(Db2SystemContainer node, TContext ctx) =>
         this.ExitNodeCompound(node, ctx);
     /// <summary>
@@ -342,37 +342,37 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     [DelegateRequest (VisitorRequest.Visit)]
     protected virtual void VisitSystemUserTemporary(Db2SystemUserTemporary node, TContext ctx) => this.VisitCreateTablespaceMode(node, ctx);
 
-    [DelegateRequest(VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 411, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSystemUserTemporary(Db2SystemUserTemporary node, TContext ctx) =>
        this.BeforeChildrenCreateTablespaceMode(node, ctx);
 
-    [DelegateRequest(VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 411, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSystemUserTemporary(Db2SystemUserTemporary node, TContext ctx) =>
        this.AfterChildrenCreateTablespaceMode(node, ctx);
 
-    [DelegateRequest(VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 411, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSystemUserTemporary(Db2SystemUserTemporary node, TContext ctx) =>
         this.EnterNodeCreateTablespaceMode(node, ctx);
 
-    [DelegateRequest(VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 411, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSystemUserTemporary(Db2SystemUserTemporary node, TContext ctx) =>
         this.ExitNodeCreateTablespaceMode(node, ctx);
     [DelegateRequest (VisitorRequest.Visit)]
     protected virtual void VisitTransferrate(Db2Transferrate node, TContext ctx) => this.VisitTablespaceBodyOption(node, ctx);
 
-    [DelegateRequest(VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 412, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenTransferrate(Db2Transferrate node, TContext ctx) =>
        this.BeforeChildrenTablespaceBodyOption(node, ctx);
 
-    [DelegateRequest(VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 412, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenTransferrate(Db2Transferrate node, TContext ctx) =>
        this.AfterChildrenTablespaceBodyOption(node, ctx);
 
-    [DelegateRequest(VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 412, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTransferrate(Db2Transferrate node, TContext ctx) =>
         this.EnterNodeTablespaceBodyOption(node, ctx);
 
-    [DelegateRequest(VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 412, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTransferrate(Db2Transferrate node, TContext ctx) =>
         this.ExitNodeTablespaceBodyOption(node, ctx);
     /// <summary>
@@ -383,19 +383,19 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     [DelegateRequest (VisitorRequest.Visit)]
     protected virtual void VisitUpdateQueryTargetName(Db2UpdateQueryTargetName node, TContext ctx) => this.VisitUpdateTarget(node, ctx);
 
-    [DelegateRequest(VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 413, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenUpdateQueryTargetName(Db2UpdateQueryTargetName node, TContext ctx) =>
        this.BeforeChildrenUpdateTarget(node, ctx);
 
-    [DelegateRequest(VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 413, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenUpdateQueryTargetName(Db2UpdateQueryTargetName node, TContext ctx) =>
        this.AfterChildrenUpdateTarget(node, ctx);
 
-    [DelegateRequest(VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 413, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeUpdateQueryTargetName(Db2UpdateQueryTargetName node, TContext ctx) =>
         this.EnterNodeUpdateTarget(node, ctx);
 
-    [DelegateRequest(VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 413, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeUpdateQueryTargetName(Db2UpdateQueryTargetName node, TContext ctx) =>
         this.ExitNodeUpdateTarget(node, ctx);
     /// <summary>

@@ -1,7 +1,7 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using System.Diagnostics.CodeAnalysis;
 namespace Miberia.DB2.Sql.Ast
 {

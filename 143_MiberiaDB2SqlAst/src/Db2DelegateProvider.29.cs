@@ -23,7 +23,7 @@ namespace Miberia.DB2.Sql.Ast
             {
                 // Language.DB2 is cast to int so it can match the int parameter. This case only
                 // applies if the caller passes the same enum value as an int.
-                case (int)Language.DB2:
+                case 1: // Db2LanguageServices.Instance.Extent
                     // The astType numbers are used directly as case labels, so each number must
                     // stay tied to exactly one handler class. A repeated label does not compile.
                     // Renumbering one side without the other would quietly give a node the wrong

@@ -2,11 +2,10 @@ using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 namespace Miberia.DB2.Sql.Ast
 {
-    [ExcludeFromCodeCoverage]
     [DelegateProviderRootAttribute(1, 515)]
     public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvider<TContext>
     {
@@ -16,7 +15,7 @@ namespace Miberia.DB2.Sql.Ast
         /// with EnterNode and ExitNode. Keep that pairing when copying a block, because the method
         /// names suggest the opposite match.
         /// </summary>
-        [DelegateRequest(1, 29, VisitorRequest.Enter)]
+        [DelegateRequest(1, 29, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterTableDropForeignKey(
             Db2AlterTableDropForeignKey node, TContext ctx
         ) => BeforeChildrenDropTableElement(node, ctx);
@@ -25,7 +24,7 @@ namespace Miberia.DB2.Sql.Ast
         /// a separate request. Moving logic between the two changes when it runs relative to the
         /// child nodes.
         /// </summary>
-        [DelegateRequest(1, 29, VisitorRequest.Leave)]
+        [DelegateRequest(1, 29, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterTableDropForeignKey(
             Db2AlterTableDropForeignKey node, TContext ctx
         ) => AfterChildrenDropTableElement(node, ctx);
@@ -35,11 +34,11 @@ namespace Miberia.DB2.Sql.Ast
         /// does not call base stops EnterNodeDropTableElement from seeing dropped foreign keys, so
         /// general drop-element handling is skipped for this node.
         /// </summary>
-        [DelegateRequest(1, 29, VisitorRequest.Start)]
+        [DelegateRequest(1, 29, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterTableDropForeignKey(
             Db2AlterTableDropForeignKey node, TContext ctx
         ) => EnterNodeDropTableElement(node, ctx);
-        [DelegateRequest(1, 29, VisitorRequest.End)]
+        [DelegateRequest(1, 29, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterTableDropForeignKey(
             Db2AlterTableDropForeignKey node, TContext ctx
         ) => ExitNodeDropTableElement(node, ctx);
@@ -49,11 +48,11 @@ namespace Miberia.DB2.Sql.Ast
         /// node type: 29 for DropForeignKey, 30 for DropPeriod, 31 for DropPrimaryKey. The first
         /// number matches the 1 given to DelegateProviderRootAttribute on this class.
         /// </summary>
-        [DelegateRequest(1, 30, VisitorRequest.Child)]
+        [DelegateRequest(1, 30, VisitorRequest.Visit)]
         protected virtual void VisitAlterTableDropPeriod(
             Db2AlterTableDropPeriod node, TContext ctx
         ) => VisitDropTableElement(node, ctx);
-        [DelegateRequest(1, 30, VisitorRequest.Enter)]
+        [DelegateRequest(1, 30, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterTableDropPeriod(
             Db2AlterTableDropPeriod node, TContext ctx
         ) => BeforeChildrenDropTableElement(node, ctx);
@@ -61,27 +60,27 @@ namespace Miberia.DB2.Sql.Ast
         /// Overriding only one of the five hooks still leaves the other four forwarding. A handler
         /// that needs both the before and after children steps must override both.
         /// </summary>
-        [DelegateRequest(1, 30, VisitorRequest.Leave)]
+        [DelegateRequest(1, 30, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterTableDropPeriod(
             Db2AlterTableDropPeriod node, TContext ctx
         ) => AfterChildrenDropTableElement(node, ctx);
-        [DelegateRequest(1, 30, VisitorRequest.Start)]
+        [DelegateRequest(1, 30, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterTableDropPeriod(
             Db2AlterTableDropPeriod node, TContext ctx
         ) => EnterNodeDropTableElement(node, ctx);
-        [DelegateRequest(1, 30, VisitorRequest.End)]
+        [DelegateRequest(1, 30, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterTableDropPeriod(
             Db2AlterTableDropPeriod node, TContext ctx
         ) => ExitNodeDropTableElement(node, ctx);
-        [DelegateRequest(1, 31, VisitorRequest.Child)]
+        [DelegateRequest(1, 31, VisitorRequest.Visit)]
         protected virtual void VisitAlterTableDropPrimaryKey(
             Db2AlterTableDropPrimaryKey node, TContext ctx
         ) => VisitDropTableElement(node, ctx);
-        [DelegateRequest(1, 31, VisitorRequest.Enter)]
+        [DelegateRequest(1, 31, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterTableDropPrimaryKey(
             Db2AlterTableDropPrimaryKey node, TContext ctx
         ) => BeforeChildrenDropTableElement(node, ctx);
-        [DelegateRequest(1, 31, VisitorRequest.Leave)]
+        [DelegateRequest(1, 31, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterTableDropPrimaryKey(
             Db2AlterTableDropPrimaryKey node, TContext ctx
         ) => AfterChildrenDropTableElement(node, ctx);
@@ -90,11 +89,11 @@ namespace Miberia.DB2.Sql.Ast
         /// Take that difference into account when deciding where setup and teardown in the context
         /// belong.
         /// </summary>
-        [DelegateRequest(1, 31, VisitorRequest.Start)]
+        [DelegateRequest(1, 31, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterTableDropPrimaryKey(
             Db2AlterTableDropPrimaryKey node, TContext ctx
         ) => EnterNodeDropTableElement(node, ctx);
-        [DelegateRequest(1, 31, VisitorRequest.End)]
+        [DelegateRequest(1, 31, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterTableDropPrimaryKey(
             Db2AlterTableDropPrimaryKey node, TContext ctx
         ) => ExitNodeDropTableElement(node, ctx);
@@ -102,43 +101,43 @@ namespace Miberia.DB2.Sql.Ast
         /// Drop query forwards to the DropTableElement hooks, like the other ALTER TABLE DROP nodes
         /// numbered 29 to 35. Overriding VisitDropTableElement therefore reaches it too.
         /// </summary>
-        [DelegateRequest(1, 32, VisitorRequest.Child)]
+        [DelegateRequest(1, 32, VisitorRequest.Visit)]
         protected virtual void VisitAlterTableDropQuery(
             Db2AlterTableDropQuery node, TContext ctx
         ) => VisitDropTableElement(node, ctx);
-        [DelegateRequest(1, 32, VisitorRequest.Enter)]
+        [DelegateRequest(1, 32, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterTableDropQuery(
             Db2AlterTableDropQuery node, TContext ctx
         ) => BeforeChildrenDropTableElement(node, ctx);
-        [DelegateRequest(1, 32, VisitorRequest.Leave)]
+        [DelegateRequest(1, 32, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterTableDropQuery(
             Db2AlterTableDropQuery node, TContext ctx
         ) => AfterChildrenDropTableElement(node, ctx);
-        [DelegateRequest(1, 32, VisitorRequest.Start)]
+        [DelegateRequest(1, 32, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterTableDropQuery(
             Db2AlterTableDropQuery node, TContext ctx
         ) => EnterNodeDropTableElement(node, ctx);
-        [DelegateRequest(1, 32, VisitorRequest.End)]
+        [DelegateRequest(1, 32, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterTableDropQuery(
             Db2AlterTableDropQuery node, TContext ctx
         ) => ExitNodeDropTableElement(node, ctx);
-        [DelegateRequest(1, 33, VisitorRequest.Child)]
+        [DelegateRequest(1, 33, VisitorRequest.Visit)]
         protected virtual void VisitAlterTableDropRestrict(
             Db2AlterTableDropRestrict node, TContext ctx
         ) => VisitDropTableElement(node, ctx);
-        [DelegateRequest(1, 33, VisitorRequest.Enter)]
+        [DelegateRequest(1, 33, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterTableDropRestrict(
             Db2AlterTableDropRestrict node, TContext ctx
         ) => BeforeChildrenDropTableElement(node, ctx);
-        [DelegateRequest(1, 33, VisitorRequest.Leave)]
+        [DelegateRequest(1, 33, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterTableDropRestrict(
             Db2AlterTableDropRestrict node, TContext ctx
         ) => AfterChildrenDropTableElement(node, ctx);
-        [DelegateRequest(1, 33, VisitorRequest.Start)]
+        [DelegateRequest(1, 33, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterTableDropRestrict(
             Db2AlterTableDropRestrict node, TContext ctx
         ) => EnterNodeDropTableElement(node, ctx);
-        [DelegateRequest(1, 33, VisitorRequest.End)]
+        [DelegateRequest(1, 33, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterTableDropRestrict(
             Db2AlterTableDropRestrict node, TContext ctx
         ) => ExitNodeDropTableElement(node, ctx);
@@ -146,43 +145,43 @@ namespace Miberia.DB2.Sql.Ast
         /// The security policy drop is grouped with the other drop elements. A general
         /// DropTableElement handler sees it unless this hook is overridden without calling base.
         /// </summary>
-        [DelegateRequest(1, 34, VisitorRequest.Child)]
+        [DelegateRequest(1, 34, VisitorRequest.Visit)]
         protected virtual void VisitAlterTableDropSecurityPolicy(
             Db2AlterTableDropSecurityPolicy node, TContext ctx
         ) => VisitDropTableElement(node, ctx);
-        [DelegateRequest(1, 34, VisitorRequest.Enter)]
+        [DelegateRequest(1, 34, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterTableDropSecurityPolicy(
             Db2AlterTableDropSecurityPolicy node, TContext ctx
         ) => BeforeChildrenDropTableElement(node, ctx);
-        [DelegateRequest(1, 34, VisitorRequest.Leave)]
+        [DelegateRequest(1, 34, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterTableDropSecurityPolicy(
             Db2AlterTableDropSecurityPolicy node, TContext ctx
         ) => AfterChildrenDropTableElement(node, ctx);
-        [DelegateRequest(1, 34, VisitorRequest.Start)]
+        [DelegateRequest(1, 34, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterTableDropSecurityPolicy(
             Db2AlterTableDropSecurityPolicy node, TContext ctx
         ) => EnterNodeDropTableElement(node, ctx);
-        [DelegateRequest(1, 34, VisitorRequest.End)]
+        [DelegateRequest(1, 34, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterTableDropSecurityPolicy(
             Db2AlterTableDropSecurityPolicy node, TContext ctx
         ) => ExitNodeDropTableElement(node, ctx);
-        [DelegateRequest(1, 35, VisitorRequest.Child)]
+        [DelegateRequest(1, 35, VisitorRequest.Visit)]
         protected virtual void VisitAlterTableDropVersioning(
             Db2AlterTableDropVersioning node, TContext ctx
         ) => VisitDropTableElement(node, ctx);
-        [DelegateRequest(1, 35, VisitorRequest.Enter)]
+        [DelegateRequest(1, 35, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterTableDropVersioning(
             Db2AlterTableDropVersioning node, TContext ctx
         ) => BeforeChildrenDropTableElement(node, ctx);
-        [DelegateRequest(1, 35, VisitorRequest.Leave)]
+        [DelegateRequest(1, 35, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterTableDropVersioning(
             Db2AlterTableDropVersioning node, TContext ctx
         ) => AfterChildrenDropTableElement(node, ctx);
-        [DelegateRequest(1, 35, VisitorRequest.Start)]
+        [DelegateRequest(1, 35, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterTableDropVersioning(
             Db2AlterTableDropVersioning node, TContext ctx
         ) => EnterNodeDropTableElement(node, ctx);
-        [DelegateRequest(1, 35, VisitorRequest.End)]
+        [DelegateRequest(1, 35, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterTableDropVersioning(
             Db2AlterTableDropVersioning node, TContext ctx
         ) => ExitNodeDropTableElement(node, ctx);
@@ -192,43 +191,43 @@ namespace Miberia.DB2.Sql.Ast
         /// receives LOCKSIZE clauses, and it also changes what every visitor that relies on the
         /// default sees.
         /// </summary>
-        [DelegateRequest(1, 36, VisitorRequest.Child)]
+        [DelegateRequest(1, 36, VisitorRequest.Visit)]
         protected virtual void VisitAlterTableLocksize(
             Db2AlterTableLocksize node, TContext ctx
         ) => VisitAlterTableAction(node, ctx);
-        [DelegateRequest(1, 36, VisitorRequest.Enter)]
+        [DelegateRequest(1, 36, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterTableLocksize(
             Db2AlterTableLocksize node, TContext ctx
         ) => BeforeChildrenAlterTableAction(node, ctx);
-        [DelegateRequest(1, 36, VisitorRequest.Leave)]
+        [DelegateRequest(1, 36, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterTableLocksize(
             Db2AlterTableLocksize node, TContext ctx
         ) => AfterChildrenAlterTableAction(node, ctx);
-        [DelegateRequest(1, 36, VisitorRequest.Start)]
+        [DelegateRequest(1, 36, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterTableLocksize(
             Db2AlterTableLocksize node, TContext ctx
         ) => EnterNodeAlterTableAction(node, ctx);
-        [DelegateRequest(1, 36, VisitorRequest.End)]
+        [DelegateRequest(1, 36, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterTableLocksize(
             Db2AlterTableLocksize node, TContext ctx
         ) => ExitNodeAlterTableAction(node, ctx);
-        [DelegateRequest(1, 37, VisitorRequest.Child)]
+        [DelegateRequest(1, 37, VisitorRequest.Visit)]
         protected virtual void VisitAlterTableLogIndex(
             Db2AlterTableLogIndex node, TContext ctx
         ) => VisitAlterTableAction(node, ctx);
-        [DelegateRequest(1, 37, VisitorRequest.Enter)]
+        [DelegateRequest(1, 37, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterTableLogIndex(
             Db2AlterTableLogIndex node, TContext ctx
         ) => BeforeChildrenAlterTableAction(node, ctx);
-        [DelegateRequest(1, 37, VisitorRequest.Leave)]
+        [DelegateRequest(1, 37, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterTableLogIndex(
             Db2AlterTableLogIndex node, TContext ctx
         ) => AfterChildrenAlterTableAction(node, ctx);
-        [DelegateRequest(1, 37, VisitorRequest.Start)]
+        [DelegateRequest(1, 37, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterTableLogIndex(
             Db2AlterTableLogIndex node, TContext ctx
         ) => EnterNodeAlterTableAction(node, ctx);
-        [DelegateRequest(1, 37, VisitorRequest.End)]
+        [DelegateRequest(1, 37, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterTableLogIndex(
             Db2AlterTableLogIndex node, TContext ctx
         ) => ExitNodeAlterTableAction(node, ctx);
@@ -236,43 +235,43 @@ namespace Miberia.DB2.Sql.Ast
         /// PCTFREE, like LOCKSIZE, LOG INDEX, VALUE COMPRESSION and VOLATILE, shares the
         /// AlterTableAction hooks. An override there receives all five node types in this file.
         /// </summary>
-        [DelegateRequest(1, 38, VisitorRequest.Child)]
+        [DelegateRequest(1, 38, VisitorRequest.Visit)]
         protected virtual void VisitAlterTablePctfree(
             Db2AlterTablePctfree node, TContext ctx
         ) => VisitAlterTableAction(node, ctx);
-        [DelegateRequest(1, 38, VisitorRequest.Enter)]
+        [DelegateRequest(1, 38, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterTablePctfree(
             Db2AlterTablePctfree node, TContext ctx
         ) => BeforeChildrenAlterTableAction(node, ctx);
-        [DelegateRequest(1, 38, VisitorRequest.Leave)]
+        [DelegateRequest(1, 38, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterTablePctfree(
             Db2AlterTablePctfree node, TContext ctx
         ) => AfterChildrenAlterTableAction(node, ctx);
-        [DelegateRequest(1, 38, VisitorRequest.Start)]
+        [DelegateRequest(1, 38, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterTablePctfree(
             Db2AlterTablePctfree node, TContext ctx
         ) => EnterNodeAlterTableAction(node, ctx);
-        [DelegateRequest(1, 38, VisitorRequest.End)]
+        [DelegateRequest(1, 38, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterTablePctfree(
             Db2AlterTablePctfree node, TContext ctx
         ) => ExitNodeAlterTableAction(node, ctx);
-        [DelegateRequest(1, 39, VisitorRequest.Child)]
+        [DelegateRequest(1, 39, VisitorRequest.Visit)]
         protected virtual void VisitAlterTableValueCompression(
             Db2AlterTableValueCompression node, TContext ctx
         ) => VisitAlterTableAction(node, ctx);
-        [DelegateRequest(1, 39, VisitorRequest.Enter)]
+        [DelegateRequest(1, 39, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterTableValueCompression(
             Db2AlterTableValueCompression node, TContext ctx
         ) => BeforeChildrenAlterTableAction(node, ctx);
-        [DelegateRequest(1, 39, VisitorRequest.Leave)]
+        [DelegateRequest(1, 39, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterTableValueCompression(
             Db2AlterTableValueCompression node, TContext ctx
         ) => AfterChildrenAlterTableAction(node, ctx);
-        [DelegateRequest(1, 39, VisitorRequest.Start)]
+        [DelegateRequest(1, 39, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterTableValueCompression(
             Db2AlterTableValueCompression node, TContext ctx
         ) => EnterNodeAlterTableAction(node, ctx);
-        [DelegateRequest(1, 39, VisitorRequest.End)]
+        [DelegateRequest(1, 39, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterTableValueCompression(
             Db2AlterTableValueCompression node, TContext ctx
         ) => ExitNodeAlterTableAction(node, ctx);
@@ -280,23 +279,23 @@ namespace Miberia.DB2.Sql.Ast
         /// Volatile is the last node here that maps to AlterTableAction. The numbering continues at
         /// 41 with Db2AttachOption, which uses a different parent.
         /// </summary>
-        [DelegateRequest(1, 40, VisitorRequest.Child)]
+        [DelegateRequest(1, 40, VisitorRequest.Visit)]
         protected virtual void VisitAlterTableVolatile(
             Db2AlterTableVolatile node, TContext ctx
         ) => VisitAlterTableAction(node, ctx);
-        [DelegateRequest(1, 40, VisitorRequest.Enter)]
+        [DelegateRequest(1, 40, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterTableVolatile(
             Db2AlterTableVolatile node, TContext ctx
         ) => BeforeChildrenAlterTableAction(node, ctx);
-        [DelegateRequest(1, 40, VisitorRequest.Leave)]
+        [DelegateRequest(1, 40, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterTableVolatile(
             Db2AlterTableVolatile node, TContext ctx
         ) => AfterChildrenAlterTableAction(node, ctx);
-        [DelegateRequest(1, 40, VisitorRequest.Start)]
+        [DelegateRequest(1, 40, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterTableVolatile(
             Db2AlterTableVolatile node, TContext ctx
         ) => EnterNodeAlterTableAction(node, ctx);
-        [DelegateRequest(1, 40, VisitorRequest.End)]
+        [DelegateRequest(1, 40, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterTableVolatile(
             Db2AlterTableVolatile node, TContext ctx
         ) => ExitNodeAlterTableAction(node, ctx);
@@ -305,23 +304,23 @@ namespace Miberia.DB2.Sql.Ast
         /// handles Compound nodes therefore also receives every Db2AttachOption, unless this hook
         /// or one of its siblings is overridden.
         /// </summary>
-        [DelegateRequest(1, 41, VisitorRequest.Child)]
+        [DelegateRequest(1, 41, VisitorRequest.Visit)]
         protected virtual void VisitAttachOption(
             Db2AttachOption node, TContext ctx
         ) => VisitCompound(node, ctx);
-        [DelegateRequest(1, 41, VisitorRequest.Enter)]
+        [DelegateRequest(1, 41, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAttachOption(
             Db2AttachOption node, TContext ctx
         ) => BeforeChildrenCompound(node, ctx);
-        [DelegateRequest(1, 41, VisitorRequest.Leave)]
+        [DelegateRequest(1, 41, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAttachOption(
             Db2AttachOption node, TContext ctx
         ) => AfterChildrenCompound(node, ctx);
-        [DelegateRequest(1, 41, VisitorRequest.Start)]
+        [DelegateRequest(1, 41, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAttachOption(
             Db2AttachOption node, TContext ctx
         ) => EnterNodeCompound(node, ctx);
-        [DelegateRequest(1, 41, VisitorRequest.End)]
+        [DelegateRequest(1, 41, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAttachOption(
             Db2AttachOption node, TContext ctx
         ) => ExitNodeCompound(node, ctx);
@@ -330,43 +329,43 @@ namespace Miberia.DB2.Sql.Ast
         /// hooks. An override of that shared hook therefore affects both clauses at once. To treat
         /// one clause differently, override its own hook here instead.
         /// </summary>
-        [DelegateRequest(1, 42, VisitorRequest.Child)]
+        [DelegateRequest(1, 42, VisitorRequest.Visit)]
         protected virtual void VisitAlterNicknameLocalNameClause(
             Db2AlterNicknameLocalNameClause node, TContext ctx
         ) => VisitAlterNicknameColumnActions(node, ctx);
-        [DelegateRequest(1, 42, VisitorRequest.Enter)]
+        [DelegateRequest(1, 42, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterNicknameLocalNameClause(
             Db2AlterNicknameLocalNameClause node, TContext ctx
         ) => BeforeChildrenAlterNicknameColumnActions(node, ctx);
-        [DelegateRequest(1, 42, VisitorRequest.Leave)]
+        [DelegateRequest(1, 42, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterNicknameLocalNameClause(
             Db2AlterNicknameLocalNameClause node, TContext ctx
         ) => AfterChildrenAlterNicknameColumnActions(node, ctx);
-        [DelegateRequest(1, 42, VisitorRequest.Start)]
+        [DelegateRequest(1, 42, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterNicknameLocalNameClause(
             Db2AlterNicknameLocalNameClause node, TContext ctx
         ) => EnterNodeAlterNicknameColumnActions(node, ctx);
-        [DelegateRequest(1, 42, VisitorRequest.End)]
+        [DelegateRequest(1, 42, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterNicknameLocalNameClause(
             Db2AlterNicknameLocalNameClause node, TContext ctx
         ) => ExitNodeAlterNicknameColumnActions(node, ctx);
-        [DelegateRequest(1, 43, VisitorRequest.Child)]
+        [DelegateRequest(1, 43, VisitorRequest.Visit)]
         protected virtual void VisitAlterNicknameLocalTypeClause(
             Db2AlterNicknameLocalTypeClause node, TContext ctx
         ) => VisitAlterNicknameColumnActions(node, ctx);
-        [DelegateRequest(1, 43, VisitorRequest.Enter)]
+        [DelegateRequest(1, 43, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterNicknameLocalTypeClause(
             Db2AlterNicknameLocalTypeClause node, TContext ctx
         ) => BeforeChildrenAlterNicknameColumnActions(node, ctx);
-        [DelegateRequest(1, 43, VisitorRequest.Leave)]
+        [DelegateRequest(1, 43, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterNicknameLocalTypeClause(
             Db2AlterNicknameLocalTypeClause node, TContext ctx
         ) => AfterChildrenAlterNicknameColumnActions(node, ctx);
-        [DelegateRequest(1, 43, VisitorRequest.Start)]
+        [DelegateRequest(1, 43, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterNicknameLocalTypeClause(
             Db2AlterNicknameLocalTypeClause node, TContext ctx
         ) => EnterNodeAlterNicknameColumnActions(node, ctx);
-        [DelegateRequest(1, 43, VisitorRequest.End)]
+        [DelegateRequest(1, 43, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterNicknameLocalTypeClause(
             Db2AlterNicknameLocalTypeClause node, TContext ctx
         ) => ExitNodeAlterNicknameColumnActions(node, ctx);
@@ -375,15 +374,15 @@ namespace Miberia.DB2.Sql.Ast
         /// hooks used by the two nickname clauses above. Handling written for nickname column
         /// actions does not run for added constraints.
         /// </summary>
-        [DelegateRequest(1, 44, VisitorRequest.Child)]
+        [DelegateRequest(1, 44, VisitorRequest.Visit)]
         protected virtual void VisitAlterNicknameAddConstraint(
             Db2AlterNicknameAddConstraint node, TContext ctx
         ) => VisitAlterNicknameRequiredStatements(node, ctx);
-        [DelegateRequest(1, 44, VisitorRequest.Enter)]
+        [DelegateRequest(1, 44, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterNicknameAddConstraint(
             Db2AlterNicknameAddConstraint node, TContext ctx
         ) => BeforeChildrenAlterNicknameRequiredStatements(node, ctx);
-        [DelegateRequest(1, 44, VisitorRequest.Leave)]
+        [DelegateRequest(1, 44, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterNicknameAddConstraint(
             Db2AlterNicknameAddConstraint node, TContext ctx
         ) => AfterChildrenAlterNicknameRequiredStatements(node, ctx);

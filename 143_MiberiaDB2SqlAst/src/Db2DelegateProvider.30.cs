@@ -916,7 +916,7 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
 		/// field to the DB2 provider could silently switch the calls to DB2-specific overloads if
 		/// any exist.
 		/// </summary>
-		private readonly SqlDelegateProvider<TContext> owner = owner;
+		private readonly Db2DelegateProvider<TContext> owner = owner;
 
 		protected override void Visit(Db2AlterTableAttachPartition node, TContext ctx)
 		{
@@ -924,7 +924,7 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
 			// as the shared statement type. Passing the DB2 node directly could bind to a
 			// different overload and bypass transformations written against the common node.
 			SqlAlterTableAttachPartition sqlNode = node;
-			owner.VisitAlterTableAttachPartition(sqlNode, ctx);
+			owner.VisitAlterTableAttachPartition((Miberia.AnsiSql.AST.SqlAlterTableAttachPartition)sqlNode, ctx);
 		}
 
 		protected override void BeforeChildren(Db2AlterTableAttachPartition node, TContext ctx)
@@ -932,7 +932,7 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
 			// The same narrowing as in Visit applies, so the before-children hook sees the common
 			// statement type.
 			SqlAlterTableAttachPartition sqlNode = node;
-			owner.BeforeChildrenAlterTableAttachPartition(sqlNode, ctx);
+			owner.BeforeChildrenAlterTableAttachPartition((Miberia.AnsiSql.AST.SqlAlterTableAttachPartition)sqlNode, ctx);
 		}
 
 		protected override void AfterChildren(Db2AlterTableAttachPartition node, TContext ctx)
@@ -941,7 +941,7 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
 			// before-children hook on the same base overload. Mixing overloads here would split
 			// state kept in ctx between two handlers.
 			SqlAlterTableAttachPartition sqlNode = node;
-			owner.AfterChildrenAlterTableAttachPartition(sqlNode, ctx);
+			owner.AfterChildrenAlterTableAttachPartition((Miberia.AnsiSql.AST.SqlAlterTableAttachPartition)sqlNode, ctx);
 		}
 
 		protected override void EnterNode(Db2AlterTableAttachPartition node, TContext ctx)
@@ -949,7 +949,7 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
 			// The node is narrowed so the enter hook binds to the same base overload as the other
 			// four hooks of this adapter.
 			SqlAlterTableAttachPartition sqlNode = node;
-			owner.EnterNodeAlterTableAttachPartition(sqlNode, ctx);
+			owner.EnterNodeAlterTableAttachPartition((Miberia.AnsiSql.AST.SqlAlterTableAttachPartition)sqlNode, ctx);
 		}
 
 		protected override void ExitNode(Db2AlterTableAttachPartition node, TContext ctx)
@@ -957,7 +957,7 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
 			// The node is narrowed so the exit hook matches the enter hook. Every enter call on
 			// the base handler is then closed by an exit call on that same handler.
 			SqlAlterTableAttachPartition sqlNode = node;
-			owner.ExitNodeAlterTableAttachPartition(sqlNode, ctx);
+			owner.ExitNodeAlterTableAttachPartition((Miberia.AnsiSql.AST.SqlAlterTableAttachPartition)sqlNode, ctx);
 		}
 	}
 

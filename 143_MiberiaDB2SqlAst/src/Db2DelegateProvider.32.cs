@@ -1,16 +1,15 @@
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using SnowFlake.Common.Script.Ast;
 using System.Collections.Immutable;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.DB2.Sql.Ast
 {
-    public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvider<TContext> where TContext : AstVisitContext
+    public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvider<TContext>
     {
 
         private partial class AlterNicknameStatementDelegate : AstDelegate<Db2AlterNicknameStatement, TContext>

@@ -6,7 +6,7 @@ using SnowFlake.Common.Script.Ast;
 namespace Miberia.DB2.Sql.Ast;
 
 [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-[DelegateProviderRoot(DelegateNodes.CoreAST | DelegateNodes.SqlAST | DelegateNodes.Db2AST)]
+[DelegateProviderRoot(1, 515)]
 public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvider<TContext>
 {
     private partial class MinValueMaxValueKeywordDelegate : AstDelegate<Db2MinValueMaxValueKeyword, TContext>
@@ -836,5 +836,6 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
 
     private partial class TextInternalBinaryFixedKeywordDelegate(Db2DelegateProvider<TContext> owner, VisitorRequest request) : AstDelegate<Db2TextInternalBinaryFixedKeyword, TContext>(request)
     {
+        private readonly Db2DelegateProvider<TContext> owner = owner;
     }
 }

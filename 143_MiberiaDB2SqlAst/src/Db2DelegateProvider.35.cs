@@ -1,7 +1,6 @@
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.CoreAST;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.DB2.Sql.Ast

@@ -1,5 +1,5 @@
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using System.Diagnostics.CodeAnalysis;
 
@@ -9,8 +9,7 @@ namespace Miberia.DB2.Sql.Ast
     /// <summary>
     /// A <seealso cref="Db2DelegateProvider{TContext}"/>.
     /// </summary>
-    [ExcludeFromCodeCoverage]
-    [DelegateProviderRoot(Phase.Database, Phase.Database | Phase.Database2 | Phase.Miberia)]
+    [DelegateProviderRoot(1, 515)]
     public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>
     {
             private partial class PartitionBySizeDelegate : AstDelegate<Db2PartitionBySize, TContext>
@@ -458,13 +457,13 @@ namespace Miberia.DB2.Sql.Ast
         /// most derived type, so without the cast a same-named Db2 overload here would be chosen.
         /// Virtual dispatch still reaches any override.
         /// </summary>
-        protected override void Visit(Db2CheckConstraintDefinition node, TContext ctx) => ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).VisitCheckConstraintDefinition(node, ctx);
-        protected override void BeforeChildren(Db2CheckConstraintDefinition node, TContext ctx) => ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).BeforeChildrenCheckConstraintDefinition(node, ctx);
-        protected override void AfterChildren(Db2CheckConstraintDefinition node, TContext ctx) => ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).AfterChildrenCheckConstraintDefinition(node, ctx);
+        protected override void Visit(Db2CheckConstraintDefinition node, TContext ctx) => owner.VisitCheckConstraintDefinition((Miberia.AnsiSql.AST.SqlCheckConstraintDefinition)node, ctx);
+        protected override void BeforeChildren(Db2CheckConstraintDefinition node, TContext ctx) => owner.BeforeChildrenCheckConstraintDefinition((Miberia.AnsiSql.AST.SqlCheckConstraintDefinition)node, ctx);
+        protected override void AfterChildren(Db2CheckConstraintDefinition node, TContext ctx) => owner.AfterChildrenCheckConstraintDefinition((Miberia.AnsiSql.AST.SqlCheckConstraintDefinition)node, ctx);
         /// <summary>
         /// This declaration routes no ExitNode event for check-constraint definitions.
         /// </summary>
-        protected override void EnterNode(Db2CheckConstraintDefinition node, TContext ctx) => ((Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>)owner).EnterNodeCheckConstraintDefinition(node, ctx);
+        protected override void EnterNode(Db2CheckConstraintDefinition node, TContext ctx) => owner.EnterNodeCheckConstraintDefinition((Miberia.AnsiSql.AST.SqlCheckConstraintDefinition)node, ctx);
     } // CheckConstraintDefinitionDelegate
 }
     }

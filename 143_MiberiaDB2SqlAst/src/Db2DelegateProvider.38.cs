@@ -468,7 +468,7 @@ namespace Miberia.DB2.Sql.Ast
             /// </summary>
             protected override void ExitNode(Db2CheckConstraintDefinition node,TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).ExitNodeCheckConstraintDefinition(node, ctx);
+                owner.ExitNodeCheckConstraintDefinition((Miberia.AnsiSql.AST.SqlCheckConstraintDefinition)node, ctx);
             }
         }
     

@@ -112,11 +112,11 @@ namespace Miberia.DB2.Sql.Ast
             /// override would still be reached through virtual dispatch. Keep all five casts in
             /// step so that one node's hooks never split between two declarations.
             /// </summary>
-            protected override void Visit(Db2DataInsertStatement node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).VisitDataInsertStatement(node, ctx); }
-            protected override void BeforeChildren(Db2DataInsertStatement node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).BeforeChildrenDataInsertStatement(node, ctx); }
-            protected override void AfterChildren(Db2DataInsertStatement node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).AfterChildrenDataInsertStatement(node, ctx); }
-            protected override void EnterNode(Db2DataInsertStatement node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).EnterNodeDataInsertStatement(node, ctx); }
-            protected override void ExitNode(Db2DataInsertStatement node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).ExitNodeDataInsertStatement(node, ctx); }
+            protected override void Visit(Db2DataInsertStatement node, TContext ctx) { owner.VisitDataInsertStatement((Miberia.AnsiSql.AST.SqlDataInsertStatement)node, ctx); }
+            protected override void BeforeChildren(Db2DataInsertStatement node, TContext ctx) { owner.BeforeChildrenDataInsertStatement((Miberia.AnsiSql.AST.SqlDataInsertStatement)node, ctx); }
+            protected override void AfterChildren(Db2DataInsertStatement node, TContext ctx) { owner.AfterChildrenDataInsertStatement((Miberia.AnsiSql.AST.SqlDataInsertStatement)node, ctx); }
+            protected override void EnterNode(Db2DataInsertStatement node, TContext ctx) { owner.EnterNodeDataInsertStatement((Miberia.AnsiSql.AST.SqlDataInsertStatement)node, ctx); }
+            protected override void ExitNode(Db2DataInsertStatement node, TContext ctx) { owner.ExitNodeDataInsertStatement((Miberia.AnsiSql.AST.SqlDataInsertStatement)node, ctx); }
         }
         /// <summary>
         /// Same pass-through pattern, for Db2DataObjectOption.
@@ -249,11 +249,11 @@ namespace Miberia.DB2.Sql.Ast
             /// could bind these calls to a same-named member added on this class instead. Change
             /// all five calls together or none.
             /// </summary>
-            protected override void Visit(Db2DeleteStatement node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).VisitDeleteStatement(node, ctx); }
-            protected override void BeforeChildren(Db2DeleteStatement node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).BeforeChildrenDeleteStatement(node, ctx); }
-            protected override void AfterChildren(Db2DeleteStatement node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).AfterChildrenDeleteStatement(node, ctx); }
-            protected override void EnterNode(Db2DeleteStatement node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).EnterNodeDeleteStatement(node, ctx); }
-            protected override void ExitNode(Db2DeleteStatement node, TContext ctx) { ((SqlDelegateProvider<TContext>)owner).ExitNodeDeleteStatement(node, ctx); }
+            protected override void Visit(Db2DeleteStatement node, TContext ctx) { owner.VisitDeleteStatement((Miberia.AnsiSql.AST.SqlDeleteStatement)node, ctx); }
+            protected override void BeforeChildren(Db2DeleteStatement node, TContext ctx) { owner.BeforeChildrenDeleteStatement((Miberia.AnsiSql.AST.SqlDeleteStatement)node, ctx); }
+            protected override void AfterChildren(Db2DeleteStatement node, TContext ctx) { owner.AfterChildrenDeleteStatement((Miberia.AnsiSql.AST.SqlDeleteStatement)node, ctx); }
+            protected override void EnterNode(Db2DeleteStatement node, TContext ctx) { owner.EnterNodeDeleteStatement((Miberia.AnsiSql.AST.SqlDeleteStatement)node, ctx); }
+            protected override void ExitNode(Db2DeleteStatement node, TContext ctx) { owner.ExitNodeDeleteStatement((Miberia.AnsiSql.AST.SqlDeleteStatement)node, ctx); }
         }
         /// <summary>
         /// Same pass-through pattern, for Db2DelimiterOption.

@@ -3,9 +3,7 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.Extensions;
-using CSharp = Zenletia.Common.CSharp;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.DB2.Sql.Ast
@@ -22,7 +20,7 @@ namespace Miberia.DB2.Sql.Ast
 			/// </summary>
 			protected override void BeforeChildren(Db2ParameterDeclarationValue node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).BeforeChildrenParameterDeclarationValue(node, ctx);
+				owner.BeforeChildrenParameterDeclarationValue((Miberia.AnsiSql.AST.SqlParameterDeclarationValue)node, ctx);
 			}
 			
 			/// <summary>
@@ -32,7 +30,7 @@ namespace Miberia.DB2.Sql.Ast
 			/// </summary>
 			protected override void AfterChildren(Db2ParameterDeclarationValue node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).AfterChildrenParameterDeclarationValue(node, ctx);
+				owner.AfterChildrenParameterDeclarationValue((Miberia.AnsiSql.AST.SqlParameterDeclarationValue)node, ctx);
 			}
 			
 			/// <summary>
@@ -42,12 +40,12 @@ namespace Miberia.DB2.Sql.Ast
 			/// </summary>
 			protected override void EnterNode(Db2ParameterDeclarationValue node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).EnterNodeParameterDeclarationValue(node, ctx);
+				owner.EnterNodeParameterDeclarationValue((Miberia.AnsiSql.AST.SqlParameterDeclarationValue)node, ctx);
 			}
 			
 			protected override void ExitNode(Db2ParameterDeclarationValue node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).ExitNodeParameterDeclarationValue(node, ctx);
+				owner.ExitNodeParameterDeclarationValue((Miberia.AnsiSql.AST.SqlParameterDeclarationValue)node, ctx);
 			}
 		}
 	
@@ -652,7 +650,7 @@ namespace Miberia.DB2.Sql.Ast
 			/// </summary>
 			protected override void Visit(Db2Stat node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).VisitStat(node, ctx);
+				owner.VisitStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
 			}
 			
 			/// <summary>
@@ -661,22 +659,22 @@ namespace Miberia.DB2.Sql.Ast
 			/// </summary>
 			protected override void BeforeChildren(Db2Stat node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).BeforeChildrenStat(node, ctx);
+				owner.BeforeChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
 			}
 			
 			protected override void AfterChildren(Db2Stat node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).AfterChildrenStat(node, ctx);
+				owner.AfterChildrenStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
 			}
 			
 			protected override void EnterNode(Db2Stat node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).EnterNodeStat(node, ctx);
+				owner.EnterNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
 			}
 			
 			protected override void ExitNode(Db2Stat node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).ExitNodeStat(node, ctx);
+				owner.ExitNodeStat((Miberia.AnsiSql.AST.SqlStat)node, ctx);
 			}
 		}
 	

@@ -1,12 +1,7 @@
 #pragma warning disable CA1822
 using Zenletia.Common.Tools;
-using Zenletia.Common.Types;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Visitor.Internals;
-using Errata.Core;
 using Miberia.AnsiSql.AST;
-using Snowflake.Common.Script.Ast;
-using DestinationTarget = Miberia.AnsiSql.AST.SqlDestinationTarget;
 
 
 namespace Miberia.DB2.Sql.Ast

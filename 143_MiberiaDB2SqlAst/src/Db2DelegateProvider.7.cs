@@ -1,13 +1,11 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Script.Ast;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.DB2.Sql.Ast;
 
 [DelegateProviderRoot(1, 515)]
-[ExcludeFromCodeCoverage]
 public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvider<TContext>
 {
     /// <summary>
@@ -45,12 +43,12 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     /// IncomingEdge maps to EnterNode and OutgoingEdge maps to ExitNode, so the edge requests are
     /// routed to the enter and exit keyword handlers.
     /// </summary>
-    [DelegateRequest(1, 493, VisitorRequest.IncomingEdge)]
+    [DelegateRequest(1, 493, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeRowTableBlockinsertKeyword(Db2RowTableBlockinsertKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
-    [DelegateRequest(1, 493, VisitorRequest.OutgoingEdge)]
+    [DelegateRequest(1, 493, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeRowTableBlockinsertKeyword(Db2RowTableBlockinsertKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -74,12 +72,12 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     {
         this.AfterChildrenKeyword(node, ctx);
     }
-    [DelegateRequest(1, 494, VisitorRequest.IncomingEdge)]
+    [DelegateRequest(1, 494, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSampledUnsampledKeyword(Db2SampledUnsampledKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
-    [DelegateRequest(1, 494, VisitorRequest.OutgoingEdge)]
+    [DelegateRequest(1, 494, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSampledUnsampledKeyword(Db2SampledUnsampledKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -103,12 +101,12 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     {
         this.AfterChildrenKeyword(node, ctx);
     }
-    [DelegateRequest(1, 495, VisitorRequest.IncomingEdge)]
+    [DelegateRequest(1, 495, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSingleYesDoubleNoKeyword(Db2SingleYesDoubleNoKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
-    [DelegateRequest(1, 495, VisitorRequest.OutgoingEdge)]
+    [DelegateRequest(1, 495, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSingleYesDoubleNoKeyword(Db2SingleYesDoubleNoKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -132,12 +130,12 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     {
         this.AfterChildrenKeyword(node, ctx);
     }
-    [DelegateRequest(1, 496, VisitorRequest.IncomingEdge)]
+    [DelegateRequest(1, 496, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSizeKindKeyword(Db2SizeKindKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
-    [DelegateRequest(1, 496, VisitorRequest.OutgoingEdge)]
+    [DelegateRequest(1, 496, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSizeKindKeyword(Db2SizeKindKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -157,12 +155,12 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     {
         this.AfterChildrenKeyword(node, ctx);
     }
-    [DelegateRequest(1, 497, VisitorRequest.IncomingEdge)]
+    [DelegateRequest(1, 497, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSkipRowsKeyword(Db2SkipRowsKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
-    [DelegateRequest(1, 497, VisitorRequest.OutgoingEdge)]
+    [DelegateRequest(1, 497, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSkipRowsKeyword(Db2SkipRowsKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -186,12 +184,12 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     {
         this.AfterChildrenKeyword(node, ctx);
     }
-    [DelegateRequest(1, 498, VisitorRequest.IncomingEdge)]
+    [DelegateRequest(1, 498, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSqlstateSqlcodeKeyword(Db2SqlstateSqlcodeKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
-    [DelegateRequest(1, 498, VisitorRequest.OutgoingEdge)]
+    [DelegateRequest(1, 498, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSqlstateSqlcodeKeyword(Db2SqlstateSqlcodeKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -211,12 +209,12 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     {
         this.AfterChildrenKeyword(node, ctx);
     }
-    [DelegateRequest(1, 499, VisitorRequest.IncomingEdge)]
+    [DelegateRequest(1, 499, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeStatementInformationKeyword(Db2StatementInformationKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
-    [DelegateRequest(1, 499, VisitorRequest.OutgoingEdge)]
+    [DelegateRequest(1, 499, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeStatementInformationKeyword(Db2StatementInformationKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -239,12 +237,12 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     {
         this.AfterChildrenKeyword(node, ctx);
     }
-    [DelegateRequest(1, 500, VisitorRequest.IncomingEdge)]
+    [DelegateRequest(1, 500, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeStaticAdaptiveKeyword(Db2StaticAdaptiveKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
-    [DelegateRequest(1, 500, VisitorRequest.OutgoingEdge)]
+    [DelegateRequest(1, 500, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeStaticAdaptiveKeyword(Db2StaticAdaptiveKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -264,12 +262,12 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     {
         this.AfterChildrenKeyword(node, ctx);
     }
-    [DelegateRequest(1, 501, VisitorRequest.IncomingEdge)]
+    [DelegateRequest(1, 501, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeStringSubtypeKeyword(Db2StringSubtypeKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
-    [DelegateRequest(1, 501, VisitorRequest.OutgoingEdge)]
+    [DelegateRequest(1, 501, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeStringSubtypeKeyword(Db2StringSubtypeKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -293,12 +291,12 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     {
         this.AfterChildrenKeyword(node, ctx);
     }
-    [DelegateRequest(1, 502, VisitorRequest.IncomingEdge)]
+    [DelegateRequest(1, 502, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSymmetricHighLowKeyword(Db2SymmetricHighLowKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
-    [DelegateRequest(1, 502, VisitorRequest.OutgoingEdge)]
+    [DelegateRequest(1, 502, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSymmetricHighLowKeyword(Db2SymmetricHighLowKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -318,12 +316,12 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     {
         this.AfterChildrenKeyword(node, ctx);
     }
-    [DelegateRequest(1, 503, VisitorRequest.IncomingEdge)]
+    [DelegateRequest(1, 503, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSystemUserKeyword(Db2SystemUserKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
-    [DelegateRequest(1, 503, VisitorRequest.OutgoingEdge)]
+    [DelegateRequest(1, 503, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSystemUserKeyword(Db2SystemUserKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -347,12 +345,12 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     {
         this.AfterChildrenKeyword(node, ctx);
     }
-    [DelegateRequest(1, 504, VisitorRequest.IncomingEdge)]
+    [DelegateRequest(1, 504, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTextInternalBinaryFixedKeyword(Db2TextInternalBinaryFixedKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
-    [DelegateRequest(1, 504, VisitorRequest.OutgoingEdge)]
+    [DelegateRequest(1, 504, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTextInternalBinaryFixedKeyword(Db2TextInternalBinaryFixedKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -376,12 +374,12 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     {
         this.AfterChildrenKeyword(node, ctx);
     }
-    [DelegateRequest(1, 505, VisitorRequest.IncomingEdge)]
+    [DelegateRequest(1, 505, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTimeRoundNanosTimeExtraZerosKeyword(Db2TimeRoundNanosTimeExtraZerosKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
-    [DelegateRequest(1, 505, VisitorRequest.OutgoingEdge)]
+    [DelegateRequest(1, 505, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTimeRoundNanosTimeExtraZerosKeyword(Db2TimeRoundNanosTimeExtraZerosKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -401,12 +399,12 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     {
         this.AfterChildrenKeyword(node, ctx);
     }
-    [DelegateRequest(1, 506, VisitorRequest.IncomingEdge)]
+    [DelegateRequest(1, 506, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTimestampTokenKeyword(Db2TimestampTokenKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
-    [DelegateRequest(1, 506, VisitorRequest.OutgoingEdge)]
+    [DelegateRequest(1, 506, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTimestampTokenKeyword(Db2TimestampTokenKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -429,12 +427,12 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     {
         this.AfterChildrenKeyword(node, ctx);
     }
-    [DelegateRequest(1, 507, VisitorRequest.IncomingEdge)]
+    [DelegateRequest(1, 507, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTreatXmlcastKeyword(Db2TreatXmlcastKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
-    [DelegateRequest(1, 507, VisitorRequest.OutgoingEdge)]
+    [DelegateRequest(1, 507, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTreatXmlcastKeyword(Db2TreatXmlcastKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -458,12 +456,12 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     {
         this.AfterChildrenKeyword(node, ctx);
     }
-    [DelegateRequest(1, 508, VisitorRequest.IncomingEdge)]
+    [DelegateRequest(1, 508, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTruncStringKeyword(Db2TruncStringKeyword node, TContext ctx)
     {
         this.EnterNodeKeyword(node, ctx);
     }
-    [DelegateRequest(1, 508, VisitorRequest.OutgoingEdge)]
+    [DelegateRequest(1, 508, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTruncStringKeyword(Db2TruncStringKeyword node, TContext ctx)
     {
         this.ExitNodeKeyword(node, ctx);
@@ -494,12 +492,12 @@ public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvide
     {
         this.AfterChildrenTypeAliasKeywordBase(node, ctx);
     }
-    [DelegateRequest(1, 509, VisitorRequest.IncomingEdge)]
+    [DelegateRequest(1, 509, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeTypeAliasKeyword(Db2TypeAliasKeyword node, TContext ctx)
     {
         this.EnterNodeTypeAliasKeywordBase(node, ctx);
     }
-    [DelegateRequest(1, 509, VisitorRequest.OutgoingEdge)]
+    [DelegateRequest(1, 509, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeTypeAliasKeyword(Db2TypeAliasKeyword node, TContext ctx)
     {
         this.ExitNodeTypeAliasKeywordBase(node, ctx);

@@ -1,6 +1,5 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.DB2.Sql.Ast

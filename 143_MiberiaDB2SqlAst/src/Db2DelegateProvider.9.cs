@@ -7,7 +7,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 86, Zenletia.Common.Visitor.VisitorRequest.PreVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 86, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenAsRowTransactionStartIdClause(global::Miberia.DB2.Sql.Ast.Db2AsRowTransactionStartIdClause node, TContext ctx)
 	{
 		// This node kind falls back to the GeneratedClauseValue hooks, not the Compound hooks. An
@@ -21,7 +21,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 86, Zenletia.Common.Visitor.VisitorRequest.PostVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 86, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenAsRowTransactionStartIdClause(global::Miberia.DB2.Sql.Ast.Db2AsRowTransactionStartIdClause node, TContext ctx)
 	{
 		// This falls back to the GeneratedClauseValue handler for the PostVisit phase.
@@ -67,7 +67,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 87, Zenletia.Common.Visitor.VisitorRequest.PreVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 87, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenColumnOptionCompressSystem(global::Miberia.DB2.Sql.Ast.Db2ColumnOptionCompressSystem node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
@@ -77,7 +77,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 87, Zenletia.Common.Visitor.VisitorRequest.PostVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 87, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenColumnOptionCompressSystem(global::Miberia.DB2.Sql.Ast.Db2ColumnOptionCompressSystem node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
@@ -117,7 +117,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 88, Zenletia.Common.Visitor.VisitorRequest.PreVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 88, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenColumnOptionHidden(global::Miberia.DB2.Sql.Ast.Db2ColumnOptionHidden node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
@@ -127,7 +127,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 88, Zenletia.Common.Visitor.VisitorRequest.PostVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 88, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenColumnOptionHidden(global::Miberia.DB2.Sql.Ast.Db2ColumnOptionHidden node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
@@ -167,7 +167,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 89, Zenletia.Common.Visitor.VisitorRequest.PreVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 89, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenColumnOptionInlineLength(global::Miberia.DB2.Sql.Ast.Db2ColumnOptionInlineLength node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
@@ -177,7 +177,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 89, Zenletia.Common.Visitor.VisitorRequest.PostVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 89, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenColumnOptionInlineLength(global::Miberia.DB2.Sql.Ast.Db2ColumnOptionInlineLength node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
@@ -217,7 +217,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 90, Zenletia.Common.Visitor.VisitorRequest.PreVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 90, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenColumnOptionScope(global::Miberia.DB2.Sql.Ast.Db2ColumnOptionScope node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
@@ -227,7 +227,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 90, Zenletia.Common.Visitor.VisitorRequest.PostVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 90, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenColumnOptionScope(global::Miberia.DB2.Sql.Ast.Db2ColumnOptionScope node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
@@ -267,7 +267,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 91, Zenletia.Common.Visitor.VisitorRequest.PreVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 91, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenColumnOptionSecuredWith(global::Miberia.DB2.Sql.Ast.Db2ColumnOptionSecuredWith node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
@@ -277,7 +277,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 91, Zenletia.Common.Visitor.VisitorRequest.PostVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 91, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenColumnOptionSecuredWith(global::Miberia.DB2.Sql.Ast.Db2ColumnOptionSecuredWith node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
@@ -320,7 +320,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 92, Zenletia.Common.Visitor.VisitorRequest.PreVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 92, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenDefaultOption(global::Miberia.DB2.Sql.Ast.Db2DefaultOption node, TContext ctx)
 	{
 		// This falls back to the DefaultClause hook for the same phase.
@@ -331,7 +331,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 92, Zenletia.Common.Visitor.VisitorRequest.PostVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 92, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenDefaultOption(global::Miberia.DB2.Sql.Ast.Db2DefaultOption node, TContext ctx)
 	{
 		// This falls back to the DefaultClause hook for the same phase.
@@ -374,7 +374,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 93, Zenletia.Common.Visitor.VisitorRequest.PreVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 93, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenEnableDisableQueryOptimization(global::Miberia.DB2.Sql.Ast.Db2EnableDisableQueryOptimization node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
@@ -384,7 +384,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 93, Zenletia.Common.Visitor.VisitorRequest.PostVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 93, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenEnableDisableQueryOptimization(global::Miberia.DB2.Sql.Ast.Db2EnableDisableQueryOptimization node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
@@ -426,7 +426,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 94, Zenletia.Common.Visitor.VisitorRequest.PreVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 94, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenEnforcedTrusted(global::Miberia.DB2.Sql.Ast.Db2EnforcedTrusted node, TContext ctx)
 	{
 		// This falls back to the EnforcedKeyword hook for the same phase.
@@ -437,7 +437,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 94, Zenletia.Common.Visitor.VisitorRequest.PostVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 94, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenEnforcedTrusted(global::Miberia.DB2.Sql.Ast.Db2EnforcedTrusted node, TContext ctx)
 	{
 		// This falls back to the EnforcedKeyword hook for the same phase.
@@ -480,7 +480,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 95, Zenletia.Common.Visitor.VisitorRequest.PreVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 95, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLobOption(global::Miberia.DB2.Sql.Ast.Db2LobOption node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
@@ -490,7 +490,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 95, Zenletia.Common.Visitor.VisitorRequest.PostVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 95, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLobOption(global::Miberia.DB2.Sql.Ast.Db2LobOption node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
@@ -532,7 +532,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 96, Zenletia.Common.Visitor.VisitorRequest.PreVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 96, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenTrustedKeyword(global::Miberia.DB2.Sql.Ast.Db2TrustedKeyword node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
@@ -542,7 +542,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 96, Zenletia.Common.Visitor.VisitorRequest.PostVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 96, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenTrustedKeyword(global::Miberia.DB2.Sql.Ast.Db2TrustedKeyword node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
@@ -582,7 +582,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 97, Zenletia.Common.Visitor.VisitorRequest.PreVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 97, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenColumnAttributes(global::Miberia.DB2.Sql.Ast.Db2ColumnAttributes node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
@@ -592,7 +592,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 97, Zenletia.Common.Visitor.VisitorRequest.PostVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 97, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenColumnAttributes(global::Miberia.DB2.Sql.Ast.Db2ColumnAttributes node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);
@@ -635,7 +635,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 98, Zenletia.Common.Visitor.VisitorRequest.PreVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 98, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLikeClauseColumnDefaultOption(global::Miberia.DB2.Sql.Ast.Db2LikeClauseColumnDefaultOption node, TContext ctx)
 	{
 		// Same pattern as the Visit hook. The base call goes to the parent's same-named hook and
@@ -647,7 +647,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 98, Zenletia.Common.Visitor.VisitorRequest.PostVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 98, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLikeClauseColumnDefaultOption(global::Miberia.DB2.Sql.Ast.Db2LikeClauseColumnDefaultOption node, TContext ctx)
 	{
 		// The base call goes to the parent's same-named hook and does not loop back into this
@@ -695,7 +695,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 99, Zenletia.Common.Visitor.VisitorRequest.PreVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 99, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenLikeClauseIdentityOption(global::Miberia.DB2.Sql.Ast.Db2LikeClauseIdentityOption node, TContext ctx)
 	{
 		// The base call goes to the parent's same-named hook and cannot recurse into this
@@ -707,7 +707,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 99, Zenletia.Common.Visitor.VisitorRequest.PostVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 99, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenLikeClauseIdentityOption(global::Miberia.DB2.Sql.Ast.Db2LikeClauseIdentityOption node, TContext ctx)
 	{
 		// The base call goes to the parent's same-named hook and cannot recurse into this
@@ -757,7 +757,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 100, Zenletia.Common.Visitor.VisitorRequest.PreVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 100, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenAppendOption(global::Miberia.DB2.Sql.Ast.Db2AppendOption node, TContext ctx)
 	{
 		// Like the Visit hook above, this calls the base BeforeChildrenCompound directly. An
@@ -770,7 +770,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 100, Zenletia.Common.Visitor.VisitorRequest.PostVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 100, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenAppendOption(global::Miberia.DB2.Sql.Ast.Db2AppendOption node, TContext ctx)
 	{
 		// This binds non-virtually to the base AfterChildrenCompound, so an overridden
@@ -818,7 +818,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 101, Zenletia.Common.Visitor.VisitorRequest.PreVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 101, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenBoundarySpec(global::Miberia.DB2.Sql.Ast.Db2BoundarySpec node, TContext ctx)
 	{
 		BeforeChildrenCompound(node, ctx);
@@ -828,7 +828,7 @@ public abstract partial class Db2DelegateProvider<TContext>: Miberia.AnsiSql.AST
 	/// </summary>
 	/// <param name="node">Visited node.</param>
 	/// <param name="ctx">Context value.</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 101, Zenletia.Common.Visitor.VisitorRequest.PostVisit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 101, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenBoundarySpec(global::Miberia.DB2.Sql.Ast.Db2BoundarySpec node, TContext ctx)
 	{
 		AfterChildrenCompound(node, ctx);

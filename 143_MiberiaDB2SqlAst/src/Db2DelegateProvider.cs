@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Miberia.DB2.Sql.Ast;
@@ -7,9 +7,8 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.DB2.Sql.Ast
 {
-    [ExcludeFromCodeCoverage]
     [DelegateProviderRoot((byte)1, 515)]
-    public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvider<TContext>
+    public abstract partial class Db2DelegateProvider<TContext> : SqlDelegateProvider<TContext> where TContext : class
     {
         /// <summary>
         /// The default wiring passes the shared Db2LanguageServices instance to the base.

@@ -1,7 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 

@@ -20,6 +20,19 @@ namespace Miberia.DB2.Sql.Ast
 				get { return uniqueKey; }
 			}
 
+			protected override void WriteChildren(Db2DeleteStatement node, global::Zenletia.Common.Serialization.SerializerContext ctx)
+			{
+				// Written in the order CreateObject reads them back.
+				ctx.Write(node.Delete);
+				node.FromClause.Serialize(ctx);
+				node.CorrelationClause.Serialize(ctx);
+				node.IncludeColumns.Serialize(ctx);
+				node.AssignmentClause.Serialize(ctx);
+				node.Where.Serialize(ctx);
+				node.UpdateOptions.Serialize(ctx);
+				node.Using.Serialize(ctx);
+			}
+
 			protected override Db2DeleteStatement CreateObject(global::Zenletia.Common.Serialization.SerializerContext ctx)
 			{
 				// The reads must follow the slot order used on write; the trailing 0 selects the

@@ -11,6 +11,20 @@ namespace Miberia.DB2.Sql.Ast
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute]
 		public partial class Builder : CompoundBuilder<Db2DeleteStatement>
 		{
+			public Builder(Db2DeleteStatement origin = null) : base(origin)
+			{
+				if (origin != null)
+				{
+					if (origin.FromClause.HasValue) fromClause.Value = origin.FromClause.Value;
+					if (origin.CorrelationClause.HasValue) correlationClause.Value = origin.CorrelationClause.Value;
+					if (origin.IncludeColumns.HasValue) includeColumns.Value = origin.IncludeColumns.Value;
+					if (origin.AssignmentClause.HasValue) assignmentClause.Value = origin.AssignmentClause.Value;
+					if (origin.Where.HasValue) where.Value = origin.Where.Value;
+					updateOptions = origin.UpdateOptions;
+					if (origin.Using.HasValue) @using.Value = origin.Using.Value;
+				}
+			}
+
 			/// <summary>
 			/// Must equal the node's AstType so built nodes and builders stay paired.
 			/// </summary>

@@ -44,6 +44,12 @@ namespace Miberia.DB2.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
+        internal Db2DimensionsClause(Option<Db2Keyword> dIMENSIONS, SqlPunctuator lpar, Sequence<Db2DimensionsClauseElement, SqlComma> element, SqlPunctuator rpar) : this(MemberValidation(lpar, element, rpar) ? dIMENSIONS : default, lpar, element, rpar, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal Db2DimensionsClause(Option<Db2Keyword> dIMENSIONS, SqlPunctuator lpar, Sequence<Db2DimensionsClauseElement, SqlComma> element, SqlPunctuator rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(lpar, element, rpar) ? dIMENSIONS : default, lpar, element, rpar) { }
+
+        [ExcludeFromCodeCoverage]
         protected Db2DimensionsClause(Option<Db2Keyword> dIMENSIONS, SqlPunctuator lpar, Sequence<Db2DimensionsClauseElement, SqlComma> element, SqlPunctuator rpar, int __filler)
             : base(0)
         {

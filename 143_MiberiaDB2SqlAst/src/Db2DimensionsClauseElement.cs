@@ -1,11 +1,9 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Collections;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.DB2.Sql.Ast
@@ -80,6 +78,12 @@ namespace Miberia.DB2.Sql.Ast
         /// the serializer uses it to rebuild nodes without re-validation.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal Db2DimensionsClauseElement(Choice<SqlName,SqlColumnNameList> elementValue) : this(elementValue, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal Db2DimensionsClauseElement(Choice<SqlName,SqlColumnNameList> elementValue, ref LocationInfo locationInfo) : this(ref locationInfo, elementValue) { }
+
+        [ExcludeFromCodeCoverage]
         protected Db2DimensionsClauseElement(Choice<SqlName,SqlColumnNameList> elementValue, int __filler) : base(0)
         {
             this.ElementValue = elementValue;
@@ -144,7 +148,7 @@ namespace Miberia.DB2.Sql.Ast
             // A default Choice has Kind N0, so an omitted argument keeps the current ElementValue;
             // there is no way to pass an explicitly empty choice to clear it.
             var result = Db2Emit.Instance.CreateDimensionsClauseElement(
-                elementValue.Kind == ChoiceKind.N0 ? this.ElementValue : elementValue
+                elementValue.Kind == ChoiceKind.None ? this.ElementValue : elementValue
                 );
             // Records the copy's link to this node for the caller's tracker source; a null source
             // is passed through unchanged.

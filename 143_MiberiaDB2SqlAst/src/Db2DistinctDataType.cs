@@ -35,12 +35,12 @@ namespace Miberia.DB2.Sql.Ast
 	
 		public const string NodeName = "DistinctDataType";
 		private static readonly global::Zenletia.Common.Nil InitToken;
-		public override SqlType Value { get { return SqlType.Value169; } }
+		public override SqlType Value { get { return SqlType.UserDefined; } }
 	
 		public override string GetName(NameFormat format)
 		{
 			// The source type is always named in the normal format, whatever format was asked for.
-			return "Distinct " + SourceDataType.GetName(NameFormat.Normal);
+			return "Distinct " + SourceDataType.GetName(NameFormat.SimpleQualified);
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -185,7 +185,6 @@ namespace Miberia.DB2.Sql.Ast
 			}
 		}
 
-		[ExcludeFromCodeCoverage]
 		private static NodeFactory factory;
 
 		[ExcludeFromCodeCoverage]
@@ -232,7 +231,7 @@ namespace Miberia.DB2.Sql.Ast
 			// Each bool? follows one rule: null keeps the current keyword, true puts in a fresh
 			// keyword, and false empties the slot. The checkCondition argument works the same way:
 			// null keeps the current condition, and an empty Option clears it.
-			Db2DistinctDataType result = Db2Emit.Instance.CreateDistinctDataType(sourceDataType ?? this.SourceDataType, this.With, this.WEAK, this.Type, this.RULES, not.HasValue ? not.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.NOT : global::Zenletia.Common.AST.Option.Empty : this.Not, @null.HasValue ? @null.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.NULL : global::Zenletia.Common.AST.Option.Empty : this.Null, check.HasValue ? check.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.CHECK : global::Zenletia.Common.AST.Option.Empty : this.Check, checkCondition.HasValue ? checkCondition.Value : this.CheckCondition);
+			Db2DistinctDataType result = Db2Emit.Instance.CreateDistinctDataType(sourceDataType ?? this.SourceDataType, this.With, this.WEAK, this.Type, this.RULES, not.HasValue ? not.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Not : global::Zenletia.Common.AST.Option.Empty : this.Not, @null.HasValue ? @null.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Null : global::Zenletia.Common.AST.Option.Empty : this.Null, check.HasValue ? check.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Check : global::Zenletia.Common.AST.Option.Empty : this.Check, checkCondition.HasValue ? checkCondition.Value : this.CheckCondition);
 			TrackCopy(result, trackerTokenSource);
 			return result;
 		}

@@ -70,6 +70,12 @@ namespace Miberia.DB2.Sql.Ast {
 		/// This is the base constructor used by factories to create node instances.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal Db2DistributionClauseColumnName(Option<SqlKeyword> hash, SqlColumnNameList columnNameList, Option<SqlKeyword> @using, Option<Db2Keyword> hASHING) : this(MemberValidation(columnNameList) ? hash : default, columnNameList, @using, hASHING, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal Db2DistributionClauseColumnName(Option<SqlKeyword> hash, SqlColumnNameList columnNameList, Option<SqlKeyword> @using, Option<Db2Keyword> hASHING, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(columnNameList) ? hash : default, columnNameList, @using, hASHING) { }
+
+		[ExcludeFromCodeCoverage]
 		protected Db2DistributionClauseColumnName(Option<SqlKeyword> hash, SqlColumnNameList columnNameList, Option<SqlKeyword> @using, Option<Db2Keyword> hASHING, int __filler) : base(0) {
 			// No validation on this path; callers such as deserialization must supply a non-null
 			// column list themselves.
@@ -177,7 +183,7 @@ namespace Miberia.DB2.Sql.Ast {
 			// For each optional keyword, null keeps the current value, true sets the keyword, and
 			// false clears it; a null column list keeps the current one. For example, Copy(hash:
 			// false) drops HASH and keeps USING HASHING as is.
-			Db2DistributionClauseColumnName node = Db2Emit.Instance.CreateDistributionClauseColumnName(hash.HasValue ? (hash.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.HASH : (Option<SqlKeyword>)Option.Empty) : Hash, columnNameList ?? ColumnNameList, @using.HasValue ? (@using.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.USING : (Option<SqlKeyword>)Option.Empty) : Using, hASHING.HasValue ? (hASHING.Value ? (Option<Db2Keyword>)(Db2Keyword)Keyword.HASHING : (Option<Db2Keyword>)Option.Empty) : HASHING);
+			Db2DistributionClauseColumnName node = Db2Emit.Instance.CreateDistributionClauseColumnName(hash.HasValue ? (hash.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Hash : (Option<SqlKeyword>)Option.Empty) : Hash, columnNameList ?? ColumnNameList, @using.HasValue ? (@using.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Using : (Option<SqlKeyword>)Option.Empty) : Using, hASHING.HasValue ? (hASHING.Value ? (Option<Db2Keyword>)(Db2Keyword)Keyword.HASHING : (Option<Db2Keyword>)Option.Empty) : HASHING);
 			((Compound)this).TrackCopy((Compound)node, trackerTokenSource);
 			return node;
 		}
@@ -404,18 +410,18 @@ namespace Miberia.DB2.Sql.Ast {
 			/// </summary>
 			[ExcludeFromCodeCoverage]
 			protected override Db2DistributionClauseColumnName BuildImpl() {
-				if (((BaseBuilder)this).Origin != null) {
+				if (this.Origin != null) {
 					// A nested column-list builder, when present, takes precedence over a directly
 					// set value.
-					return ((BaseBuilder)this).Origin.Copy(hash, ((IBuilder<SqlColumnNameList>)columnNameList.Builder)?.Build() ?? columnNameList.Value, @using, hASHING, ((CompoundBuilder)this).CopyTrackerToken);
+					return this.Origin.Copy(hash, ((IBuilder<SqlColumnNameList>)columnNameList.Builder)?.Build() ?? columnNameList.Value, @using, hASHING, this.CopyTrackerToken);
 				}
 				try {
-					return Db2Emit.Instance.DistributionClauseColumnName(hash, ((IBuilder<SqlColumnNameList>)columnNameList.Builder)?.Build() ?? columnNameList.Value, @using, hASHING, ((CompoundBuilder)this).Comments);
+					return Db2Emit.Instance.DistributionClauseColumnName(hash, ((IBuilder<SqlColumnNameList>)columnNameList.Builder)?.Build() ?? columnNameList.Value, @using, hASHING, this.Comments);
 				}
 				catch (ArgumentNullException ex) {
 					// A null member reported by the emitter is turned into the builder's
 					// missing-member error.
-					throw ((CompoundBuilder)this).GetMissingMemberException(ex);
+					throw this.GetMissingMemberException(ex);
 				}
 			}
 		}

@@ -247,7 +247,7 @@ namespace Miberia.DB2.Sql.Ast {
 				set {
 					// Null is allowed only when an origin exists, because BuildImpl then goes
 					// through Copy, where null means "keep the origin's keyword".
-					if (((BaseBuilder)this).Origin == null) {
+					if (this.Origin == null) {
 						Db2ReplicationRandomKeyword db2ReplicationRandomKeyword = value;
 						if (db2ReplicationRandomKeyword == null) {
 							throw new ArgumentNullException("value", "Keyword value can't be null.");
@@ -274,9 +274,9 @@ namespace Miberia.DB2.Sql.Ast {
 			/// </summary>
 			[ExcludeFromCodeCoverage]
 			protected override Db2DistributionClauseKeyword BuildImpl() {
-				if (((BaseBuilder)this).Origin != null) {
+				if (this.Origin != null) {
 					// With an origin, a null keyword falls back to the origin's value inside Copy.
-					return ((BaseBuilder)this).Origin.Copy(keyword, ((CompoundBuilder)this).CopyTrackerToken);
+					return this.Origin.Copy(keyword, this.CopyTrackerToken);
 				}
 				try {
 					// Without an origin, a null keyword reaches the emitter, and the resulting
@@ -284,7 +284,7 @@ namespace Miberia.DB2.Sql.Ast {
 					return Db2Emit.Instance.DistributionClauseKeyword(keyword);
 				}
 				catch (ArgumentNullException ex) {
-					throw ((CompoundBuilder)this).GetMissingMemberException(ex);
+					throw this.GetMissingMemberException(ex);
 				}
 			}
 		}

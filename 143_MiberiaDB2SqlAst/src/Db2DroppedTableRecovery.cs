@@ -2,7 +2,6 @@
 
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostic;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
@@ -169,7 +168,7 @@ namespace Miberia.DB2.Sql.Ast
 
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        private sealed class NodeFactory : AST.Factory<Db2DroppedTableRecovery, Builder> {
+        private sealed class NodeFactory : Factory<Db2DroppedTableRecovery, Builder> {
             protected override Db2DroppedTableRecovery CreateErrorNode(ref LocationInfo location) 
                    => new Db2DroppedTableRecovery(ref location);
 
@@ -217,7 +216,7 @@ namespace Miberia.DB2.Sql.Ast
 
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public class Builder : AST.CompoundBuilder<Db2DroppedTableRecovery> {
+        public class Builder : CompoundBuilder<Db2DroppedTableRecovery> {
                 
             /// <summary>
             /// This field is only meaningful once it is set by the origin or by the Keyword setter.
@@ -228,7 +227,7 @@ namespace Miberia.DB2.Sql.Ast
             public Builder(Db2DroppedTableRecovery? origin = default)
             : base(origin) {
                 if (origin is not null) {
-                    this.keyword = origin.Keyword.Kind;
+                    this.keyword = (OnOffKeyword)origin.Keyword.Kind;
                 }
             }
         

@@ -18,7 +18,7 @@ public partial class Db2Emit : Emit
         // A null semicolon falls back to statSemicolonDefaultValue. The null-coalescing binds
         // tighter than the conditional, so the default chooses between a real semicolon token and
         // an empty option. Passing false suppresses the semicolon even when the default is true.
-        return CreateStat(stat, semicolon ?? statSemicolonDefaultValue ? SqlEmit.Instance.Punctuator(Punctuator.Semicolon, comments) : Option<SqlPunctuator>.Empty);
+        return CreateStat(stat, semicolon ?? statSemicolonDefaultValue ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Semicolon, comments) : Option<SqlPunctuator>.Empty);
     }
     [ExcludeFromCodeCoverage]
     internal Db2Stat CreateStat(ISqlStatement stat, Option<SqlPunctuator> semicolon) => new(stat, semicolon);
@@ -27,14 +27,14 @@ public partial class Db2Emit : Emit
     {
         // The equals operator is supplied here, so callers give only the variable and the
         // information keyword.
-        return CreateStatementInformation(variableName, SqlEmit.Instance.Operator(Operator.Equal, comments), Instance.StatementInformationKeyword(keyword, comments));
+        return CreateStatementInformation(variableName, SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), Instance.StatementInformationKeyword(keyword, comments));
     }
     [ExcludeFromCodeCoverage]
     internal Db2StatementInformation CreateStatementInformation(SqlName variableName, SqlOperator equal, Db2StatementInformationKeyword keyword) => new(variableName, equal, keyword);
     [ExcludeFromCodeCoverage]
     public Db2StrictNumericOption StrictNumericOption(OnOffModeKeyword mode, Comments comments = default)
     {
-        return CreateStrictNumericOption(Instance.Keyword(Keyword.STRICTNUMERIC, comments), Instance.OnOffModeKeyword(mode, comments));
+        return CreateStrictNumericOption(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.STRICTNUMERIC, comments), Instance.OnOffModeKeyword(mode, comments));
     }
     [ExcludeFromCodeCoverage]
     internal Db2StrictNumericOption CreateStrictNumericOption(Db2Keyword sTRICTNUMERIC, Db2OnOffModeKeyword mode) => new(sTRICTNUMERIC, mode);
@@ -43,7 +43,7 @@ public partial class Db2Emit : Emit
     {
         // Both parentheses are always emitted. A null argument list becomes an empty sequence, so
         // a call with no arguments still prints "name()".
-        return CreateTableFunctionExpr(functionName, SqlEmit.Instance.Punctuator(Punctuator.LeftParen, comments), expr is null ? Sequence<SqlExpr, SqlComma>.Empty : expr, SqlEmit.Instance.Punctuator(Punctuator.RightParen, comments));
+        return CreateTableFunctionExpr(functionName, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), expr is null ? Sequence<SqlExpr, SqlComma>.Empty : expr, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
     }
     [ExcludeFromCodeCoverage]
     internal Db2TableFunctionExpr CreateTableFunctionExpr(SqlName functionName, SqlPunctuator lpar, Sequence<SqlExpr, SqlComma> expr, SqlPunctuator rpar) => new(functionName, lpar, expr, rpar);
@@ -53,21 +53,21 @@ public partial class Db2Emit : Emit
         // TABLE and both parentheses are always emitted around the function expression. The
         // cardinality clause goes inside the parentheses, after the expression. A null option list
         // becomes empty, never null.
-        return CreateTableFunctionReference(SqlEmit.Instance.Keyword(AnsiKeyword.TABLE, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftParen, comments), functionExpression, Option.New(cardinalityClause), SqlEmit.Instance.Punctuator(Punctuator.RightParen, comments), options is null ? Sequence<ISqlTableFactorOption>.Empty : options);
+        return CreateTableFunctionReference(SqlEmit.Instance.Keyword(AnsiKeyword.Table, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), functionExpression, Option.New(cardinalityClause), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), options is null ? Sequence<ISqlTableFactorOption>.Empty : options);
     }
     [ExcludeFromCodeCoverage]
     internal Db2TableFunctionReference CreateTableFunctionReference(SqlKeyword table, SqlPunctuator lpar, Db2TableFunctionExpr functionExpression, Option<Db2CardinalityClause> cardinalityClause, SqlPunctuator rpar, Sequence<ISqlTableFactorOption> options) => new(table, lpar, functionExpression, cardinalityClause, rpar, options);
     [ExcludeFromCodeCoverage]
     public Db2TimeDelimOption TimeDelimOption(SqlExpr value, Comments comments = default)
     {
-        return CreateTimeDelimOption(Instance.Keyword(Keyword.TIMEDELIM, comments), value);
+        return CreateTimeDelimOption(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.TIMEDELIM, comments), value);
     }
     [ExcludeFromCodeCoverage]
     internal Db2TimeDelimOption CreateTimeDelimOption(Db2Keyword tIMEDELIM, SqlExpr value) => new(tIMEDELIM, value);
     [ExcludeFromCodeCoverage]
     public Db2TimeFormatOption TimeFormatOption(SqlExpr value, Comments comments = default)
     {
-        return CreateTimeFormatOption(Instance.Keyword(Keyword.TIME_FORMAT, comments), value);
+        return CreateTimeFormatOption(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.TIME_FORMAT, comments), value);
     }
     [ExcludeFromCodeCoverage]
     internal Db2TimeFormatOption CreateTimeFormatOption(Db2Keyword tIME_FORMAT, SqlExpr value) => new(tIME_FORMAT, value);
@@ -83,7 +83,7 @@ public partial class Db2Emit : Emit
     [ExcludeFromCodeCoverage]
     public Db2TimestampFormatOption TimestampFormatOption(SqlExpr value, Comments comments = default)
     {
-        return CreateTimestampFormatOption(Instance.Keyword(Keyword.TIMESTAMPFORMAT, comments), value);
+        return CreateTimestampFormatOption(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.TIMESTAMPFORMAT, comments), value);
     }
     [ExcludeFromCodeCoverage]
     internal Db2TimestampFormatOption CreateTimestampFormatOption(Db2Keyword tIMESTAMPFORMAT, SqlExpr value) => new(tIMESTAMPFORMAT, value);
@@ -91,7 +91,7 @@ public partial class Db2Emit : Emit
     public Db2TrimBlanksOption TrimBlanksOption(Db2LeadingTrailingBothNoneKeyword mode, Comments comments = default)
     {
         // The trim mode arrives as a ready node and is not converted here.
-        return CreateTrimBlanksOption(Instance.Keyword(Keyword.TRIMBLANKS, comments), mode);
+        return CreateTrimBlanksOption(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.TRIMBLANKS, comments), mode);
     }
     [ExcludeFromCodeCoverage]
     internal Db2TrimBlanksOption CreateTrimBlanksOption(Db2Keyword tRIMBLANKS, Db2LeadingTrailingBothNoneKeyword mode) => new(tRIMBLANKS, mode);
@@ -129,7 +129,7 @@ public partial class Db2Emit : Emit
     public Db2WaitForOutcome WaitForOutcome(Comments comments = default)
     {
         // WAIT and OUTCOME come from the DB2 keyword set, while FOR comes from the ANSI set.
-        return CreateWaitForOutcome(Instance.Keyword(Keyword.WAIT, comments), SqlEmit.Instance.Keyword(AnsiKeyword.FOR, comments), Instance.Keyword(Keyword.OUTCOME, comments));
+        return CreateWaitForOutcome(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.WAIT, comments), SqlEmit.Instance.Keyword(AnsiKeyword.For, comments), Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.OUTCOME, comments));
     }
     [ExcludeFromCodeCoverage]
     internal Db2WaitForOutcome CreateWaitForOutcome(Db2Keyword wAIT, SqlKeyword @for, Db2Keyword oUTCOME) => new(wAIT, @for, oUTCOME);
@@ -137,7 +137,7 @@ public partial class Db2Emit : Emit
     public Db2WaitTimeSec WaitTimeSec(SqlLiteralExpr timeSec, Comments comments = default)
     {
         // The wait time is kept as a literal node and is not checked for range or sign here.
-        return CreateWaitTimeSec(Instance.Keyword(Keyword.WAIT, comments), timeSec);
+        return CreateWaitTimeSec(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.WAIT, comments), timeSec);
     }
     [ExcludeFromCodeCoverage]
     internal Db2WaitTimeSec CreateWaitTimeSec(Db2Keyword wAIT, SqlLiteralExpr timeSec) => new(wAIT, timeSec);
@@ -145,7 +145,7 @@ public partial class Db2Emit : Emit
     public Db2WithEmptyTable WithEmptyTable(Comments comments = default)
     {
         // All three keywords come from the ANSI set.
-        return CreateWithEmptyTable(SqlEmit.Instance.Keyword(AnsiKeyword.With, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Empty, comments), SqlEmit.Instance.Keyword(AnsiKeyword.TABLE, comments));
+        return CreateWithEmptyTable(SqlEmit.Instance.Keyword(AnsiKeyword.With, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Empty, comments), SqlEmit.Instance.Keyword(AnsiKeyword.Table, comments));
     }
     [ExcludeFromCodeCoverage]
     internal Db2WithEmptyTable CreateWithEmptyTable(SqlKeyword @with, SqlKeyword empty, SqlKeyword table) => new(@with, empty, table);
@@ -188,7 +188,7 @@ public partial class Db2Emit : Emit
         // default field. Passing lpar true and rpar false can therefore produce an unbalanced
         // pair; callers must keep them consistent. A null element list becomes an empty sequence,
         // so "ACCORDING TO XMLSCHEMA ()" is possible when both parentheses are on.
-        return CreateAccordingToClause(Instance.Keyword(Keyword.ACCORDING, comments), SqlEmit.Instance.Keyword(AnsiKeyword.To, comments), Instance.Keyword(Keyword.XMLSCHEMA, comments), @in ?? accordingToClauseInDefaultValue ? SqlEmit.Instance.Keyword(AnsiKeyword.In, comments) : Option<SqlKeyword>.Empty, lpar ?? accordingToClauseLparDefaultValue ? SqlEmit.Instance.Punctuator(Punctuator.LeftParen, comments) : Option<SqlPunctuator>.Empty, elements is null ? Sequence<Db2XmlSchemaElement, SqlComma>.Empty : elements, rpar ?? accordingToClauseRparDefaultValue ? SqlEmit.Instance.Punctuator(Punctuator.RightParen, comments) : Option<SqlPunctuator>.Empty);
+        return CreateAccordingToClause(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.ACCORDING, comments), SqlEmit.Instance.Keyword(AnsiKeyword.To, comments), Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.XMLSCHEMA, comments), @in ?? accordingToClauseInDefaultValue ? SqlEmit.Instance.Keyword(AnsiKeyword.In, comments) : Option<SqlKeyword>.Empty, lpar ?? accordingToClauseLparDefaultValue ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, elements is null ? Sequence<Db2XmlSchemaElement, SqlComma>.Empty : elements, rpar ?? accordingToClauseRparDefaultValue ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
     }
     [ExcludeFromCodeCoverage]
     internal Db2AccordingToClause CreateAccordingToClause(Db2Keyword aCCORDING, SqlKeyword to, Db2Keyword xMLSCHEMA, Option<SqlKeyword> @in, Option<SqlPunctuator> lpar, Sequence<Db2XmlSchemaElement, SqlComma> elements, Option<SqlPunctuator> rpar) => new(aCCORDING, to, xMLSCHEMA, @in, lpar, elements, rpar);
@@ -196,7 +196,7 @@ public partial class Db2Emit : Emit
     public Db2ArrayFullSelect ArrayFullSelect(ISqlStatement fullSelect, Comments comments = default)
     {
         // ARRAY uses square brackets around the fullselect, not parentheses.
-        return CreateArrayFullSelect(SqlEmit.Instance.Keyword(AnsiKeyword.ARRAY, comments), SqlEmit.Instance.Punctuator(Punctuator.LeftBracket, comments), fullSelect, SqlEmit.Instance.Punctuator(Punctuator.RightBracket, comments));
+        return CreateArrayFullSelect(SqlEmit.Instance.Keyword(AnsiKeyword.Array, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lbracket, comments), fullSelect, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rbracket, comments));
     }
     [ExcludeFromCodeCoverage]
     internal Db2ArrayFullSelect CreateArrayFullSelect(SqlKeyword array, SqlPunctuator lbracket, ISqlStatement fullSelect, SqlPunctuator rbracket) => new(array, lbracket, fullSelect, rbracket);
@@ -204,7 +204,7 @@ public partial class Db2Emit : Emit
     public Db2AttributeAccess AttributeAccess(SqlIdent attributeName, Comments comments = default)
     {
         // Attribute access is written with the double-dot punctuator before the attribute name.
-        return CreateAttributeAccess(SqlEmit.Instance.Punctuator(Punctuator.DoubleDot, comments), attributeName);
+        return CreateAttributeAccess(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.DoubleDot, comments), attributeName);
     }
     [ExcludeFromCodeCoverage]
     internal Db2AttributeAccess CreateAttributeAccess(SqlPunctuator doubleDot, SqlIdent attributeName) => new(doubleDot, attributeName);
@@ -221,7 +221,7 @@ public partial class Db2Emit : Emit
     public Db2ConcatExpr ConcatExpr(SqlExpr expr, SqlExpr expr2, Comments comments = default)
     {
         // CONCAT is emitted as a keyword between the operands, not as a "||" operator.
-        return CreateConcatExpr(expr, Instance.Keyword(Keyword.CONCAT, comments), expr2);
+        return CreateConcatExpr(expr, Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.CONCAT, comments), expr2);
     }
     [ExcludeFromCodeCoverage]
     internal Db2ConcatExpr CreateConcatExpr(SqlExpr expr, Db2Keyword cONCAT, SqlExpr expr2) => new(expr, cONCAT, expr2);
@@ -254,7 +254,7 @@ public partial class Db2Emit : Emit
     {
         // Builds "name(expr AS type)". The function name comes from the caller's keyword node, so
         // no keyword is created for it here.
-        return CreateFunctionCastExpr(functionName, SqlEmit.Instance.Punctuator(Punctuator.LeftParen, comments), expr, SqlEmit.Instance.Keyword(AnsiKeyword.AS, comments), datatype, SqlEmit.Instance.Punctuator(Punctuator.RightParen, comments));
+        return CreateFunctionCastExpr(functionName, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), expr, SqlEmit.Instance.Keyword(AnsiKeyword.Aas, comments), datatype, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
     }
     [ExcludeFromCodeCoverage]
     internal Db2FunctionCastExpr CreateFunctionCastExpr(Db2TreatXmlcastKeyword functionName, SqlPunctuator lpar, SqlExpr expr, SqlKeyword aas, SqlDataType datatype, SqlPunctuator rpar) => new(functionName, lpar, expr, aas, datatype, rpar);
@@ -263,6 +263,6 @@ public partial class Db2Emit : Emit
     {
         // The colon is emitted before the identifier. The indicator parameter, when given, follows
         // the identifier.
-        return CreateHostParameterName(SqlEmit.Instance.Punctuator(Punctuator.Colon, comments), identifier, Option.New(indicatorParameter));
+        return CreateHostParameterName(SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Colon, comments), identifier, Option.New(indicatorParameter));
     }
 }

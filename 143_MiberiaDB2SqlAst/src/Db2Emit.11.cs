@@ -28,7 +28,7 @@ public partial class Db2Emit : Emit
         // INDICATOR keyword carries the comments; when it is false, no keyword is built and those
         // comments are not attached anywhere in this node.
         return CreateIndicatorParameter(
-            (indicator ?? indicatorParameterIndicatorDefaultValue) ? SqlEmit.Instance.Keyword(Ansi.Keyword.INDICATOR, comments) : Option<SqlKeyword>.Empty,
+            (indicator ?? indicatorParameterIndicatorDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Indicator, comments) : Option<SqlKeyword>.Empty,
             hostParameterName
         );
     }
@@ -55,9 +55,9 @@ public partial class Db2Emit : Emit
         // raw null.
         return CreateIsValidatedPredicate(
             expr,
-            SqlEmit.Instance.Keyword(Ansi.Keyword.IS, comments),
-            (not ?? isValidatedPredicateNotDefaultValue) ? SqlEmit.Instance.Keyword(Ansi.Keyword.NOT, comments) : Option<SqlKeyword>.Empty,
-            Instance.Keyword(Keyword.VALIDATED, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Is, comments),
+            (not ?? isValidatedPredicateNotDefaultValue) ? SqlEmit.Instance.Keyword(Ansi.Keyword.Not, comments) : Option<SqlKeyword>.Empty,
+            Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.VALIDATED, comments),
             Option.New(accordingClause)
         );
     }
@@ -82,15 +82,15 @@ public partial class Db2Emit : Emit
         // ',', path, optional AS name, optional error clause, ')'. The comma is always present
         // because the path expression is required.
         return CreateJsonExistsFunction(
-            Instance.Keyword(Keyword.JSON_EXISTS, comments),
-            SqlEmit.Instance.Punctuator(Punctuator.LPAREN, comments),
+            Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.JSON_EXISTS, comments),
+            SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
             jsonExpr,
             Option.New(formatNode),
-            SqlEmit.Instance.Punctuator(Punctuator.COMMA, comments),
+            SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments),
             pathExpression,
             Option.New(asPathName),
             Option.New(onErrorNode),
-            SqlEmit.Instance.Punctuator(Punctuator.RPAREN, comments)
+            SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments)
         );
     }
 
@@ -115,11 +115,11 @@ public partial class Db2Emit : Emit
         // holds a list object even if nothing will print between the parentheses.
         return CreateOfDynamicType(
             expr,
-            (@is ?? ofDynamicTypeIsDefaultValue) ? SqlEmit.Instance.Keyword(Ansi.Keyword.IS, comments) : Option<SqlKeyword>.Empty,
-            (not ?? ofDynamicTypeNotDefaultValue) ? SqlEmit.Instance.Keyword(Ansi.Keyword.NOT, comments) : Option<SqlKeyword>.Empty,
-            SqlEmit.Instance.Keyword(Ansi.Keyword.OF, comments),
-            SqlEmit.Instance.Keyword(Ansi.Keyword.DYNAMIC, comments),
-            SqlEmit.Instance.Keyword(Ansi.Keyword.TYPE, comments),
+            (@is ?? ofDynamicTypeIsDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Is, comments) : Option<SqlKeyword>.Empty,
+            (not ?? ofDynamicTypeNotDefaultValue) ? SqlEmit.Instance.Keyword(Ansi.Keyword.Not, comments) : Option<SqlKeyword>.Empty,
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Of, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Dynamic, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Type, comments),
             typeList ?? SqlEmit.Instance.TypeList(null, default)
         );
     }
@@ -142,7 +142,7 @@ public partial class Db2Emit : Emit
     {
         // The caller's keyword is passed to KeywordOnError, and ON and ERROR are always built
         // alongside it. The same comments value goes to all three tokens.
-        return CreateOnErrorClause(Instance.KeywordOnError(keyword, comments), SqlEmit.Instance.Keyword(Ansi.Keyword.ON, comments), SqlEmit.Instance.Keyword(Ansi.Keyword.ERROR, comments));
+        return CreateOnErrorClause(Instance.KeywordOnError(keyword, comments), SqlEmit.Instance.Keyword(Ansi.Keyword.On, comments), SqlEmit.Instance.Keyword(Ansi.Keyword.Error, comments));
     }
 
     /// <summary>
@@ -163,7 +163,7 @@ public partial class Db2Emit : Emit
     {
         // PREVIOUS comes from the dialect's own keyword set, while VALUE and FOR come from the
         // ANSI set. Each keyword is built through the emitter that owns its enum.
-        return CreatePreviousValueExpr(Instance.Keyword(Keyword.PREVIOUS, comments), SqlEmit.Instance.Keyword(Ansi.Keyword.VALUE, comments), SqlEmit.Instance.Keyword(Ansi.Keyword.FOR, comments), qualifedName);
+        return CreatePreviousValueExpr(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.PREVIOUS, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Value, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments), qualifedName);
     }
 
     /// <summary>
@@ -185,10 +185,10 @@ public partial class Db2Emit : Emit
         // The timestamp token is supplied by the caller as a ready-made node and is placed between
         // CHANGE and FOR. Only ROW, CHANGE and FOR are built here from the comments value.
         return CreateRowChangeExpression(
-            SqlEmit.Instance.Keyword(Ansi.Keyword.ROW, comments),
-            Instance.Keyword(Keyword.CHANGE, comments),
+            SqlEmit.Instance.Keyword(Ansi.Keyword.Row, comments),
+            Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.CHANGE, comments),
             keyword,
-            SqlEmit.Instance.Keyword(Ansi.Keyword.FOR, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments),
             tableDesignator
         );
     }
@@ -211,7 +211,7 @@ public partial class Db2Emit : Emit
     {
         // The keyword is placed after the predicate and before the literal, which matches the
         // order in the text form.
-        return CreateSelectivity(expr, Instance.Keyword(Keyword.SELECTIVITY, comments), literalExpr);
+        return CreateSelectivity(expr, Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.SELECTIVITY, comments), literalExpr);
     }
 
     /// <summary>
@@ -276,10 +276,10 @@ public partial class Db2Emit : Emit
         // node. The PASSING node is wrapped with Option.New, so calling this without one still
         // produces a complete function node.
         return CreateXmlExistsFunction(
-            Instance.Keyword(Keyword.XMLEXISTS, comments),
-            SqlEmit.Instance.Punctuator(Punctuator.LPAREN, comments),
+            Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.XMLEXISTS, comments),
+            SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
             jsonExpr, Option.New(passingNode),
-            SqlEmit.Instance.Punctuator(Punctuator.RPAREN, comments)
+            SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments)
         );
     }
 
@@ -304,9 +304,9 @@ public partial class Db2Emit : Emit
         // list becomes the empty sequence, so the node never holds a null list and can carry
         // PASSING with no arguments after it.
         return CreateXmlExistsPassing(
-            SqlEmit.Instance.Keyword(Ansi.Keyword.PASSING, comments),
-            (by ?? xmlExistsPassingByDefaultValue) ? SqlEmit.Instance.Keyword(Ansi.Keyword.BY, comments) : Option<SqlKeyword>.Empty,
-            (@ref ?? xmlExistsPassingRefDefaultValue) ? SqlEmit.Instance.Keyword(Ansi.Keyword.REF, comments) : Option<SqlKeyword>.Empty,
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Passing, comments),
+            (by ?? xmlExistsPassingByDefaultValue) ? SqlEmit.Instance.Keyword(Ansi.Keyword.By, comments) : Option<SqlKeyword>.Empty,
+            (@ref ?? xmlExistsPassingRefDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Ref, comments) : Option<SqlKeyword>.Empty,
             arguments is not null ? arguments : Sequence<Db2XQueryArgument, SqlComma>.Empty
          );
     }
@@ -328,7 +328,7 @@ public partial class Db2Emit : Emit
     public Db2XmlSchemaIdName XmlSchemaIdName(SqlName value, Comments comments = default)
     {
         // Only the ID keyword is built here; the name is stored as the caller gives it.
-        return CreateXmlSchemaIdName(Instance.Keyword(Keyword.ID, comments), value);
+        return CreateXmlSchemaIdName(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.ID, comments), value);
     }
 
     /// <summary>
@@ -348,7 +348,7 @@ public partial class Db2Emit : Emit
     public Db2XmlSchemaNoNamespace XmlSchemaNoNamespace(Comments comments = default)
     {
         // NO is taken from the ANSI keyword set and NAMESPACE from the dialect set.
-        return CreateXmlSchemaNoNamespace(SqlEmit.Instance.Keyword(Ansi.Keyword.NO, comments), Instance.Keyword(Keyword.NAMESPACE, comments));
+        return CreateXmlSchemaNoNamespace(SqlEmit.Instance.Keyword(Ansi.Keyword.No, comments), Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.NAMESPACE, comments));
     }
 
     /// <summary>
@@ -415,10 +415,10 @@ public partial class Db2Emit : Emit
         // REF without BY or BY without REF.
         return CreateXQueryArgument(
             valueExpression,
-            SqlEmit.Instance.Keyword(Ansi.Keyword.AS, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments),
             identifier,
-            (by ?? xQueryArgumentByDefaultValue) ? SqlEmit.Instance.Keyword(Ansi.Keyword.BY, comments) : Option<SqlKeyword>.Empty,
-            (@ref ?? xQueryArgumentRefDefaultValue) ? SqlEmit.Instance.Keyword(Ansi.Keyword.REF, comments) : Option<SqlKeyword>.Empty
+            (by ?? xQueryArgumentByDefaultValue) ? SqlEmit.Instance.Keyword(Ansi.Keyword.By, comments) : Option<SqlKeyword>.Empty,
+            (@ref ?? xQueryArgumentRefDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Ref, comments) : Option<SqlKeyword>.Empty
         );
     }
 
@@ -439,7 +439,7 @@ public partial class Db2Emit : Emit
     public Db2ClientKeyword ClientKeyword(Db2ClientKeywordValue keyword, Comments comments = default)
     {
         // The value node is supplied by the caller, so only CLIENT is built here.
-        return CreateClientKeyword(Instance.Keyword(Keyword.CLIENT, comments), keyword);
+        return CreateClientKeyword(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.CLIENT, comments), keyword);
     }
 
     /// <summary>
@@ -459,7 +459,7 @@ public partial class Db2Emit : Emit
     public Db2CurrentClientKeyword CurrentClientKeyword(Db2CurrentClientKeywordValue keyword, Comments comments = default)
     {
         // The value node is supplied by the caller, so only CURRENT is built here.
-        return CreateCurrentClientKeyword(SqlEmit.Instance.Keyword(Ansi.Keyword.CURRENT, comments), keyword);
+        return CreateCurrentClientKeyword(SqlEmit.Instance.Keyword(Ansi.Keyword.Current, comments), keyword);
     }
 
     /// <summary>
@@ -479,7 +479,7 @@ public partial class Db2Emit : Emit
     public Db2CurrentDbpartitionnum CurrentDbpartitionnum(Comments comments = default)
     {
         // CURRENT is taken from the ANSI set and DBPARTITIONNUM from the dialect set.
-        return CreateCurrentDbpartitionnum(SqlEmit.Instance.Keyword(Ansi.Keyword.CURRENT, comments), Instance.Keyword(Keyword.DBPARTITIONNUM, comments));
+        return CreateCurrentDbpartitionnum(SqlEmit.Instance.Keyword(Ansi.Keyword.Current, comments), Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.DBPARTITIONNUM, comments));
     }
 
     /// <summary>
@@ -501,10 +501,10 @@ public partial class Db2Emit : Emit
         // CURRENT and DECFLOAT come from the ANSI keyword set, and ROUNDING and MODE come from the
         // dialect set. The four keywords are passed in the order they are written.
         return CreateCurrentDecfloatRoundingMode(
-            SqlEmit.Instance.Keyword(Ansi.Keyword.CURRENT, comments),
-            SqlEmit.Instance.Keyword(Ansi.Keyword.DECFLOAT, comments),
-            Instance.Keyword(Keyword.ROUNDING, comments),
-            Instance.Keyword(Keyword.MODE, comments)
+            SqlEmit.Instance.Keyword(Ansi.Keyword.Current, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Decfloat, comments),
+            Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.ROUNDING, comments),
+            Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.MODE, comments)
         );
     }
 
@@ -526,10 +526,10 @@ public partial class Db2Emit : Emit
     {
         // All four keywords of this register come from the ANSI set.
         return CreateCurrentDefaultTransformGroup(
-            SqlEmit.Instance.Keyword(Ansi.Keyword.CURRENT, comments),
-            SqlEmit.Instance.Keyword(Ansi.Keyword.DEFAULT, comments),
-            SqlEmit.Instance.Keyword(Ansi.Keyword.TRANSFORM, comments),
-            SqlEmit.Instance.Keyword(Ansi.Keyword.GROUP, comments)
+            SqlEmit.Instance.Keyword(Ansi.Keyword.Current, comments),
+            SqlEmit.Instance.Keyword(Ansi.Keyword.Default, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Transform, comments),
+            SqlEmit.Instance.Keyword(Ansi.Keyword.Group, comments)
         );
     }
 
@@ -550,7 +550,7 @@ public partial class Db2Emit : Emit
     public Db2CurrentDegree CurrentDegree(Comments comments = default)
     {
         // CURRENT is taken from the ANSI set and DEGREE from the dialect set.
-        return CreateCurrentDegree(SqlEmit.Instance.Keyword(Ansi.Keyword.CURRENT, comments), Instance.Keyword(Keyword.DEGREE, comments));
+        return CreateCurrentDegree(SqlEmit.Instance.Keyword(Ansi.Keyword.Current, comments), Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.DEGREE, comments));
     }
 
     /// <summary>
@@ -571,7 +571,7 @@ public partial class Db2Emit : Emit
     {
         // EXPLAIN and MODE are dialect keywords and are built after CURRENT, in the order they are
         // written.
-        return CreateCurrentExplainMode(SqlEmit.Instance.Keyword(Ansi.Keyword.CURRENT, comments), Instance.Keyword(Keyword.EXPLAIN, comments), Instance.Keyword(Keyword.MODE, comments));
+        return CreateCurrentExplainMode(SqlEmit.Instance.Keyword(Ansi.Keyword.Current, comments), Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.EXPLAIN, comments), Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.MODE, comments));
     }
 
     /// <summary>
@@ -592,7 +592,7 @@ public partial class Db2Emit : Emit
     {
         // EXPLAIN and SNAPSHOT are dialect keywords and are built after CURRENT, in the order they
         // are written.
-        return CreateCurrentExplainSnapshot(SqlEmit.Instance.Keyword(Ansi.Keyword.CURRENT, comments), Instance.Keyword(Keyword.EXPLAIN, comments), Instance.Keyword(Keyword.SNAPSHOT, comments));
+        return CreateCurrentExplainSnapshot(SqlEmit.Instance.Keyword(Ansi.Keyword.Current, comments), Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.EXPLAIN, comments), Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.SNAPSHOT, comments));
     }
 
     /// <summary>

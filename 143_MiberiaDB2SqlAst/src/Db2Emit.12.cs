@@ -35,7 +35,7 @@ namespace Miberia.DB2.Sql.Ast
         /// an empty node.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public Db2PrepareInputClause PrepareInputClause(SqlInto into = null, Comments comments = default) => CreatePrepareInputClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.INPUT, comments), into ?? SqlEmit.Instance.Into(null));
+        public Db2PrepareInputClause PrepareInputClause(SqlInto into = null, Comments comments = default) => CreatePrepareInputClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Input, comments), into ?? SqlEmit.Instance.Into(null));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2PrepareInputClause CreatePrepareInputClause(SqlKeyword input, SqlInto into) { return new Db2PrepareInputClause(input, into); }
         /// <summary>
@@ -44,7 +44,7 @@ namespace Miberia.DB2.Sql.Ast
         /// none, so the printed clause may carry an empty INTO.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public Db2PrepareOutputClause PrepareOutputClause(bool? output = null, SqlInto into = null, Comments comments = default) => CreatePrepareOutputClause((output ?? prepareOutputClauseOutputDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.OUTPUT, comments) : Option<SqlKeyword>.Empty, into ?? SqlEmit.Instance.Into(null));
+        public Db2PrepareOutputClause PrepareOutputClause(bool? output = null, SqlInto into = null, Comments comments = default) => CreatePrepareOutputClause((output ?? prepareOutputClauseOutputDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Output, comments) : Option<SqlKeyword>.Empty, into ?? SqlEmit.Instance.Into(null));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2PrepareOutputClause CreatePrepareOutputClause(Option<SqlKeyword> output, SqlInto into) { return new Db2PrepareOutputClause(output, into); }
         /// <summary>
@@ -53,7 +53,7 @@ namespace Miberia.DB2.Sql.Ast
         /// variable after it, or a variable can print with no FROM before it.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public Db2PrepareStatement PrepareStatement(SqlName statementName, Db2PrepareOutputClause output = null, Db2PrepareInputClause input = null, bool? from = null, SqlStatementVariable statementVariable = null, Comments comments = default) => CreatePrepareStatement(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.PREPARE, comments), statementName, Option.New(output), Option.New(input), (from ?? prepareStatementFromDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.FROM, comments) : Option<SqlKeyword>.Empty, Option.New(statementVariable));
+        public Db2PrepareStatement PrepareStatement(SqlName statementName, Db2PrepareOutputClause output = null, Db2PrepareInputClause input = null, bool? from = null, SqlStatementVariable statementVariable = null, Comments comments = default) => CreatePrepareStatement(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Prepare, comments), statementName, Option.New(output), Option.New(input), (from ?? prepareStatementFromDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.From, comments) : Option<SqlKeyword>.Empty, Option.New(statementVariable));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2PrepareStatement CreatePrepareStatement(SqlKeyword prepare, SqlName statementName, Option<Db2PrepareOutputClause> output, Option<Db2PrepareInputClause> input, Option<SqlKeyword> from, Option<SqlStatementVariable> statementVariable) { return new Db2PrepareStatement(prepare, statementName, output, input, from, statementVariable); }
         /// <summary>
@@ -69,14 +69,14 @@ namespace Miberia.DB2.Sql.Ast
         /// RETURN.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public Db2CommitOnReturn CommitOnReturn(Db2YesNoKeyword yesOrNo, Comments comments = default) => CreateCommitOnReturn(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.COMMIT, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ON, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.RETURN, comments), yesOrNo);
+        public Db2CommitOnReturn CommitOnReturn(Db2YesNoKeyword yesOrNo, Comments comments = default) => CreateCommitOnReturn(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Commit, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Return, comments), yesOrNo);
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2CommitOnReturn CreateCommitOnReturn(SqlKeyword commit, SqlKeyword on, SqlKeyword @return, Db2YesNoKeyword yesOrNo) { return new Db2CommitOnReturn(commit, on, @return, yesOrNo); }
         /// <summary>
         /// Emits FILTER USING before the expression; the expression is passed through unchecked.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public Db2DataFilter DataFilter(SqlExpr expr, Comments comments = default) => CreateDataFilter(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.FILTER, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.USING, comments), expr);
+        public Db2DataFilter DataFilter(SqlExpr expr, Comments comments = default) => CreateDataFilter(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Filter, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Using, comments), expr);
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2DataFilter CreateDataFilter(SqlKeyword filter, SqlKeyword @using, SqlExpr expr) { return new Db2DataFilter(filter, @using, expr); }
         /// <summary>
@@ -93,7 +93,7 @@ namespace Miberia.DB2.Sql.Ast
         /// its parentheses.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public Db2ExploitationRule ExploitationRule(SqlName searchMethodName, SqlParenthesizedExpr parameterName = null, SqlParenthesizedExpr parameterNames = null, Comments comments = default) => CreateExploitationRule(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.WHEN, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.KEY, comments), parameterName ?? SqlEmit.Instance.ParenthesizedExpr(null), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.USE, comments), searchMethodName, parameterNames ?? SqlEmit.Instance.ParenthesizedExpr(null));
+        public Db2ExploitationRule ExploitationRule(SqlName searchMethodName, SqlParenthesizedExpr parameterName = null, SqlParenthesizedExpr parameterNames = null, Comments comments = default) => CreateExploitationRule(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.When, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Key, comments), parameterName ?? SqlEmit.Instance.ParenthesizedExpr(null), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Use, comments), searchMethodName, parameterNames ?? SqlEmit.Instance.ParenthesizedExpr(null));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2ExploitationRule CreateExploitationRule(SqlKeyword @when, SqlKeyword key, SqlParenthesizedExpr parameterName, SqlKeyword use, SqlName searchMethodName, SqlParenthesizedExpr parameterNames) { return new Db2ExploitationRule(@when, key, parameterName, use, searchMethodName, parameterNames); }
         /// <summary>
@@ -101,7 +101,7 @@ namespace Miberia.DB2.Sql.Ast
         /// PredicateSpecification.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public Db2ExpressionAs ExpressionAs(SqlName expressionName, Comments comments = default) => CreateExpressionAs(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.EXPRESSION, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.AS, comments), expressionName);
+        public Db2ExpressionAs ExpressionAs(SqlName expressionName, Comments comments = default) => CreateExpressionAs(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Expression, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), expressionName);
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2ExpressionAs CreateExpressionAs(SqlKeyword expression, SqlKeyword aas, SqlName expressionName) { return new Db2ExpressionAs(expression, aas, expressionName); }
         /// <summary>
@@ -109,7 +109,7 @@ namespace Miberia.DB2.Sql.Ast
         /// EXTERNAL ACTION always prints.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public Db2ExternalAction ExternalAction(bool? no = null, Comments comments = default) => CreateExternalAction((no ?? externalActionNoDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.NO, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.EXTERNAL, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ACTION, comments));
+        public Db2ExternalAction ExternalAction(bool? no = null, Comments comments = default) => CreateExternalAction((no ?? externalActionNoDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.No, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.External, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Action, comments));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2ExternalAction CreateExternalAction(Option<SqlKeyword> no, SqlKeyword external, SqlKeyword action) { return new Db2ExternalAction(no, external, action); }
         /// <summary>
@@ -117,7 +117,7 @@ namespace Miberia.DB2.Sql.Ast
         /// rule list becomes an empty sequence, so no rules follow the name.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public Db2IndexExploitation IndexExploitation(SqlName extensionName, bool? eXACT = null, Sequence<Db2ExploitationRule> exploitationRule = null, Comments comments = default) => CreateIndexExploitation(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SEARCH, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.BY, comments), (eXACT ?? indexExploitationEXACTDefaultValue) ? (Option<Db2Keyword>)Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.EXACT, comments) : Option<Db2Keyword>.Empty, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.INDEX, comments), Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.EXTENSION, comments), extensionName, exploitationRule ?? Sequence<Db2ExploitationRule>.Empty);
+        public Db2IndexExploitation IndexExploitation(SqlName extensionName, bool? eXACT = null, Sequence<Db2ExploitationRule> exploitationRule = null, Comments comments = default) => CreateIndexExploitation(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Search, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments), (eXACT ?? indexExploitationEXACTDefaultValue) ? (Option<Db2Keyword>)Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.EXACT, comments) : Option<Db2Keyword>.Empty, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Index, comments), Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.EXTENSION, comments), extensionName, exploitationRule ?? Sequence<Db2ExploitationRule>.Empty);
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2IndexExploitation CreateIndexExploitation(SqlKeyword search, SqlKeyword by, Option<Db2Keyword> eXACT, SqlKeyword index, Db2Keyword eXTENSION, SqlName extensionName, Sequence<Db2ExploitationRule> exploitationRule) { return new Db2IndexExploitation(search, by, eXACT, index, eXTENSION, extensionName, exploitationRule); }
         /// <summary>
@@ -125,7 +125,7 @@ namespace Miberia.DB2.Sql.Ast
         /// WITH|WITHOUT LOCK REQUEST.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public Db2InheritIsolation InheritIsolation(SqlWithOrWithoutKeyword withWithout, Comments comments = default) => CreateInheritIsolation(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.INHERIT, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ISOLATION, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.LEVEL, comments), withWithout, Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.LOCK, comments), Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.REQUEST, comments));
+        public Db2InheritIsolation InheritIsolation(SqlWithOrWithoutKeyword withWithout, Comments comments = default) => CreateInheritIsolation(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.INHERIT, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Isolation, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Level, comments), withWithout, Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.LOCK, comments), Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.REQUEST, comments));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2InheritIsolation CreateInheritIsolation(Db2Keyword iNHERIT, SqlKeyword isolation, SqlKeyword level, SqlWithOrWithoutKeyword withWithout, Db2Keyword lOCK, Db2Keyword rEQUEST) { return new Db2InheritIsolation(iNHERIT, isolation, level, withWithout, lOCK, rEQUEST); }
         /// <summary>
@@ -139,21 +139,21 @@ namespace Miberia.DB2.Sql.Ast
         /// NOT is optional in the same way, leading to NOT NULL CALL or NULL CALL.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public Db2NullCall NullCall(bool? not = null, Comments comments = default) => CreateNullCall((not ?? nullCallNotDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.NOT, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.NULL, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CALL, comments));
+        public Db2NullCall NullCall(bool? not = null, Comments comments = default) => CreateNullCall((not ?? nullCallNotDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Not, comments) : Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Null, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Call, comments));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2NullCall CreateNullCall(Option<SqlKeyword> not, SqlKeyword @null, SqlKeyword call) { return new Db2NullCall(not, @null, call); }
         /// <summary>
         /// The ALLOW or DISALLOW keyword comes first, then PARALLEL.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public Db2ParallelClause ParallelClause(Db2AllowDisallowKeyword allowDisallow, Comments comments = default) => CreateParallelClause(allowDisallow, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.PARALLEL, comments));
+        public Db2ParallelClause ParallelClause(Db2AllowDisallowKeyword allowDisallow, Comments comments = default) => CreateParallelClause(allowDisallow, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Parallel, comments));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2ParallelClause CreateParallelClause(Db2AllowDisallowKeyword allowDisallow, SqlKeyword parallel) { return new Db2ParallelClause(allowDisallow, parallel); }
         /// <summary>
         /// PARAMETER is prepended to the CCSID choice node supplied by the caller.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public Db2ParameterCcsid ParameterCcsid(Db2CcsidAsciiUnicode ccsid, Comments comments = default) => CreateParameterCcsid(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.PARAMETER, comments), ccsid);
+        public Db2ParameterCcsid ParameterCcsid(Db2CcsidAsciiUnicode ccsid, Comments comments = default) => CreateParameterCcsid(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Parameter, comments), ccsid);
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2ParameterCcsid CreateParameterCcsid(SqlKeyword parameter, Db2CcsidAsciiUnicode ccsid) { return new Db2ParameterCcsid(parameter, ccsid); }
         /// <summary>
@@ -161,14 +161,14 @@ namespace Miberia.DB2.Sql.Ast
         /// an empty sequence rather than a missing node.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public Db2PredicateSpecification PredicateSpecification(ComparisonOperator comparisonOperator, Choice<SqlLiteralExpr, Db2ExpressionAs> comparisonExpressions, Sequence<Db2DataFilterOptions> dataFilterOptions = null, Comments comments = default) => CreatePredicateSpecification(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.PREDICATES, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.WHEN, comments), Instance.ComparisonOperator(comparisonOperator, comments), comparisonExpressions, dataFilterOptions ?? Sequence<Db2DataFilterOptions>.Empty);
+        public Db2PredicateSpecification PredicateSpecification(ComparisonOperator comparisonOperator, Choice<SqlLiteralExpr, Db2ExpressionAs> comparisonExpressions, Sequence<Db2DataFilterOptions> dataFilterOptions = null, Comments comments = default) => CreatePredicateSpecification(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.PREDICATES, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.When, comments), Instance.ComparisonOperator(comparisonOperator, comments), comparisonExpressions, dataFilterOptions ?? Sequence<Db2DataFilterOptions>.Empty);
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2PredicateSpecification CreatePredicateSpecification(Db2Keyword pREDICATES, SqlKeyword @when, Db2ComparisonOperator comparisonOperator, Choice<SqlLiteralExpr, Db2ExpressionAs> comparisonExpressions, Sequence<Db2DataFilterOptions> dataFilterOptions) { return new Db2PredicateSpecification(pREDICATES, @when, comparisonOperator, comparisonExpressions, dataFilterOptions); }
         /// <summary>
         /// NOT is optional in the same way, in front of the Db2 keyword SECURED.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public Db2SecuredClause SecuredClause(bool? not = null, Comments comments = default) => CreateSecuredClause((not ?? securedClauseNotDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.NOT, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.SECURED, comments));
+        public Db2SecuredClause SecuredClause(bool? not = null, Comments comments = default) => CreateSecuredClause((not ?? securedClauseNotDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Not, comments) : Option<SqlKeyword>.Empty, Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.SECURED, comments));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2SecuredClause CreateSecuredClause(Option<SqlKeyword> not, Db2Keyword sECURED) { return new Db2SecuredClause(not, sECURED); }
         /// <summary>
@@ -184,14 +184,14 @@ namespace Miberia.DB2.Sql.Ast
         /// Db2-only; rowCount is not checked, so any expression prints between FOR and ROW or ROWS.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public Db2OptimizeClause OptimizeClause(SqlExpr rowCount, RowRowsKeyword rowRows, Comments comments = default) => CreateOptimizeClause(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.OPTIMIZE, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.FOR, comments), rowCount, SqlEmit.Instance.RowRowsKeyword(rowRows, comments));
+        public Db2OptimizeClause OptimizeClause(SqlExpr rowCount, RowRowsKeyword rowRows, Comments comments = default) => CreateOptimizeClause(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.OPTIMIZE, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments), rowCount, SqlEmit.Instance.RowRowsKeyword(rowRows, comments));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2OptimizeClause CreateOptimizeClause(Db2Keyword oPTIMIZE, SqlKeyword @for, SqlExpr rowCount, SqlRowRowsKeyword rowRows) { return new Db2OptimizeClause(oPTIMIZE, @for, rowCount, rowRows); }
         /// <summary>
         /// The READ or FETCH keyword is given by the caller and placed between FOR and ONLY.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public Db2ReadOnlyClause ReadOnlyClause(Db2ReadFetchKeyword readFecth, Comments comments = default) => CreateReadOnlyClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.FOR, comments), readFecth, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ONLY, comments));
+        public Db2ReadOnlyClause ReadOnlyClause(Db2ReadFetchKeyword readFecth, Comments comments = default) => CreateReadOnlyClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments), readFecth, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Only, comments));
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2ReadOnlyClause CreateReadOnlyClause(SqlKeyword @for, Db2ReadFetchKeyword readFecth, SqlKeyword only) { return new Db2ReadOnlyClause(@for, readFecth, only); }
         /// <summary>
@@ -199,6 +199,6 @@ namespace Miberia.DB2.Sql.Ast
         /// can print without the other; callers wrapping a subquery should set both.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public Db2Select Select(bool? lpar = null, SqlSelectBody selectBody = null, SqlOrderBy orderBy = null, SqlResultOffsetClause resultOffset = null, SqlFetchFirstClause fetchFirstClause = null, bool? rpar = null, Comments comments = default) => CreateSelect((lpar ?? selectLparDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPAR, comments) : Option<SqlPunctuator>.Empty, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SELECT, comments), selectBody ?? SqlEmit.Instance.SelectBody(), Option.New(orderBy), Option.New(resultOffset), Option.New(fetchFirstClause), (rpar ?? selectRparDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPAR, comments) : Option<SqlPunctuator>.Empty);
+        public Db2Select Select(bool? lpar = null, SqlSelectBody selectBody = null, SqlOrderBy orderBy = null, SqlResultOffsetClause resultOffset = null, SqlFetchFirstClause fetchFirstClause = null, bool? rpar = null, Comments comments = default) => CreateSelect((lpar ?? selectLparDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Select, comments), selectBody ?? SqlEmit.Instance.SelectBody(), Option.New(orderBy), Option.New(resultOffset), Option.New(fetchFirstClause), (rpar ?? selectRparDefaultValue) ? (Option<SqlPunctuator>)SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
     }
 }

@@ -31,9 +31,9 @@ public partial class Db2Emit : Emit
         // The same comments object is handed to every keyword this method creates, both FOR and
         // UPDATE and OF when present.
         return CreateUpdateClause(
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.FOR, comments),
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.UPDATE, comments),
-            of ?? updateClauseOfDefaultValue ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.OF, comments) : Option<SqlKeyword>.Empty,
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Update, comments),
+            of ?? updateClauseOfDefaultValue ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Of, comments) : Option<SqlKeyword>.Empty,
             columns ?? Sequence<SqlExpr, SqlComma>.Empty);
     }
 
@@ -55,7 +55,7 @@ public partial class Db2Emit : Emit
         Comments comments = default)
     {
         return CreateValuesClause(
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.VALUES, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Values, comments),
             valuesRow ?? Sequence<Miberia.DB2.Sql.Ast.Db2ValuesRow, Miberia.AnsiSql.AST.SqlComma>.Empty,
             Option.New(intoClause));
     }
@@ -81,9 +81,9 @@ public partial class Db2Emit : Emit
         // falls back to the class-level default. The parenthesis tokens are emitted independently,
         // so a caller can ask for just one of them.
         return CreateValuesRow(
-            lpar ?? valuesRowLparDefaultValue ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPAR, comments) : Option<SqlPunctuator>.Empty,
+            lpar ?? valuesRowLparDefaultValue ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty,
             exprs ?? Sequence<SqlExpr, SqlComma>.Empty,
-            rpar ?? valuesRowRparDefaultValue ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPAR, comments) : Option<SqlPunctuator>.Empty);
+            rpar ?? valuesRowRparDefaultValue ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
     }
 
     [ExcludeFromCodeCoverage]
@@ -114,7 +114,7 @@ public partial class Db2Emit : Emit
         Comments comments = default)
     {
         return CreateSetVariable(
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SET, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Set, comments),
             elements ?? Sequence<ISqlSetBody, SqlComma>.Empty);
     }
 
@@ -135,7 +135,7 @@ public partial class Db2Emit : Emit
     {
         // The assignment operator is always EQUAL. The comments go on that operator, since both
         // sides come from the caller already built.
-        return CreateSetVariableElement(leftValue, Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Operator.EQUAL, comments), rightValue);
+        return CreateSetVariableElement(leftValue, Miberia.AnsiSql.AST.SqlEmit.Instance.Operator(Miberia.AnsiSql.AST.Operator.Equal, comments), rightValue);
     }
 
     [ExcludeFromCodeCoverage]
@@ -155,7 +155,7 @@ public partial class Db2Emit : Emit
     {
         // AUTORESIZE comes from the dialect's own keyword set through Instance, while the YES or
         // NO value is the caller's node.
-        return CreateAutoresize(Instance.Keyword(Keyword.AUTORESIZE, comments), keyword);
+        return CreateAutoresize(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.AUTORESIZE, comments), keyword);
     }
 
     [ExcludeFromCodeCoverage]
@@ -172,7 +172,7 @@ public partial class Db2Emit : Emit
         SqlName bufferPoolName,
         Comments comments = default)
     {
-        return CreateBufferPool(Instance.Keyword(Keyword.BUFFERPOOL, comments), bufferPoolName);
+        return CreateBufferPool(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.BUFFERPOOL, comments), bufferPoolName);
     }
 
     [ExcludeFromCodeCoverage]
@@ -190,9 +190,9 @@ public partial class Db2Emit : Emit
         Comments comments = default)
     {
         return CreateContainerClause(
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPAR, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
             containers ?? Sequence<Miberia.DB2.Sql.Ast.Db2ContainerItem, Miberia.AnsiSql.AST.SqlComma>.Empty,
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPAR, comments));
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -234,9 +234,9 @@ public partial class Db2Emit : Emit
         Comments comments = default)
     {
         return CreateCreateTablespace(
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CREATE, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Create, comments),
             Option.New(mode),
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.TABLESPACE, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Tablespace, comments),
             tablespaceName,
             tablespaceOption ?? Sequence<Miberia.DB2.Sql.Ast.Db2TablespaceBodyOption>.Empty);
     }
@@ -260,7 +260,7 @@ public partial class Db2Emit : Emit
         Comments comments = default)
     {
         return CreateDatabaseContainer(
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.USING, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Using, comments),
             container ?? Miberia.DB2.Sql.Ast.Db2Emit.Instance.ContainerClause(),
             Option.New(onDBPartitions));
     }
@@ -281,8 +281,8 @@ public partial class Db2Emit : Emit
         Comments comments = default)
     {
         return CreateDataTag(
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DATA, comments),
-            Miberia.DB2.Sql.Ast.Db2Emit.Instance.Keyword(Keyword.TAG, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Data, comments),
+            Miberia.DB2.Sql.Ast.Db2Emit.Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.TAG, comments),
             value);
     }
 
@@ -302,9 +302,9 @@ public partial class Db2Emit : Emit
         Comments comments = default)
     {
         return CreateDroppedTableRecovery(
-            Miberia.DB2.Sql.Ast.Db2Emit.Instance.Keyword(Keyword.DROPPED, comments),
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.TABLE, comments),
-            Miberia.DB2.Sql.Ast.Db2Emit.Instance.Keyword(Keyword.RECOVERY, comments),
+            Miberia.DB2.Sql.Ast.Db2Emit.Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.DROPPED, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Table, comments),
+            Miberia.DB2.Sql.Ast.Db2Emit.Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.RECOVERY, comments),
             Miberia.AnsiSql.AST.SqlEmit.Instance.OnOffKeyword(keyword, comments));
     }
 
@@ -326,7 +326,7 @@ public partial class Db2Emit : Emit
         Comments comments = default)
     {
         return CreateExtentSize(
-            Instance.Keyword(Keyword.EXTENTSIZE, comments),
+            Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.EXTENTSIZE, comments),
             numberOfPages,
             Option.New(sizeKind));
     }
@@ -347,10 +347,10 @@ public partial class Db2Emit : Emit
         Comments comments = default)
     {
         return CreateFileSystemCaching(
-            no ?? fileSystemCachingNoDefaultValue ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.NO, comments) : Option<SqlKeyword>.Empty,
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.FILE, comments),
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SYSTEM, comments),
-            Miberia.DB2.Sql.Ast.Db2Emit.Instance.Keyword(Keyword.CACHING, comments));
+            no ?? fileSystemCachingNoDefaultValue ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.No, comments) : Option<SqlKeyword>.Empty,
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.File, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.System, comments),
+            Miberia.DB2.Sql.Ast.Db2Emit.Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.CACHING, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -373,7 +373,7 @@ public partial class Db2Emit : Emit
     {
         return CreateFromNToM(
             partitionNumber1,
-            to ?? fromNToMToDefaultValue ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.TO, comments) : Option<SqlKeyword>.Empty,
+            to ?? fromNToMToDefaultValue ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.To, comments) : Option<SqlKeyword>.Empty,
             Option.New(partitionNumber2));
     }
 
@@ -395,7 +395,7 @@ public partial class Db2Emit : Emit
     {
         // The choice between a percent keyword and a size kind is passed through unchanged. This
         // method does not check which branch was given.
-        return CreateIncreaseSize(Instance.Keyword(Keyword.INCREASESIZE, comments), size, sizeKindOrPercent);
+        return CreateIncreaseSize(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.INCREASESIZE, comments), size, sizeKindOrPercent);
     }
 
     [ExcludeFromCodeCoverage]
@@ -417,10 +417,10 @@ public partial class Db2Emit : Emit
         Comments comments = default)
     {
         return CreateInDatabasePartitionGroup(
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.IN, comments),
-            database ?? inDatabasePartitionGroupDatabaseDefaultValue ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DATABASE, comments) : Option<SqlKeyword>.Empty,
-            partition ?? inDatabasePartitionGroupPartitionDefaultValue ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.PARTITION, comments) : Option<SqlKeyword>.Empty,
-            group ?? inDatabasePartitionGroupGroupDefaultValue ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.GROUP, comments) : Option<SqlKeyword>.Empty,
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.In, comments),
+            database ?? inDatabasePartitionGroupDatabaseDefaultValue ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Database, comments) : Option<SqlKeyword>.Empty,
+            partition ?? inDatabasePartitionGroupPartitionDefaultValue ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Partition, comments) : Option<SqlKeyword>.Empty,
+            group ?? inDatabasePartitionGroupGroupDefaultValue ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Group, comments) : Option<SqlKeyword>.Empty,
             groupName);
     }
 
@@ -443,7 +443,7 @@ public partial class Db2Emit : Emit
         Comments comments = default)
     {
         return CreateInitialSize(
-            Instance.Keyword(Keyword.INITIALSIZE, comments),
+            Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.INITIALSIZE, comments),
             size,
             Option.New(sizeKind));
     }
@@ -481,10 +481,10 @@ public partial class Db2Emit : Emit
         // MANAGED, AUTOMATIC and STORAGE are dialect keywords and BY is ANSI. The storage group
         // and the size attributes are each wrapped with Option.New.
         return CreateManagedByAutomaticStorage(
-            Miberia.DB2.Sql.Ast.Db2Emit.Instance.Keyword(Keyword.MANAGED, comments),
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.BY, comments),
-            Miberia.DB2.Sql.Ast.Db2Emit.Instance.Keyword(Keyword.AUTOMATIC, comments),
-            Miberia.DB2.Sql.Ast.Db2Emit.Instance.Keyword(Keyword.STORAGE, comments),
+            Miberia.DB2.Sql.Ast.Db2Emit.Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.MANAGED, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments),
+            Miberia.DB2.Sql.Ast.Db2Emit.Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.AUTOMATIC, comments),
+            Miberia.DB2.Sql.Ast.Db2Emit.Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.STORAGE, comments),
             Option.New(storageGroup),
             Option.New(sizeAttributes));
     }
@@ -509,9 +509,9 @@ public partial class Db2Emit : Emit
         Comments comments = default)
     {
         return CreateManagedByDatabase(
-            Miberia.DB2.Sql.Ast.Db2Emit.Instance.Keyword(Keyword.MANAGED, comments),
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.BY, comments),
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DATABASE, comments),
+            Miberia.DB2.Sql.Ast.Db2Emit.Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.MANAGED, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Database, comments),
             usingContainers ?? Sequence<Miberia.DB2.Sql.Ast.Db2DatabaseContainer>.Empty,
             Option.New(sizeAttributes));
     }
@@ -534,9 +534,9 @@ public partial class Db2Emit : Emit
         Comments comments = default)
     {
         return CreateManagedBySystem(
-            Miberia.DB2.Sql.Ast.Db2Emit.Instance.Keyword(Keyword.MANAGED, comments),
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.BY, comments),
-            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SYSTEM, comments),
+            Miberia.DB2.Sql.Ast.Db2Emit.Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.MANAGED, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments),
+            Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.System, comments),
             containers ?? Sequence<Miberia.DB2.Sql.Ast.Db2SystemContainer>.Empty);
     }
 
@@ -559,6 +559,6 @@ public partial class Db2Emit : Emit
     {
         // The size is either an expression or a keyword, passed through as given, and only the
         // size kind is optional.
-        return CreateMaxsize(Instance.Keyword(Keyword.MAXSIZE, comments), size, Option.New(sizeKind));
+        return CreateMaxsize(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.MAXSIZE, comments), size, Option.New(sizeKind));
     }
 }

@@ -20,7 +20,7 @@ namespace Miberia.DB2.Sql.Ast
             // equality on Sequence, so only a real null becomes Sequence.Empty. The keyword and
             // both punctuators receive the same comments value, so the comments are attached to
             // each token built here.
-            return CreateOnDBPartitionsClause(SqlEmit.Instance.Keyword((Miberia.AnsiSql.AST.Keyword)390, comments), keyword, SqlEmit.Instance.Punctuator((Punctuator)6, comments), (object)partitions == null ? Sequence<Db2FromNToM, SqlComma>.Empty : partitions, SqlEmit.Instance.Punctuator((Punctuator)7, comments));
+            return CreateOnDBPartitionsClause(SqlEmit.Instance.Keyword((Miberia.AnsiSql.AST.Keyword)390, comments), keyword, SqlEmit.Instance.Punctuator((Miberia.AnsiSql.AST.Punctuator)6, comments), (object)partitions == null ? Sequence<Db2FromNToM, SqlComma>.Empty : partitions, SqlEmit.Instance.Punctuator((Miberia.AnsiSql.AST.Punctuator)7, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -34,7 +34,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // The Choice lets the value be either a keyword or an expression; this method adds
             // only the leading keyword.
-            return CreateOverhead(Db2Emit.Instance.Keyword(Keyword.OVERHEAD, comments), millsecondsOrInherit);
+            return CreateOverhead(Db2Emit.Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.OVERHEAD, comments), millsecondsOrInherit);
         }
 
         [ExcludeFromCodeCoverage]
@@ -47,7 +47,7 @@ namespace Miberia.DB2.Sql.Ast
         public Db2PageSizeClause PageSizeClause(SqlExpr size, Db2SizeKindKeyword? sizeKind = default(Db2SizeKindKeyword?), Comments comments = default(Comments))
         {
             // A null size kind becomes an empty Option; the size expression itself is required.
-            return CreatePageSizeClause(Db2Emit.Instance.Keyword(Keyword.PAGESIZE, comments), size, Option.New<Db2SizeKindKeyword>(sizeKind));
+            return CreatePageSizeClause(Db2Emit.Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.PAGESIZE, comments), size, Option.New<Db2SizeKindKeyword>(sizeKind));
         }
 
         [ExcludeFromCodeCoverage]
@@ -61,7 +61,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // The first argument is either a page-count expression or a keyword; the size kind
             // applies only when supplied.
-            return CreatePrefetchSize(Db2Emit.Instance.Keyword(Keyword.PREFETCHSIZE, comments), numberOfPagesOrAutomatic, Option.New<Db2SizeKindKeyword>(sizeKind));
+            return CreatePrefetchSize(Db2Emit.Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.PREFETCHSIZE, comments), numberOfPagesOrAutomatic, Option.New<Db2SizeKindKeyword>(sizeKind));
         }
 
         [ExcludeFromCodeCoverage]
@@ -100,7 +100,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // Both keywords are built with the same comments, so the comments are attached to each
             // of the two tokens.
-            return CreateStorageGroup(SqlEmit.Instance.Keyword((Miberia.AnsiSql.AST.Keyword)610, comments), Db2Emit.Instance.Keyword(Keyword.STOGROUP, comments), storageGroupName);
+            return CreateStorageGroup(SqlEmit.Instance.Keyword((Miberia.AnsiSql.AST.Keyword)610, comments), Db2Emit.Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.STOGROUP, comments), storageGroupName);
         }
 
         [ExcludeFromCodeCoverage]
@@ -115,7 +115,7 @@ namespace Miberia.DB2.Sql.Ast
             // A null container list becomes Sequence.Empty, so the two punctuators are still
             // emitted around an empty list. The partitions clause stays optional and is wrapped in
             // an Option.
-            return CreateSystemContainer(SqlEmit.Instance.Keyword((Miberia.AnsiSql.AST.Keyword)610, comments), SqlEmit.Instance.Punctuator((Punctuator)6, comments), (object)containers == null ? Sequence<SqlExpr, SqlComma>.Empty : containers, SqlEmit.Instance.Punctuator((Punctuator)7, comments), Option.New<Db2OnDBPartitionsClause>(onDBPartitions));
+            return CreateSystemContainer(SqlEmit.Instance.Keyword((Miberia.AnsiSql.AST.Keyword)610, comments), SqlEmit.Instance.Punctuator((Miberia.AnsiSql.AST.Punctuator)6, comments), (object)containers == null ? Sequence<SqlExpr, SqlComma>.Empty : containers, SqlEmit.Instance.Punctuator((Miberia.AnsiSql.AST.Punctuator)7, comments), Option.New<Db2OnDBPartitionsClause>(onDBPartitions));
         }
 
         [ExcludeFromCodeCoverage]
@@ -143,7 +143,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // Same shape as Overhead: only the leading keyword is added, and the value choice is
             // passed through unchanged.
-            return CreateTransferrate(Db2Emit.Instance.Keyword(Keyword.TRANSFERRATE, comments), millsecondsOrInherit);
+            return CreateTransferrate(Db2Emit.Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.TRANSFERRATE, comments), millsecondsOrInherit);
         }
 
         [ExcludeFromCodeCoverage]
@@ -212,7 +212,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // The name is always wrapped by the two punctuators; only the correlation name is
             // optional.
-            return CreateUpdateTargetOnly(SqlEmit.Instance.Keyword((Miberia.AnsiSql.AST.Keyword)391, comments), SqlEmit.Instance.Punctuator((Punctuator)6, comments), name, SqlEmit.Instance.Punctuator((Punctuator)7, comments), Option.New<SqlAsCorrelationName>(asCorrelationName));
+            return CreateUpdateTargetOnly(SqlEmit.Instance.Keyword((Miberia.AnsiSql.AST.Keyword)391, comments), SqlEmit.Instance.Punctuator((Miberia.AnsiSql.AST.Punctuator)6, comments), name, SqlEmit.Instance.Punctuator((Miberia.AnsiSql.AST.Punctuator)7, comments), Option.New<SqlAsCorrelationName>(asCorrelationName));
         }
 
         [ExcludeFromCodeCoverage]
@@ -375,7 +375,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // A null parameter list becomes Sequence.Empty, so the container still emits both
             // punctuators around no parameters.
-            return CreateCursorParameterContainer(SqlEmit.Instance.Punctuator((Punctuator)6, comments), (object)parameters == null ? Sequence<Db2CursorParameterDeclaration, SqlComma>.Empty : parameters, SqlEmit.Instance.Punctuator((Punctuator)7, comments));
+            return CreateCursorParameterContainer(SqlEmit.Instance.Punctuator((Miberia.AnsiSql.AST.Punctuator)6, comments), (object)parameters == null ? Sequence<Db2CursorParameterDeclaration, SqlComma>.Empty : parameters, SqlEmit.Instance.Punctuator((Miberia.AnsiSql.AST.Punctuator)7, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -402,7 +402,7 @@ namespace Miberia.DB2.Sql.Ast
             // The lpar and rpar flags are resolved separately, each falling back to its own
             // default field, so a caller who passes only one of them gets the other from its
             // default. The cursor and for keywords are always emitted, whatever the flags.
-            return CreateCursorValueConstructor((!lpar.HasValue ? cursorValueConstructorLparDefaultValue : lpar.Value) ? ((Option<SqlPunctuator>)SqlEmit.Instance.Punctuator((Punctuator)6, comments)) : Option<SqlPunctuator>.Empty, Option.New<SqlCursorSensitivity>(sensitivity), SqlEmit.Instance.Keyword((Miberia.AnsiSql.AST.Keyword)134, comments), Option.New<Db2CursorParameterContainer>(parameterContainer), Option.New<SqlCursorHoldability>(holdability), SqlEmit.Instance.Keyword((Miberia.AnsiSql.AST.Keyword)217, comments), forValue, (!rpar.HasValue ? cursorValueConstructorRparDefaultValue : rpar.Value) ? ((Option<SqlPunctuator>)SqlEmit.Instance.Punctuator((Punctuator)7, comments)) : Option<SqlPunctuator>.Empty);
+            return CreateCursorValueConstructor((!lpar.HasValue ? cursorValueConstructorLparDefaultValue : lpar.Value) ? ((Option<SqlPunctuator>)SqlEmit.Instance.Punctuator((Miberia.AnsiSql.AST.Punctuator)6, comments)) : Option<SqlPunctuator>.Empty, Option.New<SqlCursorSensitivity>(sensitivity), SqlEmit.Instance.Keyword((Miberia.AnsiSql.AST.Keyword)134, comments), Option.New<Db2CursorParameterContainer>(parameterContainer), Option.New<SqlCursorHoldability>(holdability), SqlEmit.Instance.Keyword((Miberia.AnsiSql.AST.Keyword)217, comments), forValue, (!rpar.HasValue ? cursorValueConstructorRparDefaultValue : rpar.Value) ? ((Option<SqlPunctuator>)SqlEmit.Instance.Punctuator((Miberia.AnsiSql.AST.Punctuator)7, comments)) : Option<SqlPunctuator>.Empty);
         }
 
         [ExcludeFromCodeCoverage]

@@ -27,7 +27,7 @@ public partial class Db2Emit : Emit
             dataTypeKeyword,
             Zenletia.Common.AST.Option.New(size),
             (@default == null ? this.returnCodesDeclarationDefaultDefaultValue : @default.Value)
-                ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DEFAULT, comments)
+                ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Default, comments)
                 : Option<SqlKeyword>.Empty,
             Zenletia.Common.AST.Option.New(constant));
 
@@ -60,7 +60,7 @@ public partial class Db2Emit : Emit
         Comments comments = default) =>
         CreateVariableDeclarationResultSet(
             Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.RESULT_SET_LOCATOR, comments),
-            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.VARYING, comments));
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Varying, comments));
 
     /// <summary>
     /// The locator keyword comes from the DB2 keyword set and the varying keyword from the ANSI SQL
@@ -106,143 +106,143 @@ public partial class Db2Emit : Emit
     /// </summary>
     [ExcludeFromCodeCoverage]
     public Db2ActivateDeactivateKeyword ActivateDeactivateKeyword(ActivateDeactivate kind, Comments comments = default) =>
-        new Db2ActivateDeactivateKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2ActivateDeactivateKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2AddSetDropKeyword AddSetDropKeyword(AddSetDrop kind, Comments comments = default) =>
-        new Db2AddSetDropKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2AddSetDropKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2AllowDisallowKeyword AllowDisallowKeyword(AllowDisallow kind, Comments comments = default) =>
-        new Db2AllowDisallowKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2AllowDisallowKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2AscDescRandomKeyword AscDescRandomKeyword(AscDescRandom kind, Comments comments = default) =>
-        new Db2AscDescRandomKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2AscDescRandomKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2BeginEndKeyword BeginEndKeyword(BeginEnd kind, Comments comments = default) =>
-        new Db2BeginEndKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2BeginEndKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2BoolStyleKeyword BoolStyleKeyword(BoolStyleBooleanStyle kind, Comments comments = default) =>
-        new Db2BoolStyleKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2BoolStyleKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2ByOnKeyword ByOnKeyword(ByOn kind, Comments comments = default) =>
-        new Db2ByOnKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2ByOnKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2CallerClientKeyword CallerClientKeyword(CallerClient kind, Comments comments = default) =>
-        new Db2CallerClientKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2CallerClientKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2CcsiClauseKeywordValue CcsiClauseKeywordValue(CcsiClauseKeywordValue kind, Comments comments = default) =>
-        new Db2CcsiClauseKeywordValue(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2CcsiClauseKeywordValue(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2ChangedAllKeyword ChangedAllKeyword(ChangedAll kind, Comments comments = default) =>
-        new Db2ChangedAllKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2ChangedAllKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2CharCharacterIntIntegerKeyword CharCharacterIntIntegerKeyword(CharCharacterIntInteger kind, Comments comments = default) =>
-        new Db2CharCharacterIntIntegerKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2CharCharacterIntIntegerKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2CheckConstraintKeyword CheckConstraintKeyword(UniqueCheckConstraint kind, Comments comments = default) =>
-        new Db2CheckConstraintKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2CheckConstraintKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2ClientKeywordValue ClientKeywordValue(ClientKeyword kind, Comments comments = default) =>
-        new Db2ClientKeywordValue(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2ClientKeywordValue(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2CodeunitsKeyword CodeunitsKeyword(Codeunits kind, Comments comments = default) =>
-        new Db2CodeunitsKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2CodeunitsKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2ComparisonOperator ComparisonOperator(ComparisonOperator kind, Comments comments = default) =>
-        new Db2ComparisonOperator(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2ComparisonOperator(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2CompressOptionKeyword CompressOptionKeyword(CompressOption kind, Comments comments = default) =>
-        new Db2CompressOptionKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2CompressOptionKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2ConditionInformationKeyword ConditionInformationKeyword(ConditionInformationKeyword kind, Comments comments = default) =>
-        new Db2ConditionInformationKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2ConditionInformationKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2CurrentClientKeywordValue CurrentClientKeywordValue(CurrentClientKeyword kind, Comments comments = default) =>
-        new Db2CurrentClientKeywordValue(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2CurrentClientKeywordValue(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2DateTimeSpecialRegisterKeyword DateTimeSpecialRegisterKeyword(DateTimeSpecialRegister kind, Comments comments = default) =>
-        new Db2DateTimeSpecialRegisterKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2DateTimeSpecialRegisterKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2DefaultConstantKeyword DefaultConstantKeyword(DefaultConstant kind, Comments comments = default) =>
-        new Db2DefaultConstantKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2DefaultConstantKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2DeferredImmediateKeyword DeferredImmediateKeyword(DeferredImmediate kind, Comments comments = default) =>
-        new Db2DeferredImmediateKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2DeferredImmediateKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2DropElementKeywordValue DropElementKeywordValue(DropElementKeyword kind, Comments comments = default) =>
-        new Db2DropElementKeywordValue(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2DropElementKeywordValue(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2DurationLabel DurationLabel(DurationLabel kind, Comments comments = default) =>
-        new Db2DurationLabel(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2DurationLabel(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2EncodingValueKeyword EncodingValueKeyword(EncodingValue kind, Comments comments = default) =>
-        new Db2EncodingValueKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2EncodingValueKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2FileDeviceKeyword FileDeviceKeyword(FileDevice kind, Comments comments = default) =>
-        new Db2FileDeviceKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2FileDeviceKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2FormatFileFormatKeyword FormatFileFormatKeyword(FormatFileFormat kind, Comments comments = default) =>
-        new Db2FormatFileFormatKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2FormatFileFormatKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2FoundOpenKeyword FoundOpenKeyword(FoundOpen kind, Comments comments = default) =>
-        new Db2FoundOpenKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2FoundOpenKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2IgnoreZeroTrimNullsKeyword IgnoreZeroTrimNullsKeyword(IgnoreZeroTrimNulls kind, Comments comments = default) =>
-        new Db2IgnoreZeroTrimNullsKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2IgnoreZeroTrimNullsKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2ImplicitlyNotKeyword ImplicitlyNotKeyword(ImplicitlyNot kind, Comments comments = default) =>
-        new Db2ImplicitlyNotKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2ImplicitlyNotKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2IncludeHeaderColumnNamesKeyword IncludeHeaderColumnNamesKeyword(IncludeHeaderColumnNames kind, Comments comments = default) =>
-        new Db2IncludeHeaderColumnNamesKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2IncludeHeaderColumnNamesKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2InclusiveExclusiveKeyword InclusiveExclusiveKeyword(InclusiveExclusive kind, Comments comments = default) =>
-        new Db2InclusiveExclusiveKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2InclusiveExclusiveKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2IndexLongKeyword IndexLongKeyword(IndexLong kind, Comments comments = default) =>
-        new Db2IndexLongKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2IndexLongKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2InheritNoneKeyword InheritNoneKeyword(InheritNone kind, Comments comments = default) =>
-        new Db2InheritNoneKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2InheritNoneKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2IsolationLevelKeyword IsolationLevelKeyword(IsolationLevelKeyword kind, Comments comments = default) =>
-        new Db2IsolationLevelKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2IsolationLevelKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2JsonBsonKeyword JsonBsonKeyword(JsonBson kind, Comments comments = default) =>
-        new Db2JsonBsonKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2JsonBsonKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     /// <summary>
     /// General DB2 keyword factory for kinds that have no dedicated node type; the ANSI keywords
@@ -250,43 +250,43 @@ public partial class Db2Emit : Emit
     /// </summary>
     [ExcludeFromCodeCoverage]
     public Db2Keyword Keyword(Keyword kind, Comments comments = default) =>
-        new Db2Keyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2Keyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2KeywordOnError KeywordOnError(KeywordOnError kind, Comments comments = default) =>
-        new Db2KeywordOnError(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2KeywordOnError(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2LargeRegularKeyword LargeRegularKeyword(LargeRegular kind, Comments comments = default) =>
-        new Db2LargeRegularKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2LargeRegularKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2LcKeyword LcKeyword(LcKeywords kind, Comments comments = default) =>
-        new Db2LcKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2LcKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2LeadingTrailingBothNoneKeyword LeadingTrailingBothNoneKeyword(LeadingTrailingBothNone kind, Comments comments = default) =>
-        new Db2LeadingTrailingBothNoneKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2LeadingTrailingBothNoneKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2LocalYesGZipLZ4Keyword LocalYesGZipLZ4Keyword(LocalYesGZipLZ4 kind, Comments comments = default) =>
-        new Db2LocalYesGZipLZ4Keyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2LocalYesGZipLZ4Keyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2LockTypeKeyword LockTypeKeyword(LockType kind, Comments comments = default) =>
-        new Db2LockTypeKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2LockTypeKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2LoggedCompactKeyword LoggedCompactKeyword(LoggedCompact kind, Comments comments = default) =>
-        new Db2LoggedCompactKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2LoggedCompactKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2MaintainedByKeyword MaintainedByKeyword(MaintainedByKeyword kind, Comments comments = default) =>
-        new Db2MaintainedByKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2MaintainedByKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2MaxErrorsKeyword MaxErrorsKeyword(MaxErrorsMax_Errors kind, Comments comments = default) =>
-        new Db2MaxErrorsKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2MaxErrorsKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     /// <summary>
     /// The kind is typed as MaxErrorsMax_Errors, the same enum MaxErrorsKeyword takes; only the
@@ -294,25 +294,25 @@ public partial class Db2Emit : Emit
     /// </summary>
     [ExcludeFromCodeCoverage]
     public Db2MaxRowsKeyword MaxRowsKeyword(MaxErrorsMax_Errors kind, Comments comments = default) =>
-        new Db2MaxRowsKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2MaxRowsKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2MinValueMaxValueKeyword MinValueMaxValueKeyword(MinvalueMaxvalue kind, Comments comments = default) =>
-        new Db2MinValueMaxValueKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2MinValueMaxValueKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2NoneChangesKeyword NoneChangesKeyword(NoneChanges kind, Comments comments = default) =>
-        new Db2NoneChangesKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2NoneChangesKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2NonePlusBlankKeyword NonePlusBlankKeyword(NonePlusBlank kind, Comments comments = default) =>
-        new Db2NonePlusBlankKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2NonePlusBlankKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2NullValueKeyword NullValueKeyword(NullValueNull_Value kind, Comments comments = default) =>
-        new Db2NullValueKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2NullValueKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 
     [ExcludeFromCodeCoverage]
     public Db2OnOffModeKeyword OnOffModeKeyword(OnOffModeKeyword kind, Comments comments = default) =>
-        new Db2OnOffModeKeyword(kind, CreateEmitMetadata(Db2LanguageServices.Instance, comments));
+        new Db2OnOffModeKeyword(kind, ref CreateEmitMetadata(Db2LanguageServices.Instance, comments, out var emitMetadata));
 }

@@ -126,10 +126,6 @@ namespace Miberia.DB2.Sql.Ast
         private bool cursorValueConstructorLparDefaultValue;
         private bool cursorValueConstructorRparDefaultValue;
         private bool returnCodesDeclarationDefaultDefaultValue;
-        /// <summary>
-        /// Gets the unique static instance of type Db2Emit.
-        /// </summary>
-        public static readonly Db2Emit Instance = new Db2Emit();
 
         /// <summary>
         /// Creates an instance of the "ColumnAlterationCompress" AST type.
@@ -161,7 +157,7 @@ namespace Miberia.DB2.Sql.Ast
             // The three keywords are passed in SQL text order, DROP COLUMN SECURITY. The
             // constructor takes them by position, so reordering these arguments changes the
             // emitted text. All three share the same comments value.
-            return CreateColumnAlterationDropColumnSecurity(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DROP, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.COLUMN, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SECURITY, comments));
+            return CreateColumnAlterationDropColumnSecurity(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Drop, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Column, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Security, comments));
         }
 
         /// <summary>
@@ -181,7 +177,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // The keywords are built in the text order DROP GENERATED, and the constructor relies
             // on that order.
-            return CreateColumnAlterationDropGenerated(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DROP, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.GENERATED, comments));
+            return CreateColumnAlterationDropGenerated(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Drop, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Generated, comments));
         }
 
         /// <summary>
@@ -220,7 +216,7 @@ namespace Miberia.DB2.Sql.Ast
             // SET DATA TYPE is built as three separate keyword nodes ahead of the caller's data
             // type. That order matches the positional parameters of
             // CreateColumnAlterationSetDataType.
-            return CreateColumnAlterationSetDataType(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SET, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DATA, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.TYPE, comments), dataType);
+            return CreateColumnAlterationSetDataType(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Set, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Data, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Type, comments), dataType);
         }
 
         /// <summary>
@@ -242,7 +238,7 @@ namespace Miberia.DB2.Sql.Ast
             // Instance.AsGeneratedExpressionClause(), so the created node never holds a null
             // clause. The default comes from Instance, not this, so a subclass instance still gets
             // the shared singleton's default.
-            return CreateColumnAlterationSetExpression(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SET, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.EXPRESSION, comments), clause ?? Instance.AsGeneratedExpressionClause());
+            return CreateColumnAlterationSetExpression(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Set, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Expression, comments), clause ?? Instance.AsGeneratedExpressionClause());
         }
 
         /// <summary>
@@ -262,7 +258,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // Only SET is built here. The GENERATED part is expected inside generatedClause, so
             // this method adds no second keyword.
-            return CreateColumnAlterationSetGeneratedClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SET, comments), generatedClause);
+            return CreateColumnAlterationSetGeneratedClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Set, comments), generatedClause);
         }
 
         /// <summary>
@@ -282,7 +278,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // Only SET is emitted here. The HIDDEN wording comes from the hidden option node the
             // caller passes.
-            return CreateColumnAlterationSetHidden(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SET, comments), hidden);
+            return CreateColumnAlterationSetHidden(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Set, comments), hidden);
         }
 
         /// <summary>
@@ -301,7 +297,7 @@ namespace Miberia.DB2.Sql.Ast
         public Db2ColumnAlterationSetInline ColumnAlterationSetInline(Db2ColumnOptionInlineLength inlineLength, Zenletia.Common.AST.Comments comments = default(Zenletia.Common.AST.Comments))
         {
             // Only SET is emitted here. The inline keyword and its length come from inlineLength.
-            return CreateColumnAlterationSetInline(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SET, comments), inlineLength);
+            return CreateColumnAlterationSetInline(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Set, comments), inlineLength);
         }
 
         /// <summary>
@@ -322,7 +318,7 @@ namespace Miberia.DB2.Sql.Ast
             // COMPRESS comes from the Db2 keyword set (Db2Keyword) and OFF from the ANSI set
             // (SqlKeyword). The Create signature expects exactly those two node types, so
             // switching either to the other emitter breaks the call.
-            return CreateCompressOff(Instance.Keyword(Keyword.COMPRESS, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.OFF, comments));
+            return CreateCompressOff(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.COMPRESS, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Off, comments));
         }
 
         /// <summary>
@@ -343,7 +339,7 @@ namespace Miberia.DB2.Sql.Ast
             // The caller-supplied activate or deactivate keyword and the row or column keyword
             // come before ACCESS CONTROL. ACCESS is an ANSI keyword and CONTROL is a Db2 keyword,
             // matching the parameter types of the internal creator.
-            return CreateAlterTableAccessControl(keyword, rowColumn, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ACCESS, comments), Instance.Keyword(Keyword.CONTROL, comments));
+            return CreateAlterTableAccessControl(keyword, rowColumn, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Access, comments), Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.CONTROL, comments));
         }
 
         /// <summary>
@@ -365,7 +361,7 @@ namespace Miberia.DB2.Sql.Ast
             // default NotLoggedInitially node, so that part is always present. withEmpty is only
             // wrapped by Option.New, so whether it appears depends on what the caller passed.
             // ACTIVATE comes from the Db2 keyword set, not the ANSI one.
-            return CreateAlterTableActivateNotLogged(Instance.Keyword(Keyword.ACTIVATE, comments), notLogged ?? Instance.NotLoggedInitially(), Zenletia.Common.AST.Option.New<Db2WithEmptyTable>(withEmpty));
+            return CreateAlterTableActivateNotLogged(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.ACTIVATE, comments), notLogged ?? Instance.NotLoggedInitially(), Zenletia.Common.AST.Option.New<Db2WithEmptyTable>(withEmpty));
         }
 
         /// <summary>
@@ -385,7 +381,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // Only ADD is built here. The distribution clause itself comes fully formed from the
             // caller.
-            return CreateAlterTableAddDistributionClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ADD, comments), distributionClause);
+            return CreateAlterTableAddDistributionClause(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Add, comments), distributionClause);
         }
 
         /// <summary>
@@ -408,7 +404,7 @@ namespace Miberia.DB2.Sql.Ast
             // it. The one comments value is attached to every keyword built here, not only to ADD.
             // A null refreshableTable is replaced with a freshly built default from
             // Instance.RefreshableTable(), so the node always holds one.
-            return CreateAlterTableAddMaterialized(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ADD, comments), ((materialized ?? alterTableAddMaterializedMaterializedDefaultValue)) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.MATERIALIZED, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty, ((query ?? alterTableAddMaterializedQueryDefaultValue)) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.QUERY, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty, subQuery, refreshableTable ?? Instance.RefreshableTable());
+            return CreateAlterTableAddMaterialized(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Add, comments), ((materialized ?? alterTableAddMaterializedMaterializedDefaultValue)) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Materialized, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty, ((query ?? alterTableAddMaterializedQueryDefaultValue)) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Query, comments) : Zenletia.Common.AST.Option<SqlKeyword>.Empty, subQuery, refreshableTable ?? Instance.RefreshableTable());
         }
 
         /// <summary>
@@ -429,7 +425,7 @@ namespace Miberia.DB2.Sql.Ast
             // The text order is ADD PARTITION, then the optional name, the required boundary, and
             // the optional properties. partitionName and partitionProperties go through Option.New
             // instead of being defaulted. boundarySpec is passed through unchanged.
-            return CreateAlterTableAddPartition(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ADD, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.PARTITION, comments), Zenletia.Common.AST.Option.New<SqlName>(partitionName), boundarySpec, Zenletia.Common.AST.Option.New<Db2PartitionProperty>(partitionProperties));
+            return CreateAlterTableAddPartition(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Add, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Partition, comments), Zenletia.Common.AST.Option.New<SqlName>(partitionName), boundarySpec, Zenletia.Common.AST.Option.New<Db2PartitionProperty>(partitionProperties));
         }
 
         /// <summary>
@@ -448,7 +444,7 @@ namespace Miberia.DB2.Sql.Ast
         public Db2AlterTableAddPeriod AlterTableAddPeriod(Db2PeriodDefinition periodDefinition, Zenletia.Common.AST.Comments comments = default(Zenletia.Common.AST.Comments))
         {
             // Only ADD is built. The PERIOD wording and its columns come from periodDefinition.
-            return CreateAlterTableAddPeriod(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ADD, comments), periodDefinition);
+            return CreateAlterTableAddPeriod(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Add, comments), periodDefinition);
         }
 
         /// <summary>
@@ -468,7 +464,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // Four keywords, ADD RESTRICT ON DROP, are passed in text order, and all four carry
             // the same comments value.
-            return CreateAlterTableAddRestrict(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ADD, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.RESTRICT, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ON, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DROP, comments));
+            return CreateAlterTableAddRestrict(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Add, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Restrict, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Drop, comments));
         }
 
         /// <summary>
@@ -487,7 +483,7 @@ namespace Miberia.DB2.Sql.Ast
         public Db2AlterTableAddSecurityPolicy AlterTableAddSecurityPolicy(Db2SecurityPolicy securityPolicy, Zenletia.Common.AST.Comments comments = default(Zenletia.Common.AST.Comments))
         {
             // Only ADD is built. The policy keywords and name come from securityPolicy.
-            return CreateAlterTableAddSecurityPolicy(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ADD, comments), securityPolicy);
+            return CreateAlterTableAddSecurityPolicy(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Add, comments), securityPolicy);
         }
 
         /// <summary>
@@ -509,7 +505,7 @@ namespace Miberia.DB2.Sql.Ast
             // HISTORY is the only Db2-specific keyword here, and the others come from the ANSI
             // set. Keeping the argument order is required because the creator takes them
             // positionally.
-            return CreateAlterTableAddVersioning(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ADD, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.VERSIONING, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.USE, comments), Instance.Keyword(Keyword.HISTORY, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.TABLE, comments), historyTableName);
+            return CreateAlterTableAddVersioning(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Add, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Versioning, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Use, comments), Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.HISTORY, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Table, comments), historyTableName);
         }
 
         /// <summary>
@@ -529,7 +525,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // Only CHECK is built. Unlike AlterTableAlterConstraint, this method adds no ALTER
             // keyword.
-            return CreateAlterTableAlterCheck(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CHECK, comments));
+            return CreateAlterTableAlterCheck(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Check, comments));
         }
 
         /// <summary>
@@ -549,7 +545,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // This method adds ALTER in front of the caller's keyword and constraint name. The
             // constraint characteristics are passed through unchanged.
-            return CreateAlterTableAlterConstraint(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ALTER, comments), keyword, constraintName, constraintAlteration);
+            return CreateAlterTableAlterConstraint(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Alter, comments), keyword, constraintName, constraintAlteration);
         }
 
         /// <summary>
@@ -568,7 +564,7 @@ namespace Miberia.DB2.Sql.Ast
         public Db2AlterTableAlterForeignKey AlterTableAlterForeignKey(Zenletia.Common.AST.Comments comments = default(Zenletia.Common.AST.Comments))
         {
             // Only FOREIGN KEY is built here, with no ALTER keyword in front.
-            return CreateAlterTableAlterForeignKey(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.FOREIGN, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.KEY, comments));
+            return CreateAlterTableAlterForeignKey(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Foreign, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Key, comments));
         }
 
         /// <summary>
@@ -589,7 +585,7 @@ namespace Miberia.DB2.Sql.Ast
             // The caller's OnOffKeyword value is turned into a node through SqlEmit, so ON or OFF
             // are ANSI keyword nodes while APPEND is a Db2 keyword node. The same comments value
             // is used for both.
-            return CreateAlterTableAppend(Instance.Keyword(Keyword.APPEND, comments), SqlEmit.Instance.OnOffKeyword(keyword, comments));
+            return CreateAlterTableAppend(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.APPEND, comments), SqlEmit.Instance.OnOffKeyword(keyword, comments));
         }
 
         /// <summary>
@@ -612,7 +608,7 @@ namespace Miberia.DB2.Sql.Ast
             // then the optional name, the boundary, FROM, the table, and the optional attach
             // option. Only partitionName and optionValue are wrapped by Option.New. boundarySpec
             // and tableName are passed through unchanged.
-            return CreateAlterTableAttachPartition(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ATTACH, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.PARTITION, comments), Zenletia.Common.AST.Option.New<SqlName>(partitionName), boundarySpec, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.FROM, comments), tableName, Zenletia.Common.AST.Option.New<Db2AttachOption>(optionValue));
+            return CreateAlterTableAttachPartition(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Attach, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Partition, comments), Zenletia.Common.AST.Option.New<SqlName>(partitionName), boundarySpec, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.From, comments), tableName, Zenletia.Common.AST.Option.New<Db2AttachOption>(optionValue));
         }
     }
 }

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
 using Option = Zenletia.Common.AST.Option;
@@ -58,10 +57,10 @@ public partial class Db2Emit : Emit
         // INTO alike. The keywords are passed in clause order, which must match the constructor of
         // Db2AlterTableDetachPartition.
         return CreateAlterTableDetachPartition(
-            SqlEmit.Instance.Keyword(Keyword.DETACH, comments),
-            SqlEmit.Instance.Keyword(Keyword.PARTITION, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Detach, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Partition, comments),
             partitionName,
-            SqlEmit.Instance.Keyword(Keyword.INTO, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Into, comments),
             tableName);
     }
 
@@ -98,7 +97,7 @@ public partial class Db2Emit : Emit
         // DISTRIBUTION comes from this emitter's own Instance rather than SqlEmit.Instance,
         // because the node stores a Db2Keyword, not a generic SqlKeyword; swapping the source
         // would not match the parameter type of CreateAlterTableDropDistribution.
-        return CreateAlterTableDropDistribution(Instance.Keyword(Keyword.DISTRIBUTION, comments));
+        return CreateAlterTableDropDistribution(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.DISTRIBUTION, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -113,8 +112,8 @@ public partial class Db2Emit : Emit
         // FOREIGN and KEY are built in that order and share one comments value; the constraint
         // name follows them.
         return CreateAlterTableDropForeignKey(
-            SqlEmit.Instance.Keyword(Keyword.FOREIGN, comments),
-            SqlEmit.Instance.Keyword(Keyword.KEY, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Foreign, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Key, comments),
             constraintName);
     }
 
@@ -131,7 +130,7 @@ public partial class Db2Emit : Emit
     public Db2AlterTableDropPeriod AlterTableDropPeriod(SqlName periodName, Comments comments = default)
     {
         return CreateAlterTableDropPeriod(
-            SqlEmit.Instance.Keyword(Keyword.PERIOD, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Period, comments),
             periodName);
     }
 
@@ -149,8 +148,8 @@ public partial class Db2Emit : Emit
         // PRIMARY and KEY share the caller's comments; no name is taken because the clause carries
         // none.
         return CreateAlterTableDropPrimaryKey(
-            SqlEmit.Instance.Keyword(Keyword.PRIMARY, comments),
-            SqlEmit.Instance.Keyword(Keyword.KEY, comments));
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Primary, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Key, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -166,8 +165,8 @@ public partial class Db2Emit : Emit
         // to alterTableDropQueryMaterializedDefaultValue, so an explicit false is the only way to
         // force it off regardless of that default. QUERY is always emitted.
         return CreateAlterTableDropQuery(
-            (materialized ?? alterTableDropQueryMaterializedDefaultValue) ? SqlEmit.Instance.Keyword(Keyword.MATERIALIZED, comments) : Option<SqlKeyword>.Empty,
-            SqlEmit.Instance.Keyword(Keyword.QUERY, comments));
+            (materialized ?? alterTableDropQueryMaterializedDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Materialized, comments) : Option<SqlKeyword>.Empty,
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Query, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -182,9 +181,9 @@ public partial class Db2Emit : Emit
         // The three keywords are passed in clause order, RESTRICT, ON, DROP, which must match the
         // constructor's parameter order.
         return CreateAlterTableDropRestrict(
-            SqlEmit.Instance.Keyword(Keyword.RESTRICT, comments),
-            SqlEmit.Instance.Keyword(Keyword.ON, comments),
-            SqlEmit.Instance.Keyword(Keyword.DROP, comments));
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Restrict, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Drop, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -197,8 +196,8 @@ public partial class Db2Emit : Emit
     public Db2AlterTableDropSecurityPolicy AlterTableDropSecurityPolicy(Comments comments = default)
     {
         return CreateAlterTableDropSecurityPolicy(
-            SqlEmit.Instance.Keyword(Keyword.SECURITY, comments),
-            SqlEmit.Instance.Keyword(Keyword.POLICY, comments));
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Security, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Policy, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -211,7 +210,7 @@ public partial class Db2Emit : Emit
     public Db2AlterTableDropVersioning AlterTableDropVersioning(Comments comments = default)
     {
         return CreateAlterTableDropVersioning(
-            SqlEmit.Instance.Keyword(Keyword.VERSIONING, comments));
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Versioning, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -226,7 +225,7 @@ public partial class Db2Emit : Emit
         // LOCKSIZE is a dialect keyword, so it is built through Instance to get the Db2Keyword the
         // node requires.
         return CreateAlterTableLocksize(
-            Instance.Keyword(Keyword.LOCKSIZE, comments),
+            Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.LOCKSIZE, comments),
             keyword);
     }
 
@@ -243,9 +242,9 @@ public partial class Db2Emit : Emit
     {
         // LOG, INDEX and BUILD are passed in clause order and all receive the caller's comments.
         return CreateAlterTableLogIndex(
-            SqlEmit.Instance.Keyword(Keyword.LOG, comments),
-            SqlEmit.Instance.Keyword(Keyword.INDEX, comments),
-            SqlEmit.Instance.Keyword(Keyword.BUILD, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Log, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Index, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Build, comments),
             Instance.OnOffModeKeyword(keyword, comments));
     }
 
@@ -322,8 +321,8 @@ public partial class Db2Emit : Emit
     {
         // LOCAL and NAME precede the new name in this order.
         return CreateAlterNicknameLocalNameClause(
-            SqlEmit.Instance.Keyword(Keyword.LOCAL, comments),
-            SqlEmit.Instance.Keyword(Keyword.NAME, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Local, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Name, comments),
             alterNicknameName);
     }
 
@@ -341,8 +340,8 @@ public partial class Db2Emit : Emit
     {
         // LOCAL and TYPE precede the data type in this order.
         return CreateAlterNicknameLocalTypeClause(
-            SqlEmit.Instance.Keyword(Keyword.LOCAL, comments),
-            SqlEmit.Instance.Keyword(Keyword.TYPE, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Local, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Type, comments),
             dataType);
     }
     [ExcludeFromCodeCoverage]
@@ -360,7 +359,7 @@ public partial class Db2Emit : Emit
         Comments comments = default)
     {
         return CreateAlterNicknameAddConstraint(
-            SqlEmit.Instance.Keyword(Keyword.ADD, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Add, comments),
             constraintStatements);
     }
     [ExcludeFromCodeCoverage]
@@ -378,7 +377,7 @@ public partial class Db2Emit : Emit
         // generated here, from Instance, since the node expects a Db2Keyword.
         return CreateAlterNicknameAllowDisallowCaching(
             allowDisallow,
-            Instance.Keyword(Keyword.CACHING, comments));
+            Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.CACHING, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -396,10 +395,10 @@ public partial class Db2Emit : Emit
         Comments comments = default)
     {
         return CreateAlterNicknameAlterColumn(
-            SqlEmit.Instance.Keyword(Keyword.ALTER, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Alter, comments),
             (column ?? alterNicknameAlterColumnColumnDefaultValue) ? 
             SqlEmit.Instance.Keyword(
-                Keyword.COLUMN,
+                Miberia.AnsiSql.AST.Keyword.Column,
                 comments) :  Option<SqlKeyword>.Empty,
             columnName,
             columnActions ?? Sequence<Db2AlterNicknameColumnActions, SqlComma>.Empty,
@@ -424,7 +423,7 @@ public partial class Db2Emit : Emit
         Comments comments = default)
     {
         return CreateAlterNickNameAlterConstraint(
-            SqlEmit.Instance.Keyword(Keyword.ALTER, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Alter, comments),
             keywordSpecification,
             constraintName,
             constraintAlteration ?? Sequence<ISqlConstraintCharacteristics>.Empty);
@@ -447,7 +446,7 @@ public partial class Db2Emit : Emit
         Comments comments = default)
     {
         return CreateAlterNicknameDrop(
-            SqlEmit.Instance.Keyword(Keyword.DROP, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Drop, comments),
             keySpecification,
             Option.New(constraintName));
     }
@@ -468,8 +467,8 @@ public partial class Db2Emit : Emit
         Comments comments = default)
     {
         return CreateAlterNicknameStatement(
-            SqlEmit.Instance.Keyword(Keyword.ALTER, comments),
-            Instance.Keyword(Keyword.NICKNAME, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Alter, comments),
+            Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.NICKNAME, comments),
             name,
             Option.New(optionActions),
             requiredStatements ?? Sequence<Db2AlterNicknameRequiredStatements>.Empty);
@@ -501,8 +500,8 @@ public partial class Db2Emit : Emit
     public Db2ForeignKeyClause ForeignKeyClause(Comments comments = default)
     {
         return CreateForeignKeyClause(
-            SqlEmit.Instance.Keyword(Keyword.FOREIGN, comments),
-            SqlEmit.Instance.Keyword(Keyword.KEY, comments));
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Foreign, comments),
+            SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Key, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -537,10 +536,10 @@ public partial class Db2Emit : Emit
         Comments comments = default)
     {
         return CreateAlterNicknameOptionClause(
-            Instance.Keyword(Keyword.OPTIONS, comments),
-            SqlEmit.Instance.Punctuator(Punctuator.LeftParenthesis, comments),
+            Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.OPTIONS, comments),
+            SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
             optionActions ?? Sequence<Db2AlterNicknameOption, SqlComma>.Empty,
-            SqlEmit.Instance.Punctuator(Punctuator.RightParenthesis, comments));
+            SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
     }
 
     [ExcludeFromCodeCoverage]
@@ -557,7 +556,7 @@ public partial class Db2Emit : Emit
     public Db2CloseYesNo CloseYesNo(Db2YesNoKeyword keyword, Comments comments = default)
     {
         // CLOSE is generated here, and the yes or no keyword from the caller follows it.
-        return CreateCloseYesNo(SqlEmit.Instance.Keyword(Keyword.CLOSE, comments), keyword);
+        return CreateCloseYesNo(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Close, comments), keyword);
     }
 
     [ExcludeFromCodeCoverage]

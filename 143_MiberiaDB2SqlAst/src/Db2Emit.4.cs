@@ -13,7 +13,7 @@ namespace Miberia.DB2.Sql.Ast {
       // yield CLUSTER or NOT CLUSTER depending on the configured default. Only an explicit true or
       // false overrides it. The one comments object is attached to both the NOT and CLUSTER
       // keywords.
-      return this.CreateCluster(((not.HasValue ? not.Value : this.clusterNotDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Not, comments) : Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CLUSTER, comments));
+      return this.CreateCluster(((not.HasValue ? not.Value : this.clusterNotDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Not, comments) : Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Cluster, comments));
     }
     
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -36,7 +36,7 @@ namespace Miberia.DB2.Sql.Ast {
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public Db2CopyYesNo CopyYesNo(Db2YesNoKeyword keyword, Comments comments = null) {
       // COPY is the ANSI keyword, while the YES/NO keyword is supplied by the caller.
-      return this.CreateCopyYesNo(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Copy, comments), keyword);
+      return this.CreateCopyYesNo(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Copy_, comments), keyword);
     }
     
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -93,7 +93,7 @@ namespace Miberia.DB2.Sql.Ast {
       // default field (extendUsingLparDefaultValue, extendUsingRparDefaultValue). Passing lpar
       // without rpar gives a node with only one of them. A null expression list becomes
       // Sequence.Empty, so the node never holds a null list.
-      return this.CreateExtendUsing(Db2Emit.Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.EXTEND, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Using, comments), indexExtensionName, ((lpar.HasValue ? lpar.Value : this.extendUsingLparDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments) : Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty), (constantExpressionList is null ? Sequence<Miberia.AnsiSql.AST.SqlExpr, Miberia.AnsiSql.AST.SqlComma>.Empty : constantExpressionList), ((rpar.HasValue ? rpar.Value : this.extendUsingRparDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments) : Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty));
+      return this.CreateExtendUsing(Db2Emit.Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.EXTEND, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Using, comments), indexExtensionName, ((lpar.HasValue ? lpar.Value : this.extendUsingLparDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty), (constantExpressionList is null ? Sequence<Miberia.AnsiSql.AST.SqlExpr, Miberia.AnsiSql.AST.SqlComma>.Empty : constantExpressionList), ((rpar.HasValue ? rpar.Value : this.extendUsingRparDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<Miberia.AnsiSql.AST.SqlPunctuator>.Empty));
     }
     
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -176,7 +176,7 @@ namespace Miberia.DB2.Sql.Ast {
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public Db2NullKeys NullKeys(Miberia.AnsiSql.AST.SqlIncludeExcludeKeyword includeExcludeKeyword, Comments comments = null) {
       // The include/exclude keyword supplied by the caller precedes NULL KEYS in the node.
-      return this.CreateNullKeys(includeExcludeKeyword, Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.NULL_, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.KEYS, comments));
+      return this.CreateNullKeys(includeExcludeKeyword, Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Null, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Keys, comments));
     }
     
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -212,7 +212,7 @@ namespace Miberia.DB2.Sql.Ast {
       // The element starts with the ANSI Part keyword, passed as the partition argument. A null
       // boundary becomes an empty Option through Option.New. A null options list becomes
       // Sequence.Empty.
-      return this.CreatePartitionByIndexElement(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Part, comments), integerValue, Option.New<Db2BoundarySpec>(value), (options is null ? Sequence<IDb2PartitionByIndexElementOption>.Empty : options));
+      return this.CreatePartitionByIndexElement(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Partition, comments), integerValue, Option.New<Db2BoundarySpec>(value), (options is null ? Sequence<IDb2PartitionByIndexElementOption>.Empty : options));
     }
     
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -225,7 +225,7 @@ namespace Miberia.DB2.Sql.Ast {
       // The parentheses here are always emitted, unlike ExtendUsing. A null or empty element list
       // still gives "PARTITION BY (" followed by ")". RANGE appears only when range is true, or
       // when it is null and partitionByIndexOptionRangeDefaultValue is true.
-      return this.CreatePartitionByIndexOption(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Part, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments), ((range.HasValue ? range.Value : this.partitionByIndexOptionRangeDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Range, comments) : Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPar, comments), (elements is null ? Sequence<Db2PartitionByIndexElement, Miberia.AnsiSql.AST.SqlComma>.Empty : elements), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPar, comments));
+      return this.CreatePartitionByIndexOption(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Partition, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments), ((range.HasValue ? range.Value : this.partitionByIndexOptionRangeDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Range, comments) : Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), (elements is null ? Sequence<Db2PartitionByIndexElement, Miberia.AnsiSql.AST.SqlComma>.Empty : elements), Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
     }
     
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -356,7 +356,7 @@ namespace Miberia.DB2.Sql.Ast {
       // A null expr is replaced by a parenthesized expression built from default values for both
       // the sequence and the comments. The comments passed here go only on AS and never on that
       // substituted expression.
-      return this.CreateAsGeneratedExpressionClause(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), (expr is not null ? expr : Miberia.AnsiSql.AST.SqlEmit.Instance.ParenthesizedExpr(default(Sequence<Miberia.AnsiSql.AST.SqlExpr, Miberia.AnsiSql.AST.SqlComma>), default(Comments))));
+      return this.CreateAsGeneratedExpressionClause(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), (expr is not null ? expr : Miberia.AnsiSql.AST.SqlEmit.Instance.ParenthesizedExpr(default(Sequence<Miberia.AnsiSql.AST.SqlExpr, Miberia.AnsiSql.AST.SqlComma>), default(Comments))));
     }
     
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -369,7 +369,7 @@ namespace Miberia.DB2.Sql.Ast {
       // The nine keywords are passed in the exact order they read in "FOR EACH ROW ON UPDATE AS
       // ROW CHANGE TIMESTAMP". ROW appears twice, as row and row2, so reordering the arguments
       // changes the emitted text. All except CHANGE come from the ANSI keyword set.
-      return this.CreateAsRowChangeTimestampClause(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Each, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Row, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Update, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Row, comments), Db2Emit.Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.CHANGE, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Timestamp, comments));
+      return this.CreateAsRowChangeTimestampClause(Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Each, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Row, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Update, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Row, comments), Db2Emit.Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.CHANGE, comments), Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Timestamp, comments));
     }
     
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

@@ -18,9 +18,9 @@ public partial class Db2Emit : Zenletia.Common.AST.Emit
     public Db2AsRowTransactionStartIdClause AsRowTransactionStartIdClause(
         Zenletia.Common.AST.Comments comments = default)
         => /* marker_for_partial_mojomd62q_0_begin */ CreateAsRowTransactionStartIdClause(
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.AS, comments /* required */),
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.TRANSACTION, comments /* required */),
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.START, comments /* required */),
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments /* required */),
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Transaction, comments /* required */),
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Startt, comments /* required */),
     Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.ID, comments /* required */))/* marker_for_partial_mojomd62q_0_end */;
 
     /// <summary>
@@ -48,8 +48,8 @@ public partial class Db2Emit : Zenletia.Common.AST.Emit
         Zenletia.Common.AST.Comments comments = default)
         => /* marker_for_partial_mojomd62q_1_begin */ CreateColumnOptionCompressSystem(
     Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.COMPRESS, comments /* required */),
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SYSTEM, comments /* required */),
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DEFAULT, comments /* required */))/* marker_for_partial_mojomd62q_1_end */;
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.System, comments /* required */),
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Default, comments /* required */))/* marker_for_partial_mojomd62q_1_end */;
 
     [ExcludeFromCodeCoverage]
     internal Db2ColumnOptionCompressSystem CreateColumnOptionCompressSystem(
@@ -91,8 +91,8 @@ public partial class Db2Emit : Zenletia.Common.AST.Emit
         Miberia.AnsiSql.AST.SqlLiteralExpr integer,
         Zenletia.Common.AST.Comments comments = default)
         => /* marker_for_partial_mojomd62q_3_begin */ CreateColumnOptionInlineLength(
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.INLINE, comments /* required */),
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.LENGTH, comments /* required */),
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Inline, comments /* required */),
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Length, comments /* required */),
     integer)/* marker_for_partial_mojomd62q_3_end */;
 
     [ExcludeFromCodeCoverage]
@@ -111,7 +111,7 @@ public partial class Db2Emit : Zenletia.Common.AST.Emit
         Miberia.AnsiSql.AST.SqlName name,
         Zenletia.Common.AST.Comments comments = default)
         => /* marker_for_partial_mojomd62q_4_begin */ CreateColumnOptionScope(
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SCOPE, comments /* required */),
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Scope, comments /* required */),
     name)/* marker_for_partial_mojomd62q_4_end */;
 
     [ExcludeFromCodeCoverage]
@@ -136,7 +136,7 @@ public partial class Db2Emit : Zenletia.Common.AST.Emit
         bool? column = null,
         Zenletia.Common.AST.Comments comments = default)
         => /* marker_for_partial_mojomd62q_5_begin */ CreateColumnOptionSecuredWith(
-    (column ?? columnOptionSecuredWithColumnDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.COLUMN, comments /* required */) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty,
+    (column ?? columnOptionSecuredWithColumnDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Column, comments /* required */) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty,
     secured)/* marker_for_partial_mojomd62q_5_end */;
 
     [ExcludeFromCodeCoverage]
@@ -160,8 +160,8 @@ public partial class Db2Emit : Zenletia.Common.AST.Emit
         Miberia.AnsiSql.AST.SqlDefaultOption defaultOption = null,
         Zenletia.Common.AST.Comments comments = default)
         => /* marker_for_partial_mojomd62q_6_begin */ CreateDefaultOption(
-    (@with ?? defaultOptionWithDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.WITH, comments /* required */) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty,
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DEFAULT, comments /* required */),
+    (@with ?? defaultOptionWithDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments /* required */) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty,
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Default, comments /* required */),
     Zenletia.Common.AST.Option.New(defaultOption))/* marker_for_partial_mojomd62q_6_end */;
 
     [ExcludeFromCodeCoverage]
@@ -181,7 +181,7 @@ public partial class Db2Emit : Zenletia.Common.AST.Emit
         Zenletia.Common.AST.Comments comments = default)
         => /* marker_for_partial_mojomd62q_7_begin */ CreateEnableDisableQueryOptimization(
     keyword,
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.QUERY, comments /* required */),
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Query, comments /* required */),
     Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.OPTIMIZATION, comments /* required */))/* marker_for_partial_mojomd62q_7_end */;
 
     [ExcludeFromCodeCoverage]
@@ -207,7 +207,7 @@ public partial class Db2Emit : Zenletia.Common.AST.Emit
         Zenletia.Common.AST.Comments comments = default)
         => /* marker_for_partial_mojomd62q_8_begin */ CreateEnforcedTrusted(
     Zenletia.Common.AST.Option.New(not),
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ENFORCED, comments /* required */),
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Enforced, comments /* required */),
     Zenletia.Common.AST.Option.New(trusted))/* marker_for_partial_mojomd62q_8_end */;
 
     [ExcludeFromCodeCoverage]
@@ -231,7 +231,7 @@ public partial class Db2Emit : Zenletia.Common.AST.Emit
         bool? not = null,
         Zenletia.Common.AST.Comments comments = default)
         => /* marker_for_partial_mojomd62q_9_begin */ CreateLobOption(
-    (not ?? lobOptionNotDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.NOT, comments /* required */) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty,
+    (not ?? lobOptionNotDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Not, comments /* required */) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty,
     keyword)/* marker_for_partial_mojomd62q_9_end */;
 
     [ExcludeFromCodeCoverage]
@@ -252,8 +252,8 @@ public partial class Db2Emit : Zenletia.Common.AST.Emit
         bool? not = null,
         Zenletia.Common.AST.Comments comments = default)
         => /* marker_for_partial_mojomd62q_10_begin */ CreateTrustedKeyword(
-    (not ?? trustedKeywordNotDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.NOT, comments /* required */) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty,
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.TRUSTED, comments /* required */))/* marker_for_partial_mojomd62q_10_end */;
+    (not ?? trustedKeywordNotDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Not, comments /* required */) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty,
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Trusted, comments /* required */))/* marker_for_partial_mojomd62q_10_end */;
 
     [ExcludeFromCodeCoverage]
     internal Db2TrustedKeyword CreateTrustedKeyword(
@@ -269,8 +269,8 @@ public partial class Db2Emit : Zenletia.Common.AST.Emit
     public Db2ColumnAttributes ColumnAttributes(
         Zenletia.Common.AST.Comments comments = default)
         => /* marker_for_partial_mojomd62q_11_begin */ CreateColumnAttributes(
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.COLUMN, comments /* required */),
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ATTRIBUTES, comments /* required */))/* marker_for_partial_mojomd62q_11_end */;
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Column, comments /* required */),
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Attributes, comments /* required */))/* marker_for_partial_mojomd62q_11_end */;
 
     [ExcludeFromCodeCoverage]
     internal Db2ColumnAttributes CreateColumnAttributes(
@@ -293,8 +293,8 @@ public partial class Db2Emit : Zenletia.Common.AST.Emit
         Zenletia.Common.AST.Comments comments = default)
         => /* marker_for_partial_mojomd62q_12_begin */ CreateLikeClauseColumnDefaultOption(
     keyword,
-    (column ?? likeClauseColumnDefaultOptionColumnDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.COLUMN, comments /* required */) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty,
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DEFAULTS, comments /* required */))/* marker_for_partial_mojomd62q_12_end */;
+    (column ?? likeClauseColumnDefaultOptionColumnDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Column, comments /* required */) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty,
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Defaults, comments /* required */))/* marker_for_partial_mojomd62q_12_end */;
 
     [ExcludeFromCodeCoverage]
     internal Db2LikeClauseColumnDefaultOption CreateLikeClauseColumnDefaultOption(
@@ -319,7 +319,7 @@ public partial class Db2Emit : Zenletia.Common.AST.Emit
         Zenletia.Common.AST.Comments comments = default)
         => CreateLikeClauseIdentityOption(
     keyword,
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.IDENTITY, comments /* required */),
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Identity, comments /* required */),
     Zenletia.Common.AST.Option.New(columnAttribute));
 
     [ExcludeFromCodeCoverage]
@@ -439,9 +439,9 @@ public partial class Db2Emit : Zenletia.Common.AST.Emit
         Zenletia.Common.AST.Comments comments = default)
         => /* marker_for_partial_mojomd62q_16_begin */ CreateCreateTableOptionsClause(
     Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.OPTIONS, comments /* required */),
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParen, comments /* required */),
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments /* required */),
     elements ?? Zenletia.Common.AST.Sequence<Db2CreateTableOptionsElement, Miberia.AnsiSql.AST.SqlComma>.Empty,
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParen, comments /* required */))/* marker_for_partial_mojomd62q_16_end */;
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments /* required */))/* marker_for_partial_mojomd62q_16_end */;
 
     [ExcludeFromCodeCoverage]
     internal Db2CreateTableOptionsClause CreateCreateTableOptionsClause(
@@ -466,7 +466,7 @@ public partial class Db2Emit : Zenletia.Common.AST.Emit
         bool? add = null,
         Zenletia.Common.AST.Comments comments = default)
         => /* marker_for_partial_mojomd62q_17_begin */ CreateCreateTableOptionsElement(
-    (add ?? createTableOptionsElementAddDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ADD, comments /* required */) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty,
+    (add ?? createTableOptionsElementAddDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Add, comments /* required */) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty,
     tableOptionName,
     stringConstant)/* marker_for_partial_mojomd62q_17_end */;
 
@@ -489,7 +489,7 @@ public partial class Db2Emit : Zenletia.Common.AST.Emit
         Db2UserSchemaMemberKeyword currentSpecialRegisterValue,
         Zenletia.Common.AST.Comments comments = default)
         => /* marker_for_partial_mojomd62q_18_begin */ CreateCurrentSpecialRegister(
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CURRENT, comments /* required */),
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Current, comments /* required */),
     currentSpecialRegisterValue)/* marker_for_partial_mojomd62q_18_end */;
 
     [ExcludeFromCodeCoverage]
@@ -507,7 +507,7 @@ public partial class Db2Emit : Zenletia.Common.AST.Emit
         Db2NoneChangesKeyword keyword,
         Zenletia.Common.AST.Comments comments = default)
         => /* marker_for_partial_mojomd62q_19_begin */ CreateDataCapture(
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DATA, comments /* required */),
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Data, comments /* required */),
     Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.CAPTURE, comments /* required */),
     keyword)/* marker_for_partial_mojomd62q_19_end */;
 
@@ -531,7 +531,7 @@ public partial class Db2Emit : Zenletia.Common.AST.Emit
         Db2DateTimeSpecialRegisterKeyword defaultDateTimeValue,
         Zenletia.Common.AST.Comments comments = default)
         => /* marker_for_partial_mojomd62q_20_begin */ CreateDateTimeSpecialRegister(
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CURRENT, comments /* required */),
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Current, comments /* required */),
     defaultDateTimeValue)/* marker_for_partial_mojomd62q_20_end */;
 
     [ExcludeFromCodeCoverage]
@@ -556,9 +556,9 @@ public partial class Db2Emit : Zenletia.Common.AST.Emit
         Zenletia.Common.AST.Comments comments = default)
         => /* marker_for_partial_mojomd62q_21_begin */ CreateDimensionsClause(
     (dIMENSIONS ?? dimensionsClauseDIMENSIONSDefaultValue) ? Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.DIMENSIONS, comments /* required */) : Zenletia.Common.AST.Option<Miberia.DB2.Sql.Ast.Db2Keyword>.Empty,
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LeftParen, comments /* required */),
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments /* required */),
     element ?? Zenletia.Common.AST.Sequence<Db2DimensionsClauseElement, Miberia.AnsiSql.AST.SqlComma>.Empty,
-    Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RightParen, comments /* required */))/* marker_for_partial_mojomd62q_21_end */;
+    Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments /* required */))/* marker_for_partial_mojomd62q_21_end */;
 
     [ExcludeFromCodeCoverage]
     internal Db2DimensionsClause CreateDimensionsClause(
@@ -646,9 +646,9 @@ public partial class Db2Emit : Zenletia.Common.AST.Emit
         Zenletia.Common.AST.Comments comments = default)
         => //Zenletia.Do not generate
     CreateDistributionClauseColumnName(
-    (hash ?? distributionClauseColumnNameHashDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.HASH, comments /* required */) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty,
+    (hash ?? distributionClauseColumnNameHashDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Hash, comments /* required */) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty,
     columnNameList ?? Miberia.AnsiSql.AST.SqlEmit.Instance.ColumnNameList(),
-    (@using ?? distributionClauseColumnNameUsingDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.USING, comments /* required */) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty,
+    (@using ?? distributionClauseColumnNameUsingDefaultValue) ? Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Using, comments /* required */) : Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>.Empty,
     (hASHING ?? distributionClauseColumnNameHASHINGDefaultValue) ? Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.HASHING, comments /* required */) : Zenletia.Common.AST.Option<Miberia.DB2.Sql.Ast.Db2Keyword>.Empty);
     [ExcludeFromCodeCoverage]
     internal Db2DistributionClauseColumnName CreateDistributionClauseColumnName(

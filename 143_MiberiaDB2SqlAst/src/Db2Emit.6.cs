@@ -20,7 +20,7 @@ namespace Miberia.DB2.Sql.Ast
             // STARTING is always emitted; FROM is added only when the from argument, or the
             // instance default when it is null, is true. Both keywords carry the same comments
             // object.
-            return CreateStartingClause(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.STARTING, comments), (from ?? this.startingClauseFromDefaultValue)?SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.FROM, comments):Option<SqlKeyword>.Empty);
+            return CreateStartingClause(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.STARTING, comments), (from ?? this.startingClauseFromDefaultValue)?SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.From, comments):Option<SqlKeyword>.Empty);
         }
         
         [ExcludeFromCodeCoverage()]
@@ -49,7 +49,7 @@ namespace Miberia.DB2.Sql.Ast
             // null elements sequence becomes the empty sequence, and a null hash space or
             // inclusive/exclusive keyword becomes an empty Option, so CreateStartingEndingOptions
             // never sees null for these.
-            return CreateStartingEndingOptions((lpar ?? this.startingEndingOptionsLparDefaultValue)?SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPAR, comments):Option<SqlPunctuator>.Empty, ((object)(elements) == null)?Sequence<Db2StartingEndingClauseElement, SqlComma>.Empty:elements, (rpar ?? this.startingEndingOptionsRparDefaultValue)?SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPAR, comments):Option<SqlPunctuator>.Empty, Option.New(hashSpace), Option.New(inclusiveExclusiveKeyword));
+            return CreateStartingEndingOptions((lpar ?? this.startingEndingOptionsLparDefaultValue)?SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments):Option<SqlPunctuator>.Empty, ((object)(elements) == null)?Sequence<Db2StartingEndingClauseElement, SqlComma>.Empty:elements, (rpar ?? this.startingEndingOptionsRparDefaultValue)?SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments):Option<SqlPunctuator>.Empty, Option.New(hashSpace), Option.New(inclusiveExclusiveKeyword));
         }
         
         [ExcludeFromCodeCoverage()]
@@ -75,7 +75,7 @@ namespace Miberia.DB2.Sql.Ast
             // IN is always emitted between the optional index keyword and the tablespace list; NO
             // and CYCLE are independent flags, so either can appear without the other. A null
             // tablespace list is replaced by the empty sequence.
-            return CreateTablespaceClause(Option.New(keyword), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.IN, comments), ((object)(tablespaceDefinition) == null)?Sequence<Db2TablespaceDefinition, SqlComma>.Empty:tablespaceDefinition, (no ?? this.tablespaceClauseNoDefaultValue)?SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.NO, comments):Option<SqlKeyword>.Empty, (cycle ?? this.tablespaceClauseCycleDefaultValue)?SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CYCLE, comments):Option<SqlKeyword>.Empty);
+            return CreateTablespaceClause(Option.New(keyword), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.In, comments), ((object)(tablespaceDefinition) == null)?Sequence<Db2TablespaceDefinition, SqlComma>.Empty:tablespaceDefinition, (no ?? this.tablespaceClauseNoDefaultValue)?SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.No, comments):Option<SqlKeyword>.Empty, (cycle ?? this.tablespaceClauseCycleDefaultValue)?SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Cycle, comments):Option<SqlKeyword>.Empty);
         }
         
         [ExcludeFromCodeCoverage()]
@@ -87,7 +87,7 @@ namespace Miberia.DB2.Sql.Ast
         [ExcludeFromCodeCoverage()]
         public Db2TablespaceDatabaseOption TablespaceDatabaseOption(SqlName databaseName, Comments comments = default)
         {
-            return CreateTablespaceDatabaseOption(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DATABASE, comments), databaseName);
+            return CreateTablespaceDatabaseOption(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Database, comments), databaseName);
         }
         
         [ExcludeFromCodeCoverage()]
@@ -113,7 +113,7 @@ namespace Miberia.DB2.Sql.Ast
         [ExcludeFromCodeCoverage()]
         public Db2ValueCompression ValueCompression(Comments comments = default)
         {
-            return CreateValueCompression(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.VALUE, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.COMPRESSION, comments));
+            return CreateValueCompression(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Value, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Compression, comments));
         }
         
         [ExcludeFromCodeCoverage()]
@@ -125,7 +125,7 @@ namespace Miberia.DB2.Sql.Ast
         [ExcludeFromCodeCoverage()]
         public Db2Values Values(Comments comments = default)
         {
-            return CreateValues(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.VALUES, comments));
+            return CreateValues(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Values, comments));
         }
         
         [ExcludeFromCodeCoverage()]
@@ -140,7 +140,7 @@ namespace Miberia.DB2.Sql.Ast
             // VOLATILE is always emitted; NOT before it and CARDINALITY after it are optional. NOT
             // comes from the ANSI keyword set while CARDINALITY comes from the DB2 set, hence the
             // two Option types.
-            return CreateVolatileOption((not ?? this.volatileOptionNotDefaultValue)?SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.NOT, comments):Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.VOLATILE, comments), (cARDINALITY ?? this.volatileOptionCARDINALITYDefaultValue)?Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.CARDINALITY, comments):Option<Db2Keyword>.Empty);
+            return CreateVolatileOption((not ?? this.volatileOptionNotDefaultValue)?SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Not, comments):Option<SqlKeyword>.Empty, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Volatile, comments), (cARDINALITY ?? this.volatileOptionCARDINALITYDefaultValue)?Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.CARDINALITY, comments):Option<Db2Keyword>.Empty);
         }
         
         [ExcludeFromCodeCoverage()]
@@ -154,7 +154,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // All four keywords are fixed, so this clause takes no options beyond comments, which
             // every keyword shares.
-            return CreateWithRestrictOnDrop(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.WITH, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.RESTRICT, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ON, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DROP, comments));
+            return CreateWithRestrictOnDrop(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Restrict, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.On, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Drop, comments));
         }
         
         [ExcludeFromCodeCoverage()]
@@ -182,7 +182,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // The leading comma is optional so the clause can follow another element in a list;
             // BUSINESS_TIME, WITHOUT and OVERLAPS are always emitted.
-            return CreateBusinessTimeWithoutOverlaps((comma ?? this.businessTimeWithoutOverlapsCommaDefaultValue)?SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.COMMA, comments):Option<SqlPunctuator>.Empty, Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.BUSINESS_TIME, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.WITHOUT, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.OVERLAPS, comments));
+            return CreateBusinessTimeWithoutOverlaps((comma ?? this.businessTimeWithoutOverlapsCommaDefaultValue)?SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments):Option<SqlPunctuator>.Empty, Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.BUSINESS_TIME, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Without, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Overlaps, comments));
         }
         
         [ExcludeFromCodeCoverage()]
@@ -211,7 +211,7 @@ namespace Miberia.DB2.Sql.Ast
             // CHECK and both parentheses are always emitted, while the search condition and
             // functional dependency are each optional; passing neither still yields a node with
             // empty parentheses.
-            return CreateCheckConstraintDefinition(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CHECK, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPAR, comments), Option.New(searchCondition), Option.New(functionalDependency), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPAR, comments));
+            return CreateCheckConstraintDefinition(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Check, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), Option.New(searchCondition), Option.New(functionalDependency), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
         
         [ExcludeFromCodeCoverage()]
@@ -223,7 +223,7 @@ namespace Miberia.DB2.Sql.Ast
         [ExcludeFromCodeCoverage()]
         public Db2DataInitiallyDeferred DataInitiallyDeferred(Comments comments = default)
         {
-            return CreateDataInitiallyDeferred(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DATA, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.INITIALLY, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DEFERRED, comments));
+            return CreateDataInitiallyDeferred(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Data, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Initially, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Deferred, comments));
         }
         
         [ExcludeFromCodeCoverage()]
@@ -235,7 +235,7 @@ namespace Miberia.DB2.Sql.Ast
         [ExcludeFromCodeCoverage()]
         public Db2DefinitionOnly DefinitionOnly(Comments comments = default)
         {
-            return CreateDefinitionOnly(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DEFINITION, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ONLY, comments));
+            return CreateDefinitionOnly(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Definition, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Only, comments));
         }
         
         [ExcludeFromCodeCoverage()]
@@ -247,7 +247,7 @@ namespace Miberia.DB2.Sql.Ast
         [ExcludeFromCodeCoverage()]
         public Db2ForStringSubtypeData ForStringSubtypeData(Db2StringSubtypeKeyword stringSubtype, Comments comments = default)
         {
-            return CreateForStringSubtypeData(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.FOR, comments), stringSubtype, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.DATA, comments));
+            return CreateForStringSubtypeData(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments), stringSubtype, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Data, comments));
         }
         
         [ExcludeFromCodeCoverage()]
@@ -259,7 +259,7 @@ namespace Miberia.DB2.Sql.Ast
         [ExcludeFromCodeCoverage()]
         public Db2Hierarchy Hierarchy(SqlName hierarchyName, Comments comments = default)
         {
-            return CreateHierarchy(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.HIERARCHY, comments), hierarchyName);
+            return CreateHierarchy(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Hierarchy, comments), hierarchyName);
         }
         
         [ExcludeFromCodeCoverage()]
@@ -274,7 +274,7 @@ namespace Miberia.DB2.Sql.Ast
             // The caller's keyword value is turned into a node through MaintainedByKeyword with
             // the same comments, so MAINTAINED, BY and the chosen keyword all carry those
             // comments.
-            return CreateMaintainedBy(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.MAINTAINED, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.BY, comments), Instance.MaintainedByKeyword(keyword, comments));
+            return CreateMaintainedBy(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.MAINTAINED, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments), Instance.MaintainedByKeyword(keyword, comments));
         }
         
         [ExcludeFromCodeCoverage()]
@@ -303,7 +303,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // OF is always emitted; the typed-table option is optional and becomes an empty Option
             // when omitted.
-            return CreateOfTypeName(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.OF, comments), userDefinedTypeName, Option.New(typedTableOption));
+            return CreateOfTypeName(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Of, comments), userDefinedTypeName, Option.New(typedTableOption));
         }
         
         [ExcludeFromCodeCoverage()]
@@ -318,7 +318,7 @@ namespace Miberia.DB2.Sql.Ast
             // The parentheses and UNCHECKED are controlled separately, each by its argument or its
             // instance default, so one parenthesis can be produced without the other; REF IS, the
             // column name and USER GENERATED are always present in that order.
-            return CreateOIDColumnDefinition((lpar ?? this.oIDColumnDefinitionLparDefaultValue)?SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.LPAR, comments):Option<SqlPunctuator>.Empty, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.REF, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.IS, comments), columnName, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.USER, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.GENERATED, comments), (uNCHECKED ?? this.oIDColumnDefinitionUNCHECKEDDefaultValue)?Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.UNCHECKED, comments):Option<Db2Keyword>.Empty, (rpar ?? this.oIDColumnDefinitionRparDefaultValue)?SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.RPAR, comments):Option<SqlPunctuator>.Empty);
+            return CreateOIDColumnDefinition((lpar ?? this.oIDColumnDefinitionLparDefaultValue)?SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments):Option<SqlPunctuator>.Empty, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Ref, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Is, comments), columnName, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.User, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Generated, comments), (uNCHECKED ?? this.oIDColumnDefinitionUNCHECKEDDefaultValue)?Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.UNCHECKED, comments):Option<Db2Keyword>.Empty, (rpar ?? this.oIDColumnDefinitionRparDefaultValue)?SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments):Option<SqlPunctuator>.Empty);
         }
         
         [ExcludeFromCodeCoverage()]

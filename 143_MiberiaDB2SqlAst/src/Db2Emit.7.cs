@@ -1,7 +1,6 @@
 #region Using Directives
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Sql;
 using Miberia.AnsiSql.AST;
 using Miberia.DB2.Sql.Ast;
 
@@ -88,7 +87,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// The REFRESH keyword is built here and carries the comments, while the deferred or
 			// immediate keyword is passed in by the caller unchanged.
-			return CreateRefreshDeferredImmediate(Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.REFRESH, comments), keyword);
+			return CreateRefreshDeferredImmediate(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Refresh, comments), keyword);
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -112,11 +111,11 @@ namespace Miberia.DB2.Sql.Ast
 			// FOR, PROPAGATE and IMMEDIATE are always emitted and all share one comments value; a
 			// null column list becomes an empty Option rather than a null argument.
 			return CreateStagingTableDefinition(Option.New(columnNameList),
-				Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.FOR, comments),
+				SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.For, comments),
 				tableName2,
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.PROPAGATE,
 				 comments),
-				 Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.IMMEDIATE, comments));
+				 SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Immediate, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -164,10 +163,10 @@ namespace Miberia.DB2.Sql.Ast
 			// switched independently and may end up unbalanced.
 			return CreateTypedElementConstraint(
 				(lpar ?? typedElementConstraintLparDefaultValue)
-			? SqlEmit.Punctuator(Punctuator.LPAR, comments) : Option<SqlPunctuator>.Empty,
+			? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty,
 			constraint, (
 				rpar ?? typedElementConstraintRparDefaultValue)
-			? SqlEmit.Punctuator(Punctuator.RPAR, comments) : Option<SqlPunctuator>.Empty);
+			? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -186,13 +185,13 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// Every keyword of the UNDER clause, including INHERIT SELECT PRIVILEGES, is always
 			// emitted with the same comments value; no part of it is optional here.
-			return CreateUnderClause(Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.UNDER,
+			return CreateUnderClause(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Under,
 			 comments),
 				supertableName,
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.INHERIT,
 				 comments),
-				 Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.SELECT, comments),
-				 Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.PRIVILEGES, comments));
+				 SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Select, comments),
+				 SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Privileges, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -217,14 +216,14 @@ namespace Miberia.DB2.Sql.Ast
  bool? rpar = default, Comments comments = default)
 				=> CreateWithOptions(
 				(lpar ?? withOptionsLparDefaultValue)
-				? SqlEmit.Punctuator(Punctuator.LPAR, comments) : Option<SqlPunctuator>.Empty,
+				? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty,
 			columnName,
-			Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.WITH, comments),
+			SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.With, comments),
 			Instance.Keyword(
 				Miberia.DB2.Sql.Ast.Keyword.OPTIONS, comments),
 			columnOptions ?? Sequence<ISqlColumnDefinitionOption>.Empty,
 			(rpar ?? withOptionsRparDefaultValue)
-				? SqlEmit.Punctuator(Punctuator.RPAR, comments) : Option<SqlPunctuator>.Empty);
+				? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
 
 		[ExcludeFromCodeCoverage]
 		internal Db2WithOptions CreateWithOptions(
@@ -250,8 +249,8 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// Both keywords share the same comments value, so a comment given here is attached to
 			// WITH and to REPLACE alike.
-			return CreateWithReplace(Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.WITH, comments),
-				Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.REPLACE, comments));
+			return CreateWithReplace(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.With, comments),
+				SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.REPLACE, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -266,10 +265,10 @@ namespace Miberia.DB2.Sql.Ast
 		public Db2CreateDistinctTypeStart CreateDistinctTypeStart(
 			Sequence<SqlStartOption>? startOptions = default,
 			Comments comments = default)
-			=> CreateCreateDistinctTypeStart(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.CREATE, comments),
+			=> CreateCreateDistinctTypeStart(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Create, comments),
 			startOptions ?? Sequence<SqlStartOption>.Empty,
-			SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.DISTINCT, comments),
-				SqlEmit.Instance.TypeOrDomainKeyword(TypeOrDomainKeyword.TYPE, comments));
+			SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Distinct, comments),
+				SqlEmit.Instance.TypeOrDomainKeyword(TypeOrDomainKeyword.Type, comments));
 
 
 		[ExcludeFromCodeCoverage]
@@ -290,7 +289,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// Both keywords share the same comments value, so a comment given here is attached to
 			// WITH and to COMPARISONS alike.
-			return CreateWithComparisonsOption(Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.WITH, comments),
+			return CreateWithComparisonsOption(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.With, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.COMPARISONS, comments));
 		}
 
@@ -307,8 +306,8 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// Both keywords share the same comments value, so a comment given here is attached to
 			// READ and to ONLY alike.
-			return CreateColumnOptionReadOnly(Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.READ, comments),
-				Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.ONLY, comments));
+			return CreateColumnOptionReadOnly(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Read, comments),
+				SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Only, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -329,7 +328,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// Only the OF keyword is built here; the type name and the view definition are passed
 			// through unchanged.
-			return CreateOfTypeViewDefinition(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.OF, comments),
+			return CreateOfTypeViewDefinition(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Of, comments),
 				typeName, viewDefinition);
 		}
 
@@ -355,13 +354,13 @@ namespace Miberia.DB2.Sql.Ast
 			Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.DB2SQL,
 			 comments),
 			(lpar ?? rootViewDefinitionLparDefaultValue)
-			? SqlEmit.Punctuator(Punctuator.LPAR, comments) : Option<SqlPunctuator>.Empty,
+			? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty,
 			oIDColumnDefinition,
 			(comma ?? rootViewDefinitionCommaDefaultValue)
-			? SqlEmit.Punctuator(Punctuator.COMMA, comments) : Option<SqlPunctuator>.Empty,
+			? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments) : Option<SqlPunctuator>.Empty,
 			Option.New(db2WithOptions),
 			(rpar ?? rootViewDefinitionRparDefaultValue)
-			? SqlEmit.Punctuator(Punctuator.RPAR, comments) : Option<SqlPunctuator>.Empty);
+			? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty);
 
 		[ExcludeFromCodeCoverage]
 		internal Db2RootViewDefinition CreateRootViewDefinition(
@@ -398,10 +397,10 @@ namespace Miberia.DB2.Sql.Ast
 			comments),
 			underClause,
 			(lpar ?? subViewDefinitionLparDefaultValue)
-			? SqlEmit.Punctuator(Punctuator.LPAR, comments) : Option<SqlPunctuator>.Empty,
+			? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments) : Option<SqlPunctuator>.Empty,
 			Option.New(db2WithOptions),
 			(rpar ?? subViewDefinitionRparDefaultValue)
-			? SqlEmit.Punctuator(Punctuator.RPAR, comments) : Option<SqlPunctuator>.Empty,
+			? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments) : Option<SqlPunctuator>.Empty,
 		    (eXTEND ?? subViewDefinitionEXTENDDefaultValue)
 			? Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.EXTEND,
 			 comments) : Option<Db2Keyword>.Empty);
@@ -434,10 +433,10 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public Db2WithRowMovement WithRowMovement(
 			bool? no = default, Comments comments = default)
-			=> CreateWithRowMovement(Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.WITH, comments),
+			=> CreateWithRowMovement(SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.With, comments),
 			(no ?? withRowMovementNoDefaultValue) ?
-				Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.NO, comments) : Option<SqlKeyword>.Empty,
-			Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.ROW, comments),
+				SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.No, comments) : Option<SqlKeyword>.Empty,
+			SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Row, comments),
 			Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.MOVEMENT, comments));
 
 		[ExcludeFromCodeCoverage]
@@ -467,15 +466,15 @@ namespace Miberia.DB2.Sql.Ast
 			=> CreateAnchoredDataType(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.ANCHOR,
 			 comments),
 			(data ?? anchoredDataTypeDataDefaultValue)
-			? Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.DATA, comments) : Option<SqlKeyword>.Empty,
+			? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Data, comments) : Option<SqlKeyword>.Empty,
 			(type ?? anchoredDataTypeTypeDefaultValue)
-			? SqlEmit.Keyword(AnsiSql.AST.Keyword.TYPE, comments) : Option<SqlKeyword>.Empty,
+			? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Type, comments) : Option<SqlKeyword>.Empty,
 			(to ?? anchoredDataTypeToDefaultValue)
-			? SqlEmit.Keyword(AnsiSql.AST.Keyword.TO, comments) : Option<SqlKeyword>.Empty,
+			? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.To, comments) : Option<SqlKeyword>.Empty,
 			(row ?? anchoredDataTypeRowDefaultValue)
-			? Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.ROW, comments) : Option<SqlKeyword>.Empty,
+			? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Row, comments) : Option<SqlKeyword>.Empty,
 			(of ?? anchoredDataTypeOfDefaultValue)
-			? Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.OF, comments) : Option<SqlKeyword>.Empty,
+			? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Of, comments) : Option<SqlKeyword>.Empty,
 			name);
 
 		[ExcludeFromCodeCoverage]
@@ -503,11 +502,11 @@ namespace Miberia.DB2.Sql.Ast
 			SqlDataType? dataType2 = default,
 			Comments comments = default)
 			=> CreateArrayDataType(dataType,
-				Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.ARRAY, comments),
-			SqlEmit.Punctuator(Punctuator.LBRACKET, comments),
+				SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Array, comments),
+			SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lbracket, comments),
 			Option.New(expr),
 			Option.New(dataType2),
-			SqlEmit.Punctuator(Punctuator.RBRACKET, comments));
+			SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rbracket, comments));
 
 
 		[ExcludeFromCodeCoverage]
@@ -541,16 +540,16 @@ namespace Miberia.DB2.Sql.Ast
 			SqlParenthesizedBooleanValueExpression? checkCondition = default,
 			Comments comments = default)
 			=> CreateDistinctDataType(sourceDataType,
-				Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.WITH, comments),
+				SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.With, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.WEAK, comments),
-				Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.TYPE, comments),
+				SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Type, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.RULES, comments),
 				(not ?? distinctDataTypeNotDefaultValue)
-			? Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.NOT, comments) : Option<SqlKeyword>.Empty,
+			? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Not, comments) : Option<SqlKeyword>.Empty,
 			    (@null ?? distinctDataTypeNullDefaultValue)
-			? Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.NULL, comments) : Option<SqlKeyword>.Empty,
+			? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Null, comments) : Option<SqlKeyword>.Empty,
 			    (check ?? distinctDataTypeCheckDefaultValue)
-			? Instance.SqlEmit.Keyword(AnsiSql.AST.Keyword.CHECK, comments) : Option<SqlKeyword>.Empty,
+			? SqlEmit.Instance.Keyword(AnsiSql.AST.Keyword.Check, comments) : Option<SqlKeyword>.Empty,
 			    Option.New(checkCondition));
 
 		[ExcludeFromCodeCoverage]

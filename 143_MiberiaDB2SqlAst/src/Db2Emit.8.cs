@@ -190,10 +190,10 @@ namespace Miberia.DB2.Sql.Ast {
 			// correlation, column source, USING, then the importing options inside the
 			// parentheses. The same comments object is attached to every token, so a caller's
 			// comments repeat on each of them.
-			return this.CreateExternalTableReference(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.External, comments), fileName, Option.New<SqlAsCorrelationName>(correlationName), columndDefinitionOrLikeClause, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Using, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.lpar, comments), (((object)importingOptions == null) 
+			return this.CreateExternalTableReference(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.External, comments), fileName, Option.New<SqlAsCorrelationName>(correlationName), columndDefinitionOrLikeClause, SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Using, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), (((object)importingOptions == null) 
 						? Sequence<Db2ImportingOption>.Empty
 						: importingOptions), 
-						SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.rpar, comments), (((object)options == null) 
+						SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments), (((object)options == null) 
 						? Sequence<ISqlTableFactorOption>.Empty
 						: options));
 		}
@@ -278,7 +278,7 @@ namespace Miberia.DB2.Sql.Ast {
 		public Db2ImportingOptionWithSeparator ImportingOptionWithSeparator(Db2ImportingOption value, Comments comments = default(Comments)) {
 			// Each importing option is paired with its trailing comma. The comments passed in are
 			// attached to the comma, not to the option.
-			return this.CreateImportingOptionWithSeparator(value, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.comma, comments));
+			return this.CreateImportingOptionWithSeparator(value, SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments));
 		}
 
 		[ExcludeFromCodeCoverage()]
@@ -290,10 +290,10 @@ namespace Miberia.DB2.Sql.Ast {
 		public Db2IncludeColumns IncludeColumns(Sequence<Db2Column, SqlComma> items = default(Sequence<Db2Column, SqlComma>), Comments comments = default(Comments)) {
 			// A null items sequence becomes an empty one, so INCLUDE () with no columns can be
 			// built; both parentheses are always emitted.
-			return this.CreateIncludeColumns(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.Include, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.lpar, comments), (((object)items == null) 
+			return this.CreateIncludeColumns(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.Include, comments), SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments), (((object)items == null) 
 						? Sequence<Db2Column, SqlComma>.Empty
 						: items), 
-						SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.rpar, comments));
+						SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage()]
@@ -339,7 +339,7 @@ namespace Miberia.DB2.Sql.Ast {
 		[ExcludeFromCodeCoverage()]
 		public Db2InputSequence InputSequence(Comments comments = default(Comments)) {
 			// INPUT and SEQUENCE share the comments object.
-			return this.CreateInputSequence(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Input, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Sequence, comments));
+			return this.CreateInputSequence(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Input, comments), SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Sequence_, comments));
 		}
 
 		[ExcludeFromCodeCoverage()]

@@ -17,11 +17,11 @@ public partial class Db2Emit : Emit
    public Db2LockRequestClause LockRequestClause(
       Db2LockTypeKeyword keyword,Comments comments = default
    ) => CreateLockRequestClause(
-      use: SqlEmit.Instance.Keyword(AnsiKeyword.USE, comments),
-      @and: SqlEmit.Instance.Keyword(AnsiKeyword.AND, comments),
-      keep: SqlEmit.Instance.Keyword(AnsiKeyword.KEEP, comments),
+      use: SqlEmit.Instance.Keyword(AnsiKeyword.Use, comments),
+      @and: SqlEmit.Instance.Keyword(AnsiKeyword.And, comments),
+      keep: SqlEmit.Instance.Keyword(AnsiKeyword.Keep, comments),
       keyword: keyword,
-      lOCKS: Instance.Keyword(Keyword.LOCKS, comments));
+      lOCKS: Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.LOCKS, comments));
 
    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
    internal Db2LockRequestClause CreateLockRequestClause(
@@ -66,7 +66,7 @@ public partial class Db2Emit : Emit
       Db2ForPeriodClause periodClause = default,
       Comments comments = default
    ) => CreateMergeDeleteSpecification(
-      delete: SqlEmit.Instance.Keyword(AnsiKeyword.DELETE, comments),
+      delete: SqlEmit.Instance.Keyword(AnsiKeyword.Delete, comments),
       periodClause: Option.New(
          periodClause));
 
@@ -107,14 +107,14 @@ public partial class Db2Emit : Emit
       Db2WithIsolationLevel isolationLevel = default,
       Comments comments = default
    ) => CreateMergeStatement(
-      merge: SqlEmit.Instance.Keyword(AnsiKeyword.MERGE, comments),
-      into: (into ?? this.mergeStatementIntoDefaultValue)?(Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.INTO,comments): Option<SqlKeyword>.Empty,
+      merge: SqlEmit.Instance.Keyword(AnsiKeyword.Merge, comments),
+      into: (into ?? this.mergeStatementIntoDefaultValue)?(Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Into,comments): Option<SqlKeyword>.Empty,
       target: target,
       asCorrelationName: Option.New(
          asCorrelationName),
-      @using: SqlEmit.Instance.Keyword(AnsiKeyword.USING, comments),
+      @using: SqlEmit.Instance.Keyword(AnsiKeyword.Using, comments),
       mergeUsing: mergeUsing,
-      on: SqlEmit.Instance.Keyword(AnsiKeyword.ON, comments),
+      on: SqlEmit.Instance.Keyword(AnsiKeyword.On, comments),
       searchCondition: searchCondition,
       mergeOperation: mergeOperation??Sequence<ISqlMergeMatchOperation>.Empty,
       elseIgnore: Option.New(
@@ -160,10 +160,10 @@ public partial class Db2Emit : Emit
       Sequence<SqlExpr,SqlComma > setClauseList = default,
       Comments comments = default
    ) => CreateMergeUpdateSpecification(
-      update: SqlEmit.Instance.Keyword(AnsiKeyword.UPDATE, comments),
+      update: SqlEmit.Instance.Keyword(AnsiKeyword.Update, comments),
       periodClause: Option.New(
          periodClause),
-      @set: SqlEmit.Instance.Keyword(AnsiKeyword.SET, comments),
+      @set: SqlEmit.Instance.Keyword(AnsiKeyword.Set, comments),
       setClauseList: setClauseList??Sequence<SqlExpr,SqlComma>.Empty);
 
    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -184,7 +184,7 @@ public partial class Db2Emit : Emit
    public Db2MeridianDelimOption MeridianDelimOption(
       SqlExpr value,Comments comments = default
    ) => CreateMeridianDelimOption(
-      mERIDIANDELIM: Instance.Keyword(Keyword.MERIDIANDELIM, comments),
+      mERIDIANDELIM: Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.MERIDIANDELIM, comments),
       value: value);
 
    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -203,7 +203,7 @@ public partial class Db2Emit : Emit
       Sequence<ISqlTableFactorOption> options = default,
       Comments comments = default
    ) => CreateNestedTableExpression(
-      table: SqlEmit.Instance.Keyword(AnsiKeyword.TABLE, comments),
+      table: SqlEmit.Instance.Keyword(AnsiKeyword.Table, comments),
       query: query,
       options: options??Sequence<ISqlTableFactorOption>.Empty);
 
@@ -225,7 +225,7 @@ public partial class Db2Emit : Emit
    public Db2NoLogOption NoLogOption(
       OnOffModeKeyword mode,Comments comments = default
    ) => CreateNoLogOption(
-      nOLOG: Instance.Keyword(Keyword.NOLOG, comments),
+      nOLOG: Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.NOLOG, comments),
       mode: Instance.OnOffModeKeyword(mode,comments));
 
    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -242,7 +242,7 @@ public partial class Db2Emit : Emit
    public Db2NoWait NoWait(
       Comments comments = default
    ) => CreateNoWait(
-      nOWAIT: Instance.Keyword(Keyword.NOWAIT, comments));
+      nOWAIT: Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.NOWAIT, comments));
 
    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
    internal Db2NoWait CreateNoWait(
@@ -258,7 +258,7 @@ public partial class Db2Emit : Emit
       SqlExpr end_,Comments comments = default
    ) => CreateNToNArgument(
       init: init,
-      to: SqlEmit.Instance.Keyword(AnsiKeyword.TO, comments),
+      to: SqlEmit.Instance.Keyword(AnsiKeyword.To, comments),
       end_: end_);
 
    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -288,8 +288,8 @@ public partial class Db2Emit : Emit
    public Db2OrderOfTableDesignator OrderOfTableDesignator(
       SqlName tableDesignator,Comments comments = default
    ) => CreateOrderOfTableDesignator(
-      order: SqlEmit.Instance.Keyword(AnsiKeyword.ORDER, comments),
-      of: SqlEmit.Instance.Keyword(AnsiKeyword.OF, comments),
+      order: SqlEmit.Instance.Keyword(AnsiKeyword.Order, comments),
+      of: SqlEmit.Instance.Keyword(AnsiKeyword.Of, comments),
       tableDesignator: tableDesignator);
 
    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -366,10 +366,10 @@ public partial class Db2Emit : Emit
    public Db2PartitionOption PartitionOption(
       Db2PartitionArgument argument,Comments comments = default
    ) => CreatePartitionOption(
-      partition: SqlEmit.Instance.Keyword(AnsiKeyword.PARTITION, comments),
-      lpar: SqlEmit.Instance.Punctuator(Punctuator.LPAR, comments),
+      partition: SqlEmit.Instance.Keyword(AnsiKeyword.Partition, comments),
+      lpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
       argument: argument,
-      rpar: SqlEmit.Instance.Punctuator(Punctuator.RPAR, comments));
+      rpar: SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 
    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
    internal Db2PartitionOption CreatePartitionOption(
@@ -408,8 +408,8 @@ public partial class Db2Emit : Emit
       SqlParameterList? parameterList = default,
       Comments comments = default
    ) => CreateProcedureDeclaration(
-      declare: SqlEmit.Instance.Keyword(AnsiKeyword.DECLARE, comments),
-      procedure: SqlEmit.Instance.Keyword(AnsiKeyword.PROCEDURE, comments),
+      declare: SqlEmit.Instance.Keyword(AnsiKeyword.Declare, comments),
+      procedure: SqlEmit.Instance.Keyword(AnsiKeyword.Procedure, comments),
       procedureName: procedureName,
       parameterList: parameterList ?? SqlEmit.Instance.ParameterList(),
       procedureBody: procedureBody);
@@ -435,7 +435,7 @@ public partial class Db2Emit : Emit
    public Db2QuotedNullOption QuotedNullOption(
       OnOffModeKeyword mode,Comments comments = default
    ) => CreateQuotedNullOption(
-      qUOTEDNULL: Instance.Keyword(Keyword.QUOTEDNULL, comments),
+      qUOTEDNULL: Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.QUOTEDNULL, comments),
       mode: Instance.OnOffModeKeyword(mode, comments));
 
    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -488,7 +488,7 @@ public partial class Db2Emit : Emit
    public Db2RemoteSourceOption RemoteSourceOption(
       Db2LocalYesGZipLZ4Keyword mode,Comments comments = default
    ) => CreateRemoteSourceOption(
-      rEMOTESOURCE: Instance.Keyword(Keyword.REMOTESOURCE, comments),
+      rEMOTESOURCE: Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.REMOTESOURCE, comments),
       mode: mode);
 
    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -505,7 +505,7 @@ public partial class Db2Emit : Emit
    public Db2RequiredQuotesOption RequiredQuotesOption(
       OnOffModeKeyword mode,Comments comments = default
    ) => CreateRequiredQuotesOption(
-      rEQUIREQUOTES: Instance.Keyword(Keyword.REQUIREQUOTES, comments),
+      rEQUIREQUOTES: Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.REQUIREQUOTES, comments),
       mode: Instance.OnOffModeKeyword(mode, comments));
 
    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -522,9 +522,9 @@ public partial class Db2Emit : Emit
    public Db2RequireMatchingIndexes RequireMatchingIndexes(
       Comments comments = default
    ) => CreateRequireMatchingIndexes(
-      rEQUIRE: Instance.Keyword(Keyword.REQUIRE, comments),
-      mATCHING: Instance.Keyword(Keyword.MATCHING, comments),
-      iNDEXES: Instance.Keyword(Keyword.INDEXES, comments));
+      rEQUIRE: Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.REQUIRE, comments),
+      mATCHING: Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.MATCHING, comments),
+      iNDEXES: Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.INDEXES, comments));
 
    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
    internal Db2RequireMatchingIndexes CreateRequireMatchingIndexes(
@@ -543,8 +543,8 @@ public partial class Db2Emit : Emit
    public Db2SecuredWithSecurity SecuredWithSecurity(
       SqlName securityLabelName,Comments comments = default
    ) => CreateSecuredWithSecurity(
-      sECURED: Instance.Keyword(Keyword.SECURED, comments),
-      @with: SqlEmit.Instance.Keyword(AnsiKeyword.WITH, comments),
+      sECURED: Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.SECURED, comments),
+      @with: SqlEmit.Instance.Keyword(AnsiKeyword.With, comments),
       securityLabelName: securityLabelName);
 
    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -565,9 +565,9 @@ public partial class Db2Emit : Emit
       bool? data = default,
       Comments comments = default
    ) => CreateSkipLocked(
-      skip: SqlEmit.Instance.Keyword(AnsiKeyword.SKIP, comments),
-      lOCKED: Instance.Keyword(Keyword.LOCKED, comments),
-      data: (data ?? this.skipLockedDataDefaultValue)?(Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.DATA,comments): Option<SqlKeyword>.Empty);
+      skip: SqlEmit.Instance.Keyword(AnsiKeyword.Skip, comments),
+      lOCKED: Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.LOCKED, comments),
+      data: (data ?? this.skipLockedDataDefaultValue)?(Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Data,comments): Option<SqlKeyword>.Empty);
 
    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
    internal Db2SkipLocked CreateSkipLocked(
@@ -596,7 +596,7 @@ public partial class Db2Emit : Emit
    public Db2SocketBufSizeOption SocketBufSizeOption(
       SqlExpr literal,Comments comments = default
    ) => CreateSocketBufSizeOption(
-      sOCKETBUFSIZE: Instance.Keyword(Keyword.SOCKETBUFSIZE, comments),
+      sOCKETBUFSIZE: Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.SOCKETBUFSIZE, comments),
       literal: literal);
 
    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -620,11 +620,11 @@ public partial class Db2Emit : Emit
       Sequence<SqlExpr,SqlComma> integerConstant = default,
       Comments comments = default
    ) => CreateSpecificContinueValue(
-      fEDERATED: Instance.Keyword(Keyword.FEDERATED, comments),
-      sqlState: SqlEmit.Instance.Keyword(AnsiKeyword.SQLSTATE, comments),
-      value: (value ?? this.specificContinueValueValueDefaultValue)?(Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.VALUE,comments): Option<SqlKeyword>.Empty,
+      fEDERATED: Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.FEDERATED, comments),
+      sqlState: SqlEmit.Instance.Keyword(AnsiKeyword.SqlState, comments),
+      value: (value ?? this.specificContinueValueValueDefaultValue)?(Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Value,comments): Option<SqlKeyword>.Empty,
       stringConst: stringConst,
-      sqlCode: (sqlCode ?? this.specificContinueValueSqlCodeDefaultValue)?(Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.SQLCODE,comments): Option<SqlKeyword>.Empty,
+      sqlCode: (sqlCode ?? this.specificContinueValueSqlCodeDefaultValue)?(Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.SqlCode,comments): Option<SqlKeyword>.Empty,
       integerConstant: integerConstant??Sequence<SqlExpr,SqlComma>.Empty);
 
    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Snowflake.Common.Script.Ast;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.DB2.Sql.Ast
@@ -16,7 +15,7 @@ namespace Miberia.DB2.Sql.Ast
             // Size and CCSID clause are wrapped as options, so passing null leaves them out of the
             // type.
             return CreateGraphicType(
-                Instance.Keyword(Keyword.GRAPHIC, comments),
+                Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.GRAPHIC, comments),
                 Option.New<SqlDataTypeSize>(size),
                 Option.New<Db2CcsiClause>(ccsiClause));
         }
@@ -46,7 +45,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // LONG is taken from the ANSI keyword set and placed before the wrapped data type.
             return CreateLongDataType(
-                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.LONG, comments),
+                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Long, comments),
                 dataType);
         }
 
@@ -64,11 +63,11 @@ namespace Miberia.DB2.Sql.Ast
             // A null column list becomes an empty sequence, so the node still has both parentheses
             // and no columns rather than a null child.
             return CreateParenthesizedTypedColumnList(
-                SqlEmit.Instance.Punctuator(Punctuator.LEFTPARENTHESIS, comments),
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
                 columns == null
                     ? Sequence<Db2Column, SqlComma>.Empty
                     : columns,
-                SqlEmit.Instance.Punctuator(Punctuator.RIGHTPARENTHESIS, comments));
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -84,10 +83,10 @@ namespace Miberia.DB2.Sql.Ast
         {
             // The same comments are attached to REF and both parentheses.
             return CreateRefType(
-                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.REF, comments),
-                SqlEmit.Instance.Punctuator(Punctuator.LEFTPARENTHESIS, comments),
+                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Ref, comments),
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
                 typeName,
-                SqlEmit.Instance.Punctuator(Punctuator.RIGHTPARENTHESIS, comments));
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -102,7 +101,7 @@ namespace Miberia.DB2.Sql.Ast
             Comments comments = default)
         {
             return CreateRowDataType(
-                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.ROW, comments),
+                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Row, comments),
                 rowType);
         }
 
@@ -122,9 +121,9 @@ namespace Miberia.DB2.Sql.Ast
             // override it; the optional SYSPROC keyword and period are emitted only when their
             // flag resolves to true, and DB2SECURITYLABEL is always present.
             return CreateSecurityLabelType(
-                (sYSPROC == null ? securityLabelTypeSYSPROCDefaultValue : sYSPROC.Value) ? Option.New(Instance.Keyword(Keyword.SYSPROC, comments)) : Option<Db2Keyword>.Empty,
-                (dot == null ? securityLabelTypeDotDefaultValue : dot.Value) ? Option.New(SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.PERIOD, comments)) : Option<SqlOperator>.Empty,
-                Instance.Keyword(Keyword.DB2SECURITYLABEL, comments));
+                (sYSPROC == null ? securityLabelTypeSYSPROCDefaultValue : sYSPROC.Value) ? Option.New(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.SYSPROC, comments)) : Option<Db2Keyword>.Empty,
+                (dot == null ? securityLabelTypeDotDefaultValue : dot.Value) ? Option.New(SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Dot, comments)) : Option<SqlOperator>.Empty,
+                Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.DB2SECURITYLABEL, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -177,10 +176,10 @@ namespace Miberia.DB2.Sql.Ast
         {
             // Builds DECLARE TYPE name AS type, with the same comments on every keyword.
             return CreateTypeDeclaration(
-                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.DECLARE, comments),
-                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.TYPE, comments),
+                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Declare, comments),
+                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Type, comments),
                 typeName,
-                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.AS, comments),
+                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments),
                 dataType);
         }
 
@@ -194,7 +193,7 @@ namespace Miberia.DB2.Sql.Ast
         public Db2AllArgument AllArgument(Comments comments = default)
         {
             return CreateAllArgument(
-                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.ALL, comments));
+                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.All, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -214,11 +213,11 @@ namespace Miberia.DB2.Sql.Ast
             // options list becomes an empty sequence.
             return CreateAnalyzeTableFactor(
                 name,
-                Instance.Keyword(Keyword.ANALYZE_TABLE, comments),
-                SqlEmit.Instance.Punctuator(Punctuator.LEFTPARENTHESIS, comments),
-                Instance.Keyword(Keyword.IMPLEMENTATION, comments),
+                Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.ANALYZE_TABLE, comments),
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
+                Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.IMPLEMENTATION, comments),
                 stringValue,
-                SqlEmit.Instance.Punctuator(Punctuator.RIGHTPARENTHESIS, comments),
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments),
                 options == null
                     ? Sequence<Miberia.AnsiSql.AST.ISqlTableFactorOption>.Empty
                     : options);
@@ -240,7 +239,7 @@ namespace Miberia.DB2.Sql.Ast
             // AS is added only when the flag, or its default when null, is true; a null
             // correlation name or column list becomes an empty option rather than a null child.
             return CreateAsCorrelationName(
-                (aas == null ? asCorrelationNameAasDefaultValue : aas.Value) ? Option.New(SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.AS, comments)) : Option<SqlKeyword>.Empty,
+                (aas == null ? asCorrelationNameAasDefaultValue : aas.Value) ? Option.New(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments)) : Option<SqlKeyword>.Empty,
                 Option.New<SqlName>(correlationName),
                 Option.New<Db2ColumnList>(columnNameList));
         }
@@ -269,8 +268,8 @@ namespace Miberia.DB2.Sql.Ast
             // NOT is present only when the flag, or its default when null, is true, so the node
             // reads either ATOMIC or NOT ATOMIC.
             return CreateAtomicOption(
-                (not == null ? atomicOptionNotDefaultValue : not.Value) ? Option.New(SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.NOT, comments)) : Option<SqlKeyword>.Empty,
-                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.ATOMIC, comments));
+                (not == null ? atomicOptionNotDefaultValue : not.Value) ? Option.New(SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Not, comments)) : Option<SqlKeyword>.Empty,
+                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Atomic, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -299,9 +298,9 @@ namespace Miberia.DB2.Sql.Ast
             // BUILD comes from the ANSI keyword set while MISSING and INDEXES are Db2-specific
             // keywords.
             return CreateBuildMissingIndexes(
-                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.BUILD, comments),
-                Instance.Keyword(Keyword.MISSING, comments),
-                Instance.Keyword(Keyword.INDEXES, comments));
+                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Build, comments),
+                Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.MISSING, comments),
+                Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.INDEXES, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -314,8 +313,8 @@ namespace Miberia.DB2.Sql.Ast
         public Db2ByRef ByRef(Comments comments = default)
         {
             return CreateByRef(
-                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.BY, comments),
-                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.REF, comments));
+                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.By, comments),
+                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Ref, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -333,8 +332,8 @@ namespace Miberia.DB2.Sql.Ast
             // MULTIPLIER sits between CARDINALITY and the numeric constant and appears only when
             // the flag, or its default when null, resolves to true.
             return CreateCardinalityClause(
-                Instance.Keyword(Keyword.CARDINALITY, comments),
-                (mULTIPLIER == null ? cardinalityClauseMULTIPLIERDefaultValue : mULTIPLIER.Value) ? Option.New(Instance.Keyword(Keyword.MULTIPLIER, comments)) : Option<Db2Keyword>.Empty,
+                Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.CARDINALITY, comments),
+                (mULTIPLIER == null ? cardinalityClauseMULTIPLIERDefaultValue : mULTIPLIER.Value) ? Option.New(Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.MULTIPLIER, comments)) : Option<Db2Keyword>.Empty,
                 numericConstant);
         }
 
@@ -350,7 +349,7 @@ namespace Miberia.DB2.Sql.Ast
             Comments comments = default)
         {
             return CreateCardinalityOption(
-                Instance.Keyword(Keyword.CARDINALITY, comments),
+                Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.CARDINALITY, comments),
                 literal);
         }
 
@@ -379,7 +378,7 @@ namespace Miberia.DB2.Sql.Ast
             Comments comments = default)
         {
             return CreateColumnDelimiterOption(
-                Instance.Keyword(Keyword.COLUMN_DELIMITER, comments),
+                Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.COLUMN_DELIMITER, comments),
                 name);
         }
 
@@ -397,11 +396,11 @@ namespace Miberia.DB2.Sql.Ast
             // Same rule as the typed column list: a null sequence becomes an empty one between the
             // two parentheses.
             return CreateColumnList(
-                SqlEmit.Instance.Punctuator(Punctuator.LEFTPARENTHESIS, comments),
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
                 columnNames == null
                     ? Sequence<Db2Column, SqlComma>.Empty
                     : columnNames,
-                SqlEmit.Instance.Punctuator(Punctuator.RIGHTPARENTHESIS, comments));
+                SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
         }
 
         [ExcludeFromCodeCoverage]
@@ -422,13 +421,13 @@ namespace Miberia.DB2.Sql.Ast
             // become options, and a null statement list becomes an empty sequence so the block is
             // never left with a null child.
             return CreateCompoundStat(
-                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.BEGIN, comments),
+                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.Begin, comments),
                 Option.New(atomicOption),
                 statements == null
                     ? Sequence<ISqlStatement>.Empty
                     : statements,
                 Option.New<SqlExceptionHandlerSection>(exception),
-                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.END, comments),
+                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.End_, comments),
                 Option.New<SqlName>(endLabelName));
         }
 
@@ -444,7 +443,7 @@ namespace Miberia.DB2.Sql.Ast
             Comments comments = default)
         {
             return CreateCompressOption(
-                Instance.Keyword(Keyword.COMPRESS, comments),
+                Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.COMPRESS, comments),
                 optionValue);
         }
 
@@ -463,7 +462,7 @@ namespace Miberia.DB2.Sql.Ast
             // A null item list becomes an empty sequence, leaving EXCEPTION and the literal as the
             // only parts of the node.
             return CreateConditionInformation(
-                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.EXCEPTION, comments),
+                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Exception, comments),
                 literal,
                 seqValue == null
                     ? Sequence<Db2ConditionInformationItem, SqlComma>.Empty
@@ -486,7 +485,7 @@ namespace Miberia.DB2.Sql.Ast
             // factory with the same comments.
             return CreateConditionInformationItem(
                 variableName,
-                SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.EQUAL, comments),
+                SqlEmit.Instance.Operator(global::Miberia.AnsiSql.AST.Operator.Equal, comments),
                 Instance.ConditionInformationKeyword(keyword, comments));
         }
 
@@ -517,13 +516,13 @@ namespace Miberia.DB2.Sql.Ast
             // The handler always carries RETURN DATA UNTIL; a null condition list becomes an empty
             // sequence, and WITHIN is added only when the flag, or its default, is true.
             return CreateContinueHandler(
-                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.RETURN, comments),
-                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.DATA, comments),
-                SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.UNTIL, comments),
+                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Return, comments),
+                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Data, comments),
+                SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Until, comments),
                 conditionValue == null
                     ? Sequence<Db2SpecificContinueValue, SqlComma>.Empty
                     : conditionValue,
-                (within == null ? continueHandlerWithinDefaultValue : within.Value) ? Option.New(SqlEmit.Instance.Keyword(global::Miberia.AnsiSql.AST.Keyword.WITHIN, comments)) : Option<SqlKeyword>.Empty);
+                (within == null ? continueHandlerWithinDefaultValue : within.Value) ? Option.New(SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Within, comments)) : Option<SqlKeyword>.Empty);
         }
 
         [ExcludeFromCodeCoverage]
@@ -539,7 +538,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // The on/off value is turned into a Db2 keyword token so it can carry the comments.
             return CreateCrInStringOption(
-                Instance.Keyword(Keyword.CRINSTRING, comments),
+                Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.CRINSTRING, comments),
                 Instance.OnOffModeKeyword(value, comments));
         }
 
@@ -556,7 +555,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // Same shape as the CRINSTRING option, with CTRLCHARS as the leading keyword.
             return CreateCtrlCharsOption(
-                Instance.Keyword(Keyword.CTRLCHARS, comments),
+                Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.CTRLCHARS, comments),
                 Instance.OnOffModeKeyword(value, comments));
         }
 

@@ -107,7 +107,6 @@ namespace Miberia.DB2.Sql.Ast {
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static Zenletia.Common.AST.Factory<Db2EncodingOption, Builder> factory;
 
         /// <summary>

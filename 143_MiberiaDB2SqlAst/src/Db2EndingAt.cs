@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Backend;
 
 using Miberia.AnsiSql.AST;
 
@@ -320,7 +319,7 @@ namespace Miberia.DB2.Sql.Ast
                     this.ENDING,
                     
                     at.HasValue
-                    ? (at.Value ? (global::Miberia.AnsiSql.AST.SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.AT : (Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword>)Zenletia.Common.AST.Option.Empty)
+                    ? (at.Value ? (global::Miberia.AnsiSql.AST.SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.At : (Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword>)Zenletia.Common.AST.Option.Empty)
                     : At);
             
             // Records the link between this node and its copy, using trackerTokenSource when one

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Backend;
 
 namespace Miberia.DB2.Sql.Ast
 {

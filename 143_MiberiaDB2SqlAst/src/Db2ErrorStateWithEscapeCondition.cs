@@ -4,19 +4,12 @@ namespace Miberia.DB2.Sql.Ast
     #region Using directives
     
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
-    using Zenletia.Common.Comments;
-    using Zenletia.Common.Traceability;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Serialization;
-    using Zenletia.Common.Utilities;
-    using Zenletia.Common.Translation;
     using System.Diagnostics.CodeAnalysis;
     using System.ComponentModel.Composition;
-    using Zenletia.Common.Transformation;
-    using Zenletia.Common.Script.Ast;
     using Miberia.AnsiSql.AST;
-    using Zenletia.Common.CoreAST;
 
     #endregion
 
@@ -96,6 +89,12 @@ namespace Miberia.DB2.Sql.Ast
         /// The trailing int parameter only separates this overload from the others. The base is
         /// called with the same extra argument. Serialization passes 0 for it.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal Db2ErrorStateWithEscapeCondition(Option<global::Miberia.AnsiSql.AST.SqlKeyword> sqlState, Option<global::Miberia.AnsiSql.AST.SqlErrorStateOptionsKeyword> value, global::Miberia.AnsiSql.AST.SqlExpr stateCode, Option<global::Miberia.AnsiSql.AST.SqlKeyword> escape, Option<global::Miberia.AnsiSql.AST.SqlExpr> escapeCharacter) : this(MemberValidation(stateCode) ? sqlState : default, value, stateCode, escape, escapeCharacter, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal Db2ErrorStateWithEscapeCondition(Option<global::Miberia.AnsiSql.AST.SqlKeyword> sqlState, Option<global::Miberia.AnsiSql.AST.SqlErrorStateOptionsKeyword> value, global::Miberia.AnsiSql.AST.SqlExpr stateCode, Option<global::Miberia.AnsiSql.AST.SqlKeyword> escape, Option<global::Miberia.AnsiSql.AST.SqlExpr> escapeCharacter, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(stateCode) ? sqlState : default, value, stateCode, escape, escapeCharacter) { }
+
         [ExcludeFromCodeCoverage]
         protected Db2ErrorStateWithEscapeCondition(Option<global::Miberia.AnsiSql.AST.SqlKeyword> sqlState, Option<global::Miberia.AnsiSql.AST.SqlErrorStateOptionsKeyword> value, global::Miberia.AnsiSql.AST.SqlExpr stateCode, Option<global::Miberia.AnsiSql.AST.SqlKeyword> escape, Option<global::Miberia.AnsiSql.AST.SqlExpr> escapeCharacter, int __filler) : base(sqlState, value, stateCode, 0) 
         {
@@ -261,10 +260,10 @@ namespace Miberia.DB2.Sql.Ast
             // the fixed SQLSTATE or ESCAPE keyword and false removes it. Because of this, a copied
             // keyword keeps only whether it is present, not its original token.
             var newTree = Db2Emit.Instance.CreateErrorStateWithEscapeCondition(
-                sqlState: sqlState.HasValue ? (sqlState.Value ? (Option<global::Miberia.AnsiSql.AST.SqlKeyword>)(global::Miberia.AnsiSql.AST.SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.SQLSTATE : Option.Empty) : this.SqlState,
+                sqlState: sqlState.HasValue ? (sqlState.Value ? (Option<global::Miberia.AnsiSql.AST.SqlKeyword>)(global::Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.SqlState : Option.Empty) : this.SqlState,
                 value: value.HasValue ? value.Value : this.Value,
                 stateCode: stateCode ?? this.StateCode,
-                escape: escape.HasValue ? (escape.Value ? (Option<global::Miberia.AnsiSql.AST.SqlKeyword>)(global::Miberia.AnsiSql.AST.SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.ESCAPE : Option.Empty) : this.Escape,
+                escape: escape.HasValue ? (escape.Value ? (Option<global::Miberia.AnsiSql.AST.SqlKeyword>)(global::Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.Escape : Option.Empty) : this.Escape,
                 escapeCharacter: escapeCharacter.HasValue ? escapeCharacter.Value : this.EscapeCharacter);
 
             // The new tree is linked to this node for traceability through the optional tracker

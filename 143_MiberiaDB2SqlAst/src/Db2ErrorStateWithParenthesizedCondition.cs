@@ -57,6 +57,12 @@ namespace Miberia.DB2.Sql.Ast
         /// No null check is made here; the trailing int only tells this overload apart. The
         /// serializer's CreateObject uses this path.
         /// </summary>
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal Db2ErrorStateWithParenthesizedCondition(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> sqlState, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlErrorStateOptionsKeyword> value, Miberia.AnsiSql.AST.SqlExpr stateCode, Miberia.AnsiSql.AST.SqlParenthesizedExpr expr) : this(MemberValidation(stateCode, expr) ? sqlState : default, value, stateCode, expr, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal Db2ErrorStateWithParenthesizedCondition(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> sqlState, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlErrorStateOptionsKeyword> value, Miberia.AnsiSql.AST.SqlExpr stateCode, Miberia.AnsiSql.AST.SqlParenthesizedExpr expr, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(stateCode, expr) ? sqlState : default, value, stateCode, expr) { }
+
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         protected Db2ErrorStateWithParenthesizedCondition(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> sqlState, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlErrorStateOptionsKeyword> value, Miberia.AnsiSql.AST.SqlExpr stateCode, Miberia.AnsiSql.AST.SqlParenthesizedExpr expr, int __filler)
             : base(sqlState, value, stateCode, 0)
@@ -153,7 +159,7 @@ namespace Miberia.DB2.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         public Db2ErrorStateWithParenthesizedCondition Copy(bool? sqlState = null, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlErrorStateOptionsKeyword>? value = null, Miberia.AnsiSql.AST.SqlExpr stateCode = null, Miberia.AnsiSql.AST.SqlParenthesizedExpr expr = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            Db2ErrorStateWithParenthesizedCondition copyResult = Db2Emit.Instance.CreateErrorStateWithParenthesizedCondition(sqlState.HasValue ? (sqlState.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.SQLSTATE : Zenletia.Common.AST.Option.Empty) : SqlState, value.HasValue ? value.Value : Value, stateCode ?? StateCode, expr ?? Expr);
+            Db2ErrorStateWithParenthesizedCondition copyResult = Db2Emit.Instance.CreateErrorStateWithParenthesizedCondition(sqlState.HasValue ? (sqlState.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.SqlState : Zenletia.Common.AST.Option.Empty) : SqlState, value.HasValue ? value.Value : Value, stateCode ?? StateCode, expr ?? Expr);
             TrackCopy(copyResult, trackerTokenSource);
             return copyResult;
         }

@@ -120,7 +120,6 @@ namespace Miberia.DB2.Sql.Ast {
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static Zenletia.Common.AST.Factory<Db2ExecuteBodyForClause, Builder> factory;
 
         [ExcludeFromCodeCoverage]

@@ -2,7 +2,6 @@
 
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostic;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
@@ -147,7 +146,7 @@ namespace Miberia.DB2.Sql.Ast
 
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        private sealed class NodeFactory : AST.Factory<Db2ExtentSize, Builder> {
+        private sealed class NodeFactory : Factory<Db2ExtentSize, Builder> {
             protected override Db2ExtentSize CreateErrorNode(ref LocationInfo location) 
                    => new Db2ExtentSize(ref location);
 
@@ -191,7 +190,7 @@ namespace Miberia.DB2.Sql.Ast
 
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public new class Builder : AST.CompoundBuilder<Db2ExtentSize> {
+        public new class Builder : CompoundBuilder<Db2ExtentSize> {
                 
             /// <summary>
             /// Holds either a value or a child builder for the page count, so a nested expression
@@ -247,7 +246,7 @@ namespace Miberia.DB2.Sql.Ast
             /// builder's field directly.
             /// </summary>
             public MemberProxy<SqlExpr> GetNumberOfPagesSlot() {
-                return CreateMemberProxy(this, member: x => ref x.numberOfPages);
+                return CreateMemberProxy(this, x => ref x.numberOfPages);
             }
             
             public Db2SizeKindKeyword? SizeKind {

@@ -49,6 +49,12 @@ namespace Miberia.DB2.Sql.Ast
 		/// The unused __filler parameter marks the unchecked overload used by the serializer.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal Db2ExternalAction(Option<Miberia.AnsiSql.AST.SqlKeyword> no, Miberia.AnsiSql.AST.SqlKeyword external, Miberia.AnsiSql.AST.SqlKeyword action) : this(MemberValidation(external, action) ? no : default, external, action, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal Db2ExternalAction(Option<Miberia.AnsiSql.AST.SqlKeyword> no, Miberia.AnsiSql.AST.SqlKeyword external, Miberia.AnsiSql.AST.SqlKeyword action, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(external, action) ? no : default, external, action) { }
+
+		[ExcludeFromCodeCoverage]
 		protected Db2ExternalAction(
 			Option<Miberia.AnsiSql.AST.SqlKeyword> no,
 			Miberia.AnsiSql.AST.SqlKeyword external,
@@ -137,7 +143,7 @@ namespace Miberia.DB2.Sql.Ast
 			var node = Db2Emit.Instance.CreateExternalAction(
 				no.HasValue
 					? (no.Value
-						? (Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.NO
+						? (Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.No
 						: Option.Empty)
 					: this.No,
 				this.External,

@@ -24,7 +24,6 @@ namespace Miberia.DB2.Sql.Ast
         }
         private static NodeFactory factory;
     }
-    [ExcludeFromCodeCoverage]
     public partial class Db2ExternalTableReference //Constructor
     {
         [ExcludeFromCodeCoverage]
@@ -138,7 +137,6 @@ namespace Miberia.DB2.Sql.Ast
             }
         }
     }
-    [ExcludeFromCodeCoverage]
     public partial class Db2ExternalTableReference //ICompound Implementation
     {
         [ExcludeFromCodeCoverage]
@@ -180,7 +178,6 @@ namespace Miberia.DB2.Sql.Ast
         [ExcludeFromCodeCoverage]
         protected override int SlotCount { get { return 9; } }
     }
-    [ExcludeFromCodeCoverage]
     public partial class Db2ExternalTableReference : IDb2Ast
     {
         /// <summary>
@@ -217,7 +214,6 @@ namespace Miberia.DB2.Sql.Ast
             }
         }
     }
-    [ExcludeFromCodeCoverage]
     public partial class Db2ExternalTableReference //Node Factory
     {
         [ExcludeFromCodeCoverage]
@@ -244,7 +240,6 @@ namespace Miberia.DB2.Sql.Ast
             }
         }
     }
-    [ExcludeFromCodeCoverage]
     public partial class Db2ExternalTableReference : SqlTableFactor
     {
         [ExcludeFromCodeCoverage]
@@ -277,13 +272,11 @@ namespace Miberia.DB2.Sql.Ast
             return Db2Emit.Instance.CreateExternalTableReference(ctx.Apply(this.External), ctx.Apply(this.FileName), ctx.Apply<SqlAsCorrelationName>(this.CorrelationName), ctx.Apply<ISqlTableContentsSource>(this.ColumndDefinitionOrLikeClause), ctx.Apply(this.Using), ctx.Apply(this.Lpar), ctx.Apply(this.ImportingOptions), ctx.Apply(this.Rpar), ctx.Apply(this.Options));
         }
     }
-    [ExcludeFromCodeCoverage]
     public partial class Db2ExternalTableReference //Services
     {
         [ExcludeFromCodeCoverage]
         public override LanguageServices Services{get { return Db2LanguageServices.Instance; }}
     }
-    [ExcludeFromCodeCoverage]
     public partial class Db2ExternalTableReference
     {
         [ExcludeFromCodeCoverage]
@@ -455,11 +448,9 @@ namespace Miberia.DB2.Sql.Ast
             }
         }
     }
-    [ExcludeFromCodeCoverage]
     public partial class Db2ExternalTableReference : IVisitable<IAst>
     {
     }
-    [ExcludeFromCodeCoverage]
     public partial class Db2ExternalTableReference
     {
         /// <summary>

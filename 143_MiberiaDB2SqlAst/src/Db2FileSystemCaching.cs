@@ -188,7 +188,7 @@ namespace Miberia.DB2.Sql.Ast
             ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var copy = Db2Emit.Instance.CreateFileSystemCaching(
-                no.HasValue ? no.Value ? Keyword.NO : Option.Empty : this.No,
+                no.HasValue ? no.Value ? Keyword.No : Option.Empty : this.No,
                 this.File,
                 this.System,
                 this.CACHING);

@@ -5,12 +5,10 @@ namespace Miberia.DB2.Sql.Ast
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
-    using Zenletia.Common.AST.Visitor;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Miberia.AnsiSql.AST;
-    using Zenletia.Common.Checking;
 
     public class Db2ForPeriodClause : SqlForKeywordTime, IDb2Ast
     {
@@ -313,7 +311,7 @@ namespace Miberia.DB2.Sql.Ast
                 {
                     // Starting from an existing node copies its period kind and values, so a build
                     // with no edits reproduces the same content.
-                    this.systemTime = origin.SystemTime.Kind;
+                    this.systemTime = (SystemBusinessTimeKeyword)origin.SystemTime.Kind;
                     this.value1.Value = origin.Value1;
                     this.value2.Value = origin.Value2;
                 }

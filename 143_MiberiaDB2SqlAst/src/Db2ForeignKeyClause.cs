@@ -36,7 +36,7 @@ namespace Miberia.DB2.Sql.Ast
 	/// Foreign, so readers see Foreign regardless.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	protected Db2ForeignKeyClause(SqlKeyword foreign, SqlKeyword key, int __filler) : base(SqlConstraintType.None)
+	protected Db2ForeignKeyClause(SqlKeyword foreign, SqlKeyword key, int __filler) : base(0)
 	{
 		// Reading InitToken makes sure the static initializer, and with it
 		// Db2LanguageServices.InitToken, has run before any instance exists; every constructor
@@ -83,7 +83,7 @@ namespace Miberia.DB2.Sql.Ast
 	[ExcludeFromCodeCoverage]
 	protected override int SlotCount => 2;
 
-	public override SqlConstraintType ConstraintType => SqlConstraintType.Foreign;
+	public override SqlConstraintType ConstraintType => SqlConstraintType.ForeignKey;
 	public const string NodeName = "ForeignKeyClause";
 	[ExcludeFromCodeCoverage]
 	public static Factory<Db2ForeignKeyClause, Builder> Factory => factory ?? (factory = new NodeFactory());
@@ -152,9 +152,7 @@ namespace Miberia.DB2.Sql.Ast
 	}
 
 	static readonly global::Zenletia.Common.Nil InitToken = Db2LanguageServices.InitToken;
-	[ExcludeFromCodeCoverage]
 	static NodeFactory factory = null;
-	[ExcludeFromCodeCoverage]
 	const long uniqueKey = 639276723740035342L;
     }
 }

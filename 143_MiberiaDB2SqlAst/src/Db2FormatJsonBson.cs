@@ -2,9 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.SymbolTables;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 

@@ -183,7 +183,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             var copy = Db2Emit.Instance.CreateFromNToM(
                 partitionNumber1 ?? this.PartitionNumber1,
-                to.HasValue ? to.Value ? Keyword.TO : Option.Empty : this.To,
+                to.HasValue ? to.Value ? Miberia.AnsiSql.AST.Keyword.To : Option.Empty : this.To,
                 partitionNumber2.HasValue ? partitionNumber2.Value : this.PartitionNumber2);
             TrackCopy(copy, trackerTokenSource);
             return copy;

@@ -25,7 +25,7 @@ namespace Miberia.DB2.Sql.Ast
 
         protected override Precedence Precedence
         {
-            get => Precedence.Cast;
+            get => Precedence.Primary;
         }
 
         /// <summary>

@@ -272,7 +272,7 @@ namespace Miberia.DB2.Sql.Ast
                 {
                     // A missing Keyword surfaces as ArgumentNullException here and is converted to
                     // the builder's missing-member error.
-                    return Db2Emit.Instance.Gbpcache(this.keyword!, (this as IComments).Comments);
+                    return Db2Emit.Instance.Gbpcache(this.keyword!, this.Comments);
                 }
                 catch (System.ArgumentNullException ex)
                 {

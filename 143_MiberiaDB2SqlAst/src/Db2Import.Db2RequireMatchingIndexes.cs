@@ -117,9 +117,9 @@ namespace Miberia.DB2.Sql.Ast
 		public Db2RequireMatchingIndexes Copy(ICopyTrackerTokenSource trackerTokenSource = null)
 		{
 			var node = Db2Emit.Instance.CreateRequireMatchingIndexes(
-				REQUIRE: REQUIRE, 
-				MATCHING: MATCHING, 
-				INDEXES: INDEXES);
+				rEQUIRE: REQUIRE, 
+				mATCHING: MATCHING, 
+				iNDEXES: INDEXES);
 			TrackCopy(node, trackerTokenSource);
 			return node;
 		}
@@ -209,7 +209,7 @@ namespace Miberia.DB2.Sql.Ast
 				try
 				{
 					return Db2Emit.Instance.RequireMatchingIndexes(
-						Comments: Comments);
+						comments: Comments);
 				}
 				catch(System.ArgumentNullException e)
 				{

@@ -117,8 +117,8 @@ namespace Miberia.DB2.Sql.Ast
 		public Db2RequiredQuotesOption Copy(System.Nullable<OnOffModeKeyword> mode = null, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
 			var node = Db2Emit.Instance.CreateRequiredQuotesOption(
-				REQUIREQUOTES: REQUIREQUOTES, 
-				Mode: (mode == null) ? Mode : Db2Emit.Instance.OnOffModeKeyword(mode.Value));
+				rEQUIREQUOTES: REQUIREQUOTES, 
+				mode: (mode == null) ? Mode : Db2Emit.Instance.OnOffModeKeyword(mode.Value));
 			TrackCopy(node, trackerTokenSource);
 			return node;
 		}
@@ -222,8 +222,8 @@ namespace Miberia.DB2.Sql.Ast
 				try
 				{
 					return Db2Emit.Instance.RequiredQuotesOption(
-						Mode: mode, 
-						Comments: Comments);
+						mode: mode, 
+						comments: Comments);
 				}
 				catch(System.ArgumentNullException e)
 				{

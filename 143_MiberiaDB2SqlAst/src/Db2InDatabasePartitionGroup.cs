@@ -158,7 +158,7 @@ namespace Miberia.DB2.Sql.Ast
 			// For each optional keyword, null keeps the current value, true inserts a fresh
 			// keyword and false removes it. For example, Copy(partition: false) drops PARTITION
 			// but keeps DATABASE and GROUP as they are.
-			var result = Db2Emit.Instance.CreateInDatabasePartitionGroup(In, database.HasValue ? database.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Database : Option.Empty : Database, partition.HasValue ? partition.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Partition : Option.Empty : Partition, group.HasValue ? group.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Group : Option.Empty : Group, groupName ?? GroupName);
+			var result = Db2Emit.Instance.CreateInDatabasePartitionGroup(In, database.HasValue ? database.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Database : Option.Empty : Database, partition.HasValue ? partition.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Partition : Option.Empty : Partition, group.HasValue ? group.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Group : Option.Empty : Group, groupName ?? GroupName);
 			this.TrackCopy(result, trackerTokenSource);
 			return result;
 		}

@@ -268,7 +268,7 @@ namespace Miberia.DB2.Sql.Ast
                 {
                     // A missing name throws ArgumentNullException, which is turned into the
                     // builder's missing-member error.
-                    return Db2Emit.Instance.InTablespace(this.tablespaceName.GetValue()!, (this as IComments).Comments);
+                    return Db2Emit.Instance.InTablespace(this.tablespaceName.GetValue()!, this.Comments);
                 }
                 catch (System.ArgumentNullException ex)
                 {

@@ -43,6 +43,12 @@ namespace Miberia.DB2.Sql.Ast
         /// here.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal Db2IndexOptionPctfree(Option<Db2Keyword> lEVELTWO, Db2Pctfree pctfree) : this(MemberValidation(pctfree) ? lEVELTWO : default, pctfree, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal Db2IndexOptionPctfree(Option<Db2Keyword> lEVELTWO, Db2Pctfree pctfree, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(pctfree) ? lEVELTWO : default, pctfree) { }
+
+        [ExcludeFromCodeCoverage]
         protected Db2IndexOptionPctfree(Option<Db2Keyword> lEVELTWO, Db2Pctfree pctfree, int __filler)
             : base(0)
         {
@@ -268,7 +274,7 @@ namespace Miberia.DB2.Sql.Ast
                     // For a new node, a missing Pctfree throws ArgumentNullException, which is
                     // rewrapped as a missing-member error. A null lEVELTWO is still passed through
                     // as is.
-                    return Db2Emit.Instance.IndexOptionPctfree(this.pctfree.GetValue()!, this.lEVELTWO, (this as IComments).Comments);
+                    return Db2Emit.Instance.IndexOptionPctfree(this.pctfree.GetValue()!, this.lEVELTWO, this.Comments);
                 }
                 catch (System.ArgumentNullException ex)
                 {

@@ -52,6 +52,12 @@ namespace Miberia.DB2.Sql.Ast
 		/// The int argument only distinguishes this overload; serialization uses it.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal Db2IndicatorParameter(Option<SqlKeyword> indicator, SqlHostParameterName hostParameterName) : this(MemberValidation(hostParameterName) ? indicator : default, hostParameterName, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal Db2IndicatorParameter(Option<SqlKeyword> indicator, SqlHostParameterName hostParameterName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(hostParameterName) ? indicator : default, hostParameterName) { }
+
+		[ExcludeFromCodeCoverage]
 		protected Db2IndicatorParameter(Option<SqlKeyword> indicator, SqlHostParameterName hostParameterName, int __filler) 
         : base( 0 ) {
 
@@ -123,7 +129,7 @@ namespace Miberia.DB2.Sql.Ast
 			   ICopyTrackerTokenSource trackerTokenSource = null)  
 		{
 			var copy = Db2Emit.Instance.CreateIndicatorParameter(
-					indicator != null ? indicator.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.INDICATOR : Option.Empty : this.Indicator,
+					indicator != null ? indicator.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Indicator : Option.Empty : this.Indicator,
 				     hostParameterName ?? this.HostParameterName);
 			this.TrackCopy(copy, trackerTokenSource);
 			return copy;

@@ -3,11 +3,9 @@ using System.CodeDom.Compiler;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CodeTransforms;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Coalesce;
 using Miberia.AnsiSql.AST;
 using ISqlStatement = Miberia.AnsiSql.AST.ISqlStatement;
 
@@ -50,6 +48,12 @@ namespace Miberia.DB2.Sql.Ast {
       /// The unused int only tells this overload apart; it does not validate, so deserialization
       /// can restore the stored values as they are.
       /// </summary>
+      [ExcludeFromCodeCoverage]
+      internal Db2InsertIntoValues(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlInsertColumnList> columnList, Zenletia.Common.AST.Option<Db2IncludeColumns> includeColumns, ISqlStatement values) : this(MemberValidation(values) ? columnList : default, includeColumns, values, 0) { }
+
+      [ExcludeFromCodeCoverage]
+      internal Db2InsertIntoValues(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlInsertColumnList> columnList, Zenletia.Common.AST.Option<Db2IncludeColumns> includeColumns, ISqlStatement values, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(values) ? columnList : default, includeColumns, values) { }
+
       [ExcludeFromCodeCoverage]
       protected Db2InsertIntoValues(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlInsertColumnList> columnList,
             Zenletia.Common.AST.Option<Db2IncludeColumns> includeColumns, ISqlStatement values, int __filler)
@@ -143,7 +147,6 @@ namespace Miberia.DB2.Sql.Ast {
          }
       }
 
-      [ExcludeFromCodeCoverage]
       private static NodeFactory factory;
 
       [ExcludeFromCodeCoverage]

@@ -117,10 +117,8 @@ namespace Miberia.DB2.Sql.Ast {
 		#endregion
 		protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx) {
 			return Db2Emit.Instance.CreateIsolationClause(
-					ctx.Apply<Db2WithIsolationLevel>(
-						(object)this.WithIsolationLevel),
-					ctx.Apply<Db2LockRequestClause>(
-						(object)this.RequestClause));
+					ctx.Apply(this.WithIsolationLevel),
+					ctx.Apply(this.RequestClause));
 		}
 		public override LanguageServices Services {get {return Db2LanguageServices.Instance;}}
 		[Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using System.Collections.Immutable;
-using SystemExtensions = System.Collections.Generic.SetExtensions;
 
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;

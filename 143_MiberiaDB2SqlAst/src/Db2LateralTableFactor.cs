@@ -24,6 +24,12 @@ namespace Miberia.DB2.Sql.Ast
       }
 
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+      internal Db2LateralTableFactor(global::Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword> lateral, global::Zenletia.Common.AST.Option<Db2ContinueHandler> continueHandler, global::Miberia.AnsiSql.AST.ISqlDerivedTableItem derivedTable, global::Zenletia.Common.AST.Sequence<global::Miberia.AnsiSql.AST.ISqlTableFactorOption> options) : this(MemberValidation(derivedTable, options) ? lateral : default, continueHandler, derivedTable, options, 0) { }
+
+      [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+      internal Db2LateralTableFactor(global::Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword> lateral, global::Zenletia.Common.AST.Option<Db2ContinueHandler> continueHandler, global::Miberia.AnsiSql.AST.ISqlDerivedTableItem derivedTable, global::Zenletia.Common.AST.Sequence<global::Miberia.AnsiSql.AST.ISqlTableFactorOption> options, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(derivedTable, options) ? lateral : default, continueHandler, derivedTable, options) { }
+
+      [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
       protected Db2LateralTableFactor( global::Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword> lateral, global::Zenletia.Common.AST.Option<Db2ContinueHandler> continueHandler, global::Miberia.AnsiSql.AST.ISqlDerivedTableItem derivedTable, global::Zenletia.Common.AST.Sequence<global::Miberia.AnsiSql.AST.ISqlTableFactorOption> options, int __filler)
          : base(lateral, derivedTable, options, 0)
       {
@@ -140,6 +146,15 @@ namespace Miberia.DB2.Sql.Ast
                return global::Miberia.DB2.Sql.Ast.Db2LateralTableFactor.uniqueKey;
             }
          }
+         protected override void WriteChildren(Db2LateralTableFactor node, Zenletia.Common.Serialization.SerializerContext ctx)
+         {
+         	// Written in the order CreateObject reads them back.
+         	node.Lateral.Serialize(ctx);
+         	node.ContinueHandler.Serialize(ctx);
+         	ctx.Write(node.DerivedTable);
+         	node.Options.Serialize(ctx);
+         }
+
          protected override Db2LateralTableFactor CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
          {
             return new global::Miberia.DB2.Sql.Ast.Db2LateralTableFactor(global::Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword>.Read(ctx), global::Zenletia.Common.AST.Option<global::Miberia.DB2.Sql.Ast.Db2ContinueHandler>.Read(ctx), (global::Miberia.AnsiSql.AST.ISqlDerivedTableItem)ctx.Read(), global::Zenletia.Common.AST.Sequence<global::Miberia.AnsiSql.AST.ISqlTableFactorOption>.Read(ctx), 0);
@@ -167,7 +182,7 @@ namespace Miberia.DB2.Sql.Ast
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
       public Db2LateralTableFactor Copy(bool? lateral = default, global::Zenletia.Common.AST.Option<Db2ContinueHandler>? continueHandler = default, global::Miberia.AnsiSql.AST.ISqlDerivedTableItem derivedTable = null, global::Zenletia.Common.AST.Sequence<global::Miberia.AnsiSql.AST.ISqlTableFactorOption> options = null, global::Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
       {
-         Db2LateralTableFactor copy = Db2Emit.Instance.CreateLateralTableFactor((lateral.HasValue)?(lateral.Value)?((global::Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword>)(global::Miberia.AnsiSql.AST.SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.LATERAL):(global::Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword>)global::Zenletia.Common.AST.Option.Empty:this.Lateral, (continueHandler.HasValue)?(continueHandler.Value):this.ContinueHandler, derivedTable ?? this.DerivedTable, options ?? this.Options);
+         Db2LateralTableFactor copy = Db2Emit.Instance.CreateLateralTableFactor((lateral.HasValue)?(lateral.Value)?((global::Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword>)(global::Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.Lateral):(global::Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword>)global::Zenletia.Common.AST.Option.Empty:this.Lateral, (continueHandler.HasValue)?(continueHandler.Value):this.ContinueHandler, derivedTable ?? this.DerivedTable, options ?? this.Options);
          this.TrackCopy(copy, trackerTokenSource);
          return copy;
       }
@@ -184,6 +199,16 @@ namespace Miberia.DB2.Sql.Ast
       [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
       public class Builder : Zenletia.Common.AST.CompoundBuilder<Db2LateralTableFactor>
       {
+         public Builder(Db2LateralTableFactor origin = null) : base(origin)
+         {
+            if (origin != null)
+            {
+               if (origin.ContinueHandler.HasValue) continueHandler.Value = origin.ContinueHandler.Value;
+               derivedTable.Value = origin.DerivedTable;
+               options = origin.Options;
+            }
+         }
+
          private System.Nullable<bool> lateral;
 
          private global::Zenletia.Common.AST.BaseBuilder.Member<Db2ContinueHandler> continueHandler;

@@ -2,9 +2,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Aether;
 using System;
-using Cool = Zenletia.Common.AST.Cool;
 
 namespace Miberia.DB2.Sql.Ast
 {
@@ -244,6 +242,14 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			public override long Key { get { return uniqueKey; } }
 
+			protected override void WriteChildren(Db2LikeClauseColumnDefaultOption node, Zenletia.Common.Serialization.SerializerContext ctx)
+			{
+				// Written in the order CreateObject reads them back.
+				ctx.Write(node.Keyword);
+				node.Column.Serialize(ctx);
+				ctx.Write(node.Defaults);
+			}
+
 			protected override Db2LikeClauseColumnDefaultOption CreateObject(SerializerContext ctx)
 			{
 				// There is no WriteChildren override here, so the base serializer must write in
@@ -265,6 +271,11 @@ namespace Miberia.DB2.Sql.Ast
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
 		public class Builder : CompoundBuilder<Db2LikeClauseColumnDefaultOption>
 		{
+			public Builder(Db2LikeClauseColumnDefaultOption origin = null) : base(origin)
+			{
+				if (origin != null) keyword = origin.Keyword;
+			}
+
 			public override int TypeId { get { return Db2Constants.LikeClauseColumnDefaultOption; } }
 
 			/// <summary>Gets or sets the value for the slot Keyword</summary>

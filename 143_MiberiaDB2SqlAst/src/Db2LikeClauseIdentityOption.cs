@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Text;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common;
@@ -10,7 +9,6 @@ using System.ComponentModel.Composition;
 
 namespace Miberia.DB2.Sql.Ast
 {
-    using Snowflake.AST;
     using AnsiSql.AST;
     /// <summary>
     /// AST node Db2LikeClauseIdentityOption.
@@ -258,6 +256,14 @@ namespace Miberia.DB2.Sql.Ast
             /// Children are read in slot order, with the column attribute read as an Option, so it
             /// may be absent.
             /// </summary>
+            protected override void WriteChildren(Db2LikeClauseIdentityOption node, Zenletia.Common.Serialization.SerializerContext ctx)
+            {
+            	// Written in the order CreateObject reads them back.
+            	ctx.Write(node.Keyword);
+            	ctx.Write(node.Identity);
+            	node.ColumnAttribute.Serialize(ctx);
+            }
+
             protected override Db2LikeClauseIdentityOption CreateObject(SerializerContext ctx)
             {
                 // The filler overload skips MemberValidation, so deserialized null children are
@@ -286,6 +292,15 @@ namespace Miberia.DB2.Sql.Ast
         [ExcludeFromCodeCoverage]
         public new partial class Builder: CompoundBuilder<Db2LikeClauseIdentityOption>
         {
+            public Builder(Db2LikeClauseIdentityOption origin = null) : base(origin)
+            {
+                if (origin != null)
+                {
+                    keyword = origin.Keyword;
+                    if (origin.ColumnAttribute.HasValue) columnAttribute.Value = origin.ColumnAttribute.Value;
+                }
+            }
+
             /// <summary>
             /// Identity is not held by the builder. With an origin it is reused by Copy; otherwise
             /// the emitter supplies it.

@@ -1,3 +1,4 @@
+using static Zenletia.Common.AST.Compound;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
@@ -37,7 +38,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Gets the precedence.
         /// </summary>
         /// <value>The precedence.</value>
-        protected override Precedence Precedence { get { return Precedence.Comparison; } }
+        protected override Precedence Precedence { get { return Precedence.RelationalAndTypeTesting; } }
         #endregion Precedence
 
         #region Constructors

@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;
-using SystemExtensions = System.Collections.Generic.SetExtensions;
 
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;

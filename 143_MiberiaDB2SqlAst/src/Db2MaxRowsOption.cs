@@ -134,7 +134,6 @@ namespace Miberia.DB2.Sql.Ast
     [ExcludeFromCodeCoverage]
     protected override int SlotCount => 1;
 
-    [ExcludeFromCodeCoverage]
     private static Factory<Db2MaxRowsOption, Builder> factory;
 
     /// <summary>
@@ -145,7 +144,6 @@ namespace Miberia.DB2.Sql.Ast
     public static Factory<Db2MaxRowsOption, Builder> Factory =>
       factory ?? (factory = new NodeFactory());
 
-    [ExcludeFromCodeCoverage]
     public new const string NodeName = "MaxRowsOption";
 
     /// <summary>

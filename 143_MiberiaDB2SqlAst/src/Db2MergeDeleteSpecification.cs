@@ -165,14 +165,12 @@ namespace Miberia.DB2.Sql.Ast
     [ExcludeFromCodeCoverage]
     protected override int SlotCount => 2;
 
-    [ExcludeFromCodeCoverage]
     private static Factory<Db2MergeDeleteSpecification, Builder> factory;
 
     [ExcludeFromCodeCoverage]
     public static Factory<Db2MergeDeleteSpecification, Builder> Factory =>
       factory ?? (factory = new NodeFactory());
 
-    [ExcludeFromCodeCoverage]
     public new const string NodeName = "MergeDeleteSpecification";
 
     /// <summary>

@@ -142,7 +142,7 @@ namespace Miberia.DB2.Sql.Ast
     /// Lets code that handles merge actions tell this node apart from other
     /// SqlMergeQuerySpecification subclasses without a type test.
     /// </summary>
-    public override MergeAction Type => MergeAction.Signal;
+    public override MergeAction Type => MergeAction.SIGNAL;
 
     #endregion
     #region Overrides and implementation
@@ -160,14 +160,12 @@ namespace Miberia.DB2.Sql.Ast
     [ExcludeFromCodeCoverage]
     protected override int SlotCount => 1;
 
-    [ExcludeFromCodeCoverage]
     private static Factory<Db2MergeSignalStatement, Builder> factory;
 
     [ExcludeFromCodeCoverage]
     public static Factory<Db2MergeSignalStatement, Builder> Factory =>
       factory ?? (factory = new NodeFactory());
 
-    [ExcludeFromCodeCoverage]
     public new const string NodeName = "MergeSignalStatement";
 
     /// <summary>

@@ -323,7 +323,7 @@ namespace Miberia.DB2.Sql.Ast
                 this.Merge, 
                 into.HasValue ? 
                     (into.Value ? 
-                        (Option<SqlKeyword>)(SqlKeyword)Keyword.INTO
+                        (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Into
                         : Option.Empty) 
                     : this.Into, 
                 target ?? this.Target, 

@@ -2,7 +2,7 @@ namespace Miberia.DB2.Sql.Ast
 {
     using Sql = Miberia.AnsiSql.AST;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using System;

@@ -1,7 +1,6 @@
 using Miberia.DB2.Sql.Ast;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Backend;
 
 using Miberia.AnsiSql.AST;
 
@@ -85,6 +84,12 @@ namespace Miberia.DB2.Sql.Ast
         /// error node. To create a new error node use <see
         /// cref="Nil" /> as the value for the non-token parameters.
         /// </remarks>
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal Db2NotLoggedInitially(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> @not, global::Miberia.DB2.Sql.Ast.Db2Keyword lOGGED, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> initially, Zenletia.Common.AST.Option<global::Miberia.DB2.Sql.Ast.Db2OnRollback> onRollback) : this(MemberValidation(lOGGED) ? @not : default, lOGGED, initially, onRollback, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal Db2NotLoggedInitially(Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> @not, global::Miberia.DB2.Sql.Ast.Db2Keyword lOGGED, Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword> initially, Zenletia.Common.AST.Option<global::Miberia.DB2.Sql.Ast.Db2OnRollback> onRollback, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(lOGGED) ? @not : default, lOGGED, initially, onRollback) { }
+
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected Db2NotLoggedInitially(
             #region Parameters
@@ -303,13 +308,13 @@ namespace Miberia.DB2.Sql.Ast
             global::Miberia.DB2.Sql.Ast.Db2NotLoggedInitially result =
                 global::Miberia.DB2.Sql.Ast.Db2Emit.Instance.CreateNotLoggedInitially(
                     @not.HasValue
-                    ? (@not.Value ? (global::Miberia.AnsiSql.AST.SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.NOT : (Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword>)Zenletia.Common.AST.Option.Empty)
+                    ? (@not.Value ? (global::Miberia.AnsiSql.AST.SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Not : (Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword>)Zenletia.Common.AST.Option.Empty)
                     : Not,
                     
                     this.LOGGED,
                     
                     initially.HasValue
-                    ? (initially.Value ? (global::Miberia.AnsiSql.AST.SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.INITIALLY : (Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword>)Zenletia.Common.AST.Option.Empty)
+                    ? (initially.Value ? (global::Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.Initially : (Zenletia.Common.AST.Option<global::Miberia.AnsiSql.AST.SqlKeyword>)Zenletia.Common.AST.Option.Empty)
                     : Initially,
                     
                     onRollback.HasValue

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -40,6 +39,12 @@ namespace Miberia.DB2.Sql.Ast
 		/// The unused int parameter only selects this overload. It performs no null checks, so
 		/// callers must pass the required keywords.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal Db2NullCall(Option<SqlKeyword> not, SqlKeyword @null, SqlKeyword call) : this(MemberValidation(@null, call) ? not : default, @null, call, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal Db2NullCall(Option<SqlKeyword> not, SqlKeyword @null, SqlKeyword call, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@null, call) ? not : default, @null, call) { }
+
 		[ExcludeFromCodeCoverage]
 		protected Db2NullCall(Option<SqlKeyword> not, SqlKeyword @null, SqlKeyword call, int __filler)
 			: base(default(int))
@@ -164,7 +169,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// A null argument keeps the existing NOT, true forces a NOT keyword, and false drops
 			// it. For example, Copy(false) on NOT NULL CALL yields NULL CALL.
-			var newNode = Db2Emit.Instance.CreateNullCall(not != null ? (not == true ? (Option<SqlKeyword>)(SqlKeyword)Keyword.NOT : (Option<SqlKeyword>)Option.Empty) : Not, Null, Call);
+			var newNode = Db2Emit.Instance.CreateNullCall(not != null ? (not == true ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Not : (Option<SqlKeyword>)Option.Empty) : Not, Null, Call);
 			TrackCopy(newNode, trackerTokenSource);
 			return newNode;
 		}

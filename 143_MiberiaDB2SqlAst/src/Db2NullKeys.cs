@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using ZenleTia.ASTEmit.Runtime;
 using Miberia.AnsiSql.AST;
 using System;
 using System.ComponentModel.Composition;

@@ -2,12 +2,10 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.BaseBuilder;
+using static Zenletia.Common.AST.BaseBuilder;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Visitor.TransformBase;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.BaseBuilder;
 
 namespace Miberia.DB2.Sql.Ast
 {

@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -37,6 +37,12 @@ namespace Miberia.DB2.Sql.Ast {
 		/// The __filler argument only gives this constructor a different signature from the one
 		/// taking location info; its value is not used.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal Db2OIDColumnDefinition(Option<SqlPunctuator> lpar, SqlKeyword @ref, SqlKeyword @is, SqlName columnName, SqlKeyword user, SqlKeyword generated, Option<Db2Keyword> uNCHECKED, Option<SqlPunctuator> rpar) : this(MemberValidation(@ref, @is, columnName, user, generated) ? lpar : default, @ref, @is, columnName, user, generated, uNCHECKED, rpar, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal Db2OIDColumnDefinition(Option<SqlPunctuator> lpar, SqlKeyword @ref, SqlKeyword @is, SqlName columnName, SqlKeyword user, SqlKeyword generated, Option<Db2Keyword> uNCHECKED, Option<SqlPunctuator> rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@ref, @is, columnName, user, generated) ? lpar : default, @ref, @is, columnName, user, generated, uNCHECKED, rpar) { }
+
 		[ExcludeFromCodeCoverage]
 		protected Db2OIDColumnDefinition(Option<SqlPunctuator> lpar, SqlKeyword @ref, SqlKeyword @is, SqlName columnName, SqlKeyword user, SqlKeyword generated, Option<Db2Keyword> uNCHECKED, Option<SqlPunctuator> rpar, int __filler) 
 			: base(lpar, rpar, 0) {
@@ -122,14 +128,14 @@ namespace Miberia.DB2.Sql.Ast {
 		[ExcludeFromCodeCoverage]
 		public Db2OIDColumnDefinition Copy(bool? lpar = null, SqlName columnName = null, bool? uNCHECKED = null, bool? rpar = null, ICopyTrackerTokenSource trackerTokenSource = null) {
 			var result = Db2Emit.Instance.CreateOIDColumnDefinition(
-					lpar: lpar.HasValue ? lpar.Value ? Parentheses.Left : Option.Empty<SqlPunctuator>() : this.Lpar,
+					lpar: lpar.HasValue ? lpar.Value ? (SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar : Option<SqlPunctuator>.Empty : this.Lpar,
 					@ref: this.Ref,
 					@is: this.Is,
 					columnName: columnName != null ? columnName : this.ColumnName,
 					user: this.User,
 					generated: this.Generated,
-					uNCHECKED: uNCHECKED.HasValue ? uNCHECKED.Value ? Db2Keyword.UNCHECKED : Option.Empty<Db2Keyword>() : this.UNCHECKED,
-					rpar: rpar.HasValue ? rpar.Value ? Parentheses.Right : Option.Empty<SqlPunctuator>() : this.Rpar);
+					uNCHECKED: uNCHECKED.HasValue ? uNCHECKED.Value ? Db2Emit.Instance.Keyword(Keyword.UNCHECKED) : Option<Db2Keyword>.Empty : this.UNCHECKED,
+					rpar: rpar.HasValue ? rpar.Value ? (SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar : Option<SqlPunctuator>.Empty : this.Rpar);
 			// Records the new node as a copy of this one, using the token source when one is
 			// given.
 			this.TrackCopy(result, trackerTokenSource);

@@ -3,7 +3,6 @@ namespace Miberia.DB2.Sql.Ast
     using System;
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Synthesized;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
@@ -49,7 +48,7 @@ namespace Miberia.DB2.Sql.Ast
         /// This predicate ranks at comparison precedence when it is nested inside other
         /// expressions.
         /// </summary>
-        protected override AnsiSql.Precedence Precedence => AnsiSql.Precedence.Comparison;
+        protected override AnsiSql.Precedence Precedence => AnsiSql.Precedence.RelationalAndTypeTesting;
 
         /// <summary>
         /// Creates a new abstract representation. See the Factory class for high level instance creation.
@@ -237,7 +236,7 @@ namespace Miberia.DB2.Sql.Ast
             // Is and Not are tri-state. Null keeps this node's value, true inserts the shared
             // keyword (for example AnsiSql.Db.Is), and false drops it. Of, Dynamic and Type are
             // always carried over unchanged.
-            var result = Db2Emit.Instance.CreateOfDynamicType(expr ?? this.Expr, @is.HasValue ? @is.Value ? (Option<AnsiSql.SqlKeyword>)AnsiSql.Db.Is : default : this.Is, @not.HasValue ? @not.Value ? (Option<AnsiSql.SqlKeyword>)AnsiSql.Db.Not : default : this.Not, this.Of, this.Dynamic, this.Type, typeList ?? this.TypeList);
+            var result = Db2Emit.Instance.CreateOfDynamicType(expr ?? this.Expr, @is.HasValue ? @is.Value ? (Option<AnsiSql.SqlKeyword>)(AnsiSql.SqlKeyword)AnsiSql.Keyword.Is : default : this.Is, @not.HasValue ? @not.Value ? (Option<AnsiSql.SqlKeyword>)(AnsiSql.SqlKeyword)AnsiSql.Keyword.Not : default : this.Not, this.Of, this.Dynamic, this.Type, typeList ?? this.TypeList);
             TrackCopy(result, trackerTokenSource);
             return result;
         }

@@ -2,12 +2,10 @@ namespace Miberia.DB2.Sql.Ast
 {
     using System;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Synthesized;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;
     using AnsiSql = Miberia.AnsiSql.AST;
-    using static Zenletia.Common.AST.Synthesized.Keywords;
 
 
     /// <summary>

@@ -33,6 +33,12 @@ namespace Miberia.DB2.Sql.Ast {
 			return true;
 		}
 		[ExcludeFromCodeCoverage]
+		internal Db2OrganizeByDimensionsClause(Option<SqlKeyword> row, Option<SqlKeyword> @using, Db2DimensionsClause dimensionsClause) : this(MemberValidation(dimensionsClause) ? row : default, @using, dimensionsClause, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal Db2OrganizeByDimensionsClause(Option<SqlKeyword> row, Option<SqlKeyword> @using, Db2DimensionsClause dimensionsClause, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(dimensionsClause) ? row : default, @using, dimensionsClause) { }
+
+		[ExcludeFromCodeCoverage]
 		protected Db2OrganizeByDimensionsClause(Option<SqlKeyword> row, Option<SqlKeyword> @using, Db2DimensionsClause dimensionsClause, int __filler) : base(row, @using, 0) {
 			DimensionsClause = dimensionsClause;
 		}
@@ -87,7 +93,7 @@ namespace Miberia.DB2.Sql.Ast {
 		{
 			// A null flag keeps the current keyword, true puts in a fresh keyword and false drops
 			// it. A null dimensionsClause keeps the current one, so a copy can never clear it.
-			var node = Db2Emit.Instance.CreateOrganizeByDimensionsClause(row.HasValue ? row.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.ROW : Option.Empty : Row, @using.HasValue ? @using.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.USING : Option.Empty : Using, dimensionsClause ?? DimensionsClause);
+			var node = Db2Emit.Instance.CreateOrganizeByDimensionsClause(row.HasValue ? row.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Row : Option.Empty : Row, @using.HasValue ? @using.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Using : Option.Empty : Using, dimensionsClause ?? DimensionsClause);
 			TrackCopy(node, trackerTokenSource);
 			return node;
 		}

@@ -33,6 +33,12 @@ namespace Miberia.DB2.Sql.Ast {
 			return true;
 		}
 		[ExcludeFromCodeCoverage]
+		internal Db2OrganizeByInsertTime(Option<SqlKeyword> row, Option<SqlKeyword> @using, SqlKeyword insert, SqlKeyword time) : this(MemberValidation(insert, time) ? row : default, @using, insert, time, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal Db2OrganizeByInsertTime(Option<SqlKeyword> row, Option<SqlKeyword> @using, SqlKeyword insert, SqlKeyword time, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(insert, time) ? row : default, @using, insert, time) { }
+
+		[ExcludeFromCodeCoverage]
 		protected Db2OrganizeByInsertTime(Option<SqlKeyword> row, Option<SqlKeyword> @using, SqlKeyword insert, SqlKeyword time, int __filler) : base(row, @using, 0) {
 			Insert = insert;
 			Time = time;
@@ -89,7 +95,7 @@ namespace Miberia.DB2.Sql.Ast {
 		{
 			// INSERT and TIME are always carried over unchanged. Only the optional keywords follow
 			// the flag rule: null keeps, true adds, false drops.
-			var node = Db2Emit.Instance.CreateOrganizeByInsertTime(row.HasValue ? row.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.ROW : Option.Empty : Row, @using.HasValue ? @using.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.USING : Option.Empty : Using, Insert, Time);
+			var node = Db2Emit.Instance.CreateOrganizeByInsertTime(row.HasValue ? row.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Row : Option.Empty : Row, @using.HasValue ? @using.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Using : Option.Empty : Using, Insert, Time);
 			TrackCopy(node, trackerTokenSource);
 			return node;
 		}

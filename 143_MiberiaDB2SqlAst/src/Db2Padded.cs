@@ -151,7 +151,7 @@ namespace Miberia.DB2.Sql.Ast {
 		public Db2Padded Copy(bool? not = default(bool?), ICopyTrackerTokenSource trackerTokenSource = null) {
 			// A null flag keeps the current Not. True sets the NOT keyword and false clears it.
 			// PADDED is always reused from this node.
-			var node = Db2Emit.Instance.CreatePadded(not == null? Not : (not.Value ? (Ast::Option<AnsiSql::SqlKeyword>)(AnsiSql::SqlKeyword)AnsiSql::Keyword.NOT : Ast::Option.Empty), PADDED);
+			var node = Db2Emit.Instance.CreatePadded(not == null? Not : (not.Value ? (Ast::Option<AnsiSql::SqlKeyword>)(AnsiSql::SqlKeyword)AnsiSql::Keyword.Not : Ast::Option.Empty), PADDED);
 			TrackCopy(node, trackerTokenSource);
 			return node;
 		}

@@ -8,7 +8,6 @@ using Zenletia.Common.Tools;
 
 namespace Miberia.DB2.Sql.Ast
 {
-    using static SyntaxTree;
 
     /// <summary>
     /// PartitionByIndexOption
@@ -152,7 +151,7 @@ namespace Miberia.DB2.Sql.Ast
             // For range, null keeps the existing keyword, true emits RANGE, and false removes it.
             // A null elements argument keeps the current sequence. All other tokens are reused as
             // they are.
-            var newNode = Db2Emit.Instance.CreatePartitionByIndexOption(Partition, By, range.HasValue ? (range.Value ? (SqlKeyword)Keyword.RANGE : Option.Empty) : Range, Lpar, elements ?? Elements, Rpar);
+            var newNode = Db2Emit.Instance.CreatePartitionByIndexOption(Partition, By, range.HasValue ? (range.Value ? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.Range : Option.Empty) : Range, Lpar, elements ?? Elements, Rpar);
             TrackCopy(newNode, trackerTokenSource);
             return newNode;
         }
@@ -227,7 +226,6 @@ namespace Miberia.DB2.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723740063726L;
 
         /// <summary>

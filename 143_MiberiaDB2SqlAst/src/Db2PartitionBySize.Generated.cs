@@ -265,7 +265,7 @@ namespace Miberia.DB2.Sql.Ast
 			// IntegerConstant, while a supplied empty Option clears it. By and Size are always
 			// carried over from this node.
 			Db2PartitionBySize copy =
-				Db2Emit.Instance.CreatePartitionBySize(partition == null? this.Partition: partition, By, Size, every.HasValue? every.Value? (Option<SqlKeyword>)(SqlKeyword)Keyword.Every: Option.Empty: Every, integerConstant.HasValue? integerConstant.Value: IntegerConstant);
+				Db2Emit.Instance.CreatePartitionBySize(partition == null? this.Partition: partition, By, Size, every.HasValue? every.Value? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Every: Option.Empty: Every, integerConstant.HasValue? integerConstant.Value: IntegerConstant);
 			TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}

@@ -228,7 +228,7 @@ namespace Miberia.DB2.Sql.Ast
 
 			public MemberProxy<SqlExpr> GetPartitionNameSlot()
 			{
-				return CreateMemberProxy<Builder, SqlExpr>( this, member: (b) => ref b.partitionName );
+				return CreateMemberProxy<Builder, SqlExpr>( this, (b) => ref b.partitionName );
 			}
 
 
@@ -263,7 +263,7 @@ namespace Miberia.DB2.Sql.Ast
 
 			public MemberProxy<Db2BoundarySpec> GetBoundarySpecSlot()
 			{
-				return CreateMemberProxy<Builder, Db2BoundarySpec>( this, member: (b) => ref b.boundarySpec );
+				return CreateMemberProxy<Builder, Db2BoundarySpec>( this, (b) => ref b.boundarySpec );
 			}
 
 
@@ -292,7 +292,7 @@ namespace Miberia.DB2.Sql.Ast
 
 			public MemberProxy<Db2PartitionProperty> GetPartitionPropertiesSlot()
 			{
-				return CreateMemberProxy<Builder, Db2PartitionProperty>( this, member: (b) => ref b.partitionProperties );
+				return CreateMemberProxy<Builder, Db2PartitionProperty>( this, (b) => ref b.partitionProperties );
 			}
 
 

@@ -25,7 +25,7 @@ namespace Miberia.DB2.Sql.Ast
 		    Option<Db2PartitionProperty> partitionProperties
 		)	:
 			this(			
-				MemberValidation( boundarySpec ) && partition.HasValue ? partition : null,
+				MemberValidation( boundarySpec ) && partition.HasValue ? partition : default,
 				partitionName,
 				boundarySpec,
 				partitionProperties,
@@ -87,7 +87,7 @@ namespace Miberia.DB2.Sql.Ast
 		)	: 
 			this(	
 				ref locationInfo, 
-				MemberValidation( boundarySpec ) && partition.HasValue ? partition : null,
+				MemberValidation( boundarySpec ) && partition.HasValue ? partition : default,
 				partitionName,
 				boundarySpec,
 				partitionProperties

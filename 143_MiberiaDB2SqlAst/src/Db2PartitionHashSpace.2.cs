@@ -191,7 +191,7 @@ namespace Miberia.DB2.Sql.Ast
 
 			public MemberProxy<SqlLiteralExpr> GetIntegerSlot()
 			{
-				return CreateMemberProxy<Builder, SqlLiteralExpr>( this, member: (b) => ref b.integer );
+				return CreateMemberProxy<Builder, SqlLiteralExpr>( this, (b) => ref b.integer );
 			}
 
 

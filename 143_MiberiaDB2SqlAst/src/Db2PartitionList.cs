@@ -1,8 +1,8 @@
+using static Zenletia.Common.AST.Compound;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Extensions;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Miberia.DB2.Sql.Ast;

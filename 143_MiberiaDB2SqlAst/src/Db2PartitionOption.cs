@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Extensions;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Miberia.DB2.Sql.Ast;

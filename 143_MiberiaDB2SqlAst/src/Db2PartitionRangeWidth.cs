@@ -159,10 +159,10 @@ public class Db2PartitionRangeWidth : Db2PartitionProperty
     {
         Db2PartitionRangeWidth copy = Db2Emit.Instance.CreatePartitionRangeWidth(
             Every,
-            lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Lpar : Option.Empty) : Lpar,
+            lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar : Option.Empty) : Lpar,
             constant ?? Constant,
             durationLabel.HasValue ? (Option<Db2DurationLabel>)(Db2DurationLabel)durationLabel.Value : DurationLabel,
-            rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Rpar : Option.Empty) : Rpar);
+            rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar : Option.Empty) : Rpar);
         // Links the copy to this node so later passes can trace it back to its source.
         this.TrackCopy(copy, trackerTokenSource);
         return copy;

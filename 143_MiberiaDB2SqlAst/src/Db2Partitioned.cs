@@ -8,7 +8,6 @@ using Zenletia.Common.Tools;
 
 namespace Miberia.DB2.Sql.Ast
 {
-    using static SyntaxTree;
 
     /// <summary>
     /// Partitioned
@@ -39,6 +38,12 @@ namespace Miberia.DB2.Sql.Ast
         /// Assigns without validation. The serializer uses this constructor, and the filler
         /// parameter only separates its signature.
         /// </summary>
+        [ExcludeFromCodeCoverage]
+        internal Db2Partitioned(Option<Db2Keyword> @not, Db2Keyword pARTITIONED) : this(MemberValidation(pARTITIONED) ? @not : default, pARTITIONED, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal Db2Partitioned(Option<Db2Keyword> @not, Db2Keyword pARTITIONED, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(pARTITIONED) ? @not : default, pARTITIONED) { }
+
         [ExcludeFromCodeCoverage]
         protected Db2Partitioned(Option<Db2Keyword> @not, Db2Keyword pARTITIONED, int __filler):
             base (0)
@@ -169,7 +174,6 @@ namespace Miberia.DB2.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723740064869L;
 
         /// <summary>

@@ -90,7 +90,7 @@ namespace Miberia.DB2.Sql.Ast
             // the copy is built through Db2Emit rather than by a constructor.
             var t = Db2Emit.Instance.CreatePartitioningClause((partition == null) ? this.Partition : partition,
                                            By,
-                                           (range == null) ? Range : (range.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.RANGE : Option.Empty),
+                                           (range == null) ? Range : (range.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Range : Option.Empty),
                                            (rangePartitionSpec == null) ? RangePartitionSpec : rangePartitionSpec);
             // Records the copy against the token source, if one is given, so the new node can be
             // matched to this one.

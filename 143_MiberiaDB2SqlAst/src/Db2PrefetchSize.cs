@@ -106,7 +106,7 @@ namespace Miberia.DB2.Sql.Ast
             // A choice of kind Default means "keep the current value". The Nullable wrapper lets a
             // caller tell "keep the size kind" (no value) apart from "set it to none" (an empty
             // Option). The PREFETCHSIZE keyword is always carried over unchanged.
-            Db2PrefetchSize result = Db2Emit.Instance.CreatePrefetchSize(PREFETCHSIZE,numberOfPagesOrAutomatic.Kind==ChoiceKind.Default ? NumberOfPagesOrAutomatic : numberOfPagesOrAutomatic,sizeKind.HasValue? sizeKind.Value: SizeKind);
+            Db2PrefetchSize result = Db2Emit.Instance.CreatePrefetchSize(PREFETCHSIZE,numberOfPagesOrAutomatic.Kind==ChoiceKind.None ? NumberOfPagesOrAutomatic : numberOfPagesOrAutomatic,sizeKind.HasValue? sizeKind.Value: SizeKind);
             TrackCopy(result, trackerTokenSource); 
             return result;
         }

@@ -14,9 +14,7 @@ using RawSequence =  Zenletia.Common.AST.Sequence<Zenletia.Common.AST.PlainAtom>
 namespace Miberia.DB2.Sql.Ast
 {
   using SqlKeyword = global::Miberia.AnsiSql.AST.SqlKeyword;
-  using Keyword = global::Miberia.AnsiSql.AST.Keyword;
   using SqlInto = global::Miberia.AnsiSql.AST.SqlInto;
-  using CompositeName = global::Miberia.AnsiSql.AST.CompositeName;
 
 
   /// <summary>
@@ -50,6 +48,12 @@ namespace Miberia.DB2.Sql.Ast
     /// </summary>
     public readonly SqlInto Into;
 
+
+    [ExcludeFromCodeCoverage]
+    internal Db2PrepareOutputClause(Option<SqlKeyword> output, SqlInto into) : this(MemberValidation(into) ? output : default, into, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal Db2PrepareOutputClause(Option<SqlKeyword> output, SqlInto into, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(into) ? output : default, into) { }
 
     [ExcludeFromCodeCoverage]
     protected Db2PrepareOutputClause(Option<SqlKeyword> output, SqlInto into, int __filler) : base(0)
@@ -123,7 +127,7 @@ namespace Miberia.DB2.Sql.Ast
     {
       // A null flag keeps this node's Output, true puts in the OUTPUT keyword and false clears it;
       // a null into likewise keeps the current Into.
-      var result = Db2Emit.Instance.CreatePrepareOutputClause(output.HasValue ? (output.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.OUTPUT : Option.Empty) : this.Output, into == null ? this.Into : into);
+      var result = Db2Emit.Instance.CreatePrepareOutputClause(output.HasValue ? (output.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Output : Option.Empty) : this.Output, into == null ? this.Into : into);
       base.TrackCopy(result, trackerTokenSource);
       return result;
     }

@@ -3,7 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -168,7 +168,7 @@ namespace Miberia.DB2.Sql.Ast
 				statementName ?? this.StatementName,
 				output.HasValue ? output.Value : this.Output,
 				input.HasValue ? input.Value : this.Input,
-				from.HasValue ? from.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.FROM : Option.Empty : this.From,
+				from.HasValue ? from.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.From : Option.Empty : this.From,
 				statementVariable.HasValue ? statementVariable.Value : this.StatementVariable
 			);
 			// The copy is registered with the tracker so it can be related back to this node.

@@ -3,8 +3,6 @@ using System.Collections.Immutable;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Expressions;
-using Zenletia.Common.Reflection;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
@@ -279,7 +277,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             get
             {
-                return SqlType.RefType;
+                return SqlType.UserDefined;
             }
         }
 

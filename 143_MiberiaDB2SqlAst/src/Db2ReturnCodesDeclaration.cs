@@ -143,7 +143,7 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public Db2ReturnCodesDeclaration Copy(Db2SqlstateSqlcodeKeyword codeKeyword = null, Db2CharCharacterIntIntegerKeyword dataTypeKeyword = null, Option<SqlDataTypeSize>? size = null, Boolean? @default = null, Option<SqlExpr>? constant = null, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			var result = Db2Emit.Instance.CreateReturnCodesDeclaration(codeKeyword == null ? this.CodeKeyword : codeKeyword, dataTypeKeyword == null ? this.DataTypeKeyword : dataTypeKeyword, size.HasValue ? size.Value : this.Size, @default.HasValue ?  @default.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.DEFAULT : (Option<SqlKeyword>)Option.Empty : this.Default, constant.HasValue ? constant.Value : this.Constant);
+			var result = Db2Emit.Instance.CreateReturnCodesDeclaration(codeKeyword == null ? this.CodeKeyword : codeKeyword, dataTypeKeyword == null ? this.DataTypeKeyword : dataTypeKeyword, size.HasValue ? size.Value : this.Size, @default.HasValue ?  @default.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Default : (Option<SqlKeyword>)Option.Empty : this.Default, constant.HasValue ? constant.Value : this.Constant);
 			this.TrackCopy(result, trackerTokenSource);
 			return result;
 		}

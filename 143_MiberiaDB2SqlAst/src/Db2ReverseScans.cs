@@ -1,7 +1,6 @@
+using Zenletia.Common.AST;
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.AST.Drivers;
-using Zenletia.Common.AST.Drivers.Standard_2;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -107,7 +106,6 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount { get { return 3; } }
 		
-		[ExcludeFromCodeCoverage]
 		static Factory<Db2ReverseScans, Db2ReverseScans.Builder> factory;
 		
 		[ExcludeFromCodeCoverage]
@@ -130,7 +128,6 @@ namespace Miberia.DB2.Sql.Ast
 			}
 		}
 
-		[ExcludeFromCodeCoverage]
 		const long uniqueKey = 639276723740069864L;
 		
 		[ExcludeFromCodeCoverage]

@@ -159,8 +159,8 @@ namespace Miberia.DB2.Sql.Ast
 			// Each bool? works as a three-way switch. Null keeps the current token, true puts in a
 			// fresh punctuator, and false removes it. A null oIDColumnDefinition or db2WithOptions
 			// keeps the current member.
-			var newNode = Db2Emit.Instance.CreateRootViewDefinition(MODE, DB2SQL, lpar.HasValue ? lpar.Value ? Punctuator.OpeningParenthesis : Option.Empty : Lpar,
-				oIDColumnDefinition ?? OIDColumnDefinition, comma.HasValue ? comma.Value ? Punctuator.Comma : Option.Empty : Comma, db2WithOptions ?? Db2WithOptions, rpar.HasValue ? rpar.Value ? Punctuator.ClosingParenthesis : Option.Empty : Rpar);
+			var newNode = Db2Emit.Instance.CreateRootViewDefinition(MODE, DB2SQL, lpar.HasValue ? lpar.Value ? Miberia.AnsiSql.AST.Punctuator.Lpar : Option.Empty : Lpar,
+				oIDColumnDefinition ?? OIDColumnDefinition, comma.HasValue ? comma.Value ? Miberia.AnsiSql.AST.Punctuator.Comma : Option.Empty : Comma, db2WithOptions ?? Db2WithOptions, rpar.HasValue ? rpar.Value ? Miberia.AnsiSql.AST.Punctuator.Rpar : Option.Empty : Rpar);
 			// The copy is recorded with the tracker source so that later passes can map it back to
 			// this node.
 			TrackCopy(newNode, trackerTokenSource);

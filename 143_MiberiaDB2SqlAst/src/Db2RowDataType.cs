@@ -3,8 +3,6 @@ using System.Collections.Immutable;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Expressions;
-using Zenletia.Common.Reflection;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
@@ -244,7 +242,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             get
             {
-                return SqlType.Row;
+                return SqlType.Struct;
             }
         }
 

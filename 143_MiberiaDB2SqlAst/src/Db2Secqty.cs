@@ -1,7 +1,6 @@
+using Zenletia.Common.AST;
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.AST.Drivers;
-using Zenletia.Common.AST.Drivers.Standard_2;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -97,7 +96,6 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount { get { return 2; } }
 		
-		[ExcludeFromCodeCoverage]
 		static Factory<Db2Secqty, Db2Secqty.Builder> factory;
 		
 		[ExcludeFromCodeCoverage]
@@ -120,7 +118,6 @@ namespace Miberia.DB2.Sql.Ast
 			}
 		}
 
-		[ExcludeFromCodeCoverage]
 		const long uniqueKey = 639276723740071093L;
 		
 		[ExcludeFromCodeCoverage]

@@ -31,6 +31,12 @@ namespace Miberia.DB2.Sql.Ast {
 			}
 			return true;
 		}
+		[ExcludeFromCodeCoverage]
+		internal Db2SecuredClause(Option<SqlKeyword> not, Db2Keyword sECURED) : this(not, sECURED, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal Db2SecuredClause(Option<SqlKeyword> not, Db2Keyword sECURED, ref LocationInfo locationInfo) : this(ref locationInfo, not, sECURED) { }
+
 		protected Db2SecuredClause(Option<SqlKeyword> not, Db2Keyword sECURED, int __filler)
 			: base(0) {
 			_ = InitToken;
@@ -95,7 +101,7 @@ namespace Miberia.DB2.Sql.Ast {
 				bool? not = default,
 				Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null) {
 			var newNode = Db2Emit.Instance.CreateSecuredClause(
-					not.HasValue ? (not.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Not : Option.Empty) : this.Not,
+					not.HasValue ? (not.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Not : Option.Empty) : this.Not,
 					SECURED);
 			TrackCopy(newNode, trackerTokenSource);
 			return newNode;
@@ -103,10 +109,8 @@ namespace Miberia.DB2.Sql.Ast {
 		#endregion
 		protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx) {
 			return Db2Emit.Instance.CreateSecuredClause(
-					ctx.Apply<SqlKeyword>(
-						(object)this.Not),
-					ctx.Apply<Db2Keyword>(
-						(object)this.SECURED));
+					ctx.Apply(this.Not),
+					ctx.Apply(this.SECURED));
 		}
 		public override LanguageServices Services {get {return Db2LanguageServices.Instance;}}
 		[Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]

@@ -119,9 +119,9 @@ namespace Miberia.DB2.Sql.Ast
 		public Db2SecuredWithSecurity Copy(SqlName securityLabelName = null, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
 			var node = Db2Emit.Instance.CreateSecuredWithSecurity(
-				SECURED: SECURED, 
-				With: With, 
-				SecurityLabelName: securityLabelName ?? SecurityLabelName);
+				sECURED: SECURED, 
+				with: With, 
+				securityLabelName: securityLabelName ?? SecurityLabelName);
 			TrackCopy(node, trackerTokenSource);
 			return node;
 		}
@@ -246,8 +246,8 @@ namespace Miberia.DB2.Sql.Ast
 				try
 				{
 					return Db2Emit.Instance.SecuredWithSecurity(
-						SecurityLabelName: securityLabelName.GetValue(), 
-						Comments: Comments);
+						securityLabelName: securityLabelName.GetValue(), 
+						comments: Comments);
 				}
 				catch(System.ArgumentNullException e)
 				{

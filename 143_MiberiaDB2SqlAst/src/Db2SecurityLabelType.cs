@@ -3,7 +3,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Factories;
 using Zenletia.Common.Tools;
 using Zenletia.Common;
 
@@ -31,6 +30,12 @@ namespace Miberia.DB2.Sql.Ast
 			}
 			return true;
 		}
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal Db2SecurityLabelType(Option<Db2Keyword> sYSPROC, Option<Miberia.AnsiSql.AST.SqlOperator> dot, Db2Keyword dB2SECURITYLABEL) : this(MemberValidation(dB2SECURITYLABEL) ? sYSPROC : default, dot, dB2SECURITYLABEL, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal Db2SecurityLabelType(Option<Db2Keyword> sYSPROC, Option<Miberia.AnsiSql.AST.SqlOperator> dot, Db2Keyword dB2SECURITYLABEL, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(dB2SECURITYLABEL) ? sYSPROC : default, dot, dB2SECURITYLABEL) { }
+
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected Db2SecurityLabelType(Option<Db2Keyword> sYSPROC, Option<Miberia.AnsiSql.AST.SqlOperator> dot, Db2Keyword dB2SECURITYLABEL, int __filler) : base(0)
 		{
@@ -135,7 +140,7 @@ namespace Miberia.DB2.Sql.Ast
                 		}
 
 		}
-		public override Miberia.AnsiSql.AST.SqlType Value => Miberia.AnsiSql.AST.SqlType.Db2_SecurityLabel;
+		public override Miberia.AnsiSql.AST.SqlType Value => Miberia.AnsiSql.AST.SqlType.UserDefined;
 
 		public override string GetName(Miberia.AnsiSql.AST.NameFormat format)
 		{
@@ -210,7 +215,7 @@ namespace Miberia.DB2.Sql.Ast
 				if (Origin is object) return Origin.Copy(sYSPROC: sYSPROC, dot: dot, trackerTokenSource: CopyTrackerToken);
 				
 				try {
-					return Db2Emit.Instance.SecurityLabelType(SYSPROC: sYSPROC, dot: dot, comments: Comments);
+					return Db2Emit.Instance.SecurityLabelType(sYSPROC: sYSPROC, dot: dot, comments: Comments);
 				} catch (System.ArgumentNullException exc) {
 					// A null argument from the factory is reported as a missing member of this
 					// builder.

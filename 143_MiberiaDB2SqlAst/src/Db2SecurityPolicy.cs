@@ -1,9 +1,7 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Scripts;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using ProgramOptions;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;

@@ -48,6 +48,12 @@ namespace Miberia.DB2.Sql.Ast
 		public readonly Option<SqlPunctuator> Rpar;
 		
 		[ExcludeFromCodeCoverage]
+		internal Db2Select(Option<SqlPunctuator> lpar, SqlKeyword select, SqlSelectBody selectBody, Option<SqlOrderBy> orderBy, Option<SqlResultOffsetClause> resultOffset, Option<SqlFetchFirstClause> fetchFirstClause, Option<SqlPunctuator> rpar) : this(MemberValidation(select, selectBody) ? lpar : default, select, selectBody, orderBy, resultOffset, fetchFirstClause, rpar, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal Db2Select(Option<SqlPunctuator> lpar, SqlKeyword select, SqlSelectBody selectBody, Option<SqlOrderBy> orderBy, Option<SqlResultOffsetClause> resultOffset, Option<SqlFetchFirstClause> fetchFirstClause, Option<SqlPunctuator> rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(select, selectBody) ? lpar : default, select, selectBody, orderBy, resultOffset, fetchFirstClause, rpar) { }
+
+		[ExcludeFromCodeCoverage]
 		protected Db2Select(Option<SqlPunctuator> lpar, SqlKeyword select, SqlSelectBody selectBody, Option<SqlOrderBy> orderBy, Option<SqlResultOffsetClause> resultOffset, Option<SqlFetchFirstClause> fetchFirstClause, Option<SqlPunctuator> rpar, int __filler)
 			: base(select, selectBody, orderBy, resultOffset, fetchFirstClause, 0)
 		{
@@ -224,7 +230,7 @@ namespace Miberia.DB2.Sql.Ast
 			// A null argument keeps the current value; for lpar and rpar, true makes a fresh LPAR
 			// or RPAR punctuator and false removes it. The select keyword is always carried over,
 			// since Copy takes no parameter for it.
-			var node = Db2Emit.Instance.CreateSelect(lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)((Option<SqlPunctuator>)(SqlPunctuator)Punctuator.LPAR) : Option.Empty) : Lpar, Select, selectBody ?? SelectBody, orderBy.HasValue ? orderBy.Value : OrderBy, resultOffset.HasValue ? resultOffset.Value : ResultOffset, fetchFirstClause.HasValue ? fetchFirstClause.Value : FetchFirstClause, rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)((Option<SqlPunctuator>)(SqlPunctuator)Punctuator.RPAR) : Option.Empty) : Rpar);
+			var node = Db2Emit.Instance.CreateSelect(lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)((Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar) : Option.Empty) : Lpar, Select, selectBody ?? SelectBody, orderBy.HasValue ? orderBy.Value : OrderBy, resultOffset.HasValue ? resultOffset.Value : ResultOffset, fetchFirstClause.HasValue ? fetchFirstClause.Value : FetchFirstClause, rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)((Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar) : Option.Empty) : Rpar);
 			
 			
 			TrackCopy(node, trackerTokenSource);
@@ -259,6 +265,18 @@ namespace Miberia.DB2.Sql.Ast
 				}
 			}
 			
+			protected override void WriteChildren(Db2Select node, Zenletia.Common.Serialization.SerializerContext ctx)
+			{
+				// Written in the order CreateObject reads them back.
+				node.Lpar.Serialize(ctx);
+				ctx.Write(node.Select);
+				ctx.Write(node.SelectBody);
+				node.OrderBy.Serialize(ctx);
+				node.ResultOffset.Serialize(ctx);
+				node.FetchFirstClause.Serialize(ctx);
+				node.Rpar.Serialize(ctx);
+			}
+
 			protected override Db2Select CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
 			{
 				// Members are read in slot order; changing the order breaks reading of data
@@ -271,6 +289,17 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public class Builder : CompoundBuilder<Db2Select>
 		{
+			public Builder(Db2Select origin = null) : base(origin)
+			{
+				if (origin != null)
+				{
+					this.selectBody.Value = origin.SelectBody;
+					if (origin.OrderBy.HasValue) this.orderBy.Value = origin.OrderBy.Value;
+					if (origin.ResultOffset.HasValue) this.resultOffset.Value = origin.ResultOffset.Value;
+					if (origin.FetchFirstClause.HasValue) this.fetchFirstClause.Value = origin.FetchFirstClause.Value;
+				}
+			}
+
 			public override int TypeId
 			{
 				get

@@ -185,7 +185,7 @@ namespace Miberia.DB2.Sql.Ast
             // The fresh comma is a new punctuator token rather than the original one, so its
             // source position is not carried over.
             var copy = Db2Emit.Instance.CreateSequenceGeneratorElement(sequenceGeneratorOption ?? SequenceGeneratorOption
-                        , comma != null ? (comma.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Comma : Option.Empty) : Comma);
+                        , comma != null ? (comma.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Comma : Option.Empty) : Comma);
             // Records the copy relation so trackers can map the original node to its copy.
             TrackCopy(copy, trackerTokenSource);
             return copy;

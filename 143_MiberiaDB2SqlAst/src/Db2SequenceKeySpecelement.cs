@@ -12,8 +12,6 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.DB2.Sql.Ast
 {
-using I = Idioms;
-using B = Db2Parser;
 
 
 #region Nodes

@@ -42,6 +42,12 @@ namespace Miberia.DB2.Sql.Ast
 		/// location is recorded.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal Db2SizeAttributes(Option<Db2Autoresize> autoresize, Option<Db2InitialSize> initialSize, Option<Db2IncreaseSize> increaseSize, Option<Db2Maxsize> maxSize) : this(MemberValidation() ? autoresize : default, initialSize, increaseSize, maxSize, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal Db2SizeAttributes(Option<Db2Autoresize> autoresize, Option<Db2InitialSize> initialSize, Option<Db2IncreaseSize> increaseSize, Option<Db2Maxsize> maxSize, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? autoresize : default, initialSize, increaseSize, maxSize) { }
+
+		[ExcludeFromCodeCoverage]
 		protected Db2SizeAttributes(Option<Db2Autoresize> autoresize, Option<Db2InitialSize> initialSize, Option<Db2IncreaseSize> increaseSize, Option<Db2Maxsize> maxSize, int __filler) : base((0))
 		{
 			this.Autoresize = autoresize;

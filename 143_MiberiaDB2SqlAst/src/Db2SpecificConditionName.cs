@@ -24,7 +24,7 @@ namespace Miberia.DB2.Sql.Ast
         /// </summary>
         public override string GetConditionType()
         {
-            return ConditionName.GetName(Miberia.AnsiSql.AST.NameFormat.Full);
+            return ConditionName.GetName(Miberia.AnsiSql.AST.NameFormat.Fullname);
         }
 
         /// <summary>

@@ -3,12 +3,9 @@ using System.CodeDom.Compiler;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CodeTransforms;
-using Zenletia.Common.Script.Ast;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Coalesce;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.DB2.Sql.Ast {
@@ -154,7 +151,6 @@ namespace Miberia.DB2.Sql.Ast {
          }
       }
 
-      [ExcludeFromCodeCoverage]
       private static NodeFactory factory;
 
       [ExcludeFromCodeCoverage]

@@ -161,11 +161,11 @@ namespace Miberia.DB2.Sql.Ast
                 FEDERATED,
                 SqlState,
                 value.HasValue
-                    ? value.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.VALUE : Option.Empty
+                    ? value.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Value : Option.Empty
                     : Value,
                 stringConst ?? StringConst,
                 sqlCode.HasValue
-                    ? sqlCode.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.SQLCODE : Option.Empty
+                    ? sqlCode.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.SqlCode : Option.Empty
                     : SqlCode,
                 integerConstant ?? IntegerConstant);
             // Records that the new node came from this one.

@@ -1,7 +1,6 @@
+using Zenletia.Common.AST;
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.AST.Drivers;
-using Zenletia.Common.AST.Drivers.Standard_2;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -92,7 +91,6 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount { get { return 2; } }
 		
-		[ExcludeFromCodeCoverage]
 		static Factory<Db2SpecificationOnly, Db2SpecificationOnly.Builder> factory;
 		
 		[ExcludeFromCodeCoverage]
@@ -115,7 +113,6 @@ namespace Miberia.DB2.Sql.Ast
 			}
 		}
 
-		[ExcludeFromCodeCoverage]
 		const long uniqueKey = 639276723740072344L;
 		
 		[ExcludeFromCodeCoverage]

@@ -2,7 +2,7 @@ namespace Miberia.DB2.Sql.Ast
 {
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.Visitor;
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
     using Miberia.AnsiSql.AST;
     
     public abstract partial class Db2DelegateProvider<TContext> : Miberia.AnsiSql.AST.SqlDelegateProvider<TContext>

@@ -1,6 +1,5 @@
 using System;
 using Zenletia.Common;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -64,6 +63,12 @@ namespace Miberia.DB2.Sql.Ast
         /// <summary>
         /// Constructor used to create immutable nodes from valid data (internal usage).
         /// </summary>
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal Db2StagingTableDefinition(Option<SqlColumnNameList> columnNameList, SqlKeyword @for, SqlName tableName2, Db2Keyword pROPAGATE, SqlKeyword immediate) : this(columnNameList, @for, tableName2, pROPAGATE, immediate, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal Db2StagingTableDefinition(Option<SqlColumnNameList> columnNameList, SqlKeyword @for, SqlName tableName2, Db2Keyword pROPAGATE, SqlKeyword immediate, ref LocationInfo locationInfo) : this(ref locationInfo, columnNameList, @for, tableName2, pROPAGATE, immediate) { }
+
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected Db2StagingTableDefinition(
             Option<SqlColumnNameList> columnNameList,

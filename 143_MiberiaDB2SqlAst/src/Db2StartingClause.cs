@@ -146,7 +146,7 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public Db2StartingClause Copy(bool? from = null, ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			Db2StartingClause result = Db2Emit.Instance.CreateStartingClause(STARTING, from == null ? From : (from.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.FROM : (Option<SqlKeyword>)Option.Empty));
+			Db2StartingClause result = Db2Emit.Instance.CreateStartingClause(STARTING, from == null ? From : (from.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.From : (Option<SqlKeyword>)Option.Empty));
 			TrackCopy(result, trackerTokenSource);
 			return result;
 		}

@@ -39,6 +39,12 @@ namespace Miberia.DB2.Sql.Ast
 		/// overload apart from the others.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal Db2StartingEndingClauseElement(Choice<Db2MinValueMaxValueKeyword, SqlLiteralExpr> value) : this(MemberValidation(value) ? value : default, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal Db2StartingEndingClauseElement(Choice<Db2MinValueMaxValueKeyword, SqlLiteralExpr> value, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(value) ? value : default) { }
+
+		[ExcludeFromCodeCoverage]
 		protected Db2StartingEndingClauseElement(Choice<Db2MinValueMaxValueKeyword, SqlLiteralExpr> value, int __filler) : base(0)
 		{
 			Value = value;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.Scanning;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
@@ -32,6 +31,12 @@ namespace Miberia.DB2.Sql.Ast
 
 			return true;
 		}
+
+		[ExcludeFromCodeCoverage]
+		internal Db2StartingEndingOptions(Option<SqlPunctuator> lpar, Sequence<Db2StartingEndingClauseElement, SqlComma> elements, Option<SqlPunctuator> rpar, Option<Db2PartitionHashSpace> hashSpace, Option<Db2InclusiveExclusiveKeyword> inclusiveExclusiveKeyword) : this(MemberValidation(elements) ? lpar : default, elements, rpar, hashSpace, inclusiveExclusiveKeyword, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal Db2StartingEndingOptions(Option<SqlPunctuator> lpar, Sequence<Db2StartingEndingClauseElement, SqlComma> elements, Option<SqlPunctuator> rpar, Option<Db2PartitionHashSpace> hashSpace, Option<Db2InclusiveExclusiveKeyword> inclusiveExclusiveKeyword, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(elements) ? lpar : default, elements, rpar, hashSpace, inclusiveExclusiveKeyword) { }
 
 		[ExcludeFromCodeCoverage]
 		protected Db2StartingEndingOptions(Option<SqlPunctuator> lpar, Sequence<Db2StartingEndingClauseElement, SqlComma> elements, Option<SqlPunctuator> rpar, Option<Db2PartitionHashSpace> hashSpace, Option<Db2InclusiveExclusiveKeyword> inclusiveExclusiveKeyword, int __filler) : base(0)
@@ -92,7 +97,7 @@ namespace Miberia.DB2.Sql.Ast
 			// A null argument keeps this node's member. For the parentheses, true inserts a new
 			// punctuator and false drops it. An empty Option passed for hashSpace or the keyword
 			// clears that member, while null keeps it.
-			var result = Db2Emit.Instance.CreateStartingEndingOptions(lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.LeftParenthesis : Option.Empty) : this.Lpar, elements ?? this.Elements, rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.RightParenthesis : Option.Empty) : this.Rpar, hashSpace.HasValue ? hashSpace.Value : this.HashSpace, inclusiveExclusiveKeyword.HasValue ? inclusiveExclusiveKeyword.Value : this.InclusiveExclusiveKeyword);
+			var result = Db2Emit.Instance.CreateStartingEndingOptions(lpar.HasValue ? (lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar : Option.Empty) : this.Lpar, elements ?? this.Elements, rpar.HasValue ? (rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar : Option.Empty) : this.Rpar, hashSpace.HasValue ? hashSpace.Value : this.HashSpace, inclusiveExclusiveKeyword.HasValue ? inclusiveExclusiveKeyword.Value : this.InclusiveExclusiveKeyword);
 			TrackCopy(result, trackerTokenSource);
 			return result;
 		}

@@ -34,7 +34,7 @@ namespace Miberia.DB2.Sql.Ast
         /// </summary>
         private const long uniqueKey = 639276723740479125L;
 
-        public SnowFlake.Common.Script.Ast.RelationKind RelationKind => SnowFlake.Common.Script.Ast.RelationKind.DropTable;
+        public SnowFlake.Common.Script.Ast.RelationKind RelationKind => SnowFlake.Common.Script.Ast.RelationKind.Drop;
 
         public ISqlStatement GetStatement() => this.Stat;
 
@@ -166,7 +166,7 @@ namespace Miberia.DB2.Sql.Ast
             Db2Stat copy = Db2Emit.Instance.CreateStat(
                 stat ?? Stat,
                 semicolon.HasValue
-                    ? semicolon.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Semicolon : Option.Empty
+                    ? semicolon.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Semicolon : Option.Empty
                     : Semicolon);
             // Records that the new node came from this one, for the given tracker source.
             TrackCopy(copy, trackerTokenSource);

@@ -2,8 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.CoreAST;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -211,9 +210,9 @@ namespace Miberia.DB2.Sql.Ast
                 this.MODE,
                 this.DB2SQL,
                 underClause ?? this.UnderClause,
-                lpar != null ? lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Lpar : (Option<SqlPunctuator>)Option.Empty : this.Lpar,
+                lpar != null ? lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar : (Option<SqlPunctuator>)Option.Empty : this.Lpar,
                 db2WithOptions != null ? db2WithOptions.Value : this.Db2WithOptions,
-                rpar != null ? rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Rpar : (Option<SqlPunctuator>)Option.Empty : this.Rpar,
+                rpar != null ? rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar : (Option<SqlPunctuator>)Option.Empty : this.Rpar,
                 eXTEND != null ? eXTEND.Value ? (Option<Db2Keyword>)(Db2Keyword)Keyword.EXTEND : (Option<Db2Keyword>)Option.Empty : this.EXTEND);
             TrackCopy(result, trackerTokenSource);
             return result;

@@ -1,6 +1,5 @@
 using System;
 using Zenletia.Common;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;

@@ -1,11 +1,9 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Miberia.DB2.Sql.Ast.Emitters;
 
 namespace Miberia.DB2.Sql.Ast
 {
@@ -42,6 +40,12 @@ namespace Miberia.DB2.Sql.Ast
 				throw new ArgumentNullException(argName, "Db2SystemUserTemporary must not contain null members.");
 			return true;
 		}
+
+		[ExcludeFromCodeCoverage]
+		internal Db2SystemUserTemporary(Option<Db2SystemUserKeyword> systemOrUser, SqlKeyword temporary) : this(MemberValidation(temporary) ? systemOrUser : default, temporary, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal Db2SystemUserTemporary(Option<Db2SystemUserKeyword> systemOrUser, SqlKeyword temporary, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(temporary) ? systemOrUser : default, temporary) { }
 
 		[ExcludeFromCodeCoverage]
 		protected Db2SystemUserTemporary(Option<Db2SystemUserKeyword> systemOrUser, SqlKeyword temporary, int __filler)

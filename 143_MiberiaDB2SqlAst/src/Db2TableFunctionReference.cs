@@ -2,12 +2,10 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Resources;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Visitor;
-using Miberia.AnsiSql.AST.Visitor;
 
 namespace Miberia.DB2.Sql.Ast
 {
@@ -483,7 +481,7 @@ namespace Miberia.DB2.Sql.Ast
 			{
 				if (this.Origin != null)
 				{
-					return this.Origin.Copy(functionExpression.GetValue(), cardinalityClause.Value == null ? null : Zenletia.Common.AST.Option.New(cardinalityClause.Builder == null ? cardinalityClause.Value : cardinalityClause.Builder.Build()), this.optionsBuilder == null ? this.options : this.optionsBuilder.Build(), this.CopyTrackerToken);
+					return this.Origin.Copy(functionExpression.GetValue(), cardinalityClause.Value == null ? default : Zenletia.Common.AST.Option.New(cardinalityClause.Builder == null ? cardinalityClause.Value : cardinalityClause.Builder.Build()), this.optionsBuilder == null ? this.options : this.optionsBuilder.Build(), this.CopyTrackerToken);
 				}
 				else
 				{

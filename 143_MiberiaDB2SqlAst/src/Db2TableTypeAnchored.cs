@@ -3,7 +3,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Factories;
 using Zenletia.Common.Tools;
 using Zenletia.Common;
 
@@ -205,7 +204,7 @@ namespace Miberia.DB2.Sql.Ast
 				try {
 					// Unlike the other builder, this one always builds through the factory, even
 					// when it has an origin.
-					return Db2Emit.Instance.TableTypeAnchored(AnchoredType: anchoredType.GetValue());
+					return Db2Emit.Instance.TableTypeAnchored(anchoredType: anchoredType.GetValue());
 				} catch (System.ArgumentNullException exc) {
 					// An unset member surfaces as a null argument and is rethrown as a
 					// missing-member error.

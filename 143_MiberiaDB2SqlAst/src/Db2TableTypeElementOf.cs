@@ -3,7 +3,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Factories;
 using Zenletia.Common.Tools;
 using Zenletia.Common;
 
@@ -198,7 +197,7 @@ namespace Miberia.DB2.Sql.Ast
 			{
 				
 				try {
-					return Db2Emit.Instance.TableTypeElementOf(ElementOf: elementOf.GetValue());
+					return Db2Emit.Instance.TableTypeElementOf(elementOf: elementOf.GetValue());
 				} catch (System.ArgumentNullException exc) {
 					// A null member from the factory becomes this builder's missing-member
 					// exception.

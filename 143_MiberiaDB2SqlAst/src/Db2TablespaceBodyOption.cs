@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.CoreAST;    
 
 namespace Miberia.DB2.Sql.Ast
 {

@@ -1,7 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Extensions;
-using Zenletia.Common.Language;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -80,6 +78,12 @@ namespace Miberia.DB2.Sql.Ast
         /// </summary>
         #pragma warning disable IDE0060 // remove unused parameter
         [ExcludeFromCodeCoverage]
+        internal Db2TablespaceClause(Option<Db2IndexLongKeyword> keyword, SqlKeyword @in, Sequence<Db2TablespaceDefinition, SqlComma> tablespaceDefinition, Option<SqlKeyword> no, Option<SqlKeyword> cycle) : this(MemberValidation(@in, tablespaceDefinition) ? keyword : default, @in, tablespaceDefinition, no, cycle, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal Db2TablespaceClause(Option<Db2IndexLongKeyword> keyword, SqlKeyword @in, Sequence<Db2TablespaceDefinition, SqlComma> tablespaceDefinition, Option<SqlKeyword> no, Option<SqlKeyword> cycle, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@in, tablespaceDefinition) ? keyword : default, @in, tablespaceDefinition, no, cycle) { }
+
+        [ExcludeFromCodeCoverage]
         protected Db2TablespaceClause(Option<Db2IndexLongKeyword> keyword, SqlKeyword @in, Sequence<Db2TablespaceDefinition, SqlComma> tablespaceDefinition, Option<SqlKeyword> no, Option<SqlKeyword> cycle, int __filler)
         #pragma warning restore IDE0060 // remove unused parameter
             : base(0)
@@ -94,20 +98,6 @@ namespace Miberia.DB2.Sql.Ast
             Cycle = cycle;
         }
         #endregion
-
-        /// <summary>
-        /// Creates a new DB2 specific node
-        /// </summary>
-        [ExcludeFromCodeCoverage]
-        protected Db2TablespaceClause(Option<Db2IndexLongKeyword> keyword, SqlKeyword @in, Sequence<Db2TablespaceDefinition, SqlComma> tablespaceDefinition, Option<SqlKeyword> no, Option<SqlKeyword> cycle)
-        {
-            _ = InitToken;
-            Keyword = keyword;
-            In = @in;
-            TablespaceDefinition = tablespaceDefinition;
-            No = no;
-            Cycle = cycle;
-        }
 
         /// <summary>
         /// Creates a new double-dispatch node for DB2 specific node
@@ -211,7 +201,7 @@ namespace Miberia.DB2.Sql.Ast
             // The boolean No and Cycle arguments map to presence: null keeps the current option,
             // true creates the fixed NO or CYCLE keyword, false empties it. In is always carried
             // over unchanged.
-            var newNode = Db2Emit.Instance.CreateTablespaceClause(keyword == null ? Keyword : keyword.Value, In, tablespaceDefinition ?? TablespaceDefinition, no == null ? No : (no.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.NO : (Option<SqlKeyword>)Option.Empty), cycle == null ? Cycle : (cycle.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.CYCLE : (Option<SqlKeyword>)Option.Empty));
+            var newNode = Db2Emit.Instance.CreateTablespaceClause(keyword == null ? Keyword : keyword.Value, In, tablespaceDefinition ?? TablespaceDefinition, no == null ? No : (no.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.No : (Option<SqlKeyword>)Option.Empty), cycle == null ? Cycle : (cycle.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Cycle : (Option<SqlKeyword>)Option.Empty));
             // Links the copy to this node through the tracker token so that later passes can trace
             // it back; a null source is passed through as given.
             TrackCopy(newNode, trackerTokenSource);

@@ -1,6 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Extensions;
-using Zenletia.Common.Language;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;

@@ -50,6 +50,12 @@ namespace Miberia.DB2.Sql.Ast
         /// the null check. The unused int keeps this overload distinct from the other constructors.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal Db2TablespaceDefinition(Option<Db2TablespaceDatabaseOption> databaseOption, Miberia.AnsiSql.AST.SqlName tablespaceName) : this(MemberValidation(tablespaceName) ? databaseOption : default, tablespaceName, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal Db2TablespaceDefinition(Option<Db2TablespaceDatabaseOption> databaseOption, Miberia.AnsiSql.AST.SqlName tablespaceName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(tablespaceName) ? databaseOption : default, tablespaceName) { }
+
+        [ExcludeFromCodeCoverage]
         protected Db2TablespaceDefinition(
             Option<Db2TablespaceDatabaseOption> databaseOption,
             Miberia.AnsiSql.AST.SqlName tablespaceName,

@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using Zenletia.VB6.Compiler;
-using Zenletia.VB6.Parsers;
-using Zenletia.VB6.Util;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.DB2.Sql.Ast

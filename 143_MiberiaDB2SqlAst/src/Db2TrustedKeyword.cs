@@ -2,9 +2,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Aether;
 using System;
-using Cool = Zenletia.Common.AST.Cool;
 
 namespace Miberia.DB2.Sql.Ast
 {
@@ -57,6 +55,9 @@ namespace Miberia.DB2.Sql.Ast
 		/// Used by the serializer, so it skips member validation; the int parameter exists only to
 		/// tell this overload apart from the validating one.
 		/// </summary>
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal Db2TrustedKeyword(Option<SqlKeyword> not, SqlKeyword trusted) : this(MemberValidation(trusted) ? not : default, trusted, 0) { }
+
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
 		protected Db2TrustedKeyword(Option<SqlKeyword> not, SqlKeyword trusted, int __filler)
 			: base(0)
@@ -197,7 +198,7 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			// A null argument keeps the current Not; true forces a fresh NOT keyword, false drops
 			// it. Trusted is always reused as is.
-			var node = Db2Emit.Instance.CreateTrustedKeyword(not.HasValue ? (not == true ? (Option<SqlKeyword>)(SqlKeyword) Keyword.Not : (Option<SqlKeyword>) Option.Empty) : this.Not, this.Trusted);
+			var node = Db2Emit.Instance.CreateTrustedKeyword(not.HasValue ? (not == true ? (Option<SqlKeyword>)(SqlKeyword) global::Miberia.AnsiSql.AST.Keyword.Not : (Option<SqlKeyword>) Option.Empty) : this.Not, this.Trusted);
 			TrackCopy(node, trackerTokenSource);
 			return node;
 		}

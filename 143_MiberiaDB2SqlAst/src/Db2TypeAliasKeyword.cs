@@ -30,7 +30,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Constructor to create a Db2TypeAliasKeyword atom along with its emition metadata information.
         /// </summary>
         internal Db2TypeAliasKeyword(Db2TypeAlias kind, ref EmitMetadata md)
-            : base(kind, ref md)
+            : base((Miberia.AnsiSql.AST.Keyword)kind, ref md)
         {
         }
 
@@ -38,7 +38,7 @@ namespace Miberia.DB2.Sql.Ast
         /// Constructor to create a Db2TypeAliasKeyword atom along with its atom metadata information.
         /// </summary>
         internal Db2TypeAliasKeyword(string text, Db2TypeAlias kind, ref AtomMetadata md)
-            : base(text, kind, ref md)
+            : base(text, (Miberia.AnsiSql.AST.Keyword)kind, ref md)
         {
         }
 

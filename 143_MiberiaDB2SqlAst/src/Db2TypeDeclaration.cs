@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.SourceOutput;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
@@ -147,7 +146,6 @@ namespace Miberia.DB2.Sql.Ast
 		protected override int SlotCount { get { return 5; } }
 
 		
-		[ExcludeFromCodeCoverage]
 		private static Factory<Db2TypeDeclaration, Builder> factory;
 		[ExcludeFromCodeCoverage]
 		public static new Factory<Db2TypeDeclaration, Builder> Factory

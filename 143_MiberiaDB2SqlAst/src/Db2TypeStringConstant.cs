@@ -56,7 +56,7 @@ namespace Miberia.DB2.Sql.Ast
         #region Property Flags accessor
         protected override Atom.Flag Flags
         {
-            get { return Atom.Flag.IsNumeric; }
+            get { return Atom.Flag.Unfixed; }
         }
         #endregion
 

@@ -1,5 +1,4 @@
 using System;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;

@@ -39,6 +39,12 @@ namespace	Miberia.DB2.Sql.Ast
 			return true;
 		}
 		[ExcludeFromCodeCoverage]
+		internal Db2TypedTableOption(Option<Db2TypedTableHierarchy> tableHierarchy, Option<Db2TypedElement> typedElement) : this(MemberValidation() ? tableHierarchy : default, typedElement, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal Db2TypedTableOption(Option<Db2TypedTableHierarchy> tableHierarchy, Option<Db2TypedElement> typedElement, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? tableHierarchy : default, typedElement) { }
+
+		[ExcludeFromCodeCoverage]
 		protected Db2TypedTableOption(Option<Db2TypedTableHierarchy> tableHierarchy,Option<Db2TypedElement> typedElement,int __filler)
 			: base(0)
 		{

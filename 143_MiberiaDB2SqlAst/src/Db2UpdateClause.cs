@@ -117,7 +117,7 @@ namespace Miberia.DB2.Sql.Ast
         [ExcludeFromCodeCoverage]
         public Db2UpdateClause Copy(bool? of = null, Sequence<SqlExpr, SqlComma> columns = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var result = Db2Emit.Instance.CreateUpdateClause(For, Update, of is null ? Of : (bool)of ? (SqlKeyword)Keyword.Of : Option.Empty, columns??Columns);
+            var result = Db2Emit.Instance.CreateUpdateClause(For, Update, of is null ? Of : (bool)of ? (SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Of : Option.Empty, columns??Columns);
             TrackCopy(result, trackerTokenSource);
             return result;
         }

@@ -6,7 +6,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.CoreAST.AST;
 
 using Miberia.AnsiSql.AST;
 

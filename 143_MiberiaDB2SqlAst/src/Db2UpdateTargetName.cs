@@ -141,6 +141,14 @@ namespace Miberia.DB2.Sql.Ast
 		{
 			public override long Key { get { return uniqueKey; } }
 
+			protected override void WriteChildren(Db2UpdateTargetName node, Zenletia.Common.Serialization.SerializerContext ctx)
+			{
+				// Written in the order CreateObject reads them back.
+				ctx.Write(node.NameTarget);
+				node.PeriodClause.Serialize(ctx);
+				node.AsCorrelationName.Serialize(ctx);
+			}
+
 			protected override Db2UpdateTargetName CreateObject( Zenletia.Common.Serialization.SerializerContext ctx )
 			{
 				// Reads must follow the write order: name first, then period clause, then alias.
@@ -156,6 +164,16 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public new partial class Builder : CompoundBuilder< Db2UpdateTargetName >
 		{
+			public Builder(Db2UpdateTargetName origin = null) : base(origin)
+			{
+				if (origin != null)
+				{
+					nameTarget.Value = origin.NameTarget;
+					if (origin.PeriodClause.HasValue) periodClause.Value = origin.PeriodClause.Value;
+					if (origin.AsCorrelationName.HasValue) asCorrelationName.Value = origin.AsCorrelationName.Value;
+				}
+			}
+
 			private Member< SqlName > nameTarget;
 			private Member< Db2ForPeriodClause > periodClause;
 			private Member< SqlAsCorrelationName > asCorrelationName;

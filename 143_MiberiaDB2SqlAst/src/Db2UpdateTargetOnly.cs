@@ -352,7 +352,7 @@ namespace Miberia.DB2.Sql.Ast
                     return Db2Emit.Instance.UpdateTargetOnly(
                         name: name.GetValue(),
                         asCorrelationName: asCorrelationName.Builder?.Build() ?? asCorrelationName.Value,
-                        commentsBefore: Comments);
+                        comments: Comments);
                 }
                 catch (System.ArgumentNullException exc)
                 {

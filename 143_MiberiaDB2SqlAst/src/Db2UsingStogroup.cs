@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
-using Zenletia.Common.CoreAST;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 

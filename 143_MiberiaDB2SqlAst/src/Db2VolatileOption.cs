@@ -3,7 +3,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Language;
 using Zenletia.Common.Serialization;
 
 namespace Miberia.DB2.Sql.Ast {
@@ -27,6 +26,12 @@ namespace Miberia.DB2.Sql.Ast {
 			return true;
 		}
 		
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal Db2VolatileOption(Option<SqlKeyword> @not, SqlKeyword @volatile, Option<Db2Keyword> cARDINALITY) : this(MemberValidation(@volatile) ? @not : default, @volatile, cARDINALITY, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal Db2VolatileOption(Option<SqlKeyword> @not, SqlKeyword @volatile, Option<Db2Keyword> cARDINALITY, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@volatile) ? @not : default, @volatile, cARDINALITY) { }
+
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected Db2VolatileOption(Option<SqlKeyword> @not, SqlKeyword @volatile, Option<Db2Keyword> cARDINALITY, int __filler)
 			: base((int) default) {
@@ -103,7 +108,7 @@ namespace Miberia.DB2.Sql.Ast {
 		public Db2VolatileOption Copy(bool? not = default, bool? cARDINALITY = default, ICopyTrackerTokenSource trackerTokenSource = null) {
 			// A null flag keeps the current keyword, true puts in a fresh keyword and false leaves
 			// it empty; Volatile is always carried over from this node.
-			var result = Db2Emit.Instance.CreateVolatileOption((not != null) ? ((not.Value) ? (Option<SqlKeyword>) (SqlKeyword) Miberia.AnsiSql.AST.Keyword.NOT : Option.Empty) : this.Not, this.Volatile, (cARDINALITY != null) ? ((cARDINALITY.Value) ? (Option<Db2Keyword>) (Db2Keyword) Keyword.CARDINALITY : Option.Empty) : this.CARDINALITY);
+			var result = Db2Emit.Instance.CreateVolatileOption((not != null) ? ((not.Value) ? (Option<SqlKeyword>) (SqlKeyword) Miberia.AnsiSql.AST.Keyword.Not : Option.Empty) : this.Not, this.Volatile, (cARDINALITY != null) ? ((cARDINALITY.Value) ? (Option<Db2Keyword>) (Db2Keyword) Keyword.CARDINALITY : Option.Empty) : this.CARDINALITY);
             TrackCopy(result, trackerTokenSource);
 			return result;
 		}

@@ -3,7 +3,6 @@ using Zenletia.Common.Serialization;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using Attribute = Zenletia.Common.AST.Attribute;
 namespace Miberia.DB2.Sql.Ast {
   /// <summary>
   /// Syntax node for a wait clause made of the WAIT keyword and a literal giving the time in

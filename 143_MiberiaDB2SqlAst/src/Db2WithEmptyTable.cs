@@ -3,7 +3,6 @@ using Zenletia.Common.Serialization;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using Attribute = Zenletia.Common.AST.Attribute;
 namespace Miberia.DB2.Sql.Ast {
   /// <summary>
   /// Syntax node for the three-keyword option WITH EMPTY TABLE. All three keywords are required

@@ -3,7 +3,7 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -11,7 +11,6 @@ using SnowFlake.Common.Script.Ast;
 
 using Miberia.AnsiSql.AST;
 
-using static Zenletia.Common.AST.AstUtils;
 
 namespace Miberia.DB2.Sql.Ast 
 { 
@@ -63,6 +62,12 @@ namespace Miberia.DB2.Sql.Ast
 
             return true;
         }
+
+        [ExcludeFromCodeCoverage]
+        internal Db2WithOptions(Option<SqlPunctuator> lpar, SqlName columnName, SqlKeyword with, Db2Keyword oPTIONS, Sequence<ISqlColumnDefinitionOption> columnOptions, Option<SqlPunctuator> rpar) : this(MemberValidation(columnName, with, oPTIONS, columnOptions) ? lpar : default, columnName, with, oPTIONS, columnOptions, rpar, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal Db2WithOptions(Option<SqlPunctuator> lpar, SqlName columnName, SqlKeyword with, Db2Keyword oPTIONS, Sequence<ISqlColumnDefinitionOption> columnOptions, Option<SqlPunctuator> rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(columnName, with, oPTIONS, columnOptions) ? lpar : default, columnName, with, oPTIONS, columnOptions, rpar) { }
 
         /// <summary>
         /// The trailing int only separates this overload from the others; it skips validation and
@@ -194,12 +199,12 @@ namespace Miberia.DB2.Sql.Ast
             // Nested conditional: for example lpar = false yields Option.Empty even when the
             // original had a parenthesis.
             var copy = Db2Emit.Instance.CreateWithOptions(
-                lpar.HasValue ? lpar.Value ? (Option<SqlPunctuator>) (SqlPunctuator) Punctuator.LPAR : (Option<SqlPunctuator>) Option.Empty : Lpar,
+                lpar.HasValue ? lpar.Value ? (Option<SqlPunctuator>) (SqlPunctuator) Miberia.AnsiSql.AST.Punctuator.Lpar : (Option<SqlPunctuator>) Option.Empty : Lpar,
                 columnName ?? ColumnName,
                 With,
                 OPTIONS,
                 columnOptions ?? ColumnOptions,
-                rpar.HasValue ? rpar.Value ? (Option<SqlPunctuator>) (SqlPunctuator) Punctuator.RPAR : (Option<SqlPunctuator>) Option.Empty : Rpar );
+                rpar.HasValue ? rpar.Value ? (Option<SqlPunctuator>) (SqlPunctuator) Miberia.AnsiSql.AST.Punctuator.Rpar : (Option<SqlPunctuator>) Option.Empty : Rpar );
 
             // Records the copy against the original so trackers can map new nodes back to their
             // source.

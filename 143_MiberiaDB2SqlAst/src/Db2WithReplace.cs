@@ -5,14 +5,13 @@ using System.Runtime.CompilerServices;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 
 using Miberia.AnsiSql.AST;
 
-using static Zenletia.Common.AST.AstUtils;
 
 namespace Miberia.DB2.Sql.Ast 
 { 
@@ -72,7 +71,7 @@ namespace Miberia.DB2.Sql.Ast
         protected Db2WithReplace( 
             SqlKeyword with,
             SqlKeyword rEPLACE,
-            int _ ) : 
+            int __filler ) : 
             base(0)
         {
             // Reading InitToken forces the static constructor to run, so the language services are

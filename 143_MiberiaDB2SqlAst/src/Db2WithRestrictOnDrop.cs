@@ -3,7 +3,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Language;
 using Zenletia.Common.Serialization;
 
 namespace Miberia.DB2.Sql.Ast {

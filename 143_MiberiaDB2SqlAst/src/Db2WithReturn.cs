@@ -153,7 +153,6 @@ namespace Miberia.DB2.Sql.Ast
 			}
 		}
 
-		[ExcludeFromCodeCoverage]
 		private static Db2WithReturn.NodeFactory factory;
 
 		[ExcludeFromCodeCoverage]
@@ -193,7 +192,7 @@ namespace Miberia.DB2.Sql.Ast
             Db2Emit.Instance.CreateWithReturn(
                Keyword,
                Return,
-               to == false ? (Option<Miberia.AnsiSql.AST.SqlKeyword>)Option.Empty : to == true ? (Miberia.AnsiSql.AST.SqlKeyword)(Miberia.AnsiSql.AST.Keyword.TO) : To,
+               to == false ? (Option<Miberia.AnsiSql.AST.SqlKeyword>)Option.Empty : to == true ? (Miberia.AnsiSql.AST.SqlKeyword)(Miberia.AnsiSql.AST.Keyword.To) : To,
                callerClient ?? CallerClient);
          // Registers the new node against the source so copy tracking can map it back; the node is
          // returned even if no token source is given.
@@ -225,6 +224,15 @@ namespace Miberia.DB2.Sql.Ast
 
 			///<inheritdoc />
 			[ExcludeFromCodeCoverage]
+			protected override void WriteChildren(Db2WithReturn node, Zenletia.Common.Serialization.SerializerContext ctx)
+			{
+				// Written in the order CreateObject reads them back.
+				ctx.Write(node.Keyword);
+				ctx.Write(node.Return);
+				node.To.Serialize(ctx);
+				node.CallerClient.Serialize(ctx);
+			}
+
 			protected override Db2WithReturn CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
 			{
 				// Reads must follow the write order: keyword, return, then the two optional
@@ -233,7 +241,6 @@ namespace Miberia.DB2.Sql.Ast
 			}
 		}
 		
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723740514917L;
 
 			public override Zenletia.Common.AST.LanguageServices Services {

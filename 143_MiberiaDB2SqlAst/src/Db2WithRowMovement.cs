@@ -7,7 +7,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using SnowFlake.Common.Script.AST;
 using Miberia.AnsiSql.AST;
 
 using ThisNodeType = Miberia.DB2.Sql.Ast.Db2WithRowMovement;
@@ -209,7 +208,6 @@ namespace Miberia.DB2.Sql.Ast
 		/// <summary>
 		/// Lazy, unsynchronized creation: concurrent first access may build more than one factory.
 		/// </summary>
-		[ExcludeFromCodeCoverage]
 		private static ThisNodeType.NodeFactory factory;
 		[ExcludeFromCodeCoverage]
 		public static Factory<ThisNodeType, ThisNodeType.Builder> Factory
@@ -231,7 +229,7 @@ namespace Miberia.DB2.Sql.Ast
 			// Only No can be changed in a copy. With null it is kept, with true the NO keyword is
 			// inserted, and with false it is removed. With, Row and MOVEMENT are always reused
 			// from this node.
-			var copy = Db2Emit.Instance.CreateWithRowMovement(With, no.HasValue ? no.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.NO : Option.Empty : No, Row, MOVEMENT);
+			var copy = Db2Emit.Instance.CreateWithRowMovement(With, no.HasValue ? no.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.No : Option.Empty : No, Row, MOVEMENT);
 			TrackCopy(copy, trackerTokenSource);
 			return copy;
 		}

@@ -315,7 +315,7 @@ namespace Miberia.DB2.Sql.Ast
         {
             // true yields Keyword.BY or Keyword.REF, false yields an empty option, and null keeps
             // this node's option.
-            var newNode = Db2Emit.Instance.CreateXmlExistsPassing(this.Passing, @by.HasValue ? (@by.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.BY : (Zenletia.Common.AST.Option<SqlKeyword>)global::Zenletia.Common.AST.Option.Empty) : this.By, @ref.HasValue ? (@ref.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.REF : (Zenletia.Common.AST.Option<SqlKeyword>)global::Zenletia.Common.AST.Option.Empty) : this.Ref, arguments ?? this.Arguments);
+            var newNode = Db2Emit.Instance.CreateXmlExistsPassing(this.Passing, @by.HasValue ? (@by.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.By : (Zenletia.Common.AST.Option<SqlKeyword>)global::Zenletia.Common.AST.Option.Empty) : this.By, @ref.HasValue ? (@ref.Value ? (Zenletia.Common.AST.Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Ref : (Zenletia.Common.AST.Option<SqlKeyword>)global::Zenletia.Common.AST.Option.Empty) : this.Ref, arguments ?? this.Arguments);
             TrackCopy(newNode, trackerTokenSource);
             return newNode;
         }

@@ -141,7 +141,6 @@ namespace Miberia.DB2.Sql.Ast
 			}
 		}
 
-		[ExcludeFromCodeCoverage]
 		private static Db2XmlPassingClauseExpr.NodeFactory factory;
 
 		[ExcludeFromCodeCoverage]
@@ -205,7 +204,6 @@ namespace Miberia.DB2.Sql.Ast
 			}
 		}
 		
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723740517987L;
 
 			public override Zenletia.Common.AST.LanguageServices Services {

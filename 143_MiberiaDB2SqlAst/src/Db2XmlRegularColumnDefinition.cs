@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel.Composition;
+using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;

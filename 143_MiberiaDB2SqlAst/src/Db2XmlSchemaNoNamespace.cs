@@ -118,7 +118,7 @@ namespace Miberia.DB2.Sql.Ast {
         }
 
         [ExcludeFromCodeCoverage]
-        protected override AST.Compound Replace(ReplacerContext ctx) {
+        protected override Compound Replace(ReplacerContext ctx) {
             return Db2Emit.Instance.CreateXmlSchemaNoNamespace(ctx.Apply(No),ctx.Apply(NAMESPACE));
         }
 

@@ -120,7 +120,7 @@ namespace Miberia.DB2.Sql.Ast {
         }
 
         [ExcludeFromCodeCoverage]
-        protected override AST.Compound Replace(ReplacerContext ctx) {
+        protected override Compound Replace(ReplacerContext ctx) {
             return Db2Emit.Instance.CreateXmlSchemaUriLocationValue(ctx.Apply(Keyword),ctx.Apply(Value));
         }
 

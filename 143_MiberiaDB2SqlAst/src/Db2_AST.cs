@@ -54,7 +54,7 @@ namespace Miberia.DB2.Sql.Ast {
 		#endregion
 
 		public override SqlType Value {
-			get { return SqlType.Graphic; }
+			get { return SqlType.NChar; }
 		}
 
 		public override String GetName(NameFormat format) {

@@ -285,9 +285,9 @@ namespace Miberia.DB2.Sql.Ast
 				this.EXTEND,
 				this.@Using,
 				indexExtensionName ?? this.IndexExtensionName,
-				lpar is bool lparValue_ ? (lparValue_ ? (Zenletia.Common.AST.Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Lpar : (Zenletia.Common.AST.Option<SqlPunctuator>)Zenletia.Common.AST.Option.Empty) : this.Lpar,
+				lpar is bool lparValue_ ? (lparValue_ ? (Zenletia.Common.AST.Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar : (Zenletia.Common.AST.Option<SqlPunctuator>)Zenletia.Common.AST.Option.Empty) : this.Lpar,
 				constantExpressionList ?? this.ConstantExpressionList,
-				rpar is bool rparValue_ ? (rparValue_ ? (Zenletia.Common.AST.Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Rpar : (Zenletia.Common.AST.Option<SqlPunctuator>)Zenletia.Common.AST.Option.Empty) : this.Rpar);
+				rpar is bool rparValue_ ? (rparValue_ ? (Zenletia.Common.AST.Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar : (Zenletia.Common.AST.Option<SqlPunctuator>)Zenletia.Common.AST.Option.Empty) : this.Rpar);
 			// Copy tracking links the new node to this one so later passes can relate them. It
 			// runs after creation so the target exists.
 			this.TrackCopy(target, trackerTokenSource);

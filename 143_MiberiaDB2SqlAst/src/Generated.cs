@@ -155,6 +155,12 @@ namespace Miberia.DB2.Sql.Ast
     /// MemberValidation.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal Db2OrganizeByKeySequence(Option<SqlKeyword> row, Option<SqlKeyword> @using, SqlKeyword key, SqlKeyword sequence_, Db2SequenceKeySpec sequenceKeySpec) : this(MemberValidation(key, sequence_, sequenceKeySpec) ? row : default, @using, key, sequence_, sequenceKeySpec, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal Db2OrganizeByKeySequence(Option<SqlKeyword> row, Option<SqlKeyword> @using, SqlKeyword key, SqlKeyword sequence_, Db2SequenceKeySpec sequenceKeySpec, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(key, sequence_, sequenceKeySpec) ? row : default, @using, key, sequence_, sequenceKeySpec) { }
+
+    [ExcludeFromCodeCoverage]
     protected Db2OrganizeByKeySequence(Option<SqlKeyword> row, Option<SqlKeyword> @using, SqlKeyword key, SqlKeyword sequence_, Db2SequenceKeySpec sequenceKeySpec, int __filler)
       : base(row, @using, 0)
     {
@@ -287,8 +293,8 @@ namespace Miberia.DB2.Sql.Ast
       // or USING keyword, and false leaves it out. For example, Copy(row: false) on a node with
       // both keywords gives one with only USING. Key and Sequence_ are always taken from this
       // node.
-      var copy = Db2Emit.Instance.CreateOrganizeByKeySequence(row.HasValue ? (row.Value ? (Option<SqlKeyword>) (SqlKeyword) Keyword.Row : Option.Empty) : Row,
-        @using.HasValue ? (@using.Value ? (Option<SqlKeyword>) (SqlKeyword) Keyword.Using : Option.Empty) : Using, Key, Sequence_, sequenceKeySpec ?? SequenceKeySpec);
+      var copy = Db2Emit.Instance.CreateOrganizeByKeySequence(row.HasValue ? (row.Value ? (Option<SqlKeyword>) (SqlKeyword) global::Miberia.AnsiSql.AST.Keyword.Row : Option.Empty) : Row,
+        @using.HasValue ? (@using.Value ? (Option<SqlKeyword>) (SqlKeyword) Miberia.AnsiSql.AST.Keyword.Using : Option.Empty) : Using, Key, Sequence_, sequenceKeySpec ?? SequenceKeySpec);
       // Records the copy against this node through the optional tracker token source.
       this.TrackCopy(copy, trackerTokenSource);
       return copy;

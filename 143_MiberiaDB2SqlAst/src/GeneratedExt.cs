@@ -141,7 +141,7 @@ namespace Miberia.DB2.Sql.Ast
 			(
 				Skip,
 				LOCKED,
-				data.HasValue ? (data.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.DATA : (Option<SqlKeyword>)Option.Empty) : Data
+				data.HasValue ? (data.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Data : (Option<SqlKeyword>)Option.Empty) : Data
 			);
 			TrackCopy(node, trackerTokenSource);
 			return node;

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -269,6 +268,12 @@ namespace Miberia.DB2.Sql.Ast
       return true;
     }
     [ExcludeFromCodeCoverage]
+    internal Db2ValuesRow(Option<SqlPunctuator> lpar, Sequence<SqlExpr, SqlComma> exprs, Option<SqlPunctuator> rpar) : this(MemberValidation(exprs) ? lpar : default, exprs, rpar, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal Db2ValuesRow(Option<SqlPunctuator> lpar, Sequence<SqlExpr, SqlComma> exprs, Option<SqlPunctuator> rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(exprs) ? lpar : default, exprs, rpar) { }
+
+    [ExcludeFromCodeCoverage]
     protected Db2ValuesRow
            (Option<SqlPunctuator> lpar, Sequence<SqlExpr, SqlComma> exprs, Option<SqlPunctuator> rpar, int __filler)
             : base(0) {
@@ -339,7 +344,7 @@ namespace Miberia.DB2.Sql.Ast
     {
       // Each nullable flag has three states: null keeps this node's token, true inserts a fresh
       // parenthesis punctuator, and false drops it to an empty option.
-      var result = Db2Emit.Instance.CreateValuesRow(lpar.HasValue ? lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.LeftParen : Option.Empty : Lpar, exprs ?? Exprs, rpar.HasValue ? rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.RightParen : Option.Empty : Rpar);
+      var result = Db2Emit.Instance.CreateValuesRow(lpar.HasValue ? lpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar : Option.Empty : Lpar, exprs ?? Exprs, rpar.HasValue ? rpar.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar : Option.Empty : Rpar);
       TrackCopy(result, trackerTokenSource);
       return result;
     }

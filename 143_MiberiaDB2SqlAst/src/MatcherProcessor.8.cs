@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using SnowFlake.Common.Script.Ast;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;

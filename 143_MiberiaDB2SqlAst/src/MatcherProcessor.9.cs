@@ -7,7 +7,6 @@ namespace Miberia.DB2.Sql.Ast
         using System.Linq;
         using System.Text;
         using Zenletia.Common.AST;
-        using Zenletia.Common.Tools.Collections;
         using System.Runtime.CompilerServices;
         using System.Runtime.Versioning;
 

@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using System.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using SnowFlake.Common.Script.Ast;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;

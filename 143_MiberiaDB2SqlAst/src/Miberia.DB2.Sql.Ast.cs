@@ -221,7 +221,7 @@ base(ref locationInfo, false)
 					// Only the keyword's Kind is kept, not the node, so a Build after editing
 					// recreates the time keyword through SqlEmit with empty comments, and trivia
 					// on the original keyword is dropped.
-					this.timeDefinition = origin.TimeDefinition.Kind;
+					this.timeDefinition = (SystemBusinessTimeKeyword)origin.TimeDefinition.Kind;
 					// Stored as a value, not a builder; a child builder is created on demand.
 					this.beginEndColumnNames.Value = origin.BeginEndColumnNames;
 				}

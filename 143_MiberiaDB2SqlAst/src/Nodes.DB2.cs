@@ -35,6 +35,12 @@ return true;
 /// Constructor used only by deserialization. The unused int parameter keeps its signature apart
 /// from the other overloads, and it runs no member validation.
 /// </summary>
+[ExcludeFromCodeCoverage]
+internal Db2Detailed(Option<Db2SampledUnsampledKeyword> sampledUnsampled, Db2Keyword dETAILED) : this(MemberValidation(dETAILED) ? sampledUnsampled : default, dETAILED, 0) { }
+
+[ExcludeFromCodeCoverage]
+internal Db2Detailed(Option<Db2SampledUnsampledKeyword> sampledUnsampled, Db2Keyword dETAILED, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(dETAILED) ? sampledUnsampled : default, dETAILED) { }
+
 protected Db2Detailed(Option<Db2SampledUnsampledKeyword> sampledUnsampled,  Db2Keyword dETAILED, int __filler)
         : base(0) {
 this.SampledUnsampled = sampledUnsampled;DETAILED = dETAILED;

@@ -3,6 +3,8 @@ using Miberia.AnsiSql.AST;
 namespace Miberia.DB2.Sql.Ast
 {
     using static Zenletia.Common.AST.Option;
+    using SqlAst = Miberia.AnsiSql.AST;
+    using Db2Ast = Miberia.DB2.Sql.Ast;
     public sealed partial class Db2Emit
     {
                 /// <summary>
@@ -28,7 +30,7 @@ namespace Miberia.DB2.Sql.Ast
                     global::Zenletia.Common.AST.Comments comments = default)
             => CreateEndingAt(
                     eNDING: Instance.Keyword(Db2Ast.Keyword.ENDING, comments),
-                    at: (at ?? endingAtAtDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.AT, comments): Empty);
+                    at: (at ?? endingAtAtDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.At, comments): Empty);
                 /// <summary>
                 /// The internal Create methods take fully built tokens and Options and apply no
                 /// defaults. Callers that bypass the public factory must supply every keyword
@@ -53,9 +55,9 @@ namespace Miberia.DB2.Sql.Ast
                     Db2OnRollback onRollback = default,
                     global::Zenletia.Common.AST.Comments comments = default)
             => CreateNotLoggedInitially(
-                    not: (not ?? notLoggedInitiallyNotDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.NOT, comments): Empty,
+                    not: (not ?? notLoggedInitiallyNotDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Not, comments): Empty,
                     lOGGED: Instance.Keyword(Db2Ast.Keyword.LOGGED, comments),
-                    initially: (initially ?? notLoggedInitiallyInitiallyDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.INITIALLY, comments): Empty,
+                    initially: (initially ?? notLoggedInitiallyInitiallyDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Initially, comments): Empty,
                     onRollback: New(onRollback));
                 [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2NotLoggedInitially CreateNotLoggedInitially(
@@ -74,10 +76,10 @@ namespace Miberia.DB2.Sql.Ast
                     SqlDeletePreserveKeyword deletePreserve,
                     global::Zenletia.Common.AST.Comments comments = default)
             => CreateOnRollback(
-                    on: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.ON, comments),
-                    rollback: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.ROLLBACK, comments),
+                    on: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.On, comments),
+                    rollback: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Rollback, comments),
                     deletePreserve: deletePreserve,
-                    rows: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.ROWS, comments));
+                    rows: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Rows, comments));
                 [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2OnRollback CreateOnRollback(
                     SqlKeyword on,
@@ -96,7 +98,7 @@ namespace Miberia.DB2.Sql.Ast
                     global::Zenletia.Common.AST.Comments comments = default)
             => CreateOrganizeBy(
                     oRGANIZE: Instance.Keyword(Db2Ast.Keyword.ORGANIZE, comments),
-                    by: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.BY, comments),
+                    by: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.By, comments),
                     value: value);
                 [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2OrganizeBy CreateOrganizeBy(
@@ -117,8 +119,8 @@ namespace Miberia.DB2.Sql.Ast
                     Db2DimensionsClause dimensionsClause = default,
                     global::Zenletia.Common.AST.Comments comments = default)
             => CreateOrganizeByDimensionsClause(
-                    row: (row ?? organizeByDimensionsClauseRowDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.ROW, comments): Empty,
-                    @using: (@using ?? organizeByDimensionsClauseUsingDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.USING, comments): Empty,
+                    row: (row ?? organizeByDimensionsClauseRowDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Row, comments): Empty,
+                    @using: (@using ?? organizeByDimensionsClauseUsingDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Using, comments): Empty,
                     dimensionsClause: dimensionsClause ?? Instance.DimensionsClause());
                 [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2OrganizeByDimensionsClause CreateOrganizeByDimensionsClause(
@@ -137,10 +139,10 @@ namespace Miberia.DB2.Sql.Ast
                     bool? @using = default,
                     global::Zenletia.Common.AST.Comments comments = default)
             => CreateOrganizeByInsertTime(
-                    row: (row ?? organizeByInsertTimeRowDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.ROW, comments): Empty,
-                    @using: (@using ?? organizeByInsertTimeUsingDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.USING, comments): Empty,
-                    insert: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.INSERT, comments),
-                    time: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.TIME, comments));
+                    row: (row ?? organizeByInsertTimeRowDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Row, comments): Empty,
+                    @using: (@using ?? organizeByInsertTimeUsingDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Using, comments): Empty,
+                    insert: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Insert, comments),
+                    time: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Time, comments));
                 [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2OrganizeByInsertTime CreateOrganizeByInsertTime(
                     global::Zenletia.Common.AST.Option<SqlKeyword> row,
@@ -161,10 +163,10 @@ namespace Miberia.DB2.Sql.Ast
                     bool? @using = default,
                     global::Zenletia.Common.AST.Comments comments = default)
             => CreateOrganizeByKeySequence(
-                    row: (row ?? organizeByKeySequenceRowDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.ROW, comments): Empty,
-                    @using: (@using ?? organizeByKeySequenceUsingDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.USING, comments): Empty,
-                    key: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.KEY, comments),
-                    sequence_: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.SEQUENCE, comments),
+                    row: (row ?? organizeByKeySequenceRowDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Row, comments): Empty,
+                    @using: (@using ?? organizeByKeySequenceUsingDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Using, comments): Empty,
+                    key: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Key, comments),
+                    sequence_: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Sequence_, comments),
                     sequenceKeySpec: sequenceKeySpec);
                 [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2OrganizeByKeySequence CreateOrganizeByKeySequence(
@@ -199,9 +201,9 @@ namespace Miberia.DB2.Sql.Ast
                     global::Zenletia.Common.AST.Comments comments = default)
             => CreatePartitionBySize(
                     partition: partition,
-                    by: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.BY, comments),
-                    size: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.SIZE, comments),
-                    every: (every ?? partitionBySizeEveryDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.EVERY, comments): Empty,
+                    by: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.By, comments),
+                    size: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Size, comments),
+                    every: (every ?? partitionBySizeEveryDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Every, comments): Empty,
                     integerConstant: New(integerConstant));
                 [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2PartitionBySize CreatePartitionBySize(
@@ -244,8 +246,8 @@ namespace Miberia.DB2.Sql.Ast
                     SqlLiteralExpr integer,
                     global::Zenletia.Common.AST.Comments comments = default)
             => CreatePartitionHashSpace(
-                    hash: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.HASH, comments),
-                    space: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.SPACE, comments),
+                    hash: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Hash, comments),
+                    space: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Space, comments),
                     integer: integer);
                 [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2PartitionHashSpace CreatePartitionHashSpace(
@@ -269,8 +271,8 @@ namespace Miberia.DB2.Sql.Ast
                     global::Zenletia.Common.AST.Comments comments = default)
             => CreatePartitioningClause(
                     partition: partition,
-                    by: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.BY, comments),
-                    range: (range ?? partitioningClauseRangeDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.RANGE, comments): Empty,
+                    by: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.By, comments),
+                    range: (range ?? partitioningClauseRangeDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Range, comments): Empty,
                     rangePartitionSpec: rangePartitionSpec ?? Instance.RangePartitionSpec());
                 [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2PartitioningClause CreatePartitioningClause(
@@ -287,7 +289,7 @@ namespace Miberia.DB2.Sql.Ast
                 [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public Db2PartitioningKey PartitioningKey(global::Zenletia.Common.AST.Comments comments = default) 
             => CreatePartitioningKey(Instance.Keyword(Db2Ast.Keyword.PARTITIONING, comments),
-                    /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.KEY, comments));
+                    /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Key, comments));
                 [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2PartitioningKey CreatePartitioningKey(Db2Keyword pARTITIONING, SqlKeyword key) 
             => new Db2PartitioningKey(pARTITIONING, key);
@@ -307,11 +309,11 @@ namespace Miberia.DB2.Sql.Ast
                     bool? rpar = default,
                     global::Zenletia.Common.AST.Comments comments = default)
             => CreatePartitionRangeWidth(
-                    every: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.EVERY, comments),
-                    lpar: (lpar ?? partitionRangeWidthLparDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.LPAREN, comments): Empty,
+                    every: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Every, comments),
+                    lpar: (lpar ?? partitionRangeWidthLparDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.Lpar, comments): Empty,
                     constant: constant,
                     durationLabel: (durationLabel.HasValue) ? New(Instance.DurationLabel(durationLabel.Value, comments)) : Empty,
-                    rpar: (rpar ?? partitionRangeWidthRparDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.RPAREN, comments): Empty);
+                    rpar: (rpar ?? partitionRangeWidthRparDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.Rpar, comments): Empty);
                 [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2PartitionRangeWidth CreatePartitionRangeWidth(
                     SqlKeyword every,
@@ -328,7 +330,7 @@ namespace Miberia.DB2.Sql.Ast
                 /// </summary>
                 [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public Db2PartitionTablespace PartitionTablespace(Zenletia.Common.AST.Sequence<Db2TablespaceClause> tablespace = default)
-            => CreatePartitionTablespace(tablespace: tablespace ?? SequenceOf<Db2TablespaceClause>());
+            => CreatePartitionTablespace(tablespace: tablespace ?? Zenletia.Common.AST.Sequence<Db2TablespaceClause>.Empty);
                 /// <summary>
                 /// An empty sequence has no tokens to take a source position from, so the node gets
                 /// a fresh default LocationInfo instead. A non-empty sequence goes through the
@@ -336,7 +338,7 @@ namespace Miberia.DB2.Sql.Ast
                 /// </summary>
                 [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2PartitionTablespace CreatePartitionTablespace(Zenletia.Common.AST.Sequence<Db2TablespaceClause> tablespace) 
-        { if (tablespace.IsEmpty) { var x = new global::Zenletia.Common.AST.LocationInfo(); return new Db2PartitionTablespace(tablespace, in x); } return new Db2PartitionTablespace(tablespace); }
+        { if (tablespace.IsEmpty) { var x = new global::Zenletia.Common.AST.LocationInfo(); return new Db2PartitionTablespace(tablespace, ref x); } return new Db2PartitionTablespace(tablespace); }
 
                 /// <summary>
                 /// PCTFREE is a Db2 keyword; the value literal is passed through as given.
@@ -361,12 +363,12 @@ namespace Miberia.DB2.Sql.Ast
                     Zenletia.Common.AST.Sequence<Db2PartitionElement, SqlComma> partitionElement = default,
                     global::Zenletia.Common.AST.Comments comments = default)
             => CreateRangePartitionSpec(
-                    lpar: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.LPAREN, comments),
-                    partitionExpression: partitionExpression ?? SequenceOf<SqlOrderDirection, SqlComma>(),
-                    rpar: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.RPAREN, comments),
-                    lpar2: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.LPAREN, comments),
-                    partitionElement: partitionElement ?? SequenceOf<Db2PartitionElement, SqlComma>(),
-                    rpar2: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.RPAREN, comments));
+                    lpar: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.Lpar, comments),
+                    partitionExpression: partitionExpression ?? Zenletia.Common.AST.Sequence<SqlOrderDirection, SqlComma>.Empty,
+                    rpar: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.Rpar, comments),
+                    lpar2: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.Lpar, comments),
+                    partitionElement: partitionElement ?? Zenletia.Common.AST.Sequence<Db2PartitionElement, SqlComma>.Empty,
+                    rpar2: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.Rpar, comments));
                 [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2RangePartitionSpec CreateRangePartitionSpec(
                     SqlPunctuator lpar,
@@ -395,8 +397,8 @@ namespace Miberia.DB2.Sql.Ast
                     SqlName policyName,
                     global::Zenletia.Common.AST.Comments comments = default) 
             => CreateSecurityPolicy(
-                    security: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.SECURITY, comments),
-                    policy: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.POLICY, comments),
+                    security: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Security, comments),
+                    policy: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Policy, comments),
                     policyName: policyName);
                 [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2SecurityPolicy CreateSecurityPolicy(
@@ -416,7 +418,7 @@ namespace Miberia.DB2.Sql.Ast
                     global::Zenletia.Common.AST.Comments comments = default) 
             => CreateSequenceGeneratorElement(
                     sequenceGeneratorOption: sequenceGeneratorOption,
-                    comma: (comma ?? sequenceGeneratorElementCommaDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.COMMA, comments): Empty);
+                    comma: (comma ?? sequenceGeneratorElementCommaDefaultValue) ? /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.Comma, comments): Empty);
                 [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2SequenceGeneratorElement CreateSequenceGeneratorElement(
                     ISqlCommonSequenceGeneratorOption sequenceGeneratorOption,
@@ -435,11 +437,11 @@ namespace Miberia.DB2.Sql.Ast
                     Db2Pctfree pctfree = default,
                     global::Zenletia.Common.AST.Comments comments = default)
             => CreateSequenceKeySpec(
-                    lpar: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.LPAREN, comments),
-                    elements: elements ?? SequenceOf<Db2SequenceKeySpecElement, SqlComma>(),
-                    rpar: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.RPAREN, comments),
+                    lpar: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.Lpar, comments),
+                    elements: elements ?? Zenletia.Common.AST.Sequence<Db2SequenceKeySpecElement, SqlComma>.Empty,
+                    rpar: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Punctuator(SqlAst.Punctuator.Rpar, comments),
                     allowDisallow: allowDisallow,
-                    overflow: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.OVERFLOW, comments),
+                    overflow: /*ReferenceSyntax*/Miberia.AnsiSql.AST.SqlEmit.Instance.Keyword(SqlAst.Keyword.Overflow, comments),
                     pctfree: New(pctfree));
                 [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal Db2SequenceKeySpec CreateSequenceKeySpec(

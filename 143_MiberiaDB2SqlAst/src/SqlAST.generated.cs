@@ -21,7 +21,7 @@ namespace Miberia.DB2.Sql.Ast
 			// ASYNCHRONY. Swapping two arguments of the same keyword type would still compile but
 			// would produce the words out of order.
 			return CreateCurrentFederatedAsynchrony(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CURRENT, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Current, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.FEDERATED, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.ASYNCHRONY, comments)
 			);
@@ -46,10 +46,10 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public Db2CurrentImplicitXmlparseOption CurrentImplicitXmlparseOption(Comments comments = default(Comments)) {
 			return CreateCurrentImplicitXmlparseOption(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CURRENT, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Current, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.IMPLICIT, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.XMLPARSE, comments),
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.OPTION, comments)
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Option_, comments)
 			);
 		}
 
@@ -74,8 +74,8 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public Db2CurrentIsolation CurrentIsolation(Comments comments = default(Comments)) {
 			return CreateCurrentIsolation(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CURRENT, comments),
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ISOLATION, comments)
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Current, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Isolation, comments)
 			);
 		}
 
@@ -100,7 +100,7 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public Db2CurrentLocaleLcKeyword CurrentLocaleLcKeyword(Db2LcKeyword lcKeyword, Comments comments = default(Comments)) {
 			return CreateCurrentLocaleLcKeyword(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CURRENT, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Current, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.LOCALE, comments),
 				lcKeyword
 			);
@@ -125,7 +125,7 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public Db2CurrentLockTimeout CurrentLockTimeout(Comments comments = default(Comments)) {
 			return CreateCurrentLockTimeout(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CURRENT, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Current, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.LOCK, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.TIMEOUT, comments)
 			);
@@ -155,11 +155,11 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public Db2CurrentMaintainedTable CurrentMaintainedTable(Comments comments = default(Comments)) {
 			return CreateCurrentMaintainedTable(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CURRENT, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Current, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.MAINTAINED, comments),
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.TABLE, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Table, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.TYPES, comments),
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.FOR, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.For, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.OPTIMIZATION, comments)
 			);
 		}
@@ -192,7 +192,7 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public Db2CurrentMdcRolloutMode CurrentMdcRolloutMode(Comments comments = default(Comments)) {
 			return CreateCurrentMdcRolloutMode(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CURRENT, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Current, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.MDC, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.ROLLOUT, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.MODE, comments)
@@ -220,9 +220,9 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public Db2CurrentOptimizationProfile CurrentOptimizationProfile(Comments comments = default(Comments)) {
 			return CreateCurrentOptimizationProfile(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CURRENT, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Current, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.OPTIMIZATION, comments),
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.PROFILE, comments)
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Profile, comments)
 			);
 		}
 
@@ -245,9 +245,9 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public Db2CurrentPackagePath CurrentPackagePath(Comments comments = default(Comments)) {
 			return CreateCurrentPackagePath(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CURRENT, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Current, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.PACKAGE, comments),
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.PATH, comments)
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Path, comments)
 			);
 		}
 
@@ -270,8 +270,8 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public Db2CurrentPath CurrentPath(Comments comments = default(Comments)) {
 			return CreateCurrentPath(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CURRENT, comments),
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.PATH, comments)
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Current, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Path, comments)
 			);
 		}
 
@@ -292,8 +292,8 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public Db2CurrentQueryOptimization CurrentQueryOptimization(Comments comments = default(Comments)) {
 			return CreateCurrentQueryOptimization(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CURRENT, comments),
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.QUERY, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Current, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Query, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.OPTIMIZATION, comments)
 			);
 		}
@@ -317,8 +317,8 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public Db2CurrentRefreshAge CurrentRefreshAge(Comments comments = default(Comments)) {
 			return CreateCurrentRefreshAge(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CURRENT, comments),
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.REFRESH, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Current, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Refresh, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.AGE, comments)
 			);
 		}
@@ -342,7 +342,7 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public Db2CurrentSqlCcflags CurrentSqlCcflags(Comments comments = default(Comments)) {
 			return CreateCurrentSqlCcflags(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CURRENT, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Current, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.SQL_CCFLAGS, comments)
 			);
 		}
@@ -364,7 +364,7 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public Db2CurrentTemporalBusinessTime CurrentTemporalBusinessTime(Comments comments = default(Comments)) {
 			return CreateCurrentTemporalBusinessTime(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CURRENT, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Current, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.TEMPORAL, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.BUSINESS_TIME, comments)
 			);
@@ -391,9 +391,9 @@ namespace Miberia.DB2.Sql.Ast
 			// Here SYSTEM_TIME is taken from the ANSI keyword set, whereas BUSINESS_TIME in the
 			// sibling method comes from the vendor set.
 			return CreateCurrentTemporalSystemTime(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CURRENT, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Current, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.TEMPORAL, comments),
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SYSTEM_TIME, comments)
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SystemTime, comments)
 			);
 		}
 
@@ -416,7 +416,7 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public Db2CurrentTimezone CurrentTimezone(Comments comments = default(Comments)) {
 			return CreateCurrentTimezone(
-				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.CURRENT, comments),
+				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Current, comments),
 				Instance.Keyword(Miberia.DB2.Sql.Ast.Keyword.TIMEZONE, comments)
 			);
 		}
@@ -539,10 +539,10 @@ namespace Miberia.DB2.Sql.Ast
 			// explicit false always drops SQLSTATE or ESCAPE, and an explicit true always emits
 			// it. The same comments object is attached to every keyword created here.
 			return CreateErrorStateWithEscapeCondition(
-				((sqlState ?? errorStateWithEscapeConditionSqlStateDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SQLSTATE, comments) : Option<SqlKeyword>.Empty),
+				((sqlState ?? errorStateWithEscapeConditionSqlStateDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SqlState, comments) : Option<SqlKeyword>.Empty),
 				Option.New(value),
 				stateCode,
-				((escape ?? errorStateWithEscapeConditionEscapeDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.ESCAPE, comments) : Option<SqlKeyword>.Empty),
+				((escape ?? errorStateWithEscapeConditionEscapeDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Escape, comments) : Option<SqlKeyword>.Empty),
 				Option.New(escapeCharacter)
 			);
 		}
@@ -578,7 +578,7 @@ namespace Miberia.DB2.Sql.Ast
 			// part even when the caller gives none. The value and stateCode arguments are passed
 			// through unchanged.
 			return CreateErrorStateWithParenthesizedCondition(
-				((sqlState ?? errorStateWithParenthesizedConditionSqlStateDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SQLSTATE, comments) : Option<SqlKeyword>.Empty),
+				((sqlState ?? errorStateWithParenthesizedConditionSqlStateDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.SqlState, comments) : Option<SqlKeyword>.Empty),
 				Option.New(value),
 				stateCode,
 				(expr ?? SqlEmit.Instance.ParenthesizedExpr())

@@ -5,7 +5,7 @@ namespace Miberia.DB2.Sql.Ast
 	using Zenletia.Common.Tools;
 	using Miberia.AnsiSql.AST;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.AST.Compound;
+	using static Zenletia.Common.AST.Compound;
 	using System.ComponentModel.Composition;
 	using Zenletia.Common.Serialization;
 	using SnowFlake.Common.Script.Ast;
@@ -47,6 +47,12 @@ namespace Miberia.DB2.Sql.Ast
 		/// assigns the members without checking them, so the serializer and the emitter can rebuild
 		/// a node directly.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal Db2TypedElementConstraint(Option<SqlPunctuator> lpar, SqlTableConstraintDefinition constraint, Option<SqlPunctuator> rpar) : this(MemberValidation(constraint) ? lpar : default, constraint, rpar, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal Db2TypedElementConstraint(Option<SqlPunctuator> lpar, SqlTableConstraintDefinition constraint, Option<SqlPunctuator> rpar, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(constraint) ? lpar : default, constraint, rpar) { }
+
 		[ExcludeFromCodeCoverage]
 		protected Db2TypedElementConstraint(Option<SqlPunctuator> lpar, SqlTableConstraintDefinition constraint, Option<SqlPunctuator> rpar, int __filler) : base(lpar, rpar, 0)
 		{
@@ -152,7 +158,7 @@ namespace Miberia.DB2.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public Db2TypedElementConstraint Copy(bool? lpar = default(bool?), SqlTableConstraintDefinition constraint = null, bool? rpar = default(bool?), ICopyTrackerTokenSource trackerTokenSource = null)
 		{
-			Db2TypedElementConstraint clone = ((Db2Emit)Db2Emit.Instance).CreateTypedElementConstraint((lpar.HasValue ? (lpar.Value ? ((SqlPunctuator)Punctuator.LParen) : Option.Empty)  : Lpar), (constraint != null ? constraint : this.Constraint), (rpar.HasValue ? (rpar.Value ? ((SqlPunctuator)Punctuator.RParen) : Option.Empty)  : Rpar));
+			Db2TypedElementConstraint clone = ((Db2Emit)Db2Emit.Instance).CreateTypedElementConstraint((lpar.HasValue ? (lpar.Value ? ((SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Lpar) : Option.Empty)  : Lpar), (constraint != null ? constraint : this.Constraint), (rpar.HasValue ? (rpar.Value ? ((SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Rpar) : Option.Empty)  : Rpar));
 			base.TrackCopy(clone, trackerTokenSource);
 			return clone;
 		}

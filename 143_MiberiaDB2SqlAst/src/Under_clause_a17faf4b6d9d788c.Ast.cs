@@ -6,7 +6,7 @@ namespace Miberia.DB2.Sql.Ast
 	using Zenletia.Common.Tools;
 	using Miberia.AnsiSql.AST;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.AST.Compound;
+	using static Zenletia.Common.AST.Compound;
 	using System.ComponentModel.Composition;
 	using Zenletia.Common.Serialization;
 	using SnowFlake.Common.Script.Ast;

@@ -5,10 +5,7 @@ using System.Runtime.CompilerServices;
 using Zenletia.Common;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Diagnostics;
-using Zenletia.Logging.Logging;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
@@ -47,6 +44,12 @@ namespace Miberia.DB2.Sql.Ast
          return true;
       }
       
+            [ExcludeFromCodeCoverage]
+            internal Db2CreateTableOptionsElement(Option<SqlKeyword> add, SqlName tableOptionName, SqlLiteralExpr stringConstant) : this(MemberValidation(tableOptionName, stringConstant) ? add : default, tableOptionName, stringConstant, 0) { }
+
+            [ExcludeFromCodeCoverage]
+            internal Db2CreateTableOptionsElement(Option<SqlKeyword> add, SqlName tableOptionName, SqlLiteralExpr stringConstant, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(tableOptionName, stringConstant) ? add : default, tableOptionName, stringConstant) { }
+
             [ExcludeFromCodeCoverage]
       protected Db2CreateTableOptionsElement(Option<SqlKeyword> add, SqlName tableOptionName, SqlLiteralExpr stringConstant, int __filler)
          : base(0)
@@ -118,7 +121,7 @@ namespace Miberia.DB2.Sql.Ast
       public Db2CreateTableOptionsElement Copy(bool? add = null, SqlName tableOptionName = null, SqlLiteralExpr stringConstant = null,ICopyTrackerTokenSource trackerTokenSource = null)
       {
          var newNode = Db2Emit.Instance.CreateCreateTableOptionsElement(
-            add.HasValue ? add.Value ? (Option<SqlKeyword>) Keyword.ADD : Option.Empty :  this.Add,
+            add.HasValue ? add.Value ? (Option<SqlKeyword>) Miberia.AnsiSql.AST.Keyword.Add : Option.Empty :  this.Add,
             tableOptionName ?? this.TableOptionName,
             stringConstant ?? this.StringConstant         );
          TrackCopy(newNode, trackerTokenSource);
@@ -305,7 +308,7 @@ namespace Miberia.DB2.Sql.Ast
       private static readonly Nil InitToken;
       private static NodeFactory factory;
       private const long uniqueKey = 639276723740140037L;
-      protected override Precedence Precedence { get { return Precedence.EntryDot; } }
+      protected override Precedence Precedence { get { return Precedence.Atomic; } }
       
       [ExcludeFromCodeCoverage]
       internal Db2CurrentSpecialRegister(SqlKeyword current, Db2UserSchemaMemberKeyword currentSpecialRegisterValue)

@@ -1,6 +1,6 @@
 namespace Miberia.DB2.Sql.Ast
 {
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
     using Zenletia.Common.Visitor;
 
     public abstract partial class Db2DelegateProvider<TContext>

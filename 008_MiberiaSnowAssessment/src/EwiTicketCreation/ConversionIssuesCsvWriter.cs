@@ -20,7 +20,7 @@ namespace Miberia.Snow.Assessment.EwiTicketCreation
         ILogger logger,
         IMigrationDataService migrationDataService,
         [System.ComponentModel.Composition.Import("EwiTicketCreation")] string? ewiTicketCreation)
-        : SnowReportWriter(configurationProvider, setup, writerModel, logger)
+        : SnowReportWriter(configurationProvider, setup, writerModel, logger), ICustomReport
     {
         /// <summary>
         /// An empty value turns the report off through ShouldBeGenerated.

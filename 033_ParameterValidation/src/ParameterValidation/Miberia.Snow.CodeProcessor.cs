@@ -11,13 +11,17 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Configuration;
 using Miberia.Snow.ConversionTool.Tasks;
 using Miberia.Snow.Constants;
+#if CONVERTER_FILE_DEFINITIONS
 using Miberia.Snow.DbxToSnow;
 using Miberia.Snow.DrToSnow;
 using Miberia.Snow.HvToSnow;
+#endif
 using Miberia.Snow.ScopeValidator;
 using Miberia.Snow.ScopeValidator.Results;
+#if CONVERTER_FILE_DEFINITIONS
 using Miberia.Snow.SparkToSnow;
 using Miberia.Snow.T12ToSnow;
+#endif
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -47,6 +51,7 @@ namespace ParameterValidation
             _workerExecutionParameters = workerExecutionParameters;
 
             _fileDefinition =
+#if CONVERTER_FILE_DEFINITIONS
                 string.Equals(sourceLanguage, ValidationStrings.TeradataLanguage(), StringComparison.OrdinalIgnoreCase) ?
                     new TeradataFileDefinition() :
                 string.Equals(sourceLanguage, ValidationStrings.HiveLanguage(), StringComparison.OrdinalIgnoreCase) ?
@@ -57,6 +62,7 @@ namespace ParameterValidation
                     new SparkFileDefinition() :
                 string.Equals(sourceLanguage, ValidationStrings.DatabricksLanguage(), StringComparison.OrdinalIgnoreCase) ?
                     new DbxFileDefinition() :
+#endif
                         new FileDefinition();
         }
 
@@ -296,8 +302,7 @@ namespace ParameterValidation
             {
                 var inputFileInfo = new FileInfo(inputPath);
                 var fileExtension = _fileDefinition.GetFileExtension(inputPath);
-                var ignoreExist = fileExtension is FileExtensions.IgnoreExtension or FileExtensions.Unsupported ||
-                    fileExtension.GetKind() is ExtensionKind.Unsupported;
+                var ignoreExist = fileExtension is FileExtensions.None;
                 if (!inputFileInfo.Exists || !ignoreExist)
                 {
                     invalidReason = ValidationStrings.InvalidInputPathMessage() + inputPath;

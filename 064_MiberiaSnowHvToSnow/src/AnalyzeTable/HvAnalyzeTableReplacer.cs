@@ -24,14 +24,14 @@ public class HvAnalyzeTableReplacer : BaseTopLevelReplaceAstDelegate<HvAnalyzeTa
 
     protected virtual string GetTopLevelObjectName(HvAnalyzeTable node, HvToSnowContext ctx)
     {
-        return node.Name.GetName(NameFormat.RemoveQuotes);
+        return node.Name.GetName(NameFormat.SimpleQualified);
     }
 
     protected override bool ReplaceTopLevel(HvAnalyzeTable node, HvToSnowContext ctx, out HvAnalyzeTable result)
     {
         // The statement is kept unchanged and flagged as partial support, so the report counts it
         // rather than dropping it.
-        ctx.EwiProcessor.AddEwiDecoration(node, ctx, IssueName.PartialSupport, new string[] { "ANALYZE TABLE" });
+        ctx.EwiProcessor.AddEwiDecoration(node, ctx, IssueName.PartialSupport, default, new string[] { "ANALYZE TABLE" });
 
         // Returning true with the same node keeps it in place in the output.
         result = node;

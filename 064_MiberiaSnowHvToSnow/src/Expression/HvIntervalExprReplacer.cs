@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.DataType;
 using Miberia.Snow.Common;
 using Zenletia.Common.Tools.Composition;
 using Miberia.Snow.Assessment;

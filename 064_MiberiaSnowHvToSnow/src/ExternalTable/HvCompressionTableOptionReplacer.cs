@@ -3,9 +3,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.BQToSnow;
 using Zenletia.Common.Tools.Composition;
-using Miberia.AnsiSql.AST.Expression;
 using Zenletia.Common.AST;
-using Miberia.Common.Sql;
 
 namespace Miberia.Snow.HvToSnow.ExternalTable;
 
@@ -30,7 +28,7 @@ public class HvCompressionTableOptionReplacer : HvDdlOptionReplacer
         
         var result = Sql.NameExprValue(
             Sql.SimpleName(Compression),
-            addEqualSing: true,
+            equal: true,
             Sql.SingleNameExpr(formatValue)
         );
 

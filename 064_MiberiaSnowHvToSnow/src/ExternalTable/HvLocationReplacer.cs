@@ -33,7 +33,7 @@ public class HvLocationReplacer : SingleReplaceAstDelegate<HvLocation, ISqlCreat
     {
         get
         {
-            return PriorityLevel.FourLvl;
+            return PriorityLevel.High;
         }
     }
 
@@ -61,8 +61,8 @@ public class HvLocationReplacer : SingleReplaceAstDelegate<HvLocation, ISqlCreat
         }
         // The LOCATION option points at a @EXTERNAL_STAGE placeholder and is stored on the context
         // instead of being returned here.
-        var result = Sql.NameExprValue(Sql.SimpleName("LOCATION"), addEqualSing: true, Sql.SingleNameExpr("@EXTERNAL_STAGE"));
-        EwiProcessor.AddEwiDecoration(result, ctx, IssueHive.SC0007, CommentPos.None, externalStage);
+        var result = Sql.NameExprValue(Sql.SimpleName("LOCATION"), equal: true, Sql.SingleNameExpr("@EXTERNAL_STAGE"));
+        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.ExternalTableRequiresExternalStage, default(CommentPos), externalStage);
         ctx.LocationOption = result;
 
 
@@ -75,7 +75,7 @@ public class HvLocationReplacer : SingleReplaceAstDelegate<HvLocation, ISqlCreat
 
         return Sql.NameExprValue(
         Sql.SimpleName("PATTERN"),
-        addEqualSing: true,
+        equal: true,
         Sql.SingleNameExpr($"'{locationPath}'")
     );
     }

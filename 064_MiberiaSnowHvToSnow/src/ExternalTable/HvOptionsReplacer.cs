@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.DataType;
 using Miberia.Common.Collections;
 using Miberia.Hv.Sql.Ast;
 using Miberia.Snow.AnsiToSnow;
@@ -37,7 +36,7 @@ public class HvOptionsReplacer : SqlOptionsReplacer
         // The issue text lists the property names upper-cased and comma separated, e.g.
         // "ORC.COMPRESS, TRANSACTIONAL".
         var comment = string.Join(", ", optionNames).ToUpper();
-        EwiProcessor.AddEwiDecoration(result, ctx, issue, CommentPos.None, comment);
+        EwiProcessor.AddEwiDecoration(result, ctx, issue, default(CommentPos), comment);
         return result;
     }
 }

@@ -16,7 +16,7 @@ public static class SourceDialectExtensions
     ///               "Redshift", "Amazon Redshift", "Databricks", "Databricks SQL",
     ///               "Spark", "Spark SQL", "Synapse", "Snowflake"
     /// </summary>
-    public static SourceDialect ParseDialect(string input)
+    public static SourceDialect ParseDialect(this string input)
     {
         // Null, empty and whitespace-only input all map to Unknown. Unmatched input maps to
         // Unknown too, so callers only need to check for that one value.

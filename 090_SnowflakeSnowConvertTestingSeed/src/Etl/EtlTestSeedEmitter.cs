@@ -1939,7 +1939,7 @@ internal sealed partial class EtlTestSeedEmitter
         }
         else
         {
-            foreach (var line in platform.SourceHeaderNotes(config.Execution.Source))
+            foreach (var line in platform.SourceHeaderNotes(config.Execution.Source as IEtlSource))
             {
                 sb.AppendLine(line);
             }

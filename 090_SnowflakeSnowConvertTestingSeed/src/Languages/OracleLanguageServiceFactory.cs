@@ -48,7 +48,7 @@ internal partial class OracleLanguageServiceFactory : SqlLanguageServiceFactory
     {
         if (string.IsNullOrEmpty(typeString))
         {
-            return SqlType.Undefined;
+            return SqlType.UnknownType;
         }
 
         // OraType names are tried first, so an Oracle name that also exists in the base resolution

@@ -23,12 +23,12 @@ internal class RedshiftLanguageServiceFactory : SqlLanguageServiceFactory
     /// </summary>
     private static readonly Dictionary<string, SqlType> TypeAliases = new(StringComparer.OrdinalIgnoreCase)
     {
-        ["CHARACTER VARYING"] = SqlType.VarChar,
-        ["CHAR VARYING"] = SqlType.VarChar,
+        ["CHARACTER VARYING"] = SqlType.Varchar,
+        ["CHAR VARYING"] = SqlType.Varchar,
         ["CHARACTER"] = SqlType.Char,
         ["DOUBLE PRECISION"] = SqlType.Double,
-        ["TIMESTAMP WITH TIME ZONE"] = SqlType.TimeStamp,
-        ["TIMESTAMP WITHOUT TIME ZONE"] = SqlType.TimeStamp,
+        ["TIMESTAMP WITH TIME ZONE"] = SqlType.Timestamp,
+        ["TIMESTAMP WITHOUT TIME ZONE"] = SqlType.Timestamp,
         ["TIME WITH TIME ZONE"] = SqlType.Time,
         ["TIME WITHOUT TIME ZONE"] = SqlType.Time,
     };
@@ -58,7 +58,7 @@ internal class RedshiftLanguageServiceFactory : SqlLanguageServiceFactory
     {
         if (string.IsNullOrEmpty(typeString))
         {
-            return SqlType.Undefined;
+            return SqlType.UnknownType;
         }
 
         // Aliases are checked before RSType, so a multi-word name never reaches Enum.TryParse.
@@ -69,7 +69,7 @@ internal class RedshiftLanguageServiceFactory : SqlLanguageServiceFactory
 
         if (Enum.TryParse<RSType>(typeString, ignoreCase: true, out var rsType))
         {
-            return rsType;
+            return Enum.TryParse<SqlType>(rsType.ToString(), ignoreCase: true, out var sqlType) ? sqlType : (SqlType)rsType;
         }
 
         return base.GetTypeFromString(typeString);

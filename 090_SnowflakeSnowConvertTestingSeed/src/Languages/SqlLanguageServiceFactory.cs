@@ -224,14 +224,14 @@ internal class SqlLanguageServiceFactory : ILanguageServiceFactory
         // Null and empty both map to Unknown, so Enum.TryParse never sees them.
         if (string.IsNullOrEmpty(typeString))
         {
-            return SqlType.Unknown;
+            return SqlType.UnknownType;
         }
 
         // Only names that parse as SqlType members are recognised; any other spelling, such as one
         // with a length or precision suffix, falls to Unknown.
         return Enum.TryParse(typeString, ignoreCase: true, out SqlType type)
             ? type
-            : SqlType.Unknown;
+            : SqlType.UnknownType;
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
 using Snowflake.SnowConvert.Testing.Seed.Abstractions;
-using Snowflake.SnowConvert.Testing.Seed.Engines;
 
 namespace Snowflake.SnowConvert.Testing.Seed.Models;
 

@@ -29,6 +29,19 @@ public enum SeedSkipReason
 
     /// <summary>A routine-less proc whose only statements are <c>CREATE TABLE</c> — default test presence.</summary>
     TableDefinitionOnly,
+
+    // The ETL seed's reasons (held in SeedSkipReason.2.cs, another version of this enum).
+    NoEligibleParts,
+    MixedFormat,
+    PendingFormat,
+    UnknownFormat,
+    MissingDependency,
+    NoWriteDependencies,
+    MissingCanonicalName,
+    UnsupportedPlatform,
+    NoExecutableEntryPoint,
+    UnresolvableDbtProject,
+    UnmigratableUserEditsPreserved,
 }
 
 /// <summary>
@@ -41,7 +54,7 @@ internal static class SeedSkipReasonExtensions
         JsonNamingPolicy.SnakeCaseLower.ConvertName(reason.ToString());
 
     /// <summary>Human text for reason codes that have no entry in the CUR's <c>Reason</c> domain.</summary>
-    internal static string DescribeReasonCode(string reasonCode) =>
+    internal static string DescribeReasonCode(this string reasonCode) =>
         reasonCode == SeedSkipReason.NoArtifactsPath.ToReasonCode()
             ? "no artifacts path in the CUR" // CodeUnitReason has no value for this
             : reasonCode;

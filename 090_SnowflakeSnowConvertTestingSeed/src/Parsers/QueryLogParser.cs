@@ -1,6 +1,6 @@
 using System.Diagnostics;
 using Zenletia.Common.AST;
-using Artinsoft.Parsers.Coco.Buffers;
+using Zenletia.Parsers.Coco.Buffers;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Common.TelemetryMonitor.Interfaces;
 using Snowflake.SnowConvert.CodeUnitRegistry;
@@ -210,7 +210,7 @@ internal class QueryLogParser : IQueryLogParser
         }
 
         // Remove bracket and quote characters so they do not reach the procedure-call or code-unit keys.
-        var rawName = callable.GetName()?.GetName() ?? string.Empty;
+        var rawName = callable.GetName()?.GetName(NameFormat.FullyQualified) ?? string.Empty;
         // Stripping brackets and quotes before splitting means "[dbo].[Proc]" yields segments
         // "dbo" and "Proc".
         var procedureName = rawName.Replace("[", "").Replace("]", "").Replace("\"", "");
@@ -245,11 +245,11 @@ internal class QueryLogParser : IQueryLogParser
             // Non-literal expressions such as variables or nested calls leave RawValue and Value
             // null.
             var literal = expression as ISqlLiteral;
-            var rawLiteral = literal?.GetLiteral(LiteralFormat.Default);
+            var rawLiteral = literal?.GetLiteral(LiteralFormat.Raw);
             // NULL is detected from the anonymized form so a quoted string 'NULL' stays a string
             // value while the bare keyword maps to a null Value, with RawValue still carrying the
             // literal text.
-            var isNullLiteral = IsNullKeyword(literal?.GetLiteral(LiteralFormat.Anonymized));
+            var isNullLiteral = IsNullKeyword(literal?.GetLiteral(LiteralFormat.Raw));
 
             var normalizedRawValue = NormalizeRawValue(rawLiteral);
             parameters.Add(new ParameterValue

@@ -39,7 +39,7 @@ internal partial class CodeUnitScope : Scope
     {
         var newScope = new CodeUnitScope(key);
         // Callers must go through LockAndCreateScope so that this add stays serialized.
-        ToBuilder().AddSymbol(newScope);
+        ToBuilder(false).AddSymbol(newScope);
         return newScope;
     }
 
@@ -62,7 +62,7 @@ internal partial class CodeUnitScope : Scope
             scriptBindings,
             scriptIo
         );
-        ToBuilder().AddSymbol(bteq);
+        ToBuilder(false).AddSymbol(bteq);
     }
 
     public void AddCodeUnit(
@@ -80,7 +80,7 @@ internal partial class CodeUnitScope : Scope
         // is never visible without its parameters.
         var codeUnitScope = CodeUnitWithSignatureTest.Create(
             objectType, codeUnit, signatureKey, isTableValued, arrayResultSetCount, emitsDatabaseTokens);
-        var builder = codeUnitScope.ToBuilder();
+        var builder = codeUnitScope.ToBuilder(false);
         // The Index is the position in the given sequence, so the caller's ordering fixes each
         // parameter's ordinal. For example, the third parameter gets index 2.
         foreach (var p in parameters.Select((p, i) => (
@@ -105,7 +105,7 @@ internal partial class CodeUnitScope : Scope
                 )
             );
         }
-        ToBuilder().AddSymbol(codeUnitScope);
+        ToBuilder(false).AddSymbol(codeUnitScope);
     }
 
     public ISymbol? DeepFindSymbol(ISymbolKey symbolKey, CancellationToken cancellationToken = default)

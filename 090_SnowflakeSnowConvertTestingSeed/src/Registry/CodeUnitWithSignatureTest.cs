@@ -1,7 +1,6 @@
 using System.Collections.Concurrent;
 using System.Linq;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.AnsiSql.SymbolTable.Builders;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
@@ -269,7 +268,7 @@ internal sealed class CodeUnitWithSignatureTest
             databaseName: PhysicalTargetDatabase ?? TargetDatabase ?? DatabaseName,
             isTableValued: IsTableValued);
 
-        var builder = target.ToBuilder();
+        var builder = target.ToBuilder(false);
         // Parameters are re-added in position order onto the new unit's builder, so the retargeted
         // call keeps the source argument order and values. ArrayResultSetCount and file paths are
         // not carried over.

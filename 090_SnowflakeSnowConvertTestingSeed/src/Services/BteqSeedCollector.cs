@@ -1,14 +1,10 @@
 using System.Text.RegularExpressions;
 using System.IO.Abstractions;
 using System.Collections.Concurrent;
-using Snowflake.SnowConvert.AssemblyHelpers.Extensions;
 using Snowflake.SnowConvert.CodeUnitRegistry;
-using Snowflake.SnowConvert.CodeUnitRegistry.Extensions;
 using Snowflake.SnowConvert.Testing.Seed.Abstractions;
 using Snowflake.SnowConvert.Testing.Seed.Models;
 using Snowflake.SnowConvert.Testing.Seed.Registry;
-using Snowflake.SnowConvert.Ast.StepConfig.Extensions;
-using Snowflake.SnowConvert.Testing.Seed.Abstractions.Steps;
 
 namespace Snowflake.SnowConvert.Testing.Seed.Services;
 

@@ -110,7 +110,7 @@ internal sealed partial class CodeUnitRegistryService : ICodeUnitRegistryService
                 .ToList();
 
             etlUnits = supported
-                .Where(cu => cu.Kind == CodeUnitKind.Elt)
+                .Where(cu => cu.Kind == CodeUnitKind.Etl)
                 .ToList();
 
             if (where != null)
@@ -444,7 +444,7 @@ internal sealed partial class CodeUnitRegistryService : ICodeUnitRegistryService
             {
                 // Leading whitespace and semicolons left over from the GO split are removed before
                 // parsing.
-                parsed = parser.Parse("classify", new Artinsoft.Parsers.Coco.Buffers.StringBuffer(batch.TrimStart().TrimStart(';')));
+                parsed = parser.Parse("classify", new Zenletia.Parsers.Coco.Buffers.StringBuffer(batch.TrimStart().TrimStart(';')));
             }
             catch (Exception ex)
             {

@@ -90,7 +90,7 @@ internal sealed class StepConfigVisitor : ICodeUnitTestVisitor<StepBasedTestConf
 
     public StepBasedTestConfiguration Visit(CodeUnitWithSignatureTest unit)
     {
-        var untestable = _untestableClassifier.Classify(unit, _projectRoot);
+        var untestable = _untestableClassifier.Classify(unit, _projectRoot) ?? UntestableClassification.Testable;
         if (untestable.IsUntestable)
         {
             // The report is cleared so a stale report from the previous unit is never read after

@@ -1,6 +1,6 @@
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
-using static Miberia.DB2.Sql.Ast.MatcherProcessor;
+using static Miberia.DB2.Sql.Ast.AMG.MatcherProcessor;
 
 namespace Miberia.DB2.Sql.Ast.AMG
 {

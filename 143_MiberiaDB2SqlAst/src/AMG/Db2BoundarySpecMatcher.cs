@@ -28,10 +28,10 @@ public abstract partial class MatcherProcessor
                 // An optional property matches only when node value and sub-pattern agree on
                 // presence; a present value against an unspecified pattern, or the reverse, ends
                 // the enumeration with no results.
-                if (c.StartingClause is not null
+                if (c.StartingClause.HasValue
                     && StartingClausePropMatcher.Specified)
                     e0s = StartingClausePropMatcher.Matcher.MultiMatchCompound(c.StartingClause.Value, result, ctxt);
-                else if (c.StartingClause is null
+                else if (!c.StartingClause.HasValue
                     && !StartingClausePropMatcher.Specified)
                     e0s = MatchResult.SingleElementSequence(result);
                 else
@@ -47,10 +47,10 @@ public abstract partial class MatcherProcessor
                     // On a presence mismatch here the loop breaks instead of yielding nothing per
                     // binding; since the presence test does not depend on e0, every outer binding
                     // would fail the same way.
-                    if (c.StartingOptions is not null
+                    if (c.StartingOptions.HasValue
                         && StartingOptionsPropMatcher.Specified)
                         e1s = StartingOptionsPropMatcher.Matcher.MultiMatchCompound(c.StartingOptions.Value, result, ctxt);
-                    else if (c.StartingOptions is null
+                    else if (!c.StartingOptions.HasValue
                              && !StartingOptionsPropMatcher.Specified)
                         e1s = MatchResult.SingleElementSequence(result);
                     else

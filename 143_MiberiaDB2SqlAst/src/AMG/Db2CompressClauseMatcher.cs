@@ -41,7 +41,7 @@ public abstract partial class MatcherProcessor
                 if (c.StaticAdaptive.HasValue
                     && StaticAdaptivePropMatcher.Specified)
                     matchResult = StaticAdaptivePropMatcher.Matcher.MatchAtom(c.StaticAdaptive.Value);
-                else if (c.StaticAdaptive is null
+                else if (!c.StaticAdaptive.HasValue
                     && !StaticAdaptivePropMatcher.Specified)
                     matchResult = new MatchResult(true);
                 else
@@ -78,10 +78,10 @@ public abstract partial class MatcherProcessor
                     IEnumerable<IMatchResult> e1s;
                     // A presence mismatch breaks out of the outer loop; the check does not depend
                     // on e0, so no YesNo binding could succeed either.
-                    if (c.StaticAdaptive is not null
+                    if (c.StaticAdaptive.HasValue
                         && StaticAdaptivePropMatcher.Specified)
                         e1s = StaticAdaptivePropMatcher.Matcher.MultiMatchAtom(c.StaticAdaptive.Value, result, ctxt);
-                    else if (c.StaticAdaptive is null
+                    else if (!c.StaticAdaptive.HasValue
                              && !StaticAdaptivePropMatcher.Specified)
                         e1s = MatchResult.SingleElementSequence(result);
                     else

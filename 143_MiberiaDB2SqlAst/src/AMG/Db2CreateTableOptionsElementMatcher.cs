@@ -40,7 +40,7 @@ public abstract partial class MatcherProcessor
                 if (c.Add.HasValue
                     && AddPropMatcher.Specified)
                     matchResult = AddPropMatcher.Matcher.MatchAtom(c.Add.Value);
-                else if (c.Add is null
+                else if (!c.Add.HasValue
                     && !AddPropMatcher.Specified)
                     matchResult = new MatchResult(true);
                 else
@@ -78,10 +78,10 @@ public abstract partial class MatcherProcessor
                 IEnumerable<IMatchResult> e0s;
                 // On a presence mismatch for Add the whole enumeration ends before any inner
                 // property is looked at.
-                if (c.Add is not null
+                if (c.Add.HasValue
                     && AddPropMatcher.Specified)
                     e0s = AddPropMatcher.Matcher.MultiMatchAtom(c.Add.Value, result, ctxt);
-                else if (c.Add is null
+                else if (!c.Add.HasValue
                          && !AddPropMatcher.Specified)
                     e0s = MatchResult.SingleElementSequence(result);
                 else

@@ -7,7 +7,6 @@ namespace Miberia.DB2.Sql.Ast.AMG
     using System.Linq;
     using System.Text;
 
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
 		public partial class Db2DetailedMatcher: BaseTypeMatcher
@@ -27,11 +26,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					// An optional property matches only when presence agrees on both sides: the
 					// node has the value and the pattern specifies a matcher, or neither has one.
 					// Any other combination ends the enumeration with no results.
-					if (db2Detailed.SampledUnsampled != null && SampledUnsampledPropMatcher.Specified)
+					if (db2Detailed.SampledUnsampled != default && SampledUnsampledPropMatcher.Specified)
 					{
 						matches2 = SampledUnsampledPropMatcher.Matcher.MultiMatchAtom((Atom)db2Detailed.SampledUnsampled.Value, result, ctxt);
 					}
-					else if (db2Detailed.SampledUnsampled == null && !SampledUnsampledPropMatcher.Specified)
+					else if (db2Detailed.SampledUnsampled == default && !SampledUnsampledPropMatcher.Specified)
 					{
 						// An absent property that the pattern also leaves out adds no bindings, so
 						// the incoming result passes through as the single match.
@@ -183,11 +182,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					result = result.Combine(matchResult);
 					// Lpar and Rpar are optional. The pattern must specify a matcher exactly when
 					// the node holds the token, otherwise the whole match fails.
-					if (db2ExtendUsing.Lpar != null && LparPropMatcher.Specified)
+					if (db2ExtendUsing.Lpar != default && LparPropMatcher.Specified)
 					{
 						matchResult = LparPropMatcher.Matcher.MatchAtom((Atom)db2ExtendUsing.Lpar.Value);
 					}
-					else if (db2ExtendUsing.Lpar == null && !LparPropMatcher.Specified)
+					else if (db2ExtendUsing.Lpar == default && !LparPropMatcher.Specified)
 					{
 						matchResult = new MatchResult(true);
 					}
@@ -208,11 +207,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						return matchResult;
 					}
 					result = result.Combine(matchResult);
-					if (db2ExtendUsing.Rpar != null && RparPropMatcher.Specified)
+					if (db2ExtendUsing.Rpar != default && RparPropMatcher.Specified)
 					{
 						matchResult = RparPropMatcher.Matcher.MatchAtom((Atom)db2ExtendUsing.Rpar.Value);
 					}
-					else if (db2ExtendUsing.Rpar == null && !RparPropMatcher.Specified)
+					else if (db2ExtendUsing.Rpar == default && !RparPropMatcher.Specified)
 					{
 						matchResult = new MatchResult(true);
 					}
@@ -251,11 +250,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					{
 						result2 = tempMatch2;
 						IEnumerable<IMatchResult> tempMatches;
-						if (db2ExtendUsing.Lpar != null && LparPropMatcher.Specified)
+						if (db2ExtendUsing.Lpar != default && LparPropMatcher.Specified)
 						{
 							tempMatches = LparPropMatcher.Matcher.MultiMatchAtom((Atom)db2ExtendUsing.Lpar.Value, result2, ctxt);
 						}
-						else if (db2ExtendUsing.Lpar == null && !LparPropMatcher.Specified)
+						else if (db2ExtendUsing.Lpar == default && !LparPropMatcher.Specified)
 						{
 							tempMatches = MatchResult.SingleElementSequence(result2);
 						}
@@ -276,11 +275,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
 							foreach (IMatchResult tempMatch5 in ConstantExpressionListPropMatcher.MultiMatch(0, db2ExtendUsing.ConstantExpressionList, result2, ctxt))
 							{
 								result2 = tempMatch5;
-								if (db2ExtendUsing.Rpar != null && RparPropMatcher.Specified)
+								if (db2ExtendUsing.Rpar != default && RparPropMatcher.Specified)
 								{
 									tempMatches2 = RparPropMatcher.Matcher.MultiMatchAtom((Atom)db2ExtendUsing.Rpar.Value, result2, ctxt);
 								}
-								else if (db2ExtendUsing.Rpar == null && !RparPropMatcher.Specified)
+								else if (db2ExtendUsing.Rpar == default && !RparPropMatcher.Specified)
 								{
 									tempMatches2 = MatchResult.SingleElementSequence(result2);
 								}
@@ -473,11 +472,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					Db2IndexOptionPctfree db2IndexOptionPctfree = (Db2IndexOptionPctfree)compound;
 					result = new MatchResult(true);
 					IMatchResult matchResult;
-					if (db2IndexOptionPctfree.LEVELTWO != null && LEVELTWOPropMatcher.Specified)
+					if (db2IndexOptionPctfree.LEVELTWO != default && LEVELTWOPropMatcher.Specified)
 					{
 						matchResult = LEVELTWOPropMatcher.Matcher.MatchAtom((Atom)db2IndexOptionPctfree.LEVELTWO.Value);
 					}
-					else if (db2IndexOptionPctfree.LEVELTWO == null && !LEVELTWOPropMatcher.Specified)
+					else if (db2IndexOptionPctfree.LEVELTWO == default && !LEVELTWOPropMatcher.Specified)
 					{
 						matchResult = new MatchResult(true);
 					}
@@ -515,11 +514,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
 				{
 					Db2IndexOptionPctfree db2IndexOptionPctfree = (Db2IndexOptionPctfree)compound;
 					IEnumerable<IMatchResult> tempMatches;
-					if (db2IndexOptionPctfree.LEVELTWO != null && LEVELTWOPropMatcher.Specified)
+					if (db2IndexOptionPctfree.LEVELTWO != default && LEVELTWOPropMatcher.Specified)
 					{
 						tempMatches = LEVELTWOPropMatcher.Matcher.MultiMatchAtom((Atom)db2IndexOptionPctfree.LEVELTWO.Value, result, ctxt);
 					}
-					else if (db2IndexOptionPctfree.LEVELTWO == null && !LEVELTWOPropMatcher.Specified)
+					else if (db2IndexOptionPctfree.LEVELTWO == default && !LEVELTWOPropMatcher.Specified)
 					{
 						tempMatches = MatchResult.SingleElementSequence(result);
 					}
@@ -805,11 +804,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					// The Not token decides the match. The pattern specifies a matcher exactly
 					// when the node carries Not, so a pattern with no Not matcher accepts only
 					// nodes that have no Not token.
-					if (db2Padded.Not != null && NotPropMatcher.Specified)
+					if (db2Padded.Not != default && NotPropMatcher.Specified)
 					{
 						matchResult = NotPropMatcher.Matcher.MatchAtom((Atom)db2Padded.Not.Value);
 					}
-					else if (db2Padded.Not == null && !NotPropMatcher.Specified)
+					else if (db2Padded.Not == default && !NotPropMatcher.Specified)
 					{
 						matchResult = new MatchResult(true);
 					}

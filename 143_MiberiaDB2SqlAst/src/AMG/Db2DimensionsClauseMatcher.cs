@@ -37,7 +37,7 @@ public abstract partial class MatcherProcessor
                 if (c.DIMENSIONS.HasValue
                     && DIMENSIONSPropMatcher.Specified)
                     matchResult = DIMENSIONSPropMatcher.Matcher.MatchAtom(c.DIMENSIONS.Value);
-                else if (c.DIMENSIONS is null
+                else if (!c.DIMENSIONS.HasValue
                     && !DIMENSIONSPropMatcher.Specified)
                     matchResult = new MatchResult(true);
                 else
@@ -67,10 +67,10 @@ public abstract partial class MatcherProcessor
             {
                 IEnumerable<IMatchResult> e0s;
                 // A DIMENSIONS presence mismatch ends the enumeration with no results.
-                if (c.DIMENSIONS is not null
+                if (c.DIMENSIONS.HasValue
                     && DIMENSIONSPropMatcher.Specified)
                     e0s = DIMENSIONSPropMatcher.Matcher.MultiMatchAtom(c.DIMENSIONS.Value, result, ctxt);
-                else if (c.DIMENSIONS is null
+                else if (!c.DIMENSIONS.HasValue
                          && !DIMENSIONSPropMatcher.Specified)
                     e0s = MatchResult.SingleElementSequence(result);
                 else

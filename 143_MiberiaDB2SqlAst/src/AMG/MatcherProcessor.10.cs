@@ -135,11 +135,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
                     // the pattern specifies one, in which case the value goes to the inner
                     // matcher, or the node has no value and the pattern leaves it unspecified. Any
                     // other pairing fails.
-                    if (null != casted.@PartitionName && PartitionNamePropMatcher.Specified)
+                    if (default != casted.@PartitionName && PartitionNamePropMatcher.Specified)
                     {
                         matchedPartitionNamePropMatcher = PartitionNamePropMatcher.Matcher.MatchCompound(casted.@PartitionName.Value);
                     }
-                    else if (null == casted.@PartitionName && !PartitionNamePropMatcher.Specified)
+                    else if (default == casted.@PartitionName && !PartitionNamePropMatcher.Specified)
                     {
                         matchedPartitionNamePropMatcher = new MatchResult(true);
                     }
@@ -165,11 +165,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
             
                     //Attribute Matching for PartitionPropertiesPropMatcher
                     IMatchResult matchedPartitionPropertiesPropMatcher;
-                    if (null != casted.@PartitionProperties && PartitionPropertiesPropMatcher.Specified)
+                    if (default != casted.@PartitionProperties && PartitionPropertiesPropMatcher.Specified)
                     {
                         matchedPartitionPropertiesPropMatcher = PartitionPropertiesPropMatcher.Matcher.MatchCompound(casted.@PartitionProperties.Value);
                     }
-                    else if (null == casted.@PartitionProperties && !PartitionPropertiesPropMatcher.Specified)
+                    else if (default == casted.@PartitionProperties && !PartitionPropertiesPropMatcher.Specified)
                     {
                         matchedPartitionPropertiesPropMatcher = new MatchResult(true);
                     }
@@ -203,11 +203,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
                     IEnumerable<IMatchResult> multiMatcherPartitionNamePropMatcher;
                     // This is the same optional rule as in Match. Here the mismatch case ends the
                     // sequence with yield break, so no result is produced at all, not even currBs.
-                    if (null != casted.@PartitionName && PartitionNamePropMatcher.Specified)
+                    if (default != casted.@PartitionName && PartitionNamePropMatcher.Specified)
                     {
                         multiMatcherPartitionNamePropMatcher = PartitionNamePropMatcher.Matcher.MultiMatchCompound(casted.@PartitionName.Value, bs, ctxt);
                     }
-                    else if (null == casted.@PartitionName && !PartitionNamePropMatcher.Specified)
+                    else if (default == casted.@PartitionName && !PartitionNamePropMatcher.Specified)
                     {
                         // When the value is absent and not expected, this attribute adds no
                         // bindings. The single element lets the nested loops below run exactly
@@ -240,11 +240,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
                         
                             //multimatching example for value PartitionPropertiesPropMatcher
                             IEnumerable<IMatchResult> multiMatcherPartitionPropertiesPropMatcher;
-                            if (null != casted.@PartitionProperties && PartitionPropertiesPropMatcher.Specified)
+                            if (default != casted.@PartitionProperties && PartitionPropertiesPropMatcher.Specified)
                             {
                                 multiMatcherPartitionPropertiesPropMatcher = PartitionPropertiesPropMatcher.Matcher.MultiMatchCompound(casted.@PartitionProperties.Value, bs, ctxt);
                             }
-                            else if (null == casted.@PartitionProperties && !PartitionPropertiesPropMatcher.Specified)
+                            else if (default == casted.@PartitionProperties && !PartitionPropertiesPropMatcher.Specified)
                             {
                                 multiMatcherPartitionPropertiesPropMatcher = MatchResult.SingleElementSequence(bs);
                             }
@@ -461,11 +461,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
                     // Materialized and Query are atom values, so they go to MatchAtom rather than
                     // MatchCompound. The option rule is otherwise the same as for compound
                     // attributes.
-                    if (null != casted.@Materialized && MaterializedPropMatcher.Specified)
+                    if (default != casted.@Materialized && MaterializedPropMatcher.Specified)
                     {
                         matchedMaterializedPropMatcher = MaterializedPropMatcher.Matcher.MatchAtom(casted.@Materialized.Value);
                     }
-                    else if (null == casted.@Materialized && !MaterializedPropMatcher.Specified)
+                    else if (default == casted.@Materialized && !MaterializedPropMatcher.Specified)
                     {
                         matchedMaterializedPropMatcher = new MatchResult(true);
                     }
@@ -479,11 +479,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
             
                     //Attribute Matching for QueryPropMatcher
                     IMatchResult matchedQueryPropMatcher;
-                    if (null != casted.@Query && QueryPropMatcher.Specified)
+                    if (default != casted.@Query && QueryPropMatcher.Specified)
                     {
                         matchedQueryPropMatcher = QueryPropMatcher.Matcher.MatchAtom(casted.@Query.Value);
                     }
-                    else if (null == casted.@Query && !QueryPropMatcher.Specified)
+                    else if (default == casted.@Query && !QueryPropMatcher.Specified)
                     {
                         matchedQueryPropMatcher = new MatchResult(true);
                     }
@@ -531,11 +531,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
                     IEnumerable<IMatchResult> multiMatcherMaterializedPropMatcher;
                     // Atom attributes use MultiMatchAtom and follow the same present-and-specified
                     // or absent-and-unspecified rule as in Match.
-                    if (null != casted.@Materialized && MaterializedPropMatcher.Specified)
+                    if (default != casted.@Materialized && MaterializedPropMatcher.Specified)
                     {
                         multiMatcherMaterializedPropMatcher = MaterializedPropMatcher.Matcher.MultiMatchAtom(casted.@Materialized.Value, bs, ctxt);
                     }
-                    else if (null == casted.@Materialized && !MaterializedPropMatcher.Specified)
+                    else if (default == casted.@Materialized && !MaterializedPropMatcher.Specified)
                     {
                         multiMatcherMaterializedPropMatcher = MatchResult.SingleElementSequence(bs);
                     }
@@ -550,11 +550,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
                     
                         //multimatching example for value QueryPropMatcher
                         IEnumerable<IMatchResult> multiMatcherQueryPropMatcher;
-                        if (null != casted.@Query && QueryPropMatcher.Specified)
+                        if (default != casted.@Query && QueryPropMatcher.Specified)
                         {
                             multiMatcherQueryPropMatcher = QueryPropMatcher.Matcher.MultiMatchAtom(casted.@Query.Value, bs, ctxt);
                         }
-                        else if (null == casted.@Query && !QueryPropMatcher.Specified)
+                        else if (default == casted.@Query && !QueryPropMatcher.Specified)
                         {
                             multiMatcherQueryPropMatcher = MatchResult.SingleElementSequence(bs);
                         }

@@ -8,7 +8,6 @@ namespace Miberia.DB2.Sql.Ast.AMG
     using System.Linq;
     using System.Text;
 
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class Db2OrganizeByMatcher : BaseTypeMatcher

@@ -6,16 +6,9 @@ using Zenletia.Common.Tools.Matching;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Text.RegularExpressions;
-using Zenletia.Common.CoreAST;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Script.Ast;
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Common.Script.Ast.AMG;
-using Miberia.DB2.Sql.Ast.Expressions;
-using Miberia.DB2.Sql.Ast.Create;
-using Miberia.DB2.Sql.Ast.Drop;
-using Miberia.DB2.Sql.Ast.Alter;
 using Miberia.AnsiSql.AST.AMG;
 namespace Miberia.DB2.Sql.Ast.AMG
 {

@@ -1,6 +1,5 @@
 namespace Miberia.DB2.Sql.Ast.AMG
 {
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor
         : Zenletia.Common.Tools.Matching.BaseMatcherProcessor
     {

@@ -4,8 +4,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Tools.Transformations;
-using Zenletia.Common.CoreAST.AST;
 
 
 namespace Miberia.DB2.Sql.Ast.AMG

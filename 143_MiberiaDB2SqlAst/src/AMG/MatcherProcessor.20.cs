@@ -9,7 +9,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
     using Miberia.AnsiSql.AST.AMG;
     using DB2;
 
-    [ExcludeFromCodeCoverage] public abstract partial class MatcherProcessor : BaseMatcherProcessor
+    public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class Db2SecurityPolicyMatcher : BaseTypeMatcher
         {

@@ -32,11 +32,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
 				// An optional property matches only when node and pattern agree on presence. If
 				// both have it, the value is matched. If neither has it, the current result passes
 				// through unchanged. If only one has it, the node fails.
-				if(casted.TypedTableOption != null && this.TypedTableOptionPropMatcher.Specified)
+				if(casted.TypedTableOption != default && this.TypedTableOptionPropMatcher.Specified)
 				{
 					possibilities_TypedTableOption = this.TypedTableOptionPropMatcher.Matcher.MultiMatchCompound((ICompound) casted.TypedTableOption.Value, currMatch, ctxt);
 				}
-				else if(casted.TypedTableOption == null && !this.TypedTableOptionPropMatcher.Specified)
+				else if(casted.TypedTableOption == default && !this.TypedTableOptionPropMatcher.Specified)
 				{
 					// Absent on both sides counts as exactly one match that adds no bindings. An
 					// empty sequence here would wrongly reject the node.
@@ -114,11 +114,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					IMatchResult subMatch;
 				// Presence rule for optional tokens. Both present means the token is matched. Both
 				// absent is a success with no bindings. Any disagreement is a failure.
-				if(casted.Lpar != null && this.LparPropMatcher.Specified)
+				if(casted.Lpar != default && this.LparPropMatcher.Specified)
 				{
 					subMatch = LparPropMatcher.Matcher.MatchAtom((Atom) casted.Lpar.Value);
 				}
-				else if(casted.Lpar == null && !this.LparPropMatcher.Specified)
+				else if(casted.Lpar == default && !this.LparPropMatcher.Specified)
 				{
 					subMatch = new MatchResult(true);
 				}
@@ -136,11 +136,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						if(!subMatch.Success)
 							return subMatch;
 						retVal = retVal.Combine(subMatch);
-						if(casted.UNCHECKED != null && this.UNCHECKEDPropMatcher.Specified)
+						if(casted.UNCHECKED != default && this.UNCHECKEDPropMatcher.Specified)
 						{
 							subMatch = UNCHECKEDPropMatcher.Matcher.MatchAtom((Atom) casted.UNCHECKED.Value);
 						}
-						else if(casted.UNCHECKED == null && !this.UNCHECKEDPropMatcher.Specified)
+						else if(casted.UNCHECKED == default && !this.UNCHECKEDPropMatcher.Specified)
 						{
 							subMatch = new MatchResult(true);
 						}
@@ -152,11 +152,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						if(!subMatch.Success)
 							return subMatch;
 						retVal = retVal.Combine(subMatch);
-						if(casted.Rpar != null && this.RparPropMatcher.Specified)
+						if(casted.Rpar != default && this.RparPropMatcher.Specified)
 						{
 							subMatch = RparPropMatcher.Matcher.MatchAtom((Atom) casted.Rpar.Value);
 						}
-						else if(casted.Rpar == null && !this.RparPropMatcher.Specified)
+						else if(casted.Rpar == default && !this.RparPropMatcher.Specified)
 						{
 							subMatch = new MatchResult(true);
 						}
@@ -187,11 +187,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
 				{
 					var casted = ((Db2OIDColumnDefinition)compound);
 					IEnumerable<IMatchResult> possibilities;
-					if(casted.Lpar != null && this.LparPropMatcher.Specified)
+					if(casted.Lpar != default && this.LparPropMatcher.Specified)
 					{
 						possibilities = this.LparPropMatcher.Matcher.MultiMatchAtom((Atom) casted.Lpar.Value, currMatch, ctxt);
 					}
-					else if(casted.Lpar == null && !this.LparPropMatcher.Specified)
+					else if(casted.Lpar == default && !this.LparPropMatcher.Specified)
 					{
 						// A missing Lpar on both sides passes the incoming result through as the
 						// only possibility.
@@ -212,11 +212,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
 						{
 							currMatch = ColumnNameMatch;
 							IEnumerable<IMatchResult> possibilities_UNCHECKED;
-				if(casted.UNCHECKED != null && this.UNCHECKEDPropMatcher.Specified)
+				if(casted.UNCHECKED != default && this.UNCHECKEDPropMatcher.Specified)
 				{
 					possibilities_UNCHECKED = this.UNCHECKEDPropMatcher.Matcher.MultiMatchAtom((Atom) casted.UNCHECKED.Value, currMatch, ctxt);
 				}
-				else if(casted.UNCHECKED == null && !this.UNCHECKEDPropMatcher.Specified)
+				else if(casted.UNCHECKED == default && !this.UNCHECKEDPropMatcher.Specified)
 				{
 					possibilities_UNCHECKED = MatchResult.SingleElementSequence(currMatch);
 				}
@@ -232,11 +232,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
 							{
 								currMatch = UNCHECKEDMatch;
 								IEnumerable<IMatchResult> possibilities_Rpar;
-				if(casted.Rpar != null && this.RparPropMatcher.Specified)
+				if(casted.Rpar != default && this.RparPropMatcher.Specified)
 				{
 					possibilities_Rpar = this.RparPropMatcher.Matcher.MultiMatchAtom((Atom) casted.Rpar.Value, currMatch, ctxt);
 				}
-				else if(casted.Rpar == null && !this.RparPropMatcher.Specified)
+				else if(casted.Rpar == default && !this.RparPropMatcher.Specified)
 				{
 					possibilities_Rpar = MatchResult.SingleElementSequence(currMatch);
 				}
@@ -613,11 +613,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					IMatchResult subMatch;
 				// ColumnNameList is optional and follows the presence rule. TableName2 is required
 				// and is matched only after the list check passes.
-				if(casted.ColumnNameList != null && this.ColumnNameListPropMatcher.Specified)
+				if(casted.ColumnNameList != default && this.ColumnNameListPropMatcher.Specified)
 				{
 					subMatch = ColumnNameListPropMatcher.Matcher.MatchCompound((ICompound) casted.ColumnNameList.Value);
 				}
-				else if(casted.ColumnNameList == null && !this.ColumnNameListPropMatcher.Specified)
+				else if(casted.ColumnNameList == default && !this.ColumnNameListPropMatcher.Specified)
 				{
 					subMatch = new MatchResult(true);
 				}
@@ -648,11 +648,11 @@ namespace Miberia.DB2.Sql.Ast.AMG
 					var casted = ((Db2StagingTableDefinition)compound);
 					IEnumerable<IMatchResult> possibilities;
 					// A presence mismatch on ColumnNameList ends the sequence with no results.
-					if(casted.ColumnNameList != null && this.ColumnNameListPropMatcher.Specified)
+					if(casted.ColumnNameList != default && this.ColumnNameListPropMatcher.Specified)
 					{
 						possibilities = this.ColumnNameListPropMatcher.Matcher.MultiMatchCompound((ICompound) casted.ColumnNameList.Value, currMatch, ctxt);
 					}
-					else if(casted.ColumnNameList == null && !this.ColumnNameListPropMatcher.Specified)
+					else if(casted.ColumnNameList == default && !this.ColumnNameListPropMatcher.Specified)
 					{
 						possibilities = MatchResult.SingleElementSequence(currMatch);
 					}

@@ -8,7 +8,6 @@ namespace Miberia.DB2.Sql.Ast.AMG
 	using Zenletia.Common.AST;
 	using Zenletia.Common.Tools.Matching;
 	using Miberia.AnsiSql.AST;
-	using SnowFlake.Common.Script.AST;
 	
 	public abstract partial class MatcherProcessor
 	{

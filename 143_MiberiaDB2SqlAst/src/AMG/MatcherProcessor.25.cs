@@ -8,7 +8,6 @@ namespace Miberia.DB2.Sql.Ast.AMG
 	using System.Diagnostics.CodeAnalysis;
 
 	using Zenletia.Common.Tools.Matching;
-	using Zenletia.Common.Tools.Matching.Data;
 	using Zenletia.Common.AST;
 
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor

@@ -5,9 +5,6 @@ using System.Text;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
-using Miberia.DB2.Sql.Ast.Composites;
-using SnowFlake.Script.Ast.Composites;
-using SnowFlake.Script.Ast.Primitives;
 
 namespace Miberia.DB2.Sql.Ast.AMG;
 

@@ -8,7 +8,6 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.DB2.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         /// <summary>
@@ -43,7 +42,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
             // The choice index is the enum value of Kind and is passed along with the branch
             // matcher; only the branch that Kind selects is prepared, and every kind other than V1
             // reads Value2.
-            return this.Factory.CreateDb2DimensionsClauseElementMatcher(PrepareChoiceTypeMatcher((int)me.ElementValue.Kind, me.ElementValue.Kind == Db2DimensionsClauseElementChoiceKind.V1 ? PrepareTypeMatcher(me.ElementValue.Value1, ctxt) : PrepareTypeMatcher(me.ElementValue.Value2, ctxt)));
+            return this.Factory.CreateDb2DimensionsClauseElementMatcher(PrepareChoiceTypeMatcher((int)me.ElementValue.Kind, me.ElementValue.Kind == ChoiceKind.Value1 ? PrepareTypeMatcher(me.ElementValue.Value1, ctxt) : PrepareTypeMatcher(me.ElementValue.Value2, ctxt)));
         }
 
         public virtual IMatcher PrepareDistributeByOnMatcher(ICompound xP, IPrepareContext ctxt)
@@ -242,7 +241,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
             var me = (Db2StartingEndingClauseElement)xP;
             // As with the other choices, the Kind value becomes the choice index; branch V1 is an
             // atom and the other branch is a compound.
-            return this.Factory.CreateDb2StartingEndingClauseElementMatcher(PrepareChoiceTypeMatcher((int)me.Value.Kind, me.Value.Kind == Db2StartingEndingClauseElementChoiceKind.V1 ? PrepareAtomValueMatcher(me.Value.Value1, ctxt) : PrepareTypeMatcher(me.Value.Value2, ctxt)));
+            return this.Factory.CreateDb2StartingEndingClauseElementMatcher(PrepareChoiceTypeMatcher((int)me.Value.Kind, me.Value.Kind == ChoiceKind.Value1 ? PrepareAtomValueMatcher(me.Value.Value1, ctxt) : PrepareTypeMatcher(me.Value.Value2, ctxt)));
         }
 
         public virtual IMatcher PrepareStartingEndingOptionsMatcher(ICompound xP, IPrepareContext ctxt)
@@ -319,7 +318,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
             var me = (Db2CcsiClause)xP;
             // The CCSID keyword alternative is chosen by Kind: the V1 branch is an atom, and any
             // other kind is matched as a compound node.
-            return this.Factory.CreateDb2CcsiClauseMatcher(PrepareChoiceTypeMatcher((int)me.Keyword.Kind, me.Keyword.Kind == Db2CcsiClauseKeywordChoiceKind.V1 ? PrepareAtomValueMatcher(me.Keyword.Value1, ctxt) : PrepareTypeMatcher(me.Keyword.Value2, ctxt)));
+            return this.Factory.CreateDb2CcsiClauseMatcher(PrepareChoiceTypeMatcher((int)me.Keyword.Kind, me.Keyword.Kind == ChoiceKind.Value1 ? PrepareAtomValueMatcher(me.Keyword.Value1, ctxt) : PrepareTypeMatcher(me.Keyword.Value2, ctxt)));
         }
 
         public virtual IMatcher PrepareCheckConstraintDefinitionMatcher(ICompound xP, IPrepareContext ctxt)

@@ -3,7 +3,6 @@ namespace Miberia.DB2.Sql.Ast.AMG {
     using System.Collections.Generic;
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools.Matching;
-    using Miberia.DB2.Sql.Ast.AST;
 
     public abstract partial class MatcherProcessor : BaseMatcherProcessor {
 

@@ -9,7 +9,6 @@ namespace Miberia.DB2.Sql.Ast.AMG
 	using Zenletia.Common.Tools.Matching;
 	using Miberia.AnsiSql.AST;
 
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
 		public partial class Db2TableFunctionExprMatcher : BaseTypeMatcher

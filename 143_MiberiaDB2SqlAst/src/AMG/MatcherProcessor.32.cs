@@ -7,8 +7,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.ComponentModel;
-using Zenletia.Common.ComponentModel.Design;
 using Miberia.AnsiSql.AST;
 
 

@@ -2,12 +2,8 @@ namespace Miberia.DB2.Sql.Ast.AMG;
 
 using System.Collections.Generic;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Matching.Recognizers;
-using Zenletia.Common.Tools.Matching.Selectors;
-using Zenletia.Common.Tools.Matching.Rewritting;
 using Zenletia.Common.AST;
 
-[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
 public abstract partial class MatcherProcessor
     : BaseMatcherProcessor
 {
@@ -59,7 +55,7 @@ public abstract partial class MatcherProcessor
                 // An optional property matches in exactly two cases: it is present and the pattern
                 // specifies it, or it is absent and the pattern leaves it unspecified. Any
                 // mismatch between presence and Specified fails the whole node.
-                if (((s.By != null) 
+                if (((s.By != default) 
                             && (ByPropMatcher.Specified == true)))
                 {
                     // The atom inside By is matched only after the null check above, so the nested
@@ -68,7 +64,7 @@ public abstract partial class MatcherProcessor
                 }
                 else
                 {
-                    if (((s.By == null) 
+                    if (((s.By == default) 
                                 && (ByPropMatcher.Specified == false)))
                     {
                         // Absent in both the node and the pattern counts as a successful match
@@ -89,14 +85,14 @@ public abstract partial class MatcherProcessor
                 b = b.Combine(r);
                 // Ref follows the same presence rule as By: present plus specified is matched,
                 // absent plus unspecified succeeds, anything else fails.
-                if (((s.Ref != null) 
+                if (((s.Ref != default) 
                             && (RefPropMatcher.Specified == true)))
                 {
                     r = RefPropMatcher.Matcher.MatchAtom(s.Ref.Value);
                 }
                 else
                 {
-                    if (((s.Ref == null) 
+                    if (((s.Ref == default) 
                                 && (RefPropMatcher.Specified == false)))
                     {
                         r = new MatchResult(true);
@@ -141,14 +137,14 @@ public abstract partial class MatcherProcessor
                     {
                         currentBindings = __;
                         IEnumerable<IMatchResult> ___;
-                        if (((c.By != null) 
+                        if (((c.By != default) 
                                     && (ByPropMatcher.Specified == true)))
                         {
                             ___ = ByPropMatcher.Matcher.MultiMatchAtom(c.By.Value, currentBindings, ctxt);
                         }
                         else
                         {
-                            if (((c.By == null) 
+                            if (((c.By == default) 
                                         && (ByPropMatcher.Specified == false)))
                             {
                                 // When the property is absent and the pattern leaves it
@@ -170,14 +166,14 @@ public abstract partial class MatcherProcessor
                         {
                             currentBindings = ____;
                             IEnumerable<IMatchResult> _____;
-                            if (((c.Ref != null) 
+                            if (((c.Ref != default) 
                                         && (RefPropMatcher.Specified == true)))
                             {
                                 _____ = RefPropMatcher.Matcher.MultiMatchAtom(c.Ref.Value, currentBindings, ctxt);
                             }
                             else
                             {
-                                if (((c.Ref == null) 
+                                if (((c.Ref == default) 
                                             && (RefPropMatcher.Specified == false)))
                                 {
                                     _____ = MatchResult.SingleElementSequence(currentBindings);

@@ -6,9 +6,7 @@ using System.Text;
 
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
-using SnowFlake.Common.AST;
 using System.Collections.Immutable;
 using System.Linq;
 
@@ -669,9 +667,9 @@ namespace Miberia.DB2.Sql.Ast.AMG
 			{
 				IMatchResult r;
 
-				if (compound is Miberia.DB2.Sql.Ast.AMG.Db2ErrorStateWithEscapeCondition)
+				if (compound is Miberia.DB2.Sql.Ast.Db2ErrorStateWithEscapeCondition)
 				{
-					var o = (Miberia.DB2.Sql.Ast.AMG.Db2ErrorStateWithEscapeCondition)compound;
+					var o = (Miberia.DB2.Sql.Ast.Db2ErrorStateWithEscapeCondition)compound;
 					IMatchResult mr;
 					r = new MatchResult(true);
 					// A value that is present only satisfies a pattern that specifies it, and an
@@ -754,9 +752,9 @@ namespace Miberia.DB2.Sql.Ast.AMG
 			{
 				// multi matching a tree with at least one named submatch.
 				IMatchResult x = currBs;
-				if (compound is Miberia.DB2.Sql.Ast.AMG.Db2ErrorStateWithEscapeCondition)
+				if (compound is Miberia.DB2.Sql.Ast.Db2ErrorStateWithEscapeCondition)
 				{
-					var o = (Miberia.DB2.Sql.Ast.AMG.Db2ErrorStateWithEscapeCondition)compound;
+					var o = (Miberia.DB2.Sql.Ast.Db2ErrorStateWithEscapeCondition)compound;
 					IEnumerable<IMatchResult> ms;
 					if (o.SqlState.HasValue && SqlStatePropMatcher.Specified)
 					{

@@ -8,7 +8,6 @@ using Zenletia.Common.Tools.Matching;
 
 namespace Miberia.DB2.Sql.Ast.AMG
 {
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
 		public partial class Db2DroppedTableRecoveryMatcher : BaseTypeMatcher

@@ -14,13 +14,8 @@ namespace Miberia.DB2.Sql.Ast.AMG
   /// IMatchers are objects that verify if a tree or subtree corresponds to a 
   /// specified pattern or not.
   /// </remarks>
-  [ExcludeFromCodeCoverage]
-  public abstract class MatcherProcessor : BaseMatcherProcessor
+  public abstract partial class MatcherProcessor : BaseMatcherProcessor
   {
-    /// <summary>
-    /// MatcherFactory that instanciates every matcher
-    /// </summary>
-    public ASTMatcherFactory Factory;
     
     /// <summary>
     /// Builds a matcher for Db2ForStringSubtypeDataTree
@@ -534,7 +529,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
       // passing its own index. The unselected Value is never read, so it need not be populated.
       return Factory.CreateDb2RowDataTypeMatcher(
         PrepareChoiceTypeMatcher((int) xPschema.RowType.Kind, 
-          xPschema.RowType.Kind == SwitchKind.Case1 ? 
+          xPschema.RowType.Kind == ChoiceKind.Value1 ? 
             PrepareTypeMatcher(xPschema.RowType.Value1, ctxt) : 
             PrepareTypeMatcher(xPschema.RowType.Value2, ctxt)));
     }

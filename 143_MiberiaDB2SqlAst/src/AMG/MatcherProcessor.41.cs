@@ -7,10 +7,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 	using System.Linq;
 	using System.Xml.Serialization;
 	using AST=Zenletia.Common.AST;
-	using ASTERISK=Zenletia.Common.AST.ASTERISK;
-	using PLUS=Zenletia.Common.AST.PLUS;
 	using Zenletia.Common.Tools.Matching;
-	using ZENLETIA_SYMBOL=Zenletia.Common.AST.ZENLETIA_SYMBOL;
 	public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.BaseMatcherProcessor
 	{
 	#pragma warning restore 1591

@@ -5,11 +5,8 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Text;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.AST.Factory;
 using System.Collections.Immutable;
 using static Miberia.DB2.Sql.Ast.AMG.MatcherProcessor;
-using AMG_Types = Miberia.AnsiSql.Ast.AMG.MatcherProcessor;
-using Snow.Script.Ast;
 
 namespace Miberia.DB2.Sql.Ast.AMG
 {

@@ -8,13 +8,8 @@ namespace Miberia.DB2.Sql.Ast.AMG {
     /// <summary>
     /// MatcherProcessor
     /// </summary>
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    public abstract class MatcherProcessor :
+    public abstract partial class MatcherProcessor :
         global::Zenletia.Common.Tools.Matching.BaseMatcherProcessor {
-        /// <summary>
-        /// Factory
-        /// </summary>
-        public ASTMatcherFactory Factory;
 
         /// <summary>
         /// PrepareColumnMatcher
@@ -26,7 +21,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
 
             // ColumnDataType is optional. When it has no value, default is passed as the inner
             // matcher and PrepareTypeMatcher is never called for it.
-            return Factory.CreateDb2ColumnMatcher(PrepareTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2ColumnName>(x2.ColumnName, ctxt), PrepareOptionTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2ColumnDataType>(true, x2.ColumnDataType.HasValue ? PrepareTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2ColumnDataType>(x2.ColumnDataType.Value, ctxt) : default));
+            return Factory.CreateDb2ColumnMatcher(PrepareTypeMatcher(x2.ColumnName, ctxt), PrepareOptionTypeMatcher(true, x2.ColumnDataType.HasValue ? PrepareTypeMatcher(x2.ColumnDataType.Value, ctxt) : default));
         }
 
         /// <summary>
@@ -37,7 +32,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
 
             // Name is prepared as a typed Atom subtree rather than by atom value, as in the other
             // name-only option nodes in this class.
-            return Factory.CreateDb2ColumnDelimiterOptionMatcher(PrepareTypeMatcher<global::Zenletia.Common.AST.Atom>(x3.Name, ctxt));
+            return Factory.CreateDb2ColumnDelimiterOptionMatcher(PrepareTypeMatcher(x3.Name, ctxt));
         }
 
         /// <summary>
@@ -47,7 +42,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
             Db2ColumnList x4 = ((Db2ColumnList)xP);
 
             // The column names are matched as an ordered sequence of name subtrees.
-            return Factory.CreateDb2ColumnListMatcher(PrepareCompoundSequenceTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2ColumnName>(x4.ColumnNames, ctxt));
+            return Factory.CreateDb2ColumnListMatcher(PrepareCompoundSequenceTypeMatcher(x4.ColumnNames, ctxt));
         }
 
         /// <summary>
@@ -59,7 +54,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
             // Four children are prepared in the order the factory expects: atomic option,
             // statements, exception section and end label. Each of the three optionals passes
             // default when absent. The statement sequence is prepared whether or not it has items.
-            return Factory.CreateDb2CompoundStatMatcher(PrepareOptionTypeMatcher<global::Zenletia.Common.AST.Atom>(true, x5.AtomicOption.HasValue ? PrepareTypeMatcher<global::Zenletia.Common.AST.Atom>(x5.AtomicOption.Value, ctxt) : default), PrepareCompoundSequenceTypeMatcher<global::Miberia.AnsiSql.AST.SqlStatement>(x5.Statements, ctxt), PrepareOptionTypeMatcher<global::Miberia.AnsiSql.AST.SqlExceptionHandlerSection>(true, x5.Exception.HasValue ? PrepareTypeMatcher<global::Miberia.AnsiSql.AST.SqlExceptionHandlerSection>(x5.Exception.Value, ctxt) : default), PrepareOptionTypeMatcher<global::Miberia.AnsiSql.AST.SqlName>(true, x5.EndLabelName.HasValue ? PrepareTypeMatcher<global::Miberia.AnsiSql.AST.SqlName>(x5.EndLabelName.Value, ctxt) : default));
+            return Factory.CreateDb2CompoundStatMatcher(PrepareOptionTypeMatcher<global::Zenletia.Common.AST.Atom>(true, x5.AtomicOption.HasValue ? PrepareTypeMatcher(x5.AtomicOption.Value, ctxt) : default), PrepareCompoundSequenceTypeMatcher(x5.Statements, ctxt), PrepareOptionTypeMatcher<global::Miberia.AnsiSql.AST.SqlExceptionHandlerSection>(true, x5.Exception.HasValue ? PrepareTypeMatcher(x5.Exception.Value, ctxt) : default), PrepareOptionTypeMatcher<global::Miberia.AnsiSql.AST.SqlName>(true, x5.EndLabelName.HasValue ? PrepareTypeMatcher(x5.EndLabelName.Value, ctxt) : default));
         }
 
         /// <summary>
@@ -80,7 +75,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
 
             // Literal is matched by its atom value, and SeqValue is matched item by item as a
             // sequence of condition information items.
-            return Factory.CreateDb2ConditionInformationMatcher(PrepareAtomValueMatcher(x7.Literal, ctxt), PrepareCompoundSequenceTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2ConditionInformationItem>(x7.SeqValue, ctxt));
+            return Factory.CreateDb2ConditionInformationMatcher(PrepareAtomValueMatcher(x7.Literal, ctxt), PrepareCompoundSequenceTypeMatcher(x7.SeqValue, ctxt));
         }
 
         /// <summary>
@@ -91,7 +86,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
 
             // VariableName is prepared as a typed subtree and Keyword by atom value, in the order
             // the factory takes them.
-            return Factory.CreateDb2ConditionInformationItemMatcher(PrepareTypeMatcher<global::Miberia.AnsiSql.AST.SqlName>(x8.VariableName, ctxt), PrepareAtomValueMatcher(x8.Keyword, ctxt));
+            return Factory.CreateDb2ConditionInformationItemMatcher(PrepareTypeMatcher(x8.VariableName, ctxt), PrepareAtomValueMatcher(x8.Keyword, ctxt));
         }
 
         /// <summary>
@@ -100,7 +95,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
         public virtual global::Zenletia.Common.Tools.Matching.IMatcher PrepareContainerOptionMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt) {
             Db2ContainerOption x9 = ((Db2ContainerOption)xP);
 
-            return Factory.CreateDb2ContainerOptionMatcher(PrepareTypeMatcher<global::Zenletia.Common.AST.Atom>(x9.Container, ctxt));
+            return Factory.CreateDb2ContainerOptionMatcher(PrepareTypeMatcher(x9.Container, ctxt));
         }
 
         /// <summary>
@@ -112,7 +107,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
             // Within is an optional atom. It uses PrepareAtomValueMatcher and false as the option
             // flag, unlike the typed optional children elsewhere, which use PrepareTypeMatcher
             // with true. When Within has no value, default is passed as the inner matcher.
-            return Factory.CreateDb2ContinueHandlerMatcher(PrepareCompoundSequenceTypeMatcher<global::Miberia.AnsiSql.AST.SqlName>(x10.ConditionValue, ctxt), PrepareOptionTypeMatcher<global::Zenletia.Common.AST.Atom>(false, x10.Within.HasValue ? PrepareAtomValueMatcher(x10.Within.Value, ctxt) : default));
+            return Factory.CreateDb2ContinueHandlerMatcher(PrepareCompoundSequenceTypeMatcher(x10.ConditionValue, ctxt), PrepareOptionTypeMatcher<global::Zenletia.Common.AST.Atom>(false, x10.Within.HasValue ? PrepareAtomValueMatcher(x10.Within.Value, ctxt) : default));
         }
 
         /// <summary>
@@ -141,7 +136,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
 
             // IsolationClause is optional and becomes a default inner matcher when absent. Insert
             // is required and is always prepared.
-            return Factory.CreateDb2DataInsertStatementMatcher(PrepareTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2Insert>(x13.Insert, ctxt), PrepareOptionTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2IsolationClause>(true, x13.IsolationClause.HasValue ? PrepareTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2IsolationClause>(x13.IsolationClause.Value, ctxt) : default));
+            return Factory.CreateDb2DataInsertStatementMatcher(PrepareTypeMatcher(x13.Insert, ctxt), PrepareOptionTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2IsolationClause>(true, x13.IsolationClause.HasValue ? PrepareTypeMatcher(x13.IsolationClause.Value, ctxt) : default));
         }
 
         /// <summary>
@@ -150,7 +145,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
         public virtual global::Zenletia.Common.Tools.Matching.IMatcher PrepareDataObjectOptionMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt) {
             Db2DataObjectOption x14 = ((Db2DataObjectOption)xP);
 
-            return Factory.CreateDb2DataObjectOptionMatcher(PrepareTypeMatcher<global::Zenletia.Common.AST.Atom>(x14.Name, ctxt));
+            return Factory.CreateDb2DataObjectOptionMatcher(PrepareTypeMatcher(x14.Name, ctxt));
         }
 
         /// <summary>
@@ -159,7 +154,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
         public virtual global::Zenletia.Common.Tools.Matching.IMatcher PrepareDateDelimOptionMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt) {
             Db2DateDelimOption x15 = ((Db2DateDelimOption)xP);
 
-            return Factory.CreateDb2DateDelimOptionMatcher(PrepareTypeMatcher<global::Zenletia.Common.AST.Atom>(x15.Name, ctxt));
+            return Factory.CreateDb2DateDelimOptionMatcher(PrepareTypeMatcher(x15.Name, ctxt));
         }
 
         /// <summary>
@@ -168,7 +163,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
         public virtual global::Zenletia.Common.Tools.Matching.IMatcher PrepareDateFormatOptionMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt) {
             Db2DateFormatOption x16 = ((Db2DateFormatOption)xP);
 
-            return Factory.CreateDb2DateFormatOptionMatcher(PrepareTypeMatcher<global::Zenletia.Common.AST.Atom>(x16.Name, ctxt));
+            return Factory.CreateDb2DateFormatOptionMatcher(PrepareTypeMatcher(x16.Name, ctxt));
         }
 
         /// <summary>
@@ -177,7 +172,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
         public virtual global::Zenletia.Common.Tools.Matching.IMatcher PrepareDateStyleOptionMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt) {
             Db2DateStyleOption x17 = ((Db2DateStyleOption)xP);
 
-            return Factory.CreateDb2DateStyleOptionMatcher(PrepareTypeMatcher<global::Zenletia.Common.AST.Atom>(x17.Name, ctxt));
+            return Factory.CreateDb2DateStyleOptionMatcher(PrepareTypeMatcher(x17.Name, ctxt));
         }
 
         /// <summary>
@@ -186,7 +181,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
         public virtual global::Zenletia.Common.Tools.Matching.IMatcher PrepareDateTimeDelimOptionMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt) {
             Db2DateTimeDelimOption x18 = ((Db2DateTimeDelimOption)xP);
 
-            return Factory.CreateDb2DateTimeDelimOptionMatcher(PrepareTypeMatcher<global::Zenletia.Common.AST.Atom>(x18.Name, ctxt));
+            return Factory.CreateDb2DateTimeDelimOptionMatcher(PrepareTypeMatcher(x18.Name, ctxt));
         }
 
         /// <summary>
@@ -195,7 +190,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
         public virtual global::Zenletia.Common.Tools.Matching.IMatcher PrepareDateTimeExpressionMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt) {
             Db2DateTimeExpression x19 = ((Db2DateTimeExpression)xP);
 
-            return Factory.CreateDb2DateTimeExpressionMatcher(PrepareTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2TableFunction>(x19.DateTime, ctxt));
+            return Factory.CreateDb2DateTimeExpressionMatcher(PrepareTypeMatcher(x19.DateTime, ctxt));
         }
 
         /// <summary>
@@ -204,7 +199,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
         public virtual global::Zenletia.Common.Tools.Matching.IMatcher PrepareDecimalCharacterOptionMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt) {
             Db2DecimalCharacterOption x20 = ((Db2DecimalCharacterOption)xP);
 
-            return Factory.CreateDb2DecimalCharacterOptionMatcher(PrepareTypeMatcher<global::Zenletia.Common.AST.Atom>(x20.Name, ctxt));
+            return Factory.CreateDb2DecimalCharacterOptionMatcher(PrepareTypeMatcher(x20.Name, ctxt));
         }
 
         /// <summary>
@@ -213,7 +208,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
         public virtual global::Zenletia.Common.Tools.Matching.IMatcher PrepareDecimalDelimOptionMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt) {
             Db2DecimalDelimOption x21 = ((Db2DecimalDelimOption)xP);
 
-            return Factory.CreateDb2DecimalDelimOptionMatcher(PrepareTypeMatcher<global::Zenletia.Common.AST.Atom>(x21.Name, ctxt));
+            return Factory.CreateDb2DecimalDelimOptionMatcher(PrepareTypeMatcher(x21.Name, ctxt));
         }
 
         /// <summary>
@@ -237,7 +232,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
             // default as its inner matcher, with true as the first flag, so absence is still
             // recorded in the matcher rather than dropped. UpdateOptions is a sequence, not an
             // option, so it is always prepared even when it has no items.
-            return Factory.CreateDb2DeleteStatementMatcher(PrepareOptionTypeMatcher<global::Miberia.AnsiSql.AST.SqlFromClause>(true, x23.FromClause.HasValue ? PrepareTypeMatcher<global::Miberia.AnsiSql.AST.SqlFromClause>(x23.FromClause.Value, ctxt) : default), PrepareOptionTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2CorrelationClause>(true, x23.CorrelationClause.HasValue ? PrepareTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2CorrelationClause>(x23.CorrelationClause.Value, ctxt) : default), PrepareOptionTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2IncludeColumns>(true, x23.IncludeColumns.HasValue ? PrepareTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2IncludeColumns>(x23.IncludeColumns.Value, ctxt) : default), PrepareOptionTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2AssignmentClause>(true, x23.AssignmentClause.HasValue ? PrepareTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2AssignmentClause>(x23.AssignmentClause.Value, ctxt) : default), PrepareOptionTypeMatcher<global::Miberia.AnsiSql.AST.SqlWhereClause>(true, ((SqlDelete)x23).Where.HasValue ? PrepareTypeMatcher<global::Miberia.AnsiSql.AST.SqlWhereClause>(((SqlDelete)x23).Where.Value, ctxt) : default), PrepareCompoundSequenceTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2RowResetOption>(x23.UpdateOptions, ctxt), PrepareOptionTypeMatcher<global::Miberia.AnsiSql.AST.SqlUsing>(true, ((SqlDelete)x23).Using.HasValue ? PrepareTypeMatcher<global::Miberia.AnsiSql.AST.SqlUsing>(((SqlDelete)x23).Using.Value, ctxt) : default));
+            return Factory.CreateDb2DeleteStatementMatcher(PrepareOptionTypeMatcher<global::Miberia.AnsiSql.AST.SqlFromClause>(true, x23.FromClause.HasValue ? PrepareTypeMatcher(x23.FromClause.Value, ctxt) : default), PrepareOptionTypeMatcher(true, x23.CorrelationClause.HasValue ? PrepareTypeMatcher(x23.CorrelationClause.Value, ctxt) : default), PrepareOptionTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2IncludeColumns>(true, x23.IncludeColumns.HasValue ? PrepareTypeMatcher(x23.IncludeColumns.Value, ctxt) : default), PrepareOptionTypeMatcher(true, x23.AssignmentClause.HasValue ? PrepareTypeMatcher(x23.AssignmentClause.Value, ctxt) : default), PrepareOptionTypeMatcher<global::Miberia.AnsiSql.AST.SqlWhereClause>(true, ((SqlDelete)x23).Where.HasValue ? PrepareTypeMatcher(((SqlDelete)x23).Where.Value, ctxt) : default), PrepareCompoundSequenceTypeMatcher(x23.UpdateOptions, ctxt), PrepareOptionTypeMatcher<global::Miberia.AnsiSql.AST.SqlUsing>(true, ((SqlDelete)x23).Using.HasValue ? PrepareTypeMatcher(((SqlDelete)x23).Using.Value, ctxt) : default));
         }
 
         /// <summary>
@@ -246,7 +241,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
         public virtual global::Zenletia.Common.Tools.Matching.IMatcher PrepareDelimiterOptionMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt) {
             Db2DelimiterOption x24 = ((Db2DelimiterOption)xP);
 
-            return Factory.CreateDb2DelimiterOptionMatcher(PrepareTypeMatcher<global::Zenletia.Common.AST.Atom>(x24.Name, ctxt));
+            return Factory.CreateDb2DelimiterOptionMatcher(PrepareTypeMatcher(x24.Name, ctxt));
         }
 
         /// <summary>
@@ -256,7 +251,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
             Db2ElementOf x25 = ((Db2ElementOf)xP);
 
             // ArrayTypeName is a compound identifier and is prepared as a typed subtree.
-            return Factory.CreateDb2ElementOfMatcher(PrepareTypeMatcher<global::Zenletia.Common.AST.CompoundIdentifier>(x25.ArrayTypeName, ctxt));
+            return Factory.CreateDb2ElementOfMatcher(PrepareTypeMatcher(x25.ArrayTypeName, ctxt));
         }
 
         /// <summary>
@@ -285,7 +280,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
         public virtual global::Zenletia.Common.Tools.Matching.IMatcher PrepareExecuteBodyForClauseMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt) {
             Db2ExecuteBodyForClause x27 = ((Db2ExecuteBodyForClause)xP);
 
-            return Factory.CreateDb2ExecuteBodyForClauseMatcher(PrepareTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2TableExpression>(x27.Value, ctxt));
+            return Factory.CreateDb2ExecuteBodyForClauseMatcher(PrepareTypeMatcher(x27.Value, ctxt));
         }
 
         /// <summary>
@@ -297,7 +292,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
             // The five arguments follow the factory's parameter order. CorrelationName is the only
             // optional one. The two option lists are prepared as separate sequences, so importing
             // options and local options are never merged.
-            return Factory.CreateDb2ExternalTableReferenceMatcher(PrepareTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2FileName>(x28.FileName, ctxt), PrepareOptionTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2CorrelationName>(true, x28.CorrelationName.HasValue ? PrepareTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2CorrelationName>(x28.CorrelationName.Value, ctxt) : default), PrepareTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2ColumnDefinitionOrLikeClause>(x28.ColumndDefinitionOrLikeClause, ctxt), PrepareCompoundSequenceTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2DSImportingOption>(x28.ImportingOptions, ctxt), PrepareCompoundSequenceTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2DSLocalOption>(x28.Options, ctxt));
+            return Factory.CreateDb2ExternalTableReferenceMatcher(PrepareTypeMatcher(x28.FileName, ctxt), PrepareOptionTypeMatcher(true, x28.CorrelationName.HasValue ? PrepareTypeMatcher(x28.CorrelationName.Value, ctxt) : default), PrepareTypeMatcher(x28.ColumndDefinitionOrLikeClause, ctxt), PrepareCompoundSequenceTypeMatcher(x28.ImportingOptions, ctxt), PrepareCompoundSequenceTypeMatcher(x28.Options, ctxt));
         }
 
         /// <summary>
@@ -306,7 +301,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
         public virtual global::Zenletia.Common.Tools.Matching.IMatcher PrepareFileNameOptionMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt) {
             Db2FileNameOption x29 = ((Db2FileNameOption)xP);
 
-            return Factory.CreateDb2FileNameOptionMatcher(PrepareTypeMatcher<global::Zenletia.Common.AST.Atom>(x29.Name, ctxt));
+            return Factory.CreateDb2FileNameOptionMatcher(PrepareTypeMatcher(x29.Name, ctxt));
         }
 
         /// <summary>
@@ -338,7 +333,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
             // SystemTime is matched by its atom value, while Value1 and Value2 are matched as
             // typed Atom subtrees. These are two different ways of preparing an Atom, and swapping
             // one for the other changes what counts as a match.
-            return Factory.CreateDb2ForPeriodClauseMatcher(PrepareAtomValueMatcher(x32.SystemTime, ctxt), PrepareTypeMatcher<global::Zenletia.Common.AST.Atom>(x32.Value1, ctxt), PrepareTypeMatcher<global::Zenletia.Common.AST.Atom>(x32.Value2, ctxt));
+            return Factory.CreateDb2ForPeriodClauseMatcher(PrepareAtomValueMatcher(x32.SystemTime, ctxt), PrepareTypeMatcher(x32.Value1, ctxt), PrepareTypeMatcher(x32.Value2, ctxt));
         }
 
         /// <summary>
@@ -351,7 +346,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
             // matcher can compare which alternative was taken. A Kind of 1 prepares Value1, and
             // every other Kind prepares Value2. A new alternative added to the Kind enumeration
             // would silently fall into the Value2 branch unless this test is widened.
-            return Factory.CreateDb2FunctionalDependencyMatcher(PrepareChoiceTypeMatcher((int)x33.FirstValue.Kind, (int)x33.FirstValue.Kind == 1 ? PrepareTypeMatcher<global::Zenletia.Common.AST.Atom>(x33.FirstValue.Value1, ctxt) : PrepareTypeMatcher<global::Zenletia.Common.AST.Atom>(x33.FirstValue.Value2, ctxt)), PrepareChoiceTypeMatcher((int)x33.SecondValue.Kind, (int)x33.SecondValue.Kind == 1 ? PrepareTypeMatcher<global::Zenletia.Common.AST.Atom>(x33.SecondValue.Value1, ctxt) : PrepareTypeMatcher<global::Zenletia.Common.AST.Atom>(x33.SecondValue.Value2, ctxt)));
+            return Factory.CreateDb2FunctionalDependencyMatcher(PrepareChoiceTypeMatcher((int)x33.FirstValue.Kind, (int)x33.FirstValue.Kind == 1 ? PrepareTypeMatcher(x33.FirstValue.Value1, ctxt) : PrepareTypeMatcher(x33.FirstValue.Value2, ctxt)), PrepareChoiceTypeMatcher((int)x33.SecondValue.Kind, (int)x33.SecondValue.Kind == 1 ? PrepareTypeMatcher(x33.SecondValue.Value1, ctxt) : PrepareTypeMatcher(x33.SecondValue.Value2, ctxt)));
         }
 
         /// <summary>
@@ -370,7 +365,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
         public virtual global::Zenletia.Common.Tools.Matching.IMatcher PrepareImportingOptionWithSeparatorMatcher(global::Zenletia.Common.AST.ICompound xP, global::Zenletia.Common.Tools.Matching.IPrepareContext ctxt) {
             Db2ImportingOptionWithSeparator x35 = ((Db2ImportingOptionWithSeparator)xP);
 
-            return Factory.CreateDb2ImportingOptionWithSeparatorMatcher(PrepareTypeMatcher<global::Zenletia.Common.AST.Atom>(x35.Value, ctxt));
+            return Factory.CreateDb2ImportingOptionWithSeparatorMatcher(PrepareTypeMatcher(x35.Value, ctxt));
         }
 
         /// <summary>
@@ -380,7 +375,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
             Db2IncludeColumns x36 = ((Db2IncludeColumns)xP);
 
             // Items are matched as an ordered sequence of column definitions.
-            return Factory.CreateDb2IncludeColumnsMatcher(PrepareCompoundSequenceTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2ColumnDefinition>(x36.Items, ctxt));
+            return Factory.CreateDb2IncludeColumnsMatcher(PrepareCompoundSequenceTypeMatcher(x36.Items, ctxt));
         }
 
         /// <summary>
@@ -435,7 +430,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
             // prepared with PrepareAtomValueMatcher and the option flag false. ContinueHandler is
             // a subtree, so it is prepared with PrepareTypeMatcher and the flag true. Keep each
             // flag paired with the kind of inner matcher it wraps.
-            return Factory.CreateDb2LateralTableFactorMatcher(PrepareOptionTypeMatcher<global::Zenletia.Common.AST.Atom>(false, x39.Lateral.HasValue ? PrepareAtomValueMatcher(x39.Lateral.Value, ctxt) : default), PrepareOptionTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2ContinueHandler>(true, x39.ContinueHandler.HasValue ? PrepareTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2ContinueHandler>(x39.ContinueHandler.Value, ctxt) : default), PrepareTypeMatcher<global::Miberia.AnsiSql.AST.SqlDerivedTable>(((SqlDerivedTableFactor)x39).DerivedTable, ctxt), PrepareCompoundSequenceTypeMatcher<global::Zenletia.Common.AST.Atom>(((SqlTableFactor)x39).Options, ctxt));
+            return Factory.CreateDb2LateralTableFactorMatcher(PrepareOptionTypeMatcher<global::Zenletia.Common.AST.Atom>(false, x39.Lateral.HasValue ? PrepareAtomValueMatcher(x39.Lateral.Value, ctxt) : default), PrepareOptionTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2ContinueHandler>(true, x39.ContinueHandler.HasValue ? PrepareTypeMatcher(x39.ContinueHandler.Value, ctxt) : default), PrepareTypeMatcher(((SqlDerivedTableFactor)x39).DerivedTable, ctxt), PrepareCompoundSequenceTypeMatcher(((SqlTableFactor)x39).Options, ctxt));
         }
 
         /// <summary>
@@ -482,7 +477,7 @@ namespace Miberia.DB2.Sql.Ast.AMG {
 
             // PeriodClause is the only child. When it is absent, default is passed, so the matcher
             // still records that no period clause is present.
-            return Factory.CreateDb2MergeDeleteSpecificationMatcher(PrepareOptionTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2PeriodClause>(true, x44.PeriodClause.HasValue ? PrepareTypeMatcher<global::Miberia.DB2.Sql.Ast.Db2PeriodClause>(x44.PeriodClause.Value, ctxt) : default));
+            return Factory.CreateDb2MergeDeleteSpecificationMatcher(PrepareOptionTypeMatcher(true, x44.PeriodClause.HasValue ? PrepareTypeMatcher(x44.PeriodClause.Value, ctxt) : default));
         }
     }
 }

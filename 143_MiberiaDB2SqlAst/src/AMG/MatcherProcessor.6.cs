@@ -7,7 +7,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using System.Diagnostics.CodeAnalysis;
 using System.Reflection.Metadata;
-using ICollector = Zenletia.Common.AST.ICollector;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;

@@ -12,14 +12,8 @@ namespace Miberia.DB2.Sql.Ast.AMG;
 /// Factory must be set before any Prepare method is called, or every call throws a
 /// NullReferenceException.
 /// </summary>
-[ExcludeFromCodeCoverage]
-public abstract class MatcherProcessor : BaseMatcherProcessor
+public abstract partial class MatcherProcessor : BaseMatcherProcessor
 {
-    /// <summary>
-    /// Shared by all Prepare methods, which read it on every call and never assign it here.
-    /// Replacing it changes the matchers built after that point, not the ones already returned.
-    /// </summary>
-    public ASTMatcherFactory Factory;
 
     /// <summary>
     /// The cast throws InvalidCastException if xP is not a Db2BooleanPredicate, so callers must

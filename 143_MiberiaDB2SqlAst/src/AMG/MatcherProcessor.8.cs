@@ -18,7 +18,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareErrorStateWithParenthesizedConditionMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2ErrorStateWithParenthesizedConditionMatcher((IMatcher)this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2ErrorStateWithParenthesizedCondition)xP).SqlState.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2ErrorStateWithParenthesizedCondition)xP).SqlState.Value, ctxt) : null)), (IMatcher)this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2ErrorStateWithParenthesizedCondition)xP).Value.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2ErrorStateWithParenthesizedCondition)xP).Value.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2ErrorStateWithParenthesizedCondition)xP).StateCode, ctxt), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2ErrorStateWithParenthesizedCondition)xP).Expr, ctxt));
+			return (IMatcher)this.Factory.CreateDb2ErrorStateWithParenthesizedConditionMatcher(this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2ErrorStateWithParenthesizedCondition)xP).SqlState.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2ErrorStateWithParenthesizedCondition)xP).SqlState.Value, ctxt) : null)), this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2ErrorStateWithParenthesizedCondition)xP).Value.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2ErrorStateWithParenthesizedCondition)xP).Value.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2ErrorStateWithParenthesizedCondition)xP).StateCode, ctxt), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2ErrorStateWithParenthesizedCondition)xP).Expr, ctxt));
 		}
 
 		public virtual IMatcher PrepareSpecificConditionNameMatcher(ICompound xP, IPrepareContext ctxt)
@@ -31,7 +31,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareSpecificConditionSqlStateMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2SpecificConditionSqlStateMatcher((IMatcher)this.PrepareCompoundSequenceTypeMatcher<ICompound>((ISequence<ICompound>)((Db2SpecificConditionSqlState)xP).SqlStateBody, ctxt));
+			return (IMatcher)this.Factory.CreateDb2SpecificConditionSqlStateMatcher(this.PrepareCompoundSequenceTypeMatcher(((Db2SpecificConditionSqlState)xP).SqlStateBody, ctxt));
 		}
 
 		/// <summary>
@@ -68,27 +68,27 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareDiffBMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2DiffBMatcher((IMatcher)this.PrepareTypeMatcher((ICompound)((Db2DiffB)xP).Left, ctxt), (IMatcher)this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2DiffB)xP).Alias.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2DiffB)xP).Alias.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2DiffB)xP).Right, ctxt));
+			return (IMatcher)this.Factory.CreateDb2DiffBMatcher((IMatcher)this.PrepareTypeMatcher((ICompound)((Db2DiffB)xP).Left, ctxt), this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2DiffB)xP).Alias.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2DiffB)xP).Alias.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2DiffB)xP).Right, ctxt));
 		}
 
 		public virtual IMatcher PrepareGtEqBMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2GtEqBMatcher((IMatcher)this.PrepareTypeMatcher((ICompound)((Db2GtEqB)xP).Left, ctxt), (IMatcher)this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2GtEqB)xP).Alias.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2GtEqB)xP).Alias.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2GtEqB)xP).Right, ctxt));
+			return (IMatcher)this.Factory.CreateDb2GtEqBMatcher((IMatcher)this.PrepareTypeMatcher((ICompound)((Db2GtEqB)xP).Left, ctxt), this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2GtEqB)xP).Alias.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2GtEqB)xP).Alias.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2GtEqB)xP).Right, ctxt));
 		}
 
 		public virtual IMatcher PrepareGtEqCMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2GtEqCMatcher((IMatcher)this.PrepareTypeMatcher((ICompound)((Db2GtEqC)xP).Left, ctxt), (IMatcher)this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2GtEqC)xP).Alias.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2GtEqC)xP).Alias.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2GtEqC)xP).Right, ctxt));
+			return (IMatcher)this.Factory.CreateDb2GtEqCMatcher((IMatcher)this.PrepareTypeMatcher((ICompound)((Db2GtEqC)xP).Left, ctxt), this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2GtEqC)xP).Alias.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2GtEqC)xP).Alias.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2GtEqC)xP).Right, ctxt));
 		}
 
 		public virtual IMatcher PrepareLtEqBMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2LtEqBMatcher((IMatcher)this.PrepareTypeMatcher((ICompound)((Db2LtEqB)xP).Left, ctxt), (IMatcher)this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2LtEqB)xP).Alias.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2LtEqB)xP).Alias.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2LtEqB)xP).Right, ctxt));
+			return (IMatcher)this.Factory.CreateDb2LtEqBMatcher((IMatcher)this.PrepareTypeMatcher((ICompound)((Db2LtEqB)xP).Left, ctxt), this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2LtEqB)xP).Alias.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2LtEqB)xP).Alias.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2LtEqB)xP).Right, ctxt));
 		}
 
 		public virtual IMatcher PrepareLtEqCMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2LtEqCMatcher((IMatcher)this.PrepareTypeMatcher((ICompound)((Db2LtEqC)xP).Left, ctxt), (IMatcher)this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2LtEqC)xP).Alias.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2LtEqC)xP).Alias.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2LtEqC)xP).Right, ctxt));
+			return (IMatcher)this.Factory.CreateDb2LtEqCMatcher((IMatcher)this.PrepareTypeMatcher((ICompound)((Db2LtEqC)xP).Left, ctxt), this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2LtEqC)xP).Alias.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2LtEqC)xP).Alias.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2LtEqC)xP).Right, ctxt));
 		}
 
 		public virtual IMatcher PreparePrepareInputClauseMatcher(ICompound xP, IPrepareContext ctxt)
@@ -101,7 +101,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PreparePrepareOutputClauseMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2PrepareOutputClauseMatcher((IMatcher)this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2PrepareOutputClause)xP).Output.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2PrepareOutputClause)xP).Output.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2PrepareOutputClause)xP).Into, ctxt));
+			return (IMatcher)this.Factory.CreateDb2PrepareOutputClauseMatcher(this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2PrepareOutputClause)xP).Output.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2PrepareOutputClause)xP).Output.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2PrepareOutputClause)xP).Into, ctxt));
 		}
 
 		/// <summary>
@@ -160,7 +160,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		{
 			// A present NO keyword gives a different option matcher from an absent one, so the two
 			// forms are distinguished.
-			return (IMatcher)this.Factory.CreateDb2ExternalActionMatcher((IMatcher)this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2ExternalAction)xP).No.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2ExternalAction)xP).No.Value, ctxt) : null)));
+			return (IMatcher)this.Factory.CreateDb2ExternalActionMatcher(this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2ExternalAction)xP).No.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2ExternalAction)xP).No.Value, ctxt) : null)));
 		}
 
 		/// <summary>
@@ -169,7 +169,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareIndexExploitationMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2IndexExploitationMatcher((IMatcher)this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2IndexExploitation)xP).EXACT.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2IndexExploitation)xP).EXACT.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2IndexExploitation)xP).ExtensionName, ctxt), (IMatcher)this.PrepareCompoundSequenceTypeMatcher<ICompound>((ISequence<ICompound>)((Db2IndexExploitation)xP).ExploitationRule, ctxt));
+			return (IMatcher)this.Factory.CreateDb2IndexExploitationMatcher(this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2IndexExploitation)xP).EXACT.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2IndexExploitation)xP).EXACT.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2IndexExploitation)xP).ExtensionName, ctxt), this.PrepareCompoundSequenceTypeMatcher(((Db2IndexExploitation)xP).ExploitationRule, ctxt));
 		}
 
 		public virtual IMatcher PrepareInheritIsolationMatcher(ICompound xP, IPrepareContext ctxt)
@@ -192,7 +192,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareNullCallMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2NullCallMatcher((IMatcher)this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2NullCall)xP).Not.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2NullCall)xP).Not.Value, ctxt) : null)));
+			return (IMatcher)this.Factory.CreateDb2NullCallMatcher(this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2NullCall)xP).Not.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2NullCall)xP).Not.Value, ctxt) : null)));
 		}
 
 		public virtual IMatcher PrepareParallelClauseMatcher(ICompound xP, IPrepareContext ctxt)
@@ -213,7 +213,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PreparePredicateSpecificationMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2PredicateSpecificationMatcher((IMatcher)this.PrepareAtomValueMatcher((Atom)((Db2PredicateSpecification)xP).ComparisonOperator, ctxt), (IMatcher)this.PrepareChoiceTypeMatcher((int)((Db2PredicateSpecification)xP).ComparisonExpressions.Kind, (IMatcher)(((Db2PredicateSpecification)xP).ComparisonExpressions.Kind == 1 ? this.PrepareTypeMatcher((ICompound)((Db2PredicateSpecification)xP).ComparisonExpressions.Value1, ctxt) : this.PrepareTypeMatcher((ICompound)((Db2PredicateSpecification)xP).ComparisonExpressions.Value2, ctxt))), (IMatcher)this.PrepareCompoundSequenceTypeMatcher<ICompound>((ISequence<ICompound>)((Db2PredicateSpecification)xP).DataFilterOptions, ctxt));
+			return (IMatcher)this.Factory.CreateDb2PredicateSpecificationMatcher((IMatcher)this.PrepareAtomValueMatcher((Atom)((Db2PredicateSpecification)xP).ComparisonOperator, ctxt), this.PrepareChoiceTypeMatcher((int)((Db2PredicateSpecification)xP).ComparisonExpressions.Kind, (IMatcher)(((Db2PredicateSpecification)xP).ComparisonExpressions.Kind == 1 ? this.PrepareTypeMatcher((ICompound)((Db2PredicateSpecification)xP).ComparisonExpressions.Value1, ctxt) : this.PrepareTypeMatcher((ICompound)((Db2PredicateSpecification)xP).ComparisonExpressions.Value2, ctxt))), this.PrepareCompoundSequenceTypeMatcher(((Db2PredicateSpecification)xP).DataFilterOptions, ctxt));
 		}
 
 		/// <summary>
@@ -221,7 +221,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareSecuredClauseMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2SecuredClauseMatcher((IMatcher)this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2SecuredClause)xP).Not.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2SecuredClause)xP).Not.Value, ctxt) : null)));
+			return (IMatcher)this.Factory.CreateDb2SecuredClauseMatcher(this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2SecuredClause)xP).Not.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2SecuredClause)xP).Not.Value, ctxt) : null)));
 		}
 
 		/// <summary>
@@ -255,7 +255,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareSelectMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2SelectMatcher((IMatcher)this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2Select)xP).Lpar.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2Select)xP).Lpar.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2Select)xP).SelectBody, ctxt), this.PrepareOptionTypeMatcher(true, (IMatcher)(((SqlSetQuery)xP).OrderBy.HasValue ? this.PrepareTypeMatcher((ICompound)((SqlSetQuery)xP).OrderBy.Value, ctxt) : null)), this.PrepareOptionTypeMatcher(true, (IMatcher)(((SqlSetQuery)xP).ResultOffset.HasValue ? this.PrepareTypeMatcher((ICompound)((SqlSetQuery)xP).ResultOffset.Value, ctxt) : null)), this.PrepareOptionTypeMatcher(true, (IMatcher)(((SqlSetQuery)xP).FetchFirstClause.HasValue ? this.PrepareTypeMatcher((ICompound)((SqlSetQuery)xP).FetchFirstClause.Value, ctxt) : null)), this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2Select)xP).Rpar.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2Select)xP).Rpar.Value, ctxt) : null)));
+			return (IMatcher)this.Factory.CreateDb2SelectMatcher(this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2Select)xP).Lpar.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2Select)xP).Lpar.Value, ctxt) : null)), (IMatcher)this.PrepareTypeMatcher((ICompound)((Db2Select)xP).SelectBody, ctxt), this.PrepareOptionTypeMatcher(true, (IMatcher)(((SqlSetQuery)xP).OrderBy.HasValue ? this.PrepareTypeMatcher((ICompound)((SqlSetQuery)xP).OrderBy.Value, ctxt) : null)), this.PrepareOptionTypeMatcher(true, (IMatcher)(((SqlSetQuery)xP).ResultOffset.HasValue ? this.PrepareTypeMatcher((ICompound)((SqlSetQuery)xP).ResultOffset.Value, ctxt) : null)), this.PrepareOptionTypeMatcher(true, (IMatcher)(((SqlSetQuery)xP).FetchFirstClause.HasValue ? this.PrepareTypeMatcher((ICompound)((SqlSetQuery)xP).FetchFirstClause.Value, ctxt) : null)), this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2Select)xP).Rpar.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2Select)xP).Rpar.Value, ctxt) : null)));
 		}
 
 		/// <summary>
@@ -263,7 +263,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareUpdateClauseMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2UpdateClauseMatcher((IMatcher)this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2UpdateClause)xP).Of.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2UpdateClause)xP).Of.Value, ctxt) : null)), (IMatcher)this.PrepareCompoundSequenceTypeMatcher<ICompound>((ISequence<ICompound>)((Db2UpdateClause)xP).Columns, ctxt));
+			return (IMatcher)this.Factory.CreateDb2UpdateClauseMatcher(this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2UpdateClause)xP).Of.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2UpdateClause)xP).Of.Value, ctxt) : null)), this.PrepareCompoundSequenceTypeMatcher(((Db2UpdateClause)xP).Columns, ctxt));
 		}
 
 		/// <summary>
@@ -272,7 +272,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareValuesClauseMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2ValuesClauseMatcher((IMatcher)this.PrepareCompoundSequenceTypeMatcher<ICompound>((ISequence<ICompound>)((Db2ValuesClause)xP).ValuesRow, ctxt), this.PrepareOptionTypeMatcher(true, (IMatcher)(((Db2ValuesClause)xP).IntoClause.HasValue ? this.PrepareTypeMatcher((ICompound)((Db2ValuesClause)xP).IntoClause.Value, ctxt) : null)));
+			return (IMatcher)this.Factory.CreateDb2ValuesClauseMatcher(this.PrepareCompoundSequenceTypeMatcher(((Db2ValuesClause)xP).ValuesRow, ctxt), this.PrepareOptionTypeMatcher(true, (IMatcher)(((Db2ValuesClause)xP).IntoClause.HasValue ? this.PrepareTypeMatcher((ICompound)((Db2ValuesClause)xP).IntoClause.Value, ctxt) : null)));
 		}
 
 		/// <summary>
@@ -281,7 +281,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareValuesRowMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2ValuesRowMatcher((IMatcher)this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2ValuesRow)xP).Lpar.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2ValuesRow)xP).Lpar.Value, ctxt) : null)), (IMatcher)this.PrepareCompoundSequenceTypeMatcher<ICompound>((ISequence<ICompound>)((Db2ValuesRow)xP).Exprs, ctxt), (IMatcher)this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2ValuesRow)xP).Rpar.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2ValuesRow)xP).Rpar.Value, ctxt) : null)));
+			return (IMatcher)this.Factory.CreateDb2ValuesRowMatcher(this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2ValuesRow)xP).Lpar.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2ValuesRow)xP).Lpar.Value, ctxt) : null)), this.PrepareCompoundSequenceTypeMatcher(((Db2ValuesRow)xP).Exprs, ctxt), this.PrepareOptionTypeMatcher(false, (IMatcher)(((Db2ValuesRow)xP).Rpar.HasValue ? this.PrepareAtomValueMatcher((Atom)((Db2ValuesRow)xP).Rpar.Value, ctxt) : null)));
 		}
 
 		/// <summary>
@@ -289,7 +289,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareSetVariableMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2SetVariableMatcher((IMatcher)this.PrepareCompoundSequenceTypeMatcher<ICompound>((ISequence<ICompound>)((Db2SetVariable)xP).Elements, ctxt));
+			return (IMatcher)this.Factory.CreateDb2SetVariableMatcher(this.PrepareCompoundSequenceTypeMatcher(((Db2SetVariable)xP).Elements, ctxt));
 		}
 
 		/// <summary>
@@ -315,7 +315,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 		/// </summary>
 		public virtual IMatcher PrepareContainerClauseMatcher(ICompound xP, IPrepareContext ctxt)
 		{
-			return (IMatcher)this.Factory.CreateDb2ContainerClauseMatcher((IMatcher)this.PrepareCompoundSequenceTypeMatcher<ICompound>((ISequence<ICompound>)((Db2ContainerClause)xP).Containers, ctxt));
+			return (IMatcher)this.Factory.CreateDb2ContainerClauseMatcher(this.PrepareCompoundSequenceTypeMatcher(((Db2ContainerClause)xP).Containers, ctxt));
 		}
 	}
 }

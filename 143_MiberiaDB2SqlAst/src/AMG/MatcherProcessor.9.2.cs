@@ -1,10 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.Base;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.M2MKDM;
-using Miberia.AnsiSql.Ast.AMG;
 
 namespace Miberia.DB2.Sql.Ast.AMG
 {

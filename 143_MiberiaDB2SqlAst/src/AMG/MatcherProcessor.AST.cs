@@ -7,7 +7,6 @@ using System.Text;
 
 namespace Miberia.DB2.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class Db2DelimiterOptionMatcher : BaseTypeMatcher

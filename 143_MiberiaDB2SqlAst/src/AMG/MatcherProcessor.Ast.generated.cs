@@ -1,14 +1,8 @@
 using Zenletia.Common.AST;
-using NM = Zenletia.Common.Tools.Matching.NodeMatcher;
-using MPM = Zenletia.Common.Tools.Matching.MemberPropertyMatcher;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;
 using System.Collections.Generic;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Matching.Attributes;
-using Zenletia.Common.Tools.Matching.Extractors;
-using Zenletia.Common.Tools.Matching.ExtractProcessors;
-using Zenletia.Common.Tools.Matching.Composers;
 
 
 
@@ -140,7 +134,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 				IMatchResult aggregatedResult;
 				if (compound is Db2DistinctDataType)
 				{
-					var singleMatchResult = MatchResult.Fail;
+					IMatchResult singleMatchResult = MatchResult.Fail;
 					var typedCompound = (Db2DistinctDataType)compound;
 					aggregatedResult = new MatchResult(true);
 					singleMatchResult = SourceDataTypePropMatcher.MatchCompound(typedCompound.SourceDataType);
@@ -321,7 +315,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 				IMatchResult aggregatedResult;
 				if (compound is Db2GraphicType)
 				{
-					var singleMatchResult = MatchResult.Fail;
+					IMatchResult singleMatchResult = MatchResult.Fail;
 					var typedCompound = (Db2GraphicType)compound;
 					aggregatedResult = new MatchResult(true);
 					if (typedCompound.Size.HasValue && SizePropMatcher.Specified)
@@ -422,7 +416,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 				IMatchResult aggregatedResult;
 				if (compound is Db2LengthUnit)
 				{
-					var singleMatchResult = MatchResult.Fail;
+					IMatchResult singleMatchResult = MatchResult.Fail;
 					var typedCompound = (Db2LengthUnit)compound;
 					aggregatedResult = new MatchResult(true);
 					singleMatchResult = KeywordPropMatcher.MatchAtom(typedCompound.Keyword);
@@ -480,7 +474,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 				IMatchResult aggregatedResult;
 				if (compound is Db2LongDataType)
 				{
-					var singleMatchResult = MatchResult.Fail;
+					IMatchResult singleMatchResult = MatchResult.Fail;
 					var typedCompound = (Db2LongDataType)compound;
 					aggregatedResult = new MatchResult(true);
 					singleMatchResult = DataTypePropMatcher.MatchCompound(typedCompound.DataType);
@@ -535,7 +529,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 				IMatchResult aggregatedResult;
 				if (compound is Db2ParenthesizedTypedColumnList)
 				{
-					var singleMatchResult = MatchResult.Fail;
+					IMatchResult singleMatchResult = MatchResult.Fail;
 					var typedCompound = (Db2ParenthesizedTypedColumnList)compound;
 					aggregatedResult = new MatchResult(true);
 					// The column sequence is matched from index 0, so the pattern is applied
@@ -593,7 +587,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 				IMatchResult aggregatedResult;
 				if (compound is Db2RefType)
 				{
-					var singleMatchResult = MatchResult.Fail;
+					IMatchResult singleMatchResult = MatchResult.Fail;
 					var typedCompound = (Db2RefType)compound;
 					aggregatedResult = new MatchResult(true);
 					singleMatchResult = TypeNamePropMatcher.MatchCompound(typedCompound.TypeName);
@@ -648,7 +642,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
 				IMatchResult aggregatedResult;
 				if (compound is Db2RowDataType)
 				{
-					var singleMatchResult = MatchResult.Fail;
+					IMatchResult singleMatchResult = MatchResult.Fail;
 					var typedCompound = (Db2RowDataType)compound;
 					aggregatedResult = new MatchResult(true);
 					// The node's choice kind must equal the kind the pattern expects before any

@@ -5,7 +5,6 @@ namespace Miberia.DB2.Sql.Ast.AMG
 	using System.Collections.Generic;
 	using System.Collections.Immutable;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.Tools.Transforming;
 	using Zenletia.Common.Tools.Matching;
 	using Zenletia.Common.Tools;
 	using Miberia.AnsiSql.AST;

@@ -1,12 +1,10 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
-using Miberia.SnowFlake.Ast;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.DB2.Sql.Ast.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         /// <summary>

@@ -55,9 +55,9 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
     /// </summary>
     public override IMatchResult Match(ICompound compound)
     {
-      if (compound is Miberia.DB2.Sql.Ast.AMG.Db2CheckOrConstraintClause)
+      if (compound is Miberia.DB2.Sql.Ast.Db2CheckOrConstraintClause)
       {
-        var c = (Miberia.DB2.Sql.Ast.AMG.Db2CheckOrConstraintClause)compound;
+        var c = (Miberia.DB2.Sql.Ast.Db2CheckOrConstraintClause)compound;
         var r = new MatchResult(true);
         // On success the part's bindings are merged into r, which started as an empty success, so
         // r carries exactly the bindings of this one part.
@@ -78,9 +78,9 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
     public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
     {
       var curr = currBs;
-      if (compound is Miberia.DB2.Sql.Ast.AMG.Db2CheckOrConstraintClause)
+      if (compound is Miberia.DB2.Sql.Ast.Db2CheckOrConstraintClause)
       {
-        var c = (Miberia.DB2.Sql.Ast.AMG.Db2CheckOrConstraintClause)compound;
+        var c = (Miberia.DB2.Sql.Ast.Db2CheckOrConstraintClause)compound;
         // If the inner matcher yields nothing, this method yields nothing, which the caller sees
         // as no match.
         foreach (var m1 in this.CheckOrConstraintPropMatcher.MultiMatchAtom(c.CheckOrConstraint, curr, ctxt))
@@ -123,9 +123,9 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
     /// </summary>
     public override IMatchResult Match(ICompound compound)
     {
-      if (compound is Miberia.DB2.Sql.Ast.AMG.Db2ForeignKeyClause)
+      if (compound is Miberia.DB2.Sql.Ast.Db2ForeignKeyClause)
       {
-        var c = (Miberia.DB2.Sql.Ast.AMG.Db2ForeignKeyClause)compound;
+        var c = (Miberia.DB2.Sql.Ast.Db2ForeignKeyClause)compound;
         var r = new MatchResult(true);
         return r;
       }
@@ -139,9 +139,9 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
     public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
     {
       var curr = currBs;
-      if (compound is Miberia.DB2.Sql.Ast.AMG.Db2ForeignKeyClause)
+      if (compound is Miberia.DB2.Sql.Ast.Db2ForeignKeyClause)
       {
-        var c = (Miberia.DB2.Sql.Ast.AMG.Db2ForeignKeyClause)compound;
+        var c = (Miberia.DB2.Sql.Ast.Db2ForeignKeyClause)compound;
         yield return curr;
       }
       yield break;
@@ -174,9 +174,9 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
 
     public override IMatchResult Match(ICompound compound)
     {
-      if (compound is Miberia.DB2.Sql.Ast.AMG.Db2AlterNicknameOption)
+      if (compound is Miberia.DB2.Sql.Ast.Db2AlterNicknameOption)
       {
-        var c = (Miberia.DB2.Sql.Ast.AMG.Db2AlterNicknameOption)compound;
+        var c = (Miberia.DB2.Sql.Ast.Db2AlterNicknameOption)compound;
         var r = new MatchResult(true);
         var m = this.KeywordAddSetDropPropMatcher.MatchAtom(c.KeywordAddSetDrop);
         // A failed part returns its own result at once, so later parts are never tried and no
@@ -211,9 +211,9 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
     public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
     {
       var curr = currBs;
-      if (compound is Miberia.DB2.Sql.Ast.AMG.Db2AlterNicknameOption)
+      if (compound is Miberia.DB2.Sql.Ast.Db2AlterNicknameOption)
       {
-        var c = (Miberia.DB2.Sql.Ast.AMG.Db2AlterNicknameOption)compound;
+        var c = (Miberia.DB2.Sql.Ast.Db2AlterNicknameOption)compound;
         foreach (var m0 in this.KeywordAddSetDropPropMatcher.MultiMatchAtom(c.KeywordAddSetDrop, curr, ctxt))
         {
           // Each alternative from the keyword matcher becomes the starting bindings for the
@@ -285,16 +285,16 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
   /// </summary>
   public class Db2AlterNicknameOptionClauseMatcher : BaseTypeMatcher
   {
-    public Db2AlterNicknameOptionClauseMatcher(ISeqMatcher<Miberia.DB2.Sql.Ast.AMG.Db2AlterNicknameOption> OptionActionsPropMatcher)
+    public Db2AlterNicknameOptionClauseMatcher(ISeqMatcher<Miberia.DB2.Sql.Ast.Db2AlterNicknameOption> OptionActionsPropMatcher)
     {
       this.OptionActionsPropMatcher = OptionActionsPropMatcher;
     }
 
     public override IMatchResult Match(ICompound compound)
     {
-      if (compound is Miberia.DB2.Sql.Ast.AMG.Db2AlterNicknameOptionClause)
+      if (compound is Miberia.DB2.Sql.Ast.Db2AlterNicknameOptionClause)
       {
-        var c = (Miberia.DB2.Sql.Ast.AMG.Db2AlterNicknameOptionClause)compound;
+        var c = (Miberia.DB2.Sql.Ast.Db2AlterNicknameOptionClause)compound;
         var r = new MatchResult(true);
         // The sequence matcher starts at index 0, so the pattern is checked against the option
         // actions from their first element onward.
@@ -311,9 +311,9 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
     public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
     {
       var curr = currBs;
-      if (compound is Miberia.DB2.Sql.Ast.AMG.Db2AlterNicknameOptionClause)
+      if (compound is Miberia.DB2.Sql.Ast.Db2AlterNicknameOptionClause)
       {
-        var c = (Miberia.DB2.Sql.Ast.AMG.Db2AlterNicknameOptionClause)compound;
+        var c = (Miberia.DB2.Sql.Ast.Db2AlterNicknameOptionClause)compound;
         // Every way the sequence pattern can be laid over the option actions, starting at index 0,
         // is passed on unchanged as a separate result.
         foreach (var m0 in this.OptionActionsPropMatcher.MultiMatch(0, c.OptionActions, curr, ctxt))
@@ -336,7 +336,7 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
       builder.Append(")");
       builder.Append(")");
     }
-    private ISeqMatcher<Miberia.DB2.Sql.Ast.AMG.Db2AlterNicknameOption> OptionActionsPropMatcher;
+    private ISeqMatcher<Miberia.DB2.Sql.Ast.Db2AlterNicknameOption> OptionActionsPropMatcher;
 
   }
 
@@ -349,9 +349,9 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
 
     public override IMatchResult Match(ICompound compound)
     {
-      if (compound is Miberia.DB2.Sql.Ast.AMG.Db2CloseYesNo)
+      if (compound is Miberia.DB2.Sql.Ast.Db2CloseYesNo)
       {
-        var c = (Miberia.DB2.Sql.Ast.AMG.Db2CloseYesNo)compound;
+        var c = (Miberia.DB2.Sql.Ast.Db2CloseYesNo)compound;
         var r = new MatchResult(true);
         var m = this.KeywordPropMatcher.MatchAtom(c.Keyword);
         if (!m.Success)
@@ -366,9 +366,9 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
     public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
     {
       var curr = currBs;
-      if (compound is Miberia.DB2.Sql.Ast.AMG.Db2CloseYesNo)
+      if (compound is Miberia.DB2.Sql.Ast.Db2CloseYesNo)
       {
-        var c = (Miberia.DB2.Sql.Ast.AMG.Db2CloseYesNo)compound;
+        var c = (Miberia.DB2.Sql.Ast.Db2CloseYesNo)compound;
         foreach (var m0 in this.KeywordPropMatcher.MultiMatchAtom(c.Keyword, curr, ctxt))
         {
           curr = m0;
@@ -405,9 +405,9 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
 
     public override IMatchResult Match(ICompound compound)
     {
-      if (compound is Miberia.DB2.Sql.Ast.AMG.Db2Cluster)
+      if (compound is Miberia.DB2.Sql.Ast.Db2Cluster)
       {
-        var c = (Miberia.DB2.Sql.Ast.AMG.Db2Cluster)compound;
+        var c = (Miberia.DB2.Sql.Ast.Db2Cluster)compound;
         var r = new MatchResult(true);
         IMatchResult m;
         // The Not part is optional: both present goes to the inner matcher, both absent succeeds,
@@ -430,9 +430,9 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
     public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
     {
       var curr = currBs;
-      if (compound is Miberia.DB2.Sql.Ast.AMG.Db2Cluster)
+      if (compound is Miberia.DB2.Sql.Ast.Db2Cluster)
       {
-        var c = (Miberia.DB2.Sql.Ast.AMG.Db2Cluster)compound;
+        var c = (Miberia.DB2.Sql.Ast.Db2Cluster)compound;
         IEnumerable<IMatchResult> nxt;
         // When the node has no value and the pattern leaves the part unspecified, the incoming
         // bindings pass through as a single result, so this node adds no alternatives of its own.
@@ -478,9 +478,9 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
 
     public override IMatchResult Match(ICompound compound)
     {
-      if (compound is Miberia.DB2.Sql.Ast.AMG.Db2CollectStatistics)
+      if (compound is Miberia.DB2.Sql.Ast.Db2CollectStatistics)
       {
-        var c = (Miberia.DB2.Sql.Ast.AMG.Db2CollectStatistics)compound;
+        var c = (Miberia.DB2.Sql.Ast.Db2CollectStatistics)compound;
         var r = new MatchResult(true);
         IMatchResult m;
         // A present detailed clause is a compound and goes through MatchCompound; absent on both
@@ -503,9 +503,9 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
     public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
     {
       var curr = currBs;
-      if (compound is Miberia.DB2.Sql.Ast.AMG.Db2CollectStatistics)
+      if (compound is Miberia.DB2.Sql.Ast.Db2CollectStatistics)
       {
-        var c = (Miberia.DB2.Sql.Ast.AMG.Db2CollectStatistics)compound;
+        var c = (Miberia.DB2.Sql.Ast.Db2CollectStatistics)compound;
         IEnumerable<IMatchResult> nxt;
         // The detailed clause is a compound node, so a present value is matched with
         // MultiMatchCompound rather than MultiMatchAtom.
@@ -548,9 +548,9 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
 
     public override IMatchResult Match(ICompound compound)
     {
-      if (compound is Miberia.DB2.Sql.Ast.AMG.Db2CopyYesNo)
+      if (compound is Miberia.DB2.Sql.Ast.Db2CopyYesNo)
       {
-        var c = (Miberia.DB2.Sql.Ast.AMG.Db2CopyYesNo)compound;
+        var c = (Miberia.DB2.Sql.Ast.Db2CopyYesNo)compound;
         var r = new MatchResult(true);
         var m = this.KeywordPropMatcher.MatchAtom(c.Keyword);
         if (!m.Success)
@@ -565,9 +565,9 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
     public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
     {
       var curr = currBs;
-      if (compound is Miberia.DB2.Sql.Ast.AMG.Db2CopyYesNo)
+      if (compound is Miberia.DB2.Sql.Ast.Db2CopyYesNo)
       {
-        var c = (Miberia.DB2.Sql.Ast.AMG.Db2CopyYesNo)compound;
+        var c = (Miberia.DB2.Sql.Ast.Db2CopyYesNo)compound;
         foreach (var m0 in this.KeywordPropMatcher.MultiMatchAtom(c.Keyword, curr, ctxt))
         {
           curr = m0;
@@ -601,9 +601,9 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
 
     public override IMatchResult Match(ICompound compound)
     {
-      if (compound is Miberia.DB2.Sql.Ast.AMG.Db2DeferYesNo)
+      if (compound is Miberia.DB2.Sql.Ast.Db2DeferYesNo)
       {
-        var c = (Miberia.DB2.Sql.Ast.AMG.Db2DeferYesNo)compound;
+        var c = (Miberia.DB2.Sql.Ast.Db2DeferYesNo)compound;
         var r = new MatchResult(true);
         var m = this.KeywordPropMatcher.MatchAtom(c.Keyword);
         if (!m.Success)
@@ -618,9 +618,9 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
     public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
     {
       var curr = currBs;
-      if (compound is Miberia.DB2.Sql.Ast.AMG.Db2DeferYesNo)
+      if (compound is Miberia.DB2.Sql.Ast.Db2DeferYesNo)
       {
-        var c = (Miberia.DB2.Sql.Ast.AMG.Db2DeferYesNo)compound;
+        var c = (Miberia.DB2.Sql.Ast.Db2DeferYesNo)compound;
         foreach (var m0 in this.KeywordPropMatcher.MultiMatchAtom(c.Keyword, curr, ctxt))
         {
           curr = m0;
@@ -654,9 +654,9 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
 
     public override IMatchResult Match(ICompound compound)
     {
-      if (compound is Miberia.DB2.Sql.Ast.AMG.Db2Define)
+      if (compound is Miberia.DB2.Sql.Ast.Db2Define)
       {
-        var c = (Miberia.DB2.Sql.Ast.AMG.Db2Define)compound;
+        var c = (Miberia.DB2.Sql.Ast.Db2Define)compound;
         var r = new MatchResult(true);
         var m = this.KeywordPropMatcher.MatchAtom(c.Keyword);
         if (!m.Success)
@@ -671,9 +671,9 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
     public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
     {
       var curr = currBs;
-      if (compound is Miberia.DB2.Sql.Ast.AMG.Db2Define)
+      if (compound is Miberia.DB2.Sql.Ast.Db2Define)
       {
-        var c = (Miberia.DB2.Sql.Ast.AMG.Db2Define)compound;
+        var c = (Miberia.DB2.Sql.Ast.Db2Define)compound;
         foreach (var m0 in this.KeywordPropMatcher.MultiMatchAtom(c.Keyword, curr, ctxt))
         {
           curr = m0;
@@ -707,9 +707,9 @@ public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.
 
     public override IMatchResult Match(ICompound compound)
     {
-      if (compound is Miberia.DB2.Sql.Ast.AMG.Db2Detailed)
+      if (compound is Miberia.DB2.Sql.Ast.Db2Detailed)
       {
-        var c = (Miberia.DB2.Sql.Ast.AMG.Db2Detailed)compound;
+        var c = (Miberia.DB2.Sql.Ast.Db2Detailed)compound;
         var r = new MatchResult(true);
         IMatchResult m;
         // Presence must agree between node and pattern before the inner matcher is asked; a

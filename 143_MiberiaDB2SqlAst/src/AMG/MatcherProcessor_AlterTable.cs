@@ -10,7 +10,6 @@ using Miberia.DB2.Sql.Ast;
 
 namespace Miberia.DB2.Sql.Ast.AMG
 {
-	[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor: BaseMatcherProcessor
 	{
         /// <summary>
@@ -48,9 +47,9 @@ namespace Miberia.DB2.Sql.Ast.AMG
                     // and the match fails.
                     if (that.Value.Kind == this.ValuePropMatcher.Kind)
                     {
-                        if (that.Value.Kind == Db2ColumnAlterationValueChoice.CHOICE1) {
+                        if (that.Value.Kind == ChoiceKind.Value1) {
                             curr = this.ValuePropMatcher.Matcher.MatchCompound(that.Value.Value1);
-                  		} else  if (that.Value.Kind == Db2ColumnAlterationValueChoice.CHOICE2) {
+                  		} else  if (that.Value.Kind == ChoiceKind.Value2) {
                             curr = this.ValuePropMatcher.Matcher.MatchCompound(that.Value.Value2);
                   		} else {
                       		// Kinds agree but name neither known choice, so there is no value to
@@ -94,7 +93,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
                     var that = ((Db2ColumnAlterationCompress)compound);
                     if (that.Value.Kind == this.ValuePropMatcher.Kind)
                     {
-                        if (that.Value.Kind == Db2ColumnAlterationValueChoice.CHOICE1) {
+                        if (that.Value.Kind == ChoiceKind.Value1) {
                             // Each result from the inner matcher is yielded as soon as it arrives,
                             // so callers can stop early without the remaining alternatives ever
                             // being computed.
@@ -103,7 +102,7 @@ namespace Miberia.DB2.Sql.Ast.AMG
                             	curr = item_Value;
                                 yield return curr;
                             }
-                  		} else  if (that.Value.Kind == Db2ColumnAlterationValueChoice.CHOICE2) {
+                  		} else  if (that.Value.Kind == ChoiceKind.Value2) {
                             foreach (var item_Value in this.ValuePropMatcher.Matcher.MultiMatchCompound(that.Value.Value2, curr, ctxt))
                             {
                             	curr = item_Value;

@@ -1,9 +1,6 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Collections.Immutable;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Reflection;
 using Miberia.AnsiSql.AST;
-using Snowflake.Ast;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
@@ -11,7 +8,6 @@ using System.Text;
 
 namespace Miberia.DB2.Sql.Ast.AMG;
 
-[ExcludeFromCodeCoverage]
 public abstract partial class MatcherProcessor : BaseMatcherProcessor
 {
     public partial class Db2AlterTableAlterConstraintMatcher : BaseTypeMatcher

@@ -7,7 +7,6 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.DB2.Sql.Ast.AMG
 {
-	[ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         /// <summary>

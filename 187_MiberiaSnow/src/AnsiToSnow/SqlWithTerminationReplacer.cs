@@ -56,12 +56,12 @@ public abstract class SqlWithTerminationReplacer<TDelegator> : SingleReplaceAstD
     protected override TDelegator NewNode(TDelegator node, ToSnowContext ctx)
     {
         var statement = GetStatement(node);
-        // Statements with no comment issue only get their status recorded; returning null keeps
-        // the node unchanged.
+        // Statements with no comment issue only get their status recorded; returning the node keeps
+        // it unchanged.
         if (!statement.GetIssueCodeForComment(ctx.ItemInstance).HasValue)
         {
             MarkTransformationStatus(node, ctx);
-            return null;
+            return node;
         }
 
         var issue = statement.GetIssueCodeForComment(ctx.ItemInstance)!.Value;

@@ -10,6 +10,7 @@ public interface ISequenceBuilder<T> : IBuilderSlot
     T this[int index] { get; set; }
     void Add(T item);
     void Insert(int index, T item);
+    void RemoveAt(int index);
     void AddRange(IEnumerable<T> items);
     void AddWithBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : T;
     TBuilder AddWithFactory<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)

@@ -121,7 +121,17 @@ public class Serializer
         => byType.TryGetValue(type, out var d) ? d
             // One delegate may serve every closed type of a generic class (CompoundRef<T>): it names its open type.
             : type.IsConstructedGenericType && byType.TryGetValue(type.GetGenericTypeDefinition(), out d) ? d
-            : throw new SerializerException($"No serializer delegate for {type.FullName}.");
+            // A class without a delegate of its own is written by its nearest base class's delegate (the dialects'
+            // key factories, e.g. 194 PgSymbolKeyFactory, by 085's SqlSymbolKeyFactory one).
+            : ForBaseType(type) ?? throw new SerializerException($"No serializer delegate for {type.FullName}.");
+
+    private ISerializerDelegate ForBaseType(Type type)
+    {
+        for (var t = type.BaseType; t != null && t != typeof(object); t = t.BaseType)
+            if (byType.TryGetValue(t, out var d))
+                return d;
+        return null;
+    }
 
     internal ISerializerDelegate ForKey(long key)
         => byKey.TryGetValue(key, out var d) ? d : throw new SerializerException($"No serializer delegate for key {key}.");

@@ -68,17 +68,31 @@ public partial class Repository : IDisposable
     /// <summary>
     /// A repository in <paramref name="folder"/> kept by the storage named <paramref name="storageType"/> (a
     /// type name, or the name of the assembly that holds one; null: <see cref="DefaultStorage"/>), made with
-    /// <paramref name="args"/> and "Folder" set to <paramref name="folder"/>.
+    /// <paramref name="args"/> and "Folder" set to <paramref name="folder"/>. The folder may be given in the
+    /// connection-string form the tasks pass ("&lt;folder&gt;;LoadedItemRetention=0;RestoreFrom=...": 120
+    /// ConversionBeginTask, SessionDataBuilder): the part before the first ';' is the folder and each
+    /// "Key=Value" after it is a storage setting.
     /// </summary>
     public Repository(CompositionContainer container, ILoggerFactory loggerFactory, string folder, string storageType, Dictionary<string, string> args)
     {
         Container = container;
         LoggerFactory = loggerFactory;
         FileSystem = FileSystem.GetInstance();
-        Folder = folder;
         Serializer = CreateSerializer(container);
         RegisterValueTypes();
         var storageArgs = args != null ? new Dictionary<string, string>(args) : new Dictionary<string, string>();
+        if (folder != null && folder.IndexOf(';') >= 0)
+        {
+            var parts = folder.Split(';');
+            folder = parts[0];
+            for (int i = 1; i < parts.Length; i++)
+            {
+                var eq = parts[i].IndexOf('=');
+                if (eq > 0)
+                    storageArgs[parts[i].Substring(0, eq).Trim()] = parts[i].Substring(eq + 1).Trim();
+            }
+        }
+        Folder = folder;
         if (folder != null)
             storageArgs["Folder"] = folder;
         storage = CreateStorage(storageType ?? DefaultStorage, container, storageArgs);

@@ -6,7 +6,7 @@ namespace Snowflake.SnowConvert.Jobs.Infrastructure.Abstractions;
 /// <summary>
 /// Starts jobs of one kind and answers for their state, result and cancellation.
 /// </summary>
-public interface IJobOrchestrator<TOptions, TResult, TState>
+public interface IJobOrchestrator<in TOptions, TResult, TState>
     where TState : ICloneable<TState>
 {
     /// <summary>Display name of the job kind (used in logs, telemetry and requirement checks).</summary>

@@ -58,7 +58,7 @@ public class TestSeedOrchestrator : JobOrchestratorBase<TestSeedJobOptions, Test
     {
         // Only Ledger sources with a connection id get a runner; every other case seeds without
         // these lookups.
-        if (options.DatabaseType != DbType.Ledger || string.IsNullOrWhiteSpace(options.SourceConnectionId))
+        if (options.DatabaseType != DbType.SqlServer || string.IsNullOrWhiteSpace(options.SourceConnectionId))
         {
             return null;
         }

@@ -171,7 +171,7 @@ public class TestEtlValidateCommand : TestGenerationCommandBase<TestEtlValidateO
 
         var options = new TestEtlValidateOptions
         {
-            Mode = Models.TestGenerationMode.EtlValidate,
+            Mode = TestGenerationMode.EtlValidate,
             ProjectRoot = projectRoot,
             Platform = platformResult.Data,
             Where = settings.Where,

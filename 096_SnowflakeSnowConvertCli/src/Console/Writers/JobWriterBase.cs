@@ -123,7 +123,6 @@ public abstract class JobWriterBase
         return currentAction.TruncateText(maxLength);
     }
 
-#if TESTGEN_PARTS // waiting for 029/090 (test generation)
     protected void WriteTestGenerationStatsTable(TestGenerationResult result, string totalLabel, string noBaselineLabel = "No Baseline", bool includeErrorsRow = false, bool warnOnNoCases = false)
     {
         // The cast reaches the base-class Errors member; job errors and failed cases together
@@ -181,5 +180,4 @@ public abstract class JobWriterBase
         Console.Write(statsTable);
         Console.Spacing();
     }
-#endif
 }

@@ -399,12 +399,10 @@ public static class ConfiguratorExtensions
         config.AddBranch("test", test =>
         {
             test.SetDescription("Manage test operations for migrated stored procedures.");
-#if TESTGEN_PARTS // waiting for 029/090 (test generation)
             test.AddCommand<TestSeedCommand>("seed");
             test.AddCommand<TestCaptureCommand>("capture");
             test.AddCommand<TestValidateCommand>("validate");
             test.AddCommand<TestEtlValidateCommand>("etl-validate");
-#endif
             test.AddCommand<TestDoctorCommand>("doctor");
             test.AddCommand<TestLineageCommand>("lineage");
         });

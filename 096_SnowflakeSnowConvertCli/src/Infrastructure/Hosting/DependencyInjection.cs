@@ -108,9 +108,7 @@ using Snowflake.SnowConvert.Jobs.Orchestrators.SyntheticTestbed;
 using Snowflake.SnowConvert.Jobs.Orchestrators.TestGen.Models;
 using Snowflake.SnowConvert.Jobs.Orchestrators.TestGeneration;
 using Snowflake.SnowConvert.Jobs.Orchestrators.TestGeneration.CSnakes;
-#if TESTGEN_PARTS // waiting for 029/090 (test generation)
 using Snowflake.SnowConvert.Jobs.Orchestrators.TestGeneration.Coverage;
-#endif
 using Snowflake.SnowConvert.Jobs.Orchestrators.TestGeneration.Models;
 using Snowflake.SnowConvert.Jobs.Services;
 using Snowflake.SnowConvert.Jobs.Services.CodeAdd;
@@ -221,9 +219,9 @@ public static class DependencyInjection
         services.AddSingleton<IDevChannelPipFeedPolicy, DevChannelPipFeedPolicy>();
         services.AddSingleton<IDevChannelGate, DevChannelGate>();
         services.AddSingleton<DevChannelSpcsSetupHelper>();
-#if TESTGEN_PARTS // waiting for 029/090 (test generation)
         services.AddSingleton<ICSnakesTestingInputBuilder, CSnakesTestingInputBuilder>();
         services.AddSingleton<ITestGenerationOrchestrator, CSnakesTestingOrchestrator>();
+#if COVERAGE_INVENTORY // waiting for 029's coverage inventory (AddCoverageServices, IInventoryBuilder/IInventoryLoader implementations; see 014's csproj)
         services.AddTestCoverageServices();
 #endif
         services.AddTransient<IDewService, DewService>();
@@ -361,12 +359,10 @@ public static class DependencyInjection
             services.AddTransient<IResultWriter<CloudDataMigrationOptions, CloudDataMigrationState>, Console.Writers.Json.JsonCloudDataMigrationWriter>();
             services.AddTransient<IResultWriter<CloudDataValidationOptions, CloudDataValidationState>, Console.Writers.Json.JsonCloudDataValidationWriter>();
             services.AddTransient<Commands.Data.Doctor.IDoctorResultWriter, Commands.Data.Doctor.JsonDoctorWriter>();
-#if TESTGEN_PARTS // waiting for 029/090 (test generation)
             services.AddTransient<IResultWriter<TestSeedJobOptions, TestSeedJobResult>, Console.Writers.Json.JsonTestSeedWriter>();
             services.AddTransient<IResultWriter<TestCaptureOptions, TestGenerationResult>, Console.Writers.Json.JsonTestCaptureWriter>();
             services.AddTransient<IResultWriter<TestValidateOptions, TestGenerationResult>, Console.Writers.Json.JsonTestValidateWriter>();
             services.AddTransient<IResultWriter<TestEtlValidateOptions, TestGenerationResult>, Console.Writers.Json.JsonTestEtlValidateWriter>();
-#endif
         }
         else
         {
@@ -381,12 +377,10 @@ public static class DependencyInjection
             services.AddTransient<IResultWriter<CloudDataMigrationOptions, CloudDataMigrationState>, Console.Writers.CloudDataMigrationWriter>();
             services.AddTransient<IResultWriter<CloudDataValidationOptions, CloudDataValidationState>, Console.Writers.CloudDataValidationWriter>();
             services.AddTransient<Commands.Data.Doctor.IDoctorResultWriter, Commands.Data.Doctor.DoctorWriter>();
-#if TESTGEN_PARTS // waiting for 029/090 (test generation)
             services.AddTransient<IResultWriter<TestSeedJobOptions, TestSeedJobResult>, Console.Writers.TestSeedWriter>();
             services.AddTransient<IResultWriter<TestCaptureOptions, TestGenerationResult>, Console.Writers.TestCaptureWriter>();
             services.AddTransient<IResultWriter<TestValidateOptions, TestGenerationResult>, Console.Writers.TestValidateWriter>();
             services.AddTransient<IResultWriter<TestEtlValidateOptions, TestGenerationResult>, Console.Writers.TestEtlValidateWriter>();
-#endif
         }
 
         // The display context is a singleton shared by everything that resolves it during the run.
@@ -403,10 +397,8 @@ public static class DependencyInjection
         services.AddTransient<ICodeDeploymentLogWriter, CodeDeploymentLogWriter>();
         services.AddTransient<ICodeAddCsvReportWriter, CodeAddCsvReportWriter>();
         services.AddTransient<ICodeAddLogWriter, CodeAddLogWriter>();
-#if TESTGEN_PARTS // waiting for 029/090 (test generation)
         services.AddTransient<ITestValidateCsvReportWriter, TestValidateCsvReportWriter>();
         services.AddTransient<ITestValidateLogWriter, TestValidateLogWriter>();
-#endif
         services.AddSingleton<IIssuesService, IssuesService>();
         services.AddSingleton<ICodeSyncService, CodeSyncService>();
         services.AddSingleton<ICodeAdoptService, CodeAdoptService>();
@@ -556,12 +548,10 @@ public static class DependencyInjection
         services.AddTransient<TermsShowCommand>();
         services.AddTransient<TermsAcceptCommand>();
         services.AddTransient<SourceQueryCommand>();
-#if TESTGEN_PARTS // waiting for 029/090 (test generation)
         services.AddTransient<TestSeedCommand>();
         services.AddTransient<TestCaptureCommand>();
         services.AddTransient<TestValidateCommand>();
         services.AddTransient<TestEtlValidateCommand>();
-#endif
         services.AddTransient<TestDoctorCommand>();
         services.AddTransient<TestLineageCommand>();
         services.AddTransient<ILineageRunner, CSnakesLineageRunner>();
@@ -570,10 +560,8 @@ public static class DependencyInjection
         // set, in this order.
         services.AddTransient<ITestDoctorCheck, BteqBinaryProbeCheck>();
         services.AddTransient<ITestDoctorCheck, BteqSetupCheck>();
-#if TESTGEN_PARTS // waiting for 029/090 (test generation)
         services.AddTransient<IIsolationDoctorRunner, CSnakesIsolationDoctorRunner>();
         services.AddTransient<ITestDoctorCheck, IsolationDoctorCheck>();
-#endif
         services.AddTransient<TestDoctorAggregator>();
         services.AddTransient<TestDoctorWriter>();
 

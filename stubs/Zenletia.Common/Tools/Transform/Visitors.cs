@@ -101,8 +101,12 @@ public class Replacer<T> : TransformationVisitor
     public bool Execute(AstSourceBuilder builder, T ctx, bool reverse = false)
     {
         var root = builder.Root;
+        var item = ItemOf(builder);
+        // The handlers of the started event read the context's CurrentItem (098 AssessmentMode), so it is set first.
+        if (ctx is SearchState state && item != null)
+            state.CurrentItem = item;
         Events.Raise<ReplacerStarted>(GetType(), h => h(this, new ReplacerEventArgs(root, ctx)));
-        var (result, changed) = CreateWalk(ctx, typeof(T)).ReplaceAll(root, ctx, ItemOf(builder));
+        var (result, changed) = CreateWalk(ctx, typeof(T)).ReplaceAll(root, ctx, item);
         if (reverse)
             builder.Root = AsRoot(result, root);
         var newRoot = reverse ? builder.Root : result.Single ?? root;
@@ -144,8 +148,11 @@ public abstract class Transformer<T> : TransformationVisitor
     public bool Execute(AstSourceBuilder builder, T ctx)
     {
         var root = builder.Root;
+        var item = ItemOf(builder);
+        if (ctx is SearchState state && item != null)
+            state.CurrentItem = item;
         Events.Raise<TransformerStarted>(GetType(), h => h(this, new TransformerEventArgs(root, ctx)));
-        var done = Transform(root, ctx, ItemOf(builder));
+        var done = Transform(root, ctx, item);
         Events.Raise<TransformerFinished>(GetType(), h => h(this, new TransformerEventArgs(root, ctx)));
         return done;
     }

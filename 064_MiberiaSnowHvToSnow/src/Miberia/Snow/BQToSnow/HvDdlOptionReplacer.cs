@@ -2,7 +2,6 @@ using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.Snow.Common;
-using static Zenletia.Common.AST.TokenKinds;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.Constants;
 using Miberia.Hv.Sql.Ast;

@@ -333,8 +333,8 @@ internal sealed class SsisPackageLocator
 
         return new SsisPackageLocation(
             PackageStore: store,
-            FolderName: folder,
-            ProjectName: Value(row, "project_name"),
+            Folder: folder,
+            Project: Value(row, "project_name"),
             PackageName: package);
     }
 

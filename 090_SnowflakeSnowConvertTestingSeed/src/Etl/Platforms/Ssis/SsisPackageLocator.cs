@@ -1,18 +1,6 @@
 namespace Snowflake.SnowConvert.Testing.Seed.Etl.Platforms.Ssis;
 
 /// <summary>
-/// Result kind of one package lookup.
-/// </summary>
-internal enum SsisLookupOutcome
-{
-    Determined,
-    NotDeployed,
-    Unresolved,
-    ObjectNotFound,
-    Unknown,
-}
-
-/// <summary>
 /// Result of one package lookup: its outcome and, when known, where the package lives.
 /// </summary>
 internal sealed record SsisPackageLookup(SsisLookupOutcome Outcome, SsisPackageLocation? Location)

@@ -6,15 +6,15 @@ using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Transact.Parser;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.SymbolTable;
-using Snowflake.RalleRen.CodeUnitRegistry;
-using Snowflake.RalleRen.Testing.Seed.Abstractions;
-using Snowflake.RalleRen.Testing.Seed.Registry;
+using Snowflake.SnowConvert.CodeUnitRegistry;
+using Snowflake.SnowConvert.Testing.Seed.Abstractions;
+using Snowflake.SnowConvert.Testing.Seed.Registry;
 using System;
 using System.Collections.Frozen;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Snowflake.RalleRen.Testing.Seed.Languages;
+namespace Snowflake.SnowConvert.Testing.Seed.Languages;
 
 /// <summary>
 /// SQL Server language service factory using the native Transact T-SQL parser.
@@ -44,7 +44,7 @@ internal class SqlServerLanguageServiceFactory : SqlLanguageServiceFactory
     /// <inheritdoc />
     public override SqlParser GetParser()
     {
-        return new TSqlParser(customizer: null, buildStatementOnlyTokens: false);
+        return new TSqlParser(parsingErrorCustomizer: null);
     }
 
     /// <inheritdoc />
@@ -79,11 +79,11 @@ internal class SqlServerLanguageServiceFactory : SqlLanguageServiceFactory
     {
         // Null or empty type names map to Unknown before either enum lookup is tried.
         if (string.IsNullOrEmpty(typeString))
-            return SqlType.Unknown;
+            return SqlType.UnknownType;
 
         // First try TSqlType
         if (Enum.TryParse<TSqlType>(typeString, ignoreCase: true, out var tsqlType))
-            return tsqlType;
+            return Enum.TryParse<SqlType>(tsqlType.ToString(), ignoreCase: true, out var sqlType) ? sqlType : (SqlType)tsqlType;
 
         // Names that are not T-SQL types fall back to the shared mapping.
         return base.GetTypeFromString(typeString);
@@ -195,13 +195,13 @@ internal class SqlServerLanguageServiceFactory : SqlLanguageServiceFactory
     /// </summary>
     private static string WithSafeMaxPrecision(SqlType type) => type switch
     {
-        SqlType.varchar => "VARCHAR(MAX)",
-        SqlType.nvarchar => "NVARCHAR(MAX)",
-        SqlType.varbinary => "VARBINARY(MAX)",
-        SqlType.@char => "CHAR(8000)",
-        SqlType.nchar => "NCHAR(4000)",
-        SqlType.binary => "BINARY(8000)",
-        SqlType.@decimal or SqlType.numeric => "DECIMAL(38,18)",
+        SqlType.Varchar => "VARCHAR(MAX)",
+        SqlType.NVarchar => "NVARCHAR(MAX)",
+        SqlType.Varbinary => "VARBINARY(MAX)",
+        SqlType.Char => "CHAR(8000)",
+        SqlType.NChar => "NCHAR(4000)",
+        SqlType.Binary => "BINARY(8000)",
+        SqlType.Decimal or SqlType.Numeric => "DECIMAL(38,18)",
         _ => type.ToString().ToUpperInvariant()
     };
 

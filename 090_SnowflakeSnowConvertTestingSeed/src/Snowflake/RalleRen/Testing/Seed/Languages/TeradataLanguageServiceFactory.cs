@@ -6,15 +6,15 @@ using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.T12Data.Sql.Parser;
 using Miberia.T12Data.SymbolTable;
-using Snowflake.RalleRen.CodeUnitRegistry;
-using Snowflake.RalleRen.Testing.Seed.Abstractions;
-using Snowflake.RalleRen.Testing.Seed.Registry;
+using Snowflake.SnowConvert.CodeUnitRegistry;
+using Snowflake.SnowConvert.Testing.Seed.Abstractions;
+using Snowflake.SnowConvert.Testing.Seed.Registry;
 using System;
 using System.Collections.Frozen;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Snowflake.RalleRen.Testing.Seed.Languages;
+namespace Snowflake.SnowConvert.Testing.Seed.Languages;
 
 /// <summary>
 /// Teradata language service factory using the native Teradata parser.
@@ -39,7 +39,7 @@ internal class TeradataLanguageServiceFactory : SqlLanguageServiceFactory
     /// <inheritdoc />
     public override SqlParser GetParser()
     {
-        return new TdParser(customizer: null, buildStatementOnlyTokens: false);
+        return new TdParser(parsingErrorCustomizer: null);
     }
 
     /// <inheritdoc />
@@ -60,7 +60,7 @@ internal class TeradataLanguageServiceFactory : SqlLanguageServiceFactory
     public override SqlType GetTypeFromString(string typeString)
     {
         if (string.IsNullOrEmpty(typeString))
-            return SqlType.Unknown;
+            return SqlType.UnknownType;
 
         if (Enum.TryParse<TdType>(typeString, ignoreCase: true, out var tdType))
             return (SqlType)tdType;
@@ -143,7 +143,7 @@ internal class TeradataLanguageServiceFactory : SqlLanguageServiceFactory
             ExecuteStart = new SqlExecuteStart.Builder().Build()
         };
         var body = execute.GetExecuteBodyBuilder<SqlExecuteBodyName, SqlExecuteBodyName.Builder>(SqlExecuteBodyName.Factory);
-        body.GetNameBuilder<SqlSimpleName, SqlSimpleName.Builder>(SqlSimpleName.Factory)
+        body.GetNameBuilder<SqlSingleNameExpr, SqlSingleNameExpr.Builder>(SqlSingleNameExpr.Factory)
             .Name = GenerateCodeUnitName(macro);
 
         // A macro with no non-OUT parameters is executed by name alone, with no parentheses.

@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Testing.Seed.Models;
+namespace Snowflake.SnowConvert.Testing.Seed.Models;
 
 /// <summary>
 /// A binding value as written in the plan YAML: either a literal string

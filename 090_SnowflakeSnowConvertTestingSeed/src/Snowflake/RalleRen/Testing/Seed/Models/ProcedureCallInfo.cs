@@ -1,6 +1,6 @@
 using Miberia.Common.SymbolTable.Interfaces;
 
-namespace Snowflake.RalleRen.Testing.Seed.Models;
+namespace Snowflake.SnowConvert.Testing.Seed.Models;
 
 /// <summary>
 /// One stored-procedure execution recovered from

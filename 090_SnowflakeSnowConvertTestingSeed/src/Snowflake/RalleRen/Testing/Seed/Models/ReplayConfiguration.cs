@@ -1,6 +1,6 @@
 using YamlDotNet.Serialization;
 
-namespace Snowflake.RalleRen.Testing.Seed.Models;
+namespace Snowflake.SnowConvert.Testing.Seed.Models;
 
 /// <summary>
 /// Tunables for the replay-index transition machinery, parsed from <c>config:</c> in seed YAML.

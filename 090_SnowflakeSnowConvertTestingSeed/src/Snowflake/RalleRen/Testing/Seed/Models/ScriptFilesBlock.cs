@@ -1,6 +1,6 @@
 using YamlDotNet.Serialization;
 
-namespace Snowflake.RalleRen.Testing.Seed.Models;
+namespace Snowflake.SnowConvert.Testing.Seed.Models;
 
 /// <summary>
 /// Either list may be absent from the YAML and then stays null rather than empty, so readers must

@@ -1,6 +1,6 @@
 using YamlDotNet.Serialization;
 
-namespace Snowflake.RalleRen.Testing.Seed.Models;
+namespace Snowflake.SnowConvert.Testing.Seed.Models;
 
 /// <summary>
 /// Every block is optional, so a script step with no keys deserializes with all three properties

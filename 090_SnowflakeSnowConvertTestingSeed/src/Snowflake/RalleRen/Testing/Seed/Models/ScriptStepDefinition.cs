@@ -1,6 +1,6 @@
 using YamlDotNet.Serialization;
 
-namespace Snowflake.RalleRen.Testing.Seed.Models;
+namespace Snowflake.SnowConvert.Testing.Seed.Models;
 
 /// <summary>
 /// Script defaults to an empty body, so a step with no script key still yields a non-null body.

@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Testing.Seed.Models;
+namespace Snowflake.SnowConvert.Testing.Seed.Models;
 
 /// <summary>
 /// Output row for the <c>--list-arms</c> listing: one entry per comparator

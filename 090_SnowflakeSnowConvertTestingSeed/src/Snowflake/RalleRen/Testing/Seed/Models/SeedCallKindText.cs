@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Testing.Seed.Models;
+namespace Snowflake.SnowConvert.Testing.Seed.Models;
 
 /// <summary>
 /// The plan-YAML token catalog for <see cref="SeedCallKind"/>, with each kind's

@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Testing.Seed.Models;
+namespace Snowflake.SnowConvert.Testing.Seed.Models;
 
 /// <summary>The plan-YAML token for a <see cref="SeedCaseCategory"/> bucket.</summary>
 internal static class SeedCaseCategoryText

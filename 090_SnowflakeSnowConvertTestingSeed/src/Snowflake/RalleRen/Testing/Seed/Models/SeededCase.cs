@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Testing.Seed.Models;
+namespace Snowflake.SnowConvert.Testing.Seed.Models;
 
 /// <summary>
 /// One seeded case, already classified: the CSV row plus its call

@@ -1,10 +1,10 @@
-using Snowflake.RalleRen.CodeUnitRegistry;
-using Snowflake.RalleRen.Testing.Seed.Abstractions;
-using Snowflake.RalleRen.Testing.Seed.Models;
+using Snowflake.SnowConvert.CodeUnitRegistry;
+using Snowflake.SnowConvert.Testing.Seed.Abstractions;
+using Snowflake.SnowConvert.Testing.Seed.Models;
 using System.Collections.Concurrent;
 using System.IO.Abstractions;
 
-namespace Snowflake.RalleRen.Testing.Seed.Services;
+namespace Snowflake.SnowConvert.Testing.Seed.Services;
 
 /// <summary>
 /// Parses optional shell <c>--bindings-source</c> script files. Each source may be a
