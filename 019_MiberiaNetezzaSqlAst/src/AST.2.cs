@@ -6,8 +6,6 @@ using System.IO;
 using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.PrettyPrinter;
-using Zenletia.Common.Types;
-using Zenletia.Common.Utils;
 using Miberia.Common.Text;
 using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast;
@@ -190,6 +188,8 @@ namespace Miberia.Netezza.Sql.Ast {
     /// <summary>
     /// Instance is assigned before Init runs, so registration sees the live services object.
     /// </summary>
+    public static NzLanguageServices Instance;
+    internal static Nil InitToken;
     static NzLanguageServices() {
       Instance = new NzLanguageServices();
       InitToken = Init();

@@ -12,7 +12,7 @@ namespace Miberia.Netezza.Sql.Ast
     /// </summary>
     [ExcludeFromCodeCoverage]
     [DelegateProviderBase.DelegateProviderRoot(2, 18)]
-    public abstract class NzDelegateProvider<TContext> : Pg.Sql.Ast.PgDelegateProvider<TContext>
+    public abstract class NzDelegateProvider<TContext> : Pg.Sql.Ast.PgDelegateProvider<TContext> where TContext : class
     {
         /// <summary>
         /// Binds the provider to the Netezza language services singleton. Derived dialects that

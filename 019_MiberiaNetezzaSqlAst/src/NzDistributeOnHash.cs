@@ -33,6 +33,18 @@ namespace Miberia.Netezza.Sql.Ast
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal NzDistributeOnHash(Option<SqlKeyword> hash, SqlColumnNameList hashColumns)
+        : this(hash, MemberValidation(hashColumns) ? hashColumns : default, 0)
+        {
+        }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal NzDistributeOnHash(Option<SqlKeyword> hash, SqlColumnNameList hashColumns, ref LocationInfo locationInfo)
+        : this(ref locationInfo, hash, MemberValidation(hashColumns) ? hashColumns : default)
+        {
+        }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected NzDistributeOnHash(Option<SqlKeyword> hash, SqlColumnNameList hashColumns, int filler)
         : base(0)
         {
@@ -116,7 +128,7 @@ namespace Miberia.Netezza.Sql.Ast
         {
             // A null hash keeps the current keyword; true makes a fresh HASH keyword; false drops
             // it. For example, Copy(false) turns "HASH (a, b)" into "(a, b)".
-            var copy = NzEmit.Instance.CreateDistributeOnHash(hash == null ? this.Hash : hash.Value ? (SqlKeyword)Keyword.Hash : Option.Empty, hashColumns ?? this.HashColumns);
+            var copy = NzEmit.Instance.CreateDistributeOnHash(hash == null ? this.Hash : hash.Value ? (SqlKeyword)AnsiSql.AST.Keyword.Hash : Option.Empty, hashColumns ?? this.HashColumns);
             this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }

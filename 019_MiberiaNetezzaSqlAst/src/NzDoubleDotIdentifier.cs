@@ -102,14 +102,14 @@ namespace Miberia.Netezza.Sql.Ast
 			// also reduced to its simple form.
 			if ((format & NameFormat.Simple) == 0)
 			{
-				return Right.GetName((format & NameFormat.Unquote) != 0
+				return Right.GetName((format & NameFormat.Qualified) != 0
 					? format | NameFormat.Simple
 					: format);
 			}
 
 			// With both Simple and Unquote the double dot is expanded, so "sales..orders" becomes
 			// "sales.public.orders".
-			if ((format & NameFormat.Unquote) != 0)
+			if ((format & NameFormat.Qualified) != 0)
 				return Left.GetName(format)
 					+ "." + "public" + "."
 					+ Right.GetName(format);

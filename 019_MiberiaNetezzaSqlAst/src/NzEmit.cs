@@ -119,9 +119,9 @@ public class NzEmit : Emit
 	[ExcludeFromCodeCoverage]
 	public NzExternalTableOptions ExternalTableOptions(Sequence<AU.SqlNameExprValue> optionsList = default, Comments comments = default) => CreateExternalTableOptions(
 		AU.SqlEmit.Instance.Keyword(AU.Keyword.Using, comments)
-		, AU.SqlEmit.Instance.Punctuator(AU.Punctuator.LeftParen, comments)
+		, AU.SqlEmit.Instance.Punctuator(AU.Punctuator.Lpar, comments)
 		, (optionsList ?? Sequence<AU.SqlNameExprValue>.Empty)
-		, AU.SqlEmit.Instance.Punctuator(AU.Punctuator.RightParen, comments)
+		, AU.SqlEmit.Instance.Punctuator(AU.Punctuator.Rpar, comments)
 	);
 
 	[ExcludeFromCodeCoverage]
@@ -268,31 +268,47 @@ public class NzEmit : Emit
 	public Comments Comments(string atomText, Sequence<IComment> above = default, Sequence<IComment> left = default, Sequence<IComment> right = default, Sequence<IComment> below = default) => default(Comments).Add(atomText, above, left, right, below);
 
 	[ExcludeFromCodeCoverage]
-	public NzOperator Operator(Miberia.Netezza.Sql.Ast.Operator kind, Comments comments = default) => new NzOperator(
+	public NzOperator Operator(Miberia.Netezza.Sql.Ast.Operator kind, Comments comments = default)
+	{
+		EmitMetadata md = default;
+		return new NzOperator(
 		kind
-		, CreateEmitMetadata(NzLanguageServices.Instance, comments)
-	);
+		, ref CreateEmitMetadata(NzLanguageServices.Instance, comments, ref md)
+		);
+	}
 
 	[ExcludeFromCodeCoverage]
-	public NzPunctuator Punctuator(Miberia.Netezza.Sql.Ast.Punctuator kind, Comments comments = default) => new NzPunctuator(
+	public NzPunctuator Punctuator(Miberia.Netezza.Sql.Ast.Punctuator kind, Comments comments = default)
+	{
+		EmitMetadata md = default;
+		return new NzPunctuator(
 		kind
-		, CreateEmitMetadata(NzLanguageServices.Instance, comments)
-	);
+		, ref CreateEmitMetadata(NzLanguageServices.Instance, comments, ref md)
+		);
+	}
 
 	[ExcludeFromCodeCoverage]
-	public NzTypeAliasKeyword TypeAliasKeyword(NzTypeAlias kind, Comments comments = default) => new NzTypeAliasKeyword(
+	public NzTypeAliasKeyword TypeAliasKeyword(NzTypeAlias kind, Comments comments = default)
+	{
+		EmitMetadata md = default;
+		return new NzTypeAliasKeyword(
 		kind
-		, CreateEmitMetadata(NzLanguageServices.Instance, comments)
-	);
+		, ref CreateEmitMetadata(NzLanguageServices.Instance, comments, ref md)
+		);
+	}
 
 	/// <summary>
 	/// Tokens made here carry Netezza language-service metadata. ANSI keywords made through
 	/// AU.SqlEmit get that factory's metadata instead.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	public NzKeyword Keyword(Miberia.Netezza.Sql.Ast.Keyword kind, Comments comments = default) => new NzKeyword(
+	public NzKeyword Keyword(Miberia.Netezza.Sql.Ast.Keyword kind, Comments comments = default)
+	{
+		EmitMetadata md = default;
+		return new NzKeyword(
 		kind
-		, CreateEmitMetadata(NzLanguageServices.Instance, comments)
-	);
+		, ref CreateEmitMetadata(NzLanguageServices.Instance, comments, ref md)
+		);
+	}
 	#endregion
 }

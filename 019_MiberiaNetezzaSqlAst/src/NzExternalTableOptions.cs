@@ -1,3 +1,4 @@
+using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;

@@ -1,5 +1,6 @@
 namespace Miberia.Netezza.Sql.Ast
 {
+    using Zenletia.Common;
     using Zenletia.Common.AST;
     using Miberia.AnsiSql.AST;
     using Zenletia.Common.Serialization;
@@ -41,7 +42,6 @@ namespace Miberia.Netezza.Sql.Ast
         /// initialized first.
         /// </summary>
         static readonly Nil InitToken = NzLanguageServices.InitToken;
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         private static readonly int nodeIndex = Atom.GetNodeIndex();
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         protected override int NodeIndex { get { return nodeIndex; } }

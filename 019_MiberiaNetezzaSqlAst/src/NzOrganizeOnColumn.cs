@@ -172,7 +172,6 @@ namespace Miberia.Netezza.Sql.Ast
         
         #region Factory Method
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         private static NodeFactory factory;
 
         /// <summary>
@@ -209,7 +208,6 @@ namespace Miberia.Netezza.Sql.Ast
         /// Identifies this node type in serialized data. Changing it stops this serializer from
         /// matching data written with the old key.
         /// </summary>
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         private const long uniqueKey = 639276723820755478L;
         
         /// <summary>

@@ -162,7 +162,6 @@ namespace Miberia.Netezza.Sql.Ast
         
         #region Factory Method
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         private static NodeFactory factory;
 
         /// <summary>
@@ -196,7 +195,6 @@ namespace Miberia.Netezza.Sql.Ast
         /// This key pairs the serializer with this type. Changing it breaks matching with data
         /// already written.
         /// </summary>
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         private const long uniqueKey = 639276723820756917L;
         
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]

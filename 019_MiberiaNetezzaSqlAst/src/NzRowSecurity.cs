@@ -164,7 +164,6 @@ namespace Miberia.Netezza.Sql.Ast
         
         #region Factory Method
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         private static NodeFactory factory;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
@@ -191,7 +190,6 @@ namespace Miberia.Netezza.Sql.Ast
         /// <summary>
         /// This key pairs the serializer with this type in stored data.
         /// </summary>
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
         private const long uniqueKey = 639276723820758451L;
         
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using System.ComponentModel;
 using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
@@ -61,7 +60,7 @@ namespace Miberia.Netezza.Sql.Ast
 		/// <inheritdoc/>
 		public ElementKind GetElementKind()
 		{
-			return ElementKind.Database;
+			return ElementKind.SetCatalog;
 		}
 
 		#region Constructors

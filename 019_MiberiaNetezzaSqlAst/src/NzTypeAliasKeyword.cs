@@ -16,9 +16,9 @@ namespace Miberia.Netezza.Sql.Ast
         /// </summary>
         const long uniqueKey = 639276723820779604L;
 
-        internal NzTypeAliasKeyword(string text, NzTypeAlias kind, ref AtomMetadata md) : base(text, kind, ref md) { }
+        internal NzTypeAliasKeyword(string text, NzTypeAlias kind, ref AtomMetadata md) : base(text, (Miberia.AnsiSql.AST.Keyword)kind, ref md) { }
 
-        internal NzTypeAliasKeyword(NzTypeAlias kind, ref EmitMetadata md): base(kind, ref md) { }
+        internal NzTypeAliasKeyword(NzTypeAlias kind, ref EmitMetadata md): base((Miberia.AnsiSql.AST.Keyword)kind, ref md) { }
 
         protected NzTypeAliasKeyword() { }
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.Parser.KeywordMapping;
@@ -14,10 +14,10 @@ namespace Miberia.Netezza.Parser
         /// Keys pair token kind with enum type name, so one token can map differently per requested
         /// enum.
         /// </summary>
-        protected override Dictionary<(int, string? enumName), Enum> TokenToKeyword { get; } = new()
+        protected override Dictionary<(int tokenKind, string enumName), Enum> TokenToKeyword { get; } = new()
         {
-            { (Tokens._INT1, nameof(NzTypeAlias)), NzTypeAlias.INT1 },
-            { (Tokens._TIMESPAN, nameof(NzTypeAlias)), NzTypeAlias.TIMESPAN },
+            { (Tokens._INT1, nameof(NzTypeAlias)), NzTypeAlias.Int1 },
+            { (Tokens._TIMESPAN, nameof(NzTypeAlias)), NzTypeAlias.Timespan },
         };
 
         /// <summary>

@@ -16,9 +16,6 @@ using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.Matcher
 using Keyword = Miberia.Netezza.Sql.Ast.Keyword;
 using Operator = Miberia.AnsiSql.AST.Operator;
 using Punctuator = Miberia.AnsiSql.AST.Punctuator;
-using SqlNameExpr = Miberia.AnsiSql.AST.SqlNameExpr;
-using SqlNameValue = Miberia.AnsiSql.AST.SqlNameValue;
-using SqlNameValueAssocArray = Miberia.AnsiSql.AST.SqlNameValueAssocArray;
 using SqlTokens = Miberia.AnsiSql.Parser.Tokens;
 using Token = Zenletia.Parsers.Coco.Token;
 
@@ -112,7 +109,7 @@ namespace Miberia.Netezza.Parser
         protected virtual NzKeyword ToAtom(Token tk, Keyword kind)
         {
             AtomMetadata meta;
-            return tk == null ? default : new NzKeyword(tk.val, kind, CreateAtomMetadata(tk, out meta));
+            return tk == null ? default : new NzKeyword(tk.val, kind, ref CreateAtomMetadata(tk, out meta));
         }
 
         protected override NzStat CreateLanguageStatement(ISqlStatement stat, Token semicolon)
@@ -122,7 +119,7 @@ namespace Miberia.Netezza.Parser
 
         protected virtual NzOrganizeOnNone CreateOrganizeOnNone(Token none)
         {
-            return new NzOrganizeOnNone(ToAtom(none, AnsiKeyword.NONE));
+            return new NzOrganizeOnNone(ToAtom(none, AnsiKeyword.None));
         }
 
         protected virtual INzOrganizeOnType CreateOrganizeOnColumn(SqlColumnNameList columns)
@@ -132,32 +129,32 @@ namespace Miberia.Netezza.Parser
 
         protected virtual NzOrganizeOn CreateOrganizeOn(Token organize, Token on, INzOrganizeOnType organizeOnType)
         {
-            return new NzOrganizeOn(ToAtom(organize, Keyword.ORGANIZE), ToAtom(on, AnsiKeyword.ON), organizeOnType);
+            return new NzOrganizeOn(ToAtom(organize, Keyword.Organize), ToAtom(on, AnsiKeyword.On), organizeOnType);
         }
 
         protected virtual NzDistributeOnHash CreateDistributeOnHash(Token hash, SqlColumnNameList columns)
         {
-            return new NzDistributeOnHash(ToAtom(hash, AnsiKeyword.HASH), columns);
+            return new NzDistributeOnHash(ToAtom(hash, AnsiKeyword.Hash), columns);
         }
 
         protected virtual NzDistributeOnRandom CreateDistributeOnRandom(Token random)
         {
-            return new NzDistributeOnRandom(ToAtom(random, Keyword.RANDOM));
+            return new NzDistributeOnRandom(ToAtom(random, Keyword.Random));
         }
 
         protected virtual NzDistributeOn CreateDistributeOn(Token distribute, Token on, INzDistributeOnType distributeOnType)
         {
-            return new NzDistributeOn(ToAtom(distribute, Keyword.DISTRIBUTE), ToAtom(on, AnsiKeyword.ON), distributeOnType);
+            return new NzDistributeOn(ToAtom(distribute, Keyword.Distribute), ToAtom(on, AnsiKeyword.On), distributeOnType);
         }
 
         protected virtual NzRowSecurity CreateRowSecurity(Token row, Token security)
         {
-            return new NzRowSecurity(ToAtom(row, AnsiKeyword.ROW), ToAtom(security, AnsiKeyword.SECURITY));
+            return new NzRowSecurity(ToAtom(row, AnsiKeyword.Row), ToAtom(security, AnsiKeyword.Security));
         }
 
         protected virtual NzDataVersionRetentionTime CreateDataVersionRetentionTime(Token dataRetention, SqlSignedNumericLiteral days)
         {
-            return new NzDataVersionRetentionTime(ToAtom(dataRetention, Keyword.DATA_VERSION_RETENTION_TIME), days);
+            return new NzDataVersionRetentionTime(ToAtom(dataRetention, Keyword.DataVersionRetentionTime), days);
         }
 
         /// <summary>
@@ -172,24 +169,24 @@ namespace Miberia.Netezza.Parser
                 return base.ToSqlTypeAlias(tk);
 
             AtomMetadata meta;
-            return new NzTypeAliasKeyword(tk.val, tok, CreateAtomMetadata(tk, out meta));
+            return new NzTypeAliasKeyword(tk.val, tok, ref CreateAtomMetadata(tk, out meta));
         }
 
 
         private NzExternalTableOptions CreateExternalTableOptions(Token tkusing, Token lpar, IList<SqlNameExprValue> optionsList, Token rpar)
         {
             return new NzExternalTableOptions(
-                ToAtom(tkusing, AnsiKeyword.USING),
-                ToAtom(lpar, Punctuator.OpenParenthesis),
+                ToAtom(tkusing, AnsiKeyword.Using),
+                ToAtom(lpar, Punctuator.Lpar),
                  optionsList.ToSeq(),
-                ToAtom(rpar, Punctuator.CloseParenthesis)
+                ToAtom(rpar, Punctuator.Rpar)
                 );
         }
 
         private NzExternalTableSameas CreateExternalTableSameas(Token sameas, SqlName name)
         {
             return new NzExternalTableSameas(
-                ToAtom(sameas, Keyword.SAMEAS),
+                ToAtom(sameas, Keyword.Sameas),
                 name
                 );
         }
@@ -197,7 +194,7 @@ namespace Miberia.Netezza.Parser
         private NzExternalTableOnClause CreateExternalTableOnClause(Token on, SqlName name)
         {
             return new NzExternalTableOnClause(
-                ToAtom(on, AnsiKeyword.ON),
+                ToAtom(on, AnsiKeyword.On),
                 name
                 );
         }
@@ -214,8 +211,8 @@ namespace Miberia.Netezza.Parser
         private NzSetCatalogStatement CreateSetCatalogStatement(Token set, Token catalog,  SqlName name)
         {
             return new NzSetCatalogStatement(
-                ToAtom(set, AnsiKeyword.SET),
-                ToAtom(catalog, AnsiKeyword.CATALOG),
+                ToAtom(set, AnsiKeyword.Set),
+                ToAtom(catalog, AnsiKeyword.Catalog),
                 name
                 );
         }
@@ -226,7 +223,7 @@ namespace Miberia.Netezza.Parser
         /// </summary>
         protected virtual Token GetColonToken(IList<Token> ident)
         {
-            return CommentsFilter.Concat(ident);
+            return Zenletia.Common.Tools.Parser.CommentsFilter.Concat(ident);
         }
 
         /// <summary>
@@ -1271,7 +1268,7 @@ namespace Miberia.Netezza.Parser
             var aux_run = default(CursorForFragment<Token>);
             int root = 0;
             int first = 0;
-            Token next;
+            Token next = null;
             if (s.MλAlloc(out aux_run))
             {
                 root = aux_run.c.RootIndex;
@@ -1296,7 +1293,7 @@ namespace Miberia.Netezza.Parser
                 {
                     // Peeks at the next token without consuming it, so "t distribute" still works
                     // as an alias when ON does not follow.
-                    if (Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem(ref aux_run.c, 1, out next) && MatchToken(next, SqlTokens._ON))
+                    if (Zenletia.Matchine.Runtime.MatcherOps.GetRelativeItem(ref aux_run.c, 1, ref next) && MatchToken(next, SqlTokens._ON))
                     {
                         aux_run.c.SyncParent();
                         return true;

@@ -19,7 +19,7 @@ namespace Miberia.Netezza.Parser
 			[65536] = -1,
 		};
 		
-		public Scanner (Buffer buffer) : base(buffer)
+		public Scanner (Zenletia.Parsers.Coco.Buffer buffer) : base(buffer)
 		{
 		}
 		

@@ -203,8 +203,8 @@ namespace Miberia.Python.AST
 
         /// <summary>
         /// PyArgsExprs's node type builder.
-        /// <para>If <see cref="Artinsoft.Common.AST.BaseBuilder.Origin"/> is not <b>null</b> (<see cref="CompoundBuilder{TNode}.Build(ICopyTrackerTokenSource)"/> is being used) the members not modified in the builder
-        /// are copied from this <see cref="Artinsoft.Common.AST.BaseBuilder.Origin"/>. Otherwise (<see cref="CompoundBuilder{TNode}.Build()"/> was used), all members must be set before building the snippet.</para>/// </summary>
+        /// <para>If <see cref="Zenletia.Common.AST.BaseBuilder.Origin"/> is not <b>null</b> (<see cref="CompoundBuilder{TNode}.Build(ICopyTrackerTokenSource)"/> is being used) the members not modified in the builder
+        /// are copied from this <see cref="Zenletia.Common.AST.BaseBuilder.Origin"/>. Otherwise (<see cref="CompoundBuilder{TNode}.Build()"/> was used), all members must be set before building the snippet.</para>/// </summary>
         [ExcludeFromCodeCoverage]
         public class Builder : CompoundBuilder<PyArgsExprs>
         {
@@ -462,8 +462,8 @@ namespace Miberia.Python.AST
 
         /// <summary>
         /// PyArgsKwargs's node type builder.
-        /// <para>If <see cref="Artinsoft.Common.AST.BaseBuilder.Origin"/> is not <b>null</b> (<see cref="CompoundBuilder{TNode}.Build(ICopyTrackerTokenSource)"/> is being used) the members not modified in the builder
-        /// are copied from this <see cref="Artinsoft.Common.AST.BaseBuilder.Origin"/>. Otherwise (<see cref="CompoundBuilder{TNode}.Build()"/> was used), all members must be set before building the snippet.</para>/// </summary>
+        /// <para>If <see cref="Zenletia.Common.AST.BaseBuilder.Origin"/> is not <b>null</b> (<see cref="CompoundBuilder{TNode}.Build(ICopyTrackerTokenSource)"/> is being used) the members not modified in the builder
+        /// are copied from this <see cref="Zenletia.Common.AST.BaseBuilder.Origin"/>. Otherwise (<see cref="CompoundBuilder{TNode}.Build()"/> was used), all members must be set before building the snippet.</para>/// </summary>
         [ExcludeFromCodeCoverage]
         public class Builder : CompoundBuilder<PyArgsKwargs>
         {
@@ -687,8 +687,8 @@ namespace Miberia.Python.AST
 
         /// <summary>
         /// PyArgStarExpr's node type builder.
-        /// <para>If <see cref="Artinsoft.Common.AST.BaseBuilder.Origin"/> is not <b>null</b> (<see cref="CompoundBuilder{TNode}.Build(ICopyTrackerTokenSource)"/> is being used) the members not modified in the builder
-        /// are copied from this <see cref="Artinsoft.Common.AST.BaseBuilder.Origin"/>. Otherwise (<see cref="CompoundBuilder{TNode}.Build()"/> was used), all members must be set before building the snippet.</para>/// </summary>
+        /// <para>If <see cref="Zenletia.Common.AST.BaseBuilder.Origin"/> is not <b>null</b> (<see cref="CompoundBuilder{TNode}.Build(ICopyTrackerTokenSource)"/> is being used) the members not modified in the builder
+        /// are copied from this <see cref="Zenletia.Common.AST.BaseBuilder.Origin"/>. Otherwise (<see cref="CompoundBuilder{TNode}.Build()"/> was used), all members must be set before building the snippet.</para>/// </summary>
         [ExcludeFromCodeCoverage]
         public class Builder : CompoundBuilder<PyArgStarExpr>
         {

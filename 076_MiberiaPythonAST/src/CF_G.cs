@@ -2,9 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Tools.Visitors;
 using Miberia.Python.AST;
 
 namespace Miberia.Python.AST
@@ -188,7 +186,6 @@ namespace Miberia.Python.AST
 }
 		}
 
-        [ExcludeFromCodeCoverage]
 		private const long uniqueKey = 637834687638733137;
 
 		[ExcludeFromCodeCoverage]
@@ -461,7 +458,6 @@ namespace Miberia.Python.AST
 }
 		}
 
-        [ExcludeFromCodeCoverage]
 		private const long uniqueKey = 637829465187233943;
 
 		[ExcludeFromCodeCoverage]

@@ -2,7 +2,6 @@ using System;
 
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.AST;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
@@ -60,6 +59,12 @@ namespace Miberia.Python.AST {
       if (nullArg != null) throw new ArgumentNullException(nullArg, $"PyFor must not contain null members.");
       return true;
     }
+
+    [ExcludeFromCodeCoverage]
+    internal PyFor(Option<PyAsync> @async, PyKeyword @for, PyStarTargets starTargets, PyKeyword @in, PyStarExprs starExprs, PyPunctuator colon, Option<PyTypeComment> typeComment, PyBlock body, Option<PyElse> @else) : this(MemberValidation(@for, starTargets, @in, starExprs, colon, body) ? @async : default, @for, starTargets, @in, starExprs, colon, typeComment, body, @else, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal PyFor(Option<PyAsync> @async, PyKeyword @for, PyStarTargets starTargets, PyKeyword @in, PyStarExprs starExprs, PyPunctuator colon, Option<PyTypeComment> typeComment, PyBlock body, Option<PyElse> @else, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@for, starTargets, @in, starExprs, colon, body) ? @async : default, @for, starTargets, @in, starExprs, colon, typeComment, body, @else) { }
 
     [ExcludeFromCodeCoverage]
     protected PyFor (Option<PyAsync> @async, PyKeyword @for, PyStarTargets starTargets, PyKeyword @in, PyStarExprs starExprs, PyPunctuator colon, Option<PyTypeComment> typeComment, PyBlock body, Option<PyElse> @else, int __filler) : base(0) {

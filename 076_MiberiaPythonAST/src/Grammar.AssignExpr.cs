@@ -6,7 +6,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.CoreAST.Symbols;
 
 namespace Miberia.Python.AST
 {

@@ -48,6 +48,12 @@ namespace Miberia.Python.AST
 /// The int parameter only selects this overload. This constructor does not validate, and the
 /// serializer uses it.
 /// </summary>
+[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+internal PyWithComma(Option<PyAsync> @async, PyKeyword @with, Sequence<PyWithItem, PyComma> withItem, PyPunctuator colon, Option<PyTypeComment> typeComment, PyBlock block) : this(MemberValidation(@with, withItem, colon, block) ? @async : default, @with, withItem, colon, typeComment, block, 0) { }
+
+[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+internal PyWithComma(Option<PyAsync> @async, PyKeyword @with, Sequence<PyWithItem, PyComma> withItem, PyPunctuator colon, Option<PyTypeComment> typeComment, PyBlock block, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@with, withItem, colon, block) ? @async : default, @with, withItem, colon, typeComment, block) { }
+
 [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage] protected PyWithComma(
 			Option<PyAsync> @async,
 			PyKeyword @with,

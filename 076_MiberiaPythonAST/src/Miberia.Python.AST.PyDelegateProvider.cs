@@ -3,12 +3,10 @@ using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
-using Zenletia.Common.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 namespace Miberia.Python.AST
 {
@@ -27,7 +25,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necesary validation for the node, should be done in this method.
         /// </remarks>
-        [DelegateRequest(bit: 325, direction: VisitorRequest.Vertical)]
+        [DelegateRequest(325, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDoubleStarKvpair(PyDoubleStarKvpair node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
@@ -40,7 +38,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necssary process must take place in this method.
         /// </remarks>
-        [DelegateRequest(bit: 325, direction: VisitorRequest.Ascending)]
+        [DelegateRequest(325, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDoubleStarKvpair(PyDoubleStarKvpair node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
@@ -53,7 +51,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 325, direction: VisitorRequest.EnterNode)]
+        [DelegateRequest(325, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDoubleStarKvpair(PyDoubleStarKvpair node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
@@ -66,7 +64,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 325, direction: VisitorRequest.ExitNode)]
+        [DelegateRequest(325, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDoubleStarKvpair(PyDoubleStarKvpair node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -80,7 +78,7 @@ namespace Miberia.Python.AST
         /// None, Name, IntNumber, FloatNumber, ImagNumber, Complex, and Ellipsis are Leaf and they have no children.
         /// In some cases node could be null in cuz of the optional elements.
         /// <remarks>
-        [DelegateRequest(bit: 326, direction: VisitorRequest.Descending)]
+        [DelegateRequest(326, VisitorRequest.Visit)]
         protected virtual void VisitExprAtom(PyExprAtom node, TContext ctx) {
             VisitExpr(node, ctx);
         }
@@ -93,7 +91,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necesary validation for the node, should be done in this method.
         /// </remarks>
-        [DelegateRequest(bit: 326, direction: VisitorRequest.Vertical)]
+        [DelegateRequest(326, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExprAtom(PyExprAtom node, TContext ctx) {
             BeforeChildrenExpr(node, ctx);
         }
@@ -106,7 +104,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necssary process must take place in this method.
         /// </remarks>
-        [DelegateRequest(bit: 326, direction: VisitorRequest.Ascending)]
+        [DelegateRequest(326, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExprAtom(PyExprAtom node, TContext ctx) {
             AfterChildrenExpr(node, ctx);
         }
@@ -119,7 +117,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 326, direction: VisitorRequest.EnterNode)]
+        [DelegateRequest(326, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExprAtom(PyExprAtom node, TContext ctx) {
             EnterNodeExpr(node, ctx);
         }
@@ -132,7 +130,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 326, direction: VisitorRequest.ExitNode)]
+        [DelegateRequest(326, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExprAtom(PyExprAtom node, TContext ctx) {
             ExitNodeExpr(node, ctx);
         }
@@ -146,7 +144,7 @@ namespace Miberia.Python.AST
         /// UnaryOperator is normalized to Arithmetic::UnaryMinus/Dot for the preferences 
         /// in the standard AST structure.
         /// <remarks>
-        [DelegateRequest(bit: 327, direction: VisitorRequest.Descending)]
+        [DelegateRequest(327, VisitorRequest.Visit)]
         protected virtual void VisitFactor(PyFactor node, TContext ctx) {
             VisitCompound(node, ctx);
         }
@@ -159,7 +157,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necesary validation for the node, should be done in this method.
         /// </remarks>
-        [DelegateRequest(bit: 327, direction: VisitorRequest.Vertical)]
+        [DelegateRequest(327, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFactor(PyFactor node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
@@ -172,7 +170,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necssary process must take place in this method.
         /// </remarks>
-        [DelegateRequest(bit: 327, direction: VisitorRequest.Ascending)]
+        [DelegateRequest(327, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFactor(PyFactor node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
@@ -185,7 +183,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 327, direction: VisitorRequest.EnterNode)]
+        [DelegateRequest(327, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFactor(PyFactor node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
@@ -198,7 +196,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 327, direction: VisitorRequest.ExitNode)]
+        [DelegateRequest(327, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFactor(PyFactor node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -211,7 +209,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// 2 Abstract Syntax Tree. The AST form is also used as the basis for the ASDL. In an AST, the composite nodes do not store any information that is already present in their child nodes.
         /// <remarks>
-        [DelegateRequest(bit: 328, direction: VisitorRequest.Descending)]
+        [DelegateRequest(328, VisitorRequest.Visit)]
         protected virtual void VisitSum(PySum node, TContext ctx) {
             VisitCompound(node, ctx);
         }
@@ -224,7 +222,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necesary validation for the node, should be done in this method.
         /// </remarks>
-        [DelegateRequest(bit: 328, direction: VisitorRequest.Vertical)]
+        [DelegateRequest(328, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSum(PySum node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
@@ -237,7 +235,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necssary process must take place in this method.
         /// </remarks>
-        [DelegateRequest(bit: 328, direction: VisitorRequest.Ascending)]
+        [DelegateRequest(328, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSum(PySum node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
@@ -250,7 +248,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 328, direction: VisitorRequest.EnterNode)]
+        [DelegateRequest(328, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSum(PySum node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
@@ -263,7 +261,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 328, direction: VisitorRequest.ExitNode)]
+        [DelegateRequest(328, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSum(PySum node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -276,7 +274,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// BinaryOperator is normalized to Arithmetic.
         /// <remarks>
-        [DelegateRequest(bit: 329, direction: VisitorRequest.Descending)]
+        [DelegateRequest(329, VisitorRequest.Visit)]
         protected virtual void VisitTerm(PyTerm node, TContext ctx) {
             VisitCompound(node, ctx);
         }
@@ -289,7 +287,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necesary validation for the node, should be done in this method.
         /// </remarks>
-        [DelegateRequest(bit: 329, direction: VisitorRequest.Vertical)]
+        [DelegateRequest(329, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTerm(PyTerm node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
@@ -302,7 +300,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necssary process must take place in this method.
         /// </remarks>
-        [DelegateRequest(bit: 329, direction: VisitorRequest.Ascending)]
+        [DelegateRequest(329, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTerm(PyTerm node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
@@ -315,7 +313,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 329, direction: VisitorRequest.EnterNode)]
+        [DelegateRequest(329, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTerm(PyTerm node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
@@ -328,7 +326,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 329, direction: VisitorRequest.ExitNode)]
+        [DelegateRequest(329, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTerm(PyTerm node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -341,7 +339,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// BinaryOperator is normalized to BitWise.
         /// <remarks>
-        [DelegateRequest(bit: 330, direction: VisitorRequest.Descending)]
+        [DelegateRequest(330, VisitorRequest.Visit)]
         protected virtual void VisitBitwiseAnd(PyBitwiseAnd node, TContext ctx) {
             VisitCompound(node, ctx);
         }
@@ -354,7 +352,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necesary validation for the node, should be done in this method.
         /// </remarks>
-        [DelegateRequest(bit: 330, direction: VisitorRequest.Vertical)]
+        [DelegateRequest(330, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBitwiseAnd(PyBitwiseAnd node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
@@ -367,7 +365,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necssary process must take place in this method.
         /// </remarks>
-        [DelegateRequest(bit: 330, direction: VisitorRequest.Ascending)]
+        [DelegateRequest(330, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBitwiseAnd(PyBitwiseAnd node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
@@ -380,7 +378,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 330, direction: VisitorRequest.EnterNode)]
+        [DelegateRequest(330, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBitwiseAnd(PyBitwiseAnd node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
@@ -393,7 +391,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 330, direction: VisitorRequest.ExitNode)]
+        [DelegateRequest(330, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBitwiseAnd(PyBitwiseAnd node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -406,7 +404,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// BinaryOperator is normalized to BitWise.
         /// <remarks>
-        [DelegateRequest(bit: 331, direction: VisitorRequest.Descending)]
+        [DelegateRequest(331, VisitorRequest.Visit)]
         protected virtual void VisitBitwiseOr(PyBitwiseOr node, TContext ctx) {
             VisitCompound(node, ctx);
         }
@@ -419,7 +417,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necesary validation for the node, should be done in this method.
         /// </remarks>
-        [DelegateRequest(bit: 331, direction: VisitorRequest.Vertical)]
+        [DelegateRequest(331, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBitwiseOr(PyBitwiseOr node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
@@ -432,7 +430,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necssary process must take place in this method.
         /// </remarks>
-        [DelegateRequest(bit: 331, direction: VisitorRequest.Ascending)]
+        [DelegateRequest(331, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBitwiseOr(PyBitwiseOr node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
@@ -445,7 +443,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 331, direction: VisitorRequest.EnterNode)]
+        [DelegateRequest(331, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBitwiseOr(PyBitwiseOr node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
@@ -458,7 +456,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 331, direction: VisitorRequest.ExitNode)]
+        [DelegateRequest(331, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBitwiseOr(PyBitwiseOr node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -471,7 +469,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// BinaryOperator is normalized to BitWise.
         /// <remarks>
-        [DelegateRequest(bit: 332, direction: VisitorRequest.Descending)]
+        [DelegateRequest(332, VisitorRequest.Visit)]
         protected virtual void VisitBitwiseXor(PyBitwiseXor node, TContext ctx) {
             VisitCompound(node, ctx);
         }
@@ -484,7 +482,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necesary validation for the node, should be done in this method.
         /// </remarks>
-        [DelegateRequest(bit: 332, direction: VisitorRequest.Vertical)]
+        [DelegateRequest(332, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBitwiseXor(PyBitwiseXor node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
@@ -497,7 +495,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necssary process must take place in this method.
         /// </remarks>
-        [DelegateRequest(bit: 332, direction: VisitorRequest.Ascending)]
+        [DelegateRequest(332, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBitwiseXor(PyBitwiseXor node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
@@ -510,7 +508,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 332, direction: VisitorRequest.EnterNode)]
+        [DelegateRequest(332, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBitwiseXor(PyBitwiseXor node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
@@ -523,7 +521,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 332, direction: VisitorRequest.ExitNode)]
+        [DelegateRequest(332, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBitwiseXor(PyBitwiseXor node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -536,7 +534,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// BinaryOperator is normalized to BitWise.
         /// <remarks>
-        [DelegateRequest(bit: 333, direction: VisitorRequest.Descending)]
+        [DelegateRequest(333, VisitorRequest.Visit)]
         protected virtual void VisitShiftExpr(PyShiftExpr node, TContext ctx) {
             VisitCompound(node, ctx);
         }
@@ -549,7 +547,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necesary validation for the node, should be done in this method.
         /// </remarks>
-        [DelegateRequest(bit: 333, direction: VisitorRequest.Vertical)]
+        [DelegateRequest(333, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenShiftExpr(PyShiftExpr node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
@@ -562,7 +560,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necssary process must take place in this method.
         /// </remarks>
-        [DelegateRequest(bit: 333, direction: VisitorRequest.Ascending)]
+        [DelegateRequest(333, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenShiftExpr(PyShiftExpr node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
@@ -575,7 +573,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 333, direction: VisitorRequest.EnterNode)]
+        [DelegateRequest(333, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeShiftExpr(PyShiftExpr node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
@@ -588,7 +586,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 333, direction: VisitorRequest.ExitNode)]
+        [DelegateRequest(333, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeShiftExpr(PyShiftExpr node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -598,7 +596,7 @@ namespace Miberia.Python.AST
         /// </summary>
         /// <param name="node">The PyInversion node.</param>
         /// <param name="context">The class context.</param>
-        [DelegateRequest(bit: 334, direction: VisitorRequest.Descending)]
+        [DelegateRequest(334, VisitorRequest.Visit)]
         protected virtual void VisitInversion(PyInversion node, TContext ctx) {
             VisitCompound(node, ctx);
         }
@@ -611,7 +609,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necesary validation for the node, should be done in this method.
         /// </remarks>
-        [DelegateRequest(bit: 334, direction: VisitorRequest.Vertical)]
+        [DelegateRequest(334, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenInversion(PyInversion node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
@@ -624,7 +622,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necssary process must take place in this method.
         /// </remarks>
-        [DelegateRequest(bit: 334, direction: VisitorRequest.Ascending)]
+        [DelegateRequest(334, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenInversion(PyInversion node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
@@ -637,7 +635,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 334, direction: VisitorRequest.EnterNode)]
+        [DelegateRequest(334, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInversion(PyInversion node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
@@ -650,7 +648,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 334, direction: VisitorRequest.ExitNode)]
+        [DelegateRequest(334, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInversion(PyInversion node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -665,7 +663,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// 9 LambdaStarEtc exists in PEG only.
         /// <remarks>
-        [DelegateRequest(bit: 335, direction: VisitorRequest.Descending)]
+        [DelegateRequest(335, VisitorRequest.Visit)]
         protected virtual void VisitLambdaStarEtc(PyLambdaStarEtc node, TContext ctx) {
             VisitCompound(node, ctx);
         }
@@ -678,7 +676,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necesary validation for the node, should be done in this method.
         /// </remarks>
-        [DelegateRequest(bit: 335, direction: VisitorRequest.Vertical)]
+        [DelegateRequest(335, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLambdaStarEtc(PyLambdaStarEtc node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
@@ -691,7 +689,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necssary process must take place in this method.
         /// </remarks>
-        [DelegateRequest(bit: 335, direction: VisitorRequest.Ascending)]
+        [DelegateRequest(335, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLambdaStarEtc(PyLambdaStarEtc node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
@@ -704,7 +702,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 335, direction: VisitorRequest.EnterNode)]
+        [DelegateRequest(335, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLambdaStarEtc(PyLambdaStarEtc node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
@@ -717,7 +715,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 335, direction: VisitorRequest.ExitNode)]
+        [DelegateRequest(335, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLambdaStarEtc(PyLambdaStarEtc node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -730,7 +728,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// 311 grammar was changed, See https://www.python.org/dev/peps/pep-0572/
         /// <remarks>
-        [DelegateRequest(bit: 336, direction: VisitorRequest.Descending)]
+        [DelegateRequest(336, VisitorRequest.Visit)]
         protected virtual void VisitNamedExpr(PyNamedExpr node, TContext ctx) {
             VisitCompound(node, ctx);
         }
@@ -743,7 +741,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necesary validation for the node, should be done in this method.
         /// </remarks>
-        [DelegateRequest(bit: 336, direction: VisitorRequest.Vertical)]
+        [DelegateRequest(336, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenNamedExpr(PyNamedExpr node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
@@ -756,7 +754,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necssary process must take place in this method.
         /// </remarks>
-        [DelegateRequest(bit: 336, direction: VisitorRequest.Ascending)]
+        [DelegateRequest(336, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenNamedExpr(PyNamedExpr node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
@@ -769,7 +767,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 336, direction: VisitorRequest.EnterNode)]
+        [DelegateRequest(336, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeNamedExpr(PyNamedExpr node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
@@ -782,7 +780,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 336, direction: VisitorRequest.ExitNode)]
+        [DelegateRequest(336, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeNamedExpr(PyNamedExpr node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -795,7 +793,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Node for expression like Sum, Term, 
         /// <remarks>
-        [DelegateRequest(bit: 337, direction: VisitorRequest.Descending)]
+        [DelegateRequest(337, VisitorRequest.Visit)]
         protected virtual void VisitBinaryOperation(PyBinaryOperation node, TContext ctx) {
             VisitExpr(node, ctx);
         }
@@ -808,7 +806,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necesary validation for the node, should be done in this method.
         /// </remarks>
-        [DelegateRequest(bit: 337, direction: VisitorRequest.Vertical)]
+        [DelegateRequest(337, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBinaryOperation(PyBinaryOperation node, TContext ctx) {
             BeforeChildrenExpr(node, ctx);
         }
@@ -821,7 +819,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necssary process must take place in this method.
         /// </remarks>
-        [DelegateRequest(bit: 337, direction: VisitorRequest.Ascending)]
+        [DelegateRequest(337, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBinaryOperation(PyBinaryOperation node, TContext ctx) {
             AfterChildrenExpr(node, ctx);
         }
@@ -834,7 +832,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 337, direction: VisitorRequest.EnterNode)]
+        [DelegateRequest(337, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBinaryOperation(PyBinaryOperation node, TContext ctx) {
             EnterNodeExpr(node, ctx);
         }
@@ -847,7 +845,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 337, direction: VisitorRequest.ExitNode)]
+        [DelegateRequest(337, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBinaryOperation(PyBinaryOperation node, TContext ctx) {
             ExitNodeExpr(node, ctx);
         }
@@ -860,7 +858,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Base type for ExpOperation.
         /// <remarks>
-        [DelegateRequest(bit: 338, direction: VisitorRequest.Descending)]
+        [DelegateRequest(338, VisitorRequest.Visit)]
         protected virtual void VisitExpr(PyExpr node, TContext ctx) {
             VisitCompound(node, ctx);
         }
@@ -873,7 +871,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necesary validation for the node, should be done in this method.
         /// </remarks>
-        [DelegateRequest(bit: 338, direction: VisitorRequest.Vertical)]
+        [DelegateRequest(338, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExpr(PyExpr node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
@@ -886,7 +884,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necssary process must take place in this method.
         /// </remarks>
-        [DelegateRequest(bit: 338, direction: VisitorRequest.Ascending)]
+        [DelegateRequest(338, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExpr(PyExpr node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
@@ -899,7 +897,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 338, direction: VisitorRequest.EnterNode)]
+        [DelegateRequest(338, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExpr(PyExpr node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
@@ -912,7 +910,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 338, direction: VisitorRequest.ExitNode)]
+        [DelegateRequest(338, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExpr(PyExpr node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -922,7 +920,7 @@ namespace Miberia.Python.AST
         /// </summary>
         /// <param name="node">The PyUnaryOperation node.</param>
         /// <param name="context">The class context.</param>
-        [DelegateRequest(bit: 339, direction: VisitorRequest.Descending)]
+        [DelegateRequest(339, VisitorRequest.Visit)]
         protected virtual void VisitUnaryOperation(PyUnaryOperation node, TContext ctx) {
             VisitExpr(node, ctx);
         }
@@ -935,7 +933,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necesary validation for the node, should be done in this method.
         /// </remarks>
-        [DelegateRequest(bit: 339, direction: VisitorRequest.Vertical)]
+        [DelegateRequest(339, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnaryOperation(PyUnaryOperation node, TContext ctx) {
             BeforeChildrenExpr(node, ctx);
         }
@@ -948,7 +946,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necssary process must take place in this method.
         /// </remarks>
-        [DelegateRequest(bit: 339, direction: VisitorRequest.Ascending)]
+        [DelegateRequest(339, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnaryOperation(PyUnaryOperation node, TContext ctx) {
             AfterChildrenExpr(node, ctx);
         }
@@ -961,7 +959,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 339, direction: VisitorRequest.EnterNode)]
+        [DelegateRequest(339, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnaryOperation(PyUnaryOperation node, TContext ctx) {
             EnterNodeExpr(node, ctx);
         }
@@ -974,7 +972,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 339, direction: VisitorRequest.ExitNode)]
+        [DelegateRequest(339, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnaryOperation(PyUnaryOperation node, TContext ctx) {
             ExitNodeExpr(node, ctx);
         }
@@ -987,7 +985,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// 8 Star (possibly used as an argument to a function call)
         /// <remarks>
-        [DelegateRequest(bit: 340, direction: VisitorRequest.Descending)]
+        [DelegateRequest(340, VisitorRequest.Visit)]
         protected virtual void VisitStarExpr(PyStarExpr node, TContext ctx) {
             VisitCompound(node, ctx);
         }
@@ -1000,7 +998,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necesary validation for the node, should be done in this method.
         /// </remarks>
-        [DelegateRequest(bit: 340, direction: VisitorRequest.Vertical)]
+        [DelegateRequest(340, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStarExpr(PyStarExpr node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
@@ -1013,7 +1011,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necssary process must take place in this method.
         /// </remarks>
-        [DelegateRequest(bit: 340, direction: VisitorRequest.Ascending)]
+        [DelegateRequest(340, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStarExpr(PyStarExpr node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
@@ -1026,7 +1024,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 340, direction: VisitorRequest.EnterNode)]
+        [DelegateRequest(340, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStarExpr(PyStarExpr node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
@@ -1039,7 +1037,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 340, direction: VisitorRequest.ExitNode)]
+        [DelegateRequest(340, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStarExpr(PyStarExpr node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -1053,7 +1051,7 @@ namespace Miberia.Python.AST
         /// This grammar was not mentioned in the official documentation, 
         /// See https://www.python.org/dev/peps/pep-0448/
         /// <remarks>
-        [DelegateRequest(bit: 341, direction: VisitorRequest.Descending)]
+        [DelegateRequest(341, VisitorRequest.Visit)]
         protected virtual void VisitStarNamedExpr(PyStarNamedExpr node, TContext ctx) {
             VisitCompound(node, ctx);
         }
@@ -1066,7 +1064,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necesary validation for the node, should be done in this method.
         /// </remarks>
-        [DelegateRequest(bit: 341, direction: VisitorRequest.Vertical)]
+        [DelegateRequest(341, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStarNamedExpr(PyStarNamedExpr node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
@@ -1079,7 +1077,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necssary process must take place in this method.
         /// </remarks>
-        [DelegateRequest(bit: 341, direction: VisitorRequest.Ascending)]
+        [DelegateRequest(341, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStarNamedExpr(PyStarNamedExpr node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
@@ -1092,7 +1090,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 341, direction: VisitorRequest.EnterNode)]
+        [DelegateRequest(341, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStarNamedExpr(PyStarNamedExpr node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
@@ -1105,7 +1103,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 341, direction: VisitorRequest.ExitNode)]
+        [DelegateRequest(341, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStarNamedExpr(PyStarNamedExpr node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -1119,7 +1117,7 @@ namespace Miberia.Python.AST
         /// Node for all of the following: ArgList, Call, Subscript, Slice.
         /// Each type has a `raw_grammar` label within the grammar using the label. 
         /// <remarks>
-        [DelegateRequest(bit: 342, direction: VisitorRequest.Descending)]
+        [DelegateRequest(342, VisitorRequest.Visit)]
         protected virtual void VisitTrailerExpr(PyTrailerExpr node, TContext ctx) {
             VisitExpr(node, ctx);
         }
@@ -1132,7 +1130,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necesary validation for the node, should be done in this method.
         /// </remarks>
-        [DelegateRequest(bit: 342, direction: VisitorRequest.Vertical)]
+        [DelegateRequest(342, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTrailerExpr(PyTrailerExpr node, TContext ctx) {
             BeforeChildrenExpr(node, ctx);
         }
@@ -1145,7 +1143,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necssary process must take place in this method.
         /// </remarks>
-        [DelegateRequest(bit: 342, direction: VisitorRequest.Ascending)]
+        [DelegateRequest(342, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTrailerExpr(PyTrailerExpr node, TContext ctx) {
             AfterChildrenExpr(node, ctx);
         }
@@ -1158,7 +1156,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 342, direction: VisitorRequest.EnterNode)]
+        [DelegateRequest(342, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTrailerExpr(PyTrailerExpr node, TContext ctx) {
             EnterNodeExpr(node, ctx);
         }
@@ -1171,7 +1169,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 342, direction: VisitorRequest.ExitNode)]
+        [DelegateRequest(342, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTrailerExpr(PyTrailerExpr node, TContext ctx) {
             ExitNodeExpr(node, ctx);
         }
@@ -1181,7 +1179,7 @@ namespace Miberia.Python.AST
         /// </summary>
         /// <param name="node">The PyYieldExpr node.</param>
         /// <param name="context">The class context.</param>
-        [DelegateRequest(bit: 343, direction: VisitorRequest.Descending)]
+        [DelegateRequest(343, VisitorRequest.Visit)]
         protected virtual void VisitYieldExpr(PyYieldExpr node, TContext ctx) {
             VisitCompound(node, ctx);
         }
@@ -1194,7 +1192,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necesary validation for the node, should be done in this method.
         /// </remarks>
-        [DelegateRequest(bit: 343, direction: VisitorRequest.Vertical)]
+        [DelegateRequest(343, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenYieldExpr(PyYieldExpr node, TContext ctx) {
             BeforeChildrenCompound(node, ctx);
         }
@@ -1207,7 +1205,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necssary process must take place in this method.
         /// </remarks>
-        [DelegateRequest(bit: 343, direction: VisitorRequest.Ascending)]
+        [DelegateRequest(343, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenYieldExpr(PyYieldExpr node, TContext ctx) {
             AfterChildrenCompound(node, ctx);
         }
@@ -1220,7 +1218,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 343, direction: VisitorRequest.EnterNode)]
+        [DelegateRequest(343, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeYieldExpr(PyYieldExpr node, TContext ctx) {
             EnterNodeCompound(node, ctx);
         }
@@ -1233,7 +1231,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 343, direction: VisitorRequest.ExitNode)]
+        [DelegateRequest(343, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeYieldExpr(PyYieldExpr node, TContext ctx) {
             ExitNodeCompound(node, ctx);
         }
@@ -1243,7 +1241,7 @@ namespace Miberia.Python.AST
         /// </summary>
         /// <param name="node">The PyAtom node.</param>
         /// <param name="context">The class context.</param>
-        [DelegateRequest(bit: 344, direction: VisitorRequest.Descending)]
+        [DelegateRequest(344, VisitorRequest.Visit)]
         protected virtual void VisitAtom(PyAtom node, TContext ctx) {
         }
 
@@ -1255,7 +1253,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necesary validation for the node, should be done in this method.
         /// </remarks>
-        [DelegateRequest(bit: 344, direction: VisitorRequest.Vertical)]
+        [DelegateRequest(344, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAtom(PyAtom node, TContext ctx) {
         }
 
@@ -1267,7 +1265,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// Any necssary process must take place in this method.
         /// </remarks>
-        [DelegateRequest(bit: 344, direction: VisitorRequest.Ascending)]
+        [DelegateRequest(344, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAtom(PyAtom node, TContext ctx) {
         }
 
@@ -1279,7 +1277,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 344, direction: VisitorRequest.EnterNode)]
+        [DelegateRequest(344, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAtom(PyAtom node, TContext ctx) {
         }
 
@@ -1291,7 +1289,7 @@ namespace Miberia.Python.AST
         /// <remarks>
         /// This method should not deal with elements transformation.
         /// </remarks>
-        [DelegateRequest(bit: 344, direction: VisitorRequest.ExitNode)]
+        [DelegateRequest(344, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAtom(PyAtom node, TContext ctx) {
         }
 

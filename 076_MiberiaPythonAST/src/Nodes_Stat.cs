@@ -5,8 +5,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Lexical;
-using static Zenletia.Common.AST.Validation;
 
 namespace Miberia.Python.AST
 {

@@ -1,11 +1,9 @@
 using System.ComponentModel.Composition;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.CoreAST;
 
 namespace Miberia.Python.AST {
     /// <summary>

@@ -2,10 +2,9 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using static Miberia.Python.PyConstants;
+using static Miberia.Python.AST.PyConstants;
 
 namespace Miberia.Python.AST
 {

@@ -1,8 +1,6 @@
 namespace Miberia.Python.AST
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Presentation;
-    using Zenletia.Common.ModuleCore;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using System;
@@ -142,7 +140,6 @@ namespace Miberia.Python.AST
             public override Builder CreateBuilder (PyArrowExpr node) => new PyArrowExpr.Builder (node);
         }
 
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 637771749485815097L;
 
         [ExcludeFromCodeCoverage]

@@ -15,19 +15,18 @@ namespace Miberia.Python.AST
   // Please make sure that the alternative you use derives from the template atom.
   
   [ExcludeFromCodeCoverage]
-  [VisitableNode(WellKnown=PyConstants.AssignOperatorWK)]
   public class PyAssignOperator : PyOperator
   {
     const long uniqueKey = 637828529881833720L;
 
     internal PyAssignOperator(AssignOperator kind, ref AtomMetadata md)
-      : base(kind, ref md)
+      : base((Operator)kind, ref md)
     {
 
     }
 
     internal PyAssignOperator(AssignOperator kind, ref EmitMetadata md)
-      : base(kind, ref md)
+      : base((Operator)kind, ref md)
     {
 
     }

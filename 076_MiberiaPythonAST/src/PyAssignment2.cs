@@ -120,7 +120,7 @@ namespace Miberia.Python.AST
         }
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public PyAssignment2 Copy(PyExpr left = null, PyExpr right = null, Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
+        public PyAssignment2 Copy(PyExpr left = null, PyExpr right = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var copy = PyEmit.Instance.CreateAssignment2(left ?? this.Left, this.Assign, right ?? this.Right);
             this.TrackCopy(copy, trackerTokenSource);
@@ -128,7 +128,7 @@ namespace Miberia.Python.AST
         }
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected override Compound Replace(Common.Tools.ReplacerContext ctx) =>
+        protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx) =>
             PyEmit.Instance.CreateAssignment2(ctx.Apply<PyExpr>(this.Left), ctx.Apply<PyOperator>(this.Assign), ctx.Apply<PyExpr>(this.Right));
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -143,7 +143,7 @@ namespace Miberia.Python.AST
         }
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        [global::System.ComponentModel.Composition.Export(typeof(Common.Serialization.ISerializerDelegate))]
+        [global::System.ComponentModel.Composition.Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]
         internal class Serializer : CompoundSerializer<PyAssignment2>
         {
             /// <summary>
@@ -152,7 +152,7 @@ namespace Miberia.Python.AST
             /// </summary>
             public override long Key { get { return uniqueKey; } }
 
-            protected override void WriteChildren(PyAssignment2 node, Common.Serialization.SerializerContext ctx)
+            protected override void WriteChildren(PyAssignment2 node, Zenletia.Common.Serialization.SerializerContext ctx)
             {
                 // The write order must match the read order in CreateObject: Left, Assign, Right.
                 ctx.Write(node.Left);
@@ -160,7 +160,7 @@ namespace Miberia.Python.AST
                 ctx.Write(node.Right);
             }
 
-            protected override PyAssignment2 CreateObject(Common.Serialization.SerializerContext ctx)
+            protected override PyAssignment2 CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
             {
                 // C# evaluates arguments left to right, so the three Read calls consume the
                 // children in the order they were written.

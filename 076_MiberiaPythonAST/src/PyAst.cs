@@ -26,7 +26,7 @@ namespace Miberia.Python.AST
    	{
    		// A default Comments value is the starting point; Add returns the result rather than
    		// changing comm in place, so the returned value must be used.
-   		var comm = default( Comments );
+   		var comm = new Comments();
    		return comm.Add( atomText, above, left, right, below );
    	}
    	/// <summary/>
@@ -38,7 +38,7 @@ namespace Miberia.Python.AST
    		// with the Python language services and the given comments, then passes it by reference to
    		// the atom constructor.
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PyAssignOperator( kind, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PyAssignOperator( kind, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -46,7 +46,7 @@ namespace Miberia.Python.AST
    	public PyCompareOperator CompareOperator( CompareOperator kind, Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PyCompareOperator( kind, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PyCompareOperator( kind, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -54,7 +54,7 @@ namespace Miberia.Python.AST
    	public PyDotOrEllipsisPunctuator DotOrEllipsisPunctuator( DotEllipsis kind, Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PyDotOrEllipsisPunctuator( kind, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PyDotOrEllipsisPunctuator( kind, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -62,7 +62,7 @@ namespace Miberia.Python.AST
    	public PyFactorOperator FactorOperator( FactorOperator kind, Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PyFactorOperator( kind, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PyFactorOperator( kind, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -70,7 +70,7 @@ namespace Miberia.Python.AST
    	public PyLiteral Literal( LiteralValue value, Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PyLiteral( value, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PyLiteral( value, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -78,7 +78,7 @@ namespace Miberia.Python.AST
    	public PyLiteralString LiteralString( LiteralValue value, Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PyLiteralString( value, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PyLiteralString( value, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -86,7 +86,7 @@ namespace Miberia.Python.AST
    	public PyShiftOperator ShiftOperator( ShiftOperator kind, Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PyShiftOperator( kind, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PyShiftOperator( kind, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -94,7 +94,7 @@ namespace Miberia.Python.AST
    	public PySumOperator SumOperator( SumOperator kind, Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PySumOperator( kind, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PySumOperator( kind, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -102,7 +102,7 @@ namespace Miberia.Python.AST
    	public PyTermOperator TermOperator( TermOperator kind, Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PyTermOperator( kind, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PyTermOperator( kind, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -110,7 +110,7 @@ namespace Miberia.Python.AST
    	public PyAnd And( Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PyAnd( ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PyAnd( ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -118,7 +118,7 @@ namespace Miberia.Python.AST
    	public PyAsync Async( Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PyAsync( ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PyAsync( ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -126,7 +126,7 @@ namespace Miberia.Python.AST
    	public PyAwait Await( Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PyAwait( ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PyAwait( ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -134,7 +134,7 @@ namespace Miberia.Python.AST
    	public PyComma Comma( Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PyComma( ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PyComma( ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -142,7 +142,7 @@ namespace Miberia.Python.AST
    	public PyDot Dot( Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PyDot( ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PyDot( ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -150,7 +150,7 @@ namespace Miberia.Python.AST
    	public PyIfKeyword IfKeyword( Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PyIfKeyword( ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PyIfKeyword( ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -158,7 +158,7 @@ namespace Miberia.Python.AST
    	public PyKeyword Keyword( Keyword kind, Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PyKeyword( kind, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PyKeyword( kind, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -166,7 +166,7 @@ namespace Miberia.Python.AST
    	public PyLSString LSString( string text, Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PyLSString( text, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PyLSString( text, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -174,7 +174,7 @@ namespace Miberia.Python.AST
    	public PyLString LString( string value, Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PyLString( value, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PyLString( value, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -182,7 +182,7 @@ namespace Miberia.Python.AST
    	public PyName Name( string value, Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PyName( value, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PyName( value, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -190,7 +190,7 @@ namespace Miberia.Python.AST
    	public PyOperator Operator( Operator kind, Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PyOperator( kind, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PyOperator( kind, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -198,7 +198,7 @@ namespace Miberia.Python.AST
    	public PyOr Or( Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PyOr( ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PyOr( ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -206,7 +206,7 @@ namespace Miberia.Python.AST
    	public PyPunctuator Punctuator( Punctuator kind, Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PyPunctuator( kind, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PyPunctuator( kind, ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -214,7 +214,7 @@ namespace Miberia.Python.AST
    	public PySemiColon SemiColon( Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PySemiColon( ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PySemiColon( ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	/// <export/>
@@ -222,7 +222,7 @@ namespace Miberia.Python.AST
    	public PyStar Star( Comments comments = default( Comments ) )
    	{
    		EmitMetadata emitMetadata = default( EmitMetadata );
-   		return( EmitAtoms.PyStar( ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
+   		return( new PyStar( ref CreateEmitMetadata( PyLanguageServices.Instance, comments, ref emitMetadata ) ) );
    	}
    	/// <summary/>
    	[ExcludeFromCodeCoverage]

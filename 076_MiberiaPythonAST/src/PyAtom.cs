@@ -4,7 +4,6 @@ using Zenletia.Common.Visitor;
 using Zenletia.Common;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.CoreAST.Symbols;
 using Zenletia.Common.Tools;
 
 namespace Miberia.Python.AST

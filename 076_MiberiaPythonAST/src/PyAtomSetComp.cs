@@ -77,9 +77,7 @@ namespace Miberia.Python.AST
 
         [ExcludeFromCodeCoverage]
         public static Factory<PyAtomSetComp, Builder> Factory { get { return factory ?? (factory = new NodeFactory()); } }
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory;
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 637819238199865132;
 
         [ExcludeFromCodeCoverage]
@@ -97,7 +95,7 @@ namespace Miberia.Python.AST
     public partial class PyAtomSetComp
     {
         [ExcludeFromCodeCoverage]
-        [System.ComponentModel.Composition.Export(typeof(Serialization.ISerializerDelegate))]
+        [System.ComponentModel.Composition.Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]
         internal class Serializer : Compound.CompoundSerializer<PyAtomSetComp>
         {
             public override long Key
@@ -105,13 +103,13 @@ namespace Miberia.Python.AST
                 get { return uniqueKey; }
             }
 
-            protected override void WriteChildren(PyAtomSetComp node, Serialization.SerializerContext ctx)
+            protected override void WriteChildren(PyAtomSetComp node, Zenletia.Common.Serialization.SerializerContext ctx)
             {
                 // CreateObject reads children in this same order, so the two must change together.
                 ctx.Write(node.SetComp);
             }
 
-            protected override PyAtomSetComp CreateObject(Serialization.SerializerContext ctx)
+            protected override PyAtomSetComp CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
             {
                 var n = new PyAtomSetComp((PySetComp)ctx.Read(), 0);
                 return n;

@@ -17,7 +17,6 @@ namespace Miberia.Python.AST
   // Please make sure that the alternative you use derives from the template atom.
 
   [ExcludeFromCodeCoverage]
-  [VisitableNode(WellKnown=PyConstants.AtomStringsWK)]
   public class PyAtomStrings : PyAtomElem
   {
     const long uniqueKey = 637794061308881404L;

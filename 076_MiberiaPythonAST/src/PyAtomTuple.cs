@@ -75,9 +75,7 @@ namespace Miberia.Python.AST
 
         [ExcludeFromCodeCoverage]
         public static Factory<PyAtomTuple, Builder> Factory { get { return factory ?? (factory = new NodeFactory()); } }
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory;
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 637822617366480411;
 
         [ExcludeFromCodeCoverage]
@@ -95,7 +93,7 @@ namespace Miberia.Python.AST
     public partial class PyAtomTuple
     {
         [ExcludeFromCodeCoverage]
-        [System.ComponentModel.Composition.Export(typeof(Serialization.ISerializerDelegate))]
+        [System.ComponentModel.Composition.Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]
         internal class Serializer : Compound.CompoundSerializer<PyAtomTuple>
         {
             public override long Key
@@ -103,12 +101,12 @@ namespace Miberia.Python.AST
                 get { return uniqueKey; }
             }
 
-            protected override void WriteChildren(PyAtomTuple node, Serialization.SerializerContext ctx)
+            protected override void WriteChildren(PyAtomTuple node, Zenletia.Common.Serialization.SerializerContext ctx)
             {
                 ctx.Write(node.Tuple);
             }
 
-            protected override PyAtomTuple CreateObject(Serialization.SerializerContext ctx)
+            protected override PyAtomTuple CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
             {
                 // Reads back the single child written by WriteChildren, then builds the node
                 // without validation.

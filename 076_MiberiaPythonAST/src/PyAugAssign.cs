@@ -101,7 +101,7 @@ namespace Miberia.Python.AST
         }
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public PyAugAssign Copy(AssignOperator? assignOperator = default, Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
+        public PyAugAssign Copy(AssignOperator? assignOperator = default, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var copy = PyEmit.Instance.CreateAugAssign(!(assignOperator is null)? PyEmit.Instance.AssignOperator((AssignOperator)assignOperator) : this.AssignOperator);
             this.TrackCopy(copy, trackerTokenSource);
@@ -109,7 +109,7 @@ namespace Miberia.Python.AST
         }
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected override Compound Replace(Common.Tools.ReplacerContext ctx) =>
+        protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx) =>
             PyEmit.Instance.CreateAugAssign(ctx.Apply<PyAssignOperator>(this.AssignOperator));
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -124,7 +124,7 @@ namespace Miberia.Python.AST
         }
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        [global::System.ComponentModel.Composition.Export(typeof(Common.Serialization.ISerializerDelegate))]
+        [global::System.ComponentModel.Composition.Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]
         internal class Serializer : CompoundSerializer<PyAugAssign>
         {
             public override long Key { get { return uniqueKey; } }
@@ -132,12 +132,12 @@ namespace Miberia.Python.AST
             /// <summary>
             /// A single child is written, and CreateObject reads exactly one back.
             /// </summary>
-            protected override void WriteChildren(PyAugAssign node, Common.Serialization.SerializerContext ctx)
+            protected override void WriteChildren(PyAugAssign node, Zenletia.Common.Serialization.SerializerContext ctx)
             {
                 ctx.Write(node.AssignOperator);
             }
 
-            protected override PyAugAssign CreateObject(Common.Serialization.SerializerContext ctx)
+            protected override PyAugAssign CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
             {
                 var __loaded_ = new PyAugAssign((PyAssignOperator)ctx.Read(), 0);
                 return __loaded_;

@@ -5,7 +5,6 @@ namespace Miberia.Python.AST
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
-    using Zenletia.Common.PrettyPrinter;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;

@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.CommentBuilders;
 using Zenletia.Common.Tools;
 
 namespace Miberia.Python.AST {

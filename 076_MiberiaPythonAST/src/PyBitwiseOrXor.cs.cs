@@ -2,11 +2,9 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.Services;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
-using CompilerBasics.FrontEnds;
 
 namespace Miberia.Python.AST
 {

@@ -46,6 +46,12 @@ namespace Miberia.Python.AST
         /// nodes.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal PyClassDef(Option<PyDecorators> decorators, PyKeyword @class, PyName name, Option<PyTailArguments> tailArguments, PyPunctuator colon, PyBlock block) : this(MemberValidation(@class, name, colon, block) ? decorators : default, @class, name, tailArguments, colon, block, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PyClassDef(Option<PyDecorators> decorators, PyKeyword @class, PyName name, Option<PyTailArguments> tailArguments, PyPunctuator colon, PyBlock block, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@class, name, colon, block) ? decorators : default, @class, name, tailArguments, colon, block) { }
+
+        [ExcludeFromCodeCoverage]
         protected PyClassDef(Option<PyDecorators> decorators, PyKeyword @class, PyName name, Option<PyTailArguments> tailArguments, PyPunctuator colon, PyBlock block, int __filler) :
             base(0)
         {
@@ -121,7 +127,6 @@ namespace Miberia.Python.AST
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 6;
 
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]

@@ -110,7 +110,7 @@ namespace Miberia.Python.AST
         }
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public PyCommaExpr Copy(PyExpr expr = null, Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
+        public PyCommaExpr Copy(PyExpr expr = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var copy = PyEmit.Instance.CreateCommaExpr(this.Comma, expr ?? this.Expr);
             this.TrackCopy(copy, trackerTokenSource);
@@ -118,7 +118,7 @@ namespace Miberia.Python.AST
         }
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected override Compound Replace(Common.Tools.ReplacerContext ctx) =>
+        protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx) =>
             PyEmit.Instance.CreateCommaExpr(ctx.Apply<PyPunctuator>(this.Comma), ctx.Apply<PyExpr>(this.Expr));
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -133,19 +133,19 @@ namespace Miberia.Python.AST
         }
 
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        [global::System.ComponentModel.Composition.Export(typeof(Common.Serialization.ISerializerDelegate))]
+        [global::System.ComponentModel.Composition.Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]
         internal class Serializer : CompoundSerializer<PyCommaExpr>
         {
             public override long Key { get { return uniqueKey; } }
 
-            protected override void WriteChildren(PyCommaExpr node, Common.Serialization.SerializerContext ctx)
+            protected override void WriteChildren(PyCommaExpr node, Zenletia.Common.Serialization.SerializerContext ctx)
             {
                 // Comma is written before Expr, and CreateObject reads them in that same order.
                 ctx.Write(node.Comma);
                 ctx.Write(node.Expr);
             }
 
-            protected override PyCommaExpr CreateObject(Common.Serialization.SerializerContext ctx)
+            protected override PyCommaExpr CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
             {
                 var __loaded_ = new PyCommaExpr((PyPunctuator)ctx.Read(), (PyExpr)ctx.Read(), 0);
                 return __loaded_;

@@ -112,7 +112,7 @@ namespace Miberia.Python.AST
         {
             // A null argument keeps the current operator node; otherwise the enum value is turned
             // into a new operator node through PyEmit.
-            var copy = PyEmit.Instance.CreateCompareOp(@operator: @operator == null ? this.Operator : PyEmit.Instance.CompareOperator(@operator.Value));
+            var copy = PyEmit.Instance.CreateCompareOp(@operator == null ? this.Operator : PyEmit.Instance.CompareOperator(@operator.Value));
             TrackCopy(copy, trackerTokenSource);
             return copy;
         }
@@ -121,7 +121,7 @@ namespace Miberia.Python.AST
         /// Rebuilt through PyEmit with no copy tracking.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected override Compound Replace(ReplacerContext ctx) => PyEmit.Instance.CreateCompareOp(@operator: ctx.Apply(this.Operator));
+        protected override Compound Replace(ReplacerContext ctx) => PyEmit.Instance.CreateCompareOp(ctx.Apply(this.Operator));
         
         public readonly PyCompareOperator Operator;
 

@@ -14,19 +14,18 @@ namespace Miberia.Python.AST
   // Please make sure that the alternative you use derives from the template atom.
   
   [ExcludeFromCodeCoverage]
-  [VisitableNode(WellKnown=PyConstants.CompareOperatorWK)]
   public class PyCompareOperator : PyOperator
   {
     const long uniqueKey = 637806104044272220L;
 
     internal PyCompareOperator(CompareOperator kind, ref AtomMetadata md)
-      : base(kind, ref md)
+      : base((Operator)kind, ref md)
     {
 
     }
 
     internal PyCompareOperator(CompareOperator kind, ref EmitMetadata md)
-      : base(kind, ref md)
+      : base((Operator)kind, ref md)
     {
 
     }

@@ -1,8 +1,6 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
-using ArtinSoft.Internal;
 namespace Miberia.Python.AST
 {
     /// <summary>

@@ -63,7 +63,7 @@ namespace Miberia.Python.AST
         /// </remarks>
         /// <note type="implement">Constructors must throws an ArgumentNullException for every non-missable paramenter that is null. Null authorized strictly for missable parameters.</note>
         [ExcludeFromCodeCoverage]
-        protected PyDefParameter(PyParameter param, Option<PyAssignExpr> expr, int __filler) : base(default)
+        protected PyDefParameter(PyParameter param, Option<PyAssignExpr> expr, int __filler) : base(0)
         {
             // No validation here; this overload is also used by deserialization and trusts its
             // inputs.

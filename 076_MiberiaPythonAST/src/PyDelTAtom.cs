@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.Helpers;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using Zenletia.Common.AST;
-using Zenletia.Common.Helpers;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;

@@ -7,9 +7,8 @@ namespace Miberia.Python.AST
 	using System.Runtime;
 	using Zenletia.Common;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.Mutable;
 	using Zenletia.Common.Tools;
-	using Zenletia.Common.Tools.DelegateProviderBase;
+	using static Zenletia.Common.Tools.DelegateProviderBase;
 	using Zenletia.Common.Visitor;
 
     
@@ -25,7 +24,7 @@ namespace Miberia.Python.AST
         /// default it forwards to the SmallStat exit hook, so a handler written for small
         /// statements also sees starred expression lists.
         /// </summary>
-        [DelegateRequest(0, 262, VisitorRequest.VisitExit)]
+        [DelegateRequest(0, 262, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStarExprs(PyStarExprs node, TContext ctx)
         {
             // The forwarded event must match the received one. An exit goes only to an exit hook,
@@ -53,7 +52,7 @@ namespace Miberia.Python.AST
         /// Runs before the node's children are walked. It is kept apart from the enter hook so each
         /// can be overridden on its own.
         /// </summary>
-        [DelegateRequest(0, 263, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(0, 263, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnsupportedStat(PyUnsupportedStat node, TContext ctx)
         {
             this.BeforeChildrenSmallStat(node, ctx);
@@ -63,19 +62,19 @@ namespace Miberia.Python.AST
         /// Runs after the node's children are walked, and pairs with the before-children hook
         /// above.
         /// </summary>
-        [DelegateRequest(0, 263, VisitorRequest.VisitAfterChildren)]
+        [DelegateRequest(0, 263, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnsupportedStat(PyUnsupportedStat node, TContext ctx)
         {
             this.AfterChildrenSmallStat(node, ctx);
         }
 
-        [DelegateRequest(0, 263, VisitorRequest.VisitEnter)]
+        [DelegateRequest(0, 263, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnsupportedStat(PyUnsupportedStat node, TContext ctx)
         {
             this.EnterNodeSmallStat(node, ctx);
         }
 
-        [DelegateRequest(0, 263, VisitorRequest.VisitExit)]
+        [DelegateRequest(0, 263, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnsupportedStat(PyUnsupportedStat node, TContext ctx)
         {
             this.ExitNodeSmallStat(node, ctx);
@@ -91,25 +90,25 @@ namespace Miberia.Python.AST
             this.VisitSmallStat(node, ctx);
         }
 
-        [DelegateRequest(0, 264, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(0, 264, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenYieldStat(PyYieldStat node, TContext ctx)
         {
             this.BeforeChildrenSmallStat(node, ctx);
         }
 
-        [DelegateRequest(0, 264, VisitorRequest.VisitAfterChildren)]
+        [DelegateRequest(0, 264, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenYieldStat(PyYieldStat node, TContext ctx)
         {
             this.AfterChildrenSmallStat(node, ctx);
         }
 
-        [DelegateRequest(0, 264, VisitorRequest.VisitEnter)]
+        [DelegateRequest(0, 264, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeYieldStat(PyYieldStat node, TContext ctx)
         {
             this.EnterNodeSmallStat(node, ctx);
         }
 
-        [DelegateRequest(0, 264, VisitorRequest.VisitExit)]
+        [DelegateRequest(0, 264, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeYieldStat(PyYieldStat node, TContext ctx)
         {
             this.ExitNodeSmallStat(node, ctx);
@@ -128,25 +127,25 @@ namespace Miberia.Python.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 265, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(0, 265, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFromExpr(PyFromExpr node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 265, VisitorRequest.VisitAfterChildren)]
+        [DelegateRequest(0, 265, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFromExpr(PyFromExpr node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 265, VisitorRequest.VisitEnter)]
+        [DelegateRequest(0, 265, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFromExpr(PyFromExpr node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 265, VisitorRequest.VisitExit)]
+        [DelegateRequest(0, 265, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFromExpr(PyFromExpr node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -162,25 +161,25 @@ namespace Miberia.Python.AST
             this.VisitSmallStat(node, ctx);
         }
 
-        [DelegateRequest(0, 266, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(0, 266, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRaise(PyRaise node, TContext ctx)
         {
             this.BeforeChildrenSmallStat(node, ctx);
         }
 
-        [DelegateRequest(0, 266, VisitorRequest.VisitAfterChildren)]
+        [DelegateRequest(0, 266, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRaise(PyRaise node, TContext ctx)
         {
             this.AfterChildrenSmallStat(node, ctx);
         }
 
-        [DelegateRequest(0, 266, VisitorRequest.VisitEnter)]
+        [DelegateRequest(0, 266, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRaise(PyRaise node, TContext ctx)
         {
             this.EnterNodeSmallStat(node, ctx);
         }
 
-        [DelegateRequest(0, 266, VisitorRequest.VisitExit)]
+        [DelegateRequest(0, 266, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRaise(PyRaise node, TContext ctx)
         {
             this.ExitNodeSmallStat(node, ctx);
@@ -198,25 +197,25 @@ namespace Miberia.Python.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 267, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(0, 267, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRaiseExpr(PyRaiseExpr node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 267, VisitorRequest.VisitAfterChildren)]
+        [DelegateRequest(0, 267, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRaiseExpr(PyRaiseExpr node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 267, VisitorRequest.VisitEnter)]
+        [DelegateRequest(0, 267, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRaiseExpr(PyRaiseExpr node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 267, VisitorRequest.VisitExit)]
+        [DelegateRequest(0, 267, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRaiseExpr(PyRaiseExpr node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -235,25 +234,25 @@ namespace Miberia.Python.AST
             this.VisitExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 268, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(0, 268, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFString(PyFString node, TContext ctx)
         {
             this.BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 268, VisitorRequest.VisitAfterChildren)]
+        [DelegateRequest(0, 268, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFString(PyFString node, TContext ctx)
         {
             this.AfterChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 268, VisitorRequest.VisitEnter)]
+        [DelegateRequest(0, 268, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFString(PyFString node, TContext ctx)
         {
             this.EnterNodeExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 268, VisitorRequest.VisitExit)]
+        [DelegateRequest(0, 268, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFString(PyFString node, TContext ctx)
         {
             this.ExitNodeExpr(node, ctx);
@@ -268,25 +267,25 @@ namespace Miberia.Python.AST
             this.VisitExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 269, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(0, 269, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRString(PyRString node, TContext ctx)
         {
             this.BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 269, VisitorRequest.VisitAfterChildren)]
+        [DelegateRequest(0, 269, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRString(PyRString node, TContext ctx)
         {
             this.AfterChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 269, VisitorRequest.VisitEnter)]
+        [DelegateRequest(0, 269, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRString(PyRString node, TContext ctx)
         {
             this.EnterNodeExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 269, VisitorRequest.VisitExit)]
+        [DelegateRequest(0, 269, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRString(PyRString node, TContext ctx)
         {
             this.ExitNodeExpr(node, ctx);
@@ -302,25 +301,25 @@ namespace Miberia.Python.AST
             this.VisitExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 270, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(0, 270, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUString(PyUString node, TContext ctx)
         {
             this.BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 270, VisitorRequest.VisitAfterChildren)]
+        [DelegateRequest(0, 270, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUString(PyUString node, TContext ctx)
         {
             this.AfterChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 270, VisitorRequest.VisitEnter)]
+        [DelegateRequest(0, 270, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUString(PyUString node, TContext ctx)
         {
             this.EnterNodeExpr(node, ctx);
         }
 
-        [DelegateRequest(0, 270, VisitorRequest.VisitExit)]
+        [DelegateRequest(0, 270, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUString(PyUString node, TContext ctx)
         {
             this.ExitNodeExpr(node, ctx);
@@ -338,25 +337,25 @@ namespace Miberia.Python.AST
             this.VisitTail(node, ctx);
         }
 
-        [DelegateRequest(0, 271, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(0, 271, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTailArguments(PyTailArguments node, TContext ctx)
         {
             this.BeforeChildrenTail(node, ctx);
         }
 
-        [DelegateRequest(0, 271, VisitorRequest.VisitAfterChildren)]
+        [DelegateRequest(0, 271, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTailArguments(PyTailArguments node, TContext ctx)
         {
             this.AfterChildrenTail(node, ctx);
         }
 
-        [DelegateRequest(0, 271, VisitorRequest.VisitEnter)]
+        [DelegateRequest(0, 271, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTailArguments(PyTailArguments node, TContext ctx)
         {
             this.EnterNodeTail(node, ctx);
         }
 
-        [DelegateRequest(0, 271, VisitorRequest.VisitExit)]
+        [DelegateRequest(0, 271, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTailArguments(PyTailArguments node, TContext ctx)
         {
             this.ExitNodeTail(node, ctx);
@@ -372,25 +371,25 @@ namespace Miberia.Python.AST
             this.VisitTail(node, ctx);
         }
 
-        [DelegateRequest(0, 272, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(0, 272, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTailBSlices(PyTailBSlices node, TContext ctx)
         {
             this.BeforeChildrenTail(node, ctx);
         }
 
-        [DelegateRequest(0, 272, VisitorRequest.VisitAfterChildren)]
+        [DelegateRequest(0, 272, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTailBSlices(PyTailBSlices node, TContext ctx)
         {
             this.AfterChildrenTail(node, ctx);
         }
 
-        [DelegateRequest(0, 272, VisitorRequest.VisitEnter)]
+        [DelegateRequest(0, 272, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTailBSlices(PyTailBSlices node, TContext ctx)
         {
             this.EnterNodeTail(node, ctx);
         }
 
-        [DelegateRequest(0, 272, VisitorRequest.VisitExit)]
+        [DelegateRequest(0, 272, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTailBSlices(PyTailBSlices node, TContext ctx)
         {
             this.ExitNodeTail(node, ctx);
@@ -405,25 +404,25 @@ namespace Miberia.Python.AST
             this.VisitTail(node, ctx);
         }
 
-        [DelegateRequest(0, 273, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(0, 273, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTailDotName(PyTailDotName node, TContext ctx)
         {
             this.BeforeChildrenTail(node, ctx);
         }
 
-        [DelegateRequest(0, 273, VisitorRequest.VisitAfterChildren)]
+        [DelegateRequest(0, 273, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTailDotName(PyTailDotName node, TContext ctx)
         {
             this.AfterChildrenTail(node, ctx);
         }
 
-        [DelegateRequest(0, 273, VisitorRequest.VisitEnter)]
+        [DelegateRequest(0, 273, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTailDotName(PyTailDotName node, TContext ctx)
         {
             this.EnterNodeTail(node, ctx);
         }
 
-        [DelegateRequest(0, 273, VisitorRequest.VisitExit)]
+        [DelegateRequest(0, 273, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTailDotName(PyTailDotName node, TContext ctx)
         {
             this.ExitNodeTail(node, ctx);
@@ -438,25 +437,25 @@ namespace Miberia.Python.AST
             this.VisitTail(node, ctx);
         }
 
-        [DelegateRequest(0, 274, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(0, 274, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTailGenExp(PyTailGenExp node, TContext ctx)
         {
             this.BeforeChildrenTail(node, ctx);
         }
 
-        [DelegateRequest(0, 274, VisitorRequest.VisitAfterChildren)]
+        [DelegateRequest(0, 274, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTailGenExp(PyTailGenExp node, TContext ctx)
         {
             this.AfterChildrenTail(node, ctx);
         }
 
-        [DelegateRequest(0, 274, VisitorRequest.VisitEnter)]
+        [DelegateRequest(0, 274, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTailGenExp(PyTailGenExp node, TContext ctx)
         {
             this.EnterNodeTail(node, ctx);
         }
 
-        [DelegateRequest(0, 274, VisitorRequest.VisitExit)]
+        [DelegateRequest(0, 274, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTailGenExp(PyTailGenExp node, TContext ctx)
         {
             this.ExitNodeTail(node, ctx);
@@ -474,25 +473,25 @@ namespace Miberia.Python.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 275, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(0, 275, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTestArguments(PyTestArguments node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 275, VisitorRequest.VisitAfterChildren)]
+        [DelegateRequest(0, 275, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTestArguments(PyTestArguments node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 275, VisitorRequest.VisitEnter)]
+        [DelegateRequest(0, 275, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTestArguments(PyTestArguments node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 275, VisitorRequest.VisitExit)]
+        [DelegateRequest(0, 275, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTestArguments(PyTestArguments node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -509,25 +508,25 @@ namespace Miberia.Python.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 276, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(0, 276, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTestDelStatNewLine(PyTestDelStatNewLine node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 276, VisitorRequest.VisitAfterChildren)]
+        [DelegateRequest(0, 276, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTestDelStatNewLine(PyTestDelStatNewLine node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 276, VisitorRequest.VisitEnter)]
+        [DelegateRequest(0, 276, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTestDelStatNewLine(PyTestDelStatNewLine node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 276, VisitorRequest.VisitExit)]
+        [DelegateRequest(0, 276, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTestDelStatNewLine(PyTestDelStatNewLine node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -539,25 +538,25 @@ namespace Miberia.Python.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 277, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(0, 277, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTestDelStatSemiColon(PyTestDelStatSemiColon node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 277, VisitorRequest.VisitAfterChildren)]
+        [DelegateRequest(0, 277, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTestDelStatSemiColon(PyTestDelStatSemiColon node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 277, VisitorRequest.VisitEnter)]
+        [DelegateRequest(0, 277, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTestDelStatSemiColon(PyTestDelStatSemiColon node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 277, VisitorRequest.VisitExit)]
+        [DelegateRequest(0, 277, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTestDelStatSemiColon(PyTestDelStatSemiColon node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -573,25 +572,25 @@ namespace Miberia.Python.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 278, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(0, 278, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTestTPrimaryDot(PyTestTPrimaryDot node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 278, VisitorRequest.VisitAfterChildren)]
+        [DelegateRequest(0, 278, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTestTPrimaryDot(PyTestTPrimaryDot node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 278, VisitorRequest.VisitEnter)]
+        [DelegateRequest(0, 278, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTestTPrimaryDot(PyTestTPrimaryDot node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 278, VisitorRequest.VisitExit)]
+        [DelegateRequest(0, 278, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTestTPrimaryDot(PyTestTPrimaryDot node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -603,25 +602,25 @@ namespace Miberia.Python.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 279, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(0, 279, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTestTPrimaryDotNameComma(PyTestTPrimaryDotNameComma node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 279, VisitorRequest.VisitAfterChildren)]
+        [DelegateRequest(0, 279, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTestTPrimaryDotNameComma(PyTestTPrimaryDotNameComma node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 279, VisitorRequest.VisitEnter)]
+        [DelegateRequest(0, 279, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTestTPrimaryDotNameComma(PyTestTPrimaryDotNameComma node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 279, VisitorRequest.VisitExit)]
+        [DelegateRequest(0, 279, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTestTPrimaryDotNameComma(PyTestTPrimaryDotNameComma node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -633,25 +632,25 @@ namespace Miberia.Python.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 280, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(0, 280, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTestTPrimarySuffixDot(PyTestTPrimarySuffixDot node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 280, VisitorRequest.VisitAfterChildren)]
+        [DelegateRequest(0, 280, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTestTPrimarySuffixDot(PyTestTPrimarySuffixDot node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 280, VisitorRequest.VisitEnter)]
+        [DelegateRequest(0, 280, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTestTPrimarySuffixDot(PyTestTPrimarySuffixDot node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 280, VisitorRequest.VisitExit)]
+        [DelegateRequest(0, 280, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTestTPrimarySuffixDot(PyTestTPrimarySuffixDot node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -667,25 +666,25 @@ namespace Miberia.Python.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 281, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(0, 281, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTestTPSDotNameLpar(PyTestTPSDotNameLpar node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 281, VisitorRequest.VisitAfterChildren)]
+        [DelegateRequest(0, 281, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTestTPSDotNameLpar(PyTestTPSDotNameLpar node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 281, VisitorRequest.VisitEnter)]
+        [DelegateRequest(0, 281, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTestTPSDotNameLpar(PyTestTPSDotNameLpar node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(0, 281, VisitorRequest.VisitExit)]
+        [DelegateRequest(0, 281, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTestTPSDotNameLpar(PyTestTPSDotNameLpar node, TContext ctx)
         {
             // Exit on the Compound kind is the final default step for this node. A subclass that

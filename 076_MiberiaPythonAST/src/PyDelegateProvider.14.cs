@@ -47,7 +47,7 @@ namespace Miberia.Python.AST
     /// <summary>
     /// Provides an implementation for VisitSmallStat that allows for the control of the evaluation order of visitor methods on child and parent nodes.
     /// </summary>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 366, global::Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 366, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitSmallStat(global::Miberia.Python.AST.PySmallStat node, TContext ctx)
     {
       // By default use the generic VisitStat method.
@@ -98,7 +98,7 @@ namespace Miberia.Python.AST
     /// <summary>
     /// Provides an implementation for VisitTail that allows for the control of the evaluation order of visitor methods on child and parent nodes.
     /// </summary>
-    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 367, global::Zenletia.Common.Visitor.VisitorRequest.VisitNode)]
+    [global::Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 367, Zenletia.Common.Visitor.VisitorRequest.Visit)]
     protected virtual void VisitTail(global::Miberia.Python.AST.PyTail node, TContext ctx)
     {
       // By default use the generic VisitCompound method.

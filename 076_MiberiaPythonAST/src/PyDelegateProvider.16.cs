@@ -1,11 +1,9 @@
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 
 namespace Miberia.Python.AST
 {
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    [DelegateProviderBase.DelegateProviderRoot(0, DelegateKind.Python)]
+    [DelegateProviderBase.DelegateProviderRoot(0, 306)]
     public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBase<TContext>
     {
         #region ArgNamedExpr

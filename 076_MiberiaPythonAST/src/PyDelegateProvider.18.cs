@@ -8,7 +8,6 @@ namespace Miberia.Python.AST
     /// PyDelegateProvider class
     /// </summary>
     [DelegateProviderBase.DelegateProviderRoot(0, 306)]
-    [ExcludeFromCodeCoverage]
     public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBase<TContext>
     {
         private partial class IsDelegate : AstDelegate<PyIs, TContext>

@@ -4,8 +4,7 @@ namespace Miberia.Python.AST
     using Zenletia.Common.Visitor;
     using System.Diagnostics.CodeAnalysis;
 
-    [ExcludeFromCodeCoverage]
-	[DelegateProviderBase.DelegateProviderRoot(TargetLanguage.C, 306)]
+	[DelegateProviderBase.DelegateProviderRoot(0, 306)]
 	public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBase<TContext>
 	{
 		private partial class ElifStatElifDelegate : AstDelegate<PyElifStatElif, TContext>

@@ -6,7 +6,6 @@ using Zenletia.Common.Visitor;
 
 namespace Miberia.Python.AST
 {
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     [DelegateProviderBase.DelegateProviderRoot(0, 306)]
     public abstract partial class PyDelegateProvider<TContext>
         : DelegateProviderBase<TContext>

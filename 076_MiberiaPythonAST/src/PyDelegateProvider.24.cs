@@ -1,5 +1,4 @@
 using Zenletia.Common.Tools;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Visitor;
 
 namespace Miberia.Python.AST

@@ -2,7 +2,7 @@ namespace Miberia.Python.AST
 {
     using Zenletia.Common.Visitor;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
 
     public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBase<TContext>
     {

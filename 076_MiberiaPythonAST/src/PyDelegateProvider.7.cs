@@ -12,9 +12,8 @@ namespace Miberia.Python.AST
     /// leaves alone falls through to the general kind's hook for the same VisitorRequest.
     /// ExcludeFromCodeCoverage makes coverage tools skip this type.
     /// </summary>
-    [ExcludeFromCodeCoverage]
-    [DelegateProviderRoot(306)]
-    public abstract class PyDelegateProvider<TContext> : DelegateProviderBase<TContext>
+    [DelegateProviderRoot(0, 306)]
+    public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBase<TContext>
     {
         /// <summary>
         /// Each node kind has up to five hooks, one per VisitorRequest, and they all share one
@@ -34,7 +33,7 @@ namespace Miberia.Python.AST
         /// forwarding there, so operator-level handling, and anything it forwards to, is skipped
         /// for PyOr nodes.
         /// </summary>
-        [DelegateRequest(302, VisitorRequest.DefaultVisit)]
+        [DelegateRequest(302, VisitorRequest.Visit)]
         protected virtual void VisitOr(PyOr node, TContext ctx)
         {
             // Overriding VisitOperator changes the default visit of both PyOr and PyStar, since
@@ -66,7 +65,7 @@ namespace Miberia.Python.AST
         /// PyArrowExpr and PyElse. A Compound override reaches all five unless one of them is
         /// overridden without calling base.
         /// </summary>
-        [DelegateRequest(170, VisitorRequest.DefaultVisit)]
+        [DelegateRequest(170, VisitorRequest.Visit)]
         protected virtual void VisitProgram(PyProgram node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
@@ -94,7 +93,7 @@ namespace Miberia.Python.AST
         /// <summary>
         /// Punctuators forward to the atom kind, the same target the operator exit hook uses.
         /// </summary>
-        [DelegateRequest(303, VisitorRequest.DefaultVisit)]
+        [DelegateRequest(303, VisitorRequest.Visit)]
         protected virtual void VisitPunctuator(PyPunctuator node, TContext ctx)
         {
             this.VisitAtom(node, ctx);
@@ -124,7 +123,7 @@ namespace Miberia.Python.AST
         /// ExitNodeSemiColon reaches ExitNodeAtom in two steps: SemiColon to Punctuator, then
         /// Punctuator to Atom. A Punctuator override placed in between also applies to semicolons.
         /// </summary>
-        [DelegateRequest(304, VisitorRequest.DefaultVisit)]
+        [DelegateRequest(304, VisitorRequest.Visit)]
         protected virtual void VisitSemiColon(PySemiColon node, TContext ctx)
         {
             this.VisitPunctuator(node, ctx);
@@ -153,7 +152,7 @@ namespace Miberia.Python.AST
         /// PySliceColon and PySliceExpr both forward to the singular Slice kind, so one Slice
         /// override handles both.
         /// </summary>
-        [DelegateRequest(171, VisitorRequest.DefaultVisit)]
+        [DelegateRequest(171, VisitorRequest.Visit)]
         protected virtual void VisitSliceColon(PySliceColon node, TContext ctx)
         {
             this.VisitSlice(node, ctx);
@@ -178,7 +177,7 @@ namespace Miberia.Python.AST
         {
             this.ExitNodeSlice(node, ctx);
         }
-        [DelegateRequest(172, VisitorRequest.DefaultVisit)]
+        [DelegateRequest(172, VisitorRequest.Visit)]
         protected virtual void VisitSliceExpr(PySliceExpr node, TContext ctx)
         {
             this.VisitSlice(node, ctx);
@@ -208,7 +207,7 @@ namespace Miberia.Python.AST
         /// Slice override therefore does not cover these two, and a Slices override does not cover
         /// PySliceColon or PySliceExpr.
         /// </summary>
-        [DelegateRequest(173, VisitorRequest.DefaultVisit)]
+        [DelegateRequest(173, VisitorRequest.Visit)]
         protected virtual void VisitSliceMultiple(PySliceMultiple node, TContext ctx)
         {
             this.VisitSlices(node, ctx);
@@ -233,7 +232,7 @@ namespace Miberia.Python.AST
         {
             this.ExitNodeSlices(node, ctx);
         }
-        [DelegateRequest(174, VisitorRequest.DefaultVisit)]
+        [DelegateRequest(174, VisitorRequest.Visit)]
         protected virtual void VisitSliceSingle(PySliceSingle node, TContext ctx)
         {
             this.VisitSlices(node, ctx);
@@ -262,7 +261,7 @@ namespace Miberia.Python.AST
         /// PyStar shares the operator kind with PyOr. An operator-level override must hold for
         /// both.
         /// </summary>
-        [DelegateRequest(305, VisitorRequest.DefaultVisit)]
+        [DelegateRequest(305, VisitorRequest.Visit)]
         protected virtual void VisitStar(PyStar node, TContext ctx)
         {
             this.VisitOperator(node, ctx);
@@ -291,7 +290,7 @@ namespace Miberia.Python.AST
         /// PyAnnotatedStars and PyAnnotatedYield both forward to AnnotatedRhs. Override one of
         /// these hooks only where the two need different handling.
         /// </summary>
-        [DelegateRequest(175, VisitorRequest.DefaultVisit)]
+        [DelegateRequest(175, VisitorRequest.Visit)]
         protected virtual void VisitAnnotatedStars(PyAnnotatedStars node, TContext ctx)
         {
             this.VisitAnnotatedRhs(node, ctx);
@@ -316,7 +315,7 @@ namespace Miberia.Python.AST
         {
             this.ExitNodeAnnotatedRhs(node, ctx);
         }
-        [DelegateRequest(176, VisitorRequest.DefaultVisit)]
+        [DelegateRequest(176, VisitorRequest.Visit)]
         protected virtual void VisitAnnotatedYield(PyAnnotatedYield node, TContext ctx)
         {
             this.VisitAnnotatedRhs(node, ctx);
@@ -345,7 +344,7 @@ namespace Miberia.Python.AST
         /// PyClass forwards to Stat, while its PyClassBody forwards to Compound. A class node and
         /// its body can therefore reach different general hooks.
         /// </summary>
-        [DelegateRequest(177, VisitorRequest.DefaultVisit)]
+        [DelegateRequest(177, VisitorRequest.Visit)]
         protected virtual void VisitClass(PyClass node, TContext ctx)
         {
             this.VisitStat(node, ctx);
@@ -370,7 +369,7 @@ namespace Miberia.Python.AST
         {
             this.ExitNodeStat(node, ctx);
         }
-        [DelegateRequest(178, VisitorRequest.DefaultVisit)]
+        [DelegateRequest(178, VisitorRequest.Visit)]
         protected virtual void VisitClassBody(PyClassBody node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
@@ -395,7 +394,7 @@ namespace Miberia.Python.AST
         {
             this.ExitNodeCompound(node, ctx);
         }
-        [DelegateRequest(179, VisitorRequest.DefaultVisit)]
+        [DelegateRequest(179, VisitorRequest.Visit)]
         protected virtual void VisitInheritance(PyInheritance node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
@@ -420,7 +419,7 @@ namespace Miberia.Python.AST
         {
             this.ExitNodeCompound(node, ctx);
         }
-        [DelegateRequest(180, VisitorRequest.DefaultVisit)]
+        [DelegateRequest(180, VisitorRequest.Visit)]
         protected virtual void VisitArrowExpr(PyArrowExpr node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
@@ -449,7 +448,7 @@ namespace Miberia.Python.AST
         /// PyFuncDef forwards to CompoundStat, while PyClass forwards to Stat. A hook written for
         /// one of those two kinds does not reach the other node at this level.
         /// </summary>
-        [DelegateRequest(181, VisitorRequest.DefaultVisit)]
+        [DelegateRequest(181, VisitorRequest.Visit)]
         protected virtual void VisitFuncDef(PyFuncDef node, TContext ctx)
         {
             // The node is passed on as is. An override that calls base after changing ctx changes
@@ -480,7 +479,7 @@ namespace Miberia.Python.AST
         /// PyElifStatElif and PyElifStatElse both forward to ElifStat, so one ElifStat override
         /// handles both.
         /// </summary>
-        [DelegateRequest(182, VisitorRequest.DefaultVisit)]
+        [DelegateRequest(182, VisitorRequest.Visit)]
         protected virtual void VisitElifStatElif(PyElifStatElif node, TContext ctx)
         {
             this.VisitElifStat(node, ctx);
@@ -505,7 +504,7 @@ namespace Miberia.Python.AST
         {
             this.ExitNodeElifStat(node, ctx);
         }
-        [DelegateRequest(183, VisitorRequest.DefaultVisit)]
+        [DelegateRequest(183, VisitorRequest.Visit)]
         protected virtual void VisitElifStatElse(PyElifStatElse node, TContext ctx)
         {
             this.VisitElifStat(node, ctx);
@@ -534,7 +533,7 @@ namespace Miberia.Python.AST
         /// PyElse forwards to Compound, separately from PyElifStatElse, which goes to ElifStat. An
         /// ElifStat override does not reach PyElse.
         /// </summary>
-        [DelegateRequest(184, VisitorRequest.DefaultVisit)]
+        [DelegateRequest(184, VisitorRequest.Visit)]
         protected virtual void VisitElse(PyElse node, TContext ctx)
         {
             this.VisitCompound(node, ctx);
@@ -563,7 +562,7 @@ namespace Miberia.Python.AST
         /// PyIfElif forwards to the If kind. Overriding an If hook also affects PyIfElif unless the
         /// matching hook here is overridden without calling base.
         /// </summary>
-        [DelegateRequest(185, VisitorRequest.DefaultVisit)]
+        [DelegateRequest(185, VisitorRequest.Visit)]
         protected virtual void VisitIfElif(PyIfElif node, TContext ctx)
         {
             this.VisitIf(node, ctx);

@@ -12,7 +12,7 @@ namespace Miberia.Python.AST
 		/// point of the walk. An override that should keep the general behaviour must call base or
 		/// the forwarded hook itself.
 		/// </summary>
-		[DelegateRequest((byte)0, 0xB9, VisitorRequest.Enter)]
+		[DelegateRequest(0, 185, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeIfElif(PyIfElif node, TContext ctx)
 		{
 			// This call compiles only while the node type stays convertible to the general hook's
@@ -25,7 +25,7 @@ namespace Miberia.Python.AST
 		/// handling stay paired through the If hooks. Overriding only one of the pair breaks that
 		/// symmetry for elif nodes.
 		/// </summary>
-		[DelegateRequest((byte)0, 0xB9, VisitorRequest.Exit)]
+		[DelegateRequest(0, 185, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeIfElif(PyIfElif node, TContext ctx)
 		{
 			ExitNodeIf(node, ctx);
@@ -35,27 +35,27 @@ namespace Miberia.Python.AST
 		/// only in the request kind. Keep that number identical across all five when editing or
 		/// adding a kind.
 		/// </summary>
-		[DelegateRequest((byte)0, 0xBA, VisitorRequest.Visit)]
+		[DelegateRequest(0, 186, VisitorRequest.Visit)]
 		protected virtual void VisitIfElse(PyIfElse node, TContext ctx)
 		{
 			VisitIf(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBA, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 186, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenIfElse(PyIfElse node, TContext ctx)
 		{
 			BeforeChildrenIf(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBA, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 186, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenIfElse(PyIfElse node, TContext ctx)
 		{
 			AfterChildrenIf(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBA, VisitorRequest.Enter)]
+		[DelegateRequest(0, 186, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeIfElse(PyIfElse node, TContext ctx)
 		{
 			EnterNodeIf(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBA, VisitorRequest.Exit)]
+		[DelegateRequest(0, 186, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeIfElse(PyIfElse node, TContext ctx)
 		{
 			ExitNodeIf(node, ctx);
@@ -64,27 +64,27 @@ namespace Miberia.Python.AST
 		/// ClassDef, For and While forward to the CompoundStat hooks. Overriding CompoundStat
 		/// affects all three unless one of them is overridden here without calling base.
 		/// </summary>
-		[DelegateRequest((byte)0, 0xBB, VisitorRequest.Visit)]
+		[DelegateRequest(0, 187, VisitorRequest.Visit)]
 		protected virtual void VisitClassDef(PyClassDef node, TContext ctx)
 		{
 			VisitCompoundStat(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBB, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 187, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenClassDef(PyClassDef node, TContext ctx)
 		{
 			BeforeChildrenCompoundStat(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBB, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 187, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenClassDef(PyClassDef node, TContext ctx)
 		{
 			AfterChildrenCompoundStat(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBB, VisitorRequest.Enter)]
+		[DelegateRequest(0, 187, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeClassDef(PyClassDef node, TContext ctx)
 		{
 			EnterNodeCompoundStat(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBB, VisitorRequest.Exit)]
+		[DelegateRequest(0, 187, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeClassDef(PyClassDef node, TContext ctx)
 		{
 			ExitNodeCompoundStat(node, ctx);
@@ -92,27 +92,27 @@ namespace Miberia.Python.AST
 		/// <summary>
 		/// For forwards every phase to the CompoundStat hook of the same phase.
 		/// </summary>
-		[DelegateRequest((byte)0, 0xBC, VisitorRequest.Visit)]
+		[DelegateRequest(0, 188, VisitorRequest.Visit)]
 		protected virtual void VisitFor(PyFor node, TContext ctx)
 		{
 			VisitCompoundStat(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBC, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 188, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenFor(PyFor node, TContext ctx)
 		{
 			BeforeChildrenCompoundStat(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBC, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 188, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenFor(PyFor node, TContext ctx)
 		{
 			AfterChildrenCompoundStat(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBC, VisitorRequest.Enter)]
+		[DelegateRequest(0, 188, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeFor(PyFor node, TContext ctx)
 		{
 			EnterNodeCompoundStat(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBC, VisitorRequest.Exit)]
+		[DelegateRequest(0, 188, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeFor(PyFor node, TContext ctx)
 		{
 			ExitNodeCompoundStat(node, ctx);
@@ -120,27 +120,27 @@ namespace Miberia.Python.AST
 		/// <summary>
 		/// While forwards every phase to the CompoundStat hook of the same phase.
 		/// </summary>
-		[DelegateRequest((byte)0, 0xBD, VisitorRequest.Visit)]
+		[DelegateRequest(0, 189, VisitorRequest.Visit)]
 		protected virtual void VisitWhile(PyWhile node, TContext ctx)
 		{
 			VisitCompoundStat(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBD, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 189, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenWhile(PyWhile node, TContext ctx)
 		{
 			BeforeChildrenCompoundStat(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBD, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 189, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenWhile(PyWhile node, TContext ctx)
 		{
 			AfterChildrenCompoundStat(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBD, VisitorRequest.Enter)]
+		[DelegateRequest(0, 189, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeWhile(PyWhile node, TContext ctx)
 		{
 			EnterNodeCompoundStat(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBD, VisitorRequest.Exit)]
+		[DelegateRequest(0, 189, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeWhile(PyWhile node, TContext ctx)
 		{
 			ExitNodeCompoundStat(node, ctx);
@@ -149,27 +149,27 @@ namespace Miberia.Python.AST
 		/// Finally forwards to Compound, not to the Try hooks. Try overrides do not fire for it;
 		/// among the kinds here only TryExcepts and TryFinally reach Try.
 		/// </summary>
-		[DelegateRequest((byte)0, 0xBE, VisitorRequest.Visit)]
+		[DelegateRequest(0, 190, VisitorRequest.Visit)]
 		protected virtual void VisitFinally(PyFinally node, TContext ctx)
 		{
 			VisitCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBE, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 190, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenFinally(PyFinally node, TContext ctx)
 		{
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBE, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 190, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenFinally(PyFinally node, TContext ctx)
 		{
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBE, VisitorRequest.Enter)]
+		[DelegateRequest(0, 190, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeFinally(PyFinally node, TContext ctx)
 		{
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBE, VisitorRequest.Exit)]
+		[DelegateRequest(0, 190, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeFinally(PyFinally node, TContext ctx)
 		{
 			ExitNodeCompound(node, ctx);
@@ -178,27 +178,27 @@ namespace Miberia.Python.AST
 		/// TryExcepts and TryFinally both forward to the Try hooks, so one Try override covers both
 		/// forms.
 		/// </summary>
-		[DelegateRequest((byte)0, 0xBF, VisitorRequest.Visit)]
+		[DelegateRequest(0, 191, VisitorRequest.Visit)]
 		protected virtual void VisitTryExcepts(PyTryExcepts node, TContext ctx)
 		{
 			VisitTry(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBF, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 191, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTryExcepts(PyTryExcepts node, TContext ctx)
 		{
 			BeforeChildrenTry(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBF, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 191, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTryExcepts(PyTryExcepts node, TContext ctx)
 		{
 			AfterChildrenTry(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBF, VisitorRequest.Enter)]
+		[DelegateRequest(0, 191, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTryExcepts(PyTryExcepts node, TContext ctx)
 		{
 			EnterNodeTry(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xBF, VisitorRequest.Exit)]
+		[DelegateRequest(0, 191, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTryExcepts(PyTryExcepts node, TContext ctx)
 		{
 			ExitNodeTry(node, ctx);
@@ -207,27 +207,27 @@ namespace Miberia.Python.AST
 		/// TryFinally forwards to Try, not to Finally. The finally clause node and this statement
 		/// node are handled through different chains.
 		/// </summary>
-		[DelegateRequest((byte)0, 0xC0, VisitorRequest.Visit)]
+		[DelegateRequest(0, 192, VisitorRequest.Visit)]
 		protected virtual void VisitTryFinally(PyTryFinally node, TContext ctx)
 		{
 			VisitTry(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC0, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 192, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenTryFinally(PyTryFinally node, TContext ctx)
 		{
 			BeforeChildrenTry(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC0, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 192, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenTryFinally(PyTryFinally node, TContext ctx)
 		{
 			AfterChildrenTry(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC0, VisitorRequest.Enter)]
+		[DelegateRequest(0, 192, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeTryFinally(PyTryFinally node, TContext ctx)
 		{
 			EnterNodeTry(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC0, VisitorRequest.Exit)]
+		[DelegateRequest(0, 192, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeTryFinally(PyTryFinally node, TContext ctx)
 		{
 			ExitNodeTry(node, ctx);
@@ -235,27 +235,27 @@ namespace Miberia.Python.AST
 		/// <summary>
 		/// AsStarTarget forwards directly to Compound, the most general category used in this part.
 		/// </summary>
-		[DelegateRequest((byte)0, 0xC1, VisitorRequest.Visit)]
+		[DelegateRequest(0, 193, VisitorRequest.Visit)]
 		protected virtual void VisitAsStarTarget(PyAsStarTarget node, TContext ctx)
 		{
 			VisitCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC1, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 193, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAsStarTarget(PyAsStarTarget node, TContext ctx)
 		{
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC1, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 193, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAsStarTarget(PyAsStarTarget node, TContext ctx)
 		{
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC1, VisitorRequest.Enter)]
+		[DelegateRequest(0, 193, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAsStarTarget(PyAsStarTarget node, TContext ctx)
 		{
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC1, VisitorRequest.Exit)]
+		[DelegateRequest(0, 193, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAsStarTarget(PyAsStarTarget node, TContext ctx)
 		{
 			ExitNodeCompound(node, ctx);
@@ -265,77 +265,77 @@ namespace Miberia.Python.AST
 		/// handling belongs there. A variant needs its own override only for behaviour that
 		/// differs.
 		/// </summary>
-		[DelegateRequest((byte)0, 0xC2, VisitorRequest.Visit)]
+		[DelegateRequest(0, 194, VisitorRequest.Visit)]
 		protected virtual void VisitWithComma(PyWithComma node, TContext ctx)
 		{
 			VisitWith(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC2, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 194, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenWithComma(PyWithComma node, TContext ctx)
 		{
 			BeforeChildrenWith(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC2, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 194, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenWithComma(PyWithComma node, TContext ctx)
 		{
 			AfterChildrenWith(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC2, VisitorRequest.Enter)]
+		[DelegateRequest(0, 194, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeWithComma(PyWithComma node, TContext ctx)
 		{
 			EnterNodeWith(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC2, VisitorRequest.Exit)]
+		[DelegateRequest(0, 194, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeWithComma(PyWithComma node, TContext ctx)
 		{
 			ExitNodeWith(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC3, VisitorRequest.Visit)]
+		[DelegateRequest(0, 195, VisitorRequest.Visit)]
 		protected virtual void VisitWithItem(PyWithItem node, TContext ctx)
 		{
 			VisitWith(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC3, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 195, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenWithItem(PyWithItem node, TContext ctx)
 		{
 			BeforeChildrenWith(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC3, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 195, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenWithItem(PyWithItem node, TContext ctx)
 		{
 			AfterChildrenWith(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC3, VisitorRequest.Enter)]
+		[DelegateRequest(0, 195, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeWithItem(PyWithItem node, TContext ctx)
 		{
 			EnterNodeWith(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC3, VisitorRequest.Exit)]
+		[DelegateRequest(0, 195, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeWithItem(PyWithItem node, TContext ctx)
 		{
 			ExitNodeWith(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC4, VisitorRequest.Visit)]
+		[DelegateRequest(0, 196, VisitorRequest.Visit)]
 		protected virtual void VisitWithPar(PyWithPar node, TContext ctx)
 		{
 			VisitWith(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC4, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 196, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenWithPar(PyWithPar node, TContext ctx)
 		{
 			BeforeChildrenWith(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC4, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 196, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenWithPar(PyWithPar node, TContext ctx)
 		{
 			AfterChildrenWith(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC4, VisitorRequest.Enter)]
+		[DelegateRequest(0, 196, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeWithPar(PyWithPar node, TContext ctx)
 		{
 			EnterNodeWith(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC4, VisitorRequest.Exit)]
+		[DelegateRequest(0, 196, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeWithPar(PyWithPar node, TContext ctx)
 		{
 			ExitNodeWith(node, ctx);
@@ -344,27 +344,27 @@ namespace Miberia.Python.AST
 		/// FuncDef2 forwards to the Stat hooks and skips CompoundStat. A handler placed on
 		/// CompoundStat never sees this node unless this hook is overridden to send it there.
 		/// </summary>
-		[DelegateRequest((byte)0, 0xC5, VisitorRequest.Visit)]
+		[DelegateRequest(0, 197, VisitorRequest.Visit)]
 		protected virtual void VisitFuncDef2(PyFuncDef2 node, TContext ctx)
 		{
 			VisitStat(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC5, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 197, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenFuncDef2(PyFuncDef2 node, TContext ctx)
 		{
 			BeforeChildrenStat(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC5, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 197, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenFuncDef2(PyFuncDef2 node, TContext ctx)
 		{
 			AfterChildrenStat(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC5, VisitorRequest.Enter)]
+		[DelegateRequest(0, 197, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeFuncDef2(PyFuncDef2 node, TContext ctx)
 		{
 			EnterNodeStat(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC5, VisitorRequest.Exit)]
+		[DelegateRequest(0, 197, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeFuncDef2(PyFuncDef2 node, TContext ctx)
 		{
 			ExitNodeStat(node, ctx);
@@ -373,27 +373,27 @@ namespace Miberia.Python.AST
 		/// Annotation forwards directly to Compound. No intermediate category sits between them for
 		/// this kind.
 		/// </summary>
-		[DelegateRequest((byte)0, 0xC6, VisitorRequest.Visit)]
+		[DelegateRequest(0, 198, VisitorRequest.Visit)]
 		protected virtual void VisitAnnotation(PyAnnotation node, TContext ctx)
 		{
 			VisitCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC6, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 198, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAnnotation(PyAnnotation node, TContext ctx)
 		{
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC6, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 198, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAnnotation(PyAnnotation node, TContext ctx)
 		{
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC6, VisitorRequest.Enter)]
+		[DelegateRequest(0, 198, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAnnotation(PyAnnotation node, TContext ctx)
 		{
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC6, VisitorRequest.Exit)]
+		[DelegateRequest(0, 198, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAnnotation(PyAnnotation node, TContext ctx)
 		{
 			ExitNodeCompound(node, ctx);
@@ -401,27 +401,27 @@ namespace Miberia.Python.AST
 		/// <summary>
 		/// Default forwards directly to Compound, so it does not pass through any parameter hook.
 		/// </summary>
-		[DelegateRequest((byte)0, 0xC7, VisitorRequest.Visit)]
+		[DelegateRequest(0, 199, VisitorRequest.Visit)]
 		protected virtual void VisitDefault(PyDefault node, TContext ctx)
 		{
 			VisitCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC7, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 199, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenDefault(PyDefault node, TContext ctx)
 		{
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC7, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 199, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenDefault(PyDefault node, TContext ctx)
 		{
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC7, VisitorRequest.Enter)]
+		[DelegateRequest(0, 199, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDefault(PyDefault node, TContext ctx)
 		{
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC7, VisitorRequest.Exit)]
+		[DelegateRequest(0, 199, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDefault(PyDefault node, TContext ctx)
 		{
 			ExitNodeCompound(node, ctx);
@@ -430,27 +430,27 @@ namespace Miberia.Python.AST
 		/// Kwds forwards directly to Compound, not to any Param hook, so parameter overrides do not
 		/// see it.
 		/// </summary>
-		[DelegateRequest((byte)0, 0xC8, VisitorRequest.Visit)]
+		[DelegateRequest(0, 200, VisitorRequest.Visit)]
 		protected virtual void VisitKwds(PyKwds node, TContext ctx)
 		{
 			VisitCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC8, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 200, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenKwds(PyKwds node, TContext ctx)
 		{
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC8, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 200, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenKwds(PyKwds node, TContext ctx)
 		{
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC8, VisitorRequest.Enter)]
+		[DelegateRequest(0, 200, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeKwds(PyKwds node, TContext ctx)
 		{
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC8, VisitorRequest.Exit)]
+		[DelegateRequest(0, 200, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeKwds(PyKwds node, TContext ctx)
 		{
 			ExitNodeCompound(node, ctx);
@@ -459,27 +459,27 @@ namespace Miberia.Python.AST
 		/// Param forwards straight to Compound, not to ParamMaybeDefault or ParamNoDefault.
 		/// Overrides of those two do not see plain Param nodes.
 		/// </summary>
-		[DelegateRequest((byte)0, 0xC9, VisitorRequest.Visit)]
+		[DelegateRequest(0, 201, VisitorRequest.Visit)]
 		protected virtual void VisitParam(PyParam node, TContext ctx)
 		{
 			VisitCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC9, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 201, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenParam(PyParam node, TContext ctx)
 		{
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC9, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 201, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenParam(PyParam node, TContext ctx)
 		{
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC9, VisitorRequest.Enter)]
+		[DelegateRequest(0, 201, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeParam(PyParam node, TContext ctx)
 		{
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xC9, VisitorRequest.Exit)]
+		[DelegateRequest(0, 201, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeParam(PyParam node, TContext ctx)
 		{
 			ExitNodeCompound(node, ctx);
@@ -488,27 +488,27 @@ namespace Miberia.Python.AST
 		/// ParamMaybeDefault acts as the general category for its comma form and itself forwards to
 		/// Compound. Changes here reach both nodes.
 		/// </summary>
-		[DelegateRequest((byte)0, 0xCA, VisitorRequest.Visit)]
+		[DelegateRequest(0, 202, VisitorRequest.Visit)]
 		protected virtual void VisitParamMaybeDefault(PyParamMaybeDefault node, TContext ctx)
 		{
 			VisitCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xCA, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 202, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenParamMaybeDefault(PyParamMaybeDefault node, TContext ctx)
 		{
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xCA, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 202, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenParamMaybeDefault(PyParamMaybeDefault node, TContext ctx)
 		{
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xCA, VisitorRequest.Enter)]
+		[DelegateRequest(0, 202, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeParamMaybeDefault(PyParamMaybeDefault node, TContext ctx)
 		{
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xCA, VisitorRequest.Exit)]
+		[DelegateRequest(0, 202, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeParamMaybeDefault(PyParamMaybeDefault node, TContext ctx)
 		{
 			ExitNodeCompound(node, ctx);
@@ -518,27 +518,27 @@ namespace Miberia.Python.AST
 		/// An override of a ParamMaybeDefault hook therefore also runs for this node, unless the
 		/// matching hook here is overridden without calling base.
 		/// </summary>
-		[DelegateRequest((byte)0, 0xCB, VisitorRequest.Visit)]
+		[DelegateRequest(0, 203, VisitorRequest.Visit)]
 		protected virtual void VisitParamMaybeDefaultComma(PyParamMaybeDefaultComma node, TContext ctx)
 		{
 			VisitParamMaybeDefault(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xCB, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 203, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenParamMaybeDefaultComma(PyParamMaybeDefaultComma node, TContext ctx)
 		{
 			BeforeChildrenParamMaybeDefault(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xCB, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 203, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenParamMaybeDefaultComma(PyParamMaybeDefaultComma node, TContext ctx)
 		{
 			AfterChildrenParamMaybeDefault(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xCB, VisitorRequest.Enter)]
+		[DelegateRequest(0, 203, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeParamMaybeDefaultComma(PyParamMaybeDefaultComma node, TContext ctx)
 		{
 			EnterNodeParamMaybeDefault(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xCB, VisitorRequest.Exit)]
+		[DelegateRequest(0, 203, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeParamMaybeDefaultComma(PyParamMaybeDefaultComma node, TContext ctx)
 		{
 			ExitNodeParamMaybeDefault(node, ctx);
@@ -547,27 +547,27 @@ namespace Miberia.Python.AST
 		/// ParamNoDefault acts as the general category for its comma form and itself forwards to
 		/// Compound. Changes here reach both nodes.
 		/// </summary>
-		[DelegateRequest((byte)0, 0xCC, VisitorRequest.Visit)]
+		[DelegateRequest(0, 204, VisitorRequest.Visit)]
 		protected virtual void VisitParamNoDefault(PyParamNoDefault node, TContext ctx)
 		{
 			VisitCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xCC, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 204, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenParamNoDefault(PyParamNoDefault node, TContext ctx)
 		{
 			BeforeChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xCC, VisitorRequest.AfterChildren)]
+		[DelegateRequest(0, 204, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenParamNoDefault(PyParamNoDefault node, TContext ctx)
 		{
 			AfterChildrenCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xCC, VisitorRequest.Enter)]
+		[DelegateRequest(0, 204, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeParamNoDefault(PyParamNoDefault node, TContext ctx)
 		{
 			EnterNodeCompound(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xCC, VisitorRequest.Exit)]
+		[DelegateRequest(0, 204, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeParamNoDefault(PyParamNoDefault node, TContext ctx)
 		{
 			ExitNodeCompound(node, ctx);
@@ -576,12 +576,12 @@ namespace Miberia.Python.AST
 		/// The comma form forwards to the ParamNoDefault hooks, so logic written for ParamNoDefault
 		/// covers the comma node by default.
 		/// </summary>
-		[DelegateRequest((byte)0, 0xCD, VisitorRequest.Visit)]
+		[DelegateRequest(0, 205, VisitorRequest.Visit)]
 		protected virtual void VisitParamNoDefaultComma(PyParamNoDefaultComma node, TContext ctx)
 		{
 			VisitParamNoDefault(node, ctx);
 		}
-		[DelegateRequest((byte)0, 0xCD, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(0, 205, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenParamNoDefaultComma(PyParamNoDefaultComma node, TContext ctx)
 		{
 			BeforeChildrenParamNoDefault(node, ctx);

@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using System.Collections.Immutable;
 
@@ -16,7 +15,7 @@ namespace Miberia.Python.AST
         /// and one visitor request, so the attribute's node type and request must match the
         /// method's parameter type and hook kind.
         /// </summary>
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyGroupYieldExpr, VisitorRequest.Visit)]
+        [DelegateRequest(0, 55, VisitorRequest.Visit)]
         protected virtual void VisitGroupYieldExpr(PyGroupYieldExpr node, TContext ctx)
         {
             // A grouped yield expression is handled as a group by default, so logic in VisitGroup
@@ -31,7 +30,7 @@ namespace Miberia.Python.AST
         /// Every generated hook pairs the same request with the same phase of the more general kind
         /// and never crosses phases.
         /// </summary>
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyGroupYieldExpr, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 55, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenGroupYieldExpr(PyGroupYieldExpr node, TContext ctx)
         {
             BeforeChildrenGroup(node, ctx);
@@ -42,7 +41,7 @@ namespace Miberia.Python.AST
         /// Mirrors the before-children hook. Keep the two in step when overriding, since a subclass
         /// that sets state before the children usually clears it after them.
         /// </summary>
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyGroupYieldExpr, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 55, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenGroupYieldExpr(PyGroupYieldExpr node, TContext ctx)
         {
             AfterChildrenGroup(node, ctx);
@@ -54,14 +53,14 @@ namespace Miberia.Python.AST
         /// own forwarding chain, so overriding one of them leaves the others going to the general
         /// kind.
         /// </summary>
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyGroupYieldExpr, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 55, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeGroupYieldExpr(PyGroupYieldExpr node, TContext ctx)
         {
             EnterNodeGroup(node, ctx);
         }
         #endregion
         #region PyGroupYieldExpr.ExitNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyGroupYieldExpr, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 55, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeGroupYieldExpr(PyGroupYieldExpr node, TContext ctx)
         {
             ExitNodeGroup(node, ctx);
@@ -76,7 +75,7 @@ namespace Miberia.Python.AST
         /// A single override of an AtomElem hook therefore reaches all of them unless a more
         /// specific override stops the chain.
         /// </summary>
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomEllipsis, VisitorRequest.Visit)]
+        [DelegateRequest(0, 56, VisitorRequest.Visit)]
         protected virtual void VisitAtomEllipsis(PyAtomEllipsis node, TContext ctx)
         {
             // The ellipsis atom is treated as an ordinary atom element by default.
@@ -84,28 +83,28 @@ namespace Miberia.Python.AST
         }
         #endregion 
         #region PyAtomEllipsis.BeforeChildren   
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomEllipsis, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 56, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAtomEllipsis(PyAtomEllipsis node, TContext ctx)
         {
             BeforeChildrenAtomElem(node, ctx);
         }
         #endregion
         #region PyAtomEllipsis.AfterChildren
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomEllipsis, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 56, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAtomEllipsis(PyAtomEllipsis node, TContext ctx)
         {
             AfterChildrenAtomElem(node, ctx);
         }
         #endregion 
         #region PyAtomEllipsis.EnterNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomEllipsis, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 56, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAtomEllipsis(PyAtomEllipsis node, TContext ctx)
         {
             EnterNodeAtomElem(node, ctx);
         }
         #endregion
         #region PyAtomEllipsis.ExitNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomEllipsis, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 56, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAtomEllipsis(PyAtomEllipsis node, TContext ctx)
         {
             ExitNodeAtomElem(node, ctx);
@@ -120,35 +119,35 @@ namespace Miberia.Python.AST
         /// forms. Code that must treat generator expressions apart from other atoms has to override
         /// here.
         /// </summary>
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomGenExp, VisitorRequest.Visit)]
+        [DelegateRequest(0, 57, VisitorRequest.Visit)]
         protected virtual void VisitAtomGenExp(PyAtomGenExp node, TContext ctx)
         {
             VisitAtomElem(node, ctx);
         }
         #endregion 
         #region PyAtomGenExp.BeforeChildren   
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomGenExp, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 57, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAtomGenExp(PyAtomGenExp node, TContext ctx)
         {
             BeforeChildrenAtomElem(node, ctx);
         }
         #endregion
         #region PyAtomGenExp.AfterChildren
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomGenExp, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 57, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAtomGenExp(PyAtomGenExp node, TContext ctx)
         {
             AfterChildrenAtomElem(node, ctx);
         }
         #endregion 
         #region PyAtomGenExp.EnterNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomGenExp, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 57, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAtomGenExp(PyAtomGenExp node, TContext ctx)
         {
             EnterNodeAtomElem(node, ctx);
         }
         #endregion
         #region PyAtomGenExp.ExitNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomGenExp, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 57, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAtomGenExp(PyAtomGenExp node, TContext ctx)
         {
             ExitNodeAtomElem(node, ctx);
@@ -162,35 +161,35 @@ namespace Miberia.Python.AST
         /// A parenthesised group atom is handled as an atom element here, while PyGroupYieldExpr
         /// above goes to the Group hooks. The two reach different general hooks.
         /// </summary>
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomGroup, VisitorRequest.Visit)]
+        [DelegateRequest(0, 58, VisitorRequest.Visit)]
         protected virtual void VisitAtomGroup(PyAtomGroup node, TContext ctx)
         {
             VisitAtomElem(node, ctx);
         }
         #endregion 
         #region PyAtomGroup.BeforeChildren   
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomGroup, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 58, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAtomGroup(PyAtomGroup node, TContext ctx)
         {
             BeforeChildrenAtomElem(node, ctx);
         }
         #endregion
         #region PyAtomGroup.AfterChildren
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomGroup, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 58, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAtomGroup(PyAtomGroup node, TContext ctx)
         {
             AfterChildrenAtomElem(node, ctx);
         }
         #endregion 
         #region PyAtomGroup.EnterNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomGroup, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 58, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAtomGroup(PyAtomGroup node, TContext ctx)
         {
             EnterNodeAtomElem(node, ctx);
         }
         #endregion
         #region PyAtomGroup.ExitNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomGroup, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 58, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAtomGroup(PyAtomGroup node, TContext ctx)
         {
             ExitNodeAtomElem(node, ctx);
@@ -204,35 +203,35 @@ namespace Miberia.Python.AST
         /// PyAtomLiteral forwards to AtomElem, while PyLiteral further down forwards to Atom.
         /// Overriding one of those general hooks does not reach both node types.
         /// </summary>
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomLiteral, VisitorRequest.Visit)]
+        [DelegateRequest(0, 59, VisitorRequest.Visit)]
         protected virtual void VisitAtomLiteral(PyAtomLiteral node, TContext ctx)
         {
             VisitAtomElem(node, ctx);
         }
         #endregion 
         #region PyAtomLiteral.BeforeChildren   
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomLiteral, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 59, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAtomLiteral(PyAtomLiteral node, TContext ctx)
         {
             BeforeChildrenAtomElem(node, ctx);
         }
         #endregion
         #region PyAtomLiteral.AfterChildren
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomLiteral, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 59, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAtomLiteral(PyAtomLiteral node, TContext ctx)
         {
             AfterChildrenAtomElem(node, ctx);
         }
         #endregion 
         #region PyAtomLiteral.EnterNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomLiteral, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 59, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAtomLiteral(PyAtomLiteral node, TContext ctx)
         {
             EnterNodeAtomElem(node, ctx);
         }
         #endregion
         #region PyAtomLiteral.ExitNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomLiteral, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 59, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAtomLiteral(PyAtomLiteral node, TContext ctx)
         {
             ExitNodeAtomElem(node, ctx);
@@ -246,35 +245,35 @@ namespace Miberia.Python.AST
         /// A name atom goes to the atom element hooks. Overrides that collect or rename identifiers
         /// at this level should call base when the general atom handling must still run.
         /// </summary>
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomName, VisitorRequest.Visit)]
+        [DelegateRequest(0, 60, VisitorRequest.Visit)]
         protected virtual void VisitAtomName(PyAtomName node, TContext ctx)
         {
             VisitAtomElem(node, ctx);
         }
         #endregion 
         #region PyAtomName.BeforeChildren   
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomName, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 60, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAtomName(PyAtomName node, TContext ctx)
         {
             BeforeChildrenAtomElem(node, ctx);
         }
         #endregion
         #region PyAtomName.AfterChildren
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomName, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 60, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAtomName(PyAtomName node, TContext ctx)
         {
             AfterChildrenAtomElem(node, ctx);
         }
         #endregion 
         #region PyAtomName.EnterNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomName, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 60, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAtomName(PyAtomName node, TContext ctx)
         {
             EnterNodeAtomElem(node, ctx);
         }
         #endregion
         #region PyAtomName.ExitNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomName, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 60, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAtomName(PyAtomName node, TContext ctx)
         {
             ExitNodeAtomElem(node, ctx);
@@ -287,35 +286,35 @@ namespace Miberia.Python.AST
         /// <summary>
         /// A run of string pieces is handled as one atom element node at this level.
         /// </summary>
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomStrings, VisitorRequest.Visit)]
+        [DelegateRequest(0, 61, VisitorRequest.Visit)]
         protected virtual void VisitAtomStrings(PyAtomStrings node, TContext ctx)
         {
             VisitAtomElem(node, ctx);
         }
         #endregion 
         #region PyAtomStrings.BeforeChildren   
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomStrings, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 61, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAtomStrings(PyAtomStrings node, TContext ctx)
         {
             BeforeChildrenAtomElem(node, ctx);
         }
         #endregion
         #region PyAtomStrings.AfterChildren
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomStrings, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 61, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAtomStrings(PyAtomStrings node, TContext ctx)
         {
             AfterChildrenAtomElem(node, ctx);
         }
         #endregion 
         #region PyAtomStrings.EnterNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomStrings, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 61, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAtomStrings(PyAtomStrings node, TContext ctx)
         {
             EnterNodeAtomElem(node, ctx);
         }
         #endregion
         #region PyAtomStrings.ExitNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAtomStrings, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 61, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAtomStrings(PyAtomStrings node, TContext ctx)
         {
             ExitNodeAtomElem(node, ctx);
@@ -330,7 +329,7 @@ namespace Miberia.Python.AST
         /// forwards to the Operator hooks. A shared override of an Operator hook covers all of
         /// them.
         /// </summary>
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAssignOperator, VisitorRequest.Visit)]
+        [DelegateRequest(0, PyConstants._AssignOperator, VisitorRequest.Visit)]
         protected virtual void VisitAssignOperator(PyAssignOperator node, TContext ctx)
         {
             // By default an assignment operator gets no handling beyond that of a generic
@@ -339,28 +338,28 @@ namespace Miberia.Python.AST
         }
         #endregion 
         #region PyAssignOperator.BeforeChildren   
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAssignOperator, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, PyConstants._AssignOperator, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAssignOperator(PyAssignOperator node, TContext ctx)
         {
             BeforeChildrenOperator(node, ctx);
         }
         #endregion
         #region PyAssignOperator.AfterChildren
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAssignOperator, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, PyConstants._AssignOperator, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAssignOperator(PyAssignOperator node, TContext ctx)
         {
             AfterChildrenOperator(node, ctx);
         }
         #endregion 
         #region PyAssignOperator.EnterNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAssignOperator, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, PyConstants._AssignOperator, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAssignOperator(PyAssignOperator node, TContext ctx)
         {
             EnterNodeOperator(node, ctx);
         }
         #endregion
         #region PyAssignOperator.ExitNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyAssignOperator, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, PyConstants._AssignOperator, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAssignOperator(PyAssignOperator node, TContext ctx)
         {
             ExitNodeOperator(node, ctx);
@@ -373,35 +372,35 @@ namespace Miberia.Python.AST
         /// <summary>
         /// Comparison operators join the operator chain the same way as the arithmetic ones.
         /// </summary>
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyCompareOperator, VisitorRequest.Visit)]
+        [DelegateRequest(0, PyConstants._CompareOperator, VisitorRequest.Visit)]
         protected virtual void VisitCompareOperator(PyCompareOperator node, TContext ctx)
         {
             VisitOperator(node, ctx);
         }
         #endregion 
         #region PyCompareOperator.BeforeChildren   
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyCompareOperator, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, PyConstants._CompareOperator, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCompareOperator(PyCompareOperator node, TContext ctx)
         {
             BeforeChildrenOperator(node, ctx);
         }
         #endregion
         #region PyCompareOperator.AfterChildren
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyCompareOperator, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, PyConstants._CompareOperator, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCompareOperator(PyCompareOperator node, TContext ctx)
         {
             AfterChildrenOperator(node, ctx);
         }
         #endregion 
         #region PyCompareOperator.EnterNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyCompareOperator, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, PyConstants._CompareOperator, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCompareOperator(PyCompareOperator node, TContext ctx)
         {
             EnterNodeOperator(node, ctx);
         }
         #endregion
         #region PyCompareOperator.ExitNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyCompareOperator, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, PyConstants._CompareOperator, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCompareOperator(PyCompareOperator node, TContext ctx)
         {
             ExitNodeOperator(node, ctx);
@@ -415,35 +414,35 @@ namespace Miberia.Python.AST
         /// The dot or ellipsis punctuator forwards to the Punctuator hooks and not to the Operator
         /// hooks, so operator overrides never see it.
         /// </summary>
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyDotOrEllipsisPunctuator, VisitorRequest.Visit)]
+        [DelegateRequest(0, PyConstants._DotOrEllipsisPunctuator, VisitorRequest.Visit)]
         protected virtual void VisitDotOrEllipsisPunctuator(PyDotOrEllipsisPunctuator node, TContext ctx)
         {
             VisitPunctuator(node, ctx);
         }
         #endregion 
         #region PyDotOrEllipsisPunctuator.BeforeChildren   
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyDotOrEllipsisPunctuator, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, PyConstants._DotOrEllipsisPunctuator, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDotOrEllipsisPunctuator(PyDotOrEllipsisPunctuator node, TContext ctx)
         {
             BeforeChildrenPunctuator(node, ctx);
         }
         #endregion
         #region PyDotOrEllipsisPunctuator.AfterChildren
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyDotOrEllipsisPunctuator, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, PyConstants._DotOrEllipsisPunctuator, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDotOrEllipsisPunctuator(PyDotOrEllipsisPunctuator node, TContext ctx)
         {
             AfterChildrenPunctuator(node, ctx);
         }
         #endregion 
         #region PyDotOrEllipsisPunctuator.EnterNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyDotOrEllipsisPunctuator, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, PyConstants._DotOrEllipsisPunctuator, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDotOrEllipsisPunctuator(PyDotOrEllipsisPunctuator node, TContext ctx)
         {
             EnterNodePunctuator(node, ctx);
         }
         #endregion
         #region PyDotOrEllipsisPunctuator.ExitNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyDotOrEllipsisPunctuator, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, PyConstants._DotOrEllipsisPunctuator, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDotOrEllipsisPunctuator(PyDotOrEllipsisPunctuator node, TContext ctx)
         {
             ExitNodePunctuator(node, ctx);
@@ -456,35 +455,35 @@ namespace Miberia.Python.AST
         /// <summary>
         /// A factor operator is sent to the generic operator hooks.
         /// </summary>
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyFactorOperator, VisitorRequest.Visit)]
+        [DelegateRequest(0, PyConstants._FactorOperator, VisitorRequest.Visit)]
         protected virtual void VisitFactorOperator(PyFactorOperator node, TContext ctx)
         {
             VisitOperator(node, ctx);
         }
         #endregion 
         #region PyFactorOperator.BeforeChildren   
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyFactorOperator, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, PyConstants._FactorOperator, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFactorOperator(PyFactorOperator node, TContext ctx)
         {
             BeforeChildrenOperator(node, ctx);
         }
         #endregion
         #region PyFactorOperator.AfterChildren
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyFactorOperator, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, PyConstants._FactorOperator, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFactorOperator(PyFactorOperator node, TContext ctx)
         {
             AfterChildrenOperator(node, ctx);
         }
         #endregion 
         #region PyFactorOperator.EnterNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyFactorOperator, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, PyConstants._FactorOperator, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFactorOperator(PyFactorOperator node, TContext ctx)
         {
             EnterNodeOperator(node, ctx);
         }
         #endregion
         #region PyFactorOperator.ExitNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyFactorOperator, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, PyConstants._FactorOperator, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFactorOperator(PyFactorOperator node, TContext ctx)
         {
             ExitNodeOperator(node, ctx);
@@ -498,7 +497,7 @@ namespace Miberia.Python.AST
         /// PyLiteral forwards to the Atom hooks, one level more general than PyAtomLiteral's
         /// AtomElem. A literal string reaches Atom through two steps.
         /// </summary>
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyLiteral, VisitorRequest.Visit)]
+        [DelegateRequest(0, PyConstants._Literal, VisitorRequest.Visit)]
         protected virtual void VisitLiteral(PyLiteral node, TContext ctx)
         {
             // An override here also changes what PyLiteralString reaches, because
@@ -507,28 +506,28 @@ namespace Miberia.Python.AST
         }
         #endregion 
         #region PyLiteral.BeforeChildren   
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyLiteral, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, PyConstants._Literal, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLiteral(PyLiteral node, TContext ctx)
         {
             BeforeChildrenAtom(node, ctx);
         }
         #endregion
         #region PyLiteral.AfterChildren
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyLiteral, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, PyConstants._Literal, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLiteral(PyLiteral node, TContext ctx)
         {
             AfterChildrenAtom(node, ctx);
         }
         #endregion 
         #region PyLiteral.EnterNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyLiteral, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, PyConstants._Literal, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLiteral(PyLiteral node, TContext ctx)
         {
             EnterNodeAtom(node, ctx);
         }
         #endregion
         #region PyLiteral.ExitNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyLiteral, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, PyConstants._Literal, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLiteral(PyLiteral node, TContext ctx)
         {
             ExitNodeAtom(node, ctx);
@@ -543,7 +542,7 @@ namespace Miberia.Python.AST
         /// override of VisitLiteral that does not call base also cuts string literals off from
         /// VisitAtom.
         /// </summary>
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyLiteralString, VisitorRequest.Visit)]
+        [DelegateRequest(0, PyConstants._LiteralString, VisitorRequest.Visit)]
         protected virtual void VisitLiteralString(PyLiteralString node, TContext ctx)
         {
             // Calls VisitLiteral and not VisitAtom directly, so any override of the literal hook
@@ -552,28 +551,28 @@ namespace Miberia.Python.AST
         }
         #endregion 
         #region PyLiteralString.BeforeChildren   
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyLiteralString, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, PyConstants._LiteralString, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLiteralString(PyLiteralString node, TContext ctx)
         {
             BeforeChildrenLiteral(node, ctx);
         }
         #endregion
         #region PyLiteralString.AfterChildren
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyLiteralString, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, PyConstants._LiteralString, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLiteralString(PyLiteralString node, TContext ctx)
         {
             AfterChildrenLiteral(node, ctx);
         }
         #endregion 
         #region PyLiteralString.EnterNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyLiteralString, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, PyConstants._LiteralString, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLiteralString(PyLiteralString node, TContext ctx)
         {
             EnterNodeLiteral(node, ctx);
         }
         #endregion
         #region PyLiteralString.ExitNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyLiteralString, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, PyConstants._LiteralString, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLiteralString(PyLiteralString node, TContext ctx)
         {
             ExitNodeLiteral(node, ctx);
@@ -586,35 +585,35 @@ namespace Miberia.Python.AST
         /// <summary>
         /// Shift operators forward to the generic operator hooks.
         /// </summary>
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyShiftOperator, VisitorRequest.Visit)]
+        [DelegateRequest(0, PyConstants._ShiftOperator, VisitorRequest.Visit)]
         protected virtual void VisitShiftOperator(PyShiftOperator node, TContext ctx)
         {
             VisitOperator(node, ctx);
         }
         #endregion 
         #region PyShiftOperator.BeforeChildren   
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyShiftOperator, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, PyConstants._ShiftOperator, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenShiftOperator(PyShiftOperator node, TContext ctx)
         {
             BeforeChildrenOperator(node, ctx);
         }
         #endregion
         #region PyShiftOperator.AfterChildren
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyShiftOperator, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, PyConstants._ShiftOperator, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenShiftOperator(PyShiftOperator node, TContext ctx)
         {
             AfterChildrenOperator(node, ctx);
         }
         #endregion 
         #region PyShiftOperator.EnterNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyShiftOperator, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, PyConstants._ShiftOperator, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeShiftOperator(PyShiftOperator node, TContext ctx)
         {
             EnterNodeOperator(node, ctx);
         }
         #endregion
         #region PyShiftOperator.ExitNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyShiftOperator, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, PyConstants._ShiftOperator, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeShiftOperator(PyShiftOperator node, TContext ctx)
         {
             ExitNodeOperator(node, ctx);
@@ -627,35 +626,35 @@ namespace Miberia.Python.AST
         /// <summary>
         /// Sum operators forward to the generic operator hooks.
         /// </summary>
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PySumOperator, VisitorRequest.Visit)]
+        [DelegateRequest(0, PyConstants._SumOperator, VisitorRequest.Visit)]
         protected virtual void VisitSumOperator(PySumOperator node, TContext ctx)
         {
             VisitOperator(node, ctx);
         }
         #endregion 
         #region PySumOperator.BeforeChildren   
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PySumOperator, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, PyConstants._SumOperator, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSumOperator(PySumOperator node, TContext ctx)
         {
             BeforeChildrenOperator(node, ctx);
         }
         #endregion
         #region PySumOperator.AfterChildren
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PySumOperator, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, PyConstants._SumOperator, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSumOperator(PySumOperator node, TContext ctx)
         {
             AfterChildrenOperator(node, ctx);
         }
         #endregion 
         #region PySumOperator.EnterNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PySumOperator, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, PyConstants._SumOperator, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSumOperator(PySumOperator node, TContext ctx)
         {
             EnterNodeOperator(node, ctx);
         }
         #endregion
         #region PySumOperator.ExitNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PySumOperator, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, PyConstants._SumOperator, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSumOperator(PySumOperator node, TContext ctx)
         {
             ExitNodeOperator(node, ctx);
@@ -668,35 +667,35 @@ namespace Miberia.Python.AST
         /// <summary>
         /// Term operators forward to the generic operator hooks.
         /// </summary>
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyTermOperator, VisitorRequest.Visit)]
+        [DelegateRequest(0, PyConstants._TermOperator, VisitorRequest.Visit)]
         protected virtual void VisitTermOperator(PyTermOperator node, TContext ctx)
         {
             VisitOperator(node, ctx);
         }
         #endregion 
         #region PyTermOperator.BeforeChildren   
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyTermOperator, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, PyConstants._TermOperator, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTermOperator(PyTermOperator node, TContext ctx)
         {
             BeforeChildrenOperator(node, ctx);
         }
         #endregion
         #region PyTermOperator.AfterChildren
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyTermOperator, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, PyConstants._TermOperator, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTermOperator(PyTermOperator node, TContext ctx)
         {
             AfterChildrenOperator(node, ctx);
         }
         #endregion 
         #region PyTermOperator.EnterNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyTermOperator, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, PyConstants._TermOperator, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTermOperator(PyTermOperator node, TContext ctx)
         {
             EnterNodeOperator(node, ctx);
         }
         #endregion
         #region PyTermOperator.ExitNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyTermOperator, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, PyConstants._TermOperator, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTermOperator(PyTermOperator node, TContext ctx)
         {
             ExitNodeOperator(node, ctx);
@@ -710,35 +709,35 @@ namespace Miberia.Python.AST
         /// A dictionary display is handled as a compound node by default, so compound-level logic
         /// also runs for it.
         /// </summary>
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyDict, VisitorRequest.Visit)]
+        [DelegateRequest(0, 62, VisitorRequest.Visit)]
         protected virtual void VisitDict(PyDict node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
         #endregion 
         #region PyDict.BeforeChildren   
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyDict, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 62, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDict(PyDict node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
         #endregion
         #region PyDict.AfterChildren
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyDict, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 62, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDict(PyDict node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
         #endregion 
         #region PyDict.EnterNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyDict, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 62, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDict(PyDict node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
         #endregion
         #region PyDict.ExitNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyDict, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 62, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDict(PyDict node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -752,35 +751,35 @@ namespace Miberia.Python.AST
         /// Both forms of double-star key-value pair below forward to the same DoubleStarKvpair
         /// hooks. An override there covers both unless a specific one stops the chain.
         /// </summary>
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyDoubleStarKvpairDouble, VisitorRequest.Visit)]
+        [DelegateRequest(0, 63, VisitorRequest.Visit)]
         protected virtual void VisitDoubleStarKvpairDouble(PyDoubleStarKvpairDouble node, TContext ctx)
         {
             VisitDoubleStarKvpair(node, ctx);
         }
         #endregion 
         #region PyDoubleStarKvpairDouble.BeforeChildren   
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyDoubleStarKvpairDouble, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 63, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDoubleStarKvpairDouble(PyDoubleStarKvpairDouble node, TContext ctx)
         {
             BeforeChildrenDoubleStarKvpair(node, ctx);
         }
         #endregion
         #region PyDoubleStarKvpairDouble.AfterChildren
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyDoubleStarKvpairDouble, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 63, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDoubleStarKvpairDouble(PyDoubleStarKvpairDouble node, TContext ctx)
         {
             AfterChildrenDoubleStarKvpair(node, ctx);
         }
         #endregion 
         #region PyDoubleStarKvpairDouble.EnterNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyDoubleStarKvpairDouble, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 63, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDoubleStarKvpairDouble(PyDoubleStarKvpairDouble node, TContext ctx)
         {
             EnterNodeDoubleStarKvpair(node, ctx);
         }
         #endregion
         #region PyDoubleStarKvpairDouble.ExitNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyDoubleStarKvpairDouble, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 63, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDoubleStarKvpairDouble(PyDoubleStarKvpairDouble node, TContext ctx)
         {
             ExitNodeDoubleStarKvpair(node, ctx);
@@ -794,35 +793,35 @@ namespace Miberia.Python.AST
         /// This is the pair form of the double-star key-value node. It shares its general hooks
         /// with the double form above.
         /// </summary>
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyDoubleStarKvpairPair, VisitorRequest.Visit)]
+        [DelegateRequest(0, 64, VisitorRequest.Visit)]
         protected virtual void VisitDoubleStarKvpairPair(PyDoubleStarKvpairPair node, TContext ctx)
         {
             VisitDoubleStarKvpair(node, ctx);
         }
         #endregion 
         #region PyDoubleStarKvpairPair.BeforeChildren   
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyDoubleStarKvpairPair, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 64, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDoubleStarKvpairPair(PyDoubleStarKvpairPair node, TContext ctx)
         {
             BeforeChildrenDoubleStarKvpair(node, ctx);
         }
         #endregion
         #region PyDoubleStarKvpairPair.AfterChildren
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyDoubleStarKvpairPair, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 64, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDoubleStarKvpairPair(PyDoubleStarKvpairPair node, TContext ctx)
         {
             AfterChildrenDoubleStarKvpair(node, ctx);
         }
         #endregion 
         #region PyDoubleStarKvpairPair.EnterNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyDoubleStarKvpairPair, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 64, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDoubleStarKvpairPair(PyDoubleStarKvpairPair node, TContext ctx)
         {
             EnterNodeDoubleStarKvpair(node, ctx);
         }
         #endregion
         #region PyDoubleStarKvpairPair.ExitNode
-        [DelegateRequest((int)mingrammar.Python, PyASTNodeType.PyDoubleStarKvpairPair, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 64, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDoubleStarKvpairPair(PyDoubleStarKvpairPair node, TContext ctx)
         {
             ExitNodeDoubleStarKvpair(node, ctx);

@@ -4,8 +4,7 @@ using Zenletia.Common.Visitor;
 using Miberia.Python.AST;
 namespace Miberia.Python.AST
 {
-    [ExcludeFromCodeCoverage]
-    [DelegateProviderBase.DelegateProviderRoot(APPVERSION.DEFAULT, PYSPECIALVERSION.DEFAULT)]
+    [DelegateProviderBase.DelegateProviderRoot(0, 306)]
     public abstract partial class PyDelegateProvider<TContext> : Zenletia.Common.Tools.DelegateProviderBase<TContext>
     {
         private partial class StarTargetsListSeqDelegate: AstDelegate<PyStarTargetsListSeq, TContext>

@@ -2,13 +2,11 @@ using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
-using Zenletia.Common.Parser;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
 namespace Miberia.Python.AST
 {
-    [ExcludeFromCodeCoverage]
     [DelegateProviderRoot(0, 306)]
     public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBase<TContext>
     {

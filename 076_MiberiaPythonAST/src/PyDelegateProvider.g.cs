@@ -10,12 +10,12 @@ namespace Miberia.Python.AST
             AfterChildrenExprAtom(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 84, Zenletia.Common.Visitor.VisitorRequest.Enter)] protected virtual void EnterNodeListExpr(PyListExpr node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 84, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] protected virtual void EnterNodeListExpr(PyListExpr node, TContext ctx)
         {
             EnterNodeExprAtom(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 84, Zenletia.Common.Visitor.VisitorRequest.Exit)] protected virtual void ExitNodeListExpr(PyListExpr node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 84, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] protected virtual void ExitNodeListExpr(PyListExpr node, TContext ctx)
         {
             ExitNodeExprAtom(node, ctx);
         }
@@ -35,12 +35,12 @@ namespace Miberia.Python.AST
             AfterChildrenExprAtom(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 85, Zenletia.Common.Visitor.VisitorRequest.Enter)] protected virtual void EnterNodeSimpleLiteralExpr(PySimpleLiteralExpr node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 85, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] protected virtual void EnterNodeSimpleLiteralExpr(PySimpleLiteralExpr node, TContext ctx)
         {
             EnterNodeExprAtom(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 85, Zenletia.Common.Visitor.VisitorRequest.Exit)] protected virtual void ExitNodeSimpleLiteralExpr(PySimpleLiteralExpr node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 85, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] protected virtual void ExitNodeSimpleLiteralExpr(PySimpleLiteralExpr node, TContext ctx)
         {
             ExitNodeExprAtom(node, ctx);
         }
@@ -60,12 +60,12 @@ namespace Miberia.Python.AST
             AfterChildrenExprAtom(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 86, Zenletia.Common.Visitor.VisitorRequest.Enter)] protected virtual void EnterNodeSingleAccess(PySingleAccess node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 86, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] protected virtual void EnterNodeSingleAccess(PySingleAccess node, TContext ctx)
         {
             EnterNodeExprAtom(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 86, Zenletia.Common.Visitor.VisitorRequest.Exit)] protected virtual void ExitNodeSingleAccess(PySingleAccess node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 86, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] protected virtual void ExitNodeSingleAccess(PySingleAccess node, TContext ctx)
         {
             ExitNodeExprAtom(node, ctx);
         }
@@ -85,12 +85,12 @@ namespace Miberia.Python.AST
             AfterChildrenExprAtom(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 87, Zenletia.Common.Visitor.VisitorRequest.Enter)] protected virtual void EnterNodeTupleExpr(PyTupleExpr node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 87, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] protected virtual void EnterNodeTupleExpr(PyTupleExpr node, TContext ctx)
         {
             EnterNodeExprAtom(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 87, Zenletia.Common.Visitor.VisitorRequest.Exit)] protected virtual void ExitNodeTupleExpr(PyTupleExpr node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 87, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] protected virtual void ExitNodeTupleExpr(PyTupleExpr node, TContext ctx)
         {
             ExitNodeExprAtom(node, ctx);
         }
@@ -110,12 +110,12 @@ namespace Miberia.Python.AST
             AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 88, Zenletia.Common.Visitor.VisitorRequest.Enter)] protected virtual void EnterNodeDoubleStarFactor(PyDoubleStarFactor node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 88, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] protected virtual void EnterNodeDoubleStarFactor(PyDoubleStarFactor node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 88, Zenletia.Common.Visitor.VisitorRequest.Exit)] protected virtual void ExitNodeDoubleStarFactor(PyDoubleStarFactor node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 88, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] protected virtual void ExitNodeDoubleStarFactor(PyDoubleStarFactor node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
@@ -135,12 +135,12 @@ namespace Miberia.Python.AST
             AfterChildrenFactor(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 89, Zenletia.Common.Visitor.VisitorRequest.Enter)] protected virtual void EnterNodeFactorOp(PyFactorOp node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 89, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] protected virtual void EnterNodeFactorOp(PyFactorOp node, TContext ctx)
         {
             EnterNodeFactor(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 89, Zenletia.Common.Visitor.VisitorRequest.Exit)] protected virtual void ExitNodeFactorOp(PyFactorOp node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 89, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] protected virtual void ExitNodeFactorOp(PyFactorOp node, TContext ctx)
         {
             ExitNodeFactor(node, ctx);
         }
@@ -160,12 +160,12 @@ namespace Miberia.Python.AST
             AfterChildrenFactor(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 90, Zenletia.Common.Visitor.VisitorRequest.Enter)] protected virtual void EnterNodeFactorPower(PyFactorPower node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 90, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] protected virtual void EnterNodeFactorPower(PyFactorPower node, TContext ctx)
         {
             EnterNodeFactor(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 90, Zenletia.Common.Visitor.VisitorRequest.Exit)] protected virtual void ExitNodeFactorPower(PyFactorPower node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 90, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] protected virtual void ExitNodeFactorPower(PyFactorPower node, TContext ctx)
         {
             ExitNodeFactor(node, ctx);
         }
@@ -185,12 +185,12 @@ namespace Miberia.Python.AST
             AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 91, Zenletia.Common.Visitor.VisitorRequest.Enter)] protected virtual void EnterNodePower(PyPower node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 91, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] protected virtual void EnterNodePower(PyPower node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 91, Zenletia.Common.Visitor.VisitorRequest.Exit)] protected virtual void ExitNodePower(PyPower node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 91, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] protected virtual void ExitNodePower(PyPower node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
@@ -210,12 +210,12 @@ namespace Miberia.Python.AST
             AfterChildrenSum(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 92, Zenletia.Common.Visitor.VisitorRequest.Enter)] protected virtual void EnterNodeSumOpTerm(PySumOpTerm node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 92, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] protected virtual void EnterNodeSumOpTerm(PySumOpTerm node, TContext ctx)
         {
             EnterNodeSum(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 92, Zenletia.Common.Visitor.VisitorRequest.Exit)] protected virtual void ExitNodeSumOpTerm(PySumOpTerm node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 92, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] protected virtual void ExitNodeSumOpTerm(PySumOpTerm node, TContext ctx)
         {
             ExitNodeSum(node, ctx);
         }
@@ -235,12 +235,12 @@ namespace Miberia.Python.AST
             AfterChildrenSum(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 93, Zenletia.Common.Visitor.VisitorRequest.Enter)] protected virtual void EnterNodeSumTerm(PySumTerm node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 93, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] protected virtual void EnterNodeSumTerm(PySumTerm node, TContext ctx)
         {
             EnterNodeSum(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 93, Zenletia.Common.Visitor.VisitorRequest.Exit)] protected virtual void ExitNodeSumTerm(PySumTerm node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 93, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] protected virtual void ExitNodeSumTerm(PySumTerm node, TContext ctx)
         {
             ExitNodeSum(node, ctx);
         }
@@ -260,12 +260,12 @@ namespace Miberia.Python.AST
             AfterChildrenTerm(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 94, Zenletia.Common.Visitor.VisitorRequest.Enter)] protected virtual void EnterNodeTermFactor(PyTermFactor node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 94, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] protected virtual void EnterNodeTermFactor(PyTermFactor node, TContext ctx)
         {
             EnterNodeTerm(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 94, Zenletia.Common.Visitor.VisitorRequest.Exit)] protected virtual void ExitNodeTermFactor(PyTermFactor node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 94, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] protected virtual void ExitNodeTermFactor(PyTermFactor node, TContext ctx)
         {
             ExitNodeTerm(node, ctx);
         }
@@ -285,12 +285,12 @@ namespace Miberia.Python.AST
             AfterChildrenTerm(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 95, Zenletia.Common.Visitor.VisitorRequest.Enter)] protected virtual void EnterNodeTermOpFactor(PyTermOpFactor node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 95, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] protected virtual void EnterNodeTermOpFactor(PyTermOpFactor node, TContext ctx)
         {
             EnterNodeTerm(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 95, Zenletia.Common.Visitor.VisitorRequest.Exit)] protected virtual void ExitNodeTermOpFactor(PyTermOpFactor node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 95, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] protected virtual void ExitNodeTermOpFactor(PyTermOpFactor node, TContext ctx)
         {
             ExitNodeTerm(node, ctx);
         }
@@ -310,12 +310,12 @@ namespace Miberia.Python.AST
             AfterChildrenBitwiseAnd(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 96, Zenletia.Common.Visitor.VisitorRequest.Enter)] protected virtual void EnterNodeBitwiseAndOpShift(PyBitwiseAndOpShift node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 96, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] protected virtual void EnterNodeBitwiseAndOpShift(PyBitwiseAndOpShift node, TContext ctx)
         {
             EnterNodeBitwiseAnd(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 96, Zenletia.Common.Visitor.VisitorRequest.Exit)] protected virtual void ExitNodeBitwiseAndOpShift(PyBitwiseAndOpShift node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 96, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] protected virtual void ExitNodeBitwiseAndOpShift(PyBitwiseAndOpShift node, TContext ctx)
         {
             ExitNodeBitwiseAnd(node, ctx);
         }
@@ -335,12 +335,12 @@ namespace Miberia.Python.AST
             AfterChildrenBitwiseAnd(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 97, Zenletia.Common.Visitor.VisitorRequest.Enter)] protected virtual void EnterNodeBitwiseAndShift(PyBitwiseAndShift node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 97, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] protected virtual void EnterNodeBitwiseAndShift(PyBitwiseAndShift node, TContext ctx)
         {
             EnterNodeBitwiseAnd(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 97, Zenletia.Common.Visitor.VisitorRequest.Exit)] protected virtual void ExitNodeBitwiseAndShift(PyBitwiseAndShift node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 97, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] protected virtual void ExitNodeBitwiseAndShift(PyBitwiseAndShift node, TContext ctx)
         {
             ExitNodeBitwiseAnd(node, ctx);
         }
@@ -360,12 +360,12 @@ namespace Miberia.Python.AST
             AfterChildrenBitwiseOr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 98, Zenletia.Common.Visitor.VisitorRequest.Enter)] protected virtual void EnterNodeBitwiseOrOpXor(PyBitwiseOrOpXor node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 98, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] protected virtual void EnterNodeBitwiseOrOpXor(PyBitwiseOrOpXor node, TContext ctx)
         {
             EnterNodeBitwiseOr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 98, Zenletia.Common.Visitor.VisitorRequest.Exit)] protected virtual void ExitNodeBitwiseOrOpXor(PyBitwiseOrOpXor node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 98, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] protected virtual void ExitNodeBitwiseOrOpXor(PyBitwiseOrOpXor node, TContext ctx)
         {
             ExitNodeBitwiseOr(node, ctx);
         }
@@ -385,12 +385,12 @@ namespace Miberia.Python.AST
             AfterChildrenBitwiseOr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 99, Zenletia.Common.Visitor.VisitorRequest.Enter)] protected virtual void EnterNodeBitwiseOrXor(PyBitwiseOrXor node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 99, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] protected virtual void EnterNodeBitwiseOrXor(PyBitwiseOrXor node, TContext ctx)
         {
             EnterNodeBitwiseOr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 99, Zenletia.Common.Visitor.VisitorRequest.Exit)] protected virtual void ExitNodeBitwiseOrXor(PyBitwiseOrXor node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 99, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] protected virtual void ExitNodeBitwiseOrXor(PyBitwiseOrXor node, TContext ctx)
         {
             ExitNodeBitwiseOr(node, ctx);
         }
@@ -410,12 +410,12 @@ namespace Miberia.Python.AST
             AfterChildrenBitwiseXor(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 100, Zenletia.Common.Visitor.VisitorRequest.Enter)] protected virtual void EnterNodeBitwiseXorAnd(PyBitwiseXorAnd node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 100, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] protected virtual void EnterNodeBitwiseXorAnd(PyBitwiseXorAnd node, TContext ctx)
         {
             EnterNodeBitwiseXor(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 100, Zenletia.Common.Visitor.VisitorRequest.Exit)] protected virtual void ExitNodeBitwiseXorAnd(PyBitwiseXorAnd node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 100, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] protected virtual void ExitNodeBitwiseXorAnd(PyBitwiseXorAnd node, TContext ctx)
         {
             ExitNodeBitwiseXor(node, ctx);
         }
@@ -435,12 +435,12 @@ namespace Miberia.Python.AST
             AfterChildrenBitwiseXor(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 101, Zenletia.Common.Visitor.VisitorRequest.Enter)] protected virtual void EnterNodeBitwiseXorOpAnd(PyBitwiseXorOpAnd node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 101, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] protected virtual void EnterNodeBitwiseXorOpAnd(PyBitwiseXorOpAnd node, TContext ctx)
         {
             EnterNodeBitwiseXor(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 101, Zenletia.Common.Visitor.VisitorRequest.Exit)] protected virtual void ExitNodeBitwiseXorOpAnd(PyBitwiseXorOpAnd node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 101, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] protected virtual void ExitNodeBitwiseXorOpAnd(PyBitwiseXorOpAnd node, TContext ctx)
         {
             ExitNodeBitwiseXor(node, ctx);
         }
@@ -460,12 +460,12 @@ namespace Miberia.Python.AST
             AfterChildrenShiftExpr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 102, Zenletia.Common.Visitor.VisitorRequest.Enter)] protected virtual void EnterNodeShiftExprOpSum(PyShiftExprOpSum node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 102, Zenletia.Common.Visitor.VisitorRequest.EnterNode)] protected virtual void EnterNodeShiftExprOpSum(PyShiftExprOpSum node, TContext ctx)
         {
             EnterNodeShiftExpr(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 102, Zenletia.Common.Visitor.VisitorRequest.Exit)] protected virtual void ExitNodeShiftExprOpSum(PyShiftExprOpSum node, TContext ctx)
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(0, 102, Zenletia.Common.Visitor.VisitorRequest.ExitNode)] protected virtual void ExitNodeShiftExprOpSum(PyShiftExprOpSum node, TContext ctx)
         {
             ExitNodeShiftExpr(node, ctx);
         }

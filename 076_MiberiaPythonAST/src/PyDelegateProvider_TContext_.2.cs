@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 
@@ -8,7 +7,7 @@ namespace Miberia.Python.AST
 {
 	/// <summary>
 	/// Delegate provider for node types defined in PyCompilationUnit.cs.
-	/// Add new methods with attribute [DelegateRequest(byte, int, VisitorRequest)] to handle a new request for
+	/// Add new methods with attribute [DelegateRequest(0, 243, VisitorRequest.EnterNode)] to handle a new request for
 	/// a node with the given ID.
 	/// </summary>
 	public abstract partial class PyDelegateProvider<TContext> : DelegateProviderBase<TContext>
@@ -19,14 +18,14 @@ namespace Miberia.Python.AST
 		/// Dispatched on <see cref="PyImportFromAsName"/> for <see cref="VisitorRequest.Enter"/> requests.
 		/// Called when the visitor is entering a node of type PyImportFromAsName.
 		/// </summary>
-		[DelegateRequest((byte)0, 243, VisitorRequest.Enter)]
+		[DelegateRequest((byte)0, 243, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeImportFromAsName(PyImportFromAsName node, TContext ctx) { this.EnterNodeCompound(node, ctx); }
 
 		/// <summary>
 		/// Dispatched on <see cref="PyImportFromAsName"/> for <see cref="VisitorRequest.Exit"/> requests.
 		/// Called when the visitor is exiting a node of type PyImportFromAsName.
 		/// </summary>
-		[DelegateRequest((byte)0, 243, VisitorRequest.Exit)]
+		[DelegateRequest((byte)0, 243, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeImportFromAsName(PyImportFromAsName node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
 		#endregion
 		#region PyImportFromAsNames (244)
@@ -56,14 +55,14 @@ namespace Miberia.Python.AST
 		/// Dispatched on <see cref="PyImportFromAsNames"/> for <see cref="VisitorRequest.Enter"/> requests.
 		/// Called when the visitor is entering a node of type PyImportFromAsNames.
 		/// </summary>
-		[DelegateRequest((byte)0, 244, VisitorRequest.Enter)]
+		[DelegateRequest((byte)0, 244, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeImportFromAsNames(PyImportFromAsNames node, TContext ctx) { this.EnterNodeCompound(node, ctx); }
 
 		/// <summary>
 		/// Dispatched on <see cref="PyImportFromAsNames"/> for <see cref="VisitorRequest.Exit"/> requests.
 		/// Called when the visitor is exiting a node of type PyImportFromAsNames.
 		/// </summary>
-		[DelegateRequest((byte)0, 244, VisitorRequest.Exit)]
+		[DelegateRequest((byte)0, 244, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeImportFromAsNames(PyImportFromAsNames node, TContext ctx) { this.ExitNodeCompound(node, ctx); }
 		#endregion
 		#region PyImportFromAsNameSeq (245)
@@ -93,14 +92,14 @@ namespace Miberia.Python.AST
 		/// Dispatched on <see cref="PyImportFromAsNameSeq"/> for <see cref="VisitorRequest.Enter"/> requests.
 		/// Called when the visitor is entering a node of type PyImportFromAsNameSeq.
 		/// </summary>
-		[DelegateRequest((byte)0, 245, VisitorRequest.Enter)]
+		[DelegateRequest((byte)0, 245, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeImportFromAsNameSeq(PyImportFromAsNameSeq node, TContext ctx) { this.EnterNodeImportFromTargets(node, ctx); }
 
 		/// <summary>
 		/// Dispatched on <see cref="PyImportFromAsNameSeq"/> for <see cref="VisitorRequest.Exit"/> requests.
 		/// Called when the visitor is exiting a node of type PyImportFromAsNameSeq.
 		/// </summary>
-		[DelegateRequest((byte)0, 245, VisitorRequest.Exit)]
+		[DelegateRequest((byte)0, 245, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeImportFromAsNameSeq(PyImportFromAsNameSeq node, TContext ctx) { this.ExitNodeImportFromTargets(node, ctx); }
 		#endregion
 		#region PyImportFromAsNamesPSeq (246)
@@ -130,14 +129,14 @@ namespace Miberia.Python.AST
 		/// Dispatched on <see cref="PyImportFromAsNamesPSeq"/> for <see cref="VisitorRequest.Enter"/> requests.
 		/// Called when the visitor is entering a node of type PyImportFromAsNamesPSeq.
 		/// </summary>
-		[DelegateRequest((byte)0, 246, VisitorRequest.Enter)]
+		[DelegateRequest((byte)0, 246, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeImportFromAsNamesPSeq(PyImportFromAsNamesPSeq node, TContext ctx) { this.EnterNodeImportFromTargets(node, ctx); }
 
 		/// <summary>
 		/// Dispatched on <see cref="PyImportFromAsNamesPSeq"/> for <see cref="VisitorRequest.Exit"/> requests.
 		/// Called when the visitor is exiting a node of type PyImportFromAsNamesPSeq.
 		/// </summary>
-		[DelegateRequest((byte)0, 246, VisitorRequest.Exit)]
+		[DelegateRequest((byte)0, 246, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeImportFromAsNamesPSeq(PyImportFromAsNamesPSeq node, TContext ctx) { this.ExitNodeImportFromTargets(node, ctx); }
 		#endregion
 		#region PyImportFromAsStar (247)
@@ -167,14 +166,14 @@ namespace Miberia.Python.AST
 		/// Dispatched on <see cref="PyImportFromAsStar"/> for <see cref="VisitorRequest.Enter"/> requests.
 		/// Called when the visitor is entering a node of type PyImportFromAsStar.
 		/// </summary>
-		[DelegateRequest((byte)0, 247, VisitorRequest.Enter)]
+		[DelegateRequest((byte)0, 247, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeImportFromAsStar(PyImportFromAsStar node, TContext ctx) { this.EnterNodeImportFromTargets(node, ctx); }
 
 		/// <summary>
 		/// Dispatched on <see cref="PyImportFromAsStar"/> for <see cref="VisitorRequest.Exit"/> requests.
 		/// Called when the visitor is exiting a node of type PyImportFromAsStar.
 		/// </summary>
-		[DelegateRequest((byte)0, 247, VisitorRequest.Exit)]
+		[DelegateRequest((byte)0, 247, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeImportFromAsStar(PyImportFromAsStar node, TContext ctx) { this.ExitNodeImportFromTargets(node, ctx); }
 		#endregion
 		#region PyImportFromDot (248)
@@ -204,14 +203,14 @@ namespace Miberia.Python.AST
 		/// Dispatched on <see cref="PyImportFromDot"/> for <see cref="VisitorRequest.Enter"/> requests.
 		/// Called when the visitor is entering a node of type PyImportFromDot.
 		/// </summary>
-		[DelegateRequest((byte)0, 248, VisitorRequest.Enter)]
+		[DelegateRequest((byte)0, 248, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeImportFromDot(PyImportFromDot node, TContext ctx) { this.EnterNodeImportFrom(node, ctx); }
 
 		/// <summary>
 		/// Dispatched on <see cref="PyImportFromDot"/> for <see cref="VisitorRequest.Exit"/> requests.
 		/// Called when the visitor is exiting a node of type PyImportFromDot.
 		/// </summary>
-		[DelegateRequest((byte)0, 248, VisitorRequest.Exit)]
+		[DelegateRequest((byte)0, 248, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeImportFromDot(PyImportFromDot node, TContext ctx) { this.ExitNodeImportFrom(node, ctx); }
 		#endregion
 		#region PyImportFromDotName (249)
@@ -241,14 +240,14 @@ namespace Miberia.Python.AST
 		/// Dispatched on <see cref="PyImportFromDotName"/> for <see cref="VisitorRequest.Enter"/> requests.
 		/// Called when the visitor is entering a node of type PyImportFromDotName.
 		/// </summary>
-		[DelegateRequest((byte)0, 249, VisitorRequest.Enter)]
+		[DelegateRequest((byte)0, 249, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeImportFromDotName(PyImportFromDotName node, TContext ctx) { this.EnterNodeImportFrom(node, ctx); }
 
 		/// <summary>
 		/// Dispatched on <see cref="PyImportFromDotName"/> for <see cref="VisitorRequest.Exit"/> requests.
 		/// Called when the visitor is exiting a node of type PyImportFromDotName.
 		/// </summary>
-		[DelegateRequest((byte)0, 249, VisitorRequest.Exit)]
+		[DelegateRequest((byte)0, 249, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeImportFromDotName(PyImportFromDotName node, TContext ctx) { this.ExitNodeImportFrom(node, ctx); }
 		#endregion
 		#region PyImportName (250)
@@ -278,14 +277,14 @@ namespace Miberia.Python.AST
 		/// Dispatched on <see cref="PyImportName"/> for <see cref="VisitorRequest.Enter"/> requests.
 		/// Called when the visitor is entering a node of type PyImportName.
 		/// </summary>
-		[DelegateRequest((byte)0, 250, VisitorRequest.Enter)]
+		[DelegateRequest((byte)0, 250, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeImportName(PyImportName node, TContext ctx) { this.EnterNodeImport(node, ctx); }
 
 		/// <summary>
 		/// Dispatched on <see cref="PyImportName"/> for <see cref="VisitorRequest.Exit"/> requests.
 		/// Called when the visitor is exiting a node of type PyImportName.
 		/// </summary>
-		[DelegateRequest((byte)0, 250, VisitorRequest.Exit)]
+		[DelegateRequest((byte)0, 250, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeImportName(PyImportName node, TContext ctx) { this.ExitNodeImport(node, ctx); }
 		#endregion
 		#region PyAssertStat (251)
@@ -315,14 +314,14 @@ namespace Miberia.Python.AST
 		/// Dispatched on <see cref="PyAssertStat"/> for <see cref="VisitorRequest.Enter"/> requests.
 		/// Called when the visitor is entering a node of type PyAssertStat.
 		/// </summary>
-		[DelegateRequest((byte)0, 251, VisitorRequest.Enter)]
+		[DelegateRequest((byte)0, 251, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAssertStat(PyAssertStat node, TContext ctx) { this.EnterNodeSmallStat(node, ctx); }
 
 		/// <summary>
 		/// Dispatched on <see cref="PyAssertStat"/> for <see cref="VisitorRequest.Exit"/> requests.
 		/// Called when the visitor is exiting a node of type PyAssertStat.
 		/// </summary>
-		[DelegateRequest((byte)0, 251, VisitorRequest.Exit)]
+		[DelegateRequest((byte)0, 251, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAssertStat(PyAssertStat node, TContext ctx) { this.ExitNodeSmallStat(node, ctx); }
 		#endregion
 		#region PyBreak (252)
@@ -352,14 +351,14 @@ namespace Miberia.Python.AST
 		/// Dispatched on <see cref="PyBreak"/> for <see cref="VisitorRequest.Enter"/> requests.
 		/// Called when the visitor is entering a node of type PyBreak.
 		/// </summary>
-		[DelegateRequest((byte)0, 252, VisitorRequest.Enter)]
+		[DelegateRequest((byte)0, 252, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeBreak(PyBreak node, TContext ctx) { this.EnterNodeSmallStat(node, ctx); }
 
 		/// <summary>
 		/// Dispatched on <see cref="PyBreak"/> for <see cref="VisitorRequest.Exit"/> requests.
 		/// Called when the visitor is exiting a node of type PyBreak.
 		/// </summary>
-		[DelegateRequest((byte)0, 252, VisitorRequest.Exit)]
+		[DelegateRequest((byte)0, 252, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeBreak(PyBreak node, TContext ctx) { this.ExitNodeSmallStat(node, ctx); }
 		#endregion
 		#region PyContinue (253)
@@ -389,14 +388,14 @@ namespace Miberia.Python.AST
 		/// Dispatched on <see cref="PyContinue"/> for <see cref="VisitorRequest.Enter"/> requests.
 		/// Called when the visitor is entering a node of type PyContinue.
 		/// </summary>
-		[DelegateRequest((byte)0, 253, VisitorRequest.Enter)]
+		[DelegateRequest((byte)0, 253, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeContinue(PyContinue node, TContext ctx) { this.EnterNodeSmallStat(node, ctx); }
 
 		/// <summary>
 		/// Dispatched on <see cref="PyContinue"/> for <see cref="VisitorRequest.Exit"/> requests.
 		/// Called when the visitor is exiting a node of type PyContinue.
 		/// </summary>
-		[DelegateRequest((byte)0, 253, VisitorRequest.Exit)]
+		[DelegateRequest((byte)0, 253, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeContinue(PyContinue node, TContext ctx) { this.ExitNodeSmallStat(node, ctx); }
 		#endregion
 		#region PyDelStat (254)
@@ -426,14 +425,14 @@ namespace Miberia.Python.AST
 		/// Dispatched on <see cref="PyDelStat"/> for <see cref="VisitorRequest.Enter"/> requests.
 		/// Called when the visitor is entering a node of type PyDelStat.
 		/// </summary>
-		[DelegateRequest((byte)0, 254, VisitorRequest.Enter)]
+		[DelegateRequest((byte)0, 254, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeDelStat(PyDelStat node, TContext ctx) { this.EnterNodeSmallStat(node, ctx); }
 
 		/// <summary>
 		/// Dispatched on <see cref="PyDelStat"/> for <see cref="VisitorRequest.Exit"/> requests.
 		/// Called when the visitor is exiting a node of type PyDelStat.
 		/// </summary>
-		[DelegateRequest((byte)0, 254, VisitorRequest.Exit)]
+		[DelegateRequest((byte)0, 254, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeDelStat(PyDelStat node, TContext ctx) { this.ExitNodeSmallStat(node, ctx); }
 		#endregion
 		#region PyEmptyStat (255)
@@ -463,14 +462,14 @@ namespace Miberia.Python.AST
 		/// Dispatched on <see cref="PyEmptyStat"/> for <see cref="VisitorRequest.Enter"/> requests.
 		/// Called when the visitor is entering a node of type PyEmptyStat.
 		/// </summary>
-		[DelegateRequest((byte)0, 255, VisitorRequest.Enter)]
+		[DelegateRequest((byte)0, 255, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeEmptyStat(PyEmptyStat node, TContext ctx) { this.EnterNodeSmallStat(node, ctx); }
 
 		/// <summary>
 		/// Dispatched on <see cref="PyEmptyStat"/> for <see cref="VisitorRequest.Exit"/> requests.
 		/// Called when the visitor is exiting a node of type PyEmptyStat.
 		/// </summary>
-		[DelegateRequest((byte)0, 255, VisitorRequest.Exit)]
+		[DelegateRequest((byte)0, 255, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeEmptyStat(PyEmptyStat node, TContext ctx) { this.ExitNodeSmallStat(node, ctx); }
 		#endregion
 		#region PyGlobalStat (256)
@@ -500,14 +499,14 @@ namespace Miberia.Python.AST
 		/// Dispatched on <see cref="PyGlobalStat"/> for <see cref="VisitorRequest.Enter"/> requests.
 		/// Called when the visitor is entering a node of type PyGlobalStat.
 		/// </summary>
-		[DelegateRequest((byte)0, 256, VisitorRequest.Enter)]
+		[DelegateRequest((byte)0, 256, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeGlobalStat(PyGlobalStat node, TContext ctx) { this.EnterNodeSmallStat(node, ctx); }
 
 		/// <summary>
 		/// Dispatched on <see cref="PyGlobalStat"/> for <see cref="VisitorRequest.Exit"/> requests.
 		/// Called when the visitor is exiting a node of type PyGlobalStat.
 		/// </summary>
-		[DelegateRequest((byte)0, 256, VisitorRequest.Exit)]
+		[DelegateRequest((byte)0, 256, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeGlobalStat(PyGlobalStat node, TContext ctx) { this.ExitNodeSmallStat(node, ctx); }
 		#endregion
 		#region PyMigrationNote (257)
@@ -537,14 +536,14 @@ namespace Miberia.Python.AST
 		/// Dispatched on <see cref="PyMigrationNote"/> for <see cref="VisitorRequest.Enter"/> requests.
 		/// Called when the visitor is entering a node of type PyMigrationNote.
 		/// </summary>
-		[DelegateRequest((byte)0, 257, VisitorRequest.Enter)]
+		[DelegateRequest((byte)0, 257, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeMigrationNote(PyMigrationNote node, TContext ctx) { this.EnterNodeSmallStat(node, ctx); }
 
 		/// <summary>
 		/// Dispatched on <see cref="PyMigrationNote"/> for <see cref="VisitorRequest.Exit"/> requests.
 		/// Called when the visitor is exiting a node of type PyMigrationNote.
 		/// </summary>
-		[DelegateRequest((byte)0, 257, VisitorRequest.Exit)]
+		[DelegateRequest((byte)0, 257, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeMigrationNote(PyMigrationNote node, TContext ctx) { this.ExitNodeSmallStat(node, ctx); }
 		#endregion
 		#region PyNonLocalStat (258)
@@ -574,14 +573,14 @@ namespace Miberia.Python.AST
 		/// Dispatched on <see cref="PyNonLocalStat"/> for <see cref="VisitorRequest.Enter"/> requests.
 		/// Called when the visitor is entering a node of type PyNonLocalStat.
 		/// </summary>
-		[DelegateRequest((byte)0, 258, VisitorRequest.Enter)]
+		[DelegateRequest((byte)0, 258, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeNonLocalStat(PyNonLocalStat node, TContext ctx) { this.EnterNodeSmallStat(node, ctx); }
 
 		/// <summary>
 		/// Dispatched on <see cref="PyNonLocalStat"/> for <see cref="VisitorRequest.Exit"/> requests.
 		/// Called when the visitor is exiting a node of type PyNonLocalStat.
 		/// </summary>
-		[DelegateRequest((byte)0, 258, VisitorRequest.Exit)]
+		[DelegateRequest((byte)0, 258, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeNonLocalStat(PyNonLocalStat node, TContext ctx) { this.ExitNodeSmallStat(node, ctx); }
 		#endregion
 		#region PyPass (259)
@@ -611,14 +610,14 @@ namespace Miberia.Python.AST
 		/// Dispatched on <see cref="PyPass"/> for <see cref="VisitorRequest.Enter"/> requests.
 		/// Called when the visitor is entering a node of type PyPass.
 		/// </summary>
-		[DelegateRequest((byte)0, 259, VisitorRequest.Enter)]
+		[DelegateRequest((byte)0, 259, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodePass(PyPass node, TContext ctx) { this.EnterNodeSmallStat(node, ctx); }
 
 		/// <summary>
 		/// Dispatched on <see cref="PyPass"/> for <see cref="VisitorRequest.Exit"/> requests.
 		/// Called when the visitor is exiting a node of type PyPass.
 		/// </summary>
-		[DelegateRequest((byte)0, 259, VisitorRequest.Exit)]
+		[DelegateRequest((byte)0, 259, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodePass(PyPass node, TContext ctx) { this.ExitNodeSmallStat(node, ctx); }
 		#endregion
 		#region PyReturn (260)
@@ -648,14 +647,14 @@ namespace Miberia.Python.AST
 		/// Dispatched on <see cref="PyReturn"/> for <see cref="VisitorRequest.Enter"/> requests.
 		/// Called when the visitor is entering a node of type PyReturn.
 		/// </summary>
-		[DelegateRequest((byte)0, 260, VisitorRequest.Enter)]
+		[DelegateRequest((byte)0, 260, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeReturn(PyReturn node, TContext ctx) { this.EnterNodeSmallStat(node, ctx); }
 
 		/// <summary>
 		/// Dispatched on <see cref="PyReturn"/> for <see cref="VisitorRequest.Exit"/> requests.
 		/// Called when the visitor is exiting a node of type PyReturn.
 		/// </summary>
-		[DelegateRequest((byte)0, 260, VisitorRequest.Exit)]
+		[DelegateRequest((byte)0, 260, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeReturn(PyReturn node, TContext ctx) { this.ExitNodeSmallStat(node, ctx); }
 		#endregion
 		#region PySimpleStat (261)
@@ -685,14 +684,14 @@ namespace Miberia.Python.AST
 		/// Dispatched on <see cref="PySimpleStat"/> for <see cref="VisitorRequest.Enter"/> requests.
 		/// Called when the visitor is entering a node of type PySimpleStat.
 		/// </summary>
-		[DelegateRequest((byte)0, 261, VisitorRequest.Enter)]
+		[DelegateRequest((byte)0, 261, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeSimpleStat(PySimpleStat node, TContext ctx) { this.EnterNodeStat(node, ctx); }
 
 		/// <summary>
 		/// Dispatched on <see cref="PySimpleStat"/> for <see cref="VisitorRequest.Exit"/> requests.
 		/// Called when the visitor is exiting a node of type PySimpleStat.
 		/// </summary>
-		[DelegateRequest((byte)0, 261, VisitorRequest.Exit)]
+		[DelegateRequest((byte)0, 261, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeSimpleStat(PySimpleStat node, TContext ctx) { this.ExitNodeStat(node, ctx); }
 		#endregion
 		#region PyStarExprs (262)
@@ -722,7 +721,7 @@ namespace Miberia.Python.AST
 		/// Dispatched on <see cref="PyStarExprs"/> for <see cref="VisitorRequest.Enter"/> requests.
 		/// Called when the visitor is entering a node of type PyStarExprs.
 		/// </summary>
-		[DelegateRequest((byte)0, 262, VisitorRequest.Enter)]
+		[DelegateRequest((byte)0, 262, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeStarExprs(PyStarExprs node, TContext ctx) { this.EnterNodeSmallStat(node, ctx); }
 		#endregion
 	}

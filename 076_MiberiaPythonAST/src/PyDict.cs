@@ -4,7 +4,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.AST.Hints;
 
 namespace Miberia.Python.AST
 {

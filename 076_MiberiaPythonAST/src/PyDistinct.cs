@@ -6,7 +6,6 @@ namespace Miberia.Python.AST
     using System.Diagnostics.CodeAnalysis;
     using System.Linq;
     using Zenletia.Common.AST;
-    using Zenletia.Common.PrettyPrinter;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Visitor;

@@ -14,19 +14,18 @@ namespace Miberia.Python.AST
   // Please make sure that the alternative you use derives from the template atom.
   
   [ExcludeFromCodeCoverage]
-  [VisitableNode(WellKnown=PyConstants.DotOrEllipsisPunctuatorWK)]
   public class PyDotOrEllipsisPunctuator : PyPunctuator
   {
     const long uniqueKey = 637781171221261589L;
 
     internal PyDotOrEllipsisPunctuator(DotEllipsis kind, ref AtomMetadata md)
-      : base(kind, ref md)
+      : base((Punctuator)kind, ref md)
     {
 
     }
 
     internal PyDotOrEllipsisPunctuator(DotEllipsis kind, ref EmitMetadata md)
-      : base(kind, ref md)
+      : base((Punctuator)kind, ref md)
     {
 
     }

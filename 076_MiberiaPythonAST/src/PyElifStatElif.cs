@@ -222,7 +222,6 @@ namespace Miberia.Python.AST
 	}
 
 
-		[ExcludeFromCodeCoverage]
 		static NodeFactory factory;
 
 		/// <summary>

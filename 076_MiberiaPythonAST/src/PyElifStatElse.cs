@@ -203,7 +203,6 @@ namespace Miberia.Python.AST
 	}
 
 
-		[ExcludeFromCodeCoverage]
 		static NodeFactory factory;
 
 		/// <summary>

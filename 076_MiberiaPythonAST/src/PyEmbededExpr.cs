@@ -85,9 +85,7 @@ namespace Miberia.Python.AST
 
         [ExcludeFromCodeCoverage]
         public static Factory<PyEmbededExpr, Builder> Factory { get { return factory ?? (factory = new NodeFactory()); } }
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory;
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 637691171026790270;
 
         [ExcludeFromCodeCoverage]
@@ -107,7 +105,7 @@ namespace Miberia.Python.AST
     public partial class PyEmbededExpr
     {
         [ExcludeFromCodeCoverage]
-        [System.ComponentModel.Composition.Export(typeof(Serialization.ISerializerDelegate))]
+        [System.ComponentModel.Composition.Export(typeof(Zenletia.Common.Serialization.ISerializerDelegate))]
         internal class Serializer : Compound.CompoundSerializer<PyEmbededExpr>
         {
             public override long Key
@@ -115,7 +113,7 @@ namespace Miberia.Python.AST
                 get { return uniqueKey; }
             }
 
-            protected override void WriteChildren(PyEmbededExpr node, Serialization.SerializerContext ctx)
+            protected override void WriteChildren(PyEmbededExpr node, Zenletia.Common.Serialization.SerializerContext ctx)
             {
                 // The order written here is the order CreateObject reads: LQuote1, Comp, LQuote2.
                 ctx.Write(node.LQuote1);
@@ -123,7 +121,7 @@ namespace Miberia.Python.AST
                 ctx.Write(node.LQuote2);
             }
 
-            protected override PyEmbededExpr CreateObject(Serialization.SerializerContext ctx)
+            protected override PyEmbededExpr CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
             {
                 var n = new PyEmbededExpr((PyPunctuator)ctx.Read(), (ICompound)ctx.Read(), (PyPunctuator)ctx.Read(), 0);
                 return n;

@@ -52,7 +52,7 @@ public partial class PyEmit : Emit
     {
         // The minus operator token is created here and carries the caller's comments; the operand
         // itself gets none.
-        return CreateNegate(Instance.Operator(@value: Python.AST.Operator.Minus, comments), expr);
+        return CreateNegate(Instance.Operator(kind: Python.AST.Operator.Minus, comments), expr);
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyNegate CreateNegate(
@@ -70,7 +70,7 @@ public partial class PyEmit : Emit
     )
     {
         // The not operator token carries the comments, so they are emitted before the operand.
-        return CreateNot(Instance.Operator(@value: Python.AST.Operator.Not, comments), expr);
+        return CreateNot(Instance.Operator(kind: Python.AST.Operator.Not, comments), expr);
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyNot CreateNot(
@@ -110,7 +110,7 @@ public partial class PyEmit : Emit
     {
         // The colon is always emitted even when all three optional parts are null, so SliceColon()
         // with no arguments yields a bare ":" slice. Null arguments become empty options.
-        return CreateSliceColon(Option.New(expr1), Instance.Punctuator(value: Python.AST.Punctuator.Colon, comments), Option.New(expr2), Option.New(colonExpr));
+        return CreateSliceColon(Option.New(expr1), Instance.Punctuator(kind: Python.AST.Punctuator.Colon, comments), Option.New(expr2), Option.New(colonExpr));
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PySliceColon CreateSliceColon(
@@ -230,7 +230,7 @@ public partial class PyEmit : Emit
         // The class keyword and the colon are both created with the same comments instance, so any
         // comments given are attached to each of these tokens. An omitted body becomes an empty
         // ClassBody.
-        return CreateClass(Instance.Keyword(@value: Python.AST.Keyword.Class, comments), className, Option.New(inheritance), Instance.Punctuator(@value: Python.AST.Punctuator.Colon, comments), body ?? Instance.ClassBody());
+        return CreateClass(Instance.Keyword(kind: Python.AST.Keyword.Class, comments), className, Option.New(inheritance), Instance.Punctuator(kind: Python.AST.Punctuator.Colon, comments), body ?? Instance.ClassBody());
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyClass CreateClass(
@@ -270,7 +270,7 @@ public partial class PyEmit : Emit
     {
         // The parentheses are always emitted; with no superclasses this produces "()". The
         // comments are attached to both parenthesis tokens.
-        return CreateInheritance(Instance.Punctuator(@value: Python.AST.Punctuator.Lpar, comments), superClasses ?? Sequence<PyExprAtomExpr, PyComma>.Empty, Instance.Punctuator(@value: Python.AST.Punctuator.Rpar, comments));
+        return CreateInheritance(Instance.Punctuator(kind: Python.AST.Punctuator.Lpar, comments), superClasses ?? Sequence<PyExprAtomExpr, PyComma>.Empty, Instance.Punctuator(kind: Python.AST.Punctuator.Rpar, comments));
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyInheritance CreateInheritance(
@@ -289,7 +289,7 @@ public partial class PyEmit : Emit
     )
     {
         // The arrow token carries the comments; expr is the return annotation that follows it.
-        return CreateArrowExpr(Instance.Operator(@value: Python.AST.Operator.Arrow, comments), expr);
+        return CreateArrowExpr(Instance.Operator(kind: Python.AST.Operator.Arrow, comments), expr);
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyArrowExpr CreateArrowExpr(
@@ -316,7 +316,7 @@ public partial class PyEmit : Emit
         // arrow, ":", type comment, block. async follows the same null/true/false rule as the
         // slice comma, with funcDefAsyncDefaultValue used when it is null. Every generated token
         // shares the same comments, and an omitted block becomes Instance.Block().
-        return CreateFuncDef(Option.New(decorators), async is null ? this.funcDefAsyncDefaultValue ? Option.New(Instance.Async(comments)) : Option<PyAsync>.Empty : async.Value ? Option.New(Instance.Async(comments)) : Option<PyAsync>.Empty, Instance.Keyword(@value: Python.AST.Keyword.Def, comments), name, Instance.Punctuator(@value: Python.AST.Punctuator.Lpar, comments), Option.New(@params), Instance.Punctuator(@value: Python.AST.Punctuator.Rpar, comments), Option.New(arrowExpr), Instance.Punctuator(@value: Python.AST.Punctuator.Colon, comments), Option.New(funcTypeComment), block ?? Instance.Block());
+        return CreateFuncDef(Option.New(decorators), async is null ? this.funcDefAsyncDefaultValue ? Option.New(Instance.Async(comments)) : Option<PyAsync>.Empty : async.Value ? Option.New(Instance.Async(comments)) : Option<PyAsync>.Empty, Instance.Keyword(kind: Python.AST.Keyword.Def, comments), name, Instance.Punctuator(kind: Python.AST.Punctuator.Lpar, comments), Option.New(@params), Instance.Punctuator(kind: Python.AST.Punctuator.Rpar, comments), Option.New(arrowExpr), Instance.Punctuator(kind: Python.AST.Punctuator.Colon, comments), Option.New(funcTypeComment), block ?? Instance.Block());
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyFuncDef CreateFuncDef(
@@ -347,7 +347,7 @@ public partial class PyEmit : Emit
         // elifStat is required and is placed after the block, so it chains the next elif or else
         // branch. When block is omitted, the default block is built with an explicit default
         // argument.
-        return CreateElifStatElif(Instance.Keyword(@value: Python.AST.Keyword.Elif, comments), namedExpr, Instance.Punctuator(@value: Python.AST.Punctuator.Colon, comments), block ?? Instance.Block(default), elifStat);
+        return CreateElifStatElif(Instance.Keyword(kind: Python.AST.Keyword.Elif, comments), namedExpr, Instance.Punctuator(kind: Python.AST.Punctuator.Colon, comments), block ?? Instance.Block(default), elifStat);
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyElifStatElif CreateElifStatElif(
@@ -371,7 +371,7 @@ public partial class PyEmit : Emit
     {
         // This is the form that ends the chain: the else part is optional and becomes an empty
         // option when it is null.
-        return CreateElifStatElse(Instance.Keyword(@value: Python.AST.Keyword.Elif, comments), namedExpr, Instance.Punctuator(@value: Python.AST.Punctuator.Colon, comments), block ?? Instance.Block(default), Option.New(@else));
+        return CreateElifStatElse(Instance.Keyword(kind: Python.AST.Keyword.Elif, comments), namedExpr, Instance.Punctuator(kind: Python.AST.Punctuator.Colon, comments), block ?? Instance.Block(default), Option.New(@else));
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyElifStatElse CreateElifStatElse(
@@ -392,7 +392,7 @@ public partial class PyEmit : Emit
     )
     {
         // The else keyword and the colon are always emitted, even when the block is empty.
-        return CreateElse(Instance.Keyword(@value: Python.AST.Keyword.Else, comments), Instance.Punctuator(@value: Python.AST.Punctuator.Colon, comments), block ?? Instance.Block(default));
+        return CreateElse(Instance.Keyword(kind: Python.AST.Keyword.Else, comments), Instance.Punctuator(kind: Python.AST.Punctuator.Colon, comments), block ?? Instance.Block(default));
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyElse CreateElse(
@@ -413,7 +413,7 @@ public partial class PyEmit : Emit
     )
     {
         // The if keyword starts a chain whose continuation is the required elifStat.
-        return CreateIfElif(Instance.Keyword(@value: Python.AST.Keyword.If, comments), namedExpr, Instance.Punctuator(@value: Python.AST.Punctuator.Colon, comments), block ?? Instance.Block(default), elifStat);
+        return CreateIfElif(Instance.Keyword(kind: Python.AST.Keyword.If, comments), namedExpr, Instance.Punctuator(kind: Python.AST.Punctuator.Colon, comments), block ?? Instance.Block(default), elifStat);
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyIfElif CreateIfElif(
@@ -436,7 +436,7 @@ public partial class PyEmit : Emit
     )
     {
         // When @else is omitted this emits a plain if statement with no else branch.
-        return CreateIfElse(Instance.Keyword(@value: Python.AST.Keyword.If, comments), namedExpr, Instance.Punctuator(@value: Python.AST.Punctuator.Colon, comments), block ?? Instance.Block(default), Option.New(@else));
+        return CreateIfElse(Instance.Keyword(kind: Python.AST.Keyword.If, comments), namedExpr, Instance.Punctuator(kind: Python.AST.Punctuator.Colon, comments), block ?? Instance.Block(default), Option.New(@else));
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyIfElse CreateIfElse(
@@ -461,7 +461,7 @@ public partial class PyEmit : Emit
     {
         // The class header here takes tailArguments instead of PyInheritance, and the body is a
         // PyBlock rather than a PyClassBody; decorators are optional.
-        return CreateClassDef(Option.New(decorators), Instance.Keyword(@value: Python.AST.Keyword.Class, comments), name, Option.New(tailArguments), Instance.Punctuator(@value: Python.AST.Punctuator.Colon, comments), block ?? Instance.Block());
+        return CreateClassDef(Option.New(decorators), Instance.Keyword(kind: Python.AST.Keyword.Class, comments), name, Option.New(tailArguments), Instance.Punctuator(kind: Python.AST.Punctuator.Colon, comments), block ?? Instance.Block());
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyClassDef CreateClassDef(
@@ -490,7 +490,7 @@ public partial class PyEmit : Emit
         // The order is async, for, targets, in, iterables, ":", type comment, body, else. A
         // missing starExprs gives an empty iterable list, so callers normally supply one. async
         // uses forAsyncDefaultValue when it is null.
-        return CreateFor(async is null ? this.forAsyncDefaultValue ? Option.New(Instance.Async(comments)) : Option<PyAsync>.Empty : async.Value ? Option.New(Instance.Async(comments)) : Option<PyAsync>.Empty, Instance.Keyword(@value: Python.AST.Keyword.For, comments), starTargets, Instance.Keyword(@value: Python.AST.Keyword.In, comments), starExprs ?? Instance.StarExprs(), Instance.Punctuator(@value: Python.AST.Punctuator.Colon, comments), Option.New(typeComment), body ?? Instance.Block(default), Option.New(@else));
+        return CreateFor(async is null ? this.forAsyncDefaultValue ? Option.New(Instance.Async(comments)) : Option<PyAsync>.Empty : async.Value ? Option.New(Instance.Async(comments)) : Option<PyAsync>.Empty, Instance.Keyword(kind: Python.AST.Keyword.For, comments), starTargets, Instance.Keyword(kind: Python.AST.Keyword.In, comments), starExprs ?? Instance.StarExprs(), Instance.Punctuator(kind: Python.AST.Punctuator.Colon, comments), Option.New(typeComment), body ?? Instance.Block(default), Option.New(@else));
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyFor CreateFor(
@@ -518,7 +518,7 @@ public partial class PyEmit : Emit
     {
         // The condition is required. The while loop's optional else branch becomes an empty option
         // when it is omitted.
-        return CreateWhile(Instance.Keyword(@value: Python.AST.Keyword.While, comments), condition, Instance.Punctuator(@value: Python.AST.Punctuator.Colon, comments), body ?? Instance.Block(default), Option.New(@else));
+        return CreateWhile(Instance.Keyword(kind: Python.AST.Keyword.While, comments), condition, Instance.Punctuator(kind: Python.AST.Punctuator.Colon, comments), body ?? Instance.Block(default), Option.New(@else));
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyWhile CreateWhile(
@@ -540,7 +540,7 @@ public partial class PyEmit : Emit
     {
         // The finally keyword and the colon are always present; the block defaults to an empty
         // block.
-        return CreateFinally(Instance.Keyword(@value: Python.AST.Keyword.Finally, comments), Instance.Punctuator(@value: Python.AST.Punctuator.Colon, comments), block ?? Instance.Block(default));
+        return CreateFinally(Instance.Keyword(kind: Python.AST.Keyword.Finally, comments), Instance.Punctuator(kind: Python.AST.Punctuator.Colon, comments), block ?? Instance.Block(default));
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyFinally CreateFinally(
@@ -563,7 +563,7 @@ public partial class PyEmit : Emit
     {
         // All handlers are optional here, so calling this with no arguments yields a try with no
         // except, else or finally clause.
-        return CreateTryExcepts(Instance.Keyword(@value: Python.AST.Keyword.Try, comments), Instance.Punctuator(@value: Python.AST.Punctuator.Colon, comments), body ?? Instance.Block(default), excepts ?? Sequence<PyExcept>.Empty, Option.New(@else), Option.New(@finally));
+        return CreateTryExcepts(Instance.Keyword(kind: Python.AST.Keyword.Try, comments), Instance.Punctuator(kind: Python.AST.Punctuator.Colon, comments), body ?? Instance.Block(default), excepts ?? Sequence<PyExcept>.Empty, Option.New(@else), Option.New(@finally));
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyTryExcepts CreateTryExcepts(
@@ -587,7 +587,7 @@ public partial class PyEmit : Emit
     {
         // Unlike TryExcepts, the finally clause is mandatory, so a default Finally is built when
         // none is given.
-        return CreateTryFinally(Instance.Keyword(@value: Python.AST.Keyword.Try, comments), Instance.Punctuator(@value: Python.AST.Punctuator.Colon, comments), body ?? Instance.Block(default), @finally ?? Instance.Finally(default));
+        return CreateTryFinally(Instance.Keyword(kind: Python.AST.Keyword.Try, comments), Instance.Punctuator(kind: Python.AST.Punctuator.Colon, comments), body ?? Instance.Block(default), @finally ?? Instance.Finally(default));
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyTryFinally CreateTryFinally(
@@ -607,7 +607,7 @@ public partial class PyEmit : Emit
     )
     {
         // The comments are attached to the as keyword that precedes the target.
-        return CreateAsStarTarget(Instance.Keyword(@value: Python.AST.Keyword.As, comments), starTarget);
+        return CreateAsStarTarget(Instance.Keyword(kind: Python.AST.Keyword.As, comments), starTarget);
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyAsStarTarget CreateAsStarTarget(
@@ -629,7 +629,7 @@ public partial class PyEmit : Emit
     {
         // The with items are emitted without parentheses. async uses withCommaAsyncDefaultValue
         // when it is null, and an omitted item list becomes empty.
-        return CreateWithComma(async is null ? this.withCommaAsyncDefaultValue ? Option.New(Instance.Async(comments)) : Option<PyAsync>.Empty : async.Value ? Option.New(Instance.Async(comments)) : Option<PyAsync>.Empty, Instance.Keyword(@value: Python.AST.Keyword.With, comments), withItem ?? Sequence<PyWithItem, PyComma>.Empty, Instance.Punctuator(@value: Python.AST.Punctuator.Colon, comments), Option.New(typeComment), block ?? Instance.Block(default));
+        return CreateWithComma(async is null ? this.withCommaAsyncDefaultValue ? Option.New(Instance.Async(comments)) : Option<PyAsync>.Empty : async.Value ? Option.New(Instance.Async(comments)) : Option<PyAsync>.Empty, Instance.Keyword(kind: Python.AST.Keyword.With, comments), withItem ?? Sequence<PyWithItem, PyComma>.Empty, Instance.Punctuator(kind: Python.AST.Punctuator.Colon, comments), Option.New(typeComment), block ?? Instance.Block(default));
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyWithComma CreateWithComma(
@@ -673,7 +673,7 @@ public partial class PyEmit : Emit
     {
         // This is the parenthesised form: "(" items [","] ")" ":". Both async and the trailing
         // comma take their null defaults from separate fields, and they share the same comments.
-        return CreateWithPar(async is null ? this.withParAsyncDefaultValue ? Option.New(Instance.Async(comments)) : Option<PyAsync>.Empty : async.Value ? Option.New(Instance.Async(comments)) : Option<PyAsync>.Empty, Instance.Keyword(@value: Python.AST.Keyword.With, comments), Instance.Punctuator(@value: Python.AST.Punctuator.Lpar, comments), withItem ?? Sequence<PyWithItem, PyComma>.Empty, comma is null ? this.withParCommaDefaultValue ? Option.New(Instance.Comma(comments)) : Option<PyComma>.Empty : comma.Value ? Option.New(Instance.Comma(comments)) : Option<PyComma>.Empty, Instance.Punctuator(@value: Python.AST.Punctuator.Rpar, comments), Instance.Punctuator(@value: Python.AST.Punctuator.Colon, comments), block ?? Instance.Block(default));
+        return CreateWithPar(async is null ? this.withParAsyncDefaultValue ? Option.New(Instance.Async(comments)) : Option<PyAsync>.Empty : async.Value ? Option.New(Instance.Async(comments)) : Option<PyAsync>.Empty, Instance.Keyword(kind: Python.AST.Keyword.With, comments), Instance.Punctuator(kind: Python.AST.Punctuator.Lpar, comments), withItem ?? Sequence<PyWithItem, PyComma>.Empty, comma is null ? this.withParCommaDefaultValue ? Option.New(Instance.Comma(comments)) : Option<PyComma>.Empty : comma.Value ? Option.New(Instance.Comma(comments)) : Option<PyComma>.Empty, Instance.Punctuator(kind: Python.AST.Punctuator.Rpar, comments), Instance.Punctuator(kind: Python.AST.Punctuator.Colon, comments), block ?? Instance.Block(default));
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyWithPar CreateWithPar(
@@ -701,7 +701,7 @@ public partial class PyEmit : Emit
     {
         // This is a simpler function definition with no decorators, async or type comment; the
         // parameters are given as a PyParameterList.
-        return CreateFuncDef2(Instance.Keyword(@value: Python.AST.Keyword.Def, comments), name, Instance.Punctuator(@value: Python.AST.Punctuator.Lpar, comments), Option.New(@params), Instance.Punctuator(@value: Python.AST.Punctuator.Rpar, comments), Option.New(returnType), Instance.Punctuator(@value: Python.AST.Punctuator.Colon, comments), body ?? Instance.Block(default));
+        return CreateFuncDef2(Instance.Keyword(kind: Python.AST.Keyword.Def, comments), name, Instance.Punctuator(kind: Python.AST.Punctuator.Lpar, comments), Option.New(@params), Instance.Punctuator(kind: Python.AST.Punctuator.Rpar, comments), Option.New(returnType), Instance.Punctuator(kind: Python.AST.Punctuator.Colon, comments), body ?? Instance.Block(default));
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyFuncDef2 CreateFuncDef2(
@@ -725,7 +725,7 @@ public partial class PyEmit : Emit
     )
     {
         // The colon precedes the annotation expression, as in "x: int".
-        return CreateAnnotation(Instance.Punctuator(@value: Python.AST.Punctuator.Colon, comments), expr);
+        return CreateAnnotation(Instance.Punctuator(kind: Python.AST.Punctuator.Colon, comments), expr);
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyAnnotation CreateAnnotation(
@@ -743,7 +743,7 @@ public partial class PyEmit : Emit
     )
     {
         // The assign operator precedes the default value, as in "=expr".
-        return CreateDefault(Instance.Operator(@value: Python.AST.Operator.Assign, comments), expr);
+        return CreateDefault(Instance.Operator(kind: Python.AST.Operator.Assign, comments), expr);
     }
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal PyDefault CreateDefault(
@@ -761,7 +761,7 @@ public partial class PyEmit : Emit
     )
     {
         // The double-star operator is prepended to the parameter, giving "**name".
-        return CreateKwds(Instance.Operator(@value: Python.AST.Operator.DoubleStar, comments), paramNoDefault);
+        return CreateKwds(Instance.Operator(kind: Python.AST.Operator.DoubleStar, comments), paramNoDefault);
     }
 
 }

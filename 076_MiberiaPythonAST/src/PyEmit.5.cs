@@ -647,7 +647,7 @@ public partial class PyEmit : Emit
     {
         // Adding starts from a default Comments value. Each of the four positions, above, left,
         // right and below, may be null.
-        var comments = default(Comments);
+        var comments = new Comments();
         return comments.Add(above, left, right, below);
     }
 }

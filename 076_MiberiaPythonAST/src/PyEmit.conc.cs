@@ -23,7 +23,7 @@ public partial class PyEmit : Emit
         , PyLambdaKwds lambdaKwds = default
         , Comments comments = default)
        => CreateLambdaStarEtcStar(
-              Instance.Operator(Operator.Star, comments)
+              Instance.Operator(Python.AST.Operator.Star, comments)
             , lambdaParamNoDefault
             , lambdaParamMaybeDefaults == null ? Sequence<PyLambdaParamMaybeDefault>.Empty : lambdaParamMaybeDefaults
             , Option.New(lambdaKwds)
@@ -49,7 +49,7 @@ public partial class PyEmit : Emit
         , PyLambdaKwds lambdaKwds = default
         , Comments comments = default)
        => CreateLambdaStarEtcStarComma(
-              Instance.Operator(Operator.Star, comments)
+              Instance.Operator(Python.AST.Operator.Star, comments)
             , Instance.Comma(comments)
             , lambdaParamMaybeDefaults == null ? Sequence<PyLambdaParamMaybeDefault>.Empty : lambdaParamMaybeDefaults
             , Option.New(lambdaKwds)
@@ -81,9 +81,9 @@ public partial class PyEmit : Emit
         , Comments comments = default)
        => CreateForIfClause(
               (async ?? forIfClauseAsyncDefaultValue) ? Instance.Async(comments) : Option<PyAsync>.Empty
-            , Instance.Keyword(Keyword.For, comments)
+            , Instance.Keyword(Python.AST.Keyword.For, comments)
             , atomElem
-            , Instance.Keyword(Keyword.In, comments)
+            , Instance.Keyword(Python.AST.Keyword.In, comments)
             , disjunction ?? Instance.Disjunction()
             , disjunctions == null ? Sequence<PyDisjunction, PyIfKeyword>.Empty : disjunctions
            );
@@ -142,10 +142,10 @@ public partial class PyEmit : Emit
         , PyForIfClauses forIfClauses = default
         , Comments comments = default)
        => CreateGenExp(
-              Instance.Punctuator(Punctuator.Lpar, comments)
+              Instance.Punctuator(Python.AST.Punctuator.Lpar, comments)
             , namedExpr
             , forIfClauses ?? Instance.ForIfClauses()
-            , Instance.Punctuator(Punctuator.Rpar, comments)
+            , Instance.Punctuator(Python.AST.Punctuator.Rpar, comments)
            );
 
 
@@ -182,7 +182,7 @@ public partial class PyEmit : Emit
         , Comments comments = default)
        => CreateNamedExprName(
               name
-            , Instance.Operator(Operator.Walrus, comments)
+            , Instance.Operator(Python.AST.Operator.Walrus, comments)
             , expr
            );
 
@@ -313,9 +313,9 @@ public partial class PyEmit : Emit
           ICompound comp
         , Comments comments = default)
        => CreateEmbededExpr(
-              Instance.Punctuator(Punctuator.LQuote, comments)
+              Instance.Punctuator(Python.AST.Punctuator.LQuote, comments)
             , comp
-            , Instance.Punctuator(Punctuator.LQuote, comments)
+            , Instance.Punctuator(Python.AST.Punctuator.LQuote, comments)
            );
 
 
@@ -362,7 +362,7 @@ public partial class PyEmit : Emit
           PyBitwiseOr bitwiseOr
         , Comments comments = default)
        => CreateStarBitwiseOr(
-              Instance.Operator(Operator.Star, comments)
+              Instance.Operator(Python.AST.Operator.Star, comments)
             , bitwiseOr
            );
 
@@ -381,7 +381,7 @@ public partial class PyEmit : Emit
     public PyUnsupportedExpr UnsupportedExpr(
           Comments comments = default)
        => CreateUnsupportedExpr(
-              Instance.Keyword(Keyword.Unsupported, comments)
+              Instance.Keyword(Python.AST.Keyword.Unsupported, comments)
            );
 
 
@@ -493,9 +493,9 @@ public partial class PyEmit : Emit
           Sequence<PyArgument, PyComma> arguments = default
         , Comments comments = default)
        => CreateArgumentList(
-              Instance.Punctuator(Punctuator.Lpar, comments)
+              Instance.Punctuator(Python.AST.Punctuator.Lpar, comments)
             , arguments == null ? Sequence<PyArgument, PyComma>.Empty : arguments
-            , Instance.Punctuator(Punctuator.Rpar, comments)
+            , Instance.Punctuator(Python.AST.Punctuator.Rpar, comments)
            );
 
 
@@ -537,9 +537,9 @@ public partial class PyEmit : Emit
           PyExprSequence subscripts = default
         , Comments comments = default)
        => CreateSubscriptExpr(
-              Instance.Punctuator(Punctuator.Lbracket, comments)
+              Instance.Punctuator(Python.AST.Punctuator.Lbracket, comments)
             , subscripts ?? Instance.ExprSequence()
-            , Instance.Punctuator(Punctuator.Rbracket, comments)
+            , Instance.Punctuator(Python.AST.Punctuator.Rbracket, comments)
            );
 
 
@@ -585,8 +585,8 @@ public partial class PyEmit : Emit
           PyExpr expr
         , Comments comments = default)
        => CreateYieldExprFrom(
-              Instance.Keyword(Keyword.Yield, comments)
-            , Instance.Keyword(Keyword.From, comments)
+              Instance.Keyword(Python.AST.Keyword.Yield, comments)
+            , Instance.Keyword(Python.AST.Keyword.From, comments)
             , expr
            );
 
@@ -608,7 +608,7 @@ public partial class PyEmit : Emit
           PyStarExprs starExprs = default
         , Comments comments = default)
        => CreateYieldExprStar(
-              Instance.Keyword(Keyword.Yield, comments)
+              Instance.Keyword(Python.AST.Keyword.Yield, comments)
             , Option.New(starExprs)
            );
 
@@ -629,10 +629,10 @@ public partial class PyEmit : Emit
         , PyForIfClauses forIfClauses = default
         , Comments comments = default)
        => CreateDictComp(
-              Instance.Punctuator(Punctuator.Lbrace, comments)
+              Instance.Punctuator(Python.AST.Punctuator.Lbrace, comments)
             , kvpair
             , forIfClauses ?? Instance.ForIfClauses()
-            , Instance.Punctuator(Punctuator.Rbrace, comments)
+            , Instance.Punctuator(Python.AST.Punctuator.Rbrace, comments)
            );
 
 
@@ -651,10 +651,10 @@ public partial class PyEmit : Emit
         , PyForIfClauses forIfClauses = default
         , Comments comments = default)
        => CreateListComp(
-              Instance.Punctuator(Punctuator.Lbracket, comments)
+              Instance.Punctuator(Python.AST.Punctuator.Lbracket, comments)
             , namedExpr
             , forIfClauses ?? Instance.ForIfClauses()
-            , Instance.Punctuator(Punctuator.Rbracket, comments)
+            , Instance.Punctuator(Python.AST.Punctuator.Rbracket, comments)
            );
 
 
@@ -673,10 +673,10 @@ public partial class PyEmit : Emit
         , PyForIfClauses forIfClauses = default
         , Comments comments = default)
        => CreateSetComp(
-              Instance.Punctuator(Punctuator.Lbrace, comments)
+              Instance.Punctuator(Python.AST.Punctuator.Lbrace, comments)
             , namedExpr
             , forIfClauses ?? Instance.ForIfClauses()
-            , Instance.Punctuator(Punctuator.Rbrace, comments)
+            , Instance.Punctuator(Python.AST.Punctuator.Rbrace, comments)
            );
 
 
@@ -698,9 +698,9 @@ public partial class PyEmit : Emit
           PyStarNamedExprs starNamedExprs = default
         , Comments comments = default)
        => CreateList(
-              Instance.Punctuator(Punctuator.Lbracket, comments)
+              Instance.Punctuator(Python.AST.Punctuator.Lbracket, comments)
             , Option.New(starNamedExprs)
-            , Instance.Punctuator(Punctuator.Rbracket, comments)
+            , Instance.Punctuator(Python.AST.Punctuator.Rbracket, comments)
            );
 
 
@@ -721,9 +721,9 @@ public partial class PyEmit : Emit
           PyStarNamedExprs starNamedExprs = default
         , Comments comments = default)
        => CreateSet(
-              Instance.Punctuator(Punctuator.Lbrace, comments)
+              Instance.Punctuator(Python.AST.Punctuator.Lbrace, comments)
             , starNamedExprs ?? Instance.StarNamedExprs()
-            , Instance.Punctuator(Punctuator.Rbrace, comments)
+            , Instance.Punctuator(Python.AST.Punctuator.Rbrace, comments)
            );
 
 
@@ -743,9 +743,9 @@ public partial class PyEmit : Emit
           PyTupleExprSeq tupleExprSeq = default
         , Comments comments = default)
        => CreateTuple(
-              Instance.Punctuator(Punctuator.Lpar, comments)
+              Instance.Punctuator(Python.AST.Punctuator.Lpar, comments)
             , Option.New(tupleExprSeq)
-            , Instance.Punctuator(Punctuator.Rpar, comments)
+            , Instance.Punctuator(Python.AST.Punctuator.Rpar, comments)
            );
 
 
@@ -768,7 +768,7 @@ public partial class PyEmit : Emit
         , Comments comments = default)
        => CreateTupleExprSeq(
               starNamedExpr
-            , Instance.Punctuator(Punctuator.Comma, comments)
+            , Instance.Punctuator(Python.AST.Punctuator.Comma, comments)
             , Option.New(starNamedExprs)
            );
 
@@ -856,7 +856,7 @@ public partial class PyEmit : Emit
     /// </summary>
     [ExcludeFromCodeCoverage]
     public PyAssignExpr AssignExpr(PyExpr expr, Comments comments = default)
-       => CreateAssignExpr(Instance.Operator(Operator.Assign, comments), expr);
+       => CreateAssignExpr(Instance.Operator(Python.AST.Operator.Assign, comments), expr);
 
 
     [ExcludeFromCodeCoverage]
@@ -902,7 +902,7 @@ public partial class PyEmit : Emit
           PyExpr expr = default
         , Comments comments = default)
        => CreateColonExpr(
-              Instance.Punctuator(Punctuator.Colon, comments)
+              Instance.Punctuator(Python.AST.Punctuator.Colon, comments)
             , Option.New(expr)
            );
 
@@ -916,7 +916,7 @@ public partial class PyEmit : Emit
     
     [ExcludeFromCodeCoverage]
     public PyDecorator Decorator(PyNamedExpr namedExpr, Comments comments = default)
-       => CreateDecorator(Instance.Operator(Operator.At, comments), namedExpr);
+       => CreateDecorator(Instance.Operator(Python.AST.Operator.At, comments), namedExpr);
 
 
     [ExcludeFromCodeCoverage]

@@ -1,17 +1,8 @@
 using System;
 using StringBuilder = System.Text.StringBuilder;
 using System.Linq;
-using Zenletia.Common.AST.Tools;
-using CP = Zenletia.Common.AST.PatternMatching.CaseParameter;
 using System.Diagnostics.CodeAnalysis;
-using Tup = Zenletia.Common.AST.PatternMatching.Tuple;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.CodeDom;
-using Zenletia.Common.AST.Languages.Services;
-using BlockContainer = Zenletia.Common.AST.CodeDom.IBlockContainer;
-using Block = Zenletia.Common.AST.CodeDom.IBlock;
-using Member = Zenletia.Common.AST.CodeDom.IMember;
-using Namespace = Zenletia.Common.AST.CodeDom.INamespace;
 using Operator = Miberia.Python.AST.Operator;
 using Punctuator = Miberia.Python.AST.Punctuator;
 
@@ -56,7 +47,7 @@ namespace Miberia.Python.AST
         public PyProgram Program(params PyStat[] stats) => new PyProgram(stats);
         
         //public comment for single lines 
-        public LineComment LineComment(string text) => LineComment.Emit(text, PyLanguageServices.Instance);
+        public LineComment LineComment(string text) => Zenletia.Common.AST.LineComment.Emit(text, PyLanguageServices.Instance);
         
         /// <summary>
         /// Turns multi-line text into one LineComment per line, keeping the order and the blank
@@ -81,7 +72,7 @@ namespace Miberia.Python.AST
         {
             // The comment set starts as the default value and is filled by the single Add call
             // below, which is what the empty statement carries.
-            var comments = default(Comments);
+            var comments = new Comments();
             SequenceInstance<IComment> comentarios = null;
             SequenceInstance<IComment> headerComments = null;
             if(!String.IsNullOrEmpty(header))
@@ -200,7 +191,7 @@ namespace Miberia.Python.AST
             if(text.Contains(System.Environment.NewLine)){
                 // The statement node itself is built with its default child. All the information
                 // is carried by the attached comments.
-                return Instance.UnsupportedStat(default)
+                return Instance.UnsupportedStat(default(Comments))
                             .ApplyToComments(null, null, x => {
                                 // The label is added before the body so it comes first in the
                                 // comment list.
@@ -211,7 +202,7 @@ namespace Miberia.Python.AST
                 // A single line becomes "Unsupported Statement: " followed by the text, for
                 // example "Unsupported Statement: goto x".
                 text = "Unsupported Statement: " + text;
-                return Instance.UnsupportedStat(default)
+                return Instance.UnsupportedStat(default(Comments))
                             .ApplyToComments(null, null, x => x.Add(Instance.LineComment(text)));
             }
         }
@@ -222,7 +213,7 @@ namespace Miberia.Python.AST
         public PyUnsupportedExpr UnsupportedExpr(string text){
                 // The expression node is built with its default child, and only the attached
                 // comment marks it.
-                return Instance.UnsupportedExpr(default)
+                return Instance.UnsupportedExpr(default(Comments))
                 .ApplyToComments(null, null, x => x.Add(Instance.LineComment("Unsupported")));
         }
 

@@ -99,7 +99,6 @@ namespace Miberia.Python.AST
             get { return 3; }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]

@@ -84,7 +84,6 @@ namespace Miberia.Python.AST
             get { return 2; }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]

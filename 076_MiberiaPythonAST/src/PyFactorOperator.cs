@@ -15,19 +15,18 @@ namespace Miberia.Python.AST
   // Please make sure that the alternative you use derives from the template atom.
   
   [ExcludeFromCodeCoverage]
-  [VisitableNode(WellKnown=PyConstants.FactorOperatorWK)]
   public class PyFactorOperator : PyOperator
   {
     const long uniqueKey = 637812177477686645L;
 
     internal PyFactorOperator(FactorOperator kind, ref AtomMetadata md)
-      : base(kind, ref md)
+      : base((Operator)kind, ref md)
     {
 
     }
 
     internal PyFactorOperator(FactorOperator kind, ref EmitMetadata md)
-      : base(kind, ref md)
+      : base((Operator)kind, ref md)
     {
 
     }

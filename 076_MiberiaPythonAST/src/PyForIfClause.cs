@@ -54,6 +54,12 @@ namespace Miberia.Python.AST
             return true;
         }
         [ExcludeFromCodeCoverage]
+        internal PyForIfClause(Option<PyAsync> async, PyKeyword @for, PyAtomElem atomElem, PyKeyword @in, PyDisjunction disjunction, Sequence<PyDisjunction, PyIfKeyword> disjunctions) : this(MemberValidation(@for, atomElem, @in, disjunction, disjunctions) ? async : default, @for, atomElem, @in, disjunction, disjunctions, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PyForIfClause(Option<PyAsync> async, PyKeyword @for, PyAtomElem atomElem, PyKeyword @in, PyDisjunction disjunction, Sequence<PyDisjunction, PyIfKeyword> disjunctions, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@for, atomElem, @in, disjunction, disjunctions) ? async : default, @for, atomElem, @in, disjunction, disjunctions) { }
+
+        [ExcludeFromCodeCoverage]
         protected PyForIfClause(Option<PyAsync> async, PyKeyword @for, PyAtomElem atomElem, PyKeyword @in, PyDisjunction disjunction, Sequence<PyDisjunction, PyIfKeyword> disjunctions, int __filler) : base(0)
         {
             Async = async;

@@ -31,6 +31,12 @@ namespace Miberia.Python.AST
         /// required member.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal PyFuncDef(Option<PyDecorators> decorators, Option<PyAsync> async, PyKeyword def, PyName name, PyPunctuator lpar, Option<PyParams> @params, PyPunctuator rpar, Option<PyArrowExpr> arrowExpr, PyPunctuator colon, Option<PyFuncTypeComment> funcTypeComment, PyBlock block) : this(MemberValidation(def, name, lpar, rpar, colon, block) ? decorators : default, async, def, name, lpar, @params, rpar, arrowExpr, colon, funcTypeComment, block, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PyFuncDef(Option<PyDecorators> decorators, Option<PyAsync> async, PyKeyword def, PyName name, PyPunctuator lpar, Option<PyParams> @params, PyPunctuator rpar, Option<PyArrowExpr> arrowExpr, PyPunctuator colon, Option<PyFuncTypeComment> funcTypeComment, PyBlock block, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(def, name, lpar, rpar, colon, block) ? decorators : default, async, def, name, lpar, @params, rpar, arrowExpr, colon, funcTypeComment, block) { }
+
+        [ExcludeFromCodeCoverage]
         protected PyFuncDef(Option<PyDecorators> decorators, Option<PyAsync> async, PyKeyword def, PyName name, PyPunctuator lpar, Option<PyParams> @params, PyPunctuator rpar, Option<PyArrowExpr> arrowExpr, PyPunctuator colon, Option<PyFuncTypeComment> funcTypeComment, PyBlock block, int __filler) : base(0)
         {
             Decorators = decorators;

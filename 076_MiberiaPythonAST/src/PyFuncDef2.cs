@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Exceptions;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Text;
 

@@ -117,7 +117,6 @@ namespace Miberia.Python.AST
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 5;
 
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory;
 
         /// <summary>

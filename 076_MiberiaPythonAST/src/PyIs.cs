@@ -3,7 +3,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Metadata;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 

@@ -1070,6 +1070,11 @@ namespace Miberia.Python.AST
         [ExcludeFromCodeCoverage]
         public override IPrettyPrinter PrettyPrinter => PyPrettyPrinter.Instance;
 
+        /// <summary>The single shared instance, assigned in the static constructor before Init runs.</summary>
+        public static readonly PyLanguageServices Instance;
+
+        internal static Nil InitToken;
+
         /// <summary>
         /// The static constructor publishes the single instance first and only then runs Init, so
         /// Init and anything it triggers can already reach Instance. Swapping the two assignments

@@ -104,7 +104,7 @@ public class PyList : PyCompound {
     /// its default value.
     /// </summary>
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    protected internal PyList(ref LocationInfo locationInfo) : base(ref locationInfo, error: true) {
+    protected internal PyList(ref LocationInfo locationInfo) : base(ref locationInfo, isError: true) {
     }
     
     // ========== Internal Utility Constructors ==========

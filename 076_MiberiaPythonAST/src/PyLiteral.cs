@@ -14,7 +14,6 @@ namespace Miberia.Python.AST
   // Please make sure that the alternative you use derives from the literal atom.
 
   [ExcludeFromCodeCoverage]
-  [VisitableNode(WellKnown=PyConstants.LiteralWK)]
   public class PyLiteral : PyAtom, IAtomWithKind<AllLiteralKind>
   {
     private ushort kind;

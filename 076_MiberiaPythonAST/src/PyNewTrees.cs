@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

@@ -30,6 +30,12 @@ namespace Miberia.Python.AST
 		}
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal PyTypeCommentSuffixSingle(Option<PyTypeComment> typeComment) : this(MemberValidation() ? typeComment : default, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal PyTypeCommentSuffixSingle(Option<PyTypeComment> typeComment, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? typeComment : default) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected PyTypeCommentSuffixSingle(Option<PyTypeComment> typeComment,
 			int __filler)
 			: base(0)

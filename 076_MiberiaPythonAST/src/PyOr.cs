@@ -3,7 +3,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using PyEmit = Miberia.Python.AST.PyFactory;
 
 namespace Miberia.Python.AST
 {

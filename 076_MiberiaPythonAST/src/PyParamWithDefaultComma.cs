@@ -21,7 +21,7 @@ namespace Miberia.Python.AST
     /// Created lazily on first read of Factory and then reused; the check-then-assign is not
     /// locked, so two threads may each build one, and the last write wins.
     /// </summary>
-    private static PyParamWithDefaultComma.NodeFactory factory;
+    private static Factory<PyParamWithDefaultComma, PyParamWithDefaultComma.Builder> factory;
     /// <summary>
     /// Serialization key for this node type; Serializer.Key returns it, so changing it affects
     /// reading nodes that were written with the old value.
@@ -214,7 +214,7 @@ namespace Miberia.Python.AST
       private BaseBuilder.Member<PyTypeComment> typeComment;
 
       public Builder(PyParamWithDefaultComma origin = null)
-        : base((CompoundBuilder<PyParamWithDefaultComma>.OriginNode) origin)
+        : base(origin)
       {
         if (origin == null)
           return;

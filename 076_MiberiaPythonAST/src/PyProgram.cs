@@ -5,7 +5,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
-using PyEmit = Miberia.Python.AST.PyFactory;
 
 namespace Miberia.Python.AST
 {

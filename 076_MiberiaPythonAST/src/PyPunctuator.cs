@@ -4,7 +4,6 @@ using Zenletia.Common.Tools;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using PyEmit = Miberia.Python.AST.PyFactory;
 
 namespace Miberia.Python.AST
 {
@@ -66,7 +65,7 @@ namespace Miberia.Python.AST
         /// <summary>
         /// Marks these atoms as punctuation or operators for code that checks atom flags.
         /// </summary>
-        protected override Atom.Flag Flags => Atom.Flag.IsPunctuatorOrOperator;
+        protected override Atom.Flag Flags => Atom.Flag.NodeKind;
 
         /// <summary>
         /// Lets a Punctuator enum value be used directly where a token is expected, built through

@@ -8,10 +8,6 @@ namespace Miberia.Python.AST {
 	using System.Runtime.CompilerServices;
 	using Zenletia.Common;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.CoreAST;
-	using Zenletia.Common.CoreAST.Expressions;
-	using Zenletia.Common.CoreAST.Statements;
-	using Zenletia.Common.CoreAST.Types;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
 	using Zenletia.Common.Visitor;

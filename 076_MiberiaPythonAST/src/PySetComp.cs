@@ -124,7 +124,7 @@ public class PySetComp : PyCompound {
     /// field remarks.
     /// </summary>
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    protected internal PySetComp(ref LocationInfo locationInfo) : base(ref locationInfo, error: true) {
+    protected internal PySetComp(ref LocationInfo locationInfo) : base(ref locationInfo, isError: true) {
     }
     
     // ========== Internal Utility Constructors ==========

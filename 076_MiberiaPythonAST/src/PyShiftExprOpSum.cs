@@ -136,7 +136,7 @@ namespace Miberia.Python.AST
             // A null argument means keep the current member. The operator is passed as a
             // ShiftOperator value and turned into a node via PyEmit, so it cannot be set to null
             // through Copy.
-            var copy = PyEmit.Instance.CreateShiftExprOpSum(sum: sum ?? this.Sum, @operator: @operator == null ? this.Operator : PyEmit.Instance.ShiftOperator(@operator.Value), shiftExpr: shiftExpr ?? this.ShiftExpr);
+            var copy = PyEmit.Instance.CreateShiftExprOpSum(sum: sum ?? this.Sum, @operator == null ? this.Operator : PyEmit.Instance.ShiftOperator(@operator.Value), shiftExpr: shiftExpr ?? this.ShiftExpr);
             TrackCopy(copy, trackerTokenSource);
             return copy;
         }
@@ -145,7 +145,7 @@ namespace Miberia.Python.AST
         /// Rebuilds through PyEmit instead of copying, so the result gets no copy tracking.
         /// </summary>
         [ExcludeFromCodeCoverage]
-        protected override Compound Replace(ReplacerContext ctx) => PyEmit.Instance.CreateShiftExprOpSum(sum: ctx.Apply(this.Sum), @operator: ctx.Apply(this.Operator), shiftExpr: ctx.Apply(this.ShiftExpr));
+        protected override Compound Replace(ReplacerContext ctx) => PyEmit.Instance.CreateShiftExprOpSum(sum: ctx.Apply(this.Sum), ctx.Apply(this.Operator), shiftExpr: ctx.Apply(this.ShiftExpr));
         
         public readonly PyShiftOperator Operator;
 

@@ -14,19 +14,18 @@ namespace Miberia.Python.AST
   // Please make sure that the alternative you use derives from the template atom.
   
   [ExcludeFromCodeCoverage]
-  [VisitableNode(WellKnown=PyConstants.ShiftOperatorWK)]
   public class PyShiftOperator : PyOperator
   {
     const long uniqueKey = 637807824802798287L;
 
     internal PyShiftOperator(ShiftOperator kind, ref AtomMetadata md)
-      : base(kind, ref md)
+      : base((Operator)kind, ref md)
     {
 
     }
 
     internal PyShiftOperator(ShiftOperator kind, ref EmitMetadata md)
-      : base(kind, ref md)
+      : base((Operator)kind, ref md)
     {
 
     }

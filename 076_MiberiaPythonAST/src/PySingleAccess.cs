@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Exceptions;
 
 namespace Miberia.Python.AST {
     public partial class PySingleAccess: PyExprAtom {

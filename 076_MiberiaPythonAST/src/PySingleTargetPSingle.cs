@@ -2,8 +2,6 @@ namespace Miberia.Python.AST
 {
     using System;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Tokens;
-    using Zenletia.Common.Diagnostics;
     
     /// <summary>
     /// Node for a single target wrapped in parentheses. It holds the opening punctuator, the inner

@@ -2,8 +2,6 @@ namespace Miberia.Python.AST
 {
     using System;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Tokens;
-    using Zenletia.Common.Diagnostics;
     
     /// <summary>
     /// Single target node that wraps exactly one subscript or attribute target. Its one child is

@@ -17,7 +17,7 @@ namespace Miberia.Python.AST
 
     public const string NodeName = "SlashComma";
 
-    private static PySlashComma.NodeFactory factory;
+    private static Factory<PySlashComma, PySlashComma.Builder> factory;
     /// <summary>
     /// Serialization key returned by Serializer.Key; changing it affects reading data that was
     /// written with the old value.
@@ -157,7 +157,7 @@ namespace Miberia.Python.AST
       /// PyEmit.SlashComma.
       /// </summary>
       public Builder(PySlashComma origin = null)
-        : base((CompoundBuilder<PySlashComma>.OriginNode) origin)
+        : base(origin)
       {
         if (origin == null) return; 
       }

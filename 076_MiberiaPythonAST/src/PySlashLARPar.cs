@@ -16,7 +16,7 @@ namespace Miberia.Python.AST
 
     public const string NodeName = "SlashLARPar";
 
-    private static PySlashLARPar.NodeFactory factory;
+    private static Factory<PySlashLARPar, PySlashLARPar.Builder> factory;
     /// <summary>
     /// Serialization key returned by Serializer.Key; it must differ from the keys of the other node
     /// types.
@@ -150,7 +150,7 @@ namespace Miberia.Python.AST
       /// There are no builder members; the content comes from Origin or from PyEmit.SlashLARPar.
       /// </summary>
       public Builder(PySlashLARPar origin = null)
-        : base((CompoundBuilder<PySlashLARPar>.OriginNode) origin)
+        : base(origin)
       {
         if (origin == null) return;
       }

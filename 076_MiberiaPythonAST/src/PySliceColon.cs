@@ -36,6 +36,12 @@ namespace Miberia.Python.AST
     /// Takes members as given without validation; deserialization uses this path.
     /// </summary>
     [ExcludeFromCodeCoverage]
+    internal PySliceColon(Option<PyExpr> expr1, PyPunctuator colon, Option<PyExpr> expr2, Option<PyColonExpr> colonExpr) : this(MemberValidation(colon) ? expr1 : default, colon, expr2, colonExpr, 0) { }
+
+    [ExcludeFromCodeCoverage]
+    internal PySliceColon(Option<PyExpr> expr1, PyPunctuator colon, Option<PyExpr> expr2, Option<PyColonExpr> colonExpr, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(colon) ? expr1 : default, colon, expr2, colonExpr) { }
+
+    [ExcludeFromCodeCoverage]
     protected PySliceColon(Option<PyExpr> expr1, PyPunctuator colon, Option<PyExpr> expr2, Option<PyColonExpr> colonExpr, int __filler) : base(0)
     {
       this.Expr1 = expr1;

@@ -2,13 +2,10 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;
-using Zenletia.Common.Emit;
 using Zenletia.Common.AST;
-using Zenletia.Common.CodeAnalysis;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Store;
 using Zenletia.Common.Tools;
-using Zenletia.Common.CoreAST;
 
 namespace Miberia.Python.AST {
     ///<summary>

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.Emit;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Store;
 using Zenletia.Common.Tools;

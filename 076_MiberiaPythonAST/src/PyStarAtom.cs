@@ -1,6 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Tokens;
-using Zenletia.Common.Diagnostics;
 
 namespace Miberia.Python.AST
 {

@@ -282,7 +282,7 @@ namespace Miberia.Python.AST
         /// <summary>
         /// Constructs a semantically equivalent copy of this node, overriding the property values with any specified to this method, and dropping the origin information.
         /// </summary>
-        /// <param name="trackerTokenSource">If not null and the <see cref="Artinsoft.Common.AST.CopyTracker">CopyTracker</see> instance 
+        /// <param name="trackerTokenSource">If not null and the <see cref="Zenletia.Common.AST.CopyTracker">CopyTracker</see> instance 
         /// it points to is activated, the new node will be tracked so it can be reported if it is never attached in the AST.</param>
         /// <returns>Same kind of node, ready for insertion into another part of the AST.</returns>
         /// <remarks>This method is useful if you intend to move a node from one part of the AST to another, because

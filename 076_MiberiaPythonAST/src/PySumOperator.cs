@@ -15,19 +15,18 @@ namespace Miberia.Python.AST
   // Please make sure that the alternative you use derives from the template atom.
   
   [ExcludeFromCodeCoverage]
-  [VisitableNode(WellKnown=PyConstants.SumOperatorWK)]
   public class PySumOperator : PyOperator
   {
     const long uniqueKey = 637811205163649226L;
 
     internal PySumOperator(SumOperator kind, ref AtomMetadata md)
-      : base(kind, ref md)
+      : base((Operator)kind, ref md)
     {
 
     }
 
     internal PySumOperator(SumOperator kind, ref EmitMetadata md)
-      : base(kind, ref md)
+      : base((Operator)kind, ref md)
     {
 
     }

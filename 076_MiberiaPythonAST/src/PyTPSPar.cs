@@ -1,13 +1,9 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Tools;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Collections.Mutable;
 using Zenletia.Common.Serialization;
-using static Zenletia.Common.Serialization.BinarySerializer;
 
 namespace Miberia.Python.AST
 {

@@ -4,8 +4,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using PyToken = Zenletia.Common.CoreAST.Token<Miberia.Python.CoreAST.PyTokenCategory>;
-using Zenletia.Common.Exceptions;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.Python.AST
@@ -219,7 +217,7 @@ namespace Miberia.Python.AST
                 {
                     this.tPrimary.SetValue(
                         value ?? throw new ArgumentNullException(paramName: "value", message: "TPrimary value can't be null."),
-                        builder: this
+                        owner: this
                     );
                 }
             }
@@ -245,7 +243,7 @@ namespace Miberia.Python.AST
                 {
                     this.bracedSlices.SetValue(
                         value ?? throw new ArgumentNullException(paramName: "value", message: "BracedSlices value can't be null."),
-                        builder: this
+                        owner: this
                     );
                 }
             }

@@ -1,7 +1,5 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.Dependency;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using SC = System.Collections;
@@ -27,6 +25,12 @@ namespace Miberia.Python.AST
 				throw new ArgumentNullException(errArg1, "PyTailDotName must not contain null members.");
 			return true;
 		}
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal PyTailDotName(Option<PyPunctuator> backSlash, PyDotName dotName) : this(MemberValidation(dotName) ? backSlash : default, dotName, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal PyTailDotName(Option<PyPunctuator> backSlash, PyDotName dotName, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(dotName) ? backSlash : default, dotName) { }
+
 		protected PyTailDotName(Option<PyPunctuator> backSlash, PyDotName dotName, int __filler)
 			: base(0)
 		{

@@ -15,19 +15,18 @@ namespace Miberia.Python.AST
   // Please make sure that the alternative you use derives from the template atom.
   
   [ExcludeFromCodeCoverage]
-  [VisitableNode(WellKnown=PyConstants.TermOperatorWK)]
   public class PyTermOperator : PyOperator
   {
     const long uniqueKey = 637811202752342060L;
 
     internal PyTermOperator(TermOperator kind, ref AtomMetadata md)
-      : base(kind, ref md)
+      : base((Operator)kind, ref md)
     {
 
     }
 
     internal PyTermOperator(TermOperator kind, ref EmitMetadata md)
-      : base(kind, ref md)
+      : base((Operator)kind, ref md)
     {
 
     }

@@ -1,7 +1,5 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.Dependency;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using SC = System.Collections;

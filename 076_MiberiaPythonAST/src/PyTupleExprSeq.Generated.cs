@@ -69,7 +69,7 @@ namespace Miberia.Python.AST
         /// </remarks>
         /// <note type="implement">Constructors must throws an ArgumentNullException for every non-missable paramenter that is null. Null authorized strictly for missable parameters.</note>
         [ExcludeFromCodeCoverage]
-        protected PyTupleExprSeq(PyStarNamedExpr starNamedExpr, PyPunctuator comma, Option<PyStarNamedExprs> starNamedExprs, int __filler) : base(default)
+        protected PyTupleExprSeq(PyStarNamedExpr starNamedExpr, PyPunctuator comma, Option<PyStarNamedExprs> starNamedExprs, int __filler) : base(0)
         {
             // StarNamedExprs is an Option, so an absent trailing sequence is stored as an empty
             // Option rather than null and passes without validation.

@@ -58,6 +58,12 @@ namespace Miberia.Python.AST
 
         /// <summary>Complementary constructor, that uses a filler parameter to make a unique signature and doesn't declare unnecessary locals.</summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal PyWithPar(Option<PyAsync> @async, PyKeyword @with, PyPunctuator lpar, Sequence<PyWithItem,PyComma> withItem, Option<PyComma> comma, PyPunctuator rpar, PyPunctuator colon, PyBlock block) : this(MemberValidation(@with, lpar, withItem, rpar, colon, block) ? @async : default, @with, lpar, withItem, comma, rpar, colon, block, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal PyWithPar(Option<PyAsync> @async, PyKeyword @with, PyPunctuator lpar, Sequence<PyWithItem,PyComma> withItem, Option<PyComma> comma, PyPunctuator rpar, PyPunctuator colon, PyBlock block, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(@with, lpar, withItem, rpar, colon, block) ? @async : default, @with, lpar, withItem, comma, rpar, colon, block) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected PyWithPar(Option<PyAsync> @async, PyKeyword @with, PyPunctuator lpar, Sequence<PyWithItem,PyComma> withItem, Option<PyComma> comma, PyPunctuator rpar, PyPunctuator colon, PyBlock block, int __filler) : base(0)
         {
             // This constructor does no null checks, and the serializer's CreateObject uses it, so

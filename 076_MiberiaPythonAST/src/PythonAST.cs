@@ -42,6 +42,12 @@ namespace Miberia.Python.AST
         /// members without validation and is used when reading serialized nodes.
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal PyPrimary(Zenletia.Common.AST.Option<PyAwait> @await, PyAtomElem atomElem, Zenletia.Common.AST.Sequence<PyTail> tail) : this(MemberValidation(atomElem, tail) ? @await : default, atomElem, tail, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal PyPrimary(Zenletia.Common.AST.Option<PyAwait> @await, PyAtomElem atomElem, Zenletia.Common.AST.Sequence<PyTail> tail, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(atomElem, tail) ? @await : default, atomElem, tail) { }
+
+        [ExcludeFromCodeCoverage]
         protected PyPrimary(Zenletia.Common.AST.Option<PyAwait> @await, PyAtomElem atomElem, Zenletia.Common.AST.Sequence<PyTail> tail, int __filler)
             : base(0)
         {

@@ -1,10 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;
-using Miberia.Python.Common;
-using Miberia.Python.CoreAST;
 using Zenletia.Common.AST;
-using Zenletia.Common.Source;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;

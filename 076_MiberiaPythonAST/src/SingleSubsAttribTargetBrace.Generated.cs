@@ -139,7 +139,7 @@ namespace Miberia.Python.AST
             {
                 get => tPrimaryBracedSlices.Value;
                 // Null is rejected here, so a missing child only shows up when it was never set.
-                set => tPrimaryBracedSlices.SetValue(value ?? throw new System.ArgumentNullException(nameof(value), "TPrimaryBracedSlices value can't be null."), builder: this);
+                set => tPrimaryBracedSlices.SetValue(value ?? throw new System.ArgumentNullException(nameof(value), "TPrimaryBracedSlices value can't be null."), owner: this);
             }
             public TBuilder GetTPrimaryBracedSlicesBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
                 where TNode : PyTPrimaryBracedSlices
@@ -149,7 +149,7 @@ namespace Miberia.Python.AST
                 => GetTPrimaryBracedSlicesBuilder<PyTPrimaryBracedSlices, PyTPrimaryBracedSlices.Builder>(PyTPrimaryBracedSlices.Factory);
             public void SetTPrimaryBracedSlicesBuilder<TNode>(IAstBuilder<TNode> builder)
                 where TNode : PyTPrimaryBracedSlices
-                => tPrimaryBracedSlices.SetBuilder(builder, builder: this);
+                => tPrimaryBracedSlices.SetBuilder(builder, owner: this);
             public MemberProxy<PyTPrimaryBracedSlices> GetTPrimaryBracedSlicesSlot()
                 => CreateMemberProxy<Builder, PyTPrimaryBracedSlices>(this, static builder => ref builder.tPrimaryBracedSlices);
             

@@ -137,7 +137,7 @@ namespace Miberia.Python.AST
                 get => tPrimaryDotName.Value;
                 // Nulls are rejected on assignment; only an unset member reaches BuildImpl as
                 // null.
-                set => tPrimaryDotName.SetValue(value ?? throw new System.ArgumentNullException(nameof(value), "TPrimaryDotName value can't be null."), builder: this);
+                set => tPrimaryDotName.SetValue(value ?? throw new System.ArgumentNullException(nameof(value), "TPrimaryDotName value can't be null."), owner: this);
             }
             public TBuilder GetTPrimaryDotNameBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
                 where TNode : PyTPrimaryDotName
@@ -147,7 +147,7 @@ namespace Miberia.Python.AST
                 => GetTPrimaryDotNameBuilder<PyTPrimaryDotName, PyTPrimaryDotName.Builder>(PyTPrimaryDotName.Factory);
             public void SetTPrimaryDotNameBuilder<TNode>(IAstBuilder<TNode> builder)
                 where TNode : PyTPrimaryDotName
-                => tPrimaryDotName.SetBuilder(builder, builder: this);
+                => tPrimaryDotName.SetBuilder(builder, owner: this);
             public MemberProxy<PyTPrimaryDotName> GetTPrimaryDotNameSlot()
                 => CreateMemberProxy<Builder, PyTPrimaryDotName>(this, static builder => ref builder.tPrimaryDotName);
             

@@ -7,16 +7,13 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.AST.Transformation;
 
 
 namespace Miberia.Python.AST
 {
 	using PlainAtom = Zenletia.Common.AST.PlainAtom;
-	using SourceSegment = Zenletia.Common.AST.SourceSegment;
 	using LocationInfo = Zenletia.Common.AST.LocationInfo;
 	using ISerializerDelegate = Zenletia.Common.Serialization.ISerializerDelegate;
-	using NodeBuilder = Zenletia.Common.AST.NodeBuilder;
 	
 	/// <summary>
 	/// Base for the parenthesised star-target sequence forms; it adds no children of its own.

@@ -6,14 +6,12 @@ using System.Diagnostics.CodeAnalysis;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Exceptions;
 using Zenletia.Common.Serialization;
 using Collections = System.Collections;
 using Immutable = System.Collections.Immutable;
 using Zenletia.Common.AST;
 namespace Miberia.Python.AST
 {
-    using Tools=Zenletia.Common.AST.Tools;
     /// <summary>Interface-concrete node for PyExprs.</summary>
     public class PyExprs : PyCompound
     {
@@ -130,7 +128,6 @@ namespace Miberia.Python.AST
         [ExcludeFromCodeCoverage]
         protected override int SlotCount { get { return 1; } }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory = null;
         [ExcludeFromCodeCoverage]
         public static Factory<PyExprs, PyExprs.Builder> Factory
@@ -175,7 +172,6 @@ namespace Miberia.Python.AST
         /// Identifies this node type in serialized data; changing it stops previously written data
         /// from being read back as this type.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 637837352701390577L;
 
         [ExcludeFromCodeCoverage]

@@ -6,14 +6,12 @@ using System.Diagnostics.CodeAnalysis;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Exceptions;
 using Zenletia.Common.Serialization;
 using Collections = System.Collections;
 using Immutable = System.Collections.Immutable;
 using Zenletia.Common.AST;
 namespace Miberia.Python.AST
 {
-    using Tools=Zenletia.Common.AST.Tools;
     /// <summary>Interface-concrete node for PyStarBitwiseOr.</summary>
     public class PyStarBitwiseOr : PyCompound
     {
@@ -138,7 +136,6 @@ namespace Miberia.Python.AST
         /// Created lazily without locking; a race may build more than one factory, and the last
         /// assignment is kept.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory = null;
         [ExcludeFromCodeCoverage]
         public static Factory<PyStarBitwiseOr, PyStarBitwiseOr.Builder> Factory
@@ -177,7 +174,6 @@ namespace Miberia.Python.AST
         /// <summary>
         /// Tags this type in serialized data; changing it breaks reading of data already written.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 637813208041066744L;
 
         [ExcludeFromCodeCoverage]

@@ -4,14 +4,12 @@ using System.Diagnostics.CodeAnalysis;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Exceptions;
 using Zenletia.Common.Serialization;
 using Collections = System.Collections;
 using Immutable = System.Collections.Immutable;
 using Zenletia.Common.AST;
 namespace Miberia.Python.AST
 {
-    using Tools=Zenletia.Common.AST.Tools;
     /// <summary>Interface-abstract node for PyStarExpr.</summary>
     public abstract class PyStarExpr : PyCompound
     {

@@ -6,14 +6,12 @@ using System.Diagnostics.CodeAnalysis;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Exceptions;
 using Zenletia.Common.Serialization;
 using Collections = System.Collections;
 using Immutable = System.Collections.Immutable;
 using Zenletia.Common.AST;
 namespace Miberia.Python.AST
 {
-    using Tools=Zenletia.Common.AST.Tools;
     /// <summary>Interface-concrete node for PyUnsupportedExpr.</summary>
     public class PyUnsupportedExpr : PyExpr
     {
@@ -122,7 +120,6 @@ namespace Miberia.Python.AST
         /// Created lazily without synchronization; concurrent first access may build duplicate
         /// factories.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory = null;
         [ExcludeFromCodeCoverage]
         public static Factory<PyUnsupportedExpr, PyUnsupportedExpr.Builder> Factory
@@ -163,7 +160,6 @@ namespace Miberia.Python.AST
         /// <summary>
         /// The serialized type tag; changing it orphans data already written.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 636657007176223579L;
 
         [ExcludeFromCodeCoverage]

@@ -29,6 +29,6 @@ public class VerticaTransformationTask : SourceTransformer<VtToSnowContext>
     {
         // Source and builder are unused; each context only carries the EWI calculator and location
         // service.
-        return new VtToSnowContext(EwiCalculator, LocationService);
+        return new VtToSnowContext(EwiCalculator, LocationService, null);
     }
 }

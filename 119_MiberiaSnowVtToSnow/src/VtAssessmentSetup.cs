@@ -29,7 +29,7 @@ namespace Miberia.Snow.VtToSnow
         /// Registers the language prefix with the constants type so assessment can resolve
         /// Vt-specific names; one entry, hence capacity 1.
         /// </summary>
-        protected override IList<(string prefix, System.Type type)> CustomLanguages { get; } = new List<(string prefix, System.Type type)>(1) {
+        protected override IList<(string Prefix, System.Type ConstantType)> CustomLanguages { get; } = new List<(string prefix, System.Type type)>(1) {
             (
                 VtLanguageServices.Instance.Prefix,
                 typeof(VtConstants)

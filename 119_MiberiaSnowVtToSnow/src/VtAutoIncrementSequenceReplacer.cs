@@ -23,7 +23,7 @@ namespace Miberia.Snow.VtToSnow
         /// </summary>
         protected override SfAutoincrementColumnOption NewNode(VtAutoIncrementSequence node, VtToSnowContext ctx)
         {
-            return Sf.AutoincrementColumnOption(node.ParenthesizedExpr, Sql.Order());
+            return Sf.AutoincrementColumnOption(node.ParenthesizedExpr.Value, Sql.Order());
         }
     }
 }

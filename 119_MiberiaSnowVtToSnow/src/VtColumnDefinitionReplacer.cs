@@ -31,7 +31,7 @@ namespace Miberia.Snow.VtToSnow
         /// </summary>
         protected override SqlColumnDefinition NewNode(SqlColumnDefinition node, VtToSnowContext ctx)
         {
-            return node.Copy(null, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR)), null, ctx);
+            return node.Copy(null, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar)), null, ctx);
         }
     }
 }

@@ -28,7 +28,7 @@ public class VtCreateProcedureReplacer : VtTopLevelObjectReplaceAstDelegate<SqlC
 
         if (inlineProcedureEligibility != null)
         {
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.VtUnsupportedProcedureAttribute, reasons: [inlineProcedureEligibility.GetReasonListText()]);
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.VtUnsupportedProcedureAttribute, args: [inlineProcedureEligibility.GetReasonListText()]);
         }
 
         // Returning true marks the node handled even when no warning was added.

@@ -23,7 +23,7 @@ namespace Miberia.Snow.VtToSnow
         {
             // Any kind other than ENABLED inside a check constraint is removed rather than
             // translated.
-            if (node.EnabledDisabled.Kind != EnableDisable.ENABLED && ctx.IsInsideCheckConstraint)
+            if ((EnabledDisabled)node.EnabledDisabled.Kind != EnabledDisabled.Enabled && ctx.IsInsideCheckConstraint)
             {
                 // Flag lets later processing know a disable was dropped from this check
                 // constraint.
@@ -32,9 +32,9 @@ namespace Miberia.Snow.VtToSnow
             }
 
             // Every non-ENABLED kind maps to DISABLE; ENABLED maps to ENABLE.
-            return node.EnabledDisabled.Kind != EnableDisable.ENABLED
-                 ? Sf.EnableDisableConstraintOption(Sql.EnableDisableKeyword(EnableDisable.DISABLE))
-                 : Sf.EnableDisableConstraintOption(Sql.EnableDisableKeyword(EnableDisable.ENABLE));
+            return (EnabledDisabled)node.EnabledDisabled.Kind != EnabledDisabled.Enabled
+                 ? Sf.EnableDisableConstraintOption(Sql.EnableDisableKeyword(EnableDisable.Disable))
+                 : Sf.EnableDisableConstraintOption(Sql.EnableDisableKeyword(EnableDisable.Enable));
         }
     }
 }

@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.VtToSnow.Helpers;
 
 namespace Miberia.Snow.VtToSnow;
 

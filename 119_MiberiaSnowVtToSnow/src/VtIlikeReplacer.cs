@@ -15,11 +15,11 @@ public class VtILikeReplacer : SingleReplaceAstDelegate<SqlILikeExpression, SqlI
         // Pattern and escape are rewritten together because a changed pattern can require a
         // different escape character.
         var (processedPattern, updatedEscapeSpecifier) =
-            VtLikeUtils.ProcessLikeRightAndEscape(node.Right, node.EscapeSpecifier);
+            VtLikeUtils.ProcessLikeRightAndEscape(node.Right, node.EscapeSpecifier.Value);
 
         // Copy keeps the operands and NOT modifier; only the pattern and escape change, and
         // passing ctx flags the structure as updated.
-        return node.Copy(EscapeSpecifier: new Option<SqlEscapeSpecifier>(updatedEscapeSpecifier),
-            Right: processedPattern, SourceAstStructureUpdated: ctx);
+        return node.Copy(escapeSpecifier: new Option<SqlEscapeSpecifier>(updatedEscapeSpecifier),
+            right: processedPattern, trackerTokenSource: ctx);
     }
 }

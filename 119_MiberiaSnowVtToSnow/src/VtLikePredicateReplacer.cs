@@ -19,7 +19,7 @@ public class VtLikePredicateReplacer : SingleReplaceAstDelegate<VtLikePredicate,
     protected override SqlExpr NewNode(VtLikePredicate node, VtToSnowContext ctx)
     {
         var (processedPattern, updatedEscapeSpecifier) =
-            VtLikeUtils.ProcessLikeRightAndEscape(node.RightExpr, node.EscapeSpecifier);
+            VtLikeUtils.ProcessLikeRightAndEscape(node.RightExpr, node.EscapeSpecifier.Value);
 
         // LIKE and ILIKE families map to separate node kinds; any other operator falls through and
         // the node is returned unchanged.
@@ -53,30 +53,30 @@ public class VtLikePredicateReplacer : SingleReplaceAstDelegate<VtLikePredicate,
         // LIKEB has no NOT_LIKEB counterpart here, so a negated LIKEB only gets NOT through the
         // separate Not token.
         return kind is 
-            Operator.LIKE or 
+            Operator.LIKEOP or 
             Operator.LIKEB or 
-            Operator.LIKEC or 
-            Operator.NOT_LIKE or  
-            Operator.NOT_LIKEC;
+            Operator.LIKEBOP or 
+            Operator.NOTLIKEOP or  
+            Operator.NOTLIKEBOP;
     }
 
     private static bool IsILikeOperator(Operator kind)
     {
         return kind is
-            Operator.ILIKE or
+            Operator.ILIKEOP or
             Operator.ILIKEB or
-            Operator.ILIKEC or
-            Operator.NOT_ILIKE or
-            Operator.NOT_ILIKEC;
+            Operator.ILIKEBOP or
+            Operator.NOTILIKEOP or
+            Operator.NOTILIKEBOP;
     }
     
     private static bool IsNotLikeOperator(Operator kind)
     {
-        return kind is Operator.NOT_LIKE or Operator.NOT_LIKEC;
+        return kind is Operator.NOTLIKEOP or Operator.NOTLIKEBOP;
     }
 
     private static bool IsNotILikeOperator(Operator kind)
     {
-        return kind is Operator.NOT_ILIKE or Operator.NOT_ILIKEC;
+        return kind is Operator.NOTILIKEOP or Operator.NOTILIKEBOP;
     }
 }

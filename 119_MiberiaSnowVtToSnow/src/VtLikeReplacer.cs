@@ -14,9 +14,9 @@ public class VtLikeReplacer : SingleReplaceAstDelegate<SqlLikeExpression, SqlLik
     {
         // Same pattern and escape rewrite as the ILIKE replacer, so both forms escape identically.
         var (processedPattern, updatedEscapeSpecifier) =
-            VtLikeUtils.ProcessLikeRightAndEscape(node.Right, node.EscapeSpecifier);
+            VtLikeUtils.ProcessLikeRightAndEscape(node.Right, node.EscapeSpecifier.Value);
 
-        return node.Copy(EscapeSpecifier: new Option<SqlEscapeSpecifier>(updatedEscapeSpecifier),
-            Right: processedPattern, SourceAstStructureUpdated: ctx);
+        return node.Copy(escapeSpecifier: new Option<SqlEscapeSpecifier>(updatedEscapeSpecifier),
+            right: processedPattern, trackerTokenSource: ctx);
     }    
 }

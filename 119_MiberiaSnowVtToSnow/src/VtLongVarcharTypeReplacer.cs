@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.VtToSnow.Helpers;
 using Miberia.Vt.Sql.Ast;
 
 namespace Miberia.Snow.VtToSnow;
@@ -22,7 +21,7 @@ public class VtLongVarcharTypeReplacer : SingleReplaceAstDelegate<VtLongVarcharT
             ? Sql.DataTypeSize(Sql.LiteralPrecision(DefaultMaxSize))
             : node.Size.Value;
 
-        return Sql.SimpleDataType(SqlTypeAlias.VARCHAR, (SqlDataTypeSize?)size);
+        return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar), (SqlDataTypeSize?)size);
     }
 
     private static bool IsUnsupportedSize(ITypeSize size)

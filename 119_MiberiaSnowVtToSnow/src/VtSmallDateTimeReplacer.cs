@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.VtToSnow.Helpers;
 using Miberia.Vt.Sql.Ast;
 
 namespace Miberia.Snow.VtToSnow;

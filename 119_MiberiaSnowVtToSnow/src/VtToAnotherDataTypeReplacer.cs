@@ -3,6 +3,7 @@ using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.AnsiToSnow.Interfaces;
 using Miberia.Snow.Common;
+using Miberia.Snow.VtToSnow.DataTypes;
 
 namespace Miberia.Snow.VtToSnow;
 
@@ -14,10 +15,10 @@ public class VtToAnotherDataTypeReplacer : SingleReplaceAstDelegate<SqlDataType,
     /// </summary>
     private static readonly ISet<SqlType> TypesToReplace = new HashSet<SqlType>
     {
-        SqlType.BigSerial,
+        SqlType.BIGSERIAL,
         SqlType.Serial,
-        SqlType.ShortSerial,
-        SqlType.SmallSerial
+        VtSqlTypes.ShortSerial,
+        VtSqlTypes.SmallSerial
     };
 
     private readonly ISqlDataTypeMapper DataTypeMapper;

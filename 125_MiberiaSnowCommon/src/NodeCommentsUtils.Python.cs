@@ -1,7 +1,7 @@
 // The Python members of NodeCommentsUtils (moved here from NodeCommentsUtils.cs unchanged, so that the
 // rest of the class builds while 076_MiberiaPythonAST does not): AddPythonComment (used only by
 // 203_MiberiaSnowT12ToPython) and the Python arm of TranscribeComments (a partial method: without this
-// file the call is dropped). Waiting: needs 076_MiberiaPythonAST (PyEmit, IPy).
+// file the call is dropped). Needs 076_MiberiaPythonAST (PyEmit, IPy).
 using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;

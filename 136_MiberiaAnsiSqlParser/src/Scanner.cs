@@ -89,15 +89,19 @@ namespace Miberia.AnsiSql.Parser
             {
                 if (literalKinds0 == null)
                 {
+                    // The ANSI words only: each dialect scanner copies this table and adds its own words
+                    // (its InitLiterals), so a dialect's SetupLiterals must not fill it.
                     var builder = ImmutableDictionary.CreateBuilder<string, int>(StringComparer.OrdinalIgnoreCase);
-                    SetupLiterals(builder);
+                    AddAnsiLiterals(builder);
                     Interlocked.CompareExchange(ref literalKinds0, builder.ToImmutable(), null);
                 }
                 literalKinds = literalKinds0;
             }
         }
 
-        protected override void SetupLiterals(ImmutableDictionary<string, int>.Builder literalKinds)
+        protected override void SetupLiterals(ImmutableDictionary<string, int>.Builder literalKinds) => AddAnsiLiterals(literalKinds);
+
+        private static void AddAnsiLiterals(ImmutableDictionary<string, int>.Builder literalKinds)
         {
         literalKinds.Add("A", Tokens._A);
         literalKinds.Add("ABSENT", Tokens._ABSENT);

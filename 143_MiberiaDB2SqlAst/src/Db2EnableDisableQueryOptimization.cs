@@ -14,7 +14,7 @@ namespace Miberia.DB2.Sql.Ast
     /// AST node for the ENABLE or DISABLE QUERY OPTIMIZATION option. Only the leading keyword
     /// varies, and the QUERY and OPTIMIZATION keywords are carried as separate tokens.
     /// </summary>
-    public class Db2EnableDisableQueryOptimization : Db2Compound
+    public class Db2EnableDisableQueryOptimization : Db2Compound, ISqlConstraintCharacteristics, ISqlColumnDefinitionOption
     {
         [ExcludeFromCodeCoverage()]
         private class NodeFactory : Factory<Db2EnableDisableQueryOptimization, Db2EnableDisableQueryOptimization.Builder>

@@ -14,7 +14,7 @@ namespace Miberia.DB2.Sql.Ast
 	/// Syntax-tree node for a return-code variable declaration. CodeKeyword and DataTypeKeyword are
 	/// required; Size, Default and Constant may each be empty.
 	/// </summary>
-	public class Db2ReturnCodesDeclaration : SqlStat, IDb2Ast
+	public class Db2ReturnCodesDeclaration : SqlStat, IDb2Ast, ISqlDeclarationItem
 	{
 		public readonly Db2SqlstateSqlcodeKeyword CodeKeyword;
 		public readonly Db2CharCharacterIntIntegerKeyword DataTypeKeyword;

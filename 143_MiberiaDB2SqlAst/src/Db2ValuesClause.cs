@@ -13,7 +13,7 @@ namespace Miberia.DB2.Sql.Ast
     /// Node for a VALUES clause: a keyword, comma-separated rows and an optional INTO target.
     /// Values and ValuesRow must not be null, and IntoClause may be empty.
     /// </summary>
-    public class Db2ValuesClause : Db2Compound, ISqlSelect
+    public class Db2ValuesClause : Db2Compound, ISqlSelect, ISqlSetQuery
     {
         public readonly SqlKeyword Values;
         public readonly Sequence<Db2ValuesRow, SqlComma> ValuesRow;

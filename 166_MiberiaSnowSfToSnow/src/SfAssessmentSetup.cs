@@ -31,6 +31,6 @@ namespace Miberia.Snow.SfToSnow
         /// <summary>
         /// Get-only, so it is set once in the constructor and the list is never reassigned.
         /// </summary>
-        protected override IList<(string Prefix, Type Type)> CustomLanguages { get; }
+        protected override IList<(string Prefix, Type ConstantType)> CustomLanguages { get; }
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Miberia.Snow.Assessment;
+using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
 
 namespace Miberia.Snow.SfToSnow
@@ -52,8 +53,8 @@ namespace Miberia.Snow.SfToSnow
             { typeof(SqlInsertStatement).Name,TopLevelType.Insert},
             { typeof(SqlDeleteStatement).Name,TopLevelType.Delete},
             { typeof(SqlUpdateStatement).Name,TopLevelType.Update},
-            { typeof(SqlSelect).Name,TopLevelType.Query},
-            { typeof(SqlSetOperation).Name,TopLevelType.Query},
+            { typeof(SqlSelect).Name,TopLevelType.Select},
+            { typeof(SqlSetOperation).Name,TopLevelType.Select},
             { typeof(SqlMergeStatement).Name,TopLevelType.Merge},
         };
 

@@ -34,7 +34,7 @@ namespace Miberia.Snow.SfToSnow
         {
             // Built without an exception handler, so the context's handler is the constructor
             // default, null.
-            return new SfPreConversionAssessmentContext(builder, SymbolTable.CreateSymbolResolver())
+            return new SfPreConversionAssessmentContext(builder, (IAnsiSymbolResolver)SymbolTable.CreateSymbolResolver())
             {
                 Mappings = new SfMappings(),
                 CurrentFileLocator = source.GetLocatorToken()

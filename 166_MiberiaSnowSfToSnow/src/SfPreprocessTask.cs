@@ -47,7 +47,7 @@ namespace Miberia.Snow.SfToSnow
             {
                 ItemInstance = builder,
                 CurrentFileLocator = source.GetLocatorToken(),
-                SymbolResolver = SymbolTable.CreateSymbolResolver(),
+                SymbolResolver = (IAnsiSymbolResolver)SymbolTable.CreateSymbolResolver(),
                 ParentFileName = source.GetItemName(),
                 Logger = Logger,
                 TransformationVisitors = TransformationVisitors,

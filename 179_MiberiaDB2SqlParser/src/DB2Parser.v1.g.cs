@@ -2,6 +2,7 @@ using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime.Collections;
 
 using Miberia.AnsiSql.AST;
 

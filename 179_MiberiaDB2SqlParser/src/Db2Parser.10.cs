@@ -4,10 +4,8 @@ using System.Collections.Generic;
 using Zenletia.Common.AST;
 using AnsiSql = Miberia.AnsiSql.AST;
 using Db2 = Miberia.DB2.Sql.Ast;
-using Lex = Miberia.DB2.Sql.Scanner.Db2Lexer;
 using Tok = Miberia.AnsiSql.Parser.Tokens;
 using Zenletia.Parsers.Coco;
-using Miberia.AnsiSql.Scanner;
 
 namespace Miberia.DB2.Sql.Parser
 {
@@ -17,17 +15,17 @@ namespace Miberia.DB2.Sql.Parser
         /// Builds an INCREASESIZE clause from its keyword, the size expression and either PERCENT
         /// or a size-kind token.
         /// </summary>
-        protected virtual Db2.Db2IncreaseSize CreateIncreaseSize(Token increasesize, AnsiSql.SqlExpr size, Token sizekindOrPercent)
+        protected virtual Db2.Db2IncreaseSize CreateIncreaseSize(Token increasesize, AnsiSql.AST.SqlExpr size, Token sizekindOrPercent)
         {
             // PERCENT is the only token here stored as a plain Percent keyword atom; any other
             // token in that slot goes through CreateSizeKindKeyword, so both forms fill the same
             // third argument of Db2IncreaseSize.
             if (sizekindOrPercent.kind == Tok._PERCENT)
             {
-                return new Db2.Db2IncreaseSize(ToAtom(increasesize, Db2.Keyword.Increase), size, ToAtom(sizekindOrPercent, AnsiSql.Keyword.Percent));
+                return new Db2.Db2IncreaseSize(ToAtom(increasesize, Db2.Keyword.INCREASESIZE), size, ToAtom(sizekindOrPercent, AnsiSql.AST.Keyword.Percent));
             }
 
-            return new Db2.Db2IncreaseSize(ToAtom(increasesize, Db2.Keyword.Increase), size, CreateSizeKindKeyword(sizekindOrPercent));
+            return new Db2.Db2IncreaseSize(ToAtom(increasesize, Db2.Keyword.INCREASESIZE), size, CreateSizeKindKeyword(sizekindOrPercent));
         }
 
         /// <summary>
@@ -36,36 +34,36 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2.Db2Maxsize CreateMaxSize(Token maxsize, Token none)
         {
-            return new Db2.Db2Maxsize(ToAtom(maxsize, Db2.Keyword.Maxsize), ToAtom(none, AnsiSql.Keyword.None), Option.Empty);
+            return new Db2.Db2Maxsize(ToAtom(maxsize, Db2.Keyword.MAXSIZE), ToAtom(none, AnsiSql.AST.Keyword.None), Option.Empty);
         }
 
         /// <summary>
         /// MAXSIZE with an explicit amount; the literal and its size kind are kept as separate
         /// children.
         /// </summary>
-        protected virtual Db2.Db2Maxsize CreateMaxSize(Token maxsize, AnsiSql.SqlExpr literal, Token sizeKind)
+        protected virtual Db2.Db2Maxsize CreateMaxSize(Token maxsize, AnsiSql.AST.SqlExpr literal, Token sizeKind)
         {
-            return new Db2.Db2Maxsize(ToAtom(maxsize, Db2.Keyword.Maxsize), literal, CreateSizeKindKeyword(sizeKind));
+            return new Db2.Db2Maxsize(ToAtom(maxsize, Db2.Keyword.MAXSIZE), literal, CreateSizeKindKeyword(sizeKind));
         }
 
-        protected virtual Db2.Db2ExtentSize CreateExtentSize(Token extentSize, AnsiSql.SqlExpr expr, Token sizeKind)
+        protected virtual Db2.Db2ExtentSize CreateExtentSize(Token extentSize, AnsiSql.AST.SqlExpr expr, Token sizeKind)
         {
-            return new Db2.Db2ExtentSize(ToAtom(extentSize, Db2.Keyword.Extentsize), expr, CreateSizeKindKeyword(sizeKind));
+            return new Db2.Db2ExtentSize(ToAtom(extentSize, Db2.Keyword.EXTENTSIZE), expr, CreateSizeKindKeyword(sizeKind));
         }
 
         protected virtual Db2.Db2AlterTableAddDistributionClause CreateAlterTableAddDistributionClause(Token tkadd, Db2::Db2DistributionClauseOption distributionClause)
         {
-            return new Db2.Db2AlterTableAddDistributionClause(ToAtom(tkadd, AnsiSql.Keyword.Add), distributionClause);
+            return new Db2.Db2AlterTableAddDistributionClause(ToAtom(tkadd, AnsiSql.AST.Keyword.Add), distributionClause);
         }
 
         protected virtual Db2.Db2AlterTableAddRestrict CreateAlterTableAddRestrict(Token tkadd, Token tkrestrict, Token tkon, Token tkdrop)
         {
-            return new Db2.Db2AlterTableAddRestrict(ToAtom(tkadd, AnsiSql.Keyword.Add), ToAtom(tkrestrict, AnsiSql.Keyword.Restrict), ToAtom(tkon, AnsiSql.Keyword.On), ToAtom(tkdrop, AnsiSql.Keyword.Drop));
+            return new Db2.Db2AlterTableAddRestrict(ToAtom(tkadd, AnsiSql.AST.Keyword.Add), ToAtom(tkrestrict, AnsiSql.AST.Keyword.Restrict), ToAtom(tkon, AnsiSql.AST.Keyword.On), ToAtom(tkdrop, AnsiSql.AST.Keyword.Drop));
         }
 
         protected virtual Db2.Db2DataInitiallyDeferred CreateDataInitiallyDeferred(Token tkdata, Token tkinitially, Token tkdeferred)
         {
-            return new Db2.Db2DataInitiallyDeferred(ToAtom(tkdata, AnsiSql.Keyword.Data), ToAtom(tkinitially, AnsiSql.Keyword.Initially), ToAtom(tkdeferred, AnsiSql.Keyword.Deferred));
+            return new Db2.Db2DataInitiallyDeferred(ToAtom(tkdata, AnsiSql.AST.Keyword.Data), ToAtom(tkinitially, AnsiSql.AST.Keyword.Initially), ToAtom(tkdeferred, AnsiSql.AST.Keyword.Deferred));
         }
 
         /// <summary>
@@ -74,7 +72,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2.Db2RefreshDeferredImmediate CreateRefreshDeferredImmediate(Token tkrefresh, Token tk)
         {
-            return new Db2.Db2RefreshDeferredImmediate(ToAtom(tkrefresh, AnsiSql.Keyword.Refresh), CreateDeferredImmediateKeywordAST(tk));
+            return new Db2.Db2RefreshDeferredImmediate(ToAtom(tkrefresh, AnsiSql.AST.Keyword.Refresh), CreateDeferredImmediateKeywordAST(tk));
         }
 
         /// <summary>
@@ -85,9 +83,9 @@ namespace Miberia.DB2.Sql.Parser
             return new Db2.Db2RefreshableTable(op.ToSeq());
         }
 
-        protected virtual Db2.Db2AlterTableAddMaterialized CreateAlterTableAddMaterialized(Token tkadd, Token tkmaterialized, Token tkquery, AnsiSql.SqlSubQuery subquery, Db2.Db2RefreshableTable refreshableTable)
+        protected virtual Db2.Db2AlterTableAddMaterialized CreateAlterTableAddMaterialized(Token tkadd, Token tkmaterialized, Token tkquery, AnsiSql.AST.SqlSubQuery subquery, Db2.Db2RefreshableTable refreshableTable)
         {
-            return new Db2.Db2AlterTableAddMaterialized(ToAtom(tkadd, AnsiSql.Keyword.Add), ToAtom(tkmaterialized, AnsiSql.Keyword.Materialized), ToAtom(tkquery, AnsiSql.Keyword.Query), subquery, refreshableTable);
+            return new Db2.Db2AlterTableAddMaterialized(ToAtom(tkadd, AnsiSql.AST.Keyword.Add), ToAtom(tkmaterialized, AnsiSql.AST.Keyword.Materialized), ToAtom(tkquery, AnsiSql.AST.Keyword.Query), subquery, refreshableTable);
         }
 
         /// <summary>
@@ -96,31 +94,31 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2.Db2AlterTableAlterKeyword CreateAlterTableAlterForeignKey(Token tkforeign, Token tkkey)
         {
-            return new Db2.Db2AlterTableAlterForeignKey(ToAtom(tkforeign, AnsiSql.Keyword.Foreign), ToAtom(tkkey, AnsiSql.Keyword.Key));
+            return new Db2.Db2AlterTableAlterForeignKey(ToAtom(tkforeign, AnsiSql.AST.Keyword.Foreign), ToAtom(tkkey, AnsiSql.AST.Keyword.Key));
         }
 
         protected virtual Db2.Db2AlterTableAlterKeyword CreateAlterTableAlterCheck(Token tkcheck)
         {
-            return new Db2.Db2AlterTableAlterCheck(ToAtom(tkcheck, AnsiSql.Keyword.Check));
+            return new Db2.Db2AlterTableAlterCheck(ToAtom(tkcheck, AnsiSql.AST.Keyword.Check));
         }
 
         /// <summary>
         /// keyword is the FOREIGN KEY or CHECK node built above; constraintAlteration carries the
         /// new constraint characteristics.
         /// </summary>
-        protected virtual Db2.Db2AlterTableAlterConstraint CreateAlterTableAlterConstraint(Token tkalter, Db2::Db2AlterTableAlterKeyword keyword, AnsiSql.SqlName constraintName, AnsiSql.ISqlConstraintCharacteristics constraintAlteration)
+        protected virtual Db2.Db2AlterTableAlterConstraint CreateAlterTableAlterConstraint(Token tkalter, Db2::Db2AlterTableAlterKeyword keyword, AnsiSql.AST.SqlName constraintName, AnsiSql.AST.ISqlConstraintCharacteristics constraintAlteration)
         {
-            return new Db2.Db2AlterTableAlterConstraint(ToAtom(tkalter, AnsiSql.Keyword.Alter), keyword, constraintName, constraintAlteration);
+            return new Db2.Db2AlterTableAlterConstraint(ToAtom(tkalter, AnsiSql.AST.Keyword.Alter), keyword, constraintName, constraintAlteration);
         }
 
-        protected virtual Db2.Db2SecuredWithSecurity CreateSecuredWithSecurity(Token tksecured, Token tkwith, AnsiSql.SqlName labelName)
+        protected virtual Db2.Db2SecuredWithSecurity CreateSecuredWithSecurity(Token tksecured, Token tkwith, AnsiSql.AST.SqlName labelName)
         {
-            return new Db2.Db2SecuredWithSecurity(ToAtom(tksecured, Db2.Keyword.Secured), ToAtom(tkwith, AnsiSql.Keyword.With), labelName);
+            return new Db2.Db2SecuredWithSecurity(ToAtom(tksecured, Db2.Keyword.SECURED), ToAtom(tkwith, AnsiSql.AST.Keyword.With), labelName);
         }
 
         protected virtual Db2.Db2CompressOff CreateCompressOff(Token tkcompress, Token tkoff)
         {
-            return new Db2.Db2CompressOff(ToAtom(tkcompress, Db2.Keyword.Compress), ToAtom(tkoff, AnsiSql.Keyword.Off));
+            return new Db2.Db2CompressOff(ToAtom(tkcompress, Db2.Keyword.COMPRESS), ToAtom(tkoff, AnsiSql.AST.Keyword.Off));
         }
 
         /// <summary>
@@ -145,22 +143,22 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2::Db2Partitioned CreatePartitioned(Token not, Token partitioned)
         {
-            return new Db2.Db2Partitioned(ToAtom(not, Db2.Keyword.Not), ToAtom(partitioned, Db2.Keyword.Partitioned));
+            return new Db2.Db2Partitioned(ToAtom(not, Db2.Keyword.Not), ToAtom(partitioned, Db2.Keyword.PARTITIONED));
         }
 
-        protected virtual Db2.Db2InTablespace CreateInTablespace(Token @in, AnsiSql.SqlName partitioned)
+        protected virtual Db2.Db2InTablespace CreateInTablespace(Token @in, AnsiSql.AST.SqlName partitioned)
         {
-            return new Db2.Db2InTablespace(ToAtom(@in, AnsiSql.Keyword.In), partitioned);
+            return new Db2.Db2InTablespace(ToAtom(@in, AnsiSql.AST.Keyword.In), partitioned);
         }
 
         protected virtual Db2.Db2SpecificationOnly CreateSpecificationOnly(Token tkspecification, Token tkonly)
         {
-            return new Db2.Db2SpecificationOnly(ToAtom(tkspecification, AnsiSql.Keyword.Specification), ToAtom(tkonly, AnsiSql.Keyword.Only));
+            return new Db2.Db2SpecificationOnly(ToAtom(tkspecification, AnsiSql.AST.Keyword.Specification), ToAtom(tkonly, AnsiSql.AST.Keyword.Only));
         }
 
         protected virtual Db2.Db2Cluster CreateCluster(Token tknot, Token cluster)
         {
-            return new Db2.Db2Cluster(ToAtom(tknot, AnsiSql.Keyword.Not), ToAtom(cluster, AnsiSql.Keyword.Cluster));
+            return new Db2.Db2Cluster(ToAtom(tknot, AnsiSql.AST.Keyword.Not), ToAtom(cluster, AnsiSql.AST.Keyword.Cluster));
         }
 
         /// <summary>
@@ -169,7 +167,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2.Db2IndexOptionPctfree CreateIndexOptionPctfree(Token level2, Db2.Db2Pctfree value)
         {
-            return new Db2.Db2IndexOptionPctfree(ToAtom(level2, Db2.Keyword.Level2), value);
+            return new Db2.Db2IndexOptionPctfree(ToAtom(level2, Db2.Keyword.LEVELTWO), value);
         }
 
         /// <summary>
@@ -177,14 +175,14 @@ namespace Miberia.DB2.Sql.Parser
         /// ToCommaSeq, so commas must hold exactly the separators between constExprs, one fewer
         /// than the expressions for a non-empty list.
         /// </summary>
-        protected virtual Db2::Db2ExtendUsing CreateExtendUsing(Token extend, Token @using, AnsiSql.SqlName extName, Token lpar, IList<AnsiSql.SqlExpr> constExprs, IList<Token> commas, Token rpar)
+        protected virtual Db2::Db2ExtendUsing CreateExtendUsing(Token extend, Token @using, AnsiSql.AST.SqlName extName, Token lpar, IList<AnsiSql.AST.SqlExpr> constExprs, IList<Token> commas, Token rpar)
         {
-            return new Db2.Db2ExtendUsing(ToAtom(extend, Db2.Keyword.Extend), ToAtom(@using, AnsiSql.Keyword.Using), extName, ToAtom(lpar, AnsiSql.Punctuator.LeftParens), ToCommaSeq(constExprs, commas), ToAtom(rpar, AnsiSql.Punctuator.RightParens));
+            return new Db2.Db2ExtendUsing(ToAtom(extend, Db2.Keyword.EXTEND), ToAtom(@using, AnsiSql.AST.Keyword.Using), extName, ToAtom(lpar, AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(constExprs, commas), ToAtom(rpar, AnsiSql.AST.Punctuator.Rpar));
         }
 
-        protected virtual Db2::Db2Minpctused CreateMinpctused(Token tkminpctused, AnsiSql.SqlSignedNumericLiteral numericLiteral)
+        protected virtual Db2::Db2Minpctused CreateMinpctused(Token tkminpctused, AnsiSql.AST.SqlSignedNumericLiteral numericLiteral)
         {
-            return new Db2.Db2Minpctused(ToAtom(tkminpctused, Db2.Keyword.Minpctused), numericLiteral);
+            return new Db2.Db2Minpctused(ToAtom(tkminpctused, Db2.Keyword.MINPCTUSED), numericLiteral);
         }
 
         /// <summary>
@@ -193,12 +191,12 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2::Db2ReverseScans CreateReverseScans(Token disallowAllow, Token tkreverse, Token tkscans)
         {
-            return new Db2.Db2ReverseScans(CreateAllowDisallowKeywordAST(disallowAllow), ToAtom(tkreverse, AnsiSql.Keyword.Reverse), ToAtom(tkscans, Db2.Keyword.Scans));
+            return new Db2.Db2ReverseScans(CreateAllowDisallowKeywordAST(disallowAllow), ToAtom(tkreverse, AnsiSql.AST.Keyword.Reverse), ToAtom(tkscans, Db2.Keyword.SCANS));
         }
 
         protected virtual Db2::Db2PageSplit CreatePageSplit(Token tkpage, Token tksplit, Token symmetrichighlow)
         {
-            return new Db2.Db2PageSplit(ToAtom(tkpage, Db2.Keyword.Page), ToAtom(tksplit, Db2.Keyword.Split), CreateSymmetricHighLowKeyword(symmetrichighlow));
+            return new Db2.Db2PageSplit(ToAtom(tkpage, Db2.Keyword.PAGE), ToAtom(tksplit, Db2.Keyword.SPLIT), CreateSymmetricHighLowKeyword(symmetrichighlow));
         }
 
         /// <summary>
@@ -219,12 +217,12 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2.Db2CollectStatistics CreateCollectStatistics(Token tkcollect, Db2::Db2Detailed detailedClause, Token tkstatistics)
         {
-            return new Db2.Db2CollectStatistics(ToAtom(tkcollect, AnsiSql.Keyword.Collect), detailedClause, ToAtom(tkstatistics, AnsiSql.Keyword.Statistics));
+            return new Db2.Db2CollectStatistics(ToAtom(tkcollect, AnsiSql.AST.Keyword.Collect), detailedClause, ToAtom(tkstatistics, AnsiSql.AST.Keyword.Statistics));
         }
 
         protected virtual Db2.Db2Detailed CreateDetailed(Token tksampledunsampled, Token tkdetailed)
         {
-            return new Db2.Db2Detailed(CreateSampledUnsampledKeyword(tksampledunsampled), ToAtom(tkdetailed, Db2.Keyword.Detailed));
+            return new Db2.Db2Detailed(CreateSampledUnsampledKeyword(tksampledunsampled), ToAtom(tkdetailed, Db2.Keyword.DETAILED));
         }
 
         /// <summary>
@@ -245,7 +243,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2::Db2NullKeys CreateNullKeys(AnsiSql::SqlIncludeExcludeKeyword includeExclude, Token tknull, Token tkkeys)
         {
-            return new Db2.Db2NullKeys(includeExclude, ToAtom(tknull, AnsiSql.Keyword.Null), ToAtom(tkkeys, AnsiSql.Keyword.Keys));
+            return new Db2.Db2NullKeys(includeExclude, ToAtom(tknull, AnsiSql.AST.Keyword.Null), ToAtom(tkkeys, AnsiSql.AST.Keyword.Keys));
         }
 
         /// <summary>
@@ -258,12 +256,12 @@ namespace Miberia.DB2.Sql.Parser
 
         protected virtual Db2.Db2ColumnAlterationDropColumnSecurity CreateColumnAlterationDropColumnSecurity(Token tkdrop, Token tkcolumn, Token tksecurity)
         {
-            return new Db2.Db2ColumnAlterationDropColumnSecurity(ToAtom(tkdrop, AnsiSql.Keyword.Drop), ToAtom(tkcolumn, AnsiSql.Keyword.Column), ToAtom(tksecurity, AnsiSql.Keyword.Security));
+            return new Db2.Db2ColumnAlterationDropColumnSecurity(ToAtom(tkdrop, AnsiSql.AST.Keyword.Drop), ToAtom(tkcolumn, AnsiSql.AST.Keyword.Column), ToAtom(tksecurity, AnsiSql.AST.Keyword.Security));
         }
 
         protected virtual Db2.Db2ColumnAlterationDropGenerated CreateColumnAlterationDropGenerated(Token tkdrop, Token tkgenerated)
         {
-            return new Db2.Db2ColumnAlterationDropGenerated(ToAtom(tkdrop, AnsiSql.Keyword.Drop), ToAtom(tkgenerated, AnsiSql.Keyword.Generated));
+            return new Db2.Db2ColumnAlterationDropGenerated(ToAtom(tkdrop, AnsiSql.AST.Keyword.Drop), ToAtom(tkgenerated, AnsiSql.AST.Keyword.Generated));
         }
 
         protected virtual Db2.Db2ColumnAlterationSecured CreateColumnAlterationSecured(Db2::Db2SecuredWithSecurity value)
@@ -271,9 +269,9 @@ namespace Miberia.DB2.Sql.Parser
             return new Db2.Db2ColumnAlterationSecured(value);
         }
 
-        protected virtual Db2.Db2ColumnAlterationSetDataType CreateColumnAlterationSetDataType(Token tkset, Token tkdata, Token tktype, AnsiSql.SqlDataType type)
+        protected virtual Db2.Db2ColumnAlterationSetDataType CreateColumnAlterationSetDataType(Token tkset, Token tkdata, Token tktype, AnsiSql.AST.SqlDataType type)
         {
-            return new Db2.Db2ColumnAlterationSetDataType(ToAtom(tkset, AnsiSql.Keyword.Set), ToAtom(tkdata, AnsiSql.Keyword.Data), ToAtom(tktype, AnsiSql.Keyword.Type), type);
+            return new Db2.Db2ColumnAlterationSetDataType(ToAtom(tkset, AnsiSql.AST.Keyword.Set), ToAtom(tkdata, AnsiSql.AST.Keyword.Data), ToAtom(tktype, AnsiSql.AST.Keyword.Type), type);
         }
 
         /// <summary>
@@ -282,22 +280,22 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2.Db2ColumnAlterationSetExpression CreateColumnAlterationSetExpression(Token tkset, Token tkexpression, Db2::Db2AsGeneratedExpressionClause asGenerated)
         {
-            return new Db2.Db2ColumnAlterationSetExpression(ToAtom(tkset, AnsiSql.Keyword.Set), ToAtom(tkexpression, AnsiSql.Keyword.Expression), asGenerated);
+            return new Db2.Db2ColumnAlterationSetExpression(ToAtom(tkset, AnsiSql.AST.Keyword.Set), ToAtom(tkexpression, AnsiSql.AST.Keyword.Expression), asGenerated);
         }
 
         protected virtual Db2::Db2ColumnAlterationSetGeneratedClause CreateColumnAlterationSetGeneratedClause(Token tkset, AnsiSql::SqlGeneratedClause generatedClause)
         {
-            return new Db2.Db2ColumnAlterationSetGeneratedClause(ToAtom(tkset, AnsiSql.Keyword.Set), generatedClause);
+            return new Db2.Db2ColumnAlterationSetGeneratedClause(ToAtom(tkset, AnsiSql.AST.Keyword.Set), generatedClause);
         }
 
         protected virtual Db2.Db2ColumnAlterationSetHidden CreateColumnAlterationSetHidden(Token tkset, Db2::Db2ColumnOptionHidden hidden)
         {
-            return new Db2.Db2ColumnAlterationSetHidden(ToAtom(tkset, AnsiSql.Keyword.Set), hidden);
+            return new Db2.Db2ColumnAlterationSetHidden(ToAtom(tkset, AnsiSql.AST.Keyword.Set), hidden);
         }
 
         protected virtual Db2.Db2ColumnAlterationSetInline CreateColumnAlterationSetInline(Token tkset, Db2::Db2ColumnOptionInlineLength inline)
         {
-            return new Db2.Db2ColumnAlterationSetInline(ToAtom(tkset, AnsiSql.Keyword.Set), inline);
+            return new Db2.Db2ColumnAlterationSetInline(ToAtom(tkset, AnsiSql.AST.Keyword.Set), inline);
         }
 
         /// <summary>
@@ -321,15 +319,15 @@ namespace Miberia.DB2.Sql.Parser
             return new Db2.Db2AlterTableAccessControl(
                 CreateActivateDeactivateKeyword(tk),
                 CreateRowColumnKeywordAST(tk2),
-                ToAtom(tkaccess, AnsiSql.Keyword.Access),
-                ToAtom(tkcontrol, Db2.Keyword.Control));
+                ToAtom(tkaccess, AnsiSql.AST.Keyword.Access),
+                ToAtom(tkcontrol, Db2.Keyword.CONTROL));
         }
 
         protected virtual Db2.Db2AlterTableDropPrimaryKey CreateAlterTableDropPrimaryKey(Token tkprimary, Token tkkey)
         {
             return new Db2.Db2AlterTableDropPrimaryKey(
-                ToAtom(tkprimary, AnsiSql.Keyword.Primary),
-                ToAtom(tkkey, AnsiSql.Keyword.Key));
+                ToAtom(tkprimary, AnsiSql.AST.Keyword.Primary),
+                ToAtom(tkkey, AnsiSql.AST.Keyword.Key));
         }
 
         /// <summary>
@@ -348,7 +346,7 @@ namespace Miberia.DB2.Sql.Parser
         /// The leading token picks which kind of element is dropped, and the constraint name
         /// follows it.
         /// </summary>
-        protected virtual Db2.Db2AlterTableDropConstraintName CreateAlterTableDropConstraintName(Token tk, AnsiSql.SqlName constraintName)
+        protected virtual Db2.Db2AlterTableDropConstraintName CreateAlterTableDropConstraintName(Token tk, AnsiSql.AST.SqlName constraintName)
         {
             return new Db2.Db2AlterTableDropConstraintName(
                 CreateDropElementKeywordValueAST(tk),
@@ -357,12 +355,12 @@ namespace Miberia.DB2.Sql.Parser
 
         protected virtual Db2.Db2AlterTableDropRestrict CreateAlterTableDropRestrict(Token tkrestrict, Token tkon, Token tkdrop)
         {
-            return new Db2.Db2AlterTableDropRestrict(ToAtom(tkrestrict, AnsiSql.Keyword.Restrict), ToAtom(tkon, AnsiSql.Keyword.On), ToAtom(tkdrop, AnsiSql.Keyword.Drop));
+            return new Db2.Db2AlterTableDropRestrict(ToAtom(tkrestrict, AnsiSql.AST.Keyword.Restrict), ToAtom(tkon, AnsiSql.AST.Keyword.On), ToAtom(tkdrop, AnsiSql.AST.Keyword.Drop));
         }
 
         protected virtual Db2.Db2AlterTableDropDistribution CreateAlterTableDropDistribution(Token tkdistribution)
         {
-            return new Db2.Db2AlterTableDropDistribution(ToAtom(tkdistribution, Db2.Keyword.Distribution));
+            return new Db2.Db2AlterTableDropDistribution(ToAtom(tkdistribution, Db2.Keyword.DISTRIBUTION));
         }
     }
 }

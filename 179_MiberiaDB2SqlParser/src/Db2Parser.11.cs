@@ -14,32 +14,32 @@ namespace Miberia.DB2.Sql.Parser
     {
         protected virtual Db2AlterTableDropQuery CreateAlterTableDropQuery(Token tkmaterialized, Token tkquery)
         {
-            return new Db2AlterTableDropQuery(ToAtom(tkmaterialized, Miberia.AnsiSql.AST.Keyword.MATERIALIZED), ToAtom(tkquery, Miberia.AnsiSql.AST.Keyword.QUERY));
+            return new Db2AlterTableDropQuery(ToAtom(tkmaterialized, Miberia.AnsiSql.AST.Keyword.Materialized), ToAtom(tkquery, Miberia.AnsiSql.AST.Keyword.Query));
         }
         
         protected virtual Db2AlterTableDropPeriod CreateAlterTableDropPeriod(Token tkperiod, SqlName periodName)
         {
-            return new Db2AlterTableDropPeriod(ToAtom(tkperiod, Miberia.AnsiSql.AST.Keyword.PERIOD), periodName);
+            return new Db2AlterTableDropPeriod(ToAtom(tkperiod, Miberia.AnsiSql.AST.Keyword.Period), periodName);
         }
         
         protected virtual Db2AlterTableDropSecurityPolicy CreateAlterTableDropSecurityPolicy(Token tksecurity, Token tkpolicy)
         {
-            return new Db2AlterTableDropSecurityPolicy(ToAtom(tksecurity, Miberia.AnsiSql.AST.Keyword.SECURITY), ToAtom(tkpolicy, Miberia.AnsiSql.AST.Keyword.POLICY));
+            return new Db2AlterTableDropSecurityPolicy(ToAtom(tksecurity, Miberia.AnsiSql.AST.Keyword.Security), ToAtom(tkpolicy, Miberia.AnsiSql.AST.Keyword.Policy));
         }
         
         protected virtual Db2AlterTableDropVersioning CreateAlterTableDropVersioning(Token tkversioning)
         {
-            return new Db2AlterTableDropVersioning(ToAtom(tkversioning, Miberia.AnsiSql.AST.Keyword.VERSIONING));
+            return new Db2AlterTableDropVersioning(ToAtom(tkversioning, Miberia.AnsiSql.AST.Keyword.Versioning));
         }
         
         protected virtual Db2AlterTableAddPeriod CreateAlterTableAddPeriod(Token tkadd, Db2PeriodDefinition periodDefinition)
         {
-            return new Db2AlterTableAddPeriod(ToAtom(tkadd, Miberia.AnsiSql.AST.Keyword.ADD), periodDefinition);
+            return new Db2AlterTableAddPeriod(ToAtom(tkadd, Miberia.AnsiSql.AST.Keyword.Add), periodDefinition);
         }
         
         protected virtual Db2IncludeLongVarColumns CreateIncludeLongVarColumns(Token tkinclude, Token tklongvar, Token tkcolumns)
         {
-            return new Db2IncludeLongVarColumns(ToAtom(tkinclude, Miberia.AnsiSql.AST.Keyword.INCLUDE), ToAtom(tklongvar, Miberia.DB2.Sql.Ast.Keyword.LONGVAR), ToAtom(tkcolumns, Miberia.AnsiSql.AST.Keyword.COLUMNS));
+            return new Db2IncludeLongVarColumns(ToAtom(tkinclude, Miberia.AnsiSql.AST.Keyword.Include), ToAtom(tklongvar, Miberia.DB2.Sql.Ast.Keyword.LONGVAR), ToAtom(tkcolumns, Miberia.AnsiSql.AST.Keyword.Columns));
         }
         
         /// <summary>
@@ -52,7 +52,7 @@ namespace Miberia.DB2.Sql.Parser
         
         protected virtual Db2WithEmptyTable CreateWithEmptyTable(Token tkwith, Token tkempty, Token tktable)
         {
-            return new Db2WithEmptyTable(ToAtom(tkwith, Miberia.AnsiSql.AST.Keyword.WITH), ToAtom(tkempty, Miberia.AnsiSql.AST.Keyword.EMPTY), ToAtom(tktable, Miberia.AnsiSql.AST.Keyword.TABLE));
+            return new Db2WithEmptyTable(ToAtom(tkwith, Miberia.AnsiSql.AST.Keyword.With), ToAtom(tkempty, Miberia.AnsiSql.AST.Keyword.Empty), ToAtom(tktable, Miberia.AnsiSql.AST.Keyword.Table));
         }
         
         /// <summary>
@@ -126,7 +126,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2AlterTableLogIndex CreateAlterTableLogIndex(Token tklog, Token tkindex, Token tkbuild, Token tk)
         {
-            return new Db2AlterTableLogIndex(ToAtom(tklog, Miberia.AnsiSql.AST.Keyword.LOG), ToAtom(tkindex, Miberia.AnsiSql.AST.Keyword.INDEX), ToAtom(tkbuild, Miberia.AnsiSql.AST.Keyword.BUILD), CreateOnOffModeKeyword(tk));
+            return new Db2AlterTableLogIndex(ToAtom(tklog, Miberia.AnsiSql.AST.Keyword.Log), ToAtom(tkindex, Miberia.AnsiSql.AST.Keyword.Index), ToAtom(tkbuild, Miberia.AnsiSql.AST.Keyword.Build), CreateOnOffModeKeyword(tk));
         }
         
         /// <summary>
@@ -135,12 +135,12 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2AlterTableAddPartition CreateAlterTableAddPartition(Token tkadd, Token tkpartition, SqlName partitionName, Db2BoundarySpec boundarySpec, Db2PartitionProperty partitionProperty)
         {
-            return new Db2AlterTableAddPartition(ToAtom(tkadd, Miberia.AnsiSql.AST.Keyword.ADD), ToAtom(tkpartition, Miberia.AnsiSql.AST.Keyword.PARTITION), partitionName, boundarySpec, partitionProperty);
+            return new Db2AlterTableAddPartition(ToAtom(tkadd, Miberia.AnsiSql.AST.Keyword.Add), ToAtom(tkpartition, Miberia.AnsiSql.AST.Keyword.Partition), partitionName, boundarySpec, partitionProperty);
         }
         
         protected virtual Db2BuildMissingIndexes CreateBuildMissingIndexes(Token tkbuild, Token tkmissing, Token tkindexes)
         {
-            return new Db2BuildMissingIndexes(ToAtom(tkbuild, Miberia.AnsiSql.AST.Keyword.BUILD), ToAtom(tkmissing, Miberia.DB2.Sql.Ast.Keyword.MISSING), ToAtom(tkindexes, Miberia.DB2.Sql.Ast.Keyword.INDEXES));
+            return new Db2BuildMissingIndexes(ToAtom(tkbuild, Miberia.AnsiSql.AST.Keyword.Build), ToAtom(tkmissing, Miberia.DB2.Sql.Ast.Keyword.MISSING), ToAtom(tkindexes, Miberia.DB2.Sql.Ast.Keyword.INDEXES));
         }
         
         protected virtual Db2RequireMatchingIndexes CreateRequireMatchingIndexes(Token tkrequire, Token tkmatching, Token tkindexes)
@@ -163,18 +163,18 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2AlterTableAttachPartition CreateAlterTableAttachPartition(Token tkattach, Token tkpartition, SqlName partitionName, Db2BoundarySpec boundarySpec, Token tkfrom, SqlName tableName, Db2AttachOption attachOption)
         {
-            return new Db2AlterTableAttachPartition(ToAtom(tkattach, Miberia.AnsiSql.AST.Keyword.ATTACH), ToAtom(tkpartition, Miberia.AnsiSql.AST.Keyword.PARTITION), partitionName, boundarySpec, ToAtom(tkfrom, Miberia.AnsiSql.AST.Keyword.FROM), tableName, attachOption);
+            return new Db2AlterTableAttachPartition(ToAtom(tkattach, Miberia.AnsiSql.AST.Keyword.Attach), ToAtom(tkpartition, Miberia.AnsiSql.AST.Keyword.Partition), partitionName, boundarySpec, ToAtom(tkfrom, Miberia.AnsiSql.AST.Keyword.From), tableName, attachOption);
         }
         /// <summary>
         /// DETACH PARTITION names the target table after INTO.
         /// </summary>
         protected virtual Db2AlterTableDetachPartition CreateAlterTableDetachPartition(Token tkdetach, Token tkpartition, SqlName partitionName, Token tkinto, SqlName tableName) 
         {
-            return new Db2AlterTableDetachPartition(ToAtom(tkdetach, Miberia.AnsiSql.AST.Keyword.DETACH), ToAtom(tkpartition, Miberia.AnsiSql.AST.Keyword.PARTITION), partitionName, ToAtom(tkinto, Miberia.AnsiSql.AST.Keyword.INTO), tableName);
+            return new Db2AlterTableDetachPartition(ToAtom(tkdetach, Miberia.AnsiSql.AST.Keyword.Detach), ToAtom(tkpartition, Miberia.AnsiSql.AST.Keyword.Partition), partitionName, ToAtom(tkinto, Miberia.AnsiSql.AST.Keyword.Into), tableName);
         }
         protected virtual Db2AlterTableAddSecurityPolicy CreateAlterTableAddSecurityPolicy(Token tkadd, Db2SecurityPolicy securityPolicy)
         {
-            return new Db2AlterTableAddSecurityPolicy(ToAtom(tkadd, Miberia.AnsiSql.AST.Keyword.ADD), securityPolicy);
+            return new Db2AlterTableAddSecurityPolicy(ToAtom(tkadd, Miberia.AnsiSql.AST.Keyword.Add), securityPolicy);
         }
         
         /// <summary>
@@ -183,12 +183,12 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2AlterTableAddVersioning CreateAlterTableAddVersioning(Token tkadd, Token tkversioning, Token tkuse, Token tkhistory, Token tktable, SqlName historyTableName)
         {
-            return new Db2AlterTableAddVersioning(ToAtom(tkadd, Miberia.AnsiSql.AST.Keyword.ADD), ToAtom(tkversioning, Miberia.AnsiSql.AST.Keyword.VERSIONING), ToAtom(tkuse, Miberia.AnsiSql.AST.Keyword.USE), ToAtom(tkhistory, Miberia.DB2.Sql.Ast.Keyword.HISTORY), ToAtom(tktable, Miberia.AnsiSql.AST.Keyword.TABLE), historyTableName);
+            return new Db2AlterTableAddVersioning(ToAtom(tkadd, Miberia.AnsiSql.AST.Keyword.Add), ToAtom(tkversioning, Miberia.AnsiSql.AST.Keyword.Versioning), ToAtom(tkuse, Miberia.AnsiSql.AST.Keyword.Use), ToAtom(tkhistory, Miberia.DB2.Sql.Ast.Keyword.HISTORY), ToAtom(tktable, Miberia.AnsiSql.AST.Keyword.Table), historyTableName);
         }
         
         protected virtual Db2AlterTableDropForeignKey CreateAlterTableDropForeignKey(Token tkforeign, Token tkkey, SqlName constraintName)
         {
-            return new Db2AlterTableDropForeignKey(ToAtom(tkforeign, Miberia.AnsiSql.AST.Keyword.FOREIGN), ToAtom(tkkey, Miberia.AnsiSql.AST.Keyword.KEY), constraintName);
+            return new Db2AlterTableDropForeignKey(ToAtom(tkforeign, Miberia.AnsiSql.AST.Keyword.Foreign), ToAtom(tkkey, Miberia.AnsiSql.AST.Keyword.Key), constraintName);
         }
         
         /// <summary>
@@ -198,7 +198,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2AlterNicknameStatement CreateAlterNicknameStatement(Token tkalter, Token tknickname, SqlName nicknameName, Db2AlterNicknameOptionClause optionActions, IList<Db2AlterNicknameRequiredStatements> requiredStatements)
         {
-            return new Db2AlterNicknameStatement(ToAtom(tkalter, Miberia.AnsiSql.AST.Keyword.ALTER), ToAtom(tknickname, Miberia.DB2.Sql.Ast.Keyword.NICKNAME), ToReferencedName(nicknameName), optionActions, requiredStatements.ToSeq());
+            return new Db2AlterNicknameStatement(ToAtom(tkalter, Miberia.AnsiSql.AST.Keyword.Alter), ToAtom(tknickname, Miberia.DB2.Sql.Ast.Keyword.NICKNAME), ToReferencedName(nicknameName), optionActions, requiredStatements.ToSeq());
         }
         
         protected virtual Db2AlterNicknameAllowDisallowCaching CreateAllowDisallowCaching(Token allowDisallow, Token tkcaching)
@@ -213,7 +213,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2AlterNicknameOptionClause CreateOptionActionsAlterNickname(Token tkoptions, Token tklpar, IList<Db2AlterNicknameOption> optionActions, IList<Token> commas, Token tkrpar)
         {
-            return new Db2AlterNicknameOptionClause(ToAtom(tkoptions, Miberia.DB2.Sql.Ast.Keyword.OPTIONS), ToAtom(tklpar,Punctuator.LPAR), ToCommaSeq(optionActions,commas), ToAtom(tkrpar, Punctuator.RPAR));
+            return new Db2AlterNicknameOptionClause(ToAtom(tkoptions, Miberia.DB2.Sql.Ast.Keyword.OPTIONS), ToAtom(tklpar,Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(optionActions,commas), ToAtom(tkrpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
         
         protected virtual Db2AlterNicknameOption CreateOptionActionsStatements(Token tkaddSet, SqlName nicknameOptionName, SqlLiteral stringConstantName)
@@ -239,7 +239,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2AlterNickNameAlterConstraint CreateAlterNicknameAlterConstraint(Token tkalterCon, SqlUniqueSpecification keywordSpecification, SqlName constraintName, IList<ISqlConstraintCharacteristics> constraintAlteration)
         {
-            return new Db2AlterNickNameAlterConstraint(ToAtom(tkalterCon, Miberia.AnsiSql.AST.Keyword.ALTER), keywordSpecification, constraintName, constraintAlteration.ToSeq());
+            return new Db2AlterNickNameAlterConstraint(ToAtom(tkalterCon, Miberia.AnsiSql.AST.Keyword.Alter), keywordSpecification, constraintName, constraintAlteration.ToSeq());
         }
         
         /// <summary>
@@ -248,7 +248,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual SqlUniqueSpecification CreateKeySpecificationForeignKey(Token tkforeign, Token tkkey)
         {
-            return new Db2ForeignKeyClause(ToAtom(tkforeign, Miberia.AnsiSql.AST.Keyword.FOREIGN), ToAtom(tkkey, Miberia.AnsiSql.AST.Keyword.KEY));
+            return new Db2ForeignKeyClause(ToAtom(tkforeign, Miberia.AnsiSql.AST.Keyword.Foreign), ToAtom(tkkey, Miberia.AnsiSql.AST.Keyword.Key));
         }
         
         /// <summary>
@@ -265,7 +265,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2AlterNicknameDrop CreateAlterNicknameDropSpecification(Token tkdrop, SqlUniqueSpecification keyword, SqlName constraintName)
         {
-            return new Db2AlterNicknameDrop(ToAtom(tkdrop, Miberia.AnsiSql.AST.Keyword.DROP), keyword, constraintName);
+            return new Db2AlterNicknameDrop(ToAtom(tkdrop, Miberia.AnsiSql.AST.Keyword.Drop), keyword, constraintName);
         }
         
         /// <summary>
@@ -274,12 +274,12 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2AlterNicknameDrop CreateAlterNicknameDropSpecification(Token tkdrop, SqlUniqueSpecification keyword)
         {
-            return new Db2AlterNicknameDrop(ToAtom(tkdrop, Miberia.AnsiSql.AST.Keyword.DROP), keyword, Option.Empty);
+            return new Db2AlterNicknameDrop(ToAtom(tkdrop, Miberia.AnsiSql.AST.Keyword.Drop), keyword, Option.Empty);
         }
         
         protected virtual Db2AlterNicknameAddConstraint CreateAlterNicknameAddConstraint(Token tkadd, SqlTableConstraintDefinition constraints)
         {
-            return new Db2AlterNicknameAddConstraint(ToAtom(tkadd, Miberia.AnsiSql.AST.Keyword.ADD), constraints);
+            return new Db2AlterNicknameAddConstraint(ToAtom(tkadd, Miberia.AnsiSql.AST.Keyword.Add), constraints);
         }
 
         /// <summary>
@@ -289,17 +289,17 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2AlterNicknameAlterColumn CreateAlterNicknameAlterColumn(Token tkalter, Token tkcolumn, SqlName name, IList<Db2AlterNicknameColumnActions> columnActions, IList<Token> commas, Db2AlterNicknameOptionClause options)
         {
-            return new Db2AlterNicknameAlterColumn(ToAtom(tkalter, Miberia.AnsiSql.AST.Keyword.ALTER), ToAtom(tkcolumn, Miberia.AnsiSql.AST.Keyword.COLUMN), name, ToCommaSeq(columnActions,commas),options);
+            return new Db2AlterNicknameAlterColumn(ToAtom(tkalter, Miberia.AnsiSql.AST.Keyword.Alter), ToAtom(tkcolumn, Miberia.AnsiSql.AST.Keyword.Column), name, ToCommaSeq(columnActions,commas),options);
         }
         
         protected virtual Db2AlterNicknameLocalNameClause CreateAlterNicknameLocalNameClause(Token tklocal, Token tkname, SqlName nicknameName)
         {
-            return new Db2AlterNicknameLocalNameClause(ToAtom(tklocal, Miberia.AnsiSql.AST.Keyword.LOCAL), ToAtom(tkname, Miberia.AnsiSql.AST.Keyword.NAME), nicknameName);
+            return new Db2AlterNicknameLocalNameClause(ToAtom(tklocal, Miberia.AnsiSql.AST.Keyword.Local), ToAtom(tkname, Miberia.AnsiSql.AST.Keyword.Name), nicknameName);
         }
         
         protected virtual Db2AlterNicknameLocalTypeClause CreateDb2AlterNicknameLocalTypeClause(Token tklocal, Token tktype, SqlDataType type)
         {
-            return new Db2AlterNicknameLocalTypeClause(ToAtom(tklocal,Miberia.AnsiSql.AST.Keyword.LOCAL), ToAtom(tktype,Miberia.AnsiSql.AST.Keyword.TYPE), type);
+            return new Db2AlterNicknameLocalTypeClause(ToAtom(tklocal,Miberia.AnsiSql.AST.Keyword.Local), ToAtom(tktype,Miberia.AnsiSql.AST.Keyword.Type), type);
         }
         
         /// <summary>
@@ -308,17 +308,17 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2PrepareStatement CreatePrepareStatement (Token tkPrepare, SqlName statementName, Db2PrepareOutputClause output, Db2PrepareInputClause input, Token tkFrom, SqlStatementVariable statementVariable)
         {
-            return new Db2PrepareStatement(ToAtom(tkPrepare,Miberia.AnsiSql.AST.Keyword.PREPARE),statementName,output,input,ToAtom(tkFrom,Miberia.AnsiSql.AST.Keyword.FROM),statementVariable);
+            return new Db2PrepareStatement(ToAtom(tkPrepare,Miberia.AnsiSql.AST.Keyword.Prepare),statementName,output,input,ToAtom(tkFrom,Miberia.AnsiSql.AST.Keyword.From),statementVariable);
         }
         
         protected virtual Db2PrepareOutputClause CreatePrepareOutputClause(Token tkOutput, SqlInto into) 
         {
-            return new Db2PrepareOutputClause(ToAtom(tkOutput,Miberia.AnsiSql.AST.Keyword.OUTPUT),into);
+            return new Db2PrepareOutputClause(ToAtom(tkOutput,Miberia.AnsiSql.AST.Keyword.Output),into);
         }
         
         protected virtual Db2PrepareInputClause CreatePrepareInputClause(Token tkInput, SqlInto into)
         {
-            return new Db2PrepareInputClause(ToAtom(tkInput,Miberia.AnsiSql.AST.Keyword.INPUT),into);
+            return new Db2PrepareInputClause(ToAtom(tkInput,Miberia.AnsiSql.AST.Keyword.Input),into);
         }
         
         /// <summary>
@@ -332,7 +332,7 @@ namespace Miberia.DB2.Sql.Parser
             if (indiPa == null) 
                 return CreateHostParameterName(colon,nameExpr);
             else 
-                return new Db2HostParameterName(ToAtom(colon,Punctuator.COLON), nameExpr, indiPa);
+                return new Db2HostParameterName(ToAtom(colon,Miberia.AnsiSql.AST.Punctuator.Colon), nameExpr, indiPa);
         }
         
         /// <summary>
@@ -340,7 +340,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2IndicatorParameter CreateIndicatorParameter(Token ind, SqlHostParameterName hostPN) 
         {
-            return new Db2IndicatorParameter(ToAtom(ind, Miberia.AnsiSql.AST.Keyword.INDICATOR), hostPN);
+            return new Db2IndicatorParameter(ToAtom(ind, Miberia.AnsiSql.AST.Keyword.Indicator), hostPN);
         }
         
     

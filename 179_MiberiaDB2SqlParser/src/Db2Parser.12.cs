@@ -4,7 +4,6 @@ using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Zenletia.Matchine.Runtime.Input;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
@@ -19,8 +18,8 @@ public partial class Db2Parser : SqlParser
 {
     protected virtual Db2FunctionCastExpr CreateFunctionCastExpr(Token function, Token lpar, SqlExpr expr, Token aas, SqlDataType type, Token rpar)
     {
-        return new Db2FunctionCastExpr(CreateTreatXmlCastKeyword(function), ToAtom(lpar, Punctuator.LParentheses),
-            expr, ToAtom(aas, Keyword.AS), type, ToAtom(rpar, Punctuator.RParenthesis));
+        return new Db2FunctionCastExpr(CreateTreatXmlCastKeyword(function), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
+            expr, ToAtom(aas, Miberia.AnsiSql.AST.Keyword.Aas), type, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
     }
 
     /// <summary>
@@ -41,53 +40,53 @@ public partial class Db2Parser : SqlParser
 
     protected virtual Db2ArrayFullSelect CreateArrayFullSelect(Token arraytk, Token lb, ISqlStatement query, Token rb)
     {
-        return new Db2ArrayFullSelect(ToAtom(arraytk,Keyword.ARRAY), ToAtom(lb,Punctuator.LBracket), query, ToAtom(rb,Punctuator.RBracket));
+        return new Db2ArrayFullSelect(ToAtom(arraytk,Miberia.AnsiSql.AST.Keyword.Array), ToAtom(lb,Miberia.AnsiSql.AST.Punctuator.Lbracket), query, ToAtom(rb,Miberia.AnsiSql.AST.Punctuator.Rbracket));
     }
 
     protected virtual Db2PreviousValueExpr CreatePreviousValueForExpr(Token prev, Token value, Token fortk, SqlName name)
     {
-        return new Db2PreviousValueExpr(ToAtom(prev, Db2Keywords.PREVIOUS),ToAtom(value,Keyword.VALUE),
-            ToAtom(fortk,Keyword.FOR), name);
+        return new Db2PreviousValueExpr(ToAtom(prev, Ast.Keyword.PREVIOUS),ToAtom(value,Miberia.AnsiSql.AST.Keyword.Value),
+            ToAtom(fortk,Miberia.AnsiSql.AST.Keyword.For), name);
     }
 
     protected virtual Db2LongDataType CreateLongDataType(Token tklong, SqlDataType types)
     {
-        return new Db2LongDataType(ToAtom(tklong, Keyword.LONG), types);
+        return new Db2LongDataType(ToAtom(tklong, Miberia.AnsiSql.AST.Keyword.Long), types);
     }
 
     protected virtual Db2VcatCatalogName CreateVcatCatalogName(Token tkvcat, SqlName catalogName)
     {
-        return new Db2VcatCatalogName(ToAtom(tkvcat,Db2Keywords.VCAT), catalogName);
+        return new Db2VcatCatalogName(ToAtom(tkvcat,Ast.Keyword.VCAT), catalogName);
     }
 
     protected virtual Db2Priqty CreatePriqty(Token tkpriqty, SqlExpr expr)
     {
-        return new Db2Priqty(ToAtom(tkpriqty, Db2Keywords.PRIQTY), expr);
+        return new Db2Priqty(ToAtom(tkpriqty, Ast.Keyword.PRIQTY), expr);
     }
 
     protected virtual Db2Secqty CreateSecqty(Token tksecqty, SqlExpr expr)
     {
-        return new Db2Secqty(ToAtom(tksecqty, Db2Keywords.SECQTY), expr);
+        return new Db2Secqty(ToAtom(tksecqty, Ast.Keyword.SECQTY), expr);
     }
 
     protected virtual Db2EraseYesNo CreateEraseYesNo(Token tkerase, Token tk)
     {
-        return new Db2EraseYesNo(ToAtom(tkerase, Db2Keywords.ERASE), CreateYesNoKeywordAST(tk));
+        return new Db2EraseYesNo(ToAtom(tkerase, Ast.Keyword.ERASE), CreateYesNoKeywordAST(tk));
     }
 
     protected virtual Db2UsingStogroup CreateUsingStogroup(Token tkstogroup, SqlName stogroupName, IList<Db2UsingStogroupElement> elements)
     {
-        return new Db2UsingStogroup(ToAtom(tkstogroup, Db2Keywords.STOGROUP), stogroupName, elements.ToSeq());
+        return new Db2UsingStogroup(ToAtom(tkstogroup, Ast.Keyword.STOGROUP), stogroupName, elements.ToSeq());
     }
 
     protected virtual Db2UsingSpecification CreateUsingSpecification(Token tkusing, Db2UsingSpecificationValue value)
     {
-        return new Db2UsingSpecification(ToAtom(tkusing,Keyword.USING), value);
+        return new Db2UsingSpecification(ToAtom(tkusing,Miberia.AnsiSql.AST.Keyword.Using), value);
     }
 
     protected virtual Db2FreePage CreateFreePage(Token tkfreepage, SqlExpr value)
     {
-        return new Db2FreePage(ToAtom(tkfreepage, Db2Keywords.FREEPAGE), value);
+        return new Db2FreePage(ToAtom(tkfreepage, Ast.Keyword.FREEPAGE), value);
     }
 
     /// <summary>
@@ -106,43 +105,43 @@ public partial class Db2Parser : SqlParser
 
     protected virtual Db2Gbpcache CreateGbpcache(Token tkgbp, Token tk)
     {
-        return new Db2Gbpcache(ToAtom(tkgbp, Db2Keywords.GBPCACHE), CreateChangedAllKeyword(tk));
+        return new Db2Gbpcache(ToAtom(tkgbp, Ast.Keyword.GBPCACHE), CreateChangedAllKeyword(tk));
     }
 
     protected virtual Db2CloseYesNo CreateCloseYesNo(Token tkclose, Token tk)
     {
-        return new Db2CloseYesNo(ToAtom(tkclose, Keyword.CLOSE), CreateYesNoKeywordAST(tk));
+        return new Db2CloseYesNo(ToAtom(tkclose, Miberia.AnsiSql.AST.Keyword.Close), CreateYesNoKeywordAST(tk));
     }
 
     protected virtual Db2CopyYesNo CreateCopyYesNo(Token tkcopy, Token tk)
     {
-        return new Db2CopyYesNo(ToAtom(tkcopy, Keyword.COPY), CreateYesNoKeywordAST(tk));
+        return new Db2CopyYesNo(ToAtom(tkcopy, Miberia.AnsiSql.AST.Keyword.Copy_), CreateYesNoKeywordAST(tk));
     }
 
     protected virtual Db2PiecesizeInteger CreatePiecesizeInteger(Token tkpiecesize, SqlExpr value, Token sizeKind)
     {
-        return new Db2PiecesizeInteger(ToAtom(tkpiecesize, Db2Keywords.PIECESIZE), value, CreateSizeKindKeyword(sizeKind));
+        return new Db2PiecesizeInteger(ToAtom(tkpiecesize, Ast.Keyword.PIECESIZE), value, CreateSizeKindKeyword(sizeKind));
     }
 
     protected virtual Db2NoneIndexOption CreateNoneIndexOption(Token tknone)
     {
-        return new Db2NoneIndexOption(ToAtom(tknone,Keyword.NONE));
+        return new Db2NoneIndexOption(ToAtom(tknone,Miberia.AnsiSql.AST.Keyword.None));
     }
 
     protected virtual Db2DeferYesNo CreateDeferYesNo(Token tkdefer, Token tk)
     {
-        return new Db2DeferYesNo(ToAtom(tkdefer,Db2Keywords.DEFER), CreateYesNoKeywordAST(tk));
+        return new Db2DeferYesNo(ToAtom(tkdefer,Ast.Keyword.DEFER), CreateYesNoKeywordAST(tk));
     }
 
     protected virtual Db2Padded CreatePadded(Token tknot, Token tkpadded)
     {
-        return new Db2Padded(ToAtom(tknot,Keyword.NOT), ToAtom(tkpadded,Db2Keywords.PADDED));
+        return new Db2Padded(ToAtom(tknot,Miberia.AnsiSql.AST.Keyword.Not), ToAtom(tkpadded,Ast.Keyword.PADDED));
     }
 
     protected virtual Db2PartitionByIndexElement CreatePartitionByIndexElement(Token tkpartition, SqlExpr integerValue,
        Db2BoundarySpec value, IList<IDb2PartitionByIndexElementOption> indexOptions)
     {
-        return new Db2PartitionByIndexElement(ToAtom(tkpartition,Keyword.PARTITION), integerValue, value,
+        return new Db2PartitionByIndexElement(ToAtom(tkpartition,Miberia.AnsiSql.AST.Keyword.Partition), integerValue, value,
             indexOptions.ToSeq());
     }
 
@@ -154,9 +153,9 @@ public partial class Db2Parser : SqlParser
         IList<Db2PartitionByIndexElement> items, 
         IList<Token> commas, Token tkrpar)
     {
-        return new Db2PartitionByIndexOption(ToAtom(tkpartition,Keyword.PARTITION), ToAtom(tkby, Keyword.BY),
-            ToAtom(tkrange,Keyword.RANGE), ToAtom(tklpar,Punctuator.LParentheses),
-            ToCommaSeq(items, commas), ToAtom(tkrpar, Punctuator.RParenthesis));
+        return new Db2PartitionByIndexOption(ToAtom(tkpartition,Miberia.AnsiSql.AST.Keyword.Partition), ToAtom(tkby, Miberia.AnsiSql.AST.Keyword.By),
+            ToAtom(tkrange,Miberia.AnsiSql.AST.Keyword.Range), ToAtom(tklpar,Miberia.AnsiSql.AST.Punctuator.Lpar),
+            ToCommaSeq(items, commas), ToAtom(tkrpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
     }
 
     /// <summary>
@@ -171,12 +170,12 @@ public partial class Db2Parser : SqlParser
 
     protected virtual Db2RandomOption CreateRandomOption(Token tkrandom)
     {
-        return new Db2RandomOption(ToAtom(tkrandom, Db2Keywords.RANDOM));
+        return new Db2RandomOption(ToAtom(tkrandom, Ast.Keyword.RANDOM));
     }
 
     protected virtual Db2NullCall CreateNullCall(Token notTk, Token nulltk, Token calltk)
     {
-        return new Db2NullCall(ToAtom(notTk, Keyword.NOT), ToAtom(nulltk, Keyword.NULL), ToAtom(calltk, Keyword.CALL));
+        return new Db2NullCall(ToAtom(notTk, Miberia.AnsiSql.AST.Keyword.Not), ToAtom(nulltk, Miberia.AnsiSql.AST.Keyword.Null), ToAtom(calltk, Miberia.AnsiSql.AST.Keyword.Call));
     }
 
     #region Common Parser Overrides
@@ -309,8 +308,8 @@ public partial class Db2Parser : SqlParser
             {
                 c.c.Save();
                 // (COLUMN | FUNCTION | PROCEDURE | TABLE) .Name
-                if(c.c.Match(Tokens._COLUMN) || c.c.Match(Tokens._FUNCTION) ||
-                   c.c.Match(Tokens._PROCEDURE) || c.c.Match(Tokens._TABLE))
+                if(Tokens._COLUMN.MλMatch(c.c.Value, this) || Tokens._FUNCTION.MλMatch(c.c.Value, this) ||
+                   Tokens._PROCEDURE.MλMatch(c.c.Value, this) || Tokens._TABLE.MλMatch(c.c.Value, this))
                 {
                     // The kind token is kept so the node can record which keyword introduced the
                     // name.
@@ -348,12 +347,12 @@ public partial class Db2Parser : SqlParser
             if (c.c.MoveNext())
             {
                 Token distinct = null, type = null;
-                if(c.c.Match(Tokens._DISTINCT))
+                if(Tokens._DISTINCT.MλMatch(c.c.Value, this))
                 {
                     distinct = c.c.Value;
                     if(c.c.MoveNext())
                     {
-                        if(c.c.Match(Tokens._TYPE))
+                        if(Tokens._TYPE.MλMatch(c.c.Value, this))
                         {
                             type = c.c.Value;
                             // No Save or Commit is used because only plain token matches happen
@@ -385,7 +384,7 @@ public partial class Db2Parser : SqlParser
             {
                 Token ast, with, comparison;
 
-                if(c.c.Match(Tokens._AS))
+                if(Tokens._AS.MλMatch(c.c.Value, this))
                 {
                     ast = c.c.Value;
                     c.c.Save();
@@ -402,12 +401,12 @@ public partial class Db2Parser : SqlParser
                         // with comparisons
                         if (c.c.MoveNext())
                         {
-                            if(c.c.Match(Tokens._WITH))
+                            if(Tokens._WITH.MλMatch(c.c.Value, this))
                             {
                                 with = c.c.Value;
                                 if(c.c.MoveNext())
                                 {
-                                    if (c.c.Match(Tokens._COMPARISONS))
+                                    if (Tokens._COMPARISONS.MλMatch(c.c.Value, this))
                                     {
                                         comparison = c.c.Value;
                                         c.c.SyncParent();

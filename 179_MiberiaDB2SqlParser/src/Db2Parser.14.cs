@@ -49,7 +49,7 @@ namespace Miberia.DB2.Sql.Parser {
                 avail &= ~1U; l0 = new a<SqlExpr, Token>(bound, _TO_);
                 // A null cursor value asks the token type itself whether it matches, so end of
                 // input is decided by MλMatch rather than by a null check here.
-                if (!(c.c.Value?.MλMatch(AnsiSql.Parser.Tokens._TO_, this) ?? AnsiSql.Parser.Tokens._TO_.MλMatch())) {
+                if (!(c.c.Value?.MλMatch(AnsiSql.Parser.Tokens._TO_, this) ?? false)) {
                     MλFailed(c.c.Value);
                     goto _2;
                 }
@@ -111,7 +111,7 @@ namespace Miberia.DB2.Sql.Parser {
                 if (!c.c.MoveNext()) {
                     goto _1;
                 }
-                if (!(c.c.Value?.MλMatch(AnsiSql.Parser.Tokens._USING, this) ?? AnsiSql.Parser.Tokens._USING.MλMatch())) {
+                if (!(c.c.Value?.MλMatch(AnsiSql.Parser.Tokens._USING, this) ?? false)) {
                     MλFailed(c.c.Value);
                     goto _1;
                 }
@@ -176,7 +176,7 @@ namespace Miberia.DB2.Sql.Parser {
                 if (!c.c.MoveNext()) {
                     goto _end_;
                 }
-                if (!(c.c.Value?.MλMatch(AnsiSql.Parser.Tokens._LPAR, this) ?? AnsiSql.Parser.Tokens._LPAR.MλMatch())) {
+                if (!(c.c.Value?.MλMatch(AnsiSql.Parser.Tokens._LPAR, this) ?? false)) {
                     MλFailed(c.c.Value);
                     goto _end_;
                 }
@@ -195,7 +195,7 @@ namespace Miberia.DB2.Sql.Parser {
                 if (!c.c.MoveNext()) {
                     goto _end_;
                 }
-                if (!(c.c.Value?.MλMatch(AnsiSql.Parser.Tokens._RPAR, this) ?? AnsiSql.Parser.Tokens._RPAR.MλMatch())) {
+                if (!(c.c.Value?.MλMatch(AnsiSql.Parser.Tokens._RPAR, this) ?? false)) {
                     MλFailed(c.c.Value);
                     goto _end_;
                 }
@@ -240,7 +240,7 @@ namespace Miberia.DB2.Sql.Parser {
             // The save point lets the DEVICE alternative retry on the same token after FILE fails.
             c.c.Save();
             avail &= ~1U;
-            if (!(c.c.Value?.MλMatch(AnsiSql.Parser.Tokens._FILE, this) ?? AnsiSql.Parser.Tokens._FILE.MλMatch())) {
+            if (!(c.c.Value?.MλMatch(AnsiSql.Parser.Tokens._FILE, this) ?? false)) {
                 MλFailed(c.c.Value);
                 // A FILE mismatch goes straight to the DEVICE attempt without restoring, since the
                 // cursor has not moved past the keyword.
@@ -254,7 +254,7 @@ namespace Miberia.DB2.Sql.Parser {
             // Input ending right after the keyword falls through to the restore and DEVICE
             // attempt, which also fails, so the item is rejected.
             if (c.c.MoveNext()) {
-                if (!(c.c.Value?.MλMatch(AnsiSql.Parser.Tokens._STRINGCON, this) ?? AnsiSql.Parser.Tokens._STRINGCON.MλMatch())) {
+                if (!(c.c.Value?.MλMatch(AnsiSql.Parser.Tokens._STRINGCON, this) ?? false)) {
                     MλFailed(c.c.Value);
                     goto _0;
                 }
@@ -278,7 +278,7 @@ namespace Miberia.DB2.Sql.Parser {
             _start:
             if ((avail & 1U) == 0) {
                 avail |= 1U;
-                if (c.c.Value?.MλMatch(Tokens._DEVICE, this) ?? Tokens._DEVICE.MλMatch()) {
+                if (c.c.Value?.MλMatch(Tokens._DEVICE, this) ?? false) {
                     MλMatched(c.c.Value);
                     goto FILE;
                 }
@@ -320,7 +320,7 @@ namespace Miberia.DB2.Sql.Parser {
                 if (!c.c.MoveNext()) {
                     goto _1;
                 }
-                if (!(c.c.Value?.MλMatch(AnsiSql.Parser.Tokens._USING, this) ?? AnsiSql.Parser.Tokens._USING.MλMatch())) {
+                if (!(c.c.Value?.MλMatch(AnsiSql.Parser.Tokens._USING, this) ?? false)) {
                     MλFailed(c.c.Value);
                     goto _1;
                 }
@@ -329,7 +329,7 @@ namespace Miberia.DB2.Sql.Parser {
                 if (!c.c.MoveNext()) {
                     goto _1;
                 }
-                if (!(c.c.Value?.MλMatch(AnsiSql.Parser.Tokens._LPAR, this) ?? AnsiSql.Parser.Tokens._LPAR.MλMatch())) {
+                if (!(c.c.Value?.MλMatch(AnsiSql.Parser.Tokens._LPAR, this) ?? false)) {
                     MλFailed(c.c.Value);
                     goto _1;
                 }
@@ -345,7 +345,7 @@ namespace Miberia.DB2.Sql.Parser {
                 if (!c.c.MoveNext()) {
                     goto _1;
                 }
-                if (!(c.c.Value?.MλMatch(AnsiSql.Parser.Tokens._RPAR, this) ?? AnsiSql.Parser.Tokens._RPAR.MλMatch())) {
+                if (!(c.c.Value?.MλMatch(AnsiSql.Parser.Tokens._RPAR, this) ?? false)) {
                     MλFailed(c.c.Value);
                     goto _1;
                 }
@@ -402,14 +402,14 @@ namespace Miberia.DB2.Sql.Parser {
             if (s.MλAlloc(ref c)) {
                 ir = c.c.RootIndex;
                 if (c.c.MoveNext()) {
-                    if (!(c.c.Value?.MλMatch(AnsiSql.Parser.Tokens._USING, this) ?? AnsiSql.Parser.Tokens._USING.MλMatch())) {
+                    if (!(c.c.Value?.MλMatch(AnsiSql.Parser.Tokens._USING, this) ?? false)) {
                         MλFailed(c.c.Value);
                         goto _end_;
                     }
                     MλMatched(c.c.Value);
                     USING = c.c.Value;
                     if (c.c.MoveNext()) {
-                        if (!(c.c.Value?.MλMatch(Tokens._STOGROUP, this) ?? Tokens._STOGROUP.MλMatch())) {
+                        if (!(c.c.Value?.MλMatch(Tokens._STOGROUP, this) ?? false)) {
                             MλFailed(c.c.Value);
                             goto _end_;
                         }
@@ -580,7 +580,7 @@ namespace Miberia.DB2.Sql.Parser {
             if (!c.c.MoveNext()) {
                 goto _end_;
             }
-            if (!(c.c.Value?.MλMatch(Tokens._AUTORESIZE, this) ?? Tokens._AUTORESIZE.MλMatch())) {
+            if (!(c.c.Value?.MλMatch(Tokens._AUTORESIZE, this) ?? false)) {
                 MλFailed(c.c.Value);
                 goto _end_;
             }
@@ -591,7 +591,7 @@ namespace Miberia.DB2.Sql.Parser {
             }
             c.c.Save();
             avail &= ~1U;
-            if (!(c.c.Value?.MλMatch(AnsiSql.Parser.Tokens._NO, this) ?? AnsiSql.Parser.Tokens._NO.MλMatch())) {
+            if (!(c.c.Value?.MλMatch(AnsiSql.Parser.Tokens._NO, this) ?? false)) {
                 MλFailed(c.c.Value);
                 goto _0;
             }
@@ -604,7 +604,7 @@ namespace Miberia.DB2.Sql.Parser {
             _0:
             if ((avail & 1U) == 0) {
                 avail |= 1U;
-                if (c.c.Value?.MλMatch(Tokens._YES, this) ?? Tokens._YES.MλMatch()) {
+                if (c.c.Value?.MλMatch(Tokens._YES, this) ?? false) {
                     MλMatched(c.c.Value);
                     goto YES;
                 }

@@ -5,7 +5,6 @@ using Zenletia.Matchine.Runtime.Matcher;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.DB2.Sql.Ast;
-using static Miberia.DB2.Sql.Ast.AstFactory;
 using FailTest = Zenletia.Matchine.Runtime.FailTest;
 
 namespace Miberia.DB2.Sql.Parser

@@ -38,10 +38,10 @@ namespace Miberia.DB2.Sql.Parser
             // Names and commas are paired by ToCommaSeq, so the comma list is expected to hold the
             // separators between the names, one fewer than the names for a full list.
             return new Ast.Db2TablespaceClause(CreateIndexLongKeywordAST(tk),
-                                                ToAtom(tkin, Keyword.INDEX),
+                                                ToAtom(tkin, Keyword.Index),
                                                 ToCommaSeq(names, commas),
-                                                ToAtom(tkno, Keyword.NO),
-                                                ToAtom(tkcycle, Keyword.CYCLE));
+                                                ToAtom(tkno, Keyword.No),
+                                                ToAtom(tkcycle, Keyword.Cycle));
         }
 
         Ast.Db2TablespaceDefinition CreateTablespaceDefinition(Ast.Db2TablespaceDatabaseOption databaseOption, SqlName tablespaceName)
@@ -51,7 +51,7 @@ namespace Miberia.DB2.Sql.Parser
 
         Ast.Db2TablespaceDatabaseOption CreateTablespaceDatabaseOption(Token databaseToken, SqlName databaseName)
         {
-            return new Ast.Db2TablespaceDatabaseOption(ToAtom(databaseToken, Keyword.DATABASE), databaseName);
+            return new Ast.Db2TablespaceDatabaseOption(ToAtom(databaseToken, Keyword.Database), databaseName);
         }
 
         /// <summary>
@@ -61,7 +61,7 @@ namespace Miberia.DB2.Sql.Parser
         protected virtual Ast.Db2DistributionClauseOption CreateDistributionClause(Ast.Db2Distribution distribution, Ast.Db2DistributionClauseValue distributionValue) { return new Ast.Db2DistributionClause(distribution, distributionValue); }
         protected virtual Ast.Db2Replicated CreateReplicated(Token replicatedToken) { return new Ast.Db2Replicated(ToAtom(replicatedToken, Ast.Keyword.REPLICATED)); }
         protected virtual Ast.Db2DistributeByOn CreateDistributeByOn(Token distributeToken, Token byOrOnToken) { return new Ast.Db2DistributeByOn(ToAtom(distributeToken, Ast.Keyword.DISTRIBUTE), CreateByOnKeywordAST(byOrOnToken)); }
-        protected virtual Ast.Db2PartitioningKey CreatePartitioningKey(Token partitioningToken, Token keyToken) { return new Ast.Db2PartitioningKey(ToAtom(partitioningToken, Ast.Keyword.PARTITIONING), ToAtom(keyToken, Keyword.KEY)); }
+        protected virtual Ast.Db2PartitioningKey CreatePartitioningKey(Token partitioningToken, Token keyToken) { return new Ast.Db2PartitioningKey(ToAtom(partitioningToken, Ast.Keyword.PARTITIONING), ToAtom(keyToken, Keyword.Key)); }
 
         Ast.Db2ByOnKeyword CreateByOnKeywordAST(Token token)
         {
@@ -90,7 +90,7 @@ namespace Miberia.DB2.Sql.Parser
         /// inner factory passes null through.
         /// </summary>
         protected virtual Ast.Db2DistributionClauseKeyword CreateDistributionClauseKeyword(Token tk) { return new Ast.Db2DistributionClauseKeyword(CreateReplicationRandomKeywordAST(tk)); }
-        protected virtual Ast.Db2DistributionClauseColumnName CreateDistributionClauseColumnName(Token tkhash, SqlColumnNameList columnNameList, Token tkusing, Token tkhashing) { return new Ast.Db2DistributionClauseColumnName(ToAtom(tkhash, Keyword.HASH), columnNameList, ToAtom(tkusing, Keyword.USING), ToAtom(tkhashing, Ast.Keyword.HASHING)); }
+        protected virtual Ast.Db2DistributionClauseColumnName CreateDistributionClauseColumnName(Token tkhash, SqlColumnNameList columnNameList, Token tkusing, Token tkhashing) { return new Ast.Db2DistributionClauseColumnName(ToAtom(tkhash, Keyword.Hash), columnNameList, ToAtom(tkusing, Keyword.Using), ToAtom(tkhashing, Ast.Keyword.HASHING)); }
 
         Ast.Db2UserGroupRoleKeyword CreateUserGroupRoleKeyword(Token token)
         {
@@ -159,8 +159,8 @@ namespace Miberia.DB2.Sql.Parser
                             ref CreateAtomMetadata(token, out md));
         }
 
-        protected virtual Ast.Db2StartingClause CreateStartingClause(Token startingToken, Token fromToken) { return new Ast.Db2StartingClause(ToAtom(startingToken, Ast.Keyword.STARTING), ToAtom(fromToken, Keyword.FROM)); }
-        protected virtual Ast.Db2EndingAt CreateEndingAt(Token endingToken, Token atToken) { return new Ast.Db2EndingAt(ToAtom(endingToken, Ast.Keyword.ENDING), ToAtom(atToken, Keyword.AT)); }
+        protected virtual Ast.Db2StartingClause CreateStartingClause(Token startingToken, Token fromToken) { return new Ast.Db2StartingClause(ToAtom(startingToken, Ast.Keyword.STARTING), ToAtom(fromToken, Keyword.From)); }
+        protected virtual Ast.Db2EndingAt CreateEndingAt(Token endingToken, Token atToken) { return new Ast.Db2EndingAt(ToAtom(endingToken, Ast.Keyword.ENDING), ToAtom(atToken, Keyword.At)); }
         
         /// <summary>
         /// One factory serves both the STARTING and ENDING bound lists; the trailing
@@ -168,13 +168,13 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Ast.Db2StartingEndingOptions CreateStartingEndingOptions(Token leftParentheses, IList<Ast.Db2StartingEndingClauseElement> elements, IList<Token> commas, Token rightParentheses, Ast.Db2PartitionHashSpace hashSpace, Token inclusiveExclusiveToken)
         { 
-            return new Ast.Db2StartingEndingOptions(ToAtom(leftParentheses, Punctuator.LPAREN),
+            return new Ast.Db2StartingEndingOptions(ToAtom(leftParentheses, Punctuator.Lpar),
                                                     ToCommaSeq(elements, commas),
-                                                    ToAtom(rightParentheses, Punctuator.RPAREN),
+                                                    ToAtom(rightParentheses, Punctuator.Rpar),
                                                     hashSpace, CreateInclusiveExclusiveKeywordAST(inclusiveExclusiveToken));
         }
 
-        protected virtual Ast.Db2Values CreateValues(Token valuesToken) { return new Ast.Db2Values(ToAtom(valuesToken, Keyword.VALUES)); }
+        protected virtual Ast.Db2Values CreateValues(Token valuesToken) { return new Ast.Db2Values(ToAtom(valuesToken, Keyword.Values)); }
         /// <summary>
         /// Starting and ending halves are independent, so either half may be absent in a boundary
         /// spec with only one bound.
@@ -194,8 +194,8 @@ namespace Miberia.DB2.Sql.Parser
                                                             Token tkrpar2
                                                         )
         {
-            return new Ast.Db2RangePartitionSpec(ToAtom(tklpar, Punctuator.LPAREN), ToCommaSeq(partitionExpr, commas), ToAtom(tkrpar, Punctuator.RPAREN),
-                                                 ToAtom(tklpar2, Punctuator.LPAREN), ToCommaSeq(partitionElement, commas2), ToAtom(tkrpar2, Punctuator.RPAREN));
+            return new Ast.Db2RangePartitionSpec(ToAtom(tklpar, Punctuator.Lpar), ToCommaSeq(partitionExpr, commas), ToAtom(tkrpar, Punctuator.Rpar),
+                                                 ToAtom(tklpar2, Punctuator.Lpar), ToCommaSeq(partitionElement, commas2), ToAtom(tkrpar2, Punctuator.Rpar));
         }
 
         protected virtual Ast.Db2PartitioningClause CreatePartitioningClause
@@ -206,7 +206,7 @@ namespace Miberia.DB2.Sql.Parser
         {
             // The PARTITION token goes through the keyword mapper, so any spelling that table
             // accepts is kept with its original text.
-            return new Ast.Db2PartitioningClause(CreatePartitionKeywordAST(partitionToken), ToAtom(byToken, Keyword.BY), ToAtom(rangeToken, Keyword.RANGE), rangePartitionSpec);
+            return new Ast.Db2PartitioningClause(CreatePartitionKeywordAST(partitionToken), ToAtom(byToken, Keyword.By), ToAtom(rangeToken, Keyword.Range), rangePartitionSpec);
         }
 
         protected virtual Ast.Db2PartitionElement CreatePartitionElement(Token partitionToken, SqlExpr partitionNameOrNumber, Ast.Db2BoundarySpec boundarySpec, Ast.Db2PartitionProperty partitionProperty)
@@ -229,7 +229,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Ast.Db2PartitionRangeWidth CreatePartitionRangeWidth(Token everyToken, Token leftParentheses, SqlLiteralExpr constant, Ast.Db2DurationLabel durationLabel, Token rightParentheses)
         {
-            return new Ast.Db2PartitionRangeWidth(ToAtom(everyToken, Keyword.EVERY), ToAtom(leftParentheses, Punctuator.LPAREN), constant, durationLabel, ToAtom(rightParentheses, Punctuator.RPAREN));
+            return new Ast.Db2PartitionRangeWidth(ToAtom(everyToken, Keyword.Every), ToAtom(leftParentheses, Punctuator.Lpar), constant, durationLabel, ToAtom(rightParentheses, Punctuator.Rpar));
         }
 
         /// <summary>
@@ -241,7 +241,7 @@ namespace Miberia.DB2.Sql.Parser
             Ast.Db2TypeAlias alias = mapper.GetKeyword<Ast.Db2TypeAlias>(tk, typeof(Ast.Db2TypeAlias).Name);
             // NO_DB2TYPEALIAS is the lookup's "not found" result, so a new dialect alias must be
             // added to that table or it silently resolves through the base parser.
-            if(alias == Ast.Db2TypeAlias.NO_DB2TYPEALIAS)
+            if(alias == default(Ast.Db2TypeAlias))
                 return base.ToSqlTypeAlias(tk);
 
             AtomMetadata md;
@@ -261,7 +261,7 @@ namespace Miberia.DB2.Sql.Parser
             // Either part alone is enough to pick the dialect node, so a recovered parse with only
             // one of the two still keeps whatever was read; the missing part is passed on as null.
             if(tkescape != null || escape != null)
-                return new Ast.Db2ErrorStateWithEscapeCondition(ToAtom(tksqlstate, Keyword.SQLSTATE), ToErrorStateOptionsKeyword(option), name, ToAtom(tkescape, Keyword.ESCAPE), escape);
+                return new Ast.Db2ErrorStateWithEscapeCondition(ToAtom(tksqlstate, Keyword.SqlState), ToErrorStateOptionsKeyword(option), name, ToAtom(tkescape, Keyword.Escape), escape);
 
             // With neither escape part present this falls back to the plain form, so scripts
             // without ESCAPE give the same node as the ANSI parser.
@@ -279,7 +279,7 @@ namespace Miberia.DB2.Sql.Parser
                                                     )
         {
             if(parenthesizedExpr != null)
-                return new Ast.Db2ErrorStateWithParenthesizedCondition(ToAtom(tksqlstate, Keyword.SQLSTATE), ToErrorStateOptionsKeyword(option), name, parenthesizedExpr);
+                return new Ast.Db2ErrorStateWithParenthesizedCondition(ToAtom(tksqlstate, Keyword.SqlState), ToErrorStateOptionsKeyword(option), name, parenthesizedExpr);
 
             return base.CreateErrorStateCondition(tksqlstate, option, name);
         }
@@ -323,9 +323,9 @@ namespace Miberia.DB2.Sql.Parser
                             ref CreateAtomMetadata(token, out md));
         }
 
-        protected virtual Ast.Db2ValueCompression CreateValueCompression(Token tkvalue, Token tkcompress) { return new Ast.Db2ValueCompression(ToAtom(tkvalue, Keyword.VALUE), ToAtom(tkcompress, Keyword.COMPRESSION)); }
-        protected virtual Ast.Db2WithRestrictOnDrop CreateWithRestrictOnDrop(Token tkwith, Token tkrestrict, Token tkon, Token tkdrop) { return new Ast.Db2WithRestrictOnDrop(ToAtom(tkwith, Keyword.WITH), ToAtom(tkrestrict, Keyword.RESTRICT), ToAtom(tkon, Keyword.ON), ToAtom(tkdrop, Keyword.DROP)); }
-        protected virtual Ast.Db2NotLoggedInitially CreateNotLoggedInitially(Token tknot, Token tklogged, Token tkinitially, Ast.Db2OnRollback onRollback) { return new Ast.Db2NotLoggedInitially(ToAtom(tknot, Keyword.NOT), ToAtom(tklogged, Ast.Keyword.LOGGED), ToAtom(tkinitially, Keyword.INITIALLY), onRollback); }
+        protected virtual Ast.Db2ValueCompression CreateValueCompression(Token tkvalue, Token tkcompress) { return new Ast.Db2ValueCompression(ToAtom(tkvalue, Keyword.Value), ToAtom(tkcompress, Keyword.Compression)); }
+        protected virtual Ast.Db2WithRestrictOnDrop CreateWithRestrictOnDrop(Token tkwith, Token tkrestrict, Token tkon, Token tkdrop) { return new Ast.Db2WithRestrictOnDrop(ToAtom(tkwith, Keyword.With), ToAtom(tkrestrict, Keyword.Restrict), ToAtom(tkon, Keyword.On), ToAtom(tkdrop, Keyword.Drop)); }
+        protected virtual Ast.Db2NotLoggedInitially CreateNotLoggedInitially(Token tknot, Token tklogged, Token tkinitially, Ast.Db2OnRollback onRollback) { return new Ast.Db2NotLoggedInitially(ToAtom(tknot, Keyword.Not), ToAtom(tklogged, Ast.Keyword.LOGGED), ToAtom(tkinitially, Keyword.Initially), onRollback); }
 
         /// <summary>
         /// Only the DELETE/PRESERVE token goes through a choice mapping; the other three are fixed
@@ -333,7 +333,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Ast.Db2OnRollback CreateOnRollback(Token tkOn, Token tkRollback, Token tkDeletePreserve, Token tkRows) 
         { 
-                return new Ast.Db2OnRollback(ToAtom(tkOn, Keyword.ON), ToAtom(tkRollback, Keyword.ROLLBACK), ToDeletePreserveKeyword(tkDeletePreserve), ToAtom(tkRows, Keyword.ROWS));
+                return new Ast.Db2OnRollback(ToAtom(tkOn, Keyword.On), ToAtom(tkRollback, Keyword.Rollback), ToDeletePreserveKeyword(tkDeletePreserve), ToAtom(tkRows, Keyword.Rows));
         }
 
         /// <summary>

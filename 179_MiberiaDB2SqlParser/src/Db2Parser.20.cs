@@ -444,7 +444,7 @@ namespace Miberia.DB2.Sql.Parser
 						query = queryResult;
 
 						cursor.c.SyncParent();
-						return query;
+						return (ISqlReturnValue)query;
 					}
 				}
 			}

@@ -5,7 +5,6 @@ using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.FailTest;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Common.Tools.Lexer;
 using Zenletia.Common.Tools.Parser;
 using System.Collections.Immutable;
 using Zenletia.Common.AST;

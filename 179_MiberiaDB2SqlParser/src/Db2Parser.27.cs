@@ -479,7 +479,6 @@ public partial class Db2Parser : SqlParser
         SqlDataType baseType = base.Type(in s);
         if (!MatcherOps.MλIsFail(baseType))
         {
-          cursor.c.SyncParent();
           return baseType;
         }
       }

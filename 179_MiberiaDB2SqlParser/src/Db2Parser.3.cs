@@ -15,11 +15,11 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2CcsidAsciiUnicode CreateCcsidAsciiUnicode(Token tkccsid, Token tk)
         {
-            return new Db2CcsidAsciiUnicode(ToAtom(tkccsid, Db2Keyword.CCSID), CreateAsciiUnicodeKeywordAST(tk));
+            return new Db2CcsidAsciiUnicode(ToAtom(tkccsid, Ast.Keyword.CCSID), CreateAsciiUnicodeKeywordAST(tk));
         }
         protected virtual Db2ParallelClause CreateParallelClause(Token allowDisallow, Token parallel)
         {
-            return new Db2ParallelClause(CreateAllowDisallowKeywordAST(allowDisallow), ToAtom(parallel, SqlKeyword.Parallel));
+            return new Db2ParallelClause(CreateAllowDisallowKeywordAST(allowDisallow), ToAtom(parallel, Miberia.AnsiSql.AST.Keyword.Parallel));
         }
 
         protected virtual Db2DispatchClause CreateDispatchClause(SqlDispatchClause dispatchClause)
@@ -29,7 +29,7 @@ namespace Miberia.DB2.Sql.Parser
 
         protected virtual Db2SecuredClause CreateSecuredClause(Token not, Token secured)
         {
-            return new Db2SecuredClause(ToAtom(not, SqlKeyword.NOT), ToAtom(secured, Db2Keyword.SECURED));
+            return new Db2SecuredClause(ToAtom(not, Miberia.AnsiSql.AST.Keyword.Not), ToAtom(secured, Ast.Keyword.SECURED));
         }
 
         /// <summary>
@@ -38,22 +38,22 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2InheritIsolation CreateInheritIsolation(Token inherit, Token isolation, Token level, Token withWithout, Token tklock, Token request)
         {
-            return new Db2InheritIsolation(ToAtom(inherit, Db2Keyword.INHERIT), ToAtom(isolation, SqlKeyword.ISOLATION),
-                                           ToAtom(level, SqlKeyword.LEVEL), ToWithOrWithoutKeyword(withWithout),
-                                           ToAtom(tklock, Db2Keyword.LOCK), ToAtom(request, Db2Keyword.REQUEST));
+            return new Db2InheritIsolation(ToAtom(inherit, Ast.Keyword.INHERIT), ToAtom(isolation, Miberia.AnsiSql.AST.Keyword.Isolation),
+                                           ToAtom(level, Miberia.AnsiSql.AST.Keyword.Level), ToWithOrWithoutKeyword(withWithout),
+                                           ToAtom(tklock, Ast.Keyword.LOCK), ToAtom(request, Ast.Keyword.REQUEST));
         }
         protected virtual Db2ExpressionAs CreateExpressionAs(Token expression, Token tkas, SqlName name)
         {
-            return new Db2ExpressionAs(ToAtom(expression, SqlKeyword.EXPRESSION), ToAtom(tkas, SqlKeyword.AS),
+            return new Db2ExpressionAs(ToAtom(expression, Miberia.AnsiSql.AST.Keyword.Expression), ToAtom(tkas, Miberia.AnsiSql.AST.Keyword.Aas),
                                        name);
         }
         protected virtual Db2DataFilter CreateDataFilter(Token filter, Token tkusing, SqlExpr expression)
         {
-            return new Db2DataFilter(ToAtom(filter, SqlKeyword.FILTER), ToAtom(tkusing, SqlKeyword.USING), expression);
+            return new Db2DataFilter(ToAtom(filter, Miberia.AnsiSql.AST.Keyword.Filter), ToAtom(tkusing, Miberia.AnsiSql.AST.Keyword.Using), expression);
         }
         protected virtual Db2ExploitationRule CreateExploitationRule(Token tkwhen, Token key, SqlParenthesizedExpr expression, Token use, SqlName name, SqlParenthesizedExpr expression2)
         {
-            return new Db2ExploitationRule(ToAtom(tkwhen, SqlKeyword.WHEN), ToAtom(key, SqlKeyword.KEY), expression, ToAtom(use, SqlKeyword.USE),
+            return new Db2ExploitationRule(ToAtom(tkwhen, Miberia.AnsiSql.AST.Keyword.When), ToAtom(key, Miberia.AnsiSql.AST.Keyword.Key), expression, ToAtom(use, Miberia.AnsiSql.AST.Keyword.Use),
                                            name, expression2);
         }
         /// <summary>
@@ -63,8 +63,8 @@ namespace Miberia.DB2.Sql.Parser
         protected virtual Db2IndexExploitation CreateIndexExploitation(Token search, Token by, Token exact, Token index, Token extension, SqlName name,
                                                                    IList<Db2ExploitationRule> exploitationRule)
         {
-            return new Db2IndexExploitation(ToAtom(search, SqlKeyword.SEARCH), ToAtom(by, SqlKeyword.BY), ToAtom(exact, Db2Keyword.EXACT),
-                                            ToAtom(index, SqlKeyword.INDEX), ToAtom(extension, Db2Keyword.EXTENSION), name, exploitationRule.ToSeq());
+            return new Db2IndexExploitation(ToAtom(search, Miberia.AnsiSql.AST.Keyword.Search), ToAtom(by, Miberia.AnsiSql.AST.Keyword.By), ToAtom(exact, Ast.Keyword.EXACT),
+                                            ToAtom(index, Miberia.AnsiSql.AST.Keyword.Index), ToAtom(extension, Ast.Keyword.EXTENSION), name, exploitationRule.ToSeq());
         }
         /// <summary>
         /// The comparison side is either a literal or an EXPRESSION AS name, so consumers must
@@ -74,14 +74,14 @@ namespace Miberia.DB2.Sql.Parser
                                                                               Choice<SqlLiteralExpr,Db2ExpressionAs> comparisonExpression,
                                                                               IList<Db2DataFilterOptions> dataFilter)
         {
-            return new Db2PredicateSpecification(ToAtom(predicates, Db2Keyword.PREDICATES), ToAtom(when, SqlKeyword.WHEN),
+            return new Db2PredicateSpecification(ToAtom(predicates, Ast.Keyword.PREDICATES), ToAtom(when, Miberia.AnsiSql.AST.Keyword.When),
                                                  CreateComparisonOperator(comparisonToken), comparisonExpression,
                                                  dataFilter.ToSeq());
         }
 
         protected virtual Db2ElementOf CreateElementOf(Token element, Token of, SqlName arrayTypeName)
         {
-            return new Db2ElementOf(ToAtom(element, SqlKeyword.ELEMENT), ToAtom(of, SqlKeyword.OF), arrayTypeName);
+            return new Db2ElementOf(ToAtom(element, Miberia.AnsiSql.AST.Keyword.Element), ToAtom(of, Miberia.AnsiSql.AST.Keyword.Of), arrayTypeName);
         }
 
         protected virtual Db2TableTypeAnchored CreateTableTypeAnchored(Db2AnchoredDataType anchoredType)
@@ -101,7 +101,7 @@ namespace Miberia.DB2.Sql.Parser
 
         protected virtual Db2SecurityPolicy CreateSecurityPolicy(Token tksecurity, Token tkpolicy, SqlName name)
         {
-            return new Db2SecurityPolicy(ToAtom(tksecurity, SqlKeyword.SECURITY), ToAtom(tkpolicy, SqlKeyword.POLICY), name);
+            return new Db2SecurityPolicy(ToAtom(tksecurity, Miberia.AnsiSql.AST.Keyword.Security), ToAtom(tkpolicy, Miberia.AnsiSql.AST.Keyword.Policy), name);
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace Miberia.DB2.Sql.Parser
 
         protected virtual Db2WithReplace CreateWithReplace(Token withToken, Token replaceToken)
         {
-            return new Db2WithReplace(ToAtom(withToken, SqlKeyword.WITH), ToAtom(replaceToken, SqlKeyword.REPLACE));
+            return new Db2WithReplace(ToAtom(withToken, Miberia.AnsiSql.AST.Keyword.With), ToAtom(replaceToken, Miberia.AnsiSql.AST.Keyword.REPLACE));
         }
 
         /// <summary>
@@ -132,18 +132,18 @@ namespace Miberia.DB2.Sql.Parser
                                                                                   IList<Db2CreateTableOptionsElement> elements, IList<Token> commas,
                                                                                   Token rightParentheses)
         {
-            return new Db2CreateTableOptionsClause(ToAtom(optionsToken, Db2Keyword.OPTIONS), ToAtom(leftParentheses, SqlPunctuator.LeftParenthesis),
-                                                   ToCommaSeq(elements, commas), ToAtom(rightParentheses, SqlPunctuator.RightParenthesis));
+            return new Db2CreateTableOptionsClause(ToAtom(optionsToken, Ast.Keyword.OPTIONS), ToAtom(leftParentheses, Miberia.AnsiSql.AST.Punctuator.Lpar),
+                                                   ToCommaSeq(elements, commas), ToAtom(rightParentheses, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual Db2CreateTableOptionsElement CreateCreateTableOptionsElement(Token addToken, SqlName name, SqlLiteralExpr expr)
         {
-            return new Db2CreateTableOptionsElement(ToAtom(addToken, SqlKeyword.ADD), name, expr);
+            return new Db2CreateTableOptionsElement(ToAtom(addToken, Miberia.AnsiSql.AST.Keyword.Add), name, expr);
         }
 
         protected virtual Db2ForStringSubtypeData CreateForStringSubtypeData(Token forToken, Token stringSubtypeToken, Token dataToken)
         {
-            return new Db2ForStringSubtypeData(ToAtom(forToken, SqlKeyword.FOR), CreateStringSubtypeKeywordAST(stringSubtypeToken), ToAtom(dataToken, SqlKeyword.DATA));
+            return new Db2ForStringSubtypeData(ToAtom(forToken, Miberia.AnsiSql.AST.Keyword.For), CreateStringSubtypeKeywordAST(stringSubtypeToken), ToAtom(dataToken, Miberia.AnsiSql.AST.Keyword.Data));
         }
         /// <summary>
         /// Maps a string subtype token to its keyword through the shared mapper, using the enum
@@ -169,16 +169,16 @@ namespace Miberia.DB2.Sql.Parser
             // ASCII is checked against the ANSI token set and UNICODE against the dialect token
             // set, so each keyword must keep the kind from the set named here.
             if (tk.kind == Miberia.AnsiSql.Parser.Tokens._ASCII || tk.kind == Tokens._UNICODE)
-                return new Db2CcsiClause(ToAtom(ccsi, Db2Keyword.CCSID),
+                return new Db2CcsiClause(ToAtom(ccsi, Ast.Keyword.CCSID),
                                          CreateAsciiUnicodeKeywordAST(tk));
             else
-                return new Db2CcsiClause(ToAtom(ccsi, Db2Keyword.CCSID),
+                return new Db2CcsiClause(ToAtom(ccsi, Ast.Keyword.CCSID),
                                          CreateSignedNumericLiteral(null, tk));
         }
 
         protected virtual Db2GraphicType CreateGraphicType(Token tk, SqlDataTypeSize size, Db2CcsiClause clause)
         {
-            return new Db2GraphicType(ToAtom(tk, Db2Keyword.GRAPHIC), size, clause);
+            return new Db2GraphicType(ToAtom(tk, Ast.Keyword.GRAPHIC), size, clause);
         }
         /// <summary>
         /// The schema-qualified label type is kept as three atoms, schema keyword, dot and LABEL,
@@ -186,20 +186,20 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2SecurityLabelType CreateDb2SecurityLabelType(Token sysproc, Token dot, Token label)
         {
-            return new Db2SecurityLabelType(ToAtom(sysproc, Db2Keyword.DB2SECURITYLABEL), ToAtom(dot, SqlOperator.Dot), ToAtom(label, Db2Keyword.LABEL));
+            return new Db2SecurityLabelType(ToAtom(sysproc, Ast.Keyword.DB2SECURITYLABEL), ToAtom(dot, Miberia.AnsiSql.AST.Operator.Dot), ToAtom(label, Ast.Keyword.LABEL));
         }
         protected virtual Db2RefType CreateRefType(Token @ref, Token lpar, SqlName name, Token rpar)
         {
-            return new Db2RefType(ToAtom(@ref, SqlKeyword.REF), ToAtom(lpar, SqlPunctuator.LeftParenthesis), name, ToAtom(rpar, SqlPunctuator.RightParenthesis));
+            return new Db2RefType(ToAtom(@ref, Miberia.AnsiSql.AST.Keyword.Ref), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), name, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual Db2PeriodDefinition CreatePeriodDefinition(Token period, Token timeDefinition, SqlArgumentList beginEndColumnArgs)
         {
-            return new Db2PeriodDefinition(ToAtom(period, Db2Keyword.PERIOD), ToSystemBusinessTimeKeyword(timeDefinition), beginEndColumnArgs);
+            return new Db2PeriodDefinition(ToAtom(period, Ast.Keyword.Period), ToSystemBusinessTimeKeyword(timeDefinition), beginEndColumnArgs);
         }
         protected virtual Db2TrustedKeyword CreateTrustedKeyword(Token tknot, Token tktrusted)
         {
-            return new Db2TrustedKeyword(ToAtom(tknot, SqlKeyword.NOT), ToAtom(tktrusted, SqlKeyword.TRUSTED));
+            return new Db2TrustedKeyword(ToAtom(tknot, Miberia.AnsiSql.AST.Keyword.Not), ToAtom(tktrusted, Miberia.AnsiSql.AST.Keyword.Trusted));
         }
         /// <summary>
         /// The NOT token is optional; when it is absent the node gets a null NOT rather than an
@@ -208,11 +208,11 @@ namespace Miberia.DB2.Sql.Parser
         protected virtual Db2EnforcedTrusted CreateEnforcedTrusted(Token nt, Token en, Db2TrustedKeyword trustedKeyword)
         {
             return new Db2EnforcedTrusted(nt == null ? null : CreateNotKeyword(nt),
-                                          ToAtom(en, SqlKeyword.ENFORCED), trustedKeyword);
+                                          ToAtom(en, Miberia.AnsiSql.AST.Keyword.Enforced), trustedKeyword);
         }
         protected virtual Db2EnableDisableQueryOptimization CreateEnableDisableQueryOptimization(Token tk, Token tkquery, Token tkoptimization)
         {
-            return new Db2EnableDisableQueryOptimization(CreateEnableDisableKeyword(tk), ToAtom(tkquery, SqlKeyword.QUERY), ToAtom(tkoptimization, Db2Keyword.OPTIMIZATION));
+            return new Db2EnableDisableQueryOptimization(CreateEnableDisableKeyword(tk), ToAtom(tkquery, Miberia.AnsiSql.AST.Keyword.Query), ToAtom(tkoptimization, Ast.Keyword.OPTIMIZATION));
         }
         /// <summary>
         /// With no WITH token but a default option present, the plain ANSI default clause is
@@ -224,12 +224,12 @@ namespace Miberia.DB2.Sql.Parser
             // When WITH is absent and the option is also null, this test fails and a dialect node
             // is built with a null WITH atom, so both atoms can still be missing together.
             if (tkwith == null && opt != null) return base.CreateDefaultClause(dflt, opt);
-            else return new Db2DefaultOption(ToAtom(tkwith, SqlKeyword.WITH), ToAtom(dflt, SqlKeyword.DEFAULT), opt);
+            else return new Db2DefaultOption(ToAtom(tkwith, Miberia.AnsiSql.AST.Keyword.With), ToAtom(dflt, Miberia.AnsiSql.AST.Keyword.Default), opt);
         }
 
         protected virtual Db2DateTimeSpecialRegister CreateDateTimeSpecialRegister(Token currentToken, Token dateTimeValue)
         {
-            return new Db2DateTimeSpecialRegister(ToAtom(currentToken, SqlKeyword.CURRENT), CreateDateTimeSpecialRegisterKeywordAST(dateTimeValue));
+            return new Db2DateTimeSpecialRegister(ToAtom(currentToken, Miberia.AnsiSql.AST.Keyword.Current), CreateDateTimeSpecialRegisterKeywordAST(dateTimeValue));
         }
         /// <summary>
         /// Same mapping pattern as the string subtype: a null token returns null, otherwise the
@@ -248,7 +248,7 @@ namespace Miberia.DB2.Sql.Parser
 
         protected virtual Db2CurrentSpecialRegister CreateCurrentSpecialRegister(Token currentToken, Token currentSpecialRegister)
         {
-            return new Db2CurrentSpecialRegister(ToAtom(currentToken, SqlKeyword.CURRENT), CreateUserSchemaMemberKeywordAST(currentSpecialRegister));
+            return new Db2CurrentSpecialRegister(ToAtom(currentToken, Miberia.AnsiSql.AST.Keyword.Current), CreateUserSchemaMemberKeywordAST(currentSpecialRegister));
         }
         /// <summary>
         /// Same mapping pattern for the user, schema and member registers; a null token yields a
@@ -271,18 +271,18 @@ namespace Miberia.DB2.Sql.Parser
         protected virtual Db2AsRowChangeTimestampClause CreateAsRowChangeTimestampClause(Token tkfor, Token tkeach, Token tkrow, Token tkon, 
                                     Token tkupdate, Token tkas, Token tkrow2, Token tkchange, Token tktimestamp)
         {
-            return new Db2AsRowChangeTimestampClause(ToAtom(tkfor, SqlKeyword.FOR), ToAtom(tkeach, SqlKeyword.EACH), ToAtom(tkrow, SqlKeyword.ROW), ToAtom(tkon, SqlKeyword.ON),
-                                ToAtom(tkupdate, SqlKeyword.UPDATE), ToAtom(tkas, SqlKeyword.AS), ToAtom(tkrow2, SqlKeyword.ROW), ToAtom(tkchange, Db2Keyword.CHANGE), ToAtom(tktimestamp, SqlKeyword.TIMESTAMP));
+            return new Db2AsRowChangeTimestampClause(ToAtom(tkfor, Miberia.AnsiSql.AST.Keyword.For), ToAtom(tkeach, Miberia.AnsiSql.AST.Keyword.Each), ToAtom(tkrow, Miberia.AnsiSql.AST.Keyword.Row), ToAtom(tkon, Miberia.AnsiSql.AST.Keyword.On),
+                                ToAtom(tkupdate, Miberia.AnsiSql.AST.Keyword.Update), ToAtom(tkas, Miberia.AnsiSql.AST.Keyword.Aas), ToAtom(tkrow2, Miberia.AnsiSql.AST.Keyword.Row), ToAtom(tkchange, Ast.Keyword.CHANGE), ToAtom(tktimestamp, Miberia.AnsiSql.AST.Keyword.Timestamp));
         }
 
         protected virtual Db2AsGeneratedExpressionClause CreateAsGeneratedExpressionClause(Token tkas, SqlParenthesizedExpr pe)
         {
-            return new Db2AsGeneratedExpressionClause(ToAtom(tkas, SqlKeyword.AS), pe);
+            return new Db2AsGeneratedExpressionClause(ToAtom(tkas, Miberia.AnsiSql.AST.Keyword.Aas), pe);
         }
 
         protected virtual Db2AsRowTransactionStartIdClause CreateAsRowTransactionStartIdClause(Token tkas, Token tktransaction, Token tkstart, Token tkid)
         {
-            return new Db2AsRowTransactionStartIdClause(ToAtom(tkas, SqlKeyword.AS), ToAtom(tktransaction, SqlKeyword.TRANSACTION), ToAtom(tkstart, SqlKeyword.START), ToAtom(tkid, Db2Keyword.ID));
+            return new Db2AsRowTransactionStartIdClause(ToAtom(tkas, Miberia.AnsiSql.AST.Keyword.Aas), ToAtom(tktransaction, Miberia.AnsiSql.AST.Keyword.Transaction), ToAtom(tkstart, Miberia.AnsiSql.AST.Keyword.Startt), ToAtom(tkid, Ast.Keyword.ID));
         }
 
         /// <summary>
@@ -294,27 +294,27 @@ namespace Miberia.DB2.Sql.Parser
                             ISqlCommonSequenceGeneratorOption sequenceGeneratorOption, Token comma)
         {
             if (comma == null) return sequenceGeneratorOption;
-            return new Db2SequenceGeneratorElement(sequenceGeneratorOption, ToAtom(comma, SqlPunctuator.Comma));
+            return new Db2SequenceGeneratorElement(sequenceGeneratorOption, ToAtom(comma, Miberia.AnsiSql.AST.Punctuator.Comma));
         }
 
         protected virtual Db2ColumnOptionInlineLength CreateColumnOptionInlineLength(Token tkinline, Token tklength, SqlLiteralExpr expr)
         {
-            return new Db2ColumnOptionInlineLength(ToAtom(tkinline, SqlKeyword.INLINE), ToAtom(tklength, SqlKeyword.LENGTH), expr);
+            return new Db2ColumnOptionInlineLength(ToAtom(tkinline, Miberia.AnsiSql.AST.Keyword.Inline), ToAtom(tklength, Miberia.AnsiSql.AST.Keyword.Length), expr);
         }
 
         protected virtual Db2ColumnOptionCompressSystem CreateColumnOptionCompressSystem(Token tkcompress, Token tksystem, Token tkdefault)
         {
-            return new Db2ColumnOptionCompressSystem(ToAtom(tkcompress, Db2Keyword.COMPRESS), ToAtom(tksystem, SqlKeyword.SYSTEM), ToAtom(tkdefault, SqlKeyword.DEFAULT));
+            return new Db2ColumnOptionCompressSystem(ToAtom(tkcompress, Ast.Keyword.COMPRESS), ToAtom(tksystem, Miberia.AnsiSql.AST.Keyword.System), ToAtom(tkdefault, Miberia.AnsiSql.AST.Keyword.Default));
         }
 
         protected virtual Db2ColumnOptionSecuredWith CreateColumnOptionSecuredWith(Token tkcolumn, Db2SecuredWithSecurity secured)
         {
-            return new Db2ColumnOptionSecuredWith(ToAtom(tkcolumn, SqlKeyword.COLUMN), secured);
+            return new Db2ColumnOptionSecuredWith(ToAtom(tkcolumn, Miberia.AnsiSql.AST.Keyword.Column), secured);
         }
 
         protected virtual Db2ColumnOptionHidden CreateColumnOptionHidden(Token tk, Token tkhidden)
         {
-            return new Db2ColumnOptionHidden(CreateImplicityNotKeywordAST(tk), ToAtom(tkhidden, Db2Keyword.HIDDEN));
+            return new Db2ColumnOptionHidden(CreateImplicityNotKeywordAST(tk), ToAtom(tkhidden, Ast.Keyword.HIDDEN));
         }
     }
 }

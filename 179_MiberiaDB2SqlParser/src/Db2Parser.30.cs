@@ -1,6 +1,7 @@
 using global::Miberia.AnsiSql.AST;
 using global::Miberia.DB2.Sql.Ast;
 using global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using global::Zenletia.Matchine.Runtime.Collections;
 
 
 namespace  Miberia.DB2.Sql.Parser

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.Collections;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.DB2.Sql.Ast;
@@ -20,7 +21,7 @@ public partial class Db2Parser : SqlParser
        
         //>>+> [Xor]
         {
-            CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            CursorForFragment<Zenletia.Parsers.Coco.Token> c = default;
 
             {
                 int l = default(int);
@@ -31,7 +32,7 @@ public partial class Db2Parser : SqlParser
                 IList<SqlTableLikeClauseOption>? @as = default(IList<SqlTableLikeClauseOption>);
                 int by = 0;
 
-                if (s.MλAlloc(out c))
+                if (s.MλAlloc(ref c))
                 {
                     l = c.RootIndex;
 
@@ -113,14 +114,14 @@ public partial class Db2Parser : SqlParser
 
         //>>+> [Xor]
         {
-            CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            CursorForFragment<Zenletia.Parsers.Coco.Token> c = default;
             int l = default(int);
 
             {
                 Db2StagingTableDefinition? p = default(Db2StagingTableDefinition);
                 Db2StagingTableDefinition? r = default(Db2StagingTableDefinition);
 
-                if (s.MλAlloc(out c))
+                if (s.MλAlloc(ref c))
                 {
                     l = c.RootIndex;
                     c.Save();
@@ -155,7 +156,7 @@ public partial class Db2Parser : SqlParser
                 Db2OfTypeName? w = default(Db2OfTypeName);
                 Db2OfTypeName? @as = default(Db2OfTypeName);
 
-                if (s.MλAlloc(out c))
+                if (s.MλAlloc(ref c))
                 {
                     l = c.RootIndex;
                     c.Save();
@@ -188,7 +189,7 @@ public partial class Db2Parser : SqlParser
                 SqlTableLikeClause? by = default(SqlTableLikeClause);
                 SqlTableLikeClause? cd = default(SqlTableLikeClause);
 
-                if (s.MλAlloc(out c))
+                if (s.MλAlloc(ref c))
                 {
                     l = c.RootIndex;
                     c.Save();
@@ -221,7 +222,7 @@ public partial class Db2Parser : SqlParser
                 Db2SubqueryTableDefinition? ch = default(Db2SubqueryTableDefinition);
                 Db2SubqueryTableDefinition? @do = default(Db2SubqueryTableDefinition);
 
-                if (s.MλAlloc(out c))
+                if (s.MλAlloc(ref c))
                 {
                     l = c.RootIndex;
                     c.Save();
@@ -262,7 +263,7 @@ public partial class Db2Parser : SqlParser
     /// </summary>
     protected virtual Db2StagingTableDefinition? StagingTableDefinition(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
     {
-        CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+        CursorForFragment<Zenletia.Parsers.Coco.Token> c = default;
 
         uint l = default(uint);
         int p = default(int);
@@ -275,7 +276,7 @@ public partial class Db2Parser : SqlParser
         Zenletia.Parsers.Coco.Token? ch = default(Zenletia.Parsers.Coco.Token);
         SqlColumnNameList? @do = t;
 
-        if (!s.MλAlloc(out c)) goto LB0040;
+        if (!s.MλAlloc(ref c)) goto LB0040;
         p = c.RootIndex;
         c.Save();
 
@@ -375,7 +376,7 @@ public partial class Db2Parser : SqlParser
     /// </summary>
     protected virtual Db2RefreshableTable? RefreshableTable(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
     {
-        CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+        CursorForFragment<Zenletia.Parsers.Coco.Token> c = default;
 
         uint l = default(uint);
         int p = default(int);
@@ -383,7 +384,7 @@ public partial class Db2Parser : SqlParser
         IList<Db2RefreshableTableOption>? t = default(IList<Db2RefreshableTableOption>);
         int w = 0;
 
-        if (!s.MλAlloc(out c)) goto LB0051;
+        if (!s.MλAlloc(ref c)) goto LB0051;
         p = c.RootIndex;
         l &= 4294967294U;
         w = (t is null ? 0 : t.Count);
@@ -432,7 +433,7 @@ public partial class Db2Parser : SqlParser
     /// </summary>
     protected virtual Db2DataInitiallyDeferred? DataInitiallyDeferred(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
     {
-        CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+        CursorForFragment<Zenletia.Parsers.Coco.Token> c = default;
 
         {
             int l = default(int);
@@ -440,7 +441,7 @@ public partial class Db2Parser : SqlParser
             Zenletia.Parsers.Coco.Token? r = default(Zenletia.Parsers.Coco.Token);
             Zenletia.Parsers.Coco.Token? t = default(Zenletia.Parsers.Coco.Token);
 
-            if (s.MλAlloc(out c))
+            if (s.MλAlloc(ref c))
             {
                 l = c.RootIndex;
                 if (c.MoveNext())
@@ -497,7 +498,7 @@ public partial class Db2Parser : SqlParser
 
         //>>+> [Xor]
         {
-            CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            CursorForFragment<Zenletia.Parsers.Coco.Token> c = default;
             int l = default(int);
             Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> @do;
 
@@ -510,7 +511,7 @@ public partial class Db2Parser : SqlParser
                 IList<ISqlStatement>? cd = default(IList<ISqlStatement>);
                 int ch = 0;
 
-                if (s.MλAlloc(out c))
+                if (s.MλAlloc(ref c))
                 {
                     l = c.RootIndex;
 
@@ -525,7 +526,7 @@ public partial class Db2Parser : SqlParser
                             @do = c.CreateFragment();
                             // One or more exception conditions separated by commas; separator
                             // tokens go to w so the handler keeps them.
-                            if (base.Seq(this, @do, (Db2Parser p, Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s2) => p.ExceptionCondition(s2), Tokens._COMMA, out t, out w, false, 1, int.MaxValue).MλFailure())
+                            if (base.Seq(this, @do, (Db2Parser p, Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s2) => p.ExceptionCondition(s2), Tokens._COMMA, ref t, ref w, false, 1, int.MaxValue).MλFailure())
                             {
                                 // A failed condition list rolls back the save taken after WHEN
                                 // before resetting.
@@ -601,14 +602,14 @@ public partial class Db2Parser : SqlParser
                 ISqlStatement? fl = default(ISqlStatement);
                 IList<ISqlStatement>? gl = default(IList<ISqlStatement>);
 
-                if (s.MλAlloc(out c))
+                if (s.MλAlloc(ref c))
                 {
                     l = c.RootIndex;
                     c.Save();
 
                     @do = c.CreateFragment();
                     // The second form has no WHEN, so it starts directly at the condition list.
-                    if (base.Seq(this, @do, (Db2Parser p, Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s2) => p.ExceptionCondition(s2), Tokens._COMMA, out dl, out el, false, 1, int.MaxValue).MλFailure())
+                    if (base.Seq(this, @do, (Db2Parser p, Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s2) => p.ExceptionCondition(s2), Tokens._COMMA, ref dl, ref el, false, 1, int.MaxValue).MλFailure())
                     {
                         goto LB0025;
                     }
@@ -660,14 +661,14 @@ public partial class Db2Parser : SqlParser
     /// </summary>
     protected virtual Db2RefreshDeferredImmediate? RefreshDeferredImmediate(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
     {
-        CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+        CursorForFragment<Zenletia.Parsers.Coco.Token> c = default;
 
         uint l = default(uint);
         int p = default(int);
         Zenletia.Parsers.Coco.Token? r = default(Zenletia.Parsers.Coco.Token);
         Zenletia.Parsers.Coco.Token? t = default(Zenletia.Parsers.Coco.Token);
 
-        if (!s.MλAlloc(out c)) goto LB0062;
+        if (!s.MλAlloc(ref c)) goto LB0062;
         p = c.RootIndex;
         if (!c.MoveNext()) goto LB0060;
         if (c.Value is {} MλVar17 && MλVar17.MλMatch(Tokens._REFRESH, this))

@@ -21,7 +21,7 @@ namespace Miberia.DB2.Sql.Parser {
 			int p = 0;
 			Token r = null;
 			Token t = null;
-			if (!s.Alloc(ref c)) goto _fail_restore;
+			if (!s.Alloc(out c)) goto _fail_restore;
 			p = c.RootIndex;
 			if (!c.MoveNext()) goto end0;
 			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._FORMAT, (BaseParser)this, default(RObjectType))) { Failed(c.Value); goto end0; }
@@ -58,7 +58,7 @@ namespace Miberia.DB2.Sql.Parser {
 			Token r = null;
 			Token t = null;
 			Token w = null;
-			if (!s.Alloc(ref c)) goto _fail;
+			if (!s.Alloc(out c)) goto _fail;
 			p = c.RootIndex;
 			if (!c.MoveNext()) goto end0;
 			// All three bits are cleared here, so the retry chain below starts with TRUE even on a
@@ -130,7 +130,7 @@ namespace Miberia.DB2.Sql.Parser {
 			var fp = fn;
 			var fq = fl;
 			var fr = cd;
-			if (!s.Alloc(ref c)) goto end1;
+			if (!s.Alloc(out c)) goto end1;
 			p = c.RootIndex;
 			if (!c.MoveNext()) goto end0;
 			if (c.Value == null || !c.Value.Match(Tokens._JSON_EXISTS, (BaseParser)this, default(RObjectType))) { Failed(c.Value); goto end0; }
@@ -239,7 +239,7 @@ namespace Miberia.DB2.Sql.Parser {
 			Db2XmlExistsPassing cd = null;
 			Token ch = null;
 			var @do = cd;
-			if (!s.Alloc(ref c)) goto end1;
+			if (!s.Alloc(out c)) goto end1;
 			p = c.RootIndex;
 			if (!c.MoveNext()) goto end0;
 			if (c.Value == null || !c.Value.Match(Tokens._XMLEXISTS, (BaseParser)this, default(RObjectType))) { Failed(c.Value); goto end0; }
@@ -299,7 +299,7 @@ namespace Miberia.DB2.Sql.Parser {
 			IList<Db2XQueryArgument> by = null;
 			IList<Token> cd = null;
 			Tuple<Token, Token> ch = null;
-			if (!s.Alloc(ref c)) goto end1;
+			if (!s.Alloc(out c)) goto end1;
 			r = c.RootIndex;
 			if (!c.MoveNext()) goto end0;
 			if (c.Value == null || !c.Value.Match(Miberia.AnsiSql.Parser.Tokens._PASSING, (BaseParser)this, default(RObjectType))) { Failed(c.Value); goto end0; }
@@ -358,7 +358,7 @@ namespace Miberia.DB2.Sql.Parser {
 			Token cd = null;
 			Token ch = null;
 			Tuple<Token, Token> @do = null;
-			if (!s.Alloc(ref c)) goto _skip0;
+			if (!s.Alloc(out c)) goto _skip0;
 			p = c.RootIndex;
 			c.Save();
 			{

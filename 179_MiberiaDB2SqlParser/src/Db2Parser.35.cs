@@ -9,8 +9,6 @@ using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.FailTest;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Semantics;
-using Zenletia.Matchine.Runtime.Subject;
 using Zenletia.Parsers.Coco;
 
 namespace Miberia.DB2.Sql.Parser
@@ -19,7 +17,6 @@ namespace Miberia.DB2.Sql.Parser
     using Token = Zenletia.Parsers.Coco.Token;
     using BaseParser = Zenletia.Common.Tools.Parser.BaseParser;
     using RObjectTypeAttribute = Zenletia.Matchine.Runtime.Matcher.RObjectType;
-    using SubjectKindAttribute = Zenletia.Matchine.Runtime.Subject.SubjectKind;
     using Nullable = Zenletia.Matchine.Runtime.FailTest.Nullable;
     using AnyTypeButStructMatch = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 
@@ -105,7 +102,7 @@ namespace Miberia.DB2.Sql.Parser
                 ga /* 29 */ = c.c.CreateFragment();
                 // The select list is required. If it fails, or binds no expressions in w, the
                 // whole body fails through L18 and the cursor is reset to p.
-                if (Nullable.MatcherOps.MλIsFail(ge/* 31 */.SelectList(ref ga /* 29 */, ref w /* 5 */, ref @as /* 6 */))) goto L18;
+                if (Nullable.MatcherOps.MλIsFail(ge/* 31 */.SelectList(ref ga /* 29 */, out w /* 5 */, out @as /* 6 */))) goto L18;
                 c.c.Sync();
                 if (AnyTypeButStructMatch.MatcherOps.MλIsFail(w /* 5 */)) goto L18;
                 c.c.Commit();
@@ -476,7 +473,7 @@ namespace Miberia.DB2.Sql.Parser
                 c.c.Save();
                 Db2Parser fv/* 23 */ = this;
                 fm /* 19 */ = c.c.CreateFragment();
-                if (Nullable.MatcherOps.MλIsFail(fv/* 23 */.SelectList(ref fm /* 19 */, ref @as /* 6 */, ref by /* 7 */))) goto Rollback21; c.c.Sync();
+                if (Nullable.MatcherOps.MλIsFail(fv/* 23 */.SelectList(ref fm /* 19 */, out @as /* 6 */, out by /* 7 */))) goto Rollback21; c.c.Sync();
                 // OF must be followed by a select list with at least one expression. Otherwise the
                 // branch rolls back to the state before OF.
                 if (AnyTypeButStructMatch.MatcherOps.MλIsFail(@as /* 6 */)) goto Rollback21; c.c.Commit();

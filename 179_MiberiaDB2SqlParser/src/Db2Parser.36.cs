@@ -4,12 +4,9 @@ namespace Miberia.DB2.Sql.Parser
     using Zenletia.Matchine.Runtime;
     using Zenletia.Matchine.Runtime.Matcher;
     using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
     using System.Collections.Immutable;
     using Zenletia.Parsers.Coco;
-    using Zenletia.Matchine.Runtime.Parsing.Match;
-    using Zenletia.Matchine.Runtime.EBNF;
-    using Zenletia.Matchine.Runtime.Expressions;
-    using Zenletia.Matchine.Runtime.Parsing;
     using Zenletia.Matchine.Runtime.Collections;
     using Zenletia.Common.Tools.Parser;
     using Miberia.AnsiSql.AST;

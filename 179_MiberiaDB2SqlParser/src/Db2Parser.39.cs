@@ -7,8 +7,6 @@ namespace Miberia.DB2.Sql.Parser
     using Zenletia.Matchine.Runtime.Collections;
     using Zenletia.Matchine.Runtime.Matcher;
     using Zenletia.Parsers.Coco;
-    using Zenletia.Parsers.Coco.Collections;
-    using Miberia.AnsiSql.Ast;
     using Miberia.AnsiSql.Parser;
     using Miberia.DB2.Sql.Ast;
 

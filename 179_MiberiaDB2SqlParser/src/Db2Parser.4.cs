@@ -14,15 +14,15 @@ namespace Miberia.DB2.Sql.Parser
 		protected virtual Db2ColumnOptionScope CreateColumnOptionScope(Token tkscope, SqlName name)
         {
             return new Db2ColumnOptionScope(
-				ToAtom(tkscope, Keywords.Scope),
+				ToAtom(tkscope, Miberia.AnsiSql.AST.Keyword.Scope),
 				name);
         }
 		
 		protected virtual Db2ColumnOptionReadOnly CreateColumnOptionReadOnly(Token read, Token only)
         {
             return new Db2ColumnOptionReadOnly(
-				 ToAtom(read, Keywords.Read),
-				ToAtom(only, Keywords.Only));
+				 ToAtom(read, Miberia.AnsiSql.AST.Keyword.Read),
+				ToAtom(only, Miberia.AnsiSql.AST.Keyword.Only));
         }
 		
 		/// <summary>
@@ -32,13 +32,13 @@ namespace Miberia.DB2.Sql.Parser
 		protected virtual Db2LobOption CreateLobOption(Token tknot, Token tk)
 		{
 			return new Db2LobOption(
-				 ToAtom(tknot, Keywords.Not),
+				 ToAtom(tknot, Miberia.AnsiSql.AST.Keyword.Not),
 				 CreateLoggedCompactKeywordKeywordAST(tk));
 		}
 		
 		protected virtual Db2OfTypeName CreateOfTypeName(Token ofToken,SqlName userDefinedTypeName, Db2TypedTableOption typedTableOption)
 		{
-			return new Db2OfTypeName(ToAtom(ofToken, Keywords.Of), userDefinedTypeName, typedTableOption);
+			return new Db2OfTypeName(ToAtom(ofToken, Miberia.AnsiSql.AST.Keyword.Of), userDefinedTypeName, typedTableOption);
 		}
 		
 		private Db2TypedTableOption CreateTypedTableOption(Db2TypedTableHierarchy typedTableHierarchy, Db2TypedElement typedElement)
@@ -54,7 +54,7 @@ namespace Miberia.DB2.Sql.Parser
 		
 		private Db2Hierarchy CreateHierarchyTypedTableOption(Token hierarchyToken, SqlName hierarchyName)
 		{
-			return new Db2Hierarchy(ToAtom(hierarchyToken, Keywords.Hierarchy), hierarchyName);
+			return new Db2Hierarchy(ToAtom(hierarchyToken, Miberia.AnsiSql.AST.Keyword.Hierarchy), hierarchyName);
 		}
 		
 		/// <summary>
@@ -64,34 +64,34 @@ namespace Miberia.DB2.Sql.Parser
 		private Db2OIDColumnDefinition CreateOIDColumnDefinition(Token leftParentheses, Token refToken     , Token isToken,SqlName columnName, Token userToken, Token generatedToken, 
 		                                                         Token unChecked, Token rightParentheses)
 		{
-			return new Db2OIDColumnDefinition(ToAtom(leftParentheses,Punctuators.LParen)		    ,
-                                              ToAtom(refToken, Keywords.Ref)	    ,
-                                              ToAtom(isToken, Keywords.Is)	    ,
+			return new Db2OIDColumnDefinition(ToAtom(leftParentheses,Miberia.AnsiSql.AST.Punctuator.Lpar)		    ,
+                                              ToAtom(refToken, Miberia.AnsiSql.AST.Keyword.Ref)	    ,
+                                              ToAtom(isToken, Miberia.AnsiSql.AST.Keyword.Is)	    ,
                                               columnName      ,
-                                              ToAtom(userToken,Keywords.User),
-                                              ToAtom(generatedToken, (Keywords.Generated)),
-                                              ToAtom(unChecked, Db2Keywords.UnChecked),
-                                              ToAtom(rightParentheses,Punctuators.RParen) );
+                                              ToAtom(userToken,Miberia.AnsiSql.AST.Keyword.User),
+                                              ToAtom(generatedToken, (Miberia.AnsiSql.AST.Keyword.Generated)),
+                                              ToAtom(unChecked, Ast.Keyword.UNCHECKED),
+                                              ToAtom(rightParentheses,Miberia.AnsiSql.AST.Punctuator.Rpar) );
 		}
 		
 		private Db2WithOptions CreateWithOptions(Token leftParentheses, SqlName columnName     ,
 		                                         Token withToken   ,
 		                                         Token optionsToken, IList<ISqlColumnDefinitionOption> columnOptions, Token rightParentheses)
 		{
-			return new Db2WithOptions(ToAtom(leftParentheses,Punctuators.LParen)		   ,
+			return new Db2WithOptions(ToAtom(leftParentheses,Miberia.AnsiSql.AST.Punctuator.Lpar)		   ,
 		                             columnName     ,
-                                     ToAtom(withToken, Keywords.With)		                ,
-                                     ToAtom(optionsToken, Db2Keywords.Options)		,
+                                     ToAtom(withToken, Miberia.AnsiSql.AST.Keyword.With)		                ,
+                                     ToAtom(optionsToken, Ast.Keyword.OPTIONS)		,
                                      columnOptions.ToSeq(),
-                                     ToAtom(rightParentheses,Punctuators.RParen));
+                                     ToAtom(rightParentheses,Miberia.AnsiSql.AST.Punctuator.Rpar));
 		}
 		
 		private Db2TypedElementConstraint CreateTypedElementConstraint(Token leftParentheses, SqlTableConstraintDefinition constraintDefinition, Token rightParentheses )
 		{
 			return new Db2TypedElementConstraint(
-				 ToAtom(leftParentheses,Punctuators.LParen)	,
+				 ToAtom(leftParentheses,Miberia.AnsiSql.AST.Punctuator.Lpar)	,
                 constraintDefinition,
-                ToAtom(rightParentheses,Punctuators.RParen));
+                ToAtom(rightParentheses,Miberia.AnsiSql.AST.Punctuator.Rpar));
 		}
 		
 		// select
@@ -107,13 +107,13 @@ namespace Miberia.DB2.Sql.Parser
 			// The parentheses are optional, for a parenthesised full select. Each part is kept as
 			// its own atom so the source can be reproduced.
 			return new Db2Select(
-				ToAtom(lpar,Punctuators.LParen),
-				ToAtom(select ,Keywords.Select) ,
+				ToAtom(lpar,Miberia.AnsiSql.AST.Punctuator.Lpar),
+				ToAtom(select ,Miberia.AnsiSql.AST.Keyword.Select) ,
 				selectBody ,
 				orderBy     ,
 				resultOffsetClause,
 				fetchFirstClause,
-				ToAtom(rpar,Punctuators.RParen)) ;
+				ToAtom(rpar,Miberia.AnsiSql.AST.Punctuator.Rpar)) ;
 		}
 
 		// insert
@@ -144,11 +144,11 @@ namespace Miberia.DB2.Sql.Parser
 		private Db2UnderClause CreateUnderTypedTableOption(Token underToken, SqlName supertableName,Token inheritToken,
 		                                                    Token selectToken, Token privilegesToken )
 		{
-			return new Db2UnderClause(  ToAtom(underToken, Keywords.Under),
+			return new Db2UnderClause(  ToAtom(underToken, Miberia.AnsiSql.AST.Keyword.Under),
                                        supertableName,
-                                       ToAtom(inheritToken, Db2Keywords.Inherit),
-                                       ToAtom(selectToken, Keywords.Select),
-                                       ToAtom(privilegesToken, Keywords.Privileges));
+                                       ToAtom(inheritToken, Ast.Keyword.INHERIT),
+                                       ToAtom(selectToken, Miberia.AnsiSql.AST.Keyword.Select),
+                                       ToAtom(privilegesToken, Miberia.AnsiSql.AST.Keyword.Privileges));
 		}
 		
 		/// <summary>
@@ -157,16 +157,16 @@ namespace Miberia.DB2.Sql.Parser
 		private Db2UpdateClause CreateUpdateClause(Token @for, Token update, Token of, 
 		                                           IList<SqlExpr> expr, IList<Token> commas )
 		{
-			return new Db2UpdateClause(  ToAtom(@for, Keywords.For),
-                                       ToAtom(update, Keywords.Update),
-                                       ToAtom(of, Keywords.Of),
+			return new Db2UpdateClause(  ToAtom(@for, Miberia.AnsiSql.AST.Keyword.For),
+                                       ToAtom(update, Miberia.AnsiSql.AST.Keyword.Update),
+                                       ToAtom(of, Miberia.AnsiSql.AST.Keyword.Of),
                                        ToCommaSeq(expr, commas));
 		}
 		
 		private Db2OptimizeClause CreateOptimizeClause(Token optimize, Token @for, SqlExpr rowCount, Token rowRows)
 		{
-			return new Db2OptimizeClause(  ToAtom(optimize, Db2Keywords.Optimize),
-                    					ToAtom(@for, Keywords.For),
+			return new Db2OptimizeClause(  ToAtom(optimize, Ast.Keyword.OPTIMIZE),
+                    					ToAtom(@for, Miberia.AnsiSql.AST.Keyword.For),
                                     	rowCount,
                                     	ToRowOrRows(rowRows));
 		}
@@ -177,9 +177,9 @@ namespace Miberia.DB2.Sql.Parser
 		/// </summary>
 		private Db2ReadOnlyClause CreateReadClause(Token @for, Token readFetch, Token only)
 		{
-			return new Db2ReadOnlyClause( ToAtom(@for, Keywords.For),
+			return new Db2ReadOnlyClause( ToAtom(@for, Miberia.AnsiSql.AST.Keyword.For),
                                         CreateReadFetch(readFetch),
-                                       	ToAtom(only, Keywords.Only));
+                                       	ToAtom(only, Miberia.AnsiSql.AST.Keyword.Only));
 		}
 		
 		private Db2ReadFetchKeyword CreateReadFetch(Token readFetch)
@@ -193,7 +193,7 @@ namespace Miberia.DB2.Sql.Parser
 			// The node keeps the token's source text, the mapped keyword and the atom metadata of
 			// that same token, so the original spelling and position are preserved.
 			return new Db2ReadFetchKeyword(readFetch.val, mapper.GetKeyword<ReadFetch>(readFetch, tokenType.Name),
-  							     base.CreateAtomMetadata(readFetch));
+  							     ref base.CreateAtomMetadata(readFetch));
 		}
 		
 		private Db2LoggedCompactKeyword CreateLoggedCompactKeywordKeywordAST(Token token)
@@ -207,7 +207,7 @@ namespace Miberia.DB2.Sql.Parser
 				var tokenType = typeof(LoggedCompact);
 				return new Db2LoggedCompactKeyword(token.val,
 				                                 mapper.GetKeyword<LoggedCompact>(token, tokenType.Name),
-				                            base.CreateAtomMetadata(token));
+				                            ref base.CreateAtomMetadata(token));
 			}
 			return null;
         }
@@ -221,7 +221,7 @@ namespace Miberia.DB2.Sql.Parser
 				var tokenType = typeof(ImplicitlyNot);
 				return new Db2ImplicitlyNotKeyword(token.val,
 				                                 mapper.GetKeyword<ImplicitlyNot>(token, tokenType.Name),
-				                             base.CreateAtomMetadata(token));
+				                             ref base.CreateAtomMetadata(token));
 			}
 			return null;
         }
@@ -235,7 +235,7 @@ namespace Miberia.DB2.Sql.Parser
 				var tokenType = typeof(BeginEnd);
 				return new Db2BeginEndKeyword(token.val,
 				                                 mapper.GetKeyword<BeginEnd>(token, tokenType.Name),
-				                                  base.CreateAtomMetadata(token));
+				                                  ref base.CreateAtomMetadata(token));
 			}
 			return null;
         }
@@ -245,10 +245,10 @@ namespace Miberia.DB2.Sql.Parser
 			// This is the ", BUSINESS_TIME WITHOUT OVERLAPS" suffix of a key. The leading comma is
 			// kept as an atom.
 			return new Db2BusinessTimeWithoutOverlaps(
-				ToAtom(tkcomma,Punctuators.Comma),
-				ToAtom(tkbusinessTime, Db2Keywords.BusinessTime),
-                ToAtom(tkw, Keywords.Without),
-                ToAtom(tko, Keywords.Overlaps));
+				ToAtom(tkcomma,Miberia.AnsiSql.AST.Punctuator.Comma),
+				ToAtom(tkbusinessTime, Ast.Keyword.BUSINESS_TIME),
+                ToAtom(tkw, Miberia.AnsiSql.AST.Keyword.Without),
+                ToAtom(tko, Miberia.AnsiSql.AST.Keyword.Overlaps));
 		}
 		
 		/// <summary>
@@ -258,8 +258,8 @@ namespace Miberia.DB2.Sql.Parser
 		{
 			return new Db2FunctionalDependency(
 				v1,
-				ToAtom(tkdetermined, Db2Keywords.Determined),
-                ToAtom(tkby, Keywords.By),
+				ToAtom(tkdetermined, Ast.Keyword.DETERMINED),
+                ToAtom(tkby, Miberia.AnsiSql.AST.Keyword.By),
                 v2);
 		}
 		
@@ -272,17 +272,17 @@ namespace Miberia.DB2.Sql.Parser
 			{
 				return base.CreateCheckConstraintDefinition(chk, lpar, sc, rpar);				
 			}
-			return new Db2CheckConstraintDefinition( ToAtom(chk, Keywords.Check),
-							ToAtom(lpar,Punctuators.LParen),
+			return new Db2CheckConstraintDefinition( ToAtom(chk, Miberia.AnsiSql.AST.Keyword.Check),
+							ToAtom(lpar,Miberia.AnsiSql.AST.Punctuator.Lpar),
 							sc,
 							fd,
-							ToAtom(rpar,Punctuators.RParen) );
+							ToAtom(rpar,Miberia.AnsiSql.AST.Punctuator.Rpar) );
 		}
 		
 		protected virtual Db2OfTypeViewDefinition CreateDb2OfTypeViewDefinition(Token of, SqlName name, Db2ViewDefinition viewDefinition)
 		{
 			return new Db2OfTypeViewDefinition(
-		             ToAtom(of, Keywords.Of),
+		             ToAtom(of, Miberia.AnsiSql.AST.Keyword.Of),
 		             name,
 		             viewDefinition);
 		}
@@ -291,45 +291,45 @@ namespace Miberia.DB2.Sql.Parser
                                                                          Token comma, Db2WithOptions withOptions, Token rightParentheses)
 		{
 			// This builds a root view: "MODE DB2SQL ( oid-column , with-options )".
-			return new Db2RootViewDefinition(ToAtom(mode, Db2Keywords.Mode) ,
-                                    		ToAtom(dB2SQL, Db2Keywords.DB2SQL)        ,
-				                    		ToAtom(leftParentheses,Punctuators.LParen),
+			return new Db2RootViewDefinition(ToAtom(mode, Ast.Keyword.MODE) ,
+                                    		ToAtom(dB2SQL, Ast.Keyword.DB2SQL)        ,
+				                    		ToAtom(leftParentheses,Miberia.AnsiSql.AST.Punctuator.Lpar),
                                     		oIDColumnDefinition ,
-                                    		ToAtom(comma,Punctuators.Comma),
+                                    		ToAtom(comma,Miberia.AnsiSql.AST.Punctuator.Comma),
                                     		withOptions    ,
-                                    		ToAtom(rightParentheses,Punctuators.RParen));
+                                    		ToAtom(rightParentheses,Miberia.AnsiSql.AST.Punctuator.Rpar));
 		}
 		
 		protected virtual Db2SubViewDefinition CreateSubViewDefinition(Token mode, Token dB2SQL, Db2UnderClause underClause, Token leftParentheses, Db2WithOptions withOptions, Token rightParentheses, Token extend)
 		{
 			// This builds a subview: "MODE DB2SQL UNDER ... ( with-options ) EXTEND".
-			return new Db2SubViewDefinition( ToAtom(mode, Db2Keywords.Mode) ,
-                          ToAtom(dB2SQL, Db2Keywords.DB2SQL)      ,
+			return new Db2SubViewDefinition( ToAtom(mode, Ast.Keyword.MODE) ,
+                          ToAtom(dB2SQL, Ast.Keyword.DB2SQL)      ,
                           underClause ,
-                          ToAtom(leftParentheses,Punctuators.LParen),
+                          ToAtom(leftParentheses,Miberia.AnsiSql.AST.Punctuator.Lpar),
                           withOptions  ,
-                          ToAtom(rightParentheses,Punctuators.RParen),
-                          ToAtom(extend, Db2Keywords.Extend));
+                          ToAtom(rightParentheses,Miberia.AnsiSql.AST.Punctuator.Rpar),
+                          ToAtom(extend, Ast.Keyword.EXTEND));
 		}
 		
 		protected virtual Db2Summary CreateDb2TableScope(Token summary )
 		{
-			return new Db2Summary(ToAtom(summary, Db2Keywords.Summary));
+			return new Db2Summary(ToAtom(summary, Ast.Keyword.SUMMARY));
 		}
 		
 		protected virtual Db2LikeClauseColumnDefaultOption CreateColumnDefaults(Token includingOrExcluding, Token column, Token defaults)
 		{
 			return new Db2LikeClauseColumnDefaultOption(
 			                                 ToIncludingOrExcludingKeyword(includingOrExcluding),
-			                                 ToAtom(column, Keywords.Column),
-			                                 ToAtom(defaults, Keywords.Defaults));
+			                                 ToAtom(column, Miberia.AnsiSql.AST.Keyword.Column),
+			                                 ToAtom(defaults, Miberia.AnsiSql.AST.Keyword.Defaults));
 		}		
 
 		protected virtual Db2ColumnAttributes CreateColumnAttributes(Token column, Token attributes)
 		{
 			return new Db2ColumnAttributes(
-				 ToAtom(column,Keywords.Column),
-				ToAtom(attributes, Keywords.Attributes));
+				 ToAtom(column,Miberia.AnsiSql.AST.Keyword.Column),
+				ToAtom(attributes, Miberia.AnsiSql.AST.Keyword.Attributes));
 		}
         
         protected virtual SqlLikeClauseIdentityOption CreateIdentityOption(Token incexc, Token identity, Db2ColumnAttributes attr)
@@ -340,7 +340,7 @@ namespace Miberia.DB2.Sql.Parser
 			if (attr != null)
 			{
 				return new Db2LikeClauseIdentityOption(ToIncludingOrExcludingKeyword(incexc),
-				                                       ToAtom(identity, Keywords.Identity),
+				                                       ToAtom(identity, Miberia.AnsiSql.AST.Keyword.Identity),
 				                                       attr);
 			}
 			// This resolves to the base two-argument overload, not to this method, so it does not
@@ -354,8 +354,8 @@ namespace Miberia.DB2.Sql.Parser
             // the base DEFAULTS option keeps the common node type.
             if (column != null)
 				return new Db2LikeClauseColumnDefaultOption(ToIncludingOrExcludingKeyword(incexc), 
-							                                ToAtom(column, Keywords.Column), 
-							                                ToAtom(defaults, Keywords.Defaults));
+							                                ToAtom(column, Miberia.AnsiSql.AST.Keyword.Column), 
+							                                ToAtom(defaults, Miberia.AnsiSql.AST.Keyword.Defaults));
 			// This calls the base two-argument overload; the column token is dropped because it is
 			// null on this path.
 			return CreateDefaultsOption(incexc, defaults);
@@ -365,10 +365,10 @@ namespace Miberia.DB2.Sql.Parser
 		{
 			// This builds "(columns) FOR table PROPAGATE IMMEDIATE" for a staging table.
 			return new Db2StagingTableDefinition(nameList, 
-				ToAtom(tkfor, Keywords.For),
+				ToAtom(tkfor, Miberia.AnsiSql.AST.Keyword.For),
                 tableName2,
-                ToAtom(tkpropagate, Db2Keywords.Propagate),
-                ToAtom(tkimmediate, Keywords.Immediate));
+                ToAtom(tkpropagate, Ast.Keyword.PROPAGATE),
+                ToAtom(tkimmediate, Miberia.AnsiSql.AST.Keyword.Immediate));
 		}
 		
 		private Db2MaintainedByKeyword CreateMaintainedByAST(Token token)
@@ -380,7 +380,7 @@ namespace Miberia.DB2.Sql.Parser
 				var tokenType = typeof(MaintainedByKeyword);
 				return new Db2MaintainedByKeyword(token.val,
 				                                 mapper.GetKeyword<MaintainedByKeyword>(token, tokenType.Name),
-				                             base.CreateAtomMetadata(token));
+				                             ref base.CreateAtomMetadata(token));
 			}
 			return null;
         }
@@ -394,7 +394,7 @@ namespace Miberia.DB2.Sql.Parser
 				var tokenType = typeof(DeferredImmediate);
 				return new Db2DeferredImmediateKeyword(token.val,
 				                                 mapper.GetKeyword<DeferredImmediate>(token, tokenType.Name),
-				                             base.CreateAtomMetadata(token));
+				                             ref base.CreateAtomMetadata(token));
 			}
 			return null;
         }
@@ -403,8 +403,8 @@ namespace Miberia.DB2.Sql.Parser
 		{
 			// The last keyword goes through the MaintainedBy mapper and is null when the token is
 			// absent.
-			return new Db2MaintainedBy( ToAtom(tkmaintained, Db2Keywords.Maintained),
-                                     ToAtom(tkby, Keywords.By),
+			return new Db2MaintainedBy( ToAtom(tkmaintained, Ast.Keyword.MAINTAINED),
+                                     ToAtom(tkby, Miberia.AnsiSql.AST.Keyword.By),
                                      CreateMaintainedByAST(tk));
 		}
 		

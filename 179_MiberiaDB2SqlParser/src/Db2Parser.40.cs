@@ -7,12 +7,9 @@ namespace Miberia.DB2.Sql.Parser {
     using Zenletia.Common.Tools.Parser;
     using Zenletia.Matchine.Runtime;
     using Zenletia.Matchine.Runtime.Collections;
-    using Zenletia.Matchine.Runtime.Constraints;
     using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
     using Zenletia.Matchine.Runtime.Matcher;
-    using Zenletia.Matchine.Runtime.Text;
     using System.Linq.Expressions;
-    using Zenletia.Matchine.Runtime.Collections.Generic;
     using Object = System.Object;
     using Value = string;
     using Reference = string;
@@ -21,7 +18,6 @@ namespace Miberia.DB2.Sql.Parser {
     using System.Collections.Immutable;
 
 
-    using Collector = Zenletia.Matchine.Runtime.Collections.Generic.IListContext<Miberia.DB2.Sql.Ast.Db2ImportingOption>;
 
     using System.Diagnostics.CodeAnalysis;
 

@@ -291,7 +291,7 @@ namespace Miberia.DB2.Sql.Parser
           c.c.SyncParent();
           // The cast selects the base class overload that takes a name, rather than the query
           // overload used above.
-          return ( ( SqlParser )this ).CreateInsertionTargetName( name );
+          return base.CreateInsertionTargetName( name );
         }
       }
       c.c.Reset( root );
@@ -392,7 +392,7 @@ namespace Miberia.DB2.Sql.Parser
         return null;
       }
       c.c.SyncParent();
-      return CreateInsertIntoValues( columns, includeColumns, statement );
+      return CreateInsertIntoValues( columns, includeColumns, (ISqlStatement)statement );
     }
 
     /// <summary>
@@ -570,7 +570,7 @@ namespace Miberia.DB2.Sql.Parser
         t = c.c.CreateFragment();
         // Trailing table factor options must also parse for a variant to succeed; otherwise the
         // next variant is tried.
-        if( !SeqTableFactorOption( ref t, ref options ).MλIsFail() )
+        if( !SeqTableFactorOption( ref t, out options ).MλIsFail() )
         {
           c.c.Sync();
           c.c.Commit();

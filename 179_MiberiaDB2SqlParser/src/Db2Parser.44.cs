@@ -7,30 +7,20 @@ namespace Miberia.DB2.Sql.Parser {
 
   using Zenletia.Matchine.Runtime;
   using Zenletia.Matchine.Runtime.Matcher;
-  using Zenletia.Matchine.Runtime.Location;
+  using Zenletia.Matchine.Runtime.Collections;
 
   using AtgToken = Zenletia.Parsers.Coco.Token;
   using Fragment = Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token>;
 
-  using Zenletia.Common.Exceptions;
-  using Zenletia.Common.Extensions;
-  using Zenletia.Common.Services;
   using Zenletia.Common.Tools.Parser;
-  using Zenletia.Common.Tools.Parser.Ast;
 
-  using Zenletia.Common.Tools.Parser.Location;
 
 using System.Collections.Generic;
   using space = Miberia.AnsiSql.Parser;
 
   using Miberia.AnsiSql.AST;
-  using ISqlNode = Zenletia.Common.Tools.Parser.Ast.ISqlNode;
-  using SqlBinaryOp = Zenletia.Common.Tools.Parser.Ast.SqlBinaryOp;
-  using SqlTernaryOp = Zenletia.Common.Tools.Parser.Ast.SqlTernaryOp;
-  using SqlUnaryOp = Zenletia.Common.Tools.Parser.Ast.SqlUnaryOp;
 
 using Miberia.DB2.Sql.Ast;
-using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
 
   #region Db2Parser
   
@@ -43,13 +33,13 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
     /// any mismatch resets the cursor and returns null.
     /// </summary>
     protected virtual Db2NullKeys NullKeys(in Fragment fragment) {
-      CursorLocals s; s.c = Cursor.Invalid; NextCursor(fragment, out s.c);
+      var s = default(CursorForFragment<AtgToken>);
       
       uint alternative=0;
       int root=0;
       SqlIncludeExcludeKeyword m=null, m2=null;
       AtgToken p=null, k=null;
-      if( s.c.Alloc() ) {
+      if( fragment.MλAlloc(ref s) ) {
         root = s.c.RootIndex;
         s.c.Save();
         {
@@ -57,18 +47,18 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
           m = IncludeExcludeKeywords(in fa);
         }
         // Without the leading keyword the rule fails outright. Nothing else is tried.
-        if( m.MatchFail() ) { s.c.Rollback(); }
+        if( m.MλIsFail() ) { s.c.Rollback(); }
         else {
           s.c.Sync();
           s.c.Commit();
           m2 = m;
           if( s.c.MoveNext() ) {
             if( MatchToken( s.c.Value, Miberia.AnsiSql.Parser.Tokens._NULL ) ) {
-              MatchedToken( s.c.Value );
+              MλMatched( s.c.Value );
               p = s.c.Value;
               if( s.c.MoveNext() ) {
                 if( MatchToken( s.c.Value, Miberia.AnsiSql.Parser.Tokens._KEYS ) ) {
-                  MatchedToken( s.c.Value );
+                  MλMatched( s.c.Value );
                   k = s.c.Value;
                   goto rule;
                 } else { MatchFailed( s.c.Value ); }
@@ -93,14 +83,14 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
     /// Parses an expression with an optional data type after it. The expression is required.
     /// </summary>
     protected virtual Db2Column TypedColumn(in Fragment fragment) {
-      CursorLocals s; s.c = Cursor.Invalid; NextCursor(fragment, out s.c);
+      var s = default(CursorForFragment<AtgToken>);
       
       uint alternative=0;
       int root=0;
       SqlExpr e=null, expr=null;
       SqlDataType type=null, type2=null;
       SqlDataType ρ0=type2;
-      if( s.c.Alloc() ) {
+      if( fragment.MλAlloc(ref s) ) {
         root = s.c.RootIndex;
         s.c.Save();
         {
@@ -108,7 +98,7 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
           e = Expression(in fa);
         }
         // A failed expression skips the optional-type handling and goes straight to reset.
-        if( e.MatchFail() ) { s.c.Rollback(); goto reset; }
+        if( e.MλIsFail() ) { s.c.Rollback(); goto reset; }
         s.c.Sync();
         s.c.Commit();
         expr = e;
@@ -124,7 +114,7 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
         }
         // If no type follows, control leaves the block. The alternative-bit check then restores
         // the cursor and builds the column with a null type.
-        if( type.MatchFail() ) { s.c.Rollback(); }
+        if( type.MλIsFail() ) { s.c.Rollback(); }
         else {
           s.c.Sync();
           s.c.Commit();
@@ -163,7 +153,7 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
     /// then Using.
     /// </summary>
     protected override ISqlDml Delete(AtgToken init, in Fragment fragment) {
-      CursorLocals s; s.c = Cursor.Invalid; NextCursor(fragment, out s.c);
+      var s = default(CursorForFragment<AtgToken>);
       
       uint alternative=0;
       int root=0;
@@ -182,7 +172,7 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
       Db2IncludeColumns ρ3=incCol2;
       SqlAsCorrelationName ρ4=name3;
       SqlFromClause ρ5=nameFrom1;
-      if( !s.c.Alloc() ) goto skipUsing;
+      if( !fragment.MλAlloc(ref s) ) goto skipUsing;
       root = s.c.RootIndex;
       // Two saves per optional clause. This outer one is the restore point the skip label returns
       // to. The inner one is undone by Rollback when the clause fails to match.
@@ -201,7 +191,7 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
       }
       // A failed From jumps to its skip label. That label restores the cursor and resumes at the
       // next clause, so a missing clause never fails the statement by itself.
-      if( nameFrom.MatchFail() ) { s.c.Rollback(); goto skipFrom; }
+      if( nameFrom.MλIsFail() ) { s.c.Rollback(); goto skipFrom; }
       s.c.Sync();
       s.c.Commit();
       nameFrom1 = nameFrom;
@@ -216,7 +206,7 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
         Fragment fa = s.c.CreateFragment();
         name2 = AsCorrelationName(in fa);
       }
-      if( name2.MatchFail() ) { s.c.Rollback(); goto skipName; }
+      if( name2.MλIsFail() ) { s.c.Rollback(); goto skipName; }
       s.c.Sync();
       s.c.Commit();
       name3 = name2;
@@ -231,7 +221,7 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
         Fragment fa = s.c.CreateFragment();
         incCol = IncludeColumns(in fa);
       }
-      if( incCol.MatchFail() ) { s.c.Rollback(); goto skipIncludeColumns; }
+      if( incCol.MλIsFail() ) { s.c.Rollback(); goto skipIncludeColumns; }
       s.c.Sync();
       s.c.Commit();
       incCol2 = incCol;
@@ -246,7 +236,7 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
         Fragment fa = s.c.CreateFragment();
         setClause = UpdateSetClause(in fa);
       }
-      if( setClause.MatchFail() ) { s.c.Rollback(); goto skipSetClause; }
+      if( setClause.MλIsFail() ) { s.c.Rollback(); goto skipSetClause; }
       s.c.Sync();
       s.c.Commit();
       setClause2 = setClause;
@@ -261,7 +251,7 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
         Fragment fa = s.c.CreateFragment();
         whereCl = WhereClause(in fa);
       }
-      if( whereCl.MatchFail() ) { s.c.Rollback(); goto skipWhere; }
+      if( whereCl.MλIsFail() ) { s.c.Rollback(); goto skipWhere; }
       s.c.Sync();
       s.c.Commit();
       whereCl2 = whereCl;
@@ -275,7 +265,7 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
           Fragment fa = s.c.CreateFragment();
           up = UpdateOption(in fa);
         }
-        if( up.MatchFail() ) { s.c.Rollback(); goto parsed5; }
+        if( up.MλIsFail() ) { s.c.Rollback(); goto parsed5; }
         s.c.Sync();
         s.c.Commit();
         MatcherOps.AddBinding(ref updateOptions, up);
@@ -297,7 +287,7 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
       }
       // A missing Using still falls through to skipUsing. The Using bit is clear at that point, so
       // the statement is still built, with a null Using.
-      if( uswith.MatchFail() ) { s.c.Rollback(); }
+      if( uswith.MλIsFail() ) { s.c.Rollback(); }
       else {
         s.c.Sync();
         s.c.Commit();
@@ -374,19 +364,19 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
     /// Wraps a DB2 date-time value function as an expression. It fails with null when none matches.
     /// </summary>
     protected virtual SqlExpr DateTimeExpression(in Fragment fragment) {
-      CursorLocals s; s.c = Cursor.Invalid; NextCursor(fragment, out s.c);
+      var s = default(CursorForFragment<AtgToken>);
       
       uint alternative=0;
       int root=0;
       SqlDateTimeValueFunction dtvf=null, dtvf2=null;
-      if( s.c.Alloc() ) {
+      if( fragment.MλAlloc(ref s) ) {
         root = s.c.RootIndex;
         s.c.Save();
         {
           Fragment fa = s.c.CreateFragment();
           dtvf = DateTimeValueFunction(in fa);
         }
-        if( dtvf.MatchFail() ) { s.c.Rollback(); }
+        if( dtvf.MλIsFail() ) { s.c.Rollback(); }
         else {
           s.c.Sync();
           s.c.Commit();
@@ -410,22 +400,22 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
     /// Matches the two-token form CURRENT SERVER. Both tokens are kept for the node.
     /// </summary>
     protected virtual SqlExpr CurrentServerExpr(in Fragment fragment) {
-      CursorLocals s; s.c = Cursor.Invalid; NextCursor(fragment, out s.c);
+      var s = default(CursorForFragment<AtgToken>);
       
       uint alternative=0;
       int root=0;
       AtgToken cu=null, se=null;
-      if( s.c.Alloc() ) {
+      if( fragment.MλAlloc(ref s) ) {
         root = s.c.RootIndex;
         if( s.c.MoveNext() ) {
           // A CURRENT not followed by SERVER resets the cursor, leaving other CURRENT forms to
           // other rules.
           if( MatchToken( s.c.Value, Miberia.AnsiSql.Parser.Tokens._CURRENT ) ) {
-            MatchedToken( s.c.Value );
+            MλMatched( s.c.Value );
             cu = s.c.Value;
             if( s.c.MoveNext() ) {
               if( MatchToken( s.c.Value, Miberia.AnsiSql.Parser.Tokens._SERVER ) ) {
-                MatchedToken( s.c.Value );
+                MλMatched( s.c.Value );
                 se = s.c.Value;
                 goto rule;
               } else { MatchFailed( s.c.Value ); }
@@ -450,7 +440,7 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
     /// in that order, followed by a required closing parenthesis.
     /// </summary>
     protected override SqlWindowSpecification WindowSpecification(in Fragment fragment) {
-      CursorLocals s; s.c = Cursor.Invalid; NextCursor(fragment, out s.c);
+      var s = default(CursorForFragment<AtgToken>);
       
       uint alternative=0;
       int root=0;
@@ -463,13 +453,13 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
       SqlOrderBy ρ1=ord2;
       SqlWindowPartitionClause ρ2=part2;
       SqlName ρ3=n2;
-      if( !s.c.Alloc() ) goto skipFrame;
+      if( !fragment.MλAlloc(ref s) ) goto skipFrame;
       root = s.c.RootIndex;
       if( !s.c.MoveNext() ) goto reset;
       // The opening parenthesis is required. Without it the cursor is reset and the rule fails
       // before any optional part is tried.
       if( !MatchToken( s.c.Value, Miberia.AnsiSql.Parser.Tokens._LPAR ) ) { MatchFailed( s.c.Value ); goto reset; }
-      MatchedToken( s.c.Value );
+      MλMatched( s.c.Value );
       lp = s.c.Value;
       s.c.Save();
       alternative &= ~8U;
@@ -483,7 +473,7 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
         // word is taken as a window name or left for the partition clause.
         n = Name(in fa, PartitionValidation);
       }
-      if( n.MatchFail() ) { s.c.Rollback(); goto skipName; }
+      if( n.MλIsFail() ) { s.c.Rollback(); goto skipName; }
       s.c.Sync();
       s.c.Commit();
       n2 = n;
@@ -498,7 +488,7 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
         Fragment fa = s.c.CreateFragment();
         part = WindowPartitionClause(in fa);
       }
-      if( part.MatchFail() ) { s.c.Rollback(); goto skipPartition; }
+      if( part.MλIsFail() ) { s.c.Rollback(); goto skipPartition; }
       s.c.Sync();
       s.c.Commit();
       part2 = part;
@@ -513,7 +503,7 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
         Fragment fa = s.c.CreateFragment();
         ord = WindowOrderClause(in fa);
       }
-      if( ord.MatchFail() ) { s.c.Rollback(); goto skipOrder; }
+      if( ord.MλIsFail() ) { s.c.Rollback(); goto skipOrder; }
       s.c.Sync();
       s.c.Commit();
       ord2 = ord;
@@ -528,14 +518,14 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
         Fragment fa = s.c.CreateFragment();
         frame = WindowFrameClause(in fa);
       }
-      if( frame.MatchFail() ) { s.c.Rollback(); goto skipFrame; }
+      if( frame.MλIsFail() ) { s.c.Rollback(); goto skipFrame; }
       s.c.Sync();
       s.c.Commit();
       frame2 = frame;
     parsed3: // parsed
       if( s.c.MoveNext() ) {
         if( MatchToken( s.c.Value, Miberia.AnsiSql.Parser.Tokens._RPAR ) ) {
-          MatchedToken( s.c.Value );
+          MλMatched( s.c.Value );
           rp = s.c.Value;
           goto rule;
         } else { MatchFailed( s.c.Value ); }
@@ -590,19 +580,19 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
     /// dialect's postfix rules are tried on the same fragment.
     /// </summary>
     protected override SqlExpr PostfixExpression(SqlExpr left, in Fragment fragment) {
-      CursorLocals s; s.c = Cursor.Invalid; NextCursor(fragment, out s.c);
+      var s = default(CursorForFragment<AtgToken>);
       
       uint alternative=0;
       int root=0;
       AtgToken conTok=null;
       SqlExpr right=null, right2=null;
-      if( s.c.Alloc() ) {
+      if( fragment.MλAlloc(ref s) ) {
         root = s.c.RootIndex;
         if( s.c.MoveNext() ) {
           // The concat token is defined by this parser's own Tokens, not by the ANSI token set
           // used elsewhere in this file.
           if( MatchToken( s.c.Value, Tokens._CONCAT_KEYWORD ) ) {
-            MatchedToken( s.c.Value );
+            MλMatched( s.c.Value );
             conTok = s.c.Value;
             s.c.Save();
             {
@@ -611,7 +601,7 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
               // a || b || c becomes a || (b || c).
               right = Expression(in fa);
             }
-            if( right.MatchFail() ) { s.c.Rollback(); }
+            if( right.MλIsFail() ) { s.c.Rollback(); }
             else {
               s.c.Sync();
               s.c.Commit();
@@ -647,7 +637,7 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
     protected virtual Db2NestedTableExpression NestedTableExpression(in Fragment fragment) {
       // TABLE, the opening parenthesis, the query and the closing parenthesis are all required.
       // Only the correlation name is optional.
-      CursorLocals s; s.c = Cursor.Invalid; NextCursor(fragment, out s.c);
+      var s = default(CursorForFragment<AtgToken>);
       
       uint alternative=0;
       int root=0;
@@ -655,15 +645,15 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
       ISqlQuery q=null, q2=null;
       SqlAsCorrelationName nam=null, nam2=null;
       SqlAsCorrelationName ρ0=nam2;
-      if( s.c.Alloc() ) {
+      if( fragment.MλAlloc(ref s) ) {
         root = s.c.RootIndex;
         if( !s.c.MoveNext() ) goto reset;
         if( !MatchToken( s.c.Value, Miberia.AnsiSql.Parser.Tokens._TABLE ) ) { MatchFailed( s.c.Value ); goto reset; }
-        MatchedToken( s.c.Value );
+        MλMatched( s.c.Value );
         ta = s.c.Value;
         if( !s.c.MoveNext() ) goto reset;
         if( !MatchToken( s.c.Value, Miberia.AnsiSql.Parser.Tokens._LPAR ) ) { MatchFailed( s.c.Value ); goto reset; }
-        MatchedToken( s.c.Value );
+        MλMatched( s.c.Value );
         lp = s.c.Value;
         s.c.Save();
         {
@@ -672,13 +662,13 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
         }
         // A query that does not match resets the whole rule. No partial nested-table node is
         // built.
-        if( q.MatchFail() ) { s.c.Rollback(); goto reset; }
+        if( q.MλIsFail() ) { s.c.Rollback(); goto reset; }
         s.c.Sync();
         s.c.Commit();
         q2 = q;
         if( !s.c.MoveNext() ) goto reset;
         if( !MatchToken( s.c.Value, Miberia.AnsiSql.Parser.Tokens._RPAR ) ) { MatchFailed( s.c.Value ); goto reset; }
-        MatchedToken( s.c.Value );
+        MλMatched( s.c.Value );
         rp = s.c.Value;
         s.c.Save();
         alternative &= ~1U;
@@ -690,7 +680,7 @@ using IDb2Node = Miberia.DB2.Sql.Ast.IDb2Node;
           Fragment fa = s.c.CreateFragment();
           nam = AsCorrelationName(in fa);
         }
-        if( nam.MatchFail() ) { s.c.Rollback(); }
+        if( nam.MλIsFail() ) { s.c.Rollback(); }
         else {
           s.c.Sync();
           s.c.Commit();

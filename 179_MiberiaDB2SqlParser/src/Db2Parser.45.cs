@@ -4,8 +4,6 @@ using Zenletia.Common.Tools.Parser;
 using Zenletia.Common.AST;
 using Zenletia.Parsers.Coco;
 using Zenletia.Matchine.Runtime;
-using Zenletia.Matchine.Runtime.LL;
-using Zenletia.Matchine.Runtime.Error;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
@@ -170,7 +168,7 @@ namespace Miberia.DB2.Sql.Parser
 				return false;
 			}
 
-			if (!s.Alloc(ref cursor))
+			if (!s.Alloc(out cursor))
 				return null;
 			var rootIndex = cursor.RootIndex;
 			// Succeeds only when ANCHOR is followed by the chain built below; on any failure the
@@ -180,7 +178,7 @@ namespace Miberia.DB2.Sql.Parser
 				anchorToken = cursor.Value;
 				if (ParseDataType())
 				{
-					((IIteratorSync)cursor).SyncParent();
+					cursor.SyncParent();
 					return CreateAnchoredDataType(anchorToken, dataToken, typeToken, toToken, rowToken, ofToken, name);
 				}
 			}
@@ -214,7 +212,7 @@ namespace Miberia.DB2.Sql.Parser
 				return matched;
 			}
 
-			if (!s.Alloc(ref cursor))
+			if (!s.Alloc(out cursor))
 				return null;
 			var rootIndex = cursor.RootIndex;
 			cursor.Save();
@@ -307,7 +305,7 @@ namespace Miberia.DB2.Sql.Parser
 				}
 			}
 
-			((IIteratorSync)cursor).SyncParent();
+			cursor.SyncParent();
 			return CreateDistinctDataType(dataType, withToken, weakToken, typeToken, rulesToken, notToken, nullToken, checkToken, checkCondition);
 		}
 		
@@ -321,7 +319,7 @@ namespace Miberia.DB2.Sql.Parser
 			var rootIndex = 0;
 			Token rowToken = null;
 			var rowType = default( Choice<Db2ParenthesizedTypedColumnList, Db2AnchoredDataType> );
-			if (s.Alloc(ref cursor))
+			if (s.Alloc(out cursor))
 			{
 				rootIndex = cursor.RootIndex;
 				if (cursor.MoveNext())
@@ -345,7 +343,7 @@ namespace Miberia.DB2.Sql.Parser
 							cursor.Sync();
 							cursor.Commit();
 							rowType = result;
-							((IIteratorSync)cursor).SyncParent();
+							cursor.SyncParent();
 							return CreateRowDataType(rowToken, rowType);
 						}
 					}
@@ -377,7 +375,7 @@ namespace Miberia.DB2.Sql.Parser
 				return matched;
 			}
 
-			if (s.Alloc(ref cursor))
+			if (s.Alloc(out cursor))
 			{
 				rootIndex = cursor.RootIndex;
 				if (cursor.MoveNext() && Accept(cursor.Value?.Match(AnsiTokens._LPAR, this) == true))
@@ -399,7 +397,7 @@ namespace Miberia.DB2.Sql.Parser
 						if (cursor.MoveNext() && Accept(cursor.Value?.Match(AnsiTokens._RPAR, this) == true))
 						{
 							rightParenthesis = cursor.Value;
-							((IIteratorSync)cursor).SyncParent();
+							cursor.SyncParent();
 							return (Choice<Db2ParenthesizedTypedColumnList, Db2AnchoredDataType>)(CreateParenthesizedTypedColumnList(leftParenthesis, columns, commas, rightParenthesis));
 						}
 					}
@@ -408,7 +406,7 @@ namespace Miberia.DB2.Sql.Parser
 			cursor.Reset(rootIndex);
 
 			Db2AnchoredDataType anchoredDataType = null;
-			if (s.Alloc(ref cursor))
+			if (s.Alloc(out cursor))
 			{
 				rootIndex = cursor.RootIndex;
 				cursor.Save();
@@ -423,7 +421,7 @@ namespace Miberia.DB2.Sql.Parser
 					cursor.Sync();
 					cursor.Commit();
 					anchoredDataType = result;
-					((IIteratorSync)cursor).SyncParent();
+					cursor.SyncParent();
 					return (Choice<Db2ParenthesizedTypedColumnList, Db2AnchoredDataType>)anchoredDataType;
 				}
 			}
@@ -444,7 +442,7 @@ namespace Miberia.DB2.Sql.Parser
 			SqlName name = null;
 			SqlDataType dataType = null;
 			SqlDefaultClause defaultClause = null;
-			if (!s.Alloc(ref cursor))
+			if (!s.Alloc(out cursor))
 				return null;
 			var rootIndex = cursor.RootIndex;
 			cursor.Save();
@@ -520,7 +518,7 @@ namespace Miberia.DB2.Sql.Parser
 						cursor.Commit();
 						defaultClause = defaultResult;
 					}
-					((IIteratorSync)cursor).SyncParent();
+					cursor.SyncParent();
 					return CreateParameterDeclarationValue(mode, name, dataType, defaultClause);
 				}
 				// After the mode-less pass also fails, the outer save is dropped and the cursor

@@ -1,14 +1,10 @@
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Coroutine;
-using Zenletia.Matchine.Runtime.LinkedReplace;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
 using System;
 using System.Collections.Immutable;
-using Zenletia.Matchine.Runtime.Extensions;
 using Zenletia.Matchine.Runtime;
-using Zenletia.Matchine.Runtime.Flow;
 using static Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 using Miberia.AnsiSql.AST;
 

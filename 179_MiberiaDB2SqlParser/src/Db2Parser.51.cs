@@ -546,7 +546,7 @@ namespace Miberia.DB2.Sql.Parser
 			c.Save();
 			{
 				var s_1 = c.CreateFragment();
-				if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(this.ExpressionList(s_1, ref exprList_0, ref exprListTokens_0)))
+				if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(this.ExpressionList(s_1, out exprList_0, out exprListTokens_0)))
 				{
 					c.Sync();
 					// The list result is checked separately after Sync, because ExpressionList can

@@ -5,7 +5,6 @@ using Zenletia.Matchine.Runtime.Collections;
 using Token=Zenletia.Parsers.Coco.Token;
 using BaseParser=Zenletia.Common.Tools.Parser.BaseParser;
 using Collections=Zenletia.Matchine.Runtime.Collections;
-using CID=Zenletia.Matchine.Runtime.Identification;
 using FailTest=Zenletia.Matchine.Runtime.FailTest;
 using Matcher=Zenletia.Matchine.Runtime.Matcher;
 using Runtime=Zenletia.Matchine.Runtime;

@@ -14,24 +14,24 @@ public partial class Db2Parser : SqlParser
     {
         // The operator token is recorded with its exact DB2 operator kind; the quantifier token
         // may be null when no quantifier follows.
-        return new Db2LtEqC(l, ToAtom(tk, Operator.LtEqC), this.ToQuantified(qua), r);
+        return new Db2LtEqC(l, ToAtom(tk, Ast.Operator.LTEQC), this.ToQuantified(qua), r);
     }
 
     // 636) <condition> ::= <expression> ( >=B )
     protected virtual SqlExpr CreateGTEQB(SqlExpr l, Zenletia.Parsers.Coco.Token tk, Zenletia.Parsers.Coco.Token qua, SqlExpr r)
     {
         // Same shape as the other comparison builders; only the operator kind differs.
-        return new Db2GtEqB(l, ToAtom(tk, Operator.GtEqB), this.ToQuantified(qua), r);
+        return new Db2GtEqB(l, ToAtom(tk, Ast.Operator.GTEQB), this.ToQuantified(qua), r);
     }
 
     // 636) <condition> ::= <expression> ( >=C )
     protected virtual SqlExpr CreateGTEQC(SqlExpr l, Zenletia.Parsers.Coco.Token tk, Zenletia.Parsers.Coco.Token qua, SqlExpr r)
     {
-        return new Db2GtEqC(l, ToAtom(tk, Operator.GtEqC), this.ToQuantified(qua), r);
+        return new Db2GtEqC(l, ToAtom(tk, Ast.Operator.GTEQC), this.ToQuantified(qua), r);
     }
 
     // 45) <type string constant>
-    protected virtual Db2TypeStringConstant ToAtom(Zenletia.Parsers.Coco.Token tk, LiteralKind kind)
+    protected virtual Db2TypeStringConstant ToAtom(Zenletia.Parsers.Coco.Token tk, Miberia.DB2.Sql.Ast.LiteralKind kind)
     {
         // A null token stands for an optional keyword or punctuator that was absent, so callers
         // can pass optional tokens straight through and get a null node back instead of an
@@ -44,7 +44,7 @@ public partial class Db2Parser : SqlParser
         // The node keeps the token text as written together with the LiteralKind chosen by the
         // caller, so the same text can be tagged as an operator, keyword or punctuator depending
         // on the grammar position.
-        return new Db2TypeStringConstant(tk.val, kind, this.CreateAtomMetadata(tk, ref md));
+        return new Db2TypeStringConstant(tk.val, kind, ref this.CreateAtomMetadata(tk, ref md));
     }
 
     // 45) <type string constant> <expr>
@@ -52,7 +52,7 @@ public partial class Db2Parser : SqlParser
     {
         // The constant is tagged with the default literal kind because this position carries no
         // more specific kind.
-        return new Db2TypeStringConstantExpr(ToAtom(tk, LiteralKind.Default));
+        return new Db2TypeStringConstantExpr(ToAtom(tk, Miberia.DB2.Sql.Ast.LiteralKind.TypeStringConstant));
     }
 
     // 301) <uri location> ::= ASSIGNMENT | CORRELATION | ENTITYREWRITE | FEDSERVER | FEDWRAPPER | FENCED | NONFEDERATED | RANGEFEDERATION | ROUTINE | SQLENV | XSROBJECT
@@ -67,7 +67,7 @@ public partial class Db2Parser : SqlParser
             var md = new AtomMetadata();
             // Unlike ToAtom, the keyword value here comes from the mapper rather than a fixed
             // constant, because one grammar position accepts any of the listed location keywords.
-            return new Db2UriLocationKeyword(token.val, mapper.GetKeyword<global::Miberia.DB2.Sql.Ast.UriLocation>(token, valtype), this.CreateAtomMetadata(token, ref md));
+            return new Db2UriLocationKeyword(token.val, mapper.GetKeyword<global::Miberia.DB2.Sql.Ast.UriLocation>(token, valtype), ref this.CreateAtomMetadata(token, ref md));
         }
         return null;
     }
@@ -77,9 +77,9 @@ public partial class Db2Parser : SqlParser
     {
         // The element list and its separating commas are paired by ToCommaSeq, so the comma count
         // is expected to match the gaps between elements.
-        return new global::Miberia.DB2.Sql.Ast.Db2AccordingToClause(this.ToAtom(tkaccording, global::Miberia.DB2.Sql.Ast.Keyword.ACCORDING), this.ToAtom(tkto, Miberia.AnsiSql.AST.Keyword.TO), this.ToAtom(tkxmlschema, global::Miberia.DB2.Sql.Ast.Keyword.XMLSCHEMA),
-            this.ToAtom(tkin, Miberia.AnsiSql.AST.Keyword.IN), this.ToAtom(tklpar, Punctuator.LeftParen),
-            this.ToCommaSeq(elements, commas), this.ToAtom(tkrpar, Punctuator.RightParen));
+        return new global::Miberia.DB2.Sql.Ast.Db2AccordingToClause(this.ToAtom(tkaccording, global::Miberia.DB2.Sql.Ast.Keyword.ACCORDING), this.ToAtom(tkto, Miberia.AnsiSql.AST.Keyword.To), this.ToAtom(tkxmlschema, global::Miberia.DB2.Sql.Ast.Keyword.XMLSCHEMA),
+            this.ToAtom(tkin, Miberia.AnsiSql.AST.Keyword.In), this.ToAtom(tklpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
+            this.ToCommaSeq(elements, commas), this.ToAtom(tkrpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
     }
     // 309) <validated predicate>
     protected virtual global::Miberia.DB2.Sql.Ast.Db2IsValidatedPredicate CreateValidatedPredicate(SqlExpr l, Zenletia.Parsers.Coco.Token tkis,
@@ -88,12 +88,12 @@ public partial class Db2Parser : SqlParser
         // The NOT token is optional and becomes a null atom when absent, which is how the node
         // tells IS VALIDATED from IS NOT VALIDATED.
         return new global::Miberia.DB2.Sql.Ast.Db2IsValidatedPredicate(l,
-            this.ToAtom(tkis, Miberia.AnsiSql.AST.Keyword.IS), this.ToAtom(tknot, Miberia.AnsiSql.AST.Keyword.NOT), this.ToAtom(tkvalidated, global::Miberia.DB2.Sql.Ast.Keyword.VALIDATED), accordingClause);
+            this.ToAtom(tkis, Miberia.AnsiSql.AST.Keyword.Is), this.ToAtom(tknot, Miberia.AnsiSql.AST.Keyword.Not), this.ToAtom(tkvalidated, global::Miberia.DB2.Sql.Ast.Keyword.VALIDATED), accordingClause);
     }
     // 311) <xml schema element>
     protected virtual global::Miberia.DB2.Sql.Ast.Db2XmlSchemaElement CreateXmlSchemaNoNamespace(Zenletia.Parsers.Coco.Token tkno, Zenletia.Parsers.Coco.Token tknamespace)
     {
-        return new global::Miberia.DB2.Sql.Ast.Db2XmlSchemaNoNamespace(this.ToAtom(tkno, Miberia.AnsiSql.AST.Keyword.NO), this.ToAtom(tknamespace, global::Miberia.DB2.Sql.Ast.Keyword.NAMESPACE));
+        return new global::Miberia.DB2.Sql.Ast.Db2XmlSchemaNoNamespace(this.ToAtom(tkno, Miberia.AnsiSql.AST.Keyword.No), this.ToAtom(tknamespace, global::Miberia.DB2.Sql.Ast.Keyword.NAMESPACE));
     }
     protected virtual global::Miberia.DB2.Sql.Ast.Db2XmlSchemaElement CreateXmlSchemaUriLocationValue(Zenletia.Parsers.Coco.Token tk, SqlLiteralExpr literalExpr)
     {
@@ -115,8 +115,8 @@ public partial class Db2Parser : SqlParser
     {
         // FEDERATED, VALUE and SQLCODE are optional tokens and turn into null atoms when not
         // present in the source.
-        return new Db2SpecificContinueValue(this.ToAtom(tkfederated, global::Miberia.DB2.Sql.Ast.Keyword.FEDERATED), this.ToAtom(tksqlstate, Miberia.AnsiSql.AST.Keyword.SQLSTATE),
-            this.ToAtom(tkvalue, Miberia.AnsiSql.AST.Keyword.VALUE), stringConst, this.ToAtom(tksqlcode, Miberia.AnsiSql.AST.Keyword.SQLCODE), this.ToCommaSeq(exprs, commas));
+        return new Db2SpecificContinueValue(this.ToAtom(tkfederated, global::Miberia.DB2.Sql.Ast.Keyword.FEDERATED), this.ToAtom(tksqlstate, Miberia.AnsiSql.AST.Keyword.SqlState),
+            this.ToAtom(tkvalue, Miberia.AnsiSql.AST.Keyword.Value), stringConst, this.ToAtom(tksqlcode, Miberia.AnsiSql.AST.Keyword.SqlCode), this.ToCommaSeq(exprs, commas));
     }
     // 340) <condition handler> ::= CONTINUE <return keyword> <data keyword> <until keyword> <specific continue value> [ VALUE ] <string constant> [ SQLCODE ]
     protected virtual Db2ContinueHandler CreateContinueHandler(Zenletia.Parsers.Coco.Token tkreturn, Zenletia.Parsers.Coco.Token tkdata, Zenletia.Parsers.Coco.Token tkuntil,
@@ -124,8 +124,8 @@ public partial class Db2Parser : SqlParser
     {
         // Several continue values may be listed; their commas are kept alongside them so the
         // source text can be rebuilt.
-        return new Db2ContinueHandler(this.ToAtom(tkreturn, Miberia.AnsiSql.AST.Keyword.RETURN), this.ToAtom(tkdata, Miberia.AnsiSql.AST.Keyword.DATA),
-            this.ToAtom(tkuntil, Miberia.AnsiSql.AST.Keyword.UNTIL), this.ToCommaSeq(values, commas), this.ToAtom(tkwithin, Miberia.AnsiSql.AST.Keyword.WITHIN));
+        return new Db2ContinueHandler(this.ToAtom(tkreturn, Miberia.AnsiSql.AST.Keyword.Return), this.ToAtom(tkdata, Miberia.AnsiSql.AST.Keyword.Data),
+            this.ToAtom(tkuntil, Miberia.AnsiSql.AST.Keyword.Until), this.ToCommaSeq(values, commas), this.ToAtom(tkwithin, Miberia.AnsiSql.AST.Keyword.Within));
     }
     // 698) <lateral table factor>
     protected virtual SqlLateralTableFactor CreateLateralTableFactor(Zenletia.Parsers.Coco.Token lateralToken, Db2ContinueHandler continueHandler,
@@ -133,7 +133,7 @@ public partial class Db2Parser : SqlParser
     {
         // The options list is converted to a sequence as is, so the caller must pass a list even
         // when no options were parsed.
-        return new global::Miberia.DB2.Sql.Ast.Db2LateralTableFactor(this.ToAtom(lateralToken, Miberia.AnsiSql.AST.Keyword.LATERAL),
+        return new global::Miberia.DB2.Sql.Ast.Db2LateralTableFactor(this.ToAtom(lateralToken, Miberia.AnsiSql.AST.Keyword.Lateral),
             continueHandler, derivedTable, options.ToSeq());
     }
     // 830) <timestamp token> ::= INSERT_TIME | NORMAL_TIME | START_TIME | TERM_TIME
@@ -146,7 +146,7 @@ public partial class Db2Parser : SqlParser
             // name.
             var valtype = typeof(global::Miberia.DB2.Sql.Ast.TimestampToken).Name;
             var md = new AtomMetadata();
-            return new Db2TimestampTokenKeyword(token.val, mapper.GetKeyword<global::Miberia.DB2.Sql.Ast.TimestampToken>(token, valtype), this.CreateAtomMetadata(token, ref md));
+            return new Db2TimestampTokenKeyword(token.val, mapper.GetKeyword<global::Miberia.DB2.Sql.Ast.TimestampToken>(token, valtype), ref this.CreateAtomMetadata(token, ref md));
         }
         return null;
     }
@@ -156,7 +156,7 @@ public partial class Db2Parser : SqlParser
     {
         // The timestamp keyword is mapped from its own enum rather than a fixed keyword, since
         // several spellings are valid at this position.
-        return new global::Miberia.DB2.Sql.Ast.Db2RowChangeExpression(this.ToAtom(tkrow, Miberia.AnsiSql.AST.Keyword.ROW), this.ToAtom(tkchange, global::Miberia.DB2.Sql.Ast.Keyword.CHANGE), CreateTimestampTokenKeyword(tk), this.ToAtom(tkfor, Miberia.AnsiSql.AST.Keyword.FOR), tableDesignator);
+        return new global::Miberia.DB2.Sql.Ast.Db2RowChangeExpression(this.ToAtom(tkrow, Miberia.AnsiSql.AST.Keyword.Row), this.ToAtom(tkchange, global::Miberia.DB2.Sql.Ast.Keyword.CHANGE), CreateTimestampTokenKeyword(tk), this.ToAtom(tkfor, Miberia.AnsiSql.AST.Keyword.For), tableDesignator);
     }
     // 687) <analyze table factor> ::= <table name> ANALYZE ( IMPLEMENTATION <char string constant> )
     protected virtual Db2AnalyzeTableFactor CreateAnalyzeTableFactor(SqlName name, Zenletia.Parsers.Coco.Token tkanalyze,
@@ -164,8 +164,8 @@ public partial class Db2Parser : SqlParser
     {
         // The grammar for this factor carries no trailing table factor options, so an empty option
         // sequence is supplied to satisfy the node's constructor.
-        return new global::Miberia.DB2.Sql.Ast.Db2AnalyzeTableFactor(name, this.ToAtom(tkanalyze, global::Miberia.DB2.Sql.Ast.Keyword.ANALYZE),
-            this.ToAtom(tklpar, Punctuator.LeftParen), this.ToAtom(tkimplementation, global::Miberia.DB2.Sql.Ast.Keyword.IMPLEMENTATION), expr, this.ToAtom(tkrpar, Punctuator.RightParen), Sequence.Create<ISqlTableFactorOption>());
+        return new global::Miberia.DB2.Sql.Ast.Db2AnalyzeTableFactor(name, this.ToAtom(tkanalyze, global::Miberia.DB2.Sql.Ast.Keyword.ANALYZE_TABLE),
+            this.ToAtom(tklpar, Miberia.AnsiSql.AST.Punctuator.Lpar), this.ToAtom(tkimplementation, global::Miberia.DB2.Sql.Ast.Keyword.IMPLEMENTATION), expr, this.ToAtom(tkrpar, Miberia.AnsiSql.AST.Punctuator.Rpar), Sequence.Create<ISqlTableFactorOption>());
     }
 
     // 353) <xml passing clause> ::= <expression> [ <byref> ]
@@ -176,7 +176,7 @@ public partial class Db2Parser : SqlParser
     // 196) <byref> ::= BY REF 
     protected virtual Db2ByRef CreateByRef(Zenletia.Parsers.Coco.Token tkby, Zenletia.Parsers.Coco.Token tkref)
     {
-        return new Db2ByRef(this.ToAtom(tkby, Miberia.AnsiSql.AST.Keyword.BY), this.ToAtom(tkref, Miberia.AnsiSql.AST.Keyword.REF));
+        return new Db2ByRef(this.ToAtom(tkby, Miberia.AnsiSql.AST.Keyword.By), this.ToAtom(tkref, Miberia.AnsiSql.AST.Keyword.Ref));
     }
     // 369) <xml regular column definition>
     protected virtual SqlXmlRegularColumnDefinition CreateXmlRegularColumnDefinition(SqlColumnDefinition cd, Db2ByRef byref, IList<SqlXmlRegularColumnDefinitionOption> rcde)
@@ -187,7 +187,7 @@ public partial class Db2Parser : SqlParser
     protected virtual Db2PartitionHashSpace CreatePartitionHashSpace(Zenletia.Parsers.Coco.Token tkhash,
         Zenletia.Parsers.Coco.Token tkspace, SqlLiteralExpr literalExpr)
     {
-        return new Db2PartitionHashSpace(this.ToAtom(tkhash, Miberia.AnsiSql.AST.Keyword.HASH), this.ToAtom(tkspace, Miberia.AnsiSql.AST.Keyword.SPACE), literalExpr);
+        return new Db2PartitionHashSpace(this.ToAtom(tkhash, Miberia.AnsiSql.AST.Keyword.Hash), this.ToAtom(tkspace, Miberia.AnsiSql.AST.Keyword.Space), literalExpr);
     }
     // 621) <volatile option> ::= [ NOT ] VOLATILE [ CARDINALITY ]
     protected virtual Db2VolatileOption CreateVolatileOption(Zenletia.Parsers.Coco.Token tknot,
@@ -195,7 +195,7 @@ public partial class Db2Parser : SqlParser
     {
         // NOT and CARDINALITY are optional and become null atoms when absent, so VOLATILE alone
         // gives a node with only the middle atom set.
-        return new Db2VolatileOption(this.ToAtom(tknot, Miberia.AnsiSql.AST.Keyword.NOT), this.ToAtom(tkvolatile, Miberia.AnsiSql.AST.Keyword.VOLATILE), this.ToAtom(tkcardi, global::Miberia.DB2.Sql.Ast.Keyword.CARDINALITY));
+        return new Db2VolatileOption(this.ToAtom(tknot, Miberia.AnsiSql.AST.Keyword.Not), this.ToAtom(tkvolatile, Miberia.AnsiSql.AST.Keyword.Volatile), this.ToAtom(tkcardi, global::Miberia.DB2.Sql.Ast.Keyword.CARDINALITY));
     }
     // 645) <append option>
     protected virtual Db2AppendOption CreateAppendOption(Zenletia.Parsers.Coco.Token tkappend, Zenletia.Parsers.Coco.Token tk)
@@ -208,8 +208,8 @@ public partial class Db2Parser : SqlParser
     protected virtual Db2UpdateTargetOnly CreateUpdateTargetOnly(Zenletia.Parsers.Coco.Token tkonly,
         Zenletia.Parsers.Coco.Token tklpar, SqlName name, Zenletia.Parsers.Coco.Token tkrpar, SqlAsCorrelationName @alias)
     {
-        return new Db2UpdateTargetOnly(this.ToAtom(tkonly, Miberia.AnsiSql.AST.Keyword.ONLY), this.ToAtom(tklpar, Punctuator.LeftParen),
-            name, this.ToAtom(tkrpar, Punctuator.RightParen), @alias);
+        return new Db2UpdateTargetOnly(this.ToAtom(tkonly, Miberia.AnsiSql.AST.Keyword.Only), this.ToAtom(tklpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
+            name, this.ToAtom(tkrpar, Miberia.AnsiSql.AST.Punctuator.Rpar), @alias);
     }
     // 880) <update target name>
     protected virtual Db2UpdateTargetName CreateUpdateTargetName(SqlName t, Db2ForPeriodClause pc, SqlAsCorrelationName @alias)
@@ -222,9 +222,9 @@ public partial class Db2Parser : SqlParser
     {
         // SYSTEM_TIME or BUSINESS_TIME is mapped from the token, while the fixed words around it
         // use constant keyword kinds.
-        return new Db2ForPeriodClause(this.ToAtom(tkfor, Miberia.AnsiSql.AST.Keyword.FOR), this.ToAtom(tkportion, global::Miberia.DB2.Sql.Ast.Keyword.PORTION),
-            this.ToAtom(tkof, Miberia.AnsiSql.AST.Keyword.OF), ToSystemBusinessTimeKeyword(tkTime), this.ToAtom(tkfrom, Miberia.AnsiSql.AST.Keyword.FROM),
-            value1, this.ToAtom(tkto, Miberia.AnsiSql.AST.Keyword.TO), value2);
+        return new Db2ForPeriodClause(this.ToAtom(tkfor, Miberia.AnsiSql.AST.Keyword.For), this.ToAtom(tkportion, global::Miberia.DB2.Sql.Ast.Keyword.PORTION),
+            this.ToAtom(tkof, Miberia.AnsiSql.AST.Keyword.Of), ToSystemBusinessTimeKeyword(tkTime), this.ToAtom(tkfrom, Miberia.AnsiSql.AST.Keyword.From),
+            value1, this.ToAtom(tkto, Miberia.AnsiSql.AST.Keyword.To), value2);
     }
     // 198) <include columns>::= INCLUDE <left paren> <column name> [ { <comma> <column name>}...] <right paren>
     protected virtual global::Miberia.DB2.Sql.Ast.Db2IncludeColumns CreateIncludeColumns(Zenletia.Parsers.Coco.Token tkinclude,
@@ -232,8 +232,8 @@ public partial class Db2Parser : SqlParser
     {
         // Column names and their commas are paired the same way as in the other comma-separated
         // lists.
-        return new global::Miberia.DB2.Sql.Ast.Db2IncludeColumns(this.ToAtom(tkinclude, global::Miberia.DB2.Sql.Ast.Keyword.INCLUDE), this.ToAtom(tklpar, Punctuator.LeftParen),
-            this.ToCommaSeq(elements, commas), this.ToAtom(tkrpar, Punctuator.RightParen));
+        return new global::Miberia.DB2.Sql.Ast.Db2IncludeColumns(this.ToAtom(tkinclude, global::Miberia.DB2.Sql.Ast.Keyword.Include), this.ToAtom(tklpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
+            this.ToCommaSeq(elements, commas), this.ToAtom(tkrpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
     }
     // 872) <update statement: searched> ::= <update start> [ <update target> ] [ <include columns> ] <update set clause> ...
     protected virtual SqlUpdateStatement CreateUpdateStatement(SqlUpdateStart updateStart, ISqlUpdateTarget tableName, Db2IncludeColumns includeColumns, SqlUpdateSetClause usc, IList<SqlUpdateOption> updateOptions)
@@ -251,12 +251,12 @@ public partial class Db2Parser : SqlParser
     protected virtual Db2SkipLocked CreateSkipLocked(Zenletia.Parsers.Coco.Token tkskip, Zenletia.Parsers.Coco.Token tklocked,
         Zenletia.Parsers.Coco.Token tkdata)
     {
-        return new Db2SkipLocked(this.ToAtom(tkskip, Miberia.AnsiSql.AST.Keyword.SKIP), this.ToAtom(tklocked, global::Miberia.DB2.Sql.Ast.Keyword.LOCKED), this.ToAtom(tkdata, Miberia.AnsiSql.AST.Keyword.DATA));
+        return new Db2SkipLocked(this.ToAtom(tkskip, Miberia.AnsiSql.AST.Keyword.Skip), this.ToAtom(tklocked, global::Miberia.DB2.Sql.Ast.Keyword.LOCKED), this.ToAtom(tkdata, Miberia.AnsiSql.AST.Keyword.Data));
     }
     // 960) <wait for outcome> ::= WAIT FOR OUTCOME
     protected virtual Db2WaitForOutcome CreateWaitForOutcome(Zenletia.Parsers.Coco.Token tkwait, Zenletia.Parsers.Coco.Token tkfor, Zenletia.Parsers.Coco.Token tkoutcome)
     {
-        return new Db2WaitForOutcome(this.ToAtom(tkwait, global::Miberia.DB2.Sql.Ast.Keyword.WAIT), this.ToAtom(tkfor, Miberia.AnsiSql.AST.Keyword.FOR), this.ToAtom(tkoutcome, global::Miberia.DB2.Sql.Ast.Keyword.OUTCOME));
+        return new Db2WaitForOutcome(this.ToAtom(tkwait, global::Miberia.DB2.Sql.Ast.Keyword.WAIT), this.ToAtom(tkfor, Miberia.AnsiSql.AST.Keyword.For), this.ToAtom(tkoutcome, global::Miberia.DB2.Sql.Ast.Keyword.OUTCOME));
     }
     // 957) <wait time sec> ::= WAIT <time seconds> <seconds keyword> <time seconds> ::= <literal>
     protected virtual Db2WaitTimeSec CreateWaitTimeSec(Zenletia.Parsers.Coco.Token tkwait, SqlLiteralExpr literal)
@@ -326,7 +326,7 @@ public partial class Db2Parser : SqlParser
     {
         // The isolation level keyword is mapped from the token since several levels are valid
         // after WITH.
-        return new Db2WithIsolationLevel(this.ToAtom(tkwith, Miberia.AnsiSql.AST.Keyword.WITH), CreateIsolationLevelKeywordAST(tk));
+        return new Db2WithIsolationLevel(this.ToAtom(tkwith, Miberia.AnsiSql.AST.Keyword.With), CreateIsolationLevelKeywordAST(tk));
     }
     // 484) <partition by size> ::= PARTITION BY SIZE [ EVERY <size> ]
     protected virtual Db2PartitionBySize PartitionBySize(Zenletia.Parsers.Coco.Token partitionToken, Zenletia.Parsers.Coco.Token byToken, Zenletia.Parsers.Coco.Token tksize,
@@ -334,6 +334,6 @@ public partial class Db2Parser : SqlParser
     {
         // PARTITION is built through its own keyword helper, while EVERY is optional and becomes
         // null when the size clause is absent.
-        return new global::Miberia.DB2.Sql.Ast.Db2PartitionBySize(this.CreatePartitionKeywordAST(partitionToken), this.ToAtom(byToken, Miberia.AnsiSql.AST.Keyword.BY), this.ToAtom(tksize, Miberia.AnsiSql.AST.Keyword.SIZE), this.ToAtom(tkevery, Miberia.AnsiSql.AST.Keyword.EVERY), expr);
+        return new global::Miberia.DB2.Sql.Ast.Db2PartitionBySize(this.CreatePartitionKeywordAST(partitionToken), this.ToAtom(byToken, Miberia.AnsiSql.AST.Keyword.By), this.ToAtom(tksize, Miberia.AnsiSql.AST.Keyword.Size), this.ToAtom(tkevery, Miberia.AnsiSql.AST.Keyword.Every), expr);
     }
 }

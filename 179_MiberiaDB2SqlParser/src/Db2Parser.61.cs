@@ -6,8 +6,7 @@ using Miberia.AnsiSql.Parser;
 using System.Collections.Generic;
 using System.Collections.Immutable;
 using static Miberia.DB2.Sql.Parser.Tokens;
-using static Miberia.AnsiSql.Types.SqlAstCaseStyle;
-using static Miberia.AnsiSql.AST.SqlAst;
+using static Miberia.AnsiSql.Parser.Tokens;
 namespace Miberia.DB2.Sql.Parser {
     public partial class Db2Parser : SqlParser {
         /// <summary>
@@ -170,6 +169,6 @@ namespace Miberia.DB2.Sql.Parser {
                 IfStart,
                 EndIfUnNestedFollow,
                 IfStatNesting,
-                resynchronize: true);
+                true);
     }
 }

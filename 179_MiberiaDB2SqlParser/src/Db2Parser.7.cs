@@ -264,7 +264,7 @@ namespace Miberia.DB2.Sql.Parser
             // alone still produces it, so a bare alias without AS is kept. Table factor options
             // are always empty here, because this form takes its options from the USING list
             // instead.
-            return new Db2ExternalTableReference(ToAtom(external, Keyword.External), filename, @as != null || id != null ? CreateAsCorrelationName(@as, id) : null, definition, ToAtom(@using, Keyword.Using), ToAtom(lpar, Punctuator.LParens), opts.ToSeq(), ToAtom(rpar, Punctuator.RParens), Sequence.Create<ISqlTableFactorOption>());
+            return new Db2ExternalTableReference(ToAtom(external, Keyword.External), filename, @as != null || id != null ? CreateAsCorrelationName(@as, id) : null, definition, ToAtom(@using, Keyword.Using), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), opts.ToSeq(), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), Sequence.Create<ISqlTableFactorOption>());
         }
 
         /// <summary>
@@ -277,7 +277,7 @@ namespace Miberia.DB2.Sql.Parser
 
         protected virtual Db2CompressOption CreateCompressOption(Token compress, Token tk)
         {
-            return new Db2CompressOption(ToAtom(compress, Db2Keyword.Compress), CreateCompressOptionKeyword(tk));
+            return new Db2CompressOption(ToAtom(compress, Ast.Keyword.COMPRESS), CreateCompressOptionKeyword(tk));
         }
 
         /// <summary>
@@ -287,17 +287,17 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2CrInStringOption CreateCrInStringOption(Token crinstring, Token tk)
         {
-            return new Db2CrInStringOption(ToAtom(crinstring, Db2Keyword.CrInString), CreateOnOffModeKeyword(tk));
+            return new Db2CrInStringOption(ToAtom(crinstring, Ast.Keyword.CRINSTRING), CreateOnOffModeKeyword(tk));
         }
 
         protected virtual Db2CtrlCharsOption CreateCtrlCharsOption(Token ctrlChars, Token tk)
         {
-            return new Db2CtrlCharsOption(ToAtom(ctrlChars, Db2Keyword.CtrlChars), CreateOnOffModeKeyword(tk));
+            return new Db2CtrlCharsOption(ToAtom(ctrlChars, Ast.Keyword.CTRLCHARS), CreateOnOffModeKeyword(tk));
         }
 
         protected virtual Db2DecPlusBlankOption CreateDecPlusBlankOption(Token decplusblank, Token tk)
         {
-            return new Db2DecPlusBlankOption(ToAtom(decplusblank, Db2Keyword.DecPlusBlank), CreateNonePlusBlankKeyword(tk));
+            return new Db2DecPlusBlankOption(ToAtom(decplusblank, Ast.Keyword.DECPLUSBLANK), CreateNonePlusBlankKeyword(tk));
         }
 
         /// <summary>
@@ -306,12 +306,12 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2ImportingOption CreateImportingOptionWithSeparator(Db2ImportingOption item, Token separator)
         {
-            return new Db2ImportingOptionWithSeparator(item, ToAtom(separator, Punctuator.Comma));
+            return new Db2ImportingOptionWithSeparator(item, ToAtom(separator, Miberia.AnsiSql.AST.Punctuator.Comma));
         }
 
         protected virtual Db2FileNameOption CreateFileNameOption(Token tk, SqlExpr expr)
         {
-            return new Db2FileNameOption(ToAtom(tk, Db2Keyword.FileName), expr);
+            return new Db2FileNameOption(ToAtom(tk, Ast.Keyword.FILENAME), expr);
         }
 
         /// <summary>
@@ -320,79 +320,79 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2DateDelimOption CreateDatedelim(Token tk, SqlExpr expr)
         {
-            return new Db2DateDelimOption(ToAtom(tk, Db2Keyword.DateDelim), expr);
+            return new Db2DateDelimOption(ToAtom(tk, Ast.Keyword.DATEDELIM), expr);
         }
 
         protected virtual Db2DateStyleOption CreateDateStyleOption(Token tk, SqlExpr expr)
         {
-            return new Db2DateStyleOption(ToAtom(tk, Db2Keyword.DateStyle), expr);
+            return new Db2DateStyleOption(ToAtom(tk, Ast.Keyword.DATESTYLE), expr);
         }
 
         protected virtual Db2DateFormatOption CreateDateFormatOption(Token tk, SqlExpr expr)
         {
-            return new Db2DateFormatOption(ToAtom(tk, Db2Keyword.DateFormat), expr);
+            return new Db2DateFormatOption(ToAtom(tk, Db2Keyword.DATE_FORMAT), expr);
         }
 
         protected virtual Db2DecimalCharacterOption CreateDecimalCharacter(Token tk, SqlExpr expr)
         {
-            return new Db2DecimalCharacterOption(ToAtom(tk, Db2Keyword.DecimalCharacter), expr);
+            return new Db2DecimalCharacterOption(ToAtom(tk, Db2Keyword.DECIMAL_CHARACTER), expr);
         }
 
         protected virtual Db2DelimiterOption CreateDelimiter(Token tk, SqlExpr expr)
         {
-            return new Db2DelimiterOption(ToAtom(tk, Db2Keyword.Delimiter), expr);
+            return new Db2DelimiterOption(ToAtom(tk, Ast.Keyword.DELIMITER), expr);
         }
 
         protected virtual Db2ColumnDelimiterOption CreateColumnDelimiter(Token tk, SqlExpr expr)
         {
-            return new Db2ColumnDelimiterOption(ToAtom(tk, Db2Keyword.ColumnDelimiter), expr);
+            return new Db2ColumnDelimiterOption(ToAtom(tk, Db2Keyword.COLUMN_DELIMITER), expr);
         }
 
         protected virtual Db2DataObjectOption CreateDateObjectOption(Token tk, SqlExpr expr)
         {
-            return new Db2DataObjectOption(ToAtom(tk, Db2Keyword.DataObject), expr);
+            return new Db2DataObjectOption(ToAtom(tk, Ast.Keyword.DATAOBJECT), expr);
         }
 
         protected virtual Db2EncodingOption CreateEncodingOption(Token encoding, Token value)
         {
             // The encoding value is a keyword, not an expression, so only spellings known to the
             // EncodingValue family are mapped.
-            return new Db2EncodingOption(ToAtom(encoding, Db2Keyword.Encoding), CreateEncodingValueKeyword(value));
+            return new Db2EncodingOption(ToAtom(encoding, Ast.Keyword.ENCODING), CreateEncodingValueKeyword(value));
         }
 
         protected virtual Db2DateTimeDelimOption CreateDateTimeDelimOption(Token tk, SqlExpr expr)
         {
-            return new Db2DateTimeDelimOption(ToAtom(tk, Db2Keyword.DateTimeDelim), expr);
+            return new Db2DateTimeDelimOption(ToAtom(tk, Ast.Keyword.DATETIMEDELIM), expr);
         }
 
         protected virtual Db2TimeDelimOption CreateTimeDelimOption(Token tk, SqlExpr expr)
         {
-            return new Db2TimeDelimOption(ToAtom(tk, Db2Keyword.TimeDelim), expr);
+            return new Db2TimeDelimOption(ToAtom(tk, Ast.Keyword.TIMEDELIM), expr);
         }
 
         protected virtual Db2TimestampFormatOption CreateTimestampFormatOption(Token tk, SqlExpr expr)
         {
-            return new Db2TimestampFormatOption(ToAtom(tk, Db2Keyword.TimestampFormat), expr);
+            return new Db2TimestampFormatOption(ToAtom(tk, Ast.Keyword.TIMESTAMPFORMAT), expr);
         }
 
         protected virtual Db2TimeFormatOption CreateTimeFormatOption(Token tk, SqlExpr expr)
         {
-            return new Db2TimeFormatOption(ToAtom(tk, Db2Keyword.TimeFormat), expr);
+            return new Db2TimeFormatOption(ToAtom(tk, Db2Keyword.TIME_FORMAT), expr);
         }
 
         protected virtual Db2MeridianDelimOption CreateMeridianDelimOption(Token tk, SqlExpr expr)
         {
-            return new Db2MeridianDelimOption(ToAtom(tk, Db2Keyword.MeridianDelim), expr);
+            return new Db2MeridianDelimOption(ToAtom(tk, Ast.Keyword.MERIDIANDELIM), expr);
         }
 
         protected virtual Db2DecimalDelimOption CreateDecimalDelimOption(Token tk, SqlExpr expr)
         {
-            return new Db2DecimalDelimOption(ToAtom(tk, Db2Keyword.DecimalDelim), expr);
+            return new Db2DecimalDelimOption(ToAtom(tk, Ast.Keyword.DECIMALDELIM), expr);
         }
 
         protected virtual Db2FillRecordOption CreateFillRecordOption(Token tk, Token mode)
         {
-            return new Db2FillRecordOption(ToAtom(tk, Db2Keyword.FillRecord), CreateOnOffModeKeyword(mode));
+            return new Db2FillRecordOption(ToAtom(tk, Ast.Keyword.FILLRECORD), CreateOnOffModeKeyword(mode));
         }
 
         protected virtual Db2FormatFileFormatOption CreateFormatFileFormatOption(Token tk, Token mode)
@@ -410,7 +410,7 @@ namespace Miberia.DB2.Sql.Parser
         {
             // NO is optional in WITH [NO] ROW MOVEMENT. The cast wraps the possibly null atom as
             // an Option, so absence is represented explicitly rather than as a null keyword.
-            return new Db2WithRowMovement(ToAtom(with, Keyword.With), (Option<SqlKeyword>)ToAtom(no, Keyword.No), ToAtom(row, Keyword.Row), ToAtom(movement, Db2Keyword.Movement));
+            return new Db2WithRowMovement(ToAtom(with, Keyword.With), (Option<SqlKeyword>)ToAtom(no, Keyword.No), ToAtom(row, Keyword.Row), ToAtom(movement, Ast.Keyword.MOVEMENT));
         }
 
         protected virtual Db2IgnoreZeroTrimNullsOption CreateIgnoreZeroTrimNullsOption(Token tk, Token value)
@@ -427,12 +427,12 @@ namespace Miberia.DB2.Sql.Parser
 
         protected virtual Db2IncludeHiddenOption CreateIncludeHiddenOption(Token tk, Token value)
         {
-            return new Db2IncludeHiddenOption(ToAtom(tk, Db2Keyword.IncludeHiddenColumns), CreateOnOffModeKeyword(value));
+            return new Db2IncludeHiddenOption(ToAtom(tk, Db2Keyword.INCLUDEHIDDEN), CreateOnOffModeKeyword(value));
         }
 
         protected virtual Db2LfInStringOption CreateLfInStringOption(Token tk, Token value)
         {
-            return new Db2LfInStringOption(ToAtom(tk, Db2Keyword.LfInString), CreateOnOffModeKeyword(value));
+            return new Db2LfInStringOption(ToAtom(tk, Ast.Keyword.LFINSTRING), CreateOnOffModeKeyword(value));
         }
 
         /// <summary>
@@ -451,7 +451,7 @@ namespace Miberia.DB2.Sql.Parser
 
         protected virtual Db2NoLogOption CreateNoLogOption(Token nolog, Token tk)
         {
-            return new Db2NoLogOption(ToAtom(nolog, Db2Keyword.NoLog), CreateOnOffModeKeyword(tk));
+            return new Db2NoLogOption(ToAtom(nolog, Ast.Keyword.NOLOG), CreateOnOffModeKeyword(tk));
         }
 
         protected virtual Db2NullValueOption CreateNullValueOption(Token tk)
@@ -461,7 +461,7 @@ namespace Miberia.DB2.Sql.Parser
 
         protected virtual Db2QuotedNullOption CreateQuotedNullOption(Token tk, Token mode)
         {
-            return new Db2QuotedNullOption(ToAtom(tk, Db2Keyword.QuotedNull), CreateOnOffModeKeyword(mode));
+            return new Db2QuotedNullOption(ToAtom(tk, Ast.Keyword.QUOTEDNULL), CreateOnOffModeKeyword(mode));
         }
 
         protected virtual Db2QuotedValueStringDelimiterOption CreateQuotedValueStringDelimiterOption(Token tk, Token mode)
@@ -482,7 +482,7 @@ namespace Miberia.DB2.Sql.Parser
         {
             // The remote source value is resolved through the LocalYesGZipLZ4 family. An absent
             // value token gives a null value keyword.
-            return new Db2RemoteSourceOption(ToAtom(tk, Db2Keyword.RemoteSource), CreateLocalYesGZipLZ4Keyword(mode));
+            return new Db2RemoteSourceOption(ToAtom(tk, Ast.Keyword.REMOTESOURCE), CreateLocalYesGZipLZ4Keyword(mode));
         }
     }
 }

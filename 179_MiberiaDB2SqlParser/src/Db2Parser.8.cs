@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Miberia.AnsiSql.Parser;
-using Miberia.AnsiSql.Parser.ExtraCode;
 using Zenletia.Parsers.Coco;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
@@ -14,7 +13,7 @@ namespace Miberia.DB2.Sql.Parser
     {
         protected virtual Db2RequiredQuotesOption CreateRequireQuotesOption(Token tk, Token mode)
         {
-            return new Db2RequiredQuotesOption(ToAtom(tk, Db2Keyword.REQUIRE_QUOTES), CreateOnOffModeKeyword(mode));
+            return new Db2RequiredQuotesOption(ToAtom(tk, Db2Keyword.REQUIREQUOTES), CreateOnOffModeKeyword(mode));
         }
 
         protected virtual Db2SkipRowsOption CreateSkipRowsOption(Token tk)
@@ -25,12 +24,12 @@ namespace Miberia.DB2.Sql.Parser
 
         protected virtual Db2SocketBufSizeOption CreateSocketBufSizeOption(Token tk, SqlExpr literal)
         {
-            return new Db2SocketBufSizeOption(ToAtom(tk, Db2Keyword.SOCK_BUF_SIZE), literal);
+            return new Db2SocketBufSizeOption(ToAtom(tk, Db2Keyword.SOCKETBUFSIZE), literal);
         }
 
         protected virtual Db2StrictNumericOption CreateStrictNumericOption(Token tk, Token mode)
         {
-            return new Db2StrictNumericOption(ToAtom(tk, Db2Keyword.STRICT_NUMERIC), CreateOnOffModeKeyword(mode));
+            return new Db2StrictNumericOption(ToAtom(tk, Db2Keyword.STRICTNUMERIC), CreateOnOffModeKeyword(mode));
         }
 
         /// <summary>
@@ -44,7 +43,7 @@ namespace Miberia.DB2.Sql.Parser
 
         protected virtual Db2TrimBlanksOption CreateTrimBlanksOption(Token tk, Token mode)
         {
-            return (new Db2TrimBlanksOption(ToAtom(tk, Db2Keyword.TRIM_BLANKS), CreateLeadingTrailingBothNoneKeyword(mode)));
+            return (new Db2TrimBlanksOption(ToAtom(tk, Db2Keyword.TRIMBLANKS), CreateLeadingTrailingBothNoneKeyword(mode)));
         }
 
         protected virtual Db2TableFunctionReference CreateTableFunctionReference(Token tktable,
@@ -56,7 +55,7 @@ namespace Miberia.DB2.Sql.Parser
         {
             // The options list is turned into a sequence after the closing parenthesis, matching
             // their position after the function call in the source.
-            var funcTableRef = new Db2TableFunctionReference(ToAtom(tktable, Keyword.TABLE), ToAtom(lpar, Punctuator.OPEN_PAR), functionexpr, cardinalityclause, ToAtom(rpar, Punctuator.CLOSE_PAR), options.ToSeq());
+            var funcTableRef = new Db2TableFunctionReference(ToAtom(tktable, Keyword.Table), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), functionexpr, cardinalityclause, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), options.ToSeq());
             return funcTableRef;
         }
 
@@ -76,7 +75,7 @@ namespace Miberia.DB2.Sql.Parser
         {
             // Arguments and separating commas are joined into one comma sequence, so the tree
             // keeps the original punctuation between arguments.
-            return new Db2TableFunctionExpr(functionName, ToAtom(lpar, Punctuator.OPEN_PAR), ToCommaSeq(expr, c), ToAtom(rpar, Punctuator.CLOSE_PAR));
+            return new Db2TableFunctionExpr(functionName, ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(expr, c), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual Db2Column CreateTypedColumn(SqlExpr colName, SqlDataType colType)
@@ -87,7 +86,7 @@ namespace Miberia.DB2.Sql.Parser
 
         protected virtual Db2ColumnList CreateColumList(Token lpar, IList<Db2Column> cols, IList<Token> comma, Token rpar)
         {
-            Db2ColumnList l = new Db2ColumnList(ToAtom(lpar, Punctuator.OPEN_PAR), ToCommaSeq(cols, comma), ToAtom(rpar, Punctuator.CLOSE_PAR));
+            Db2ColumnList l = new Db2ColumnList(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(cols, comma), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
             return l;
         }
 
@@ -98,7 +97,7 @@ namespace Miberia.DB2.Sql.Parser
             // Returned as the base SqlDelete type so the shared grammar can use it, while the node
             // built is always the Db2-specific statement carrying the extra INCLUDE, SET and USING
             // parts.
-            return (new Db2DeleteStatement(ToAtom(tkdelete, Keyword.DELETE),
+            return (new Db2DeleteStatement(ToAtom(tkdelete, Keyword.Delete),
             fromClause,
             correlationClause,
             includeColumns,
@@ -118,12 +117,12 @@ namespace Miberia.DB2.Sql.Parser
             Db2PartitionArgument arg,
             Token rpar)
         {
-            return new Db2PartitionOption(ToAtom(partition, Keyword.PARTITION), ToAtom(lpar, Punctuator.OPEN_PAR), arg, ToAtom(rpar, Punctuator.CLOSE_PAR));
+            return new Db2PartitionOption(ToAtom(partition, Keyword.Partition), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), arg, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual Db2AllArgument CreateAllArgument(Token all)
         {
-            return new Db2AllArgument(ToAtom(all, Keyword.ALL));
+            return new Db2AllArgument(ToAtom(all, Keyword.All));
         }
 
         /// <summary>
@@ -132,7 +131,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2NToNArgument CreateNToNAgument(SqlExpr init, Token to, SqlExpr final)
         {
-            return new Db2NToNArgument(init, ToAtom(to, Keyword.TO), final);
+            return new Db2NToNArgument(init, ToAtom(to, Keyword.To), final);
         }
 
         /// <summary>
@@ -166,7 +165,7 @@ namespace Miberia.DB2.Sql.Parser
 
         protected virtual SqlExpr CreateCurrentServerExpr(Token tkcurrent, Token tkserver)
         {
-            return new Db2CurrentServerExpr(ToAtom(tkcurrent, Keyword.CURRENT), ToAtom(tkserver, Keyword.SERVER));
+            return new Db2CurrentServerExpr(ToAtom(tkcurrent, Keyword.Current), ToAtom(tkserver, Keyword.Server));
         }
 
         /// <summary>
@@ -182,7 +181,7 @@ namespace Miberia.DB2.Sql.Parser
                 return base.CreateAsCorrelationName(aas, id);
             }
 
-            var corrNameAndColums = new Db2AsCorrelationName(ToAtom(aas, Keyword.AS), id, columnsName);
+            var corrNameAndColums = new Db2AsCorrelationName(ToAtom(aas, Keyword.Aas), id, columnsName);
             return corrNameAndColums;
         }
 
@@ -190,13 +189,13 @@ namespace Miberia.DB2.Sql.Parser
         {
             // The truth value after IS [NOT] is mapped through the same on/off keyword helper used
             // by the options above.
-            return new Db2BooleanPredicate(expr, ToAtom(tkis, Keyword.IS), ToAtom(tknot, Keyword.NOT), CreateOnOffModeKeyword(tk));
+            return new Db2BooleanPredicate(expr, ToAtom(tkis, Keyword.Is), ToAtom(tknot, Keyword.Not), CreateOnOffModeKeyword(tk));
 
         }
 
         protected virtual Db2ValuesRow CreateDb2ValuesRow(Token lpar, IList<SqlExpr> items, IList<Token> commas, Token rpar)
         {
-            return new Db2ValuesRow(ToAtom(lpar, Punctuator.OPEN_PAR), ToCommaSeq(items, commas), ToAtom(rpar, Punctuator.CLOSE_PAR));
+            return new Db2ValuesRow(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(items, commas), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         /// <summary>
@@ -205,7 +204,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2ValuesClause CreateDb2ValuesClause(Token values, IList<Db2ValuesRow> items, IList<Token> commas, SqlInto intoClause)
         {
-            return new Db2ValuesClause(ToAtom(values, Keyword.VALUES), ToCommaSeq(items, commas), intoClause);
+            return new Db2ValuesClause(ToAtom(values, Keyword.Values), ToCommaSeq(items, commas), intoClause);
         }
 
         protected virtual SqlExpr CreateConcatExpr(SqlExpr left, Token tkconcat, SqlExpr right)
@@ -221,7 +220,7 @@ namespace Miberia.DB2.Sql.Parser
             // The options sequence is empty when there is no correlation name and holds exactly
             // that one element otherwise, so consumers never meet a null entry in it.
             Sequence<ISqlTableFactorOption> options = asCorrelationName == null ? Sequence.Create<ISqlTableFactorOption>() : Sequence.Create<ISqlTableFactorOption>(asCorrelationName);
-            return new Db2NestedTableExpression(ToAtom(tktable, Keyword.TABLE), selectQuery, options);
+            return new Db2NestedTableExpression(ToAtom(tktable, Keyword.Table), selectQuery, options);
 
         }
 
@@ -235,8 +234,8 @@ namespace Miberia.DB2.Sql.Parser
         {
             // Atoms are kept in the source order ANCHOR DATA TYPE TO ROW OF, followed by the
             // anchor name.
-            return new Db2AnchoredDataType(ToAtom(tkanchor, Db2Keyword.ANCHOR), ToAtom(tkdata, Keyword.DATA), ToAtom(tktype, Keyword.TYPE),
-                ToAtom(tkto, Keyword.TO), ToAtom(tkrow, Keyword.ROW), ToAtom(tkof, Keyword.OF), name);
+            return new Db2AnchoredDataType(ToAtom(tkanchor, Db2Keyword.ANCHOR), ToAtom(tkdata, Keyword.Data), ToAtom(tktype, Keyword.Type),
+                ToAtom(tkto, Keyword.To), ToAtom(tkrow, Keyword.Row), ToAtom(tkof, Keyword.Of), name);
         }
 
         /// <summary>
@@ -250,7 +249,7 @@ namespace Miberia.DB2.Sql.Parser
 
         protected virtual Db2CurrentDbpartitionnum CreateCurrentDbpartitionnum(Token tkcurrent, Token tk)
         {
-            return new Db2CurrentDbpartitionnum(ToAtom(tkcurrent, Keyword.CURRENT), ToAtom(tk, Db2Keyword.DBPARTITIONNUM));
+            return new Db2CurrentDbpartitionnum(ToAtom(tkcurrent, Keyword.Current), ToAtom(tk, Db2Keyword.DBPARTITIONNUM));
         }
 
         /// <summary>
@@ -264,7 +263,7 @@ namespace Miberia.DB2.Sql.Parser
                 // The keyword kind passed to the mapper is the enum's type name, which tells it to
                 // resolve the token against the client keyword set.
                 string keyKind = typeof(DB2.Sql.Ast.ClientKeyword).Name;
-                return new Db2ClientKeywordValue(token.val, mapper.GetKeyword<DB2.Sql.Ast.ClientKeyword>(token, keyKind), CreateAtomMetadata(token, out var _, false));
+                return new Db2ClientKeywordValue(token.val, mapper.GetKeyword<DB2.Sql.Ast.ClientKeyword>(token, keyKind), ref CreateAtomMetadata(token, out var _));
             }
 
             return null;
@@ -284,7 +283,7 @@ namespace Miberia.DB2.Sql.Parser
             if (token != null)
             {
                 string keyKind = typeof(DB2.Sql.Ast.CurrentClientKeyword).Name;
-                return new Db2CurrentClientKeywordValue(token.val, mapper.GetKeyword<DB2.Sql.Ast.CurrentClientKeyword>(token, keyKind), CreateAtomMetadata(token, out var _, false));
+                return new Db2CurrentClientKeywordValue(token.val, mapper.GetKeyword<DB2.Sql.Ast.CurrentClientKeyword>(token, keyKind), ref CreateAtomMetadata(token, out var _));
             }
 
             return null;
@@ -301,23 +300,23 @@ namespace Miberia.DB2.Sql.Parser
          SqlDataType dataType)
         {
             return new Db2TypeDeclaration(
-                ToAtom(declare, Keyword.DECLARE),
-                ToAtom(type, Keyword.TYPE),
+                ToAtom(declare, Keyword.Declare),
+                ToAtom(type, Keyword.Type),
                 typeName,
-                ToAtom(@as, Keyword.AS),
+                ToAtom(@as, Keyword.Aas),
                 dataType);
         }
 
         protected virtual Db2CurrentClientKeyword CreateCurrentClientKeyword(Token tkcurrent, Token tk)
         {
-            return new Db2CurrentClientKeyword(ToAtom(tkcurrent, Keyword.CURRENT), CreateCurrentClientKeywordValueAST(tk));
+            return new Db2CurrentClientKeyword(ToAtom(tkcurrent, Keyword.Current), CreateCurrentClientKeywordValueAST(tk));
         }
 
         protected virtual Db2CurrentDecfloatRoundingMode CreateCurrentDecfloatRoundingMode(Token tkcurrent, Token tkdecfloat, Token tkrounding, Token tkmode)
         {
             // Four atoms in source order: CURRENT DECFLOAT ROUNDING MODE.
-            return new Db2CurrentDecfloatRoundingMode(ToAtom(tkcurrent, Keyword.CURRENT),
-                                        ToAtom(tkdecfloat, Keyword.DECFLOAT),
+            return new Db2CurrentDecfloatRoundingMode(ToAtom(tkcurrent, Keyword.Current),
+                                        ToAtom(tkdecfloat, Keyword.Decfloat),
                                         ToAtom(tkrounding, Db2Keyword.ROUNDING),
                                         ToAtom(tkmode,
                                         Db2Keyword.MODE));
@@ -325,18 +324,18 @@ namespace Miberia.DB2.Sql.Parser
 
         protected virtual Db2CurrentDefaultTransformGroup CreateCurrentDefaultTransformGroup(Token tkcurrent, Token tkdefault, Token tktransform, Token tkgroup)
         {
-            return new Db2CurrentDefaultTransformGroup(ToAtom(tkcurrent, Keyword.CURRENT), ToAtom(tkdefault, Keyword.DEFAULT), ToAtom(tktransform, Keyword.TRANSFORM),
-                ToAtom(tkgroup, Keyword.GROUP));
+            return new Db2CurrentDefaultTransformGroup(ToAtom(tkcurrent, Keyword.Current), ToAtom(tkdefault, Keyword.Default), ToAtom(tktransform, Keyword.Transform),
+                ToAtom(tkgroup, Keyword.Group));
         }
 
         protected virtual Db2CurrentDegree CreateCurrentDegree(Token tkcurrent, Token tkdegree)
         {
-            return new Db2CurrentDegree(ToAtom(tkcurrent, Keyword.CURRENT), ToAtom(tkdegree, Db2Keyword.DEGREE));
+            return new Db2CurrentDegree(ToAtom(tkcurrent, Keyword.Current), ToAtom(tkdegree, Db2Keyword.DEGREE));
         }
 
         protected virtual Db2CurrentExplainMode CreateCurrentExplainMode(Token tkcurrent, Token tkexplain, Token tkmode)
         {
-            return new Db2CurrentExplainMode(ToAtom(tkcurrent, Keyword.CURRENT), ToAtom(tkexplain, Db2Keyword.EXPLAIN), ToAtom(tkmode, Db2Keyword.MODE));
+            return new Db2CurrentExplainMode(ToAtom(tkcurrent, Keyword.Current), ToAtom(tkexplain, Db2Keyword.EXPLAIN), ToAtom(tkmode, Db2Keyword.MODE));
         }
 
         /// <summary>
@@ -345,22 +344,22 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2CurrentExplainSnapshot CreateCurrentExplainSnapshot(Token tkcurrent, Token tkmode, Token tksnapshot)
         {
-            return new Db2CurrentExplainSnapshot(ToAtom(tkcurrent, Keyword.CURRENT), ToAtom(tkmode, Db2Keyword.MODE), ToAtom(tksnapshot, Db2Keyword.SNAPSHOT));
+            return new Db2CurrentExplainSnapshot(ToAtom(tkcurrent, Keyword.Current), ToAtom(tkmode, Db2Keyword.MODE), ToAtom(tksnapshot, Db2Keyword.SNAPSHOT));
         }
 
         protected virtual Db2CurrentFederatedAsynchrony CreateCurrentFederatedAsynchrony(Token tkcurrent, Token tkfederated, Token tkasynchrony)
         {
-            return new Db2CurrentFederatedAsynchrony(ToAtom(tkcurrent, Keyword.CURRENT), ToAtom(tkfederated, Db2Keyword.FEDERATED), ToAtom(tkasynchrony, Db2Keyword.ASYNCHRONY));
+            return new Db2CurrentFederatedAsynchrony(ToAtom(tkcurrent, Keyword.Current), ToAtom(tkfederated, Db2Keyword.FEDERATED), ToAtom(tkasynchrony, Db2Keyword.ASYNCHRONY));
         }
 
         protected virtual Db2CurrentImplicitXmlparseOption CreateCurrentImplicitXmlparseOption(Token tkcurrent, Token tkimplicit, Token tkxmlparse, Token tkoption)
         {
-            return new Db2CurrentImplicitXmlparseOption(ToAtom(tkcurrent, Keyword.CURRENT), ToAtom(tkimplicit, Db2Keyword.IMPLICIT), ToAtom(tkxmlparse, Db2Keyword.XMLPARSE), ToAtom(tkoption, Keyword.OPTION));
+            return new Db2CurrentImplicitXmlparseOption(ToAtom(tkcurrent, Keyword.Current), ToAtom(tkimplicit, Db2Keyword.IMPLICIT), ToAtom(tkxmlparse, Db2Keyword.XMLPARSE), ToAtom(tkoption, Keyword.Option_));
         }
 
         protected virtual Db2CurrentIsolation CreateCurrentIsolation(Token tkcurrent, Token tkisolation)
         {
-            return new Db2CurrentIsolation(ToAtom(tkcurrent, Keyword.CURRENT), ToAtom(tkisolation, Keyword.ISOLATION));
+            return new Db2CurrentIsolation(ToAtom(tkcurrent, Keyword.Current), ToAtom(tkisolation, Keyword.Isolation));
         }
     }
 }

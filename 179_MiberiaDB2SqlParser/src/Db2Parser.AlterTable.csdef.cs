@@ -2,7 +2,6 @@
 
 namespace Miberia.DB2.Sql.Parser
 {
-    using Zenletia.Matchine.Runtime.Coco;
     using Zenletia.Matchine.Runtime.Collections;
 
     using Zenletia.Matchine.Runtime;

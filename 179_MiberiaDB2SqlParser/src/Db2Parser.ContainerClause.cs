@@ -14,7 +14,7 @@ namespace Miberia.DB2.Sql.Parser
             Token lpar, System.Collections.Generic.IList<Db2ContainerItem> items, 
             System.Collections.Generic.IList<Token> commas, Token rpar)
         {
-            return new Db2ContainerClause(ToAtom(lpar, Punctuator.LeftParenthesis), ToCommaSeq(items, commas), ToAtom(rpar, Punctuator.RightParenthesis));
+            return new Db2ContainerClause(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), ToCommaSeq(items, commas), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         /// <summary>

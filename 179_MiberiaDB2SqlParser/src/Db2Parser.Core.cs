@@ -40,8 +40,8 @@ namespace Miberia.DB2.Sql.Parser
 								// OPTIONS needs at least one action between the parentheses,
 								// separated by commas; an empty list makes the clause fail.
 								if(Seq<Db2AlterNicknameOption, Db2Parser>(this, _.c.CreateFragment(),
-									(p, s2) => p.OptionActionsStatements(s2), _COMMA, out actions,
-									out commas, false, 1, int.MaxValue).MλIsFail()) {
+									(p, s2) => p.OptionActionsStatements(s2), _COMMA, ref actions,
+									ref commas, false, 1, int.MaxValue).MλIsFail()) {
 									_.c.Rollback();
 								} else {
 									_.c.Sync();_.c.Commit();
@@ -217,8 +217,8 @@ namespace Miberia.DB2.Sql.Parser
 								// a failure leaves parseOptions false, and the loop's retry then
 								// tries the option clause alone.
 								bool parseOptions = !Seq<Db2AlterNicknameColumnActions, Db2Parser>(this, _.c.CreateFragment(),
-									(p, s2) => p.NicknameAlterColumnAction(s2), _COMMA, out columnActions,
-									out commas, false, 1, int.MaxValue).MλIsFail();
+									(p, s2) => p.NicknameAlterColumnAction(s2), _COMMA, ref columnActions,
+									ref commas, false, 1, int.MaxValue).MλIsFail();
 								if(parseOptions) {
 									_.c.Sync();_.c.Commit();
 								} else _.c.Rollback();

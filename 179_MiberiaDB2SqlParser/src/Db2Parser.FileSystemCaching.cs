@@ -18,7 +18,7 @@ namespace Miberia.DB2.Sql.Parser
             Token no, Token file, Token system, Token caching)
         {
             var nokw = ToAtom(no, Keyword.No);
-            return new Db2FileSystemCaching(nokw, ToAtom(file, Keyword.File), ToAtom(system, Keyword.System), ToAtom(caching, Db2Keyword.Caching));
+            return new Db2FileSystemCaching(nokw, ToAtom(file, Keyword.File), ToAtom(system, Keyword.System), ToAtom(caching, Ast.Keyword.CACHING));
         }
         #endregion file system caching
 
@@ -30,12 +30,12 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2Transferrate CreateTransferrate(Token transferrate, SqlExpr expr)
         {
-            return new Db2Transferrate(ToAtom(transferrate, Db2Keyword.Transferrate), expr);
+            return new Db2Transferrate(ToAtom(transferrate, Ast.Keyword.TRANSFERRATE), expr);
         }
 
         protected virtual Db2Transferrate CreateTransferrate(Token transferrate, Token inherit)
         {
-            return new Db2Transferrate(ToAtom(transferrate, Db2Keyword.Transferrate), ToAtom(inherit, Db2Keyword.Inherit));
+            return new Db2Transferrate(ToAtom(transferrate, Ast.Keyword.TRANSFERRATE), ToAtom(inherit, Ast.Keyword.INHERIT));
         }
 
         #endregion transferrate
@@ -48,12 +48,12 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2DataTag CreateDataTag(Token data, Token tag, SqlExpr expr)
         {
-            return new Db2DataTag(ToAtom(data, Keyword.Data), ToAtom(tag, Db2Keyword.Tag), expr);
+            return new Db2DataTag(ToAtom(data, Keyword.Data), ToAtom(tag, Ast.Keyword.TAG), expr);
         }
 
         protected virtual Db2DataTag CreateDataTag(Token data, Token tag, Token tk)
         {
-            return new Db2DataTag(ToAtom(data, Keyword.Data), ToAtom(tag, Db2Keyword.Tag), CreateInheritNoneKeyword(tk));
+            return new Db2DataTag(ToAtom(data, Keyword.Data), ToAtom(tag, Ast.Keyword.TAG), CreateInheritNoneKeyword(tk));
         }
 
         #endregion data tag
@@ -66,8 +66,8 @@ namespace Miberia.DB2.Sql.Parser
         protected virtual Db2DroppedTableRecovery CreateDroppedTableRecovery(
             Token dropped, Token table, Token recovery, SqlOnOffKeyword OnOrOff)
         {
-            var droppedkw = ToAtom(dropped, Db2Keyword.Dropped);
-            var recoverykw = ToAtom(recovery, Db2Keyword.Recovery);
+            var droppedkw = ToAtom(dropped, Ast.Keyword.DROPPED);
+            var recoverykw = ToAtom(recovery, Ast.Keyword.RECOVERY);
             return new Db2DroppedTableRecovery(droppedkw, ToAtom(table, Keyword.Table), recoverykw, OnOrOff);
         }
         #endregion drop recovery
@@ -78,19 +78,19 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2Overhead CreateOverhead(Token overhead, Token inherit)
         {
-            return new Db2Overhead(ToAtom(overhead, Db2Keyword.Overhead), ToAtom(inherit, Db2Keyword.Inherit));
+            return new Db2Overhead(ToAtom(overhead, Ast.Keyword.OVERHEAD), ToAtom(inherit, Ast.Keyword.INHERIT));
         }
 
         protected virtual Db2Overhead CreateOverhead(Token overhead, SqlExpr expr)
         {
-            return new Db2Overhead(ToAtom(overhead, Db2Keyword.Overhead), expr);
+            return new Db2Overhead(ToAtom(overhead, Ast.Keyword.OVERHEAD), expr);
         }
 
         #endregion overhead
 
         protected virtual Db2BufferPool CreateBufferPool(Token bufferpool, SqlName name)
         {
-            return new Ast.Db2BufferPool(ToAtom(bufferpool, Db2Keyword.Bufferpool), name);
+            return new Ast.Db2BufferPool(ToAtom(bufferpool, Ast.Keyword.BUFFERPOOL), name);
         }
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2PrefetchSize CreatePrefetchSize(Token prefetch, SqlExpr expr, Token sizeKind)
         {
-            return new Ast.Db2PrefetchSize(ToAtom(prefetch, Db2Keyword.Prefetch), expr, CreateSizeKindKeyword(sizeKind));
+            return new Ast.Db2PrefetchSize(ToAtom(prefetch, Db2Keyword.PREFETCHSIZE), expr, CreateSizeKindKeyword(sizeKind));
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2PrefetchSize CreatePrefetchSize(Token prefetch, Token automatic)
         {
-            return new Ast.Db2PrefetchSize(ToAtom(prefetch, Db2Keyword.Prefetch), ToAtom(automatic, Db2Keyword.Automatic), Option.Empty);
+            return new Ast.Db2PrefetchSize(ToAtom(prefetch, Db2Keyword.PREFETCHSIZE), ToAtom(automatic, Ast.Keyword.AUTOMATIC), Option.Empty);
         }
     }
 }

@@ -17,8 +17,8 @@ namespace Miberia.DB2.Sql.Parser
             Token @managed, Token by, Token automatic, Token storage, Db2StorageGroup storageGroup,
             Db2SizeAttributes attributes)
         {
-            return new Db2ManagedByAutomaticStorage(ToAtom(@managed, Db2Keyword.Managed), ToAtom(by, Keyword.By),
-                ToAtom(automatic, Db2Keyword.Automatic), ToAtom(storage, Db2Keyword.Storage), storageGroup, attributes);
+            return new Db2ManagedByAutomaticStorage(ToAtom(@managed, Ast.Keyword.MANAGED), ToAtom(by, Keyword.By),
+                ToAtom(automatic, Ast.Keyword.AUTOMATIC), ToAtom(storage, Ast.Keyword.STORAGE), storageGroup, attributes);
         }
     }
 }

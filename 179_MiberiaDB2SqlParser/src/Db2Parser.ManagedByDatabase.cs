@@ -17,7 +17,7 @@ namespace Miberia.DB2.Sql.Parser
         protected virtual Db2ManagedByDatabase CreateManagedByDatabase(Token @managed, Token by, Token database,
             System.Collections.Generic.IList<Db2DatabaseContainer> containers, Db2SizeAttributes attributes)
         {
-            return new Db2ManagedByDatabase(ToAtom(@managed, Db2Keyword.Managed), ToAtom(by, Keyword.By),
+            return new Db2ManagedByDatabase(ToAtom(@managed, Ast.Keyword.MANAGED), ToAtom(by, Keyword.By),
                 ToAtom(database, Keyword.Database), Sequence.Create(containers), attributes);
         }
     }

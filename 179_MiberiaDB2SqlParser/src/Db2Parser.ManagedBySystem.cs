@@ -16,7 +16,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2ManagedBySystem CreateManagedBySystem(Token @managed, Token by, Token system, System.Collections.Generic.IList<Db2SystemContainer> containers)
         {
-            return new Db2ManagedBySystem(ToAtom(@managed, Db2Keyword.Managed), ToAtom(by, Keyword.By), ToAtom(system, Keyword.System), Sequence.Create(containers));
+            return new Db2ManagedBySystem(ToAtom(@managed, Ast.Keyword.MANAGED), ToAtom(by, Keyword.By), ToAtom(system, Keyword.System), Sequence.Create(containers));
         }
     }
 }

@@ -26,8 +26,8 @@ namespace Miberia.DB2.Sql.Parser
         protected virtual Db2OnDBPartitionsClause CreateOnDBPartitionsClause(Token on, Token keyword, Token lpar,
             IList<Db2FromNToM> bounds,IList<Token> commas, Token rpar)
         {
-            return new Db2OnDBPartitionsClause(ToAtom(on, Keyword.On), CreatePartitionNumKeyword(keyword), ToAtom(lpar, Punctuator.LeftParenthesis),
-                ToCommaSeq(bounds, commas), ToAtom(rpar, Punctuator.RightParenthesis));
+            return new Db2OnDBPartitionsClause(ToAtom(on, Keyword.On), CreatePartitionNumKeyword(keyword), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
+                ToCommaSeq(bounds, commas), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
         #endregion OnDBPartitionsClause
     }

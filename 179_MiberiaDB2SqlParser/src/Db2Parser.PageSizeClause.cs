@@ -14,7 +14,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2PageSizeClause CreatePageSizeClause(Token pagesize, SqlExpr expr, Token sizeKind)
         {
-            return new Db2PageSizeClause(ToAtom(pagesize, Db2Keyword.Pagesize), expr, CreateSizeKindKeyword(sizeKind));
+            return new Db2PageSizeClause(ToAtom(pagesize, Ast.Keyword.PAGESIZE), expr, CreateSizeKindKeyword(sizeKind));
         }
         #endregion PageSizeClause
     }

@@ -24,7 +24,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2Autoresize CreateAutoresize(Token autoresize, Token keyword)
         {
-            return new Db2Autoresize(ToAtom(autoresize, Db2Keyword.Autoresize), CreateYesNoKeywordAST(keyword));
+            return new Db2Autoresize(ToAtom(autoresize, Ast.Keyword.AUTORESIZE), CreateYesNoKeywordAST(keyword));
         }
 
         /// <summary>
@@ -32,7 +32,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2InitialSize CreateInitialSize(Token initialsize, SqlExpr size, Token sizekind)
         {
-            return new Db2InitialSize(ToAtom(initialsize, Db2Keyword.Initialsize), size, CreateSizeKindKeyword(sizekind));
+            return new Db2InitialSize(ToAtom(initialsize, Ast.Keyword.INITIALSIZE), size, CreateSizeKindKeyword(sizekind));
         }
         #endregion SizeAttributes
     }

@@ -14,7 +14,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2StorageGroup CreateStorageGroup(Token @using, Token stogroup, SqlName name)
         {
-            return new Db2StorageGroup(ToAtom(@using, Keyword.Using), ToAtom(stogroup, Db2Keyword.Stogroup), name);
+            return new Db2StorageGroup(ToAtom(@using, Keyword.Using), ToAtom(stogroup, Ast.Keyword.STOGROUP), name);
         }
     }
 }

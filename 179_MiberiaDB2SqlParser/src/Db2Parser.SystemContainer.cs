@@ -17,8 +17,8 @@ namespace Miberia.DB2.Sql.Parser
             System.Collections.Generic.IList<SqlExpr> items, System.Collections.Generic.IList<Token> commas, Token rpar, 
             Db2OnDBPartitionsClause onpartition)
         {
-            return new Db2SystemContainer(ToAtom(@using, Keyword.Using), ToAtom(lpar, Punctuator.LeftParenthesis),
-                ToCommaSeq(items, commas), ToAtom(rpar, Punctuator.RightParenthesis), onpartition);
+            return new Db2SystemContainer(ToAtom(@using, Keyword.Using), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
+                ToCommaSeq(items, commas), ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar), onpartition);
         }
     }
 }

@@ -172,7 +172,7 @@ namespace Miberia.DB2.Sql.Parser
                 c.c.Commit();
                 cd = by;
                 c.c.Save();
-                if (!this.SeqTableFactorOption(c.c.CreateFragment(), ref ch).MλIsFail()) {{
+                if (!this.SeqTableFactorOption(c.c.CreateFragment(), out ch).MλIsFail()) {{
                     c.c.Sync();
                     c.c.Commit();
                     goto opt_2;}}

@@ -7,155 +7,14 @@ using Miberia.AnsiSql.AST.Enums;
 using Zenletia.Common.Tools.Parser;
 using Miberia.AnsiSql.Parser;
 using Miberia.DB2.Sql.Ast;
-using Miberia.DB2.Sql.Parser.Vm;
 using RecoverySetup = Zenletia.Common.Tools.Parser.RecoverySetup;
+using static Miberia.DB2.Sql.Parser.Tokens;
+using static Miberia.AnsiSql.Parser.Tokens;
 
 namespace Miberia.DB2.Sql.Parser
 {
     public partial class Db2Parser : SqlParser
     {
-        /// <summary>
-        /// The entries are compared against Token.val, which is the raw source text. The comparison
-        /// is exact and case-sensitive unless the scanner normalises case.
-        /// </summary>
-        protected static readonly HashSet<string> SqlDataStartTokens =
-           new HashSet<string>
-           {
-                Tokens._KeyapplName, Tokens._KeyapplicationName, Tokens._KeyjobName, Tokens._KeyclientAccountingInformation, Tokens._KeyclientApplicationInformation, Tokens._KeyclientWorkstationName, Tokens._KeyclientUserid
-           };
-
-        private static HashSet<int> NamesValidation = new HashSet<int>
-                                                      {
-                                                              Tokens._PARTITION,
-                                                              Tokens._DATA,
-                                                              Tokens._COPY_
-                                                      };
-
-        private static HashSet<int> PartitionValidation = new HashSet<int>
-                                                          {
-                                                                  Tokens._PART
-                                                          };
-
-        private static HashSet<int> IndexElementNameInvalid = new HashSet<int>
-                                                              {
-                                                                      Tokens._DISALLOW
-                                                              };
-
-        /// <summary>
-        /// Tokens that end an element. EOF is included so that a scan stopping here cannot run past
-        /// the end of input.
-        /// </summary>
-        private static HashSet<int> TokenEnd = new HashSet<int>
-                                               {
-                                                       EOF,
-                                                       Tokens.SEMICOLO,
-                                                       Tokens._RPAR,
-                                                       Tokens._COMMA,
-                                                       Tokens._FOR,
-                                                       Tokens._BIND,
-                                                       Tokens._AS,
-                                                       Tokens._ON,
-                                                       Tokens._ALLOCATE,
-                                                       Tokens._EXECUTE,
-                                                       Tokens._ROLLBACK,
-                                                       Tokens._COMMIT,
-                                                       Tokens._VALUES,
-                                                       Tokens._OPTIMIZE,
-                                                       Tokens._WITH,
-                                                       Tokens._IN,
-                                                       Tokens._INTO,
-                                                       Tokens._DECLARE,
-                                                       Tokens._FROM
-                                               };
-
-
-        private static Db2KeywordMapper mapper = Db2KeywordMapper.Instance;
-
-        /// <summary>
-        /// Stop set for recovery in a parameter declaration. It holds the tokens that can begin the
-        /// next parameter (a mode keyword or '(') or close the list (',', ')', ';', EOF).
-        /// </summary>
-        private static FollowSet ParameterDeclarationFollow = new FollowSet
-                                                              {
-                                                                      _LPAR,
-                                                                      _INOUT,
-                                                                      _OUT,
-                                                                      _IN,
-                                                                      _VARIADIC,
-                                                                      EOF,
-                                                                      SEMICOLO,
-                                                                      _COMMA,
-                                                                      _RPAR
-                                                              };
-
-        private static StartSet StatementStart = new StartSet
-                                                 {
-                                                         _SELECT,
-                                                         _INSERT,
-                                                         _UPDATE,
-                                                         _DELETE,
-                                                         _WITH,
-                                                         _VALUES,
-                                                         _IF,
-                                                         _toDB2SQL
-                                                 };
-
-        /// <summary>
-        /// Recovery stops at the follow set without skipping any tokens first, because SkipTokens
-        /// is 0 and UntilTokens is empty.
-        /// </summary>
-        private static RecoverySetup ParameterDeclarationRecovery = new RecoverySetup()
-                                                                    {
-                                                                            StopsAt = ParameterDeclarationFollow,
-                                                                            SkipTokens = 0,
-                                                                            UntilTokens =
-                                                                            {
-                                                                            }
-                                                                    };
-
-        /// <summary>
-        /// END and ';' are set as optional expectations, while ')' is required. A missing ')' is
-        /// therefore reported, but a missing END or ';' is not.
-        /// </summary>
-        private static readonly ExpectedTokenSetup EndExpect = new ExpectedTokenSetup()
-                                                               {
-                                                                       Token = _END,
-                                                                       IsOptional = true
-                                                               };
-
-        private static readonly ExpectedTokenSetup RParExpect = new ExpectedTokenSetup()
-                                                                {
-                                                                        Token = _RPAR,
-                                                                        IsOptional = false
-                                                                };
-
-        private static readonly ExpectedTokenSetup SemicolonExpect = new ExpectedTokenSetup()
-                                                                     {
-                                                                             Token = SEMICOLO,
-                                                                             IsOptional = true
-                                                                     };
-
-        private static StartSet IfStart = new StartSet
-                                          {
-                                                  _ELSEIF,
-                                                  _ELSE
-                                          };
-
-        /// <summary>
-        /// Recovery inside an IF body resumes at the next ELSEIF, ELSE or END, so one bad statement
-        /// does not drop the rest of the branches.
-        /// </summary>
-        private static RecoverySetup IfStatRecovery = new RecoverySetup
-                                                      {
-                                                              DefaultMessageError = IF_STATEMENT_EXPECTED,
-                                                              StopsAt = new FollowSet
-                                                                        {
-                                                                                _ELSEIF,
-                                                                                _ELSE,
-                                                                                _END
-                                                                        }
-                                                      };
-
         #region Collections with matching keys
         /// <summary>
         /// Token kinds that the base parser treats as reserved function names once they are merged
@@ -525,11 +384,11 @@ namespace Miberia.DB2.Sql.Parser
         /// shared tool layer read the same token kinds. If only one were changed, the kinds would
         /// disagree between the two layers.
         /// </summary>
-        protected override AnsiSql.Parser.Scanner GetScanner(Buffer buffer)
+        protected override AnsiSql.Parser.Scanner GetScanner(Zenletia.Parsers.Coco.Buffer buffer)
         {
             return new Scanner(buffer);
         }
-        protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner(Buffer buffer)
+        protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner(Zenletia.Parsers.Coco.Buffer buffer)
         {
             return new Scanner(buffer);
         }
@@ -566,12 +425,12 @@ namespace Miberia.DB2.Sql.Parser
 
         protected virtual Db2Stat CreateLanguageStatement(ISqlStatement stat, Token semicolon)
         {
-            return new Db2Stat(stat, ToAtom(semicolon, AnsiSql.AST.Punctuator.SEMICOLON));
+            return new Db2Stat(stat, ToAtom(semicolon, Miberia.AnsiSql.AST.Punctuator.Semicolon));
         }
 
         protected virtual Db2Pctfree CreatePctfree(Token tkpctfree, SqlLiteralExpr literalExpr)
         {
-            return new Db2Pctfree(ToAtom(tkpctfree, Ast.Keyword.Pctfree), literalExpr);
+            return new Db2Pctfree(ToAtom(tkpctfree, Ast.Keyword.PCTFREE), literalExpr);
         }
 
         protected virtual Db2SequenceKeySpecElement CreateSequenceKeySpecElement(SqlName columnName, Db2StartingClause sequenceStarting, SqlLiteralExpr constant, Db2EndingClause sequenceEnding, SqlLiteralExpr constant2)
@@ -587,12 +446,12 @@ namespace Miberia.DB2.Sql.Parser
 
         protected virtual Db2ControlAction CreateControlAction(Token control)
         {
-            return new Db2ControlAction(ToAtom(control, Ast.Keyword.Control));
+            return new Db2ControlAction(ToAtom(control, Ast.Keyword.CONTROL));
         }
 
         private Db2EndingAt CreateEndingAtClause(Token endingToken, Token atToken)
         {
-            return new Db2EndingAt(ToAtom(endingToken, Ast.Keyword.Ending), ToAtom(atToken, AnsiSql.AST.Keyword.AT));
+            return new Db2EndingAt(ToAtom(endingToken, Ast.Keyword.ENDING), ToAtom(atToken, Miberia.AnsiSql.AST.Keyword.At));
         }
 
         private Db2Values CreateValuesClause(Token valuesToken)
@@ -657,8 +516,8 @@ namespace Miberia.DB2.Sql.Parser
         protected virtual Db2SequenceKeySpec CreateSequenceKeySpec(Token tklpar, IList<Db2SequenceKeySpecElement> elements,
             IList< Token> commas, Token tkrpar, Token tkvalue, Token tkoverflow, Db2Pctfree pctfree)
         {
-            return new Db2SequenceKeySpec(ToAtom(tklpar, AnsiSql.AST.Punctuator.PAR_OPEN),
-                ToCommaSeq(elements, commas), ToAtom(tkrpar, AnsiSql.AST.Punctuator.PAR_CLOSE),
+            return new Db2SequenceKeySpec(ToAtom(tklpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
+                ToCommaSeq(elements, commas), ToAtom(tkrpar, Miberia.AnsiSql.AST.Punctuator.Rpar),
                 CreateAllowDisallowKeywordAST(tkvalue),
                     ToAtom(tkoverflow, AnsiSql.AST.Keyword.Overflow)
                 , pctfree);
@@ -697,7 +556,7 @@ namespace Miberia.DB2.Sql.Parser
             Token tkkey, Token tkseq, Db2SequenceKeySpec sequenceKey)
         {
             return new Db2OrganizeByKeySequence(ToAtom(tkrow, AnsiSql.AST.Keyword.Row), ToAtom(tkusing, AnsiSql.AST.Keyword.Using),
-                ToAtom(tkkey, AnsiSql.AST.Keyword.Key), ToAtom(tkseq, AnsiSql.AST.Keyword.Sequence), sequenceKey);
+                ToAtom(tkkey, AnsiSql.AST.Keyword.Key), ToAtom(tkseq, AnsiSql.AST.Keyword.Sequence_), sequenceKey);
         }
 
         /// <summary>
@@ -706,8 +565,8 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2DimensionsClause CreateDimensionsClause(Token tkdimensions, Token tklpar, IList<Db2DimensionsClauseElement> elements, IList<Token> commas, Token tkrpar)
         {
-            return new Db2DimensionsClause(ToAtom(tkdimensions, Ast.Keyword.Dimensions), ToAtom(tklpar, AnsiSql.AST.Punctuator.PAR_OPEN),
-                ToCommaSeq(elements, commas), ToAtom(tkrpar, AnsiSql.AST.Punctuator.PAR_CLOSE));
+            return new Db2DimensionsClause(ToAtom(tkdimensions, Ast.Keyword.DIMENSIONS), ToAtom(tklpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
+                ToCommaSeq(elements, commas), ToAtom(tkrpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual Db2OrganizeByDimensionsClause CreateOrganizeByDimensionsClause(Token tkrow, Token tkusing, Db2DimensionsClause dimensionsClause)
@@ -737,7 +596,7 @@ namespace Miberia.DB2.Sql.Parser
 
         protected virtual Db2OrganizeBy CreateOrganizeBy(Token tkorganize, Token tkby, Db2OrganizeByValue value)
         {
-            return new Db2OrganizeBy(ToAtom(tkorganize, Ast.Keyword.Organize), ToAtom(tkby, AnsiSql.AST.Keyword.By), value);
+            return new Db2OrganizeBy(ToAtom(tkorganize, Ast.Keyword.ORGANIZE), ToAtom(tkby, AnsiSql.AST.Keyword.By), value);
         }
 
         #endregion Organize By
@@ -764,7 +623,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2DataCapture CreateDataCapture(Token tkdata, Token tkcapture, Token tk)
         {
-            return new Db2DataCapture(ToAtom(tkdata, AnsiSql.AST.Keyword.Data), ToAtom(tkcapture, Ast.Keyword.Capture), CreateNoneChangesKeywordAST(tk));
+            return new Db2DataCapture(ToAtom(tkdata, AnsiSql.AST.Keyword.Data), ToAtom(tkcapture, Ast.Keyword.CAPTURE), CreateNoneChangesKeywordAST(tk));
         }
     }
 }

@@ -1,21 +1,14 @@
 using System;
 using Zenletia.Matchine.Runtime;
-using Zenletia.Matchine.Runtime.Lexing;
 using Zenletia.Matchine.Runtime.Collections;
 using StringT = System.String;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.FailTest;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Zenletia.Delegation.Collections;
-using Miberia.AnsiSql.Parser.Metatype;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
-using Miberia.AnsiSql.AST.Metatype;
 using Zenletia.Common.Tools;
 using Zenletia.Parsers.Coco;
-using Zenletia.Matchine.Runtime.Collections.Tree;
-using Zenletia.AST.Core;
-using Zenletia.SourceLoader;
 using Miberia.DB2.Sql.Ast;
 
 namespace Miberia.DB2.Sql.Parser

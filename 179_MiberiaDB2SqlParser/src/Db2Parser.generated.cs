@@ -58,7 +58,7 @@ namespace Miberia.DB2.Sql.Parser
         		// order of Save calls must be kept when steps are added.
         		c.Save();
         		v0 = this.Name(c.CreateFragment());
-        		if (v0 is FailTest.FailR<SqlName>)
+        		if (FailTest.MλIsFail(v0))
         		{
         			c.Rollback();
         			goto L0;
@@ -73,7 +73,7 @@ namespace Miberia.DB2.Sql.Parser
         		c.Save();
         		v4 = c.CreateFragment();
         		v2 = this.TypedTableOption(in v4);
-        		if (v2 is FailTest.FailR<Db2TypedTableOption>)
+        		if (FailTest.MλIsFail(v2))
         		{
         			c.Rollback();
         		}
@@ -146,7 +146,7 @@ namespace Miberia.DB2.Sql.Parser
         	c.Save();
         	v4 = c.CreateFragment();
         	v0 = this.TypedTableHierarchy(in v4);
-        	if (v0 is FailTest.FailR<Db2TypedTableHierarchy>)
+        	if (FailTest.MλIsFail(v0))
         	{
         		c.Rollback();
         		goto L2;
@@ -167,7 +167,7 @@ namespace Miberia.DB2.Sql.Parser
         	c.Save();
         	v4 = c.CreateFragment();
         	v2 = this.TypedElement(in v4);
-        	if (v2 is FailTest.FailR<Db2TypedElement>)
+        	if (FailTest.MλIsFail(v2))
         	{
         		c.Rollback();
         	}
@@ -235,7 +235,7 @@ namespace Miberia.DB2.Sql.Parser
         		c.Save();
         		v2 = c.CreateFragment();
         		v0 = this.HierarchyTypedTableOption(in v2);
-        		if (v0 is FailTest.FailR<Db2Hierarchy>)
+        		if (FailTest.MλIsFail(v0))
         		{
         			c.Rollback();
         		}
@@ -268,7 +268,7 @@ namespace Miberia.DB2.Sql.Parser
         		c.Save();
         		v2 = c.CreateFragment();
         		v3 = this.UnderTypedTableOption(in v2);
-        		if (v3 is FailTest.FailR<Db2UnderClause>)
+        		if (FailTest.MλIsFail(v3))
         		{
         			c.Rollback();
         		}
@@ -313,7 +313,7 @@ namespace Miberia.DB2.Sql.Parser
         		c.Save();
         		v2 = c.CreateFragment();
         		v0 = this.OIDColumnDefinition(in v2);
-        		if (v0 is FailTest.FailR<Db2OIDColumnDefinition>)
+        		if (FailTest.MλIsFail(v0))
         		{
         			c.Rollback();
         		}
@@ -345,7 +345,7 @@ namespace Miberia.DB2.Sql.Parser
         		c.Save();
         		v2 = c.CreateFragment();
         		v3 = this.WithOptions(in v2);
-        		if (v3 is FailTest.FailR<Db2WithOptions>)
+        		if (FailTest.MλIsFail(v3))
         		{
         			c.Rollback();
         		}
@@ -377,7 +377,7 @@ namespace Miberia.DB2.Sql.Parser
         		c.Save();
         		v2 = c.CreateFragment();
         		v5 = this.TypedElementConstraint(in v2);
-        		if (v5 is FailTest.FailR<Db2TypedElementConstraint>)
+        		if (FailTest.MλIsFail(v5))
         		{
         			c.Rollback();
         		}
@@ -474,7 +474,7 @@ namespace Miberia.DB2.Sql.Parser
         	a3 = c.Value;
         	c.Save();
         	v0 = this.Name(c.CreateFragment());
-        	if (v0 is FailTest.FailR<SqlName>)
+        	if (FailTest.MλIsFail(v0))
         	{
         		c.Rollback();
         		goto L4;
@@ -637,7 +637,7 @@ namespace Miberia.DB2.Sql.Parser
         	L0: 
         	c.Save();
         	v0 = this.Name(c.CreateFragment());
-        	if (v0 is FailTest.FailR<SqlName>)
+        	if (FailTest.MλIsFail(v0))
         	{
         		c.Rollback();
         		goto L2;
@@ -676,7 +676,7 @@ namespace Miberia.DB2.Sql.Parser
         	{
         		c.Save();
         		a5 = this.ColumnDefinitionOption(c.CreateFragment());
-        		if (a5 is FailTest.FailR<ISqlColumnDefinitionOption>)
+        		if (FailTest.MλIsFail(a5))
         		{
         			c.Rollback();
         			break;
@@ -770,7 +770,7 @@ namespace Miberia.DB2.Sql.Parser
         				a0 = c.Value;
         				c.Save();
         				v0 = this.TableConstraintDefinition(c.CreateFragment());
-        				if (v0 is FailTest.FailR<SqlTableConstraintDefinition>)
+        				if (FailTest.MλIsFail(v0))
         				{
         					c.Rollback();
         				}
@@ -836,7 +836,7 @@ namespace Miberia.DB2.Sql.Parser
         				a0 = c.Value;
         				c.Save();
         				v0 = this.Name(c.CreateFragment());
-        				if (v0 is FailTest.FailR<SqlName>)
+        				if (FailTest.MλIsFail(v0))
         				{
         					c.Rollback();
         				}

@@ -24,7 +24,7 @@ namespace Miberia.DB2.Sql.Parser
             // Keyword and dialect-only words use Db2Keyword, so the two aliases must not be
             // swapped.
             return new Db2CurrentLocaleLcKeyword(this.ToAtom(tkcurrent, Keyword.Current)
-                , ToAtom(tklocale, Db2Keyword.Locale)
+                , ToAtom(tklocale, Ast.Keyword.LOCALE)
                 , ToLcKeyword(tklckeyword)
             );
         }
@@ -60,8 +60,8 @@ namespace Miberia.DB2.Sql.Parser
         protected virtual Db2CurrentLockTimeout CreateCurrentLockTimeout(Token tkcurrent, Token tklock, Token tktimeout)
         {
             return new Db2CurrentLockTimeout(this.ToAtom(tkcurrent, Keyword.Current)
-                , ToAtom(tklock, Db2Keyword.Lock)
-                , ToAtom(tktimeout, Db2Keyword.Timeout)
+                , ToAtom(tklock, Ast.Keyword.LOCK)
+                , ToAtom(tktimeout, Ast.Keyword.TIMEOUT)
             );
         }
         #endregion
@@ -70,11 +70,11 @@ namespace Miberia.DB2.Sql.Parser
         protected virtual Db2CurrentMaintainedTable CreateCurrentMaintainedTable(Token tkcurrent, Token tkmaintained, Token tktable, Token tktypes, Token tkfor, Token tkoptimization)
         {
             return new Db2CurrentMaintainedTable(this.ToAtom(tkcurrent, Keyword.Current)
-                , ToAtom(tkmaintained, Db2Keyword.Maintained)
+                , ToAtom(tkmaintained, Ast.Keyword.MAINTAINED)
                 , this.ToAtom(tktable, Keyword.Table)
-                , ToAtom(tktypes, Db2Keyword.Types)
+                , ToAtom(tktypes, Ast.Keyword.TYPES)
                 , this.ToAtom(tkfor, Keyword.For)
-                , ToAtom(tkoptimization, Db2Keyword.Optimization)
+                , ToAtom(tkoptimization, Ast.Keyword.OPTIMIZATION)
             );
         }
         #endregion
@@ -83,9 +83,9 @@ namespace Miberia.DB2.Sql.Parser
         protected virtual Db2CurrentMdcRolloutMode CreateCurrentMdcRolloutMode(Token tkcurrent, Token tkmdc, Token tkrollout, Token tkmode)
         {
             return new Db2CurrentMdcRolloutMode(this.ToAtom(tkcurrent, Keyword.Current)
-                , ToAtom(tkmdc, Db2Keyword.Mdc)
-                , ToAtom(tkrollout, Db2Keyword.Rollout)
-                , ToAtom(tkmode, Db2Keyword.Mode)
+                , ToAtom(tkmdc, Ast.Keyword.MDC)
+                , ToAtom(tkrollout, Ast.Keyword.ROLLOUT)
+                , ToAtom(tkmode, Ast.Keyword.MODE)
             );
         }
         #endregion
@@ -94,7 +94,7 @@ namespace Miberia.DB2.Sql.Parser
         protected virtual Db2CurrentOptimizationProfile CreateCurrentOptimizationProfile(Token tkcurrent, Token tkoptimization, Token tkprofile)
         {
             return new Db2CurrentOptimizationProfile(this.ToAtom(tkcurrent, Keyword.Current)
-                , ToAtom(tkoptimization, Db2Keyword.Optimization)
+                , ToAtom(tkoptimization, Ast.Keyword.OPTIMIZATION)
                 , this.ToAtom(tkprofile, Keyword.Profile)
             );
         }
@@ -104,7 +104,7 @@ namespace Miberia.DB2.Sql.Parser
         protected virtual Db2CurrentPackagePath CreateCurrentPackagePath(Token tkcurrent, Token tkpackage, Token tkpath)
         {
             return new Db2CurrentPackagePath(this.ToAtom(tkcurrent, Keyword.Current)
-                , ToAtom(tkpackage, Db2Keyword.Package)
+                , ToAtom(tkpackage, Ast.Keyword.PACKAGE)
                 , this.ToAtom(tkpath, Keyword.Path)
             );
         }
@@ -124,7 +124,7 @@ namespace Miberia.DB2.Sql.Parser
         {
             return new Db2CurrentQueryOptimization(this.ToAtom(tkcurrent, Keyword.Current)
                 , this.ToAtom(tkquery, Keyword.Query)
-                , ToAtom(tkoptimization, Db2Keyword.Optimization)
+                , ToAtom(tkoptimization, Ast.Keyword.OPTIMIZATION)
             );
         }
         #endregion
@@ -134,7 +134,7 @@ namespace Miberia.DB2.Sql.Parser
         {
             return new Db2CurrentRefreshAge(this.ToAtom(tkcurrent, Keyword.Current)
                 , this.ToAtom(tkrefresh, Keyword.Refresh)
-                , ToAtom(tkage, Db2Keyword.Age)
+                , ToAtom(tkage, Ast.Keyword.AGE)
             );
         }
         #endregion
@@ -146,7 +146,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2CurrentUnderscoreServer CreateCurrentUnderscoreServer(Token tkcurrentServer)
         {
-            return new Db2CurrentUnderscoreServer(ToAtom(tkcurrentServer, Db2Keyword.CurrentSERVER));
+            return new Db2CurrentUnderscoreServer(ToAtom(tkcurrentServer, Db2Keyword.CURRENT_SERVER));
         }
         #endregion
 
@@ -163,8 +163,8 @@ namespace Miberia.DB2.Sql.Parser
         protected virtual Db2CurrentTemporalBusinessTime CreateCurrentTemporalBusinessTime(Token tkcurrent, Token tktemporal, Token tkbusinessTime)
         {
             return new Db2CurrentTemporalBusinessTime(this.ToAtom(tkcurrent, Keyword.Current)
-                , ToAtom(tktemporal, Db2Keyword.Temporal)
-                , ToAtom(tkbusinessTime, Db2Keyword.BusinessTIME)
+                , ToAtom(tktemporal, Ast.Keyword.TEMPORAL)
+                , ToAtom(tkbusinessTime, Db2Keyword.BUSINESS_TIME)
             );
         }
         #endregion
@@ -173,8 +173,8 @@ namespace Miberia.DB2.Sql.Parser
         protected virtual Db2CurrentTemporalSystemTime CreateCurrentTemporalSystemTime(Token tkcurrent, Token tktemporal, Token tksystemTime)
         {
             return new Db2CurrentTemporalSystemTime(this.ToAtom(tkcurrent, Keyword.Current)
-                , ToAtom(tktemporal, Db2Keyword.Temporal)
-                , this.ToAtom(tksystemTime, Keyword.SystemTIME)
+                , ToAtom(tktemporal, Ast.Keyword.TEMPORAL)
+                , this.ToAtom(tksystemTime, Keyword.SystemTime)
             );
         }
         #endregion
@@ -183,7 +183,7 @@ namespace Miberia.DB2.Sql.Parser
         protected virtual Db2CurrentTimezone CreateCurrentTimezone(Token tkcurrent, Token tktimezone)
         {
             return new Db2CurrentTimezone(this.ToAtom(tkcurrent, Keyword.Current)
-                , ToAtom(tktimezone, Db2Keyword.Timezone)
+                , ToAtom(tktimezone, Ast.Keyword.TIMEZONE)
             );
         }
         #endregion
@@ -194,7 +194,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2CurrentUnderscoreTimezone CreateCurrentUnderscoreTimezone(Token tkcurrentTimezone)
         {
-            return new Db2CurrentUnderscoreTimezone(ToAtom(tkcurrentTimezone, Db2Keyword.CurrentTIMEZONE));
+            return new Db2CurrentUnderscoreTimezone(ToAtom(tkcurrentTimezone, Db2Keyword.CURRENT_TIMEZONE));
         }
         #endregion
 
@@ -212,7 +212,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2CursorParameterContainer CreateCursorParameterContainer(Token tklpar, IList<Db2CursorParameterDeclaration> items, IList<Token> commas, Token tkrpar)
         {
-            return new Db2CursorParameterContainer(this.ToAtom(tklpar, Punctuator.ParenthesisLeft), this.ToCommaSeq<Db2CursorParameterDeclaration>(items, commas), this.ToAtom(tkrpar, Punctuator.ParenthesisRight));
+            return new Db2CursorParameterContainer(this.ToAtom(tklpar, Miberia.AnsiSql.AST.Punctuator.Lpar), this.ToCommaSeq<Db2CursorParameterDeclaration>(items, commas), this.ToAtom(tkrpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
         #endregion
 
@@ -223,7 +223,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2VariableDeclarationResultSet CreateVariableDeclarationResultSet(Token tkresultSet, Token tkvarying)
         {
-            return new Db2VariableDeclarationResultSet(ToAtom(tkresultSet, Db2Keyword.ResultSet), this.ToAtom(tkvarying, Keyword.Varying));
+            return new Db2VariableDeclarationResultSet(ToAtom(tkresultSet, Db2Keyword.RESULT_SET_LOCATOR), this.ToAtom(tkvarying, Keyword.Varying));
         }
         #endregion
 
@@ -263,7 +263,7 @@ namespace Miberia.DB2.Sql.Parser
         /// Wraps a single declaration in a one-element list and hands it to the base list overload,
         /// so a lone declaration gets the same body node as a list.
         /// </summary>
-        protected override SqlDeclareStatementBody CreateDeclarationItemList(SqlDeclarationItemWithSemiColon item)
+        protected virtual SqlDeclareStatementBody CreateDeclarationItemList(SqlDeclarationItemWithSemiColon item)
         {
             return base.CreateDeclarationItemList(new List<SqlDeclarationItemWithSemiColon>() { item });
         }
@@ -316,8 +316,8 @@ namespace Miberia.DB2.Sql.Parser
         protected virtual Db2CursorValueConstructor CreateCursorValueConstructor(Token tklpar, SqlCursorSensitivity sensitivity,
             Token tkcursor, Db2CursorParameterContainer cursorParameter, SqlCursorHoldability holdability, Token tkfor, SqlCursorSetQueryOrName value, Token tkrpar)
         {
-            return new Db2CursorValueConstructor(this.ToAtom(tklpar, Punctuator.ParenthesisLeft), sensitivity, this.ToAtom(tkcursor, Keyword.Cursor)
-                , cursorParameter, holdability, this.ToAtom(tkfor, Keyword.For), value, this.ToAtom(tkrpar, Punctuator.ParenthesisRight)
+            return new Db2CursorValueConstructor(this.ToAtom(tklpar, Miberia.AnsiSql.AST.Punctuator.Lpar), sensitivity, this.ToAtom(tkcursor, Keyword.Cursor)
+                , cursorParameter, holdability, this.ToAtom(tkfor, Keyword.For), value, this.ToAtom(tkrpar, Miberia.AnsiSql.AST.Punctuator.Rpar)
             );
         }
         #endregion
@@ -400,7 +400,7 @@ namespace Miberia.DB2.Sql.Parser
             Token tkeq,
             ISqlVariableValue rightValue)
         {
-            return new Db2SetVariableElement(leftValue, this.ToAtom(tkeq, Operator.Assign), rightValue);
+            return new Db2SetVariableElement(leftValue, this.ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Assign), rightValue);
         }
         #endregion
 
@@ -449,7 +449,7 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2AttributeAccess CreateAttributeAccess(Token tkdoubleDot, Token tkIdent)
         {
-            return new Db2AttributeAccess(this.ToAtom(tkdoubleDot, Punctuator.Colon)
+            return new Db2AttributeAccess(this.ToAtom(tkdoubleDot, Miberia.AnsiSql.AST.Punctuator.Colon)
                 , this.ToAtom(tkIdent)
             );
         }
@@ -496,14 +496,14 @@ namespace Miberia.DB2.Sql.Parser
         /// </summary>
         protected virtual Db2StatementInformation CreateStatementInformation(SqlName varName, Token tkeq, Token tk)
         {
-            return new Db2StatementInformation(varName, this.ToAtom(tkeq, Operator.Assign), CreateStatementInformationKeywordAST(tk));
+            return new Db2StatementInformation(varName, this.ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Assign), CreateStatementInformationKeywordAST(tk));
         }
         #endregion
 
         #region CreateConditionInformationItem
         protected virtual Db2ConditionInformationItem CreateConditionInformationItem(SqlName varName, Token tkeq, Token tk)
         {
-            return new Db2ConditionInformationItem(varName, this.ToAtom(tkeq, Operator.Assign), CreateConditionInformationKeywordAST(tk));
+            return new Db2ConditionInformationItem(varName, this.ToAtom(tkeq, Miberia.AnsiSql.AST.Operator.Assign), CreateConditionInformationKeywordAST(tk));
         }
         #endregion
 

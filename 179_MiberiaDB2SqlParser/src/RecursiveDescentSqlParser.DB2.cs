@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Collections;
 using IList = System.Collections.IList;
 using Zenletia.Common.AST;
 using Zenletia.Matchine.Runtime.Collections;

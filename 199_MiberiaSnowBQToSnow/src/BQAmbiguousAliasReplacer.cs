@@ -1,7 +1,7 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.BQToSnow.PreProcess;
+using Miberia.Snow.BQToSnow.PreProcess;
 using Miberia.Snow.Common;
 
 namespace Miberia.Snow.BQToSnow;
@@ -45,6 +45,6 @@ public class BQAmbiguousAliasReplacer : SingleReplaceAstDelegate<SqlExprAlias, S
         // to col1.
         scopeInfo.ColumnNameMappings[name] = originalName;
 
-        return node.Copy(as_clause: Sql.AsClause(Sql.SimpleName(name), @as: true), source: ctx);
+        return node.Copy(alias: Sql.AsClause(Sql.SimpleName(name), aas: true), trackerTokenSource: ctx);
     }
 }

@@ -19,7 +19,7 @@ namespace Miberia.Snow.BQToSnow
         protected override bool IsApplicable(SqlSingleNameExpr node, BQToSnowContext context)
         {
             SelectScopeInfo info;
-            if (context.SelectScopes.TryPeek(out info) && info != null && info.AmbiguousColumns.Contains(node.GetName(NameFormat.WithDoubleQuotes))
+            if (context.SelectScopes.TryPeek(out info) && info != null && info.AmbiguousColumns.Contains(node.GetName(NameFormat.Simple))
                 && !(context.Parent is SqlQualifiedNameExpr))
             {
                 // Any enclosing clause other than WHERE qualifies, so a WHERE reference keeps its
@@ -37,7 +37,7 @@ namespace Miberia.Snow.BQToSnow
         {
             // Appends _TEMP to the double-quoted form, e.g. "X" becomes "X"_TEMP via Copy; the
             // alias must match whatever the scope introduced.
-            return node.Copy(node.GetName(NameFormat.WithDoubleQuotes) + "_TEMP", ctx);
+            return node.Copy(node.GetName(NameFormat.Simple) + "_TEMP", ctx);
         }
     }
 }

@@ -35,7 +35,7 @@ namespace Miberia.Snow.BQToSnow
                 && sqlWindowNameOrSpecification.NameOrSpec.Value is SqlWindowSpecification sqlWindowSpecification
                 && sqlWindowSpecification.OrderByClause.Value != null)
             {
-                EwiProcessor.AddEwiDecoration(sqlWindowSpecification.OrderByClause.Value, ctx, IssueName._131, data: "ORDER BY IN ANY_VALUE IS");
+                EwiProcessor.AddEwiDecoration(sqlWindowSpecification.OrderByClause.Value, ctx, IssueName._131, args: ["ORDER BY IN ANY_VALUE IS"]);
             }
 
             return node;

@@ -85,7 +85,7 @@ public class BQArrayAccessReplacer : SingleReplaceAstDelegate<SqlArrayAccess, Sq
         // Schema-qualified with PUBLIC, so the call resolves to where the UDF is expected to be
         // created.
         var result = Sql.FunctionExpr(
-            Sql.SingleNameExpr(new SqlIdent($"PUBLIC.{SafeOffsetUdf}")),
+            Sql.SingleNameExpr(Sql.Ident($"PUBLIC.{SafeOffsetUdf}")),
             Sql.ArgumentList(arguments)
         );
 

@@ -76,7 +76,7 @@ namespace Miberia.Snow.BQToSnow
 
         private static SqlFunctionExpr CreateArrayAggWithOrderBy(SqlOrderBy orderBy, SqlFunctionExpr newFunction)
         {
-            var withinGroup = Sql.WithinGroup(isAscending: true, nullsFirst: true, orderBy);
+            var withinGroup = Sql.WithinGroup(within: true, group: true, orderBy);
             return Sql.CompositeFunction(
                 Sql.SingleNameExpr(Sql.Ident( "ARRAY_AGG")),
                 newFunction.ArgumentList,

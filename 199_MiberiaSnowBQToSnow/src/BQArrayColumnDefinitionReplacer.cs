@@ -24,7 +24,7 @@ public class BQArrayColumnDefinitionReplacer : SingleReplaceAstDelegate<SqlColum
     protected override SqlColumnDefinition NewNode(SqlColumnDefinition node, BQToSnowContext ctx)
     {
         var defaultOption = Sql.DefaultColumnConstraint(defaultClause: Sql.DefaultClause(
-            defaultClauseExpression: Sql.DefaultOptionExpression(BQ.ArrayLiteralExpr()))
+            defaultOption: Sql.DefaultOptionExpression(BQ.ArrayLiteralExpr()))
         );
 
         // The default is appended after the existing column options, which keeps their order.

@@ -28,7 +28,7 @@ public class BQArrayConcatenationReplacer : SingleReplaceAstDelegate<SqlConcaten
 
         // Operand order is kept, so Left's elements come first in the result.
         return Sql.FunctionExpr(
-            Sql.SingleNameExpr(new SqlIdent("ARRAY_CAT")),
+            Sql.SingleNameExpr(Sql.Ident("ARRAY_CAT")),
             Sql.ArgumentList(arguments)
         );
     }

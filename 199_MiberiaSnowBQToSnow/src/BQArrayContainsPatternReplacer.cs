@@ -1,6 +1,5 @@
 #nullable disable
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Tokens;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
@@ -17,7 +16,7 @@ namespace Miberia.Snow.BQToSnow;
 [Export("BQ->Snow", typeof(IExtensibleAstDelegate))]
 public class BQArrayContainsPatternReplacer : SingleReplaceAstDelegate<SqlExistsPredicate, SqlExpr, BQToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.Default_3;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     /// <summary>
     /// Only EXISTS predicates whose subquery is exactly SELECT * FROM UNNEST(...) AS alias WHERE
@@ -59,7 +58,7 @@ public class BQArrayContainsPatternReplacer : SingleReplaceAstDelegate<SqlExists
         if (body.FromClause == null || body.WhereClause == null || body.Columns.Count != 1)
             return false;
             
-        if (body.Columns[0] is not SqlSingleNameExpr selectAll || !selectAll.GetName(NameFormat.FullNameString).Equals("*"))
+        if (body.Columns[0] is not SqlSingleNameExpr selectAll || !selectAll.GetName(NameFormat.Fullname).Equals("*"))
             return false;
 
         var tables = body.FromClause.Tables;
@@ -73,7 +72,7 @@ public class BQArrayContainsPatternReplacer : SingleReplaceAstDelegate<SqlExists
 
         // Null when the UNNEST has no alias; a column name then never equals it, so the pattern
         // fails.
-        var arrayName = tableFactor.GetTableAlias()?.GetName(NameFormat.FullNameString);
+        var arrayName = tableFactor.GetTableAlias()?.GetName(NameFormat.Fullname);
         if (where.Condition is not SqlBinaryOperation condition)
             return false;
 
@@ -97,7 +96,7 @@ public class BQArrayContainsPatternReplacer : SingleReplaceAstDelegate<SqlExists
 
         // first side of the equation must be the unnested column
         if (left is not SqlSingleNameExpr columnName 
-            || !columnName.GetName(NameFormat.FullNameString).Equals(arrayName, StringComparison.OrdinalIgnoreCase)
+            || !columnName.GetName(NameFormat.Fullname).Equals(arrayName, StringComparison.OrdinalIgnoreCase)
             || right is not SqlLiteralExpr)
             return false;
 

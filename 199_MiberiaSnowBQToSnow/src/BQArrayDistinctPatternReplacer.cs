@@ -20,7 +20,7 @@ namespace Miberia.Snow.BQToSnow
 
         protected override bool IsApplicable(SqlExprByQuery node, BQToSnowContext context)
         {
-            return node.Keyword.Kind == Keyword.ARRAY &&
+            return node.Keyword.Kind == Keyword.Array &&
                 IsSelectDistinctFromUnnest(node.Subquery, out _);
         }
 

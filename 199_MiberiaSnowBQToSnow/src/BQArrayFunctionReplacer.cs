@@ -21,7 +21,7 @@ namespace Miberia.Snow.BQToSnow
             SqlExprByQuery node,
             BQToSnowContext context)
         {
-            return node.Keyword.Kind == Keyword.ARRAY;
+            return node.Keyword.Kind == Keyword.Array;
         }
 
         protected override SqlSubQuery NewNode(SqlExprByQuery node, BQToSnowContext ctx)

@@ -3,12 +3,14 @@ using Zenletia.Common.Tools.Composition;
 
 using Miberia.AnsiSql.AST;
 using Miberia.BQ.Sql.Ast;
+using Operator = Miberia.AnsiSql.AST.Operator;
 using Miberia.Snow.Common;
 
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
+using Keyword = Miberia.AnsiSql.AST.Keyword;
 
 namespace Miberia.Snow.BQToSnow
 {
@@ -29,7 +31,7 @@ namespace Miberia.Snow.BQToSnow
             SqlExprByQuery node,
             BQToSnowContext context)
         {
-            return node.Keyword.Kind == Keyword.ARRAY &&
+            return node.Keyword.Kind == Keyword.Array &&
                 IsSelectFromUnnestWithOffset(
                     node.Subquery,
                     out _,
@@ -148,7 +150,7 @@ namespace Miberia.Snow.BQToSnow
             array = unnest.UnnestFunction.ArgList;
 
             // Validate if where clause is valid
-            var offsetName = withOffset.Aas.Value.CorrelationName.Value.GetName(NameFormat.SourceEscaped);
+            var offsetName = withOffset.Aas.Value.CorrelationName.Value.GetName(NameFormat.SimpleQualified);
             // The name is compared in its source-escaped form, case-insensitively, against the
             // compared operands.
             return AreValidArrayBounds(where, offsetName, out start, out end);
@@ -219,14 +221,14 @@ namespace Miberia.Snow.BQToSnow
             start = null;
 
             // Checks the start position of the array: offsetAlias >= NUMBER
-            if (IsValidComparison(opt, node.Left, offsetName, Operator.GRAEQ))
+            if (IsValidComparison(opt, node.Left, offsetName, Operator.GtEquals))
             {
                 start = node.Right;
             }
 
             // Checks alternative start position of the array:
             // NUMBER <= offsetAlias
-            if (IsValidComparison(opt, node.Right, offsetName, Operator.LESEQ))
+            if (IsValidComparison(opt, node.Right, offsetName, Operator.LtEquals))
             {
                 start = node.Left;
             }
@@ -244,14 +246,14 @@ namespace Miberia.Snow.BQToSnow
             end = null;
 
             // Checks the end position of the array: offsetAlias < NUMBER
-            if (IsValidComparison(opt, node.Left, offsetName, Operator.LTN))
+            if (IsValidComparison(opt, node.Left, offsetName, Operator.LessThan))
             {
                 end = node.Right;
             }
 
             // Checks alternative end position of the array:
             // NUMBER > offsetAlias
-            if (IsValidComparison(opt, node.Right, offsetName, Operator.GTN))
+            if (IsValidComparison(opt, node.Right, offsetName, Operator.GreaterThan))
             {
                 end = node.Left;
             }

@@ -3,6 +3,7 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.BQ.Sql.Ast;
 using Miberia.Snow.Common;
+using Punctuator = Miberia.AnsiSql.AST.Punctuator;
 
 namespace Miberia.Snow.BQToSnow
 {
@@ -15,7 +16,7 @@ namespace Miberia.Snow.BQToSnow
         {
             // Only arrays opened with a square bracket are converted; other array forms are left
             // for other replacers.
-            return node.LeftPunctuator.Punctuator.Kind == Punctuator.K_OPN_BRC;
+            return node.LeftPunctuator.Punctuator.Kind == Punctuator.Lbracket;
         }
 
         protected override BQArrayLiteralExpr NewNode(SqlArrayExpression node, BQToSnowContext ctx)

@@ -22,7 +22,7 @@ public class BQBacktickIdentReplacer : SingleReplaceAstDelegate<SqlIdent, SqlIde
     /// </summary>
     private const string NormalIdentRegex = @"^[a-zA-Z_][0-9a-zA-Z_]*$";
 
-    public override PriorityLevel SCPriority => PriorityLevel.Default_3;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     /// <summary>
     /// Assumes Text is non-empty; an empty identifier would throw here.

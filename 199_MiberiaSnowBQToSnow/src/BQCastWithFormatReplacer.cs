@@ -1,9 +1,7 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.BQ.Script.Ast;
 using Miberia.BQ.Sql.Ast;
-using Miberia.BQ.Sql.Ast.SqlAst;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
@@ -39,7 +37,7 @@ namespace Miberia.Snow.BQToSnow
             // inline warning.
             if (node.Target is not SqlCastTargetType castType)
             {
-                EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnsupportedSyntaxError, CommentPos.Inline, node.GetFriendlyName());
+                EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnsupportedSyntaxError, CommentPos.Right, node.GetFriendlyName());
                 return node;
             }
 
@@ -69,7 +67,7 @@ namespace Miberia.Snow.BQToSnow
             // warning.
             if (fn == null)
             {
-                EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnsupportedSyntaxError, CommentPos.Inline, node.GetFriendlyName());
+                EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnsupportedSyntaxError, CommentPos.Right, node.GetFriendlyName());
                 return node;
             }
 
@@ -84,7 +82,7 @@ namespace Miberia.Snow.BQToSnow
             // The function is still emitted, with a leading warning that quotes the format.
             if (HasUnsupportedFormatElements(formatForOffsetCheck, BQCastFormatInformationProvider.Instance))
             {
-                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.PartiallyUnsupportedFunction, CommentPos.Leading, formatLit);
+                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.PartiallyUnsupportedFunction, CommentPos.Above, formatLit);
             }
 
             return result;

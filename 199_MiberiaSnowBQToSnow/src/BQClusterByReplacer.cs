@@ -9,7 +9,7 @@ namespace Miberia.Snow.BQToSnow
     [Export("BQ->Snow", typeof(IExtensibleAstDelegate))]
     public class BQClusterByReplacer : BaseReplaceAstDelegate<SqlClusterBy, SqlClusterBy, BQToSnowContext>
     {
-        override public PriorityLevel SCPriority => PriorityLevel.BeforeAssessment;
+        override public PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override bool IsApplicable(SqlClusterBy node, BQToSnowContext context)
         {
@@ -21,7 +21,7 @@ namespace Miberia.Snow.BQToSnow
         protected override bool Replace(SqlClusterBy node, BQToSnowContext ctx, out SqlClusterBy result)
         {
             // Rewrites the clause in parenthesized form before assessment runs.
-            result = node.Copy(clusterStart: null, placed: true, expressions: null, parenthesis: true);
+            result = node.Copy(cluster: null, lpar: true, elementList: null, rpar: true);
             return true;
         }
     }

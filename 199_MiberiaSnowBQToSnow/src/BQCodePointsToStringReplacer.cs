@@ -49,7 +49,7 @@ namespace Miberia.Snow.BQToSnow
             // The empty start value is cast to a character type so the accumulator is a string
             // from the first step; an empty array therefore yields ''.
             SqlCastSpecification initialValue = Sql.CastSpecification(
-                Sql.CastOperand(Sql.LiteralExpr(Sql.Literal("''", LiteralKind.AnsiSql))),
+                Sql.CastOperand(Sql.LiteralExpr(Sql.Literal("''", LiteralKind.String))),
                 Sql.CastTargetType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Character))));
 
             SqlFunctionExpr joinFn = Sql.FunctionExpr(

@@ -21,7 +21,7 @@ namespace Miberia.Snow.BQToSnow
         {
             // Every ':' in the full collation name becomes '-'. For example, "und:ci" becomes
             // "und-ci".
-            string collationName = node.CollationName.GetName(NameFormat.Full).Replace(':', '-');
+            string collationName = node.CollationName.GetName(NameFormat.Fullname).Replace(':', '-');
             return Sql.Collate(Sql.SimpleName(collationName));
         }
     }

@@ -4,7 +4,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.FileProcessing;
 using Miberia.Snow.Common.Replacers;
 
 namespace Miberia.Snow.BQToSnow;
@@ -26,7 +25,7 @@ public class BQCommitReplacer
 
         // Snowflake only needs a plain COMMIT, so the optional
         // WORK / TRANSACTION keyword is removed.
-        if (node.WorkTransaction.Value?.Kind is Keyword.WORK or Keyword.TRANSACTION)
+        if (node.WorkTransaction.Value?.Kind is Keyword.Work or Keyword.Transaction)
         {
             result = node.Copy(workTransaction: Option<SqlWorkTransactionKeyword>.Empty, null, ctx);
         }

@@ -24,7 +24,7 @@ public class BQContributionBoundsPerGroupReplacer : BaseCommentOutEwiReplacer<Sq
 
     protected override bool IsApplicable(SqlNamedArgument node, BQToSnowContext context)
     {
-        return node.ParameterName.GetName().Equals(ContributionBoundsPerGroup, StringComparison.OrdinalIgnoreCase);
+        return node.ParameterName.GetName(NameFormat.SimpleQualified).Equals(ContributionBoundsPerGroup, StringComparison.OrdinalIgnoreCase);
     }
 
     protected override IssueName IssueToApply(SqlNamedArgument node, BQToSnowContext ctx) => IssueName.NoDifferentialPrivacy;

@@ -60,7 +60,7 @@ public class BQConvertValuesClauseToSubQuery : IBQConvertValuesClauseToSubQuery
         }
 
         var unionQuery = Sql.SetOperation(firstSelect, unionParts);
-        return Sql.InsertValuesSubQuery(unionQuery, node.ColumnList);
+        return Sql.InsertValuesSubQuery(unionQuery, node.ColumnList.Value);
     }
 
     /// <summary>

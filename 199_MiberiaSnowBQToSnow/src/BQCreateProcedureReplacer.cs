@@ -5,9 +5,7 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.FileProcessing;
 using Miberia.Snow.Common.InlineProcedures;
-using Miberia.Snow.BigQueryToSnow.Issues;
 using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Sql.Ast;
 
@@ -34,7 +32,7 @@ public class BQCreateProcedureReplacer : BQTopLevelObjectReplaceAstDelegate<SqlC
     protected override void InitTopLevelDependencies(SqlCreateProcedure node, BQToSnowContext ctx)
     {
         ctx.IsProcedure = true;
-        var name = node.SchemaQualifiedRoutineName.GetName();
+        var name = node.SchemaQualifiedRoutineName.GetName(NameFormat.SimpleQualified);
         ctx.ProcedureOrFunctionName = name;
 
         // Out-parameter state starts empty per procedure; child rules fill it in before NewNode
@@ -43,7 +41,7 @@ public class BQCreateProcedureReplacer : BQTopLevelObjectReplaceAstDelegate<SqlC
         {
             OutParameterCount = 0,
             ProcedureHasReturnStatement = false,
-            ProcedureOrFunctionFullName = node.SchemaQualifiedRoutineName.GetName()
+            ProcedureOrFunctionFullName = node.SchemaQualifiedRoutineName.GetName(NameFormat.SimpleQualified)
         };
 
         ctx.ArgumentSymbols = SymbolUtils.GetProcedureParameterSymbols(ctx, node, out _);
@@ -55,7 +53,7 @@ public class BQCreateProcedureReplacer : BQTopLevelObjectReplaceAstDelegate<SqlC
 
         var executeAsCaller = Sf.ExecuteAsClause(Sf.Caller());
         // The language clause goes first, ahead of any options carried over from the source.
-        var languageClause = Sql.LanguageClause((SqlLanguageName)Sf.SpecificLanguague(Sf.LanguagueNameKeyword(LanguageName.sql)));
+        var languageClause = Sql.LanguageClause((SqlLanguageName)Sf.SpecificLanguague(Sf.LanguagueNameKeyword(Miberia.SnowFlake.Sql.Ast.LanguageName.SQL)));
         var configurationOptions = node.GetConfigurationOptions().OfType<ISqlRoutineCharacteristic>().ToList();
         configurationOptions.Insert(0, languageClause);
         var comment = this.ObjectTaggingProvider.GetObjectTagComment(ctx);
@@ -102,6 +100,6 @@ public class BQCreateProcedureReplacer : BQTopLevelObjectReplaceAstDelegate<SqlC
         }
 
         // Without out parameters the procedure returns INT.
-        return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.INT));
+        return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Int));
     }
 }

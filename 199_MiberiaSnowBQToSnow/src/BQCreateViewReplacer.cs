@@ -8,7 +8,7 @@ namespace Miberia.Snow.BQToSnow;
 [Export("BQ->Snow", typeof(IExtensibleAstDelegate))]
 public class BQCreateViewReplacer : BQTopLevelObjectReplaceAstDelegate<SqlCreateView, SqlCreateView>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.Higher;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
     protected override bool IsApplicable(
         SqlCreateView node,
@@ -28,7 +28,7 @@ public class BQCreateViewReplacer : BQTopLevelObjectReplaceAstDelegate<SqlCreate
         // source node's list unchanged.
         ObjectTaggingProvider.AddObjectTagCommentAsDdlOption(viewSpecifications, ctx);
 
-        result = node.Copy(viewSpecification: viewSpecifications, itor: ctx);
+        result = node.Copy(viewSpecification: viewSpecifications, trackerTokenSource: ctx);
 
         return true;
     }

@@ -24,7 +24,7 @@ namespace Miberia.Snow.BQToSnow
         /// This high priority lets the bare name be claimed before other single-name rules act on
         /// it.
         /// </summary>
-        public override PriorityLevel SCPriority => 1000.PriorityLevel();
+        public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
         protected override bool IsApplicable(SqlSingleNameExpr node, BQToSnowContext ctx)
         {
@@ -38,7 +38,7 @@ namespace Miberia.Snow.BQToSnow
             // A parameter or local variable called CURRENT_TIME must keep its meaning, so such
             // symbols are excluded from the rewrite.
             var symbol = ctx.SymbolResolver.GetSymbol(
-                Miberia.AnsiSql.SymbolTable.SqlSymbolKeyFactory.Instance.CreateKey(node.GetName()));
+                Miberia.AnsiSql.SymbolTable.SqlSymbolKeyFactory.Instance.CreateKey(node.GetName(NameFormat.SimpleQualified)));
             return !(symbol is IParameterSymbol) && !(symbol is ILocalVariableSymbol);
         }
 

@@ -47,7 +47,7 @@ namespace Miberia.Snow.BQToSnow
             // rejects the call.
             SqlExpr part = lastArg is SqlArgument sa ? sa.Expr : null;
             if (part is SqlSingleNameExpr singleName)
-                return SupportedNamedParts.Contains(singleName.GetName(NameFormat.InternalName));
+                return SupportedNamedParts.Contains(singleName.GetName(NameFormat.Simple));
             // Only WEEK(weekday) forms that TryGetWeekdayOffset can resolve are accepted, so
             // NewNode never sees an unresolved function part.
             return part is SqlFunctionExpr fn && TryGetWeekdayOffset(fn, out _);
@@ -64,7 +64,7 @@ namespace Miberia.Snow.BQToSnow
             // Status goes on the original node, not the working copy, so assessment counts refer
             // to source tokens.
             if (ctx.OriginalNode is SqlFunctionExpr original)
-                AssessmentDecorations.SetMigrationStatus(original, ctx.ItemInstance, FunctionMigrationStatus.Renamed);
+                AssessmentDecorations.SetMigrationStatus(original, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
 
             Sequence<SqlArgumentBase, SqlComma> args = node.ArgumentList.Arguments;
             // BigQuery lists end before start while DATEDIFF takes start before end, so the two
@@ -86,7 +86,7 @@ namespace Miberia.Snow.BQToSnow
                     return BuildWeekdayDiff(node, ctx, startArg, endArg, weekdayOffset);
 
                 case SqlSingleNameExpr partNameExpr:
-                    return BuildNamedPartDiff(node, ctx, partNameExpr.GetName(NameFormat.InternalName), startArg, endArg);
+                    return BuildNamedPartDiff(node, ctx, partNameExpr.GetName(NameFormat.Simple), startArg, endArg);
 
                 default:
                     return null;
@@ -191,7 +191,7 @@ namespace Miberia.Snow.BQToSnow
             // Copy keeps the original node's surrounding data while swapping in the DATEDIFF name
             // and the reordered arguments.
             return node.Copy(
-                Sql.SingleNameExpr(new SqlIdent("DATEDIFF")),
+                Sql.SingleNameExpr(Sql.Ident("DATEDIFF")),
                 Sql.ArgumentList(new SqlArgumentBase[]
                 {
                     Sql.Argument(Sql.LiteralExpr(part)),

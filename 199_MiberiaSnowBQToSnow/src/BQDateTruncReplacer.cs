@@ -38,7 +38,7 @@ public class BQDateTruncReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, Sql
         // upper case.
         if (partExpr is SqlSingleNameExpr partName)
         {
-            return BQDateWeekUtils.SupportedNamedParts.Contains(partName.GetName(NameFormat.UpperCase));
+            return BQDateWeekUtils.SupportedNamedParts.Contains(partName.GetName(NameFormat.Simple).ToUpperInvariant());
         }
 
         // A function-style part such as WEEK(SUNDAY) qualifies only when its weekday offset can be
@@ -67,7 +67,7 @@ public class BQDateTruncReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, Sql
 
         if (partExpr is SqlSingleNameExpr partIdent)
         {
-            var partName = partIdent.GetName(NameFormat.UpperCase);
+            var partName = partIdent.GetName(NameFormat.Simple).ToUpperInvariant();
             return BuildNamedPartTrunc(node, ctx, partName, dateArg);
         }
 
@@ -84,7 +84,7 @@ public class BQDateTruncReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, Sql
         // Plain WEEK is built with offset 0, the same path as WEEK(SUNDAY)-style parts.
         if (partName.Equals("WEEK", StringComparison.OrdinalIgnoreCase))
         {
-            return BQDateWeekUtils.BuildWeekTruncate(dateArg, offset: 0);
+            return BQDateWeekUtils.BuildWeekTruncate(dateArg, weekdayOffset: 0);
         }
         if (partName.Equals("ISOWEEK", StringComparison.OrdinalIgnoreCase))
         {
@@ -98,7 +98,7 @@ public class BQDateTruncReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, Sql
         // Any other supported name is passed as a literal part, and the arguments are reversed to
         // (part, date).
         var partArg = Sql.Argument(Sql.LiteralExpr(partName));
-        return node.Copy(newArgs: Sql.ArgumentList([partArg, dateArg]), ctx: ctx);
+        return node.Copy(argumentList: Sql.ArgumentList([partArg, dateArg]), trackerTokenSource: ctx);
     }
 
     private static SqlFunctionExpr BuildIsoYearTrunc(SqlArgumentBase dateArg)

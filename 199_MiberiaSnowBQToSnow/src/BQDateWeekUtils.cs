@@ -40,7 +40,7 @@ internal static class BQDateWeekUtils
             && fn.ArgumentList.Arguments.Count == 1)
         {
             if (fn.ArgumentList.Arguments.First is SqlArgument { Expr: SqlSingleNameExpr weekPart }
-                && WeekdayOffsets.TryGetValue(weekPart.GetName(), out offset))
+                && WeekdayOffsets.TryGetValue(weekPart.GetName(NameFormat.SimpleQualified), out offset))
             {
                 return true;
             }

@@ -39,7 +39,7 @@ namespace Miberia.Snow.BQToSnow
                 if (arg1Expr is SqlLiteralExpr)
                     return true;
                 // A non-literal second argument is accepted only when it resolves to TIME.
-                return BQTypeSolver.Instance.GetType(arg1Expr, key => ctx.SymbolResolver.GetSymbol(key)) == SqlType.TIME;
+                return BQTypeSolver.Instance.GetType(arg1Expr, key => ctx.SymbolResolver.GetSymbol(key)) == SqlType.Time;
             }
 
             return false;
@@ -51,7 +51,7 @@ namespace Miberia.Snow.BQToSnow
             AssessmentDecorations.SetMigrationStatus(
                 (SqlFunctionExpr)ctx.OriginalNode,
                 ctx.ItemInstance,
-                FunctionMigrationStatus.Renamed);
+                FunctionMigrationStatus.Transformation);
 
             Sequence<SqlArgumentBase, SqlComma> args = node.ArgumentList.Arguments;
             int count = args.Count;
@@ -59,7 +59,7 @@ namespace Miberia.Snow.BQToSnow
             // DATETIME(y, mo, d, h, mi, s)
             if (count == DatePartsArgCount)
                 return node.Copy(
-                    Sql.SingleNameExpr(new SqlIdent("TIMESTAMP_NTZ_FROM_PARTS")),
+                    Sql.SingleNameExpr(Sql.Ident("TIMESTAMP_NTZ_FROM_PARTS")),
                     null,
                     ctx);
 
@@ -78,11 +78,11 @@ namespace Miberia.Snow.BQToSnow
 
             // This uses the same TIME test as IsApplicable, so the arguments are passed on
             // unchanged to TIMESTAMP_NTZ_FROM_PARTS.
-            if (arg1Expr is SqlTimeLiteral || sqlTypeOfArg1 == SqlType.TIME)
+            if (arg1Expr is SqlTimeLiteral || sqlTypeOfArg1 == SqlType.Time)
             {
                 // Date + time → timestamp form
                 return node.Copy(
-                    Sql.SingleNameExpr(new SqlIdent("TIMESTAMP_NTZ_FROM_PARTS")),
+                    Sql.SingleNameExpr(Sql.Ident("TIMESTAMP_NTZ_FROM_PARTS")),
                     null,
                     ctx);
             }
@@ -94,7 +94,7 @@ namespace Miberia.Snow.BQToSnow
             // cast.
             return BQDatetimeCastHelper.WrapAsTimestampNtz(
                 Sql.FunctionExpr(
-                    Sql.SingleNameExpr(new SqlIdent("CONVERT_TIMEZONE")),
+                    Sql.SingleNameExpr(Sql.Ident("CONVERT_TIMEZONE")),
                     Sql.ArgumentList(newArgs)));
         }
     }

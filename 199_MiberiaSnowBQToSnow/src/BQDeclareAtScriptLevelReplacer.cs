@@ -10,7 +10,6 @@ using Miberia.Snow.Issues;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.SnowFlake.Sql.Ast;
-using Miberia.AnsiSql.Parser.SymbolTable;
 
 namespace Miberia.Snow.BQToSnow;
 
@@ -23,10 +22,10 @@ public class BQDeclareAtScriptLevelReplacer : SingleReplaceAstDelegate<SqlDeclar
 {
     private static readonly HashSet<SqlType> ComplexDataTypes = new HashSet<SqlType>
     {
-        SqlType.ARRAY,
-        SqlType.JSON,
-        SqlType.OBJECT,
-        SqlType.STRUCT
+        SqlType.Array,
+        SqlType.Json,
+        (SqlType)Miberia.SnowFlake.Sql.Enums.SfType.Object,
+        SqlType.Struct
     };
 
     protected override bool IsApplicable(SqlDeclareStatement node, BQToSnowContext context)
@@ -70,7 +69,7 @@ public class BQDeclareAtScriptLevelReplacer : SingleReplaceAstDelegate<SqlDeclar
 
     private bool RequiresComplexDatatypeEwi(SqlName variableName, IAnsiSymbolResolver resolver)
     {
-        var variable = resolver.GetSymbol<ILocalVariableSymbol>(variableName.GetName(NameFormat.Internal));
+        var variable = resolver.GetSymbol<ILocalVariableSymbol>(variableName.GetName(NameFormat.Simple));
         // A missing symbol or an untyped symbol yields no warning.
         return variable?.Type is not null && ComplexDataTypes.Contains(variable.Type.Value);
     }

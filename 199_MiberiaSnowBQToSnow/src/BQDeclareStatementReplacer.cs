@@ -39,16 +39,16 @@ public class BQDeclareStatementReplacer : MultiReplaceAstDelegate<BQStat, SfStat
                     Sql.LocalVariableDeclare(
                         Sql.NameList(new List<SqlName> { variableName }), // Declare one variable for each variable in variableDefinition
                         dataType,
-                        variableDefinition.AssignExpression))));
+                        variableDefinition.AssignExpression.Value))));
 
         return definitions.ToArray();
     }
 
     private bool IsJsonVariable(SqlName name, BQToSnowContext context)
     {
-        var variable = context.SymbolResolver.GetSymbol<ILocalVariableSymbol>(name.GetName(NameFormat.Internal));
+        var variable = context.SymbolResolver.GetSymbol<ILocalVariableSymbol>(name.GetName(NameFormat.Simple));
         // The symbol is dereferenced without a null check, so the resolver must know every
         // declared name.
-        return variable.Type is not null && variable.Type.Value == SqlType.JSON;
+        return variable.Type is not null && variable.Type.Value == SqlType.Json;
     }
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.BQ.Script.Ast;
 using Miberia.BQ.Sql.Ast;
 using Miberia.Snow.BQToSnow.PreProcess;
 

@@ -9,7 +9,7 @@ public class BQDocxTemplateInformation : IDocxTemplateInformation
     /// <summary>
     /// Gives "BigQueryTemplate.docx" from the Ids.BigQuery name.
     /// </summary>
-    public string FileName => $"{nameof(Constants.Ids.BigQuery)}Template.docx";
+    public string FileName => $"{nameof(Constants.LanguageName.BigQuery)}Template.docx";
 
 
     /* Set to -1 when table does not exist */

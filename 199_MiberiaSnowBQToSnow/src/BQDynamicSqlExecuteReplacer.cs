@@ -5,7 +5,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Delegates.DynamicSqlAnalysis;
-using Miberia.Snow.Common.FileProcessing;
 using Miberia.Snow.Issues;
 
 namespace Miberia.Snow.BQToSnow;

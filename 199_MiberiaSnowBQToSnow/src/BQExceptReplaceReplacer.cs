@@ -12,13 +12,13 @@ namespace Miberia.Snow.BQToSnow;
 /// Turns SELECT * EXCEPT(...) into Snowflake's EXCLUDE; REPLACE is passed through unchanged.
 /// </summary>
 [Export("BQ->Snow", typeof(IExtensibleAstDelegate))]
-public class BQExceptReplaceReplacer : SingleReplaceAstDelegate<BQ.BQExceptReplaceOperator, BQ.BQExceptReplaceOperator, BQToSnowContext>
+public class BQExceptReplaceReplacer : SingleReplaceAstDelegate<Miberia.BQ.Sql.Ast.BQExceptReplaceOperator, Miberia.BQ.Sql.Ast.BQExceptReplaceOperator, BQToSnowContext>
 {
     const string Exclude = "EXCLUDE";
-    protected override BQ.BQExceptReplaceOperator NewNode(BQ.BQExceptReplaceOperator node, BQToSnowContext ctx)
+    protected override Miberia.BQ.Sql.Ast.BQExceptReplaceOperator NewNode(Miberia.BQ.Sql.Ast.BQExceptReplaceOperator node, BQToSnowContext ctx)
     {
         // The keyword comparison ignores case, so except(...) is renamed as well.
-        if (node.ExceptReplaceFunction.GetName().GetName().Equals("EXCEPT", StringComparison.OrdinalIgnoreCase))
+        if (node.ExceptReplaceFunction.GetName().GetName(NameFormat.SimpleQualified).Equals("EXCEPT", StringComparison.OrdinalIgnoreCase))
         {
             SqlFunctionExpr except = node.ExceptReplaceFunction.Copy(
                 newName: Sql.SingleNameExpr(Exclude));
@@ -32,7 +32,7 @@ public class BQExceptReplaceReplacer : SingleReplaceAstDelegate<BQ.BQExceptRepla
     /// <summary>
     /// Skips visiting the children of the EXCEPT/REPLACE operator, keeping its tokens.
     /// </summary>
-    protected override void EnterNode(BQ.BQExceptReplaceOperator node, BQToSnowContext ctx)
+    protected override void EnterNode(Miberia.BQ.Sql.Ast.BQExceptReplaceOperator node, BQToSnowContext ctx)
     {
         // Children are skipped so the column list inside EXCEPT is not rewritten by other rules.
         ctx.Visitor.SkipChildren(skipTokens: false);

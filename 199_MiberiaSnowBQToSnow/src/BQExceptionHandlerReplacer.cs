@@ -4,7 +4,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.FileProcessing;
 
 namespace Miberia.Snow.BQToSnow;
 
@@ -25,7 +24,7 @@ public class BQExceptionHandlerReplacer : SingleReplaceAstDelegate<SqlExceptionH
         // The return goes last, so the handler's own statements still run before the procedure
         // exits.
         statements.Add(CreateReturnStatement());
-        return node.Copy(exceptionConditions: null, statements: statements);
+        return node.Copy(condition: null, statements: statements);
     }
 
     private static SfStat CreateReturnStatement()
@@ -45,6 +44,6 @@ public class BQExceptionHandlerReplacer : SingleReplaceAstDelegate<SqlExceptionH
         var objectConstructCall = Sql.FunctionExpr(Sql.SingleNameExpr("OBJECT_CONSTRUCT"),
             Sql.ArgumentList(objectConstructArguments));
 
-        return Sf.Stat(Sql.ReturnStatement(objectConstructCall), nonTerminated: true);
+        return Sf.Stat(Sql.ReturnStatement(objectConstructCall), semicolon: false);
     }
 }

@@ -67,7 +67,7 @@ public abstract class BQExecuteImmediateReplacerBase : SingleReplaceAstDelegate<
         if (argument is SqlCompositeArgument comp &&
             TryGetAsNamePostArgument(comp, out var asName))
         {
-            aliasName = asName.Name.GetName(NameFormat.OnlyOriginalName);
+            aliasName = asName.Name.GetName(NameFormat.SimpleQualified);
             if (string.IsNullOrEmpty(aliasName) ||
                 !comp.Argument.HasValue)
                 return false;

@@ -4,7 +4,6 @@ using System.Linq;
 using Miberia.Snow.Constants;
 using SnowFlake.Common.Script.Ast;
 using Miberia.AnsiSql.AST;
-using Miberia.BQ.Script.Ast;
 using Miberia.BQ;
 using Miberia.Snow.Common;
 using Miberia.SnowFlake.Sql.Ast;
@@ -264,7 +263,7 @@ namespace Miberia.Snow.BQToSnow
                 // IsSnowflakeUsingBindReference then accepts. Running the lift a second time
                 // therefore changes nothing.
                 newItems.Add(us.Copy(
-                    SqlAst.SingleNameExpr(((SqlName)bindName).GetName(NameFormat.FormatRaw)),
+                    SqlAst.SingleNameExpr(((SqlName)bindName).GetName(NameFormat.SimpleQualified)),
                     ctx));
             }
 

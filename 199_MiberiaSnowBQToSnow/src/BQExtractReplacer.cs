@@ -56,7 +56,7 @@ public class BQExtractReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, SqlEx
     {
         // Marked transpiled on the original node before the rewrite; the rewrite itself can still
         // return null.
-        AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)ctx.OriginalNode, ctx.ItemInstance, Miberia.Snow.Assessment.FunctionMigrationStatus.Transpiled);
+        AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)ctx.OriginalNode, ctx.ItemInstance, Miberia.Snow.Assessment.FunctionMigrationStatus.Transformation);
         var firstArgument = FunctionArgumentUtils.GetArgumentAt(node, 0);
         var partName = firstArgument is null ? null : FunctionArgumentUtils.GetExpression<SqlSingleNameExpr>(firstArgument)?.Name.Text;
 
@@ -86,9 +86,9 @@ public class BQExtractReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, SqlEx
             return null;
         }
 
-        var newPartArg = partArg.Copy(newName: Sql.Argument(Sql.SingleNameExpr(snowflakePart)), ctx: ctx);
+        var newPartArg = partArg.Copy(argument: Sql.Argument(Sql.SingleNameExpr(Sql.Ident(snowflakePart))), trackerTokenSource: ctx);
         // The new list holds just the rebuilt composite argument, which still carries the date
         // expression.
-        return node.Copy(newArgs: Sql.ArgumentList([newPartArg]), ctx: ctx);
+        return node.Copy(argumentList: Sql.ArgumentList([newPartArg]), trackerTokenSource: ctx);
     }
 }

@@ -1,15 +1,14 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.BQ.Sql.Ast;
+using Keyword = Miberia.AnsiSql.AST.Keyword;
 using System;
 using System.ComponentModel.Composition;
 using Miberia.Snow.Common;
 using Miberia.AnsiSql.Parser;
 using Miberia.Snow.Constants;
-using Miberia.BQ.Script.Parser;
 using Miberia.SnowFlake.Sql.Ast;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Expression;
 using SnowFlake.Common.Script.Ast;
 
 namespace Miberia.Snow.BQToSnow
@@ -24,7 +23,7 @@ namespace Miberia.Snow.BQToSnow
             // them, so NewNode returns the node unchanged.
             return node.Action.Kind switch
             {
-                Keyword.LEAVE or Keyword.BREAK or Keyword.CONTINUE or Keyword.ITERATE => true,
+                Keyword.Leave or Keyword.Break or Keyword.Continue or Keyword.Iterate => true,
                 _ => false,
             };
         }
@@ -53,9 +52,9 @@ namespace Miberia.Snow.BQToSnow
         {
             switch (sourceAction)
             {
-                case Keyword.ITERATE:
+                case Keyword.Iterate:
                     return FlowInterruptionAction.Continue;
-                case Keyword.LEAVE:
+                case Keyword.Leave:
                     return FlowInterruptionAction.Break;
                 default:
                     return null;

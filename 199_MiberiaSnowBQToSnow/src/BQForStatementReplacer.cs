@@ -32,7 +32,7 @@ public class BQForStatementReplacer : ScopeReplaceAstDelegate<SqlForStatement, S
         var forLoopBody = (SqlForDoLoopBody)node.LoopBody;
 
         // Create a new cursor name
-        string cursorName = node.NameList.Names.First.GetName(NameFormat.Internal) + CursorSuffix + "_" + ++ctx.ForCursorCounter;
+        string cursorName = node.NameList.Names.First.GetName(NameFormat.Simple) + CursorSuffix + "_" + ++ctx.ForCursorCounter;
 
         ISqlSetQuery cursorQuery = QueryAsSetQuery(body.CursorSpecification);
         // Loops whose query is not a set query are left as they are.

@@ -22,8 +22,8 @@ public class BQForSystemTimeReplacer : SingleReplaceAstDelegate<SqlForKeywordPer
     protected override SfAtBeforeTimeTravel NewNode(SqlForKeywordPeriodAs node, BQToSnowContext ctx)
     {
         SqlExpr pointInTime = node.PointInTime;
-        var forSystemTime = Sf.TimestampOffsetStatementKeyword(TimestampOffsetStatement.TIMESTAMP);
-        return Sf.AtBeforeTimeTravel(Sf.AtBeforeKeyword(AtBefore.AT),
+        var forSystemTime = Sf.TimestampOffsetStatementKeyword(TimestampOffsetStatement.Timestamp);
+        return Sf.AtBeforeTimeTravel(Sf.AtBeforeKeyword(AtBefore.At),
             Sf.TimeTravelOption(forSystemTime, pointInTime));
     }
 }

@@ -29,7 +29,7 @@ namespace Miberia.Snow.BQToSnow
             // Keeps the geography and the distance; every argument from the third on is dropped,
             // so quadrant and endcap options are lost, hence the semantic-difference warning.
             var newArgs = Sql.ArgumentList(new Sequence<SqlArgumentBase, SqlComma>() { args[0], args[1] });
-            var newNode = node.Copy(argumentList: newArgs, copyTracker: ctx);
+            var newNode = node.Copy(argumentList: newArgs, trackerTokenSource: ctx);
 
             EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.SnowSupportedFunctionWithSemanticDifferenceEwi);
 
@@ -45,8 +45,8 @@ namespace Miberia.Snow.BQToSnow
         protected override SqlFunctionExpr NewNode(SqlFunctionExpr node, BQToSnowContext ctx)
         {
             SqlFunctionExpr newNode = node.Copy(
-                functionName: Sql.SingleNameExpr(nameAst: "ST_CENTROID"),
-                copyTracker: ctx
+                name: Sql.SingleNameExpr(Sql.Ident("ST_CENTROID")),
+                trackerTokenSource: ctx
             );
             EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.GeographySqrtSupportedPartiallyEwi);
 
@@ -54,7 +54,7 @@ namespace Miberia.Snow.BQToSnow
             // the output is a same-named copy.
             if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr original)
             {
-                original.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Partial);
+                original.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
             }
             return newNode;
         }
@@ -75,7 +75,7 @@ namespace Miberia.Snow.BQToSnow
             }
 
             var newArgs = Sql.ArgumentList(new Sequence<SqlArgumentBase, SqlComma>() { args[0], args[1] });
-            var newNode = node.Copy(argumentList: newArgs, copyTracker: ctx);
+            var newNode = node.Copy(argumentList: newArgs, trackerTokenSource: ctx);
 
             // Only a literal FALSE third argument matches the behaviour the two-argument call
             // already has; any other value, including a column or parameter, is treated as a
@@ -85,7 +85,7 @@ namespace Miberia.Snow.BQToSnow
                 if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr original)
                 {
                     EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.StDistanceUseSpheroidNotSupported);
-                    original.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Partial);
+                    original.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
                 }
             }
 
@@ -114,8 +114,8 @@ namespace Miberia.Snow.BQToSnow
 
             // Renames the function while keeping its single argument.
             var newNode = node.Copy(
-                functionName: Sql.SingleNameExpr(nameAst: TargetFunctionName),
-                copyTracker: ctx
+                name: Sql.SingleNameExpr(Sql.Ident(TargetFunctionName)),
+                trackerTokenSource: ctx
             );
             return newNode;
         }
@@ -145,7 +145,7 @@ namespace Miberia.Snow.BQToSnow
             }
 
             var newArgs = Sql.ArgumentList(new Sequence<SqlArgumentBase, SqlComma>() { args[0] });
-            var newNode = node.Copy(argumentList: newArgs, copyTracker: ctx);
+            var newNode = node.Copy(argumentList: newArgs, trackerTokenSource: ctx);
 
             // Same rule as ST_DISTANCE: only a literal FALSE spheroid flag is dropped silently.
             if (!BQSpheroidArgumentHelper.IsLiteralFalse(args[1]))
@@ -153,7 +153,7 @@ namespace Miberia.Snow.BQToSnow
                 if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr original)
                 {
                     EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.StLengthUseSpheroidNotSupported);
-                    original.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Partial);
+                    original.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
                 }
             }
 
@@ -196,7 +196,7 @@ namespace Miberia.Snow.BQToSnow
             // Built without an argument list, so the output has no parentheses; the warning
             // records that difference.
             var newNode = Sql.FunctionExpr(
-                functionName: Sql.SingleNameExpr(nameAst: "CURRENT_USER"),
+                name: Sql.SingleNameExpr(Sql.Ident("CURRENT_USER")),
                 argumentList: null
                 );
             EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.SnowCurrentUserFunctionParenthesesEwi);

@@ -48,7 +48,7 @@ namespace Miberia.Snow.BQToSnow
             AssessmentDecorations.SetMigrationStatus(
                 (SqlFunctionExpr)ctx.OriginalNode,
                 ctx.ItemInstance,
-                FunctionMigrationStatus.Incompatible);
+                FunctionMigrationStatus.Pending);
 
             var startExpr = node.ArgumentList.Arguments[0].GetExpr();
             var endExpr = node.ArgumentList.Arguments[1].GetExpr();

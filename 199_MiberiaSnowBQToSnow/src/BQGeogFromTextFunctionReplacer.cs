@@ -22,7 +22,7 @@ public class BQGeogFromTextFunctionReplacer : SingleReplaceAstDelegate<SqlFuncti
         {
             expr = Sql.Argument(firstArg);
             EwiProcessor.AddEwiDecoration(expr, ctx, IssueName.FunctionAttributesRemoved,
-                Zenletia.Common.AST.CommentPos.TrimmedOrCentered, "ST_GEOGFROMTEXT");
+                Zenletia.Common.AST.CommentPos.Right, "ST_GEOGFROMTEXT");
         }
         else if (node.ArgumentList.Arguments.Count > 1)
         {
@@ -32,7 +32,7 @@ public class BQGeogFromTextFunctionReplacer : SingleReplaceAstDelegate<SqlFuncti
                 Sql.ArgumentList([firstArg])) as SqlFunctionExpr;
             expr = newNode;
             EwiProcessor.AddEwiDecoration(expr!, ctx, IssueName.UnsupportedFunctionArgumentsRemoved,
-                Zenletia.Common.AST.CommentPos.TrimmedOrCentered);
+                Zenletia.Common.AST.CommentPos.Right);
         }
         else
         {

@@ -35,7 +35,7 @@ public class BQGeogPointFunctionReplacer : SingleReplaceAstDelegate<SqlFunctionE
             string result = $"POINT({longitude} {latitude})";
             expr = Sql.Argument(Sql.LiteralExpr(result));
             EwiProcessor.AddEwiDecoration(expr, ctx, IssueName.FunctionAttributesRemoved,
-                Zenletia.Common.AST.CommentPos.TrimmedOrCentered, "ST_GEOGPOINT");
+                Zenletia.Common.AST.CommentPos.Right, "ST_GEOGPOINT");
         }
         else
         {

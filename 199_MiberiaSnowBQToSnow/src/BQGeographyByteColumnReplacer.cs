@@ -22,7 +22,7 @@ public class BQGeographyByteColumnReplacer : SingleReplaceAstDelegate<SqlSingleN
 
     // The parent check limits the rewrite to select list items, so uses in WHERE or JOIN
     // conditions are not wrapped.
-    return (columnType == SqlType.Geography || columnType == SqlType.Bytes) && ctx.Parent is SqlSelectBody;
+    return (columnType == SqlType.Geography || columnType == (SqlType)Miberia.BQ.Sql.Ast.BQType.Bytes) && ctx.Parent is SqlSelectBody;
   }
 
   protected override SqlFunctionExpr NewNode(SqlSingleNameExpr node, BQToSnowContext ctx) {

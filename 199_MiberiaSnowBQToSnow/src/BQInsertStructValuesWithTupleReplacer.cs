@@ -12,7 +12,7 @@ public class BQInsertStructValuesWithTupleReplacer : BaseCommentOutEwiReplacer<S
     /// Highest priority lets this rule claim the values constructor before other rules touch its
     /// struct tuples.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.Highest;
+    public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
     protected override bool IsApplicable(SqlInsertValuesConstructor node, BQToSnowContext context)
     {

@@ -36,7 +36,7 @@ public class BQInsertValuesSubqueryReplacer : SingleReplaceAstDelegate<SqlSelect
     {
       List<SqlExpr> addedNullValidation = BQArrayTransformationUtils.AddIfNullValidationToExpressionsAtIndexes(node.Columns.ToList(), localCtx.ExpressionsRequiringNullValidation);
 
-      return node.Copy(source: null, columns: addedNullValidation);
+      return node.Copy(columns: addedNullValidation);
     }
 }
 

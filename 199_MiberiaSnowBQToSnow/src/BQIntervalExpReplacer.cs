@@ -38,7 +38,7 @@ namespace Miberia.Snow.BQToSnow{
             {
                 // Anywhere else the literal is kept as is and flagged for manual review.
                 newNode = node;
-                EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName._407, data: string.Empty);
+                EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName._407, args: [string.Empty]);
             }
             return newNode;
         }

@@ -6,6 +6,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.BQ.Sql.Ast;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 using Sql = Miberia.AnsiSql.AST.SqlEmit;
 namespace Miberia.Snow.BQToSnow
 {
@@ -48,7 +49,7 @@ namespace Miberia.Snow.BQToSnow
             // A multiplier of 1 keeps the original expression without parentheses or a
             // multiplication.
             SqlExpr innerExpr = multiplier != 1
-                ? Sql.Mult(Sql.ParenthesizedExpr(new List<SqlExpr> { expr.ValueExpressionPrimary }), Sql.LiteralExpr(Sql.Literal(multiplier.ToString("0.######"), LiteralKind.Numeric)))
+                ? Sql.Mult(Sql.ParenthesizedExpr(new List<SqlExpr> { expr.ValueExpressionPrimary }), Sql.LiteralExpr(Sql.Literal(multiplier.ToString("0.######"), LiteralKind.Decimal)))
                 : expr.ValueExpressionPrimary;
             var qualifier = ctx.IntervalLiteralGenerator.GetIntervalQualifier(unit);
             var intervalType = Sql.IntervalType(qualifier);

@@ -5,7 +5,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.SqlAny;
 using Miberia.Snow.Issues;
 
 namespace Miberia.Snow.BQToSnow

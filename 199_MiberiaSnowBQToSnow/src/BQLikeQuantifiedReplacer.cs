@@ -6,6 +6,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.BQ.Sql.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
+using Keyword = Miberia.AnsiSql.AST.Keyword;
 
 namespace Miberia.Snow.BQToSnow;
 
@@ -57,7 +58,7 @@ public class BQLikeQuantifiedReplacer : SingleReplaceAstDelegate<BQLikeQuantifie
 
     private static SqlQuantifierAlias ResolveAlias(SqlQuantifierAlias original, bool negated)
     {
-        var isAll = original.Kind == Keyword.ALL || original.Kind == Keyword.T_All;
+        var isAll = original.Kind == Keyword.All || original.Kind == Keyword.All;
         if (negated)
         {
             // Negation flips the quantifier: NOT LIKE ALL becomes NOT (LIKE SOME), and NOT LIKE

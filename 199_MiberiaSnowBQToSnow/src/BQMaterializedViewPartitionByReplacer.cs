@@ -10,7 +10,7 @@ namespace Miberia.Snow.BQToSnow;
 [Export("BQ->Snow", typeof(IExtensibleAstDelegate))]
 public class BQMaterializedViewPartitionByReplacer : BaseRemoveNodeReplacer<BQMaterializedViewPartitionBy, BQToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.Mandatory;
+    public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
     protected override bool IsApplicable(
         BQMaterializedViewPartitionBy node,

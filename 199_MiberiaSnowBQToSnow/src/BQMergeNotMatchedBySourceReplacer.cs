@@ -22,7 +22,7 @@ namespace Miberia.Snow.BQToSnow
             // any other node type would throw here.
             return node.Not.HasValue == true &&
                    node.ByTargetSource.HasValue == true &&
-                   ((SqlKeyword)node.ByTargetSource.Value.TargetSource).Kind == SqlKeyword.KeywordKind._SOURCE;
+                   ((SqlKeyword)node.ByTargetSource.Value.TargetSource).Kind == Keyword.Source;
         }
         protected override SqlMergeWhenMatchedClause NewNode(SqlMergeWhenMatchedClause node, BQToSnowContext ctx)
         {

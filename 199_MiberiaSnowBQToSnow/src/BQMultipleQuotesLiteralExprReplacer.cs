@@ -38,11 +38,11 @@ public class BQMultipleQuotesLiteralExprReplacer :
     {
         if (escapedSequences[1] != string.Empty)
         {
-            EwiProcessor.AddEwiDecoration(result, ctx, Snow.Issues.IssueName.CharNotEscapedRemoved, arguments: escapedSequences[1]);
+            EwiProcessor.AddEwiDecoration(result, ctx, Snow.Issues.IssueName.CharNotEscapedRemoved, args: [escapedSequences[1]]);
         }
         if (escapedSequences[2] != string.Empty)
         {
-            EwiProcessor.AddEwiDecoration(result, ctx, Snow.Issues.IssueName.CharNotEscapedRemoved, arguments: escapedSequences[2]);
+            EwiProcessor.AddEwiDecoration(result, ctx, Snow.Issues.IssueName.CharNotEscapedRemoved, args: [escapedSequences[2]]);
         }
         if (escapedSequences[3] != string.Empty)
         {

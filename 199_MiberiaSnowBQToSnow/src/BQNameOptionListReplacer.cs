@@ -1,12 +1,10 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
-using Miberia.Assessment.AssessmentMode.Infrastructure.Utils;
 using Miberia.Assessment.AssessmentMode.Model;
 using Miberia.BQ.Sql.Ast;
 using Miberia.SnowFlake.Sql.Ast;
 using System.ComponentModel.Composition;
-using Miberia.AnsiSql.AST.Visitors;
 using Miberia.Snow.Common;
 
 namespace Miberia.Snow.BQToSnow;
@@ -32,7 +30,7 @@ public class BQNameOptionListReplacer : SingleReplaceAstDelegate<BQNameOption, S
         var commentClause = Sf.CommentClause(Sql.LiteralExpr(sanitizedDescription));
 
         var newNode = Sf.ColumnNameComment(node.Name, commentClause);
-        AssessmentExtensions.MarkTransformation(ctx.OriginalNode, ctx, AssessmentStatus.Ready);
+        AssessmentExtensions.MarkTransformation(ctx.OriginalNode, ctx, AssessmentStatus.Migrated);
 
         return newNode;
     }

@@ -26,7 +26,7 @@ public class BQNamedParameterReplacer : SingleReplaceAstDelegate<BQNamedParamete
         // Marks the script so later steps know it needs named parameter values supplied.
         ctx.ScriptContainsNamedParameters = true;
 
-        return Sf.CliVariableNameExpr(node.GetName(NameFormat.OriginalScriptFormatting));
+        return Sf.CliVariableNameExpr(node.GetName(NameFormat.SimpleQualified));
 
     }
 }

@@ -48,9 +48,9 @@ namespace Miberia.Snow.BQToSnow
             // Passing a null argument list to Copy is meant to carry over the original arguments
             // unchanged.
             return node.Copy(
-                functionName: Sql.SingleNameExpr("PUBLIC." + functionName), 
+                name: Sql.SingleNameExpr(Sql.Ident("PUBLIC." + functionName)), 
                 argumentList: null,
-                ctx: ctx);
+                trackerTokenSource: ctx);
         }
     }
 }

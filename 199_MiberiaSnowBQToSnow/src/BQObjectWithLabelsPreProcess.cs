@@ -46,7 +46,7 @@ public class BQObjectWithLabelsPreProcess : BaseSearchAstDelegate<SqlDataDefinit
         // value.
         List<string> labelExprList = arrayLiteralExpr.Expressions.Where(x => x is SqlParenthesizedExpr).Select(x =>
         {
-            return LiteralEmitterUtils.RemoveMultipleQuotes(((SqlParenthesizedExpr)x).GetLabel().innerValue);
+            return LiteralEmitterUtils.RemoveMultipleQuotes(((SqlParenthesizedExpr)x).GetLabel().value);
         }).ToList();
 
         BQOptions configOption = objectWithOptions.GetConfigurationOption<BQOptions>();

@@ -1,6 +1,5 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Assessment.AssessmentMode.Infrastructure.Utils;
 using Miberia.Assessment.AssessmentMode.Model;
 using Miberia.BQ.Sql.Ast;
 using Miberia.Common.Collections;
@@ -90,10 +89,10 @@ public class BQOptionsColumnConstraintReplacer : MultiReplaceAstDelegate<ISqlCol
             {
                 unsupportedOptions.Add(option);
             }
-            else if (!nameExprValue.Name.GetName().Equals(SupportedOptionName, StringComparison.InvariantCultureIgnoreCase))
+            else if (!nameExprValue.Name.GetName(NameFormat.SimpleQualified).Equals(SupportedOptionName, StringComparison.InvariantCultureIgnoreCase))
             {
                 unsupportedOptions.Add(option);
-                unsupportedOptionNames.Add(nameExprValue.Name.GetName().ToLowerInvariant());
+                unsupportedOptionNames.Add(nameExprValue.Name.GetName(NameFormat.SimpleQualified).ToLowerInvariant());
             }
         }
     }
@@ -112,7 +111,7 @@ public class BQOptionsColumnConstraintReplacer : MultiReplaceAstDelegate<ISqlCol
             optionsNode,
             ctx,
             IssueName.WITH_UNSUPPORTED_OPTION,
-            CommentPos.None,
+            Zenletia.Common.AST.CommentPos.Above,
             containedOptions);
 
         columnDefinitionOptions.Add(optionsNode);

@@ -5,7 +5,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Microsoft.Extensions.Logging;
 using Miberia.AnsiSql.AST;
-using Miberia.Assessment.AssessmentMode.Core.Replacers;
 using Miberia.BQ.Sql.Ast;
 using Miberia.Common.Collections;
 using Miberia.Snow.AnsiToSnow;
@@ -44,7 +43,7 @@ namespace Miberia.Snow.BQToSnow
             // fragment is returned bare.
             if (joinedNames.Length > 0)
             {
-                EwiProcessor.AddEwiDecoration(fragment, ctx, issue, CommentPos.Inline, joinedNames);
+                EwiProcessor.AddEwiDecoration(fragment, ctx, issue, CommentPos.Right, joinedNames);
             }
 
             return fragment;
@@ -106,7 +105,7 @@ namespace Miberia.Snow.BQToSnow
             {
                 if (option is SqlNameExprValue nameOption)
                 {
-                    var name = nameOption.Name.GetName(NameFormat.BQ);
+                    var name = nameOption.Name.GetName(NameFormat.SimpleQualified);
                     // Quotes are trimmed only for the prefix test. The stored name keeps its
                     // quotes, so it matches the form compared against in GetUnsupportedOptions.
                     if (name.Trim('"').StartsWith(ContainerOptionPrefix, StringComparison.OrdinalIgnoreCase))

@@ -58,13 +58,13 @@ namespace Miberia.Snow.BQToSnow
                 FormatTransformer.HasFunctionMappings(currentFormat, infoProvider))
             {
                 EwiProcessor.AddEwiDecoration(finalExpression,
-                    ctx.OriginalNode, ctx, IssueName.SFCTFunctionFormatMappingsIssue, CommentPos.Before,
+                    ctx.OriginalNode, ctx, IssueName.SFCTFunctionFormatMappingsIssue, CommentPos.Left,
                     currentFormat);
-                AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)ctx.OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.PARTIALLY_SUPPORTED);
+                AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)ctx.OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
                 return finalExpression;
             }
             // Every format element maps directly, so the call is recorded as fully supported.
-            AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)ctx.OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.FULLY_SUPPORTED);
+            AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)ctx.OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.Direct);
             return finalExpression;
         }
     }

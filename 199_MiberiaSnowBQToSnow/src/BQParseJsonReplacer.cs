@@ -23,7 +23,7 @@ public class BQParseJsonReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, Sql
     {
         // The name is compared after quotes are stripped, so quoted spellings of PARSE_JSON also
         // match.
-        return FunctionArgumentUtils.GetFunctionName(node, NameFormat.Native)
+        return FunctionArgumentUtils.GetFunctionName(node, NameFormat.SimpleQualified)
             .RemoveMultipleQuotes()
             .Equals("PARSE_JSON", StringComparison.OrdinalIgnoreCase);
     }
@@ -61,7 +61,7 @@ public class BQParseJsonReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, Sql
         // Only named arguments are checked; a positional argument is always kept, whatever its
         // value.
         return arg is SqlNamedArgument namedArg &&
-               namedArg.ParameterName.GetName(NameFormat.Unquoted | NameFormat.RemoveQuotes)
+               namedArg.ParameterName.GetName(NameFormat.Simple)
                    .Equals(WideNumberMode, StringComparison.OrdinalIgnoreCase);
     }
 }

@@ -34,7 +34,7 @@ public class BQParseTimeReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, Sql
         // with an inline warning naming format_string.
         if (FunctionArgumentUtils.GetExpression(formatArg) is not SqlLiteralExpr)
         {
-            EwiProcessor.AddEwiDecoration(node, ctx, PPR.EWI.IREG, CommentPos.Inline, new[] { FormatParameter });
+            EwiProcessor.AddEwiDecoration(node, ctx, PPR.EWI.IREG, CommentPos.Right, new[] { FormatParameter });
             return node;
         }
 

@@ -28,7 +28,7 @@ public class BQParseTimestampReplacer : SingleReplaceAstDelegate<SqlFunctionExpr
 
         if (FunctionArgumentUtils.GetExpression(formatArg) is not SqlLiteralExpr)
         {
-            EwiProcessor.AddEwiDecoration(node, ctx, PPR.EWI.IREG, CommentPos.Inline, [FormatParameter]);
+            EwiProcessor.AddEwiDecoration(node, ctx, PPR.EWI.IREG, CommentPos.Right, [FormatParameter]);
             return node;
         }
 
@@ -69,7 +69,7 @@ public class BQParseTimestampReplacer : SingleReplaceAstDelegate<SqlFunctionExpr
             convertTzFunction,
             Sql.DateTimeType(Sf.TimestampTZ()));
 
-        EwiProcessor.AddEwiDecoration(result, ctx, PPR.EWI.HADS, CommentPos.Inline);
+        EwiProcessor.AddEwiDecoration(result, ctx, PPR.EWI.HADS, CommentPos.Right);
         return result;
     }
 

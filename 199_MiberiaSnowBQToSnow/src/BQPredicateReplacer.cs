@@ -20,15 +20,15 @@ namespace Miberia.Snow.BQToSnow
             var hasNot = node.Not.HasValue;
             // Negation is needed for IS NOT TRUE and IS FALSE. For example, x IS FALSE becomes
             // NVL(NOT x, FALSE) and x IS NOT TRUE becomes NVL(NOT x, TRUE).
-            var negateValue = ((node.Predicate.Kind == Keyword.TRUE && hasNot) ||
-                               (node.Predicate.Kind == Keyword.FALSE && !hasNot));
+            var negateValue = ((node.Predicate.Kind == Keyword.True && hasNot) ||
+                               (node.Predicate.Kind == Keyword.False && !hasNot));
 
             // IS NULL passes through unchanged, and IS UNKNOWN is rewritten to the equivalent IS
             // NULL.
             return node.Predicate.Kind switch
             {
-                Keyword.NULL => node,
-                Keyword.UNKNOWN => node.Copy(null, null, BQ.PredicateKeyword(BQPredicates.NULL), ctx),
+                Keyword.Null => node,
+                Keyword.Unknown => node.Copy(null, null, BQ.PredicateKeyword(BQPredicates.Null), ctx),
                 _ => CreateNvlFunction(node.Predicative, negateValue, hasNot),
             };
         }

@@ -7,7 +7,6 @@ using Miberia.Snow.Common;
 using Miberia.Snow.BQToSnow.Utils;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.Issues;
-using Miberia.BQ.Script.Ast;
 using Miberia.BQ.Sql.Ast;
 using System.Linq;
 
@@ -66,7 +65,7 @@ namespace Miberia.Snow.BQToSnow
             // declared exception.
             if (!isStaticMessage)
             {
-                EwiProcessor.AddEwiDecoration(raiseStatementSf, ctx, IssueName.DynamicExceptionMessage, CommentPos.OwnLineAbove, "RAISE USING MESSAGE");
+                EwiProcessor.AddEwiDecoration(raiseStatementSf, ctx, IssueName.DynamicExceptionMessage, CommentPos.Above, "RAISE USING MESSAGE");
             }
 
             return Sf.CompoundStat(exceptionDeclareStatement, raiseStatementSf);

@@ -7,8 +7,7 @@ namespace Miberia.Snow.BQToSnow
     using Miberia.AnsiSql.AST;
     using Miberia.Snow.Common;
     using Miberia.Snow.Common.Replacers;
-    using Miberia.BQ.Script.Ast;
-    using SnowFlake.Common.Script.Ast;
+    using global::SnowFlake.Common.Script.Ast;
 
     [ExtensibleAstDelegateExport("BQ->Snow")]
     public class BQRepeatReplacer : SingleReplaceAstDelegate<SqlRepeat, SqlRepeat, BQToSnowContext>
@@ -27,7 +26,7 @@ namespace Miberia.Snow.BQToSnow
                     : Sql.ParenthesizedExpr(new List<SqlExpr> { repeatCondition });
 
             // Copy the Body with the new condition
-            var body = node.Body.Copy(null, parenthesizedRepeatCondition, ctx: ctx);
+            var body = node.Body.Copy(null, parenthesizedRepeatCondition, trackerTokenSource: ctx);
 
             return Sql.Repeat(body);
         }

@@ -24,7 +24,7 @@ namespace Miberia.Snow.BQToSnow
             // the copy also clears the options.
             if (node.WorkOrTransaction.Value?.Kind is Keyword.Work or Keyword.Transaction)
             {
-                result = node.Copy(workOrTransaction: Option<SqlWorkTransactionKeyword>.Empty, options: null, tracker: ctx);
+                result = node.Copy(workOrTransaction: Option<SqlWorkTransactionKeyword>.Empty, options: null, trackerTokenSource: ctx);
             }
 
             return true;

@@ -2,15 +2,12 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.BQ.Memento;
 using Miberia.BQ.Sql.Ast;
-using Miberia.BQ.Sql.Ast.SqlAst;
 using Miberia.BQ.SymbolTable;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.FriendlyNameManager;
+using static Miberia.Snow.Common.FriendlyNameManager;
 using Miberia.Snow.Issues;
 using System.ComponentModel.Composition;
-using static Miberia.Snow.Common.GotoHelper;
 
 namespace Miberia.Snow.BQToSnow
 {
@@ -34,7 +31,7 @@ namespace Miberia.Snow.BQToSnow
             }
 
             // Casts whose target is not a plain type are kept unchanged with an inline warning.
-            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnsupportedSyntaxError, CommentPos.Inline, node.GetFriendlyName());
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnsupportedSyntaxError, CommentPos.Right, node.GetFriendlyName());
             return node;
         }
     }

@@ -96,11 +96,11 @@ public class BQSafePrefixConversionFunctionReplacer : SingleReplaceAstDelegate<S
             FormatTransformer.HasFunctionMappings(bqFormat, formatProvider))
         {
             EwiProcessor.AddEwiDecoration(newNode, ((ReplaceState)ctx).OriginalNode, ctx,
-                IssueName.FormatSpecifierNotSupported, Zenletia.Common.AST.CommentPos.TrimmedOrCentered, bqFormat);
+                IssueName.FormatSpecifierNotSupported, Zenletia.Common.AST.CommentPos.Right, bqFormat);
 
             if (originalNode is not null)
             {
-                AssessmentDecorations.SetMigrationStatus(originalNode, ctx.ItemInstance, FunctionMigrationStatus.Warning);
+                AssessmentDecorations.SetMigrationStatus(originalNode, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
             }
 
             return newNode;
@@ -108,7 +108,7 @@ public class BQSafePrefixConversionFunctionReplacer : SingleReplaceAstDelegate<S
 
         if (originalNode is not null)
         {
-            AssessmentDecorations.SetMigrationStatus(originalNode, ctx.ItemInstance, FunctionMigrationStatus.Supported);
+            AssessmentDecorations.SetMigrationStatus(originalNode, ctx.ItemInstance, FunctionMigrationStatus.Direct);
         }
 
         return newNode;

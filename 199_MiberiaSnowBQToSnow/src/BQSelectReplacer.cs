@@ -12,7 +12,6 @@ using Miberia.Snow.Common.Replacers;
 using Miberia.Snow.BQToSnow.PreProcess;
 using Miberia.Snow.Issues;
 using Miberia.BQ.Sql.Ast;
-using Miberia.BQ.Script.Ast;
 using Miberia.SnowFlake.Sql.Ast;
 
     [ExtensibleAstDelegateExport("BQ->Snow")]
@@ -47,10 +46,10 @@ public class BQSelectReplacer : BQTopLevelQueryReplaceAstDelegate<SqlSelect, Sql
 
             // The original select becomes a nested derived table, so the outer SELECT reads from
             // it without any further clauses.
-            List<SqlFromElement> fromElements = new List<SqlFromElement> { Sql.DerivedTableFactor(Sql.SubQuery(node, nested: true, keepHead: true), null) };
+            List<SqlFromElement> fromElements = new List<SqlFromElement> { Sql.DerivedTableFactor(Sql.SubQuery(node, lpar: true, rpar: true), null) };
             SqlFromClause fromClause = Sql.FromClause(from: true, fromElements);
 
-            SqlSelectBody selectBody = Sql.SelectBody(null, elements: columns,
+            SqlSelectBody selectBody = Sql.SelectBody(null, columns: columns,
                                                            new List<SqlSelectBodyClause>() { fromClause });
 
             return node.Copy(selectBody);

@@ -21,7 +21,7 @@ public class BQSelectStructElementReplacer : SingleReplaceAstDelegate<SqlQualifi
         var curr = ResolverLeftExprType(node, context);
 
         return context.SymbolResolver.GetSymbol<Miberia.AnsiSql.SymbolTable.StructSymbol>(node.GetName(NameFormat.Qualified)) != null
-            || (curr?.Value == SqlType.Structure || curr?.Value == SqlType.Array);
+            || (curr?.Value == SqlType.Struct || curr?.Value == SqlType.Array);
     }
 
     private static Miberia.AnsiSql.SymbolTable.SqlSymbolType? ResolverLeftExprType(SqlQualifiedNameExpr node, BQToSnowContext context)
@@ -37,7 +37,7 @@ public class BQSelectStructElementReplacer : SingleReplaceAstDelegate<SqlQualifi
     protected override SfSemiStructuredAccessExpression NewNode(SqlQualifiedNameExpr node, BQToSnowContext ctx)
     {
         // Remove qualifier reference (aliasing cases).
-        SfSemiStructuredAccessExpression result = Sf.SemiStructuredAccessExpression(node.Left, Sql.SimpleName(Sql.Ident(node.Right.GetName(NameFormat.UnQualified))));
+        SfSemiStructuredAccessExpression result = Sf.SemiStructuredAccessExpression(node.Left, Sql.SimpleName(Sql.Ident(node.Right.GetName(NameFormat.Simple))));
 
         // Preserving Decorations.
         TryPreserveReferencedItemDecorations(node, ctx, result);

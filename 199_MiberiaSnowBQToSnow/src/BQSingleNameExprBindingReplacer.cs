@@ -18,7 +18,7 @@ namespace Miberia.Snow.BQToSnow
         /// <summary>
         /// Highest priority makes binding run before replacers that read variable names.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.Highest;
+        public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
         protected override bool IsApplicable(SqlSingleNameExpr node, BQToSnowContext context)
         {

@@ -31,7 +31,7 @@ public class BQSingleNameExprReplacer : SingleReplaceAstDelegate<SqlExprName, Sq
     {
         // Peek is safe here because IsApplicable already checked that a scope exists on the stack.
         var selectScopeInfo = ctx.SelectScopes.Peek();
-        var columnName = node.GetName(NameFormat.OraRaw);
+        var columnName = node.GetName(NameFormat.SimpleQualified);
 
         // Key and Value are the same, as we are not aware of possible aliases at this.
         selectScopeInfo.ColumnNameMappings[columnName] = columnName;

@@ -14,7 +14,7 @@ internal static class BQSpheroidArgumentHelper
     public static bool IsLiteralFalse(SqlArgumentBase argument)
     {
         return argument is SqlArgument sqlArgument
-               && sqlArgument.Expr is SqlLiteralExpr { Literal.Kind: LiteralKind.Keyword } literal
+               && sqlArgument.Expr is SqlLiteralExpr { Literal.Kind: LiteralKind.Boolean } literal
                && string.Equals(literal.Literal.Text, FalseLiteral, StringComparison.OrdinalIgnoreCase);
     }
 }

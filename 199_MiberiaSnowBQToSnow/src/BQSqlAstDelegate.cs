@@ -12,7 +12,6 @@ using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.BQ.Sql.Ast;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Common;
-using Miberia.AnsiSql.Parser.AnsiSql;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.BQToSnow.Utils;
 using Miberia.Snow.Issues;
@@ -116,18 +115,18 @@ public class BQInstrReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, SqlExpr
       // A non-literal search cannot be escaped here, so the call keeps its arguments as they are
       // and is flagged as an unresolved pattern.
       result = node.Copy(snowFlakeFn, null, ctx);
-      EwiProcessor.AddEwiDecoration(result, ctx, IssueName.PatternNotResolved, CommentPos.Before, SearchParameterName);
+      EwiProcessor.AddEwiDecoration(result, ctx, IssueName.PatternNotResolved, CommentPos.Left, SearchParameterName);
     }
 
     // A negative position is only warned about, never rewritten, and it takes precedence over the
     // overlap warning.
     if (HasNegativePosition(node))
     {
-      EwiProcessor.AddEwiDecoration(result, ctx, IssueName.NegativePositionArgument, CommentPos.After);
+      EwiProcessor.AddEwiDecoration(result, ctx, IssueName.NegativePositionArgument, CommentPos.Right);
     }
     else if (OccurrenceOverlapMayDiffer(node, searchExpr))
     {
-      EwiProcessor.AddEwiDecoration(result, ctx, IssueName.OccurrenceOverlapMayDiffer, CommentPos.Before);
+      EwiProcessor.AddEwiDecoration(result, ctx, IssueName.OccurrenceOverlapMayDiffer, CommentPos.Left);
     }
 
     return result;

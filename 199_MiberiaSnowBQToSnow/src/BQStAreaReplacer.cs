@@ -34,8 +34,8 @@ public class BQStAreaReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, SqlFun
             // Both the warning and the status are set only when the original node is available.
             if (ctx.OriginalNode is SqlFunctionExpr originalNode)
             {
-                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.FunctionBehaviorChange, CommentPos.Centered);
-                AssessmentDecorations.SetMigrationStatus(originalNode, ctx.ItemInstance, FunctionMigrationStatus.Supported);
+                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.FunctionBehaviorChange, CommentPos.Right);
+                AssessmentDecorations.SetMigrationStatus(originalNode, ctx.ItemInstance, FunctionMigrationStatus.Direct);
             }
         }
 

@@ -17,7 +17,7 @@ public class BQStAsGeoJsonReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, S
         var result = node.Copy(Sql.SingleNameExpr("ST_ASGEOJSON"), null, ctx);
         // Same name on both sides, but the JSON output can differ, so every call gets a
         // ResponseDiffers warning.
-        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.ResponseDiffers, Zenletia.Common.AST.CommentPos.Centered);
+        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.ResponseDiffers, Zenletia.Common.AST.CommentPos.Right);
         return result;
     }
 }

@@ -18,7 +18,7 @@ namespace Miberia.Snow.BQToSnow
         /// Runs at Process priority. A matching statement is commented out as a whole and gets an
         /// EWI, instead of being translated.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.Process;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         protected override bool IsApplicable(BQStat node, BQToSnowContext context)
         {

@@ -37,8 +37,8 @@ namespace Miberia.Snow.BQToSnow
                 {
                     // The node is returned unchanged after flagging, so no partial rewrite is
                     // emitted.
-                    EwiProcessor.AddEwiDecoration(node, ctx, Issues.IssueName.ScriptUnsupported, CommentPos.AfterLeft, LimitNotSupportedArgument);
-                    ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Error);
+                    EwiProcessor.AddEwiDecoration(node, ctx, Issues.IssueName.ScriptUnsupported, CommentPos.Right, LimitNotSupportedArgument);
+                    ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Pending);
                     return node;
                 }
                 sqlOrderBy = compositeArg.PostArguments.OfType<SqlOrderBy>().FirstOrDefault();
@@ -60,17 +60,17 @@ namespace Miberia.Snow.BQToSnow
             {
                 // Only the first ORDER BY found is carried over; ascending with nulls first is
                 // passed for every rewrite.
-                var withinGroup = Sql.WithinGroup(isAscending: true, nullsFirst: true, sqlOrderBy);
+                var withinGroup = Sql.WithinGroup(within: true, group: true, sqlOrderBy);
 
                 return NullIf(Sql.CompositeFunction(
                     Sql.SingleNameExpr(Sql.Ident("LISTAGG")),
-                    Sql.ArgumentList(argsBuilder),
+                    Sql.ArgumentList(argsBuilder.Build()),
                     [withinGroup]));
             }
 
             return NullIf(node.Copy(
                 Sql.SingleNameExpr(Sql.Ident("LISTAGG")),
-                 Sql.ArgumentList(argsBuilder),
+                 Sql.ArgumentList(argsBuilder.Build()),
             ctx));
         }
 

@@ -14,7 +14,7 @@ public class BQStructBodyReplacer : ScopeReplaceAstDelegate<BQStructBody, BQStru
     /// Higher priority lets this rule claim struct bodies first, keeping them unchanged in front of
     /// lower rules.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.Higher;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
     protected override bool ReplaceScope(BQStructBody node, BQToSnowContext ctx, out BQStructBody result)
     {

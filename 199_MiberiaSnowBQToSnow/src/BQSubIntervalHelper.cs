@@ -61,7 +61,7 @@ namespace Miberia.Snow.BQToSnow
             // Compound expressions are parenthesised so the negation applies to the whole value,
             // e.g. -(a + b) rather than -a + b.
             var operand = NeedsParentheses(primary)
-                ? Sql.ParenthesizedExpr(Sql.SequenceConstructor<SqlExpr, SqlComma>(new List<SqlExpr> { primary }))
+                ? Sql.ParenthesizedExpr(new List<SqlExpr> { primary })
                 : primary;
             return hasNegativeSign ? operand : Sql.Negate(operand);
         }

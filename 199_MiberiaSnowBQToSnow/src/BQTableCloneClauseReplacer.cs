@@ -11,12 +11,12 @@ namespace Miberia.Snow.BQToSnow;
 [Export("BQ->Snow", typeof(IExtensibleAstDelegate))]
 public class BQTableCloneClauseReplacer : SingleReplaceAstDelegate<BQTableCloneClause, SfCloneTableSource, BQToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.Higher;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
     protected override SfCloneTableSource NewNode(BQTableCloneClause node, BQToSnowContext ctx)
     {
         // Only a FOR SYSTEM_TIME AS OF point carries over; any other time form is dropped.
-        var statement = Sf.CloneStatement(node.SourceTable, TransformForSystemTimeNode(node.ForSystemTime));
+        var statement = Sf.CloneStatement(node.SourceTable, TransformForSystemTimeNode(node.ForSystemTime.Value));
         return Sf.CloneTableSource(statement);
     }
 
@@ -29,8 +29,8 @@ public class BQTableCloneClauseReplacer : SingleReplaceAstDelegate<BQTableCloneC
         if (forSystemTimeNode is SqlForKeywordPeriodAs periodAs)
         {
             return Sf.AtBeforeTimeTravel(
-                SfAtBeforeKeyword.AT,
-                Sf.TimeTravelOption(SfTimestampOffsetStatementKeyword.TIMESTAMP, periodAs.PointInTime));
+                Sf.AtBeforeKeyword(AtBefore.At),
+                Sf.TimeTravelOption(Sf.TimestampOffsetStatementKeyword(TimestampOffsetStatement.Timestamp), periodAs.PointInTime));
         }
 
         return null;

@@ -13,7 +13,7 @@ namespace Miberia.Snow.BQToSnow;
 [Export("BQ->Snow", typeof(IExtensibleAstDelegate))]
 public class BQTableCopyClauseReplacer : SingleReplaceAstDelegate<BQTableCopyClause, SfCloneTableSource, BQToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.Higher;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
     /// <summary>
     /// A copy becomes a clone of the same source table, with no time travel.

@@ -1,5 +1,4 @@
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Ddl;
 using Miberia.Snow.Common;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;

@@ -34,7 +34,7 @@ namespace Miberia.Snow.BQToSnow
             // left unconverted.
             if (!(node.ArgumentList.Arguments.Last is SqlArgument lastArg)) return false;
             if (!(lastArg.Expr is SqlSingleNameExpr part)) return false;
-            return SupportedParts.Contains(part.GetName());
+            return SupportedParts.Contains(part.GetName(NameFormat.SimpleQualified));
         }
 
         protected override SqlExpr NewNode(SqlFunctionExpr node, BQToSnowContext ctx)
@@ -49,7 +49,7 @@ namespace Miberia.Snow.BQToSnow
                 return null;  // unreachable via IsApplicable, but satisfies null-check
 
             // The part name is emitted as written, keeping the source's casing.
-            var partLiteral = partExpr.GetName();
+            var partLiteral = partExpr.GetName(NameFormat.SimpleQualified);
 
             // Snowflake DATEDIFF(part, start, end) — opposite ordering to BQ TIME_DIFF(start, end, part)
             var swappedArgList = Sql.ArgumentList(new SqlArgumentBase[]

@@ -28,7 +28,7 @@ namespace Miberia.Snow.BQToSnow
         {
             // The status is set on the original node, so calls passed through unchanged in
             // UDF-free cases are still flagged.
-            AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)ctx.OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.InProgress);
+            AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)ctx.OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
             // Reversing (ts1, ts2, part) gives (part, ts2, ts1), which matches the TIMESTAMPDIFF
             // argument order.
             var swappedArgs = node.ArgumentList.Arguments.Reverse();
@@ -40,7 +40,7 @@ namespace Miberia.Snow.BQToSnow
             var partString = string.Empty;
             if (node.ArgumentList.Arguments.Last is SqlArgument lastArg && lastArg.Expr is SqlSingleNameExpr part)
             {
-                partString = part.GetName().ToUpperInvariant();
+                partString = part.GetName(NameFormat.SimpleQualified).ToUpperInvariant();
                 // Other parts return the plain TIMESTAMPDIFF call; only HOUR and DAY get extra
                 // handling.
                 if (partString != "HOUR" && partString != "DAY") return function;

@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.AnsiToSnow.Extensions;
 using Miberia.Snow.AnsiToSnow.Interfaces;
 using System.ComponentModel.Composition;
 using Miberia.Snow.Common;
@@ -25,16 +24,16 @@ public class BQToAnotherDataTypeReplacer : SingleReplaceAstDelegate<SqlDataType,
 
     private static readonly ISet<SqlType> Mappings = new HashSet<SqlType>
     {
-        INT64,
-        SqlType.INTEGER,
-        NUMERIC,
-        BIGNUMERIC,
-        BIGDECIMAL,
-        TEXT,
-        BYTES,
-        SqlType.ARRAY,
-        FLOAT,
-        SqlType.GEOGRAPHY,
+        (SqlType)Miberia.BQ.Sql.Ast.BQType.Int64,
+        SqlType.Integer,
+        Numeric,
+        (SqlType)Miberia.BQ.Sql.Ast.BQType.Bignumeric,
+        (SqlType)Miberia.BQ.Sql.Ast.BQType.Bigdecimal,
+        Text,
+        (SqlType)Miberia.BQ.Sql.Ast.BQType.Bytes,
+        SqlType.Array,
+        Float,
+        SqlType.Geography,
         SqlType.VARIANT,
     };
 
@@ -49,7 +48,7 @@ public class BQToAnotherDataTypeReplacer : SingleReplaceAstDelegate<SqlDataType,
         this.DataTypeMapper = dataTypeMapper;
     }
 
-    public override PriorityLevel SCPriority => PriorityLevel.Higher;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
     protected override bool IsApplicable(SqlDataType node, BQToSnowContext context)
         => Mappings.Contains(node.Value);
@@ -62,7 +61,7 @@ public class BQToAnotherDataTypeReplacer : SingleReplaceAstDelegate<SqlDataType,
 
         var transformedNode = DataTypeMapper.Transform(node, ctx);
 
-        if (sourceType is NUMERIC or BIGNUMERIC)
+        if (sourceType is Numeric or (SqlType)Miberia.BQ.Sql.Ast.BQType.Bignumeric)
         {
             // Sizes are unknown when missing, so for example NUMERIC(40, 2) and a bare BIGNUMERIC
             // both get the warning.
@@ -72,7 +71,7 @@ public class BQToAnotherDataTypeReplacer : SingleReplaceAstDelegate<SqlDataType,
                     transformedNode,
                     ctx,
                     IssueName.WITH_POSSIBLE_ROUNDED_VALUES,
-                    CommentPos.EndLeaveInside);
+                    CommentPos.Right);
             }
         }
 

@@ -75,7 +75,7 @@ namespace Miberia.Snow.BQToSnow
         /// </summary>
         public bool IsSessionVariableReference(ISqlName variableName)
         {
-            var variableNameString = variableName.GetName(NameFormat.SimpleIdent);
+            var variableNameString = variableName.GetName(NameFormat.Simple);
             // The set lookup runs first, so the symbol resolver is only asked about names that are
             // already known.
             if (!this.ToSessionVariableNames.Contains(variableNameString))

@@ -1,13 +1,10 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.BQ.Script.Ast;
 using Miberia.Snow.Common;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Miberia.BQ.SymbolTable;
-using static Miberia.Snow.Common.GotoHelper;
-using static Miberia.Snow.Common.ProcedureStagmentsHelper;
 using Miberia.BQ.Sql.Ast;
 using Miberia.Snow.Issues;
 using Miberia.Snow.Assessment;

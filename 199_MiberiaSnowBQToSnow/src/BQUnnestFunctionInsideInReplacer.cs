@@ -3,7 +3,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using System;
 using System.ComponentModel.Composition;
-using static Miberia.Snow.Common.GotoHelper;
 
 namespace Miberia.Snow.BQToSnow
 {

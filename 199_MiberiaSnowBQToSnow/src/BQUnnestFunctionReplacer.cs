@@ -2,11 +2,10 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.BQ.Sql.Ast;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Decorations;
+using static Miberia.Snow.Common.Decorations;
 using Miberia.Snow.Issues;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
-using static Miberia.Snow.Common.GotoHelper;
 
 namespace Miberia.Snow.BQToSnow
 {
@@ -92,7 +91,7 @@ namespace Miberia.Snow.BQToSnow
                 return Offset;
             }
 
-            return withOffset.Aas!.Value!.CorrelationName!.Value!.GetName(NameFormat.NoQuotes);
+            return withOffset.Aas!.Value!.CorrelationName!.Value!.GetName(NameFormat.Simple);
         }
 
         private SqlFunctionExpr CreateFlatten(SqlExpr arrayExpr)

@@ -1,5 +1,6 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common.AST;
 using Miberia.Snow.Common;
 using System.ComponentModel.Composition;
 
@@ -31,13 +32,13 @@ public class BQWhileReplacer : SingleReplaceAstDelegate<SqlWhile, SqlStat, ToSno
                                 Sql.Select(
                                     Sql.SelectBody(
                                         null,
-                                        Sequence.Create(node.Condition),
+                                        Sequence.Create<SqlExpr, SqlComma>(new[] { node.Condition }),
                                         null))) :
                             node.Condition;
 
         return Sql.While(
                     Sql.ParenthesizedExpr(
-                            Sequence.Create(condition)),
+                            Sequence.Create<SqlExpr, SqlComma>(new[] { condition })),
                     node.Body);
     }
 }

@@ -38,6 +38,7 @@ public class BigQueryTransformationTask : SourceTransformer<BQToSnowContext>
     {
         return new BQToSnowContext(
             EwiCalculator,
-            LocationService);
+            LocationService,
+            null);
     }
 }

@@ -80,7 +80,7 @@ public static class RSAddColumnDefaultSupport
         var targetFamily = GetDefaultFamily(targetType.Value, typeSolver);
         // A NULL default is accepted for character, numeric and boolean columns, for the listed
         // date-time types, and for variant columns; -NULL is not handled here.
-        if (!hasNegativeSign && literal.Literal.Kind == LiteralKind.Null)
+        if (!hasNegativeSign && literal.Literal.Kind == Miberia.AnsiSql.AST.LiteralKind.Null)
         {
             return targetFamily.HasValue ||
                 NullDefaultTypes.Contains(targetType.Value) ||

@@ -19,7 +19,7 @@ public class RSAlterTableMultiActionInDynamicSqlReplacer : SingleReplaceAstDeleg
 
     protected override PgAlterTableStatement NewNode(PgAlterTableStatement node, RSToSnowContext ctx)
     {
-        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.EmbeddedQueryNotFullyConverted, CommentPos.First, "ALTER TABLE WITH SEVERAL ACTIONS");
+        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.EmbeddedQueryNotFullyConverted, CommentPos.Above, "ALTER TABLE WITH SEVERAL ACTIONS");
         // The node is returned unchanged and only gets a warning decoration.
         return node;
     }

@@ -26,17 +26,17 @@ public class RSApproximatePercentileDiscFunctionReplacer
     protected override SqlExpr NewNode(RSApproximatePercentileDiscFunction node, RSToSnowContext ctx)
     {
         if (ctx.OriginalNode is RSApproximatePercentileDiscFunction originalNode)
-            originalNode.PercentileDisc.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.NotSupported);
+            originalNode.PercentileDisc.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Pending);
 
         // The inner PERCENTILE_DISC is reused as the result, so the issue decoration must attach
         // to this same node to survive into the output.
         var result = node.PercentileDisc;
 
         EwiProcessor.AddEwiDecoration(
-            icompound: result,
+            convertedNode: result,
             context: ctx,
-            issueName: IssueName.FunctionNotSupported,
-            pos: default(CommentPos),
+            issue: IssueName.FunctionNotSupported,
+            position: default(CommentPos),
             Array.Empty<string>());
 
         return result;

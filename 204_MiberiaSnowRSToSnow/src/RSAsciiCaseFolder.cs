@@ -46,8 +46,8 @@ public static class RSAsciiCaseFolder
             literalExpr.Literal is not
             {
                 Kind: LiteralKind.String or
-                LiteralKind.CharacterStringLiteral or
-                LiteralKind.NationalCharacterStringLiteral
+                LiteralKind.String or
+                LiteralKind.NLiteral
             } ||
             !IsPlainQuotedText(literalExpr.Literal.Text))
         {

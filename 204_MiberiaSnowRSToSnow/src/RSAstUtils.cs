@@ -31,7 +31,7 @@ namespace Miberia.Snow.RSToSnow
         /// null give false.
         /// </summary>
         public static bool IsVarbyteCast(SqlExpr? expression) =>
-            expression is SqlExplicitCast { DataType: SqlSimpleDataType { TypeAlias.Kind: Keyword.VARBYTE } };
+            expression is SqlExplicitCast { DataType: SqlSimpleDataType { TypeAlias.Kind: Keyword.Varbyte } };
 
         /// <summary>
         /// Unlike IsVarbyteCast, this asks the type solver, so it also catches expressions whose
@@ -40,7 +40,7 @@ namespace Miberia.Snow.RSToSnow
         public static bool IsVarbyteTyped(SqlExpr expression, RSToSnowContext context) =>
             RSTypeSolver.Instance.GetType(expression, key => context.SymbolResolver.GetSymbol(key)) is
             {
-                Value: Keyword.VARBYTE
+                Value: SqlType.Varbyte
             };
 
     }
@@ -50,7 +50,7 @@ namespace Miberia.Snow.RSToSnow
         /// False when no keyword is present; only WORK counts, any other keyword kind gives false.
         /// </summary>
         public static bool HasTransactionKeyword(this Option<SqlWorkTransactionKeyword> Keyword) =>
-            Keyword.HasValue && Keyword.Value.Kind.Equals(Miberia.AnsiSql.AST.Keyword.WORK);
+            Keyword.HasValue && Keyword.Value.Kind.Equals(Miberia.AnsiSql.AST.Keyword.Work);
     }
 
 }

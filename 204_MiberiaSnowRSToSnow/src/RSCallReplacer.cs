@@ -38,12 +38,12 @@ public class RSCallReplacer :
         result = node;
 
         // Lookup is by the bare routine name, so same-named procedures in other schemas match too.
-        var procedureName = node.RoutineInvocation.RoutineName.GetName();
+        var procedureName = node.RoutineInvocation.RoutineName.GetName(NameFormat.SimpleQualified);
         // The map is filled elsewhere with procedures found to hold transaction control
         // statements; a call to one loses those semantics after conversion.
         if (ctx.ProceduresWithTransactionControlStatements.ContainsKey(procedureName))
         {
-            _ = EwiProcessor.AddEwiDecoration(
+            EwiProcessor.AddEwiDecoration(
                 result,
                 ctx,
                 IssueName.MissingPgRoutines

@@ -4,13 +4,10 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Issues;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.Snow.Common.PrettyPrinter;
 using Miberia.Snow.PgToSnow;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Miberia.AnsiSql.SymbolTable.Keys;
-using Miberia.Snow.Common.Visitors;
 using SnowFlake.Common.Script.Ast;
 
 namespace Miberia.Snow.RSToSnow;
@@ -76,7 +73,7 @@ public class RSCallWithOutParametersReplacer :
         var newNode = node;
 
         // The EWI is attached with the original node so the issue points at the source call.
-        _ = EwiProcessor.AddEwiDecoration(newNode, OriginalNode, ctx, IssueName.OutOrInOutCallParameters);
+        EwiProcessor.AddEwiDecoration(newNode, ctx.OriginalNode, ctx, IssueName.OutOrInOutCallParameters);
         return newNode;
     }
 }

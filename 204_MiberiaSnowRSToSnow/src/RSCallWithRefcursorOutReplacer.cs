@@ -22,7 +22,7 @@ namespace Miberia.Snow.RSToSnow
     public class RSCallWithRefcursorOutReplacer
         : MultiReplaceAstDelegate<RSStat, RSStat, RSToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.High1;
+        public override PriorityLevel SCPriority => PriorityLevel.High + 1;
         private static RSEmit RS => RSEmit.Instance;
 
         /// <inheritdoc />
@@ -100,7 +100,7 @@ namespace Miberia.Snow.RSToSnow
             var revisedCall = Sql.Call(Sql.RoutineInvocation(sqlCall.RoutineInvocation.RoutineName, revisedArgList));
             // The call must come first so the temp table exists before the cursors below are
             // reopened over it.
-            newStatements.Add(RS.Stat(revisedCall, revisedCheck: true));
+            newStatements.Add(RS.Stat(revisedCall));
 
             // Build output cursor statements for each output variable
             // Use the same temp table name from cursorRemappings - must match what the callee used
@@ -143,10 +143,10 @@ namespace Miberia.Snow.RSToSnow
             // Declared inline because the reopened cursor replaces the variable that was passed as
             // the out argument.
             var cursorDecl = Sf.CursorDeclaration(cursorNameRef, Sql.CursorSetQueryOrName(selectQuery));
-            yield return RS.Stat(Sf.InlineDeclaration(cursorDecl), revisedCheck: true);
+            yield return RS.Stat(Sf.InlineDeclaration(cursorDecl));
 
             // Statement 2: OPEN cursor
-            yield return RS.Stat(Sql.OpenStatement(cursorNameRef), revisedCheck: true);
+            yield return RS.Stat(Sql.OpenStatement(cursorNameRef));
         }
     }
 

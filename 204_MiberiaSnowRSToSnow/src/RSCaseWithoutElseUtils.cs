@@ -1,7 +1,6 @@
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
 using static Miberia.AnsiSql.AST.SqlEmitExt;
-using static Miberia.SnowFlake.Sql.Ast.SfEmitExt;
 
 namespace Miberia.Snow.RSToSnow;
 

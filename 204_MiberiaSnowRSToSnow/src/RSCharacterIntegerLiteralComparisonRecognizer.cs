@@ -22,12 +22,9 @@ public static class RSCharacterIntegerLiteralComparisonRecognizer
         SqlType.CharacterLargeObject,
         SqlType.NationalCharacter,
         SqlType.NationalCharacterVarying,
-        SqlType.Uuid,
-        SqlType.JSON,
+        SqlType.Json,
         SqlType.Char,
-        SqlType.CharLower,
         SqlType.Varchar,
-        SqlType.VarcharLower,
     };
 
     /// <summary>
@@ -48,8 +45,7 @@ public static class RSCharacterIntegerLiteralComparisonRecognizer
 
         var type = ctx.TypeSolver.GetType(
             operand,
-            key => ctx.SymbolResolver.GetSymbol(key),
-            useCache: false);
+            key => ctx.SymbolResolver.GetSymbol(key));
         return type != null && CharacterTypes.Contains(type.Value);
     }
 

@@ -24,11 +24,11 @@ public class RSCollateColumnReplacer : SingleReplaceAstDelegate<RSCollateAttribu
         // Any other kind leaves the name null, yielding a COLLATE with no collation name.
         switch (node.CasesensitiveOrInsensetive.Kind)
         {
-            case RSSensitiveOrInsensitiveKeywords.CASE_INSENSITIVE:
+            case (Miberia.RS.Sql.Ast.Keyword)RSSensitiveOrInsensitiveKeywords.Case_insensitive:
                 // Quoted inside the name so the output prints as a string collation specifier.
                 simpleName = Sql.SimpleName("'en-ci'");
                 break;
-            case RSSensitiveOrInsensitiveKeywords.CASE_SENSITIVE:
+            case (Miberia.RS.Sql.Ast.Keyword)RSSensitiveOrInsensitiveKeywords.Case_sensitive:
                 simpleName = Sql.SimpleName("'en-cs'");
                 break;
             default:

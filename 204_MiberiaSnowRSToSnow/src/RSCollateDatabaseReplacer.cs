@@ -26,18 +26,18 @@ public class RSCollateDatabaseReplacer :
         // With no matching kind the value stays null and the option is emitted without a value.
         switch (node.CasesensitiveOrInsensetive.Kind)
         {
-            case RSSensitiveOrInsensitiveKeywords.CASE_INSENSITIVE:
+            case (Miberia.RS.Sql.Ast.Keyword)RSSensitiveOrInsensitiveKeywords.Case_insensitive:
                 defaultDdlCollateValue = Sf.DdlLiteralConfigurationValue(
                     "en-ci");
                 break;
-            case RSSensitiveOrInsensitiveKeywords.CASE_SENSITIVE:
+            case (Miberia.RS.Sql.Ast.Keyword)RSSensitiveOrInsensitiveKeywords.Case_sensitive:
                 defaultDdlCollateValue = Sf.DdlLiteralConfigurationValue(
                     "en-cs");
                 break;
         }
 
         SfDdlConfigurationKeyword defaultDdlCollateOption = Sf.DdlConfigurationKeyword(
-            DdlConfigurationOption.DEFAULT_DDL_COLLATE);
+            DdlConfigurationOption.DefaultDdlCollation);
 
         return Sf.SimpleDdlConfigurationElement(defaultDdlCollateOption, defaultDdlCollateValue);
     }

@@ -20,7 +20,7 @@ namespace Miberia.Snow.RSToSnow
     [Export("RS->Snow", typeof(IExtensibleAstDelegate))]
     public class RSCompositeFunctionReplacer : SingleReplaceAstDelegate<SqlCompositeFunction, SqlCompositeFunction, RSToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Priority_10;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override object[] GetSelectionKeys()
         {
@@ -93,7 +93,7 @@ namespace Miberia.Snow.RSToSnow
 
         private static string GetFunctionName(SqlCompositeFunction node)
         {
-            return LiteralEmitterUtils.RemoveQuotes(FunctionArgumentUtils.GetFunctionName(node, NameFormat.Original));
+            return LiteralEmitterUtils.RemoveQuotes(FunctionArgumentUtils.GetFunctionName(node, NameFormat.SimpleQualified));
         }
     }
 }

@@ -1,6 +1,5 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Visitors;
 using Miberia.Snow.Common;
 using System.ComponentModel.Composition;
 using Miberia.SnowFlake.Sql.Ast;
@@ -14,7 +13,7 @@ public class RSContinueReplacer :
     protected override bool IsApplicable(SqlFlowInterruptionStatement node, RSToSnowContext context)
     {
         // Only CONTINUE is converted; EXIT and other interruptions are left to other rules.
-        return node.Action.Kind.Equals(Keyword.CONTINUE);
+        return node.Action.Kind.Equals(Miberia.AnsiSql.AST.Keyword.Continue);
     }
 
     protected override SqlStat NewNode(SqlFlowInterruptionStatement node, RSToSnowContext ctx)
@@ -32,11 +31,11 @@ public class RSContinueReplacer :
     {
         // The label is carried over so a labelled CONTINUE still targets the same loop.
         return Sql.IfStatement(
-            Sql.ParenthesizedExpr(Zenletia.Common.AST.Sequence.Create(
+            Sql.ParenthesizedExpr(Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(
                 (SqlExpr)node.Condition)
             ),
             Zenletia.Common.AST.Sequence.Create<ISqlStatement>(Sql.StatementWithTermination(
-                Sql.FlowInterruptionStatement(FlowInterruptionAction.CONTINUE,
-                    node.LabelName))));
+                Sql.FlowInterruptionStatement(FlowInterruptionAction.Continue,
+                    node.LabelName.Value))));
     }
 }

@@ -21,7 +21,7 @@ namespace Miberia.Snow.RSToSnow
 
         protected override object SelectionKey => "CONVERT_TIMEZONE";
 
-        public override PriorityLevel SCPriority => PriorityLevel.Priority_10;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override bool IsApplicable(SqlFunctionExpr node, RSToSnowContext context)
         {

@@ -44,7 +44,7 @@ namespace Miberia.Snow.RSToSnow
         /// <summary>
         /// The determined file format type.
         /// </summary>
-        public FileType FormatType { get; set; } = FileType.Unknown;
+        public FileType? FormatType { get; set; }
 
         /// <summary>
         /// The resolved storage integration name.

@@ -32,7 +32,7 @@ namespace Miberia.Snow.RSToSnow
                     argumentList,
                     ctx,
                     HelperFile,
-                    SourceLanguage.Redshift
+                    SourceLanguage.RedShift
                 );
         }
 

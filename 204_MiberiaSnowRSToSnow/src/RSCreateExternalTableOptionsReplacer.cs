@@ -4,7 +4,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.PrettyPrinter;
-using Zenletia.Common.Tools.Transform.Search;
 using Miberia.AnsiSql.AST;
 using Miberia.RS.Sql.Ast;
 using Miberia.Snow.Common;

@@ -25,13 +25,13 @@ namespace Miberia.Snow.RSToSnow
 		private readonly IEnumerable<ISfColumnTypeConverter> ColumnTypeConverters;
 		private static readonly SfEmit Sf = SfEmit.Instance;
 
-		public override PriorityLevel SCPriority => PriorityLevel.Mid;
+		public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
 		private ISfTableTypeConverter IcebergTableTypeConverter =>
-			TableTypeConverters.FirstOrDefault(x => x.TargetType == SfTableType.ICEBERG);
+			TableTypeConverters.FirstOrDefault(x => x.TargetType == SfTableType.SnowflakeIceberg);
 
 		private ISfColumnTypeConverter IcebergColumnTypeConverter =>
-			ColumnTypeConverters.FirstOrDefault(x => x.TargetTableType == SfTableType.ICEBERG);
+			ColumnTypeConverters.FirstOrDefault(x => x.TargetTableType == SfTableType.SnowflakeIceberg);
 
 		[ImportingConstructor]
 		public RSCreateExternalTableReplacer(
@@ -100,7 +100,7 @@ namespace Miberia.Snow.RSToSnow
 
 				// The result is passed by ref so the tagging step can replace the node with a new
 				// one.
-				ObjectTaggingUtils.AddCommentClauseToTable(result, ctx, ref result);
+				ObjectTaggingUtils.AddCommentClauseToTable(result, ctx, out result);
 				return true;
 			}
 
@@ -110,7 +110,7 @@ namespace Miberia.Snow.RSToSnow
 			if (result.TableContentsSource.Value is SqlTableElementList elements && elements.TableElements.IsEmpty)
 				EwiProcessor.AddEwiDecoration(result, ctx, IssueName.EmptyTableDefinition);
 
-			ObjectTaggingUtils.AddCommentClauseToTable(result, ctx, ref result);
+			ObjectTaggingUtils.AddCommentClauseToTable(result, ctx, out result);
 			return true;
 		}
 
@@ -143,7 +143,7 @@ namespace Miberia.Snow.RSToSnow
 							case RSDataFileTypeFormat fileTypeFormat:
 								var formatKeyword = fileTypeFormat.FileFormat.Kind;
 								metadata.FileFormat = fileTypeFormat.FileFormat.Text.ToUpperInvariant();
-								metadata.IsParquet = formatKeyword == RSDataFileFormatKeywords.PARQUET;
+								metadata.IsParquet = formatKeyword == (Miberia.RS.Sql.Ast.Keyword)RSDataFileFormatKeywords.Parquet;
 								break;
 							case RSDataFileInputFormat inputFormat:
 								var inputClass = inputFormat.InputClassName.GetValue().Trim('\'', '"', ' ');
@@ -194,7 +194,7 @@ namespace Miberia.Snow.RSToSnow
 
 		private ISqlTableElement AdjustIcebergColumnType(ISqlTableElement element, RSToSnowContext ctx)
 		{
-			if (element is not SqlColumnDefinition colDef || colDef.ColumnType.IsNone)
+			if (element is not SqlColumnDefinition colDef || !colDef.ColumnType.HasValue)
 				return element;
 
 			// Timestamps get microsecond precision; TIMESTAMP_TZ becomes TIMESTAMP_LTZ
@@ -224,14 +224,14 @@ namespace Miberia.Snow.RSToSnow
 					// UUID and spatial columns keep their original type and only get an inline
 					// issue comment, so the output still names a type the target format cannot
 					// hold.
-					EwiProcessor?.AddEwiDecoration(colDef.ColumnType.Value, ctx, IssueName.IcebergUuidUnsupported, CommentPos.Inline);
+					EwiProcessor?.AddEwiDecoration(colDef.ColumnType.Value, ctx, IssueName.IcebergUuidUnsupported, CommentPos.Right);
 					return element;
 				}
 
-				if (simpleType.Value == SqlDataType.GEOMETRY || simpleType.Value == SqlDataType.GEOGRAPHY)
+				if (simpleType.Value == SqlType.Geometry || simpleType.Value == SqlType.Geography)
 				{
-					var typeName = simpleType.Value == SqlDataType.GEOMETRY ? "GEOMETRY" : "GEOGRAPHY";
-					EwiProcessor?.AddEwiDecoration(colDef.ColumnType.Value, ctx, IssueName.IcebergGeometryUnsupported, CommentPos.Inline, typeName);
+					var typeName = simpleType.Value == SqlType.Geometry ? "GEOMETRY" : "GEOGRAPHY";
+					EwiProcessor?.AddEwiDecoration(colDef.ColumnType.Value, ctx, IssueName.IcebergGeometryUnsupported, CommentPos.Right, typeName);
 					return element;
 				}
 

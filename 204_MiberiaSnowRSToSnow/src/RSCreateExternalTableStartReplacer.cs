@@ -23,9 +23,9 @@ namespace Miberia.Snow.RSToSnow
     protected override SqlCreateTableStart NewNode(SqlCreateExternalTableStart node, RSToSnowContext ctx)
     {
       SqlCreateTableStart result = Sql.CreateTableStart(
-          node.OrReplace,
-          node.TableScope,
-          node.IfNotExists
+          node.OrReplace.Value,
+          node.TableScope.Value,
+          node.IfNotExists.Value
       );
 
       // The EWI decoration is the only trace left that the source was an external table, so the

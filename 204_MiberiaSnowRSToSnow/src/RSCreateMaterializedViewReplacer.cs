@@ -1,6 +1,7 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
+using Miberia.Snow.Common;
 using Miberia.RS.Sql.Ast;
 using Miberia.SnowFlake.Sql.Ast;
 
@@ -26,7 +27,7 @@ namespace Miberia.Snow.RSToSnow
             this.dynamicTableReplacer = dynamicTableReplacer;
         }
 
-        public override PriorityLevel SCPriority => PriorityLevel.Higher;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         protected override bool ReplaceTopLevel(SqlCreateMaterializedView node, RSToSnowContext ctx, out SfCreateDynamicTable result)
         {

@@ -161,7 +161,7 @@ public class RSCreateTableReplacer : BaseTopLevelReplaceAstDelegate<SqlCreateTab
         if (createTableStatement != null)
         {
             // Only the last name part matters, e.g. "db.sch.#t" gives "#t".
-            var tableNameParts = Miberia.Snow.Common.CommonUtils.SplitQualifiedName(createTableStatement.TableName.GetName(NameFormat.definition));
+            var tableNameParts = Miberia.Snow.Common.CommonUtils.SplitQualifiedName(createTableStatement.TableName.GetName(NameFormat.SimpleQualified));
             if (IsTempTableName(tableNameParts[^1]))
             {
                 if (node.TableStart is SqlCreateTableStart temporaryTableStart)

@@ -27,7 +27,7 @@ namespace Miberia.Snow.RSToSnow
         private readonly IOutCursorTypeCollector CursorTypeCollector;
 
         /// <inheritdoc />
-        public override PriorityLevel SCPriority => PriorityLevel.High1;
+        public override PriorityLevel SCPriority => PriorityLevel.High + 1;
 
         [ImportingConstructor]
         public RSCursorOutParameterReplacer(

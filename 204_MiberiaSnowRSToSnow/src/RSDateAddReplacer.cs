@@ -65,7 +65,7 @@ namespace Miberia.Snow.RSToSnow
             {
                 // A non-constant year quantity cannot be checked for the leap day at conversion
                 // time, so a warning is attached.
-                EwiProcessor.AddEwiDecoration(functionCall, ctx, IssueName.DateTimeIntervalYearsMonthsFunctionsNotSupported, Zenletia.Common.AST.CommentPos.Suffix);
+                EwiProcessor.AddEwiDecoration(functionCall, ctx, IssueName.DateTimeIntervalYearsMonthsFunctionsNotSupported, Zenletia.Common.AST.CommentPos.Right);
             }
 
             return functionCall;

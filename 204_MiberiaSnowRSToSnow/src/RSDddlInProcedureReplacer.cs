@@ -30,7 +30,7 @@ public class RSDddlInProcedureReplacer : MultiReplaceAstDelegate<RSStat, RSStat,
     protected override RSStat[] NewNodes(RSStat node, RSToSnowContext ctx)
     {
         // BEGIN is emitted inside a BEGIN/END block, as the wrapInBeginEndBlock argument requests.
-        var begin = RS.Stat(Sql.BeginTransaction(BeginStartKeywords.BEGIN_SEMICOLON),
+        var begin = RS.Stat(Sql.BeginTransaction(BeginStartKeywords.Begin),
             wrapInBeginEndBlock: true);
 
         // The order matters: the DDL stays first and BEGIN follows it.

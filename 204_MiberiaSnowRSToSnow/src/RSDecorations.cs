@@ -6,7 +6,6 @@ namespace Miberia.Snow.RSToSnow
   using Zenletia.Common.AST;
   using Miberia.AnsiSql.AST;
   using Miberia.Pg.Sql.Ast;
-  using Miberia.Snow.Common.Contracts;
   using Miberia.Snow.Common.Utils;
 
   /// <summary>
@@ -102,7 +101,7 @@ namespace Miberia.Snow.RSToSnow
     /// </summary>
     public static void SetConvertibleOuterJoinPredicate(this SqlEql node, IDecorable instance, string optionalTable)
     {
-      node.SetDecoration(instance, ConvertibleOuterJoinPredicate, optionalTable);
+      DecorationUtils.SetDecoration(node, instance, ConvertibleOuterJoinPredicate, optionalTable);
     }
 
     public static string GetConvertibleOuterJoinPredicate(this SqlEql node, IDecorable instance)
@@ -112,7 +111,7 @@ namespace Miberia.Snow.RSToSnow
 
     public static void SetConvertibleOuterJoinExpression(this SqlExprOuterJoin node, IDecorable instance)
     {
-      node.SetDecoration(instance, ConvertibleOuterJoinExpression, true);
+      DecorationUtils.SetDecoration(node, instance, ConvertibleOuterJoinExpression, true);
     }
 
     public static bool IsConvertibleOuterJoinExpression(this SqlExprOuterJoin node, IDecorable instance)
@@ -122,27 +121,27 @@ namespace Miberia.Snow.RSToSnow
 
     public static void SetParenthesizedCtasProcedure(this SqlCreateProcedure node, IDecorable instance)
     {
-      node.SetDecoration(instance, ParenthesizedCtasProcedure, true);
+      DecorationUtils.SetDecoration(node, instance, ParenthesizedCtasProcedure, true);
     }
 
     public static bool IsParenthesizedCtasProcedure(this SqlCreateProcedure node, IDecorable instance)
     {
-      return node.GetDecoration(instance, ParenthesizedCtasProcedure, false);
+      return GetDecoration(node, instance, ParenthesizedCtasProcedure, false);
     }
 
     public static void SetParenthesizedCtasInProcedure(this SqlCreateTable node, IDecorable instance)
     {
-      node.SetDecoration(instance, ParenthesizedCtasInProcedure, true);
+      DecorationUtils.SetDecoration(node, instance, ParenthesizedCtasInProcedure, true);
     }
 
     public static bool IsParenthesizedCtasInProcedure(this SqlCreateTable node, IDecorable instance)
     {
-      return node.GetDecoration(instance, ParenthesizedCtasInProcedure, false);
+      return GetDecoration(node, instance, ParenthesizedCtasInProcedure, false);
     }
 
     public static void MarkHasBareRaise(this ICompound node, IDecorable instance)
     {
-      node.SetDecoration(instance, HasBareRaiseKey, true);
+      DecorationUtils.SetDecoration(node, instance, HasBareRaiseKey, true);
     }
 
     public static bool HasBareRaise(this ICompound node, IDecorable instance)
@@ -152,7 +151,7 @@ namespace Miberia.Snow.RSToSnow
 
     public static void SetContainsTransactionStart(this ICompound node, IDecorable instance)
     {
-      node.SetDecoration(instance, ContainsTransactionStart, true);
+      DecorationUtils.SetDecoration(node, instance, ContainsTransactionStart, true);
     }
 
     public static bool HasTransactionStart(this ICompound node, IDecorable instance)
@@ -162,7 +161,7 @@ namespace Miberia.Snow.RSToSnow
 
     public static void SetConsumeTransactionStart(this ICompound node, IDecorable instance)
     {
-      node.SetDecoration(instance, ConsumeTransactionStart, true);
+      DecorationUtils.SetDecoration(node, instance, ConsumeTransactionStart, true);
     }
 
     public static bool ShouldConsumeTransactionStart(this ICompound node, IDecorable instance)
@@ -184,7 +183,7 @@ namespace Miberia.Snow.RSToSnow
 
     public static void SetDynamicCopyRuntimeLocation(this ICompound node, IDecorable instance, SqlExpr location)
     {
-      node.SetDecoration(instance, DynamicCopyRuntimeLocationKey, location);
+      DecorationUtils.SetDecoration(node, instance, DynamicCopyRuntimeLocationKey, location);
     }
 
     public static SqlExpr GetDynamicCopyRuntimeLocation(this ICompound node, IDecorable instance)
@@ -195,7 +194,7 @@ namespace Miberia.Snow.RSToSnow
 
     public static void SetDynamicCopyRuntimeTarget(this ICompound node, IDecorable instance, SqlExpr target)
     {
-      node.SetDecoration(instance, DynamicCopyRuntimeTargetKey, target);
+      DecorationUtils.SetDecoration(node, instance, DynamicCopyRuntimeTargetKey, target);
     }
 
     public static SqlExpr GetDynamicCopyRuntimeTarget(this ICompound node, IDecorable instance)
@@ -209,7 +208,7 @@ namespace Miberia.Snow.RSToSnow
       IDecorable instance,
       List<SqlDynamicSqlBlockExpr> blocks)
     {
-      node.SetDecoration(instance, StaticBranchCopyBlocksKey, blocks);
+      DecorationUtils.SetDecoration(node, instance, StaticBranchCopyBlocksKey, blocks);
     }
 
     public static List<SqlDynamicSqlBlockExpr> GetStaticBranchCopyBlocks(
@@ -223,7 +222,7 @@ namespace Miberia.Snow.RSToSnow
 
     public static void SetStaticBranchCopyHolderIds(this SqlCompoundStat node, IDecorable instance, List<int> holderIds)
     {
-      node.SetDecoration(instance, StaticBranchCopyHolderIdsKey, holderIds);
+      DecorationUtils.SetDecoration(node, instance, StaticBranchCopyHolderIdsKey, holderIds);
     }
 
     public static List<int> GetStaticBranchCopyHolderIds(this SqlCompoundStat node, IDecorable instance)
@@ -233,7 +232,7 @@ namespace Miberia.Snow.RSToSnow
 
     public static void SetStaticBranchCopyLocation(this ICompound node, IDecorable instance)
     {
-      node.SetDecoration(instance, StaticBranchCopyLocationKey, true);
+      DecorationUtils.SetDecoration(node, instance, StaticBranchCopyLocationKey, true);
     }
 
     public static bool IsStaticBranchCopyLocation(this ICompound node, IDecorable instance)
@@ -327,7 +326,7 @@ namespace Miberia.Snow.RSToSnow
 
     public static void SetPartiqlUnpivotRewrite(this ICompound node, IDecorable instance)
     {
-      node.SetDecoration(instance, PartiqlUnpivotRewrite, true);
+      DecorationUtils.SetDecoration(node, instance, PartiqlUnpivotRewrite, true);
     }
 
     public static bool HasPartiqlUnpivotRewrite(this ICompound node, IDecorable instance)
@@ -337,7 +336,7 @@ namespace Miberia.Snow.RSToSnow
 
     public static void SetPartiqlElementReference(this ICompound node, IDecorable instance)
     {
-      node.SetDecoration(instance, PartiqlElementReference, true);
+      DecorationUtils.SetDecoration(node, instance, PartiqlElementReference, true);
     }
 
     public static bool IsPartiqlElementReference(this ICompound node, IDecorable instance)
@@ -347,7 +346,7 @@ namespace Miberia.Snow.RSToSnow
 
     public static void SetPartiqlIndexReference(this ICompound node, IDecorable instance, string elementAlias)
     {
-      node.SetDecoration(instance, PartiqlIndexReference, elementAlias);
+      DecorationUtils.SetDecoration(node, instance, PartiqlIndexReference, elementAlias);
     }
 
     public static string GetPartiqlIndexReference(this ICompound node, IDecorable instance)
@@ -360,7 +359,7 @@ namespace Miberia.Snow.RSToSnow
       IDecorable instance,
       System.Collections.Generic.HashSet<string> names)
     {
-      node.SetDecoration(instance, ExecuteIntoScalarDeclarationNames, names);
+      DecorationUtils.SetDecoration(node, instance, ExecuteIntoScalarDeclarationNames, names);
     }
 
     public static System.Collections.Generic.HashSet<string> GetExecuteIntoScalarDeclarationNames(
@@ -378,27 +377,27 @@ namespace Miberia.Snow.RSToSnow
 
     public static void SetHasExceptionHandler(this SqlCreateProcedure node, IDecorable instance)
     {
-      node.SetDecoration(instance, HasExceptionHandlerKey, true);
+      DecorationUtils.SetDecoration(node, instance, HasExceptionHandlerKey, true);
     }
 
     public static bool HasExceptionHandler(this SqlCreateProcedure node, IDecorable instance)
     {
-      return node.GetDecoration(instance, HasExceptionHandlerKey, false);
+      return GetDecoration(node, instance, HasExceptionHandlerKey, false);
     }
 
     public static void SetRequiresExceptionHandlerEmptyTableReturn(this SqlCreateProcedure node, IDecorable instance)
     {
-      node.SetDecoration(instance, RequiresExceptionHandlerEmptyTableReturnKey, true);
+      DecorationUtils.SetDecoration(node, instance, RequiresExceptionHandlerEmptyTableReturnKey, true);
     }
 
     public static bool RequiresExceptionHandlerEmptyTableReturn(this SqlCreateProcedure node, IDecorable instance)
     {
-      return node.GetDecoration(instance, RequiresExceptionHandlerEmptyTableReturnKey, false);
+      return GetDecoration(node, instance, RequiresExceptionHandlerEmptyTableReturnKey, false);
     }
 
     public static void SetTruncateInDynamicSqlBranch(this SqlTruncateTableStatement node, IDecorable instance)
     {
-      node.SetDecoration(instance, TruncateInDynamicSqlBranchKey, true);
+      DecorationUtils.SetDecoration(node, instance, TruncateInDynamicSqlBranchKey, true);
     }
 
     public static bool IsTruncateInDynamicSqlBranch(this SqlTruncateTableStatement node, IDecorable instance)
@@ -410,29 +409,29 @@ namespace Miberia.Snow.RSToSnow
     {
       // The enum is stored as int, so renumbering RSRegexpReplacementOutcome would change how
       // stored values are read.
-      node.SetDecoration(instance, RegexpReplacementOutcomeKey, (int)replacement.Outcome);
-      node.SetDecoration(instance, RegexpReplacementLiteralKey, replacement.LiteralText);
+      DecorationUtils.SetDecoration(node, instance, RegexpReplacementOutcomeKey, (int)replacement.Outcome);
+      DecorationUtils.SetDecoration(node, instance, RegexpReplacementLiteralKey, replacement.LiteralText);
     }
 
     public static RSRegexpReplacement GetRegexpReplacement(this SqlFunctionExpr node, IDecorable instance)
     {
       // A missing outcome reads as None with an empty literal, so a function that was never marked
       // gives a None replacement.
-      int outcome = GetDecoration(node, instance, RegexpReplacementOutcomeKey, (int)RSRegexpReplacementOutcome.None);
+      int outcome = GetDecoration(node, instance, RegexpReplacementOutcomeKey, (int)RSRegexpReplacementOutcome.Unchanged);
       string literal = GetDecoration(node, instance, RegexpReplacementLiteralKey, string.Empty);
       return new RSRegexpReplacement((RSRegexpReplacementOutcome)outcome, literal);
     }
 
     public static void SetComparisonReadsNoNestedQuery(this SqlExpr node, IDecorable instance, bool readsNoNestedQuery)
     {
-      node.SetDecoration(instance, ComparisonReadsNoNestedQueryKey, readsNoNestedQuery);
+      DecorationUtils.SetDecoration(node, instance, ComparisonReadsNoNestedQueryKey, readsNoNestedQuery);
     }
  
     public static bool IsComparisonReadingNoNestedQuery(this SqlExpr node, IDecorable instance)
     {
       // False is also the result when nothing was stored, so unmarked comparisons count as
       // possibly reading a nested query.
-      return node.GetDecoration(instance, ComparisonReadsNoNestedQueryKey, false);
+      return GetDecoration(node, instance, ComparisonReadsNoNestedQueryKey, false);
     }
 
     // Helper method for internal use

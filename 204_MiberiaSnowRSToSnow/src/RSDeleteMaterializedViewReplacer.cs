@@ -43,7 +43,7 @@ namespace Miberia.Snow.RSToSnow
             // is not flagged.
             if (node.FromClause.HasValue && node.FromClause.Value.Tables.FirstOrDefault() is SqlTableOrQueryFactor factor)
             {
-                return factor.TableOrQuery.GetName();
+                return factor.TableOrQuery.GetName(NameFormat.SimpleQualified);
             }
 
             return string.Empty;

@@ -24,7 +24,7 @@ namespace Miberia.Snow.RSToSnow
         /// </summary>
         private const long OriginalFunctionNameKey = 639269740772327936;
 
-        public override PriorityLevel SCPriority => PriorityLevel.Highest;
+        public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
         /// <summary>
         /// Runs before the children are visited, so the placeholder is recorded while the name is
@@ -64,7 +64,7 @@ namespace Miberia.Snow.RSToSnow
         {
             // The recorded name takes precedence over the current one, since later passes may have
             // altered the current name.
-            var decoratedName = DecorationUtils.GetDecoration<string>(node, context.ItemInstance, OriginalFunctionNameKey);
+            var decoratedName = DecorationUtils.GetDecoration<string>(node, context.ItemInstance, OriginalFunctionNameKey, null);
             if (!string.IsNullOrEmpty(decoratedName))
                 return decoratedName;
 

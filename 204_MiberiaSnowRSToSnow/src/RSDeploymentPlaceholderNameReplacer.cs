@@ -16,15 +16,15 @@ namespace Miberia.Snow.RSToSnow
         /// Highest priority, so the placeholder is rewritten before other replacers can alter or
         /// rename the name.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.Highest;
+        public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
         protected override bool IsApplicable(SqlName node, RSToSnowContext context) =>
-            RSDeploymentPlaceholderRewrite.ContainsPlaceholder(node.GetName(NameFormat.Original));
+            RSDeploymentPlaceholderRewrite.ContainsPlaceholder(node.GetName(NameFormat.SimpleQualified));
 
         protected override SqlName NewNode(SqlName node, RSToSnowContext context)
         {
             // The original format is used so the placeholder text is matched as written.
-            var originalName = node.GetName(NameFormat.Original);
+            var originalName = node.GetName(NameFormat.SimpleQualified);
             return Sql.SimpleName(RSDeploymentPlaceholderRewrite.MarkAndConvert(originalName, context));
         }
     }

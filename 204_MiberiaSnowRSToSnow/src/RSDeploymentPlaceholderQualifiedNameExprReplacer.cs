@@ -13,14 +13,14 @@ namespace Miberia.Snow.RSToSnow
     [Export("RS->Snow", typeof(IExtensibleAstDelegate))]
     public class RSDeploymentPlaceholderQualifiedNameExprReplacer : SingleReplaceAstDelegate<SqlQualifiedNameExpr, SqlExpr, RSToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Highest;
+        public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
         protected override bool IsApplicable(SqlQualifiedNameExpr node, RSToSnowContext context) =>
-            RSDeploymentPlaceholderRewrite.ContainsPlaceholder(((SqlExprName)node).GetName(NameFormat.Original));
+            RSDeploymentPlaceholderRewrite.ContainsPlaceholder(((SqlExprName)node).GetName(NameFormat.SimpleQualified));
 
         protected override SqlExpr NewNode(SqlQualifiedNameExpr node, RSToSnowContext context)
         {
-            var originalName = ((SqlExprName)node).GetName(NameFormat.Original);
+            var originalName = ((SqlExprName)node).GetName(NameFormat.SimpleQualified);
             return Sql.SingleNameExpr(RSDeploymentPlaceholderRewrite.MarkAndConvert(originalName, context));
         }
     }

@@ -22,7 +22,7 @@ namespace Miberia.Snow.RSToSnow
         public static readonly string[] ObjectNameOnlyStatements = { "DROP TABLE", "DROP TABLE IF EXISTS", "DROP VIEW", "DROP VIEW IF EXISTS", "TRUNCATE TABLE" };
 
         /// <inheritdoc/>
-        public bool Handles(SourceLanguage language) => language == SourceLanguage.Redshift;
+        public bool Handles(SourceLanguage language) => language == SourceLanguage.RedShift;
 
         /// <inheritdoc/>
         public bool ShouldAbandonUnparseableBranch(string emittedBranchText)

@@ -139,7 +139,7 @@ public class RSDynamicSqlExecVariableHostBindReplacer
             {
                 // The name is read in its original format before transformation, so quoting or
                 // casing applied by the provider is not applied twice.
-                string tfVariable = provider.TransformName(single.GetName(NameFormat.Original));
+                string tfVariable = provider.TransformName(single.GetName(NameFormat.SimpleQualified));
                 return Sql.HostParameterName(Sql.SingleNameExpr((SqlIdent)tfVariable));
             }
             default:

@@ -38,7 +38,7 @@ namespace Miberia.Snow.RSToSnow
         {
         }
 
-        public override PriorityLevel SCPriority => PriorityLevel.Priority10;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         /// <summary>
         /// Self-gate to the same context where base's analyzer-dependent checks pass.
@@ -161,7 +161,7 @@ namespace Miberia.Snow.RSToSnow
             // any other expression throws here and is caught by the caller's fallback.
             var assignment = Sql.LocalVariableAssignExpression(Sql.AssignEqual(Sql.AssignOperator(SqlAssignOperators.Equal)), (ISqlVariableValue)argumentToLift);
             // The variable is declared as NVARCHAR because it holds a location or name string.
-            var declare = Sql.LocalVariableDeclare(Sql.NameList(nameList), Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.NVarChar))), assignment);
+            var declare = Sql.LocalVariableDeclare(Sql.NameList(nameList), Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.NVarchar))), assignment);
             var declareAndAssignment = SfEmit.Instance.Stat(SfEmit.Instance.InlineDeclaration(declare));
 
             // USING clause now reference the variable
@@ -280,7 +280,7 @@ namespace Miberia.Snow.RSToSnow
         private static SqlExpr ToUsingBind(SqlExpr expr)
             => expr switch
         {
-            SqlHostParameterName parameter => Sql.SingleNameExpr(parameter.GetName(NameFormat.AsIs)),
+            SqlHostParameterName parameter => Sql.SingleNameExpr(parameter.GetName(NameFormat.SimpleQualified)),
             SqlConcatenation concat => Sql.Concatenation(ToUsingBind(concat.Left), ToUsingBind(concat.Right)),
             _ => expr,
         };
@@ -556,11 +556,11 @@ namespace Miberia.Snow.RSToSnow
             string? targetName;
             if (node is RSCopyFromLocation rsCopy)
             {
-                targetName = rsCopy.TargetName?.GetName(NameFormat.AsIs);
+                targetName = rsCopy.TargetName?.GetName(NameFormat.SimpleQualified);
             }
             else if (node is SfCopyInto sfCopy)
             {
-                targetName = sfCopy.TargetName?.GetName(NameFormat.AsIs);
+                targetName = sfCopy.TargetName?.GetName(NameFormat.SimpleQualified);
             }
             else
             {
@@ -593,7 +593,7 @@ namespace Miberia.Snow.RSToSnow
 
             foreach (var parameter in executeExpr.Descendants().OfType<SqlHostParameterName>())
             {
-                yield return parameter.GetName(NameFormat.AsIs);
+                yield return parameter.GetName(NameFormat.SimpleQualified);
             }
         }
     }

@@ -2,6 +2,7 @@ namespace Miberia.Snow.RSToSnow
 {
     using System.ComponentModel.Composition;
     using System.Linq;
+    using Zenletia.Common.AST;
 
     using Zenletia.Common.Tools;
     using Zenletia.Common.Tools.Composition;

@@ -98,7 +98,7 @@ namespace Miberia.Snow.RSToSnow
                 return new[] { node };
             }
             return MergeTransformationHelper.GetReplacement(delete)
-                .Select(stat => RSEmit.Instance.Stat(stat, true))
+                .Select(stat => RSEmit.Instance.Stat((ISqlStatement)stat, true))
                 .ToArray();
         }
     }

@@ -34,7 +34,7 @@ public class RSEmbeddedTransformer<TContext> : EmbeddedTransformer<TContext, RST
             CodeModelWriter = Context.CodeModelWriter,
             CurrentFileLocator = Context.CurrentFileLocator,
             DynamicCollector = dynamicCollector,
-            ContextSource = Context.ItemInstance.Origin,
+            ContextSource = ((AstSourceBuilder)Context.ItemInstance).Origin,
             AssessmentState = Context.AssessmentState,
             UserDefinedFunctionTargetTransformation = Context.UserDefinedFunctionTargetTransformation,
             UdfManager = Context.UdfManager,

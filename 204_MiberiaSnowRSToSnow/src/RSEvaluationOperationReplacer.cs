@@ -65,9 +65,9 @@ namespace Miberia.Snow.RSToSnow
 
             // Only a pair of character strings qualifies here; a null or non-character type on
             // either side leaves the node unchanged.
-            if (leftType?.Value == SqlType.CHARACTER_STRING)
+            if (leftType?.Value == SqlType.Character)
             {
-                return rightType?.Value == SqlType.CHARACTER_STRING;
+                return rightType?.Value == SqlType.Character;
             }
 
             return false;

@@ -25,11 +25,11 @@ namespace Miberia.Snow.RSToSnow
             // This check compares case-insensitively, so "continue_handler" also selects CONTINUE.
             if (node.GetOptionName().Equals("CONTINUE_HANDLER", StringComparison.OrdinalIgnoreCase))
             {
-                return Sql.ContinueOrExitWithHandler(ConditionHandler.CONTINUE);
+                return Sql.ContinueOrExitWithHandler(ConditionHandler.Continue);
             }
             else
             {
-                return Sql.ContinueOrExitWithHandler(ConditionHandler.EXIT);
+                return Sql.ContinueOrExitWithHandler(ConditionHandler.Exit);
             }
         }
     }

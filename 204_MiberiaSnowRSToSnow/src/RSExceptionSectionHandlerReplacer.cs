@@ -15,7 +15,7 @@ namespace Miberia.Snow.RSToSnow
     [Export("RS->Snow", typeof(IExtensibleAstDelegate))]
     public class RSExceptionSectionHandlerReplacer : SqlExceptionSectionHandlerReplacer
     {
-        public override PriorityLevel SCPriority => PriorityLevel.HIGHEST;
+        public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
         [ImportingConstructor]
         public RSExceptionSectionHandlerReplacer([Import(AllowDefault = true)] IMigrationDataService? migrationDataService = null)

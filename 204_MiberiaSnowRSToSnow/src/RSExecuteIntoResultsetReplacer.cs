@@ -18,7 +18,7 @@ public class RSExecuteIntoResultsetReplacer : SingleReplaceAstDelegate<SqlExecut
 {
     private static readonly string[] RowReturningLeadingKeywords = { "SELECT", "WITH" };
 
-    public override PriorityLevel SCPriority => PriorityLevel.Embeded;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     protected override bool IsApplicable(SqlExecute node, RSToSnowContext context)
         => TryGetLowerableParts(node, context, out _, out _);
@@ -176,7 +176,7 @@ public class RSExecuteIntoResultsetReplacer : SingleReplaceAstDelegate<SqlExecut
     private static bool TryGetStringLiteralText(SqlExpr expression, out string text)
     {
         if (expression is SqlLiteralExpr { Literal: { } literal }
-            && (literal.Kind == LiteralKind.SingleQuoted || literal.Kind == LiteralKind.DollarQuoted))
+            && (literal.Kind == Miberia.AnsiSql.AST.LiteralKind.SingleQuoted || literal.Kind == Miberia.AnsiSql.AST.LiteralKind.DollarQuoted))
         {
             text = literal.Text ?? string.Empty;
             return true;
@@ -245,7 +245,7 @@ public class RSExecuteIntoResultsetReplacer : SingleReplaceAstDelegate<SqlExecut
                 return false;
             }
 
-            if (targetName.GetName(NameFormat.Access).Contains('.'))
+            if (targetName.GetName(NameFormat.SimpleQualified).Contains('.'))
             {
                 return false;
             }
@@ -260,7 +260,7 @@ public class RSExecuteIntoResultsetReplacer : SingleReplaceAstDelegate<SqlExecut
             // does not resolve at all still passes.
             if (routine is null && PgTypeSolver.Instance.GetTypeByName(
                 targetName,
-                key => context.SymbolResolver.GetSymbol(key, default, default)) is { Value: SqlDataType.ARRAY })
+                key => context.SymbolResolver.GetSymbol(key, default, default)) is { Value: SqlType.Array })
             {
                 return false;
             }

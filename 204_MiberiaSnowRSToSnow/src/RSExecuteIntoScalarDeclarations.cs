@@ -28,7 +28,7 @@ public static class RSExecuteIntoScalarDeclarations
         {
             foreach (var parameter in withParameters.StatementParameters ?? Array.Empty<ITypedParameter>())
             {
-                var name = parameter.GetParameterName().RemoveDoubleQuotes();
+                var name = NameManipulationUtils.RemoveDoubleQuotes(parameter.GetParameterName());
                 if (!IsProvablyScalarType(parameter.GetParameterType()) || !scalars.Add(name))
                 {
                     occupied.Add(name);
@@ -64,7 +64,7 @@ public static class RSExecuteIntoScalarDeclarations
     /// The simple identifier of a possibly qualified name, without double quotes.
     /// </summary>
     public static string SimpleNameOf(ISqlName name)
-        => name.GetName(NameFormat.Simple).RemoveDoubleQuotes();
+        => NameManipulationUtils.RemoveDoubleQuotes(name.GetName(NameFormat.Simple));
 
     /// <summary>
     /// True when the binder resolves the target to a type that is not an array.
@@ -79,7 +79,7 @@ public static class RSExecuteIntoScalarDeclarations
             return false;
         }
 
-        return resolvedType.Value != SqlDataType.ARRAY;
+        return resolvedType.Value != SqlType.Array;
     }
 
     /// <summary>

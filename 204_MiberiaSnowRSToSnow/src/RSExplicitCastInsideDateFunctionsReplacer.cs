@@ -21,7 +21,7 @@ namespace Miberia.Snow.RSToSnow
                 .FirstOfType<SqlFunctionExpr>(context);
 
             return function is not null
-                && IsUnsupportedDatePart(function.GetName().GetName())
+                && IsUnsupportedDatePart(function.GetName().GetName(NameFormat.SimpleQualified))
                 && node.DataType is not SqlDateTimeType;
         }
 

@@ -56,7 +56,7 @@ namespace Miberia.Snow.RSToSnow
         protected override SqlExpr NewNode(SqlFunctionExpr node, RSToSnowContext ctx)
         {
             var compositeArgument = FunctionArgumentUtils
-                .GetArgumentAt<SqlCompositeArgument>(node.ArgumentList.Arguments, index: 0);
+                .GetArgumentAt<SqlCompositeArgument>(node.ArgumentList.Arguments, position: 0);
             string unit = this.ExtractBuilder.GetDatePartText(compositeArgument);
             SqlExpr timestampExpression = FunctionArgumentUtils
                 .GetFirstPostArgumentOfType<SqlFromExprPostArgument>(compositeArgument).Expr;
@@ -64,7 +64,7 @@ namespace Miberia.Snow.RSToSnow
             // DECADE becomes the ceiling of the year over 10; the others derive from nanoseconds.
             return unit.ToUpperInvariant() switch
             {
-                "DECADE" => this.ExtractBuilder.CreateCeilOfExtractYearDiv(node, compositeArgument, denominator: 10, ctx),
+                "DECADE" => this.ExtractBuilder.CreateCeilOfExtractYearDiv(node, compositeArgument, divisor: 10, ctx),
                 "MICROSECONDS" => CreateModOfFloorNanosecondDiv(timestampExpression, divisor: 1000),
                 "MILLISECONDS" => CreateModOfFloorNanosecondDiv(timestampExpression, divisor: 1_000_000),
                 _ => throw new InvalidOperationException($"Unexpected Redshift date part: {unit}")

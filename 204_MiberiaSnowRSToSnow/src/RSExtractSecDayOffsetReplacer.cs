@@ -68,10 +68,10 @@ namespace Miberia.Snow.RSToSnow
                     preArguments: null,
                     Sql.Argument(Sql.SingleNameExpr(Sql.Ident(datePart))),
                     postArguments: new List<ISqlPostArgument> { Sql.FromExprPostArgument(dateAddFunction) },
-                    ctx: ctx),
+                    trackerTokenSource: ctx),
             });
 
-            return node.Copy(functionName: null, newExtractArguments, ctx);
+            return node.Copy(name: null, newExtractArguments, ctx);
         }
     }
 }

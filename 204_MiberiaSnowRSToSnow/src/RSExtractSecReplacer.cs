@@ -26,7 +26,7 @@ namespace Miberia.Snow.RSToSnow
         /// PreNone runs this before the timestamp-difference replacer at PostNone, so that one sees
         /// the rebuilt EXTRACT and can still replace it.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.PreNone;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium + 1;
 
         protected override bool IsApplicable(SqlFunctionExpr node, RSToSnowContext ctx)
         {

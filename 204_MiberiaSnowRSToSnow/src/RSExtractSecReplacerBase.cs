@@ -113,27 +113,27 @@ namespace Miberia.Snow.RSToSnow
 
         private static bool IsNumericLiteralKind(LiteralKind kind)
         {
-            return kind is LiteralKind.Numeric
-                or LiteralKind.integer_literal
-                or LiteralKind.exact_numeric_literal
-                or LiteralKind.approximate_numeric_literal
-                or LiteralKind.float_literal
-                or LiteralKind.number;
+            return kind is LiteralKind.Number
+                or LiteralKind.Number
+                or LiteralKind.Number
+                or LiteralKind.Real
+                or LiteralKind.Real
+                or LiteralKind.Number;
         }
 
         private static bool IsNumericSymbolType(SqlType type)
         {
             return type is SqlType.Integer
-                or SqlType.Big_Integer
-                or SqlType.Small_Integer
-                or SqlType.System_Int
-                or SqlType.System_Int_16
-                or SqlType.TinyIntType
-                or SqlType.DECIMAL
-                or SqlType.NUMERIC
+                or SqlType.Bigint
+                or SqlType.Smallint
+                or SqlType.Int
+                or SqlType.Smallint
+                or SqlType.Tinyint
+                or SqlType.Decimal
+                or SqlType.Numeric
                 or SqlType.Float
                 or SqlType.Double
-                or SqlType.Double_Precision
+                or SqlType.DoublePrecision
                 or SqlType.Real;
         }
 
@@ -165,11 +165,11 @@ namespace Miberia.Snow.RSToSnow
         private static bool IsTimestampSymbolType(SqlType type)
         {
             // TIMETZ is counted as a timestamp type here as well.
-            return type is SqlType.TimestampType
-                or SqlType.TimestampNTZType
-                or SqlType.TimestampLTZType
-                or SqlType.TimestampTZType
-                or SqlType.TIMETZ;
+            return type is SqlType.Timestamp
+                or SqlType.Timestampntz
+                or SqlType.Timestamp_LTZ
+                or SqlType.Timestamptz
+                or SqlType.Timetz;
         }
 
         /// <summary>

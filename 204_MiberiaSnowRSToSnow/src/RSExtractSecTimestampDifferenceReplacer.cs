@@ -26,7 +26,7 @@ namespace Miberia.Snow.RSToSnow
         /// <summary>
         /// PostNone runs after the pass-through replacer at PreNone.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.PostNone;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         protected override bool IsApplicable(SqlFunctionExpr node, RSToSnowContext ctx)
         {
@@ -65,7 +65,7 @@ namespace Miberia.Snow.RSToSnow
             // seconds, and MOD 60 leaves 30.5.
             var microsecondsExpr = Sql.Div(
                 datediffExpr,
-                Sql.SignedNumericLiteral(Sql.Literal("1000000.0", LiteralKind.exact_numeric_literal)));
+                Sql.SignedNumericLiteral(Sql.Literal("1000000.0", LiteralKind.Number)));
 
             return PgFunctionUtils.CreateNewFunction(
                 "MOD",

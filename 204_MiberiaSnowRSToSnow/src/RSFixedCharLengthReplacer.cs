@@ -30,7 +30,7 @@ namespace Miberia.Snow.RSToSnow
             ["TEXTLEN"] = "LENGTH",
         }.ToFrozenDictionary(System.StringComparer.OrdinalIgnoreCase);
 
-        public override PriorityLevel SCPriority => PriorityLevel.PreOwn;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         /// <summary>
         /// Every source spelling is a selection key, so each of these function names reaches this
@@ -43,7 +43,7 @@ namespace Miberia.Snow.RSToSnow
             // The name and argument are read from the original node, since earlier rewrites may
             // have already changed the current one.
             var originalNode = context.OriginalNode as SqlFunctionExpr ?? node;
-            if (!TargetFunctionNames.ContainsKey(originalNode.GetFunctionName(NameFormat.NameOnly).RemoveMultipleQuotes())
+            if (!TargetFunctionNames.ContainsKey(originalNode.GetFunctionName(NameFormat.Simple).RemoveMultipleQuotes())
                 || originalNode.ArgumentList.Arguments.Count != 1
                 || node.ArgumentList.Arguments.Count != 1)
             {
@@ -59,14 +59,14 @@ namespace Miberia.Snow.RSToSnow
             var originalNode = ctx.OriginalNode as SqlFunctionExpr ?? node;
 
             // The call is marked as migrated with an equivalent, which feeds the assessment.
-            AssessmentDecorations.SetMigrationStatus(originalNode, ctx.ItemInstance, FunctionMigrationStatus.WithEquivalence);
+            AssessmentDecorations.SetMigrationStatus(originalNode, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
 
             var replacement = Sql.FunctionExpr(
                 Sql.SingleNameExpr(Sql.Ident("RTRIM")),
                 Sql.ArgumentList(CreateArguments(node.ArgumentList.Arguments[0])));
 
             // The lookup cannot fail here because IsApplicable already checked the same key.
-            var targetFunction = TargetFunctionNames[originalNode.GetFunctionName(NameFormat.NameOnly).RemoveMultipleQuotes()];
+            var targetFunction = TargetFunctionNames[originalNode.GetFunctionName(NameFormat.Simple).RemoveMultipleQuotes()];
 
             // The current argument, not the original one, goes inside RTRIM, so earlier rewrites
             // of it are kept.

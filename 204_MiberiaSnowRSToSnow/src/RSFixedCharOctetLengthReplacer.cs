@@ -17,7 +17,7 @@ public class RSFixedCharOctetLengthReplacer: SingleReplaceAstDelegate<SqlFunctio
 {
     private const string Blank = " ";
 
-    public override PriorityLevel SCPriority => PriorityLevel.Higher;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
     
     protected override object SelectionKey => "OCTET_LENGTH";
 
@@ -37,7 +37,7 @@ public class RSFixedCharOctetLengthReplacer: SingleReplaceAstDelegate<SqlFunctio
 
         // The status is set on the node from before any rewrite when there is one, so it is
         // reported against the source text.
-        originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.PartiallySupported);
+        originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
 
         // For a value declared with width 10, the call becomes OCTET_LENGTH(RPAD(value, 10, ' ')).
         var padded = Sql.FunctionExpr(Sql.SingleNameExpr(Sql.Ident("RPAD")), Sql.ArgumentList(CreatePadArguments(node.ArgumentList.Arguments[0], length)));

@@ -35,8 +35,7 @@ public static class RSFixedCharType
 
         var symbolType = context.TypeSolver.GetType(
             source,
-            key => context.SymbolResolver.GetSymbol(key),
-            useCache: true);
+            key => context.SymbolResolver.GetSymbol(key));
         return symbolType != null &&
             TryReadLength(symbolType.Value, symbolType.GetSize(), out length);
     }

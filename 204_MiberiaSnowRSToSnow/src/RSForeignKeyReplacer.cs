@@ -15,7 +15,7 @@ namespace Miberia.Snow.RSToSnow
         /// <summary>
         /// Lowest priority so other replacers see the constraint before it is commented out.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.LOWEST; //We want to run this one as last as possible.
+        public override PriorityLevel SCPriority => PriorityLevel.Lowest; //We want to run this one as last as possible.
 
         protected override bool IsApplicable(SqlTableConstraintDefinition node, ToSnowContext ctx)
         {

@@ -50,6 +50,6 @@ public class RSGetDateReplacer: SingleReplaceAstDelegate<SqlFunctionExpr, SqlExp
         }
 
         var dataType = parent.ColumnType.Value;
-        return dataType.GetName(NameFormat.ResultDataType);
+        return dataType.GetName(NameFormat.SimpleQualified);
     }
 }

@@ -33,14 +33,14 @@ namespace Miberia.Snow.RSToSnow
         /// meaning.
         /// </summary>
         protected override bool IsApplicable(SqlILikeExpression node, RSToSnowContext context) 
-            => node.Alias.IsEmpty &&                                    // RS doesn't support ANY/ALL/SOME
+            => !node.Alias.HasValue &&                                    // RS doesn't support ANY/ALL/SOME
                 RSAsciiCaseFolder.KeepsEscapeMeaning(node.EscapeSpecifier.Value);
 
         protected override SqlLikeExpression NewNode(SqlILikeExpression node, RSToSnowContext ctx)
             => Sql.LikeExpression(
                     RSAsciiCaseFolder.FoldValue(node.Left),
                     RSAsciiCaseFolder.FoldPattern(node.Right),
-                    notKeyword: node.Not.Value,
+                    not: node.Not.Value,
                     escapeSpecifier: PatternMatchingHelper.CreateEscapeClause(node.EscapeSpecifier.Value)
             );
     }

@@ -27,15 +27,15 @@ namespace Miberia.Snow.RSToSnow
         /// kinds.
         /// </summary>
         protected override bool IsApplicable(PgLikePredicate node, RSToSnowContext context) 
-            => node.Not.IsEmpty &&  
-                (node.LikeOperator.Kind == Operator.LikeRegexOpEx || node.LikeOperator.Kind == Operator.InsensitiveLikeRegexOpEx) &&     // Case insensitive only
+            => !node.Not.HasValue &&  
+                (node.LikeOperator.Kind == Miberia.AnsiSql.AST.Operator.LikeRegexOpEx || node.LikeOperator.Kind == Miberia.AnsiSql.AST.Operator.InsensitiveLikeRegexOpEx) &&     // Case insensitive only
                 RSAsciiCaseFolder.KeepsEscapeMeaning(node.EscapeSpecifier.Value);
 
         protected override SqlLikeExpression NewNode(PgLikePredicate node, RSToSnowContext ctx)
             => Sql.LikeExpression(
                     RSAsciiCaseFolder.FoldValue(node.LeftExpr),
                     RSAsciiCaseFolder.FoldPattern(node.RightExpr),
-                    notKeyword: CreateNotKeyword(node),
+                    not: CreateNotKeyword(node),
                     escapeSpecifier: PatternMatchingHelper.CreateEscapeClause(node.EscapeSpecifier.Value)
             );
 
@@ -43,7 +43,7 @@ namespace Miberia.Snow.RSToSnow
         /// The negated insensitive operator maps to NOT LIKE; the plain one has no NOT keyword.
         /// </summary>
         private static SqlNotKeyword? CreateNotKeyword(PgLikePredicate node)
-            => node.LikeOperator.Kind == Operator.InsensitiveLikeRegexOpEx ? Sql.NotKeyword() : null;
+            => node.LikeOperator.Kind == Miberia.AnsiSql.AST.Operator.InsensitiveLikeRegexOpEx ? Sql.NotKeyword() : null;
 
     }
 }

@@ -38,7 +38,7 @@ namespace Miberia.Snow.RSToSnow
                 ctx
             );
 
-            EwiProcessor.AddEwiDecoration(replacement, ctx, name: IssueName.LikeEscapeNotSupported);
+            EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.LikeEscapeNotSupported);
 
             return replacement;
         }

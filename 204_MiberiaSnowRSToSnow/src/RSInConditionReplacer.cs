@@ -2,6 +2,7 @@ namespace Miberia.Snow.RSToSnow
 {
     using Zenletia.Common.Tools.Composition;
     using Miberia.AnsiSql.AST;
+    using Zenletia.Common.AST;
     using Miberia.AnsiSql.SymbolTable;
     using Miberia.RS.SymbolTable;
     using Miberia.Snow.Common;
@@ -40,7 +41,7 @@ namespace Miberia.Snow.RSToSnow
                         .Select(literalText => Sql.LiteralExpr(literalText))
                         .Cast<SqlExpr>()
                         .ToList()
-                        .ToSeq());
+                        .ToSeq<SqlExpr, SqlComma>());
 
                 // Passing null keeps the node's existing middle part.
                 return node.Copy(Sf.Rtrim(node.RowValuePredicand), null, literalValue, ctx);
@@ -53,7 +54,7 @@ namespace Miberia.Snow.RSToSnow
                 .Select(element => Sql.FunctionExpr(Sql.SingleNameExpr(Sql.Ident(Rtrim)), Sql.ArgumentList(new List<SqlArgumentBase> { Sql.Argument(element) })))
                 .Cast<SqlExpr>()
                 .ToList()
-                .ToSeq();
+                .ToSeq<SqlExpr, SqlComma>();
 
             // If the list is not parenthesized, the conditional access yields null and that null
             // is passed on to the new list.
@@ -83,7 +84,7 @@ namespace Miberia.Snow.RSToSnow
             {
                 return parenthesizedExpr.Expr
                     .Select(argument => RSTypeSolver.Instance.GetType(argument, key => ctx.SymbolResolver.GetSymbol(key)))
-                    .Any(symbolType => symbolType == SqlType.CHARACTER_STRING);
+                    .Any(symbolType => symbolType == SqlType.Character);
             }
 
             return false;

@@ -55,7 +55,7 @@ namespace Miberia.Snow.RSToSnow
                 return string.Empty;
             }
 
-            return target.InsertionTarget.GetName(NameFormat.Unquoted);
+            return target.InsertionTarget.GetName(NameFormat.SimpleQualified);
         }
     }
 }

@@ -50,7 +50,7 @@ namespace Miberia.Snow.RSToSnow
         {
             var selects = node.TableValueConstructor
                 .OfType<SqlParenthesizedExpr>()
-                .Select(row => Sql.Select(Sql.SelectBody(expr: row.Expr), null))
+                .Select(row => Sql.Select(Sql.SelectBody(columns: row.Expr), null))
                 .ToList();
 
             // The first row becomes the head query and each later row is appended with UNION ALL;
@@ -79,7 +79,7 @@ namespace Miberia.Snow.RSToSnow
 
         private static bool IsDefaultValue(SqlExpr value)
         {
-            return value is SqlSingleNameExpr name && string.Equals(name.GetName(), DefaultValue, StringComparison.OrdinalIgnoreCase);
+            return value is SqlSingleNameExpr name && string.Equals(name.GetName(NameFormat.SimpleQualified), DefaultValue, StringComparison.OrdinalIgnoreCase);
         }
     }
 }

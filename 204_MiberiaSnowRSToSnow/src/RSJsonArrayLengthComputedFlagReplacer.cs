@@ -15,7 +15,7 @@ namespace Miberia.Snow.RSToSnow
         /// <summary>
         /// Ranked below the literal-flag replacers, so it only sees flags they leave alone.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.Medium2;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium + 2;
 
         protected override bool IsApplicable(SqlFunctionExpr node, RSToSnowContext context)
         {

@@ -16,7 +16,7 @@ namespace Miberia.Snow.RSToSnow
         /// Ranked above the computed-flag replacer so literal flags never reach the runtime IFF
         /// form.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.High1;
+        public override PriorityLevel SCPriority => PriorityLevel.High + 1;
 
         protected override bool IsApplicable(SqlFunctionExpr node, RSToSnowContext context)
         {

@@ -16,7 +16,7 @@ namespace Miberia.Snow.RSToSnow
         /// Checked before the true and false literal replacers, since a NULL token counts as a
         /// literal.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.High3;
+        public override PriorityLevel SCPriority => PriorityLevel.High + 3;
 
         protected override bool IsApplicable(SqlFunctionExpr node, RSToSnowContext context)
         {

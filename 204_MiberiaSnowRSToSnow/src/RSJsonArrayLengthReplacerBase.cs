@@ -28,7 +28,7 @@ namespace Miberia.Snow.RSToSnow
             // Input qualifies when it types as VARCHAR, or when it is a JSON_SERIALIZE call, whose
             // result is text that may not resolve to a type.
             var type = context.TypeSolver.GetType(input, key => context.SymbolResolver.GetSymbol(key));
-            return type?.Value == (int)SqlTypeName.SqlVarcharT
+            return type?.Value == SqlType.Varchar
                 || IsJsonSerializeCall(input);
         }
 

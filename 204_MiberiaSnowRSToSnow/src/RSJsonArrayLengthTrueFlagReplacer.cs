@@ -15,7 +15,7 @@ namespace Miberia.Snow.RSToSnow
         /// <summary>
         /// Ranked between the NULL and false-flag replacers.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.High2;
+        public override PriorityLevel SCPriority => PriorityLevel.High + 2;
 
         protected override bool IsApplicable(SqlFunctionExpr node, RSToSnowContext context)
         {

@@ -22,7 +22,7 @@ namespace Miberia.Snow.RSToSnow
         protected override bool IsApplicable(SqlLikeExpression node, RSToSnowContext context)
             => node.Right is SqlLiteralExpr literal
                     ? literal.Literal.Text.Contains(@"\\")
-                    : node.EscapeSpecifier.IsEmpty;
+                    : !node.EscapeSpecifier.HasValue;
 
         /// <summary>
         /// Only the escape clause changes; the operands and NOT stay as they were.

@@ -1,3 +1,4 @@
+using Zenletia.Common.AST;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
@@ -41,7 +42,7 @@ namespace Miberia.Snow.RSToSnow
             if (IsDistinctOrderedByAnotherExpression(call))
             {
                 EwiProcessor.AddEwiDecoration(result, ctx, Issues.IssueName.FunctionParametersNotSupported,
-                    decoration: DistinctOrderedByAnotherExpression);
+                    CommentPos.Above, DistinctOrderedByAnotherExpression);
             }
 
             return result;

@@ -72,7 +72,7 @@ public abstract partial class RSListAggReplacerBase : SingleReplaceAstDelegate<S
     protected static bool IsText(SqlType? type, RSToSnowContext context) =>
         type.HasValue &&
         context.TypeSolver.IsStringAlikeType(type.Value) &&
-        type.Value != SqlType.UserDefinedType &&
+        type.Value != SqlType.UserDefined &&
         (int)type.Value != 615;
 
     /// <summary>
@@ -174,7 +174,7 @@ public abstract partial class RSListAggReplacerBase : SingleReplaceAstDelegate<S
             AssessmentDecorations.SetMigrationStatus(
                 originalFunction,
                 context.ItemInstance,
-                FunctionMigrationStatus.SemanticsEnsuredByEwi);
+                FunctionMigrationStatus.Transformation);
         }
 
         return replacement;
@@ -222,8 +222,8 @@ public abstract partial class RSListAggReplacerBase : SingleReplaceAstDelegate<S
             preArguments: null,
             argument: Sql.Argument(value),
             postArguments: null,
-            context: context),
-        SqlArgument simpleArgument => simpleArgument.Copy(expr: value, context: context),
+            trackerTokenSource: context),
+        SqlArgument simpleArgument => simpleArgument.Copy(expr: value, trackerTokenSource: context),
         _ => Sql.Argument(value),
     };
 
@@ -274,6 +274,24 @@ public abstract partial class RSListAggReplacerBase : SingleReplaceAstDelegate<S
                 NodePrinter.PrettyPrint(order).Trim(),
                 NodePrinter.PrettyPrint(value).Trim(),
                 StringComparison.Ordinal);
+    }
+
+    // Written for the build (the first commit calls it but holds no body): compares the parts two names
+    // have in common from the right, so t.col and col match; Redshift folds unquoted names to one case.
+    private static bool NamesShareTrailingParts(SqlExprName left, SqlExprName right)
+    {
+        string[] leftParts = left.GetName(NameFormat.SimpleQualified).Split('.');
+        string[] rightParts = right.GetName(NameFormat.SimpleQualified).Split('.');
+        int shared = Math.Min(leftParts.Length, rightParts.Length);
+        for (int i = 1; i <= shared; i++)
+        {
+            if (!string.Equals(leftParts[^i], rightParts[^i], StringComparison.OrdinalIgnoreCase))
+            {
+                return false;
+            }
+        }
+
+        return true;
     }
 
     protected readonly record struct ListAggCall(SqlExpr Value, bool IsDistinct, SqlWithinGroup? WithinGroup);

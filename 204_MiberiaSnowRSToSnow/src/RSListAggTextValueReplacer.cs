@@ -19,7 +19,7 @@ public class RSListAggTextValueReplacer : RSListAggReplacerBase
     /// <summary>
     /// Runs ahead of the unresolved-value rule, which sits one level lower.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.Higher + 2;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryHigh + 2;
 
     protected override bool IsApplicable(SqlFunctionExpr node, RSToSnowContext context)
     {

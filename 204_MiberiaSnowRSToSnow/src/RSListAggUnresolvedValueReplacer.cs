@@ -14,7 +14,7 @@ namespace Miberia.Snow.RSToSnow;
 [Export("RS->Snow", typeof(IExtensibleAstDelegate))]
 public class RSListAggUnresolvedValueReplacer : RSListAggReplacerBase
 {
-    public override PriorityLevel SCPriority => PriorityLevel.Higher + 1;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryHigh + 1;
 
     protected override bool IsApplicable(SqlFunctionExpr node, RSToSnowContext context)
     {

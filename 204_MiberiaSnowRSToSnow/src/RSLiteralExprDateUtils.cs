@@ -24,7 +24,7 @@ public class RSLiteralExprDateUtils
         if (ShouldAddDecoration(literal, context))
         {
             var wrongDateValue = literal.Literal.Text;
-            context.EwiProcessor.AddEwiDecoration(literal, context, IssueName.WrongDateFormatValue, CommentPos.Prior, wrongDateValue);
+            context.EwiProcessor.AddEwiDecoration(literal, context, IssueName.WrongDateFormatValue, CommentPos.Above, wrongDateValue);
         }
 
         return literal;

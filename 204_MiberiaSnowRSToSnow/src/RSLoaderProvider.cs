@@ -21,7 +21,7 @@ public class RSLoaderProvider : ISqlLoaderProvider
 		this.errorMessageCustomizer = errorMessageCustomizer;
 	}
 
-	public SourceLanguage Language => SourceLanguage.RedshiftScript;
+	public SourceLanguage Language => SourceLanguage.RedShift;
 	
 	public IRepoLoader GetLoader()
 	{

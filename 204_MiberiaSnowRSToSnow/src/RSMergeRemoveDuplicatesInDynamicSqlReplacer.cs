@@ -24,7 +24,7 @@ namespace Miberia.Snow.RSToSnow
 
         protected override RSMergeRemoveDuplicates NewNode(RSMergeRemoveDuplicates node, RSToSnowContext ctx)
         {
-            this.EwiProcessor.AddEwiDecoration(node, ctx, IssueName.RSMergeRemoveDuplicatesEwi, CommentPos.Top, "MERGE WITH REMOVE DUPLICATES");
+            this.EwiProcessor.AddEwiDecoration(node, ctx, IssueName.RSMergeRemoveDuplicatesEwi, CommentPos.Above, "MERGE WITH REMOVE DUPLICATES");
             return node;
         }
     }

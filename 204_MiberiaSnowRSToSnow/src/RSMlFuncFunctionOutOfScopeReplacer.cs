@@ -23,7 +23,7 @@ namespace Miberia.Snow.RSToSnow
   public class RSMlFuncFunctionOutOfScopeReplacer :
       TopLevelUnitReplaceAstDelegate<PgCreateFunction, PgCreateFunction, RSToSnowContext>
   {
-    public override PriorityLevel SCPriority => PriorityLevel.HIGH;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     /// <summary>
     /// A match may sit in either Specs or Characteristics, so both lists are searched; a function
@@ -52,6 +52,7 @@ namespace Miberia.Snow.RSToSnow
           result,
           ctx,
           IssueName.Issues_RS_MLFUNC_FUNCTION_COMMENTEDOUT,
+          CommentPos.Above,
           node.GetFriendlyName() + " WITH LANGUAGE mlfunc");
 
       // The EWI is added before commenting out so the warning is attached to the node that gets

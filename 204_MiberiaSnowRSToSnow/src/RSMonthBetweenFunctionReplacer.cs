@@ -16,7 +16,7 @@ namespace Miberia.Snow.RSToSnow;
 [Export("RS->Snow", typeof(IExtensibleAstDelegate))]
 public class RSMonthBetweenFunctionReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, SqlExpr, RSToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.Higher;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
     protected override object SelectionKey
     {

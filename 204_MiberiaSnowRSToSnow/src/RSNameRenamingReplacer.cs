@@ -17,13 +17,13 @@ namespace Miberia.Snow.RSToSnow
         {
         }
 
-        public override PriorityLevel SCPriority => PriorityLevel.Highest;
+        public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
         protected override bool IsApplicable(SqlName node, RSToSnowContext context, out NameRenamingReplacerStruct localCtx)
         {
             // Set before any early return, since out parameters must be assigned on every path.
             localCtx = new NameRenamingReplacerStruct();
-            var name = node.GetName(NameFormat.Original);
+            var name = node.GetName(NameFormat.SimpleQualified);
 
             var renamingData = RenamingData;
             // Skipped with no renaming data, when renaming is switched off, for names that are not

@@ -14,7 +14,7 @@ namespace Miberia.Snow.RSToSnow;
 public class RSNonatomicWithHandlerRethrowReplacer : MultiReplaceAstDelegate<RSNonAtomic, RSNonAtomic, RSToSnowContext>
 #pragma warning restore RST0001 // Missing XML comment for publicly visible type or member
 {
-	public override PriorityLevel SCPriority => PriorityLevel.WichaPriority;
+	public override PriorityLevel SCPriority => PriorityLevel.High;
 
 	protected override bool IsApplicable(RSNonAtomic node, RSToSnowContext context)
 	{

@@ -15,7 +15,7 @@ namespace Miberia.Snow.RSToSnow;
 public class RSNonatomicWithTransactionControlReplacer : BaseRemoveNodeReplacer<RSNonAtomic, RSToSnowContext>
 #pragma warning restore RST0001 // Missing XML comment for publicly visible type or member
 {
-	public override PriorityLevel SCPriority => PriorityLevel.RachaSobreRacha;
+	public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
 	protected override bool IsApplicable(RSNonAtomic node, RSToSnowContext context)
 	{

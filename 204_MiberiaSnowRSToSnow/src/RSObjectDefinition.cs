@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Miberia.Snow.Assessment;
 using CommonTypes = Miberia.Snow.Assessment.TopLevelType;
-using Rs = Miberia.Snow.RSToSnow.RSTopLevelType;
 
 namespace Miberia.Snow.RSToSnow
 {
@@ -24,7 +23,7 @@ namespace Miberia.Snow.RSToSnow
                 // TryAdd leaves an existing entry from the base dictionary untouched if the key is
                 // already present.
                 var typeNames = base.TopLevelQueryTypeNames;
-                typeNames.TryAdd("RSMergeStatement", Rs.MergeStatement);
+                typeNames.TryAdd("RSMergeStatement", CommonTypes.Merge);
                 return typeNames;
             }
         }

@@ -29,7 +29,7 @@ namespace Miberia.Snow.RSToSnow
         }
 
         /// <inheritdoc />
-        public override PriorityLevel SCPriority => PriorityLevel.High1;
+        public override PriorityLevel SCPriority => PriorityLevel.High + 1;
 
         /// <inheritdoc />
         protected override bool IsApplicable(RSStat node, RSToSnowContext context)
@@ -60,13 +60,13 @@ namespace Miberia.Snow.RSToSnow
             // Build temp table for the cursor query
             var sqlStat = OutParameterHelper.BuildTempTableForCursor(cursorName, query);
 
-            return RS.Stat(sqlStat, revisedCheck: true);
+            return RS.Stat(sqlStat);
         }
 
         private static bool IsOutParameter(SqlName name, RSToSnowContext context)
         {
             // Resolve cursor name to parameter symbol
-            var paramName = name.GetName(NameFormat.ObjectName);
+            var paramName = name.GetName(NameFormat.SimpleQualified);
             var parameterSymbol = context.SymbolResolver.GetSymbol<IParameterSymbol>(paramName);
             // IN parameters and local cursor variables fall through to false and keep their OPEN
             // statement; an unresolved name also gives false.

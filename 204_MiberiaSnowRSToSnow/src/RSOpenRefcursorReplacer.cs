@@ -103,7 +103,7 @@ public class RSOpenRefcursorReplacer : MultiReplaceAstDelegate<RSStat, RSStat, R
 
     private static PgAssignStat CreateAssignmentStatement(SqlName refcursorName, ISqlQuery QueryOrExecute)
     {
-        var vname = Sql.SingleNameExpr(refcursorName.GetName(NameFormat.StrictCasing));
+        var vname = Sql.SingleNameExpr(refcursorName.GetName(NameFormat.SimpleQualified));
         var eqToken = Sql.AssignOperator(AssignOperators.Equal);
         // The query is wrapped in a subquery, giving the form refcursor := (QUERY).
         var substmt = Sql.SubQuery(QueryOrExecute, true, true);

@@ -151,7 +151,7 @@ public class RSOuterJoinPreProcess : BaseSearchAstDelegate<SqlSelectBody, RSToSn
         if (expression is SqlQualifiedNameExpr qualifiedName)
         {
             // The qualifier is upper-cased so it compares with the names gathered from FROM.
-            tableName = qualifiedName.Left.GetName(NameFormat.UnquotedDecodedUpper);
+            tableName = qualifiedName.Left.GetName(NameFormat.SimpleQualified);
             return !string.IsNullOrEmpty(tableName);
         }
 

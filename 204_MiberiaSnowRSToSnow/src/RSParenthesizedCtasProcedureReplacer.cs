@@ -32,7 +32,7 @@ namespace Miberia.Snow.RSToSnow;
 public class RSParenthesizedCtasProcedureReplacer : RSCreateProcedureReplacer
 #pragma warning restore RST0001 // Missing XML comment for publicly visible type or member
 {
-	public override PriorityLevel SCPriority => PriorityLevel.TheBeast;
+	public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
 	protected override bool ReplaceTopLevel(SqlCreateProcedure node, PgToSnowContext ctx, out SqlCreateProcedure result)
 	{
@@ -54,7 +54,7 @@ public class RSParenthesizedCtasProcedureReplacer : RSCreateProcedureReplacer
 		}
 
 		List<SqlStartOption> startOptions = start.StartOptions.ToList();
-		startOptions.Add(Sql.TemporaryStartOption(TempOrTemporaryKeyword.TEMPORARY));
+		startOptions.Add(Sql.TemporaryStartOption(TempOrTemporaryKeyword.Temporary));
 		SqlCreateProcedureStart temporaryStart = start.Copy(Sequence.Create(startOptions), ctx);
 
 		SqlRoutineBody routineBody = AddReturnStatement(result.RoutineBody, ctx);

@@ -13,7 +13,7 @@ namespace Miberia.Snow.RSToSnow;
 public class RSPartiqlElementReferenceReplacer : SingleReplaceAstDelegate<SqlExprName, SqlExpr, RSToSnowContext>
 #pragma warning restore RST0001 // Missing XML comment for publicly visible type or member
 {
-	public override PriorityLevel SCPriority => PriorityLevel.WichaPriority;
+	public override PriorityLevel SCPriority => PriorityLevel.High;
 
 	protected override bool IsApplicable(SqlExprName node, RSToSnowContext context)
 	{
@@ -25,7 +25,7 @@ public class RSPartiqlElementReferenceReplacer : SingleReplaceAstDelegate<SqlExp
 		// The first name is the correlation; the rest become lower-cased keys under its VALUE, so
 		// a.B.C becomes a.VALUE:b:c.
 		var names = node.Names.ToList();
-		SqlQualifiedExpression value = Sql.QualifiedNameExpr(Sql.SingleNameExpr(names[0]), Sql.SingleNameExpr("VALUE"));
+		SqlQualifiedNameExpr value = Sql.QualifiedNameExpr(Sql.SingleNameExpr(names[0]), Sql.SingleNameExpr("VALUE"));
 		return RSPartiqlPathUtils.AppendLowerCaseKeys(value, names.Skip(1));
 	}
 }

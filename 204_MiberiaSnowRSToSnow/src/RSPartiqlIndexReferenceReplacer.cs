@@ -12,7 +12,7 @@ namespace Miberia.Snow.RSToSnow;
 public class RSPartiqlIndexReferenceReplacer : SingleReplaceAstDelegate<SqlSingleNameExpr, SqlExpr, RSToSnowContext>
 #pragma warning restore RST0001 // Missing XML comment for publicly visible type or member
 {
-	public override PriorityLevel SCPriority => PriorityLevel.WichaPriority;
+	public override PriorityLevel SCPriority => PriorityLevel.High;
 
 	protected override bool IsApplicable(SqlSingleNameExpr node, RSToSnowContext context)
 	{

@@ -26,7 +26,7 @@ public class RSPartiqlNavigationUnnestReplacer
 		var names = original.TableOrQuery.Names.ToList();
 		// Assumes at least two names: a table alias and a column; further names become lower-cased
 		// keys, as in t.col.A giving t.col:a.
-		SqlQualifiedExpression value = Sql.QualifiedNameExpr(Sql.SingleNameExpr(names[0]), Sql.SingleNameExpr(names[1]));
+		SqlQualifiedNameExpr value = Sql.QualifiedNameExpr(Sql.SingleNameExpr(names[0]), Sql.SingleNameExpr(names[1]));
 		SqlExpr path = RSPartiqlPathUtils.AppendLowerCaseKeys(value, names.Skip(2));
 		// A factor with no alias passes an empty correlation name.
 		return RSPartiqlPathUtils.CreateLateralFlatten(path, RSTableReference.GetCorrelationName(original) ?? string.Empty);

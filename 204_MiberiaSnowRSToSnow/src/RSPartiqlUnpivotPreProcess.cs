@@ -64,8 +64,8 @@ namespace Miberia.Snow.RSToSnow
 
             string root = GetPathRelation(unnest.Expression);
             HashSet<string> relationNames = GetRelationNames(relations);
-            string elementAlias = unnest.AsClause.Name.GetName();
-            string indexAlias = unnest.AttributeAlias.Value.Attribute.GetName();
+            string elementAlias = unnest.AsClause.Name.GetName(NameFormat.SimpleQualified);
+            string indexAlias = unnest.AttributeAlias.Value.Attribute.GetName(NameFormat.SimpleQualified);
 
             // Rejects the clause when the path root is not a relation of this FROM clause, or when
             // either alias collides with a relation name or with the other alias, since a
@@ -188,7 +188,7 @@ namespace Miberia.Snow.RSToSnow
                 }
 
                 if (current is SqlQualifiedExpression { Member: SqlSingleNameExpr member } qualified
-                    && !IsQuoted(member.GetName()))
+                    && !IsQuoted(member.GetName(NameFormat.SimpleQualified)))
                 {
                     current = qualified.Owner;
 
@@ -315,7 +315,7 @@ namespace Miberia.Snow.RSToSnow
 
                     case SqlSingleNameExpr name:
 
-                        string reference = name.GetName();
+                        string reference = name.GetName(NameFormat.SimpleQualified);
 
                         if (string.Equals(reference, elementAlias, StringComparison.OrdinalIgnoreCase))
                         {
@@ -381,7 +381,7 @@ namespace Miberia.Snow.RSToSnow
 
                     case SqlSingleNameExpr name:
 
-                        return string.Equals(name.GetName(), elementAlias, StringComparison.OrdinalIgnoreCase);
+                        return string.Equals(name.GetName(NameFormat.SimpleQualified), elementAlias, StringComparison.OrdinalIgnoreCase);
                 }
 
                 // Any other expression kind ends the walk as not being an element path.
@@ -398,9 +398,9 @@ namespace Miberia.Snow.RSToSnow
             return fromClause != null && (GetRelationNames(GetRelations(fromClause)).Contains(elementAlias)
                 || fromClause.Descendants().OfType<RSUnpivotObjectClause>()
                     .Any(other => !ReferenceEquals(other, unnest)
-                        && (string.Equals(other.AsClause.Name.GetName(), elementAlias, StringComparison.OrdinalIgnoreCase)
+                        && (string.Equals(other.AsClause.Name.GetName(NameFormat.SimpleQualified), elementAlias, StringComparison.OrdinalIgnoreCase)
                             || other.AttributeAlias is { HasValue: true } alias
-                            && string.Equals(alias.Value.Attribute.GetName(), indexAlias, StringComparison.OrdinalIgnoreCase))));
+                            && string.Equals(alias.Value.Attribute.GetName(NameFormat.SimpleQualified), indexAlias, StringComparison.OrdinalIgnoreCase))));
         }
     }
 }

@@ -26,7 +26,7 @@ public class RSPartiqlUnpivotReplacer : SingleReplaceAstDelegate<RSUnpivotObject
 		{
 			expression = original.Expression;
 		}
-		return RSPartiqlPathUtils.CreateLateralFlatten(RewritePath(expression), node.AsClause.Name.GetName());
+		return RSPartiqlPathUtils.CreateLateralFlatten(RewritePath(expression), node.AsClause.Name.GetName(NameFormat.SimpleQualified));
 	}
 
 	/// <summary>
@@ -40,12 +40,12 @@ public class RSPartiqlUnpivotReplacer : SingleReplaceAstDelegate<RSUnpivotObject
 			case SqlArrayAccess arrayAccess:
 				return Sql.ArrayAccess(RewritePath(arrayAccess.Expr), arrayAccess.DimsExpr);
 			case SqlQualifiedExpression { Member: SqlSingleNameExpr memberName } qualified:
-				return RSPartiqlPathUtils.AppendLowerCaseKeys(RewritePath(qualified.Owner), [memberName.GetName()]);
+				return RSPartiqlPathUtils.AppendLowerCaseKeys(RewritePath(qualified.Owner), [memberName.GetName(NameFormat.SimpleQualified)]);
 			// With three or more names, the first two stay as alias.column and the rest become
 			// keys; shorter names fall through unchanged.
 			case SqlQualifiedNameExpr qualifiedName when qualifiedName.Names.Count() >= 3:
 				var names = qualifiedName.Names.ToList();
-				SqlQualifiedExpression value = Sql.QualifiedNameExpr(Sql.SingleNameExpr(names[0]), Sql.SingleNameExpr(names[1]));
+				SqlQualifiedNameExpr value = Sql.QualifiedNameExpr(Sql.SingleNameExpr(names[0]), Sql.SingleNameExpr(names[1]));
 				return RSPartiqlPathUtils.AppendLowerCaseKeys(value, names.Skip(2));
 			default:
 				return expression;

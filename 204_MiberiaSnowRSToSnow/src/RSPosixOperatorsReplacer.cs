@@ -2,7 +2,6 @@ namespace Miberia.Snow.RSToSnow;
 
 using System.ComponentModel.Composition;
 using Miberia.Snow.Common;
-using Miberia.Snow.Assessment.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
@@ -22,7 +21,7 @@ public class RSPosixOperatorsReplacer : PgPosixOperatorsReplacer
     {
     }
 
-    public override PriorityLevel SCPriority => PriorityLevel._10;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     protected override SqlExpr GetPattern(PgBinaryOperatorBase node, PgToSnowContext ctx)
     {
@@ -30,7 +29,7 @@ public class RSPosixOperatorsReplacer : PgPosixOperatorsReplacer
         // when the rewriter reports a change; anything else uses the base conversion.
         if (node.Right is SqlLiteralExpr literal
             && !literal.IsError
-            && literal.Literal is { Kind: LiteralKind.Character or LiteralKind.NationalUnicode or LiteralKind.UnicodeEscape }
+            && literal.Literal is { Kind: Miberia.AnsiSql.AST.LiteralKind.character or Miberia.AnsiSql.AST.LiteralKind.NLiteral }
             && RSPosixPatternEscapeRewriter.TryRewrite(literal.Literal.Text, out string rewrittenLiteral))
         {
             // The rewritten text keeps the original literal kind, so a national literal stays

@@ -18,12 +18,12 @@ public class RSPostfixNullPredicateReplacer : SingleReplaceAstDelegate<PgNullPre
     {
         if (IsPostfixNotNull(node))
         {
-            return Sql.NullPredicateIsNotNull(notKeyword: Sql.NotKeyword());
+            return Sql.NullPredicateIsNotNull(not: Sql.NotKeyword());
         }
         else if (IsPostfixIsNull(node))
         {
             // A null NOT keyword yields the plain IS NULL form despite the factory name.
-            return Sql.NullPredicateIsNotNull(notKeyword: null);
+            return Sql.NullPredicateIsNotNull(not: null);
         }
 
         EwiProcessor.AddEwiDecoration(node, ctx, IssueName.PostfixNullPredicateNotSupported);
@@ -31,7 +31,7 @@ public class RSPostfixNullPredicateReplacer : SingleReplaceAstDelegate<PgNullPre
         return node;
     }
 
-    private static bool IsPostfixIsNull(PgNullPredicateIsOrNotNull node) => node.PredicateIsOrNot.Kind == PgKeyword.Kinds.ISNULL;
+    private static bool IsPostfixIsNull(PgNullPredicateIsOrNotNull node) => node.PredicateIsOrNot.Kind == Miberia.Pg.Sql.Ast.Keyword.Isnull;
 
-    private static bool IsPostfixNotNull(PgNullPredicateIsOrNotNull node) => node.PredicateIsOrNot.Kind == PgKeyword.Kinds.NOTNULL;
+    private static bool IsPostfixNotNull(PgNullPredicateIsOrNotNull node) => node.PredicateIsOrNot.Kind == Miberia.Pg.Sql.Ast.Keyword.Notnull;
 }

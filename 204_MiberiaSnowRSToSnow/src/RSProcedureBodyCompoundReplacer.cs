@@ -27,7 +27,7 @@ public class RSProcedureBodyCompoundReplacer : SingleReplaceAstDelegate<SqlCompo
         {
             // The BEGIN goes first so that it opens the transaction before any body statement
             // runs.
-            stats.Insert(0, RS.Stat(Sql.BeginTransaction(BeginStartKeywords.BEGIN_TRANSACTION_NONATOMIC)));
+            stats.Insert(0, RS.Stat(Sql.BeginTransaction(BeginStartKeywords.Begin)));
         }
         if (Decorations.GetDecorationInsertCommitAsLastStat(node, ctx.ItemInstance))
         {
@@ -35,6 +35,6 @@ public class RSProcedureBodyCompoundReplacer : SingleReplaceAstDelegate<SqlCompo
         }
 
         // The exception section and label are dropped from the copied block.
-        return node.Copy(Sequence.Create(stats), exceptionSection: null, label: null);
+        return node.Copy(Sequence.Create(stats), exception: Option<SqlExceptionHandlerSection>.Empty, endLabelName: Option<SqlName>.Empty);
     }
 }

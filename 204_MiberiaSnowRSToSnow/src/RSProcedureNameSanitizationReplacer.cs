@@ -60,15 +60,15 @@ namespace Miberia.Snow.RSToSnow
             // only when a qualifier segment was.
             if (localCtx.OriginalName is { } naming && localCtx.SanitizedName is { } sanitized)
             {
-                this.EwiProcessor.AddEwiDecoration(result, ctx, IssueName.RSProcedureNameSanitizedEwi, CommentPos.Top, naming, sanitized);
+                this.EwiProcessor.AddEwiDecoration(result, ctx, IssueName.RSProcedureNameSanitizedEwi, CommentPos.Above, naming, sanitized);
             }
             if (localCtx.OriginalQualifier is { } qualifier && localCtx.SanitizedQualifier is { } sanitizedQualifier)
             {
-                this.EwiProcessor.AddEwiDecoration(result, ctx, IssueName.RSProcedureNameQualifierSanitizedEwi, CommentPos.Top, qualifier, sanitizedQualifier);
+                this.EwiProcessor.AddEwiDecoration(result, ctx, IssueName.RSProcedureNameQualifierSanitizedEwi, CommentPos.Above, qualifier, sanitizedQualifier);
             }
             if (localCtx.RefusedSegment is { } refused)
             {
-                this.EwiProcessor.AddEwiDecoration(result, ctx, IssueName.RSProcedureNameRewriteCollisionEwi, CommentPos.Top, refused);
+                this.EwiProcessor.AddEwiDecoration(result, ctx, IssueName.RSProcedureNameRewriteCollisionEwi, CommentPos.Above, refused);
             }
 
             return result;
@@ -90,7 +90,7 @@ namespace Miberia.Snow.RSToSnow
             // simple names, refuses the whole name, with no rewrite.
             if (rewritten is null || index != segments.Count)
             {
-                return new RSProcedureNameSanitizationStruct { RefusedSegment = node.GetName(NameFormat.Original) };
+                return new RSProcedureNameSanitizationStruct { RefusedSegment = node.GetName(NameFormat.SimpleQualified) };
             }
 
             var result = new RSProcedureNameSanitizationStruct { Rewritten = rewritten };
@@ -104,8 +104,8 @@ namespace Miberia.Snow.RSToSnow
 
             if (segments.Any(segment => segment.Status == RSProcedureNameSegmentStatus.Sanitized))
             {
-                result.OriginalName = node.GetName(NameFormat.Original);
-                result.SanitizedName = rewritten.GetName(NameFormat.Original);
+                result.OriginalName = node.GetName(NameFormat.SimpleQualified);
+                result.SanitizedName = rewritten.GetName(NameFormat.SimpleQualified);
             }
 
             // All segments but the last are qualifiers; for a.b.proc, qualifierCount is 2 and the

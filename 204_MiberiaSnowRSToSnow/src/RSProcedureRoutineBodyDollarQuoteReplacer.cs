@@ -104,12 +104,12 @@ public class RSProcedureRoutineBodyDollarQuoteReplacer :
             // The exception handlers and the label are not passed on to the copy.
             var guardedBody = body.Copy(
                 Sequence.Create(EmptyBranchGuard.EnsureNonEmpty(body.Statements, ctx.ItemInstance)),
-                exceptions: default,
-                name: default,
-                copyTrackerToken: ctx);
+                exception: Option<SqlExceptionHandlerSection>.Empty,
+                endLabelName: Option<SqlName>.Empty,
+                trackerTokenSource: ctx);
 
-            statements[i] = (ISqlStatement)statement.Copy(guardedBody, copyTrackerToken: ctx);
-            return node.Copy(Sequence.Create(statements), copyTrackerToken: ctx);
+            statements[i] = (ISqlStatement)statement.Copy(guardedBody, trackerTokenSource: ctx);
+            return node.Copy(Sequence.Create(statements), trackerTokenSource: ctx);
         }
 
         return node;
@@ -161,7 +161,7 @@ public class RSProcedureRoutineBodyDollarQuoteReplacer :
                 rewrittenStatements.Add((ISqlStatement)Sf.Stat(Sf.InlineDeclaration(
                     Sql.LocalVariableDeclare(
                         Sql.NameList(new SqlName[] { Sql.SimpleName(outParameter.Name) }),
-                        Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARIANT))))),
+                        Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Variant))))),
                     isMultiDeclaration: true));
             }
 
@@ -196,9 +196,9 @@ public class RSProcedureRoutineBodyDollarQuoteReplacer :
                 rewrittenStatements.Add(helper.BuildReturnStat(outParameters));
             }
 
-            var rewrittenBody = body.Copy(Sequence.Create((System.Collections.Generic.IEnumerable<ISqlStatement>)rewrittenStatements), copyTrackerToken: ctx);
-            statements[i] = (ISqlStatement)statement.Copy(rewrittenBody, copyTrackerToken: ctx);
-            return node.Copy(Sequence.Create(statements), copyTrackerToken: ctx);
+            var rewrittenBody = body.Copy(Sequence.Create((System.Collections.Generic.IEnumerable<ISqlStatement>)rewrittenStatements), trackerTokenSource: ctx);
+            statements[i] = (ISqlStatement)statement.Copy(rewrittenBody, trackerTokenSource: ctx);
+            return node.Copy(Sequence.Create(statements), trackerTokenSource: ctx);
         }
 
         return node;

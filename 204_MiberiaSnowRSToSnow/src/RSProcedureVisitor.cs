@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Contracts.SymbolTable;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
@@ -7,14 +6,11 @@ using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Pg.Sql.Ast;
 using Miberia.RS.Sql.Ast;
-using Miberia.Snow.AnsiToSnow.PreProcess.Interpolation;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
 using Miberia.Snow.PgToSnow;
 using Miberia.Snow.RSToSnow;
-using Miberia.Snow.RSToSnow.Visitor;
-using Miberia.Snow.RSToSnow.Visitors;
 using System.ComponentModel.Composition;
 using System.Linq;
 
@@ -84,7 +80,7 @@ public class RSProcedureVisitor : BaseSearchAstDelegate<SqlCreateProcedure, RSTo
         {
             var compoundBody = GetCompoundBody(node.RoutineBody);
             DecorateCompoundBody(compoundBody, ctx);
-            var procedureName = node.SchemaQualifiedRoutineName.GetName();
+            var procedureName = node.SchemaQualifiedRoutineName.GetName(NameFormat.SimpleQualified);
             // The value is unused; the dictionary serves as a concurrent set of procedure names,
             // and TryAdd ignores duplicates.
             ctx.ProceduresWithTransactionControlStatements.TryAdd(procedureName, 0);

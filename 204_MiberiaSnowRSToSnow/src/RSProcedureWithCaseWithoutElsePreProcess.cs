@@ -3,7 +3,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast;
 using Miberia.RS.Sql.Ast;
 using Miberia.Snow.Common;
-using Miberia.Snow.RSToSnow.Visitor;
 using System.ComponentModel.Composition;
 using System.Linq;
 

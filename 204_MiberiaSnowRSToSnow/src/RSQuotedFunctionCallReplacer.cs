@@ -30,9 +30,9 @@ namespace Miberia.Snow.RSToSnow
     public class RSQuotedFunctionCallReplacer
         : SingleReplaceAstDelegate<SqlFunctionExpr, SqlFunctionExpr, RSToSnowContext, RSQuotedFunctionCallLocalContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.AllOtherRules;
+        public override PriorityLevel SCPriority => PriorityLevel.OverrideAll;
 
-        protected override object SelectionKey => AnyKey;
+        protected override object SelectionKey => null;
 
         protected override bool IsApplicable(SqlFunctionExpr node, RSToSnowContext context, out RSQuotedFunctionCallLocalContext localCtx)
         {
@@ -54,10 +54,10 @@ namespace Miberia.Snow.RSToSnow
             // FixRequired status are added.
             if (localCtx.CollidingSpellings)
             {
-                EwiProcessor.AddEwiDecoration(node, ctx, IssueName.AmbiguousQuotedFunctionIdentifier, CommentPos.after, localCtx.Binding!.CallName);
+                EwiProcessor.AddEwiDecoration(node, ctx, IssueName.AmbiguousQuotedFunctionIdentifier, CommentPos.Right, localCtx.Binding!.CallName);
                 // The call is kept as it is; the original function is marked as requiring a fix.
                 if (ctx.OriginalNode is SqlFunctionExpr original)
-                    AssessmentDecorations.SetMigrationStatus(original, ctx.ItemInstance, FunctionMigrationStatus.FixRequired);
+                    AssessmentDecorations.SetMigrationStatus(original, ctx.ItemInstance, FunctionMigrationStatus.Pending);
                 return node;
             }
 

@@ -18,7 +18,7 @@ public class RSRaiseStatementReplacer : RaiseStatementReplaceAstDelegate
 {
     private static readonly PgEmit Pg = PgEmit.Instance;
 
-    public override PriorityLevel SCPriority => PriorityLevel.Custom;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     // Surface the rewrite as a review note so the
     // semantic change is auditable per migration.
@@ -68,7 +68,7 @@ public class RSRaiseStatementReplacer : RaiseStatementReplaceAstDelegate
         var pipelineResult = base.NewNodes(node, ctx, ref localContext);
 
         // ... and follow an EXCEPTION raised inside a handler with a bare re-raise.
-        if (pgRaiseStat.Level.Value.Kind == PgKeywordKind.Exception
+        if (pgRaiseStat.Level.Value.Kind == Miberia.Pg.Sql.Ast.Keyword.Exception
             && IsInsideException(ctx))
         {
             return [

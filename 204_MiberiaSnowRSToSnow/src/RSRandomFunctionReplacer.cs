@@ -22,7 +22,7 @@ public class RSRandomFunctionReplacer :
     protected override bool IsApplicable(SqlFunctionExpr node, RSToSnowContext ctx)
         => node.ArgumentList.Arguments.Count == 0
         && (node.Name is SqlSingleNameExpr
-            || !ctx.TypeSolver.IsUserDefinedFunction(node, key => ctx.SymbolResolver.GetSymbol(key)));
+            || !ctx.TypeSolver.IsUserDefinedFunction(node, key => ctx.SymbolResolver.GetSymbol(key), out Miberia.AnsiSql.SymbolTable.SqlSymbolType _));
 
     protected override SqlExpr NewNode(SqlFunctionExpr node, RSToSnowContext ctx)
     {
@@ -42,6 +42,6 @@ public class RSRandomFunctionReplacer :
     /// </summary>
     private static SqlExpr FloatBound(int value)
     {
-        return Sql.ExplicitCast(Sql.LiteralExpr(value), Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.SfDecimal)));
+        return Sql.ExplicitCast(Sql.LiteralExpr(value), Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Decimal)));
     }
 }

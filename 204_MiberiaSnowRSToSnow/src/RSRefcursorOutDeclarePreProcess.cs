@@ -30,7 +30,7 @@ public class RSRefcursorOutDeclarePreProcess : BaseSearchAstDelegate<PgLocalVari
         if (declareType != Miberia.AnsiSql.AST.SqlType.Refcursor)
             return;
 
-        var varName = node.VariablesNames.Names.First.GetName();
+        var varName = node.VariablesNames.Names.First.GetName(NameFormat.SimpleQualified);
         // TryAdd keeps the first declaration when a name is declared twice.
         ctx.RefcursorDeclareNodes.TryAdd(varName, node);
     }

@@ -38,7 +38,7 @@ public class RSRefcursorOutDeclareReplacer : SingleReplaceAstDelegate<PgLocalVar
     protected override ISqlDeclarationItem NewNode(PgLocalVariableDeclare node, RSToSnowContext ctx)
     {
         // Only the first declared name is used; the suffix is appended to it in strict casing.
-        var paramName = node.VariablesNames.Names.First.GetName(NameFormat.StrictCasing);
+        var paramName = node.VariablesNames.Names.First.GetName(NameFormat.SimpleQualified);
         var resultSetVariableName = Sql.SimpleName(paramName + ResultSetVariableSuffix);
         return Sf.ResultsetDeclaration(resultSetVariableName);
     }

@@ -37,5 +37,5 @@ internal static class RSRefcursorOutExtensions
     /// a simple variable reference.
     /// </summary>
     internal static string GetVariableName(this SqlArgumentBase arg)
-        => arg.GetExpr() is ISqlName name ? name.GetName(NameFormat.StrictCasing) : string.Empty;
+        => arg.GetExpr() is ISqlName name ? name.GetName(NameFormat.SimpleQualified) : string.Empty;
 }

@@ -24,7 +24,7 @@ public class RSRefcursorVariablePreProcess : BaseSearchAstDelegate<SqlName, RSTo
             return;
         }
 
-        var localVariableSymbol = ctx.SymbolResolver.GetSymbol<ILocalVariableSymbol>(node.GetName());
+        var localVariableSymbol = ctx.SymbolResolver.GetSymbol<ILocalVariableSymbol>(node.GetName(NameFormat.SimpleQualified));
         if (localVariableSymbol == null)
         {
             return;
@@ -36,7 +36,7 @@ public class RSRefcursorVariablePreProcess : BaseSearchAstDelegate<SqlName, RSTo
         }
 
         // For example, "cur" with usage count 2 becomes "cur_Resultset_2".
-        var newName = node.GetName() + ResultsetPosfix + ctx.RefCursorUsageCount;
+        var newName = node.GetName(NameFormat.SimpleQualified) + ResultsetPosfix + ctx.RefCursorUsageCount;
         RSDecorations.SetDecorationRenameRefCursor(node, ctx.ItemInstance, newName);
     }
 }

@@ -31,11 +31,11 @@ public class RSRefreshMaterializedViewReplacer : RSTopLevelObjectReplaceAstDeleg
         {
             // CASCADE is flagged together with the quoted path of the view; RESTRICT is flagged
             // without it.
-            EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.RSMaterializedViewCascadeRefreshPlaceholder, CommentPos.Top, node.Name.GetName(NameFormat.Path | NameFormat.Quoted));
+            EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.RSMaterializedViewCascadeRefreshPlaceholder, CommentPos.Above, node.Name.GetName(NameFormat.SimpleQualified | NameFormat.SimpleQualified));
         }
         else if (RSRefreshMaterializedViewSupport.IsRestrict(original))
         {
-            EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.RSMaterializedViewRestrictRefreshPlaceholder, CommentPos.Top);
+            EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.RSMaterializedViewRestrictRefreshPlaceholder, CommentPos.Above);
         }
         return replacement;
     }
@@ -62,7 +62,7 @@ public class RSRefreshMaterializedViewUnsupportedOptionReplacer : RSTopLevelObje
         // a different answer on the second call.
         var option = RSRefreshMaterializedViewSupport.UnsupportedOption(original) ?? RSRefreshMaterializedViewSupport.UnrecognizedTrailingOption;
         // The original node is returned unchanged with only an issue attached.
-        EwiProcessor.AddEwiDecoration(original, ctx, IssueName.RSMaterializedViewRefreshUnsupportedOption, CommentPos.Top, option);
+        EwiProcessor.AddEwiDecoration(original, ctx, IssueName.RSMaterializedViewRefreshUnsupportedOption, CommentPos.Above, option);
         return original;
     }
 }
@@ -116,18 +116,18 @@ public static class RSRefreshMaterializedViewSupport
 
     public static bool IsCascade(PgRefreshMaterializedView? node)
     {
-        return HasTrailingKeyword(node, CascadeRestrictKeyword.CASCADE);
+        return HasTrailingKeyword(node, CascadeRestrictKeyword.Cascade);
     }
 
     public static bool IsRestrict(PgRefreshMaterializedView? node)
     {
-        return HasTrailingKeyword(node, CascadeRestrictKeyword.RESTRICT);
+        return HasTrailingKeyword(node, CascadeRestrictKeyword.Restrict);
     }
 
     private static bool HasTrailingKeyword(PgRefreshMaterializedView? node, CascadeRestrictKeyword expected)
     {
         return node != null &&
                node.CascadeOrRestrict.HasValue &&
-               node.CascadeOrRestrict.Value.Kind == expected;
+               node.CascadeOrRestrict.Value.Kind == (Miberia.AnsiSql.AST.Keyword)expected;
     }
 }

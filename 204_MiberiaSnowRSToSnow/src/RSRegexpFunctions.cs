@@ -24,7 +24,7 @@ namespace Miberia.Snow.RSToSnow
         protected override object SelectionKey => "REGEXP_INSTR";
 
         protected override SqlFunctionExpr NewNode(SqlFunctionExpr node, RSToSnowContext ctx) =>
-            node.Copy(ctx: ctx);
+            node.Copy(trackerTokenSource: ctx);
 
         /// <summary>
         /// True only when every argument is a literal or NULL the target handles the same way: 2 to
@@ -139,7 +139,7 @@ namespace Miberia.Snow.RSToSnow
         /// Runs at the dependent stage, apart from the escaped-dollar replacer, which runs at the
         /// transform stage.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.DependentReplace;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override bool IsApplicable(SqlFunctionExpr node, PgToSnowContext context) =>
             base.IsApplicable(node, context) &&
@@ -166,7 +166,7 @@ namespace Miberia.Snow.RSToSnow
         {
         }
 
-        public override PriorityLevel SCPriority => PriorityLevel.TransformReplace;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override bool IsApplicable(SqlFunctionExpr node, PgToSnowContext context) =>
             base.IsApplicable(node, context) &&
@@ -179,7 +179,7 @@ namespace Miberia.Snow.RSToSnow
             // The escaped dollar before a digit is left as it is. The result carries a
             // conversion-status issue so the changed meaning can be reviewed.
             var result = base.CreateResult(node, arguments, ctx);
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.ConversionStatus, CommentPos.Append);
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.ConversionStatus, CommentPos.Right);
             return result;
         }
     }
@@ -191,7 +191,7 @@ namespace Miberia.Snow.RSToSnow
     [Export("RS->Snow", typeof(IExtensibleAstDelegate))]
     public class RSRegexpSubstrLiteralNoMatchReplacer : RSRegexpSubstrNoMatchReplacerBase
     {
-        public override PriorityLevel SCPriority => PriorityLevel.DependentReplace;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override bool IsApplicable(SqlFunctionExpr node, RSToSnowContext context) =>
             HasSupportedArguments(node) && node.ArgumentList.Arguments.All(IsLiteral);
@@ -210,7 +210,7 @@ namespace Miberia.Snow.RSToSnow
     [Export("RS->Snow", typeof(IExtensibleAstDelegate))]
     public class RSRegexpSubstrNoMatchReplacer : RSRegexpSubstrNoMatchReplacerBase
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Default;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         protected override bool IsApplicable(SqlFunctionExpr node, RSToSnowContext context) =>
             HasSupportedArguments(node) && !node.ArgumentList.Arguments.All(IsLiteral);
@@ -222,11 +222,11 @@ namespace Miberia.Snow.RSToSnow
             List<SqlArgumentBase> iffArguments =
             [
                 Sql.Argument(node.ArgumentList
-                    .Copy(ctx: ctx).Arguments
+                    .Copy(trackerTokenSource: ctx).Arguments
                     .Where(argument => !IsLiteral(argument))
                     .Select(argument => Sql.NullPredicate(
                         ParenthesizeCompoundOperand(argument.GetExpression()),
-                        Sql.NullPredicateIsNotNull())).Aggregate((left, right) => Sql.Or(left, right))),
+                        Sql.NullPredicateIsNotNull())).Aggregate<SqlExpr>((left, right) => Sql.Or(left, right))),
                 Sql.Argument(ExpressionUtils.UntypedNullLiteral()),
                 Sql.Argument(Sql.FunctionExpr(
                     Sql.SingleNameExpr("COALESCE"),
@@ -291,7 +291,7 @@ namespace Miberia.Snow.RSToSnow
         {
             // The arguments are copied so the new inner call does not share nodes with the
             // original.
-            var copiedArguments = node.ArgumentList.Copy(ctx: ctx).Arguments;
+            var copiedArguments = node.ArgumentList.Copy(trackerTokenSource: ctx).Arguments;
             List<SqlArgumentBase> defaultArguments =
             [
                 Sql.Argument(Sql.FunctionExpr(Sql.SingleNameExpr("REGEXP_SUBSTR"), Sql.ArgumentList(copiedArguments))),

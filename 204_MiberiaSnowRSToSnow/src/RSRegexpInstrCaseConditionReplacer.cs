@@ -19,7 +19,7 @@ public class RSRegexpInstrCaseConditionReplacer : SingleReplaceAstDelegate<SqlCa
     {
         SqlFunctionExpr functionExpr = node.Condition.GetExpr() as SqlFunctionExpr;
         return functionExpr != null
-            && FunctionArgumentUtils.GetFunctionName(functionExpr, NameFormat.LowerCaseQuoted)
+            && FunctionArgumentUtils.GetFunctionName(functionExpr, NameFormat.SimpleQualified)
                 .Equals("REGEXP_INSTR", StringComparison.OrdinalIgnoreCase);
     }
 

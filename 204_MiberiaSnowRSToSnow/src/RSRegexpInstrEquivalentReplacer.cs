@@ -13,7 +13,7 @@ public class RSRegexpInstrEquivalentReplacer : RSRegexpInstrReplacerBase
     /// <summary>
     /// It ranks below the PCRE rule, which has Highest priority.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.Higher;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
     protected override bool IsApplicable(SqlFunctionExpr node, RSToSnowContext context)
         => HasStaticallyEquivalentArguments(node);

@@ -14,7 +14,7 @@ public class RSRegexpInstrPcreParameterReplacer : RSRegexpInstrReplacerBase
     /// <summary>
     /// It runs ahead of the other REGEXP_INSTR rules, so calls with PCRE flags get a warning.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.Highest;
+    public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
     protected override bool IsApplicable(SqlFunctionExpr node, RSToSnowContext context)
         => HasPcreParameter(node);
@@ -24,7 +24,7 @@ public class RSRegexpInstrPcreParameterReplacer : RSRegexpInstrReplacerBase
         // The call is copied without changes. Only the unsupported-flags warning is attached,
         // after the start of the call.
         var result = node.Copy(null, null, ctx);
-        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.RegexPCREFlagsUnsupported, CommentPos.AfterStart);
+        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.RegexPCREFlagsUnsupported, CommentPos.Right);
         return result;
     }
 }

@@ -43,7 +43,7 @@ namespace Miberia.Snow.RSToSnow
             var arguments = node.ArgumentList.Arguments;
             if (arguments.Count <= ReplacementIndex
                 || arguments[ReplacementIndex] is not SqlArgument { Expr: SqlLiteralExpr replacement }
-                || !TryDecode(replacement.GetLiteral(LiteralFormat.Implicit), out var value))
+                || !TryDecode(replacement.GetLiteral(LiteralFormat.Unquoted), out var value))
             {
                 return RSRegexpReplacement.Declined;
             }

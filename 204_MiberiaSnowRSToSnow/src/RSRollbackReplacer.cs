@@ -23,14 +23,14 @@ public class RSRollbackReplacer : TopLevelUnitReplaceAstDelegate<SqlRollback, Sq
         // it is.
         if (!ctx.IsInsideProcedure && node.WorkOrTransaction.HasTransactionKeyword())
         {
-            result = node.Copy(Option<SqlWorkTransactionKeyword>.Empty, copyTrackerToken: null);
+            result = node.Copy(Option<SqlWorkTransactionKeyword>.Empty, trackerTokenSource: null);
         }
 
         // The check reads the decoration from the input node, but the issue is attached to the
         // result, which may be a copy.
         if (Decorations.GetDecorationRollbackOfDdlStatements(node, ctx.ItemInstance))
         {
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.RSRollbackOfDdlStatements, CommentPos.Top);
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.RSRollbackOfDdlStatements, CommentPos.Above);
         }
         return true;
     }

@@ -102,7 +102,7 @@ public class RSSelectBodyReplacer : SingleReplaceAstDelegate<SqlSelectBody, SqlS
             }
         }
 
-        var result = node.Copy(selectBodyClauses: Sequence.Create(clauses), tracker: ctx);
+        var result = node.Copy(selectBodyClauses: Sequence.Create(clauses), trackerTokenSource: ctx);
         // Marks the result as a converted outer-join select so that later steps can recognise it.
         result.SetConvertedOuterJoinSelect(ctx.ItemInstance);
         return result;
@@ -183,6 +183,6 @@ public class RSSelectBodyReplacer : SingleReplaceAstDelegate<SqlSelectBody, SqlS
         // Moves the first set quantifier to the front so that DISTINCT comes before TOP, while the
         // other options keep their order.
         startOptions.Insert(0, distinctOption);
-        return node.Copy(startOptions: startOptions, tracker: ctx);
+        return node.Copy(startOptions: startOptions, trackerTokenSource: ctx);
     }
 }

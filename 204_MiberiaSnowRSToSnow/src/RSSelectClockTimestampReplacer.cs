@@ -25,7 +25,7 @@ public class RSSelectClockTimestampReplacer
     private static RSsEmit RSs => RSsEmit.Instance;
 
     protected override bool IsApplicable(RSsStatWithTermination node, RSToSnowContext context) =>
-        node.GetDecorationClockTimestampOnSelect(context.ItemInstance);
+        Decorations.GetDecorationClockTimestampOnSelect(node, context.ItemInstance);
 
     protected override RSsStat[] NewNodes(RSsStatWithTermination node, RSToSnowContext ctx)
     {
@@ -35,7 +35,7 @@ public class RSSelectClockTimestampReplacer
             Sql.SimpleName("timestamp_output_format"),
             Sql.LiteralExpr(TimestampFormat));
 
-        SfAlterSessionSet set = Sf.AlterSessionSet(Sequence.Create(parameter));
+        SfAlterSessionSet set = Sf.AlterSessionSet(Sequence.Create<SfAlterSessionSetParameter, Miberia.AnsiSql.AST.SqlComma>(parameter));
 
         // The session change is emitted ahead of the original statement so the new format is in
         // effect when the SELECT runs.

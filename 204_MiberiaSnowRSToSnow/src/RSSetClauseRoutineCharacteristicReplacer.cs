@@ -1,3 +1,4 @@
+using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.Pg.Sql.Ast;
 using Miberia.Snow.Common;
@@ -23,7 +24,7 @@ public class RSSetClauseRoutineCharacteristicReplacer
     {
         // The configuration parameter name is passed to the issue message so the warning says
         // which SET was dropped.
-        var name = node.SetClause.ConfParameter.Name.GetName();
+        var name = node.SetClause.ConfParameter.Name.GetName(NameFormat.SimpleQualified);
         return [name];
     }
 }

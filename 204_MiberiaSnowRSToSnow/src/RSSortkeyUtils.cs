@@ -37,7 +37,7 @@ namespace Miberia.Snow.RSToSnow
             {
                 // Each column is renamed through the context before it becomes a clustering
                 // expression.
-                clusterByExpressions.Add(sql.SingleNameExpr(sql.Ident(ctx.GetNewName(expr).GetName(NameFormat.Other))));
+                clusterByExpressions.Add(sql.SingleNameExpr(sql.Ident(ctx.GetNewName(expr).GetName(NameFormat.SimpleQualified))));
             }
 
             SqlCluster sqlCluster = sql.Cluster();

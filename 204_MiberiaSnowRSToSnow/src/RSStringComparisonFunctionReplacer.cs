@@ -13,6 +13,6 @@ namespace Miberia.Snow.RSToSnow
         /// compared.
         /// </summary>
         protected override bool TypeIgnoredTrailingSpaces(SqlType type) =>
-            type == SqlType.BoolType || base.TypeIgnoredTrailingSpaces(type);
+            type == SqlType.Boolean || base.TypeIgnoredTrailingSpaces(type);
     }
 }

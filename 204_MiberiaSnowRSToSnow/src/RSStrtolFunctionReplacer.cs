@@ -1,6 +1,7 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
+using Miberia.Snow.Common;
 using Miberia.RS.Sql.Ast;
 using System.ComponentModel.Composition;
 
@@ -25,7 +26,7 @@ namespace Miberia.Snow.RSToSnow
 
         protected override object SelectionKey => "STRTOL";
 
-        public override PriorityLevel SCPriority => PriorityLevel.Maximum;
+        public override PriorityLevel SCPriority => PriorityLevel.OverrideAll;
 
         protected override bool IsApplicable(SqlFunctionExpr node, RSToSnowContext ctx)
         {
@@ -62,7 +63,7 @@ namespace Miberia.Snow.RSToSnow
 
             if (value is SqlFunctionExpr functionValue)
             {
-                string functionName = FunctionArgumentUtils.GetFunctionName(functionValue, NameFormat.NameSpaceOnly);
+                string functionName = FunctionArgumentUtils.GetFunctionName(functionValue, NameFormat.Qualified);
                 int argumentCount = functionValue.ArgumentList.Arguments.Count;
                 bool isLeftOrRightWithTwoArguments =
                     LeftAndRightFunctions.Contains(functionName) && argumentCount == LEFT_AND_RIGHT_FUNCTION_ARGUMENT_COUNT;
@@ -123,7 +124,7 @@ namespace Miberia.Snow.RSToSnow
             string formatString = CreateFormatString(baseValue, length);
             // The original value argument is reused as is; only the base is replaced by the format
             // mask.
-            var arguments = Sql.ArgumentList(new()
+            var arguments = Sql.ArgumentList(new SqlArgumentBase[]
             {
                 node.ArgumentList.Arguments.First,
                 Sql.Argument(Sql.LiteralExpr(formatString))
@@ -135,7 +136,7 @@ namespace Miberia.Snow.RSToSnow
         {
             SqlSingleNameExpr toNumberFunctionName = Sql.SingleNameExpr("TO_NUMBER");
             string formatString = CreateFormatString(baseValue, length);
-            var arguments = Sql.ArgumentList(new()
+            var arguments = Sql.ArgumentList(new SqlArgumentBase[]
             {
                 node.ArgumentList.Arguments.First,
                 Sql.Argument(Sql.LiteralExpr(formatString))
@@ -174,7 +175,7 @@ namespace Miberia.Snow.RSToSnow
 
             string firstFunctionName = FunctionArgumentUtils.GetFunctionName(
                 firstFunctionExpr,
-                NameFormat.NameSpaceOnly);
+                NameFormat.Qualified);
             bool isCrc32Call = firstFunctionName.Equals("CRC32", StringComparison.OrdinalIgnoreCase);
             bool isCrc32UdfCall = firstFunctionName.Equals("CRC32_UDF", StringComparison.OrdinalIgnoreCase);
 
@@ -189,7 +190,7 @@ namespace Miberia.Snow.RSToSnow
                 ? firstFunctionExpr
                 : RSCrc32Udf.Invoke(firstFunctionExpr, ctx);
 
-            return Sql.ArgumentList(new()
+            return Sql.ArgumentList(new SqlArgumentBase[]
             {
                 Sql.Argument(wrappedFirstArgument),
                 argumentList.Arguments.Last

@@ -1,5 +1,6 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
+using Miberia.Snow.Common;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.RSToSnow;
@@ -19,7 +20,7 @@ public class RSStrtolHexPrefixedLiteralReplacer : SingleReplaceAstDelegate<SqlFu
     /// Minimum priority against the Maximum of RSStrtolFunctionReplacer on the same STRTOL key; the
     /// relative order of the two decides which rewrite a hex-prefixed literal receives.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.Minimum;
+    public override PriorityLevel SCPriority => PriorityLevel.Lowest;
 
     protected override bool IsApplicable(SqlFunctionExpr node, RSToSnowContext ctx)
     {

@@ -86,7 +86,7 @@ namespace Miberia.Snow.RSToSnow {
             SubstringCall operands, out TOverload overload);
 
         /// <inheritdoc />
-        public override PriorityLevel SCPriority => PriorityLevel.WellKnownNested;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         /// <summary>
         /// Converts a concrete Redshift overload into canonical Snowflake
@@ -315,7 +315,7 @@ namespace Miberia.Snow.RSToSnow {
             return ((Compound)expression).Descendants()
                 .Prepend(expression)
                 .OfType<SqlSingleNameExpr>()
-                .Count(name => name.GetName() == CursorBindingMarker);
+                .Count(name => name.GetName(NameFormat.SimpleQualified) == CursorBindingMarker);
         }
 
         /// <summary>

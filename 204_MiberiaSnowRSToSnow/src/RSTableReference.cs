@@ -8,7 +8,7 @@ public static class RSTableReference
     {
         // The alias is preferred; without one the lower-cased table or query name is used.
         return GetCorrelationName(table)
-            ?? table.TableOrQuery.GetName(NameFormat.LowerCase);
+            ?? table.TableOrQuery.GetName(NameFormat.SimpleQualified);
     }
 
     public static string GetCorrelationName(SqlTableFactor table)
@@ -16,7 +16,7 @@ public static class RSTableReference
         SqlAsCorrelationName correlation = table.GetOption<SqlAsCorrelationName>();
         if (correlation is not null && correlation.CorrelationName.HasValue)
         {
-            return correlation.CorrelationName.Value.GetName(NameFormat.LowerCase);
+            return correlation.CorrelationName.Value.GetName(NameFormat.SimpleQualified);
         }
 
         // Null means there is no alias or the alias holds no value.

@@ -1,3 +1,4 @@
+using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
@@ -39,7 +40,7 @@ public class RSTextToNumericAltFunctionReplacer
                 node,
                 ctx,
                 Issues.IssueName.NotSupportedFunctionOrSyntax,
-                CommentPos.BeforeWithIdent,
+                CommentPos.Left,
                 FunctionArgumentUtils.GetFunctionName(node));
             return node;
         }
@@ -48,7 +49,7 @@ public class RSTextToNumericAltFunctionReplacer
         // An empty or blank string literal as the text gets its own EWI; the emptiness check trims
         // whitespace, so '  ' counts as empty too.
         if (IsEmptyStringLiteral(node.ArgumentList.Arguments[0]))
-            EwiProcessor.AddEwiDecoration(source, ctx, Issues.IssueName.TextToNumericEmptyTextZero, CommentPos.BeforeWithIdent);
+            EwiProcessor.AddEwiDecoration(source, ctx, Issues.IssueName.TextToNumericEmptyTextZero, CommentPos.Left);
         // Precision and scale are written out again as plain literals. A constant expression such
         // as 10+2 therefore becomes 12.
         return node.Copy(Sql.SingleNameExpr("TRY_TO_NUMBER"), Sql.ArgumentList(new List<SqlArgumentBase>

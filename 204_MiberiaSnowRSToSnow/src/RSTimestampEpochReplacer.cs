@@ -79,7 +79,7 @@ namespace Miberia.Snow.RSToSnow
                     node,
                     ctx,
                     IssueName.CustomReplacerChangesSemantics,
-                    CommentPos.Start,
+                    CommentPos.Above,
                     string.Empty);
                 return node;
             }
@@ -116,7 +116,7 @@ namespace Miberia.Snow.RSToSnow
             }
 
             SqlSimpleDataType resultType = Sql.SimpleDataType(
-                Sql.TypeAliasKeyword(SqlTypeAlias.INT64));
+                Sql.TypeAliasKeyword(SqlTypeAlias.Bigint));
             SqlExpr divisionLeft = millisDiv.Left;
 
             // An existing BIGINT cast on the dividend is unwrapped so the new INT64 cast does not
@@ -159,7 +159,7 @@ namespace Miberia.Snow.RSToSnow
             }
 
             if (valueExpr is SqlFunctionExpr function &&
-                FunctionArgumentUtils.GetFunctionName(function, NameFormat.Normal).Equals("FLOOR", StringComparison.OrdinalIgnoreCase) &&
+                FunctionArgumentUtils.GetFunctionName(function, NameFormat.SimpleQualified).Equals("FLOOR", StringComparison.OrdinalIgnoreCase) &&
                 function.ArgumentList.Arguments.Count == 1 &&
                 FunctionArgumentUtils.GetExpression(function.ArgumentList.Arguments[0]) is SqlDiv floorDivision &&
                 (IsIntegerDivision(floorDivision, ctx) ||
@@ -186,7 +186,7 @@ namespace Miberia.Snow.RSToSnow
                 case SqlDiv directDivision:
                     return directDivision;
                 case SqlFunctionExpr function
-                    when FunctionArgumentUtils.GetFunctionName(function, NameFormat.Normal).Equals("FLOOR", StringComparison.OrdinalIgnoreCase) &&
+                    when FunctionArgumentUtils.GetFunctionName(function, NameFormat.SimpleQualified).Equals("FLOOR", StringComparison.OrdinalIgnoreCase) &&
                          function.ArgumentList.Arguments.Count == 1 &&
                          FunctionArgumentUtils.GetExpression(function.ArgumentList.Arguments[0]) is SqlDiv floorDivision:
                     return floorDivision;
@@ -213,7 +213,7 @@ namespace Miberia.Snow.RSToSnow
             return target is SqlCastTargetType targetType &&
                    targetType.TypeTarget is SqlSimpleDataType simpleDataType &&
                    simpleDataType.TypeAlias is SqlTypeAliasKeyword aliasKeyword &&
-                   aliasKeyword.Text.Equals(SqlTypeAlias.BIGINT.ToString(), StringComparison.OrdinalIgnoreCase);
+                   aliasKeyword.Text.Equals(SqlTypeAlias.Bigint.ToString(), StringComparison.OrdinalIgnoreCase);
         }
 
         private static bool IsIntegerDivision(SqlDiv division, RSToSnowContext ctx)
@@ -255,12 +255,12 @@ namespace Miberia.Snow.RSToSnow
         private static bool IsIntegerType(SqlType type)
         {
             return type == SqlType.Integer ||
-                   type == SqlType.Int64 ||
-                   type == SqlType.Short ||
+                   type == SqlType.Bigint ||
+                   type == SqlType.Smallint ||
                    type == SqlType.ExactNumeric ||
-                   type == SqlType.ByteInt ||
-                   type == SqlType.BigInt ||
-                   type == SqlType.TinyInt;
+                   type == SqlType.Byteint ||
+                   type == SqlType.Bigint ||
+                   type == SqlType.Tinyint;
         }
 
         private static bool IsValidInterval(SqlIntervalLiteral interval)

@@ -19,9 +19,9 @@ public class RSToCharHourTruncationReplacer : SingleReplaceAstDelegate<SqlFuncti
     private static readonly HashSet<SqlType> DatetimeTypes =
     [
         SqlType.Timestamp,
-        SqlType.TimestampWithTimeZone,
-        SqlType.TimestampWithLocalTimeZone,
-        SqlType.DateTime,
+        SqlType.Timestamptz,
+        SqlType.Timestamp_LTZ,
+        SqlType.Datetime,
     ];
 
     private const string HourBucketFormat = "YYYY-MM-DD HH24:00:00";
@@ -34,7 +34,7 @@ public class RSToCharHourTruncationReplacer : SingleReplaceAstDelegate<SqlFuncti
     /// <summary>
     /// The priority is raised so this replacer is chosen ahead of other TO_CHAR delegates.
     /// </summary>
-    public override PriorityLevel SCPriority { get { return PriorityLevel.Level1; } }
+    public override PriorityLevel SCPriority { get { return PriorityLevel.High; } }
 
     protected override bool IsApplicable(SqlFunctionExpr node, RSToSnowContext context)
     {

@@ -24,7 +24,7 @@ public class RSToSSExecuteReplacer : SingleReplaceAstDelegate<SqlExecute, SqlExe
         this.PgDynamicSqlUsagesHelper = pgDynamicSqlUsagesHelper;
     }
 
-    public override PriorityLevel SCPriority => PriorityLevel.Embeded;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     protected override bool IsApplicable(SqlExecute node, RSToSnowContext context)
     {
@@ -39,7 +39,7 @@ public class RSToSSExecuteReplacer : SingleReplaceAstDelegate<SqlExecute, SqlExe
         var transformed = false;
         if (node.ExecuteBody is SqlExecuteBodyName bodyName)
         {
-            var varName = (bodyName.Name as ISqlName)?.GetName(NameFormat.Access) ?? string.Empty;
+            var varName = (bodyName.Name as ISqlName)?.GetName(NameFormat.SimpleQualified) ?? string.Empty;
             // A named body counts as transformed unless its variable is recorded in
             // DontExecuteVariable with a value of true.
             transformed = !ctx.DontExecuteVariable.TryGetValue(varName, out var dontExecute) || !dontExecute;
@@ -53,7 +53,7 @@ public class RSToSSExecuteReplacer : SingleReplaceAstDelegate<SqlExecute, SqlExe
 
             SqlExpr resultSqlExpr = default;
             transformed = DynamicSqlTransformationHelper<CollectDynamicRSInfoContext>
-                .TransformEmbeddedCodeExpression(body.Expr, ctx, transformer, ref resultSqlExpr);
+                .TransformEmbeddedCodeExpression(body.Expr, ctx, transformer, out resultSqlExpr);
 
             // If the transformation fails, the original expression is kept and the statement is
             // flagged below.

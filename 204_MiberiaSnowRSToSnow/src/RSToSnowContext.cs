@@ -9,8 +9,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Miberia.Snow.Assessment;
-using Miberia.Snow.Assessment.Common;
-using Miberia.Snow.Assessment.Interchange;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.DynamicSql;
 using Miberia.Snow.Constants;
@@ -93,7 +91,7 @@ public class RSToSnowContext : PgToSnowContext, IRSToSnowContext, IDynamicSqlBac
 
     public override void AddSemanticError<TResult>(
         ICompound node,
-        TResult? result,
+        TResult result,
         IEwiProcessor ewiProcessor,
         string scopeName)
     {
@@ -113,8 +111,8 @@ public class RSToSnowContext : PgToSnowContext, IRSToSnowContext, IDynamicSqlBac
                     .Any(candidate =>
                         candidate != createTable &&
                         IsTemporaryTable(candidate) &&
-                        candidate.TableName.GetName(NameFormat.UseOriginalIfNotEmpty)
-                            .Equals(createTable.TableName.GetName(NameFormat.UseOriginalIfNotEmpty), StringComparison.OrdinalIgnoreCase)))
+                        candidate.TableName.GetName(NameFormat.SimpleQualified)
+                            .Equals(createTable.TableName.GetName(NameFormat.SimpleQualified), StringComparison.OrdinalIgnoreCase)))
             {
                 return;
             }
@@ -183,7 +181,7 @@ public class RSToSnowContext : PgToSnowContext, IRSToSnowContext, IDynamicSqlBac
                 } literalAtom,
                 IsError: false
             } &&
-            (kind is LiteralKind.Character or LiteralKind.NationalUnicode))
+            (kind is LiteralKind.character or LiteralKind.NLiteral))
         {
             literal = literalAtom.Text;
             return true;

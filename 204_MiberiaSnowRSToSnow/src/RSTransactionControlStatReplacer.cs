@@ -40,8 +40,8 @@ namespace Miberia.Snow.RSToSnow
 
             ctx.TransactionControlStatCount--;
             RSStat beginTransaction = RS.Stat(
-                Sql.BeginTransaction(BeginStartKeywords.Transaction),
-                keepSemiColon: true);
+                Sql.BeginTransaction(BeginStartKeywords.Begin),
+                semicolon: true);
 
             // Reopens a transaction after this commit or rollback so later statements still run
             // inside one.

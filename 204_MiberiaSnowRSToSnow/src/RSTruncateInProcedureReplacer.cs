@@ -39,7 +39,7 @@ namespace Miberia.Snow.RSToSnow
             // TRUNCATE -> TRUNCATE; COMMIT; BEGIN TRANSACTION (when more transaction control statements follow)
             RSStat commit = RS.Stat(
                 Sql.Commit(null, null),
-                keepSemiColon: true);
+                semicolon: true);
 
             List<RSStat> result = new()
             {
@@ -53,8 +53,8 @@ namespace Miberia.Snow.RSToSnow
             {
                 ctx.TransactionControlStatCount--;
                 RSStat beginTransaction = RS.Stat(
-                    Sql.BeginTransaction(BeginStartKeywords.Transaction),
-                    keepSemiColon: true);
+                    Sql.BeginTransaction(BeginStartKeywords.Begin),
+                    semicolon: true);
 
                 result.Add(beginTransaction);
             }

@@ -1,3 +1,4 @@
+using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
@@ -12,7 +13,7 @@ namespace Miberia.Snow.RSToSnow;
 [Export("RS->Snow", typeof(IExtensibleAstDelegate))]
 public class RSUpperFunctionReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, SqlFunctionExpr, RSToSnowContext>
 {
-    public override PriorityLevel SCPriority { get { return PriorityLevel.Level1; } }
+    public override PriorityLevel SCPriority { get { return PriorityLevel.High; } }
 
     protected override object SelectionKey => "UPPER";
 
@@ -36,7 +37,7 @@ public class RSUpperFunctionReplacer : SingleReplaceAstDelegate<SqlFunctionExpr,
         Assessment.Decorations.AssessmentDecorations.SetMigrationStatus(
             ctx.OriginalNode as SqlFunctionExpr ?? node,
             ctx.ItemInstance,
-            Assessment.FunctionMigrationStatus.Source);
+            Assessment.FunctionMigrationStatus.Direct);
 
         // The null argument list keeps the call's existing arguments, so only the EWI is added.
         SqlFunctionExpr result = node.Copy(Sql.SingleNameExpr("UPPER"), null, ctx);
@@ -44,7 +45,7 @@ public class RSUpperFunctionReplacer : SingleReplaceAstDelegate<SqlFunctionExpr,
             result,
             ctx,
             IssueName.RsUpperLowercasesNonAscii,
-            CommentPos.Before);
+            CommentPos.Left);
         return result;
     }
 
@@ -57,7 +58,7 @@ public class RSUpperFunctionReplacer : SingleReplaceAstDelegate<SqlFunctionExpr,
             return true;
         // A literal counts only if every character is ASCII; a string containing 'é', for example,
         // still gets the EWI.
-        if (argument is SqlLiteralExpr { Literal: { Kind: LiteralKind.Null or LiteralKind.NString or LiteralKind.String } } literalExpr)
+        if (argument is SqlLiteralExpr { Literal: { Kind: LiteralKind.Null or LiteralKind.NLiteral or LiteralKind.String } } literalExpr)
             return literalExpr.GetLiteral().All(char.IsAscii);
         // An argument that resolves to a fixed-length CHAR type is exempt from the EWI.
         return RSFixedCharType.TryGetLength(argument, context, out _);

@@ -60,7 +60,7 @@ public class RSWithClauseHelper : IRSWithClauseHelper
         var recursiveQuery = (ISqlQuery)CreateRecursiveCteQuery(recursiveCte);
         // The WITH clause is kept so the recursion still runs, but its outer statement is replaced
         // by a plain select from the CTE.
-        var nodeWithoutGenericQuery = node.Copy(Statement: recursiveQuery, Tracker: ctx);
+        var nodeWithoutGenericQuery = node.Copy(statement: recursiveQuery, trackerTokenSource: ctx);
         var query = Sql.AsSubqueryClause(Sql.SubQuery(nodeWithoutGenericQuery));
         // create temp table
         return CreateTemporaryTable(recursiveCte.QueryName, query);
@@ -69,9 +69,9 @@ public class RSWithClauseHelper : IRSWithClauseHelper
     private static SqlSelect CreateRecursiveCteQuery(SqlCommonTableExpression cte)
     {
         var selectFrom = Sql.TableOrQueryFactor(cte.QueryName);
-        var from = Sql.FromClause(true, Sequence.Create(selectFrom));
-        var columns = Sequence.Create(GetRecursiveCteOutputColumns(cte));
-        var selectBody = Sql.SelectBody(selectBodyStartOptions: null, columns, new(from));
+        var from = Sql.FromClause(true, Sequence.Create<SqlFromElement, SqlComma>(selectFrom));
+        var columns = Sequence.Create<SqlExpr, SqlComma>(GetRecursiveCteOutputColumns(cte));
+        var selectBody = Sql.SelectBody(startOptions: null, columns, Sequence.Create<SqlSelectBodyClause>(from));
         return Sql.Select(selectBody);
     }
 
@@ -90,7 +90,7 @@ public class RSWithClauseHelper : IRSWithClauseHelper
         List<SqlExpr> result = [];
         foreach (var column in node.WithColumnNameList.Value.ColumnNames)
         {
-            result.Add(Sql.SingleNameExpr(column.GetName()));
+            result.Add(Sql.SingleNameExpr(column.GetName(NameFormat.SimpleQualified)));
         }
 
         return result;
@@ -128,12 +128,12 @@ public class RSWithClauseHelper : IRSWithClauseHelper
     {
         return Sql.CreateTableStart(
             null,
-            Sql.TemporaryScope(TempOrTemporaryKeyword.TEMPORARY));
+            Sql.TemporaryScope(TempOrTemporaryKeyword.Temporary));
     }
 
     private static SqlDropTableStatement CreateDropStatements(SqlName name)
     {
-        var names = Sequence.Create([name]);
+        var names = Sequence.Create<SqlName, SqlComma>(name);
         return Sql.DropTableStatement(null, names, null);
     }
 

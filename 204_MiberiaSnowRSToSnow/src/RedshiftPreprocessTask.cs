@@ -36,7 +36,7 @@ public class RedshiftPreprocessTask : SourcePreprocessor<RSToSnowPreProcessConte
         {
             ItemInstance = builder,
             CurrentFileLocator = source.GetLocatorToken(),
-            SymbolResolver = SymbolTable.CreateSymbolResolver(),
+            SymbolResolver = (IAnsiSymbolResolver)SymbolTable.CreateSymbolResolver(),
             ParentFileName = source.GetItemName(),
             Logger = Logger,
             ShouldMigrateToSnowScript = PLTargetLanguage == Constants.TargetLanguages.SnowScript,

@@ -24,7 +24,7 @@ namespace Miberia.Snow.RSToSnow
         private readonly ISqlObjectTaggingUtils ObjectTaggingUtils;
         private readonly Common.Interfaces.IBindableDatabaseRegistry bindableDatabaseRegistry;
 
-        public override PriorityLevel SCPriority => PriorityLevel.Lower;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
 
         [ImportingConstructor]
         public RsCreateDatabaseReplacer([Import(AllowDefault = true)] ISqlObjectTaggingUtils objectTaggingUtils, Common.Interfaces.IBindableDatabaseRegistry bindableDatabaseRegistry)
@@ -64,7 +64,7 @@ namespace Miberia.Snow.RSToSnow
             var registry = bindableDatabaseRegistry.ForSqlConversionOnly(ctx.CurrentItem.Source);
             // The name is registered before lookup, so a later read of the same database finds the
             // token even if the source used it before this statement.
-            string raw = name.GetName(NameFormat.Default);
+            string raw = name.GetName(NameFormat.SimpleQualified);
             registry?.Register(raw);
             // Without a registry or a token the source name is kept unchanged.
             if (registry is not null && registry.TryGetToken(raw, out var token))

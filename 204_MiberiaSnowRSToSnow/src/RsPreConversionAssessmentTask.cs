@@ -29,7 +29,7 @@ public class RsPreConversionAssessmentTask : SourceAssessmentPreprocessor<RsPreC
     {
         // Each source gets a fresh symbol resolver and its own file locator, so contexts are not
         // shared between files.
-        return new RsPreConversionAssessmentContext(builder, SymbolTable.CreateSymbolResolver())
+        return new RsPreConversionAssessmentContext(builder, (IAnsiSymbolResolver)SymbolTable.CreateSymbolResolver())
         {
             CurrentFileLocator = source.GetLocatorToken(),
         };

@@ -7,13 +7,12 @@ namespace Miberia.Netezza.Script.Ast
 
 
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Visitor;
 
     using Miberia.Pg.Script.Ast;
 
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
 
 
     #endregion

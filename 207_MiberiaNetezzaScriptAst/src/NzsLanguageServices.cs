@@ -19,11 +19,11 @@ public partial class NzsLanguageServices : LanguageServices
     {
         return ["--"];
     }
-    protected override ImmutableArray<(string OpenLabel, string CloseLabel)> InitBlockCommentMarks()
+    protected override ImmutableArray<(string, string)> InitBlockCommentMarks()
     {
         return [("/*", "*/")];
     }
-    protected override (string CommentPrefix, string CommentedContentPrefix, string CommentedContentPostfix) InitCommentedAstMarks()
+    protected override (string, string, string) InitCommentedAstMarks()
     {
         // Commented-out code is written with "--" at the start of each line and nothing at the
         // end, because line comments need no closing mark.

@@ -54,6 +54,8 @@ public struct CursorForFragment<T>
     public readonly T MλValue => c.Value;
     public readonly T λValue => c.Value;
     public readonly int MλRootIndex => c.RootIndex;
+    public readonly int MλRoot => c.RootIndex;
+    public readonly bool MλGetRelativeItem(int offset, ref T item) => c.GetRelativeItem(offset, ref item);
     public bool MλMoveNext() => c.MoveNext();
     public void MλReset(int index) => c.Reset(index);
     public void MλSave() => c.Save();

@@ -64,4 +64,13 @@ public class DialectParserTests
 
         AssertWritesBack(() => new VtParser(null, false), table, sql);
     }
+
+    [Fact]
+    public void AnsiKeywordTableStaysAnsiAfterADialectScannerIsMade()
+    {
+        // A BigQuery parser first: its words (OPTIONS ...) must not become keywords of the ANSI scanner.
+        Parse(new BQParser(null, false), "SELECT 1 AS x");
+        var select = Assert.IsType<SqlSelect>(Parse(new SqlParser(null, null, false), "SELECT options FROM t"));
+        Assert.Equal("options", select.Descendants().OfType<SqlIdent>().First().Text);
+    }
 }

@@ -8,5 +8,9 @@ public enum Origin : byte
     Unknown,
     BuiltIn,
     UserDefined,
-    ThirdPartyLib
+    ThirdPartyLib,
+    BuiltInPython,
+    Source,
+    User,
+    SparkContext
 }

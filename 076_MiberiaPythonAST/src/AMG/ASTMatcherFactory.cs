@@ -1,6 +1,6 @@
 using Zenletia.Common.Tools.Matching;
 using System.Diagnostics.CodeAnalysis;
-using Miberia.Python.AST.AMG.MatcherProcessor;
+using static Miberia.Python.AST.AMG.MatcherProcessor;
 
 namespace Miberia.Python.AST.AMG
 {

@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Paths;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
 

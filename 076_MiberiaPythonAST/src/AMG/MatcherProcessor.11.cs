@@ -6,7 +6,6 @@ namespace Miberia.Python.AST.AMG
     using System.Linq;
     using System.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Matching;
 using Miberia.Python.AST;
 

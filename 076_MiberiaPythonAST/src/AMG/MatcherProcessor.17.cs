@@ -2,15 +2,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
-using org.eclipse.gmt;
-using org.eclipse.gmt.amg;
-using org.eclipse.gmt.Python;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
 
 namespace Miberia.Python.AST.AMG
 {
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class PyPrimaryMatcher : BaseTypeMatcher

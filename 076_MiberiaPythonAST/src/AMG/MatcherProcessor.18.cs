@@ -2,11 +2,7 @@ using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Generic;
 using System.Collections.Immutable;
-using Zenletia.Common.Constraints;
-using Zenletia.Common.Decoration;
-using Zenletia.Common.Observers;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Inference;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
@@ -17,7 +13,7 @@ namespace Miberia.Python.AST.AMG
 public abstract partial class MatcherProcessor :  BaseMatcherProcessor
 {
 	/// <summary>
-	/// Tool-generated matcher for type Miberia.Python.AST.AMG.PyLambdaSlashWithDefault
+	/// Tool-generated matcher for type Miberia.Python.AST.PyLambdaSlashWithDefault
 	/// </summary>
 	public partial class PyLambdaSlashWithDefaultMatcher : BaseTypeMatcher
 	{
@@ -33,7 +29,7 @@ public abstract partial class MatcherProcessor :  BaseMatcherProcessor
 			//Case Checking if it is a pattern element
 			IMatchResult result;
 
-			if (compound is Miberia.Python.AST.AMG.PyLambdaSlashWithDefault)
+			if (compound is Miberia.Python.AST.PyLambdaSlashWithDefault)
 			{
 				IMatchResult matchResult;
 				PyLambdaSlashWithDefault castedCompound = (PyLambdaSlashWithDefault)compound;
@@ -97,7 +93,7 @@ public abstract partial class MatcherProcessor :  BaseMatcherProcessor
 
 			// A node of any other type yields nothing. It does not yield a failed result, so
 			// callers must treat an empty sequence as no match.
-			if(compound is Miberia.Python.AST.AMG.PyLambdaSlashWithDefault)
+			if(compound is Miberia.Python.AST.PyLambdaSlashWithDefault)
 			{
 				PyLambdaSlashWithDefault castedCompound = (PyLambdaSlashWithDefault)compound;
 
@@ -176,7 +172,7 @@ public abstract partial class MatcherProcessor :  BaseMatcherProcessor
 
 
 	/// <summary>
-	/// Tool-generated matcher for type Miberia.Python.AST.AMG.PyLambdaStarEtcKwds
+	/// Tool-generated matcher for type Miberia.Python.AST.PyLambdaStarEtcKwds
 	/// </summary>
 	public class PyLambdaStarEtcKwdsMatcher : BaseTypeMatcher
 	{
@@ -200,7 +196,7 @@ public abstract partial class MatcherProcessor :  BaseMatcherProcessor
 			//Case Checking if it is a pattern element
 			IMatchResult result;
 
-			if (compound is Miberia.Python.AST.AMG.PyLambdaStarEtcKwds)
+			if (compound is Miberia.Python.AST.PyLambdaStarEtcKwds)
 			{
 				IMatchResult matchResult;
 				PyLambdaStarEtcKwds castedCompound = (PyLambdaStarEtcKwds)compound;
@@ -235,7 +231,7 @@ public abstract partial class MatcherProcessor :  BaseMatcherProcessor
 		{
 			IMatchResult currentResult = currBs;
 
-			if(compound is Miberia.Python.AST.AMG.PyLambdaStarEtcKwds)
+			if(compound is Miberia.Python.AST.PyLambdaStarEtcKwds)
 			{
 				PyLambdaStarEtcKwds castedCompound = (PyLambdaStarEtcKwds)compound;
 
@@ -280,19 +276,19 @@ public abstract partial class MatcherProcessor :  BaseMatcherProcessor
 
 
 	/// <summary>
-	/// Tool-generated matcher for type Miberia.Python.AST.AMG.PyLambdaStarEtcStar
+	/// Tool-generated matcher for type Miberia.Python.AST.PyLambdaStarEtcStar
 	/// </summary>
 	public class PyLambdaStarEtcStarMatcher : BaseTypeMatcher
 	{
 		private IMatcher LambdaParamNoDefaultPropMatcher;
-		private ISeqMatcher<Miberia.Python.AST.AMG.PyLambdaParamMaybeDefault> LambdaParamMaybeDefaultsPropMatcher;
+		private ISeqMatcher<Miberia.Python.AST.PyLambdaParamMaybeDefault> LambdaParamMaybeDefaultsPropMatcher;
 		/// <summary>
 		/// An OptionMatcher, unlike the plain IMatcher fields, carries a Specified flag. That flag
 		/// tells "pattern requires the property to be absent" apart from "pattern supplies a
 		/// sub-matcher".
 		/// </summary>
 		private OptionMatcher LambdaKwdsPropMatcher;
-		public PyLambdaStarEtcStarMatcher(IMatcher LambdaParamNoDefaultPropMatcher, ISeqMatcher<Miberia.Python.AST.AMG.PyLambdaParamMaybeDefault> LambdaParamMaybeDefaultsPropMatcher, OptionMatcher LambdaKwdsPropMatcher)
+		public PyLambdaStarEtcStarMatcher(IMatcher LambdaParamNoDefaultPropMatcher, ISeqMatcher<Miberia.Python.AST.PyLambdaParamMaybeDefault> LambdaParamMaybeDefaultsPropMatcher, OptionMatcher LambdaKwdsPropMatcher)
 		{
 			this.LambdaParamNoDefaultPropMatcher = LambdaParamNoDefaultPropMatcher;
 			this.LambdaParamMaybeDefaultsPropMatcher = LambdaParamMaybeDefaultsPropMatcher;
@@ -311,7 +307,7 @@ public abstract partial class MatcherProcessor :  BaseMatcherProcessor
 			//Case Checking if it is a pattern element
 			IMatchResult result;
 
-			if (compound is Miberia.Python.AST.AMG.PyLambdaStarEtcStar)
+			if (compound is Miberia.Python.AST.PyLambdaStarEtcStar)
 			{
 				IMatchResult matchResult;
 				PyLambdaStarEtcStar castedCompound = (PyLambdaStarEtcStar)compound;
@@ -377,7 +373,7 @@ public abstract partial class MatcherProcessor :  BaseMatcherProcessor
 		{
 			IMatchResult currentResult = currBs;
 
-			if(compound is Miberia.Python.AST.AMG.PyLambdaStarEtcStar)
+			if(compound is Miberia.Python.AST.PyLambdaStarEtcStar)
 			{
 				PyLambdaStarEtcStar castedCompound = (PyLambdaStarEtcStar)compound;
 
@@ -465,13 +461,13 @@ public abstract partial class MatcherProcessor :  BaseMatcherProcessor
 
 
 	/// <summary>
-	/// Tool-generated matcher for type Miberia.Python.AST.AMG.PyLambdaStarEtcStarComma
+	/// Tool-generated matcher for type Miberia.Python.AST.PyLambdaStarEtcStarComma
 	/// </summary>
 	public class PyLambdaStarEtcStarCommaMatcher : BaseTypeMatcher
 	{
-		private ISeqMatcher<Miberia.Python.AST.AMG.PyLambdaParamMaybeDefault> LambdaParamMaybeDefaultsPropMatcher;
+		private ISeqMatcher<Miberia.Python.AST.PyLambdaParamMaybeDefault> LambdaParamMaybeDefaultsPropMatcher;
 		private OptionMatcher LambdaKwdsPropMatcher;
-		public PyLambdaStarEtcStarCommaMatcher(ISeqMatcher<Miberia.Python.AST.AMG.PyLambdaParamMaybeDefault> LambdaParamMaybeDefaultsPropMatcher, OptionMatcher LambdaKwdsPropMatcher)
+		public PyLambdaStarEtcStarCommaMatcher(ISeqMatcher<Miberia.Python.AST.PyLambdaParamMaybeDefault> LambdaParamMaybeDefaultsPropMatcher, OptionMatcher LambdaKwdsPropMatcher)
 		{
 			this.LambdaParamMaybeDefaultsPropMatcher = LambdaParamMaybeDefaultsPropMatcher;
 			this.LambdaKwdsPropMatcher = LambdaKwdsPropMatcher;
@@ -489,7 +485,7 @@ public abstract partial class MatcherProcessor :  BaseMatcherProcessor
 			//Case Checking if it is a pattern element
 			IMatchResult result;
 
-			if (compound is Miberia.Python.AST.AMG.PyLambdaStarEtcStarComma)
+			if (compound is Miberia.Python.AST.PyLambdaStarEtcStarComma)
 			{
 				IMatchResult matchResult;
 				PyLambdaStarEtcStarComma castedCompound = (PyLambdaStarEtcStarComma)compound;
@@ -544,7 +540,7 @@ public abstract partial class MatcherProcessor :  BaseMatcherProcessor
 		{
 			IMatchResult currentResult = currBs;
 
-			if(compound is Miberia.Python.AST.AMG.PyLambdaStarEtcStarComma)
+			if(compound is Miberia.Python.AST.PyLambdaStarEtcStarComma)
 			{
 				PyLambdaStarEtcStarComma castedCompound = (PyLambdaStarEtcStarComma)compound;
 
@@ -612,7 +608,7 @@ public abstract partial class MatcherProcessor :  BaseMatcherProcessor
 
 
 	/// <summary>
-	/// Tool-generated matcher for type Miberia.Python.AST.AMG.PyForIfClause
+	/// Tool-generated matcher for type Miberia.Python.AST.PyForIfClause
 	/// </summary>
 	public class PyForIfClauseMatcher : BaseTypeMatcher
 	{
@@ -623,8 +619,8 @@ public abstract partial class MatcherProcessor :  BaseMatcherProcessor
 		private OptionMatcher AsyncPropMatcher;
 		private IMatcher AtomElemPropMatcher;
 		private IMatcher DisjunctionPropMatcher;
-		private ISeqMatcher<Miberia.Python.AST.AMG.PyDisjunction> DisjunctionsPropMatcher;
-		public PyForIfClauseMatcher(OptionMatcher AsyncPropMatcher, IMatcher AtomElemPropMatcher, IMatcher DisjunctionPropMatcher, ISeqMatcher<Miberia.Python.AST.AMG.PyDisjunction> DisjunctionsPropMatcher)
+		private ISeqMatcher<Miberia.Python.AST.PyDisjunction> DisjunctionsPropMatcher;
+		public PyForIfClauseMatcher(OptionMatcher AsyncPropMatcher, IMatcher AtomElemPropMatcher, IMatcher DisjunctionPropMatcher, ISeqMatcher<Miberia.Python.AST.PyDisjunction> DisjunctionsPropMatcher)
 		{
 			this.AsyncPropMatcher = AsyncPropMatcher;
 			this.AtomElemPropMatcher = AtomElemPropMatcher;
@@ -644,7 +640,7 @@ public abstract partial class MatcherProcessor :  BaseMatcherProcessor
 			//Case Checking if it is a pattern element
 			IMatchResult result;
 
-			if (compound is Miberia.Python.AST.AMG.PyForIfClause)
+			if (compound is Miberia.Python.AST.PyForIfClause)
 			{
 				IMatchResult matchResult;
 				PyForIfClause castedCompound = (PyForIfClause)compound;
@@ -717,7 +713,7 @@ public abstract partial class MatcherProcessor :  BaseMatcherProcessor
 		{
 			IMatchResult currentResult = currBs;
 
-			if(compound is Miberia.Python.AST.AMG.PyForIfClause)
+			if(compound is Miberia.Python.AST.PyForIfClause)
 			{
 				PyForIfClause castedCompound = (PyForIfClause)compound;
 
@@ -810,12 +806,12 @@ public abstract partial class MatcherProcessor :  BaseMatcherProcessor
 
 
 	/// <summary>
-	/// Tool-generated matcher for type Miberia.Python.AST.AMG.PyForIfClauses
+	/// Tool-generated matcher for type Miberia.Python.AST.PyForIfClauses
 	/// </summary>
 	public class PyForIfClausesMatcher : BaseTypeMatcher
 	{
-		private ISeqMatcher<Miberia.Python.AST.AMG.PyForIfClause> ForIfClausePropMatcher;
-		public PyForIfClausesMatcher(ISeqMatcher<Miberia.Python.AST.AMG.PyForIfClause> ForIfClausePropMatcher)
+		private ISeqMatcher<Miberia.Python.AST.PyForIfClause> ForIfClausePropMatcher;
+		public PyForIfClausesMatcher(ISeqMatcher<Miberia.Python.AST.PyForIfClause> ForIfClausePropMatcher)
 		{
 			this.ForIfClausePropMatcher = ForIfClausePropMatcher;
 		}
@@ -832,7 +828,7 @@ public abstract partial class MatcherProcessor :  BaseMatcherProcessor
 			//Case Checking if it is a pattern element
 			IMatchResult result;
 
-			if (compound is Miberia.Python.AST.AMG.PyForIfClauses)
+			if (compound is Miberia.Python.AST.PyForIfClauses)
 			{
 				IMatchResult matchResult;
 				PyForIfClauses castedCompound = (PyForIfClauses)compound;
@@ -867,7 +863,7 @@ public abstract partial class MatcherProcessor :  BaseMatcherProcessor
 		{
 			IMatchResult currentResult = currBs;
 
-			if(compound is Miberia.Python.AST.AMG.PyForIfClauses)
+			if(compound is Miberia.Python.AST.PyForIfClauses)
 			{
 				PyForIfClauses castedCompound = (PyForIfClauses)compound;
 
@@ -909,7 +905,7 @@ public abstract partial class MatcherProcessor :  BaseMatcherProcessor
 
 
 	/// <summary>
-	/// Tool-generated matcher for type Miberia.Python.AST.AMG.PyGenExp
+	/// Tool-generated matcher for type Miberia.Python.AST.PyGenExp
 	/// </summary>
 	public class PyGenExpMatcher : BaseTypeMatcher
 	{
@@ -933,7 +929,7 @@ public abstract partial class MatcherProcessor :  BaseMatcherProcessor
 			//Case Checking if it is a pattern element
 			IMatchResult result;
 
-			if (compound is Miberia.Python.AST.AMG.PyGenExp)
+			if (compound is Miberia.Python.AST.PyGenExp)
 			{
 				IMatchResult matchResult;
 				PyGenExp castedCompound = (PyGenExp)compound;
@@ -977,7 +973,7 @@ public abstract partial class MatcherProcessor :  BaseMatcherProcessor
 		{
 			IMatchResult currentResult = currBs;
 
-			if(compound is Miberia.Python.AST.AMG.PyGenExp)
+			if(compound is Miberia.Python.AST.PyGenExp)
 			{
 				PyGenExp castedCompound = (PyGenExp)compound;
 

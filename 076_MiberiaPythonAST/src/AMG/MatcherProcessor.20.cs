@@ -9,7 +9,6 @@ namespace Miberia.Python.AST.AMG
 	using System.Linq;
 	using Zenletia.Common.Tools.Matching;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.Tools.Matching.Alt;
 
 	/// <summary>
 	/// Generic AST node matcher processor

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Patterns;
-using Zenletia.Common.Tools.Collections;
 using Zenletia.Common.AST;
 
 namespace Miberia.Python.AST.AMG

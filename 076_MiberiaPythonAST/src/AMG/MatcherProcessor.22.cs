@@ -47,16 +47,16 @@ namespace Miberia.Python.AST.AMG
           IMatchResult DecoratorspropMatchResult;
           // Same presence rule as the multi-match path: an optional property succeeds only when
           // the node value's presence agrees with the matcher's Specified flag.
-          if (c.Decorators != null && DecoratorsPropMatcher.Specified) DecoratorspropMatchResult = DecoratorsPropMatcher.Matcher.MatchCompound(c.Decorators.Value);
-          else if (c.Decorators == null && !DecoratorsPropMatcher.Specified) DecoratorspropMatchResult = new MatchResult(true);
+          if (c.Decorators.HasValue && DecoratorsPropMatcher.Specified) DecoratorspropMatchResult = DecoratorsPropMatcher.Matcher.MatchCompound(c.Decorators.Value);
+          else if (!c.Decorators.HasValue && !DecoratorsPropMatcher.Specified) DecoratorspropMatchResult = new MatchResult(true);
           else DecoratorspropMatchResult = MatchResult.Fail;
           // The method returns the first failing property's result as is, so the caller sees that
           // property's failure and later properties are never examined.
           if (!DecoratorspropMatchResult.Success) return DecoratorspropMatchResult;
           currentResult = currentResult.Combine(DecoratorspropMatchResult);
           IMatchResult AsyncpropMatchResult;
-          if (c.Async != null && AsyncPropMatcher.Specified) AsyncpropMatchResult = AsyncPropMatcher.Matcher.MatchAtom(c.Async.Value);
-          else if (c.Async == null && !AsyncPropMatcher.Specified) AsyncpropMatchResult = new MatchResult(true);
+          if (c.Async.HasValue && AsyncPropMatcher.Specified) AsyncpropMatchResult = AsyncPropMatcher.Matcher.MatchAtom(c.Async.Value);
+          else if (!c.Async.HasValue && !AsyncPropMatcher.Specified) AsyncpropMatchResult = new MatchResult(true);
           else AsyncpropMatchResult = MatchResult.Fail;
           if (!AsyncpropMatchResult.Success) return AsyncpropMatchResult;
           currentResult = currentResult.Combine(AsyncpropMatchResult);
@@ -66,20 +66,20 @@ namespace Miberia.Python.AST.AMG
           if (!NamepropMatchResult.Success) return NamepropMatchResult;
           currentResult = currentResult.Combine(NamepropMatchResult);
           IMatchResult ParamspropMatchResult;
-          if (c.Params != null && ParamsPropMatcher.Specified) ParamspropMatchResult = ParamsPropMatcher.Matcher.MatchCompound(c.Params.Value);
-          else if (c.Params == null && !ParamsPropMatcher.Specified) ParamspropMatchResult = new MatchResult(true);
+          if (c.Params.HasValue && ParamsPropMatcher.Specified) ParamspropMatchResult = ParamsPropMatcher.Matcher.MatchCompound(c.Params.Value);
+          else if (!c.Params.HasValue && !ParamsPropMatcher.Specified) ParamspropMatchResult = new MatchResult(true);
           else ParamspropMatchResult = MatchResult.Fail;
           if (!ParamspropMatchResult.Success) return ParamspropMatchResult;
           currentResult = currentResult.Combine(ParamspropMatchResult);
           IMatchResult ArrowExprpropMatchResult;
-          if (c.ArrowExpr != null && ArrowExprPropMatcher.Specified) ArrowExprpropMatchResult = ArrowExprPropMatcher.Matcher.MatchCompound(c.ArrowExpr.Value);
-          else if (c.ArrowExpr == null && !ArrowExprPropMatcher.Specified) ArrowExprpropMatchResult = new MatchResult(true);
+          if (c.ArrowExpr.HasValue && ArrowExprPropMatcher.Specified) ArrowExprpropMatchResult = ArrowExprPropMatcher.Matcher.MatchCompound(c.ArrowExpr.Value);
+          else if (!c.ArrowExpr.HasValue && !ArrowExprPropMatcher.Specified) ArrowExprpropMatchResult = new MatchResult(true);
           else ArrowExprpropMatchResult = MatchResult.Fail;
           if (!ArrowExprpropMatchResult.Success) return ArrowExprpropMatchResult;
           currentResult = currentResult.Combine(ArrowExprpropMatchResult);
           IMatchResult FuncTypeCommentpropMatchResult;
-          if (c.FuncTypeComment != null && FuncTypeCommentPropMatcher.Specified) FuncTypeCommentpropMatchResult = FuncTypeCommentPropMatcher.Matcher.MatchCompound(c.FuncTypeComment.Value);
-          else if (c.FuncTypeComment == null && !FuncTypeCommentPropMatcher.Specified) FuncTypeCommentpropMatchResult = new MatchResult(true);
+          if (c.FuncTypeComment.HasValue && FuncTypeCommentPropMatcher.Specified) FuncTypeCommentpropMatchResult = FuncTypeCommentPropMatcher.Matcher.MatchCompound(c.FuncTypeComment.Value);
+          else if (!c.FuncTypeComment.HasValue && !FuncTypeCommentPropMatcher.Specified) FuncTypeCommentpropMatchResult = new MatchResult(true);
           else FuncTypeCommentpropMatchResult = MatchResult.Fail;
           if (!FuncTypeCommentpropMatchResult.Success) return FuncTypeCommentpropMatchResult;
           currentResult = currentResult.Combine(FuncTypeCommentpropMatchResult);
@@ -109,8 +109,8 @@ namespace Miberia.Python.AST.AMG
           // An optional property matches only when the node's presence and the matcher's Specified
           // flag agree. A present value with an unspecified matcher, or an absent value with a
           // specified one, ends the whole enumeration with no results.
-          if (c.Decorators != null && DecoratorsPropMatcher.Specified) DecoratorspropMatchResult = DecoratorsPropMatcher.Matcher.MultiMatchCompound(c.Decorators.Value, currentResult, ctxt);
-          else if (c.Decorators == null && !DecoratorsPropMatcher.Specified) DecoratorspropMatchResult = MatchResult.SingleElementSequence(currentResult);
+          if (c.Decorators.HasValue && DecoratorsPropMatcher.Specified) DecoratorspropMatchResult = DecoratorsPropMatcher.Matcher.MultiMatchCompound(c.Decorators.Value, currentResult, ctxt);
+          else if (!c.Decorators.HasValue && !DecoratorsPropMatcher.Specified) DecoratorspropMatchResult = MatchResult.SingleElementSequence(currentResult);
           else yield break;
 		  // Every candidate from the Decorators enumeration is threaded through all later
 		  // properties, so the results form the full cross product of the per-property
@@ -122,8 +122,8 @@ namespace Miberia.Python.AST.AMG
 		    // right.
 		    currentResult = DecoratorsMatchResult;
             IEnumerable<IMatchResult> AsyncpropMatchResult;
-            if (c.Async != null && AsyncPropMatcher.Specified) AsyncpropMatchResult = AsyncPropMatcher.Matcher.MultiMatchAtom(c.Async.Value, currentResult, ctxt);
-            else if (c.Async == null && !AsyncPropMatcher.Specified) AsyncpropMatchResult = MatchResult.SingleElementSequence(currentResult);
+            if (c.Async.HasValue && AsyncPropMatcher.Specified) AsyncpropMatchResult = AsyncPropMatcher.Matcher.MultiMatchAtom(c.Async.Value, currentResult, ctxt);
+            else if (!c.Async.HasValue && !AsyncPropMatcher.Specified) AsyncpropMatchResult = MatchResult.SingleElementSequence(currentResult);
             else yield break;
 		    foreach (IMatchResult AsyncMatchResult in AsyncpropMatchResult)
 		    {
@@ -132,22 +132,22 @@ namespace Miberia.Python.AST.AMG
 			  {
 			    currentResult = NameMatchResult;
                 IEnumerable<IMatchResult> ParamspropMatchResult;
-                if (c.Params != null && ParamsPropMatcher.Specified) ParamspropMatchResult = ParamsPropMatcher.Matcher.MultiMatchCompound(c.Params.Value, currentResult, ctxt);
-                else if (c.Params == null && !ParamsPropMatcher.Specified) ParamspropMatchResult = MatchResult.SingleElementSequence(currentResult);
+                if (c.Params.HasValue && ParamsPropMatcher.Specified) ParamspropMatchResult = ParamsPropMatcher.Matcher.MultiMatchCompound(c.Params.Value, currentResult, ctxt);
+                else if (!c.Params.HasValue && !ParamsPropMatcher.Specified) ParamspropMatchResult = MatchResult.SingleElementSequence(currentResult);
                 else yield break;
 			    foreach (IMatchResult ParamsMatchResult in ParamspropMatchResult)
 			    {
 			      currentResult = ParamsMatchResult;
                   IEnumerable<IMatchResult> ArrowExprpropMatchResult;
-                  if (c.ArrowExpr != null && ArrowExprPropMatcher.Specified) ArrowExprpropMatchResult = ArrowExprPropMatcher.Matcher.MultiMatchCompound(c.ArrowExpr.Value, currentResult, ctxt);
-                  else if (c.ArrowExpr == null && !ArrowExprPropMatcher.Specified) ArrowExprpropMatchResult = MatchResult.SingleElementSequence(currentResult);
+                  if (c.ArrowExpr.HasValue && ArrowExprPropMatcher.Specified) ArrowExprpropMatchResult = ArrowExprPropMatcher.Matcher.MultiMatchCompound(c.ArrowExpr.Value, currentResult, ctxt);
+                  else if (!c.ArrowExpr.HasValue && !ArrowExprPropMatcher.Specified) ArrowExprpropMatchResult = MatchResult.SingleElementSequence(currentResult);
                   else yield break;
 			      foreach (IMatchResult ArrowExprMatchResult in ArrowExprpropMatchResult)
 			      {
 			        currentResult = ArrowExprMatchResult;
                     IEnumerable<IMatchResult> FuncTypeCommentpropMatchResult;
-                    if (c.FuncTypeComment != null && FuncTypeCommentPropMatcher.Specified) FuncTypeCommentpropMatchResult = FuncTypeCommentPropMatcher.Matcher.MultiMatchCompound(c.FuncTypeComment.Value, currentResult, ctxt);
-                    else if (c.FuncTypeComment == null && !FuncTypeCommentPropMatcher.Specified) FuncTypeCommentpropMatchResult = MatchResult.SingleElementSequence(currentResult);
+                    if (c.FuncTypeComment.HasValue && FuncTypeCommentPropMatcher.Specified) FuncTypeCommentpropMatchResult = FuncTypeCommentPropMatcher.Matcher.MultiMatchCompound(c.FuncTypeComment.Value, currentResult, ctxt);
+                    else if (!c.FuncTypeComment.HasValue && !FuncTypeCommentPropMatcher.Specified) FuncTypeCommentpropMatchResult = MatchResult.SingleElementSequence(currentResult);
                     else yield break;
 			        foreach (IMatchResult FuncTypeCommentMatchResult in FuncTypeCommentpropMatchResult)
 			        {
@@ -351,8 +351,8 @@ namespace Miberia.Python.AST.AMG
           if (!BlockpropMatchResult.Success) return BlockpropMatchResult;
           currentResult = currentResult.Combine(BlockpropMatchResult);
           IMatchResult ElsepropMatchResult;
-          if (c.Else != null && ElsePropMatcher.Specified) ElsepropMatchResult = ElsePropMatcher.Matcher.MatchCompound(c.Else.Value);
-          else if (c.Else == null && !ElsePropMatcher.Specified) ElsepropMatchResult = new MatchResult(true);
+          if (c.Else.HasValue && ElsePropMatcher.Specified) ElsepropMatchResult = ElsePropMatcher.Matcher.MatchCompound(c.Else.Value);
+          else if (!c.Else.HasValue && !ElsePropMatcher.Specified) ElsepropMatchResult = new MatchResult(true);
           else ElsepropMatchResult = MatchResult.Fail;
           if (!ElsepropMatchResult.Success) return ElsepropMatchResult;
           currentResult = currentResult.Combine(ElsepropMatchResult);
@@ -377,8 +377,8 @@ namespace Miberia.Python.AST.AMG
               // The presence check runs once for each Block candidate. Because it depends only on
               // the node, the first mismatch ends the whole iterator.
               IEnumerable<IMatchResult> ElsepropMatchResult;
-              if (c.Else != null && ElsePropMatcher.Specified) ElsepropMatchResult = ElsePropMatcher.Matcher.MultiMatchCompound(c.Else.Value, currentResult, ctxt);
-              else if (c.Else == null && !ElsePropMatcher.Specified) ElsepropMatchResult = MatchResult.SingleElementSequence(currentResult);
+              if (c.Else.HasValue && ElsePropMatcher.Specified) ElsepropMatchResult = ElsePropMatcher.Matcher.MultiMatchCompound(c.Else.Value, currentResult, ctxt);
+              else if (!c.Else.HasValue && !ElsePropMatcher.Specified) ElsepropMatchResult = MatchResult.SingleElementSequence(currentResult);
               else yield break;
 		      foreach (IMatchResult ElseMatchResult in ElsepropMatchResult)
 		      {
@@ -596,8 +596,8 @@ namespace Miberia.Python.AST.AMG
           IMatchResult ElsepropMatchResult;
           // Same presence rule for Else as in PyElifStatElseMatcher: the presence of the value
           // must agree with Specified, otherwise matching fails.
-          if (c.Else != null && ElsePropMatcher.Specified) ElsepropMatchResult = ElsePropMatcher.Matcher.MatchCompound(c.Else.Value);
-          else if (c.Else == null && !ElsePropMatcher.Specified) ElsepropMatchResult = new MatchResult(true);
+          if (c.Else.HasValue && ElsePropMatcher.Specified) ElsepropMatchResult = ElsePropMatcher.Matcher.MatchCompound(c.Else.Value);
+          else if (!c.Else.HasValue && !ElsePropMatcher.Specified) ElsepropMatchResult = new MatchResult(true);
           else ElsepropMatchResult = MatchResult.Fail;
           if (!ElsepropMatchResult.Success) return ElsepropMatchResult;
           currentResult = currentResult.Combine(ElsepropMatchResult);

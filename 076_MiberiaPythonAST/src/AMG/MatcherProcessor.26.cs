@@ -7,7 +7,6 @@ namespace Miberia.Python.AST.AMG {
 	using System.Text;
 	using Zenletia.Common.AST;
 	using Zenletia.Common.Tools.Matching;
-	using Zenletia.Common.CoreAST;
 
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor {
 		/// <summary>

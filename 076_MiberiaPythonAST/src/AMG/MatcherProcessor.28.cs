@@ -5,9 +5,7 @@ using System.Diagnostics.CodeAnalysis;
 
 
 using Zenletia.Common.AST;
-using Zenletia.Common.Visitors;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Rewriting;
 
 namespace Miberia.Python.AST.AMG
 {
@@ -388,13 +386,13 @@ namespace Miberia.Python.AST.AMG
 					var currAstNode = (PyReturn)compound;
 					IMatchResult result = new MatchResult(true);
 					IMatchResult propResult;
-					if(currAstNode.Value != null && ValuePropMatcher.Specified)
+					if(currAstNode.Value.HasValue && ValuePropMatcher.Specified)
 					{
 						// Value.Value is used because Value is checked for null first; the inner
 						// value is what goes to the compound matcher.
 						propResult = ValuePropMatcher.Matcher.MatchCompound(currAstNode.Value.Value);
 					}
-					else if(currAstNode.Value == null && !ValuePropMatcher.Specified)
+					else if(!currAstNode.Value.HasValue && !ValuePropMatcher.Specified)
 					{
 						propResult = new MatchResult(true);
 					}
@@ -424,10 +422,10 @@ namespace Miberia.Python.AST.AMG
 				{
 					var currAstNode = (PyReturn)compound;
 					IEnumerable<IMatchResult> ValuepropMatchResult;
-					if(currAstNode.Value != null && ValuePropMatcher.Specified)
+					if(currAstNode.Value.HasValue && ValuePropMatcher.Specified)
 					{
 						ValuepropMatchResult = ValuePropMatcher.Matcher.MultiMatchCompound(currAstNode.Value.Value, currentResult, ctxt);
-					}else if(currAstNode.Value == null && !ValuePropMatcher.Specified)
+					}else if(!currAstNode.Value.HasValue && !ValuePropMatcher.Specified)
 					{
 						ValuepropMatchResult = MatchResult.SingleElementSequence(currentResult);
 					}else
@@ -490,11 +488,11 @@ namespace Miberia.Python.AST.AMG
 					result = result.Combine(propResult);
 					// SemiColon goes to MatchAtom, not MatchCompound, since it is a leaf token and
 					// not a syntax node.
-					if(currAstNode.SemiColon != null && SemiColonPropMatcher.Specified)
+					if(currAstNode.SemiColon.HasValue && SemiColonPropMatcher.Specified)
 					{
 						propResult = SemiColonPropMatcher.Matcher.MatchAtom(currAstNode.SemiColon.Value);
 					}
-					else if(currAstNode.SemiColon == null && !SemiColonPropMatcher.Specified)
+					else if(!currAstNode.SemiColon.HasValue && !SemiColonPropMatcher.Specified)
 					{
 						propResult = new MatchResult(true);
 					}
@@ -527,10 +525,10 @@ namespace Miberia.Python.AST.AMG
 					{
 						currentResult = SmallStatsMatchResult;
 						IEnumerable<IMatchResult> SemiColonpropMatchResult;
-						if(currAstNode.SemiColon != null && SemiColonPropMatcher.Specified)
+						if(currAstNode.SemiColon.HasValue && SemiColonPropMatcher.Specified)
 						{
 							SemiColonpropMatchResult = SemiColonPropMatcher.Matcher.MultiMatchAtom(currAstNode.SemiColon.Value, currentResult, ctxt);
-						}else if(currAstNode.SemiColon == null && !SemiColonPropMatcher.Specified)
+						}else if(!currAstNode.SemiColon.HasValue && !SemiColonPropMatcher.Specified)
 						{
 							SemiColonpropMatchResult = MatchResult.SingleElementSequence(currentResult);
 						}else
@@ -599,11 +597,11 @@ namespace Miberia.Python.AST.AMG
 					// A trailing comma must be present exactly when the pattern specifies one, so
 					// a single expression with a trailing comma and one without match different
 					// patterns.
-					if(currAstNode.Comma != null && CommaPropMatcher.Specified)
+					if(currAstNode.Comma.HasValue && CommaPropMatcher.Specified)
 					{
 						propResult = CommaPropMatcher.Matcher.MatchAtom(currAstNode.Comma.Value);
 					}
-					else if(currAstNode.Comma == null && !CommaPropMatcher.Specified)
+					else if(!currAstNode.Comma.HasValue && !CommaPropMatcher.Specified)
 					{
 						propResult = new MatchResult(true);
 					}
@@ -635,10 +633,10 @@ namespace Miberia.Python.AST.AMG
 					{
 						currentResult = StarExprsMatchResult;
 						IEnumerable<IMatchResult> CommapropMatchResult;
-						if(currAstNode.Comma != null && CommaPropMatcher.Specified)
+						if(currAstNode.Comma.HasValue && CommaPropMatcher.Specified)
 						{
 							CommapropMatchResult = CommaPropMatcher.Matcher.MultiMatchAtom(currAstNode.Comma.Value, currentResult, ctxt);
-						}else if(currAstNode.Comma == null && !CommaPropMatcher.Specified)
+						}else if(!currAstNode.Comma.HasValue && !CommaPropMatcher.Specified)
 						{
 							CommapropMatchResult = MatchResult.SingleElementSequence(currentResult);
 						}else

@@ -3,11 +3,8 @@ using System.Collections.Immutable;
 using System.Linq;
 using System.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST.Exceptions;
 using Zenletia.Common.Tools.Matching;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.CoreAST.Expressions.Literals;
-using Zenletia.Common.CoreAST.Tools;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Python.AST.AMG

@@ -2,8 +2,6 @@ namespace Miberia.Python.AST.AMG
 {
     using Zenletia.Common.AST;    
     using Zenletia.Common.Tools.Matching;
-    using Zenletia.Common.Tools.Matching.Expressions;
-    using Zenletia.Common.Tools.Matching.Configuration;
 
 
     using Miberia.Python.AST;

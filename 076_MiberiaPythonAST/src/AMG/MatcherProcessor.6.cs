@@ -3,7 +3,6 @@ namespace Miberia.Python.AST.AMG
     using Zenletia.Common.AST;
     using Miberia.Python.AST;
     using Zenletia.Common.Tools.Matching;
-    using Miberia.Python.AST.AMG.Matchers;
 
 	public abstract partial class MatcherProcessor
         :

@@ -1,9 +1,6 @@
 using Zenletia.Common.Tools.Matching;
 using System.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Tools.AST;
-using Zenletia.Common.CoreAST.Mutable;
 using System.Collections.Generic;
 using System.Collections.Immutable; 
 

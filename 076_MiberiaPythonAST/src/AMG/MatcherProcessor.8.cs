@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 namespace Miberia.Python.AST.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : Zenletia.Common.Tools.Matching.BaseMatcherProcessor
     {
 public partial class PyKwargOrDoubleStarKwargMatcher : BaseTypeMatcher

@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Text;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 
 namespace Miberia.Python.AST.AMG
 {

@@ -6,7 +6,6 @@ using Zenletia.Common.Tools.Matching;
 
 namespace Miberia.Python.AST.AMG
 {
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
 		/// <summary>

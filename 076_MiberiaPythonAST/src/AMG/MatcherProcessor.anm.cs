@@ -5,7 +5,6 @@ using Zenletia.Common.Tools.Matching;
 using Conditions = System.Func<Zenletia.Common.Tools.Matching.IMatchContext, Zenletia.Common.Tools.Matching.IMatchResult>;
 using System.Text;
 namespace Miberia.Python.AST.AMG {
-[ExcludeFromCodeCoverage]
 public abstract partial class MatcherProcessor: global::Zenletia.Common.Tools.Matching.BaseMatcherProcessor {
   /// <summary>
   /// Matches for compound PySingleSubsAttribTargetBrace _:

@@ -8,7 +8,6 @@ namespace Miberia.Python.AST.AMG;
 /// <summary>
 /// It is used to prepare the matchers for a Python AST.
 /// </summary>
-[ExcludeFromCodeCoverage()]
 public abstract partial class MatcherProcessor : BaseMatcherProcessor
 {
     #region Argument Matchers

@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 
 namespace Miberia.Python.AST.AMG
 {

@@ -9,7 +9,6 @@ using Miberia.AnsiSql.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.BQ.SymbolTable;
 using Miberia.BQ.SymbolTable.Interfaces;
-using Miberia.Common.Extensions;
 using System.Linq;
 
 namespace Miberia.BQ.Loader;
@@ -28,7 +27,7 @@ public class BQUnnestLoader : BaseScopeLoader<SqlCollectionDerivedTableFactor, S
     protected override IScopeSymbol CreateScope(SqlCollectionDerivedTableFactor node, SqlSymbolLoaderContext ctx, ref ScopeData data)
     {
         // The table has one column with the same key and name as the table.
-        SqlTableSymbol tableSymbol = new SqlTableSymbol(data.Key, data.Name, false, tableAlias: "");
+        SqlTableSymbol tableSymbol = new SqlTableSymbol(data.Key, data.Name, false);
 
         var resolver = BQTypeSolver.Instance;
         // Only the first argument is typed; an array type gives way to its element type, so the
@@ -51,7 +50,7 @@ public class BQUnnestLoader : BaseScopeLoader<SqlCollectionDerivedTableFactor, S
                 ctx.SymbolTableLoader.CurrentScope.ToScope());
 
         tableSymbol
-            .ToBuilder()
+            .ToBuilder(false)
             .AddSymbol(columnSymbol);
 
         return tableSymbol;

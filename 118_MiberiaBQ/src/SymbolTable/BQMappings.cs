@@ -20,12 +20,12 @@ public class BQMappings : AnsiMappings
         // SUBSTR(s, 2, 3) has its start at 1 and its length at 2.
         var functions = new Dictionary<string, SliceFunction>(StringComparer.OrdinalIgnoreCase)
         {
-            ["LEFT"] = new(SliceIdiom.Left, 0, 2, lengthArgumentPosition: 1),
-            ["RIGHT"] = new(SliceIdiom.Right, 0, 2, lengthArgumentPosition: 1),
-            ["SUBSTR"] = new(SliceIdiom.Middle, 0, 3, startArgumentPosition: 1, lengthArgumentPosition: 2),
-            ["SUBSTRING"] = new(SliceIdiom.Middle, 0, 3, startArgumentPosition: 1, lengthArgumentPosition: 2),
-            ["STRPOS"] = new(SliceIdiom.Find, 0, 2, findArgumentPosition: 1),
-            ["INSTR"] = new(SliceIdiom.Find, 0, 3, findArgumentPosition: 1, startArgumentPosition: 2),
+            ["LEFT"] = new(SliceIdiom.None, 0, 2, WidthArgument: 1),
+            ["RIGHT"] = new(SliceIdiom.None, 0, 2, WidthArgument: 1),
+            ["SUBSTR"] = new(SliceIdiom.SubstrComma, 0, 3, PositionArgument: 1, WidthArgument: 2),
+            ["SUBSTRING"] = new(SliceIdiom.SubstrComma, 0, 3, PositionArgument: 1, WidthArgument: 2),
+            ["STRPOS"] = new(SliceIdiom.None, 0, 2, LiteralArgument: 1),
+            ["INSTR"] = new(SliceIdiom.None, 0, 3, LiteralArgument: 1, PositionArgument: 2),
         };
 
         // Set before the updates below run, so anything they read from it is already filled.
@@ -42,8 +42,8 @@ public class BQMappings : AnsiMappings
     protected override void UpdateNumericTypes()
     {
         NumericTypes.Add((SqlType)BQType.Int64);
-        NumericTypes.Add((SqlType)BQType.Numeric);
-        NumericTypes.Add((SqlType)BQType.BigNumeric);
+        NumericTypes.Add(SqlType.Numeric);
+        NumericTypes.Add((SqlType)BQType.Bignumeric);
         NumericTypes.Add((SqlType)BQType.Float64);
     }
     protected override void UpdateStringTypes()

@@ -2,14 +2,11 @@ using Zenletia.Common.Store;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Extensions;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.Common.Exceptions;
-using Miberia.Common.Extensions;
 using Miberia.Common.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.BQ.SymbolTable.Interfaces;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.AnsiSql.SymbolTable.BuiltInSymbols;
-using Zenletia.Common.Store.Extensions;
 
 namespace Miberia.BQ.SymbolTable;
 

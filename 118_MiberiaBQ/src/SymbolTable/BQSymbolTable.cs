@@ -5,7 +5,6 @@ using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.BuiltInSymbols;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.BQ.SymbolTable.BuiltInSymbols;
-using Miberia.Common.Adapter;
 using Miberia.Common.SymbolTable.Interfaces;
 namespace Miberia.BQ.SymbolTable;
 

@@ -40,7 +40,7 @@ namespace Miberia.BQ.SymbolTable
                     return GetLiteralDataTypeExpressionType(literalDataTypeExpression);
                 // A single name that starts with a double quote is typed as a string literal
                 // rather than resolved as a column or symbol.
-                case SqlSingleNameExpr nameExpr when nameExpr.GetName().StartsWith("\""):
+                case SqlSingleNameExpr nameExpr when nameExpr.GetName(NameFormat.Simple).StartsWith("\""):
                     return SqlPredefinedTypes.String;
                 default:
                     return base.GetTypeSafe(expr, recursionContext, getSymbol, forceOriginalType);
@@ -80,9 +80,18 @@ namespace Miberia.BQ.SymbolTable
             return new SqlArraySymbolType(GetType(array.Expressions.First, getSymbol));
         }
 
+        /// <summary>
+        /// A literal written after its type name (NUMERIC '1.5', JSON '{}', DATE '2024-01-01') has the
+        /// type it names; the type keywords share their numbers with the type kinds.
+        /// </summary>
+        private SqlSymbolType GetLiteralDataTypeExpressionType(BQLiteralDataTypeExpression expr)
+        {
+            return new SqlSymbolType((SqlType)(int)expr.DataType.Kind, expr.DataType.GetTypeName());
+        }
+
         private bool IsJsonQueryFunction(SqlFunctionExpr expr)
         {
-            return expr.GetName().GetName().Equals("JSON_QUERY", StringComparison.OrdinalIgnoreCase);
+            return expr.GetName().GetName(NameFormat.Simple).Equals("JSON_QUERY", StringComparison.OrdinalIgnoreCase);
         }
 
         private SqlSymbolType GetJsonQueryType(SqlFunctionExpr expr, Func<Miberia.Common.SymbolTable.Interfaces.ISymbolKey, Miberia.Common.SymbolTable.Interfaces.ISymbol> getSymbol, LazySymbolSolverRecursionContext recursionContext, bool forceOriginalType)

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using Miberia.Snow.AnsiToSnow.DataTypes;
+using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.AnsiToSnow.Interfaces;
 using System.ComponentModel.Composition;
 

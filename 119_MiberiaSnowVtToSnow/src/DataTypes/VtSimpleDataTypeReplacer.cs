@@ -16,8 +16,8 @@ namespace Miberia.Snow.VtToSnow.DataTypes
         /// </summary>
         protected override IDictionary<SqlType, SqlTypeAlias> Mappings { get; } = 
             ImmutableDictionary.Create<SqlType, SqlTypeAlias>()
-                .Add(SqlType.Tz, SqlTypeAlias.TimestampTz)
-                .Add(SqlType.BNOnIntervalYearToMonth, SqlTypeAlias.Timestamp)
-                .Add(SqlType.BNOnIntervalDayToSecond, SqlTypeAlias.Timestamp);
+                .Add(SqlType.Timestamptz, SqlTypeAlias.Timestamptz)
+                .Add(SqlType.Interval, SqlTypeAlias.Timestamp)
+                .Add(SqlType.Interval, SqlTypeAlias.Timestamp);
     }
 }

@@ -18,7 +18,7 @@ namespace Miberia.Snow.VtToSnow.DataTypes
 
         public override IEnumerable<SqlType> TypesToReplace
         {
-            get { yield return SqlType.Uuid; }
+            get { yield return (SqlType)Miberia.Vt.Sql.Ast.VtType.Uuid; }
         }
 
         /// <summary>
@@ -27,7 +27,7 @@ namespace Miberia.Snow.VtToSnow.DataTypes
         protected override SqlDataType CreateType(IType type, SqlDataTypeSize size, ToSnowContext ctx)
         {
             return Sql.SimpleDataType(
-                SqlTypeAlias.Varchar,
+                Sql.TypeAliasKeyword(SqlTypeAlias.Varchar),
                 Sql.DataTypeSize(
                     Sql.LiteralPrecision(VarcharPrecision)));
         }

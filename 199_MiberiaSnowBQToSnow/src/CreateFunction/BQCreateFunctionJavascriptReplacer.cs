@@ -15,7 +15,7 @@ public class BQCreateFunctionJavascriptReplacer : BQTopLevelObjectReplaceAstDele
     /// Lower priority than the general function replacer, so this reordering is chosen only when
     /// that one is not.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.QuiteLower;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryLow;
 
     protected override bool IsApplicable(SqlCreateFunction node, BQToSnowContext ctx)
     {
@@ -38,9 +38,9 @@ public class BQCreateFunctionJavascriptReplacer : BQTopLevelObjectReplaceAstDele
                 schemaQualifiedRoutineName: node.SchemaQualifiedRoutineName,
                 parameterList: (SqlParameterList)node.ParameterList,
                 returnsClause: (SqlReturnsClause)node.ReturnsClause,
-                functionOptions: ReorderSpecs(node.GetConfigurationOptions()),
-                dispatchClause: node.DispathClause,
-                body: node.Body
+                specs: ReorderSpecs(node.GetConfigurationOptions()),
+                dispathClause: node.DispathClause.Value,
+                body: node.Body.Value
                 );
     }
 

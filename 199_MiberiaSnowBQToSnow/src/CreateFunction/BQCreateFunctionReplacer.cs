@@ -14,7 +14,7 @@ public class BQCreateFunctionReplacer : BQTopLevelObjectReplaceAstDelegate<SqlCr
     /// <summary>
     /// Priority sets which of the competing function replacers is used for a given node.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.LowerThanNormal;
+    public override PriorityLevel SCPriority => PriorityLevel.Low;
 
     protected override bool ReplaceTopLevel(SqlCreateFunction node, BQToSnowContext ctx, out SqlCreateFunction result)
     {
@@ -27,9 +27,9 @@ public class BQCreateFunctionReplacer : BQTopLevelObjectReplaceAstDelegate<SqlCr
             schemaQualifiedRoutineName: node.SchemaQualifiedRoutineName,
             parameterList: (SqlParameterList)node.ParameterList,
             returnsClause: (SqlReturnsClause)node.ReturnsClause,
-            functionOptions: configurationOptions,
-            dispatchClause: node.DispathClause,
-            body: node.Body
+            specs: configurationOptions,
+            dispathClause: node.DispathClause.Value,
+            body: node.Body.Value
         );
 
         return true;

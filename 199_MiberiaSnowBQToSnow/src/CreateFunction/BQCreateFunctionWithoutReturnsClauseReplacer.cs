@@ -14,7 +14,7 @@ public class BQCreateFunctionWithoutReturnsClauseReplacer : BQTopLevelObjectRepl
     /// <summary>
     /// Shares the lower priority with the JavaScript reordering replacer.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.QuiteLower;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryLow;
 
     protected override bool ReplaceTopLevel(SqlCreateFunction node, BQToSnowContext ctx, out SqlCreateFunction result)
     {
@@ -33,9 +33,9 @@ public class BQCreateFunctionWithoutReturnsClauseReplacer : BQTopLevelObjectRepl
                 schemaQualifiedRoutineName: node.SchemaQualifiedRoutineName,
                 parameterList: (SqlParameterList)node.ParameterList,
                 returnsClause: Sql.ReturnsClause(Sql.ReturnsDataType(Sql.VariantType())),
-                functionOptions: configurationOptions,
-                dispatchClause: node.DispathClause,
-                body: node.Body
+                specs: configurationOptions,
+                dispathClause: node.DispathClause.Value,
+                body: node.Body.Value
                 );
     }
 

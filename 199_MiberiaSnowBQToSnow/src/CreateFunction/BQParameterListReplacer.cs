@@ -32,7 +32,7 @@ public class BQParameterListReplacer : BaseReplaceAstDelegate<SqlParameterList, 
             // Only value parameters whose type name is INTEGER, compared ignoring case, change;
             // all others are copied unchanged.
             if (item is SqlParameterDeclarationValue bqParameter
-                    && bqParameter.ColumnType.GetName(NameFormat.Default)
+                    && bqParameter.ColumnType.GetName(NameFormat.SimpleQualified)
                         .Equals("integer", StringComparison.OrdinalIgnoreCase))
             {
                 // The replacement keeps the name but drops anything else on the declaration,

@@ -20,7 +20,7 @@ public class BQReturnsTypeReplacer : BaseReplaceAstDelegate<SqlReturnsClause, Sq
     {
         // The cast assumes a data-type returns clause; INTEGER becomes DOUBLE, any other type is
         // kept.
-        result = ((SqlReturnsDataType)node.ReturnsType).DataType.GetName(NameFormat.Default).Equals("integer", StringComparison.OrdinalIgnoreCase) ?
+        result = ((SqlReturnsDataType)node.ReturnsType).DataType.GetName(NameFormat.SimpleQualified).Equals("integer", StringComparison.OrdinalIgnoreCase) ?
             Sql.ReturnsClause(Sql.ReturnsDataType(Sf.DoubleType())) : node;
 
         return true;

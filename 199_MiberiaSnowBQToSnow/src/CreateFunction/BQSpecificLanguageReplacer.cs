@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
-using Miberia.BQ.Script.Ast;
 using Miberia.BQ.Sql.Ast;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Common;
@@ -16,7 +15,7 @@ namespace Miberia.Snow.BQToSnow.CreateFunction
         protected override bool Replace(BQSpecificLanguage node, BQToSnowContext ctx, out SfSpecificLanguague result)
         {
             // Whatever the source language node holds, the output always names PYTHON.
-            var spe = Sf.SpecificLanguague(Sf.LanguagueNameKeyword(LanguageName.PYTHON));
+            var spe = Sf.SpecificLanguague(Sf.LanguagueNameKeyword(Miberia.SnowFlake.Sql.Ast.LanguageName.Python));
             result = spe;
             return true;
         }

@@ -17,7 +17,7 @@ namespace Miberia.Snow.BQToSnow.CreateProcedure
         /// Runs near the top priority, so it sees the qualified name before other replacers rewrite
         /// it.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.NearHighest;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         protected override bool IsApplicable(SqlQualifiedNameExpr node, BQToSnowContext context)
         {
@@ -28,7 +28,7 @@ namespace Miberia.Snow.BQToSnow.CreateProcedure
         protected override SqlQualifiedNameExpr NewNode(SqlQualifiedNameExpr node, BQToSnowContext ctx)
         {
             var newNode = node;
-            EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.BQForLoopRecordFieldInSqlStatement, Zenletia.Common.AST.CommentPos.Before);
+            EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.BQForLoopRecordFieldInSqlStatement, Zenletia.Common.AST.CommentPos.Left);
             return newNode;
         }
     }

@@ -1,8 +1,6 @@
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiToSnow.Common;
 using Miberia.BQ.Sql.Ast;
 using Miberia.Snow.AnsiToSnow;
-using Miberia.Snow.AnsiToSnow.Common;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using System.Collections.Generic;

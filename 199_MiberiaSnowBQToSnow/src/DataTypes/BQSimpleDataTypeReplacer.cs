@@ -32,8 +32,8 @@ namespace Miberia.Snow.BQToSnow.DataTypes
                     break;
                 // BIGNUMERIC and BIGDECIMAL become NUMBER with no size, so the target default
                 // applies rather than copying the source precision.
-                case SqlType.BigDecimal:
-                case SqlType.BigNumeric:
+                case (SqlType)Miberia.BQ.Sql.Ast.BQType.Bigdecimal:
+                case (SqlType)Miberia.BQ.Sql.Ast.BQType.Bignumeric:
                     return null;
                 default:
                     break;
@@ -48,10 +48,10 @@ namespace Miberia.Snow.BQToSnow.DataTypes
         /// </summary>
         protected override IDictionary<SqlType, SqlTypeAlias> Mappings { get; } = ImmutableDictionary.Create<SqlType, SqlTypeAlias>()
                 .Add(SqlType.Json, SqlTypeAlias.Variant)
-                .Add(SqlType.Int64, SqlTypeAlias.Integer)
-                .Add(SqlType.BigDecimal, SqlTypeAlias.Number)
-                .Add(SqlType.BigNumeric, SqlTypeAlias.Number)
-                .Add(SqlType.Bytes, SqlTypeAlias.Binary)
+                .Add((SqlType)Miberia.BQ.Sql.Ast.BQType.Int64, SqlTypeAlias.Integer)
+                .Add((SqlType)Miberia.BQ.Sql.Ast.BQType.Bigdecimal, SqlTypeAlias.Number)
+                .Add((SqlType)Miberia.BQ.Sql.Ast.BQType.Bignumeric, SqlTypeAlias.Number)
+                .Add((SqlType)Miberia.BQ.Sql.Ast.BQType.Bytes, SqlTypeAlias.Binary)
                 .Add(SqlType.String, SqlTypeAlias.String)
                 .Add(SqlType.Numeric, SqlTypeAlias.Numeric)
                 .Add(SqlType.Decimal, SqlTypeAlias.Decimal);

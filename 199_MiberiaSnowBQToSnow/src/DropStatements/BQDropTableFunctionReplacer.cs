@@ -3,7 +3,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.BQ.Sql.Ast;
-using Miberia.Snow.AnsiToSnow.Common;
 using Miberia.Snow.AnsiToSnow.Interfaces;
 using Miberia.Snow.Common;
 using System.ComponentModel.Composition;
@@ -33,7 +32,7 @@ namespace Miberia.Snow.BQToSnow.DropStatements
             var functionName = node.FunctionName;
             // Resolution uses the name only and takes any overload, so with several overloads the
             // chosen signature is not determined by this code.
-            IFunctionSymbol foundedMethod = ctx.SymbolResolver.GetAnyOverload<IFunctionSymbol>(functionName.GetName());
+            IFunctionSymbol foundedMethod = ctx.SymbolResolver.GetAnyOverload<IFunctionSymbol>(functionName.GetName(NameFormat.SimpleQualified));
 
             // When the function is unresolved, the drop is emitted without a type list and
             // flagged, because the target needs the signature to pick the function.
@@ -48,7 +47,7 @@ namespace Miberia.Snow.BQToSnow.DropStatements
                     returnVoid,
                     ctx,
                     Issues.IssueName.RequiredStoredProcedureBodyReplacementIgnoredForTableFunction,
-                    CommentPos.Before);
+                    CommentPos.Left);
 
                 return returnVoid;
             }

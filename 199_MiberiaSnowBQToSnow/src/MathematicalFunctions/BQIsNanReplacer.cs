@@ -40,7 +40,7 @@ namespace Miberia.Snow.BQToSnow.MathematicalFunctions
             var leftOperand = Sql.FunctionExpr(
                                 Sql.SingleNameExpr("TO_VARCHAR"),
                                 Sql.ArgumentList(arg));
-            var rightOperand = Sql.LiteralExpr(Sql.Literal(NanSqlLiteral, LiteralKind.SingleQuotedString));
+            var rightOperand = Sql.LiteralExpr(Sql.Literal(NanSqlLiteral, LiteralKind.String));
 
             return Sql.Eql(leftOperand, rightOperand);
         }

@@ -44,7 +44,7 @@ namespace Miberia.Snow.BQToSnow.MathematicalFunctions
             // rounding_mode is attached and the node is kept.
             if (arguments[2].GetExpression() is not SqlLiteralExpr literal)
             {
-                EwiProcessor.AddEwiDecoration(node, ctx, IssueName.RoundModeArgumentNotSupported, CommentPos.Before, RoundingModeParameter);
+                EwiProcessor.AddEwiDecoration(node, ctx, IssueName.RoundModeArgumentNotSupported, CommentPos.Left, RoundingModeParameter);
                 return node;
             }
 

@@ -13,7 +13,7 @@ namespace Miberia.Snow.BQToSnow.Preprocess
         /// Highest priority so the JavaScript decorations are in place before other preprocess
         /// passes run.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.Highest;
+        public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
         protected override void EnterNodeLogic(SqlCreateFunction node, BQToSnowPreProcessContext ctx)
         {

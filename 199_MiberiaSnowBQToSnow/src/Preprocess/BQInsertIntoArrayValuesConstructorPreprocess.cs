@@ -68,7 +68,7 @@ namespace Miberia.Snow.BQToSnow.Preprocess
                 // With an explicit column list, DEFAULT position n maps to the nth listed column,
                 // so the list must have at least as many entries as the row.
                 var columnName = columnList.ColumnList[index] as ISqlName;
-                var columnKey = BqSymbolKeyFactory.Instance.CreateKey(columnName.GetName(NameFormat.PlainText));
+                var columnKey = BqSymbolKeyFactory.Instance.CreateKey(columnName.GetName(NameFormat.SimpleQualified));
                 return ctx.ArrayTableSymbol.GetSymbol(columnKey) as IColumnSymbol;
             }
 

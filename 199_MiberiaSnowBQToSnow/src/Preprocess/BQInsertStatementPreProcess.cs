@@ -12,14 +12,14 @@ namespace Miberia.Snow.BQToSnow.Preprocess
     [Export("PreProcessContract", typeof(IExtensibleAstDelegate))]
     public class BQInsertStatementPreProcess : BaseStructPreprocessDelegate<SqlInsertStatement, BQToSnowPreProcessContext>
     {
-        protected override TopLevelType TopLevelType => TopLevelType.InsertStatement;
+        protected override TopLevelType TopLevelType => TopLevelType.Insert;
 
         protected override void BeforeChildren(SqlInsertStatement node, BQToSnowPreProcessContext ctx)
         {
             var insertIntoBody = node.Body as SqlInsertIntoBody;
             // A non-name target or a non-INSERT INTO body leaves an empty object name, so the
             // lookups below find nothing.
-            string referencedObject = (insertIntoBody?.InsertionTarget as SqlInsertionTargetName)?.InsertionTarget.GetName(NameFormat.Ansi) ?? string.Empty;
+            string referencedObject = (insertIntoBody?.InsertionTarget as SqlInsertionTargetName)?.InsertionTarget.GetName(NameFormat.SimpleQualified) ?? string.Empty;
 
             List<string> referencedObjects = new List<string> { referencedObject };
 
@@ -35,8 +35,8 @@ namespace Miberia.Snow.BQToSnow.Preprocess
                 evaluateNestedColumnTypes = true;
                 // This assigns the referenced items when the insertion explicitly specifies the columns to fill.
                 referencedItems = new List<string>(columnList
-                    .Where(column => IsStructTypedColumn(NameManipulationUtils.GetExpressionName(column, NameFormat.Ansi), referencedObject, ctx))
-                    .Select(column => NameManipulationUtils.GetExpressionName(column, NameFormat.Ansi)));
+                    .Where(column => IsStructTypedColumn(NameManipulationUtils.GetExpressionName(column, NameFormat.SimpleQualified), referencedObject, ctx))
+                    .Select(column => NameManipulationUtils.GetExpressionName(column, NameFormat.SimpleQualified)));
             }
             else
             {

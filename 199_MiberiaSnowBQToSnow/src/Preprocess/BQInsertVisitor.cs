@@ -14,7 +14,7 @@ namespace Miberia.Snow.BQToSnow.Preprocess
         {
             // Only a plain table-name target is checked; any other insertion target yields a null
             // name, which TableHasArrayColumn treats as not applicable.
-            string tableName = (node.InsertionTarget is SqlInsertionTargetName target) ? target.InsertionTarget.GetName(NameFormat.Ansi) : null;
+            string tableName = (node.InsertionTarget is SqlInsertionTargetName target) ? target.InsertionTarget.GetName(NameFormat.SimpleQualified) : null;
             return TableHasArrayColumn(tableName, ctx);
         }
 

@@ -23,7 +23,7 @@ namespace Miberia.Snow.BQToSnow.Preprocess
             {
                 // Names are stored in ANSI form so later lookups by IsSessionVariableReference
                 // compare in the same format.
-                ctx.ToSessionVariableNames.Add(name.GetName(NameFormat.Ansi));
+                ctx.ToSessionVariableNames.Add(name.GetName(NameFormat.SimpleQualified));
             }
         }
     }

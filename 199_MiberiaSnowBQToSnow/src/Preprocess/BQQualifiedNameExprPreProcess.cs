@@ -24,7 +24,7 @@ namespace Miberia.Snow.BQToSnow.Preprocess
         {
             // Names the resolver does not know, or with a non-struct type, leave the flag
             // unchanged.
-            if (ctx.SymbolResolver.GetSymbol<ISqlTypeSymbol>(node.GetName(NameFormat.Ansi))?.Type is SqlStructSymbolType)
+            if (ctx.SymbolResolver.GetSymbol<ISqlTypeSymbol>(node.GetName(NameFormat.SimpleQualified))?.Type is SqlStructSymbolType)
             {
                 ctx.StructPreprocessManager.WhereHasStructColumns = true;
             }

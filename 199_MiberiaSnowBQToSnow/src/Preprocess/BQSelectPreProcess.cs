@@ -11,6 +11,6 @@ namespace Miberia.Snow.BQToSnow.Preprocess
         /// <summary>
         /// Each SELECT, nested ones included, opens its own struct tracking scope.
         /// </summary>
-        protected override TopLevelType TopLevelType => TopLevelType.Query;
+        protected override TopLevelType TopLevelType => TopLevelType.Select;
     }
 }

@@ -32,7 +32,7 @@ namespace Miberia.Snow.BQToSnow.Preprocess
 
         private static bool IsTableWithGeographyColumn(SqlName tableName, BQToSnowPreProcessContext ctx)
         {
-            string name = tableName.GetName(NameFormat.Ansi);
+            string name = tableName.GetName(NameFormat.SimpleQualified);
             // A table the resolver does not know yields false instead of an error.
             var tableDef = ctx.SymbolResolver.GetSymbol<Miberia.AnsiSql.SymbolTable.Interfaces.ITableSymbol>(name);
 
@@ -48,7 +48,7 @@ namespace Miberia.Snow.BQToSnow.Preprocess
         private static bool IsSelectAsterisk(SqlSelectBody selectBody)
         {
             // The star must be the first column; "a, *" does not match.
-            return selectBody.Columns.First is SqlExprName name && name.GetName(NameFormat.Ansi).Equals("*");
+            return selectBody.Columns.First is SqlExprName name && name.GetName(NameFormat.SimpleQualified).Equals("*");
         }
     }
 }

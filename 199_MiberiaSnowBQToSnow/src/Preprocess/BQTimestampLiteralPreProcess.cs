@@ -27,7 +27,7 @@ namespace Miberia.Snow.BQToSnow.Preprocess
             SqlInsertionTargetName table = (SqlInsertionTargetName)insertIntoBody.InsertionTarget;
             SqlInsertValuesConstructor values = (SqlInsertValuesConstructor)insertIntoBody.InsertBody.Value;
 
-            string tableName = table.GetName().GetName(NameFormat.Ansi);
+            string tableName = table.GetName().GetName(NameFormat.SimpleQualified);
             // An unknown table gives an empty list, so the method returns below without marking
             // anything.
             List<(int, IColumnSymbol)> timestampColumns = GetTimestampColumnSymbols(ctx.SymbolResolver.GetSymbol<ITableSymbol>(tableName));
@@ -107,7 +107,7 @@ namespace Miberia.Snow.BQToSnow.Preprocess
 
                 // Column names match case-insensitively, whatever case the table definition uses.
                 if (timestampColumns.Any(timestampCol
-                    => timestampCol.Equals(columnName.GetName(NameFormat.Ansi), StringComparison.OrdinalIgnoreCase)))
+                    => timestampCol.Equals(columnName.GetName(NameFormat.SimpleQualified), StringComparison.OrdinalIgnoreCase)))
                 {
                     if (parenthesizedExpr.Expr.ElementAt(index) is SqlLiteralExpr timestampValue)
                     {

@@ -17,7 +17,7 @@ namespace Miberia.Snow.BQToSnow.Preprocess
 
         protected override void EnterNodeLogic(SqlEql node, BQToSnowPreProcessContext ctx)
         {
-            string leftItem = NameManipulationUtils.GetExpressionName(node.Left, NameFormat.Ansi);
+            string leftItem = NameManipulationUtils.GetExpressionName(node.Left, NameFormat.SimpleQualified);
             // The target name is recorded even when the right side is not a struct literal.
             ctx.StructPreprocessManager.Current.ReferencedItems.Add(leftItem);
             AddDecorationToStructExpr(leftItem, node.Right as SqlStructLiteralExpr, ctx);

@@ -11,6 +11,6 @@ namespace Miberia.Snow.BQToSnow.Preprocess
         /// <summary>
         /// Only the top-level type differs; struct tracking comes from the base class.
         /// </summary>
-        protected override TopLevelType TopLevelType => TopLevelType.UpdateStatement;
+        protected override TopLevelType TopLevelType => TopLevelType.Update;
     }
 }

@@ -11,7 +11,7 @@ namespace Miberia.Snow.BQToSnow.Preprocess
         protected override void EnterNodeLogic(SqlUpdateTargetName node, BQToSnowPreProcessContext ctx)
         {
             // The null-conditionals make this a no-op when no struct information is active.
-            ctx.StructPreprocessManager.Current?.ReferencedObjectsNames?.Add(node.GetName().GetName(NameFormat.Ansi));
+            ctx.StructPreprocessManager.Current?.ReferencedObjectsNames?.Add(node.GetName().GetName(NameFormat.SimpleQualified));
         }
     }
 }

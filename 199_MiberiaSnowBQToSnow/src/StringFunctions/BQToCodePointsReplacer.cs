@@ -47,7 +47,7 @@ namespace Miberia.Snow.BQToSnow.StringFunctions
                 key => ctx.SymbolResolver.GetSymbol(key));
 
             bool isBytesType = argType != null &&
-                (argType.Value == SqlType.Bytes || argType.Value == SqlType.Binary);
+                (argType.Value == (SqlType)Miberia.BQ.Sql.Ast.BQType.Bytes || argType.Value == SqlType.Binary);
 
             // Either BYTES or BINARY selects the bytes variant; every other type, including
             // unresolved, goes to the string variant unless the cast check below applies.
@@ -62,7 +62,7 @@ namespace Miberia.Snow.BQToSnow.StringFunctions
                     castSpec.Target is SqlCastTargetType targetType &&
                     targetType.TypeTarget != null &&
                     (targetType.TypeTarget.Value == SqlType.Binary ||
-                     targetType.TypeTarget.Value == SqlType.Bytes);
+                     targetType.TypeTarget.Value == (SqlType)Miberia.BQ.Sql.Ast.BQType.Bytes);
             }
 
             if (useBytes)
@@ -135,10 +135,10 @@ namespace Miberia.Snow.BQToSnow.StringFunctions
                 Sql.ArgumentList(new List<SqlArgumentBase>{ Sql.Argument(argExpr1) })
             ) as SqlCompositeFunction;
 
-            var lengthZero = Sql.Eql(lengthCall, Sql.LiteralExpr(Sql.Literal("0", LiteralKind.NUMBER)));
+            var lengthZero = Sql.Eql(lengthCall, Sql.LiteralExpr(Sql.Literal("0", LiteralKind.Number)));
             var nullCheck = Sql.NullPredicate(argExpr2, Sql.NullPredicateIsNotNull());
 
-            var nullWhen = Sql.CaseWhen(nullCheck, Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.NULL)));
+            var nullWhen = Sql.CaseWhen(nullCheck, Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.Null)));
             var zeroWhen = Sql.CaseWhen(lengthZero, BuildParseJsonEmptyArray());
             var elseClause = Sql.CaseElse(udfCall);
 
@@ -179,7 +179,7 @@ namespace Miberia.Snow.BQToSnow.StringFunctions
                 Sql.SingleNameExpr("PARSE_JSON"),
                 Sql.ArgumentList(new List<SqlArgumentBase>
                 {
-                    Sql.Argument(Sql.LiteralExpr(Sql.Literal("'[]'", LiteralKind.STRING)))
+                    Sql.Argument(Sql.LiteralExpr(Sql.Literal("'[]'", LiteralKind.String)))
                 })
             ) as SqlCompositeFunction;
 

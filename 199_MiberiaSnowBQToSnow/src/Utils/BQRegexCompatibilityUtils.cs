@@ -52,10 +52,10 @@ public static class BQRegexCompatibilityUtils
     {
         // Apply EWI decoration if the regex contains invalid escape sequences
         if (BQRegexCompatibilityUtils.RequiresEwi(regexParameter))
-            ewiProcessor.AddEwiDecoration(result, ctx, IssueName.InvalidRegexEscapeSequence, CommentPos.Before, functionName);
+            ewiProcessor.AddEwiDecoration(result, ctx, IssueName.InvalidRegexEscapeSequence, CommentPos.Left, functionName);
 
         // Both warnings can be added to the same result.
         if (regexParameter is not SqlLiteralExpr)
-            ewiProcessor.AddEwiDecoration(result, ctx, IssueName.NonLiteralRegexPattern, CommentPos.Before, functionName);
+            ewiProcessor.AddEwiDecoration(result, ctx, IssueName.NonLiteralRegexPattern, CommentPos.Left, functionName);
     }
 }

@@ -12,7 +12,7 @@ public static class BQVariableNamesBinder
     public static SqlSingleNameExpr BindVariableName(SqlSingleNameExpr singleNameExpr, BQToSnowContext context)
     {
         var emit = SqlEmit.Instance;
-        var variableName = singleNameExpr.GetName(NameFormat.PlainText);
+        var variableName = singleNameExpr.GetName(NameFormat.SimpleQualified);
 
         if (RequiresDollarBinding(singleNameExpr, context))
             return emit.SingleNameExpr($"${variableName}");

@@ -23,7 +23,7 @@ public static class RSConfigurationParameter
     public const string UseCachedResult = "USE_CACHED_RESULT";
 
     public static string Name(PgSetClause node)
-        => node.ConfParameter.Name.GetName(NameFormat.RewriteConfigurations);
+        => node.ConfParameter.Name.GetName(NameFormat.SimpleQualified);
 
     /// <summary>
     /// Returns the literal only for a TIMEZONE assignment whose value is exactly one literal known
@@ -90,7 +90,7 @@ public static class RSConfigurationParameter
 
         string? text = expr switch
         {
-            SqlSingleNameExpr name => name.GetName(NameFormat.RewriteId),
+            SqlSingleNameExpr name => name.GetName(NameFormat.SimpleQualified),
             SqlLiteralExpr literal => literal.GetLiteral(),
             _ => null,
         };

@@ -47,7 +47,7 @@ public class RSSetConfigurationParameterReplacer
                 parameterName);
         // The warning is attached to the clause itself before the host statement is commented out.
         node = NodeCommentsUtils.AddCommentInPosition(
-            node, CommentPos.Prefix, ewiComment, Sql, ctx.ItemInstance, ctx);
+            node, CommentPos.Left, ewiComment, Sql, ctx.ItemInstance, ctx);
 
         // Comment out the enclosing statement, or the clause itself when there is none.
         var hostStatement = ctx.GetParents().FirstOfType<PgStat>(ctx) as ICompound ?? node;

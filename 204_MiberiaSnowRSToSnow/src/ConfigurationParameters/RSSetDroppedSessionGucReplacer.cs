@@ -37,7 +37,7 @@ public class RSSetDroppedSessionGucReplacer
             hostStatement,
             ctx,
             AssessmentIssues.ErrorUnrecognizedRelationName,
-            CommentPos.Prefix,
+            CommentPos.Left,
             RSConfigurationParameter.Name(node));
         return node;
     }

@@ -20,7 +20,7 @@ namespace Miberia.Snow.RSToSnow.Copy
     public class RSCopyFromLocationReplacer
         : SingleReplaceAstDelegate<RSCopyFromLocation, SqlStat, RSToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Higher;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         protected override void BeforeChildren(RSCopyFromLocation node, RSToSnowContext ctx)
         {
@@ -66,7 +66,7 @@ namespace Miberia.Snow.RSToSnow.Copy
             // early.
             foreach (var diagnostic in plan.Diagnostics)
             {
-                EwiProcessor.AddEwiDecoration((ICompound)copyInto, ctx, diagnostic.Issue, CommentPos.Before, diagnostic.Arguments);
+                EwiProcessor.AddEwiDecoration((ICompound)copyInto, ctx, diagnostic.Issue, CommentPos.Left, diagnostic.Arguments);
             }
 
             return copyInto;
@@ -96,7 +96,7 @@ namespace Miberia.Snow.RSToSnow.Copy
             {
                 // The placeholder is bound with USING later, so it is emitted as a bare ?, not a
                 // quoted location.
-                source = SfEmit.Instance.CopyIntoFromLiteral(SqlEmit.Instance.Literal("?", LiteralKind.OtherString));
+                source = SfEmit.Instance.CopyIntoFromLiteral(SqlEmit.Instance.Literal("?", LiteralKind.String));
             }
 
             // IDENTIFIER(?) is bound with USING instead of concatenated.
@@ -140,7 +140,7 @@ namespace Miberia.Snow.RSToSnow.Copy
             }
 
             var exprs = Sequence.Create<SqlExpr, SqlComma>(columns
-                .Select<SqlName, SqlExpr>(column => SqlEmit.Instance.SingleNameExpr(column.GetName(NameFormat.Original)))
+                .Select<SqlName, SqlExpr>(column => SqlEmit.Instance.SingleNameExpr(column.GetName(NameFormat.SimpleQualified)))
                 .ToList(), null, false);
 
             return SfEmit.Instance.CopyIntoColNames(exprs);
@@ -152,7 +152,7 @@ namespace Miberia.Snow.RSToSnow.Copy
                 node,
                 ctx,
                 IssueName.RS_RST_8003_UNTRANSLATED_COPY_INTO,
-                CommentPos.Before,
+                CommentPos.Left,
                 RSCopyIntoConstants.FormatUntranslatedCopyIntoReason(reason));
 
             // The original node is returned unchanged, so only the EWI marks the decline.

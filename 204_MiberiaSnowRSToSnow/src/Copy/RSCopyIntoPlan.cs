@@ -3,10 +3,8 @@ using Miberia.AnsiSql.AST;
 using Miberia.Common.SymbolTable;
 using Miberia.RS.SymbolTable;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.SymbolTable;
 using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Sql.Ast;
-using static Miberia.Snow.Common.Sql.DocumentationUrl;
 using Miberia.Snow.PgToSnow;
 
 namespace Miberia.Snow.RSToSnow.Copy;

@@ -24,7 +24,7 @@ public class RSStaticBranchCopyBlockReplacer : RSProcedureBodyCompoundReplacer
     private const string UnmovedHolderReason =
         "the IF arms that assign its static locations could not take the COPY INTO, so the statement that builds the COPY was left in place";
 
-    public override PriorityLevel SCPriority => PriorityLevel.Conversion;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     protected override bool IsApplicable(SqlCompoundStat node, RSToSnowContext context)
     {
@@ -88,7 +88,7 @@ public class RSStaticBranchCopyBlockReplacer : RSProcedureBodyCompoundReplacer
         if (anyHolderStayed)
         {
             EwiProcessor.AddEwiDecoration(baseResult, ctx, IssueName.UntranslatedCopyIntoReason,
-                CommentPos.Undefined, RSCopyIntoConstants.FormatUntranslatedCopyIntoReason(UnmovedHolderReason));
+                CommentPos.Above, RSCopyIntoConstants.FormatUntranslatedCopyIntoReason(UnmovedHolderReason));
         }
 
         return baseResult;

@@ -31,12 +31,12 @@ public class RSFunctionStyleNumericCastReplacer : SingleReplaceAstDelegate<PgFun
     // The integer target types whose truncation of a fractional argument
     // is reported (EWI 560). FLOAT4 keeps EWI 474 below and is never combined.
     private static readonly FrozenSet<SqlTypeAlias> IntegerTargetTypes =
-        new[] { SqlTypeAlias.SMALLINT, SqlTypeAlias.INTEGER, SqlTypeAlias.BIGINT }.ToFrozenSet();
+        new[] { SqlTypeAlias.Smallint, SqlTypeAlias.Integer, SqlTypeAlias.Bigint }.ToFrozenSet();
 
     // Argument types that may hold a fractional value.
     private static readonly FrozenSet<SqlType> FractionalArgumentTypes = new[] {
         SqlType.Float, SqlType.Double, SqlType.Real, SqlType.Money,
-        SqlType.Decimal, SqlType.Numeric_,
+        SqlType.Decimal, SqlType.Numeric,
     }.ToFrozenSet();
 
     /// <summary>
@@ -46,11 +46,11 @@ public class RSFunctionStyleNumericCastReplacer : SingleReplaceAstDelegate<PgFun
     private static readonly FrozenDictionary<string, SqlTypeAlias> TargetTypesBySpelling =
         new[]
         {
-            KeyValuePair.Create(Int2, SqlTypeAlias.SMALLINT),
-            KeyValuePair.Create(Int4, SqlTypeAlias.INTEGER),
-            KeyValuePair.Create(Int8, SqlTypeAlias.BIGINT),
-            KeyValuePair.Create(Float4, SqlTypeAlias.REAL_TYPE),
-            KeyValuePair.Create(Float8, SqlTypeAlias.FLOAT),
+            KeyValuePair.Create(Int2, SqlTypeAlias.Smallint),
+            KeyValuePair.Create(Int4, SqlTypeAlias.Integer),
+            KeyValuePair.Create(Int8, SqlTypeAlias.Bigint),
+            KeyValuePair.Create(Float4, SqlTypeAlias.Real),
+            KeyValuePair.Create(Float8, SqlTypeAlias.Float),
         }.ToFrozenDictionary(StringComparer.OrdinalIgnoreCase);
 
     protected override bool IsApplicable(PgFunctionCast node, RSToSnowContext context)
@@ -63,7 +63,7 @@ public class RSFunctionStyleNumericCastReplacer : SingleReplaceAstDelegate<PgFun
         if (!TryReadTargetType(node, out var targetType) || node.Expr is null)
         {
             EwiProcessor.AddEwiDecoration(node, ctx, Issues.IssueName.UnrecognizedTranslation,
-                CommentPos.Inner, node.Services.GetCompoundName(node.TypeId));
+                CommentPos.Right, node.Services.GetCompoundName(node.TypeId));
             return node;
         }
 
@@ -76,9 +76,9 @@ public class RSFunctionStyleNumericCastReplacer : SingleReplaceAstDelegate<PgFun
         // The FLOAT4 check runs first, so a FLOAT4 cast never also gets the fractional-to-integer
         // warning; the two warnings are exclusive.
         if (string.Equals(node.Type.GetTypeName(), Float4, StringComparison.OrdinalIgnoreCase))
-            EwiProcessor.AddEwiDecoration(cast, ctx, Issues.IssueName.ConvertedFloat4CastUseFloat8, CommentPos.Inner);
+            EwiProcessor.AddEwiDecoration(cast, ctx, Issues.IssueName.ConvertedFloat4CastUseFloat8, CommentPos.Right);
         else if (IntegerTargetTypes.Contains(targetType) && MayHoldFractionalValue(ctx))
-            EwiProcessor.AddEwiDecoration(cast, ctx, Issues.IssueName.FractionalSourceToIntegerCast, CommentPos.Inner);
+            EwiProcessor.AddEwiDecoration(cast, ctx, Issues.IssueName.FractionalSourceToIntegerCast, CommentPos.Right);
 
         return cast;
     }

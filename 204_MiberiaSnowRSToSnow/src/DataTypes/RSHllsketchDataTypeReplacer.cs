@@ -1,6 +1,7 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
+using Miberia.RS.Sql.Ast;
 using Miberia.Snow.RSToSnow;
 using Miberia.Snow.Common;
 using Miberia.Snow.PgToSnow;
@@ -20,8 +21,8 @@ public class RSHllsketchDataTypeReplacer : SingleReplaceAstDelegate<SqlSimpleDat
     /// Also exported for the Pg and GP pipelines, so changing it changes those conversions too.
     /// </summary>
     protected override bool IsApplicable(SqlSimpleDataType node, RSToSnowContext context)
-        => node.Value.Equals(SqlType.HLLSKETCH);
+        => node.Value.Equals((SqlType)RSType.Hllsketch);
 
     protected override SqlSimpleDataType NewNode(SqlSimpleDataType node, RSToSnowContext ctx)
-        => Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARIANT));
+        => Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Variant));
 }

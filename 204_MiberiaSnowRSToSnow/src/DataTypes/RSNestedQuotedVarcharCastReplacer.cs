@@ -43,7 +43,7 @@ public class RSNestedQuotedVarcharCastReplacer : SingleReplaceAstDelegate<SqlExp
         width = 0;
         literalText = string.Empty;
         // A width that does not parse as an int means no match, as does VARCHAR without a size.
-        if (node.DataType is not SqlSimpleDataType { TypeAlias: { Kind: SqlTypeAlias.VARCHAR }, DataTypeSize: { HasValue: true } size }
+        if (node.DataType is not SqlSimpleDataType { TypeAlias: { Kind: (Keyword)SqlTypeAlias.Varchar }, DataTypeSize: { HasValue: true } size }
             || !int.TryParse(size.Value.TypePrecision.GetPrecisionValue(), out width)
             || node.Expr is not SqlParenthesizedExpr { Expr.Count: 1 } inner
             || inner.Expr.First is not SqlExplicitLiteralCast premise

@@ -19,7 +19,7 @@ public class RSNullExplicitCastReplacer : SingleReplaceAstDelegate<SqlExplicitCa
     /// </summary>
     protected override bool IsApplicable(SqlExplicitCast node, Miberia.Snow.PgToSnow.PgToSnowContext context)
         => ExpressionUtils.IsNullExpression(node.Expr)
-           && !node.DataType.Value.Equals(SqlType.CHAR);
+           && !node.DataType.Value.Equals(SqlType.Char);
 
     protected override SqlExpr NewNode(SqlExplicitCast node, Miberia.Snow.PgToSnow.PgToSnowContext ctx) => node.Expr;
 }

@@ -1,3 +1,4 @@
+using Zenletia.Common.AST;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
@@ -30,13 +31,13 @@ public class RSQuotedVarcharExplicitCastReplacer : SingleReplaceAstDelegate<SqlE
         if (RSQuotedVarcharType.IsVarchar(node.Ident.Text))
         {
             // The result is unsized VARCHAR, so any width in the quoted spelling is not kept.
-            var dataType = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR));
+            var dataType = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar));
             return Sql.ExplicitCast(node.Expr, dataType);
         }
 
         // Non-VARCHAR quoted types stay untranslated but get a warning naming the type in upper
         // case.
-        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.RSTypeConversion, CommentPos.Inner, type.ToUpperInvariant());
+        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.RSTypeConversion, CommentPos.Right, type.ToUpperInvariant());
         return node;
     }
 }

@@ -44,11 +44,11 @@ public class RSQuotedVarcharFunctionCastReplacer : SingleReplaceAstDelegate<SqlF
     /// appears; a sized VARCHAR cast is wrapped again.
     /// </summary>
     private static SqlExpr CastToVarchar(SqlExpr operand)
-        => operand is SqlExplicitCast { DataType: SqlSimpleDataType { TypeAlias: { Kind: SqlTypeAlias.VARCHAR },
+        => operand is SqlExplicitCast { DataType: SqlSimpleDataType { TypeAlias: { Kind: (Keyword)SqlTypeAlias.Varchar },
                 DataTypeSize.HasValue: false } }
             ? operand
             : Sql.ExplicitCast(KeepPrecedence(operand),
-                Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR)));
+                Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar)));
 
     /// <summary>
     /// Anything but an operand that already binds tighter than :: is

@@ -21,7 +21,7 @@ namespace Miberia.Snow.RSToSnow.DataTypes
         /// </summary>
         private readonly static ISet<SqlType> Mappings = new HashSet<SqlType>() {
             SqlType.Table,
-            SqlType.NVarChar
+            SqlType.NVarchar
         };
 
         private readonly ISqlDataTypeMapper DataTypeMapper;
@@ -30,7 +30,7 @@ namespace Miberia.Snow.RSToSnow.DataTypes
         /// Runs at the highest priority, so these types are mapped before delegates with a lower
         /// priority see the node.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.Highest;
+        public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
         
         [ImportingConstructor]
         public RSToOtherDataTypeReplacer([Import("RS->Snow", AllowDefault = true)] ISqlDataTypeMapper dataTypeMapper) {

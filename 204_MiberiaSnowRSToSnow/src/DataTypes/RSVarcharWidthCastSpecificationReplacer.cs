@@ -13,7 +13,7 @@ namespace Miberia.Snow.RSToSnow.DataTypes;
 [Export("RS->Snow", typeof(IExtensibleAstDelegate))]
 public class RSVarcharWidthCastSpecificationReplacer : SingleReplaceAstDelegate<SqlCastSpecification, SqlExpr, RSToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.Lower;
+    public override PriorityLevel SCPriority => PriorityLevel.Low;
 
     protected override bool IsApplicable(SqlCastSpecification node, RSToSnowContext context)
     {
@@ -38,7 +38,7 @@ public class RSVarcharWidthCastSpecificationReplacer : SingleReplaceAstDelegate<
         // bytes has a known result.
         if (RSVarcharWidthCutBuilder.MayDifferForNonAscii(kind))
         {
-            EwiProcessor.AddEwiDecoration((ICompound)copy, ctx, IssueName.RS_RST_8008_VARCHAR_WIDTH_CUT_OUTSIDE_ASCII, CommentPos.Behind);
+            EwiProcessor.AddEwiDecoration((ICompound)copy, ctx, IssueName.RS_RST_8008_VARCHAR_WIDTH_CUT_OUTSIDE_ASCII, CommentPos.Right);
         }
 
         return copy;

@@ -25,8 +25,8 @@ public static class RSVarcharWidthCutBuilder
 
     private static readonly FrozenSet<SqlType> VaryingCharacterTypes = FrozenSet.ToFrozenSet(new[]
     {
-        SqlType.NVarChar,
-        SqlType.VarCharRSDyn
+        SqlType.NVarchar,
+        SqlType.Varchar
     });
 
     private static readonly FrozenSet<SqlType> FixedCharacterTypes = FrozenSet.ToFrozenSet(new[] { SqlType.NChar });
@@ -69,7 +69,7 @@ public static class RSVarcharWidthCutBuilder
 
         if (operand is SqlLiteralExpr
             {
-                Literal.Kind: LiteralKind.CharacterString or LiteralKind.EscapeString or LiteralKind.NationalString
+                Literal.Kind: LiteralKind.String or LiteralKind.String or LiteralKind.NLiteral
             } literal)
         {
             // A literal is measured exactly, so it may need no cut at all.
@@ -87,7 +87,7 @@ public static class RSVarcharWidthCutBuilder
 
         // VarCharRSDyn is tested here and also by the set lookup, so either check alone covers it.
         if (type is not null
-            && (type.Value == SqlType.VarCharRSDyn || VaryingCharacterTypes.Contains(type.Value) || FixedCharacterTypes.Contains(type.Value)))
+            && (type.Value == SqlType.Varchar || VaryingCharacterTypes.Contains(type.Value) || FixedCharacterTypes.Contains(type.Value)))
         {
             return RSVarcharWidthCutKind.UnverifiedCharacters;
         }
@@ -112,7 +112,7 @@ public static class RSVarcharWidthCutBuilder
                 => CreateLeft(
                     Sql.CastSpecification(
                         Sql.CastOperand(operand),
-                        Sql.CastTargetType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.NVARCHAR), null))),
+                        Sql.CastTargetType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.NVarchar), null))),
                     width),
             _ => CreateByteCut(operand, width)
         };
@@ -154,7 +154,7 @@ public static class RSVarcharWidthCutBuilder
     }
 
     private static bool IsVaryingCharacterType(SqlDataType dataType)
-        => dataType is not null && (dataType.Value == SqlType.VarCharRSDyn || VaryingCharacterTypes.Contains(dataType.Value));
+        => dataType is not null && (dataType.Value == SqlType.Varchar || VaryingCharacterTypes.Contains(dataType.Value));
 
     /// <summary>
     /// Whether the operand is a cast to a varying-length character type.

@@ -12,7 +12,7 @@ namespace Miberia.Snow.RSToSnow.DataTypes;
 [Export("RS->Snow", typeof(IExtensibleAstDelegate))]
 public class RSVarcharWidthExplicitCastReplacer : SingleReplaceAstDelegate<SqlExplicitCast, SqlExpr, RSToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.Lower;
+    public override PriorityLevel SCPriority => PriorityLevel.Low;
 
     protected override bool IsApplicable(SqlExplicitCast node, RSToSnowContext context)
     {
@@ -34,7 +34,7 @@ public class RSVarcharWidthExplicitCastReplacer : SingleReplaceAstDelegate<SqlEx
         // Only the unverified kinds carry the outside-ASCII warning.
         if (RSVarcharWidthCutBuilder.MayDifferForNonAscii(kind))
         {
-            EwiProcessor.AddEwiDecoration((ICompound)copy, ctx, IssueName.RS_RST_8008_VARCHAR_WIDTH_CUT_OUTSIDE_ASCII, CommentPos.Behind);
+            EwiProcessor.AddEwiDecoration((ICompound)copy, ctx, IssueName.RS_RST_8008_VARCHAR_WIDTH_CUT_OUTSIDE_ASCII, CommentPos.Right);
         }
 
         return copy;

@@ -75,7 +75,7 @@ public class RSConvertFunctionToCastReplacer : SingleReplaceAstDelegate<SqlFunct
             return node;
         }
 
-        if (alias == SqlTypeAlias.CHAR || alias == SqlTypeAlias.VARCHAR)
+        if (alias == SqlTypeAlias.Char || alias == SqlTypeAlias.Varchar)
         {
             // With a width such as VARCHAR(10) the value becomes LEFT(value, 10), which truncates
             // it to that width before the cast.
@@ -117,7 +117,7 @@ public class RSConvertFunctionToCastReplacer : SingleReplaceAstDelegate<SqlFunct
                 IssueName.DigitTimestampCast3596, CommentPos.Left);
         }
 
-        if (alias == SqlTypeAlias.TIMESTAMP_NTZ)
+        if (alias == SqlTypeAlias.Timestamp)
         {
             EwiProcessor.AddEwiDecoration(cast, ctx,
                 IssueName.PreserveRedshiftTimestampFormrat3597, CommentPos.Left);
@@ -176,14 +176,14 @@ public class RSConvertFunctionToCastReplacer : SingleReplaceAstDelegate<SqlFunct
     {
         // Only literal operands are well-defined at translation time.
         if (alias != SqlTypeAlias.TIMESTAMPLIKE ||
-            operand is not SqlLiteralExpr { Literal.Kind: LiteralKind.Float or LiteralKind.Integer } literal)
+            operand is not SqlLiteralExpr { Literal.Kind: LiteralKind.Real or LiteralKind.Integer } literal)
         {
             return false;
         }
 
         // Both float and integer literals are checked, but only text made entirely of digits
         // qualifies, so "1.5" does not.
-        string text = literal.GetLiteral(LiteralFormat.None);
+        string text = literal.GetLiteral(LiteralFormat.Raw);
         return text.Length > 0 && text.All(char.IsAsciiDigit);
     }
 

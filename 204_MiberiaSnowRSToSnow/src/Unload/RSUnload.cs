@@ -150,7 +150,7 @@ public static class RSUnloadQueryBody
 public class RSUnloadReplacer : SingleReplaceAstDelegate<RSUnload, SqlStat, RSToSnowContext>
 {
     /// <inheritdoc />
-    public override PriorityLevel SCPriority => PriorityLevel.Mandatory;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
     /// <inheritdoc />
     protected override void BeforeChildren(RSUnload node, RSToSnowContext ctx)
@@ -208,7 +208,7 @@ public class RSUnloadReplacer : SingleReplaceAstDelegate<RSUnload, SqlStat, RSTo
         foreach (RSCopyIntoDiagnostic diag in plan.Diagnostics)
         {
             // Diagnostics are attached to the new statement, since the original node is replaced.
-            EwiProcessor.AddEwiDecoration(copyInto, ctx, diag.Issue, CommentPos.None, diag.Arguments);
+            EwiProcessor.AddEwiDecoration(copyInto, ctx, diag.Issue, CommentPos.Above, diag.Arguments);
         }
 
         return copyInto;
@@ -216,7 +216,7 @@ public class RSUnloadReplacer : SingleReplaceAstDelegate<RSUnload, SqlStat, RSTo
 
     private SqlStat Decline(RSUnload node, RSToSnowContext ctx, string reason)
     {
-        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnloadNotSupported, CommentPos.None, reason);
+        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnloadNotSupported, CommentPos.Above, reason);
         return node;
     }
 }

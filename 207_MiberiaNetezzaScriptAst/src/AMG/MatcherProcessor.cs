@@ -24,7 +24,7 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
         return Factory.CreateNzsEmptyStatMatcher(
             PrepareOptionTypeMatcher(
                 false,
-                casted.Semicolon != null ? PrepareAtomValueMatcher(casted.Semicolon.Value, ctxt) : null
+                casted.Semicolon.HasValue ? PrepareAtomValueMatcher(casted.Semicolon.Value, ctxt) : null
             )
         );
     }
@@ -41,7 +41,7 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
             PrepareTypeMatcher(casted.Stat, ctxt),
             PrepareOptionTypeMatcher(
                 false,
-                casted.Semicolon != null ? PrepareAtomValueMatcher(casted.Semicolon.Value, ctxt) : null
+                casted.Semicolon.HasValue ? PrepareAtomValueMatcher(casted.Semicolon.Value, ctxt) : null
             )
         );
     }
@@ -95,11 +95,11 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
 
                 // The semicolon must agree in presence with the pattern: both present means
                 // compare values, both absent means success, and a mismatch means failure.
-                if (castedCompound.Semicolon != null && SemicolonPropMatcher.Specified)
+                if (castedCompound.Semicolon.HasValue && SemicolonPropMatcher.Specified)
                 {
                     subMatchResult = SemicolonPropMatcher.Matcher.MatchAtom(castedCompound.Semicolon.Value);
                 }
-                else if (castedCompound.Semicolon == null && !SemicolonPropMatcher.Specified)
+                else if (!castedCompound.Semicolon.HasValue && !SemicolonPropMatcher.Specified)
                 {
                     subMatchResult = new MatchResult(true);
                 }
@@ -137,11 +137,11 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
 
                 IEnumerable<IMatchResult> subMatchResults;
 
-                if (castedCompound.Semicolon != null && SemicolonPropMatcher.Specified)
+                if (castedCompound.Semicolon.HasValue && SemicolonPropMatcher.Specified)
                 {
                     subMatchResults = SemicolonPropMatcher.Matcher.MultiMatchAtom(castedCompound.Semicolon.Value, currentBacktrack, ctxt);
                 }
-                else if (castedCompound.Semicolon == null && !SemicolonPropMatcher.Specified)
+                else if (!castedCompound.Semicolon.HasValue && !SemicolonPropMatcher.Specified)
                 {
                     // With no semicolon on either side the incoming bindings pass through
                     // unchanged as the only result.
@@ -213,11 +213,11 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
                     result = result.Combine(subMatchResult);
                 }
 
-                if (castedCompound.Semicolon != null && SemicolonPropMatcher.Specified)
+                if (castedCompound.Semicolon.HasValue && SemicolonPropMatcher.Specified)
                 {
                     subMatchResult = SemicolonPropMatcher.Matcher.MatchAtom(castedCompound.Semicolon.Value);
                 }
-                else if (castedCompound.Semicolon == null && !SemicolonPropMatcher.Specified)
+                else if (!castedCompound.Semicolon.HasValue && !SemicolonPropMatcher.Specified)
                 {
                     subMatchResult = new MatchResult(true);
                 }
@@ -260,11 +260,11 @@ public abstract class MatcherProcessor : BaseMatcherProcessor
 
                     IEnumerable<IMatchResult> subMatchResults;
 
-                    if (castedCompound.Semicolon != null && SemicolonPropMatcher.Specified)
+                    if (castedCompound.Semicolon.HasValue && SemicolonPropMatcher.Specified)
                     {
                         subMatchResults = SemicolonPropMatcher.Matcher.MultiMatchAtom(castedCompound.Semicolon.Value, currentBacktrack, ctxt);
                     }
-                    else if (castedCompound.Semicolon == null && !SemicolonPropMatcher.Specified)
+                    else if (!castedCompound.Semicolon.HasValue && !SemicolonPropMatcher.Specified)
                     {
                         subMatchResults = MatchResult.SingleElementSequence(currentBacktrack);
                     }

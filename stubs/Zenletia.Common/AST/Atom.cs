@@ -70,6 +70,9 @@ public abstract class Atom : IAtom
 
         /// <summary>The token's text follows from its kind (Python punctuators, 168).</summary>
         NodeKind = 131072,
+
+        /// <summary>The token's text is escaped when it is written (string literals whose quotes or escapes may need rewriting, 076).</summary>
+        NeedsSmartEscaping = 262144,
     }
 
     private static int nodeIndexCounter;

@@ -61,6 +61,9 @@ public static class FragmentExtensions
     /// <summary>True when a rule result stands for a failed match (null, or a nullable without value).</summary>
     public static bool λIsFail<T>(this T value) => value is null;
 
+    /// <summary>True when a rule result stands for a failed match (the spelling of DB2's hand-written rules: <c>r.MλFailure()</c>).</summary>
+    public static bool MλFailure<T>(this T value) => value is null;
+
     /// <summary>True when a rule result stands for a successful match (not null): the negation of IsFail.</summary>
     public static bool IsNotFail<T>(this T value) => value is not null;
 

@@ -2,9 +2,9 @@ using System;
 using System.ComponentModel.Composition;
 using System.Linq;
 using Zenletia.Common.Tools.Composition;
-using Snowflake.RalleRen.Python.AST;
+using Snowflake.SnowConvert.Python.AST;
 
-namespace Snowflake.RalleRen.Python.SymbolTable;
+namespace Snowflake.SnowConvert.Python.SymbolTable;
 
 [Export("SymbolLoader", typeof(IExtensibleAstDelegate))]
 public class PyForLoader : PyLoaderDelegate<PyFor>

@@ -6,11 +6,11 @@ using System.Linq;
 
 using Zenletia.Common.Store;
 using Snowflake.Common.SymbolTable.Interfaces;
-using Snowflake.RalleRen.Python.AST;
-using Snowflake.RalleRen.Python.Parser;
-using Snowflake.RalleRen.SparkCommon.Utils;
+using Snowflake.SnowConvert.Python.AST;
+using Snowflake.SnowConvert.Python.Parser;
+using Snowflake.SnowConvert.SparkCommon.Utils;
 
-namespace Snowflake.RalleRen.Python.SymbolTable
+namespace Snowflake.SnowConvert.Python.SymbolTable
 {
     /// <summary>
     /// Registered through MEF as a symbol loader; handles function definitions in every loader

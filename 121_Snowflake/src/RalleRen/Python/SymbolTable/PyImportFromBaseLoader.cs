@@ -4,12 +4,12 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Store;
 using Zenletia.Common.Tools;
 using Snowflake.Common.SymbolTable.Interfaces;
-using Snowflake.RalleRen.Python.AST;
-using Snowflake.RalleRen.Python.Parser;
-using Snowflake.RalleRen.Python.SymbolTable.Loader.Variable;
-using Snowflake.RalleRen.SparkCommon.Utils;
+using Snowflake.SnowConvert.Python.AST;
+using Snowflake.SnowConvert.Python.Parser;
+using Snowflake.SnowConvert.Python.SymbolTable.Loader.Variable;
+using Snowflake.SnowConvert.SparkCommon.Utils;
 
-namespace Snowflake.RalleRen.Python.SymbolTable
+namespace Snowflake.SnowConvert.Python.SymbolTable
 {
     /// <summary>
     /// Crates symbols for local import usage

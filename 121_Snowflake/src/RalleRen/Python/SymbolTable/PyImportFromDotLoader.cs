@@ -2,11 +2,11 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Store;
 using Zenletia.Common.Tools;
-using Snowflake.RalleRen.Python.AST;
-using Snowflake.RalleRen.Python.Parser;
-using Snowflake.RalleRen.Python.SymbolTable.Loader.Variable;
+using Snowflake.SnowConvert.Python.AST;
+using Snowflake.SnowConvert.Python.Parser;
+using Snowflake.SnowConvert.Python.SymbolTable.Loader.Variable;
 
-namespace Snowflake.RalleRen.Python.SymbolTable
+namespace Snowflake.SnowConvert.Python.SymbolTable
 {
     /// <summary>
     /// Handles "from . import x" forms; there is no dotted module name, so the from part is always

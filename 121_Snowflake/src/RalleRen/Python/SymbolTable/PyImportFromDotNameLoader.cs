@@ -1,7 +1,7 @@
 using System.ComponentModel.Composition;
-using Snowflake.RalleRen.Python.AST;
+using Snowflake.SnowConvert.Python.AST;
 
-namespace Snowflake.RalleRen.Python.SymbolTable
+namespace Snowflake.SnowConvert.Python.SymbolTable
 {
     /// <summary>
     /// Handles "from .pkg import x" and "from pkg import x"; the dotted module name becomes the

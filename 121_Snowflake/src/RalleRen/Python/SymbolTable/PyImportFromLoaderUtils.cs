@@ -3,10 +3,10 @@ using System.Linq;
 using Zenletia.Common.AST;
 using Zenletia.Common.Store;
 using Zenletia.Common.Tools;
-using Snowflake.RalleRen.Python.AST;
-using Snowflake.RalleRen.Python.SymbolTable.Loader.Variable;
+using Snowflake.SnowConvert.Python.AST;
+using Snowflake.SnowConvert.Python.SymbolTable.Loader.Variable;
 
-namespace Snowflake.RalleRen.Python.SymbolTable
+namespace Snowflake.SnowConvert.Python.SymbolTable
 {
     public static class PyImportFromLoaderUtils
     {

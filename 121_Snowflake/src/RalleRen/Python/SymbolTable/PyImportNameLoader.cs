@@ -1,7 +1,7 @@
 using System.ComponentModel.Composition;
-using Snowflake.RalleRen.Python.AST;
+using Snowflake.SnowConvert.Python.AST;
 
-namespace Snowflake.RalleRen.Python.SymbolTable
+namespace Snowflake.SnowConvert.Python.SymbolTable
 {
     /// <summary>
     /// Plain "import a.b" has no from part, and relative prefixes never apply to it.

@@ -7,11 +7,11 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Transform;
 using Microsoft.Extensions.Logging;
 using Snowflake.Common.SymbolTable.Interfaces;
-using Snowflake.RalleRen.Python.AST;
-using Snowflake.RalleRen.Python.SymbolTable.Loader.Variable;
-using Snowflake.RalleRen.SparkCommon.Utils.Enums;
+using Snowflake.SnowConvert.Python.AST;
+using Snowflake.SnowConvert.Python.SymbolTable.Loader.Variable;
+using Snowflake.SnowConvert.SparkCommon.Utils.Enums;
 
-namespace Snowflake.RalleRen.Python.SymbolTable;
+namespace Snowflake.SnowConvert.Python.SymbolTable;
 
 /// <summary>
 /// Carries the shared state of every loader pass: the phase, the stack of open symbols, the stack
@@ -395,7 +395,7 @@ public class PyLoaderContext : SearchContext, IPyLoaderContext
         return context;
     }
 
-    public Snowflake.RalleRen.SparkCommon.Utils.Enums.Origin CurrentOrigin { get; set; }
+    public Snowflake.SnowConvert.SparkCommon.Utils.Enums.Origin CurrentOrigin { get; set; }
         = (SparkCommon.Utils.Enums.Origin)2;
 
     /// <summary>

@@ -4,10 +4,10 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
 using Microsoft.Extensions.Logging;
-using Snowflake.RalleRen.Python.AST;
-using Snowflake.RalleRen.Python.Tools;
+using Snowflake.SnowConvert.Python.AST;
+using Snowflake.SnowConvert.Python.Tools;
 
-namespace Snowflake.RalleRen.Python.SymbolTable;
+namespace Snowflake.SnowConvert.Python.SymbolTable;
 
 /// <summary>
 /// Sends each visit and exit to the handler for the current phase and turns any exception into a

@@ -2,11 +2,11 @@ using System;
 using System.ComponentModel.Composition;
 using System.Linq;
 using Snowflake.Common.SymbolTable.Interfaces;
-using Snowflake.RalleRen.Python.AST;
-using Snowflake.RalleRen.Python.Parser;
-using Snowflake.RalleRen.Python.SymbolTable.Loader.Variable;
+using Snowflake.SnowConvert.Python.AST;
+using Snowflake.SnowConvert.Python.Parser;
+using Snowflake.SnowConvert.Python.SymbolTable.Loader.Variable;
 
-namespace Snowflake.RalleRen.Python.SymbolTable
+namespace Snowflake.SnowConvert.Python.SymbolTable
 {
     [Export("SymbolLoader", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
     public class PyParameterLoader : PyLoaderDelegate<PyParam>

@@ -1,9 +1,9 @@
 using System.ComponentModel.Composition;
 using System.Linq;
-using Snowflake.RalleRen.Python.AST;
-using Snowflake.RalleRen.Python.Parser;
+using Snowflake.SnowConvert.Python.AST;
+using Snowflake.SnowConvert.Python.Parser;
 
-namespace Snowflake.RalleRen.Python.SymbolTable
+namespace Snowflake.SnowConvert.Python.SymbolTable
 {
     [Export("SymbolLoader", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
     public class PyPrimaryAtomElemUsagesLoader : PyLoaderDelegate<PyPrimaryAtomElem>

@@ -1,10 +1,10 @@
 using System;
 using System.ComponentModel.Composition;
 using Snowflake.Common.SymbolTable.Interfaces;
-using Snowflake.RalleRen.Python.AST;
-using Snowflake.RalleRen.Python.Parser;
+using Snowflake.SnowConvert.Python.AST;
+using Snowflake.SnowConvert.Python.Parser;
 
-namespace Snowflake.RalleRen.Python.SymbolTable
+namespace Snowflake.SnowConvert.Python.SymbolTable
 {
     [Export("SymbolLoader", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
     public class PyProgramLoader : PyLoaderDelegate<PyProgram>

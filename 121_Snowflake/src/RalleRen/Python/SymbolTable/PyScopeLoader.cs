@@ -2,9 +2,9 @@ using Zenletia.Common.Store;
 using Zenletia.Common.Tools;
 using Snowflake.Common.SymbolTable;
 using Snowflake.Common.SymbolTable.Interfaces;
-using Snowflake.RalleRen.SparkCommon.Utils.Enums;
+using Snowflake.SnowConvert.SparkCommon.Utils.Enums;
 
-namespace Snowflake.RalleRen.Python.SymbolTable
+namespace Snowflake.SnowConvert.Python.SymbolTable
 {
     public class PyScopeLoader : ScopeLoader, IPyScopeLoader
     {

@@ -1,8 +1,8 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
-using Snowflake.RalleRen.Python.AST;
+using Snowflake.SnowConvert.Python.AST;
 
-namespace Snowflake.RalleRen.Python.SymbolTable
+namespace Snowflake.SnowConvert.Python.SymbolTable
 {
     /// <summary>
     /// star_etc
@@ -24,7 +24,7 @@ namespace Snowflake.RalleRen.Python.SymbolTable
         /// </summary>
         protected override void Visit1(PyStarEtcKwds node, IPyLoaderContext ctx)
 		{
-            ctx.ParameterKindStack.Push(PyParameterKind.KeywordOnly);
+            ctx.ParameterKindStack.Push(PyParameterKind.MultipleKeyword);
         }
         protected override void ExitNode1(PyStarEtcKwds node, IPyLoaderContext ctx)
 		{

@@ -1,8 +1,8 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
-using Snowflake.RalleRen.Python.AST;
+using Snowflake.SnowConvert.Python.AST;
 
-namespace Snowflake.RalleRen.Python.SymbolTable
+namespace Snowflake.SnowConvert.Python.SymbolTable
 {
     /// <summary>
 	/// star_etc
@@ -24,7 +24,7 @@ namespace Snowflake.RalleRen.Python.SymbolTable
 		/// </summary>
 		protected override void Visit1(PyStarEtcNoDefault node, IPyLoaderContext ctx)
 		{
-			ctx.ParameterKindStack.Push(PyParameterKind.Default);
+			ctx.ParameterKindStack.Push(PyParameterKind.Multiple);
 		}
 		protected override void ExitNode1(PyStarEtcNoDefault node, IPyLoaderContext ctx)
 		{

@@ -1,7 +1,7 @@
 using Zenletia.Common.Tools.Transform;
-using Snowflake.RalleRen.Python.AST;
+using Snowflake.SnowConvert.Python.AST;
 
-namespace Snowflake.RalleRen.Python.SymbolTable;
+namespace Snowflake.SnowConvert.Python.SymbolTable;
 
 /// <summary>
 /// Each statement gets its own scope symbol in the first pass and reopens it by name in every later

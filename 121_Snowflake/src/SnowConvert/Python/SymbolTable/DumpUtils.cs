@@ -59,7 +59,7 @@ public static class DumpUtils
         // directory is then recreated empty.
         DirectoriesHelper.DeleteDirectory(dumpSymbolTableDir, recursive: true);
         DirectoriesHelper.CreateDirectory(dumpSymbolTableDir);
-        SparkCommon.Utils.FilesHelper.CreateFile(path: dumpSymbolTablePath, content: dump);
+        SparkCommon.Utils.FilesHelper.CreateFile(filePath: dumpSymbolTablePath, content: dump);
     }
 
     /// <summary>
@@ -125,7 +125,7 @@ public static class DumpUtils
         // available to the repository.
         var container = new CompositionContainer(new ApplicationCatalog(),
             CompositionOptions.IsThreadSafe);
-        return new Repository(compositionContainer: container, loggerFactory: null,
+        return new Repository(container: container, loggerFactory: null,
             storage: new StorageStub(container), fileSystem: null);
     }
 }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Zenletia.Common.Store;
 using Snowflake.Common.SymbolTable;
 using Snowflake.Common.SymbolTable.Interfaces;
-using Snowflake.Common.SymbolTable.Scopes;
 
 namespace Snowflake.SnowConvert.Python.SymbolTable;
 
@@ -19,4 +18,6 @@ public interface IPyScopeSymbol :
     /// </summary>
     /// <returns>All the symbols in the scope</returns>
     IEnumerable<IPySymbol> GetAllSymbols();
+
+    new string Name { get; }
 }

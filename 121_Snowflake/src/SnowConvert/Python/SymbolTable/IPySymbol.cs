@@ -3,8 +3,6 @@ using Zenletia.Common.Store;
 using Zenletia.Common.Tools;
 using Snowflake.Common.SymbolTable;
 using Snowflake.Common.SymbolTable.Interfaces;
-using Snowflake.Common.SymbolTable.Repositories;
-using Snowflake.Common.SymbolTable.Scopes;
 using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.SparkCommon.Utils.Enums;
 
@@ -15,6 +13,8 @@ namespace Snowflake.SnowConvert.Python.SymbolTable;
 /// </summary>
 public interface IPySymbol : ISymbol
 {
+    string Name { get; }
+
     string FullName { get; }
 
     string PackageName { get; }

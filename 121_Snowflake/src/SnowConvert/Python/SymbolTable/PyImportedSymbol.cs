@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Text.Json;
 using Zenletia.Common.Serialization;
 using Microsoft.Extensions.Logging;
-using Snowflake.SnowConvert.Python.SymbolTable.Helpers;
 using Snowflake.SnowConvert.SparkCommon.Utils;
 
 namespace Snowflake.SnowConvert.Python.SymbolTable;
@@ -77,16 +76,16 @@ public class PyImportedSymbol : PySymbol
         {
             // Fields are read in exactly the order Serialize writes them; both methods must change
             // together.
-            node.Key = ctx.Read();
-            node.name = ctx.Read();
-            node.FullName = ctx.Read();
-            node.PackageName = ctx.Read();
+            node.Key = ctx.Read<Snowflake.Common.SymbolTable.Interfaces.ISymbolKey>();
+            node.name = ctx.Read<string>();
+            node.FullName = ctx.Read<string>();
+            node.PackageName = ctx.Read<string>();
             node.Origin = (Enums.Origin)ctx.Reader.ReadByte();
             node.SourceFullNames = ctx.ReadCollection(
                 n => new List<string>(n), 
                 (n, collection, context) =>
                 {
-                    collection.Add(context.Read());
+                    collection.Add(context.Read<string>());
                 });
         }
 

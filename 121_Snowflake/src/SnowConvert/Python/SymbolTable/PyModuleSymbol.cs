@@ -3,11 +3,9 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Text.Json;
-using Zenletia.Common.Logger;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Store;
 using Microsoft.Extensions.Logging;
-using Snowflake.Common.SymbolTable.Scope;
 using Snowflake.SnowConvert.SparkCommon.Utils;
 
 namespace Snowflake.SnowConvert.Python.SymbolTable;
@@ -74,9 +72,9 @@ public class PyModuleSymbol : PyScopeSymbol, IPyTypeSymbol
         /// </summary>
         protected override void DeserializeScope(PyModuleSymbol node, SerializerContext ctx)
         {
-            node.Key = ctx.Read();
-            node.FullName = ctx.Read();
-            node.PackageName = ctx.Read();
+            node.Key = ctx.Read<Snowflake.Common.SymbolTable.Interfaces.ISymbolKey>();
+            node.FullName = ctx.Read<string>();
+            node.PackageName = ctx.Read<string>();
             node.Origin = (Enums.Origin)ctx.Reader.ReadByte();
         }
 

@@ -86,14 +86,14 @@ public class PyParameterSymbol : PySymbol,IPySymbolWithType
 
         protected override void Deserialize(PyParameterSymbol node, SerializerContext ctx)
         {
-            node.Key = ctx.Read();
-            node.name = ctx.Read();
-            node.FullName = ctx.Read();
-            node.PackageName = ctx.Read();
+            node.Key = ctx.Read<Snowflake.Common.SymbolTable.Interfaces.ISymbolKey>();
+            node.name = ctx.Read<string>();
+            node.FullName = ctx.Read<string>();
+            node.PackageName = ctx.Read<string>();
             node.Origin = (Enums.Origin)ctx.Reader.ReadByte();
             // Kind is stored as a single byte, so PyParameterKind values must fit in 0 to 255.
             node.ParameterKind = (PyParameterKind)ctx.Reader.ReadByte();
-            node.TypeFullName = ctx.Read();
+            node.TypeFullName = ctx.Read<string>();
         }
 
         protected override void Serialize(PyParameterSymbol node, SerializerContext ctx)

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using Zenletia.Common.Store;
 using Snowflake.Common.SymbolTable.Interfaces;
-using Snowflake.Common.SymbolTable.Scope;
-using Snowflake.SnowConvert.Python.SymbolTable.Helpers;
 using Snowflake.SnowConvert.SparkCommon.Utils;
 
 namespace Snowflake.SnowConvert.Python.SymbolTable;

@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
-using Snowflake.Common.SymbolTable.Scope;
 using Snowflake.SnowConvert.SparkCommon.Utils;
 
 namespace Snowflake.SnowConvert.Python.SymbolTable;
@@ -41,9 +40,9 @@ public class PyStatementScopeSymbol : PyScopeSymbol
         /// </summary>
         protected override void DeserializeScope(PyStatementScopeSymbol node, SerializerContext ctx)
         {
-            node.Key = ctx.Read();
-            node.FullName = ctx.Read();
-            node.PackageName = ctx.Read();
+            node.Key = ctx.Read<Snowflake.Common.SymbolTable.Interfaces.ISymbolKey>();
+            node.FullName = ctx.Read<string>();
+            node.PackageName = ctx.Read<string>();
             node.Origin = (Enums.Origin)ctx.Reader.ReadByte();
         }
 

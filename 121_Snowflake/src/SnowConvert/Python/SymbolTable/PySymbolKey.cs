@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Diagnostics;
 using System.Text.Json;
-using Zenletia.Common.SummerSchool.Common.Tools.Comparers;
 using Zenletia.Common.Serialization;
 using Snowflake.Common.SymbolTable;
 using Snowflake.Common.SymbolTable.Interfaces;
@@ -32,8 +31,8 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
         /// </summary>
         public new string Key
         {
-            get => this.GetInheritedField<string>("key");
-            private set => this.SetInheritedField("key", value);
+            get => ReflectionHelper.GetInheritedField<string>(this, "key");
+            private set => ReflectionHelper.SetInheritedField(this, "key", value);
         }
 
         [Export(typeof(ISerializerDelegate))]

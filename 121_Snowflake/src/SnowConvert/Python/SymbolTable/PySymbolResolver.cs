@@ -37,7 +37,7 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
         private readonly IDictionary<Operator, (HashSet<(string leftType, string rightType)> binaryOperands, string resultType)[]> operatorOperandTypeResult = new Dictionary<Operator, (HashSet<(string leftType, string rightType)> binaryOperands, string resultType)[]>
         {
             {
-                Operator.ADD, new[]
+                Operator.Plus, new[]
                 {
                     (new HashSet<(string leftType, string rightType)> { ("str", "str") }, "str"),
                     (new HashSet<(string leftType, string rightType)> { ("int", "int") }, "int"),
@@ -49,20 +49,24 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
                     (new HashSet<(string leftType, string rightType)> { ("int", null) }, "int"),
                     (new HashSet<(string leftType, string rightType)> { ("float", null) }, "float"),
                     (new HashSet<(string leftType, string rightType)> { ("datetime.timedelta", null) }, "datetime.timedelta"),
+                    (new HashSet<(string leftType, string rightType)> { ("bool", null) }, "bool"),
+                    (new HashSet<(string leftType, string rightType)> { ("*", null) }, "bool"),
                 }
             },
             {
-                Operator.SUB, new[]
+                Operator.Minus, new[]
                 {
                     (new HashSet<(string leftType, string rightType)> { ("int", "int") }, "int"),
                     (new HashSet<(string leftType, string rightType)> { ("float", "float"), ("float", "int"), ("int", "float") }, "float"),
                     (new HashSet<(string leftType, string rightType)> { ("int", null) }, "int"),
                     (new HashSet<(string leftType, string rightType)> { ("float", null) }, "float"),
                     (new HashSet<(string leftType, string rightType)> { ("datetime.timedelta", null) }, "datetime.timedelta"),
+                    (new HashSet<(string leftType, string rightType)> { ("pyspark.sql.column.Column", null) }, "pyspark.sql.column.Column"),
+                    (new HashSet<(string leftType, string rightType)> { ("*", null) }, "int"),
                 }
             },
             {
-                Operator.BITWISE_OR, new[]
+                Operator.BtwsOr, new[]
                 {
                     (new HashSet<(string leftType, string rightType)> { ("int", "int") }, "int"),
                     (new HashSet<(string leftType, string rightType)> { ("float", "float"), ("float", "int"), ("int", "float") }, "float"),
@@ -70,14 +74,14 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
                 }
             },
             {
-                Operator.BITWISE_AND, new[]
+                Operator.BtwsAnd, new[]
                 {
                     (new HashSet<(string leftType, string rightType)> { ("int", "int") }, "int"),
                     (new HashSet<(string leftType, string rightType)> { ("float", "float"), ("float", "int"), ("int", "float") }, "float"),
                 }
             },
             {
-                Operator.EQ_COMPLEX, new[]
+                Operator.Eql, new[]
                 {
                     (new HashSet<(string leftType, string rightType)> { ("bool", "bool") }, "bool"),
                     (new HashSet<(string leftType, string rightType)> { ("pyspark.sql.column.Column", "pyspark.sql.column.Column") }, "pyspark.sql.column.Column"),
@@ -85,48 +89,34 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
                 }
             },
             {
-                Operator.NOT_EQ, new[]
+                Operator.Distinct, new[]
                 {
                     (new HashSet<(string leftType, string rightType)> { ("bool", "bool") }, "bool"),
                     (new HashSet<(string leftType, string rightType)> { ("*", "*") }, "int"),
                 }
             },
             {
-                Operator.EQ_ASSIGN, new[]
+                Operator.Assign, new[]
                 {
                     (new HashSet<(string leftType, string rightType)> { ("*", "*") }, "int"),
                 }
             },
             {
-                Operator.IADD, new[]
+                Operator.PlusAssign, new[]
                 {
                     (new HashSet<(string leftType, string rightType)> { ("*", "*") }, "$left")
                 }
             },
             {
-                Operator.ISUB, new[]
+                Operator.MinusAssign, new[]
                 {
                     (new HashSet<(string leftType, string rightType)> { ("*", "*") }, "$right")
                 }
             },
             {
-                Operator.NOT, new[]
+                Operator.Not, new[]
                 {
                     (new HashSet<(string leftType, string rightType)> { ("*", "*") }, "bool")
-                }
-            },
-            {
-                Operator.NEG, new[]
-                {
-                    (new HashSet<(string leftType, string rightType)> { ("pyspark.sql.column.Column", null) }, "pyspark.sql.column.Column"),
-                    (new HashSet<(string leftType, string rightType)> { ("*", null) }, "int"),
-                }
-            },
-            {
-                Operator.POS, new[]
-                {
-                    (new HashSet<(string leftType, string rightType)> { ("bool", null) }, "bool"),
-                    (new HashSet<(string leftType, string rightType)> { ("*", null) }, "bool"),
                 }
             },
         };
@@ -293,7 +283,7 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
             //if we didn't found the variable and it ends with .*, then we get the variable needed from the import
             if (symbol == null && name.EndsWith(".*") && base.ScopeStackCount > 0)
             {
-                var currentScope = base.ScopeStack.Peek().scopeCreated;
+                var currentScope = base.ScopeStack.Peek().scope;
                 symbol = currentScope?.Symbols.FirstOrDefault(s => ((s as IPySymbol).Name == name)) as IPySymbol;
             }
 
@@ -379,6 +369,11 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
         {
             ISymbolKey symbolKey = PySymbolKeyFactory.CreateKey(name);
             return base.OpenScope(symbolKey, exceptionHandler, cancellationToken);
+        }
+
+        public IScope GetSymbolScope(string name)
+        {
+            return GetSymbol(name) as IScope;
         }
 
         #endregion
@@ -1949,7 +1944,7 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
 
             if (node.StarNamedExprs.HasValue)
             {
-                var innerTypes = ResolveType(node.StarNamedExprs, ctx);
+                var innerTypes = ResolveType(node.StarNamedExprs.Value, ctx);
                 types.AddRange(innerTypes);
             }
 
@@ -2099,11 +2094,11 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
             // that into an unresolved-type placeholder.
             string name = value.Literal.Kind switch
             {
-                AllLiteralKind.True or AllLiteralKind.False => "bool",
-                AllLiteralKind.IntNumber => "int",
-                AllLiteralKind.ByteNumber => "int",
-                AllLiteralKind.FloatNumber => "float",
-                AllLiteralKind.NoneToken => "None",
+                AllLiteralKind.Boolean => "bool",
+                AllLiteralKind.Integer => "int",
+                AllLiteralKind.Long => "int",
+                AllLiteralKind.Real => "float",
+                AllLiteralKind.None => "None",
                 _ => string.Empty
             };
 
@@ -2188,7 +2183,7 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
             // annotation, or else from the function body.
             if (IsTypePending(symbolType))
             {
-                symbolType = node.ArrowExpr.HasValue ? ResolveType(node.ArrowExpr, ctx) : ResolveType(node.Block, ctx);
+                symbolType = node.ArrowExpr.HasValue ? ResolveType(node.ArrowExpr.Value, ctx) : ResolveType(node.Block, ctx);
             }
 
             return symbolType;
@@ -2397,7 +2392,7 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
 
         private IPyTypeSymbol ResolveType(PyReturn node, PyResolverContext ctx)
         {
-            return node.StarExprs.HasValue ? ResolveType(node.StarExprs, ctx) ?? GetSymbolPrivate("any") as IPyTypeSymbol : GetSymbolPrivate("None") as IPyTypeSymbol;
+            return node.StarExprs.HasValue ? ResolveType(node.StarExprs.Value, ctx) ?? GetSymbolPrivate("any") as IPyTypeSymbol : GetSymbolPrivate("None") as IPyTypeSymbol;
         }
 
         private IPyTypeSymbol ResolveType(PySimpleStat node, PyResolverContext ctx)
@@ -2448,7 +2443,7 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
                 return GetSymbolPrivate(symbolWithType.TypeFullName) as IPyTypeSymbol;
             }
 
-            return node.Annotation.HasValue ? ResolveType(node.Annotation, ctx) : GetSymbolPrivate("any") as IPyTypeSymbol;
+            return node.Annotation.HasValue ? ResolveType(node.Annotation.Value, ctx) : GetSymbolPrivate("any") as IPyTypeSymbol;
         }
 
         private IPyTypeSymbol ResolveType(PyAnnotation node, PyResolverContext ctx)
@@ -2590,14 +2585,13 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
 
         private IPyTypeSymbol ResolveType(PyBinaryExpr node, PyResolverContext ctx)
         {
-            BinaryOperator binaryOperator = node.Operator;
+            BinaryOperator binaryOperator = (BinaryOperator)node.Operator;
             switch (binaryOperator)
             {
                 // Comparisons, membership tests and identity tests always give bool, and so do the
                 // three augmented forms listed here, regardless of their operands.
-                case BinaryOperator.IN or BinaryOperator.IS or BinaryOperator.IS_NONE or BinaryOperator.NOT_IN or BinaryOperator.IS_NOT:
-                case BinaryOperator.ISUB or BinaryOperator.ISHIFT_LEFT or BinaryOperator.ISHIFT_RIGHT:
-                case BinaryOperator.EQ_COMPLEX or BinaryOperator.GT_EQ_COMPLEX or BinaryOperator.LESS_EQ_COMPLEX or BinaryOperator.NOT_EQ:
+                case BinaryOperator.In or BinaryOperator.Is or BinaryOperator.NotIn or BinaryOperator.IsNot:
+                case BinaryOperator.Eql or BinaryOperator.GreaterOrEqual or BinaryOperator.LessOrEqual or BinaryOperator.Distinct:
                     {
                         return GetSymbolPrivate("bool") as IPyTypeSymbol;
                     }
@@ -2613,13 +2607,13 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
                         }
                         var rightSymbolType = ResolveType(node.RightExpr, ctx, ignoreTails: false);
                         // These two forms map to a table key other than the operator's own kind.
-                        if (binaryOperator == BinaryOperator.EQ_ASSIGN)
+                        if ((Operator)binaryOperator == Operator.Assign)
                         {
-                            return ResolveType(leftSymbolType, rightSymbolType, Operator.EQ_ASSIGN, true);
+                            return ResolveType(leftSymbolType, rightSymbolType, Operator.Assign, true);
                         }
-                        else if (binaryOperator == BinaryOperator.IADD)
+                        else if ((Operator)binaryOperator == Operator.PlusAssign)
                         {
-                            return ResolveType(leftSymbolType, rightSymbolType, Operator.IADD, true);
+                            return ResolveType(leftSymbolType, rightSymbolType, Operator.PlusAssign, true);
                         }
                         return ResolveType(leftSymbolType, rightSymbolType, node.Operator.Kind);
                     }
@@ -2629,7 +2623,7 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
         private IPyTypeSymbol ResolveType(PyUnaryExpr node, PyResolverContext ctx)
         {
             // Logical not is always bool. Other unary operators go through the operator table.
-            if ((UnaryOperator)node.Operator == UnaryOperator.NOT)
+            if ((UnaryOperator)node.Operator == UnaryOperator.Not)
             {
                 return GetSymbolPrivate("bool") as IPyTypeSymbol;
             }

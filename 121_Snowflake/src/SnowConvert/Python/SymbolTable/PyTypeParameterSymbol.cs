@@ -46,10 +46,10 @@ public class PyTypeParameterSymbol : PySymbol, IPyTypeSymbol
         /// </summary>
         protected override void Deserialize(PyTypeParameterSymbol node, SerializerContext ctx)
         {
-            node.Key = ctx.Read();
-            node.name = ctx.Read();
-            node.FullName = ctx.Read();
-            node.PackageName = ctx.Read();
+            node.Key = ctx.Read<Snowflake.Common.SymbolTable.Interfaces.ISymbolKey>();
+            node.name = ctx.Read<string>();
+            node.FullName = ctx.Read<string>();
+            node.PackageName = ctx.Read<string>();
             node.Origin = (Enums.Origin)ctx.Reader.ReadByte();
         }
 

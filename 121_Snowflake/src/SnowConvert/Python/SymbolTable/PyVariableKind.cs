@@ -23,5 +23,9 @@ public enum PyVariableKind : byte
     /// They persist for the duration of the program's execution or until explicitly modified or deleted.
     /// This is the case for variables defined at the global part of the script/module.
     /// </summary>
-    Module
+    Module,
+    /// <summary>
+    /// Attributes of an object instance (e.g. a DataFrame column read as an attribute).
+    /// </summary>
+    Instance
 }

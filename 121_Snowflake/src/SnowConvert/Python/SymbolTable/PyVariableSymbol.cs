@@ -85,14 +85,14 @@ public class PyVariableSymbol : PySymbol,IPySymbolWithType
 
         protected override void Deserialize(PyVariableSymbol node, SerializerContext ctx)
         {
-            node.Key = ctx.Read();
-            node.name = ctx.Read();
-            node.FullName = ctx.Read();
-            node.PackageName = ctx.Read();
+            node.Key = ctx.Read<Snowflake.Common.SymbolTable.Interfaces.ISymbolKey>();
+            node.name = ctx.Read<string>();
+            node.FullName = ctx.Read<string>();
+            node.PackageName = ctx.Read<string>();
             node.Origin = (Enums.Origin)ctx.Reader.ReadByte();
             // TypeFullName comes before VariableKind here, which is the reverse of the parameter
             // layout; Serialize must keep the same order.
-            node.TypeFullName = ctx.Read();
+            node.TypeFullName = ctx.Read<string>();
             node.VariableKind = (PyVariableKind)ctx.Reader.ReadByte();
         }
 

@@ -24,7 +24,7 @@ namespace Snowflake.SnowConvert.Python.AST
             this T receivingNode,
             Compound searchedNode,
             AstLocatorToken locator,
-            ExtractOptions options =  ExtractOptions.GET_ABOVE_COMMENTS | ExtractOptions.GET_BELOW_COMMENTS,
+            ExtractOptions options =  ExtractOptions.Above | ExtractOptions.Below,
             ICopyTrackerTokenSource copyTracker = null
         ) where T: class, ICompound 
         {

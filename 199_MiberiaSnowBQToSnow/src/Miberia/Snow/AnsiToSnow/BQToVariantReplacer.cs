@@ -16,7 +16,7 @@ namespace Miberia.Snow.AnsiToSnow
         {
             get
             {
-                yield return SqlType.Custom;
+                yield return SqlType.UserDefined;
             }
         }
 

@@ -23,7 +23,7 @@ namespace Miberia.Snow.GPToSnow
     [Export("RS->Snow", typeof(IExtensibleAstDelegate))]
     public class RSAlterTableMultiActionReplacer : TopLevelUnitMultiReplaceAstDelegate<RSsStatWithTermination, RSsStat, RSToSnowContext, AlterTableLocalContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Fifth;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         private readonly RSsEmit rs = RSsEmit.Instance;
 
@@ -117,7 +117,7 @@ namespace Miberia.Snow.GPToSnow
                     this.AlterUtils.GetAction(action),
                     ctx,
                     IssueName.DefaultValueProblems,
-                    CommentPos.Suffix,
+                    CommentPos.Right,
                     "A DEFAULT ON A BINARY COLUMN, OR ONE THAT IS NOT A LITERAL OF THE COLUMN TYPE, IN ALTER TABLE ADD COLUMN IS");
             }
         }
@@ -146,6 +146,6 @@ namespace Miberia.Snow.GPToSnow
         /// </summary>
         private static bool IsTableOrColumnRename(SqlAlterRename rename)
             => !rename.Column.HasValue
-                || rename.Column.Value.Kind == Keyword.COLUMN;
+                || rename.Column.Value.Kind == Miberia.AnsiSql.AST.Keyword.Column;
     }
 }

@@ -19,7 +19,7 @@ namespace Miberia.Snow.AnsiToSnow.CreateTable
     public class RSGeneratedAsIdentityReplacer
         : SingleReplaceAstDelegate<SqlGeneratedClause, SfIdentityColumnOption, ToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Fifth;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override bool IsApplicable(SqlGeneratedClause node, ToSnowContext context)
         {

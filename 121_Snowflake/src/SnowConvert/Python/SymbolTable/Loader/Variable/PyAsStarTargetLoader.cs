@@ -1,7 +1,5 @@
 using System;
 using Snowflake.SnowConvert.Python.AST;
-using Snowflake.Common.SymbolTable.Symbols;
-using Snowflake.Common.SymbolTable.Scopes;
 using Snowflake.Common.SymbolTable.Interfaces;
 using System.ComponentModel.Composition;
 using Snowflake.SnowConvert.Python.SymbolTable.Loader.Variable;

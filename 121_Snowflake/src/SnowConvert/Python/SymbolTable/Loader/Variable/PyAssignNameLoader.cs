@@ -13,7 +13,7 @@ public class PyAssignNameLoader : PyVariableLoader<PyAssignName>
 {
     protected override string GetTypeHintName(PyAssignName node, IPyLoaderContext ctx)
     {
-        if (ctx.Phase == Enums.PyLoaderPhase.Visit_1)
+        if (ctx.Phase == PyLoaderPhase.Visit_1)
         {
            // The type hint name is only taken in the first pass; any other phase throws an
            // exception.

@@ -1,9 +1,6 @@
 using System;
 using System.Linq;
 using Snowflake.SnowConvert.Python.AST;
-using Snowflake.Common.SymbolTable.Repositories;
-using Snowflake.Common.SymbolTable.Symbols;
-using Snowflake.Common.SymbolTable.Scopes;
 using Snowflake.Common.SymbolTable.Interfaces;
 using Snowflake.SnowConvert.Python.SymbolTable.Loader.Variable;
 using System.ComponentModel.Composition;

@@ -1,0 +1,11 @@
+// Added: the first commit uses this interface (in its node classes and callers) but does not hold it;
+// written from its callers.
+using Miberia.AnsiSql.AST;
+using Miberia.Pg.Sql.Ast;
+
+namespace Miberia.Netezza.Sql.Ast;
+
+/// <summary>A Netezza node made of child members.</summary>
+public interface INzCompound : IPgCompound, INzAst
+{
+}
