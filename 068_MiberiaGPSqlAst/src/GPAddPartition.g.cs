@@ -3,7 +3,6 @@ namespace Miberia.GP.Sql.Ast {
     using System.Collections.Immutable;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using System.ComponentModel.Composition;
@@ -144,7 +143,7 @@ namespace Miberia.GP.Sql.Ast {
         /// <summary>Copy constructor.</summary>
         [ExcludeFromCodeCoverage]
         public GPAddPartition Copy(bool? @default=default, Option<Miberia.AnsiSql.AST.SqlName>? name=default, Option<GPPartitionElement>? partitionElement=default, Option<GPSubpartitionElements>? subpartitionSpec=default, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource=null) {
-            var copy = GPEmit.Instance.CreateAddPartition(this.Add, @default != null ? @default.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.DEFAULT : Zenletia.Common.AST.Option.Empty : this.Default, this.Partition, name != null ? name.Value : this.Name, partitionElement != null ? partitionElement.Value : this.PartitionElement, subpartitionSpec != null ? subpartitionSpec.Value : this.SubpartitionSpec);
+            var copy = GPEmit.Instance.CreateAddPartition(this.Add, @default != null ? @default.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.Default : Zenletia.Common.AST.Option.Empty : this.Default, this.Partition, name != null ? name.Value : this.Name, partitionElement != null ? partitionElement.Value : this.PartitionElement, subpartitionSpec != null ? subpartitionSpec.Value : this.SubpartitionSpec);
             this.TrackCopy(copy, trackerTokenSource);
             return copy;
         }

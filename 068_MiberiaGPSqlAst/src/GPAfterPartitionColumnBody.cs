@@ -37,6 +37,12 @@ namespace Miberia.GP.Sql.Ast
 		/// The unused int parameter only sets this overload apart from the others; the serializer
 		/// passes default(int) to it, and it skips MemberValidation.
 		/// </summary>
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal GPAfterPartitionColumnBody(Option<Miberia.AnsiSql.AST.SqlPunctuator> comma, GPColumnReferenceStorageDirective columnReferenceStorageDirective) : this(MemberValidation(columnReferenceStorageDirective) ? comma : default, columnReferenceStorageDirective, 0) { }
+
+		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+		internal GPAfterPartitionColumnBody(Option<Miberia.AnsiSql.AST.SqlPunctuator> comma, GPColumnReferenceStorageDirective columnReferenceStorageDirective, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(columnReferenceStorageDirective) ? comma : default, columnReferenceStorageDirective) { }
+
 		[global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected GPAfterPartitionColumnBody ( Option<Miberia.AnsiSql.AST.SqlPunctuator> comma, GPColumnReferenceStorageDirective columnReferenceStorageDirective, int __filler)
 			: base(0)

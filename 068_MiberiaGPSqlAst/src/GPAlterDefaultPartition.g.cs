@@ -3,7 +3,6 @@ namespace Miberia.GP.Sql.Ast {
     using System.Collections.Immutable;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using System.ComponentModel.Composition;

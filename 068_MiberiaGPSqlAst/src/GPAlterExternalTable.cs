@@ -14,7 +14,7 @@ namespace Miberia.GP.Sql.Ast
 	/// Greenplum ALTER EXTERNAL TABLE statement
 	/// </summary>
 	[GrammarElement("ALTER EXTERNAL TABLE")]
-	[Category("DDL", resetGroup: true)]
+	[Category("DDL")]
 	public class GPAlterExternalTable : SqlAlterStatement, IGPAst, ISqlCodeUnit, ISqlReferencingElement, ISqlNamedElement
 	{
 		public readonly SqlKeyword Alter;
@@ -26,7 +26,7 @@ namespace Miberia.GP.Sql.Ast
 
 		private static readonly Zenletia.Common.Nil InitToken = GPLanguageServices.InitToken;
 
-		public override ElementKind GetElementKind() => ElementKind.Table;
+		public override ElementKind GetElementKind() => ElementKind.AlterExternalTable;
 
 		public ISqlName GetName() => TableName;
 

@@ -45,6 +45,12 @@ namespace Miberia.GP.Sql.Ast
         /// serializer can rebuild nodes directly.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal GPAlterPartitionChoiceValue(Choice<GPForExpr, SqlName> value) : this(MemberValidation(value) ? value : default, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal GPAlterPartitionChoiceValue(Choice<GPForExpr, SqlName> value, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(value) ? value : default) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected GPAlterPartitionChoiceValue(Choice<GPForExpr, SqlName> value, int __filler) : base(0)
         {
             this.Value = value;

@@ -89,7 +89,7 @@ namespace Miberia.GP.Sql.Ast
         /// <para>Gets the kind of element this node represents.</para>
         /// </summary>
         public override ElementKind GetElementKind() {
-            return ElementKind.Protocol;
+            return ElementKind.AlterProtocol;
         }
         /// <summary>
         /// <para>

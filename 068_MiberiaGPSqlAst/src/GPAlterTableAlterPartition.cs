@@ -86,6 +86,12 @@ namespace Miberia.GP.Sql.Ast
         /// </para>
         /// </summary>
         [ExcludeFromCodeCoverage]
+        internal GPAlterTableAlterPartition(Option<GPAlterPartition> alterPartition, GPPartitionAction action) : this(MemberValidation(action) ? alterPartition : default, action, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal GPAlterTableAlterPartition(Option<GPAlterPartition> alterPartition, GPPartitionAction action, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(action) ? alterPartition : default, action) { }
+
+        [ExcludeFromCodeCoverage]
         protected GPAlterTableAlterPartition(Option<GPAlterPartition> alterPartition,GPPartitionAction action, int __filler)
                 : base(0) {
             _ = InitToken;

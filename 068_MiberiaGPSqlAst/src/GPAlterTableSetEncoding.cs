@@ -20,7 +20,7 @@ namespace Miberia.GP.Sql.Ast
     ///   | BLOCKSIZE={<em>8192</em>-<em>2097152</em>} </code></pre>
     /// </summary>
     /// <AUTOGENERATEIGNORE/>
-    public class GPAlterTableSetEncoding : SqlAlterColumnAction, IGPAst
+    public class GPAlterTableSetEncoding : SqlAlterColumnAction, ISqlAlterStatementAction, IGPAst
     {
          /// <summary>
          /// Public construction path: validates that Set and Encoding are non-null before
@@ -190,7 +190,6 @@ namespace Miberia.GP.Sql.Ast
             public override Builder CreateBuilder(GPAlterTableSetEncoding node) { return new Builder(node); }
         }
 
-         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
          [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -240,7 +239,7 @@ namespace Miberia.GP.Sql.Ast
         {
             var newNode = GPEmit.Instance.CreateAlterTableSetEncoding(
                 Set,
-                !@default.HasValue ? Default : @default.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Set : (Option<SqlKeyword>)Option.Empty,
+                !@default.HasValue ? Default : @default.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Set : (Option<SqlKeyword>)Option.Empty,
                 encoding ?? Encoding);
             this.TrackCopy(newNode, trackerTokenSource);
             return newNode;

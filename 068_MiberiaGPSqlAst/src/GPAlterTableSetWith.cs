@@ -176,7 +176,6 @@ namespace Miberia.GP.Sql.Ast
             public override Builder CreateBuilder(GPAlterTableSetWith node) { return new Builder(node); }
         }
 
-         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
          [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

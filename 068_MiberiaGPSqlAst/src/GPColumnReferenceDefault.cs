@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
-using Miberia.AnsiSql.AST.Tools;
 
 namespace Miberia.GP.Sql.Ast
 {

@@ -3,7 +3,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools;
-using Miberia.AnsiSql.AST.Tools;
 
 namespace Miberia.GP.Sql.Ast
 {

@@ -139,7 +139,7 @@ namespace Miberia.GP.Sql.Ast
 		{
 			// A new AS token is built from Keyword.As, so any original token of the keyword is
 			// kept only when aas is null.
-			var result = GPEmit.Instance.CreateCopyNewLineOption(Newline, aas.HasValue ? (aas.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.As : (Option<SqlKeyword>)Option.Empty) : Aas, value.HasValue ? value.Value : Value);
+			var result = GPEmit.Instance.CreateCopyNewLineOption(Newline, aas.HasValue ? (aas.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Aas : (Option<SqlKeyword>)Option.Empty) : Aas, value.HasValue ? value.Value : Value);
 			TrackCopy(result, trackerTokenSource);
 			return result;
 		}

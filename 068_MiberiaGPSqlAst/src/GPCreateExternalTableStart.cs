@@ -253,6 +253,17 @@ namespace Miberia.GP.Sql.Ast
         [ExcludeFromCodeCoverage]
         public new class Builder : Zenletia.Common.AST.CompoundBuilder<GPCreateExternalTableStart>
 		{
+			public Builder(GPCreateExternalTableStart origin = null) : base(origin)
+			{
+				// Starts from the origin's members; Create, External and Table stay the origin's.
+				if (origin != null)
+				{
+					if (origin.OrReplace.HasValue) orReplace.Value = origin.OrReplace.Value;
+					if (origin.ReadableWritable.HasValue) readableWritable = origin.ReadableWritable.Value;
+					if (origin.TableScope.HasValue) tableScope.Value = origin.TableScope.Value;
+					if (origin.IfNotExists.HasValue) ifNotExists.Value = origin.IfNotExists.Value;
+				}
+			}
 			public override int TypeId
 			{
 				get
@@ -420,6 +431,18 @@ namespace Miberia.GP.Sql.Ast
 			/// Identifies this serializer among the exported serializer delegates.
 			/// </summary>
 			public override long Key { get { return uniqueKey; } }
+			protected override void WriteChildren(GPCreateExternalTableStart node, SerializerContext ctx)
+			{
+				// Written in the order CreateObject reads them back.
+				ctx.Write(node.Create);
+				node.OrReplace.Serialize(ctx);
+				node.ReadableWritable.Serialize(ctx);
+				ctx.Write(node.External);
+				node.Web.Serialize(ctx);
+				node.TableScope.Serialize(ctx);
+				ctx.Write(node.Table);
+				node.IfNotExists.Serialize(ctx);
+			}
 			protected override GPCreateExternalTableStart CreateObject(SerializerContext ctx)
 			{
 				// Members are read in slot order. The protected constructor is used, so no null

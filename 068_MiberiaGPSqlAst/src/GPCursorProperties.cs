@@ -5,7 +5,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using GPKeyword = Miberia.AnsiSql.AST.SqlKeyword;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.GP.Sql.Ast
@@ -19,7 +18,7 @@ namespace Miberia.GP.Sql.Ast
         /// serialization.
         /// </summary>
         [First]
-        public readonly Option<GPKeyword> Binary;
+        public readonly Option<SqlKeyword> Binary;
         
         /// <summary>
         /// This member is placed after Scrollability in the member order, matching slot index 3
@@ -29,7 +28,7 @@ namespace Miberia.GP.Sql.Ast
         public readonly Option<GPParallelRetrieve> ParallelRetrieve;
 
         [ExcludeFromCodeCoverage]
-        private static bool MemberValidation(GPKeyword cursor, Sequence<SqlCursorOption> cursorOptions)
+        private static bool MemberValidation(SqlKeyword cursor, Sequence<SqlCursorOption> cursorOptions)
         {
             // Cursor is reported before CursorOptions when both are null, so only the first
             // missing member is named.
@@ -40,7 +39,13 @@ namespace Miberia.GP.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        protected GPCursorProperties(Option<GPKeyword> binary, Option<SqlCursorSensitivity> sensitivity, Option<SqlCursorScrollability> scrollability, Option<GPParallelRetrieve> parallelRetrieve, GPKeyword cursor, Sequence<SqlCursorOption> cursorOptions, int __filler) : base(sensitivity, scrollability, cursor, cursorOptions, 0)
+        internal GPCursorProperties(Option<SqlKeyword> binary, Option<SqlCursorSensitivity> sensitivity, Option<SqlCursorScrollability> scrollability, Option<GPParallelRetrieve> parallelRetrieve, SqlKeyword cursor, Sequence<SqlCursorOption> cursorOptions) : this(MemberValidation(cursor, cursorOptions) ? binary : default, sensitivity, scrollability, parallelRetrieve, cursor, cursorOptions, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal GPCursorProperties(Option<SqlKeyword> binary, Option<SqlCursorSensitivity> sensitivity, Option<SqlCursorScrollability> scrollability, Option<GPParallelRetrieve> parallelRetrieve, SqlKeyword cursor, Sequence<SqlCursorOption> cursorOptions, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(cursor, cursorOptions) ? binary : default, sensitivity, scrollability, parallelRetrieve, cursor, cursorOptions) { }
+
+        [ExcludeFromCodeCoverage]
+        protected GPCursorProperties(Option<SqlKeyword> binary, Option<SqlCursorSensitivity> sensitivity, Option<SqlCursorScrollability> scrollability, Option<GPParallelRetrieve> parallelRetrieve, SqlKeyword cursor, Sequence<SqlCursorOption> cursorOptions, int __filler) : base(sensitivity, scrollability, cursor, cursorOptions, 0)
         {
             // Reading InitToken forces the static constructor to run, which reads
             // GPLanguageServices.InitToken before any instance is built.
@@ -50,7 +55,7 @@ namespace Miberia.GP.Sql.Ast
         }
 
         [ExcludeFromCodeCoverage]
-        protected GPCursorProperties(ref LocationInfo locationInfo, Option<GPKeyword> binary, Option<SqlCursorSensitivity> sensitivity, Option<SqlCursorScrollability> scrollability, Option<GPParallelRetrieve> parallelRetrieve, GPKeyword cursor, Sequence<SqlCursorOption> cursorOptions) : base(ref locationInfo, sensitivity, scrollability, cursor, cursorOptions)
+        protected GPCursorProperties(ref LocationInfo locationInfo, Option<SqlKeyword> binary, Option<SqlCursorSensitivity> sensitivity, Option<SqlCursorScrollability> scrollability, Option<GPParallelRetrieve> parallelRetrieve, SqlKeyword cursor, Sequence<SqlCursorOption> cursorOptions) : base(ref locationInfo, sensitivity, scrollability, cursor, cursorOptions)
         {
             _ = InitToken;
             Binary = binary;
@@ -126,7 +131,6 @@ namespace Miberia.GP.Sql.Ast
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory? factory;
 
         /// <summary>
@@ -163,7 +167,7 @@ namespace Miberia.GP.Sql.Ast
             {
                 // The reads must come in the same order as the writes in WriteChildren. The
                 // trailing 0 selects the constructor without location info.
-                return new GPCursorProperties(Option<GPKeyword>.Read(ctx), Option<SqlCursorSensitivity>.Read(ctx), Option<SqlCursorScrollability>.Read(ctx), Option<GPParallelRetrieve>.Read(ctx), (GPKeyword)ctx.Read(), Sequence<SqlCursorOption>.Read(ctx), 0);
+                return new GPCursorProperties(Option<SqlKeyword>.Read(ctx), Option<SqlCursorSensitivity>.Read(ctx), Option<SqlCursorScrollability>.Read(ctx), Option<GPParallelRetrieve>.Read(ctx), (SqlKeyword)ctx.Read(), Sequence<SqlCursorOption>.Read(ctx), 0);
             }
         }
 
@@ -348,7 +352,7 @@ namespace Miberia.GP.Sql.Ast
             // Binary maps three ways: null keeps the current keyword, true creates the Binary
             // keyword, and false clears it to an empty option. Cursor is always taken from this
             // node, since Copy has no parameter for it.
-            var result = GPEmit.Instance.CreateCursorProperties(binary.HasValue ? binary.Value ? (Option<GPKeyword>)(GPKeyword)Keyword.Binary : Option.Empty : Binary, sensitivity.HasValue ? sensitivity.Value : Sensitivity, scrollability.HasValue ? scrollability.Value : Scrollability, parallelRetrieve.HasValue ? parallelRetrieve.Value : ParallelRetrieve, Cursor, cursorOptions ?? CursorOptions);
+            var result = GPEmit.Instance.CreateCursorProperties(binary.HasValue ? binary.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Binary : Option.Empty : Binary, sensitivity.HasValue ? sensitivity.Value : Sensitivity, scrollability.HasValue ? scrollability.Value : Scrollability, parallelRetrieve.HasValue ? parallelRetrieve.Value : ParallelRetrieve, Cursor, cursorOptions ?? CursorOptions);
             // The copy is linked to this node for tracking before it is returned, so callers of
             // Copy and of BuildImpl see the same tracking.
             this.TrackCopy(result, trackerTokenSource);

@@ -10,16 +10,14 @@ namespace Miberia.GP.Sql.Ast
     /// root attributes, so the group and number must match what the visitor setup expects for this
     /// dialect.
     /// </summary>
-    [DelegateProviderBase.DelegateProviderRoot(DelegateProviderGroup.SqlFlavor1, 106)]
-    [ExcludeFromCodeCoverage]
-    public abstract class GPDelegateProvider<TContext> : PgDelegateProvider<TContext>
+    public abstract partial class GPDelegateProvider<TContext> : PgDelegateProvider<TContext>
     {
         /// <summary>
         /// Forwards every walk stage for GPDistributedByBody to the owning provider. A subclass
         /// overrides only the owner's hooks and never touches the walk itself. Each delegate below
         /// follows the same pattern for its own node type.
         /// </summary>
-        private class DistributedByBodyDelegate : AstDelegate<GPDistributedByBody, TContext>
+        private partial class DistributedByBodyDelegate : AstDelegate<GPDistributedByBody, TContext>
         {
             /// <summary>
             /// The owner is held so that each stage reaches the hook overrides of the concrete

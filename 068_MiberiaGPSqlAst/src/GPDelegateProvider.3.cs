@@ -1,6 +1,6 @@
 namespace Miberia.GP.Sql.Ast
 {
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
     using Miberia.AnsiSql.AST;
     using Miberia.Pg.Sql.Ast;
 

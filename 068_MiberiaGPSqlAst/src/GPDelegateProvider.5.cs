@@ -1,9 +1,4 @@
-using Zenletia.Common.AssemblyDelegateProviders;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Data.SqlServer.AST;
-using Zenletia.Common.Formatter;
-using Zenletia.Common.Script.Ast;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast;
@@ -14,8 +9,6 @@ namespace Miberia.GP.Sql.Ast
 {
     #region Visitor Delegate Hookup
 
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    [DelegateProviderRoot(typeof(GenericDelegateProvider<,>))]
     public abstract partial class GPDelegateProvider<TContext>: PgDelegateProvider<TContext>
     {
 
@@ -27,31 +20,31 @@ namespace Miberia.GP.Sql.Ast
         /// DelegateRequest attribute ties each method to its step, so changing the attribute moves
         /// the method to a different point in the walk.
         /// </summary>
-        [DelegateRequest(VisitorRequest.PreVisit)] //GPLogErrorsClause
+        [DelegateRequest(2, 50, VisitorRequest.EnterNode)] //GPLogErrorsClause
         protected virtual void EnterNodeLogErrorsClause(GPLogErrorsClause node, TContext ctx) { EnterNodeCompound(node, ctx); }
         /// <summary>
         /// Exit mirrors entry: it forwards to the compound exit handler, so a subclass that
         /// overrides EnterNode usually needs the matching ExitNode for balanced state in ctx.
         /// </summary>
-        [DelegateRequest(VisitorRequest.PostVisit)] //GPLogErrorsClause
+        [DelegateRequest(2, 50, VisitorRequest.ExitNode)] //GPLogErrorsClause
         protected virtual void ExitNodeLogErrorsClause(GPLogErrorsClause node, TContext ctx) { ExitNodeCompound(node, ctx); }
         /// <summary>
         /// GPAtValue has no more specific parent handler here, so all five of its callbacks fall
         /// back to the compound handlers.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Visit)] //GPAtValue
+        [DelegateRequest(2, 51, VisitorRequest.Visit)] //GPAtValue
         protected virtual void VisitAtValue(GPAtValue node, TContext ctx) { VisitCompound(node, ctx); }
         /// <summary>
         /// BeforeChildren and AfterChildren bracket the traversal of the node's children, while
         /// PreVisit and PostVisit bracket the whole node.
         /// </summary>
-        [DelegateRequest(VisitorRequest.BeforeChildren)] //GPAtValue
+        [DelegateRequest(2, 51, VisitorRequest.BeforeChildren)] //GPAtValue
         protected virtual void BeforeChildrenAtValue(GPAtValue node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.AfterChildren)] //GPAtValue
+        [DelegateRequest(2, 51, VisitorRequest.AfterChildren)] //GPAtValue
         protected virtual void AfterChildrenAtValue(GPAtValue node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.PreVisit)] //GPAtValue
+        [DelegateRequest(2, 51, VisitorRequest.EnterNode)] //GPAtValue
         protected virtual void EnterNodeAtValue(GPAtValue node, TContext ctx) { EnterNodeCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.PostVisit)] //GPAtValue
+        [DelegateRequest(2, 51, VisitorRequest.ExitNode)] //GPAtValue
         protected virtual void ExitNodeAtValue(GPAtValue node, TContext ctx) { ExitNodeCompound(node, ctx); }
         /// <summary>
         /// Column-reference variants fall back to the storage-directive handlers, not to the
@@ -59,182 +52,182 @@ namespace Miberia.GP.Sql.Ast
         /// also covers GPColumnReferenceColumnName and GPColumnReferenceDefault. A subclass that
         /// overrides only the compound handlers will not see these nodes through that path.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Visit)] //GPColumnReferenceColumnName
+        [DelegateRequest(2, 52, VisitorRequest.Visit)] //GPColumnReferenceColumnName
         protected virtual void VisitColumnReferenceColumnName(GPColumnReferenceColumnName node, TContext ctx) { VisitColumnReferenceStorageDirective(node, ctx); }
-        [DelegateRequest(VisitorRequest.BeforeChildren)] //GPColumnReferenceColumnName
+        [DelegateRequest(2, 52, VisitorRequest.BeforeChildren)] //GPColumnReferenceColumnName
         protected virtual void BeforeChildrenColumnReferenceColumnName(GPColumnReferenceColumnName node, TContext ctx) { BeforeChildrenColumnReferenceStorageDirective(node, ctx); }
-        [DelegateRequest(VisitorRequest.AfterChildren)] //GPColumnReferenceColumnName
+        [DelegateRequest(2, 52, VisitorRequest.AfterChildren)] //GPColumnReferenceColumnName
         protected virtual void AfterChildrenColumnReferenceColumnName(GPColumnReferenceColumnName node, TContext ctx) { AfterChildrenColumnReferenceStorageDirective(node, ctx); }
-        [DelegateRequest(VisitorRequest.PreVisit)] //GPColumnReferenceColumnName
+        [DelegateRequest(2, 52, VisitorRequest.EnterNode)] //GPColumnReferenceColumnName
         protected virtual void EnterNodeColumnReferenceColumnName(GPColumnReferenceColumnName node, TContext ctx) { EnterNodeColumnReferenceStorageDirective(node, ctx); }
-        [DelegateRequest(VisitorRequest.PostVisit)] //GPColumnReferenceColumnName
+        [DelegateRequest(2, 52, VisitorRequest.ExitNode)] //GPColumnReferenceColumnName
         protected virtual void ExitNodeColumnReferenceColumnName(GPColumnReferenceColumnName node, TContext ctx) { ExitNodeColumnReferenceStorageDirective(node, ctx); }
         /// <summary>
         /// Same fallback as the column-name variant: every callback for GPColumnReferenceDefault
         /// forwards to the matching ColumnReferenceStorageDirective callback.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Visit)] //GPColumnReferenceDefault
+        [DelegateRequest(2, 53, VisitorRequest.Visit)] //GPColumnReferenceDefault
         protected virtual void VisitColumnReferenceDefault(GPColumnReferenceDefault node, TContext ctx) { VisitColumnReferenceStorageDirective(node, ctx); }
-        [DelegateRequest(VisitorRequest.BeforeChildren)] //GPColumnReferenceDefault
+        [DelegateRequest(2, 53, VisitorRequest.BeforeChildren)] //GPColumnReferenceDefault
         protected virtual void BeforeChildrenColumnReferenceDefault(GPColumnReferenceDefault node, TContext ctx) { BeforeChildrenColumnReferenceStorageDirective(node, ctx); }
-        [DelegateRequest(VisitorRequest.AfterChildren)] //GPColumnReferenceDefault
+        [DelegateRequest(2, 53, VisitorRequest.AfterChildren)] //GPColumnReferenceDefault
         protected virtual void AfterChildrenColumnReferenceDefault(GPColumnReferenceDefault node, TContext ctx) { AfterChildrenColumnReferenceStorageDirective(node, ctx); }
-        [DelegateRequest(VisitorRequest.PreVisit)] //GPColumnReferenceDefault
+        [DelegateRequest(2, 53, VisitorRequest.EnterNode)] //GPColumnReferenceDefault
         protected virtual void EnterNodeColumnReferenceDefault(GPColumnReferenceDefault node, TContext ctx) { EnterNodeColumnReferenceStorageDirective(node, ctx); }
-        [DelegateRequest(VisitorRequest.PostVisit)] //GPColumnReferenceDefault
+        [DelegateRequest(2, 53, VisitorRequest.ExitNode)] //GPColumnReferenceDefault
         protected virtual void ExitNodeColumnReferenceDefault(GPColumnReferenceDefault node, TContext ctx) { ExitNodeColumnReferenceStorageDirective(node, ctx); }
         /// <summary>
         /// GPEncoding is handled as a plain compound node unless a subclass overrides these
         /// callbacks.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Visit)] //GPEncoding
+        [DelegateRequest(2, 54, VisitorRequest.Visit)] //GPEncoding
         protected virtual void VisitEncoding(GPEncoding node, TContext ctx) { VisitCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.BeforeChildren)] //GPEncoding
+        [DelegateRequest(2, 54, VisitorRequest.BeforeChildren)] //GPEncoding
         protected virtual void BeforeChildrenEncoding(GPEncoding node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.AfterChildren)] //GPEncoding
+        [DelegateRequest(2, 54, VisitorRequest.AfterChildren)] //GPEncoding
         protected virtual void AfterChildrenEncoding(GPEncoding node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.PreVisit)] //GPEncoding
+        [DelegateRequest(2, 54, VisitorRequest.EnterNode)] //GPEncoding
         protected virtual void EnterNodeEncoding(GPEncoding node, TContext ctx) { EnterNodeCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.PostVisit)] //GPEncoding
+        [DelegateRequest(2, 54, VisitorRequest.ExitNode)] //GPEncoding
         protected virtual void ExitNodeEncoding(GPEncoding node, TContext ctx) { ExitNodeCompound(node, ctx); }
         /// <summary>
         /// GPIntoPartition falls back to the compound handlers for every step.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Visit)] //GPIntoPartition
+        [DelegateRequest(2, 55, VisitorRequest.Visit)] //GPIntoPartition
         protected virtual void VisitIntoPartition(GPIntoPartition node, TContext ctx) { VisitCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.BeforeChildren)] //GPIntoPartition
+        [DelegateRequest(2, 55, VisitorRequest.BeforeChildren)] //GPIntoPartition
         protected virtual void BeforeChildrenIntoPartition(GPIntoPartition node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.AfterChildren)] //GPIntoPartition
+        [DelegateRequest(2, 55, VisitorRequest.AfterChildren)] //GPIntoPartition
         protected virtual void AfterChildrenIntoPartition(GPIntoPartition node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.PreVisit)] //GPIntoPartition
+        [DelegateRequest(2, 55, VisitorRequest.EnterNode)] //GPIntoPartition
         protected virtual void EnterNodeIntoPartition(GPIntoPartition node, TContext ctx) { EnterNodeCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.PostVisit)] //GPIntoPartition
+        [DelegateRequest(2, 55, VisitorRequest.ExitNode)] //GPIntoPartition
         protected virtual void ExitNodeIntoPartition(GPIntoPartition node, TContext ctx) { ExitNodeCompound(node, ctx); }
         /// <summary>
         /// The column body is a compound node here. It is separate from the AfterPartitionElement
         /// family below, so overriding that family does not affect it.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Visit)] //GPAfterPartitionColumnBody
+        [DelegateRequest(2, 56, VisitorRequest.Visit)] //GPAfterPartitionColumnBody
         protected virtual void VisitAfterPartitionColumnBody(GPAfterPartitionColumnBody node, TContext ctx) { VisitCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.BeforeChildren)] //GPAfterPartitionColumnBody
+        [DelegateRequest(2, 56, VisitorRequest.BeforeChildren)] //GPAfterPartitionColumnBody
         protected virtual void BeforeChildrenAfterPartitionColumnBody(GPAfterPartitionColumnBody node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.AfterChildren)] //GPAfterPartitionColumnBody
+        [DelegateRequest(2, 56, VisitorRequest.AfterChildren)] //GPAfterPartitionColumnBody
         protected virtual void AfterChildrenAfterPartitionColumnBody(GPAfterPartitionColumnBody node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.PreVisit)] //GPAfterPartitionColumnBody
+        [DelegateRequest(2, 56, VisitorRequest.EnterNode)] //GPAfterPartitionColumnBody
         protected virtual void EnterNodeAfterPartitionColumnBody(GPAfterPartitionColumnBody node, TContext ctx) { EnterNodeCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.PostVisit)] //GPAfterPartitionColumnBody
+        [DelegateRequest(2, 56, VisitorRequest.ExitNode)] //GPAfterPartitionColumnBody
         protected virtual void ExitNodeAfterPartitionColumnBody(GPAfterPartitionColumnBody node, TContext ctx) { ExitNodeCompound(node, ctx); }
         /// <summary>
         /// The column, tablespace and with variants all forward to the AfterPartitionElement
         /// handlers. Overriding those handlers changes all three at once. Overriding one variant
         /// leaves the other two on the shared path.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Visit)] //GPAfterPartitionElementColumn
+        [DelegateRequest(2, 57, VisitorRequest.Visit)] //GPAfterPartitionElementColumn
         protected virtual void VisitAfterPartitionElementColumn(GPAfterPartitionElementColumn node, TContext ctx) { VisitAfterPartitionElement(node, ctx); }
-        [DelegateRequest(VisitorRequest.BeforeChildren)] //GPAfterPartitionElementColumn
+        [DelegateRequest(2, 57, VisitorRequest.BeforeChildren)] //GPAfterPartitionElementColumn
         protected virtual void BeforeChildrenAfterPartitionElementColumn(GPAfterPartitionElementColumn node, TContext ctx) { BeforeChildrenAfterPartitionElement(node, ctx); }
-        [DelegateRequest(VisitorRequest.AfterChildren)] //GPAfterPartitionElementColumn
+        [DelegateRequest(2, 57, VisitorRequest.AfterChildren)] //GPAfterPartitionElementColumn
         protected virtual void AfterChildrenAfterPartitionElementColumn(GPAfterPartitionElementColumn node, TContext ctx) { AfterChildrenAfterPartitionElement(node, ctx); }
-        [DelegateRequest(VisitorRequest.PreVisit)] //GPAfterPartitionElementColumn
+        [DelegateRequest(2, 57, VisitorRequest.EnterNode)] //GPAfterPartitionElementColumn
         protected virtual void EnterNodeAfterPartitionElementColumn(GPAfterPartitionElementColumn node, TContext ctx) { EnterNodeAfterPartitionElement(node, ctx); }
-        [DelegateRequest(VisitorRequest.PostVisit)] //GPAfterPartitionElementColumn
+        [DelegateRequest(2, 57, VisitorRequest.ExitNode)] //GPAfterPartitionElementColumn
         protected virtual void ExitNodeAfterPartitionElementColumn(GPAfterPartitionElementColumn node, TContext ctx) { ExitNodeAfterPartitionElement(node, ctx); }
         /// <summary>
         /// The tablespace variant shares the AfterPartitionElement fallback with the column and
         /// with variants.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Visit)] //GPAfterPartitionElementTableSpace
+        [DelegateRequest(2, 58, VisitorRequest.Visit)] //GPAfterPartitionElementTableSpace
         protected virtual void VisitAfterPartitionElementTableSpace(GPAfterPartitionElementTableSpace node, TContext ctx) { VisitAfterPartitionElement(node, ctx); }
-        [DelegateRequest(VisitorRequest.BeforeChildren)] //GPAfterPartitionElementTableSpace
+        [DelegateRequest(2, 58, VisitorRequest.BeforeChildren)] //GPAfterPartitionElementTableSpace
         protected virtual void BeforeChildrenAfterPartitionElementTableSpace(GPAfterPartitionElementTableSpace node, TContext ctx) { BeforeChildrenAfterPartitionElement(node, ctx); }
-        [DelegateRequest(VisitorRequest.AfterChildren)] //GPAfterPartitionElementTableSpace
+        [DelegateRequest(2, 58, VisitorRequest.AfterChildren)] //GPAfterPartitionElementTableSpace
         protected virtual void AfterChildrenAfterPartitionElementTableSpace(GPAfterPartitionElementTableSpace node, TContext ctx) { AfterChildrenAfterPartitionElement(node, ctx); }
-        [DelegateRequest(VisitorRequest.PreVisit)] //GPAfterPartitionElementTableSpace
+        [DelegateRequest(2, 58, VisitorRequest.EnterNode)] //GPAfterPartitionElementTableSpace
         protected virtual void EnterNodeAfterPartitionElementTableSpace(GPAfterPartitionElementTableSpace node, TContext ctx) { EnterNodeAfterPartitionElement(node, ctx); }
-        [DelegateRequest(VisitorRequest.PostVisit)] //GPAfterPartitionElementTableSpace
+        [DelegateRequest(2, 58, VisitorRequest.ExitNode)] //GPAfterPartitionElementTableSpace
         protected virtual void ExitNodeAfterPartitionElementTableSpace(GPAfterPartitionElementTableSpace node, TContext ctx) { ExitNodeAfterPartitionElement(node, ctx); }
         /// <summary>
         /// The with variant shares the AfterPartitionElement fallback with the column and
         /// tablespace variants.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Visit)] //GPAfterPartitionElementWith
+        [DelegateRequest(2, 59, VisitorRequest.Visit)] //GPAfterPartitionElementWith
         protected virtual void VisitAfterPartitionElementWith(GPAfterPartitionElementWith node, TContext ctx) { VisitAfterPartitionElement(node, ctx); }
-        [DelegateRequest(VisitorRequest.BeforeChildren)] //GPAfterPartitionElementWith
+        [DelegateRequest(2, 59, VisitorRequest.BeforeChildren)] //GPAfterPartitionElementWith
         protected virtual void BeforeChildrenAfterPartitionElementWith(GPAfterPartitionElementWith node, TContext ctx) { BeforeChildrenAfterPartitionElement(node, ctx); }
-        [DelegateRequest(VisitorRequest.AfterChildren)] //GPAfterPartitionElementWith
+        [DelegateRequest(2, 59, VisitorRequest.AfterChildren)] //GPAfterPartitionElementWith
         protected virtual void AfterChildrenAfterPartitionElementWith(GPAfterPartitionElementWith node, TContext ctx) { AfterChildrenAfterPartitionElement(node, ctx); }
-        [DelegateRequest(VisitorRequest.PreVisit)] //GPAfterPartitionElementWith
+        [DelegateRequest(2, 59, VisitorRequest.EnterNode)] //GPAfterPartitionElementWith
         protected virtual void EnterNodeAfterPartitionElementWith(GPAfterPartitionElementWith node, TContext ctx) { EnterNodeAfterPartitionElement(node, ctx); }
-        [DelegateRequest(VisitorRequest.PostVisit)] //GPAfterPartitionElementWith
+        [DelegateRequest(2, 59, VisitorRequest.ExitNode)] //GPAfterPartitionElementWith
         protected virtual void ExitNodeAfterPartitionElementWith(GPAfterPartitionElementWith node, TContext ctx) { ExitNodeAfterPartitionElement(node, ctx); }
         /// <summary>
         /// Chained and parenthesized partition specs are both plain compound nodes here. They share
         /// no handler other than the compound one.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Visit)] //GPChainedPartitionSpec
+        [DelegateRequest(2, 60, VisitorRequest.Visit)] //GPChainedPartitionSpec
         protected virtual void VisitChainedPartitionSpec(GPChainedPartitionSpec node, TContext ctx) { VisitCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.BeforeChildren)] //GPChainedPartitionSpec
+        [DelegateRequest(2, 60, VisitorRequest.BeforeChildren)] //GPChainedPartitionSpec
         protected virtual void BeforeChildrenChainedPartitionSpec(GPChainedPartitionSpec node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.AfterChildren)] //GPChainedPartitionSpec
+        [DelegateRequest(2, 60, VisitorRequest.AfterChildren)] //GPChainedPartitionSpec
         protected virtual void AfterChildrenChainedPartitionSpec(GPChainedPartitionSpec node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.PreVisit)] //GPChainedPartitionSpec
+        [DelegateRequest(2, 60, VisitorRequest.EnterNode)] //GPChainedPartitionSpec
         protected virtual void EnterNodeChainedPartitionSpec(GPChainedPartitionSpec node, TContext ctx) { EnterNodeCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.PostVisit)] //GPChainedPartitionSpec
+        [DelegateRequest(2, 60, VisitorRequest.ExitNode)] //GPChainedPartitionSpec
         protected virtual void ExitNodeChainedPartitionSpec(GPChainedPartitionSpec node, TContext ctx) { ExitNodeCompound(node, ctx); }
         /// <summary>
         /// Default and end partition elements forward to the PartitionElementBody handlers rather
         /// than to the compound ones, so they follow whatever a subclass defines for a partition
         /// element body.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Visit)] //GPDefaultPartitionElement
+        [DelegateRequest(2, 61, VisitorRequest.Visit)] //GPDefaultPartitionElement
         protected virtual void VisitDefaultPartitionElement(GPDefaultPartitionElement node, TContext ctx) { VisitPartitionElementBody(node, ctx); }
-        [DelegateRequest(VisitorRequest.BeforeChildren)] //GPDefaultPartitionElement
+        [DelegateRequest(2, 61, VisitorRequest.BeforeChildren)] //GPDefaultPartitionElement
         protected virtual void BeforeChildrenDefaultPartitionElement(GPDefaultPartitionElement node, TContext ctx) { BeforeChildrenPartitionElementBody(node, ctx); }
-        [DelegateRequest(VisitorRequest.AfterChildren)] //GPDefaultPartitionElement
+        [DelegateRequest(2, 61, VisitorRequest.AfterChildren)] //GPDefaultPartitionElement
         protected virtual void AfterChildrenDefaultPartitionElement(GPDefaultPartitionElement node, TContext ctx) { AfterChildrenPartitionElementBody(node, ctx); }
-        [DelegateRequest(VisitorRequest.PreVisit)] //GPDefaultPartitionElement
+        [DelegateRequest(2, 61, VisitorRequest.EnterNode)] //GPDefaultPartitionElement
         protected virtual void EnterNodeDefaultPartitionElement(GPDefaultPartitionElement node, TContext ctx) { EnterNodePartitionElementBody(node, ctx); }
-        [DelegateRequest(VisitorRequest.PostVisit)] //GPDefaultPartitionElement
+        [DelegateRequest(2, 61, VisitorRequest.ExitNode)] //GPDefaultPartitionElement
         protected virtual void ExitNodeDefaultPartitionElement(GPDefaultPartitionElement node, TContext ctx) { ExitNodePartitionElementBody(node, ctx); }
         /// <summary>
         /// The end element uses the same PartitionElementBody fallback as the default element.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Visit)] //GPEndPartitionElement
+        [DelegateRequest(2, 62, VisitorRequest.Visit)] //GPEndPartitionElement
         protected virtual void VisitEndPartitionElement(GPEndPartitionElement node, TContext ctx) { VisitPartitionElementBody(node, ctx); }
-        [DelegateRequest(VisitorRequest.BeforeChildren)] //GPEndPartitionElement
+        [DelegateRequest(2, 62, VisitorRequest.BeforeChildren)] //GPEndPartitionElement
         protected virtual void BeforeChildrenEndPartitionElement(GPEndPartitionElement node, TContext ctx) { BeforeChildrenPartitionElementBody(node, ctx); }
-        [DelegateRequest(VisitorRequest.AfterChildren)] //GPEndPartitionElement
+        [DelegateRequest(2, 62, VisitorRequest.AfterChildren)] //GPEndPartitionElement
         protected virtual void AfterChildrenEndPartitionElement(GPEndPartitionElement node, TContext ctx) { AfterChildrenPartitionElementBody(node, ctx); }
-        [DelegateRequest(VisitorRequest.PreVisit)] //GPEndPartitionElement
+        [DelegateRequest(2, 62, VisitorRequest.EnterNode)] //GPEndPartitionElement
         protected virtual void EnterNodeEndPartitionElement(GPEndPartitionElement node, TContext ctx) { EnterNodePartitionElementBody(node, ctx); }
-        [DelegateRequest(VisitorRequest.PostVisit)] //GPEndPartitionElement
+        [DelegateRequest(2, 62, VisitorRequest.ExitNode)] //GPEndPartitionElement
         protected virtual void ExitNodeEndPartitionElement(GPEndPartitionElement node, TContext ctx) { ExitNodePartitionElementBody(node, ctx); }
         /// <summary>
         /// GPEveryPartitionElement forwards to the compound handlers, not to the
         /// PartitionElementBody handlers used by the default and end elements.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Visit)] //GPEveryPartitionElement
+        [DelegateRequest(2, 63, VisitorRequest.Visit)] //GPEveryPartitionElement
         protected virtual void VisitEveryPartitionElement(GPEveryPartitionElement node, TContext ctx) { VisitCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.BeforeChildren)] //GPEveryPartitionElement
+        [DelegateRequest(2, 63, VisitorRequest.BeforeChildren)] //GPEveryPartitionElement
         protected virtual void BeforeChildrenEveryPartitionElement(GPEveryPartitionElement node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.AfterChildren)] //GPEveryPartitionElement
+        [DelegateRequest(2, 63, VisitorRequest.AfterChildren)] //GPEveryPartitionElement
         protected virtual void AfterChildrenEveryPartitionElement(GPEveryPartitionElement node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.PreVisit)] //GPEveryPartitionElement
+        [DelegateRequest(2, 63, VisitorRequest.EnterNode)] //GPEveryPartitionElement
         protected virtual void EnterNodeEveryPartitionElement(GPEveryPartitionElement node, TContext ctx) { EnterNodeCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.PostVisit)] //GPEveryPartitionElement
+        [DelegateRequest(2, 63, VisitorRequest.ExitNode)] //GPEveryPartitionElement
         protected virtual void ExitNodeEveryPartitionElement(GPEveryPartitionElement node, TContext ctx) { ExitNodeCompound(node, ctx); }
         /// <summary>
         /// Parenthesized specs fall back to the compound handlers for every step.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Visit)] //GPParenthesizedPartitionSpec
+        [DelegateRequest(2, 64, VisitorRequest.Visit)] //GPParenthesizedPartitionSpec
         protected virtual void VisitParenthesizedPartitionSpec(GPParenthesizedPartitionSpec node, TContext ctx) { VisitCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.BeforeChildren)] //GPParenthesizedPartitionSpec
+        [DelegateRequest(2, 64, VisitorRequest.BeforeChildren)] //GPParenthesizedPartitionSpec
         protected virtual void BeforeChildrenParenthesizedPartitionSpec(GPParenthesizedPartitionSpec node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.AfterChildren)] //GPParenthesizedPartitionSpec
+        [DelegateRequest(2, 64, VisitorRequest.AfterChildren)] //GPParenthesizedPartitionSpec
         protected virtual void AfterChildrenParenthesizedPartitionSpec(GPParenthesizedPartitionSpec node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.PreVisit)] //GPParenthesizedPartitionSpec
+        [DelegateRequest(2, 64, VisitorRequest.EnterNode)] //GPParenthesizedPartitionSpec
         protected virtual void EnterNodeParenthesizedPartitionSpec(GPParenthesizedPartitionSpec node, TContext ctx) { EnterNodeCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.PostVisit)] //GPParenthesizedPartitionSpec
+        [DelegateRequest(2, 64, VisitorRequest.ExitNode)] //GPParenthesizedPartitionSpec
         protected virtual void ExitNodeParenthesizedPartitionSpec(GPParenthesizedPartitionSpec node, TContext ctx) { ExitNodeCompound(node, ctx); }
         /// <summary>
         /// The cast to PgPartitionBy is what keeps this from calling itself. Without it, overload
@@ -244,64 +237,64 @@ namespace Miberia.GP.Sql.Ast
         /// overrides it. The same cast is needed in each of the other four PartitionBy callbacks
         /// below.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Visit)] //GPPartitionBy
+        [DelegateRequest(2, 65, VisitorRequest.Visit)] //GPPartitionBy
         protected virtual void VisitPartitionBy(GPPartitionBy node, TContext ctx) { VisitPartitionBy((PgPartitionBy)node, ctx); }
         /// <summary>
         /// Cast for the same reason as the Visit callback above: dropping it makes this method call
         /// itself endlessly.
         /// </summary>
-        [DelegateRequest(VisitorRequest.BeforeChildren)] //GPPartitionBy
+        [DelegateRequest(2, 65, VisitorRequest.BeforeChildren)] //GPPartitionBy
         protected virtual void BeforeChildrenPartitionBy(GPPartitionBy node, TContext ctx) { BeforeChildrenPartitionBy((PgPartitionBy)node, ctx); }
         /// <summary>
         /// Cast to PgPartitionBy so the call reaches the inherited handler rather than this
         /// overload.
         /// </summary>
-        [DelegateRequest(VisitorRequest.AfterChildren)] //GPPartitionBy
+        [DelegateRequest(2, 65, VisitorRequest.AfterChildren)] //GPPartitionBy
         protected virtual void AfterChildrenPartitionBy(GPPartitionBy node, TContext ctx) { AfterChildrenPartitionBy((PgPartitionBy)node, ctx); }
         /// <summary>
         /// Cast to PgPartitionBy so entry falls back to the inherited handler and does not recurse.
         /// </summary>
-        [DelegateRequest(VisitorRequest.PreVisit)] //GPPartitionBy
+        [DelegateRequest(2, 65, VisitorRequest.EnterNode)] //GPPartitionBy
         protected virtual void EnterNodePartitionBy(GPPartitionBy node, TContext ctx) { EnterNodePartitionBy((PgPartitionBy)node, ctx); }
         /// <summary>
         /// Cast to PgPartitionBy so exit falls back to the inherited handler and does not recurse.
         /// </summary>
-        [DelegateRequest(VisitorRequest.PostVisit)] //GPPartitionBy
+        [DelegateRequest(2, 65, VisitorRequest.ExitNode)] //GPPartitionBy
         protected virtual void ExitNodePartitionBy(GPPartitionBy node, TContext ctx) { ExitNodePartitionBy((PgPartitionBy)node, ctx); }
         /// <summary>
         /// GPPartitionElement forwards straight to the compound handlers. It does not go through
         /// PartitionElementBody, so overrides there do not reach it.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Visit)] //GPPartitionElement
+        [DelegateRequest(2, 66, VisitorRequest.Visit)] //GPPartitionElement
         protected virtual void VisitPartitionElement(GPPartitionElement node, TContext ctx) { VisitCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.BeforeChildren)] //GPPartitionElement
+        [DelegateRequest(2, 66, VisitorRequest.BeforeChildren)] //GPPartitionElement
         protected virtual void BeforeChildrenPartitionElement(GPPartitionElement node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.AfterChildren)] //GPPartitionElement
+        [DelegateRequest(2, 66, VisitorRequest.AfterChildren)] //GPPartitionElement
         protected virtual void AfterChildrenPartitionElement(GPPartitionElement node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.PreVisit)] //GPPartitionElement
+        [DelegateRequest(2, 66, VisitorRequest.EnterNode)] //GPPartitionElement
         protected virtual void EnterNodePartitionElement(GPPartitionElement node, TContext ctx) { EnterNodeCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.PostVisit)] //GPPartitionElement
+        [DelegateRequest(2, 66, VisitorRequest.ExitNode)] //GPPartitionElement
         protected virtual void ExitNodePartitionElement(GPPartitionElement node, TContext ctx) { ExitNodeCompound(node, ctx); }
         /// <summary>
         /// An element with a subpartition spec is also handled as a plain compound node by default.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Visit)] //GPPartitionElementWithSubpartitionSpec
+        [DelegateRequest(2, 67, VisitorRequest.Visit)] //GPPartitionElementWithSubpartitionSpec
         protected virtual void VisitPartitionElementWithSubpartitionSpec(GPPartitionElementWithSubpartitionSpec node, TContext ctx) { VisitCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.BeforeChildren)] //GPPartitionElementWithSubpartitionSpec
+        [DelegateRequest(2, 67, VisitorRequest.BeforeChildren)] //GPPartitionElementWithSubpartitionSpec
         protected virtual void BeforeChildrenPartitionElementWithSubpartitionSpec(GPPartitionElementWithSubpartitionSpec node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.AfterChildren)] //GPPartitionElementWithSubpartitionSpec
+        [DelegateRequest(2, 67, VisitorRequest.AfterChildren)] //GPPartitionElementWithSubpartitionSpec
         protected virtual void AfterChildrenPartitionElementWithSubpartitionSpec(GPPartitionElementWithSubpartitionSpec node, TContext ctx) { AfterChildrenCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.PreVisit)] //GPPartitionElementWithSubpartitionSpec
+        [DelegateRequest(2, 67, VisitorRequest.EnterNode)] //GPPartitionElementWithSubpartitionSpec
         protected virtual void EnterNodePartitionElementWithSubpartitionSpec(GPPartitionElementWithSubpartitionSpec node, TContext ctx) { EnterNodeCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.PostVisit)] //GPPartitionElementWithSubpartitionSpec
+        [DelegateRequest(2, 67, VisitorRequest.ExitNode)] //GPPartitionElementWithSubpartitionSpec
         protected virtual void ExitNodePartitionElementWithSubpartitionSpec(GPPartitionElementWithSubpartitionSpec node, TContext ctx) { ExitNodeCompound(node, ctx); }
         /// <summary>
         /// GPPartitionName registers only Visit and BeforeChildren in this part of the class, and
         /// both forward to the compound handlers.
         /// </summary>
-        [DelegateRequest(VisitorRequest.Visit)] //GPPartitionName
+        [DelegateRequest(2, 68, VisitorRequest.Visit)] //GPPartitionName
         protected virtual void VisitPartitionName(GPPartitionName node, TContext ctx) { VisitCompound(node, ctx); }
-        [DelegateRequest(VisitorRequest.BeforeChildren)] //GPPartitionName
+        [DelegateRequest(2, 68, VisitorRequest.BeforeChildren)] //GPPartitionName
         protected virtual void BeforeChildrenPartitionName(GPPartitionName node, TContext ctx) { BeforeChildrenCompound(node, ctx); }
     }
     #endregion

@@ -7,18 +7,10 @@ using Miberia.GP.Sql.Ast;
 
 namespace Miberia.GP.Sql.Ast
 {
-    [ExcludeFromCodeCoverage]
-    [DelegateProviderBase.DelegateProviderRootAttribute(2, 106)]
     public abstract partial class GPDelegateProvider<TContext> : Miberia.Pg.Sql.Ast.PgDelegateProvider<TContext>
     {
         private partial class AfterPartitionColumnBodyDelegate : AstDelegate<GPAfterPartitionColumnBody, TContext>
         {
-            /// <summary>
-            /// This partial class declares no constructor here, so whatever sets this field lives
-            /// in another part of the same class. Every hook below dereferences it, so any object
-            /// built with it left unset would throw on the first hook it receives.
-            /// </summary>
-            private readonly GPDelegateProvider<TContext> owner;
             /// <summary>
             /// Each override forwards the node and context unchanged to the matching owner method.
             /// When and in what order Visit, the children hooks and the enter/exit hooks fire is
@@ -903,12 +895,6 @@ namespace Miberia.GP.Sql.Ast
 
         private partial class DistributedByBodyDelegate : AstDelegate<GPDistributedByBody, TContext>
         {
-            /// <summary>
-            /// This partial class declares only the owner field here. Its hook overrides and the
-            /// constructor that binds the field must come from another part of the class, like the
-            /// other delegates in this file.
-            /// </summary>
-            private readonly GPDelegateProvider<TContext> owner;
         }
     }
 }

@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.Pg.Sql.Ast;
@@ -11,7 +10,7 @@ namespace Miberia.GP.Sql.Ast
 	[ExcludeFromCodeCoverage]
 	[DelegateProviderRoot(2, 106)]
 	public abstract partial class GPDelegateProvider<TContext>
-	: PgDelegateProvider<TContext>
+	: PgDelegateProvider<TContext> where TContext : class
 	{
 		/// <summary>
 		/// Abstract base for visitors of this dialect's syntax tree. Each node type gets five stage
@@ -41,27 +40,27 @@ namespace Miberia.GP.Sql.Ast
 		[DelegateRequest(2, 0, VisitorRequest.Visit)]
 		protected virtual void VisitAlterExternalTable(GPAlterExternalTable node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).VisitAlterStatement(node, ctx);
+			this.VisitAlterStatement(node, ctx);
 		}
 		[DelegateRequest(2, 0, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAlterExternalTable(GPAlterExternalTable node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).BeforeChildrenAlterStatement(node, ctx);
+			this.BeforeChildrenAlterStatement(node, ctx);
 		}
 		[DelegateRequest(2, 0, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAlterExternalTable(GPAlterExternalTable node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).AfterChildrenAlterStatement(node, ctx);
+			this.AfterChildrenAlterStatement(node, ctx);
 		}
 		[DelegateRequest(2, 0, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAlterExternalTable(GPAlterExternalTable node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).EnterNodeAlterStatement(node, ctx);
+			this.EnterNodeAlterStatement(node, ctx);
 		}
 		[DelegateRequest(2, 0, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAlterExternalTable(GPAlterExternalTable node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).ExitNodeAlterStatement(node, ctx);
+			this.ExitNodeAlterStatement(node, ctx);
 		}
 		/// <summary>
 		/// Partition alterations are treated as generic compound nodes, not as alter statements. On
@@ -128,27 +127,27 @@ namespace Miberia.GP.Sql.Ast
 		[DelegateRequest(2, 3, VisitorRequest.Visit)]
 		protected virtual void VisitAlterProtocol(GPAlterProtocol node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).VisitAlterStatement(node, ctx);
+			this.VisitAlterStatement(node, ctx);
 		}
 		[DelegateRequest(2, 3, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAlterProtocol(GPAlterProtocol node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).BeforeChildrenAlterStatement(node, ctx);
+			this.BeforeChildrenAlterStatement(node, ctx);
 		}
 		[DelegateRequest(2, 3, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAlterProtocol(GPAlterProtocol node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).AfterChildrenAlterStatement(node, ctx);
+			this.AfterChildrenAlterStatement(node, ctx);
 		}
 		[DelegateRequest(2, 3, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAlterProtocol(GPAlterProtocol node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).EnterNodeAlterStatement(node, ctx);
+			this.EnterNodeAlterStatement(node, ctx);
 		}
 		[DelegateRequest(2, 3, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAlterProtocol(GPAlterProtocol node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).ExitNodeAlterStatement(node, ctx);
+			this.ExitNodeAlterStatement(node, ctx);
 		}
 		/// <summary>
 		/// Although it concerns partitions, this node forwards to the alter table action hooks and
@@ -158,27 +157,27 @@ namespace Miberia.GP.Sql.Ast
 		[DelegateRequest(2, 4, VisitorRequest.Visit)]
 		protected virtual void VisitAlterTableAlterPartition(GPAlterTableAlterPartition node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).VisitAlterTableAction(node, ctx);
+			this.VisitAlterTableAction(node, ctx);
 		}
 		[DelegateRequest(2, 4, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAlterTableAlterPartition(GPAlterTableAlterPartition node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).BeforeChildrenAlterTableAction(node, ctx);
+			this.BeforeChildrenAlterTableAction(node, ctx);
 		}
 		[DelegateRequest(2, 4, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAlterTableAlterPartition(GPAlterTableAlterPartition node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).AfterChildrenAlterTableAction(node, ctx);
+			this.AfterChildrenAlterTableAction(node, ctx);
 		}
 		[DelegateRequest(2, 4, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAlterTableAlterPartition(GPAlterTableAlterPartition node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).EnterNodeAlterTableAction(node, ctx);
+			this.EnterNodeAlterTableAction(node, ctx);
 		}
 		[DelegateRequest(2, 4, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAlterTableAlterPartition(GPAlterTableAlterPartition node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).ExitNodeAlterTableAction(node, ctx);
+			this.ExitNodeAlterTableAction(node, ctx);
 		}
 		/// <summary>
 		/// Setting a column encoding forwards to the alter column action hooks, so column-level
@@ -188,27 +187,27 @@ namespace Miberia.GP.Sql.Ast
 		[DelegateRequest(2, 5, VisitorRequest.Visit)]
 		protected virtual void VisitAlterTableSetEncoding(GPAlterTableSetEncoding node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).VisitAlterColumnAction(node, ctx);
+			this.VisitAlterColumnAction(node, ctx);
 		}
 		[DelegateRequest(2, 5, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAlterTableSetEncoding(GPAlterTableSetEncoding node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).BeforeChildrenAlterColumnAction(node, ctx);
+			this.BeforeChildrenAlterColumnAction(node, ctx);
 		}
 		[DelegateRequest(2, 5, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAlterTableSetEncoding(GPAlterTableSetEncoding node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).AfterChildrenAlterColumnAction(node, ctx);
+			this.AfterChildrenAlterColumnAction(node, ctx);
 		}
 		[DelegateRequest(2, 5, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAlterTableSetEncoding(GPAlterTableSetEncoding node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).EnterNodeAlterColumnAction(node, ctx);
+			this.EnterNodeAlterColumnAction(node, ctx);
 		}
 		[DelegateRequest(2, 5, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAlterTableSetEncoding(GPAlterTableSetEncoding node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).ExitNodeAlterColumnAction(node, ctx);
+			this.ExitNodeAlterColumnAction(node, ctx);
 		}
 		/// <summary>
 		/// Table-level storage settings share the alter table action path with the partition
@@ -217,27 +216,27 @@ namespace Miberia.GP.Sql.Ast
 		[DelegateRequest(2, 6, VisitorRequest.Visit)]
 		protected virtual void VisitAlterTableSetWith(GPAlterTableSetWith node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).VisitAlterTableAction(node, ctx);
+			this.VisitAlterTableAction(node, ctx);
 		}
 		[DelegateRequest(2, 6, VisitorRequest.BeforeChildren)]
 		protected virtual void BeforeChildrenAlterTableSetWith(GPAlterTableSetWith node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).BeforeChildrenAlterTableAction(node, ctx);
+			this.BeforeChildrenAlterTableAction(node, ctx);
 		}
 		[DelegateRequest(2, 6, VisitorRequest.AfterChildren)]
 		protected virtual void AfterChildrenAlterTableSetWith(GPAlterTableSetWith node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).AfterChildrenAlterTableAction(node, ctx);
+			this.AfterChildrenAlterTableAction(node, ctx);
 		}
 		[DelegateRequest(2, 6, VisitorRequest.EnterNode)]
 		protected virtual void EnterNodeAlterTableSetWith(GPAlterTableSetWith node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).EnterNodeAlterTableAction(node, ctx);
+			this.EnterNodeAlterTableAction(node, ctx);
 		}
 		[DelegateRequest(2, 6, VisitorRequest.ExitNode)]
 		protected virtual void ExitNodeAlterTableSetWith(GPAlterTableSetWith node, TContext ctx)
 		{
-			((SqlDelegateProvider<TContext>)this).ExitNodeAlterTableAction(node, ctx);
+			this.ExitNodeAlterTableAction(node, ctx);
 		}
 		/// <summary>
 		/// Add, alter default, drop, exchange, rename, set subpartition, split default, split and

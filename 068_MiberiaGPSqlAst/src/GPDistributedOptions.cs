@@ -6,8 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Sources;
-using Zenletia.Common.Messaging;
 using Zenletia.Common.Visitor;
 using System.ComponentModel.Composition;
 using Zenletia.Common;

@@ -3,7 +3,7 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -21,7 +21,7 @@ namespace Miberia.GP.Sql.Ast;
 /// </summary>
 public class GPDropExternalTableStatement: SqlDropTableStatement, IGPAst {
     public override ElementKind GetElementKind()
-      => GPElementKind.DropExternalTableStatement;
+      => ElementKind.DropExternalTable;
 
     #region constructors
     [ExcludeFromCodeCoverage]

@@ -164,11 +164,11 @@ public class GPDropPartition : GPPartitionAction
 	{
 		GPDropPartition copy = GPEmit.Instance.CreateDropPartition(
 			Drop,
-			@default.HasValue ? (@default.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.DEFAULT : Option.Empty) : Default,
+			@default.HasValue ? (@default.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Default : Option.Empty) : Default,
 			Partition,
 			ifExists.HasValue ? ifExists.Value : IfExists,
 			value.HasValue ? value.Value : Value,
-			cascade.HasValue ? (cascade.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.CASCADE : Option.Empty) : Cascade );
+			cascade.HasValue ? (cascade.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Cascade : Option.Empty) : Cascade );
 		this.TrackCopy( copy, trackerTokenSource );
 		return copy;
 	}

@@ -410,7 +410,7 @@ namespace Miberia.GP.Sql.Ast
 			// absent even when AS is present.
 			return this.CreateCopyNewLineOption(
 				Keyword(Miberia.GP.Sql.Ast.Keyword.Newline, comments),
-				((aas ?? this.copyNewLineOptionAasDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments) : Option<SqlKeyword>.Empty),
+				((aas ?? this.copyNewLineOptionAasDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty),
 				Option.New(value));
 		}
 
@@ -493,9 +493,9 @@ namespace Miberia.GP.Sql.Ast
 			// A null list gives WITH followed by an empty pair of brackets, never a missing list.
 			return this.CreateWithDescribeFunctionClause(
 				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.With, comments),
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketOpen, comments),
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 				describeFunction ?? Sequence<GPDescribeFunction, SqlComma>.Empty,
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketClose, comments));
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -740,7 +740,7 @@ namespace Miberia.GP.Sql.Ast
 			// true.
 			return this.CreateFormatOptionsWithLiteral(
 				keywordOptions,
-				((aas ?? this.formatOptionsWithLiteralAasDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.As, comments) : Option<SqlKeyword>.Empty),
+				((aas ?? this.formatOptionsWithLiteralAasDefaultValue) ? SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Aas, comments) : Option<SqlKeyword>.Empty),
 				literal);
 		}
 
@@ -827,9 +827,9 @@ namespace Miberia.GP.Sql.Ast
 			// The brackets are always emitted. An absent options list gives an empty pair of
 			// brackets.
 			return this.CreateExternalTableFormatOptionList(
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketOpen, comments),
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 				Option.New(options),
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketClose, comments));
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -844,9 +844,9 @@ namespace Miberia.GP.Sql.Ast
 			// OPTIONS comes from the Postgres set. A null list gives OPTIONS with empty brackets.
 			return this.CreateExternalTableKeyValueOption(
 				PgEmit.Instance.Keyword(Miberia.Pg.Sql.Ast.Keyword.Options, comments),
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketOpen, comments),
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 				optionsList ?? Sequence<SqlNameExprValue, SqlComma>.Empty,
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketClose, comments));
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -899,9 +899,9 @@ namespace Miberia.GP.Sql.Ast
 		{
 			// A null list gives an empty pair of brackets.
 			return this.CreateLiteralExprList(
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketOpen, comments),
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 				literalList ?? Sequence<SqlExpr, SqlComma>.Empty,
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketClose, comments));
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -980,9 +980,9 @@ namespace Miberia.GP.Sql.Ast
 			// A null parameter list gives ENCODING followed by empty brackets.
 			return this.CreateEncoding(
 				Keyword(Miberia.GP.Sql.Ast.Keyword.Encoding, comments),
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketOpen, comments),
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 				storageParameters ?? Sequence<SqlExpr, SqlComma>.Empty,
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketClose, comments));
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -999,11 +999,11 @@ namespace Miberia.GP.Sql.Ast
 			// from a sequence.
 			return this.CreateIntoPartition(
 				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Into, comments),
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketOpen, comments),
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 				partitionName,
 				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Comma, comments),
 				partitionName2,
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketClose, comments));
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -1085,9 +1085,9 @@ namespace Miberia.GP.Sql.Ast
 		{
 			// A null list gives empty brackets.
 			return this.CreateChainedPartitionSpec(
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketOpen, comments),
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 				partitionElements ?? Sequence<GPPartitionElementWithSubpartitionSpec, SqlComma>.Empty,
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketClose, comments));
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -1136,10 +1136,10 @@ namespace Miberia.GP.Sql.Ast
 			// Inside the brackets the optional data type comes before the required value.
 			return this.CreateEveryPartitionElement(
 				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Every, comments),
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketOpen, comments),
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 				Option.New(dataType),
 				value,
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketClose, comments));
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -1154,9 +1154,9 @@ namespace Miberia.GP.Sql.Ast
 		{
 			// A null spec becomes an empty spec, which gets a default location.
 			return this.CreateParenthesizedPartitionSpec(
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketOpen, comments),
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 				partitionSpec ?? PartitionOrSubpartitionSpec(null),
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketClose, comments));
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -1175,9 +1175,9 @@ namespace Miberia.GP.Sql.Ast
 				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Partition, comments),
 				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments),
 				byOption,
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketOpen, comments),
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 				elements ?? Sequence<ISqlPartitionByElement, SqlComma>.Empty,
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketClose, comments),
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments),
 				options ?? Sequence<IGPPartitionOption>.Empty);
 		}
 
@@ -1264,10 +1264,10 @@ namespace Miberia.GP.Sql.Ast
 			// exclusive or inclusive keyword comes after the closing bracket.
 			return this.CreateStartOrEndPartitionElement(
 				startOrEnd,
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketOpen, comments),
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 				Option.New(dataType),
 				value,
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketClose, comments),
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments),
 				Option.New(exclusiveOrInclusive));
 		}
 
@@ -1304,9 +1304,9 @@ namespace Miberia.GP.Sql.Ast
 				Keyword(Miberia.GP.Sql.Ast.Keyword.Subpartition, comments),
 				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments),
 				rangeOrListOrHash,
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketOpen, comments),
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 				column,
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketClose, comments));
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -1347,10 +1347,10 @@ namespace Miberia.GP.Sql.Ast
 			// Unlike SubpartitionElement, this node always has brackets, so it never needs a
 			// default location.
 			return this.CreateSubpartitionElementBody(
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketOpen, comments),
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 				subpartitionElement ?? PartitionOrSubpartitionSpec(null),
 				Option.New(subElement),
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketClose, comments));
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -1365,9 +1365,9 @@ namespace Miberia.GP.Sql.Ast
 		{
 			// A null list gives empty brackets.
 			return this.CreateSubpartitionElements(
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketOpen, comments),
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 				subElement ?? Sequence<GPSubpartitionElement, SqlComma>.Empty,
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketClose, comments));
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -1384,9 +1384,9 @@ namespace Miberia.GP.Sql.Ast
 			return this.CreateSubpartitionTemplate(
 				Keyword(Miberia.GP.Sql.Ast.Keyword.Subpartition, comments),
 				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Template, comments),
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketOpen, comments),
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 				templateSpec ?? PartitionOrSubpartitionSpec(null),
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketClose, comments));
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -1404,9 +1404,9 @@ namespace Miberia.GP.Sql.Ast
 			return this.CreateValuesPartitionElement(
 				Option.New(partitionName),
 				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.Values, comments),
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketOpen, comments),
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 				listValues ?? Sequence<SqlExpr, SqlComma>.Empty,
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketClose, comments));
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -1473,9 +1473,9 @@ namespace Miberia.GP.Sql.Ast
 			// A null column list gives BY followed by empty brackets.
 			return this.CreateDistributedBy(
 				SqlEmit.Instance.Keyword(Miberia.AnsiSql.AST.Keyword.By, comments),
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketOpen, comments),
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Lpar, comments),
 				distributedByBody ?? Sequence<GPDistributedByBody, SqlComma>.Empty,
-				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.BracketClose, comments));
+				SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Rpar, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -1560,7 +1560,7 @@ namespace Miberia.GP.Sql.Ast
 			// statements come out without a trailing semicolon.
 			return this.CreateStat(
 				stat,
-				((semicolon ?? this.statSemicolonDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.StatementSeparator, comments) : Option<SqlPunctuator>.Empty));
+				((semicolon ?? this.statSemicolonDefaultValue) ? SqlEmit.Instance.Punctuator(Miberia.AnsiSql.AST.Punctuator.Semicolon, comments) : Option<SqlPunctuator>.Empty));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -1652,7 +1652,7 @@ namespace Miberia.GP.Sql.Ast
 		{
 			// This uses default(Comments) as the starting value, so the result contains only the
 			// sequences passed in.
-			return Comments(default(Comments), above, left, right, below);
+			return default(Comments).Add(above, left, right, below);
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -1664,7 +1664,7 @@ namespace Miberia.GP.Sql.Ast
 			Sequence<IComment> below = null)
 		{
 			// This is the same as the overload above, but it also passes the atom text.
-			return Comments(default(Comments), atomText, above, left, right, below);
+			return default(Comments).Add(atomText, above, left, right, below);
 		}
 
 		//=================================================
@@ -1677,105 +1677,105 @@ namespace Miberia.GP.Sql.Ast
 			// The metadata is built against this dialect's language services. The out value is not
 			// used beyond the constructor call.
 			EmitMetadata emitMetadata;
-			return new GPCascadedLocalKeyword(kind, ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
+			return new GPCascadedLocalKeyword(kind, ref ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
 		}
 
 		[ExcludeFromCodeCoverage]
 		public GPExclusiveOrInclusiveKeyword ExclusiveOrInclusiveKeyword(GPExclusiveOrInclusiveKeywords kind, Comments comments = default(Comments))
 		{
 			EmitMetadata emitMetadata;
-			return new GPExclusiveOrInclusiveKeyword(kind, ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
+			return new GPExclusiveOrInclusiveKeyword(kind, ref ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
 		}
 
 		[ExcludeFromCodeCoverage]
 		public GPExecuteOptionKeyword ExecuteOptionKeyword(GPExecuteOptionKeywords kind, Comments comments = default(Comments))
 		{
 			EmitMetadata emitMetadata;
-			return new GPExecuteOptionKeyword(kind, ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
+			return new GPExecuteOptionKeyword(kind, ref ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
 		}
 
 		[ExcludeFromCodeCoverage]
 		public GPFormatOptionsKeyword FormatOptionsKeyword(GPFormatOptionsKeywords kind, Comments comments = default(Comments))
 		{
 			EmitMetadata emitMetadata;
-			return new GPFormatOptionsKeyword(kind, ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
+			return new GPFormatOptionsKeyword(kind, ref ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
 		}
 
 		[ExcludeFromCodeCoverage]
 		public GPGroupQueueKeyword GroupQueueKeyword(GPGroupQueueKeywords kind, Comments comments = default(Comments))
 		{
 			EmitMetadata emitMetadata;
-			return new GPGroupQueueKeyword(kind, ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
+			return new GPGroupQueueKeyword(kind, ref ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
 		}
 
 		[ExcludeFromCodeCoverage]
 		public GPKeyword Keyword(Keyword kind, Comments comments = default(Comments))
 		{
 			EmitMetadata emitMetadata;
-			return new GPKeyword(kind, ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
+			return new GPKeyword(kind, ref ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
 		}
 
 		[ExcludeFromCodeCoverage]
 		public GPListOrRangeKeyword ListOrRangeKeyword(GPListOrRangeKeywords kind, Comments comments = default(Comments))
 		{
 			EmitMetadata emitMetadata;
-			return new GPListOrRangeKeyword(kind, ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
+			return new GPListOrRangeKeyword(kind, ref ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
 		}
 
 		[ExcludeFromCodeCoverage]
 		public GPLogOptionsKeyword LogOptionsKeyword(GPLogOptionsKeywords kind, Comments comments = default(Comments))
 		{
 			EmitMetadata emitMetadata;
-			return new GPLogOptionsKeyword(kind, ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
+			return new GPLogOptionsKeyword(kind, ref ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
 		}
 
 		[ExcludeFromCodeCoverage]
 		public GPOperator Operator(Operator kind, Comments comments = default(Comments))
 		{
 			EmitMetadata emitMetadata;
-			return new GPOperator(kind, ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
+			return new GPOperator(kind, ref ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
 		}
 
 		[ExcludeFromCodeCoverage]
 		public GPPartitionOrSubpartitionKeyword PartitionOrSubpartitionKeyword(GPPartitionOrSubpartitionKeywords kind, Comments comments = default(Comments))
 		{
 			EmitMetadata emitMetadata;
-			return new GPPartitionOrSubpartitionKeyword(kind, ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
+			return new GPPartitionOrSubpartitionKeyword(kind, ref ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
 		}
 
 		[ExcludeFromCodeCoverage]
 		public GPPunctuator Punctuator(Punctuator kind, Comments comments = default(Comments))
 		{
 			EmitMetadata emitMetadata;
-			return new GPPunctuator(kind, ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
+			return new GPPunctuator(kind, ref ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
 		}
 
 		[ExcludeFromCodeCoverage]
 		public GPRandomlyOrReplicatedKeyword RandomlyOrReplicatedKeyword(GPRandomlyOrReplicatedKeywords kind, Comments comments = default(Comments))
 		{
 			EmitMetadata emitMetadata;
-			return new GPRandomlyOrReplicatedKeyword(kind, ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
+			return new GPRandomlyOrReplicatedKeyword(kind, ref ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
 		}
 
 		[ExcludeFromCodeCoverage]
 		public GPReadableWritableKeyword ReadableWritableKeyword(GPReadableWritableKeywords kind, Comments comments = default(Comments))
 		{
 			EmitMetadata emitMetadata;
-			return new GPReadableWritableKeyword(kind, ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
+			return new GPReadableWritableKeyword(kind, ref ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
 		}
 
 		[ExcludeFromCodeCoverage]
 		public GPStartOrEndKeyword StartOrEndKeyword(GPStartOrEndKeywords kind, Comments comments = default(Comments))
 		{
 			EmitMetadata emitMetadata;
-			return new GPStartOrEndKeyword(kind, ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
+			return new GPStartOrEndKeyword(kind, ref ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
 		}
 
 		[ExcludeFromCodeCoverage]
 		public GPWithWithoutKeyword WithWithoutKeyword(WithWithoutKeyword kind, Comments comments = default(Comments))
 		{
 			EmitMetadata emitMetadata;
-			return new GPWithWithoutKeyword(kind, ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
+			return new GPWithWithoutKeyword(kind, ref ZenletiaEmit.CreateEmitMetadata(GPLanguageServices.Instance, comments, out emitMetadata));
 		}
 
 		// Hidden constructors

@@ -36,6 +36,12 @@ namespace Miberia.GP.Sql.Ast
 		/// one; the serializer uses it to rebuild a node without location info.
 		/// </summary>
 		[ExcludeFromCodeCoverage]
+		internal GPEndPartitionElement(Option<GPPartitionName> partitionName, GPStartOrEndPartitionElement endBody, Option<GPEveryPartitionElement> everyBody) : this(MemberValidation(endBody) ? partitionName : default, endBody, everyBody, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal GPEndPartitionElement(Option<GPPartitionName> partitionName, GPStartOrEndPartitionElement endBody, Option<GPEveryPartitionElement> everyBody, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(endBody) ? partitionName : default, endBody, everyBody) { }
+
+		[ExcludeFromCodeCoverage]
 		protected GPEndPartitionElement(Option<GPPartitionName> partitionName, GPStartOrEndPartitionElement endBody, Option<GPEveryPartitionElement> everyBody, int __filler)
 			: base(0)
 		{

@@ -172,7 +172,7 @@ namespace Miberia.GP.Sql.Ast
         [ExcludeFromCodeCoverage]
         public GPExchangePartition Copy(bool? @default = null, Option<GPAlterPartitionChoiceValue>? value = null, SqlName tableName = null, Option<GPWithWithoutValidation>? withWithout = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var copy = GPEmit.Instance.CreateExchangePartition(Exchange, @default.HasValue ? @default.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.DEFAULT : (Option<SqlKeyword>)Option.Empty : Default, Partition, value?? Value, With, Table, tableName?? TableName, withWithout??WithWithout);
+            var copy = GPEmit.Instance.CreateExchangePartition(Exchange, @default.HasValue ? @default.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Default : (Option<SqlKeyword>)Option.Empty : Default, Partition, value?? Value, With, Table, tableName?? TableName, withWithout??WithWithout);
             // Records the link between this node and its copy so that edits can be traced back to
             // their origin.
             this.TrackCopy(copy, trackerTokenSource);

@@ -57,7 +57,7 @@ namespace Miberia.GP.Sql.Ast
         /// 
         [ExcludeFromCodeCoverage]
         protected GPExecuteOnClause(SqlKeyword execute, SqlKeyword on, int __filler) :
-            base(default)// __filler is here to ensure this ctor is different from all other ctors of this class.
+            base(0)// __filler is here to ensure this ctor is different from all other ctors of this class.
         {
             // Touching InitToken forces the static constructor to have run before the instance is
             // initialized; dropping it could leave the traversal table unset.

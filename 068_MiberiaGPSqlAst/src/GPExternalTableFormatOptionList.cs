@@ -1,12 +1,10 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Exceptions.AST;
 using Zenletia.Common.Tools;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using CommonAst = Zenletia.Common.AST;
 using AssessmentMode = Miberia.Assessment.AssessmentMode;
-using Conversion = Miberia.AnsiSql.AST.Conversion;
 using Miberia.AnsiSql.AST;
 using Serializer = Zenletia.Common.Serialization.Serializer;
 using SerializerContext = Zenletia.Common.Serialization.SerializerContext;

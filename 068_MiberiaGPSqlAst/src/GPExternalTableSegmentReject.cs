@@ -222,6 +222,9 @@ namespace Miberia.GP.Sql.Ast
         /// <summary>
         /// This constructor performs no validation and is used by deserialization.
         /// </summary>
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal GPExternalTableSegmentReject(Option<GPLogErrorsClause> logErrors, Option<GPKeyword> persistently, GPKeyword segment, GPKeyword reject, AnsiSqlSqlKeyword limit, AnsiSqlSqlLiteral count, Option<GPLogOptionsKeyword> keywordOptions) : this(logErrors, persistently, segment, reject, limit, count, keywordOptions, 0) { }
+
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected GPExternalTableSegmentReject(Option<GPLogErrorsClause> logErrors, Option<GPKeyword> persistently, GPKeyword segment, GPKeyword reject, AnsiSqlSqlKeyword limit, AnsiSqlSqlLiteral count, Option<GPLogOptionsKeyword> keywordOptions, int __filler)
             : base(0)

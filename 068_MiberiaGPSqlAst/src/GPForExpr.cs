@@ -11,10 +11,6 @@ using Zenletia.Common.Visitor;
 
 using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast;
-using Miberia.Pg.Sql.Serialization;
-using Miberia.Pg.Sql.Visitor;
-using Miberia.Serialization;
-using Miberia.Tools;
 using static Miberia.AnsiSql.AST.SqlEmit;
 using static Miberia.Pg.Sql.Ast.PgEmit;
 using static Miberia.Pg.Sql.Ast.PgLanguageServices;

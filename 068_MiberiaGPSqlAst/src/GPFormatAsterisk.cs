@@ -5,7 +5,6 @@ namespace Miberia.GP.Sql.Ast
 	using Zenletia.Common.AST;
 
 	using Miberia.AnsiSql.AST;
-	using static Miberia.AnsiSql.AST.AnsiSqlConstants;
 	using Miberia.Pg.Sql.Ast;
 	using static Miberia.Pg.Sql.Ast.PgConstants;
 

@@ -120,7 +120,7 @@ public class GPFormatOptionsWithLiteral : GPExternalTableFormatOption {
     public GPFormatOptionsWithLiteral Copy(GPFormatOptionsKeyword keywordOptions = null, bool? aas = null, SqlExpr literal = null, ICopyTrackerTokenSource trackerTokenSource = null) {
         // A null aas keeps the current Aas, true sets the AS keyword, and false clears it, so Copy
         // cannot drop AS by passing null.
-        var result = GPEmit.Instance.CreateFormatOptionsWithLiteral(keywordOptions == null ? this.KeywordOptions : keywordOptions, aas.HasValue ? (aas.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.AS : Option.Empty) : (Option<SqlKeyword>)this.Aas, literal == null ? this.Literal : literal);
+        var result = GPEmit.Instance.CreateFormatOptionsWithLiteral(keywordOptions == null ? this.KeywordOptions : keywordOptions, aas.HasValue ? (aas.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Aas : Option.Empty) : (Option<SqlKeyword>)this.Aas, literal == null ? this.Literal : literal);
         this.TrackCopy(result, trackerTokenSource);
         return result;
     }

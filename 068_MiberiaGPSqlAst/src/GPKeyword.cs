@@ -1,17 +1,13 @@
 namespace Miberia.GP.Sql.Ast
 {
-    using PF = Zenletia.Common.SDK.Production;
     using Pg = Miberia.Pg.Sql.Ast;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.Tools;
     using Zenletia.Common.AST;
     using Zenletia.Common.Visitor;
-    using Zenletia.Common.ASTVerification;
     using Zenletia.Common.Serialization;
     using System.ComponentModel.Composition;
     using Miberia.AnsiSql.AST;
-    using Miberia.AnsiSql.ProductionTemplate;
-    using Unit = Pg.Unit;
     
     
     /// <summary>

@@ -30,14 +30,14 @@ public partial class GPLanguageServices : LanguageServices
 	/// Block comments use a single open/close pair. The base framework decides whether they nest,
 	/// not this dialect.
 	/// </summary>
-	protected override ImmutableArray<(string openMark, string closeMark)> InitBlockCommentMarks()
+	protected override ImmutableArray<(string, string)> InitBlockCommentMarks()
 		=> ImmutableArray.Create(("/*", "*/"));
 
 	/// <summary>
 	/// Commented-out syntax trees are wrapped in "--" marks on both sides. No signalled mark is
 	/// used, so the third element stays null.
 	/// </summary>
-	protected override (string openMark, string closeMark, string? signalledMark) InitCommentedAstMarks()
+	protected override (string, string, string) InitCommentedAstMarks()
 		=> ("--", "--", null);
 
 	/// <summary>
@@ -648,6 +648,9 @@ public partial class GPLanguageServices : LanguageServices
 		get => GPPrettyPrinter.Instance;
 	}
 	#endregion
+
+	public static GPLanguageServices Instance;
+	internal static Nil InitToken;
 
 	/// <summary>
 	/// Instance is assigned before Init runs, so code reached from Init that looks up the dialect

@@ -7,7 +7,6 @@ namespace Miberia.GP.Sql.Ast
   using Miberia.Pg.Sql.Ast;
   using Zenletia.Common;
   using Zenletia.Common.AST;
-  using Zenletia.Common.CoreAST;
   using Zenletia.Common.Serialization;
   using Zenletia.Common.Tools;
 

@@ -1,10 +1,8 @@
 namespace Miberia.GP.Sql.Ast;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Microsoft.VariantALFG.Lib;
 using System;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
@@ -259,7 +257,7 @@ public class GPRenamePartition : GPPartitionAction
 		// replace them.
 		var result = GPEmit.Instance.CreateRenamePartition(
 			@rename: Rename,
-			@default: @default.HasValue ? (@default.Value ? (Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.DEFAULT : Option.Empty) : Default,
+			@default: @default.HasValue ? (@default.Value ? (Option<Miberia.AnsiSql.AST.SqlKeyword>)(Miberia.AnsiSql.AST.SqlKeyword)Miberia.AnsiSql.AST.Keyword.Default : Option.Empty) : Default,
 			@partition: Partition,
 			@value: @value.HasValue ? @value.Value : Value,
 			@to: To,
@@ -325,7 +323,7 @@ public class GPRenamePartition : GPPartitionAction
 		public GPAlterPartitionChoiceValue Value
 		{
 			get { return @value.Value; }
-			set { @value.SetValue(value, this); }
+			set { this.@value.SetValue(value, this); }
 		}
 
 		/// <in group="Value">

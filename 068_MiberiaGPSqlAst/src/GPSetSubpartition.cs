@@ -1,10 +1,8 @@
 namespace Miberia.GP.Sql.Ast;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Microsoft.VariantALFG.Lib;
 using System;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;

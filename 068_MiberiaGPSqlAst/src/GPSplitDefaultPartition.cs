@@ -3,7 +3,6 @@ using System;
 using Miberia.AnsiSql.AST;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 
 /// <summary>
@@ -36,7 +35,13 @@ public class GPStartPartitionElement : GPPartitionElementBody
 	/// __filler exists only to tell this overload apart from the others; its value is ignored.
 	/// </summary>
 	[ExcludeFromCodeCoverage]
-	protected GPStartPartitionElement(Option<GPPartitionName> partitionName, GPStartOrEndPartitionElement startBody, Option<GPStartOrEndPartitionElement> endBody, Option<GPEveryPartitionElement> everyBody, int __filler) : base(TokenRole.Unknown)
+	internal GPStartPartitionElement(Option<GPPartitionName> partitionName, GPStartOrEndPartitionElement startBody, Option<GPStartOrEndPartitionElement> endBody, Option<GPEveryPartitionElement> everyBody) : this(MemberValidation(startBody) ? partitionName : default, startBody, endBody, everyBody, 0) { }
+
+	[ExcludeFromCodeCoverage]
+	internal GPStartPartitionElement(Option<GPPartitionName> partitionName, GPStartOrEndPartitionElement startBody, Option<GPStartOrEndPartitionElement> endBody, Option<GPEveryPartitionElement> everyBody, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(startBody) ? partitionName : default, startBody, endBody, everyBody) { }
+
+	[ExcludeFromCodeCoverage]
+	protected GPStartPartitionElement(Option<GPPartitionName> partitionName, GPStartOrEndPartitionElement startBody, Option<GPStartOrEndPartitionElement> endBody, Option<GPEveryPartitionElement> everyBody, int __filler) : base(0)
 	{
 		PartitionName = partitionName;
 		StartBody = startBody;

@@ -12,10 +12,6 @@ using Zenletia.Common.Visitor;
 
 using Miberia.AnsiSql.AST;
 using Miberia.Pg.Sql.Ast;
-using Miberia.Pg.Sql.Serialization;
-using Miberia.Pg.Sql.Visitor;
-using Miberia.Serialization;
-using Miberia.Tools;
 using static Miberia.AnsiSql.AST.SqlEmit;
 using static Miberia.Pg.Sql.Ast.PgEmit;
 using static Miberia.Pg.Sql.Ast.PgLanguageServices;
@@ -265,7 +261,7 @@ namespace Miberia.GP.Sql.Ast
             // A null semicolon argument keeps the current one; true supplies a fresh semicolon
             // punctuator and false an empty Option. For example, Copy(semicolon: false) drops the
             // semicolon while keeping Stat.
-            var newNode = GPEmit.Instance.CreateStat(stat ?? Stat, semicolon.HasValue?(semicolon.Value?(SqlPunctuator)Punctuator.SemiColon:(Option<SqlPunctuator>)Option.Empty):Semicolon);
+            var newNode = GPEmit.Instance.CreateStat(stat ?? Stat, semicolon.HasValue?(semicolon.Value?(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Semicolon:(Option<SqlPunctuator>)Option.Empty):Semicolon);
             TrackCopy(newNode, trackerTokenSource);
             return newNode;
         }

@@ -1,7 +1,6 @@
 #pragma warning disable 1591
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using System.Diagnostics.CodeAnalysis;

@@ -2,14 +2,11 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 // for generated code only
 using AST = Zenletia.Common.AST;
-using AnsiSql = Miberia.AnsiSql.AST;
 using AnsiSqlExpr = Miberia.AnsiSql.AST;
-using TSqlVisitor = Miberia.AnsiSql.AST.TSqlVisitor;	
-using ExtensionLocation = Miberia.Pg.Sql.Ast.ExtensionLocation;	
-using SnowFlake = SnowFlake.ScriptAst;	
 
 namespace Miberia.GP.Sql.Ast
 {
+	using AnsiSql = Miberia.AnsiSql.AST;
 	public partial class GPSubpartitionTemplate : GPCompound, IGPPartitionOption
 	{
 		/// <summary>

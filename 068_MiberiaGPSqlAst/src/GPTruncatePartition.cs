@@ -173,7 +173,7 @@ namespace Miberia.GP.Sql.Ast
         {
             var emitResult = GPEmit.Instance.CreateTruncatePartition(
                 this.Truncate
-                , @default.HasValue ? @default.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.DEFAULT : (Option<SqlKeyword>)Option.Empty : this.Default
+                , @default.HasValue ? @default.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Default : (Option<SqlKeyword>)Option.Empty : this.Default
                 , this.Partition
                 , value.HasValue ? value.Value : this.Value);
 

@@ -2,14 +2,11 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 // for generated code only
 using AST = Zenletia.Common.AST;
-using AnsiSql = Miberia.AnsiSql.AST;
 using AnsiSqlExpr = Miberia.AnsiSql.AST;
-using TSqlVisitor = Miberia.AnsiSql.AST.TSqlVisitor;	
-using ExtensionLocation = Miberia.Pg.Sql.Ast.ExtensionLocation;	
-using SnowFlake = SnowFlake.ScriptAst;	
 
 namespace Miberia.GP.Sql.Ast
 {
+	using AnsiSql = Miberia.AnsiSql.AST;
 	public partial class GPValuesPartitionElement : GPPartitionElementBody
 	{
 		/// <summary>
@@ -42,6 +39,12 @@ namespace Miberia.GP.Sql.Ast
 		/// This constructor does no null check, and it is the only one in the class that sets
 		/// members with no location. The serializer uses it.
 		/// </summary>
+		[ExcludeFromCodeCoverage]
+		internal GPValuesPartitionElement(AST.Option<GPPartitionName> partitionName, AnsiSql.SqlKeyword values, AnsiSql.SqlPunctuator lpar, AST.Sequence<AnsiSqlExpr.SqlExpr, AnsiSql.SqlComma> listValues, AnsiSql.SqlPunctuator rpar) : this(MemberValidation(values, lpar, listValues, rpar) ? partitionName : default, values, lpar, listValues, rpar, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal GPValuesPartitionElement(AST.Option<GPPartitionName> partitionName, AnsiSql.SqlKeyword values, AnsiSql.SqlPunctuator lpar, AST.Sequence<AnsiSqlExpr.SqlExpr, AnsiSql.SqlComma> listValues, AnsiSql.SqlPunctuator rpar, ref global::Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(values, lpar, listValues, rpar) ? partitionName : default, values, lpar, listValues, rpar) { }
+
 		[ExcludeFromCodeCoverage]
 		protected GPValuesPartitionElement(AST.Option<GPPartitionName> partitionName, AnsiSql.SqlKeyword values, AnsiSql.SqlPunctuator lpar, AST.Sequence<AnsiSqlExpr.SqlExpr, AnsiSql.SqlComma> listValues, AnsiSql.SqlPunctuator rpar, int __filler) : base (0)
 		{

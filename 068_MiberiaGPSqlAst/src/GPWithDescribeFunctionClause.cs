@@ -109,7 +109,7 @@ namespace Miberia.GP.Sql.Ast
         /// <param name="__filler">The filler.</param>
         [ExcludeFromCodeCoverage]
         protected GPWithDescribeFunctionClause(SqlKeyword @with, SqlPunctuator @lpar, Sequence<GPDescribeFunction, SqlComma> @describeFunction, SqlPunctuator @rpar, int __filler)
-            : base(default)// trick to disambiguate from the other constructor
+            : base(0)// trick to disambiguate from the other constructor
         {
             // Touching InitToken makes sure the static constructor has run before any fields are
             // set.

@@ -1,4 +1,3 @@
-using Zenletia.Common.CoreAST.Nodes;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.Pg.Sql.Ast;

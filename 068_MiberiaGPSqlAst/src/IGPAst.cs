@@ -6,7 +6,7 @@ namespace Miberia.GP.Sql.Ast
     /// <summary>
     /// An interface that marks all Greenplum nodes.
     /// </summary>
-    public interface IGPAst: ISqlAst
+    public interface IGPAst: ISql
     {
     }
 }

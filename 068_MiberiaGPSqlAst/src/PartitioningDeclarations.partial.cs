@@ -4,7 +4,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Errors;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -93,7 +92,6 @@ namespace Miberia.GP.Sql.Ast
 		/// </summary>
 		private const long uniqueKey = 639276723828010084L;
 
-		[ExcludeFromCodeCoverage]
 		private static Factory<GPEveryPartitionElement, Builder> factory;
 		[ExcludeFromCodeCoverage]
 		public static Factory<GPEveryPartitionElement, Builder> Factory => factory ?? (factory = new NodeFactory());

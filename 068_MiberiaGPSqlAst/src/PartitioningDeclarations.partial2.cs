@@ -4,7 +4,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Errors;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
@@ -88,7 +87,6 @@ namespace Miberia.GP.Sql.Ast
 		/// </summary>
 		private const long uniqueKey = 639276723828013102L;
 
-		[ExcludeFromCodeCoverage]
 		private static Factory<GPParenthesizedPartitionSpec, Builder> factory;
 		[ExcludeFromCodeCoverage]
 		public static Factory<GPParenthesizedPartitionSpec, Builder> Factory => factory ?? (factory = new NodeFactory());

@@ -3,8 +3,6 @@ using Miberia.Transact.Script.Ast;
 using Miberia.Transact.Script.Parser;
 using System.Collections.Generic;
 using Zenletia.Common.AST;
-using Zenletia.Common.Analysis.Validation;
-using Zenletia.Common.Analysis.Controlflow;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Sybase.Script.Parser

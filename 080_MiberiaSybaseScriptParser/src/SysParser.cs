@@ -16,7 +16,6 @@ using Buffer = Zenletia.Parsers.Coco.Buffer;
 using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 using System.Collections.Generic;
 using System.Threading;
-using Zenletia.AstHelpers;
 
 namespace Miberia.Sybase.Script.Parser
 {
@@ -100,14 +99,14 @@ namespace Miberia.Sybase.Script.Parser
 		/// </summary>
 		protected override ISysStatementWithTermination CreateStatement(IScriptTopLevelElement stat, Token terminator)
 		{
-			return new SysStatWithTermination(stat, ToPunctuator(terminator, Miberia.Sybase.Script.Ast.Punctuator.SemiColon));
+			return new SysStatWithTermination(stat, ToPunctuator(terminator, Miberia.Sybase.Script.Ast.Punctuator.Semicolon));
 		}
 		/// <summary>
 		/// Wraps an empty statement (just a terminator)
 		/// </summary>
 		protected virtual SysStat CreateEmptyStat(Token terminator)
 		{
-			return new SysEmptyStat(ToPunctuator(terminator, Miberia.Sybase.Script.Ast.Punctuator.SemiColon));
+			return new SysEmptyStat(ToPunctuator(terminator, Miberia.Sybase.Script.Ast.Punctuator.Semicolon));
 		}
 		/// <summary>
 		/// Factory method for produce a keyword atom
@@ -117,7 +116,7 @@ namespace Miberia.Sybase.Script.Parser
 		/// <param name="kind">Kind.</param>
 		private SysKeyword ToKeyword(Token tk, Miberia.Sybase.Script.Ast.Keyword kind)
 		{
-            return (tk != null) ? new SysKeyword(tk.val, kind, CreateAtomMetadata(tk)) : null;
+            return (tk != null) ? new SysKeyword(tk.val, kind, ref CreateAtomMetadata(tk)) : null;
         }		
 		/// <summary>
 		/// Factory method for produce a punctuator atom
@@ -127,7 +126,7 @@ namespace Miberia.Sybase.Script.Parser
 		/// <param name="kind">Kind.</param>
 		private SysPunctuator ToPunctuator(Token tk, Miberia.Sybase.Script.Ast.Punctuator kind)
 		{
-            return (tk != null) ? new SysPunctuator(tk.val, kind, CreateAtomMetadata(tk)) : null;
+            return (tk != null) ? new SysPunctuator(tk.val, kind, ref CreateAtomMetadata(tk)) : null;
 	    }		
 		private SysUnit Unit(IEnumerable<Token> s)
 		{

@@ -17,38 +17,6 @@ namespace Miberia.Sybase.Script.Ast
 	using System.Collections.Immutable;
 	using System.Diagnostics.CodeAnalysis;
 	
-	public enum Keyword
-	{
-		LAST = 0
-	}
-	
-	public enum LiteralKind
-	{
-		String,
-		Integer,
-		Real,
-		Null
-	}
-	
-	public enum Operator
-	{
-		LAST = 0
-	}
-	
-	public enum Punctuator
-	{
-		Dollar,
-		Slash,
-		Comma,
-		Lpar,
-		Rpar,
-		Lbrack,
-		Rbrack,
-		Semicolon,
-		Apostrophe,
-		LAST
-	}
-	
 	public class SysLanguageServices : LanguageServices
 	{
 		protected override string InitName
@@ -200,6 +168,11 @@ namespace Miberia.Sybase.Script.Ast
 			}
 		}
 		
+		// Added: the callers (node classes, SysEmit, the parser) read Instance and InitToken, which the
+		// first commit's static constructor assigns but does not declare (the form of TSqlsLanguageServices).
+		public static SysLanguageServices Instance;
+		internal static Nil InitToken;
+
 		static SysLanguageServices()
 		{ 
 			// Instance is assigned before Init runs, so registration already sees the instance.

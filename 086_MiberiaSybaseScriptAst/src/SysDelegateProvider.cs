@@ -2,7 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.Transact.Script.Ast;
 
@@ -18,7 +18,7 @@ namespace Miberia.Sybase.Script.Ast
     [DelegateProviderRoot(2, 10)]
     
     [ExcludeFromCodeCoverage]
-    public abstract class SysDelegateProvider<TContext>: TSqlsDelegateProvider<TContext> 
+    public abstract class SysDelegateProvider<TContext>: TSqlsDelegateProvider<TContext> where TContext : class
     {
 	    /// <summary>
 	    /// Initializes a new instance of the <see cref="SysDelegateProvider{TContext}"/> class.
@@ -76,7 +76,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysComma, VisitorRequest.Visit)]
+		[DelegateRequest(2, SysConstants._Comma, VisitorRequest.Visit)]
         protected virtual void VisitComma(SysComma node, TContext ctx)
         {
             // A comma is handled as a punctuator by default. An override of VisitPunctuator
@@ -86,7 +86,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysComma, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, SysConstants._Comma, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenComma(SysComma node, TContext ctx)
         {
             // The default passes the call to the Punctuator hook, which passes it on to Atom.
@@ -95,7 +95,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysComma, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, SysConstants._Comma, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenComma(SysComma node, TContext ctx)
         {
             this.AfterChildrenPunctuator(node, ctx);
@@ -103,7 +103,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysComma, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, SysConstants._Comma, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeComma(SysComma node, TContext ctx)
         {
             this.EnterNodePunctuator(node, ctx);
@@ -111,7 +111,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysComma, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, SysConstants._Comma, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeComma(SysComma node, TContext ctx)
         {
             this.ExitNodePunctuator(node, ctx);
@@ -142,7 +142,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysIdent, VisitorRequest.Visit)]
+		[DelegateRequest(2, SysConstants._Ident, VisitorRequest.Visit)]
         protected virtual void VisitIdent(SysIdent node, TContext ctx)
         {
             // An identifier is handled as an atom by default. Atom hooks are empty, so an
@@ -152,7 +152,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysIdent, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, SysConstants._Ident, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIdent(SysIdent node, TContext ctx)
         {
             this.BeforeChildrenAtom(node, ctx);
@@ -160,7 +160,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysIdent, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, SysConstants._Ident, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIdent(SysIdent node, TContext ctx)
         {
             this.AfterChildrenAtom(node, ctx);
@@ -168,7 +168,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysIdent, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, SysConstants._Ident, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIdent(SysIdent node, TContext ctx)
         {
             this.EnterNodeAtom(node, ctx);
@@ -176,7 +176,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysIdent, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, SysConstants._Ident, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIdent(SysIdent node, TContext ctx)
         {
             this.ExitNodeAtom(node, ctx);
@@ -207,7 +207,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysKeyword, VisitorRequest.Visit)]
+		[DelegateRequest(2, SysConstants._Keyword, VisitorRequest.Visit)]
         protected virtual void VisitKeyword(SysKeyword node, TContext ctx)
         {
             // A keyword is handled as an atom by default, the same as identifiers, literals and
@@ -217,7 +217,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysKeyword, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, SysConstants._Keyword, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenKeyword(SysKeyword node, TContext ctx)
         {
             this.BeforeChildrenAtom(node, ctx);
@@ -225,7 +225,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysKeyword, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, SysConstants._Keyword, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenKeyword(SysKeyword node, TContext ctx)
         {
             this.AfterChildrenAtom(node, ctx);
@@ -233,7 +233,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysKeyword, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, SysConstants._Keyword, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeKeyword(SysKeyword node, TContext ctx)
         {
             this.EnterNodeAtom(node, ctx);
@@ -241,7 +241,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysKeyword, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, SysConstants._Keyword, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeKeyword(SysKeyword node, TContext ctx)
         {
             this.ExitNodeAtom(node, ctx);
@@ -272,7 +272,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysLiteral, VisitorRequest.Visit)]
+		[DelegateRequest(2, SysConstants._Literal, VisitorRequest.Visit)]
         protected virtual void VisitLiteral(SysLiteral node, TContext ctx)
         {
             // A literal is handled as an atom by default.
@@ -281,7 +281,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysLiteral, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, SysConstants._Literal, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLiteral(SysLiteral node, TContext ctx)
         {
             this.BeforeChildrenAtom(node, ctx);
@@ -289,7 +289,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysLiteral, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, SysConstants._Literal, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLiteral(SysLiteral node, TContext ctx)
         {
             this.AfterChildrenAtom(node, ctx);
@@ -297,7 +297,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysLiteral, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, SysConstants._Literal, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLiteral(SysLiteral node, TContext ctx)
         {
             this.EnterNodeAtom(node, ctx);
@@ -305,7 +305,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysLiteral, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, SysConstants._Literal, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLiteral(SysLiteral node, TContext ctx)
         {
             this.ExitNodeAtom(node, ctx);
@@ -336,7 +336,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysOperator, VisitorRequest.Visit)]
+		[DelegateRequest(2, SysConstants._Operator, VisitorRequest.Visit)]
         protected virtual void VisitOperator(SysOperator node, TContext ctx)
         {
             // An operator is handled as an atom by default.
@@ -345,7 +345,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysOperator, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, SysConstants._Operator, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOperator(SysOperator node, TContext ctx)
         {
             this.BeforeChildrenAtom(node, ctx);
@@ -353,7 +353,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysOperator, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, SysConstants._Operator, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOperator(SysOperator node, TContext ctx)
         {
             this.AfterChildrenAtom(node, ctx);
@@ -361,7 +361,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysOperator, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, SysConstants._Operator, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOperator(SysOperator node, TContext ctx)
         {
             this.EnterNodeAtom(node, ctx);
@@ -369,7 +369,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysOperator, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, SysConstants._Operator, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOperator(SysOperator node, TContext ctx)
         {
             this.ExitNodeAtom(node, ctx);
@@ -400,7 +400,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysPunctuator, VisitorRequest.Visit)]
+		[DelegateRequest(2, SysConstants._Punctuator, VisitorRequest.Visit)]
         protected virtual void VisitPunctuator(SysPunctuator node, TContext ctx)
         {
             // A punctuator is handled as an atom. Commas also come through here.
@@ -409,7 +409,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysPunctuator, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, SysConstants._Punctuator, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPunctuator(SysPunctuator node, TContext ctx)
         {
             this.BeforeChildrenAtom(node, ctx);
@@ -417,7 +417,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysPunctuator, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, SysConstants._Punctuator, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPunctuator(SysPunctuator node, TContext ctx)
         {
             this.AfterChildrenAtom(node, ctx);
@@ -425,7 +425,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysPunctuator, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, SysConstants._Punctuator, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePunctuator(SysPunctuator node, TContext ctx)
         {
             this.EnterNodeAtom(node, ctx);
@@ -433,7 +433,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysPunctuator, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, SysConstants._Punctuator, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePunctuator(SysPunctuator node, TContext ctx)
         {
             this.ExitNodeAtom(node, ctx);
@@ -468,35 +468,35 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysWhitespace, VisitorRequest.Visit)]
+		[DelegateRequest(2, SysConstants._Whitespace, VisitorRequest.Visit)]
         protected virtual void VisitWhitespace(SysWhitespace node, TContext ctx)
         {
         }
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysWhitespace, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, SysConstants._Whitespace, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenWhitespace(SysWhitespace node, TContext ctx)
         {
         }
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysWhitespace, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, SysConstants._Whitespace, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenWhitespace(SysWhitespace node, TContext ctx)
         {
         }
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysWhitespace, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, SysConstants._Whitespace, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeWhitespace(SysWhitespace node, TContext ctx)
         {
         }
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysWhitespace, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, SysConstants._Whitespace, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeWhitespace(SysWhitespace node, TContext ctx)
         {
         }
@@ -517,21 +517,21 @@ namespace Miberia.Sybase.Script.Ast
 			/// to the SysUnit overload of this class. Overriding VisitUnit(SysUnit, ...) in a
 			/// subclass therefore does not change what this delegate calls.
 			/// </summary>
-			protected override void Visit(SysUnit node, TContext ctx) => ((TSqlsDelegateProvider<TContext>)this.owner).VisitUnit(node, ctx);
+			protected override void Visit(SysUnit node, TContext ctx) => this.owner.VisitUnit((TSqlsUnit)node, ctx);
 			
-			protected override void BeforeChildren(SysUnit node, TContext ctx) => ((TSqlsDelegateProvider<TContext>)this.owner).BeforeChildrenUnit(node, ctx);
+			protected override void BeforeChildren(SysUnit node, TContext ctx) => this.owner.BeforeChildrenUnit((TSqlsUnit)node, ctx);
 
-			protected override void AfterChildren(SysUnit node, TContext ctx) => ((TSqlsDelegateProvider<TContext>)this.owner).AfterChildrenUnit(node, ctx);
+			protected override void AfterChildren(SysUnit node, TContext ctx) => this.owner.AfterChildrenUnit((TSqlsUnit)node, ctx);
 
-			protected override void EnterNode(SysUnit node, TContext ctx) => ((TSqlsDelegateProvider<TContext>)this.owner).EnterNodeUnit(node, ctx);
+			protected override void EnterNode(SysUnit node, TContext ctx) => this.owner.EnterNodeUnit((TSqlsUnit)node, ctx);
 			
-			protected override void ExitNode(SysUnit node, TContext ctx) => ((TSqlsDelegateProvider<TContext>)this.owner).ExitNodeUnit(node, ctx);
+			protected override void ExitNode(SysUnit node, TContext ctx) => this.owner.ExitNodeUnit((TSqlsUnit)node, ctx);
 		}
 
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysUnit, VisitorRequest.Visit)]
+		[DelegateRequest(2, SysConstants._Unit, VisitorRequest.Visit)]
         protected virtual void VisitUnit(SysUnit node, TContext ctx)
         {
             // The cast to TSqlsUnit selects the base class overload. Without it the call would
@@ -542,25 +542,25 @@ namespace Miberia.Sybase.Script.Ast
 		/// The cast in the body plays the same role here. It selects the base overload taking
 		/// TSqlsUnit, so the call does not recurse into this method.
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysUnit, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, SysConstants._Unit, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUnit(SysUnit node, TContext ctx)
         {
             // Without the cast this would call itself.
             this.BeforeChildrenUnit((TSqlsUnit)(node),ctx );
         }
-		[DelegateRequest(2, (int)SysKind.SysUnit, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, SysConstants._Unit, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUnit(SysUnit node, TContext ctx)
         {
             // Without the cast this would call itself.
             this.AfterChildrenUnit((TSqlsUnit)(node),ctx );
         }
-		[DelegateRequest(2, (int)SysKind.SysUnit, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, SysConstants._Unit, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeUnit(SysUnit node, TContext ctx)
         {
             // Without the cast this would call itself.
             this.EnterNodeUnit((TSqlsUnit)(node),ctx );
         }
-		[DelegateRequest(2, (int)SysKind.SysUnit, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, SysConstants._Unit, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeUnit(SysUnit node, TContext ctx)
         {
             // Without the cast this would call itself.
@@ -572,35 +572,35 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysAtom, VisitorRequest.Visit)]
+		[DelegateRequest(2, SysConstants._Atom, VisitorRequest.Visit)]
         protected virtual void VisitAtom(SysAtom node, TContext ctx)
         {
         }
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysAtom, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, SysConstants._Atom, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAtom(SysAtom node, TContext ctx)
         {
         }
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysAtom, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, SysConstants._Atom, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAtom(SysAtom node, TContext ctx)
         {
         }
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysAtom, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, SysConstants._Atom, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAtom(SysAtom node, TContext ctx)
         {
         }
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysAtom, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, SysConstants._Atom, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAtom(SysAtom node, TContext ctx)
         {
         }
@@ -610,35 +610,35 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysComment, VisitorRequest.Visit)]
+		[DelegateRequest(2, SysConstants._Comment, VisitorRequest.Visit)]
         protected virtual void VisitComment(SysComment node, TContext ctx)
         {
         }
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysComment, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, SysConstants._Comment, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenComment(SysComment node, TContext ctx)
         {
         }
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysComment, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, SysConstants._Comment, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenComment(SysComment node, TContext ctx)
         {
         }
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysComment, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, SysConstants._Comment, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeComment(SysComment node, TContext ctx)
         {
         }
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysComment, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, SysConstants._Comment, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeComment(SysComment node, TContext ctx)
         {
         }
@@ -648,35 +648,35 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysCompound, VisitorRequest.Visit)]
+		[DelegateRequest(2, SysConstants._Compound, VisitorRequest.Visit)]
         protected virtual void VisitCompound(SysCompound node, TContext ctx)
         {
         }
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysCompound, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, SysConstants._Compound, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCompound(SysCompound node, TContext ctx)
         {
         }
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysCompound, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, SysConstants._Compound, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCompound(SysCompound node, TContext ctx)
         {
         }
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysCompound, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, SysConstants._Compound, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCompound(SysCompound node, TContext ctx)
         {
         }
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysCompound, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, SysConstants._Compound, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCompound(SysCompound node, TContext ctx)
         {
         }
@@ -710,7 +710,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysEmptyStat, VisitorRequest.Visit)]
+		[DelegateRequest(2, SysConstants._EmptyStat, VisitorRequest.Visit)]
         protected virtual void VisitEmptyStat(SysEmptyStat node, TContext ctx)
         {
             // The chain goes EmptyStat, then Stat, then Compound, and the Compound hooks are
@@ -720,7 +720,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysEmptyStat, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, SysConstants._EmptyStat, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenEmptyStat(SysEmptyStat node, TContext ctx)
         {
             this.BeforeChildrenStat(node, ctx);
@@ -728,7 +728,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysEmptyStat, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, SysConstants._EmptyStat, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenEmptyStat(SysEmptyStat node, TContext ctx)
         {
             this.AfterChildrenStat(node, ctx);
@@ -736,7 +736,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysEmptyStat, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, SysConstants._EmptyStat, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeEmptyStat(SysEmptyStat node, TContext ctx)
         {
             this.EnterNodeStat(node, ctx);
@@ -744,7 +744,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysEmptyStat, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, SysConstants._EmptyStat, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeEmptyStat(SysEmptyStat node, TContext ctx)
         {
             this.ExitNodeStat(node, ctx);
@@ -755,7 +755,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysStat, VisitorRequest.Visit)]
+		[DelegateRequest(2, SysConstants._Stat, VisitorRequest.Visit)]
         protected virtual void VisitStat(SysStat node, TContext ctx)
         {
             // A statement is handled as a compound node by default. Both EmptyStat and
@@ -765,7 +765,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysStat, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, SysConstants._Stat, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStat(SysStat node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
@@ -773,7 +773,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysStat, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, SysConstants._Stat, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStat(SysStat node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
@@ -781,7 +781,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysStat, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, SysConstants._Stat, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStat(SysStat node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
@@ -789,7 +789,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysStat, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, SysConstants._Stat, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStat(SysStat node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -824,7 +824,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysStatWithTermination, VisitorRequest.Visit)]
+		[DelegateRequest(2, SysConstants._StatWithTermination, VisitorRequest.Visit)]
         protected virtual void VisitStatWithTermination(SysStatWithTermination node, TContext ctx)
         {
             // A terminated statement is handled as a plain statement by default.
@@ -833,7 +833,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysStatWithTermination, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, SysConstants._StatWithTermination, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStatWithTermination(SysStatWithTermination node, TContext ctx)
         {
             this.BeforeChildrenStat(node, ctx);
@@ -841,7 +841,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysStatWithTermination, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, SysConstants._StatWithTermination, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStatWithTermination(SysStatWithTermination node, TContext ctx)
         {
             this.AfterChildrenStat(node, ctx);
@@ -849,7 +849,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysStatWithTermination, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, SysConstants._StatWithTermination, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStatWithTermination(SysStatWithTermination node, TContext ctx)
         {
             this.EnterNodeStat(node, ctx);
@@ -857,7 +857,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysStatWithTermination, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, SysConstants._StatWithTermination, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStatWithTermination(SysStatWithTermination node, TContext ctx)
         {
             this.ExitNodeStat(node, ctx);
@@ -892,7 +892,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysTextComment, VisitorRequest.Visit)]
+		[DelegateRequest(2, SysConstants._TextComment, VisitorRequest.Visit)]
         protected virtual void VisitTextComment(SysTextComment node, TContext ctx)
         {
             // A text comment is handled as a generic comment by default.
@@ -901,7 +901,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysTextComment, VisitorRequest.BeforeChildren)]
+		[DelegateRequest(2, SysConstants._TextComment, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTextComment(SysTextComment node, TContext ctx)
         {
             this.BeforeChildrenComment(node, ctx);
@@ -909,7 +909,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysTextComment, VisitorRequest.AfterChildren)]
+		[DelegateRequest(2, SysConstants._TextComment, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTextComment(SysTextComment node, TContext ctx)
         {
             this.AfterChildrenComment(node, ctx);
@@ -917,7 +917,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysTextComment, VisitorRequest.EnterNode)]
+		[DelegateRequest(2, SysConstants._TextComment, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTextComment(SysTextComment node, TContext ctx)
         {
             this.EnterNodeComment(node, ctx);
@@ -925,7 +925,7 @@ namespace Miberia.Sybase.Script.Ast
 		/// <summary>
 		/// Override this to provide a specific implementation for delegate kinds
 		/// </summary>
-		[DelegateRequest(2, (int)SysKind.SysTextComment, VisitorRequest.ExitNode)]
+		[DelegateRequest(2, SysConstants._TextComment, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTextComment(SysTextComment node, TContext ctx)
         {
             this.ExitNodeComment(node, ctx);
@@ -948,31 +948,31 @@ namespace Miberia.Sybase.Script.Ast
             {
                 switch(astType)
                 {
-					case (int) SysKind.SysComma:
+					case SysConstants._Comma:
 						return new CommaDelegate(this, request);
-					case (int) SysKind.SysIdent:
+					case SysConstants._Ident:
 						return new IdentDelegate(this, request);
-					case (int) SysKind.SysKeyword:
+					case SysConstants._Keyword:
 						return new KeywordDelegate(this, request);
-					case (int) SysKind.SysLiteral:
+					case SysConstants._Literal:
 						return new LiteralDelegate(this, request);
-					case (int) SysKind.SysOperator:
+					case SysConstants._Operator:
 						return new OperatorDelegate(this, request);
-					case (int) SysKind.SysPunctuator:
+					case SysConstants._Punctuator:
 						return new PunctuatorDelegate(this, request);
-					case (int) SysKind.SysWhitespace:
+					case SysConstants._Whitespace:
 						// Whitespace is given its own delegate even though its hooks are empty by
 						// default. Subclasses can still override them per request.
 						return new WhitespaceDelegate(this, request);
-					case (int) SysKind.SysEmptyStat:
+					case SysConstants._EmptyStat:
 						// Stat and Compound have no case of their own here. Their hooks only run
 						// when a derived kind passes a call to them.
 						return new EmptyStatDelegate(this, request);
-					case (int) SysKind.SysStatWithTermination:
+					case SysConstants._StatWithTermination:
 						return new StatWithTerminationDelegate(this, request);
 					// SysUnit is matched here, but its delegate calls the Transact-SQL provider's
 					// Unit hooks, not the SysUnit overloads declared in this class.
-					case (int) SysKind.SysUnit:
+					case SysConstants._Unit:
 						return new UnitDelegate(this, request);
                 }
             }

@@ -21,7 +21,7 @@ namespace Miberia.Sybase.Script.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SysEmptyStat EmptyStat(
             bool? semicolon = null,
-            Comments comments = new Comments())
+            Comments comments = default)
         {
             // The comments are attached to the semicolon punctuator. When no semicolon is emitted,
             // they are dropped.
@@ -56,7 +56,7 @@ namespace Miberia.Sybase.Script.Ast
         public SysStatWithTermination StatWithTermination(
             IScriptTopLevelElement stat,
             bool? semicolon = null,
-            Comments comments = new Comments())
+            Comments comments = default)
         {
             return CreateStatWithTermination(
                 stat,
@@ -124,7 +124,7 @@ namespace Miberia.Sybase.Script.Ast
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SysComma Comma(
-            Comments comments = new Comments())
+            Comments comments = default)
         {
             // CreateEmitMetadata fills emd and returns a reference to it. The leaf constructor
             // then reads the comments and language services from there.
@@ -135,7 +135,7 @@ namespace Miberia.Sybase.Script.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SysIdent Ident(
             string text,
-            Comments comments = new Comments())
+            Comments comments = default)
         {
             EmitMetadata emd = default(EmitMetadata);
             return new SysIdent(text, ref CreateEmitMetadata(SysLanguageServices.Instance, comments, ref emd));
@@ -144,7 +144,7 @@ namespace Miberia.Sybase.Script.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SysKeyword Keyword(
             Keyword kind,
-            Comments comments = new Comments())
+            Comments comments = default)
         {
             EmitMetadata emd = default(EmitMetadata);
             return new SysKeyword(kind, ref CreateEmitMetadata(SysLanguageServices.Instance, comments, ref emd));
@@ -154,7 +154,7 @@ namespace Miberia.Sybase.Script.Ast
         public SysLiteral Literal(
             string text,
             LiteralKind kind,
-            Comments comments = new Comments())
+            Comments comments = default)
         {
             EmitMetadata emd = default(EmitMetadata);
             return new SysLiteral(text, kind, ref CreateEmitMetadata(SysLanguageServices.Instance, comments, ref emd));
@@ -163,7 +163,7 @@ namespace Miberia.Sybase.Script.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SysOperator Operator(
             Operator kind,
-            Comments comments = new Comments())
+            Comments comments = default)
         {
             EmitMetadata emd = default(EmitMetadata);
             return new SysOperator(kind, ref CreateEmitMetadata(SysLanguageServices.Instance, comments, ref emd));
@@ -172,7 +172,7 @@ namespace Miberia.Sybase.Script.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SysPunctuator Punctuator(
             Punctuator kind,
-            Comments comments = new Comments())
+            Comments comments = default)
         {
             EmitMetadata emd = default(EmitMetadata);
             return new SysPunctuator(kind, ref CreateEmitMetadata(SysLanguageServices.Instance, comments, ref emd));

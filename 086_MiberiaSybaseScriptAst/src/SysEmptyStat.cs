@@ -40,6 +40,12 @@ namespace Miberia.Sybase.Script.Ast
         /// The unused int parameter only separates this constructor from the others. It does no
         /// null check and sets no location, and deserialization uses it.
         /// </summary>
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SysEmptyStat(Option<SysPunctuator> semicolon) : this(MemberValidation() ? semicolon : default, 0) { }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SysEmptyStat(Option<SysPunctuator> semicolon, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? semicolon : default) { }
+
         protected SysEmptyStat ( Option<SysPunctuator> semicolon , int __filler ) : base(0)
         {
             this.Semicolon = semicolon;

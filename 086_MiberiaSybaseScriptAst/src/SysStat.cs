@@ -11,7 +11,7 @@ namespace Miberia.Sybase.Script.Ast
     /// The abstract base for every Sybase statement node. Each constructor passes straight through,
     /// so subclasses keep the same set of build paths.
     /// </summary>
-    public abstract class SysStat : SysCompound
+    public abstract class SysStat : SysCompound, ISysScriptStatement
     {
         /// <summary>
         /// Hides the inherited NodeName. SysStatWithTermination uses it as the member name in its

@@ -23,7 +23,7 @@ namespace Miberia.Sybase.Script.Ast
 
         private const long uniqueKey = 639276723934884481;
 
-        public RelationKind RelationKind => RelationKind.StatWithTermination;
+        public RelationKind RelationKind => RelationKind.SqlStatement;
 
         public IScriptTopLevelElement GetStat ()
         {

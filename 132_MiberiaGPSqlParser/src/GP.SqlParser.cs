@@ -14,6 +14,7 @@ using System.Diagnostics.CodeAnalysis;
 using Keyword = Miberia.GP.Sql.Ast.Keyword;
 using AnsiKeyword = Miberia.AnsiSql.AST.Keyword;
 using PgKeywordKind = Miberia.Pg.Sql.Ast.Keyword;
+using Buffer = Zenletia.Parsers.Coco.Buffer;
 
 namespace Miberia.GP.Sql.Parser
 {
@@ -121,7 +122,23 @@ namespace Miberia.GP.Sql.Parser
         protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner(Buffer buffer)
         {
             // This scanner drops comments; the scanner from GetScanner keeps the default flags.
-            return new Scanner(buffer) { Flags = AnsiSql.Parser.Scanner.Flag.SuppressComments };
+            return new Scanner(buffer) { Flags = AnsiSql.Parser.Scanner.Flag.None };
+        }
+
+        /// <summary>
+        /// DROP EXTERNAL [WEB] TABLE [IF EXISTS] name {, name} {option}: the names and commas come as
+        /// parallel lists, like the ANSI DROP TABLE factory.
+        /// </summary>
+        protected virtual GPDropExternalTableStatement CreateGpDropExternalTableStatement(Token drop, Token external, Token web, Token table, SqlIfNotExists ifNotExists, IList<SqlName> tableNames, IList<Token> commas, IList<ISqlDropTableOption> options)
+        {
+            return new GPDropExternalTableStatement(
+                ToAtom(drop, AnsiKeyword.Drop),
+                ToAtom(external, AnsiKeyword.External),
+                web != null ? ToAtom(web, Keyword.Web, false) : Option<GPKeyword>.Empty,
+                ToAtom(table, AnsiKeyword.Table),
+                ifNotExists,
+                ToCommaSeq(tableNames.Select(ToReferencedName).ToList(), commas),
+                options.ToSeq());
         }
 
         protected GPKeyword ToAtom(Token alias, Keyword kind, bool isError = false)
@@ -193,7 +210,7 @@ namespace Miberia.GP.Sql.Parser
         /// </summary>
         protected virtual GPStat CreateLanguageStatement(ISqlStatement stat, Token semicolon)
         {
-            return new GPStat(stat, ToAtom(semicolon, Punctuator.SemicolonStatementTerminator));
+            return new GPStat(stat, ToAtom(semicolon, Miberia.AnsiSql.AST.Punctuator.Semicolon));
         }
 
         /// <summary>
@@ -205,10 +222,10 @@ namespace Miberia.GP.Sql.Parser
                                                         IList<Token> commas,
                                                         Token rparToken)
         {
-            return new GPEncoding(ToAtom(encodingToken, Keyword.ENCODING, false),
-                                      ToAtom(lparToken, Punctuator.LeftParenthesis),
+            return new GPEncoding(ToAtom(encodingToken, Keyword.Encoding, false),
+                                      ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar),
                                       ToCommaSeq(parameters, commas),
-                                      ToAtom(rparToken, Punctuator.RightParenthesis));
+                                      ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         /// <summary>
@@ -233,7 +250,7 @@ namespace Miberia.GP.Sql.Parser
         /// </summary>
         protected virtual GPDistributed CreateDistributed(Token distributedToken, GPDistributedOptions distributedOp)
         {
-            return new GPDistributed(ToAtom(distributedToken, Keyword.DISTRIBUTED), distributedOp);
+            return new GPDistributed(ToAtom(distributedToken, Keyword.Distributed), distributedOp);
         }
 
         /// <summary>
@@ -245,10 +262,10 @@ namespace Miberia.GP.Sql.Parser
                                                         IList<Token> commas,
                                                         Token rparToken)
         {
-            return new GPDistributedBy(ToAtom(byToken, AnsiKeyword.BY),
-                                          ToAtom(lparToken, Punctuator.LeftParenthesis),
+            return new GPDistributedBy(ToAtom(byToken, AnsiKeyword.By),
+                                          ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar),
                                           ToCommaSeq(columns, commas),
-                                          ToAtom(rparToken, Punctuator.RightParenthesis));
+                                          ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         /// <summary>
@@ -261,7 +278,7 @@ namespace Miberia.GP.Sql.Parser
 
         protected virtual GPLogErrorsClause CreateLogErrorsClause(Token log, Token errors)
         {
-            return new GPLogErrorsClause(ToAtom(log, AnsiKeyword.LOG), ToAtom(errors, Keyword.ERRORS));
+            return new GPLogErrorsClause(ToAtom(log, AnsiKeyword.Log), ToAtom(errors, Keyword.Errors));
         }
 
         protected virtual SqlCreateExternalTableStart CreateExternalTableStart(Token create,
@@ -282,40 +299,40 @@ namespace Miberia.GP.Sql.Parser
             {
                 // The two Option.Empty slots are left unset because this grammar path supplies
                 // nothing for them.
-                return new GPCreateExternalTableStart(ToAtom(create, AnsiKeyword.CREATE),
+                return new GPCreateExternalTableStart(ToAtom(create, AnsiKeyword.Create),
                                                             Option.Empty,
                                                             CreateReadableWritableKeyword(readableWritable),
-                                                            ToAtom(external, AnsiKeyword.EXTERNAL),
-                                                            ToAtom(web, Keyword.WEB),
+                                                            ToAtom(external, AnsiKeyword.External),
+                                                            ToAtom(web, Keyword.Web),
                                                             tableScope,
-                                                            ToAtom(table, AnsiKeyword.TABLE),
+                                                            ToAtom(table, AnsiKeyword.Table),
                                                             Option.Empty);
             }
         }
 
         protected virtual GPExternalTableLocation CreateExternalTableLocation(Token location, GPLiteralExprList exprlist)
         {
-            return new GPExternalTableLocation(ToAtom(location, AnsiKeyword.LOCATION), exprlist);
+            return new GPExternalTableLocation(ToAtom(location, AnsiKeyword.Location), exprlist);
         }
 
         protected virtual GPExternalTableExecute CreateExternalTableExecute(Token execute, SqlExpr expr)
         {
-            return new GPExternalTableExecute(ToAtom(execute, AnsiKeyword.EXECUTE), expr);
+            return new GPExternalTableExecute(ToAtom(execute, AnsiKeyword.Execute), expr);
         }
 
         protected virtual GPExternalTableOnOption CreateExternalTableExecuteOnClause(Token on, GPExternalTableExecuteLocationOption onclauseoption)
         {
-            return new GPExternalTableOnOption(ToAtom(on, AnsiKeyword.ON), onclauseoption);
+            return new GPExternalTableOnOption(ToAtom(on, AnsiKeyword.On), onclauseoption);
         }
 
         protected virtual GPExecuteLocationAll CreateExecuteLocationOnAll(Token all)
         {
-            return new GPExecuteLocationAll(ToAtom(all, AnsiKeyword.ALL));
+            return new GPExecuteLocationAll(ToAtom(all, AnsiKeyword.All));
         }
 
         protected virtual GPExecuteLocationMaster CreateExecuteLocationOnMaster(Token master)
         {
-            return new GPExecuteLocationMaster(ToAtom(master, Keyword.MASTER));
+            return new GPExecuteLocationMaster(ToAtom(master, Keyword.Master));
         }
 
         /// <summary>
@@ -328,7 +345,7 @@ namespace Miberia.GP.Sql.Parser
 
         protected virtual GPExecuteLocationHost CreateLocationOnHost(Token host, SqlExpr exp)
         {
-            return new GPExecuteLocationHost(ToAtom(host, Keyword.HOST), exp);
+            return new GPExecuteLocationHost(ToAtom(host, Keyword.Host), exp);
         }
 
         /// <summary>
@@ -336,17 +353,17 @@ namespace Miberia.GP.Sql.Parser
         /// </summary>
         protected virtual GPExecuteLocationSegment CreateLocationOnSegment(Token segment, Token segmentid)
         {
-            return new GPExecuteLocationSegment(ToAtom(segment, Keyword.SEGMENT), CreateLiteral(segmentid));
+            return new GPExecuteLocationSegment(ToAtom(segment, Keyword.Segment), CreateLiteral(segmentid));
         }
 
         protected virtual GPExternalTableFormat CreateExternalTableFormat(Token format, SqlExpr expr, GPExternalTableFormatOptionList optionlist)
         {
-            return new GPExternalTableFormat(ToAtom(format, AnsiKeyword.FORMAT), expr, optionlist);
+            return new GPExternalTableFormat(ToAtom(format, AnsiKeyword.Format), expr, optionlist);
         }
 
         protected virtual GPExternalTableEncoding CreateExternalTableEncoding(Token encoding, SqlExpr expr)
         {
-            return new GPExternalTableEncoding(ToAtom(encoding, Keyword.ENCODING), expr);
+            return new GPExternalTableEncoding(ToAtom(encoding, Keyword.Encoding), expr);
         }
 
         /// <summary>
@@ -362,17 +379,17 @@ namespace Miberia.GP.Sql.Parser
                                                                                      Token option)
         {
             return new GPExternalTableSegmentReject(logerrors,
-                                                       ToAtom(persistently, Keyword.PERSISTENTLY),
-                                                       ToAtom(segment, Keyword.SEGMENT),
-                                                       ToAtom(reject, Keyword.REJECT),
-                                                       ToAtom(limit, AnsiKeyword.LIMIT),
+                                                       ToAtom(persistently, Keyword.Persistently),
+                                                       ToAtom(segment, Keyword.Segment),
+                                                       ToAtom(reject, Keyword.Reject),
+                                                       ToAtom(limit, AnsiKeyword.Limit),
                                                        CreateLiteral(count),
                                                        LogOptionsKeyword(option));
         }
 
         protected virtual GPFormatHeader CreateFormatHeader(Token header)
         {
-            return new GPFormatHeader(ToAtom(header, Keyword.HEADER));
+            return new GPFormatHeader(ToAtom(header, Keyword.Header));
         }
 
         /// <summary>
@@ -382,20 +399,20 @@ namespace Miberia.GP.Sql.Parser
         protected virtual GPFormatOptionsWithLiteral CreateFormatOptionWithLiteral(Token Keywords, Token aas, SqlExpr exp)
         {
             return new GPFormatOptionsWithLiteral(FormatOptionsKeyword(Keywords),
-                                                     ToAtom(aas, AnsiKeyword.AS),
+                                                     ToAtom(aas, AnsiKeyword.Aas),
                                                      exp);
         }
 
         protected virtual GPFormatFill CreateFormatFill(Token fill, Token missing, Token fields)
         {
-            return new GPFormatFill(ToAtom(fill, Keyword.FILL),
-                                       ToAtom(missing, Keyword.MISSING),
-                                       ToAtom(fields, Keyword.FIELDS));
+            return new GPFormatFill(ToAtom(fill, Keyword.Fill),
+                                       ToAtom(missing, Keyword.Missing),
+                                       ToAtom(fields, Keyword.Fields));
         }
 
         protected virtual GPFormatForceNotNull CreateFormatForceNotNull(Token force, SqlNotNullClause notnull, SqlNameList columnnames)
         {
-            return new GPFormatForceNotNull(ToAtom(force, AnsiKeyword.FORCE), notnull, columnnames);
+            return new GPFormatForceNotNull(ToAtom(force, AnsiKeyword.Force), notnull, columnnames);
         }
 
         protected virtual GPFormatFormatter CreateFormatFormatter(SqlExpr expr)
@@ -408,8 +425,8 @@ namespace Miberia.GP.Sql.Parser
         /// </summary>
         protected virtual GPFormatForceQuote CreateFormatForceQuote(Token force, Token Quote, GPFormatNamesOrAsterisk namesorarterisk)
         {
-            return new GPFormatForceQuote(ToAtom(force, AnsiKeyword.FORCE),
-                                             ToAtom(Quote, Keyword.QUOTE),
+            return new GPFormatForceQuote(ToAtom(force, AnsiKeyword.Force),
+                                             ToAtom(Quote, Keyword.Quote),
                                              namesorarterisk);
         }
 
@@ -420,7 +437,7 @@ namespace Miberia.GP.Sql.Parser
 
         protected virtual GPFormatAsterisk CreateFormatForceAsterisk(Token asterisk)
         {
-            return new GPFormatAsterisk(ToAtom(asterisk, Operator.Asterisk));
+            return new GPFormatAsterisk(ToAtom(asterisk, Miberia.AnsiSql.AST.Operator.Multiply));
         }
 
         protected virtual GPExternalTableKeyValueOption CreateKeyValueOptions(Token options,
@@ -431,10 +448,10 @@ namespace Miberia.GP.Sql.Parser
         {
             // OPTIONS is a PostgreSQL keyword kind, so the base ToAtom overload is called
             // explicitly instead of the dialect one.
-            return new GPExternalTableKeyValueOption(base.ToAtom(options, PgKeywordKind.OPTIONS, false),
-                                                        ToAtom(lpar, Punctuator.LeftParenthesis),
+            return new GPExternalTableKeyValueOption(base.ToAtom(options, PgKeywordKind.Options, false),
+                                                        ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                                                         ToCommaSeq(optionsList, commas),
-                                                        ToAtom(rpar, Punctuator.RightParenthesis));
+                                                        ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual GPLiteralExprList CreateLiteralExprList(Token lpar,
@@ -442,9 +459,9 @@ namespace Miberia.GP.Sql.Parser
                                                                     IList<Token> commas,
                                                                     Token rpar)
         {
-            return new GPLiteralExprList(ToAtom(lpar, Punctuator.LeftParenthesis),
+            return new GPLiteralExprList(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                                                        ToCommaSeq(literals, commas),
-                                                       ToAtom(rpar, Punctuator.RightParenthesis));
+                                                       ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual GPFormatOptionsList CreateFormatOptionsList(IList<GPExternalTableFormatOption> options)
@@ -455,7 +472,7 @@ namespace Miberia.GP.Sql.Parser
 
         protected virtual GPExternalTableFormatOptionList CreateFormatOptionList(Token lpar, GPFormatOptionsList options, Token rpar)
         {
-            return new GPExternalTableFormatOptionList(ToAtom(lpar, Punctuator.LeftParenthesis), options, ToAtom(rpar, Punctuator.RightParenthesis));
+            return new GPExternalTableFormatOptionList(ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), options, ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual GPDistributedOptions CreateRandomlyOrReplicated(Token randomlyOrReplicated)
@@ -469,12 +486,12 @@ namespace Miberia.GP.Sql.Parser
         /// </summary>
         protected virtual GPColumnReferenceStorageDirective CreateColumnReferenceDefault(Token defaultToken, Token columnToken, GPEncoding encoding)
         {
-            return new GPColumnReferenceDefault(ToAtom(defaultToken, AnsiKeyword.DEFAULT), ToAtom(columnToken, AnsiKeyword.COLUMN), encoding);
+            return new GPColumnReferenceDefault(ToAtom(defaultToken, AnsiKeyword.Default), ToAtom(columnToken, AnsiKeyword.Column), encoding);
         }
 
         protected virtual GPColumnReferenceStorageDirective CreateColumnReferenceColumnName(Token columnToken, SqlName columnName, GPEncoding encoding)
         {
-            return new GPColumnReferenceColumnName(ToAtom(columnToken, AnsiKeyword.COLUMN), columnName, encoding);
+            return new GPColumnReferenceColumnName(ToAtom(columnToken, AnsiKeyword.Column), columnName, encoding);
         }
 
         /// <summary>
@@ -522,12 +539,12 @@ namespace Miberia.GP.Sql.Parser
                 return base.CreatePartitionBy(partitionToken, byToken, rangeOrlistOrhash, lparToken, elements, commas, rparToken);
             }
 
-            return new GPPartitionBy(ToAtom(partitionToken, AnsiKeyword.PARTITION),
-                                       ToAtom(byToken, AnsiKeyword.BY),
+            return new GPPartitionBy(ToAtom(partitionToken, AnsiKeyword.Partition),
+                                       ToAtom(byToken, AnsiKeyword.By),
                                        rangeOrlistOrhash,
-                                       ToAtom(lparToken, Punctuator.LeftParenthesis),
+                                       ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar),
                                        ToCommaSeq(elements, commas),
-                                       ToAtom(rparToken, Punctuator.RightParenthesis),
+                                       ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar),
                                        options.ToSeq());
 
         }
@@ -540,9 +557,9 @@ namespace Miberia.GP.Sql.Parser
                                                             Token rparToken)
         {
 
-            return new GPParenthesizedPartitionSpec(ToAtom(lparToken, Punctuator.LeftParenthesis),
+            return new GPParenthesizedPartitionSpec(ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar),
                                        partitionSpec,
-                                       ToAtom(rparToken, Punctuator.RightParenthesis));
+                                       ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar));
 
         }
 
@@ -551,7 +568,7 @@ namespace Miberia.GP.Sql.Parser
         /// </summary>
         protected virtual GPProtocolPrivilege CreatProtocolPrivilege(Token protocol)
         {
-            return new GPProtocolPrivilege(ToAtom(protocol, Keyword.PROTOCOL));
+            return new GPProtocolPrivilege(ToAtom(protocol, Keyword.Protocol));
         }
     }
 }

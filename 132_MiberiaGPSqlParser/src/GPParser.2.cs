@@ -7,13 +7,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.GP.Sql.Ast;
 using Zenletia.Parsers.Coco;
-using Zenletia.Matchine.Runtime.Config;
-using Zenletia.Matchine.Runtime.Config.Attributes;
-using Zenletia.Matchine.Runtime.Collections.Immutable;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Backtracker;
-using Zenletia.Matchine.Runtime.QualityControl;
-using Zenletia.Matchine.Runtime.Compatibility.Repair.Operations;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Matchine.Runtime.Matcher;
 using Miberia.AnsiSql.Parser;
@@ -49,7 +43,7 @@ c.Save();{
  // At least one expression must follow the opening parenthesis. If the comma-separated list fails,
  // the saved position is rolled back and the whole option fails with a reset cursor. For example,
  // "ENCODING ( a , b )" yields two expressions in r226 and one comma in l82.
- Fragment<Token> f=c.CreateFragment();if(null==(Seq(this,ref f,(p780,s2)=>p780.Expression(ref s2),Tokens._COMMA,ref r226,ref l82,false)) )goto MλL1;
+ Fragment<Token> f=c.CreateFragment();if(null==(Seq(this,ref f,(p780,s2)=>p780.Expression(ref s2),Tokens._COMMA,ref r226,ref l82,false,1,int.MaxValue)) )goto MλL1;
 }
 c.Sync();c.Commit();
 if(c.MoveNext()){
@@ -548,7 +542,7 @@ return default;
                                     // Options are comma-separated name/value pairs, and an empty
                                     // list inside the parentheses is rejected. The separators are
                                     // collected in l12 alongside the pairs in r28.
-                                    if(null==(Seq(this,ref f30,(p26,s2)=>p26.NameExprValue(ref s2),Tokens._COMMA,ref r28,ref l12,false)) )goto MλL1;
+                                    if(null==(Seq(this,ref f30,(p26,s2)=>p26.NameExprValue(ref s2),Tokens._COMMA,ref r28,ref l12,false,1,int.MaxValue)) )goto MλL1;
                                 }
                                 c.Sync();
                                 c.Commit();

@@ -1,21 +1,16 @@
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
-using Zenletia.Matchine.Runtime.Control;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Zenletia.Parsers.Coco;
 using Zenletia.Common.AST;
-using Zenletia.Common.Errors;
-using Zenletia.Common.Tools.AST;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime.Matcher;
 using M = Zenletia.Matchine.Runtime.Matcher.MatchOps;
-using Zenletia.Matchine.Runtime.Text;
 using Miberia.GP.Sql.Ast;
 using Miberia.Pg.Sql.Parser;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.Parser;
-using SqlParser = Miberia.AnsiSql.Parser.AnsiSqlParser;
 namespace Miberia.GP.Sql.Parser
 {
     public partial class GPParser
@@ -174,7 +169,7 @@ namespace Miberia.GP.Sql.Parser
             Choice<GPForExpr, SqlName> t = default(Choice<GPForExpr, SqlName>);
             Choice<GPForExpr, SqlName> t1 = default(Choice<GPForExpr, SqlName>);
 
-            if (!(condition is null) && !M.MλMatch<GPParser>(condition, null, this, default(RObjectType)))
+            if (!(condition is null) && !M.MλMatch<Token, RObjectType>(condition, null, this, default(RObjectType)))
             {
                 this.MλFailed(condition);
                 goto n2;

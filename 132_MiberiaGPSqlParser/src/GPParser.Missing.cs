@@ -17,11 +17,11 @@ namespace Miberia.GP.Sql.Parser
         protected virtual GPSubpartitionTemplate CreateSubpartitionTemplate(Token subpartitionToken, Token templateToken, Token lparToken, GPPartitionOrSubpartitionSpec templateSpec, Token rparToken)
         {
             return new GPSubpartitionTemplate(
-                 this.ToAtom(subpartitionToken, GPKeywords.SUBPARTITION, false),
-                 this.ToAtom(templateToken, AnsiSqlKeywords.TEMPLATE),
-                 this.ToAtom(lparToken, AnsiSqlPunctuators.LEFT_PAREN),
+                 this.ToAtom(subpartitionToken, Miberia.GP.Sql.Ast.Keyword.Subpartition, false),
+                 this.ToAtom(templateToken, Miberia.AnsiSql.AST.Keyword.Template),
+                 this.ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar),
                  templateSpec,
-                 this.ToAtom(rparToken, AnsiSqlPunctuators.RIGHT_PAREN)
+                 this.ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar)
                 );
         }
         /// <summary>
@@ -31,9 +31,9 @@ namespace Miberia.GP.Sql.Parser
         protected virtual GPChainedPartitionSpec CreateChainedPartitionSpec(Token lparToken, IList<GPPartitionElementWithSubpartitionSpec> partitionElements, IList<Token> commas, Token rparToken)
         {
             return new GPChainedPartitionSpec(
-                this.ToAtom(lparToken, AnsiSqlPunctuators.LEFT_PAREN),
+                this.ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 this.ToCommaSeq(partitionElements, commas),
-                this.ToAtom(rparToken, AnsiSqlPunctuators.RIGHT_PAREN)
+                this.ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar)
                 );
         }
         protected virtual GPPartitionElementWithSubpartitionSpec CreatePartitionElementWithSubpartitionSpec(GPPartitionElement subpartitionElement, GPChainedPartitionSpec subpartitionElements)
@@ -47,21 +47,21 @@ namespace Miberia.GP.Sql.Parser
         protected virtual GPSubpartitionBy CreateSubpartitionBy(Token subpartitionToken, Token byToken, PgRangeOrListOrHashKeyword listOrRangeOrHash, Token lparToken, SqlName column, Token rparToken)
         {
             return new GPSubpartitionBy(
-                this.ToAtom(subpartitionToken, GPKeywords.SUBPARTITION, false),
-                this.ToAtom(byToken, AnsiSqlKeywords.BY),
+                this.ToAtom(subpartitionToken, Miberia.GP.Sql.Ast.Keyword.Subpartition, false),
+                this.ToAtom(byToken, Miberia.AnsiSql.AST.Keyword.By),
                 listOrRangeOrHash,
-                this.ToAtom(lparToken, AnsiSqlPunctuators.LEFT_PAREN),
+                this.ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 column,
-                this.ToAtom(rparToken, AnsiSqlPunctuators.RIGHT_PAREN)
+                this.ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar)
                 );
         }
 
         protected virtual GPSubpartitionElements CreateSubpartitionElements(Token lparToken, IList<GPSubpartitionElement> subpartitionElement, IList<Token> commas, Token rparToken)
         {
             return new GPSubpartitionElements(
-                this.ToAtom(lparToken, AnsiSqlPunctuators.LEFT_PAREN),
+                this.ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 this.ToCommaSeq(subpartitionElement, commas),
-                this.ToAtom(rparToken, AnsiSqlPunctuators.RIGHT_PAREN)
+                this.ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar)
                 );
         }
 
@@ -75,10 +75,10 @@ namespace Miberia.GP.Sql.Parser
         protected virtual GPSubpartitionElementBody CreateSubpartitionElementBody(Token lparToken, GPPartitionOrSubpartitionSpec subpartitionElement, GPSubpartitionElementBody optionSubpartition, Token rparToken)
         {
             return new GPSubpartitionElementBody(
-           this.ToAtom(lparToken, AnsiSqlPunctuators.LEFT_PAREN),
+           this.ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 subpartitionElement,
                 optionSubpartition,
-                this.ToAtom(rparToken, AnsiSqlPunctuators.RIGHT_PAREN)
+                this.ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar)
                 );
         }
 
@@ -119,7 +119,7 @@ namespace Miberia.GP.Sql.Parser
         protected virtual GPDefaultPartitionElement CreateDefaultPartitionElement(Token defaultToken, GPPartitionName partitionName)
         {
             return new GPDefaultPartitionElement(
-                this.ToAtom(defaultToken, AnsiSqlKeywords.DEFAULT),
+                this.ToAtom(defaultToken, Miberia.AnsiSql.AST.Keyword.Default),
                 partitionName
                 );
         }
@@ -132,10 +132,10 @@ namespace Miberia.GP.Sql.Parser
         {
             return new GPValuesPartitionElement(
                 partitionName,
-                this.ToAtom(valuesToken, AnsiSqlKeywords.VALUES),
-                this.ToAtom(lparToken, AnsiSqlPunctuators.LEFT_PAREN),
+                this.ToAtom(valuesToken, Miberia.AnsiSql.AST.Keyword.Values),
+                this.ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar),
                  this.ToCommaSeq(listValues, commas),
-                this.ToAtom(rparToken, AnsiSqlPunctuators.RIGHT_PAREN)
+                this.ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar)
                 );
         }
 
@@ -201,10 +201,10 @@ namespace Miberia.GP.Sql.Parser
         {
             return new GPStartOrEndPartitionElement(
                 CreateStartOrEndKeyword(startOrEnd),
-            this.ToAtom(lparToken, AnsiSqlPunctuators.LEFT_PAREN),
+            this.ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 dataType,
                 values,
-                 this.ToAtom(rparToken, AnsiSqlPunctuators.RIGHT_PAREN),
+                 this.ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar),
                  CreateExclusiveOrInclusiveKeyword(exclusiveOrInclusive)
                 );
         }
@@ -246,11 +246,11 @@ namespace Miberia.GP.Sql.Parser
         protected virtual GPEveryPartitionElement CreateEveryPartitionElement(Token everyToken, Token lparToken, SqlDataType dataType, SqlExpr values, Token rparToken)
         {
             return new GPEveryPartitionElement(
-                this.ToAtom(everyToken, AnsiSqlKeywords.EVERY),
-            this.ToAtom(lparToken, AnsiSqlPunctuators.LEFT_PAREN),
+                this.ToAtom(everyToken, Miberia.AnsiSql.AST.Keyword.Every),
+            this.ToAtom(lparToken, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 dataType,
                 values,
-                 this.ToAtom(rparToken, AnsiSqlPunctuators.RIGHT_PAREN)
+                 this.ToAtom(rparToken, Miberia.AnsiSql.AST.Punctuator.Rpar)
                 );
         }
 
@@ -269,7 +269,7 @@ namespace Miberia.GP.Sql.Parser
         protected virtual GPAfterPartitionColumnBody CreateAfterPartitionColumnBody(Token comma, GPColumnReferenceStorageDirective columnReference)
         {
             return new GPAfterPartitionColumnBody(
-                this.ToAtom(comma, AnsiSqlPunctuators.COMMA),
+                this.ToAtom(comma, Miberia.AnsiSql.AST.Punctuator.Comma),
                 columnReference
                 );
         }
@@ -282,8 +282,8 @@ namespace Miberia.GP.Sql.Parser
         protected virtual GPParallelRetrieve CreateParallelRetrieve(Token parallel, Token retrieve)
         {
             return new GPParallelRetrieve(
-                this.ToAtom(parallel, AnsiSqlKeywords.PARALLEL),
-                this.ToAtom(retrieve, AnsiSqlKeywords.RETRIEVE)
+                this.ToAtom(parallel, Miberia.AnsiSql.AST.Keyword.Parallel),
+                this.ToAtom(retrieve, Miberia.AnsiSql.AST.Keyword.Retrieve)
                 );
         }
         /// <summary>
@@ -293,11 +293,11 @@ namespace Miberia.GP.Sql.Parser
         protected virtual SqlCursorProperties CreateCursorProperties(Token binary, SqlCursorSensitivity cursorSensitivity, SqlCursorScrollability cursorScrollability, Token cursor, IList<SqlCursorOption> options, GPParallelRetrieve parallelRetrieve)
         {
             return new GPCursorProperties(
-                this.ToAtom(binary,AnsiSqlKeywords.BINARY),
+                this.ToAtom(binary,Miberia.AnsiSql.AST.Keyword.Binary),
                 cursorSensitivity,
                 cursorScrollability,
                 parallelRetrieve,
-                this.ToAtom(cursor, AnsiSqlKeywords.CURSOR),
+                this.ToAtom(cursor, Miberia.AnsiSql.AST.Keyword.Cursor),
                 options.ToSeq()
                 );
         }
@@ -308,8 +308,8 @@ namespace Miberia.GP.Sql.Parser
         protected virtual GPExecuteOnOptions CreateExecuteOnOptions(Token tkexecute, Token tkon, Token executeOptions)
         {
             return new  GPExecuteOnOptions(
-                this.ToAtom(tkexecute, AnsiSqlKeywords.EXECUTE),
-                this.ToAtom(tkon, AnsiSqlKeywords.ON),
+                this.ToAtom(tkexecute, Miberia.AnsiSql.AST.Keyword.Execute),
+                this.ToAtom(tkon, Miberia.AnsiSql.AST.Keyword.On),
                 CreateExecuteOnKeyword(executeOptions)
                 );
         }
@@ -320,18 +320,18 @@ namespace Miberia.GP.Sql.Parser
         protected virtual GPExecuteOnAllSegments CreateExecuteOnAllSegments(Token tkexecute, Token tkon, Token tkall, Token tksegments)
         {
             return new GPExecuteOnAllSegments(
-                this.ToAtom(tkexecute, AnsiSqlKeywords.EXECUTE),
-                this.ToAtom(tkon, AnsiSqlKeywords.ON),
-                this.ToAtom(tkall, AnsiSqlKeywords.ALL),
-                this.ToAtom(tksegments, GPKeywords.SEGMENTS)
+                this.ToAtom(tkexecute, Miberia.AnsiSql.AST.Keyword.Execute),
+                this.ToAtom(tkon, Miberia.AnsiSql.AST.Keyword.On),
+                this.ToAtom(tkall, Miberia.AnsiSql.AST.Keyword.All),
+                this.ToAtom(tksegments, Miberia.GP.Sql.Ast.Keyword.Segments)
                 );
         }
 
         protected virtual GPDescribeFunction CreateDescribeFunction(Token tkdescribe, Token tkequal, SqlName describeFunctionName)
         {
             return new GPDescribeFunction(
-                this.ToAtom(tkdescribe, AnsiSqlKeywords.DESCRIBE),
-                this.ToAtom(tkequal, AnsiSqlOperators.EQUAL),
+                this.ToAtom(tkdescribe, Miberia.AnsiSql.AST.Keyword.Describe),
+                this.ToAtom(tkequal, Miberia.AnsiSql.AST.Operator.Equal),
                 describeFunctionName
                 );
         }
@@ -342,16 +342,16 @@ namespace Miberia.GP.Sql.Parser
         protected virtual GPWithDescribeFunctionClause CreateWithDescribeFunctionClause(Token tkwith, Token tklpar, IList<GPDescribeFunction> describeFunction, IList<Token> commas, Token tkrpar)
         {
             return new GPWithDescribeFunctionClause(
-                this.ToAtom(tkwith, AnsiSqlKeywords.WITH),
-                this.ToAtom(tklpar, AnsiSqlPunctuators.LEFT_PAREN),
+                this.ToAtom(tkwith, Miberia.AnsiSql.AST.Keyword.With),
+                this.ToAtom(tklpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 this.ToCommaSeq(describeFunction, commas),
-                this.ToAtom(tkrpar, AnsiSqlPunctuators.RIGHT_PAREN)
+                this.ToAtom(tkrpar, Miberia.AnsiSql.AST.Punctuator.Rpar)
                 );
         }
         protected virtual GPAlterTableSetWith CreateAlterTableSetWith(Token tkSet, PgWithClause with, GPDistributed distributed)
         {
             return new GPAlterTableSetWith(
-                this.ToAtom(tkSet,AnsiSqlKeywords.SET),
+                this.ToAtom(tkSet,Miberia.AnsiSql.AST.Keyword.Set),
                 with,
                 distributed
                 );
@@ -360,7 +360,7 @@ namespace Miberia.GP.Sql.Parser
         protected virtual GPForExpr CreateForExpr(Token tkfor, SqlParenthesizedExpr expr)
         {
             return new GPForExpr(
-                this.ToAtom(tkfor, AnsiSqlKeywords.FOR),
+                this.ToAtom(tkfor, Miberia.AnsiSql.AST.Keyword.For),
                 expr
                 );
         }
@@ -382,17 +382,17 @@ namespace Miberia.GP.Sql.Parser
         protected virtual GPAlterPartition CreateAlterPartition(Token tkalter, Token tkpartition, IList<GPAlterPartitionChoiceValue> values)
         {
             return new GPAlterPartition(
-                this.ToAtom(tkalter, AnsiSqlKeywords.ALTER),
-                this.ToAtom(tkpartition,AnsiSqlKeywords.PARTITION),
+                this.ToAtom(tkalter, Miberia.AnsiSql.AST.Keyword.Alter),
+                this.ToAtom(tkpartition,Miberia.AnsiSql.AST.Keyword.Partition),
                 values.ToSeq());
         }
 
         protected virtual GPAlterDefaultPartition CreateAlterDefaultPartition(Token tkalter, Token tkdefault, Token tkpartition)
         {
             return new GPAlterDefaultPartition(
-                this.ToAtom(tkalter, AnsiSqlKeywords.ALTER),
-                this.ToAtom(tkdefault, AnsiSqlKeywords.DEFAULT),
-                this.ToAtom(tkpartition, AnsiSqlKeywords.PARTITION)
+                this.ToAtom(tkalter, Miberia.AnsiSql.AST.Keyword.Alter),
+                this.ToAtom(tkdefault, Miberia.AnsiSql.AST.Keyword.Default),
+                this.ToAtom(tkpartition, Miberia.AnsiSql.AST.Keyword.Partition)
                 );
         }
 
@@ -422,7 +422,7 @@ namespace Miberia.GP.Sql.Parser
         {
             return new GPWithWithoutValidation(
                 CreateWithWithoutKeywordAST(tk),
-                ToAtom(tkvalidation, GPKeywords.VALIDATION, false)
+                ToAtom(tkvalidation, Miberia.GP.Sql.Ast.Keyword.Validation, false)
                 );
         }
 
@@ -433,12 +433,12 @@ namespace Miberia.GP.Sql.Parser
         protected virtual GPExchangePartition CreateExchangePartition(Token tkexchange, Token tkdefault, Token tkpartition, GPAlterPartitionChoiceValue value, Token tkwith, Token tktable, SqlName tableName, GPWithWithoutValidation withWithout)
         {
             return new GPExchangePartition(
-                ToAtom(tkexchange, GPKeywords.EXCHANGE, false),
-                this.ToAtom(tkdefault, AnsiSqlKeywords.DEFAULT),
-                this.ToAtom(tkpartition, AnsiSqlKeywords.PARTITION),
+                ToAtom(tkexchange, Miberia.GP.Sql.Ast.Keyword.Exchange, false),
+                this.ToAtom(tkdefault, Miberia.AnsiSql.AST.Keyword.Default),
+                this.ToAtom(tkpartition, Miberia.AnsiSql.AST.Keyword.Partition),
                 value,
-                this.ToAtom(tkwith, AnsiSqlKeywords.WITH),
-                this.ToAtom(tktable, AnsiSqlKeywords.TABLE),
+                this.ToAtom(tkwith, Miberia.AnsiSql.AST.Keyword.With),
+                this.ToAtom(tktable, Miberia.AnsiSql.AST.Keyword.Table),
                 tableName,
                 withWithout);
         }
@@ -449,9 +449,9 @@ namespace Miberia.GP.Sql.Parser
         protected virtual GPTruncatePartition CreateTruncatePartition(Token tktruncate, Token tkdefault, Token tkpartition, GPAlterPartitionChoiceValue value)
         {
             return new GPTruncatePartition(
-                this.ToAtom(tktruncate, AnsiSqlKeywords.TRUNCATE),
-                this.ToAtom(tkdefault, AnsiSqlKeywords.DEFAULT),
-                this.ToAtom(tkpartition, AnsiSqlKeywords.PARTITION),
+                this.ToAtom(tktruncate, Miberia.AnsiSql.AST.Keyword.Truncate),
+                this.ToAtom(tkdefault, Miberia.AnsiSql.AST.Keyword.Default),
+                this.ToAtom(tkpartition, Miberia.AnsiSql.AST.Keyword.Partition),
                 value
                 );
         }

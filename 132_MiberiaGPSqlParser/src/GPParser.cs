@@ -17,6 +17,7 @@ using Miberia.Pg.Sql.Parser;
 
 using KEYWORD = Miberia.AnsiSql.AST.Keyword;
 using PUNCTUATOR = Miberia.AnsiSql.AST.Punctuator;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 using GPKeywords = Miberia.GP.Sql.Ast.Keyword;
 using PgKeywords = Miberia.Pg.Sql.Ast.Keyword;
 
@@ -39,11 +40,11 @@ namespace Miberia.GP.Sql.Parser
             SqlName newName)
         {
             return new GPRenamePartition(
-                ToAtom(tkrename, KEYWORD._RENAME),
-                ToAtom(tkdefault, KEYWORD._DEFAULT),
-                ToAtom(tkpartition, KEYWORD._PARTITION),
+                ToAtom(tkrename, KEYWORD.Rename),
+                ToAtom(tkdefault, KEYWORD.Default),
+                ToAtom(tkpartition, KEYWORD.Partition),
                 value,
-                ToAtom(tkto, KEYWORD._TO),
+                ToAtom(tkto, KEYWORD.To),
                 newName);
         }
 
@@ -59,12 +60,12 @@ namespace Miberia.GP.Sql.Parser
             Token tkcascade)
         {
             return new GPDropPartition(
-                ToAtom(tkdrop, KEYWORD._DROP),
-                ToAtom(tkdefault, KEYWORD._DEFAULT),
-                ToAtom(tkpartition, KEYWORD._PARTITION),
+                ToAtom(tkdrop, KEYWORD.Drop),
+                ToAtom(tkdefault, KEYWORD.Default),
+                ToAtom(tkpartition, KEYWORD.Partition),
                 ifExists,
                 value,
-                ToAtom(tkcascade, KEYWORD._CASCADE));
+                ToAtom(tkcascade, KEYWORD.Cascade));
         }
 
         /// <summary>
@@ -80,12 +81,12 @@ namespace Miberia.GP.Sql.Parser
             Token tkrpar)
         {
             return new GPIntoPartition(
-                ToAtom(tkinto, KEYWORD._INTO),
-                ToAtom(tklpar, PUNCTUATOR._LPAR),
+                ToAtom(tkinto, KEYWORD.Into),
+                ToAtom(tklpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 partitionName,
-                ToAtom(tkcomma, PUNCTUATOR._COMMA),
+                ToAtom(tkcomma, Miberia.AnsiSql.AST.Punctuator.Comma),
                 partitionName2,
-                ToAtom(tkrpar, PUNCTUATOR._RPAR));
+                ToAtom(tkrpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
 
@@ -99,9 +100,9 @@ namespace Miberia.GP.Sql.Parser
             )
         {
             return new GPAddPartition(
-                ToAtom(tkadd, KEYWORD._ADD),
-                ToAtom(tkdefault, KEYWORD._DEFAULT),
-                ToAtom(tkpartition, KEYWORD._PARTITION),
+                ToAtom(tkadd, KEYWORD.Add),
+                ToAtom(tkdefault, KEYWORD.Default),
+                ToAtom(tkpartition, KEYWORD.Partition),
                 name,
                 partitionElement,
                 subpartitionSpec);
@@ -109,17 +110,17 @@ namespace Miberia.GP.Sql.Parser
 
         protected virtual GPSetSubpartition CreateSetSubpartition(Token tkset, Token tksubpartition, Token tktemplate, GPSubpartitionElements subpartitionSpec)
         {
-            return new GPSetSubpartition(ToAtom(tkset, KEYWORD._SET), ToAtom(tksubpartition, GPKeywords._SUBPARTITION), ToAtom(tktemplate, KEYWORD._TEMPLATE), subpartitionSpec);
+            return new GPSetSubpartition(ToAtom(tkset, KEYWORD.Set), ToAtom(tksubpartition, GPKeywords.Subpartition), ToAtom(tktemplate, KEYWORD.Template), subpartitionSpec);
         }
 
         protected virtual GPSplitPartition CreateSplitPartition(Token tksplit, Token tkpartition, GPAlterPartitionChoiceValue value, GPAtValue atValue, GPIntoPartition intoPartition)
         {
-            return new GPSplitPartition(ToAtom(tksplit, GPKeywords._SPLIT), ToAtom(tkpartition, KEYWORD._PARTITION), value, atValue, intoPartition);
+            return new GPSplitPartition(ToAtom(tksplit, GPKeywords.Split), ToAtom(tkpartition, KEYWORD.Partition), value, atValue, intoPartition);
         }
 
         protected virtual GPAtValue CreateAtValue(Token tkat, SqlParenthesizedExpr expr)
         {
-            return new GPAtValue(ToAtom(tkat, KEYWORD._AT), expr);
+            return new GPAtValue(ToAtom(tkat, KEYWORD.At), expr);
         }
 
         /// <summary>
@@ -128,7 +129,7 @@ namespace Miberia.GP.Sql.Parser
         /// </summary>
         protected virtual GPSplitDefaultPartition CreateSplitDefaultPartition(Token tksplit, Token tkdefault, Token tkpartition, GPAtValue at, GPStartOrEndPartitionElement start, GPStartOrEndPartitionElement end, GPIntoPartition intoPartition)
         {
-            return new GPSplitDefaultPartition(ToAtom(tksplit, GPKeywords._SPLIT), ToAtom(tkdefault, KEYWORD._DEFAULT), ToAtom(tkpartition, KEYWORD._PARTITION), at, start, end, intoPartition);
+            return new GPSplitDefaultPartition(ToAtom(tksplit, GPKeywords.Split), ToAtom(tkdefault, KEYWORD.Default), ToAtom(tkpartition, KEYWORD.Partition), at, start, end, intoPartition);
         }
 
         /// <summary>
@@ -153,7 +154,7 @@ namespace Miberia.GP.Sql.Parser
             Token tkresource, Token tkkeyword,  SqlName objectName)
         {
             return new GPCommentOnResource(
-                ToAtom(tkresource, KEYWORD._RESOURCE),
+                ToAtom(tkresource, KEYWORD.Resource),
                 CreateGroupQueueKeywordAST(tkkeyword),
                 objectName);
         }
@@ -171,16 +172,16 @@ namespace Miberia.GP.Sql.Parser
             System.Collections.Generic.IList<Token> commas)
         {
             return new GPAlterExternalTable(
-                ToAtom(alter, KEYWORD._ALTER),
-                ToAtom(tkexternal, KEYWORD._EXTERNAL),
-                ToAtom(tbl, KEYWORD._TABLE),
+                ToAtom(alter, KEYWORD.Alter),
+                ToAtom(tkexternal, KEYWORD.External),
+                ToAtom(tbl, KEYWORD.Table),
                 ToReferencedName(tblName),
                 ToCommaSeq(actions, commas));
         }
 
         protected virtual GPAlterProtocol CreateAlterProtocol(Token alter, Token tkprotocol, SqlName protocolName, ISqlAlterStatementAction action)
         {
-            return new GPAlterProtocol(ToAtom(alter, KEYWORD._ALTER), ToAtom(tkprotocol, GPKeywords._PROTOCOL), ToReferencedName(protocolName), action);
+            return new GPAlterProtocol(ToAtom(alter, KEYWORD.Alter), ToAtom(tkprotocol, GPKeywords.Protocol), ToReferencedName(protocolName), action);
         }
 
         protected virtual GPAlterTableSetEncoding CreateAlterTableSetEncoding(
@@ -189,8 +190,8 @@ namespace Miberia.GP.Sql.Parser
             GPEncoding encoding)
         {
             return new GPAlterTableSetEncoding(
-                ToAtom(set, KEYWORD._SET),
-                ToAtom(tkDefault, KEYWORD._DEFAULT),
+                ToAtom(set, KEYWORD.Set),
+                ToAtom(tkDefault, KEYWORD.Default),
                 encoding);
         }
 
@@ -204,51 +205,51 @@ namespace Miberia.GP.Sql.Parser
             SqlColumnNameList columns)
         {
             return new GPAnalyzeRootPartitionOption(
-                ToAtom(tkRootpartition, GPKeywords._ROOTPARTITION),
+                ToAtom(tkRootpartition, GPKeywords.Rootpartition),
                 name,
                 columns);
         }
 
         protected virtual SqlKeyword CreateAllKeyword(Token tk)
         {
-            return ToAtom(tk, KEYWORD._ALL);
+            return ToAtom(tk, KEYWORD.All);
         }
 
         protected virtual GPCopyOnSegmentOption CreateCopyOnSegmentOption(Token tkOn, Token tkSegment)
         {
             return new GPCopyOnSegmentOption(
-                ToAtom(tkOn,KEYWORD._ON),
-                ToAtom(tkSegment, GPKeywords._SEGMENT));
+                ToAtom(tkOn,KEYWORD.On),
+                ToAtom(tkSegment, GPKeywords.Segment));
         }
 
         protected virtual GPCopyWithOids CreateCopyWithOids(Token tkOids, SqlLiteralExpr expr)
         {
             return new GPCopyWithOids(
-                ToAtom(tkOids, PgKeywords._OIDS),
+                ToAtom(tkOids, PgKeywords.Oids),
                 expr);
         }
 
         protected virtual GPCopyNewLineOption CreateCopyNewLineOption(Token tkNewline, Token tkAs, SqlExpr expr)
         {
             return new GPCopyNewLineOption(
-                ToAtom(tkNewline, GPKeywords._NEWLINE),
-                ToAtom(tkAs, KEYWORD._AS),
+                ToAtom(tkNewline, GPKeywords.Newline),
+                ToAtom(tkAs, KEYWORD.Aas),
                 expr);
         }
 
         protected virtual GPCopyWithIgnoreExternal CreateCopyWithIgnoreExternal(Token tkIgnore, Token tkExternal, Token tkPartitions)
         {
             return new GPCopyWithIgnoreExternal(
-                ToAtom(tkIgnore, KEYWORD._IGNORE),
-                ToAtom(tkExternal, KEYWORD._EXTERNAL),
-                ToAtom(tkPartitions, KEYWORD._PARTITIONS));
+                ToAtom(tkIgnore, KEYWORD.Ignore),
+                ToAtom(tkExternal, KEYWORD.External),
+                ToAtom(tkPartitions, KEYWORD.Partitions));
         }
 
         protected virtual GPCoordinatorOption GenerateCoordinatorOnly(Token tkCoord, Token tkOnly)
         {
             return new GPCoordinatorOption(
-                ToAtom(tkCoord, GPKeywords._COORDINATOR),
-                ToAtom(tkOnly, KEYWORD._ONLY));
+                ToAtom(tkCoord, GPKeywords.Coordinator),
+                ToAtom(tkOnly, KEYWORD.Only));
         }
 
         /// <summary>
@@ -266,10 +267,10 @@ namespace Miberia.GP.Sql.Parser
             )
         {
             // The variable called table holds the LOCK keyword atom, not the TABLE keyword.
-            var table = ToAtom(tkLock, PgKeywords._LOCK);
-            var tableKeyword = ToAtom(tkTable, KEYWORD._TABLE);
-            var onlyKeyword = ToAtom(tkOnly, KEYWORD._ONLY);
-            var nowaitKeyword = ToAtom(tkNoWait, PgKeywords._NOWAIT);
+            var table = ToAtom(tkLock, PgKeywords.Lock);
+            var tableKeyword = ToAtom(tkTable, KEYWORD.Table);
+            var onlyKeyword = ToAtom(tkOnly, KEYWORD.Only);
+            var nowaitKeyword = ToAtom(tkNoWait, PgKeywords.Nowait);
 
             return new GPLockTable(
                 table,

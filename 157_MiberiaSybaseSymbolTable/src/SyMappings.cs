@@ -8,5 +8,5 @@ public class SyMappings : AnsiMappings
     /// <summary>
     /// Overrides the ANSI default LIKE pattern syntax for this dialect.
     /// </summary>
-    public override LikePatternSyntax LikePatternSyntax => LikePatternSyntax.SimpleChar;
+    public override LikePatternSyntax LikePatternSyntax => LikePatternSyntax.BracketCharacterClass;
 }

@@ -169,7 +169,6 @@ namespace Miberia.Sybase.Sql.Ast
             get { return 4; }
         }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public static Factory<SyCommentsIntroducedBy, SyCommentsIntroducedBy.Builder> Factory {
@@ -250,7 +249,6 @@ namespace Miberia.Sybase.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public override LanguageServices Services { get { return SyLanguageServices.Instance; } }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723919659806L;
 
         // Builder definition
@@ -476,7 +474,6 @@ namespace Miberia.Sybase.Sql.Ast
             get { return 3; }
         }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static NodeFactory factory;
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public static Factory<SyDelimitedBy, SyDelimitedBy.Builder> Factory {
@@ -553,7 +550,6 @@ namespace Miberia.Sybase.Sql.Ast
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public override LanguageServices Services { get { return SyLanguageServices.Instance; } }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723919661530L;
 
         // Builder definition

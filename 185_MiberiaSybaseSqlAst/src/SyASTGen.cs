@@ -6,7 +6,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.AST.Types;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 

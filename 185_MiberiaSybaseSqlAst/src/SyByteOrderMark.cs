@@ -6,7 +6,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Tools;
 using Miberia.Transact.Sql.Ast;
 
 namespace Miberia.Sybase.Sql.Ast
@@ -63,7 +62,7 @@ namespace Miberia.Sybase.Sql.Ast
     /// relies on stored children being present.
     /// </summary>
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    protected SyByteOrderMark(SyKeyword byte_, SqlKeyword order, TSqlKeyword mark, SqlOnOffKeyword onOff, int __filler) : base((State) 0)
+    protected SyByteOrderMark(SyKeyword byte_, SqlKeyword order, TSqlKeyword mark, SqlOnOffKeyword onOff, int __filler) : base(0)
     {
       _ = InitToken;
       this.Byte = byte_;
@@ -252,7 +251,7 @@ namespace Miberia.Sybase.Sql.Ast
         {
           // The builder keeps only the on/off kind, not the keyword node, so the other keywords
           // come from the origin when building.
-          this.onOff = ((SqlKeyword)origin.OnOff).Kind;
+          this.onOff = (OnOffKeyword)((SqlKeyword)origin.OnOff).Kind;
         }
       }
       public override int TypeId

@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Extensions;
 
 namespace Miberia.Sybase.Sql.Ast
 {
@@ -270,7 +269,7 @@ namespace Miberia.Sybase.Sql.Ast
             public MemberProxy<SyHashPartitioningScheme> GetHashPartitioningSchemeSlot()
             {
                 return BaseBuilder.CreateMemberProxy<SyCompositePartitioningScheme.Builder, SyHashPartitioningScheme>(
-                    builder: this, member: (SyCompositePartitioningScheme.Builder owner) => ref owner.hashPartitioningScheme);
+                    this, (SyCompositePartitioningScheme.Builder owner) => ref owner.hashPartitioningScheme);
             }
 
             public SyRangePartitioningScheme RangePartitioningScheme
@@ -302,7 +301,7 @@ namespace Miberia.Sybase.Sql.Ast
             public MemberProxy<SyRangePartitioningScheme> GetRangePartitioningSchemeSlot()
             {
                 return BaseBuilder.CreateMemberProxy<SyCompositePartitioningScheme.Builder, SyRangePartitioningScheme>(
-                    builder: this, member: (SyCompositePartitioningScheme.Builder owner) => ref owner.rangePartitioningScheme);
+                    this, (SyCompositePartitioningScheme.Builder owner) => ref owner.rangePartitioningScheme);
             }
 
             protected override SyCompositePartitioningScheme BuildImpl()

@@ -9,10 +9,6 @@ namespace Miberia.Sybase.Sql.Ast
 	using Zenletia.Common.Visitor;
 	using Miberia.AnsiSql.AST;
 	using Miberia.Sybase.Sql.Ast;
-    using CommonTokens = Zenletia.Common.CommonTokens;
-    using CommonTokenTypes = Zenletia.Common.CommonTokenTypes;
-    using CommonTokenGroups = Zenletia.Common.CommonTokenGroups;
-	using SqlTokenTypes = Miberia.AnsiSql.AST.SqlTokenTypes;
 	/// <summary>
 	/// Defines the different AST nodes.
 	/// </summary>

@@ -192,7 +192,7 @@ namespace Miberia.Sybase.Sql.Ast
 			{
 				// true stores the Equal operator, false clears it, and null keeps this node's
 				// current operator.
-				equalsOperator = equals.Value ? (Option<SqlOperator>)(SqlOperator)Operator.Equal : (Option<SqlOperator>)Option.Empty;
+				equalsOperator = equals.Value ? (Option<SqlOperator>)(SqlOperator)Miberia.AnsiSql.AST.Operator.Equal : (Option<SqlOperator>)Option.Empty;
 			}
 			else
 			{

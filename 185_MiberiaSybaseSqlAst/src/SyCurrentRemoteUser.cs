@@ -282,7 +282,7 @@ public class SyCurrentRemoteUser : SqlExpr, ISyAst
     /// </summary>
     protected override Precedence Precedence
     {
-	    get { return Precedence.PrimaryExpression; }
+	    get { return Precedence.Primary; }
     }
 
 }

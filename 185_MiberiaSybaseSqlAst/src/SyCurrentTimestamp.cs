@@ -300,6 +300,6 @@ public class SyCurrentTimestamp : SqlExpr, ISyAst
 
     protected override Precedence Precedence
     {
-	    get { return Precedence.PrimaryExpression; }
+	    get { return Precedence.Primary; }
     }
 }

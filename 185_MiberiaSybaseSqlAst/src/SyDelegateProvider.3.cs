@@ -1,7 +1,7 @@
 using Miberia.AnsiSql.AST;
 using Miberia.Transact.Sql.Ast;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using System.Diagnostics.CodeAnalysis;
 namespace Miberia.Sybase.Sql.Ast
 {
@@ -17,7 +17,7 @@ namespace Miberia.Sybase.Sql.Ast
     /// SyDmlTableFactor resolve to the inherited overloads and are not separate overridable hooks
     /// at this level.
     /// </summary>
-    [DelegateRequest(2, 34, VisitorRequest.After)]
+    [DelegateRequest(2, 34, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDmlTableFactor(SyDmlTableFactor node, TContext ctx)
     {
         // The base call passes the node on to the parent dialect's table factor hook, so an
@@ -25,13 +25,13 @@ namespace Miberia.Sybase.Sql.Ast
         base.AfterChildrenDmlTableFactor(node, ctx);
     }
 
-    [DelegateRequest(2, 34, VisitorRequest.Enter)]
+    [DelegateRequest(2, 34, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDmlTableFactor(SyDmlTableFactor node, TContext ctx)
     {
         base.EnterNodeDmlTableFactor(node, ctx);
     }
 
-    [DelegateRequest(2, 34, VisitorRequest.Exit)]
+    [DelegateRequest(2, 34, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDmlTableFactor(SyDmlTableFactor node, TContext ctx)
     {
         base.ExitNodeDmlTableFactor(node, ctx);
@@ -50,25 +50,25 @@ namespace Miberia.Sybase.Sql.Ast
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 35, VisitorRequest.Before)]
+    [DelegateRequest(2, 35, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenForceIndex(SyForceIndex node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 35, VisitorRequest.After)]
+    [DelegateRequest(2, 35, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenForceIndex(SyForceIndex node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 35, VisitorRequest.Enter)]
+    [DelegateRequest(2, 35, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeForceIndex(SyForceIndex node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 35, VisitorRequest.Exit)]
+    [DelegateRequest(2, 35, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeForceIndex(SyForceIndex node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -84,25 +84,25 @@ namespace Miberia.Sybase.Sql.Ast
         base.VisitJoinType(node, ctx);
     }
 
-    [DelegateRequest(2, 36, VisitorRequest.Before)]
+    [DelegateRequest(2, 36, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenKeyJoin(SyKeyJoin node, TContext ctx)
     {
         base.BeforeChildrenJoinType(node, ctx);
     }
 
-    [DelegateRequest(2, 36, VisitorRequest.After)]
+    [DelegateRequest(2, 36, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenKeyJoin(SyKeyJoin node, TContext ctx)
     {
         base.AfterChildrenJoinType(node, ctx);
     }
 
-    [DelegateRequest(2, 36, VisitorRequest.Enter)]
+    [DelegateRequest(2, 36, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeKeyJoin(SyKeyJoin node, TContext ctx)
     {
         base.EnterNodeJoinType(node, ctx);
     }
 
-    [DelegateRequest(2, 36, VisitorRequest.Exit)]
+    [DelegateRequest(2, 36, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeKeyJoin(SyKeyJoin node, TContext ctx)
     {
         base.ExitNodeJoinType(node, ctx);
@@ -120,25 +120,25 @@ namespace Miberia.Sybase.Sql.Ast
         VisitTableVersionName(node, ctx);
     }
 
-    [DelegateRequest(2, 37, VisitorRequest.Before)]
+    [DelegateRequest(2, 37, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenNoneTableVersionName(SyNoneTableVersionName node, TContext ctx)
     {
         BeforeChildrenTableVersionName(node, ctx);
     }
 
-    [DelegateRequest(2, 37, VisitorRequest.After)]
+    [DelegateRequest(2, 37, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenNoneTableVersionName(SyNoneTableVersionName node, TContext ctx)
     {
         AfterChildrenTableVersionName(node, ctx);
     }
 
-    [DelegateRequest(2, 37, VisitorRequest.Enter)]
+    [DelegateRequest(2, 37, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeNoneTableVersionName(SyNoneTableVersionName node, TContext ctx)
     {
         EnterNodeTableVersionName(node, ctx);
     }
 
-    [DelegateRequest(2, 37, VisitorRequest.Exit)]
+    [DelegateRequest(2, 37, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeNoneTableVersionName(SyNoneTableVersionName node, TContext ctx)
     {
         ExitNodeTableVersionName(node, ctx);
@@ -152,25 +152,25 @@ namespace Miberia.Sybase.Sql.Ast
         VisitTableVersionName(node, ctx);
     }
 
-    [DelegateRequest(2, 38, VisitorRequest.Before)]
+    [DelegateRequest(2, 38, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenOldFinalTableVersionName(SyOldFinalTableVersionName node, TContext ctx)
     {
         BeforeChildrenTableVersionName(node, ctx);
     }
 
-    [DelegateRequest(2, 38, VisitorRequest.After)]
+    [DelegateRequest(2, 38, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenOldFinalTableVersionName(SyOldFinalTableVersionName node, TContext ctx)
     {
         AfterChildrenTableVersionName(node, ctx);
     }
 
-    [DelegateRequest(2, 38, VisitorRequest.Enter)]
+    [DelegateRequest(2, 38, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeOldFinalTableVersionName(SyOldFinalTableVersionName node, TContext ctx)
     {
         EnterNodeTableVersionName(node, ctx);
     }
 
-    [DelegateRequest(2, 38, VisitorRequest.Exit)]
+    [DelegateRequest(2, 38, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeOldFinalTableVersionName(SyOldFinalTableVersionName node, TContext ctx)
     {
         ExitNodeTableVersionName(node, ctx);
@@ -188,25 +188,25 @@ namespace Miberia.Sybase.Sql.Ast
         base.VisitTableFactor(node, ctx);
     }
 
-    [DelegateRequest(2, 39, VisitorRequest.Before)]
+    [DelegateRequest(2, 39, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenOpenStringTableFactor(SyOpenStringTableFactor node, TContext ctx)
     {
         base.BeforeChildrenTableFactor(node, ctx);
     }
 
-    [DelegateRequest(2, 39, VisitorRequest.After)]
+    [DelegateRequest(2, 39, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenOpenStringTableFactor(SyOpenStringTableFactor node, TContext ctx)
     {
         base.AfterChildrenTableFactor(node, ctx);
     }
 
-    [DelegateRequest(2, 39, VisitorRequest.Enter)]
+    [DelegateRequest(2, 39, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeOpenStringTableFactor(SyOpenStringTableFactor node, TContext ctx)
     {
         base.EnterNodeTableFactor(node, ctx);
     }
 
-    [DelegateRequest(2, 39, VisitorRequest.Exit)]
+    [DelegateRequest(2, 39, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeOpenStringTableFactor(SyOpenStringTableFactor node, TContext ctx)
     {
         base.ExitNodeTableFactor(node, ctx);
@@ -224,25 +224,25 @@ namespace Miberia.Sybase.Sql.Ast
         base.VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 40, VisitorRequest.Before)]
+    [DelegateRequest(2, 40, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenScanningOption(SyScanningOption node, TContext ctx)
     {
         base.BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 40, VisitorRequest.After)]
+    [DelegateRequest(2, 40, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenScanningOption(SyScanningOption node, TContext ctx)
     {
         base.AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 40, VisitorRequest.Enter)]
+    [DelegateRequest(2, 40, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeScanningOption(SyScanningOption node, TContext ctx)
     {
         base.EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 40, VisitorRequest.Exit)]
+    [DelegateRequest(2, 40, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeScanningOption(SyScanningOption node, TContext ctx)
     {
         base.ExitNodeCompound(node, ctx);
@@ -263,25 +263,25 @@ namespace Miberia.Sybase.Sql.Ast
     	base.VisitAtom(node, ctx);
     }
 
-    [DelegateRequest(2, 69, VisitorRequest.Before)]
+    [DelegateRequest(2, 69, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenKeyword(SyKeyword node, TContext ctx)
     {
     	base.BeforeChildrenAtom(node, ctx);
     }
 
-    [DelegateRequest(2, 69, VisitorRequest.After)]
+    [DelegateRequest(2, 69, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenKeyword(SyKeyword node, TContext ctx)
     {
     	base.AfterChildrenAtom(node, ctx);
     }
 
-    [DelegateRequest(2, 69, VisitorRequest.Enter)]
+    [DelegateRequest(2, 69, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeKeyword(SyKeyword node, TContext ctx)
     {
     	base.EnterNodeAtom(node, ctx);
     }
 
-    [DelegateRequest(2, 69, VisitorRequest.Exit)]
+    [DelegateRequest(2, 69, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeKeyword(SyKeyword node, TContext ctx)
     {
     	base.ExitNodeAtom(node, ctx);
@@ -298,25 +298,25 @@ namespace Miberia.Sybase.Sql.Ast
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 41, VisitorRequest.Before)]
+    [DelegateRequest(2, 41, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenMessageClientDestination(SyMessageClientDestination node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 41, VisitorRequest.After)]
+    [DelegateRequest(2, 41, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenMessageClientDestination(SyMessageClientDestination node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 41, VisitorRequest.Enter)]
+    [DelegateRequest(2, 41, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeMessageClientDestination(SyMessageClientDestination node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 41, VisitorRequest.Exit)]
+    [DelegateRequest(2, 41, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeMessageClientDestination(SyMessageClientDestination node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -330,25 +330,25 @@ namespace Miberia.Sybase.Sql.Ast
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 42, VisitorRequest.Before)]
+    [DelegateRequest(2, 42, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenMessageClientType(SyMessageClientType node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 42, VisitorRequest.After)]
+    [DelegateRequest(2, 42, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenMessageClientType(SyMessageClientType node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 42, VisitorRequest.Enter)]
+    [DelegateRequest(2, 42, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeMessageClientType(SyMessageClientType node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 42, VisitorRequest.Exit)]
+    [DelegateRequest(2, 42, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeMessageClientType(SyMessageClientType node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -362,25 +362,25 @@ namespace Miberia.Sybase.Sql.Ast
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 43, VisitorRequest.Before)]
+    [DelegateRequest(2, 43, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenMessageConsoleDestination(SyMessageConsoleDestination node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 43, VisitorRequest.After)]
+    [DelegateRequest(2, 43, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenMessageConsoleDestination(SyMessageConsoleDestination node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 43, VisitorRequest.Enter)]
+    [DelegateRequest(2, 43, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeMessageConsoleDestination(SyMessageConsoleDestination node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 43, VisitorRequest.Exit)]
+    [DelegateRequest(2, 43, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeMessageConsoleDestination(SyMessageConsoleDestination node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -394,25 +394,25 @@ namespace Miberia.Sybase.Sql.Ast
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 44, VisitorRequest.Before)]
+    [DelegateRequest(2, 44, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenMessageDebugOnly(SyMessageDebugOnly node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 44, VisitorRequest.After)]
+    [DelegateRequest(2, 44, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenMessageDebugOnly(SyMessageDebugOnly node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 44, VisitorRequest.Enter)]
+    [DelegateRequest(2, 44, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeMessageDebugOnly(SyMessageDebugOnly node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 44, VisitorRequest.Exit)]
+    [DelegateRequest(2, 44, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeMessageDebugOnly(SyMessageDebugOnly node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -426,25 +426,25 @@ namespace Miberia.Sybase.Sql.Ast
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 45, VisitorRequest.Before)]
+    [DelegateRequest(2, 45, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenMessageDestination(SyMessageDestination node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 45, VisitorRequest.After)]
+    [DelegateRequest(2, 45, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenMessageDestination(SyMessageDestination node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 45, VisitorRequest.Enter)]
+    [DelegateRequest(2, 45, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeMessageDestination(SyMessageDestination node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 45, VisitorRequest.Exit)]
+    [DelegateRequest(2, 45, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeMessageDestination(SyMessageDestination node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -458,25 +458,25 @@ namespace Miberia.Sybase.Sql.Ast
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 46, VisitorRequest.Before)]
+    [DelegateRequest(2, 46, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenMessageLogDestination(SyMessageLogDestination node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 46, VisitorRequest.After)]
+    [DelegateRequest(2, 46, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenMessageLogDestination(SyMessageLogDestination node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 46, VisitorRequest.Enter)]
+    [DelegateRequest(2, 46, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeMessageLogDestination(SyMessageLogDestination node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 46, VisitorRequest.Exit)]
+    [DelegateRequest(2, 46, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeMessageLogDestination(SyMessageLogDestination node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -494,25 +494,25 @@ namespace Miberia.Sybase.Sql.Ast
         base.VisitStat(node, ctx);
     }
 
-    [DelegateRequest(2, 47, VisitorRequest.Before)]
+    [DelegateRequest(2, 47, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenMessageStatement(SyMessageStatement node, TContext ctx)
     {
         base.BeforeChildrenStat(node, ctx);
     }
 
-    [DelegateRequest(2, 47, VisitorRequest.After)]
+    [DelegateRequest(2, 47, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenMessageStatement(SyMessageStatement node, TContext ctx)
     {
         base.AfterChildrenStat(node, ctx);
     }
 
-    [DelegateRequest(2, 47, VisitorRequest.Enter)]
+    [DelegateRequest(2, 47, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeMessageStatement(SyMessageStatement node, TContext ctx)
     {
         base.EnterNodeStat(node, ctx);
     }
 
-    [DelegateRequest(2, 47, VisitorRequest.Exit)]
+    [DelegateRequest(2, 47, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeMessageStatement(SyMessageStatement node, TContext ctx)
     {
         base.ExitNodeStat(node, ctx);
@@ -530,25 +530,25 @@ namespace Miberia.Sybase.Sql.Ast
         VisitCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 48, VisitorRequest.Before)]
+    [DelegateRequest(2, 48, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCommentOnForeignKey(SyCommentOnForeignKey node, TContext ctx)
     {
         BeforeChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 48, VisitorRequest.After)]
+    [DelegateRequest(2, 48, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCommentOnForeignKey(SyCommentOnForeignKey node, TContext ctx)
     {
         AfterChildrenCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 48, VisitorRequest.Enter)]
+    [DelegateRequest(2, 48, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCommentOnForeignKey(SyCommentOnForeignKey node, TContext ctx)
     {
         EnterNodeCompound(node, ctx);
     }
 
-    [DelegateRequest(2, 48, VisitorRequest.Exit)]
+    [DelegateRequest(2, 48, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCommentOnForeignKey(SyCommentOnForeignKey node, TContext ctx)
     {
         ExitNodeCompound(node, ctx);
@@ -569,14 +569,14 @@ namespace Miberia.Sybase.Sql.Ast
         base.VisitDelete(node, ctx);
     }
 
-    [DelegateRequest(2, 49, VisitorRequest.Before)]
+    [DelegateRequest(2, 49, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenDelete(SyDelete node, TContext ctx)
     {
         // As with VisitDelete, the base qualifier is what keeps this from calling itself.
         base.BeforeChildrenDelete(node, ctx);
     }
 
-    [DelegateRequest(2, 49, VisitorRequest.After)]
+    [DelegateRequest(2, 49, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenDelete(SyDelete node, TContext ctx)
     {
         // As with VisitDelete, the base qualifier is what keeps this from calling itself.

@@ -1,4 +1,3 @@
-using Zenletia.Common.Cst;
 using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
 

@@ -316,29 +316,29 @@ namespace Miberia.Sybase.Sql.Ast
 			/// SyDmlTableFactor stays convertible to TSqlDmlTableFactor; if that relationship
 			/// changes, this line fails to compile or throws at run time.
 			/// </summary>
-			protected override void Visit(SyDmlTableFactor node, TContext ctx) { ((TSqlDelegateProvider<TContext>)owner).VisitDmlTableFactor((TSqlDmlTableFactor)node, ctx); }
+			protected override void Visit(SyDmlTableFactor node, TContext ctx) { owner.VisitDmlTableFactor((TSqlDmlTableFactor)node, ctx); }
             /// <summary>
             /// The same upcast routing as in Visit applies here. Keep all five events on this
             /// delegate pointing at the same provider level, or before- and after-children handlers
             /// will be split between the Sybase and TSql overrides.
             /// </summary>
-            protected override void BeforeChildren(SyDmlTableFactor node, TContext ctx) { ((TSqlDelegateProvider<TContext>)owner).BeforeChildrenDmlTableFactor((TSqlDmlTableFactor)node, ctx); }
+            protected override void BeforeChildren(SyDmlTableFactor node, TContext ctx) { owner.BeforeChildrenDmlTableFactor((TSqlDmlTableFactor)node, ctx); }
             /// <summary>
             /// AfterChildren is paired with BeforeChildren above and must target the same TSql
             /// handler family so that any state a handler pushes before the children is popped by
             /// its counterpart.
             /// </summary>
-            protected override void AfterChildren(SyDmlTableFactor node, TContext ctx) { ((TSqlDelegateProvider<TContext>)owner).AfterChildrenDmlTableFactor((TSqlDmlTableFactor)node, ctx); }
+            protected override void AfterChildren(SyDmlTableFactor node, TContext ctx) { owner.AfterChildrenDmlTableFactor((TSqlDmlTableFactor)node, ctx); }
             /// <summary>
             /// EnterNode and ExitNode go to the TSql provider as well. Overriding
             /// EnterNodeDmlTableFactor in a Sybase-specific subclass is therefore done on the
             /// TSql-level method.
             /// </summary>
-            protected override void EnterNode(SyDmlTableFactor node, TContext ctx) { ((TSqlDelegateProvider<TContext>)owner).EnterNodeDmlTableFactor((TSqlDmlTableFactor)node, ctx); }
+            protected override void EnterNode(SyDmlTableFactor node, TContext ctx) { owner.EnterNodeDmlTableFactor((TSqlDmlTableFactor)node, ctx); }
             /// <summary>
             /// ExitNode closes the pair opened by EnterNode on the same base-level handler set.
             /// </summary>
-            protected override void ExitNode(SyDmlTableFactor node, TContext ctx) { ((TSqlDelegateProvider<TContext>)owner).ExitNodeDmlTableFactor((TSqlDmlTableFactor)node, ctx); }
+            protected override void ExitNode(SyDmlTableFactor node, TContext ctx) { owner.ExitNodeDmlTableFactor((TSqlDmlTableFactor)node, ctx); }
         }
 
         private class ForceIndexDelegate : AstDelegate<SyForceIndex,TContext>

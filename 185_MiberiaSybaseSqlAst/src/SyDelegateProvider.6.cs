@@ -155,27 +155,27 @@ namespace Miberia.Sybase.Sql.Ast
 			/// </summary>
 			protected override void Visit(SyDelete node, TContext ctx)
 			{
-				((TSqlDelegateProvider<TContext>)owner).VisitDelete(node, ctx);
+				owner.VisitDelete((TSqlDelete)node, ctx);
 			}
 
 		protected override void BeforeChildren(SyDelete node, TContext ctx)
 		{
-		  ((TSqlDelegateProvider<TContext>)owner).BeforeChildrenDelete(node, ctx);
+		  owner.BeforeChildrenDelete((TSqlDelete)node, ctx);
 		}
 
 		protected override void AfterChildren(SyDelete node, TContext ctx)
 		{
-		  ((TSqlDelegateProvider<TContext>)owner).AfterChildrenDelete(node, ctx);
+		  owner.AfterChildrenDelete((TSqlDelete)node, ctx);
 		}
 
 		protected override void EnterNode(SyDelete node, TContext ctx)
 		{
-		  ((TSqlDelegateProvider<TContext>)owner).EnterNodeDelete(node, ctx);
+		  owner.EnterNodeDelete((TSqlDelete)node, ctx);
 		}
 
 		protected override void ExitNode(SyDelete node, TContext ctx)
 		{
-		  ((TSqlDelegateProvider<TContext>)owner).ExitNodeDelete(node, ctx);
+		  owner.ExitNodeDelete((TSqlDelete)node, ctx);
 		}
 		}
 
@@ -238,27 +238,27 @@ namespace Miberia.Sybase.Sql.Ast
 			/// </summary>
 			protected override void Visit(SyInto node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)owner).VisitInto(node, ctx);
+				owner.VisitInto((SqlInto)node, ctx);
 			}
 
 		protected override void BeforeChildren(SyInto node, TContext ctx)
 		{
-		  ((SqlDelegateProvider<TContext>)owner).BeforeChildrenInto(node, ctx);
+		  owner.BeforeChildrenInto((SqlInto)node, ctx);
 		}
 
 		protected override void AfterChildren(SyInto node, TContext ctx)
 		{
-		  ((SqlDelegateProvider<TContext>)owner).AfterChildrenInto(node, ctx);
+		  owner.AfterChildrenInto((SqlInto)node, ctx);
 		}
 
 		protected override void EnterNode(SyInto node, TContext ctx)
 		{
-		  ((SqlDelegateProvider<TContext>)owner).EnterNodeInto(node, ctx);
+		  owner.EnterNodeInto((SqlInto)node, ctx);
 		}
 
 		protected override void ExitNode(SyInto node, TContext ctx)
 		{
-		  ((SqlDelegateProvider<TContext>)owner).ExitNodeInto(node, ctx);
+		  owner.ExitNodeInto((SqlInto)node, ctx);
 		}
 		}
 
@@ -360,27 +360,27 @@ namespace Miberia.Sybase.Sql.Ast
 			/// </summary>
 			protected override void Visit(SyStat node, TContext ctx)
 			{
-				((TSqlDelegateProvider<TContext>)owner).VisitStat(node, ctx);
+				owner.VisitStat((TSqlStat)node, ctx);
 			}
 
 		protected override void BeforeChildren(SyStat node, TContext ctx)
 		{
-		  ((TSqlDelegateProvider<TContext>)owner).BeforeChildrenStat(node, ctx);
+		  owner.BeforeChildrenStat((TSqlStat)node, ctx);
 		}
 
 		protected override void AfterChildren(SyStat node, TContext ctx)
 		{
-		  ((TSqlDelegateProvider<TContext>)owner).AfterChildrenStat(node, ctx);
+		  owner.AfterChildrenStat((TSqlStat)node, ctx);
 		}
 
 		protected override void EnterNode(SyStat node, TContext ctx)
 		{
-		  ((TSqlDelegateProvider<TContext>)owner).EnterNodeStat(node, ctx);
+		  owner.EnterNodeStat((TSqlStat)node, ctx);
 		}
 
 		protected override void ExitNode(SyStat node, TContext ctx)
 		{
-		  ((TSqlDelegateProvider<TContext>)owner).ExitNodeStat(node, ctx);
+		  owner.ExitNodeStat((TSqlStat)node, ctx);
 		}
 		}
 
@@ -403,27 +403,27 @@ namespace Miberia.Sybase.Sql.Ast
 			/// </summary>
 			protected override void Visit(SyTopClause node, TContext ctx)
 			{
-				((TSqlDelegateProvider<TContext>)owner).VisitTopClause(node, ctx);
+				owner.VisitTopClause((TSqlTopClause)node, ctx);
 			}
 
 		protected override void BeforeChildren(SyTopClause node, TContext ctx)
 		{
-		  ((TSqlDelegateProvider<TContext>)owner).BeforeChildrenTopClause(node, ctx);
+		  owner.BeforeChildrenTopClause((TSqlTopClause)node, ctx);
 		}
 
 		protected override void AfterChildren(SyTopClause node, TContext ctx)
 		{
-		  ((TSqlDelegateProvider<TContext>)owner).AfterChildrenTopClause(node, ctx);
+		  owner.AfterChildrenTopClause((TSqlTopClause)node, ctx);
 		}
 
 		protected override void EnterNode(SyTopClause node, TContext ctx)
 		{
-		  ((TSqlDelegateProvider<TContext>)owner).EnterNodeTopClause(node, ctx);
+		  owner.EnterNodeTopClause((TSqlTopClause)node, ctx);
 		}
 
 		protected override void ExitNode(SyTopClause node, TContext ctx)
 		{
-		  ((TSqlDelegateProvider<TContext>)owner).ExitNodeTopClause(node, ctx);
+		  owner.ExitNodeTopClause((TSqlTopClause)node, ctx);
 		}
 		}
 

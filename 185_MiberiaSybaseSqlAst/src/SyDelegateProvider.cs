@@ -1,5 +1,5 @@
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.AST;
 
 using Zenletia.Common.Visitor;
@@ -10,7 +10,6 @@ using Miberia.Transact.Sql.Ast;
 namespace Miberia.Sybase.Sql.Ast
 {
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage()]
-    [DelegateProviderRoot(VisitorRequest.AfterChildren | VisitorRequest.VisitNode | VisitorRequest.EnterNode | VisitorRequest.ExitNode | VisitorRequest.BeforeChildren, 70)]
     public abstract partial class SyDelegateProvider<TContext> : TSqlDelegateProvider<TContext>
     {
 
@@ -39,7 +38,7 @@ namespace Miberia.Sybase.Sql.Ast
         /// match the node class for that node type, or the registered hook would receive a node it
         /// cannot accept.
         /// </summary>
-        [DelegateRequest(VisitorRequest.VisitNode, SyAstConstants.SybaseNodeTypes.SyBinaryOperator)]
+        [DelegateRequest(2, SyConstants._BinaryOperator, VisitorRequest.Visit)]
         protected virtual void VisitBinaryOperator(SyBinaryOperator node, TContext ctx)
         {
             // Binary operators take two steps up: VisitOperator, then VisitAtom. Overriding
@@ -48,7 +47,7 @@ namespace Miberia.Sybase.Sql.Ast
             VisitOperator(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, SyAstConstants.SybaseNodeTypes.SyBinaryOperator)]
+        [DelegateRequest(2, SyConstants._BinaryOperator, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBinaryOperator(SyBinaryOperator node, TContext ctx)
         {
             // Goes through the operator hook rather than straight to the atom hook, so that a
@@ -56,14 +55,14 @@ namespace Miberia.Sybase.Sql.Ast
             BeforeChildrenOperator(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.AfterChildren, SyAstConstants.SybaseNodeTypes.SyBinaryOperator)]
+        [DelegateRequest(2, SyConstants._BinaryOperator, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBinaryOperator(SyBinaryOperator node, TContext ctx)
         {
             // Goes through the operator hook, matching BeforeChildrenBinaryOperator.
             AfterChildrenOperator(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.EnterNode, SyAstConstants.SybaseNodeTypes.SyBinaryOperator)]
+        [DelegateRequest(2, SyConstants._BinaryOperator, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBinaryOperator(SyBinaryOperator node, TContext ctx)
         {
             // Goes through EnterNodeOperator. An override there that tracks state must expect
@@ -71,7 +70,7 @@ namespace Miberia.Sybase.Sql.Ast
             EnterNodeOperator(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.ExitNode, SyAstConstants.SybaseNodeTypes.SyBinaryOperator)]
+        [DelegateRequest(2, SyConstants._BinaryOperator, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBinaryOperator(SyBinaryOperator node, TContext ctx)
         {
             // Goes through ExitNodeOperator, the mirror of EnterNodeBinaryOperator.
@@ -83,7 +82,7 @@ namespace Miberia.Sybase.Sql.Ast
         /// Every keyword kind below forwards each hook to the matching general keyword hook.
         /// Overriding one specific hook narrows the behavior to that keyword kind only.
         /// </summary>
-        [DelegateRequest(VisitorRequest.VisitNode, SyAstConstants.SybaseNodeTypes.SyCurrentValueKeyword)]
+        [DelegateRequest(2, SyConstants._CurrentValueKeyword, VisitorRequest.Visit)]
         protected virtual void VisitCurrentValueKeyword(SyCurrentValueKeyword node, TContext ctx)
         {
             // The call is virtual, so a subclass override of VisitKeyword receives this node
@@ -91,161 +90,161 @@ namespace Miberia.Sybase.Sql.Ast
             VisitKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, SyAstConstants.SybaseNodeTypes.SyCurrentValueKeyword)]
+        [DelegateRequest(2, SyConstants._CurrentValueKeyword, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCurrentValueKeyword(SyCurrentValueKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.AfterChildren, SyAstConstants.SybaseNodeTypes.SyCurrentValueKeyword)]
+        [DelegateRequest(2, SyConstants._CurrentValueKeyword, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCurrentValueKeyword(SyCurrentValueKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.EnterNode, SyAstConstants.SybaseNodeTypes.SyCurrentValueKeyword)]
+        [DelegateRequest(2, SyConstants._CurrentValueKeyword, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCurrentValueKeyword(SyCurrentValueKeyword node, TContext ctx)
         {
             // Enter and exit forward to the same category, so keyword-level state stays balanced.
             EnterNodeKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.ExitNode, SyAstConstants.SybaseNodeTypes.SyCurrentValueKeyword)]
+        [DelegateRequest(2, SyConstants._CurrentValueKeyword, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCurrentValueKeyword(SyCurrentValueKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.VisitNode, SyAstConstants.SybaseNodeTypes.SyFileValueKeyword)]
+        [DelegateRequest(2, SyConstants._FileValueKeyword, VisitorRequest.Visit)]
         protected virtual void VisitFileValueKeyword(SyFileValueKeyword node, TContext ctx)
         {
             // Forwards to the general keyword hook, like the other keyword kinds.
             VisitKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, SyAstConstants.SybaseNodeTypes.SyFileValueKeyword)]
+        [DelegateRequest(2, SyConstants._FileValueKeyword, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFileValueKeyword(SyFileValueKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.AfterChildren, SyAstConstants.SybaseNodeTypes.SyFileValueKeyword)]
+        [DelegateRequest(2, SyConstants._FileValueKeyword, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFileValueKeyword(SyFileValueKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.EnterNode, SyAstConstants.SybaseNodeTypes.SyFileValueKeyword)]
+        [DelegateRequest(2, SyConstants._FileValueKeyword, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFileValueKeyword(SyFileValueKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.ExitNode, SyAstConstants.SybaseNodeTypes.SyFileValueKeyword)]
+        [DelegateRequest(2, SyConstants._FileValueKeyword, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFileValueKeyword(SyFileValueKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.VisitNode, SyAstConstants.SybaseNodeTypes.SyLockTypeKeyword)]
+        [DelegateRequest(2, SyConstants._LockTypeKeyword, VisitorRequest.Visit)]
         protected virtual void VisitLockTypeKeyword(SyLockTypeKeyword node, TContext ctx)
         {
             // Forwards to the general keyword hook.
             VisitKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, SyAstConstants.SybaseNodeTypes.SyLockTypeKeyword)]
+        [DelegateRequest(2, SyConstants._LockTypeKeyword, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLockTypeKeyword(SyLockTypeKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.AfterChildren, SyAstConstants.SybaseNodeTypes.SyLockTypeKeyword)]
+        [DelegateRequest(2, SyConstants._LockTypeKeyword, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLockTypeKeyword(SyLockTypeKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.EnterNode, SyAstConstants.SybaseNodeTypes.SyLockTypeKeyword)]
+        [DelegateRequest(2, SyConstants._LockTypeKeyword, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLockTypeKeyword(SyLockTypeKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.ExitNode, SyAstConstants.SybaseNodeTypes.SyLockTypeKeyword)]
+        [DelegateRequest(2, SyConstants._LockTypeKeyword, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLockTypeKeyword(SyLockTypeKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.VisitNode, SyAstConstants.SybaseNodeTypes.SyMessageLogTypeKeyword)]
+        [DelegateRequest(2, SyConstants._MessageLogTypeKeyword, VisitorRequest.Visit)]
         protected virtual void VisitMessageLogTypeKeyword(SyMessageLogTypeKeyword node, TContext ctx)
         {
             // Forwards to the general keyword hook.
             VisitKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, SyAstConstants.SybaseNodeTypes.SyMessageLogTypeKeyword)]
+        [DelegateRequest(2, SyConstants._MessageLogTypeKeyword, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMessageLogTypeKeyword(SyMessageLogTypeKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.AfterChildren, SyAstConstants.SybaseNodeTypes.SyMessageLogTypeKeyword)]
+        [DelegateRequest(2, SyConstants._MessageLogTypeKeyword, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMessageLogTypeKeyword(SyMessageLogTypeKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.EnterNode, SyAstConstants.SybaseNodeTypes.SyMessageLogTypeKeyword)]
+        [DelegateRequest(2, SyConstants._MessageLogTypeKeyword, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMessageLogTypeKeyword(SyMessageLogTypeKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.ExitNode, SyAstConstants.SybaseNodeTypes.SyMessageLogTypeKeyword)]
+        [DelegateRequest(2, SyConstants._MessageLogTypeKeyword, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMessageLogTypeKeyword(SyMessageLogTypeKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.VisitNode, SyAstConstants.SybaseNodeTypes.SyMessageTypeKeyword)]
+        [DelegateRequest(2, SyConstants._MessageTypeKeyword, VisitorRequest.Visit)]
         protected virtual void VisitMessageTypeKeyword(SyMessageTypeKeyword node, TContext ctx)
         {
             // Forwards to the general keyword hook.
             VisitKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, SyAstConstants.SybaseNodeTypes.SyMessageTypeKeyword)]
+        [DelegateRequest(2, SyConstants._MessageTypeKeyword, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMessageTypeKeyword(SyMessageTypeKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.AfterChildren, SyAstConstants.SybaseNodeTypes.SyMessageTypeKeyword)]
+        [DelegateRequest(2, SyConstants._MessageTypeKeyword, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMessageTypeKeyword(SyMessageTypeKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.EnterNode, SyAstConstants.SybaseNodeTypes.SyMessageTypeKeyword)]
+        [DelegateRequest(2, SyConstants._MessageTypeKeyword, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMessageTypeKeyword(SyMessageTypeKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.ExitNode, SyAstConstants.SybaseNodeTypes.SyMessageTypeKeyword)]
+        [DelegateRequest(2, SyConstants._MessageTypeKeyword, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMessageTypeKeyword(SyMessageTypeKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.VisitNode, SyAstConstants.SybaseNodeTypes.SyObjectNameKeyword)]
+        [DelegateRequest(2, SyConstants._ObjectNameKeyword, VisitorRequest.Visit)]
         protected virtual void VisitObjectNameKeyword(SyObjectNameKeyword node, TContext ctx)
         {
             // SyObjectNameKeyword is a keyword and goes to the keyword category. SyObjectName,
@@ -254,32 +253,32 @@ namespace Miberia.Sybase.Sql.Ast
             VisitKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, SyAstConstants.SybaseNodeTypes.SyObjectNameKeyword)]
+        [DelegateRequest(2, SyConstants._ObjectNameKeyword, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenObjectNameKeyword(SyObjectNameKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.AfterChildren, SyAstConstants.SybaseNodeTypes.SyObjectNameKeyword)]
+        [DelegateRequest(2, SyConstants._ObjectNameKeyword, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenObjectNameKeyword(SyObjectNameKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.EnterNode, SyAstConstants.SybaseNodeTypes.SyObjectNameKeyword)]
+        [DelegateRequest(2, SyConstants._ObjectNameKeyword, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeObjectNameKeyword(SyObjectNameKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.ExitNode, SyAstConstants.SybaseNodeTypes.SyObjectNameKeyword)]
+        [DelegateRequest(2, SyConstants._ObjectNameKeyword, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeObjectNameKeyword(SyObjectNameKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.VisitNode, SyAstConstants.SybaseNodeTypes.SyOperator)]
+        [DelegateRequest(2, SyConstants._Operator, VisitorRequest.Visit)]
         protected virtual void VisitOperator(SyOperator node, TContext ctx)
         {
             // Operators are the atom category. The call is virtual, so a subclass override of
@@ -288,7 +287,7 @@ namespace Miberia.Sybase.Sql.Ast
             VisitAtom(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, SyAstConstants.SybaseNodeTypes.SyOperator)]
+        [DelegateRequest(2, SyConstants._Operator, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOperator(SyOperator node, TContext ctx)
         {
             // Forwards to the atom category. Both SyOperator and SyBinaryOperator end up here by
@@ -296,14 +295,14 @@ namespace Miberia.Sybase.Sql.Ast
             BeforeChildrenAtom(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.AfterChildren, SyAstConstants.SybaseNodeTypes.SyOperator)]
+        [DelegateRequest(2, SyConstants._Operator, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOperator(SyOperator node, TContext ctx)
         {
             // Forwards to the atom category, mirroring BeforeChildrenOperator.
             AfterChildrenAtom(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.EnterNode, SyAstConstants.SybaseNodeTypes.SyOperator)]
+        [DelegateRequest(2, SyConstants._Operator, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOperator(SyOperator node, TContext ctx)
         {
             // Forwards to EnterNodeAtom. Enter and exit for operators must keep going to the same
@@ -311,7 +310,7 @@ namespace Miberia.Sybase.Sql.Ast
             EnterNodeAtom(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.ExitNode, SyAstConstants.SybaseNodeTypes.SyOperator)]
+        [DelegateRequest(2, SyConstants._Operator, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOperator(SyOperator node, TContext ctx)
         {
             // Forwards to ExitNodeAtom, the mirror of EnterNodeOperator.
@@ -319,39 +318,39 @@ namespace Miberia.Sybase.Sql.Ast
         }
 
 
-        [DelegateRequest(VisitorRequest.VisitNode, SyAstConstants.SybaseNodeTypes.SyPartitionSubpartitionKeyword)]
+        [DelegateRequest(2, SyConstants._PartitionSubpartitionKeyword, VisitorRequest.Visit)]
         protected virtual void VisitPartitionSubpartitionKeyword(SyPartitionSubpartitionKeyword node, TContext ctx)
         {
             // Forwards to the general keyword hook.
             VisitKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, SyAstConstants.SybaseNodeTypes.SyPartitionSubpartitionKeyword)]
+        [DelegateRequest(2, SyConstants._PartitionSubpartitionKeyword, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPartitionSubpartitionKeyword(SyPartitionSubpartitionKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.AfterChildren, SyAstConstants.SybaseNodeTypes.SyPartitionSubpartitionKeyword)]
+        [DelegateRequest(2, SyConstants._PartitionSubpartitionKeyword, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPartitionSubpartitionKeyword(SyPartitionSubpartitionKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.EnterNode, SyAstConstants.SybaseNodeTypes.SyPartitionSubpartitionKeyword)]
+        [DelegateRequest(2, SyConstants._PartitionSubpartitionKeyword, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePartitionSubpartitionKeyword(SyPartitionSubpartitionKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.ExitNode, SyAstConstants.SybaseNodeTypes.SyPartitionSubpartitionKeyword)]
+        [DelegateRequest(2, SyConstants._PartitionSubpartitionKeyword, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePartitionSubpartitionKeyword(SyPartitionSubpartitionKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.VisitNode, SyAstConstants.SybaseNodeTypes.SyPunctuator)]
+        [DelegateRequest(2, SyConstants._Punctuator, VisitorRequest.Visit)]
         protected virtual void VisitPunctuator(SyPunctuator node, TContext ctx)
         {
             // Punctuators go straight to the atom category with no intermediate hook. Overriding
@@ -359,28 +358,28 @@ namespace Miberia.Sybase.Sql.Ast
             VisitAtom(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, SyAstConstants.SybaseNodeTypes.SyPunctuator)]
+        [DelegateRequest(2, SyConstants._Punctuator, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPunctuator(SyPunctuator node, TContext ctx)
         {
             // Forwards directly to the atom category.
             BeforeChildrenAtom(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.AfterChildren, SyAstConstants.SybaseNodeTypes.SyPunctuator)]
+        [DelegateRequest(2, SyConstants._Punctuator, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPunctuator(SyPunctuator node, TContext ctx)
         {
             // Forwards directly to the atom category.
             AfterChildrenAtom(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.EnterNode, SyAstConstants.SybaseNodeTypes.SyPunctuator)]
+        [DelegateRequest(2, SyConstants._Punctuator, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePunctuator(SyPunctuator node, TContext ctx)
         {
             // Forwards directly to EnterNodeAtom. It is kept paired with ExitNodePunctuator.
             EnterNodeAtom(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.ExitNode, SyAstConstants.SybaseNodeTypes.SyPunctuator)]
+        [DelegateRequest(2, SyConstants._Punctuator, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePunctuator(SyPunctuator node, TContext ctx)
         {
             // Forwards directly to ExitNodeAtom.
@@ -388,71 +387,71 @@ namespace Miberia.Sybase.Sql.Ast
         }
 
 
-        [DelegateRequest(VisitorRequest.VisitNode, SyAstConstants.SybaseNodeTypes.SyStripModeKeyword)]
+        [DelegateRequest(2, SyConstants._StripModeKeyword, VisitorRequest.Visit)]
         protected virtual void VisitStripModeKeyword(SyStripModeKeyword node, TContext ctx)
         {
             // Forwards to the general keyword hook.
             VisitKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, SyAstConstants.SybaseNodeTypes.SyStripModeKeyword)]
+        [DelegateRequest(2, SyConstants._StripModeKeyword, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStripModeKeyword(SyStripModeKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.AfterChildren, SyAstConstants.SybaseNodeTypes.SyStripModeKeyword)]
+        [DelegateRequest(2, SyConstants._StripModeKeyword, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStripModeKeyword(SyStripModeKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.EnterNode, SyAstConstants.SybaseNodeTypes.SyStripModeKeyword)]
+        [DelegateRequest(2, SyConstants._StripModeKeyword, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStripModeKeyword(SyStripModeKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.ExitNode, SyAstConstants.SybaseNodeTypes.SyStripModeKeyword)]
+        [DelegateRequest(2, SyConstants._StripModeKeyword, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStripModeKeyword(SyStripModeKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.VisitNode, SyAstConstants.SybaseNodeTypes.SyTextBcpKeyword)]
+        [DelegateRequest(2, SyConstants._TextBcpKeyword, VisitorRequest.Visit)]
         protected virtual void VisitTextBcpKeyword(SyTextBcpKeyword node, TContext ctx)
         {
             // Forwards to the general keyword hook.
             VisitKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, SyAstConstants.SybaseNodeTypes.SyTextBcpKeyword)]
+        [DelegateRequest(2, SyConstants._TextBcpKeyword, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTextBcpKeyword(SyTextBcpKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.AfterChildren, SyAstConstants.SybaseNodeTypes.SyTextBcpKeyword)]
+        [DelegateRequest(2, SyConstants._TextBcpKeyword, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTextBcpKeyword(SyTextBcpKeyword node, TContext ctx)
         {
             AfterChildrenKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.EnterNode, SyAstConstants.SybaseNodeTypes.SyTextBcpKeyword)]
+        [DelegateRequest(2, SyConstants._TextBcpKeyword, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTextBcpKeyword(SyTextBcpKeyword node, TContext ctx)
         {
             EnterNodeKeyword(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.ExitNode, SyAstConstants.SybaseNodeTypes.SyTextBcpKeyword)]
+        [DelegateRequest(2, SyConstants._TextBcpKeyword, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTextBcpKeyword(SyTextBcpKeyword node, TContext ctx)
         {
             ExitNodeKeyword(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.VisitNode, SyAstConstants.SybaseNodeTypes.SyTypeAliasKeyword)]
+        [DelegateRequest(2, SyConstants._TypeAliasKeyword, VisitorRequest.Visit)]
         protected virtual void VisitTypeAliasKeyword(SyTypeAliasKeyword node, TContext ctx)
         {
             // Unlike the other keyword kinds in this class, the type-alias hooks do not forward to
@@ -462,7 +461,7 @@ namespace Miberia.Sybase.Sql.Ast
             this.VisitTypeAliasKeywordBase(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, SyAstConstants.SybaseNodeTypes.SyTypeAliasKeyword)]
+        [DelegateRequest(2, SyConstants._TypeAliasKeyword, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTypeAliasKeyword(SyTypeAliasKeyword node, TContext ctx)
         {
             // Same as VisitTypeAliasKeyword: this routes through the Base helper, not
@@ -471,7 +470,7 @@ namespace Miberia.Sybase.Sql.Ast
             this.BeforeChildrenTypeAliasKeywordBase(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.AfterChildren, SyAstConstants.SybaseNodeTypes.SyTypeAliasKeyword)]
+        [DelegateRequest(2, SyConstants._TypeAliasKeyword, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTypeAliasKeyword(SyTypeAliasKeyword node, TContext ctx)
         {
             // Routes through the Base helper like the other type-alias hooks. If only this hook
@@ -480,14 +479,14 @@ namespace Miberia.Sybase.Sql.Ast
             this.AfterChildrenTypeAliasKeywordBase(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.EnterNode, SyAstConstants.SybaseNodeTypes.SyTypeAliasKeyword)]
+        [DelegateRequest(2, SyConstants._TypeAliasKeyword, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTypeAliasKeyword(SyTypeAliasKeyword node, TContext ctx)
         {
             // Routes through the Base helper, matching the visit and child hooks for type aliases.
             this.EnterNodeTypeAliasKeywordBase(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.ExitNode, SyAstConstants.SybaseNodeTypes.SyTypeAliasKeyword)]
+        [DelegateRequest(2, SyConstants._TypeAliasKeyword, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTypeAliasKeyword(SyTypeAliasKeyword node, TContext ctx)
         {
             // Routes through the Base helper. It must stay symmetric with
@@ -496,7 +495,7 @@ namespace Miberia.Sybase.Sql.Ast
         }
 
 
-        [DelegateRequest(VisitorRequest.VisitNode, SyAstConstants.SybaseNodeTypes.SyObjectName)]
+        [DelegateRequest(2, SyConstants._ObjectName, VisitorRequest.Visit)]
         protected virtual void VisitObjectName(SyObjectName node, TContext ctx)
         {
             // Object names are treated as compound nodes. Their child nodes get their own hooks
@@ -504,7 +503,7 @@ namespace Miberia.Sybase.Sql.Ast
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, SyAstConstants.SybaseNodeTypes.SyObjectName)]
+        [DelegateRequest(2, SyConstants._ObjectName, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenObjectName(SyObjectName node, TContext ctx)
         {
             // Forwards to the compound category. It runs before the children of the object name
@@ -512,94 +511,94 @@ namespace Miberia.Sybase.Sql.Ast
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.AfterChildren, SyAstConstants.SybaseNodeTypes.SyObjectName)]
+        [DelegateRequest(2, SyConstants._ObjectName, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenObjectName(SyObjectName node, TContext ctx)
         {
             // Forwards to the compound category. It runs after all children are visited.
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.EnterNode, SyAstConstants.SybaseNodeTypes.SyObjectName)]
+        [DelegateRequest(2, SyConstants._ObjectName, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeObjectName(SyObjectName node, TContext ctx)
         {
             // Forwards to EnterNodeCompound, kept paired with ExitNodeObjectName.
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.ExitNode, SyAstConstants.SybaseNodeTypes.SyObjectName)]
+        [DelegateRequest(2, SyConstants._ObjectName, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeObjectName(SyObjectName node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.VisitNode, SyAstConstants.SybaseNodeTypes.SyAtLocation)]
+        [DelegateRequest(2, SyConstants._AtLocation, VisitorRequest.Visit)]
         protected virtual void VisitAtLocation(SyAtLocation node, TContext ctx)
         {
             // At-location nodes use the compound category, like object names.
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, SyAstConstants.SybaseNodeTypes.SyAtLocation)]
+        [DelegateRequest(2, SyConstants._AtLocation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAtLocation(SyAtLocation node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.AfterChildren, SyAstConstants.SybaseNodeTypes.SyAtLocation)]
+        [DelegateRequest(2, SyConstants._AtLocation, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAtLocation(SyAtLocation node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.EnterNode, SyAstConstants.SybaseNodeTypes.SyAtLocation)]
+        [DelegateRequest(2, SyConstants._AtLocation, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAtLocation(SyAtLocation node, TContext ctx)
         {
             // Forwards to EnterNodeCompound, kept paired with ExitNodeAtLocation.
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.ExitNode, SyAstConstants.SybaseNodeTypes.SyAtLocation)]
+        [DelegateRequest(2, SyConstants._AtLocation, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAtLocation(SyAtLocation node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.VisitNode, SyAstConstants.SybaseNodeTypes.SyCompositePartitioningScheme)]
+        [DelegateRequest(2, SyConstants._CompositePartitioningScheme, VisitorRequest.Visit)]
         protected virtual void VisitCompositePartitioningScheme(SyCompositePartitioningScheme node, TContext ctx)
         {
             // Composite partitioning schemes use the compound category.
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, SyAstConstants.SybaseNodeTypes.SyCompositePartitioningScheme)]
+        [DelegateRequest(2, SyConstants._CompositePartitioningScheme, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCompositePartitioningScheme(SyCompositePartitioningScheme node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.AfterChildren, SyAstConstants.SybaseNodeTypes.SyCompositePartitioningScheme)]
+        [DelegateRequest(2, SyConstants._CompositePartitioningScheme, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCompositePartitioningScheme(SyCompositePartitioningScheme node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.EnterNode, SyAstConstants.SybaseNodeTypes.SyCompositePartitioningScheme)]
+        [DelegateRequest(2, SyConstants._CompositePartitioningScheme, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCompositePartitioningScheme(SyCompositePartitioningScheme node, TContext ctx)
         {
             // Forwards to EnterNodeCompound, kept paired with ExitNodeCompositePartitioningScheme.
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.ExitNode, SyAstConstants.SybaseNodeTypes.SyCompositePartitioningScheme)]
+        [DelegateRequest(2, SyConstants._CompositePartitioningScheme, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCompositePartitioningScheme(SyCompositePartitioningScheme node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.VisitNode, SyAstConstants.SybaseNodeTypes.SyCurrent)]
+        [DelegateRequest(2, SyConstants._Current, VisitorRequest.Visit)]
         protected virtual void VisitCurrent(SyCurrent node, TContext ctx)
         {
             // SyCurrent goes to the expression category, not to the keyword category. This differs
@@ -607,40 +606,40 @@ namespace Miberia.Sybase.Sql.Ast
             VisitExpr(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, SyAstConstants.SybaseNodeTypes.SyCurrent)]
+        [DelegateRequest(2, SyConstants._Current, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCurrent(SyCurrent node, TContext ctx)
         {
             BeforeChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.AfterChildren, SyAstConstants.SybaseNodeTypes.SyCurrent)]
+        [DelegateRequest(2, SyConstants._Current, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCurrent(SyCurrent node, TContext ctx)
         {
             AfterChildrenExpr(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.EnterNode, SyAstConstants.SybaseNodeTypes.SyCurrent)]
+        [DelegateRequest(2, SyConstants._Current, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCurrent(SyCurrent node, TContext ctx)
         {
             // Forwards to EnterNodeExpr, kept paired with ExitNodeCurrent.
             EnterNodeExpr(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.ExitNode, SyAstConstants.SybaseNodeTypes.SyCurrent)]
+        [DelegateRequest(2, SyConstants._Current, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCurrent(SyCurrent node, TContext ctx)
         {
             ExitNodeExpr(node, ctx);
         }
 
 
-        [DelegateRequest(VisitorRequest.VisitNode, SyAstConstants.SybaseNodeTypes.SyCurrentRemoteUser)]
+        [DelegateRequest(2, SyConstants._CurrentRemoteUser, VisitorRequest.Visit)]
         protected virtual void VisitCurrentRemoteUser(SyCurrentRemoteUser node, TContext ctx)
         {
             // SyCurrentRemoteUser is treated as an expression, like SyCurrent.
             VisitExpr(node, ctx);
         }
 
-        [DelegateRequest(VisitorRequest.BeforeChildren, SyAstConstants.SybaseNodeTypes.SyCurrentRemoteUser)]
+        [DelegateRequest(2, SyConstants._CurrentRemoteUser, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCurrentRemoteUser(SyCurrentRemoteUser node, TContext ctx)
         {
             // Forwards to the expression category before the children are visited.

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Location;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
@@ -284,7 +283,7 @@ namespace Miberia.Sybase.Sql.Ast
 			// The bool? from is three-way. Null keeps the current From, true puts in a FROM
 			// keyword, and false removes it. Other null arguments keep the current member, and
 			// Delete is always carried over unchanged.
-			SyDelete baseCopy = SyEmit.Instance.CreateDelete(Delete, topClause ?? TopClause, from.HasValue? from.Value? (SqlKeyword)Keyword.FROM : Option.Empty: From, 
+			SyDelete baseCopy = SyEmit.Instance.CreateDelete(Delete, topClause ?? TopClause, from.HasValue? from.Value? (SqlKeyword)Miberia.AnsiSql.AST.Keyword.From : Option.Empty: From, 
 				tableName ?? TableName, alias ?? Alias, withHint ?? WithHint, outputClause ?? OutputClause, fromClause ?? ((SqlDeleteStatement)this).FromClause, where ?? Where, optionClause?? OptionClause, @using ?? Using);
 			// The copy is registered with the tracker token source, so tracking can link it back
 			// to this node.
@@ -326,6 +325,24 @@ namespace Miberia.Sybase.Sql.Ast
 		[ExcludeFromCodeCoverage]
 		public class Builder : CompoundBuilder<SyDelete> 
 		{
+			// Added: CreateBuilder calls this constructor, which the first commit does not hold; it loads the
+			// members BuildImpl reads from the origin (FROM stays null: unchanged in Copy).
+			public Builder(SyDelete origin = null)
+				: base(origin)
+			{
+				if (origin != null)
+				{
+					if (origin.TopClause.HasValue) topClause.Value = origin.TopClause.Value;
+					if (origin.TableName.HasValue) tableName.Value = origin.TableName.Value;
+					if (origin.Alias.HasValue) alias.Value = origin.Alias.Value;
+					if (origin.WithHint.HasValue) withHint.Value = origin.WithHint.Value;
+					if (origin.OutputClause.HasValue) outputClause.Value = origin.OutputClause.Value;
+					if (((SqlDeleteStatement)origin).FromClause.HasValue) fromClause.Value = ((SqlDeleteStatement)origin).FromClause.Value;
+					if (origin.Where.HasValue) where.Value = origin.Where.Value;
+					if (origin.OptionClause.HasValue) optionClause.Value = origin.OptionClause.Value;
+				}
+			}
+
 			private Member<TSqlTopClause> topClause;
 			public TSqlTopClause TopClause
 			{
@@ -536,6 +553,20 @@ namespace Miberia.Sybase.Sql.Ast
 			/// old key no longer maps to SyDelete.
 			/// </summary>
 			public override long Key => uniqueKey;
+			protected override void WriteChildren(SyDelete node, SerializerContext ctx)
+			{
+				ctx.Write(node.Delete);
+				node.TopClause.Serialize(ctx);
+				node.From.Serialize(ctx);
+				node.TableName.Serialize(ctx);
+				node.Alias.Serialize(ctx);
+				node.WithHint.Serialize(ctx);
+				node.OutputClause.Serialize(ctx);
+				((SqlDeleteStatement)node).FromClause.Serialize(ctx);
+				node.Where.Serialize(ctx);
+				node.OptionClause.Serialize(ctx);
+				node.Using.Serialize(ctx);
+			}
 			protected override SyDelete CreateObject(SerializerContext ctx)
 			{
 				// The read order must match the slot order: the Delete keyword first, then the ten

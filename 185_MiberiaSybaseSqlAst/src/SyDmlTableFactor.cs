@@ -1,15 +1,14 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using ComponentModel = System.ComponentModel;
-using ComponentModelComposition = System.ComponentModel.Composition;
-using Transact = Miberia.Transact.Sql.Ast;
-using Ansi = Miberia.AnsiSql.AST;
-using Common = Zenletia.Common.AST;
-using CommonTools = Zenletia.Common.Tools;
-using CoreAST = Zenletia.Common.CoreAST;
-using CommonSerialization = Zenletia.Common.Serialization;
 namespace Miberia.Sybase.Sql.Ast
 {
+    using ComponentModel = System.ComponentModel;
+    using ComponentModelComposition = System.ComponentModel.Composition;
+    using Transact = Miberia.Transact.Sql.Ast;
+    using Ansi = Miberia.AnsiSql.AST;
+    using Common = Zenletia.Common.AST;
+    using CommonTools = Zenletia.Common.Tools;
+    using CommonSerialization = Zenletia.Common.Serialization;
     public class SyDmlTableFactor : Transact.TSqlDmlTableFactor
     {
         [Common.Compound.After("DmlTableFactorSource")]
@@ -246,6 +245,16 @@ options == null ? "Options" :
         {
             public override long Key { get { return SyDmlTableFactor.uniqueKey; } }
 
+            protected override void WriteChildren(SyDmlTableFactor node, CommonSerialization.SerializerContext ctx)
+            {
+                ctx.Write(node.DmlTableFactorSource);
+                ctx.Write(node.Referencing);
+                ctx.Write(node.Lpar2);
+                ctx.Write(node.TableVersionName);
+                ctx.Write(node.Rpar2);
+                node.Options.Serialize(ctx);
+            }
+
             /// <summary>
             /// Reads must follow the slot order exactly: source, Referencing, Lpar2, version name,
             /// Rpar2, then options. This uses the non-validating constructor, so the stored parts
@@ -267,6 +276,19 @@ options == null ? "Options" :
         [ExcludeFromCodeCoverage]
         public class Builder : Common.CompoundBuilder<SyDmlTableFactor>
         {
+            // Added: CreateBuilder calls this constructor, which the first commit does not hold; it loads
+            // the members BuildImpl reads from the origin.
+            public Builder(SyDmlTableFactor origin = null)
+                : base(origin)
+            {
+                if (origin != null)
+                {
+                    dmlTableFactorSource.Value = origin.DmlTableFactorSource;
+                    tableVersionName.Value = origin.TableVersionName;
+                    options = origin.Options;
+                }
+            }
+
             public override int TypeId
             {
                 get { return SyConstants.DmlTableFactor; }

@@ -7,7 +7,6 @@ using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Tools;
 using Miberia.Transact.Sql.Ast;
 
 namespace Miberia.Sybase.Sql.Ast
@@ -79,7 +78,7 @@ namespace Miberia.Sybase.Sql.Ast
     /// validation, so callers such as the serializer must already hold non-null children.
     /// </summary>
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    protected SyDropVariable(SqlKeyword drop, SyKeyword variable, Sequence<SqlName, SqlComma> variableNames, int __filler) : base((State) 0)
+    protected SyDropVariable(SqlKeyword drop, SyKeyword variable, Sequence<SqlName, SqlComma> variableNames, int __filler) : base(0)
     {
       // Reading InitToken makes sure the static constructor has run and pulled in the shared
       // language-services token before any instance exists.

@@ -64,7 +64,7 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateAtLocation(
 				#region at
-				SqlEmit.Instance.Keyword(Keywords.AT, comments),
+				SqlEmit.Instance.Keyword(Keywords.At, comments),
 				#endregion
 				location);
 		}
@@ -110,7 +110,7 @@ namespace Miberia.Sybase.Sql.Ast
             #endregion
 
             #region by
-                SqlEmit.Instance.Keyword(Keywords.BY, comments),
+                SqlEmit.Instance.Keyword(Keywords.By, comments),
             #endregion
 
             #region syRangePartitioningScheme
@@ -168,7 +168,7 @@ namespace Miberia.Sybase.Sql.Ast
 			// using the same comments.
 			return CreateCurrent(
 				#region current
-				SqlEmit.Instance.Keyword(Keywords.CURRENT, comments), 
+				SqlEmit.Instance.Keyword(Keywords.Current, comments), 
 				#endregion
 				#region currentValueKeyword
 				Instance.CurrentValueKeyword(keyword, comments));
@@ -192,13 +192,13 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateCurrentRemoteUser(
 				#region current
-				SqlEmit.Instance.Keyword(Keywords.CURRENT, comments), 
+				SqlEmit.Instance.Keyword(Keywords.Current, comments), 
 				#endregion
 				#region remote
-				TSqlEmit.Instance.Keyword(TSqlKeywords.REMOTE, comments),
+				TSqlEmit.Instance.Keyword(TSqlKeywords.Remote, comments),
 				#endregion
 				#region user
-				SqlEmit.Instance.Keyword(Keywords.USER, comments));
+				SqlEmit.Instance.Keyword(Keywords.User, comments));
 				#endregion
         }
 
@@ -230,13 +230,13 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateCurrentTimestamp(
 				#region current
-				SqlEmit.Instance.Keyword(Keywords.CURRENT, comments), 
+				SqlEmit.Instance.Keyword(Keywords.Current, comments), 
 				#endregion
 				#region utc
 				(utc ?? currentTimestampUtcDefaultValue) ? Instance.Keyword(SyKeywords.Utc, comments) : Option<SyKeyword>.Empty, 
 				#endregion
 				#region timestamp
-				SqlEmit.Instance.Keyword(Keywords.TIMESTAMP, comments));
+				SqlEmit.Instance.Keyword(Keywords.Timestamp, comments));
 				#endregion
         }
 
@@ -265,16 +265,16 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateHashPartitioningScheme(
 				#region hash
-				SqlEmit.Instance.Keyword(Keywords.HASH, comments),
+				SqlEmit.Instance.Keyword(Keywords.Hash, comments),
 				#endregion
 				#region lpar
-				SqlEmit.Instance.Punctuator(Punctuators.LPAREN, comments),
+				SqlEmit.Instance.Punctuator(Punctuators.Lpar, comments),
 				#endregion
 				#region partitionKeys
 				partitionKeys ?? Sequence<SqlName, SqlComma>.Empty,
 				#endregion
 				#region rpar
-				SqlEmit.Instance.Punctuator(Punctuators.RPAREN, comments));
+				SqlEmit.Instance.Punctuator(Punctuators.Rpar, comments));
 				#endregion
 		}
 
@@ -301,7 +301,7 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateInDbSpace(
 				#region in
-				SqlEmit.Instance.Keyword(Keywords.IN, comments),
+				SqlEmit.Instance.Keyword(Keywords.In, comments),
 				#endregion
 				#region dbSpaceName
 				dbSpaceName);
@@ -334,16 +334,16 @@ namespace Miberia.Sybase.Sql.Ast
 				Instance.Keyword(SyKeywords.IQ, comments),
 				#endregion
 				#region unique
-				SqlEmit.Instance.Keyword(Keywords.UNIQUE, comments),
+				SqlEmit.Instance.Keyword(Keywords.Unique, comments),
 				#endregion
 				#region lpar
-				SqlEmit.Instance.Punctuator(Punctuators.LPAREN, comments),
+				SqlEmit.Instance.Punctuator(Punctuators.Lpar, comments),
 				#endregion
 				#region size
 				size,
 				#endregion
 				#region rpar
-				SqlEmit.Instance.Punctuator(Punctuators.RPAREN, comments));
+				SqlEmit.Instance.Punctuator(Punctuators.Rpar, comments));
 				#endregion
         }
         
@@ -375,10 +375,10 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateLastUser(
 				#region last
-				SqlEmit.Instance.Keyword(Keywords.LAST, comments),
+				SqlEmit.Instance.Keyword(Keywords.Last, comments),
 				#endregion
 				#region user
-				SqlEmit.Instance.Keyword(Keywords.USER, comments));
+				SqlEmit.Instance.Keyword(Keywords.User, comments));
 				#endregion
 		}
 
@@ -431,10 +431,10 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreatePartitionBy(
 				#region partition
-				SqlEmit.Instance.Keyword(Keywords.PARTITION, comments), 
+				SqlEmit.Instance.Keyword(Keywords.Partition, comments), 
 				#endregion
 				#region by
-				SqlEmit.Instance.Keyword(Keywords.BY, comments), 
+				SqlEmit.Instance.Keyword(Keywords.By, comments), 
 				#endregion
 				#region specification
 				specification);
@@ -474,13 +474,13 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreatePartitionSubpartitionOption(keyword, 
 			#region lpar
-			SqlEmit.Instance.Punctuator(Punctuators.LPAREN, comments),
+			SqlEmit.Instance.Punctuator(Punctuators.Lpar, comments),
 			#endregion
 			#region partitions
 			partitions ?? Sequence<SyPartitionElement, SqlComma>.Empty,
 			#endregion
 			#region rpar
-			SqlEmit.Instance.Punctuator(Punctuators.RPAREN, comments));
+			SqlEmit.Instance.Punctuator(Punctuators.Rpar, comments));
 			#endregion
 		}
 		[ExcludeFromCodeCoverage]
@@ -556,19 +556,19 @@ namespace Miberia.Sybase.Sql.Ast
 				partitionName,
                 #endregion
                 #region values
-                SqlEmit.Instance.Keyword(Keywords.VALUES, comments),
+                SqlEmit.Instance.Keyword(Keywords.Values, comments),
 				#endregion
 				#region ltEquals
-				SqlEmit.Instance.Operator(Operators.LessThanEquals, comments),
+				SqlEmit.Instance.Operator(Operators.LtEquals, comments),
 				#endregion
 				#region lpar
-				SqlEmit.Instance.Punctuator(Punctuators.LPAREN, comments),
+				SqlEmit.Instance.Punctuator(Punctuators.Lpar, comments),
 				#endregion
 				#region constant
 				constant,
 				#endregion
 				#region rpar
-				SqlEmit.Instance.Punctuator(Punctuators.RPAREN, comments),
+				SqlEmit.Instance.Punctuator(Punctuators.Rpar, comments),
 				#endregion
 				#region inDbSpace
 				Option.New(inDbSpace));
@@ -618,25 +618,25 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateRangePartitioningScheme(
 				#region range
-				SqlEmit.Instance.Keyword(Keywords.RANGE, comments),
+				SqlEmit.Instance.Keyword(Keywords.Range, comments),
 				#endregion
 				#region lpar
-				SqlEmit.Instance.Punctuator(Punctuators.LPAREN, comments),
+				SqlEmit.Instance.Punctuator(Punctuators.Lpar, comments),
 				#endregion
 				#region columnName
 				columnName,
 				#endregion
 				#region rpar
-				SqlEmit.Instance.Punctuator(Punctuators.RPAREN, comments),
+				SqlEmit.Instance.Punctuator(Punctuators.Rpar, comments),
 				#endregion
 				#region lpar2
-				SqlEmit.Instance.Punctuator(Punctuators.LPAREN, comments),
+				SqlEmit.Instance.Punctuator(Punctuators.Lpar, comments),
 				#endregion
 				#region rangePartitionDeclarations
 				rangePartitionDeclarations ?? Sequence<SyRangePartitionDeclaration, SqlComma>.Empty,
 				#endregion
 				#region rpar2
-				SqlEmit.Instance.Punctuator(Punctuators.RPAREN, comments));
+				SqlEmit.Instance.Punctuator(Punctuators.Rpar, comments));
 				#endregion
 		}
 
@@ -720,7 +720,7 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateWithTableOption(
 				#region with
-				SqlEmit.Instance.Keyword(Keywords.WITH, comments),
+				SqlEmit.Instance.Keyword(Keywords.With, comments),
 				#endregion
 				#region options
 				options ?? Sequence<SqlNameExprValue, SqlComma>.Empty);
@@ -764,7 +764,7 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateCreateVariable(
 				#region create
-                SqlEmit.Instance.Keyword(Keywords.CREATE, comments),
+                SqlEmit.Instance.Keyword(Keywords.Create, comments),
 				#endregion
 				#region variable
 				Instance.Keyword(SyKeywords.Variable, comments),
@@ -776,7 +776,7 @@ namespace Miberia.Sybase.Sql.Ast
 				dataType,
 				#endregion
 				#region equals
-				(equals ?? createVariableEqualsDefaultValue) ? SqlEmit.Instance.Operator(Operators.EQUALS, comments) : Option<SqlOperator>.Empty,
+				(equals ?? createVariableEqualsDefaultValue) ? SqlEmit.Instance.Operator(Operators.Equals, comments) : Option<SqlOperator>.Empty,
 				#endregion
 				#region defaultValue
 				Option.New(defaultValue));
@@ -821,7 +821,7 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateDropVariable(
 				#region drop
-				SqlEmit.Instance.Keyword(Keywords.DROP, comments),
+				SqlEmit.Instance.Keyword(Keywords.Drop, comments),
 				#endregion
 				#region variable
 				Instance.Keyword(SyKeywords.Variable, comments),
@@ -858,8 +858,8 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateByteOrderMark(
 				Instance.Keyword(SyKeywords.Byte, comments),
-				SqlEmit.Instance.Keyword(Keywords.ORDER, comments),
-				TSqlEmit.Instance.Keyword(TSqlKeywords.MARK, comments),
+				SqlEmit.Instance.Keyword(Keywords.Order, comments),
+				TSqlEmit.Instance.Keyword(TSqlKeywords.Mark, comments),
 				SqlEmit.Instance.OnOffKeyword(onOff, comments));	
 		}
 		#region CreateByteOrderMark
@@ -883,7 +883,7 @@ namespace Miberia.Sybase.Sql.Ast
 			return CreateCommentsIntroducedBy(
 				Instance.Keyword(SyKeywords.Comments_, comments),
 				Instance.Keyword(SyKeywords.Introduced, comments),
-				SqlEmit.Instance.Keyword(Keywords.BY, comments),
+				SqlEmit.Instance.Keyword(Keywords.By, comments),
                 commentPrefix);
 		}
 
@@ -909,7 +909,7 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateDelimitedBy(
 				Instance.Keyword(SyKeywords.Delimited, comments),
-			SqlEmit.Instance.Keyword(Keywords.BY, comments),
+			SqlEmit.Instance.Keyword(Keywords.By, comments),
 				literalExpr);	
 		}
 
@@ -950,10 +950,10 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateEscapeCharacter(
 				#region escape
-				SqlEmit.Instance.Keyword(Keywords.ESCAPE, comments),
+				SqlEmit.Instance.Keyword(Keywords.Escape, comments),
 				#endregion
 				#region character
-				SqlEmit.Instance.Keyword(Keywords.CHARACTER, comments),
+				SqlEmit.Instance.Keyword(Keywords.Character, comments),
 				#endregion
 				#region literal
 				literal);
@@ -1001,7 +1001,7 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateFormat(
 				#region format
-				SqlEmit.Instance.Keyword(Keywords.FORMAT, comments), 
+				SqlEmit.Instance.Keyword(Keywords.Format, comments), 
 				#endregion
 				#region textBcp
 				textBcp);
@@ -1079,9 +1079,9 @@ namespace Miberia.Sybase.Sql.Ast
 			Comments comments = default(Comments))
 		{
 			return CreateRowDelimitedBy(
-				SqlEmit.Instance.Keyword(Keywords.ROW, comments), 
+				SqlEmit.Instance.Keyword(Keywords.Row, comments), 
 				Instance.Keyword(SyKeywords.Delimited, comments),
-			    SqlEmit.Instance.Keyword(Keywords.BY, comments),
+			    SqlEmit.Instance.Keyword(Keywords.By, comments),
 				literal);	
 		}
 
@@ -1102,7 +1102,7 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateSkip(
 				#region skip
-				SqlEmit.Instance.Keyword(Keywords.SKIP, comments), 
+				SqlEmit.Instance.Keyword(Keywords.Skip, comments), 
 				#endregion
 				#region literal
 				literal);
@@ -1153,16 +1153,16 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateContainsExpression(
 				#region contains
-				SqlEmit.Instance.Keyword(Keywords.CONTAINS, comments),
+				SqlEmit.Instance.Keyword(Keywords.Contains, comments),
 				#endregion
 				#region lpar
-				SqlEmit.Instance.Punctuator(Punctuators.LPAREN, comments),
+				SqlEmit.Instance.Punctuator(Punctuators.Lpar, comments),
 				#endregion
 				#region items
 				items ?? Sequence<SqlExpr, SqlComma>.Empty,
 				#endregion
 				#region rpar
-				SqlEmit.Instance.Punctuator(Punctuators.RPAREN, comments));
+				SqlEmit.Instance.Punctuator(Punctuators.Rpar, comments));
 				#endregion
 		}
 		
@@ -1205,16 +1205,16 @@ namespace Miberia.Sybase.Sql.Ast
 				dmlTableFactorSource,
 				#endregion
 				#region referencing
-				SqlEmit.Instance.Keyword(Keywords.REFERENCING, comments),
+				SqlEmit.Instance.Keyword(Keywords.Referencing, comments),
 				#endregion
 				#region lpar
-				SqlEmit.Instance.Punctuator(Punctuators.LPAREN, comments),
+				SqlEmit.Instance.Punctuator(Punctuators.Lpar, comments),
 				#endregion
 				#region tableVersionName
 				tableVersionName,
 				#endregion
 				#region rpar
-				SqlEmit.Instance.Punctuator(Punctuators.RPAREN, comments),
+				SqlEmit.Instance.Punctuator(Punctuators.Rpar, comments),
 				#endregion
 				#region options
 				options ?? Sequence<ISqlTableFactorOption>.Empty
@@ -1247,11 +1247,11 @@ namespace Miberia.Sybase.Sql.Ast
 		)
 		{
 			return CreateForceIndex(
-				SqlEmit.Instance.Keyword(Keywords.FORCE, comments),
-				SqlEmit.Instance.Keyword(Keywords.INDEX, comments),
-				SqlEmit.Instance.Punctuator(Punctuators.LPAREN, comments),
+				SqlEmit.Instance.Keyword(Keywords.Force, comments),
+				SqlEmit.Instance.Keyword(Keywords.Index, comments),
+				SqlEmit.Instance.Punctuator(Punctuators.Lpar, comments),
 				indexName,
-				SqlEmit.Instance.Punctuator(Punctuators.RPAREN, comments)
+				SqlEmit.Instance.Punctuator(Punctuators.Rpar, comments)
 		);
 		}
 
@@ -1284,7 +1284,7 @@ namespace Miberia.Sybase.Sql.Ast
 		Comments comments = default(Comments)
 		)
 		{
-			return CreateKeyJoin(SqlEmit.Instance.Keyword(Keywords.KEY, comments));
+			return CreateKeyJoin(SqlEmit.Instance.Keyword(Keywords.Key, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -1300,7 +1300,7 @@ namespace Miberia.Sybase.Sql.Ast
 		Comments comments = default(Comments)
 		)
 		{
-			return CreateNoneTableVersionName(SqlEmit.Instance.Keyword(Keywords.NONE, comments));
+			return CreateNoneTableVersionName(SqlEmit.Instance.Keyword(Keywords.None, comments));
 		}
 
 		[ExcludeFromCodeCoverage]
@@ -1342,13 +1342,13 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateOldFinalTableVersionName(
 				#region old
-				(old ?? oldFinalTableVersionNameOldDefaultValue) ? SqlEmit.Instance.Keyword(Keywords.OLD, comments): Option<SqlKeyword>.Empty,
+				(old ?? oldFinalTableVersionNameOldDefaultValue) ? SqlEmit.Instance.Keyword(Keywords.Old, comments): Option<SqlKeyword>.Empty,
 				#endregion
 				#region asClause
 				Option.New(asClause),
 				#endregion
 				#region final
-				(final ?? oldFinalTableVersionNameFinalDefaultValue) ? SqlEmit.Instance.Keyword(Keywords.FINAL, comments): Option<SqlKeyword>.Empty,
+				(final ?? oldFinalTableVersionNameFinalDefaultValue) ? SqlEmit.Instance.Keyword(Keywords.Final, comments): Option<SqlKeyword>.Empty,
 				#endregion
 				#region asClause2
 				Option.New(asClause2)
@@ -1427,7 +1427,7 @@ namespace Miberia.Sybase.Sql.Ast
 				Instance.Keyword(SyKeywords.OpenString, comments), 
 				#endregion
 				#region lpar
-				SqlEmit.Instance.Punctuator(Punctuators.LPAREN, comments),
+				SqlEmit.Instance.Punctuator(Punctuators.Lpar, comments),
 				#endregion
 				#region fileValue
 				fileValue,
@@ -1436,25 +1436,25 @@ namespace Miberia.Sybase.Sql.Ast
 				stringExpression,
 				#endregion
 				#region rpar
-				SqlEmit.Instance.Punctuator(Punctuators.RPAREN, comments),
+				SqlEmit.Instance.Punctuator(Punctuators.Rpar, comments),
 				#endregion
 				#region with
-				SqlEmit.Instance.Keyword(Keywords.WITH, comments),
+				SqlEmit.Instance.Keyword(Keywords.With, comments),
 				#endregion
 				#region table
-				(table ?? openStringTableFactorTableDefaultValue) ? SqlEmit.Instance.Keyword(Keywords.TABLE, comments): Option<SqlKeyword>.Empty,
+				(table ?? openStringTableFactorTableDefaultValue) ? SqlEmit.Instance.Keyword(Keywords.Table, comments): Option<SqlKeyword>.Empty,
 				#endregion
 				#region tableName
 				Option.New(tableName),
 				#endregion
 				#region lpar2
-				SqlEmit.Instance.Punctuator(Punctuators.LPAREN, comments),
+				SqlEmit.Instance.Punctuator(Punctuators.Lpar, comments),
 				#endregion
 				#region columns
 				columns ?? Sequence<SqlColumnDefinition, SqlComma>.Empty,
 				#endregion
 				#region rpar2
-				SqlEmit.Instance.Punctuator(Punctuators.RPAREN, comments),
+				SqlEmit.Instance.Punctuator(Punctuators.Rpar, comments),
 				#endregion
 				#region scanningOption
 				Option.New(scanningOption),
@@ -1529,12 +1529,12 @@ namespace Miberia.Sybase.Sql.Ast
 		)
 		{
 			return CreateScanningOption(
-			SqlEmit.Instance.Keyword(Keywords.OPTION, comments),
-			SqlEmit.Instance.Punctuator(Punctuators.LPAREN, comments),
+			SqlEmit.Instance.Keyword(Keywords.Option_, comments),
+			SqlEmit.Instance.Punctuator(Punctuators.Lpar, comments),
 			#region scanOptions
 			scanOptions ?? Sequence<ISyScanOption>.Empty,
 			#endregion
-			SqlEmit.Instance.Punctuator(Punctuators.RPAREN, comments)
+			SqlEmit.Instance.Punctuator(Punctuators.Rpar, comments)
 			);
 		}
 
@@ -1583,7 +1583,7 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateMessageClientType(
 			#region type
-			SqlEmit.Instance.Keyword(Keywords.TYPE, comments),
+			SqlEmit.Instance.Keyword(Keywords.Type, comments),
 			#endregion
 			#region messageType
 			messageType
@@ -1626,8 +1626,8 @@ namespace Miberia.Sybase.Sql.Ast
 		)
 		{
 			return CreateMessageDebugOnly(
-				SqlEmit.Instance.Keyword(Keywords.DEBUG, comments),
-				SqlEmit.Instance.Keyword(Keywords.ONLY, comments)
+				SqlEmit.Instance.Keyword(Keywords.Debug, comments),
+				SqlEmit.Instance.Keyword(Keywords.Only, comments)
 			);
 		}
 		[ExcludeFromCodeCoverage]
@@ -1651,7 +1651,7 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateMessageDestination(
 			#region to
-			SqlEmit.Instance.Keyword(Keywords.TO, comments),
+			SqlEmit.Instance.Keyword(Keywords.To, comments),
 			#endregion
 			#region messageDestinationType
 			messageDestinationType,
@@ -1697,7 +1697,7 @@ namespace Miberia.Sybase.Sql.Ast
 			Option.New(logType),
 			#endregion
 			#region log
-			SqlEmit.Instance.Keyword(Keywords.LOG, comments)
+			SqlEmit.Instance.Keyword(Keywords.Log, comments)
 			#endregion
 			);
 		}
@@ -1737,7 +1737,7 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateMessageStatement(
 				#region message
-				TSqlEmit.Instance.Keyword(TSqlKeywords.MESSAGE, comments),
+				TSqlEmit.Instance.Keyword(TSqlKeywords.Message, comments),
 				#endregion
 				#region expressions
 				expressions ?? Sequence<SqlExpr, SqlComma>.Empty,
@@ -1774,10 +1774,10 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateCommentOnForeignKey(
 				#region foreign
-				SqlEmit.Instance.Keyword(Keywords.FOREIGN, comments),
+				SqlEmit.Instance.Keyword(Keywords.Foreign, comments),
 				#endregion
 				#region key
-				SqlEmit.Instance.Keyword(Keywords.KEY, comments),
+				SqlEmit.Instance.Keyword(Keywords.Key, comments),
 				#endregion
 				objectName);
 		}
@@ -1842,13 +1842,13 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateDelete(
 				#region delete
-				SqlEmit.Instance.Keyword(Keywords.DELETE, comments),
+				SqlEmit.Instance.Keyword(Keywords.Delete, comments),
 				#endregion
 				#region topClause
 				Option.New(topClause),
 				#endregion
 				#region from
-				(from ?? deleteFromDefaultValue) ? SqlEmit.Instance.Keyword(Keywords.FROM, comments) : Option<SqlKeyword>.Empty,
+				(from ?? deleteFromDefaultValue) ? SqlEmit.Instance.Keyword(Keywords.From, comments) : Option<SqlKeyword>.Empty,
 				#endregion
 				#region tableName
 				Option.New(tableName),
@@ -1906,7 +1906,7 @@ namespace Miberia.Sybase.Sql.Ast
 		)
 		{
 			return CreateFirstClause(
-				SqlEmit.Instance.Keyword(Keywords.FIRST, comments)
+				SqlEmit.Instance.Keyword(Keywords.First, comments)
 			);
 		}
 		
@@ -1930,10 +1930,10 @@ namespace Miberia.Sybase.Sql.Ast
 		)
 		{
 			return CreateInto(
-				SqlEmit.Instance.Keyword(Keywords.INTO, comments),
-				SqlEmit.Instance.Keyword(Keywords.LOCAL, comments),
-				SqlEmit.Instance.Keyword(Keywords.TEMPORARY, comments),
-				SqlEmit.Instance.Keyword(Keywords.TABLE, comments),
+				SqlEmit.Instance.Keyword(Keywords.Into, comments),
+				SqlEmit.Instance.Keyword(Keywords.Local, comments),
+				SqlEmit.Instance.Keyword(Keywords.Temporary, comments),
+				SqlEmit.Instance.Keyword(Keywords.Table, comments),
 				arguments ?? Sequence<SqlArgumentBase, SqlComma>.Empty
 			);
 		}
@@ -1976,11 +1976,11 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			// The equals operator is always emitted between the option name and the value.
 			return CreateSetTemporaryOptionStatement(
-				SqlEmit.Instance.Keyword(Keywords.SET, comments),
-				(temporary ?? setTemporaryOptionStatementTemporaryDefaultValue) ? SqlEmit.Instance.Keyword(Keywords.TEMPORARY, comments) : Option<SqlKeyword>.Empty,
-				SqlEmit.Instance.Keyword(Keywords.OPTION, comments),
+				SqlEmit.Instance.Keyword(Keywords.Set, comments),
+				(temporary ?? setTemporaryOptionStatementTemporaryDefaultValue) ? SqlEmit.Instance.Keyword(Keywords.Temporary, comments) : Option<SqlKeyword>.Empty,
+				SqlEmit.Instance.Keyword(Keywords.Option_, comments),
 				optionName,
-				SqlEmit.Instance.Operator(Operators.EQUALS, comments),
+				SqlEmit.Instance.Operator(Operators.Equals, comments),
 				optionValue
 			);
 		}
@@ -2011,7 +2011,7 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			return CreateStartAt(
 				Instance.Keyword(SyKeywords.Start, comments),
-				SqlEmit.Instance.Keyword(Keywords.AT, comments),
+				SqlEmit.Instance.Keyword(Keywords.At, comments),
 				#region expression
 				expression
 				#endregion
@@ -2054,7 +2054,7 @@ namespace Miberia.Sybase.Sql.Ast
 				stat, 
 				#endregion
 				#region semicolon
-				(semicolon ?? statSemicolonDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuators.SEMICOLON, comments) : Option<SqlPunctuator>.Empty
+				(semicolon ?? statSemicolonDefaultValue) ? SqlEmit.Instance.Punctuator(Punctuators.Semicolon, comments) : Option<SqlPunctuator>.Empty
 				#endregion
 			);
 		}
@@ -2097,9 +2097,9 @@ namespace Miberia.Sybase.Sql.Ast
 		{
 			// TOP comes from the Transact-SQL emitter, while PERCENT comes from ANSI.
 			return CreateTopClause(
-				TSqlEmit.Instance.Keyword(TSqlKeywords.TOP, comments),
+				TSqlEmit.Instance.Keyword(TSqlKeywords.Top, comments),
 				expression,
-				(percent ?? topClausePercentDefaultValue) ? SqlEmit.Instance.Keyword(Keywords.PERCENT, comments) : Option<SqlKeyword>.Empty,
+				(percent ?? topClausePercentDefaultValue) ? SqlEmit.Instance.Keyword(Keywords.Percent, comments) : Option<SqlKeyword>.Empty,
 				Option.New(withTies),
 				Option.New(startAt)
 			);

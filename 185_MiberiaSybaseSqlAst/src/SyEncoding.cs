@@ -26,7 +26,7 @@ namespace Miberia.Sybase.Sql.Ast
 		/// The key ensures subtype <see cref="Basis.InitToken"/> executes
 		/// always before subclasses.
 		/// </summary>
-		private static readonly Nil InitToken = SyLanguageServices.InitToken;
+		private static readonly Zenletia.Common.Nil InitToken = SyLanguageServices.InitToken;
 
 		private static NodeFactory factory;
 

@@ -268,7 +268,7 @@ namespace Miberia.Sybase.Sql.Ast
                 {
                     // Only the enum Kind is kept, so trivia on the origin's OnOff keyword is not
                     // carried into a rebuilt node.
-                    this.onOff = origin.OnOff.Kind;
+                    this.onOff = (OnOffKeyword)origin.OnOff.Kind;
                 }
             }
 

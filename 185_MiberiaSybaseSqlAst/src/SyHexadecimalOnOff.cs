@@ -267,7 +267,7 @@ namespace Miberia.Sybase.Sql.Ast
                 {
                     // Only the Kind is kept, so the origin's OnOff keyword trivia is lost when the
                     // node is rebuilt.
-                    this.onOff = origin.OnOff.Kind;
+                    this.onOff = (OnOffKeyword)origin.OnOff.Kind;
                 }
             }
 

@@ -9,7 +9,6 @@ using Miberia.AnsiSql.AST;
 
 namespace Miberia.Sybase.Sql.Ast
 {
-    using Miberia.Transact.Ast;
 
     /// <summary>
     /// In DbSpace 

@@ -48,7 +48,7 @@ public class SyLanguageServices : LanguageServices
     /// </summary>
     protected override EolFinder CreateEolFinder() 
         // 0x0085 [NEL], 0x2028 [LS], 0x2029 [PS]
-        => new EolFinder(trim: true, unicode: true, '\r', '\n', '\u0085', '\u2028', '\u2029');
+        => new EolFinder(true, true, '\r', '\n', '\u0085', '\u2028', '\u2029');
 
     [ExcludeFromCodeCoverage]
 
@@ -358,6 +358,11 @@ public class SyLanguageServices : LanguageServices
     public override IPrettyPrinter PrettyPrinter => SyPrettyPrinter.Instance;
 
     
+    // Added: the callers (node classes, SyEmit, the parser) read Instance and InitToken, which the
+    // first commit's static constructor assigns but does not declare (the form of TSqlLanguageServices).
+    public static SyLanguageServices Instance;
+    internal static Nil InitToken;
+
     /// <summary>
     /// Instance is assigned before Init runs. The non-compound registration therefore happens after
     /// the singleton exists, and both happen once, on first use of the type.

@@ -20,7 +20,7 @@ namespace Miberia.Sybase.Sql.Ast
 		public const string NodeName = "LastUser";
 		private static readonly Nil InitToken;
 		private static NodeFactory factory;
-		protected override Precedence Precedence => Precedence.Literal;
+		protected override Precedence Precedence => Precedence.Atomic;
 		
 		static SyLastUser()
 		{

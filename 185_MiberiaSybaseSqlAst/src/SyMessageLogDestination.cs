@@ -38,6 +38,12 @@ namespace Miberia.Sybase.Sql.Ast
 		}
 
 		[ExcludeFromCodeCoverage]
+		internal SyMessageLogDestination(Option<SyMessageLogTypeKeyword> logType, SqlKeyword log) : this(MemberValidation(log) ? logType : default, log, 0) { }
+
+		[ExcludeFromCodeCoverage]
+		internal SyMessageLogDestination(Option<SyMessageLogTypeKeyword> logType, SqlKeyword log, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(log) ? logType : default, log) { }
+
+		[ExcludeFromCodeCoverage]
 		protected SyMessageLogDestination(Option<SyMessageLogTypeKeyword> logType, SqlKeyword log, int __filler):
 			base(0)
 		{

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
@@ -47,7 +46,7 @@ namespace Miberia.Sybase.Sql.Ast
 
 		public ElementKind GetElementKind()
 		{
-			return ElementKind.RoleMessage;
+			return ElementKind.Message;
 		}
 		#endregion
 		#region Constructors

@@ -5,19 +5,9 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Assessment;
-using Zenletia.Common.Collections;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Model;
 using Miberia.Assessment.AssessmentMode;
-using Miberia.Assessment.AssessmentMode.AssessmentHandlers.Evaluators;
-using Zenletia.Common.Patterns.Expressions;
-using static Zenletia.Common.Patterns.Expressions.ExpressionBuilders;
-using Miberia.AnsiSql.AssessmentMode.Model;
-using Miberia.Assessment.AssessmentMode.AssessmentHandlers;
-using Miberia.Assessment.AssessmentMode.Evaluators;
-using Miberia.Transact.Ast.Evaluators;
-using Miberia.Transact.Ast;
 using SnowFlake.Common.Script.Ast;
 
 namespace Miberia.Sybase.Sql.Ast

@@ -31,6 +31,12 @@ namespace Miberia.Sybase.Sql.Ast
         }
     
         [ExcludeFromCodeCoverage]
+        internal SyOldFinalTableVersionName(Option<SqlKeyword> old, Option<SqlAsCorrelationName> asClause, Option<SqlKeyword> final, Option<SqlAsCorrelationName> asClause2) : this(MemberValidation() ? old : default, asClause, final, asClause2, 0) { }
+
+        [ExcludeFromCodeCoverage]
+        internal SyOldFinalTableVersionName(Option<SqlKeyword> old, Option<SqlAsCorrelationName> asClause, Option<SqlKeyword> final, Option<SqlAsCorrelationName> asClause2, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation() ? old : default, asClause, final, asClause2) { }
+
+        [ExcludeFromCodeCoverage]
         protected SyOldFinalTableVersionName(Option<SqlKeyword> old, Option<SqlAsCorrelationName> asClause, Option<SqlKeyword> final, Option<SqlAsCorrelationName> asClause2, int __filler)
           :base(0)
         {
@@ -114,9 +120,9 @@ namespace Miberia.Sybase.Sql.Ast
             // a fresh OLD or FINAL keyword and false removes it. For example, Copy(final: false)
             // keeps Old and both aliases and drops FINAL.
             SyOldFinalTableVersionName result = SyEmit.Instance.CreateOldFinalTableVersionName(
-                old.HasValue ? (old.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.OLD : (Option<SqlKeyword>)Option.Empty) : this.Old,
+                old.HasValue ? (old.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Old : (Option<SqlKeyword>)Option.Empty) : this.Old,
                 asClause.HasValue ? asClause.Value : this.AsClause,
-                final.HasValue ? (final.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.FINAL : (Option<SqlKeyword>)Option.Empty) : this.Final,
+                final.HasValue ? (final.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Final : (Option<SqlKeyword>)Option.Empty) : this.Final,
                 asClause2.HasValue ? asClause2.Value : this.AsClause2);
             // The copy is linked to this node through the tracker token source, so later stages
             // can relate the new node to the one it came from.

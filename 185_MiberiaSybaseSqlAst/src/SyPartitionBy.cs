@@ -6,7 +6,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Text;
 using Miberia.AnsiSql.AST;
-using Miberia.Transact.Ast;
 
 
 namespace Miberia.Sybase.Sql.Ast
@@ -256,7 +255,7 @@ namespace Miberia.Sybase.Sql.Ast
 
 
             private Member<ISyPartitionSpecification> specification;
-            public MemberProxy<ISyPartitionSpecification> GetSpecificationSlot() { return this.CreateMemberProxy(b => ref b.specification); }
+            public MemberProxy<ISyPartitionSpecification> GetSpecificationSlot() { return CreateMemberProxy(this, b => ref b.specification); }
 
             protected override SyPartitionBy BuildImpl()
             {

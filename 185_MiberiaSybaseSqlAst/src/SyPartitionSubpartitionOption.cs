@@ -6,7 +6,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Text;
 using Miberia.AnsiSql.AST;
-using Miberia.Transact.Ast;
 
 namespace Miberia.Sybase.Sql.Ast
 {

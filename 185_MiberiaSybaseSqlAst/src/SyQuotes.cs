@@ -266,7 +266,7 @@ namespace Miberia.Sybase.Sql.Ast {
         {
           // Copies only the kind. Anything else on the original OnOff node survives only when
           // BuildImpl goes through Copy and the value is unset.
-          this.onOff = (origin.OnOff.Kind);
+          this.onOff = ((OnOffKeyword)origin.OnOff.Kind);
         }
       }
 

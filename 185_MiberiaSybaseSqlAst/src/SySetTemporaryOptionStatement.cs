@@ -325,7 +325,7 @@ namespace Miberia.Sybase.Sql.Ast
             // TEMPORARY.
             var result = SyEmit.Instance.CreateSetTemporaryOptionStatement(
                 Set,
-                temporary.HasValue ? (temporary.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.TEMPORARY : (Option<SqlKeyword>)Option.Empty) : Temporary,
+                temporary.HasValue ? (temporary.Value ? (Option<SqlKeyword>)(SqlKeyword)global::Miberia.AnsiSql.AST.Keyword.Temporary : (Option<SqlKeyword>)Option.Empty) : Temporary,
                 Option_,
                 optionName ?? OptionName,
                 Equals,

@@ -124,7 +124,7 @@ namespace Miberia.Sybase.Sql.Ast
             // A null percent keeps the current Percent, true sets the Percent keyword, and false
             // removes it. For withTies and startAt, a null nullable keeps the current value, while
             // a supplied Option, even an empty one, replaces it.
-            __result = SyEmit.Instance.CreateTopClause (Top, expression ?? Expression, percent.HasValue ? percent.Value ? Option.New ((SqlKeyword)Keyword.Percent) : Option.Empty : Percent, withTies.HasValue ? withTies.Value : WithTies, startAt.HasValue ? startAt.Value : StartAt);
+            __result = SyEmit.Instance.CreateTopClause (Top, expression ?? Expression, percent.HasValue ? percent.Value ? Option.New ((SqlKeyword)Miberia.AnsiSql.AST.Keyword.Percent) : Option.Empty : Percent, withTies.HasValue ? withTies.Value : WithTies, startAt.HasValue ? startAt.Value : StartAt);
             TrackCopy (__result, trackerTokenSource);
             return __result;
         }

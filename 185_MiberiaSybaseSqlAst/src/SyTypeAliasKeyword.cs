@@ -23,13 +23,13 @@ namespace Miberia.Sybase.Sql.Ast
                  string text,
                  global::Miberia.Sybase.Sql.Ast.SyTypeAlias kind,
             ref AtomMetadata md)
-            : base(text, kind,  ref md)
+            : base(text, (global::Miberia.AnsiSql.AST.Keyword)kind,  ref md)
         { }
 
         internal SyTypeAliasKeyword(
                  global::Miberia.Sybase.Sql.Ast.SyTypeAlias kind,
             ref EmitMetadata md)
-            : base(kind,  ref md)
+            : base((global::Miberia.AnsiSql.AST.Keyword)kind,  ref md)
         { }
 
         /// <summary>

@@ -5,12 +5,10 @@ namespace Miberia.Sybase.Sql.Ast
     using System.Diagnostics.CodeAnalysis;
     using System.ComponentModel.Composition;
 
-    using Zenletia.Common.Text.SourceCode;
     using Zenletia.Common.Tools;
     using Zenletia.Common.AST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Visitor;
-    using Zenletia.Common.Tools.Transformation;
     using AnsiSql = Miberia.AnsiSql.AST;
 
     public class SyWithTableOption : SyCompound, global::Miberia.AnsiSql.AST.ISqlCreateTableOption

@@ -1,4 +1,3 @@
-using Miberia.AnsiSql.AST.BinaryOperators;
 
 namespace Miberia.Sybase.Sql.Ast
 {

@@ -483,7 +483,7 @@ public partial class SyParser : Miberia.Transact.Parser.TSqlParser {
 												Fragment<Token> f = c.c.CreateFragment();
 												// Both the call's own result and the filled list
 												// must be non-failing before the match is committed.
-												if (!NullableFailOps.MλIsFail(this.ArgsListNoParenthesis(in f, ref alist, ref listSeparators))) {
+												if (!NullableFailOps.MλIsFail(this.ArgsListNoParenthesis(in f, out alist, out listSeparators))) {
 													c.c.Sync();
 													if (!FailOps.MλIsFail(alist)) {
 														c.c.Commit();

@@ -26,47 +26,47 @@ namespace Miberia.Sybase.Parser {
 		/// both CurrentValueKeyword and ObjectNameKeywords. Adding a pair that is already present
 		/// throws while the initializer runs.
 		/// </summary>
-		protected override Dictionary<(int Kind, string EnumName), Enum> TokenToKeyword { get; } = new Dictionary<(int tokenKind, string EnumName), Enum>() {
-				{(Tokens._DATABASE,	"CurrentValueKeyword"),		CurrentValueKeyword.DATABASE},
-				{(Tokens._DATE,		"CurrentValueKeyword"),		CurrentValueKeyword.DATE},
-                {(Tokens._PUBLISHER,"CurrentValueKeyword"),		CurrentValueKeyword.PUBLISHER},
-                {(Tokens._TIME,		"CurrentValueKeyword"),		CurrentValueKeyword.TIME},
-                {(Tokens._USER,		"CurrentValueKeyword"),		CurrentValueKeyword.USER},
+		protected override Dictionary<(int tokenKind, string enumName), Enum> TokenToKeyword { get; } = new Dictionary<(int tokenKind, string EnumName), Enum>() {
+				{(Tokens._DATABASE,	"CurrentValueKeyword"),		CurrentValueKeyword.Database},
+				{(Tokens._DATE,		"CurrentValueKeyword"),		CurrentValueKeyword.Date},
+                {(Tokens._PUBLISHER,"CurrentValueKeyword"),		CurrentValueKeyword.Publisher},
+                {(Tokens._TIME,		"CurrentValueKeyword"),		CurrentValueKeyword.Time},
+                {(Tokens._USER,		"CurrentValueKeyword"),		CurrentValueKeyword.User},
 
-                {(Tokens._PARTITION,"PartitionSubpartition"),	PartitionSubpartition.PARTITION},
-                {(Tokens._SUBPARTITION,"PartitionSubpartition"),PartitionSubpartition.SUBPARTITION},
+                {(Tokens._PARTITION,"PartitionSubpartition"),	PartitionSubpartition.Partition},
+                {(Tokens._SUBPARTITION,"PartitionSubpartition"),PartitionSubpartition.Subpartition},
 
-                {(Tokens._FILE,		"FileValue"),				FileValue.FILE },
-                {(Tokens._VALUE,	"FileValue"),				FileValue.VALUE },
+                {(Tokens._FILE,		"FileValue"),				FileValue.File },
+                {(Tokens._VALUE,	"FileValue"),				FileValue.Value },
 
-                {(Tokens._TEXT,		"TextBcp"),					TextBcp.TEXT},
-                {(Tokens._BCP,		"TextBcp"),					TextBcp.BCP},
+                {(Tokens._TEXT,		"TextBcp"),					TextBcp.Text},
+                {(Tokens._BCP,		"TextBcp"),					TextBcp.Bcp},
 
-                {(Tokens._ON,		"StripMode"),				StripMode.ON},
-				{(Tokens._OFF,		"StripMode"),				StripMode.OFF},
-                {(Tokens._BOTH,		"StripMode"),				StripMode.BOTH},
-                {(Tokens._LTRIM,	"StripMode"),				StripMode.LTRIM},
-                {(Tokens._RTRIM,	"StripMode"),				StripMode.RTRIM},
+                {(Tokens._ON,		"StripMode"),				StripMode.On},
+				{(Tokens._OFF,		"StripMode"),				StripMode.Off},
+                {(Tokens._BOTH,		"StripMode"),				StripMode.Both},
+                {(Tokens._LTRIM,	"StripMode"),				StripMode.Ltrim},
+                {(Tokens._RTRIM,	"StripMode"),				StripMode.Rtrim},
 
-                {(Tokens._ALLPAGES,	"SyLockType"),				SyLockType.ALLPAGES},
-                {(Tokens._DATAPAGES,"SyLockType"),				SyLockType.DATAPAGES},
-                {(Tokens._DATAROWS,	"SyLockType"),				SyLockType.DATAROWS},
+                {(Tokens._ALLPAGES,	"SyLockType"),				SyLockType.AllPages},
+                {(Tokens._DATAPAGES,"SyLockType"),				SyLockType.DataPages},
+                {(Tokens._DATAROWS,	"SyLockType"),				SyLockType.DataRows},
 
-                {(Tokens._EVENT,	"SyMessageLogType"),		SyMessageLogType.EVENT},
-                {(Tokens._SYSTEM,	"SyMessageLogType"),		SyMessageLogType.SYSTEM},
+                {(Tokens._EVENT,	"SyMessageLogType"),		SyMessageLogType.Event},
+                {(Tokens._SYSTEM,	"SyMessageLogType"),		SyMessageLogType.System},
 
-                {(Tokens._ACTION,	"SyMessageType"),			SyMessageType.ACTION},
-                {(Tokens._INFO,		"SyMessageType"),			SyMessageType.INFO},
-                {(Tokens._STATUS,	"SyMessageType"),			SyMessageType.STATUS},
-                {(Tokens._WARNING,	"SyMessageType"),			SyMessageType.WARNING},
+                {(Tokens._ACTION,	"SyMessageType"),			SyMessageType.Action},
+                {(Tokens._INFO,		"SyMessageType"),			SyMessageType.Info},
+                {(Tokens._STATUS,	"SyMessageType"),			SyMessageType.Status},
+                {(Tokens._WARNING,	"SyMessageType"),			SyMessageType.Warning},
 
-                {(Tokens._COLUMN,	"ObjectNameKeywords"),		ObjectNameKeywords.COLUMN},
-                {(Tokens._DBSPACE,	"ObjectNameKeywords"),		ObjectNameKeywords.DBSPACE},
-				{(Tokens._EVENT,	"ObjectNameKeywords"),		ObjectNameKeywords.EVENT},
-				{(Tokens._PROCEDURE,"ObjectNameKeywords"),		ObjectNameKeywords.PROCEDURE},
-				{(Tokens._SERVICE,	"ObjectNameKeywords"),		ObjectNameKeywords.SERVICE},
-				{(Tokens._TRIGGER,	"ObjectNameKeywords"),		ObjectNameKeywords.TRIGGER},
-				{(Tokens._USER,		"ObjectNameKeywords"),		ObjectNameKeywords.USER},
+                {(Tokens._COLUMN,	"ObjectNameKeywords"),		ObjectNameKeywords.Column},
+                {(Tokens._DBSPACE,	"ObjectNameKeywords"),		ObjectNameKeywords.Dbspace},
+				{(Tokens._EVENT,	"ObjectNameKeywords"),		ObjectNameKeywords.Event},
+				{(Tokens._PROCEDURE,"ObjectNameKeywords"),		ObjectNameKeywords.Procedure},
+				{(Tokens._SERVICE,	"ObjectNameKeywords"),		ObjectNameKeywords.Service},
+				{(Tokens._TRIGGER,	"ObjectNameKeywords"),		ObjectNameKeywords.Trigger},
+				{(Tokens._USER,		"ObjectNameKeywords"),		ObjectNameKeywords.User},
 
             };
 

@@ -11,6 +11,7 @@ using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Miberia.AnsiSql.Parser;
 using AST = Miberia.AnsiSql.AST;
+using MatcherOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
 
 namespace Miberia.Sybase.Parser
@@ -28,7 +29,7 @@ namespace Miberia.Sybase.Parser
         /// </summary>
         protected virtual SyScanningOption CreateScanningOption(Token option, Token lpar, IList<ISyScanOption> scanOptions, Token rpar)
         {
-            return new SyScanningOption(ToAtom(option, AST.Keyword.OPTION), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.L_PARENTHESIS), SequenceExt.ToSeq(scanOptions), ToAtom(rpar, AST.Punctuator.R_PARENTHESIS));
+            return new SyScanningOption(ToAtom(option, AST.Keyword.Option_), ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), SequenceExt.ToSeq(scanOptions), ToAtom(rpar, AST.Punctuator.Rpar));
         }
 
         /// <summary>
@@ -37,32 +38,32 @@ namespace Miberia.Sybase.Parser
         /// </summary>
         protected virtual SyByteOrderMark CreateByteOrderMark(Token byteTk, Token order, Token mark, Token mode)
         {
-            return new SyByteOrderMark(ToAtom(byteTk, Sybase.Sql.Ast.Keyword.BYTE), ToAtom(order, AST.Keyword.ORDER), ToAtom(mark, Transact.Sql.Ast.Keyword.MARK), CreateOnOffKeyword(mode));
+            return new SyByteOrderMark(ToAtom(byteTk, Sybase.Sql.Ast.Keyword.Byte), ToAtom(order, AST.Keyword.Order), ToAtom(mark, Transact.Sql.Ast.Keyword.Mark), CreateOnOffKeyword(mode));
         }
 
         protected virtual SyCommentsIntroducedBy CreateCommentsIntroducedBy(Token comments, Token introduced, Token by, SqlExpr expr)
         {
-            return new SyCommentsIntroducedBy(ToAtom(comments, Sybase.Sql.Ast.Keyword.COMMENTS), ToAtom(introduced, Sybase.Sql.Ast.Keyword.INTRODUCED), ToAtom(by, AST.Keyword.BY), expr);
+            return new SyCommentsIntroducedBy(ToAtom(comments, Sybase.Sql.Ast.Keyword.Comments_), ToAtom(introduced, Sybase.Sql.Ast.Keyword.Introduced), ToAtom(by, AST.Keyword.By), expr);
         }
 
         protected virtual SyDelimitedBy CreateDelimitedBy(Token delimited, Token by, SqlExpr expr)
         {
-            return new SyDelimitedBy(ToAtom(delimited, Sybase.Sql.Ast.Keyword.DELIMITED), ToAtom(by, AST.Keyword.BY), expr);
+            return new SyDelimitedBy(ToAtom(delimited, Sybase.Sql.Ast.Keyword.Delimited), ToAtom(by, AST.Keyword.By), expr);
         }
 
         protected virtual SyEncoding CreateEncoding(Token encoding, SqlExpr expr)
         {
-            return new SyEncoding(ToAtom(encoding, Sybase.Sql.Ast.Keyword.ENCODING), expr);
+            return new SyEncoding(ToAtom(encoding, Sybase.Sql.Ast.Keyword.Encoding), expr);
         }
 
         protected virtual SyEscapeCharacter CreateEscapeCharacter(Token escape, Token character, SqlExpr literal)
         {
-            return new SyEscapeCharacter(ToAtom(escape, AST.Keyword.ESCAPE), ToAtom(character, AST.Keyword.CHARACTER), literal);
+            return new SyEscapeCharacter(ToAtom(escape, AST.Keyword.Escape), ToAtom(character, AST.Keyword.Character), literal);
         }
 
         protected virtual SyEscapes CreateEscapes(Token escapes, Token mode)
         {
-            return new SyEscapes(ToAtom(escapes, Sybase.Sql.Ast.Keyword.ESCAPES), CreateOnOffKeyword(mode));
+            return new SyEscapes(ToAtom(escapes, Sybase.Sql.Ast.Keyword.Escapes), CreateOnOffKeyword(mode));
         }
 
         /// <summary>
@@ -70,32 +71,32 @@ namespace Miberia.Sybase.Parser
         /// </summary>
         protected virtual SyFormat CreateFormat(Token format, Token mode)
         {
-            return new SyFormat(ToAtom(format, AST.Keyword.FORMAT), CreateTextBcpKeyword(mode));
+            return new SyFormat(ToAtom(format, AST.Keyword.Format), CreateTextBcpKeyword(mode));
         }
 
         protected virtual SyHexadecimalOnOff CreateHexadecimalOnOff(Token hexadecimal, Token mode)
         {
-            return new SyHexadecimalOnOff(ToAtom(hexadecimal, Sybase.Sql.Ast.Keyword.HEXADECIMAL), CreateOnOffKeyword(mode));
+            return new SyHexadecimalOnOff(ToAtom(hexadecimal, Sybase.Sql.Ast.Keyword.Hexadecimal), CreateOnOffKeyword(mode));
         }
 
         protected virtual SyQuote CreateQuote(Token quote, SqlExpr expr)
         {
-            return new SyQuote(ToAtom(quote, Sybase.Sql.Ast.Keyword.QUOTE), expr);
+            return new SyQuote(ToAtom(quote, Sybase.Sql.Ast.Keyword.Quote), expr);
         }
 
         protected virtual SyQuotes CreateQuotes(Token quotes, Token mode)
         {
-            return new SyQuotes(ToAtom(quotes, Sybase.Sql.Ast.Keyword.QUOTES), CreateOnOffKeyword(mode));
+            return new SyQuotes(ToAtom(quotes, Sybase.Sql.Ast.Keyword.Quotes), CreateOnOffKeyword(mode));
         }
 
         protected virtual SyRowDelimitedBy CreateRowDelimitedBy(Token row, Token delimited, Token by, SqlExpr expr)
         {
-            return new SyRowDelimitedBy(ToAtom(row, AST.Keyword.ROW), ToAtom(delimited, Sybase.Sql.Ast.Keyword.DELIMITED), ToAtom(by, AST.Keyword.BY), expr);
+            return new SyRowDelimitedBy(ToAtom(row, AST.Keyword.Row), ToAtom(delimited, Sybase.Sql.Ast.Keyword.Delimited), ToAtom(by, AST.Keyword.By), expr);
         }
 
         protected virtual SySkip CreateSkip(Token skip, SqlExpr expr)
         {
-            return new SySkip(ToAtom(skip, AST.Keyword.SKIP), expr);
+            return new SySkip(ToAtom(skip, AST.Keyword.Skip), expr);
         }
 
         /// <summary>
@@ -103,7 +104,7 @@ namespace Miberia.Sybase.Parser
         /// </summary>
         protected virtual SyStrip CreateStrip(Token strip, Token mode)
         {
-            return new SyStrip(ToAtom(strip, Sybase.Sql.Ast.Keyword.STRIP), CreateStripModeKeyword(mode));
+            return new SyStrip(ToAtom(strip, Sybase.Sql.Ast.Keyword.Strip), CreateStripModeKeyword(mode));
         }
 
         /// <summary>
@@ -112,12 +113,12 @@ namespace Miberia.Sybase.Parser
         /// </summary>
         protected virtual SyContainsExpression CreateContainsExpression(Token contains, Token lpar, IList<SqlExpr> items, IList<Token> commas, Token rpar)
         {
-            return new SyContainsExpression(ToAtom(contains, AST.Keyword.CONTAINS), ToAtom(lpar, AST.Punctuator.L_PARENTHESIS), ToCommaSeq(items, commas), ToAtom(rpar, AST.Punctuator.R_PARENTHESIS));
+            return new SyContainsExpression(ToAtom(contains, AST.Keyword.Contains), ToAtom(lpar, AST.Punctuator.Lpar), ToCommaSeq(items, commas), ToAtom(rpar, AST.Punctuator.Rpar));
         }
 
         protected virtual SyKeyJoin CreateKeyJoin(Token key)
         {
-            return new SyKeyJoin(ToAtom(key, AST.Keyword.KEY));
+            return new SyKeyJoin(ToAtom(key, AST.Keyword.Key));
         }
 
         /// <summary>
@@ -126,17 +127,17 @@ namespace Miberia.Sybase.Parser
         /// </summary>
         protected virtual SyWithTableOption CreateWithTableOption(Token with, IList<SqlNameExprValue> options, IList<Token> commas)
         {
-            return new SyWithTableOption(ToAtom(with, AST.Keyword.WITH), ToCommaSeq(options, commas));
+            return new SyWithTableOption(ToAtom(with, AST.Keyword.With), ToCommaSeq(options, commas));
         }
 
         protected virtual SyMessageConsoleDestination CreateMessageConsoleDestination(Token console)
         {
-            return new SyMessageConsoleDestination(ToAtom(console, Sybase.Sql.Ast.Keyword.CONSOLE));
+            return new SyMessageConsoleDestination(ToAtom(console, Sybase.Sql.Ast.Keyword.Console));
         }
 
         protected virtual SyMessageClientDestination CreateMessageClientDestination(Token client)
         {
-            return new SyMessageClientDestination(ToAtom(client, Sybase.Sql.Ast.Keyword.CLIENT));
+            return new SyMessageClientDestination(ToAtom(client, Sybase.Sql.Ast.Keyword.Client));
         }
 
         /// <summary>
@@ -146,7 +147,7 @@ namespace Miberia.Sybase.Parser
         /// </summary>
         protected virtual SyMessageLogDestination CreateMessageLogDestination(Token type, Token log)
         {
-            SqlKeyword logKeyword = ToAtom(log, AST.Keyword.LOG);
+            SqlKeyword logKeyword = ToAtom(log, AST.Keyword.Log);
             if (type == null)
             {
                 return new SyMessageLogDestination(Option.Empty, logKeyword);
@@ -160,12 +161,12 @@ namespace Miberia.Sybase.Parser
 
         protected virtual SyMessageDestination CreateMessageDestination(Token to, ISyMessageDestinationType type, SyMessageDebugOnly debugOnly)
         {
-            return new SyMessageDestination(ToAtom(to, AST.Keyword.TO), type, debugOnly);
+            return new SyMessageDestination(ToAtom(to, AST.Keyword.To), type, debugOnly);
         }
 
         protected virtual SyMessageDebugOnly CreateMessageDebugOnly(Token debug, Token only)
         {
-            return new SyMessageDebugOnly(ToAtom(debug, AST.Keyword.DEBUG), ToAtom(only, AST.Keyword.ONLY));
+            return new SyMessageDebugOnly(ToAtom(debug, AST.Keyword.Debug), ToAtom(only, AST.Keyword.Only));
         }
 
         /// <summary>
@@ -174,7 +175,7 @@ namespace Miberia.Sybase.Parser
         /// </summary>
         protected virtual SyMessageStatement CreateMessageStatement(Token message, IList<SqlExpr> expressions, IList<Token> commas, SyMessageClientType messageType, SyMessageDestination destination)
         {
-            return new SyMessageStatement(ToAtom(message, Transact.Sql.Ast.Keyword.MESSAGE), ToCommaSeq(expressions, commas), messageType, destination);
+            return new SyMessageStatement(ToAtom(message, Transact.Sql.Ast.Keyword.Message), ToCommaSeq(expressions, commas), messageType, destination);
         }
 
         /// <summary>
@@ -184,7 +185,7 @@ namespace Miberia.Sybase.Parser
         protected virtual SyMessageClientType CreateMessageClientType(Token type, Token messageType)
         {
             string context = "SyMessageType";
-            return new SyMessageClientType(ToAtom(type, AST.Keyword.TYPE), (SyMessageTypeKeyword)SyParser.mapper.GetKeyword<SyMessageType>(messageType, context));
+            return new SyMessageClientType(ToAtom(type, AST.Keyword.Type), (SyMessageTypeKeyword)SyParser.mapper.GetKeyword<SyMessageType>(messageType, context));
         }
 
         /// <summary>
@@ -194,7 +195,7 @@ namespace Miberia.Sybase.Parser
         /// </summary>
         protected virtual SyDelete CreateDelete(Token delete, Token tkf, SqlName nm, SqlAsCorrelationName alias, SqlFromClause fr, SqlWhereClause wh, SqlUsing us)
         {
-            return new SyDelete(ToAtom(delete, AST.Keyword.DELETE), default(Option<TSqlTopClause>), ToAtom(tkf, AST.Keyword.FROM), ToReferencedName(nm), alias, default(Option<TSqlWithTableHintLimitedClause>), default(Option<SqlOutputClause>), fr, wh, default(Option<TSqlOptionClause>), us);
+            return new SyDelete(ToAtom(delete, AST.Keyword.Delete), default(Option<TSqlTopClause>), ToAtom(tkf, AST.Keyword.From), ToReferencedName(nm), alias, default(Option<TSqlWithTableHintLimitedClause>), default(Option<SqlOutputClause>), fr, wh, default(Option<TSqlOptionClause>), us);
         }
 
         /// <summary>
@@ -203,7 +204,7 @@ namespace Miberia.Sybase.Parser
         /// </summary>
         protected virtual SySetTemporaryOptionStatement CreateSetTemporaryOptionStatement(Token set, Token temporary, Token option, SqlName optionName, Token equals, SqlExpr optionValue)
         {
-            return new SySetTemporaryOptionStatement(ToAtom(set, AST.Keyword.SET), ToAtom(temporary, AST.Keyword.TEMPORARY), ToAtom(option, AST.Keyword.OPTION), optionName, ToAtom(equals, AST.Operator.EquallyOperator), optionValue);
+            return new SySetTemporaryOptionStatement(ToAtom(set, AST.Keyword.Set), ToAtom(temporary, AST.Keyword.Temporary), ToAtom(option, AST.Keyword.Option_), optionName, ToAtom(equals, AST.Operator.Equal), optionValue);
         }
 
         /// <summary>
@@ -211,7 +212,7 @@ namespace Miberia.Sybase.Parser
         /// </summary>
         protected virtual SyCreateVariable CreateSyCreateVariable(Token create, Token variable, SqlName variableName, SqlDataType dataType, Token equals, SqlExpr defaultValue)
         {
-            return new SyCreateVariable(ToAtom(create, AST.Keyword.CREATE), ToAtom(variable, Sybase.Sql.Ast.Keyword.VARIABLE), variableName, dataType, ToAtom(equals, AST.Operator.EquallyOperator), defaultValue);
+            return new SyCreateVariable(ToAtom(create, AST.Keyword.Create), ToAtom(variable, Sybase.Sql.Ast.Keyword.Variable), variableName, dataType, ToAtom(equals, AST.Operator.Equal), defaultValue);
         }
 
         /// <summary>
@@ -220,7 +221,7 @@ namespace Miberia.Sybase.Parser
         /// </summary>
         protected virtual SyDropVariable CreateSyDropVariable(Token drop, Token variable, IList<SqlName> variableNames, IList<Token> commas)
         {
-            return new SyDropVariable(ToAtom(drop, AST.Keyword.DROP), ToAtom(variable, Sybase.Sql.Ast.Keyword.VARIABLE), ToCommaSeq(variableNames, commas));
+            return new SyDropVariable(ToAtom(drop, AST.Keyword.Drop), ToAtom(variable, Sybase.Sql.Ast.Keyword.Variable), ToCommaSeq(variableNames, commas));
         }
 
         /// <summary>
@@ -229,7 +230,7 @@ namespace Miberia.Sybase.Parser
         /// </summary>
         protected virtual SyCommentOnForeignKey CreateCommentOnForeignKey(Token oForeign, Token oKey, SqlName objectName)
         {
-            return new SyCommentOnForeignKey(ToAtom(oForeign, AST.Keyword.FOREIGN), ToAtom(oKey, AST.Keyword.KEY), objectName);
+            return new SyCommentOnForeignKey(ToAtom(oForeign, AST.Keyword.Foreign), ToAtom(oKey, AST.Keyword.Key), objectName);
         }
 
 

@@ -7,20 +7,15 @@ using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Matchine.Runtime.Collections;
-using static Zenletia.Matchine.Runtime.Matcher.MatcherOpsGen;
 using static Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 using static Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.Parser;
-using Miberia.Transact.Tools;
 using Tok = Zenletia.Parsers.Coco.Token;
-using S = Miberia.AnsiSql.AST.SqlStatement;
-using ST = Miberia.Transact.Sql.Ast.TSqlStatement;
 using Miberia.Sybase.Sql.Ast;
 using SqlParser = Miberia.Transact.Parser.TSqlParser;
-using SqlStatement = Miberia.Transact.Sql.Ast.TSqlStatement;
 
 namespace Miberia.Sybase.Parser
 {
@@ -39,7 +34,7 @@ namespace Miberia.Sybase.Parser
 			if(!s.MλAlloc(ref c)) goto failAlt;
 			alt = c.RootIndex;
 			if(!c.MoveNext()) goto failAlt;
-			if(Tokens._FIRST.Matcher(this,c.Value).MλIsFail()) { MλFailed(c.Value); goto failAlt;}
+			if(!(c.Value is object && c.Value.MλMatch<RObjectType>(Tokens._FIRST, this, default))) { MλFailed(c.Value); goto failAlt;}
 			MλMatched(c.Value);
 			_FIRST = c.Value;
 			c.SyncParent();
@@ -81,7 +76,7 @@ namespace Miberia.Sybase.Parser
 			// Each bit is cleared just before its element is attempted, so a fresh attempt may be
 			// retried once more as absent.
 			pc &= 0x00000000FFFFFFF7U;
-			if(Tokens._CREATE.Matcher(this,c.Value).MλIsFail()) { MλFailed(c.Value); goto failAlt1;}
+			if(!(c.Value is object && c.Value.MλMatch<RObjectType>(Tokens._CREATE, this, default))) { MλFailed(c.Value); goto failAlt1;}
 			MλMatched(c.Value);
 			// The DECLARE path also jumps here. That means _CREATE may hold a DECLARE token, and
 			// CreateCreateTableStart receives whichever keyword matched.
@@ -91,7 +86,7 @@ namespace Miberia.Sybase.Parser
 			pc &= 0x00000000FFFFFFFBU;
 			savedOrReplace=orReplaceResult;
 			c.Save();
-			orReplace=OrReplace(ref c.CreateFragment());
+			orReplace=OrReplace(c.CreateFragment());
 			if((orReplace).MλIsFail()) { c.Rollback(); goto failAlt2;}
 			c.Sync(); c.Commit();
 			orReplaceResult=orReplace;
@@ -100,20 +95,20 @@ namespace Miberia.Sybase.Parser
 			pc &= 0x00000000FFFFFFFDU;
 			savedTableScope=tableScopeResult;
 			c.Save();
-			tableScope=TableScope(ref c.CreateFragment());
+			tableScope=TableScope(c.CreateFragment());
 			if((tableScope).MλIsFail()) { c.Rollback(); goto failAlt3;}
 			c.Sync(); c.Commit();
 			tableScopeResult=tableScope;
 			failMaybe1:
 			if(!c.MoveNext()) goto failAlt3;
-			if(Tokens._TABLE.Matcher(this,c.Value).MλIsFail()) { MλFailed(c.Value); goto failAlt3;}
+			if(!(c.Value is object && c.Value.MλMatch<RObjectType>(Tokens._TABLE, this, default))) { MλFailed(c.Value); goto failAlt3;}
 			MλMatched(c.Value);
 			_TABLE = c.Value;
 			c.Save();
 			pc &= 0x00000000FFFFFFFEU;
 			savedIfNotExists=ifNotExistsResult;
 			c.Save();
-			ifNotExists=IfNotExists(ref c.CreateFragment());
+			ifNotExists=IfNotExists(c.CreateFragment());
 			if((ifNotExists).MλIsFail()) { c.Rollback(); goto failAlt4;}
 			c.Sync(); c.Commit();
 			ifNotExistsResult=ifNotExists;
@@ -157,7 +152,7 @@ namespace Miberia.Sybase.Parser
 			if((pc & 0x00000008U) == 0x00000000U) 
 			{
 				pc |= 0x00000008U;
-				if(Tokens._DECLARE.Matcher(this,c.Value).MλIsMatch())
+				if((c.Value is object && c.Value.MλMatch<RObjectType>(Tokens._DECLARE, this, default)))
 				{
 					MλMatched(c.Value);
 					goto loopbody;
@@ -188,25 +183,25 @@ namespace Miberia.Sybase.Parser
 			if(!s.MλAlloc(ref c)) goto failAlt;
 			alt = c.RootIndex;
 			c.Save();
-			tableFactorSource=DmlTableFactorSource(ref c.CreateFragment());
+			tableFactorSource=DmlTableFactorSource(c.CreateFragment());
 			if((tableFactorSource).MλIsFail()) { c.Rollback(); goto failAlt1;}
 			c.Sync(); c.Commit();
 			tableFactorSourceResult=tableFactorSource;
 			if(!c.MoveNext()) goto failAlt;
-			if(Tokens._REFERENCING.Matcher(this,c.Value).MλIsFail()) { MλFailed(c.Value); goto failAlt;}
+			if(!(c.Value is object && c.Value.MλMatch<RObjectType>(Tokens._REFERENCING, this, default))) { MλFailed(c.Value); goto failAlt;}
 			MλMatched(c.Value);
 			_REFERENCING = c.Value;
 			if(!c.MoveNext()) goto failAlt;
-			if(Tokens._LPAR.Matcher(this,c.Value).MλIsFail()) { MλFailed(c.Value); goto failAlt;}
+			if(!(c.Value is object && c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default))) { MλFailed(c.Value); goto failAlt;}
 			MλMatched(c.Value);
 			_LPAR = c.Value;
 			c.Save();
-			tableVersionName=TableVersionName(in c.CreateFragment());
+			tableVersionName=TableVersionName(c.CreateFragment());
 			if((tableVersionName).MλIsFail()) { c.Rollback(); goto failAlt2;}
 			c.Sync(); c.Commit();
 			tableVersionNameResult=tableVersionName;
 			if(!c.MoveNext()) goto failAlt2;
-			if(Tokens._RPAR.Matcher(this,c.Value).MλIsFail()) { MλFailed(c.Value); goto failAlt2;}
+			if(!(c.Value is object && c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default))) { MλFailed(c.Value); goto failAlt2;}
 			MλMatched(c.Value);
 			_RPAR = c.Value;
 			c.SyncParent();
@@ -231,7 +226,7 @@ namespace Miberia.Sybase.Parser
 				if(!s.MλAlloc(ref c)) goto failAlt;
 				alt = c.RootIndex;
 				if(!c.MoveNext()) goto failAlt;
-				if(Tokens._NONE.Matcher(this,c.Value).MλIsFail()) { MλFailed(c.Value); goto failAlt;}
+				if(!(c.Value is object && c.Value.MλMatch<RObjectType>(Tokens._NONE, this, default))) { MλFailed(c.Value); goto failAlt;}
 				MλMatched(c.Value);
 				_NONE = c.Value;
 				c.SyncParent();
@@ -247,7 +242,7 @@ namespace Miberia.Sybase.Parser
 				if(!s.MλAlloc(ref c)) goto failAlt;
 				alt = c.RootIndex;
 				c.Save();
-				oldFinal=OldFinalTableVersionName(in c.CreateFragment());
+				oldFinal=OldFinalTableVersionName(c.CreateFragment());
 				if((oldFinal).MλIsFail()) { c.Rollback(); goto failAlt1;}
 				c.Sync(); c.Commit();
 				oldFinalResult=oldFinal;
@@ -280,8 +275,8 @@ namespace Miberia.Sybase.Parser
 			SqlAsCorrelationName finalCorrelationNameResult=default(SqlAsCorrelationName);
 			// These backups hold the values from before each optional part was attempted. When a
 			// part is retried as absent, a partly matched keyword or name is wiped.
-			e<SqlAsCorrelationName, Tok> finalBackup=null;
-			f<SqlAsCorrelationName, Tok> oldBackup=null;
+			(SqlAsCorrelationName asCorrelationName2, Tok final) finalBackup=default;
+			(SqlAsCorrelationName asCorrelationName, Tok old) oldBackup=default;
 			if(!s.MλAlloc(ref c)) goto failAlt2;
 			alt = c.RootIndex;
 			c.Save();
@@ -289,12 +284,12 @@ namespace Miberia.Sybase.Parser
 			// straight to the FINAL part.
 			if(!c.MoveNext()) { pc |= 0x00000002U; goto failMaybe0; }
 			pc &= 0x00000000FFFFFFFDU;
-			oldBackup=new f<SqlAsCorrelationName, Tok>(oldCorrelationNameResult, _OLD);
-			if(Tokens._OLD.Matcher(this,c.Value).MλIsFail()) { MλFailed(c.Value); goto failAlt1;}
+			oldBackup=(oldCorrelationNameResult, _OLD);
+			if(!(c.Value is object && c.Value.MλMatch<RObjectType>(Tokens._OLD, this, default))) { MλFailed(c.Value); goto failAlt1;}
 			MλMatched(c.Value);
 			_OLD = c.Value;
 			c.Save();
-			oldCorrelationName=AsCorrelationName(ref c.CreateFragment());
+			oldCorrelationName=AsCorrelationName(c.CreateFragment());
 			if((oldCorrelationName).MλIsFail()) { c.Rollback(); goto failAlt1;}
 			c.Sync(); c.Commit();
 			oldCorrelationNameResult=oldCorrelationName;
@@ -303,12 +298,12 @@ namespace Miberia.Sybase.Parser
 			c.Save();
 			if(!c.MoveNext()) { pc |= 0x00000001U; goto failMaybe1; }
 			pc &= 0x00000000FFFFFFFEU;
-			finalBackup=new e<SqlAsCorrelationName, Tok>(finalCorrelationNameResult, _FINAL);
-			if(Tokens._FINAL.Matcher(this,c.Value).MλIsFail()) { MλFailed(c.Value); goto failAlt2;}
+			finalBackup=(finalCorrelationNameResult, _FINAL);
+			if(!(c.Value is object && c.Value.MλMatch<RObjectType>(Tokens._FINAL, this, default))) { MλFailed(c.Value); goto failAlt2;}
 			MλMatched(c.Value);
 			_FINAL = c.Value;
 			c.Save();
-			finalCorrelationName=AsCorrelationName(ref c.CreateFragment());
+			finalCorrelationName=AsCorrelationName(c.CreateFragment());
 			if((finalCorrelationName).MλIsFail()) { c.Rollback(); goto failAlt2;}
 			c.Sync(); c.Commit();
 			finalCorrelationNameResult=finalCorrelationName;
@@ -361,24 +356,24 @@ namespace Miberia.Sybase.Parser
 			if(!s.MλAlloc(ref c)) goto failAlt;
 			alt = c.RootIndex;
 			if(!c.MoveNext()) goto failAlt;
-			if(Tokens._FORCE.Matcher(this,c.Value).MλIsFail()) { MλFailed(c.Value); goto failAlt;}
+			if(!(c.Value is object && c.Value.MλMatch<RObjectType>(Tokens._FORCE, this, default))) { MλFailed(c.Value); goto failAlt;}
 			MλMatched(c.Value);
 			_FORCE = c.Value;
 			if(!c.MoveNext()) goto failAlt;
-			if(Tokens._INDEX.Matcher(this,c.Value).MλIsFail()) { MλFailed(c.Value); goto failAlt;}
+			if(!(c.Value is object && c.Value.MλMatch<RObjectType>(Tokens._INDEX, this, default))) { MλFailed(c.Value); goto failAlt;}
 			MλMatched(c.Value);
 			_INDEX = c.Value;
 			if(!c.MoveNext()) goto failAlt;
-			if(Tokens._LPAR.Matcher(this,c.Value).MλIsFail()) { MλFailed(c.Value); goto failAlt;}
+			if(!(c.Value is object && c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default))) { MλFailed(c.Value); goto failAlt;}
 			MλMatched(c.Value);
 			_LPAR = c.Value;
 			c.Save();
-			indexName=Name(ref c.CreateFragment());
+			indexName=Name(c.CreateFragment());
 			if((indexName).MλIsFail()) { c.Rollback(); goto failAlt1;}
 			c.Sync(); c.Commit();
 			indexNameResult=indexName;
 			if(!c.MoveNext()) goto failAlt1;
-			if(Tokens._RPAR.Matcher(this,c.Value).MλIsFail()) { MλFailed(c.Value); goto failAlt1;}
+			if(!(c.Value is object && c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default))) { MλFailed(c.Value); goto failAlt1;}
 			MλMatched(c.Value);
 			_RPAR = c.Value;
 			c.SyncParent();
@@ -403,7 +398,7 @@ namespace Miberia.Sybase.Parser
 				if(!s.MλAlloc(ref c)) goto failAlt;
 				alt = c.RootIndex;
 				c.Save();
-				containsExpression=ContainsExpression(in c.CreateFragment());
+				containsExpression=ContainsExpression(c.CreateFragment());
 				if((containsExpression).MλIsFail()) { c.Rollback(); goto failAlt1;}
 				c.Sync(); c.Commit();
 				containsExpressionResult=containsExpression;
@@ -421,7 +416,7 @@ namespace Miberia.Sybase.Parser
 				if(!s.MλAlloc(ref c)) goto failAlt;
 				alt = c.RootIndex;
 				c.Save();
-				forceIndex=ForceIndex(in c.CreateFragment());
+				forceIndex=ForceIndex(c.CreateFragment());
 				if((forceIndex).MλIsFail()) { c.Rollback(); goto failAlt2;}
 				c.Sync(); c.Commit();
 				forceIndexResult=forceIndex;
@@ -452,20 +447,20 @@ namespace Miberia.Sybase.Parser
 			if(!s.MλAlloc(ref c)) goto failAlt;
 			alt = c.RootIndex;
 			if(!c.MoveNext()) goto failAlt;
-			if(Tokens._CONTAINS.Matcher(this,c.Value).MλIsFail()) { MλFailed(c.Value); goto failAlt;}
+			if(!(c.Value is object && c.Value.MλMatch<RObjectType>(Tokens._CONTAINS, this, default))) { MλFailed(c.Value); goto failAlt;}
 			MλMatched(c.Value);
 			_CONTAINS = c.Value;
 			if(!c.MoveNext()) goto failAlt;
-			if(Tokens._LPAR.Matcher(this,c.Value).MλIsFail()) { MλFailed(c.Value); goto failAlt;}
+			if(!(c.Value is object && c.Value.MλMatch<RObjectType>(Tokens._LPAR, this, default))) { MλFailed(c.Value); goto failAlt;}
 			MλMatched(c.Value);
 			_LPAR = c.Value;
 			c.Save();
 			// Both the expressions and the commas are collected, so the node can reproduce the
 			// original separators.
-			if(Seq(this, ref c.CreateFragment(), (p, s2) => p.Expression(ref s2), Tokens._COMMA, ref expressions, ref commas, false, 1, int.MaxValue).MλIsFail()) { goto failAlt1;}
+			if(Seq(this, c.CreateFragment(), (p, s2) => p.Expression(ref s2), Tokens._COMMA, ref expressions, ref commas, false, 1, int.MaxValue).MλIsFail()) { goto failAlt1;}
 			c.Sync(); c.Commit();
 			if(!c.MoveNext()) goto failAlt;
-			if(Tokens._RPAR.Matcher(this,c.Value).MλIsFail()) { MλFailed(c.Value); goto failAlt;}
+			if(!(c.Value is object && c.Value.MλMatch<RObjectType>(Tokens._RPAR, this, default))) { MλFailed(c.Value); goto failAlt;}
 			MλMatched(c.Value);
 			_RPAR = c.Value;
 			c.SyncParent();

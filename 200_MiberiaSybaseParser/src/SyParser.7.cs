@@ -382,7 +382,7 @@ namespace Miberia.Sybase.Parser
          fragment = c.c.CreateFragment();
          // The result is built only after this call succeeds. A failure here sends control back
          // through the retries below.
-         _c018 = ((Miberia.AnsiSql.Parser.SqlParser)this).AsCorrelationName(in fragment);
+         _c018 = AsCorrelationName(in fragment);
          if (FailOps.MλIsFail(_c018))
          {
             c.c.Rollback();

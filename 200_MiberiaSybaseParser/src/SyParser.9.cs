@@ -654,7 +654,7 @@ namespace Miberia.Sybase.Parser
                         fragment = cursor.c.CreateFragment();
                         // The call is routed through SqlParser so that virtual dispatch reaches
                         // this class's override, including its "KEY JOIN" check.
-                        SqlAsCorrelationName parsedCorrelation = ((SqlParser)this).AsCorrelationName(in fragment);
+                        SqlAsCorrelationName parsedCorrelation = AsCorrelationName(in fragment);
                         if (FailOps.MλIsFail(parsedCorrelation))
                         {
                             cursor.c.Rollback();

@@ -8,8 +8,7 @@ using Zenletia.Parsers.Coco;
 using Zenletia.Common.AST;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.Parser;
-using static Zenletia.Common.Tools.Parser.ParsingHelper;
-using Miberia.AnsiSql.Keywords;using ScannerTk = Miberia.AnsiSql.Parser.Tokens;
+using ScannerTk = Miberia.AnsiSql.Parser.Tokens;
 namespace Miberia.Sybase.Parser
 {
     public partial class SyParser : TSqlParser
@@ -102,13 +101,13 @@ namespace Miberia.Sybase.Parser
         {
             // The semicolon is optional. When it is absent the atom is null and the statement node
             // keeps only the inner statement.
-            return new SyStat(statement, ToAtom(semicolon, SqlPunctuator.SemiColon));
+            return new SyStat(statement, ToAtom(semicolon, Miberia.AnsiSql.AST.Punctuator.Semicolon));
         }
 
         protected virtual SyInDbSpace CreateInDbSpace(
             Token @in, SqlName space)
         {
-            return new SyInDbSpace(ToAtom(@in, SqlKeyword.In), space);
+            return new SyInDbSpace(ToAtom(@in, Miberia.AnsiSql.AST.Keyword.In), space);
         }
 
         protected virtual ISyPartitionSpecification CreateCompositePartitioningScheme(
@@ -128,8 +127,8 @@ namespace Miberia.Sybase.Parser
             {
                 return new SyCompositePartitioningScheme(
                     hashPartitioningScheme,
-                    ToAtom(subpartition, SyKeyword.Subpartition),
-                    ToAtom(by, SqlKeyword.In),
+                    ToAtom(subpartition, Miberia.Sybase.Sql.Ast.Keyword.SubPartition),
+                    ToAtom(by, Miberia.AnsiSql.AST.Keyword.In),
                     rangePartitioningScheme);
             }
         }
@@ -137,7 +136,7 @@ namespace Miberia.Sybase.Parser
         protected virtual SyAtLocation CreateAtLocation(
             Token at, SqlExpr location)
         {
-            return new SyAtLocation(ToAtom(at, SqlKeyword.At), location);
+            return new SyAtLocation(ToAtom(at, Miberia.AnsiSql.AST.Keyword.At), location);
         }
 
         protected virtual SyLock CreateSyLock(Token lockTk, Token type)
@@ -145,7 +144,7 @@ namespace Miberia.Sybase.Parser
             string tokenName = "SyLockType";
             // The looked-up lock-type value is cast to the keyword node type that SyLock expects.
             return new SyLock(
-                ToAtom(lockTk, SyKeyword.Lock),
+                ToAtom(lockTk, Miberia.Sybase.Sql.Ast.Keyword.Lock),
                 (SyLockTypeKeyword)mapper.GetKeyword<SyLockType>(type, tokenName));
         }
 
@@ -156,8 +155,8 @@ namespace Miberia.Sybase.Parser
         {
             return new SyRLV(
                 CreateEnableDisableKeyword(tk),
-                ToAtom(rlv, SyKeyword.RLV),
-                ToAtom(store, SyKeyword.Store));
+                ToAtom(rlv, Miberia.Sybase.Sql.Ast.Keyword.RLV),
+                ToAtom(store, Miberia.Sybase.Sql.Ast.Keyword.Store));
         }
 
         protected virtual SyPartitionBy CreatePartitionBy(
@@ -165,8 +164,8 @@ namespace Miberia.Sybase.Parser
             Token by, ISyPartitionSpecification specification)
         {
             return new SyPartitionBy(
-                ToAtom(partition, SqlKeyword.Partition),
-                ToAtom(by, SqlKeyword.By),
+                ToAtom(partition, Miberia.AnsiSql.AST.Keyword.Partition),
+                ToAtom(by, Miberia.AnsiSql.AST.Keyword.By),
                 specification);
         }
 
@@ -182,13 +181,13 @@ namespace Miberia.Sybase.Parser
             // The declarations and their separating commas are combined into one comma sequence.
             // For three declarations that means two commas.
             return new SyRangePartitioningScheme(
-                ToAtom(range, SqlKeyword.Range),
-                ToAtom(lpar, SqlPunctuator.LeftParenthesis),
+                ToAtom(range, Miberia.AnsiSql.AST.Keyword.Range),
+                ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 columnName,
-                ToAtom(rpar, SqlPunctuator.RightParenthesis),
-                ToAtom(lpar2, SqlPunctuator.LeftParenthesis),
+                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar),
+                ToAtom(lpar2, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 ToCommaSeq(rangePartitionDeclarations, commas),
-                ToAtom(rpar2, SqlPunctuator.RightParenthesis));
+                ToAtom(rpar2, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual SyRangePartitionDeclaration CreateRangePartitionDeclaration(
@@ -201,11 +200,11 @@ namespace Miberia.Sybase.Parser
             // plus an optional target dbspace.
             return new SyRangePartitionDeclaration(
                 partitionName,
-                ToAtom(values, SqlKeyword.Values),
-                ToAtom(ltEquals, AnsiSqlOperator.SmallerEqualsThan),
-                ToAtom(lpar, SqlPunctuator.LeftParenthesis),
+                ToAtom(values, Miberia.AnsiSql.AST.Keyword.Values),
+                ToAtom(ltEquals, Miberia.AnsiSql.AST.Operator.LtEquals),
+                ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 constant,
-                ToAtom(rpar, SqlPunctuator.RightParenthesis),
+                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar),
                 inDbSpace);
         }
 
@@ -218,32 +217,32 @@ namespace Miberia.Sybase.Parser
         {
             // The keys and commas are paired the same way: keys (a, b) come with one comma.
             return new SyHashPartitioningScheme(
-                ToAtom(hash, SqlKeyword.Hash),
-                ToAtom(lpar, SqlPunctuator.LeftParenthesis),
+                ToAtom(hash, Miberia.AnsiSql.AST.Keyword.Hash),
+                ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 ToCommaSeq(partitionKeys, commas),
-                ToAtom(rpar, SqlPunctuator.RightParenthesis));
+                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual SyCurrent CreateCurrent(
             Token current, Token keyword)
         {
-            return new SyCurrent(ToAtom(current, SqlKeyword.Current),
+            return new SyCurrent(ToAtom(current, Miberia.AnsiSql.AST.Keyword.Current),
                 CreateCurrentValueKeyword(keyword));
         }
 
         protected virtual SyCurrentRemoteUser CreateCurrentRemoteUser(
             Token current, Token remote, Token user)
         {
-            return new SyCurrentRemoteUser(ToAtom(current, SqlKeyword.Current),
-                ToAtom(remote, Miberia.Transact.Sql.Keywords.TransactSqlKeyword.Remote),
-                ToAtom(user, SqlKeyword.User));
+            return new SyCurrentRemoteUser(ToAtom(current, Miberia.AnsiSql.AST.Keyword.Current),
+                ToAtom(remote, Miberia.Transact.Sql.Ast.Keyword.Remote),
+                ToAtom(user, Miberia.AnsiSql.AST.Keyword.User));
         }
 
         protected virtual SyLastUser CreateLastUser(
             Token last, Token user)
         {
-            return new SyLastUser(ToAtom(last, SqlKeyword.Last),
-                ToAtom(user, SqlKeyword.User));
+            return new SyLastUser(ToAtom(last, Miberia.AnsiSql.AST.Keyword.Last),
+                ToAtom(user, Miberia.AnsiSql.AST.Keyword.User));
         }
 
         protected virtual SyPartitionSubpartitionOption CreatePartitionSubpartition(
@@ -254,17 +253,17 @@ namespace Miberia.Sybase.Parser
             // records which of the two was written.
             return new SyPartitionSubpartitionOption(
                 CreatePartitionSubpartitionKeyword(partitionSubpartition),
-                ToAtom(lpar, SqlPunctuator.LeftParenthesis),
+                ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 ToCommaSeq(partitions, commas),
-                ToAtom(rpar, SqlPunctuator.RightParenthesis));
+                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected SyCurrentTimestamp CreateCurrentTimestamp(
             Token current, Token utc, Token timestamp)
         {
-            return new SyCurrentTimestamp(ToAtom(current, SqlKeyword.Current),
-                ToAtom(utc, SyKeyword.UTC),
-                ToAtom(timestamp, SqlKeyword.Timestamp));
+            return new SyCurrentTimestamp(ToAtom(current, Miberia.AnsiSql.AST.Keyword.Current),
+                ToAtom(utc, Miberia.Sybase.Sql.Ast.Keyword.Utc),
+                ToAtom(timestamp, Miberia.AnsiSql.AST.Keyword.Timestamp));
         }
 
         protected virtual SyPartitionElement CreatePartitionElement(
@@ -360,11 +359,11 @@ namespace Miberia.Sybase.Parser
         protected virtual SyIqUniqueConstraint CreateIQUniqueConstraint(Token iq, Token unique, Token lpar,
             SqlExpr size, Token rpar)
         {
-            return new SyIqUniqueConstraint(ToAtom(iq, SyKeyword.Iq),
-                ToAtom(unique, SqlKeyword.Unique),
-                ToAtom(lpar, SqlPunctuator.LeftParenthesis),
+            return new SyIqUniqueConstraint(ToAtom(iq, Miberia.Sybase.Sql.Ast.Keyword.IQ),
+                ToAtom(unique, Miberia.AnsiSql.AST.Keyword.Unique),
+                ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 size,
-                ToAtom(rpar, SqlPunctuator.RightParenthesis));
+                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         private SyKeyword ToAtom(Token alias, Miberia.Sybase.Sql.Ast.Keyword kind)
@@ -386,10 +385,10 @@ namespace Miberia.Sybase.Parser
             // LOCAL, TEMPORARY and TABLE are each optional. Any of them can be null, while the
             // argument list is always wrapped in a sequence.
             return new SyInto(
-                ToAtom(tkinto, SqlKeyword.Into),
-                ToAtom(local, SqlKeyword.Local),
-                ToAtom(temporary, SqlKeyword.Temporary),
-                ToAtom(table, SqlKeyword.Table),
+                ToAtom(tkinto, Miberia.AnsiSql.AST.Keyword.Into),
+                ToAtom(local, Miberia.AnsiSql.AST.Keyword.Local),
+                ToAtom(temporary, Miberia.AnsiSql.AST.Keyword.Temporary),
+                ToAtom(table, Miberia.AnsiSql.AST.Keyword.Table),
                 ToCommaSeq(args, commas0));
         }
 
@@ -398,20 +397,20 @@ namespace Miberia.Sybase.Parser
             // The dialect TOP has neither of the two inherited optional parts, so both are empty.
             // Instead it carries an optional START AT clause.
             return new SyTopClause(
-                ToAtom(top, Miberia.Transact.Sql.Keywords.TransactSqlKeyword.Top), expression, Option.Empty, Option.Empty, syStartAt);
+                ToAtom(top, Miberia.Transact.Sql.Ast.Keyword.Top), expression, Option.Empty, Option.Empty, syStartAt);
         }
 
         protected virtual SyStartAt CreateStartAt(Token start, Token at, SqlExpr expression)
         {
             return new SyStartAt(
-                ToAtom(start, SyKeyword.Start),
-                ToAtom(at, SqlKeyword.At),
+                ToAtom(start, Miberia.Sybase.Sql.Ast.Keyword.Start),
+                ToAtom(at, Miberia.AnsiSql.AST.Keyword.At),
                 expression);
         }
 
         protected virtual SyFirstClause CreateFirstClause(Token first)
         {
-            return new SyFirstClause(ToAtom(first, SqlKeyword.First));
+            return new SyFirstClause(ToAtom(first, Miberia.AnsiSql.AST.Keyword.First));
         }
 
         protected override ISqlCreateTableStart CreateCreateTableStart(
@@ -437,17 +436,17 @@ namespace Miberia.Sybase.Parser
             // The table factor carries no extra factor options here, so an empty sequence is
             // passed rather than null.
             return new SyDmlTableFactor(dmlTableFactorSource,
-                ToAtom(referencing, SqlKeyword.Referencing),
-                ToAtom(lpar, SqlPunctuator.LeftParenthesis),
+                ToAtom(referencing, Miberia.AnsiSql.AST.Keyword.Referencing),
+                ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 tableVersionName,
-                ToAtom(rpar, SqlPunctuator.RightParenthesis),
+                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar),
                 Sequence<ISqlTableFactorOption>.Empty);
         }
 
         protected virtual SyNoneTableVersionName CreateNoneTableVersionName(Token none)
         {
             return new SyNoneTableVersionName(
-                ToAtom(none, SqlKeyword.None));
+                ToAtom(none, Miberia.AnsiSql.AST.Keyword.None));
         }
 
         protected virtual SyOldFinalTableVersionName CreateOldFinalTableVersionName(Token old, SqlAsCorrelationName cr,
@@ -456,17 +455,17 @@ namespace Miberia.Sybase.Parser
         {
             // OLD and FINAL each come with their own correlation name. Either pair may be null
             // when only one version is named.
-            return new SyOldFinalTableVersionName(ToAtom(old, SqlKeyword.Old), cr,
-                ToAtom(final, SqlKeyword.Final), cr2);
+            return new SyOldFinalTableVersionName(ToAtom(old, Miberia.AnsiSql.AST.Keyword.Old), cr,
+                ToAtom(final, Miberia.AnsiSql.AST.Keyword.Final), cr2);
         }
 
         protected virtual SyForceIndex CreateForceIndex(Token force, Token index,
             Token lpar, SqlName name, Token rpar)
         {
-            return new SyForceIndex(ToAtom(force, SqlKeyword.Force),
-                ToAtom(index, SqlKeyword.Index),
-                ToAtom(lpar, SqlPunctuator.LeftParenthesis), name,
-                ToAtom(rpar, SqlPunctuator.RightParenthesis));
+            return new SyForceIndex(ToAtom(force, Miberia.AnsiSql.AST.Keyword.Force),
+                ToAtom(index, Miberia.AnsiSql.AST.Keyword.Index),
+                ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar), name,
+                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar));
         }
 
         protected virtual SyOpenStringTableFactor CreateOpenStringTableFactor(
@@ -487,15 +486,15 @@ namespace Miberia.Sybase.Parser
         {
             // The FILE or VALUE word becomes a typed keyword, which is null when omitted. All
             // comma-separated column definitions are kept together with their separators.
-            return new SyOpenStringTableFactor(ToAtom(openString, SyKeyword.OpenString),
-                ToAtom(lpar, SqlPunctuator.LeftParenthesis),
+            return new SyOpenStringTableFactor(ToAtom(openString, Miberia.Sybase.Sql.Ast.Keyword.OpenString),
+                ToAtom(lpar, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 CreateFileValueKeyword(fileOrValue), stringExpression,
-                ToAtom(rpar, SqlPunctuator.RightParenthesis),
-                ToAtom(with, SqlKeyword.With),
-                ToAtom(table, SqlKeyword.Table),
-                tableName, ToAtom(lpar2, SqlPunctuator.LeftParenthesis),
+                ToAtom(rpar, Miberia.AnsiSql.AST.Punctuator.Rpar),
+                ToAtom(with, Miberia.AnsiSql.AST.Keyword.With),
+                ToAtom(table, Miberia.AnsiSql.AST.Keyword.Table),
+                tableName, ToAtom(lpar2, Miberia.AnsiSql.AST.Punctuator.Lpar),
                 ToCommaSeq(columnsDefinition, commas),
-                ToAtom(rpar2, SqlPunctuator.RightParenthesis), scanningOptions, asCorrelationName, Sequence<ISqlTableFactorOption>.Empty);
+                ToAtom(rpar2, Miberia.AnsiSql.AST.Punctuator.Rpar), scanningOptions, asCorrelationName, Sequence<ISqlTableFactorOption>.Empty);
         }
     }
 }

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Text;
-using Miberia.Common.Script.Ast;
-using Miberia.Common.Script.Ast.AMG;
 
 namespace Miberia.GP.Sql.Ast.AMG {
     public abstract partial class MatcherProcessor {

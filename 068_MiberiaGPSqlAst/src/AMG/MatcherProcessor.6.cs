@@ -10,7 +10,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Matching;
 namespace Miberia.GP.Sql.Ast.AMG;
 public abstract partial class MatcherProcessor : BaseMatcherProcessor

@@ -14,9 +14,9 @@ public abstract partial class MatcherProcessor: BaseMatcherProcessor
             /// </summary>
             public class GPChainedPartitionSpecMatcher : BaseTypeMatcher
             {
-                private ISeqMatcher<Miberia.GP.Sql.Ast.AMG.GPPartitionElementWithSubpartitionSpec> PartitionElementsPropMatcher;
+                private ISeqMatcher<Miberia.GP.Sql.Ast.GPPartitionElementWithSubpartitionSpec> PartitionElementsPropMatcher;
 
-                public GPChainedPartitionSpecMatcher(ISeqMatcher<Miberia.GP.Sql.Ast.AMG.GPPartitionElementWithSubpartitionSpec> PartitionElementsPropMatcher)
+                public GPChainedPartitionSpecMatcher(ISeqMatcher<Miberia.GP.Sql.Ast.GPPartitionElementWithSubpartitionSpec> PartitionElementsPropMatcher)
                 {
                     this.PartitionElementsPropMatcher = PartitionElementsPropMatcher;
                 }
@@ -30,10 +30,10 @@ public abstract partial class MatcherProcessor: BaseMatcherProcessor
                     IMatchResult result = null;
 
                     // Any other node type fails without running property matchers.
-                    if (compound is Miberia.GP.Sql.Ast.AMG.GPChainedPartitionSpec)
+                    if (compound is Miberia.GP.Sql.Ast.GPChainedPartitionSpec)
                     {
                         result = new MatchResult(true);
-                        Miberia.GP.Sql.Ast.AMG.GPChainedPartitionSpec cast = (Miberia.GP.Sql.Ast.AMG.GPChainedPartitionSpec)compound;
+                        Miberia.GP.Sql.Ast.GPChainedPartitionSpec cast = (Miberia.GP.Sql.Ast.GPChainedPartitionSpec)compound;
 
                         IMatchResult propResult;
                         // Sequence matchers are always started at index 0, so the pattern has to
@@ -56,9 +56,9 @@ public abstract partial class MatcherProcessor: BaseMatcherProcessor
                 public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
                 {
                     IMatchResult prev = currBs;
-                    if (compound is Miberia.GP.Sql.Ast.AMG.GPChainedPartitionSpec)
+                    if (compound is Miberia.GP.Sql.Ast.GPChainedPartitionSpec)
                     {
-                        Miberia.GP.Sql.Ast.AMG.GPChainedPartitionSpec cast = (Miberia.GP.Sql.Ast.AMG.GPChainedPartitionSpec)compound;
+                        Miberia.GP.Sql.Ast.GPChainedPartitionSpec cast = (Miberia.GP.Sql.Ast.GPChainedPartitionSpec)compound;
 
                         foreach (var r1 in PartitionElementsPropMatcher.MultiMatch(0, cast.PartitionElements, prev, ctxt))
                         {
@@ -109,10 +109,10 @@ public abstract partial class MatcherProcessor: BaseMatcherProcessor
                 {
                     IMatchResult result = null;
 
-                    if (compound is Miberia.GP.Sql.Ast.AMG.GPDefaultPartitionElement)
+                    if (compound is Miberia.GP.Sql.Ast.GPDefaultPartitionElement)
                     {
                         result = new MatchResult(true);
-                        Miberia.GP.Sql.Ast.AMG.GPDefaultPartitionElement cast = (Miberia.GP.Sql.Ast.AMG.GPDefaultPartitionElement)compound;
+                        Miberia.GP.Sql.Ast.GPDefaultPartitionElement cast = (Miberia.GP.Sql.Ast.GPDefaultPartitionElement)compound;
 
                         IMatchResult propResult;
                         propResult = PartitionNamePropMatcher.MatchCompound(cast.PartitionName);
@@ -127,9 +127,9 @@ public abstract partial class MatcherProcessor: BaseMatcherProcessor
                 public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
                 {
                     IMatchResult prev = currBs;
-                    if (compound is Miberia.GP.Sql.Ast.AMG.GPDefaultPartitionElement)
+                    if (compound is Miberia.GP.Sql.Ast.GPDefaultPartitionElement)
                     {
-                        Miberia.GP.Sql.Ast.AMG.GPDefaultPartitionElement cast = (Miberia.GP.Sql.Ast.AMG.GPDefaultPartitionElement)compound;
+                        Miberia.GP.Sql.Ast.GPDefaultPartitionElement cast = (Miberia.GP.Sql.Ast.GPDefaultPartitionElement)compound;
 
                         foreach (var r1 in PartitionNamePropMatcher.MultiMatchCompound(cast.PartitionName, prev, ctxt))
                         {
@@ -181,10 +181,10 @@ public abstract partial class MatcherProcessor: BaseMatcherProcessor
                 {
                     IMatchResult result = null;
 
-                    if (compound is Miberia.GP.Sql.Ast.AMG.GPEndPartitionElement)
+                    if (compound is Miberia.GP.Sql.Ast.GPEndPartitionElement)
                     {
                         result = new MatchResult(true);
-                        Miberia.GP.Sql.Ast.AMG.GPEndPartitionElement cast = (Miberia.GP.Sql.Ast.AMG.GPEndPartitionElement)compound;
+                        Miberia.GP.Sql.Ast.GPEndPartitionElement cast = (Miberia.GP.Sql.Ast.GPEndPartitionElement)compound;
 
                         IMatchResult propResult;
                         // An optional property matches only when presence agrees: a value with a
@@ -235,9 +235,9 @@ public abstract partial class MatcherProcessor: BaseMatcherProcessor
                 public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
                 {
                     IMatchResult prev = currBs;
-                    if (compound is Miberia.GP.Sql.Ast.AMG.GPEndPartitionElement)
+                    if (compound is Miberia.GP.Sql.Ast.GPEndPartitionElement)
                     {
-                        Miberia.GP.Sql.Ast.AMG.GPEndPartitionElement cast = (Miberia.GP.Sql.Ast.AMG.GPEndPartitionElement)compound;
+                        Miberia.GP.Sql.Ast.GPEndPartitionElement cast = (Miberia.GP.Sql.Ast.GPEndPartitionElement)compound;
                         IEnumerable<IMatchResult> enumerable;
                         // Same presence rule as in Match, but a mismatch ends the sequence with no
                         // results instead of yielding a failed result.
@@ -354,10 +354,10 @@ public abstract partial class MatcherProcessor: BaseMatcherProcessor
                 {
                     IMatchResult result = null;
 
-                    if (compound is Miberia.GP.Sql.Ast.AMG.GPEveryPartitionElement)
+                    if (compound is Miberia.GP.Sql.Ast.GPEveryPartitionElement)
                     {
                         result = new MatchResult(true);
-                        Miberia.GP.Sql.Ast.AMG.GPEveryPartitionElement cast = (Miberia.GP.Sql.Ast.AMG.GPEveryPartitionElement)compound;
+                        Miberia.GP.Sql.Ast.GPEveryPartitionElement cast = (Miberia.GP.Sql.Ast.GPEveryPartitionElement)compound;
 
                         IMatchResult propResult;
                         // DataType follows the same presence rule: both present runs the matcher,
@@ -389,9 +389,9 @@ public abstract partial class MatcherProcessor: BaseMatcherProcessor
                 public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
                 {
                     IMatchResult prev = currBs;
-                    if (compound is Miberia.GP.Sql.Ast.AMG.GPEveryPartitionElement)
+                    if (compound is Miberia.GP.Sql.Ast.GPEveryPartitionElement)
                     {
-                        Miberia.GP.Sql.Ast.AMG.GPEveryPartitionElement cast = (Miberia.GP.Sql.Ast.AMG.GPEveryPartitionElement)compound;
+                        Miberia.GP.Sql.Ast.GPEveryPartitionElement cast = (Miberia.GP.Sql.Ast.GPEveryPartitionElement)compound;
                         IEnumerable<IMatchResult> enumerable;
                         // A presence mismatch on DataType ends enumeration before Value is tried.
                         if (cast.DataType.HasValue && DataTypePropMatcher.Specified)
@@ -462,10 +462,10 @@ public abstract partial class MatcherProcessor: BaseMatcherProcessor
                 {
                     IMatchResult result = null;
 
-                    if (compound is Miberia.GP.Sql.Ast.AMG.GPParenthesizedPartitionSpec)
+                    if (compound is Miberia.GP.Sql.Ast.GPParenthesizedPartitionSpec)
                     {
                         result = new MatchResult(true);
-                        Miberia.GP.Sql.Ast.AMG.GPParenthesizedPartitionSpec cast = (Miberia.GP.Sql.Ast.AMG.GPParenthesizedPartitionSpec)compound;
+                        Miberia.GP.Sql.Ast.GPParenthesizedPartitionSpec cast = (Miberia.GP.Sql.Ast.GPParenthesizedPartitionSpec)compound;
 
                         IMatchResult propResult;
                         propResult = PartitionSpecPropMatcher.MatchCompound(cast.PartitionSpec);
@@ -480,9 +480,9 @@ public abstract partial class MatcherProcessor: BaseMatcherProcessor
                 public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
                 {
                     IMatchResult prev = currBs;
-                    if (compound is Miberia.GP.Sql.Ast.AMG.GPParenthesizedPartitionSpec)
+                    if (compound is Miberia.GP.Sql.Ast.GPParenthesizedPartitionSpec)
                     {
-                        Miberia.GP.Sql.Ast.AMG.GPParenthesizedPartitionSpec cast = (Miberia.GP.Sql.Ast.AMG.GPParenthesizedPartitionSpec)compound;
+                        Miberia.GP.Sql.Ast.GPParenthesizedPartitionSpec cast = (Miberia.GP.Sql.Ast.GPParenthesizedPartitionSpec)compound;
 
                         foreach (var r1 in PartitionSpecPropMatcher.MultiMatchCompound(cast.PartitionSpec, prev, ctxt))
                         {
@@ -520,9 +520,9 @@ public abstract partial class MatcherProcessor: BaseMatcherProcessor
 
                 private ISeqMatcher<Miberia.AnsiSql.AST.ISqlPartitionByElement> ElementsPropMatcher;
 
-                private ISeqMatcher<Miberia.GP.Sql.Ast.AMG.IGPPartitionOption> OptionsPropMatcher;
+                private ISeqMatcher<Miberia.GP.Sql.Ast.IGPPartitionOption> OptionsPropMatcher;
 
-                public GPPartitionByMatcher(IMatcher ByOptionPropMatcher, ISeqMatcher<Miberia.AnsiSql.AST.ISqlPartitionByElement> ElementsPropMatcher, ISeqMatcher<Miberia.GP.Sql.Ast.AMG.IGPPartitionOption> OptionsPropMatcher)
+                public GPPartitionByMatcher(IMatcher ByOptionPropMatcher, ISeqMatcher<Miberia.AnsiSql.AST.ISqlPartitionByElement> ElementsPropMatcher, ISeqMatcher<Miberia.GP.Sql.Ast.IGPPartitionOption> OptionsPropMatcher)
                 {
                     this.ByOptionPropMatcher = ByOptionPropMatcher;
                     this.ElementsPropMatcher = ElementsPropMatcher;
@@ -533,10 +533,10 @@ public abstract partial class MatcherProcessor: BaseMatcherProcessor
                 {
                     IMatchResult result = null;
 
-                    if (compound is Miberia.GP.Sql.Ast.AMG.GPPartitionBy)
+                    if (compound is Miberia.GP.Sql.Ast.GPPartitionBy)
                     {
                         result = new MatchResult(true);
-                        Miberia.GP.Sql.Ast.AMG.GPPartitionBy cast = (Miberia.GP.Sql.Ast.AMG.GPPartitionBy)compound;
+                        Miberia.GP.Sql.Ast.GPPartitionBy cast = (Miberia.GP.Sql.Ast.GPPartitionBy)compound;
 
                         IMatchResult propResult;
                         // ByOption is matched as an atom value, not a compound node.
@@ -562,9 +562,9 @@ public abstract partial class MatcherProcessor: BaseMatcherProcessor
                 public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
                 {
                     IMatchResult prev = currBs;
-                    if (compound is Miberia.GP.Sql.Ast.AMG.GPPartitionBy)
+                    if (compound is Miberia.GP.Sql.Ast.GPPartitionBy)
                     {
-                        Miberia.GP.Sql.Ast.AMG.GPPartitionBy cast = (Miberia.GP.Sql.Ast.AMG.GPPartitionBy)compound;
+                        Miberia.GP.Sql.Ast.GPPartitionBy cast = (Miberia.GP.Sql.Ast.GPPartitionBy)compound;
 
                         // ByOption bindings feed Elements, whose bindings feed Options, so later
                         // sequence matches can depend on the value bound for ByOption.
@@ -627,9 +627,9 @@ public abstract partial class MatcherProcessor: BaseMatcherProcessor
                 /// </summary>
                 private IMatcher PartitionElementPropMatcher;
 
-                private ISeqMatcher<Miberia.GP.Sql.Ast.AMG.GPAfterPartitionElement> AfterPartitionElementPropMatcher;
+                private ISeqMatcher<Miberia.GP.Sql.Ast.GPAfterPartitionElement> AfterPartitionElementPropMatcher;
 
-                public GPPartitionElementMatcher(IMatcher PartitionElementPropMatcher, ISeqMatcher<Miberia.GP.Sql.Ast.AMG.GPAfterPartitionElement> AfterPartitionElementPropMatcher)
+                public GPPartitionElementMatcher(IMatcher PartitionElementPropMatcher, ISeqMatcher<Miberia.GP.Sql.Ast.GPAfterPartitionElement> AfterPartitionElementPropMatcher)
                 {
                     this.PartitionElementPropMatcher = PartitionElementPropMatcher;
                     this.AfterPartitionElementPropMatcher = AfterPartitionElementPropMatcher;
@@ -639,10 +639,10 @@ public abstract partial class MatcherProcessor: BaseMatcherProcessor
                 {
                     IMatchResult result = null;
 
-                    if (compound is Miberia.GP.Sql.Ast.AMG.GPPartitionElement)
+                    if (compound is Miberia.GP.Sql.Ast.GPPartitionElement)
                     {
                         result = new MatchResult(true);
-                        Miberia.GP.Sql.Ast.AMG.GPPartitionElement cast = (Miberia.GP.Sql.Ast.AMG.GPPartitionElement)compound;
+                        Miberia.GP.Sql.Ast.GPPartitionElement cast = (Miberia.GP.Sql.Ast.GPPartitionElement)compound;
 
                         IMatchResult propResult;
                         propResult = PartitionElementPropMatcher.MatchCompound(cast.PartitionElement);
@@ -663,9 +663,9 @@ public abstract partial class MatcherProcessor: BaseMatcherProcessor
                 {
                     IMatchResult prev = currBs;
 
-                    if (compound is Miberia.GP.Sql.Ast.AMG.GPPartitionElement)
+                    if (compound is Miberia.GP.Sql.Ast.GPPartitionElement)
                     {
-                        Miberia.GP.Sql.Ast.AMG.GPPartitionElement cast = (Miberia.GP.Sql.Ast.AMG.GPPartitionElement)compound;
+                        Miberia.GP.Sql.Ast.GPPartitionElement cast = (Miberia.GP.Sql.Ast.GPPartitionElement)compound;
 
                         // Each PartitionElement binding is the starting state for matching the
                         // AfterPartitionElement sequence.

@@ -8,7 +8,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
 using SqlAst = Miberia.AnsiSql.AST;
 using PgSqlAst = Miberia.Pg.Sql.Ast;
-using SfSqlAst = Miberia.SnowFlake.Sql.Ast;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using global::Miberia.Assessment.AssessmentMode;

@@ -1,9 +1,5 @@
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
-using Miberia.Sybase.Sql.Script.Ast.Data.Creating;
-using Miberia.Sybase.Sql.Script.Ast.Procedure;
-using Miberia.Sybase.Sql.Script.Ast.Procedure.Processing;
-using Miberia.Transact.AST;
 using System.Diagnostics.CodeAnalysis;
 
 

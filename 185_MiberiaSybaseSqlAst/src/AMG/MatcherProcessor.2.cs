@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using AMG;
+
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Common.Script.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Transact.Sql.Ast;
 

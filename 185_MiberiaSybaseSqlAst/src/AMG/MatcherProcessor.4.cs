@@ -3,10 +3,8 @@ namespace Miberia.Sybase.Sql.Ast.AMG {
     using System.Collections.Generic;
     using System.Linq;
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Tools.Matching;
     using Miberia.AnsiSql.AST;
-    using Miberia.Transact.Ast;
     using SnowFlake.Common.Script.Ast;
 
     public abstract partial class MatcherProcessor : BaseMatcherProcessor {

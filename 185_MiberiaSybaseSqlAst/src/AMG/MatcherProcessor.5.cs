@@ -7,7 +7,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 
-using Miberia.Transact.Ast;
 
 namespace Miberia.Sybase.Sql.Ast.AMG
 {

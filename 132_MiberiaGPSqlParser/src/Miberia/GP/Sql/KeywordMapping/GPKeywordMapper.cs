@@ -19,7 +19,7 @@ namespace Miberia.GP.Sql.KeywordMapping
         /// The Greenplum kinds are numbered after the Pg ones, so they do not collide with them. A
         /// repeated (kind, name) pair makes this initializer throw when the mapper is constructed.
         /// </summary>
-        protected override Dictionary<(int Kind, string Value), Enum> TokenToKeyword { get; } = new()
+        protected override Dictionary<(int tokenKind, string enumName), Enum> TokenToKeyword { get; } = new()
         {
             { (PgTokens._LIST, "GPListOrRangeKeywords"), GPListOrRangeKeywords.List },
             { (AnsiTokens._RANGE, "GPListOrRangeKeywords"), GPListOrRangeKeywords.Range },
@@ -39,7 +39,7 @@ namespace Miberia.GP.Sql.KeywordMapping
             { (AnsiTokens._START, "GPStartOrEndKeywords"), GPStartOrEndKeywords.Start },
             { (AnsiTokens._END_, "GPStartOrEndKeywords"), GPStartOrEndKeywords.End },
             { (AnsiTokens._ROWS, "GPLogOptionsKeywords"), GPLogOptionsKeywords.Rows },
-            { (AnsiTokens._PERCENT, "GPLogOptionsKeywords"), GPLogOptionsKeywords.Percentage },
+            { (AnsiTokens._PERCENT, "GPLogOptionsKeywords"), GPLogOptionsKeywords.Percent },
             { (AnsiTokens._LOCAL, "CascadedLocal"), CascadedLocal.Local },
             { (AnsiTokens._CASCADED, "CascadedLocal"), CascadedLocal.Cascaded },
             { (AnsiTokens._WITH, "WithWithoutKeyword"), WithWithoutKeyword.With },
