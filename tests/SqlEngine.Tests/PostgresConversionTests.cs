@@ -1,0 +1,64 @@
+using Microsoft.Extensions.Logging.Abstractions;
+using Miberia.Common.Contracts.CodeProcessor;
+using Snowflake.SnowConvert.Databases.Abstractions;
+using Snowflake.SnowConvert.Jobs.Controller;
+using Snowflake.SnowConvert.Jobs.Controller.Configuration;
+using Snowflake.SnowConvert.Jobs.Services.ConversionEngine;
+using Snowflake.SnowConvert.Jobs.Services.Etl;
+
+namespace SqlEngine.Tests;
+
+public sealed class PostgresConversionTests : IDisposable
+{
+    private readonly string root = Directory.CreateTempSubdirectory("sqlengine-tests-").FullName;
+
+    public void Dispose() => Directory.Delete(root, recursive: true);
+
+    [Fact]
+    public async Task Controller_ConvertsPostgresFolderThroughEngineProcess()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        var output = Path.Combine(root, "out");
+        File.WriteAllText(Path.Combine(input, "customers.sql"),
+            "CREATE TABLE customers (id serial PRIMARY KEY, name varchar(100) NOT NULL, created timestamp DEFAULT now());\n");
+        File.WriteAllText(Path.Combine(input, "orders.sql"),
+            "CREATE TABLE orders (id bigserial PRIMARY KEY, customer_id integer REFERENCES customers(id), total numeric(10,2));\n");
+        File.WriteAllText(Path.Combine(input, "customer_totals.sql"),
+            "CREATE VIEW customer_totals AS SELECT c.name, sum(o.total) AS total FROM customers c JOIN orders o ON o.customer_id = c.id GROUP BY c.name;\n");
+        File.WriteAllText(Path.Combine(input, "order_count.sql"),
+            "CREATE OR REPLACE FUNCTION order_count(cid integer) RETURNS integer AS $$\nDECLARE n integer;\nBEGIN\n  SELECT count(*) INTO n FROM orders WHERE customer_id = cid;\n  RETURN n;\nEND;\n$$ LANGUAGE plpgsql;\n");
+        File.WriteAllText(Path.Combine(input, "broken.sql"),
+            "CREATE TABLE broken (id integer,, name text;\n");
+
+        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+
+        var activated = engine.ActivateCodeProcessor(SourceDialect.Postgresql);
+        Assert.True(activated.Ok, activated.Error?.Message);
+        var parameters = engine.CreateExecutionParameters(input, output,
+            new Dictionary<string, string> { ["SourceLanguage"] = "Postgresql" });
+        var result = await engine.ValidateAndExecuteAsync(parameters);
+        Assert.True(result.Ok, result.Error?.Message);
+
+        // Every input is written as <name>_Sql.sql (125 OutputFilePathProducer).
+        string Converted(string name) =>
+            File.ReadAllText(Directory.GetFiles(output, name + "_Sql.sql", SearchOption.AllDirectories).Single());
+        var customers = Converted("customers");
+        Assert.Contains("name VARCHAR(100) NOT NULL", customers);
+        Assert.Contains("created TIMESTAMP DEFAULT", customers);
+        Assert.Contains("CURRENT_TIMESTAMP()", customers);
+        Assert.DoesNotContain("now()", customers);
+        Assert.Contains("\"component\": \"postgresql\"", customers);
+        var view = Converted("customer_totals");
+        Assert.Contains("CREATE VIEW customer_totals COMMENT = '", view);
+        Assert.Contains("SUM(o.total) AS total FROM customers c JOIN orders o ON o.customer_id = c.id GROUP BY c.name;", view);
+        Assert.Contains("CREATE OR REPLACE FUNCTION order_count(cid integer) RETURNS integer LANGUAGE plpgsql COMMENT = '",
+            Converted("order_count"));
+
+        // The syntax error: behind an EWI marker in the output, and a parsing error in the issues report.
+        Assert.StartsWith("!!!RESOLVE EWI!!!", Converted("broken"));
+        var issues = File.ReadAllLines(Directory.GetFiles(output, "Issues.*.csv", SearchOption.AllDirectories).Single());
+        var parsingError = Assert.Single(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,"));
+        Assert.Contains(",broken.sql,1,1,", parsingError);
+    }
+}
