@@ -25,15 +25,7 @@ public static class NodeLocationExtensions
     /// <c>node.GetLocation(locator, ref fullLocation)</c>; false when the node has no position.
     /// </summary>
     public static bool GetLocation(this ILocatable node, AstLocatorToken locator, ref FullLocation location)
-    {
-        location = node switch
-        {
-            Compound compound => compound.GetFullLocation(),
-            Atom atom => atom.GetFullLocation(),
-            _ => default,
-        };
-        return location.IsValid;
-    }
+        => GetLocation(node as IAst, locator, out location);
 
     /// <summary>
     /// Where <paramref name="node"/> starts in the source named by <paramref name="locator"/> (line and column);

@@ -53,22 +53,22 @@ public static class FragmentExtensions
         => new Fragment<T>(items as IList<T> ?? items.ToList());
 
     /// <summary>True when a rule result stands for a failed match (null, or a nullable without value).</summary>
-    public static bool IsFail<T>(this T value) => value is null;
+    public static bool IsFail<T>(this T value) => value.MλIsFail();
 
     /// <summary>True when a rule result stands for a failed match (null, or a nullable without value).</summary>
     public static bool MλIsFail<T>(this T value) => value is null;
 
     /// <summary>True when a rule result stands for a failed match (null, or a nullable without value).</summary>
-    public static bool λIsFail<T>(this T value) => value is null;
+    public static bool λIsFail<T>(this T value) => value.MλIsFail();
 
     /// <summary>True when a rule result stands for a failed match (the spelling of DB2's hand-written rules: <c>r.MλFailure()</c>).</summary>
-    public static bool MλFailure<T>(this T value) => value is null;
+    public static bool MλFailure<T>(this T value) => value.MλIsFail();
 
     /// <summary>True when a rule result stands for a successful match (not null): the negation of IsFail.</summary>
-    public static bool IsNotFail<T>(this T value) => value is not null;
+    public static bool IsNotFail<T>(this T value) => !value.MλIsFail();
 
     /// <summary>True when a rule result stands for a failed match (the short spelling of hand-written rules: <c>r.φ()</c>).</summary>
-    public static bool φ<T>(this T value) => value is null;
+    public static bool φ<T>(this T value) => value.MλIsFail();
 
     /// <summary>Cuts <paramref name="list"/> back to <paramref name="length"/> items (null is left alone).</summary>
     public static void SetLength<T>(this IList<T> list, int length) => Bindings.SetLength(list, length);
