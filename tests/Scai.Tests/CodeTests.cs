@@ -31,6 +31,44 @@ public sealed class CodeTests
     }
 
     [Fact]
+    public void Add_run_again_after_a_stopped_add_stops_at_the_same_place_and_leaves_no_copies()
+    {
+        using var user = UserWithProject();
+        var input = Directory.CreateDirectory(Path.Combine(user.Root, "input")).FullName;
+        File.WriteAllText(Path.Combine(input, "objects.sql"), "CREATE TABLE dbo.t1 (id INT);\nGO\n");
+        // source/ and artifacts/ hold files already, so the add backs source/ up and keeps artifacts/.
+        ScaiUser.WriteUserFile(Path.Combine(user.WorkDir, "source", "dbo", "t0.sql"), "CREATE TABLE dbo.t0 (id INT);\n");
+        ScaiUser.WriteUserFile(Path.Combine(user.WorkDir, "artifacts", "keep.txt"), "x");
+
+        var first = user.Run("code", "add", "-i", input);
+        var second = user.Run("code", "add", "-i", input);
+
+        Assert.Contains("Backing up existing source/ to source_bkp/", first.Output);
+        Assert.Equal(first.ExitCode, second.ExitCode);
+        Assert.DoesNotContain("FDS0002", second.Output);
+        Assert.False(Directory.Exists(Path.Combine(user.WorkDir, "source_bkp")));
+        Assert.Empty(Directory.GetDirectories(Path.Combine(user.WorkDir, "artifacts", "source_raw")));
+        Assert.True(File.Exists(Path.Combine(user.WorkDir, "source", "dbo", "t0.sql")));
+    }
+
+    [Fact]
+    public void Find_with_no_limit_lists_every_matching_unit()
+    {
+        using var user = UserWithProject();
+        var units = Enumerable.Range(1, 101).Select(i => $$"""
+            {"schemaVersion": 1, "kind": "databaseObject", "id": "00000000-0000-0000-0000-{{i:D12}}",
+             "source": {"platform": "sqlServer", "database": "db1", "schema": "dbo", "name": "t{{i}}", "objectType": "table"} }
+            """);
+        ScaiUser.WriteUserFile(Path.Combine(user.WorkDir, ".scai", "registry", "code-units.json"),
+            "{\"schemaVersion\": 1, \"codeUnits\": [" + string.Join(",", units) + "]}");
+
+        var run = user.Run("code", "find", "--no-limit");
+
+        Assert.True(run.ExitCode == 0, run.ToString());
+        Assert.Equal(101, System.Text.RegularExpressions.Regex.Matches(run.Output, @"│ db1\.dbo\.t\d+ ").Count);
+    }
+
+    [Fact]
     public void Find_filters_the_code_unit_registry_with_a_where_clause()
     {
         using var user = UserWithProject();
@@ -59,6 +97,7 @@ public sealed class CodeTests
 
         Assert.Equal(1, run.ExitCode);
         Assert.Contains("CRG1001", run.Output);
+        Assert.Contains($"Registry not found at the specified path '{user.WorkDir}'", run.Output);
         Assert.Contains($"No code unit registry in '{user.WorkDir}'", run.Output);
     }
 

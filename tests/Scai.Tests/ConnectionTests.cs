@@ -56,6 +56,54 @@ public sealed class ConnectionTests
     }
 
     [Fact]
+    public void List_knows_the_Informatica_connection_that_add_informatica_pmcmd_saves()
+    {
+        using var user = new ScaiUser().GoOnline();
+        ScaiUser.WriteUserFile(Path.Combine(user.ScaiHome, "connections", "informatica.toml"), """
+            [connections.my-infa]
+            user = "infa_admin"
+            auth_method = "pmcmd"
+            pmcmd_path = "/opt/informatica/server/bin/pmcmd"
+            password = "pw-secret"
+            service = "IS_PC_01"
+            domain = "Domain_infa01"
+            """);
+
+        var run = user.Run("connection", "list", "-l", "informatica");
+
+        Assert.True(run.ExitCode == 0, run.ToString());
+        Assert.Matches(@"│ my-infa\s+│ Informatica\s+│", run.Output);
+        Assert.DoesNotContain("pw-secret", run.Output);
+    }
+
+    [Fact]
+    public void A_SQL_Server_that_does_not_answer_is_reported_with_the_drivers_network_error()
+    {
+        // `connection test` needs a live Snowflake connection first; `code extract` tests the
+        // source connection the same way without it.
+        using var user = new ScaiUser().GoOnline();
+        Assert.True(user.Run("init", "-n", "demo", "-l", "SqlServer").ExitCode == 0);
+        var closedPort = ScaiUser.FreePort();
+        ScaiUser.WriteUserFile(Path.Combine(user.ScaiHome, "connections", "sqlserver.toml"), $"""
+            [connections.ss1]
+            user = "sa"
+            auth_method = "standard"
+            server_url = "127.0.0.1"
+            port = "{closedPort}"
+            database = "db1"
+            password = "pw"
+            connection_timeout = 5
+            encrypt = false
+            """);
+
+        var run = user.Run("code", "extract", "--source-connection", "ss1");
+
+        Assert.Equal(1, run.ExitCode);
+        Assert.Contains("CNX0025", run.Output);
+        Assert.Contains("testing the database connection: A network-related or instance-specific error", run.Output);
+    }
+
+    [Fact]
     public void Set_default_needs_a_live_Snowflake_connection_first()
     {
         using var user = new ScaiUser().GoOnline();

@@ -40,4 +40,16 @@ public sealed class InstallTests
         Assert.True(run.ExitCode == 0, run.ToString());
         Assert.Contains("No versions installed locally. Run scai update to install the latest.", run.Output);
     }
+
+    [Fact]
+    public void Versions_remote_without_an_update_server_says_so_UPD0002()
+    {
+        using var user = new ScaiUser().GoOnline();
+
+        var run = user.Run("versions", "--remote");
+
+        Assert.Equal(1, run.ExitCode);
+        Assert.Contains("UPD0002", run.Output);
+        Assert.Contains("Update server is not configured", run.Output);
+    }
 }

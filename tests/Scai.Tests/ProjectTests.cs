@@ -30,6 +30,19 @@ public sealed class ProjectTests
     }
 
     [Fact]
+    public void Init_refuses_a_folder_that_holds_a_project()
+    {
+        using var user = UserWithProject();
+
+        var run = user.Run("init", "-n", "other", "-l", "Oracle");
+
+        Assert.Equal(1, run.ExitCode);
+        Assert.Contains("PRJ0001", run.Output);
+        Assert.DoesNotContain("Project created successfully", run.Output);
+        Assert.Contains("source_language: SqlServer", File.ReadAllText(Path.Combine(user.WorkDir, ".scai", "config", "project.yml")));
+    }
+
+    [Fact]
     public void Project_info_shows_the_project_and_its_connections()
     {
         using var user = UserWithProject();

@@ -50,6 +50,13 @@ public sealed partial class ScaiUser : IDisposable
         return this;
     }
 
+    /// <summary>Sets one environment variable of the user's runs (SCAI_SANDBOX_DEV, ...).</summary>
+    public ScaiUser WithEnvironment(string name, string value)
+    {
+        settings[name] = value;
+        return this;
+    }
+
     public ScaiUser GoOnline()
     {
         var port = FreePort();
@@ -219,7 +226,7 @@ public sealed partial class ScaiUser : IDisposable
         }
     }
 
-    private static int FreePort()
+    internal static int FreePort()
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();

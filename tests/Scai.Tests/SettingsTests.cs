@@ -56,6 +56,18 @@ public sealed class SettingsTests
     }
 
     [Fact]
+    public void The_dev_channel_of_the_settings_file_opens_the_sandbox_branch()
+    {
+        using var user = new ScaiUser().AcceptTermsByEnvironment().WithEnvironment("SCAI_SANDBOX_DEV", "on");
+        Assert.True(user.Run("settings", "set", "channel=dev").ExitCode == 0);
+
+        var run = user.Run("sandbox", "--help");
+
+        Assert.True(run.ExitCode == 0, run.ToString());
+        Assert.Contains("Usage: scai sandbox", run.Output);
+    }
+
+    [Fact]
     public void Unset_clears_the_setting()
     {
         using var user = new ScaiUser().AcceptTermsByEnvironment();

@@ -19,6 +19,7 @@ public static class ObjectTypeExtensions
     {
         ObjectType.Table => TopLevelObjectType.Table,
         ObjectType.View => TopLevelObjectType.View,
+        ObjectType.Function => TopLevelObjectType.Function,
         ObjectType.Udf => TopLevelObjectType.Function,
         ObjectType.Procedure => TopLevelObjectType.Procedure,
         ObjectType.ProcedureMacro => TopLevelObjectType.Macro,

@@ -1,4 +1,7 @@
 using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.Logging.Abstractions;
+using Snowflake.SnowConvert.Cli.Services.Channels;
+using Snowflake.SnowConvert.Cli.Services.Settings;
 using Snowflake.SnowConvert.Core;
 
 namespace Snowflake.SnowConvert.Cli.Infrastructure;
@@ -34,16 +37,13 @@ public static class SandboxDevFlag
     public static bool IsEnabled(IConfiguration appConfiguration)
     {
         var envValue = Environment.GetEnvironmentVariable("SCAI_SANDBOX_DEV");
-        var channelEnv = Environment.GetEnvironmentVariable("SCAI_CHANNEL");
-        // An unrecognized appsettings channel is treated as no built-in channel, matching
-        // BuiltInChannel.
-        var channelConfig = appConfiguration["channel"];
-        Channel? builtInChannel = null;
-        if (!string.IsNullOrWhiteSpace(channelConfig)
-            && Enum.TryParse<Channel>(channelConfig, ignoreCase: true, out var parsed))
-        {
-            builtInChannel = parsed;
-        }
-        return IsEnabled(envValue, channelEnv, builtInChannel);
+        // The channel is the one DevChannelGate reads: SCAI_CHANNEL, then the user's settings
+        // file, then appsettings.json (ChannelResolver.ResolveUpdateChannel).
+        var channel = new ChannelResolver(
+                appConfiguration,
+                new ScaiSettingsService(NullLogger<ScaiSettingsService>.Instance),
+                NullLogger<ChannelResolver>.Instance)
+            .ResolveUpdateChannel().Value;
+        return IsEnabled(envValue, channel);
     }
 }

@@ -19,6 +19,8 @@ public class DevConfiguration : LicensingConfiguration {
         Environment = EnvironmentNames.Dev;
         SerializedRsaPublicKey = "{serialized_rsa_public_key}";
         Base64AesKey = "{base_64_aes_key}";
-        PipeName = "{pipe_name}";
+        // The release build fills the "{pipe_name}" placeholder; unfilled, every run cut it to the one name
+        // "{pipe_" and concurrent runs met on one pipe. "scd" is IsolatedCodeProcessor's own default.
+        PipeName = "scd";
     }
 }

@@ -134,7 +134,7 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdd
             if (copiedFilesCount == 0)
             {
                 ReportWarning($"No files were found under '{request.AbsoluteInputPath}'. Nothing was added.");
-                _fileSystemService.TryDeleteDirectory(runInputPath);
+                _fileSystemService.TryDeleteDirectory(runInputPath, recursive: true);
                 return Result<CodeAddResult>.Success(BuildEmptyResult(startTimeUtc));
             }
 
@@ -143,7 +143,7 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdd
             var databaseAssignmentsResult = CodeAddDatabaseAssignments.Resolve(request.Databases, entryFiles);
             if (!databaseAssignmentsResult.Ok)
             {
-                _fileSystemService.TryDeleteDirectory(runInputPath);
+                _fileSystemService.TryDeleteDirectory(runInputPath, recursive: true);
                 return Result<CodeAddResult>.Failure(databaseAssignmentsResult.Error!);
             }
             var databaseAssignments = databaseAssignmentsResult.Data!;
@@ -174,7 +174,7 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdd
                     databaseAssignments,
                     request.ProjectMetadata.SourceDialect,
                     write: false);
-                _fileSystemService.TryDeleteDirectory(runInputPath);
+                _fileSystemService.TryDeleteDirectory(runInputPath, recursive: true);
                 if (!plannedDatabasesResult.Ok)
                 {
                     return Result<CodeAddResult>.Failure(plannedDatabasesResult.Error!);
@@ -193,7 +193,7 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdd
             Result entryPrepare = await PrepareHandlersAsync(entryContext, entryPlans, cancellationToken, includeSql: false);
             if (!entryPrepare.Ok)
             {
-                _fileSystemService.TryDeleteDirectory(runInputPath);
+                _fileSystemService.TryDeleteDirectory(runInputPath, recursive: true);
                 return Result<CodeAddResult>.Failure(entryPrepare.Error!);
             }
 
@@ -208,7 +208,7 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdd
                 isolate: !databaseAssignments.IsEmpty);
             if (!isolation.Ok)
             {
-                _fileSystemService.TryDeleteDirectory(runInputPath);
+                _fileSystemService.TryDeleteDirectory(runInputPath, recursive: true);
                 return Result<CodeAddResult>.Failure(isolation.Error!);
             }
 
@@ -224,7 +224,7 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdd
                     context.RawStagingRoot,
                     StringComparison.Ordinal))
                 {
-                    _fileSystemService.TryDeleteDirectory(runInputPath);
+                    _fileSystemService.TryDeleteDirectory(runInputPath, recursive: true);
                     CodeAddEngineIsolation.CleanupFilteredWorkspace(_fileSystemService, runInputPath);
                     return Result<CodeAddResult>.Failure(
                         "INT0002",
@@ -241,7 +241,7 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdd
                     write: true);
                 if (!engineDatabasesResult.Ok)
                 {
-                    _fileSystemService.TryDeleteDirectory(runInputPath);
+                    _fileSystemService.TryDeleteDirectory(runInputPath, recursive: true);
                     CodeAddEngineIsolation.CleanupFilteredWorkspace(_fileSystemService, runInputPath);
                     return Result<CodeAddResult>.Failure(engineDatabasesResult.Error!);
                 }
@@ -266,12 +266,12 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdd
             Result prepareResult = await PrepareHandlersAsync(context, entryPlans, cancellationToken, includeSql: true, sqlOnly: true);
             if (!prepareResult.Ok)
             {
-                _fileSystemService.TryDeleteDirectory(runInputPath);
+                _fileSystemService.TryDeleteDirectory(runInputPath, recursive: true);
                 // The engine copy is deleted only when it is a separate folder; otherwise
                 // runInputPath, deleted just above, already covered it.
                 if (!string.Equals(context.StagingRoot, context.RawStagingRoot, StringComparison.Ordinal))
                 {
-                    _fileSystemService.TryDeleteDirectory(context.StagingRoot);
+                    _fileSystemService.TryDeleteDirectory(context.StagingRoot, recursive: true);
                 }
 
                 return Result<CodeAddResult>.Failure(prepareResult.Error!);
@@ -327,7 +327,7 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdd
                         // discarded when the registry backup cannot be made.
                         if (sourceBackupCreated)
                         {
-                            _fileSystemService.TryDeleteDirectory(sourceBackupPath);
+                            _fileSystemService.TryDeleteDirectory(sourceBackupPath, recursive: true);
                         }
 
                         return Result<CodeAddResult>.Failure(registryBackupResult.Error!);
@@ -470,11 +470,11 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdd
             // still restore from them.
             if (sourceBackupCreated)
             {
-                _fileSystemService.TryDeleteDirectory(sourceBackupPath);
+                _fileSystemService.TryDeleteDirectory(sourceBackupPath, recursive: true);
             }
             if (registryBackupCreated)
             {
-                _fileSystemService.TryDeleteDirectory(registryBackupPath);
+                _fileSystemService.TryDeleteDirectory(registryBackupPath, recursive: true);
             }
 
             if (!hasEnginePlans && hasNonEnginePlans)
@@ -1321,7 +1321,7 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdd
         {
             // Any earlier backup is removed first, because the copy refuses a non-empty
             // destination.
-            _fileSystemService.TryDeleteDirectory(backupPath);
+            _fileSystemService.TryDeleteDirectory(backupPath, recursive: true);
             Result<int> copy = await _fileSystemService.CopyDirectoryAsync(new CopyOperationParams
             {
                 Source = sourcePath,
@@ -1381,7 +1381,7 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdd
             {
                 // The backup is deleted only after a successful restore; after a failed one it is
                 // kept for manual recovery.
-                _fileSystemService.TryDeleteDirectory(backupPath);
+                _fileSystemService.TryDeleteDirectory(backupPath, recursive: true);
             }
         }
 
@@ -1420,13 +1420,13 @@ namespace Snowflake.SnowConvert.Jobs.Services.CodeAdd
             // staging is deleted just below.
             if (!string.Equals(engineRoot, rawStagingRoot, StringComparison.Ordinal))
             {
-                _fileSystemService.TryDeleteDirectory(engineRoot);
+                _fileSystemService.TryDeleteDirectory(engineRoot, recursive: true);
             }
 
             // With no raw root given, the engine root is treated as the raw staging folder.
             string raw = rawStagingRoot ?? engineRoot;
             CodeAddEngineIsolation.CleanupEngineSiblings(_fileSystemService, raw);
-            _fileSystemService.TryDeleteDirectory(raw);
+            _fileSystemService.TryDeleteDirectory(raw, recursive: true);
         }
 
         // restores the conversion state that the engine's rebuild of the registry

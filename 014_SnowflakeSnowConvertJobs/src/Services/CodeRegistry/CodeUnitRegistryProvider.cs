@@ -30,7 +30,7 @@ public class CodeUnitRegistryProvider : ICodeUnitRegistryProvider
             // exception reaches the caller.
             var mappedCode = ScErrors.CodeRegistry.MapErrorCode(ex.ErrorCode);
             _logger.LogError(ex, "Code unit registry FindAll failed with error code {ErrorCode} for {ProjectPath}", mappedCode, projectPath);
-            return Result<IReadOnlyList<CodeUnit>>.Failure(mappedCode, ex.Message);
+            return Result<IReadOnlyList<CodeUnit>>.Failure(mappedCode, ex.Message, ("registryPath", projectPath));
         }
     }
 
@@ -57,7 +57,7 @@ public class CodeUnitRegistryProvider : ICodeUnitRegistryProvider
         {
             var mappedCode = ScErrors.CodeRegistry.MapErrorCode(ex.ErrorCode);
             _logger.LogError(ex, "Code unit registry UpdateBatch failed with error code {ErrorCode} for {ProjectPath}", mappedCode, projectPath);
-            return Result<BatchResult>.Failure(mappedCode, ex.Message);
+            return Result<BatchResult>.Failure(mappedCode, ex.Message, ("registryPath", projectPath));
         }
     }
 
@@ -80,7 +80,7 @@ public class CodeUnitRegistryProvider : ICodeUnitRegistryProvider
         {
             var mappedCode = ScErrors.CodeRegistry.MapErrorCode(ex.ErrorCode);
             _logger.LogError(ex, "Code unit registry UpsertBatch failed with error code {ErrorCode} for {ProjectPath}", mappedCode, projectPath);
-            return Result<BatchResult>.Failure(mappedCode, ex.Message);
+            return Result<BatchResult>.Failure(mappedCode, ex.Message, ("registryPath", projectPath));
         }
     }
 
@@ -96,7 +96,7 @@ public class CodeUnitRegistryProvider : ICodeUnitRegistryProvider
         {
             var mappedCode = ScErrors.CodeRegistry.MapErrorCode(ex.ErrorCode);
             _logger.LogError(ex, "Code unit registry Create failed with error code {ErrorCode} for {ProjectPath}", mappedCode, projectPath);
-            return Result<string>.Failure(mappedCode, ex.Message);
+            return Result<string>.Failure(mappedCode, ex.Message, ("registryPath", projectPath));
         }
     }
 
@@ -112,7 +112,7 @@ public class CodeUnitRegistryProvider : ICodeUnitRegistryProvider
         {
             var mappedCode = ScErrors.CodeRegistry.MapErrorCode(ex.ErrorCode);
             _logger.LogError(ex, "Code unit registry Delete failed with error code {ErrorCode} for {ProjectPath}", mappedCode, projectPath);
-            return Result.Failure(mappedCode, ex.Message);
+            return Result.Failure(mappedCode, ex.Message, ("registryPath", projectPath));
         }
     }
 
@@ -151,7 +151,7 @@ public class CodeUnitRegistryProvider : ICodeUnitRegistryProvider
         {
             var mappedCode = ScErrors.CodeRegistry.MapErrorCode(ex.ErrorCode);
             _logger.LogError(ex, "Code unit registry FindUnsyncedChanges failed with error code {ErrorCode} for {ProjectPath}", mappedCode, projectPath);
-            return Result<SourceCodeChanges>.Failure(mappedCode, ex.Message);
+            return Result<SourceCodeChanges>.Failure(mappedCode, ex.Message, ("registryPath", projectPath));
         }
     }
 }

@@ -56,6 +56,7 @@ public class CodeExtractionCommand : JobCommandBase<
     private CodeExtractionOptions? currentOptions;
     private InteractiveState? interactiveState;
     private Error? registryUpdateCancelledError;
+    private Error? registryGenerationError;
 
     // Effective source extraction database list after multi-catalog parsing and fallback defaults.
     private List<string> sourceDatabases = new();
@@ -354,6 +355,8 @@ public class CodeExtractionCommand : JobCommandBase<
         Result generateRegistryResult = await RunGenerateRegistryAsync();
         if (!generateRegistryResult.Ok)
         {
+            // Kept whole for HandleJobResult: the message alone drops the reason the engine gave.
+            registryGenerationError = generateRegistryResult.Error;
             string message = generateRegistryResult.Error?.Message ?? "Registry generation failed.";
             return JobResult<CodeExtractionResult>.Failure(JobErrorKind.Validation, message);
         }
@@ -678,10 +681,10 @@ public class CodeExtractionCommand : JobCommandBase<
 
         // This check sits after the success branch. It only applies when the job result is a
         // failure, which is how a cancelled registry update reaches here.
-        if (registryUpdateCancelledError is not null)
+        if ((registryUpdateCancelledError ?? registryGenerationError) is { } registryError)
         {
-            // A cancelled registry update reports its own cancellation error.
-            DisplayAndLogError(registryUpdateCancelledError, Writer.JobTitle);
+            // A cancelled or failed registry update reports its own error, with the reason it gave.
+            DisplayAndLogError(registryError, Writer.JobTitle);
             return 1;
         }
 

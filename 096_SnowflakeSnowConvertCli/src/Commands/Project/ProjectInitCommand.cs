@@ -177,6 +177,13 @@ public class ProjectInitCommand : SimpleCommandBase<ProjectInitSettings>
             return Result.Failure("PRJ0015", ("Path", settings.Path));
         }
 
+        // The target must not hold a project already (the help's prerequisite); the project
+        // service leaves an existing one untouched, so a rerun would change nothing.
+        if (File.Exists(Path.Combine(settings.Path, ProjectPaths.ProjectYaml)))
+        {
+            return Result.Failure("PRJ0001", ("Path", settings.Path));
+        }
+
         // Default -n to the folder name when not supplied; an explicit -n still wins.
         if (string.IsNullOrWhiteSpace(settings.Name))
         {

@@ -222,11 +222,9 @@ public sealed class VersionsCommand : SimpleCommandBase<VersionsSettings>
         var channelUrlResult = _channelUrlProvider.GetChannelUrl(channelOverride);
         if (!channelUrlResult.Ok)
         {
-            // The error names the requested channel when one was given, otherwise the generic
-            // label, because no channel was resolved at this point.
-            return Result.Failure(
-                "UPD0016",
-                ("channel", channelOverride?.ToCanonicalString() ?? ConfiguredChannelDisplay));
+            // The provider's own error (UPD0002 when no update server is configured) is what the
+            // user can act on; nothing was fetched yet.
+            return Result.Failure(channelUrlResult.Error!);
         }
 
         var (channelBaseUrl, resolvedChannel) = channelUrlResult.Data;

@@ -123,6 +123,7 @@ using Snowflake.SnowConvert.Jobs.Services.Data.DevChannel;
 using Snowflake.SnowConvert.Jobs.Services.Etl;
 using Snowflake.SnowConvert.Jobs.Services.Etl.Platforms;
 using Snowflake.SnowConvert.Jobs.Services.FileManagement;
+using Snowflake.SnowConvert.Jobs.Services.GraphBuilding;
 using Snowflake.SnowConvert.Jobs.Services.Licensing;
 using Snowflake.SnowConvert.Jobs.Services.Readers;
 using Snowflake.SnowConvert.Jobs.Services.Reports;
@@ -605,6 +606,8 @@ public static class DependencyInjection
         services.AddSingleton<IDependencyAnalysisService, DependencyAnalysisService>();
         services.AddSingleton<IObjectExclusionService, ObjectExclusionService>();
         services.AddSingleton<IDynamicSqlAnalysisService, DynamicSqlAnalysisService>();
+        // The graph builder keeps the options of one build, so each consumer gets its own.
+        services.AddTransient(typeof(IRegistryGraphBuilder<>), typeof(RegistryGraphBuilder<>));
         services.AddSingleton<IWavesAnalysisService, WavesAnalysisService>();
         services.AddSingleton<IWavesQueryService, WavesQueryService>();
         services.AddSingleton<IUseCaseCandidatesService, UseCaseCandidatesService>();

@@ -128,12 +128,18 @@ public abstract class DefaultSourceDatabaseOperations : OperationsContext, ISour
         return MaybeError<string>.NoError();
     }
 
-    // Reports the innermost exception message as a "connection failed" result.
+    // Reports the driver's exception message as a "connection failed" result.
     private static MaybeError<string> ConnectionFailure(Exception ex)
     {
-        // Uses the innermost message because outer wrappers tend to hide the driver's actual
-        // reason.
-        var message = ExceptionUtils.GetInnermostExceptionMessage(ex);
+        // Uses the driver's own exception (the innermost DbException) because outer wrappers tend
+        // to hide its reason, while below it lie socket errors whose text can say nothing (on
+        // Linux a refused SQL Server connection ends in a SocketException reading "Success").
+        Exception? driverException = null;
+        for (var current = ex; current is not null; current = current.InnerException)
+        {
+            if (current is System.Data.Common.DbException) driverException = current;
+        }
+        var message = driverException?.Message ?? ExceptionUtils.GetInnermostExceptionMessage(ex);
         return MaybeError<string>.Failure($"An error occurred while testing the database connection: {message}");
     }
 

@@ -276,7 +276,7 @@ internal sealed class PowerBiEnrichmentPlanner
         new()
         {
             Id = codeUnitId,
-            Kind = CodeUnitKind.Ssis,
+            Kind = CodeUnitKind.Other,
             IsMissing = false,
             Source = new Source
             {

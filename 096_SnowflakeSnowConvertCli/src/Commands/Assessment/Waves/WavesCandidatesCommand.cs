@@ -49,9 +49,8 @@ public sealed class WavesCandidatesCommand : AssessmentCommandBase<WavesCandidat
             return Task.FromResult(Result.Success());
         }
         Console.MarkupLine(ConsoleFormatters.Bold("Business use case candidates"));
-        // Expects the bi, etl and sql tier keys to be present in ReturnedByTier; a missing tier
-        // would throw here.
-        Console.MarkupLine(Markup.Escape($"{summary.Returned} of {summary.Considered} candidates: bi {summary.ReturnedByTier["bi"]}, etl {summary.ReturnedByTier["etl"]}, sql {summary.ReturnedByTier["sql"]}."));
+        // ReturnedByTier holds only the tiers that occur; a missing tier counts zero.
+        Console.MarkupLine(Markup.Escape($"{summary.Returned} of {summary.Considered} candidates: bi {summary.ReturnedByTier.GetValueOrDefault("bi")}, etl {summary.ReturnedByTier.GetValueOrDefault("etl")}, sql {summary.ReturnedByTier.GetValueOrDefault("sql")}."));
         Console.MarkupLine(Markup.Escape($"Skipped {summary.Isolated} isolated, {summary.WithoutDependencies} without dependencies, {summary.Technical} technical and {summary.Undeployable} undeployable end points; merged {summary.Grouped} into related candidates."));
         Console.DimLine($"Output: {outcome.OutputPath}");
         Console.Success("Candidates ready.");

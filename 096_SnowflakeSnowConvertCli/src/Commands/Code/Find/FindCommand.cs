@@ -56,7 +56,7 @@ public class FindCommand : SimpleCommandBase<FindCommandSettings>
         var matched = filterResult.Data.ToList();
         // Results are capped at 100. For example, 250 matches show the first 100, and truncated is
         // set so callers know the list is partial.
-        var truncated = matched.Count > 100;
+        var truncated = !settings.NoLimit && matched.Count > 100;
         if (truncated)
         {
             matched = matched.Take(100).ToList();
