@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Parsers.Coco;
-using MiniJava.Comments;
+using Zenletia.Parsers.Coco;
 using Miberia.Common.Collections;
 using System;
 
@@ -61,7 +60,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
         /// <summary>
         /// Every token passes through unchanged, and no token is dropped or rewritten.
         /// </summary>
-        protected override bool FilterTokens(ref Token tk, Scanner scanner)
+        protected override bool FilterTokens(ref Token tk, Zenletia.Common.Tools.Parser.Scanner scanner)
         {
             return true;
         }

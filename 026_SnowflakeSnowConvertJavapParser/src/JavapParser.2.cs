@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Parsers.Coco;
 using Snowflake.SnowConvert.Scala.AST;
@@ -15,12 +14,12 @@ namespace Snowflake.SnowConvert.Javap.Parser
         {
         }
 
-        protected override Scanner CreateScanner(Buffer buffer)
+        protected override Scanner CreateScanner(Zenletia.Parsers.Coco.Buffer buffer)
         {
             return new Scanner(buffer);
         }
 
-        protected override CommentsFilter CreateCommentsFilter(Scanner scanner)
+        protected override Zenletia.Common.Tools.Parser.CommentsFilter CreateCommentsFilter(Zenletia.Common.Tools.Parser.Scanner scanner)
         {
             return new CommentsFilter(this);
         }
@@ -32,10 +31,10 @@ namespace Snowflake.SnowConvert.Javap.Parser
             if (unit == null)
             {
                 var root = CreateCommentedRoot();
-                return new SclSource(CreateSourceMetadata(root, out _), root);
+                return new SclSource(CreateSourceMetadata(root), root);
             }
 
-            return new SclSource(CreateSourceMetadata(unit, out _), unit);
+            return new SclSource(CreateSourceMetadata(unit), unit);
         }
 
         protected override SclSource ParseSource()
@@ -43,7 +42,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
             return CreateSource(Unit(CommentsFilter.ScanAll()));
         }
 
-        public SclTemplateStat ParseField(Buffer code, System.Threading.CancellationToken cancellationToken, bool insideInterface)
+        public SclTemplateStat ParseField(Zenletia.Parsers.Coco.Buffer code, System.Threading.CancellationToken cancellationToken, bool insideInterface)
         {
             // Initialises without a file name and parses a single member. The insideInterface flag
             // decides between a declaration and a definition.
@@ -115,7 +114,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
             // and two dots, and a single id gives no dots.
             var dots = ids.Skip(1).Select(x => SclEmit.Instance.Dot()).ToArray();
             SclPath1[] seqIds = ids;
-            return new SclSimpleTypeStableId(new SclStableId(Sequence.Create(seqIds, dots)));
+            return new SclSimpleTypeStableId(new SclStableId(new Sequence<SclPath1, SclDot>(seqIds, dots)));
         }
 
         private SclSimpleTypeTypeArgs GetSclSimpleTypeTypeArgs(SclQualId qualId, SclTypeArgs typeArgs)
@@ -202,7 +201,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
         protected virtual SclWith ToWith(Token tk)
         {
             if (tk == null) return null;
-            return new SclWith(CreateAtomMetadata(tk, out _));
+            return new SclWith(ref CreateAtomMetadata(tk, out _));
         }
 
         protected virtual SclSemi ToSemi(Token tk)
@@ -211,7 +210,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
             // Token kind 21 becomes a newline separator and any other kind an explicit semicolon,
             // so both forms keep their original layout.
             return new SclSemi(tk.kind == 21 ? Semi.NewLine : Semi.Semicolon,
-                CreateAtomMetadata(tk, out _));
+                ref CreateAtomMetadata(tk, out _));
         }
 
         protected virtual Sequence<T, SclDot> ToDotSeq<T>(IList<T> items, IList<Token> dots)
@@ -238,7 +237,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
         protected virtual SclComma ToComma(Token tk)
         {
             if (tk == null) return null;
-            return new SclComma(CreateAtomMetadata(tk, out _));
+            return new SclComma(ref CreateAtomMetadata(tk, out _));
         }
 
         private static T Nop<T>(T x) => x;
@@ -251,43 +250,43 @@ namespace Snowflake.SnowConvert.Javap.Parser
         private SclKeyword ToAtom(Token tk, Keyword kind)
         {
             if (tk == null) return null;
-            return new SclKeyword(kind, CreateAtomMetadata(tk, out _));
+            return new SclKeyword(kind, ref CreateAtomMetadata(tk, out _));
         }
 
         private SclPunctuator ToAtom(Token tk, Punctuator kind)
         {
             if (tk == null) return null;
-            return new SclPunctuator(kind, CreateAtomMetadata(tk, out _));
+            return new SclPunctuator(kind, ref CreateAtomMetadata(tk, out _));
         }
 
         private SclIdent ToIdent(Token tk)
         {
             if (tk == null) return null;
-            return new SclIdent(GetIdent(tk.val), CreateAtomMetadata(tk, out _));
+            return new SclIdent(GetIdent(tk.val), ref CreateAtomMetadata(tk, out _));
         }
 
-        private SclDot ToDot(Token tk) => new(CreateAtomMetadata(tk, out _));
+        private SclDot ToDot(Token tk) => new(ref CreateAtomMetadata(tk, out _));
 
         private SclTemplateStat CreateConstructor(IList<Token> modifiers, Token lp, SclParams @params, Token rp)
         {
-            var clause = new SclParamClause(ToAtom(lp, Punctuator.LeftParenthesis), @params, ToAtom(rp, Punctuator.RightParenthesis));
+            var clause = new SclParamClause(ToAtom(lp, Punctuator.Lpar), @params, ToAtom(rp, Punctuator.Rpar));
             // The constructor body only calls this() with no arguments, which gives an auxiliary
             // constructor stub that delegates to the primary one.
-            var exprs = new List<SclArgumentExprs> { new SclParArgumentExprs(Punctuator.LeftParenthesis, Option.Empty, Punctuator.RightParenthesis) };
+            var exprs = new List<SclArgumentExprs> { new SclParArgumentExprs(Punctuator.Lpar, Option.Empty, Punctuator.Rpar) };
             var selfInv = new SclSelfInvocation(SclEmit.Instance.Keyword(Keyword.This), exprs.ToSeq());
-            var constBlock = new SclFunDefConstrBlock(new SclConstrBlock(Punctuator.LeftBraces, selfInv, Sequence<SclSemiBlockStat>.Empty, Punctuator.RightBraces));
+            var constBlock = new SclFunDefConstrBlock(new SclConstrBlock(Punctuator.Lbrace, selfInv, Sequence<SclSemiBlockStat>.Empty, Punctuator.Rbrace));
             var fun = new SclFunDefConstr(SclEmit.Instance.Keyword(Keyword.This), clause, Option.Empty, constBlock);
             return CreateTemplateStatDef(modifiers, new SclDefFunDef(SclEmit.Instance.Keyword(Keyword.Def), fun));
         }
 
         private SclTypeParamClause CreateGenericClause(IList<SclVariantTypeParam> itms, IList<Token> commas)
         {
-            return new SclTypeParamClause(SclEmit.Instance.Punctuator(Punctuator.LeftBracket), ToCommaSeq(itms, commas), SclEmit.Instance.Punctuator(Punctuator.RightBracket));
+            return new SclTypeParamClause(SclEmit.Instance.Punctuator(Punctuator.Lbracket), ToCommaSeq(itms, commas), SclEmit.Instance.Punctuator(Punctuator.Rbracket));
         }
 
         private SclFunTypeParamClause CreateGenericMethodClause(IList<SclTypeParam> itms, IList<Token> commas)
         {
-            return new SclFunTypeParamClause(SclEmit.Instance.Punctuator(Punctuator.LeftBracket), ToCommaSeq(itms, commas), SclEmit.Instance.Punctuator(Punctuator.RightBracket));
+            return new SclFunTypeParamClause(SclEmit.Instance.Punctuator(Punctuator.Lbracket), ToCommaSeq(itms, commas), SclEmit.Instance.Punctuator(Punctuator.Rbracket));
         }
 
         private SclVariantTypeParam CreateGenericType(SclTypeParam typ)
@@ -298,7 +297,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
         private SclTypeParam CreateTypeParam(SclIdent id, Token ext, SclType typ)
         {
 
-            var p = SclEmit.Instance.Operator(Operator.Upper);
+            var p = SclEmit.Instance.Operator(Operator.UpperType);
             // The upper bound <: is attached only when an extends token was seen. Otherwise the
             // type parameter is unbounded and typ is ignored.
             return ext != null ?

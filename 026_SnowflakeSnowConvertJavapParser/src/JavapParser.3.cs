@@ -3,21 +3,19 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Linq;
 
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Tools.Report;
 
-using Snowflake.SnowConvert.Scala.Symbols;
 
 using Snowflake.SnowConvert.Scala.AST;
 using Zenletia.Common.AST;
 
-using FailTest = Artinsoft.Matchine.Runtime.FailTest;
+using FailTest = Zenletia.Matchine.Runtime.FailTest;
 
 namespace Snowflake.SnowConvert.Javap.Parser 
 {
@@ -28,7 +26,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
         /// absent modifier passes through. Only abstract and final are accepted; any other kind
         /// throws rather than being dropped.
         /// </summary>
-        private SclLocalModifierKeyword ToLocalModifierKeyword(Artinsoft.Parsers.Coco.Token tk)
+        private SclLocalModifierKeyword ToLocalModifierKeyword(Zenletia.Parsers.Coco.Token tk)
         {
             if (tk == null)
                 return null;
@@ -57,10 +55,10 @@ namespace Snowflake.SnowConvert.Javap.Parser
         /// tokens after the declaration make the whole unit fail with null, even though the
         /// declaration itself parsed.
         /// </summary>
-        private Snowflake.SnowConvert.Scala.AST.SclUnit Unit(IEnumerable<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.Scala.AST.SclUnit Unit(IEnumerable<Zenletia.Parsers.Coco.Token> s)
         {
             IList<Snowflake.SnowConvert.Scala.AST.SclIdent> pkgs = null;
-            CursorForEnum<Artinsoft.Parsers.Coco.Token> s1 = default;
+            CursorForEnum<Zenletia.Parsers.Coco.Token> s1 = default;
             int pos0 = 0;
             if (AllocOps.MλAlloc(s, ref s1))
             {
@@ -69,7 +67,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
                 // Rollback returns to the mark, and on success Sync and Commit move the cursor
                 // past what the sub-rule consumed.
                 s1.c.Save();
-                Fragment<Artinsoft.Parsers.Coco.Token> s2 = default;
+                Fragment<Zenletia.Parsers.Coco.Token> s2 = default;
                 s2 = s1.c.CreateFragment();
 
                 Snowflake.SnowConvert.Scala.AST.SclTopStatTmplDef r = default;
@@ -103,14 +101,14 @@ namespace Snowflake.SnowConvert.Javap.Parser
         /// Parses zero or more modifiers, then a class or interface declaration, then an optional
         /// trailing semicolon.
         /// </summary>
-        private Snowflake.SnowConvert.Scala.AST.SclTopStatTmplDef TypeDecl(in Fragment<Artinsoft.Parsers.Coco.Token> s, out IList<Snowflake.SnowConvert.Scala.AST.SclIdent> pkgs)
+        private Snowflake.SnowConvert.Scala.AST.SclTopStatTmplDef TypeDecl(in Fragment<Zenletia.Parsers.Coco.Token> s, out IList<Snowflake.SnowConvert.Scala.AST.SclIdent> pkgs)
         {
             pkgs = null;
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> s1 = default;
+            CursorForFragment<Zenletia.Parsers.Coco.Token> s1 = default;
             uint state0 = 0u;
             int pos0 = 0;
-            Artinsoft.Parsers.Coco.Token mod = default;
-            IList<Artinsoft.Parsers.Coco.Token> mod1 = default;
+            Zenletia.Parsers.Coco.Token mod = default;
+            IList<Zenletia.Parsers.Coco.Token> mod1 = default;
             Snowflake.SnowConvert.Scala.AST.SclTopStatTmplDef r = default;
             Snowflake.SnowConvert.Scala.AST.SclTopStatTmplDef r1 = default;
             int modCount = 0;
@@ -118,7 +116,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
             {
                 pos0 = s1.c.RootIndex;
                 modCount = ((mod1 == null) ? 0 : mod1.Count);
-                Fragment<Artinsoft.Parsers.Coco.Token> s2 = default;
+                Fragment<Zenletia.Parsers.Coco.Token> s2 = default;
                 // Greedy loop. Modifiers are collected until Modifier fails, so a declaration with
                 // no modifiers still reaches the inner TypeDecl with mod1 left null.
                 while (true)
@@ -141,7 +139,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
                 // match, so a failed attempt leaves no stray entry.
                 MatcherOps.SetLength(mod1, modCount);
                 s1.c.Save();
-                IList<Artinsoft.Parsers.Coco.Token> mod2 = mod1;
+                IList<Zenletia.Parsers.Coco.Token> mod2 = mod1;
                 s2 = s1.c.CreateFragment();
                 // The declaration is mandatory. If it fails, the modifiers already consumed are
                 // rolled back too.
@@ -198,14 +196,14 @@ namespace Snowflake.SnowConvert.Javap.Parser
         /// Tries a class declaration first and then an interface, on a fresh cursor each time. The
         /// same modifier list is wrapped around whichever one matches.
         /// </summary>
-        private Snowflake.SnowConvert.Scala.AST.SclTopStatTmplDef TypeDecl(IList<Artinsoft.Parsers.Coco.Token> mod, in Fragment<Artinsoft.Parsers.Coco.Token> s, out IList<Snowflake.SnowConvert.Scala.AST.SclIdent> pkgs)
+        private Snowflake.SnowConvert.Scala.AST.SclTopStatTmplDef TypeDecl(IList<Zenletia.Parsers.Coco.Token> mod, in Fragment<Zenletia.Parsers.Coco.Token> s, out IList<Snowflake.SnowConvert.Scala.AST.SclIdent> pkgs)
         {
             pkgs = null;
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> s1 = default;
+            CursorForFragment<Zenletia.Parsers.Coco.Token> s1 = default;
             int pos0 = 0;
             Snowflake.SnowConvert.Scala.AST.SclTmplDef r = default;
             Snowflake.SnowConvert.Scala.AST.SclTmplDef r1 = default;
-            Fragment<Artinsoft.Parsers.Coco.Token> s2 = default;
+            Fragment<Zenletia.Parsers.Coco.Token> s2 = default;
             if (s.MλAlloc(ref s1))
             {
                 pos0 = s1.c.RootIndex;
@@ -259,22 +257,22 @@ namespace Snowflake.SnowConvert.Javap.Parser
         /// Parses the keyword interface, a qualified name, an optional generic clause, an optional
         /// extends list of one or more comma-separated types, and a body.
         /// </summary>
-        private Snowflake.SnowConvert.Scala.AST.SclTmplDefTraitDef InterfaceDecl(in Fragment<Artinsoft.Parsers.Coco.Token> s, out IList<Snowflake.SnowConvert.Scala.AST.SclIdent> pkgs)
+        private Snowflake.SnowConvert.Scala.AST.SclTmplDefTraitDef InterfaceDecl(in Fragment<Zenletia.Parsers.Coco.Token> s, out IList<Snowflake.SnowConvert.Scala.AST.SclIdent> pkgs)
         {
             pkgs = null;
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> s1 = default;
+            CursorForFragment<Zenletia.Parsers.Coco.Token> s1 = default;
             uint state0 = 0u;
             int pos0 = 0;
             Snowflake.SnowConvert.Scala.AST.SclQualId qualId = default;
             Snowflake.SnowConvert.Scala.AST.SclQualId qualId1 = default;
             Snowflake.SnowConvert.Scala.AST.SclTypeParamClause typeParams = default;
             Snowflake.SnowConvert.Scala.AST.SclTypeParamClause typeParams1 = default;
-            Artinsoft.Parsers.Coco.Token ext = default;
+            Zenletia.Parsers.Coco.Token ext = default;
             IList<Snowflake.SnowConvert.Scala.AST.SclAnnotType> annotTypeExt = default;
-            IList<Artinsoft.Parsers.Coco.Token> commas = default;
+            IList<Zenletia.Parsers.Coco.Token> commas = default;
             Snowflake.SnowConvert.Scala.AST.SclTemplateBody r = default;
             Snowflake.SnowConvert.Scala.AST.SclTemplateBody r1 = default;
-            (IList<Artinsoft.Parsers.Coco.Token> commas, IList<Snowflake.SnowConvert.Scala.AST.SclAnnotType> qualIds, Artinsoft.Parsers.Coco.Token ext) extendsBackup = default;
+            (IList<Zenletia.Parsers.Coco.Token> commas, IList<Snowflake.SnowConvert.Scala.AST.SclAnnotType> qualIds, Zenletia.Parsers.Coco.Token ext) extendsBackup = default;
             Snowflake.SnowConvert.Scala.AST.SclTypeParamClause typeParamsBackup = typeParams1;
             if (!s.MλAlloc(ref s1))
             {
@@ -298,7 +296,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
 
             this.MλMatched(s1.c.Value);
             s1.c.Save();
-            Fragment<Artinsoft.Parsers.Coco.Token> s2 = default;
+            Fragment<Zenletia.Parsers.Coco.Token> s2 = default;
             s2 = s1.c.CreateFragment();
 
             qualId = QualIdent(in s2);
@@ -362,7 +360,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
                         s2 = s1.c.CreateFragment();
                         // The minimum count is 1, so a bare extends with no type fails and extends
                         // is treated as absent.
-                        if (FailTest.Nullable.MatcherOps.MλIsFail(this.Seq<Snowflake.SnowConvert.Scala.AST.SclAnnotType, Snowflake.SnowConvert.Javap.Parser.JavapParser>(this, ref s2, (Snowflake.SnowConvert.Javap.Parser.JavapParser p, Fragment<Artinsoft.Parsers.Coco.Token> element) => p.AnnotType(in element), Tokens._COMMA, ref annotTypeExt, ref commas, false, 1, int.MaxValue)))
+                        if (FailTest.Nullable.MatcherOps.MλIsFail(this.Seq<Snowflake.SnowConvert.Scala.AST.SclAnnotType, Snowflake.SnowConvert.Javap.Parser.JavapParser>(this, ref s2, (Snowflake.SnowConvert.Javap.Parser.JavapParser p, Fragment<Zenletia.Parsers.Coco.Token> element) => p.AnnotType(in element), Tokens._COMMA, ref annotTypeExt, ref commas, false, 1, int.MaxValue)))
                         {
                             s1.c.Rollback();
                         }
@@ -443,26 +441,26 @@ namespace Snowflake.SnowConvert.Javap.Parser
         /// single-type extends, an optional comma-separated implements list of one or more types,
         /// and a body.
         /// </summary>
-        private Snowflake.SnowConvert.Scala.AST.SclTmplDef ClassDecl(in Fragment<Artinsoft.Parsers.Coco.Token> s, out IList<Snowflake.SnowConvert.Scala.AST.SclIdent> pkgs)
+        private Snowflake.SnowConvert.Scala.AST.SclTmplDef ClassDecl(in Fragment<Zenletia.Parsers.Coco.Token> s, out IList<Snowflake.SnowConvert.Scala.AST.SclIdent> pkgs)
         {
             pkgs = null;
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> s1 = default;
+            CursorForFragment<Zenletia.Parsers.Coco.Token> s1 = default;
             uint state0 = 0u;
             int pos0 = 0;
             Snowflake.SnowConvert.Scala.AST.SclQualId qualId = default;
             Snowflake.SnowConvert.Scala.AST.SclQualId qualId1 = default;
             Snowflake.SnowConvert.Scala.AST.SclTypeParamClause typeParams = default;
             Snowflake.SnowConvert.Scala.AST.SclTypeParamClause typeParams1 = default;
-            Artinsoft.Parsers.Coco.Token ext = default;
+            Zenletia.Parsers.Coco.Token ext = default;
             Snowflake.SnowConvert.Scala.AST.SclAnnotType annotTypeExt = default;
             Snowflake.SnowConvert.Scala.AST.SclAnnotType annotTypeExt1 = default;
-            Artinsoft.Parsers.Coco.Token imp = default;
+            Zenletia.Parsers.Coco.Token imp = default;
             IList<Snowflake.SnowConvert.Scala.AST.SclAnnotType> annotTypeImps = default;
-            IList<Artinsoft.Parsers.Coco.Token> commas = default;
+            IList<Zenletia.Parsers.Coco.Token> commas = default;
             Snowflake.SnowConvert.Scala.AST.SclTemplateBody r = default;
             Snowflake.SnowConvert.Scala.AST.SclTemplateBody r1 = default;
-            (IList<Artinsoft.Parsers.Coco.Token> commas, IList<Snowflake.SnowConvert.Scala.AST.SclAnnotType> annotTypeImps, Artinsoft.Parsers.Coco.Token imp) implementsBackup = default;
-            (Snowflake.SnowConvert.Scala.AST.SclAnnotType annotTypeExt, Artinsoft.Parsers.Coco.Token ext) extendsBackup = default;
+            (IList<Zenletia.Parsers.Coco.Token> commas, IList<Snowflake.SnowConvert.Scala.AST.SclAnnotType> annotTypeImps, Zenletia.Parsers.Coco.Token imp) implementsBackup = default;
+            (Snowflake.SnowConvert.Scala.AST.SclAnnotType annotTypeExt, Zenletia.Parsers.Coco.Token ext) extendsBackup = default;
             Snowflake.SnowConvert.Scala.AST.SclTypeParamClause typeParamsBackup = typeParams1;
             if (!s.MλAlloc(ref s1))
             {
@@ -484,7 +482,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
 
             this.MλMatched(s1.c.Value);
             s1.c.Save();
-            Fragment<Artinsoft.Parsers.Coco.Token> s2 = default;
+            Fragment<Zenletia.Parsers.Coco.Token> s2 = default;
             s2 = s1.c.CreateFragment();
 
             qualId = QualIdent(in s2);
@@ -589,7 +587,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
                             s2 = s1.c.CreateFragment();
                             // The implements list needs at least one type. The separating commas
                             // are collected but are not passed to CreateClassDecl.
-                            if (FailTest.Nullable.MatcherOps.MλIsFail(this.Seq<Snowflake.SnowConvert.Scala.AST.SclAnnotType, Snowflake.SnowConvert.Javap.Parser.JavapParser>(this, ref s2, (Snowflake.SnowConvert.Javap.Parser.JavapParser p, Fragment<Artinsoft.Parsers.Coco.Token> element) => p.AnnotType(in element), Tokens._COMMA, ref annotTypeImps, ref commas, false, 1, int.MaxValue)))
+                            if (FailTest.Nullable.MatcherOps.MλIsFail(this.Seq<Snowflake.SnowConvert.Scala.AST.SclAnnotType, Snowflake.SnowConvert.Javap.Parser.JavapParser>(this, ref s2, (Snowflake.SnowConvert.Javap.Parser.JavapParser p, Fragment<Zenletia.Parsers.Coco.Token> element) => p.AnnotType(in element), Tokens._COMMA, ref annotTypeImps, ref commas, false, 1, int.MaxValue)))
                             {
                                 s1.c.Rollback();
                             }
@@ -680,16 +678,16 @@ namespace Snowflake.SnowConvert.Javap.Parser
         /// Outer&lt;T&gt;.Inner; the prefix and suffix names are merged and the type arguments are
         /// discarded. The second alternative is a qualified name with optional type arguments.
         /// </summary>
-        private Snowflake.SnowConvert.Scala.AST.SclAnnotType AnnotType(in Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.Scala.AST.SclAnnotType AnnotType(in Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> s1 = default;
+            CursorForFragment<Zenletia.Parsers.Coco.Token> s1 = default;
             uint state0 = 0u;
             int pos0 = 0;
             Snowflake.SnowConvert.Scala.AST.SclQualId prefix = default;
             Snowflake.SnowConvert.Scala.AST.SclQualId prefix1 = default;
             Snowflake.SnowConvert.Scala.AST.SclQualId suffix = default;
             Snowflake.SnowConvert.Scala.AST.SclQualId suffix1 = default;
-            Fragment<Artinsoft.Parsers.Coco.Token> s2 = default;
+            Fragment<Zenletia.Parsers.Coco.Token> s2 = default;
             if (s.MλAlloc(ref s1))
             {
                 pos0 = s1.c.RootIndex;

@@ -1,15 +1,12 @@
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Util;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Parsers.Coco;
 using System.Collections.Generic;
 using System.Linq;
-using TokenList = System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token>;
-using N = Snowflake.SnowConvert.Scala.AST.NoneNode;
-using AST = Snowflake.SnowConvert.Scala.AST.SclAstFactory;
+using TokenList = System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token>;
 using Snowflake.SnowConvert.Scala.AST;
 
 #pragma warning disable 162 // Unreachable code
@@ -50,7 +47,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
                         // opening bracket.
                         var fs1 = c.c.CreateFragment();
 
-                        if(!(Seq<SclVariantTypeParam, JavapParser>(ref fs1,  new SequenceElementParser<SclVariantTypeParam, JavapParser>((JavapParser p, in Fragment<Token> s2) => p.GenericType(in s2)), Tokens._COMMA, out t, out x)))
+                        if(!(Seq<SclVariantTypeParam, JavapParser>(fs1,  new SequenceElementParser<SclVariantTypeParam, JavapParser>((JavapParser p, Fragment<Token> s2) => p.GenericType(in s2)), Tokens._COMMA, out t, out x).IsSuccess))
                         {
                             c.c.Rollback();
                         }
@@ -115,7 +112,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
                         c.c.Save();
                         var fs1 = c.c.CreateFragment();
 
-                        if(!(Seq<SclTypeParam, JavapParser>(ref fs1,  new SequenceElementParser<SclTypeParam, JavapParser>((JavapParser p, in Fragment<Token> s2) => p.TypeParam(in s2)), Tokens._COMMA, out t, out x)))
+                        if(!(Seq<SclTypeParam, JavapParser>(fs1,  new SequenceElementParser<SclTypeParam, JavapParser>((JavapParser p, Fragment<Token> s2) => p.TypeParam(in s2)), Tokens._COMMA, out t, out x).IsSuccess))
                         {
                             c.c.Rollback();
                         }
@@ -415,7 +412,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
 
                             c.c.Sync();
                             c.c.Commit();
-                            Artinsoft.Matchine.Runtime.MatcherOps.AddBinding(ref x, t);
+                            Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref x, t);
                             anon2 = (x == null ? 0 : x.Count);
                             continue;
                         } 
@@ -529,7 +526,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
 
                     c.c.Sync();
                     c.c.Commit();
-                    Artinsoft.Matchine.Runtime.MatcherOps.AddBinding(ref t, q);
+                    Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref t, q);
                     anon2 = (t == null ? 0 : t.Count);
                     continue;
                 } 
@@ -732,7 +729,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
 
                             c.c.Sync();
                             c.c.Commit();
-                            Artinsoft.Matchine.Runtime.MatcherOps.AddBinding(ref anon3, anon2);
+                            Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref anon3, anon2);
                             anon4 = (anon3 == null ? 0 : anon3.Count);
                             continue;
                         } 

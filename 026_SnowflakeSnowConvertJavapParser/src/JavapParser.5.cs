@@ -4,17 +4,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Zenletia.Common.Tools.Lexer;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Parsers.Coco;
 using Snowflake.SnowConvert.Scala.AST;
-using Artinsoft.Matchine.Runtime.Collections;
-using Zenletia.Common.Extensions;
-using Artinsoft.Matchine.Runtime.Matcher;
-using static Artinsoft.Matchine.Runtime.MatcherOps;
-using NullableFailTest = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
-using ResultFailTest = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using static Zenletia.Matchine.Runtime.MatcherOps;
+using NullableFailTest = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using ResultFailTest = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 namespace Snowflake.SnowConvert.Javap.Parser
 {
 public partial class JavapParser : BaseParser<SclSource>

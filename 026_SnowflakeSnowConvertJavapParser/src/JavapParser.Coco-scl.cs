@@ -23,11 +23,11 @@ namespace Snowflake.SnowConvert.Javap.Parser
             var pattern2s = GetSequence(new List<SclPattern2> { pattern2Pattern3 }, ToComma, 28);
             var exprPath = new SclPath1Id(SclEmit.Instance.Ident(EnumValue));
             var expr = new SclExpr1PostfixExpr(new SclPostfixExpr(
-                new SclPrefixSimpleExpr(new SclSimpleExpr(new SclSingleExprPath(new SclPath(new List<SclPath1> { exprPath }))), SequenceExt.ToSeq(new List<SclTailExpr>())),
+                new SclPrefixSimpleExpr(new SclSimpleExpr(new SclSingleExprPath(new SclPath(new List<SclPath1> { exprPath })), SequenceExt.ToSeq(new List<SclTailExpr>()))),
                 Option.Empty));
             SclExprExpr1 expr1 = new SclExprExpr1(Sequence<SclPunctuator>.Empty, expr);
             var patDef = new SclPatDef(pattern2s, Option.Empty,
-                SclEmit.Instance.Operator(Operator.VariableAssignation), expr1);
+                SclEmit.Instance.Operator(Operator.Assign), expr1);
             var defVal = new SclDefPatVarDef(new SclPatVarDefVal(SclEmit.Instance.Keyword(Keyword.Val), patDef));
             return new SclBlockStatDef(SequenceExt.ToSeq(new List<SclAnnotation>()),
                 Option.Empty,
@@ -138,7 +138,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
             arry.RemoveAt(0);
             var qualId = new SclQualId(new List<SclIdent> { ArrayId });
             var types = new SclTypes(new List<SclType> { type });
-            var typeArgs = new SclTypeArgs(SclEmit.Instance.Punctuator(Punctuator.SquareBracketOpen), types, SclEmit.Instance.Punctuator(Punctuator.SquareBracketClose));
+            var typeArgs = new SclTypeArgs(SclEmit.Instance.Punctuator(Punctuator.Lbracket), types, SclEmit.Instance.Punctuator(Punctuator.Rbracket));
             return CreateType(qualId, arry, typeArgs);
         }
         /// <summary>
@@ -156,7 +156,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
         private SclTypeArgs CreateTypeArgs(IList<SclType> itms)
         {
             var types = new SclTypes(GetSequence(itms, ToComma, 28));
-            return new SclTypeArgs(Punctuator.SquareBracketOpen, types, Punctuator.SquareBracketClose);
+            return new SclTypeArgs(Punctuator.Lbracket, types, Punctuator.Rbracket);
         }
 
         /// <summary>
@@ -168,7 +168,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
             SclParamType modifier;
             if (elipsis != null)
             {
-                var asterix = SclEmit.Instance.Operator(Operator.MimosOrStar);
+                var asterix = SclEmit.Instance.Operator(Operator.Multiply);
                 modifier = new SclParamTypeTypeAsterix(type, asterix);
             }
             else
@@ -193,7 +193,7 @@ namespace Snowflake.SnowConvert.Javap.Parser
         private SclDclFunDcl CreateMethodDeclaration(SclFunTypeParamClause gen, SclType type, SclIdent ident, SclParams @params)
         {
             var defKeyword = SclEmit.Instance.Keyword(Keyword.Def);
-            var paramClause = new SclParamClause(Punctuator.Parenthesis, @params, Punctuator.ParenthesisClose);
+            var paramClause = new SclParamClause(Punctuator.Lpar, @params, Punctuator.Rpar);
             var paramClauses = new SclParamClauses(new List<SclParamClause> { paramClause }, Option<SclImplicitParams>.Empty);
             var funSig = new SclFunSig(ident, Option.New(gen), paramClauses);
             var colonType = new SclColonType(Punctuator.Colon, type);
@@ -206,11 +206,11 @@ namespace Snowflake.SnowConvert.Javap.Parser
         /// </summary>
         private SclDefFunDef CreateMethodDefinition(SclFunTypeParamClause gen, SclType type, SclIdent ident, SclParams @params)
         {
-            var operatorAssignment = SclEmit.Instance.Operator(Operator.VariableAssignation);
+            var operatorAssignment = SclEmit.Instance.Operator(Operator.Assign);
             var defKeyword = SclEmit.Instance.Keyword(Keyword.Def);
             var blockExpr = new SclPostfixExpr(new SclPrefixSimpleExpr(new SclSimpleExpr(new SclSingleExprBlockExpr(
-                new SclBlockExprBlock(Punctuator.OpenBrackets, Option<SclBlock>.Empty, Punctuator.CloseBrackets))), SequenceExt.ToSeq(new List<SclTailExpr>())), Option<SclIdent>.Empty);
-            var paramClause = new SclParamClause(Punctuator.Parenthesis, @params, Punctuator.ParenthesisClose);
+                new SclBlockExprBlock(Punctuator.Lbrace, Option<SclBlock>.Empty, Punctuator.Rbrace)), SequenceExt.ToSeq(new List<SclTailExpr>()))), Option<SclIdent>.Empty);
+            var paramClause = new SclParamClause(Punctuator.Lpar, @params, Punctuator.Rpar);
             var paramClauses = new SclParamClauses(new List<SclParamClause> { paramClause }, Option<SclImplicitParams>.Empty);
             var funSig = new SclFunSig(ident, Option.New(gen), paramClauses);
             var colonType = new SclColonType(Punctuator.Colon, type);

@@ -24,7 +24,7 @@ namespace Snowflake.SnowConvert.Javap.Parser{
 			//Creating compilationUnit
 			var topStat = new Scl::SclTopStatSeq(new List<Scl::SclTopStatTmplDef> { tmplDfs }.ToList<Scl::SclTopStat>());
 			// The unit ends with an explicit Eof punctuator after its top-level statement.
-			Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclPunctuator> punctuatorSequence = Sequence.Create(Scl::SclEmit.Instance.Punctuator(Scl::Punctuator.Eof));
+			Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclPunctuator> punctuatorSequence = Sequence.Create(Scl::SclEmit.Instance.Punctuator(Scl::Punctuator.NewLine));
 			return new Scl::SclUnit(packageSequence, punctuatorSequence, topStat);
 		}
 		Scl::SclTemplateBody CreateBody(Token lb, IList<Scl::SclTemplateStat> stats, Token rb) {
@@ -32,9 +32,9 @@ namespace Snowflake.SnowConvert.Javap.Parser{
 			// pair of braces with no statements.
 			if (stats != null) {
 				var templateStatSeq = GetSequence(stats.ToList(), ToSemi, 21);
-				return new Scl::SclTemplateBody(ToAtom(lb, Scl::Punctuator.LeftBrace), Option.Empty, templateStatSeq, ToAtom(rb, Scl::Punctuator.RightBrace));
+				return new Scl::SclTemplateBody(ToAtom(lb, Scl::Punctuator.Lbrace), Option.Empty, templateStatSeq, ToAtom(rb, Scl::Punctuator.Rbrace));
 			} else {
-				return new Scl::SclTemplateBody(ToAtom(lb, Scl::Punctuator.LeftBrace), Option.Empty, new List<Scl::SclTemplateStat>(), ToAtom(rb, Scl::Punctuator.RightBrace));
+				return new Scl::SclTemplateBody(ToAtom(lb, Scl::Punctuator.Lbrace), Option.Empty, new List<Scl::SclTemplateStat>(), ToAtom(rb, Scl::Punctuator.Rbrace));
 			}
 		}
 		Scl::SclTmplDef CreateClassDecl(Scl::SclQualId qId1, Scl::SclTypeParamClause gen1, Token ext, Scl::SclAnnotType annotTypeExt, Token imp, IList<Scl::SclAnnotType> annotTypeImps, Scl::SclTemplateBody body, out IList<Scl::SclIdent> package) {
@@ -109,10 +109,10 @@ namespace Snowflake.SnowConvert.Javap.Parser{
 			List<Scl::SclTemplateStat> templateStats = body.TemplateStats.ToList();
 			IList<Scl::SclBlockStat> blockStats = GetEnumBlockStats(templateStats, ident);
 			Scl::SclBlock block = new Scl::SclBlock(this.GetSequence(blockStats, ToSemi, 21), Option.Empty);
-			var blockExpr = new Scl::SclBlockExprBlock(Scl::Punctuator.LeftBrace, block, Scl::Punctuator.RightBrace);
+			var blockExpr = new Scl::SclBlockExprBlock(Scl::Punctuator.Lbrace, block, Scl::Punctuator.Rbrace);
 			var argExprBlockExpr = new Scl::SclArgumentExprsBlockExpr(blockExpr);
 			List<Scl::SclArgumentExprs> argExprs = new List<Scl::SclArgumentExprs>() { argExprBlockExpr };
-			var constr = new Scl::SclConstr(GetAnnotType(enumerationQualId, (Scl::SclIdent) null), argExprs);
+			var constr = new Scl::SclConstr(GetAnnotType(enumerationQualId, (Scl::SclTypeArgs) null), argExprs);
 			var parents = new Scl::SclClassParents(constr, new List<Scl::SclWithAnnotType>());
 			// The object template has no body of its own; everything lives in the constructor
 			// block built above.
@@ -151,7 +151,7 @@ namespace Snowflake.SnowConvert.Javap.Parser{
 			// element and prints no with separator.
 			var withList = new List<Scl::SclAnnotType>{ new Scl::SclAnnotType(new Scl::SclSimpleTypeStableId(new Scl.SclStableId(valuePath1)), new List<Scl.SclAnnotation>().ToSeq()) };
 			Sequence<Scl::SclAnnotType, Scl::SclWith> withAnnotTypes = GetSequence(withList, ToWith, 20);
-			var infixOperator = Scl::SclEmit.Instance.Operator(Scl::Operator.OpAssign);
+			var infixOperator = Scl::SclEmit.Instance.Operator(Scl::Operator.Assign);
 			var infixType = new Scl.SclInfixType(new Scl::SclCompoundTypeAnnotType(withAnnotTypes, Option.Empty), new List<Scl::SclIdCompoundType>().ToSeq());
 			var typeTree = new Scl::SclTypeInfixType(infixType, Option.Empty);
 			var typeDef = new Scl::SclTypeDef(enumIdent, Option.Empty, infixOperator, typeTree);

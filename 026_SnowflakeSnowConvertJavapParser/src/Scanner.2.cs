@@ -1,4 +1,3 @@
-using Location = Zenletia.Common.Tools.Parser.Location;
 #pragma warning disable 162,219
 
 namespace Snowflake.SnowConvert.Javap.Parser
@@ -8,8 +7,6 @@ namespace Snowflake.SnowConvert.Javap.Parser
     /// <summary>
     /// Hides the base charPos; SetScannerBehindT restores this field, not the base one.
     /// </summary>
-    protected new int charPos;
-    protected int tlen;
     /// <summary>
     /// Rewinds the scanner to the character just after token t: reload position, line, column and
     /// char offset from t, then advance tlen characters. tlen must hold the length of t, or the

@@ -20,7 +20,7 @@ namespace Snowflake.SnowConvert.Javap.Parser {
 		protected int tlen;                     // length of current token
 		protected char[] tval = new char[128];  // current token text
 
-		public Scanner (Artinsoft.Parsers.Coco.Buffer buffer) : base(buffer){
+		public Scanner (Zenletia.Parsers.Coco.Buffer buffer) : base(buffer){
 			Init();
 		}
 		void Init(){
@@ -121,7 +121,7 @@ namespace Snowflake.SnowConvert.Javap.Parser {
 			OnNextToken();
 		}
 
-		protected sealed override Artinsoft.Parsers.Coco.Token NextToken() {
+		protected sealed override Zenletia.Parsers.Coco.Token NextToken() {
 			
 			if (base.IsAutoSkip)
 			{

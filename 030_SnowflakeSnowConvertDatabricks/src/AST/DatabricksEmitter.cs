@@ -5,14 +5,9 @@ using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Snowflake.SnowConvert.Json.AST;
 using Snowflake.SnowConvert.Python.AST;
-using Snowflake.SnowConvert.Python.Parser;
 using Snowflake.SnowConvert.Scala.AST;
-using Snowflake.SnowConvert.Scala.Parser;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Parsers.Coco.Buffers;
 using System.Threading;
-using Snowflake.SnowConvert.Json.SourceTokens;
-using FluentAssertions;
 
 namespace Snowflake.SnowConvert.Databricks.AST
 {

@@ -1,6 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Snowflake.SnowConvert.Json.AST;
 using Zenletia.Common.Visitor;
 
@@ -38,7 +38,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// Name is a leaf kind, so each of its handlers defers to the matching Atom handler. An
         /// override that still wants the generic behaviour has to call the base method.
         /// </summary>
-        [DelegateRequest(1, (int)DbxAstTypes.Name, VisitorRequest.Visit)]
+        [DelegateRequest(1, DbxConstants._Name, VisitorRequest.Visit)]
         protected virtual void VisitName(DbxName node, TContext ctx)
         {
             // Calling through this reaches a derived override of VisitAtom. Code added there
@@ -46,25 +46,25 @@ namespace Snowflake.SnowConvert.Databricks.AST
             this.VisitAtom(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Name, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, DbxConstants._Name, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenName(DbxName node, TContext ctx)
         {
             this.BeforeChildrenAtom(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Name, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, DbxConstants._Name, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenName(DbxName node, TContext ctx)
         {
             this.AfterChildrenAtom(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Name, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, DbxConstants._Name, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeName(DbxName node, TContext ctx)
         {
             this.EnterNodeAtom(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Name, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, DbxConstants._Name, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeName(DbxName node, TContext ctx)
         {
             this.ExitNodeAtom(node, ctx);
@@ -73,31 +73,31 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// <summary>
         /// Punctuator nodes share the Atom fallback with Name and Text.
         /// </summary>
-        [DelegateRequest(1, (int)DbxAstTypes.Punctuator, VisitorRequest.Visit)]
+        [DelegateRequest(1, DbxConstants._Punctuator, VisitorRequest.Visit)]
         protected virtual void VisitPunctuator(DbxPunctuator node, TContext ctx)
         {
             this.VisitAtom(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Punctuator, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, DbxConstants._Punctuator, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPunctuator(DbxPunctuator node, TContext ctx)
         {
             this.BeforeChildrenAtom(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Punctuator, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, DbxConstants._Punctuator, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPunctuator(DbxPunctuator node, TContext ctx)
         {
             this.AfterChildrenAtom(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Punctuator, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, DbxConstants._Punctuator, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePunctuator(DbxPunctuator node, TContext ctx)
         {
             this.EnterNodeAtom(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Punctuator, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, DbxConstants._Punctuator, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePunctuator(DbxPunctuator node, TContext ctx)
         {
             this.ExitNodeAtom(node, ctx);
@@ -106,31 +106,31 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// <summary>
         /// Text nodes share the Atom fallback with Name and Punctuator.
         /// </summary>
-        [DelegateRequest(1, (int)DbxAstTypes.Text, VisitorRequest.Visit)]
+        [DelegateRequest(1, DbxConstants._Text, VisitorRequest.Visit)]
         protected virtual void VisitText(DbxText node, TContext ctx)
         {
             this.VisitAtom(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Text, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, DbxConstants._Text, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenText(DbxText node, TContext ctx)
         {
             this.BeforeChildrenAtom(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Text, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, DbxConstants._Text, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenText(DbxText node, TContext ctx)
         {
             this.AfterChildrenAtom(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Text, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, DbxConstants._Text, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeText(DbxText node, TContext ctx)
         {
             this.EnterNodeAtom(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Text, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, DbxConstants._Text, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeText(DbxText node, TContext ctx)
         {
             this.ExitNodeAtom(node, ctx);
@@ -141,7 +141,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// MagicCommandBase handlers. One override there therefore covers all four kinds unless a
         /// narrower override intercepts first.
         /// </summary>
-        [DelegateRequest(1, (int)DbxAstTypes.MagicCommand, VisitorRequest.Visit)]
+        [DelegateRequest(1, DbxConstants._MagicCommand, VisitorRequest.Visit)]
         protected virtual void VisitMagicCommand(DbxMagicCommand node, TContext ctx)
         {
             // The call is virtual, so a derived VisitMagicCommandBase runs here, and from there a
@@ -149,25 +149,25 @@ namespace Snowflake.SnowConvert.Databricks.AST
             this.VisitMagicCommandBase(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicCommand, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, DbxConstants._MagicCommand, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMagicCommand(DbxMagicCommand node, TContext ctx)
         {
             this.BeforeChildrenMagicCommandBase(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicCommand, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, DbxConstants._MagicCommand, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMagicCommand(DbxMagicCommand node, TContext ctx)
         {
             this.AfterChildrenMagicCommandBase(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicCommand, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, DbxConstants._MagicCommand, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMagicCommand(DbxMagicCommand node, TContext ctx)
         {
             this.EnterNodeMagicCommandBase(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicCommand, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, DbxConstants._MagicCommand, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMagicCommand(DbxMagicCommand node, TContext ctx)
         {
             this.ExitNodeMagicCommandBase(node, ctx);
@@ -176,31 +176,31 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// <summary>
         /// Python magic commands take the same MagicCommandBase path as the other command kinds.
         /// </summary>
-        [DelegateRequest(1, (int)DbxAstTypes.MagicPythonCommand, VisitorRequest.Visit)]
+        [DelegateRequest(1, DbxConstants._MagicPythonCommand, VisitorRequest.Visit)]
         protected virtual void VisitMagicPythonCommand(DbxMagicPythonCommand node, TContext ctx)
         {
             this.VisitMagicCommandBase(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicPythonCommand, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, DbxConstants._MagicPythonCommand, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMagicPythonCommand(DbxMagicPythonCommand node, TContext ctx)
         {
             this.BeforeChildrenMagicCommandBase(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicPythonCommand, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, DbxConstants._MagicPythonCommand, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMagicPythonCommand(DbxMagicPythonCommand node, TContext ctx)
         {
             this.AfterChildrenMagicCommandBase(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicPythonCommand, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, DbxConstants._MagicPythonCommand, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMagicPythonCommand(DbxMagicPythonCommand node, TContext ctx)
         {
             this.EnterNodeMagicCommandBase(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicPythonCommand, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, DbxConstants._MagicPythonCommand, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMagicPythonCommand(DbxMagicPythonCommand node, TContext ctx)
         {
             this.ExitNodeMagicCommandBase(node, ctx);
@@ -209,31 +209,31 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// <summary>
         /// Scala magic commands take the same MagicCommandBase path as the other command kinds.
         /// </summary>
-        [DelegateRequest(1, (int)DbxAstTypes.MagicScalaCommand, VisitorRequest.Visit)]
+        [DelegateRequest(1, DbxConstants._MagicScalaCommand, VisitorRequest.Visit)]
         protected virtual void VisitMagicScalaCommand(DbxMagicScalaCommand node, TContext ctx)
         {
             this.VisitMagicCommandBase(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicScalaCommand, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, DbxConstants._MagicScalaCommand, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMagicScalaCommand(DbxMagicScalaCommand node, TContext ctx)
         {
             this.BeforeChildrenMagicCommandBase(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicScalaCommand, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, DbxConstants._MagicScalaCommand, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMagicScalaCommand(DbxMagicScalaCommand node, TContext ctx)
         {
             this.AfterChildrenMagicCommandBase(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicScalaCommand, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, DbxConstants._MagicScalaCommand, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMagicScalaCommand(DbxMagicScalaCommand node, TContext ctx)
         {
             this.EnterNodeMagicCommandBase(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicScalaCommand, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, DbxConstants._MagicScalaCommand, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMagicScalaCommand(DbxMagicScalaCommand node, TContext ctx)
         {
             this.ExitNodeMagicCommandBase(node, ctx);
@@ -242,31 +242,31 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// <summary>
         /// SQL magic commands take the same MagicCommandBase path as the other command kinds.
         /// </summary>
-        [DelegateRequest(1, (int)DbxAstTypes.MagicSqlCommand, VisitorRequest.Visit)]
+        [DelegateRequest(1, DbxConstants._MagicSqlCommand, VisitorRequest.Visit)]
         protected virtual void VisitMagicSqlCommand(DbxMagicSqlCommand node, TContext ctx)
         {
             this.VisitMagicCommandBase(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicSqlCommand, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, DbxConstants._MagicSqlCommand, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMagicSqlCommand(DbxMagicSqlCommand node, TContext ctx)
         {
             this.BeforeChildrenMagicCommandBase(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicSqlCommand, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, DbxConstants._MagicSqlCommand, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMagicSqlCommand(DbxMagicSqlCommand node, TContext ctx)
         {
             this.AfterChildrenMagicCommandBase(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicSqlCommand, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, DbxConstants._MagicSqlCommand, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMagicSqlCommand(DbxMagicSqlCommand node, TContext ctx)
         {
             this.EnterNodeMagicCommandBase(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicSqlCommand, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, DbxConstants._MagicSqlCommand, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMagicSqlCommand(DbxMagicSqlCommand node, TContext ctx)
         {
             this.ExitNodeMagicCommandBase(node, ctx);
@@ -276,7 +276,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// Magic elements fall back straight to Element, not to MagicCommandBase. An override on
         /// MagicCommandBase does not reach them.
         /// </summary>
-        [DelegateRequest(1, (int)DbxAstTypes.MagicOtherElement, VisitorRequest.Visit)]
+        [DelegateRequest(1, DbxConstants._MagicOtherElement, VisitorRequest.Visit)]
         protected virtual void VisitMagicOtherElement(DbxMagicOtherElement node, TContext ctx)
         {
             // The call is virtual, so a derived VisitElement also sees every magic,
@@ -284,25 +284,25 @@ namespace Snowflake.SnowConvert.Databricks.AST
             this.VisitElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicOtherElement, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, DbxConstants._MagicOtherElement, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMagicOtherElement(DbxMagicOtherElement node, TContext ctx)
         {
             this.BeforeChildrenElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicOtherElement, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, DbxConstants._MagicOtherElement, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMagicOtherElement(DbxMagicOtherElement node, TContext ctx)
         {
             this.AfterChildrenElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicOtherElement, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, DbxConstants._MagicOtherElement, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMagicOtherElement(DbxMagicOtherElement node, TContext ctx)
         {
             this.EnterNodeElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicOtherElement, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, DbxConstants._MagicOtherElement, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMagicOtherElement(DbxMagicOtherElement node, TContext ctx)
         {
             this.ExitNodeElement(node, ctx);
@@ -311,31 +311,31 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// <summary>
         /// The Python magic element shares the Element fallback with the other magic elements.
         /// </summary>
-        [DelegateRequest(1, (int)DbxAstTypes.MagicPythonElement, VisitorRequest.Visit)]
+        [DelegateRequest(1, DbxConstants._MagicPythonElement, VisitorRequest.Visit)]
         protected virtual void VisitMagicPythonElement(DbxMagicPythonElement node, TContext ctx)
         {
             this.VisitElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicPythonElement, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, DbxConstants._MagicPythonElement, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMagicPythonElement(DbxMagicPythonElement node, TContext ctx)
         {
             this.BeforeChildrenElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicPythonElement, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, DbxConstants._MagicPythonElement, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMagicPythonElement(DbxMagicPythonElement node, TContext ctx)
         {
             this.AfterChildrenElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicPythonElement, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, DbxConstants._MagicPythonElement, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMagicPythonElement(DbxMagicPythonElement node, TContext ctx)
         {
             this.EnterNodeElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicPythonElement, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, DbxConstants._MagicPythonElement, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMagicPythonElement(DbxMagicPythonElement node, TContext ctx)
         {
             this.ExitNodeElement(node, ctx);
@@ -344,31 +344,31 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// <summary>
         /// The Scala magic element shares the Element fallback with the other magic elements.
         /// </summary>
-        [DelegateRequest(1, (int)DbxAstTypes.MagicScalaElement, VisitorRequest.Visit)]
+        [DelegateRequest(1, DbxConstants._MagicScalaElement, VisitorRequest.Visit)]
         protected virtual void VisitMagicScalaElement(DbxMagicScalaElement node, TContext ctx)
         {
             this.VisitElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicScalaElement, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, DbxConstants._MagicScalaElement, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMagicScalaElement(DbxMagicScalaElement node, TContext ctx)
         {
             this.BeforeChildrenElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicScalaElement, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, DbxConstants._MagicScalaElement, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMagicScalaElement(DbxMagicScalaElement node, TContext ctx)
         {
             this.AfterChildrenElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicScalaElement, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, DbxConstants._MagicScalaElement, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMagicScalaElement(DbxMagicScalaElement node, TContext ctx)
         {
             this.EnterNodeElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicScalaElement, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, DbxConstants._MagicScalaElement, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMagicScalaElement(DbxMagicScalaElement node, TContext ctx)
         {
             this.ExitNodeElement(node, ctx);
@@ -377,31 +377,31 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// <summary>
         /// The SQL magic element shares the Element fallback with the other magic elements.
         /// </summary>
-        [DelegateRequest(1, (int)DbxAstTypes.MagicSqlElement, VisitorRequest.Visit)]
+        [DelegateRequest(1, DbxConstants._MagicSqlElement, VisitorRequest.Visit)]
         protected virtual void VisitMagicSqlElement(DbxMagicSqlElement node, TContext ctx)
         {
             this.VisitElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicSqlElement, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, DbxConstants._MagicSqlElement, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMagicSqlElement(DbxMagicSqlElement node, TContext ctx)
         {
             this.BeforeChildrenElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicSqlElement, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, DbxConstants._MagicSqlElement, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMagicSqlElement(DbxMagicSqlElement node, TContext ctx)
         {
             this.AfterChildrenElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicSqlElement, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, DbxConstants._MagicSqlElement, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMagicSqlElement(DbxMagicSqlElement node, TContext ctx)
         {
             this.EnterNodeElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicSqlElement, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, DbxConstants._MagicSqlElement, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMagicSqlElement(DbxMagicSqlElement node, TContext ctx)
         {
             this.ExitNodeElement(node, ctx);
@@ -410,31 +410,31 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// <summary>
         /// Implicit-import elements fall back to Element, just like the magic elements.
         /// </summary>
-        [DelegateRequest(1, (int)DbxAstTypes.PythonImplicitImportsElement, VisitorRequest.Visit)]
+        [DelegateRequest(1, DbxConstants._PythonImplicitImportsElement, VisitorRequest.Visit)]
         protected virtual void VisitPythonImplicitImportsElement(DbxPythonImplicitImportsElement node, TContext ctx)
         {
             this.VisitElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.PythonImplicitImportsElement, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, DbxConstants._PythonImplicitImportsElement, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPythonImplicitImportsElement(DbxPythonImplicitImportsElement node, TContext ctx)
         {
             this.BeforeChildrenElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.PythonImplicitImportsElement, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, DbxConstants._PythonImplicitImportsElement, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPythonImplicitImportsElement(DbxPythonImplicitImportsElement node, TContext ctx)
         {
             this.AfterChildrenElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.PythonImplicitImportsElement, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, DbxConstants._PythonImplicitImportsElement, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePythonImplicitImportsElement(DbxPythonImplicitImportsElement node, TContext ctx)
         {
             this.EnterNodeElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.PythonImplicitImportsElement, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, DbxConstants._PythonImplicitImportsElement, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePythonImplicitImportsElement(DbxPythonImplicitImportsElement node, TContext ctx)
         {
             this.ExitNodeElement(node, ctx);
@@ -443,31 +443,31 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// <summary>
         /// The Scala implicit-import element falls back to Element, just like the Python one.
         /// </summary>
-        [DelegateRequest(1, (int)DbxAstTypes.ScalaImplicitImportsElement, VisitorRequest.Visit)]
+        [DelegateRequest(1, DbxConstants._ScalaImplicitImportsElement, VisitorRequest.Visit)]
         protected virtual void VisitScalaImplicitImportsElement(DbxScalaImplicitImportsElement node, TContext ctx)
         {
             this.VisitElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.ScalaImplicitImportsElement, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, DbxConstants._ScalaImplicitImportsElement, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenScalaImplicitImportsElement(DbxScalaImplicitImportsElement node, TContext ctx)
         {
             this.BeforeChildrenElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.ScalaImplicitImportsElement, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, DbxConstants._ScalaImplicitImportsElement, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenScalaImplicitImportsElement(DbxScalaImplicitImportsElement node, TContext ctx)
         {
             this.AfterChildrenElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.ScalaImplicitImportsElement, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, DbxConstants._ScalaImplicitImportsElement, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeScalaImplicitImportsElement(DbxScalaImplicitImportsElement node, TContext ctx)
         {
             this.EnterNodeElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.ScalaImplicitImportsElement, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, DbxConstants._ScalaImplicitImportsElement, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeScalaImplicitImportsElement(DbxScalaImplicitImportsElement node, TContext ctx)
         {
             this.ExitNodeElement(node, ctx);
@@ -477,31 +477,31 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// String-code elements also end at Element, so the Python, Scala and SQL string kinds need
         /// separate overrides to be told apart.
         /// </summary>
-        [DelegateRequest(1, (int)DbxAstTypes.StringPythonElement, VisitorRequest.Visit)]
+        [DelegateRequest(1, DbxConstants._StringPythonElement, VisitorRequest.Visit)]
         protected virtual void VisitStringPythonElement(DbxStringPythonElement node, TContext ctx)
         {
             this.VisitElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.StringPythonElement, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, DbxConstants._StringPythonElement, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStringPythonElement(DbxStringPythonElement node, TContext ctx)
         {
             this.BeforeChildrenElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.StringPythonElement, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, DbxConstants._StringPythonElement, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStringPythonElement(DbxStringPythonElement node, TContext ctx)
         {
             this.AfterChildrenElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.StringPythonElement, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, DbxConstants._StringPythonElement, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStringPythonElement(DbxStringPythonElement node, TContext ctx)
         {
             this.EnterNodeElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.StringPythonElement, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, DbxConstants._StringPythonElement, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStringPythonElement(DbxStringPythonElement node, TContext ctx)
         {
             this.ExitNodeElement(node, ctx);
@@ -510,31 +510,31 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// <summary>
         /// The Scala string-code element shares the Element fallback.
         /// </summary>
-        [DelegateRequest(1, (int)DbxAstTypes.StringScalaElement, VisitorRequest.Visit)]
+        [DelegateRequest(1, DbxConstants._StringScalaElement, VisitorRequest.Visit)]
         protected virtual void VisitStringScalaElement(DbxStringScalaElement node, TContext ctx)
         {
             this.VisitElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.StringScalaElement, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, DbxConstants._StringScalaElement, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStringScalaElement(DbxStringScalaElement node, TContext ctx)
         {
             this.BeforeChildrenElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.StringScalaElement, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, DbxConstants._StringScalaElement, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStringScalaElement(DbxStringScalaElement node, TContext ctx)
         {
             this.AfterChildrenElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.StringScalaElement, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, DbxConstants._StringScalaElement, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStringScalaElement(DbxStringScalaElement node, TContext ctx)
         {
             this.EnterNodeElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.StringScalaElement, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, DbxConstants._StringScalaElement, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStringScalaElement(DbxStringScalaElement node, TContext ctx)
         {
             this.ExitNodeElement(node, ctx);
@@ -543,31 +543,31 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// <summary>
         /// The SQL string-code element shares the Element fallback.
         /// </summary>
-        [DelegateRequest(1, (int)DbxAstTypes.StringSqlElement, VisitorRequest.Visit)]
+        [DelegateRequest(1, DbxConstants._StringSqlElement, VisitorRequest.Visit)]
         protected virtual void VisitStringSqlElement(DbxStringSqlElement node, TContext ctx)
         {
             this.VisitElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.StringSqlElement, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, DbxConstants._StringSqlElement, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStringSqlElement(DbxStringSqlElement node, TContext ctx)
         {
             this.BeforeChildrenElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.StringSqlElement, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, DbxConstants._StringSqlElement, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStringSqlElement(DbxStringSqlElement node, TContext ctx)
         {
             this.AfterChildrenElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.StringSqlElement, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, DbxConstants._StringSqlElement, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStringSqlElement(DbxStringSqlElement node, TContext ctx)
         {
             this.EnterNodeElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.StringSqlElement, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, DbxConstants._StringSqlElement, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStringSqlElement(DbxStringSqlElement node, TContext ctx)
         {
             this.ExitNodeElement(node, ctx);
@@ -577,7 +577,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// This is the end of the Dbx leaf chain. It hands off to the JSON provider's atom
         /// handling, and base is used so that this override does not call itself.
         /// </summary>
-        [DelegateRequest(1, (int)DbxAstTypes.Atom, VisitorRequest.Visit)]
+        [DelegateRequest(1, DbxConstants._Atom, VisitorRequest.Visit)]
         protected virtual void VisitAtom(DbxAtom node, TContext ctx)
         {
             // The call must use base rather than this. Calling this would re-enter this same
@@ -585,25 +585,25 @@ namespace Snowflake.SnowConvert.Databricks.AST
             base.VisitAtom(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Atom, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, DbxConstants._Atom, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAtom(DbxAtom node, TContext ctx)
         {
             base.BeforeChildrenAtom(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Atom, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, DbxConstants._Atom, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAtom(DbxAtom node, TContext ctx)
         {
             base.AfterChildrenAtom(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Atom, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, DbxConstants._Atom, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAtom(DbxAtom node, TContext ctx)
         {
             base.EnterNodeAtom(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Atom, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, DbxConstants._Atom, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAtom(DbxAtom node, TContext ctx)
         {
             base.ExitNodeAtom(node, ctx);
@@ -613,7 +613,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// This is the end of the magic command chain. The Dbx compound node is passed to the JSON
         /// provider's compound handling.
         /// </summary>
-        [DelegateRequest(1, (int)DbxAstTypes.Compound, VisitorRequest.Visit)]
+        [DelegateRequest(1, DbxConstants._Compound, VisitorRequest.Visit)]
         protected virtual void VisitCompound(DbxCompound node, TContext ctx)
         {
             // The call uses base for the same reason as the Atom handlers: a this-call would
@@ -621,25 +621,25 @@ namespace Snowflake.SnowConvert.Databricks.AST
             base.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Compound, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, DbxConstants._Compound, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCompound(DbxCompound node, TContext ctx)
         {
             base.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Compound, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, DbxConstants._Compound, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCompound(DbxCompound node, TContext ctx)
         {
             base.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Compound, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, DbxConstants._Compound, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCompound(DbxCompound node, TContext ctx)
         {
             base.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Compound, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, DbxConstants._Compound, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCompound(DbxCompound node, TContext ctx)
         {
             base.ExitNodeCompound(node, ctx);
@@ -649,7 +649,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// This is the shared middle step for all magic command kinds. Overriding here changes
         /// those four kinds together without touching other compounds.
         /// </summary>
-        [DelegateRequest(1, (int)DbxAstTypes.MagicCommandBase, VisitorRequest.Visit)]
+        [DelegateRequest(1, DbxConstants._MagicCommandBase, VisitorRequest.Visit)]
         protected virtual void VisitMagicCommandBase(DbxMagicCommandBase node, TContext ctx)
         {
             // The call uses this, not base, so that a derived VisitCompound still runs for magic
@@ -657,25 +657,25 @@ namespace Snowflake.SnowConvert.Databricks.AST
             this.VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicCommandBase, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, DbxConstants._MagicCommandBase, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMagicCommandBase(DbxMagicCommandBase node, TContext ctx)
         {
             this.BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicCommandBase, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, DbxConstants._MagicCommandBase, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMagicCommandBase(DbxMagicCommandBase node, TContext ctx)
         {
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicCommandBase, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, DbxConstants._MagicCommandBase, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMagicCommandBase(DbxMagicCommandBase node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.MagicCommandBase, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, DbxConstants._MagicCommandBase, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMagicCommandBase(DbxMagicCommandBase node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -685,7 +685,7 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// This is the end of the element chain. It delegates to the JSON provider's element
         /// handling.
         /// </summary>
-        [DelegateRequest(1, (int)DbxAstTypes.Element, VisitorRequest.Visit)]
+        [DelegateRequest(1, DbxConstants._Element, VisitorRequest.Visit)]
         protected virtual void VisitElement(DbxElement node, TContext ctx)
         {
             // The call uses base so that the JSON element handling runs instead of this override
@@ -693,25 +693,25 @@ namespace Snowflake.SnowConvert.Databricks.AST
             base.VisitElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Element, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, DbxConstants._Element, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenElement(DbxElement node, TContext ctx)
         {
             base.BeforeChildrenElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Element, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, DbxConstants._Element, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenElement(DbxElement node, TContext ctx)
         {
             base.AfterChildrenElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Element, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, DbxConstants._Element, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeElement(DbxElement node, TContext ctx)
         {
             base.EnterNodeElement(node, ctx);
         }
 
-        [DelegateRequest(1, (int)DbxAstTypes.Element, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, DbxConstants._Element, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeElement(DbxElement node, TContext ctx)
         {
             base.ExitNodeElement(node, ctx);
@@ -734,37 +734,37 @@ namespace Snowflake.SnowConvert.Databricks.AST
             {
                 switch (astType)
                 {
-                    case (int)DbxAstTypes.Name:
+                    case DbxConstants._Name:
                         return new NameDelegate(this, request);
-                    case (int)DbxAstTypes.Punctuator:
+                    case DbxConstants._Punctuator:
                         return new PunctuatorDelegate(this, request);
-                    case (int)DbxAstTypes.Text:
+                    case DbxConstants._Text:
                         return new TextDelegate(this, request);
-                    case (int)DbxAstTypes.MagicCommand:
+                    case DbxConstants._MagicCommand:
                         return new MagicCommandDelegate(this, request);
-                    case (int)DbxAstTypes.MagicPythonCommand:
+                    case DbxConstants._MagicPythonCommand:
                         return new MagicPythonCommandDelegate(this, request);
-                    case (int)DbxAstTypes.MagicScalaCommand:
+                    case DbxConstants._MagicScalaCommand:
                         return new MagicScalaCommandDelegate(this, request);
-                    case (int)DbxAstTypes.MagicSqlCommand:
+                    case DbxConstants._MagicSqlCommand:
                         return new MagicSqlCommandDelegate(this, request);
-                    case (int)DbxAstTypes.MagicOtherElement:
+                    case DbxConstants._MagicOtherElement:
                         return new MagicOtherElementDelegate(this, request);
-                    case (int)DbxAstTypes.MagicPythonElement:
+                    case DbxConstants._MagicPythonElement:
                         return new MagicPythonElementDelegate(this, request);
-                    case (int)DbxAstTypes.MagicScalaElement:
+                    case DbxConstants._MagicScalaElement:
                         return new MagicScalaElementDelegate(this, request);
-                    case (int)DbxAstTypes.MagicSqlElement:
+                    case DbxConstants._MagicSqlElement:
                         return new MagicSqlElementDelegate(this, request);
-                    case (int)DbxAstTypes.PythonImplicitImportsElement:
+                    case DbxConstants._PythonImplicitImportsElement:
                         return new PythonImplicitImportsElementDelegate(this, request);
-                    case (int)DbxAstTypes.ScalaImplicitImportsElement:
+                    case DbxConstants._ScalaImplicitImportsElement:
                         return new ScalaImplicitImportsElementDelegate(this, request);
-                    case (int)DbxAstTypes.StringPythonElement:
+                    case DbxConstants._StringPythonElement:
                         return new StringPythonElementDelegate(this, request);
-                    case (int)DbxAstTypes.StringScalaElement:
+                    case DbxConstants._StringScalaElement:
                         return new StringScalaElementDelegate(this, request);
-                    case (int)DbxAstTypes.StringSqlElement:
+                    case DbxConstants._StringSqlElement:
                         return new StringSqlElementDelegate(this, request);
                 }
             } 

@@ -1,10 +1,9 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Miberia.Language.Text.PetitParser;
 using static System.Collections.Immutable.ImmutableInterlocked;
-using Miberia.Language.Text.PetitParser.Primitives;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
+using Snowflake.SnowConvert.Json.AST;
 
 namespace Snowflake.SnowConvert.Databricks.AST
 {

@@ -1,6 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using FluentAssertions;
 using Snowflake.SnowConvert.Databricks.AST;
 using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.Scala.AST;
@@ -488,10 +487,10 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// </summary>
         [ExcludeFromCodeCoverage]
         public DbxName Name(string value, Comments comments = default) =>
-              new DbxName(value, CreateEmitMetadata(
+              new DbxName(value, ref CreateEmitMetadata(
                           DbxLanguageServices.Instance,
                           comments,
-                          out _
+                          out var md
                 ));
         /// <summary>
         /// The punctuator kind is stored as given. Metadata is created in the same way as for Name
@@ -502,10 +501,10 @@ namespace Snowflake.SnowConvert.Databricks.AST
           Punctuator kind,
           Comments comments = default
         ) =>
-              new DbxPunctuator(kind, CreateEmitMetadata(
+              new DbxPunctuator(kind, ref CreateEmitMetadata(
                           DbxLanguageServices.Instance,
                           comments,
-                          out _
+                          out var md
                 ));
 
         /// <summary>
@@ -513,10 +512,10 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// </summary>
         [ExcludeFromCodeCoverage]
         public DbxText Text(string value, Comments comments = default) =>
-              new DbxText(value, CreateEmitMetadata(
+              new DbxText(value, ref CreateEmitMetadata(
                           DbxLanguageServices.Instance,
                           comments,
-                          out _
+                          out var md
                 ));
 
         #endregion

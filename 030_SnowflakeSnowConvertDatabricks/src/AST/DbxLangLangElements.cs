@@ -265,7 +265,6 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// <summary>
         /// Key used for serialization.
         /// </summary>
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private const long uniqueKey = 638309937992762830;
         #endregion
 
@@ -694,7 +693,6 @@ namespace Snowflake.SnowConvert.Databricks.AST
         /// <summary>
         /// Key used for serialization.
         /// </summary>
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private const long uniqueKey = 638309937992764340;
         #endregion
 

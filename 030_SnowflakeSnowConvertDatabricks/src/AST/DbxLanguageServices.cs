@@ -26,14 +26,14 @@ public class DbxLanguageServices
         return ImmutableArray.Create("#");
     }
 
-    protected override ImmutableArray<(string OpeningMark, string ClosingMark)> InitBlockCommentMarks()
+    protected override ImmutableArray<(string, string)> InitBlockCommentMarks()
     {
         return ImmutableArray.Create(
             (OpeningMark: "'''", ClosingMark: "'''")
         );
     }
 
-    protected override (string OpeningMark, string ClosingMark, string CommentLineMark) InitCommentedAstMarks()
+    protected override (string, string, string) InitCommentedAstMarks()
     {
         // Uses the same mark at both ends, and no per-line mark, when code is turned into a
         // comment.
@@ -154,6 +154,10 @@ public class DbxLanguageServices
 
         return ref setup;
     }
+
+    public static readonly DbxLanguageServices Instance;
+
+    internal static Nil InitToken;
 
     #pragma warning disable CA1810
     [ExcludeFromCodeCoverage]

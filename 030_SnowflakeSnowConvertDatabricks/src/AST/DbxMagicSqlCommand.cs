@@ -1,15 +1,11 @@
 using System;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Core;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Miberia.Language.Text.PetitParser;
-using Miberia.Language.Text.PetitParser.Primitives;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using static System.Collections.Immutable.ImmutableInterlocked;
-using static Miberia.Language.Text.PetitParser.Primitives.Builder;
 using being = Snowflake.SnowConvert.Databricks.AST.DbxMagicSqlCommand;
 using being_builder = Snowflake.SnowConvert.Databricks.AST.DbxMagicSqlCommand.Builder;
 

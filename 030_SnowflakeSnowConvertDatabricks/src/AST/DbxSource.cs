@@ -1,10 +1,8 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Core;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Store;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.PrettyPrinter;
-using Miberia.Language.Text.PetitParser;
 using Snowflake.SnowConvert.Databricks.Tools.PrettyPrinter;
 using Snowflake.SnowConvert.Json.AST;
 using Snowflake.SnowConvert.Python.Tools.PrettyPrinter;
@@ -15,7 +13,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Text;
 using System.Linq;
-using Miberia.Language.Text.PetitParser.Primitives;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;
 using static System.Collections.Immutable.ImmutableInterlocked;

@@ -73,6 +73,15 @@ public abstract class Atom : IAtom
 
         /// <summary>The token's text is escaped when it is written (string literals whose quotes or escapes may need rewriting, 076).</summary>
         NeedsSmartEscaping = 262144,
+
+        /// <summary>The token is a literal value (DTSX attribute values, 037).</summary>
+        IsLiteral = 524288,
+
+        /// <summary>The token is written with a blank before it (Scala punctuators, 021).</summary>
+        HasLBlanks = 1048576,
+
+        /// <summary>The token is written with a blank after it (Scala punctuators, 021).</summary>
+        HasRBlanks = 2097152,
     }
 
     private static int nodeIndexCounter;

@@ -309,6 +309,10 @@ public static class Sequence
 
     public static Sequence<T, TSeparator> Create<T, TSeparator>(IEnumerable<T> items, Comments comments)
         => new Sequence<T, TSeparator>(items, comments, null);
+
+    /// <summary>Items with new separators between them; with <paramref name="closingSeparator"/> one more ends the list (026).</summary>
+    public static Sequence<T, TSeparator> Create<T, TSeparator>(bool closingSeparator, params T[] items)
+        => Create<T, TSeparator>(items, default(TSeparator), closingSeparator);
 }
 
 /// <summary>Helpers on sequences.</summary>

@@ -1,4 +1,4 @@
-// Replaces Zenletia.Common.Serialization (Serializer, SerializerContext, ISerializerDelegate,
+// Replaces Zenletia.Common.Serialization (Serializer, SerializerContext, ISerializerDelegate, ValueSerializerDelegate<T>,
 // SerializerDelegate<T>, SerializerException) of the maker's framework (not in the first commit):
 // a binary writer/reader of object graphs. Every serializable type has a delegate, exported through
 // MEF as ISerializerDelegate, that names a unique Key; an object is written as its delegate's Key
@@ -50,6 +50,35 @@ public abstract class SerializerDelegate<T> : ISerializerDelegate
         var value = CreateObject(ctx);
         ctx.Created(value);
         Deserialize(value, ctx);
+        return value;
+    }
+}
+
+/// <summary>
+/// The delegate of a value type (not shared, so no back references): <see cref="Serialize"/> writes the
+/// fields and <see cref="Deserialize"/> reads them into a default value.
+/// </summary>
+public abstract class ValueSerializerDelegate<T> : ISerializerDelegate
+    where T : struct
+{
+    public abstract long Key { get; }
+
+    public Type Type => typeof(T);
+
+    protected abstract void Serialize(in T value, SerializerContext ctx);
+
+    protected abstract void Deserialize(ref T value, SerializerContext ctx);
+
+    void ISerializerDelegate.Write(object value, SerializerContext ctx)
+    {
+        var typed = (T)value;
+        Serialize(in typed, ctx);
+    }
+
+    object ISerializerDelegate.Read(SerializerContext ctx)
+    {
+        var value = default(T);
+        Deserialize(ref value, ctx);
         return value;
     }
 }

@@ -34,8 +34,12 @@ public enum ExtractOptions
     /// <summary>Only the node's first token (all its comments).</summary>
     Only = 128,
     Above = Pre,
+    /// <summary>The trailing comments (103's CommentsManagerExt default).</summary>
+    AllAfter = Post,
     /// <summary>Every comment of every token of the node.</summary>
     All = One | Post | Inner,
+    /// <summary>The leading and the trailing comments (150's CommentsManagerExt default).</summary>
+    BothSides = One | Post,
     TokenComments = All,
     Default = One,
 }

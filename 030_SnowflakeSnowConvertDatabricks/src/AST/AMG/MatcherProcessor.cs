@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Text;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Snowflake.SnowConvert.Python.AST.Internal;
 
 namespace Snowflake.SnowConvert.Databricks.AST.AMG
 {

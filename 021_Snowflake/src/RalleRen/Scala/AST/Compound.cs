@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Scala.AST
+namespace Snowflake.SnowConvert.Scala.AST
 {
     #region SclExprLambdaId.cs
 
@@ -261,7 +261,7 @@ namespace Snowflake.RalleRen.Scala.AST
             /* SharedCode.Parameter */global::Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = default)
         {
             var copyNode = SclEmit.Instance.CreateExprLambdaId(
-                /* AST.CopyTrivialExpression.MemberOfNodeType */@implicit == true ? global::Zenletia.Common.AST.Option.Create<SclKeyword>(Keyword.Implicit) : @implicit == false ? global::Zenletia.Common.AST.Option.Empty : Implicit,
+                /* AST.CopyTrivialExpression.MemberOfNodeType */@implicit == true ? (global::Zenletia.Common.AST.Option<SclKeyword>)Keyword.Implicit : @implicit == false ? global::Zenletia.Common.AST.Option.Empty : Implicit,
                 id ?? Id,
                 colonType != null ? colonType.Value : ColonType,
                 /* AST.CopyTrivialExpression.NodeSequence */newLines ?? NewLines,

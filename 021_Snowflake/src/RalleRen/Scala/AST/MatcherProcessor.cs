@@ -5,7 +5,7 @@ using System.Text;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
 
-namespace Snowflake.RalleRen.Scala.AST
+namespace Snowflake.SnowConvert.Scala.AST
 {
     namespace AMG
     {

@@ -5,9 +5,9 @@ using System.Linq;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Snowflake.RalleRen.Scala.AST;
+using Snowflake.SnowConvert.Scala.AST;
 
-namespace Snowflake.RalleRen.Scala.AST
+namespace Snowflake.SnowConvert.Scala.AST
 {
     public class SclParamClause : SclCompound
     {

@@ -3,7 +3,7 @@ using Zenletia.Common.AST;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 
-namespace Snowflake.RalleRen.Scala.AST
+namespace Snowflake.SnowConvert.Scala.AST
 {
     /// <summary>
     /// Base for call argument lists; subclasses supply the slots and argument names.

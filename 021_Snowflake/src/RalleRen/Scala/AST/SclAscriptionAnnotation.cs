@@ -9,7 +9,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
-namespace Snowflake.RalleRen.Scala.AST
+namespace Snowflake.SnowConvert.Scala.AST
 {
     /// <summary>
     /// SclAscriptionAnnotation Node. Implements SclAscription class.
@@ -276,7 +276,7 @@ namespace Snowflake.RalleRen.Scala.AST
                     {
                         // A new node leaves the colon to the emitter; a null annotations value
                         // raises ArgumentNullException, reported as a missing member.
-                        return SclEmit.Instance.AscriptionAnnotation(this.annotationsBuilder?.Build() ?? this.annotations, Comments: this.Comments);
+                        return SclEmit.Instance.AscriptionAnnotation(this.annotationsBuilder?.Build() ?? this.annotations, comments: this.Comments);
                     }
                     catch (System.ArgumentNullException ex)
                     {

@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Scala.AST
+namespace Snowflake.SnowConvert.Scala.AST
 {
     /// <summary>
     /// CallFunctionExpr compound.
@@ -9,7 +9,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// Head of the call chain; never null on nodes built through the validating constructors,
         /// since MemberValidation rejects null before it is stored.
         /// </summary>
-        public readonly Snowflake.RalleRen.Scala.AST.SclTailCallFunction CallFunction;
+        public readonly Snowflake.SnowConvert.Scala.AST.SclTailCallFunction CallFunction;
 
         /// <summary>
         /// The name of this node, i.e. "CallFunctionExpr".
@@ -90,7 +90,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="tailExpr">Initial value of the <see cref="TailExpr"/> member.</param>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SclCallFunctionExpr(
-                Snowflake.RalleRen.Scala.AST.SclTailCallFunction callFunction, Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> tailExpr)
+                Snowflake.SnowConvert.Scala.AST.SclTailCallFunction callFunction, Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> tailExpr)
             : this(
                 MemberValidation(callFunction, tailExpr) ? callFunction : default,
 
@@ -106,7 +106,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         static bool MemberValidation(
-                Snowflake.RalleRen.Scala.AST.SclTailCallFunction callFunction, Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> tailExpr)
+                Snowflake.SnowConvert.Scala.AST.SclTailCallFunction callFunction, Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> tailExpr)
         {
             // Only the first null member is named, so a caller that fixes it may then get a second
             // exception for TailExpr.
@@ -131,7 +131,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="tailExpr">Initial value of the <see cref="TailExpr"/> member.</param>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected SclCallFunctionExpr(
-                Snowflake.RalleRen.Scala.AST.SclTailCallFunction callFunction, Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> tailExpr, int __filler) : base(tailExpr, 0)
+                Snowflake.SnowConvert.Scala.AST.SclTailCallFunction callFunction, Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> tailExpr, int __filler) : base(tailExpr, 0)
         {
             // No null check on this path; the public constructors reach it only after
             // MemberValidation, while the serializer calls it directly.
@@ -147,7 +147,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="locationInfo"></param>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SclCallFunctionExpr(
-                Snowflake.RalleRen.Scala.AST.SclTailCallFunction callFunction, Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> tailExpr
+                Snowflake.SnowConvert.Scala.AST.SclTailCallFunction callFunction, Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> tailExpr
                 , ref Zenletia.Common.AST.LocationInfo locationInfo)
             : this(
                 ref locationInfo,
@@ -169,7 +169,7 @@ namespace Snowflake.RalleRen.Scala.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected SclCallFunctionExpr(
                         ref Zenletia.Common.AST.LocationInfo locationInfo,
-                Snowflake.RalleRen.Scala.AST.SclTailCallFunction callFunction, Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> tailExpr) : base(ref locationInfo, tailExpr)
+                Snowflake.SnowConvert.Scala.AST.SclTailCallFunction callFunction, Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> tailExpr) : base(ref locationInfo, tailExpr)
         {
             // Also unchecked here; the location-based internal constructor validates before
             // delegating.
@@ -270,7 +270,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// receives null for callFunction.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected override SclSimpleExprBase CopySimpleExprBase(Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> tailExpr, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource) => Copy(
+        protected override SclSimpleExprBase CopySimpleExprBase(Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> tailExpr, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource) => Copy(
                 tailExpr: tailExpr, trackerTokenSource: trackerTokenSource);
 
         /// <summary>
@@ -281,8 +281,8 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="trackerTokenSource">Instance that manages copy tracking scopes.</param>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SclCallFunctionExpr Copy(
-            Snowflake.RalleRen.Scala.AST.SclTailCallFunction callFunction = default,
-            Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> tailExpr = default,
+            Snowflake.SnowConvert.Scala.AST.SclTailCallFunction callFunction = default,
+            Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> tailExpr = default,
             Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             // A null argument means keep the existing child, so Copy cannot be used to clear a
@@ -349,9 +349,9 @@ namespace Snowflake.RalleRen.Scala.AST
             /// </summary>
             protected override SclCallFunctionExpr CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
                 => new SclCallFunctionExpr(
-(Snowflake.RalleRen.Scala.AST.SclTailCallFunction)ctx.Read(),
+(Snowflake.SnowConvert.Scala.AST.SclTailCallFunction)ctx.Read(),
 
-Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr>.Read(ctx),
+Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr>.Read(ctx),
 
 0
 );
@@ -368,15 +368,15 @@ Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr>.Read(ctx)
             /// Holds either a node value or a child builder for the head. GetValue in BuildImpl
             /// resolves whichever one is set.
             /// </summary>
-            private Zenletia.Common.AST.BaseBuilder.Member<Snowflake.RalleRen.Scala.AST.SclTailCallFunction> callFunction;
-            private Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> tailExpr;
+            private Zenletia.Common.AST.BaseBuilder.Member<Snowflake.SnowConvert.Scala.AST.SclTailCallFunction> callFunction;
+            private Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> tailExpr;
             /// <summary>
             /// Created lazily from tailExpr. When present, it takes priority over tailExpr at build
             /// time.
             /// </summary>
             private
                     Zenletia.Common.AST.SequenceBuilder<
-                            Snowflake.RalleRen.Scala.AST.SclTailExpr>
+                            Snowflake.SnowConvert.Scala.AST.SclTailExpr>
                  tailExprBuilder;
             /// <summary>
             /// Instantiates a builder for a new node, or editor for an existing node.
@@ -404,7 +404,7 @@ Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr>.Read(ctx)
             /// Rejects null at assignment time, so a missing head is only possible if it was never
             /// set.
             /// </summary>
-            public Snowflake.RalleRen.Scala.AST.SclTailCallFunction CallFunction
+            public Snowflake.SnowConvert.Scala.AST.SclTailCallFunction CallFunction
             {
             	get => callFunction.Value;
             	set => callFunction.SetValue(
@@ -420,10 +420,10 @@ Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr>.Read(ctx)
             [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
             public TBuilder
             GetCallFunctionBuilder<TNode, TBuilder>(Zenletia.Common.AST.IBuilderFactory<TNode, TBuilder> factory)
-                where TNode : Snowflake.RalleRen.Scala.AST.SclTailCallFunction
+                where TNode : Snowflake.SnowConvert.Scala.AST.SclTailCallFunction
                 where TBuilder : Zenletia.Common.AST.BaseBuilder, Zenletia.Common.AST.IAstBuilder<TNode>
                 =>
-                    ((Zenletia.Common.AST.BaseBuilder.IBaseBuilder)this).GetBuilder<Snowflake.RalleRen.Scala.AST.SclTailCallFunction, TNode, TBuilder>(factory, ref callFunction);
+                    ((Zenletia.Common.AST.BaseBuilder.IBaseBuilder)this).GetBuilder<Snowflake.SnowConvert.Scala.AST.SclTailCallFunction, TNode, TBuilder>(factory, ref callFunction);
 
             /// <summary>
             /// Returns a builder for the member subtree. The returned builder is unaffected
@@ -440,25 +440,25 @@ Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr>.Read(ctx)
             /// <param name="builder">A builder of the appropriate type for the member.</param>
             [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
             public void SetCallFunctionBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder)
-                where TNode : Snowflake.RalleRen.Scala.AST.SclTailCallFunction =>
+                where TNode : Snowflake.SnowConvert.Scala.AST.SclTailCallFunction =>
                     callFunction.SetBuilder(builder, this);
 
             /// <summary>
             /// Provides direct access to the <see cref="CallFunction"/> member.
             /// Backs not only <see cref="CallFunction"/>, but also <see cref="GetCallFunctionBuilder()"/> and 
-            /// its overload, <see cref="SetCallFunctionBuilder{TNode}(Artinsoft.Common.AST.IAstBuilder{TNode})"/>,
+            /// its overload, <see cref="SetCallFunctionBuilder{TNode}(Zenletia.Common.AST.IAstBuilder{TNode})"/>,
             /// which avoid changes affecting other builders.
             /// <para>Use this property when repeated updates are needed, to track changes to 
             /// the member.</para>
             /// </summary>
             [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
             public Zenletia.Common.AST.MemberProxy<
-                    Snowflake.RalleRen.Scala.AST.SclTailCallFunction>
+                    Snowflake.SnowConvert.Scala.AST.SclTailCallFunction>
                 GetCallFunctionSlot()
             {
                 // The proxy refers to the field by ref, so updates through it land in this
                 // builder's own storage.
-                return CreateMemberProxy<Builder, Snowflake.RalleRen.Scala.AST.SclTailCallFunction>(this,
+                return CreateMemberProxy<Builder, Snowflake.SnowConvert.Scala.AST.SclTailCallFunction>(this,
                                  builder => ref builder.callFunction);
             }
 
@@ -466,8 +466,8 @@ Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr>.Read(ctx)
             /// The first access snapshots the current tailExpr. Later edits through this builder
             /// win over the TailExpr property until that property is set again.
             /// </summary>
-            public Zenletia.Common.AST.SequenceBuilder<Snowflake.RalleRen.Scala.AST.SclTailExpr> TailExprBuilder => tailExprBuilder ?? (tailExprBuilder = CreateSequenceBuilder(tailExpr));
-            public Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> TailExpr
+            public Zenletia.Common.AST.SequenceBuilder<Snowflake.SnowConvert.Scala.AST.SclTailExpr> TailExprBuilder => tailExprBuilder ?? (tailExprBuilder = CreateSequenceBuilder(tailExpr));
+            public Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> TailExpr
             {
             	get => tailExpr;
             	// Setting the sequence discards any pending sequence builder; otherwise its stale

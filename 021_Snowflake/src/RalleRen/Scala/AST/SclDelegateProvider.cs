@@ -1,10 +1,9 @@
 #nullable enable
 
 using System.Diagnostics.CodeAnalysis;
-namespace Snowflake.RalleRen.Scala.AST
+namespace Snowflake.SnowConvert.Scala.AST
 {
 	using Zenletia.Common.AST;
-	using Zenletia.Common.CoreAST;
 	using Zenletia.Common.Tools;
 	using Zenletia.Common.Visitor;
   

@@ -1,6 +1,6 @@
 using Zenletia.Common.AST;
 
-namespace Snowflake.RalleRen.Scala.AST
+namespace Snowflake.SnowConvert.Scala.AST
 {
     public partial class SclEmit : Emit
     {
@@ -99,7 +99,7 @@ namespace Snowflake.RalleRen.Scala.AST
         {
             // One punctuator node is created and used as both the opening and closing delimiter.
             // The two sides are therefore the same object in the tree, not two separate nodes.
-            var punctuator = Instance.Punctuator(Snowflake.RalleRen.Scala.AST.Punctuator.TripleDoubleQuote);
+            var punctuator = Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.TripleDoubleQuote);
             // SqlSource is set after construction, so the constructor alone does not carry the
             // source; any other path that builds SclSingleSqlExpr must set it separately.
             return new SclSingleSqlExpr(punctuator, unit, punctuator) { SqlSource = source };
@@ -112,7 +112,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>AccessModifierPrivate</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclAccessModifierPrivate AccessModifierPrivate(SclAccessQualifier accessQualifier = null, Comments comments = default) => CreateAccessModifierPrivate(Instance.Keyword(Snowflake.RalleRen.Scala.AST.Keyword.Private, comments: comments), accessQualifier ?? Option<SclAccessQualifier>.Empty);
+        public SclAccessModifierPrivate AccessModifierPrivate(SclAccessQualifier accessQualifier = null, Comments comments = default) => CreateAccessModifierPrivate(Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Private, comments: comments), accessQualifier ?? Option<SclAccessQualifier>.Empty);
         
         /// <summary> This method is used to create a <c> AccessModifierPrivate </c> Ast. </summary>
         ///
@@ -130,7 +130,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>AccessModifierProtected</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclAccessModifierProtected AccessModifierProtected(SclAccessQualifier accessQualifier = null, Comments comments = default) => CreateAccessModifierProtected(Instance.Keyword(Snowflake.RalleRen.Scala.AST.Keyword.Protected, comments: comments), accessQualifier ?? Option<SclAccessQualifier>.Empty);
+        public SclAccessModifierProtected AccessModifierProtected(SclAccessQualifier accessQualifier = null, Comments comments = default) => CreateAccessModifierProtected(Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Protected, comments: comments), accessQualifier ?? Option<SclAccessQualifier>.Empty);
         
         /// <summary> This method is used to create a <c> AccessModifierProtected </c> Ast. </summary>
         ///
@@ -148,7 +148,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>AccessQualifierId</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclAccessQualifierId AccessQualifierId(SclIdent id, Comments comments = default) => CreateAccessQualifierId(Instance.Punctuator(Snowflake.RalleRen.Scala.AST.Punctuator.Lbracket, comments), id, Instance.Punctuator(Snowflake.RalleRen.Scala.AST.Punctuator.Rbracket, comments));
+        public SclAccessQualifierId AccessQualifierId(SclIdent id, Comments comments = default) => CreateAccessQualifierId(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Lbracket, comments), id, Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Rbracket, comments));
         
         /// <summary> This method is used to create a <c> AccessQualifierId </c> Ast. </summary>
         ///
@@ -166,7 +166,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>AccessQualifierThis</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclAccessQualifierThis AccessQualifierThis(Comments comments = default) => CreateAccessQualifierThis(Instance.Punctuator(Snowflake.RalleRen.Scala.AST.Punctuator.Lbracket, comments), Instance.Keyword(Snowflake.RalleRen.Scala.AST.Keyword.This, comments), Instance.Punctuator(Snowflake.RalleRen.Scala.AST.Punctuator.Rbracket, comments));
+        public SclAccessQualifierThis AccessQualifierThis(Comments comments = default) => CreateAccessQualifierThis(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Lbracket, comments), Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.This, comments), Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Rbracket, comments));
         
         /// <summary> This method is used to create a <c> AccessQualifierThis </c> Ast. </summary>
         ///
@@ -203,7 +203,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>BindingUnderscore</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclBindingUnderscore BindingUnderscore(SclColonType colonType = null, Comments comments = default) => CreateBindingUnderscore(Instance.Punctuator(Snowflake.RalleRen.Scala.AST.Punctuator.Underscore, comments), colonType ?? Option<SclColonType>.Empty);
+        public SclBindingUnderscore BindingUnderscore(SclColonType colonType = null, Comments comments = default) => CreateBindingUnderscore(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Underscore, comments), colonType ?? Option<SclColonType>.Empty);
         
         /// <summary> This method is used to create a <c> BindingUnderscore </c> Ast. </summary>
         ///
@@ -238,7 +238,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>ImportSelectorLambdaId</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclImportSelectorLambdaId ImportSelectorLambdaId(SclIdent id, SclIdent id2, Comments comments = default) => CreateImportSelectorLambdaId(id, Instance.Operator(Snowflake.RalleRen.Scala.AST.Operator.RightArrow, comments), id2);
+        public SclImportSelectorLambdaId ImportSelectorLambdaId(SclIdent id, SclIdent id2, Comments comments = default) => CreateImportSelectorLambdaId(id, Instance.Operator(Snowflake.SnowConvert.Scala.AST.Operator.RightArrow, comments), id2);
         
         /// <summary> This method is used to create a <c> ImportSelectorLambdaId </c> Ast. </summary>
         ///
@@ -257,7 +257,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>ImportSelectorLambdaUnderscore</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclImportSelectorLambdaUnderscore ImportSelectorLambdaUnderscore(SclIdent id, Comments comments = default) => CreateImportSelectorLambdaUnderscore(id, Instance.Operator(Snowflake.RalleRen.Scala.AST.Operator.RightArrow, comments), Instance.Punctuator(Snowflake.RalleRen.Scala.AST.Punctuator.Underscore, comments));
+        public SclImportSelectorLambdaUnderscore ImportSelectorLambdaUnderscore(SclIdent id, Comments comments = default) => CreateImportSelectorLambdaUnderscore(id, Instance.Operator(Snowflake.SnowConvert.Scala.AST.Operator.RightArrow, comments), Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Underscore, comments));
         
         /// <summary> This method is used to create a <c> ImportSelectorLambdaUnderscore </c> Ast. </summary>
         ///
@@ -275,7 +275,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>ImportSelectorUnderscore</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclImportSelectorUnderscore ImportSelectorUnderscore(Comments comments = default) => CreateImportSelectorUnderscore(Instance.Punctuator(Snowflake.RalleRen.Scala.AST.Punctuator.Underscore, comments));
+        public SclImportSelectorUnderscore ImportSelectorUnderscore(Comments comments = default) => CreateImportSelectorUnderscore(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Underscore, comments));
         
         /// <summary> This method is used to create a <c> ImportSelectorUnderscore </c> Ast. </summary>
         ///
@@ -293,7 +293,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>ImportExprId</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclImportExprId ImportExprId(SclIdent id, SclStableId stableId = null, Comments comments = default) => CreateImportExprId(stableId ?? Instance.StableId(), Instance.Punctuator(Snowflake.RalleRen.Scala.AST.Punctuator.Dot, comments), id);
+        public SclImportExprId ImportExprId(SclIdent id, SclStableId stableId = null, Comments comments = default) => CreateImportExprId(stableId ?? Instance.StableId(), Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Dot, comments), id);
         
         /// <summary> This method is used to create a <c> ImportExprId </c> Ast. </summary>
         ///
@@ -313,7 +313,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>ImportExprImportSelector</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclImportExprImportSelector ImportExprImportSelector(SclStableId stableId = null, SclImportSelectors importSelector = null, Comments comments = default) => CreateImportExprImportSelector(stableId ?? Instance.StableId(), Instance.Punctuator(Snowflake.RalleRen.Scala.AST.Punctuator.Dot, comments), importSelector ?? Instance.ImportSelectors());
+        public SclImportExprImportSelector ImportExprImportSelector(SclStableId stableId = null, SclImportSelectors importSelector = null, Comments comments = default) => CreateImportExprImportSelector(stableId ?? Instance.StableId(), Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Dot, comments), importSelector ?? Instance.ImportSelectors());
         
         /// <summary> This method is used to create a <c> ImportExprImportSelector </c> Ast. </summary>
         ///
@@ -332,7 +332,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>ImportExprUnderscore</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclImportExprUnderscore ImportExprUnderscore(SclStableId stableId = null, Comments comments = default) => CreateImportExprUnderscore(stableId ?? Instance.StableId(), Instance.Punctuator(Snowflake.RalleRen.Scala.AST.Punctuator.Dot, comments), Instance.Punctuator(Snowflake.RalleRen.Scala.AST.Punctuator.Underscore, comments));
+        public SclImportExprUnderscore ImportExprUnderscore(SclStableId stableId = null, Comments comments = default) => CreateImportExprUnderscore(stableId ?? Instance.StableId(), Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Dot, comments), Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Underscore, comments));
         
         /// <summary> This method is used to create a <c> ImportExprUnderscore </c> Ast. </summary>
         ///
@@ -351,7 +351,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>ImportSelectors</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclImportSelectors ImportSelectors(Sequence<SclImportSelector, SclComma> importSelectors = null, Comments comments = default) => CreateImportSelectors(Instance.Punctuator(Snowflake.RalleRen.Scala.AST.Punctuator.Lbrace, comments), importSelectors == null ? Sequence<SclImportSelector, SclComma>.Empty : importSelectors, Instance.Punctuator(Snowflake.RalleRen.Scala.AST.Punctuator.Rbrace, comments));
+        public SclImportSelectors ImportSelectors(Sequence<SclImportSelector, SclComma> importSelectors = null, Comments comments = default) => CreateImportSelectors(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Lbrace, comments), importSelectors == null ? Sequence<SclImportSelector, SclComma>.Empty : importSelectors, Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Rbrace, comments));
         
         /// <summary> This method is used to create a <c> ImportSelectors </c> Ast. </summary>
         ///
@@ -401,7 +401,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>ModifierOverride</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclModifierOverride ModifierOverride(Comments comments = default) => CreateModifierOverride(Instance.Keyword(Snowflake.RalleRen.Scala.AST.Keyword.Override, comments));
+        public SclModifierOverride ModifierOverride(Comments comments = default) => CreateModifierOverride(Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Override, comments));
         
         /// <summary> This method is used to create a <c> ModifierOverride </c> Ast. </summary>
         ///
@@ -419,7 +419,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>Annotation</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclAnnotation Annotation(SclSimpleType simpleType, Sequence<SclArgumentExprs> argumentExprs = null, Comments comments = default) => CreateAnnotation(Instance.Punctuator(Snowflake.RalleRen.Scala.AST.Punctuator.At, comments), simpleType, argumentExprs == null ? Sequence<SclArgumentExprs>.Empty : argumentExprs);
+        public SclAnnotation Annotation(SclSimpleType simpleType, Sequence<SclArgumentExprs> argumentExprs = null, Comments comments = default) => CreateAnnotation(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.At, comments), simpleType, argumentExprs == null ? Sequence<SclArgumentExprs>.Empty : argumentExprs);
         
         /// <summary> This method is used to create a <c> Annotation </c> Ast. </summary>
         ///
@@ -438,7 +438,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>Bindings</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclBindings Bindings(Sequence<SclBinding, SclComma> bindings = null, Comments comments = default) => CreateBindings(Instance.Punctuator(Snowflake.RalleRen.Scala.AST.Punctuator.Lpar, comments), bindings == null ? Sequence<SclBinding, SclComma>.Empty : bindings, Instance.Punctuator(Snowflake.RalleRen.Scala.AST.Punctuator.Rpar, comments));
+        public SclBindings Bindings(Sequence<SclBinding, SclComma> bindings = null, Comments comments = default) => CreateBindings(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Lpar, comments), bindings == null ? Sequence<SclBinding, SclComma>.Empty : bindings, Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Rpar, comments));
         
         /// <summary> This method is used to create a <c> Bindings </c> Ast. </summary>
         ///
@@ -458,7 +458,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>ConstrAnnotation</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclConstrAnnotation ConstrAnnotation(SclSimpleType simpleType, SclArgumentExprs argumentExprs, Comments comments = default) => CreateConstrAnnotation(Instance.Punctuator(Snowflake.RalleRen.Scala.AST.Punctuator.At, comments), simpleType, argumentExprs);
+        public SclConstrAnnotation ConstrAnnotation(SclSimpleType simpleType, SclArgumentExprs argumentExprs, Comments comments = default) => CreateConstrAnnotation(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.At, comments), simpleType, argumentExprs);
         
         /// <summary> This method is used to create a <c> ConstrAnnotation </c> Ast. </summary>
         ///
@@ -477,7 +477,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>Import</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclImport Import(Sequence<SclImportExpr, SclComma> importExprs = null, Comments comments = default) => CreateImport(Instance.Keyword(Snowflake.RalleRen.Scala.AST.Keyword.Import, comments), importExprs == null ? Sequence<SclImportExpr, SclComma>.Empty : importExprs);
+        public SclImport Import(Sequence<SclImportExpr, SclComma> importExprs = null, Comments comments = default) => CreateImport(Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Import, comments), importExprs == null ? Sequence<SclImportExpr, SclComma>.Empty : importExprs);
         
         /// <summary> This method is used to create a <c> Import </c> Ast. </summary>
         ///
@@ -496,7 +496,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>TemplateBody</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclTemplateBody TemplateBody(SclSelfType selfType = null, Sequence<SclTemplateStat, SclSemi> templateStats = null, Comments comments = default) => CreateTemplateBody(Instance.Punctuator(Snowflake.RalleRen.Scala.AST.Punctuator.Lbrace, comments), selfType ?? Option<SclSelfType>.Empty, templateStats == null ? Sequence<SclTemplateStat, SclSemi>.Empty : templateStats, Instance.Punctuator(Snowflake.RalleRen.Scala.AST.Punctuator.Rbrace, comments));
+        public SclTemplateBody TemplateBody(SclSelfType selfType = null, Sequence<SclTemplateStat, SclSemi> templateStats = null, Comments comments = default) => CreateTemplateBody(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Lbrace, comments), selfType ?? Option<SclSelfType>.Empty, templateStats == null ? Sequence<SclTemplateStat, SclSemi>.Empty : templateStats, Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Rbrace, comments));
         
         /// <summary> This method is used to create a <c> TemplateBody </c> Ast. </summary>
         ///
@@ -588,7 +588,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>ClassTemplateOptClassTemplate</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclClassTemplateOptClassTemplate ClassTemplateOptClassTemplate(SclClassTemplate classTemplate, Comments comments = default) => CreateClassTemplateOptClassTemplate(Instance.Keyword(Snowflake.RalleRen.Scala.AST.Keyword.Extends, comments), classTemplate);
+        public SclClassTemplateOptClassTemplate ClassTemplateOptClassTemplate(SclClassTemplate classTemplate, Comments comments = default) => CreateClassTemplateOptClassTemplate(Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Extends, comments), classTemplate);
         
         /// <summary> This method is used to create a <c> ClassTemplateOptClassTemplate </c> Ast. </summary>
         ///
@@ -607,7 +607,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>ClassTemplateOptTemplateBody</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclClassTemplateOptTemplateBody ClassTemplateOptTemplateBody(bool? extends = null, SclTemplateBody templateBody = null, Comments comments = default) => CreateClassTemplateOptTemplateBody((extends ?? classTemplateOptTemplateBodyExtendsDefaultValue) ? Instance.Keyword(Snowflake.RalleRen.Scala.AST.Keyword.Extends, comments) : Option<SclKeyword>.Empty, templateBody ?? Instance.TemplateBody());
+        public SclClassTemplateOptTemplateBody ClassTemplateOptTemplateBody(bool? extends = null, SclTemplateBody templateBody = null, Comments comments = default) => CreateClassTemplateOptTemplateBody((extends ?? classTemplateOptTemplateBodyExtendsDefaultValue) ? Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Extends, comments) : Option<SclKeyword>.Empty, templateBody ?? Instance.TemplateBody());
         
         /// <summary> This method is used to create a <c> ClassTemplateOptTemplateBody </c> Ast. </summary>
         ///
@@ -676,7 +676,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>DclFunDcl</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclDclFunDcl DclFunDcl(SclFunDcl funDcl, Comments comments = default) => CreateDclFunDcl(Instance.Keyword(Snowflake.RalleRen.Scala.AST.Keyword.Def, comments), funDcl);
+        public SclDclFunDcl DclFunDcl(SclFunDcl funDcl, Comments comments = default) => CreateDclFunDcl(Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Def, comments), funDcl);
         
         /// <summary> This method is used to create a <c> DclFunDcl </c> Ast. </summary>
         ///
@@ -694,7 +694,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>DclTypeDcl</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclDclTypeDcl DclTypeDcl(SclTypeDcl typeDcl, Comments comments = default) => CreateDclTypeDcl(Instance.Keyword(Snowflake.RalleRen.Scala.AST.Keyword.Type, comments), typeDcl);
+        public SclDclTypeDcl DclTypeDcl(SclTypeDcl typeDcl, Comments comments = default) => CreateDclTypeDcl(Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Type, comments), typeDcl);
         
         /// <summary> This method is used to create a <c> DclTypeDcl </c> Ast. </summary>
         ///
@@ -712,7 +712,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>DclValDcl</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclDclValDcl DclValDcl(SclValDcl valDcl, Comments comments = default) => CreateDclValDcl(Instance.Keyword(Snowflake.RalleRen.Scala.AST.Keyword.Val, comments), valDcl);
+        public SclDclValDcl DclValDcl(SclValDcl valDcl, Comments comments = default) => CreateDclValDcl(Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Val, comments), valDcl);
         
         /// <summary> This method is used to create a <c> DclValDcl </c> Ast. </summary>
         ///
@@ -730,7 +730,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>DclVarDcl</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclDclVarDcl DclVarDcl(SclVarDcl varDcl, Comments comments = default) => CreateDclVarDcl(Instance.Keyword(Snowflake.RalleRen.Scala.AST.Keyword.Var, comments), varDcl);
+        public SclDclVarDcl DclVarDcl(SclVarDcl varDcl, Comments comments = default) => CreateDclVarDcl(Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Var, comments), varDcl);
         
         /// <summary> This method is used to create a <c> DclVarDcl </c> Ast. </summary>
         ///
@@ -748,7 +748,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>DefFunDef</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclDefFunDef DefFunDef(SclFunDef funDef, Comments comments = default) => CreateDefFunDef(Instance.Keyword(Snowflake.RalleRen.Scala.AST.Keyword.Def, comments), funDef);
+        public SclDefFunDef DefFunDef(SclFunDef funDef, Comments comments = default) => CreateDefFunDef(Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Def, comments), funDef);
         
         /// <summary> This method is used to create a <c> DefFunDef </c> Ast. </summary>
         ///
@@ -798,7 +798,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>DefTypeDef</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclDefTypeDef DefTypeDef(SclTypeDef typeDef, Comments comments = default) => CreateDefTypeDef(Instance.Keyword(Snowflake.RalleRen.Scala.AST.Keyword.Type, comments), typeDef);
+        public SclDefTypeDef DefTypeDef(SclTypeDef typeDef, Comments comments = default) => CreateDefTypeDef(Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Type, comments), typeDef);
         
         /// <summary> This method is used to create a <c> DefTypeDef </c> Ast. </summary>
         ///
@@ -832,7 +832,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="comments">(Optional) Ast <c>Comments</c>.</param>
         /// <returns>An Ast <c>FunDefConstrExpr</c>.</returns>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclFunDefConstrExpr FunDefConstrExpr(SclConstrExpr constrExpr, Comments comments = default) => CreateFunDefConstrExpr(Instance.Operator(Snowflake.RalleRen.Scala.AST.Operator.Assign, comments), constrExpr);
+        public SclFunDefConstrExpr FunDefConstrExpr(SclConstrExpr constrExpr, Comments comments = default) => CreateFunDefConstrExpr(Instance.Operator(Snowflake.SnowConvert.Scala.AST.Operator.Assign, comments), constrExpr);
         
         /// <summary> This method is used to create a <c> FunDefConstrExpr </c> Ast. </summary>
         ///

@@ -4,7 +4,7 @@ using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
 
 
-namespace Snowflake.RalleRen.Scala.AST
+namespace Snowflake.SnowConvert.Scala.AST
 {
     /// <summary>
     /// Shared base for comprehension clauses; every one of them holds its Enumerators as its child.

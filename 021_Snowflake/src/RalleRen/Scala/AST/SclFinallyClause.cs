@@ -1,5 +1,5 @@
 #pragma warning disable
-namespace Snowflake.RalleRen.Scala.AST
+namespace Snowflake.SnowConvert.Scala.AST
 {
     using System;
     using System.ComponentModel.Composition;
@@ -9,7 +9,6 @@ namespace Snowflake.RalleRen.Scala.AST
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;
     using AST;
-    using Builder;
     /// <summary>
     ///   Represents a FinallyClause node.
     /// </summary>

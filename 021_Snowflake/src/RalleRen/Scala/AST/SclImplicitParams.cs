@@ -2,7 +2,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
 
-namespace Snowflake.RalleRen.Scala.AST
+namespace Snowflake.SnowConvert.Scala.AST
 {
 
    /// <summary>

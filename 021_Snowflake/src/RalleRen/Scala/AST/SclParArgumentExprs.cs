@@ -9,7 +9,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
-namespace Snowflake.RalleRen.Scala.AST
+namespace Snowflake.SnowConvert.Scala.AST
 {
     /// <summary>
     /// SclParArgumentExprs Node. Implements SclArgumentExprs class.
@@ -316,7 +316,7 @@ namespace Snowflake.RalleRen.Scala.AST
                         // With no origin, the emitter supplies the node; a null required member
                         // surfaces as ArgumentNullException and is turned into a missing-member
                         // error.
-                        return SclEmit.Instance.ParArgumentExprs(this.exprs.Builder?.Build() ?? this.exprs.Value, Comments: this.Comments);
+                        return SclEmit.Instance.ParArgumentExprs(this.exprs.Builder?.Build() ?? this.exprs.Value, comments: this.Comments);
                     }
                     catch (System.ArgumentNullException ex)
                     {

@@ -2,7 +2,7 @@ using Zenletia.Common.AST;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
 
-namespace Snowflake.RalleRen.Scala.AST
+namespace Snowflake.SnowConvert.Scala.AST
 {
    /// <summary>
    /// Node for a single parameter: annotations, a name, an optional ": type" and an optional "=

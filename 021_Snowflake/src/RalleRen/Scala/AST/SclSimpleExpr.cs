@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Scala.AST
+namespace Snowflake.SnowConvert.Scala.AST
 {
     /// <summary>
     /// SimpleExpr compound.
@@ -9,7 +9,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// The leading element of the chain; non-null on nodes built through the validating
         /// constructors.
         /// </summary>
-        public readonly Snowflake.RalleRen.Scala.AST.SclSingleExpr SingleExpr;
+        public readonly Snowflake.SnowConvert.Scala.AST.SclSingleExpr SingleExpr;
 
         /// <summary>
         /// The name of this node, i.e. "SimpleExpr".
@@ -83,7 +83,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="tailExpr">Initial value of the <see cref="TailExpr"/> member.</param>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SclSimpleExpr(
-                Snowflake.RalleRen.Scala.AST.SclSingleExpr singleExpr, Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> tailExpr)
+                Snowflake.SnowConvert.Scala.AST.SclSingleExpr singleExpr, Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> tailExpr)
             : this(
                 MemberValidation(singleExpr, tailExpr) ? singleExpr : default,
 
@@ -99,7 +99,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         static bool MemberValidation(
-                Snowflake.RalleRen.Scala.AST.SclSingleExpr singleExpr, Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> tailExpr)
+                Snowflake.SnowConvert.Scala.AST.SclSingleExpr singleExpr, Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> tailExpr)
         {
             var missingMemberName =
                 singleExpr == null ? "SingleExpr" :
@@ -122,7 +122,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="tailExpr">Initial value of the <see cref="TailExpr"/> member.</param>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected SclSimpleExpr(
-                Snowflake.RalleRen.Scala.AST.SclSingleExpr singleExpr, Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> tailExpr, int __filler) : base(tailExpr, 0)
+                Snowflake.SnowConvert.Scala.AST.SclSingleExpr singleExpr, Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> tailExpr, int __filler) : base(tailExpr, 0)
         {
             // Unchecked path, reached directly by the serializer and after validation by the
             // internal constructor.
@@ -138,7 +138,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="locationInfo"></param>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal SclSimpleExpr(
-                Snowflake.RalleRen.Scala.AST.SclSingleExpr singleExpr, Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> tailExpr
+                Snowflake.SnowConvert.Scala.AST.SclSingleExpr singleExpr, Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> tailExpr
                 , ref Zenletia.Common.AST.LocationInfo locationInfo)
             : this(
                 ref locationInfo,
@@ -160,7 +160,7 @@ namespace Snowflake.RalleRen.Scala.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected SclSimpleExpr(
                         ref Zenletia.Common.AST.LocationInfo locationInfo,
-                Snowflake.RalleRen.Scala.AST.SclSingleExpr singleExpr, Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> tailExpr) : base(ref locationInfo, tailExpr)
+                Snowflake.SnowConvert.Scala.AST.SclSingleExpr singleExpr, Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> tailExpr) : base(ref locationInfo, tailExpr)
         {
             SingleExpr = singleExpr;
         }
@@ -254,7 +254,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// Copies with a replaced tail only; SingleExpr is kept.
         /// </summary>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected override SclSimpleExprBase CopySimpleExprBase(Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> tailExpr, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource) => Copy(
+        protected override SclSimpleExprBase CopySimpleExprBase(Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> tailExpr, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource) => Copy(
                 tailExpr: tailExpr, trackerTokenSource: trackerTokenSource);
 
         /// <summary>
@@ -265,8 +265,8 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="trackerTokenSource">Instance that manages copy tracking scopes.</param>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         public SclSimpleExpr Copy(
-            Snowflake.RalleRen.Scala.AST.SclSingleExpr singleExpr = default,
-            Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> tailExpr = default,
+            Snowflake.SnowConvert.Scala.AST.SclSingleExpr singleExpr = default,
+            Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> tailExpr = default,
             Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             // Null arguments fall back to the current children, so no member can be cleared
@@ -320,9 +320,9 @@ namespace Snowflake.RalleRen.Scala.AST
             /// </summary>
             protected override SclSimpleExpr CreateObject(Zenletia.Common.Serialization.SerializerContext ctx)
                 => new SclSimpleExpr(
-(Snowflake.RalleRen.Scala.AST.SclSingleExpr)ctx.Read(),
+(Snowflake.SnowConvert.Scala.AST.SclSingleExpr)ctx.Read(),
 
-Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr>.Read(ctx),
+Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr>.Read(ctx),
 
 0
 );
@@ -335,11 +335,11 @@ Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr>.Read(ctx)
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Style", "IDE0060:Remove unused parameter", Justification = "Seems to be a false positive.")]
         public class Builder : Zenletia.Common.AST.CompoundBuilder<SclSimpleExpr>
         {
-            private Zenletia.Common.AST.BaseBuilder.Member<Snowflake.RalleRen.Scala.AST.SclSingleExpr> singleExpr;
-            private Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> tailExpr;
+            private Zenletia.Common.AST.BaseBuilder.Member<Snowflake.SnowConvert.Scala.AST.SclSingleExpr> singleExpr;
+            private Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> tailExpr;
             private
                     Zenletia.Common.AST.SequenceBuilder<
-                            Snowflake.RalleRen.Scala.AST.SclTailExpr>
+                            Snowflake.SnowConvert.Scala.AST.SclTailExpr>
                  tailExprBuilder;
             /// <summary>
             /// Instantiates a builder for a new node, or editor for an existing node.
@@ -362,7 +362,7 @@ Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr>.Read(ctx)
             /// Distinguishes node from different grammar rules when they are collapsed into the same C# type.
             /// </summary>
             public override int TypeId => SclConstants.SimpleExpr;
-            public Snowflake.RalleRen.Scala.AST.SclSingleExpr SingleExpr
+            public Snowflake.SnowConvert.Scala.AST.SclSingleExpr SingleExpr
             {
             	get => singleExpr.Value;
             	// Null is refused at assignment, so a null SingleExpr at build time means it was
@@ -380,10 +380,10 @@ Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr>.Read(ctx)
             [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
             public TBuilder
             GetSingleExprBuilder<TNode, TBuilder>(Zenletia.Common.AST.IBuilderFactory<TNode, TBuilder> factory)
-                where TNode : Snowflake.RalleRen.Scala.AST.SclSingleExpr
+                where TNode : Snowflake.SnowConvert.Scala.AST.SclSingleExpr
                 where TBuilder : Zenletia.Common.AST.BaseBuilder, Zenletia.Common.AST.IAstBuilder<TNode>
                 =>
-                    ((Zenletia.Common.AST.BaseBuilder.IBaseBuilder)this).GetBuilder<Snowflake.RalleRen.Scala.AST.SclSingleExpr, TNode, TBuilder>(factory, ref singleExpr);
+                    ((Zenletia.Common.AST.BaseBuilder.IBaseBuilder)this).GetBuilder<Snowflake.SnowConvert.Scala.AST.SclSingleExpr, TNode, TBuilder>(factory, ref singleExpr);
 
             /// <summary>
             /// Sets the member subtree to the value of the given builder. Subsequent changes to the builder are not automatically applied.
@@ -391,31 +391,31 @@ Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr>.Read(ctx)
             /// <param name="builder">A builder of the appropriate type for the member.</param>
             [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
             public void SetSingleExprBuilder<TNode>(Zenletia.Common.AST.IAstBuilder<TNode> builder)
-                where TNode : Snowflake.RalleRen.Scala.AST.SclSingleExpr =>
+                where TNode : Snowflake.SnowConvert.Scala.AST.SclSingleExpr =>
                     singleExpr.SetBuilder(builder, this);
 
             /// <summary>
             /// Provides direct access to the <see cref="SingleExpr"/> member.
             /// Backs not only <see cref="SingleExpr"/>, but also 
-            /// the overload, <see cref="SetSingleExprBuilder{TNode}(Artinsoft.Common.AST.IAstBuilder{TNode})"/>,
+            /// the overload, <see cref="SetSingleExprBuilder{TNode}(Zenletia.Common.AST.IAstBuilder{TNode})"/>,
             /// which avoid changes affecting other builders.
             /// <para>Use this property when repeated updates are needed, to track changes to 
             /// the member.</para>
             /// </summary>
             [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
             public Zenletia.Common.AST.MemberProxy<
-                    Snowflake.RalleRen.Scala.AST.SclSingleExpr>
+                    Snowflake.SnowConvert.Scala.AST.SclSingleExpr>
                 GetSingleExprSlot()
             {
-                return CreateMemberProxy<Builder, Snowflake.RalleRen.Scala.AST.SclSingleExpr>(this,
+                return CreateMemberProxy<Builder, Snowflake.SnowConvert.Scala.AST.SclSingleExpr>(this,
                                  builder => ref builder.singleExpr);
             }
 
             /// <summary>
             /// Snapshots tailExpr on first use; its built result overrides tailExpr in BuildImpl.
             /// </summary>
-            public Zenletia.Common.AST.SequenceBuilder<Snowflake.RalleRen.Scala.AST.SclTailExpr> TailExprBuilder => tailExprBuilder ?? (tailExprBuilder = CreateSequenceBuilder(tailExpr));
-            public Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> TailExpr
+            public Zenletia.Common.AST.SequenceBuilder<Snowflake.SnowConvert.Scala.AST.SclTailExpr> TailExprBuilder => tailExprBuilder ?? (tailExprBuilder = CreateSequenceBuilder(tailExpr));
+            public Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> TailExpr
             {
             	get => tailExpr;
             	set

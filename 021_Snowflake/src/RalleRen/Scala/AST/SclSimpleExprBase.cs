@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Scala.AST
+namespace Snowflake.SnowConvert.Scala.AST
 {
     /// <summary>
     /// SimpleExprBase compound.
@@ -10,7 +10,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// nodes; it may be empty.
         /// </summary>
         [Zenletia.Common.AST.Compound.Last]
-        public readonly Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> TailExpr;
+        public readonly Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> TailExpr;
 
         /// <summary>
         /// The name of this node, i.e. "SimpleExprBase".
@@ -22,7 +22,7 @@ namespace Snowflake.RalleRen.Scala.AST
         /// </summary>
         /// <param name="tailExpr">Initial value of the <see cref="TailExpr"/> member.</param>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected SclSimpleExprBase(Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> tailExpr
+        protected SclSimpleExprBase(Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> tailExpr
                 , int __filler
                 ) : base(0)
         {
@@ -38,7 +38,7 @@ namespace Snowflake.RalleRen.Scala.AST
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected SclSimpleExprBase(
                         ref Zenletia.Common.AST.LocationInfo locationInfo,
-                Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> tailExpr) : base(ref locationInfo, false)
+                Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> tailExpr) : base(ref locationInfo, false)
         {
             // Passes false for isError, so nodes created through this path are never error nodes.
             TailExpr = tailExpr;
@@ -100,13 +100,13 @@ namespace Snowflake.RalleRen.Scala.AST
         /// <param name="tailExpr"></param>
         /// <param name="trackerTokenSource"></param>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        protected abstract SclSimpleExprBase CopySimpleExprBase(Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> tailExpr, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource);
+        protected abstract SclSimpleExprBase CopySimpleExprBase(Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> tailExpr, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource);
         /// <summary>
         /// Copies this SimpleExprBase, optionally replacing children.
         /// </summary>
         /// <param name="tailExpr"></param>
         /// <param name="trackerTokenSource">Instance that manages copy tracking scopes.</param>
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-        public SclSimpleExprBase Copy(Zenletia.Common.AST.Sequence<Snowflake.RalleRen.Scala.AST.SclTailExpr> tailExpr = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null) => CopySimpleExprBase(tailExpr, trackerTokenSource);
+        public SclSimpleExprBase Copy(Zenletia.Common.AST.Sequence<Snowflake.SnowConvert.Scala.AST.SclTailExpr> tailExpr = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null) => CopySimpleExprBase(tailExpr, trackerTokenSource);
     }
 }

@@ -1,17 +1,14 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Peg.Base;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 
 #pragma warning disable 108
 
-namespace Snowflake.RalleRen.Scala.AST
+namespace Snowflake.SnowConvert.Scala.AST
 {
-    using P = Snowflake.RalleRen.Scala.Parsing.SclParser;
-    using G = Snowflake.RalleRen.Scala.Grammar.sclGrammar;
 
     public partial class SclSingleExprNewTemplateBody : SclSingleExprNew
     {

@@ -1,9 +1,9 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Snowflake.RalleRen.Scala.AST;
+using Snowflake.SnowConvert.Scala.AST;
 using dotnet_cs_merged_ast = Zenletia.Common;
 
-namespace Snowflake.RalleRen.Scala.AST
+namespace Snowflake.SnowConvert.Scala.AST
 {
 /// <summary>
 /// Syntax node for a refinement statement made of a keyword and a type definition; both members are

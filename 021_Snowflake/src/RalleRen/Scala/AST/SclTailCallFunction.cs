@@ -1,17 +1,14 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Peg.Base;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 
 #pragma warning disable 108
 
-namespace Snowflake.RalleRen.Scala.AST
+namespace Snowflake.SnowConvert.Scala.AST
 {
-    using P = Snowflake.RalleRen.Scala.Parsing.SclParser;
-    using G = Snowflake.RalleRen.Scala.Grammar.sclGrammar;
 
     public partial class SclTailCallFunction : SclTailExpr
     {
@@ -63,6 +60,18 @@ namespace Snowflake.RalleRen.Scala.AST
             this.Id = id;
             this.TypeArgs = typeArgs;
             this.Arguments = arguments;
+        }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SclTailCallFunction(Option<SclPunctuator> dot, Sequence<SclPunctuator> newLines, SclPath1 id, Option<SclTypeArgs> typeArgs, Sequence<SclArgumentExprs> arguments)
+            : this(dot, MemberValidation(newLines, id, arguments) ? newLines : default, id, typeArgs, arguments, 0)
+        {
+        }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SclTailCallFunction(Option<SclPunctuator> dot, Sequence<SclPunctuator> newLines, SclPath1 id, Option<SclTypeArgs> typeArgs, Sequence<SclArgumentExprs> arguments, ref Zenletia.Common.AST.LocationInfo locationInfo)
+            : this(ref locationInfo, dot, MemberValidation(newLines, id, arguments) ? newLines : default, id, typeArgs, arguments)
+        {
         }
 
         [ExcludeFromCodeCoverage]

@@ -1,15 +1,12 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Peg.Base;
 using System.Diagnostics.CodeAnalysis;
 
 #pragma warning disable 108
 
-namespace Snowflake.RalleRen.Scala.AST
+namespace Snowflake.SnowConvert.Scala.AST
 {
-    using P = Snowflake.RalleRen.Scala.Parsing.SclParser;
-    using G = Snowflake.RalleRen.Scala.Grammar.sclGrammar;
 
     /// <summary>
     /// Base for call tails; concrete subtypes set their members, and this type holds no state.

@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Scala.AST;
+namespace Snowflake.SnowConvert.Scala.AST;
 
 using Zenletia.Common.AST;
 

@@ -1,9 +1,8 @@
 using Zenletia.Common.AST;
 using System.Diagnostics.CodeAnalysis;
 
-namespace Snowflake.RalleRen.Scala.AST;
+namespace Snowflake.SnowConvert.Scala.AST;
 
-[Node]
 public partial class SclTraitDef : SclCompound {
 
 	public readonly SclIdent Id;

@@ -2,9 +2,8 @@ using Zenletia.Common.AST;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 
-namespace Snowflake.RalleRen.Scala.AST;
+namespace Snowflake.SnowConvert.Scala.AST;
 
-[Node]
 public partial class SclTraitParents : SclCompound {
 
 	public readonly Sequence<SclAnnotType, SclWith> AnnotTypes;

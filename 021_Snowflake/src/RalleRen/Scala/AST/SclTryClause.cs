@@ -1,5 +1,5 @@
 #pragma warning disable
-namespace Snowflake.RalleRen.Scala.AST
+namespace Snowflake.SnowConvert.Scala.AST
 {
     using System.ComponentModel.Composition;
     using System.Collections.Immutable;
@@ -8,7 +8,6 @@ namespace Snowflake.RalleRen.Scala.AST
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;
     using AST;
-    using Builder;
     /// <summary>
     ///   Represents a TryClause node.
     /// </summary>

@@ -1,7 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 
-namespace Snowflake.RalleRen.Scala.AST;
+namespace Snowflake.SnowConvert.Scala.AST;
 
 /// <summary>
 /// Abstract base shared by all type nodes. It adds no members of its own and only passes

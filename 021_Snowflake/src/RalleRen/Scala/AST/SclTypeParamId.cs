@@ -1,9 +1,9 @@
-namespace Snowflake.RalleRen.Scala.AST {
+namespace Snowflake.SnowConvert.Scala.AST {
   using System.Diagnostics.CodeAnalysis;
   using System.ComponentModel.Composition;
   using Zenletia.Common;
   using Zenletia.Common.AST;
-  using Zenletia.Common.AST.Compound;
+  using static Zenletia.Common.AST.Compound;
   using Zenletia.Common.Serialization;
   using Zenletia.Common.Tools;
   

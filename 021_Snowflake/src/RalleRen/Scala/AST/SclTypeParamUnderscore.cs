@@ -1,10 +1,10 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
-namespace Snowflake.RalleRen.Scala.AST;
+namespace Snowflake.SnowConvert.Scala.AST;
 
 /// <summary>
 /// Tree node for a type parameter written as a bare underscore. It adds the Underscore punctuator
@@ -191,9 +191,9 @@ public class SclTypeParamUnderscore : SclTypeParam
     /// </summary>
     [ExcludeFromCodeCoverage]
     protected override SclTypeParam CopyTypeParam(
-        Option<Option<SclTypeParamClause>>? typeParamClause,
-         Option<Option<SclLowerType>>? lowerType,
-         Option<Option<SclUpperType>>? upperType,
+        Option<SclTypeParamClause>? typeParamClause,
+         Option<SclLowerType>? lowerType,
+         Option<SclUpperType>? upperType,
          Sequence<SclViewType> viewTypes,
          Sequence<SclColonType> colonTypes,
         ICopyTrackerTokenSource trackerTokenSource)
@@ -203,19 +203,19 @@ public class SclTypeParamUnderscore : SclTypeParam
     /// </summary>
     [ExcludeFromCodeCoverage]
     public new SclTypeParamUnderscore Copy(
-        Option<Option<SclTypeParamClause>>? typeParamClause = default,
-         Option<Option<SclLowerType>>? lowerType = default,
-         Option<Option<SclUpperType>>? upperType = default,
+        Option<SclTypeParamClause>? typeParamClause = default,
+         Option<SclLowerType>? lowerType = default,
+         Option<SclUpperType>? upperType = default,
          Sequence<SclViewType> viewTypes = default,
          Sequence<SclColonType> colonTypes = default, ICopyTrackerTokenSource trackerTokenSource = default)
     {
         var result = SclEmit.Instance.CreateTypeParamUnderscore(
-            Underscore: Underscore,
-            TypeParamClause: typeParamClause is null ? TypeParamClause : typeParamClause.Value,
-            LowerType: lowerType is null ? LowerType : lowerType.Value,
-            UpperType: upperType is null ? UpperType : upperType.Value,
-            ViewTypes: viewTypes ?? ViewTypes,
-            ColonTypes: colonTypes ?? ColonTypes);
+            underscore: Underscore,
+            typeParamClause: typeParamClause is null ? TypeParamClause : typeParamClause.Value,
+            lowerType: lowerType is null ? LowerType : lowerType.Value,
+            upperType: upperType is null ? UpperType : upperType.Value,
+            viewTypes: viewTypes ?? ViewTypes,
+            colonTypes: colonTypes ?? ColonTypes);
         // Records the copy against the tracker token so later passes can relate the new node to
         // this one.
         TrackCopy(result, trackerTokenSource);
@@ -230,12 +230,12 @@ public class SclTypeParamUnderscore : SclTypeParam
     protected override Zenletia.Common.AST.Compound Replace(ReplacerContext ctx)
     {
         return SclEmit.Instance.CreateTypeParamUnderscore(
-            Underscore: ctx.Apply(Underscore),
-            TypeParamClause: ctx.Apply(TypeParamClause),
-            LowerType: ctx.Apply(LowerType),
-            UpperType: ctx.Apply(UpperType),
-            ViewTypes: ctx.Apply(ViewTypes),
-            ColonTypes: ctx.Apply(ColonTypes));
+            underscore: ctx.Apply(Underscore),
+            typeParamClause: ctx.Apply(TypeParamClause),
+            lowerType: ctx.Apply(LowerType),
+            upperType: ctx.Apply(UpperType),
+            viewTypes: ctx.Apply(ViewTypes),
+            colonTypes: ctx.Apply(ColonTypes));
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Streaming;
 using Zenletia.Common.Tools;
 using System;
 using System.ComponentModel.Composition;
@@ -8,7 +7,7 @@ using System.Collections.Immutable;
 using System.Diagnostics.Contracts;
 using System.Diagnostics.CodeAnalysis;
 
-namespace Snowflake.RalleRen.Scala.AST
+namespace Snowflake.SnowConvert.Scala.AST
 {
     /// <summary>
     /// Variable definition given by a pattern; it wraps one pattern definition and forwards names,

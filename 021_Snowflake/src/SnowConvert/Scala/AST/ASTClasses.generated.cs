@@ -482,7 +482,7 @@ null;
         // arrives as a null value, which the Copy parameter declared as Option? may treat as
         // keep-the-original rather than remove.
         if (Origin != null) { return Origin.Copy(infixType.GetValue(), existentialClause.Builder?.Build() ?? existentialClause.Value, CopyTrackerToken); }
-        try { return SclEmit.Instance.TypeInfixType(infixType.GetValue(), existentialClause.Builder?.Build() ?? existentialClause.Value, Comments); }
+        try { return SclEmit.Instance.TypeInfixType(infixType.GetValue(), existentialClause.Builder?.Build() ?? existentialClause.Value); }
         catch (ArgumentNullException e) { throw GetMissingMemberException(e); }
       }
     }

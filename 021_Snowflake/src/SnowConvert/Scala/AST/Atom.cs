@@ -108,7 +108,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         }
 
         [ExcludeFromCodeCoverage]
-        protected override Flag Flags => base.Flags | Flag.IsUnfixed;
+        protected override Flag Flags => base.Flags | Flag.Unfixed;
 
         [ExcludeFromCodeCoverage]
         public LiteralKind Kind => (LiteralKind) kind;

@@ -184,7 +184,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         try {
           // A pending child builder takes priority over a directly assigned value. Comments
           // collected on this builder are attached to the new node.
-          return SclEmit.Instance.BlockExprBlockForLambda(block.Builder?.Build() ?? block.Value, Comments);
+          return SclEmit.Instance.BlockExprBlockForLambda(block.Builder?.Build() ?? block.Value);
         }
         catch ( ArgumentNullException ex ) {
           // A null child surfaces as ArgumentNullException from SclEmit and is rethrown as the

@@ -4,13 +4,8 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Utils;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Visitor.Helpers;
-using Zenletia.Common.AST.Text;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Utils.BitSets;
-using Zenletia.Common.Utils.Bits;
 using Snowflake.SnowConvert.Scala.AST;
 namespace Snowflake.SnowConvert.Scala.AST
 {
@@ -452,7 +447,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 
             public Zenletia.Common.AST.MemberProxy<SclParamType> GetParamTypeSlot()
             {
-                return CreateMemberProxy(this, member: (Builder builder) => ref builder.paramType);
+                return CreateMemberProxy(this, (Builder builder) => ref builder.paramType);
             }
 
             private Member<SclAssignExpr> assignExpr;
@@ -483,7 +478,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 
             public Zenletia.Common.AST.MemberProxy<SclAssignExpr> GetAssignExprSlot()
             {
-                return CreateMemberProxy(this, member: (Builder builder) => ref builder.assignExpr);
+                return CreateMemberProxy(this, (Builder builder) => ref builder.assignExpr);
             }
 
             protected override SclClassParam BuildImpl()

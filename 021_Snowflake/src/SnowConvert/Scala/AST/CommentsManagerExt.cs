@@ -22,7 +22,7 @@ public static class CommentsManagerExt
         this T receivingNode,
         Compound searchedNode,
         AstLocatorToken locator,
-        ExtractOptions options = ExtractOptions.Comments | ExtractOptions.NoEmptyLines,
+        ExtractOptions options = ExtractOptions.All,
         ICopyTrackerTokenSource? copyTracker = null) where T : class, ICompound
         => CommentsManager.SetComments(receivingNode, searchedNode, locator, options, copyTracker);
 

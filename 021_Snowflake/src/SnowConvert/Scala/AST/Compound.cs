@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Strings;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;

@@ -2,8 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.CoreAST.UntypedAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -144,7 +142,6 @@ namespace Snowflake.SnowConvert.Scala.AST
         #endregion
 
         #region Factory
-        [ExcludeFromCodeCoverage]
         private static Factory47 factory;
 
         /// <summary>
@@ -464,6 +461,18 @@ namespace Snowflake.SnowConvert.Scala.AST
             this.TemplateBody = templateBody;
         }
 
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SclClassTemplate(Option<SclEarlyDefs> earlyDefs, SclClassParents classParents, Option<SclTemplateBody> templateBody)
+            : this(earlyDefs, MemberValidation(classParents) ? classParents : default, templateBody, 0)
+        {
+        }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SclClassTemplate(Option<SclEarlyDefs> earlyDefs, SclClassParents classParents, Option<SclTemplateBody> templateBody, ref Zenletia.Common.AST.LocationInfo locationInfo)
+            : this(ref locationInfo, earlyDefs, MemberValidation(classParents) ? classParents : default, templateBody)
+        {
+        }
+
         [ExcludeFromCodeCoverage]
         protected SclClassTemplate(ref LocationInfo locationInfo, Option<SclEarlyDefs> earlyDefs, SclClassParents classParents, Option<SclTemplateBody> templateBody)
             : base(ref locationInfo, false)
@@ -521,7 +530,6 @@ namespace Snowflake.SnowConvert.Scala.AST
         #endregion
 
         #region Factory
-        [ExcludeFromCodeCoverage]
         private static Factory48 factory;
 
         /// <summary>

@@ -17,9 +17,9 @@ namespace Snowflake.SnowConvert.Scala.AST
         {
             return CreateSimplePatternStableIdPatterns(
                 stableId: stableId ?? Instance.StableId(),
-                lpar: Instance.Punctuator(Punctuator.Lpar, comments),
+                lpar: Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Lpar, comments),
                 patterns: (Option<SclPatterns>)(patterns ?? Option<SclPatterns>.Empty),
-                rpar: Instance.Punctuator(Punctuator.Rpar, comments));
+                rpar: Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Rpar, comments));
         }
 
         /// <summary>
@@ -51,12 +51,12 @@ namespace Snowflake.SnowConvert.Scala.AST
         {
             return CreateSimplePatternStableIdPatternsWildcard(
                 stableId: stableId ?? Instance.StableId(),
-                lpar: Instance.Punctuator(Punctuator.Lpar, comments),
+                lpar: Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Lpar, comments),
                 patternsComma: (Option<SclPatternsComma>)(patternsComma ?? Option<SclPatternsComma>.Empty),
                 idAt: (Option<SclIdAt>)(idAt ?? Option<SclIdAt>.Empty),
-                underscore: Instance.Punctuator(Punctuator.Underscore, comments),
-                multiply: Instance.Operator(Operator.Multiply, comments),
-                rpar: Instance.Punctuator(Punctuator.Rpar, comments));
+                underscore: Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Underscore, comments),
+                multiply: Instance.Operator(Snowflake.SnowConvert.Scala.AST.Operator.Multiply, comments),
+                rpar: Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Rpar, comments));
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             Comments comments = default)
         {
             return CreateSimplePatternUnderscore(
-                underscore: Instance.Punctuator(Punctuator.Underscore, comments));
+                underscore: Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Underscore, comments));
         }
 
         /// <summary>
@@ -115,7 +115,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         {
             return CreateResultExprBlockBindings(
                 bindings: bindings ?? Instance.Bindings(null, default(Comments)),
-                rightArrow: Instance.Operator(Operator.RightArrow, comments),
+                rightArrow: Instance.Operator(Snowflake.SnowConvert.Scala.AST.Operator.RightArrow, comments),
                 block: block ?? Instance.Block(default(Sequence<SclBlockStat, SclSemi>), default(SclResultExpr)));
         }
 
@@ -146,11 +146,11 @@ namespace Snowflake.SnowConvert.Scala.AST
             Comments comments = default)
         {
             return CreateResultExprBlockCompoundTypeId(
-                @implicit: (@implicit ?? resultExprBlockCompoundTypeIdImplicitDefaultValue) ? Instance.Keyword(Keyword.Implicit, comments) : Option<SclKeyword>.Empty,
+                @implicit: (@implicit ?? resultExprBlockCompoundTypeIdImplicitDefaultValue) ? Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Implicit, comments) : Option<SclKeyword>.Empty,
                 id: id,
-                colon: Instance.Punctuator(Punctuator.Colon, comments),
+                colon: Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Colon, comments),
                 compoundType: compoundType,
-                rightArrow: Instance.Operator(Operator.RightArrow, comments),
+                rightArrow: Instance.Operator(Snowflake.SnowConvert.Scala.AST.Operator.RightArrow, comments),
                 block: block ?? Instance.Block(default(Sequence<SclBlockStat, SclSemi>), default(SclResultExpr)));
         }
 
@@ -167,7 +167,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             SclBlock block)
         {
             return new SclResultExprBlockCompoundTypeId(
-                @implicit: @implicit,
+                implicit_: @implicit,
                 id: id,
                 colon: colon,
                 compoundType: compoundType,
@@ -185,10 +185,10 @@ namespace Snowflake.SnowConvert.Scala.AST
             Comments comments = default)
         {
             return CreateResultExprBlockCompoundTypeUnderscore(
-                underscore: Instance.Punctuator(Punctuator.Underscore, comments),
-                colon: Instance.Punctuator(Punctuator.Colon, comments),
+                underscore: Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Underscore, comments),
+                colon: Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Colon, comments),
                 compoundType: compoundType,
-                rightArrow: Instance.Operator(Operator.RightArrow, comments),
+                rightArrow: Instance.Operator(Snowflake.SnowConvert.Scala.AST.Operator.RightArrow, comments),
                 block: block ?? Instance.Block(default(Sequence<SclBlockStat, SclSemi>), default(SclResultExpr)));
         }
 
@@ -273,10 +273,10 @@ namespace Snowflake.SnowConvert.Scala.AST
             Comments comments = default)
         {
             return CreateCaseClause(
-                @case: Instance.Keyword(Keyword.Case, comments),
-                pattern: pattern ?? Instance.Pattern(default(SclPattern1)),
+                @case: Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Case, comments),
+                pattern: pattern ?? Instance.Pattern(),
                 guard: (Option<SclGuard>)(guard ?? Option<SclGuard>.Empty),
-                rightArrow: Instance.Operator(Operator.RightArrow, comments),
+                rightArrow: Instance.Operator(Snowflake.SnowConvert.Scala.AST.Operator.RightArrow, comments),
                 block: (Option<SclBlock>)(block ?? Option<SclBlock>.Empty));
         }
 
@@ -389,7 +389,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         {
             return CreateGenerator(
                 pattern1: pattern1,
-                leftArrow: Instance.Operator(Operator.LeftArrow, comments),
+                leftArrow: Instance.Operator(Snowflake.SnowConvert.Scala.AST.Operator.LeftArrow, comments),
                 expr: expr,
                 generatorClause: generatorClause ?? Sequence<SclGeneratorClause>.Empty);
         }
@@ -420,7 +420,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             Comments comments = default)
         {
             return CreateGuard(
-                @if: Instance.Keyword(Keyword.If, comments),
+                @if: Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.If, comments),
                 postfixExpr: postfixExpr);
         }
 
@@ -473,7 +473,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         {
             return CreateSimpleExprDot(
                 expr: expr,
-                dot: Instance.Punctuator(Punctuator.Dot, comments));
+                dot: Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Dot, comments));
         }
 
         /// <summary>
@@ -572,9 +572,9 @@ namespace Snowflake.SnowConvert.Scala.AST
             Comments comments = default)
         {
             return CreateSingleExprBraceExprLambda(
-                lbrace: Instance.Punctuator(Punctuator.Lbrace, comments),
+                lbrace: Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Lbrace, comments),
                 exprLambda: exprLambda,
-                rbrace: Instance.Punctuator(Punctuator.Rbrace, comments));
+                rbrace: Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Rbrace, comments));
         }
 
         /// <summary>
@@ -623,9 +623,9 @@ namespace Snowflake.SnowConvert.Scala.AST
             Comments comments = default)
         {
             return CreateSingleExprParExprs(
-                lpar: Instance.Punctuator(Punctuator.Lpar, comments),
+                lpar: Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Lpar, comments),
                 exprs: (Option<SclExprs>)(exprs ?? Option<SclExprs>.Empty),
-                rpar: Instance.Punctuator(Punctuator.Rpar, comments));
+                rpar: Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Rpar, comments));
         }
 
         /// <summary>
@@ -678,7 +678,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             Comments comments = default)
         {
             return CreateSingleExprUnderscore(
-                underscore: Instance.Punctuator(Punctuator.Underscore, comments));
+                underscore: Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Underscore, comments));
         }
 
         /// <summary>
@@ -701,9 +701,9 @@ namespace Snowflake.SnowConvert.Scala.AST
             Comments comments = default)
         {
             return CreateSingleSqlExpr(
-                tripleDoubleQuote: Instance.Punctuator(Punctuator.TripleDoubleQuote, comments),
+                tripleDoubleQuote: Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.TripleDoubleQuote, comments),
                 sqlUnit: sqlUnit,
-                tripleDoubleQuote2: Instance.Punctuator(Punctuator.TripleDoubleQuote, comments));
+                tripleDoubleQuote2: Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.TripleDoubleQuote, comments));
         }
 
         /// <summary>
@@ -729,7 +729,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             Comments comments = default)
         {
             return CreateSingleExprNew(
-                @new: Instance.Keyword(Keyword.New, comments));
+                @new: Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.New, comments));
         }
 
         /// <summary>
@@ -752,7 +752,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             Comments comments = default)
         {
             return CreateSingleExprNewClassTemplate(
-                @new: Instance.Keyword(Keyword.New, comments),
+                @new: Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.New, comments),
                 classTemplate: classTemplate);
         }
 
@@ -778,8 +778,8 @@ namespace Snowflake.SnowConvert.Scala.AST
             Comments comments = default)
         {
             return CreateSingleExprNewTemplateBody(
-                @new: Instance.Keyword(Keyword.New, comments),
-                templateBody: templateBody ?? Instance.TemplateBody(default(Option<SclEarlyDef>), default(Sequence<SclBlockStat, SclSemi>), default(Comments)));
+                @new: Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.New, comments),
+                templateBody: templateBody ?? Instance.TemplateBody());
         }
 
         /// <summary>
@@ -808,7 +808,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             Comments comments = default)
         {
             return CreateTailCallFunction(
-                dot: (dot ?? tailCallFunctionDotDefaultValue) ? Instance.Punctuator(Punctuator.Dot, comments) : Option<SclPunctuator>.Empty,
+                dot: (dot ?? tailCallFunctionDotDefaultValue) ? Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Dot, comments) : Option<SclPunctuator>.Empty,
                 newLines: newLines ?? Sequence<SclPunctuator>.Empty,
                 id: id,
                 typeArgs: (Option<SclTypeArgs>)(typeArgs ?? Option<SclTypeArgs>.Empty),
@@ -866,7 +866,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             Comments comments = default)
         {
             return CreateTailExprDotId(
-                dot: Instance.Punctuator(Punctuator.Dot, comments),
+                dot: Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Dot, comments),
                 newLine: newLine ?? Sequence<SclPunctuator>.Empty,
                 id: id);
         }
@@ -894,7 +894,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             SclTypeArgs? typeArgs = default) // SclTypeArgs
         {
             return CreateTailExprTypeArgs(
-                typeArgs: typeArgs ?? Instance.TypeArgs(default(Sequence<SclEqualType, SclComma>), default(Comments)));
+                typeArgs: typeArgs ?? Instance.TypeArgs());
         }
 
         /// <summary>
@@ -916,7 +916,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             Comments comments = default)
         {
             return CreateTailExprUnderscore(
-                underscore: Instance.Punctuator(Punctuator.Underscore, comments));
+                underscore: Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Underscore, comments));
         }
 
         /// <summary>
@@ -939,9 +939,9 @@ namespace Snowflake.SnowConvert.Scala.AST
             Comments comments = default)
         {
             return CreateInterpolatedBlock(
-                lbrace: Instance.Punctuator(Punctuator.Lbrace, comments),
+                lbrace: Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Lbrace, comments),
                 block: block ?? Instance.Block(default(Sequence<SclBlockStat, SclSemi>), default(SclResultExpr)),
-                rbrace: Instance.Punctuator(Punctuator.Rbrace, comments));
+                rbrace: Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Rbrace, comments));
         }
 
         /// <summary>

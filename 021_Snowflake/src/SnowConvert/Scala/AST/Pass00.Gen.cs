@@ -137,7 +137,6 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// This serialization key must stay unique across node types and stable over time, or
         /// stored trees will fail to load.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 637665979212750825L;
 
 
@@ -421,7 +420,6 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// This key identifies the type in serialized data. If it changes, streams that were
         /// written earlier can no longer be matched to this serializer.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 637679415034367668L;
 
 
@@ -550,7 +548,7 @@ namespace Snowflake.SnowConvert.Scala.AST
                     // instead of the origin's. An attached builder wins over the stored value, and
                     // an unset member yields an empty Option, which drops the origin's Exprs
                     // rather than keeping it.
-                    return this.Origin.Copy(((Zenletia.Common.AST.Option<SclExprsComma>?)((SclExprsComma.Builder?)this.exprs.Builder)?.Build() ?? this.exprs.Value), this.postfixExpr.GetValue(), CopyTrackerToken);
+                    return this.Origin.Copy((((SclExprsComma.Builder?)this.exprs.Builder)?.Build() ?? this.exprs.Value), this.postfixExpr.GetValue(), CopyTrackerToken);
                 }
                 else
                 {
@@ -560,7 +558,7 @@ namespace Snowflake.SnowConvert.Scala.AST
                         // Comments is passed on. The punctuators and the multiply operator are not
                         // builder members, so SclEmit.Instance.ArgumentExprsPostfixExpr has to
                         // supply them.
-                        return SclEmit.Instance.ArgumentExprsPostfixExpr(this.postfixExpr.GetValue(), ((Zenletia.Common.AST.Option<SclExprsComma>?)((SclExprsComma.Builder?)this.exprs.Builder)?.Build() ?? this.exprs.Value), Comments);
+                        return SclEmit.Instance.ArgumentExprsPostfixExpr(this.postfixExpr.GetValue(), (((SclExprsComma.Builder?)this.exprs.Builder)?.Build() ?? this.exprs.Value), Comments);
                     }
                     catch (System.ArgumentNullException __e)
                     {

@@ -349,6 +349,18 @@ public class SclClassTemplateOptTemplateBody : SclClassTemplateOpt
         TemplateBody = templateBody;
     }
 
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal SclClassTemplateOptTemplateBody(Option<SclKeyword> extends, SclTemplateBody templateBody)
+        : this(extends, MemberValidation(templateBody) ? templateBody : default, 0)
+    {
+    }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal SclClassTemplateOptTemplateBody(Option<SclKeyword> extends, SclTemplateBody templateBody, ref Zenletia.Common.AST.LocationInfo locationInfo)
+        : this(ref locationInfo, extends, MemberValidation(templateBody) ? templateBody : default)
+    {
+    }
+
     [ExcludeFromCodeCoverage]
     protected SclClassTemplateOptTemplateBody(ref LocationInfo locationInfo, Option<SclKeyword> extends, SclTemplateBody templateBody) : base(ref locationInfo, false)
     {

@@ -2,12 +2,10 @@ using SCG = System.Collections.Generic;
 using System.Linq;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.Exceptions;
 using Zenletia.Common.Serialization;
 using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Diagnostics;
 
 namespace Snowflake.SnowConvert.Scala.AST
 {

@@ -1,7 +1,6 @@
 namespace Snowflake.SnowConvert.Scala.AST
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using System;
     using System.ComponentModel.Composition;
     using Zenletia.Common.Tools;
@@ -247,7 +246,7 @@ namespace Snowflake.SnowConvert.Scala.AST
                 {
                     // Without an origin, the emitter supplies the keyword. A null member surfaces
                     // as ArgumentNullException and is rethrown with builder context.
-                    return SclEmit.Instance.AccessModifierPrivate((Option<SclAccessQualifier>)(this.accessQualifier.Builder?.Build() ?? this.accessQualifier.Value), this.Comments);
+                    return SclEmit.Instance.AccessModifierPrivate((this.accessQualifier.Builder?.Build() ?? this.accessQualifier.Value), this.Comments);
                 }
                 catch (ArgumentNullException e)
                 {

@@ -1,7 +1,6 @@
 namespace Snowflake.SnowConvert.Scala.AST
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using System;
     using System.ComponentModel.Composition;
     using Zenletia.Common.Tools;
@@ -247,7 +246,7 @@ namespace Snowflake.SnowConvert.Scala.AST
                 {
                     // On this path the emitter creates the keyword itself. A missing required
                     // member is reported through GetMissingMemberException.
-                    return SclEmit.Instance.AccessModifierProtected((Option<SclAccessQualifier>)(this.accessQualifier.Builder?.Build() ?? this.accessQualifier.Value), this.Comments);
+                    return SclEmit.Instance.AccessModifierProtected((this.accessQualifier.Builder?.Build() ?? this.accessQualifier.Value), this.Comments);
                 }
                 catch (ArgumentNullException e)
                 {

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Modeling;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System;

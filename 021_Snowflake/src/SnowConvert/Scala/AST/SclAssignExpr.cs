@@ -1,9 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Collections;
-using Zenletia.Common.Comments;
-using Zenletia.Common.Components;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

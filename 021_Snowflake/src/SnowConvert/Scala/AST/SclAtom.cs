@@ -45,7 +45,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 		{
 			// Line comes from the location that the locator resolves.
 			Location loc;
-			base.GetLocation(locator, out loc);
+			this.GetLocation(locator, out loc);
 			return loc.Line.ToString();
 		}
 		/// <summary>

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
-using Zenletia.Common.Validation;
 using Zenletia.Common.Tools;
 
 namespace Snowflake.SnowConvert.Scala.AST

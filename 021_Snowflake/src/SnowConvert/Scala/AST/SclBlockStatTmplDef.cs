@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Common;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 
@@ -144,7 +143,6 @@ namespace Snowflake.SnowConvert.Scala.AST
 		/// Created lazily on first access to Factory; the ??= is not synchronized, so concurrent
 		/// first calls may each build a factory.
 		/// </summary>
-		[ExcludeFromCodeCoverage]
 		static private Factory100 factory;
 		[ExcludeFromCodeCoverage]
 		public static new Factory<SclBlockStatTmplDef, Builder> Factory => factory ??= new Factory100();

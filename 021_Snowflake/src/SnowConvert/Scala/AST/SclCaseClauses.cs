@@ -118,7 +118,6 @@ namespace Snowflake.SnowConvert.Scala.AST
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static Factory159 factory;
         /// <summary>
         /// Identifies this node type in serialized data; changing it makes previously written data

@@ -4,13 +4,8 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Utils;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Visitor.Helpers;
-using Zenletia.Common.AST.Text;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Utils.BitSets;
-using Zenletia.Common.Utils.Bits;
 using Snowflake.SnowConvert.Scala.AST;
 namespace Snowflake.SnowConvert.Scala.AST
 {
@@ -274,7 +269,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 
             public Zenletia.Common.AST.MemberProxy<SclClassParams> GetClassParamsSlot()
             {
-                return CreateMemberProxy(this, member: (Builder builder) => ref builder.classParams);
+                return CreateMemberProxy(this, (Builder builder) => ref builder.classParams);
             }
 
             protected override SclClassParamClause BuildImpl()

@@ -2,8 +2,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Message = Zenletia.Common.CoreAST.Message;
-using MessageSeverity = Zenletia.Common.CoreAST.MessageSeverity;
 using Zenletia.Common.AST;
 
 namespace Snowflake.SnowConvert.Scala.AST

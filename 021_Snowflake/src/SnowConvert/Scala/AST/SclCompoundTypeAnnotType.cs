@@ -4,8 +4,6 @@ using System.Linq;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Message = Zenletia.Common.CoreAST.Message;
-using MessageSeverity = Zenletia.Common.CoreAST.MessageSeverity;
 using Zenletia.Common.AST;
 
 namespace Snowflake.SnowConvert.Scala.AST
@@ -152,7 +150,6 @@ namespace Snowflake.SnowConvert.Scala.AST
       /// Serialization key for this node type; changing it leaves previously serialized data
       /// unreadable.
       /// </summary>
-      [ExcludeFromCodeCoverage]
 #pragma warning restore
       const long uniqueKey = 637641136405137278L;
       /// <summary>

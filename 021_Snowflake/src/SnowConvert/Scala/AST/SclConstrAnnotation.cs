@@ -117,7 +117,6 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// The factory is created lazily without locking, so concurrent first access may create
         /// more than one instance; the instances are interchangeable.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         static Factory19 factory;
         [ExcludeFromCodeCoverage]
         public static new Factory<SclConstrAnnotation, Builder> Factory { get { return factory ?? (factory = new Factory19()); } }
@@ -158,13 +157,11 @@ namespace Snowflake.SnowConvert.Scala.AST
         #endregion
 
         #region Serialization
-        [ExcludeFromCodeCoverage]
         public const System.String NodeName = "ConstrAnnotation";
         /// <summary>
         /// The key identifies this node type in serialized data; changing it makes previously
         /// written data unreadable as this type.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         const Key uniqueKey = 637661858190985627L;
         /// <summary>
         /// Exported through MEF so the serializer is discovered by composition rather than

@@ -2,10 +2,8 @@
 namespace Snowflake.SnowConvert.Scala.AST
 {
   using Zenletia.Common.AST;
-  using Zenletia.Common.AST.Drawing;
   using Zenletia.Common.Serialization;
   using Zenletia.Common.Tools;
-  using Zenletia.Common.Utils;
   using Zenletia.Common.Visitor;
   using System;
   using System.ComponentModel.Composition;

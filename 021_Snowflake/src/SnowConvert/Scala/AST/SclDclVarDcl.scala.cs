@@ -154,8 +154,8 @@ namespace Snowflake.SnowConvert.Scala.AST
         public SclDclVarDcl Copy(SclVarDcl varDcl = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var newNode = SclEmit.Instance.CreateDclVarDcl(
-                Var: Var,
-                VarDcl: varDcl ?? VarDcl);
+                var: Var,
+                varDcl: varDcl ?? VarDcl);
             TrackCopy(newNode, trackerTokenSource);
             return newNode;
         }
@@ -193,8 +193,8 @@ namespace Snowflake.SnowConvert.Scala.AST
         protected override Compound Replace(ReplacerContext ctx)
         {
             return SclEmit.Instance.CreateDclVarDcl(
-                Var: ctx.Apply(Var),
-                VarDcl: ctx.Apply(VarDcl));
+                var: ctx.Apply(Var),
+                varDcl: ctx.Apply(VarDcl));
         }
 
         [ExcludeFromCodeCoverage]

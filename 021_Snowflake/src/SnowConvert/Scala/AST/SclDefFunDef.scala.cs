@@ -133,8 +133,8 @@ namespace Snowflake.SnowConvert.Scala.AST
         public SclDefFunDef Copy(SclFunDef funDef = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var newNode = SclEmit.Instance.CreateDefFunDef(
-                Def: Def,
-                FunDef: funDef ?? FunDef);
+                def: Def,
+                funDef: funDef ?? FunDef);
             TrackCopy(newNode, trackerTokenSource);
             return newNode;
         }
@@ -169,8 +169,8 @@ namespace Snowflake.SnowConvert.Scala.AST
         protected override Compound Replace(ReplacerContext ctx)
         {
             return SclEmit.Instance.CreateDefFunDef(
-                Def: ctx.Apply(Def),
-                FunDef: ctx.Apply(FunDef));
+                def: ctx.Apply(Def),
+                funDef: ctx.Apply(FunDef));
         }
 
         [ExcludeFromCodeCoverage]

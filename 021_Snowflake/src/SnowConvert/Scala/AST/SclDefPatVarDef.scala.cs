@@ -127,7 +127,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         public SclDefPatVarDef Copy(SclPatVarDef patVarDef = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var newNode = SclEmit.Instance.CreateDefPatVarDef(
-                PatVarDef: patVarDef ?? PatVarDef);
+                patVarDef: patVarDef ?? PatVarDef);
             TrackCopy(newNode, trackerTokenSource);
             return newNode;
         }
@@ -160,7 +160,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         protected override Compound Replace(ReplacerContext ctx)
         {
             return SclEmit.Instance.CreateDefPatVarDef(
-                PatVarDef: ctx.Apply(PatVarDef));
+                patVarDef: ctx.Apply(PatVarDef));
         }
 
         [ExcludeFromCodeCoverage]

@@ -2,7 +2,6 @@
 
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Services;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 
@@ -16,7 +15,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// SclIds registers only the EnterNode and ExitNode hooks under id 192. Any other hook kind
         /// for this node is not routed through this class.
         /// </summary>
-        [DelegateRequest(DelegateId = 192, VisitorMethod = VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 192, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIds(SclIds node, TContext ctx)
         {
             // This forwards to the compound-node hook. An override of EnterNodeCompound therefore
@@ -24,7 +23,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 192, VisitorMethod = VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 192, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIds(SclIds node, TContext ctx)
         {
             // This mirrors EnterNodeIds. If a subclass overrides only one of the pair, any state
@@ -41,7 +40,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// hook. The kinds here use consecutive ids, 192 to 211. Reusing an id for another kind
         /// would tie two node kinds to the same registration key.
         /// </summary>
-        [DelegateRequest(DelegateId = 193, VisitorMethod = VisitorRequest.Visit)]
+        [DelegateRequest(0, 193, VisitorRequest.Visit)]
         protected virtual void VisitQualId(SclQualId node, TContext ctx)
         {
             // QualId has no handling of its own. Every hook falls back to the compound-node hook,
@@ -49,7 +48,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 193, VisitorMethod = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 193, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenQualId(SclQualId node, TContext ctx)
         {
             // BeforeChildren forwards to its matching compound hook, as do all the other hooks in
@@ -58,19 +57,19 @@ namespace Snowflake.SnowConvert.Scala.AST
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 193, VisitorMethod = VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 193, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenQualId(SclQualId node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 193, VisitorMethod = VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 193, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeQualId(SclQualId node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 193, VisitorMethod = VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 193, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeQualId(SclQualId node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -83,7 +82,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// <summary>
         /// Id 194 is reserved for SclStableId. All five of its hooks must keep this same id.
         /// </summary>
-        [DelegateRequest(DelegateId = 194, VisitorMethod = VisitorRequest.Visit)]
+        [DelegateRequest(0, 194, VisitorRequest.Visit)]
         protected virtual void VisitStableId(SclStableId node, TContext ctx)
         {
             // StableId falls back to the compound-node hook. Override this method to handle stable
@@ -91,25 +90,25 @@ namespace Snowflake.SnowConvert.Scala.AST
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 194, VisitorMethod = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 194, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStableId(SclStableId node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 194, VisitorMethod = VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 194, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStableId(SclStableId node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 194, VisitorMethod = VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 194, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeStableId(SclStableId node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 194, VisitorMethod = VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 194, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStableId(SclStableId node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -124,7 +123,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// parameters. Each one falls back independently to the compound-node hooks, not to one
         /// another.
         /// </summary>
-        [DelegateRequest(DelegateId = 195, VisitorMethod = VisitorRequest.Visit)]
+        [DelegateRequest(0, 195, VisitorRequest.Visit)]
         protected virtual void VisitClassParam(SclClassParam node, TContext ctx)
         {
             // ClassParam does not route through ClassParams or ClassParamClause. A subclass that
@@ -133,25 +132,25 @@ namespace Snowflake.SnowConvert.Scala.AST
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 195, VisitorMethod = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 195, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenClassParam(SclClassParam node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 195, VisitorMethod = VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 195, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenClassParam(SclClassParam node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 195, VisitorMethod = VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 195, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeClassParam(SclClassParam node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 195, VisitorMethod = VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 195, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeClassParam(SclClassParam node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -165,31 +164,31 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// SclClassParamClause uses id 196. Its hooks fall back to the compound-node hooks, just as
         /// the single-parameter hooks do.
         /// </summary>
-        [DelegateRequest(DelegateId = 196, VisitorMethod = VisitorRequest.Visit)]
+        [DelegateRequest(0, 196, VisitorRequest.Visit)]
         protected virtual void VisitClassParamClause(SclClassParamClause node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 196, VisitorMethod = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 196, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenClassParamClause(SclClassParamClause node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 196, VisitorMethod = VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 196, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenClassParamClause(SclClassParamClause node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 196, VisitorMethod = VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 196, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeClassParamClause(SclClassParamClause node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 196, VisitorMethod = VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 196, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeClassParamClause(SclClassParamClause node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -203,31 +202,31 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// SclClassParamClauses uses id 197, separate from the single-clause kind above. The two
         /// can be overridden separately.
         /// </summary>
-        [DelegateRequest(DelegateId = 197, VisitorMethod = VisitorRequest.Visit)]
+        [DelegateRequest(0, 197, VisitorRequest.Visit)]
         protected virtual void VisitClassParamClauses(SclClassParamClauses node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 197, VisitorMethod = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 197, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenClassParamClauses(SclClassParamClauses node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 197, VisitorMethod = VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 197, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenClassParamClauses(SclClassParamClauses node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 197, VisitorMethod = VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 197, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeClassParamClauses(SclClassParamClauses node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 197, VisitorMethod = VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 197, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeClassParamClauses(SclClassParamClauses node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -240,31 +239,31 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// <summary>
         /// SclClassParams uses id 198.
         /// </summary>
-        [DelegateRequest(DelegateId = 198, VisitorMethod = VisitorRequest.Visit)]
+        [DelegateRequest(0, 198, VisitorRequest.Visit)]
         protected virtual void VisitClassParams(SclClassParams node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 198, VisitorMethod = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 198, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenClassParams(SclClassParams node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 198, VisitorMethod = VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 198, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenClassParams(SclClassParams node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 198, VisitorMethod = VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 198, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeClassParams(SclClassParams node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 198, VisitorMethod = VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 198, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeClassParams(SclClassParams node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -278,32 +277,32 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// Implicit class parameters get their own id, 199. So they can be treated apart from
         /// ordinary ClassParams, even though both fall back to the same compound hooks by default.
         /// </summary>
-        [DelegateRequest(DelegateId = 199, VisitorMethod = VisitorRequest.Visit)]
+        [DelegateRequest(0, 199, VisitorRequest.Visit)]
         protected virtual void VisitImplicitClassParams(SclImplicitClassParams node, TContext ctx)
         {
             // The default is the same compound fallback that ordinary class parameters use.
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 199, VisitorMethod = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 199, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenImplicitClassParams(SclImplicitClassParams node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 199, VisitorMethod = VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 199, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenImplicitClassParams(SclImplicitClassParams node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 199, VisitorMethod = VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 199, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeImplicitClassParams(SclImplicitClassParams node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 199, VisitorMethod = VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 199, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeImplicitClassParams(SclImplicitClassParams node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -317,7 +316,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// From id 200 on, some kinds fall back to an intermediate parent rather than straight to
         /// the compound hooks. This kind routes to the CompoundType hooks.
         /// </summary>
-        [DelegateRequest(DelegateId = 200, VisitorMethod = VisitorRequest.Visit)]
+        [DelegateRequest(0, 200, VisitorRequest.Visit)]
         protected virtual void VisitCompoundTypeAnnotType(SclCompoundTypeAnnotType node, TContext ctx)
         {
             // This routes to VisitCompoundType, not VisitCompound. Overriding VisitCompoundType
@@ -325,7 +324,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             VisitCompoundType(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 200, VisitorMethod = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 200, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCompoundTypeAnnotType(SclCompoundTypeAnnotType node, TContext ctx)
         {
             // The fallback chain is this hook, then the CompoundType hook, then whatever that hook
@@ -333,19 +332,19 @@ namespace Snowflake.SnowConvert.Scala.AST
             BeforeChildrenCompoundType(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 200, VisitorMethod = VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 200, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCompoundTypeAnnotType(SclCompoundTypeAnnotType node, TContext ctx)
         {
             AfterChildrenCompoundType(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 200, VisitorMethod = VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 200, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCompoundTypeAnnotType(SclCompoundTypeAnnotType node, TContext ctx)
         {
             EnterNodeCompoundType(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 200, VisitorMethod = VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 200, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCompoundTypeAnnotType(SclCompoundTypeAnnotType node, TContext ctx)
         {
             ExitNodeCompoundType(node, ctx);
@@ -359,7 +358,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// SclCompoundTypeRefinement is the second variant, id 201, that shares the CompoundType
         /// parent hooks.
         /// </summary>
-        [DelegateRequest(DelegateId = 201, VisitorMethod = VisitorRequest.Visit)]
+        [DelegateRequest(0, 201, VisitorRequest.Visit)]
         protected virtual void VisitCompoundTypeRefinement(SclCompoundTypeRefinement node, TContext ctx)
         {
             // This shares its parent hook with SclCompoundTypeAnnotType. Handling that applies to
@@ -367,25 +366,25 @@ namespace Snowflake.SnowConvert.Scala.AST
             VisitCompoundType(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 201, VisitorMethod = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 201, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCompoundTypeRefinement(SclCompoundTypeRefinement node, TContext ctx)
         {
             BeforeChildrenCompoundType(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 201, VisitorMethod = VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 201, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCompoundTypeRefinement(SclCompoundTypeRefinement node, TContext ctx)
         {
             AfterChildrenCompoundType(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 201, VisitorMethod = VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 201, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCompoundTypeRefinement(SclCompoundTypeRefinement node, TContext ctx)
         {
             EnterNodeCompoundType(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 201, VisitorMethod = VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 201, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCompoundTypeRefinement(SclCompoundTypeRefinement node, TContext ctx)
         {
             ExitNodeCompoundType(node, ctx);
@@ -399,7 +398,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// The existential declaration variants for types, id 202, and values, id 203, both fall
         /// back to the ExistentialDcl hooks.
         /// </summary>
-        [DelegateRequest(DelegateId = 202, VisitorMethod = VisitorRequest.Visit)]
+        [DelegateRequest(0, 202, VisitorRequest.Visit)]
         protected virtual void VisitExistentialDclType(SclExistentialDclType node, TContext ctx)
         {
             // Both existential variants reach VisitExistentialDcl. Override this method only when
@@ -407,25 +406,25 @@ namespace Snowflake.SnowConvert.Scala.AST
             VisitExistentialDcl(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 202, VisitorMethod = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 202, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExistentialDclType(SclExistentialDclType node, TContext ctx)
         {
             BeforeChildrenExistentialDcl(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 202, VisitorMethod = VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 202, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExistentialDclType(SclExistentialDclType node, TContext ctx)
         {
             AfterChildrenExistentialDcl(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 202, VisitorMethod = VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 202, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExistentialDclType(SclExistentialDclType node, TContext ctx)
         {
             EnterNodeExistentialDcl(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 202, VisitorMethod = VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 202, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExistentialDclType(SclExistentialDclType node, TContext ctx)
         {
             ExitNodeExistentialDcl(node, ctx);
@@ -438,31 +437,31 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// <summary>
         /// SclExistentialDclVal, id 203, uses the same ExistentialDcl fallback as the type variant.
         /// </summary>
-        [DelegateRequest(DelegateId = 203, VisitorMethod = VisitorRequest.Visit)]
+        [DelegateRequest(0, 203, VisitorRequest.Visit)]
         protected virtual void VisitExistentialDclVal(SclExistentialDclVal node, TContext ctx)
         {
             VisitExistentialDcl(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 203, VisitorMethod = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 203, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExistentialDclVal(SclExistentialDclVal node, TContext ctx)
         {
             BeforeChildrenExistentialDcl(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 203, VisitorMethod = VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 203, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExistentialDclVal(SclExistentialDclVal node, TContext ctx)
         {
             AfterChildrenExistentialDcl(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 203, VisitorMethod = VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 203, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExistentialDclVal(SclExistentialDclVal node, TContext ctx)
         {
             EnterNodeExistentialDcl(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 203, VisitorMethod = VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 203, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExistentialDclVal(SclExistentialDclVal node, TContext ctx)
         {
             ExitNodeExistentialDcl(node, ctx);
@@ -476,7 +475,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// The function argument type variants, ids 204 and 205, share the FunctionArgTypes parent
         /// hooks.
         /// </summary>
-        [DelegateRequest(DelegateId = 204, VisitorMethod = VisitorRequest.Visit)]
+        [DelegateRequest(0, 204, VisitorRequest.Visit)]
         protected virtual void VisitFunctionArgTypesInfixType(SclFunctionArgTypesInfixType node, TContext ctx)
         {
             // Infix-type arguments route to the shared FunctionArgTypes hook, as the parenthesised
@@ -484,25 +483,25 @@ namespace Snowflake.SnowConvert.Scala.AST
             VisitFunctionArgTypes(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 204, VisitorMethod = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 204, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFunctionArgTypesInfixType(SclFunctionArgTypesInfixType node, TContext ctx)
         {
             BeforeChildrenFunctionArgTypes(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 204, VisitorMethod = VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 204, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFunctionArgTypesInfixType(SclFunctionArgTypesInfixType node, TContext ctx)
         {
             AfterChildrenFunctionArgTypes(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 204, VisitorMethod = VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 204, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFunctionArgTypesInfixType(SclFunctionArgTypesInfixType node, TContext ctx)
         {
             EnterNodeFunctionArgTypes(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 204, VisitorMethod = VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 204, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFunctionArgTypesInfixType(SclFunctionArgTypesInfixType node, TContext ctx)
         {
             ExitNodeFunctionArgTypes(node, ctx);
@@ -516,31 +515,31 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// SclFunctionArgTypesParamTypes, id 205, is the parameter-types variant of
         /// FunctionArgTypes.
         /// </summary>
-        [DelegateRequest(DelegateId = 205, VisitorMethod = VisitorRequest.Visit)]
+        [DelegateRequest(0, 205, VisitorRequest.Visit)]
         protected virtual void VisitFunctionArgTypesParamTypes(SclFunctionArgTypesParamTypes node, TContext ctx)
         {
             VisitFunctionArgTypes(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 205, VisitorMethod = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 205, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFunctionArgTypesParamTypes(SclFunctionArgTypesParamTypes node, TContext ctx)
         {
             BeforeChildrenFunctionArgTypes(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 205, VisitorMethod = VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 205, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFunctionArgTypesParamTypes(SclFunctionArgTypesParamTypes node, TContext ctx)
         {
             AfterChildrenFunctionArgTypes(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 205, VisitorMethod = VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 205, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFunctionArgTypesParamTypes(SclFunctionArgTypesParamTypes node, TContext ctx)
         {
             EnterNodeFunctionArgTypes(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 205, VisitorMethod = VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 205, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFunctionArgTypesParamTypes(SclFunctionArgTypesParamTypes node, TContext ctx)
         {
             ExitNodeFunctionArgTypes(node, ctx);
@@ -553,7 +552,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// <summary>
         /// The refinement statement variants, ids 206 and 207, share the RefineStat parent hooks.
         /// </summary>
-        [DelegateRequest(DelegateId = 206, VisitorMethod = VisitorRequest.Visit)]
+        [DelegateRequest(0, 206, VisitorRequest.Visit)]
         protected virtual void VisitRefineStatDcl(SclRefineStatDcl node, TContext ctx)
         {
             // Declaration-style refinement statements fall back to VisitRefineStat, together with
@@ -561,25 +560,25 @@ namespace Snowflake.SnowConvert.Scala.AST
             VisitRefineStat(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 206, VisitorMethod = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 206, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRefineStatDcl(SclRefineStatDcl node, TContext ctx)
         {
             BeforeChildrenRefineStat(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 206, VisitorMethod = VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 206, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRefineStatDcl(SclRefineStatDcl node, TContext ctx)
         {
             AfterChildrenRefineStat(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 206, VisitorMethod = VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 206, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRefineStatDcl(SclRefineStatDcl node, TContext ctx)
         {
             EnterNodeRefineStat(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 206, VisitorMethod = VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 206, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRefineStatDcl(SclRefineStatDcl node, TContext ctx)
         {
             ExitNodeRefineStat(node, ctx);
@@ -592,31 +591,31 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// <summary>
         /// SclRefineStatType, id 207, is the type variant of RefineStat.
         /// </summary>
-        [DelegateRequest(DelegateId = 207, VisitorMethod = VisitorRequest.Visit)]
+        [DelegateRequest(0, 207, VisitorRequest.Visit)]
         protected virtual void VisitRefineStatType(SclRefineStatType node, TContext ctx)
         {
             VisitRefineStat(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 207, VisitorMethod = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 207, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRefineStatType(SclRefineStatType node, TContext ctx)
         {
             BeforeChildrenRefineStat(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 207, VisitorMethod = VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 207, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRefineStatType(SclRefineStatType node, TContext ctx)
         {
             AfterChildrenRefineStat(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 207, VisitorMethod = VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 207, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRefineStatType(SclRefineStatType node, TContext ctx)
         {
             EnterNodeRefineStat(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 207, VisitorMethod = VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 207, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRefineStatType(SclRefineStatType node, TContext ctx)
         {
             ExitNodeRefineStat(node, ctx);
@@ -630,7 +629,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// From id 208 on, the kinds fall back straight to the compound-node hooks, with no
         /// intermediate parent.
         /// </summary>
-        [DelegateRequest(DelegateId = 208, VisitorMethod = VisitorRequest.Visit)]
+        [DelegateRequest(0, 208, VisitorRequest.Visit)]
         protected virtual void VisitAnnotType(SclAnnotType node, TContext ctx)
         {
             // AnnotType goes straight to VisitCompound. It does not pass through the CompoundType
@@ -638,25 +637,25 @@ namespace Snowflake.SnowConvert.Scala.AST
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 208, VisitorMethod = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 208, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAnnotType(SclAnnotType node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 208, VisitorMethod = VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 208, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAnnotType(SclAnnotType node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 208, VisitorMethod = VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 208, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAnnotType(SclAnnotType node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 208, VisitorMethod = VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 208, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAnnotType(SclAnnotType node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -669,31 +668,31 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// <summary>
         /// SclColonType, id 209, falls back directly to the compound hooks.
         /// </summary>
-        [DelegateRequest(DelegateId = 209, VisitorMethod = VisitorRequest.Visit)]
+        [DelegateRequest(0, 209, VisitorRequest.Visit)]
         protected virtual void VisitColonType(SclColonType node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 209, VisitorMethod = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 209, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenColonType(SclColonType node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 209, VisitorMethod = VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 209, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenColonType(SclColonType node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 209, VisitorMethod = VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 209, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeColonType(SclColonType node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 209, VisitorMethod = VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 209, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeColonType(SclColonType node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -707,31 +706,31 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// This is distinct from the ExistentialDcl kinds. The clause itself, id 210, uses the
         /// plain compound fallback, not the ExistentialDcl hooks.
         /// </summary>
-        [DelegateRequest(DelegateId = 210, VisitorMethod = VisitorRequest.Visit)]
+        [DelegateRequest(0, 210, VisitorRequest.Visit)]
         protected virtual void VisitExistentialClause(SclExistentialClause node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 210, VisitorMethod = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 210, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExistentialClause(SclExistentialClause node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 210, VisitorMethod = VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 210, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExistentialClause(SclExistentialClause node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 210, VisitorMethod = VisitorRequest.EnterNode)]
+        [DelegateRequest(0, 210, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExistentialClause(SclExistentialClause node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 210, VisitorMethod = VisitorRequest.ExitNode)]
+        [DelegateRequest(0, 210, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExistentialClause(SclExistentialClause node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -745,7 +744,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// SclIdCompoundType, id 211, registers only the Visit, BeforeChildren and AfterChildren
         /// hooks. Its enter and exit events are not routed through this class.
         /// </summary>
-        [DelegateRequest(DelegateId = 211, VisitorMethod = VisitorRequest.Visit)]
+        [DelegateRequest(0, 211, VisitorRequest.Visit)]
         protected virtual void VisitIdCompoundType(SclIdCompoundType node, TContext ctx)
         {
             // This goes straight to VisitCompound and bypasses the CompoundType hooks, even though
@@ -753,13 +752,13 @@ namespace Snowflake.SnowConvert.Scala.AST
             VisitCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 211, VisitorMethod = VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, 211, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIdCompoundType(SclIdCompoundType node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
 
-        [DelegateRequest(DelegateId = 211, VisitorMethod = VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, 211, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIdCompoundType(SclIdCompoundType node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);

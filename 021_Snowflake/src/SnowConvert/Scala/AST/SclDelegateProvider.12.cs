@@ -1,5 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
 namespace Snowflake.SnowConvert.Scala.AST
@@ -36,7 +36,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// The five hooks of one node kind all carry the same second attribute argument and differ
         /// only in the request flag. A new kind needs its own argument, shared by all of its hooks.
         /// </summary>
-        [DelegateRequest(0, 231, VisitorRequest.DefaultRequestFlags)]
+        [DelegateRequest(0, 231, VisitorRequest.Visit)]
         protected virtual void VisitTypeFunctionArgTypes(Snowflake.SnowConvert.Scala.AST.SclTypeFunctionArgTypes node, TContext ctx)
         {
            // A function argument type counts as a type, so by default every hook for it falls back
@@ -50,7 +50,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// AfterChildren. Every node kind in this class follows that pairing, so a new kind should
         /// use the same flag for each hook name.
         /// </summary>
-        [DelegateRequest(0, 231, VisitorRequest.VisitChild)]
+        [DelegateRequest(0, 231, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTypeFunctionArgTypes(Snowflake.SnowConvert.Scala.AST.SclTypeFunctionArgTypes node, TContext ctx)
         {
            // An override that replaces this body without calling base keeps BeforeChildrenType
@@ -58,7 +58,7 @@ namespace Snowflake.SnowConvert.Scala.AST
            BeforeChildrenType(node, ctx);
         }
         
-        [DelegateRequest(0, 231, VisitorRequest.ExitChildren)]
+        [DelegateRequest(0, 231, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTypeFunctionArgTypes(Snowflake.SnowConvert.Scala.AST.SclTypeFunctionArgTypes node, TContext ctx)
         {
            // AfterChildren runs after the children have been walked, so state pushed in
@@ -83,19 +83,19 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// Infix types take the same route to the general type hooks as function argument types.
         /// Code that handles every type in one place keeps working for them.
         /// </summary>
-        [DelegateRequest(0, 232, VisitorRequest.DefaultRequestFlags)]
+        [DelegateRequest(0, 232, VisitorRequest.Visit)]
         protected virtual void VisitTypeInfixType(Snowflake.SnowConvert.Scala.AST.SclTypeInfixType node, TContext ctx)
         {
            VisitType(node, ctx);
         }
         
-        [DelegateRequest(0, 232, VisitorRequest.VisitChild)]
+        [DelegateRequest(0, 232, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTypeInfixType(Snowflake.SnowConvert.Scala.AST.SclTypeInfixType node, TContext ctx)
         {
            BeforeChildrenType(node, ctx);
         }
         
-        [DelegateRequest(0, 232, VisitorRequest.ExitChildren)]
+        [DelegateRequest(0, 232, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTypeInfixType(Snowflake.SnowConvert.Scala.AST.SclTypeInfixType node, TContext ctx)
         {
            AfterChildrenType(node, ctx);
@@ -118,7 +118,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// compound hooks. A handler for all types does not see them unless VisitParamType forwards
         /// further.
         /// </summary>
-        [DelegateRequest(0, 233, VisitorRequest.DefaultRequestFlags)]
+        [DelegateRequest(0, 233, VisitorRequest.Visit)]
         protected virtual void VisitParamTypeLambda(Snowflake.SnowConvert.Scala.AST.SclParamTypeLambda node, TContext ctx)
         {
            // Lambda, plain and repeated parameter types all reach VisitParamType. That is the
@@ -126,13 +126,13 @@ namespace Snowflake.SnowConvert.Scala.AST
            VisitParamType(node, ctx);
         }
         
-        [DelegateRequest(0, 233, VisitorRequest.VisitChild)]
+        [DelegateRequest(0, 233, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenParamTypeLambda(Snowflake.SnowConvert.Scala.AST.SclParamTypeLambda node, TContext ctx)
         {
            BeforeChildrenParamType(node, ctx);
         }
         
-        [DelegateRequest(0, 233, VisitorRequest.ExitChildren)]
+        [DelegateRequest(0, 233, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenParamTypeLambda(Snowflake.SnowConvert.Scala.AST.SclParamTypeLambda node, TContext ctx)
         {
            AfterChildrenParamType(node, ctx);
@@ -154,19 +154,19 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// A plain parameter type has the same fallback as the lambda form, so the two are told
         /// apart only by overriding these specific hooks.
         /// </summary>
-        [DelegateRequest(0, 234, VisitorRequest.DefaultRequestFlags)]
+        [DelegateRequest(0, 234, VisitorRequest.Visit)]
         protected virtual void VisitParamTypeType(Snowflake.SnowConvert.Scala.AST.SclParamTypeType node, TContext ctx)
         {
            VisitParamType(node, ctx);
         }
         
-        [DelegateRequest(0, 234, VisitorRequest.VisitChild)]
+        [DelegateRequest(0, 234, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenParamTypeType(Snowflake.SnowConvert.Scala.AST.SclParamTypeType node, TContext ctx)
         {
            BeforeChildrenParamType(node, ctx);
         }
         
-        [DelegateRequest(0, 234, VisitorRequest.ExitChildren)]
+        [DelegateRequest(0, 234, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenParamTypeType(Snowflake.SnowConvert.Scala.AST.SclParamTypeType node, TContext ctx)
         {
            AfterChildrenParamType(node, ctx);
@@ -188,19 +188,19 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// The asterisk form goes to the parameter-type hooks just like the plain form. A handler
         /// that must treat repeated parameters differently has to override this hook.
         /// </summary>
-        [DelegateRequest(0, 235, VisitorRequest.DefaultRequestFlags)]
+        [DelegateRequest(0, 235, VisitorRequest.Visit)]
         protected virtual void VisitParamTypeTypeAsterix(Snowflake.SnowConvert.Scala.AST.SclParamTypeTypeAsterix node, TContext ctx)
         {
            VisitParamType(node, ctx);
         }
         
-        [DelegateRequest(0, 235, VisitorRequest.VisitChild)]
+        [DelegateRequest(0, 235, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenParamTypeTypeAsterix(Snowflake.SnowConvert.Scala.AST.SclParamTypeTypeAsterix node, TContext ctx)
         {
            BeforeChildrenParamType(node, ctx);
         }
         
-        [DelegateRequest(0, 235, VisitorRequest.ExitChildren)]
+        [DelegateRequest(0, 235, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenParamTypeTypeAsterix(Snowflake.SnowConvert.Scala.AST.SclParamTypeTypeAsterix node, TContext ctx)
         {
            AfterChildrenParamType(node, ctx);
@@ -222,7 +222,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// From here on, each node kind falls straight back to the compound hooks, with no middle
         /// category between them. An override of VisitCompound receives all of these nodes.
         /// </summary>
-        [DelegateRequest(0, 236, VisitorRequest.DefaultRequestFlags)]
+        [DelegateRequest(0, 236, VisitorRequest.Visit)]
         protected virtual void VisitAssignExpr(Snowflake.SnowConvert.Scala.AST.SclAssignExpr node, TContext ctx)
         {
            // Assignment expressions share the compound fallback with parameters, imports,
@@ -231,13 +231,13 @@ namespace Snowflake.SnowConvert.Scala.AST
            VisitCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 236, VisitorRequest.VisitChild)]
+        [DelegateRequest(0, 236, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAssignExpr(Snowflake.SnowConvert.Scala.AST.SclAssignExpr node, TContext ctx)
         {
            BeforeChildrenCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 236, VisitorRequest.ExitChildren)]
+        [DelegateRequest(0, 236, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAssignExpr(Snowflake.SnowConvert.Scala.AST.SclAssignExpr node, TContext ctx)
         {
            AfterChildrenCompound(node, ctx);
@@ -259,19 +259,19 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// A colon parameter type goes to the compound hooks, not to the parameter-type hooks
         /// above. Handlers written for VisitParamType do not see it.
         /// </summary>
-        [DelegateRequest(0, 237, VisitorRequest.DefaultRequestFlags)]
+        [DelegateRequest(0, 237, VisitorRequest.Visit)]
         protected virtual void VisitColonParamType(Snowflake.SnowConvert.Scala.AST.SclColonParamType node, TContext ctx)
         {
            VisitCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 237, VisitorRequest.VisitChild)]
+        [DelegateRequest(0, 237, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenColonParamType(Snowflake.SnowConvert.Scala.AST.SclColonParamType node, TContext ctx)
         {
            BeforeChildrenCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 237, VisitorRequest.ExitChildren)]
+        [DelegateRequest(0, 237, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenColonParamType(Snowflake.SnowConvert.Scala.AST.SclColonParamType node, TContext ctx)
         {
            AfterChildrenCompound(node, ctx);
@@ -293,19 +293,19 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// Function type parameter clauses go straight to the compound hooks, not through the
         /// type-parameter hooks used for underscore parameters.
         /// </summary>
-        [DelegateRequest(0, 238, VisitorRequest.DefaultRequestFlags)]
+        [DelegateRequest(0, 238, VisitorRequest.Visit)]
         protected virtual void VisitFunTypeParamClause(Snowflake.SnowConvert.Scala.AST.SclFunTypeParamClause node, TContext ctx)
         {
            VisitCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 238, VisitorRequest.VisitChild)]
+        [DelegateRequest(0, 238, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFunTypeParamClause(Snowflake.SnowConvert.Scala.AST.SclFunTypeParamClause node, TContext ctx)
         {
            BeforeChildrenCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 238, VisitorRequest.ExitChildren)]
+        [DelegateRequest(0, 238, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFunTypeParamClause(Snowflake.SnowConvert.Scala.AST.SclFunTypeParamClause node, TContext ctx)
         {
            AfterChildrenCompound(node, ctx);
@@ -327,19 +327,19 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// Implicit parameter lists are handled like ordinary parameter lists by default. Both
         /// reach the compound hooks with no separate category.
         /// </summary>
-        [DelegateRequest(0, 239, VisitorRequest.DefaultRequestFlags)]
+        [DelegateRequest(0, 239, VisitorRequest.Visit)]
         protected virtual void VisitImplicitParams(Snowflake.SnowConvert.Scala.AST.SclImplicitParams node, TContext ctx)
         {
            VisitCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 239, VisitorRequest.VisitChild)]
+        [DelegateRequest(0, 239, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenImplicitParams(Snowflake.SnowConvert.Scala.AST.SclImplicitParams node, TContext ctx)
         {
            BeforeChildrenCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 239, VisitorRequest.ExitChildren)]
+        [DelegateRequest(0, 239, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenImplicitParams(Snowflake.SnowConvert.Scala.AST.SclImplicitParams node, TContext ctx)
         {
            AfterChildrenCompound(node, ctx);
@@ -361,19 +361,19 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// A single parameter, a parameter clause, a list of clauses and a parameter list each have
         /// their own set of hooks. By default all of them end in the compound hooks.
         /// </summary>
-        [DelegateRequest(0, 240, VisitorRequest.DefaultRequestFlags)]
+        [DelegateRequest(0, 240, VisitorRequest.Visit)]
         protected virtual void VisitParam(Snowflake.SnowConvert.Scala.AST.SclParam node, TContext ctx)
         {
            VisitCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 240, VisitorRequest.VisitChild)]
+        [DelegateRequest(0, 240, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenParam(Snowflake.SnowConvert.Scala.AST.SclParam node, TContext ctx)
         {
            BeforeChildrenCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 240, VisitorRequest.ExitChildren)]
+        [DelegateRequest(0, 240, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenParam(Snowflake.SnowConvert.Scala.AST.SclParam node, TContext ctx)
         {
            AfterChildrenCompound(node, ctx);
@@ -395,19 +395,19 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// Because a clause and its parameters are visited as nested nodes, a compound-level
         /// handler is called once for the clause and again for each parameter inside it.
         /// </summary>
-        [DelegateRequest(0, 241, VisitorRequest.DefaultRequestFlags)]
+        [DelegateRequest(0, 241, VisitorRequest.Visit)]
         protected virtual void VisitParamClause(Snowflake.SnowConvert.Scala.AST.SclParamClause node, TContext ctx)
         {
            VisitCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 241, VisitorRequest.VisitChild)]
+        [DelegateRequest(0, 241, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenParamClause(Snowflake.SnowConvert.Scala.AST.SclParamClause node, TContext ctx)
         {
            BeforeChildrenCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 241, VisitorRequest.ExitChildren)]
+        [DelegateRequest(0, 241, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenParamClause(Snowflake.SnowConvert.Scala.AST.SclParamClause node, TContext ctx)
         {
            AfterChildrenCompound(node, ctx);
@@ -429,19 +429,19 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// A list of parameter clauses encloses the single clauses, so its Enter hook runs before
         /// theirs and its Exit hook runs after theirs.
         /// </summary>
-        [DelegateRequest(0, 242, VisitorRequest.DefaultRequestFlags)]
+        [DelegateRequest(0, 242, VisitorRequest.Visit)]
         protected virtual void VisitParamClauses(Snowflake.SnowConvert.Scala.AST.SclParamClauses node, TContext ctx)
         {
            VisitCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 242, VisitorRequest.VisitChild)]
+        [DelegateRequest(0, 242, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenParamClauses(Snowflake.SnowConvert.Scala.AST.SclParamClauses node, TContext ctx)
         {
            BeforeChildrenCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 242, VisitorRequest.ExitChildren)]
+        [DelegateRequest(0, 242, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenParamClauses(Snowflake.SnowConvert.Scala.AST.SclParamClauses node, TContext ctx)
         {
            AfterChildrenCompound(node, ctx);
@@ -459,19 +459,19 @@ namespace Snowflake.SnowConvert.Scala.AST
            ExitNodeCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 243, VisitorRequest.DefaultRequestFlags)]
+        [DelegateRequest(0, 243, VisitorRequest.Visit)]
         protected virtual void VisitParams(Snowflake.SnowConvert.Scala.AST.SclParams node, TContext ctx)
         {
            VisitCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 243, VisitorRequest.VisitChild)]
+        [DelegateRequest(0, 243, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenParams(Snowflake.SnowConvert.Scala.AST.SclParams node, TContext ctx)
         {
            BeforeChildrenCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 243, VisitorRequest.ExitChildren)]
+        [DelegateRequest(0, 243, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenParams(Snowflake.SnowConvert.Scala.AST.SclParams node, TContext ctx)
         {
            AfterChildrenCompound(node, ctx);
@@ -493,19 +493,19 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// Access modifiers and their qualifiers are separate node kinds, and each has its own set
         /// of hooks.
         /// </summary>
-        [DelegateRequest(0, 258, VisitorRequest.DefaultRequestFlags)]
+        [DelegateRequest(0, 258, VisitorRequest.Visit)]
         protected virtual void VisitAccessModifier(Snowflake.SnowConvert.Scala.AST.SclAccessModifier node, TContext ctx)
         {
            VisitCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 258, VisitorRequest.VisitChild)]
+        [DelegateRequest(0, 258, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAccessModifier(Snowflake.SnowConvert.Scala.AST.SclAccessModifier node, TContext ctx)
         {
            BeforeChildrenCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 258, VisitorRequest.ExitChildren)]
+        [DelegateRequest(0, 258, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAccessModifier(Snowflake.SnowConvert.Scala.AST.SclAccessModifier node, TContext ctx)
         {
            AfterChildrenCompound(node, ctx);
@@ -527,19 +527,19 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// A qualifier is its own node kind, so a handler for access modifiers alone does not see
         /// it unless it is listed separately.
         /// </summary>
-        [DelegateRequest(0, 259, VisitorRequest.DefaultRequestFlags)]
+        [DelegateRequest(0, 259, VisitorRequest.Visit)]
         protected virtual void VisitAccessQualifier(Snowflake.SnowConvert.Scala.AST.SclAccessQualifier node, TContext ctx)
         {
            VisitCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 259, VisitorRequest.VisitChild)]
+        [DelegateRequest(0, 259, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAccessQualifier(Snowflake.SnowConvert.Scala.AST.SclAccessQualifier node, TContext ctx)
         {
            BeforeChildrenCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 259, VisitorRequest.ExitChildren)]
+        [DelegateRequest(0, 259, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAccessQualifier(Snowflake.SnowConvert.Scala.AST.SclAccessQualifier node, TContext ctx)
         {
            AfterChildrenCompound(node, ctx);
@@ -561,19 +561,19 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// Bindings fall back to the compound hooks like every other kind that comes after the
         /// parameter types.
         /// </summary>
-        [DelegateRequest(0, 260, VisitorRequest.DefaultRequestFlags)]
+        [DelegateRequest(0, 260, VisitorRequest.Visit)]
         protected virtual void VisitBinding(Snowflake.SnowConvert.Scala.AST.SclBinding node, TContext ctx)
         {
            VisitCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 260, VisitorRequest.VisitChild)]
+        [DelegateRequest(0, 260, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBinding(Snowflake.SnowConvert.Scala.AST.SclBinding node, TContext ctx)
         {
            BeforeChildrenCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 260, VisitorRequest.ExitChildren)]
+        [DelegateRequest(0, 260, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBinding(Snowflake.SnowConvert.Scala.AST.SclBinding node, TContext ctx)
         {
            AfterChildrenCompound(node, ctx);
@@ -595,19 +595,19 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// Import selectors and import expressions are separate kinds, so one import can trigger
         /// compound hooks for the expression and again for each selector.
         /// </summary>
-        [DelegateRequest(0, 261, VisitorRequest.DefaultRequestFlags)]
+        [DelegateRequest(0, 261, VisitorRequest.Visit)]
         protected virtual void VisitImportSelector(Snowflake.SnowConvert.Scala.AST.SclImportSelector node, TContext ctx)
         {
            VisitCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 261, VisitorRequest.VisitChild)]
+        [DelegateRequest(0, 261, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenImportSelector(Snowflake.SnowConvert.Scala.AST.SclImportSelector node, TContext ctx)
         {
            BeforeChildrenCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 261, VisitorRequest.ExitChildren)]
+        [DelegateRequest(0, 261, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenImportSelector(Snowflake.SnowConvert.Scala.AST.SclImportSelector node, TContext ctx)
         {
            AfterChildrenCompound(node, ctx);
@@ -625,19 +625,19 @@ namespace Snowflake.SnowConvert.Scala.AST
            ExitNodeCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 262, VisitorRequest.DefaultRequestFlags)]
+        [DelegateRequest(0, 262, VisitorRequest.Visit)]
         protected virtual void VisitImportExpr(Snowflake.SnowConvert.Scala.AST.SclImportExpr node, TContext ctx)
         {
            VisitCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 262, VisitorRequest.VisitChild)]
+        [DelegateRequest(0, 262, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenImportExpr(Snowflake.SnowConvert.Scala.AST.SclImportExpr node, TContext ctx)
         {
            BeforeChildrenCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 262, VisitorRequest.ExitChildren)]
+        [DelegateRequest(0, 262, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenImportExpr(Snowflake.SnowConvert.Scala.AST.SclImportExpr node, TContext ctx)
         {
            AfterChildrenCompound(node, ctx);
@@ -659,19 +659,19 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// The general modifier kind is separate from the access modifier kind, and each has its
         /// own hooks.
         /// </summary>
-        [DelegateRequest(0, 263, VisitorRequest.DefaultRequestFlags)]
+        [DelegateRequest(0, 263, VisitorRequest.Visit)]
         protected virtual void VisitModifier(Snowflake.SnowConvert.Scala.AST.SclModifier node, TContext ctx)
         {
            VisitCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 263, VisitorRequest.VisitChild)]
+        [DelegateRequest(0, 263, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenModifier(Snowflake.SnowConvert.Scala.AST.SclModifier node, TContext ctx)
         {
            BeforeChildrenCompound(node, ctx);
         }
         
-        [DelegateRequest(0, 263, VisitorRequest.ExitChildren)]
+        [DelegateRequest(0, 263, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenModifier(Snowflake.SnowConvert.Scala.AST.SclModifier node, TContext ctx)
         {
            AfterChildrenCompound(node, ctx);
@@ -693,7 +693,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// For template statements this class declares only the Visit hook, which falls back to
         /// VisitCompound.
         /// </summary>
-        [DelegateRequest(0, 264, VisitorRequest.DefaultRequestFlags)]
+        [DelegateRequest(0, 264, VisitorRequest.Visit)]
         protected virtual void VisitTemplateStat(Snowflake.SnowConvert.Scala.AST.SclTemplateStat node, TContext ctx)
         {
            VisitCompound(node, ctx);

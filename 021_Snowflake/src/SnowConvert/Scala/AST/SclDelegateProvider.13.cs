@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 namespace Snowflake.SnowConvert.Scala.AST {
     public abstract partial class SclDelegateProvider<TContext> : Zenletia.Common.Tools.DelegateProviderBase<TContext> {
 

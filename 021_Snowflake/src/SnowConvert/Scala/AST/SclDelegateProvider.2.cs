@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using System.Runtime.CompilerServices;
 
 namespace Snowflake.SnowConvert.Scala.AST
@@ -18,7 +17,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// covers all kinds routed to it, while overriding a kind-specific hook replaces that
         /// forwarding for that kind alone.
         /// </summary>
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.BindingUnderscore, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, SclConstants._BindingUnderscore, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBindingUnderscore(SclBindingUnderscore node, TContext ctx)
         {
             // BindingUnderscore has no Visit hook here, so only its before/after-children and
@@ -30,7 +29,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// category, the after-children hook must forward to the same category, or category
         /// handlers that pair work across the two calls will see unbalanced calls.
         /// </summary>
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.BindingUnderscore, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, SclConstants._BindingUnderscore, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBindingUnderscore(SclBindingUnderscore node, TContext ctx)
         {
             AfterChildrenBinding(node, ctx);
@@ -39,12 +38,12 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// Enter and exit must route to the same category handler, so that any state a category
         /// handler opens on entry is closed on exit for this kind as well.
         /// </summary>
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.BindingUnderscore, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, SclConstants._BindingUnderscore, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBindingUnderscore(SclBindingUnderscore node, TContext ctx)
         {
             EnterNodeBinding(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.BindingUnderscore, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, SclConstants._BindingUnderscore, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBindingUnderscore(SclBindingUnderscore node, TContext ctx)
         {
             ExitNodeBinding(node, ctx);
@@ -54,29 +53,29 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// ImportSelectorUnderscore kinds all forward to the ImportSelector hooks. Logic shared by
         /// every selector form belongs in those category hooks, not in these per-kind methods.
         /// </summary>
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectorId, VisitorRequest.Visit)]
+        [DelegateRequest(0, SclConstants._ImportSelectorId, VisitorRequest.Visit)]
         protected virtual void VisitImportSelectorId(SclImportSelectorId node, TContext ctx)
         {
             // The node is passed as its concrete type; the category hook receives it through its
             // broader parameter type, so no cast or copy happens here.
             VisitImportSelector(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectorId, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, SclConstants._ImportSelectorId, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenImportSelectorId(SclImportSelectorId node, TContext ctx)
         {
             BeforeChildrenImportSelector(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectorId, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, SclConstants._ImportSelectorId, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenImportSelectorId(SclImportSelectorId node, TContext ctx)
         {
             AfterChildrenImportSelector(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectorId, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, SclConstants._ImportSelectorId, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeImportSelectorId(SclImportSelectorId node, TContext ctx)
         {
             EnterNodeImportSelector(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectorId, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, SclConstants._ImportSelectorId, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeImportSelectorId(SclImportSelectorId node, TContext ctx)
         {
             ExitNodeImportSelector(node, ctx);
@@ -85,27 +84,27 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// This is the same forwarding as for ImportSelectorId. An override that needs to tell
         /// selector forms apart should override this method, not the category hook.
         /// </summary>
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectorLambdaId, VisitorRequest.Visit)]
+        [DelegateRequest(0, SclConstants._ImportSelectorLambdaId, VisitorRequest.Visit)]
         protected virtual void VisitImportSelectorLambdaId(SclImportSelectorLambdaId node, TContext ctx)
         {
             VisitImportSelector(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectorLambdaId, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, SclConstants._ImportSelectorLambdaId, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenImportSelectorLambdaId(SclImportSelectorLambdaId node, TContext ctx)
         {
             BeforeChildrenImportSelector(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectorLambdaId, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, SclConstants._ImportSelectorLambdaId, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenImportSelectorLambdaId(SclImportSelectorLambdaId node, TContext ctx)
         {
             AfterChildrenImportSelector(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectorLambdaId, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, SclConstants._ImportSelectorLambdaId, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeImportSelectorLambdaId(SclImportSelectorLambdaId node, TContext ctx)
         {
             EnterNodeImportSelector(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectorLambdaId, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, SclConstants._ImportSelectorLambdaId, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeImportSelectorLambdaId(SclImportSelectorLambdaId node, TContext ctx)
         {
             ExitNodeImportSelector(node, ctx);
@@ -113,27 +112,27 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// <summary>
         /// This kind forwards all five requests to the ImportSelector category.
         /// </summary>
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectorLambdaUnderscore, VisitorRequest.Visit)]
+        [DelegateRequest(0, SclConstants._ImportSelectorLambdaUnderscore, VisitorRequest.Visit)]
         protected virtual void VisitImportSelectorLambdaUnderscore(SclImportSelectorLambdaUnderscore node, TContext ctx)
         {
             VisitImportSelector(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectorLambdaUnderscore, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, SclConstants._ImportSelectorLambdaUnderscore, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenImportSelectorLambdaUnderscore(SclImportSelectorLambdaUnderscore node, TContext ctx)
         {
             BeforeChildrenImportSelector(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectorLambdaUnderscore, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, SclConstants._ImportSelectorLambdaUnderscore, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenImportSelectorLambdaUnderscore(SclImportSelectorLambdaUnderscore node, TContext ctx)
         {
             AfterChildrenImportSelector(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectorLambdaUnderscore, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, SclConstants._ImportSelectorLambdaUnderscore, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeImportSelectorLambdaUnderscore(SclImportSelectorLambdaUnderscore node, TContext ctx)
         {
             EnterNodeImportSelector(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectorLambdaUnderscore, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, SclConstants._ImportSelectorLambdaUnderscore, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeImportSelectorLambdaUnderscore(SclImportSelectorLambdaUnderscore node, TContext ctx)
         {
             ExitNodeImportSelector(node, ctx);
@@ -141,27 +140,27 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// <summary>
         /// This kind forwards all five requests to the ImportSelector category.
         /// </summary>
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectorUnderscore, VisitorRequest.Visit)]
+        [DelegateRequest(0, SclConstants._ImportSelectorUnderscore, VisitorRequest.Visit)]
         protected virtual void VisitImportSelectorUnderscore(SclImportSelectorUnderscore node, TContext ctx)
         {
             VisitImportSelector(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectorUnderscore, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, SclConstants._ImportSelectorUnderscore, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenImportSelectorUnderscore(SclImportSelectorUnderscore node, TContext ctx)
         {
             BeforeChildrenImportSelector(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectorUnderscore, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, SclConstants._ImportSelectorUnderscore, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenImportSelectorUnderscore(SclImportSelectorUnderscore node, TContext ctx)
         {
             AfterChildrenImportSelector(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectorUnderscore, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, SclConstants._ImportSelectorUnderscore, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeImportSelectorUnderscore(SclImportSelectorUnderscore node, TContext ctx)
         {
             EnterNodeImportSelector(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectorUnderscore, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, SclConstants._ImportSelectorUnderscore, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeImportSelectorUnderscore(SclImportSelectorUnderscore node, TContext ctx)
         {
             ExitNodeImportSelector(node, ctx);
@@ -171,27 +170,27 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// the ImportExpr hooks, so one override of an ImportExpr hook applies to every import
         /// expression form.
         /// </summary>
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportExprId, VisitorRequest.Visit)]
+        [DelegateRequest(0, SclConstants._ImportExprId, VisitorRequest.Visit)]
         protected virtual void VisitImportExprId(SclImportExprId node, TContext ctx)
         {
             VisitImportExpr(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportExprId, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, SclConstants._ImportExprId, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenImportExprId(SclImportExprId node, TContext ctx)
         {
             BeforeChildrenImportExpr(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportExprId, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, SclConstants._ImportExprId, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenImportExprId(SclImportExprId node, TContext ctx)
         {
             AfterChildrenImportExpr(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportExprId, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, SclConstants._ImportExprId, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeImportExprId(SclImportExprId node, TContext ctx)
         {
             EnterNodeImportExpr(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportExprId, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, SclConstants._ImportExprId, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeImportExprId(SclImportExprId node, TContext ctx)
         {
             ExitNodeImportExpr(node, ctx);
@@ -200,27 +199,27 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// This is the ImportExpr form that carries a selector. Its selector children are
         /// dispatched separately, through their own kind hooks, during child traversal.
         /// </summary>
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportExprImportSelector, VisitorRequest.Visit)]
+        [DelegateRequest(0, SclConstants._ImportExprImportSelector, VisitorRequest.Visit)]
         protected virtual void VisitImportExprImportSelector(SclImportExprImportSelector node, TContext ctx)
         {
             VisitImportExpr(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportExprImportSelector, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, SclConstants._ImportExprImportSelector, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenImportExprImportSelector(SclImportExprImportSelector node, TContext ctx)
         {
             BeforeChildrenImportExpr(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportExprImportSelector, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, SclConstants._ImportExprImportSelector, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenImportExprImportSelector(SclImportExprImportSelector node, TContext ctx)
         {
             AfterChildrenImportExpr(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportExprImportSelector, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, SclConstants._ImportExprImportSelector, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeImportExprImportSelector(SclImportExprImportSelector node, TContext ctx)
         {
             EnterNodeImportExpr(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportExprImportSelector, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, SclConstants._ImportExprImportSelector, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeImportExprImportSelector(SclImportExprImportSelector node, TContext ctx)
         {
             ExitNodeImportExpr(node, ctx);
@@ -228,27 +227,27 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// <summary>
         /// This kind forwards all five requests to the ImportExpr category.
         /// </summary>
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportExprUnderscore, VisitorRequest.Visit)]
+        [DelegateRequest(0, SclConstants._ImportExprUnderscore, VisitorRequest.Visit)]
         protected virtual void VisitImportExprUnderscore(SclImportExprUnderscore node, TContext ctx)
         {
             VisitImportExpr(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportExprUnderscore, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, SclConstants._ImportExprUnderscore, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenImportExprUnderscore(SclImportExprUnderscore node, TContext ctx)
         {
             BeforeChildrenImportExpr(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportExprUnderscore, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, SclConstants._ImportExprUnderscore, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenImportExprUnderscore(SclImportExprUnderscore node, TContext ctx)
         {
             AfterChildrenImportExpr(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportExprUnderscore, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, SclConstants._ImportExprUnderscore, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeImportExprUnderscore(SclImportExprUnderscore node, TContext ctx)
         {
             EnterNodeImportExpr(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportExprUnderscore, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, SclConstants._ImportExprUnderscore, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeImportExprUnderscore(SclImportExprUnderscore node, TContext ctx)
         {
             ExitNodeImportExpr(node, ctx);
@@ -258,27 +257,27 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// category. A handler written for ImportSelector will therefore see each selector but
         /// never the enclosing list.
         /// </summary>
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectors, VisitorRequest.Visit)]
+        [DelegateRequest(0, SclConstants._ImportSelectors, VisitorRequest.Visit)]
         protected virtual void VisitImportSelectors(SclImportSelectors node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectors, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, SclConstants._ImportSelectors, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenImportSelectors(SclImportSelectors node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectors, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, SclConstants._ImportSelectors, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenImportSelectors(SclImportSelectors node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectors, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, SclConstants._ImportSelectors, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeImportSelectors(SclImportSelectors node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ImportSelectors, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, SclConstants._ImportSelectors, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeImportSelectors(SclImportSelectors node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -287,27 +286,27 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// The ModifierAccess, ModifierLocal and ModifierOverride kinds all forward to the Modifier
         /// hooks.
         /// </summary>
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ModifierAccess, VisitorRequest.Visit)]
+        [DelegateRequest(0, SclConstants._ModifierAccess, VisitorRequest.Visit)]
         protected virtual void VisitModifierAccess(SclModifierAccess node, TContext ctx)
         {
             VisitModifier(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ModifierAccess, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, SclConstants._ModifierAccess, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenModifierAccess(SclModifierAccess node, TContext ctx)
         {
             BeforeChildrenModifier(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ModifierAccess, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, SclConstants._ModifierAccess, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenModifierAccess(SclModifierAccess node, TContext ctx)
         {
             AfterChildrenModifier(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ModifierAccess, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, SclConstants._ModifierAccess, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeModifierAccess(SclModifierAccess node, TContext ctx)
         {
             EnterNodeModifier(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ModifierAccess, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, SclConstants._ModifierAccess, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeModifierAccess(SclModifierAccess node, TContext ctx)
         {
             ExitNodeModifier(node, ctx);
@@ -315,27 +314,27 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// <summary>
         /// This kind forwards all five requests to the Modifier category.
         /// </summary>
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ModifierLocal, VisitorRequest.Visit)]
+        [DelegateRequest(0, SclConstants._ModifierLocal, VisitorRequest.Visit)]
         protected virtual void VisitModifierLocal(SclModifierLocal node, TContext ctx)
         {
             VisitModifier(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ModifierLocal, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, SclConstants._ModifierLocal, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenModifierLocal(SclModifierLocal node, TContext ctx)
         {
             BeforeChildrenModifier(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ModifierLocal, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, SclConstants._ModifierLocal, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenModifierLocal(SclModifierLocal node, TContext ctx)
         {
             AfterChildrenModifier(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ModifierLocal, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, SclConstants._ModifierLocal, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeModifierLocal(SclModifierLocal node, TContext ctx)
         {
             EnterNodeModifier(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ModifierLocal, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, SclConstants._ModifierLocal, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeModifierLocal(SclModifierLocal node, TContext ctx)
         {
             ExitNodeModifier(node, ctx);
@@ -343,27 +342,27 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// <summary>
         /// This kind forwards all five requests to the Modifier category.
         /// </summary>
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ModifierOverride, VisitorRequest.Visit)]
+        [DelegateRequest(0, SclConstants._ModifierOverride, VisitorRequest.Visit)]
         protected virtual void VisitModifierOverride(SclModifierOverride node, TContext ctx)
         {
             VisitModifier(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ModifierOverride, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, SclConstants._ModifierOverride, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenModifierOverride(SclModifierOverride node, TContext ctx)
         {
             BeforeChildrenModifier(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ModifierOverride, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, SclConstants._ModifierOverride, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenModifierOverride(SclModifierOverride node, TContext ctx)
         {
             AfterChildrenModifier(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ModifierOverride, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, SclConstants._ModifierOverride, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeModifierOverride(SclModifierOverride node, TContext ctx)
         {
             EnterNodeModifier(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ModifierOverride, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, SclConstants._ModifierOverride, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeModifierOverride(SclModifierOverride node, TContext ctx)
         {
             ExitNodeModifier(node, ctx);
@@ -373,27 +372,27 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// category here, so they all fall back to the Compound hooks. Changing a Compound hook
         /// affects every one of them.
         /// </summary>
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.Annotation, VisitorRequest.Visit)]
+        [DelegateRequest(0, SclConstants._Annotation, VisitorRequest.Visit)]
         protected virtual void VisitAnnotation(SclAnnotation node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.Annotation, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, SclConstants._Annotation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAnnotation(SclAnnotation node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.Annotation, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, SclConstants._Annotation, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAnnotation(SclAnnotation node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.Annotation, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, SclConstants._Annotation, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAnnotation(SclAnnotation node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.Annotation, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, SclConstants._Annotation, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAnnotation(SclAnnotation node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -402,27 +401,27 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// Bindings, the list node, goes to Compound, while BindingUnderscore goes to the Binding
         /// category. A Binding handler sees individual bindings but not the list that holds them.
         /// </summary>
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.Bindings, VisitorRequest.Visit)]
+        [DelegateRequest(0, SclConstants._Bindings, VisitorRequest.Visit)]
         protected virtual void VisitBindings(SclBindings node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.Bindings, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, SclConstants._Bindings, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBindings(SclBindings node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.Bindings, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, SclConstants._Bindings, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBindings(SclBindings node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.Bindings, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, SclConstants._Bindings, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBindings(SclBindings node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.Bindings, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, SclConstants._Bindings, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBindings(SclBindings node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -431,27 +430,27 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// ConstrAnnotation is routed to Compound, not through the Annotation hooks. An override of
         /// an Annotation hook does not reach constructor annotations.
         /// </summary>
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ConstrAnnotation, VisitorRequest.Visit)]
+        [DelegateRequest(0, SclConstants._ConstrAnnotation, VisitorRequest.Visit)]
         protected virtual void VisitConstrAnnotation(SclConstrAnnotation node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ConstrAnnotation, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, SclConstants._ConstrAnnotation, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenConstrAnnotation(SclConstrAnnotation node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ConstrAnnotation, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, SclConstants._ConstrAnnotation, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenConstrAnnotation(SclConstrAnnotation node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ConstrAnnotation, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, SclConstants._ConstrAnnotation, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeConstrAnnotation(SclConstrAnnotation node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.ConstrAnnotation, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, SclConstants._ConstrAnnotation, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeConstrAnnotation(SclConstrAnnotation node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -461,27 +460,27 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// the ImportExpr and ImportSelector categories only through their own kind hooks, during
         /// child traversal.
         /// </summary>
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.Import, VisitorRequest.Visit)]
+        [DelegateRequest(0, SclConstants._Import, VisitorRequest.Visit)]
         protected virtual void VisitImport(SclImport node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.Import, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, SclConstants._Import, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenImport(SclImport node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.Import, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, SclConstants._Import, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenImport(SclImport node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.Import, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, SclConstants._Import, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeImport(SclImport node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.Import, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, SclConstants._Import, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeImport(SclImport node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -490,27 +489,27 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// TemplateBody is routed to Compound. The statements inside it reach the TemplateStat
         /// category through their own kinds.
         /// </summary>
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.TemplateBody, VisitorRequest.Visit)]
+        [DelegateRequest(0, SclConstants._TemplateBody, VisitorRequest.Visit)]
         protected virtual void VisitTemplateBody(SclTemplateBody node, TContext ctx)
         {
             VisitCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.TemplateBody, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, SclConstants._TemplateBody, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTemplateBody(SclTemplateBody node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.TemplateBody, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, SclConstants._TemplateBody, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTemplateBody(SclTemplateBody node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.TemplateBody, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, SclConstants._TemplateBody, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTemplateBody(SclTemplateBody node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.TemplateBody, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, SclConstants._TemplateBody, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTemplateBody(SclTemplateBody node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -520,27 +519,27 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// TemplateStat hooks, so declarations, definitions and expression statements share one
         /// category handler.
         /// </summary>
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.TemplateStatDcl, VisitorRequest.Visit)]
+        [DelegateRequest(0, SclConstants._TemplateStatDcl, VisitorRequest.Visit)]
         protected virtual void VisitTemplateStatDcl(SclTemplateStatDcl node, TContext ctx)
         {
             VisitTemplateStat(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.TemplateStatDcl, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, SclConstants._TemplateStatDcl, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTemplateStatDcl(SclTemplateStatDcl node, TContext ctx)
         {
             BeforeChildrenTemplateStat(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.TemplateStatDcl, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, SclConstants._TemplateStatDcl, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTemplateStatDcl(SclTemplateStatDcl node, TContext ctx)
         {
             AfterChildrenTemplateStat(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.TemplateStatDcl, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, SclConstants._TemplateStatDcl, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTemplateStatDcl(SclTemplateStatDcl node, TContext ctx)
         {
             EnterNodeTemplateStat(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.TemplateStatDcl, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, SclConstants._TemplateStatDcl, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTemplateStatDcl(SclTemplateStatDcl node, TContext ctx)
         {
             ExitNodeTemplateStat(node, ctx);
@@ -548,27 +547,27 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// <summary>
         /// This kind forwards all five requests to the TemplateStat category.
         /// </summary>
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.TemplateStatDef, VisitorRequest.Visit)]
+        [DelegateRequest(0, SclConstants._TemplateStatDef, VisitorRequest.Visit)]
         protected virtual void VisitTemplateStatDef(SclTemplateStatDef node, TContext ctx)
         {
             VisitTemplateStat(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.TemplateStatDef, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(0, SclConstants._TemplateStatDef, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTemplateStatDef(SclTemplateStatDef node, TContext ctx)
         {
             BeforeChildrenTemplateStat(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.TemplateStatDef, VisitorRequest.AfterChildren)]
+        [DelegateRequest(0, SclConstants._TemplateStatDef, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTemplateStatDef(SclTemplateStatDef node, TContext ctx)
         {
             AfterChildrenTemplateStat(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.TemplateStatDef, VisitorRequest.EnterNode)]
+        [DelegateRequest(0, SclConstants._TemplateStatDef, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTemplateStatDef(SclTemplateStatDef node, TContext ctx)
         {
             EnterNodeTemplateStat(node, ctx);
         }
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.TemplateStatDef, VisitorRequest.ExitNode)]
+        [DelegateRequest(0, SclConstants._TemplateStatDef, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTemplateStatDef(SclTemplateStatDef node, TContext ctx)
         {
             ExitNodeTemplateStat(node, ctx);
@@ -576,7 +575,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// <summary>
         /// For TemplateStatExpr only the Visit request is forwarded to the TemplateStat category.
         /// </summary>
-        [DelegateRequest(VisitorStage.Alpha, SclNodeKind.TemplateStatExpr, VisitorRequest.Visit)]
+        [DelegateRequest(0, SclConstants._TemplateStatExpr, VisitorRequest.Visit)]
         protected virtual void VisitTemplateStatExpr(SclTemplateStatExpr node, TContext ctx)
         {
             VisitTemplateStat(node, ctx);

@@ -1,17 +1,12 @@
 // ScalaVisitor.cs
 
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.BuilderProviderBase;
-using Zenletia.Common.Tools.CopyBuilder;
-using Zenletia.Common.Tools.DelegateProviderBase;
-using Zenletia.Common.Tools.InFileTree;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
 namespace Snowflake.SnowConvert.Scala.AST
 {
-    [ExcludeFromCodeCoverage]
     [DelegateProviderRoot]
     public abstract partial class SclDelegateProvider<TContext>
         : DelegateProviderBase<TContext>

@@ -3,7 +3,6 @@ using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using CommonAst = Zenletia.Common.CoreAST.Ast;
 
 
 using Snowflake.SnowConvert.Scala.AST;

@@ -2,9 +2,8 @@ namespace Snowflake.SnowConvert.Scala.AST;
 
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CommonException;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 /// <summary>
 /// Abstract class for the delegate provider
@@ -18,9 +17,9 @@ using Zenletia.Common.Visitor;
     /// Overriding a narrow hook replaces that forwarding for this stage only, and the broad handler
     /// no longer runs unless the override calls it.
     /// </summary>
-    [DelegateRequest(0, 136, VisitorRequest.Enter)]
+    [DelegateRequest(0, 136, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePattern1Underscore(SclPattern1Underscore node, TContext ctx) => EnterNodePattern1(node,ctx);
-    [DelegateRequest(0, 136, VisitorRequest.Exit)]
+    [DelegateRequest(0, 136, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePattern1Underscore(SclPattern1Underscore node, TContext ctx) => ExitNodePattern1(node,ctx);
     /// <summary>
     /// The second attribute argument ties this method to node id 137 for each stage. The id and the
@@ -30,13 +29,13 @@ using Zenletia.Common.Visitor;
     /// </summary>
     [DelegateRequest(0, 137, VisitorRequest.Visit)]
     protected virtual void VisitPattern2Id(SclPattern2Id node, TContext ctx) => VisitPattern2(node, ctx);
-    [DelegateRequest(0, 137, VisitorRequest.Before)]
+    [DelegateRequest(0, 137, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPattern2Id(SclPattern2Id node, TContext ctx) => BeforeChildrenPattern2(node, ctx);
-    [DelegateRequest(0, 137, VisitorRequest.After)]
+    [DelegateRequest(0, 137, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPattern2Id(SclPattern2Id node, TContext ctx) => AfterChildrenPattern2(node, ctx);
-    [DelegateRequest(0, 137, VisitorRequest.Enter)]
+    [DelegateRequest(0, 137, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePattern2Id(SclPattern2Id node, TContext ctx) => EnterNodePattern2(node,ctx);
-    [DelegateRequest(0, 137, VisitorRequest.Exit)]
+    [DelegateRequest(0, 137, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePattern2Id(SclPattern2Id node, TContext ctx) => ExitNodePattern2(node,ctx);
     /// <summary>
     /// SclPattern2Pattern3 forwards to the Pattern2 handlers, not to the Pattern3 ones. An override
@@ -45,13 +44,13 @@ using Zenletia.Common.Visitor;
     /// </summary>
     [DelegateRequest(0, 138, VisitorRequest.Visit)]
     protected virtual void VisitPattern2Pattern3(SclPattern2Pattern3 node, TContext ctx) => VisitPattern2(node, ctx);
-    [DelegateRequest(0, 138, VisitorRequest.Before)]
+    [DelegateRequest(0, 138, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPattern2Pattern3(SclPattern2Pattern3 node, TContext ctx) => BeforeChildrenPattern2(node, ctx);
-    [DelegateRequest(0, 138, VisitorRequest.After)]
+    [DelegateRequest(0, 138, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPattern2Pattern3(SclPattern2Pattern3 node, TContext ctx) => AfterChildrenPattern2(node, ctx);
-    [DelegateRequest(0, 138, VisitorRequest.Enter)]
+    [DelegateRequest(0, 138, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePattern2Pattern3(SclPattern2Pattern3 node, TContext ctx) => EnterNodePattern2(node,ctx);
-    [DelegateRequest(0, 138, VisitorRequest.Exit)]
+    [DelegateRequest(0, 138, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePattern2Pattern3(SclPattern2Pattern3 node, TContext ctx) => ExitNodePattern2(node,ctx);
     /// <summary>
     /// These kinds have no narrower grouping, so they forward straight to the Compound handlers.
@@ -60,13 +59,13 @@ using Zenletia.Common.Visitor;
     /// </summary>
     [DelegateRequest(0, 139, VisitorRequest.Visit)]
     protected virtual void VisitIdSimplePattern(SclIdSimplePattern node, TContext ctx) => VisitCompound(node, ctx);
-    [DelegateRequest(0, 139, VisitorRequest.Before)]
+    [DelegateRequest(0, 139, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenIdSimplePattern(SclIdSimplePattern node, TContext ctx) => BeforeChildrenCompound(node, ctx);
-    [DelegateRequest(0, 139, VisitorRequest.After)]
+    [DelegateRequest(0, 139, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenIdSimplePattern(SclIdSimplePattern node, TContext ctx) => AfterChildrenCompound(node, ctx);
-    [DelegateRequest(0, 139, VisitorRequest.Enter)]
+    [DelegateRequest(0, 139, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeIdSimplePattern(SclIdSimplePattern node, TContext ctx) => EnterNodeCompound(node,ctx);
-    [DelegateRequest(0, 139, VisitorRequest.Exit)]
+    [DelegateRequest(0, 139, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeIdSimplePattern(SclIdSimplePattern node, TContext ctx) => ExitNodeCompound(node,ctx);
     /// <summary>
     /// SclPattern3 falls back to Compound, not to Pattern2. Handling it twice, once as itself and
@@ -74,13 +73,13 @@ using Zenletia.Common.Visitor;
     /// </summary>
     [DelegateRequest(0, 140, VisitorRequest.Visit)]
     protected virtual void VisitPattern3(SclPattern3 node, TContext ctx) => VisitCompound(node, ctx);
-    [DelegateRequest(0, 140, VisitorRequest.Before)]
+    [DelegateRequest(0, 140, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPattern3(SclPattern3 node, TContext ctx) => BeforeChildrenCompound(node, ctx);
-    [DelegateRequest(0, 140, VisitorRequest.After)]
+    [DelegateRequest(0, 140, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPattern3(SclPattern3 node, TContext ctx) => AfterChildrenCompound(node, ctx);
-    [DelegateRequest(0, 140, VisitorRequest.Enter)]
+    [DelegateRequest(0, 140, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePattern3(SclPattern3 node, TContext ctx) => EnterNodeCompound(node,ctx);
-    [DelegateRequest(0, 140, VisitorRequest.Exit)]
+    [DelegateRequest(0, 140, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePattern3(SclPattern3 node, TContext ctx) => ExitNodeCompound(node,ctx);
     /// <summary>
     /// Both Patterns variants, ids 141 and 142, share the Patterns handlers. An override there sees
@@ -89,23 +88,23 @@ using Zenletia.Common.Visitor;
     /// </summary>
     [DelegateRequest(0, 141, VisitorRequest.Visit)]
     protected virtual void VisitPatternsPattern(SclPatternsPattern node, TContext ctx) => VisitPatterns(node, ctx);
-    [DelegateRequest(0, 141, VisitorRequest.Before)]
+    [DelegateRequest(0, 141, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPatternsPattern(SclPatternsPattern node, TContext ctx) => BeforeChildrenPatterns(node, ctx);
-    [DelegateRequest(0, 141, VisitorRequest.After)]
+    [DelegateRequest(0, 141, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPatternsPattern(SclPatternsPattern node, TContext ctx) => AfterChildrenPatterns(node, ctx);
-    [DelegateRequest(0, 141, VisitorRequest.Enter)]
+    [DelegateRequest(0, 141, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePatternsPattern(SclPatternsPattern node, TContext ctx) => EnterNodePatterns(node,ctx);
-    [DelegateRequest(0, 141, VisitorRequest.Exit)]
+    [DelegateRequest(0, 141, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePatternsPattern(SclPatternsPattern node, TContext ctx) => ExitNodePatterns(node,ctx);
     [DelegateRequest(0, 142, VisitorRequest.Visit)]
     protected virtual void VisitPatternsWildcard(SclPatternsWildcard node, TContext ctx) => VisitPatterns(node, ctx);
-    [DelegateRequest(0, 142, VisitorRequest.Before)]
+    [DelegateRequest(0, 142, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPatternsWildcard(SclPatternsWildcard node, TContext ctx) => BeforeChildrenPatterns(node, ctx);
-    [DelegateRequest(0, 142, VisitorRequest.After)]
+    [DelegateRequest(0, 142, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPatternsWildcard(SclPatternsWildcard node, TContext ctx) => AfterChildrenPatterns(node, ctx);
-    [DelegateRequest(0, 142, VisitorRequest.Enter)]
+    [DelegateRequest(0, 142, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePatternsWildcard(SclPatternsWildcard node, TContext ctx) => EnterNodePatterns(node,ctx);
-    [DelegateRequest(0, 142, VisitorRequest.Exit)]
+    [DelegateRequest(0, 142, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePatternsWildcard(SclPatternsWildcard node, TContext ctx) => ExitNodePatterns(node,ctx);
     /// <summary>
     /// SclCommaPatterns (143) and SclPatternsComma (146) are separate node kinds, each with its own
@@ -113,23 +112,23 @@ using Zenletia.Common.Visitor;
     /// </summary>
     [DelegateRequest(0, 143, VisitorRequest.Visit)]
     protected virtual void VisitCommaPatterns(SclCommaPatterns node, TContext ctx) => VisitCompound(node, ctx);
-    [DelegateRequest(0, 143, VisitorRequest.Before)]
+    [DelegateRequest(0, 143, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenCommaPatterns(SclCommaPatterns node, TContext ctx) => BeforeChildrenCompound(node, ctx);
-    [DelegateRequest(0, 143, VisitorRequest.After)]
+    [DelegateRequest(0, 143, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenCommaPatterns(SclCommaPatterns node, TContext ctx) => AfterChildrenCompound(node, ctx);
-    [DelegateRequest(0, 143, VisitorRequest.Enter)]
+    [DelegateRequest(0, 143, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeCommaPatterns(SclCommaPatterns node, TContext ctx) => EnterNodeCompound(node,ctx);
-    [DelegateRequest(0, 143, VisitorRequest.Exit)]
+    [DelegateRequest(0, 143, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeCommaPatterns(SclCommaPatterns node, TContext ctx) => ExitNodeCompound(node,ctx);
     [DelegateRequest(0, 144, VisitorRequest.Visit)]
     protected virtual void VisitIdAt(SclIdAt node, TContext ctx) => VisitCompound(node, ctx);
-    [DelegateRequest(0, 144, VisitorRequest.Before)]
+    [DelegateRequest(0, 144, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenIdAt(SclIdAt node, TContext ctx) => BeforeChildrenCompound(node, ctx);
-    [DelegateRequest(0, 144, VisitorRequest.After)]
+    [DelegateRequest(0, 144, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenIdAt(SclIdAt node, TContext ctx) => AfterChildrenCompound(node, ctx);
-    [DelegateRequest(0, 144, VisitorRequest.Enter)]
+    [DelegateRequest(0, 144, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeIdAt(SclIdAt node, TContext ctx) => EnterNodeCompound(node,ctx);
-    [DelegateRequest(0, 144, VisitorRequest.Exit)]
+    [DelegateRequest(0, 144, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeIdAt(SclIdAt node, TContext ctx) => ExitNodeCompound(node,ctx);
     /// <summary>
     /// SclPattern forwards to Compound, not to any of the Pattern1, Pattern2 or Pattern3 handlers.
@@ -137,23 +136,23 @@ using Zenletia.Common.Visitor;
     /// </summary>
     [DelegateRequest(0, 145, VisitorRequest.Visit)]
     protected virtual void VisitPattern(SclPattern node, TContext ctx) => VisitCompound(node, ctx);
-    [DelegateRequest(0, 145, VisitorRequest.Before)]
+    [DelegateRequest(0, 145, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPattern(SclPattern node, TContext ctx) => BeforeChildrenCompound(node, ctx);
-    [DelegateRequest(0, 145, VisitorRequest.After)]
+    [DelegateRequest(0, 145, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPattern(SclPattern node, TContext ctx) => AfterChildrenCompound(node, ctx);
-    [DelegateRequest(0, 145, VisitorRequest.Enter)]
+    [DelegateRequest(0, 145, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePattern(SclPattern node, TContext ctx) => EnterNodeCompound(node,ctx);
-    [DelegateRequest(0, 145, VisitorRequest.Exit)]
+    [DelegateRequest(0, 145, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePattern(SclPattern node, TContext ctx) => ExitNodeCompound(node,ctx);
     [DelegateRequest(0, 146, VisitorRequest.Visit)]
     protected virtual void VisitPatternsComma(SclPatternsComma node, TContext ctx) => VisitCompound(node, ctx);
-    [DelegateRequest(0, 146, VisitorRequest.Before)]
+    [DelegateRequest(0, 146, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPatternsComma(SclPatternsComma node, TContext ctx) => BeforeChildrenCompound(node, ctx);
-    [DelegateRequest(0, 146, VisitorRequest.After)]
+    [DelegateRequest(0, 146, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPatternsComma(SclPatternsComma node, TContext ctx) => AfterChildrenCompound(node, ctx);
-    [DelegateRequest(0, 146, VisitorRequest.Enter)]
+    [DelegateRequest(0, 146, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePatternsComma(SclPatternsComma node, TContext ctx) => EnterNodeCompound(node,ctx);
-    [DelegateRequest(0, 146, VisitorRequest.Exit)]
+    [DelegateRequest(0, 146, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePatternsComma(SclPatternsComma node, TContext ctx) => ExitNodeCompound(node,ctx);
     /// <summary>
     /// Ids 147 through 152 all funnel into the SimplePattern handlers. One override there covers
@@ -161,43 +160,43 @@ using Zenletia.Common.Visitor;
     /// </summary>
     [DelegateRequest(0, 147, VisitorRequest.Visit)]
     protected virtual void VisitSimplePatternLiteral(SclSimplePatternLiteral node, TContext ctx) => VisitSimplePattern(node, ctx);
-    [DelegateRequest(0, 147, VisitorRequest.Before)]
+    [DelegateRequest(0, 147, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSimplePatternLiteral(SclSimplePatternLiteral node, TContext ctx) => BeforeChildrenSimplePattern(node, ctx);
-    [DelegateRequest(0, 147, VisitorRequest.After)]
+    [DelegateRequest(0, 147, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSimplePatternLiteral(SclSimplePatternLiteral node, TContext ctx) => AfterChildrenSimplePattern(node, ctx);
-    [DelegateRequest(0, 147, VisitorRequest.Enter)]
+    [DelegateRequest(0, 147, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSimplePatternLiteral(SclSimplePatternLiteral node, TContext ctx) => EnterNodeSimplePattern(node,ctx);
-    [DelegateRequest(0, 147, VisitorRequest.Exit)]
+    [DelegateRequest(0, 147, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSimplePatternLiteral(SclSimplePatternLiteral node, TContext ctx) => ExitNodeSimplePattern(node,ctx);
     [DelegateRequest(0, 148, VisitorRequest.Visit)]
     protected virtual void VisitSimplePatternPatterns(SclSimplePatternPatterns node, TContext ctx) => VisitSimplePattern(node, ctx);
-    [DelegateRequest(0, 148, VisitorRequest.Before)]
+    [DelegateRequest(0, 148, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSimplePatternPatterns(SclSimplePatternPatterns node, TContext ctx) => BeforeChildrenSimplePattern(node, ctx);
-    [DelegateRequest(0, 148, VisitorRequest.After)]
+    [DelegateRequest(0, 148, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSimplePatternPatterns(SclSimplePatternPatterns node, TContext ctx) => AfterChildrenSimplePattern(node, ctx);
-    [DelegateRequest(0, 148, VisitorRequest.Enter)]
+    [DelegateRequest(0, 148, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSimplePatternPatterns(SclSimplePatternPatterns node, TContext ctx) => EnterNodeSimplePattern(node,ctx);
-    [DelegateRequest(0, 148, VisitorRequest.Exit)]
+    [DelegateRequest(0, 148, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSimplePatternPatterns(SclSimplePatternPatterns node, TContext ctx) => ExitNodeSimplePattern(node,ctx);
     [DelegateRequest(0, 149, VisitorRequest.Visit)]
     protected virtual void VisitSimplePatternStableId(SclSimplePatternStableId node, TContext ctx) => VisitSimplePattern(node, ctx);
-    [DelegateRequest(0, 149, VisitorRequest.Before)]
+    [DelegateRequest(0, 149, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSimplePatternStableId(SclSimplePatternStableId node, TContext ctx) => BeforeChildrenSimplePattern(node, ctx);
-    [DelegateRequest(0, 149, VisitorRequest.After)]
+    [DelegateRequest(0, 149, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSimplePatternStableId(SclSimplePatternStableId node, TContext ctx) => AfterChildrenSimplePattern(node, ctx);
-    [DelegateRequest(0, 149, VisitorRequest.Enter)]
+    [DelegateRequest(0, 149, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSimplePatternStableId(SclSimplePatternStableId node, TContext ctx) => EnterNodeSimplePattern(node,ctx);
-    [DelegateRequest(0, 149, VisitorRequest.Exit)]
+    [DelegateRequest(0, 149, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSimplePatternStableId(SclSimplePatternStableId node, TContext ctx) => ExitNodeSimplePattern(node,ctx);
     [DelegateRequest(0, 150, VisitorRequest.Visit)]
     protected virtual void VisitSimplePatternStableIdPatterns(SclSimplePatternStableIdPatterns node, TContext ctx) => VisitSimplePattern(node, ctx);
-    [DelegateRequest(0, 150, VisitorRequest.Before)]
+    [DelegateRequest(0, 150, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSimplePatternStableIdPatterns(SclSimplePatternStableIdPatterns node, TContext ctx) => BeforeChildrenSimplePattern(node, ctx);
-    [DelegateRequest(0, 150, VisitorRequest.After)]
+    [DelegateRequest(0, 150, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSimplePatternStableIdPatterns(SclSimplePatternStableIdPatterns node, TContext ctx) => AfterChildrenSimplePattern(node, ctx);
-    [DelegateRequest(0, 150, VisitorRequest.Enter)]
+    [DelegateRequest(0, 150, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSimplePatternStableIdPatterns(SclSimplePatternStableIdPatterns node, TContext ctx) => EnterNodeSimplePattern(node,ctx);
-    [DelegateRequest(0, 150, VisitorRequest.Exit)]
+    [DelegateRequest(0, 150, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSimplePatternStableIdPatterns(SclSimplePatternStableIdPatterns node, TContext ctx) => ExitNodeSimplePattern(node,ctx);
     /// <summary>
     /// The wildcard stable-id form forwards to the same SimplePattern hook as the form without the
@@ -205,23 +204,23 @@ using Zenletia.Common.Visitor;
     /// </summary>
     [DelegateRequest(0, 151, VisitorRequest.Visit)]
     protected virtual void VisitSimplePatternStableIdPatternsWildcard(SclSimplePatternStableIdPatternsWildcard node, TContext ctx) => VisitSimplePattern(node, ctx);
-    [DelegateRequest(0, 151, VisitorRequest.Before)]
+    [DelegateRequest(0, 151, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSimplePatternStableIdPatternsWildcard(SclSimplePatternStableIdPatternsWildcard node, TContext ctx) => BeforeChildrenSimplePattern(node, ctx);
-    [DelegateRequest(0, 151, VisitorRequest.After)]
+    [DelegateRequest(0, 151, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSimplePatternStableIdPatternsWildcard(SclSimplePatternStableIdPatternsWildcard node, TContext ctx) => AfterChildrenSimplePattern(node, ctx);
-    [DelegateRequest(0, 151, VisitorRequest.Enter)]
+    [DelegateRequest(0, 151, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSimplePatternStableIdPatternsWildcard(SclSimplePatternStableIdPatternsWildcard node, TContext ctx) => EnterNodeSimplePattern(node,ctx);
-    [DelegateRequest(0, 151, VisitorRequest.Exit)]
+    [DelegateRequest(0, 151, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSimplePatternStableIdPatternsWildcard(SclSimplePatternStableIdPatternsWildcard node, TContext ctx) => ExitNodeSimplePattern(node,ctx);
     [DelegateRequest(0, 152, VisitorRequest.Visit)]
     protected virtual void VisitSimplePatternUnderscore(SclSimplePatternUnderscore node, TContext ctx) => VisitSimplePattern(node, ctx);
-    [DelegateRequest(0, 152, VisitorRequest.Before)]
+    [DelegateRequest(0, 152, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSimplePatternUnderscore(SclSimplePatternUnderscore node, TContext ctx) => BeforeChildrenSimplePattern(node, ctx);
-    [DelegateRequest(0, 152, VisitorRequest.After)]
+    [DelegateRequest(0, 152, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSimplePatternUnderscore(SclSimplePatternUnderscore node, TContext ctx) => AfterChildrenSimplePattern(node, ctx);
-    [DelegateRequest(0, 152, VisitorRequest.Enter)]
+    [DelegateRequest(0, 152, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSimplePatternUnderscore(SclSimplePatternUnderscore node, TContext ctx) => EnterNodeSimplePattern(node,ctx);
-    [DelegateRequest(0, 152, VisitorRequest.Exit)]
+    [DelegateRequest(0, 152, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSimplePatternUnderscore(SclSimplePatternUnderscore node, TContext ctx) => ExitNodeSimplePattern(node,ctx);
     /// <summary>
     /// Block-result nodes go to the ResultExprBlock handlers instead of Compound. Whatever those
@@ -229,13 +228,13 @@ using Zenletia.Common.Visitor;
     /// </summary>
     [DelegateRequest(0, 153, VisitorRequest.Visit)]
     protected virtual void VisitResultExprBlockBindings(SclResultExprBlockBindings node, TContext ctx) => VisitResultExprBlock(node, ctx);
-    [DelegateRequest(0, 153, VisitorRequest.Before)]
+    [DelegateRequest(0, 153, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenResultExprBlockBindings(SclResultExprBlockBindings node, TContext ctx) => BeforeChildrenResultExprBlock(node, ctx);
-    [DelegateRequest(0, 153, VisitorRequest.After)]
+    [DelegateRequest(0, 153, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenResultExprBlockBindings(SclResultExprBlockBindings node, TContext ctx) => AfterChildrenResultExprBlock(node, ctx);
-    [DelegateRequest(0, 153, VisitorRequest.Enter)]
+    [DelegateRequest(0, 153, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeResultExprBlockBindings(SclResultExprBlockBindings node, TContext ctx) => EnterNodeResultExprBlock(node,ctx);
-    [DelegateRequest(0, 153, VisitorRequest.Exit)]
+    [DelegateRequest(0, 153, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeResultExprBlockBindings(SclResultExprBlockBindings node, TContext ctx) => ExitNodeResultExprBlock(node,ctx);
     /// <summary>
     /// Unlike the bindings form, this node forwards to the ResultExprBlockCompoundType handlers, a
@@ -244,16 +243,16 @@ using Zenletia.Common.Visitor;
     /// </summary>
     [DelegateRequest(0, 154, VisitorRequest.Visit)]
     protected virtual void VisitResultExprBlockCompoundTypeId(SclResultExprBlockCompoundTypeId node, TContext ctx) => VisitResultExprBlockCompoundType(node, ctx);
-    [DelegateRequest(0, 154, VisitorRequest.Before)]
+    [DelegateRequest(0, 154, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenResultExprBlockCompoundTypeId(SclResultExprBlockCompoundTypeId node, TContext ctx) => BeforeChildrenResultExprBlockCompoundType(node, ctx);
-    [DelegateRequest(0, 154, VisitorRequest.After)]
+    [DelegateRequest(0, 154, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenResultExprBlockCompoundTypeId(SclResultExprBlockCompoundTypeId node, TContext ctx) => AfterChildrenResultExprBlockCompoundType(node, ctx);
-    [DelegateRequest(0, 154, VisitorRequest.Enter)]
+    [DelegateRequest(0, 154, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeResultExprBlockCompoundTypeId(SclResultExprBlockCompoundTypeId node, TContext ctx) => EnterNodeResultExprBlockCompoundType(node,ctx);
     /// <summary>
     /// The Enter and Exit hooks forward to EnterNode and ExitNode of the broader kind, separately
     /// from Before and After. Overriding one pair leaves the other pair's forwarding in place.
     /// </summary>
-    [DelegateRequest(0, 154, VisitorRequest.Exit)]
+    [DelegateRequest(0, 154, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeResultExprBlockCompoundTypeId(SclResultExprBlockCompoundTypeId node, TContext ctx) => ExitNodeResultExprBlockCompoundType(node,ctx);
     }

@@ -11,7 +11,6 @@ namespace Snowflake.SnowConvert.Scala.AST;
 /// It's base abstract class for the Transpiler.
 /// </summary>
 /// <typeparam name="TContext">Context to send the state between the visitor</typeparam>
-[ExcludeFromCodeCoverage]
 [DelegateProviderRoot(0, 258)]
 public abstract partial class SclDelegateProvider<TContext> : DelegateProviderBase<TContext>
 {
@@ -45,11 +44,11 @@ public abstract partial class SclDelegateProvider<TContext> : DelegateProviderBa
     protected virtual void AfterChildrenKeyword(SclKeyword node, TContext ctx)
         => AfterChildrenAtom(node, ctx);
 
-    [DelegateRequest(0, 244, VisitorRequest.Enter)]
+    [DelegateRequest(0, 244, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeKeyword(SclKeyword node, TContext ctx)
         => EnterNodeAtom(node, ctx);
 
-    [DelegateRequest(0, 244, VisitorRequest.Exit)]
+    [DelegateRequest(0, 244, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeKeyword(SclKeyword node, TContext ctx)
         => ExitNodeAtom(node, ctx);
 
@@ -70,11 +69,11 @@ public abstract partial class SclDelegateProvider<TContext> : DelegateProviderBa
     protected virtual void AfterChildrenWith(SclWith node, TContext ctx)
         => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(0, 245, VisitorRequest.Enter)]
+    [DelegateRequest(0, 245, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeWith(SclWith node, TContext ctx)
         => EnterNodeKeyword(node, ctx);
 
-    [DelegateRequest(0, 245, VisitorRequest.Exit)]
+    [DelegateRequest(0, 245, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeWith(SclWith node, TContext ctx)
         => ExitNodeKeyword(node, ctx);
 
@@ -94,11 +93,11 @@ public abstract partial class SclDelegateProvider<TContext> : DelegateProviderBa
     protected virtual void AfterChildrenComma(SclComma node, TContext ctx)
         => AfterChildrenPunctuator(node, ctx);
 
-    [DelegateRequest(0, 246, VisitorRequest.Enter)]
+    [DelegateRequest(0, 246, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeComma(SclComma node, TContext ctx)
         => EnterNodePunctuator(node, ctx);
 
-    [DelegateRequest(0, 246, VisitorRequest.Exit)]
+    [DelegateRequest(0, 246, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeComma(SclComma node, TContext ctx)
         => ExitNodePunctuator(node, ctx);
 
@@ -118,11 +117,11 @@ public abstract partial class SclDelegateProvider<TContext> : DelegateProviderBa
     protected virtual void AfterChildrenDot(SclDot node, TContext ctx)
         => AfterChildrenPunctuator(node, ctx);
 
-    [DelegateRequest(0, 247, VisitorRequest.Enter)]
+    [DelegateRequest(0, 247, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeDot(SclDot node, TContext ctx)
         => EnterNodePunctuator(node, ctx);
 
-    [DelegateRequest(0, 247, VisitorRequest.Exit)]
+    [DelegateRequest(0, 247, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeDot(SclDot node, TContext ctx)
         => ExitNodePunctuator(node, ctx);
 
@@ -142,11 +141,11 @@ public abstract partial class SclDelegateProvider<TContext> : DelegateProviderBa
     protected virtual void AfterChildrenPunctuator(SclPunctuator node, TContext ctx)
         => AfterChildrenAtom(node, ctx);
 
-    [DelegateRequest(0, 248, VisitorRequest.Enter)]
+    [DelegateRequest(0, 248, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePunctuator(SclPunctuator node, TContext ctx)
         => EnterNodeAtom(node, ctx);
 
-    [DelegateRequest(0, 248, VisitorRequest.Exit)]
+    [DelegateRequest(0, 248, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePunctuator(SclPunctuator node, TContext ctx)
         => ExitNodeAtom(node, ctx);
 
@@ -166,11 +165,11 @@ public abstract partial class SclDelegateProvider<TContext> : DelegateProviderBa
     protected virtual void AfterChildrenSemi(SclSemi node, TContext ctx)
         => AfterChildrenPunctuator(node, ctx);
 
-    [DelegateRequest(0, 249, VisitorRequest.Enter)]
+    [DelegateRequest(0, 249, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSemi(SclSemi node, TContext ctx)
         => EnterNodePunctuator(node, ctx);
 
-    [DelegateRequest(0, 249, VisitorRequest.Exit)]
+    [DelegateRequest(0, 249, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSemi(SclSemi node, TContext ctx)
         => ExitNodePunctuator(node, ctx);
 
@@ -190,11 +189,11 @@ public abstract partial class SclDelegateProvider<TContext> : DelegateProviderBa
     protected virtual void AfterChildrenVertical(SclVertical node, TContext ctx)
         => AfterChildrenPunctuator(node, ctx);
 
-    [DelegateRequest(0, 250, VisitorRequest.Enter)]
+    [DelegateRequest(0, 250, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeVertical(SclVertical node, TContext ctx)
         => EnterNodePunctuator(node, ctx);
 
-    [DelegateRequest(0, 250, VisitorRequest.Exit)]
+    [DelegateRequest(0, 250, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeVertical(SclVertical node, TContext ctx)
         => ExitNodePunctuator(node, ctx);
 
@@ -214,11 +213,11 @@ public abstract partial class SclDelegateProvider<TContext> : DelegateProviderBa
     protected virtual void AfterChildrenIdent(SclIdent node, TContext ctx)
         => AfterChildrenAtom(node, ctx);
 
-    [DelegateRequest(0, 251, VisitorRequest.Enter)]
+    [DelegateRequest(0, 251, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeIdent(SclIdent node, TContext ctx)
         => EnterNodeAtom(node, ctx);
 
-    [DelegateRequest(0, 251, VisitorRequest.Exit)]
+    [DelegateRequest(0, 251, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeIdent(SclIdent node, TContext ctx)
         => ExitNodeAtom(node, ctx);
 
@@ -237,11 +236,11 @@ public abstract partial class SclDelegateProvider<TContext> : DelegateProviderBa
     protected virtual void AfterChildrenImplicitOrLazy(SclImplicitOrLazy node, TContext ctx)
         => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(0, 252, VisitorRequest.Enter)]
+    [DelegateRequest(0, 252, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeImplicitOrLazy(SclImplicitOrLazy node, TContext ctx)
         => EnterNodeKeyword(node, ctx);
 
-    [DelegateRequest(0, 252, VisitorRequest.Exit)]
+    [DelegateRequest(0, 252, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeImplicitOrLazy(SclImplicitOrLazy node, TContext ctx)
         => ExitNodeKeyword(node, ctx);
 
@@ -260,11 +259,11 @@ public abstract partial class SclDelegateProvider<TContext> : DelegateProviderBa
     protected virtual void AfterChildrenLiteralValue(SclLiteralValue node, TContext ctx)
         => AfterChildrenAtom(node, ctx);
 
-    [DelegateRequest(0, 253, VisitorRequest.Enter)]
+    [DelegateRequest(0, 253, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeLiteralValue(SclLiteralValue node, TContext ctx)
         => EnterNodeAtom(node, ctx);
 
-    [DelegateRequest(0, 253, VisitorRequest.Exit)]
+    [DelegateRequest(0, 253, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeLiteralValue(SclLiteralValue node, TContext ctx)
         => ExitNodeAtom(node, ctx);
 
@@ -284,11 +283,11 @@ public abstract partial class SclDelegateProvider<TContext> : DelegateProviderBa
     protected virtual void AfterChildrenLocalModifierKeyword(SclLocalModifierKeyword node, TContext ctx)
         => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(0, 254, VisitorRequest.Enter)]
+    [DelegateRequest(0, 254, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeLocalModifierKeyword(SclLocalModifierKeyword node, TContext ctx)
         => EnterNodeKeyword(node, ctx);
 
-    [DelegateRequest(0, 254, VisitorRequest.Exit)]
+    [DelegateRequest(0, 254, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeLocalModifierKeyword(SclLocalModifierKeyword node, TContext ctx)
         => ExitNodeKeyword(node, ctx);
 
@@ -308,11 +307,11 @@ public abstract partial class SclDelegateProvider<TContext> : DelegateProviderBa
     protected virtual void AfterChildrenOperator(SclOperator node, TContext ctx)
         => AfterChildrenAtom(node, ctx);
 
-    [DelegateRequest(0, 255, VisitorRequest.Enter)]
+    [DelegateRequest(0, 255, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeOperator(SclOperator node, TContext ctx)
         => EnterNodeAtom(node, ctx);
 
-    [DelegateRequest(0, 255, VisitorRequest.Exit)]
+    [DelegateRequest(0, 255, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeOperator(SclOperator node, TContext ctx)
         => ExitNodeAtom(node, ctx);
 
@@ -332,11 +331,11 @@ public abstract partial class SclDelegateProvider<TContext> : DelegateProviderBa
     protected virtual void AfterChildrenPlusOrMinusOperator(SclPlusOrMinusOperator node, TContext ctx)
         => AfterChildrenOperator(node, ctx);
 
-    [DelegateRequest(0, 256, VisitorRequest.Enter)]
+    [DelegateRequest(0, 256, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePlusOrMinusOperator(SclPlusOrMinusOperator node, TContext ctx)
         => EnterNodeOperator(node, ctx);
 
-    [DelegateRequest(0, 256, VisitorRequest.Exit)]
+    [DelegateRequest(0, 256, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePlusOrMinusOperator(SclPlusOrMinusOperator node, TContext ctx)
         => ExitNodeOperator(node, ctx);
 
@@ -356,11 +355,11 @@ public abstract partial class SclDelegateProvider<TContext> : DelegateProviderBa
     protected virtual void AfterChildrenValOrVar(SclValOrVar node, TContext ctx)
         => AfterChildrenKeyword(node, ctx);
 
-    [DelegateRequest(0, 257, VisitorRequest.Enter)]
+    [DelegateRequest(0, 257, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeValOrVar(SclValOrVar node, TContext ctx)
         => EnterNodeKeyword(node, ctx);
 
-    [DelegateRequest(0, 257, VisitorRequest.Exit)]
+    [DelegateRequest(0, 257, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeValOrVar(SclValOrVar node, TContext ctx)
         => ExitNodeKeyword(node, ctx);
 
@@ -381,11 +380,11 @@ public abstract partial class SclDelegateProvider<TContext> : DelegateProviderBa
     protected virtual void AfterChildrenAccessModifierPrivate(SclAccessModifierPrivate node, TContext ctx)
         => AfterChildrenAccessModifier(node, ctx);
 
-    [DelegateRequest(0, 0, VisitorRequest.Enter)]
+    [DelegateRequest(0, 0, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAccessModifierPrivate(SclAccessModifierPrivate node, TContext ctx)
         => EnterNodeAccessModifier(node, ctx);
 
-    [DelegateRequest(0, 0, VisitorRequest.Exit)]
+    [DelegateRequest(0, 0, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAccessModifierPrivate(SclAccessModifierPrivate node, TContext ctx)
         => ExitNodeAccessModifier(node, ctx);
 
@@ -405,11 +404,11 @@ public abstract partial class SclDelegateProvider<TContext> : DelegateProviderBa
     protected virtual void AfterChildrenAccessModifierProtected(SclAccessModifierProtected node, TContext ctx)
         => AfterChildrenAccessModifier(node, ctx);
 
-    [DelegateRequest(0, 1, VisitorRequest.Enter)]
+    [DelegateRequest(0, 1, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAccessModifierProtected(SclAccessModifierProtected node, TContext ctx)
         => EnterNodeAccessModifier(node, ctx);
 
-    [DelegateRequest(0, 1, VisitorRequest.Exit)]
+    [DelegateRequest(0, 1, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAccessModifierProtected(SclAccessModifierProtected node, TContext ctx)
         => ExitNodeAccessModifier(node, ctx);
 
@@ -429,11 +428,11 @@ public abstract partial class SclDelegateProvider<TContext> : DelegateProviderBa
     protected virtual void AfterChildrenAccessQualifierId(SclAccessQualifierId node, TContext ctx)
         => AfterChildrenAccessQualifier(node, ctx);
 
-    [DelegateRequest(0, 2, VisitorRequest.Enter)]
+    [DelegateRequest(0, 2, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAccessQualifierId(SclAccessQualifierId node, TContext ctx)
         => EnterNodeAccessQualifier(node, ctx);
 
-    [DelegateRequest(0, 2, VisitorRequest.Exit)]
+    [DelegateRequest(0, 2, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAccessQualifierId(SclAccessQualifierId node, TContext ctx)
         => ExitNodeAccessQualifier(node, ctx);
 
@@ -453,11 +452,11 @@ public abstract partial class SclDelegateProvider<TContext> : DelegateProviderBa
     protected virtual void AfterChildrenAccessQualifierThis(SclAccessQualifierThis node, TContext ctx)
         => AfterChildrenAccessQualifier(node, ctx);
 
-    [DelegateRequest(0, 3, VisitorRequest.Enter)]
+    [DelegateRequest(0, 3, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeAccessQualifierThis(SclAccessQualifierThis node, TContext ctx)
         => EnterNodeAccessQualifier(node, ctx);
 
-    [DelegateRequest(0, 3, VisitorRequest.Exit)]
+    [DelegateRequest(0, 3, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeAccessQualifierThis(SclAccessQualifierThis node, TContext ctx)
         => ExitNodeAccessQualifier(node, ctx);
 
@@ -477,11 +476,11 @@ public abstract partial class SclDelegateProvider<TContext> : DelegateProviderBa
     protected virtual void AfterChildrenBindingId(SclBindingId node, TContext ctx)
         => AfterChildrenBinding(node, ctx);
 
-    [DelegateRequest(0, 4, VisitorRequest.Enter)]
+    [DelegateRequest(0, 4, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeBindingId(SclBindingId node, TContext ctx)
         => EnterNodeBinding(node, ctx);
 
-    [DelegateRequest(0, 4, VisitorRequest.Exit)]
+    [DelegateRequest(0, 4, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeBindingId(SclBindingId node, TContext ctx)
         => ExitNodeBinding(node, ctx);
 

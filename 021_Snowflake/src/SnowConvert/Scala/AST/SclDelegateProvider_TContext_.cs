@@ -35,14 +35,14 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(212, VisitorRequest.BeforeVisitChildren)]
+        [DelegateRequest(212, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenInfixType(SclInfixType node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         /// <summary>
         /// Method called after visiting the node SclInfixType
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(212, VisitorRequest.AfterVisitChildren)]
+        [DelegateRequest(212, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenInfixType(SclInfixType node, TContext ctx) => AfterChildrenCompound(node, ctx);
         /// <summary>
         /// Method called before visiting the node SclInfixType
@@ -72,14 +72,14 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(213, VisitorRequest.BeforeVisitChildren)]
+        [DelegateRequest(213, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLowerType(SclLowerType node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         /// <summary>
         /// Method called after visiting the node SclLowerType
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(213, VisitorRequest.AfterVisitChildren)]
+        [DelegateRequest(213, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLowerType(SclLowerType node, TContext ctx) => AfterChildrenCompound(node, ctx);
         /// <summary>
         /// Method called before visiting the node SclLowerType
@@ -109,14 +109,14 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(214, VisitorRequest.BeforeVisitChildren)]
+        [DelegateRequest(214, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenRefinement(SclRefinement node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         /// <summary>
         /// Method called after visiting the node SclRefinement
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(214, VisitorRequest.AfterVisitChildren)]
+        [DelegateRequest(214, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenRefinement(SclRefinement node, TContext ctx) => AfterChildrenCompound(node, ctx);
         /// <summary>
         /// Method called before visiting the node SclRefinement
@@ -146,14 +146,14 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(215, VisitorRequest.BeforeVisitChildren)]
+        [DelegateRequest(215, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTypeArgs(SclTypeArgs node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         /// <summary>
         /// Method called after visiting the node SclTypeArgs
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(215, VisitorRequest.AfterVisitChildren)]
+        [DelegateRequest(215, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTypeArgs(SclTypeArgs node, TContext ctx) => AfterChildrenCompound(node, ctx);
         /// <summary>
         /// Method called before visiting the node SclTypeArgs
@@ -183,14 +183,14 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(216, VisitorRequest.BeforeVisitChildren)]
+        [DelegateRequest(216, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTypeParamClause(SclTypeParamClause node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         /// <summary>
         /// Method called after visiting the node SclTypeParamClause
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(216, VisitorRequest.AfterVisitChildren)]
+        [DelegateRequest(216, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTypeParamClause(SclTypeParamClause node, TContext ctx) => AfterChildrenCompound(node, ctx);
         /// <summary>
         /// Method called before visiting the node SclTypeParamClause
@@ -220,14 +220,14 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(217, VisitorRequest.BeforeVisitChildren)]
+        [DelegateRequest(217, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTypes(SclTypes node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         /// <summary>
         /// Method called after visiting the node SclTypes
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(217, VisitorRequest.AfterVisitChildren)]
+        [DelegateRequest(217, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTypes(SclTypes node, TContext ctx) => AfterChildrenCompound(node, ctx);
         /// <summary>
         /// Method called before visiting the node SclTypes
@@ -257,14 +257,14 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(218, VisitorRequest.BeforeVisitChildren)]
+        [DelegateRequest(218, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenUpperType(SclUpperType node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         /// <summary>
         /// Method called after visiting the node SclUpperType
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(218, VisitorRequest.AfterVisitChildren)]
+        [DelegateRequest(218, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenUpperType(SclUpperType node, TContext ctx) => AfterChildrenCompound(node, ctx);
         /// <summary>
         /// Method called before visiting the node SclUpperType
@@ -294,14 +294,14 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(219, VisitorRequest.BeforeVisitChildren)]
+        [DelegateRequest(219, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenVariantTypeParam(SclVariantTypeParam node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         /// <summary>
         /// Method called after visiting the node SclVariantTypeParam
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(219, VisitorRequest.AfterVisitChildren)]
+        [DelegateRequest(219, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenVariantTypeParam(SclVariantTypeParam node, TContext ctx) => AfterChildrenCompound(node, ctx);
         /// <summary>
         /// Method called before visiting the node SclVariantTypeParam
@@ -331,14 +331,14 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(220, VisitorRequest.BeforeVisitChildren)]
+        [DelegateRequest(220, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenViewType(SclViewType node, TContext ctx) => BeforeChildrenCompound(node, ctx);
         /// <summary>
         /// Method called after visiting the node SclViewType
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(220, VisitorRequest.AfterVisitChildren)]
+        [DelegateRequest(220, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenViewType(SclViewType node, TContext ctx) => AfterChildrenCompound(node, ctx);
         /// <summary>
         /// Method called before visiting the node SclViewType
@@ -368,14 +368,14 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(221, VisitorRequest.BeforeVisitChildren)]
+        [DelegateRequest(221, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSelfTypeId(SclSelfTypeId node, TContext ctx) => BeforeChildrenSelfType(node, ctx);
         /// <summary>
         /// Method called after visiting the node SclSelfTypeId
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(221, VisitorRequest.AfterVisitChildren)]
+        [DelegateRequest(221, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSelfTypeId(SclSelfTypeId node, TContext ctx) => AfterChildrenSelfType(node, ctx);
         /// <summary>
         /// Method called before visiting the node SclSelfTypeId
@@ -405,14 +405,14 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(222, VisitorRequest.BeforeVisitChildren)]
+        [DelegateRequest(222, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSelfTypeThis(SclSelfTypeThis node, TContext ctx) => BeforeChildrenSelfType(node, ctx);
         /// <summary>
         /// Method called after visiting the node SclSelfTypeThis
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(222, VisitorRequest.AfterVisitChildren)]
+        [DelegateRequest(222, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSelfTypeThis(SclSelfTypeThis node, TContext ctx) => AfterChildrenSelfType(node, ctx);
         /// <summary>
         /// Method called before visiting the node SclSelfTypeThis
@@ -442,14 +442,14 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(223, VisitorRequest.BeforeVisitChildren)]
+        [DelegateRequest(223, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSimpleTypeId(SclSimpleTypeId node, TContext ctx) => BeforeChildrenSimpleType(node, ctx);
         /// <summary>
         /// Method called after visiting the node SclSimpleTypeId
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(223, VisitorRequest.AfterVisitChildren)]
+        [DelegateRequest(223, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSimpleTypeId(SclSimpleTypeId node, TContext ctx) => AfterChildrenSimpleType(node, ctx);
         /// <summary>
         /// Method called before visiting the node SclSimpleTypeId
@@ -479,14 +479,14 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(224, VisitorRequest.BeforeVisitChildren)]
+        [DelegateRequest(224, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSimpleTypePathType(SclSimpleTypePathType node, TContext ctx) => BeforeChildrenSimpleType(node, ctx);
         /// <summary>
         /// Method called after visiting the node SclSimpleTypePathType
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(224, VisitorRequest.AfterVisitChildren)]
+        [DelegateRequest(224, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSimpleTypePathType(SclSimpleTypePathType node, TContext ctx) => AfterChildrenSimpleType(node, ctx);
         /// <summary>
         /// Method called before visiting the node SclSimpleTypePathType
@@ -516,14 +516,14 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(225, VisitorRequest.BeforeVisitChildren)]
+        [DelegateRequest(225, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSimpleTypeStableId(SclSimpleTypeStableId node, TContext ctx) => BeforeChildrenSimpleType(node, ctx);
         /// <summary>
         /// Method called after visiting the node SclSimpleTypeStableId
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(225, VisitorRequest.AfterVisitChildren)]
+        [DelegateRequest(225, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSimpleTypeStableId(SclSimpleTypeStableId node, TContext ctx) => AfterChildrenSimpleType(node, ctx);
         /// <summary>
         /// Method called before visiting the node SclSimpleTypeStableId
@@ -553,14 +553,14 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(226, VisitorRequest.BeforeVisitChildren)]
+        [DelegateRequest(226, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSimpleTypeTypeArgs(SclSimpleTypeTypeArgs node, TContext ctx) => BeforeChildrenSimpleType(node, ctx);
         /// <summary>
         /// Method called after visiting the node SclSimpleTypeTypeArgs
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(226, VisitorRequest.AfterVisitChildren)]
+        [DelegateRequest(226, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSimpleTypeTypeArgs(SclSimpleTypeTypeArgs node, TContext ctx) => AfterChildrenSimpleType(node, ctx);
         /// <summary>
         /// Method called before visiting the node SclSimpleTypeTypeArgs
@@ -590,14 +590,14 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(227, VisitorRequest.BeforeVisitChildren)]
+        [DelegateRequest(227, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSimpleTypeTypeBound(SclSimpleTypeTypeBound node, TContext ctx) => BeforeChildrenSimpleType(node, ctx);
         /// <summary>
         /// Method called after visiting the node SclSimpleTypeTypeBound
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(227, VisitorRequest.AfterVisitChildren)]
+        [DelegateRequest(227, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSimpleTypeTypeBound(SclSimpleTypeTypeBound node, TContext ctx) => AfterChildrenSimpleType(node, ctx);
         /// <summary>
         /// Method called before visiting the node SclSimpleTypeTypeBound
@@ -627,14 +627,14 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(228, VisitorRequest.BeforeVisitChildren)]
+        [DelegateRequest(228, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSimpleTypeTypes(SclSimpleTypeTypes node, TContext ctx) => BeforeChildrenSimpleType(node, ctx);
         /// <summary>
         /// Method called after visiting the node SclSimpleTypeTypes
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(228, VisitorRequest.AfterVisitChildren)]
+        [DelegateRequest(228, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSimpleTypeTypes(SclSimpleTypeTypes node, TContext ctx) => AfterChildrenSimpleType(node, ctx);
         /// <summary>
         /// Method called before visiting the node SclSimpleTypeTypes
@@ -664,14 +664,14 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(229, VisitorRequest.BeforeVisitChildren)]
+        [DelegateRequest(229, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTypeParamId(SclTypeParamId node, TContext ctx) => BeforeChildrenTypeParam(node, ctx);
         /// <summary>
         /// Method called after visiting the node SclTypeParamId
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(229, VisitorRequest.AfterVisitChildren)]
+        [DelegateRequest(229, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTypeParamId(SclTypeParamId node, TContext ctx) => AfterChildrenTypeParam(node, ctx);
         /// <summary>
         /// Method called before visiting the node SclTypeParamId
@@ -701,14 +701,14 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(230, VisitorRequest.BeforeVisitChildren)]
+        [DelegateRequest(230, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTypeParamUnderscore(SclTypeParamUnderscore node, TContext ctx) => BeforeChildrenTypeParam(node, ctx);
         /// <summary>
         /// Method called after visiting the node SclTypeParamUnderscore
         /// </summary>
         /// <param name='node'>Visited node.</param>
         /// <param name='ctx'>TContext object.</param>
-        [DelegateRequest(230, VisitorRequest.AfterVisitChildren)]
+        [DelegateRequest(230, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTypeParamUnderscore(SclTypeParamUnderscore node, TContext ctx) => AfterChildrenTypeParam(node, ctx);
 	}
 }

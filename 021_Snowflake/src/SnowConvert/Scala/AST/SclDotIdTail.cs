@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Common;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 
@@ -145,7 +144,6 @@ namespace Snowflake.SnowConvert.Scala.AST
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount => 3;
 
-		[ExcludeFromCodeCoverage]
 		static private Factory101 factory;
 		[ExcludeFromCodeCoverage]
 		public static new Factory<SclDotIdTail, Builder> Factory => factory ??= new Factory101();

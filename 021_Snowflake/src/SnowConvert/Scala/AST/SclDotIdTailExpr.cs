@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Common;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 

@@ -373,7 +373,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 			// When the pattern has no start token and there is no comma tail, the node is built
 			// with a default location, so an empty pattern carries no source position. Otherwise
 			// the constructor derives the location from the children.
-			return pattern.GetStart() == null && !commaPatterns.HasValue ? new SclPatternsPattern(pattern, commaPatterns, location: default) : new SclPatternsPattern(pattern, commaPatterns);
+			return pattern.GetStart() == null && !commaPatterns.HasValue ? new SclPatternsPattern(pattern, commaPatterns, ref NoLocation) : new SclPatternsPattern(pattern, commaPatterns);
 		}
 		[ExcludeFromCodeCoverage]
 		public SclPatternsWildcard PatternsWildcard(Comments comments = default)
@@ -420,7 +420,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 			// The empty check is repeated, so the condition is just "patternSeq is empty". An
 			// empty sequence gets a default location because there is no child token to take a
 			// position from.
-			return patternSeq.IsEmpty && patternSeq.IsEmpty ? new SclPattern(patternSeq, location: default) : new SclPattern(patternSeq);
+			return patternSeq.IsEmpty && patternSeq.IsEmpty ? new SclPattern(patternSeq, ref NoLocation) : new SclPattern(patternSeq);
 		}
 		[ExcludeFromCodeCoverage]
 		public SclPatternsComma PatternsComma(SclPatterns patterns, Comments comments = default)
@@ -467,7 +467,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 			// A stable identifier with no start token, such as the default from
 			// Instance.StableId(), gives a node with a default location instead of one derived
 			// from its children.
-			return stableId.GetStart() == null ? new SclSimplePatternStableId(stableId, location:default) : new SclSimplePatternStableId(stableId);
+			return stableId.GetStart() == null ? new SclSimplePatternStableId(stableId, ref NoLocation) : new SclSimplePatternStableId(stableId);
 		}
 	}
 }

@@ -5,11 +5,6 @@ namespace Snowflake.SnowConvert.Scala.AST;
 
 public partial class SclEmit: Emit
 {
-    /// <summary>
-    /// Single shared emitter; every factory below calls back through Instance, so it must be fully
-    /// assigned before any separator factory delegate runs.
-    /// </summary>
-    public static readonly SclEmit Instance = new();
     
     [ExcludeFromCodeCoverage]
     private SclEmit()
@@ -39,7 +34,7 @@ public partial class SclEmit: Emit
         // A stable id with no start position gets an empty LocationInfo, so the new type node does
         // not take its location from a node that has none.
         return stableId.GetStart() == null ?
-            new SclSimpleTypeStableId(stableId, new LocationInfo()) :
+            new SclSimpleTypeStableId(stableId, ref NoLocation) :
             new SclSimpleTypeStableId(stableId);
     }
     
@@ -60,8 +55,8 @@ public partial class SclEmit: Emit
     /// options.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public SclSimpleTypeTypeBound SimpleTypeTypeBound(SclLowerType lowerType=null,SclUpperType upperType=null,Comments comments=new Comments())
-     => CreateSimpleTypeTypeBound(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Underscore,comments),lowerType??OptionEmpty.Of<SclLowerType>(),upperType??OptionEmpty.Of<SclUpperType>());
+    public SclSimpleTypeTypeBound SimpleTypeTypeBound(SclLowerType lowerType=null,SclUpperType upperType=null,Comments comments=default)
+     => CreateSimpleTypeTypeBound(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Underscore,comments),lowerType??Option<SclLowerType>.Empty,upperType??Option<SclUpperType>.Empty);
     
     [ExcludeFromCodeCoverage]
     internal SclSimpleTypeTypeBound CreateSimpleTypeTypeBound(SclPunctuator underscore, Option<SclLowerType> lowerType, Option<SclUpperType> upperType) 
@@ -72,7 +67,7 @@ public partial class SclEmit: Emit
     /// Types node.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public SclSimpleTypeTypes SimpleTypeTypes(SclTypes types =null,Comments comments=new Comments())
+    public SclSimpleTypeTypes SimpleTypeTypes(SclTypes types =null,Comments comments=default)
      => CreateSimpleTypeTypes(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Lpar,comments),types??Instance.Types(),Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Rpar,comments));
     
     [ExcludeFromCodeCoverage]
@@ -85,7 +80,7 @@ public partial class SclEmit: Emit
     /// </summary>
     [ExcludeFromCodeCoverage]
     public SclTypeParamId TypeParamId(SclIdent id,SclTypeParamClause typeParamClause=null,SclLowerType lowerType=null,SclUpperType upperType=null,Sequence<SclViewType> viewTypes=null,Sequence<SclColonType> colonTypes=null)
-     => CreateTypeParamId(id,typeParamClause??OptionEmpty.Of<SclTypeParamClause>(),lowerType??OptionEmpty.Of<SclLowerType>(),upperType??OptionEmpty.Of<SclUpperType>(),viewTypes??Sequence<SclViewType>.Empty,colonTypes??Sequence<SclColonType>.Empty);
+     => CreateTypeParamId(id,typeParamClause??Option<SclTypeParamClause>.Empty,lowerType??Option<SclLowerType>.Empty,upperType??Option<SclUpperType>.Empty,viewTypes??Sequence<SclViewType>.Empty,colonTypes??Sequence<SclColonType>.Empty);
     
     [ExcludeFromCodeCoverage]
     internal SclTypeParamId CreateTypeParamId(SclIdent id, Option<SclTypeParamClause> typeParamClause, Option<SclLowerType> lowerType, Option<SclUpperType> upperType, Sequence<SclViewType> viewTypes, Sequence<SclColonType> colonTypes) 
@@ -96,8 +91,8 @@ public partial class SclEmit: Emit
     /// comments.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public SclTypeParamUnderscore TypeParamUnderscore(SclTypeParamClause typeParamClause=null,SclLowerType lowerType=null,SclUpperType upperType=null,Sequence<SclViewType> viewTypes=null,Sequence<SclColonType> colonTypes=null,Comments comments=new Comments())
-     => CreateTypeParamUnderscore(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Underscore,comments),typeParamClause??OptionEmpty.Of<SclTypeParamClause>(),lowerType??OptionEmpty.Of<SclLowerType>(),upperType??OptionEmpty.Of<SclUpperType>(),viewTypes??Sequence<SclViewType>.Empty,colonTypes??Sequence<SclColonType>.Empty);
+    public SclTypeParamUnderscore TypeParamUnderscore(SclTypeParamClause typeParamClause=null,SclLowerType lowerType=null,SclUpperType upperType=null,Sequence<SclViewType> viewTypes=null,Sequence<SclColonType> colonTypes=null,Comments comments=default)
+     => CreateTypeParamUnderscore(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Underscore,comments),typeParamClause??Option<SclTypeParamClause>.Empty,lowerType??Option<SclLowerType>.Empty,upperType??Option<SclUpperType>.Empty,viewTypes??Sequence<SclViewType>.Empty,colonTypes??Sequence<SclColonType>.Empty);
     
     [ExcludeFromCodeCoverage]
     internal SclTypeParamUnderscore CreateTypeParamUnderscore(SclPunctuator underscore, Option<SclTypeParamClause> typeParamClause, Option<SclLowerType> lowerType, Option<SclUpperType> upperType, Sequence<SclViewType> viewTypes, Sequence<SclColonType> colonTypes) 
@@ -108,7 +103,7 @@ public partial class SclEmit: Emit
     /// comments.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public SclTypeFunctionArgTypes TypeFunctionArgTypes(SclFunctionArgTypes functionArgTypes,SclType type,Comments comments=new Comments())
+    public SclTypeFunctionArgTypes TypeFunctionArgTypes(SclFunctionArgTypes functionArgTypes,SclType type,Comments comments=default)
      => CreateTypeFunctionArgTypes(functionArgTypes,Instance.Operator(Snowflake.SnowConvert.Scala.AST.Operator.RightArrow,comments),type);
     
     [ExcludeFromCodeCoverage]
@@ -117,14 +112,14 @@ public partial class SclEmit: Emit
     
     [ExcludeFromCodeCoverage]
     public SclTypeInfixType TypeInfixType(SclInfixType infixType,SclExistentialClause existentialClause=null)
-     => CreateTypeInfixType(infixType,existentialClause??OptionEmpty.Of<SclExistentialClause>());
+     => CreateTypeInfixType(infixType,existentialClause??Option<SclExistentialClause>.Empty);
     
     [ExcludeFromCodeCoverage]
     internal SclTypeInfixType CreateTypeInfixType(SclInfixType infixType, Option<SclExistentialClause> existentialClause) 
      => new SclTypeInfixType(infixType,existentialClause);
     
     [ExcludeFromCodeCoverage]
-    public SclParamTypeLambda ParamTypeLambda(SclType type,Comments comments=new Comments())
+    public SclParamTypeLambda ParamTypeLambda(SclType type,Comments comments=default)
      => CreateParamTypeLambda(Instance.Operator(Snowflake.SnowConvert.Scala.AST.Operator.RightArrow,comments),type);
     
     [ExcludeFromCodeCoverage]
@@ -143,7 +138,7 @@ public partial class SclEmit: Emit
     /// The trailing star of a repeated parameter type is emitted as the Multiply operator.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public SclParamTypeTypeAsterix ParamTypeTypeAsterix(SclType type,Comments comments=new Comments())
+    public SclParamTypeTypeAsterix ParamTypeTypeAsterix(SclType type,Comments comments=default)
      => CreateParamTypeTypeAsterix(type,Instance.Operator(Snowflake.SnowConvert.Scala.AST.Operator.Multiply,comments));
     
     [ExcludeFromCodeCoverage]
@@ -151,7 +146,7 @@ public partial class SclEmit: Emit
      => new SclParamTypeTypeAsterix(type,multiply);
     
     [ExcludeFromCodeCoverage]
-    public SclAssignExpr AssignExpr(SclExpr expr,Comments comments=new Comments())
+    public SclAssignExpr AssignExpr(SclExpr expr,Comments comments=default)
      => CreateAssignExpr(Instance.Operator(Snowflake.SnowConvert.Scala.AST.Operator.Assign,comments),expr);
     
     [ExcludeFromCodeCoverage]
@@ -159,7 +154,7 @@ public partial class SclEmit: Emit
      => new SclAssignExpr(assign,expr);
     
     [ExcludeFromCodeCoverage]
-    public SclColonParamType ColonParamType(SclParamType paramType,Comments comments=new Comments())
+    public SclColonParamType ColonParamType(SclParamType paramType,Comments comments=default)
      => CreateColonParamType(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Colon,comments),paramType);
     
     [ExcludeFromCodeCoverage]
@@ -171,7 +166,7 @@ public partial class SclEmit: Emit
     /// sequence, producing "[]".
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public SclFunTypeParamClause FunTypeParamClause(Sequence<SclTypeParam,SclComma> typeParams =null,Comments comments=new Comments())
+    public SclFunTypeParamClause FunTypeParamClause(Sequence<SclTypeParam,SclComma> typeParams =null,Comments comments=default)
      => CreateFunTypeParamClause(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Lbracket,comments),typeParams??Sequence<SclTypeParam,SclComma>.Empty,Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Rbracket,comments));
     
     [ExcludeFromCodeCoverage]
@@ -183,8 +178,8 @@ public partial class SclEmit: Emit
     /// itself is optional.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public SclImplicitParams ImplicitParams(SclParams @params=null,Comments comments=new Comments())
-     => CreateImplicitParams(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Lpar,comments),Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Implicit,comments),@params??OptionEmpty.Of<SclParams>(),Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Rpar,comments));
+    public SclImplicitParams ImplicitParams(SclParams @params=null,Comments comments=default)
+     => CreateImplicitParams(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Lpar,comments),Instance.Keyword(Snowflake.SnowConvert.Scala.AST.Keyword.Implicit,comments),@params??Option<SclParams>.Empty,Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Rpar,comments));
     
     [ExcludeFromCodeCoverage]
     internal SclImplicitParams CreateImplicitParams(SclPunctuator lpar, SclKeyword @implicit, Option<SclParams> @params, SclPunctuator rpar) 
@@ -196,15 +191,15 @@ public partial class SclEmit: Emit
     /// </summary>
     [ExcludeFromCodeCoverage]
     public SclParam Param(SclIdent id,Sequence<SclAnnotation> annotations=null,SclColonParamType paramType=null,SclAssignExpr expr=null)
-     => CreateParam(annotations??Sequence<SclAnnotation>.Empty,id,paramType??OptionEmpty.Of<SclColonParamType>(),expr??OptionEmpty.Of<SclAssignExpr>());
+     => CreateParam(annotations??Sequence<SclAnnotation>.Empty,id,paramType??Option<SclColonParamType>.Empty,expr??Option<SclAssignExpr>.Empty);
     
     [ExcludeFromCodeCoverage]
     internal SclParam CreateParam(Sequence<SclAnnotation> annotations, SclIdent id, Option<SclColonParamType> paramType, Option<SclAssignExpr> expr) 
      => new SclParam(annotations,id,paramType,expr);
     
     [ExcludeFromCodeCoverage]
-    public SclParamClause ParamClause(SclParams @params=null,Comments comments=new Comments())
-     => CreateParamClause(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Lpar,comments),@params??OptionEmpty.Of<SclParams>(),Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Rpar,comments));
+    public SclParamClause ParamClause(SclParams @params=null,Comments comments=default)
+     => CreateParamClause(Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Lpar,comments),@params??Option<SclParams>.Empty,Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.Rpar,comments));
     
     [ExcludeFromCodeCoverage]
     internal SclParamClause CreateParamClause(SclPunctuator lpar, Option<SclParams> @params, SclPunctuator rpar) 
@@ -212,7 +207,7 @@ public partial class SclEmit: Emit
     
     [ExcludeFromCodeCoverage]
     public SclParamClauses ParamClauses(Sequence<SclParamClause> paramClause=null,SclImplicitParams implicitParams=null)
-     => CreateParamClauses(paramClause??Sequence<SclParamClause>.Empty,implicitParams??OptionEmpty.Of<SclImplicitParams>());
+     => CreateParamClauses(paramClause??Sequence<SclParamClause>.Empty,implicitParams??Option<SclImplicitParams>.Empty);
     
     /// <summary>
     /// With no clauses and no implicit params the node gets an empty LocationInfo, because there is
@@ -221,7 +216,7 @@ public partial class SclEmit: Emit
     [ExcludeFromCodeCoverage]
     internal SclParamClauses CreateParamClauses(Sequence<SclParamClause> paramClause, Option<SclImplicitParams> implicitParams) 
      => paramClause.IsEmpty && !implicitParams.HasValue?
-        new SclParamClauses(paramClause,implicitParams,new LocationInfo()):
+        new SclParamClauses(paramClause,implicitParams,ref NoLocation):
         new SclParamClauses(paramClause,implicitParams);
     
     /// <summary>
@@ -229,8 +224,8 @@ public partial class SclEmit: Emit
     /// punctuator is emitted ahead of the parameters, otherwise none.
     /// </summary>
     [ExcludeFromCodeCoverage]
-    public SclParams Params(Sequence<SclParam,SclComma> @params=null,bool? newLine=null,Comments comments=new Comments())
-     => CreateParams(@params??Sequence<SclParam,SclComma>.Empty,newLine??paramsNewLineDefaultValue?Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.NewLine,comments):OptionEmpty.Of<SclPunctuator>());
+    public SclParams Params(Sequence<SclParam,SclComma> @params=null,bool? newLine=null,Comments comments=default)
+     => CreateParams(@params??Sequence<SclParam,SclComma>.Empty,newLine??paramsNewLineDefaultValue?Instance.Punctuator(Snowflake.SnowConvert.Scala.AST.Punctuator.NewLine,comments):Option<SclPunctuator>.Empty);
     
     /// <summary>
     /// An empty parameter list with no newline gets an empty LocationInfo, so an empty node carries
@@ -239,7 +234,7 @@ public partial class SclEmit: Emit
     [ExcludeFromCodeCoverage]
     internal SclParams CreateParams(Sequence<SclParam, SclComma> @params, Option<SclPunctuator> newLine) 
      => @params.IsEmpty && @params.IsEmpty && !newLine.HasValue?
-        new SclParams(@params,newLine,new LocationInfo()):
+        new SclParams(@params,newLine,ref NoLocation):
         new SclParams(@params,newLine);
     
     /// <summary>
@@ -267,72 +262,72 @@ public partial class SclEmit: Emit
     /// </summary>
     [ExcludeFromCodeCoverage]
     public SclKeyword Keyword(Keyword kind, Comments comments = default)
-        => new SclKeyword(kind, CreateEmitMetadata<SclLanguageServices>(comments, out var _));
+        => new SclKeyword(kind, ref CreateEmitMetadata(SclLanguageServices.Instance, comments, out var md));
     
     [ExcludeFromCodeCoverage]
     public SclWith With(Comments comments = default)
-        => new SclWith(CreateEmitMetadata<SclLanguageServices>(comments, out var _));
+        => new SclWith(ref CreateEmitMetadata(SclLanguageServices.Instance, comments, out var md));
     
     [ExcludeFromCodeCoverage]
     public SclComma Comma(Comments comments = default)
-        => new SclComma(CreateEmitMetadata<SclLanguageServices>(comments, out var _));
+        => new SclComma(ref CreateEmitMetadata(SclLanguageServices.Instance, comments, out var md));
     
     [ExcludeFromCodeCoverage]
     public SclDot Dot(Comments comments = default)
-        => new SclDot(CreateEmitMetadata<SclLanguageServices>(comments, out var _));
+        => new SclDot(ref CreateEmitMetadata(SclLanguageServices.Instance, comments, out var md));
     
     [ExcludeFromCodeCoverage]
     public SclPunctuator Punctuator(Punctuator kind, Comments comments = default)
-        => new SclPunctuator(kind, CreateEmitMetadata<SclLanguageServices>(comments, out var _));
+        => new SclPunctuator(kind, ref CreateEmitMetadata(SclLanguageServices.Instance, comments, out var md));
     
     [ExcludeFromCodeCoverage]
     public SclSemi Semi(Comments comments = default)
-        => new SclSemi(CreateEmitMetadata<SclLanguageServices>(comments, out var _));
+        => new SclSemi(ref CreateEmitMetadata(SclLanguageServices.Instance, comments, out var md));
     
     [ExcludeFromCodeCoverage]
     public SclSemi Semi(Semi kind, Comments comments = default)
-        => new SclSemi(kind, CreateEmitMetadata<SclLanguageServices>(comments, out var _));
+        => new SclSemi(kind, ref CreateEmitMetadata(SclLanguageServices.Instance, comments, out var md));
     
     [ExcludeFromCodeCoverage]
     public SclVertical Vertical(Comments comments = default)
-        => new SclVertical(CreateEmitMetadata<SclLanguageServices>(comments, out var _));
+        => new SclVertical(ref CreateEmitMetadata(SclLanguageServices.Instance, comments, out var md));
     
     [ExcludeFromCodeCoverage]
     public SclIdent Ident(string value, Comments comments = default)
-        => new SclIdent(value, CreateEmitMetadata<SclLanguageServices>(comments, out var _));
+        => new SclIdent(value, ref CreateEmitMetadata(SclLanguageServices.Instance, comments, out var md));
     
     [ExcludeFromCodeCoverage]
     public SclImplicitOrLazy ImplicitOrLazy(SclImplicitOrLazyEnum kind, Comments comments = default)
-        => new SclImplicitOrLazy(kind, CreateEmitMetadata<SclLanguageServices>(comments, out var _));
+        => new SclImplicitOrLazy(kind, ref CreateEmitMetadata(SclLanguageServices.Instance, comments, out var md));
     
     /// <summary>
     /// The text is kept as given along with its literal kind.
     /// </summary>
     [ExcludeFromCodeCoverage]
     public SclLiteralValue LiteralValue(string text, LiteralKind kind, Comments comments = default)
-        => new SclLiteralValue(text,kind, CreateEmitMetadata<SclLanguageServices>(comments, out var _));
+        => new SclLiteralValue(text,kind, ref CreateEmitMetadata(SclLanguageServices.Instance, comments, out var md));
     
     [ExcludeFromCodeCoverage]
     public SclLiteralValue LiteralValue(LiteralKind kind, Comments comments = default)
-        => new SclLiteralValue(kind, CreateEmitMetadata<SclLanguageServices>(comments, out var _));
+        => new SclLiteralValue(kind, ref CreateEmitMetadata(SclLanguageServices.Instance, comments, out var md));
     
     [ExcludeFromCodeCoverage]
     public SclLiteralValue LiteralValue(LiteralValue value, Comments comments = default)
-        => new SclLiteralValue(value, CreateEmitMetadata<SclLanguageServices>(comments, out var _));
+        => new SclLiteralValue(value, ref CreateEmitMetadata(SclLanguageServices.Instance, comments, out var md));
     
     [ExcludeFromCodeCoverage]
     public SclLocalModifierKeyword LocalModifierKeyword(SclModifierLocalEnum kind, Comments comments = default)
-        => new SclLocalModifierKeyword(kind, CreateEmitMetadata<SclLanguageServices>(comments, out var _));
+        => new SclLocalModifierKeyword(kind, ref CreateEmitMetadata(SclLanguageServices.Instance, comments, out var md));
     
     [ExcludeFromCodeCoverage]
     public SclOperator Operator(Operator kind, Comments comments = default)
-        => new SclOperator(kind, CreateEmitMetadata<SclLanguageServices>(comments, out var _));
+        => new SclOperator(kind, ref CreateEmitMetadata(SclLanguageServices.Instance, comments, out var md));
     
     [ExcludeFromCodeCoverage]
     public SclPlusOrMinusOperator PlusOrMinusOperator(SclPlusOrMinus kind, Comments comments = default)
-        => new SclPlusOrMinusOperator(kind, CreateEmitMetadata<SclLanguageServices>(comments, out var _));
+        => new SclPlusOrMinusOperator(kind, ref CreateEmitMetadata(SclLanguageServices.Instance, comments, out var md));
     
     [ExcludeFromCodeCoverage]
     public SclValOrVar ValOrVar(SclVanorbeZoum kind, Comments comments = default)
-        => new SclValOrVar(kind, CreateEmitMetadata<SclLanguageServices>(comments, out var _));
+        => new SclValOrVar(kind, ref CreateEmitMetadata(SclLanguageServices.Instance, comments, out var md));
 }

@@ -101,7 +101,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             // empty script gets an explicit default LocationInfo, and a non-empty one uses the
             // constructor that takes no location argument.
             if (templateStats.IsEmpty && templateStats.IsEmpty)
-                return new SclTopStatScript(templateStats: templateStats, location: default(Zenletia.Common.AST.LocationInfo));
+                return new SclTopStatScript(templateStats: templateStats, ref NoLocation);
             return new SclTopStatScript(templateStats: templateStats);
         }
         /// <summary>
@@ -326,7 +326,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             // When the block has no start token, the node is built with an explicit default
             // LocationInfo. Otherwise the constructor that takes no location argument is used.
             if (block.GetStart() is null)
-                return new SclBlockExprBlockForLambda(block: block, location: default(Zenletia.Common.AST.LocationInfo));
+                return new SclBlockExprBlockForLambda(block: block, ref NoLocation);
             return new SclBlockExprBlockForLambda(block: block);
         }
         [ExcludeFromCodeCoverage]
@@ -463,7 +463,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         [ExcludeFromCodeCoverage]
         internal SclForExpr1 CreateForExpr1(SclKeyword @for, SclEnumeratorClause enumeratorClause, Zenletia.Common.AST.Option<SclKeyword> @yield, SclExpr expr)
         {
-            return new SclForExpr1(@for: @for, enumeratorClause: enumeratorClause, @yield: @yield, expr: expr);
+            return new SclForExpr1(for_: @for, enumeratorClause: enumeratorClause, @yield: @yield, expr: expr);
         }
         [ExcludeFromCodeCoverage]
         public SclElseClause ElseClause(Semi semi, SclExpr expr, Zenletia.Common.AST.Comments comments = default(Zenletia.Common.AST.Comments))
@@ -477,7 +477,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         [ExcludeFromCodeCoverage]
         internal SclElseClause CreateElseClause(SclSemi semi, SclKeyword @else, SclExpr expr)
         {
-            return new SclElseClause(semi: semi, @else: @else, expr: expr);
+            return new SclElseClause(semi: semi, else_: @else, expr: expr);
         }
         [ExcludeFromCodeCoverage]
         public SclIfExpr1 IfExpr1(SclExpr conditionExpr, SclExpr thenExpr, SclElseClause @else = null, Zenletia.Common.AST.Sequence<SclTailExpr> tailExprs = null, Zenletia.Common.AST.Comments comments = default(Zenletia.Common.AST.Comments))

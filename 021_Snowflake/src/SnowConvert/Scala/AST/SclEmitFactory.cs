@@ -5,6 +5,9 @@ namespace Snowflake.SnowConvert.Scala.AST;
 #pragma warning disable CS8618
 public partial class SclEmit : Zenletia.Common.AST.Emit
 {
+    /// <summary>The empty location the emitter builds nodes with when they have no first token (passed by ref, never written).</summary>
+    private static Zenletia.Common.AST.LocationInfo NoLocation;
+
     /// <summary>
     /// Both braces are always emitted and share the same comments, so a missing block still gives
     /// "{ }" around an empty Option rather than a braceless body.
@@ -175,7 +178,7 @@ public partial class SclEmit : Zenletia.Common.AST.Emit
     /// </summary>
     [ExcludeFromCodeCoverage]
     internal SclNotebook CreateNotebook(SclUnit unit)
-        => unit.GetStart() is null ? new SclNotebook(unit, ext: default) : new SclNotebook(unit);
+        => unit.GetStart() is null ? new SclNotebook(unit, ref NoLocation) : new SclNotebook(unit);
 
     [ExcludeFromCodeCoverage]
     public SclObjectDef ObjectDef(SclIdent id, SclClassTemplateOpt? classTemplateOpt = null)
@@ -255,7 +258,7 @@ public partial class SclEmit : Zenletia.Common.AST.Emit
     /// </summary>
     [ExcludeFromCodeCoverage]
     internal SclTopStatSeq CreateTopStatSeq(Zenletia.Common.AST.Sequence<SclTopStat, SclSemi> topStats)
-        => topStats.IsEmpty && topStats.IsEmpty ? new SclTopStatSeq(topStats, ext: default) : new SclTopStatSeq(topStats);
+        => topStats.IsEmpty && topStats.IsEmpty ? new SclTopStatSeq(topStats, ref NoLocation) : new SclTopStatSeq(topStats);
 
     [ExcludeFromCodeCoverage]
     public SclTraitDef TraitDef(SclIdent id, SclTypeParamClause? typeParamClause = null, SclTraitTemplateOpt? traitTemplateOpt = null)
@@ -275,7 +278,7 @@ public partial class SclEmit : Zenletia.Common.AST.Emit
     /// </summary>
     [ExcludeFromCodeCoverage]
     internal SclTraitParents CreateTraitParents(Zenletia.Common.AST.Sequence<SclAnnotType, SclWith> annotTypes)
-        => annotTypes.IsEmpty && annotTypes.IsEmpty ? new SclTraitParents(annotTypes, ext: default) : new SclTraitParents(annotTypes);
+        => annotTypes.IsEmpty && annotTypes.IsEmpty ? new SclTraitParents(annotTypes, ref NoLocation) : new SclTraitParents(annotTypes);
 
     /// <summary>
     /// Unlike ClassTemplate, the parents default to a TraitParents node rather than an empty
@@ -292,7 +295,7 @@ public partial class SclEmit : Zenletia.Common.AST.Emit
     /// </summary>
     [ExcludeFromCodeCoverage]
     internal SclTraitTemplate CreateTraitTemplate(Zenletia.Common.AST.Option<SclEarlyDefs> earlyDefs, SclTraitParents traitParents, Zenletia.Common.AST.Option<SclTemplateBody> templateBody)
-        => !earlyDefs.HasValue && traitParents.GetStart() is null && !templateBody.HasValue ? new SclTraitTemplate(earlyDefs, traitParents, templateBody, ext: default) : new SclTraitTemplate(earlyDefs, traitParents, templateBody);
+        => !earlyDefs.HasValue && traitParents.GetStart() is null && !templateBody.HasValue ? new SclTraitTemplate(earlyDefs, traitParents, templateBody, ref NoLocation) : new SclTraitTemplate(earlyDefs, traitParents, templateBody);
 
     [ExcludeFromCodeCoverage]
     public SclTypeDcl TypeDcl(SclIdent id, SclTypeParamClause? typeParamClause = null, SclLowerType? lowerType = null, SclUpperType? upperType = null)
@@ -329,7 +332,7 @@ public partial class SclEmit : Zenletia.Common.AST.Emit
     /// </summary>
     [ExcludeFromCodeCoverage]
     internal SclUnit CreateUnit(Zenletia.Common.AST.Sequence<SclPackage, SclSemi> packages, Zenletia.Common.AST.Sequence<SclPunctuator> newLine, Zenletia.Common.AST.Option<SclTopStatSeq> definitions)
-        => packages.IsEmpty && packages.IsEmpty && newLine.IsEmpty && !definitions.HasValue ? new SclUnit(packages, newLine, definitions, ext: default) : new SclUnit(packages, newLine, definitions);
+        => packages.IsEmpty && packages.IsEmpty && newLine.IsEmpty && !definitions.HasValue ? new SclUnit(packages, newLine, definitions, ref NoLocation) : new SclUnit(packages, newLine, definitions);
 
     /// <summary>
     /// A null ids argument becomes Ids(null). The colon is always emitted, so a declaration always

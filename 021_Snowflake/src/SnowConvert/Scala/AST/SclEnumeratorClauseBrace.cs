@@ -2,9 +2,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 {
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
-    using Zenletia.Common.Collections;
-    using Zenletia.Common.Collections.Immutable;
+    using static Zenletia.Common.AST.Compound;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     using System;

@@ -117,7 +117,6 @@ namespace Snowflake.SnowConvert.Scala.AST
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static Factory160 factory;
         /// <summary>
         /// Serialization key for this type; must stay stable and differ from other node keys.

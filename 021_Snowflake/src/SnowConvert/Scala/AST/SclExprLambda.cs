@@ -48,7 +48,7 @@ public abstract class SclExprLambda: SclExpr
     private int GetColumn(AstLocatorToken locator)
     {
         // Falls back to 0 when the locator has no location for this node.
-        return GetLocation(locator, out Location location) ? location.Column : 0;
+        return this.GetLocation(locator, out Location location) ? location.Column : 0;
     }
 
     [ExcludeFromCodeCoverage]

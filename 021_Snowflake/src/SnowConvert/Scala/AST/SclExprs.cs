@@ -128,7 +128,6 @@ namespace Snowflake.SnowConvert.Scala.AST
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static Factory161 factory;
         /// <summary>
         /// Type key in serialized data; must not change or collide with other node keys.

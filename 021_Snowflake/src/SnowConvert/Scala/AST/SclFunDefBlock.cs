@@ -124,7 +124,6 @@ public class SclFunDefBlock : SclFunDef
     [ExcludeFromCodeCoverage]
     protected override int SlotCount => 4;
 
-    [ExcludeFromCodeCoverage]
     private static Factory<SclFunDefBlock, Builder> factory;
     [ExcludeFromCodeCoverage]
     public static Factory<SclFunDefBlock, Builder> Factory => factory ?? (factory = new Factory41());
@@ -183,7 +182,6 @@ public class SclFunDefBlock : SclFunDef
     {
         [ExcludeFromCodeCoverage]
         public override long Key => uniqueKey;
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 637643597497848875L;
         [ExcludeFromCodeCoverage]
         protected override void WriteChildren(SclFunDefBlock node, SerializerContext ctx)

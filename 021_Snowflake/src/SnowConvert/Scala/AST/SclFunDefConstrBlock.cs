@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Exception;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;

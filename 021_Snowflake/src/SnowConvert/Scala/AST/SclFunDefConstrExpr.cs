@@ -102,7 +102,6 @@ public class SclFunDefConstrExpr : SclFunDefConstrClause
     [ExcludeFromCodeCoverage]
     protected override int SlotCount => 2;
 
-    [ExcludeFromCodeCoverage]
     private static Factory<SclFunDefConstrExpr, Builder> factory;
     /// <summary>
     /// Lazy creation is not locked, so two threads may each build a factory; either result behaves
@@ -161,7 +160,6 @@ public class SclFunDefConstrExpr : SclFunDefConstrClause
     {
         [ExcludeFromCodeCoverage]
         public override long Key => uniqueKey;
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 637662805961561662L;
         [ExcludeFromCodeCoverage]
         protected override void WriteChildren(SclFunDefConstrExpr node, SerializerContext ctx)

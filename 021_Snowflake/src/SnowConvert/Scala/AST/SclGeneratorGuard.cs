@@ -53,6 +53,18 @@ namespace Snowflake.SnowConvert.Scala.AST
             Semi = semi;
             Guard = guard;
         }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SclGeneratorGuard(Option<SclSemi> semi, SclGuard guard)
+            : this(semi, MemberValidation(guard) ? guard : default, 0)
+        {
+        }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SclGeneratorGuard(Option<SclSemi> semi, SclGuard guard, ref Zenletia.Common.AST.LocationInfo locationInfo)
+            : this(ref locationInfo, semi, MemberValidation(guard) ? guard : default)
+        {
+        }
         
         [ExcludeFromCodeCoverage] // This is generated code
         protected SclGeneratorGuard(ref LocationInfo locationInfo, Option<SclSemi> semi, SclGuard guard) : 

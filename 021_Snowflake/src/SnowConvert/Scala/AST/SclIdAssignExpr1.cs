@@ -56,6 +56,18 @@ namespace Snowflake.SnowConvert.Scala.AST
             Expr = expr;
         }
 
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SclIdAssignExpr1(Option<SclSimpleExprDot> simpleExpr, SclIdent id, SclOperator assign, SclExpr expr)
+            : this(simpleExpr, MemberValidation(id, assign, expr) ? id : default, assign, expr, 0)
+        {
+        }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SclIdAssignExpr1(Option<SclSimpleExprDot> simpleExpr, SclIdent id, SclOperator assign, SclExpr expr, ref Zenletia.Common.AST.LocationInfo locationInfo)
+            : this(ref locationInfo, simpleExpr, MemberValidation(id, assign, expr) ? id : default, assign, expr)
+        {
+        }
+
         [ExcludeFromCodeCoverage]
         protected SclIdAssignExpr1(ref LocationInfo locationInfo, Option<SclSimpleExprDot> simpleExpr, SclIdent id, SclOperator assign, SclExpr expr) :
             base(ref locationInfo, false)
@@ -301,7 +313,7 @@ namespace Snowflake.SnowConvert.Scala.AST
                     // result replaces the origin's prefix.
                     return origin.Copy(
                                         simpleExpr.Builder != null
-                                        ? (Option<SclSimpleExprDot>)simpleExpr.Builder.Build()
+                                        ? simpleExpr.Builder.Build()
                                         : simpleExpr.Value,
                                         id,
                                         expr.GetValue(),
@@ -315,7 +327,7 @@ namespace Snowflake.SnowConvert.Scala.AST
                                             id,
                                             expr.GetValue(),
                                             simpleExpr.Builder != null
-                                            ? (Option<SclSimpleExprDot>)simpleExpr.Builder.Build()
+                                            ? simpleExpr.Builder.Build()
                                             : simpleExpr.Value,
                                             Comments);
                 }

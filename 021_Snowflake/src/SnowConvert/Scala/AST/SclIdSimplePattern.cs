@@ -118,7 +118,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             }
             public TBuilder GetSimplePatternBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : SclSimplePattern where TBuilder : BaseBuilder, IAstBuilder<TNode> => ((IBaseBuilder)this).GetBuilder(factory, ref this.simplePattern);
             public void SetSimplePatternBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : SclSimplePattern => this.simplePattern.SetBuilder(builder, this);
-            public MemberProxy<SclSimplePattern> GetSimplePatternSlot() => this.CreateMemberProxy(builder => ref builder.simplePattern);
+            public MemberProxy<SclSimplePattern> GetSimplePatternSlot() => CreateMemberProxy(this, builder => ref builder.simplePattern);
             protected override SclIdSimplePattern BuildImpl()
             {
                 if (this.Origin != null)

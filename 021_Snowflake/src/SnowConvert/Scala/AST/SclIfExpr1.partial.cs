@@ -1,7 +1,6 @@
 namespace Snowflake.SnowConvert.Scala.AST
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
 
     using System;
     using System.Diagnostics.CodeAnalysis;

@@ -3,8 +3,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Message = Zenletia.Common.CoreAST.Message;
-using MessageSeverity = Zenletia.Common.CoreAST.MessageSeverity;
 using Zenletia.Common.AST;
 
 namespace Snowflake.SnowConvert.Scala.AST
@@ -190,7 +188,6 @@ namespace Snowflake.SnowConvert.Scala.AST
       /// The serializer writes this key to identify the node type, so changing it leaves previously
       /// serialized trees unreadable.
       /// </summary>
-      [ExcludeFromCodeCoverage]
 #pragma warning restore
       const long uniqueKey = 637654928056884390L;
       /// <summary>

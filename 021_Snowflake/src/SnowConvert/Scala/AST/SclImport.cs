@@ -95,7 +95,6 @@ namespace Snowflake.SnowConvert.Scala.AST
         [ExcludeFromCodeCoverage]
         protected override int SlotCount { get { return 2; } }
 
-        [ExcludeFromCodeCoverage]
         static Factory20 factory;
         [ExcludeFromCodeCoverage]
         public static new Factory<SclImport, Builder> Factory { get { return factory ?? (factory = new Factory20()); } }
@@ -132,13 +131,11 @@ namespace Snowflake.SnowConvert.Scala.AST
         #endregion
 
         #region Serialization
-        [ExcludeFromCodeCoverage]
         public const System.String NodeName = "Import";
         /// <summary>
         /// Serialized data is matched to this type by this key, so it must stay stable and unique
         /// among serializers.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         const Key uniqueKey = 637649685766786905L;
         [ComponentModel.Composition.ExportAttribute(typeof(ISerializerDelegate))]
         [ExcludeFromCodeCoverage]

@@ -138,7 +138,6 @@ namespace Snowflake.SnowConvert.Scala.AST
         // Instance creation and other static AST operations.
         #region AST Factory
 
-        [ExcludeFromCodeCoverage]
         private static Factory183 factory;
         [ExcludeFromCodeCoverage]
         public static Factory<SclInterpolatedBlock, SclInterpolatedBlock.Builder> Factory

@@ -132,7 +132,6 @@ namespace Snowflake.SnowConvert.Scala.AST
         // Instance creation and other static AST operations.
         #region AST Factory
 
-        [ExcludeFromCodeCoverage]
         private static Factory184 factory;
         [ExcludeFromCodeCoverage]
         public static Factory<SclInterpolatedId, SclInterpolatedId.Builder> Factory

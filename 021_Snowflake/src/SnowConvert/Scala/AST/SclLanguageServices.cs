@@ -1,6 +1,5 @@
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Miberia.Common.Text;
 using Snowflake.SnowConvert.Scala.Tools.PrettyPrinter;
@@ -23,14 +22,14 @@ namespace Snowflake.SnowConvert.Scala.AST
             return ImmutableArray.Create("//");
         }
 
-        protected override ImmutableArray<(string Start, string End)> InitBlockCommentMarks()
+        protected override ImmutableArray<(string, string)> InitBlockCommentMarks()
         {
             // A single pair is given. Scala also nests block comments, and that is not expressed
             // by this start/end pair.
             return ImmutableArray.Create(("/*", "*/"));
         }
 
-        protected override (string Raw, string Begin, string End) InitCommentedAstMarks()
+        protected override (string, string, string) InitCommentedAstMarks()
         {
             // Commented-out AST is written with "//" at the start of each line, and there is no
             // end marker (null), because a line comment ends at the end of the line.
@@ -452,6 +451,13 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// </summary>
         [ExcludeFromCodeCoverage]
         public override IPrettyPrinter PrettyPrinter => SclPrettyPrinter.Instance;
+
+        /// <summary>The name the language is registered under.</summary>
+        public const string Scala = "Scala";
+
+        public static readonly SclLanguageServices Instance;
+
+        internal static Nil InitToken;
 
         /// <summary>
         /// Instance is assigned before Init runs, so anything Init triggers that reads Instance

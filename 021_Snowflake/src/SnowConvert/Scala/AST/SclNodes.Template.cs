@@ -38,6 +38,18 @@ public class SclTraitTemplate : SclCompound
         this.TemplateBody = templateBody;
     }
 
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal SclTraitTemplate(Zenletia.Common.AST.Option<SclEarlyDefs> earlyDefs, SclTraitParents traitParents, Zenletia.Common.AST.Option<SclTemplateBody> templateBody)
+        : this(earlyDefs, MemberValidation(traitParents) ? traitParents : default, templateBody, 0)
+    {
+    }
+
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal SclTraitTemplate(Zenletia.Common.AST.Option<SclEarlyDefs> earlyDefs, SclTraitParents traitParents, Zenletia.Common.AST.Option<SclTemplateBody> templateBody, ref Zenletia.Common.AST.LocationInfo locationInfo)
+        : this(ref locationInfo, earlyDefs, MemberValidation(traitParents) ? traitParents : default, templateBody)
+    {
+    }
+
     [ExcludeFromCodeCoverage]
     protected SclTraitTemplate(ref LocationInfo locationInfo, Zenletia.Common.AST.Option<SclEarlyDefs> earlyDefs, SclTraitParents traitParents, Zenletia.Common.AST.Option<SclTemplateBody> templateBody) : 
             base(ref locationInfo, false)

@@ -151,7 +151,6 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// Created lazily on first access without locking; two threads racing here may each build a
         /// factory, and the last one assigned wins.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private static Factory233 factory = null;
         [ExcludeFromCodeCoverage]
         public static new Factory<SclParamTypeLambda, Builder> Factory

@@ -137,7 +137,6 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// Created lazily on first access without locking; concurrent first calls may each create a
         /// factory, and the last one assigned wins.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private static Factory234 factory = null;
         [ExcludeFromCodeCoverage]
         public static new Factory<SclParamTypeType, Builder> Factory

@@ -147,7 +147,6 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// Created lazily on first access without locking; a race on first use can create more than
         /// one factory, and the last one assigned wins.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private static Factory235 factory = null;
         [ExcludeFromCodeCoverage]
         public static new Factory<SclParamTypeTypeAsterix, Builder> Factory

@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.CollectionExt;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

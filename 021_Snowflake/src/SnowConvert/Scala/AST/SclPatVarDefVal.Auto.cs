@@ -366,7 +366,6 @@ namespace Snowflake.SnowConvert.Scala.AST
                 }
             }
         }
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 637660379309313644L;
     }
 }

@@ -352,7 +352,6 @@ namespace Snowflake.SnowConvert.Scala.AST
                 }
             }
         }
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 637661752677204449L;
     }
 }

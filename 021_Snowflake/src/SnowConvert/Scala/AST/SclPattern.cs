@@ -1,13 +1,10 @@
-using Snowflake.SnowConvert.Scala.AST.Extensions;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Errors;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Messages;
 
 namespace Snowflake.SnowConvert.Scala.AST
 {

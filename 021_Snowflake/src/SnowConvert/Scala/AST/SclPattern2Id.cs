@@ -163,7 +163,7 @@ namespace Snowflake.SnowConvert.Scala.AST
             public TBuilder GetPattern3Builder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : SclPattern3 where TBuilder : BaseBuilder, IAstBuilder<TNode> => ((IBaseBuilder)this).GetBuilder(factory, ref this.pattern3);
             public SclPattern3.Builder GetPattern3Builder() => this.GetPattern3Builder(SclPattern3.Factory);
             public void SetPattern3Builder<TNode>(IAstBuilder<TNode> builder) where TNode : SclPattern3 => this.pattern3.SetBuilder(builder, this);
-            public MemberProxy<SclPattern3> GetPattern3Slot() => this.CreateMemberProxy(builder => ref builder.pattern3);
+            public MemberProxy<SclPattern3> GetPattern3Slot() => CreateMemberProxy(this, builder => ref builder.pattern3);
             protected override SclPattern2Id BuildImpl()
             {
                 if (this.Origin != null)

@@ -4,7 +4,7 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 
 namespace Snowflake.SnowConvert.Scala.AST
 {

@@ -74,6 +74,18 @@ namespace Snowflake.SnowConvert.Scala.AST
            Id = id;
         }
 
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SclResultExprBlockCompoundTypeId(AST.Option<SclKeyword> implicit_, SclIdent id, SclPunctuator colon, SclCompoundType compoundType, SclOperator rightArrow, SclBlock block)
+            : this(implicit_, MemberValidation(id, colon, compoundType, rightArrow, block) ? id : default, colon, compoundType, rightArrow, block, 0)
+        {
+        }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SclResultExprBlockCompoundTypeId(AST.Option<SclKeyword> implicit_, SclIdent id, SclPunctuator colon, SclCompoundType compoundType, SclOperator rightArrow, SclBlock block, ref Zenletia.Common.AST.LocationInfo locationInfo)
+            : this(ref locationInfo, implicit_, MemberValidation(id, colon, compoundType, rightArrow, block) ? id : default, colon, compoundType, rightArrow, block)
+        {
+        }
+
         [ExcludeFromCodeCoverage]
         protected SclResultExprBlockCompoundTypeId(ref AST.LocationInfo locationInfo, AST.Option<SclKeyword> implicit_, SclIdent id, SclPunctuator colon, SclCompoundType compoundType, SclOperator rightArrow, SclBlock block)
             :base(ref locationInfo, colon, compoundType, rightArrow, block)

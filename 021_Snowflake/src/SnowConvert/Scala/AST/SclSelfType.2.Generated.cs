@@ -123,7 +123,6 @@ namespace Snowflake.SnowConvert.Scala.AST {
             public override Builder CreateBuilder(SclSelfTypeId node) { return new Builder(node); }
         }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static Factory221 factory;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -155,7 +154,6 @@ namespace Snowflake.SnowConvert.Scala.AST {
             }
         }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private const long uniqueKey = 637653131615334202L;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -331,7 +329,6 @@ namespace Snowflake.SnowConvert.Scala.AST {
             public override Builder CreateBuilder(SclSelfTypeThis node) { return new Builder(node); }
         }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static Factory222 factory;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -359,7 +356,6 @@ namespace Snowflake.SnowConvert.Scala.AST {
             }
         }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private const long uniqueKey = 637653131615344176L;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

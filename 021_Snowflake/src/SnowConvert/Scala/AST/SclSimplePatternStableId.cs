@@ -137,7 +137,6 @@ namespace Snowflake.SnowConvert.Scala.AST
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 1;
 
-        [ExcludeFromCodeCoverage]
         static Factory<SclSimplePatternStableId, Builder> factory;
 
         /// <summary>
@@ -201,7 +200,6 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// Identifies this node type in serialized data; changing it makes previously written data
         /// unreadable as this type.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 637655102438994582L;
 
         [Export(typeof(ISerializerDelegate))]
@@ -243,7 +241,6 @@ namespace Snowflake.SnowConvert.Scala.AST
             }
 
 
-            [ExcludeFromCodeCoverage]
             Member<SclStableId> stableId;
 
             [ExcludeFromCodeCoverage]

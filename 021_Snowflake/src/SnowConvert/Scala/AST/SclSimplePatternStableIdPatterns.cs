@@ -142,7 +142,6 @@ namespace Snowflake.SnowConvert.Scala.AST
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 4;
 
-        [ExcludeFromCodeCoverage]
         static Factory<SclSimplePatternStableIdPatterns, Builder> factory;
 
         [ExcludeFromCodeCoverage]
@@ -205,7 +204,6 @@ namespace Snowflake.SnowConvert.Scala.AST
                 ctx.Apply(this.Rpar));
         }
 
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 637655102439004549L;
 
         [Export(typeof(ISerializerDelegate))]
@@ -256,10 +254,8 @@ namespace Snowflake.SnowConvert.Scala.AST
             }
 
 
-            [ExcludeFromCodeCoverage]
             Member<SclStableId> stableId;
 
-            [ExcludeFromCodeCoverage]
             Member<SclPatterns> patterns;
 
             [ExcludeFromCodeCoverage]

@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
-using Zenletia.Common.Language;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -87,7 +85,6 @@ namespace Snowflake.SnowConvert.Scala.AST
         
         #region Serialization infrastructure
         
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 637673044714254774L;
         
         /// <summary>

@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
-using Zenletia.Common.Language;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -99,7 +97,6 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// The key identifies this node type in the serialized stream; changing it would stop
         /// existing serialized data from mapping back to this class.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 637696489540634394L;
         
         /// <summary>

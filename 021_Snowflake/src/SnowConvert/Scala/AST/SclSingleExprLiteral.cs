@@ -3,8 +3,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
-using Zenletia.Common.Language;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -98,7 +96,6 @@ namespace Snowflake.SnowConvert.Scala.AST
         /// The key identifies this node type in the serialized stream; changing it would stop
         /// existing serialized data from mapping back to this class.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 637673052086527891L;
         
         /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Validations;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -55,7 +54,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 		protected SclSingleExprNew(
 			SclKeyword @new,
 			int __filler)
-			: base(default)
+			: base(0)
 		{
 			this.New = @new;
 		}

@@ -1,8 +1,5 @@
 using System.ComponentModel.Composition;
-using Antlr4.Runtime;
-using Antlr4.Runtime.Misc;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Antlr;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

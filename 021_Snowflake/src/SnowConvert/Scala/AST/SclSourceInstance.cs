@@ -5,7 +5,7 @@ namespace Snowflake.SnowConvert.Scala.AST;
 /// <summary>
 /// Builder for a Scala source file; it produces SclSource objects.
 /// </summary>
-public class SclSourceInstance: AstSourceInstance
+public class SclSourceInstance: AstSourceBuilder
 {
     public SclSourceInstance(string name, Encoding encoding)
         : base(name, encoding)

@@ -111,7 +111,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         }
 
         [ExcludeFromCodeCoverage]
-        public SclTailExprArgumentExprs Copy(SclArgumentExprs arguments = null, Tools.ICopyTrackerTokenSource trackerTokenSource = null)
+        public SclTailExprArgumentExprs Copy(SclArgumentExprs arguments = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var res = SclEmit.Instance.CreateTailExprArgumentExprs((arguments ?? this.Arguments));
             this.TrackCopy(res, trackerTokenSource);
@@ -119,7 +119,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         }
 
         [ExcludeFromCodeCoverage]
-        protected override Compound Replace(Tools.ReplacerContext ctx)
+        protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
         {
             return SclEmit.Instance.CreateTailExprArgumentExprs(ctx.Apply<SclArgumentExprs>(Arguments));
         }

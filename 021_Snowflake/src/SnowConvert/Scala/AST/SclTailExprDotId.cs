@@ -124,7 +124,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         }
 
         [ExcludeFromCodeCoverage]
-        public SclTailExprDotId Copy(Sequence<SclPunctuator> newLine = null, SclIdent id = null, Tools.ICopyTrackerTokenSource trackerTokenSource = null)
+        public SclTailExprDotId Copy(Sequence<SclPunctuator> newLine = null, SclIdent id = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var res = SclEmit.Instance.CreateTailExprDotId(this.Dot, (newLine ?? this.NewLine), (id == null ? this.Id : id));
             this.TrackCopy(res, trackerTokenSource);
@@ -132,7 +132,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         }
 
         [ExcludeFromCodeCoverage]
-        protected override Compound Replace(Tools.ReplacerContext ctx)
+        protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
         {
             return SclEmit.Instance.CreateTailExprDotId(ctx.Apply<SclPunctuator>(Dot), ctx.Apply<SclPunctuator>(NewLine), ctx.Apply<SclIdent>(Id));
         }

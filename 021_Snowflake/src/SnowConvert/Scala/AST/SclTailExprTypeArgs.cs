@@ -106,7 +106,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         }
 
         [ExcludeFromCodeCoverage]
-        public SclTailExprTypeArgs Copy(SclTypes types = null, Tools.ICopyTrackerTokenSource trackerTokenSource = null)
+        public SclTailExprTypeArgs Copy(SclTypes types = null, Zenletia.Common.Tools.ICopyTrackerTokenSource trackerTokenSource = null)
         {
             var res = SclEmit.Instance.CreateTailExprTypeArgs(this.TypeArgs.Copy(types, trackerTokenSource));
             this.TrackCopy(res, trackerTokenSource);
@@ -114,7 +114,7 @@ namespace Snowflake.SnowConvert.Scala.AST
         }
 
         [ExcludeFromCodeCoverage]
-        protected override Compound Replace(Tools.ReplacerContext ctx)
+        protected override Compound Replace(Zenletia.Common.Tools.ReplacerContext ctx)
         {
             return SclEmit.Instance.CreateTailExprTypeArgs(ctx.Apply<SclTypeArgs>(TypeArgs));
         }

@@ -123,7 +123,6 @@ namespace Snowflake.SnowConvert.Scala.AST
         // Instance creation and other static AST operations.
         #region AST Factory
 
-        [ExcludeFromCodeCoverage]
         private static Factory182 factory;
         /// <summary>
         /// Lazy creation without a lock: two threads may each build a factory, and the last write

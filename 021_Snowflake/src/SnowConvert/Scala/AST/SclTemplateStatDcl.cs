@@ -7,7 +7,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Visitor.Replacer;
 using Zenletia.Common.Serialization;
 
 

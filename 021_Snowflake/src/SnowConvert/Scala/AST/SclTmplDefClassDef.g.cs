@@ -4,7 +4,6 @@ namespace Snowflake.SnowConvert.Scala.AST
     using System.Collections.Immutable;
     using Zenletia.Common.Tools;
     using Zenletia.Common.AST;
-    using Zenletia.Common.TextWriters;
 
     /// <summary>
     /// Class that represents a class template definition.
@@ -69,6 +68,18 @@ namespace Snowflake.SnowConvert.Scala.AST
             Case = @case;
             Class = @class;
             ClassDef = classDef;
+        }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SclTmplDefClassDef(Option<SclKeyword> @case, SclKeyword @class, SclClassDef classDef)
+            : this(@case, MemberValidation(@class, classDef) ? @class : default, classDef, 0)
+        {
+        }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SclTmplDefClassDef(Option<SclKeyword> @case, SclKeyword @class, SclClassDef classDef, ref Zenletia.Common.AST.LocationInfo locationInfo)
+            : this(ref locationInfo, @case, MemberValidation(@class, classDef) ? @class : default, classDef)
+        {
         }
 
         #endregion
@@ -168,7 +179,6 @@ namespace Snowflake.SnowConvert.Scala.AST
 
         #region Factory
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         static Factory72 factory;
 
         /// <summary>

@@ -4,7 +4,6 @@ namespace Snowflake.SnowConvert.Scala.AST
     using System.Collections.Immutable;
     using Zenletia.Common.Tools;
     using Zenletia.Common.AST;
-    using Zenletia.Common.TextWriters;
 
     /// <summary>
     /// Class that represents an object template definition.
@@ -69,6 +68,18 @@ namespace Snowflake.SnowConvert.Scala.AST
             Case = @case;
             Object = @object;
             ObjectDef = objectDef;
+        }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SclTmplDefObjectDef(Option<SclKeyword> @case, SclKeyword @object, SclObjectDef objectDef)
+            : this(@case, MemberValidation(@object, objectDef) ? @object : default, objectDef, 0)
+        {
+        }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SclTmplDefObjectDef(Option<SclKeyword> @case, SclKeyword @object, SclObjectDef objectDef, ref Zenletia.Common.AST.LocationInfo locationInfo)
+            : this(ref locationInfo, @case, MemberValidation(@object, objectDef) ? @object : default, objectDef)
+        {
         }
 
         #endregion
@@ -168,7 +179,6 @@ namespace Snowflake.SnowConvert.Scala.AST
 
         #region Factory
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         static Factory73 factory;
 
         /// <summary>

@@ -4,7 +4,6 @@ namespace Snowflake.SnowConvert.Scala.AST
     using System.Collections.Immutable;
     using Zenletia.Common.Tools;
     using Zenletia.Common.AST;
-    using Zenletia.Common.TextWriters;
 
     /// <summary>
     /// Class that represents a trait template definition.
@@ -173,7 +172,6 @@ namespace Snowflake.SnowConvert.Scala.AST
 
         #region Factory
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         static Factory74 factory;
 
         /// <summary>

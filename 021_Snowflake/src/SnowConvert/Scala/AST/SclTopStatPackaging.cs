@@ -122,7 +122,6 @@ namespace Snowflake.SnowConvert.Scala.AST
 	    [ExcludeFromCodeCoverage]
 	    protected override Int32 SlotCount => 1;
 
-	    [ExcludeFromCodeCoverage]
 	    private static Factory78 factory;
 	    [ExcludeFromCodeCoverage]
 	    public static Factory<SclTopStatPackaging, SclTopStatPackaging.Builder> Factory => SclTopStatPackaging.factory ?? 

@@ -116,7 +116,6 @@ namespace Snowflake.SnowConvert.Scala.AST
 	    [ExcludeFromCodeCoverage]
 	    protected override Int32 SlotCount => 1;
 
-	    [ExcludeFromCodeCoverage]
 	    private static Factory79 factory;
 	    [ExcludeFromCodeCoverage]
 	    public static Factory<SclTopStatScript, SclTopStatScript.Builder> Factory => SclTopStatScript.factory ?? 

@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CollectionExt;
-using Zenletia.Common.Mirror;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

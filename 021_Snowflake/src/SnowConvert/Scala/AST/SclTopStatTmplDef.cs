@@ -149,7 +149,6 @@ namespace Snowflake.SnowConvert.Scala.AST
 	    [ExcludeFromCodeCoverage]
 	    protected override Int32 SlotCount => 3;
 
-	    [ExcludeFromCodeCoverage]
 	    private static Factory80 factory;
 	    [ExcludeFromCodeCoverage]
 	    public static Factory<SclTopStatTmplDef, SclTopStatTmplDef.Builder> Factory => SclTopStatTmplDef.factory ?? 

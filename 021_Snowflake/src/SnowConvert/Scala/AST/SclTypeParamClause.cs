@@ -101,7 +101,6 @@ protected override int GetSlot(int index, ref Slot slot)
 protected override int SlotCount { get { return 3; } }
 [ExcludeFromCodeCoverage]
 public static Factory<SclTypeParamClause, Builder> Factory { get { return factory ?? (factory = new Factory216()); } }
-[ExcludeFromCodeCoverage]
 private static Factory216 factory = null;
 [ExcludeFromCodeCoverage]
 private class Factory216 : Factory<SclTypeParamClause, Builder>

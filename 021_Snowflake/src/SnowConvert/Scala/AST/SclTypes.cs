@@ -77,7 +77,6 @@ protected override int GetSlot(int index, ref Slot slot)
 protected override int SlotCount { get { return 1; } }
 [ExcludeFromCodeCoverage]
 public static Factory<SclTypes, Builder> Factory { get { return factory ?? (factory = new Factory217()); } }
-[ExcludeFromCodeCoverage]
 private static Factory217 factory = null;
 [ExcludeFromCodeCoverage]
 private class Factory217 : Factory<SclTypes, Builder>

@@ -82,7 +82,6 @@ protected override int GetSlot(int index, ref Slot slot)
 protected override int SlotCount { get { return 2; } }
 [ExcludeFromCodeCoverage]
 public static Factory<SclUpperType, Builder> Factory { get { return factory ?? (factory = new Factory218()); } }
-[ExcludeFromCodeCoverage]
 private static Factory218 factory = null;
 [ExcludeFromCodeCoverage]
 private class Factory218 : Factory<SclUpperType, Builder>

@@ -114,7 +114,6 @@ namespace Snowflake.SnowConvert.Scala.AST
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount { get { return 3; } }
 
-		[ExcludeFromCodeCoverage]
 		static Factory219 factory;
 		[ExcludeFromCodeCoverage]
 		public static Factory<SclVariantTypeParam, Builder> Factory

@@ -101,7 +101,6 @@ namespace Snowflake.SnowConvert.Scala.AST
 		[ExcludeFromCodeCoverage]
 		protected override int SlotCount { get { return 2; } }
 
-		[ExcludeFromCodeCoverage]
 		static Factory220 factory;
 		[ExcludeFromCodeCoverage]
 		public static Factory<SclViewType, Builder> Factory

@@ -9,6 +9,14 @@ namespace Snowflake.SnowConvert.Scala.AST
         string GetName();
     }
 
+    public interface ISclCompound : ICompound, ISclAst
+    {
+    }
+
+    public interface ISclAtom : IAtom, ISclAst
+    {
+    }
+
     public interface ISclTemplateStatDclDef : ISclCompound
     {
         string GetTypeName();

@@ -461,10 +461,10 @@ namespace Snowflake.SnowConvert.Scala.AST
             protected override SclSimpleTypePathType BuildImpl()
             {
                 if (Origin != null)
-                    return Origin.Copy(path.Builder?.Build<SclPath>() ?? path.Value, CopyTrackerToken);
+                    return Origin.Copy(path.Builder?.Build() ?? path.Value, CopyTrackerToken);
                 try
                 {
-                    return SclEmit.Instance.SimpleTypePathType(path.Builder?.Build<SclPath>() ?? path.Value, Comments);
+                    return SclEmit.Instance.SimpleTypePathType(path.Builder?.Build() ?? path.Value, Comments);
                 }
                 catch (ArgumentNullException ex)
                 {
@@ -654,10 +654,10 @@ namespace Snowflake.SnowConvert.Scala.AST
             protected override SclSimpleTypeStableId BuildImpl()
             {
                 if (Origin != null)
-                    return Origin.Copy(stableId.Builder?.Build<SclStableId>() ?? stableId.Value, CopyTrackerToken);
+                    return Origin.Copy(stableId.Builder?.Build() ?? stableId.Value, CopyTrackerToken);
                 try
                 {
-                    return SclEmit.Instance.SimpleTypeStableId(stableId.Builder?.Build<SclStableId>() ?? stableId.Value);
+                    return SclEmit.Instance.SimpleTypeStableId(stableId.Builder?.Build() ?? stableId.Value);
                 }
                 catch (ArgumentNullException ex)
                 {

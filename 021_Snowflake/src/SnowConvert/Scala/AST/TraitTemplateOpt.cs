@@ -49,6 +49,18 @@ namespace Snowflake.SnowConvert.Scala.AST
             TemplateBody = templateBody;
         }
 
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SclTraitTemplateOptTemplateBody(Option<SclKeyword> extends, SclTemplateBody templateBody)
+            : this(extends, MemberValidation(templateBody) ? templateBody : default, 0)
+        {
+        }
+
+        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        internal SclTraitTemplateOptTemplateBody(Option<SclKeyword> extends, SclTemplateBody templateBody, ref Zenletia.Common.AST.LocationInfo locationInfo)
+            : this(ref locationInfo, extends, MemberValidation(templateBody) ? templateBody : default)
+        {
+        }
+
         [ExcludeFromCodeCoverage]
         protected SclTraitTemplateOptTemplateBody(ref LocationInfo locationInfo, Option<SclKeyword> extends, SclTemplateBody templateBody) : base(ref locationInfo, false)
         {

@@ -53,7 +53,6 @@ namespace Snowflake.SnowConvert.Scala.AST
         protected override int SlotCount { get { return 2; } }
         public const string NodeName = "PatternsComma";
 
-        [ExcludeFromCodeCoverage]
         private static Factory146 factory;
         [ExcludeFromCodeCoverage]
         public static Factory<SclPatternsComma, Builder> Factory { get { return factory ?? (factory = new Factory146()); } }
@@ -218,7 +217,6 @@ namespace Snowflake.SnowConvert.Scala.AST
         protected override int SlotCount { get { return 1; } }
         public const string NodeName = "SimplePatternLiteral";
 
-        [ExcludeFromCodeCoverage]
         private static Factory147 factory;
         [ExcludeFromCodeCoverage]
         public static Factory<SclSimplePatternLiteral, Builder> Factory { get { return factory ?? (factory = new Factory147()); } }
@@ -358,7 +356,6 @@ namespace Snowflake.SnowConvert.Scala.AST
         }
         public const string NodeName = "SimplePatternPatterns";
 
-        [ExcludeFromCodeCoverage]
         private static Factory148 factory;
         [ExcludeFromCodeCoverage]
         public static Factory<SclSimplePatternPatterns, Builder> Factory { get { return factory ?? (factory = new Factory148()); } }

@@ -1,5 +1,6 @@
 using System.IO;
 using Zenletia.Common.AST;
+using Snowflake.SnowConvert.Scala.AST;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Snowflake.SnowConvert.Scala.Tools.PrettyPrinter;
 

@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Jupyter.AST;
+namespace Snowflake.SnowConvert.Jupyter.AST;
 
 using Zenletia.Common.AST;
 

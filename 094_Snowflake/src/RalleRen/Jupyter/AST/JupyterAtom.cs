@@ -1,9 +1,9 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Snowflake.RalleRen.Json.AST;
+using Snowflake.SnowConvert.Json.AST;
 
-namespace Snowflake.RalleRen.Jupyter.AST;
+namespace Snowflake.SnowConvert.Jupyter.AST;
 
 /// <summary>
 /// Common base for all Jupyter leaf tokens; it extends the JSON atom, so Jupyter atoms live in the

@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Jupyter.AST;
+namespace Snowflake.SnowConvert.Jupyter.AST;
 
 using System.Collections.Generic;
 using System.Collections.Immutable;
@@ -17,6 +17,10 @@ using Tools.PrettyPrinter;
 [ExcludeFromCodeCoverage]
 public partial class JupyterLanguageServices : LanguageServices
 {
+    public static readonly JupyterLanguageServices Instance;
+
+    internal static Nil InitToken;
+
     /// <summary>
     /// The instance is created before Init runs, so registration inside Init sees a live instance.
     /// </summary>
@@ -39,7 +43,7 @@ public partial class JupyterLanguageServices : LanguageServices
         return ImmutableArray.Create(("'''", "'''"));
     }
 
-    protected override (string TextStart, string PropStart, string? PropEnd) InitCommentedAstMarks()
+    protected override (string, string, string) InitCommentedAstMarks()
     {
         // A null end mark means commented-out tree text runs to the end of the line.
         return ("#", "#", null);

@@ -3,10 +3,10 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 
 using System.ComponentModel.Composition;
-using Snowflake.RalleRen.Json.AST;
+using Snowflake.SnowConvert.Json.AST;
 using System.Diagnostics.CodeAnalysis;
 
-namespace Snowflake.RalleRen.Jupyter.AST;
+namespace Snowflake.SnowConvert.Jupyter.AST;
 
 /// <summary>
 /// Name of a magic command; equality compares the text only, ordinal and case-sensitive.

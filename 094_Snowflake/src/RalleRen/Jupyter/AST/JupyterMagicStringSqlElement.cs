@@ -4,15 +4,13 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
-using PyToken = Zenletia.Common.AST.Token<Zenletia.Common.AST.PlainAtom, Snowflake.RalleRen.Python.AST.PyErrorAtom>;
-using Snowflake.RalleRen.Json.AST;
-using Snowflake.RalleRen.Python.AST;
+using Snowflake.SnowConvert.Json.AST;
+using Snowflake.SnowConvert.Python.AST;
 using System.Collections.Immutable;
 
-using Snowflake.RalleRen.Jupyter.AST;
-using Snowflake.RalleRen.Jupyter.AST.Atoms;
+using Snowflake.SnowConvert.Jupyter.AST;
 
-namespace Snowflake.RalleRen.Jupyter.AST;
+namespace Snowflake.SnowConvert.Jupyter.AST;
 
 /// <summary>
 /// Quoted magic-string node whose body is a SQL magic command; the quotes are held by the base type
@@ -102,7 +100,6 @@ public class JupyterMagicStringSqlElement : JupyterMagicStringElement
     [ExcludeFromCodeCoverage]
     protected override int SlotCount => 3;
 
-    [ExcludeFromCodeCoverage]
     static Factory<JupyterMagicStringSqlElement, Builder> factory;
     [ExcludeFromCodeCoverage]
     public static Factory<JupyterMagicStringSqlElement, Builder> Factory => factory ?? (factory = new Factory552());
@@ -154,7 +151,7 @@ public class JupyterMagicStringSqlElement : JupyterMagicStringElement
     [ExcludeFromCodeCoverage]
     public JupyterMagicStringSqlElement Copy(JupyterMagicSqlCommand command = null, ICopyTrackerTokenSource trackerTokenSource = null)
     {
-        Snowflake.RalleRen.Jupyter.AST.JupyterMagicStringSqlElement copy = JupyterEmit.Instance.CreateMagicStringSqlElement(this.Quote1, command ?? this.Command, this.Quote2);
+        Snowflake.SnowConvert.Jupyter.AST.JupyterMagicStringSqlElement copy = JupyterEmit.Instance.CreateMagicStringSqlElement(this.Quote1, command ?? this.Command, this.Quote2);
         TrackCopy(copy, trackerTokenSource);
         return copy;
     }

@@ -3,10 +3,10 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using static Zenletia.Common.AST.Atom;
 using System.ComponentModel.Composition;
-using Snowflake.RalleRen.Json.AST;
+using Snowflake.SnowConvert.Json.AST;
 using System.Diagnostics.CodeAnalysis;
 
-namespace Snowflake.RalleRen.Jupyter.AST;
+namespace Snowflake.SnowConvert.Jupyter.AST;
 
 using static Punctuator;
 
@@ -29,7 +29,7 @@ public class JupyterPunctuator : JupyterAtom
         get
         {
             // KeepText makes the atom keep the text handed to it rather than working it out again.
-            return Flag.KeepText;
+            return Flag.Explicit;
         }
     }
 

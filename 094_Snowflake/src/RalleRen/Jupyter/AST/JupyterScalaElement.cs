@@ -3,14 +3,12 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
-using PyToken = Zenletia.Common.AST.Token<Zenletia.Common.AST.PlainAtom, Snowflake.RalleRen.Python.AST.PyErrorAtom>;
-using Snowflake.RalleRen.Json.AST;
-using Snowflake.RalleRen.Python.AST;
+using Snowflake.SnowConvert.Json.AST;
+using Snowflake.SnowConvert.Python.AST;
 using System.Collections.Immutable;
 
-using Snowflake.RalleRen.Jupyter.AST;
-using Snowflake.RalleRen.Jupyter.AST.Atoms;
-namespace Snowflake.RalleRen.Jupyter.AST;
+using Snowflake.SnowConvert.Jupyter.AST;
+namespace Snowflake.SnowConvert.Jupyter.AST;
 
 /// <summary>
 /// Abstract base for Scala-content cell elements; it only forwards constructors to JupyterElement.

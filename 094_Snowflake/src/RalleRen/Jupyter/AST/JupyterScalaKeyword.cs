@@ -2,10 +2,10 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
-using Snowflake.RalleRen.Json.AST;
+using Snowflake.SnowConvert.Json.AST;
 using System.Diagnostics.CodeAnalysis;
 
-namespace Snowflake.RalleRen.Jupyter.AST;
+namespace Snowflake.SnowConvert.Jupyter.AST;
 
 /// <summary>
 /// Fixed "scala" keyword token; equality is by type and exact text.

@@ -3,15 +3,13 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
-using PyToken = Zenletia.Common.AST.Token<Zenletia.Common.AST.PlainAtom, Snowflake.RalleRen.Python.AST.PyErrorAtom>;
-using Snowflake.RalleRen.Json.AST;
-using Snowflake.RalleRen.Python.AST;
+using Snowflake.SnowConvert.Json.AST;
+using Snowflake.SnowConvert.Python.AST;
 using System.Collections.Immutable;
 
-using Snowflake.RalleRen.Jupyter.AST;
-using Snowflake.RalleRen.Jupyter.AST.Atoms;
+using Snowflake.SnowConvert.Jupyter.AST;
 
-namespace Snowflake.RalleRen.Jupyter.AST;
+namespace Snowflake.SnowConvert.Jupyter.AST;
 
 /// <summary>
 /// Abstract base for SQL-content cell elements; it only forwards constructors to JupyterElement.

@@ -4,15 +4,13 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
-using PyToken = Zenletia.Common.AST.Token<Zenletia.Common.AST.PlainAtom, Snowflake.RalleRen.Python.AST.PyErrorAtom>;
-using Snowflake.RalleRen.Json.AST;
-using Snowflake.RalleRen.Python.AST;
+using Snowflake.SnowConvert.Json.AST;
+using Snowflake.SnowConvert.Python.AST;
 using System.Collections.Immutable;
 
-using Snowflake.RalleRen.Jupyter.AST;
-using Snowflake.RalleRen.Jupyter.AST.Atoms;
+using Snowflake.SnowConvert.Jupyter.AST;
 
-namespace Snowflake.RalleRen.Jupyter.AST;
+namespace Snowflake.SnowConvert.Jupyter.AST;
 
 /// <summary>
 /// Quoted string holding an embedded Python program. Unlike the SQL variant, this type owns its
@@ -107,7 +105,6 @@ public class JupyterStringPythonElement : JupyterPythonElement
     [ExcludeFromCodeCoverage]
     protected override int SlotCount => 3;
 
-    [ExcludeFromCodeCoverage]
     static Factory<JupyterStringPythonElement, Builder> factory;
     [ExcludeFromCodeCoverage]
     public static Factory<JupyterStringPythonElement, Builder> Factory => factory ?? (factory = new Factory553());
@@ -153,7 +150,7 @@ public class JupyterStringPythonElement : JupyterPythonElement
     [ExcludeFromCodeCoverage]
     public JupyterStringPythonElement Copy(PyProgram program = null, ICopyTrackerTokenSource trackerTokenSource = null)
     {
-        Snowflake.RalleRen.Jupyter.AST.JupyterStringPythonElement copy = JupyterEmit.Instance.CreateStringPythonElement(this.Quote1, program ?? this.Program, this.Quote2);
+        Snowflake.SnowConvert.Jupyter.AST.JupyterStringPythonElement copy = JupyterEmit.Instance.CreateStringPythonElement(this.Quote1, program ?? this.Program, this.Quote2);
         TrackCopy(copy, trackerTokenSource);
         return copy;
     }

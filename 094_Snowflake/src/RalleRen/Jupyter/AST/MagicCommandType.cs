@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Jupyter.AST;
+namespace Snowflake.SnowConvert.Jupyter.AST;
 
 /// <summary>
 /// Language a magic command switches to; None marks no magic command.

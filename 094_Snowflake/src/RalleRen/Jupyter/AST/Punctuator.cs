@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Jupyter.AST;
+namespace Snowflake.SnowConvert.Jupyter.AST;
 
 /// <summary>
 /// Punctuation leaves of the notebook tree.

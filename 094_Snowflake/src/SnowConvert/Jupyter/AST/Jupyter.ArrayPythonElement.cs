@@ -133,7 +133,6 @@ using System.Diagnostics.CodeAnalysis;
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static Factory546 factory;
         [ExcludeFromCodeCoverage]
         public static Factory <JupyterArrayPythonElement, Builder> Factory => factory ?? (factory = new Factory546());
@@ -146,7 +145,6 @@ using System.Diagnostics.CodeAnalysis;
             return copy;
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 638309937996440810L;
 
         [ExcludeFromCodeCoverage]

@@ -133,7 +133,6 @@ using System.Diagnostics.CodeAnalysis;
             }
         }
 
-        [ExcludeFromCodeCoverage]
         private static Factory547 factory;
         [ExcludeFromCodeCoverage]
         public static Factory <JupyterArrayScalaElement, Builder> Factory => factory ?? (factory = new Factory547());
@@ -146,7 +145,6 @@ using System.Diagnostics.CodeAnalysis;
             return copy;
         }
 
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 638309937996448490L;
 
         [ExcludeFromCodeCoverage]

@@ -27,7 +27,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicId, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicId, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitMagicId(Jupyter.AST.JupyterMagicId node, TContext ctx)
 		=> VisitAtom(node, ctx);
 
@@ -36,7 +36,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicId, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicId, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenMagicId(Jupyter.AST.JupyterMagicId node, TContext ctx)
 		=> BeforeChildrenAtom(node, ctx);
 
@@ -45,7 +45,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicId, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicId, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenMagicId(Jupyter.AST.JupyterMagicId node, TContext ctx)
 		=> AfterChildrenAtom(node, ctx);
 
@@ -54,7 +54,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicId, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicId, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeMagicId(Jupyter.AST.JupyterMagicId node, TContext ctx)
 		=> EnterNodeAtom(node, ctx);
 
@@ -63,7 +63,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicId, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicId, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeMagicId(Jupyter.AST.JupyterMagicId node, TContext ctx)
 		=> ExitNodeAtom(node, ctx);
 	#endregion
@@ -74,7 +74,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Punctuator, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Punctuator, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitPunctuator(Jupyter.AST.JupyterPunctuator node, TContext ctx)
 		=> VisitAtom(node, ctx);
 
@@ -83,7 +83,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Punctuator, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Punctuator, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenPunctuator(Jupyter.AST.JupyterPunctuator node, TContext ctx)
 		=> BeforeChildrenAtom(node, ctx);
 
@@ -92,7 +92,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Punctuator, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Punctuator, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenPunctuator(Jupyter.AST.JupyterPunctuator node, TContext ctx)
 		=> AfterChildrenAtom(node, ctx);
 
@@ -101,7 +101,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Punctuator, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Punctuator, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodePunctuator(Jupyter.AST.JupyterPunctuator node, TContext ctx)
 		=> EnterNodeAtom(node, ctx);
 
@@ -110,7 +110,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Punctuator, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Punctuator, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodePunctuator(Jupyter.AST.JupyterPunctuator node, TContext ctx)
 		=> ExitNodeAtom(node, ctx);
 	#endregion
@@ -121,7 +121,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.PythonKeyword, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._PythonKeyword, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitPythonKeyword(Jupyter.AST.JupyterPythonKeyword node, TContext ctx)
 		=> VisitAtom(node, ctx);
 
@@ -130,7 +130,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.PythonKeyword, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._PythonKeyword, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenPythonKeyword(Jupyter.AST.JupyterPythonKeyword node, TContext ctx)
 		=> BeforeChildrenAtom(node, ctx);
 
@@ -139,7 +139,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.PythonKeyword, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._PythonKeyword, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenPythonKeyword(Jupyter.AST.JupyterPythonKeyword node, TContext ctx)
 		=> AfterChildrenAtom(node, ctx);
 
@@ -148,7 +148,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.PythonKeyword, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._PythonKeyword, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodePythonKeyword(Jupyter.AST.JupyterPythonKeyword node, TContext ctx)
 		=> EnterNodeAtom(node, ctx);
 
@@ -157,7 +157,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.PythonKeyword, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._PythonKeyword, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodePythonKeyword(Jupyter.AST.JupyterPythonKeyword node, TContext ctx)
 		=> ExitNodeAtom(node, ctx);
 	#endregion
@@ -168,7 +168,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ScalaKeyword, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ScalaKeyword, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitScalaKeyword(Jupyter.AST.JupyterScalaKeyword node, TContext ctx)
 		=> VisitAtom(node, ctx);
 
@@ -177,7 +177,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ScalaKeyword, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ScalaKeyword, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenScalaKeyword(Jupyter.AST.JupyterScalaKeyword node, TContext ctx)
 		=> BeforeChildrenAtom(node, ctx);
 
@@ -186,7 +186,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ScalaKeyword, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ScalaKeyword, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenScalaKeyword(Jupyter.AST.JupyterScalaKeyword node, TContext ctx)
 		=> AfterChildrenAtom(node, ctx);
 
@@ -195,7 +195,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ScalaKeyword, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ScalaKeyword, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeScalaKeyword(Jupyter.AST.JupyterScalaKeyword node, TContext ctx)
 		=> EnterNodeAtom(node, ctx);
 
@@ -204,7 +204,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ScalaKeyword, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ScalaKeyword, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeScalaKeyword(Jupyter.AST.JupyterScalaKeyword node, TContext ctx)
 		=> ExitNodeAtom(node, ctx);
 	#endregion
@@ -215,7 +215,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.SqlKeyword, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._SqlKeyword, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitSqlKeyword(Jupyter.AST.JupyterSqlKeyword node, TContext ctx)
 		=> VisitAtom(node, ctx);
 
@@ -224,7 +224,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.SqlKeyword, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._SqlKeyword, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenSqlKeyword(Jupyter.AST.JupyterSqlKeyword node, TContext ctx)
 		=> BeforeChildrenAtom(node, ctx);
 
@@ -233,7 +233,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.SqlKeyword, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._SqlKeyword, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenSqlKeyword(Jupyter.AST.JupyterSqlKeyword node, TContext ctx)
 		=> AfterChildrenAtom(node, ctx);
 
@@ -242,7 +242,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.SqlKeyword, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._SqlKeyword, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeSqlKeyword(Jupyter.AST.JupyterSqlKeyword node, TContext ctx)
 		=> EnterNodeAtom(node, ctx);
 
@@ -251,7 +251,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.SqlKeyword, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._SqlKeyword, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeSqlKeyword(Jupyter.AST.JupyterSqlKeyword node, TContext ctx)
 		=> ExitNodeAtom(node, ctx);
 	#endregion
@@ -262,7 +262,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Text, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Text, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitText(Jupyter.AST.JupyterText node, TContext ctx)
 		=> VisitAtom(node, ctx);
 
@@ -271,7 +271,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Text, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Text, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenText(Jupyter.AST.JupyterText node, TContext ctx)
 		=> BeforeChildrenAtom(node, ctx);
 
@@ -280,7 +280,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Text, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Text, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenText(Jupyter.AST.JupyterText node, TContext ctx)
 		=> AfterChildrenAtom(node, ctx);
 
@@ -289,7 +289,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Text, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Text, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeText(Jupyter.AST.JupyterText node, TContext ctx)
 		=> EnterNodeAtom(node, ctx);
 
@@ -298,7 +298,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Text, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Text, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeText(Jupyter.AST.JupyterText node, TContext ctx)
 		=> ExitNodeAtom(node, ctx);
 	#endregion
@@ -309,7 +309,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ArrayPythonElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ArrayPythonElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitArrayPythonElement(Jupyter.AST.JupyterArrayPythonElement node, TContext ctx)
 		=> VisitPythonElement(node, ctx);
 
@@ -318,7 +318,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ArrayPythonElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ArrayPythonElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenArrayPythonElement(Jupyter.AST.JupyterArrayPythonElement node, TContext ctx)
 		=> BeforeChildrenPythonElement(node, ctx);
 
@@ -327,7 +327,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ArrayPythonElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ArrayPythonElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenArrayPythonElement(Jupyter.AST.JupyterArrayPythonElement node, TContext ctx)
 		=> AfterChildrenPythonElement(node, ctx);
 
@@ -336,7 +336,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ArrayPythonElement, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ArrayPythonElement, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeArrayPythonElement(Jupyter.AST.JupyterArrayPythonElement node, TContext ctx)
 		=> EnterNodePythonElement(node, ctx);
 
@@ -345,7 +345,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ArrayPythonElement, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ArrayPythonElement, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeArrayPythonElement(Jupyter.AST.JupyterArrayPythonElement node, TContext ctx)
 		=> ExitNodePythonElement(node, ctx);
 	#endregion
@@ -356,7 +356,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ArrayScalaElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ArrayScalaElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitArrayScalaElement(Jupyter.AST.JupyterArrayScalaElement node, TContext ctx)
 		=> VisitScalaElement(node, ctx);
 
@@ -365,7 +365,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ArrayScalaElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ArrayScalaElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenArrayScalaElement(Jupyter.AST.JupyterArrayScalaElement node, TContext ctx)
 		=> BeforeChildrenScalaElement(node, ctx);
 
@@ -374,7 +374,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ArrayScalaElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ArrayScalaElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenArrayScalaElement(Jupyter.AST.JupyterArrayScalaElement node, TContext ctx)
 		=> AfterChildrenScalaElement(node, ctx);
 
@@ -383,7 +383,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ArrayScalaElement, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ArrayScalaElement, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeArrayScalaElement(Jupyter.AST.JupyterArrayScalaElement node, TContext ctx)
 		=> EnterNodeScalaElement(node, ctx);
 
@@ -392,7 +392,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ArrayScalaElement, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ArrayScalaElement, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeArrayScalaElement(Jupyter.AST.JupyterArrayScalaElement node, TContext ctx)
 		=> ExitNodeScalaElement(node, ctx);
 	#endregion
@@ -403,7 +403,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ArraySqlElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ArraySqlElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitArraySqlElement(Jupyter.AST.JupyterArraySqlElement node, TContext ctx)
 		=> VisitSqlElement(node, ctx);
 
@@ -412,7 +412,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ArraySqlElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ArraySqlElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenArraySqlElement(Jupyter.AST.JupyterArraySqlElement node, TContext ctx)
 		=> BeforeChildrenSqlElement(node, ctx);
 
@@ -421,7 +421,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ArraySqlElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ArraySqlElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenArraySqlElement(Jupyter.AST.JupyterArraySqlElement node, TContext ctx)
 		=> AfterChildrenSqlElement(node, ctx);
 
@@ -430,7 +430,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ArraySqlElement, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ArraySqlElement, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeArraySqlElement(Jupyter.AST.JupyterArraySqlElement node, TContext ctx)
 		=> EnterNodeSqlElement(node, ctx);
 
@@ -439,7 +439,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ArraySqlElement, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ArraySqlElement, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeArraySqlElement(Jupyter.AST.JupyterArraySqlElement node, TContext ctx)
 		=> ExitNodeSqlElement(node, ctx);
 	#endregion
@@ -450,7 +450,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringGeneralElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringGeneralElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitMagicStringGeneralElement(Jupyter.AST.JupyterMagicStringGeneralElement node, TContext ctx)
 		=> VisitMagicStringElement(node, ctx);
 
@@ -459,7 +459,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringGeneralElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringGeneralElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenMagicStringGeneralElement(Jupyter.AST.JupyterMagicStringGeneralElement node, TContext ctx)
 		=> BeforeChildrenMagicStringElement(node, ctx);
 
@@ -468,7 +468,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringGeneralElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringGeneralElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenMagicStringGeneralElement(Jupyter.AST.JupyterMagicStringGeneralElement node, TContext ctx)
 		=> AfterChildrenMagicStringElement(node, ctx);
 
@@ -477,7 +477,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringGeneralElement, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringGeneralElement, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeMagicStringGeneralElement(Jupyter.AST.JupyterMagicStringGeneralElement node, TContext ctx)
 		=> EnterNodeMagicStringElement(node, ctx);
 
@@ -486,7 +486,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringGeneralElement, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringGeneralElement, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeMagicStringGeneralElement(Jupyter.AST.JupyterMagicStringGeneralElement node, TContext ctx)
 		=> ExitNodeMagicStringElement(node, ctx);
 	#endregion
@@ -497,7 +497,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringPythonElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringPythonElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitMagicStringPythonElement(Jupyter.AST.JupyterMagicStringPythonElement node, TContext ctx)
 		=> VisitMagicStringElement(node, ctx);
 
@@ -506,7 +506,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringPythonElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringPythonElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenMagicStringPythonElement(Jupyter.AST.JupyterMagicStringPythonElement node, TContext ctx)
 		=> BeforeChildrenMagicStringElement(node, ctx);
 
@@ -515,7 +515,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringPythonElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringPythonElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenMagicStringPythonElement(Jupyter.AST.JupyterMagicStringPythonElement node, TContext ctx)
 		=> AfterChildrenMagicStringElement(node, ctx);
 
@@ -524,7 +524,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringPythonElement, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringPythonElement, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeMagicStringPythonElement(Jupyter.AST.JupyterMagicStringPythonElement node, TContext ctx)
 		=> EnterNodeMagicStringElement(node, ctx);
 
@@ -533,7 +533,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringPythonElement, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringPythonElement, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeMagicStringPythonElement(Jupyter.AST.JupyterMagicStringPythonElement node, TContext ctx)
 		=> ExitNodeMagicStringElement(node, ctx);
 	#endregion
@@ -544,7 +544,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringScalaElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringScalaElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitMagicStringScalaElement(Jupyter.AST.JupyterMagicStringScalaElement node, TContext ctx)
 		=> VisitMagicStringElement(node, ctx);
 
@@ -553,7 +553,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringScalaElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringScalaElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenMagicStringScalaElement(Jupyter.AST.JupyterMagicStringScalaElement node, TContext ctx)
 		=> BeforeChildrenMagicStringElement(node, ctx);
 
@@ -562,7 +562,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringScalaElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringScalaElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenMagicStringScalaElement(Jupyter.AST.JupyterMagicStringScalaElement node, TContext ctx)
 		=> AfterChildrenMagicStringElement(node, ctx);
 
@@ -571,7 +571,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringScalaElement, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringScalaElement, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeMagicStringScalaElement(Jupyter.AST.JupyterMagicStringScalaElement node, TContext ctx)
 		=> EnterNodeMagicStringElement(node, ctx);
 
@@ -580,7 +580,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringScalaElement, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringScalaElement, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeMagicStringScalaElement(Jupyter.AST.JupyterMagicStringScalaElement node, TContext ctx)
 		=> ExitNodeMagicStringElement(node, ctx);
 	#endregion
@@ -591,7 +591,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringSqlElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringSqlElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitMagicStringSqlElement(Jupyter.AST.JupyterMagicStringSqlElement node, TContext ctx)
 		=> VisitMagicStringElement(node, ctx);
 
@@ -600,7 +600,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringSqlElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringSqlElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenMagicStringSqlElement(Jupyter.AST.JupyterMagicStringSqlElement node, TContext ctx)
 		=> BeforeChildrenMagicStringElement(node, ctx);
 
@@ -609,7 +609,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringSqlElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringSqlElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenMagicStringSqlElement(Jupyter.AST.JupyterMagicStringSqlElement node, TContext ctx)
 		=> AfterChildrenMagicStringElement(node, ctx);
 
@@ -618,7 +618,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringSqlElement, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringSqlElement, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeMagicStringSqlElement(Jupyter.AST.JupyterMagicStringSqlElement node, TContext ctx)
 		=> EnterNodeMagicStringElement(node, ctx);
 
@@ -627,7 +627,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringSqlElement, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringSqlElement, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeMagicStringSqlElement(Jupyter.AST.JupyterMagicStringSqlElement node, TContext ctx)
 		=> ExitNodeMagicStringElement(node, ctx);
 	#endregion
@@ -638,7 +638,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.StringPythonElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._StringPythonElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitStringPythonElement(Jupyter.AST.JupyterStringPythonElement node, TContext ctx)
 		=> VisitPythonElement(node, ctx);
 
@@ -647,7 +647,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.StringPythonElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._StringPythonElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenStringPythonElement(Jupyter.AST.JupyterStringPythonElement node, TContext ctx)
 		=> BeforeChildrenPythonElement(node, ctx);
 
@@ -656,7 +656,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.StringPythonElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._StringPythonElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenStringPythonElement(Jupyter.AST.JupyterStringPythonElement node, TContext ctx)
 		=> AfterChildrenPythonElement(node, ctx);
 
@@ -665,7 +665,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.StringPythonElement, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._StringPythonElement, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeStringPythonElement(Jupyter.AST.JupyterStringPythonElement node, TContext ctx)
 		=> EnterNodePythonElement(node, ctx);
 
@@ -674,7 +674,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.StringPythonElement, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._StringPythonElement, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeStringPythonElement(Jupyter.AST.JupyterStringPythonElement node, TContext ctx)
 		=> ExitNodePythonElement(node, ctx);
 	#endregion
@@ -685,7 +685,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.StringScalaElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._StringScalaElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitStringScalaElement(Jupyter.AST.JupyterStringScalaElement node, TContext ctx)
 		=> VisitScalaElement(node, ctx);
 
@@ -694,7 +694,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.StringScalaElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._StringScalaElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenStringScalaElement(Jupyter.AST.JupyterStringScalaElement node, TContext ctx)
 		=> BeforeChildrenScalaElement(node, ctx);
 
@@ -703,7 +703,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.StringScalaElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._StringScalaElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenStringScalaElement(Jupyter.AST.JupyterStringScalaElement node, TContext ctx)
 		=> AfterChildrenScalaElement(node, ctx);
 
@@ -712,7 +712,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.StringScalaElement, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._StringScalaElement, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeStringScalaElement(Jupyter.AST.JupyterStringScalaElement node, TContext ctx)
 		=> EnterNodeScalaElement(node, ctx);
 
@@ -721,7 +721,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.StringScalaElement, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._StringScalaElement, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeStringScalaElement(Jupyter.AST.JupyterStringScalaElement node, TContext ctx)
 		=> ExitNodeScalaElement(node, ctx);
 	#endregion
@@ -732,7 +732,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.StringSqlElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._StringSqlElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitStringSqlElement(Jupyter.AST.JupyterStringSqlElement node, TContext ctx)
 		=> VisitElement(node, ctx);
 
@@ -741,7 +741,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.StringSqlElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._StringSqlElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenStringSqlElement(Jupyter.AST.JupyterStringSqlElement node, TContext ctx)
 		=> BeforeChildrenElement(node, ctx);
 
@@ -750,7 +750,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.StringSqlElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._StringSqlElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenStringSqlElement(Jupyter.AST.JupyterStringSqlElement node, TContext ctx)
 		=> AfterChildrenElement(node, ctx);
 
@@ -759,7 +759,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.StringSqlElement, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._StringSqlElement, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeStringSqlElement(Jupyter.AST.JupyterStringSqlElement node, TContext ctx)
 		=> EnterNodeElement(node, ctx);
 
@@ -768,7 +768,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.StringSqlElement, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._StringSqlElement, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeStringSqlElement(Jupyter.AST.JupyterStringSqlElement node, TContext ctx)
 		=> ExitNodeElement(node, ctx);
 	#endregion
@@ -779,7 +779,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.CodeCell, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._CodeCell, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitCodeCell(Jupyter.AST.JupyterCodeCell node, TContext ctx)
 		=> VisitMembers(node, ctx);
 
@@ -788,7 +788,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.CodeCell, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._CodeCell, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenCodeCell(Jupyter.AST.JupyterCodeCell node, TContext ctx)
 		=> BeforeChildrenMembers(node, ctx);
 
@@ -797,7 +797,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.CodeCell, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._CodeCell, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenCodeCell(Jupyter.AST.JupyterCodeCell node, TContext ctx)
 		=> AfterChildrenMembers(node, ctx);
 
@@ -806,7 +806,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.CodeCell, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._CodeCell, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCodeCell(Jupyter.AST.JupyterCodeCell node, TContext ctx)
 		=> EnterNodeMembers(node, ctx);
 
@@ -815,7 +815,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.CodeCell, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._CodeCell, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCodeCell(Jupyter.AST.JupyterCodeCell node, TContext ctx)
 		=> ExitNodeMembers(node, ctx);
 	#endregion
@@ -826,7 +826,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicCommand, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicCommand, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitMagicCommand(Jupyter.AST.JupyterMagicCommand node, TContext ctx)
 		=> VisitCompound(node, ctx);
 
@@ -835,7 +835,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicCommand, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicCommand, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenMagicCommand(Jupyter.AST.JupyterMagicCommand node, TContext ctx)
 		=> BeforeChildrenCompound(node, ctx);
 
@@ -844,7 +844,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicCommand, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicCommand, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenMagicCommand(Jupyter.AST.JupyterMagicCommand node, TContext ctx)
 		=> AfterChildrenCompound(node, ctx);
 
@@ -853,7 +853,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicCommand, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicCommand, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeMagicCommand(Jupyter.AST.JupyterMagicCommand node, TContext ctx)
 		=> EnterNodeCompound(node, ctx);
 
@@ -862,7 +862,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicCommand, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicCommand, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeMagicCommand(Jupyter.AST.JupyterMagicCommand node, TContext ctx)
 		=> ExitNodeCompound(node, ctx);
 	#endregion
@@ -873,7 +873,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicPythonCommand, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicPythonCommand, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitMagicPythonCommand(Jupyter.AST.JupyterMagicPythonCommand node, TContext ctx)
 		=> VisitCompound(node, ctx);
 
@@ -882,7 +882,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicPythonCommand, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicPythonCommand, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenMagicPythonCommand(Jupyter.AST.JupyterMagicPythonCommand node, TContext ctx)
 		=> BeforeChildrenCompound(node, ctx);
 
@@ -891,7 +891,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicPythonCommand, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicPythonCommand, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenMagicPythonCommand(Jupyter.AST.JupyterMagicPythonCommand node, TContext ctx)
 		=> AfterChildrenCompound(node, ctx);
 
@@ -900,7 +900,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicPythonCommand, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicPythonCommand, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeMagicPythonCommand(Jupyter.AST.JupyterMagicPythonCommand node, TContext ctx)
 		=> EnterNodeCompound(node, ctx);
 
@@ -909,7 +909,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicPythonCommand, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicPythonCommand, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeMagicPythonCommand(Jupyter.AST.JupyterMagicPythonCommand node, TContext ctx)
 		=> ExitNodeCompound(node, ctx);
 	#endregion
@@ -920,7 +920,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicScalaCommand, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicScalaCommand, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitMagicScalaCommand(Jupyter.AST.JupyterMagicScalaCommand node, TContext ctx)
 		=> VisitCompound(node, ctx);
 
@@ -929,7 +929,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicScalaCommand, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicScalaCommand, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenMagicScalaCommand(Jupyter.AST.JupyterMagicScalaCommand node, TContext ctx)
 		=> BeforeChildrenCompound(node, ctx);
 
@@ -938,7 +938,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicScalaCommand, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicScalaCommand, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenMagicScalaCommand(Jupyter.AST.JupyterMagicScalaCommand node, TContext ctx)
 		=> AfterChildrenCompound(node, ctx);
 
@@ -947,7 +947,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicScalaCommand, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicScalaCommand, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeMagicScalaCommand(Jupyter.AST.JupyterMagicScalaCommand node, TContext ctx)
 		=> EnterNodeCompound(node, ctx);
 
@@ -956,7 +956,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicScalaCommand, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicScalaCommand, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeMagicScalaCommand(Jupyter.AST.JupyterMagicScalaCommand node, TContext ctx)
 		=> ExitNodeCompound(node, ctx);
 	#endregion
@@ -967,7 +967,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicSqlCommand, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicSqlCommand, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitMagicSqlCommand(Jupyter.AST.JupyterMagicSqlCommand node, TContext ctx)
 		=> VisitCompound(node, ctx);
 
@@ -976,7 +976,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicSqlCommand, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicSqlCommand, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenMagicSqlCommand(Jupyter.AST.JupyterMagicSqlCommand node, TContext ctx)
 		=> BeforeChildrenCompound(node, ctx);
 
@@ -985,7 +985,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicSqlCommand, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicSqlCommand, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenMagicSqlCommand(Jupyter.AST.JupyterMagicSqlCommand node, TContext ctx)
 		=> AfterChildrenCompound(node, ctx);
 
@@ -994,7 +994,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicSqlCommand, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicSqlCommand, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeMagicSqlCommand(Jupyter.AST.JupyterMagicSqlCommand node, TContext ctx)
 		=> EnterNodeCompound(node, ctx);
 
@@ -1003,7 +1003,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicSqlCommand, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicSqlCommand, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeMagicSqlCommand(Jupyter.AST.JupyterMagicSqlCommand node, TContext ctx)
 		=> ExitNodeCompound(node, ctx);
 	#endregion
@@ -1014,7 +1014,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MarkdownCell, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MarkdownCell, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitMarkdownCell(Jupyter.AST.JupyterMarkdownCell node, TContext ctx)
 		=> VisitMembers(node, ctx);
 
@@ -1023,7 +1023,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MarkdownCell, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MarkdownCell, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenMarkdownCell(Jupyter.AST.JupyterMarkdownCell node, TContext ctx)
 		=> BeforeChildrenMembers(node, ctx);
 
@@ -1032,7 +1032,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MarkdownCell, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MarkdownCell, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenMarkdownCell(Jupyter.AST.JupyterMarkdownCell node, TContext ctx)
 		=> AfterChildrenMembers(node, ctx);
 
@@ -1041,7 +1041,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MarkdownCell, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MarkdownCell, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeMarkdownCell(Jupyter.AST.JupyterMarkdownCell node, TContext ctx)
 		=> EnterNodeMembers(node, ctx);
 
@@ -1050,7 +1050,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MarkdownCell, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MarkdownCell, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeMarkdownCell(Jupyter.AST.JupyterMarkdownCell node, TContext ctx)
 		=> ExitNodeMembers(node, ctx);
 	#endregion
@@ -1061,7 +1061,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Atom, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Atom, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitAtom(JupyterAtom node, TContext ctx)
 		=> VisitAtom((JsonAtom)node, ctx);
 
@@ -1070,7 +1070,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Atom, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Atom, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenAtom(JupyterAtom node, TContext ctx)
 		=> BeforeChildrenAtom((JsonAtom)node, ctx);
 
@@ -1079,7 +1079,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Atom, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Atom, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenAtom(JupyterAtom node, TContext ctx)
 		=> AfterChildrenAtom((JsonAtom)node, ctx);
 
@@ -1088,7 +1088,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Atom, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Atom, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeAtom(JupyterAtom node, TContext ctx)
 		=> EnterNodeAtom((JsonAtom)node, ctx);
 
@@ -1097,7 +1097,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Atom, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Atom, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeAtom(JupyterAtom node, TContext ctx)
 		=> ExitNodeAtom((JsonAtom)node, ctx);
 	#endregion
@@ -1108,7 +1108,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Element, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Element, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitElement(JupyterElement node, TContext ctx)
 		=> VisitElement((JsonElement)node, ctx);
 
@@ -1117,7 +1117,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Element, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Element, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenElement(JupyterElement node, TContext ctx)
 		=> BeforeChildrenElement((JsonElement)node, ctx);
 
@@ -1126,7 +1126,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Element, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Element, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenElement(JupyterElement node, TContext ctx)
 		=> AfterChildrenElement((JsonElement)node, ctx);
 
@@ -1135,7 +1135,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Element, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Element, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeElement(JupyterElement node, TContext ctx)
 		=> EnterNodeElement((JsonElement)node, ctx);
 
@@ -1144,7 +1144,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Element, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Element, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeElement(JupyterElement node, TContext ctx)
 		=> ExitNodeElement((JsonElement)node, ctx);
 	#endregion
@@ -1155,7 +1155,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitMagicStringElement(JupyterMagicStringElement node, TContext ctx)
 		=> VisitElement(node, ctx);
 
@@ -1164,7 +1164,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenMagicStringElement(JupyterMagicStringElement node, TContext ctx)
 		=> BeforeChildrenElement(node, ctx);
 
@@ -1173,7 +1173,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenMagicStringElement(JupyterMagicStringElement node, TContext ctx)
 		=> AfterChildrenElement(node, ctx);
 
@@ -1182,7 +1182,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringElement, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringElement, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeMagicStringElement(JupyterMagicStringElement node, TContext ctx)
 		=> EnterNodeElement(node, ctx);
 
@@ -1191,7 +1191,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.MagicStringElement, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._MagicStringElement, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeMagicStringElement(JupyterMagicStringElement node, TContext ctx)
 		=> ExitNodeElement(node, ctx);
 	#endregion
@@ -1202,7 +1202,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.PythonElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._PythonElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitPythonElement(JupyterPythonElement node, TContext ctx)
 		=> VisitElement(node, ctx);
 
@@ -1211,7 +1211,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.PythonElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._PythonElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenPythonElement(JupyterPythonElement node, TContext ctx)
 		=> BeforeChildrenElement(node, ctx);
 
@@ -1220,7 +1220,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.PythonElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._PythonElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenPythonElement(JupyterPythonElement node, TContext ctx)
 		=> AfterChildrenElement(node, ctx);
 
@@ -1229,7 +1229,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.PythonElement, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._PythonElement, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodePythonElement(JupyterPythonElement node, TContext ctx)
 		=> EnterNodeElement(node, ctx);
 
@@ -1238,7 +1238,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.PythonElement, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._PythonElement, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodePythonElement(JupyterPythonElement node, TContext ctx)
 		=> ExitNodeElement(node, ctx);
 	#endregion
@@ -1249,7 +1249,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ScalaElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ScalaElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitScalaElement(JupyterScalaElement node, TContext ctx)
 		=> VisitElement(node, ctx);
 
@@ -1258,7 +1258,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ScalaElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ScalaElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenScalaElement(JupyterScalaElement node, TContext ctx)
 		=> BeforeChildrenElement(node, ctx);
 
@@ -1267,7 +1267,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ScalaElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ScalaElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenScalaElement(JupyterScalaElement node, TContext ctx)
 		=> AfterChildrenElement(node, ctx);
 
@@ -1276,7 +1276,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ScalaElement, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ScalaElement, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeScalaElement(JupyterScalaElement node, TContext ctx)
 		=> EnterNodeElement(node, ctx);
 
@@ -1285,7 +1285,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.ScalaElement, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._ScalaElement, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeScalaElement(JupyterScalaElement node, TContext ctx)
 		=> ExitNodeElement(node, ctx);
 	#endregion
@@ -1296,7 +1296,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.SqlElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._SqlElement, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitSqlElement(JupyterSqlElement node, TContext ctx)
 		=> VisitElement(node, ctx);
 
@@ -1305,7 +1305,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.SqlElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._SqlElement, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenSqlElement(JupyterSqlElement node, TContext ctx)
 		=> BeforeChildrenElement(node, ctx);
 
@@ -1314,7 +1314,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.SqlElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._SqlElement, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenSqlElement(JupyterSqlElement node, TContext ctx)
 		=> AfterChildrenElement(node, ctx);
 
@@ -1323,7 +1323,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.SqlElement, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._SqlElement, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeSqlElement(JupyterSqlElement node, TContext ctx)
 		=> EnterNodeElement(node, ctx);
 
@@ -1332,7 +1332,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.SqlElement, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._SqlElement, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeSqlElement(JupyterSqlElement node, TContext ctx)
 		=> ExitNodeElement(node, ctx);
 	#endregion
@@ -1343,7 +1343,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Compound, Zenletia.Common.Visitor.VisitorRequest.Visit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Compound, Zenletia.Common.Visitor.VisitorRequest.Visit)]
 	protected virtual void VisitCompound(JupyterCompound node, TContext ctx)
 		=> VisitCompound((JsonCompound)node, ctx);
 
@@ -1352,7 +1352,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Compound, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Compound, Zenletia.Common.Visitor.VisitorRequest.BeforeChildren)]
 	protected virtual void BeforeChildrenCompound(JupyterCompound node, TContext ctx)
 		=> BeforeChildrenCompound((JsonCompound)node, ctx);
 
@@ -1361,7 +1361,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Compound, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Compound, Zenletia.Common.Visitor.VisitorRequest.AfterChildren)]
 	protected virtual void AfterChildrenCompound(JupyterCompound node, TContext ctx)
 		=> AfterChildrenCompound((JsonCompound)node, ctx);
 
@@ -1370,7 +1370,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Compound, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Compound, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
 	protected virtual void EnterNodeCompound(JupyterCompound node, TContext ctx)
 		=> EnterNodeCompound((JsonCompound)node, ctx);
 
@@ -1379,7 +1379,7 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 	/// </summary>
 	/// <param name="node">AST node</param>
 	/// <param name="ctx">Context object</param>
-	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterAst.Compound, Zenletia.Common.Visitor.VisitorRequest.Exit)]
+	[Zenletia.Common.Tools.DelegateProviderBase.DelegateRequest(1, JupyterConstants._Compound, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
 	protected virtual void ExitNodeCompound(JupyterCompound node, TContext ctx)
 		=> ExitNodeCompound((JsonCompound)node, ctx);
 	#endregion
@@ -1412,42 +1412,42 @@ public abstract class JupyterDelegateProvider<TContext> : JsonDelegateProvider<T
 					// Every case builds a new delegate that keeps the request and a reference to
 					// this provider. The delegate only forwards to the matching virtual method, so
 					// an override in a subclass still takes effect.
-					case (JupyterAst.MagicId): return new MagicIdDelegate(this, request);
-					case (JupyterAst.Punctuator): return new PunctuatorDelegate(this, request);
-					case (JupyterAst.PythonKeyword): return new PythonKeywordDelegate(this, request);
-					case (JupyterAst.ScalaKeyword): return new ScalaKeywordDelegate(this, request);
-					case (JupyterAst.SqlKeyword): return new SqlKeywordDelegate(this, request);
-					case (JupyterAst.Text): return new TextDelegate(this, request);
-					case (JupyterAst.ArrayPythonElement): return new ArrayPythonElementDelegate(this, request);
-					case (JupyterAst.ArrayScalaElement): return new ArrayScalaElementDelegate(this, request);
-					case (JupyterAst.ArraySqlElement): return new ArraySqlElementDelegate(this, request);
+					case (JupyterConstants._MagicId): return new MagicIdDelegate(this, request);
+					case (JupyterConstants._Punctuator): return new PunctuatorDelegate(this, request);
+					case (JupyterConstants._PythonKeyword): return new PythonKeywordDelegate(this, request);
+					case (JupyterConstants._ScalaKeyword): return new ScalaKeywordDelegate(this, request);
+					case (JupyterConstants._SqlKeyword): return new SqlKeywordDelegate(this, request);
+					case (JupyterConstants._Text): return new TextDelegate(this, request);
+					case (JupyterConstants._ArrayPythonElement): return new ArrayPythonElementDelegate(this, request);
+					case (JupyterConstants._ArrayScalaElement): return new ArrayScalaElementDelegate(this, request);
+					case (JupyterConstants._ArraySqlElement): return new ArraySqlElementDelegate(this, request);
 					// All four magic string element kinds, the general one included, share the
 					// MagicStringElement handlers and then fall back to Element. They never go
 					// through the Python, Scala or SQL element handlers.
-					case (JupyterAst.MagicStringGeneralElement): return new MagicStringGeneralElementDelegate(this, request);
-					case (JupyterAst.MagicStringPythonElement): return new MagicStringPythonElementDelegate(this, request);
-					case (JupyterAst.MagicStringScalaElement): return new MagicStringScalaElementDelegate(this, request);
-					case (JupyterAst.MagicStringSqlElement): return new MagicStringSqlElementDelegate(this, request);
-					case (JupyterAst.StringPythonElement): return new StringPythonElementDelegate(this, request);
-					case (JupyterAst.StringScalaElement): return new StringScalaElementDelegate(this, request);
+					case (JupyterConstants._MagicStringGeneralElement): return new MagicStringGeneralElementDelegate(this, request);
+					case (JupyterConstants._MagicStringPythonElement): return new MagicStringPythonElementDelegate(this, request);
+					case (JupyterConstants._MagicStringScalaElement): return new MagicStringScalaElementDelegate(this, request);
+					case (JupyterConstants._MagicStringSqlElement): return new MagicStringSqlElementDelegate(this, request);
+					case (JupyterConstants._StringPythonElement): return new StringPythonElementDelegate(this, request);
+					case (JupyterConstants._StringScalaElement): return new StringScalaElementDelegate(this, request);
 					// StringSqlElement falls back to the Element handlers directly and skips
 					// SqlElement, while the Python and Scala string elements go through
 					// PythonElement and ScalaElement. A pass that overrides the SqlElement methods
 					// will not see SQL string elements unless it also overrides these methods.
-					case (JupyterAst.StringSqlElement): return new StringSqlElementDelegate(this, request);
+					case (JupyterConstants._StringSqlElement): return new StringSqlElementDelegate(this, request);
 					// A code cell and a markdown cell both fall back to the Members handlers of
 					// the JSON provider, because a cell is treated as a JSON object with members.
 					// A pass that reacts to every JSON object will therefore also see cells unless
 					// it overrides the cell methods.
-					case (JupyterAst.CodeCell): return new CodeCellDelegate(this, request);
+					case (JupyterConstants._CodeCell): return new CodeCellDelegate(this, request);
 					// All four magic command kinds, including the Python, Scala and SQL ones, fall
 					// back straight to the Compound handlers and not to one another. Overriding
 					// VisitMagicCommand does not affect a MagicPythonCommand node.
-					case (JupyterAst.MagicCommand): return new MagicCommandDelegate(this, request);
-					case (JupyterAst.MagicPythonCommand): return new MagicPythonCommandDelegate(this, request);
-					case (JupyterAst.MagicScalaCommand): return new MagicScalaCommandDelegate(this, request);
-					case (JupyterAst.MagicSqlCommand): return new MagicSqlCommandDelegate(this, request);
-					case (JupyterAst.MarkdownCell): return new MarkdownCellDelegate(this, request);
+					case (JupyterConstants._MagicCommand): return new MagicCommandDelegate(this, request);
+					case (JupyterConstants._MagicPythonCommand): return new MagicPythonCommandDelegate(this, request);
+					case (JupyterConstants._MagicScalaCommand): return new MagicScalaCommandDelegate(this, request);
+					case (JupyterConstants._MagicSqlCommand): return new MagicSqlCommandDelegate(this, request);
+					case (JupyterConstants._MarkdownCell): return new MarkdownCellDelegate(this, request);
 					}
 					// When the extent matches but the node kind is not listed, control leaves the
 					// switch here and goes on to the base call, so a kind the JSON provider knows

@@ -8,7 +8,7 @@ namespace Snowflake.SnowConvert.Jupyter.AST
         {
             // The flag picks the single or double percentage punctuator, and the caller's comments
             // attach to that punctuator because it comes first in the command.
-            Punctuator punctuatorKind = isSinglePercentage ? Snowflake.SnowConvert.Jupyter.AST.Punctuator.SinglePercentage : Snowflake.SnowConvert.Jupyter.AST.Punctuator.DoublePercentage;
+            Punctuator punctuatorKind = isSinglePercentage ? Snowflake.SnowConvert.Jupyter.AST.Punctuator.Percentage : Snowflake.SnowConvert.Jupyter.AST.Punctuator.DoublePercentage;
             return new JupyterMagicSqlCommand(
                 Instance.Punctuator(punctuatorKind, comments), 
                 name, 

@@ -14,7 +14,6 @@ using Snowflake.SnowConvert.Json.AST;
 
 namespace Snowflake.SnowConvert.Jupyter.AST
 {
-    [ExcludeFromCodeCoverage]
     public class JupyterLanguageServices : LanguageServices
     {
         /// <summary>

@@ -2,44 +2,8 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Lists;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using StmtTuple = Zenletia.Common.Tools.Tuple<Snowflake.SnowConvert.Python.AST.PythonStmt, Snowflake.SnowConvert.Python.AST.PythonStmt>;
-using SimpleStmtList = Zenletia.Common.AST.Lists.StmtSource<Snowflake.SnowConvert.Python.AST.PythonStmt, Snowflake.SnowConvert.Python.AST.PythonNewLine>;
-using IfElStmtTuple = Zenletia.Common.Tools.Tuple<Snowflake.SnowConvert.Python.AST.PythonIfStmt, Snowflake.SnowConvert.Python.AST.PythonElseStmt>;
-using FuncExprTuple = Zenletia.Common.Tools.Tuple<Snowflake.SnowConvert.Python.AST.PythonFunctionName, Snowflake.SnowConvert.Python.AST.PythonLParenthesis, Snowflake.SnowConvert.Python.AST.PythonPassStmt>;
-using ClassExprTuple = Zenletia.Common.Tools.Tuple<Snowflake.SnowConvert.Python.AST.PythonClsSelfName, Snowflake.SnowConvert.Python.AST.PythonPassStmt>;
-using OrExprList = Zenletia.Common.AST.Lists.BaseSequence<Snowflake.SnowConvert.Python.AST.PythonOrTest, Snowflake.SnowConvert.Python.AST.PythonPipeOp>;
-using ColonExprPassList = Zenletia.Common.AST.Lists.StmtSource<Zenletia.Common.Tools.Tuple<
- Snowflake.SnowConvert.Python.AST.PythonColon<Snowflake.SnowConvert.Python.AST.PythonOrTest>,
- Snowflake.SnowConvert.Python.AST.PythonPassStmt>,
- Snowflake.SnowConvert.Python.AST.PythonNewLine>;
-using ColonOrTestList = Zenletia.Common.AST.Lists.StmtSource<Zenletia.Common.Tools.Tuple<
- Snowflake.SnowConvert.Python.AST.PythonColon<Snowflake.SnowConvert.Python.AST.PythonOrTest>, Snowflake.SnowConvert.Python.AST.PythonOrTest>,
- Snowflake.SnowConvert.Python.AST.PythonNewLine>;
-using NewLineTestList =
- Zenletia.Common.AST.Lists.BaseSequence<Snowflake.SnowConvert.Python.AST.PythonOrTest, Snowflake.SnowConvert.Python.AST.PythonNewLine>;
-using TestList = Zenletia.Common.AST.Lists.BaseSequence<Snowflake.SnowConvert.Python.AST.PythonOrTest, Snowflake.SnowConvert.Python.AST.PythonComma>;
-using TestAsnTupleList = Zenletia.Common.AST.Lists.BaseSequence<Zenletia.Common.Tools.Tuple<
- Snowflake.SnowConvert.Python.AST.PythonOrTest,
- Snowflake.SnowConvert.Python.AST.PythonAugAsnOp,
- Snowflake.SnowConvert.Python.AST.PythonOrTest>,
- Snowflake.SnowConvert.Python.AST.PythonVarAsnDelim>;
-using TestDefTupleList = Zenletia.Common.AST.Lists.BaseSequence<Zenletia.Common.Tools.Tuple<
- Snowflake.SnowConvert.Python.AST.PythonOrTest,
- Zenletia.Common.Tools.Tuple<Snowflake.SnowConvert.Python.AST.PythonAsnOp, Snowflake.SnowConvert.Python.AST.PythonOrTest>>,
- Snowflake.SnowConvert.Python.AST.PythonVarAsnDelim>;
-using TestAsnExpAsnOpTupleList = Zenletia.Common.AST.Lists.BaseSequence<Zenletia.Common.Tools.Tuple<
- Zenletia.Common.Tools.Tuple<
-  Snowflake.SnowConvert.Python.AST.PythonOrTest,
-  Zenletia.Common.Tools.Tuple<Snowflake.SnowConvert.Python.AST.PythonExpAsnOp, Snowflake.SnowConvert.Python.AST.PythonOrTest>>,
- Snowflake.SnowConvert.Python.AST.PythonAsnOp>,
- Snowflake.SnowConvert.Python.AST.PythonVarAsnDelim>;
-using SimpleExprEqTestList = Zenletia.Common.AST.Lists.BaseSequence<Zenletia.Common.Tools.Tuple<Snowflake.SnowConvert.Python.AST.PythonSimpleExpr, Snowflake.SnowConvert.Python.AST.PythonEqOp>, Snowflake.SnowConvert.Python.AST.PythonOp>;
-using AsnExprList = Zenletia.Common.AST.Lists.BaseSequence<Snowflake.SnowConvert.Python.AST.PythonExpAsnExpr, Snowflake.SnowConvert.Python.AST.PythonMultAsnOp>;
-using AndExprList = Zenletia.Common.AST.Lists.BaseSequence<Snowflake.SnowConvert.Python.AST.PythonAndTest, Snowflake.SnowConvert.Python.AST.PythonOrOp>;
-using NotExprList = Zenletia.Common.AST.Lists.BaseSequence<Snowflake.SnowConvert.Python.AST.PythonNotTest, Snowflake.SnowConvert.Python.AST.PythonAndOp>;
 
 namespace Snowflake.SnowConvert.Jupyter.AST;
 

@@ -139,7 +139,6 @@ namespace Snowflake.SnowConvert.Jupyter.AST
 			}
 		}
 
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 638309937996468580L;
 
 		/// <summary>

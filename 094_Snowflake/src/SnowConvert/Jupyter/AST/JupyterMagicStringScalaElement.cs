@@ -131,7 +131,6 @@ namespace Snowflake.SnowConvert.Jupyter.AST
 			}
 		}
 
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 638309937996471200L;
 
 		/// <summary>

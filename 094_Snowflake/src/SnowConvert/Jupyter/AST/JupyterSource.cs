@@ -6,7 +6,6 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Store;
-using Zenletia.Common.Store.Extensions;
 using Snowflake.SnowConvert.Json.AST;
 
 namespace Snowflake.SnowConvert.Jupyter.AST;
@@ -117,24 +116,24 @@ public class JupyterSource : JsonSource
             // quotes and newlines in it are escaped.
             case JupyterMagicStringPythonElement jmsp:
                 var encodedPythonMagicCommand =
-                    JsonUtils.JsonEncode(PrintNode(jmsp.Command, decorated), masterQuote: true);
+                    JsonUtils.JsonEncode(PrintNode(jmsp.Command, decorated), shouldEscape: true);
                 sb.Append(encodedPythonMagicCommand);
                 break;
             case JupyterMagicStringScalaElement jmss:
                 var encodedScalaMagicCommand =
-                    JsonUtils.JsonEncode(PrintNode(jmss.Command, decorated), masterQuote: true);
+                    JsonUtils.JsonEncode(PrintNode(jmss.Command, decorated), shouldEscape: true);
                 sb.Append(encodedScalaMagicCommand);
                 break;
             // Unlike the other magic strings, this one is encoded with masterQuote false.
             case JupyterMagicStringSqlElement jmse:
                 //Temporal workaround for notbook Json validation
                 var encodedSqlMagicCommand =
-                    JsonUtils.JsonEncode(PrintNode(jmse.Command, decorated), masterQuote: false);
+                    JsonUtils.JsonEncode(PrintNode(jmse.Command, decorated), shouldEscape: false);
                 sb.Append(encodedSqlMagicCommand);
                 break;
             case JupyterMagicStringGeneralElement jmsg:
                 var encodedMagicCommand =
-                    JsonUtils.JsonEncode(PrintNode(jmsg.Command, decorated), masterQuote: true);
+                    JsonUtils.JsonEncode(PrintNode(jmsg.Command, decorated), shouldEscape: true);
                 sb.Append(encodedMagicCommand);
                 break;
             // Output is the percent sign(s), then the keyword, one space, then the Python program
@@ -198,7 +197,7 @@ public class JupyterSource : JsonSource
                 // with an escaped newline.
                 var powered = JupyterUtils.PrintPythonAst(jspe.Program, 4, 4, false, int.MaxValue, decorated);
                 string escaped = JupyterUtils.RemoveBeginningNewlineString(powered);
-                string strPython = JsonUtils.JsonEncode(escaped, masterQuote: true);
+                string strPython = JsonUtils.JsonEncode(escaped, shouldEscape: true);
                 sb.Append(strPython);
                 break;
             case JupyterArrayScalaElement jase:
@@ -209,7 +208,7 @@ public class JupyterSource : JsonSource
                 // because all cases of a switch are in one block.
                 powered = JupyterUtils.PrintScalaAst(jsse.Notebook, 4, 4, false, int.MaxValue, decorated);
                 escaped = JupyterUtils.RemoveBeginningNewlineString(powered);
-                var strScala = JsonUtils.JsonEncode(escaped, masterQuote: true);
+                var strScala = JsonUtils.JsonEncode(escaped, shouldEscape: true);
                 sb.Append(strScala);
                 break;
             // SQL cell text is appended as it is, with no JSON encoding here.

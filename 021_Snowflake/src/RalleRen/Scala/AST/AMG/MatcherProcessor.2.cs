@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Scala.AST.AMG
+namespace Snowflake.SnowConvert.Scala.AST.AMG
 {
 	using System.Collections.Generic;
 	using System.Diagnostics.CodeAnalysis;

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
 
-namespace Snowflake.RalleRen.Scala.AST.AMG
+namespace Snowflake.SnowConvert.Scala.AST.AMG
 {
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
@@ -25,12 +25,12 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 			public override IMatchResult Match(ICompound compound)
 			{
 				// A node of any other type fails outright without consulting the child matchers.
-				if(compound is SclArgAssignExpr1 _) {
+				if(compound is SclArgAssignExpr1 _n) {
 					IMatchResult _rs;
 					_rs = new MatchResult(true);
 
 					IMatchResult _simpleExpr;
-					_simpleExpr = SimpleExprPropMatcher.MatchCompound(_.SimpleExpr);
+					_simpleExpr = SimpleExprPropMatcher.MatchCompound(_n.SimpleExpr);
 					// Returns the first failing child result as soon as it appears, so later
 					// children are not matched and earlier bindings are dropped.
 					if(!_simpleExpr.Success) {
@@ -42,7 +42,7 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 
 
 					IMatchResult _parArgExprs;
-					_parArgExprs = ParArgExprsPropMatcher.MatchCompound(_.ParArgExprs);
+					_parArgExprs = ParArgExprsPropMatcher.MatchCompound(_n.ParArgExprs);
 					if(!_parArgExprs.Success) {
 						return _parArgExprs;
 					}
@@ -50,7 +50,7 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 
 
 					IMatchResult _expr;
-					_expr = ExprPropMatcher.MatchCompound(_.Expr);
+					_expr = ExprPropMatcher.MatchCompound(_n.Expr);
 					if(!_expr.Success) {
 						return _expr;
 					}
@@ -71,19 +71,19 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 			/// </summary>
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt) { 
 				var cbs = currBs;
-				if(compound is SclArgAssignExpr1 _) { 
+				if(compound is SclArgAssignExpr1 _n) { 
 			       	// Nested loops give the cross product of child matches in property order; each
 			       	// inner matcher receives the bindings produced by the outer one, so later
 			       	// children see and must agree with earlier bindings.
-			       	foreach(IMatchResult _bs_simpleExpr in SimpleExprPropMatcher.MultiMatchCompound(_.SimpleExpr, cbs, ctxt)) 
+			       	foreach(IMatchResult _bs_simpleExpr in SimpleExprPropMatcher.MultiMatchCompound(_n.SimpleExpr, cbs, ctxt)) 
 			       	{ 
 						// cbs is overwritten on each outer iteration, so every branch starts from
 						// that candidate's bindings, not from a sibling branch's.
 						cbs = _bs_simpleExpr;
-			         	foreach(IMatchResult _bs_parArgExprs in ParArgExprsPropMatcher.MultiMatchCompound(_.ParArgExprs, cbs, ctxt)) 
+			         	foreach(IMatchResult _bs_parArgExprs in ParArgExprsPropMatcher.MultiMatchCompound(_n.ParArgExprs, cbs, ctxt)) 
 			         	{ 
 							cbs = _bs_parArgExprs;
-			           		foreach(IMatchResult _bs_expr in ExprPropMatcher.MultiMatchCompound(_.Expr, cbs, ctxt)) 
+			           		foreach(IMatchResult _bs_expr in ExprPropMatcher.MultiMatchCompound(_n.Expr, cbs, ctxt)) 
 			           		{ 
 								cbs = _bs_expr;
 				              	yield return cbs;
@@ -134,12 +134,12 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 	
 			public override IMatchResult Match(ICompound compound)
 			{
-				if(compound is SclDoExpr1 _) {
+				if(compound is SclDoExpr1 _n) {
 					IMatchResult _rs;
 					_rs = new MatchResult(true);
 
 					IMatchResult _expr;
-					_expr = ExprPropMatcher.MatchCompound(_.Expr);
+					_expr = ExprPropMatcher.MatchCompound(_n.Expr);
 					if(!_expr.Success) {
 						return _expr;
 					}
@@ -148,7 +148,7 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 
 					IMatchResult _semi;
 					// Semi is an atom, so it is matched with MatchAtom rather than MatchCompound.
-					_semi = SemiPropMatcher.MatchAtom(_.Semi);
+					_semi = SemiPropMatcher.MatchAtom(_n.Semi);
 					if(!_semi.Success) {
 						return _semi;
 					}
@@ -156,7 +156,7 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 
 
 					IMatchResult _conditionExpr;
-					_conditionExpr = ConditionExprPropMatcher.MatchCompound(_.ConditionExpr);
+					_conditionExpr = ConditionExprPropMatcher.MatchCompound(_n.ConditionExpr);
 					if(!_conditionExpr.Success) {
 						return _conditionExpr;
 					}
@@ -173,16 +173,16 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt) { 
 				var cbs = currBs;
-				if(compound is SclDoExpr1 _) { 
-			       	foreach(IMatchResult _bs_expr in ExprPropMatcher.MultiMatchCompound(_.Expr, cbs, ctxt)) 
+				if(compound is SclDoExpr1 _n) { 
+			       	foreach(IMatchResult _bs_expr in ExprPropMatcher.MultiMatchCompound(_n.Expr, cbs, ctxt)) 
 			       	{ 
 						cbs = _bs_expr;
 			         	// Atom children go through MultiMatchAtom and still thread the bindings
 			         	// from Expr into ConditionExpr.
-			         	foreach(IMatchResult _bs_semi in SemiPropMatcher.MultiMatchAtom(_.Semi, cbs, ctxt)) 
+			         	foreach(IMatchResult _bs_semi in SemiPropMatcher.MultiMatchAtom(_n.Semi, cbs, ctxt)) 
 			         	{ 
 							cbs = _bs_semi;
-			           		foreach(IMatchResult _bs_conditionExpr in ConditionExprPropMatcher.MultiMatchCompound(_.ConditionExpr, cbs, ctxt)) 
+			           		foreach(IMatchResult _bs_conditionExpr in ConditionExprPropMatcher.MultiMatchCompound(_n.ConditionExpr, cbs, ctxt)) 
 			           		{ 
 								cbs = _bs_conditionExpr;
 				              	yield return cbs;
@@ -229,7 +229,7 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 	
 			public override IMatchResult Match(ICompound compound)
 			{
-				if(compound is SclIdAssignExpr1 _) {
+				if(compound is SclIdAssignExpr1 _n) {
 					IMatchResult _rs;
 					_rs = new MatchResult(true);
 
@@ -237,10 +237,10 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 					// An optional child matches only when presence agrees: both present runs the
 					// sub-matcher, both absent succeeds without bindings, and any mismatch fails,
 					// so an unspecified pattern never matches a present child.
-					if (_.SimpleExpr.HasValue && SimpleExprPropMatcher.Specified) {
-				                _simpleExpr = SimpleExprPropMatcher.Matcher.MatchCompound(_.SimpleExpr.Value);
+					if (_n.SimpleExpr.HasValue && SimpleExprPropMatcher.Specified) {
+				                _simpleExpr = SimpleExprPropMatcher.Matcher.MatchCompound(_n.SimpleExpr.Value);
 					}
-					else if (! _.SimpleExpr.HasValue && !SimpleExprPropMatcher.Specified) {
+					else if (! _n.SimpleExpr.HasValue && !SimpleExprPropMatcher.Specified) {
 					                _simpleExpr = new MatchResult(true);
 					}
 					else
@@ -256,7 +256,7 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 					IMatchResult _id;
 					// Id is an atom; it is tested after the optional SimpleExpr so it sees any
 					// bindings that SimpleExpr produced.
-					_id = IdPropMatcher.MatchAtom(_.Id);
+					_id = IdPropMatcher.MatchAtom(_n.Id);
 					if(!_id.Success) {
 						return _id;
 					}
@@ -264,7 +264,7 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 
 
 					IMatchResult _expr;
-					_expr = ExprPropMatcher.MatchCompound(_.Expr);
+					_expr = ExprPropMatcher.MatchCompound(_n.Expr);
 					if(!_expr.Success) {
 						return _expr;
 					}
@@ -281,14 +281,14 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt) { 
 				var cbs = currBs;
-				if(compound is SclIdAssignExpr1 _) { 
+				if(compound is SclIdAssignExpr1 _n) { 
 					IEnumerable<IMatchResult> _candidates_simpleExpr;
 					// Same presence rule as Match, but a mismatch ends the sequence with no
 					// results rather than yielding a failure.
-					if (_.SimpleExpr.HasValue && SimpleExprPropMatcher.Specified) {
-					        _candidates_simpleExpr = SimpleExprPropMatcher.Matcher.MultiMatchCompound(_.SimpleExpr.Value, cbs, ctxt);
+					if (_n.SimpleExpr.HasValue && SimpleExprPropMatcher.Specified) {
+					        _candidates_simpleExpr = SimpleExprPropMatcher.Matcher.MultiMatchCompound(_n.SimpleExpr.Value, cbs, ctxt);
 					}
-					else if (! _.SimpleExpr.HasValue && !SimpleExprPropMatcher.Specified) {
+					else if (! _n.SimpleExpr.HasValue && !SimpleExprPropMatcher.Specified) {
 					        // Both absent passes the incoming bindings through unchanged as the
 					        // single candidate, so the later children still run once.
 					        _candidates_simpleExpr = MatchResult.SingleElementSequence(cbs);
@@ -301,10 +301,10 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 			       	foreach(IMatchResult _bs_simpleExpr in _candidates_simpleExpr) 
 			       	{ 
 						cbs = _bs_simpleExpr;
-			         	foreach(IMatchResult _bs_id in IdPropMatcher.MultiMatchAtom(_.Id, cbs, ctxt)) 
+			         	foreach(IMatchResult _bs_id in IdPropMatcher.MultiMatchAtom(_n.Id, cbs, ctxt)) 
 			         	{ 
 							cbs = _bs_id;
-			           		foreach(IMatchResult _bs_expr in ExprPropMatcher.MultiMatchCompound(_.Expr, cbs, ctxt)) 
+			           		foreach(IMatchResult _bs_expr in ExprPropMatcher.MultiMatchCompound(_n.Expr, cbs, ctxt)) 
 			           		{ 
 								cbs = _bs_expr;
 				              	yield return cbs;
@@ -349,17 +349,17 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 	
 			public override IMatchResult Match(ICompound compound)
 			{
-				if(compound is SclReturnExpr1 _) {
+				if(compound is SclReturnExpr1 _n) {
 					IMatchResult _rs;
 					_rs = new MatchResult(true);
 
 					IMatchResult _expr;
 					// With a single optional child, a return without a value matches only an
 					// unspecified pattern, and a return with a value matches only a specified one.
-					if (_.Expr.HasValue && ExprPropMatcher.Specified) {
-				                _expr = ExprPropMatcher.Matcher.MatchCompound(_.Expr.Value);
+					if (_n.Expr.HasValue && ExprPropMatcher.Specified) {
+				                _expr = ExprPropMatcher.Matcher.MatchCompound(_n.Expr.Value);
 					}
-					else if (! _.Expr.HasValue && !ExprPropMatcher.Specified) {
+					else if (! _n.Expr.HasValue && !ExprPropMatcher.Specified) {
 					                _expr = new MatchResult(true);
 					}
 					else
@@ -382,12 +382,12 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt) { 
 				var cbs = currBs;
-				if(compound is SclReturnExpr1 _) { 
+				if(compound is SclReturnExpr1 _n) { 
 					IEnumerable<IMatchResult> _candidates_expr;
-					if (_.Expr.HasValue && ExprPropMatcher.Specified) {
-					        _candidates_expr = ExprPropMatcher.Matcher.MultiMatchCompound(_.Expr.Value, cbs, ctxt);
+					if (_n.Expr.HasValue && ExprPropMatcher.Specified) {
+					        _candidates_expr = ExprPropMatcher.Matcher.MultiMatchCompound(_n.Expr.Value, cbs, ctxt);
 					}
-					else if (! _.Expr.HasValue && !ExprPropMatcher.Specified) {
+					else if (! _n.Expr.HasValue && !ExprPropMatcher.Specified) {
 					        // The bindings pass through unchanged when both the value and the
 					        // pattern are absent.
 					        _candidates_expr = MatchResult.SingleElementSequence(cbs);
@@ -428,12 +428,12 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 	
 			public override IMatchResult Match(ICompound compound)
 			{
-				if(compound is SclThrowExpr1 _) {
+				if(compound is SclThrowExpr1 _n) {
 					IMatchResult _rs;
 					_rs = new MatchResult(true);
 
 					IMatchResult _expr;
-					_expr = ExprPropMatcher.MatchCompound(_.Expr);
+					_expr = ExprPropMatcher.MatchCompound(_n.Expr);
 					if(!_expr.Success) {
 						return _expr;
 					}
@@ -450,8 +450,8 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt) { 
 				var cbs = currBs;
-				if(compound is SclThrowExpr1 _) { 
-			       	foreach(IMatchResult _bs_expr in ExprPropMatcher.MultiMatchCompound(_.Expr, cbs, ctxt)) 
+				if(compound is SclThrowExpr1 _n) { 
+			       	foreach(IMatchResult _bs_expr in ExprPropMatcher.MultiMatchCompound(_n.Expr, cbs, ctxt)) 
 			       	{ 
 						cbs = _bs_expr;
 				        yield return cbs;
@@ -484,12 +484,12 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 	
 			public override IMatchResult Match(ICompound compound)
 			{
-				if(compound is SclWhileExpr1 _) {
+				if(compound is SclWhileExpr1 _n) {
 					IMatchResult _rs;
 					_rs = new MatchResult(true);
 
 					IMatchResult _conditionExpr;
-					_conditionExpr = ConditionExprPropMatcher.MatchCompound(_.ConditionExpr);
+					_conditionExpr = ConditionExprPropMatcher.MatchCompound(_n.ConditionExpr);
 					if(!_conditionExpr.Success) {
 						return _conditionExpr;
 					}
@@ -497,7 +497,7 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 
 
 					IMatchResult _expr;
-					_expr = ExprPropMatcher.MatchCompound(_.Expr);
+					_expr = ExprPropMatcher.MatchCompound(_n.Expr);
 					if(!_expr.Success) {
 						return _expr;
 					}
@@ -514,11 +514,11 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt) { 
 				var cbs = currBs;
-				if(compound is SclWhileExpr1 _) { 
-			       	foreach(IMatchResult _bs_conditionExpr in ConditionExprPropMatcher.MultiMatchCompound(_.ConditionExpr, cbs, ctxt)) 
+				if(compound is SclWhileExpr1 _n) { 
+			       	foreach(IMatchResult _bs_conditionExpr in ConditionExprPropMatcher.MultiMatchCompound(_n.ConditionExpr, cbs, ctxt)) 
 			       	{ 
 						cbs = _bs_conditionExpr;
-			         	foreach(IMatchResult _bs_expr in ExprPropMatcher.MultiMatchCompound(_.Expr, cbs, ctxt)) 
+			         	foreach(IMatchResult _bs_expr in ExprPropMatcher.MultiMatchCompound(_n.Expr, cbs, ctxt)) 
 			         	{ 
 							cbs = _bs_expr;
 				          	yield return cbs;
@@ -555,12 +555,12 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 	
 			public override IMatchResult Match(ICompound compound)
 			{
-				if(compound is SclCatchClause _) {
+				if(compound is SclCatchClause _n) {
 					IMatchResult _rs;
 					_rs = new MatchResult(true);
 
 					IMatchResult _caseClauses;
-					_caseClauses = CaseClausesPropMatcher.MatchCompound(_.CaseClauses);
+					_caseClauses = CaseClausesPropMatcher.MatchCompound(_n.CaseClauses);
 					if(!_caseClauses.Success) {
 						return _caseClauses;
 					}
@@ -577,10 +577,10 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt) { 
 				var cbs = currBs;
-				if(compound is SclCatchClause _) { 
+				if(compound is SclCatchClause _n) { 
 			       	// CaseClauses is matched as one compound, so any per-clause enumeration
 			       	// happens inside its matcher.
-			       	foreach(IMatchResult _bs_caseClauses in CaseClausesPropMatcher.MultiMatchCompound(_.CaseClauses, cbs, ctxt)) 
+			       	foreach(IMatchResult _bs_caseClauses in CaseClausesPropMatcher.MultiMatchCompound(_n.CaseClauses, cbs, ctxt)) 
 			       	{ 
 						cbs = _bs_caseClauses;
 				        yield return cbs;
@@ -611,12 +611,12 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 	
 			public override IMatchResult Match(ICompound compound)
 			{
-				if(compound is SclFinallyClause _) {
+				if(compound is SclFinallyClause _n) {
 					IMatchResult _rs;
 					_rs = new MatchResult(true);
 
 					IMatchResult _expr;
-					_expr = ExprPropMatcher.MatchCompound(_.Expr);
+					_expr = ExprPropMatcher.MatchCompound(_n.Expr);
 					if(!_expr.Success) {
 						return _expr;
 					}
@@ -633,8 +633,8 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 
 			public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt) { 
 				var cbs = currBs;
-				if(compound is SclFinallyClause _) { 
-			       	foreach(IMatchResult _bs_expr in ExprPropMatcher.MultiMatchCompound(_.Expr, cbs, ctxt)) 
+				if(compound is SclFinallyClause _n) { 
+			       	foreach(IMatchResult _bs_expr in ExprPropMatcher.MultiMatchCompound(_n.Expr, cbs, ctxt)) 
 			       	{ 
 						cbs = _bs_expr;
 				        yield return cbs;
@@ -673,14 +673,14 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 	
 			public override IMatchResult Match(ICompound compound)
 			{
-				if(compound is SclTryExpr1 _) {
+				if(compound is SclTryExpr1 _n) {
 					IMatchResult _rs;
 					_rs = new MatchResult(true);
 
 					IMatchResult _tryClause;
 					// The try clause is required and is checked first, so a failure here is
 					// returned before either optional clause is looked at.
-					_tryClause = TryClausePropMatcher.MatchCompound(_.TryClause);
+					_tryClause = TryClausePropMatcher.MatchCompound(_n.TryClause);
 					if(!_tryClause.Success) {
 						return _tryClause;
 					}
@@ -690,10 +690,10 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 					IMatchResult _catchClause;
 					// A missing catch clause fails against a specified catch pattern even if the
 					// finally clause would match.
-					if (_.CatchClause.HasValue && CatchClausePropMatcher.Specified) {
-				                _catchClause = CatchClausePropMatcher.Matcher.MatchCompound(_.CatchClause.Value);
+					if (_n.CatchClause.HasValue && CatchClausePropMatcher.Specified) {
+				                _catchClause = CatchClausePropMatcher.Matcher.MatchCompound(_n.CatchClause.Value);
 					}
-					else if (! _.CatchClause.HasValue && !CatchClausePropMatcher.Specified) {
+					else if (! _n.CatchClause.HasValue && !CatchClausePropMatcher.Specified) {
 					                _catchClause = new MatchResult(true);
 					}
 					else
@@ -709,10 +709,10 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
 					IMatchResult _finallyClause;
 					// The finally clause is checked last, against bindings already combined from
 					// the try and catch clauses.
-					if (_.FinallyClause.HasValue && FinallyClausePropMatcher.Specified) {
-				                _finallyClause = FinallyClausePropMatcher.Matcher.MatchCompound(_.FinallyClause.Value);
+					if (_n.FinallyClause.HasValue && FinallyClausePropMatcher.Specified) {
+				                _finallyClause = FinallyClausePropMatcher.Matcher.MatchCompound(_n.FinallyClause.Value);
 					}
-					else if (! _.FinallyClause.HasValue && !FinallyClausePropMatcher.Specified) {
+					else if (! _n.FinallyClause.HasValue && !FinallyClausePropMatcher.Specified) {
 					                _finallyClause = new MatchResult(true);
 					}
 					else

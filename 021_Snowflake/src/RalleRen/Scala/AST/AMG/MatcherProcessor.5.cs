@@ -5,7 +5,7 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
 
-namespace Snowflake.RalleRen.Scala.AST.AMG
+namespace Snowflake.SnowConvert.Scala.AST.AMG
 {
     /// <summary>
     /// This is an abstract class containing constructors

@@ -1,12 +1,11 @@
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
 
-namespace Snowflake.RalleRen.Scala.AST.AMG
+namespace Snowflake.SnowConvert.Scala.AST.AMG
 {
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{

@@ -1,5 +1,5 @@
 #nullable disable
-namespace Snowflake.RalleRen.Scala.AST.AMG
+namespace Snowflake.SnowConvert.Scala.AST.AMG
 {
     using System.Linq ;
     using System.Linq.Expressions;
@@ -8,8 +8,6 @@ namespace Snowflake.RalleRen.Scala.AST.AMG
     using System.ComponentModel.Composition;
     using System.Diagnostics.CodeAnalysis;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.DAO;
-    using Zenletia.Common.Utils;
     using Zenletia.Common.Tools.Matching;
 
     public abstract partial class MatcherProcessor

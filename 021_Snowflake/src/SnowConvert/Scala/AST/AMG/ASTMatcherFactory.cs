@@ -1,21 +1,11 @@
 using Zenletia.Common;
 
-using Zenletia.Common.Ast;
-using Zenletia.Common.Ast.Node;
-using Zenletia.Common.Ast.Node.Factory;
-using Zenletia.Common.Drawing;
 using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Merging;
 
 using Snowflake.SnowConvert.Scala;
 using Snowflake.SnowConvert.Scala.AST;
-using Snowflake.SnowConvert.Scala.AST.Comparers;
-using Snowflake.SnowConvert.Scala.AST.MatcherProcessor;
-using Snowflake.SnowConvert.Scala.AST.NodeFactory;
-using Snowflake.SnowConvert.Scala.AST.ReprocessingAPI;
-using Snowflake.SnowConvert.Scala.AST.Serialization;
 namespace Snowflake.SnowConvert.Scala.AST.AMG
 {
 	/// <summary>

@@ -1,8 +1,6 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Transforming;
 using System.Collections.Generic;
 using System.Text;
 
@@ -31,16 +29,16 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
         /// </summary>
         public override IMatchResult Match(ICompound compound)
         {
-            if (compound is SclDotIdTailExprDotId _)
+            if (compound is SclDotIdTailExprDotId _n)
             {
                 var result = new MatchResult(true);
                 IMatchResult currentResult;
                 // Sequence matching starts at index 0, so the pattern has to cover the NewLine
                 // list from its first element.
-                currentResult = NewLinePropMatcher.Match(0, _.NewLine);
+                currentResult = NewLinePropMatcher.Match(0, _n.NewLine);
                 if (!currentResult.Success) return currentResult;
                 result = result.Combine(currentResult);
-                currentResult = IdPropMatcher.MatchAtom(_.Id);
+                currentResult = IdPropMatcher.MatchAtom(_n.Id);
                 if (!currentResult.Success) return currentResult;
                 result = result.Combine(currentResult);
                 return result;
@@ -57,14 +55,14 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
         public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
         {
             var curBs = currBs;
-            if (compound is SclDotIdTailExprDotId _){
-                foreach(var item_1 in NewLinePropMatcher.MultiMatch(0, _.NewLine, curBs, ctxt))
+            if (compound is SclDotIdTailExprDotId _n){
+                foreach(var item_1 in NewLinePropMatcher.MultiMatch(0, _n.NewLine, curBs, ctxt))
                 {
                     // curBs is reset from the outer item on each pass, so the inner matcher always
                     // starts from that outer alternative's bindings and not from a sibling's
                     // leftovers.
                     curBs = item_1;
-                    foreach(var item_2 in IdPropMatcher.MultiMatchAtom(_.Id, curBs, ctxt))
+                    foreach(var item_2 in IdPropMatcher.MultiMatchAtom(_n.Id, curBs, ctxt))
                     {
                         curBs = item_2;
                         yield return curBs;
@@ -102,11 +100,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
         }
         public override IMatchResult Match(ICompound compound)
         {
-            if (compound is SclEnumeratorClauseBrace _)
+            if (compound is SclEnumeratorClauseBrace _n)
             {
                 var result = new MatchResult(true);
                 IMatchResult currentResult;
-                currentResult = EnumeratorsPropMatcher.MatchCompound(_.Enumerators);
+                currentResult = EnumeratorsPropMatcher.MatchCompound(_n.Enumerators);
                 if (!currentResult.Success) return currentResult;
                 result = result.Combine(currentResult);
                 return result;
@@ -116,10 +114,10 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
         public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
         {
             var curBs = currBs;
-            if (compound is SclEnumeratorClauseBrace _){
+            if (compound is SclEnumeratorClauseBrace _n){
                 // Each alternative from the Enumerators matcher is passed through unchanged, so
                 // this yields exactly as many results as that matcher does.
-                foreach(var item_1 in EnumeratorsPropMatcher.MultiMatchCompound(_.Enumerators, curBs, ctxt))
+                foreach(var item_1 in EnumeratorsPropMatcher.MultiMatchCompound(_n.Enumerators, curBs, ctxt))
                 {
                     curBs = item_1;
                     yield return curBs;
@@ -155,11 +153,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
         }
         public override IMatchResult Match(ICompound compound)
         {
-            if (compound is SclEnumeratorClausePar _)
+            if (compound is SclEnumeratorClausePar _n)
             {
                 var result = new MatchResult(true);
                 IMatchResult currentResult;
-                currentResult = EnumeratorsPropMatcher.MatchCompound(_.Enumerators);
+                currentResult = EnumeratorsPropMatcher.MatchCompound(_n.Enumerators);
                 if (!currentResult.Success) return currentResult;
                 result = result.Combine(currentResult);
                 return result;
@@ -169,8 +167,8 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
         public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
         {
             var curBs = currBs;
-            if (compound is SclEnumeratorClausePar _){
-                foreach(var item_1 in EnumeratorsPropMatcher.MultiMatchCompound(_.Enumerators, curBs, ctxt))
+            if (compound is SclEnumeratorClausePar _n){
+                foreach(var item_1 in EnumeratorsPropMatcher.MultiMatchCompound(_n.Enumerators, curBs, ctxt))
                 {
                     curBs = item_1;
                     yield return curBs;
@@ -210,21 +208,21 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
         }
         public override IMatchResult Match(ICompound compound)
         {
-            if (compound is SclForExpr1 _)
+            if (compound is SclForExpr1 _n)
             {
                 var result = new MatchResult(true);
                 IMatchResult currentResult;
-                currentResult = EnumeratorClausePropMatcher.MatchCompound(_.EnumeratorClause);
+                currentResult = EnumeratorClausePropMatcher.MatchCompound(_n.EnumeratorClause);
                 if (!currentResult.Success) return currentResult;
                 result = result.Combine(currentResult);
                 // The optional yield is matched by presence. If the node has a yield and the
                 // pattern specifies one, the inner matcher decides. If neither has one, it
                 // succeeds with no bindings. If exactly one side has it, it fails.
-                if (_.Yield.HasValue && YieldPropMatcher.Specified)
+                if (_n.Yield.HasValue && YieldPropMatcher.Specified)
                 {
-                    currentResult = YieldPropMatcher.Matcher.MatchAtom(_.Yield.Value);
+                    currentResult = YieldPropMatcher.Matcher.MatchAtom(_n.Yield.Value);
                 }
-                else if (!_.Yield.HasValue && !YieldPropMatcher.Specified)
+                else if (!_n.Yield.HasValue && !YieldPropMatcher.Specified)
                 {
                     currentResult = new MatchResult(true);
                 }
@@ -235,7 +233,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                 // A yield mismatch returns before the body expression is examined.
                 if (!currentResult.Success) return currentResult;
                 result = result.Combine(currentResult);
-                currentResult = ExprPropMatcher.MatchCompound(_.Expr);
+                currentResult = ExprPropMatcher.MatchCompound(_n.Expr);
                 if (!currentResult.Success) return currentResult;
                 result = result.Combine(currentResult);
                 return result;
@@ -245,21 +243,21 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
         public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
         {
             var curBs = currBs;
-            if (compound is SclForExpr1 _){
+            if (compound is SclForExpr1 _n){
                 // The results are the nested cross product of enumerator-clause, yield and body
                 // alternatives, in that order.
-                foreach(var item_1 in EnumeratorClausePropMatcher.MultiMatchCompound(_.EnumeratorClause, curBs, ctxt))
+                foreach(var item_1 in EnumeratorClausePropMatcher.MultiMatchCompound(_n.EnumeratorClause, curBs, ctxt))
                 {
                     curBs = item_1;
                     IEnumerable<IMatchResult> matchList = null;
                     // This uses the same presence rule as Match. When both yields are absent, the
                     // current bindings are passed through as a single result so the body loop
                     // still runs once.
-                    if (_.Yield.HasValue && YieldPropMatcher.Specified)
+                    if (_n.Yield.HasValue && YieldPropMatcher.Specified)
                     {
-                        matchList = YieldPropMatcher.Matcher.MultiMatchAtom(_.Yield.Value, curBs, ctxt);
+                        matchList = YieldPropMatcher.Matcher.MultiMatchAtom(_n.Yield.Value, curBs, ctxt);
                     }
-                    else if (!_.Yield.HasValue && !YieldPropMatcher.Specified)
+                    else if (!_n.Yield.HasValue && !YieldPropMatcher.Specified)
                     {
                         matchList = MatchResult.SingleElementSequence(curBs);
                     }
@@ -273,7 +271,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     foreach(var item_2 in matchList)
                     {
                         curBs = item_2;
-                        foreach(var item_3 in ExprPropMatcher.MultiMatchCompound(_.Expr, curBs, ctxt))
+                        foreach(var item_3 in ExprPropMatcher.MultiMatchCompound(_n.Expr, curBs, ctxt))
                         {
                             curBs = item_3;
                             yield return curBs;
@@ -324,14 +322,14 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
         }
         public override IMatchResult Match(ICompound compound)
         {
-            if (compound is SclElseClause _)
+            if (compound is SclElseClause _n)
             {
                 var result = new MatchResult(true);
                 IMatchResult currentResult;
-                currentResult = SemiPropMatcher.MatchAtom(_.Semi);
+                currentResult = SemiPropMatcher.MatchAtom(_n.Semi);
                 if (!currentResult.Success) return currentResult;
                 result = result.Combine(currentResult);
-                currentResult = ExprPropMatcher.MatchCompound(_.Expr);
+                currentResult = ExprPropMatcher.MatchCompound(_n.Expr);
                 if (!currentResult.Success) return currentResult;
                 result = result.Combine(currentResult);
                 return result;
@@ -341,13 +339,13 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
         public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
         {
             var curBs = currBs;
-            if (compound is SclElseClause _){
+            if (compound is SclElseClause _n){
                 // The results are the cross product of Semi alternatives and Expr alternatives,
                 // with Semi varying slowest.
-                foreach(var item_1 in SemiPropMatcher.MultiMatchAtom(_.Semi, curBs, ctxt))
+                foreach(var item_1 in SemiPropMatcher.MultiMatchAtom(_n.Semi, curBs, ctxt))
                 {
                     curBs = item_1;
-                    foreach(var item_2 in ExprPropMatcher.MultiMatchCompound(_.Expr, curBs, ctxt))
+                    foreach(var item_2 in ExprPropMatcher.MultiMatchCompound(_n.Expr, curBs, ctxt))
                     {
                         curBs = item_2;
                         yield return curBs;
@@ -395,23 +393,23 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
         }
         public override IMatchResult Match(ICompound compound)
         {
-            if (compound is SclIfExpr1 _)
+            if (compound is SclIfExpr1 _n)
             {
                 var result = new MatchResult(true);
                 IMatchResult currentResult;
-                currentResult = ConditionExprPropMatcher.MatchCompound(_.ConditionExpr);
+                currentResult = ConditionExprPropMatcher.MatchCompound(_n.ConditionExpr);
                 if (!currentResult.Success) return currentResult;
                 result = result.Combine(currentResult);
-                currentResult = ThenExprPropMatcher.MatchCompound(_.ThenExpr);
+                currentResult = ThenExprPropMatcher.MatchCompound(_n.ThenExpr);
                 if (!currentResult.Success) return currentResult;
                 result = result.Combine(currentResult);
                 // The else part follows the same rule as the yield: both present means the inner
                 // matcher decides, both absent means success, and a mismatch fails.
-                if (_.Else.HasValue && ElsePropMatcher.Specified)
+                if (_n.Else.HasValue && ElsePropMatcher.Specified)
                 {
-                    currentResult = ElsePropMatcher.Matcher.MatchCompound(_.Else.Value);
+                    currentResult = ElsePropMatcher.Matcher.MatchCompound(_n.Else.Value);
                 }
-                else if (!_.Else.HasValue && !ElsePropMatcher.Specified)
+                else if (!_n.Else.HasValue && !ElsePropMatcher.Specified)
                 {
                     currentResult = new MatchResult(true);
                 }
@@ -422,7 +420,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                 if (!currentResult.Success) return currentResult;
                 result = result.Combine(currentResult);
                 // Tail expressions are matched as a sequence starting at index 0.
-                currentResult = TailExprsPropMatcher.Match(0, _.TailExprs);
+                currentResult = TailExprsPropMatcher.Match(0, _n.TailExprs);
                 if (!currentResult.Success) return currentResult;
                 result = result.Combine(currentResult);
                 return result;
@@ -436,21 +434,21 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
         public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
         {
             var curBs = currBs;
-            if (compound is SclIfExpr1 _){
-                foreach(var item_1 in ConditionExprPropMatcher.MultiMatchCompound(_.ConditionExpr, curBs, ctxt))
+            if (compound is SclIfExpr1 _n){
+                foreach(var item_1 in ConditionExprPropMatcher.MultiMatchCompound(_n.ConditionExpr, curBs, ctxt))
                 {
                     curBs = item_1;
-                    foreach(var item_2 in ThenExprPropMatcher.MultiMatchCompound(_.ThenExpr, curBs, ctxt))
+                    foreach(var item_2 in ThenExprPropMatcher.MultiMatchCompound(_n.ThenExpr, curBs, ctxt))
                     {
                         curBs = item_2;
                         IEnumerable<IMatchResult> matchList = null;
                         // The else presence check sits inside the then loop but depends only on
                         // the node and the pattern, so its outcome is the same on every pass.
-                        if (_.Else.HasValue && ElsePropMatcher.Specified)
+                        if (_n.Else.HasValue && ElsePropMatcher.Specified)
                         {
-                            matchList = ElsePropMatcher.Matcher.MultiMatchCompound(_.Else.Value, curBs, ctxt);
+                            matchList = ElsePropMatcher.Matcher.MultiMatchCompound(_n.Else.Value, curBs, ctxt);
                         }
-                        else if (!_.Else.HasValue && !ElsePropMatcher.Specified)
+                        else if (!_n.Else.HasValue && !ElsePropMatcher.Specified)
                         {
                             // Passes the current bindings through as the only else alternative, so
                             // the tail loop still runs when both sides lack an else.
@@ -465,7 +463,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                         foreach(var item_3 in matchList)
                         {
                             curBs = item_3;
-                            foreach(var item_4 in TailExprsPropMatcher.MultiMatch(0, _.TailExprs, curBs, ctxt))
+                            foreach(var item_4 in TailExprsPropMatcher.MultiMatch(0, _n.TailExprs, curBs, ctxt))
                             {
                                 curBs = item_4;
                                 yield return curBs;
@@ -522,14 +520,14 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
         }
         public override IMatchResult Match(ICompound compound)
         {
-            if (compound is SclExpr1PostfixAscription _)
+            if (compound is SclExpr1PostfixAscription _n)
             {
                 var result = new MatchResult(true);
                 IMatchResult currentResult;
-                currentResult = PostfixExprPropMatcher.MatchCompound(_.PostfixExpr);
+                currentResult = PostfixExprPropMatcher.MatchCompound(_n.PostfixExpr);
                 if (!currentResult.Success) return currentResult;
                 result = result.Combine(currentResult);
-                currentResult = AscriptionPropMatcher.MatchCompound(_.Ascription);
+                currentResult = AscriptionPropMatcher.MatchCompound(_n.Ascription);
                 if (!currentResult.Success) return currentResult;
                 result = result.Combine(currentResult);
                 return result;
@@ -539,13 +537,13 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
         public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
         {
             var curBs = currBs;
-            if (compound is SclExpr1PostfixAscription _){
+            if (compound is SclExpr1PostfixAscription _n){
                 // The results are the cross product of PostfixExpr and Ascription alternatives,
                 // with PostfixExpr varying slowest.
-                foreach(var item_1 in PostfixExprPropMatcher.MultiMatchCompound(_.PostfixExpr, curBs, ctxt))
+                foreach(var item_1 in PostfixExprPropMatcher.MultiMatchCompound(_n.PostfixExpr, curBs, ctxt))
                 {
                     curBs = item_1;
-                    foreach(var item_2 in AscriptionPropMatcher.MultiMatchCompound(_.Ascription, curBs, ctxt))
+                    foreach(var item_2 in AscriptionPropMatcher.MultiMatchCompound(_n.Ascription, curBs, ctxt))
                     {
                         curBs = item_2;
                         yield return curBs;
@@ -587,11 +585,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
         }
         public override IMatchResult Match(ICompound compound)
         {
-            if (compound is SclExpr1PostfixExpr _)
+            if (compound is SclExpr1PostfixExpr _n)
             {
                 var result = new MatchResult(true);
                 IMatchResult currentResult;
-                currentResult = PostfixExprPropMatcher.MatchCompound(_.PostfixExpr);
+                currentResult = PostfixExprPropMatcher.MatchCompound(_n.PostfixExpr);
                 if (!currentResult.Success) return currentResult;
                 result = result.Combine(currentResult);
                 return result;
@@ -601,9 +599,9 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
         public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
         {
             var curBs = currBs;
-            if (compound is SclExpr1PostfixExpr _){
+            if (compound is SclExpr1PostfixExpr _n){
                 // Each PostfixExpr alternative is passed through unchanged.
-                foreach(var item_1 in PostfixExprPropMatcher.MultiMatchCompound(_.PostfixExpr, curBs, ctxt))
+                foreach(var item_1 in PostfixExprPropMatcher.MultiMatchCompound(_n.PostfixExpr, curBs, ctxt))
                 {
                     curBs = item_1;
                     yield return curBs;
@@ -641,14 +639,14 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
         }
         public override IMatchResult Match(ICompound compound)
         {
-            if (compound is SclExpr1PostfixMatch _)
+            if (compound is SclExpr1PostfixMatch _n)
             {
                 var result = new MatchResult(true);
                 IMatchResult currentResult;
-                currentResult = PostfixExprPropMatcher.MatchCompound(_.PostfixExpr);
+                currentResult = PostfixExprPropMatcher.MatchCompound(_n.PostfixExpr);
                 if (!currentResult.Success) return currentResult;
                 result = result.Combine(currentResult);
-                currentResult = CaseClausesPropMatcher.MatchCompound(_.CaseClauses);
+                currentResult = CaseClausesPropMatcher.MatchCompound(_n.CaseClauses);
                 if (!currentResult.Success) return currentResult;
                 result = result.Combine(currentResult);
                 return result;
@@ -658,13 +656,13 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
         public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
         {
             var curBs = currBs;
-            if (compound is SclExpr1PostfixMatch _){
+            if (compound is SclExpr1PostfixMatch _n){
                 // The results are the cross product of scrutinee and CaseClauses alternatives,
                 // with the scrutinee varying slowest.
-                foreach(var item_1 in PostfixExprPropMatcher.MultiMatchCompound(_.PostfixExpr, curBs, ctxt))
+                foreach(var item_1 in PostfixExprPropMatcher.MultiMatchCompound(_n.PostfixExpr, curBs, ctxt))
                 {
                     curBs = item_1;
-                    foreach(var item_2 in CaseClausesPropMatcher.MultiMatchCompound(_.CaseClauses, curBs, ctxt))
+                    foreach(var item_2 in CaseClausesPropMatcher.MultiMatchCompound(_n.CaseClauses, curBs, ctxt))
                     {
                         curBs = item_2;
                         yield return curBs;

@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Matching.MatcherStores;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;

@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 using Zenletia.Common.AST;
-using Zenletia.Common.Reports.Messages;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.PropertyTraversal;
 using Snowflake.SnowConvert.Scala.AST.AMG;
 namespace Snowflake.SnowConvert.Scala.AST.AMG
 {
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class SclClassQualifierMatcher : BaseTypeMatcher
@@ -15,11 +12,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
             public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 var currBs_0 = currBs;
-                if (compound is SclClassQualifier _)
+                if (compound is SclClassQualifier _n)
                 {
                     // Every binding the Id matcher produces is yielded, so a caller can backtrack
                     // over alternatives; a node of any other type yields nothing.
-                    foreach (var currBs_1 in this.IdPropMatcher.MultiMatchAtom(_.Id, currBs_0, ctxt))
+                    foreach (var currBs_1 in this.IdPropMatcher.MultiMatchAtom(_n.Id, currBs_0, ctxt))
                     {
                         currBs_0 = currBs_1;
                         yield return currBs_0;
@@ -56,13 +53,13 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
             public override IMatchResult Match(ICompound compound)
             {
                 IMatchResult currentMatchResult;
-                if (compound is SclIds _)
+                if (compound is SclIds _n)
                 {
                     currentMatchResult = new MatchResult(true);
                     IMatchResult propertyResult;
                     // Sequence matching starts at index 0, so the pattern is applied to the whole
                     // Ids list from its start.
-                    propertyResult = IdsPropMatcher.Match(0, _.Ids);
+                    propertyResult = IdsPropMatcher.Match(0, _n.Ids);
                     if (!propertyResult.Success)
                     {
                         return propertyResult;
@@ -80,11 +77,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
             {
                 var currBs_0 = currBs;
                 // A node of any other type, or null, yields an empty sequence.
-                if (compound is SclIds _)
+                if (compound is SclIds _n)
                 {
                     // Each way the sequence matcher can fit the Ids list is yielded as a separate
                     // result; an empty enumeration means no fit.
-                    foreach (var currBs_1 in this.IdsPropMatcher.MultiMatch(0, _.Ids, currBs_0, ctxt))
+                    foreach (var currBs_1 in this.IdsPropMatcher.MultiMatch(0, _n.Ids, currBs_0, ctxt))
                     {
                         currBs_0 = currBs_1;
                         yield return currBs_0;
@@ -117,11 +114,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
             public override IMatchResult Match(ICompound compound)
             {
                 IMatchResult currentMatchResult;
-                if (compound is SclQualId _)
+                if (compound is SclQualId _n)
                 {
                     currentMatchResult = new MatchResult(true);
                     IMatchResult propertyResult;
-                    propertyResult = IdsPropMatcher.Match(0, _.Ids);
+                    propertyResult = IdsPropMatcher.Match(0, _n.Ids);
                     if (!propertyResult.Success)
                     {
                         return propertyResult;
@@ -138,9 +135,9 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
             public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 var currBs_0 = currBs;
-                if (compound is SclQualId _)
+                if (compound is SclQualId _n)
                 {
-                    foreach (var currBs_1 in this.IdsPropMatcher.MultiMatch(0, _.Ids, currBs_0, ctxt))
+                    foreach (var currBs_1 in this.IdsPropMatcher.MultiMatch(0, _n.Ids, currBs_0, ctxt))
                     {
                         currBs_0 = currBs_1;
                         yield return currBs_0;
@@ -173,11 +170,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
             public override IMatchResult Match(ICompound compound)
             {
                 IMatchResult currentMatchResult;
-                if (compound is SclStableId _)
+                if (compound is SclStableId _n)
                 {
                     currentMatchResult = new MatchResult(true);
                     IMatchResult propertyResult;
-                    propertyResult = PathsPropMatcher.Match(0, _.Paths);
+                    propertyResult = PathsPropMatcher.Match(0, _n.Paths);
                     if (!propertyResult.Success)
                     {
                         return propertyResult;
@@ -194,9 +191,9 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
             public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 var currBs_0 = currBs;
-                if (compound is SclStableId _)
+                if (compound is SclStableId _n)
                 {
-                    foreach (var currBs_1 in this.PathsPropMatcher.MultiMatch(0, _.Paths, currBs_0, ctxt))
+                    foreach (var currBs_1 in this.PathsPropMatcher.MultiMatch(0, _n.Paths, currBs_0, ctxt))
                     {
                         currBs_0 = currBs_1;
                         yield return currBs_0;
@@ -243,7 +240,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
             public override IMatchResult Match(ICompound compound)
             {
                 IMatchResult currentMatchResult;
-                if (compound is SclClassParam _)
+                if (compound is SclClassParam _n)
                 {
                     // The result starts as success and each property result is combined into it,
                     // so a node with all properties matching returns the union of what each
@@ -253,13 +250,13 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     // Properties are checked in declaration order and the first failure is
                     // returned as it is, so the caller gets that property's result instead of a
                     // generic failure and the later properties are not examined.
-                    propertyResult = AnnotationPropMatcher.Match(0, _.Annotation);
+                    propertyResult = AnnotationPropMatcher.Match(0, _n.Annotation);
                     if (!propertyResult.Success)
                     {
                         return propertyResult;
                     }
                     currentMatchResult = currentMatchResult.Combine(propertyResult);
-                    propertyResult = ModifierPropMatcher.Match(0, _.Modifier);
+                    propertyResult = ModifierPropMatcher.Match(0, _n.Modifier);
                     if (!propertyResult.Success)
                     {
                         return propertyResult;
@@ -268,11 +265,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     // An optional property matches only when presence agrees on both sides: a
                     // value with a specified matcher is checked by that matcher, an absent value
                     // with an unspecified matcher succeeds, and any mix of the two fails.
-                    if (_.ValOrVar.HasValue && this.ValOrVarPropMatcher.Specified)
+                    if (_n.ValOrVar.HasValue && this.ValOrVarPropMatcher.Specified)
                     {
-                        propertyResult = ValOrVarPropMatcher.Matcher.MatchAtom(_.ValOrVar.Value);
+                        propertyResult = ValOrVarPropMatcher.Matcher.MatchAtom(_n.ValOrVar.Value);
                     }
-                    else if (_.ValOrVar.HasValue == false && this.ValOrVarPropMatcher.Specified == false)
+                    else if (_n.ValOrVar.HasValue == false && this.ValOrVarPropMatcher.Specified == false)
                     {
                         propertyResult = new MatchResult(true);
                     }
@@ -285,7 +282,7 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                         return propertyResult;
                     }
                     currentMatchResult = currentMatchResult.Combine(propertyResult);
-                    propertyResult = IdPropMatcher.MatchAtom(_.Id);
+                    propertyResult = IdPropMatcher.MatchAtom(_n.Id);
                     if (!propertyResult.Success)
                     {
                         return propertyResult;
@@ -293,17 +290,17 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     currentMatchResult = currentMatchResult.Combine(propertyResult);
                     // ParamType is matched as a compound node while Id is matched as an atom, so
                     // the two matchers must be built for those kinds.
-                    propertyResult = ParamTypePropMatcher.MatchCompound(_.ParamType);
+                    propertyResult = ParamTypePropMatcher.MatchCompound(_n.ParamType);
                     if (!propertyResult.Success)
                     {
                         return propertyResult;
                     }
                     currentMatchResult = currentMatchResult.Combine(propertyResult);
-                    if (_.AssignExpr.HasValue && this.AssignExprPropMatcher.Specified)
+                    if (_n.AssignExpr.HasValue && this.AssignExprPropMatcher.Specified)
                     {
-                        propertyResult = AssignExprPropMatcher.Matcher.MatchCompound(_.AssignExpr.Value);
+                        propertyResult = AssignExprPropMatcher.Matcher.MatchCompound(_n.AssignExpr.Value);
                     }
-                    else if (_.AssignExpr.HasValue == false && this.AssignExprPropMatcher.Specified == false)
+                    else if (_n.AssignExpr.HasValue == false && this.AssignExprPropMatcher.Specified == false)
                     {
                         propertyResult = new MatchResult(true);
                     }
@@ -329,30 +326,30 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
             public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 var currBs_0 = currBs;
-                if (compound is SclClassParam _)
+                if (compound is SclClassParam _n)
                 {
                     // Each nesting level enumerates every alternative of one property, in
                     // declaration order, given the bindings from the level above; the number of
                     // results yielded is the product of the alternatives per level, for example 2
                     // annotation splits times 3 modifier splits gives up to 6.
-                    foreach (var currBs_1 in this.AnnotationPropMatcher.MultiMatch(0, _.Annotation, currBs_0, ctxt))
+                    foreach (var currBs_1 in this.AnnotationPropMatcher.MultiMatch(0, _n.Annotation, currBs_0, ctxt))
                     {
                         // currBs_0 is overwritten at each level, so the deeper matchers always
                         // extend the latest binding set rather than the one the method was called
                         // with.
                         currBs_0 = currBs_1;
-                        foreach (var currBs_2 in this.ModifierPropMatcher.MultiMatch(0, _.Modifier, currBs_0, ctxt))
+                        foreach (var currBs_2 in this.ModifierPropMatcher.MultiMatch(0, _n.Modifier, currBs_0, ctxt))
                         {
                             currBs_0 = currBs_2;
                             IEnumerable<IMatchResult> enumResult;
-                            if (_.ValOrVar.HasValue && this.ValOrVarPropMatcher.Specified)
+                            if (_n.ValOrVar.HasValue && this.ValOrVarPropMatcher.Specified)
                             {
                                 // The bindings accumulated from the annotation and modifier
                                 // matches are passed in, so a name bound earlier must agree with
                                 // what ValOrVar binds here.
-                                enumResult = ValOrVarPropMatcher.Matcher.MultiMatchAtom(_.ValOrVar.Value, currBs_0, ctxt);
+                                enumResult = ValOrVarPropMatcher.Matcher.MultiMatchAtom(_n.ValOrVar.Value, currBs_0, ctxt);
                             }
-                            else if (_.ValOrVar.HasValue == false && this.ValOrVarPropMatcher.Specified == false)
+                            else if (_n.ValOrVar.HasValue == false && this.ValOrVarPropMatcher.Specified == false)
                             {
                                 // When both sides are absent, the current bindings pass through
                                 // unchanged as exactly one result, so the nested loops below still
@@ -371,18 +368,18 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                             foreach (var currBs_3 in enumResult)
                             {
                                 currBs_0 = currBs_3;
-                                foreach (var currBs_4 in this.IdPropMatcher.MultiMatchAtom(_.Id, currBs_0, ctxt))
+                                foreach (var currBs_4 in this.IdPropMatcher.MultiMatchAtom(_n.Id, currBs_0, ctxt))
                                 {
                                     currBs_0 = currBs_4;
-                                    foreach (var currBs_5 in this.ParamTypePropMatcher.MultiMatchCompound(_.ParamType, currBs_0, ctxt))
+                                    foreach (var currBs_5 in this.ParamTypePropMatcher.MultiMatchCompound(_n.ParamType, currBs_0, ctxt))
                                     {
                                         currBs_0 = currBs_5;
                                         IEnumerable<IMatchResult> enumResult_0;
-                                        if (_.AssignExpr.HasValue && this.AssignExprPropMatcher.Specified)
+                                        if (_n.AssignExpr.HasValue && this.AssignExprPropMatcher.Specified)
                                         {
-                                            enumResult_0 = AssignExprPropMatcher.Matcher.MultiMatchCompound(_.AssignExpr.Value, currBs_0, ctxt);
+                                            enumResult_0 = AssignExprPropMatcher.Matcher.MultiMatchCompound(_n.AssignExpr.Value, currBs_0, ctxt);
                                         }
-                                        else if (_.AssignExpr.HasValue == false && this.AssignExprPropMatcher.Specified == false)
+                                        else if (_n.AssignExpr.HasValue == false && this.AssignExprPropMatcher.Specified == false)
                                         {
                                             enumResult_0 = MatchResult.SingleElementSequence(currBs_0);
                                         }
@@ -469,18 +466,18 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
             public override IMatchResult Match(ICompound compound)
             {
                 IMatchResult currentMatchResult;
-                if (compound is SclClassParamClause _)
+                if (compound is SclClassParamClause _n)
                 {
                     currentMatchResult = new MatchResult(true);
                     IMatchResult propertyResult;
                     // The same presence rule as for other optional properties applies: present
                     // value with specified matcher, or absent with unspecified; anything else
                     // fails.
-                    if (_.ClassParams.HasValue && this.ClassParamsPropMatcher.Specified)
+                    if (_n.ClassParams.HasValue && this.ClassParamsPropMatcher.Specified)
                     {
-                        propertyResult = ClassParamsPropMatcher.Matcher.MatchCompound(_.ClassParams.Value);
+                        propertyResult = ClassParamsPropMatcher.Matcher.MatchCompound(_n.ClassParams.Value);
                     }
-                    else if (_.ClassParams.HasValue == false && this.ClassParamsPropMatcher.Specified == false)
+                    else if (_n.ClassParams.HasValue == false && this.ClassParamsPropMatcher.Specified == false)
                     {
                         propertyResult = new MatchResult(true);
                     }
@@ -504,14 +501,14 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
             public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 var currBs_0 = currBs;
-                if (compound is SclClassParamClause _)
+                if (compound is SclClassParamClause _n)
                 {
                     IEnumerable<IMatchResult> enumResult;
-                    if (_.ClassParams.HasValue && this.ClassParamsPropMatcher.Specified)
+                    if (_n.ClassParams.HasValue && this.ClassParamsPropMatcher.Specified)
                     {
-                        enumResult = ClassParamsPropMatcher.Matcher.MultiMatchCompound(_.ClassParams.Value, currBs_0, ctxt);
+                        enumResult = ClassParamsPropMatcher.Matcher.MultiMatchCompound(_n.ClassParams.Value, currBs_0, ctxt);
                     }
-                    else if (_.ClassParams.HasValue == false && this.ClassParamsPropMatcher.Specified == false)
+                    else if (_n.ClassParams.HasValue == false && this.ClassParamsPropMatcher.Specified == false)
                     {
                         enumResult = MatchResult.SingleElementSequence(currBs_0);
                     }
@@ -557,11 +554,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
             public override IMatchResult Match(ICompound compound)
             {
                 IMatchResult currentMatchResult;
-                if (compound is SclClassParamClauses _)
+                if (compound is SclClassParamClauses _n)
                 {
                     currentMatchResult = new MatchResult(true);
                     IMatchResult propertyResult;
-                    propertyResult = ClassParamClausePropMatcher.Match(0, _.ClassParamClause);
+                    propertyResult = ClassParamClausePropMatcher.Match(0, _n.ClassParamClause);
                     if (!propertyResult.Success)
                     {
                         return propertyResult;
@@ -569,11 +566,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     currentMatchResult = currentMatchResult.Combine(propertyResult);
                     // ImplicitClassParams follows the presence rule: both present or both absent,
                     // otherwise the match fails.
-                    if (_.ImplicitClassParams.HasValue && this.ImplicitClassParamsPropMatcher.Specified)
+                    if (_n.ImplicitClassParams.HasValue && this.ImplicitClassParamsPropMatcher.Specified)
                     {
-                        propertyResult = ImplicitClassParamsPropMatcher.Matcher.MatchCompound(_.ImplicitClassParams.Value);
+                        propertyResult = ImplicitClassParamsPropMatcher.Matcher.MatchCompound(_n.ImplicitClassParams.Value);
                     }
-                    else if (_.ImplicitClassParams.HasValue == false && this.ImplicitClassParamsPropMatcher.Specified == false)
+                    else if (_n.ImplicitClassParams.HasValue == false && this.ImplicitClassParamsPropMatcher.Specified == false)
                     {
                         propertyResult = new MatchResult(true);
                     }
@@ -597,17 +594,17 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
             public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 var currBs_0 = currBs;
-                if (compound is SclClassParamClauses _)
+                if (compound is SclClassParamClauses _n)
                 {
-                    foreach (var currBs_1 in this.ClassParamClausePropMatcher.MultiMatch(0, _.ClassParamClause, currBs_0, ctxt))
+                    foreach (var currBs_1 in this.ClassParamClausePropMatcher.MultiMatch(0, _n.ClassParamClause, currBs_0, ctxt))
                     {
                         currBs_0 = currBs_1;
                         IEnumerable<IMatchResult> enumResult;
-                        if (_.ImplicitClassParams.HasValue && this.ImplicitClassParamsPropMatcher.Specified)
+                        if (_n.ImplicitClassParams.HasValue && this.ImplicitClassParamsPropMatcher.Specified)
                         {
-                            enumResult = ImplicitClassParamsPropMatcher.Matcher.MultiMatchCompound(_.ImplicitClassParams.Value, currBs_0, ctxt);
+                            enumResult = ImplicitClassParamsPropMatcher.Matcher.MultiMatchCompound(_n.ImplicitClassParams.Value, currBs_0, ctxt);
                         }
-                        else if (_.ImplicitClassParams.HasValue == false && this.ImplicitClassParamsPropMatcher.Specified == false)
+                        else if (_n.ImplicitClassParams.HasValue == false && this.ImplicitClassParamsPropMatcher.Specified == false)
                         {
                             enumResult = MatchResult.SingleElementSequence(currBs_0);
                         }
@@ -659,11 +656,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
             public override IMatchResult Match(ICompound compound)
             {
                 IMatchResult currentMatchResult;
-                if (compound is SclClassParams _)
+                if (compound is SclClassParams _n)
                 {
                     currentMatchResult = new MatchResult(true);
                     IMatchResult propertyResult;
-                    propertyResult = ClassParamSeqPropMatcher.Match(0, _.ClassParamSeq);
+                    propertyResult = ClassParamSeqPropMatcher.Match(0, _n.ClassParamSeq);
                     if (!propertyResult.Success)
                     {
                         return propertyResult;
@@ -671,11 +668,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     currentMatchResult = currentMatchResult.Combine(propertyResult);
                     // NewLine follows the presence rule: both present or both absent, otherwise
                     // the match fails.
-                    if (_.NewLine.HasValue && this.NewLinePropMatcher.Specified)
+                    if (_n.NewLine.HasValue && this.NewLinePropMatcher.Specified)
                     {
-                        propertyResult = NewLinePropMatcher.Matcher.MatchAtom(_.NewLine.Value);
+                        propertyResult = NewLinePropMatcher.Matcher.MatchAtom(_n.NewLine.Value);
                     }
-                    else if (_.NewLine.HasValue == false && this.NewLinePropMatcher.Specified == false)
+                    else if (_n.NewLine.HasValue == false && this.NewLinePropMatcher.Specified == false)
                     {
                         propertyResult = new MatchResult(true);
                     }
@@ -699,17 +696,17 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
             public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 var currBs_0 = currBs;
-                if (compound is SclClassParams _)
+                if (compound is SclClassParams _n)
                 {
-                    foreach (var currBs_1 in this.ClassParamSeqPropMatcher.MultiMatch(0, _.ClassParamSeq, currBs_0, ctxt))
+                    foreach (var currBs_1 in this.ClassParamSeqPropMatcher.MultiMatch(0, _n.ClassParamSeq, currBs_0, ctxt))
                     {
                         currBs_0 = currBs_1;
                         IEnumerable<IMatchResult> enumResult;
-                        if (_.NewLine.HasValue && this.NewLinePropMatcher.Specified)
+                        if (_n.NewLine.HasValue && this.NewLinePropMatcher.Specified)
                         {
-                            enumResult = NewLinePropMatcher.Matcher.MultiMatchAtom(_.NewLine.Value, currBs_0, ctxt);
+                            enumResult = NewLinePropMatcher.Matcher.MultiMatchAtom(_n.NewLine.Value, currBs_0, ctxt);
                         }
-                        else if (_.NewLine.HasValue == false && this.NewLinePropMatcher.Specified == false)
+                        else if (_n.NewLine.HasValue == false && this.NewLinePropMatcher.Specified == false)
                         {
                             enumResult = MatchResult.SingleElementSequence(currBs_0);
                         }
@@ -759,13 +756,13 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
             public override IMatchResult Match(ICompound compound)
             {
                 IMatchResult currentMatchResult;
-                if (compound is SclImplicitClassParams _)
+                if (compound is SclImplicitClassParams _n)
                 {
                     currentMatchResult = new MatchResult(true);
                     IMatchResult propertyResult;
                     // ClassParams is required on this node, so its matcher is applied directly
                     // with no presence check.
-                    propertyResult = ClassParamsPropMatcher.MatchCompound(_.ClassParams);
+                    propertyResult = ClassParamsPropMatcher.MatchCompound(_n.ClassParams);
                     if (!propertyResult.Success)
                     {
                         return propertyResult;
@@ -782,10 +779,10 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
             public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
             {
                 var currBs_0 = currBs;
-                if (compound is SclImplicitClassParams _)
+                if (compound is SclImplicitClassParams _n)
                 {
                     // Every result of the nested ClassParams matcher is passed through unchanged.
-                    foreach (var currBs_1 in this.ClassParamsPropMatcher.MultiMatchCompound(_.ClassParams, currBs_0, ctxt))
+                    foreach (var currBs_1 in this.ClassParamsPropMatcher.MultiMatchCompound(_n.ClassParams, currBs_0, ctxt))
                     {
                         currBs_0 = currBs_1;
                         yield return currBs_0;

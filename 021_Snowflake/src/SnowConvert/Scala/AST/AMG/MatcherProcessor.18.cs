@@ -6,7 +6,6 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG {
 	using System.Text;
 	using System.Text.RegularExpressions;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.CoreAST;
 	using Zenletia.Common.Tools.Matching;
 
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor {

@@ -7,7 +7,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using ASTSynthesisAST = global::Zenletia.Common.AST;
 using MatchAST = global::Zenletia.Common.Tools.Matching;
-using SnowflakeSnowConvertScalaAST_AMG = global::Snowflake.SnowConvert.Scala.AST.AMG;
+using SnowflakeSnowConvertScalaAST_AMG = global::Snowflake.SnowConvert.Scala.AST;
 
 namespace Snowflake.SnowConvert.Scala.AST.AMG
 {

@@ -8,7 +8,6 @@ using Snowflake.SnowConvert.Scala.AST;
 
 namespace Snowflake.SnowConvert.Scala.AST.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class SclImportExprImportSelectorMatcher : BaseTypeMatcher

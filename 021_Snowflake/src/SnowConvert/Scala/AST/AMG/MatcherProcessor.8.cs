@@ -46,13 +46,13 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     // option matcher is Specified, or the node has no value and the matcher is not
                     // Specified. Any mismatch fails, so an unspecified matcher rejects a node that
                     // has a value instead of treating it as a wildcard.
-                    if (typedC.ColonType != null && ColonTypePropMatcher.Specified)
+                    if (typedC.ColonType.HasValue && ColonTypePropMatcher.Specified)
                     {
                         // The value is unwrapped only on this branch, where the null check above
                         // has already passed.
                         propMatchResult = ColonTypePropMatcher.Matcher.MatchCompound(typedC.ColonType.Value);
                     }
-                    else if (typedC.ColonType == null && !ColonTypePropMatcher.Specified)
+                    else if (!typedC.ColonType.HasValue && !ColonTypePropMatcher.Specified)
                     {
                         propMatchResult = new MatchResult(true);
                     }
@@ -68,13 +68,13 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     
                     
                     
-                    if (typedC.Macro != null && MacroPropMatcher.Specified)
+                    if (typedC.Macro.HasValue && MacroPropMatcher.Specified)
                     {
                         // Macro is matched with MatchAtom, not MatchCompound, so the matcher
                         // compares it as a leaf value rather than walking a subtree.
                         propMatchResult = MacroPropMatcher.Matcher.MatchAtom(typedC.Macro.Value);
                     }
-                    else if (typedC.Macro == null && !MacroPropMatcher.Specified)
+                    else if (!typedC.Macro.HasValue && !MacroPropMatcher.Specified)
                     {
                         propMatchResult = new MatchResult(true);
                     }
@@ -137,13 +137,13 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                         
                         IEnumerable<IMatchResult> bindings2;
                         
-                        if (typedC.ColonType != null && ColonTypePropMatcher.Specified)
+                        if (typedC.ColonType.HasValue && ColonTypePropMatcher.Specified)
                         {
                             // The value is unwrapped only on this branch, where the null check
                             // above has already passed.
                             bindings2 = ColonTypePropMatcher.Matcher.MultiMatchCompound(typedC.ColonType.Value, bindings, ctxt);
                         }
-                        else if (typedC.ColonType == null && !ColonTypePropMatcher.Specified)
+                        else if (!typedC.ColonType.HasValue && !ColonTypePropMatcher.Specified)
                         {
                             // With the value absent and the matcher unspecified, the current
                             // bindings pass through unchanged as a single alternative.
@@ -164,11 +164,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                             
                             IEnumerable<IMatchResult> bindings4;
                             
-                            if (typedC.Macro != null && MacroPropMatcher.Specified)
+                            if (typedC.Macro.HasValue && MacroPropMatcher.Specified)
                             {
                                 bindings4 = MacroPropMatcher.Matcher.MultiMatchAtom(typedC.Macro.Value, bindings, ctxt);
                             }
-                            else if (typedC.Macro == null && !MacroPropMatcher.Specified)
+                            else if (!typedC.Macro.HasValue && !MacroPropMatcher.Specified)
                             {
                                 bindings4 = MatchResult.SingleElementSequence(bindings);
                             }
@@ -517,11 +517,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     
                     // Fails when the clause is present but the matcher is not Specified, and also
                     // when the clause is absent but the matcher is Specified.
-                    if (typedC.TypeParamClause != null && TypeParamClausePropMatcher.Specified)
+                    if (typedC.TypeParamClause.HasValue && TypeParamClausePropMatcher.Specified)
                     {
                         propMatchResult = TypeParamClausePropMatcher.Matcher.MatchCompound(typedC.TypeParamClause.Value);
                     }
-                    else if (typedC.TypeParamClause == null && !TypeParamClausePropMatcher.Specified)
+                    else if (!typedC.TypeParamClause.HasValue && !TypeParamClausePropMatcher.Specified)
                     {
                         propMatchResult = new MatchResult(true);
                     }
@@ -546,11 +546,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     
                     
                     
-                    if (typedC.AccessModifier != null && AccessModifierPropMatcher.Specified)
+                    if (typedC.AccessModifier.HasValue && AccessModifierPropMatcher.Specified)
                     {
                         propMatchResult = AccessModifierPropMatcher.Matcher.MatchCompound(typedC.AccessModifier.Value);
                     }
-                    else if (typedC.AccessModifier == null && !AccessModifierPropMatcher.Specified)
+                    else if (!typedC.AccessModifier.HasValue && !AccessModifierPropMatcher.Specified)
                     {
                         propMatchResult = new MatchResult(true);
                     }
@@ -568,11 +568,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     
                     // The same presence rule applies here, so an unspecified matcher also rejects
                     // a class that has parameter clauses.
-                    if (typedC.ClassParamClauses != null && ClassParamClausesPropMatcher.Specified)
+                    if (typedC.ClassParamClauses.HasValue && ClassParamClausesPropMatcher.Specified)
                     {
                         propMatchResult = ClassParamClausesPropMatcher.Matcher.MatchCompound(typedC.ClassParamClauses.Value);
                     }
-                    else if (typedC.ClassParamClauses == null && !ClassParamClausesPropMatcher.Specified)
+                    else if (!typedC.ClassParamClauses.HasValue && !ClassParamClausesPropMatcher.Specified)
                     {
                         propMatchResult = new MatchResult(true);
                     }
@@ -590,11 +590,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     
                     // ClassTemplateOpt is the last property checked, so any class that reaches
                     // this point has already passed the other five properties.
-                    if (typedC.ClassTemplateOpt != null && ClassTemplateOptPropMatcher.Specified)
+                    if (typedC.ClassTemplateOpt.HasValue && ClassTemplateOptPropMatcher.Specified)
                     {
                         propMatchResult = ClassTemplateOptPropMatcher.Matcher.MatchCompound(typedC.ClassTemplateOpt.Value);
                     }
-                    else if (typedC.ClassTemplateOpt == null && !ClassTemplateOptPropMatcher.Specified)
+                    else if (!typedC.ClassTemplateOpt.HasValue && !ClassTemplateOptPropMatcher.Specified)
                     {
                         propMatchResult = new MatchResult(true);
                     }
@@ -644,11 +644,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                         
                         IEnumerable<IMatchResult> bindings2;
                         
-                        if (typedC.TypeParamClause != null && TypeParamClausePropMatcher.Specified)
+                        if (typedC.TypeParamClause.HasValue && TypeParamClausePropMatcher.Specified)
                         {
                             bindings2 = TypeParamClausePropMatcher.Matcher.MultiMatchCompound(typedC.TypeParamClause.Value, bindings, ctxt);
                         }
-                        else if (typedC.TypeParamClause == null && !TypeParamClausePropMatcher.Specified)
+                        else if (!typedC.TypeParamClause.HasValue && !TypeParamClausePropMatcher.Specified)
                         {
                             bindings2 = MatchResult.SingleElementSequence(bindings);
                         }
@@ -672,11 +672,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                                 
                                 IEnumerable<IMatchResult> bindings5;
                                 
-                                if (typedC.AccessModifier != null && AccessModifierPropMatcher.Specified)
+                                if (typedC.AccessModifier.HasValue && AccessModifierPropMatcher.Specified)
                                 {
                                     bindings5 = AccessModifierPropMatcher.Matcher.MultiMatchCompound(typedC.AccessModifier.Value, bindings, ctxt);
                                 }
-                                else if (typedC.AccessModifier == null && !AccessModifierPropMatcher.Specified)
+                                else if (!typedC.AccessModifier.HasValue && !AccessModifierPropMatcher.Specified)
                                 {
                                     bindings5 = MatchResult.SingleElementSequence(bindings);
                                 }
@@ -694,11 +694,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                                     
                                     IEnumerable<IMatchResult> bindings7;
                                     
-                                    if (typedC.ClassParamClauses != null && ClassParamClausesPropMatcher.Specified)
+                                    if (typedC.ClassParamClauses.HasValue && ClassParamClausesPropMatcher.Specified)
                                     {
                                         bindings7 = ClassParamClausesPropMatcher.Matcher.MultiMatchCompound(typedC.ClassParamClauses.Value, bindings, ctxt);
                                     }
-                                    else if (typedC.ClassParamClauses == null && !ClassParamClausesPropMatcher.Specified)
+                                    else if (!typedC.ClassParamClauses.HasValue && !ClassParamClausesPropMatcher.Specified)
                                     {
                                         bindings7 = MatchResult.SingleElementSequence(bindings);
                                     }
@@ -715,11 +715,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                                         
                                         IEnumerable<IMatchResult> bindings9;
                                         
-                                        if (typedC.ClassTemplateOpt != null && ClassTemplateOptPropMatcher.Specified)
+                                        if (typedC.ClassTemplateOpt.HasValue && ClassTemplateOptPropMatcher.Specified)
                                         {
                                             bindings9 = ClassTemplateOptPropMatcher.Matcher.MultiMatchCompound(typedC.ClassTemplateOpt.Value, bindings, ctxt);
                                         }
-                                        else if (typedC.ClassTemplateOpt == null && !ClassTemplateOptPropMatcher.Specified)
+                                        else if (!typedC.ClassTemplateOpt.HasValue && !ClassTemplateOptPropMatcher.Specified)
                                         {
                                             bindings9 = MatchResult.SingleElementSequence(bindings);
                                         }
@@ -995,11 +995,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     
                     // Presence and Specified must agree. An absent EarlyDefs matches only an
                     // unspecified matcher.
-                    if (typedC.EarlyDefs != null && EarlyDefsPropMatcher.Specified)
+                    if (typedC.EarlyDefs.HasValue && EarlyDefsPropMatcher.Specified)
                     {
                         propMatchResult = EarlyDefsPropMatcher.Matcher.MatchCompound(typedC.EarlyDefs.Value);
                     }
-                    else if (typedC.EarlyDefs == null && !EarlyDefsPropMatcher.Specified)
+                    else if (!typedC.EarlyDefs.HasValue && !EarlyDefsPropMatcher.Specified)
                     {
                         propMatchResult = new MatchResult(true);
                     }
@@ -1025,11 +1025,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     
                     
                     // The same presence rule applies to TemplateBody.
-                    if (typedC.TemplateBody != null && TemplateBodyPropMatcher.Specified)
+                    if (typedC.TemplateBody.HasValue && TemplateBodyPropMatcher.Specified)
                     {
                         propMatchResult = TemplateBodyPropMatcher.Matcher.MatchCompound(typedC.TemplateBody.Value);
                     }
-                    else if (typedC.TemplateBody == null && !TemplateBodyPropMatcher.Specified)
+                    else if (!typedC.TemplateBody.HasValue && !TemplateBodyPropMatcher.Specified)
                     {
                         propMatchResult = new MatchResult(true);
                     }
@@ -1070,11 +1070,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                     
                     IEnumerable<IMatchResult> bindings1;
                     
-                    if (typedC.EarlyDefs != null && EarlyDefsPropMatcher.Specified)
+                    if (typedC.EarlyDefs.HasValue && EarlyDefsPropMatcher.Specified)
                     {
                         bindings1 = EarlyDefsPropMatcher.Matcher.MultiMatchCompound(typedC.EarlyDefs.Value, bindings, ctxt);
                     }
-                    else if (typedC.EarlyDefs == null && !EarlyDefsPropMatcher.Specified)
+                    else if (!typedC.EarlyDefs.HasValue && !EarlyDefsPropMatcher.Specified)
                     {
                         bindings1 = MatchResult.SingleElementSequence(bindings);
                     }
@@ -1096,11 +1096,11 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
                             
                             IEnumerable<IMatchResult> bindings4;
                             
-                            if (typedC.TemplateBody != null && TemplateBodyPropMatcher.Specified)
+                            if (typedC.TemplateBody.HasValue && TemplateBodyPropMatcher.Specified)
                             {
                                 bindings4 = TemplateBodyPropMatcher.Matcher.MultiMatchCompound(typedC.TemplateBody.Value, bindings, ctxt);
                             }
-                            else if (typedC.TemplateBody == null && !TemplateBodyPropMatcher.Specified)
+                            else if (!typedC.TemplateBody.HasValue && !TemplateBodyPropMatcher.Specified)
                             {
                                 bindings4 = MatchResult.SingleElementSequence(bindings);
                             }

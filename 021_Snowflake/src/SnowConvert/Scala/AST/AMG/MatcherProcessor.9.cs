@@ -3,7 +3,6 @@ namespace Snowflake.SnowConvert.Scala.AST.AMG
     using System.Collections.Generic;
     using System.Text;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Tools.AMG;
     using Zenletia.Common.Tools.Matching;
 
     public abstract partial class MatcherProcessor : BaseMatcherProcessor

@@ -2,20 +2,14 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
 using System.Collections.Immutable;
-using Zenletia.Common.Helpers;
 
 namespace Snowflake.SnowConvert.Scala.AST.AMG
 {
 	/// <summary>
 	/// Main class for the proccessor
 	/// </summary>
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
-		/// <summary>
-		/// public field Factory
-		/// </summary>
-		public ASTMatcherFactory Factory;
 
 		/// <summary>
 		/// Prepares the matcher for the accessModifierPrivateprocessor

@@ -1,12 +1,12 @@
 using System.Diagnostics.CodeAnalysis;
-using Snowflake.RalleRen.Databricks.AST;
+using Snowflake.SnowConvert.Databricks.AST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
 
-namespace Snowflake.RalleRen.Databricks.AST
+namespace Snowflake.SnowConvert.Databricks.AST
 {
     /// <summary>
     /// DbxMagicOtherElement compound.
@@ -399,7 +399,7 @@ namespace Snowflake.RalleRen.Databricks.AST
                     // the emitter supplies the quotes.
                     return  DbxEmit.Instance.MagicOtherElement(
                         command: command.GetValue(),
-                        comment: Comments);
+                        comments: Comments);
                 }
                 catch (System.ArgumentNullException e) {
                     // A null member from the emitter is rethrown as a missing-member error for
@@ -412,12 +412,10 @@ namespace Snowflake.RalleRen.Databricks.AST
         /// <summary>
         /// Default node factory.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private static Factory537 factory;
         /// <summary>
         /// Unique Key
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 638309937992756470;
     }
 }

@@ -1,12 +1,12 @@
 using System.Diagnostics.CodeAnalysis;
-using Snowflake.RalleRen.Databricks.AST;
+using Snowflake.SnowConvert.Databricks.AST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
 
-namespace Snowflake.RalleRen.Databricks.AST
+namespace Snowflake.SnowConvert.Databricks.AST
 {
     /// <summary>
     /// DbxMagicPythonElement compound.
@@ -413,7 +413,7 @@ namespace Snowflake.RalleRen.Databricks.AST
                     // supplies the quotes.
                     return  DbxEmit.Instance.MagicPythonElement(
                         command: command.GetValue(),
-                        comment: Comments);
+                        comments: Comments);
                 }
                 catch (System.ArgumentNullException e) {
                     // A null member reported by the emitter is turned into a missing-member error
@@ -426,12 +426,10 @@ namespace Snowflake.RalleRen.Databricks.AST
         /// <summary>
         /// Default node factory.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private static Factory538 factory;
         /// <summary>
         /// Unique Key
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 638309937992758120;
     }
 }

@@ -1,4 +1,4 @@
-namespace Snowflake.RalleRen.Jupyter.AST.AMG;
+namespace Snowflake.SnowConvert.Jupyter.AST.AMG;
 
 using System.Diagnostics.CodeAnalysis;
 
@@ -81,7 +81,7 @@ public class ASTMatcherFactory
     /// members rather than a single property matcher.
     /// </summary>
     public virtual IMatcher CreateJupyterCodeCellMatcher(
-        ISeqMatcher<Snowflake.RalleRen.Json.AST.JsonMember> MemberPropMatcher
+        ISeqMatcher<Snowflake.SnowConvert.Json.AST.JsonMember> MemberPropMatcher
     )
     {
         return new JupyterCodeCellMatcher(MemberPropMatcher);
@@ -126,7 +126,7 @@ public class ASTMatcherFactory
     /// Markdown cells are matched like code cells, by their JSON member sequence.
     /// </summary>
     public virtual IMatcher CreateJupyterMarkdownCellMatcher(
-        ISeqMatcher<Snowflake.RalleRen.Json.AST.JsonMember> MemberPropMatcher
+        ISeqMatcher<Snowflake.SnowConvert.Json.AST.JsonMember> MemberPropMatcher
     )
     {
         return new JupyterMarkdownCellMatcher(MemberPropMatcher);

@@ -5,10 +5,10 @@ using System.Threading;
 
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.PrettyPrinter;
-using Snowflake.RalleRen.Jupyter.AST;
-using static Snowflake.RalleRen.Jupyter.AST.JupyterPunctuator;
+using Snowflake.SnowConvert.Jupyter.AST;
+using static Snowflake.SnowConvert.Jupyter.AST.JupyterPunctuator;
 
-namespace Snowflake.RalleRen.Jupyter.Tools.PrettyPrinter;
+namespace Snowflake.SnowConvert.Jupyter.Tools.PrettyPrinter;
 
 /// <summary>
 /// Single printer for the "Jupyter" language, exported through MEF; callers are expected to use
@@ -77,10 +77,10 @@ public class JupyterPrettyPrinter : Zenletia.Common.Tools.PrettyPrinter.PrettyPr
     /// Above comments and below comments both end with an optional newline, so a comment block does
     /// not run into the code it sits next to.
     /// </summary>
-    private static readonly AstTemplate AboveCommentsTemplate = Template.NewSlot(default, default, OptNewLineOp, default, default, OptNewLineOp);
-    private static readonly AstTemplate BelowCommentsTemplate = Template.NewSlot(default, OptNewLineOp, default, default, default, OptNewLineOp);
-    private static readonly AstTemplate LeftCommentsTemplate = Template.NewSlot(default, default, [PrintOp.OptSpace], default, default, [PrintOp.OptSpace]);
-    private static readonly AstTemplate RightCommentsTemplate = Template.NewSlot(default, default, default, default, default, [PrintOp.OptSpace]);
+    private static readonly AstTemplate AboveCommentsTemplate = Template.NewSlot(default, default, OptNewLineOp, default, default, OptNewLineOp, default);
+    private static readonly AstTemplate BelowCommentsTemplate = Template.NewSlot(default, OptNewLineOp, default, default, default, OptNewLineOp, default);
+    private static readonly AstTemplate LeftCommentsTemplate = Template.NewSlot(default, default, [PrintOp.OptSpace], default, default, [PrintOp.OptSpace], default);
+    private static readonly AstTemplate RightCommentsTemplate = Template.NewSlot(default, default, default, default, default, [PrintOp.OptSpace], default);
     /// <summary>
     /// Read here only so that language services are initialised before this type's templates are
     /// used.

@@ -1,9 +1,9 @@
 using System.Diagnostics.CodeAnalysis;
-using Snowflake.RalleRen.Jupyter.AST;
+using Snowflake.SnowConvert.Jupyter.AST;
 using Zenletia.Common.Tools.PrettyPrinter;
 using System.ComponentModel.Composition;
 
-namespace Snowflake.RalleRen.Jupyter.Tools.PrettyPrinter;
+namespace Snowflake.SnowConvert.Jupyter.Tools.PrettyPrinter;
 
 /// <summary>
 /// Gives pretty-printer delegates the Jupyter node dispatch, bound to PrettyPrinterContext.

@@ -1,4 +1,3 @@
-using static Zenletia.Common.Tools.Matching.MatcherHelpers;
 using System;
 using System.Text;
 using System.Linq;
