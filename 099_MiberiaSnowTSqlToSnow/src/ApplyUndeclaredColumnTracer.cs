@@ -5,6 +5,7 @@ using System.Linq;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.TSqlToSnow.Utilities;
+using Zenletia.Common.AST;
 
 namespace Miberia.Snow.TSqlToSnow;
 

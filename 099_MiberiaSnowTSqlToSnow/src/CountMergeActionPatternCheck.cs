@@ -4,6 +4,7 @@ using Miberia.Transact.Sql.Ast;
 using System.Collections.Generic;
 using Miberia.Snow.Common;
 using System.ComponentModel.Composition;
+using Miberia.Snow.TSqlToSnow.Utils;
 
 namespace Miberia.Snow.TSqlToSnow
 {

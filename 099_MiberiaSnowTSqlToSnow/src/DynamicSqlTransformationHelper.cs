@@ -6,6 +6,7 @@ using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.DynamicSql;
 using Miberia.Snow.TSqlToSnow.Utilities;
 using System.ComponentModel.Composition;
+using Miberia.Snow.TSqlToSnow.Utilities.Scripts;
 
 namespace Miberia.Snow.TSqlToSnow
 {

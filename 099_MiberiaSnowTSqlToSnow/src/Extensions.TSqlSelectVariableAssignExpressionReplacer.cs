@@ -5,7 +5,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.TrackingIssues;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Snow.TSqlToSnow.XML;
 using Miberia.Transact.Sql.Ast;

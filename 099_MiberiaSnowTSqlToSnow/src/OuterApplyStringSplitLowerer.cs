@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.SnowFlake.Sql.Ast;

@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 
 using Miberia.AnsiSql.AST;
 using static Miberia.AnsiSql.AST.SqlEmitExt;
-using static Miberia.Snow.Common.SqlSpecificEmittingExt;
 using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.Procedure.SnowScript.Utils;
 using Miberia.SnowFlake.Sql.Ast;
@@ -12,7 +11,6 @@ using Zenletia.Common.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Issues;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.Transact.Ast;
 using Miberia.Transact.Sql.Ast;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;

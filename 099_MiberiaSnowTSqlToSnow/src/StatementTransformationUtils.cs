@@ -1,5 +1,4 @@
 using Miberia.AnsiSql.AST;
-using Miberia.Transact.Ast;
 using Miberia.Transact.Script.Ast;
 using Miberia.Transact.Sql.Ast;
 

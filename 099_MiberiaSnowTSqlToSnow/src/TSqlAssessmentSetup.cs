@@ -30,6 +30,6 @@ namespace Miberia.Snow.TSqlToSnow
 
         public override string SourceLanguage => "Transact";
 
-        protected override IList<(string Prefix, Type Type)> CustomLanguages { get; }
+        protected override IList<(string Prefix, Type ConstantType)> CustomLanguages { get; }
     }
 }

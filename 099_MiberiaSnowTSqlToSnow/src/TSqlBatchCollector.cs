@@ -1,15 +1,11 @@
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Utils;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
 using Miberia.Transact.Script.Ast;
 using Zenletia.Common.Tools.Composition;
 using SelveDor.Lineage;
-using Miberia.Transact.Script.Parser.TSql;
 using Zenletia.Common.AST;
-using Miberia.Snow.Assessment.Common;
-using Miberia.Snow.Assessment.Decorations.Metadata;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
 

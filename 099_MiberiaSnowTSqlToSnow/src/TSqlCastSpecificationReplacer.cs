@@ -3,18 +3,14 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Behaviors;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
-using Zenletia.Common.Tools.DataObjects;
 using Zenletia.Matchine.Runtime;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Extensions;
 using Miberia.Snow.Issues;
 using Miberia.Snow.TSqlToSnow.Utils;
-using Miberia.Transact.Ast;
 using Snowflake.SnowConvert.Testbed.Contracts;
 
 namespace Miberia.Snow.TSqlToSnow {

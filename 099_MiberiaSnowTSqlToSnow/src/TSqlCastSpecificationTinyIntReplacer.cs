@@ -2,27 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Behaviors;
 using Zenletia.Common.Tools.Composition;
-using Zenletia.Common.Tools.DataObjects;
-using Miberia.Snow.Constants.Settings;
-using Miberia.Snow.Constants.Helpers;
 using Zenletia.Matchine.Runtime;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Extensions;
 using Miberia.Snow.Issues;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Snowflake.SnowConvert.Testbed.Contracts;
 using Miberia.Assessment.AssessmentMode;
-using Miberia.Snow.Validations.TSql;
 using Miberia.SnowFlake.Sql.Ast;
-using Miberia.Transact.Ast;
 using Miberia.Transact.SymbolTable;
-using Snowflake.SnowConvert.Common.Extensions.TypeSystem.Conversions.SpecialCases;
-using Snowflake.SnowConvert.Common.Extensions.TypeSystem.Conversions.Conversion;
-using Snowflake.SnowConvert.Common.Extensions.TypeSystem.SnowTypes;
 
 namespace Miberia.Snow.TSqlToSnow {
   /// <summary>

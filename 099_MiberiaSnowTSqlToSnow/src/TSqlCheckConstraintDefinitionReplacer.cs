@@ -5,7 +5,6 @@ using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.Snow.Common;
-using Miberia.Transact.Sql.Ast.Extensions;
 
 namespace Miberia.Snow.TSqlToSnow
 {

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Interface;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;

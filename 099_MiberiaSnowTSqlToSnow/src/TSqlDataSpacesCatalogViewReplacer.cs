@@ -5,7 +5,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.AnsiToSnow.Extensions;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.Transact.Sql.Ast;

@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.Snow.AnsiToSnow.Extensions;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Replacers;
 using Miberia.Transact.Script.Ast;

@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.Common.SqlStatementProvider;
 
 namespace Miberia.Snow.TSqlToSnow;
 using Sql = AnsiSql.AST.SqlEmit;

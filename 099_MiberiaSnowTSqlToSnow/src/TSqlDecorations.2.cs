@@ -1,3 +1,4 @@
+using Miberia.Snow.TSqlToSnow.AgentJob;
 namespace Miberia.Snow.TSqlToSnow;
 
 using System.Collections.Generic;

@@ -1,15 +1,9 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.Common.SymbolTable.Symbols;
-using Miberia.Common.SymbolTable.Types.Schema;
 using Miberia.Snow.Common.Utils;
-using Miberia.Snow.Issues.Issues;
 using Miberia.Snow.TSqlToSnow;
 using Miberia.Snow.TSqlToSnow.DynamicSql;
-using Miberia.Snow.TSqlToSnow.LiteralAdaptation;
-using Miberia.Snow.TSqlToSnow.Metadata;
-using Miberia.Snow.TSqlToSnow.Statements;
 using Miberia.Snow.TSqlToSnow.Utilities;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.Script.Ast;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Zenletia.Common.AST;
-using Zenletia.Common.Utils;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common.Utils;
 using Miberia.Snow.Constants;

@@ -5,6 +5,7 @@ using Miberia.Snow.TSqlToSnow.SystemTables;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Snow.TSqlToSnow.Utils.ConstantTableVariable;
 using Miberia.Transact.Sql.Ast;
+using Miberia.Snow.TSqlToSnow.PreProcessRules;
 
 namespace Miberia.Snow.TSqlToSnow;
 

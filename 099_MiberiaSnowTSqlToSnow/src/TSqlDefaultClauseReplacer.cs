@@ -5,7 +5,6 @@ using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Issues;
 using Miberia.Snow.Common;
-using Miberia.Transact.Ast;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.SymbolTable.Extensions;
 using Miberia.AnsiSql.SymbolTable;

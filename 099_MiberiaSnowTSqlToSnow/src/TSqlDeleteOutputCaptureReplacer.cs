@@ -2,9 +2,9 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Issues;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Miberia.Transact.Script.Ast;
 using Miberia.Transact.Sql.Ast;
+using Miberia.Snow.TSqlToSnow.Utils;
 
 namespace Miberia.Snow.TSqlToSnow;
 

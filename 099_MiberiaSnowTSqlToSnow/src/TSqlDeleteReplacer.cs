@@ -7,7 +7,6 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Common.Replacers;
 using Miberia.Snow.Issues;
 using Miberia.Snow.TSqlToSnow.DataTypes;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Miberia.Snow.TSqlToSnow.Utilities;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.SnowFlake.Sql.Ast;

@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.Issues.Issues;
 using Miberia.Snow.TSqlToSnow.Utilities;
 
 namespace Miberia.Snow.TSqlToSnow;

@@ -1,11 +1,9 @@
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Utils;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Replacers;
 using Miberia.Snow.Common.Replacers.Renaming;
 using Miberia.Transact.Sql.Ast;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Utils;
 
 namespace Miberia.Snow.TSqlToSnow;
 

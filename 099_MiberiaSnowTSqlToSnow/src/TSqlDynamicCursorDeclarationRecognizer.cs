@@ -10,7 +10,6 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Constants;
 using Miberia.Snow.TSqlToSnow.Procedure;
 using Miberia.Snow.TSqlToSnow.Utils;
-using Miberia.Snow.TSqlToSnow.Utils.Assessment;
 using Miberia.Transact.Script.Ast;
 using Miberia.Transact.Sql.Ast;
 using SnowFlake.Common.Script.Ast;

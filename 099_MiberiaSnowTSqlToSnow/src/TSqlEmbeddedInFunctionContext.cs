@@ -15,11 +15,9 @@ using Miberia.Common.SymbolTable.Interfaces;
 using Zenletia.Common.Visitor;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Common.Contracts.AssessmentModel;
-using Miberia.Snow.Common.ErrorHandling;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.Common.Extensions;
 namespace Miberia.Snow.TSqlToSnow
 {
     public class TSqlEmbeddedInFunctionContext : TSqlToSnowContext

@@ -55,11 +55,13 @@ namespace Miberia.Snow.TSqlToSnow
         /// </summary>
         IDecorable IEmbeddedStatementContext.ItemInstance
         {
+            get => base.ItemInstance;
             set => base.ItemInstance = value;
         }
 
         AstLocatorToken IEmbeddedStatementContext.CurrentFileLocator
         {
+            get => base.CurrentFileLocator;
             set => base.CurrentFileLocator = value;
         }
     }

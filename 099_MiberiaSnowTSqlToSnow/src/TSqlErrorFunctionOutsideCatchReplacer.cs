@@ -1,9 +1,7 @@
 using System.ComponentModel.Composition;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Miberia.Snow.Common;
-using Miberia.Transact.Ast.AST;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Snow.TSqlToSnow.Functions;
 using Zenletia.Common.Tools.Composition;

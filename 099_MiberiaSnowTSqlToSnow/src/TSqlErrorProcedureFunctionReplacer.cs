@@ -4,7 +4,6 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
-using Miberia.Transact.Ast;
 using System.ComponentModel.Composition;
 namespace Miberia.Snow.TSqlToSnow
 {

@@ -3,7 +3,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using Miberia.Transact.Ast;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.TSqlToSnow

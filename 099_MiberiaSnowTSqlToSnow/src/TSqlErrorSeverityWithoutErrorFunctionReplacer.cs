@@ -1,7 +1,6 @@
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Transact.Ast;
 using System.ComponentModel.Composition;
 namespace Miberia.Snow.TSqlToSnow
 {

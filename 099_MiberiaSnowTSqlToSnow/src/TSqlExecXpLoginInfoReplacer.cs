@@ -5,7 +5,6 @@ using Zenletia.Common.Tools.Composition;
 
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Trackers;
 using Miberia.Snow.TSqlToSnow.Utils;
 
 using Miberia.Transact.Sql.Ast;

@@ -11,8 +11,6 @@ using Miberia.Snow.Common.Replacers;
 using Miberia.Snow.Issues;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Transact.Sql.Ast;
-using Miberia.Transact.Sql.Ast.Emit;
-using Miberia.Transact.Sql.Ast.Visitors;
 using Miberia.Transact.SymbolTable;
 using Miberia.Transact.SymbolTable.Extensions;
 using System;

@@ -1,7 +1,6 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Miberia.Transact.Sql.Ast;
 using System.ComponentModel.Composition;
 

@@ -6,7 +6,6 @@ using Miberia.Snow.Issues;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Transact.Sql.Ast;
-using C9 = Miberia.Snow.Constants.Issues.TSqlToSnow.Issue;
 
 namespace Miberia.Snow.TSqlToSnow;
 

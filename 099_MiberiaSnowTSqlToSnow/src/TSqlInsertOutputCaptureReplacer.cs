@@ -3,9 +3,9 @@ using System.Linq;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Miberia.Transact.Script.Ast;
 using SnowFlake.Common.Script.Ast;
+using Miberia.Snow.TSqlToSnow.Utils;
 
 namespace Miberia.Snow.TSqlToSnow;
 

@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.Common.SymbolTable.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Interfaces;
 using Miberia.Snow.TSqlToSnow.Utilities;
@@ -12,7 +11,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Text.RegularExpressions;
-using static Miberia.Snow.Constants.Constants.Constants;
 
 namespace Miberia.Snow.TSqlToSnow
 {

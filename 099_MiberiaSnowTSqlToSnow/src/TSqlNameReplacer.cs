@@ -6,7 +6,6 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common.BindableDatabase;
 using Miberia.Snow.Issues;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.SymbolTable.Interfaces;

@@ -1,16 +1,13 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Extensions;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Utils;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.SymbolTable;
 using System.ComponentModel.Composition;
 using static Miberia.Transact.Sql.Ast.TSqlEmitExt;
-using static Miberia.Transact.Sql.Ast.TSqlEmitMustache;
 
 namespace Miberia.Snow.TSqlToSnow;
 

@@ -5,7 +5,6 @@ using Miberia.Snow.Common;
 using Miberia.Transact.Sql.Ast;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Tools.ReplaceEngine;
 using Miberia.Common.Collections;
 using Zenletia.Common.Tools.Transform;
 using Miberia.Assessment.AssessmentMode;

@@ -4,7 +4,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Miberia.Snow.TSqlToSnow.Utils.WithQuery;
 using Miberia.Transact.Sql.Ast;
 

@@ -12,7 +12,6 @@ using Miberia.Snow.TSqlToSnow.SystemTables;
 using Miberia.Snow.TSqlToSnow.Utilities;
 using Miberia.Transact.Sql.Ast;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.Common.Contracts;

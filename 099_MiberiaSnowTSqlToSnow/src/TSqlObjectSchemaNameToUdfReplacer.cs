@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Common.Utilities;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 

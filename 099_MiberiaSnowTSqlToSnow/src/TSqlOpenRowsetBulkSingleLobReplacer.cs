@@ -3,7 +3,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Zenletia.Common.Tools.Transform;
-using Zenletia.Common.Traverse;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;

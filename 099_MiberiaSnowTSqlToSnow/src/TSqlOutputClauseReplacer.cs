@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
-using Zenletia.Common.Traverse;
 using Miberia.Snow.Issues;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;

@@ -4,7 +4,6 @@ using Zenletia.Common.Tools.Transform;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Transform;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.TSqlToSnow

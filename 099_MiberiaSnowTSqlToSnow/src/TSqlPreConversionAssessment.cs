@@ -3,24 +3,18 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.SemanticAnalysis;
-using Miberia.Assessment.Common.SourceCodeMetrics;
 using Miberia.Snow.Issues;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Common.SemanticAnalysis;
 using Miberia.Snow.Assessment.Testbed;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common.PreConversionAssessment;
 using Miberia.Snow.Common.PreConversionAssessment.Mining;
 using Miberia.Transact.Script.Ast;
-using Miberia.Snow.Common.SemanticAnalysis.TypeInference;
 using Miberia.Snow.TSqlToSnow.Utils.TSqlRoutineBodyHelper;
 using Miberia.Transact.Sql.Ast;
-using Miberia.Transact.Sql.Visitors;
-using TSqlParser = Miberia.Transact.Sql.Parser.TSqlParser;
 
 namespace Miberia.Snow.TSqlToSnow
 {

@@ -4,7 +4,6 @@ using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.Tasks;
 using Miberia.Snow.Assessment;
-using Miberia.Snow.Common.Otd;
 using Miberia.Snow.Common.Tasks;
 using Miberia.Snow.TSqlToSnow.Utils.FunctionCallCycles;
 using Miberia.Snow.TSqlToSnow.Utils.ScalarUdfExpressionFold;

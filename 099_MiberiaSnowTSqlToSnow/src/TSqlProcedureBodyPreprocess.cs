@@ -4,8 +4,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.TypeSystem;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.Snow.Common;
@@ -16,8 +14,6 @@ using Miberia.Snow.TSqlToSnow.Procedure;
 using Miberia.Snow.TSqlToSnow.Procedure.SnowScript.Utils;
 using Miberia.Snow.TSqlToSnow.Utilities;
 using Miberia.Transact.Sql.Ast;
-using Miberia.Transact.Sql.Ast.Expressions;
-using Miberia.Transact.Sql.Ast.Types;
 using Miberia.Snow.TSqlToSnow.Utils.TSqlRoutineBodyHelper;
 
 namespace Miberia.Snow.TSqlToSnow;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Miberia.Snow.Assessment;
-using Miberia.Snow.Constants.AssessmentRateMode;
 
 namespace Miberia.Snow.TSqlToSnow
 {

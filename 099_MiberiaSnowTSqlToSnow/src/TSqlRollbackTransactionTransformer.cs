@@ -1,10 +1,8 @@
 using System.ComponentModel.Composition;
-using Zenletia.AST.V2.Impl;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Transform;
 
 namespace Miberia.Snow.TSqlToSnow;
 

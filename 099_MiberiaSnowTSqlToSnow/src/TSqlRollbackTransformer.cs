@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.AST.V2.Impl;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
@@ -12,7 +11,6 @@ using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Replacers;
-using Miberia.Snow.Common.Transform;
 using Miberia.Transact.Sql.Ast;
 
 namespace Miberia.Snow.TSqlToSnow;

@@ -6,7 +6,6 @@ using Miberia.Transact.SymbolTable;
 using Miberia.Snow.Common;
 using Zenletia.Common.Tools.Composition;
 using Miberia.Snow.Issues;
-using Miberia.Snow.TSqlToSnow.Utils.Issues;
 using Miberia.Common.SymbolTable.Interfaces;
 
 namespace Miberia.Snow.TSqlToSnow;

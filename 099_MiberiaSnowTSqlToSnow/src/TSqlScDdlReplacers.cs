@@ -7,7 +7,6 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Common.Replacers;
 using Miberia.Snow.Issues;
 using Miberia.Transact.Sql.Ast;
-using SnowFlake.Sql.Ast;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.Snow.TSqlToSnow

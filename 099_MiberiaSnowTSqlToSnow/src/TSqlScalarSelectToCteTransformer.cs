@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
-using Miberia.AnsiSql.AST.Expressions;
 
 namespace Miberia.Snow.TSqlToSnow;
 

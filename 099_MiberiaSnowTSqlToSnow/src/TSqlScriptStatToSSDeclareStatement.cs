@@ -1,9 +1,7 @@
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.PrettyPrinter;
-using Miberia.Snow.AnsiToSnow.SnowScript;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.DynamicSql.Arguments.Patterns;
 using Miberia.Snow.Common.DynamicSql.Markers;
 using Miberia.Snow.Constants;
 using Miberia.Snow.TSqlToSnow.Procedure.SnowScript.Utils;

@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
-using static Miberia.Snow.Common.BaseReplaceAstDelegate<Miberia.Transact.Sql.Ast.TSqlSelectBody, Miberia.Transact.Sql.Ast.TSqlSelectBody, Miberia.Snow.TSqlToSnow.TSqlToSnowContext>.Sql;
 
 namespace Miberia.Snow.TSqlToSnow
 {

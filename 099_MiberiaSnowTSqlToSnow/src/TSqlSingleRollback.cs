@@ -3,7 +3,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Transform;
+using Zenletia.Common.AST;
 
 namespace Miberia.Snow.TSqlToSnow;
 

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using Miberia.Transact.Sql.Ast;
 using System.ComponentModel.Composition;
 using System.Linq;
-using Miberia.Snow.Common.Extensions;
 
 namespace Miberia.Snow.TSqlToSnow
 {

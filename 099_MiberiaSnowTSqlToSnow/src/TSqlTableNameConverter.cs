@@ -4,7 +4,6 @@ using Miberia.Transact.SymbolTable;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.BindableDatabase;
 using Miberia.Snow.Common.Interfaces;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Transform;
 using Miberia.Common.SymbolTable.Interfaces;

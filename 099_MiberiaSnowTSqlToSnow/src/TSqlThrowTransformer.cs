@@ -9,7 +9,6 @@ using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.AST;
 using Zenletia.JavaScript.AST;
 using Miberia.Assessment.AssessmentMode.Interfaces;
-using static Miberia.Snow.Constants.TransformationConstants;
 
 namespace Miberia.Snow.TSqlToSnow
 {

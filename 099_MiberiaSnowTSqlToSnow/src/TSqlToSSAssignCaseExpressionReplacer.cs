@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Miberia.Snow.Common;
 using System.Linq;
 using Zenletia.Common.AST;
-using Miberia.AnsiSql.AST.Utils;
 using Miberia.Snow.Common.Delegates.DynamicSqlAnalysis;
 
 namespace Miberia.Snow.TSqlToSnow

@@ -1,7 +1,6 @@
 using Microsoft.VisualBasic;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.TSqlToSnow.Utils;
-using Miberia.Transact.Ast;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.SymbolTable;
 using System;

@@ -2,7 +2,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Common.Tools;
 using Miberia.Snow.Common;
-using Miberia.Transact.Ast;
 using Miberia.Transact.Script.Ast;
 using Miberia.Transact.Sql.Ast;
 using System.ComponentModel.Composition;

@@ -1,12 +1,10 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Handlers;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.DynamicSql.Markers;
-using Miberia.Snow.Common.EwiProcessor;
 using Miberia.Snow.Common.InlineProcedures;
 using Miberia.Snow.Issues;
 using Miberia.Snow.TSqlToSnow.Utilities;
@@ -17,12 +15,9 @@ using System.Globalization;
 
 namespace Miberia.Snow.TSqlToSnow
 {
-    using Miberia.Snow.Assessment.Assessment;
     using Miberia.Transact.Script.Ast;
-    using static Miberia.Snow.Common.Constants.CommentConstants;
     using static Miberia.Snow.TSqlToSnow.Procedure.SnowScript.Utils.TSqlOwnerRightsProcedureBody;
     using static Miberia.Snow.TSqlToSnow.Utils.TSqlRoutineEmitter;
-    using static TSqlConst;
 
     /// <summary>
     /// Registered for both the Sy and TSql source dialects, so either pipeline uses it to turn

@@ -5,13 +5,10 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using Miberia.Transact.Sql.Ast;
-using static Miberia.Snow.TSqlToSnow.TSqlConst;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using TSqlToSnow.Utils;
 using Miberia.Snow.Issues;
-using static Miberia.Snow.Common.Constants.SCExceptionMessageConstants;
 using Miberia.Snow.TSqlToSnow.Utilities;
 
 namespace Miberia.Snow.TSqlToSnow

@@ -1,9 +1,9 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.TSqlToSnow;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Miberia.Transact.Sql.Ast;
 using System.ComponentModel.Composition;
+using Miberia.Snow.TSqlToSnow.Utils;
 
 namespace Miberia.Snow.TSqlToSnow
 {

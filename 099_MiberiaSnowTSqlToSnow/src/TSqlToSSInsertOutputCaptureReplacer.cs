@@ -4,12 +4,10 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Issues;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Transact.Sql.Ast;
 using Snowflake.SnowConvert.Testbed.Contracts;
 using System.ComponentModel.Composition;
-using TSql = Miberia.Transact.Sql.Ast.TSqlExprFactory;
 
 namespace Miberia.Snow.TSqlToSnow
 {

@@ -7,7 +7,6 @@ using Miberia.Assessment.AssessmentMode.Model;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Transact.Sql.Ast;
 using System.ComponentModel.Composition;
-using TSql = Miberia.Transact.Sql.Ast.TSqlExprFactory;
 
 namespace Miberia.Snow.TSqlToSnow
 {

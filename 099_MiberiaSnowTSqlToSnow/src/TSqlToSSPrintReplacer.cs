@@ -3,7 +3,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Transact.Sql.Ast;
 using System.ComponentModel.Composition;
-using TSql = Miberia.Transact.Sql.Ast.TSqlExprFactory;
 
 namespace Miberia.Snow.TSqlToSnow
 {

@@ -14,7 +14,6 @@ using Miberia.Snow.TSqlToSnow.Procedure.SnowScript.Utils;
 using Miberia.Snow.TSqlToSnow.Synonyms;
 using Miberia.Snow.TSqlToSnow.Utilities;
 using Miberia.Snow.TSqlToSnow.Utils.TSqlRoutineBodyHelper;
-using Miberia.Snow.TSqlToSnow.Utils.TSqlStatBlockHelper;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Transact.Sql.Ast;
 using SqlSource = Miberia.Transact.Sql.Ast.TSqlRoutineBody;

@@ -3,7 +3,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
-using Miberia.Common.Contracts.Composition;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;

@@ -1,3 +1,4 @@
+using Zenletia.Common.AST;
 namespace Miberia.Snow.TSqlToSnow;
 
 using System.Collections.Generic;

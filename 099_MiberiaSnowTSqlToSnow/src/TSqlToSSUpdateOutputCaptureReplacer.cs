@@ -1,3 +1,4 @@
+using Miberia.Snow.TSqlToSnow.Utils;
 namespace Miberia.Snow.TSqlToSnow;
 
 using System.ComponentModel.Composition;
@@ -6,7 +7,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Miberia.Transact.Sql.Ast;
 
 /// <summary>

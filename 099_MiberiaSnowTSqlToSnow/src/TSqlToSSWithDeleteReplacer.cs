@@ -3,10 +3,10 @@ using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Model;
 using Miberia.Snow.Assessment;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Miberia.Transact.Sql.Ast;
 using System.ComponentModel.Composition;
 using System.Linq;
+using Miberia.Snow.TSqlToSnow.Utils.WithQuery;
 
 namespace Miberia.Snow.TSqlToSnow
 {

@@ -2,7 +2,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Replacers;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Miberia.Snow.TSqlToSnow.Utils.WithQuery;
 using Miberia.Transact.Sql.Ast;
 using System.ComponentModel.Composition;

@@ -1,6 +1,3 @@
-using Miberia.Snow.Common.ExportedServices;
-using Miberia.Snow.TSqlToSnow.VariablesDeclaration;
-using Miberia.Snow.TSqlToSnow.CreateProcedures;
 using Miberia.Transact.Script.Ast;
 using Miberia.Snow.Common;
 using Miberia.AnsiSql.AST;

@@ -5,8 +5,9 @@ using Miberia.Snow.Common.Utils.Graph;
 using Miberia.Transact.Sql.Ast;
 using Miberia.AnsiSql.Parser;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Extensions;
 using Miberia.Snow.TSqlToSnow.Tables;
+using Miberia.AnsiSql.AST;
+using Zenletia.Common.AST;
 
 namespace Miberia.Snow.TSqlToSnow;
 

@@ -12,6 +12,7 @@ using Miberia.Transact.SymbolTable;
 using Miberia.Snow.Common.Utils.Graph;
 
 using System.ComponentModel.Composition;
+using Zenletia.Common.Tools.Transform;
 
 namespace Miberia.Snow.TSqlToSnow
 {

@@ -5,7 +5,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Issues;
-using static Miberia.Snow.Constants.TransformationConstants;
 
 namespace Miberia.Snow.TSqlToSnow
 {

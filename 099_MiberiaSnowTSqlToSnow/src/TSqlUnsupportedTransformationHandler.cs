@@ -5,7 +5,6 @@ using System.Linq;
 
 using SF = Miberia.SnowFlake.Script.Ast;
 using SFParser = Miberia.SnowFlake.Script.Parser;
-using SFEmit = Miberia.SnowFlake.Script.Ast.SfAstEmit;
 
 using Zenletia.Common.AST;
 
@@ -14,7 +13,6 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Issues;
 
 using TSql = Miberia.Transact.Sql.Ast;
-using Miberia.Transact.Ast;
 using Miberia.Transact.Script.Ast;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;

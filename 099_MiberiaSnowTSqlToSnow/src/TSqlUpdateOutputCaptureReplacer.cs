@@ -4,9 +4,9 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Miberia.Transact.Script.Ast;
 using Miberia.Transact.Sql.Ast;
+using Miberia.Snow.TSqlToSnow.Utils;
 
 
 namespace Miberia.Snow.TSqlToSnow;

@@ -2,10 +2,10 @@ using System.ComponentModel.Composition;
 using Miberia.Snow.Common;
 using Miberia.Transact.Script.Ast;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using SnowFlake.Common.Script.Ast;
 using Zenletia.Common.AST;
 using System.Linq;
+using Miberia.Snow.TSqlToSnow.Utils.WithQuery;
 
 namespace Miberia.Snow.TSqlToSnow
 {

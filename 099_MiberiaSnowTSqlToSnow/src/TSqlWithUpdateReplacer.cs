@@ -3,7 +3,6 @@ using Miberia.Snow.Common;
 using Miberia.Transact.Script.Ast;
 using Miberia.AnsiSql.AST;
 using SnowFlake.Common.Script.Ast;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Miberia.Snow.TSqlToSnow.Utils.WithQuery;
 
 namespace Miberia.Snow.TSqlToSnow

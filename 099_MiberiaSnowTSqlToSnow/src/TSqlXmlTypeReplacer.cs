@@ -5,8 +5,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using Miberia.Snow.TSqlToSnow.Utils.Issues;
-using Miberia.Transact.Ast;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.SymbolTable;
 

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using Microsoft.Extensions.Logging;
 using Zenletia.Common.Tools.Transform;
 using Zenletia.Common.Tools.Composition;
-using Miberia.Snow.Common.ErrorHandling;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Utils;
 using Miberia.Common.SymbolTable;
@@ -15,23 +14,18 @@ using System.Collections.Immutable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Transact.Sql.Ast;
-using Miberia.Transact.Sql.Extensions;
 using Miberia.Snow.Assessment;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Snow.TSqlToSnow.Utilities;
 using Miberia.Snow.TSqlToSnow.UserDefinedFunction;
 using Miberia.Snow.Common.Utils.Graph;
-using Zenletia.Common.Scopes;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common.Binding;
 using Miberia.Snow.Common.Binding;
 using Miberia.Common.Contracts.AssessmentModel;
 using Microsoft.Extensions.Options;
-using Miberia.Snow.Common.Options;
-using Miberia.Snow.Common.Extensions;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.TSqlToSnow.DependencyExtraction;
 namespace Miberia.Snow.TSqlToSnow
 {
     public class TSqlBindingManager : BindingManager

@@ -2,7 +2,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Matchine.Runtime;
 using Miberia.AnsiSql.AST;
-using Miberia.Common.Extensions;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.AgentJob;
 using Miberia.Transact.Sql.Ast;

@@ -7,7 +7,6 @@ using Miberia.Snow.Common.AgentJob;
 using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Transact.Script.Ast;
-using Miberia.Transact.Script.Visitor;
 using SnowFlake.Common.Script.Ast;
 
 namespace Miberia.Snow.TSqlToSnow.AgentJob;

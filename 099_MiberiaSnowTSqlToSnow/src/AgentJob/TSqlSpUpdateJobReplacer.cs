@@ -6,7 +6,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common.AgentJob;
 using Miberia.Snow.Issues;
 using Miberia.Transact.Script.Ast;
-using Miberia.Transact.Script.Visitor;
 
 namespace Miberia.Snow.TSqlToSnow.AgentJob;
 

@@ -1,12 +1,9 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Composition;
-using Zenletia.Common.SymbolTable.Attributes;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Model;
 using Miberia.AnsiSql.AST;
-using Miberia.Common.Contracts.Extensions;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Sql.Ast;

@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Transact.Ast;
 using Miberia.Transact.Script.Ast;
 using Miberia.Transact.Sql.Ast;
 using SnowFlake.Common.Script.Ast;

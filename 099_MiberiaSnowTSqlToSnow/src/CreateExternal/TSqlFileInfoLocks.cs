@@ -8,7 +8,6 @@ using Miberia.Assessment.AssessmentMode;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using Miberia.Transact.Ast;
 using Miberia.Transact.Script.Ast;
 using Miberia.Transact.Script.Parser;
 using Miberia.Transact.Sql.Ast;
@@ -21,7 +20,6 @@ namespace Miberia.Snow.TSqlToSnow.CreateExternal
     using Zenletia.Common.Tools.Composition;
     using Miberia.AnsiSql.AST;
     using Miberia.Snow.Common;
-    using Miberia.Transact.Ast;
     using Miberia.Transact.Script.Ast;
     using Miberia.Transact.Sql.Ast;
 

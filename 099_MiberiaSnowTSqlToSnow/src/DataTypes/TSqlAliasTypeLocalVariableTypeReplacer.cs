@@ -5,6 +5,7 @@ using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Snow.AnsiToSnow.Interfaces;
 using Miberia.Snow.Common;
 using Miberia.Transact.Sql.Ast;
+using Miberia.AnsiSql.SymbolTable;
 
 using static Miberia.Snow.Common.BaseReplaceAstDelegate<
     Miberia.Transact.Sql.Ast.TSqlUserDefinedType,

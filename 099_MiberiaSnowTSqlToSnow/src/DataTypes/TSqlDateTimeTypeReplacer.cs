@@ -4,7 +4,6 @@ using System.Linq;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Common;
-using Miberia.Snow.Extensions;
 using Miberia.Transact.Sql.Ast;
 
 namespace Miberia.Snow.TSqlToSnow.DataTypes;

@@ -2,18 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using Miberia.Snow.Common;
-using Miberia.Snow.TSqlToSnow.Constants;
 using TParser =  Miberia.Transact.Parser;
-using Miberia.Transact.Ast.Expressions;
 using System.Linq;
-using Miberia.Transact.Ast.Objects;
-using Miberia.Transact.Generation;
 using Miberia.Transact.SymbolTable;
-using Miberia.Transact.Ast;
-using Miberia.Transact.Ast.Statements;
-using Miberia.Transact.Ast.Functions;
-using Miberia.Transact.Ast.Expressions.Constants;
-using Miberia.Transact.Ast.Expressions.Unary;
 
 namespace Miberia.Snow.TSqlToSnow.DateLiterals;
 

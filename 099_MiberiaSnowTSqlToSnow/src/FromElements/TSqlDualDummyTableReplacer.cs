@@ -1,6 +1,5 @@
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
-using Zenletia.Common.Tools.Extensions;
 using Miberia.AnsiSql.AST;
 using SelveDor.Lineage;
 using Miberia.Snow.Common;

@@ -5,7 +5,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Common.Contracts;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Transact.Sql.Ast;
 

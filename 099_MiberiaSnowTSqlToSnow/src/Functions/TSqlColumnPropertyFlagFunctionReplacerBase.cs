@@ -3,11 +3,9 @@ using System.Linq;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.AnsiToSnow.Functions;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using Miberia.Transact.Ast;
 using Miberia.Transact.SymbolTable;
 
 namespace Miberia.Snow.TSqlToSnow.Functions

@@ -14,7 +14,6 @@ using TransactKeyword = Miberia.Transact.Sql.Ast.Keyword;
 
 namespace Miberia.Snow.TSqlToSnow.Functions
 {
-    using TSql = TSqlSingleReplaceAstDelegate<SqlFunctionExpr, SqlExpr, TSqlToSnowContext>.TSql;
 
     /// <summary>
     /// This class handles the replacement and ewi generation for the CONVERT function.

@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using CommonAST = Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Assessment;
 using Miberia.Snow.TSqlToSnow.PreProcessRules;
 using Miberia.Transact.Sql.Ast;
 using System;

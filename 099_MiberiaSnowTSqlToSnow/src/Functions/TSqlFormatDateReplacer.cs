@@ -8,6 +8,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Zenletia.Common.AST;
 
 namespace Miberia.Snow.TSqlToSnow.Functions;
 

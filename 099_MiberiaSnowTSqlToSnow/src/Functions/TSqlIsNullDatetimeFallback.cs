@@ -21,7 +21,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions;
 /// <param name="Scale">The T-SQL fractional-second scale used to print the instant exactly.</param>
 /// <param name="Instant">The resolved instant when <see cref="Kind" /> is <see cref="FallbackKind.Instant" />.</param>
 public readonly record struct TSqlIsNullDatetimeFallback(
-    FallbackKind Kind,
+    TSqlIsNullDatetimeFallback.FallbackKind Kind,
     int Scale,
     DateTime Instant)
 {

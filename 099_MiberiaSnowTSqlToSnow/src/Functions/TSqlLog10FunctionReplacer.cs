@@ -6,7 +6,6 @@ using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Common;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
-using Miberia.Snow.TSqlToSnow.Common;
 
 namespace Miberia.Snow.TSqlToSnow.Functions
 {

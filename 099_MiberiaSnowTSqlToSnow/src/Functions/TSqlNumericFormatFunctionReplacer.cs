@@ -12,7 +12,6 @@ using Miberia.Common.SymbolTable;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Issues;
-using Miberia.Snow.TSqlToSnow.Sql;
 using Miberia.Snow.TSqlToSnow.Utilities;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.SymbolTable;

@@ -6,7 +6,6 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.TSqlToSnow.Issues;
 
 namespace Miberia.Snow.TSqlToSnow.Functions;
 

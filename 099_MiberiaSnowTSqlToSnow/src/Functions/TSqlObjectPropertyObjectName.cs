@@ -1,7 +1,6 @@
 using System;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.TSqlToSnow.Common;
 
 namespace Miberia.Snow.TSqlToSnow.Functions;
 

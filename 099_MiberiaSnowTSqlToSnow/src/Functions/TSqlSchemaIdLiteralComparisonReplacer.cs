@@ -8,7 +8,6 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using Miberia.Snow.TSqlToSnow.Constants;
 using Miberia.Snow.TSqlToSnow.SystemTables;
 
 namespace Miberia.Snow.TSqlToSnow.Functions

@@ -6,7 +6,6 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
-using Miberia.Snow.TSqlToSnow.Constants;
 
 namespace Miberia.Snow.TSqlToSnow.Functions
 {

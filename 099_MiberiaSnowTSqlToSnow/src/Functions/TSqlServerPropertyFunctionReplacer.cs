@@ -4,7 +4,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.TSqlToSnow.Constants;
 
 namespace Miberia.Snow.TSqlToSnow.Functions
 {

@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.TSqlToSnow.Constants;
 
 namespace Miberia.Snow.TSqlToSnow.Functions
 {

@@ -3,7 +3,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.TSqlToSnow.Constants;
 
 namespace Miberia.Snow.TSqlToSnow.Functions
 {

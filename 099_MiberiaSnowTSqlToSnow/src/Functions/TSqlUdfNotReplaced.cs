@@ -156,7 +156,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
         /// Whether the called function, or a database-qualified function reachable from the call, is an admitted query reader.
         /// </summary>
         private static bool ReachesAdmittedQueryReader(SqlFunctionExpr node, SqlFunctionExpr originalCall,
-            ScalarUdfExpressionFold.ITSqlFunctionFoldAdmissions foldAdmissions, TSqlToSnowContext ctx)
+            Utils.ScalarUdfExpressionFold.ITSqlFunctionFoldAdmissions foldAdmissions, TSqlToSnowContext ctx)
         {
             // A direct hit on the called function's pruned key is enough; reachability is only
             // checked otherwise.

@@ -2,9 +2,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Expressions;
 using System.ComponentModel.Composition;
-using Miberia.Transact.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;

@@ -1,5 +1,4 @@
 using Zenletia.Common.Tools.Composition;
-using Miberia.AnsiSql.AST.Factories;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;

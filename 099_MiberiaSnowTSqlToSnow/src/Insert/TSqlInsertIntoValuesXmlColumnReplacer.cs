@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
-using Miberia.AnsiSql.AST.Factories;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;

@@ -6,7 +6,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Transact.Sql.Ast;
-using Miberia.Transact.Sql.Ast.Expr;
 
 namespace Miberia.Snow.TSqlToSnow.Insert
 {

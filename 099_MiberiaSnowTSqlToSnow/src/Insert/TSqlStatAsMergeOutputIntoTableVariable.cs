@@ -3,7 +3,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Transact.Sql.Ast;
-using Miberia.Transact.Sql.Ast.Expr;
 using PriorityLevel = Miberia.Snow.Common.PriorityLevel;
 
 namespace Miberia.Snow.TSqlToSnow.Insert;

@@ -4,7 +4,6 @@ using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Transact.Script.Ast;
 using Miberia.Transact.Sql.Ast;
-using Miberia.Transact.Sql.Ast.Expr;
 
 namespace Miberia.Snow.TSqlToSnow.Insert;
 

@@ -7,7 +7,6 @@ namespace Miberia.Snow.TSqlToSnow.Json
     using Miberia.AnsiSql.AST;
     using Miberia.Snow.Common;
     using Miberia.Snow.TSqlToSnow.Utils;
-    using AstNode = Zenletia.Common.AST.AstNode;
 
     /// <summary>
     /// Replaces a claimed <c>OPENJSON</c> call with a flatten row source built from its

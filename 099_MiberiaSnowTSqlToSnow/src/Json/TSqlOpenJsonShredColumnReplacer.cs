@@ -10,7 +10,6 @@ namespace Miberia.Snow.TSqlToSnow.Json
     using Miberia.SnowFlake.Sql.Ast;
     using Miberia.Transact.Sql.Ast;
     using Miberia.Snow.TSqlToSnow.Utils;
-    using AstNode = Zenletia.Common.AST.AstNode;
 
     /// <summary>
     /// Replaces each claimed <c>OPENJSON</c> column reference with a read of that column

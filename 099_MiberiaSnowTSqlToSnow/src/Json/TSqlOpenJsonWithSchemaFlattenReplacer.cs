@@ -7,7 +7,6 @@ namespace Miberia.Snow.TSqlToSnow.Json
     using Miberia.AnsiSql.AST;
     using Miberia.Snow.Common;
     using Miberia.Snow.TSqlToSnow.Utils;
-    using AstNode = Zenletia.Common.AST.AstNode;
 
     /// <summary>
     /// Replaces a claimed <c>OPENJSON ... WITH</c> call that has a source argument with

@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.ExtensionMethods;
 using Miberia.Snow.Issues;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Transact.Sql.Ast;

@@ -3,7 +3,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using System.ComponentModel.Composition;
-using static Miberia.Snow.TSqlToSnow.PreProcessRules.TSqlPreProcessContext;
 
 namespace Miberia.Snow.TSqlToSnow.PreProcessRules
 {

@@ -1,8 +1,6 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.Common.Messages;
 using Miberia.Snow.Common;
-using Miberia.Snow.ExtensionMethods;
 using Miberia.Snow.Issues;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Transact.Sql.Ast;

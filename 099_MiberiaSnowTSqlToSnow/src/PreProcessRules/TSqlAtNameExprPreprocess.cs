@@ -1,11 +1,9 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.ExtensionMethods;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Snow.Common;
 using System;
 using System.ComponentModel.Composition;
-using Miberia.Snow.Messages;
 using Miberia.Transact.Sql.Ast;
 
 namespace Miberia.Snow.TSqlToSnow.PreProcessRules

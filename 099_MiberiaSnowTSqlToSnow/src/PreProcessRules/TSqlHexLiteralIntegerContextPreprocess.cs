@@ -9,6 +9,7 @@ using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.SymbolTable;
 using System;
 using System.ComponentModel.Composition;
+using Miberia.Snow.Common;
 
 namespace Miberia.Snow.TSqlToSnow.PreProcessRules
 {

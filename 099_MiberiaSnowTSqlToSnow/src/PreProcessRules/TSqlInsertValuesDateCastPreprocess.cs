@@ -5,7 +5,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.Utils;
-using Miberia.Transact.Ast;
 using Miberia.Transact.Sql.Ast;
 
 namespace Miberia.Snow.TSqlToSnow.PreProcessRules

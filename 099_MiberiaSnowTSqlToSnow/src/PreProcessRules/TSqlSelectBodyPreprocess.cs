@@ -4,8 +4,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.Constants.Transact;
-using Miberia.Snow.TSqlToSnow.Procedure.SnowScript.Emitters;
 using Miberia.Snow.TSqlToSnow.Procedure.SnowScript.Utils;
 using Miberia.Snow.TSqlToSnow.Utilities;
 using Miberia.Snow.TSqlToSnow.Utils;

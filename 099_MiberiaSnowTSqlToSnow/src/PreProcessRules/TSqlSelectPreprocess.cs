@@ -4,7 +4,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.Functions;
-using Miberia.Snow.TSqlToSnow.Procedure.SnowScript.Emitters;
 using Miberia.Transact.Script.Ast;
 using Miberia.Transact.Sql.Ast;
 

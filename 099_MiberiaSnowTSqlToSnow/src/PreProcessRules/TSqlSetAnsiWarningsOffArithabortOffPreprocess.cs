@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Mig.Sql.Transact;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.Transact.Script.Ast;

@@ -14,7 +14,6 @@ using Miberia.Transact.SymbolTable.Extensions;
 
 using static Miberia.Snow.Common.Decorations;
 using static Miberia.Snow.TSqlToSnow.TSqlDecorations;
-using static Miberia.Snow.TSqlToSnow.PreProcessRules.TSqlSessionOptionRewriteAdmission;
 
 namespace Miberia.Snow.TSqlToSnow.PreProcessRules
 {

@@ -12,7 +12,6 @@ using Miberia.Transact.Script.Ast;
 
 using static Miberia.Snow.Common.Decorations;
 using static Miberia.Snow.TSqlToSnow.TSqlDecorations;
-using static Miberia.Snow.TSqlToSnow.PreProcessRules.TSqlSessionOptionRewriteAdmission;
 
 namespace Miberia.Snow.TSqlToSnow.PreProcessRules
 {

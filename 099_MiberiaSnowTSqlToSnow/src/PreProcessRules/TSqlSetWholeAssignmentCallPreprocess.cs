@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.Snow.Common;
-using Miberia.Snow.TSqlToSnow.Procedure.SnowScript.Emitters;
 using Miberia.Snow.TSqlToSnow.Procedure.SnowScript.Utils;
 using Miberia.Transact.Sql.Ast;
 

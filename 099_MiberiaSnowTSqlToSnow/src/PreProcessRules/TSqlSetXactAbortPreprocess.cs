@@ -4,7 +4,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Common.Collections;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
-using Miberia.Snow.ExtensionMethods;
 using Miberia.Snow.Issues;
 using Miberia.Snow.TSqlToSnow;
 using Miberia.Transact.Sql.Ast;

@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiToSnow.PreProcessRules.Utils;
 using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.Procedure.SnowScript.Utils;
 using Miberia.Transact.Sql.Ast;

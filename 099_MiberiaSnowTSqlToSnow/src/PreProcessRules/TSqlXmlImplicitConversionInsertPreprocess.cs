@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiToSnow.PreProcessRules.TypeDeduction;
 using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Snow.TSqlToSnow.Utilities;

@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiToSnow.PreProcessRules.TypeDeduction;
 using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Snow.TSqlToSnow.Utilities;

@@ -3,7 +3,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using Miberia.Snow.TSqlToSnow.Common;
 using Miberia.Snow.TSqlToSnow.Utilities;
 using Miberia.Transact.Sql.Ast;
 using System.ComponentModel.Composition;

@@ -5,14 +5,10 @@ using System.Runtime.CompilerServices;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.JavaScript.AST;
-using Zenletia.Matchine.Runtime.Extensions;
-using Zenletia.Matchine.Runtime.Results;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Model;
-using Miberia.Snow.AnsiToSnow.Procedure;
 using Miberia.Snow.Common;
-using Miberia.Transact.Ast;
 using Zenletia.Common.Tools.Transform;
 
 namespace Miberia.Snow.TSqlToSnow.Procedure;

@@ -5,7 +5,6 @@ using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Model;
-using Miberia.Snow.AnsiToSnow.Procedure;
 
 namespace Miberia.Snow.TSqlToSnow.Procedure;
 

@@ -5,9 +5,8 @@ using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Assessment.AssessmentMode.Model;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.JsHelperGenerator;
+using static Miberia.Snow.Common.JsHelperGenerator;
 using SnowFlake.Common.Script.Ast;
-using Miberia.Transact.Ast;
 using Miberia.Transact.Sql.Ast;
 using System;
 using System.Collections.Generic;
@@ -215,6 +214,11 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
 
             return Js.Block(fetchStatusReturn);
         }
+
+        /// <summary>
+        /// The T-SQL cursor's fetch is its FETCH_NEXT.
+        /// </summary>
+        protected override JSBlock CreateFetchBody() => CreateFetchNextBody();
 
         /// <summary>
         /// Retrieve the current row and increment the row count when a row was fetched.

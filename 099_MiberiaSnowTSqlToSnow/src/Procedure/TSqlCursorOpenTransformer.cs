@@ -1,4 +1,3 @@
-using Miberia.Snow.AnsiToSnow.Procedure;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;

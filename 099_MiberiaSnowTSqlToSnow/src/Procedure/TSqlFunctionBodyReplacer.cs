@@ -5,12 +5,10 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
 using Miberia.Snow.Issues;
-using Miberia.Snow.Common.Util;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Common = Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.UserDefinedFunction.TableFunctionLowering;
 using Miberia.Transact.Sql.Ast;
-using Zenletia.Common.CoreAST;
 
 namespace Miberia.Snow.TSqlToSnow.Procedure;
 

@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.Common.Util;
 using Common = Miberia.Snow.Common;
 using Miberia.Transact.Sql.Ast;
 using System.ComponentModel.Composition;

@@ -6,7 +6,6 @@ using Zenletia.Common.Tools.Transform;
 using Microsoft.Extensions.Logging;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Model;
-using Miberia.Assessment.AssessmentMode.Issues;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;

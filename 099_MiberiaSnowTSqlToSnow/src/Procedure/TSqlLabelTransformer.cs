@@ -5,7 +5,6 @@ using Miberia.Snow.Constants;
 using Zenletia.JavaScript.AST;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Model;
-using Miberia.Assessment.AssessmentMode.Issues;
 using Microsoft.Extensions.Logging;
 using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.AST;

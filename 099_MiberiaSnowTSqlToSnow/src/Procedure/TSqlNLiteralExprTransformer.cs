@@ -7,7 +7,6 @@ using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Common;
-using Miberia.Snow.TSqlToSnow.CallStatements.GenericCallStatementHandling;
 
 namespace Miberia.Snow.TSqlToSnow.Procedure;
 

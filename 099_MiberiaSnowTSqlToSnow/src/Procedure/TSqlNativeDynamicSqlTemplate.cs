@@ -11,11 +11,8 @@ using Miberia.Snow.Common;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Transact.Sql.Ast;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Diagnostics;
 using Zenletia.JavaScript.AST;
 using Miberia.Snow.Constants;
-using Miberia.Snow.TSqlToSnow.CallStatements.GenericCallStatementHandling;
-using Miberia.Transact.Sql.Parser;
 
 namespace Miberia.Snow.TSqlToSnow.Procedure;
 

@@ -4,7 +4,6 @@ using Miberia.Snow.TSqlToSnow;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.Snow.TSqlToJs;
 using Zenletia.Common.AST;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;

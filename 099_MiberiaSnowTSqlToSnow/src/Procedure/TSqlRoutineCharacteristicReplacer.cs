@@ -3,7 +3,6 @@ using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
-using Miberia.Transact.Ast;
 using Miberia.Transact.Sql.Ast;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;

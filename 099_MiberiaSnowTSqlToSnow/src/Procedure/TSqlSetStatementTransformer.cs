@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Miberia.Assessment.AssessmentMode.Interfaces;
-using Miberia.Assessment.AssessmentMode.Processors;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;

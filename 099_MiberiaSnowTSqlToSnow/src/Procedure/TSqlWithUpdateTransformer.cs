@@ -4,7 +4,7 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.TSqlToSnow.Interfaces;
+using Miberia.Snow.TSqlToSnow.Utils.WithQuery;
 
 namespace Miberia.Snow.TSqlToSnow.Procedure;
 

@@ -6,7 +6,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.TSqlToSnow.Utils;
-using MCatalog = Miberia.Snow.Constants.MigrationCatalog;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.TSqlToSnow;
 

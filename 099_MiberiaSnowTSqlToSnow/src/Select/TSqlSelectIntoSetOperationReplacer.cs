@@ -6,7 +6,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.Tables;
-using MCatalog = Miberia.Snow.Constants.MigrationCatalog;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.TSqlToSnow;
 using Miberia.Transact.Sql.Ast;

@@ -7,8 +7,6 @@ using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.Snow.AnsiToSnow.SymbolTable;
-using Miberia.Snow.TSqlToSnow.SymbolTable;
 using Miberia.Snow.TSqlToSnow;
 using Miberia.Transact.Script.Ast;
 using Miberia.Transact.Sql.Ast;

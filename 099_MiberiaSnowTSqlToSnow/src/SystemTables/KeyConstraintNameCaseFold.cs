@@ -11,7 +11,6 @@ using Miberia.Snow.TSqlToSnow.Utils;
 using ComparisonOperation = Miberia.AnsiSql.AST.SqlComparisonOperation;
 using InPredicateExpr = Miberia.AnsiSql.AST.SqlInPredicate;
 using static Miberia.Snow.TSqlToSnow.SystemTables.TSqlSystemCatalogNameCaseFold;
-using static Miberia.Snow.TSqlToSnow.SystemTables.TSqlSystemTablesUtilities;
 
 namespace Miberia.Snow.TSqlToSnow.SystemTables;
 

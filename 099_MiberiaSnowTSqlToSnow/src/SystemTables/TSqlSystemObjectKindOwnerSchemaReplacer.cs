@@ -11,7 +11,7 @@ using Miberia.Transact.Sql.Ast;
 using static Miberia.Snow.Common.BaseReplaceAstDelegate<
     Miberia.AnsiSql.AST.SqlEql,
     Miberia.AnsiSql.AST.SqlExpr,
-    TSqlToSnowContext>;
+    Miberia.Snow.TSqlToSnow.TSqlToSnowContext>;
 
 namespace Miberia.Snow.TSqlToSnow.SystemTables;
 

@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Utilities;
 using Miberia.Snow.Common;
 
 namespace Miberia.Snow.TSqlToSnow.SystemTables;

@@ -24,7 +24,7 @@ public class TSqlTableColumnIdJoinReplacer :
         // Both operands must be qualified names, because NewNode casts them directly and needs
         // their qualifiers to build key columns.
         return (node.IsTableColumnIdJoin(ctx.ItemInstance)
-                || TSqlViewObjectIdJoinDecorations.GetViewObjectIdJoinKind(node, ctx.ItemInstance) != TSqlViewObjectIdJoinKind.None)
+                || TSqlViewObjectIdJoinDecorations.GetViewObjectIdJoinKind(node, ctx.ItemInstance) != ViewObjectIdJoinKind.None)
             && node.Left is TSqlQualifiedNameExpr
             && node.Right is TSqlQualifiedNameExpr;
     }
@@ -37,7 +37,7 @@ public class TSqlTableColumnIdJoinReplacer :
         // The view join kind is checked before the table-column mark, so a node carrying both is
         // written as a view join.
         if (TSqlViewObjectIdJoinDecorations.GetViewObjectIdJoinKind(node, ctx.ItemInstance)
-            != TSqlViewObjectIdJoinKind.None)
+            != ViewObjectIdJoinKind.None)
         {
             return TSqlViewObjectIdJoinWriter.Write(left, right, ctx);
         }

@@ -3,7 +3,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.Common;
-using SelveDor.Lineage.Extensions.Mssql;
 using Miberia.Transact.Script.Ast;
 using SnowFlake.Common.Script.Ast;
 

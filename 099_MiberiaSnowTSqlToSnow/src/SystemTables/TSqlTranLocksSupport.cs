@@ -4,7 +4,6 @@ using System.Linq;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.Common;
-using SelveDor.Lineage.Extensions.Mssql;
 using Miberia.Transact.Sql.Ast;
 
 namespace Miberia.Snow.TSqlToSnow.SystemTables

@@ -3,6 +3,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Utils;
 using Miberia.Transact.Sql.Ast;
+using Miberia.Snow.TSqlToSnow.PreProcessRules;
 
 namespace Miberia.Snow.TSqlToSnow.SystemTables
 {

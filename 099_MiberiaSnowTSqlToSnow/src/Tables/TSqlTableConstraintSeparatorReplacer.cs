@@ -3,7 +3,6 @@ using System.Linq;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.AnsiToSnow.TableRewriters;
 using Miberia.Snow.Issues;
 using Miberia.Snow.TSqlToSnow;
 using Miberia.Transact.Sql.Ast;

@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
-using Miberia.Snow.AnsiToSnow.TableRewriters;
 using Miberia.Snow.TSqlToSnow;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Model;

@@ -1,5 +1,4 @@
 using Zenletia.Common.Tools.Composition;
-using ZenletiaMiberiaAssessment.Enums;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;

@@ -5,7 +5,6 @@ using Miberia.AnsiSql.SymbolTable;
 using Miberia.Common.Collections;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.TSqlToSnow.Udf;
 using Miberia.Snow.TSqlToSnow.Utilities;
 using Miberia.Transact.Sql.Ast;
 using System.Text.RegularExpressions;

@@ -2,9 +2,7 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.Assessment.Issues;
 using Miberia.Snow.Common;
-using Miberia.Snow.TSqlToSnow.Issues;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Transact.Sql.Ast;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Interfaces;
-using Miberia.Snow.Constants.Common;
 using Miberia.Snow.Issues;
 
 namespace Miberia.Snow.TSqlToSnow.UserDefinedFunction;

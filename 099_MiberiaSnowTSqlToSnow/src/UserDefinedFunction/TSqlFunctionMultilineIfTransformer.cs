@@ -6,8 +6,6 @@ using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Snow.Common;
-using Miberia.Snow.Constants.Common;
-using Miberia.Snow.Constants.Helpers;
 using Miberia.Snow.TSqlToSnow.Utils;
 
 namespace Miberia.Snow.TSqlToSnow.UserDefinedFunction;

@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.TSqlToSnow.Common;
 using Miberia.Transact.Sql.Ast;
 
 namespace Miberia.Snow.TSqlToSnow.UserDefinedFunction;

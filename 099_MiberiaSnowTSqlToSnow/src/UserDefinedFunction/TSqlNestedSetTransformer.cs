@@ -5,7 +5,6 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
-using Miberia.Snow.TSqlToSnow.Common;
 using Miberia.Transact.Sql.Ast;
 
 namespace Miberia.Snow.TSqlToSnow.UserDefinedFunction;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Miberia.AnsiSql.AST;
-using Miberia.Common.Extensions;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Transact.Sql.Ast;
 

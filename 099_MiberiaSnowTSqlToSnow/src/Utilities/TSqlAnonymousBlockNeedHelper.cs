@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.AnsiSql.Visitors;
 using Miberia.Common.Utils;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Utils;

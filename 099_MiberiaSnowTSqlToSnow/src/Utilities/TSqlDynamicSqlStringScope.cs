@@ -33,6 +33,8 @@ public sealed class TSqlDynamicSqlStringScope : IScope
 
     public string ScopeName => Name;
 
+    string IRepositoryItem.Name => Name;
+
     public IEnumerable<ISymbol> Symbols => symbols.Values;
 
     public UniqueId Id => default;
@@ -172,6 +174,8 @@ public sealed class TSqlDynamicSqlStringScope : IScope
         }
 
         public string ScopeName => scope.ScopeName;
+
+        string IRepositoryItem.Name => ((IRepositoryItem)scope).Name;
 
         public IEnumerable<ISymbol> Symbols => scope.Symbols;
 

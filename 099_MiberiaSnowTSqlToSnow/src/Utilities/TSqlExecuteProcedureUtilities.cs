@@ -1,7 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Extensions;
-using Zenletia.Common.ExceptionHandlers;
-using Zenletia.Common.MatchTriples.Base;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
@@ -14,7 +11,6 @@ using Miberia.Snow.Assessment.Teradata;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
-using Miberia.Snow.TSqlToSnow.Issues;
 using Miberia.Snow.TSqlToSnow.Procedure;
 using Miberia.Snow.TSqlToSnow.Utilities;
 using Miberia.Snow.TSqlToSnow.Utils;

@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.Common;
-using Miberia.Snow.AnsiToSnow.Utilities;
 using Miberia.Transact.Sql.Ast;
 using System.Collections.Generic;
 

@@ -4,7 +4,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.Collections;
 using Miberia.Snow.Common;
-using Miberia.Snow.TSqlToSnow.AstTools;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Transact.Script.Ast;
 using Miberia.Transact.Sql.Ast;

@@ -1,11 +1,9 @@
 using Miberia.AnsiSql.AST;
-using Miberia.Assessment.Common;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System;
-using Miberia.Common.Extensions;
 using Zenletia.Common.Serialization;
 
 namespace Miberia.Snow.TSqlToSnow.Utilities

@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Common.Collections;
-using Miberia.Common.Workspace;
 using Miberia.Snow.TSqlToSnow.Procedure;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Transact.Script.Ast;

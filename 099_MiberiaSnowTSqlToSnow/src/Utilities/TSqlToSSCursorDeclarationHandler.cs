@@ -12,7 +12,6 @@ using Zenletia.Common.AST;
 using Zenletia.Matchine.Runtime;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.Transact.Ast;
 
 namespace Miberia.Snow.TSqlToSnow.Utilities
 {

@@ -2,6 +2,7 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.Transact.Sql.Ast;
+using Zenletia.Common.AST;
 
 namespace Miberia.Snow.TSqlToSnow.Utilities;
 

@@ -8,15 +8,13 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.Snow.AnsiToSnow.Contracts.Common;
 using Miberia.Snow.Common;
-using Miberia.Snow.TSqlToSnow.AnsiToSnow;
-using Miberia.Snow.TSqlToSnow.Embedded;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Transact.Parser;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.SymbolTable;
+using Miberia.Snow.TSqlToSnow.PreProcessRules;
 
 namespace Miberia.Snow.TSqlToSnow.Utilities;
 

@@ -1,5 +1,6 @@
 using Zenletia.Common.AST;
 using Miberia.Snow.Common.Utils;
+using Miberia.Snow.TSqlToSnow.PreProcessRules;
 
 namespace Miberia.Snow.TSqlToSnow.Utilities;
 

@@ -1,4 +1,3 @@
-using Miberia.Assessment.Common;
 using Zenletia.Common.AST;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Miberia.AnsiSql.AST;

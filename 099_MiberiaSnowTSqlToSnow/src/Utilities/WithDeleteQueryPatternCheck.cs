@@ -1,14 +1,11 @@
 using Zenletia.Matchine.Runtime.FailTest;
 using Miberia.AnsiSql.AST;
-using Miberia.Matchine.Mapping;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Transact.Sql.Ast;
 using System.Collections.Generic;
 using System.Collections.Immutable;  
 using System.Linq;
 
-using MATCHER = Miberia.Transact.Sql.Ast.TSqlMatcher;
-using MATCHERSNOW = Miberia.SnowFlake.Sql.Ast.SfMatcher;
 
 namespace Miberia.Snow.TSqlToSnow.Utilities
 {

@@ -1,8 +1,6 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
-using Miberia.Snow.Common.Contracts;
-using Miberia.Snow.Contracts;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Transact.Sql.Ast;
 

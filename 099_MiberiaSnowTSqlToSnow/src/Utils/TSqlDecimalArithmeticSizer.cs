@@ -2,7 +2,6 @@ using System;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.Transact.Ast;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.SymbolTable;
 

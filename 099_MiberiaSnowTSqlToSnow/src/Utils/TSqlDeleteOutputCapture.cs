@@ -6,7 +6,6 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.Assessment;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Miberia.Transact.SymbolTable;
 using Miberia.Transact.Sql.Ast;
 

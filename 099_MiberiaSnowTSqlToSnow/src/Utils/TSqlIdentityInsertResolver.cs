@@ -4,7 +4,6 @@ using global::Miberia.AnsiSql.AST;
 using global::Miberia.AnsiSql.SymbolTable.Interfaces;
 using global::Miberia.Common.Contracts;
 using global::Miberia.Common.SymbolTable.Interfaces;
-using global::Miberia.Snow.TSqlToSnow.Interfaces;
 using global::Miberia.Snow.TSqlToSnow.Synonyms;
 using global::Miberia.Transact.Script.Ast;
 using global::Miberia.Transact.Sql.Ast;

@@ -4,7 +4,6 @@ using System.Linq;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Snow.Assessment;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Miberia.Transact.SymbolTable;
 using Miberia.Transact.Sql.Ast;
 

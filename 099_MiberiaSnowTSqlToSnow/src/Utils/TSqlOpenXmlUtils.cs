@@ -3,7 +3,6 @@ using Miberia.Snow.TSqlToSnow.Utilities;
 using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
-using Miberia.Transact.Ast;
 using Miberia.Transact.Parser;
 using Miberia.Transact.Sql.Ast;
 using System.Collections.Generic;

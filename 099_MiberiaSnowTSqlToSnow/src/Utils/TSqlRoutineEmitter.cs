@@ -2,18 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.DML;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Script.Ast;
 using Miberia.Transact.Sql.Ast;
-using Miberia.Transact.Sql.Ast.DML;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.JavaScript.AST;
 using Zenletia.Common.Tools.Transform;
+using LanguageName = Miberia.AnsiSql.AST.LanguageName;
 
 namespace Miberia.Snow.TSqlToSnow.Utils;
 

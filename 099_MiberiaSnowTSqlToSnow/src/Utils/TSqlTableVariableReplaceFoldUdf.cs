@@ -8,13 +8,9 @@ using Miberia.Common.SymbolTable;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.AnsiToSnow.Utils;
 using Miberia.Snow.Common;
-using Miberia.Snow.FunctionsVisitor;
 using Miberia.Snow.TSqlToSnow.Functions;
 using Miberia.SnowFlake.Sql.Ast;
-using Miberia.Transact.Script.Parser.SymbolTable;
 using Miberia.Transact.Sql.Ast;
-using Miberia.Transact.Sql.Normalization;
-using Miberia.Transact.Sql.RoutineBodyTransformation;
 using Miberia.Transact.SymbolTable;
 
 namespace Miberia.Snow.TSqlToSnow.Utils;

@@ -4,7 +4,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Transact.Ast;
 using Miberia.Transact.Sql.Ast;
 using SfEmit = Miberia.SnowFlake.Sql.Ast.SfEmit;
 using TSqlSymbolKeyFactory = Miberia.Transact.SymbolTable.TSqlSymbolKeyFactory;

@@ -5,7 +5,6 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Snow.Assessment;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Miberia.Transact.SymbolTable;
 using Miberia.Transact.Sql.Ast;
 namespace Miberia.Snow.TSqlToSnow.Utils;

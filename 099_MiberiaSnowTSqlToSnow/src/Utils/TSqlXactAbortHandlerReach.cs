@@ -8,7 +8,6 @@ using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.DataTypes;
 using Miberia.Snow.TSqlToSnow.Utilities;
-using Miberia.Transact.Ast;
 using Miberia.Transact.SymbolTable;
 using Miberia.Transact.Sql.Ast;
 

@@ -15,13 +15,13 @@ namespace Miberia.Snow.TSqlToSnow.XML;
 /// </summary>
 [Export("TSql->Snow", typeof(IExtensibleAstDelegate))]
 public class TSqlForXmlDocumentTextReplacer : TSqlSingleReplaceAstDelegate<
-    AnsiSql.SqlSelectBody, AnsiSql.SqlSelectBody, TSqlToSnowContext>
+    AnsiSql.AST.SqlSelectBody, AnsiSql.AST.SqlSelectBody, TSqlToSnowContext>
 {
     private const string XsiDeclaration = " xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"";
 
     public override PriorityLevel SCPriority => PriorityLevel.Medium2;
 
-    protected override bool IsApplicable(AnsiSql.SqlSelectBody node, TSqlToSnowContext ctx)
+    protected override bool IsApplicable(AnsiSql.AST.SqlSelectBody node, TSqlToSnowContext ctx)
     {
         if (node is not TSqlAst.TSqlSelectBody selectBody)
             return false;
@@ -33,7 +33,7 @@ public class TSqlForXmlDocumentTextReplacer : TSqlSingleReplaceAstDelegate<
             && TSqlForXmlFlatVariantMatcher.TryReadKeyedColumns(selectBody, null) is not null;
     }
 
-    protected override AnsiSql.SqlSelectBody NewNode(AnsiSql.SqlSelectBody selectBody, TSqlToSnowContext ctx)
+    protected override AnsiSql.AST.SqlSelectBody NewNode(AnsiSql.AST.SqlSelectBody selectBody, TSqlToSnowContext ctx)
     {
         if (selectBody is not TSqlAst.TSqlSelectBody node)
             return selectBody;
@@ -50,10 +50,10 @@ public class TSqlForXmlDocumentTextReplacer : TSqlSingleReplaceAstDelegate<
         // The DISTINCT quantifier moves into LISTAGG, and ORDER BY moves into WITHIN GROUP, so
         // both are removed from the outer query together with the FOR clause.
         return node.Copy(
-            CommonUtils.RemoveElementsFromSequence<AnsiSql.ISqlSelectBodyStartOption, AnsiSql.SqlSetQuantifierDistinct>(
+            CommonUtils.RemoveElementsFromSequence<AnsiSql.ISqlSelectBodyStartOption, AnsiSql.AST.SqlSetQuantifierDistinct>(
                 node.StartOptions, null),
-            new List<AnsiSql.SqlExpr> { document },
-            CommonUtils.RemoveElementsFromSequence<AnsiSql.SqlSelectBodyClause, AnsiSql.SqlOrderBy>(
+            new List<AnsiSql.AST.SqlExpr> { document },
+            CommonUtils.RemoveElementsFromSequence<AnsiSql.SqlSelectBodyClause, AnsiSql.AST.SqlOrderBy>(
                 CommonUtils.RemoveElementsFromSequence<AnsiSql.SqlSelectBodyClause, TSqlAst.TSqlForClause>(
                     node.SelectBodyClauses,
                     null),
@@ -65,11 +65,11 @@ public class TSqlForXmlDocumentTextReplacer : TSqlSingleReplaceAstDelegate<
         => TSqlDecorations.GetDecoratedForXmlSelectBody(node, ctx,
             (original, instance) => TSqlDecorations.GetForXmlDocumentTextElement(original, instance) is { Length: > 0 });
 
-    private static AnsiSql.SqlExpr BuildDocument(
+    private static AnsiSql.AST.SqlExpr BuildDocument(
         TSqlAst.TSqlSelectBody node,
         TSqlForXmlDocumentShape shape,
         string renderings,
-        AnsiSql.SqlSetQuantifierDistinct? distinct)
+        AnsiSql.AST.SqlSetQuantifierDistinct? distinct)
     {
         var listagg = Sql.ListaggFunction(
             BuildRowElement(node, shape, renderings),
@@ -89,11 +89,11 @@ public class TSqlForXmlDocumentTextReplacer : TSqlSingleReplaceAstDelegate<
             Sql.LiteralExpr(string.Empty));
     }
 
-    private static AnsiSql.SqlOrderBy BuildElementOrder(
+    private static AnsiSql.AST.SqlOrderBy BuildElementOrder(
         TSqlAst.TSqlSelectBody node,
         TSqlForXmlDocumentShape shape,
         string renderings,
-        AnsiSql.SqlSetQuantifierDistinct? distinct)
+        AnsiSql.AST.SqlSetQuantifierDistinct? distinct)
     {
         // The source ORDER BY is kept only without DISTINCT; otherwise rows sort by their own
         // rendered text, which gives a deterministic order that uses only the aggregated
@@ -112,7 +112,7 @@ public class TSqlForXmlDocumentTextReplacer : TSqlSingleReplaceAstDelegate<
         });
     }
 
-    private static AnsiSql.SqlExpr BuildRowElement(
+    private static AnsiSql.AST.SqlExpr BuildRowElement(
         TSqlAst.TSqlSelectBody node,
         TSqlForXmlDocumentShape shape,
         string renderings)
@@ -130,7 +130,7 @@ public class TSqlForXmlDocumentTextReplacer : TSqlSingleReplaceAstDelegate<
             closingAngle = ">";
         }
 
-        AnsiSql.SqlExpr element = Sql.LiteralExpr("<" + shape.ElementName + namespaceDeclarations + closingAngle);
+        AnsiSql.AST.SqlExpr element = Sql.LiteralExpr("<" + shape.ElementName + namespaceDeclarations + closingAngle);
 
         var columns = TSqlForXmlFlatVariantMatcher.TryReadKeyedColumns(node, null)!;
         for (var index = 0; index < columns.Count; index++)
@@ -158,7 +158,7 @@ public class TSqlForXmlDocumentTextReplacer : TSqlSingleReplaceAstDelegate<
         return Sql.Concatenation(element, Sql.LiteralExpr(closingTag));
     }
 
-    private static AnsiSql.SqlExpr BuildChildElement(string name, AnsiSql.SqlExpr value)
+    private static AnsiSql.AST.SqlExpr BuildChildElement(string name, AnsiSql.AST.SqlExpr value)
     {
         AnsiSql.SqlConcatenation childContent = Sql.Concatenation(
             Sql.Concatenation(
@@ -173,9 +173,9 @@ public class TSqlForXmlDocumentTextReplacer : TSqlSingleReplaceAstDelegate<
             Sql.LiteralExpr("<" + name + " xsi:nil=\"true\"/>"));
     }
 
-    private static AnsiSql.SqlExpr BuildAttribute(
+    private static AnsiSql.AST.SqlExpr BuildAttribute(
         string name,
-        AnsiSql.SqlExpr value)
+        AnsiSql.AST.SqlExpr value)
     {
         AnsiSql.SqlConcatenation attribute = Sql.Concatenation(
             Sql.Concatenation(

@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Attributes;
 using Miberia.Snow.TSqlToSnow.Utilities;
 using Miberia.Transact.Sql.Ast;
 using System.Runtime.CompilerServices;

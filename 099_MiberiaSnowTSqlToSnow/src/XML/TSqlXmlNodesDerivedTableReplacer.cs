@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Attributes;
 using Miberia.Snow.TSqlToSnow.Utilities;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Transact.Sql.Ast;

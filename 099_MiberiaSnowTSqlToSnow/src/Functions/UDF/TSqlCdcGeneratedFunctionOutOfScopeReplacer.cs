@@ -8,10 +8,8 @@ using Miberia.Assessment.AssessmentMode;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Extensions;
 using Miberia.Snow.Common.Replacers;
 using Miberia.Snow.Issues;
-using Miberia.Snow.TSqlToSnow.FunctionalReplacers;
 
 namespace Miberia.Snow.TSqlToSnow.Functions.UDF
 {

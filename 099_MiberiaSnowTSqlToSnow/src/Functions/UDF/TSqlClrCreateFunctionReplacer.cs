@@ -7,10 +7,8 @@ using Miberia.Assessment.AssessmentMode;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Extensions;
 using Miberia.Snow.Common.Replacers;
 using Miberia.Snow.Issues;
-using Miberia.Snow.TSqlToSnow.FunctionalReplacers;
 using Miberia.Transact.Sql.Ast;
 
 namespace Miberia.Snow.TSqlToSnow.Functions.UDF

@@ -3,7 +3,6 @@ using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Partials;
 using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.UserDefinedFunction;
 using Miberia.Snow.TSqlToSnow.UserDefinedFunction.ConstantFill;
@@ -14,7 +13,6 @@ using Miberia.Snow.TSqlToSnow.Utils.ScalarUdfExpressionFold;
 using Miberia.Snow.TSqlToSnow.Utils.ScalarUdfFlatLookup;
 using Miberia.Snow.TSqlToSnow.Utils.ScalarUdfIfConversion;
 using Miberia.Transact.Sql.Ast;
-using Miberia.Transact.Sql.Ast.Partials;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 

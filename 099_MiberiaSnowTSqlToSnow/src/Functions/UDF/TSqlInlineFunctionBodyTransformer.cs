@@ -2,12 +2,10 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Partials;
 using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.SystemTables;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Transact.Sql.Ast;
-using Miberia.Transact.Sql.Ast.Partials;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.TSqlToSnow.Functions.UDF;

@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Partials;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.Utils.TSqlRoutineBodyHelper;

@@ -8,6 +8,7 @@ using Miberia.AnsiSql.Parser;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.AgentJob;
 using Miberia.Transact.Sql.Ast;
+using Miberia.Snow.TSqlToSnow.AgentJob;
 
 namespace Miberia.Snow.TSqlToSnow.PreProcessRules.AgentJob;
 

@@ -28,7 +28,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules.AlterStatementsPreprocess
             typeof(SqlCollate).ToString();
 
         private const SqlConstraintType SupportedConstraints =
-            SqlConstraintType.NULL | SqlConstraintType.NOT_NULL;
+            SqlConstraintType.Null | SqlConstraintType.NotNull;
 
         protected override void Visit(TSqlsBatch node, TSqlPreProcessContext ctx)
         {

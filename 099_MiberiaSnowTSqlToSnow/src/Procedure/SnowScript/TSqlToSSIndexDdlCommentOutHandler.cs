@@ -1,7 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.TSqlToSnow.Common;
 using Miberia.Transact.Sql.Ast;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.PrettyPrinter;

@@ -1,12 +1,10 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using Miberia.Snow.TSqlToSnow.Common;
 using Miberia.Snow.TSqlToSnow.Procedure.SnowScript.Utils;
 using Miberia.Transact.Sql.Ast;
 

@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.TSqlToSnow.Common;
 using Miberia.Snow.TSqlToSnow.Utils;
 using IReplacerEwiProcessorContext = Miberia.Snow.Assessment.IReplacerEwiProcessorContext;
 

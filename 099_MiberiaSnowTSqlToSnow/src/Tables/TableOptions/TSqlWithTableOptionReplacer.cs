@@ -16,7 +16,7 @@ namespace Miberia.Snow.TSqlToSnow.Tables.TableOptions;
 [Export("Sy->Snow", typeof(IExtensibleAstDelegate))]
 public class TSqlWithTableOptionReplacer : BaseRemoveNodeReplacer<TSqlWithTableOption, TSqlToSnowContext>
 {
-    protected override bool ShouldSkipChildren { get; } = false;
+    protected override bool ShouldSkipChildren { get; set; } = false;
 
     /// <summary>
     /// Runs before the children are visited, so an all-Synapse option list can switch off child

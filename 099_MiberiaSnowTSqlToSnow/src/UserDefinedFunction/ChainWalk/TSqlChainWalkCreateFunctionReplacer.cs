@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools; // SearchState lives here.
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Common.Exceptions;
 using Miberia.Snow.Common;
 using Miberia.SnowFlake.Script.Ast;
 using Miberia.SnowFlake.Sql.Ast;

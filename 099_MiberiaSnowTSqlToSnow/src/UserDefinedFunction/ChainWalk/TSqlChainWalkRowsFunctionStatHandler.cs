@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.Common.Exceptions;
 using Miberia.Snow.Common;
 using Miberia.SnowFlake.Script.Ast;
 using Miberia.SnowFlake.Sql.Ast;

@@ -5,7 +5,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Common.Exceptions;
 using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Snow.TSqlToSnow.Utils.ScalarUdfConstantFill;

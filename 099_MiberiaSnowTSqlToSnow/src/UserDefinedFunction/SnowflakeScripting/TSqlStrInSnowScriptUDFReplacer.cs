@@ -5,7 +5,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Contracts.TSqlToSnowContexts;
 using Miberia.Snow.TSqlToSnow.Functions;
 using Miberia.Snow.TSqlToSnow.Utilities;
 

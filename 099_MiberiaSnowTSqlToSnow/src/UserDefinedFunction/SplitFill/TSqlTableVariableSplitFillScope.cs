@@ -1,5 +1,4 @@
 using Miberia.AnsiSql.AST;
-using Miberia.Common.Exceptions;
 using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Snow.TSqlToSnow.Utils.ScalarUdfSplitFill;

@@ -3,14 +3,12 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Parser.CommentPostProcessing;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.Snow.TSqlToSnow;
-using Miberia.Transact.Script.Parser.Extensions;
 using Miberia.Transact.Sql.Ast;
 using Zenletia.Common.AST;
 

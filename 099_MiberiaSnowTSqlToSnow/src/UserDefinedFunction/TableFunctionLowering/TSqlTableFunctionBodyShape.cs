@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Tools;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.Utilities;

@@ -3,9 +3,7 @@ using System.Text.RegularExpressions;
 using Zenletia.Common.AST;
 using Zenletia.Matchine.Runtime.FailTest;
 using Miberia.AnsiSql.AST;
-using Miberia.Matchine.Mapping;
 using Miberia.Transact.Sql.Ast;
-using MATCHERTSQL = Miberia.Transact.Sql.Ast.TSqlMatcher;
 
 namespace Miberia.Snow.TSqlToSnow.Utilities.Masking
 {

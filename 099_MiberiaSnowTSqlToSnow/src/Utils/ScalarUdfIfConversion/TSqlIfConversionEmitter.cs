@@ -9,7 +9,6 @@ using Miberia.Snow.TSqlToSnow.Utils.ScalarUdfExpressionFold;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.Transact.Sql.Ast;
-using Miberia.Snow.Assessment.AssessmentModel;
 using Miberia.Assessment.AssessmentMode;
 
 namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfIfConversion;

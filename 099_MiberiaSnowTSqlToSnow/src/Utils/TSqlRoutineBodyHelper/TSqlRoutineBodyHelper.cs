@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Transact.Sql.Ast;
-using Miberia.AnsiSql.Parser.CodeStructure;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Snow.AnsiToSnow.Utils;
 using System;

@@ -8,7 +8,6 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Miberia.Snow.TSqlToSnow.Utilities;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Transact.Sql.Ast;

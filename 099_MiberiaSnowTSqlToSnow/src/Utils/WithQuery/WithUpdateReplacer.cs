@@ -3,7 +3,6 @@ using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Miberia.Transact.SymbolTable;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;

@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.TSqlToSnow.Interfaces;
 using Miberia.Transact.Sql.Ast;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;

@@ -5,7 +5,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow;
 using Miberia.Transact.Sql.Ast;
-using static Miberia.AnsiSql.AST.SqlAstFactory;
 
 namespace Miberia.Snow.AnsiToSnow
 {

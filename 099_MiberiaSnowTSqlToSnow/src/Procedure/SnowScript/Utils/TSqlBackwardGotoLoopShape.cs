@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Extensions;
 using Miberia.Snow.TSqlToSnow.Utils.TSqlRoutineBodyHelper;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.Script.Ast;
-using Miberia.Transact.Script.Ast.Extensions;
 
 namespace Miberia.Snow.TSqlToSnow.Procedure.SnowScript.Utils;
 

@@ -1,0 +1,8 @@
+namespace Miberia.Snow.TSqlToSnow.PreProcessRules;
+
+public enum TSqlXmlShreddedAttributeComparison
+{
+    None,
+    Character,
+    Number
+}

@@ -1,0 +1,7 @@
+namespace Miberia.Snow.TSqlToSnow.PreProcessRules;
+
+public enum ViewObjectIdJoinKind
+{
+    None,
+    NaturalKey
+}

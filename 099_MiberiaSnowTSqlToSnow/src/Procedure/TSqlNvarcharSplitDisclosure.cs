@@ -1,0 +1,8 @@
+namespace Miberia.Snow.TSqlToSnow.Procedure;
+
+public enum TSqlNvarcharSplitDisclosure
+{
+    None,
+    Runtime,
+    StaticLiteral
+}

@@ -1,0 +1,8 @@
+namespace Miberia.Snow.TSqlToSnow.SystemTables;
+
+public enum DefaultConstraintKeyKind
+{
+    DefaultObjectId,
+    ParentObjectId,
+    ParentColumnId
+}

@@ -1,0 +1,9 @@
+namespace Miberia.Snow.TSqlToSnow.SystemTables;
+
+public enum DefinitionCatalogObjectKind
+{
+    None,
+    View,
+    Procedure,
+    Function
+}

@@ -1,0 +1,10 @@
+namespace Miberia.Snow.TSqlToSnow.Utilities;
+
+public enum DynamicSqlExecuteSite
+{
+    RoutineTopLevel,
+    DeliverableNested,
+    RowsConsumedInPlace,
+    UndeliverableNested,
+    BatchLevel
+}

@@ -1,0 +1,9 @@
+namespace Miberia.Snow.TSqlToSnow.Utilities;
+
+public enum TSqlDynamicSqlResultSetShapeOutcome
+{
+    NotClassified,
+    Refused,
+    SingleResultSet,
+    NoResultSet
+}

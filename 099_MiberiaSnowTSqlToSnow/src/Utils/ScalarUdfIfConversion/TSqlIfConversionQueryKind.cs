@@ -1,0 +1,10 @@
+namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfIfConversion;
+
+public enum TSqlIfConversionQueryKind
+{
+    Scalar,
+    Aggregate,
+    Lookup,
+    Exists,
+    Grouped
+}

@@ -1,0 +1,9 @@
+namespace Miberia.Snow.TSqlToSnow.Utils;
+
+public enum TSqlCursorRowsValue
+{
+    Unknown,
+    Unproven,
+    CountAtOpen,
+    MinusOne
+}

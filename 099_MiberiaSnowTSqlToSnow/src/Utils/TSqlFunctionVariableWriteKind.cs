@@ -1,0 +1,8 @@
+namespace Miberia.Snow.TSqlToSnow.Utils;
+
+public enum TSqlFunctionVariableWriteKind
+{
+    Value,
+    Query,
+    Branch
+}

@@ -1,0 +1,10 @@
+namespace Miberia.Snow.TSqlToSnow.Utils;
+
+public enum TSqlMergeOutputLoweringKind
+{
+    None,
+    UpdateOnlyInsertedInto,
+    ComposableInsertUpdate,
+    NotAdmitted,
+    ActionIntoTableVariable
+}

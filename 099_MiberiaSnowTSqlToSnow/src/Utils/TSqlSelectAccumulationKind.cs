@@ -1,0 +1,9 @@
+namespace Miberia.Snow.TSqlToSnow.Utils;
+
+public enum TSqlSelectAccumulationKind
+{
+    Concatenation,
+    IntegerSum,
+    ResetConcatenation,
+    StringConcatenation
+}

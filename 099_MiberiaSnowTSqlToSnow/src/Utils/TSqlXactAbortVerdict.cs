@@ -1,0 +1,8 @@
+namespace Miberia.Snow.TSqlToSnow.Utils;
+
+public enum TSqlXactAbortVerdict
+{
+    NotApplicable,
+    NotSupported,
+    NotApplicableOutsideCallerTransaction
+}
