@@ -230,17 +230,17 @@ namespace Snowflake.SnowConvert.Dtsx.AST
                 }
 
                 return new EtlMiningPortBinding(
-                    sourceTableName: tableName,
-                    sourceSql: null,
-                    sourcePortName: ExternalNameOf(column) ?? portName);
+                    Table: tableName,
+                    Query: null,
+                    Column: ExternalNameOf(column) ?? portName);
             }
 
             if (accessMode == SqlCommandAccessMode)
             {
                 return new EtlMiningPortBinding(
-                    sourceTableName: null,
-                    sourceSql: GetMiningEmbeddedQuery(),
-                    sourcePortName: portName);
+                    Table: null,
+                    Query: GetMiningEmbeddedQuery(),
+                    Column: portName);
             }
 
             // Any other access mode, such as "3" for a command from a variable, has no binding
@@ -731,9 +731,9 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             }
 
             return new EtlMiningPortBinding(
-                sourceTableName: null,
-                sourceSql: ExactPropertyText(Properties, SqlCommandProperty),
-                sourcePortName: reference.Trim());
+                Table: null,
+                Query: ExactPropertyText(Properties, SqlCommandProperty),
+                Column: reference.Trim());
         }
 
         private static string? ExactPropertyText(IEnumerable<DtsxProperty> properties, string name)
@@ -1126,6 +1126,10 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// The trailing int parameter only sets this constructor apart from the located one so the
         /// serializer can call it. Its value is ignored and the node is built with no location.
         /// </summary>
+        // Added: the forms DtsxEmit creates this node with (not in the first commit).
+        internal DtsxComponent(Option<DtsxLiteral> description, DtsxLiteral dTSID, DtsxLiteral creationName, Option<DtsxLiteral> objectName, Option<DtsxLiteral> refId, Option<DtsxLiteral> name, DtsxLiteral componentClassID, Option<DtsxLiteral> localeId, Option<DtsxLiteral> usesDispositions, Option<DtsxLiteral> validateExternalMetadata, Option<DtsxLiteral> version, Option<DtsxLiteral> pipelineVersion, Option<DtsxLiteral> contactInfo, Sequence<DtsxProperty> properties, Sequence<DtsxComponentConnection> connections, Sequence<DtsxInput> inputs, Sequence<DtsxOutput> outputs) : this(description, dTSID, creationName, objectName, refId, name, componentClassID, localeId, usesDispositions, validateExternalMetadata, version, pipelineVersion, contactInfo, properties, connections, inputs, outputs, 0) { }
+        internal DtsxComponent(Option<DtsxLiteral> description, DtsxLiteral dTSID, DtsxLiteral creationName, Option<DtsxLiteral> objectName, Option<DtsxLiteral> refId, Option<DtsxLiteral> name, DtsxLiteral componentClassID, Option<DtsxLiteral> localeId, Option<DtsxLiteral> usesDispositions, Option<DtsxLiteral> validateExternalMetadata, Option<DtsxLiteral> version, Option<DtsxLiteral> pipelineVersion, Option<DtsxLiteral> contactInfo, Sequence<DtsxProperty> properties, Sequence<DtsxComponentConnection> connections, Sequence<DtsxInput> inputs, Sequence<DtsxOutput> outputs, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, description, dTSID, creationName, objectName, refId, name, componentClassID, localeId, usesDispositions, validateExternalMetadata, version, pipelineVersion, contactInfo, properties, connections, inputs, outputs) { }
+
         [ExcludeFromCodeCoverage]
         protected DtsxComponent(Option<DtsxLiteral> description, DtsxLiteral dTSID, DtsxLiteral creationName, Option<DtsxLiteral> objectName, Option<DtsxLiteral> refId, Option<DtsxLiteral> name, DtsxLiteral componentClassID, Option<DtsxLiteral> localeId, Option<DtsxLiteral> usesDispositions, Option<DtsxLiteral> validateExternalMetadata, Option<DtsxLiteral> version, Option<DtsxLiteral> pipelineVersion, Option<DtsxLiteral> contactInfo, Sequence<DtsxProperty> properties, Sequence<DtsxComponentConnection> connections, Sequence<DtsxInput> inputs, Sequence<DtsxOutput> outputs, int __filler) : base(0)
         {

@@ -18,7 +18,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         private static readonly Nil InitToken = DtsxLanguageServices.InitToken;
 
         [ExcludeFromCodeCoverage]
-        protected DtsxCompound() : base()
+        protected DtsxCompound(int __filler) : base(__filler)
         {
             _ = InitToken;
         }
@@ -52,6 +52,12 @@ namespace Snowflake.SnowConvert.Dtsx.AST
 		{
 			get { return DtsxLanguageServices.Instance; }
 		}
+
+        // Added (DtsxVariableValue registers its reader here, not in the first commit): the XML
+        // readers of node kinds, by type id.
+        private static readonly System.Collections.Concurrent.ConcurrentDictionary<int, System.Func<object, DtsxCompound>> getters = new();
+
+        protected static void AddGetter(int typeId, System.Func<object, DtsxCompound> getter) => getters[typeId] = getter;
 
         /// <summary>
         /// Each compound writes its own XML form, which lets the tree be written back out as a

@@ -103,24 +103,24 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             // The factory takes named arguments, so the order of the reads above does not matter
             // here. The order does matter in the constructor, GetSlot and the serializer.
             var retVal = DtsxEmit.Instance.ConnectionManager(
-              Retain: RetainValue,
-              ConnectionString: ConnectionStringValue,
-              FileUsageType: FileUsageTypeValue,
-              Format: FormatValue,
-              LocaleID: LocaleIDValue,
-              Unicode: UnicodeValue,
-              HeaderRowsToSkip: HeaderRowsToSkipValue,
-              HeaderRowDelimiter: HeaderRowDelimiterValue,
-              ColumnNamesInFirstDataRow: ColumnNamesInFirstDataRowValue,
-              RowDelimiter: RowDelimiterValue,
-              DataRowsToSkip: DataRowsToSkipValue,
-              TextQualifier: TextQualifierValue,
-              CodePage: CodePageValue,
-              ServerName: ServerNameValue,
-              UseFile: UseFileValue,
-              UseEncryption: UseEncryptionValue,
-              RetainData: RetainDataValue,
-              FlatFileColumns: FlatFileColumnsValue);
+              retain: RetainValue,
+              connectionString: ConnectionStringValue,
+              fileUsageType: FileUsageTypeValue,
+              format: FormatValue,
+              localeID: LocaleIDValue,
+              unicode: UnicodeValue,
+              headerRowsToSkip: HeaderRowsToSkipValue,
+              headerRowDelimiter: HeaderRowDelimiterValue,
+              columnNamesInFirstDataRow: ColumnNamesInFirstDataRowValue,
+              rowDelimiter: RowDelimiterValue,
+              dataRowsToSkip: DataRowsToSkipValue,
+              textQualifier: TextQualifierValue,
+              codePage: CodePageValue,
+              serverName: ServerNameValue,
+              useFile: UseFileValue,
+              useEncryption: UseEncryptionValue,
+              retainData: RetainDataValue,
+              flatFileColumns: FlatFileColumnsValue);
 
             return retVal;
         }
@@ -178,6 +178,10 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// match the read order in Serializer.CreateObject, because the values are read
         /// positionally.
         /// </summary>
+        // Added: the forms DtsxEmit creates this node with (not in the first commit).
+        internal DtsxConnectionManager(Option<DtsxLiteral> retain, Option<DtsxLiteral> connectionString, Option<DtsxLiteral> fileUsageType, Option<DtsxLiteral> format, Option<DtsxLiteral> localeID, Option<DtsxLiteral> unicode, Option<DtsxLiteral> headerRowsToSkip, Option<DtsxLiteral> headerRowDelimiter, Option<DtsxLiteral> columnNamesInFirstDataRow, Option<DtsxLiteral> rowDelimiter, Option<DtsxLiteral> dataRowsToSkip, Option<DtsxLiteral> textQualifier, Option<DtsxLiteral> codePage, Option<DtsxLiteral> serverName, Option<DtsxLiteral> useFile, Option<DtsxLiteral> useEncryption, Option<DtsxLiteral> retainData, Sequence<DtsxFlatFileColumn> flatFileColumns) : this(retain, connectionString, fileUsageType, format, localeID, unicode, headerRowsToSkip, headerRowDelimiter, columnNamesInFirstDataRow, rowDelimiter, dataRowsToSkip, textQualifier, codePage, serverName, useFile, useEncryption, retainData, flatFileColumns, 0) { }
+        internal DtsxConnectionManager(Option<DtsxLiteral> retain, Option<DtsxLiteral> connectionString, Option<DtsxLiteral> fileUsageType, Option<DtsxLiteral> format, Option<DtsxLiteral> localeID, Option<DtsxLiteral> unicode, Option<DtsxLiteral> headerRowsToSkip, Option<DtsxLiteral> headerRowDelimiter, Option<DtsxLiteral> columnNamesInFirstDataRow, Option<DtsxLiteral> rowDelimiter, Option<DtsxLiteral> dataRowsToSkip, Option<DtsxLiteral> textQualifier, Option<DtsxLiteral> codePage, Option<DtsxLiteral> serverName, Option<DtsxLiteral> useFile, Option<DtsxLiteral> useEncryption, Option<DtsxLiteral> retainData, Sequence<DtsxFlatFileColumn> flatFileColumns, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, retain, connectionString, fileUsageType, format, localeID, unicode, headerRowsToSkip, headerRowDelimiter, columnNamesInFirstDataRow, rowDelimiter, dataRowsToSkip, textQualifier, codePage, serverName, useFile, useEncryption, retainData, flatFileColumns) { }
+
         [ExcludeFromCodeCoverage]
         protected DtsxConnectionManager(Option<DtsxLiteral> retain, Option<DtsxLiteral> connectionString, Option<DtsxLiteral> fileUsageType, Option<DtsxLiteral> format, Option<DtsxLiteral> localeID, Option<DtsxLiteral> unicode, Option<DtsxLiteral> headerRowsToSkip, Option<DtsxLiteral> headerRowDelimiter, Option<DtsxLiteral> columnNamesInFirstDataRow, Option<DtsxLiteral> rowDelimiter, Option<DtsxLiteral> dataRowsToSkip, Option<DtsxLiteral> textQualifier, Option<DtsxLiteral> codePage, Option<DtsxLiteral> serverName, Option<DtsxLiteral> useFile, Option<DtsxLiteral> useEncryption, Option<DtsxLiteral> retainData, Sequence<DtsxFlatFileColumn> flatFileColumns, int __filler)
             : base(0)
@@ -871,24 +875,24 @@ namespace Snowflake.SnowConvert.Dtsx.AST
                     // was not supplied.
                     try
                     {
-                        return DtsxEmit.Instance.ConnectionManager(Retain: retain.Builder?.Build() ?? this.retain.Value,
-                       ConnectionString: connectionString.Builder?.Build() ?? this.connectionString.Value,
-                       FileUsageType: fileUsageType.Builder?.Build() ?? this.fileUsageType.Value,
-                       Format: format.Builder?.Build() ?? this.format.Value,
-                       LocaleID: localeID.Builder?.Build() ?? this.localeID.Value,
-                       Unicode: unicode.Builder?.Build() ?? this.unicode.Value,
-                       HeaderRowsToSkip: headerRowsToSkip.Builder?.Build() ?? this.headerRowsToSkip.Value,
-                       HeaderRowDelimiter: headerRowDelimiter.Builder?.Build() ?? this.headerRowDelimiter.Value,
-                       ColumnNamesInFirstDataRow: columnNamesInFirstDataRow.Builder?.Build() ?? this.columnNamesInFirstDataRow.Value,
-                       RowDelimiter: rowDelimiter.Builder?.Build() ?? this.rowDelimiter.Value,
-                       DataRowsToSkip: dataRowsToSkip.Builder?.Build() ?? this.dataRowsToSkip.Value,
-                       TextQualifier: textQualifier.Builder?.Build() ?? this.textQualifier.Value,
-                       CodePage: codePage.Builder?.Build() ?? this.codePage.Value,
-                       ServerName: serverName.Builder?.Build() ?? this.serverName.Value,
-                       UseFile: useFile.Builder?.Build() ?? this.useFile.Value,
-                       UseEncryption: useEncryption.Builder?.Build() ?? this.useEncryption.Value,
-                       RetainData: retainData.Builder?.Build() ?? this.retainData.Value,
-                       FlatFileColumns: this.flatFileColumnsBuilder?.Build() ?? this.flatFileColumns);
+                        return DtsxEmit.Instance.ConnectionManager(retain: retain.Builder?.Build() ?? this.retain.Value,
+                       connectionString: connectionString.Builder?.Build() ?? this.connectionString.Value,
+                       fileUsageType: fileUsageType.Builder?.Build() ?? this.fileUsageType.Value,
+                       format: format.Builder?.Build() ?? this.format.Value,
+                       localeID: localeID.Builder?.Build() ?? this.localeID.Value,
+                       unicode: unicode.Builder?.Build() ?? this.unicode.Value,
+                       headerRowsToSkip: headerRowsToSkip.Builder?.Build() ?? this.headerRowsToSkip.Value,
+                       headerRowDelimiter: headerRowDelimiter.Builder?.Build() ?? this.headerRowDelimiter.Value,
+                       columnNamesInFirstDataRow: columnNamesInFirstDataRow.Builder?.Build() ?? this.columnNamesInFirstDataRow.Value,
+                       rowDelimiter: rowDelimiter.Builder?.Build() ?? this.rowDelimiter.Value,
+                       dataRowsToSkip: dataRowsToSkip.Builder?.Build() ?? this.dataRowsToSkip.Value,
+                       textQualifier: textQualifier.Builder?.Build() ?? this.textQualifier.Value,
+                       codePage: codePage.Builder?.Build() ?? this.codePage.Value,
+                       serverName: serverName.Builder?.Build() ?? this.serverName.Value,
+                       useFile: useFile.Builder?.Build() ?? this.useFile.Value,
+                       useEncryption: useEncryption.Builder?.Build() ?? this.useEncryption.Value,
+                       retainData: retainData.Builder?.Build() ?? this.retainData.Value,
+                       flatFileColumns: this.flatFileColumnsBuilder?.Build() ?? this.flatFileColumns);
                     }
                     catch (ArgumentNullException e)
                     {

@@ -5,7 +5,6 @@ using Snowflake.SnowConvert.Dtsx.Tools;
 using System.Linq;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
-using Zenletia.Common.CoreAST;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml;
@@ -76,6 +75,10 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         }
 
         #region AST Constructors and Factory
+        // Added: the forms DtsxEmit creates this node with (not in the first commit).
+        internal DtsxConnectionManagerObjectData(Option<DtsxConnectionManager> connectionManager) : this(connectionManager, 0) { }
+        internal DtsxConnectionManagerObjectData(Option<DtsxConnectionManager> connectionManager, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, connectionManager) { }
+
         [ExcludeFromCodeCoverage]
         protected DtsxConnectionManagerObjectData(Option<DtsxConnectionManager> connectionManager, int __filler) : base(0)
         {

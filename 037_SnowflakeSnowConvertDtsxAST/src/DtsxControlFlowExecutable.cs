@@ -2,8 +2,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Snowflake.Etl.AST;
-using Snowflake.SnowConvert.Dtsx.Enums;
-using Snowflake.SnowConvert.Dtsx.Internals;
 using Snowflake.SnowConvert.Dtsx.Tools;
 using SnowFlake.Common.Script.Ast;
 using System;
@@ -13,7 +11,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
-using static Snowflake.SnowConvert.Dtsx.Internals.TrackerUtilities;
 using static Snowflake.SnowConvert.Dtsx.Tools.Extensions;
 
 namespace Snowflake.SnowConvert.Dtsx.AST

@@ -1,15 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Analysis.DataFlow;
-using Zenletia.Common.Analysis.DataFlow.AnalysisStates;
-using Zenletia.Common.Analysis.DataFlow.AnalysisStatesOperators;
-using Zenletia.Common.CoreAST.Compatibility.AST;
-using Zenletia.Common.CoreAST.Compatibility.VisitorFilters;
-using Zenletia.Common.Emit;
-using Zenletia.Common.Metrics;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Compatibility;
 
 namespace Snowflake.SnowConvert.Dtsx.AST
 {
@@ -20,7 +12,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="BeforeChildrenInputProperties"/> Prototype: void BeforeChildrenInputProperties(DtsxInputProperties node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.InputProperties, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 33, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenInputProperties(DtsxInputProperties node, TContext ctx)
         {
             // Each hook in this class only forwards to the matching generic Compound hook. An
@@ -33,7 +25,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="AfterChildrenInputProperties"/> Prototype: void AfterChildrenInputProperties(DtsxInputProperties node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.InputProperties, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 33, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenInputProperties(DtsxInputProperties node, TContext ctx)
         {
             // This forwards after the children are processed. An override that does not call base
@@ -44,7 +36,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="EnterNodeInputProperties"/> Prototype: void EnterNodeInputProperties(DtsxInputProperties node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.InputProperties, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 33, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInputProperties(DtsxInputProperties node, TContext ctx)
         {
            // Enter and exit forwarding should stay symmetric. Overriding only one of them without
@@ -55,7 +47,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="ExitNodeInputProperties"/> Prototype: void ExitNodeInputProperties(DtsxInputProperties node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.InputProperties, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 33, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInputProperties(DtsxInputProperties node, TContext ctx)
         {
            // This pairs with EnterNodeInputProperties. Keep both forwarding to the Compound hooks,
@@ -65,7 +57,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="VisitInputColumns"/> Prototype: void VisitInputColumns(DtsxInputColumns node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.InputColumns, VisitorRequest.Visit)]
+        [DelegateRequest(1, 34, VisitorRequest.Visit)]
         protected virtual void VisitInputColumns(DtsxInputColumns node, TContext ctx)
         {
             // This forwards to the generic visit, so input column collections behave like any
@@ -76,7 +68,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="BeforeChildrenInputColumns"/> Prototype: void BeforeChildrenInputColumns(DtsxInputColumns node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.InputColumns, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 34, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenInputColumns(DtsxInputColumns node, TContext ctx)
         {
             // An override that skips this call also skips BeforeChildrenCompound for input column
@@ -88,7 +80,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="AfterChildrenInputColumns"/> Prototype: void AfterChildrenInputColumns(DtsxInputColumns node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.InputColumns, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 34, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenInputColumns(DtsxInputColumns node, TContext ctx)
         {
             // An override that skips this call also skips AfterChildrenCompound for input column
@@ -99,7 +91,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="EnterNodeInputColumns"/> Prototype: void EnterNodeInputColumns(DtsxInputColumns node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.InputColumns, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 34, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInputColumns(DtsxInputColumns node, TContext ctx)
         {
            // This pairs with ExitNodeInputColumns. Keep both forwarding to the Compound hooks, or
@@ -110,7 +102,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="ExitNodeInputColumns"/> Prototype: void ExitNodeInputColumns(DtsxInputColumns node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.InputColumns, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 34, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInputColumns(DtsxInputColumns node, TContext ctx)
         {
            // This pairs with EnterNodeInputColumns.
@@ -120,7 +112,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="VisitMetadataColumns"/> Prototype: void VisitMetadataColumns(DtsxMetadataColumns node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.MetadataColumns, VisitorRequest.Visit)]
+        [DelegateRequest(1, 35, VisitorRequest.Visit)]
         protected virtual void VisitMetadataColumns(DtsxMetadataColumns node, TContext ctx)
         {
             // Metadata column collections are handled as generic compound nodes unless this is
@@ -131,7 +123,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="BeforeChildrenMetadataColumns"/> Prototype: void BeforeChildrenMetadataColumns(DtsxMetadataColumns node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.MetadataColumns, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 35, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMetadataColumns(DtsxMetadataColumns node, TContext ctx)
         {
             // An override that skips this call also skips BeforeChildrenCompound for metadata
@@ -143,7 +135,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="AfterChildrenMetadataColumns"/> Prototype: void AfterChildrenMetadataColumns(DtsxMetadataColumns node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.MetadataColumns, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 35, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMetadataColumns(DtsxMetadataColumns node, TContext ctx)
         {
             // An override that skips this call also skips AfterChildrenCompound for metadata
@@ -154,7 +146,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="EnterNodeMetadataColumns"/> Prototype: void EnterNodeMetadataColumns(DtsxMetadataColumns node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.MetadataColumns, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 35, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMetadataColumns(DtsxMetadataColumns node, TContext ctx)
         {
            // This pairs with ExitNodeMetadataColumns. Keep enter and exit forwarding symmetric.
@@ -164,7 +156,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="ExitNodeMetadataColumns"/> Prototype: void ExitNodeMetadataColumns(DtsxMetadataColumns node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.MetadataColumns, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 35, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMetadataColumns(DtsxMetadataColumns node, TContext ctx)
         {
            // This pairs with EnterNodeMetadataColumns.
@@ -174,7 +166,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="VisitInputColumn"/> Prototype: void VisitInputColumn(DtsxInputColumn node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.InputColumn, VisitorRequest.Visit)]
+        [DelegateRequest(1, 36, VisitorRequest.Visit)]
         protected virtual void VisitInputColumn(DtsxInputColumn node, TContext ctx)
         {
             // A single input column is visited as a generic compound node unless this is
@@ -185,7 +177,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="BeforeChildrenInputColumn"/> Prototype: void BeforeChildrenInputColumn(DtsxInputColumn node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.InputColumn, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 36, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenInputColumn(DtsxInputColumn node, TContext ctx)
         {
             // An override that skips this call also skips BeforeChildrenCompound for input
@@ -197,7 +189,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="AfterChildrenInputColumn"/> Prototype: void AfterChildrenInputColumn(DtsxInputColumn node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.InputColumn, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 36, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenInputColumn(DtsxInputColumn node, TContext ctx)
         {
             // An override that skips this call also skips AfterChildrenCompound for input columns.
@@ -207,7 +199,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="EnterNodeInputColumn"/> Prototype: void EnterNodeInputColumn(DtsxInputColumn node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.InputColumn, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 36, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInputColumn(DtsxInputColumn node, TContext ctx)
         {
            // This pairs with ExitNodeInputColumn. Keep enter and exit forwarding symmetric.
@@ -217,7 +209,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="ExitNodeInputColumn"/> Prototype: void ExitNodeInputColumn(DtsxInputColumn node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.InputColumn, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 36, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInputColumn(DtsxInputColumn node, TContext ctx)
         {
            // This pairs with EnterNodeInputColumn.
@@ -227,7 +219,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="VisitLiteral"/> Prototype: void VisitLiteral(DtsxLiteral node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.Literal, VisitorRequest.Visit)]
+        [DelegateRequest(1, 37, VisitorRequest.Visit)]
         protected virtual void VisitLiteral(DtsxLiteral node, TContext ctx)
         {
             // Literals are visited as generic compound nodes here. Literal-specific conversion
@@ -238,7 +230,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="BeforeChildrenLiteral"/> Prototype: void BeforeChildrenLiteral(DtsxLiteral node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.Literal, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 37, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLiteral(DtsxLiteral node, TContext ctx)
         {
             // An override that skips this call also skips BeforeChildrenCompound for literals.
@@ -249,7 +241,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="AfterChildrenLiteral"/> Prototype: void AfterChildrenLiteral(DtsxLiteral node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.Literal, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 37, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLiteral(DtsxLiteral node, TContext ctx)
         {
             // An override that skips this call also skips AfterChildrenCompound for literals.
@@ -259,7 +251,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="EnterNodeLiteral"/> Prototype: void EnterNodeLiteral(DtsxLiteral node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.Literal, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 37, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLiteral(DtsxLiteral node, TContext ctx)
         {
            // This pairs with ExitNodeLiteral. Keep enter and exit forwarding symmetric.
@@ -269,7 +261,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="ExitNodeLiteral"/> Prototype: void ExitNodeLiteral(DtsxLiteral node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.Literal, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 37, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLiteral(DtsxLiteral node, TContext ctx)
         {
            // This pairs with EnterNodeLiteral.
@@ -278,7 +270,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="VisitLoggingOptions"/> Prototype: void VisitLoggingOptions(DtsxLoggingOptions node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.LoggingOptions, VisitorRequest.Visit)]
+        [DelegateRequest(1, 38, VisitorRequest.Visit)]
         protected virtual void VisitLoggingOptions(DtsxLoggingOptions node, TContext ctx)
         {
             // Logging options are visited as generic compound nodes unless this is overridden.
@@ -288,7 +280,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="BeforeChildrenLoggingOptions"/> Prototype: void BeforeChildrenLoggingOptions(DtsxLoggingOptions node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.LoggingOptions, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 38, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLoggingOptions(DtsxLoggingOptions node, TContext ctx)
         {
             // An override that skips this call also skips BeforeChildrenCompound for logging
@@ -300,7 +292,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="AfterChildrenLoggingOptions"/> Prototype: void AfterChildrenLoggingOptions(DtsxLoggingOptions node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.LoggingOptions, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 38, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLoggingOptions(DtsxLoggingOptions node, TContext ctx)
         {
             // An override that skips this call also skips AfterChildrenCompound for logging
@@ -311,7 +303,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="EnterNodeLoggingOptions"/> Prototype: void EnterNodeLoggingOptions(DtsxLoggingOptions node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.LoggingOptions, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 38, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLoggingOptions(DtsxLoggingOptions node, TContext ctx)
         {
            // This pairs with ExitNodeLoggingOptions. Keep enter and exit forwarding symmetric.
@@ -321,7 +313,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="ExitNodeLoggingOptions"/> Prototype: void ExitNodeLoggingOptions(DtsxLoggingOptions node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.LoggingOptions, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 38, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLoggingOptions(DtsxLoggingOptions node, TContext ctx)
         {
            // This pairs with EnterNodeLoggingOptions.
@@ -331,7 +323,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="VisitLoggingOptionsProperty"/> Prototype: void VisitLoggingOptionsProperty(DtsxLoggingOptionsProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.LoggingOptionsProperty, VisitorRequest.Visit)]
+        [DelegateRequest(1, 39, VisitorRequest.Visit)]
         protected virtual void VisitLoggingOptionsProperty(DtsxLoggingOptionsProperty node, TContext ctx)
         {
             // A logging options property is visited as a generic compound node unless this is
@@ -342,7 +334,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="BeforeChildrenLoggingOptionsProperty"/> Prototype: void BeforeChildrenLoggingOptionsProperty(DtsxLoggingOptionsProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.LoggingOptionsProperty, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 39, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLoggingOptionsProperty(DtsxLoggingOptionsProperty node, TContext ctx)
         {
             // An override that skips this call also skips BeforeChildrenCompound for this node
@@ -354,7 +346,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="AfterChildrenLoggingOptionsProperty"/> Prototype: void AfterChildrenLoggingOptionsProperty(DtsxLoggingOptionsProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.LoggingOptionsProperty, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 39, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLoggingOptionsProperty(DtsxLoggingOptionsProperty node, TContext ctx)
         {
             // An override that skips this call also skips AfterChildrenCompound for this node
@@ -365,7 +357,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="EnterNodeLoggingOptionsProperty"/> Prototype: void EnterNodeLoggingOptionsProperty(DtsxLoggingOptionsProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.LoggingOptionsProperty, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 39, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLoggingOptionsProperty(DtsxLoggingOptionsProperty node, TContext ctx)
         {
            // This pairs with ExitNodeLoggingOptionsProperty.
@@ -375,7 +367,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="ExitNodeLoggingOptionsProperty"/> Prototype: void ExitNodeLoggingOptionsProperty(DtsxLoggingOptionsProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.LoggingOptionsProperty, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 39, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLoggingOptionsProperty(DtsxLoggingOptionsProperty node, TContext ctx)
         {
            // This pairs with EnterNodeLoggingOptionsProperty.
@@ -385,7 +377,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="VisitLoggingOptionsPropertyProperty"/> Prototype: void VisitLoggingOptionsPropertyProperty(DtsxLoggingOptionsPropertyProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.LoggingOptionsPropertyProperty, VisitorRequest.Visit)]
+        [DelegateRequest(1, 40, VisitorRequest.Visit)]
         protected virtual void VisitLoggingOptionsPropertyProperty(DtsxLoggingOptionsPropertyProperty node, TContext ctx)
         {
             // The nested property kind also falls back to the generic compound visit.
@@ -395,7 +387,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="BeforeChildrenLoggingOptionsPropertyProperty"/> Prototype: void BeforeChildrenLoggingOptionsPropertyProperty(DtsxLoggingOptionsPropertyProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.LoggingOptionsPropertyProperty, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 40, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLoggingOptionsPropertyProperty(DtsxLoggingOptionsPropertyProperty node, TContext ctx)
         {
             // An override that skips this call also skips BeforeChildrenCompound for nested
@@ -407,7 +399,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="AfterChildrenLoggingOptionsPropertyProperty"/> Prototype: void AfterChildrenLoggingOptionsPropertyProperty(DtsxLoggingOptionsPropertyProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.LoggingOptionsPropertyProperty, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 40, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLoggingOptionsPropertyProperty(DtsxLoggingOptionsPropertyProperty node, TContext ctx)
         {
             // An override that skips this call also skips AfterChildrenCompound for nested logging
@@ -418,7 +410,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="EnterNodeLoggingOptionsPropertyProperty"/> Prototype: void EnterNodeLoggingOptionsPropertyProperty(DtsxLoggingOptionsPropertyProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.LoggingOptionsPropertyProperty, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 40, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLoggingOptionsPropertyProperty(DtsxLoggingOptionsPropertyProperty node, TContext ctx)
         {
            // This pairs with ExitNodeLoggingOptionsPropertyProperty.
@@ -428,7 +420,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="ExitNodeLoggingOptionsPropertyProperty"/> Prototype: void ExitNodeLoggingOptionsPropertyProperty(DtsxLoggingOptionsPropertyProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.LoggingOptionsPropertyProperty, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 40, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLoggingOptionsPropertyProperty(DtsxLoggingOptionsPropertyProperty node, TContext ctx)
         {
            // This pairs with EnterNodeLoggingOptionsPropertyProperty.
@@ -438,7 +430,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="VisitOutput"/> Prototype: void VisitOutput(DtsxOutput node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.Output, VisitorRequest.Visit)]
+        [DelegateRequest(1, 41, VisitorRequest.Visit)]
         protected virtual void VisitOutput(DtsxOutput node, TContext ctx)
         {
             // Outputs are visited as generic compound nodes unless this is overridden.
@@ -448,7 +440,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="BeforeChildrenOutput"/> Prototype: void BeforeChildrenOutput(DtsxOutput node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.Output, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 41, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOutput(DtsxOutput node, TContext ctx)
         {
             // An override that skips this call also skips BeforeChildrenCompound for outputs.
@@ -459,7 +451,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="AfterChildrenOutput"/> Prototype: void AfterChildrenOutput(DtsxOutput node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.Output, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 41, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOutput(DtsxOutput node, TContext ctx)
         {
             // An override that skips this call also skips AfterChildrenCompound for outputs.
@@ -469,7 +461,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="EnterNodeOutput"/> Prototype: void EnterNodeOutput(DtsxOutput node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.Output, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 41, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOutput(DtsxOutput node, TContext ctx)
         {
            // This pairs with ExitNodeOutput. Keep enter and exit forwarding symmetric.
@@ -479,7 +471,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="ExitNodeOutput"/> Prototype: void ExitNodeOutput(DtsxOutput node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.Output, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 41, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOutput(DtsxOutput node, TContext ctx)
         {
            // This pairs with EnterNodeOutput.
@@ -489,7 +481,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="VisitOutputProperties"/> Prototype: void VisitOutputProperties(DtsxOutputProperties node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.OutputProperties, VisitorRequest.Visit)]
+        [DelegateRequest(1, 42, VisitorRequest.Visit)]
         protected virtual void VisitOutputProperties(DtsxOutputProperties node, TContext ctx)
         {
             // Output properties fall back to the generic compound visit.
@@ -499,7 +491,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="BeforeChildrenOutputProperties"/> Prototype: void BeforeChildrenOutputProperties(DtsxOutputProperties node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.OutputProperties, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 42, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOutputProperties(DtsxOutputProperties node, TContext ctx)
         {
             // An override that skips this call also skips BeforeChildrenCompound for output
@@ -511,7 +503,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="AfterChildrenOutputProperties"/> Prototype: void AfterChildrenOutputProperties(DtsxOutputProperties node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.OutputProperties, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 42, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOutputProperties(DtsxOutputProperties node, TContext ctx)
         {
             // An override that skips this call also skips AfterChildrenCompound for output
@@ -522,7 +514,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="EnterNodeOutputProperties"/> Prototype: void EnterNodeOutputProperties(DtsxOutputProperties node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.OutputProperties, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 42, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOutputProperties(DtsxOutputProperties node, TContext ctx)
         {
            // This pairs with ExitNodeOutputProperties.
@@ -532,7 +524,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="ExitNodeOutputProperties"/> Prototype: void ExitNodeOutputProperties(DtsxOutputProperties node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.OutputProperties, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 42, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOutputProperties(DtsxOutputProperties node, TContext ctx)
         {
            // This pairs with EnterNodeOutputProperties.
@@ -541,7 +533,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="VisitOutputColumns"/> Prototype: void VisitOutputColumns(DtsxOutputColumns node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.OutputColumns, VisitorRequest.Visit)]
+        [DelegateRequest(1, 43, VisitorRequest.Visit)]
         protected virtual void VisitOutputColumns(DtsxOutputColumns node, TContext ctx)
         {
             // Output column collections fall back to the generic compound visit.
@@ -551,7 +543,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="BeforeChildrenOutputColumns"/> Prototype: void BeforeChildrenOutputColumns(DtsxOutputColumns node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.OutputColumns, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 43, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOutputColumns(DtsxOutputColumns node, TContext ctx)
         {
             // An override that skips this call also skips BeforeChildrenCompound for output column
@@ -563,7 +555,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="AfterChildrenOutputColumns"/> Prototype: void AfterChildrenOutputColumns(DtsxOutputColumns node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.OutputColumns, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 43, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOutputColumns(DtsxOutputColumns node, TContext ctx)
         {
             // An override that skips this call also skips AfterChildrenCompound for output column
@@ -574,7 +566,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="EnterNodeOutputColumns"/> Prototype: void EnterNodeOutputColumns(DtsxOutputColumns node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.OutputColumns, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 43, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOutputColumns(DtsxOutputColumns node, TContext ctx)
         {
            // This pairs with ExitNodeOutputColumns.
@@ -584,7 +576,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="ExitNodeOutputColumns"/> Prototype: void ExitNodeOutputColumns(DtsxOutputColumns node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.OutputColumns, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 43, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOutputColumns(DtsxOutputColumns node, TContext ctx)
         {
            // This pairs with EnterNodeOutputColumns.
@@ -594,7 +586,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="VisitOutputColumn"/> Prototype: void VisitOutputColumn(DtsxOutputColumn node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.OutputColumn, VisitorRequest.Visit)]
+        [DelegateRequest(1, 44, VisitorRequest.Visit)]
         protected virtual void VisitOutputColumn(DtsxOutputColumn node, TContext ctx)
         {
             // A single output column falls back to the generic compound visit.
@@ -604,7 +596,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="BeforeChildrenOutputColumn"/> Prototype: void BeforeChildrenOutputColumn(DtsxOutputColumn node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.OutputColumn, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 44, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOutputColumn(DtsxOutputColumn node, TContext ctx)
         {
             // An override that skips this call also skips BeforeChildrenCompound for output
@@ -616,7 +608,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="AfterChildrenOutputColumn"/> Prototype: void AfterChildrenOutputColumn(DtsxOutputColumn node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.OutputColumn, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 44, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOutputColumn(DtsxOutputColumn node, TContext ctx)
         {
             // An override that skips this call also skips AfterChildrenCompound for output
@@ -627,7 +619,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="EnterNodeOutputColumn"/> Prototype: void EnterNodeOutputColumn(DtsxOutputColumn node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.OutputColumn, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 44, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOutputColumn(DtsxOutputColumn node, TContext ctx)
         {
            // This pairs with ExitNodeOutputColumn.
@@ -637,7 +629,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="ExitNodeOutputColumn"/> Prototype: void ExitNodeOutputColumn(DtsxOutputColumn node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.OutputColumn, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 44, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOutputColumn(DtsxOutputColumn node, TContext ctx)
         {
            // This pairs with EnterNodeOutputColumn.
@@ -647,7 +639,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="VisitOutputColumnProperties"/> Prototype: void VisitOutputColumnProperties(DtsxOutputColumnProperties node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.OutputColumnProperties, VisitorRequest.Visit)]
+        [DelegateRequest(1, 45, VisitorRequest.Visit)]
         protected virtual void VisitOutputColumnProperties(DtsxOutputColumnProperties node, TContext ctx)
         {
             // Output column properties fall back to the generic compound visit.
@@ -657,7 +649,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="BeforeChildrenOutputColumnProperties"/> Prototype: void BeforeChildrenOutputColumnProperties(DtsxOutputColumnProperties node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.OutputColumnProperties, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 45, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOutputColumnProperties(DtsxOutputColumnProperties node, TContext ctx)
         {
             // An override that skips this call also skips BeforeChildrenCompound for output column
@@ -669,7 +661,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="AfterChildrenOutputColumnProperties"/> Prototype: void AfterChildrenOutputColumnProperties(DtsxOutputColumnProperties node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.OutputColumnProperties, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 45, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOutputColumnProperties(DtsxOutputColumnProperties node, TContext ctx)
         {
             // An override that skips this call also skips AfterChildrenCompound for output column
@@ -680,7 +672,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="EnterNodeOutputColumnProperties"/> Prototype: void EnterNodeOutputColumnProperties(DtsxOutputColumnProperties node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.OutputColumnProperties, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 45, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOutputColumnProperties(DtsxOutputColumnProperties node, TContext ctx)
         {
            // This pairs with ExitNodeOutputColumnProperties.
@@ -690,7 +682,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="ExitNodeOutputColumnProperties"/> Prototype: void ExitNodeOutputColumnProperties(DtsxOutputColumnProperties node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.OutputColumnProperties, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 45, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOutputColumnProperties(DtsxOutputColumnProperties node, TContext ctx)
         {
            // This pairs with EnterNodeOutputColumnProperties.
@@ -700,7 +692,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="VisitPackageParameter"/> Prototype: void VisitPackageParameter(DtsxPackageParameter node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageParameter, VisitorRequest.Visit)]
+        [DelegateRequest(1, 46, VisitorRequest.Visit)]
         protected virtual void VisitPackageParameter(DtsxPackageParameter node, TContext ctx)
         {
             // Package parameters fall back to the generic compound visit.
@@ -710,7 +702,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="BeforeChildrenPackageParameter"/> Prototype: void BeforeChildrenPackageParameter(DtsxPackageParameter node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageParameter, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 46, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPackageParameter(DtsxPackageParameter node, TContext ctx)
         {
             // An override that skips this call also skips BeforeChildrenCompound for package
@@ -722,7 +714,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="AfterChildrenPackageParameter"/> Prototype: void AfterChildrenPackageParameter(DtsxPackageParameter node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageParameter, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 46, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPackageParameter(DtsxPackageParameter node, TContext ctx)
         {
             // An override that skips this call also skips AfterChildrenCompound for package
@@ -733,7 +725,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="EnterNodePackageParameter"/> Prototype: void EnterNodePackageParameter(DtsxPackageParameter node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageParameter, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 46, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePackageParameter(DtsxPackageParameter node, TContext ctx)
         {
            // This pairs with ExitNodePackageParameter.
@@ -743,7 +735,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="ExitNodePackageParameter"/> Prototype: void ExitNodePackageParameter(DtsxPackageParameter node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageParameter, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 46, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePackageParameter(DtsxPackageParameter node, TContext ctx)
         {
            // This pairs with EnterNodePackageParameter.
@@ -753,7 +745,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="VisitPackageParameterProperty"/> Prototype: void VisitPackageParameterProperty(DtsxPackageParameterProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageParameterProperty, VisitorRequest.Visit)]
+        [DelegateRequest(1, 47, VisitorRequest.Visit)]
         protected virtual void VisitPackageParameterProperty(DtsxPackageParameterProperty node, TContext ctx)
         {
             // Package parameter properties fall back to the generic compound visit.
@@ -763,7 +755,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="BeforeChildrenPackageParameterProperty"/> Prototype: void BeforeChildrenPackageParameterProperty(DtsxPackageParameterProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageParameterProperty, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 47, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPackageParameterProperty(DtsxPackageParameterProperty node, TContext ctx)
         {
             // An override that skips this call also skips BeforeChildrenCompound for parameter
@@ -775,7 +767,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="AfterChildrenPackageParameterProperty"/> Prototype: void AfterChildrenPackageParameterProperty(DtsxPackageParameterProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageParameterProperty, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 47, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPackageParameterProperty(DtsxPackageParameterProperty node, TContext ctx)
         {
             // An override that skips this call also skips AfterChildrenCompound for parameter
@@ -786,7 +778,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="EnterNodePackageParameterProperty"/> Prototype: void EnterNodePackageParameterProperty(DtsxPackageParameterProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageParameterProperty, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 47, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePackageParameterProperty(DtsxPackageParameterProperty node, TContext ctx)
         {
            // This pairs with ExitNodePackageParameterProperty.
@@ -796,7 +788,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="ExitNodePackageParameterProperty"/> Prototype: void ExitNodePackageParameterProperty(DtsxPackageParameterProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageParameterProperty, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 47, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePackageParameterProperty(DtsxPackageParameterProperty node, TContext ctx)
         {
            // This pairs with EnterNodePackageParameterProperty.
@@ -806,7 +798,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="VisitPackageParameterPropertyEncryptedValueProperty"/> Prototype: void VisitPackageParameterPropertyEncryptedValueProperty(DtsxPackageParameterPropertyEncryptedValueProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageParameterPropertyEncryptedValueProperty, VisitorRequest.Visit)]
+        [DelegateRequest(1, 48, VisitorRequest.Visit)]
         protected virtual void VisitPackageParameterPropertyEncryptedValueProperty(DtsxPackageParameterPropertyEncryptedValueProperty node, TContext ctx)
         {
             // The encrypted-value property node gets no special handling here and forwards to the
@@ -817,7 +809,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="BeforeChildrenPackageParameterPropertyEncryptedValueProperty"/> Prototype: void BeforeChildrenPackageParameterPropertyEncryptedValueProperty(DtsxPackageParameterPropertyEncryptedValueProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageParameterPropertyEncryptedValueProperty, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 48, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPackageParameterPropertyEncryptedValueProperty(DtsxPackageParameterPropertyEncryptedValueProperty node, TContext ctx)
         {
             // An override that skips this call also skips BeforeChildrenCompound for
@@ -829,7 +821,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="AfterChildrenPackageParameterPropertyEncryptedValueProperty"/> Prototype: void AfterChildrenPackageParameterPropertyEncryptedValueProperty(DtsxPackageParameterPropertyEncryptedValueProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageParameterPropertyEncryptedValueProperty, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 48, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPackageParameterPropertyEncryptedValueProperty(DtsxPackageParameterPropertyEncryptedValueProperty node, TContext ctx)
         {
             // An override that skips this call also skips AfterChildrenCompound for
@@ -840,7 +832,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="EnterNodePackageParameterPropertyEncryptedValueProperty"/> Prototype: void EnterNodePackageParameterPropertyEncryptedValueProperty(DtsxPackageParameterPropertyEncryptedValueProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageParameterPropertyEncryptedValueProperty, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 48, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePackageParameterPropertyEncryptedValueProperty(DtsxPackageParameterPropertyEncryptedValueProperty node, TContext ctx)
         {
            // This pairs with ExitNodePackageParameterPropertyEncryptedValueProperty.
@@ -850,7 +842,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="ExitNodePackageParameterPropertyEncryptedValueProperty"/> Prototype: void ExitNodePackageParameterPropertyEncryptedValueProperty(DtsxPackageParameterPropertyEncryptedValueProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageParameterPropertyEncryptedValueProperty, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 48, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePackageParameterPropertyEncryptedValueProperty(DtsxPackageParameterPropertyEncryptedValueProperty node, TContext ctx)
         {
            // This pairs with EnterNodePackageParameterPropertyEncryptedValueProperty.
@@ -860,7 +852,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="VisitPackageVariable"/> Prototype: void VisitPackageVariable(DtsxPackageVariable node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageVariable, VisitorRequest.Visit)]
+        [DelegateRequest(1, 49, VisitorRequest.Visit)]
         protected virtual void VisitPackageVariable(DtsxPackageVariable node, TContext ctx)
         {
             // Package variables fall back to the generic compound visit.
@@ -870,7 +862,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="BeforeChildrenPackageVariable"/> Prototype: void BeforeChildrenPackageVariable(DtsxPackageVariable node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageVariable, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 49, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPackageVariable(DtsxPackageVariable node, TContext ctx)
         {
             // An override that skips this call also skips BeforeChildrenCompound for package
@@ -882,7 +874,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="AfterChildrenPackageVariable"/> Prototype: void AfterChildrenPackageVariable(DtsxPackageVariable node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageVariable, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 49, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPackageVariable(DtsxPackageVariable node, TContext ctx)
         {
             // An override that skips this call also skips AfterChildrenCompound for package
@@ -893,7 +885,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="EnterNodePackageVariable"/> Prototype: void EnterNodePackageVariable(DtsxPackageVariable node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageVariable, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 49, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePackageVariable(DtsxPackageVariable node, TContext ctx)
         {
            // This pairs with ExitNodePackageVariable.
@@ -903,7 +895,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="ExitNodePackageVariable"/> Prototype: void ExitNodePackageVariable(DtsxPackageVariable node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageVariable, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 49, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePackageVariable(DtsxPackageVariable node, TContext ctx)
         {
            // This pairs with EnterNodePackageVariable.
@@ -913,7 +905,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="VisitPackageVariableProperty"/> Prototype: void VisitPackageVariableProperty(DtsxPackageVariableProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageVariableProperty, VisitorRequest.Visit)]
+        [DelegateRequest(1, 50, VisitorRequest.Visit)]
         protected virtual void VisitPackageVariableProperty(DtsxPackageVariableProperty node, TContext ctx)
         {
             // Package variable properties fall back to the generic compound visit.
@@ -923,7 +915,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="BeforeChildrenPackageVariableProperty"/> Prototype: void BeforeChildrenPackageVariableProperty(DtsxPackageVariableProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageVariableProperty, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 50, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPackageVariableProperty(DtsxPackageVariableProperty node, TContext ctx)
         {
             // An override that skips this call also skips BeforeChildrenCompound for variable
@@ -935,7 +927,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="AfterChildrenPackageVariableProperty"/> Prototype: void AfterChildrenPackageVariableProperty(DtsxPackageVariableProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageVariableProperty, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 50, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPackageVariableProperty(DtsxPackageVariableProperty node, TContext ctx)
         {
             // An override that skips this call also skips AfterChildrenCompound for variable
@@ -946,7 +938,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="EnterNodePackageVariableProperty"/> Prototype: void EnterNodePackageVariableProperty(DtsxPackageVariableProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageVariableProperty, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 50, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePackageVariableProperty(DtsxPackageVariableProperty node, TContext ctx)
         {
            // This pairs with ExitNodePackageVariableProperty.
@@ -956,7 +948,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="ExitNodePackageVariableProperty"/> Prototype: void ExitNodePackageVariableProperty(DtsxPackageVariableProperty node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.PackageVariableProperty, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 50, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePackageVariableProperty(DtsxPackageVariableProperty node, TContext ctx)
         {
            // This pairs with EnterNodePackageVariableProperty.
@@ -966,7 +958,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="VisitPipeline"/> Prototype: void VisitPipeline(DtsxPipeline node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.Pipeline, VisitorRequest.Visit)]
+        [DelegateRequest(1, 51, VisitorRequest.Visit)]
         protected virtual void VisitPipeline(DtsxPipeline node, TContext ctx)
         {
             // Pipeline nodes forward to the BaseExecutableObjectData hooks, not the Compound
@@ -978,7 +970,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="BeforeChildrenPipeline"/> Prototype: void BeforeChildrenPipeline(DtsxPipeline node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.Pipeline, VisitorRequest.BeforeChildren)]
+        [DelegateRequest(1, 51, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPipeline(DtsxPipeline node, TContext ctx)
         {
             // This forwards to the executable-object level, like the other pipeline hooks. An
@@ -991,7 +983,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="AfterChildrenPipeline"/> Prototype: void AfterChildrenPipeline(DtsxPipeline node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.Pipeline, VisitorRequest.AfterChildren)]
+        [DelegateRequest(1, 51, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPipeline(DtsxPipeline node, TContext ctx)
         {
             // This forwards to the executable-object level. An override should call the base
@@ -1003,7 +995,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="EnterNodePipeline"/> Prototype: void EnterNodePipeline(DtsxPipeline node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.Pipeline, VisitorRequest.EnterNode)]
+        [DelegateRequest(1, 51, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePipeline(DtsxPipeline node, TContext ctx)
         {
            // Pipelines enter through the executable-object hook. Keep this forwarding so that
@@ -1014,7 +1006,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// <see cref="ExitNodePipeline"/> Prototype: void ExitNodePipeline(DtsxPipeline node, TContext ctx)
         /// </summary>
-        [DelegateRequest(SqlNodeType.Pipeline, VisitorRequest.ExitNode)]
+        [DelegateRequest(1, 51, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePipeline(DtsxPipeline node, TContext ctx)
         {
            // This pairs with EnterNodePipeline. If only one of the two is overridden without

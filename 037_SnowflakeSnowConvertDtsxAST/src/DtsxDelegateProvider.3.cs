@@ -1,9 +1,8 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Visitor;
 #nullable disable
 namespace Snowflake.SnowConvert.Dtsx.AST;
@@ -17,7 +16,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPipelineComponents
     /// VisitPipelineComponents::DtsxPipelineComponents
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPipelineComponents, GenerateAsync=false, Visit=VisitorRequest.Visit)]
+    [DelegateRequest(1, 52, VisitorRequest.Visit)]
     protected virtual void VisitPipelineComponents(DtsxPipelineComponents node, TContext ctx)
     {
         // Every hook in this class forwards to the hook of the parent kind. A subclass that
@@ -30,7 +29,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPipelineComponents
     /// VisitPipelineComponents::DtsxPipelineComponents
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPipelineComponents, GenerateAsync=false, Visit=VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 52, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPipelineComponents(DtsxPipelineComponents node, TContext ctx)
     {
         // This forwards to the Compound chain, so generic before-children handling still runs when
@@ -41,7 +40,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPipelineComponents
     /// VisitPipelineComponents::DtsxPipelineComponents
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPipelineComponents, GenerateAsync=false, Visit=VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 52, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPipelineComponents(DtsxPipelineComponents node, TContext ctx)
     {
         // Overriding this method without calling base skips the Compound after-children step for
@@ -52,7 +51,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPipelineComponents
     /// VisitPipelineComponents::DtsxPipelineComponents
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPipelineComponents, GenerateAsync=false, Visit=VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 52, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePipelineComponents(DtsxPipelineComponents node, TContext ctx)
     {
         // Enter and exit hooks are forwarded in matching pairs. Changing one side's target without
@@ -63,7 +62,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPipelineComponents
     /// VisitPipelineComponents::DtsxPipelineComponents
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPipelineComponents, GenerateAsync=false, Visit=VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 52, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePipelineComponents(DtsxPipelineComponents node, TContext ctx)
     {
         // This pairs with EnterNodePipelineComponents. Both go to the Compound chain.
@@ -75,7 +74,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPipelinePaths
     /// VisitPipelinePaths::DtsxPipelinePaths
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPipelinePaths, GenerateAsync=false, Visit=VisitorRequest.Visit)]
+    [DelegateRequest(1, 53, VisitorRequest.Visit)]
     protected virtual void VisitPipelinePaths(DtsxPipelinePaths node, TContext ctx)
     {
         // Pipeline paths fall back to the Compound visit unless a subclass overrides this method.
@@ -85,7 +84,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPipelinePaths
     /// VisitPipelinePaths::DtsxPipelinePaths
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPipelinePaths, GenerateAsync=false, Visit=VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 53, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPipelinePaths(DtsxPipelinePaths node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
@@ -94,7 +93,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPipelinePaths
     /// VisitPipelinePaths::DtsxPipelinePaths
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPipelinePaths, GenerateAsync=false, Visit=VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 53, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPipelinePaths(DtsxPipelinePaths node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
@@ -103,7 +102,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPipelinePaths
     /// VisitPipelinePaths::DtsxPipelinePaths
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPipelinePaths, GenerateAsync=false, Visit=VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 53, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePipelinePaths(DtsxPipelinePaths node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
@@ -112,7 +111,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPipelinePaths
     /// VisitPipelinePaths::DtsxPipelinePaths
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPipelinePaths, GenerateAsync=false, Visit=VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 53, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePipelinePaths(DtsxPipelinePaths node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -123,7 +122,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPipelinePath
     /// VisitPipelinePath::DtsxPipelinePath
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPipelinePath, GenerateAsync=false, Visit=VisitorRequest.Visit)]
+    [DelegateRequest(1, 54, VisitorRequest.Visit)]
     protected virtual void VisitPipelinePath(DtsxPipelinePath node, TContext ctx)
     {
         // A single pipeline path is dispatched separately from the path collection above. It still
@@ -134,7 +133,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPipelinePath
     /// VisitPipelinePath::DtsxPipelinePath
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPipelinePath, GenerateAsync=false, Visit=VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 54, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPipelinePath(DtsxPipelinePath node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
@@ -143,7 +142,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPipelinePath
     /// VisitPipelinePath::DtsxPipelinePath
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPipelinePath, GenerateAsync=false, Visit=VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 54, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPipelinePath(DtsxPipelinePath node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
@@ -152,7 +151,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPipelinePath
     /// VisitPipelinePath::DtsxPipelinePath
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPipelinePath, GenerateAsync=false, Visit=VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 54, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePipelinePath(DtsxPipelinePath node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
@@ -161,7 +160,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPipelinePath
     /// VisitPipelinePath::DtsxPipelinePath
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPipelinePath, GenerateAsync=false, Visit=VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 54, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePipelinePath(DtsxPipelinePath node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -172,7 +171,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPrecedenceConstraint
     /// VisitPrecedenceConstraint::DtsxPrecedenceConstraint
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPrecedenceConstraint, GenerateAsync=false, Visit=VisitorRequest.Visit)]
+    [DelegateRequest(1, 55, VisitorRequest.Visit)]
     protected virtual void VisitPrecedenceConstraint(DtsxPrecedenceConstraint node, TContext ctx)
     {
         // Precedence constraints are handled as Compound nodes by default. Override here to treat
@@ -183,7 +182,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPrecedenceConstraint
     /// VisitPrecedenceConstraint::DtsxPrecedenceConstraint
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPrecedenceConstraint, GenerateAsync=false, Visit=VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 55, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPrecedenceConstraint(DtsxPrecedenceConstraint node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
@@ -192,7 +191,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPrecedenceConstraint
     /// VisitPrecedenceConstraint::DtsxPrecedenceConstraint
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPrecedenceConstraint, GenerateAsync=false, Visit=VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 55, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPrecedenceConstraint(DtsxPrecedenceConstraint node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
@@ -201,7 +200,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPrecedenceConstraint
     /// VisitPrecedenceConstraint::DtsxPrecedenceConstraint
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPrecedenceConstraint, GenerateAsync=false, Visit=VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 55, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePrecedenceConstraint(DtsxPrecedenceConstraint node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
@@ -210,7 +209,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPrecedenceConstraint
     /// VisitPrecedenceConstraint::DtsxPrecedenceConstraint
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPrecedenceConstraint, GenerateAsync=false, Visit=VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 55, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePrecedenceConstraint(DtsxPrecedenceConstraint node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -221,7 +220,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxProperty
     /// VisitProperty::DtsxProperty
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxProperty, GenerateAsync=false, Visit=VisitorRequest.Visit)]
+    [DelegateRequest(1, 56, VisitorRequest.Visit)]
     protected virtual void VisitProperty(DtsxProperty node, TContext ctx)
     {
         // Properties fall back to the Compound visit. Calling base from an override keeps the
@@ -232,7 +231,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxProperty
     /// VisitProperty::DtsxProperty
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxProperty, GenerateAsync=false, Visit=VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 56, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenProperty(DtsxProperty node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
@@ -241,7 +240,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxProperty
     /// VisitProperty::DtsxProperty
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxProperty, GenerateAsync=false, Visit=VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 56, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenProperty(DtsxProperty node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
@@ -250,7 +249,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxProperty
     /// VisitProperty::DtsxProperty
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxProperty, GenerateAsync=false, Visit=VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 56, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeProperty(DtsxProperty node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
@@ -259,7 +258,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxProperty
     /// VisitProperty::DtsxProperty
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxProperty, GenerateAsync=false, Visit=VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 56, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeProperty(DtsxProperty node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -270,7 +269,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPropertyExpression
     /// VisitPropertyExpression::DtsxPropertyExpression
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPropertyExpression, GenerateAsync=false, Visit=VisitorRequest.Visit)]
+    [DelegateRequest(1, 57, VisitorRequest.Visit)]
     protected virtual void VisitPropertyExpression(DtsxPropertyExpression node, TContext ctx)
     {
         // Property expressions use their own priority slot but default to the Compound hooks, like
@@ -281,7 +280,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPropertyExpression
     /// VisitPropertyExpression::DtsxPropertyExpression
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPropertyExpression, GenerateAsync=false, Visit=VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 57, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenPropertyExpression(DtsxPropertyExpression node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
@@ -290,7 +289,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPropertyExpression
     /// VisitPropertyExpression::DtsxPropertyExpression
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPropertyExpression, GenerateAsync=false, Visit=VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 57, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenPropertyExpression(DtsxPropertyExpression node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
@@ -299,7 +298,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPropertyExpression
     /// VisitPropertyExpression::DtsxPropertyExpression
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPropertyExpression, GenerateAsync=false, Visit=VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 57, VisitorRequest.EnterNode)]
     protected virtual void EnterNodePropertyExpression(DtsxPropertyExpression node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
@@ -308,7 +307,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxPropertyExpression
     /// VisitPropertyExpression::DtsxPropertyExpression
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxPropertyExpression, GenerateAsync=false, Visit=VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 57, VisitorRequest.ExitNode)]
     protected virtual void ExitNodePropertyExpression(DtsxPropertyExpression node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -319,7 +318,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxReferenceColumn
     /// VisitReferenceColumn::DtsxReferenceColumn
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxReferenceColumn, GenerateAsync=false, Visit=VisitorRequest.Visit)]
+    [DelegateRequest(1, 58, VisitorRequest.Visit)]
     protected virtual void VisitReferenceColumn(DtsxReferenceColumn node, TContext ctx)
     {
         // Reference columns default to the Compound chain.
@@ -329,7 +328,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxReferenceColumn
     /// VisitReferenceColumn::DtsxReferenceColumn
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxReferenceColumn, GenerateAsync=false, Visit=VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 58, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenReferenceColumn(DtsxReferenceColumn node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
@@ -338,7 +337,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxReferenceColumn
     /// VisitReferenceColumn::DtsxReferenceColumn
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxReferenceColumn, GenerateAsync=false, Visit=VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 58, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenReferenceColumn(DtsxReferenceColumn node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
@@ -347,7 +346,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxReferenceColumn
     /// VisitReferenceColumn::DtsxReferenceColumn
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxReferenceColumn, GenerateAsync=false, Visit=VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 58, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeReferenceColumn(DtsxReferenceColumn node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
@@ -356,7 +355,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxReferenceColumn
     /// VisitReferenceColumn::DtsxReferenceColumn
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxReferenceColumn, GenerateAsync=false, Visit=VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 58, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeReferenceColumn(DtsxReferenceColumn node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -367,7 +366,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxReferenceMetadata
     /// VisitReferenceMetadata::DtsxReferenceMetadata
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxReferenceMetadata, GenerateAsync=false, Visit=VisitorRequest.Visit)]
+    [DelegateRequest(1, 59, VisitorRequest.Visit)]
     protected virtual void VisitReferenceMetadata(DtsxReferenceMetadata node, TContext ctx)
     {
         // Reference metadata defaults to the Compound chain.
@@ -377,7 +376,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxReferenceMetadata
     /// VisitReferenceMetadata::DtsxReferenceMetadata
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxReferenceMetadata, GenerateAsync=false, Visit=VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 59, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenReferenceMetadata(DtsxReferenceMetadata node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
@@ -386,7 +385,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxReferenceMetadata
     /// VisitReferenceMetadata::DtsxReferenceMetadata
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxReferenceMetadata, GenerateAsync=false, Visit=VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 59, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenReferenceMetadata(DtsxReferenceMetadata node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
@@ -395,7 +394,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxReferenceMetadata
     /// VisitReferenceMetadata::DtsxReferenceMetadata
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxReferenceMetadata, GenerateAsync=false, Visit=VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 59, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeReferenceMetadata(DtsxReferenceMetadata node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
@@ -404,7 +403,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxReferenceMetadata
     /// VisitReferenceMetadata::DtsxReferenceMetadata
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxReferenceMetadata, GenerateAsync=false, Visit=VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 59, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeReferenceMetadata(DtsxReferenceMetadata node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -415,7 +414,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxScriptProject
     /// VisitScriptProject::DtsxScriptProject
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxScriptProject, GenerateAsync=false, Visit=VisitorRequest.Visit)]
+    [DelegateRequest(1, 60, VisitorRequest.Visit)]
     protected virtual void VisitScriptProject(DtsxScriptProject node, TContext ctx)
     {
         // Script projects forward to the BaseExecutableObjectData hook, not to the Compound hook.
@@ -427,7 +426,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxScriptProject
     /// VisitScriptProject::DtsxScriptProject
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxScriptProject, GenerateAsync=false, Visit=VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 60, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenScriptProject(DtsxScriptProject node, TContext ctx)
     {
         // This goes to the executable-object chain rather than Compound, so before-children logic
@@ -438,7 +437,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxScriptProject
     /// VisitScriptProject::DtsxScriptProject
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxScriptProject, GenerateAsync=false, Visit=VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 60, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenScriptProject(DtsxScriptProject node, TContext ctx)
     {
         // This goes to the executable-object chain, so after-children logic written for executable
@@ -449,7 +448,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxScriptProject
     /// VisitScriptProject::DtsxScriptProject
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxScriptProject, GenerateAsync=false, Visit=VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 60, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeScriptProject(DtsxScriptProject node, TContext ctx)
     {
         // Entering a script project fires EnterNodeBaseExecutableObjectData. A subclass that
@@ -460,7 +459,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxScriptProject
     /// VisitScriptProject::DtsxScriptProject
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxScriptProject, GenerateAsync=false, Visit=VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 60, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeScriptProject(DtsxScriptProject node, TContext ctx)
     {
         // This pairs with the enter hook above. Both go to the executable-object chain, so any
@@ -473,7 +472,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxScriptProjectBinaryItem
     /// VisitScriptProjectBinaryItem::DtsxScriptProjectBinaryItem
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxScriptProjectBinaryItem, GenerateAsync=false, Visit=VisitorRequest.Visit)]
+    [DelegateRequest(1, 61, VisitorRequest.Visit)]
     protected virtual void VisitScriptProjectBinaryItem(DtsxScriptProjectBinaryItem node, TContext ctx)
     {
         // Binary items inside a script project go to Compound, not to the executable chain used by
@@ -484,7 +483,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxScriptProjectBinaryItem
     /// VisitScriptProjectBinaryItem::DtsxScriptProjectBinaryItem
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxScriptProjectBinaryItem, GenerateAsync=false, Visit=VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 61, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenScriptProjectBinaryItem(DtsxScriptProjectBinaryItem node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
@@ -493,7 +492,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxScriptProjectBinaryItem
     /// VisitScriptProjectBinaryItem::DtsxScriptProjectBinaryItem
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxScriptProjectBinaryItem, GenerateAsync=false, Visit=VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 61, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenScriptProjectBinaryItem(DtsxScriptProjectBinaryItem node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
@@ -502,7 +501,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxScriptProjectBinaryItem
     /// VisitScriptProjectBinaryItem::DtsxScriptProjectBinaryItem
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxScriptProjectBinaryItem, GenerateAsync=false, Visit=VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 61, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeScriptProjectBinaryItem(DtsxScriptProjectBinaryItem node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
@@ -511,7 +510,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxScriptProjectBinaryItem
     /// VisitScriptProjectBinaryItem::DtsxScriptProjectBinaryItem
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxScriptProjectBinaryItem, GenerateAsync=false, Visit=VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 61, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeScriptProjectBinaryItem(DtsxScriptProjectBinaryItem node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -522,7 +521,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxScriptProjectBreakpoint
     /// VisitScriptProjectBreakpoint::DtsxScriptProjectBreakpoint
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxScriptProjectBreakpoint, GenerateAsync=false, Visit=VisitorRequest.Visit)]
+    [DelegateRequest(1, 62, VisitorRequest.Visit)]
     protected virtual void VisitScriptProjectBreakpoint(DtsxScriptProjectBreakpoint node, TContext ctx)
     {
         // Breakpoints inside a script project go to Compound, unlike the enclosing script project,
@@ -533,7 +532,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxScriptProjectBreakpoint
     /// VisitScriptProjectBreakpoint::DtsxScriptProjectBreakpoint
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxScriptProjectBreakpoint, GenerateAsync=false, Visit=VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 62, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenScriptProjectBreakpoint(DtsxScriptProjectBreakpoint node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
@@ -542,7 +541,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxScriptProjectBreakpoint
     /// VisitScriptProjectBreakpoint::DtsxScriptProjectBreakpoint
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxScriptProjectBreakpoint, GenerateAsync=false, Visit=VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 62, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenScriptProjectBreakpoint(DtsxScriptProjectBreakpoint node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
@@ -551,7 +550,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxScriptProjectBreakpoint
     /// VisitScriptProjectBreakpoint::DtsxScriptProjectBreakpoint
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxScriptProjectBreakpoint, GenerateAsync=false, Visit=VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 62, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeScriptProjectBreakpoint(DtsxScriptProjectBreakpoint node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
@@ -560,7 +559,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxScriptProjectBreakpoint
     /// VisitScriptProjectBreakpoint::DtsxScriptProjectBreakpoint
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxScriptProjectBreakpoint, GenerateAsync=false, Visit=VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 62, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeScriptProjectBreakpoint(DtsxScriptProjectBreakpoint node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -571,7 +570,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxScriptProjectProjectItem
     /// VisitScriptProjectProjectItem::DtsxScriptProjectProjectItem
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxScriptProjectProjectItem, GenerateAsync=false, Visit=VisitorRequest.Visit)]
+    [DelegateRequest(1, 63, VisitorRequest.Visit)]
     protected virtual void VisitScriptProjectProjectItem(DtsxScriptProjectProjectItem node, TContext ctx)
     {
         // Project items inside a script project also use Compound, unlike their parent script
@@ -582,7 +581,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxScriptProjectProjectItem
     /// VisitScriptProjectProjectItem::DtsxScriptProjectProjectItem
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxScriptProjectProjectItem, GenerateAsync=false, Visit=VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 63, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenScriptProjectProjectItem(DtsxScriptProjectProjectItem node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
@@ -591,7 +590,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxScriptProjectProjectItem
     /// VisitScriptProjectProjectItem::DtsxScriptProjectProjectItem
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxScriptProjectProjectItem, GenerateAsync=false, Visit=VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 63, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenScriptProjectProjectItem(DtsxScriptProjectProjectItem node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
@@ -600,7 +599,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxScriptProjectProjectItem
     /// VisitScriptProjectProjectItem::DtsxScriptProjectProjectItem
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxScriptProjectProjectItem, GenerateAsync=false, Visit=VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 63, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeScriptProjectProjectItem(DtsxScriptProjectProjectItem node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
@@ -609,7 +608,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxScriptProjectProjectItem
     /// VisitScriptProjectProjectItem::DtsxScriptProjectProjectItem
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxScriptProjectProjectItem, GenerateAsync=false, Visit=VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 63, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeScriptProjectProjectItem(DtsxScriptProjectProjectItem node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -620,7 +619,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxSelectedLogProvider
     /// VisitSelectedLogProvider::DtsxSelectedLogProvider
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxSelectedLogProvider, GenerateAsync=false, Visit=VisitorRequest.Visit)]
+    [DelegateRequest(1, 64, VisitorRequest.Visit)]
     protected virtual void VisitSelectedLogProvider(DtsxSelectedLogProvider node, TContext ctx)
     {
         // A single selected log provider defaults to the Compound chain, separately from the
@@ -631,7 +630,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxSelectedLogProvider
     /// VisitSelectedLogProvider::DtsxSelectedLogProvider
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxSelectedLogProvider, GenerateAsync=false, Visit=VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 64, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSelectedLogProvider(DtsxSelectedLogProvider node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
@@ -640,7 +639,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxSelectedLogProvider
     /// VisitSelectedLogProvider::DtsxSelectedLogProvider
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxSelectedLogProvider, GenerateAsync=false, Visit=VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 64, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSelectedLogProvider(DtsxSelectedLogProvider node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
@@ -649,7 +648,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxSelectedLogProvider
     /// VisitSelectedLogProvider::DtsxSelectedLogProvider
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxSelectedLogProvider, GenerateAsync=false, Visit=VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 64, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSelectedLogProvider(DtsxSelectedLogProvider node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
@@ -658,7 +657,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxSelectedLogProvider
     /// VisitSelectedLogProvider::DtsxSelectedLogProvider
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxSelectedLogProvider, GenerateAsync=false, Visit=VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 64, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSelectedLogProvider(DtsxSelectedLogProvider node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -669,7 +668,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxSelectedLogProviders
     /// VisitSelectedLogProviders::DtsxSelectedLogProviders
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxSelectedLogProviders, GenerateAsync=false, Visit=VisitorRequest.Visit)]
+    [DelegateRequest(1, 65, VisitorRequest.Visit)]
     protected virtual void VisitSelectedLogProviders(DtsxSelectedLogProviders node, TContext ctx)
     {
         // The collection of selected log providers has its own slot but shares the Compound
@@ -680,7 +679,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxSelectedLogProviders
     /// VisitSelectedLogProviders::DtsxSelectedLogProviders
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxSelectedLogProviders, GenerateAsync=false, Visit=VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 65, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSelectedLogProviders(DtsxSelectedLogProviders node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
@@ -689,7 +688,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxSelectedLogProviders
     /// VisitSelectedLogProviders::DtsxSelectedLogProviders
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxSelectedLogProviders, GenerateAsync=false, Visit=VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 65, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSelectedLogProviders(DtsxSelectedLogProviders node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
@@ -698,7 +697,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxSelectedLogProviders
     /// VisitSelectedLogProviders::DtsxSelectedLogProviders
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxSelectedLogProviders, GenerateAsync=false, Visit=VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 65, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSelectedLogProviders(DtsxSelectedLogProviders node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
@@ -707,7 +706,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxSelectedLogProviders
     /// VisitSelectedLogProviders::DtsxSelectedLogProviders
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxSelectedLogProviders, GenerateAsync=false, Visit=VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 65, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSelectedLogProviders(DtsxSelectedLogProviders node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -718,7 +717,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxVariable
     /// VisitVariable::DtsxVariable
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxVariable, GenerateAsync=false, Visit=VisitorRequest.Visit)]
+    [DelegateRequest(1, 66, VisitorRequest.Visit)]
     protected virtual void VisitVariable(DtsxVariable node, TContext ctx)
     {
         // Variables default to the Compound chain. A subclass that collects variables usually
@@ -729,7 +728,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxVariable
     /// VisitVariable::DtsxVariable
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxVariable, GenerateAsync=false, Visit=VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 66, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenVariable(DtsxVariable node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
@@ -738,7 +737,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxVariable
     /// VisitVariable::DtsxVariable
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxVariable, GenerateAsync=false, Visit=VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 66, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenVariable(DtsxVariable node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
@@ -747,7 +746,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxVariable
     /// VisitVariable::DtsxVariable
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxVariable, GenerateAsync=false, Visit=VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 66, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeVariable(DtsxVariable node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
@@ -756,7 +755,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxVariable
     /// VisitVariable::DtsxVariable
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxVariable, GenerateAsync=false, Visit=VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 66, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeVariable(DtsxVariable node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -767,7 +766,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxVariableValue
     /// VisitVariableValue::DtsxVariableValue
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxVariableValue, GenerateAsync=false, Visit=VisitorRequest.Visit)]
+    [DelegateRequest(1, 67, VisitorRequest.Visit)]
     protected virtual void VisitVariableValue(DtsxVariableValue node, TContext ctx)
     {
         // Variable values are dispatched apart from their variable, so a subclass can act on the
@@ -778,7 +777,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxVariableValue
     /// VisitVariableValue::DtsxVariableValue
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxVariableValue, GenerateAsync=false, Visit=VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 67, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenVariableValue(DtsxVariableValue node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
@@ -787,7 +786,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxVariableValue
     /// VisitVariableValue::DtsxVariableValue
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxVariableValue, GenerateAsync=false, Visit=VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 67, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenVariableValue(DtsxVariableValue node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
@@ -796,7 +795,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxVariableValue
     /// VisitVariableValue::DtsxVariableValue
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxVariableValue, GenerateAsync=false, Visit=VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 67, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeVariableValue(DtsxVariableValue node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
@@ -805,7 +804,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxVariableValue
     /// VisitVariableValue::DtsxVariableValue
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxVariableValue, GenerateAsync=false, Visit=VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 67, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeVariableValue(DtsxVariableValue node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -816,7 +815,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxSendMailTaskObjectData
     /// VisitSendMailTaskObjectData::DtsxSendMailTaskObjectData
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxSendMailTaskObjectData, GenerateAsync=false, Visit=VisitorRequest.Visit)]
+    [DelegateRequest(1, 68, VisitorRequest.Visit)]
     protected virtual void VisitSendMailTaskObjectData(DtsxSendMailTaskObjectData node, TContext ctx)
     {
         // A send-mail task's object data forwards to the BaseExecutableObjectData hook, like
@@ -828,7 +827,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxSendMailTaskObjectData
     /// VisitSendMailTaskObjectData::DtsxSendMailTaskObjectData
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxSendMailTaskObjectData, GenerateAsync=false, Visit=VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 68, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenSendMailTaskObjectData(DtsxSendMailTaskObjectData node, TContext ctx)
     {
         // This uses the executable-object chain, not Compound, for the same reason as the visit
@@ -839,7 +838,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxSendMailTaskObjectData
     /// VisitSendMailTaskObjectData::DtsxSendMailTaskObjectData
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxSendMailTaskObjectData, GenerateAsync=false, Visit=VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 68, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenSendMailTaskObjectData(DtsxSendMailTaskObjectData node, TContext ctx)
     {
         // This uses the executable-object chain, so after-children handling for executables also
@@ -850,7 +849,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxSendMailTaskObjectData
     /// VisitSendMailTaskObjectData::DtsxSendMailTaskObjectData
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxSendMailTaskObjectData, GenerateAsync=false, Visit=VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 68, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeSendMailTaskObjectData(DtsxSendMailTaskObjectData node, TContext ctx)
     {
         // Entering send-mail task data fires the executable enter hook. Keep it paired with the
@@ -861,7 +860,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxSendMailTaskObjectData
     /// VisitSendMailTaskObjectData::DtsxSendMailTaskObjectData
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxSendMailTaskObjectData, GenerateAsync=false, Visit=VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 68, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeSendMailTaskObjectData(DtsxSendMailTaskObjectData node, TContext ctx)
     {
         // This pairs with EnterNodeSendMailTaskObjectData. Both must use the same parent chain, or
@@ -874,7 +873,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxParameterBinding
     /// VisitParameterBinding::DtsxParameterBinding
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxParameterBinding, GenerateAsync=false, Visit=VisitorRequest.Visit)]
+    [DelegateRequest(1, 69, VisitorRequest.Visit)]
     protected virtual void VisitParameterBinding(DtsxParameterBinding node, TContext ctx)
     {
         // Parameter bindings default to the Compound chain.
@@ -884,7 +883,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxParameterBinding
     /// VisitParameterBinding::DtsxParameterBinding
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxParameterBinding, GenerateAsync=false, Visit=VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 69, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenParameterBinding(DtsxParameterBinding node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
@@ -893,7 +892,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxParameterBinding
     /// VisitParameterBinding::DtsxParameterBinding
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxParameterBinding, GenerateAsync=false, Visit=VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 69, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenParameterBinding(DtsxParameterBinding node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);
@@ -902,7 +901,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxParameterBinding
     /// VisitParameterBinding::DtsxParameterBinding
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxParameterBinding, GenerateAsync=false, Visit=VisitorRequest.EnterNode)]
+    [DelegateRequest(1, 69, VisitorRequest.EnterNode)]
     protected virtual void EnterNodeParameterBinding(DtsxParameterBinding node, TContext ctx)
     {
         this.EnterNodeCompound(node, ctx);
@@ -911,7 +910,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxParameterBinding
     /// VisitParameterBinding::DtsxParameterBinding
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxParameterBinding, GenerateAsync=false, Visit=VisitorRequest.ExitNode)]
+    [DelegateRequest(1, 69, VisitorRequest.ExitNode)]
     protected virtual void ExitNodeParameterBinding(DtsxParameterBinding node, TContext ctx)
     {
         this.ExitNodeCompound(node, ctx);
@@ -922,7 +921,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxResultBinding
     /// VisitResultBinding::DtsxResultBinding
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxResultBinding, GenerateAsync=false, Visit=VisitorRequest.Visit)]
+    [DelegateRequest(1, 70, VisitorRequest.Visit)]
     protected virtual void VisitResultBinding(DtsxResultBinding node, TContext ctx)
     {
         // Result bindings default to the Compound chain. In this class only the visit,
@@ -933,7 +932,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxResultBinding
     /// VisitResultBinding::DtsxResultBinding
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxResultBinding, GenerateAsync=false, Visit=VisitorRequest.BeforeChildren)]
+    [DelegateRequest(1, 70, VisitorRequest.BeforeChildren)]
     protected virtual void BeforeChildrenResultBinding(DtsxResultBinding node, TContext ctx)
     {
         this.BeforeChildrenCompound(node, ctx);
@@ -942,7 +941,7 @@ public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvid
     /// Request delegate for DtsxResultBinding
     /// VisitResultBinding::DtsxResultBinding
     /// </summary>
-    [DelegateRequest(AbstractionPriority.DtsxResultBinding, GenerateAsync=false, Visit=VisitorRequest.AfterChildren)]
+    [DelegateRequest(1, 70, VisitorRequest.AfterChildren)]
     protected virtual void AfterChildrenResultBinding(DtsxResultBinding node, TContext ctx)
     {
         this.AfterChildrenCompound(node, ctx);

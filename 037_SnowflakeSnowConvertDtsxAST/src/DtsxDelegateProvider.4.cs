@@ -6,7 +6,6 @@ using global::System.Diagnostics.CodeAnalysis;
 using global::System.Linq;
 using global::System.Linq.Expressions;
 using global::Zenletia.Common.Tools;
-using global::Zenletia.Common.Utils;
 using global::Zenletia.Common.Visitor;
 using global::Miberia.AnsiSql.AST;
 

@@ -1,4 +1,4 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
 using Snowflake.SnowConvert.Dtsx.AST;
 
@@ -11,7 +11,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// not the compound one. An override that skips the base call also skips whatever that
         /// shared hook does for this node.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 14, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 14, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFeieiItems(Snowflake.SnowConvert.Dtsx.AST.DtsxFeieiItems node, TContext ctx)
         {
             // The call goes through the data element hook and not EnterNodeCompound. Redirecting
@@ -24,7 +24,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// element exit hook. It must stay in step with the enter hook above, so that entering and
         /// leaving this node go through the same family of base hooks.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 14, Zenletia.Common.Visitor.VisitorRequest.ExitChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 14, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFeieiItems(Snowflake.SnowConvert.Dtsx.AST.DtsxFeieiItems node, TContext ctx)
         {
             // This mirrors the enter call on the data element hook. Changing one of the pair
@@ -70,7 +70,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// This is a separate request from Visit and BeforeChildren. Each request kind is bound by
         /// its own attribute, so overriding one hook does not affect the others.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 15, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 15, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFeieiItemValue(Snowflake.SnowConvert.Dtsx.AST.DtsxFeieiItemValue node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
@@ -80,7 +80,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// The exit hook is bound to the ExitChildren request. That is a different request from
         /// AfterChildren, even though both run after the children.
         /// </summary>
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 15, Zenletia.Common.Visitor.VisitorRequest.ExitChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 15, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFeieiItemValue(Snowflake.SnowConvert.Dtsx.AST.DtsxFeieiItemValue node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -114,14 +114,14 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             this.AfterChildrenBaseForEachEnumeratorObjectDataElement(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 16, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 16, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeForEachFileEnumeratorProperties(Snowflake.SnowConvert.Dtsx.AST.DtsxForEachFileEnumeratorProperties node, TContext ctx)
         {
             // The enter hook uses the same base family as the other four hooks of this type.
             this.EnterNodeBaseForEachEnumeratorObjectDataElement(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 16, Zenletia.Common.Visitor.VisitorRequest.ExitChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 16, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeForEachFileEnumeratorProperties(Snowflake.SnowConvert.Dtsx.AST.DtsxForEachFileEnumeratorProperties node, TContext ctx)
         {
             // This closes what the data element enter hook opened for this node.
@@ -150,13 +150,13 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 17, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 17, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeRestriction(Snowflake.SnowConvert.Dtsx.AST.DtsxRestriction node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 17, Zenletia.Common.Visitor.VisitorRequest.ExitChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 17, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeRestriction(Snowflake.SnowConvert.Dtsx.AST.DtsxRestriction node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -186,13 +186,13 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 18, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 18, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeComponent(Snowflake.SnowConvert.Dtsx.AST.DtsxComponent node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 18, Zenletia.Common.Visitor.VisitorRequest.ExitChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 18, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeComponent(Snowflake.SnowConvert.Dtsx.AST.DtsxComponent node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -219,13 +219,13 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 19, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 19, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeComponentConnection(Snowflake.SnowConvert.Dtsx.AST.DtsxComponentConnection node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 19, Zenletia.Common.Visitor.VisitorRequest.ExitChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 19, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeComponentConnection(Snowflake.SnowConvert.Dtsx.AST.DtsxComponentConnection node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -254,13 +254,13 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 20, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 20, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeConnectionManager(Snowflake.SnowConvert.Dtsx.AST.DtsxConnectionManager node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 20, Zenletia.Common.Visitor.VisitorRequest.ExitChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 20, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeConnectionManager(Snowflake.SnowConvert.Dtsx.AST.DtsxConnectionManager node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -291,13 +291,13 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 21, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 21, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeControlFlowExecutable(Snowflake.SnowConvert.Dtsx.AST.DtsxControlFlowExecutable node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 21, Zenletia.Common.Visitor.VisitorRequest.ExitChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 21, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeControlFlowExecutable(Snowflake.SnowConvert.Dtsx.AST.DtsxControlFlowExecutable node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -325,13 +325,13 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 22, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 22, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeEventHandler(Snowflake.SnowConvert.Dtsx.AST.DtsxEventHandler node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 22, Zenletia.Common.Visitor.VisitorRequest.ExitChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 22, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeEventHandler(Snowflake.SnowConvert.Dtsx.AST.DtsxEventHandler node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -359,13 +359,13 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 23, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 23, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExecutable(Snowflake.SnowConvert.Dtsx.AST.DtsxExecutable node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 23, Zenletia.Common.Visitor.VisitorRequest.ExitChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 23, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExecutable(Snowflake.SnowConvert.Dtsx.AST.DtsxExecutable node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -392,13 +392,13 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 24, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 24, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExecutableConnectionManager(Snowflake.SnowConvert.Dtsx.AST.DtsxExecutableConnectionManager node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 24, Zenletia.Common.Visitor.VisitorRequest.ExitChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 24, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExecutableConnectionManager(Snowflake.SnowConvert.Dtsx.AST.DtsxExecutableConnectionManager node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -426,13 +426,13 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 25, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 25, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeConnectionManagerObjectData(Snowflake.SnowConvert.Dtsx.AST.DtsxConnectionManagerObjectData node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 25, Zenletia.Common.Visitor.VisitorRequest.ExitChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 25, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeConnectionManagerObjectData(Snowflake.SnowConvert.Dtsx.AST.DtsxConnectionManagerObjectData node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -462,13 +462,13 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 26, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 26, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExecutables(Snowflake.SnowConvert.Dtsx.AST.DtsxExecutables node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 26, Zenletia.Common.Visitor.VisitorRequest.ExitChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 26, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExecutables(Snowflake.SnowConvert.Dtsx.AST.DtsxExecutables node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -495,13 +495,13 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 27, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 27, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeExternalMetadataColumn(Snowflake.SnowConvert.Dtsx.AST.DtsxExternalMetadataColumn node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 27, Zenletia.Common.Visitor.VisitorRequest.ExitChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 27, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExternalMetadataColumn(Snowflake.SnowConvert.Dtsx.AST.DtsxExternalMetadataColumn node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -528,13 +528,13 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 28, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 28, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFEFEProperty(Snowflake.SnowConvert.Dtsx.AST.DtsxFEFEProperty node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 28, Zenletia.Common.Visitor.VisitorRequest.ExitChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 28, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFEFEProperty(Snowflake.SnowConvert.Dtsx.AST.DtsxFEFEProperty node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -563,13 +563,13 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 29, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 29, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeForEachEnumerator(Snowflake.SnowConvert.Dtsx.AST.DtsxForEachEnumerator node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 29, Zenletia.Common.Visitor.VisitorRequest.ExitChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 29, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeForEachEnumerator(Snowflake.SnowConvert.Dtsx.AST.DtsxForEachEnumerator node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -599,13 +599,13 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 30, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 30, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeForEachEnumeratorObjectData(Snowflake.SnowConvert.Dtsx.AST.DtsxForEachEnumeratorObjectData node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 30, Zenletia.Common.Visitor.VisitorRequest.ExitChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 30, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeForEachEnumeratorObjectData(Snowflake.SnowConvert.Dtsx.AST.DtsxForEachEnumeratorObjectData node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -632,13 +632,13 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 31, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 31, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeForEachVariableMapping(Snowflake.SnowConvert.Dtsx.AST.DtsxForEachVariableMapping node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 31, Zenletia.Common.Visitor.VisitorRequest.ExitChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 31, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeForEachVariableMapping(Snowflake.SnowConvert.Dtsx.AST.DtsxForEachVariableMapping node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);
@@ -665,13 +665,13 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             this.AfterChildrenCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 32, Zenletia.Common.Visitor.VisitorRequest.Enter)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 32, Zenletia.Common.Visitor.VisitorRequest.EnterNode)]
         protected virtual void EnterNodeInput(Snowflake.SnowConvert.Dtsx.AST.DtsxInput node, TContext ctx)
         {
             this.EnterNodeCompound(node, ctx);
         }
 
-        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 32, Zenletia.Common.Visitor.VisitorRequest.ExitChildren)]
+        [Zenletia.Common.Tools.DelegateProviderBase.DelegateRequestAttribute(1, 32, Zenletia.Common.Visitor.VisitorRequest.ExitNode)]
         protected virtual void ExitNodeInput(Snowflake.SnowConvert.Dtsx.AST.DtsxInput node, TContext ctx)
         {
             this.ExitNodeCompound(node, ctx);

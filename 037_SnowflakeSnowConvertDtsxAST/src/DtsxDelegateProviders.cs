@@ -1,7 +1,6 @@
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.DelegateProviders;
 
 using System.Diagnostics.CodeAnalysis;
 
@@ -9,9 +8,8 @@ using Zenletia.Common.Visitor;
 
 namespace Snowflake.SnowConvert.Dtsx.AST;
 
-[ExcludeFromCodeCoverage]
-[Zenletia.Common.Tools.DelegateProviderBase.DelegateProviderRootAttribute(generateAccept: true, generateDefaultImplementation: false, logMissingMethod: false)]
-public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvider<TContext>
+[Zenletia.Common.Tools.DelegateProviderBase.DelegateProviderRootAttribute(generateAccept = true, generateDefaultImplementation = false, logMissingMethod = false)]
+public abstract partial class DtsxDelegateProvider<TContext> : SqlDelegateProvider<TContext> where TContext : class
 {
 	/// <summary>
 	/// The parameterless constructor binds the provider to DtsxLanguageServices.Instance.

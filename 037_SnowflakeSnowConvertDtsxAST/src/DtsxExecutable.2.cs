@@ -75,7 +75,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             var lastModifiedProductVersion = element.Attribute(Utils.Dts + "LastModifiedProductVersion")?.Let(a => DtsxEmit.Instance.LiteralString(a.Value));
 
             // Simple properties
-            var properties = element.Elements("Property").Select(e => DtsxProperty.ReadFrom(e, embeddedSqlParser, useFqProps: true)).ToArray();
+            var properties = element.Elements("Property").Select(e => DtsxProperty.ReadFrom(e, embeddedSqlParser, true)).ToArray();
 
             // A missing ConnectionManagers wrapper gives an empty array, so the node never holds a
             // null sequence for connections.

@@ -1,6 +1,5 @@
 using System;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Snowflake.Etl.AST;
 using Snowflake.Etl.AST.Mining;
 

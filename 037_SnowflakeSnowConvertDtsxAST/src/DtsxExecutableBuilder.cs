@@ -86,7 +86,7 @@ public partial class DtsxExecutable
                     packageParameters: packageParametersBuilder?.Build() ?? packageParameters,
                     packageVariables: packageVariablesBuilder?.Build() ?? packageVariables,
                     designTimeProperties: ((Zenletia.Common.AST.IBuilder<Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral>)designTimeProperties.Builder)?.Build() ?? designTimeProperties.Value,
-		            copyTrackerToken: CopyTrackerToken
+		            trackerTokenSource: CopyTrackerToken
                 );
             }
             else

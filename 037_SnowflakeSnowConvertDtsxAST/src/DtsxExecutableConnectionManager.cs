@@ -112,6 +112,10 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// This constructor not validate is inputs are valid. Use Factory function instead when possible.
         /// </summary>
+        // Added: the forms DtsxEmit creates this node with (not in the first commit).
+        internal DtsxExecutableConnectionManager(Option<DtsxLiteral> description, DtsxLiteral dTSID, DtsxLiteral creationName, Option<DtsxLiteral> objectName, Option<DtsxLiteral> delayValidation, Option<DtsxLiteral> refId, Sequence<DtsxPropertyExpression> propertyExpressions, DtsxConnectionManagerObjectData objectData) : this(description, dTSID, creationName, objectName, delayValidation, refId, propertyExpressions, objectData, 0) { }
+        internal DtsxExecutableConnectionManager(Option<DtsxLiteral> description, DtsxLiteral dTSID, DtsxLiteral creationName, Option<DtsxLiteral> objectName, Option<DtsxLiteral> delayValidation, Option<DtsxLiteral> refId, Sequence<DtsxPropertyExpression> propertyExpressions, DtsxConnectionManagerObjectData objectData, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, description, dTSID, creationName, objectName, delayValidation, refId, propertyExpressions, objectData) { }
+
         [ExcludeFromCodeCoverage]
         protected DtsxExecutableConnectionManager(
             Option<DtsxLiteral> description,
@@ -242,7 +246,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             // Named arguments keep each replaced child tied to its own member, whatever the
             // parameter order.
             return DtsxEmit.Instance.CreateExecutableConnectionManager
-                 (DTSID:        ctx.Apply(DTSID)
+                 (dTSID:        ctx.Apply(DTSID)
                 , creationName:  ctx.Apply(CreationName)
                 , description:   ctx.Apply(Description)
                 , objectName:    ctx.Apply(ObjectName)
@@ -566,7 +570,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
                 try
                 {
                     return DtsxEmit.Instance.ExecutableConnectionManager(
-		                 DTSID:            dTSID.GetValue()
+		                 dTSID:            dTSID.GetValue()
 		                , creationName:    creationName.GetValue()
 		                , description:     description.Builder?.Build() ?? description.Value
 		                , objectName:      objectName.Builder?.Build() ?? objectName.Value

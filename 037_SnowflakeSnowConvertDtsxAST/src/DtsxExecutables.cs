@@ -5,7 +5,6 @@ using Snowflake.SnowConvert.Dtsx.Tools;
 using System.Linq;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
-using Zenletia.Common.CoreAST;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml;

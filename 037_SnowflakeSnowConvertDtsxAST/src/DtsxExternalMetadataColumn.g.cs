@@ -78,7 +78,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             var properties = element.Element("properties")?.Let(
                 (e) => e.Elements("property").Select(
                         (e)
-                        => DtsxProperty.ReadFrom(e, embeddedSqlParser, isReference: true)
+                        => DtsxProperty.ReadFrom(e, embeddedSqlParser, true)
                     )
                     .ToArray()
             );

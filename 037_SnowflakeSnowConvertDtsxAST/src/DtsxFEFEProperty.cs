@@ -63,6 +63,10 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// __filler only tells this overload apart from the others. Its value is ignored.
         /// </summary>
+        // Added: the forms DtsxEmit creates this node with (not in the first commit).
+        internal DtsxFEFEProperty(Option<DtsxLiteral> folder, Option<DtsxLiteral> fileSpec, Option<DtsxLiteral> fileNameRetrievalType, Option<DtsxLiteral> recurse) : this(folder, fileSpec, fileNameRetrievalType, recurse, 0) { }
+        internal DtsxFEFEProperty(Option<DtsxLiteral> folder, Option<DtsxLiteral> fileSpec, Option<DtsxLiteral> fileNameRetrievalType, Option<DtsxLiteral> recurse, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, folder, fileSpec, fileNameRetrievalType, recurse) { }
+
         [ExcludeFromCodeCoverage]
         protected DtsxFEFEProperty(Option<DtsxLiteral> folder, Option<DtsxLiteral> fileSpec, Option<DtsxLiteral> fileNameRetrievalType, Option<DtsxLiteral> recurse, int __filler): base(0)
         {

@@ -11,7 +11,6 @@ namespace Snowflake.SnowConvert.Dtsx.AST
     using TextWriter = global::System.IO.TextWriter;
 
     using Zenletia.Common.Serialization;
-    using Zenletia.Common.CoreAST;
     using Snowflake.SnowConvert.Dtsx.Tools;
     public class DtsxFeeHdfsEnumerator : Snowflake.SnowConvert.Dtsx.AST.DtsxBaseForEachEnumeratorObjectDataElement
     {
@@ -84,6 +83,10 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         }
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 #pragma warning disable 8618
+        // Added: the forms DtsxEmit creates this node with (not in the first commit).
+        internal DtsxFeeHdfsEnumerator(global::Zenletia.Common.AST.Option<Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral> Connection, global::Zenletia.Common.AST.Option<Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral> RetrieveFileName, global::Zenletia.Common.AST.Option<Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral> FileNameFilter, global::Zenletia.Common.AST.Option<Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral> IsRecursive, global::Zenletia.Common.AST.Option<Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral> DirectoryPath) : this(Connection, RetrieveFileName, FileNameFilter, IsRecursive, DirectoryPath, 0) { }
+        internal DtsxFeeHdfsEnumerator(global::Zenletia.Common.AST.Option<Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral> Connection, global::Zenletia.Common.AST.Option<Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral> RetrieveFileName, global::Zenletia.Common.AST.Option<Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral> FileNameFilter, global::Zenletia.Common.AST.Option<Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral> IsRecursive, global::Zenletia.Common.AST.Option<Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral> DirectoryPath, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, Connection, RetrieveFileName, FileNameFilter, IsRecursive, DirectoryPath) { }
+
         protected DtsxFeeHdfsEnumerator(global::Zenletia.Common.AST.Option<Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral> Connection, global::Zenletia.Common.AST.Option<Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral> RetrieveFileName, global::Zenletia.Common.AST.Option<Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral> FileNameFilter, global::Zenletia.Common.AST.Option<Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral> IsRecursive, global::Zenletia.Common.AST.Option<Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral> DirectoryPath, int __filler)
 #pragma warning restore 8618
             : base(0)

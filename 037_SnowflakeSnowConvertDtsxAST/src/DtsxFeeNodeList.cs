@@ -245,7 +245,6 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             public override DtsxFeeNodeList.Builder CreateBuilder(DtsxFeeNodeList node) =>
                 new DtsxFeeNodeList.Builder(node);
         }
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]

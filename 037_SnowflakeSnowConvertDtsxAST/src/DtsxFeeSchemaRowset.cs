@@ -185,7 +185,6 @@ namespace Snowflake.SnowConvert.Dtsx.AST
 
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]
@@ -255,7 +254,6 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// Identifies this node type in the serialized form. Changing it makes data written with
         /// the old key unreadable by this serializer.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723910205018L;
 
         [ExcludeFromCodeCoverage]

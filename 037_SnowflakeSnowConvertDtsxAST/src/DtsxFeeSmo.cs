@@ -153,7 +153,6 @@ namespace Snowflake.SnowConvert.Dtsx.AST
 
         }
 
-        [ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [ExcludeFromCodeCoverage]
@@ -216,7 +215,6 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// Serialization key for this node type. It must stay distinct from other node keys and
         /// stable across saved data.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         private const long uniqueKey = 639276723910206897L;
 
         [ExcludeFromCodeCoverage]

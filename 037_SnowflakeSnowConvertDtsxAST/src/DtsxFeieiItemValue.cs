@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.Xml;
@@ -10,7 +9,6 @@ using System.ComponentModel.Composition;
 using System.CodeDom.Compiler;
 using System.Xml.Serialization;
 using System.Xml.Linq;
-using Zenletia.Common.SerializerTests;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Snowflake.SnowConvert.Dtsx.AST {

@@ -97,6 +97,10 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             return true;
         }
 
+        // Added: the forms DtsxEmit creates this node with (not in the first commit).
+        internal DtsxFileSystemTaskObjectData(Option<DtsxLiteral> taskOperationType, Option<DtsxLiteral> taskSourcePath, Option<DtsxLiteral> taskIsSourceVariable, Option<DtsxLiteral> taskDestinationPath, Option<DtsxLiteral> taskIsDestinationVariable, Option<DtsxLiteral> taskOverwriteDestFile, Option<DtsxLiteral> operationName, Option<DtsxLiteral> taskFileAttributes) : this(taskOperationType, taskSourcePath, taskIsSourceVariable, taskDestinationPath, taskIsDestinationVariable, taskOverwriteDestFile, operationName, taskFileAttributes, 0) { }
+        internal DtsxFileSystemTaskObjectData(Option<DtsxLiteral> taskOperationType, Option<DtsxLiteral> taskSourcePath, Option<DtsxLiteral> taskIsSourceVariable, Option<DtsxLiteral> taskDestinationPath, Option<DtsxLiteral> taskIsDestinationVariable, Option<DtsxLiteral> taskOverwriteDestFile, Option<DtsxLiteral> operationName, Option<DtsxLiteral> taskFileAttributes, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, taskOperationType, taskSourcePath, taskIsSourceVariable, taskDestinationPath, taskIsDestinationVariable, taskOverwriteDestFile, operationName, taskFileAttributes) { }
+
         [ExcludeFromCodeCoverage]
         protected DtsxFileSystemTaskObjectData(Option<DtsxLiteral> taskOperationType, Option<DtsxLiteral> taskSourcePath, Option<DtsxLiteral> taskIsSourceVariable, Option<DtsxLiteral> taskDestinationPath, Option<DtsxLiteral> taskIsDestinationVariable, Option<DtsxLiteral> taskOverwriteDestFile, Option<DtsxLiteral> operationName, Option<DtsxLiteral> taskFileAttributes, int __filler) : base(0)
         {

@@ -4,9 +4,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
     using System.Xml;
     using System.Xml.Linq;
     using Zenletia.Common.AST;
-    using Zenletia.Common.Parsing;
     using Zenletia.Common.Tools;
-    using Snowflake.Dtsx.Parsing;
     using Snowflake.SnowConvert.Dtsx.Tools;
     using Option = Zenletia.Common.AST.Option;
 

@@ -84,6 +84,10 @@ public class DtsxForEachEnumeratorObjectData : DtsxCompound
             throw new System.ArgumentNullException(invalidMember, nameof(DtsxForEachEnumeratorObjectData) + " must not contain null members.");
         return true;
     }
+    // Added: the forms DtsxEmit creates this node with (not in the first commit).
+    internal DtsxForEachEnumeratorObjectData(Option<DtsxBaseForEachEnumeratorObjectDataElement> foreachElement) : this(foreachElement, 0) { }
+    internal DtsxForEachEnumeratorObjectData(Option<DtsxBaseForEachEnumeratorObjectDataElement> foreachElement, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, foreachElement) { }
+
     [ExcludeFromCodeCoverage]
     protected DtsxForEachEnumeratorObjectData(Option<DtsxBaseForEachEnumeratorObjectDataElement> foreachElement, int __filler) : base(0)
     {

@@ -1,7 +1,5 @@
 using Zenletia.Common.AST;
-using Snowflake.SnowConvert.Dtsx.AST.Attributes;
 using Snowflake.SnowConvert.Dtsx.Tools;
-using Snowflake.SnowConvert.Dtsx.AST.Internal;
 using Zenletia.Common.Serialization;
 using SnowFlake.Common.Script.Ast;
 using System.Diagnostics.CodeAnalysis;

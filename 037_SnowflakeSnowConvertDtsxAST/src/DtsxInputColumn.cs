@@ -125,7 +125,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             // A missing refId attribute does not fail the read. A compatibility refId is built
             // from the element instead, so RefId is populated even for elements that have no refId
             // attribute.
-            var refId = element.Attribute("refId") != null ? element.Attribute("refId").Let(a => DtsxEmit.Instance.LiteralString(a.Value)) : element.CreateCompatibilityRefIdUsingId();
+            var refId = element.Attribute("refId") != null ? element.Attribute("refId").Let(a => DtsxEmit.Instance.LiteralString(a.Value)) : Utils.CreateCompatibilityRefIdUsingId(element);
             var lineageId = element.Attribute("lineageId").Let(a => DtsxEmit.Instance.LiteralString(a.Value));
             // Optional attributes stay null when absent. Option treats that null as no value, and
             // WriteTo then omits the attribute.

@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Miberia.AnsiSql.AST;
 using Miberia.Common;
@@ -19,6 +18,12 @@ namespace Snowflake.SnowConvert.Dtsx.AST;
 
 public partial class DtsxLanguageServices : LanguageServices
 {
+    /// <summary>The name of the language and the prefix of its node names.</summary>
+    public const string Dtsx = "Dtsx";
+
+    public static DtsxLanguageServices Instance;
+    internal static Nil InitToken;
+
     /// <summary>
     /// Instance is assigned before Init runs, so any registration done in Init already sees the
     /// singleton. Keep this order.

@@ -192,7 +192,6 @@ namespace Snowflake.SnowConvert.Dtsx.AST {
 			}
 		}
 
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723910290357L;
 
 		[ExcludeFromCodeCoverage]

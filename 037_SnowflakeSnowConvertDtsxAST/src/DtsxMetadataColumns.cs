@@ -32,7 +32,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             // Option, not a literal.
             DtsxLiteral c = element.Attribute("isUsed")?.Let(a => (DtsxLiteral)DtsxEmit.Instance.LiteralString(a.Value));
             DtsxExternalMetadataColumn[] d = element.Elements("externalMetadataColumn").Select(e => DtsxExternalMetadataColumn.ReadFrom(e, embeddedSqlParser)).ToArray();
-            return DtsxEmit.Instance.MetadataColumns((Zenletia.Common.AST.Option<DtsxLiteral>)c, (Zenletia.Common.AST.Sequence<DtsxExternalMetadataColumn>)d);
+            return DtsxEmit.Instance.CreateMetadataColumns((Zenletia.Common.AST.Option<DtsxLiteral>)c, (Zenletia.Common.AST.Sequence<DtsxExternalMetadataColumn>)d);
         }
         public override void WriteTo(XmlWriter writer)
         {
@@ -59,6 +59,10 @@ namespace Snowflake.SnowConvert.Dtsx.AST
                 throw new ArgumentNullException("Columns", "DtsxMetadataColumns must not contain null members.");
             return true;
         }
+
+        // Added: the forms DtsxEmit creates this node with (not in the first commit).
+        internal DtsxMetadataColumns(Zenletia.Common.AST.Option<DtsxLiteral> isUsed, Zenletia.Common.AST.Sequence<DtsxExternalMetadataColumn> columns) : this(isUsed, columns, 0) { }
+        internal DtsxMetadataColumns(Zenletia.Common.AST.Option<DtsxLiteral> isUsed, Zenletia.Common.AST.Sequence<DtsxExternalMetadataColumn> columns, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, isUsed, columns) { }
 
         [ExcludeFromCodeCoverage]
         protected DtsxMetadataColumns(Zenletia.Common.AST.Option<DtsxLiteral> isUsed, Zenletia.Common.AST.Sequence<DtsxExternalMetadataColumn> columns, int __filler) : base(

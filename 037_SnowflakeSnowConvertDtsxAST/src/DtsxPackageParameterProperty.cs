@@ -126,6 +126,10 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <summary>
         /// Constructor of the class it will set the child nodes, literal tokens and trivia information on the base constructor.
         /// </summary>
+        // Added: the forms DtsxEmit creates this node with (not in the first commit).
+        internal DtsxPackageParameterProperty(Option<DtsxLiteral> dataType, DtsxLiteral name, DtsxLiteral textContents, Sequence<DtsxPackageParameterPropertyEncryptedValueProperty> property) : this(dataType, name, textContents, property, 0) { }
+        internal DtsxPackageParameterProperty(Option<DtsxLiteral> dataType, DtsxLiteral name, DtsxLiteral textContents, Sequence<DtsxPackageParameterPropertyEncryptedValueProperty> property, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, dataType, name, textContents, property) { }
+
         [ExcludeFromCodeCoverage]
         protected DtsxPackageParameterProperty(Option<DtsxLiteral> dataType, DtsxLiteral name, DtsxLiteral textContents, Sequence<DtsxPackageParameterPropertyEncryptedValueProperty> property, int __filler)
             : base(0)

@@ -84,6 +84,10 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         }
 
 
+        // Added: the forms DtsxEmit creates this node with (not in the first commit).
+        internal DtsxPackageParameterPropertyEncryptedValueProperty(Option<DtsxLiteral> dataType, Option<DtsxLiteral> name, Option<DtsxLiteral> encrypted, DtsxLiteral textContents) : this(dataType, name, encrypted, textContents, 0) { }
+        internal DtsxPackageParameterPropertyEncryptedValueProperty(Option<DtsxLiteral> dataType, Option<DtsxLiteral> name, Option<DtsxLiteral> encrypted, DtsxLiteral textContents, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, dataType, name, encrypted, textContents) { }
+
         [ExcludeFromCodeCoverage]
         protected DtsxPackageParameterPropertyEncryptedValueProperty(Option<DtsxLiteral> dataType, Option<DtsxLiteral> name, Option<DtsxLiteral> encrypted, DtsxLiteral textContents, int __filler) : base(0)
         {

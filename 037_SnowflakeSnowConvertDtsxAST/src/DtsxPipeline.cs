@@ -65,7 +65,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
                                 targetColumn,
                                 outputColumn,
                                 sourceKind,
-                                expression) { CopiedReferenceColumn = copiedReferenceColumn });
+                                expression) { CopiedReferenceColumn = copiedReferenceColumn, UpstreamRole = default, UpstreamName = null, DownstreamName = null });
                         }
                         // The ref id gets its own link with the flag set to false. A column with
                         // both keys gives two links that share the same target, expression and
@@ -80,7 +80,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
                                 targetColumn,
                                 outputColumn,
                                 sourceKind,
-                                expression) { CopiedReferenceColumn = copiedReferenceColumn });
+                                expression) { CopiedReferenceColumn = copiedReferenceColumn, UpstreamRole = default, UpstreamName = null, DownstreamName = null });
                         }
                     }
                 }
@@ -138,7 +138,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             // Paths is optional, so a missing paths element is kept as Empty and is not written
             // back.
             var _paths = _pathsElement != null ? (Option<DtsxPipelinePaths>)DtsxPipelinePaths.ReadFrom(_pathsElement) : Option<DtsxPipelinePaths>.Empty;
-            return DtsxEmit.Instance.Pipeline(id, name, version, description, defaultBufferMaxRows, engineThreads, defaultBufferSize, bLOBTempStoragePath, bufferTempStoragePath, runInOptimizedMode, _components, _paths);
+            return DtsxEmit.Instance.CreatePipeline(id, name, version, description, defaultBufferMaxRows, engineThreads, defaultBufferSize, bLOBTempStoragePath, bufferTempStoragePath, runInOptimizedMode, _components, _paths);
         }
 
         /// <summary>

@@ -4,11 +4,8 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Snowflake.SnowConvert.Dtsx.Logger;
-using Snowflake.SnowConvert.Dtsx.Ast;
 using Snowflake.Etl.AST;
 using Snowflake.SnowConvert.Dtsx.Tools;
 

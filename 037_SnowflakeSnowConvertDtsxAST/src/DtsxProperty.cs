@@ -145,23 +145,23 @@ public partial class DtsxProperty : DtsxCompound, ISqlReferencedElement, IScript
             : DtsxEmit.Instance.LiteralString("\"\"");
 
         var dataType = element
-            .Attribute(nameof(dataType))?
+            .Attribute("dataType")?
             .Let(a => DtsxEmit.Instance.LiteralString(a.Value));
 
         var state = element
-            .Attribute(nameof(state))?
+            .Attribute("state")?
             .Let(a => DtsxEmit.Instance.LiteralString(a.Value));
 
         var isArray = element
-            .Attribute(nameof(isArray))?
+            .Attribute("isArray")?
             .Let(a => DtsxEmit.Instance.LiteralString(a.Value));
 
         var description = element
-            .Attribute(nameof(description))?
+            .Attribute("description")?
             .Let(a => DtsxEmit.Instance.LiteralString(a.Value));
 
         var typeConverter = element
-            .Attribute(nameof(typeConverter))?
+            .Attribute("typeConverter")?
             .Let(a => DtsxEmit.Instance.LiteralString(a.Value));
 
         // The attribute name here does not follow the local variable's casing, so it is spelled
@@ -171,11 +171,11 @@ public partial class DtsxProperty : DtsxCompound, ISqlReferencedElement, IScript
             .Let(a => DtsxEmit.Instance.LiteralString(a.Value));
 
         var containsID = element
-            .Attribute(nameof(containsID))?
+            .Attribute("containsID")?
             .Let(a => DtsxEmit.Instance.LiteralString(a.Value));
 
         var expressionType = element
-            .Attribute(nameof(expressionType))?
+            .Attribute("expressionType")?
             .Let(a => DtsxEmit.Instance.LiteralString(a.Value));
 
         // Cleaned text is only used for parsing; TextContents keeps the raw value for writing

@@ -106,7 +106,6 @@ public class DtsxPropertyExpression : DtsxCompound
 
     [ExcludeFromCodeCoverage]
     protected override int SlotCount => 2;
-    [ExcludeFromCodeCoverage]
     private static NodeFactory factory;
     [ExcludeFromCodeCoverage]
     public static Factory<DtsxPropertyExpression, DtsxPropertyExpression.Builder> Factory => factory ?? (factory = new NodeFactory());
@@ -138,9 +137,7 @@ public class DtsxPropertyExpression : DtsxCompound
     [ExcludeFromCodeCoverage]
     public class Builder : CompoundBuilder<DtsxPropertyExpression>
     {
-        [ExcludeFromCodeCoverage]
         private Member<DtsxLiteral> textContents;
-        [ExcludeFromCodeCoverage]
         private Member<DtsxLiteral> name;
 
         [ExcludeFromCodeCoverage]
@@ -233,7 +230,6 @@ public class DtsxPropertyExpression : DtsxCompound
     /// This key identifies the node type in serialized data; changing it breaks reading previously
     /// serialized trees.
     /// </summary>
-    [ExcludeFromCodeCoverage]
     private const long uniqueKey = 639276723910333348L;
 
     [ExcludeFromCodeCoverage]

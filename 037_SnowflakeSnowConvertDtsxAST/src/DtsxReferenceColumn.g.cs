@@ -3,8 +3,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Grammars;
-using Zenletia.Common.AST.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

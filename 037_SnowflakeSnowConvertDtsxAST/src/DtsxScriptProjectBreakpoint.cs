@@ -135,6 +135,10 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// The trailing int only selects this overload over the located one. Its value is never
         /// read. The serializer calls this constructor with 0.
         /// </summary>
+        // Added: the forms DtsxEmit creates this node with (not in the first commit).
+        internal DtsxScriptProjectBreakpoint(Option<DtsxLiteral> name, Option<DtsxLiteral> enabled, Option<DtsxLiteral> function, Option<DtsxLiteral> file, Option<DtsxLiteral> line, Option<DtsxLiteral> column, Option<DtsxLiteral> condition, Option<DtsxLiteral> conditionType, Option<DtsxLiteral> language, Option<DtsxLiteral> hitCount, Option<DtsxLiteral> hitCountType) : this(name, enabled, function, file, line, column, condition, conditionType, language, hitCount, hitCountType, 0) { }
+        internal DtsxScriptProjectBreakpoint(Option<DtsxLiteral> name, Option<DtsxLiteral> enabled, Option<DtsxLiteral> function, Option<DtsxLiteral> file, Option<DtsxLiteral> line, Option<DtsxLiteral> column, Option<DtsxLiteral> condition, Option<DtsxLiteral> conditionType, Option<DtsxLiteral> language, Option<DtsxLiteral> hitCount, Option<DtsxLiteral> hitCountType, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, name, enabled, function, file, line, column, condition, conditionType, language, hitCount, hitCountType) { }
+
         [ExcludeFromCodeCoverage]
         protected DtsxScriptProjectBreakpoint(Option<DtsxLiteral> name, Option<DtsxLiteral> enabled, Option<DtsxLiteral> function, Option<DtsxLiteral> file, Option<DtsxLiteral> line, Option<DtsxLiteral> column, Option<DtsxLiteral> condition, Option<DtsxLiteral> conditionType, Option<DtsxLiteral> language, Option<DtsxLiteral> hitCount, Option<DtsxLiteral> hitCountType, int __filler)
           : base(0)

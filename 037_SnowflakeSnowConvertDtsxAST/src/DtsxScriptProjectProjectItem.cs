@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Whisper.AST;
 using Zenletia.Common.Serialization;
 using SnowflakeConvert = Snowflake.SnowConvert;
 using Snowflake.SnowConvert.Dtsx.Tools;

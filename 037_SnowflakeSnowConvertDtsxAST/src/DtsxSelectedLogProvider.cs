@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Whisper.AST;
 using Zenletia.Common.Serialization;
 using SnowflakeConvert = Snowflake.SnowConvert;
 using Snowflake.SnowConvert.Dtsx.Tools;
@@ -81,6 +80,10 @@ namespace Snowflake.SnowConvert.Dtsx.AST
            if (!(validationResult is null)) throw new ArgumentNullException(validationResult, "DtsxSelectedLogProvider must not contain null members.");
            return true;
         }
+
+        // Added: the forms DtsxEmit creates this node with (not in the first commit).
+        internal DtsxSelectedLogProvider(Option<DtsxLiteral> instanceID) : this(instanceID, 0) { }
+        internal DtsxSelectedLogProvider(Option<DtsxLiteral> instanceID, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, instanceID) { }
 
         [ExcludeFromCodeCoverage]
         protected  DtsxSelectedLogProvider(Option<DtsxLiteral> instanceID, int  __filler)

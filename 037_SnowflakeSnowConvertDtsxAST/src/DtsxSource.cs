@@ -27,7 +27,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// Encoding and culture are left null and resolved by the base class.
         /// </summary>
         public DtsxSource(string name, Compound root)
-                : base(name: name, encoding: null, culture: null, root)
+                : base(name: name, encoding: null, text: null, root)
         {
         }
 

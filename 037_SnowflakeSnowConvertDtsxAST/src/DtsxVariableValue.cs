@@ -94,6 +94,10 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        // Added: the forms DtsxEmit creates this node with (not in the first commit).
+        internal DtsxVariableValue(Option<DtsxLiteral> dataType, DtsxLiteral valueType, Option<DtsxLiteral> expressionType, DtsxLiteral textContents) : this(dataType, valueType, expressionType, textContents, 0) { }
+        internal DtsxVariableValue(Option<DtsxLiteral> dataType, DtsxLiteral valueType, Option<DtsxLiteral> expressionType, DtsxLiteral textContents, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, dataType, valueType, expressionType, textContents) { }
+
         protected DtsxVariableValue(Option<DtsxLiteral> dataType, DtsxLiteral valueType, Option<DtsxLiteral> expressionType, DtsxLiteral textContents, int __filler) : base(0)
         {
             this.DataType = dataType;

@@ -8,12 +8,9 @@ using System.Xml.Linq;
 using SnowFlake.Common.Script.Ast;
 using System.Xml.XPath;
 using Zenletia.Common.AST;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Serialization.AST;
 using Zenletia.Common.Tools;
 using Snowflake.Etl.AST;
-using Snowflake.Etl.AST.Visitors;
 namespace Snowflake.SnowConvert.Dtsx.AST
 {
     /// <summary>
@@ -45,7 +42,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// </summary>
         public static DtsxOutputProperties ReadFrom(XElement element, IScriptParser embeddedSqlParser)
         {
-            var properties = element.Elements("property").Select(p => DtsxProperty.ReadFrom(p, embeddedSqlParser, readItems: true)).ToArray();
+            var properties = element.Elements("property").Select(p => DtsxProperty.ReadFrom(p, embeddedSqlParser, true)).ToArray();
             return DtsxEmit.Instance.OutputProperties((Sequence<DtsxProperty>)properties);
         }
         public const string NodeName = "OutputProperties";
@@ -146,7 +143,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
 
         [ExcludeFromCodeCoverage]
         protected internal DtsxOutputProperties(ref LocationInfo locationInfo) :
-            base(ref locationInfo, isConcreteNodeSyntax: true)
+            base(ref locationInfo, isError: true)
         {
         }
 
@@ -468,7 +465,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
 
         [ExcludeFromCodeCoverage]
         protected internal DtsxOutputColumns(ref LocationInfo locationInfo) :
-            base(ref locationInfo, isConcreteNodeSyntax: true)
+            base(ref locationInfo, isError: true)
         {
         }
 
@@ -677,7 +674,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// </summary>
         public static DtsxOutputColumnProperties ReadFrom(XElement element, IScriptParser embeddedSqlParser)
         {
-            var properties = element.Elements("property").Select(p => DtsxProperty.ReadFrom(p, embeddedSqlParser, readItems: true)).ToArray();
+            var properties = element.Elements("property").Select(p => DtsxProperty.ReadFrom(p, embeddedSqlParser, true)).ToArray();
             return DtsxEmit.Instance.OutputColumnProperties((Sequence<DtsxProperty>)properties);
         }
         public const string NodeName = "OutputColumnProperties";
@@ -767,7 +764,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
 
         [ExcludeFromCodeCoverage]
         protected internal DtsxOutputColumnProperties(ref LocationInfo locationInfo) :
-            base(ref locationInfo, isConcreteNodeSyntax: true)
+            base(ref locationInfo, isError: true)
         {
         }
 

@@ -124,6 +124,10 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// It is used by the deserializer and passes 0 to the base.
         /// </summary>
         [ExcludeFromCodeCoverage()]
+        // Added: the forms DtsxEmit creates this node with (not in the first commit).
+        internal DtsxExecutePackageTaskObjectData(Option<DtsxLiteral> packageName, Option<DtsxLiteral> useProjectReference, Option<DtsxLiteral> connection, Sequence<DtsxParameterAssignment> parameterAssignments) : this(packageName, useProjectReference, connection, parameterAssignments, 0) { }
+        internal DtsxExecutePackageTaskObjectData(Option<DtsxLiteral> packageName, Option<DtsxLiteral> useProjectReference, Option<DtsxLiteral> connection, Sequence<DtsxParameterAssignment> parameterAssignments, ref Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, packageName, useProjectReference, connection, parameterAssignments) { }
+
         protected DtsxExecutePackageTaskObjectData(
                 Option<DtsxLiteral> packageName,
                 Option<DtsxLiteral> useProjectReference,

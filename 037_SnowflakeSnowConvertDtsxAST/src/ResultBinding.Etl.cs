@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Snowflake.SnowConvert.Dtsx.AST;
 using Snowflake.SnowConvert.Dtsx.Tools;
-using Snowflake.SnowConvert.Etl.Ast;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;

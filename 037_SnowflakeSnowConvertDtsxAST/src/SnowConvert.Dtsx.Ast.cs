@@ -36,7 +36,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             }
             // A missing CreationName yields null here, which the next step replaces with an empty
             // literal so the node never holds a null member.
-            Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral _tmp_0 = element.Attribute(Snowflake.SnowConvert.Dtsx.Tools.Utils.Dts + "CreationName")?.Let(a => Snowflake.SnowConvert.Dtsx.AST.DtsxEmit.Instance.LiteralString(a.Value));
+            Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral _tmp_0 = element.Attribute(Snowflake.SnowConvert.Dtsx.AST.Utils.Dts + "CreationName")?.Let(a => Snowflake.SnowConvert.Dtsx.AST.DtsxEmit.Instance.LiteralString(a.Value));
             if (_tmp_0 is null)
             {
                 _tmp_0 = Snowflake.SnowConvert.Dtsx.AST.DtsxEmit.Instance.LiteralString("");
@@ -44,13 +44,13 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral creationName = _tmp_0;
             // The null-coalescing throw fires only when the attribute itself is absent, so checks
             // stop at the first missing attribute in declaration order.
-            Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral _tmp_1 = element.Attribute(Snowflake.SnowConvert.Dtsx.Tools.Utils.Dts + "DTSID")?.Let(a => Snowflake.SnowConvert.Dtsx.AST.DtsxEmit.Instance.LiteralString(a.Value)) ?? throw new System.InvalidOperationException("DTSID attribute is required");
+            Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral _tmp_1 = element.Attribute(Snowflake.SnowConvert.Dtsx.AST.Utils.Dts + "DTSID")?.Let(a => Snowflake.SnowConvert.Dtsx.AST.DtsxEmit.Instance.LiteralString(a.Value)) ?? throw new System.InvalidOperationException("DTSID attribute is required");
             Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral dTSID = _tmp_1;
-            Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral _tmp_2 = element.Attribute(Snowflake.SnowConvert.Dtsx.Tools.Utils.Dts + "ObjectName")?.Let(a => Snowflake.SnowConvert.Dtsx.AST.DtsxEmit.Instance.LiteralString(a.Value)) ?? throw new System.InvalidOperationException("ObjectName attribute is required");
+            Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral _tmp_2 = element.Attribute(Snowflake.SnowConvert.Dtsx.AST.Utils.Dts + "ObjectName")?.Let(a => Snowflake.SnowConvert.Dtsx.AST.DtsxEmit.Instance.LiteralString(a.Value)) ?? throw new System.InvalidOperationException("ObjectName attribute is required");
             Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral objectName = _tmp_2;
-            Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral _tmp_3 = element.Attribute(Snowflake.SnowConvert.Dtsx.Tools.Utils.Dts + "ValueIndex")?.Let(a => Snowflake.SnowConvert.Dtsx.AST.DtsxEmit.Instance.LiteralString(a.Value)) ?? throw new System.InvalidOperationException("ValueIndex attribute is required");
+            Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral _tmp_3 = element.Attribute(Snowflake.SnowConvert.Dtsx.AST.Utils.Dts + "ValueIndex")?.Let(a => Snowflake.SnowConvert.Dtsx.AST.DtsxEmit.Instance.LiteralString(a.Value)) ?? throw new System.InvalidOperationException("ValueIndex attribute is required");
             Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral valueIndex = _tmp_3;
-            Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral _tmp_4 = element.Attribute(Snowflake.SnowConvert.Dtsx.Tools.Utils.Dts + "VariableName")?.Let(a => Snowflake.SnowConvert.Dtsx.AST.DtsxEmit.Instance.LiteralString(a.Value)) ?? throw new System.InvalidOperationException("VariableName attribute is required");
+            Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral _tmp_4 = element.Attribute(Snowflake.SnowConvert.Dtsx.AST.Utils.Dts + "VariableName")?.Let(a => Snowflake.SnowConvert.Dtsx.AST.DtsxEmit.Instance.LiteralString(a.Value)) ?? throw new System.InvalidOperationException("VariableName attribute is required");
             Snowflake.SnowConvert.Dtsx.AST.DtsxLiteral variableName = _tmp_4;
             return Snowflake.SnowConvert.Dtsx.AST.DtsxEmit.Instance.ForEachVariableMapping(creationName, dTSID, objectName, valueIndex, variableName);
         }

@@ -187,7 +187,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             }
             public Zenletia.Common.AST.MemberProxy<DtsxLiteral> GetTypeSlot()
             {
-                return CreateMemberProxy(this, member: static builder => ref builder.type);
+                return CreateMemberProxy(this, accessor: static builder => ref builder.type);
             }
             private Zenletia.Common.AST.BaseBuilder.Member<DtsxLiteral> value;
             public DtsxLiteral Value 
@@ -205,7 +205,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             }
             public Zenletia.Common.AST.MemberProxy<DtsxLiteral> GetValueSlot()
             {
-                return CreateMemberProxy(this, member: static builder => ref builder.value);
+                return CreateMemberProxy(this, accessor: static builder => ref builder.value);
             }
             [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
             protected override DtsxFeieiItemValue BuildImpl()

@@ -105,7 +105,7 @@ public class DtsxReferenceMetadata : DtsxCompound {
   /// can build a node without running MemberValidation.
   /// </summary>
   [ExcludeFromCodeCoverage]
-  protected DtsxReferenceMetadata(global::Zenletia.Common.AST.Sequence<DtsxReferenceColumn> columns, int __filler): base((global::Zenletia.Common.AST.Reserved) 0) {
+  protected DtsxReferenceMetadata(global::Zenletia.Common.AST.Sequence<DtsxReferenceColumn> columns, int __filler): base(0) {
     this.Columns = columns;
   }
 

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Tools;
 using Zenletia.Common.Serialization;
 using System;
 using System.Collections.Immutable;

@@ -44,5 +44,10 @@ public enum RelationKind
     Unknown,
     Update,
     // Creation of the related object (CREATE TABLE, CREATE TABLE AS / CLONE / COPY): 040 and 125 name it.
-    Create
+    Create,
+    // The ETL package model (037 DtsxProperty) names these: a component property that reads a table
+    // (Input), one that holds a SQL command (Script), and a property with no relation (None).
+    Input,
+    Script,
+    None
 }

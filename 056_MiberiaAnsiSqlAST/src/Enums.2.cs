@@ -411,6 +411,11 @@ public enum ElementKind
     /// the 7 blank ones, give 178 members counted from 0.
     /// </summary>
     Deny,
+    // The element kinds of the ETL package model (037): a DTSX package, a data-flow component that
+    // transforms rows, and a component that calls a SQL function.
+    SsisPackage,
+    Transformation,
+    SqlFunction,
 }/// <summary>
 /// Defines constant categories for SQL elements used in the ASTree.
 /// </summary>

@@ -18,5 +18,11 @@ public enum NameFormat {
 	// normalized by the key factories and comparisons ignore case, so these read the same parts.
 	FullyQualified = SimpleQualified, Normalized = SimpleQualified, CaseInsensitive = SimpleQualified,
 	Complete = SimpleQualified,
+	// The short name that two names are compared by (037 DtsxName: the last segment of a package path).
+	Comparer = 0b100000,
+	// The T-SQL converter (099) asks for the whole name as written under these names, and for its last
+	// segment under Plain/Unqualified/Id: aliases of SimpleQualified and Simple.
+	Original = SimpleQualified, Default = SimpleQualified, Source = SimpleQualified, Normal = SimpleQualified,
+	Full = SimpleQualified, Standard = SimpleQualified, Plain = Simple, Unqualified = Simple, Id = Simple,
 }
 } // namespace Miberia.AnsiSql.AST

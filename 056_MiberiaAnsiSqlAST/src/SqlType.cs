@@ -54,6 +54,9 @@ public enum SqlType {
 	// Snowflake one (SfType.Variant). The others have no keyword ordinal and are numbered on from 1025.
 	BIGSERIAL = 665, Record = 798, UNIQUEIDENTIFIER = 948, DateTimeOffset = 704, VARIANT = 618,
 	ENUM = 1025, TIMESTAMP8 = 1026, TString = 1027, FloatType = 1028, IntType = 1029,
-	TimeWithoutTimeZone = 1030, BinaryType = 1031
+	TimeWithoutTimeZone = 1030, BinaryType = 1031,
+	// SMALLMONEY, DATETIME2, IMAGE and HIERARCHYID (099 data type replacers) at the T-SQL keyword ordinals
+	// (TSqlType.Smallmoney, Datetime2, Image, HierarchyId).
+	SmallMoney = 909, DateTime2 = 703, Image = 769, HierarchyId = 759
 }
 } // namespace Miberia.AnsiSql.AST

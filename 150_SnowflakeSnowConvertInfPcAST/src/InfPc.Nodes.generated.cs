@@ -8,7 +8,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 
     #region "Delegate provider"
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    [DelegateProviderBase.DelegateProviderRoot(typeof(IInfPcNode))]
+    [DelegateProviderBase.DelegateProviderRoot(0, 92)]
     public abstract partial class InfPcDelegateProvider<TContext> : DelegateProviderBase<TContext>
     {
         /// <summary>

@@ -1,4 +1,3 @@
-using Artinsoft.CoreAST;
 using Zenletia.Common.AST;
 using System;
 using System.ComponentModel.Composition;
@@ -7,7 +6,6 @@ using System.Xml;
 using Zenletia.Common.Serialization;
 using Zenletia.Common;
 using Zenletia.Common.Tools;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST
 {
@@ -66,7 +64,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
             reader.Read();
             
             // A missing PARTITIONNAME becomes an empty option instead of a null literal.
-            return InfPcEmit.Instance.Attribute(name, value, partitionName != null ? (Option<InfPcLiteral>) partitionName : Option<InfPcLiteral>.Empty);
+            return InfPcEmit.Instance.CreateAttribute(name, value, partitionName != null ? (Option<InfPcLiteral>) partitionName : Option<InfPcLiteral>.Empty);
         }
 
         public override void WriteTo(XmlWriter writer)

@@ -5,7 +5,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml;
 
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST;
 
@@ -73,11 +72,11 @@ public class InfPcConWfRunInfo : InfPcCompound
     writer.WriteStartElement("CONWFRUNINFO");
     // Attributes are written only when present, so a read then write keeps a missing attribute
     // missing.
-    this.ConWfRunInstName.IfSome<InfPcLiteral>(conWfRunInstName =>
+    this.ConWfRunInstName.IfSome(conWfRunInstName =>
     {
         writer.WriteAttributeString("CONWFRUNINSTNAME", conWfRunInstName.Value.AsString());
     });
-    this.ConWfParamFile.IfSome<InfPcLiteral>(conWfParamFile =>
+    this.ConWfParamFile.IfSome(conWfParamFile =>
     {
         writer.WriteAttributeString("CONWFPARAMFILE", conWfParamFile.Value.AsString());
     });
@@ -97,6 +96,10 @@ public class InfPcConWfRunInfo : InfPcCompound
   /// <summary>
   /// Used by the binary serializer; skips member validation.
   /// </summary>
+  // Added: the forms InfPcEmit creates this node with (not in the first commit).
+  internal InfPcConWfRunInfo(Option<InfPcLiteral> conWfRunInstName, Option<InfPcLiteral> conWfParamFile) : this(conWfRunInstName, conWfParamFile, 0) { }
+  internal InfPcConWfRunInfo(Option<InfPcLiteral> conWfRunInstName, Option<InfPcLiteral> conWfParamFile, Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, conWfRunInstName, conWfParamFile) { }
+
   [ExcludeFromCodeCoverage]
   protected InfPcConWfRunInfo(
     Option<InfPcLiteral> conWfRunInstName,

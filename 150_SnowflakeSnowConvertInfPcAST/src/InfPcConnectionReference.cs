@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Snowflake.SnowConvert.InfPc.Tools;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -100,19 +99,19 @@ namespace Snowflake.SnowConvert.InfPc.AST
 			{
 				reader.Read();
 
-				return InfPcEmit.Instance.ConnectionReference(
-				CnxRefName: CnxRefName,
-				ConnectionType: ConnectionType,
-				ConnectionSubType: ConnectionSubType,
-				ConnectionNumber: ConnectionNumber,
-				ConnectionName: ConnectionName,
-				PartitionName: PartitionName != null ?
+				return InfPcEmit.Instance.CreateConnectionReference(
+				cnxRefName: CnxRefName,
+				connectionType: ConnectionType,
+				connectionSubType: ConnectionSubType,
+				connectionNumber: ConnectionNumber,
+				connectionName: ConnectionName,
+				partitionName: PartitionName != null ?
 					PartitionName : Option<InfPcLiteral>.Empty,
-				Variable: Variable != null ?
+				variable: Variable != null ?
 					Variable : Option<InfPcLiteral>.Empty,
-				ComponentVersion: ComponentVersion != null ?
+				componentVersion: ComponentVersion != null ?
 					ComponentVersion : Option<InfPcLiteral>.Empty,
-				Attributes: new InfPcAttribute[0]);
+				attributes: new InfPcAttribute[0]);
 			}
 
 			// Consumes the start tag so the loop below begins at the first child node.
@@ -146,19 +145,19 @@ namespace Snowflake.SnowConvert.InfPc.AST
 			// Consumes the end tag so the caller resumes at the next sibling.
 			reader.ReadEndElement();
 
-			return InfPcEmit.Instance.ConnectionReference(
-				CnxRefName: CnxRefName,
-				ConnectionType: ConnectionType,
-				ConnectionSubType: ConnectionSubType,
-				ConnectionNumber: ConnectionNumber,
-				ConnectionName: ConnectionName,
-				PartitionName: PartitionName != null ?
+			return InfPcEmit.Instance.CreateConnectionReference(
+				cnxRefName: CnxRefName,
+				connectionType: ConnectionType,
+				connectionSubType: ConnectionSubType,
+				connectionNumber: ConnectionNumber,
+				connectionName: ConnectionName,
+				partitionName: PartitionName != null ?
 					PartitionName : Option<InfPcLiteral>.Empty,
-				Variable: Variable != null ?
+				variable: Variable != null ?
 					Variable : Option<InfPcLiteral>.Empty,
-				ComponentVersion: ComponentVersion != null ?
+				componentVersion: ComponentVersion != null ?
 					ComponentVersion : Option<InfPcLiteral>.Empty,
-				Attributes: Attributes.ToArray());
+				attributes: Attributes.ToArray());
 		}
 
 		/// <summary>
@@ -848,7 +847,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 					// makes the node constructor throw ArgumentNullException.
 					try
 					{
-						return InfPcEmit.Instance.ConnectionReference(CnxRefName: this.cnxRefName.GetValue(), ConnectionType: this.connectionType.GetValue(), ConnectionSubType: this.connectionSubType.GetValue(), ConnectionNumber: this.connectionNumber.GetValue(), ConnectionName: this.connectionName.GetValue(), PartitionName: this.partitionName.Builder?.Build() ?? this.partitionName.Value, Variable: this.variable.Builder?.Build() ?? this.variable.Value, ComponentVersion: this.componentVersion.Builder?.Build() ?? this.componentVersion.Value, Attributes: this.attributesBuilder?.Build() ?? this.attributes);
+						return InfPcEmit.Instance.ConnectionReference(cnxRefName: this.cnxRefName.GetValue(), connectionType: this.connectionType.GetValue(), connectionSubType: this.connectionSubType.GetValue(), connectionNumber: this.connectionNumber.GetValue(), connectionName: this.connectionName.GetValue(), partitionName: this.partitionName.Builder?.Build() ?? this.partitionName.Value, variable: this.variable.Builder?.Build() ?? this.variable.Value, componentVersion: this.componentVersion.Builder?.Build() ?? this.componentVersion.Value, attributes: this.attributesBuilder?.Build() ?? this.attributes);
 					}
 					catch (System.ArgumentNullException ex)
 					{

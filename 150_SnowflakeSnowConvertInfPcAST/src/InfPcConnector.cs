@@ -4,7 +4,6 @@ using System.Xml;
 using Zenletia.Common.AST;
 using Snowflake.SnowConvert.InfPc;
 using Snowflake.SnowConvert.InfPc.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
@@ -229,7 +228,6 @@ namespace Snowflake.SnowConvert.InfPc.AST
             }
         }
 
-        [ExcludeFromCodeCoverage]
         static NodeFactory factory = null;
 
         [ExcludeFromCodeCoverage]
@@ -290,7 +288,6 @@ namespace Snowflake.SnowConvert.InfPc.AST
         /// Identifies this serializer's records; changing it makes previously serialized data
         /// unreadable by this class.
         /// </summary>
-        [ExcludeFromCodeCoverage]
         const long uniqueKey = 639276723730734201L;
 
         [ExcludeFromCodeCoverage]

@@ -5,7 +5,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml;
 
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST;
 
@@ -82,7 +81,7 @@ public class InfPcCustom : InfPcCompound
     // DAILYFREQUENCY is written before REPEAT whatever order the input used.
     writer.WriteStartElement("CUSTOM");
     this.DailyFrequency.WriteTo(writer);
-    this.Repeat.IfSome<InfPcRepeat>(rep =>
+    this.Repeat.IfSome(rep =>
     {
         rep.WriteTo(writer);
     });
@@ -120,6 +119,9 @@ public class InfPcCustom : InfPcCompound
   }
 
   [ExcludeFromCodeCoverage]
+  // Added: InfPcEmit passes a new LocationInfo by value (not in the first commit).
+  internal InfPcCustom(InfPcDailyFrequency dailyFrequency, Option<InfPcRepeat> repeat, LocationInfo locationInfo) : this(dailyFrequency, repeat, ref locationInfo) { }
+
   internal InfPcCustom(InfPcDailyFrequency dailyFrequency, Option<InfPcRepeat> repeat, ref LocationInfo locationInfo)
     : this(ref locationInfo, InfPcCustom.MemberValidation(dailyFrequency) ? dailyFrequency : (InfPcDailyFrequency) null, repeat)
   {

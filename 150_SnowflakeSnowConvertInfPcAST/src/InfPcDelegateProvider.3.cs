@@ -1,7 +1,7 @@
 #nullable disable
 using Snowflake.SnowConvert.InfPc.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
 namespace Snowflake.SnowConvert.InfPc.AST

@@ -1,5 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
+using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Snowflake.SnowConvert.InfPc.AST;
 
@@ -17,7 +18,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         /// handler of the more general kind with the same node and context. An override that still
         /// wants that fallback should call the base method.
         /// </summary>
-        [DelegateRequest(55, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(55, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTargetLoadOrder(InfPcTargetLoadOrder node, TContext ctx){BeforeChildrenCompound(node, ctx);}
 
         /// <summary>
@@ -45,7 +46,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         [DelegateRequest(56, VisitorRequest.Visit)]
         protected virtual void VisitTask(InfPcTask node, TContext ctx){VisitCompound(node, ctx);}
 
-        [DelegateRequest(56, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(56, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTask(InfPcTask node, TContext ctx){BeforeChildrenCompound(node, ctx);}
 
         [DelegateRequest(56, VisitorRequest.AfterChildren)]
@@ -64,7 +65,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         [DelegateRequest(57, VisitorRequest.Visit)]
         protected virtual void VisitTaskInstance(InfPcTaskInstance node, TContext ctx){VisitCompound(node, ctx);}
 
-        [DelegateRequest(57, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(57, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTaskInstance(InfPcTaskInstance node, TContext ctx){BeforeChildrenCompound(node, ctx);}
 
         [DelegateRequest(57, VisitorRequest.AfterChildren)]
@@ -79,7 +80,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         [DelegateRequest(58, VisitorRequest.Visit)]
         protected virtual void VisitTimer(InfPcTimer node, TContext ctx){VisitCompound(node, ctx);}
 
-        [DelegateRequest(58, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(58, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTimer(InfPcTimer node, TContext ctx){BeforeChildrenCompound(node, ctx);}
 
         [DelegateRequest(58, VisitorRequest.AfterChildren)]
@@ -101,7 +102,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         [DelegateRequest(59, VisitorRequest.Visit)]
         protected virtual void VisitTransformation(InfPcTransformation node, TContext ctx){VisitBasePipelineElement(node, ctx);}
 
-        [DelegateRequest(59, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(59, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTransformation(InfPcTransformation node, TContext ctx){BeforeChildrenBasePipelineElement(node, ctx);}
 
         [DelegateRequest(59, VisitorRequest.AfterChildren)]
@@ -120,7 +121,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         [DelegateRequest(60, VisitorRequest.Visit)]
         protected virtual void VisitTransformField(InfPcTransformField node, TContext ctx){VisitCompound(node, ctx);}
 
-        [DelegateRequest(60, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(60, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTransformField(InfPcTransformField node, TContext ctx){BeforeChildrenCompound(node, ctx);}
 
         [DelegateRequest(60, VisitorRequest.AfterChildren)]
@@ -139,7 +140,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         [DelegateRequest(61, VisitorRequest.Visit)]
         protected virtual void VisitTransformFieldAttrDef(InfPcTransformFieldAttrDef node, TContext ctx){VisitCompound(node, ctx);}
 
-        [DelegateRequest(61, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(61, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTransformFieldAttrDef(InfPcTransformFieldAttrDef node, TContext ctx){BeforeChildrenCompound(node, ctx);}
 
         [DelegateRequest(61, VisitorRequest.AfterChildren)]
@@ -158,7 +159,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         [DelegateRequest(62, VisitorRequest.Visit)]
         protected virtual void VisitTransformResourceRef(InfPcTransformResourceRef node, TContext ctx){VisitCompound(node, ctx);}
 
-        [DelegateRequest(62, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(62, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTransformResourceRef(InfPcTransformResourceRef node, TContext ctx){BeforeChildrenCompound(node, ctx);}
 
         [DelegateRequest(62, VisitorRequest.AfterChildren)]
@@ -173,7 +174,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         [DelegateRequest(63, VisitorRequest.Visit)]
         protected virtual void VisitValuePair(InfPcValuePair node, TContext ctx){VisitCompound(node, ctx);}
 
-        [DelegateRequest(63, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(63, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenValuePair(InfPcValuePair node, TContext ctx){BeforeChildrenCompound(node, ctx);}
 
         [DelegateRequest(63, VisitorRequest.AfterChildren)]
@@ -193,7 +194,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         [DelegateRequest(64, VisitorRequest.Visit)]
         protected virtual void VisitWorkflow(InfPcWorkflow node, TContext ctx){VisitCompound(node, ctx);}
 
-        [DelegateRequest(64, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(64, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenWorkflow(InfPcWorkflow node, TContext ctx){BeforeChildrenCompound(node, ctx);}
 
         [DelegateRequest(64, VisitorRequest.AfterChildren)]
@@ -208,7 +209,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         [DelegateRequest(65, VisitorRequest.Visit)]
         protected virtual void VisitWorkflowEvent(InfPcWorkflowEvent node, TContext ctx){VisitCompound(node, ctx);}
 
-        [DelegateRequest(65, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(65, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenWorkflowEvent(InfPcWorkflowEvent node, TContext ctx){BeforeChildrenCompound(node, ctx);}
 
         [DelegateRequest(65, VisitorRequest.AfterChildren)]
@@ -223,7 +224,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         [DelegateRequest(66, VisitorRequest.Visit)]
         protected virtual void VisitWorkflowLink(InfPcWorkflowLink node, TContext ctx){VisitCompound(node, ctx);}
 
-        [DelegateRequest(66, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(66, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenWorkflowLink(InfPcWorkflowLink node, TContext ctx){BeforeChildrenCompound(node, ctx);}
 
         [DelegateRequest(66, VisitorRequest.AfterChildren)]
@@ -238,7 +239,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         [DelegateRequest(67, VisitorRequest.Visit)]
         protected virtual void VisitWorkflowVariable(InfPcWorkflowVariable node, TContext ctx){VisitCompound(node, ctx);}
 
-        [DelegateRequest(67, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(67, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenWorkflowVariable(InfPcWorkflowVariable node, TContext ctx){BeforeChildrenCompound(node, ctx);}
 
         [DelegateRequest(67, VisitorRequest.AfterChildren)]
@@ -257,7 +258,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         [DelegateRequest(68, VisitorRequest.Visit)]
         protected virtual void VisitWorklet(InfPcWorklet node, TContext ctx){VisitCompound(node, ctx);}
 
-        [DelegateRequest(68, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(68, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenWorklet(InfPcWorklet node, TContext ctx){BeforeChildrenCompound(node, ctx);}
 
         [DelegateRequest(68, VisitorRequest.AfterChildren)]
@@ -275,7 +276,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         [DelegateRequest(69, VisitorRequest.Visit)]
         protected virtual void VisitXmlInfo(InfPcXmlInfo node, TContext ctx){VisitCompound(node, ctx);}
 
-        [DelegateRequest(69, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(69, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenXmlInfo(InfPcXmlInfo node, TContext ctx){BeforeChildrenCompound(node, ctx);}
 
         [DelegateRequest(69, VisitorRequest.AfterChildren)]
@@ -290,7 +291,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         [DelegateRequest(70, VisitorRequest.Visit)]
         protected virtual void VisitXmlText(InfPcXmlText node, TContext ctx){VisitCompound(node, ctx);}
 
-        [DelegateRequest(70, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(70, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenXmlText(InfPcXmlText node, TContext ctx){BeforeChildrenCompound(node, ctx);}
 
         [DelegateRequest(70, VisitorRequest.AfterChildren)]
@@ -309,7 +310,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         [DelegateRequest(71, VisitorRequest.Visit)]
         protected virtual void VisitErpInfo(InfPcErpInfo node, TContext ctx){VisitCompound(node, ctx);}
 
-        [DelegateRequest(71, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(71, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenErpInfo(InfPcErpInfo node, TContext ctx){BeforeChildrenCompound(node, ctx);}
 
         [DelegateRequest(71, VisitorRequest.AfterChildren)]
@@ -324,7 +325,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         [DelegateRequest(72, VisitorRequest.Visit)]
         protected virtual void VisitSapCodeBlock(InfPcSapCodeBlock node, TContext ctx){VisitCompound(node, ctx);}
 
-        [DelegateRequest(72, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(72, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSapCodeBlock(InfPcSapCodeBlock node, TContext ctx){BeforeChildrenCompound(node, ctx);}
 
         [DelegateRequest(72, VisitorRequest.AfterChildren)]
@@ -343,7 +344,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         [DelegateRequest(73, VisitorRequest.Visit)]
         protected virtual void VisitSapFuncInstanceParam(InfPcSapFuncInstanceParam node, TContext ctx){VisitCompound(node, ctx);}
 
-        [DelegateRequest(73, VisitorRequest.VisitBeforeChildren)]
+        [DelegateRequest(73, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSapFuncInstanceParam(InfPcSapFuncInstanceParam node, TContext ctx){BeforeChildrenCompound(node, ctx);}
 
         [DelegateRequest(73, VisitorRequest.AfterChildren)]

@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 namespace Snowflake.SnowConvert.InfPc.AST
 {
     #region DELEGATE_PROVIDER_ROOT (Source=Ast)
-    [ExcludeFromCodeCoverage]
     [DelegateProviderBase.DelegateProviderRoot(0, 89)]
     public abstract partial class InfPcDelegateProvider<TContext> : DelegateProviderBase<TContext>
     {

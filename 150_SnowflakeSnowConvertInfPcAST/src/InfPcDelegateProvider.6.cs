@@ -5,7 +5,6 @@ using Zenletia.Common.Visitor;
 
 namespace Snowflake.SnowConvert.InfPc.AST
 {
-    [ExcludeFromCodeCoverage]
     [Zenletia.Common.Tools.DelegateProviderBase.DelegateProviderRootAttribute(0, 89)]
     public abstract partial class InfPcDelegateProvider<TContext> : DelegateProviderBase<TContext>
     {

@@ -8,7 +8,6 @@ using static Zenletia.Common.Tools.DelegateProviderBase;
 
 namespace Snowflake.SnowConvert.InfPc.AST
 {
-[ExcludeFromCodeCoverage]
 [DelegateProviderRootAttribute(0, 89)]
 public abstract partial class InfPcDelegateProvider<TContext> : DelegateProviderBase<TContext>
 {

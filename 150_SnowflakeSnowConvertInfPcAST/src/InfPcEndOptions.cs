@@ -6,7 +6,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 
 using System.Xml;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST
 {
@@ -181,7 +180,6 @@ public partial class InfPcEndOptions : InfPcCompound
         public override Builder CreateBuilder(InfPcEndOptions node) => new Builder(node);
     }
 
-    [ExcludeFromCodeCoverage]
     private static Factory<InfPcEndOptions, Builder> factory;
 
     [ExcludeFromCodeCoverage]

@@ -159,6 +159,9 @@ namespace Snowflake.SnowConvert.InfPc.AST {
         }
         
         [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+        // Added: InfPcEmit passes a new LocationInfo by value (not in the first commit).
+        internal InfPcErpInfo(Sequence<InfPcSapFunction> sapFunctions, Sequence<InfPcSapStructure> sapStructures, Sequence<InfPcSapProgram> sapPrograms, Sequence<InfPcSapOutputPort> sapOutputPorts, Sequence<InfPcSapVariable> sapVariables, Sequence<InfPcSapProgramFlowObject> sapProgramFlowObjects, LocationInfo locationInfo) : this(sapFunctions, sapStructures, sapPrograms, sapOutputPorts, sapVariables, sapProgramFlowObjects, ref locationInfo) { }
+
         internal InfPcErpInfo(Sequence<InfPcSapFunction> sapFunctions, Sequence<InfPcSapStructure> sapStructures, Sequence<InfPcSapProgram> sapPrograms, Sequence<InfPcSapOutputPort> sapOutputPorts, Sequence<InfPcSapVariable> sapVariables, Sequence<InfPcSapProgramFlowObject> sapProgramFlowObjects, ref LocationInfo locationInfo) 
                     : this(ref locationInfo, (MemberValidation(sapFunctions, sapStructures, sapPrograms, sapOutputPorts, sapVariables, sapProgramFlowObjects) ? sapFunctions : default), sapStructures, sapPrograms, sapOutputPorts, sapVariables, sapProgramFlowObjects) {
         }

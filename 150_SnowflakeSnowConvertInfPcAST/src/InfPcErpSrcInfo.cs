@@ -80,6 +80,10 @@ namespace Snowflake.SnowConvert.InfPc.AST
             }
             return true;
         }
+            // Added: the forms InfPcEmit creates this node with (not in the first commit).
+            internal InfPcErpSrcInfo(Zenletia.Common.AST.Option<InfPcSeblSrcInfo> seblSrcInfo) : this(seblSrcInfo, 0) { }
+            internal InfPcErpSrcInfo(Zenletia.Common.AST.Option<InfPcSeblSrcInfo> seblSrcInfo, Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, seblSrcInfo) { }
+
             [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected InfPcErpSrcInfo(Zenletia.Common.AST.Option<InfPcSeblSrcInfo> seblSrcInfo, int __filler)
             : base(0)

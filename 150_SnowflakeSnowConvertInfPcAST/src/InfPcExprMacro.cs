@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenletia.Common.AST;
 using Snowflake.Etl.AST;
-using Snowflake.SnowConvert.InfPc.Tools;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.Xml;
@@ -42,13 +41,13 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		{
 			// read attributes
 			InfPcLiteral name = null;
-			Option<InfPcLiteral> description = null;
-			Option<InfPcLiteral> objectVersion = null;
-			Option<InfPcLiteral> prototype = null;
+			Option<InfPcLiteral> description = default;
+			Option<InfPcLiteral> objectVersion = default;
+			Option<InfPcLiteral> prototype = default;
 			InfPcLiteral expression = null;
-			Option<InfPcLiteral> macroType = null;
-			Option<InfPcLiteral> returnType = null;
-			Option<InfPcLiteral> versionNumber = null;
+			Option<InfPcLiteral> macroType = default;
+			Option<InfPcLiteral> returnType = default;
+			Option<InfPcLiteral> versionNumber = default;
 			// Every attribute is stored as a literal; an unknown attribute name throws, so any new
 			// XML attribute needs its own case here.
 			for (var i = 0; i < reader.AttributeCount; ++i)
@@ -96,7 +95,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 				reader.Read();
 				// A self-closing element has no end tag, so it returns early with empty argument
 				// and dependency lists instead of reaching ReadEndElement.
-				return InfPcEmit.Instance.ExprMacro(name, expression, description, objectVersion, prototype, macroType, returnType, versionNumber, Sequence<InfPcMacroArgument>.Empty, Sequence<InfPcNamedElement>.Empty);
+				return InfPcEmit.Instance.CreateExprMacro(name, description, objectVersion, prototype, expression, macroType, returnType, versionNumber, Sequence<InfPcMacroArgument>.Empty, Sequence<InfPcNamedElement>.Empty);
 			}
 
 			reader.ReadStartElement();
@@ -126,7 +125,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 			}
 			reader.ReadEndElement();
 
-			return InfPcEmit.Instance.ExprMacro(name, expression, description, objectVersion, prototype, macroType, returnType, versionNumber, macroArguments.ToArray(), macroDependencies.ToArray());
+			return InfPcEmit.Instance.CreateExprMacro(name, description, objectVersion, prototype, expression, macroType, returnType, versionNumber, macroArguments.ToArray(), macroDependencies.ToArray());
 		}
 		public override void WriteTo(XmlWriter writer)
 		{

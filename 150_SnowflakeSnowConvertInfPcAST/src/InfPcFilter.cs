@@ -4,7 +4,6 @@ using System;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Snowflake.SnowConvert.InfPc.Tools;
 using System.Xml;
 using System.ComponentModel.Composition;
 using System.Collections.Immutable;
@@ -130,6 +129,10 @@ public partial class InfPcFilter : InfPcCompound
     /// </remarks>
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage(
         Justification = "Generated Code")]
+    // Added: the forms InfPcEmit creates this node with (not in the first commit).
+    internal InfPcFilter(Option<InfPcLiteral> dayOfMonth, Option<InfPcLiteral> day, Option<InfPcLiteral> occurrence) : this(dayOfMonth, day, occurrence, 0) { }
+    internal InfPcFilter(Option<InfPcLiteral> dayOfMonth, Option<InfPcLiteral> day, Option<InfPcLiteral> occurrence, Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, dayOfMonth, day, occurrence) { }
+
     protected InfPcFilter(Option<InfPcLiteral> dayOfMonth, Option<InfPcLiteral> day, Option<InfPcLiteral> occurrence, int __filler) 
         : base(0)
     {
@@ -313,7 +316,7 @@ public partial class InfPcFilter : InfPcCompound
                 Option<InfPcLiteral>.Read(ctx),
                 Option<InfPcLiteral>.Read(ctx),
                 Option<InfPcLiteral>.Read(ctx),
-                default);
+                0);
         }
     }
 

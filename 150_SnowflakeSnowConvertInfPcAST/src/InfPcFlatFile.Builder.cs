@@ -2,7 +2,6 @@ using System;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Snowflake.SnowConvert.InfPc.Tools;
 using System.Xml;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
@@ -203,7 +202,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
             // not present. The argument order must match the property order used everywhere else
             // in this class.
             return
-                InfPcEmit.Instance.FlatFile(
+                InfPcEmit.Instance.CreateFlatFile(
                     fileName ?? Option<InfPcLiteral>.Empty,
                     fileType ?? Option<InfPcLiteral>.Empty,
                     delimited ?? Option<InfPcLiteral>.Empty,
@@ -274,6 +273,10 @@ namespace Snowflake.SnowConvert.InfPc.AST
         /// location info. Its value is ignored. The serializer reaches this constructor by passing
         /// 0.
         /// </summary>
+        // Added: the forms InfPcEmit creates this node with (not in the first commit).
+        internal InfPcFlatFile(Option<InfPcLiteral> fileName, Option<InfPcLiteral> fileType, Option<InfPcLiteral> delimited, Option<InfPcLiteral> delimiters, Option<InfPcLiteral> rowDelimiter, Option<InfPcLiteral> delimitersInBinary, Option<InfPcLiteral> quoteCharacter, Option<InfPcLiteral> nullCharacter, Option<InfPcLiteral> nullCharType, Option<InfPcLiteral> stageFileReinit, Option<InfPcLiteral> stageFilePersist, Option<InfPcLiteral> repeatable, Option<InfPcLiteral> consecDelimitersAsOne, Option<InfPcLiteral> multiDelimitersAsAnd, Option<InfPcLiteral> stripTrailingBlanks, Option<InfPcLiteral> padBytes, Option<InfPcLiteral> skipLeadingBytes, Option<InfPcLiteral> skipTrailingBytes, Option<InfPcLiteral> lineSequential, Option<InfPcLiteral> keepEscapeChar, Option<InfPcLiteral> shiftSensitiveData, Option<InfPcLiteral> escapeCharacter, Option<InfPcLiteral> skipRows, Option<InfPcLiteral> codePage) : this(fileName, fileType, delimited, delimiters, rowDelimiter, delimitersInBinary, quoteCharacter, nullCharacter, nullCharType, stageFileReinit, stageFilePersist, repeatable, consecDelimitersAsOne, multiDelimitersAsAnd, stripTrailingBlanks, padBytes, skipLeadingBytes, skipTrailingBytes, lineSequential, keepEscapeChar, shiftSensitiveData, escapeCharacter, skipRows, codePage, 0) { }
+        internal InfPcFlatFile(Option<InfPcLiteral> fileName, Option<InfPcLiteral> fileType, Option<InfPcLiteral> delimited, Option<InfPcLiteral> delimiters, Option<InfPcLiteral> rowDelimiter, Option<InfPcLiteral> delimitersInBinary, Option<InfPcLiteral> quoteCharacter, Option<InfPcLiteral> nullCharacter, Option<InfPcLiteral> nullCharType, Option<InfPcLiteral> stageFileReinit, Option<InfPcLiteral> stageFilePersist, Option<InfPcLiteral> repeatable, Option<InfPcLiteral> consecDelimitersAsOne, Option<InfPcLiteral> multiDelimitersAsAnd, Option<InfPcLiteral> stripTrailingBlanks, Option<InfPcLiteral> padBytes, Option<InfPcLiteral> skipLeadingBytes, Option<InfPcLiteral> skipTrailingBytes, Option<InfPcLiteral> lineSequential, Option<InfPcLiteral> keepEscapeChar, Option<InfPcLiteral> shiftSensitiveData, Option<InfPcLiteral> escapeCharacter, Option<InfPcLiteral> skipRows, Option<InfPcLiteral> codePage, Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, fileName, fileType, delimited, delimiters, rowDelimiter, delimitersInBinary, quoteCharacter, nullCharacter, nullCharType, stageFileReinit, stageFilePersist, repeatable, consecDelimitersAsOne, multiDelimitersAsAnd, stripTrailingBlanks, padBytes, skipLeadingBytes, skipTrailingBytes, lineSequential, keepEscapeChar, shiftSensitiveData, escapeCharacter, skipRows, codePage) { }
+
         [ExcludeFromCodeCoverage]
         protected InfPcFlatFile(Option<InfPcLiteral> fileName, Option<InfPcLiteral> fileType, Option<InfPcLiteral> delimited, Option<InfPcLiteral> delimiters, Option<InfPcLiteral> rowDelimiter, Option<InfPcLiteral> delimitersInBinary, Option<InfPcLiteral> quoteCharacter, Option<InfPcLiteral> nullCharacter, Option<InfPcLiteral> nullCharType, Option<InfPcLiteral> stageFileReinit, Option<InfPcLiteral> stageFilePersist, Option<InfPcLiteral> repeatable, Option<InfPcLiteral> consecDelimitersAsOne, Option<InfPcLiteral> multiDelimitersAsAnd, Option<InfPcLiteral> stripTrailingBlanks, Option<InfPcLiteral> padBytes, Option<InfPcLiteral> skipLeadingBytes, Option<InfPcLiteral> skipTrailingBytes, Option<InfPcLiteral> lineSequential, Option<InfPcLiteral> keepEscapeChar, Option<InfPcLiteral> shiftSensitiveData, Option<InfPcLiteral> escapeCharacter, Option<InfPcLiteral> skipRows, Option<InfPcLiteral> codePage, int __filler) : base(0)
         {

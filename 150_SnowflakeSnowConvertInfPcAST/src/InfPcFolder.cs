@@ -7,7 +7,6 @@ using Zenletia.Common.Visitor;
 
 using Snowflake.Etl.AST;
 using Snowflake.Etl.AST.Mining;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST;
 
@@ -123,7 +122,7 @@ public class InfPcFolder: InfPcCompound, IEtlMiningDefinitionScope {
             reader.Read();
             // The empty form yields empty sequences, never null ones, so it passes the same
             // required-member rule as a folder with children.
-            return InfPcEmit.Instance.Folder(name,
+            return InfPcEmit.Instance.CreateFolder(name,
                                          description is not null ? description : Option<InfPcLiteral>.Empty,
                                          shared is not null ? shared : Option<InfPcLiteral>.Empty,
                                          owner is not null ? owner : Option<InfPcLiteral>.Empty,
@@ -255,7 +254,7 @@ public class InfPcFolder: InfPcCompound, IEtlMiningDefinitionScope {
         // Consumes </FOLDER>, leaving the reader just after this folder for the caller.
         reader.ReadEndElement();
         // Arrays are taken from the lists so the node does not share the mutable lists.
-        return InfPcEmit.Instance.Folder(name,
+        return InfPcEmit.Instance.CreateFolder(name,
                                      description is not null ? description : Option<InfPcLiteral>.Empty,
                                      shared is not null ? shared : Option<InfPcLiteral>.Empty,
                                      owner is not null ? owner : Option<InfPcLiteral>.Empty,

@@ -6,7 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Snowflake.SnowConvert.InfPc.Tools;
 using ast = Zenletia.Common.AST;
 
 namespace Snowflake.SnowConvert.InfPc.AST
@@ -496,10 +495,10 @@ namespace Snowflake.SnowConvert.InfPc.AST
 				if ( this.Origin != null ) {
 					return Origin.Copy(
 						name: name.GetValue(),
-						description: Option.New(description.Aggregate(v => v.Build(), description.Value)),
+						description: Option.New(description.GetValue()),
 						order: order.GetValue(),
 						type: type.GetValue(),
-						expression: Option.New(expression.Aggregate(v => v.Build(), expression.Value)),
+						expression: Option.New(expression.GetValue()),
 						trackerTokenSource : CopyTrackerToken
 					);
 				}
@@ -511,8 +510,8 @@ namespace Snowflake.SnowConvert.InfPc.AST
 						name: name.GetValue(),
 						order: order.GetValue(),
 						type: type.GetValue(),
-						description: description.Aggregate(v => v.Build(), description.Value),
-						expression: expression.Aggregate(v => v.Build(), expression.Value)
+						description: description.GetValue(),
+						expression: expression.GetValue()
 					);
 				}
 				catch (ArgumentNullException ex)

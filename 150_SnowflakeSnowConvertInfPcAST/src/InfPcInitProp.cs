@@ -9,7 +9,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Text;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 public class InfPcInitProp : InfPcCompound {
     #region Node Names
@@ -280,7 +279,7 @@ public class InfPcInitProp : InfPcCompound {
 
         // An absent DESCRIPTION or USERDEFINED becomes an empty option, matching WriteTo, which
         // omits them when empty.
-        return InfPcEmit.Instance.InitProp(
+        return InfPcEmit.Instance.CreateInitProp(
             name,
             value,
             desc != null ? desc : Option<InfPcLiteral>.Empty,

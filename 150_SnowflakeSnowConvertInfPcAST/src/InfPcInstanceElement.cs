@@ -3,7 +3,6 @@ using System.Xml;
 using Zenletia.Common.AST;
 using JetBrains.Annotations;
 using Snowflake.Etl.AST.Mining;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST
 {
@@ -399,11 +398,6 @@ namespace Snowflake.SnowConvert.InfPc.AST
         {
         }
 
-        [ContractAnnotation("name:null => halt")]
-        [ContractAnnotation("tableAttributes:null => halt")]
-        [ContractAnnotation("exprMacroDependencies:null => halt")]
-        [ContractAnnotation("initProps:null => halt")]
-        [ContractAnnotation("associatedSourceInstances:null => halt")]
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static bool MemberValidation(InfPcLiteral name, Sequence<InfPcNameValuePair> tableAttributes,
             Sequence<InfPcNamedElement> exprMacroDependencies, Sequence<InfPcInitProp> initProps,
@@ -431,11 +425,6 @@ namespace Snowflake.SnowConvert.InfPc.AST
             return true;
         }
 
-        [ContractAnnotation("name:null => halt")]
-        [ContractAnnotation("tableAttributes:null => halt")]
-        [ContractAnnotation("exprMacroDependencies:null => halt")]
-        [ContractAnnotation("initProps:null => halt")]
-        [ContractAnnotation("associatedSourceInstances:null => halt")]
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected InfPcInstanceElement(
             [NotNull] InfPcLiteral name, Option<InfPcLiteral> description, Option<InfPcLiteral> type,
@@ -462,11 +451,6 @@ namespace Snowflake.SnowConvert.InfPc.AST
             AssociatedSourceInstances = associatedSourceInstances;
         }
 
-        [ContractAnnotation("name:null => halt")]
-        [ContractAnnotation("tableAttributes:null => halt")]
-        [ContractAnnotation("exprMacroDependencies:null => halt")]
-        [ContractAnnotation("initProps:null => halt")]
-        [ContractAnnotation("associatedSourceInstances:null => halt")]
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         internal InfPcInstanceElement(
             [NotNull] InfPcLiteral name, Option<InfPcLiteral> description, Option<InfPcLiteral> type,
@@ -497,11 +481,6 @@ namespace Snowflake.SnowConvert.InfPc.AST
         {
         }
 
-        [ContractAnnotation("name:null => halt")]
-        [ContractAnnotation("tableAttributes:null => halt")]
-        [ContractAnnotation("exprMacroDependencies:null => halt")]
-        [ContractAnnotation("initProps:null => halt")]
-        [ContractAnnotation("associatedSourceInstances:null => halt")]
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected InfPcInstanceElement([NotNull] ref LocationInfo locationInfo, InfPcLiteral name,
             Option<InfPcLiteral> description, Option<InfPcLiteral> type, Option<InfPcLiteral> reusable,
@@ -1118,7 +1097,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
                     // exception.
                     try
                     {
-                        return InfPcEmit.Instance.InstanceElement(
+                        return InfPcEmit.Instance.CreateInstanceElement(
                             name.GetValue(),
                             Zenletia.Common.AST.Option.New(description.Builder?.Build() ?? description.Value),
                             Zenletia.Common.AST.Option.New(type.Builder?.Build() ?? type.Value),

@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using Zenletia.Common.AST;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST;
 

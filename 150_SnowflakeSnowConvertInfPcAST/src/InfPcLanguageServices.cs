@@ -4,8 +4,8 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.PrettyPrinter;
-using Miberia.Common.Text;
 using Snowflake.SnowConvert.InfPc.Tools.PrettyPrinter;
+using Miberia.Common.Text;
 using static Snowflake.SnowConvert.InfPc.AST.InfPcTaggedConstants;
 
 namespace Snowflake.SnowConvert.InfPc.AST
@@ -22,6 +22,9 @@ namespace Snowflake.SnowConvert.InfPc.AST
 
     public partial class InfPcLanguageServices : LanguageServices
     {
+        public static InfPcLanguageServices Instance;
+        internal static Nil InitToken;
+
         /// <summary>
         /// The language name doubles as the node prefix set in CreateLanguageSetup, so both read
         /// the same constant.
@@ -52,7 +55,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
             // index is its position here.
             int[][] sets =
             [
-                [Attribute],
+                [InfPcTaggedConstants.Attribute],
                 [Config],
                 [ConfigReference],
                 [ConnectionReference],
@@ -108,9 +111,9 @@ namespace Snowflake.SnowConvert.InfPc.AST
                 [TargetField],
                 [TargetIndex],
                 [TargetLoadOrder],
-                [Task],
+                [InfPcTaggedConstants.Task],
                 [TaskInstance],
-                [Timer],
+                [InfPcTaggedConstants.Timer],
                 [Transformation],
                 [TransformField],
                 [TransformFieldAttrDef],
@@ -143,7 +146,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
                 [LiteralValue],
                 [InstanceElement, SourceElement, Target, Transformation],
                 [Ident, InfPcTaggedConstants.Keyword, LiteralValue],
-                [Attribute, Config, ConfigReference, ConnectionReference, Connector, ConWfRunInfo, Custom, DailyFrequency, EndOptions, ErpSrcInfo, ExprMacro, FieldDependency, Filter, FlatFile, Folder, Group, HashKey, InitProp, InstanceElement, KeyRange, Literal, MacroArgument, MapDependency, Mapping, MappingVariable, Mapplet, MetadataExtension, NamedElement, NameValuePair, Partition, Powrmart, Recurring, Repeat, Repository, ResourceReference, ScheduleInfo, ScheduleOptions, Scheduler, SeblJoin, SeblLink, SeblMvLink, SeblMvLinkRel, SeblSrcInfo, Session, SessionComponent, SessionExtension, SessTransformationGroup, SessTransformationInst, Shortcut, SourceElement, SourceField, StartOptions, Target, TargetField, TargetIndex, TargetLoadOrder, Task, TaskInstance, Timer, Transformation, TransformField, TransformFieldAttrDef, TransformResourceRef, ValuePair, Workflow, WorkflowEvent, WorkflowLink, WorkflowVariable, Worklet, XmlInfo, XmlText, ErpInfo, SapCodeBlock, SapFuncInstanceParam, SapFuncInstanceParamFld, SapFuncParam, SapFunction, SapFunctionInstance, SapOutputPort, SapProgram, SapProgramFlowObject, SapStructure, SapStructureField, SapTableInstanceParam, SapTableParam, SapVariable],
+                [InfPcTaggedConstants.Attribute, Config, ConfigReference, ConnectionReference, Connector, ConWfRunInfo, Custom, DailyFrequency, EndOptions, ErpSrcInfo, ExprMacro, FieldDependency, Filter, FlatFile, Folder, Group, HashKey, InitProp, InstanceElement, KeyRange, Literal, MacroArgument, MapDependency, Mapping, MappingVariable, Mapplet, MetadataExtension, NamedElement, NameValuePair, Partition, Powrmart, Recurring, Repeat, Repository, ResourceReference, ScheduleInfo, ScheduleOptions, Scheduler, SeblJoin, SeblLink, SeblMvLink, SeblMvLinkRel, SeblSrcInfo, Session, SessionComponent, SessionExtension, SessTransformationGroup, SessTransformationInst, Shortcut, SourceElement, SourceField, StartOptions, Target, TargetField, TargetIndex, TargetLoadOrder, InfPcTaggedConstants.Task, TaskInstance, InfPcTaggedConstants.Timer, Transformation, TransformField, TransformFieldAttrDef, TransformResourceRef, ValuePair, Workflow, WorkflowEvent, WorkflowLink, WorkflowVariable, Worklet, XmlInfo, XmlText, ErpInfo, SapCodeBlock, SapFuncInstanceParam, SapFuncInstanceParamFld, SapFuncParam, SapFunction, SapFunctionInstance, SapOutputPort, SapProgram, SapProgramFlowObject, SapStructure, SapStructureField, SapTableInstanceParam, SapTableParam, SapVariable],
             ];
             // Left null, so no descendant counts are supplied in the setup.
             int[]? suffixCount = null;

@@ -7,7 +7,6 @@ using System.ComponentModel.Composition;
 using System.Xml.Serialization;
 using System.CodeDom.Compiler;
 using System.Diagnostics.CodeAnalysis;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST 
 {
@@ -86,7 +85,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
       // A missing NAME leaves name null, and node creation is expected to reject it. The optional
       // attributes that are absent become Option.Empty, so WriteTo later omits them instead of
       // writing empty attributes.
-      return InfPcEmit.Instance.MacroArgument(
+      return InfPcEmit.Instance.CreateMacroArgument(
           name: name,
           dataType: dataType == null ? Option<InfPcLiteral>.Empty : dataType,
           precision: precision == null ? Option<InfPcLiteral>.Empty : precision,

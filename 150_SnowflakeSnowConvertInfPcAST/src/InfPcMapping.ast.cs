@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using System.Diagnostics.CodeAnalysis;
-using Snowflake.SnowConvert.InfPc.Tools;
 using Zenletia.Common.AST;
 using Semantic = Zenletia.Common.AST;
 
@@ -96,18 +95,19 @@ namespace Snowflake.SnowConvert.InfPc.AST
                 // connector, so N connectors always give N links, even when they repeat.
                 links.Add(new EtlMiningLink(
                     EtlMiningKeys.Port(connector.ToInstance.Value.AsString(), connector.ToField.Value.AsString()),
-                    optionalInput: false,
-                    sourceInstance: sourceInstance,
-                    lineageField: fromField ?? string.Empty,
-                    lineageSourceScope: null,
-                    lineageSourceKind: sourceKind,
-                    lineageSourceKey: EtlMiningKeys.Port(fromInstance, fromField)) {
+                    false,
+                    sourceInstance,
+                    fromField ?? string.Empty,
+                    null,
+                    sourceKind,
+                    EtlMiningKeys.Port(fromInstance, fromField)) {
                     // Role and names are set from the raw connector strings, not from the resolved
                     // instance, so they stay filled even when no instance matched. A null source
                     // or target name becomes an empty string.
                     UpstreamRole = InfPcInstanceElement.MiningRoleOf(fromInstanceType),
                     UpstreamName = fromInstance ?? string.Empty,
                     DownstreamName = connector.ToInstance.Value.AsString() ?? string.Empty,
+                    CopiedReferenceColumn = null,
                 });
             }
 

@@ -1,9 +1,6 @@
 namespace Snowflake.SnowConvert.InfPc.AST
 {
 	using Zenletia.Common;
-	using Snowflake.SnowConvert.Infrastructure.Level09;
-	using Snowflake.SnowConvert.InfPc.Tools;
-	using Snowflake.SnowConvert.Navigation;
 	using Zenletia.Common.Serialization;
 	using System;
 	using System.Collections.Immutable;
@@ -12,7 +9,6 @@ namespace Snowflake.SnowConvert.InfPc.AST
 	using System.Linq;
 	using System.Xml;
 	using Zenletia.Common.AST;
-	using Zenletia.Common.Navigation;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Tools;
 	
@@ -116,14 +112,14 @@ namespace Snowflake.SnowConvert.InfPc.AST
 				// Absent optional attributes are still null here, so each one becomes Option.Empty
 				// rather than a node holding null; Name, DataType and Precision are passed as
 				// read, and the factory rejects any of them that was missing.
-				return InfPcEmit.Instance.MappingVariable(name, dataType, precision, description != null ? description : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, scale != null ? scale : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, defaultValue != null ? defaultValue : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, aggFunction != null ? aggFunction : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, userDefined != null ? userDefined : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, isParam != null ? isParam : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, isExpressionVariable != null ? isExpressionVariable : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty);
+				return InfPcEmit.Instance.CreateMappingVariable(name, dataType, precision, description != null ? description : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, scale != null ? scale : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, defaultValue != null ? defaultValue : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, aggFunction != null ? aggFunction : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, userDefined != null ? userDefined : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, isParam != null ? isParam : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, isExpressionVariable != null ? isExpressionVariable : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty);
 			}
 			// A non-empty element is read as start tag followed directly by end tag. Any child
 			// element or text between them makes ReadEndElement throw, so this node takes its data
 			// only from attributes.
 			reader.ReadStartElement();
 			reader.ReadEndElement();
-			return InfPcEmit.Instance.MappingVariable(name, dataType, precision, description != null ? description : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, scale != null ? scale : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, defaultValue != null ? defaultValue : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, aggFunction != null ? aggFunction : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, userDefined != null ? userDefined : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, isParam != null ? isParam : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, isExpressionVariable != null ? isExpressionVariable : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty);
+			return InfPcEmit.Instance.CreateMappingVariable(name, dataType, precision, description != null ? description : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, scale != null ? scale : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, defaultValue != null ? defaultValue : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, aggFunction != null ? aggFunction : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, userDefined != null ? userDefined : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, isParam != null ? isParam : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty, isExpressionVariable != null ? isExpressionVariable : Zenletia.Common.AST.Option<InfPc.AST.InfPcLiteral>.Empty);
 		}
 		
 		public override void WriteTo(XmlWriter writer)

@@ -1,17 +1,13 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Extensions;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Snowflake.Etl.AST.Mining;
-using Snowflake.SnowConvert.InfPc.AST.Tools;
-using Snowflake.SnowConvert.InfPc.Tools;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Xml;
-using static Zenletia.Common.AST.Extensions.FollowExt;
 
 namespace Snowflake.SnowConvert.InfPc.AST
 {

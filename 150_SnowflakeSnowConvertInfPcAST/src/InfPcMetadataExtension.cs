@@ -2,7 +2,6 @@ using System;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Snowflake.SnowConvert.InfPc.Tools;
 using System.ComponentModel.Composition;
 using System.Xml;
 using System.Diagnostics.CodeAnalysis;

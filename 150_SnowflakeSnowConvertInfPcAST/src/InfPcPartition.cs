@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Snowflake.SnowConvert.InfPc.Tools;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;

@@ -7,7 +7,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST
 {        
@@ -76,7 +75,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 			var ff = InfPcEmit.Instance;
 			var filters_snowflakeinfpcfilter_s = (Sequence<InfPcFilter>) filters.ToArray();
 			
-			return ff.Repeat(type_snowflakeinfpcliteral_, interval_snowflakeinfpcliteral_, filters_snowflakeinfpcfilter_s);
+			return ff.CreateRepeat(type_snowflakeinfpcliteral_, interval_snowflakeinfpcliteral_, filters_snowflakeinfpcfilter_s);
 		}
 
 		/// <summary>
@@ -108,6 +107,10 @@ namespace Snowflake.SnowConvert.InfPc.AST
 				throw new ArgumentNullException(missing, "InfPcRepeat must not contain null members.");
 			return true;
 		}
+
+		// Added: the forms InfPcEmit creates this node with (not in the first commit).
+		internal InfPcRepeat(Option<InfPcLiteral> type, Option<InfPcLiteral> interval, Sequence<InfPcFilter> filters) : this(type, interval, filters, 0) { }
+		internal InfPcRepeat(Option<InfPcLiteral> type, Option<InfPcLiteral> interval, Sequence<InfPcFilter> filters, Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, type, interval, filters) { }
 
 		[ExcludeFromCodeCoverage]
 		protected InfPcRepeat(Option<InfPcLiteral> type, Option<InfPcLiteral> interval, Sequence<InfPcFilter> filters, int __filler)

@@ -5,11 +5,9 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml;
 using System.Xml.Serialization;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Snowflake.SnowConvert.InfPc.Tools;
 namespace Snowflake.SnowConvert.InfPc.AST
 {
     public class InfPcRepository : InfPcCompound

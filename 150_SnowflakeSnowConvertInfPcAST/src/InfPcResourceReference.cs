@@ -1,9 +1,7 @@
-using Snowflake.SnowConvert.InfPc.Notation;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.EmitHelpers;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;

@@ -3,12 +3,8 @@ using System.Diagnostics.CodeAnalysis;
 using System.Xml;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Emit;
 using Zenletia.Common.Tools;
 
-using Snowflake.SnowConvert.Etl.AST;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST
 {
@@ -78,7 +74,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
             }
             public TBuilder GetNameBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : InfPcLiteral where TBuilder : global::Zenletia.Common.AST.BaseBuilder, IAstBuilder<TNode>
             {
-                return (this as IBaseBuilder).GetBuilder(factory: factory, kernel: ref name);
+                return (this as IBaseBuilder).GetBuilder(factory: factory, member: ref name);
             }
             public void SetNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : InfPcLiteral
             {
@@ -88,7 +84,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
             {
                 // The accessor is cached lazily in a static field and shared by all builders.
                 // Creating it twice under a race only repeats equivalent work.
-                return CreateMemberProxy(factory: this, accessor: name_accessor ?? (name_accessor = new MemberAccessor<InfPcLiteral, Builder>(getKernel: b => ref b.name)));
+                return CreateMemberProxy(owner: this, accessor: name_accessor ?? (name_accessor = new MemberAccessor<InfPcLiteral, Builder>(b => ref b.name)));
             }
             public InfPcLiteral Description
             {
@@ -97,7 +93,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
             }
             public TBuilder GetDescriptionBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : InfPcLiteral where TBuilder : global::Zenletia.Common.AST.BaseBuilder, IAstBuilder<TNode>
             {
-                return (this as IBaseBuilder).GetBuilder(factory: factory, kernel: ref description);
+                return (this as IBaseBuilder).GetBuilder(factory: factory, member: ref description);
             }
             public void SetDescriptionBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : InfPcLiteral
             {
@@ -105,7 +101,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
             }
             public global::Zenletia.Common.AST.MemberProxy<InfPcLiteral> GetDescriptionSlot()
             {
-                return CreateMemberProxy(factory: this, accessor: description_accessor ?? (description_accessor = new MemberAccessor<InfPcLiteral, Builder>(getKernel: b => ref b.description)));
+                return CreateMemberProxy(owner: this, accessor: description_accessor ?? (description_accessor = new MemberAccessor<InfPcLiteral, Builder>(b => ref b.description)));
             }
             public InfPcLiteral CodeBlockContent
             {
@@ -114,7 +110,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
             }
             public TBuilder GetCodeBlockContentBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : InfPcLiteral where TBuilder : global::Zenletia.Common.AST.BaseBuilder, IAstBuilder<TNode>
             {
-                return (this as IBaseBuilder).GetBuilder(factory: factory, kernel: ref codeBlockContent);
+                return (this as IBaseBuilder).GetBuilder(factory: factory, member: ref codeBlockContent);
             }
             public void SetCodeBlockContentBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : InfPcLiteral
             {
@@ -122,7 +118,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
             }
             public global::Zenletia.Common.AST.MemberProxy<InfPcLiteral> GetCodeBlockContentSlot()
             {
-                return CreateMemberProxy(factory: this, accessor: codeBlockContent_accessor ?? (codeBlockContent_accessor = new MemberAccessor<InfPcLiteral, Builder>(getKernel: b => ref b.codeBlockContent)));
+                return CreateMemberProxy(owner: this, accessor: codeBlockContent_accessor ?? (codeBlockContent_accessor = new MemberAccessor<InfPcLiteral, Builder>(b => ref b.codeBlockContent)));
             }
             public InfPcLiteral DsqInstName
             {
@@ -132,7 +128,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
             }
             public TBuilder GetDsqInstNameBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory) where TNode : InfPcLiteral where TBuilder : global::Zenletia.Common.AST.BaseBuilder, IAstBuilder<TNode>
             {
-                return (this as IBaseBuilder).GetBuilder(factory: factory, kernel: ref dsqInstName);
+                return (this as IBaseBuilder).GetBuilder(factory: factory, member: ref dsqInstName);
             }
             public void SetDsqInstNameBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : InfPcLiteral
             {
@@ -140,7 +136,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
             }
             public global::Zenletia.Common.AST.MemberProxy<InfPcLiteral> GetDsqInstNameSlot()
             {
-                return CreateMemberProxy(factory: this, accessor: dsqInstName_accessor ?? (dsqInstName_accessor = new MemberAccessor<InfPcLiteral, Builder>(getKernel: b => ref b.dsqInstName)));
+                return CreateMemberProxy(owner: this, accessor: dsqInstName_accessor ?? (dsqInstName_accessor = new MemberAccessor<InfPcLiteral, Builder>(b => ref b.dsqInstName)));
             }
             #endregion
 
@@ -275,10 +271,10 @@ namespace Snowflake.SnowConvert.InfPc.AST
             // A missing NAME or DSQINSTNAME leaves null here, and that null goes on to the emitter
             // as it is. A missing DESCRIPTION or CODEBLOCK becomes Option.Empty, so WriteTo omits
             // that attribute again and the round trip keeps its absence.
-            return InfPcEmit.Instance.SapCodeBlock(name,
-                dsqInstName,
+            return InfPcEmit.Instance.CreateSapCodeBlock(name,
                 description is not null ? description : Option<InfPcLiteral>.Empty,
-                code is not null ? code : Option<InfPcLiteral>.Empty);
+                code is not null ? code : Option<InfPcLiteral>.Empty,
+                dsqInstName);
         }
 
         /// <summary>

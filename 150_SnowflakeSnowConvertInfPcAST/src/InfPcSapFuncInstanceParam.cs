@@ -8,7 +8,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST
 {
@@ -140,13 +139,13 @@ namespace Snowflake.SnowConvert.InfPc.AST
             }
             // The emit factory takes ValueType before Value, unlike the constructors. A missing
             // VALUE attribute becomes an empty Option rather than a null literal.
-            return InfPcEmit.Instance.SapFuncInstanceParam(
+            return InfPcEmit.Instance.CreateSapFuncInstanceParam(
                         Name,
                         Type,
-                        ValueType,
                         Value != null
                             ? Option.New(Value)
                             : Option<InfPcLiteral>.Empty,
+                        ValueType,
                         FuncInstanceParamFlds.ToArray());
         }
 
@@ -601,7 +600,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
                     return Origin.Copy(
                                         name.GetValue(),
 					type.GetValue(),
-					value.HasValue ? Option.New(value.Build()) : value.Value,
+					value.HasValue ? Option.New(value.GetValue()) : value.Value,
 					valueType.GetValue(),
 					funcInstanceParamFldsBuilder != null ? funcInstanceParamFldsBuilder.Build() : funcInstanceParamFlds,
                     CopyTrackerToken);
@@ -615,7 +614,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
                        name.GetValue(),
                        type.GetValue(),
                        valueType.GetValue(),
-                       value.HasValue ? value.Build(): value.Value,
+                       value.HasValue ? value.GetValue(): value.Value,
                        funcInstanceParamFldsBuilder != null ? funcInstanceParamFldsBuilder.Build() : funcInstanceParamFlds);
                 }
                 catch (ArgumentNullException e) {

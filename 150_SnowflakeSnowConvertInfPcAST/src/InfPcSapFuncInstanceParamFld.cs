@@ -8,7 +8,6 @@ namespace Snowflake.SnowConvert.InfPc.AST {
   using System.Linq.Expressions;
   using System.ComponentModel.Composition;
   using System.Collections.Immutable;
-  using Snowflake.SnowConvert.InfPc.Tools;
   using System.Diagnostics.CodeAnalysis;
   public class InfPcSapFuncInstanceParamFld : InfPcCompound {
     public readonly InfPcLiteral Name;
@@ -43,7 +42,7 @@ namespace Snowflake.SnowConvert.InfPc.AST {
       reader.Read();
       // A missing NAME or VALUETYPE attribute leaves that local null, and construction then fails
       // with ArgumentNullException; a missing VALUE becomes an empty Option.
-      return InfPcEmit.Instance.SapFuncInstanceParamFld(name: name,
+      return InfPcEmit.Instance.CreateSapFuncInstanceParamFld(name: name,
           value: (value != null ? (Option<InfPcLiteral>)value : Option<InfPcLiteral>.Empty),
           valueType: valueType);
     }
@@ -144,7 +143,6 @@ namespace Snowflake.SnowConvert.InfPc.AST {
       // the last assignment wins.
       get { return factory ?? (factory = new NodeFactory()); }
     }
-    [ExcludeFromCodeCoverage]
     private static NodeFactory factory = null;
     [ExcludeFromCodeCoverage]
     public InfPcSapFuncInstanceParamFld Copy(InfPcLiteral name = null, Option<InfPcLiteral>? value = null, InfPcLiteral valueType = null, ICopyTrackerTokenSource trackerTokenSource = null)

@@ -1,4 +1,3 @@
-using Snowflake.SnowConvert.InfPc.Tools;
 using System;
 using Extensions = Snowflake.SnowConvert.InfPc.Tools.Extensions;
 namespace Snowflake.SnowConvert.InfPc.AST

@@ -45,7 +45,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 				// On a self-closing element both sequences are passed as null, so whatever
 				// SapFunction does with them must accept null; the parameterised constructor would
 				// reject null sequences.
-				return InfPcEmit.Instance.SapFunction(
+				return InfPcEmit.Instance.CreateSapFunction(
 						Name,
 						Description != null ? Description : Zenletia.Common.AST.Option<InfPcLiteral>.Empty,
 						null,
@@ -83,7 +83,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 			// This consumes the closing tag so the reader rests on the node after this element,
 			// matching what the empty-element branch does with Read.
 			reader.ReadEndElement();
-			return InfPcEmit.Instance.SapFunction(
+			return InfPcEmit.Instance.CreateSapFunction(
 					Name,
 					Description != null ? Description : Zenletia.Common.AST.Option<InfPcLiteral>.Empty,
 					SapFuncParams.ToArray(),

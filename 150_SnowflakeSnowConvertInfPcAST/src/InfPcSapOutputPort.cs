@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using Zenletia.Common.AST;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST
 {
@@ -182,7 +181,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 			}
 			// Absent optional attributes become Option.Empty rather than null, so WriteTo later
 			// omits them instead of writing empty attributes.
-			return InfPcEmit.Instance.SapOutputPort(dsqInstName, portName is not null ? portName : Option<InfPcLiteral>.Empty, fieldName is not null ? fieldName : Option<InfPcLiteral>.Empty, varName is not null ? varName : Option<InfPcLiteral>.Empty);
+			return InfPcEmit.Instance.CreateSapOutputPort( portName is not null ? portName : Option<InfPcLiteral>.Empty, fieldName is not null ? fieldName : Option<InfPcLiteral>.Empty, varName is not null ? varName : Option<InfPcLiteral>.Empty,dsqInstName);
 		}
 
 		/// <summary>
@@ -213,6 +212,10 @@ namespace Snowflake.SnowConvert.InfPc.AST
 			}
 			return true;
 		}
+
+		// Added: the forms InfPcEmit creates this node with (not in the first commit).
+		internal InfPcSapOutputPort(Option<InfPcLiteral> portName, Option<InfPcLiteral> fieldName, Option<InfPcLiteral> varName, InfPcLiteral dsqInstName) : this(portName, fieldName, varName, dsqInstName, 0) { }
+		internal InfPcSapOutputPort(Option<InfPcLiteral> portName, Option<InfPcLiteral> fieldName, Option<InfPcLiteral> varName, InfPcLiteral dsqInstName, Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, portName, fieldName, varName, dsqInstName) { }
 
 		[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 		protected InfPcSapOutputPort(Option<InfPcLiteral> portName, Option<InfPcLiteral> fieldName, Option<InfPcLiteral> varName, InfPcLiteral dsqInstName, int __filler) : base(0) 

@@ -4,7 +4,6 @@ using Zenletia.Common.Tools;
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST
 {
@@ -82,7 +81,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 
 			// Optional attributes that were absent become Option.Empty, so WriteTo later omits
 			// them instead of writing an empty value.
-			return InfPcEmit.Instance.SapProgram(
+			return InfPcEmit.Instance.CreateSapProgram(
 							name,
 							programType,
 							installTime is not null ? installTime : Option.Empty,
@@ -400,7 +399,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 				where TNode : InfPcLiteral
 				=> this.name.SetBuilder(builder, this);
 
-			public MemberProxy<InfPcLiteral> GetNameSlot() => this.CreateMemberProxy(p => ref p.name);
+			public MemberProxy<InfPcLiteral> GetNameSlot() => this.CreateMemberProxy((Builder p) => ref p.name);
 
 			public InfPcLiteral ProgramType
 			{
@@ -417,7 +416,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 				where TNode : InfPcLiteral
 				=> this.programType.SetBuilder(builder, this);
 
-			public MemberProxy<InfPcLiteral> GetProgramTypeSlot() => this.CreateMemberProxy(p => ref p.programType);
+			public MemberProxy<InfPcLiteral> GetProgramTypeSlot() => this.CreateMemberProxy((Builder p) => ref p.programType);
 
 			public InfPcLiteral? InstallTime
 			{
@@ -434,7 +433,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 				where TNode : InfPcLiteral
 				=> this.installTime.SetBuilder(builder, this);
 
-			public MemberProxy<InfPcLiteral> GetInstallTimeSlot() => this.CreateMemberProxy(p => ref p.installTime);
+			public MemberProxy<InfPcLiteral> GetInstallTimeSlot() => this.CreateMemberProxy((Builder p) => ref p.installTime);
 
 			public InfPcLiteral? HostName
 			{
@@ -451,7 +450,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 				where TNode : InfPcLiteral
 				=> this.hostName.SetBuilder(builder, this);
 
-			public MemberProxy<InfPcLiteral> GetHostNameSlot() => this.CreateMemberProxy(p => ref p.hostName);
+			public MemberProxy<InfPcLiteral> GetHostNameSlot() => this.CreateMemberProxy((Builder p) => ref p.hostName);
 
 			public InfPcLiteral? UserName
 			{
@@ -468,7 +467,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 				where TNode : InfPcLiteral
 				=> this.userName.SetBuilder(builder, this);
 
-			public MemberProxy<InfPcLiteral> GetUserNameSlot() => this.CreateMemberProxy(p => ref p.userName);
+			public MemberProxy<InfPcLiteral> GetUserNameSlot() => this.CreateMemberProxy((Builder p) => ref p.userName);
 
 			public InfPcLiteral? ClientSpace
 			{
@@ -485,7 +484,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 				where TNode : InfPcLiteral
 				=> this.clientSpace.SetBuilder(builder, this);
 
-			public MemberProxy<InfPcLiteral> GetClientSpaceSlot() => this.CreateMemberProxy(p => ref p.clientSpace);
+			public MemberProxy<InfPcLiteral> GetClientSpaceSlot() => this.CreateMemberProxy((Builder p) => ref p.clientSpace);
 
 			public InfPcLiteral? IsValid
 			{
@@ -502,7 +501,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 				where TNode : InfPcLiteral
 				=> this.isValid.SetBuilder(builder, this);
 
-			public MemberProxy<InfPcLiteral> GetIsValidSlot() => this.CreateMemberProxy(p => ref p.isValid);
+			public MemberProxy<InfPcLiteral> GetIsValidSlot() => this.CreateMemberProxy((Builder p) => ref p.isValid);
 
 			#endregion
 			/// <summary>

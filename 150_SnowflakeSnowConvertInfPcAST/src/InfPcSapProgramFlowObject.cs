@@ -1,10 +1,8 @@
-using Snowflake.SnowConvert.InfPc.Tools;
 using System;
 using System.Xml;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Visitors;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.CodeGenerator;
 using System.Diagnostics.CodeAnalysis;
 namespace Snowflake.SnowConvert.InfPc.AST
 {

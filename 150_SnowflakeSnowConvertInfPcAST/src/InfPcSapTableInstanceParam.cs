@@ -8,7 +8,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Xml;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST
 {
@@ -231,11 +230,11 @@ namespace Snowflake.SnowConvert.InfPc.AST
 			else reader.Read(); // advance to the next node
 			// This factory takes valueType before value, unlike the constructor order. An absent
 			// Value attribute becomes an empty Option rather than a null literal.
-			return InfPcEmit.Instance.SapTableInstanceParam(
+			return InfPcEmit.Instance.CreateSapTableInstanceParam(
 				name,
 				type,
-				valueType,
 				(value == null ? Option<InfPcLiteral>.Empty : value),
+				valueType,
 				sapFuncInstanceParamFlds.ToArray()
 			);
 		}

@@ -2,14 +2,9 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Printing;
-using Zenletia.Common.AST.Visitor;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Utils;
 using System.Xml;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST
 {
@@ -286,7 +281,7 @@ public class InfPcSapTableParam : InfPcCompound
     internal class Serializer : Compound.CompoundSerializer<InfPcSapTableParam>
     {
         /// <summary>
-        /// Implements <see cref="Artinsoft.Common.Serialization.ISerializerDelegate.Key" />.
+        /// Implements <see cref="Zenletia.Common.Serialization.ISerializerDelegate.Key" />.
         /// </summary>
 
         public override long Key { get { return uniqueKey; } }

@@ -103,17 +103,17 @@ namespace Snowflake.SnowConvert.InfPc.AST
 				// is not the constructor's parameter order. Missing required attributes are passed
 				// on as null. Missing optional ones become Option.Empty, so WriteTo leaves them
 				// out again.
-				return InfPcEmit.Instance.SapVariable(
+				return InfPcEmit.Instance.CreateSapVariable(
 					/* Name */ _name,
 					/* SubType */ _subType,
-					/* DsqInstName */ _dsqInstName,
 					/* VarDef */ _varDef ?? Option<InfPcLiteral>.Empty,
 					/* DataType */ _dataType ?? Option<InfPcLiteral>.Empty,
 					/* Scale */ _scale ?? Option<InfPcLiteral>.Empty,
 					/* Precision */ _precision ?? Option<InfPcLiteral>.Empty,
 					/* DefaultValue */ _defaultValue ?? Option<InfPcLiteral>.Empty,
 					/* IsOutputPort */ _isOutputPort ?? Option<InfPcLiteral>.Empty
-					);
+					,
+					/* DsqInstName */ _dsqInstName);
 			}
 			throw new System.InvalidOperationException("Expected empty element for SAPVARIABLE");
         }

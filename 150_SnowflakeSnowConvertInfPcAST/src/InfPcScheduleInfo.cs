@@ -1,4 +1,3 @@
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST;
 
@@ -9,6 +8,10 @@ namespace Snowflake.SnowConvert.InfPc.AST;
 public class InfPcScheduleInfo : InfPcCompound
 {
     public const string NodeName = "ScheduleInfo";
+    // Added: the forms InfPcEmit creates this node with (not in the first commit).
+    internal InfPcScheduleInfo(Zenletia.Common.AST.Option<InfPcLiteral> scheduleType, Zenletia.Common.AST.Option<InfPcStartOptions> startOptions, Zenletia.Common.AST.Option<InfPcScheduleOptions> scheduleOptions, Zenletia.Common.AST.Option<InfPcEndOptions> endOptions) : this(scheduleType, startOptions, scheduleOptions, endOptions, 0) { }
+    internal InfPcScheduleInfo(Zenletia.Common.AST.Option<InfPcLiteral> scheduleType, Zenletia.Common.AST.Option<InfPcStartOptions> startOptions, Zenletia.Common.AST.Option<InfPcScheduleOptions> scheduleOptions, Zenletia.Common.AST.Option<InfPcEndOptions> endOptions, Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, scheduleType, startOptions, scheduleOptions, endOptions) { }
+
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected InfPcScheduleInfo(Zenletia.Common.AST.Option<InfPcLiteral> scheduleType, Zenletia.Common.AST.Option<InfPcStartOptions> startOptions, Zenletia.Common.AST.Option<InfPcScheduleOptions> scheduleOptions, Zenletia.Common.AST.Option<InfPcEndOptions> endOptions, int __filler) : base(default(int))
     {
@@ -93,7 +96,6 @@ public class InfPcScheduleInfo : InfPcCompound
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     protected override int SlotCount => 4;
 
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     static InfPcScheduleInfo.NodeFactory factory;
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
@@ -138,7 +140,6 @@ public class InfPcScheduleInfo : InfPcCompound
         }
     }
 
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     const long uniqueKey = 639276723730833835L;
 
     [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

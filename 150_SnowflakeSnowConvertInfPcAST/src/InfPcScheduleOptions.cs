@@ -1,11 +1,11 @@
 using System;
 using System.Xml;
 using Zenletia.Common.AST;
+using JetBrains.Annotations;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 
 namespace Snowflake.SnowConvert.InfPc.AST
@@ -108,7 +108,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 				reader.Read();
 
 
-			return InfPcEmit.Instance.ScheduleOptions(
+			return InfPcEmit.Instance.CreateScheduleOptions(
 				scheduleType,
 				recurring,
 				custom

@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Snowflake.SnowConvert.InfPc.Tools;
 using System.Xml;
 
 namespace Snowflake.SnowConvert.InfPc.AST;
@@ -225,7 +224,7 @@ public class InfPcScheduler : InfPcCompound
             throw new System.InvalidOperationException("Required child element SCHEDULEINFO is missing.");
         }
 
-        return InfPcEmit.Instance.Scheduler(
+        return InfPcEmit.Instance.CreateScheduler(
             name: name,
             description: description != null ? Option.New(description) : Option<InfPcLiteral>.Empty,
             reusable: reusable,

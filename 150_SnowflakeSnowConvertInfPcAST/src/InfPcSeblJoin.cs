@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Snowflake.SnowConvert.InfPc.Tools;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;
@@ -162,7 +161,6 @@ namespace Snowflake.SnowConvert.InfPc.AST
     [ExcludeFromCodeCoverage]
     protected override int SlotCount => 6;
 
-    [ExcludeFromCodeCoverage]
     static NodeFactory factory;
     [ExcludeFromCodeCoverage]
     public static Factory<InfPcSeblJoin, Builder> Factory => factory ?? (factory = new NodeFactory());
@@ -314,13 +312,13 @@ namespace Snowflake.SnowConvert.InfPc.AST
         reader.Read();
         // Missing required attributes reach SeblJoin as null, and how they are handled is decided
         // there. A missing OUTERJOINREL becomes an empty Option.
-        return InfPcEmit.Instance.SeblJoin(
+        return InfPcEmit.Instance.CreateSeblJoin(
             name,
             pkTable,
             fkTable,
+            outerJoinRel != null ? outerJoinRel : Option<InfPcLiteral>.Empty,
             srcCol,
-            destCol,
-            outerJoinRel != null ? outerJoinRel : Option<InfPcLiteral>.Empty);
+            destCol);
       }
       reader.Read();
       // Text, whitespace and comments inside the element are skipped; any child element fails the
@@ -338,13 +336,13 @@ namespace Snowflake.SnowConvert.InfPc.AST
       }
       // Consumes the closing tag so the reader stops on the node that follows this element.
       reader.ReadEndElement();
-      return InfPcEmit.Instance.SeblJoin(
+      return InfPcEmit.Instance.CreateSeblJoin(
           name,
           pkTable,
           fkTable,
+          outerJoinRel != null ? outerJoinRel : Option<InfPcLiteral>.Empty,
           srcCol,
-          destCol,
-          outerJoinRel != null ? outerJoinRel : Option<InfPcLiteral>.Empty);
+          destCol);
     }
 
     public override void WriteTo(System.Xml.XmlWriter writer)

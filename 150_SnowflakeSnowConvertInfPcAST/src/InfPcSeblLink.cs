@@ -2,10 +2,8 @@ using System.ComponentModel.Composition;
 using System.Xml;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.Logging;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST
 {
@@ -116,7 +114,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 				// For a self-closing element there is no end tag, so one Read moves past it and
 				// ReadEndElement must not be called.
 				reader.Read();
-				return InfPcEmit.Instance.SeblLink(
+				return InfPcEmit.Instance.CreateSeblLink(
 			nameLiteral,
 			parentBcLiteral,
 			childBcLiteral,
@@ -140,7 +138,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 			// Consumes the end tag so the reader is left on the node after this element, the same
 			// place as the empty-element path.
 			reader.ReadEndElement();
-			return InfPcEmit.Instance.SeblLink(
+			return InfPcEmit.Instance.CreateSeblLink(
 			nameLiteral,
 			parentBcLiteral,
 			childBcLiteral,
@@ -394,7 +392,6 @@ namespace Snowflake.SnowConvert.InfPc.AST
 		}
 		#endregion
 
-		[ExcludeFromCodeCoverage]
 		private const long uniqueKey = 639276723730843240L;
 
 		#region Node Builder

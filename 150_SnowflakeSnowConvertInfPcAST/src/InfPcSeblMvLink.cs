@@ -1,18 +1,12 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Microsoft.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.Extras;
 using System.Xml;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Arguments;
-using Zenletia.Common.CodeGen;
 using System.Collections.Immutable;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST
 {
@@ -85,7 +79,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
             if (reader.IsEmptyElement)
             {
                 reader.Read();
-                return  InfPcEmit.Instance.SeblMvLink(BcName, MvLink, DestLink, DestBc, SrcField, 
+                return  InfPcEmit.Instance.CreateSeblMvLink(BcName, MvLink, DestLink, DestBc, SrcField, 
                     (PrimaryId != null) ? PrimaryId : Option<InfPcLiteral>.Empty);
             }
 
@@ -100,7 +94,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 
             reader.ReadEndElement();
 
-            return  InfPcEmit.Instance.SeblMvLink(BcName, MvLink, DestLink, DestBc, SrcField,
+            return  InfPcEmit.Instance.CreateSeblMvLink(BcName, MvLink, DestLink, DestBc, SrcField,
                     (PrimaryId != null) ? PrimaryId : Option<InfPcLiteral>.Empty);
         }
         

@@ -7,7 +7,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
 using System.Linq;
 using System.Diagnostics.CodeAnalysis;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST
 {
@@ -89,6 +88,10 @@ namespace Snowflake.SnowConvert.InfPc.AST
 			return true;
 		}
 		[ExcludeFromCodeCoverage] /* Suppress code coverage, code is generated*/
+
+		// Added: the forms InfPcEmit creates this node with (not in the first commit).
+		internal InfPcSeblMvLinkRel(Option<InfPcLiteral> srcMvLink, Option<InfPcLiteral> destMvLink, InfPcLiteral /* literal in seblmvlinkrel */ field) : this(srcMvLink, destMvLink, field, 0) { }
+		internal InfPcSeblMvLinkRel(Option<InfPcLiteral> srcMvLink, Option<InfPcLiteral> destMvLink, InfPcLiteral /* literal in seblmvlinkrel */ field, Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, srcMvLink, destMvLink, field) { }
 
 		protected InfPcSeblMvLinkRel(Option<InfPcLiteral> srcMvLink, Option<InfPcLiteral> destMvLink, InfPcLiteral /* literal in seblmvlinkrel */ field, int __filler) : base(0)
 		{
@@ -311,9 +314,9 @@ namespace Snowflake.SnowConvert.InfPc.AST
 
 			public InfPcLiteral Field
 			{
-				get { return field.Value; }
+				get { return this.field.Value; }
 				// Field is required, so null is rejected here and not left for Build to find.
-				set { field.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Field value can't be null."), this); }
+				set { this.field.SetValue(value ?? throw new ArgumentNullException(nameof(value), "Field value can't be null."), this); }
 			}
 
 			public TBuilder GetFieldBuilder<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)

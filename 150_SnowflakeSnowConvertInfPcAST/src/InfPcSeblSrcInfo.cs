@@ -136,6 +136,9 @@ namespace Snowflake.SnowConvert.InfPc.AST
 			MvLinkRels = mvLinkRels;
 		}
 
+		// Added: InfPcEmit passes a new LocationInfo by value (not in the first commit).
+		internal InfPcSeblSrcInfo(Zenletia.Common.AST.Sequence<InfPcSeblJoin> joins, Zenletia.Common.AST.Sequence<InfPcSeblLink> links, Zenletia.Common.AST.Sequence<InfPcSeblMvLink> mvLinks, Zenletia.Common.AST.Sequence<InfPcSeblMvLinkRel> mvLinkRels, Zenletia.Common.AST.LocationInfo locationInfo) : this(joins, links, mvLinks, mvLinkRels, ref locationInfo) { }
+
 		[ExcludeFromCodeCoverage]
 		internal InfPcSeblSrcInfo(Zenletia.Common.AST.Sequence<InfPcSeblJoin> joins, Zenletia.Common.AST.Sequence<InfPcSeblLink> links, Zenletia.Common.AST.Sequence<InfPcSeblMvLink> mvLinks, Zenletia.Common.AST.Sequence<InfPcSeblMvLinkRel> mvLinkRels, ref Zenletia.Common.AST.LocationInfo locationInfo)
 			: this(ref locationInfo, MemberValidation(joins, links, mvLinks, mvLinkRels) ? joins : null, links, mvLinks, mvLinkRels)

@@ -1,8 +1,6 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Snowflake.SnowConvert.InfPc.Tools;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;
@@ -99,7 +97,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
             // The null-forgiving operators only silence the compiler. A required attribute missing
             // from the XML reaches the factory as null and is reported there rather than here.
             // Optional attributes become Option.Empty instead.
-            return InfPcEmit.Instance.SessTransformationInst(sInstanceName!, transformationName!, transformationType!, partitionType != null ? partitionType : Option<InfPcLiteral>.Empty, isRepartitionPoint != null ? isRepartitionPoint : Option<InfPcLiteral>.Empty, stage != null ? stage : Option<InfPcLiteral>.Empty, pipeline != null ? pipeline : Option<InfPcLiteral>.Empty, sessTransformationGroups.ToArray(), partitions.ToArray(), hashKeys.ToArray(), flatFiles.ToArray(), attributes.ToArray());
+            return InfPcEmit.Instance.CreateSessTransformationInst(sInstanceName!, transformationName!, transformationType!, partitionType != null ? partitionType : Option<InfPcLiteral>.Empty, isRepartitionPoint != null ? isRepartitionPoint : Option<InfPcLiteral>.Empty, stage != null ? stage : Option<InfPcLiteral>.Empty, pipeline != null ? pipeline : Option<InfPcLiteral>.Empty, sessTransformationGroups.ToArray(), partitions.ToArray(), hashKeys.ToArray(), flatFiles.ToArray(), attributes.ToArray());
         }
         /// <summary>
         /// Required attributes are always written. Optional ones are written only when they hold a

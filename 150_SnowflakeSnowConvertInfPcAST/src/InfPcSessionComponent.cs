@@ -9,7 +9,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Snowflake.SnowConvert.InfPc.Tools;
 namespace Snowflake.SnowConvert.InfPc.AST
 {
     public class InfPcSessionComponent: InfPcCompound

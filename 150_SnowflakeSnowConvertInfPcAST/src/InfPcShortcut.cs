@@ -3,8 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Xml;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Snowflake.InfPc.AST;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST
 {

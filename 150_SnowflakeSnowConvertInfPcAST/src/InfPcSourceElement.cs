@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Snowflake.Etl.AST.Mining;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST;
 
@@ -140,15 +139,15 @@ public class InfPcSourceElement : InfPcBasePipelineElement, IEtlMiningTable, IEt
         }
         // The factory takes name and databaseType first, in a different order from the
         // constructors, which put databaseType eighth.
-        return InfPcEmit.Instance.SourceElement(
+        return InfPcEmit.Instance.CreateSourceElement(
             name,
-            databaseType,
             dbdName != null ? (Option<InfPcLiteral>)dbdName : Option<InfPcLiteral>.Empty,
             businessName != null ? (Option<InfPcLiteral>)businessName : Option<InfPcLiteral>.Empty,
             description != null ? (Option<InfPcLiteral>)description : Option<InfPcLiteral>.Empty,
             objectVersion != null ? (Option<InfPcLiteral>)objectVersion : Option<InfPcLiteral>.Empty,
             ownerName != null ? (Option<InfPcLiteral>)ownerName : Option<InfPcLiteral>.Empty,
             ibmComp != null ? (Option<InfPcLiteral>)ibmComp : Option<InfPcLiteral>.Empty,
+            databaseType,
             databaseSubType != null ? (Option<InfPcLiteral>)databaseSubType : Option<InfPcLiteral>.Empty,
             versionNumber != null ? (Option<InfPcLiteral>)versionNumber : Option<InfPcLiteral>.Empty,
             componentVersion != null ? (Option<InfPcLiteral>)componentVersion : Option<InfPcLiteral>.Empty,

@@ -9,7 +9,6 @@ using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Snowflake.Etl.AST;
 using Snowflake.Etl.AST.Mining;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST;
 
@@ -314,7 +313,7 @@ public class InfPcSourceField : InfPcCompound, IEtlMiningPort
         // Absent attributes become empty Options here, so the node never holds a null Option
         // argument. The child lists are copied to arrays; an element without children gets empty
         // sequences, not null.
-        return InfPcEmit.Instance.SourceField(
+        return InfPcEmit.Instance.CreateSourceField(
             name,
             businessName ?? Option<InfPcLiteral>.Empty,
             description ?? Option<InfPcLiteral>.Empty,

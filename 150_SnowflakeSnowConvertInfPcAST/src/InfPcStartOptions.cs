@@ -1,7 +1,6 @@
 using System;
 using Zenletia.Common.AST;
 using System.Diagnostics.CodeAnalysis;
-using Snowflake.SnowConvert.InfPc.Tools;
 using System.ComponentModel.Composition;
 using Snowflake.Etl.AST;
 using Zenletia.Common.Serialization;
@@ -60,14 +59,14 @@ public class InfPcStartOptions: InfPcCompound
             reader.Read();
             // A null local becomes Option.Empty, so a missing attribute gives an empty option
             // rather than a null member.
-            return InfPcEmit.Instance.StartOptions(startDate ?? Option<InfPcLiteral>.Empty, startTime ?? Option<InfPcLiteral>.Empty);
+            return InfPcEmit.Instance.CreateStartOptions(startDate ?? Option<InfPcLiteral>.Empty, startTime ?? Option<InfPcLiteral>.Empty);
         }
 
         // The non-empty form must contain no child elements, since ReadEndElement directly follows
         // ReadStartElement.
         reader.ReadStartElement();
         reader.ReadEndElement();
-        return InfPcEmit.Instance.StartOptions(startDate ?? Option<InfPcLiteral>.Empty, startTime ?? Option<InfPcLiteral>.Empty);
+        return InfPcEmit.Instance.CreateStartOptions(startDate ?? Option<InfPcLiteral>.Empty, startTime ?? Option<InfPcLiteral>.Empty);
     }
 
     public override void WriteTo(XmlWriter writer)
@@ -94,6 +93,10 @@ public class InfPcStartOptions: InfPcCompound
         if (errNull is not null) throw new ArgumentNullException(errNull, "InfPcStartOptions must not contain null members.");
         return true;
     }
+
+    // Added: the forms InfPcEmit creates this node with (not in the first commit).
+    internal InfPcStartOptions(Option<InfPcLiteral> startDate, Option<InfPcLiteral> startTime) : this(startDate, startTime, 0) { }
+    internal InfPcStartOptions(Option<InfPcLiteral> startDate, Option<InfPcLiteral> startTime, Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, startDate, startTime) { }
 
     [ExcludeFromCodeCoverage]
     protected InfPcStartOptions(Option<InfPcLiteral> startDate, Option<InfPcLiteral> startTime, int __filler): base(0)

@@ -10,6 +10,9 @@ namespace Snowflake.SnowConvert.InfPc.AST
 	[ExcludeFromCodeCoverage]
 	public class InfPcTaggedConstants
 	{
+		/// <summary>The name of the language and the prefix of its node names (InfPcLanguageServices reads it).</summary>
+		public const string InfPc = "InfPc";
+
 		/// <summary>
 		/// Each tagged code is built from InfPcConstants' public field, not the internal const.
 		/// Because that field is static readonly, its value is fixed only when InfPcConstants

@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Snowflake.SnowConvert.InfPc.Tools;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -394,7 +393,6 @@ namespace Snowflake.SnowConvert.InfPc.AST
                 => new(node);
         }
 
-        [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private static NodeFactory factory;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]

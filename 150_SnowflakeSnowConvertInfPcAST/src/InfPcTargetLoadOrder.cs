@@ -1,11 +1,9 @@
 #nullable enable
 using System;
 using System.Xml;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.AST;
 using System.Runtime.CompilerServices;
 using Zenletia.Common.Tools;
-using Snowflake.SnowConvert.InfPc.Tools;
 using Zenletia.Common.Serialization;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
@@ -70,7 +68,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
                     // A missing TARGETINSTANCE leaves targetInstance null despite the
                     // null-forgiving operator; TargetLoadOrder is then handed null, and the
                     // constructors that run MemberValidation reject it with ArgumentNullException.
-                    return Snowflake.SnowConvert.InfPc.AST.InfPcEmit.Instance.TargetLoadOrder(targetInstance!, order is null ? Option<InfPcLiteral>.Empty : order);
+                    return Snowflake.SnowConvert.InfPc.AST.InfPcEmit.Instance.CreateTargetLoadOrder(targetInstance!, order is null ? Option<InfPcLiteral>.Empty : order);
                }
 
                // Parse from element as expanded tag pair
@@ -79,7 +77,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
                 // non-whitespace text between the tags makes ReadEndElement throw, so the reader
                 // is never silently advanced past unknown content.
                 reader.ReadEndElement();
-               return Snowflake.SnowConvert.InfPc.AST.InfPcEmit.Instance.TargetLoadOrder(targetInstance!, order is null ? Option<InfPcLiteral>.Empty : order);
+               return Snowflake.SnowConvert.InfPc.AST.InfPcEmit.Instance.CreateTargetLoadOrder(targetInstance!, order is null ? Option<InfPcLiteral>.Empty : order);
           }
 
           public override void WriteTo(XmlWriter writer)

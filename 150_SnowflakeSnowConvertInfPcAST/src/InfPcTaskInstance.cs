@@ -7,7 +7,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
 using System.ComponentModel.Composition;
-using Snowflake.SnowConvert.InfPc.Tools;
 using Snowflake.Etl.AST;
 
 namespace Snowflake.SnowConvert.InfPc.AST
@@ -184,13 +183,13 @@ namespace Snowflake.SnowConvert.InfPc.AST
             // Moves past the end tag, or past the self-closing element, so the caller's reader
             // sits on the next sibling. Every path reaches this exactly once.
             reader.Read();
-            return InfPcEmit.Instance.TaskInstance(
+            return InfPcEmit.Instance.CreateTaskInstance(
                 name,
                 description,
                 taskType,
                 taskName,
-                reusable,
                 isEnabled != null ? isEnabled : Option<InfPcLiteral>.Empty,
+                reusable,
                 treatInputLinkAsAnd != null ? treatInputLinkAsAnd : Option<InfPcLiteral>.Empty,
                 failParentIfInstanceFails != null ? failParentIfInstanceFails : Option<InfPcLiteral>.Empty,
                 failParentIfInstanceDidNotRun != null ? failParentIfInstanceDidNotRun : Option<InfPcLiteral>.Empty,

@@ -6,7 +6,6 @@ using Zenletia.Common.Tools;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
 using System.Collections.Immutable;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST
 {
@@ -86,7 +85,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
                 // A child that is absent becomes an empty Option rather than null, so later code
                 // can test HasValue instead of checking for null. If a child element appears
                 // twice, the later one replaces the earlier.
-                return InfPcEmit.Instance.Timer(timerType, (Option<InfPcStartOptions>)(startOptions != null ? startOptions : Option<InfPcStartOptions>.Empty), (Option<InfPcRecurring>)(recurring != null ? recurring : Option<InfPcRecurring>.Empty));
+                return InfPcEmit.Instance.CreateTimer(timerType, (Option<InfPcStartOptions>)(startOptions != null ? startOptions : Option<InfPcStartOptions>.Empty), (Option<InfPcRecurring>)(recurring != null ? recurring : Option<InfPcRecurring>.Empty));
         }
 
         public override void WriteTo(XmlWriter writer)

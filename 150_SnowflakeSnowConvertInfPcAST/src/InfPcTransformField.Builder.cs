@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST
 {

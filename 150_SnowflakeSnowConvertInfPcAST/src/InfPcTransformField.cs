@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Snowflake.Etl.AST;
 using Snowflake.Etl.AST.Mining;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST;
 
@@ -254,7 +253,7 @@ public partial class InfPcTransformField : InfPcCompound, IEtlMiningFlowPort, IE
         }
         // Absent optional attributes are turned into empty Options, so a null literal never
         // reaches the factory through those arguments.
-        return InfPcEmit.Instance.TransformField(name, dataType, portType, precision, description ?? Option<InfPcLiteral>.Empty, scale ?? Option<InfPcLiteral>.Empty, pictureText ?? Option<InfPcLiteral>.Empty, defaultValue ?? Option<InfPcLiteral>.Empty, expression ?? Option<InfPcLiteral>.Empty, expressionType ?? Option<InfPcLiteral>.Empty, expressionDescription ?? Option<InfPcLiteral>.Empty, fieldNumber ?? Option<InfPcLiteral>.Empty, refSourceField, mappletGroup, refField ?? Option<InfPcLiteral>.Empty, refTransformation, refInstanceType, sequenceGeneratorValue, group ?? Option<InfPcLiteral>.Empty, outputGroup, isSortKey, sortDirection, ignoreNullInputs, ignoreInCompare, transformFieldAttrs.ToArray());
+        return InfPcEmit.Instance.CreateTransformField(name, dataType, portType, precision, description ?? Option<InfPcLiteral>.Empty, scale ?? Option<InfPcLiteral>.Empty, pictureText ?? Option<InfPcLiteral>.Empty, defaultValue ?? Option<InfPcLiteral>.Empty, expression ?? Option<InfPcLiteral>.Empty, expressionType ?? Option<InfPcLiteral>.Empty, expressionDescription ?? Option<InfPcLiteral>.Empty, fieldNumber ?? Option<InfPcLiteral>.Empty, refSourceField, mappletGroup, refField ?? Option<InfPcLiteral>.Empty, refTransformation, refInstanceType, sequenceGeneratorValue, group ?? Option<InfPcLiteral>.Empty, outputGroup, isSortKey, sortDirection, ignoreNullInputs, ignoreInCompare, transformFieldAttrs.ToArray());
     }
 
     /// <summary>

@@ -5,7 +5,6 @@ using System.Xml;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Snowflake.SnowConvert.InfPc.Tools;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Snowflake.SnowConvert.InfPc.AST {
@@ -64,7 +63,7 @@ namespace Snowflake.SnowConvert.InfPc.AST {
 			reader.ReadStartElement();
 			// Absent optional attributes become empty Options rather than null literals, so
 			// WriteTo leaves them out again.
-			return InfPcEmit.Instance.TransformFieldAttrDef(name, type, dataType, order, description == null ? Option<InfPcLiteral>.Empty : description, defaultValue == null ? Option<InfPcLiteral>.Empty : defaultValue);
+			return InfPcEmit.Instance.CreateTransformFieldAttrDef(name, type, dataType, order, description == null ? Option<InfPcLiteral>.Empty : description, defaultValue == null ? Option<InfPcLiteral>.Empty : defaultValue);
 		}
 
 		/// <summary>

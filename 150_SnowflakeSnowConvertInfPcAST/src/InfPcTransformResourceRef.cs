@@ -3,7 +3,6 @@ using Zenletia.Common.AST;
 using System.ComponentModel.Composition;
 using System;
 using System.Collections.Generic;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST
 {
@@ -84,7 +83,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
                 reader.Read();
             // Absent attributes become empty options. A missing child list becomes an empty array,
             // never null.
-            return InfPcEmit.Instance.TransformResourceRef(ComputedSInstanceName ?? Option<InfPcLiteral>.Empty, ComputedTransformationType ?? Option<InfPcLiteral>.Empty, ComputedResourceReferences.ToArray());
+            return InfPcEmit.Instance.CreateTransformResourceRef(ComputedSInstanceName ?? Option<InfPcLiteral>.Empty, ComputedTransformationType ?? Option<InfPcLiteral>.Empty, ComputedResourceReferences.ToArray());
         }
 
         /// <summary>
@@ -111,6 +110,10 @@ namespace Snowflake.SnowConvert.InfPc.AST
                 throw new ArgumentNullException(arg, "InfPcTransformResourceRef must not contain null members.");
             return true;
         }
+
+        // Added: the forms InfPcEmit creates this node with (not in the first commit).
+        internal InfPcTransformResourceRef(Zenletia.Common.AST.Option<InfPcLiteral> sInstanceName, Zenletia.Common.AST.Option<InfPcLiteral> transformationType, Zenletia.Common.AST.Sequence<InfPcResourceReference> resourceReferences) : this(sInstanceName, transformationType, resourceReferences, 0) { }
+        internal InfPcTransformResourceRef(Zenletia.Common.AST.Option<InfPcLiteral> sInstanceName, Zenletia.Common.AST.Option<InfPcLiteral> transformationType, Zenletia.Common.AST.Sequence<InfPcResourceReference> resourceReferences, Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, sInstanceName, transformationType, resourceReferences) { }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         protected InfPcTransformResourceRef(Zenletia.Common.AST.Option<InfPcLiteral> sInstanceName, Zenletia.Common.AST.Option<InfPcLiteral> transformationType, Zenletia.Common.AST.Sequence<InfPcResourceReference> resourceReferences, int __filler)

@@ -6,7 +6,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST
 {
@@ -386,7 +385,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
             if (reader.IsEmptyElement)
             {
                 reader.Read();
-                return InfPcEmit.Instance.Transformation(
+                return InfPcEmit.Instance.CreateTransformation(
                     name, type, description ?? Option<InfPcLiteral>.Empty, objectVersion ?? Option<InfPcLiteral>.Empty, reusable ?? Option<InfPcLiteral>.Empty, isVsamNormalizer ?? Option<InfPcLiteral>.Empty, refSourceName ?? Option<InfPcLiteral>.Empty, refDbdName ?? Option<InfPcLiteral>.Empty, templateId ?? Option<InfPcLiteral>.Empty, templateName ?? Option<InfPcLiteral>.Empty, parent ?? Option<InfPcLiteral>.Empty, parentType ?? Option<InfPcLiteral>.Empty, versionNumber ?? Option<InfPcLiteral>.Empty, componentVersion ?? Option<InfPcLiteral>.Empty, crcValue ?? Option<InfPcLiteral>.Empty, new InfPcGroup[0], new InfPcSourceField[0], new InfPcTransformField[0], new InfPcNameValuePair[0], new InfPcInitProp[0], new InfPcMetadataExtension[0], new InfPcTransformFieldAttrDef[0], new InfPcFieldDependency[0], Option<InfPcFlatFile>.Empty, new InfPcNamedElement[0]);
             }
 
@@ -452,7 +451,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
                 throw new InvalidOperationException("Expected end of TRANSFORMATION element");
             }
 
-            return InfPcEmit.Instance.Transformation(
+            return InfPcEmit.Instance.CreateTransformation(
                 name, type, description ?? Option<InfPcLiteral>.Empty, objectVersion ?? Option<InfPcLiteral>.Empty, reusable ?? Option<InfPcLiteral>.Empty, isVsamNormalizer ?? Option<InfPcLiteral>.Empty, refSourceName ?? Option<InfPcLiteral>.Empty, refDbdName ?? Option<InfPcLiteral>.Empty, templateId ?? Option<InfPcLiteral>.Empty, templateName ?? Option<InfPcLiteral>.Empty, parent ?? Option<InfPcLiteral>.Empty, parentType ?? Option<InfPcLiteral>.Empty, versionNumber ?? Option<InfPcLiteral>.Empty, componentVersion ?? Option<InfPcLiteral>.Empty, crcValue ?? Option<InfPcLiteral>.Empty, groups.ToArray(), sourceFields.ToArray(), transformFields.ToArray(), tableAttributes.ToArray(), initProps.ToArray(), metadataExtensions.ToArray(), transformFieldAttrDefs.ToArray(), fieldDependencies.ToArray(), flatFile ?? Option<InfPcFlatFile>.Empty, exprMacroDependencies.ToArray());
         }
 
@@ -738,7 +737,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="InfPcTransformation"/> class. Intended for <see cref="Artinsoft.Common.AST.Custom.Error"/>.
+        /// Initializes a new instance of the <see cref="InfPcTransformation"/> class. Intended for <see cref="Zenletia.Common.AST.Custom.Error"/>.
         /// </summary>
         /// <param name="text">The text.</param>
         [ExcludeFromCodeCoverage]

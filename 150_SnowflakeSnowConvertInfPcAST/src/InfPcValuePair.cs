@@ -11,8 +11,6 @@ using Strings = System.String;
 using Compound = Zenletia.Common.AST.Compound;
 
 using System.ComponentModel.Composition;
-using Zenletia.Common.Collections;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 #pragma warning disable 0108, 0162, 1591
 

@@ -1,4 +1,3 @@
-using Snowflake.SnowConvert.InfPc.Tools;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;

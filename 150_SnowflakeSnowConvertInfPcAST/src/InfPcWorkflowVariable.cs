@@ -5,7 +5,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml;
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST {
     
@@ -124,7 +123,7 @@ namespace Snowflake.SnowConvert.InfPc.AST {
             reader.Read();
             // The factory takes name and userDefined before description, unlike the constructors,
             // which take description second. Keep this argument order when editing either call.
-            return InfPcEmit.Instance.WorkflowVariable(name, userDefined, description != null ? description : Option<InfPcLiteral>.Empty, datatype != null ? datatype : Option<InfPcLiteral>.Empty, defaultValue != null ? defaultValue : Option<InfPcLiteral>.Empty, isPersistent != null ? isPersistent : Option<InfPcLiteral>.Empty, isNull != null ? isNull : Option<InfPcLiteral>.Empty);
+            return InfPcEmit.Instance.CreateWorkflowVariable(name, description != null ? description : Option<InfPcLiteral>.Empty, userDefined, datatype != null ? datatype : Option<InfPcLiteral>.Empty, defaultValue != null ? defaultValue : Option<InfPcLiteral>.Empty, isPersistent != null ? isPersistent : Option<InfPcLiteral>.Empty, isNull != null ? isNull : Option<InfPcLiteral>.Empty);
         }
 
         #pragma warning disable

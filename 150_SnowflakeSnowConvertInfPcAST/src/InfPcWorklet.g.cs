@@ -4,9 +4,7 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Serialization;
-using Zenletia.Common.ServiceModel;
 using Snowflake.SnowConvert.InfPc;
-using Snowflake.SnowConvert.InfPc.Tools;
 using System.Xml;
 
 using System.Diagnostics.CodeAnalysis;

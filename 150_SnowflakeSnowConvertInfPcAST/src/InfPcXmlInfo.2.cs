@@ -18,6 +18,10 @@ public partial class InfPcXmlInfo
 	/// The unused int only makes this overload distinct; the serializer passes 0 to build a node
 	/// straight from stored members.
 	/// </summary>
+	// Added: the forms InfPcEmit creates this node with (not in the first commit).
+	internal InfPcXmlInfo(Option<InfPcLiteral> type, Option<InfPcLiteral> text, Sequence<InfPcXmlText> xmlTexts) : this(type, text, xmlTexts, 0) { }
+	internal InfPcXmlInfo(Option<InfPcLiteral> type, Option<InfPcLiteral> text, Sequence<InfPcXmlText> xmlTexts, Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, type, text, xmlTexts) { }
+
 	[ExcludeFromCodeCoverage]
 	protected InfPcXmlInfo(Option<InfPcLiteral> type, Option<InfPcLiteral> text, Sequence<InfPcXmlText> xmlTexts, int __filler) : base(0) => (Type, Text, XmlTexts) = (type, text, xmlTexts);
 

@@ -1,12 +1,10 @@
 namespace Snowflake.SnowConvert.InfPc.AST;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using System;
 using System.Xml;
 using System.Linq;
-using Snowflake.SnowConvert.InfPc.Tools;
 using System.Collections.Generic;
 public partial class InfPcXmlInfo: InfPcCompound
 {

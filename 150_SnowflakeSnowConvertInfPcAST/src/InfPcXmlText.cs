@@ -18,9 +18,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
     using Zenletia.Common.AST;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Exceptions;
 
-    using Snowflake.SnowConvert.InfPc.Tools;
 
 
     public partial class InfPcXmlText : InfPcCompound
@@ -96,7 +94,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
             
             // The factory takes text before namespace, while the constructors take namespace
             // before text.
-            return InfPcEmit.Instance.XmlText(type, text, @namespace);
+            return InfPcEmit.Instance.CreateXmlText(type, @namespace, text);
         }
 
         /// <summary>

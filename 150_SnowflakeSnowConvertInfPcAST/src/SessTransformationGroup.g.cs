@@ -1,4 +1,3 @@
-using Snowflake.SnowConvert.InfPc.Tools;
 
 namespace Snowflake.SnowConvert.InfPc.AST
 {
@@ -52,7 +51,7 @@ namespace Snowflake.SnowConvert.InfPc.AST
 	Zenletia.Common.AST.Option<InfPcLiteral> _partitionType__ = (partitionType != null)
 			? partitionType
 			: Zenletia.Common.AST.Option<InfPcLiteral>.Empty;
-	return InfPcEmit.Instance.SessTransformationGroup(group, _partitionType__);
+	return InfPcEmit.Instance.CreateSessTransformationGroup(group, _partitionType__);
       }
 
 #region INodeWithWriteTo Members

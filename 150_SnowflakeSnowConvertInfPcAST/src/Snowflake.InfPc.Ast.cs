@@ -1,9 +1,7 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Snowflake.Etl.AST;
-using Snowflake.SnowConvert.InfPc.Tools;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;

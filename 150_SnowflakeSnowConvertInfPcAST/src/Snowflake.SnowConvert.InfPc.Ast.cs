@@ -11,8 +11,6 @@ using System.Xml.Schema;
 
 
 using System.Collections.Concurrent;
-using Zenletia.Common.AST.Detail;
-using Snowflake.SnowConvert.InfPc.Tools;
 namespace Snowflake.SnowConvert.InfPc.AST
 {
     /// <summary>
@@ -118,6 +116,10 @@ namespace Snowflake.SnowConvert.InfPc.AST
             /// The unused int parameter only sets this overload apart from the one taking a
             /// location; the deserializer calls it with 0.
             /// </summary>
+            // Added: the forms InfPcEmit creates this node with (not in the first commit).
+            internal InfPcRecurring(global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.InfPc.AST.InfPcLiteral> days ,global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.InfPc.AST.InfPcLiteral> hours ,global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.InfPc.AST.InfPcLiteral> minutes) : this(days, hours, minutes, 0) { }
+            internal InfPcRecurring(global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.InfPc.AST.InfPcLiteral> days ,global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.InfPc.AST.InfPcLiteral> hours ,global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.InfPc.AST.InfPcLiteral> minutes, Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, days, hours, minutes) { }
+
             [ExcludeFromCodeCoverage]
             protected InfPcRecurring(
                  global::Zenletia.Common.AST.Option<global::Snowflake.SnowConvert.InfPc.AST.InfPcLiteral> days

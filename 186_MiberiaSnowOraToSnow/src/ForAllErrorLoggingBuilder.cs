@@ -8,6 +8,7 @@ using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
 using Miberia.SnowFlake.Sql.Ast;
 using StatementAlias = System.Collections.Generic.IEnumerable<Miberia.AnsiSql.AST.ISqlStatement>;
+using LiteralValue = Miberia.AnsiSql.AST.LiteralValue;
 
 namespace Miberia.Snow.OraToSnow
 {

@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Transform;
-using ZenleTia.OraToSnow.Helpers;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Ora.Sql.Ast;
@@ -8,11 +7,7 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Sql.Ast;
-using SnowFlake.Common.Sql;
-using SnowFlake.Common.Sql.Exceptions;
 using System.ComponentModel.Composition;
-using static Miberia.Ora.Helpers.ForAllPatternTransform;
-using static Miberia.Ora.OraSpecialization;
 namespace Miberia.Snow.OraToSnow;
 
 /// <summary>

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace Miberia.Snow.OraToSnow
 {
-    public interface IOraScopeInformationContext : IScopeInformationContext
+    public interface IOraScopeInformationContext
     {
         /// <summary>
         /// Schema that unqualified names resolve against while the current unit is converted.

@@ -14,6 +14,7 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.Snow.OraToSnow.Utilities;
+using LiteralValue = Miberia.AnsiSql.AST.LiteralValue;
 namespace Miberia.Snow.OraToSnow;
 
 [Export]

@@ -1,7 +1,5 @@
 using System.ComponentModel.Composition;
-using Miberia.Common.Core.Utilities.Abstractions;
 using Miberia.Snow.Common;
-using Miberia.Snow.OraToSnow.Constants;
 using Miberia.Snow.Constants;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;

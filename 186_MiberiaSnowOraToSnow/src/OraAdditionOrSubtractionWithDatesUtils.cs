@@ -60,7 +60,7 @@ namespace Miberia.Snow.OraToSnow
 
 		public SqlExpr EmitEwi(
 			SqlBinaryOperation node,
-			(SqlSymbolType leftSymbolType, SqlSymbolType rightSymbolType) symbolType,
+			(SqlSymbolType leftType, SqlSymbolType rightType) symbolType,
 			OraToSnowContext context)
 		{
 			var (leftSymbolType, rightSymbolType) = symbolType;
@@ -103,7 +103,7 @@ namespace Miberia.Snow.OraToSnow
 		/// Puts the date operand first whatever its position in the source: with a numeric left
 		/// type the operands swap, so 5 + d yields leftValue d and rightValue 5.
 		/// </summary>
-		public void AssignOperands(SqlBinaryOperation node, (SqlSymbolType leftSymbolType, SqlSymbolType rightSymbolType) symbolType, out SqlExpr leftValue, out SqlExpr rightValue, out bool processEWI)
+		public void AssignOperands(SqlBinaryOperation node, (SqlSymbolType leftType, SqlSymbolType rightType) symbolType, out SqlExpr leftValue, out SqlExpr rightValue, out bool processEWI)
 		{
 			var (leftSymbolType, rightSymbolType) = symbolType;
 			SqlExpr? validOperand;

@@ -1,4 +1,3 @@
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common.PreConversionAssessment;
 

@@ -5,6 +5,7 @@ using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Ora.SymbolTable;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Binding;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Snow.OraToSnow;
 

@@ -11,7 +11,6 @@ using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Issues;
 using System.Collections.Generic;
 using System.Linq;
-using static Miberia.Ora.SymbolTable.Formatter;
 
 namespace Miberia.Snow.OraToSnow
 {

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Utility;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
 using System.Runtime.CompilerServices;

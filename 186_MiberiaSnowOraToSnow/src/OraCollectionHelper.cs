@@ -17,7 +17,6 @@ using Miberia.Snow.Common;
 using IDataOriginObject = Miberia.AnsiSql.SymbolTable.Interfaces.IDataOriginObject;
 using ISqlDataType = Miberia.AnsiSql.AST.ISqlDataType;
 using ISqlMemberNamesSymbol = Miberia.AnsiSql.SymbolTable.Interfaces.ISqlMemberNamesSymbol;
-using OraPlStatements = Miberia.Ora.Sql.Ast.OraPlStatements;
 using OraType = Miberia.Ora.Sql.Ast.OraType;
 using OraTypeAnalyzer = Miberia.Ora.SymbolTable.OraTypeAnalyzer;
 using OraTypeSolver = Miberia.Ora.SymbolTable.OraTypeSolver;
@@ -28,6 +27,7 @@ using SqlTypeAnalyzer = Miberia.AnsiSql.SymbolTable.SqlTypeAnalyzer;
 using SqlUserDefinedSymbolType = Miberia.AnsiSql.SymbolTable.SqlUserDefinedSymbolType;
 using SymbolResolutionContext = Miberia.Common.SymbolTable.SymbolResolutionContext;
 using SymbolKey = Miberia.Common.SymbolTable.Interfaces.ISymbolKey;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Snow.OraToSnow
 {

@@ -7,6 +7,7 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.Ora.Sql.Ast;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 namespace Miberia.Snow.OraToSnow
 {

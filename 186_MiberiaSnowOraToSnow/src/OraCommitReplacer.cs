@@ -3,7 +3,7 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Microsoft.Extensions.Logging;
 using Miberia.AnsiSql.AST;
-using Miberia.Assessment.AssessmentMode.AssessmentExtensions;
+using static Miberia.Assessment.AssessmentMode.AssessmentExtensions;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.AnsiToSnow;

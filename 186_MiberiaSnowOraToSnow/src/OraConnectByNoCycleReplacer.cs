@@ -4,7 +4,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Snow.Common;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.SqlSymbolTable;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.OraToSnow;

@@ -9,6 +9,7 @@ using Miberia.Ora.SymbolTable;
 using Miberia.Snow.Common;
 using Zenletia.Common.Tools.Composition;
 using Miberia.Common.SymbolTable.Interfaces;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Snow.OraToSnow
 {

@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
-using Artinsoft.Matchine.Runtime;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Constants;
 

@@ -3,7 +3,6 @@ using Zenletia.JavaScript.AST;
 using Miberia.Ora.Sql.Ast;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Parsers;
 using Zenletia.Common.Tools.PrettyPrinter;
 
 namespace Miberia.Snow.OraToSnow;

@@ -1,6 +1,5 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.SqlSymbolTable;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.OraToSnow;

@@ -12,6 +12,7 @@ using Miberia.SnowFlake.Sql.Ast;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
+using Miberia.AnsiSql.AST;
 
 namespace Miberia.Snow.OraToSnow
 {

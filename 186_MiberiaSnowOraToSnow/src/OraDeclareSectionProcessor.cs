@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Collections;
 using Zenletia.Common.Tools;
 using Zenletia.Matchine.Runtime;
 using Miberia.AnsiSql.AST;

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST.Interfaces;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.AST;

@@ -9,7 +9,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.AnsiToSnow;
 using SnowFlake.Common.Script.Ast;
 using Miberia.SnowFlake.Sql.Ast;
-using static Miberia.Ora.Script.Ast.Decorations.Decoration;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using static Miberia.Snow.Common.BaseReplaceAstDelegate<SnowFlake.Common.Script.Ast.IScriptStatWithTermination, SnowFlake.Common.Script.Ast.IScriptStatWithTermination, Miberia.Snow.Common.ToSnowContext>;

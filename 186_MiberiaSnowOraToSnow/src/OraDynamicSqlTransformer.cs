@@ -4,8 +4,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Helpers;
-using Miberia.Snow.Common.Visitors;
 
 namespace Miberia.Snow.OraToSnow;
 

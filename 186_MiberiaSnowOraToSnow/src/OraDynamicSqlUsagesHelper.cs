@@ -6,6 +6,7 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Zenletia.Common.AST;
 using System.ComponentModel.Composition;
+using Miberia.Snow.OraToSnow;
 
 namespace Miberia.Snow.OraToSnow;
 

@@ -40,7 +40,7 @@ namespace Miberia.Snow.OraToSnow
         /// Explicit interface setters route the interface's write-only members onto the base
         /// context properties.
         /// </summary>
-        IDecorable IEmbeddedStatementContext.ItemInstance { set { this.ItemInstance = value; } }
-        AstLocatorToken IEmbeddedStatementContext.CurrentFileLocator { set { this.CurrentFileLocator = value; } }
+        IDecorable IEmbeddedStatementContext.ItemInstance { get => this.ItemInstance; set { this.ItemInstance = value; } }
+        AstLocatorToken IEmbeddedStatementContext.CurrentFileLocator { get => this.CurrentFileLocator; set { this.CurrentFileLocator = value; } }
     }
 }

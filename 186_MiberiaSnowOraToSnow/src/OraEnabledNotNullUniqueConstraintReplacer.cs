@@ -10,10 +10,8 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Contracts;
 using SnowFlake.Common.Script.Ast;
 using Miberia.SnowFlake.Sql.Ast;
-using static Miberia.Ora.Script.Ast.Decorations.Decoration;
 using static Miberia.Snow.Common.BaseReplaceAstDelegate<SnowFlake.Common.Script.Ast.IScriptStatWithTermination, SnowFlake.Common.Script.Ast.IScriptStatWithTermination, Miberia.Snow.Common.ToSnowContext>;
 using Miberia.Snow.Issues;
 

@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.JavaScript.AST;
-using Zenletia.JavaScript.CSTG;
 using Zenletia.Matchine.Runtime;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;

@@ -8,7 +8,6 @@ using Miberia.AnsiSql.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Snow.Common.ProceduralScope;
 using Miberia.Ora.Sql;
-using Miberia.Snow.Common.Parsers;
 using Zenletia.JavaScript.AST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.PrettyPrinter;

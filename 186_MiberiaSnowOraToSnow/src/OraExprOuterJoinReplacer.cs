@@ -6,7 +6,6 @@ using Zenletia.Common.Tools.Composition;
 
 using Miberia.AnsiSql.AST;
 
-using Miberia.Snow.Common.Diagnostics;
 
 namespace Miberia.Snow.OraToSnow
 {

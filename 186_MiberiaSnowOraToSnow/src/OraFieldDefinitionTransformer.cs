@@ -8,7 +8,6 @@ using Miberia.Snow.Common;
 using System.ComponentModel.Composition;
 using static Zenletia.JavaScript.AST.JSEmitExt;
 using static Miberia.AnsiSql.AST.SqlEmit;
-using static Miberia.Snow.OraToSnow.OraEmit;
 
 namespace Miberia.Snow.OraToSnow
 {

@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Transform;
 using Miberia.Ora.Loader;
 using Miberia.Ora.SymbolTable;
-using Miberia.AnsiSql.Properties;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common.Tasks;

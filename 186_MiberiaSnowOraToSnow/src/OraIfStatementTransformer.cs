@@ -10,9 +10,6 @@ using System.Collections.Generic;
 using static Zenletia.JavaScript.AST.JSEmitExt;
 using static Miberia.AnsiSql.AST.SqlEmit;
 using static Miberia.Snow.Common.NameManipulationUtils;
-using static Miberia.Snow.Common.InterpolationSystem;
-using static Miberia.Snow.Common.StringStatementUtils;
-using static Miberia.Snow.OraToSnow.OraEmit;
 using static Zenletia.Common.AST.OptionExt;
 
 

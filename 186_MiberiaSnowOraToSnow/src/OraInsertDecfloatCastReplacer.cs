@@ -4,7 +4,6 @@ using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Properties;
 using Miberia.Snow.OraToSnow.Utilities;
 
 namespace Miberia.Snow.OraToSnow

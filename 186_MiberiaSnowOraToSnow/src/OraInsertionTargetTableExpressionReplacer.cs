@@ -6,7 +6,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Properties;
 
 namespace Miberia.Snow.OraToSnow
 {

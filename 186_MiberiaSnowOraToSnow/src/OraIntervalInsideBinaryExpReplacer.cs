@@ -4,7 +4,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.Common.Visitors;
 
 namespace Miberia.Snow.OraToSnow;
 

@@ -7,7 +7,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.SqlSymbolTable;
 using SelveDor.Lineage;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Assessment;
@@ -16,6 +15,7 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Sql.Ast;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 namespace Miberia.Snow.OraToSnow
 {

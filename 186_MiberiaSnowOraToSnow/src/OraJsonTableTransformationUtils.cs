@@ -6,6 +6,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.AnsiToSnow.Interfaces;
+using LiteralValue = Miberia.AnsiSql.AST.LiteralValue;
 
 namespace Miberia.Snow.OraToSnow;
 

@@ -1,8 +1,6 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.Assessment.Utils;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.SqlUtils;
 using Miberia.Snow.OraToSnow.Utilities;
 using Miberia.Ora.Sql.Ast;
 

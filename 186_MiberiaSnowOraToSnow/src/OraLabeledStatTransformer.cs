@@ -1,11 +1,8 @@
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
 using Zenletia.Common.Tools;
-using JavaScriptKeyword = Miberia.Snow.Common.JSStatementKeyword;
 using Zenletia.Common.Tools.Composition;
 using Miberia.SnowFlake.Sql.Ast;
-using JSNames = Zenletia.JavaScript.AST.JSNames;
-using NodeNames = Miberia.AnsiSql.AST.NodeNames;
 using Zenletia.JavaScript.AST;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;

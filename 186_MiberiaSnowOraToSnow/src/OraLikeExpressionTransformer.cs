@@ -1,5 +1,4 @@
 using Miberia.Snow.Common;
-using LikeExpressionKey = Zenletia.Common.Tools.Composition.ExtensibleKey<Miberia.AnsiSql.AST.SqlLikeExpression, Miberia.Snow.OraToSnow.OraToJsContext>;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.JavaScript.AST;
 using Zenletia.Common.AST;

@@ -1,8 +1,6 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Transform;
-using Miberia.Ora.LoaderV2;
 using Miberia.Ora.SymbolTable;
-using Miberia.AnsiSql.Properties;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common.Tasks;

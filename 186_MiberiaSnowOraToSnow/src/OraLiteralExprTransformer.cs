@@ -1,5 +1,4 @@
 using Miberia.Snow.Common;
-using LiteralExprKey = Zenletia.Common.Tools.Composition.ExtensibleKey<Miberia.AnsiSql.AST.SqlLiteralExpr, Miberia.Snow.OraToSnow.OraToJsContext>;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;

@@ -3,12 +3,12 @@ using Miberia.Ora.Sql.Ast;
 using Miberia.Ora.SymbolTable;
 using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
-using DDLOraDelegateExKey = Zenletia.Common.Tools.Composition.ExtensibleKey<Miberia.Ora.Sql.Ast.OraPlVariableDeclaration, Miberia.Snow.OraToSnow.OraToJsContext>;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.JavaScript.AST;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenletia.Common.AST;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Snow.OraToSnow;
 

@@ -1,6 +1,5 @@
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using LoopKey = Zenletia.Common.Tools.Composition.ExtensibleKey<Miberia.AnsiSql.AST.SqlLoop, Miberia.Snow.OraToSnow.OraToJsContext>;
 using Zenletia.Common.Tools.Composition;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;

@@ -4,8 +4,6 @@ using Zenletia.Common.Tools.Composition;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using MemberAccessExprKey = Zenletia.Common.Tools.Composition.ExtensibleKey<Miberia.AnsiSql.AST.SqlMemberAccessExpr, Miberia.Snow.OraToSnow.OraToJsContext>;
-using NodeNames = Miberia.AnsiSql.AST.NodeNames;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.OraToSnow;

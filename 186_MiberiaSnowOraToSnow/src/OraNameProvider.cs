@@ -5,7 +5,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Snow.Common.SqlUtils;
 
 namespace Miberia.Snow.OraToSnow;
 

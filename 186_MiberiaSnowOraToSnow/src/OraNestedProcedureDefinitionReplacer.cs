@@ -6,7 +6,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.SqlSymbolTable;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.AnsiToSnow.Interfaces;
 using Miberia.Snow.AnsiToSnow.NestedProcedure;

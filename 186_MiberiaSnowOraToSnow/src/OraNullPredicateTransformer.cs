@@ -1,6 +1,5 @@
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using NullPredicateKey = Zenletia.Common.Tools.Composition.ExtensibleKey<Miberia.AnsiSql.AST.SqlNullPredicate, Miberia.Snow.OraToSnow.OraToJsContext>;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.JavaScript.AST;
 using Zenletia.Common.AST;

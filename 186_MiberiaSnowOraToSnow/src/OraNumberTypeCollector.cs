@@ -1,6 +1,5 @@
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;

@@ -47,16 +47,16 @@ namespace Miberia.Snow.OraToSnow
         /// </summary>
         public override Dictionary<string, TopLevelType> CustomObjectSummaryKeyMappings => new Dictionary<string, TopLevelType>
         {
-            { ProcedureInPackage, TopLevelType.ProceduresInPackage },
-            { FunctionInPackage, TopLevelType.FunctionsInPackage },
+            { ProcedureInPackage, TopLevelType.ProcedureInsidePackage },
+            { FunctionInPackage, TopLevelType.FunctionInsidePackage },
         };
 
         public override IEnumerable<TopLevelObjectTotal> TotalCategories
         {
             get
             {
-                yield return TopLevelObjectTotal.DdlObjects;
-                yield return TopLevelObjectTotal.Scripts;
+                // DdlObjects and Scripts (totals of another version) have no counterpart in TopLevelObjectTotal.
+                yield break;
             }
         }
 
@@ -68,21 +68,21 @@ namespace Miberia.Snow.OraToSnow
             get
             {
                 yield return new CustomTopLevelObject(
-                    TopLevelType.Tables,
+                    TopLevelType.Table,
                     "GlobalTemporaryTables",
-                    nameof(ITemporaryTable.ConversionRate)
+                    "ConversionRate"
                 );
 
                 yield return new CustomTopLevelObject(
-                    TopLevelType.Tables,
+                    TopLevelType.Table,
                     "PrivateTemporaryTables",
-                    nameof(ITemporaryTable.ConversionRate)
+                    "ConversionRate"
                 );
 
                 yield return new CustomTopLevelObject(
-                    TopLevelType.Tables,
+                    TopLevelType.Table,
                     "TablesWithCaseInsensitiveCollationColumns",
-                    nameof(ITablesWithCaseInsensitiveCollationColumns.OccurrenceRate)
+                    "OccurrenceRate"
                 );
             }
         }
@@ -167,12 +167,12 @@ namespace Miberia.Snow.OraToSnow
                 OraPlFunctionDefinition _
                     when reportContext.IsInsideProceduralObject => TopLevelType.Unknown, // Ignore inner declarations inside functions/procedures
 
-                OraPlFunctionDefinition _ => TopLevelType.FunctionsInPackage,
+                OraPlFunctionDefinition _ => TopLevelType.FunctionInsidePackage,
 
                 OraPlProcedureDefinition _
                     when reportContext.IsInsideProceduralObject => TopLevelType.Unknown, // Ignore inner declarations inside functions/procedures
 
-                OraPlProcedureDefinition _ => TopLevelType.ProceduresInPackage,
+                OraPlProcedureDefinition _ => TopLevelType.ProcedureInsidePackage,
 
                 _ => TopLevelType.Unknown
             };
@@ -184,24 +184,24 @@ namespace Miberia.Snow.OraToSnow
         /// </summary>
         public override Dictionary<string, TopLevelType> TopLevelObjectTypeNames { get; } = new Dictionary<string, TopLevelType>
         {
-            { "SqlCreateTable", TopLevelType.Tables},
-            { "SqlCreateView", TopLevelType.Views},
-            { "OraCreateSynonym", TopLevelType.Synonyms},
-            { "SqlCreateProcedure", TopLevelType.Procedures},
-            { "SqlCreateFunction", TopLevelType.Functions},
-            { "SqlSequenceGeneratorDefinition", TopLevelType.Sequences},
-            { "OraCreatePackage", TopLevelType.Packages},
-            { "OraCreatePackageBody", TopLevelType.PackageBodies},
-            { "OraCreateDatabaseLink", TopLevelType.CatalogLinks},
-            { "SqlCreateIndex", TopLevelType.TablesIndexReview},
-            { "OraCreateIndexStatement", TopLevelType.TablesIndexReview},
-            { "SqlCreateType", TopLevelType.UserDefinedTypes},
-            { "SqlCreateMaterializedView", TopLevelType.MaterialiedViews},
-            { "SqlCreateTrigger", TopLevelType.Triggers},
-            { "OraPlRecordTypeDefinition", TopLevelType.UserDefinedTypes},
-            { "OraPlConstantDeclaration", TopLevelType.Constants},
-            { "OraPlCursorDeclaration", TopLevelType.Cursors},
-            { "OraPlPragmaExceptionInit", TopLevelType.ExceptionInits},
+            { "SqlCreateTable", TopLevelType.Table},
+            { "SqlCreateView", TopLevelType.View},
+            { "OraCreateSynonym", TopLevelType.Synonym},
+            { "SqlCreateProcedure", TopLevelType.Procedure},
+            { "SqlCreateFunction", TopLevelType.Function},
+            { "SqlSequenceGeneratorDefinition", TopLevelType.Sequence},
+            { "OraCreatePackage", TopLevelType.Package},
+            { "OraCreatePackageBody", TopLevelType.PBody},
+            { "OraCreateDatabaseLink", TopLevelType.DbLink},
+            { "SqlCreateIndex", TopLevelType.Index},
+            { "OraCreateIndexStatement", TopLevelType.Index},
+            { "SqlCreateType", TopLevelType.Type},
+            { "SqlCreateMaterializedView", TopLevelType.MaterializedView},
+            { "SqlCreateTrigger", TopLevelType.Trigger},
+            { "OraPlRecordTypeDefinition", TopLevelType.Type},
+            { "OraPlConstantDeclaration", TopLevelType.Constant},
+            { "OraPlCursorDeclaration", TopLevelType.Cursor},
+            { "OraPlPragmaExceptionInit", TopLevelType.Pragma},
         };
 
         /// <summary>
@@ -210,20 +210,20 @@ namespace Miberia.Snow.OraToSnow
         /// </summary>
         public override Dictionary<string, TopLevelType> TopLevelQueryTypeNames { get; } = new Dictionary<string, TopLevelType>
         {
-            { "OraSelect", TopLevelType.FullSelects},
-            { "SqlSelect", TopLevelType.FullSelects},
-            { "SqlUpdateStatement", TopLevelType.UpdateStatements},
-            { "OraUpdateStatement", TopLevelType.UpdateStatements},
-            { "SqlDeleteStatement", TopLevelType.DeleteStatements},
-            { "OraDeleteStatement", TopLevelType.DeleteStatements},
-            { "SqlInsertStatement", TopLevelType.InsertIntoStatements},
-            { "OraMergeStatement", TopLevelType.MergeStatements},
-            { "OraAlterTableStatement", TopLevelType.AlterTableStatements},
-            { "OraAlterSessionStatement", TopLevelType.AlterSessionStatements},
-            { "SqlCall", TopLevelType.Calls},
-            { "SqlDropTableStatement", TopLevelType.DropTableStatements},
-            { "SqlTruncateTableStatement", TopLevelType.TruncateTableStatements},
-            { "SqlSetOperation", TopLevelType.FullSelects},
+            { "OraSelect", TopLevelType.Select},
+            { "SqlSelect", TopLevelType.Select},
+            { "SqlUpdateStatement", TopLevelType.Update},
+            { "OraUpdateStatement", TopLevelType.Update},
+            { "SqlDeleteStatement", TopLevelType.Delete},
+            { "OraDeleteStatement", TopLevelType.Delete},
+            { "SqlInsertStatement", TopLevelType.Insert},
+            { "OraMergeStatement", TopLevelType.Merge},
+            { "OraAlterTableStatement", TopLevelType.AlterTable},
+            { "OraAlterSessionStatement", TopLevelType.AlterSession},
+            { "SqlCall", TopLevelType.Call},
+            { "SqlDropTableStatement", TopLevelType.Drop},
+            { "SqlTruncateTableStatement", TopLevelType.Truncate},
+            { "SqlSetOperation", TopLevelType.Select},
         };
 
         public override Dictionary<string, ScriptCommandType> ScriptCommandTypeNames { get; } = new Dictionary<string, ScriptCommandType>
@@ -233,7 +233,7 @@ namespace Miberia.Snow.OraToSnow
             { "OrasArchiveLog", ScriptCommandType.ArchiveLog},
             { "OrasAttribute", ScriptCommandType.Attribute},
             { "OrasBreak", ScriptCommandType.Break},
-            { "OrasBtitle", ScriptCommandType.BTitle},
+            { "OrasBtitle", ScriptCommandType.Btitle},
             { "OrasChange", ScriptCommandType.Change},
             { "OrasClear", ScriptCommandType.Clear},
             { "OrasColumn", ScriptCommandType.Column},

@@ -15,6 +15,7 @@ using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.SnowFlake.Script.Ast;
 using SnowFlake.Common.Script.Ast;
+using LanguageName = Miberia.SnowFlake.Sql.Ast.LanguageName;
 
 namespace Miberia.Snow.OraToSnow
 {

@@ -4,6 +4,7 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using System.ComponentModel.Composition;
+using Miberia.AnsiSql.AST;
 
 namespace Miberia.Snow.OraToSnow
 {

@@ -1,6 +1,6 @@
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common.PreConversionAssessment;
+using Zenletia.Common.AST;
 
 namespace Miberia.Snow.OraToSnow;
 

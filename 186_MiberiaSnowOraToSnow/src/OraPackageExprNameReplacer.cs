@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.JavaScript.AST;
-using Miberia.Assessment.AssessmentMode.Extensions;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable;
@@ -17,8 +16,8 @@ using Miberia.Snow.Common.ProceduralScope;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
 using Miberia.Snow.OraToSnow.OraPackages.TypeHoisting;
+using Miberia.Ora.SymbolTable.Interfaces;
 
-using static Miberia.AnsiSql.SymbolTable.Scopes.SqlSymbolTableExt;
 
 namespace Miberia.Snow.OraToSnow
 {

@@ -6,7 +6,6 @@ using Miberia.Ora.Sql.Ast;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.OraToSnow.Helpers;
 
 namespace Miberia.Snow.OraToSnow
 {

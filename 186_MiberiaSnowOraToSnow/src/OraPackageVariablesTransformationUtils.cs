@@ -12,6 +12,7 @@ using Miberia.SnowFlake.Sql.Ast;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Snow.OraToSnow;
 

@@ -7,6 +7,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Ora.Sql.Ast;
+using LiteralValue = Miberia.AnsiSql.AST.LiteralValue;
 
 namespace Miberia.Snow.OraToSnow
 {

@@ -7,7 +7,6 @@ using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.SqlSymbolTable;
 
 namespace Miberia.Snow.OraToSnow;
 

@@ -1,11 +1,8 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
-using Zenletia.Common.Tools.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Identifier;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.Sql.Parser.Parsers.DML;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using System.ComponentModel.Composition;

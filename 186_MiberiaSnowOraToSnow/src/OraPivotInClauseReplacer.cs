@@ -3,7 +3,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.Sql.Parser.Parsers.DML;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using System.Collections.Generic;

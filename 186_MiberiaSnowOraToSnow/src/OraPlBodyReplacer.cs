@@ -11,7 +11,6 @@ using Miberia.Snow.Issues;
 using Zenletia.Common.Tools.Composition;
 using System.ComponentModel.Composition;
 using Miberia.SnowFlake.Script.Ast;
-using Miberia.Snow.OraToSnow.OracleFeatures;
 using Miberia.SnowFlake.Sql.Ast;
 
 namespace Miberia.Snow.OraToSnow

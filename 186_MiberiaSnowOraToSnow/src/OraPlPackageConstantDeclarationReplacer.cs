@@ -5,7 +5,6 @@ using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
 using Miberia.SnowFlake.Sql.Ast;
-using Miberia.Ora.Sql.Ast.Transformation;
 using Miberia.Snow.Common;
 using Zenletia.Common.Tools.Composition;
 

@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.Sql.Ast.Transformation;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.ProceduralScope;
 using Zenletia.Common.Tools.Composition;

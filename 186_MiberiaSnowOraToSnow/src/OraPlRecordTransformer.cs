@@ -2,12 +2,12 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.SymbolTable;
 using Miberia.Snow.Common;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Snow.OraToSnow
 {

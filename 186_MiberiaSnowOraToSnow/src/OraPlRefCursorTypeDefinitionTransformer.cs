@@ -4,7 +4,6 @@ using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.Sql.SymbolTable;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Delegates;
 using System.ComponentModel.Composition;

@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Transform;
 using Miberia.Ora.SymbolTable;
-using Miberia.AnsiSql.Properties;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;

@@ -3,7 +3,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.AnsiSql.SymbolTable.Types;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Ora.SymbolTable;
 using Miberia.Snow.Common;
@@ -75,7 +74,7 @@ namespace Miberia.Snow.OraToSnow
         /// </summary>
         private System.Collections.Generic.HashSet<string> topLevelRoutineNames;
 
-        internal System.Collections.Generic.Stack<OraSelectBody> CurrentSelect { get; set; } = new();
+        public System.Collections.Generic.Stack<OraSelectBody> CurrentSelect { get; set; } = new();
 
         /// <summary>Lazy union of <see cref="OraTopLevelRoutineNames.TryRead"/> for this parse file.</summary>
         public System.Collections.Generic.HashSet<string> TopLevelRoutineNames =>

@@ -2,13 +2,11 @@ using System.Collections.Concurrent;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Transform;
-using Zenletia.Common.Tools.Visitor;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Tasks;
 using Miberia.Snow.Common.Utils.Graph;
-using Miberia.AnsiSql.Properties;
 
 namespace Miberia.Snow.OraToSnow
 {

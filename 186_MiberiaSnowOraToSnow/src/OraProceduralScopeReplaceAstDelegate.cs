@@ -1,6 +1,4 @@
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.SqlSymbolTable;
-using Miberia.Ora.SqlSymbolTable.Impl;
 using System.ComponentModel.Composition;
 using Miberia.Snow.Assessment;
 using Zenletia.Common.AST;
@@ -12,14 +10,9 @@ using Miberia.Snow.Issues;
 using Miberia.Snow.Constants;
 using System;
 using Zenletia.JavaScript.AST;
-using Miberia.Snow.Common.ItemObjects.Symbols;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable;
-using Miberia.Snow.Common.ItemObjects;
-using ItemSymbol = Miberia.Snow.Common.ItemObjects.Symbols;
 using System.Collections.Generic;
-using Miberia.Ora.Sql.Ast.clauses;
-using Miberia.Snow.Common.Extensions;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Miberia.Snow.OraToSnow

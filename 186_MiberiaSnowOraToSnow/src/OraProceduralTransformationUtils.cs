@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zenletia.Common.AST;
-using Miberia.Ora.SqlSymbolTable;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Issues;
 using Miberia.Snow.Common;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.AnsiSql.AST;
+using LanguageName = Miberia.SnowFlake.Sql.Ast.LanguageName;
 
 namespace Miberia.Snow.OraToSnow
 {
@@ -178,7 +178,7 @@ namespace Miberia.Snow.OraToSnow
             SqlRoutineBody procedureBody,
             OraToSnowContext ctx,
             SfCommentClause commentClause = null,
-            LanguageName language = LanguageName.JAVASCRIPT)
+            LanguageName language = LanguageName.Javascript)
         {
             SfEmit sf = SfEmit.Instance;
             SqlEmit sql = SqlEmit.Instance;

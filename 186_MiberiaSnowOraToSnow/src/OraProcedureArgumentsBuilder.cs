@@ -11,6 +11,7 @@ using Miberia.Ora.Sql.Ast;
 using Miberia.Ora.SymbolTable;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
+using LiteralValue = Miberia.AnsiSql.AST.LiteralValue;
 
 namespace Miberia.Snow.OraToSnow
 {

@@ -5,11 +5,10 @@ using Miberia.Snow.Common;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Zenletia.Common.Tools.Transform;
 using Zenletia.Common.Tools.Composition;
-using Miberia.Ora.SqlSymbols;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Ora.SymbolTable;
-using Miberia.Snow.Common.Decorations;
+using static Miberia.Snow.Common.Decorations;
 using Miberia.Snow.Constants;
 
 namespace Miberia.Snow.OraToSnow;

@@ -9,7 +9,7 @@ using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable.Interfaces;
 using Zenletia.JavaScript.AST;
 using Zenletia.Common.AST;
-using Miberia.Snow.Common.Decorations;
+using static Miberia.Snow.Common.Decorations;
 using System.Collections.Immutable;
 
 namespace Miberia.Snow.OraToSnow;

@@ -10,7 +10,6 @@ using PriorityLevel = Miberia.Snow.Common.PriorityLevel;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools;
 using Miberia.SnowFlake.Script.Ast;
-using Miberia.Ora.Sql.Ast.clauses;
 
 namespace Miberia.Snow.OraToSnow
 {

@@ -9,7 +9,6 @@ using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Contexts;
 using Miberia.Snow.Common.Delegates;
-using Miberia.Snow.OraToSnow.Helpers;
 using Compound = Zenletia.Common.AST.Compound;
 
 namespace Miberia.Snow.OraToSnow;

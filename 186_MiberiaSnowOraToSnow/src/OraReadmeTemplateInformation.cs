@@ -1,5 +1,4 @@
 using System.ComponentModel.Composition;
-using ScaiState;
 using Miberia.Snow.Assessment.Interfaces;
 using Miberia.Snow.Assessment;
 

@@ -11,6 +11,7 @@ using Miberia.Ora.Sql.Ast;
 using Miberia.Ora.SymbolTable;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Delegates;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Snow.OraToSnow;
 

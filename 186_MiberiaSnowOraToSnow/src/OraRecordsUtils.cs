@@ -8,6 +8,7 @@ using Miberia.Ora.SymbolTable;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.OraToSnow.Utilities;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Snow.OraToSnow;
 

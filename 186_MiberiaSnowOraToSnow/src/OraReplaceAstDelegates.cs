@@ -8,7 +8,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable;
-using Miberia.Ora.SqlSymbolTable;
 using Miberia.Snow.Common;
 using PriorityLevel = Miberia.Snow.Common.PriorityLevel;
 using Zenletia.Common.Tools;
@@ -18,7 +17,6 @@ using Miberia.Ora.Sql.Ast;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable;
-using Miberia.Ora.SqlSymbolTable;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.Common;
 using System.ComponentModel.Composition;
@@ -64,19 +62,4 @@ namespace Miberia.Snow.OraToSnow
             => Sql.HostParameterName(Sql.SingleNameExpr(localCtx.VariableName));
     }
 
-    #region Utils
-
-    /// <summary>
-    /// Per-node state passed from IsApplicable to NewNode.
-    /// </summary>
-    public class OraSeqCurrvalCaptureLocalContext
-    {
-        /// <summary>
-        /// The host variable name to use as the storage of the
-        /// nextval for use in currval expressions.
-        /// </summary>
-        public string VariableName { get; set; }
-    }
-
-    #endregion
 }

@@ -1,23 +1,10 @@
 using Miberia.Ora.Sql.Ast;
 using Miberia.AnsiSql.SymbolTable;
 using Zenletia.Common.Tools;
-using Miberia.Ora.Sql.Ast.datatypes;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using ScaiState;
 using Zenletia.Common.AST;
-using Miberia.AnsiSql.AST.datatypes;
 using Miberia.AnsiSql.AST;
-using Miberia.Ora.SqlSymbolTable;
-using Miberia.Ora.SqlSymbolTable.ObjectTypes;
-using Miberia.Ora.SqlSymbolTable.Symbols;
 using Miberia.Snow.Common;
-using Miberia.AnsiSql.SymbolTable.Impl.ObjectTypes;
-using Miberia.SnowFlake.SqlSymbolTable.ObjectTypes;
-using Miberia.Common.SymbolTable.ObjectTypes;
-using Miberia.Common.SymbolTable.Symbols;
-using OraDatatypes = Miberia.Ora.SqlSymbolTable.Impl.ObjectTypes.Datatypes;
-using OraRecordTypes = Miberia.Ora.SqlSymbolTable.Impl.ObjectTypes.RecordTypes;
-using OraSymbols = Miberia.Ora.SqlSymbolTable.Impl.Symbols;
 using Miberia.SnowFlake.SqlSymbolTable;
 using Zenletia.Matchine.Runtime;
 using Miberia.Common.SymbolTable;
@@ -26,8 +13,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Numerics;
 using Zenletia.Common.Tools.Composition;
 using System.ComponentModel.Composition;
-using Miberia.Snow.OraToSnow.Symbols;
-using Miberia.Common.SymbolTable.TypeSystem;
 using PriorityLevel = Miberia.Snow.Common.PriorityLevel;
 
 namespace Miberia.Snow.OraToSnow

@@ -1,4 +1,3 @@
-using Miberia.Ora.Sql.Ast.clauses;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
 using Miberia.SnowFlake.Sql.Ast;
@@ -8,8 +7,6 @@ using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
 using PriorityLevel = Miberia.Snow.Common.PriorityLevel;
 using Miberia.Snow.Issues;
-using Miberia.Snow.Constants.Formatting;
-using Miberia.Snow.Constants.Patterns;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 

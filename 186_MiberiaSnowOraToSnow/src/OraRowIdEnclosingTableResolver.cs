@@ -5,7 +5,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.Sql.VisitorPlus;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Utils;
 

@@ -3,7 +3,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.Sql.VisitorPlus;
 using Miberia.Snow.Common;
 
 namespace Miberia.Snow.OraToSnow

@@ -8,7 +8,6 @@ using Miberia.Snow.Constants;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using static Miberia.Ora.SymbolTable.Formatter;
 
 namespace Miberia.Snow.OraToSnow
 {

@@ -4,7 +4,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Issues;
-using static Miberia.Ora.SymbolTable.Formatter;
 
 namespace Miberia.Snow.OraToSnow
 {

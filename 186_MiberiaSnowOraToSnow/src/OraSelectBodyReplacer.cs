@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
@@ -7,7 +6,6 @@ using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.SqlSymbolTable;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
@@ -19,6 +17,7 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Text.RegularExpressions;
 using Miberia.Snow.Common.Utils;
+using LiteralValue = Miberia.AnsiSql.AST.LiteralValue;
 
 
 namespace Miberia.Snow.OraToSnow

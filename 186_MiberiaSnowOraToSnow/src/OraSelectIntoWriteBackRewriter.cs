@@ -1,9 +1,6 @@
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.SqlSymbolTable;
-using Miberia.Ora.SqlSymbolTable.Resolution;
-using Miberia.Ora.SqlSymbolTable.Symbols;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;

@@ -1,7 +1,4 @@
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.SqlSymbolTable;
-using Miberia.Ora.SqlSymbolTable.Extensions;
-using Miberia.Ora.SqlSymbolTable.Resolution;
 using Miberia.Snow.Common;
 using System;
 using System.Collections.Generic;

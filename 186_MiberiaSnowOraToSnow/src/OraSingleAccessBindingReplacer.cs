@@ -1,13 +1,11 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.Ora.SqlSymbolTable;
 using Miberia.Ora.SymbolTable;
 using Miberia.Snow.Common;
 using Miberia.SnowFlake.Sql.Ast;

@@ -1,7 +1,5 @@
-using Zenletia.Common.Runtime;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Common.AST;
 using Miberia.Snow.Common;
 using SnowFlake.Common.Script;
 using SnowFlake.Common.Script.Ast;

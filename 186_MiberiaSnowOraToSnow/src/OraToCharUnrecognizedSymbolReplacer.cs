@@ -6,7 +6,6 @@ using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Properties;
 using Miberia.Snow.Issues;
 using Miberia.Snow.OraToSnow.Utilities;
 using Miberia.Common.SymbolTable.Interfaces;

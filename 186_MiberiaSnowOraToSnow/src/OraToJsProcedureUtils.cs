@@ -5,7 +5,7 @@ using Zenletia.JavaScript.AST;
 using Miberia.Snow.Common;
 using System;
 using System.Collections.Generic;
-using static TransformToJsHelper;
+using static Miberia.Snow.Common.TransformToJsHelper;
 
 /// <summary>
 /// Utility methods for procedure-oriented JS generation (in the form of tacked on 

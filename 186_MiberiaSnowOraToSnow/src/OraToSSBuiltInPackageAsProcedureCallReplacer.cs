@@ -10,6 +10,7 @@ using Miberia.SnowFlake.Sql.Ast;
 using System.ComponentModel.Composition;
 using System.Linq;
 using System;
+using Miberia.Snow.OraToSnow;
 
 namespace Miberia.Snow.OraToSnow
 {

@@ -7,12 +7,12 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.SqlSymbolTable;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.ProceduralScope;
 using Miberia.Snow.Constants;
 using Miberia.Snow.OraToSnow.PreProcessRules;
 using Miberia.SnowFlake.Sql.Ast;
+using Miberia.Snow.OraToSnow;
 
 namespace Miberia.Snow.OraToSnow {
 

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
@@ -10,6 +9,7 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.Snow.OraToSnow.PreProcessRules;
 using System.ComponentModel.Composition;
+using LiteralValue = Miberia.AnsiSql.AST.LiteralValue;
 
 namespace Miberia.Snow.OraToSnow
 {

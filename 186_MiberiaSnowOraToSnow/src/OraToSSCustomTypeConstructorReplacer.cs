@@ -1,12 +1,10 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.SqlSymbolTable;
 using Miberia.Ora.SymbolTable;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
@@ -15,7 +13,9 @@ using Miberia.Snow.OraToSnow.Utilities;
 using Miberia.SnowFlake.Sql.Ast;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
+using LiteralValue = Miberia.AnsiSql.AST.LiteralValue;
 using static Miberia.Snow.Common.NodeCommentsUtils;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Snow.OraToSnow
 {

@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Ora.SqlSymbolTable.OraName;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;

@@ -3,6 +3,7 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
+using Miberia.Snow.OraToSnow;
 
 namespace Miberia.Snow.OraToSnow;
 

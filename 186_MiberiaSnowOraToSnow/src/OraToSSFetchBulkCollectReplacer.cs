@@ -3,9 +3,7 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.CodeSlicing;
 using Zenletia.Common.Tools.Composition;
-using Miberia.AnsiOraSql.Transform;
 using Miberia.Snow.Common;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
@@ -14,10 +12,10 @@ using Miberia.Ora.Sql.Ast;
 using Miberia.Ora.SymbolTable;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.AnsiToSnow;
-using Miberia.Snow.AnsiToSnow.Udfs;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
 using Miberia.Snow.OraToSnow;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Snow.OraToSnow
 {

@@ -1,9 +1,7 @@
 using System.ComponentModel.Composition;
 using System.Linq;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.CodeSlicing;
 using Zenletia.Common.Tools.Composition;
-using Miberia.AnsiOraSql.Transform;
 using Miberia.Snow.Common;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
@@ -11,7 +9,6 @@ using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Ora.Sql;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Assessment;
-using Miberia.Snow.AnsiToSnow.Udfs;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
 using Miberia.Snow.OraToSnow;

@@ -1,15 +1,12 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.CodeSlicing;
 using Zenletia.Common.Tools.Composition;
-using Miberia.AnsiOraSql.Transform;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Ora.Sql;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Constants;
-using Miberia.Snow.AnsiToSnow.Udfs;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Model;
 

@@ -5,6 +5,7 @@ using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.DynamicSql.Tree;
 using System.ComponentModel.Composition;
+using Miberia.Snow.OraToSnow;
 
 namespace Miberia.Snow.OraToSnow;
 

@@ -15,6 +15,7 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.OraToSnow.BuiltInPackages;
 using Miberia.Snow.Common.Utils;
 using Miberia.SnowFlake.Sql.Ast;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Snow.OraToSnow
 {

@@ -19,6 +19,8 @@ namespace Miberia.Snow.OraToSnow
     using Miberia.Snow.Common;
     using Miberia.Snow.Issues;
     using Miberia.SnowFlake.Sql.Ast;
+    using LiteralValue = Miberia.AnsiSql.AST.LiteralValue;
+    using Miberia.Ora.SymbolTable.Interfaces;
 
     [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
     public class OraToSSMergeInsertRecordBodyReplacer : OraToSSSingleReplaceAstDelegate<OraMergeInsertRecordBody, SqlMergeInsertValuesBody, OraToSnowContext>

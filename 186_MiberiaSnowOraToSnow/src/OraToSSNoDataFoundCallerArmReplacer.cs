@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.ParserForAST;
 using Miberia.Snow.Common;
 using System.ComponentModel.Composition;
 using System.Linq;

@@ -1,12 +1,10 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.Assessment.AssessmentMode;
-using Miberia.Ora.Script.ParserForAST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
 using System.ComponentModel.Composition;
-using SnowflakeAstFactory = Miberia.SnowFlake.Script.ParserForAST.AstFactory;
 
 namespace Miberia.Snow.OraToSnow
 {

@@ -3,14 +3,11 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.Script.ParserForAST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.DynamicSql.Markers;
-using Miberia.SnowFlake.Script.ParserForAST;
 using Miberia.SnowFlake.Sql.Ast;
 using System.ComponentModel.Composition;
 using Miberia.Snow.Constants;
-using SnowflakeAstFactory = Miberia.SnowFlake.Script.ParserForAST.AstFactory;
 
 namespace Miberia.Snow.OraToSnow
 {

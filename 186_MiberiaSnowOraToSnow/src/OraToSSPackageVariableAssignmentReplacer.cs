@@ -1,11 +1,9 @@
 using System.ComponentModel.Composition;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
-using Miberia.Snow.OraToSnow.Extensions;
 using Miberia.Snow.OraToSnow.Utilities.Interfaces;
 using SnScript = Miberia.SnowFlake.Script.Ast;
 

@@ -18,7 +18,6 @@ using Miberia.Snow.Issues;
 using Miberia.Snow.Constants;
 using Miberia.SnowFlake.Script.Ast;
 using Miberia.Snow.AnsiToSnow.Interfaces;
-using Miberia.Snow.Assessment.Tools;
 using Miberia.Snow.OraToSnow.Utilities.Interfaces;
 using System.Collections.Generic;
 using System.Linq;

@@ -10,7 +10,6 @@ using System.Linq;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Common;
 using System.ComponentModel.Composition;
-using Zenletia.Common.CoreAST;
 using Miberia.Snow.OraToSnow.Utilities.Interfaces;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 

@@ -9,7 +9,6 @@ using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.OraToSnow.OraPackages.TypeHoisting;
 using Miberia.Snow.OraToSnow.Utilities;
-using Miberia.SnowFlake.Common.Script.Ast;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;

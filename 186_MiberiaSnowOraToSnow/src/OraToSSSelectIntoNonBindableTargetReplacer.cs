@@ -11,6 +11,7 @@ using Miberia.Snow.Common.ProceduralScope;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Sql.Ast;
+using LiteralValue = Miberia.AnsiSql.AST.LiteralValue;
 
 namespace Miberia.Snow.OraToSnow
 {

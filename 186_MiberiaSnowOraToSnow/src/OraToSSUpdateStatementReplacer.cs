@@ -7,7 +7,6 @@ using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Ora.SymbolTable;
-using Miberia.Ora.SqlSymbolTable.TypeResolvers;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.ProceduralScope;
 using Miberia.Snow.Constants;
@@ -15,6 +14,7 @@ using Miberia.Snow.Issues;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Snow.OraToSnow
 {

@@ -22,12 +22,12 @@ namespace Miberia.Snow.OraToSnow{
     public class OraToSSVariableDeclarationReplacer : OraToSSSingleReplaceAstDelegate<OraPlVariableDeclaration, ISqlDeclarationItem, OraToSnowContext>
     {
         private readonly OraConversionService conversionService;
-        private readonly Utils.RowIdLocatorTablesRegistry rowIdLocatorTablesRegistry;
+        private readonly Common.Utils.RowIdLocatorTablesRegistry rowIdLocatorTablesRegistry;
 
         [ImportingConstructor]
         public OraToSSVariableDeclarationReplacer(
             OraConversionService conversionService,
-            Utils.RowIdLocatorTablesRegistry rowIdLocatorTablesRegistry)
+            Common.Utils.RowIdLocatorTablesRegistry rowIdLocatorTablesRegistry)
         {
             this.conversionService = conversionService;
             this.rowIdLocatorTablesRegistry = rowIdLocatorTablesRegistry;

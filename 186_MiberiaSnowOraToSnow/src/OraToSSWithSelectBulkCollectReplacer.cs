@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
-using Artinsoft.Matchine.Runtime;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;

@@ -5,9 +5,7 @@ using Miberia.Assessment.AssessmentMode.Interfaces;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.Assessment.AssessmentMode.Interfaces.Common;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.SqlSymbolTable;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.ProceduralScope;
 using Miberia.Snow.Constants;
@@ -287,8 +285,8 @@ namespace Miberia.Snow.OraToSnow
             // functions, and procedures or functions sent to Snowscript.
             return IsAnonymousBlock()
                 || IsInsidePackageOwnerLookupFunction
-                || ProceduralContext.To(ProceduralObjectKind.Procedure, TargetLanguages.Snowscript)
-                || ProceduralContext.To(ProceduralObjectKind.Function, TargetLanguages.Snowscript);
+                || ProceduralContext.To(ProceduralObjectKind.Procedure, TargetLanguages.SnowScript)
+                || ProceduralContext.To(ProceduralObjectKind.Function, TargetLanguages.SnowScript);
         }
     }
 }

@@ -6,7 +6,6 @@ using Zenletia.Common.Tools.Transform;
 using Zenletia.Common.Visitor;
 using Microsoft.Extensions.Logging;
 using Miberia.Ora.SymbolTable;
-using Miberia.AnsiSql.Properties;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
@@ -48,7 +47,7 @@ namespace Miberia.Snow.OraToSnow
             // Sets a global switch on the shared type solver, so the option applies to every file
             // converted after this point.
             OraTypeSolver.Instance.DisableDateAsTimestamp = conversionService.DisableDateAsTimestamp;
-            return new OraToSnowContext(EwiCalculator, LocationService)
+            return new OraToSnowContext(EwiCalculator, LocationService, null)
             {
                 CurrentSelect = new Stack<Ora.Sql.Ast.OraSelectBody>(),
                 ShouldTransformSynonyms = !conversionService.DisableSynonym,
@@ -86,7 +85,7 @@ namespace Miberia.Snow.OraToSnow
 
                 // A source without a root counts as a success and skips Transform, but
                 // back-propagation and EWI reporting still run.
-                var result = source.Root == null || Transform(source, ref builder, ref trace, lineOffset, columnOffset, cellId);
+                var result = source.Root == null || Transform(source, ref builder, out trace, lineOffset, columnOffset, cellId);
                 result |= RunDynamicSqlBackPropagation(ref builder, trace);
 
                 IAst beforeReportSnapshot = null;

@@ -1,4 +1,3 @@
-using Zenletia.Common.Runtime;
 using Zenletia.Common.Tools.Composition;
 using Miberia.Snow.Common;
 using SnowFlake.Common.Script;

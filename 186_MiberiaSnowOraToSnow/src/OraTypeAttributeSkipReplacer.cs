@@ -2,7 +2,7 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Decorations;
+using static Miberia.Snow.Common.Decorations;
 
 namespace Miberia.Snow.OraToSnow;
 

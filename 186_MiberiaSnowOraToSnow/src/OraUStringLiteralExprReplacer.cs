@@ -7,6 +7,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
+using LiteralValue = Miberia.AnsiSql.AST.LiteralValue;
 
 namespace Miberia.Snow.OraToSnow
 {

@@ -1,27 +1,22 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Matchine.Runtime;
-using Zenletia.Matchine.Runtime.Contracts.Data;
-using Zenletia.Matchine.Runtime.Data;
-using Zenletia.Matchine.Runtime.Data.Algorithms;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Common.Contracts;
 using Miberia.Ora.Script.Ast;
-using Miberia.Ora.SqlSymbolTable;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
 using Miberia.SnowFlake.Script.Ast;
-using ScaiState;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Text.Json;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 namespace Miberia.Snow.OraToSnow
 {

@@ -1,13 +1,10 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Transform;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.Common.SymbolTable.ErrorsWarnings;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.SqlSymbolTable;
 using Miberia.SnowFlake.Script.Ast;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.Assessment;
@@ -15,6 +12,7 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
+using LanguageName = Miberia.SnowFlake.Sql.Ast.LanguageName;
 
 namespace Miberia.Snow.OraToSnow;
 

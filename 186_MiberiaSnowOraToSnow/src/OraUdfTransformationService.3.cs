@@ -1,22 +1,18 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.BasicStatementTypes;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.AnsiSql.TableExpression;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.SqlSymbolTable.Pl;
 using Miberia.Snow.AnsiToSnow.Interfaces;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.Snow.OraToSnow.OraPackages.TypeHoisting;
-using Miberia.Snow.OraToSnow.OraUtils;
 using Miberia.SnowFlake.Sql.Ast;
+using LanguageName = Miberia.SnowFlake.Sql.Ast.LanguageName;
 
 namespace Miberia.Snow.OraToSnow;
 

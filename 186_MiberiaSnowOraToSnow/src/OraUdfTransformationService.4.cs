@@ -8,6 +8,7 @@ using Miberia.Ora.Sql.Ast;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.OraToSnow.DataTypes;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 namespace Miberia.Snow.OraToSnow
 {

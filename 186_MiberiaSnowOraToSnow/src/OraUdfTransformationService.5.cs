@@ -17,6 +17,8 @@ using Miberia.Snow.Issues;
 using Miberia.Snow.OraToSnow.DataTypes;
 using Miberia.Snow.OraToSnow.OraPackages.TypeHoisting;
 using Miberia.SnowFlake.Sql.Ast;
+using LanguageName = Miberia.SnowFlake.Sql.Ast.LanguageName;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 namespace Miberia.Snow.OraToSnow;
 

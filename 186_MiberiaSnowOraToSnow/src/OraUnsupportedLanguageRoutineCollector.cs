@@ -1,5 +1,5 @@
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common.AST;
 
 namespace Miberia.Snow.OraToSnow;
 

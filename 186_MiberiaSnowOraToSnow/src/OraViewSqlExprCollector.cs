@@ -1,4 +1,3 @@
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Snow.OraToSnow;

@@ -1,5 +1,4 @@
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.Sql.Parser;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using System;

@@ -1,8 +1,6 @@
 using Miberia.Snow.Common;
 using Zenletia.Common.AST;
 using System.Collections.Generic;
-using Miberia.AnsiSql.AST.String;
-using Miberia.AnsiSql.AST.Identifier;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 
 namespace Miberia.Snow.OraToSnow

@@ -47,11 +47,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 					// An optional value matches only when its presence agrees with the pattern. A
 					// present value needs a specified matcher, and an absent value needs an
 					// unspecified one. Any other pairing fails.
-					if (CurrentCompound.DataType != null && DataTypePropMatcher.Specified)
+					if (CurrentCompound.DataType.HasValue && DataTypePropMatcher.Specified)
 					{
 						localResult = DataTypePropMatcher.Matcher.MatchCompound(CurrentCompound.DataType.Value);
 					}
-					else if (CurrentCompound.DataType == null && !DataTypePropMatcher.Specified)
+					else if (!CurrentCompound.DataType.HasValue && !DataTypePropMatcher.Specified)
 					{
 						// Both absent: success with no bindings of its own.
 						localResult = new MatchResult(true);
@@ -67,11 +67,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 						return localResult;
 					}
 					PartialResult = PartialResult.Combine(localResult);
-					if (CurrentCompound.EventName != null && EventNamePropMatcher.Specified)
+					if (CurrentCompound.EventName.HasValue && EventNamePropMatcher.Specified)
 					{
 						localResult = EventNamePropMatcher.Matcher.MatchCompound(CurrentCompound.EventName.Value);
 					}
-					else if (CurrentCompound.EventName == null && !EventNamePropMatcher.Specified)
+					else if (!CurrentCompound.EventName.HasValue && !EventNamePropMatcher.Specified)
 					{
 						localResult = new MatchResult(true);
 					}
@@ -114,11 +114,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 							{
 								IEnumerable<IMatchResult> iterator3;
 								partialResult = res_3;
-								if (CurrentCompound.DataType != null && DataTypePropMatcher.Specified)
+								if (CurrentCompound.DataType.HasValue && DataTypePropMatcher.Specified)
 								{
 									iterator3 = DataTypePropMatcher.Matcher.MultiMatchCompound(CurrentCompound.DataType.Value, partialResult, ctxt);
 								}
-								else if (CurrentCompound.DataType == null && !DataTypePropMatcher.Specified)
+								else if (!CurrentCompound.DataType.HasValue && !DataTypePropMatcher.Specified)
 								{
 									// Absent value and unspecified pattern pass the incoming
 									// result through unchanged, keeping the bindings made so far.
@@ -129,11 +129,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 								{
 									IEnumerable<IMatchResult> iterator4;
 									partialResult = res_4;
-									if (CurrentCompound.EventName != null && EventNamePropMatcher.Specified)
+									if (CurrentCompound.EventName.HasValue && EventNamePropMatcher.Specified)
 									{
 										iterator4 = EventNamePropMatcher.Matcher.MultiMatchCompound(CurrentCompound.EventName.Value, partialResult, ctxt);
 									}
-									else if (CurrentCompound.EventName == null && !EventNamePropMatcher.Specified)
+									else if (!CurrentCompound.EventName.HasValue && !EventNamePropMatcher.Specified)
 									{
 										iterator4 = MatchResult.SingleElementSequence(partialResult);
 									}
@@ -240,11 +240,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 					PartialResult = PartialResult.Combine(localResult);
 					// The optional DataType follows the same rule as elsewhere: the value's
 					// presence must equal the matcher's Specified flag.
-					if (CurrentCompound.DataType != null && DataTypePropMatcher.Specified)
+					if (CurrentCompound.DataType.HasValue && DataTypePropMatcher.Specified)
 					{
 						localResult = DataTypePropMatcher.Matcher.MatchCompound(CurrentCompound.DataType.Value);
 					}
-					else if (CurrentCompound.DataType == null && !DataTypePropMatcher.Specified)
+					else if (!CurrentCompound.DataType.HasValue && !DataTypePropMatcher.Specified)
 					{
 						localResult = new MatchResult(true);
 					}
@@ -282,11 +282,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 						{
 							IEnumerable<IMatchResult> iterator3;
 							partialResult = res_2;
-							if (CurrentCompound.DataType != null && DataTypePropMatcher.Specified)
+							if (CurrentCompound.DataType.HasValue && DataTypePropMatcher.Specified)
 							{
 								iterator3 = DataTypePropMatcher.Matcher.MultiMatchCompound(CurrentCompound.DataType.Value, partialResult, ctxt);
 							}
-							else if (CurrentCompound.DataType == null && !DataTypePropMatcher.Specified)
+							else if (!CurrentCompound.DataType.HasValue && !DataTypePropMatcher.Specified)
 							{
 								iterator3 = MatchResult.SingleElementSequence(partialResult);
 							}
@@ -416,11 +416,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 					// Present/absent agreement is required for each optional property. A null
 					// value with a specified matcher fails here rather than passing null into the
 					// inner matcher.
-					if (CurrentCompound.Name != null && NamePropMatcher.Specified)
+					if (CurrentCompound.Name.HasValue && NamePropMatcher.Specified)
 					{
 						localResult = NamePropMatcher.Matcher.MatchCompound(CurrentCompound.Name.Value);
 					}
-					else if (CurrentCompound.Name == null && !NamePropMatcher.Specified)
+					else if (!CurrentCompound.Name.HasValue && !NamePropMatcher.Specified)
 					{
 						localResult = new MatchResult(true);
 					}
@@ -434,11 +434,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 						return localResult;
 					}
 					PartialResult = PartialResult.Combine(localResult);
-					if (CurrentCompound.Description != null && DescriptionPropMatcher.Specified)
+					if (CurrentCompound.Description.HasValue && DescriptionPropMatcher.Specified)
 					{
 						localResult = DescriptionPropMatcher.Matcher.MatchCompound(CurrentCompound.Description.Value);
 					}
-					else if (CurrentCompound.Description == null && !DescriptionPropMatcher.Specified)
+					else if (!CurrentCompound.Description.HasValue && !DescriptionPropMatcher.Specified)
 					{
 						localResult = new MatchResult(true);
 					}
@@ -451,11 +451,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 						return localResult;
 					}
 					PartialResult = PartialResult.Combine(localResult);
-					if (CurrentCompound.HasSideEffects != null && HasSideEffectsPropMatcher.Specified)
+					if (CurrentCompound.HasSideEffects.HasValue && HasSideEffectsPropMatcher.Specified)
 					{
 						localResult = HasSideEffectsPropMatcher.Matcher.MatchCompound(CurrentCompound.HasSideEffects.Value);
 					}
-					else if (CurrentCompound.HasSideEffects == null && !HasSideEffectsPropMatcher.Specified)
+					else if (!CurrentCompound.HasSideEffects.HasValue && !HasSideEffectsPropMatcher.Specified)
 					{
 						localResult = new MatchResult(true);
 					}
@@ -468,11 +468,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 						return localResult;
 					}
 					PartialResult = PartialResult.Combine(localResult);
-					if (CurrentCompound.Dangling != null && DanglingPropMatcher.Specified)
+					if (CurrentCompound.Dangling.HasValue && DanglingPropMatcher.Specified)
 					{
 						localResult = DanglingPropMatcher.Matcher.MatchCompound(CurrentCompound.Dangling.Value);
 					}
-					else if (CurrentCompound.Dangling == null && !DanglingPropMatcher.Specified)
+					else if (!CurrentCompound.Dangling.HasValue && !DanglingPropMatcher.Specified)
 					{
 						localResult = new MatchResult(true);
 					}
@@ -485,11 +485,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 						return localResult;
 					}
 					PartialResult = PartialResult.Combine(localResult);
-					if (CurrentCompound.ErrorOrTruncationOperation != null && ErrorOrTruncationOperationPropMatcher.Specified)
+					if (CurrentCompound.ErrorOrTruncationOperation.HasValue && ErrorOrTruncationOperationPropMatcher.Specified)
 					{
 						localResult = ErrorOrTruncationOperationPropMatcher.Matcher.MatchCompound(CurrentCompound.ErrorOrTruncationOperation.Value);
 					}
-					else if (CurrentCompound.ErrorOrTruncationOperation == null && !ErrorOrTruncationOperationPropMatcher.Specified)
+					else if (!CurrentCompound.ErrorOrTruncationOperation.HasValue && !ErrorOrTruncationOperationPropMatcher.Specified)
 					{
 						localResult = new MatchResult(true);
 					}
@@ -502,11 +502,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 						return localResult;
 					}
 					PartialResult = PartialResult.Combine(localResult);
-					if (CurrentCompound.ErrorRowDisposition != null && ErrorRowDispositionPropMatcher.Specified)
+					if (CurrentCompound.ErrorRowDisposition.HasValue && ErrorRowDispositionPropMatcher.Specified)
 					{
 						localResult = ErrorRowDispositionPropMatcher.Matcher.MatchCompound(CurrentCompound.ErrorRowDisposition.Value);
 					}
-					else if (CurrentCompound.ErrorRowDisposition == null && !ErrorRowDispositionPropMatcher.Specified)
+					else if (!CurrentCompound.ErrorRowDisposition.HasValue && !ErrorRowDispositionPropMatcher.Specified)
 					{
 						localResult = new MatchResult(true);
 					}
@@ -519,11 +519,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 						return localResult;
 					}
 					PartialResult = PartialResult.Combine(localResult);
-					if (CurrentCompound.TruncationRowDisposition != null && TruncationRowDispositionPropMatcher.Specified)
+					if (CurrentCompound.TruncationRowDisposition.HasValue && TruncationRowDispositionPropMatcher.Specified)
 					{
 						localResult = TruncationRowDispositionPropMatcher.Matcher.MatchCompound(CurrentCompound.TruncationRowDisposition.Value);
 					}
-					else if (CurrentCompound.TruncationRowDisposition == null && !TruncationRowDispositionPropMatcher.Specified)
+					else if (!CurrentCompound.TruncationRowDisposition.HasValue && !TruncationRowDispositionPropMatcher.Specified)
 					{
 						localResult = new MatchResult(true);
 					}
@@ -536,11 +536,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 						return localResult;
 					}
 					PartialResult = PartialResult.Combine(localResult);
-					if (CurrentCompound.ExclusionGroup != null && ExclusionGroupPropMatcher.Specified)
+					if (CurrentCompound.ExclusionGroup.HasValue && ExclusionGroupPropMatcher.Specified)
 					{
 						localResult = ExclusionGroupPropMatcher.Matcher.MatchCompound(CurrentCompound.ExclusionGroup.Value);
 					}
-					else if (CurrentCompound.ExclusionGroup == null && !ExclusionGroupPropMatcher.Specified)
+					else if (!CurrentCompound.ExclusionGroup.HasValue && !ExclusionGroupPropMatcher.Specified)
 					{
 						localResult = new MatchResult(true);
 					}
@@ -553,11 +553,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 						return localResult;
 					}
 					PartialResult = PartialResult.Combine(localResult);
-					if (CurrentCompound.SynchronousInputId != null && SynchronousInputIdPropMatcher.Specified)
+					if (CurrentCompound.SynchronousInputId.HasValue && SynchronousInputIdPropMatcher.Specified)
 					{
 						localResult = SynchronousInputIdPropMatcher.Matcher.MatchCompound(CurrentCompound.SynchronousInputId.Value);
 					}
-					else if (CurrentCompound.SynchronousInputId == null && !SynchronousInputIdPropMatcher.Specified)
+					else if (!CurrentCompound.SynchronousInputId.HasValue && !SynchronousInputIdPropMatcher.Specified)
 					{
 						localResult = new MatchResult(true);
 					}
@@ -570,11 +570,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 						return localResult;
 					}
 					PartialResult = PartialResult.Combine(localResult);
-					if (CurrentCompound.DeleteOutputOnPathDetached != null && DeleteOutputOnPathDetachedPropMatcher.Specified)
+					if (CurrentCompound.DeleteOutputOnPathDetached.HasValue && DeleteOutputOnPathDetachedPropMatcher.Specified)
 					{
 						localResult = DeleteOutputOnPathDetachedPropMatcher.Matcher.MatchCompound(CurrentCompound.DeleteOutputOnPathDetached.Value);
 					}
-					else if (CurrentCompound.DeleteOutputOnPathDetached == null && !DeleteOutputOnPathDetachedPropMatcher.Specified)
+					else if (!CurrentCompound.DeleteOutputOnPathDetached.HasValue && !DeleteOutputOnPathDetachedPropMatcher.Specified)
 					{
 						localResult = new MatchResult(true);
 					}
@@ -587,11 +587,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 						return localResult;
 					}
 					PartialResult = PartialResult.Combine(localResult);
-					if (CurrentCompound.IsErrorOut != null && IsErrorOutPropMatcher.Specified)
+					if (CurrentCompound.IsErrorOut.HasValue && IsErrorOutPropMatcher.Specified)
 					{
 						localResult = IsErrorOutPropMatcher.Matcher.MatchCompound(CurrentCompound.IsErrorOut.Value);
 					}
-					else if (CurrentCompound.IsErrorOut == null && !IsErrorOutPropMatcher.Specified)
+					else if (!CurrentCompound.IsErrorOut.HasValue && !IsErrorOutPropMatcher.Specified)
 					{
 						localResult = new MatchResult(true);
 					}
@@ -604,11 +604,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 						return localResult;
 					}
 					PartialResult = PartialResult.Combine(localResult);
-					if (CurrentCompound.IsSorted != null && IsSortedPropMatcher.Specified)
+					if (CurrentCompound.IsSorted.HasValue && IsSortedPropMatcher.Specified)
 					{
 						localResult = IsSortedPropMatcher.Matcher.MatchCompound(CurrentCompound.IsSorted.Value);
 					}
-					else if (CurrentCompound.IsSorted == null && !IsSortedPropMatcher.Specified)
+					else if (!CurrentCompound.IsSorted.HasValue && !IsSortedPropMatcher.Specified)
 					{
 						localResult = new MatchResult(true);
 					}
@@ -623,11 +623,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 					PartialResult = PartialResult.Combine(localResult);
 					// Properties, OutputColumns and ExternalMetadataColumns use the same presence
 					// rule. An absent collection is not treated as an empty one.
-					if (CurrentCompound.Properties != null && PropertiesPropMatcher.Specified)
+					if (CurrentCompound.Properties.HasValue && PropertiesPropMatcher.Specified)
 					{
 						localResult = PropertiesPropMatcher.Matcher.MatchCompound(CurrentCompound.Properties.Value);
 					}
-					else if (CurrentCompound.Properties == null && !PropertiesPropMatcher.Specified)
+					else if (!CurrentCompound.Properties.HasValue && !PropertiesPropMatcher.Specified)
 					{
 						localResult = new MatchResult(true);
 					}
@@ -640,11 +640,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 						return localResult;
 					}
 					PartialResult = PartialResult.Combine(localResult);
-					if (CurrentCompound.OutputColumns != null && OutputColumnsPropMatcher.Specified)
+					if (CurrentCompound.OutputColumns.HasValue && OutputColumnsPropMatcher.Specified)
 					{
 						localResult = OutputColumnsPropMatcher.Matcher.MatchCompound(CurrentCompound.OutputColumns.Value);
 					}
-					else if (CurrentCompound.OutputColumns == null && !OutputColumnsPropMatcher.Specified)
+					else if (!CurrentCompound.OutputColumns.HasValue && !OutputColumnsPropMatcher.Specified)
 					{
 						localResult = new MatchResult(true);
 					}
@@ -657,11 +657,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 						return localResult;
 					}
 					PartialResult = PartialResult.Combine(localResult);
-					if (CurrentCompound.ExternalMetadataColumns != null && ExternalMetadataColumnsPropMatcher.Specified)
+					if (CurrentCompound.ExternalMetadataColumns.HasValue && ExternalMetadataColumnsPropMatcher.Specified)
 					{
 						localResult = ExternalMetadataColumnsPropMatcher.Matcher.MatchCompound(CurrentCompound.ExternalMetadataColumns.Value);
 					}
-					else if (CurrentCompound.ExternalMetadataColumns == null && !ExternalMetadataColumnsPropMatcher.Specified)
+					else if (!CurrentCompound.ExternalMetadataColumns.HasValue && !ExternalMetadataColumnsPropMatcher.Specified)
 					{
 						localResult = new MatchResult(true);
 					}

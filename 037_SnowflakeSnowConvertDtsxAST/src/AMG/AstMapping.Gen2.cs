@@ -22,14 +22,14 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
             // optional field is always given isentrylist: true.
             return Factory.CreateDtsxPrecedenceConstraintMatcher(
                 PrepareCompoundSequenceTypeMatcher(p.PropertyExpression, ctxt),
-                PrepareOptionTypeMatcher(isentrylist: true, p.Description.HasValue ? PrepareTypeMatcher(p.Description.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.Description.HasValue ? PrepareTypeMatcher(p.Description.Value, ctxt) : null),
                 PrepareTypeMatcher(p.DTSID, ctxt),
                 PrepareTypeMatcher(p.CreationName, ctxt),
-                PrepareOptionTypeMatcher(isentrylist: true, p.ObjectName.HasValue ? PrepareTypeMatcher(p.ObjectName.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.Value.HasValue ? PrepareTypeMatcher(p.Value.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.EvalOp.HasValue ? PrepareTypeMatcher(p.EvalOp.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.LogicalAnd.HasValue ? PrepareTypeMatcher(p.LogicalAnd.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.Expression.HasValue ? PrepareTypeMatcher(p.Expression.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.ObjectName.HasValue ? PrepareTypeMatcher(p.ObjectName.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.Value.HasValue ? PrepareTypeMatcher(p.Value.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.EvalOp.HasValue ? PrepareTypeMatcher(p.EvalOp.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.LogicalAnd.HasValue ? PrepareTypeMatcher(p.LogicalAnd.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.Expression.HasValue ? PrepareTypeMatcher(p.Expression.Value, ctxt) : null),
                 PrepareTypeMatcher(p.From, ctxt),
                 PrepareTypeMatcher(p.To, ctxt),
                 PrepareTypeMatcher(p.RefId, ctxt)
@@ -47,16 +47,16 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
             return Factory.CreateDtsxPropertyMatcher(
                 PrepareTypeMatcher(p.TextContents, ctxt),
                 PrepareTypeMatcher(p.Name, ctxt),
-                PrepareOptionTypeMatcher(isentrylist: true, p.DataType.HasValue ? PrepareTypeMatcher(p.DataType.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.State.HasValue ? PrepareTypeMatcher(p.State.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.IsArray.HasValue ? PrepareTypeMatcher(p.IsArray.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.Description.HasValue ? PrepareTypeMatcher(p.Description.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.TypeConverter.HasValue ? PrepareTypeMatcher(p.TypeConverter.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.UITypeEditor.HasValue ? PrepareTypeMatcher(p.UITypeEditor.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.ContainsID.HasValue ? PrepareTypeMatcher(p.ContainsID.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.ExpressionType.HasValue ? PrepareTypeMatcher(p.ExpressionType.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.EmbeddedSql.HasValue ? PrepareTypeMatcher(p.EmbeddedSql.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.ReferenceMetadata.HasValue ? PrepareTypeMatcher(p.ReferenceMetadata.Value, ctxt) : null)
+                PrepareOptionTypeMatcher(true, p.DataType.HasValue ? PrepareTypeMatcher(p.DataType.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.State.HasValue ? PrepareTypeMatcher(p.State.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.IsArray.HasValue ? PrepareTypeMatcher(p.IsArray.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.Description.HasValue ? PrepareTypeMatcher(p.Description.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.TypeConverter.HasValue ? PrepareTypeMatcher(p.TypeConverter.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.UITypeEditor.HasValue ? PrepareTypeMatcher(p.UITypeEditor.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.ContainsID.HasValue ? PrepareTypeMatcher(p.ContainsID.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.ExpressionType.HasValue ? PrepareTypeMatcher(p.ExpressionType.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.EmbeddedSql.HasValue ? PrepareTypeMatcher(p.EmbeddedSql.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.ReferenceMetadata.HasValue ? PrepareTypeMatcher(p.ReferenceMetadata.Value, ctxt) : null)
             );
         }
 
@@ -85,11 +85,11 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
             var p = (DtsxReferenceColumn)xP;
             return Factory.CreateDtsxReferenceColumnMatcher(
                 PrepareTypeMatcher(p.Name, ctxt),
-                PrepareOptionTypeMatcher(isentrylist: true, p.DataType.HasValue ? PrepareTypeMatcher(p.DataType.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.Length.HasValue ? PrepareTypeMatcher(p.Length.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.Precision.HasValue ? PrepareTypeMatcher(p.Precision.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.Scale.HasValue ? PrepareTypeMatcher(p.Scale.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.CodePage.HasValue ? PrepareTypeMatcher(p.CodePage.Value, ctxt) : null)
+                PrepareOptionTypeMatcher(true, p.DataType.HasValue ? PrepareTypeMatcher(p.DataType.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.Length.HasValue ? PrepareTypeMatcher(p.Length.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.Precision.HasValue ? PrepareTypeMatcher(p.Precision.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.Scale.HasValue ? PrepareTypeMatcher(p.Scale.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.CodePage.HasValue ? PrepareTypeMatcher(p.CodePage.Value, ctxt) : null)
             );
         }
 
@@ -118,14 +118,14 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
             return Factory.CreateDtsxScriptProjectMatcher(
                 PrepareCompoundSequenceTypeMatcher(p.ProjectItems, ctxt),
                 PrepareCompoundSequenceTypeMatcher(p.Breakpoints, ctxt),
-                PrepareOptionTypeMatcher(isentrylist: true, p.BinaryItem.HasValue ? PrepareTypeMatcher(p.BinaryItem.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.Name.HasValue ? PrepareTypeMatcher(p.Name.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.VSTAMajorVersion.HasValue ? PrepareTypeMatcher(p.VSTAMajorVersion.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.VSTAMinorVersion.HasValue ? PrepareTypeMatcher(p.VSTAMinorVersion.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.Language.HasValue ? PrepareTypeMatcher(p.Language.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.EntryPoint.HasValue ? PrepareTypeMatcher(p.EntryPoint.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.ReadOnlyVariables.HasValue ? PrepareTypeMatcher(p.ReadOnlyVariables.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.ReadWriteVariables.HasValue ? PrepareTypeMatcher(p.ReadWriteVariables.Value, ctxt) : null)
+                PrepareOptionTypeMatcher(true, p.BinaryItem.HasValue ? PrepareTypeMatcher(p.BinaryItem.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.Name.HasValue ? PrepareTypeMatcher(p.Name.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.VSTAMajorVersion.HasValue ? PrepareTypeMatcher(p.VSTAMajorVersion.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.VSTAMinorVersion.HasValue ? PrepareTypeMatcher(p.VSTAMinorVersion.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.Language.HasValue ? PrepareTypeMatcher(p.Language.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.EntryPoint.HasValue ? PrepareTypeMatcher(p.EntryPoint.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.ReadOnlyVariables.HasValue ? PrepareTypeMatcher(p.ReadOnlyVariables.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.ReadWriteVariables.HasValue ? PrepareTypeMatcher(p.ReadWriteVariables.Value, ctxt) : null)
             );
         }
 
@@ -139,7 +139,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
             var p = (DtsxScriptProjectBinaryItem)xP;
             return Factory.CreateDtsxScriptProjectBinaryItemMatcher(
                 PrepareTypeMatcher(p.TextContents, ctxt),
-                PrepareOptionTypeMatcher(isentrylist: true, p.Name.HasValue ? PrepareTypeMatcher(p.Name.Value, ctxt) : null)
+                PrepareOptionTypeMatcher(true, p.Name.HasValue ? PrepareTypeMatcher(p.Name.Value, ctxt) : null)
             );
         }
 
@@ -153,17 +153,17 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
             // Throws InvalidCastException unless xP is a DtsxScriptProjectBreakpoint.
             var p = (DtsxScriptProjectBreakpoint)xP;
             return Factory.CreateDtsxScriptProjectBreakpointMatcher(
-                PrepareOptionTypeMatcher(isentrylist: true, p.Name.HasValue ? PrepareTypeMatcher(p.Name.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.Enabled.HasValue ? PrepareTypeMatcher(p.Enabled.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.Function.HasValue ? PrepareTypeMatcher(p.Function.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.File.HasValue ? PrepareTypeMatcher(p.File.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.Line.HasValue ? PrepareTypeMatcher(p.Line.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.Column.HasValue ? PrepareTypeMatcher(p.Column.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.Condition.HasValue ? PrepareTypeMatcher(p.Condition.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.ConditionType.HasValue ? PrepareTypeMatcher(p.ConditionType.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.Language.HasValue ? PrepareTypeMatcher(p.Language.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.HitCount.HasValue ? PrepareTypeMatcher(p.HitCount.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.HitCountType.HasValue ? PrepareTypeMatcher(p.HitCountType.Value, ctxt) : null)
+                PrepareOptionTypeMatcher(true, p.Name.HasValue ? PrepareTypeMatcher(p.Name.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.Enabled.HasValue ? PrepareTypeMatcher(p.Enabled.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.Function.HasValue ? PrepareTypeMatcher(p.Function.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.File.HasValue ? PrepareTypeMatcher(p.File.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.Line.HasValue ? PrepareTypeMatcher(p.Line.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.Column.HasValue ? PrepareTypeMatcher(p.Column.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.Condition.HasValue ? PrepareTypeMatcher(p.Condition.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.ConditionType.HasValue ? PrepareTypeMatcher(p.ConditionType.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.Language.HasValue ? PrepareTypeMatcher(p.Language.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.HitCount.HasValue ? PrepareTypeMatcher(p.HitCount.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.HitCountType.HasValue ? PrepareTypeMatcher(p.HitCountType.Value, ctxt) : null)
             );
         }
 
@@ -177,8 +177,8 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
             var p = (DtsxScriptProjectProjectItem)xP;
             return Factory.CreateDtsxScriptProjectProjectItemMatcher(
                 PrepareTypeMatcher(p.TextContents, ctxt),
-                PrepareOptionTypeMatcher(isentrylist: true, p.Name.HasValue ? PrepareTypeMatcher(p.Name.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.Encoding.HasValue ? PrepareTypeMatcher(p.Encoding.Value, ctxt) : null)
+                PrepareOptionTypeMatcher(true, p.Name.HasValue ? PrepareTypeMatcher(p.Name.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.Encoding.HasValue ? PrepareTypeMatcher(p.Encoding.Value, ctxt) : null)
             );
         }
 
@@ -190,7 +190,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
             // Throws InvalidCastException unless xP is a DtsxSelectedLogProvider.
             var p = (DtsxSelectedLogProvider)xP;
             return Factory.CreateDtsxSelectedLogProviderMatcher(
-                PrepareOptionTypeMatcher(isentrylist: true, p.InstanceID.HasValue ? PrepareTypeMatcher(p.InstanceID.Value, ctxt) : null)
+                PrepareOptionTypeMatcher(true, p.InstanceID.HasValue ? PrepareTypeMatcher(p.InstanceID.Value, ctxt) : null)
             );
         }
 
@@ -219,15 +219,15 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
             return Factory.CreateDtsxVariableMatcher(
                 PrepareTypeMatcher(p.CreationName, ctxt),
                 PrepareTypeMatcher(p.Namespace, ctxt),
-                PrepareOptionTypeMatcher(isentrylist: true, p.DataType.HasValue ? PrepareTypeMatcher(p.DataType.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.Expression.HasValue ? PrepareTypeMatcher(p.Expression.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.EvaluateAsExpression.HasValue ? PrepareTypeMatcher(p.EvaluateAsExpression.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.ReadOnly.HasValue ? PrepareTypeMatcher(p.ReadOnly.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.RaiseChangedEvent.HasValue ? PrepareTypeMatcher(p.RaiseChangedEvent.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.IncludeInDebugDump.HasValue ? PrepareTypeMatcher(p.IncludeInDebugDump.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.Description.HasValue ? PrepareTypeMatcher(p.Description.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.DTSID.HasValue ? PrepareTypeMatcher(p.DTSID.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.ObjectName.HasValue ? PrepareTypeMatcher(p.ObjectName.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.DataType.HasValue ? PrepareTypeMatcher(p.DataType.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.Expression.HasValue ? PrepareTypeMatcher(p.Expression.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.EvaluateAsExpression.HasValue ? PrepareTypeMatcher(p.EvaluateAsExpression.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.ReadOnly.HasValue ? PrepareTypeMatcher(p.ReadOnly.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.RaiseChangedEvent.HasValue ? PrepareTypeMatcher(p.RaiseChangedEvent.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.IncludeInDebugDump.HasValue ? PrepareTypeMatcher(p.IncludeInDebugDump.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.Description.HasValue ? PrepareTypeMatcher(p.Description.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.DTSID.HasValue ? PrepareTypeMatcher(p.DTSID.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.ObjectName.HasValue ? PrepareTypeMatcher(p.ObjectName.Value, ctxt) : null),
                 PrepareCompoundSequenceTypeMatcher(p.VariableValue, ctxt)
             );
         }
@@ -242,9 +242,9 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
             // Throws InvalidCastException unless xP is a DtsxVariableValue.
             var p = (DtsxVariableValue)xP;
             return Factory.CreateDtsxVariableValueMatcher(
-                PrepareOptionTypeMatcher(isentrylist: true, p.DataType.HasValue ? PrepareTypeMatcher(p.DataType.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.DataType.HasValue ? PrepareTypeMatcher(p.DataType.Value, ctxt) : null),
                 PrepareTypeMatcher(p.ValueType, ctxt),
-                PrepareOptionTypeMatcher(isentrylist: true, p.ExpressionType.HasValue ? PrepareTypeMatcher(p.ExpressionType.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.ExpressionType.HasValue ? PrepareTypeMatcher(p.ExpressionType.Value, ctxt) : null),
                 PrepareTypeMatcher(p.TextContents, ctxt)
             );
         }
@@ -259,16 +259,16 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
             var p = (DtsxSendMailTaskObjectData)xP;
             return Factory.CreateDtsxSendMailTaskObjectDataMatcher(
                 PrepareTypeMatcher(p.ToLine, ctxt),
-                PrepareOptionTypeMatcher(isentrylist: true, p.FromLine.HasValue ? PrepareTypeMatcher(p.FromLine.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.CCLine.HasValue ? PrepareTypeMatcher(p.CCLine.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.BCCLine.HasValue ? PrepareTypeMatcher(p.BCCLine.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.Subject.HasValue ? PrepareTypeMatcher(p.Subject.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.MessageSource.HasValue ? PrepareTypeMatcher(p.MessageSource.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.MessageSourceType.HasValue ? PrepareTypeMatcher(p.MessageSourceType.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.Priority.HasValue ? PrepareTypeMatcher(p.Priority.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.FileAttachments.HasValue ? PrepareTypeMatcher(p.FileAttachments.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.SmtpConnection.HasValue ? PrepareTypeMatcher(p.SmtpConnection.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.BodyFormat.HasValue ? PrepareTypeMatcher(p.BodyFormat.Value, ctxt) : null)
+                PrepareOptionTypeMatcher(true, p.FromLine.HasValue ? PrepareTypeMatcher(p.FromLine.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.CCLine.HasValue ? PrepareTypeMatcher(p.CCLine.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.BCCLine.HasValue ? PrepareTypeMatcher(p.BCCLine.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.Subject.HasValue ? PrepareTypeMatcher(p.Subject.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.MessageSource.HasValue ? PrepareTypeMatcher(p.MessageSource.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.MessageSourceType.HasValue ? PrepareTypeMatcher(p.MessageSourceType.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.Priority.HasValue ? PrepareTypeMatcher(p.Priority.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.FileAttachments.HasValue ? PrepareTypeMatcher(p.FileAttachments.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.SmtpConnection.HasValue ? PrepareTypeMatcher(p.SmtpConnection.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.BodyFormat.HasValue ? PrepareTypeMatcher(p.BodyFormat.Value, ctxt) : null)
             );
         }
 
@@ -282,10 +282,10 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
             var p = (DtsxParameterBinding)xP;
             return Factory.CreateDtsxParameterBindingMatcher(
                 PrepareTypeMatcher(p.ParameterName, ctxt),
-                PrepareOptionTypeMatcher(isentrylist: true, p.DtsVariableName.HasValue ? PrepareTypeMatcher(p.DtsVariableName.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.ParameterDirection.HasValue ? PrepareTypeMatcher(p.ParameterDirection.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.DataType.HasValue ? PrepareTypeMatcher(p.DataType.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.ParameterSize.HasValue ? PrepareTypeMatcher(p.ParameterSize.Value, ctxt) : null)
+                PrepareOptionTypeMatcher(true, p.DtsVariableName.HasValue ? PrepareTypeMatcher(p.DtsVariableName.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.ParameterDirection.HasValue ? PrepareTypeMatcher(p.ParameterDirection.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.DataType.HasValue ? PrepareTypeMatcher(p.DataType.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.ParameterSize.HasValue ? PrepareTypeMatcher(p.ParameterSize.Value, ctxt) : null)
             );
         }
 
@@ -299,7 +299,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
             var p = (DtsxResultBinding)xP;
             return Factory.CreateDtsxResultBindingMatcher(
                 PrepareTypeMatcher(p.ResultName, ctxt),
-                PrepareOptionTypeMatcher(isentrylist: true, p.DtsVariableName.HasValue ? PrepareTypeMatcher(p.DtsVariableName.Value, ctxt) : null)
+                PrepareOptionTypeMatcher(true, p.DtsVariableName.HasValue ? PrepareTypeMatcher(p.DtsVariableName.Value, ctxt) : null)
             );
         }
 
@@ -313,12 +313,12 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
             // Throws InvalidCastException unless xP is a DtsxSqlTaskData.
             var p = (DtsxSqlTaskData)xP;
             return Factory.CreateDtsxSqlTaskDataMatcher(
-                PrepareOptionTypeMatcher(isentrylist: true, p.Connection.HasValue ? PrepareTypeMatcher(p.Connection.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.TimeOut.HasValue ? PrepareTypeMatcher(p.TimeOut.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.SqlStatementSource.HasValue ? PrepareTypeMatcher(p.SqlStatementSource.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.SqlStmtSourceType.HasValue ? PrepareTypeMatcher(p.SqlStmtSourceType.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.IsStoredProc.HasValue ? PrepareTypeMatcher(p.IsStoredProc.Value, ctxt) : null),
-                PrepareOptionTypeMatcher(isentrylist: true, p.ResultSetType.HasValue ? PrepareTypeMatcher(p.ResultSetType.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.Connection.HasValue ? PrepareTypeMatcher(p.Connection.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.TimeOut.HasValue ? PrepareTypeMatcher(p.TimeOut.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.SqlStatementSource.HasValue ? PrepareTypeMatcher(p.SqlStatementSource.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.SqlStmtSourceType.HasValue ? PrepareTypeMatcher(p.SqlStmtSourceType.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.IsStoredProc.HasValue ? PrepareTypeMatcher(p.IsStoredProc.Value, ctxt) : null),
+                PrepareOptionTypeMatcher(true, p.ResultSetType.HasValue ? PrepareTypeMatcher(p.ResultSetType.Value, ctxt) : null),
                 PrepareCompoundSequenceTypeMatcher(p.ParameterBinding, ctxt),
                 PrepareCompoundSequenceTypeMatcher(p.ResultBinding, ctxt)
             );

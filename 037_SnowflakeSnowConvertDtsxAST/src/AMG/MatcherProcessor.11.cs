@@ -5,28 +5,6 @@ using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.Tools;
 using Snowflake.SnowConvert.Dtsx.AST.AMG;
 using Zenletia.Common.AST;
-using Snowflake.SnowConvert.Dtsx.AST.Matchers.Tasks;
-using Snowflake.SnowConvert.Dtsx.AST.Matchers.Tasks.Sources.OleDB;
-using Snowflake.SnowConvert.Dtsx.AST.Matchers.Tasks.Sources.SAPBW;
-using Snowflake.SnowConvert.Dtsx.AST.Matchers.Tasks.Sources.Text;
-using Snowflake.SnowConvert.Dtsx.AST.Matchers.Tasks.Sources.OData;
-using Snowflake.SnowConvert.Dtsx.AST.Matchers.Tasks.Sources.Hadoop;
-using Snowflake.SnowConvert.Dtsx.AST.Matchers.Tasks.Sources.AWS;
-using Snowflake.SnowConvert.Dtsx.AST.Matchers.Tasks.ScriptTasks;
-using Snowflake.SnowConvert.Dtsx.AST.Matchers.Tasks.Sources.SharePoint;
-using Snowflake.SnowConvert.Dtsx.AST.Matchers.Tasks.Sources.Salesforce;
-using Snowflake.SnowConvert.Dtsx.AST.Matchers.Tasks.Sources.Script;
-using Snowflake.SnowConvert.Dtsx.AST.Matchers.Tasks.Sources.Azure;
-using Snowflake.SnowConvert.Dtsx.AST.Matchers.Tasks.Sources.ADO;
-using Snowflake.SnowConvert.Dtsx.AST.Matchers.Tasks.Sources.DotNet;
-using Snowflake.SnowConvert.Dtsx.AST.Matchers.Tasks.Sources.ODBC;
-using Snowflake.SnowConvert.Dtsx.AST.Matchers.Tasks.Targets.Script;
-using Snowflake.SnowConvert.Dtsx.AST.Matchers.Tasks.Sources.Xml;
-using Snowflake.SnowConvert.Dtsx.AST.Matchers.Tasks.Targets.ExcelDestinations;
-using Snowflake.SnowConvert.Dtsx.AST.Matchers.Tasks.Targets.FlatFileDestinations;
-using Snowflake.SnowConvert.Dtsx.AST.Matchers.Tasks.Targets.OdbcDestinations;
-using Snowflake.SnowConvert.Dtsx.AST.Matchers.Tasks.DataFlowTask;
-using Snowflake.SnowConvert.Dtsx.AST.Matchers.Tasks.ExecuteSQLTask;
 
 namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 {

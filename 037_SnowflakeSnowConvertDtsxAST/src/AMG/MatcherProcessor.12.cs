@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Tools.Symbols;
-using Zenletia.Common.Tools.Transforming;
 
 namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 {

@@ -4,7 +4,6 @@ using Zenletia.Common.Tools;
 using System.ComponentModel;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Snowflake.SnowConvert.Dtsx.AST.AST;
 
 namespace Snowflake.SnowConvert.Dtsx.AST.AMG;
 

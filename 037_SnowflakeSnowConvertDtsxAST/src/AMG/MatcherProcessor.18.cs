@@ -5,7 +5,6 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 	using System.Diagnostics.CodeAnalysis;
 	using Zenletia.Common.AST;
 	using Zenletia.Common.Tools.Matching;
-	using Zenletia.Common.Tools.Matching.Utils;
 	using System.Collections.Immutable;
 	using Miberia.AnsiSql.AST;
 

@@ -9,7 +9,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
 
-using Zenletia.Common.Tools.Parsers;
 using Snowflake.SnowConvert.Dtsx.AST.AMG;
 
 namespace Snowflake.SnowConvert.Dtsx.AST.AMG

@@ -822,22 +822,6 @@ public abstract partial class MatcherProcessor : BaseMatcherProcessor
         }
     }
 
-    public partial class DtsxPackageParameterMatcher : BaseTypeMatcher
-    {
-        /// <summary>
-        /// The fields that may be absent on the node (Description, Required and Sensitive) are kept
-        /// in OptionMatcher wrappers. The fields that are always present use a plain IMatcher, and
-        /// the property list uses a sequence matcher.
-        /// </summary>
-        private IMatcher CreationNamePropMatcher;
-        private IMatcher DataTypePropMatcher;
-        private OptionMatcher DescriptionPropMatcher;
-        private IMatcher DTSIDPropMatcher;
-        private IMatcher ObjectNamePropMatcher;
-        private OptionMatcher RequiredPropMatcher;
-        private OptionMatcher SensitivePropMatcher;
-        private ISeqMatcher<DtsxPackageParameterProperty> PropertyPropMatcher;
-    }
 
 }
 }

@@ -1,13 +1,11 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Snowflake.SnowConvert.Dtsx.AST.DTSX;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;
 
 namespace Snowflake.SnowConvert.Dtsx.AST.AMG;
 
-[ExcludeFromCodeCoverage()]
 public abstract partial class MatcherProcessor:BaseMatcherProcessor {
 	/// <summary/>
 	public partial class DtsxPropertyMatcher: BaseTypeMatcher {

@@ -6,7 +6,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Collections.Immutable;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 
 namespace Snowflake.SnowConvert.Dtsx.AST.AMG {
     public abstract partial class MatcherProcessor: BaseMatcherProcessor {

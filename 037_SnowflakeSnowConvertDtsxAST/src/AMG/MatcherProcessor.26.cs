@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.Utils;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Text;

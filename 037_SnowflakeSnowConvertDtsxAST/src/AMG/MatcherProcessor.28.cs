@@ -9,11 +9,7 @@ using System.Text;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
-using Snowflake.Dtsx.Ast;
-using Snowflake.Dtsx.Ast.Expressions;
-using Snowflake.Dtsx.Ast.Plugins;
 using Snowflake.SnowConvert.Dtsx.AST;
-using Snowflake.SnowConvert.Dtsx.AST.Unconvertible;
 using Snowflake.SnowConvert.Dtsx.AST.AMG;
 
 namespace Snowflake.SnowConvert.Dtsx.AST.AMG {

@@ -6,7 +6,6 @@ using Zenletia.Common.Tools.Matching;
 
 namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         /// <summary>

@@ -6,7 +6,6 @@ using System.Text;
 
 namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 {
-[ExcludeFromCodeCoverage]
 public abstract partial class MatcherProcessor : BaseMatcherProcessor
 {
 

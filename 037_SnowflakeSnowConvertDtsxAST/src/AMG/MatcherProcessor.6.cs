@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Text;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Matching;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.AST;
 
 #pragma warning disable

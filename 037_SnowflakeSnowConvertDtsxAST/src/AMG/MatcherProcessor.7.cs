@@ -4,10 +4,8 @@ using System.Text;
 using Zenletia.Common.AST;
 using System.Collections.Generic;
 using System.Collections.Immutable;
-using Zenletia.Common.CoreAST;
 
 namespace Snowflake.SnowConvert.Dtsx.AST.AMG;
-[ExcludeFromCodeCoverage]
 public 
     abstract partial class MatcherProcessor
     : BaseMatcherProcessor

@@ -1,12 +1,8 @@
 using System.Diagnostics.CodeAnalysis;
 using System.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Rewriting;
 using Miberia.AnsiSql.AST;
 using Snowflake.SnowConvert.Dtsx.AST;
-using Snowflake.SnowConvert.Etl.AST;
-using Snowflake.Common.Script.Ast;
-using Zenletia.Common.Tools.Pretty;
 using Zenletia.Common.Tools.Matching;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;

@@ -11,7 +11,6 @@ using Zenletia.Common.Tools.Matching;
 
 namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 {
-    [ExcludeFromCodeCoverage]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
         public partial class DtsxInputColumnsMatcher : BaseTypeMatcher

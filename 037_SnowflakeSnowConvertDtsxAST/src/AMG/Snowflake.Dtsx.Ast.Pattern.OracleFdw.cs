@@ -11,7 +11,6 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
     using System.Xml.Serialization;
 	
     
-    [ExcludeFromCodeCoverage()]
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
 	
@@ -25,7 +24,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 				// property is examined.
 				if ((compound is DtsxForEachEnumeratorObjectData))
 				{
-					DtsxForEachEnumeratorObjectData _ = ((Snowflake.SnowConvert.Dtsx.AST.AMG.DtsxForEachEnumeratorObjectData)(compound));
+					DtsxForEachEnumeratorObjectData _ = ((Snowflake.SnowConvert.Dtsx.AST.DtsxForEachEnumeratorObjectData)(compound));
 					result = new MatchResult(true);
 					IMatchResult submatcher;
 					// An optional property matches in two ways only: the node has a value and the
@@ -69,7 +68,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 				IMatchResult sofar = currBs;
 				if ((compound is DtsxForEachEnumeratorObjectData))
 				{
-					DtsxForEachEnumeratorObjectData _ = ((Snowflake.SnowConvert.Dtsx.AST.AMG.DtsxForEachEnumeratorObjectData)(compound));
+					DtsxForEachEnumeratorObjectData _ = ((Snowflake.SnowConvert.Dtsx.AST.DtsxForEachEnumeratorObjectData)(compound));
 					IEnumerable<IMatchResult> resultIter;
 					if (((_.ForeachElement.HasValue && ForeachElementPropMatcher.Specified)))
 					{
@@ -150,7 +149,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 				IMatchResult result;
 				if ((compound is DtsxForEachVariableMapping))
 				{
-					DtsxForEachVariableMapping _ = ((Snowflake.SnowConvert.Dtsx.AST.AMG.DtsxForEachVariableMapping)(compound));
+					DtsxForEachVariableMapping _ = ((Snowflake.SnowConvert.Dtsx.AST.DtsxForEachVariableMapping)(compound));
 					result = new MatchResult(true);
 					IMatchResult submatcher;
 					submatcher = CreationNamePropMatcher.MatchCompound(_.CreationName);
@@ -205,7 +204,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 				IMatchResult sofar = currBs;
 				if ((compound is DtsxForEachVariableMapping))
 				{
-					DtsxForEachVariableMapping _ = ((Snowflake.SnowConvert.Dtsx.AST.AMG.DtsxForEachVariableMapping)(compound));
+					DtsxForEachVariableMapping _ = ((Snowflake.SnowConvert.Dtsx.AST.DtsxForEachVariableMapping)(compound));
 					foreach (var and in CreationNamePropMatcher.MultiMatchCompound(_.CreationName, sofar, ctxt))
 					{
 						// Each inner matcher is handed the bindings chosen by the outer loops, so
@@ -323,7 +322,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 				IMatchResult result;
 				if ((compound is DtsxInput))
 				{
-					DtsxInput _ = ((Snowflake.SnowConvert.Dtsx.AST.AMG.DtsxInput)(compound));
+					DtsxInput _ = ((Snowflake.SnowConvert.Dtsx.AST.DtsxInput)(compound));
 					result = new MatchResult(true);
 					IMatchResult submatcher;
 					submatcher = RefIdPropMatcher.MatchCompound(_.RefId);
@@ -489,7 +488,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 				IMatchResult sofar = currBs;
 				if ((compound is DtsxInput))
 				{
-					DtsxInput _ = ((Snowflake.SnowConvert.Dtsx.AST.AMG.DtsxInput)(compound));
+					DtsxInput _ = ((Snowflake.SnowConvert.Dtsx.AST.DtsxInput)(compound));
 					foreach (var att in RefIdPropMatcher.MultiMatchCompound(_.RefId, sofar, ctxt))
 					{
 						sofar = att;
@@ -732,7 +731,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 				IMatchResult result;
 				if ((compound is DtsxInputProperties))
 				{
-					DtsxInputProperties _ = ((Snowflake.SnowConvert.Dtsx.AST.AMG.DtsxInputProperties)(compound));
+					DtsxInputProperties _ = ((Snowflake.SnowConvert.Dtsx.AST.DtsxInputProperties)(compound));
 					result = new MatchResult(true);
 					IMatchResult submatcher;
 					// Sequence matching starts at index 0, so the pattern is applied from the
@@ -756,7 +755,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 				IMatchResult sofar = currBs;
 				if ((compound is DtsxInputProperties))
 				{
-					DtsxInputProperties _ = ((Snowflake.SnowConvert.Dtsx.AST.AMG.DtsxInputProperties)(compound));
+					DtsxInputProperties _ = ((Snowflake.SnowConvert.Dtsx.AST.DtsxInputProperties)(compound));
 					// Each way the sequence matcher can align with the list yields its own result.
 					// The bindings from currBs are passed in as the starting point.
 					foreach (var and in PropertiesPropMatcher.MultiMatch(0, _.Properties, sofar, ctxt))
@@ -803,7 +802,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 				IMatchResult result;
 				if ((compound is DtsxInputColumns))
 				{
-					DtsxInputColumns _ = ((Snowflake.SnowConvert.Dtsx.AST.AMG.DtsxInputColumns)(compound));
+					DtsxInputColumns _ = ((Snowflake.SnowConvert.Dtsx.AST.DtsxInputColumns)(compound));
 					result = new MatchResult(true);
 					IMatchResult submatcher;
 					submatcher = ColumnsPropMatcher.Match(0, _.Columns);
@@ -829,7 +828,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 				IMatchResult sofar = currBs;
 				if ((compound is DtsxInputColumns))
 				{
-					DtsxInputColumns _ = ((Snowflake.SnowConvert.Dtsx.AST.AMG.DtsxInputColumns)(compound));
+					DtsxInputColumns _ = ((Snowflake.SnowConvert.Dtsx.AST.DtsxInputColumns)(compound));
 					foreach (var and in ColumnsPropMatcher.MultiMatch(0, _.Columns, sofar, ctxt))
 					{
 						sofar = and;

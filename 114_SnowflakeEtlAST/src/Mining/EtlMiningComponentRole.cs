@@ -13,5 +13,16 @@ public enum EtlMiningComponentRole
 	SubFlowOutput,
 	SqlSource,
 	Reference,
-	Join
+	Join,
+	// The roles the PowerCenter model (150 InfPcInstanceElement, InfPcMapplet) gives its instances.
+	Unknown,
+	SourceDefinition,
+	TargetDefinition,
+	SourceQualifier,
+	Mapplet,
+	InputTransformation,
+	OutputTransformation,
+	LookupProcedure,
+	Joiner,
+	Sink
 }

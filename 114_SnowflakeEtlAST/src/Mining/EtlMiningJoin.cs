@@ -18,5 +18,5 @@ public sealed record EtlMiningJoin(
     IReadOnlyList<EtlMiningKeyPair> KeyPairs,
     IReadOnlyList<string> Conditions,
     string Query,
-    bool RedirectsNoMatch,
+    bool RedirectsNoMatch = false,
     string? ReferenceQuery = null);

@@ -8,5 +8,15 @@ public enum EtlMiningJoinKind
 	Flows,
 	Lookup,
 	Query,
-	Fragment
+	Fragment,
+	// Joins the SSIS package model (037 DtsxComponent) names: a source's own SQL command, and a merge
+	// join pairing two sorted inputs.
+	Source,
+	Pairwise,
+	// Joins the PowerCenter model (150 InfPcTransformation) names: a lookup's reference, a Joiner, a Source
+	// Qualifier's SQL query and its user-defined join.
+	Reference,
+	Joiner,
+	FilteredQuery,
+	UserDefined
 }

@@ -10,5 +10,7 @@ public enum EtlMiningPortRoles
 	Input               = 1 << 0,
 	Output              = 1 << 1,
 	Reference           = 1 << 2,
-	Return              = 1 << 3
+	Return              = 1 << 3,
+	// A lookup port (150 InfPcTransformField).
+	Lookup              = 1 << 4
 }

@@ -8,5 +8,10 @@ public enum EtlMiningSourceKind
 {
 	None    = 0,
 	Table   = 1 << 0,
-	File    = 1 << 1
+	File    = 1 << 1,
+	// The names the SSIS package model (037 DtsxComponent) and the ETL assessment (023) give these.
+	Database = Table,
+	Unknown  = None,
+	// An instance fed by a PowerCenter source definition (150 InfPcMapping).
+	Source   = 1 << 2
 }

@@ -6,5 +6,7 @@ namespace Snowflake.Etl.AST.Mining;
 public enum EtlMiningSqlBinding
 {
 	ByName,
-	PositionThenName
+	PositionThenName,
+	// A SQL override that binds one source only (150 InfPcTransformation).
+	BindsOneSource
 }

@@ -5,5 +5,7 @@ namespace Snowflake.Etl.AST.Mining;
 /// </summary>
 public enum EtlMiningTablePurpose
 {
-	BranchOperand
+	BranchOperand,
+	// A table read as a source (150 InfPcSourceElement).
+	Source
 }

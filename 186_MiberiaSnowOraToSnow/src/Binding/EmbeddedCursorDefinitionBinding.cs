@@ -10,7 +10,6 @@ using Miberia.Ora.SymbolTable;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Binding;
-using Miberia.Snow.Common.NodeTracker;
 using Miberia.Snow.Constants;
 namespace Miberia.Snow.OraToSnow.Binding
 {

@@ -3,7 +3,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.NodeTracker;
 namespace Miberia.Snow.OraToSnow.Binding
 {
     /// <summary>

@@ -10,6 +10,7 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.Snow.OraToSnow.Utilities.Interfaces;
 using Zenletia.Common.Tools.Composition;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 namespace Miberia.Snow.OraToSnow.BuiltInPackages;
 

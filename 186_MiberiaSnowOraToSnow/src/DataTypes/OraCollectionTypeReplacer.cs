@@ -2,8 +2,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Script.Ast;
-using Miberia.Ora.Script.Ast.Declaration;
-using Miberia.Ora.Script.Ast.Declaration.Type;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;

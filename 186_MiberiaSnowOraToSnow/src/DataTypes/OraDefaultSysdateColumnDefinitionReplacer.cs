@@ -1,13 +1,10 @@
-using AnsiSql.AST;
 using Zenletia.Common;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Ora.SymbolTable;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using Miberia.Snow.OraToSnow.Services;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;

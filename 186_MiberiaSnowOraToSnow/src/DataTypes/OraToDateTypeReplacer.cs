@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
+using Miberia.Snow.AnsiToSnow;
 
 namespace Miberia.Snow.OraToSnow.DataTypes
 {

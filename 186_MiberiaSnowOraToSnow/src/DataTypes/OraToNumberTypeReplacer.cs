@@ -3,6 +3,7 @@ using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
+using Miberia.Snow.AnsiToSnow;
 
 namespace Miberia.Snow.OraToSnow.DataTypes
 {

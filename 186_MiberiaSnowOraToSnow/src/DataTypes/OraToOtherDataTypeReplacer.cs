@@ -8,6 +8,7 @@ using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
 using Miberia.Ora.Script.Ast;
 using Miberia.Ora.Sql.Ast;
+using Zenletia.Common.AST;
 
 namespace Miberia.Snow.OraToSnow.DataTypes
 {

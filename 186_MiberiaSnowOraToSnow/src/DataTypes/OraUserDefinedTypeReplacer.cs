@@ -1,9 +1,7 @@
 using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.Tools;
-using AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.AnsiSql.AST;
@@ -11,7 +9,6 @@ using Miberia.AnsiSql.SymbolTable;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Ora.SymbolTable;
 using Miberia.Snow.OraToSnow.Utilities;
-using Miberia.Snow.OraToSnow.Services;
 
 namespace Miberia.Snow.OraToSnow.DataTypes
 {

@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Extensions;
 using Zenletia.Common.Tools;
-using AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.AnsiSql.AST;

@@ -7,9 +7,7 @@ namespace Miberia.Snow.OraToSnow.Functions
     using Miberia.AnsiSql.AST;
     using Miberia.Snow.Assessment;
     using Miberia.Snow.Assessment.Decorations;
-    using Miberia.Snow.AssessmentMode;
     using Miberia.Snow.Common;
-    using Miberia.Snow.Common.CommonUtils.FunctionExtensions;
     using Miberia.Snow.Issues;
     using Miberia.Ora.Sql.Ast;
     using Zenletia.Common.AST;

@@ -1,9 +1,7 @@
 namespace Miberia.Snow.OraToSnow.Functions
 {
     using Miberia.AnsiSql.AST;
-    using Miberia.Snow.AssessmentMode;
     using Miberia.Snow.Common;
-    using Miberia.Snow.Common.CommonUtils.FunctionExtensions;
     using Miberia.Ora.Sql.Ast;
     using Zenletia.Common.AST;
     using Zenletia.Common.Tools;

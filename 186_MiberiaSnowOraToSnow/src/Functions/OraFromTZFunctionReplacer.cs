@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.OraToSnow.Common;
 
 namespace Miberia.Snow.OraToSnow.Functions;
 

@@ -7,9 +7,7 @@ namespace Miberia.Snow.OraToSnow.Functions
     using Zenletia.Common.Tools.Composition;
     using Miberia.AnsiSql.AST;
     using Miberia.Snow.Assessment.Decorations;
-    using Miberia.Snow.AssessmentMode;
     using Miberia.Snow.Common;
-    using Miberia.Snow.Common.CommonUtils.FunctionExtensions;
     using Miberia.Snow.Issues;
     using Miberia.Ora.Sql.Ast;
 

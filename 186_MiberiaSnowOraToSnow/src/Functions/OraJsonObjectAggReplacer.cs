@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Ex;
 using Miberia.Common.SymbolTable;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.Sql.Ast.Ex;
 using Miberia.Snow.Common;
-using Miberia.SnowFlake.Sql.Ast.Ex;
 
 namespace Miberia.Snow.OraToSnow.Functions
 {

@@ -9,8 +9,6 @@ using Miberia.SnowFlake.Sql.Ast;
 using Miberia.AnsiSql.AST;
 using SqlFunctionExpr =  Zenletia.Common.AST.ICompound;
 using Zenletia.Common.AST;
-using static Miberia.SqlSymbolTable.ScriptTypesNames;
-using Miberia.SqlSymbolTable;
 using Miberia.Snow.Assessment.Decorations;
 
 namespace Miberia.Snow.OraToSnow.Functions

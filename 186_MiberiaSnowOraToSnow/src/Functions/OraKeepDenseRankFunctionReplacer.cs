@@ -5,7 +5,6 @@ using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using static Miberia.Snow.Constants.OraToSnowAssessmentConstants;
 using Zenletia.Common.AST;
 using Miberia.Snow.Assessment.Decorations;
 

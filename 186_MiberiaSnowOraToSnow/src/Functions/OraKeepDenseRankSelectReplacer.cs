@@ -1,14 +1,12 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Search;
-using Zenletia.Common.Tools.Attribution;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
 using Miberia.Ora.Sql.Ast;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Helpers;
 using Miberia.Snow.Issues;
 using System;
 using System.Collections.Generic;

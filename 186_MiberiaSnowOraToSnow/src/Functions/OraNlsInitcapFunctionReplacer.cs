@@ -5,7 +5,6 @@ using Miberia.Snow.Assessment;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using Miberia.Snow.Issues.Descriptors;
 using System.ComponentModel.Composition;
 using System.Collections.Generic;
 

@@ -4,7 +4,6 @@ using Zenletia.Common.Tools.Composition;
 using Microsoft.Extensions.Logging;
 using System.ComponentModel.Composition;
 using Miberia.Snow.Issues;
-using Miberia.Common.SymbolTable.Extensions;
 using Miberia.Snow.Common;
 using Miberia.Ora.Sql.Ast;
 

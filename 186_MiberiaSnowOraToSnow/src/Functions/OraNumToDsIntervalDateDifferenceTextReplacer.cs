@@ -1,6 +1,5 @@
 using System;
 using Zenletia.JavaScript.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
@@ -10,11 +9,9 @@ using Miberia.Common;
 using Miberia.Common.Contracts;
 using Miberia.Snow.Common;
 using Miberia.Snow.Assessment.Decorations;
-using Miberia.Snow.Constants.Issues;
 using Miberia.Snow.OraToSnow.Utilities;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.AnsiToSnow;
-using Miberia.Snow.Issues.Descriptors;
 using Miberia.Snow.Issues;
 using Miberia.Snow.Constants;
 using Miberia.AnsiSql.AST;

@@ -5,7 +5,6 @@ using Miberia.AnsiSql.SymbolTable;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Common;
-using Miberia.Snow.OraToSnow.Exceptions;
 using Miberia.Snow.OraToSnow.Utilities;
 using Miberia.SnowFlake.Sql.Ast;
 

@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
-using Miberia.Snow.OraToSnow.Exceptions;
 using Miberia.SnowFlake.Sql.Ast;
 
 namespace Miberia.Snow.OraToSnow.Functions

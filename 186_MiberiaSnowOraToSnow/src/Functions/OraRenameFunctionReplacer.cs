@@ -1,7 +1,5 @@
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Context;
-using Miberia.Snow.OraToSnow.Resources;
 using System;
 using System.Collections.Generic;
 

@@ -5,7 +5,6 @@ using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Common;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
-using static Miberia.Assessment.AssessmentMode.Shared.Shared;
 
 namespace Miberia.Snow.OraToSnow.Functions;
 

@@ -5,7 +5,6 @@ using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Utils;
-using static Miberia.Snow.Common.SingleNameExpr;
 
 namespace Miberia.Snow.OraToSnow.Functions;
 

@@ -7,7 +7,6 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.Snow.OraToSnow.Utilities;
-using static Miberia.Snow.Common.SingleNameExpr;
 using static Miberia.Snow.OraToSnow.Utilities.OraSingleAccessFunctionMapper;
 using Zenletia.Common.AST;
 

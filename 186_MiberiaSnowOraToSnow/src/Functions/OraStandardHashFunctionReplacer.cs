@@ -1,13 +1,10 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.AnsiSql.SymbolTable.Symbol;
 using Miberia.Ora.SymbolTable;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Context;
 using Miberia.Snow.Issues;
-using Miberia.Snow.OraToSnow.Resources;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Context;
 using System;
 using System.Collections.Generic;
 

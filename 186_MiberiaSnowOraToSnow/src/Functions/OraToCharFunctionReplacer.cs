@@ -1,14 +1,11 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.AST;
-using SelveDor.Standardization.Compatibility;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Context;
 using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Sql.Ast;
-using Miberia.SnowFlake.Sql.Ast.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Context;
 using Miberia.Snow.Issues;
 using System;
 using System.Linq;

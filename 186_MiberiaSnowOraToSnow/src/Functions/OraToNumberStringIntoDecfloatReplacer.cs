@@ -10,7 +10,6 @@ using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Common;
 using Miberia.Snow.OraToSnow.DataTypes;
 using Miberia.Snow.OraToSnow.Utilities;
-using Miberia.Ora.SqlSymbolTable;
 using Miberia.Ora.Sql.Ast;
 
 namespace Miberia.Snow.OraToSnow.Functions

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Extensibility;
 using Miberia.Snow.Common;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;

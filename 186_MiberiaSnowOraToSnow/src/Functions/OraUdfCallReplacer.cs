@@ -27,6 +27,7 @@ using static Miberia.Snow.Common.UdfToProcedureHelper;
 using SourceContext = Miberia.AnsiSql.AST.SqlExpr;
 using TargetContext = Miberia.AnsiSql.AST.SqlExpr;
 using ContextType = Miberia.Snow.OraToSnow.OraToSnowContext;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 namespace Miberia.Snow.OraToSnow.Functions;
 

@@ -50,18 +50,18 @@ namespace Miberia.Snow.OraToSnow.Operators
             return Sql.Minus(leftValue, rightValue);
         }
 
-        protected override SqlExpr EmitDateNumberUdf((SqlSymbolType? Left, SqlSymbolType? Right) symbolTypes, SqlBinaryOperation node, OraToSnowContext ctx)
+        protected override SqlExpr EmitDateNumberUdf((SqlSymbolType?, SqlSymbolType?) symbolTypes, SqlBinaryOperation node, OraToSnowContext ctx)
         {
             return EmitDateMinusNumber(node, ctx);
         }
 
-        protected override bool SupportsDateNumberOperandOrder((SqlSymbolType? Left, SqlSymbolType? Right) symbolType)
+        protected override bool SupportsDateNumberOperandOrder((SqlSymbolType?, SqlSymbolType?) symbolType)
         {
             // Only DATE - number is accepted; number - DATE has no meaning as a date.
-            return SymbolTypeHelper.IsDateType(symbolType.Left);
+            return SymbolTypeHelper.IsDateType(symbolType.Item1);
         }
 
-        protected override SqlExpr TryEmitUdf((SqlSymbolType? Left, SqlSymbolType? Right) symbolTypes, SqlBinaryOperation node, OraToSnowContext ctx)
+        protected override SqlExpr TryEmitUdf((SqlSymbolType?, SqlSymbolType?) symbolTypes, SqlBinaryOperation node, OraToSnowContext ctx)
         {
             // When a typed ETL placeholder takes part in a date subtraction, the result cannot be
             // rewritten reliably, so a warning marker is emitted instead; this check must stay
@@ -70,8 +70,8 @@ namespace Miberia.Snow.OraToSnow.Operators
                 ctx.OriginalNode is SqlBinaryOperation originalBinary &&
                 HasTypedEtlVariablePlaceholderOperand(ctx))
             {
-                SqlSymbolType leftType = symbolTypes.Left;
-                SqlSymbolType rightType = symbolTypes.Right;
+                SqlSymbolType leftType = symbolTypes.Item1;
+                SqlSymbolType rightType = symbolTypes.Item2;
 
                 // The placeholder side loses its type so the warning reflects that its real type
                 // is unknown.
@@ -134,7 +134,7 @@ namespace Miberia.Snow.OraToSnow.Operators
                    ancestors.HasOfType<SqlDefaultColumnConstraint>(ctx);
         }
 
-        private SqlExpr EmitSnowScriptDateDifference((SqlSymbolType? Left, SqlSymbolType? Right) symbolTypes, SqlBinaryOperation originalNode, SqlBinaryOperation node, OraToSnowContext ctx)
+        private SqlExpr EmitSnowScriptDateDifference((SqlSymbolType?, SqlSymbolType?) symbolTypes, SqlBinaryOperation originalNode, SqlBinaryOperation node, OraToSnowContext ctx)
         {
             // Inside SnowScript, DATE - TRUNC(x) is a day difference when x is a date or
             // timestamp, date minus number when x is numeric, and falls back to the UDF when x's
@@ -214,35 +214,35 @@ namespace Miberia.Snow.OraToSnow.Operators
         /// <summary>
         /// Check if an expression is in the form DATE - DATE.
         /// </summary>
-        private bool IsDateSubtraction((SqlSymbolType? Left, SqlSymbolType? Right) symbolTypes)
+        private bool IsDateSubtraction((SqlSymbolType?, SqlSymbolType?) symbolTypes)
         {
-            return symbolTypes.Left?.Value == SqlType.Date &&
-                   symbolTypes.Right?.Value == SqlType.Date;
+            return symbolTypes.Item1?.Value == SqlType.Date &&
+                   symbolTypes.Item2?.Value == SqlType.Date;
         }
 
         /// <summary>
         /// Check if an expression is in the form DATE - TRUNC(...).
         /// </summary>
-        private bool IsDateSubtractionWithTruncatedDate((SqlSymbolType? Left, SqlSymbolType? Right) symbolTypes, SqlBinaryOperation node)
+        private bool IsDateSubtractionWithTruncatedDate((SqlSymbolType?, SqlSymbolType?) symbolTypes, SqlBinaryOperation node)
         {
-            return symbolTypes.Left?.Value == SqlType.Date &&
+            return symbolTypes.Item1?.Value == SqlType.Date &&
                    IsTruncatedDate(node.Right);
         }
 
         /// <summary>
         /// Check if an expression is in the form DATE - FLOAT.
         /// </summary>
-        private bool IsDateSubtractionFloat((SqlSymbolType? Left, SqlSymbolType? Right) symbolTypes)
+        private bool IsDateSubtractionFloat((SqlSymbolType?, SqlSymbolType?) symbolTypes)
         {
-            return symbolTypes.Left?.Value == SqlType.Date &&
-                   symbolTypes.Right?.Value == SqlType.Float;
+            return symbolTypes.Item1?.Value == SqlType.Date &&
+                   symbolTypes.Item2?.Value == SqlType.Float;
         }
 
-        private bool IsDateOrTimestampSubtraction((SqlSymbolType? Left, SqlSymbolType? Right) symbolTypes)
+        private bool IsDateOrTimestampSubtraction((SqlSymbolType?, SqlSymbolType?) symbolTypes)
         {
             // A DECIMAL on the right is treated as a number of days to subtract.
-            return IsDateOrTimestamp(symbolTypes.Left) &&
-                   (IsDateOrTimestamp(symbolTypes.Right) || symbolTypes.Right?.Value == SqlType.Decimal);
+            return IsDateOrTimestamp(symbolTypes.Item1) &&
+                   (IsDateOrTimestamp(symbolTypes.Item2) || symbolTypes.Item2?.Value == SqlType.Decimal);
         }
         
         private static bool HasTimeBearingDateConversionOperand(SqlBinaryOperation node)
@@ -337,9 +337,9 @@ namespace Miberia.Snow.OraToSnow.Operators
         /// <summary>
         /// Check if an expression combines a TIMESTAMP with a DATE or TIMESTAMP.
         /// </summary>
-        private bool IsTimestampAndDateOperation((SqlSymbolType? Left, SqlSymbolType? Right) symbolTypes)
+        private bool IsTimestampAndDateOperation((SqlSymbolType?, SqlSymbolType?) symbolTypes)
         {
-            return (symbolTypes.Left?.Value, symbolTypes.Right?.Value) switch
+            return (symbolTypes.Item1?.Value, symbolTypes.Item2?.Value) switch
             {
                 (SqlType.Timestamp, SqlType.Date) => true,
                 (SqlType.Date, SqlType.Timestamp) => true,

@@ -12,6 +12,7 @@ using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Ora.SymbolTable;
 using Miberia.Snow.Common;
+using Operator = Miberia.AnsiSql.AST.Operator;
 
 namespace Miberia.Snow.OraToSnow.Operators
 {

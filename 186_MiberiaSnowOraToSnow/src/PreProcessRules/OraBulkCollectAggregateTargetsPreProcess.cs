@@ -7,6 +7,7 @@ using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.OraToSnow;
+using Miberia.AnsiSql.SymbolTable;
 
 namespace Miberia.Snow.OraToSnow.PreProcessRules;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Definitions;
 using Miberia.Snow.Common.PreProcess;
 
 namespace Miberia.Snow.OraToSnow.PreProcessRules;

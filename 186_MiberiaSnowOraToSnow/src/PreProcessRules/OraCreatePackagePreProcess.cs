@@ -1,10 +1,7 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Common;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.AnsiSql.SymbolTable.Util;
-using Miberia.AnsiSql.SymbolTable.Util.EvaluationStrategies;
 using Miberia.Ora.Script.Ast;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Ora.SymbolTable;
@@ -17,7 +14,7 @@ using Zenletia.Common.Tools.Composition;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.Ora.Sql.Ast.Common;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Snow.OraToSnow.PreProcessRules
 {

@@ -6,10 +6,8 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.Sql.Ast.Common;
 using Miberia.Snow.Common;
 using Miberia.Snow.Assessment.Decorations;
-using Miberia.Snow.Common.Issues;
 using Miberia.Snow.OraToSnow;
 
 namespace Miberia.Snow.OraToSnow.PreProcessRules

@@ -6,7 +6,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.OraToSnow;
-using Miberia.Snow.OraToSnow.Transformers;
 
 namespace Miberia.Snow.OraToSnow.PreProcessRules
 {

@@ -7,7 +7,6 @@ using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Ora.Parser;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.SqlSymbolTable;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.Snow.Common;

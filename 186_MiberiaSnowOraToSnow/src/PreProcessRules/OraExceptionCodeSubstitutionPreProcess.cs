@@ -6,7 +6,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
-using Miberia.Snow.OraToSnow.PostProcessRules;
 using SqlName = Miberia.AnsiSql.AST.SqlName;
 
 namespace Miberia.Snow.OraToSnow.PreProcessRules

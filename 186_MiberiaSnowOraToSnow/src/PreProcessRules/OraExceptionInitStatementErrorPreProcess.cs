@@ -8,7 +8,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
-using Miberia.Snow.OraToSnow.PostProcessRules;
 using Miberia.Snow.OraToSnow.BuiltInPackages;
 using SqlName = Miberia.AnsiSql.AST.SqlName;
 

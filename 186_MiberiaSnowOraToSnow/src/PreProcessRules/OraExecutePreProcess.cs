@@ -5,10 +5,9 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.SqlSymbolTable;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.OraToSnow.PostProcessRules;
+using Miberia.Snow.OraToSnow;
 
 namespace Miberia.Snow.OraToSnow.PreProcessRules;
 

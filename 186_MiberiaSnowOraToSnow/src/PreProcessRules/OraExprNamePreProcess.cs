@@ -1,6 +1,5 @@
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
-using Zenletia.Common.Tools.Contracts;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;

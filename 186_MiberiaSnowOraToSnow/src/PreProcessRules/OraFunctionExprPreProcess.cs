@@ -7,7 +7,6 @@ using Miberia.Ora.Parser;
 using Miberia.Ora.SymbolTable;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Contracts;
 using Miberia.Snow.OraToSnow.Functions;
 using Miberia.Snow.OraToSnow.Utilities;
 using Miberia.Snow.OraToSnow;

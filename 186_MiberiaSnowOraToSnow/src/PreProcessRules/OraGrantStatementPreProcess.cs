@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Contracts;
 
 namespace Miberia.Snow.OraToSnow.PreProcessRules
 {

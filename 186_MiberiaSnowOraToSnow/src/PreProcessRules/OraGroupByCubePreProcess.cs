@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Contracts;
 using SelveDor.Lineage;
 
 namespace Miberia.Snow.OraToSnow.PreProcessRules

@@ -7,7 +7,6 @@ using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Contracts;
 
 namespace Miberia.Snow.OraToSnow.PreProcessRules
 {

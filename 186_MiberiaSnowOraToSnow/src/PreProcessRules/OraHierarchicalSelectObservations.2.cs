@@ -7,18 +7,14 @@ using Miberia.Common.SymbolTable;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Diagnostics;
 using Miberia.Snow.Common.InlineProcedures;
-using Miberia.Snow.Common.NodeSnowFlake;
 using Miberia.Snow.Common.Utils;
 using Miberia.Snow.Constants;
 using Miberia.Snow.OraToSnow;
-using Miberia.Snow.OraToSnow.FunctionProcessors;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
-using static Miberia.Snow.Common.NodeSnowFlake.StatementNodeExtension;
 
 namespace Miberia.Snow.OraToSnow.PreProcessRules
 {

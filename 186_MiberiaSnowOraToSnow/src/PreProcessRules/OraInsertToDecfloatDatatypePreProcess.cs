@@ -7,7 +7,6 @@ using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.OraToSnow;
-using Miberia.Snow.OraToSnow.FunctionProcessors;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;

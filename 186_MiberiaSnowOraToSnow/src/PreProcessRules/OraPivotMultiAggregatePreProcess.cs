@@ -8,7 +8,6 @@ using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
-using Miberia.Snow.Issues.IssueManagement;
 using Miberia.Snow.OraToSnow;
 using System.ComponentModel.Composition;
 

@@ -5,7 +5,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
-using Miberia.Snow.Issues.IssueManagement;
 using Miberia.Snow.OraToSnow;
 using Miberia.Snow.OraToSnow.Utilities;
 using System.ComponentModel.Composition;

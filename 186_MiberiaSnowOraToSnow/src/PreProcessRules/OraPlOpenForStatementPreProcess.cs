@@ -7,6 +7,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.OraToSnow.Utilities;
+using Miberia.Snow.OraToSnow;
 
 namespace Miberia.Snow.OraToSnow.PreProcessRules
 {

@@ -6,6 +6,7 @@ using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Common;
 using Miberia.Snow.OraToSnow.Utilities;
 using Miberia.Snow.OraToSnow.Utilities.Interfaces;
+using Miberia.Snow.OraToSnow;
 
 namespace Miberia.Snow.OraToSnow.PreProcessRules
 {

@@ -4,7 +4,6 @@ using Zenletia.Common.Tools.Composition;
 
 using Miberia.Ora.Sql.Ast;
 
-using Miberia.Snow.Common.Definitions;
 using Miberia.Snow.Common.PreProcess;
 
 using Miberia.AnsiSql.AST;

@@ -7,7 +7,6 @@ using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Delegates;
 using Miberia.Snow.Issues;
-using Miberia.Snow.OraToSnow.Utilities.BuiltInPackages;
 using Miberia.Snow.OraToSnow.Utilities.Interfaces;
 
 namespace Miberia.Snow.OraToSnow.Procedure

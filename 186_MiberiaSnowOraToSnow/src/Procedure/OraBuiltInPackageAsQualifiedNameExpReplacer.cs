@@ -6,7 +6,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.AnsiToSnow.Interfaces;
-using Miberia.Snow.AnsiToSnow.ReplaceDelegates.DataTypes;
 using Miberia.Snow.Common;
 using Miberia.Snow.OraToSnow.BuiltInPackages;
 using Miberia.Snow.OraToSnow.Utilities.Interfaces;

@@ -7,7 +7,6 @@ using Miberia.AnsiSql.Parser;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Delegates;
-using Miberia.Snow.OraToSnow.Utilities.Procedural;
 
 namespace Miberia.Snow.OraToSnow.Procedure
 {

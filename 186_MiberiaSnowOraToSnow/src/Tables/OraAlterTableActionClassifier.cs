@@ -3,9 +3,9 @@ using Miberia.AnsiSql.SymbolTable;
 using Miberia.Ora.Script.Ast;
 using Miberia.Ora.Sql.Ast;
 using Miberia.SnowFlake.Sql.Ast;
-using Miberia.Snow.SymbolTable;
 using System;
 using System.Linq;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 namespace Miberia.Snow.OraToSnow.Tables
 {

@@ -3,7 +3,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.AnsiToSnow.Interfaces;
 using Miberia.Snow.Common;
-using Miberia.Snow.SymbolTable;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using static Miberia.Ora.Sql.Ast.OraTypeAlias;

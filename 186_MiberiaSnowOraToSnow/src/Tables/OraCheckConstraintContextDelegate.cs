@@ -4,7 +4,6 @@ using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.AnsiToSnow.Interfaces;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.SymbolTable;
 using System.Collections.Concurrent;
 using System.ComponentModel.Composition;
 using System.Linq;

@@ -2,7 +2,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
-using Miberia.Ora.SqlSymbolTable.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using System.ComponentModel.Composition;

@@ -4,14 +4,12 @@ using Zenletia.Common.Tools.PrettyPrinter;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Ora.Script.Ast;
-using Miberia.Ora.SqlSymbolTable.Utilities;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Script.Ast;
 using System.ComponentModel.Composition;
-using static Miberia.AnsiSql.AST.SqlParserBase;
 
 
 namespace Miberia.Snow.OraToSnow.Tables;

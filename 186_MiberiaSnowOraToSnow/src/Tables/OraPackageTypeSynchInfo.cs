@@ -1,4 +1,3 @@
-using Miberia.Snow.Common.Contracts.JsonRecord;
 
 namespace Miberia.Snow.OraToSnow.Tables
 {

@@ -12,4 +12,14 @@ public enum EtlAndBiRepointStatus
     Unsupported,
     PartiallySupported,
     Unmodified,
+    // The outcomes the SSIS connection repointing (067) reports: a connection manager or component
+    // repointed (Success), partly repointed (PartialSuccess) or left alone (Skipped); and per
+    // connection, mapped to a Snowflake connection (Mapped), of a kind not repointed (NotSupported)
+    // or already pointing where it should (Unchanged).
+    Success,
+    PartialSuccess,
+    Skipped,
+    Mapped,
+    NotSupported,
+    Unchanged,
 }

@@ -9,6 +9,7 @@ using Miberia.SnowFlake.Sql.Ast;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using SymbolType = Miberia.AnsiSql.SymbolTable.SqlSymbolType;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting;
 

@@ -4,6 +4,7 @@ using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Ora.SymbolTable;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting
 {

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.Ora.SqlSymbolTable;
 using Miberia.Snow.Common;
 using Miberia.SnowFlake.Sql.Ast;
 using ISqlName = Miberia.AnsiSql.AST.ISqlName;

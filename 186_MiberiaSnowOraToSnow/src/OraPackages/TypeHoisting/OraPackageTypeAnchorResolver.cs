@@ -10,6 +10,7 @@ using Miberia.Common.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Ora.SymbolTable;
+using Miberia.Ora.SymbolTable.Interfaces;
 
 namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting
 {

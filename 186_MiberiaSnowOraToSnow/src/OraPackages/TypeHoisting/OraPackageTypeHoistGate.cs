@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
 using System.Collections.Generic;

@@ -1,11 +1,9 @@
 using Miberia.Ora.Sql.Ast;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.AnsiToSnow;
-using Miberia.Snow.AnsiToSnow.Utilities.Interfaces;
 using System.Linq;
 using Zenletia.Common.AST;
 using Miberia.Snow.Common;
-using static Miberia.AnsiSql.SymbolTable.SqlSymbolTypeExtensions;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Ora.Parser;
 using Miberia.Snow.OraToSnow;

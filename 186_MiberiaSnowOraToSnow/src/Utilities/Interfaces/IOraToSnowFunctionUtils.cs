@@ -1,10 +1,7 @@
 using Zenletia.Common.AST;
-using Miberia.Common.Utilities;
 using Miberia.Ora.Sql.Ast;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Contracts.JsonRecord;
-using Miberia.Snow.Common.Utilities;
 using Miberia.Snow.OraToSnow;
 using Miberia.Snow.Issues;
 using Miberia.Snow.Assessment;
@@ -13,9 +10,7 @@ using Miberia.Ora.Parser;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Snow.AnsiToSnow;
 using Microsoft.Extensions.Logging;
-using Miberia.Snow.Common.Parser;
 using SnowFlake.Common.Script.Ast;
-using static Miberia.Snow.AnsiToSnow.AnsiToSfUtilities;
 
 namespace Miberia.Snow.OraToSnow.Utilities.Interfaces
 {

@@ -4,7 +4,7 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using System.Collections.Generic;
 
-namespace Snowflake.RalleRen.InfPc.AST
+namespace Snowflake.SnowConvert.InfPc.AST
 {
     /// <summary>
     /// Thin extension wrappers so nodes in this namespace can call the shared comment helpers as

@@ -4,11 +4,10 @@ using Zenletia.Common.AST;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Xml;
-using Snowflake.RalleRen.InfPc.Tools;
 using ExcludeFromCodeCoverage = System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute;
 #pragma warning disable
 
-namespace Snowflake.RalleRen.InfPc.AST
+namespace Snowflake.SnowConvert.InfPc.AST
 {
     public class InfPcConfig : InfPcCompound
     {

@@ -1,10 +1,9 @@
 #pragma warning disable CS1591
 #pragma warning disable CS0108
 #nullable disable
-namespace Snowflake.RalleRen.InfPc.AST {
+namespace Snowflake.SnowConvert.InfPc.AST {
 
   using Zenletia.Common.AST;
-  using Snowflake.RalleRen.InfPc.Tools;
   using System.Diagnostics.CodeAnalysis;
 
   public class InfPcDailyFrequency : InfPcCompound {
@@ -19,6 +18,10 @@ namespace Snowflake.RalleRen.InfPc.AST {
         ? __nullRef != null ? throw new System.ArgumentNullException(__nullRef, "InfPcDailyFrequency must not contain null members.") : true
         : true;
     }
+    // Added: the forms InfPcEmit creates this node with (not in the first commit).
+    internal InfPcDailyFrequency(Option<InfPcLiteral> hours, Option<InfPcLiteral> minutes, Option<InfPcLiteral> runOnce) : this(hours, minutes, runOnce, 0) { }
+    internal InfPcDailyFrequency(Option<InfPcLiteral> hours, Option<InfPcLiteral> minutes, Option<InfPcLiteral> runOnce, Zenletia.Common.AST.LocationInfo locationInfo) : this(ref locationInfo, hours, minutes, runOnce) { }
+
     [ExcludeFromCodeCoverage]
     protected InfPcDailyFrequency(Option<InfPcLiteral> hours, Option<InfPcLiteral> minutes, Option<InfPcLiteral> runOnce, int __filler) : base(0) {
       Hours = (Option<InfPcLiteral>)hours;
@@ -279,7 +282,7 @@ namespace Snowflake.RalleRen.InfPc.AST {
 
       // A missing attribute becomes an empty option, so an element with no attributes yields a
       // node with all three members absent.
-      return InfPcEmit.Instance.DailyFrequency(hours != null ? hours : Option<InfPcLiteral>.Empty, minutes != null ? minutes : Option<InfPcLiteral>.Empty, runOnce != null ? runOnce : Option<InfPcLiteral>.Empty);
+      return InfPcEmit.Instance.CreateDailyFrequency(hours != null ? hours : Option<InfPcLiteral>.Empty, minutes != null ? minutes : Option<InfPcLiteral>.Empty, runOnce != null ? runOnce : Option<InfPcLiteral>.Empty);
     }
 
     public override void WriteTo(System.Xml.XmlWriter writer) {

@@ -1,7 +1,7 @@
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 
-namespace Snowflake.RalleRen.InfPc.AST
+namespace Snowflake.SnowConvert.InfPc.AST
 {
     public abstract partial class InfPcDelegateProvider<TContext> : DelegateProviderBase<TContext>
     {

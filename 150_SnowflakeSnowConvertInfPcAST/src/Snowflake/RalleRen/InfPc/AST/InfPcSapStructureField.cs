@@ -1,11 +1,10 @@
-namespace Snowflake.RalleRen.InfPc.AST;
+namespace Snowflake.SnowConvert.InfPc.AST;
 
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
-using Snowflake.RalleRen.InfPc.Tools;
 
 public class InfPcSapStructureField : InfPcCompound
 {
@@ -62,7 +61,7 @@ public class InfPcSapStructureField : InfPcCompound
             reader.Read();
             // Missing Name or DataType attributes pass null through the suppressions and are
             // rejected by the factory's validation.
-            return InfPcEmit.Instance.SapStructureField(name!, dataType!, precision ?? Option<InfPcLiteral>.Empty, scale ?? Option<InfPcLiteral>.Empty, order ?? Option<InfPcLiteral>.Empty);
+            return InfPcEmit.Instance.CreateSapStructureField(name!, dataType!, precision ?? Option<InfPcLiteral>.Empty, scale ?? Option<InfPcLiteral>.Empty, order ?? Option<InfPcLiteral>.Empty);
         }
 
         reader.Read(); // Read past start element.
@@ -70,7 +69,7 @@ public class InfPcSapStructureField : InfPcCompound
         // The element is expected to have no child content; anything between the tags makes
         // ReadEndElement throw.
         reader.ReadEndElement(); // Read end element.
-        return InfPcEmit.Instance.SapStructureField(name!, dataType!, precision ?? Option<InfPcLiteral>.Empty, scale ?? Option<InfPcLiteral>.Empty, order ?? Option<InfPcLiteral>.Empty);
+        return InfPcEmit.Instance.CreateSapStructureField(name!, dataType!, precision ?? Option<InfPcLiteral>.Empty, scale ?? Option<InfPcLiteral>.Empty, order ?? Option<InfPcLiteral>.Empty);
     }
 
     public override void WriteTo(System.Xml.XmlWriter writer)
@@ -246,7 +245,6 @@ public class InfPcSapStructureField : InfPcCompound
         }
     }
 
-    [ExcludeFromCodeCoverage]
     private const long uniqueKey = 639276723730968330L;
         
     [ExcludeFromCodeCoverage]

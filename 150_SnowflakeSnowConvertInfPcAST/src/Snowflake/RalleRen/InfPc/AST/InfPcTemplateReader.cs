@@ -2,7 +2,7 @@ using Zenletia.Common.Tools.PrettyPrinter;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 
-namespace Snowflake.RalleRen.InfPc.AST
+namespace Snowflake.SnowConvert.InfPc.AST
 {
     /// <summary>
     /// Maps template group names used by the pretty-printer to the node kind constants that belong

@@ -6,7 +6,7 @@ using Zenletia.Common.AST;
 
 using Zenletia.Common.Tools.Matching;
 
-namespace Snowflake.RalleRen.Dtsx.AST.AMG {
+namespace Snowflake.SnowConvert.Dtsx.AST.AMG {
     public abstract partial class MatcherProcessor : BaseMatcherProcessor {
         public partial class DtsxConnectionManagerMatcher : BaseTypeMatcher {
             /// <summary>

@@ -2,12 +2,10 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools.Matching;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using System.Linq;
 
-namespace Snowflake.RalleRen.Dtsx.AST.AMG
+namespace Snowflake.SnowConvert.Dtsx.AST.AMG
 {
-	[ExcludeFromCodeCoverage]
 	public abstract partial class MatcherProcessor : BaseMatcherProcessor
 	{
         /// <summary>
