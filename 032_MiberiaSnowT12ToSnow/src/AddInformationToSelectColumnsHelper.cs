@@ -3,14 +3,11 @@ using Zenletia.JavaScript.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Snow.Assessment;
-using Miberia.Snow.Common.Common;
 using Miberia.T12Data.Sql.Ast;
-using Miberia.T12Data.Sql.Ast.Attributes;
 using System.ComponentModel.Composition;
 using System.Linq;
 using static Snowflake.Sql.Constants.SnowFlakeFunctions;
 using static Miberia.T12Data.Sql.Ast.TdSplitToTable;
-using Miberia.T12Data.Sql.Ast.Built.Functions;
 
 namespace Miberia.Snow.T12ToSnow
 {

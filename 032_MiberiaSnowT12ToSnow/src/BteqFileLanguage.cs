@@ -5,7 +5,7 @@ namespace Miberia.Snow.T12ToSnow
 {
     public class BteqFileLanguage : FileLanguage
     {
-        public override FileExtensions Kind => FileExtensions.Bteq;
+        public override FileExtensions Kind => FileExtensions.BTEQ;
 
         /// <summary>
         /// Matched case-insensitively, so ".BTEQ" and ".btq" both count.

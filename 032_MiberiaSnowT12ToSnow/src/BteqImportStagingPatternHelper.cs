@@ -3,7 +3,6 @@ namespace Miberia.Snow.T12ToSnow
     using Zenletia.Common.AST;
     using Zenletia.Matchine.Runtime;
     using Miberia.AnsiSql.AST;
-    using Miberia.Snow.Assessment.Scripts;
     using Miberia.Snow.Common;
     using Miberia.SnowFlake.Sql.Ast;
     using Miberia.T12Data.Sql.Ast;

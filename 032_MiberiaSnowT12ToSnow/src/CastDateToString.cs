@@ -2,7 +2,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.Assessment;
-using Miberia.Snow.Assessment.AssessmentModel;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Utils.FormatTransformer;
 using Miberia.Snow.Constants;

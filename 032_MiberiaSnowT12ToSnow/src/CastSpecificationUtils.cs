@@ -4,7 +4,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Common.Collections;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.Common.SymbolTable.Interfaces.Exceptions;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Common;

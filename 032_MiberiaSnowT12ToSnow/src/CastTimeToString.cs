@@ -1,13 +1,7 @@
 using System;
-using Miberia.Snow.Auxiliares.FunctionalEquivalence;
-using Snow.Core.Extensions;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.Common.SqlSentences;
-using Miberia.Snow.Common.SnowConvertShared.Visitors;
-using Miberia.Snow.Common.SnowConvertShared.Helpers;
-using Miberia.Snow.T12ToSnow.Transformers;
 
 namespace Miberia.Snow.T12ToSnow;
 

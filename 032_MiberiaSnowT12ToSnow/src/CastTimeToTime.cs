@@ -1,7 +1,5 @@
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.Common.SnowConvertShared.Visitors;
-using Miberia.Snow.T12ToSnow.Transformers;
 using Miberia.T12Data.Sql.Ast;
 
 namespace Miberia.Snow.T12ToSnow;

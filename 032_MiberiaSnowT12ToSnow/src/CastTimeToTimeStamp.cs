@@ -1,10 +1,7 @@
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.Common.SnowConvertShared.Visitors;
-using Miberia.Snow.T12ToSnow.Transformers;
 using Miberia.T12Data.Sql.Ast;
 using System.Collections.Generic;
-using Miberia.Snow.Common.SqlSentences;
 
 namespace Miberia.Snow.T12ToSnow;
 

@@ -1,16 +1,9 @@
 using System;
-using Miberia.Snow.Auxiliares.FunctionalEquivalence;
-using Snow.Core.Extensions;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.Common.SqlSentences;
-using Miberia.Snow.Common.SnowConvertShared.Transformers;
-using Miberia.Snow.Common.SnowConvertShared.Helpers;
 using System.Collections.Generic;
-using Miberia.Snow.Common.Telemetry;
 using Miberia.Snow.Common.Utils.FormatTransformer;
-using Miberia.Snow.T12ToSnow.Transformers;
 using Miberia.Snow.Issues;
 using static Miberia.Snow.Common.Utils.FormatTransformer.TeradataTimestampPatternChangedToSnowflake;
 using static Miberia.Snow.Common.Utils.FormatTransformer.TeradataTimestampPatternChanged;

@@ -9,7 +9,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Transform;
 using Miberia.Snow.AnsiToSnow.Utils;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.AnsiSql.SymbolTable.Declarations;
 using Miberia.Snow.Common;
 
 namespace Miberia.Snow.T12ToSnow

@@ -1,4 +1,3 @@
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Serialization;
 using Miberia.Python.AST;
 using Miberia.T12Data.Script.Ast;

@@ -1,7 +1,6 @@
 using Miberia.Python.AST;
 using Miberia.T12Data.Script.Ast;
 using System.Collections.Frozen;
-using static Artinsoft.Matchine.Runtime.AST.Factory;
 
 
 namespace Miberia.Snow.T12ToSnow

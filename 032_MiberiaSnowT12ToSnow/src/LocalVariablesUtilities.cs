@@ -4,7 +4,6 @@ using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.Common;
-using Miberia.Snow.T12ToSnow.Visitors;
 using Miberia.T12Data.Sql.Ast;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Expression;
 using Miberia.AnsiSql.SymbolTable;
 
 namespace Miberia.Snow.T12ToSnow

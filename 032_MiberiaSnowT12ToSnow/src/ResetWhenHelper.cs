@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.SqlExtensions;
 using Miberia.Snow.Common;
 using Miberia.T12Data.Sql.Ast;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Script.Ast;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.SqlSymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Snow.Common;
 

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using Miberia.Snow.Assessment;
-using Zenletia.Common.CoreAST;
 
 namespace Miberia.Snow.T12ToSnow
 {

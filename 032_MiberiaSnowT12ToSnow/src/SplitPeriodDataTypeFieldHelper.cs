@@ -12,7 +12,7 @@ namespace Miberia.Snow.T12ToSnow
         /// Maps one period column to its begin/end pair, e.g. VALIDITY gives VALIDITY_begin and
         /// VALIDITY_end; the tuple names do not describe the two parts.
         /// </summary>
-        public (SqlName originalColumnName, SqlName newColumnName) SplitPeriodDataFieldName(SqlName name)
+        public (SqlName, SqlName) SplitPeriodDataFieldName(SqlName name)
         {
             string originalColumnName = name.GetName(NameFormat.ExistingOrParent);
             const string endSulfix = "_end";

@@ -47,11 +47,13 @@ namespace Miberia.Snow.T12ToSnow
         /// </summary>
         IDecorable IEmbeddedStatementContext.ItemInstance
         {
+            get => ItemInstance;
             set => ItemInstance = value;
         }
 
         AstLocatorToken IEmbeddedStatementContext.CurrentFileLocator
         {
+            get => CurrentFileLocator;
             set => CurrentFileLocator = value;
         }
     }

@@ -22,7 +22,7 @@ namespace Miberia.Snow.T12ToSnow
             this.errorMessageCustomizer = errorMessageCustomizer;
         }
 
-        public SourceLanguage Language => SourceLanguage.T12;
+        public SourceLanguage Language => SourceLanguage.Teradata;
 
         /// <summary>
         /// Each call returns a new parser instance.

@@ -63,7 +63,7 @@ namespace Miberia.Snow.T12ToSnow
     /// <summary>
     /// Only BTQ files count as supported scripts.
     /// </summary>
-    public bool IsSupportedScriptToSnow => CurrentFileLanguage == FileExtensions.BTQ;
+    public bool IsSupportedScriptToSnow => CurrentFileLanguage == FileExtensions.BTEQ;
     public bool EnableEmbeddedCategory { get; set; }
     public CodeUnitInformationHierarchy CodeUnitInformationHierarchy { get; set; }
     public ILocationService LocationService { get; private set; }
@@ -76,7 +76,7 @@ namespace Miberia.Snow.T12ToSnow
     public bool ContainsPutStatement { get; set; }
     public bool ContainsExportStage { get; set; }
 
-    public bool IsMload => CurrentFileLanguage == FileExtensions.Mload;
+    public bool IsMload => CurrentFileLanguage == FileExtensions.MultiLoad;
 
     /// <summary>
     /// Explicit interface members expose the base parents and parent to assessment and

@@ -4,7 +4,6 @@ using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.AnsiSql.AST;
 using Miberia.Common.Collections;
-using Miberia.AnsiSql.AST.Create;
 using Zenletia.JavaScript.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Teradata;

@@ -3,7 +3,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Transform;
 using Miberia.Assessment.AssessmentMode.Interfaces;
-using Miberia.AnsiSql.AST.Parser;
 using Miberia.AnsiSql.Parser;
 using Miberia.Common.Collections;
 using Miberia.Common.Contracts.AssessmentModel;

@@ -10,29 +10,21 @@ using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Common.SymbolTable;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Teradata;
-using Miberia.Snow.Assessment.Ewi.ErrorCatalog;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.ConvertFunctionSupportRelatedTypes;
-using Miberia.Snow.Common.CorrelationIdConversions;
-using Miberia.Snow.Common.FunctionCatalog;
 using Miberia.Snow.Common.ProceduralScope;
-using Miberia.Snow.Common.SymbolTable;
 using Miberia.Snow.Common.Utils;
-using Miberia.Snow.Common.Utils.BulkInsert;
 using Miberia.Snow.Issues;
 using Miberia.Snow.T12ToSnow.Utilities;
 using Miberia.Snow.T12ToSnow.VisitEvents;
 using Miberia.T12Data.Script.Parser;
 using Miberia.T12Data.Sql.Parser;
 using Miberia.T12Data.SymbolTable;
-using SnowFlake.Sql.Ast;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using NamingUtils = Miberia.Snow.Common.NamingUtils;
 using System.Xml.Linq;
-using Miberia.Snow.T12ToSnow.Teradata.ConvertFunction;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.Snow.AnsiToSnow;
 
@@ -386,7 +378,7 @@ public class T12ToSnowReplacerContext :
         }
     }
 
-    public bool IsMload => CurrentFileLanguage == FileExtensions.Mload;
+    public bool IsMload => CurrentFileLanguage == FileExtensions.MultiLoad;
 
     public bool TableHasQueryLevelCollation { get; set; }
 
@@ -463,7 +455,7 @@ public class T12ToSnowReplacerContext :
     {
         // Any existing declaration with this name counts as already present and returns true
         // without adding.
-        string itemName = declaration.GetNonTopLevelObjectName();
+        string itemName = NamingUtils.GetNonTopLevelObjectName(declaration);
         if (ProcedureDeclarationItemTracker.HasDeclarationNamed(itemName))
         {
             return true;
@@ -482,14 +474,14 @@ public class T12ToSnowReplacerContext :
     /// </summary>
     public void UpdateDeclarationItem(ISqlDeclarationItem updatedDeclaration)
     {
-        string itemName = updatedDeclaration.GetNonTopLevelObjectName();
+        string itemName = NamingUtils.GetNonTopLevelObjectName(updatedDeclaration);
         // Replaces only the first entry whose name is equal, using case-sensitive comparison,
         // unlike WasDeclarationDynamicallyCreated. No match means no change.
         List<SqlDeclarationItemWithSemiColon> current = ProcedureDeclarationItemTracker.GetCurrentDeclarations()
             ?? [];
         for (int i = 0; i < current.Count; i++)
         {
-            string existingName = current[i].Item.GetNonTopLevelObjectName();
+            string existingName = NamingUtils.GetNonTopLevelObjectName(current[i].Item);
             if (itemName != existingName)
             {
                 continue;
@@ -535,7 +527,7 @@ public class T12ToSnowReplacerContext :
 
             IssueName.CannotBeResolved,
 
-            CommentPos.InlineFollowing,
+            CommentPos.Right,
             [itemName]);
     }
 
@@ -547,7 +539,7 @@ public class T12ToSnowReplacerContext :
     {
         // Unknown types are not stored, and the first type recorded for a node is kept; nothing is
         // recorded while the map is null.
-        if (type != SqlType.Unknown && TransformedNodesType is not null && !TransformedNodesType.ContainsKey(node))
+        if (type != SqlType.UnknownType && TransformedNodesType is not null && !TransformedNodesType.ContainsKey(node))
         {
             TransformedNodesType.Add(node, type);
         }
@@ -573,7 +565,7 @@ public class T12ToSnowReplacerContext :
             _ = TransformedNodesType.Remove(node);
             return type;
         }
-        return SqlType.Unknown;
+        return SqlType.UnknownType;
     }
 
     /// <summary>
@@ -597,7 +589,7 @@ public class T12ToSnowReplacerContext :
 
     public bool WasDeclarationDynamicallyCreated(ISqlDeclarationItem declaration)
     {
-        return (ProcedureDeclarationItemTracker.GetCurrentDeclarations() ?? []).Exists(x => string.Equals(x.Item.GetNonTopLevelObjectName(), declaration.GetNonTopLevelObjectName(), StringComparison.OrdinalIgnoreCase));
+        return (ProcedureDeclarationItemTracker.GetCurrentDeclarations() ?? []).Exists(x => string.Equals(NamingUtils.GetNonTopLevelObjectName(x.Item), NamingUtils.GetNonTopLevelObjectName(declaration), StringComparison.OrdinalIgnoreCase));
     }
 
     public void ResetCustomExceptionsConsecutive()

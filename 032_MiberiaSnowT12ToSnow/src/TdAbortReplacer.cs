@@ -1,5 +1,4 @@
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Factory;
 using Miberia.Snow.Common;
 using Miberia.T12Data.Sql.Ast;
 using Zenletia.Common.Tools.Composition;

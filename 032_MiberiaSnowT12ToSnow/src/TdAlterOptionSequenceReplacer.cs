@@ -1,10 +1,8 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.T12ToSnow.Helpers;
 using Miberia.T12Data.Sql.Ast;
 
 namespace Miberia.Snow.T12ToSnow;

@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.AnsiToSnow.Interfaces;
 using Miberia.Snow.Common;

@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Miberia.Snow.Common;
 using Miberia.AnsiSql.AST;
 

@@ -4,7 +4,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.Contracts.Assessment;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common.Delegates.PreConversionAssessment;
 using Miberia.Snow.Common.PreConversionAssessment;

@@ -20,7 +20,7 @@ namespace Miberia.Snow.T12ToSnow
         protected override IList<(string, Type)> CustomLanguages { get; } = new (string, Type)[]
         {
             (FileLanguage.GetKey(FileExtensions.ScriptSql), typeof(ScriptSqlFileLanguage)),
-            (FileLanguage.GetKey(FileExtensions.Bteq), typeof(BteqFileLanguage)),
+            (FileLanguage.GetKey(FileExtensions.BTEQ), typeof(BteqFileLanguage)),
             (FileLanguage.GetKey(FileExtensions.MultiLoad), typeof(MultiLoadFileLanguage)),
             (FileLanguage.GetKey(FileExtensions.FastLoad), typeof(FastLoadFileLanguage))
         };

@@ -2,14 +2,12 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Transform;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Factory;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.Assessment.Teradata;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Utils;
 using Miberia.Snow.Issues;
-using Miberia.Snow.T12ToSnow.Constants;
 using Miberia.T12Data.Sql.Ast;
 
 namespace Miberia.Snow.T12ToSnow

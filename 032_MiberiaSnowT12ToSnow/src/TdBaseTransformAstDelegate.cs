@@ -9,7 +9,6 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.SnowFlake.Script.Ast;
 using Miberia.SnowFlake.Sql.Ast;
-using Miberia.T12Data.SqlSymbolTable;
 using Miberia.T12Data.Script.Ast;
 
 namespace Miberia.Snow.T12ToSnow;

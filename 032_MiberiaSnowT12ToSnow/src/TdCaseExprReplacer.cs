@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.T12ToSnow.Constants;
 using Miberia.Snow.T12ToSnow.Utilities;
 
 namespace Miberia.Snow.T12ToSnow

@@ -5,7 +5,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using ExternalSql = Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Traversals.ReportEwis;
 using System;
 using Zenletia.Common.Tools.Transform;
 

@@ -2,7 +2,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Snow.T12ToSnow;
-using Miberia.T12Data.Parser;
 using Miberia.T12Data.Sql.Ast;
 using System.ComponentModel.Composition;
 

@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.T12Data.Script.Ast;

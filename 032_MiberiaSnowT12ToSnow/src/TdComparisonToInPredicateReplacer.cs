@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.T12ToSnow.Context;
 using Miberia.T12Data.Sql.Ast;
 using System.ComponentModel.Composition;
 

@@ -7,7 +7,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
 using Zenletia.JavaScript.AST;
-using Zenletia.JavaScript.AST.Extensions;
 using Miberia.Snow.Common;
 using Miberia.Snow.T12ToSnow.Utilities;
 using ExAnsiSql = Miberia.AnsiSql.AST;

@@ -1,6 +1,5 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Ast;
 using Miberia.Snow.Common;
 using Miberia.T12Data.Sql.Ast;
 using System.Collections.Immutable;

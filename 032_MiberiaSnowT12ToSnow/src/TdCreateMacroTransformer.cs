@@ -3,7 +3,6 @@ using Zenletia.JavaScript.AST;
 using Zenletia.Common.Tools.Composition;
 using System.ComponentModel.Composition;
 using exq = Miberia.T12Data.Sql.Ast;
-using Zenletia.JavaScript.AST.Extensions;
 using Zenletia.Common.Tools;
 using System.Collections.Generic;
 using Zenletia.Common.Tools.Transform;

@@ -2,18 +2,14 @@ using Zenletia.Common.AST;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Interfaces;
-using Miberia.Snow.AnsiToSnow.Ast;
 using Miberia.Snow.Assessment;
-using Miberia.Snow.Assessment.Constants;
 using Miberia.Snow.Common;
-using Miberia.Snow.Constants.Ast;
 using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.T12Data.Script.Ast;
 using Miberia.T12Data.Sql.Ast;
 using System;
 using System.ComponentModel.Composition;
-using Miberia.T12Data.SqlSymbolTable;
 
 namespace Miberia.Snow.T12ToSnow
 {

@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.Constants.Ast;
 
 namespace Miberia.Snow.T12ToSnow
 {

@@ -4,7 +4,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Contracts;
 using Miberia.Snow.Issues;
 
 namespace Miberia.Snow.T12ToSnow;

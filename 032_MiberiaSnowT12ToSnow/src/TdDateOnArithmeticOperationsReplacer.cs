@@ -4,7 +4,6 @@ using Miberia.Snow.T12ToSnow.Utilities;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.Snow.Common.RuleData;
 using Miberia.T12Data.SymbolTable;
 
 namespace Miberia.Snow.T12ToSnow

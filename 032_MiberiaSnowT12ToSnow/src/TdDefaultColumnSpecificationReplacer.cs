@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.Snow.T12ToSnow.Utilities;

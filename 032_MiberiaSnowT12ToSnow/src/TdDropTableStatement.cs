@@ -3,7 +3,6 @@ using Zenletia.Common.Tools.Composition;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.Constants.Ast;
 using Miberia.T12Data.Sql.Ast;
 using System.ComponentModel.Composition;
 

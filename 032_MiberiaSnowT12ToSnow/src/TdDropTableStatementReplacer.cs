@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using Miberia.Snow.Constants.Ast;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.T12ToSnow

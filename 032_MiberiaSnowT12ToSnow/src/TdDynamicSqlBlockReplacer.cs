@@ -3,7 +3,6 @@ using Miberia.Snow.Common.DynamicSql.Replacers;
 using System.ComponentModel.Composition;
 using Miberia.T12Data.Sql.Ast;
 using System;
-using Miberia.T12Data.SqlSymbolTable;
 using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Script.Ast;
 using Miberia.AnsiSql.SymbolTable;

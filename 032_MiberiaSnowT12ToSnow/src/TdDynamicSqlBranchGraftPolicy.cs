@@ -48,7 +48,7 @@ public class TdDynamicSqlBranchGraftPolicy : IDynamicSqlBranchGraftPolicy
     /// </summary>
     public bool Handles(SourceLanguage language)
     {
-        return language == SourceLanguage.T12;
+        return language == SourceLanguage.Teradata;
     }
 
     /// <summary>

@@ -3,8 +3,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Snow.Common;
-using Miberia.T12Data.Common.SymbolTable;
-using Miberia.T12Data.SqlSymbolTable;
 
 namespace Miberia.Snow.T12ToSnow
 {

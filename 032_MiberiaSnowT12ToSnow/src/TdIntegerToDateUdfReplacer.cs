@@ -9,7 +9,6 @@ using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Constants;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
 using Miberia.T12Data.Sql.Ast;

@@ -7,7 +7,6 @@ using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using Miberia.Snow.T12ToSnow.Context;
 using Miberia.T12Data.SymbolTable;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;

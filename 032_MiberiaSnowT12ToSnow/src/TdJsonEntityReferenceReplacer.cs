@@ -5,14 +5,10 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using System.Collections.Generic;
-using Zenletia.Common.Transducers;
 using Miberia.Snow.Common;
-using ScaiState;
-using SnowFlake.Common.Script.Bindings;
 using Miberia.T12Data.Sql.Ast;
 using SnowFlake.Common.Script.Ast;
 using Miberia.Snow.T12ToSnow.Json;
-using Miberia.T12Data.Sql.Udt;
 
 namespace Miberia.Snow.T12ToSnow
 {

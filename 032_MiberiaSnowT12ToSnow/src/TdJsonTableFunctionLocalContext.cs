@@ -6,19 +6,13 @@ using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.Snow.Common;
-using Miberia.T12Data.Sql.Reflector;
 using Miberia.Snow.T12ToSnow.Json;
-using ScaiState;
 using Miberia.Snow.Constants;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.SnowFlake.Script.Ast;
 using Miberia.Snow.T12ToSnow;
 using SnowFlake.Common.Script.Ast;
 using System.Collections.Immutable;
-using Snowflake.Sql.Constants;
-using Miberia.T12Data.SqlSymbolTable;
-using Miberia.T12Data.Sql.Udt;
-using Miberia.T12Data.Script.Udt;
 
 namespace Miberia.Snow.T12ToSnow
 {

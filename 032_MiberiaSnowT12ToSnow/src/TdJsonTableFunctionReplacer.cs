@@ -5,8 +5,6 @@ using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Extensions;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.Snow.AnsiToSnow.Extensions;
-using Miberia.Snow.AnsiToSnow.PostAssessmentConverter;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;

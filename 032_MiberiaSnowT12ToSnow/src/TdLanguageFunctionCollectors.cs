@@ -2,6 +2,7 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.T12Data.Sql.Ast;
+using Keyword = Miberia.T12Data.Sql.Ast.Keyword;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.T12ToSnow

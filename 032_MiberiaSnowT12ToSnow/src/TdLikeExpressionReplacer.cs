@@ -8,16 +8,12 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Constants;
 using Miberia.Snow.Common.Enums;
 using Miberia.Snow.Common.Utils;
 using System.ComponentModel.Composition;
 using Miberia.Snow.AnsiToSnow;
-using Miberia.Snow.Constants.Rules;
-using Miberia.Snow.T12ToSnow.Constants.ErrorCodes;
 using Miberia.Snow.T12ToSnow.Utilities;
 using Miberia.Snow.T12ToSnow.Utilities.TdSessionModeHelpers;
-using Miberia.Snow.Common.Sql.Expressions;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 

@@ -1,22 +1,16 @@
 namespace Miberia.Snow.T12ToSnow
 {
     using Zenletia.Common.AST;
-    using Zenletia.Common.CoreAST;
     using Zenletia.Common.Tools;
-    using Zenletia.Common.Tools.AssessmentServices;
     using Zenletia.Common.Tools.Composition;
-    using Zenletia.Common.Tools.Logging;
     using Miberia.AnsiSql.AST;
     using Miberia.AnsiSql.Parser;
     using Miberia.AnsiSql.SymbolTable;
     using Miberia.Common.SymbolTable;
     using Miberia.Common.SymbolTable.Interfaces;
     using Miberia.Python.AST;
-    using Miberia.Python.Parser;
-    using Miberia.Snow.AnsiToSnow.Constants;
     using Miberia.Snow.Assessment;
     using Miberia.Snow.Common;
-    using Miberia.Snow.Common.Constants;
     using Miberia.Snow.T12ToSnow.Functions;
     using Miberia.Snow.T12ToSnow.Utilities;
     using Miberia.Snow.Issues;
@@ -24,10 +18,8 @@ namespace Miberia.Snow.T12ToSnow
     using Miberia.T12Data.Script.Parser;
     using Miberia.T12Data.Sql.Ast;
     using Miberia.T12Data.Sql.Parser;
-    using Miberia.T12Data.SqlSymbolTable;
     using Miberia.T12Data.SymbolTable;
     using Miberia.TasksTests;
-    using SnowFlake.Common.Constants;
     using SnowFlake.Common.Script.Ast;
     using System;
     using System.Collections.Generic;

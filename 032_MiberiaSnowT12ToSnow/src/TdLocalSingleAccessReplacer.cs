@@ -5,7 +5,6 @@ using Miberia.Snow.Common;
 using Miberia.T12Data.Sql.Ast;
 using System.Linq;
 using Zenletia.Common.Tools.Transform;
-using Zenletia.Common.Tools.Metadata;
 
 namespace Miberia.Snow.T12ToSnow
 {

@@ -10,10 +10,7 @@ using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Snow.Common;
 using Miberia.T12Data.SymbolTable;
 using System;
-using Miberia.Python.Sql.SymbolTable;
-using Miberia.T12Data.Extensions;
 using Miberia.Snow.Issues;
-using Miberia.Snow.T12ToSnow.Utils;
 using System.Linq;
 
 namespace Miberia.Snow.T12ToSnow

@@ -3,9 +3,7 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Decorations;
 using Miberia.Snow.Issues;
-using Miberia.Snow.Issues.Decorations;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.T12ToSnow

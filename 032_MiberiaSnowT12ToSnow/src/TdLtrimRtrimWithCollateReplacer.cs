@@ -5,9 +5,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Decorations;
 using Miberia.Snow.Issues;
-using Miberia.Snow.Issues.Decorations;
 using Miberia.Snow.T12ToSnow.Utilities;
 using System.ComponentModel.Composition;
 

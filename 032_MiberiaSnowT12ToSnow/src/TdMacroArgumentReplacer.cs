@@ -7,7 +7,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Snow.Common;
 using Miberia.T12Data.Sql.Ast;
-using Miberia.T12Data.Sql.KeyComparer;
 using Miberia.T12Data.SymbolTable;
 using System;
 

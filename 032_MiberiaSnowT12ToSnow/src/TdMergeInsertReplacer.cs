@@ -3,14 +3,12 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
 using Miberia.Assessment.AssessmentMode.Interfaces;
-using Miberia.Assessment.Utilities;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Common.Collections;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
-using Miberia.Snow.Constants.ProcedureIncompatibilities;
 using Miberia.Snow.Common;
 using Miberia.T12Data.Sql.Ast;
 

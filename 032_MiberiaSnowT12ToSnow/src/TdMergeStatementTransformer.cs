@@ -4,14 +4,9 @@ using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.Python.Sql;
 using Miberia.Snow.Common;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.T12Data.Sql;
-using Miberia.SnowScript.Script.Ast;
-using Miberia.SnowScript.Script.KeyComparer;
-using Miberia.T12Data.Script.Inspectior;
-using Miberia.Snow.T12ToSnow.Utils;
 
 namespace Miberia.Snow.T12ToSnow
 {

@@ -6,7 +6,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.T12Data.Sql;
-using Miberia.T12Data.Sql.KeyComparer;
 
 namespace Miberia.Snow.T12ToSnow
 {

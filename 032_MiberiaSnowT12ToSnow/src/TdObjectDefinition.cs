@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Zenletia.Common.Symbols;
 using Miberia.T12Data.Script.Ast;
 using Miberia.Snow.Assessment;
 using System.ComponentModel.Composition;

@@ -6,7 +6,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
 using Miberia.Snow.T12ToSnow.Utilities.TdSessionModeHelpers;
-using Miberia.Snow.CommentManager;
 using Miberia.Snow.Issues;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.Snow.Common.Enums;

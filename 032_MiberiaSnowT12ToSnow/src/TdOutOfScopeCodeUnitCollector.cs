@@ -6,6 +6,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common.PreConversionAssessment;
 using Miberia.T12Data.Sql.Ast;
+using Keyword = Miberia.T12Data.Sql.Ast.Keyword;
 
 namespace Miberia.Snow.T12ToSnow
 {

@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Transform;
-using Miberia.Common.SymbolTable.Kinds;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Miberia.Snow.Issues;

@@ -3,7 +3,6 @@ using Zenletia.Common.Tools.Composition;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Transform;
-using Miberia.Common.SymbolTable.Kinds;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 

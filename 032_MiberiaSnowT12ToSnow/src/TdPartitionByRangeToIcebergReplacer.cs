@@ -2,8 +2,6 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.T12Data.Sql.Ast;
-using Miberia.T12Data.Common.Tools;
-using Miberia.T12Data.Common.Tools.Decorations;
 using Zenletia.Common.Tools.Composition;
 using System.ComponentModel.Composition;
 using static Miberia.T12Data.Sql.Ast.ExprFactory;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.ReplaceVisitor.Common;
 using Miberia.Snow.Issues;
 using Miberia.T12Data.Sql.Ast;
 

@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.ReplaceVisitor.Common;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.T12Data.Sql.Ast;

@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.ReplaceVisitor.Common;
 using Miberia.Snow.Common;
 
 namespace Miberia.Snow.T12ToSnow;

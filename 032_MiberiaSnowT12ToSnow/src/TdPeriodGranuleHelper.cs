@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.ReplaceVisitor.Common;
 using Miberia.AnsiSql.SymbolTable;
 
 namespace Miberia.Snow.T12ToSnow;

@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.ReplaceVisitor.Common;
 using Miberia.Snow.Issues;
 
 namespace Miberia.Snow.T12ToSnow;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Query;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.T12Data.SymbolTable;
 using Miberia.Snow.Assessment;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Query;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.Assessment;

@@ -1,7 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.AssessmentServices;
 using Zenletia.Common.Tools.Composition;
-using Zenletia.Common.Tools.Logging;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;

@@ -1,8 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Tools.AssessmentServices;
 using Zenletia.Common.Tools.Composition;
-using Zenletia.Common.Tools.Logging;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Common.SymbolTable;
@@ -13,7 +10,6 @@ using Miberia.Snow.Issues;
 using Miberia.Snow.T12ToSnow.Json;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.T12Data.SymbolTable;
-using Snowflake.Sql.Constants;
 using System;
 using System.ComponentModel.Composition;
 using System.Linq;

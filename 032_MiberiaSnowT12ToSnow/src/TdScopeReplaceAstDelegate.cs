@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.AnsiSql.SymbolTable.Names;
 using Miberia.Snow.Common;
 
 namespace Miberia.Snow.T12ToSnow

@@ -5,7 +5,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Decorations;
 using Miberia.Snow.Issues;
 using Miberia.T12Data.Sql.Ast;
 

@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Assessment;
-using Miberia.Snow.Common.Decorations;
 using Miberia.Snow.Constants;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.Issues;

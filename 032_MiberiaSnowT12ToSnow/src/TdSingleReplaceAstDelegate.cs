@@ -6,7 +6,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using System;
 using Miberia.Assessment.AssessmentMode.Interfaces;
-using Miberia.AnsiSql.Parser.Resources;
 using Miberia.Snow.T12ToSnow.Utilities;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.T12Data.Sql.Ast;

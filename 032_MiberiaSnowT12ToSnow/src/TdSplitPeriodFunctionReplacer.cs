@@ -4,7 +4,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
-using Miberia.AnsiSql.Converter;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.T12Data.Sql.Parser;
 using Miberia.AnsiSql.Parser;

@@ -3,7 +3,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using Miberia.Snow.T12ToSnow.Context;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.T12ToSnow

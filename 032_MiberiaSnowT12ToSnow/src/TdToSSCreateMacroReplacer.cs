@@ -11,13 +11,9 @@ using Miberia.Snow.Constants;
 using Miberia.Snow.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
-using Artinsoft.T12ToSnowFlake.Extensions;
-using Miberia.Snow.Common.TransactionalScope;
 using Miberia.Snow.Common.ProceduralScope;
-using Miberia.T12Data.Sql.Ast.SqlStatements;
 using static Miberia.Snow.Common.HelperConstants;
 using static Miberia.Snow.Common.HelperConstants.Symbols;
-using Miberia.SnowFlake.Sql.Ast.TransactionalStatements;
 
 
 namespace Miberia.Snow.T12ToSnow

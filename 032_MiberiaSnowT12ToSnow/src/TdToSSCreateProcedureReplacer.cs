@@ -10,9 +10,7 @@ using Miberia.Snow.Constants;
 using Miberia.SnowFlake.Script.Ast;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.T12Data.Script.Ast;
-using Miberia.T12Data.Script.Textual;
 using Miberia.T12Data.Sql.Ast;
-using Miberia.T12Data.SqlSymbolTable;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.T12ToSnow

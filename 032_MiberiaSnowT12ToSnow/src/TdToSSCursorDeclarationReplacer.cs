@@ -9,7 +9,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.T12Data.Sql.Ast;
-using Miberia.T12Data.SqlSymbolTable;
 
 namespace Miberia.Snow.T12ToSnow
 {

@@ -5,7 +5,6 @@ using Miberia.T12Data.Sql.Ast;
 using Miberia.Snow.Common.Delegates.DynamicSqlAnalysis;
 using Miberia.Snow.Common;
 using System.ComponentModel.Composition;
-using Miberia.Snow.Common.Delegates.Ewi;
 using Miberia.Snow.Issues;
 using AstNode = Miberia.AnsiSql.AST;
 

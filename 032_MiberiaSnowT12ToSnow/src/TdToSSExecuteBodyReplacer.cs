@@ -8,7 +8,6 @@ using Miberia.T12Data.Sql.Ast;
 using System;
 using System.ComponentModel.Composition;
 using AstNode = Miberia.AnsiSql.AST;
-using Miberia.Snow.Common.Delegates.Ewi;
 
 namespace Miberia.Snow.T12ToSnow
 {

@@ -7,7 +7,6 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
-using Miberia.AnsiSql.AST.Expressions;
 using Miberia.T12Data.Sql.Ast;
 
 namespace Miberia.Snow.T12ToSnow

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.TransformationRules.DSL.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.CoreAST.T_SQL;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.PrettyPrinter;
@@ -17,8 +14,6 @@ using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.T12Data.Sql.Parser;
-using Miberia.T12Data.Sql.Parser.Ast;
-using Miberia.T12Data.Sql.Parser.UX;
 
 namespace Miberia.Snow.T12ToSnow
 {

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Contracts;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.AST;
@@ -7,11 +6,8 @@ using Miberia.AnsiSql.Parser;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using Miberia.Snow.T12ToSnow.Mappers;
-using Miberia.Snow.Constants.Resources;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.T12Data.Sql.Ast;
-using Miberia.T12Data.Sql.SymbolTable;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;

@@ -6,7 +6,6 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.TdMigration.Interfaces;
 using Miberia.Snow.Issues;
 using Miberia.Snow.T12ToSnow;
 using ItemGroup = Zenletia.Common.AST.Sequence<object, Miberia.AnsiSql.AST.SqlCommaNewLine>;

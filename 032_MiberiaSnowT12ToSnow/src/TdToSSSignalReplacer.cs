@@ -7,7 +7,6 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.T12Data.Sql.Ast;
-using Miberia.T12Data.SqlSymbolTable;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;

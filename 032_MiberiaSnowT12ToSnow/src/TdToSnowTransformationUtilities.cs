@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Formatting;
 using Zenletia.Common.Tools.Transform;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
@@ -9,8 +8,6 @@ using Miberia.Common.Collections;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.CommentUtils;
-using Miberia.Snow.Common.Extensions.SqlExtensions;
 using Miberia.Snow.Common.Traversals.PrintEwis;
 using Miberia.Snow.Issues;
 using Miberia.Snow.T12ToSnow.Utilities;
@@ -328,7 +325,7 @@ namespace Miberia.Snow.T12ToSnow
             Sequence<SqlOrderByValue, SqlComma> sort,
             SqlExpr literal,
             SqlExpr precidingValue = null,
-            ComputationalOperationKeyword keyword = ComputationalOperationKeyword.SUM
+            ComputationalOperationKeyword keyword = ComputationalOperationKeyword.Sum
         )
         {
             SqlWindowPartitionClause partitionExpr = GeneratePartitionClause(ctx);

@@ -22,7 +22,6 @@ using Miberia.T12Data.SymbolTable.Interfaces;
 using Miberia.SnowFlake.Sql.Ast;
 using Newtonsoft.Json.Linq;
 using SnowFlake.Common.Script.Ast;
-using SnowFlake.Common.Transform;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -74,7 +73,7 @@ namespace Miberia.Snow.T12ToSnow
         /// Property import, set after construction, so it must not be read inside the constructor.
         /// </summary>
         [Import("BteqTargetLanguage", AllowDefault = true)]
-        public TargetLanguages BteqTargetLanguage { get; set; } = TargetLanguages.Snowflake;
+        public TargetLanguages BteqTargetLanguage { get; set; } = TargetLanguages.SnowScript;
 
         protected override bool Transform(AstSource source, ref AstSourceBuilder builder,
             out IEwiProcessorContext ewiProcessorContext, int lineOffset = 0, int columnOffset = 0, int cellId = 0)
@@ -149,7 +148,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // The Python target never applies to Bteq files; those always go to Snowflake
             // scripting even when BteqTargetLanguage is Python.
-            ctx.IsScriptsTargetPython = BteqTargetLanguage == TargetLanguages.Python && !(ctx.CurrentFileLanguage == FileExtensions.Bteq);
+            ctx.IsScriptsTargetPython = BteqTargetLanguage == TargetLanguages.Python && !(ctx.CurrentFileLanguage == FileExtensions.BTEQ);
             return ctx.IsScriptsTargetPython
                 ? ExecuteScriptToPyTransformer(source, ref builder, language, ctx, out ewiProcessorContext)
                 : ExecuteScriptToSnowTransformer(source, ref builder, language, ctx, out ewiProcessorContext);

@@ -53,13 +53,13 @@ public class TdTrimFunctionWithCastFormatReplacer : TdSingleReplaceAstDelegate<S
         // Example: a pad length of 5 gives LPAD(operand, 5, 0), padding the cast operand on the
         // left with zeros.
         var args = new List<SqlArgumentBase> {
-                this.Sql.Argument(castOperand),
-                this.Sql.Argument(this.Sql.LiteralExpr(this.Sql.Literal(padLength))),
-                this.Sql.Argument(this.Sql.LiteralExpr(this.Sql.Literal(0)))
+                Sql.Argument(castOperand),
+                Sql.Argument(Sql.LiteralExpr(Sql.Literal(padLength))),
+                Sql.Argument(Sql.LiteralExpr(Sql.Literal(0)))
             };
 
-        result = this.Sql.FunctionExpr(
-            this.Sql.SingleNameExpr("LPAD"), this.Sql.ArgumentList(args)
+        result = Sql.FunctionExpr(
+            Sql.SingleNameExpr("LPAD"), Sql.ArgumentList(args)
         );
         return true;
     }

@@ -18,10 +18,10 @@ public class TdTrimLeadingReplacer : TdSingleReplaceAstDelegate<SqlTrimFunction,
 
         if (literal == null)
         {
-            return this.Sf.Ltrim(node.Operands.Source, default, default);
+            return Sf.Ltrim(node.Operands.Source, default, default);
         }
 
         // Only a literal trimming character is passed through as the explicit characters argument.
-        return this.Sf.Ltrim(node.Operands.Source, true, literal);
+        return Sf.Ltrim(node.Operands.Source, true, literal);
     }
 }

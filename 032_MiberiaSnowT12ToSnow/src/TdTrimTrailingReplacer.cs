@@ -18,10 +18,10 @@ public class TdTrimTrailingReplacer : TdSingleReplaceAstDelegate<SqlTrimFunction
 
         if (literal == null)
         {
-            return this.Sf.Rtrim(node.Operands.Source, default, default);
+            return Sf.Rtrim(node.Operands.Source, default, default);
         }
 
         // Only a literal trimming character is passed as the explicit characters argument.
-        return this.Sf.Rtrim(node.Operands.Source, true, literal);
+        return Sf.Rtrim(node.Operands.Source, true, literal);
     }
 }

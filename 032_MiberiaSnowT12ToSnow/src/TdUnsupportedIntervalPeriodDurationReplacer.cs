@@ -1,7 +1,6 @@
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.AnsiSql.Converter;
 using Miberia.Snow.Issues;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;

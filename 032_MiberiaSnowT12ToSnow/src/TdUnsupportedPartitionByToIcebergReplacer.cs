@@ -4,8 +4,6 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.Snow.Issues;
-using Miberia.T12Data.Common.Tools;
-using Miberia.T12Data.Common.Tools.Decorations;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 

@@ -6,7 +6,6 @@ using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
-using Miberia.AnsiSql.Converter;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Assessment;
 

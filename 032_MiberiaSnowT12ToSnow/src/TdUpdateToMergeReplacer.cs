@@ -1,10 +1,8 @@
 using System.ComponentModel.Composition;
 using System.Linq;
-using Zenletia.Common.AST.Visitors;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Visitors;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Common;
 using Miberia.T12Data.Sql.Ast;

@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Visitors;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.SnowFlake.Sql.Ast;

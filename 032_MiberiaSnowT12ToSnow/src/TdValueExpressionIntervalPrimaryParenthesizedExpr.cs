@@ -2,9 +2,7 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Visitors;
 using Miberia.Snow.AnsiToSnow;
-using Miberia.Snow.Common.Contracts;
 using Miberia.T12Data.Sql.Ast;
 
 namespace Miberia.Snow.T12ToSnow

@@ -62,12 +62,12 @@ namespace Miberia.Snow.T12ToSnow
             var arguments = new List<SqlArgumentBase>(2)
             {
                 argument,
-                this.Sql.Argument(this.Sql.LiteralExpr(Emit.Literal(this.Sql, TrueKeyword, LiteralKind.Keyword)))
+                Sql.Argument(Sql.LiteralExpr(Emit.Literal(this.Sql, TrueKeyword, LiteralKind.Keyword)))
             };
 
             var concatWs = node.Copy<SqlFunctionExpr>(
-                this.Sql.SingleNameExpr((SqlIdent)"PARSE_XML"),
-                this.Sql.ArgumentList(arguments),
+                Sql.SingleNameExpr((SqlIdent)"PARSE_XML"),
+                Sql.ArgumentList(arguments),
                 ctx);
 
             this.EwiProcessor.AddEwiDecoration(

@@ -37,13 +37,13 @@ namespace Miberia.Snow.T12ToSnow
 
             // LISTAGG over no rows or only empty values yields an empty string, so NULLIF maps
             // that back to NULL.
-            var replaceFunctionExpr = this.Sql.FunctionExpr(
-                this.Sql.SingleNameExpr((SqlIdent)"NULLIF"),
-                this.Sql.ArgumentList(
+            var replaceFunctionExpr = Sql.FunctionExpr(
+                Sql.SingleNameExpr((SqlIdent)"NULLIF"),
+                Sql.ArgumentList(
                     new List<SqlArgumentBase>
                     {
-                        this.Sql.Argument(listaggExpr),
-                        this.Sql.Argument(this.Sql.LiteralExpr(this.Sql.Literal((LiteralValue)string.Empty)))
+                        Sql.Argument(listaggExpr),
+                        Sql.Argument(Sql.LiteralExpr(Sql.Literal((LiteralValue)string.Empty)))
                     }));
 
             // A RETURNING clause has no LISTAGG counterpart, so it is dropped and an issue comment
@@ -69,7 +69,7 @@ namespace Miberia.Snow.T12ToSnow
             // separator; otherwise a single space is used, as in the class example.
             var separatorExpr = expression is SqlConcatenation concat
                 ? concat?.Right
-                : this.Sql.LiteralExpr(this.Sql.Literal((LiteralValue)" "));
+                : Sql.LiteralExpr(Sql.Literal((LiteralValue)" "));
 
             // A nested concatenation on the left becomes a CONCAT_WS call over its parts; a plain
             // left operand is used as the column.
@@ -79,12 +79,12 @@ namespace Miberia.Snow.T12ToSnow
             // other post-argument leaves LISTAGG unordered.
             if (postArguments?.First is SqlOrderBy orderBy)
             {
-                var listaggOrderWithinGroup = this.Sql.WithinGroup(
+                var listaggOrderWithinGroup = Sql.WithinGroup(
                     hasOrderByClause: true,
                     hasDescending: true,
                     orderByClause: orderBy);
 
-                return this.Sql.ListaggFunction(
+                return Sql.ListaggFunction(
                     column: columnExpr,
                     distinct: null,
                     hasAllOption: true,
@@ -93,7 +93,7 @@ namespace Miberia.Snow.T12ToSnow
                     withinGroup: listaggOrderWithinGroup);
             }
 
-            return this.Sql.ListaggFunction(
+            return Sql.ListaggFunction(
                  column: columnExpr,
                  distinct: null,
                  hasAllOption: true,
@@ -127,12 +127,12 @@ namespace Miberia.Snow.T12ToSnow
 
                 if (concatRight != null)
                 {
-                    arguments.Insert(0, this.Sql.Argument(concatRight.Right));
+                    arguments.Insert(0, Sql.Argument(concatRight.Right));
                     current = concatRight.Left;
                 }
                 else
                 {
-                    arguments.Insert(0, this.Sql.Argument(current));
+                    arguments.Insert(0, Sql.Argument(current));
                     more = false;
                 }
             }
@@ -140,12 +140,12 @@ namespace Miberia.Snow.T12ToSnow
 
             // The empty-string first argument is the CONCAT_WS separator, so the parts are joined
             // with nothing between them.
-            arguments.Insert(0, this.Sql.Argument(this.Sql.LiteralExpr(this.Sql.Literal((LiteralValue)string.Empty))));
+            arguments.Insert(0, Sql.Argument(Sql.LiteralExpr(Sql.Literal((LiteralValue)string.Empty))));
 
-            var argList = this.Sql.ArgumentList(
+            var argList = Sql.ArgumentList(
                     Sequence.Create<SqlArgumentBase, SqlComma>(arguments, null, false));
 
-            return this.Sql.FunctionExpr(this.Sql.SingleNameExpr(this.Sql.Ident("CONCAT_WS")), argList);
+            return Sql.FunctionExpr(Sql.SingleNameExpr(Sql.Ident("CONCAT_WS")), argList);
         }
     }
 }

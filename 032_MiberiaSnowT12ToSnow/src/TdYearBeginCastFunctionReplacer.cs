@@ -29,16 +29,16 @@ namespace Miberia.Snow.T12ToSnow
 
             var argList = new List<SqlArgumentBase>
                     {
-                        this.Sql.Argument(castSpecName)
+                        Sql.Argument(castSpecName)
                     };
 
             // Registers the helper UDF so its definition is emitted with the output; with no UDF
             // manager the call is still written but the UDF is not added.
             ctx.UdfManager?.AddUDF(YearBeginUdf, ctx);
 
-            return this.Sql.FunctionExpr(
-                this.Sql.SingleNameExpr((SqlIdent)PublicYearBeginUdf),
-                this.Sql.ArgumentList(argList));
+            return Sql.FunctionExpr(
+                Sql.SingleNameExpr((SqlIdent)PublicYearBeginUdf),
+                Sql.ArgumentList(argList));
         }
 
         private SqlSingleNameExpr GetCastArgumentName(TdCast node)
@@ -52,7 +52,7 @@ namespace Miberia.Snow.T12ToSnow
                 name = sqlDataTimeType.DateTime is SqlDate ? "DATE" : string.Empty;
             }
 
-            return this.Sql.SingleNameExpr(this.Sql.Ident(name));
+            return Sql.SingleNameExpr(Sql.Ident(name));
         }
     }
 }

@@ -6,7 +6,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using ScaiState;
 using Miberia.Snow.T12ToSnow;
 
 

@@ -6,10 +6,8 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using ScaiState;
 using Miberia.Snow.T12ToSnow;
 using Miberia.T12Data.Sql.Ast;
-using Miberia.T12Data.Sql.Udt;
 
 
 /// <summary>

@@ -4,7 +4,6 @@ using Miberia.Snow.Common;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.Assessment.Teradata;
 using Miberia.T12Data.Script.Ast;
-using Miberia.T12Data.SqlSymbolTable;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 

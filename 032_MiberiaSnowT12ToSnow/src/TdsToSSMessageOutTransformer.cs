@@ -9,7 +9,6 @@ using Miberia.Snow.Assessment.Teradata;
 using Miberia.Snow.Common;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.T12Data.Script.Ast;
-using Miberia.T12Data.SqlSymbolTable;
 using Miberia.Snow.Issues;
 using Microsoft.Extensions.Logging;
 

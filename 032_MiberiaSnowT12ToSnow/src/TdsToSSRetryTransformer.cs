@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.T12Data.Script.Ast;
 using Miberia.Assessment.AssessmentMode.Interfaces;
-using Miberia.T12Data.Script.AstExtensions;
 using Miberia.Snow.Issues;
 using Miberia.Snow.Common;
 

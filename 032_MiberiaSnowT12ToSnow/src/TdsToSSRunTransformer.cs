@@ -12,11 +12,8 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Teradata;
 using Miberia.Snow.Common;
-using Miberia.Snow.Constants.Script;
 using Miberia.Snow.Issues;
 using Miberia.Snow.T12ToSnow.Lineage;
-using Miberia.Snow.T12ToSnow.Script;
-using Miberia.Snow.T12ToSnow.Sql;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.T12Data.Script.Ast;
 

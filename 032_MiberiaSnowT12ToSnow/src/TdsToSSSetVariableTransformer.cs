@@ -3,12 +3,10 @@ namespace Miberia.Snow.T12ToSnow;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
-using Miberia.Snow.Constants.Script;
 using Miberia.T12Data.Script.Ast;
 using Miberia.Snow.Common;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
-using Miberia.Snow.T12ToSnow.Sql;
 
 [Export("Script->Snow", typeof(IExtensibleAstDelegate))]
 public class TdsToSSSetVariableTransformer :

@@ -6,11 +6,9 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.Snow.Common;
-using Miberia.Snow.Constants.Script;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Issues;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.T12ToSnow.Sql;
 
 [Export("T12->SqlSnow", typeof(IExtensibleAstDelegate))]
 public class TdsToSSSetVariablesDoubleDotName :

@@ -1,12 +1,10 @@
 namespace Miberia.Snow.T12ToSnow;
 
 using System.ComponentModel.Composition;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.Snow.Common;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.T12ToSnow.Sql;
 using Miberia.T12Data.Script.Ast;
 
 [Export("Script->Snow", typeof(IExtensibleAstDelegate))]

@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
 using Miberia.Snow.Common;
@@ -19,8 +18,6 @@ using Miberia.T12Data.Sql.Ast;
 using SnowFlake.Common.Script.Ast;
 using Miberia.SnowFlake.Script.Ast;
 using Miberia.Snow.T12ToSnow.Lineage;
-using ScaiState;
-using Miberia.T12Data.SqlSymbolTable;
 using Miberia.Common.SymbolTable;
 
 namespace Miberia.Snow.T12ToSnow

@@ -3,8 +3,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
-using Miberia.Snow.Constants.Common;
-using Miberia.Snow.Constants.Qualifier;
 using Miberia.T12Data.Script.Ast;
 
 namespace Miberia.Snow.T12ToSnow

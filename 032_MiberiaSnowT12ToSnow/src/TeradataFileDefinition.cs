@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Miberia.Snow.Assessment.InventoryMode.Model;
 using Miberia.Snow.Common;
 using Miberia.Snow.Assessment;
 
@@ -16,8 +15,8 @@ namespace Miberia.Snow.T12ToSnow
 			{ ".sql", FileExtensions.Sql },
 			{ ".ddl", FileExtensions.Sql },
 			{ ".dml", FileExtensions.Sql },
-			{ ".bteq", FileExtensions.Bteq },
-			{ ".btq", FileExtensions.Bteq },
+			{ ".bteq", FileExtensions.BTEQ },
+			{ ".btq", FileExtensions.BTEQ },
 			{ ".fl", FileExtensions.FastLoad },
 			{ ".fload", FileExtensions.FastLoad },
 			{ ".ml", FileExtensions.MultiLoad },
@@ -25,7 +24,7 @@ namespace Miberia.Snow.T12ToSnow
 			{ ".mload", FileExtensions.MultiLoad },
 			{ ".tp", FileExtensions.TPump },
 			{ ".tpump", FileExtensions.TPump },
-			{ ".tpt", FileExtensions.Tpt },
+			{ ".tpt", FileExtensions.TPT },
 		};
 
         public TeradataFileDefinition() : base(fileExtensions)
@@ -38,7 +37,7 @@ namespace Miberia.Snow.T12ToSnow
 			// extension map never decides its kind.
 			if (ScriptFileNaming.IsScriptFile(path))
 			{
-				return FileExtensions.SqlScript;
+				return FileExtensions.ScriptSQL;
 			}
 
 			return base.GetFileExtension(path);

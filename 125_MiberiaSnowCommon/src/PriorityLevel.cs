@@ -14,4 +14,8 @@ public enum PriorityLevel
     VeryHigh = 100,
     MoreThanVeryHigh = 1000,
     OverrideAll = 10000,
+    // The T-SQL converter (099) names the highest ordinary step Highest and the middle one Normal/Default.
+    Highest = MoreThanVeryHigh,
+    Normal = Medium,
+    Default = Medium,
 }

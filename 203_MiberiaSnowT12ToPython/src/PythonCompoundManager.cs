@@ -48,7 +48,7 @@ namespace Miberia.Snow.T12ToPython
 
             // DCF and BTEQ scripts keep every DROP TABLE. Only drops in other script kinds are
             // checked against the names collected for commenting.
-            if (currentFileExtension == FileExtensions.Dcf || currentFileExtension == FileExtensions.Bteq)
+            if (currentFileExtension == FileExtensions.Dcf || currentFileExtension == FileExtensions.BTEQ)
             {
                 return false;
             }

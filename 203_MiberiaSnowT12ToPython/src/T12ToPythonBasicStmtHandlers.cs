@@ -10,7 +10,6 @@ using Miberia.Snow.Issues;
 using Miberia.T12Data.Script.Ast;
 using Miberia.T12Data.Sql.Ast;
 using System.Collections.Generic;
-using Zenletia.Common.Utils;
 using SnowFlake.Common.Script.Ast;
 using Miberia.Snow.Assessment;
 

@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
-using Zenletia.Common.Tools.Binding;
 using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.AST;
 using Miberia.Python.AST;

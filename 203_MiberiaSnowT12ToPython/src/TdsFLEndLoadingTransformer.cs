@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Binding;
 using Zenletia.Common.Tools.Composition;
 using Miberia.Snow.Common;
 using Miberia.Snow.T12ToSnow;

@@ -1,4 +1,3 @@
-using Zenletia.Common.Tools.Builder;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.AST;
 using Miberia.Python.AST;

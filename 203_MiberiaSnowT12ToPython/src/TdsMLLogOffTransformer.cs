@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Builder;
 using Zenletia.Common.Tools.Composition;
 using Miberia.Python.AST;
 using Miberia.Snow.Common;

@@ -7,7 +7,6 @@ using Miberia.Python.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.T12ToSnow;
 using Miberia.T12Data.Script.Ast;
-using Snowflake.Common.Script.Ast;
 
 namespace Miberia.Snow.T12ToPython;
 

@@ -14,8 +14,6 @@ using Miberia.Snow.Issues;
 
 namespace Miberia.Snow.T12ToPython
 {
-    using Snow.Common;
-    using Snow.Assessment;
 
     /// <summary>
     /// Builders that turn script nodes into Python statements, argument lists and comment blocks

@@ -8,12 +8,10 @@ using Miberia.T12Data.Script.Ast;
 using Miberia.Python.AST;
 using Miberia.Snow.T12ToSnow;
 using Miberia.Snow.Common;
-using Zenletia.Common.Tools.Extensions;
 using Zenletia.Common.Tools;
 using SnowFlake.Common.Script.Ast;
 using Zenletia.Common.Tools.Transform;
 using Miberia.Snow.Assessment;
-using Miberia.Common.Extensions;
 
 namespace Miberia.Snow.T12ToPython
 {

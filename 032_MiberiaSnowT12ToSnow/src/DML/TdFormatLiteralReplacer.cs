@@ -5,11 +5,8 @@ using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
-using Miberia.AnsiSql.AST.TypeSpecifiers;
-using Miberia.AnsiSql.Trackers;
 using Miberia.Snow.Common;
 using Miberia.T12Data.Sql.Ast;
-using Miberia.T12Data.Sql.Ast.Expressions;
 using Miberia.Snow.T12ToSnow.Utilities;
 
 [Export("T12->SqlSnow", typeof(IExtensibleAstDelegate))]

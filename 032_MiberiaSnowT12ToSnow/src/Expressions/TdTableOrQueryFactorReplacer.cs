@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.SymbolTable.Elements;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using System.ComponentModel.Composition;
 using System.Linq;

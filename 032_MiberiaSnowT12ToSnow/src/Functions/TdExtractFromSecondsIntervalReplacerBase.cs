@@ -8,7 +8,6 @@ using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.T12ToSnow.Utilities;
-using Miberia.Snow.AnsiToSnow.AST;
 using Miberia.T12Data.Sql.Ast;
 
 namespace Miberia.Snow.T12ToSnow.Functions

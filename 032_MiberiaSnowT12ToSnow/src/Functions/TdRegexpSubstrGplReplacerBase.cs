@@ -5,7 +5,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Common;
-using Miberia.Snow.T12ToSnow.Functions.Overridden;
 using Miberia.Snow.T12ToSnow.Utilities;
 
 namespace Miberia.Snow.T12ToSnow.Functions

@@ -8,7 +8,6 @@ using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;
 using Miberia.Snow.Constants;
-using Miberia.Snow.AnsiToSnow.Visitors;
 
 namespace Miberia.Snow.T12ToSnow.Json;
 

@@ -1,4 +1,3 @@
-using Miberia.Constants;
 using Miberia.Snow.Assessment;
 using Miberia.T12Data.Sql.Ast;
 using Snowflake.SnowConvert.CodeUnitRegistry;

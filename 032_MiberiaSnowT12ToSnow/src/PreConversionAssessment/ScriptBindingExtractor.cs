@@ -1,6 +1,5 @@
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
-using Miberia.Constants;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.T12Data.Sql.Ast;

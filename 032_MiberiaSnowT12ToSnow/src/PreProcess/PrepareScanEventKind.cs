@@ -1,10 +1,8 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Visitor;
 using Miberia.Common.Collections;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.T12Data.Sql.Ast;
-using Snowflake.Sql.Constants;
 
 namespace Miberia.Snow.T12ToSnow.PreProcess
 {

@@ -8,7 +8,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.T12Data.SymbolTable;
-using Miberia.Snow.AnsiToSnow.Helpers;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Utils;
 

@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.AnsiToSnow.Helpers;
 using Miberia.Snow.Common;
 using Miberia.Snow.T12ToSnow.Utilities;
 

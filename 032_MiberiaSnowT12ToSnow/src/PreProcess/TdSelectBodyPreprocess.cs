@@ -3,7 +3,6 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.MetaData;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Common.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;

@@ -1,5 +1,4 @@
 using System.ComponentModel.Composition;
-using Miberia.AnsiSql.AST.MetaData;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Snow.Common;
 using Miberia.T12Data.Sql.Ast;

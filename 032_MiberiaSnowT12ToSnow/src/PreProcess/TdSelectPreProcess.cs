@@ -1,5 +1,4 @@
 using System.ComponentModel.Composition;
-using Miberia.AnsiSql.AST.MetaData;
 using Miberia.Snow.Common;
 using AnsiAst = Miberia.AnsiSql.AST;
 

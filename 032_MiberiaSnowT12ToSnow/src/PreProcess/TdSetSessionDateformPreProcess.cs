@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.MetaData;
 using Miberia.Snow.Common;
 using Miberia.T12Data.Sql.Ast;
 

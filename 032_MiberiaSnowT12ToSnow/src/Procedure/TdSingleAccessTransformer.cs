@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Composition;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;

@@ -29,10 +29,10 @@ namespace Miberia.Snow.T12ToSnow.ScriptsToSnow
         protected override bool NodeIsFunctionalEquivalent(Compound node, T12ScriptsToSnowTransformerContext ctx)
         {
             // Support is decided by configuration for the Snowflake target, not by this class.
-            return ConfigurationProvider.Configuration.IsNodeSupported(node, Constants.TargetLanguages.Snowflake);
+            return ConfigurationProvider.Configuration.IsNodeSupported(node, Constants.TargetLanguages.SnowScript);
         }
 
-        protected override (IssueName issueName, string description) GetIssueToApply(Compound node, T12ScriptsToSnowTransformerContext ctx)
+        protected override (IssueName, string) GetIssueToApply(Compound node, T12ScriptsToSnowTransformerContext ctx)
         {
             // A dot-command issue takes precedence; the base issue is used only when that lookup
             // returns null.

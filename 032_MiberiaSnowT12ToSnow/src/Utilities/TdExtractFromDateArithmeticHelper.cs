@@ -6,7 +6,6 @@ using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Common;
-using Miberia.Snow.Issues.EwiConstants.T12ToSnow;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.T12Data.SymbolTable;
 using System;

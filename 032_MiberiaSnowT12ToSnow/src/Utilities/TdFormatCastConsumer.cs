@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Snow.Common;
-using Miberia.Snow.T12ToSnow.BusinessLogic;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.T12Data.SymbolTable;
 using SnowFlake.Common.Script.Ast;

@@ -3,7 +3,6 @@ using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.AST;
 using System.Collections.Generic;
 using Miberia.Snow.Common;
-using Miberia.T12Data.Sql.Ast.Expressions;
 using System.ComponentModel.Composition;
 using Miberia.T12Data.Sql.Ast;
 

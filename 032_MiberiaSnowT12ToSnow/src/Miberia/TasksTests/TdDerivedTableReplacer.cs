@@ -33,7 +33,7 @@ namespace Miberia.TasksTests
                 orderBy,
                 operand,
                 partitionBy: null,
-                ComputationalOperationKeyword.SUM);
+                ComputationalOperationKeyword.Sum);
         }
     }
 

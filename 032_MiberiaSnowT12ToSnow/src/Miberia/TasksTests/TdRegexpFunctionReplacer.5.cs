@@ -1,10 +1,7 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.SymbolTable.Helpers;
-using Miberia.Snow.Assessment.AST;
 using Miberia.Snow.T12ToSnow;
-using Miberia.T12Data.AST;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;

@@ -20,7 +20,7 @@ namespace Miberia.TasksTests
 
         readonly Dictionary<string, ComputationalOperationKeyword> functionApplied = new()
         {
-            [SnowConstants.SupportedSnowflakeFunctions.MSUM.ToString()] = ComputationalOperationKeyword.SUM,
+            [SnowConstants.SupportedSnowflakeFunctions.MSUM.ToString()] = ComputationalOperationKeyword.Sum,
             [SnowConstants.SupportedSnowflakeFunctions.MAVG.ToString()] = ComputationalOperationKeyword.AVG
         };
 

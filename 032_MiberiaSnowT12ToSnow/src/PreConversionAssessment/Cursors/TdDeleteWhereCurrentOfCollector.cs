@@ -1,8 +1,6 @@
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Constants;
-using Miberia.Snow.Constants.Literals;
 using Miberia.Snow.T12ToSnow.PreConversionAssessment;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.T12Data.Sql.Parser;

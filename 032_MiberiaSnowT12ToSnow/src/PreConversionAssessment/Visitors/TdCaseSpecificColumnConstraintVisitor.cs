@@ -1,8 +1,6 @@
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Constants;
-using Miberia.Snow.AnsiToSnow.Sql.AstToCode;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Enums;
 using Miberia.T12Data.Sql.Ast;

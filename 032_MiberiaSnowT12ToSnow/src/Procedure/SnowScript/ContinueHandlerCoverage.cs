@@ -6,7 +6,6 @@ using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.AnsiToSnow.Utils;
 using Miberia.Snow.Assessment;
-using Miberia.Snow.Assessment.Extensions;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.Snow.T12ToSnow;

@@ -43,7 +43,7 @@ public class TdCaseSensitivityReplacerHelper : ICaseSensitivityReplacerHelper
     /// <param name="right">Right operand expression</param>
     /// <param name="caseSensitivity">The case sensitivity to apply</param>
     /// <returns>Tuple of transformed operands</returns>
-    public (SqlExpr left, SqlExpr right) ReplaceComparisonOperands(
+    public (SqlExpr, SqlExpr) ReplaceComparisonOperands(
         SqlExpr left,
         SqlExpr right,
         CaseSensitivityEnum caseSensitivity)

@@ -1,11 +1,9 @@
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Constants;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
-using Miberia.Snow.Constants.Literals;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.T12Data.Sql.Parser;
 using Snowflake.SnowConvert.CodeUnitRegistry;

@@ -1,12 +1,10 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Miberia.Snow.T12ToSnow.TeradataSql;
 using System.Collections.Immutable;
 
 namespace Miberia.T12Data.Script.Ast
 {
     using Miberia.Snow.T12ToSnow;
-    using Miberia.Snow.T12ToSnow.TeradataSql;
 
     public enum TptOperatorTypes
     {
