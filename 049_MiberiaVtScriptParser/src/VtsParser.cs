@@ -21,7 +21,7 @@ namespace Miberia.Vt.Script.Parser;
 /// Script-level parser that splits a file into statements, each optionally ending in a semicolon,
 /// and hands each one to a nested VtParser.
 /// </summary>
-public class VtsParser : BaseParser<VtsSource>, IScriptParser
+public partial class VtsParser : BaseParser<VtsSource>, IScriptParser
 {
     public const string EncodingCrashErrorFormat =
         "[ENCODING_CRASH] Could not parse file because it has an unexpected enconding: {0} Use a single encoding for all input files.";
@@ -130,12 +130,12 @@ public class VtsParser : BaseParser<VtsSource>, IScriptParser
             FailedTokenClauseLength + LastMatchedTokenClauseLength);
     }
 
-    protected override CommentsFilter CreateCommentsFilter(Scanner scanner)
+    protected override CommentsFilter CreateCommentsFilter(Zenletia.Common.Tools.Parser.Scanner scanner)
     {
         return new CommentsFilter(this);
     }
 
-    protected override Scanner CreateScanner(Buffer buffer)
+    protected override Scanner CreateScanner(Zenletia.Parsers.Coco.Buffer buffer)
     {
         return new Scanner(buffer);
     }
@@ -184,41 +184,6 @@ public class VtsParser : BaseParser<VtsSource>, IScriptParser
     #region EXPRESSIONS
 
     /// <summary>
-    /// Returns the first horizontal spacing that follows a line break and is either all spaces or a
-    /// single tab; anything else yields null.
-    /// </summary>
-    private string GetIndent(VtsUnit unit)
-    {
-        foreach (var compound in unit.DescendentCompounds(false))
-        {
-            if (compound.GetLocation(Scanner.GetLocatorToken(), out var location)
-                && location.VSpacing > 0
-                && location.HSpacing != HSpacingFactory.Empty)
-            {
-                var text = location.HSpacing.GetText(' ', '\t');
-                var length = text.Length;
-                var i = 0;
-                while (i < length && text[i] == ' ')
-                {
-                    i++;
-                }
-
-                if (i == length)
-                {
-                    return text;
-                }
-
-                if (text[0] == '\t' && length == 1)
-                {
-                    return "\t";
-                }
-            }
-        }
-
-        return null;
-    }
-
-    /// <summary>
     /// Any exception from the nested parse becomes null, so Statement falls through to recovery
     /// instead of aborting the whole file.
     /// </summary>
@@ -236,7 +201,7 @@ public class VtsParser : BaseParser<VtsSource>, IScriptParser
                         new VtParser(host.parsingErrorMessageCustomizer, host.isDynamicSqlContext);
                     return InitializeNestedParser(tokens, nested, validateStart: true);
                 },
-                (VtParser nested, in Fragment<Token> tokens, string ctx) => nested.Parse(tokens)) as IScriptTopLevelElement;
+                (VtParser nested, in Fragment<Token> tokens, string ctx) => nested.Parse(in tokens, default)) as IScriptTopLevelElement;
         }
         catch (Exception)
         {
@@ -286,9 +251,9 @@ public class VtsParser : BaseParser<VtsSource>, IScriptParser
     /// </summary>
     private VtsUnit Unit(IEnumerable<Token> s)
     {
-        CursorForEnum<Token> c;
+        CursorForEnum<Token> c = default;
         var rIdx = 0;
-        if (s.MλAlloc(out c))
+        if (s.MλAlloc(ref c))
         {
             rIdx = c.c.RootIndex;
             var s1Err = false;

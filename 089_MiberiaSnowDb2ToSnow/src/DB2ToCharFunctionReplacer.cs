@@ -3,7 +3,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.Common.SymbolTable.Factories;
 using Miberia.DB2.SymbolTable;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Utils.FormatTransformer;

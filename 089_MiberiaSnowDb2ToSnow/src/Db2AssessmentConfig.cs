@@ -7,7 +7,6 @@ using Miberia.Snow.Assessment.Interfaces;
 using Miberia.Snow.Constants;
 using Zenletia.Common.AST;
 using Miberia.Snow.Common;
-using Zenletia.Common.Tools.Api;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.DB2.Sql.Ast;

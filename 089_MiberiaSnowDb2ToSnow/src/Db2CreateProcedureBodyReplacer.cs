@@ -2,6 +2,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
+using Miberia.Snow.Common;
 using Miberia.DB2.Sql.Ast;
 using Miberia.SnowFlake.Sql.Ast;
 using System.Collections.Generic;

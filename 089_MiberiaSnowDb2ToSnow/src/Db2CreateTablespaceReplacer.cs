@@ -1,6 +1,6 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.DB2.Sql.Ast;
-using Miberia.Snow.Common.Decorations;
+using static Miberia.Snow.Common.Decorations;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.Db2ToSnow

@@ -24,7 +24,7 @@ namespace Miberia.Snow.Db2ToSnow
             this.errorMessageCustomizer = errorMessageCustomizer;
         }
 
-        public SourceLanguage Language => SourceLanguage.Db2s;
+        public SourceLanguage Language => SourceLanguage.DB2;
 
         /// <summary>
         /// A new parser is created on every call.

@@ -27,7 +27,7 @@ namespace Miberia.Snow.VtToSnow
             this.errorMessageCustomizer = errorMessageCustomizer;
         }
 
-        public SourceLanguage Language => SourceLanguage.VTSCRIPT;
+        public SourceLanguage Language => SourceLanguage.Vertica;
         /// <summary>
         /// A new parser is created on each call, so loaders share no parse state.
         /// </summary>

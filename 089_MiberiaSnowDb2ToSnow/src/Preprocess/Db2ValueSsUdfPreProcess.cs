@@ -3,7 +3,6 @@ using System.Linq;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.SymbolTable.Set;
 using Miberia.DB2.Sql.Ast;
 using Miberia.Snow.Common;
 
