@@ -42,6 +42,8 @@ public static class FileExtensionExtensions
         // Any script flag makes the result Script, so a value mixing SQL and script flags is a
         // Script, and None gives Sql. A flag added to FileExtensions stays Sql until it is added
         // to this mask.
+        if ((extension & (FileExtensions.IgnoreExtension | FileExtensions.Unsupported)) != 0)
+            return FileKind.Unsupported;
         return (extension & (FileExtensions.BTEQ | FileExtensions.FastLoad | FileExtensions.MultiLoad | FileExtensions.TPT | FileExtensions.TPump | FileExtensions.ScriptSQL))
             is 0
             ? FileKind.Sql

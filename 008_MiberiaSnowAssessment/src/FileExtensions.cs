@@ -16,5 +16,7 @@ public enum FileExtensions
     TPT       = 1 << 5,
     TPump     = 1 << 6,
     Hql       = 1 << 7,
-    ScriptSQL = 1 << 8
+    ScriptSQL = 1 << 8,
+    IgnoreExtension = 1 << 9,
+    Unsupported = 1 << 10
 }

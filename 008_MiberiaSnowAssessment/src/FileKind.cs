@@ -7,5 +7,6 @@ public enum FileKind
     /// <summary>
     /// Script is a combined mask, so test it with a bitwise AND rather than equality.
     /// </summary>
-    Script  = FileExtensions.BTEQ | FileExtensions.FastLoad | FileExtensions.MultiLoad | FileExtensions.TPT | FileExtensions.TPump | FileExtensions.ScriptSQL
+    Script  = FileExtensions.BTEQ | FileExtensions.FastLoad | FileExtensions.MultiLoad | FileExtensions.TPT | FileExtensions.TPump | FileExtensions.ScriptSQL,
+    Unsupported = FileExtensions.IgnoreExtension | FileExtensions.Unsupported
 }

@@ -14,6 +14,11 @@ namespace Miberia.Snow.HvToSnow
     [Export(typeof(HvAssessmentSetup))]
     public class HvAssessmentSetup : LanguageAssessmentSetup
     {
+        [ImportingConstructor]
+        public HvAssessmentSetup([Import("Hive")] IObjectDefinition objectDefinition)
+            : this(objectDefinition, new HiveFileDefinition())
+        { }
+
         protected HvAssessmentSetup(IObjectDefinition objectDefinition, IFileDefinition fileDefinition)
             : base(objectDefinition, fileDefinition)
         {

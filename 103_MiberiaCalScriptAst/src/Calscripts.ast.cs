@@ -92,10 +92,6 @@ namespace Miberia.Cal.Script.Ast
         }
     }
 }
-// Waiting: CommentsManagerExt forwards to the framework's CommentsManager (Zenletia.Common.Tools: ExtractOptions,
-// ForcedCommentOptions, Sequence.Builder<T>), which stubs/Zenletia.Common does not hold yet; nothing calls these
-// extensions on Cal script nodes. Define COMMENTS_MANAGER once the framework holds it.
-#if COMMENTS_MANAGER
 // AST extension code for Miberia.Cal
 
 namespace Miberia.Cal.Script.Ast
@@ -170,7 +166,6 @@ namespace Miberia.Cal.Script.Ast
 	}
 	
 }
-#endif
 
 namespace Miberia.Cal.Script.Ast.AMG
 {

@@ -1,9 +1,9 @@
 using Miberia.Common.Utils.LoggerUtils;
 using Miberia.Common.Utils.Progress;
 using Miberia.Snow.Assessment;
-#if CONVERTER_FILE_DEFINITIONS
 using Miberia.Snow.DrToSnow;
 using Miberia.Snow.HvToSnow;
+#if TERADATA_CONVERTER
 using Miberia.Snow.T12ToSnow;
 #endif
 using System;
@@ -84,14 +84,14 @@ namespace ParameterValidation
             // Only Teradata, Hive and Druid have their own definitions here; other languages use
             // the base FileDefinition.
             FileDefinition sourceLanguageFileDefinition =
-#if CONVERTER_FILE_DEFINITIONS
+#if TERADATA_CONVERTER
                 string.Equals(_snowConfiguration.SourceLanguage, ValidationStrings.TeradataLanguage(), StringComparison.OrdinalIgnoreCase) ?
                     new TeradataFileDefinition() :
+#endif
                 string.Equals(_snowConfiguration.SourceLanguage, ValidationStrings.HiveLanguage(), StringComparison.OrdinalIgnoreCase) ?
                     new HiveFileDefinition() :
                 string.Equals(_snowConfiguration.SourceLanguage, ValidationStrings.DruidLanguage(), StringComparison.OrdinalIgnoreCase) ?
                     new DruidFileDefinition() :
-#endif
                         new FileDefinition();
             var snowFiles = new FileEnumerator(sourceLanguageFileDefinition, path).EnumerateFiles(SearchOption.AllDirectories);
             foreach (var file in snowFiles)

@@ -11,15 +11,17 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Configuration;
 using Miberia.Snow.ConversionTool.Tasks;
 using Miberia.Snow.Constants;
-#if CONVERTER_FILE_DEFINITIONS
+#if DATABRICKS_CONVERTER
 using Miberia.Snow.DbxToSnow;
+#endif
 using Miberia.Snow.DrToSnow;
 using Miberia.Snow.HvToSnow;
-#endif
 using Miberia.Snow.ScopeValidator;
 using Miberia.Snow.ScopeValidator.Results;
-#if CONVERTER_FILE_DEFINITIONS
+#if SPARK_CONVERTER
 using Miberia.Snow.SparkToSnow;
+#endif
+#if TERADATA_CONVERTER
 using Miberia.Snow.T12ToSnow;
 #endif
 using System;
@@ -29,6 +31,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
+using ExtensionKind = Miberia.Snow.Assessment.FileKind;
 
 namespace ParameterValidation
 {
@@ -51,15 +54,19 @@ namespace ParameterValidation
             _workerExecutionParameters = workerExecutionParameters;
 
             _fileDefinition =
-#if CONVERTER_FILE_DEFINITIONS
+#if TERADATA_CONVERTER
                 string.Equals(sourceLanguage, ValidationStrings.TeradataLanguage(), StringComparison.OrdinalIgnoreCase) ?
                     new TeradataFileDefinition() :
+#endif
                 string.Equals(sourceLanguage, ValidationStrings.HiveLanguage(), StringComparison.OrdinalIgnoreCase) ?
                     new HiveFileDefinition() :
                 string.Equals(sourceLanguage, ValidationStrings.DruidLanguage(), StringComparison.OrdinalIgnoreCase) ?
                     new DruidFileDefinition() :
+#if SPARK_CONVERTER
                 string.Equals(sourceLanguage, ValidationStrings.PySparkLanguage(), StringComparison.OrdinalIgnoreCase) ?
                     new SparkFileDefinition() :
+#endif
+#if DATABRICKS_CONVERTER
                 string.Equals(sourceLanguage, ValidationStrings.DatabricksLanguage(), StringComparison.OrdinalIgnoreCase) ?
                     new DbxFileDefinition() :
 #endif
@@ -302,7 +309,8 @@ namespace ParameterValidation
             {
                 var inputFileInfo = new FileInfo(inputPath);
                 var fileExtension = _fileDefinition.GetFileExtension(inputPath);
-                var ignoreExist = fileExtension is FileExtensions.None;
+                var ignoreExist = fileExtension is FileExtensions.IgnoreExtension or FileExtensions.Unsupported ||
+                    fileExtension.GetKind() is ExtensionKind.Unsupported;
                 if (!inputFileInfo.Exists || !ignoreExist)
                 {
                     invalidReason = ValidationStrings.InvalidInputPathMessage() + inputPath;

@@ -1,15 +1,13 @@
 using Miberia.Common.Utils.Progress;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.AssessmentMode.Model.DynamicTableModels;
-#if CONVERTER_FILE_DEFINITIONS
 using Miberia.Snow.HvToSnow;
-#endif
 using Miberia.Snow.ScopeValidator.FileFormatUtils;
 using Miberia.Snow.ScopeValidator.FilesOutScopeReport;
 using Miberia.Snow.ScopeValidator.Results;
 using Miberia.Snow.ScopeValidator.Validators;
 using Miberia.Snow.ScopeValidator.Validators.FileValidators;
-#if CONVERTER_FILE_DEFINITIONS
+#if TERADATA_CONVERTER
 using Miberia.Snow.T12ToSnow;
 #endif
 using System.Text;
@@ -27,10 +25,10 @@ public static class FileValidatorsHandler
     /// </summary>
     private static readonly Dictionary<string, FileDefinition> FileDefinitionsByLanguage = new()
     {
-#if CONVERTER_FILE_DEFINITIONS
+#if TERADATA_CONVERTER
         { "Teradata", new TeradataFileDefinition() },
-        { "Hive", new HiveFileDefinition() },
 #endif
+        { "Hive", new HiveFileDefinition() },
     };
     /// <summary>
     /// These validators are static and shared across runs. SystemObjectValidator holds per-language

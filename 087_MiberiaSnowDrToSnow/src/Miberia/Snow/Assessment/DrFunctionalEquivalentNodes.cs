@@ -13,7 +13,11 @@ namespace Miberia.Snow.Assessment
         public static ISet<string> DrToSql = new HashSet<string>
         {            
             "SqlFromValues",
-            "SqlEmptyGroupingSet"
+            "SqlEmptyGroupingSet",
+            // The Cal script nodes that hold the statements (as Hive's HvsFunctionalEquivalentNodes lists its own).
+            "CalsUnit",
+            "CalsStatWithTermination",
+            "CalsEmptyStat"
         };
     }
 }

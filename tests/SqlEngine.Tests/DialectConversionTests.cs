@@ -1,0 +1,78 @@
+using Microsoft.Extensions.Logging.Abstractions;
+using Snowflake.SnowConvert.Databases.Abstractions;
+using Snowflake.SnowConvert.Jobs.Controller;
+using Snowflake.SnowConvert.Jobs.Controller.Configuration;
+using Snowflake.SnowConvert.Jobs.Services.ConversionEngine;
+using Snowflake.SnowConvert.Jobs.Services.Etl;
+
+namespace SqlEngine.Tests;
+
+/// <summary>
+/// A folder of each dialect's SQL through controller, engine process, TaskManager and the dialect's converter
+/// (Redshift 204, Hive 064, Druid 087), as PostgresConversionTests does for PostgreSQL.
+/// </summary>
+public sealed class DialectConversionTests : IDisposable
+{
+    private readonly string root = Directory.CreateTempSubdirectory("sqlengine-dialects-").FullName;
+
+    public void Dispose() => Directory.Delete(root, recursive: true);
+
+    private async Task<string> ConvertAsync(SourceDialect dialect, params (string File, string Sql)[] files)
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        var output = Path.Combine(root, "out");
+        foreach (var (file, sql) in files)
+            File.WriteAllText(Path.Combine(input, file), sql + "\n");
+        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+        var activated = engine.ActivateCodeProcessor(dialect);
+        Assert.True(activated.Ok, activated.Error?.Message);
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output,
+            new Dictionary<string, string> { ["SourceLanguage"] = dialect.ToString() }));
+        Assert.True(result.Ok, result.Error?.Message);
+        // The syntax error of every folder is in the issues report.
+        var issues = File.ReadAllLines(Directory.GetFiles(output, "Issues.*.csv", SearchOption.AllDirectories).Single());
+        Assert.Contains(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,") && line.Contains(",broken."));
+        return output;
+    }
+
+    private static string Converted(string output, string name) =>
+        File.ReadAllText(Directory.GetFiles(output, name, SearchOption.AllDirectories).Single());
+
+    [Fact]
+    public async Task Redshift_FolderConverts()
+    {
+        var output = await ConvertAsync(SourceDialect.Redshift,
+            ("customers.sql", "CREATE TABLE customers (id INTEGER, name VARCHAR(100));"),
+            ("orders.sql", "CREATE TABLE orders (id INTEGER, customer_id INTEGER);"),
+            ("customer_orders.sql", "CREATE VIEW customer_orders AS SELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;"),
+            ("broken.sql", "CREATE TABLE broken (id integer,, name text;"));
+        Assert.Contains("\"component\": \"redshift\"", Converted(output, "customers_Sql.sql"));
+        Assert.Contains("AS SELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;", Converted(output, "customer_orders_Sql.sql"));
+    }
+
+    [Fact]
+    public async Task Hive_FolderWithHqlFilesConverts()
+    {
+        // .hql passes validation through HiveFileDefinition (033/175) and is written as <name>_Hql.sql (125).
+        var output = await ConvertAsync(SourceDialect.Hive,
+            ("customers.hql", "CREATE TABLE customers (id INT, name STRING);"),
+            ("orders.sql", "CREATE TABLE orders (id INT, customer_id INT);"),
+            ("customer_orders.hql", "CREATE VIEW customer_orders AS SELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;"),
+            ("broken.hql", "CREATE TABLE broken (id int,, name string;"));
+        Assert.StartsWith("CREATE TABLE customers(id INT, name STRING) COMMENT = '", Converted(output, "customers_Hql.sql"));
+        Assert.Contains("\"component\": \"hive\"", Converted(output, "orders_Sql.sql"));
+        Assert.Contains("CREATE VIEW customer_orders COMMENT = '", Converted(output, "customer_orders_Hql.sql"));
+    }
+
+    [Fact]
+    public async Task Druid_FolderConvertsWithoutUnitIssue()
+    {
+        var output = await ConvertAsync(SourceDialect.Druid,
+            ("customers.sql", "CREATE TABLE customers (id INTEGER, name VARCHAR(100));"),
+            ("customer_names.sql", "SELECT c.name FROM customers c WHERE c.id > 1;"),
+            ("broken.sql", "SELECT FROM WHERE ,,;"));
+        Assert.Equal("CREATE TABLE customers(id INTEGER, name VARCHAR(100));", Converted(output, "customers_Sql.sql").Trim());
+        Assert.Equal("SELECT c.name FROM customers c WHERE c.id > 1;", Converted(output, "customer_names_Sql.sql").Trim());
+    }
+}
