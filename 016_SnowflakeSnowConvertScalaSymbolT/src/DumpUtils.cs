@@ -52,7 +52,7 @@ public static class DumpUtils
     public static string GetSymbolTableContent(Repository repository, ISclSymbolTableLoaderContext context,
         string symbolPrefixToMatch = null, bool includeUnresolvedSymbols = false)
     {
-        var visitor = new ScopeTreePrinter(repository, r => FormatSymbol(r,context), symbol => FilterSymbol(symbol, symbolPrefixToMatch, includeUnresolvedSymbols), includeScopes: true);
+        var visitor = new ScopeTreePrinter(repository, r => FormatSymbol(r,context), symbol => FilterSymbol(symbol, symbolPrefixToMatch, includeUnresolvedSymbols));
         return visitor.SerializeScopeTree(context.SymbolResolver.RootScope as Scope);
     }
 
@@ -67,7 +67,7 @@ public static class DumpUtils
             FilterSymbol(r, symbolPrefixToMatch, includeUnresolvedSymbols));
         // This printer is built but not used; the flattened output comes from
         // FlattenAndSerializeScopes.
-        var visitor = new ScopeTreePrinter(repository, symbolFormatter, symbolFilter, includeScopes: true);
+        var visitor = new ScopeTreePrinter(repository, symbolFormatter, symbolFilter);
         return FlattenAndSerializeScopes(symbolFormatter, symbolFilter, context.SymbolResolver.RootScope);
         
     }

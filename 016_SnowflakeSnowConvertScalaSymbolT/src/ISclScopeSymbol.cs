@@ -7,6 +7,9 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable;
 /// </summary>
 public interface ISclScopeSymbol : IScopeSymbol, ISclSymbol
 {
+    /// <summary>The symbol's name, which is also its name as a stored scope.</summary>
+    new string Name { get; }
+
     /// <summary>
     /// Looks up a direct member by simple name.
     /// </summary>

@@ -14,6 +14,7 @@ public interface ISclSymbol : ISymbol
     /// Settable, so it can be updated together with the name on rename.
     /// </summary>
     new string FullName { get; set; }
+    string Name { get; }
     string LibraryName { get; }
     string PackageName { get; }
     Origin Origin { get; }

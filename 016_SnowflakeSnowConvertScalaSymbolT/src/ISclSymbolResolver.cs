@@ -25,7 +25,8 @@ public interface ISclSymbolResolver : ISymbolResolver
     /// <summary>
     /// When generateIfGeneric is true, a generic match may be returned as a concrete symbol.
     /// </summary>
-    ISclSymbol GetSymbol(string name, bool generateIfGeneric = true);
+    /// <remarks>With <paramref name="supportUnresolved"/> false, an unresolved placeholder found for the name counts as not found.</remarks>
+    ISclSymbol GetSymbol(string name, bool generateIfGeneric = true, bool supportUnresolved = true);
     ISclSymbol GetSymbolFromFullName(string fullName);
     /// <summary>
     /// Returns whether the named scope was found and opened.

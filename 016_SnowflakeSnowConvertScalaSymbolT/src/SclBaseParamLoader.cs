@@ -1,12 +1,11 @@
 using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.Scala.AST;
-using Snowflake.SnowConvert.Scala.SymbolTable.Symbols;
 using Snowflake.SnowConvert.SparkCommon.Utils.Enums;
 using System.ComponentModel.Composition;
 
 namespace Snowflake.SnowConvert.Scala.SymbolTable;
 
-[Export(AstDelegate.SymbolLoader, typeof(IExtensibleAstDelegate))]
+[Export("SymbolLoader", typeof(IExtensibleAstDelegate))]
 
 public abstract class SclBaseParamLoader<T> : SclLoaderDelegate<T> where T: class, ISclParam
 {

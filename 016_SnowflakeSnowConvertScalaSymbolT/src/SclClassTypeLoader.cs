@@ -214,7 +214,7 @@ public class SclClassTypeLoader : SclLoaderDelegate<SclTmplDef>
             ctx.CurrentQualifiedName + ".this",
             ctx.CurrentLibraryName,
             "",
-            Enums.Origin.Library,
+            Enums.Origin.ThirdPartyLib,
             typeSymbol.FullName,
             SclScopeKind.Instance,
             AccessModifier.Private);

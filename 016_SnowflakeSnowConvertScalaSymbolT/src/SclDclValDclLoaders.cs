@@ -100,7 +100,7 @@ public abstract class SclBaseValVarLoader<T> : SclLoaderDelegate<T> where T : cl
         return res;
     }
 
-    private ISclSymbol CreateSymbol(string name, string fullQualifiedName, string libraryName, string packageName, Enums.Origin origin, ISclTypeSymbol? type, SclScopeKind scopeKind, AccessModifier accessModifier)
+    private ISclSymbol CreateSymbol(string name, string fullQualifiedName, string libraryName, string packageName, SparkCommon.Utils.Enums.Origin origin, ISclTypeSymbol? type, SclScopeKind scopeKind, AccessModifier accessModifier)
     {
         return IsVal 
             ? new SclValSymbol(name, fullQualifiedName, libraryName, packageName, origin, type?.FullName, scopeKind, accessModifier)

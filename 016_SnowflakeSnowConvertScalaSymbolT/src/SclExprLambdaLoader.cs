@@ -1,13 +1,12 @@
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
 using Snowflake.SnowConvert.Scala.AST;
-using Snowflake.SnowConvert.Scala.SymbolTable.Symbols;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 
 namespace Snowflake.SnowConvert.Scala.SymbolTable;
 
-[Export(AstDelegate.SymbolLoader, typeof(IExtensibleAstDelegate))]
+[Export("SymbolLoader", typeof(IExtensibleAstDelegate))]
 
 public class SclExprLambdaLoader : SclLoaderDelegate<SclExprLambda>
 {
@@ -25,7 +24,7 @@ public class SclExprLambdaLoader : SclLoaderDelegate<SclExprLambda>
         ctx.QualifiedNameStack.Push(lambdaName);
         // A lambda is recorded as a local function with no return type and an empty list; its
         // scope is entered by pushing it onto the symbol stack, not by opening a loader scope.
-        var lambdaSymbol = new SclFunctionSymbol(lambdaName, ctx.CurrentQualifiedName, ctx.CurrentLibraryName, ctx.CurrentPackageName, ctx.CurrentOrigin, null, SclScopeKind.Local, ctx.CurrentAccessModifier, [], 1, false);
+        var lambdaSymbol = new SclFunctionSymbol(lambdaName, ctx.CurrentQualifiedName, ctx.CurrentLibraryName, ctx.CurrentPackageName, ctx.CurrentOrigin, null, SclScopeKind.Nested, ctx.CurrentAccessModifier, [], 1, false);
         ctx.SymbolTableLoader.AddSymbol(lambdaSymbol);
         ctx.ScopeSymbolStack.Push(lambdaSymbol);
         foreach (var parameter in parameterSymbols)

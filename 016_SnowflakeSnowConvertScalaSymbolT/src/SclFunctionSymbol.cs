@@ -4,7 +4,7 @@ using Snowflake.SnowConvert.SparkCommon.Utils;
 using Snowflake.SnowConvert.SparkCommon.Utils.Enums;
 using System.Collections.Generic;
 using System;
-using Snowflake.Common.SymbolTable.Scope;
+using static Snowflake.Common.SymbolTable.Scope;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
 using Snowflake.Common.SymbolTable.Interfaces;

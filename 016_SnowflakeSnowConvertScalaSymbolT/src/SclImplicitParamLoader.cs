@@ -4,7 +4,7 @@ using System.ComponentModel.Composition;
 
 namespace Snowflake.SnowConvert.Scala.SymbolTable;
 
-[Export(AstDelegate.SymbolLoader, typeof(IExtensibleAstDelegate))]
+[Export("SymbolLoader", typeof(IExtensibleAstDelegate))]
 
 public class SclImplicitClassParamsLoader : SclLoaderDelegate<SclImplicitClassParams>
 {
@@ -23,7 +23,7 @@ public class SclImplicitClassParamsLoader : SclLoaderDelegate<SclImplicitClassPa
     }
 }
 
-[Export(AstDelegate.SymbolLoader, typeof(IExtensibleAstDelegate))]
+[Export("SymbolLoader", typeof(IExtensibleAstDelegate))]
 public class SclImplicitParamLoader : SclLoaderDelegate<SclImplicitParams>
 {
     public override int Priority => 0;

@@ -1,7 +1,8 @@
+using Snowflake.Common.SymbolTable.Interfaces;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Store;
 using Snowflake.Common.SymbolTable;
-using Snowflake.Common.SymbolTable.Scope;
+using static Snowflake.Common.SymbolTable.Scope;
 using Snowflake.SnowConvert.SparkCommon.Utils;
 using Snowflake.SnowConvert.SparkCommon.Utils.Enums;
 using System.Collections.Generic;
@@ -17,7 +18,7 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable;
 /// </summary>
 public class SclLambdaSymbol : SclTypeSymbol, ISclLambdaSymbol
 {
-    const string ReferencedReturnTypeJsonPropertyName = nameof(ReferencedReturnType);
+    const string ReferencedReturnTypeJsonPropertyName = "ReferencedReturnType";
     private SclSymbolRef? returnTypeRef;
     private SclListBaseRef? refsList;
     protected override RepositoryItemBuilder CreateBuilder()
@@ -33,7 +34,7 @@ public class SclLambdaSymbol : SclTypeSymbol, ISclLambdaSymbol
     /// <summary>
     /// Declared as a public class scope; the name doubles as the full name.
     /// </summary>
-    public SclLambdaSymbol(string name, IEnumerable<ISclTypeSymbol> parameterTypes, ISclTypeSymbol returnType, Origin origin, string libraryName, string packageName) : base(name, name, libraryName, packageName, origin, SclScopeKind.CLASS, AccessModifier.PUBLIC, false)
+    public SclLambdaSymbol(string name, IEnumerable<ISclTypeSymbol> parameterTypes, ISclTypeSymbol returnType, Origin origin, string libraryName, string packageName) : base(name, name, libraryName, packageName, origin, SclScopeKind.Instance, AccessModifier.Public, false)
     {
         ((SclListBaseRef)ParameterTypes).AddRange(parameterTypes);
         ReturnType = returnType;

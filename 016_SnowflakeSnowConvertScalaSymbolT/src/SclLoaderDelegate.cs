@@ -93,7 +93,7 @@ public abstract class SclLoaderDelegate<TDelegator> : SearchAstDelegate<TDelegat
         // For other nodes, only the node itself is skipped.
         if (IsScope)
         {
-            ctx.SearchContext?.Visitor.SkipChildren(value: true);
+            ctx.SearchContext?.Visitor.SkipChildren(true);
             builder.Append(" The node and its children will be skipped.");
         }
         else
@@ -192,7 +192,7 @@ public abstract class SclLoaderDelegate<TDelegator> : SearchAstDelegate<TDelegat
     protected virtual ISclTypeSymbol GetUnresolvedSymbol(
         string name,
         ISclSymbolTableLoaderContext ctx,
-        SparkCommon.Utils.Enums.Origin origin = SparkCommon.Utils.Enums.Origin.External
+        SparkCommon.Utils.Enums.Origin origin = SparkCommon.Utils.Enums.Origin.ThirdPartyLib
     )
     {
         // A null name is given a fixed key so that every null name maps to the same placeholder.

@@ -1,12 +1,11 @@
 using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.Scala.AST;
-using Snowflake.SnowConvert.Scala.SymbolTable.Symbols;
 using System.ComponentModel.Composition;
 using Snowflake.Common.SymbolTable.Interfaces;
 
 namespace Snowflake.SnowConvert.Scala.SymbolTable;
 
-[Export(AstDelegate.SymbolLoader, typeof(IExtensibleAstDelegate))]
+[Export("SymbolLoader", typeof(IExtensibleAstDelegate))]
 
 public class SclNotebookLoader : SclLoaderDelegate<SclNotebook>
 {

@@ -1,11 +1,10 @@
 using Zenletia.Common.Store;
 using Snowflake.Common.SymbolTable;
-using Snowflake.Common.SymbolTable.Scope;
+using static Snowflake.Common.SymbolTable.Scope;
 using Snowflake.SnowConvert.SparkCommon.Utils;
 using Snowflake.SnowConvert.SparkCommon.Utils.Enums;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
-using Snowflake.Common.SymbolTable.Helpers;
 using Snowflake.Common.SymbolTable.Interfaces;
 using System.ComponentModel.Composition;
 

@@ -5,8 +5,6 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable;
 using Zenletia.Common.Tools.Composition;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
-using ASTNode = Zenletia.Common.InformationBlocks.IAstNode;
-using Snowflake.Scala.SymbolTable;
 
 /// <summary>
 /// Exported as a "SymbolLoader" delegate so MEF composition can discover this loader alongside the

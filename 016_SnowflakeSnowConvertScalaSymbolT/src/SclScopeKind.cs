@@ -7,5 +7,7 @@ public enum SclScopeKind : byte
 {
     Top,
     Instance,
-    Nested
+    Nested,
+    Static,
+    Regular
 }

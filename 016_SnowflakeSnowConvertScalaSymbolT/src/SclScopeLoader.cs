@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Snowflake.Common.SymbolTable;
 using Snowflake.Common.SymbolTable.Interfaces;
+using Zenletia.Common.Store;
 
 namespace Snowflake.SnowConvert.Scala.SymbolTable;
 

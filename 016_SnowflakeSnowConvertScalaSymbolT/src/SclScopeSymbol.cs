@@ -20,7 +20,7 @@ public abstract class SclScopeSymbol : Scope, ISclScopeSymbol
 {
     protected string name;
 
-    protected SclScopeSymbol(string name, string fullName, string libraryName, string packageName, SclSymbolKind kind, Origin origin = Origin.SourceProgram)
+    protected SclScopeSymbol(string name, string fullName, string libraryName, string packageName, SclSymbolKind kind, Origin origin = Origin.Source)
         : base(name)
     {
         this.name = name;
@@ -294,7 +294,7 @@ public abstract class SclScopeSymbol : Scope, ISclScopeSymbol
             var index = reader.GetInt();
             // An id whose object is not loaded yet gives null. The child is then attached later
             // through the recorded back-patch.
-            var obj = ctx.GetObjectFromIndex(index, registerBackpatch: true);
+            var obj = ctx.GetObjectFromIndex(index);
             if (obj is not null)
             {
                 AddSymbol(obj);

@@ -18,5 +18,8 @@ public enum SclSymbolKind : byte
     Lambda,
     CompanionClass,
     CompanionTrait,
-    Notebook
+    Notebook,
+    Unknown,
+    RuntimeClass,
+    Invalid
 }

@@ -8,8 +8,7 @@ using Zenletia.Common.Store;
 using Zenletia.Common.Tools;
 using Snowflake.Common.SymbolTable;
 using Snowflake.Common.SymbolTable.Interfaces;
-using Snowflake.Common.SymbolTable.Objects;
-using Snowflake.Common.SymbolTable.Scope;
+using static Snowflake.Common.SymbolTable.Scope;
 using Snowflake.SnowConvert.SparkCommon.Utils;
 using Snowflake.SnowConvert.SparkCommon.Utils.Enums;
 

@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using System;
 using Snowflake.SnowConvert.Scala.Tools;
 using Snowflake.SnowConvert.Scala.AST;
-using Snowflake.SnowConvert.Scala.Parser;
 using System.Collections.Generic;
 using System.Linq;
 using Snowflake.SnowConvert.SparkCommon.Utils;
@@ -695,7 +694,7 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable
         private ISclTypeSymbol ResolveType(SclCaseClause @case)
         {
             CheckTimeout();
-            return ResolveType(@case.Block);
+            return ResolveType(@case.Block.Value);
         }
 
         private ISclTypeSymbol ResolveType(SclBlock expr)
@@ -807,9 +806,9 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable
             var valueType = value.Kind switch
             {
                 LiteralKind.Boolean => "scala.Boolean",
-                LiteralKind.Character => "scala.Char",
+                LiteralKind.Char => "scala.Char",
                 LiteralKind.Double => "scala.Double",
-                LiteralKind.Float => "scala.Float",
+                LiteralKind.FLoating => "scala.Float",
                 LiteralKind.Integer => "scala.Int",
                 LiteralKind.Long => "scala.Long",
                 LiteralKind.String => "scala.String",

@@ -50,7 +50,7 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable
         /// GetSymbolPrivate. Nested private calls must use the Private variants so the deadline is
         /// not reinitialised.
         /// </summary>
-        public ISclSymbol GetSymbol(string name, bool generateIfGeneric = true)
+        public ISclSymbol GetSymbol(string name, bool generateIfGeneric = true, bool supportUnresolved = true)
         {
             try
             {
@@ -60,7 +60,8 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable
                 // gets one TimeoutPerNode share.
                 int nodesToResolve = ScopeStackCount;
                 InitializeTimeout(nodesToResolve);
-                return GetSymbolPrivate(name, generateIfGeneric);
+                var symbol = GetSymbolPrivate(name, generateIfGeneric);
+                return supportUnresolved || symbol is not ISclUnresolvedSymbol ? symbol : null;
             }
             catch (Exception ex)
             {

@@ -16,7 +16,7 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable;
 /// Symbol table with a Scala-specific loader context that is built once in the constructor and can
 /// be preloaded with built-in symbols.
 /// </summary>
-public class SclSymbolTable : SymbolTable
+public class SclSymbolTable : Snowflake.Common.SymbolTable.SymbolTable
 {
     private const string BuiltinOnlySymbolsResourceName =
         "Snowflake.SnowConvert.Scala.SymbolTable.Assets.ScalaBuiltinsVersion2_12_3.BuiltinSymbols.json";

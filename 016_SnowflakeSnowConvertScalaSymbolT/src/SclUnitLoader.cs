@@ -1,13 +1,12 @@
 using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.Scala.AST;
-using Snowflake.SnowConvert.Scala.SymbolTable.Symbols;
 using Snowflake.SnowConvert.SparkCommon.Utils.Enums;
 using System.ComponentModel.Composition;
 using Snowflake.Common.SymbolTable.Interfaces;
 
 namespace Snowflake.SnowConvert.Scala.SymbolTable;
 
-[Export(AstDelegate.SymbolLoader, typeof(IExtensibleAstDelegate))]
+[Export("SymbolLoader", typeof(IExtensibleAstDelegate))]
 
 public class SclUnitLoader : SclLoaderDelegate<SclUnit>
 {

@@ -131,7 +131,7 @@ public class SclValSymbol : SclSymbol, ISclValSymbol
         // Block is the default scope kind and is left out of the JSON; a reader that sees no
         // ScopeKind keeps the property's default, so this only round-trips if Block is that
         // default.
-        if (ScopeKind != SclScopeKind.Block)
+        if (ScopeKind != SclScopeKind.Nested)
         {
             writer.WriteString("ScopeKind", ScopeKind.ToString());
         }

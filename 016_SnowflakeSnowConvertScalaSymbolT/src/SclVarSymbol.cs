@@ -133,7 +133,7 @@ public class SclVarSymbol : SclSymbol, ISclVarSymbol
         base.SerializeExtendedJsonProperties(ref writer, ctx);
 
         // Default values are left out of the JSON; on load, a missing property keeps the default.
-        if (ScopeKind != SclScopeKind.Block)
+        if (ScopeKind != SclScopeKind.Nested)
         {
             writer.WriteString("ScopeKind", ScopeKind.ToString());
         }

@@ -146,7 +146,7 @@ public static class ScopeHelper
     /// Splits on dots only outside () and [], so "p.C[a.B].m(x.y)" gives "p", "C[a.B]", "m(x.y)".
     /// An empty input gives one empty part.
     /// </summary>
-    public static IList<string> GetNameParts(string fullname)
+    public static IList<string> GetNameParts(this string fullname)
     {
         var result = new List<string>();
 

@@ -5,13 +5,13 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Store;
 using Zenletia.Common.Tools.Transform;
 using Zenletia.Common.Visitor;
-using Zenletia.Parsers.Coco.Buffers;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
 using Snowflake.SnowConvert.Scala.AST;
-using Snowflake.SnowConvert.Scala.Parser;
 using Snowflake.SnowConvert.SparkCommon.Utils;
 using Snowflake.SnowConvert.SparkCommon.Utils.Enums;
+using Snowflake.SnowConvert.Scala.Parser;
+using Zenletia.Parsers.Coco.Buffers;
 
 namespace Snowflake.SnowConvert.Scala.SymbolTable;
 
@@ -81,7 +81,7 @@ public static class SymbolTableExtensions
 
         // Spark and DbUtils symbols are tagged as third party; the origin is reset to Source
         // afterwards so later loads are not mislabelled.
-        symbolTable.LoaderContext.CurrentOrigin = Origin.ThirdParty;
+        symbolTable.LoaderContext.CurrentOrigin = Origin.ThirdPartyLib;
         var files = GetSparkFiles();
         // Uses the throwing variant so a broken asset stops the load instead of being logged and
         // skipped.
@@ -198,7 +198,7 @@ public static class SymbolTableExtensions
             logger = loggerFactory.CreateLogger<SclSymbolTable>();
         }
         
-        symbolTable.LoaderContext.CurrentOrigin = Origin.Builtin;
+        symbolTable.LoaderContext.CurrentOrigin = Origin.BuiltIn;
         var files = GetScalaBuiltinFiles(version);
         LoadSymbols(symbolTable,ScalaBuiltinsLibraryName, files, true, "", logger);
         symbolTable.LoaderContext.CurrentOrigin = Origin.Source;
@@ -225,7 +225,7 @@ public static class SymbolTableExtensions
             var source = parser.Parse(path, new StringBuffer(code));
             // Any parse error in a Spark asset prints every message and aborts the whole Spark
             // load.
-            if (source.Errors.Length > 0)
+            if (source.Errors.Count > 0)
             {
                 foreach (var parseError in source.Errors)
                 {

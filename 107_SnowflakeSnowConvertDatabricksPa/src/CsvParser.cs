@@ -14,6 +14,8 @@ using Zenletia.Parsers.Coco.Buffers;
 using Snowflake.SnowConvert.Databricks.AST;
 using Snowflake.SnowConvert.SparkCommon.Utils;
 using Buffer = Zenletia.Parsers.Coco.Buffer;
+using TokenTextStore = Zenletia.Common.Tools.Parser.TokenTextStore;
+using Language = Snowflake.SnowConvert.Jupyter.Parser.Language;
 
 namespace Snowflake.SnowConvert.Databricks.Parser
 {
@@ -77,7 +79,7 @@ namespace Snowflake.SnowConvert.Databricks.Parser
         {
             if (source != null)
             {
-                source.NotebookType = Json.NotebookType.Dbx;
+                source.NotebookType = Json.NotebookType.Databricks;
             }
 
             return source;
@@ -130,7 +132,7 @@ namespace Snowflake.SnowConvert.Databricks.Parser
 
         protected override Zenletia.Common.Tools.Parser.Scanner CreateScanner(Buffer buffer)
         {
-            return new Scanner(buffer);
+            return new Json.Parser.Scanner(buffer);
         }
 
         protected override Zenletia.Common.Tools.Parser.CommentsFilter CreateCommentsFilter(Zenletia.Common.Tools.Parser.Scanner scanner)
@@ -173,7 +175,7 @@ namespace Snowflake.SnowConvert.Databricks.Parser
             // name, so the order changes nothing for one member.
             AddImplicitImport(tokenString, ref element);
             CreateDbcElement(tokenString, ref element);
-            return ToJsonMember((Json.AST.JsonString)tokenString.val, ToAtom(colon, Json.AST.Punctuator.COLON), element);
+            return ToJsonMember((Json.AST.JsonString)tokenString.val, ToAtom(colon, Json.AST.Punctuator.Colon), element);
         }
 
         private DbxStringPythonElement CreateStringPythonElement(string jsonStringText)
@@ -242,7 +244,7 @@ namespace Snowflake.SnowConvert.Databricks.Parser
             Json.AST.JsonElement jsonElement;
             switch (commandEnumType)
             {
-                case CommandType.DEFAULT: // Default language of the notebook
+                case CommandType.None: // Default language of the notebook
                     jsonElement = notebookLanguage switch
                     {
                         Language.Python => CreateStringPythonElement(commandText),
@@ -251,13 +253,13 @@ namespace Snowflake.SnowConvert.Databricks.Parser
                         _ => null
                     };
                     break;
-                case CommandType.PYTHON:
+                case CommandType.Python:
                     jsonElement = CreateMagicPythonElement(commandType, commandText);
                     break;
-                case CommandType.SCALA:
+                case CommandType.Scala:
                     jsonElement = CreateMagicScalaElement(commandType, commandText);
                     break;
-                case CommandType.SQL:
+                case CommandType.Sql:
                     jsonElement = CreateMagicSqlElement(commandType, commandText);
                     break;
                 default: // All other cases would be Others
@@ -275,7 +277,7 @@ namespace Snowflake.SnowConvert.Databricks.Parser
 
             // Default-language Scala cells keep their parse errors and register them instead of
             // falling back to the warning comment.
-            RegisterCellParsingErrors(innerSource.Errors);
+            RegisterCellParsingErrors([.. innerSource.Errors]);
 
             var sclUnit = innerSource.Root as Scala.AST.SclUnit;
             return Dbx.StringScalaElement(sclUnit);
@@ -385,11 +387,11 @@ namespace Snowflake.SnowConvert.Databricks.Parser
         {
             // Commandtype not given.
             if (string.IsNullOrEmpty(cmdName))
-                return CommandType.DEFAULT;
+                return CommandType.None;
 
             // Commandtype given.
             if (!Enum.TryParse(cmdName, ignoreCase: true, out CommandType cmdType))
-                cmdType = CommandType.OTHER;
+                cmdType = CommandType.Other;
 
             return cmdType;
         }
@@ -413,8 +415,8 @@ namespace Snowflake.SnowConvert.Databricks.Parser
 
             // SQL cells are never parsed, so they have no parse failure to report and stay as they
             // are.
-            if (commandType == CommandType.SQL ||
-                (commandType == CommandType.DEFAULT && notebookLanguage == Language.Sql))
+            if (commandType == CommandType.Sql ||
+                (commandType == CommandType.None && notebookLanguage == Language.Sql))
                 return commandStringElement;
 
             var ewi = GetParsingErrorMessage(commandType);
@@ -439,13 +441,13 @@ namespace Snowflake.SnowConvert.Databricks.Parser
             var commandTypeText = string.Empty;
             switch (commandType)
             {
-                case CommandType.PYTHON:
-                case CommandType.SCALA:
-                case CommandType.SQL:
-                case CommandType.OTHER:
+                case CommandType.Python:
+                case CommandType.Scala:
+                case CommandType.Sql:
+                case CommandType.Other:
                     commandTypeText = $"%{commandType.ToString().ToLower()}";
                     break;
-                case CommandType.DEFAULT:
+                case CommandType.None:
                     commandTypeText = string.Empty;
                     break;
                 default:
@@ -458,10 +460,10 @@ namespace Snowflake.SnowConvert.Databricks.Parser
         {
             return commandType switch
             {
-                CommandType.SCALA => ScalaLineComment,
-                CommandType.PYTHON => PythonLineComment,
-                CommandType.DEFAULT when notebookLanguage == Language.Python => PythonLineComment,
-                CommandType.DEFAULT when notebookLanguage == Language.Scala => ScalaLineComment,
+                CommandType.Scala => ScalaLineComment,
+                CommandType.Python => PythonLineComment,
+                CommandType.None when notebookLanguage == Language.Python => PythonLineComment,
+                CommandType.None when notebookLanguage == Language.Scala => ScalaLineComment,
                 _ => null
             };
         }
@@ -469,11 +471,11 @@ namespace Snowflake.SnowConvert.Databricks.Parser
         {
             switch (commandType)
             {
-                case CommandType.DEFAULT when notebookLanguage == Language.Python:
-                case CommandType.PYTHON:
+                case CommandType.None when notebookLanguage == Language.Python:
+                case CommandType.Python:
                     return "EWI: SPRKPY1001 => This code section has parsing errors.";
-                case CommandType.DEFAULT when notebookLanguage == Language.Scala:
-                case CommandType.SCALA:
+                case CommandType.None when notebookLanguage == Language.Scala:
+                case CommandType.Scala:
                     return "EWI: SPRKSCL1001 => This code section has parsing errors.";
                 default:
                     return null;

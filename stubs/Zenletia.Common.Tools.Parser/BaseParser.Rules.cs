@@ -140,6 +140,19 @@ public abstract partial class BaseParser
         return new SeqResult(done == true);
     }
 
+    /// <summary>
+    /// The separated list of 088's rules: <paramref name="min"/> to <paramref name="max"/> matches of
+    /// <paramref name="element"/> separated by tokens of kind <paramref name="separator"/>; false when fewer matched.
+    /// </summary>
+    protected bool Seq<TItem>(in Fragment<Token> fragment, int min, int max, RuleMethod<TItem> element, int separator,
+        out IList<TItem> items, out IList<Token> separators)
+    {
+        items = new List<TItem>();
+        separators = new List<Token>();
+        return SeqCore(this, fragment, (BaseParser p, Fragment<Token> f) => element(in f), separator, null,
+            ref items, ref separators, false, min, max) == true;
+    }
+
     /// <summary>The outcome of the hand-written rules' <see cref="Seq{TItem, TParser}(Fragment{Token}, SequenceElementParser{TItem, TParser}, int, out IList{TItem}, out IList{Token}, int)"/>.</summary>
     public readonly struct SeqResult
     {

@@ -360,6 +360,13 @@ public abstract class BaseParser<T> : BaseParser, IRepoLoader where T : AstSourc
     public T Parse(Zenletia.Parsers.Coco.Buffer buffer, CancellationToken cancellationToken = default)
         => Parse(null, buffer, cancellationToken);
 
+    /// <summary>
+    /// Parses <paramref name="buffer"/> and gives the source as <typeparamref name="TResult"/> (default when it is
+    /// not one); the notebook parsers (169, 107) override it to read the notebook's language first.
+    /// </summary>
+    public virtual TResult Parse<TResult>(Zenletia.Parsers.Coco.Buffer buffer, CancellationToken cancellationToken)
+        => Parse(null, buffer, cancellationToken) is TResult result ? result : default;
+
     /// <summary>Parses the source of <paramref name="itemName"/>; false when the parse gave no source.</summary>
     public virtual bool Load(string itemName, in LoadContext context, out LoaderResult result)
     {

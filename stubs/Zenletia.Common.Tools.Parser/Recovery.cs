@@ -123,6 +123,9 @@ public class FollowSet : IEnumerable<FollowEntry>
             return this;
         }
 
+        /// <summary>The same, for a set of kinds (088's <c>follow.Add(FollowKind.SameNestingLevel, ImmutableHashSet.Create(...))</c>).</summary>
+        public Builder Add(FollowKind kind2, IEnumerable<int> kinds) => Add(kind2, kinds?.ToArray());
+
         public readonly FollowSet ToFollowSet() => new FollowSet(entries?.ToImmutable() ?? ImmutableArray<FollowEntry>.Empty);
 
         public static implicit operator FollowSet(Builder builder) => builder.ToFollowSet();

@@ -51,6 +51,13 @@ public class Token
 
     public int Pos2 => pos2;
 
+    /// <summary>One token of kind <paramref name="kind"/> spanning <paramref name="first"/> to <paramref name="second"/> (088 merges a sign with the literal after it).</summary>
+    public static Token Combine(Token first, Token second, int kind) => new Token
+    {
+        kind = kind, pos = first.pos, charPos = first.charPos, col = first.col, line = first.line, VSpacing = first.VSpacing,
+        val = first.val + second.val, next = second.next, pos2 = second.pos2, line2 = second.line2, col2 = second.col2,
+    };
+
     /// <summary>
     /// True when this token matches <paramref name="kind"/> for <paramref name="parser"/>. The type
     /// argument only tells the generated code's matching strategy apart; it does not change the test.

@@ -12,5 +12,10 @@ public enum Origin : byte
     BuiltInPython,
     Source,
     User,
-    SparkContext
+    SparkContext,
+    // Origins the Scala symbol table (016) gives its symbols: loaded from the output of a conversion,
+    // the language runtime, and the tool's own symbols.
+    Output,
+    Runtime,
+    SnowConvert
 }

@@ -8,6 +8,10 @@ using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.Scala.AST;
 using Zenletia.Common.Tools.Parser;
 using System.Threading;
+using FluentAssertions;
+using Snowflake.SnowConvert.Python.Parser;
+using Snowflake.SnowConvert.Scala.Parser;
+using Zenletia.Parsers.Coco.Buffers;
 
 namespace Snowflake.SnowConvert.Databricks.AST
 {

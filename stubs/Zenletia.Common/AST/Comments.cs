@@ -14,6 +14,15 @@ public enum CommentPos
     Right,
     /// <summary>On its own line(s) below the token.</summary>
     Below,
+    // The Teradata converter (032) names the same places in other words: aliases of the four above.
+    Before = Above, Leading = Above, Front = Above, Prefix = Above, Start = Above, AboveBefore = Above, AnyBefore = Above,
+    BeforeStmt = Above, BeforeAst = Above, BeforeLine = Above, Default = Above,
+    After = Below, AFTER = Below, AfterNode = Below, AfterStmt = Below, AfterAst = Below, AfterLine = Below,
+    NewLineAfter = Below, Behind = Below,
+    Trailing = Right, TrailingSameLine = Right, Inline = Right, InLine = Right, INLINE = Right, SameLine = Right,
+    InsideLine = Right, Sufix = Right,
+    // The DB2 converter (089) names its own line above LineBefore and spells Right as Rigth.
+    LineBefore = Above, Rigth = Right,
 }
 
 /// <summary>A source comment.</summary>

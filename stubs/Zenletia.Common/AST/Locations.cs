@@ -10,6 +10,12 @@ public sealed class AstLocatorToken
         SourceName = sourceName;
     }
 
+    /// <summary>A token naming no source (016 uses it for a node whose source is not known).</summary>
+    public AstLocatorToken()
+        : this(null)
+    {
+    }
+
     public string SourceName { get; }
 
     public override string ToString() => SourceName;

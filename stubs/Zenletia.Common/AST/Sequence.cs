@@ -258,7 +258,29 @@ public static class SeparatorFactory<T>
 public static class Sequence
 {
     /// <summary>A list being built, e.g. the comments of a token handed to a change (see CommentsManager.ApplyToComments).</summary>
-    public sealed class Builder<T> : List<T>
+    /// <summary>A list of items being built into a sequence of type <typeparamref name="TSequence"/>.</summary>
+    public abstract class BuilderBase<T, TSequence> : List<T>
+    {
+        protected BuilderBase()
+        {
+        }
+
+        protected BuilderBase(IEnumerable<T> items)
+            : base(items ?? Enumerable.Empty<T>())
+        {
+        }
+
+        /// <summary>Inserts the items of <paramref name="items"/> at <paramref name="index"/> (a null element when there are none, as 088's comment builder expects).</summary>
+        public void Insert(int index, TSequence items)
+        {
+            if (items is IEnumerable<T> list)
+                InsertRange(index, list);
+            else
+                Insert(index, default(T));
+        }
+    }
+
+    public sealed class Builder<T> : BuilderBase<T, Sequence<T>>
     {
         public Builder()
         {
@@ -346,6 +368,11 @@ public static class SequenceExt
         TParser parser, Func<TParser, T, TItem> toItem, Func<TParser, TSepSource, TSeparator> toSeparator, int start, int count, int sepStart, int sepCount)
         => ToSeq(items, start, count < 0 ? (items?.Count ?? 0) - start : count, separators, sepStart,
             sepCount < 0 ? (separators?.Count ?? 0) - sepStart : sepCount, item => toItem(parser, item), sep => toSeparator(parser, sep));
+
+    /// <summary>As the ToSeq above, over the whole of both lists (088's CreateIds).</summary>
+    public static Sequence<TItem, TSeparator> ToSeq<T, TSepSource, TItem, TSeparator, TParser>(this IList<T> items, IList<TSepSource> separators,
+        TParser parser, Func<TParser, T, TItem> toItem, Func<TParser, TSepSource, TSeparator> toSeparator)
+        => ToSeq(items, separators, parser, toItem, toSeparator, 0, -1, 0, -1);
 
     /// <summary>A separated sequence from parser lists: items[start..start+count) through toItem,
     /// separators[sepStart..sepStart+sepCount) through toSeparator (null lists read as empty).</summary>

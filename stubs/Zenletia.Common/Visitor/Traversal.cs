@@ -30,4 +30,7 @@ public enum Traversal
 
     /// <summary>Same as <see cref="Default"/>.</summary>
     InOrder = 64,
+
+    /// <summary>Both walks (016's collectors); every walk is depth-first, see <see cref="BreadthFirst"/>.</summary>
+    DepthAndBreadth = DepthFirst | BreadthFirst,
 }

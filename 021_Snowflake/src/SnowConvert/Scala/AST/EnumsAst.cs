@@ -24,7 +24,7 @@ namespace Snowflake.SnowConvert.Scala.AST
 
     public enum LiteralKind
     {
-        Boolean, Char, Double, FLoating, Integer, Long, MultilineString, Null, String, Symbol
+        Boolean, Char, Double, FLoating, Integer, Long, MultilineString, Null, String, Symbol, InterpolationId
     }
 
     public enum Keyword

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Immutable;
 
-namespace Snowflake.RalleRen.Scala.Parser
+namespace Snowflake.SnowConvert.Scala.Parser
 {
     /// <summary>
     /// Class that contains all Apache Spark operators.

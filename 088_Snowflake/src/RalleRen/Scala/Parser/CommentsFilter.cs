@@ -1,9 +1,10 @@
 using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
+using Miberia.Common.Collections;
 
-namespace Snowflake.RalleRen.Scala.Parser
+namespace Snowflake.SnowConvert.Scala.Parser
 {
     public class CommentsFilter : Zenletia.Common.Tools.Parser.CommentsFilter
     {
@@ -44,7 +45,7 @@ namespace Snowflake.RalleRen.Scala.Parser
 
                     // String block comment pieces are buffered until a plain block comment closes
                     // them, so the pieces form one block comment.
-                    case (int)ScalaParser.Tokens.ReservedStringBlockComment:
+                    case Tokens.BLOCKCOMMENTPART:
                         if (list == null)
                         {
                             list = new List<(string, LocationInfo)>();
@@ -52,7 +53,7 @@ namespace Snowflake.RalleRen.Scala.Parser
                         list.Add((tk.val, CreateLocationInfo(tk, out _)));
                         break;
 
-                    case (int)ScalaParser.Tokens.ReservedBlockComment:
+                    case Tokens.BLOCKCOMMENT:
                         // With nothing buffered, the block comment stands alone.
                         if (list == null || list.Count == 0)
                         {
@@ -69,7 +70,7 @@ namespace Snowflake.RalleRen.Scala.Parser
 
                         break;
 
-                    case (int)ScalaParser.Tokens.ReservedLineComment:
+                    case Tokens.LINECOMMENT:
                         // Line comments go straight to the current section and are never buffered.
                         LocationInfo li = CreateLocationInfo(tk, out _);
                         currentSection.AddComment(CreateLineComment(tk.val, ref li));
@@ -77,7 +78,7 @@ namespace Snowflake.RalleRen.Scala.Parser
                     default:
                         return true;
                 }
-            } while (scanner.Next(out tk));
+            } while (scanner.Next(ref tk));
 
             return false;
         }
@@ -125,7 +126,7 @@ namespace Snowflake.RalleRen.Scala.Parser
         /// <summary>
         /// Left empty so comments are not appended to token text here.
         /// </summary>
-        protected override void AppendComment(CommentsFilter.TokenTextStore store, IComment comment)
+        protected override void AppendComment(Zenletia.Common.Tools.Parser.TokenTextStore store, IComment comment)
         {
         }
 

@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Snowflake.RalleRen.Scala.AST;
+using Snowflake.SnowConvert.Scala.AST;
 
-namespace Snowflake.RalleRen.Scala.Parser;
+namespace Snowflake.SnowConvert.Scala.Parser;
 
 public static class ParsingErrorsUtils
 {
@@ -32,7 +32,7 @@ public static class ParsingErrorsUtils
             var errorColumn = GetValue(errorInformation, 3);
             errorMessage = FormatErrorMessage(fileId, errorLine, errorColumn, errorToken);
         }
-        else if (source.Errors.Length > 0)
+        else if (source.Errors.Count > 0)
         {
             var sourceError = source.Errors[0];
             // Keeps the text between the last pair of quotes. For "expected ')' got 'x'" the

@@ -1,11 +1,11 @@
-using Artinsoft.Parsers.Coco;
-using Snowflake.RalleRen.Scala.AST;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Matchine.Runtime;
+using Zenletia.Parsers.Coco;
+using Snowflake.SnowConvert.Scala.AST;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime;
 using Zenletia.Common.Tools.Parser;
-namespace Snowflake.RalleRen.Scala.Parser
+namespace Snowflake.SnowConvert.Scala.Parser
 {
     public partial class ScalaParser : BaseParser<SclSource>
     {

@@ -1,20 +1,19 @@
 using System.Collections.Generic;
 
-using Snowflake.RalleRen.Scala.AST;
+using Snowflake.SnowConvert.Scala.AST;
 
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
 
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Options;
 using Zenletia.Common.Tools.Parser;
 
-using BindingOps = Artinsoft.Matchine.Runtime.MatcherOps;
-using FailOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using BindingOps = Zenletia.Matchine.Runtime.MatcherOps;
+using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
-namespace Snowflake.RalleRen.Scala.Parser {
+namespace Snowflake.SnowConvert.Scala.Parser {
   public partial class ScalaParser : BaseParser<SclSource> {
 
     private SclTopStatImport TopStatImport(in Fragment<Token> s) {

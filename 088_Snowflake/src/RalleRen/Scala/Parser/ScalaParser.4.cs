@@ -1,23 +1,18 @@
 using System;
 using System.IO.Abstractions;
 using System.Collections.Generic;
-using Snowflake.RalleRen.Scala.AST;
-using Artinsoft.Parsers;
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Parsers.Abstract.Data;
-using Artinsoft.Parsers.Abstract.Vertical;
+using Snowflake.SnowConvert.Scala.AST;
+using Zenletia.Parsers;
+using Zenletia.Parsers.Coco;
 
 using Zenletia.Common.Tools.Parser;
 
 
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Adapters;
-using Artinsoft.Matchine.Runtime.Debugging;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.MemoAlgorithm;
-namespace Snowflake.RalleRen.Scala.Parser
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime.Matcher;
+namespace Snowflake.SnowConvert.Scala.Parser
 {
 	public partial class ScalaParser : BaseParser<SclSource>
 	{
@@ -217,7 +212,7 @@ namespace Snowflake.RalleRen.Scala.Parser
 			x = c.c.Value;
 			c.c.Save();
 			var f = c.c.CreateFragment();
-			@as = Expr(in f, allowAssignments: true);
+			@as = Expr(in f, allowParamNewLine: true);
 			if (@as.MλIsFail())
 			{
 				c.c.Rollback();
@@ -665,7 +660,7 @@ namespace Snowflake.RalleRen.Scala.Parser
 				{
 					c.c.Sync();
 					c.c.Commit();
-					Artinsoft.Matchine.Runtime.MatcherOps.AddBinding(ref t, p);
+					Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref t, p);
 					by = new GeneratorSemiCounts<int, int>((t == null ? (0) : t.Count), (@as == null ? (0) : @as.Count));
 					while (true)
 					{
@@ -680,7 +675,7 @@ namespace Snowflake.RalleRen.Scala.Parser
 						// A trailing separator with no generator after it is still added here. The
 						// SetLength call below trims it away. For example, `a <- x; b <- y;` holds
 						// counts (2 gens, 1 semi) after the loop, and the third semicolon is cut.
-						Artinsoft.Matchine.Runtime.MatcherOps.AddBinding(ref @as, x);
+						Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref @as, x);
 						c.c.Save();
 						f = c.c.CreateFragment();
 						at = Generator(in f);
@@ -691,12 +686,12 @@ namespace Snowflake.RalleRen.Scala.Parser
 						}
 						c.c.Sync();
 						c.c.Commit();
-						Artinsoft.Matchine.Runtime.MatcherOps.AddBinding(ref t, at);
+						Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref t, at);
 						by = new GeneratorSemiCounts<int, int>((t == null ? (0) : t.Count), (@as == null ? (0) : @as.Count));
 					}
 
-					Artinsoft.Matchine.Runtime.MatcherOps.SetLength(t, by.gens);
-					Artinsoft.Matchine.Runtime.MatcherOps.SetLength(@as, by.semis);
+					Zenletia.Matchine.Runtime.MatcherOps.SetLength(t, by.gens);
+					Zenletia.Matchine.Runtime.MatcherOps.SetLength(@as, by.semis);
 					goto L0;
 				}
 			}
@@ -771,11 +766,11 @@ namespace Snowflake.RalleRen.Scala.Parser
 									}
 									c.c.Sync();
 									c.c.Commit();
-									Artinsoft.Matchine.Runtime.MatcherOps.AddBinding(ref ch, by);
+									Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref ch, by);
 									cl = ch == null ? 0 : ch.Count;
 								}
 
-								Artinsoft.Matchine.Runtime.MatcherOps.SetLength(ch, cl);
+								Zenletia.Matchine.Runtime.MatcherOps.SetLength(ch, cl);
 								goto L0;
 							}
 						}

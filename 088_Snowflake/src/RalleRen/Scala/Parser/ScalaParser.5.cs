@@ -5,28 +5,28 @@ using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Parsers.Coco;
 using Zenletia.Common.AST;
-using Snowflake.RalleRen.SparkCommon.Utils;
+using Snowflake.SnowConvert.SparkCommon.Utils;
 using Zenletia.Matchine.Runtime.Matcher;
-using static Snowflake.RalleRen.Scala.AST.KeywordExt;
+using static Snowflake.SnowConvert.Scala.AST.KeywordExt;
 
-namespace Snowflake.RalleRen.Scala.Parser
+namespace Snowflake.SnowConvert.Scala.Parser
 {
-	public partial class ScalaParser : BaseParser<Snowflake.RalleRen.Scala.AST.SclSource>
+	public partial class ScalaParser : BaseParser<Snowflake.SnowConvert.Scala.AST.SclSource>
 	{
 		/// <summary>
 		/// Picks a for-comprehension generator by trying a guard first, then a pattern assignment;
 		/// returns the first alternative that matches, or null if neither does.
 		/// </summary>
-		private Snowflake.RalleRen.Scala.AST.SclGeneratorClause GeneratorClause(
+		private Snowflake.SnowConvert.Scala.AST.SclGeneratorClause GeneratorClause(
 			in Fragment<Token> s,
 			ref Cursor<Token> cursor)
 		{
 			CursorForFragment<Token> c = default(CursorForFragment<Token>);
 			int mZero = 0;
 
-			Snowflake.RalleRen.Scala.AST.SclGeneratorGuard mThree_P = null;
+			Snowflake.SnowConvert.Scala.AST.SclGeneratorGuard mThree_P = null;
 
-			Snowflake.RalleRen.Scala.AST.SclGeneratorGuard mThree2_P = null;
+			Snowflake.SnowConvert.Scala.AST.SclGeneratorGuard mThree2_P = null;
 			// Guard is tried before the pattern form, so input that could match both is always
 			// read as a guard.
 			if (s.MλAlloc(ref c))
@@ -51,9 +51,9 @@ namespace Snowflake.RalleRen.Scala.Parser
 			// pattern form starts from the same token.
 			c.c.Reset(mZero);
 
-			Snowflake.RalleRen.Scala.AST.SclGeneratorPattern1 mFour_P = null;
+			Snowflake.SnowConvert.Scala.AST.SclGeneratorPattern1 mFour_P = null;
 
-			Snowflake.RalleRen.Scala.AST.SclGeneratorPattern1 mFour2_P = null;
+			Snowflake.SnowConvert.Scala.AST.SclGeneratorPattern1 mFour2_P = null;
 			if (s.MλAlloc(ref c))
 			{
 				mZero = c.c.RootIndex;
@@ -82,21 +82,21 @@ namespace Snowflake.RalleRen.Scala.Parser
 		/// Matches an optional separator followed by a required guard. At most two attempts are
 		/// made: with the separator, then without it.
 		/// </summary>
-		private Snowflake.RalleRen.Scala.AST.SclGeneratorGuard GeneratorGuard(in Fragment<Token> s)
+		private Snowflake.SnowConvert.Scala.AST.SclGeneratorGuard GeneratorGuard(in Fragment<Token> s)
 		{
 			CursorForFragment<Token> c = default(CursorForFragment<Token>);
 			uint mZero = 0;
 			int mNaught = 0;
 
-			Snowflake.RalleRen.Scala.AST.SclSemi mTwo = null;
+			Snowflake.SnowConvert.Scala.AST.SclSemi mTwo = null;
 
-			Snowflake.RalleRen.Scala.AST.SclSemi mTwo2 = null;
+			Snowflake.SnowConvert.Scala.AST.SclSemi mTwo2 = null;
 
-			Snowflake.RalleRen.Scala.AST.SclGuard mThree_P = null;
+			Snowflake.SnowConvert.Scala.AST.SclGuard mThree_P = null;
 
-			Snowflake.RalleRen.Scala.AST.SclGuard mThree2_P = null;
+			Snowflake.SnowConvert.Scala.AST.SclGuard mThree2_P = null;
 
-			Snowflake.RalleRen.Scala.AST.SclSemi mTwo3 = mTwo2;
+			Snowflake.SnowConvert.Scala.AST.SclSemi mTwo3 = mTwo2;
 
 			bool tryGuard = false;
 
@@ -168,26 +168,26 @@ namespace Snowflake.RalleRen.Scala.Parser
 		/// Matches: separator, Pattern1, the assignment token, then an expression. Unlike the other
 		/// rules here, the separator is read through the caller's cursor.
 		/// </summary>
-		private Snowflake.RalleRen.Scala.AST.SclGeneratorPattern1 GeneratorPattern1(
+		private Snowflake.SnowConvert.Scala.AST.SclGeneratorPattern1 GeneratorPattern1(
 			in Fragment<Token> s,
 			ref Cursor<Token> cursor)
 		{
 			CursorForFragment<Token> c = default(CursorForFragment<Token>);
 			int mZero = 0;
 
-			Snowflake.RalleRen.Scala.AST.SclSemi mFour_P = null;
+			Snowflake.SnowConvert.Scala.AST.SclSemi mFour_P = null;
 
-			Snowflake.RalleRen.Scala.AST.SclSemi mFour2_P = null;
+			Snowflake.SnowConvert.Scala.AST.SclSemi mFour2_P = null;
 
-			Snowflake.RalleRen.Scala.AST.SclPattern1 mFour3_P = null;
+			Snowflake.SnowConvert.Scala.AST.SclPattern1 mFour3_P = null;
 
-			Snowflake.RalleRen.Scala.AST.SclExpr mTwo = null;
+			Snowflake.SnowConvert.Scala.AST.SclExpr mTwo = null;
 
-			Snowflake.RalleRen.Scala.AST.SclPattern1 mFour_iP = null;
+			Snowflake.SnowConvert.Scala.AST.SclPattern1 mFour_iP = null;
 
 			Zenletia.Parsers.Coco.Token mThree_i = null;
 
-			Snowflake.RalleRen.Scala.AST.SclExpr mTwo_i = null;
+			Snowflake.SnowConvert.Scala.AST.SclExpr mTwo_i = null;
 			if (s.MλAlloc(ref c))
 			{
 				mZero = c.c.RootIndex;
@@ -257,27 +257,27 @@ namespace Snowflake.RalleRen.Scala.Parser
 		/// Matches the try keyword, a try body, then an optional catch clause and an optional
 		/// finally clause.
 		/// </summary>
-		private Snowflake.RalleRen.Scala.AST.SclTryExpr1 TryExpr1(in Fragment<Token> s)
+		private Snowflake.SnowConvert.Scala.AST.SclTryExpr1 TryExpr1(in Fragment<Token> s)
 		{
 			CursorForFragment<Token> c = default(CursorForFragment<Token>);
 			int mNaught = 0;
 			Zenletia.Parsers.Coco.Token mThree = null;
 
-			Snowflake.RalleRen.Scala.AST.SclTryClause mFive = null;
+			Snowflake.SnowConvert.Scala.AST.SclTryClause mFive = null;
 
-			Snowflake.RalleRen.Scala.AST.SclTryClause mFive2 = null;
+			Snowflake.SnowConvert.Scala.AST.SclTryClause mFive2 = null;
 
-			Snowflake.RalleRen.Scala.AST.SclCatchClause mSeven = null;
+			Snowflake.SnowConvert.Scala.AST.SclCatchClause mSeven = null;
 
-			Snowflake.RalleRen.Scala.AST.SclCatchClause mSeven2 = null;
+			Snowflake.SnowConvert.Scala.AST.SclCatchClause mSeven2 = null;
 
-			Snowflake.RalleRen.Scala.AST.SclFinallyClause mNine = null;
+			Snowflake.SnowConvert.Scala.AST.SclFinallyClause mNine = null;
 
-			Snowflake.RalleRen.Scala.AST.SclFinallyClause mNine2 = null;
+			Snowflake.SnowConvert.Scala.AST.SclFinallyClause mNine2 = null;
 
-			Snowflake.RalleRen.Scala.AST.SclFinallyClause mNine3 = mNine2;
+			Snowflake.SnowConvert.Scala.AST.SclFinallyClause mNine3 = mNine2;
 
-			Snowflake.RalleRen.Scala.AST.SclCatchClause mSeven3 = mSeven2;
+			Snowflake.SnowConvert.Scala.AST.SclCatchClause mSeven3 = mSeven2;
 
 			bool tryMatched = false;
 
@@ -298,7 +298,7 @@ namespace Snowflake.RalleRen.Scala.Parser
 					mThree = c.c.Value;
 					// Accepts the token only if its text also equals the Try keyword text, not
 					// just its token kind.
-					if (!FailTest.Nullable.MatcherOps.MλIsFail(IsTrue(ref c.c, mThree.val == global::Snowflake.RalleRen.Scala.AST.KeywordExt.ToText(global::Snowflake.RalleRen.Scala.AST.Keyword.Try))))
+					if (!FailTest.Nullable.MatcherOps.MλIsFail(IsTrue(ref c.c, mThree.val == global::Snowflake.SnowConvert.Scala.AST.KeywordExt.ToText(global::Snowflake.SnowConvert.Scala.AST.Keyword.Try))))
 					{
 						c.c.Save();
 						var tryFragment = c.c.CreateFragment();
@@ -376,14 +376,14 @@ namespace Snowflake.RalleRen.Scala.Parser
 		/// <summary>
 		/// Chooses between a braced block body and a plain expression body.
 		/// </summary>
-		private Snowflake.RalleRen.Scala.AST.SclTryClause TryClause(in Fragment<Token> s)
+		private Snowflake.SnowConvert.Scala.AST.SclTryClause TryClause(in Fragment<Token> s)
 		{
 			CursorForFragment<Token> c = default(CursorForFragment<Token>);
 			int mZero = 0;
 
-			Snowflake.RalleRen.Scala.AST.SclTryClauseBlock mFive = null;
+			Snowflake.SnowConvert.Scala.AST.SclTryClauseBlock mFive = null;
 
-			Snowflake.RalleRen.Scala.AST.SclTryClauseBlock mFive2 = null;
+			Snowflake.SnowConvert.Scala.AST.SclTryClauseBlock mFive2 = null;
 			// The braced form is tried first, so a body starting with a brace is read as a block
 			// when it closes properly.
 			if (s.MλAlloc(ref c))
@@ -407,9 +407,9 @@ namespace Snowflake.RalleRen.Scala.Parser
 
 			c.c.Reset(mZero);
 
-			Snowflake.RalleRen.Scala.AST.SclTryClauseExpr mSix = null;
+			Snowflake.SnowConvert.Scala.AST.SclTryClauseExpr mSix = null;
 
-			Snowflake.RalleRen.Scala.AST.SclTryClauseExpr mSix2 = null;
+			Snowflake.SnowConvert.Scala.AST.SclTryClauseExpr mSix2 = null;
 			if (s.MλAlloc(ref c))
 			{
 				mZero = c.c.RootIndex;
@@ -437,16 +437,16 @@ namespace Snowflake.RalleRen.Scala.Parser
 		/// Matches a left brace, a block, and a right brace. A missing closing brace fails the
 		/// whole rule.
 		/// </summary>
-		private Snowflake.RalleRen.Scala.AST.SclTryClauseBlock TryClauseBlock(
+		private Snowflake.SnowConvert.Scala.AST.SclTryClauseBlock TryClauseBlock(
 			in Fragment<Token> s)
 		{
 			CursorForFragment<Token> c = default(CursorForFragment<Token>);
 			int mZero = 0;
 			Zenletia.Parsers.Coco.Token mThree = null;
 
-			Snowflake.RalleRen.Scala.AST.SclBlock mFour = null;
+			Snowflake.SnowConvert.Scala.AST.SclBlock mFour = null;
 
-			Snowflake.RalleRen.Scala.AST.SclBlock mFour2 = null;
+			Snowflake.SnowConvert.Scala.AST.SclBlock mFour2 = null;
 			Zenletia.Parsers.Coco.Token mFive = null;
 			if (s.MλAlloc(ref c))
 			{
@@ -497,14 +497,14 @@ namespace Snowflake.RalleRen.Scala.Parser
 		/// <summary>
 		/// Wraps a single expression as a try body.
 		/// </summary>
-		private Snowflake.RalleRen.Scala.AST.SclTryClauseExpr TryClauseExpr(in Fragment<Token> s)
+		private Snowflake.SnowConvert.Scala.AST.SclTryClauseExpr TryClauseExpr(in Fragment<Token> s)
 		{
 			CursorForFragment<Token> c = default(CursorForFragment<Token>);
 			int mZero = 0;
 
-			Snowflake.RalleRen.Scala.AST.SclExpr mThree = null;
+			Snowflake.SnowConvert.Scala.AST.SclExpr mThree = null;
 
-			Snowflake.RalleRen.Scala.AST.SclExpr mThree2_R = null;
+			Snowflake.SnowConvert.Scala.AST.SclExpr mThree2_R = null;
 			if (s.MλAlloc(ref c))
 			{
 				mZero = c.c.RootIndex;
@@ -531,16 +531,16 @@ namespace Snowflake.RalleRen.Scala.Parser
 		/// <summary>
 		/// Matches catch, a left brace, one or more case clauses, and a right brace.
 		/// </summary>
-		private Snowflake.RalleRen.Scala.AST.SclCatchClause CatchClause(in Fragment<Token> s)
+		private Snowflake.SnowConvert.Scala.AST.SclCatchClause CatchClause(in Fragment<Token> s)
 		{
 			CursorForFragment<Token> c = default(CursorForFragment<Token>);
 			int mZero = 0;
 			Zenletia.Parsers.Coco.Token mThree = null;
 			Zenletia.Parsers.Coco.Token mFour = null;
 
-			Snowflake.RalleRen.Scala.AST.SclCaseClauses mFive = null;
+			Snowflake.SnowConvert.Scala.AST.SclCaseClauses mFive = null;
 
-			Snowflake.RalleRen.Scala.AST.SclCaseClauses mFive2 = null;
+			Snowflake.SnowConvert.Scala.AST.SclCaseClauses mFive2 = null;
 			Zenletia.Parsers.Coco.Token mSix = null;
 			if (s.MλAlloc(ref c))
 			{
@@ -603,16 +603,16 @@ namespace Snowflake.RalleRen.Scala.Parser
 		/// <summary>
 		/// Matches the finally keyword followed by one expression.
 		/// </summary>
-		private Snowflake.RalleRen.Scala.AST.SclFinallyClause FinallyClause(
+		private Snowflake.SnowConvert.Scala.AST.SclFinallyClause FinallyClause(
 			in Fragment<Token> s)
 		{
 			CursorForFragment<Token> c = default(CursorForFragment<Token>);
 			int mZero = 0;
 			Zenletia.Parsers.Coco.Token mThree = null;
 
-			Snowflake.RalleRen.Scala.AST.SclExpr mFour = null;
+			Snowflake.SnowConvert.Scala.AST.SclExpr mFour = null;
 
-			Snowflake.RalleRen.Scala.AST.SclExpr mFive = null;
+			Snowflake.SnowConvert.Scala.AST.SclExpr mFive = null;
 			if (s.MλAlloc(ref c))
 			{
 				mZero = c.c.RootIndex;
@@ -652,16 +652,16 @@ namespace Snowflake.RalleRen.Scala.Parser
 		/// Collects case clauses until one fails to match. At least one clause is required, or the
 		/// rule returns null.
 		/// </summary>
-		private Snowflake.RalleRen.Scala.AST.SclCaseClauses CaseClauses(
+		private Snowflake.SnowConvert.Scala.AST.SclCaseClauses CaseClauses(
 			in Fragment<Token> s)
 		{
 			CursorForFragment<Token> c = default(CursorForFragment<Token>);
 			uint mZero = 0;
 			int mNaught = 0;
 
-			Snowflake.RalleRen.Scala.AST.SclCaseClause mThree = null;
+			Snowflake.SnowConvert.Scala.AST.SclCaseClause mThree = null;
 
-			System.Collections.Generic.IList<global::Snowflake.RalleRen.Scala.AST.SclCaseClause> mThree_l = null;
+			System.Collections.Generic.IList<global::Snowflake.SnowConvert.Scala.AST.SclCaseClause> mThree_l = null;
 
 			int mThree_Length = 0;
 			if (s.MλAlloc(ref c))
@@ -685,7 +685,7 @@ namespace Snowflake.RalleRen.Scala.Parser
 
 					c.c.Sync();
 					c.c.Commit();
-					MatcherOps.AddBinding<Snowflake.RalleRen.Scala.AST.SclCaseClause, Snowflake.RalleRen.Scala.AST.SclCaseClause>(ref mThree_l, mThree);
+					MatcherOps.AddBinding<Snowflake.SnowConvert.Scala.AST.SclCaseClause, Snowflake.SnowConvert.Scala.AST.SclCaseClause>(ref mThree_l, mThree);
 					// Bit 0 records that at least one clause matched; it is what decides success
 					// after the loop.
 					mZero = mZero | 0x1;
@@ -698,7 +698,7 @@ namespace Snowflake.RalleRen.Scala.Parser
 				{
 					// Trims the list to the count recorded after the last successful clause before
 					// building the node.
-					MatcherOps.SetLength<Snowflake.RalleRen.Scala.AST.SclCaseClause>(mThree_l, mThree_Length);
+					MatcherOps.SetLength<Snowflake.SnowConvert.Scala.AST.SclCaseClause>(mThree_l, mThree_Length);
 					c.c.SyncParent();
 					return CreateCaseClauses(SequenceExt.ToSeq(mThree_l));
 				}

@@ -1,9 +1,9 @@
-using AST=Snowflake.RalleRen.Scala.AST;
+using AST=Snowflake.SnowConvert.Scala.AST;
 using Commons=Zenletia.Common.Tools.Parser;
 
 #pragma warning disable 162 // Do not warn about compiler-generated unreachable code
 
-namespace Snowflake.RalleRen.Scala.Parser {
+namespace Snowflake.SnowConvert.Scala.Parser {
 	using System;
 	using System.Collections;
 	using System.Collections.Generic;
@@ -12,12 +12,12 @@ namespace Snowflake.RalleRen.Scala.Parser {
 	using System.IO.Abstractions;
     using System.Linq;
     using Zenletia.Common.AST;
-    using Artinsoft.Matchine.Runtime;
-    using Artinsoft.Matchine.Runtime.Collections;
-    using Snowflake.RalleRen.Scala.AST;
-    using Token = Artinsoft.Parsers.Coco.Token;
-    using RObjectType = Artinsoft.Matchine.Runtime.Matcher.RObjectType;
-    using FailOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+    using Zenletia.Matchine.Runtime;
+    using Zenletia.Matchine.Runtime.Collections;
+    using Snowflake.SnowConvert.Scala.AST;
+    using Token = Zenletia.Parsers.Coco.Token;
+    using RObjectType = Zenletia.Matchine.Runtime.Matcher.RObjectType;
+    using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
 	public partial class ScalaParser : Commons.BaseParser<SclSource>
 	{
@@ -394,7 +394,7 @@ namespace Snowflake.RalleRen.Scala.Parser {
 
 		private string format;
 
-		public WrapperForErrorMessageCustomization(IScalaParserParams wrapped, string format, object[] formatArgs)
+		public WrapperForErrorMessageCustomization(IScalaParserParams wrapped, string format, params object[] formatArgs)
 		{
 			this.wrapped = wrapped;
 			this.formatArgs = formatArgs;

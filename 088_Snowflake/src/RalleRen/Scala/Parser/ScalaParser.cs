@@ -1,20 +1,20 @@
 using Zenletia.Matchine.Runtime.Matcher;
 
-namespace Snowflake.RalleRen.Scala.Parser
+namespace Snowflake.SnowConvert.Scala.Parser
 {
 
-  public partial class ScalaParser : Zenletia.Common.Tools.Parser.BaseParser<Snowflake.RalleRen.Scala.AST.SclSource>
+  public partial class ScalaParser : Zenletia.Common.Tools.Parser.BaseParser<Snowflake.SnowConvert.Scala.AST.SclSource>
   {
 
     /// <summary>
     /// Parses "[" Ident "]". It returns null and leaves the position unchanged if any of the three
     /// parts is missing.
     /// </summary>
-    private Snowflake.RalleRen.Scala.AST.SclClassQualifier ClassQualifier(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens)
+    private Snowflake.SnowConvert.Scala.AST.SclClassQualifier ClassQualifier(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens)
     {
       Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
       System.Int32 root = 0;
-      Zenletia.Parsers.Coco.Token leftBracket = null; Snowflake.RalleRen.Scala.AST.SclIdent parsed = null, ident = null; Zenletia.Parsers.Coco.Token rightBracket = null;
+      Zenletia.Parsers.Coco.Token leftBracket = null; Snowflake.SnowConvert.Scala.AST.SclIdent parsed = null, ident = null; Zenletia.Parsers.Coco.Token rightBracket = null;
       System.Boolean matched;
 
       //Alternative: "[" Ident "]"
@@ -67,11 +67,11 @@ namespace Snowflake.RalleRen.Scala.Parser
       return null;
     }
 
-    private Snowflake.RalleRen.Scala.AST.SclBindings ParseBindings(System.Collections.Generic.IEnumerable<Zenletia.Parsers.Coco.Token> tokens)
+    private Snowflake.SnowConvert.Scala.AST.SclBindings ParseBindings(System.Collections.Generic.IEnumerable<Zenletia.Parsers.Coco.Token> tokens)
     {
       Zenletia.Matchine.Runtime.CursorForEnum<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForEnum<Zenletia.Parsers.Coco.Token>);
       System.Int32 root = 0;
-      Snowflake.RalleRen.Scala.AST.SclBindings parsed = null, bindings = null;
+      Snowflake.SnowConvert.Scala.AST.SclBindings parsed = null, bindings = null;
 
       //Alternative: Bindings, followed by the end of input
       if (Zenletia.Matchine.Runtime.Matcher.AllocOps.MλAlloc<Zenletia.Parsers.Coco.Token>(tokens, ref cursor))
@@ -103,11 +103,11 @@ namespace Snowflake.RalleRen.Scala.Parser
     /// <summary>
     /// Parses a parenthesized, comma-separated list of bindings. The list may be empty.
     /// </summary>
-    private Snowflake.RalleRen.Scala.AST.SclBindings Bindings(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens)
+    private Snowflake.SnowConvert.Scala.AST.SclBindings Bindings(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens)
     {
       Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
       System.Int32 root = 0;
-      Zenletia.Parsers.Coco.Token leftPar = null; System.Collections.Generic.IList<Snowflake.RalleRen.Scala.AST.SclBinding> bindingList = null; System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> commas = null; Zenletia.Parsers.Coco.Token rightPar = null;
+      Zenletia.Parsers.Coco.Token leftPar = null; System.Collections.Generic.IList<Snowflake.SnowConvert.Scala.AST.SclBinding> bindingList = null; System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> commas = null; Zenletia.Parsers.Coco.Token rightPar = null;
       System.Boolean matched;
 
       //Alternative: "(" (binding ("," binding)*)? ")"
@@ -127,7 +127,7 @@ namespace Snowflake.RalleRen.Scala.Parser
             Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> part = cursor.c.CreateFragment();
             // Minimum count 0 allows an empty list, so "()" parses with bindingList and commas
             // left as the sequence helper produced them.
-            if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(Seq<Snowflake.RalleRen.Scala.AST.SclBinding, ScalaParser>(this, ref part, new SequenceElementParser<Snowflake.RalleRen.Scala.AST.SclBinding, ScalaParser>((ScalaParser p, Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s2) => p.Binding(in s2)), Tokens._COMMA, ref bindingList, ref commas, false, 0, System.Int32.MaxValue)))
+            if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(Seq<Snowflake.SnowConvert.Scala.AST.SclBinding, ScalaParser>(this, ref part, new SequenceElementParser<Snowflake.SnowConvert.Scala.AST.SclBinding, ScalaParser>((ScalaParser p, Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s2) => p.Binding(in s2)), Tokens._COMMA, ref bindingList, ref commas, false, 0, System.Int32.MaxValue)))
               cursor.c.Rollback();
             else
             {
@@ -157,11 +157,11 @@ namespace Snowflake.RalleRen.Scala.Parser
     /// <summary>
     /// Returns the first binding alternative that succeeds, or null if neither does.
     /// </summary>
-    private Snowflake.RalleRen.Scala.AST.SclBinding Binding(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens)
+    private Snowflake.SnowConvert.Scala.AST.SclBinding Binding(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens)
     {
       Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
       System.Int32 root = 0;
-      Snowflake.RalleRen.Scala.AST.SclBindingId parsedId = null, bindingId = null;
+      Snowflake.SnowConvert.Scala.AST.SclBindingId parsedId = null, bindingId = null;
       Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> part;
 
       //Alternative: BindingId
@@ -185,7 +185,7 @@ namespace Snowflake.RalleRen.Scala.Parser
       cursor.c.Reset(root);
 
       //Alternative: BindingUnderscore
-      Snowflake.RalleRen.Scala.AST.SclBindingUnderscore parsedUnderscore = null, bindingUnderscore = null;
+      Snowflake.SnowConvert.Scala.AST.SclBindingUnderscore parsedUnderscore = null, bindingUnderscore = null;
       if (tokens.MλAlloc(ref cursor))
       {
         root = cursor.c.RootIndex;
@@ -207,13 +207,13 @@ namespace Snowflake.RalleRen.Scala.Parser
       return null;
     }
 
-    private Snowflake.RalleRen.Scala.AST.SclBindingId BindingId(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens)
+    private Snowflake.SnowConvert.Scala.AST.SclBindingId BindingId(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens)
     {
       Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
       System.UInt32 flags = 0;
       System.Int32 root = 0;
-      Snowflake.RalleRen.Scala.AST.SclIdent parsedIdent = null, ident = null;
-      Snowflake.RalleRen.Scala.AST.SclColonType parsedType = null, colonType = null; Snowflake.RalleRen.Scala.AST.SclColonType savedType = colonType;
+      Snowflake.SnowConvert.Scala.AST.SclIdent parsedIdent = null, ident = null;
+      Snowflake.SnowConvert.Scala.AST.SclColonType parsedType = null, colonType = null; Snowflake.SnowConvert.Scala.AST.SclColonType savedType = colonType;
 
       //Alternative: Ident colonType?
       if (tokens.MλAlloc(ref cursor))
@@ -272,13 +272,13 @@ namespace Snowflake.RalleRen.Scala.Parser
       return null;
     }
 
-    private Snowflake.RalleRen.Scala.AST.SclBindingUnderscore BindingUnderscore(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens)
+    private Snowflake.SnowConvert.Scala.AST.SclBindingUnderscore BindingUnderscore(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens)
     {
       Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
       System.UInt32 flags = 0;
       System.Int32 root = 0;
       Zenletia.Parsers.Coco.Token underscore = null;
-      Snowflake.RalleRen.Scala.AST.SclColonType parsedType = null, colonType = null; Snowflake.RalleRen.Scala.AST.SclColonType savedType = colonType;
+      Snowflake.SnowConvert.Scala.AST.SclColonType parsedType = null, colonType = null; Snowflake.SnowConvert.Scala.AST.SclColonType savedType = colonType;
       System.Boolean matched;
 
       //Alternative: "_" colonType?
@@ -335,11 +335,11 @@ namespace Snowflake.RalleRen.Scala.Parser
     /// <summary>
     /// Parses "import" followed by one or more comma-separated import expressions.
     /// </summary>
-    private Snowflake.RalleRen.Scala.AST.SclImport Import(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens)
+    private Snowflake.SnowConvert.Scala.AST.SclImport Import(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens)
     {
       Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
       System.Int32 root = 0;
-      Zenletia.Parsers.Coco.Token importKeyword = null; System.Collections.Generic.IList<Snowflake.RalleRen.Scala.AST.SclImportExpr> exprs = null; System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> commas = null;
+      Zenletia.Parsers.Coco.Token importKeyword = null; System.Collections.Generic.IList<Snowflake.SnowConvert.Scala.AST.SclImportExpr> exprs = null; System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> commas = null;
       System.Boolean matched;
 
       //Alternative: "import" importExpr ("," importExpr)*
@@ -359,7 +359,7 @@ namespace Snowflake.RalleRen.Scala.Parser
             Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> part = cursor.c.CreateFragment();
             // At least one import expression is required after "import". A bare "import" fails,
             // and the cursor resets so the caller sees nothing consumed.
-            if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(Seq<Snowflake.RalleRen.Scala.AST.SclImportExpr, ScalaParser>(this, ref part, new SequenceElementParser<Snowflake.RalleRen.Scala.AST.SclImportExpr, ScalaParser>((ScalaParser p, Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s2) => p.ImportExpr(in s2)), Tokens._COMMA, ref exprs, ref commas, false, 1, System.Int32.MaxValue)))
+            if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(Seq<Snowflake.SnowConvert.Scala.AST.SclImportExpr, ScalaParser>(this, ref part, new SequenceElementParser<Snowflake.SnowConvert.Scala.AST.SclImportExpr, ScalaParser>((ScalaParser p, Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s2) => p.ImportExpr(in s2)), Tokens._COMMA, ref exprs, ref commas, false, 1, System.Int32.MaxValue)))
             {
               cursor.c.Sync();
               cursor.c.Commit();
@@ -374,13 +374,13 @@ namespace Snowflake.RalleRen.Scala.Parser
       return null;
     }
 
-    private Snowflake.RalleRen.Scala.AST.SclImportExpr ImportExpr(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens)
+    private Snowflake.SnowConvert.Scala.AST.SclImportExpr ImportExpr(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens)
     {
       Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
       System.Int32 root = 0;
-      Snowflake.RalleRen.Scala.AST.SclStableId parsedId = null, stableId = null;
+      Snowflake.SnowConvert.Scala.AST.SclStableId parsedId = null, stableId = null;
       Zenletia.Parsers.Coco.Token dot = null;
-      Snowflake.RalleRen.Scala.AST.SclImportExprImportSelector parsedSelector = null, selector = null;
+      Snowflake.SnowConvert.Scala.AST.SclImportExprImportSelector parsedSelector = null, selector = null;
       Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> part;
       System.Boolean matched;
 
@@ -410,7 +410,7 @@ namespace Snowflake.RalleRen.Scala.Parser
               cursor.c.Save();
               // The already parsed stableId and dot are passed into the selector rule so the node
               // it builds holds the full "a.b.{...}" clause. This rule doesn't rebuild it.
-              Snowflake.RalleRen.Scala.AST.SclStableId selectorId = stableId;
+              Snowflake.SnowConvert.Scala.AST.SclStableId selectorId = stableId;
               Zenletia.Parsers.Coco.Token selectorDot = dot;
               part = cursor.c.CreateFragment();
               parsedSelector = ImportExprImportSelector(selectorId, selectorDot, part);
@@ -433,7 +433,7 @@ namespace Snowflake.RalleRen.Scala.Parser
       cursor.c.Reset(root);
 
       //Alternative: stableId
-      Snowflake.RalleRen.Scala.AST.SclStableId parsedAlt = null, altId = null;
+      Snowflake.SnowConvert.Scala.AST.SclStableId parsedAlt = null, altId = null;
       if (tokens.MλAlloc(ref cursor))
       {
         root = cursor.c.RootIndex;
@@ -461,11 +461,11 @@ namespace Snowflake.RalleRen.Scala.Parser
     /// Wraps a braced selector group in a node that also holds the path and dot already read by the
     /// caller.
     /// </summary>
-    private Snowflake.RalleRen.Scala.AST.SclImportExprImportSelector ImportExprImportSelector(Snowflake.RalleRen.Scala.AST.SclStableId id, Zenletia.Parsers.Coco.Token dot, in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens)
+    private Snowflake.SnowConvert.Scala.AST.SclImportExprImportSelector ImportExprImportSelector(Snowflake.SnowConvert.Scala.AST.SclStableId id, Zenletia.Parsers.Coco.Token dot, in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens)
     {
       Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
       System.Int32 root = 0;
-      Snowflake.RalleRen.Scala.AST.SclImportSelectors parsed = null, selectors = null;
+      Snowflake.SnowConvert.Scala.AST.SclImportSelectors parsed = null, selectors = null;
 
       //Alternative: importSelectors
       if (tokens.MλAlloc(ref cursor))
@@ -493,12 +493,12 @@ namespace Snowflake.RalleRen.Scala.Parser
     /// Parses "{" selectors, an optional trailing ", _", and "}". It backtracks once over the
     /// optional tail.
     /// </summary>
-    private Snowflake.RalleRen.Scala.AST.SclImportSelectors ImportSelectors(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens)
+    private Snowflake.SnowConvert.Scala.AST.SclImportSelectors ImportSelectors(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens)
     {
       Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
       System.UInt32 flags = 0;
       System.Int32 root = 0;
-      Zenletia.Parsers.Coco.Token leftBrace = null; System.Collections.Generic.IList<Snowflake.RalleRen.Scala.AST.SclImportSelector> selectorList = null; System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> commas = null; Zenletia.Parsers.Coco.Token trailingComma = null; Zenletia.Parsers.Coco.Token underscore = null; Zenletia.Parsers.Coco.Token rightBrace = null;
+      Zenletia.Parsers.Coco.Token leftBrace = null; System.Collections.Generic.IList<Snowflake.SnowConvert.Scala.AST.SclImportSelector> selectorList = null; System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> commas = null; Zenletia.Parsers.Coco.Token trailingComma = null; Zenletia.Parsers.Coco.Token underscore = null; Zenletia.Parsers.Coco.Token rightBrace = null;
       TokenPair<Zenletia.Parsers.Coco.Token, Zenletia.Parsers.Coco.Token> saved = null;
       System.Boolean matched;
       System.Boolean tryClose = false;
@@ -525,7 +525,7 @@ namespace Snowflake.RalleRen.Scala.Parser
         Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> part = cursor.c.CreateFragment();
         // The selector list needs at least one element (minimum 1), so "{}" is rejected. A
         // trailing ", _" is not part of this list; the optional step below reads it.
-        if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(Seq<Snowflake.RalleRen.Scala.AST.SclImportSelector, ScalaParser>(this, ref part, new SequenceElementParser<Snowflake.RalleRen.Scala.AST.SclImportSelector, ScalaParser>((ScalaParser p, Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s2) => p.ImportSelector(in s2)), Tokens._COMMA, ref selectorList, ref commas, false, 1, System.Int32.MaxValue)))
+        if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(Seq<Snowflake.SnowConvert.Scala.AST.SclImportSelector, ScalaParser>(this, ref part, new SequenceElementParser<Snowflake.SnowConvert.Scala.AST.SclImportSelector, ScalaParser>((ScalaParser p, Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s2) => p.ImportSelector(in s2)), Tokens._COMMA, ref selectorList, ref commas, false, 1, System.Int32.MaxValue)))
         {
           cursor.c.Rollback();
           cursor.c.Reset(root);
@@ -612,11 +612,11 @@ namespace Snowflake.RalleRen.Scala.Parser
       return null;
     }
 
-    private Snowflake.RalleRen.Scala.AST.SclImportSelector ImportSelector(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens)
+    private Snowflake.SnowConvert.Scala.AST.SclImportSelector ImportSelector(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> tokens)
     {
       Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
       System.Int32 root = 0;
-      Snowflake.RalleRen.Scala.AST.SclImportSelectorLambdaId parsedLambdaId = null, lambdaId = null;
+      Snowflake.SnowConvert.Scala.AST.SclImportSelectorLambdaId parsedLambdaId = null, lambdaId = null;
       Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> part;
 
       //Alternative: importSelectorLambdaId
@@ -640,7 +640,7 @@ namespace Snowflake.RalleRen.Scala.Parser
       cursor.c.Reset(root);
 
       //Alternative: importSelectorLambdaUnderscore
-      Snowflake.RalleRen.Scala.AST.SclImportSelectorLambdaUnderscore parsedLambdaUnderscore = null, lambdaUnderscore = null;
+      Snowflake.SnowConvert.Scala.AST.SclImportSelectorLambdaUnderscore parsedLambdaUnderscore = null, lambdaUnderscore = null;
       if (tokens.MλAlloc(ref cursor))
       {
         root = cursor.c.RootIndex;
@@ -661,7 +661,7 @@ namespace Snowflake.RalleRen.Scala.Parser
       cursor.c.Reset(root);
 
       //Alternative: importSelectorId
-      Snowflake.RalleRen.Scala.AST.SclImportSelectorId parsedSelectorId = null, selectorId = null;
+      Snowflake.SnowConvert.Scala.AST.SclImportSelectorId parsedSelectorId = null, selectorId = null;
       if (tokens.MλAlloc(ref cursor))
       {
         root = cursor.c.RootIndex;

@@ -1,13 +1,14 @@
 using System.Collections.Generic;
 
-namespace Snowflake.RalleRen.Scala.Parser {
+namespace Snowflake.SnowConvert.Scala.Parser {
 	using System;
 	using System.Collections.Immutable;
+	using Buffer = Zenletia.Parsers.Coco.Buffer;
 
 	public partial class Scanner : Zenletia.Common.Tools.Parser.Scanner
 	{
 		private char[] PeekedChars = new char[3];
-		private Stack<NestingKind> nesting = new Stack<NestingKind>(new[] { NestingKind.VAL });
+		private Stack<NestingKind> nesting = new Stack<NestingKind>(new[] { NestingKind.Balanced });
 		protected char[]  tval = new char[128];		// token text
 
 		public Scanner(Zenletia.Parsers.Coco.Buffer buffer) : base(buffer)

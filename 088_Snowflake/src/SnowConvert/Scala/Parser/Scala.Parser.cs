@@ -8,10 +8,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
     using Zenletia.Common.Tools.Parser;
     using System.Collections.Generic;
     using System.IO;
-    using Scanner = Snowflake.SnowConvert.Scala.Parser.ScalaScanner;
-    using ScannerException = Snowflake.SnowConvert.Scala.Parser.ScalaScannerException;
-    using ParserException = Snowflake.SnowConvert.Scala.Parser.ScalaParserException;
-    using Token = Artinsoft.Parsers.Coco.Token; 
+    using Token = Zenletia.Parsers.Coco.Token; 
 
 	public partial class ScalaParser : BaseParser<SclSource> 
 	{ 
@@ -43,14 +40,14 @@ namespace Snowflake.SnowConvert.Scala.Parser
 				exprs = callFunction.CallFunction.Arguments.Last();
 				simpleExpr = new SclSimpleExpr(
 					new SclSingleExprPath(
-						new SclPath(Sequence.Create(new SclPath1[] { callFunction.CallFunction.Id }, Sequence<SclDot>.Empty))),
+						new SclPath(new Sequence<SclPath1, SclDot>(new SclPath1[] { callFunction.CallFunction.Id }, Sequence<SclDot>.Empty))),
 					callFunction.TailExpr);
 			}
 			// Only parenthesised argument lists can take a named assignment; any other kind throws
 			// below.
 			if(exprs is SclParArgumentExprs argumentExprs)
 			{
-				return new SclArgAssignExpr1(simpleExpr, argumentExprs, ToAtom(assign, Operator.Assign), expr);
+				return new SclArgAssignExpr1(simpleExpr, argumentExprs, ToAtom(assign, Snowflake.SnowConvert.Scala.AST.Operator.Assign), expr);
 			}
             // Note that exprs may be null here, and then GetType throws NullReferenceException
             // before this message is built.
@@ -86,7 +83,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
             SclBlock block,
             Token rbrace)
         {
-            return (new SclTryClauseBlock(ToAtom(lbrace, Punctuator.LBrace), block, ToAtom(rbrace, Punctuator.RBrace)));
+            return (new SclTryClauseBlock(ToAtom(lbrace, Punctuator.Lbrace), block, ToAtom(rbrace, Punctuator.Rbrace)));
         }
 
 
@@ -96,7 +93,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
             SclCaseClauses caseClauses,
             Token rbrace)
         {
-            return (new SclCatchClause(ToAtom(@catch, Keyword.Catch), ToAtom(lbrace, Punctuator.LBrace), caseClauses, ToAtom(rbrace, Punctuator.RBrace)));
+            return (new SclCatchClause(ToAtom(@catch, Keyword.Catch), ToAtom(lbrace, Punctuator.Lbrace), caseClauses, ToAtom(rbrace, Punctuator.Rbrace)));
         }
 
 
@@ -123,7 +120,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
             SclBlock block)
         {
             // Guard and block are optional; a null guard or block becomes an empty option.
-            return (new SclCaseClause(ToAtom(@case, Keyword.Case), pattern, Option.New(guard), ToAtom(rightArrow, Operator.RightArrow), Option.New(block)));
+            return (new SclCaseClause(ToAtom(@case, Keyword.Case), pattern, Option.New(guard), ToAtom(rightArrow, Snowflake.SnowConvert.Scala.AST.Operator.RightArrow), Option.New(block)));
         }
 
 
@@ -226,7 +223,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 new SclIdAssignExpr1(
                     Option.New<SclSimpleExprDot>(null),
                     ident,
-                    ToAtom(assign, Operator.Assign),
+                    ToAtom(assign, Snowflake.SnowConvert.Scala.AST.Operator.Assign),
                     restFirstBlockStat)
             );
 
@@ -387,7 +384,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
             SclPatterns patterns,
             Token rpar)
         {
-            return (new SclSimplePatternStableIdPatterns(id, ToAtom(lpar, Punctuator.LParen), Option.New(patterns), ToAtom(rpar, Punctuator.RParen)));
+            return (new SclSimplePatternStableIdPatterns(id, ToAtom(lpar, Punctuator.Lpar), Option.New(patterns), ToAtom(rpar, Punctuator.Rpar)));
         }
 
 
@@ -406,12 +403,12 @@ namespace Snowflake.SnowConvert.Scala.Parser
         {
             return (new SclSimplePatternStableIdPatternsWildcard(
                 id,
-                ToAtom(lpar, Punctuator.LParen),
+                ToAtom(lpar, Punctuator.Lpar),
                 Option.New(patternsComma),
                 Option.New(idAt),
                 ToAtom(underscore, Punctuator.Underscore),
-                ToAtom(multiply, Operator.Multiply),
-                ToAtom(rpar, Punctuator.RParen)));
+                ToAtom(multiply, Snowflake.SnowConvert.Scala.AST.Operator.Multiply),
+                ToAtom(rpar, Punctuator.Rpar)));
         }
 
 
@@ -420,7 +417,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
             SclPatterns patterns,
             Token rpar)
         {
-            return (new SclSimplePatternPatterns(ToAtom(lpar, Punctuator.LParen), Option.New(patterns), ToAtom(rpar, Punctuator.RParen)));
+            return (new SclSimplePatternPatterns(ToAtom(lpar, Punctuator.Lpar), Option.New(patterns), ToAtom(rpar, Punctuator.Rpar)));
         }
 
 
@@ -436,7 +433,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
             Token underscore,
             Token asterisk)
         {
-            return (new SclPatternsWildcard(ToAtom(underscore, Punctuator.Underscore), ToAtom(asterisk, Operator.Multiply)));
+            return (new SclPatternsWildcard(ToAtom(underscore, Punctuator.Underscore), ToAtom(asterisk, Snowflake.SnowConvert.Scala.AST.Operator.Multiply)));
         }
 
 

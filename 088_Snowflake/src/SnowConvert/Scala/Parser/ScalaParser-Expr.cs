@@ -2,12 +2,12 @@ namespace Snowflake.SnowConvert.Scala.Parser
 {
     using System.Collections.Generic;
     using System.Linq;
-    using Artinsoft.Matchine.Runtime.Collections;
-    using Artinsoft.Matchine.Runtime.Matcher;
-    using Artinsoft.Matchine.Runtime;
-    using Artinsoft.Parsers.Coco;
+    using Zenletia.Matchine.Runtime.Collections;
+    using Zenletia.Matchine.Runtime.Matcher;
+    using Zenletia.Matchine.Runtime;
+    using Zenletia.Parsers.Coco;
 
-    using Core = Artinsoft.Matchine.Runtime.Matcher;
+    using Core = Zenletia.Matchine.Runtime.Matcher;
     using AST = global::Snowflake.SnowConvert.Scala.AST;
     /// <summary>
     /// Partial de la ScalaParser

@@ -14,7 +14,6 @@ using Zenletia.Parsers.Coco;
 
 using Snowflake.SnowConvert.Scala.AST;
 
-using static Snowflake.SnowConvert.Scala.AST.FactoryMethods;
 using Utils = Snowflake.SnowConvert.SparkCommon.Utils; // same namespace as in utils assembly
 using BindingOps = Zenletia.Matchine.Runtime.MatcherOps;
 using NullableFailTest = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;

@@ -3,15 +3,15 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.FailTest;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.FailTest;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Parsers.Coco;
 using Snowflake.SnowConvert.Scala.AST;
 namespace Snowflake.SnowConvert.Scala.Parser
 {
-    using static Artinsoft.Matchine.Runtime.MatcherOps;
+    using static Zenletia.Matchine.Runtime.MatcherOps;
     public partial class ScalaParser : BaseParser<SclSource>
     {
         /// <summary>

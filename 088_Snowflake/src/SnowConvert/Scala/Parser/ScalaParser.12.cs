@@ -4,16 +4,16 @@ using System.Collections.Generic;
 using Snowflake.SnowConvert.Scala.AST;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Common.AST;
-using Artinsoft.Matchine.Runtime.Collections;
-using static Artinsoft.Matchine.Runtime.MatcherOps;
-using FailOps = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using Zenletia.Matchine.Runtime.Collections;
+using static Zenletia.Matchine.Runtime.MatcherOps;
+using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 namespace Snowflake.SnowConvert.Scala.Parser
 {
     public partial class ScalaParser : Zenletia.Common.Tools.Parser.BaseParser<Snowflake.SnowConvert.Scala.AST.SclSource>
     {
-        private Snowflake.SnowConvert.Scala.AST.SclClassTemplate ClassTemplate(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.Scala.AST.SclClassTemplate ClassTemplate(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
             bool earlyDefsSkipped = false;
             bool templateBodyParsed = false;
@@ -28,7 +28,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 // start if early definitions are skipped or parents need a retry.
                 cursor.c.Save();
                 cursor.c.Save();
-                Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
+                Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
                 Snowflake.SnowConvert.Scala.AST.SclEarlyDefs earlyDefsResult = EarlyDefs(fragment);
                 if (FailOps.MλIsFail(earlyDefsResult))
                 {
@@ -112,9 +112,9 @@ namespace Snowflake.SnowConvert.Scala.Parser
             // fragment was never allocated.
             return CreateClassTemplate(earlyDefs, classParents, templateBody);
         }
-        private Snowflake.SnowConvert.Scala.AST.SclClassParents ClassParents(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.Scala.AST.SclClassParents ClassParents(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
             Snowflake.SnowConvert.Scala.AST.SclConstr constr = null;
             System.Collections.Generic.IList<Snowflake.SnowConvert.Scala.AST.SclWithAnnotType> withAnnotTypes = null;
@@ -123,7 +123,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
-                Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
+                Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
                 // Passing false for allowBraceArg keeps the parent constructor from taking a
                 // brace-delimited argument. This matters because a following brace block must stay
                 // available for TemplateBody in ClassTemplate.
@@ -153,12 +153,12 @@ namespace Snowflake.SnowConvert.Scala.Parser
                         }
                         cursor.c.Sync();
                         cursor.c.Commit();
-                        Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<Snowflake.SnowConvert.Scala.AST.SclWithAnnotType, Snowflake.SnowConvert.Scala.AST.SclWithAnnotType>(ref withAnnotTypes, withAnnotType);
+                        Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Snowflake.SnowConvert.Scala.AST.SclWithAnnotType, Snowflake.SnowConvert.Scala.AST.SclWithAnnotType>(ref withAnnotTypes, withAnnotType);
                         count = withAnnotTypes == null ? 0 : withAnnotTypes.Count;
                     }
                     // The list is trimmed to the number of bindings actually added, which also
                     // covers the case of zero matches.
-                    Artinsoft.Matchine.Runtime.MatcherOps.SetLength<Snowflake.SnowConvert.Scala.AST.SclWithAnnotType>(withAnnotTypes, count);
+                    Zenletia.Matchine.Runtime.MatcherOps.SetLength<Snowflake.SnowConvert.Scala.AST.SclWithAnnotType>(withAnnotTypes, count);
                     cursor.c.SyncParent();
                     return CreateClassParents(constr, withAnnotTypes);
                 }
@@ -172,7 +172,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
         /// This overload allows a brace-delimited argument. ClassParents uses the other overload
         /// with false.
         /// </summary>
-        private Snowflake.SnowConvert.Scala.AST.SclConstr Constr(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.Scala.AST.SclConstr Constr(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
             return Constr(in s, true);
         }
@@ -180,9 +180,9 @@ namespace Snowflake.SnowConvert.Scala.Parser
         /// Parses an annotated type followed by zero or more argument lists. allowBraceArg is
         /// passed unchanged to every ArgumentExprs call.
         /// </summary>
-        private Snowflake.SnowConvert.Scala.AST.SclConstr Constr(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s, bool allowBraceArg)
+        private Snowflake.SnowConvert.Scala.AST.SclConstr Constr(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s, bool allowBraceArg)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
             Snowflake.SnowConvert.Scala.AST.SclAnnotType annotType = null;
             System.Collections.Generic.IList<Snowflake.SnowConvert.Scala.AST.SclArgumentExprs> argumentExprsList = null;
@@ -191,7 +191,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
-                Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
+                Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
                 Snowflake.SnowConvert.Scala.AST.SclAnnotType annotTypeResult = AnnotType(fragment);
                 if (FailOps.MλIsFail(annotTypeResult))
                 {
@@ -217,10 +217,10 @@ namespace Snowflake.SnowConvert.Scala.Parser
                         }
                         cursor.c.Sync();
                         cursor.c.Commit();
-                        Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<Snowflake.SnowConvert.Scala.AST.SclArgumentExprs, Snowflake.SnowConvert.Scala.AST.SclArgumentExprs>(ref argumentExprsList, argumentExprs);
+                        Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Snowflake.SnowConvert.Scala.AST.SclArgumentExprs, Snowflake.SnowConvert.Scala.AST.SclArgumentExprs>(ref argumentExprsList, argumentExprs);
                         count = argumentExprsList == null ? 0 : argumentExprsList.Count;
                     }
-                    Artinsoft.Matchine.Runtime.MatcherOps.SetLength<Snowflake.SnowConvert.Scala.AST.SclArgumentExprs>(argumentExprsList, count);
+                    Zenletia.Matchine.Runtime.MatcherOps.SetLength<Snowflake.SnowConvert.Scala.AST.SclArgumentExprs>(argumentExprsList, count);
                     cursor.c.SyncParent();
                     return CreateConstr(annotType, argumentExprsList);
                 }
@@ -233,24 +233,24 @@ namespace Snowflake.SnowConvert.Scala.Parser
         /// not, the whole clause fails and the fragment is reset, so the caller's loop stops before
         /// the "with".
         /// </summary>
-        private Snowflake.SnowConvert.Scala.AST.SclWithAnnotType WithAnnotType(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.Scala.AST.SclWithAnnotType WithAnnotType(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
-            Artinsoft.Parsers.Coco.Token withToken = null;
+            Zenletia.Parsers.Coco.Token withToken = null;
             Snowflake.SnowConvert.Scala.AST.SclAnnotType annotType = null;
             if (s.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    bool withMatched = !(cursor.c.Value is null) && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._WITH, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                    bool withMatched = !(cursor.c.Value is null) && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._WITH, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
                     if (withMatched)
                     {
                         this.MλMatched(cursor.c.Value);
                         withToken = cursor.c.Value;
                         cursor.c.Save();
-                        Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
+                        Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
                         Snowflake.SnowConvert.Scala.AST.SclAnnotType annotTypeResult = AnnotType(fragment);
                         if (FailOps.MλIsFail(annotTypeResult))
                         {
@@ -278,14 +278,14 @@ namespace Snowflake.SnowConvert.Scala.Parser
         /// Accepts "case object ..." and plain "object ...". The first pass reads an optional
         /// "case"; the loop then needs "object" and an object definition.
         /// </summary>
-        private Snowflake.SnowConvert.Scala.AST.SclTmplDefObjectDef TmplDefObjectDef(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.Scala.AST.SclTmplDefObjectDef TmplDefObjectDef(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
             bool retried = false;
             bool tryObject = false;
-            Artinsoft.Parsers.Coco.Token caseToken = null;
-            Artinsoft.Parsers.Coco.Token objectToken = null;
+            Zenletia.Parsers.Coco.Token caseToken = null;
+            Zenletia.Parsers.Coco.Token objectToken = null;
             Snowflake.SnowConvert.Scala.AST.SclObjectDef objectDef = null;
             if (s.MλAlloc(ref cursor))
             {
@@ -300,7 +300,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 }
                 else
                 {
-                    bool caseMatched = !(cursor.c.Value is null) && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._CASE, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                    bool caseMatched = !(cursor.c.Value is null) && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._CASE, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
                     if (caseMatched)
                     {
                         this.MλMatched(cursor.c.Value);
@@ -320,13 +320,13 @@ namespace Snowflake.SnowConvert.Scala.Parser
             {
                 if (tryObject && cursor.c.MoveNext())
                 {
-                    bool objectMatched = !(cursor.c.Value is null) && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._OBJECT, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                    bool objectMatched = !(cursor.c.Value is null) && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._OBJECT, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
                     if (objectMatched)
                     {
                         this.MλMatched(cursor.c.Value);
                         objectToken = cursor.c.Value;
                         cursor.c.Save();
-                        Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
+                        Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
                         Snowflake.SnowConvert.Scala.AST.SclObjectDef objectDefResult = ObjectDef(fragment);
                         if (FailOps.MλIsFail(objectDefResult))
                         {
@@ -375,24 +375,24 @@ namespace Snowflake.SnowConvert.Scala.Parser
         /// Requires the "trait" keyword followed by a trait definition. Anything else resets the
         /// fragment and returns null.
         /// </summary>
-        private Snowflake.SnowConvert.Scala.AST.SclTmplDefTraitDef TmplDefTraitDef(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.Scala.AST.SclTmplDefTraitDef TmplDefTraitDef(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
-            Artinsoft.Parsers.Coco.Token traitToken = null;
+            Zenletia.Parsers.Coco.Token traitToken = null;
             Snowflake.SnowConvert.Scala.AST.SclTraitDef traitDef = null;
             if (s.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    bool traitMatched = !(cursor.c.Value is null) && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._TRAIT, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                    bool traitMatched = !(cursor.c.Value is null) && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._TRAIT, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
                     if (traitMatched)
                     {
                         this.MλMatched(cursor.c.Value);
                         traitToken = cursor.c.Value;
                         cursor.c.Save();
-                        Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
+                        Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
                         Snowflake.SnowConvert.Scala.AST.SclTraitDef traitDefResult = TraitDef(fragment);
                         if (FailOps.MλIsFail(traitDefResult))
                         {
@@ -420,9 +420,9 @@ namespace Snowflake.SnowConvert.Scala.Parser
         /// Only the identifier is required. The type parameter clause and the template are
         /// optional, and each gets a double Save so Restore can undo it on its own.
         /// </summary>
-        private Snowflake.SnowConvert.Scala.AST.SclTraitDef TraitDef(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.Scala.AST.SclTraitDef TraitDef(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
             bool templateOptParsed = false;
             Snowflake.SnowConvert.Scala.AST.SclIdent ident = null;
@@ -432,7 +432,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
             {
                 rootIndex = cursor.c.RootIndex;
                 cursor.c.Save();
-                Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
+                Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
                 Snowflake.SnowConvert.Scala.AST.SclIdent identResult = Ident(fragment);
                 if (FailOps.MλIsFail(identResult))
                 {
@@ -492,11 +492,11 @@ namespace Snowflake.SnowConvert.Scala.Parser
         /// the fragment is reset to its root and allocated again, so the second form starts from
         /// the same token.
         /// </summary>
-        private Snowflake.SnowConvert.Scala.AST.SclTraitTemplateOpt TraitTemplateOpt(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.Scala.AST.SclTraitTemplateOpt TraitTemplateOpt(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
-            Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment;
+            Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment;
             if (s.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
@@ -538,24 +538,24 @@ namespace Snowflake.SnowConvert.Scala.Parser
             cursor.c.Reset(rootIndex);
             return null;
         }
-        private Snowflake.SnowConvert.Scala.AST.SclTraitTemplateOptTraitTemplate TraitTemplateOptTraitTemplate(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.Scala.AST.SclTraitTemplateOptTraitTemplate TraitTemplateOptTraitTemplate(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
-            Artinsoft.Parsers.Coco.Token extendsToken = null;
+            Zenletia.Parsers.Coco.Token extendsToken = null;
             Snowflake.SnowConvert.Scala.AST.SclTraitTemplate traitTemplate = null;
             if (s.MλAlloc(ref cursor))
             {
                 rootIndex = cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    bool extendsMatched = !(cursor.c.Value is null) && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._EXTENDS, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                    bool extendsMatched = !(cursor.c.Value is null) && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._EXTENDS, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
                     if (extendsMatched)
                     {
                         this.MλMatched(cursor.c.Value);
                         extendsToken = cursor.c.Value;
                         cursor.c.Save();
-                        Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
+                        Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
                         Snowflake.SnowConvert.Scala.AST.SclTraitTemplate traitTemplateResult = TraitTemplate(fragment);
                         if (FailOps.MλIsFail(traitTemplateResult))
                         {
@@ -583,13 +583,13 @@ namespace Snowflake.SnowConvert.Scala.Parser
         /// Accepts "extends" followed by a body, or a body alone. The first pass reads an optional
         /// "extends"; the loop then needs a template body.
         /// </summary>
-        private Snowflake.SnowConvert.Scala.AST.SclTraitTemplateOptTemplateBody TraitTemplateOptTemplateBody(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.Scala.AST.SclTraitTemplateOptTemplateBody TraitTemplateOptTemplateBody(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
             bool retried = false;
             bool tryTemplateBody = false;
-            Artinsoft.Parsers.Coco.Token extendsToken = null;
+            Zenletia.Parsers.Coco.Token extendsToken = null;
             Snowflake.SnowConvert.Scala.AST.SclTemplateBody templateBody = null;
             if (s.MλAlloc(ref cursor))
             {
@@ -604,7 +604,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 }
                 else
                 {
-                    bool extendsMatched = !(cursor.c.Value is null) && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._EXTENDS, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                    bool extendsMatched = !(cursor.c.Value is null) && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._EXTENDS, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
                     if (extendsMatched)
                     {
                         this.MλMatched(cursor.c.Value);
@@ -625,7 +625,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 if (tryTemplateBody)
                 {
                     cursor.c.Save();
-                    Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
+                    Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
                     Snowflake.SnowConvert.Scala.AST.SclTemplateBody templateBodyResult = TemplateBody(fragment);
                     if (FailOps.MλIsFail(templateBodyResult))
                     {
@@ -661,11 +661,11 @@ namespace Snowflake.SnowConvert.Scala.Parser
         /// Parses "@", a simple type, and zero or more argument lists. Here ArgumentExprs is called
         /// without allowBraceArg, unlike in Constr.
         /// </summary>
-        private Snowflake.SnowConvert.Scala.AST.SclAnnotation Annotation(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s)
+        private Snowflake.SnowConvert.Scala.AST.SclAnnotation Annotation(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
         {
-            Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> cursor = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+            Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> cursor = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int rootIndex = 0;
-            Artinsoft.Parsers.Coco.Token atToken = null;
+            Zenletia.Parsers.Coco.Token atToken = null;
             Snowflake.SnowConvert.Scala.AST.SclSimpleType simpleType = null;
             System.Collections.Generic.IList<Snowflake.SnowConvert.Scala.AST.SclArgumentExprs> argumentExprsList = null;
             int count = 0;
@@ -674,13 +674,13 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 rootIndex = cursor.c.RootIndex;
                 if (cursor.c.MoveNext())
                 {
-                    bool atMatched = !(cursor.c.Value is null) && cursor.c.Value.MλMatch<Artinsoft.Matchine.Runtime.Matcher.RObjectType>(Tokens._AT, this, default(Artinsoft.Matchine.Runtime.Matcher.RObjectType));
+                    bool atMatched = !(cursor.c.Value is null) && cursor.c.Value.MλMatch<Zenletia.Matchine.Runtime.Matcher.RObjectType>(Tokens._AT, this, default(Zenletia.Matchine.Runtime.Matcher.RObjectType));
                     if (atMatched)
                     {
                         this.MλMatched(cursor.c.Value);
                         atToken = cursor.c.Value;
                         cursor.c.Save();
-                        Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
+                        Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> fragment = cursor.c.CreateFragment();
                         Snowflake.SnowConvert.Scala.AST.SclSimpleType simpleTypeResult = SimpleType(fragment);
                         // A simple type is required after "@". Without it the annotation fails and
                         // the "@" is not consumed.
@@ -706,12 +706,12 @@ namespace Snowflake.SnowConvert.Scala.Parser
                                 }
                                 cursor.c.Sync();
                                 cursor.c.Commit();
-                                Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<Snowflake.SnowConvert.Scala.AST.SclArgumentExprs, Snowflake.SnowConvert.Scala.AST.SclArgumentExprs>(ref argumentExprsList, argumentExprs);
+                                Zenletia.Matchine.Runtime.MatcherOps.AddBinding<Snowflake.SnowConvert.Scala.AST.SclArgumentExprs, Snowflake.SnowConvert.Scala.AST.SclArgumentExprs>(ref argumentExprsList, argumentExprs);
                                 count = argumentExprsList == null ? 0 : argumentExprsList.Count;
                             }
                             // The length is trimmed to the number of argument lists actually
                             // bound, which is 0 for a bare annotation.
-                            Artinsoft.Matchine.Runtime.MatcherOps.SetLength<Snowflake.SnowConvert.Scala.AST.SclArgumentExprs>(argumentExprsList, count);
+                            Zenletia.Matchine.Runtime.MatcherOps.SetLength<Snowflake.SnowConvert.Scala.AST.SclArgumentExprs>(argumentExprsList, count);
                             cursor.c.SyncParent();
                             return CreateAnnotation(atToken, simpleType, argumentExprsList);
                         }

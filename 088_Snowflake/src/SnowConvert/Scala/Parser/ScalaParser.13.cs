@@ -1,15 +1,11 @@
 using System;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
 using System.Collections;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using static Artinsoft.Matchine.Runtime.ContextObject;
-using static Artinsoft.Matchine.Runtime.Expando.AttributeContainer;
-using Artinsoft.Matchine.Runtime.Pattern;
-using Artinsoft.Matchine.Runtime.Expando;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using System.Collections.Generic;
 using Snowflake.SnowConvert.Scala.AST;
 
@@ -573,10 +569,10 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 c.c.Rollback(); goto L1;
             }
             c.c.Sync(); c.c.Commit();
-            Artinsoft.Matchine.Runtime.MatcherOps.AddBinding(ref @as, x);
+            Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref @as, x);
             df = @as == null ? 0 : @as.Count;
             goto L0;
-        L1: Artinsoft.Matchine.Runtime.MatcherOps.SetLength(@as, df);
+        L1: Zenletia.Matchine.Runtime.MatcherOps.SetLength(@as, df);
             // p marks the position after the last parameter clause and is the start of the slice
             // created at L2.
             p = c.c.RootIndex + 1; c.c.Save();

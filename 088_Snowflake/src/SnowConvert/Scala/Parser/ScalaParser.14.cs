@@ -1,16 +1,16 @@
 namespace Snowflake.SnowConvert.Scala.Parser;
 
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Parsers.Coco;
 
 using Snowflake.SnowConvert.Scala.AST;
 using System.Collections.Generic;
 
-using BindingOps = Artinsoft.Matchine.Runtime.MatcherOps;
+using BindingOps = Zenletia.Matchine.Runtime.MatcherOps;
 
 public partial class ScalaParser : BaseParser<SclSource>
 {

@@ -2,19 +2,19 @@ namespace Snowflake.SnowConvert.Scala.Parser
 {
     using Snowflake.SnowConvert.Scala.AST;
 
-    using Artinsoft.Parsers.Coco;
+    using Zenletia.Parsers.Coco;
 
     using Zenletia.Common.AST;
 
     using Zenletia.Common.Tools.Parser;
 
-    using Artinsoft.Matchine.Runtime;
+    using Zenletia.Matchine.Runtime;
 
-    using Artinsoft.Matchine.Runtime.Collections;
+    using Zenletia.Matchine.Runtime.Collections;
 
-    using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+    using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 
-    using Artinsoft.Matchine.Runtime.Matcher;
+    using Zenletia.Matchine.Runtime.Matcher;
 
     using System.Collections.Generic;
 
@@ -326,7 +326,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                             
                             cursor.c.Sync();
                             cursor.c.Commit();
-                            Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<SclExpr, SclExpr>(ref body, exprResult);
+                            Zenletia.Matchine.Runtime.MatcherOps.AddBinding<SclExpr, SclExpr>(ref body, exprResult);
                             flags |= 1u;
                             // After the third successful expression on an empty body, body.Count
                             // and bodyLength are both 3.
@@ -336,7 +336,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                         if ((flags & 1u) != 0u)
                         {
                             // Cuts body back to the count recorded after the last successful add.
-                            Artinsoft.Matchine.Runtime.MatcherOps.SetLength<SclExpr>(body, bodyLength);
+                            Zenletia.Matchine.Runtime.MatcherOps.SetLength<SclExpr>(body, bodyLength);
                             return true;
                         }
                     }
@@ -507,7 +507,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                                     cursor.c.Commit();
                                     // Each expression that parses is appended in order. The first
                                     // failure stops the loop and is rolled back.
-                                    Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<SclExpr, SclExpr>(ref body, exprResult);
+                                    Zenletia.Matchine.Runtime.MatcherOps.AddBinding<SclExpr, SclExpr>(ref body, exprResult);
                                     flags |= 1u;
                                     bodyLength = body == null ? 0 : body.Count;
                                 }
@@ -516,7 +516,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                                 {
                                     // Cuts body back to the count recorded after the last
                                     // successful add.
-                                    Artinsoft.Matchine.Runtime.MatcherOps.SetLength<SclExpr>(body, bodyLength);
+                                    Zenletia.Matchine.Runtime.MatcherOps.SetLength<SclExpr>(body, bodyLength);
                                     cursor.c.SyncParent();
                                     return CreateExprLambdaUnderscore(underscore, arrow, body);
                                 }

@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Parsers.Coco;
 using Snowflake.SnowConvert.Scala.AST;
 
 namespace Snowflake.SnowConvert.Scala.Parser
@@ -59,7 +59,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                         c.c.Save();
                         Fragment<Token> c1 = c.c.CreateFragment();
                         x = this.Pattern(in c1, true);
-                        if (MatcherOps.MλIsFail(x))
+                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(x))
                         {
                             c.c.Rollback();
                         }
@@ -77,7 +77,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                             c1 = c.c.CreateFragment();
                             y = this.Guard(in c1);
                             bool tryArrow = true;
-                            if (MatcherOps.MλIsFail(y))
+                            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(y))
                             {
                                 c.c.Rollback();
                                 tryArrow = false;
@@ -114,7 +114,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                                         // clause still counts as found with a null block.
                                         Fragment<Token> c2 = c.c.CreateFragment();
                                         z = this.Block(in c2);
-                                        if (MatcherOps.MλIsFail(z))
+                                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(z))
                                         {
                                             c.c.Rollback();
                                             c.c.Restore();
@@ -202,7 +202,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                         c.c.Save();
                         Fragment<Token> c2 = c.c.CreateFragment();
                         caseClause1_x = this.Pattern(in c2, true);
-                        if (MatcherOps.MλIsFail(caseClause1_x))
+                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(caseClause1_x))
                         {
                             c.c.Rollback();
                         }
@@ -225,7 +225,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                                     c.c.Save();
                                     Fragment<Token> c3 = c.c.CreateFragment();
                                     caseClause1_x1 = this.Expr(in c3);
-                                    if (MatcherOps.MλIsFail(caseClause1_x1))
+                                    if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(caseClause1_x1))
                                     {
                                         c.c.Rollback();
                                     }
@@ -239,7 +239,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                                         // failed separator leaves alt_3 null and skips the block,
                                         // but the assign form still succeeds.
                                         o = this.SemiAsToken(ref c.c);
-                                        if (MatcherOps.MλIsFail(o))
+                                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(o))
                                         {
                                             alt_3 = res_138;
                                         }
@@ -251,7 +251,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                                             c.c.Save();
                                             c3 = c.c.CreateFragment();
                                             unknown = this.Block(in c3);
-                                            if (MatcherOps.MλIsFail(unknown))
+                                            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(unknown))
                                             {
                                                 c.c.Rollback();
                                                 c.c.Restore();
@@ -321,7 +321,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                         c.c.Save();
                         Fragment<Token> c4 = c.c.CreateFragment();
                         caseClauseWoBlockArgumentExprs_x = this.Pattern(in c4, true);
-                        if (MatcherOps.MλIsFail(caseClauseWoBlockArgumentExprs_x))
+                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(caseClauseWoBlockArgumentExprs_x))
                         {
                             c.c.Rollback();
                         }
@@ -337,7 +337,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                             // Argument expressions are optional. On failure the cursor goes back
                             // to just after the pattern, and alt_8 stays null.
                             caseClauseWoBlockArgumentExprs_x1 = this.ArgumentExprs(in c4);
-                            if (MatcherOps.MλIsFail(caseClauseWoBlockArgumentExprs_x1))
+                            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(caseClauseWoBlockArgumentExprs_x1))
                             {
                                 c.c.Rollback();
                                 c.c.Restore();
@@ -353,7 +353,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                             // If the separator is absent, v stays null and the block is not
                             // attempted.
                             u2 = this.SemiAsToken(ref c.c);
-                            if (MatcherOps.MλIsFail(u2))
+                            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(u2))
                             {
                                 v = res_141;
                             }
@@ -365,7 +365,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                                 c.c.Save();
                                 c4 = c.c.CreateFragment();
                                 x1 = this.Block(in c4);
-                                if (MatcherOps.MλIsFail(x1))
+                                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(x1))
                                 {
                                     c.c.Rollback();
                                     c.c.Restore();
@@ -433,7 +433,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                         c.c.Save();
                         Fragment<Token> c1 = c.c.CreateFragment();
                         x = this.Expr(in c1);
-                        if (MatcherOps.MλIsFail(x))
+                        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(x))
                         {
                             c.c.Rollback();
                             // Marks the "return" with no expression as a success. The block below
@@ -483,7 +483,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 // The lambda parameter p shadows the local p. Only the lambda's parser argument is
                 // used inside it. isCaseClause is captured so each alternative gets the same
                 // type-parsing mode.
-                if (!Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(base.Seq<SclPattern1, ScalaParser>(this, ref c1, new BaseParser.SequenceElementParser<SclPattern1, ScalaParser>((p, s2) => p.Pattern1(in s2, isCaseClause)), Tokens._VERTICAL, ref t, ref x, false, 1, int.MaxValue)))
+                if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(base.Seq<SclPattern1, ScalaParser>(this, ref c1, new BaseParser.SequenceElementParser<SclPattern1, ScalaParser>((p, s2) => p.Pattern1(in s2, isCaseClause)), Tokens._VERTICAL, ref t, ref x, false, 1, int.MaxValue)))
                 {
                     c.c.Sync();
                     c.c.Commit();
@@ -513,7 +513,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 c.c.Save();
                 Fragment<Token> c1 = c.c.CreateFragment();
                 x = this.Pattern1(in c1, false);
-                if (MatcherOps.MλIsFail(x))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(x))
                 {
                     c.c.Rollback();
                 }
@@ -548,7 +548,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 c.c.Save();
                 Fragment<Token> c1 = c.c.CreateFragment();
                 alt_0 = this.Pattern1Id(in c1, isCaseClause);
-                if (MatcherOps.MλIsFail(alt_0))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(alt_0))
                 {
                     c.c.Rollback();
                 }
@@ -573,7 +573,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 c.c.Save();
                 Fragment<Token> c2 = c.c.CreateFragment();
                 x = this.Pattern1Underscore(in c2);
-                if (MatcherOps.MλIsFail(x))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(x))
                 {
                     c.c.Rollback();
                 }
@@ -596,7 +596,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 c.c.Save();
                 Fragment<Token> c3 = c.c.CreateFragment();
                 x2 = this.Pattern1Pattern2(in c3);
-                if (MatcherOps.MλIsFail(x2))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(x2))
                 {
                     c.c.Rollback();
                 }
@@ -633,7 +633,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 c.c.Save();
                 Fragment<Token> c1 = c.c.CreateFragment();
                 x = this.Ident(in c1);
-                if (MatcherOps.MλIsFail(x))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(x))
                 {
                     c.c.Rollback();
                 }
@@ -658,7 +658,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                             // Only this path passes isCaseClause on to Type. The underscore form
                             // uses the overload without it.
                             x3 = this.Type(in c2, isCaseClause);
-                            if (MatcherOps.MλIsFail(x3))
+                            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(x3))
                             {
                                 c.c.Rollback();
                             }
@@ -718,7 +718,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                                 c.c.Save();
                                 Fragment<Token> c1 = c.c.CreateFragment();
                                 x2 = this.Type(in c1);
-                                if (MatcherOps.MλIsFail(x2))
+                                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(x2))
                                 {
                                     c.c.Rollback();
                                 }
@@ -752,7 +752,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 c.c.Save();
                 Fragment<Token> c1 = c.c.CreateFragment();
                 x = this.Pattern2(in c1);
-                if (MatcherOps.MλIsFail(x))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(x))
                 {
                     c.c.Rollback();
                 }
@@ -786,7 +786,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 c.c.Save();
                 Fragment<Token> c1 = c.c.CreateFragment();
                 x = this.Pattern2Pattern3(in c1);
-                if (MatcherOps.MλIsFail(x))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(x))
                 {
                     c.c.Rollback();
                 }
@@ -809,7 +809,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 c.c.Save();
                 Fragment<Token> c2 = c.c.CreateFragment();
                 alt_0 = this.Pattern2Id(in c2);
-                if (MatcherOps.MλIsFail(alt_0))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(alt_0))
                 {
                     c.c.Rollback();
                 }

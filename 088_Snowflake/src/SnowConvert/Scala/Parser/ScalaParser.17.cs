@@ -4,7 +4,6 @@ using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.FailTest;
 using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Zenletia.Matchine.Runtime.Factory;
 using Zenletia.Matchine.Runtime.Matcher;
 using System.Collections.Generic;
 using Zenletia.Parsers.Coco;

@@ -5,18 +5,13 @@ using System.Collections.Immutable;
 using System.Linq;
 
 using Zenletia.Common.Tools.Parser;
-using Zenletia.Common.Tools.Scanner;
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Parsers.Coco.Utils;
+using Zenletia.Parsers.Coco;
 
-using Artinsoft.Grammar.Mα;
 
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.Guards;
-using Artinsoft.Matchine.Runtime.FailTest;
-using Artinsoft.Matchine.Runtime.Extensions;
-using Artinsoft.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.FailTest;
+using Zenletia.Matchine.Runtime.Collections;
 
 using Snowflake.SnowConvert.Scala.AST;
 
@@ -24,13 +19,13 @@ namespace Snowflake.SnowConvert.Scala.Parser
 {
     public partial class ScalaParser:BaseParser<SclSource>
     {
-        private SclExpr1 ArgAssignExpr1Remaining(in Fragment<Artinsoft.Parsers.Coco.Token> s, SclSimpleExprBase simpleExpr) {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        private SclExpr1 ArgAssignExpr1Remaining(in Fragment<Zenletia.Parsers.Coco.Token> s, SclSimpleExprBase simpleExpr) {
+            CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             uint m = 0;
             int p = 0;
             global::Snowflake.SnowConvert.Scala.AST.SclParArgumentExprs t = null, x = null;
-            Artinsoft.Parsers.Coco.Token @as = null;
+            Zenletia.Parsers.Coco.Token @as = null;
             global::Snowflake.SnowConvert.Scala.AST.SclExpr at = null, by = null;
             global::Snowflake.SnowConvert.Scala.AST.SclParArgumentExprs ch = x; // Init (Rep):x
             // On allocation failure the cursor is still default; control jumps to L1, which
@@ -57,11 +52,11 @@ namespace Snowflake.SnowConvert.Scala.Parser
             // Retry target: reached first after the argument list parsed, and again after L1
             // restored the cursor and x when the argument list or the assignment failed.
             L0:
-            if ((!MatcherOps.MλIsFail(IsTrue(ref c, simpleExpr.TailExpr.Any() || simpleExpr is global::Snowflake.SnowConvert.Scala.AST.SclCallFunctionExpr || x != null)))
+            if ((!MatcherOps.MλIsFail(IsTrue(ref c.c, simpleExpr.TailExpr.Any() || simpleExpr is global::Snowflake.SnowConvert.Scala.AST.SclCallFunctionExpr || x != null)))
             && (c.MoveNext()))
             {
                 /* Reps First((_ASSIGN) Expr) */
-                if ((c.Value is null ? Tokens._ASSIGN is null : c.Value.MλMatch(Tokens._ASSIGN, this, default(RObjectType)))) { MλMatched(c.Value); } else { MλFailed(c.Value); goto L1; }
+                if ((c.Value is null ? Tokens._ASSIGN == null : c.Value.MλMatch(Tokens._ASSIGN, this, default(RObjectType)))) { MλMatched(c.Value); } else { MλFailed(c.Value); goto L1; }
                 // The assignment token is kept so the created node can carry it.
                 @as = c.Value;
                 c.Save();
@@ -101,7 +96,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
         /// <summary>
         /// Pass-through overload; the fragment is unused and the expression is returned unchanged.
         /// </summary>
-        private SclExpr Expr1(in Fragment<Artinsoft.Parsers.Coco.Token> s, SclExpr expr) {
+        private SclExpr Expr1(in Fragment<Zenletia.Parsers.Coco.Token> s, SclExpr expr) {
             return expr;
         }
         /// <summary>
@@ -110,26 +105,26 @@ namespace Snowflake.SnowConvert.Scala.Parser
         /// postfix expression. Order matters because the first success wins and the cursor is reset
         /// between attempts.
         /// </summary>
-        private SclExpr1 PostfixExpr(SclPostfixExpr expr, in Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        private SclExpr1 PostfixExpr(SclPostfixExpr expr, in Fragment<Zenletia.Parsers.Coco.Token> s) {
+            CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int m = 0;
-            Artinsoft.Parsers.Coco.Token p = null;
+            Zenletia.Parsers.Coco.Token p = null;
             global::Snowflake.SnowConvert.Scala.AST.SclCallFunctionExpr t = null, x = null;
             global::Snowflake.SnowConvert.Scala.AST.SclExpr @as = null, at = null;
-            Fragment<Artinsoft.Parsers.Coco.Token> ch;
+            Fragment<Zenletia.Parsers.Coco.Token> ch;
             if ((s.MλAlloc(out c)))
             {
                 m = c.RootIndex;
                 if (c.MoveNext())
                 {
                     /* _ASSIGN Expr */
-                    if ((c.Value is null ? Tokens._ASSIGN is null : c.Value.MλMatch(Tokens._ASSIGN, this, default(RObjectType)))) { MλMatched(c.Value); } else { MλFailed(c.Value); goto L0; }
+                    if ((c.Value is null ? Tokens._ASSIGN == null : c.Value.MλMatch(Tokens._ASSIGN, this, default(RObjectType)))) { MλMatched(c.Value); } else { MλFailed(c.Value); goto L0; }
                     p = c.Value;
                     // Only a postfix expression that GetCallFunctionExpr accepts can take part in
                     // "f(...) = expr"; otherwise the identifier-assignment alternative is tried
                     // next.
-                    t = GetCallFunctionExpr(ref c, expr);
+                    t = GetCallFunctionExpr(ref c.c, expr);
                     if (!(MatcherOps.MλIsFail(t)))
                     {
                         /* NonTerminal(CallFunctionExpr) */
@@ -154,7 +149,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
             // argument list is passed.
             return CreateArgAssignExpr1(x, null, p, at);
             L2:
-            Artinsoft.Parsers.Coco.Token cl = null;
+            Zenletia.Parsers.Coco.Token cl = null;
             global::Snowflake.SnowConvert.Scala.AST.SclExpr df = null, @do = null;
             global::Snowflake.SnowConvert.Scala.AST.SclIdAssignExpr1 dp = null, dq = null;
             if ((s.MλAlloc(out c)))
@@ -163,7 +158,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 if (c.MoveNext())
                 {
                     /* _ASSIGN Expr */
-                    if ((c.Value is null ? Tokens._ASSIGN is null : c.Value.MλMatch(Tokens._ASSIGN, this, default(RObjectType)))) { MλMatched(c.Value); } else { MλFailed(c.Value); goto L3; }
+                    if ((c.Value is null ? Tokens._ASSIGN == null : c.Value.MλMatch(Tokens._ASSIGN, this, default(RObjectType)))) { MλMatched(c.Value); } else { MλFailed(c.Value); goto L3; }
                     cl = c.Value;
                     c.Save();
                     ch = c.CreateFragment();
@@ -174,7 +169,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                     @do = df;
                     // The right-hand Expr is parsed before GetIdAssignExpr1 checks the target, so
                     // a rejection discards an already parsed expression and the cursor is reset.
-                    dp = GetIdAssignExpr1(ref c, expr, cl, @do);
+                    dp = GetIdAssignExpr1(ref c.c, expr, cl, @do);
                     if (!(MatcherOps.MλIsFail(dp)))
                     {
                         /* NonTerminal(IdAssignExpr1) */
@@ -239,25 +234,25 @@ namespace Snowflake.SnowConvert.Scala.Parser
         /// Parses "match { case clauses }" after a postfix expression; all four parts must be
         /// present or the cursor is reset and null returned.
         /// </summary>
-        private SclExpr1PostfixExpr PostfixExprMatch(SclPostfixExpr expr, in Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        private SclExpr1PostfixExpr PostfixExprMatch(SclPostfixExpr expr, in Fragment<Zenletia.Parsers.Coco.Token> s) {
+            CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int m = 0;
-            Artinsoft.Parsers.Coco.Token p = null, t = null;
+            Zenletia.Parsers.Coco.Token p = null, t = null;
             global::Snowflake.SnowConvert.Scala.AST.SclCaseClauses x = null, @as = null;
-            Artinsoft.Parsers.Coco.Token at = null;
+            Zenletia.Parsers.Coco.Token at = null;
             if ((s.MλAlloc(out c)))
             {
                 m = c.RootIndex;
                 if (c.MoveNext())
                 {
                     /* _MATCH */
-                    if ((c.Value is null ? Tokens._MATCH is null : c.Value.MλMatch(Tokens._MATCH, this, default(RObjectType)))) { MλMatched(c.Value); } else { MλFailed(c.Value); goto L0; }
+                    if ((c.Value is null ? Tokens._MATCH == null : c.Value.MλMatch(Tokens._MATCH, this, default(RObjectType)))) { MλMatched(c.Value); } else { MλFailed(c.Value); goto L0; }
                     p = c.Value;
                     if (c.MoveNext())
                     {
                         /* _LBRACE */
-                        if ((c.Value is null ? Tokens._LBRACE is null : c.Value.MλMatch(Tokens._LBRACE, this, default(RObjectType)))) { MλMatched(c.Value); } else { MλFailed(c.Value); goto L0; }
+                        if ((c.Value is null ? Tokens._LBRACE == null : c.Value.MλMatch(Tokens._LBRACE, this, default(RObjectType)))) { MλMatched(c.Value); } else { MλFailed(c.Value); goto L0; }
                         t = c.Value;
                         c.Save();
                         var ch = c.CreateFragment();
@@ -272,7 +267,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                         if (c.MoveNext())
                         {
                             /* _RBRACE */
-                            if ((c.Value is null ? Tokens._RBRACE is null : c.Value.MλMatch(Tokens._RBRACE, this, default(RObjectType)))) { MλMatched(c.Value); } else { MλFailed(c.Value); goto L0; }
+                            if ((c.Value is null ? Tokens._RBRACE == null : c.Value.MλMatch(Tokens._RBRACE, this, default(RObjectType)))) { MλMatched(c.Value); } else { MλFailed(c.Value); goto L0; }
                             at = c.Value;
                             goto L1;
                         }
@@ -288,9 +283,9 @@ namespace Snowflake.SnowConvert.Scala.Parser
             L2:
             return null;
         }
-        private SclExpr1PostfixAscription PostfixExprAscription(SclPostfixExpr expr, in Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        private SclExpr1PostfixAscription PostfixExprAscription(SclPostfixExpr expr, in Fragment<Zenletia.Parsers.Coco.Token> s) {
+            CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int m = 0;
             global::Snowflake.SnowConvert.Scala.AST.SclAscription p = null, t = null;
             if ((s.MλAlloc(out c)))
@@ -317,11 +312,11 @@ namespace Snowflake.SnowConvert.Scala.Parser
         /// <summary>
         /// Parses the colon, then hands the colon token down so every ascription node records it.
         /// </summary>
-        private SclAscription Ascription(in Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        private SclAscription Ascription(in Fragment<Zenletia.Parsers.Coco.Token> s) {
+            CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int m = 0;
-            Artinsoft.Parsers.Coco.Token p = null;
+            Zenletia.Parsers.Coco.Token p = null;
             global::Snowflake.SnowConvert.Scala.AST.SclAscription t = null, x = null;
             if ((s.MλAlloc(out c)))
             {
@@ -329,7 +324,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 if (c.MoveNext())
                 {
                     /* _COLON */
-                    if ((c.Value is null ? Tokens._COLON is null : c.Value.MλMatch(Tokens._COLON, this, default(RObjectType)))) { MλMatched(c.Value); } else { MλFailed(c.Value); goto L0; }
+                    if ((c.Value is null ? Tokens._COLON == null : c.Value.MλMatch(Tokens._COLON, this, default(RObjectType)))) { MλMatched(c.Value); } else { MλFailed(c.Value); goto L0; }
                     p = c.Value;
                     c.Save();
                     var cl = p;
@@ -355,12 +350,12 @@ namespace Snowflake.SnowConvert.Scala.Parser
         /// Order matters: "_ *" is tried before an infix type so the varargs form is not taken as a
         /// type, and annotations come last.
         /// </summary>
-        private SclAscription Ascription(Artinsoft.Parsers.Coco.Token cl, in Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        private SclAscription Ascription(Zenletia.Parsers.Coco.Token cl, in Fragment<Zenletia.Parsers.Coco.Token> s) {
+            CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int m = 0;
             global::Snowflake.SnowConvert.Scala.AST.SclAscriptionUnderscoreAsterisk p = null, t = null;
-            Fragment<Artinsoft.Parsers.Coco.Token> x;
+            Fragment<Zenletia.Parsers.Coco.Token> x;
             if ((s.MλAlloc(out c)))
             {
                 m = c.RootIndex;
@@ -425,9 +420,9 @@ namespace Snowflake.SnowConvert.Scala.Parser
             L8:
             return null;
         }
-        private SclAscriptionInfixType AscriptionInfixType(Artinsoft.Parsers.Coco.Token cl, in Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        private SclAscriptionInfixType AscriptionInfixType(Zenletia.Parsers.Coco.Token cl, in Fragment<Zenletia.Parsers.Coco.Token> s) {
+            CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int m = 0;
             global::Snowflake.SnowConvert.Scala.AST.SclInfixType p = null, t = null;
             if ((s.MλAlloc(out c)))
@@ -455,9 +450,9 @@ namespace Snowflake.SnowConvert.Scala.Parser
         /// One or more annotations; zero matches fails, since bit 0 of m is set only after at least
         /// one success.
         /// </summary>
-        private SclAscriptionAnnotation AscriptionAnnotation(Artinsoft.Parsers.Coco.Token cl, in Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        private SclAscriptionAnnotation AscriptionAnnotation(Zenletia.Parsers.Coco.Token cl, in Fragment<Zenletia.Parsers.Coco.Token> s) {
+            CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             uint m = 0;
             int p = 0;
             global::Snowflake.SnowConvert.Scala.AST.SclAnnotation t = null;
@@ -504,23 +499,23 @@ namespace Snowflake.SnowConvert.Scala.Parser
         /// Varargs ascription ": _*"; both tokens must follow in sequence, and the colon is
         /// supplied by the caller.
         /// </summary>
-        private SclAscriptionUnderscoreAsterisk AscriptionUnderscoreAsterisk(Artinsoft.Parsers.Coco.Token cl, in Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        private SclAscriptionUnderscoreAsterisk AscriptionUnderscoreAsterisk(Zenletia.Parsers.Coco.Token cl, in Fragment<Zenletia.Parsers.Coco.Token> s) {
+            CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int m = 0;
-            Artinsoft.Parsers.Coco.Token p = null, t = null;
+            Zenletia.Parsers.Coco.Token p = null, t = null;
             if ((s.MλAlloc(out c)))
             {
                 m = c.RootIndex;
                 if (c.MoveNext())
                 {
                     /* _UNDERSCORE */
-                    if ((c.Value is null ? Tokens._UNDERSCORE is null : c.Value.MλMatch(Tokens._UNDERSCORE, this, default(RObjectType)))) { MλMatched(c.Value); } else { MλFailed(c.Value); goto L0; }
+                    if ((c.Value is null ? Tokens._UNDERSCORE == null : c.Value.MλMatch(Tokens._UNDERSCORE, this, default(RObjectType)))) { MλMatched(c.Value); } else { MλFailed(c.Value); goto L0; }
                     p = c.Value;
                     if (c.MoveNext())
                     {
                         /* _ASTERISK */
-                        if ((c.Value is null ? Tokens._ASTERISK is null : c.Value.MλMatch(Tokens._ASTERISK, this, default(RObjectType)))) { MλMatched(c.Value); } else { MλFailed(c.Value); goto L0; }
+                        if ((c.Value is null ? Tokens._ASTERISK == null : c.Value.MλMatch(Tokens._ASTERISK, this, default(RObjectType)))) { MλMatched(c.Value); } else { MλFailed(c.Value); goto L0; }
                         t = c.Value;
                         goto L1;
                     }
@@ -539,9 +534,9 @@ namespace Snowflake.SnowConvert.Scala.Parser
         /// Entry point with fixed flags (false, false, true); the meaning of those flags is defined
         /// by the overload being called.
         /// </summary>
-        private SclPostfixExpr PostfixExpr(in Fragment<Artinsoft.Parsers.Coco.Token> s) {
-            CursorForFragment<Artinsoft.Parsers.Coco.Token> c;
-            c = default(CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+        private SclPostfixExpr PostfixExpr(in Fragment<Zenletia.Parsers.Coco.Token> s) {
+            CursorForFragment<Zenletia.Parsers.Coco.Token> c;
+            c = default(CursorForFragment<Zenletia.Parsers.Coco.Token>);
             int m = 0;
             global::Snowflake.SnowConvert.Scala.AST.SclPostfixExpr p = null, t = null;
             if ((s.MλAlloc(out c)))

@@ -6,13 +6,8 @@ using System.Collections.Generic;
 
 using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.IO;
-using Zenletia.Common.Tools.Conversion;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Common.AST;
-using Zenletia.Common.IO;
-using Zenletia.Common.Tools.Defaults;
-using Zenletia.Common.Tools.Comments;
 
 using Zenletia.Matchine.Runtime.Collections;
 
@@ -59,7 +54,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
         ) {
             // Any number of trailing guard or pattern clauses follow the first generator, kept in
             // source order.
-            return new SclGenerator(pattern1, ToAtom(leftArrow, Operator.LArrow), expr, generatorClauses.ToSeq());
+            return new SclGenerator(pattern1, ToAtom(leftArrow, Snowflake.SnowConvert.Scala.AST.Operator.LeftArrow), expr, generatorClauses.ToSeq());
         }
         
         /// <summary>
@@ -77,7 +72,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
         ) {
             // The separator before the pattern binding is passed through as given, with no
             // default.
-            return new SclGeneratorPattern1(semi, pattern1, ToAtom(assign, Operator.Assign), expr);
+            return new SclGeneratorPattern1(semi, pattern1, ToAtom(assign, Snowflake.SnowConvert.Scala.AST.Operator.Assign), expr);
         }
 
         private SclGuard CreateGuard(Token @if, SclPostfixExpr expr) {
@@ -157,7 +152,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
             var r = Sequence<SclPunctuator>.Empty;
             if(nls.Count > 0)
             {
-                r = Sequence.Create(nls.Select<Token, SclPunctuator>(nl => ToAtom(nl, Punctuator.NL)).ToArray());
+                r = Sequence.Create(nls.Select<Token, SclPunctuator>(nl => ToAtom(nl, Punctuator.NewLineParse)).ToArray());
 
             }
             return new SclTailExprDotId(ToDotAtom(dot), r, id);
@@ -220,8 +215,8 @@ namespace Snowflake.SnowConvert.Scala.Parser
         {
             // Each newline inside the braces is optional on its own; a null token gives an empty
             // option.
-            var new_line = nl != null ? Option.New(ToAtom(nl, Punctuator.NL)) : Option<SclPunctuator>.Empty;
-            var new_line2 = nl2 != null ? Option.New(ToAtom(nl2, Punctuator.NL)) : Option<SclPunctuator>.Empty;
+            var new_line = nl != null ? Option.New(ToAtom(nl, Punctuator.NewLineParse)) : Option<SclPunctuator>.Empty;
+            var new_line2 = nl2 != null ? Option.New(ToAtom(nl2, Punctuator.NewLineParse)) : Option<SclPunctuator>.Empty;
             return new SclBraceArgumentExprs(ToLbraceAtom(lb), new_line, exprs, new_line2, ToRbraceAtom(rb));
             
         }
@@ -250,7 +245,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 pexpr,
                 ToAtom(colon, Punctuator.Colon),
                 ToAtom(underscore, Punctuator.Underscore),
-                ToAtom(multiply, Operator.Asterisk),
+                ToAtom(multiply, Snowflake.SnowConvert.Scala.AST.Operator.Multiply),
                 ToAtom(rpar, Punctuator.Rpar)
             );
         }
@@ -297,7 +292,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
         /// </summary>
         private SclResultExprBlockBindings CreateResultExprBlockBindings(SclBindings bind, Token rtArrw, SclBlock blk)
         {
-            return new SclResultExprBlockBindings(bind, ToAtom(rtArrw, Operator.Implies), blk);
+            return new SclResultExprBlockBindings(bind, ToAtom(rtArrw, Snowflake.SnowConvert.Scala.AST.Operator.RightArrow), blk);
         }
 
         private SclResultExprBlockCompoundTypeId CreateResultExprBlockCompoundTypeId(
@@ -316,7 +311,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 id,
                 ToAtom(cl, Punctuator.Colon),
                 cmp,
-                ToAtom(rtArrw, Operator.Implies),
+                ToAtom(rtArrw, Snowflake.SnowConvert.Scala.AST.Operator.RightArrow),
                 blk
             );
         }
@@ -333,7 +328,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 ToAtom(und, Punctuator.Underscore),
                 ToAtom(cl, Punctuator.Colon),
                 cmp,
-                ToAtom(rtArrw, Operator.Implies),
+                ToAtom(rtArrw, Snowflake.SnowConvert.Scala.AST.Operator.RightArrow),
                 blk
             );
         }
@@ -364,7 +359,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
         private SclAscriptionUnderscoreAsterisk CreateAscriptionUnderscoreAsterisk(Token cl, Token und, Token astr)
         {
             return new SclAscriptionUnderscoreAsterisk(
-                ToAtom(cl, Punctuator.Colon), ToAtom(und, Punctuator.Underscore), ToAtom(astr, Operator.Asterisk));
+                ToAtom(cl, Punctuator.Colon), ToAtom(und, Punctuator.Underscore), ToAtom(astr, Snowflake.SnowConvert.Scala.AST.Operator.Multiply));
         }
 
         private SclWhileExpr1 CreateWhileExpr1(Token @while, Token lp, SclExpr exprWhile, Token rp, SclExpr expr)
@@ -385,7 +380,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
             // A do-while with no written separator gets a made-up semicolon, so the node always
             // holds one.
             if (sc is null) {
-                sc = SclEmit.Instance.Semi(Semi.Semicolon);
+                sc = SclEmit.Instance.Semi(Snowflake.SnowConvert.Scala.AST.Semi.Semicolon);
             }
             return new SclDoExpr1(ToAtom(@do, Keyword.Do), expr, sc, ToAtom(@while, Keyword.While),
                 ToAtom(lp, Punctuator.Lpar), exprWhile, ToAtom(rp, Punctuator.Rpar));

@@ -5,14 +5,14 @@ namespace Snowflake.SnowConvert.Scala.Parser;
 using System;
 using System.Collections.Generic;
 using ast = Snowflake.SnowConvert.Scala.AST;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;
-using AnyMatch = Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
-using NullableMatch = Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps;
-using RuntimeOps = Artinsoft.Matchine.Runtime.MatcherOps;
+using AnyMatch = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
+using NullableMatch = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
+using RuntimeOps = Zenletia.Matchine.Runtime.MatcherOps;
 
 public partial class ScalaParser : Zenletia.Common.Tools.Parser.BaseParser<Snowflake.SnowConvert.Scala.AST.SclSource>
 {

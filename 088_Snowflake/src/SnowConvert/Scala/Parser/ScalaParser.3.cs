@@ -27,10 +27,10 @@ public partial class ScalaParser: BaseParser<SclSource>
     SclPrefixExpr CreatePrefixOperatorExpr(SclSimpleExprBase expr, Token op)
         => op.kind switch 
         {
-            Tokens._MINUS => new SclNegative(ToAtom(op, Operator.Negative), expr),
-            Tokens._PLUS => new SclPositive(ToAtom(op, Operator.Positive), expr),
-            Tokens._TWIDDLE => new SclBitNot(ToAtom(op, Operator.BitNot), expr),
-            Tokens._BANG => new SclNot(ToAtom(op, Operator.Not), expr),
+            Tokens.MINUS => new SclNegative(ToAtom(op, Snowflake.SnowConvert.Scala.AST.Operator.Negative), expr),
+            Tokens.PLUS => new SclPositive(ToAtom(op, Snowflake.SnowConvert.Scala.AST.Operator.Positive), expr),
+            Tokens.TILDE => new SclBitNot(ToAtom(op, Snowflake.SnowConvert.Scala.AST.Operator.BitNot), expr),
+            Tokens.EXCLAMATION => new SclNot(ToAtom(op, Snowflake.SnowConvert.Scala.AST.Operator.Not), expr),
             _ => throw new InvalidOperationException($"Unknown operator: {op.val}[{op.kind}].")
         };
     SclPrefixExpr CreatePrefixSimpleExpr(SclSimpleExprBase expr)
@@ -45,7 +45,7 @@ public partial class ScalaParser: BaseParser<SclSource>
         => (op, right) switch
         {
             (null, null) => left,
-            ({ } tk, _) when tk.kind is 1 or 49 or Tokens._PLUS or Tokens._MINUS or Tokens._TWIDDLE or 62 or 63 or 64 or 65 => 
+            ({ } tk, _) when tk.kind is 1 or 49 or Tokens.PLUS or Tokens.MINUS or Tokens.TILDE or 62 or 63 or 64 or 65 => 
                 new SclBinaryIdentExpr(left, ToIdent(op), Option.New(typeArgs), right),
             _ => throw new InvalidOperationException($"Unknown operator: {op.val}[{op.kind}].")
         };
@@ -71,7 +71,7 @@ public partial class ScalaParser: BaseParser<SclSource>
     {
         var seq = Sequence<SclPunctuator>.Empty;
         if (nls is not null && nls.Count > 0)
-             seq = Sequence.Create(nls.Select((Token nl) => ToAtom(nl, Punctuator.NL_)).ToArray());
+             seq = Sequence.Create(nls.Select((Token nl) => ToAtom(nl, Punctuator.NewLineParse)).ToArray());
  
         return seq;
     }
@@ -88,53 +88,53 @@ public partial class ScalaParser: BaseParser<SclSource>
     LiteralKind ToLiteral(Token tk)
         => tk.kind switch
             {
-                Tokens.INTEGER_LITERAL => tk.val.EndsWith("L", StringComparison.OrdinalIgnoreCase) ? 
-                    LiteralKind.LongLiteral : 
-                    LiteralKind.IntLiteral,
-                Tokens.FLOATING_POINT_LITERAL => tk.val.EndsWith("F", StringComparison.OrdinalIgnoreCase) ? 
-                    LiteralKind.FloatLiteral :
-                    LiteralKind.DoubleLiteral,
-                Tokens.MULTI_LINE_STRING or Tokens.STRING => LiteralKind.StringLiteral,
-                Tokens.CHARACTER_LITERAL => LiteralKind.CharLiteral,
-                Tokens.NULL => LiteralKind.NullLiteral,
-                Tokens.BOOLEAN_LITERAL => LiteralKind.BooleanLiteral,
-                Tokens.SYMBOL_LITERAL => LiteralKind.SymbolLiteral,
+                Tokens.INTLITERAL => tk.val.EndsWith("L", StringComparison.OrdinalIgnoreCase) ? 
+                    LiteralKind.Long : 
+                    LiteralKind.Integer,
+                Tokens.FLOATLITERAL => tk.val.EndsWith("F", StringComparison.OrdinalIgnoreCase) ? 
+                    LiteralKind.FLoating :
+                    LiteralKind.Double,
+                Tokens.STRINGLITERAL => LiteralKind.String,
+                Tokens.CHARLITERAL => LiteralKind.Char,
+                Tokens.NULL => LiteralKind.Null,
+                Tokens.TRUE or Tokens.FALSE => LiteralKind.Boolean,
+                Tokens.SYMBOLLITERAL => LiteralKind.Symbol,
                 _ => throw new InvalidOperationException("Unknown literal: " + tk.val)
             };
 
 
     SclIdent ToIdent(Token tk)
-        => new SclIdent(tk.val, ref CreateAtomMetadata(tk, out _, false));
+        => new SclIdent(tk.val, ref CreateAtomMetadata(tk, false));
 
     SclDot ToDot(Token tk)
-        => new SclDot(ref CreateAtomMetadata(tk, out _, false));
+        => new SclDot(ref CreateAtomMetadata(tk, false));
 
     SclOperator ToAtom(Token tk, Operator kind)
-        => new SclOperator(tk.val, kind, ref CreateAtomMetadata(tk, out _, false));
+        => new SclOperator(tk.val, kind, ref CreateAtomMetadata(tk, false));
 
     SclKeyword ToAtom(Token tk, Keyword kind) 
-        => new SclKeyword(kind, ref CreateAtomMetadata(tk, out _, false));
+        => new SclKeyword(kind, ref CreateAtomMetadata(tk, false));
 
     SclPunctuator ToAtom(Token tk, Punctuator kind)
-        => new SclPunctuator(kind, ref CreateAtomMetadata(tk, out _, false));
+        => new SclPunctuator(kind, ref CreateAtomMetadata(tk, false));
 
     SclLiteralValue ToAtom(Token tk, LiteralKind kind)
-        => new SclLiteralValue(tk.val, kind, ref CreateAtomMetadata(tk, out _, false));
+        => new SclLiteralValue(tk.val, kind, ref CreateAtomMetadata(tk, false));
 
     SclPunctuator ToLparAtom(Token tk)
-        => ToAtom(tk, Punctuator.LPAR);
+        => ToAtom(tk, Punctuator.Lpar);
 
     SclPunctuator ToRparAtom(Token tk)
-        => ToAtom(tk, Punctuator.RPAR);
+        => ToAtom(tk, Punctuator.Rpar);
 
     SclPunctuator ToLbraceAtom(Token tk)
-        => ToAtom(tk, Punctuator.LBRACE);
+        => ToAtom(tk, Punctuator.Lbrace);
 
     SclPunctuator ToRbraceAtom(Token tk)
-        => ToAtom(tk, Punctuator.RBRACE);
+        => ToAtom(tk, Punctuator.Rbrace);
 
     SclPunctuator ToUnderscoreAtom(Token tk)
-        =>  ToAtom(tk, Punctuator.UNDERSCORE);
+        =>  ToAtom(tk, Punctuator.Underscore);
    
     SclPunctuator ToDotAtom(Token tk)
         =>  ToAtom(tk, Punctuator.Dot);
@@ -150,14 +150,14 @@ public partial class ScalaParser: BaseParser<SclSource>
         SclPlusOrMinus kind;
 
         if(tk.kind == Tokens._PLUS)
-            kind = SclPlusOrMinus.PLUS;
+            kind = SclPlusOrMinus.Plus;
         
         else if (tk.kind == Tokens._MINUS)
-            kind =  SclPlusOrMinus.MINUS;
+            kind =  SclPlusOrMinus.Minus;
         else 
             throw new InvalidOperationException("Unknown For Argument Option: " + tk.val);
 
-        return new SclPlusOrMinusOperator(tk.val, kind, ref CreateAtomMetadata(tk, out _, false));
+        return new SclPlusOrMinusOperator(tk.val, kind, ref CreateAtomMetadata(tk, false));
 
     }
 
@@ -173,9 +173,9 @@ public partial class ScalaParser: BaseParser<SclSource>
         SclVanorbeZoum kind;
 
         if(tk.kind == Tokens._VAL)
-            kind = SclVanorbeZoum.VAL;
+            kind = SclVanorbeZoum.Val;
         else if (tk.kind == Tokens._VAR)
-            kind = SclVanorbeZoum.VAR;
+            kind = SclVanorbeZoum.Var;
         else 
             throw new InvalidOperationException("Unknown For Argument Option: " + tk.val);
         
@@ -191,12 +191,12 @@ public partial class ScalaParser: BaseParser<SclSource>
             return null;
         SclImplicitOrLazyEnum kind;
         if(tk.kind == Tokens._IMPLICIT)
-            kind = SclImplicitOrLazyEnum.IMPLICIT;
+            kind = SclImplicitOrLazyEnum.Implicit;
         else if(tk.kind == Tokens._LAZY)
-            kind = SclImplicitOrLazyEnum.LAZY;
+            kind = SclImplicitOrLazyEnum.Lazy;
         else 
             throw new InvalidOperationException("Expected a ImplicitOrLazyEnum Token to match to, but get: " + tk.val);       
-        return new SclImplicitOrLazy(kind, ref CreateAtomMetadata(tk, out _, false));
+        return new SclImplicitOrLazy(kind, ref CreateAtomMetadata(tk, false));
     }
 
     /// <summary>
@@ -209,19 +209,19 @@ public partial class ScalaParser: BaseParser<SclSource>
             return null;
         SclModifierLocalEnum kind;
         if(tk.kind == Tokens._ABSTRACT)
-            kind = SclModifierLocalEnum.ABSTRACT;
+            kind = SclModifierLocalEnum.Abstract;
         else if (tk.kind == Tokens._FINAL) 
-            kind = SclModifierLocalEnum.FINAL;
+            kind = SclModifierLocalEnum.Final;
         else if(tk.kind == Tokens._IMPLICIT)
-            kind = SclModifierLocalEnum.IMPLICIT;
+            kind = SclModifierLocalEnum.Implicit;
         else if (tk.kind == Tokens._LAZY)
-            kind = SclModifierLocalEnum.LAZY;  
+            kind = SclModifierLocalEnum.Lazy;  
         else if (tk.kind == Tokens._SEALED)
-            kind = SclModifierLocalEnum.SEALED;
+            kind = SclModifierLocalEnum.Sealed;
         else 
             throw new InvalidOperationException("Unknown For Argument Option: " + tk.val);
 
-        return new SclLocalModifierKeyword(kind, ref CreateAtomMetadata(tk, out _, false));
+        return new SclLocalModifierKeyword(kind, ref CreateAtomMetadata(tk, false));
 
     }
 
@@ -251,21 +251,21 @@ public partial class ScalaParser: BaseParser<SclSource>
     {
         if (tk is null)
             return null;
-        return new SclComma(ref CreateAtomMetadata(tk, out _, false));
+        return new SclComma(ref CreateAtomMetadata(tk, false));
     }
 
     SclVertical ToVertical(Token tk)
     {
         if (tk is null)
             return null;
-        return new SclVertical(ref CreateAtomMetadata(tk, out _, false));
+        return new SclVertical(ref CreateAtomMetadata(tk, false));
     }
     
     SclWith ToWith(Token tk)
     {
         if (tk is null)
             return null;
-        return new SclWith(ref CreateAtomMetadata(tk, out _, false));
+        return new SclWith(ref CreateAtomMetadata(tk, false));
     }
 
     SclSemi ToSemi(Token tk)
@@ -274,8 +274,8 @@ public partial class ScalaParser: BaseParser<SclSource>
             return null;
         // Any token other than a semicolon is recorded as a newline terminator, so the parser may
         // pass a newline token here as a statement separator.
-        var ter = (tk.kind == Tokens._SEMI) ? Semi.Semi : Semi.Newline;
-        return new SclSemi(ter, ref CreateAtomMetadata(tk, out _, false));
+        var ter = (tk.kind == Tokens._SEMICOLON) ? Snowflake.SnowConvert.Scala.AST.Semi.Semicolon : Snowflake.SnowConvert.Scala.AST.Semi.NewLineParse;
+        return new SclSemi(ter, ref CreateAtomMetadata(tk, false));
     }
 
     SclTopStatTmplDef CreateTopStatTmplDef(IList<SclAnnotation> ann, IList<SclModifier> mod, SclTmplDef tmpldf) 
@@ -338,20 +338,20 @@ public partial class ScalaParser: BaseParser<SclSource>
         => new SclTypeInfixType(infixType, Option.New(existentialClause));
 
     SclSimpleTypePathType CreateSimpleTypePathType(SclPath path, Token dot, Token typ)
-        => new SclSimpleTypePathType(path, ToAtom(dot, Punctuator.Dot), ToAtom(typ, Keyword.TYPE_));
+        => new SclSimpleTypePathType(path, ToAtom(dot, Punctuator.Dot), ToAtom(typ, Keyword.Type));
 
     SclSimpleTypeStableId CreateSimpleTypeStableId(SclStableId stbid)
         => new SclSimpleTypeStableId(stbid);
 
     SclSimpleTypeTypes CreateSimpleTypeTypes(Token lp, SclTypes typs, Token rp)
-        => new SclSimpleTypeTypes(ToAtom(lp, Punctuator.LPAR), typs, ToAtom(rp, Punctuator.RPAR));
+        => new SclSimpleTypeTypes(ToAtom(lp, Punctuator.Lpar), typs, ToAtom(rp, Punctuator.Rpar));
 
     SclSimpleTypeTypeBound CreateSimpleTypeTypeBound(Token und, SclLowerType lowerType, SclUpperType upperType)
-        => new SclSimpleTypeTypeBound(ToAtom(und, Punctuator.UNDERSCORE), Option.New(lowerType), Option.New(upperType));
+        => new SclSimpleTypeTypeBound(ToAtom(und, Punctuator.Underscore), Option.New(lowerType), Option.New(upperType));
 
     SclSimpleTypeTypeArgs CreateSimpleTypeTypeArgs(SclSimpleType smpl, SclTypeArgs typArgs)
         => new SclSimpleTypeTypeArgs(smpl, typArgs);
 
     SclSimpleTypeId CreateSimpleTypeId(SclSimpleType smpl, Token numSign, SclIdent id)
-        => new SclSimpleTypeId(smpl, ToAtom(numSign, Punctuator.POUND), id);
+        => new SclSimpleTypeId(smpl, ToAtom(numSign, Punctuator.Numsign), id);
 }

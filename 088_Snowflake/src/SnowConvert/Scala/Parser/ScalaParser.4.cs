@@ -54,7 +54,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 
         SclParamClauses CreateParamClauses(IList<SclParamClause> paramClauses, SclImplicitParams implicitParams) => new(paramClauses.ToSeq(), Option.New(implicitParams));
 
-        SclParamClause CreateParamClause(Token lp, SclParams sclParams, Token rp) => new(ToAtom(lp, Punctuator.Lparen), Option.New(sclParams), ToAtom(rp, Punctuator.Rparen));
+        SclParamClause CreateParamClause(Token lp, SclParams sclParams, Token rp) => new(ToAtom(lp, Punctuator.Lpar), Option.New(sclParams), ToAtom(rp, Punctuator.Rpar));
 
         SclParams CreateParams(IList<SclParam> @params, IList<Token> commas, Token nl)
         {
@@ -65,7 +65,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
             {
                 return nl is null
                     ? null
-                    : new SclParams(ToCommaSeq(@params, commas), Option.New(ToAtom(nl, Punctuator.Newline)));
+                    : new SclParams(ToCommaSeq(@params, commas), Option.New(ToAtom(nl, Punctuator.NewLineParse)));
             }
             // Reached when the counts differ (the usual case of one fewer comma than parameters)
             // or when the parameter list is null; no newline atom is stored then, even if one was
@@ -85,19 +85,19 @@ namespace Snowflake.SnowConvert.Scala.Parser
         /// The arrow in a by-name parameter type is recorded with the same operator kind as the
         /// arrow in a case clause.
         /// </summary>
-        SclParamType CreateParamTypeLambda(Token lambda, SclType type) => new SclParamTypeLambda(ToAtom(lambda, Operator.CaseArrow), type);
+        SclParamType CreateParamTypeLambda(Token lambda, SclType type) => new SclParamTypeLambda(ToAtom(lambda, Snowflake.SnowConvert.Scala.AST.Operator.RightArrow), type);
 
-        SclParamType CreateParamTypeAsterix(SclType type, Token asterix) => new SclParamTypeTypeAsterix(type, ToAtom(asterix, Operator.Asterix));
+        SclParamType CreateParamTypeAsterix(SclType type, Token asterix) => new SclParamTypeTypeAsterix(type, ToAtom(asterix, Snowflake.SnowConvert.Scala.AST.Operator.Multiply));
 
-        SclLowerType CreateLowerType(Token lower, SclType type) => new(ToAtom(lower, Operator.LowerBounds), type);
+        SclLowerType CreateLowerType(Token lower, SclType type) => new(ToAtom(lower, Snowflake.SnowConvert.Scala.AST.Operator.LowerType), type);
 
-        SclUpperType CreateUpperType(Token upper, SclType type) => new(ToAtom(upper, Operator.UpperBounds), type);
+        SclUpperType CreateUpperType(Token upper, SclType type) => new(ToAtom(upper, Snowflake.SnowConvert.Scala.AST.Operator.UpperType), type);
 
         SclColonType CreateColonType(Token colon, SclType type) => new(ToAtom(colon, Punctuator.Colon), type);
 
         SclColonParamType CreateColonParamType(Token colon, SclParamType paramType) => new(ToAtom(colon, Punctuator.Colon), paramType);
 
-        SclAssignExpr CreateAssignExpr(Token assign, SclExpr expr) => new(ToAtom(assign, Operator.Assign), expr);
+        SclAssignExpr CreateAssignExpr(Token assign, SclExpr expr) => new(ToAtom(assign, Snowflake.SnowConvert.Scala.AST.Operator.Assign), expr);
 
         SclBlockStatExpr1 CreateBlockStatExpr1(SclExpr1 sclExpr1) => new(sclExpr1);
 
@@ -117,9 +117,9 @@ namespace Snowflake.SnowConvert.Scala.Parser
 
         SclTypes CreateTypes(IList<SclType> typs, IList<Token> commas) => new(ToCommaSeq(typs, commas));
 
-        SclTypeArgs CreateTypeArgs(Token lb, SclTypes typs, Token rb) => new(ToAtom(lb, Punctuator.Lbrack), typs, ToAtom(rb, Punctuator.Rbrack));
+        SclTypeArgs CreateTypeArgs(Token lb, SclTypes typs, Token rb) => new(ToAtom(lb, Punctuator.Lbracket), typs, ToAtom(rb, Punctuator.Rbracket));
 
-        SclAnnotation CreateAnnotation(Token at, SclSimpleType sclSimpleType, IList<SclArgumentExprs> sclArgumentExprs) => new(ToAtom(at, Punctuator.Monkeytail), sclSimpleType, sclArgumentExprs.ToSeq());
+        SclAnnotation CreateAnnotation(Token at, SclSimpleType sclSimpleType, IList<SclArgumentExprs> sclArgumentExprs) => new(ToAtom(at, Punctuator.At), sclSimpleType, sclArgumentExprs.ToSeq());
 
         SclTmplDefTraitDef CreateTmplDefTraitDef(Token trt, SclTraitDef trtdf) => new(ToAtom(trt, Keyword.Trait), trtdf);
 
@@ -141,7 +141,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
         /// A comment at top level becomes a node holding only the comment punctuator; the comment
         /// text itself is not stored here.
         /// </summary>
-        SclTopStatComment CreateTopStatComment() => new(Punctuator.Comment);
+        SclTopStatComment CreateTopStatComment() => new(Punctuator.Semicolon);
 
         SclTopStatScript CreateTopStatScript(IList<SclTemplateStat> stats, IList<Token> semis) => new(ToKeywordSeq(stats, semis, ToSemi));
 
@@ -153,21 +153,25 @@ namespace Snowflake.SnowConvert.Scala.Parser
 
         SclPath1Id CreatePath1Id(SclIdent id) => new(id);
 
+        SclPath1This CreatePath1This(Token @this) => new(ToAtom(@this, Keyword.This));
+
+        SclSelfTypeThis CreateSelfTypeThis(Token @this, Token colon, SclType type, Token rightArrow) => new(ToAtom(@this, Keyword.This), ToAtom(colon, Punctuator.Colon), type, ToAtom(rightArrow, Snowflake.SnowConvert.Scala.AST.Operator.RightArrow));
+
         /// <summary>
         /// The class qualifier between super and the dot is optional, while the dot and the
         /// identifier are always present.
         /// </summary>
         SclPath1SuperId CreatePath1SuperId(Token super, SclClassQualifier classQualifier, Token dot, SclIdent id) => new(ToAtom(super, Keyword.Super), Option.New(classQualifier), ToAtom(dot, Punctuator.Dot), id);
 
-        SclClassQualifier CreateClassQualifier(Token lb, SclIdent id, Token rb) => new(ToAtom(lb, Punctuator.Lbrack), id, ToAtom(rb, Punctuator.Rbrack));
+        SclClassQualifier CreateClassQualifier(Token lb, SclIdent id, Token rb) => new(ToAtom(lb, Punctuator.Lbracket), id, ToAtom(rb, Punctuator.Rbracket));
 
         /// <summary>
         /// The literal token that starts the interpolation is kept as an interpolation atom, and
         /// the items that follow it keep their source order.
         /// </summary>
-        SclInterpolation CreateInterpolation(Token ipStr, IList<SclInterpolationItem> items) => new(ToAtom(ipStr, LiteralKind.Interpolation), items.ToSeq());
+        SclInterpolation CreateInterpolation(Token ipStr, IList<SclInterpolationItem> items) => new(ToAtom(ipStr, LiteralKind.String), items.ToSeq());
 
-        SclInterpolatedString CreateInterpolatedString(Token ipStr) => new(ToAtom(ipStr, LiteralKind.Interpolation));
+        SclInterpolatedString CreateInterpolatedString(Token ipStr) => new(ToAtom(ipStr, LiteralKind.String));
 
         // blk is not created when we reduce R807, because there's no need to create it for $$,, which is the only returning
         // option in R807 where it's used. 
@@ -179,10 +183,10 @@ namespace Snowflake.SnowConvert.Scala.Parser
             return new SclInterpolatedBlock(ToLbraceAtom(lb), blk, ToRbraceAtom(rb));
         }
 
-        SclInterpolatedId CreateInterpolatedId(Token ipstring, SclIdent id) => new(ToAtom(ipstring, LiteralKind.Interpolation), id);
+        SclInterpolatedId CreateInterpolatedId(Token ipstring, SclIdent id) => new(ToAtom(ipstring, LiteralKind.String), id);
 
         SclTypeParamClause CreateTypeParamClause(Token lb, IList<SclVariantTypeParam> itms, IList<Token> cmms, Token rb) => new(
-            ToAtom(lb, Punctuator.Lbrack), ToCommaSeq(itms, cmms), ToAtom(rb, Punctuator.Rbrack)
+            ToAtom(lb, Punctuator.Lbracket), ToCommaSeq(itms, cmms), ToAtom(rb, Punctuator.Rbracket)
         );
 
         /// <summary>

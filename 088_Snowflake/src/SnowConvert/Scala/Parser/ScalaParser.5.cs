@@ -24,7 +24,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 		{
 			// An absent type clause or bound gives an empty option, and the view and context bound
 			// lists become sequences, which may be empty.
-			return new Snowflake.SnowConvert.Scala.AST.SclTypeParamUnderscore(this.ToAtom(und, Snowflake.SnowConvert.Scala.AST.Punctuator.DoublePoint), AST.Option.New(typ), AST.Option.New(lw), AST.Option.New(up), vw.ToSeq(), cls.ToSeq());
+			return new Snowflake.SnowConvert.Scala.AST.SclTypeParamUnderscore(this.ToAtom(und, Snowflake.SnowConvert.Scala.AST.Punctuator.Colon), AST.Option.New(typ), AST.Option.New(lw), AST.Option.New(up), vw.ToSeq(), cls.ToSeq());
 		}
 
 		private Snowflake.SnowConvert.Scala.AST.SclTypeParamId CreateTypeParamId(Snowflake.SnowConvert.Scala.AST.SclIdent id, Snowflake.SnowConvert.Scala.AST.SclTypeParamClause typ, Snowflake.SnowConvert.Scala.AST.SclLowerType lw, Snowflake.SnowConvert.Scala.AST.SclUpperType up, System.Collections.Generic.IList<Snowflake.SnowConvert.Scala.AST.SclViewType> vw, System.Collections.Generic.IList<Snowflake.SnowConvert.Scala.AST.SclColonType> cls)
@@ -34,7 +34,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 
 		private Snowflake.SnowConvert.Scala.AST.SclViewType CreateViewType(Zenletia.Parsers.Coco.Token vw, Snowflake.SnowConvert.Scala.AST.SclType typ)
 		{
-			return new Snowflake.SnowConvert.Scala.AST.SclViewType(this.ToAtom(vw, Snowflake.SnowConvert.Scala.AST.Operator.LessColon), typ);
+			return new Snowflake.SnowConvert.Scala.AST.SclViewType(this.ToAtom(vw, Snowflake.SnowConvert.Scala.AST.Operator.ViewType), typ);
 		}
 
 		private Snowflake.SnowConvert.Scala.AST.SclSelfTypeId CreateSelfTypeId(Snowflake.SnowConvert.Scala.AST.SclIdent id, Snowflake.SnowConvert.Scala.AST.SclColonType colonType, Zenletia.Parsers.Coco.Token rightArrow)
@@ -49,12 +49,12 @@ namespace Snowflake.SnowConvert.Scala.Parser
 
 		private Snowflake.SnowConvert.Scala.AST.SclClassParamClause CreateClassParamClause(Zenletia.Parsers.Coco.Token lp, Snowflake.SnowConvert.Scala.AST.SclClassParams cls, Zenletia.Parsers.Coco.Token rp)
 		{
-			return new Snowflake.SnowConvert.Scala.AST.SclClassParamClause(this.ToAtom(lp, Snowflake.SnowConvert.Scala.AST.Punctuator.LeftParen), AST.Option.New(cls), this.ToAtom(rp, Snowflake.SnowConvert.Scala.AST.Punctuator.RightParen));
+			return new Snowflake.SnowConvert.Scala.AST.SclClassParamClause(this.ToAtom(lp, Snowflake.SnowConvert.Scala.AST.Punctuator.Lpar), AST.Option.New(cls), this.ToAtom(rp, Snowflake.SnowConvert.Scala.AST.Punctuator.Rpar));
 		}
 
 		private Snowflake.SnowConvert.Scala.AST.SclImplicitClassParams CreateImplicitClassParams(Zenletia.Parsers.Coco.Token lp, Zenletia.Parsers.Coco.Token imp, Snowflake.SnowConvert.Scala.AST.SclClassParams cls, Zenletia.Parsers.Coco.Token rp)
 		{
-			return new Snowflake.SnowConvert.Scala.AST.SclImplicitClassParams(this.ToAtom(lp, Snowflake.SnowConvert.Scala.AST.Punctuator.LeftParen), this.ToAtom(imp, Snowflake.SnowConvert.Scala.AST.Keyword.Implicit), cls, this.ToAtom(rp, Snowflake.SnowConvert.Scala.AST.Punctuator.RightParen));
+			return new Snowflake.SnowConvert.Scala.AST.SclImplicitClassParams(this.ToAtom(lp, Snowflake.SnowConvert.Scala.AST.Punctuator.Lpar), this.ToAtom(imp, Snowflake.SnowConvert.Scala.AST.Keyword.Implicit), cls, this.ToAtom(rp, Snowflake.SnowConvert.Scala.AST.Punctuator.Rpar));
 		}
 
 		/// <summary>
@@ -67,7 +67,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			if((cms != null) && (cls.Count == cms.Count)){
 				if(nl != null)
 				{
-					return new Snowflake.SnowConvert.Scala.AST.SclClassParams(this.ToCommaSeq(cls, cms), AST.Option.New(this.ToAtom(nl, Snowflake.SnowConvert.Scala.AST.Punctuator.Eol)));
+					return new Snowflake.SnowConvert.Scala.AST.SclClassParams(this.ToCommaSeq(cls, cms), AST.Option.New(this.ToAtom(nl, Snowflake.SnowConvert.Scala.AST.Punctuator.NewLineParse)));
 				}
 				return null;
 			}
@@ -81,7 +81,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 
 		private Snowflake.SnowConvert.Scala.AST.SclFunTypeParamClause CreateFunTypeParamClause(Zenletia.Parsers.Coco.Token lb, System.Collections.Generic.IList<Snowflake.SnowConvert.Scala.AST.SclTypeParam> types, System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> commas, Zenletia.Parsers.Coco.Token rb)
 		{
-			return new Snowflake.SnowConvert.Scala.AST.SclFunTypeParamClause(this.ToAtom(lb, Snowflake.SnowConvert.Scala.AST.Punctuator.LeftBracket), this.ToCommaSeq(types, commas), this.ToAtom(rb, Snowflake.SnowConvert.Scala.AST.Punctuator.RightBracket));
+			return new Snowflake.SnowConvert.Scala.AST.SclFunTypeParamClause(this.ToAtom(lb, Snowflake.SnowConvert.Scala.AST.Punctuator.Lbracket), this.ToCommaSeq(types, commas), this.ToAtom(rb, Snowflake.SnowConvert.Scala.AST.Punctuator.Rbracket));
 		}
 
 		private Snowflake.SnowConvert.Scala.AST.SclExistentialDclType CreateSclExistentialDclType(Zenletia.Parsers.Coco.Token type, Snowflake.SnowConvert.Scala.AST.SclTypeDcl typeDcl)
@@ -99,7 +99,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			// Declarations and their separating semicolons are combined into one sequence, with
 			// each separator turned into a semicolon atom.
 			var c = this.ToKeywordSeq(sclExistentialDcls, semis, ToSemi);
-			return new Snowflake.SnowConvert.Scala.AST.SclExistentialClause(this.ToAtom(forsome, Snowflake.SnowConvert.Scala.AST.Keyword.Forsome), this.ToAtom(lb, Snowflake.SnowConvert.Scala.AST.Punctuator.LeftBrace), c, this.ToAtom(rb, Snowflake.SnowConvert.Scala.AST.Punctuator.RightBrace));
+			return new Snowflake.SnowConvert.Scala.AST.SclExistentialClause(this.ToAtom(forsome, Snowflake.SnowConvert.Scala.AST.Keyword.ForSome), this.ToAtom(lb, Snowflake.SnowConvert.Scala.AST.Punctuator.Lbrace), c, this.ToAtom(rb, Snowflake.SnowConvert.Scala.AST.Punctuator.Rbrace));
 		}
 
 		private Snowflake.SnowConvert.Scala.AST.SclTypeFunctionArgTypes CreateTypeFunctionArgTypes(Snowflake.SnowConvert.Scala.AST.SclFunctionArgTypes functArgTypes, Zenletia.Parsers.Coco.Token rightArrow, Snowflake.SnowConvert.Scala.AST.SclType type)
@@ -115,7 +115,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 		private Snowflake.SnowConvert.Scala.AST.SclFunctionArgTypesParamTypes CreateFunctionArgTypesParamTypes(Zenletia.Parsers.Coco.Token lp, System.Collections.Generic.IList<Snowflake.SnowConvert.Scala.AST.SclParamType> parmsType, System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> commas, Zenletia.Parsers.Coco.Token rp)
 		{
 
-			return new Snowflake.SnowConvert.Scala.AST.SclFunctionArgTypesParamTypes(this.ToAtom(lp, Snowflake.SnowConvert.Scala.AST.Punctuator.LeftParen), this.ToCommaSeq(parmsType, commas), this.ToAtom(rp, Snowflake.SnowConvert.Scala.AST.Punctuator.RightParen));
+			return new Snowflake.SnowConvert.Scala.AST.SclFunctionArgTypesParamTypes(this.ToAtom(lp, Snowflake.SnowConvert.Scala.AST.Punctuator.Lpar), this.ToCommaSeq(parmsType, commas), this.ToAtom(rp, Snowflake.SnowConvert.Scala.AST.Punctuator.Rpar));
 		}
 
 		private Snowflake.SnowConvert.Scala.AST.SclCompoundTypeAnnotType CreateCompoundTypeAnnotType(System.Collections.Generic.IList<Snowflake.SnowConvert.Scala.AST.SclAnnotType> annotTypes, System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> withs, Snowflake.SnowConvert.Scala.AST.SclRefinement refinement)
@@ -143,7 +143,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 		private Snowflake.SnowConvert.Scala.AST.SclRefinement CreateRefinement(Zenletia.Parsers.Coco.Token lb, System.Collections.Generic.IList<Snowflake.SnowConvert.Scala.AST.SclRefineStat> refineStats, System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> semis, Zenletia.Parsers.Coco.Token rb)
 		{
 			var c = this.ToKeywordSeq(refineStats, semis, ToSemi);
-			return new Snowflake.SnowConvert.Scala.AST.SclRefinement(this.ToAtom(lb, Snowflake.SnowConvert.Scala.AST.Punctuator.LeftBrace), c, this.ToAtom(rb, Snowflake.SnowConvert.Scala.AST.Punctuator.RightBrace));
+			return new Snowflake.SnowConvert.Scala.AST.SclRefinement(this.ToAtom(lb, Snowflake.SnowConvert.Scala.AST.Punctuator.Lbrace), c, this.ToAtom(rb, Snowflake.SnowConvert.Scala.AST.Punctuator.Rbrace));
 		}
 
 		private Snowflake.SnowConvert.Scala.AST.SclImplicitParams CreateImplicitParams(Zenletia.Parsers.Coco.Token lp, Zenletia.Parsers.Coco.Token imp, Snowflake.SnowConvert.Scala.AST.SclParams parms, Zenletia.Parsers.Coco.Token rp)
@@ -201,9 +201,9 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			if(unit == null)
 			{
 				var cmtRoot = CreateCommentedRoot();
-				return new Snowflake.SnowConvert.Scala.AST.SclSource(ref CreateSourceMetadata(null, out _), cmtRoot);
+				return new Snowflake.SnowConvert.Scala.AST.SclSource(CreateSourceMetadata(null), cmtRoot);
 			}
-			return new Snowflake.SnowConvert.Scala.AST.SclSource(ref CreateSourceMetadata(unit, out _), unit);
+			return new Snowflake.SnowConvert.Scala.AST.SclSource(CreateSourceMetadata(unit), unit);
 		}
 
 		/// <summary>
@@ -215,9 +215,9 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			if(root == null)
 			{
 				var cmtRoot = CreateCommentedRoot();
-				return new Snowflake.SnowConvert.Scala.AST.SclSource(ref CreateSourceMetadata(cmtRoot, out _), cmtRoot);
+				return new Snowflake.SnowConvert.Scala.AST.SclSource(CreateSourceMetadata(cmtRoot), cmtRoot);
 			}
-			return new Snowflake.SnowConvert.Scala.AST.SclSource(ref CreateSourceMetadata(root, out _), root);
+			return new Snowflake.SnowConvert.Scala.AST.SclSource(CreateSourceMetadata(root), root);
 		}
 
 		/// <summary>

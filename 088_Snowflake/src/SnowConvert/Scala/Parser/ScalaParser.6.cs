@@ -416,14 +416,14 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			return op switch
 			{
 				'|' => SclPrecedence.Or,
-				'^' => SclPrecedence.Caret,
+				'^' => SclPrecedence.Xor,
 				'&' => SclPrecedence.And,
-				'=' or '!' => SclPrecedence.Equals,
-				'<' or '>' => SclPrecedence.LtGt,
-				':' => SclPrecedence.Colon,
-				'+' or '-' => SclPrecedence.PlusMinus,
-				'*' or '/' or '%' => SclPrecedence.StarSlash,
-				_ => Char.IsLetter(op) ? SclPrecedence.Letter : SclPrecedence.OtherSpecial
+				'=' or '!' => SclPrecedence.Equality,
+				'<' or '>' => SclPrecedence.Relational,
+				':' => SclPrecedence.Match,
+				'+' or '-' => SclPrecedence.Additive,
+				'*' or '/' or '%' => SclPrecedence.Multiplicative,
+				_ => Char.IsLetter(op) ? SclPrecedence.Min : SclPrecedence.Max
 			};
 		}
 

@@ -14,24 +14,11 @@ using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
-using RObject = Zenletia.Matchine.Runtime.Matcher.RObject;
-using Tokens = Snowflake.SnowConvert.Scala.AST.Tokens;
-using Node = Zenletia.Common.AST.Node;
-using RuleWord = Zenletia.Common.AST.Node;
-using NonTerminal = Zenletia.Common.AST.Node;
-using TokenNoExpanded = Zenletia.Common.AST.Node;
-using TokenExpanded = Zenletia.Common.AST.Node;
-using ZeroOrManyTimes = Zenletia.Common.AST.List;
-using Repeat = Zenletia.Common.AST.List;
-using ZeroOrOnce = Zenletia.Common.AST.Optional;
-using Optional = Zenletia.Common.AST.Optional;
+using Tokens = Snowflake.SnowConvert.Scala.Parser.Tokens;
 using OneOrManyTimes = Zenletia.Common.AST.Sequence;
 using ExpandedRule = Zenletia.Common.AST.Sequence;
 using CollapsedRule = Zenletia.Common.AST.Sequence;
 using Sequence = Zenletia.Common.AST.Sequence;
-using Alternative = Zenletia.Common.AST.Selection;
-using Zenletia.Common.Exceptions;
-using Zenletia.Parsers.Coco.Attributes;
 using System.Reflection.Metadata;
 using System.Reflection.Emit;
 using Snowflake.SnowConvert.Scala.Parser;
@@ -70,7 +57,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			// FunSig ColonType "=" ["macro"] Expr
 			if(!s.MλAlloc(ref c))
 				goto l_2;
-			p = c.RootIndex();
+			p = c.RootIndex;
 			c.Save();
 			Fragment<Token> f1s1 = c.CreateFragment();
 			// FunSig is mandatory. If it fails, the rule resets to the root index and returns null
@@ -186,7 +173,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			// input resets to the root index and returns null.
 			if(s.MλAlloc(ref c))
 			{
-				p = c.RootIndex();
+				p = c.RootIndex;
 				if(c.MoveNext())
 				{
 					if(c.Value?.Match(Tokens._PACKAGE,this)!=true)
@@ -275,7 +262,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			// [EarlyDefs] TraitParents [TemplateBody]
 			if(!s.MλAlloc(ref c))
 				goto l_1;
-			p = c.RootIndex();
+			p = c.RootIndex;
 			c.Save();
 			// Clear the flag that allows one retry without EarlyDefs.
 			m &= ~0b010u;
@@ -354,7 +341,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			/* Seq */
 			if(s.MλAlloc(ref c))
 			{
-				p = c.RootIndex();
+				p = c.RootIndex;
 				
 				c.Save();
 				Fragment<Token> f1s1 = c.CreateFragment();
@@ -393,7 +380,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			SclConstrExprConstrBlock f1template_____ = default;
 			if(s.MλAlloc(ref c))
 			{
-				p = c.RootIndex();
+				p = c.RootIndex;
 				c.Save();
 				Fragment<Token> f1s1 = c.CreateFragment();
 				if((f1p1__ = ConstrExprSelfInvocation(in f1s1)) == null)
@@ -413,7 +400,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			
 			if(s.MλAlloc(ref c))
 			{
-				p = c.RootIndex();
+				p = c.RootIndex;
 				c.Save();
 				Fragment<Token> f1s1 = c.CreateFragment();
 				if((f1p1__1 = ConstrExprConstrBlock(in f1s1)) == null)
@@ -446,7 +433,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			SclSelfInvocation f1template____ = default;
 			if(s.MλAlloc(ref c))
 			{
-				p = c.RootIndex();
+				p = c.RootIndex;
 				c.Save();
 				Fragment<Token> f1s1 = c.CreateFragment();
 				if((f1p1__ = SelfInvocation(in f1s1)) == null)
@@ -479,7 +466,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			SclConstrBlock f1template_____ = default;
 			if(s.MλAlloc(ref c))
 			{
-				p = c.RootIndex();
+				p = c.RootIndex;
 				c.Save();
 				Fragment<Token> f1s1 = c.CreateFragment();
 				if((f1p1__ = ConstrBlock(in f1s1)) == null)
@@ -521,7 +508,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			// "this" ArgumentExprs
 			if(s.MλAlloc(ref c))
 			{
-				p = c.RootIndex();
+				p = c.RootIndex;
 				if(c.MoveNext())
 				{
 					if(c.Value?.Match(Tokens._THIS,this)!=true)
@@ -594,7 +581,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			// "{" SelfInvocation ZeroOrMore>Sequence<SemiBlockStat> "}"
 			if(s.MλAlloc(ref c))
 			{
-				p = c.RootIndex();
+				p = c.RootIndex;
 				if(c.MoveNext())
 				{
 					if(c.Value?.Match(Tokens._LBRACE,this)!=true)
@@ -673,7 +660,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
 			
 			if(s.MλAlloc(ref c))
 			{
-				p = c.RootIndex();
+				p = c.RootIndex;
 				c.Save();
 				Fragment<Token> f1s1 = c.CreateFragment();
 				if((f1p1__ = Semi(in f1s1)) == null)

@@ -9,11 +9,11 @@ namespace Snowflake.SnowConvert.Scala.Parser {
     public partial class ScalaParser {
         private SclPackaging CreatePackaging(Token pkg, SclQualId qualId, Token lp, SclTopStatSeq stats, Token rp) {
             return new SclPackaging(
-                ToAtom(pkg, Keyword.PACKAGE),
+                ToAtom(pkg, Keyword.Package),
                 qualId,
-                ToAtom(lp, Punctuator.OBRACE),
+                ToAtom(lp, Punctuator.Lbrace),
                 stats,
-                ToAtom(rp, Punctuator.CBRACE));
+                ToAtom(rp, Punctuator.Rbrace));
         }
 
         private SclTraitTemplate CreateTraitTemplate(SclEarlyDefs early, SclTraitParents trait, SclTemplateBody tmpl) {
@@ -38,21 +38,21 @@ namespace Snowflake.SnowConvert.Scala.Parser {
 
         private SclPackageObject CreatePackageObject(Token pkg, Token obj, SclObjectDef objDef) {
             return new SclPackageObject(
-                ToAtom(pkg, Keyword.PACKAGE),
-                ToAtom(obj, Keyword.OBJECT),
+                ToAtom(pkg, Keyword.Package),
+                ToAtom(obj, Keyword.Object),
                 objDef);
         }
 
         private SclEarlyDefs CreateEarlyDefs(Token lbrace, IList<SclEarlyDef> earlyDefs, IList<Token> semis, Token rbrace, Token with) {
             
             return new SclEarlyDefs(
-                ToAtom(lbrace, Punctuator.OBRACE),
+                ToAtom(lbrace, Punctuator.Lbrace),
                 ToKeywordSeq<SclEarlyDef, SclSemi>(
                     earlyDefs,
                     semis,
                     ToSemi),
-                ToAtom(rbrace, Punctuator.CBRACE),
-                ToAtom(with, Keyword.WITH));
+                ToAtom(rbrace, Punctuator.Rbrace),
+                ToAtom(with, Keyword.With));
         }
 
         private SclEarlyDef CreateEarlyDef(IList<SclAnnotation> annotations, IList<SclModifier> modifiers, SclPatVarDef patVarDef) {
@@ -72,16 +72,16 @@ namespace Snowflake.SnowConvert.Scala.Parser {
 
         private SclSelfInvocation CreateSelfInvocation(Token ths, IList<SclArgumentExprs> args) {
             return new SclSelfInvocation(
-                ToAtom(ths, Keyword.THIS),
+                ToAtom(ths, Keyword.This),
                 args.ToSeq());
         }
 
         private SclConstrBlock CreateConstrBlock(Token lb, SclSelfInvocation self, IList<SclSemiBlockStat> blockStats, Token rb) {
             return new SclConstrBlock(
-                ToAtom(lb, Punctuator.OBRACE),
+                ToAtom(lb, Punctuator.Lbrace),
                 self,
                 blockStats.ToSeq(),
-                ToAtom(rb, Punctuator.CBRACE));
+                ToAtom(rb, Punctuator.Rbrace));
         }
 
         private SclSemiBlockStat CreateSemiBlockStat(SclSemi sem, SclBlockStat blkst) {
@@ -92,7 +92,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
 
         private SclFunDefConstr CreateFunDefConstr(Token ths, SclParamClause clause, SclParamClauses clauses, SclFunDefConstrClause constr) {
             return new SclFunDefConstr(
-                ToAtom(ths, Keyword.THIS),
+                ToAtom(ths, Keyword.This),
                 clause,
                 clauses,
                 constr);
@@ -100,7 +100,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
 
         private SclFunDefConstrExpr CreateFunDefConstrExpr(Token asg, SclConstrExpr expr) {
             return new SclFunDefConstrExpr(
-                ToAtom(asg, Operator.EQ),
+                ToAtom(asg, Snowflake.SnowConvert.Scala.AST.Operator.Assign),
                 expr);
         }
 
@@ -115,8 +115,8 @@ namespace Snowflake.SnowConvert.Scala.Parser {
             return new SclFunDefExpr(
                 fnSig,
                 Option.New(clTyp),
-                ToAtom(asg, Operator.EQ),
-                macro is not null ? Option.New(ToAtom(macro, Keyword.MACRO)) : Option<SclKeyword>.Empty,
+                ToAtom(asg, Snowflake.SnowConvert.Scala.AST.Operator.Assign),
+                macro is not null ? Option.New(ToAtom(macro, Keyword.Macro)) : Option<SclKeyword>.Empty,
                 expr);
         }
 
@@ -129,7 +129,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
             return new SclExprLambdaBindings(
                 bindings,
                 Sequence<SclPunctuator>.Empty,
-                ToAtom(rightArrow, Operator.RIGHTARROW),
+                ToAtom(rightArrow, Snowflake.SnowConvert.Scala.AST.Operator.RightArrow),
                 func);
         }
 
@@ -156,7 +156,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
             // A block of n statements takes n - 1 separators; with n = 3 that is two semicolons.
             // Callers send only lists whose count is not 1. An empty list would give a count of
             // -1, and Enumerable.Repeat throws on a negative count.
-            var semis = Enumerable.Repeat(SclEmit.Instance.Semi(Semi.SEMI), blockStats.Length - 1);
+            var semis = Enumerable.Repeat(SclEmit.Instance.Semi(Snowflake.SnowConvert.Scala.AST.Semi.Semicolon), blockStats.Length - 1);
             var block = CreateBlock(blockStats, semis);
             var resultBlock = CreateBlockExprBlockForLambda(block);
             var singleExprBlockE = CreateSingleExprBlockExpr(resultBlock);
@@ -172,7 +172,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
         {
             // Pairs statements with separators, so the separator count should fit the statement
             // count.
-            var args = Sequence.Create(stats.ToArray(), semis.ToArray());
+            var args = new Sequence<SclBlockStat, SclSemi>(stats.ToArray(), semis.ToArray());
             return SclEmit.Instance.Block(args, resultExpr);
         }
 
@@ -181,11 +181,11 @@ namespace Snowflake.SnowConvert.Scala.Parser {
         {
             // A null implicit token means the modifier was absent.
             return new SclExprLambdaId(
-                @implicit is not null ? Option.New(ToAtom(@implicit, Keyword.IMPLICIT)) : Option<SclKeyword>.Empty,
+                @implicit is not null ? Option.New(ToAtom(@implicit, Keyword.Implicit)) : Option<SclKeyword>.Empty,
                 id,
                 Option.New(colonType),
                 Sequence<SclPunctuator>.Empty,
-                ToAtom(rightArrow, Operator.RIGHTARROW),
+                ToAtom(rightArrow, Snowflake.SnowConvert.Scala.AST.Operator.RightArrow),
                 expr);
         }
 
@@ -195,18 +195,18 @@ namespace Snowflake.SnowConvert.Scala.Parser {
             // form carries one body.
             SclExpr func = exprs.Count == 1 ? exprs.First() : ExprLambdaIdConcatExprs(exprs);
             return new SclExprLambdaUnderscore(
-                ToAtom(underscore, Punctuator.UNDERSCORE),
+                ToAtom(underscore, Punctuator.Underscore),
                 Sequence<SclPunctuator>.Empty,
-                ToAtom(rightArrow, Operator.RIGHTARROW),
+                ToAtom(rightArrow, Snowflake.SnowConvert.Scala.AST.Operator.RightArrow),
                 func);
         }
 
         private SclIfExpr1 CreateIfExpr1(Token @if, Token lp, SclExpr exprIf, Token rp, SclExpr exprThen, SclElseClause @else, IList<SclTailExpr> tail) {
             return new SclIfExpr1(
-                ToAtom(@if, Keyword.IF),
-                ToAtom(lp, Punctuator.OPAR),
+                ToAtom(@if, Keyword.If),
+                ToAtom(lp, Punctuator.Lpar),
                 exprIf,
-                ToAtom(rp, Punctuator.CPAR),
+                ToAtom(rp, Punctuator.Rpar),
                 exprThen,
                 Option.New(@else),
                 tail.ToSeq());
@@ -216,15 +216,15 @@ namespace Snowflake.SnowConvert.Scala.Parser {
             // When no separator came before else, a newline separator is stored, so the clause
             // always holds a non-null SclSemi.
             if (sc == null)
-                sc = SclEmit.Instance.Semi(Semi.NEWLINE);
-            return new SclElseClause(sc, ToAtom(@else, Keyword.ELSE), expr);
+                sc = SclEmit.Instance.Semi(Snowflake.SnowConvert.Scala.AST.Semi.NewLineParse);
+            return new SclElseClause(sc, ToAtom(@else, Keyword.Else), expr);
         }
 
         private SclIdAssignExpr1 CreateIdAssignExpr1(SclIdent id, Token assign, SclExpr expr) {
             return new SclIdAssignExpr1(
                 Option<SclSimpleExprDot>.Empty,
                 id,
-                ToAtom(assign, Operator.EQ),
+                ToAtom(assign, Snowflake.SnowConvert.Scala.AST.Operator.Assign),
                 expr);
         }
 
@@ -232,9 +232,9 @@ namespace Snowflake.SnowConvert.Scala.Parser {
             return new SclIdAssignExpr1(
                 new SclSimpleExprDot(
                     simpleExpr, 
-                    ToAtom(dot, Punctuator.DOT)),
+                    ToAtom(dot, Punctuator.Dot)),
                 id, 
-                ToAtom(assign, Operator.EQ), 
+                ToAtom(assign, Snowflake.SnowConvert.Scala.AST.Operator.Assign), 
                 expr);
         }
 
@@ -248,7 +248,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
                     simpleExpr, 
                     dot), 
                 id, 
-                ToAtom(assign, Operator.EQ), 
+                ToAtom(assign, Snowflake.SnowConvert.Scala.AST.Operator.Assign), 
                 expr);
         }
 
@@ -267,7 +267,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
             return new SclArgAssignExpr1(
                 simpleExpr, 
                 args, 
-                ToAtom(assign, Operator.EQ), 
+                ToAtom(assign, Snowflake.SnowConvert.Scala.AST.Operator.Assign), 
                 expr);
         }
         /// <summary>
@@ -294,14 +294,14 @@ namespace Snowflake.SnowConvert.Scala.Parser {
                     outList.Add(tailCallFunction.Copy(null, null, null, null, (Sequence<SclArgumentExprs>)argExprs));
                 else
                     outList.Add(new SclTailExprDotId(
-                        tailCallFunction.Dot, 
+                        tailCallFunction.Dot.Value, 
                         Sequence<SclPunctuator>.Empty, 
                         SclEmit.Instance.Ident(tailCallFunction.Id.GetName())));
 
                 return new SclArgAssignExpr1(
                     simpleExpr.Copy(null, outList), 
                     argExprsLast, 
-                    ToAtom(assign, Operator.EQ), 
+                    ToAtom(assign, Snowflake.SnowConvert.Scala.AST.Operator.Assign), 
                     expr);
             } else
                 throw new InvalidOperationException($"The last tail expresion was expected to be SclTailExprArgumentExprs, but is ${lastTail.GetType().FullName}!");

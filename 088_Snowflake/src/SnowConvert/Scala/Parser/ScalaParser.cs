@@ -7,8 +7,8 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Parser;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Utils;
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Matchine;
+using Zenletia.Parsers.Coco;
+using Zenletia.Matchine;
 
 namespace Snowflake.SnowConvert.Scala.Parser
 {
@@ -168,9 +168,9 @@ namespace Snowflake.SnowConvert.Scala.Parser
             // Commas are the separators between items, so there is one fewer comma than selectors.
             var seq = ToCommaSeq(itms, cmms);
             return new SclImportSelectors(
-                ToAtom(lb, Punctuator.CurlyLeft),
+                ToAtom(lb, Punctuator.Lbrace),
                 seq,
-                ToAtom(rb, Punctuator.CurlyRight)
+                ToAtom(rb, Punctuator.Rbrace)
                 );
         }
 
@@ -191,7 +191,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
             Token arrw, SclIdent id2)
         {
             return new SclImportSelectorLambdaId(id, 
-                ToAtom(arrw, Operator.OpArrow),
+                ToAtom(arrw, Snowflake.SnowConvert.Scala.AST.Operator.RightArrow),
                 id2
                 );
         }
@@ -201,7 +201,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
         {
             return new SclImportSelectorLambdaUnderscore(
                 id,
-                ToAtom(arrw, Operator.OpArrow),
+                ToAtom(arrw, Snowflake.SnowConvert.Scala.AST.Operator.RightArrow),
                 ToAtom(undr, Punctuator.Underscore)
                 );
         }
@@ -250,18 +250,18 @@ namespace Snowflake.SnowConvert.Scala.Parser
         private SclAccessQualifierThis CreateAccessQualifierThis(Token lb, Token ths, Token rb)
         {
             return new SclAccessQualifierThis(
-                ToAtom(lb, Punctuator.SquareLeft),
+                ToAtom(lb, Punctuator.Lbracket),
                 ToAtom(ths, Keyword.This),
-                ToAtom(rb, Punctuator.SquareRight)
+                ToAtom(rb, Punctuator.Rbracket)
                 );
         }
 
         private SclAccessQualifierId CreateAccessQualifierId(Token lb, SclIdent id, Token rb)
         {
             return new SclAccessQualifierId(
-                ToAtom(lb, Punctuator.SquareLeft),
+                ToAtom(lb, Punctuator.Lbracket),
                 id,
-                ToAtom(rb, Punctuator.SquareRight)
+                ToAtom(rb, Punctuator.Rbracket)
                 );
         }
 
@@ -269,7 +269,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
             SclArgumentExprs args)
         {
             return new SclConstrAnnotation(
-                ToAtom(at, Punctuator.AtSign),
+                ToAtom(at, Punctuator.At),
                 smpl,
                 args
                 );
@@ -289,7 +289,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
             dots.RemoveAt(ids.Count - 1);
             var dotsTk = dots.Select(x=> ToDot(x));
             var singleExpr = new SclSingleExprPath(
-                new SclPath(Sequence.Create(paths.ToList(), dotsTk.ToList()))
+                new SclPath(new Sequence<SclPath1, SclDot>(paths.ToList(), dotsTk.ToList()))
                 );
             tail = tail ?? new List<SclTailExpr> {};
             // The call is put at the front of the tail so it is applied right after the path,
@@ -352,7 +352,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
             // atoms. nls must not be null here.
             if (nls.Count > 0)
             {
-                nlsTk = Sequence.Create(nls.Select(nl => ToAtom(nl, Punctuator.Nl)).ToArray());
+                nlsTk = Sequence.Create(nls.Select(nl => ToAtom(nl, Punctuator.NewLineParse)).ToArray());
             }
             return new SclUnit(
                 pckgs,
@@ -393,7 +393,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
             return new SclPackage(
                 ToAtom(pkg, Keyword.Package),
                 ids,
-                SclEmit.Instance.Punctuator(Punctuator.Semi));
+                SclEmit.Instance.Punctuator(Punctuator.Semicolon));
         }
 
         private SclDefPatVarDef CreateDefPatVarDef(SclPatVarDef patVarDef)
@@ -424,7 +424,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
             return new SclVarDefIdsType(ids,
                 ToAtom(colon, Punctuator.Colon),
                 type,
-                ToAtom(assign, Operator.Equal),
+                ToAtom(assign, Snowflake.SnowConvert.Scala.AST.Operator.Equal),
                 ToAtom(underscore, Punctuator.Underscore));
         }
 
@@ -438,7 +438,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
             return new SclPatDef(
                 ToCommaSeq(pattern2s, commas),
                 colonType,
-                ToAtom(assign, Operator.Equal),
+                ToAtom(assign, Snowflake.SnowConvert.Scala.AST.Operator.Equal),
                 expr
             );
         }
@@ -458,7 +458,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
         private SclTypeDef CreateTypeDef(SclIdent id, SclTypeParamClause typeParamClause, Token assign, SclType type)
         {
             return new SclTypeDef(id, Option.New(typeParamClause),
-                ToAtom(assign, Operator.Equal),
+                ToAtom(assign, Snowflake.SnowConvert.Scala.AST.Operator.Equal),
                 type);
         }
 
@@ -475,9 +475,9 @@ namespace Snowflake.SnowConvert.Scala.Parser
         {
             return new SclFunDefBlock(
                 fnsg,
-                ToAtom(lb, Punctuator.CurlyLeft),
+                ToAtom(lb, Punctuator.Lbrace),
                 Option.New(blck),
-                ToAtom(rb, Punctuator.CurlyRight)
+                ToAtom(rb, Punctuator.Rbrace)
                 );
         }
 

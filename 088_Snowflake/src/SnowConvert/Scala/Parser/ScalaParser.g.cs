@@ -1,14 +1,14 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.FailTest.Nullable;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.FailTest.Nullable;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
 using Microsoft.Extensions.Logging;
 
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using Zenletia.Common.Tools.Parser;
 using Snowflake.SnowConvert.Scala.AST;
 
@@ -65,7 +65,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
         {
           c.c.Save();
           identMatch = Ident(c.c.CreateFragment());
-          if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(identMatch))
+          if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(identMatch))
           {
             c.c.Rollback();
           }
@@ -86,7 +86,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 colon = c.c.Value;
                 c.c.Save();
                 compoundTypeMatch = CompoundType(c.c.CreateFragment());
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(compoundTypeMatch))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(compoundTypeMatch))
                 {
                   c.c.Rollback();
                 }
@@ -107,7 +107,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                       arrow = c.c.Value;
                       c.c.Save();
                       blockMatch = Block(c.c.CreateFragment());
-                      if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(blockMatch))
+                      if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(blockMatch))
                       {
                         c.c.Rollback();
                       }
@@ -178,7 +178,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 colon = c.c.Value;
                 c.c.Save();
                 compoundTypeMatch = CompoundType(c.c.CreateFragment());
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(compoundTypeMatch))
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(compoundTypeMatch))
                 {
                   c.c.Rollback();
                 }
@@ -199,7 +199,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                       arrow = c.c.Value;
                       c.c.Save();
                       blockMatch = Block(c.c.CreateFragment());
-                      if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(blockMatch))
+                      if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(blockMatch))
                       {
                         c.c.Rollback();
                       }
@@ -235,7 +235,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
         rollbackDepth = c.c.RootIndex;
         c.c.Save();
         exprMatch = Expr1(c.c.CreateFragment());
-        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(exprMatch))
+        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(exprMatch))
         {
           c.c.Rollback();
         }
@@ -264,7 +264,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
         rollbackDepth = c.c.RootIndex;
         c.c.Save();
         blockExprMatch = BlockExpr(c.c.CreateFragment(), false);
-        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(blockExprMatch))
+        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(blockExprMatch))
         {
           c.c.Rollback();
         }
@@ -293,7 +293,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
         rollbackDepth = c.c.RootIndex;
         c.c.Save();
         blockMatch = BlockExprBlock(c.c.CreateFragment());
-        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(blockMatch))
+        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(blockMatch))
         {
           c.c.Rollback();
         }
@@ -314,7 +314,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
         rollbackDepth = c.c.RootIndex;
         c.c.Save();
         caseClauseMatch = BlockExprCaseClause(c.c.CreateFragment());
-        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(caseClauseMatch))
+        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(caseClauseMatch))
         {
           c.c.Rollback();
         }
@@ -333,11 +333,11 @@ namespace Snowflake.SnowConvert.Scala.Parser
       if (s.MλAlloc(ref c))
       {
         rollbackDepth = c.c.RootIndex;
-        if (!Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(IsTrue(ref c.c, forLambda)))
+        if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail<bool>(IsTrue(ref c.c, forLambda)))
         {
           c.c.Save();
           lambdaBlockMatch = BlockExprBlockForLambda(c.c.CreateFragment());
-          if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(lambdaBlockMatch))
+          if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(lambdaBlockMatch))
           {
             c.c.Rollback();
           }
@@ -388,7 +388,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
         blocks_old = blocks;
         c.c.Save();
         blockMatch = Block(c.c.CreateFragment());
-        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(blockMatch))
+        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(blockMatch))
         {
           c.c.Rollback();
         }
@@ -454,7 +454,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
             lbrace = c.c.Value;
             c.c.Save();
             caseClausesMatch = CaseClauses(c.c.CreateFragment());
-            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(caseClausesMatch))
+            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(caseClausesMatch))
             {
               c.c.Rollback();
             }
@@ -497,7 +497,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
         rollbackDepth = c.c.RootIndex;
         c.c.Save();
         blockMatch = Block(c.c.CreateFragment());
-        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(blockMatch))
+        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(blockMatch))
         {
           c.c.Rollback();
         }
@@ -534,7 +534,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
       {
         c.c.Save();
         tail = DotIdTailOptions(c.c.CreateFragment(), ref cursor);
-        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(tail))
+        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(tail))
         {
           c.c.Rollback();
           break;
@@ -542,11 +542,11 @@ namespace Snowflake.SnowConvert.Scala.Parser
 
         c.c.Sync();
         c.c.Commit();
-        Artinsoft.Matchine.Runtime.MatcherOps.AddBinding<SclTailExpr, SclTailExpr>(ref tails, tail);
+        Zenletia.Matchine.Runtime.MatcherOps.AddBinding<SclTailExpr, SclTailExpr>(ref tails, tail);
         count = tails == null ? 0 : tails.Count;
       }
 
-      Artinsoft.Matchine.Runtime.MatcherOps.SetLength<SclTailExpr>(tails, count);
+      Zenletia.Matchine.Runtime.MatcherOps.SetLength<SclTailExpr>(tails, count);
       c.c.SyncParent();
       return tails;
     }
@@ -562,7 +562,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
         rollbackDepth = c.c.RootIndex;
         c.c.Save();
         callMatch = TailCallFunction(c.c.CreateFragment(), -1, true, null, false);
-        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(callMatch))
+        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(callMatch))
         {
           c.c.Rollback();
         }
@@ -583,7 +583,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
         rollbackDepth = c.c.RootIndex;
         c.c.Save();
         dotIdMatch = TailExprDotId(c.c.CreateFragment(), -1);
-        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(dotIdMatch))
+        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(dotIdMatch))
         {
           c.c.Rollback();
         }
@@ -604,7 +604,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
         rollbackDepth = c.c.RootIndex;
         c.c.Save();
         argumentsMatch = TailExprArgumentExprs(c.c.CreateFragment(), null, ref cursor);
-        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(argumentsMatch))
+        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(argumentsMatch))
         {
           c.c.Rollback();
         }
@@ -631,7 +631,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
         rollbackDepth = c.c.RootIndex;
         c.c.Save();
         typeMatch = Type(c.c.CreateFragment());
-        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(typeMatch))
+        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(typeMatch))
         {
           c.c.Rollback();
         }
@@ -663,7 +663,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
         rollbackDepth = c.c.RootIndex;
         c.c.Save();
         typeMatch = Type(c.c.CreateFragment(), -1, false);
-        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(typeMatch))
+        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(typeMatch))
         {
           c.c.Rollback();
         }

@@ -6,8 +6,8 @@ namespace Snowflake.SnowConvert.Scala.Parser {
     /// more view bounds and then zero or more context bounds. Returns null only when the whole
     /// sequence cannot be matched.
     /// </summary>
-    private Snowflake.SnowConvert.Scala.AST.SclTypeParamId TypeParamId(Snowflake.SnowConvert.Scala.AST.SclIdent id, in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
-      Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+    private Snowflake.SnowConvert.Scala.AST.SclTypeParamId TypeParamId(Snowflake.SnowConvert.Scala.AST.SclIdent id, in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
+      Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
       uint m = 00000000u; var p = default(int);
       var t = default(Snowflake.SnowConvert.Scala.AST.SclTypeParamClause);
       var x = default(Snowflake.SnowConvert.Scala.AST.SclTypeParamClause);
@@ -37,7 +37,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
       c.c.Save(); // @t'
       var dv0 = c.c.CreateFragment();
       t = TypeParamClause(in dv0);;
-      if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(t)) {
+      if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(t)) {
         c.c.Rollback();
         goto IL_0005;
       } else {
@@ -53,7 +53,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
       c.c.Save(); // @t'
       var dv1 = c.c.CreateFragment();
       @as = LowerType(in dv1);;
-      if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(@as)) {
+      if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(@as)) {
         c.c.Rollback();
         goto IL_0004;
       } else {
@@ -69,7 +69,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
       c.c.Save(); // @t''
       var dv2 = c.c.CreateFragment();
       by = UpperType(in dv2);;
-      if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(by)) {
+      if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(by)) {
         c.c.Rollback();
         goto IL_0003;
       } else {
@@ -85,34 +85,34 @@ namespace Snowflake.SnowConvert.Scala.Parser {
         c.c.Save(); // @cl
         var dv3 = c.c.CreateFragment();
         cl = ViewType(in dv3);;
-        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(cl)) {
+        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(cl)) {
           c.c.Rollback(); // @cl
           break;
         }
         c.c.Sync(); // @cl
         c.c.Commit(); // @cl
-        Artinsoft.Matchine.Runtime.MatcherOps.AddBinding(ref df, cl);;
+        Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref df, cl);;
         dr = df == null ? 0 : df.Count;
       }
       // The trim keeps the list at the recorded count. A null list stays null when nothing
       // matched.
-      Artinsoft.Matchine.Runtime.MatcherOps.SetLength(df, dr);
+      Zenletia.Matchine.Runtime.MatcherOps.SetLength(df, dr);
       dq = dp == null ? 0 : dp.Count;
       // Zero or more context bounds, handled exactly like the view-bound loop above.
       for (;;) {
         c.c.Save(); // @do
         var dv4 = c.c.CreateFragment();
         @do = ColonType(in dv4);;
-        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(@do)) {
+        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(@do)) {
           c.c.Rollback(); // @do
           break;
         }
         c.c.Sync(); // @do
         c.c.Commit(); // @do
-        Artinsoft.Matchine.Runtime.MatcherOps.AddBinding(ref dp, @do);;
+        Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref dp, @do);;
         dq = dp == null ? 0 : dp.Count;
       }
-      Artinsoft.Matchine.Runtime.MatcherOps.SetLength(dp, dq);
+      Zenletia.Matchine.Runtime.MatcherOps.SetLength(dp, dq);
       goto IL_0006;
       IL_0003:
       if (0u == (m & 1u)) { m |= 1u; c.c.Restore(); ch = ds; goto IL_0002; } else c.c.Rollback();
@@ -135,8 +135,8 @@ namespace Snowflake.SnowConvert.Scala.Parser {
     /// Same grammar as TypeParamId, but for a type parameter written with an underscore token
     /// instead of a name. The two methods must stay in step if the bound syntax changes.
     /// </summary>
-    private Snowflake.SnowConvert.Scala.AST.SclTypeParamUnderscore TypeParamUnderscore(Artinsoft.Parsers.Coco.Token und, in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
-      Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+    private Snowflake.SnowConvert.Scala.AST.SclTypeParamUnderscore TypeParamUnderscore(Zenletia.Parsers.Coco.Token und, in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
+      Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
       uint m = 00000000u; var p = default(int);
       var t = default(Snowflake.SnowConvert.Scala.AST.SclTypeParamClause);
       var x = default(Snowflake.SnowConvert.Scala.AST.SclTypeParamClause);
@@ -163,7 +163,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
       c.c.Save(); // @t'
       var dv0 = c.c.CreateFragment();
       t = TypeParamClause(in dv0);;
-      if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(t)) {
+      if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(t)) {
         c.c.Rollback();
         goto IL_0005;
       } else {
@@ -178,7 +178,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
       c.c.Save(); // @t'
       var dv1 = c.c.CreateFragment();
       @as = LowerType(in dv1);;
-      if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(@as)) {
+      if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(@as)) {
         c.c.Rollback();
         goto IL_0004;
       } else {
@@ -193,7 +193,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
       c.c.Save(); // @t''
       var dv2 = c.c.CreateFragment();
       by = UpperType(in dv2);;
-      if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(by)) {
+      if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(by)) {
         c.c.Rollback();
         goto IL_0003;
       } else {
@@ -207,31 +207,31 @@ namespace Snowflake.SnowConvert.Scala.Parser {
         c.c.Save(); // @cl
         var dv3 = c.c.CreateFragment();
         cl = ViewType(in dv3);;
-        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(cl)) {
+        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(cl)) {
           c.c.Rollback(); // @cl
           break;
         }
         c.c.Sync(); // @cl
         c.c.Commit(); // @cl
-        Artinsoft.Matchine.Runtime.MatcherOps.AddBinding(ref df, cl);;
+        Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref df, cl);;
         dr = df == null ? 0 : df.Count;
       }
-      Artinsoft.Matchine.Runtime.MatcherOps.SetLength(df, dr);
+      Zenletia.Matchine.Runtime.MatcherOps.SetLength(df, dr);
       dq = dp == null ? 0 : dp.Count;
       for (;;) {
         c.c.Save(); // @do
         var dv4 = c.c.CreateFragment();
         @do = ColonType(in dv4);;
-        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(@do)) {
+        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(@do)) {
           c.c.Rollback(); // @do
           break;
         }
         c.c.Sync(); // @do
         c.c.Commit(); // @do
-        Artinsoft.Matchine.Runtime.MatcherOps.AddBinding(ref dp, @do);;
+        Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref dp, @do);;
         dq = dp == null ? 0 : dp.Count;
       }
-      Artinsoft.Matchine.Runtime.MatcherOps.SetLength(dp, dq);
+      Zenletia.Matchine.Runtime.MatcherOps.SetLength(dp, dq);
       goto IL_0006;
       IL_0003:
       if (0u == (m & 1u)) { m |= 1u; c.c.Restore(); ch = ds; goto IL_0002; } else c.c.Rollback();
@@ -252,22 +252,22 @@ namespace Snowflake.SnowConvert.Scala.Parser {
     /// A view bound is the view-bound token followed by a type. Both must be present, or the cursor
     /// is reset and null is returned.
     /// </summary>
-    private Snowflake.SnowConvert.Scala.AST.SclViewType ViewType(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
-      Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+    private Snowflake.SnowConvert.Scala.AST.SclViewType ViewType(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
+      Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
       var p = default(int);
-      var t = default(Artinsoft.Parsers.Coco.Token);
+      var t = default(Zenletia.Parsers.Coco.Token);
       var x = default(Snowflake.SnowConvert.Scala.AST.SclType);
       var @as = default(Snowflake.SnowConvert.Scala.AST.SclType);
       if (s.MλAlloc(ref c)) {
         p = c.c.RootIndex;
         if (c.c.MoveNext()) {
-          if ((c.c.Value == null ? /* ?_VIEWTYPE = */ Tokens._VIEWTYPE == null : c.c.Value.MλMatch(/* _VIEWTYPE = */ Tokens._VIEWTYPE, /* Parser = */ this, /* ^default = */ default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)))) {
+          if ((c.c.Value == null ? /* ?_VIEWTYPE = */ Tokens._VIEWTYPE == null : c.c.Value.MλMatch(/* _VIEWTYPE = */ Tokens._VIEWTYPE, /* Parser = */ this, /* ^default = */ default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {
             this.MλMatched(c.c.Value); // _VIEWTYPE
             t = c.c.Value; // _VIEWTYPE
             c.c.Save(); // @t
             var dv0 = c.c.CreateFragment();
             x = Type(in dv0);;
-            if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(x)) {
+            if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(x)) {
               c.c.Rollback();
             } else {
               c.c.Sync();
@@ -291,8 +291,8 @@ namespace Snowflake.SnowConvert.Scala.Parser {
     /// Two ordered alternatives. The form starting with this is tried first, and the identifier
     /// form only if that fails. The first match wins, so the order matters.
     /// </summary>
-    private Snowflake.SnowConvert.Scala.AST.SclSelfType SelfType(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
-      Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+    private Snowflake.SnowConvert.Scala.AST.SclSelfType SelfType(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
+      Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
       var p = default(int);
       var t = default(Snowflake.SnowConvert.Scala.AST.SclSelfTypeThis);
       var x = default(Snowflake.SnowConvert.Scala.AST.SclSelfTypeThis);
@@ -301,7 +301,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
         c.c.Save(); // @t
         var dv0 = c.c.CreateFragment();
         t = SelfTypeThis(in dv0);;
-        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(t)) {
+        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(t)) {
           c.c.Rollback();
         } else {
           c.c.Sync();
@@ -324,7 +324,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
         c.c.Save(); // @as
         var dv1 = c.c.CreateFragment();
         @as = SelfTypeId(in dv1);;
-        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(@as)) {
+        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(@as)) {
           c.c.Rollback();
         } else {
           c.c.Sync();
@@ -346,35 +346,35 @@ namespace Snowflake.SnowConvert.Scala.Parser {
     /// Matches this, then a colon, then a type, then a right arrow. Any missing token resets the
     /// cursor and yields null.
     /// </summary>
-    private Snowflake.SnowConvert.Scala.AST.SclSelfTypeThis SelfTypeThis(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
-      Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+    private Snowflake.SnowConvert.Scala.AST.SclSelfTypeThis SelfTypeThis(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
+      Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
       var p = default(int);
-      var t = default(Artinsoft.Parsers.Coco.Token);
-      var x = default(Artinsoft.Parsers.Coco.Token);
+      var t = default(Zenletia.Parsers.Coco.Token);
+      var x = default(Zenletia.Parsers.Coco.Token);
       var @as = default(Snowflake.SnowConvert.Scala.AST.SclType);
       var at = default(Snowflake.SnowConvert.Scala.AST.SclType);
-      var by = default(Artinsoft.Parsers.Coco.Token);
+      var by = default(Zenletia.Parsers.Coco.Token);
       if (s.MλAlloc(ref c)) {
         p = c.c.RootIndex;
         if (c.c.MoveNext()) {
-          if ((c.c.Value == null ? /* ?_THIS = */ Tokens._THIS == null : c.c.Value.MλMatch(/* _THIS = */ Tokens._THIS, /* Parser = */ this, /* ^default = */ default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)))) {
+          if ((c.c.Value == null ? /* ?_THIS = */ Tokens._THIS == null : c.c.Value.MλMatch(/* _THIS = */ Tokens._THIS, /* Parser = */ this, /* ^default = */ default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {
             this.MλMatched(c.c.Value); // _THIS
             t = c.c.Value; // _THIS
             if (c.c.MoveNext()) {
-              if ((c.c.Value == null ? /* ?_COLON = */ Tokens._COLON == null : c.c.Value.MλMatch(/* _COLON = */ Tokens._COLON, /* Parser = */ this, /* ^default = */ default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)))) {
+              if ((c.c.Value == null ? /* ?_COLON = */ Tokens._COLON == null : c.c.Value.MλMatch(/* _COLON = */ Tokens._COLON, /* Parser = */ this, /* ^default = */ default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {
                 this.MλMatched(c.c.Value); // _COLON
                 x = c.c.Value; // _COLON
                 c.c.Save(); // @x
                 var dv0 = c.c.CreateFragment();
                 @as = Type(in dv0);;
-                if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(@as)) {
+                if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(@as)) {
                   c.c.Rollback();
                 } else {
                   c.c.Sync();
                   c.c.Commit();
                   at = @as;
                   if (c.c.MoveNext()) {
-                    if ((c.c.Value == null ? /* ?_RIGHTARROW = */ Tokens._RIGHTARROW == null : c.c.Value.MλMatch(/* _RIGHTARROW = */ Tokens._RIGHTARROW, /* Parser = */ this, /* ^default = */ default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)))) {
+                    if ((c.c.Value == null ? /* ?_RIGHTARROW = */ Tokens._RIGHTARROW == null : c.c.Value.MλMatch(/* _RIGHTARROW = */ Tokens._RIGHTARROW, /* Parser = */ this, /* ^default = */ default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {
                       this.MλMatched(c.c.Value); // _RIGHTARROW
                       by = c.c.Value; // _RIGHTARROW
                       goto IL_0000;
@@ -399,21 +399,21 @@ namespace Snowflake.SnowConvert.Scala.Parser {
     /// Matches an identifier, an optional type ascription and then a right arrow. If the identifier
     /// is missing, the rule fails at once with no retry.
     /// </summary>
-    private Snowflake.SnowConvert.Scala.AST.SclSelfTypeId SelfTypeId(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
-      Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+    private Snowflake.SnowConvert.Scala.AST.SclSelfTypeId SelfTypeId(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
+      Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
       var m = 00000000u; var p = default(int);
       var t = default(Snowflake.SnowConvert.Scala.AST.SclIdent);
       var x = default(Snowflake.SnowConvert.Scala.AST.SclIdent);
       var @as = default(Snowflake.SnowConvert.Scala.AST.SclColonType);
       var at = default(Snowflake.SnowConvert.Scala.AST.SclColonType);
-      var by = default(Artinsoft.Parsers.Coco.Token);
+      var by = default(Zenletia.Parsers.Coco.Token);
       var ch = at;
       if (!s.MλAlloc(ref c)) goto IL_0001;
       p = c.c.RootIndex;
       c.c.Save(); // @t
       var dv0 = c.c.CreateFragment();
       t = Ident(in dv0);;
-      if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(t)) {
+      if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(t)) {
         c.c.Rollback();
         goto IL_0002;
       } else {
@@ -429,7 +429,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
       c.c.Save(); // @t'
       var dv1 = c.c.CreateFragment();
       @as = ColonType(in dv1);;
-      if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(@as)) {
+      if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(@as)) {
         c.c.Rollback();
         goto IL_0001;
       } else {
@@ -439,7 +439,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
       }
       IL_0000:
       if (c.c.MoveNext()) {
-        if ((c.c.Value == null ? /* ?_RIGHTARROW = */ Tokens._RIGHTARROW == null : c.c.Value.MλMatch(/* _RIGHTARROW = */ Tokens._RIGHTARROW, /* Parser = */ this, /* ^default = */ default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)))) {
+        if ((c.c.Value == null ? /* ?_RIGHTARROW = */ Tokens._RIGHTARROW == null : c.c.Value.MλMatch(/* _RIGHTARROW = */ Tokens._RIGHTARROW, /* Parser = */ this, /* ^default = */ default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {
           this.MλMatched(c.c.Value); // _RIGHTARROW
           by = c.c.Value; // _RIGHTARROW
           goto IL_0003;
@@ -461,13 +461,13 @@ namespace Snowflake.SnowConvert.Scala.Parser {
     /// Zero or more explicit parameter clauses, followed by an optional implicit parameter list.
     /// The rule succeeds only if at least one of the two produced something.
     /// </summary>
-    private Snowflake.SnowConvert.Scala.AST.SclClassParamClauses ClassParamClauses(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
-      Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+    private Snowflake.SnowConvert.Scala.AST.SclClassParamClauses ClassParamClauses(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
+      Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
       uint m = 00000000u; var p = default(int);
       var t = default(int);
       var x = default(Snowflake.SnowConvert.Scala.AST.SclClassParamClause);
       var @as = default(System.Collections.Generic.IList<Snowflake.SnowConvert.Scala.AST.SclClassParamClause>);
-      var at = default(Artinsoft.Matchine.Runtime.Collections.Slice<Artinsoft.Parsers.Coco.Token>);
+      var at = default(Zenletia.Matchine.Runtime.Collections.Slice<Zenletia.Parsers.Coco.Token>);
       var by = default(Snowflake.SnowConvert.Scala.AST.SclImplicitClassParams);
       var ch = default(Snowflake.SnowConvert.Scala.AST.SclImplicitClassParams);
       var cl = ch;
@@ -481,16 +481,16 @@ namespace Snowflake.SnowConvert.Scala.Parser {
         c.c.Save(); // @x
         var dv0 = c.c.CreateFragment();
         x = ClassParamClause(in dv0);;
-        if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(x)) {
+        if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(x)) {
           c.c.Rollback(); // @x
           break;
         }
         c.c.Sync(); // @x
         c.c.Commit(); // @x
-        Artinsoft.Matchine.Runtime.MatcherOps.AddBinding(ref @as, x);;
+        Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref @as, x);;
         df = @as == null ? 0 : @as.Count;
       }
-      Artinsoft.Matchine.Runtime.MatcherOps.SetLength(@as, df);
+      Zenletia.Matchine.Runtime.MatcherOps.SetLength(@as, df);
       p = c.c.RootIndex + 1;
       c.c.Save(); // @as
       // Bit 1 allows one retry with the implicit list treated as absent.
@@ -499,7 +499,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
       c.c.Save(); // @x'
       var dv1 = c.c.CreateFragment();
       by = ImplicitClassParams(in dv1);;
-      if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(by)) {
+      if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(by)) {
         c.c.Rollback();
         goto IL_0001;
       } else {
@@ -531,16 +531,16 @@ namespace Snowflake.SnowConvert.Scala.Parser {
     /// implicit keyword and returns null without building a node. Only input that does not start
     /// that way reaches the second alternative.
     /// </summary>
-    private Snowflake.SnowConvert.Scala.AST.SclClassParamClause ClassParamClause(in Artinsoft.Matchine.Runtime.Collections.Fragment<Artinsoft.Parsers.Coco.Token> s) {
-      Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token> c = default(Artinsoft.Matchine.Runtime.CursorForFragment<Artinsoft.Parsers.Coco.Token>);
+    private Snowflake.SnowConvert.Scala.AST.SclClassParamClause ClassParamClause(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s) {
+      Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token> c = default(Zenletia.Matchine.Runtime.CursorForFragment<Zenletia.Parsers.Coco.Token>);
       uint m = 00000000u; var p = default(int);
       if (s.MλAlloc(ref c)) {
         p = c.c.RootIndex;
         if (c.c.MoveNext()) {
-          if ((c.c.Value == null ? /* ?_LPAR = */ Tokens._LPAR == null : c.c.Value.MλMatch(/* _LPAR = */ Tokens._LPAR, /* Parser = */ this, /* ^default = */ default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)))) {
+          if ((c.c.Value == null ? /* ?_LPAR = */ Tokens._LPAR == null : c.c.Value.MλMatch(/* _LPAR = */ Tokens._LPAR, /* Parser = */ this, /* ^default = */ default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {
             this.MλMatched(c.c.Value); // _LPAR
             if (c.c.MoveNext()) {
-              if ((c.c.Value == null ? /* ?_IMPLICIT = */ Tokens._IMPLICIT == null : c.c.Value.MλMatch(/* _IMPLICIT = */ Tokens._IMPLICIT, /* Parser = */ this, /* ^default = */ default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)))) {
+              if ((c.c.Value == null ? /* ?_IMPLICIT = */ Tokens._IMPLICIT == null : c.c.Value.MλMatch(/* _IMPLICIT = */ Tokens._IMPLICIT, /* Parser = */ this, /* ^default = */ default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {
                 this.MλMatched(c.c.Value); // _IMPLICIT
                 goto IL_0000;
               } else this.MλFailed(c.c.Value);
@@ -556,10 +556,10 @@ namespace Snowflake.SnowConvert.Scala.Parser {
       c.c.SyncParent();
       return null;
       IL_0001:;
-      var x = default(Artinsoft.Parsers.Coco.Token);
+      var x = default(Zenletia.Parsers.Coco.Token);
       var @as = default(Snowflake.SnowConvert.Scala.AST.SclClassParams);
       var at = default(Snowflake.SnowConvert.Scala.AST.SclClassParams);
-      var by = default(Artinsoft.Parsers.Coco.Token);
+      var by = default(Zenletia.Parsers.Coco.Token);
       var ch = at;
       // Second alternative: an opening parenthesis, optional class parameters and a closing
       // parenthesis. So an empty pair of parentheses is accepted.
@@ -568,7 +568,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
       if (!c.c.MoveNext()) {
         goto IL_0004;
       }
-      if (!(c.c.Value == null ? /* ?_LPAR = */ Tokens._LPAR == null : c.c.Value.MλMatch(/* _LPAR = */ Tokens._LPAR, /* Parser = */ this, /* ^default = */ default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)))) {
+      if (!(c.c.Value == null ? /* ?_LPAR = */ Tokens._LPAR == null : c.c.Value.MλMatch(/* _LPAR = */ Tokens._LPAR, /* Parser = */ this, /* ^default = */ default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {
         this.MλFailed(c.c.Value);
         goto IL_0004;
       }
@@ -582,7 +582,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
       c.c.Save(); // @at
       var dv0 = c.c.CreateFragment();
       @as = ClassParams(in dv0);;
-      if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(@as)) {
+      if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(@as)) {
         c.c.Rollback();
         goto IL_0003;
       } else {
@@ -592,7 +592,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
       }
       IL_0002:
       if (c.c.MoveNext()) {
-        if ((c.c.Value == null ? /* ?_RPAR = */ Tokens._RPAR == null : c.c.Value.MλMatch(/* _RPAR = */ Tokens._RPAR, /* Parser = */ this, /* ^default = */ default(Artinsoft.Matchine.Runtime.Matcher.RObjectType)))) {
+        if ((c.c.Value == null ? /* ?_RPAR = */ Tokens._RPAR == null : c.c.Value.MλMatch(/* _RPAR = */ Tokens._RPAR, /* Parser = */ this, /* ^default = */ default(Zenletia.Matchine.Runtime.Matcher.RObjectType)))) {
           this.MλMatched(c.c.Value); // _RPAR
           by = c.c.Value; // _RPAR
           goto IL_0005;

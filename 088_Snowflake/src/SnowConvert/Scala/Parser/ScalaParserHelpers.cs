@@ -3,17 +3,14 @@ using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Matchine.Runtime.FailTest.Nullable;
-using Artinsoft.Matchine.Semantics;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime.FailTest.Nullable;
 using Snowflake.SnowConvert.Scala.AST;
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Operators;
-using Artinsoft.Matchine.Tasks;
-using MatcherOps = Artinsoft.Matchine.Runtime.MatcherOps;
+using Zenletia.Parsers.Coco;
+using Zenletia.Matchine.Runtime.Collections;
+using MatcherOps = Zenletia.Matchine.Runtime.MatcherOps;
 
 namespace Snowflake.SnowConvert.Scala.Parser
 {

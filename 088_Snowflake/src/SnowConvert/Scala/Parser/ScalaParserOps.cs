@@ -1,11 +1,11 @@
 using Snowflake.SnowConvert.Scala.AST;
-using Artinsoft.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Collections;
 using System.Collections.Generic;
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Matchine.Runtime.FailTest.Nullable;
+using Zenletia.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime.FailTest.Nullable;
 using Zenletia.Common.Tools.Parser;
 namespace Snowflake.SnowConvert.Scala.Parser
 {
@@ -649,7 +649,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 // built through SclDclValDcl.Factory.
                 SclDclValDcl recoveredResult = null;
                 SclDclValDcl recovered = null;
-                recoveredResult = (TryRecover<SclDclValDcl>(ref s, ValRecovery, SclDclValDcl.Factory));
+                recoveredResult = (TryRecover<SclDclValDcl>(in s, ValRecovery, SclDclValDcl.Factory));
                 if (!recoveredResult.MλIsFail())
                 {
                     recovered = recoveredResult;
@@ -799,7 +799,7 @@ namespace Snowflake.SnowConvert.Scala.Parser
                 // reset. Its result is indistinguishable by type from a normal parse.
                 SclDclVarDcl recoveredResult = null;
                 SclDclVarDcl recovered = null;
-                recoveredResult = (TryRecover<SclDclVarDcl>(ref s, VarRecovery, SclDclVarDcl.Factory));
+                recoveredResult = (TryRecover<SclDclVarDcl>(in s, VarRecovery, SclDclVarDcl.Factory));
                 if (!recoveredResult.MλIsFail())
                 {
                     recovered = recoveredResult;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Zenletia.Parsers.Coco;
+using Buffer = Zenletia.Parsers.Coco.Buffer;
 namespace Snowflake.SnowConvert.Scala.Parser;
 public partial class Scanner : Zenletia.Common.Tools.Parser.Scanner
 {
@@ -37,7 +38,7 @@ public partial class Scanner : Zenletia.Common.Tools.Parser.Scanner
 	{
 		AddCh(2);
 		tstart = 2;
-		nesting.Push(NestingKind.InBlockComment);
+		nesting.Push(NestingKind.OpenComment);
 		ScanBlockCommentContinuation();
 	}
 	void ScanBlockCommentContinuation()
@@ -59,7 +60,7 @@ public partial class Scanner : Zenletia.Common.Tools.Parser.Scanner
 			else if (ch == '/' && buffer.Peek() == '*')
 			{
 				AddCh(2);
-				nesting.Push(NestingKind.InBlockComment);
+				nesting.Push(NestingKind.OpenComment);
 			}
 			else if (ch == '*' && buffer.Peek() == '/')
 			{
@@ -190,7 +191,7 @@ public partial class Scanner : Zenletia.Common.Tools.Parser.Scanner
 	{
 		if (ch == LBrace)
 		{
-			nesting.Push(NestingKind.InInterpolatedBlock);
+			nesting.Push(NestingKind.Brace);
 		}
 		else if (ch == RBrace)
 		{

@@ -9,15 +9,15 @@ using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
 using Miberia.Common.IO;
 using Newtonsoft.Json.Linq;
-using Snowflake.RalleRen.Json;
-using Snowflake.RalleRen.Json.AST;
-using Snowflake.RalleRen.Json.Parser;
-using Snowflake.RalleRen.Jupyter.AST;
-using Snowflake.RalleRen.Python.AST;
-using Snowflake.RalleRen.Python.Parser;
-using Snowflake.RalleRen.Scala.AST;
-using Snowflake.RalleRen.Scala.Parser;
-using Snowflake.RalleRen.SparkCommon.Utils;
+using Snowflake.SnowConvert.Json;
+using Snowflake.SnowConvert.Json.AST;
+using Snowflake.SnowConvert.Json.Parser;
+using Snowflake.SnowConvert.Jupyter.AST;
+using Snowflake.SnowConvert.Python.AST;
+using Snowflake.SnowConvert.Python.Parser;
+using Snowflake.SnowConvert.Scala.AST;
+using Snowflake.SnowConvert.Scala.Parser;
+using Snowflake.SnowConvert.SparkCommon.Utils;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -28,7 +28,7 @@ using System.Threading;
 using System.ComponentModel.Composition;
 using Buffer = Zenletia.Parsers.Coco.Buffer;
 
-namespace Snowflake.RalleRen.Jupyter.Parser
+namespace Snowflake.SnowConvert.Jupyter.Parser
 {
     public partial class JupyterParser : JsonParser
     {
@@ -267,9 +267,9 @@ namespace Snowflake.RalleRen.Jupyter.Parser
             }
 
             var result = ToJsonObject(
-                ToAtom(lbrace, Punctuator.LeftBrace),
+                ToAtom(lbrace, Json.AST.Punctuator.Lbrace),
                 members,
-                ToAtom(rbrace, Punctuator.RightBrace));
+                ToAtom(rbrace, Json.AST.Punctuator.Rbrace));
 
             return result;
         }
@@ -549,10 +549,10 @@ namespace Snowflake.RalleRen.Jupyter.Parser
 
             return magicCommandType switch
             {
-                MagicCommandType.MagicCommandPython => CreateMagicStringPythonElement(magicCommandText),
-                MagicCommandType.MagicCommandScala => CreateMagicStringScalaElement(magicCommandText),
-                MagicCommandType.MagicCommandSql => CreateMagicSqlStringElement(magicCommandText, magicStart.Length == 1),
-                MagicCommandType.MagicCommandGeneral => CreateMagicStringGeneralElement(magicCommandName, magicCommandText),
+                MagicCommandType.Python => CreateMagicStringPythonElement(magicCommandText),
+                MagicCommandType.Scala => CreateMagicStringScalaElement(magicCommandText),
+                MagicCommandType.Sql => CreateMagicSqlStringElement(magicCommandText, magicStart.Length == 1),
+                MagicCommandType.Other => CreateMagicStringGeneralElement(magicCommandName, magicCommandText),
                 _ => null,
             };
         }
@@ -692,7 +692,7 @@ namespace Snowflake.RalleRen.Jupyter.Parser
                 return null;
             }
 
-            RegisterCellParsingErrors(pythonParsedSource.Errors);
+            RegisterCellParsingErrors([.. pythonParsedSource.Errors]);
 
             var pyProgram = pythonParsedSource?.Root as PyProgram;
             return Jupyter.StringPythonElement(pyProgram);
@@ -707,7 +707,7 @@ namespace Snowflake.RalleRen.Jupyter.Parser
                 return null;
             }
 
-            RegisterCellParsingErrors(scalaParsedSource.Errors);
+            RegisterCellParsingErrors([.. scalaParsedSource.Errors]);
 
             var sclProgram = Scala.AST.SclEmit.Instance.Notebook(scalaParsedSource?.Root as SclUnit);
             return Jupyter.StringScalaElement(sclProgram);
@@ -968,14 +968,14 @@ namespace Snowflake.RalleRen.Jupyter.Parser
 
             // The SQL text is passed on raw. Other types are re-quoted because their builders
             // treat the text as a JSON string literal and decode it first.
-            return magicCommandType == MagicCommandType.MagicCommandSql ? magicCommandWithArguments.Trim() : $"\"{magicCommandWithArguments.Trim()}\"";
+            return magicCommandType == MagicCommandType.Sql ? magicCommandWithArguments.Trim() : $"\"{magicCommandWithArguments.Trim()}\"";
         }
 
         private MagicCommandType GetMagicCommandType(string commandName)
         {
             if (string.IsNullOrEmpty(commandName))
             {
-                return MagicCommandType.MagicCommandNone;
+                return MagicCommandType.None;
             }
 
             // Command names that match a MagicCommandType member (case-insensitive) get a
@@ -983,7 +983,7 @@ namespace Snowflake.RalleRen.Jupyter.Parser
             // means no magic at all.
             if (!Enum.TryParse<MagicCommandType>(commandName, true, out var result))
             {
-                result = MagicCommandType.MagicCommandGeneral;
+                result = MagicCommandType.Other;
             }
 
             return result;
@@ -1057,19 +1057,19 @@ namespace Snowflake.RalleRen.Jupyter.Parser
         /// </summary>
         private string GetCommentToken(MagicCommandType magicCommandType) => magicCommandType switch
         {
-            MagicCommandType.MagicCommandNone when notebookLanguage == Language.Python => "#",
-            MagicCommandType.MagicCommandNone when notebookLanguage == Language.Scala => "//",
-            MagicCommandType.MagicCommandPython => "#",
-            MagicCommandType.MagicCommandScala => "//",
+            MagicCommandType.None when notebookLanguage == Language.Python => "#",
+            MagicCommandType.None when notebookLanguage == Language.Scala => "//",
+            MagicCommandType.Python => "#",
+            MagicCommandType.Scala => "//",
             _ => null
         };
 
         private string GetParsingErrorEwiCode(MagicCommandType magicCommandType) => magicCommandType switch
         {
-            MagicCommandType.MagicCommandNone when notebookLanguage == Language.Python => "EWI: SPRKPY1001 => This code section has parsing errors.",
-            MagicCommandType.MagicCommandNone when notebookLanguage == Language.Scala => "EWI: SPRKSCL1001 => This code section has parsing errors.",
-            MagicCommandType.MagicCommandPython => "EWI: SPRKPY1001 => This code section has parsing errors.",
-            MagicCommandType.MagicCommandScala => "EWI: SPRKSCL1001 => This code section has parsing errors.",
+            MagicCommandType.None when notebookLanguage == Language.Python => "EWI: SPRKPY1001 => This code section has parsing errors.",
+            MagicCommandType.None when notebookLanguage == Language.Scala => "EWI: SPRKSCL1001 => This code section has parsing errors.",
+            MagicCommandType.Python => "EWI: SPRKPY1001 => This code section has parsing errors.",
+            MagicCommandType.Scala => "EWI: SPRKSCL1001 => This code section has parsing errors.",
             _ => null
         };
 

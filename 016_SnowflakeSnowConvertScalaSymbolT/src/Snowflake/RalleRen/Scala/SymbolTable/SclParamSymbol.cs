@@ -1,12 +1,13 @@
+using Snowflake.Common.SymbolTable.Interfaces;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using System.Text.Json;
 using Zenletia.Common.Serialization;
-using Snowflake.RalleRen.SparkCommon.Utils;
-using Snowflake.RalleRen.SparkCommon.Utils.Enums;
+using Snowflake.SnowConvert.SparkCommon.Utils;
+using Snowflake.SnowConvert.SparkCommon.Utils.Enums;
 
-namespace Snowflake.RalleRen.Scala.SymbolTable;
+namespace Snowflake.SnowConvert.Scala.SymbolTable;
 
 /// <summary>
 /// A parameter symbol whose declared type is held by repository reference, with flags for implicit,
@@ -30,7 +31,7 @@ public class SclParamSymbol : SclSymbol, ISclParamSymbol, ISclSymbolWithType
         /// </summary>
         protected override void Deserialize(SclParamSymbol node, SerializerContext ctx)
         {
-            node.Key = (SclSymbolKey)ctx.Read();
+            node.Key = (ISymbolKey)ctx.Read();
             node.name = ctx.Reader.ReadString()!;
             node.FullName = ctx.Reader.ReadString()!;
             node.typeRef = (SclSymbolRef?)ctx.Read();

@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Store;
 
-namespace Snowflake.RalleRen.Scala.SymbolTable;
+namespace Snowflake.SnowConvert.Scala.SymbolTable;
 
 /// <summary>
 /// Repository reference to a symbol; the item is looked up through the repository rather than held

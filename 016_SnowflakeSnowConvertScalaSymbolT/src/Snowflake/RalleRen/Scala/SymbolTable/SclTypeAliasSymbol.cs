@@ -1,14 +1,15 @@
+using Snowflake.Common.SymbolTable.Interfaces;
 using System;
 using Zenletia.Common.Store;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
 using System.Text.Json;
-using Snowflake.Common.SymbolTable.Scope;
-using Snowflake.RalleRen.SparkCommon.Utils;
-using Snowflake.RalleRen.SparkCommon.Utils.Enums;
+using static Snowflake.Common.SymbolTable.Scope;
+using Snowflake.SnowConvert.SparkCommon.Utils;
+using Snowflake.SnowConvert.SparkCommon.Utils.Enums;
 
-namespace Snowflake.RalleRen.Scala.SymbolTable;
+namespace Snowflake.SnowConvert.Scala.SymbolTable;
 
 /// <summary>
 /// A type alias that names another type symbol through a repository reference.
@@ -30,7 +31,7 @@ public class SclTypeAliasSymbol : SclTypeSymbol, ISclTypeAliasSymbol
         /// </summary>
         protected override void DeserializeScope(SclTypeAliasSymbol node, SerializerContext ctx)
         {
-            node.Key = (SclSymbolKey)ctx.Read();
+            node.Key = (ISymbolKey)ctx.Read();
             node.name = ctx.Reader.ReadString()!;
             node.FullName = ctx.Reader.ReadString()!;
             node.LibraryName = ctx.Reader.ReadString();

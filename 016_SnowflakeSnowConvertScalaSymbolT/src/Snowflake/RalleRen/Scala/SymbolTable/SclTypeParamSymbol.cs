@@ -5,10 +5,10 @@ using System.Text.Json;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Store;
 using Snowflake.Common.SymbolTable.Interfaces;
-using Snowflake.RalleRen.SparkCommon.Utils;
-using Snowflake.RalleRen.SparkCommon.Utils.Enums;
+using Snowflake.SnowConvert.SparkCommon.Utils;
+using Snowflake.SnowConvert.SparkCommon.Utils.Enums;
 
-namespace Snowflake.RalleRen.Scala.SymbolTable;
+namespace Snowflake.SnowConvert.Scala.SymbolTable;
 
 /// <summary>
 /// A generic type parameter with optional bound types and an optional concrete type.

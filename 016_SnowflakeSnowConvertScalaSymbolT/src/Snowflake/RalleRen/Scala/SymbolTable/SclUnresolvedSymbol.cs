@@ -1,11 +1,12 @@
+using Snowflake.Common.SymbolTable.Interfaces;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Store;
-using Snowflake.Common.SymbolTable.Scope;
-using Snowflake.RalleRen.SparkCommon.Utils.Enums;
+using static Snowflake.Common.SymbolTable.Scope;
+using Snowflake.SnowConvert.SparkCommon.Utils.Enums;
 
-namespace Snowflake.RalleRen.Scala.SymbolTable;
+namespace Snowflake.SnowConvert.Scala.SymbolTable;
 
 /// <summary>
 /// Placeholder for a name that could not be resolved; its kind is always Invalid.
@@ -46,7 +47,7 @@ public class SclUnresolvedSymbol : SclScopeSymbol, ISclUnresolvedSymbol
 
         protected override void DeserializeScope(SclUnresolvedSymbol node, SerializerContext ctx)
         {
-            node.Key = (SclSymbolKey)ctx.Read();
+            node.Key = (ISymbolKey)ctx.Read();
             node.name = ctx.Reader.ReadString()!;
             node.FullName = ctx.Reader.ReadString()!;
             node.LibraryName = ctx.Reader.ReadString();

@@ -1,0 +1,34 @@
+// Tests of the Jupyter notebook parser (169 JupyterParser over 094's notebook AST) through its entry point as the
+// program calls it (new JupyterParser(scala params, python params).Parse(name, buffer, token)): each cell's source
+// is parsed in the notebook's language.
+using Snowflake.SnowConvert.Json.AST;
+using Snowflake.SnowConvert.Jupyter.AST;
+using Snowflake.SnowConvert.Jupyter.Parser;
+using Snowflake.SnowConvert.Python.AST;
+using Zenletia.Common.AST;
+using Zenletia.Parsers.Coco.Buffers;
+
+namespace PythonScala.Tests;
+
+public class JupyterParserTests
+{
+    private static JsonSource Parse(string code)
+        => new JupyterParser(null, null).Parse("sales.ipynb", new StringBuffer(code), CancellationToken.None);
+
+    private static string Notebook(string codeLine) => "{\n \"cells\": [\n"
+        + "  {\"cell_type\": \"markdown\", \"metadata\": {}, \"source\": [\"# Sales\"]},\n"
+        + "  {\"cell_type\": \"code\", \"metadata\": {}, \"outputs\": [], \"source\": [\"" + codeLine + "\"]}\n"
+        + " ],\n \"metadata\": {\"language_info\": {\"name\": \"python\"}},\n \"nbformat\": 4,\n \"nbformat_minor\": 5\n}\n";
+
+    [Fact]
+    public void CodeCellIsParsedAsPythonAndMarkdownCellIsKept()
+    {
+        var source = Parse(Notebook("df = spark.read.csv('sales.csv').groupBy('region').count()"));
+
+        Assert.Empty(source.Errors);
+        var nodes = source.Root.Descendants().ToList();
+        Assert.Single(nodes.OfType<JupyterCodeCell>());
+        Assert.Single(nodes.OfType<JupyterMarkdownCell>());
+        Assert.Contains(nodes, n => n is PyProgram);
+    }
+}
