@@ -3,7 +3,6 @@ using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Abstractions;
 using Snowflake.SnowConvert.Jobs.Infrastructure.Common;
 using Snowflake.SnowConvert.Jobs.Orchestrators.CodeDeployment.Models;
-using Snowflake.Data.Core;
 using Snowflake.SnowConvert.Databases;
 using Snowflake.SnowConvert.Databases.Abstractions.Models;
 using DatabaseCapabilities = Snowflake.SnowConvert.Databases.Abstractions.DatabaseCapabilities;
