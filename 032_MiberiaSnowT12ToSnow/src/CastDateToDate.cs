@@ -86,7 +86,7 @@ namespace Miberia.Snow.T12ToSnow
             // result no longer carries the DATE type.
             if (CastTemporalWithFormatToVarchar.TryRenderDateValueAsText(node, value, ctx, out SqlExpr dateTextValue))
             {
-                return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.VarChar, ctx, ref dateTextValue);
+                return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Varchar, ctx, ref dateTextValue);
             }
 
             // Unresolved update columns check the picture against the Teradata datetime format

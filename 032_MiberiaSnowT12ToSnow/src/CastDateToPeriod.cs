@@ -53,7 +53,7 @@ namespace Miberia.Snow.T12ToSnow
             SqlExpr newExpr = CastSpecificationUtils.CheckIfFormatCommentIsNeeded(node, callToDateLiteralPeriodExpr, ctx);
 
             // The PERIOD_UDF result is registered as VARCHAR, not as a date or period type.
-            return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.VarChar, ctx, ref newExpr);
+            return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Varchar, ctx, ref newExpr);
         }
 
         /// <summary>

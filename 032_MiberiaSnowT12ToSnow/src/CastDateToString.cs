@@ -101,7 +101,7 @@ namespace Miberia.Snow.T12ToSnow
                         emit.Argument(emit.LiteralExpr(format))
                     }));
 
-                integerDateExpr = CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.VarChar, ctx, ref integerDateExpr);
+                integerDateExpr = CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Varchar, ctx, ref integerDateExpr);
 
                 return CastSpecificationUtils.CheckIfFormatCommentIsNeeded(node, integerDateExpr, ctx);
             }

@@ -248,12 +248,12 @@ public static class CastJanuaryDayCharSlice
     private static bool IsIntegralType(SqlType type)
     {
         return type
-            is SqlType.ByteInt
-            or SqlType.SmallInt
+            is SqlType.Byteint
+            or SqlType.Smallint
             or SqlType.Integer
-            or SqlType.BigInt
+            or SqlType.Bigint
             or SqlType.Int
-            or SqlType.TinyInt;
+            or SqlType.Tinyint;
     }
 
     /// <summary>
@@ -1029,11 +1029,11 @@ public static class CastJanuaryDayCharSlice
     {
         return type switch
         {
-            SqlType.ByteInt => value is >= sbyte.MinValue and <= sbyte.MaxValue,
-            SqlType.TinyInt => value is >= byte.MinValue and <= byte.MaxValue,
-            SqlType.SmallInt => value is >= short.MinValue and <= short.MaxValue,
+            SqlType.Byteint => value is >= sbyte.MinValue and <= sbyte.MaxValue,
+            SqlType.Tinyint => value is >= byte.MinValue and <= byte.MaxValue,
+            SqlType.Smallint => value is >= short.MinValue and <= short.MaxValue,
             SqlType.Int or SqlType.Integer => value is >= int.MinValue and <= int.MaxValue,
-            SqlType.BigInt => true,
+            SqlType.Bigint => true,
             _ => false
         };
     }

@@ -47,18 +47,18 @@ namespace Miberia.Snow.T12ToSnow
             // by the statement; otherwise a TD date format is rendered as text when possible.
             if (ReadsDateValue(ctx))
             {
-                return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.DATE, ctx, ref funcExpr);
+                return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Date, ctx, ref funcExpr);
             }
 
             if (CastTemporalWithFormatToVarchar.TryRenderDateValueAsText(node, funcExpr, ctx, out SqlExpr textExpr))
             {
-                return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.VARCHAR, ctx, ref textExpr);
+                return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Varchar, ctx, ref textExpr);
             }
 
             // Reached only when the value is neither read as a date nor renderable as text, so any
             // TD format left on the cast is flagged by a comment instead of converted.
             funcExpr = CastSpecificationUtils.CheckIfFormatCommentIsNeeded(node, funcExpr, ctx);
-            return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.DATE, ctx, ref funcExpr);
+            return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Date, ctx, ref funcExpr);
         }
 
         /// <summary>

@@ -64,7 +64,7 @@ namespace Miberia.Snow.T12ToSnow
                 // A cast that already targeted INT needs no truncation; any other original type
                 // keeps its cast but gets a truncated operand.
                 if ((ctx.OriginalNode is SqlCastSpecification originalCast)
-                    && CastSpecificationUtils.GetTypeCasts(originalCast, ctx)!=SqlType.INT)
+                    && CastSpecificationUtils.GetTypeCasts(originalCast, ctx)!=SqlType.Int)
                 {
                     return CastSpecificationUtils.RebuildCastWithTruncOperand(node, ctx);
                 }
@@ -74,13 +74,13 @@ namespace Miberia.Snow.T12ToSnow
             // type to INT so the picture can still be converted afterwards.
             TdCastTargetType.Builder builder = new TdCastTargetType.Builder(null)
                                                         .WithAllMembersFrom(((TdCastTargetType)node.Target))
-                                                        .WithTypeTarget(SqlType.INT);
+                                                        .WithTypeTarget(SqlType.Int);
 
             SqlExpr newNode = new SqlCastSpecification.Builder(null)
                 .WithCastOperand(node.CastOperand)
                 .WithTarget((SqlCastTarget)builder.Build()).Build();
 
-            return CastSpecificationUtils.ConvertAndRegisterNumericFormatPicture(node, newNode, SqlType.INT, ctx);
+            return CastSpecificationUtils.ConvertAndRegisterNumericFormatPicture(node, newNode, SqlType.Int, ctx);
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace Miberia.Snow.T12ToSnow
 
                 // A numeric picture renders the number as text, so the result is typed VARCHAR;
                 // otherwise the operand type is kept.
-                resultType = SqlType.VARCHAR;
+                resultType = SqlType.Varchar;
             }
 
             converted = CastSpecificationUtils.RegisterNodeWithComments(node, resultType, ctx, ref converted);

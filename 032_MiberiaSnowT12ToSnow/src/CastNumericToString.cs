@@ -61,15 +61,15 @@ public static class CastNumericToString
     /// </summary>
     private static readonly Dictionary<SqlType, string> DefaultNumericFormats = new()
     {
-        { SqlType.BigInt, TextMinimalNumber },
+        { SqlType.Bigint, TextMinimalNumber },
         { SqlType.Integer, TextMinimalNumber },
         { SqlType.Decimal, "MITM9" },
         { SqlType.Double, "MI0." + new string('0', 14) + "EEEEE" },
         { SqlType.Float, "MI0." + new string('0', 14) + "EEEEE" },
         { SqlType.Float64, "MI0." + new string('0', 14) + "EEEEE" },
         { SqlType.Real, "MI0." + new string('0', 14) + "EEEEE" },
-        { SqlType.SmallInt, TextMinimalNumber },
-        { SqlType.TinyInt, TextMinimalNumber }
+        { SqlType.Smallint, TextMinimalNumber },
+        { SqlType.Tinyint, TextMinimalNumber }
     };
 
     private static readonly SqlEmit Sql = SqlEmit.Instance;

@@ -106,24 +106,24 @@ namespace Miberia.Snow.T12ToSnow
             // fails here with an invalid cast.
             if (dateTimeTarget is SqlTime)
             {
-                type = SqlType.TIME;
+                type = SqlType.Time;
                 defaultValue = ctx.CastTransformationObject.DefaultTimeFormat;
                 return "TO_TIME";
             }
             else if (dateTimeTarget is SqlDate)
             {
-                type = SqlType.DATE;
+                type = SqlType.Date;
                 defaultValue = ctx.CastTransformationObject?.DefaultDateFormat;
                 return "TO_DATE";
             }
             else if (ctx.ItemInstance != null
                 && Decorations.GetDecorationForTimestamp(dateTimeTarget, ctx.ItemInstance))
             {
-                type = SqlType.TIMESTAMP;
+                type = SqlType.Timestamp;
                 defaultValue = GetTimestampDefaultFormatValue((SqlTimestamp)dateTimeTarget, ctx);
                 return "TO_TIMESTAMP_TZ";
             }
-            type = SqlType.TIMESTAMP;
+            type = SqlType.Timestamp;
             defaultValue = GetTimestampDefaultFormatValue((SqlTimestamp)dateTimeTarget, ctx);
                 return "TO_TIMESTAMP";
         }

@@ -100,10 +100,10 @@ namespace Miberia.Snow.T12ToSnow
             }
             else if (targetType != null && node is TdCast)
             {
-                var type = targetType.Value == SqlType.FLOAT
+                var type = targetType.Value == SqlType.Float
                     ? "TO_DOUBLE"
                     : "TO_NUMBER";
-                if (targetType.Value != SqlType.FLOAT
+                if (targetType.Value != SqlType.Float
                     && targetType is SqlSimpleDataType sqlSimpleDT
                     && sqlSimpleDT.DataTypeSize is { HasValue: true } argumens)
                 {
@@ -119,7 +119,7 @@ namespace Miberia.Snow.T12ToSnow
             }
             // Registered as REAL whatever the numeric target was.
             return
-                CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.REAL, ctx, ref transformedExpr);
+                CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Real, ctx, ref transformedExpr);
         }
 
         private static bool ReadsColonGroupedDigitsAsNumber(string format, T12ToSnowReplacerContext ctx)

@@ -32,7 +32,7 @@ public static class CastTimeStampToTimeStamp
 
 		// When the receiver reads the value as a timestamp and the format is transformable, the
 		// operand is kept as is.
-		if (ReadsTimestampValue(node, ctx)) { return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.TimeStamp, ctx, operand); }
+		if (ReadsTimestampValue(node, ctx)) { return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Timestamp, ctx, operand); }
 
 		// A renderable picture that could not be rendered here is reported under the TO_VARCHAR
 		// issue name.
@@ -41,7 +41,7 @@ public static class CastTimeStampToTimeStamp
 				? CastSpecificationUtils.CheckIfFormatCommentIsNeeded(node, operand, ctx, issueName: IssueName.CastTemporalWithFormatToVarchar)
 				: CastSpecificationUtils.CheckIfFormatCommentIsNeeded(node, operand, ctx);
 
-		return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.TimeStamp, ctx, toTimeStampCheckedWithCorrectFormat);
+		return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Timestamp, ctx, toTimeStampCheckedWithCorrectFormat);
 	}
 
 	private static bool RendersPictureAsText(SqlCastSpecification node, TdFormatDataTypeAttribute format,
@@ -82,7 +82,7 @@ public static class CastTimeStampToTimeStamp
 	{
 		var format = CastSpecificationUtils.ObtainCastFormat(node);
 
-		return TdColumnFormatHelper.IsTransformableDatetimeFormat(SqlType.TimeStamp, format) &&
+		return TdColumnFormatHelper.IsTransformableDatetimeFormat(SqlType.Timestamp, format) &&
 		       TdFormatPictureReceiver.ReadsValueAs(ctx, CastSpecificationUtils.IsTypeTimeStamp);
 	}
 }

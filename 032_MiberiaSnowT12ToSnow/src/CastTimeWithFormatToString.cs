@@ -52,7 +52,7 @@ public static class CastTimeWithFormatToString
         // variant.
         convertedNode = CastSpecificationUtils.GetStringCastToLeftOrRpad(node, convertedNode, ctx);
         convertedNode = CastSpecificationUtils.CheckIfFormatCommentIsNeeded(node, convertedNode, ctx);
-        ctx.AddTransformedNode(convertedNode, SqlType.VarChar);
+        ctx.AddTransformedNode(convertedNode, SqlType.Varchar);
         return convertedNode;
     }
 

@@ -74,7 +74,7 @@ public static class CastTimestampWithFormatToString
         convertedNode = CastSpecificationUtils.CheckIfFormatCommentIsNeeded(node, convertedNode, ctx);
         // Registers the result as VARCHAR so that later replacers see a string rather than the
         // original timestamp type.
-        ctx.AddTransformedNode(convertedNode, SqlType.VarChar);
+        ctx.AddTransformedNode(convertedNode, SqlType.Varchar);
         return convertedNode;
     }
 

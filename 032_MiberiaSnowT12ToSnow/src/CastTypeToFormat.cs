@@ -95,7 +95,7 @@ public static class CastTypeToFormat
                                         key => ctx.SymbolResolver.GetSymbol(key),
                                         null,
                                         false
-            ) == SqlType.VarChar);
+            ) == SqlType.Varchar);
         return castTypeIsNumeric && anyArgIsVarchar;
     }
 
@@ -226,7 +226,7 @@ public static class CastTypeToFormat
         {
             string snowflakeFormat = TimeFormatConvertUtils.Instance.ConvertTeradataTimeFormatForOutput(format, true);
             converted = TdOutputFormatToChar.BuildToChar(operand, snowflakeFormat);
-            converted = CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.VarChar, ctx, converted);
+            converted = CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Varchar, ctx, converted);
             return true;
         }
 

@@ -46,13 +46,13 @@ public static class CastYearPrefixCharSlice
         if (IsUntypedNullDateSource(dateValue))
         {
             var replacement = NullDate();
-            return node.RegisterNodeWithComments(SqlType.DATE, ctx, ref replacement);
+            return node.RegisterNodeWithComments(SqlType.Date, ctx, ref replacement);
         }
 
         // The inner value is replaced first so nested constructs are translated; when
         // ContinueReplacing returns null the original value is kept.
         var transformed = Rebuild(ctx.ContinueReplacing(dateValue) ?? dateValue);
-        return node.RegisterNodeWithComments(SqlType.DATE, ctx, ref transformed);
+        return node.RegisterNodeWithComments(SqlType.Date, ctx, ref transformed);
     }
 
     private static SqlExpr MatchDateValue(SqlCastSpecification node, T12ToSnowReplacerContext ctx)
@@ -130,7 +130,7 @@ public static class CastYearPrefixCharSlice
         // A DATE type from the symbol table is accepted; without a resolver, only an ADD_MONTHS
         // call counts as a date value.
         if (ctx.SymbolResolver is not null
-            && Miberia.T12Data.SymbolTable.TdTypeSolver.Instance.GetType(expr, key => ctx.SymbolResolver.GetSymbol(key)) is { Value: SqlType.DATE })
+            && Miberia.T12Data.SymbolTable.TdTypeSolver.Instance.GetType(expr, key => ctx.SymbolResolver.GetSymbol(key)) is { Value: SqlType.Date })
         {
             return true;
         }

@@ -202,7 +202,7 @@ namespace Miberia.Snow.T12ToSnow
             var elementType = elementSymbolType?.Value;
             // The order of checks matters: DATE wins first, then an explicit TIMESTAMPTZ cast,
             // then LTZ or CURRENT_TIMESTAMP, and everything else falls to NTZ.
-            if (elementType == SqlType.DATE
+            if (elementType == SqlType.Date
                 || (!elementType.HasValue && IsDateTypedArgument(fallbackExpr)))
             {
                 return Sql.DateLiteral(Sql.Literal(MaxDateBoundValue));
@@ -210,7 +210,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // A TIMESTAMPTZ cast on the expression selects TZ even when the resolved type says
             // otherwise, because it is checked before LTZ and NTZ.
-            if (elementType == SqlType.TIMESTAMPTZ || IsTimestampTzExplicitCast(fallbackExpr))
+            if (elementType == SqlType.Timestamptz || IsTimestampTzExplicitCast(fallbackExpr))
             {
                 return BuildTimestampTzMaxBoundLiteral(elementSymbolType, useElementPrecision);
             }
@@ -243,7 +243,7 @@ namespace Miberia.Snow.T12ToSnow
 
         private static SqlExpr BuildNativeMaxBoundLiteralFromDeclaredElementType(SqlSymbolType elementType)
         {
-            if (elementType.Value == SqlType.DATE)
+            if (elementType.Value == SqlType.Date)
             {
                 return Sql.DateLiteral(Sql.Literal(MaxDateBoundValue));
             }
@@ -255,7 +255,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // A declared "WITH TIME ZONE" also selects TZ; the extra WITHOUT check keeps "WITHOUT
             // TIME ZONE" from matching the WITH prefix.
-            if (elementType.Value == SqlType.TIMESTAMPTZ
+            if (elementType.Value == SqlType.Timestamptz
                 || (elementType is SqlTimestampSymbolType ts
                     && ts.WithWithoutTimezone is { } withoutOrWithTimeZone
                     && withoutOrWithTimeZone.StartsWith("WITH", StringComparison.OrdinalIgnoreCase)
@@ -286,7 +286,7 @@ namespace Miberia.Snow.T12ToSnow
             {
                 DataType: SqlDateTimeType
                 {
-                    DateTime.Value: SqlType.TIMESTAMPTZ
+                    DateTime.Value: SqlType.Timestamptz
                 }
             };
         }

@@ -5,7 +5,7 @@ namespace Miberia.Snow.T12ToSnow
 {
     public class ScriptSqlFileLanguage : FileLanguage
     {
-        public override FileExtensions Kind => FileExtensions.ScriptSql;
+        public override FileExtensions Kind => FileExtensions.ScriptSQL;
 
         /// <summary>
         /// Only ".sql" is listed as an extension, while the search pattern finds just files ending

@@ -165,6 +165,14 @@ public class T12ToSnowReplacerContext :
     }
 
     /// <summary>
+    /// Without an exception handler (TdTransformationTask.CreateContext makes one per source this way).
+    /// </summary>
+    public T12ToSnowReplacerContext(IEwiProcessor ewiProcessor, ILocationService locationService)
+        : this(ewiProcessor, locationService, null)
+    {
+    }
+
+    /// <summary>
     /// Copy constructor: takes the property values of an existing context through PropertyCopier.
     /// </summary>
     public T12ToSnowReplacerContext(

@@ -19,16 +19,16 @@ namespace Miberia.Snow.T12ToSnow
         {
             get
             {
-                yield return SqlType.BLOB;
-                yield return SqlType.BYTEA;
+                yield return SqlType.Blob;
+                yield return SqlType.Bytea;
                 yield return SqlType.LongVarByte;
                 yield return SqlType.Image;
-                yield return SqlType.VarBinary;
+                yield return SqlType.Varbinary;
             }
         }
 
         protected override SqlType GetReturnType(IType type, ToSnowContext context)
-            => SqlType.BYTEA;
+            => SqlType.Bytea;
 
         protected override SqlDataType CreateType(IType type, SqlDataTypeSize size, ToSnowContext ctx)
         {
@@ -36,7 +36,7 @@ namespace Miberia.Snow.T12ToSnow
 
             SqlType originalType = type.Value;
             // Only IMAGE and VARBINARY receive a warning; the other listed types convert silently.
-            if (originalType == SqlType.Image || originalType == SqlType.VarBinary)
+            if (originalType == SqlType.Image || originalType == SqlType.Varbinary)
                 AddEwi(dataType, ctx, Issue.TERADATA_VARBINARYE_TYPE_NOT_SUPPORTED);
 
             return dataType;

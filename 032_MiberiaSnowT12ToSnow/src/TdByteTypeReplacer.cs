@@ -29,12 +29,12 @@ namespace Miberia.Snow.T12ToSnow
             {
                 yield return SqlType.Byte
                     ;
-                yield return SqlType.VarByte;
+                yield return SqlType.Varbyte;
             }
         }
 
         protected override SqlType GetReturnType(IType type, ToSnowContext context)
-            => SqlType.BYTEA;
+            => SqlType.Bytea;
 
         protected override SqlDataType CreateType(IType type, SqlDataTypeSize size, ToSnowContext ctx)
         {

@@ -23,7 +23,7 @@ namespace Miberia.Snow.T12ToSnow
         }
 
         protected override SqlType GetReturnType(IType type, ToSnowContext context)
-            => SqlType.VARCHAR;
+            => SqlType.Varchar;
 
         protected override SqlDataType CreateType(IType type, SqlDataTypeSize size, ToSnowContext ctx)
         {

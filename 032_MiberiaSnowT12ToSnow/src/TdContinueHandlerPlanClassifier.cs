@@ -93,10 +93,10 @@ public static class TdContinueHandlerPlanClassifier
             // Sections that match neither pairing are tolerated here but leave one flag unset, so
             // the result is false.
             if (actionName.Equals("CONTINUE", StringComparison.OrdinalIgnoreCase)
-                && handlerValue.ConditionValue.Kind == SqlKeywordKind.SQLWARNING)
+                && handlerValue.ConditionValue.Kind == Keyword.SqlWarning)
                 hasWarningContinue = true;
             else if (actionName.Equals("EXIT", StringComparison.OrdinalIgnoreCase)
-                && handlerValue.ConditionValue.Kind == SqlKeywordKind.SQLEXCEPTION)
+                && handlerValue.ConditionValue.Kind == Keyword.SqlException)
                 hasSqlExceptionExit = true;
         }
 

@@ -36,7 +36,7 @@ namespace Miberia.Snow.T12ToSnow
             var symbolType = ctx.TypeSolver.GetType(operand, key => ctx.SymbolResolver.GetSymbol(key));
 
             // An unresolved type counts as not a date.
-            return symbolType != null && symbolType.Value == SqlType.DateType;
+            return symbolType != null && symbolType.Value == SqlType.Date;
         }
     }
 }

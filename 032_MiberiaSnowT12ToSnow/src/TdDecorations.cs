@@ -2822,7 +2822,7 @@ namespace Miberia.Snow.T12ToSnow
 
         // Adds flagName to the flag names recorded in the key on node, keeping the
         // existing flags, unless a name of the same spelling is already recorded.
-        private static void AddFlag(ISqlStatement node, IDecorable instance,
+        private static void AddFlag(ICompound node, IDecorable instance,
             long key, string flagName)
         {
             // The current list is read only so that it can be copied. It is never changed in
@@ -2846,7 +2846,7 @@ namespace Miberia.Snow.T12ToSnow
         }
 
         // Whether a name of the same spelling is recorded in the key on node.
-        private static bool HasFlag(ISqlStatement node, IDecorable instance,
+        private static bool HasFlag(ICompound node, IDecorable instance,
             long key, string flagName)
         {
             // Null means no names were recorded under the key, which gives false.

@@ -20,13 +20,13 @@ public static class TdErrorTableViewPayload
 
     private static readonly HashSet<SqlType> IntegerTypes = new()
     {
-        SqlType.BigInt,
-        SqlType.ByteInt,
+        SqlType.Bigint,
+        SqlType.Byteint,
         SqlType.Int,
         SqlType.Integer,
         SqlType.Int64,
-        SqlType.SmallInt,
-        SqlType.TinyInt
+        SqlType.Smallint,
+        SqlType.Tinyint
     };
 
     private static readonly HashSet<SqlType> DecimalTypes = new()
@@ -59,7 +59,7 @@ public static class TdErrorTableViewPayload
         SqlType.Graphic,
         SqlType.Long,
         SqlType.NChar,
-        SqlType.NVarChar,
+        SqlType.NVarchar,
         SqlType.VarcharVarying
     };
 

@@ -27,12 +27,12 @@ TdSingleReplaceAstDelegate<SqlArgumentList, SqlArgumentList, T12ToSnowReplacerCo
     // Default formats of the Teradata Datatypes
     private readonly Dictionary<SqlType, string> defaultTeradataFormats = new()
 {
-    {SqlType.ByteInt, "MI999"},
-    {SqlType.SmallInt, "MI99999"},
+    {SqlType.Byteint, "MI999"},
+    {SqlType.Smallint, "MI99999"},
     {SqlType.Integer, "MI9999999999"},
     {SqlType.Float, "MI0.00000000000000EEEEE"},
     {SqlType.Date, "YY/MM/DD"},
-    {SqlType.BigInt, "MI9999999999999999999"},
+    {SqlType.Bigint, "MI9999999999999999999"},
     {SqlType.Decimal, "TM"}
 };
 
@@ -344,12 +344,12 @@ TdSingleReplaceAstDelegate<SqlArgumentList, SqlArgumentList, T12ToSnowReplacerCo
             // For example, 100 is ByteInt, 300 is SmallInt and 40000 is Integer.
             if (intValue >= sbyte.MinValue && intValue <= sbyte.MaxValue)
             {
-                return SqlType.ByteInt;
+                return SqlType.Byteint;
             }
 
             if (intValue >= short.MinValue && intValue <= short.MaxValue)
             {
-                return SqlType.SmallInt;
+                return SqlType.Smallint;
             }
             return SqlType.Integer;
         }

@@ -47,11 +47,11 @@ public class TdIntegerToDateUdfReplacer
 
         // Each side is typed again here because NewNode gets the already-rewritten node, and its
         // operands may differ from the ones IsApplicable checked.
-        var leftNew = TdTypeSolver.Instance.GetType(node.Left, key => ctx.SymbolResolver.GetSymbol(key), null, false) == SqlType.DATE
+        var leftNew = TdTypeSolver.Instance.GetType(node.Left, key => ctx.SymbolResolver.GetSymbol(key), null, false) == SqlType.Date
             ? IntroduceUdfExpr(node.Left, oldWrapper.Left, ctx)
             : null;
 
-        var rightNew = TdTypeSolver.Instance.GetType(node.Right, key => ctx.SymbolResolver.GetSymbol(key), null, false) == SqlType.DATE
+        var rightNew = TdTypeSolver.Instance.GetType(node.Right, key => ctx.SymbolResolver.GetSymbol(key), null, false) == SqlType.Date
             ? IntroduceUdfExpr(node.Right, oldWrapper.Right, ctx)
             : null;
 
@@ -73,8 +73,8 @@ public class TdIntegerToDateUdfReplacer
         var leftType = TdTypeSolver.Instance.GetType(left, key => context.SymbolResolver.GetSymbol(key), null, false);
         var rightType = TdTypeSolver.Instance.GetType(right, key => context.SymbolResolver.GetSymbol(key), null, false);
 
-        return (leftType == SqlType.INTEGER && rightType == SqlType.DATE)
-               || (leftType == SqlType.DATE && rightType == SqlType.INTEGER);
+        return (leftType == SqlType.Integer && rightType == SqlType.Date)
+               || (leftType == SqlType.Date && rightType == SqlType.Integer);
     }
 
     private SqlExpr IntroduceUdfExpr(SqlExpr node, SqlExpr originalOperand, T12ToSnowReplacerContext ctx)

@@ -12,7 +12,7 @@ namespace Miberia.Snow.T12ToSnow
         public override IEnumerable<SqlType> TypesToReplace
         {
             // JSON maps to VARIANT.
-            get { yield return SqlType.JSON; }
+            get { yield return SqlType.Json; }
         }
 
         protected override SqlType GetReturnType(IType type, ToSnowContext context)

@@ -28,7 +28,7 @@ namespace Miberia.Snow.T12ToSnow
             // A bare number becomes DECIMAL only when no alternate column converter is active;
             // with one it stays NUMBER with a size.
             if (TdDecfloatLiteral.IsBareNumber(type) && !UsesAlternateColumnType(context))
-                return SqlType.DECIMAL;
+                return SqlType.Decimal;
 
             return SqlType.Number;
         }

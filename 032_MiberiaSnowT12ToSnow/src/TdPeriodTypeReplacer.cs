@@ -28,7 +28,7 @@ namespace Miberia.Snow.T12ToSnow
                 && !t12ToSnowContext.UsePeriodDatatype
                 && !t12ToSnowContext.PeriodDataTypeShouldBeSplitted
                 && (t12ToSnowContext.Parent is not TdTemporalColumn) && (t12ToSnowContext.Parent is not TdCastTargetType))
-                return SqlType.VARCHAR;
+                return SqlType.Varchar;
 
             return SqlType.Period;
         }
@@ -37,7 +37,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // A size is produced only when GetReturnType picks VARCHAR, so this must stay in step
             // with CreateType.
-            if ((SqlType.VARCHAR == GetReturnType(type, context)))
+            if ((SqlType.Varchar == GetReturnType(type, context)))
             {
                 var vLen = TdToSnowTransformationUtilities.CalculateVarcharSize(
                     type as TdPeriodType,
@@ -53,7 +53,7 @@ namespace Miberia.Snow.T12ToSnow
         protected override SqlDataType CreateType(IType type, SqlDataTypeSize size, ToSnowContext ctx)
         {
             // A retained PERIOD type is passed through unchanged.
-            if (GetReturnType(type, ctx) != SqlType.VARCHAR)
+            if (GetReturnType(type, ctx) != SqlType.Varchar)
                 return (SqlDataType) type;
                 
 

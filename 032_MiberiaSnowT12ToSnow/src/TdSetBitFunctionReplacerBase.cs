@@ -152,10 +152,10 @@ public abstract class TdSetBitFunctionReplacerBase : TdSingleReplaceAstDelegate<
               HasDeclaredType(name, context) &&
               (width = GetOriginalType(target, context) switch
               {
-                  SqlType.ByteInt => ByteIntWidth,
-                  SqlType.SmallInt => SmallIntWidth,
+                  SqlType.Byteint => ByteIntWidth,
+                  SqlType.Smallint => SmallIntWidth,
                   SqlType.Integer or SqlType.Int => IntegerWidth,
-                  SqlType.BigInt => BigIntWidth,
+                  SqlType.Bigint => BigIntWidth,
                   _ => default
               }) != default;
     }
@@ -252,8 +252,8 @@ public abstract class TdSetBitFunctionReplacerBase : TdSingleReplaceAstDelegate<
     {
         return expr is not null &&
                GetOriginalType(expr, context)
-                   is SqlType.ByteInt
-                   or SqlType.SmallInt
+                   is SqlType.Byteint
+                   or SqlType.Smallint
                    or SqlType.Integer
                    or SqlType.Int;
     }

@@ -69,7 +69,7 @@ public class TdStrtokSplitToTableInformationModel
 
     public SqlExpr TransformSingleName(SqlSingleNameExpr column, ColumnTransformations transformationType)
     {
-        var comments = CommentUtils.CopyNodeComments(column);
+        var comments = CommentUtils.CopyNodeComments(column, EmbeddedCommentsBehavior.All);
 
         var name = column.GetName(NameFormat.NoAlias);
         var dataType = ReturnColumns.GetDataTypeForColumn(name);
@@ -93,7 +93,7 @@ public class TdStrtokSplitToTableInformationModel
 
     public SqlExpr TransformQualifiedName(SqlQualifiedNameExpr column, ColumnTransformations transformationType)
     {
-        var comments = CommentUtils.CopyNodeComments(column);
+        var comments = CommentUtils.CopyNodeComments(column, EmbeddedCommentsBehavior.All);
 
         // Only the right part is mapped; the left qualifier is kept so the cast still reads from
         // the same alias.
@@ -269,7 +269,7 @@ public class TdStrtokSplitToTableInformationModel
 
         string index = AsClauseName + indexSuffix;
         string value = AsClauseName + valueSuffix;
-        var comments = CommentUtils.CopyNodeComments(column);
+        var comments = CommentUtils.CopyNodeComments(column, EmbeddedCommentsBehavior.All);
 
         switch (column)
         {
@@ -310,7 +310,7 @@ public class TdStrtokSplitToTableInformationModel
 
     private SqlExpr InsertTransformedFirstColumn(SqlExpr column, string name)
     {
-        var comments = CommentUtils.CopyNodeComments(column);
+        var comments = CommentUtils.CopyNodeComments(column, EmbeddedCommentsBehavior.All);
         var castSpecification = sql.CastSpecification(sql.CastOperand(FirstParameterExpression),
             sql.CastTargetType(ReturnColumns.GetDataTypeForColumn(name)));
         var transformed = sql.ExprAlias(castSpecification,

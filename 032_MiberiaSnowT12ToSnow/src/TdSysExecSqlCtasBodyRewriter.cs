@@ -205,7 +205,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             if (node is null) return false;
             var text = CommonUtils.PrettyPrint(node,
-                ctx.CurrentFileLocator, skipComments: true);
+                ctx.CurrentFileLocator);
             return text.TrimEnd().EndsWith(BackupSuffix, StringComparison.OrdinalIgnoreCase);
         }
 

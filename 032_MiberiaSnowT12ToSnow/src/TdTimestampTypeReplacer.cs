@@ -22,7 +22,7 @@ namespace Miberia.Snow.T12ToSnow
             get
             {
                 yield return SqlType.Timestamp;
-                yield return SqlType.TimestampTz;
+                yield return SqlType.Timestamptz;
                 yield return SqlType.TimestampWithLocalTimeZone;
                 yield return SqlType.TimestampNs;
             }
@@ -45,7 +45,7 @@ namespace Miberia.Snow.T12ToSnow
                 // Only the zoned and nanosecond variants get a decoration on the timestamp; a
                 // plain TIMESTAMP is emitted without one.
                 case SqlType.TimestampWithLocalTimeZone:
-                case SqlType.TimestampTz:
+                case SqlType.Timestamptz:
                 case SqlType.TimestampNs:
                     timestamp.SetDecorationTimestamp(ctx.ItemInstance);
                     break;

@@ -24,15 +24,15 @@ public class TdToCharFunctionReplacer : TdSingleReplaceAstDelegate<SqlFunctionEx
         SqlType.Tstz
     ];
     private static readonly HashSet<SqlType> numericTypes = [
-        SqlType.NUMBER,
+        SqlType.Number,
         SqlType.Integer,
         SqlType.Int4,
-        SqlType.INT,
+        SqlType.Int,
         SqlType.Int,
         SqlType.Int8,
         SqlType.Int16,
-        SqlType.SmallInt,
-        SqlType.TinyInt,
+        SqlType.Smallint,
+        SqlType.Tinyint,
     ];
     private static readonly SqlEmit sql = SqlEmit.Instance;
     /// <summary>

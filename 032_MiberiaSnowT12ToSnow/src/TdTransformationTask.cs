@@ -171,7 +171,7 @@ namespace Miberia.Snow.T12ToSnow
             var seqTarget = new SequenceBuilder<IScriptStat>();
             // The sequence builder must be attached before the traversal runs, because the
             // transformer writes statements into it.
-            scriptsTransformerContext.Init(seqTarget, null);
+            scriptsTransformerContext.Init(seqTarget);
             scriptTransformer.Execute(builder, scriptsTransformerContext);
 
             var scriptStatSequence = seqTarget.Build();
@@ -201,7 +201,7 @@ namespace Miberia.Snow.T12ToSnow
             // Script to Python conversion writes a single PyProgram through the target builder.
             var scriptTransformer = TransformationVisitors.GetTopDownTransformer<T12ToPythonContext>("Script->Python", Traversal.PreOrder);
             var target = new Target<Miberia.Python.AST.PyProgram>();
-            pyCtx.Init(target, null, null);
+            pyCtx.Init(target);
             scriptTransformer.Execute(builder, pyCtx);
             IAst python = target.Builder.Build();
             
@@ -223,7 +223,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // No symbol resolver is given; the script context is linked to the SQL replacer
             // context passed in.
-            return new T12ScriptsToSnowTransformerContext(EwiCalculator, symbolResolver: null, ctx)
+            return new T12ScriptsToSnowTransformerContext(EwiCalculator, null, ctx)
             {
                 ItemInstance = builder,
                 ParentFileName = source.GetItemName(),
@@ -238,7 +238,7 @@ namespace Miberia.Snow.T12ToSnow
         private T12ToPythonContext CreateScriptToPythonTransformerContext(IAstSource source, AstSourceBuilder builder, FileExtensions language, T12ToSnowReplacerContext ctx)
         {
             return new T12ToPythonContext(
-                EwiCalculator, ParsingErrorMessageCustomizer, LocationService, symbolResolver: null)
+                EwiCalculator, ParsingErrorMessageCustomizer, LocationService, null)
             {
                 T12ToSnowReplacerContext = ctx,
                 CurrentFileLocator = source.GetLocatorToken(),

@@ -102,9 +102,9 @@ public class TdUnpivotTableReferenceReplacer : TdSingleReplaceAstDelegate<SqlPiv
         SqlType.CharVarying,
         SqlType.CharacterVarying,
         SqlType.Varchar,
-        SqlType.Nchar,
-        SqlType.Nvarchar,
-        SqlType.NcharVarying,
+        SqlType.NChar,
+        SqlType.NVarchar,
+        SqlType.NCharVarying,
         SqlType.NationalChar,
         SqlType.NationalCharacter,
         SqlType.String,
@@ -114,13 +114,13 @@ public class TdUnpivotTableReferenceReplacer : TdSingleReplaceAstDelegate<SqlPiv
     private static readonly HashSet<SqlType> TimestampNtzTypes = new HashSet<SqlType>
     {
         SqlType.Timestamp,
-        SqlType.TimestampNtz,
+        SqlType.Timestampntz,
         SqlType.TimestampWithoutTimeZone,
     };
 
     private static readonly HashSet<SqlType> TimestampTzTypes = new HashSet<SqlType>
     {
-        SqlType.TimestampTz,
+        SqlType.Timestamptz,
         SqlType.TimestampWithTimeZone,
     };
 
@@ -884,7 +884,7 @@ public class TdUnpivotTableReferenceReplacer : TdSingleReplaceAstDelegate<SqlPiv
             return UnpivotTypeFamily.ExactNumeric;
         }
 
-        if (BinaryApproximateTypes.Contains(type) || type == SqlType.Decfloat)
+        if (BinaryApproximateTypes.Contains(type) || type == SqlType.DecFloat)
         {
             return UnpivotTypeFamily.ApproximateNumeric;
         }

@@ -20,7 +20,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             get
             {
-                yield return SqlType.VarByte;
+                yield return SqlType.Varbyte;
             }
         }
 

@@ -19,7 +19,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             get
             {
-                yield return SqlType.VarChar;
+                yield return SqlType.Varchar;
             }
         }
 
@@ -33,7 +33,7 @@ namespace Miberia.Snow.T12ToSnow
             {
                 return SqlType.Text;
             }
-            return SqlType.VarChar;
+            return SqlType.Varchar;
         }
 
         /// <summary>

@@ -108,16 +108,16 @@ public class TdWithDefaultAttributeReplacer : TdSingleReplaceAstDelegate<TdWithD
             case SqlType.Float:
             case SqlType.Double:
             case SqlType.Integer:
-            case SqlType.BigInt:
-            case SqlType.TinyInt:
-            case SqlType.SmallInt:
-            case SqlType.ByteInt:
+            case SqlType.Bigint:
+            case SqlType.Tinyint:
+            case SqlType.Smallint:
+            case SqlType.Byteint:
             case SqlType.Boolean:
             case SqlType.Real:
             case SqlType.Decimal:
             case SqlType.Number:
                 return Sql.LiteralExpr(0);
-            case SqlType.VarChar:
+            case SqlType.Varchar:
             case SqlType.Char:
             case SqlType.Vector:
                 // Character and vector columns default to an empty string literal.

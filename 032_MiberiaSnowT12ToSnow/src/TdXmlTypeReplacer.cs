@@ -25,7 +25,7 @@ namespace Miberia.Snow.T12ToSnow
 
         protected override SqlType GetReturnType(IType type, ToSnowContext context)
         {
-            return SqlType.Variant;
+            return SqlType.VARIANT;
         }
 
         /// <summary>

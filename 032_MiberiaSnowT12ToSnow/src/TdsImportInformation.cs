@@ -92,7 +92,7 @@ namespace Miberia.Snow.T12ToSnow
         /// <summary>
         /// Indicates if the import has an InFileDelimiter.
         /// </summary>
-        public bool HasDelimiter => Import.ImportFormat?.FormatSpecification.FormatSpecKeyword == Keyword.DELIMITER;
+        public bool HasDelimiter => Import.ImportFormat?.FormatSpecification.FormatSpecKeyword == Miberia.T12Data.Script.Ast.Keyword.Delimiter;
 
         /// <summary>
         /// The translated path of the INFILE source file.
@@ -149,14 +149,14 @@ namespace Miberia.Snow.T12ToSnow
             {
                 ret.Add(InmodReason);
             }
-            if (Import.InFileNode.HasValue && Import.InFileNode.Value.Axsmod)
+            if (Import.InFileNode.HasValue && Import.InFileNode.Value.Axsmod.HasValue)
             {
                 ret.Add(AxsmodReason);
             }
 
             // Format-specific reasons
             var formatKeyword = Import.ImportFormat?.FormatSpecification.FormatSpecKeyword;
-            if (formatKeyword is Keyword.FLM5250 or Keyword.BINARYFILE)
+            if (formatKeyword is Miberia.T12Data.Script.Ast.Keyword.Binary)
             {
                 // The reason text uses the enum member's name in upper case, such as "BINARYFILE
                 // FORMAT IS PENDING TRANSLATION".

@@ -50,7 +50,7 @@ public class TdsToSSCallOutArgumentReplacer(
     /// <summary>Parameter types for which a local declaration can be derived from the routine definition.</summary>
     private static readonly System.Collections.Generic.HashSet<Miberia.AnsiSql.AST.SqlType> TypesDescribedBySymbol = new()
     {
-        Miberia.AnsiSql.AST.SqlType.BigInt,
+        Miberia.AnsiSql.AST.SqlType.Bigint,
         Miberia.AnsiSql.AST.SqlType.BigIntIdentity,
         Miberia.AnsiSql.AST.SqlType.Binary,
         Miberia.AnsiSql.AST.SqlType.Bit,
@@ -61,7 +61,7 @@ public class TdsToSSCallOutArgumentReplacer(
         Miberia.AnsiSql.AST.SqlType.Clob,
         Miberia.AnsiSql.AST.SqlType.ClobNs,
         Miberia.AnsiSql.AST.SqlType.ClobNsAnsi,
-        Miberia.AnsiSql.AST.SqlType.VarChar,
+        Miberia.AnsiSql.AST.SqlType.Varchar,
         Miberia.AnsiSql.AST.SqlType.VarCharAnsi,
         Miberia.AnsiSql.AST.SqlType.VarCharBits,
         Miberia.AnsiSql.AST.SqlType.VarCharNs,
@@ -75,14 +75,14 @@ public class TdsToSSCallOutArgumentReplacer(
         Miberia.AnsiSql.AST.SqlType.Number,
         Miberia.AnsiSql.AST.SqlType.Numeric,
         Miberia.AnsiSql.AST.SqlType.Real,
-        Miberia.AnsiSql.AST.SqlType.SmallInt,
+        Miberia.AnsiSql.AST.SqlType.Smallint,
         Miberia.AnsiSql.AST.SqlType.SmallIntIdentity,
-        Miberia.AnsiSql.AST.SqlType.TinyInt,
+        Miberia.AnsiSql.AST.SqlType.Tinyint,
         Miberia.AnsiSql.AST.SqlType.SmallDateTime,
         Miberia.AnsiSql.AST.SqlType.Blob,
         Miberia.AnsiSql.AST.SqlType.Byte,
-        Miberia.AnsiSql.AST.SqlType.VarByte,
-        Miberia.AnsiSql.AST.SqlType.ByteInt,
+        Miberia.AnsiSql.AST.SqlType.Varbyte,
+        Miberia.AnsiSql.AST.SqlType.Byteint,
         Miberia.AnsiSql.AST.SqlType.DoublePrecision
     };
 

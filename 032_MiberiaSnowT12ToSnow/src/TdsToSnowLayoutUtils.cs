@@ -85,8 +85,8 @@ namespace Miberia.Snow.T12ToSnow
                 // column, so later starts skip over them.
                 fieldByteWidth = GetFieldByteWidth(fieldType);
 
-                // For now we just allow SqlType.CHARACTER or SqlType.VARCHAR to be transformed
-                if (fieldType.Value == SqlType.CHARACTER || fieldType.Value == SqlType.VARCHAR)
+                // For now we just allow SqlType.Character or SqlType.Varchar to be transformed
+                if (fieldType.Value == SqlType.Character || fieldType.Value == SqlType.Varchar)
                 {
                     if (fieldType is SqlSimpleDataType)
                     {
@@ -122,7 +122,7 @@ namespace Miberia.Snow.T12ToSnow
         private static string GetFieldByteWidth(SqlDataType dataType)
         {
             if (dataType is SqlSimpleDataType simpleDataType 
-                && (dataType.Value == SqlType.CHARACTER || dataType.Value == SqlType.VARCHAR))
+                && (dataType.Value == SqlType.Character || dataType.Value == SqlType.Varchar))
             {
                 return GetFieldPrecision(simpleDataType);
             }
@@ -131,10 +131,10 @@ namespace Miberia.Snow.T12ToSnow
             // next start.
             int byteWidth = dataType.Value switch
             {
-                SqlType.BYTEINT => 1,
-                SqlType.SMALLINT => 2,
-                SqlType.DATE or SqlType.INT or SqlType.INTEGER => 4,
-                SqlType.BIGINT or SqlType.DOUBLE or SqlType.DOUBLE_PRECISION or SqlType.FLOAT or SqlType.FLOAT8 or SqlType.INT8 or SqlType.REAL => 8,
+                SqlType.Byteint => 1,
+                SqlType.Smallint => 2,
+                SqlType.Date or SqlType.Int or SqlType.Integer => 4,
+                SqlType.Bigint or SqlType.Double or SqlType.DOUBLE_PRECISION or SqlType.Float or SqlType.FLOAT8 or SqlType.INT8 or SqlType.Real => 8,
                 _ => 0
             };
 

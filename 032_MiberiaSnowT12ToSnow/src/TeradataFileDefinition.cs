@@ -48,10 +48,10 @@ namespace Miberia.Snow.T12ToSnow
 			get
 
 			{
-				yield return FileKind.SQL;
+				yield return FileKind.Sql;
 				// Script files carry both flags in one value rather than being yielded as two
 				// kinds.
-				yield return FileKind.Script | FileKind.T12Scripts;
+				yield return FileKind.Script;
 			}
 		}
 

@@ -19,7 +19,7 @@ public class TptFileLanguage : FileLanguage
 
 public class TPumpFileLanguage : FileLanguage
 {
-   public override FileExtensions Kind => FileExtensions.TPUMP;
+   public override FileExtensions Kind => FileExtensions.TPump;
 
    /// <summary>
    /// Both ".tp" and ".tpump" match regardless of case. A new set is built on every read of this

@@ -12,6 +12,18 @@ public enum LiteralKind {
 	Any, Blob, Clob, Int, Bool, Boolean, LongLong, Byte, Long, Char, character, 
 	Date, DateTime, Decimal, Dec, Double, Time, UnsignedInteger, UnsignedInt, 
 	UInt, UnsignedLong, ULong, String, NLiteral, NlString, Integer, Real, Null, 
-	Number, TimeStamp, Backtick, last
+	Number, TimeStamp, Backtick, last,
+	// The Oracle converter (186) spells these members in other cases or under near names (string,
+	// number, null and national-string literals): aliases of the same values.
+	AnsiStr = String, AnsiStringLit = String, ApproximateNumeric = Real, ApproximateNumericLiteral = Real,
+	CharString = String, Character = character, CharacterString = String, DECIMAL = Decimal, DecimalLit =
+	Decimal, DecimalLiteral = Decimal, FLOAT = Real, Float = Real, INT = Int, INTEGER = Integer, IntegerLit =
+	Integer, IntegerLiteral = Integer, NATIONAL_STRING = NLiteral, NString = NLiteral, NULL = Null, NUMBER =
+	Number, NUMERIC = Number, NUMERIC_LITERAL = Number, NationalCharString = NLiteral, NationalStr = NLiteral,
+	NationalString = NLiteral, NationalStringLiteral = NLiteral, NullLiteral = Null, NumberLiteral = Number,
+	Numeric = Number, NumericAnsi = Number, NumericDecimal = Decimal, NumericLiteral = Number, NumericWithDecimal
+	= Decimal, PLSQLIntegerLiteral = Integer, PLSQLRealLiteral = Real, QUOTED_STRING = String, QuotedString =
+	String, REAL = Real, STRING = String, Str = String, StringLit = String, StringLiteral = String, Timestamp =
+	TimeStamp, UNICODE_STRING = NLiteral, UnicodeString = NLiteral
 }
 } // namespace Miberia.AnsiSql.AST

@@ -24,5 +24,96 @@ public enum NameFormat {
 	// segment under Plain/Unqualified/Id: aliases of SimpleQualified and Simple.
 	Original = SimpleQualified, Default = SimpleQualified, Source = SimpleQualified, Normal = SimpleQualified,
 	Full = SimpleQualified, Standard = SimpleQualified, Plain = Simple, Unqualified = Simple, Id = Simple,
+	// The Oracle converter (186) asks for the whole name as written under these names (quoting and case
+	// are settled by its identifier converter and the key factories), and for the last segment under the
+	// second list: aliases of SimpleQualified and Simple.
+	ABCasing = SimpleQualified, AST = SimpleQualified, AbsoluteBracketsOtherwiseIncludedDecorators =
+	SimpleQualified, Actual = SimpleQualified, Alias = SimpleQualified, All = SimpleQualified, AllNames =
+	SimpleQualified, Ansi = SimpleQualified, AnsiSql = SimpleQualified, AsIdentInputValue = SimpleQualified, AsIs
+	= SimpleQualified, AsRoutine = SimpleQualified, Assessment = SimpleQualified, CLASS = SimpleQualified,
+	Canonical = SimpleQualified, CanonicalName = SimpleQualified, Casanova = SimpleQualified, Case =
+	SimpleQualified, CaseInsensitiveLowerCaseShortForm = SimpleQualified, CaseInsensitiveOnly = SimpleQualified,
+	CaseSensitive = SimpleQualified, Comment = SimpleQualified, Concat = SimpleQualified, DEFAULT =
+	SimpleQualified, DbDescription = SimpleQualified, DefaultFormat = SimpleQualified, DefaultHumanReadable =
+	SimpleQualified, Display = SimpleQualified, DisplayPlain = SimpleQualified, Dot = SimpleQualified, Emit =
+	SimpleQualified, EscapeQuotes = SimpleQualified, Exact = SimpleQualified, ExcludeDecorations =
+	SimpleQualified, ExplicitDecorations = SimpleQualified, External = SimpleQualified, FULL_ORIGINAL =
+	SimpleQualified, FULL_QUALIFIED = SimpleQualified, Flat = SimpleQualified, ForSnowflakeConverter =
+	SimpleQualified, FormatOnly = SimpleQualified, FormatWithArity = SimpleQualified, Formated = SimpleQualified,
+	FormattedName = SimpleQualified, FormattedSensitive = SimpleQualified, FormattedSpecific = SimpleQualified,
+	FormattedWithDot = SimpleQualified, Friendly = SimpleQualified, FriendlyName = SimpleQualified,
+	FullDbNoInstance = SimpleQualified, FullIfSchema = SimpleQualified, FullName = SimpleQualified,
+	FullNameDelimited = SimpleQualified, FullNameWithBracketsOnDemandFixed = SimpleQualified,
+	FullNameWithoutQuotes = SimpleQualified, FullQualifiedName = SimpleQualified, FullyQualifiedName =
+	SimpleQualified, GENERAL = SimpleQualified, INVARIANT = SimpleQualified, IdentifierDelimiters =
+	SimpleQualified, IgnoreCase = SimpleQualified, IgnoreQuotes = SimpleQualified, ImplicitPart =
+	SimpleQualified, InUse = SimpleQualified, Internal = SimpleQualified, InternalQuotedOptions =
+	SimpleQualified, LogicalName = SimpleQualified, LongFormUpper = SimpleQualified, LowerCased =
+	SimpleQualified, ModuleName = SimpleQualified, NULL_QUALIFIER = SimpleQualified, NameWithSchemaQualifier =
+	SimpleQualified, NameWithTypeQualifier = SimpleQualified, NamespacesAndIdentifierForSearch = SimpleQualified,
+	Native = SimpleQualified, Natural = SimpleQualified, Never = SimpleQualified, NoEscape = SimpleQualified,
+	NoQuotes = SimpleQualified, NonQuoted = SimpleQualified, None = SimpleQualified, NormalizedWithoutQuotes =
+	SimpleQualified, NotFormated = SimpleQualified, Npgsql = SimpleQualified, ORIGINAL = SimpleQualified,
+	OriginalCase = SimpleQualified, OriginalCaseSensitive = SimpleQualified, OriginalInstanceCaseSensitive =
+	SimpleQualified, OriginalName = SimpleQualified, OriginalNameAllCaps = SimpleQualified, OriginalText =
+	SimpleQualified, OutputName = SimpleQualified, Pascal = SimpleQualified, PlainText = SimpleQualified,
+	Postgres = SimpleQualified, Preserve = SimpleQualified, Print = SimpleQualified, QualifiedSql =
+	SimpleQualified, QualifyAndKeepCasing = SimpleQualified, QuotedNameIfNeeded = SimpleQualified,
+	QuotedOrUpperCase = SimpleQualified, QuotesRemoved = SimpleQualified, Raw = SimpleQualified, Reference =
+	SimpleQualified, Regular = SimpleQualified, RemoveIdentifierQuotes = SimpleQualified, RemoveQuotes =
+	SimpleQualified, ReplaceDoubleQuotesFromName = SimpleQualified, RequiresQuotes = SimpleQualified, Serialized
+	= SimpleQualified, SingleLine = SimpleQualified, Snow = SimpleQualified, SnowFlake = SimpleQualified,
+	SourceCode = SimpleQualified, SourceName = SimpleQualified, SourceSpecific = SimpleQualified, Sql =
+	SimpleQualified, Syntax = SimpleQualified, Target = SimpleQualified, ToText = SimpleQualified, UPPER =
+	SimpleQualified, UidFormat = SimpleQualified, Unformatted = SimpleQualified, Unique = SimpleQualified,
+	Unquoted = SimpleQualified, Upper = SimpleQualified, UpperCase = SimpleQualified, UpperCaseFull =
+	SimpleQualified, UpperInvariant = SimpleQualified, Uppercase = SimpleQualified, UppercaseNoDelimiter =
+	SimpleQualified, Verbatim = SimpleQualified, VisualProlog = SimpleQualified, WITHOUT_QUOTING =
+	SimpleQualified, WithQuotes = SimpleQualified, WithSchema = SimpleQualified, WithSchemaAndNoQuotes =
+	SimpleQualified, WithServer = SimpleQualified, WithoutDelimiters = SimpleQualified, WithoutQuoteChar =
+	SimpleQualified,
+	AsSimpleId = Simple, BaseName = Simple, FinalNamePart = Simple, FirstNamePartAsIdentifierWithoutBrakets =
+	Simple, IDENTIFIER = Simple, Identifier = Simple, IdentifierName = Simple, IdentifierOnly = Simple,
+	Identifiers = Simple, Key = Simple, NameOnly = Simple, NameWithNoSchema = Simple,
+	NoSchemaNoInstanceNoServerNoDb = Simple, OnlyValue = Simple, PlainIdentifier = Simple, SIMPLE_NAME = Simple,
+	SIMPLE_OBJECT = Simple, Short = Simple, ShortWithoutQuotes = Simple, SimpleName = Simple,
+	SimpleNameCaseInSensitive = Simple, SimpleNoQuotes = Simple, UnqualifiedNonQuoted = Simple,
+	UnquotedSimpleName = Simple, UpperCaseLast = Simple, UpperIdentifierName = Simple, UpperName = Simple, Value
+	= Simple, ValueName = Simple, WithoutPackage = Simple, WithoutSchema = Simple,
+	WithoutSchemaAndWithoutBrackets = Simple,
+	// The Teradata converter (032) asks for the whole name as written under these names, and for the last
+	// segment (a data type's name without its parameters) under the second list.
+	AllParts = SimpleQualified, AnyName = SimpleQualified, AsProvided = SimpleQualified, AsTSqlSource =
+	SimpleQualified, BracketsIfNeed = SimpleQualified, DelimitedName = SimpleQualified, Denormalized =
+	SimpleQualified, Detokenized = SimpleQualified, DisplayName = SimpleQualified, DotIdentifier =
+	SimpleQualified, DotSeparate = SimpleQualified, DotSeparatedIdentifiers = SimpleQualified, Dots =
+	SimpleQualified, DoubleQuoted = SimpleQualified, EscapedFullName = SimpleQualified, ExactNames =
+	SimpleQualified, ExpandedIdentifiers = SimpleQualified, ExpandedNonEscaped = SimpleQualified, FULL =
+	SimpleQualified, FULL_UPPER = SimpleQualified, FlatQualified = SimpleQualified, FlattenedNameWithLocalComment
+	= SimpleQualified, HideDatabaseNamespace = SimpleQualified, IdentifierCaseInsensitive = SimpleQualified,
+	IgnoreBrackets = SimpleQualified, IncludeAll = SimpleQualified, Input = SimpleQualified, Javascript =
+	SimpleQualified, KeepUnicode = SimpleQualified, Logical = SimpleQualified, Lower = SimpleQualified, LowerCase
+	= SimpleQualified, MinimumRepresentation = SimpleQualified, Mixed = SimpleQualified, Multipart =
+	SimpleQualified, Nice = SimpleQualified, NoAlias = SimpleQualified, NoBrackets = SimpleQualified, NoDb =
+	SimpleQualified, NoDelimiters = SimpleQualified, ObjectName = SimpleQualified, OmitSchemaAndQuotes =
+	SimpleQualified, OnlyQuoteIfContainsSeparator = SimpleQualified, OnlyUppercase = SimpleQualified,
+	OriginalCaseCanonical = SimpleQualified, OriginalNamesButWithoutDelimiters = SimpleQualified, Packed =
+	SimpleQualified, Partial = SimpleQualified, PartialQualified = SimpleQualified, PlainTextSql =
+	SimpleQualified, Printable = SimpleQualified, Printing = SimpleQualified, QualifiedName = SimpleQualified,
+	Quoted = SimpleQualified, QuotedDbcKeepingStarSchemaName = SimpleQualified, Quotes = SimpleQualified, Quotted
+	= SimpleQualified, RemoveDelimiters = SimpleQualified, RetainedOriginalName = SimpleQualified, SQL =
+	SimpleQualified, SchemaObjectNameRef = SimpleQualified, SingleLineText = SimpleQualified, SourceNoEol =
+	SimpleQualified, SourceQuotedFullPath = SimpleQualified, SqlForm = SimpleQualified, SqlText =
+	SimpleQualified, ThreePartsWithoutBrackets = SimpleQualified, ToLower = SimpleQualified, TypeNameUpper =
+	SimpleQualified, UPPERCASE = SimpleQualified, Unaliased = SimpleQualified, UnquotedUppercase =
+	SimpleQualified, UpperCasedPrefixQuoted = SimpleQualified, WithDelimiters = SimpleQualified, WithoutComments
+	= SimpleQualified, WithoutDatabaseName = SimpleQualified, WithoutQuotes = SimpleQualified, lowercase =
+	SimpleQualified,
+	RootName = Simple, SingleName = Simple, WithoutSchemaName = Simple,
+	// The DB2 converter (089) asks for the whole name under the first list and for the last segment
+	// under the second: aliases of SimpleQualified and Simple.
+	TSql = SimpleQualified, FormattedMultipart = SimpleQualified, NamePlain = SimpleQualified,
+	PartialTokenString = SimpleQualified,
+	OnlyName = Simple, NamePure = Simple, OneNamePerTerminal = Simple,
 }
 } // namespace Miberia.AnsiSql.AST

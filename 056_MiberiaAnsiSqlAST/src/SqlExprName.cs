@@ -29,6 +29,8 @@ namespace Miberia.AnsiSql.AST
         }
 
         public abstract string GetName(NameFormat format);
+        /// <summary>The whole name as written (the Oracle converter, 186, asks for it without a format).</summary>
+        public string GetName() => GetName(NameFormat.SimpleQualified);
         public string GetSimpleName()
         {
             // Shorthand for the Simple format; GetQualifiedName is the same for Fullname.

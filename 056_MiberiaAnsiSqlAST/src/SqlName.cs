@@ -16,6 +16,8 @@ namespace Miberia.AnsiSql.AST
         /// <param name="format">A ViewCommands.NameFormat value.</param>
         /// <returns></returns>
         public abstract string GetName(NameFormat format);
+        /// <summary>The whole name as written (the Oracle converter, 186, asks for it without a format).</summary>
+        public string GetName() => GetName(NameFormat.SimpleQualified);
         /// <summary>
         /// Name in parts.
         /// </summary>

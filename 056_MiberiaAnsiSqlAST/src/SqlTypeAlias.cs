@@ -24,6 +24,14 @@ public enum SqlTypeAlias {
 	// STRING at its keyword ordinal (as SqlType.String): the BigQuery converter (199 BQSimpleDataTypeReplacer) keeps STRING.
 	String = 536,
 	// UNKNOWN (Keyword.Unknown): 211 gives a function without a RETURNS clause this return type.
-	Unknown = 598
+	Unknown = 598,
+	// The Oracle converter (186) spells these members in other cases: aliases of the same values.
+	BIGINT = Bigint, BINARY = Binary, BIT = Bit, BOOL = Bool, BOOLEAN = Boolean, CHAR = Char, CHARACTER =
+	Character, DATE = Date, DEC = Dec, DECIMAL = Decimal, DecFloat = Decfloat, FLOAT = Float, FLOAT4 = Float4,
+	FLOAT8 = Float8, INT = Int, INTEGER = Integer, NCHAR = NChar, NCLOB = NClob, NUMBER = Number, NUMERIC =
+	Numeric, REAL = Real, SMALLINT = Smallint, STRING = String, TIME = Time, TIMESTAMP = Timestamp, TINYINT =
+	Tinyint, VARBINARY = Varbinary, VARCHAR = Varchar, VarChar = Varchar,
+	// The DB2 converter (089) spells DECFLOAT in capitals.
+	DECFLOAT = Decfloat
 }
 } // namespace Miberia.AnsiSql.AST

@@ -27,7 +27,7 @@ public class DB2ToCharFunctionReplacer
     /// <summary>
     /// The set is shared by all instances and only read.
     /// </summary>
-    static HashSet<SqlType> datetimeTypes = new HashSet<SqlType> { SqlType.DATE, SqlType.TIME, SqlType.TIMESTAMP, SqlType.DATETIME };
+    static HashSet<SqlType> datetimeTypes = new HashSet<SqlType> { SqlType.Date, SqlType.Time, SqlType.Timestamp, SqlType.Datetime };
     protected override bool IsApplicable(SqlFunctionExpr node, Db2ToSnowContext context)
     {
         return node.ArgumentList.Arguments.Count == ArgumentsListSize &&

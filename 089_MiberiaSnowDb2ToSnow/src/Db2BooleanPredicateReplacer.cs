@@ -2,6 +2,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.DB2.Sql.Ast;
+using Keyword = Miberia.DB2.Sql.Ast.Keyword;
 using Miberia.Snow.Common;
 using System.ComponentModel.Composition;
 

@@ -8,6 +8,7 @@ namespace Miberia.Snow.Db2ToSnow
     using Miberia.Snow.Common;
     using Miberia.Snow.Issues;
     using Miberia.SnowFlake.Sql.Ast;
+    using LanguageName = Miberia.SnowFlake.Sql.Ast.LanguageName;
     using System.ComponentModel.Composition;
     using System.Linq;
 
@@ -47,7 +48,7 @@ namespace Miberia.Snow.Db2ToSnow
             // emitted function always declares its language.
             if (node.LanguageClause == null)
             {
-                var language = Sql.LanguageClause(Sf.SpecificLanguague(Sf.LanguagueNameKeyword(LanguageName.LAnguageJava)));
+                var language = Sql.LanguageClause(Sf.SpecificLanguague(Sf.LanguagueNameKeyword(LanguageName.Java)));
                 options.Insert(0, language);
             }
 

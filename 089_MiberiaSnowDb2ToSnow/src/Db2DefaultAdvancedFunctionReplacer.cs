@@ -1,8 +1,10 @@
+using Zenletia.Common.AST;
 using System.ComponentModel.Composition;
 
 using Miberia.AnsiSql.AST;
 
 using Miberia.DB2.Sql.Ast;
+using Keyword = Miberia.DB2.Sql.Ast.Keyword;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 

@@ -19,7 +19,7 @@ public class Db2InsertStatementReplacer : Db2TopLevelQueryReplaceAstDelegate<Sql
 		if (IsReferencingView(node, ctx))
 		{
 			EwiProcessor.AddEwiDecoration(result, ctx, IssueName.UpdatableViewModifiedToTable);
-			Decorations.SetInvalidTopLevelObject(ctx.ItemInstance, result);
+			Common.Decorations.SetInvalidTopLevelObject(ctx.ItemInstance, result);
 		}
 
 		return true;

@@ -1,3 +1,4 @@
+using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.DB2.Sql.Ast;
 using Miberia.Snow.Common;

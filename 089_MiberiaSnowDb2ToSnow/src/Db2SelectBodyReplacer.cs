@@ -21,7 +21,7 @@ namespace Miberia.Snow.Db2ToSnow
             // LIMIT n is left as it is.
             if (limitClause?.OffsetWithin?.Value != null)
             {
-                Decorations.SetDecorationLimitCommaSyntax(node, ctx.ItemInstance);
+                Common.Decorations.SetDecorationLimitCommaSyntax(node, ctx.ItemInstance);
             }
             ValidateOffsetClause(node, ctx);
             base.BeforeChildren(node, ctx);
@@ -39,7 +39,7 @@ namespace Miberia.Snow.Db2ToSnow
                 {
                     if (resultOffsetClause.Keyword.HasValue)
                     {
-                        Decorations.SetDecorationSelectHasOffsetClause(node, ctx.ItemInstance);
+                        Common.Decorations.SetDecorationSelectHasOffsetClause(node, ctx.ItemInstance);
                     }
                 }
             }
@@ -50,7 +50,7 @@ namespace Miberia.Snow.Db2ToSnow
             SqlSelectBody result = node;
             // A CTAS statement decorated as having no data gets LIMIT 0, so the select returns no
             // rows.
-            if (Decorations.GetDecorationCTAWithNoData(node, ctx.ItemInstance))
+            if (Common.Decorations.GetDecorationCTAWithNoData(node, ctx.ItemInstance))
             {
                 var newBodyClauses = node.SelectBodyClauses.ToBuilder();
                 newBodyClauses.Add(Sql.LimitClause(Sql.LiteralExpr(0)));
@@ -59,12 +59,12 @@ namespace Miberia.Snow.Db2ToSnow
 
             // Each branch below rebuilds from the incoming node rather than from result. A later
             // branch that applies therefore discards what an earlier branch added.
-            if (Decorations.GetDecorationLimitCommaSyntax(node, ctx.ItemInstance))
+            if (Common.Decorations.GetDecorationLimitCommaSyntax(node, ctx.ItemInstance))
             {
                 result = TransformLimitToOffsetFetch(node, ctx);
             }
             // Snowflake spec defines OFFSET and FETCH, NULL could be used in order to get similar behavior to DB2 OFFSET command.
-            if (Decorations.GetDecorationSelectHasOffsetClause(node, ctx.ItemInstance))
+            if (Common.Decorations.GetDecorationSelectHasOffsetClause(node, ctx.ItemInstance))
             {
                 // Example: DB2 OFFSET 10 ROWS becomes LIMIT NULL OFFSET 10.
                 result = TransformOffsetToLimitNullOffset(node, ctx);

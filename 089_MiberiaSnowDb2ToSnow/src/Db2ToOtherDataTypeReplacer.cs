@@ -61,7 +61,7 @@ namespace Miberia.Snow.Db2ToSnow
             // Plain character types stay as they are. Graphic and DBCLOB types are always mapped.
             // Character types are mapped to binary only when the column carries a subtype clause,
             // e.g. CHAR(10) FOR BIT DATA becomes BINARY.
-            return !IsChar(node) && dataTypesNames.ContainsKey(node.GetName()) ||
+            return !IsChar(node) && dataTypesNames.ContainsKey(node.GetName(NameFormat.Name)) ||
                    IsCharForBitData(node, context);
         }
 
@@ -75,7 +75,7 @@ namespace Miberia.Snow.Db2ToSnow
 
         private bool IsChar(SqlDataType node)
         {
-            return charForBitDataTypes.Contains(node.GetName());
+            return charForBitDataTypes.Contains(node.GetName(NameFormat.Name));
         }
 
         private bool IsCharForBitData(SqlDataType node, Db2ToSnowContext context)

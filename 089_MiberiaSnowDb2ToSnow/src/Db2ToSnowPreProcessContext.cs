@@ -73,7 +73,7 @@ namespace Miberia.Snow.Db2ToSnow
 		/// No exception handler is given. The Db2 binding manager is what lets block-labelled names
 		/// resolve as locals.
 		/// </summary>
-		public Db2ToSnowPreProcessContext():base(exceptionHandler:null, bindingManager: Db2BindingManager.Instance) { }
+		public Db2ToSnowPreProcessContext():base(e: null, bindingManager: Db2BindingManager.Instance) { }
 
 		/// <summary>
 		/// Returns false when there is no reference or no symbol resolver, instead of failing.

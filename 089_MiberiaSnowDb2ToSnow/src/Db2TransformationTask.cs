@@ -31,5 +31,5 @@ public class Db2TransformationTask : SourceTransformer<Db2ToSnowContext>
     /// service; the source and builder are not used.
     /// </summary>
     protected override Db2ToSnowContext CreateContext(IAstSource source, ref AstSourceBuilder builder)
-        => new Db2ToSnowContext(EwiCalculator, LocationService);
+        => new Db2ToSnowContext(EwiCalculator, LocationService, null);
 }

@@ -45,7 +45,7 @@ namespace Miberia.Snow.Db2ToSnow
             EwiProcessor.AddEwiDecoration(result, ctx, GetEwi(node.TableContentsSource.Value));
             // The node is returned unchanged but carries the issue and is flagged as an invalid
             // top-level object.
-            Decorations.SetInvalidTopLevelObject(ctx.ItemInstance, result);
+            Common.Decorations.SetInvalidTopLevelObject(ctx.ItemInstance, result);
             return true;
         }
 

@@ -33,7 +33,7 @@ namespace Miberia.Snow.Db2ToSnow
             // invalid.
             result = node;
             EwiProcessor.AddEwiDecoration(result, ctx, IssueName.DB2_CREATE_VIEW_OF_TYPE_NAME);
-            Decorations.SetInvalidTopLevelObject(ctx.ItemInstance, result);
+            Common.Decorations.SetInvalidTopLevelObject(ctx.ItemInstance, result);
             return true;
         }
     }

@@ -16,7 +16,7 @@ namespace Miberia.Snow.Db2ToSnow
         /// </summary>
         protected override bool IsApplicable(Db2ValuesClause node, Db2ToSnowContext context)
         {
-            return !Decorations.ShouldTransformISqlSelectToAssign(node, context.ItemInstance);
+            return !Common.Decorations.ShouldTransformISqlSelectToAssign(node, context.ItemInstance);
         }
 
         protected override SqlSetOperation NewNode(Db2ValuesClause node, Db2ToSnowContext ctx)

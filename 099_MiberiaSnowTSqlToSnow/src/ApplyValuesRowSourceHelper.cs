@@ -544,7 +544,7 @@ namespace Miberia.Snow.TSqlToSnow
       return IsVaryingCharacterType(type)
         || type is SqlType.Bigint or SqlType.Char or SqlType.Dec
           or SqlType.Decimal or SqlType.Int or SqlType.Integer
-          or SqlType.Numeric or SqlType.SmallInt or SqlType.NChar;
+          or SqlType.Numeric or SqlType.Smallint or SqlType.NChar;
     }
 
     private static bool IsVaryingCharacterType(SqlType type)

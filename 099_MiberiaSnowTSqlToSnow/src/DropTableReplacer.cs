@@ -76,7 +76,7 @@ namespace Miberia.Snow.TSqlToSnow
                         originalNode ?? (ICompound)node,
                         ctx,
                         IssueName.RemovedObjectWontBeCreated,
-                        CommentPos.Inline,
+                        CommentPos.Right,
                         $" {guify}"
                     );
                 }

@@ -44,7 +44,7 @@ namespace Miberia.Snow.TSqlToSnow
             // other rewrite applies.
             if (TSqlHybridAlterConstraintDecorations.IsHybridAlterConstraintFolded(node, ctx.ItemInstance))
             {
-                result = node.AddCommentInPosition(CommentPos.Before, "Snowflake Hybrid Tables cannot ADD PRIMARY KEY or FOREIGN KEY after CREATE; the constraint was folded into CREATE HYBRID TABLE.", ctx);
+                result = node.AddCommentInPosition(CommentPos.Above, "Snowflake Hybrid Tables cannot ADD PRIMARY KEY or FOREIGN KEY after CREATE; the constraint was folded into CREATE HYBRID TABLE.", ctx);
                 PrettyPrinter.CommentOut(ctx.ItemInstance, result);
                 return true;
             }

@@ -79,7 +79,7 @@ public class TSqlAvailabilityGroupsCatalogViewReplacer : TSqlSingleReplaceAstDel
     ];
 
     private static Func<SqlDataType> Varchar(int length)
-        => () => TSqlEmptyRelation.Sized(SqlTypeAlias.VarChar, length);
+        => () => TSqlEmptyRelation.Sized(SqlTypeAlias.Varchar, length);
 
     /// <summary>
     /// Scale is always 0. For example, Number(10) describes a 10-digit integer and Number(19) a

@@ -58,7 +58,7 @@ public class TSqlAvailabilityGroupsCustomerJoinReplacer : TSqlSingleReplaceAstDe
         var nullName = Sql.CastSpecification(
             Sql.CastOperand((Choice)Sql.LiteralExpr(Sql.Literal(LiteralValue.Null))),
             Sql.CastTargetType(Sql.SimpleDataType(
-                Sql.TypeAliasKeyword(SqlTypeAlias.VarChar),
+                Sql.TypeAliasKeyword(SqlTypeAlias.Varchar),
                 Sql.DataTypeSize(Sql.LiteralPrecision(NameLength)))));
         var currentAvailabilityGroupProjection = Sql.ExprAlias(
             nullName,

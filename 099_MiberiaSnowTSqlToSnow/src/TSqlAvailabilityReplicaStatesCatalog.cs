@@ -363,14 +363,14 @@ public static class TSqlAvailabilityReplicaStatesCatalog
     private static Func<SqlDataType> Varchar(int length)
     {
         return () => Sql.SimpleDataType(
-            Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR),
+            Sql.TypeAliasKeyword(SqlTypeAlias.Varchar),
             Sql.DataTypeSize(Sql.LiteralPrecision((SqlLiteral)length)));
     }
 
     private static Func<SqlDataType> Boolean()
     {
         return () => Sql.SimpleDataType(
-            Sql.TypeAliasKeyword(SqlTypeAlias.BOOLEAN),
+            Sql.TypeAliasKeyword(SqlTypeAlias.Boolean),
             null);
     }
 

@@ -478,8 +478,8 @@ public class TSqlBatchReplacer: TopLevelUnitReplaceAstDelegate<TSqlsBatch, TSqls
         delimitsBlock = opening.Count > 0;
         return TSqls.Stat(block, term).AddOriginalComments(new Dictionary<CommentPos, List<IComment>>
         {
-            [CommentPos.Before] = opening,
-            [CommentPos.After] = closing,
+            [CommentPos.Above] = opening,
+            [CommentPos.Right] = closing,
         }, null);
     }
 

@@ -153,7 +153,7 @@ public static class TSqlBinaryBitwiseOperand
             key => context.SymbolResolver.GetSymbol(key))?.Value;
 
         if (type is not
-            (SqlType.Bool or SqlType.Int or SqlType.BigInt or SqlType.SmallInt or SqlType.TinyInt))
+            (SqlType.Bool or SqlType.Int or SqlType.Bigint or SqlType.Smallint or SqlType.Tinyint))
         {
             return false;
         }
@@ -272,7 +272,7 @@ public static class TSqlBinaryBitwiseOperand
         {
             return TSqlBitCharacterRendering.AsDigit(Sql.ExplicitCast(
                 convertedOperand,
-                Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VarChar))));
+                Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar))));
         }
 
         return convertedOperand;

@@ -127,7 +127,7 @@ public class TSqlCastSpecificationDateReplacer : TSqlSingleReplaceAstDelegate<Sq
     {
       var currentDate = Sql.FunctionExpr(Sql.SingleNameExpr(CurrentDateFunction), null);
       EwiProcessor!.AddEwiDecoration(
-        currentDate, ctx, IssueName.FunctionMappingDiffers, CommentPos.Trailing, "GETDATE()");
+        currentDate, ctx, IssueName.FunctionMappingDiffers, CommentPos.Right, "GETDATE()");
       return currentDate;
     }
 

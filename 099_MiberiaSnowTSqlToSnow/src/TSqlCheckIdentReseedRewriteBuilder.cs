@@ -145,7 +145,7 @@ public static class TSqlCheckIdentReseedRewriteBuilder
         SqlType? type = TSqlTypeSolver.Instance.GetType(seed, symbolResolver)?.Value;
         // Bit is accepted along with the integer types, so a seed typed as bit still yields a
         // numeric start.
-        return type is SqlType.Bit or SqlType.Int or SqlType.BigInt or SqlType.NoTypeInteger or SqlType.NoTypeBigInteger;
+        return type is SqlType.Bit or SqlType.Int or SqlType.Bigint or SqlType.NoTypeInteger or SqlType.NoTypeBigInteger;
     }
 
     /// <summary>

@@ -37,7 +37,7 @@ public class TSqlCloseSymmetricKeyReplacer() :
             ctx.OriginalNode,
             ctx,
             IssueName.SymmetricKeyDdlStatementNotSupported,
-            CommentPos.Inline,
+            CommentPos.Right,
             statementName);
         return node;
     }

@@ -33,7 +33,7 @@ namespace Miberia.Snow.TSqlToSnow
             // commented out, with a trailing warning carrying the source collation name.
             if (!TSqlCollationMapper.TryMap(sqlCollation, out var snowCollation, out var leftoverMetadataProperties))
             {
-                EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnrecognizedCharacterSignature, CommentPos.Trailing, sqlCollation);
+                EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnrecognizedCharacterSignature, CommentPos.Right, sqlCollation);
                 PrettyPrinter.CommentOut(ctx.ItemInstance, node);
                 return node;
             }
@@ -46,14 +46,14 @@ namespace Miberia.Snow.TSqlToSnow
                     Sf.DdlLiteralConfigurationValue(snowCollation));
 
             EwiProcessor.AddEwiDecoration(snowDefaultCollation, ctx, IssueName.ConvertedDatabaseCollation,
-                CommentPos.Leading);
+                CommentPos.Above);
 
             // Parts of the source collation with no target equivalent are listed in an extra
             // warning rather than dropped silently.
             if (leftoverMetadataProperties.Count > 0)
             {
                 EwiProcessor.AddEwiDecoration(snowDefaultCollation, ctx, IssueName.UnsupportedProperty,
-                    CommentPos.Leading, TSqlCollationMapper.FormatLeftoverMessage(leftoverMetadataProperties));
+                    CommentPos.Above, TSqlCollationMapper.FormatLeftoverMessage(leftoverMetadataProperties));
             }
 
             return snowDefaultCollation;

@@ -64,7 +64,7 @@ public class TSqlCollateReplacer()
 
         if (isCiColumnCollation)
         {
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.SchemaWithCiCollationIgnored, CommentPos.After);
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.SchemaWithCiCollationIgnored, CommentPos.Right);
         }
 
         // Segments the mapper could not map become a trailing EWI, so the output keeps only the
@@ -77,7 +77,7 @@ public class TSqlCollateReplacer()
         EwiProcessor.AddEwiDecoration(
             result, ctx,
             IssueName.UnknownCollationSpecifier,
-            CommentPos.After,
+            CommentPos.Right,
             TSqlCollationMapper.FormatLeftoverMessage(leftoverValues));
 
         return true;

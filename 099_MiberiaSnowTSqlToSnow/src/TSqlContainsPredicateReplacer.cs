@@ -28,7 +28,7 @@ public class TSqlContainsPredicateReplacer() :
         // equivalent for.
         EwiProcessor.AddEwiDecoration(
             node, ctx, IssueName.FullTextContainedPredicate,
-            CommentPos.Inline, ContainsPredicateNodeName);
+            CommentPos.Right, ContainsPredicateNodeName);
         return node;
     }
 }

@@ -96,7 +96,7 @@ namespace Miberia.Snow.TSqlToSnow
             // INT holds the count, so a result set above the INT range does not fit.
             var declare = Sql.LocalVariableDeclare(
                 Sql.NameList(Sql.SimpleName(CountVariable)),
-                Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.INT))));
+                Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Int))));
             declarations.Add(Sql.DeclarationItemWithSemiColon(declare));
         }
     }

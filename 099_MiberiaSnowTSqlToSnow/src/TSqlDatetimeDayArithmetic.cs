@@ -37,15 +37,15 @@ public static class TSqlDatetimeDayArithmetic
 
     public static bool IsDayCountType(AnsiSql.AST.SqlType? type)
         => type is
-            AnsiSql.AST.SqlType.BigInt or
+            AnsiSql.AST.SqlType.Bigint or
             AnsiSql.AST.SqlType.Int or
-            AnsiSql.AST.SqlType.SmallInt or
-            AnsiSql.AST.SqlType.TinyInt or
+            AnsiSql.AST.SqlType.Smallint or
+            AnsiSql.AST.SqlType.Tinyint or
             AnsiSql.AST.SqlType.Numeric or
             AnsiSql.AST.SqlType.Decimal;
 
     public static bool IsDayShiftedDatetimeType(AnsiSql.AST.SqlType? type)
-        => type is AnsiSql.AST.SqlType.Date or AnsiSql.AST.SqlType.DateTime;
+        => type is AnsiSql.AST.SqlType.Date or AnsiSql.AST.SqlType.Datetime;
 
     /// <summary>
     /// Returns null when the solver cannot type the operand, which makes both type checks false.

@@ -33,7 +33,7 @@ public class TSqlDbccStatementReplacer() :
 
         EwiProcessor.AddEwiDecoration(
             result, ctx,
-            IssueName.UnsupportedConsoleCommand, CommentPos.Inline,
+            IssueName.UnsupportedConsoleCommand, CommentPos.Right,
             commandName);
 
         return result;

@@ -56,7 +56,7 @@ public class TSqlDivisionReplacer : TSqlSingleReplaceAstDelegate<SqlDiv, SqlExpr
         // division is not.
         if (insert is not null && !isThresholdView && division is SqlFunctionExpr)
         {
-            EwiProcessor.AddEwiDecoration(division, ctx, IssueName.TSqlReferenceExpressionNotMigratable, CommentPos.Default, TruncInValuesRow);
+            EwiProcessor.AddEwiDecoration(division, ctx, IssueName.TSqlReferenceExpressionNotMigratable, CommentPos.Above, TruncInValuesRow);
         }
 
         return division;

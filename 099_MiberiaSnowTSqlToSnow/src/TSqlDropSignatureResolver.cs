@@ -132,8 +132,8 @@ namespace Miberia.Snow.TSqlToSnow
             {
                 SqlType.Char or
                 SqlType.NChar or
-                SqlType.VarChar or
-                SqlType.NVarChar or
+                SqlType.Varchar or
+                SqlType.NVarchar or
                 SqlType.String or
                 SqlType.TEXT or
                 SqlType.NTEXT => true,

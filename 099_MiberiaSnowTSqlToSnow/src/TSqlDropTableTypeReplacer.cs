@@ -35,7 +35,7 @@ public class TSqlDropTableTypeReplacer : BaseTopLevelReplaceAstDelegate<TSqlDrop
     {
         // The DROP is kept in the output and only decorated, so the unsupported statement stays
         // visible to the reader.
-        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.SqlxStructureNotSupported, CommentPos.Trailing,
+        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.SqlxStructureNotSupported, CommentPos.Right,
             DropTableTypeNodeName);
         return node;
     }

@@ -234,11 +234,11 @@ namespace Miberia.Snow.TSqlToSnow
         private static bool IsIntegerType(SqlDataType type)
         {
             var kind = type == null ? (SqlType?)null : type.Value;
-            return kind == SqlType.BigInt ||
+            return kind == SqlType.Bigint ||
                 kind == SqlType.Int ||
                 kind == SqlType.Integer ||
-                kind == SqlType.SmallInt ||
-                kind == SqlType.TinyInt;
+                kind == SqlType.Smallint ||
+                kind == SqlType.Tinyint;
         }
 
         /// <summary>
@@ -251,13 +251,13 @@ namespace Miberia.Snow.TSqlToSnow
             // Widths are the longest text of each integer type, sign included:
             // -9223372036854775808 has 20 characters, -2147483648 has 11, -32768 has 6 and 255 has
             // 3.
-            width = kind == SqlType.BigInt
+            width = kind == SqlType.Bigint
                 ? 20
                 : kind == SqlType.Int || kind == SqlType.Integer
                     ? 11
-                    : kind == SqlType.SmallInt
+                    : kind == SqlType.Smallint
                         ? 6
-                        : kind == SqlType.TinyInt
+                        : kind == SqlType.Tinyint
                             ? 3
                             : 0;
             // A width of 0 means the type is not an integer, so only then is a declared character

@@ -43,7 +43,7 @@ namespace Miberia.Snow.TSqlToSnow
             EwiProcessor.AddEwiDecoration(newNode,
                 ctx,
                 Issues.IssueName.ErrorFunctionOutsideCatch,
-                CommentPos.After,
+                CommentPos.Right,
                 TSqlErrorFunctionNorvevexText.ByFunctionName[node.GetFunctionName()]);
 
             return newNode;

@@ -145,7 +145,7 @@ public class TSqlExecuteProcedureReplacer :
             return;
 
         EwiProcessor.AddEwiDecoration(
-            callStatement, ctx, IssueName.BindingNotEstablished, CommentPos.Leading,
+            callStatement, ctx, IssueName.BindingNotEstablished, CommentPos.Above,
             body.ModuleName.Name.GetName(NameFormat.All));
     }
 
@@ -178,7 +178,7 @@ public class TSqlExecuteProcedureReplacer :
         {
             TSqlDynamicSqlUsagesHelper.AddWarning(node, ctx);
             EwiProcessor.AddEwiDecoration(
-                node, ctx, IssueName.SqlxStructureNotSupported, CommentPos.Trailing, ExecuteProcedureNameVar);
+                node, ctx, IssueName.SqlxStructureNotSupported, CommentPos.Right, ExecuteProcedureNameVar);
             return node;
         }
 

@@ -73,7 +73,7 @@ public class TSqlFunctionExprXmlDescendantAttributeExistReplacer
         // kept and flagged as not supported.
         if (node.Name is not TSqlQualifiedNameExpr q)
         {
-            this.EwiProcessor.AddEwiDecoration(node, ctx, Issues.EWI.SSC_EWI_TSQLFND0013, CommentPos.After, "exist");
+            this.EwiProcessor.AddEwiDecoration(node, ctx, Issues.EWI.SSC_EWI_TSQLFND0013, CommentPos.Right, "exist");
             return node;
         }
 

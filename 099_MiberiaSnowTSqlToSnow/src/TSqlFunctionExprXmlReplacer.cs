@@ -382,7 +382,7 @@ namespace Miberia.Snow.TSqlToSnow
                 callerNode,
                 ctx,
                 IssueName.UnsuportedXmlFunction,
-                CommentPos.Default,
+                CommentPos.Above,
                 methodName);
 
             // A failed read of a nodes() alias column is taken off the missing-objects list, so

@@ -31,7 +31,7 @@ public class TSqlGeographyInstanceMethodPendingTranslationReplacer : TSqlSingleR
     protected override SqlExpr NewNode(SqlDirectInvocation node, TSqlToSnowContext ctx)
     {
         var methodName = TSqlGeographyScope.GetNormalizedMethodName(node);
-        this.EwiProcessor.AddEwiDecoration(node, ctx, IssueName.MethodNotMigratedYet, [methodName, GeographyEwiTypeName], CommentPos.Leading);
+        this.EwiProcessor.AddEwiDecoration(node, ctx, IssueName.MethodNotMigratedYet, [methodName, GeographyEwiTypeName], CommentPos.Above);
         return node;
     }
 }

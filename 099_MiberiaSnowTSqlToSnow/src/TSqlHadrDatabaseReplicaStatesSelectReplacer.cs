@@ -165,7 +165,7 @@ public class TSqlHadrDatabaseReplicaStatesSelectReplacer :
             return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Numeric));
         }
 
-        return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VarChar));
+        return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar));
     }
 
     /// <summary>

@@ -31,12 +31,12 @@ public class TSqlHierarchyFunctionsReplacer
     > TranslateHierarchyFunctions = new(StringComparer.OrdinalIgnoreCase)
     {
         // <expr>.GetAncestor(<n>)  ->  HIERARCHY_GET_ANCESTOR_UDF(<expr>, <n>)
-        { GetAncestor, ("HIERARCHY_GET_ANCESTOR_UDF", SqlTypeAlias.VARCHAR) },
+        { GetAncestor, ("HIERARCHY_GET_ANCESTOR_UDF", SqlTypeAlias.Varchar) },
         // <expr>.GetLevel()        ->  HIERARCHY_GET_LEVEL_UDF(<expr>)
-        { GetLevel, ("HIERARCHY_GET_LEVEL_UDF", SqlTypeAlias.INT) },
+        { GetLevel, ("HIERARCHY_GET_LEVEL_UDF", SqlTypeAlias.Int) },
         // <expr>.ToString()        ->  <expr>
         // An empty function name drops the method call.
-        { ToString, (string.Empty, SqlTypeAlias.VARCHAR) },
+        { ToString, (string.Empty, SqlTypeAlias.Varchar) },
     };
 
     public override PriorityLevel SCPriority => PriorityLevel.Default;

@@ -135,43 +135,43 @@ namespace Miberia.Snow.TSqlToSnow
         }
 
         private static readonly ImmutableArray<(string Name, System.Func<SqlDataType> Type)> AvailabilityReplicasProjection = ImmutableArray.Create<(string, System.Func<SqlDataType>)>(
-            ("replica_id", Sized(SqlTypeAlias.Nvarchar, UniqueIdentifierLength)),
-            ("group_id", Sized(SqlTypeAlias.Nvarchar, UniqueIdentifierLength)),
+            ("replica_id", Sized(SqlTypeAlias.NVarchar, UniqueIdentifierLength)),
+            ("group_id", Sized(SqlTypeAlias.NVarchar, UniqueIdentifierLength)),
             ("replica_metadata_id", Simple(SqlTypeAlias.Int)),
-            ("replica_server_name", Sized(SqlTypeAlias.Nvarchar, ServerNameLength)),
+            ("replica_server_name", Sized(SqlTypeAlias.NVarchar, ServerNameLength)),
             ("owner_sid", Sized(SqlTypeAlias.Varbinary, SidLength)),
-            ("endpoint_url", Sized(SqlTypeAlias.Nvarchar, ServerNameLength)),
+            ("endpoint_url", Sized(SqlTypeAlias.NVarchar, ServerNameLength)),
             ("availability_mode", Number(TinyintPrecision)),
-            ("availability_mode_desc", Sized(SqlTypeAlias.Nvarchar, DescriptionLength)),
+            ("availability_mode_desc", Sized(SqlTypeAlias.NVarchar, DescriptionLength)),
             ("failover_mode", Number(TinyintPrecision)),
-            ("failover_mode_desc", Sized(SqlTypeAlias.Nvarchar, DescriptionLength)),
+            ("failover_mode_desc", Sized(SqlTypeAlias.NVarchar, DescriptionLength)),
             ("session_timeout", Simple(SqlTypeAlias.Int)),
             ("primary_role_allow_connections", Number(TinyintPrecision)),
-            ("primary_role_allow_connections_desc", Sized(SqlTypeAlias.Nvarchar, DescriptionLength)),
+            ("primary_role_allow_connections_desc", Sized(SqlTypeAlias.NVarchar, DescriptionLength)),
             ("secondary_role_allow_connections", Number(TinyintPrecision)),
-            ("secondary_role_allow_connections_desc", Sized(SqlTypeAlias.Nvarchar, DescriptionLength)),
+            ("secondary_role_allow_connections_desc", Sized(SqlTypeAlias.NVarchar, DescriptionLength)),
             ("create_date", Datetime()),
             ("modify_date", Datetime()),
             ("backup_priority", Simple(SqlTypeAlias.Int)),
-            ("read_only_routing_url", Sized(SqlTypeAlias.Nvarchar, ServerNameLength)),
+            ("read_only_routing_url", Sized(SqlTypeAlias.NVarchar, ServerNameLength)),
             ("seeding_mode", Number(TinyintPrecision)),
-            ("seeding_mode_desc", Sized(SqlTypeAlias.Nvarchar, DescriptionLength)),
-            ("read_write_routing_url", Sized(SqlTypeAlias.Nvarchar, ServerNameLength)));
+            ("seeding_mode_desc", Sized(SqlTypeAlias.NVarchar, DescriptionLength)),
+            ("read_write_routing_url", Sized(SqlTypeAlias.NVarchar, ServerNameLength)));
 
         private static readonly ImmutableArray<(string Name, System.Func<SqlDataType> Type)> AvailabilityGroupStatesProjection = ImmutableArray.Create<(string, System.Func<SqlDataType>)>(
-            ("group_id", Sized(SqlTypeAlias.Nvarchar, UniqueIdentifierLength)),
-            ("primary_replica", Sized(SqlTypeAlias.Nvarchar, NameLength)),
+            ("group_id", Sized(SqlTypeAlias.NVarchar, UniqueIdentifierLength)),
+            ("primary_replica", Sized(SqlTypeAlias.NVarchar, NameLength)),
             ("primary_recovery_health", Number(TinyintPrecision)),
-            ("primary_recovery_health_desc", Sized(SqlTypeAlias.Nvarchar, DescriptionLength)),
+            ("primary_recovery_health_desc", Sized(SqlTypeAlias.NVarchar, DescriptionLength)),
             ("secondary_recovery_health", Number(TinyintPrecision)),
-            ("secondary_recovery_health_desc", Sized(SqlTypeAlias.Nvarchar, DescriptionLength)),
+            ("secondary_recovery_health_desc", Sized(SqlTypeAlias.NVarchar, DescriptionLength)),
             ("synchronization_health", Number(TinyintPrecision)),
-            ("synchronization_health_desc", Sized(SqlTypeAlias.Nvarchar, DescriptionLength)));
+            ("synchronization_health_desc", Sized(SqlTypeAlias.NVarchar, DescriptionLength)));
 
         private static readonly ImmutableArray<(string Name, System.Func<SqlDataType> Type)> ClusterNodesProjection = ImmutableArray.Create<(string, System.Func<SqlDataType>)>(
-            ("NodeName", Sized(SqlTypeAlias.Nvarchar, NameLength)),
+            ("NodeName", Sized(SqlTypeAlias.NVarchar, NameLength)),
             ("status", Simple(SqlTypeAlias.Int)),
-            ("status_description", Sized(SqlTypeAlias.Nvarchar, ClusterNodeStatusDescriptionLength)),
+            ("status_description", Sized(SqlTypeAlias.NVarchar, ClusterNodeStatusDescriptionLength)),
             ("is_current_owner", Simple(SqlTypeAlias.Bit)));
 
         /// <summary>

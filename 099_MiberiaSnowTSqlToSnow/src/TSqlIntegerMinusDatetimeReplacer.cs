@@ -27,7 +27,7 @@ public class TSqlIntegerMinusDatetimeReplacer() : TSqlSingleReplaceAstDelegate<S
         var leftType = TSqlDatetimeDayArithmetic.ResolveOperandType(node.Left, context);
         var rightType = TSqlDatetimeDayArithmetic.ResolveOperandType(node.Right, context);
         return TSqlDatetimeDayArithmetic.IsDayCountType(leftType)
-            && rightType == SqlType.DateTime;
+            && rightType == SqlType.Datetime;
     }
 
     /// <summary>

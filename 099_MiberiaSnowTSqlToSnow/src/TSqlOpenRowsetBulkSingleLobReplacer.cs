@@ -69,7 +69,7 @@ namespace Miberia.Snow.TSqlToSnow
                 factor,
                 ctx,
                 IssueName.OpenRowsetBulkSingleLob,
-                CommentPos.After,
+                CommentPos.Right,
                 path.GetLiteral(LiteralFormat.Smart),
                 GetStageEncoding(node));
             return factor;

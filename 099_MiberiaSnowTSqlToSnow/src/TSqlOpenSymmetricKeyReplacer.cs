@@ -27,7 +27,7 @@ namespace Miberia.Snow.TSqlToSnow
                 ctx.OriginalNode,
                 ctx,
                 IssueName.OpenSymmetricKeyOnSnowflake,
-                CommentPos.Default,
+                CommentPos.Above,
                 OpenSymmetricKeyStatementName);
 
             return node;

@@ -63,7 +63,7 @@ namespace Miberia.Snow.TSqlToSnow
             }
             else
             {
-                EwiProcessor.AddEwiDecoration(replacedNode, ctx, IssueName.InvalidFunctionParameters, CommentPos.After, node.Name.GetName(NameFormat.Friendly));
+                EwiProcessor.AddEwiDecoration(replacedNode, ctx, IssueName.InvalidFunctionParameters, CommentPos.Right, node.Name.GetName(NameFormat.Friendly));
             }
             return replacedNode;
         }

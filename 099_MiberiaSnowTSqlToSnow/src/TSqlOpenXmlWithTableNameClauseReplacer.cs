@@ -26,7 +26,7 @@ namespace Miberia.Snow.TSqlToSnow
         protected override TSqlOpenXmlWithTableNameClause NewNode(TSqlOpenXmlWithTableNameClause node, TSqlToSnowContext ctx)
         {
             // The clause is kept unchanged and only flagged as not applicable.
-            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.NotApplicableClause, CommentPos.After, ClauseName);
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.NotApplicableClause, CommentPos.Right, ClauseName);
             return node;
         }
     }

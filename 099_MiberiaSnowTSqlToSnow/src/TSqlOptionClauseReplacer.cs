@@ -57,7 +57,7 @@ namespace Miberia.Snow.TSqlToSnow
             // LABEL query hints are Transact-specific and are not supported by Snowflake.
             // Keep the clause and warn instead of removing it.
             result = node;
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.TransactSqlOptionLabel, CommentPos.Default);
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.TransactSqlOptionLabel, CommentPos.Above);
 
             // Mark the whole OPTION clause for the pretty printer to emit it as a comment
             // instead of printing the SQL.

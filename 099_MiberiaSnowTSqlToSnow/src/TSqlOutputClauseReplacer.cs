@@ -95,7 +95,7 @@ namespace Miberia.Snow.TSqlToSnow
                 resultNode,
                 ctx,
                 IssueName.OutputClauseNotSupported,
-                CommentPos.Default,
+                CommentPos.Above,
                 "OUTPUT CLAUSE");
 
             return resultNode;

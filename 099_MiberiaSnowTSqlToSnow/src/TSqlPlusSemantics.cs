@@ -351,8 +351,8 @@ public static class TSqlPlusSemantics
 
     /// <summary>
     /// Maps a resolved symbol type to its canonical SQL type: the text family
-    /// to <see cref="SqlType.VarChar"/> and <c>image</c> to
-    /// <see cref="SqlType.VarBinary"/>. A custom top-level type is resolved
+    /// to <see cref="SqlType.Varchar"/> and <c>image</c> to
+    /// <see cref="SqlType.Varbinary"/>. A custom top-level type is resolved
     /// further to its underlying type. Returns <c>null</c> for a custom type
     /// that cannot be resolved.
     /// </summary>
@@ -383,8 +383,8 @@ public static class TSqlPlusSemantics
         // longer a character type at the callers.
         return type switch
         {
-            SqlType.Text or SqlType.NText => SqlType.VarChar,
-            SqlType.Image => SqlType.VarBinary,
+            SqlType.Text or SqlType.NText => SqlType.Varchar,
+            SqlType.Image => SqlType.Varbinary,
             _ => type
         };
     }

@@ -482,9 +482,9 @@ public static class TSqlRoundDecimalArithmetic
         {
             SqlType.Decimal or SqlType.Numeric => DecimalFacets(type),
             SqlType.Int or SqlType.Integer => new NumericFacets(NumericKind.Integer, IntPrecision, 0),
-            SqlType.BigInt => new NumericFacets(NumericKind.Integer, BigintPrecision, 0),
-            SqlType.SmallInt => new NumericFacets(NumericKind.Integer, SmallintPrecision, 0),
-            SqlType.TinyInt => new NumericFacets(NumericKind.Integer, TinyintPrecision, 0),
+            SqlType.Bigint => new NumericFacets(NumericKind.Integer, BigintPrecision, 0),
+            SqlType.Smallint => new NumericFacets(NumericKind.Integer, SmallintPrecision, 0),
+            SqlType.Tinyint => new NumericFacets(NumericKind.Integer, TinyintPrecision, 0),
             SqlType.ApproximateNumeric or SqlType.Double or SqlType.DoublePrecision
                 or SqlType.Float or SqlType.Float4 or SqlType.Float8 or SqlType.Real
                 => new NumericFacets(NumericKind.Approximate, 0, 0),

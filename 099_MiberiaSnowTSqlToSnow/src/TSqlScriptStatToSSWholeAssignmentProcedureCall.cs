@@ -40,7 +40,7 @@ namespace Miberia.Snow.TSqlToSnow
             // with an EWI instead of being dropped.
             if (call is null)
             {
-                ewiProcessor?.AddEwiDecoration(node, ctx, IssueName.CallingProceduresInsideQueries, CommentPos.After, new[] { "CALLING PROCEDURES INSIDE QUERIES" });
+                ewiProcessor?.AddEwiDecoration(node, ctx, IssueName.CallingProceduresInsideQueries, CommentPos.Right, new[] { "CALLING PROCEDURES INSIDE QUERIES" });
                 return new[] { node };
             }
 

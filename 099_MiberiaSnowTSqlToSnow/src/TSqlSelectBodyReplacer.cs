@@ -615,7 +615,7 @@ private bool TryBindRowCount(
                     result,
                     ctx,
                     Issues.IssueName.RowcountLimitNotTranslated,
-                    CommentPos.Leading);
+                    CommentPos.Above);
                 return result;
             }
 

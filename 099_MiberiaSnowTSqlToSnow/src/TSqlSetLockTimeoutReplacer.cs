@@ -122,7 +122,7 @@ namespace Miberia.Snow.TSqlToSnow
 
             emitted = NodeCommentsUtils.AddCommentInPosition(
                 emitted,
-                CommentPos.Before,
+                CommentPos.Above,
                 statement + ";",
                 Sql,
                 ctx.ItemInstance,
@@ -134,7 +134,7 @@ namespace Miberia.Snow.TSqlToSnow
                 emitted,
                 ctx,
                 IssueName.LockTimeoutWasSet,
-                CommentPos.Before,
+                CommentPos.Above,
                 TSqlSimpleSetStatementUtils.GetOptionName(node).ToUpperInvariant(),
                 TSqlSimpleSetStatementUtils.GetArgumentText(node));
 

@@ -361,7 +361,7 @@ public class TSqlSystemQualifiedColumnsReplacer
 			node,
 			ctx,
 			Miberia.Snow.Issues.IssueName.QualifiedUntranslated,
-			CommentPos.Inline,
+			CommentPos.Right,
 			columnName,
 			targetObjectName);
 		return node;

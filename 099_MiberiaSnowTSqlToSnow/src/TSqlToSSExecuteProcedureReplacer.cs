@@ -79,7 +79,7 @@ namespace Miberia.Snow.TSqlToSnow
                 callStatement,
                 ctx,
                 TSqlIssues.ESS0152,
-                CommentPos.After,
+                CommentPos.Right,
                 body.ModuleName.Name.GetName(NameFormat.Plain));
         }
 
@@ -168,7 +168,7 @@ namespace Miberia.Snow.TSqlToSnow
             // cannot call directly, so it is flagged.
             if (TSqlLinkedServerObjectName.HasServerPart(body.ModuleName.Name))
             {
-                EwiProcessor.AddEwiDecoration(call, ctx, TSqlIssues.SSC_EWI_TSQL0001INFO, CommentPos.Leading,
+                EwiProcessor.AddEwiDecoration(call, ctx, TSqlIssues.SSC_EWI_TSQL0001INFO, CommentPos.Above,
                     "LINKED SERVER REFERENCE");
             }
 

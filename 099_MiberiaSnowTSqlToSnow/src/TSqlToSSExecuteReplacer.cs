@@ -71,7 +71,7 @@ namespace Miberia.Snow.TSqlToSnow
                 case TSqlExecuteAsBody:
                     result = node;
                     EwiProcessor.AddEwiDecoration(result, ctx.OriginalNode, ctx, TSqlIssues.ESS0021,
-                        CommentPos.Leading);
+                        CommentPos.Above);
                     return result;
                 // Unknown body kinds pass through unchanged and are always flagged as not
                 // executable.
@@ -94,15 +94,15 @@ namespace Miberia.Snow.TSqlToSnow
         {
             if (contextChange)
             {
-                EwiProcessor.AddEwiDecoration(result, context, TSqlIssues.SSC_EWI_TSQL0001INFO, CommentPos.Leading, ContextChange);
+                EwiProcessor.AddEwiDecoration(result, context, TSqlIssues.SSC_EWI_TSQL0001INFO, CommentPos.Above, ContextChange);
             }
             if (remoteConnection)
             {
-                EwiProcessor.AddEwiDecoration(result, context, TSqlIssues.SSC_EWI_TSQL0001INFO, CommentPos.Leading, RemoteConnection);
+                EwiProcessor.AddEwiDecoration(result, context, TSqlIssues.SSC_EWI_TSQL0001INFO, CommentPos.Above, RemoteConnection);
             }
             if (!shouldExecute)
             {
-                EwiProcessor.AddEwiDecoration(result, context, TSqlIssues.SSC_EWI_TSQL0001, CommentPos.Leading);
+                EwiProcessor.AddEwiDecoration(result, context, TSqlIssues.SSC_EWI_TSQL0001, CommentPos.Above);
             }
             return result;
         }

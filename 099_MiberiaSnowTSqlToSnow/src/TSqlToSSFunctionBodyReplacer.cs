@@ -405,7 +405,7 @@ namespace Miberia.Snow.TSqlToSnow
         /// </summary>
         private static ISqlStatement CastToBooleanIfBitReturn(ISqlStatement returnValueStatement, TSqlToSnowContext ctx)
             => IsBitScalarReturn(ctx) && returnValueStatement is SqlExpr expr
-                ? Sql.CastSpecification(Sql.CastOperand(expr), Sql.CastTargetType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.BOOLEAN))))
+                ? Sql.CastSpecification(Sql.CastOperand(expr), Sql.CastTargetType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Boolean))))
                 : returnValueStatement;
 
         private static bool IsBitScalarReturn(TSqlToSnowContext ctx)

@@ -105,7 +105,7 @@ namespace Miberia.Snow.TSqlToSnow
             {
                 // Fallback: the statement is kept unchanged and flagged with an unsupported OUTPUT
                 // clause issue instead of being dropped.
-                ewiProcessor?.AddEwiDecoration(node.Stat, ctx, IssueName.DMLUnsupportedClause, CommentPos.After, "OUTPUT CLAUSE");
+                ewiProcessor?.AddEwiDecoration(node.Stat, ctx, IssueName.DMLUnsupportedClause, CommentPos.Right, "OUTPUT CLAUSE");
                 return [node];
             }
 

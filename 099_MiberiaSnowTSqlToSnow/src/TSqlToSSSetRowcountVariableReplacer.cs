@@ -73,7 +73,7 @@ public class TSqlToSSSetRowcountVariableReplacer : BaseTopLevelReplaceAstDelegat
     {
         var declare = Sql.LocalVariableDeclare(
             Sql.NameList(Zenletia.Common.AST.Sequence.Create(Sql.SimpleName(name))),
-            Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.INT))),
+            Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Int))),
             Sql.LocalVariableAssignExpression(Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Assign)), value));
         // Comments are not preserved automatically on the generated declaration.
         return Sf.Stat(Sf.InlineDeclaration(declare), autoPreserveComment: false);

@@ -34,7 +34,7 @@ namespace Miberia.Snow.TSqlToSnow
                 ewiProcessor?.AddEwiDecoration(node,
                     ctx,
                     IssueName.CallsInsideQueries,
-                    Zenletia.Common.AST.CommentPos.Before,
+                    Zenletia.Common.AST.CommentPos.Above,
                     "CALLING PROCEDURES INSIDE QUERIES");
                 return [node];
             }

@@ -63,7 +63,7 @@ namespace Miberia.Snow.TSqlToSnow
             EwiProcessor.AddEwiDecoration(replaced,
                 ctx,
                 IssueName.CallsInsideQueries,
-                Zenletia.Common.AST.CommentPos.Before,
+                Zenletia.Common.AST.CommentPos.Above,
                 "CALLING PROCEDURES INSIDE QUERIES");
             result = replaced;
             return handled;

@@ -104,7 +104,7 @@ namespace Miberia.Snow.TSqlToSnow
             }
 
             // A DATETIME variable is passed straight to TO_TIME without the string normalisation.
-            if (type is not null && type.Value == SqlType.DateTime)
+            if (type is not null && type.Value == SqlType.Datetime)
             {
                 return CreateClockVariableWait(
                     delayReference,
@@ -213,8 +213,8 @@ namespace Miberia.Snow.TSqlToSnow
 
         private static bool IsWaitForDelayIntegerType(SqlType? type) =>
             type is SqlType.Int or
-                SqlType.SmallInt or
-                SqlType.TinyInt;
+                SqlType.Smallint or
+                SqlType.Tinyint;
 
         private static ISqlStatement CreateLiteralWait(
             SqlLiteralExpr literalExpr,

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
-using Miberia.AnsiSql.Parser.Context;
 using Miberia.Netezza.Script.Ast;
 using Miberia.Netezza.Sql.Ast;
 using Miberia.Snow.Assessment;

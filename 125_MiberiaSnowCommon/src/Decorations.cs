@@ -333,7 +333,7 @@ public static class Decorations
         return GetDecoration(node, instance, IsTopLevelCodeUnitKey, false);
     }
     
-    public static void SetInvalidTopLevelObject(IDecorable instance, ICompound node)
+    public static void SetInvalidTopLevelObject(this IDecorable instance, ICompound node)
     {
         instance.GetDecoration<bool>(InvalidCode).Save(node, true);
     }

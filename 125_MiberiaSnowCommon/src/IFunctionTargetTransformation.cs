@@ -27,5 +27,13 @@ namespace Miberia.Snow.Common
 		ToPyFunction = 7,
 		ToSqlTableFunction = 8,
 		ToSsFunctionWithoutSchema = 9,
+		// The DB2 converter (089) names the targets by what they produce: a SQL function (a scalar one
+		// returning one value too), a Snowflake Scripting UDF or procedure, a table function.
+		Unknown = Undefined,
+		SQLFunction = ToSqlFunction,
+		SingleValueUdf = ToSqlFunction,
+		SnowScriptUDF = ToSsFunction,
+		StoredProcedure = ToSsProcedure,
+		SingleAccessQueryUdtf = ToSqlTableFunction,
 	}
 }

@@ -18,4 +18,11 @@ public enum PriorityLevel
     Highest = MoreThanVeryHigh,
     Normal = Medium,
     Default = Medium,
+    // The DB2 converter (089) names its steps from Normal: Lower/Level10/HigherThanNormal, one step
+    // above Normal (BeforeNormal) and one below High (HigherBut1); higher runs first.
+    Lower = Low,
+    Level10 = High,
+    HigherThanNormal = High,
+    HigherBut1 = High - 1,
+    BeforeNormal = Medium + 1,
 }

@@ -5,6 +5,7 @@ using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Ora.Sql.Ast;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 using Miberia.Snow.Common;
 using Miberia.Snow.OraToSnow.Utilities;
 

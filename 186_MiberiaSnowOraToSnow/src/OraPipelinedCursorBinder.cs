@@ -5,6 +5,7 @@ using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Ora.Sql.Ast;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 namespace Miberia.Snow.OraToSnow;
 

@@ -7,6 +7,7 @@ using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Ora.Sql.Ast;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 using Miberia.Snow.OraToSnow.OraPackages.TypeHoisting;
 using Miberia.SnowFlake.Sql.Ast;
 

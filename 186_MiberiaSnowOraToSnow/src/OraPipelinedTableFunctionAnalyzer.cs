@@ -7,6 +7,7 @@ using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable;
 using Miberia.Ora.Sql.Ast;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 namespace Miberia.Snow.OraToSnow;
 

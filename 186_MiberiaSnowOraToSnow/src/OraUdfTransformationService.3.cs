@@ -6,6 +6,7 @@ using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Ora.Sql.Ast;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 using Miberia.Snow.AnsiToSnow.Interfaces;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;

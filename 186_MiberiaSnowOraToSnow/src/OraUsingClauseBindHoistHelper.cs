@@ -8,6 +8,7 @@ using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.Collections;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Ora.Sql.Ast;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 using Miberia.Ora.SymbolTable;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Ora.SymbolTable.Interfaces;

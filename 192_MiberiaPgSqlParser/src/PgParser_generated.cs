@@ -557,6 +557,7 @@ public partial class PgParser : SqlParser
 				Tokens._FETCH,
 				Tokens._FOR,
 				Tokens._FULL,
+				Tokens._GROUP,
 				Tokens._HAVING,
 				Tokens._INNER,
 				Tokens._INTERSECT,

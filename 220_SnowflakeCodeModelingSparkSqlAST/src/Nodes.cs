@@ -17,9 +17,6 @@ using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Emit;
-using Miberia.AnsiSql.AST.Serialization;
-using Zenletia.Common.Tracking;
 using Snowflake.CodeModeling.Spark.Sql.AST;
 
 namespace Snowflake.CodeModeling.Spark.Sql.AST

@@ -1,7 +1,6 @@
 using System;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Diagnostics;
 using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Serialization;

@@ -9,11 +9,8 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 	using Zenletia.Common.Tools;
 	using Zenletia.Common.Serialization;
 	using Zenletia.Common.Visitor;
-	using Zenletia.Common.ASTSerializer;
 	using Miberia.AnsiSql.AST;
 	
-	using ISqlQueryStatement=Miberia.AnsiSql.AST.ISqlQueryStatement;
-	using SqlNameToken=Miberia.AnsiSql.AST.SqlNameToken;
 	using System.ComponentModel.Composition.Hosting;
 	using System;
 	using Snowflake.CodeModeling.Spark.Sql.AST;

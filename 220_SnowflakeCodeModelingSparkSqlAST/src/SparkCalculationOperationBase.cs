@@ -1,7 +1,7 @@
 using Miberia.AnsiSql.AST;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -53,7 +53,6 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         [ExcludeFromCodeCoverage]
         public SparkCalculationOperationBase Copy(SqlExpr left = null, SqlExpr right = null, ICopyTrackerTokenSource trackerTokenSource = null) =>
             CopyCalculationOperationBase(left, right, trackerTokenSource);
-        [ExcludeFromCodeCoverage]
         public new const string NodeName = "CalculationOperationBase";
     }
 }

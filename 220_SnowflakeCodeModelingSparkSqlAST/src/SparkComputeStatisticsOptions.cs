@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.Linq;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 

@@ -1,10 +1,8 @@
 using System;
 using System.Linq;
 
-using Zenletia.Common.Exceptions;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.BaseBuilder;
-using Zenletia.Common.AST.Formatting;
+using static Zenletia.Common.AST.BaseBuilder;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;

@@ -3,7 +3,6 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST {
   using System.ComponentModel.Composition;
   using System.Diagnostics.CodeAnalysis;
   using Zenletia.Common.AST;
-  using Zenletia.Common.Extensions;
   using Zenletia.Common.Tools;
   using Miberia.AnsiSql.AST;
 

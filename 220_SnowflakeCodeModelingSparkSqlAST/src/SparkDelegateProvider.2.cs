@@ -1,9 +1,7 @@
 using Zenletia.Common.Tools;
-using Zenletia.Common.Exceptions;
 using Zenletia.Common.Visitor;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition;
-using Zenletia.Common.Collections;
 using Miberia.AnsiSql.AST;
 
 namespace Snowflake.CodeModeling.Spark.Sql.AST

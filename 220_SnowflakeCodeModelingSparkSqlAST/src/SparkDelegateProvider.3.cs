@@ -1,6 +1,6 @@
 using Zenletia.Common.Visitor;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Miberia.AnsiSql.AST;
 using Snowflake.CodeModeling.Spark.Sql.AST; //Local nodes
 
@@ -13,7 +13,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// which traversal step the hook answers. Every hook for a node kind must carry the same
         /// second value, or its steps would be routed as a different kind.
         /// </summary>
-        [DelegateRequest(props: new object[] { (byte)1, 32, VisitorRequest.AfterChildren })]
+        [DelegateRequest(1, 32, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPartitionClause(SparkPartitionClause node, TContext ctx)
         {
             // This cast is to the node's own type. The overload is chosen by the compile-time
@@ -22,13 +22,13 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             AfterChildrenCompound((SparkPartitionClause)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 32, VisitorRequest.EnterNode })]
+        [DelegateRequest(1, 32, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePartitionClause(SparkPartitionClause node, TContext ctx)
         {
             EnterNodeCompound((SparkPartitionClause)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 32, VisitorRequest.ExitNode })]
+        [DelegateRequest(1, 32, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePartitionClause(SparkPartitionClause node, TContext ctx)
         {
             ExitNodeCompound((SparkPartitionClause)node, ctx);
@@ -39,7 +39,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// override at that level therefore covers every keyword subtype that does not override its
         /// own step.
         /// </summary>
-        [DelegateRequest(props: new object[] { (byte)1, 83, VisitorRequest.Visit })]
+        [DelegateRequest(1, 83, VisitorRequest.Visit)]
         protected virtual void VisitAlterChangeKeyword(SparkAlterChangeKeyword node, TContext ctx)
         {
             // The call binds to whichever VisitKeyword overload best fits SparkAlterChangeKeyword
@@ -48,25 +48,25 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             VisitKeyword((SparkAlterChangeKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 83, VisitorRequest.BeforeChildren })]
+        [DelegateRequest(1, 83, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAlterChangeKeyword(SparkAlterChangeKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword((SparkAlterChangeKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 83, VisitorRequest.AfterChildren })]
+        [DelegateRequest(1, 83, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAlterChangeKeyword(SparkAlterChangeKeyword node, TContext ctx)
         {
             AfterChildrenKeyword((SparkAlterChangeKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 83, VisitorRequest.EnterNode })]
+        [DelegateRequest(1, 83, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeAlterChangeKeyword(SparkAlterChangeKeyword node, TContext ctx)
         {
             EnterNodeKeyword((SparkAlterChangeKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 83, VisitorRequest.ExitNode })]
+        [DelegateRequest(1, 83, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAlterChangeKeyword(SparkAlterChangeKeyword node, TContext ctx)
         {
             ExitNodeKeyword((SparkAlterChangeKeyword)node, ctx);
@@ -77,61 +77,61 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// Atom hooks, so an operator override sees binary operators before the general atom
         /// handling does.
         /// </summary>
-        [DelegateRequest(props: new object[] { (byte)1, 84, VisitorRequest.Visit })]
+        [DelegateRequest(1, 84, VisitorRequest.Visit)]
         protected virtual void VisitBinaryOperator(SparkBinaryOperator node, TContext ctx)
         {
             VisitOperator((SparkBinaryOperator)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 84, VisitorRequest.BeforeChildren })]
+        [DelegateRequest(1, 84, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBinaryOperator(SparkBinaryOperator node, TContext ctx)
         {
             BeforeChildrenOperator((SparkBinaryOperator)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 84, VisitorRequest.AfterChildren })]
+        [DelegateRequest(1, 84, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBinaryOperator(SparkBinaryOperator node, TContext ctx)
         {
             AfterChildrenOperator((SparkBinaryOperator)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 84, VisitorRequest.EnterNode })]
+        [DelegateRequest(1, 84, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeBinaryOperator(SparkBinaryOperator node, TContext ctx)
         {
             EnterNodeOperator((SparkBinaryOperator)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 84, VisitorRequest.ExitNode })]
+        [DelegateRequest(1, 84, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBinaryOperator(SparkBinaryOperator node, TContext ctx)
         {
             ExitNodeOperator((SparkBinaryOperator)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 85, VisitorRequest.Visit })]
+        [DelegateRequest(1, 85, VisitorRequest.Visit)]
         protected virtual void VisitDatabaseSchemaKeyword(SparkDatabaseSchemaKeyword node, TContext ctx)
         {
             VisitKeyword((SparkDatabaseSchemaKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 85, VisitorRequest.BeforeChildren })]
+        [DelegateRequest(1, 85, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDatabaseSchemaKeyword(SparkDatabaseSchemaKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword((SparkDatabaseSchemaKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 85, VisitorRequest.AfterChildren })]
+        [DelegateRequest(1, 85, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDatabaseSchemaKeyword(SparkDatabaseSchemaKeyword node, TContext ctx)
         {
             AfterChildrenKeyword((SparkDatabaseSchemaKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 85, VisitorRequest.EnterNode })]
+        [DelegateRequest(1, 85, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDatabaseSchemaKeyword(SparkDatabaseSchemaKeyword node, TContext ctx)
         {
             EnterNodeKeyword((SparkDatabaseSchemaKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 85, VisitorRequest.ExitNode })]
+        [DelegateRequest(1, 85, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDatabaseSchemaKeyword(SparkDatabaseSchemaKeyword node, TContext ctx)
         {
             ExitNodeKeyword((SparkDatabaseSchemaKeyword)node, ctx);
@@ -141,97 +141,97 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// Delimited identifiers forward to the Ident hooks. The overload used is whichever one
         /// best accepts SparkDelimitedIdent, and from there the chain reaches the SqlIdent hooks.
         /// </summary>
-        [DelegateRequest(props: new object[] { (byte)1, 86, VisitorRequest.Visit })]
+        [DelegateRequest(1, 86, VisitorRequest.Visit)]
         protected virtual void VisitDelimitedIdent(SparkDelimitedIdent node, TContext ctx)
         {
             VisitIdent((SparkDelimitedIdent)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 86, VisitorRequest.BeforeChildren })]
+        [DelegateRequest(1, 86, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDelimitedIdent(SparkDelimitedIdent node, TContext ctx)
         {
             BeforeChildrenIdent((SparkDelimitedIdent)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 86, VisitorRequest.AfterChildren })]
+        [DelegateRequest(1, 86, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDelimitedIdent(SparkDelimitedIdent node, TContext ctx)
         {
             AfterChildrenIdent((SparkDelimitedIdent)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 86, VisitorRequest.EnterNode })]
+        [DelegateRequest(1, 86, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDelimitedIdent(SparkDelimitedIdent node, TContext ctx)
         {
             EnterNodeIdent((SparkDelimitedIdent)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 86, VisitorRequest.ExitNode })]
+        [DelegateRequest(1, 86, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDelimitedIdent(SparkDelimitedIdent node, TContext ctx)
         {
             ExitNodeIdent((SparkDelimitedIdent)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 87, VisitorRequest.Visit })]
+        [DelegateRequest(1, 87, VisitorRequest.Visit)]
         protected virtual void VisitDescOrDescribeKeyword(SparkDescOrDescribeKeyword node, TContext ctx)
         {
             VisitKeyword((SparkDescOrDescribeKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 87, VisitorRequest.BeforeChildren })]
+        [DelegateRequest(1, 87, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDescOrDescribeKeyword(SparkDescOrDescribeKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword((SparkDescOrDescribeKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 87, VisitorRequest.AfterChildren })]
+        [DelegateRequest(1, 87, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDescOrDescribeKeyword(SparkDescOrDescribeKeyword node, TContext ctx)
         {
             AfterChildrenKeyword((SparkDescOrDescribeKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 87, VisitorRequest.EnterNode })]
+        [DelegateRequest(1, 87, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDescOrDescribeKeyword(SparkDescOrDescribeKeyword node, TContext ctx)
         {
             EnterNodeKeyword((SparkDescOrDescribeKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 87, VisitorRequest.ExitNode })]
+        [DelegateRequest(1, 87, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDescOrDescribeKeyword(SparkDescOrDescribeKeyword node, TContext ctx)
         {
             ExitNodeKeyword((SparkDescOrDescribeKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 88, VisitorRequest.Visit })]
+        [DelegateRequest(1, 88, VisitorRequest.Visit)]
         protected virtual void VisitFunctionKindKeyword(SparkFunctionKindKeyword node, TContext ctx)
         {
             VisitKeyword((SparkFunctionKindKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 88, VisitorRequest.BeforeChildren })]
+        [DelegateRequest(1, 88, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFunctionKindKeyword(SparkFunctionKindKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword((SparkFunctionKindKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 88, VisitorRequest.AfterChildren })]
+        [DelegateRequest(1, 88, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFunctionKindKeyword(SparkFunctionKindKeyword node, TContext ctx)
         {
             AfterChildrenKeyword((SparkFunctionKindKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 88, VisitorRequest.EnterNode })]
+        [DelegateRequest(1, 88, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFunctionKindKeyword(SparkFunctionKindKeyword node, TContext ctx)
         {
             EnterNodeKeyword((SparkFunctionKindKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 88, VisitorRequest.ExitNode })]
+        [DelegateRequest(1, 88, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFunctionKindKeyword(SparkFunctionKindKeyword node, TContext ctx)
         {
             ExitNodeKeyword((SparkFunctionKindKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 89, VisitorRequest.Visit })]
+        [DelegateRequest(1, 89, VisitorRequest.Visit)]
         protected virtual void VisitIdent(SparkIdent node, TContext ctx)
         {
             // The cast to SqlIdent is what sends this call to the more general identifier hook.
@@ -241,7 +241,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             VisitIdent((SqlIdent)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 89, VisitorRequest.BeforeChildren })]
+        [DelegateRequest(1, 89, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenIdent(SparkIdent node, TContext ctx)
         {
             // Casting to SqlIdent picks the general identifier overload. Dropping the cast would
@@ -249,14 +249,14 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             BeforeChildrenIdent((SqlIdent)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 89, VisitorRequest.AfterChildren })]
+        [DelegateRequest(1, 89, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenIdent(SparkIdent node, TContext ctx)
         {
             // As above, the SqlIdent cast is what keeps this from binding back to itself.
             AfterChildrenIdent((SqlIdent)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 89, VisitorRequest.EnterNode })]
+        [DelegateRequest(1, 89, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeIdent(SparkIdent node, TContext ctx)
         {
             // The SqlIdent cast selects the base-kind hook. Without it, EnterNodeIdent(SparkIdent)
@@ -264,7 +264,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             EnterNodeIdent((SqlIdent)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 89, VisitorRequest.ExitNode })]
+        [DelegateRequest(1, 89, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeIdent(SparkIdent node, TContext ctx)
         {
             // The SqlIdent cast keeps this call from resolving to this same overload.
@@ -276,7 +276,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// override therefore affects every keyword, operator and punctuator unless a more specific
         /// hook is overridden.
         /// </summary>
-        [DelegateRequest(props: new object[] { (byte)1, 90, VisitorRequest.Visit })]
+        [DelegateRequest(1, 90, VisitorRequest.Visit)]
         protected virtual void VisitKeyword(SparkKeyword node, TContext ctx)
         {
             // The cast does not change the type. It only makes the compile-time type explicit so
@@ -284,25 +284,25 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             VisitAtom((SparkKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 90, VisitorRequest.BeforeChildren })]
+        [DelegateRequest(1, 90, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenKeyword(SparkKeyword node, TContext ctx)
         {
             BeforeChildrenAtom((SparkKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 90, VisitorRequest.AfterChildren })]
+        [DelegateRequest(1, 90, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenKeyword(SparkKeyword node, TContext ctx)
         {
             AfterChildrenAtom((SparkKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 90, VisitorRequest.EnterNode })]
+        [DelegateRequest(1, 90, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeKeyword(SparkKeyword node, TContext ctx)
         {
             EnterNodeAtom((SparkKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 90, VisitorRequest.ExitNode })]
+        [DelegateRequest(1, 90, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeKeyword(SparkKeyword node, TContext ctx)
         {
             ExitNodeAtom((SparkKeyword)node, ctx);
@@ -312,61 +312,61 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// Operators are the middle step between SparkBinaryOperator and the Atom hooks. Overriding
         /// here changes the default for binary operators as well.
         /// </summary>
-        [DelegateRequest(props: new object[] { (byte)1, 91, VisitorRequest.Visit })]
+        [DelegateRequest(1, 91, VisitorRequest.Visit)]
         protected virtual void VisitOperator(SparkOperator node, TContext ctx)
         {
             VisitAtom((SparkOperator)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 91, VisitorRequest.BeforeChildren })]
+        [DelegateRequest(1, 91, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOperator(SparkOperator node, TContext ctx)
         {
             BeforeChildrenAtom((SparkOperator)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 91, VisitorRequest.AfterChildren })]
+        [DelegateRequest(1, 91, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOperator(SparkOperator node, TContext ctx)
         {
             AfterChildrenAtom((SparkOperator)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 91, VisitorRequest.EnterNode })]
+        [DelegateRequest(1, 91, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOperator(SparkOperator node, TContext ctx)
         {
             EnterNodeAtom((SparkOperator)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 91, VisitorRequest.ExitNode })]
+        [DelegateRequest(1, 91, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOperator(SparkOperator node, TContext ctx)
         {
             ExitNodeAtom((SparkOperator)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 92, VisitorRequest.Visit })]
+        [DelegateRequest(1, 92, VisitorRequest.Visit)]
         protected virtual void VisitOverwriteIntoKeyword(SparkOverwriteIntoKeyword node, TContext ctx)
         {
             VisitKeyword((SparkOverwriteIntoKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 92, VisitorRequest.BeforeChildren })]
+        [DelegateRequest(1, 92, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenOverwriteIntoKeyword(SparkOverwriteIntoKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword((SparkOverwriteIntoKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 92, VisitorRequest.AfterChildren })]
+        [DelegateRequest(1, 92, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenOverwriteIntoKeyword(SparkOverwriteIntoKeyword node, TContext ctx)
         {
             AfterChildrenKeyword((SparkOverwriteIntoKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 92, VisitorRequest.EnterNode })]
+        [DelegateRequest(1, 92, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeOverwriteIntoKeyword(SparkOverwriteIntoKeyword node, TContext ctx)
         {
             EnterNodeKeyword((SparkOverwriteIntoKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 92, VisitorRequest.ExitNode })]
+        [DelegateRequest(1, 92, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeOverwriteIntoKeyword(SparkOverwriteIntoKeyword node, TContext ctx)
         {
             ExitNodeKeyword((SparkOverwriteIntoKeyword)node, ctx);
@@ -375,121 +375,121 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// <summary>
         /// Punctuators go straight to the Atom hooks, with no Spark-specific level in between.
         /// </summary>
-        [DelegateRequest(props: new object[] { (byte)1, 93, VisitorRequest.Visit })]
+        [DelegateRequest(1, 93, VisitorRequest.Visit)]
         protected virtual void VisitPunctuator(SparkPunctuator node, TContext ctx)
         {
             VisitAtom((SparkPunctuator)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 93, VisitorRequest.BeforeChildren })]
+        [DelegateRequest(1, 93, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPunctuator(SparkPunctuator node, TContext ctx)
         {
             BeforeChildrenAtom((SparkPunctuator)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 93, VisitorRequest.AfterChildren })]
+        [DelegateRequest(1, 93, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPunctuator(SparkPunctuator node, TContext ctx)
         {
             AfterChildrenAtom((SparkPunctuator)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 93, VisitorRequest.EnterNode })]
+        [DelegateRequest(1, 93, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePunctuator(SparkPunctuator node, TContext ctx)
         {
             EnterNodeAtom((SparkPunctuator)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 93, VisitorRequest.ExitNode })]
+        [DelegateRequest(1, 93, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePunctuator(SparkPunctuator node, TContext ctx)
         {
             ExitNodeAtom((SparkPunctuator)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 94, VisitorRequest.Visit })]
+        [DelegateRequest(1, 94, VisitorRequest.Visit)]
         protected virtual void VisitSetDropKeyword(SparkSetDropKeyword node, TContext ctx)
         {
             VisitKeyword((SparkSetDropKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 94, VisitorRequest.BeforeChildren })]
+        [DelegateRequest(1, 94, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetDropKeyword(SparkSetDropKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword((SparkSetDropKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 94, VisitorRequest.AfterChildren })]
+        [DelegateRequest(1, 94, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetDropKeyword(SparkSetDropKeyword node, TContext ctx)
         {
             AfterChildrenKeyword((SparkSetDropKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 94, VisitorRequest.EnterNode })]
+        [DelegateRequest(1, 94, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSetDropKeyword(SparkSetDropKeyword node, TContext ctx)
         {
             EnterNodeKeyword((SparkSetDropKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 94, VisitorRequest.ExitNode })]
+        [DelegateRequest(1, 94, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetDropKeyword(SparkSetDropKeyword node, TContext ctx)
         {
             ExitNodeKeyword((SparkSetDropKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 95, VisitorRequest.Visit })]
+        [DelegateRequest(1, 95, VisitorRequest.Visit)]
         protected virtual void VisitShallowDeepKeyword(SparkShallowDeepKeyword node, TContext ctx)
         {
             VisitKeyword((SparkShallowDeepKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 95, VisitorRequest.BeforeChildren })]
+        [DelegateRequest(1, 95, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenShallowDeepKeyword(SparkShallowDeepKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword((SparkShallowDeepKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 95, VisitorRequest.AfterChildren })]
+        [DelegateRequest(1, 95, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenShallowDeepKeyword(SparkShallowDeepKeyword node, TContext ctx)
         {
             AfterChildrenKeyword((SparkShallowDeepKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 95, VisitorRequest.EnterNode })]
+        [DelegateRequest(1, 95, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeShallowDeepKeyword(SparkShallowDeepKeyword node, TContext ctx)
         {
             EnterNodeKeyword((SparkShallowDeepKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 95, VisitorRequest.ExitNode })]
+        [DelegateRequest(1, 95, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeShallowDeepKeyword(SparkShallowDeepKeyword node, TContext ctx)
         {
             ExitNodeKeyword((SparkShallowDeepKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 96, VisitorRequest.Visit })]
+        [DelegateRequest(1, 96, VisitorRequest.Visit)]
         protected virtual void VisitTablesViewsKeyword(SparkTablesViewsKeyword node, TContext ctx)
         {
             VisitKeyword((SparkTablesViewsKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 96, VisitorRequest.BeforeChildren })]
+        [DelegateRequest(1, 96, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTablesViewsKeyword(SparkTablesViewsKeyword node, TContext ctx)
         {
             BeforeChildrenKeyword((SparkTablesViewsKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 96, VisitorRequest.AfterChildren })]
+        [DelegateRequest(1, 96, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTablesViewsKeyword(SparkTablesViewsKeyword node, TContext ctx)
         {
             AfterChildrenKeyword((SparkTablesViewsKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 96, VisitorRequest.EnterNode })]
+        [DelegateRequest(1, 96, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTablesViewsKeyword(SparkTablesViewsKeyword node, TContext ctx)
         {
             EnterNodeKeyword((SparkTablesViewsKeyword)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 96, VisitorRequest.ExitNode })]
+        [DelegateRequest(1, 96, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTablesViewsKeyword(SparkTablesViewsKeyword node, TContext ctx)
         {
             ExitNodeKeyword((SparkTablesViewsKeyword)node, ctx);
@@ -499,7 +499,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// Type alias keywords skip the SparkKeyword chain entirely. They forward to the shared
         /// SqlTypeAliasKeywordBase hooks, so a SparkKeyword override does not see them.
         /// </summary>
-        [DelegateRequest(props: new object[] { (byte)1, 97, VisitorRequest.Visit })]
+        [DelegateRequest(1, 97, VisitorRequest.Visit)]
         protected virtual void VisitTypeAliasKeyword(SparkTypeAliasKeyword node, TContext ctx)
         {
             // The cast to SqlTypeAliasKeywordBase fixes the target as the base-kind hook. It keeps
@@ -507,25 +507,25 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             VisitTypeAliasKeywordBase((SqlTypeAliasKeywordBase)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 97, VisitorRequest.BeforeChildren })]
+        [DelegateRequest(1, 97, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenTypeAliasKeyword(SparkTypeAliasKeyword node, TContext ctx)
         {
             BeforeChildrenTypeAliasKeywordBase((SqlTypeAliasKeywordBase)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 97, VisitorRequest.AfterChildren })]
+        [DelegateRequest(1, 97, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenTypeAliasKeyword(SparkTypeAliasKeyword node, TContext ctx)
         {
             AfterChildrenTypeAliasKeywordBase((SqlTypeAliasKeywordBase)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 97, VisitorRequest.EnterNode })]
+        [DelegateRequest(1, 97, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeTypeAliasKeyword(SparkTypeAliasKeyword node, TContext ctx)
         {
             EnterNodeTypeAliasKeywordBase((SqlTypeAliasKeywordBase)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 97, VisitorRequest.ExitNode })]
+        [DelegateRequest(1, 97, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeTypeAliasKeyword(SparkTypeAliasKeyword node, TContext ctx)
         {
             ExitNodeTypeAliasKeywordBase((SqlTypeAliasKeywordBase)node, ctx);
@@ -536,7 +536,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// forwarding. As a result, the base Compound overload is always chosen, even if a closer
         /// one exists for this node type.
         /// </summary>
-        [DelegateRequest(props: new object[] { (byte)1, 33, VisitorRequest.Visit })]
+        [DelegateRequest(1, 33, VisitorRequest.Visit)]
         protected virtual void VisitCreateDbSchemaComment(SparkCreateDbSchemaComment node, TContext ctx)
         {
             // The upcast fixes the target to the SqlCompound hook regardless of which other
@@ -544,25 +544,25 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             VisitCompound((SqlCompound)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 33, VisitorRequest.BeforeChildren })]
+        [DelegateRequest(1, 33, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCreateDbSchemaComment(SparkCreateDbSchemaComment node, TContext ctx)
         {
             BeforeChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 33, VisitorRequest.AfterChildren })]
+        [DelegateRequest(1, 33, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCreateDbSchemaComment(SparkCreateDbSchemaComment node, TContext ctx)
         {
             AfterChildrenCompound((SqlCompound)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 33, VisitorRequest.EnterNode })]
+        [DelegateRequest(1, 33, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeCreateDbSchemaComment(SparkCreateDbSchemaComment node, TContext ctx)
         {
             EnterNodeCompound((SqlCompound)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 33, VisitorRequest.ExitNode })]
+        [DelegateRequest(1, 33, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCreateDbSchemaComment(SparkCreateDbSchemaComment node, TContext ctx)
         {
             ExitNodeCompound((SqlCompound)node, ctx);
@@ -572,19 +572,19 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// This kind forwards with its own type, so overload resolution picks the most specific
         /// Compound hook that accepts SparkWithDatabaseProperties.
         /// </summary>
-        [DelegateRequest(props: new object[] { (byte)1, 34, VisitorRequest.Visit })]
+        [DelegateRequest(1, 34, VisitorRequest.Visit)]
         protected virtual void VisitWithDatabaseProperties(SparkWithDatabaseProperties node, TContext ctx)
         {
             VisitCompound((SparkWithDatabaseProperties)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 34, VisitorRequest.BeforeChildren })]
+        [DelegateRequest(1, 34, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenWithDatabaseProperties(SparkWithDatabaseProperties node, TContext ctx)
         {
             BeforeChildrenCompound((SparkWithDatabaseProperties)node, ctx);
         }
 
-        [DelegateRequest(props: new object[] { (byte)1, 34, VisitorRequest.AfterChildren })]
+        [DelegateRequest(1, 34, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenWithDatabaseProperties(SparkWithDatabaseProperties node, TContext ctx)
         {
             AfterChildrenCompound((SparkWithDatabaseProperties)node, ctx);
@@ -594,7 +594,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// The attribute here carries the same second value as the other hooks of this kind.
         /// Changing it on one hook alone would split the kind's steps across two registrations.
         /// </summary>
-        [DelegateRequest(props: new object[] { (byte)1, 34, VisitorRequest.EnterNode })]
+        [DelegateRequest(1, 34, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeWithDatabaseProperties(SparkWithDatabaseProperties node, TContext ctx)
         {
             EnterNodeCompound((SparkWithDatabaseProperties)node, ctx);

@@ -1,5 +1,5 @@
 using Miberia.AnsiSql.AST;
-using Zenletia.Common.Tools.DelegateProviderBase;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 
 namespace Snowflake.CodeModeling.Spark.Sql.AST
@@ -22,7 +22,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(49, VisitorRequest.Enter)]
+        [DelegateRequest(49, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePivot(SparkPivot node, TContext ctx)
         {
             // A pivot enters as a select body clause. An override that does not call the base
@@ -35,7 +35,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(49, VisitorRequest.Exit)]
+        [DelegateRequest(49, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePivot(SparkPivot node, TContext ctx)
         {
             // This exit pairs with the enter above. If one of the two is overridden, keep the
@@ -61,7 +61,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(50, VisitorRequest.Before)]
+        [DelegateRequest(50, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPivotColumnName(SparkPivotColumnName node, TContext ctx)
         {
             // The before-children phase is forwarded to the pivot column list hook. Overrides of
@@ -74,7 +74,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(50, VisitorRequest.After)]
+        [DelegateRequest(50, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPivotColumnName(SparkPivotColumnName node, TContext ctx)
         {
             // The after-children phase is forwarded to the pivot column list hook.
@@ -86,7 +86,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(50, VisitorRequest.Enter)]
+        [DelegateRequest(50, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePivotColumnName(SparkPivotColumnName node, TContext ctx)
         {
             // The enter phase is forwarded to the pivot column list hook. Pair any override with
@@ -99,7 +99,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(50, VisitorRequest.Exit)]
+        [DelegateRequest(50, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePivotColumnName(SparkPivotColumnName node, TContext ctx)
         {
             // The exit phase is forwarded to the pivot column list hook, matching the enter above.
@@ -124,7 +124,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(51, VisitorRequest.Before)]
+        [DelegateRequest(51, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPivotColumnNameList(SparkPivotColumnNameList node, TContext ctx)
         {
             // The before-children phase is forwarded to the pivot column list hook, as for the
@@ -137,7 +137,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(51, VisitorRequest.After)]
+        [DelegateRequest(51, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPivotColumnNameList(SparkPivotColumnNameList node, TContext ctx)
         {
             // The after-children phase is forwarded to the pivot column list hook.
@@ -149,7 +149,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(51, VisitorRequest.Enter)]
+        [DelegateRequest(51, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePivotColumnNameList(SparkPivotColumnNameList node, TContext ctx)
         {
             // The enter phase is forwarded to the pivot column list hook.
@@ -161,7 +161,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(51, VisitorRequest.Exit)]
+        [DelegateRequest(51, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePivotColumnNameList(SparkPivotColumnNameList node, TContext ctx)
         {
             // The exit phase is forwarded to the pivot column list hook, matching the enter above.
@@ -186,7 +186,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(52, VisitorRequest.Before)]
+        [DelegateRequest(52, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPivotInClause(SparkPivotInClause node, TContext ctx)
         {
             // The before-children phase falls back to the generic compound hook.
@@ -198,7 +198,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(52, VisitorRequest.After)]
+        [DelegateRequest(52, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPivotInClause(SparkPivotInClause node, TContext ctx)
         {
             // The after-children phase falls back to the generic compound hook.
@@ -210,7 +210,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(52, VisitorRequest.Enter)]
+        [DelegateRequest(52, VisitorRequest.EnterNode)]
         protected virtual void EnterNodePivotInClause(SparkPivotInClause node, TContext ctx)
         {
             // The enter phase falls back to the generic compound hook.
@@ -222,7 +222,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(52, VisitorRequest.Exit)]
+        [DelegateRequest(52, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePivotInClause(SparkPivotInClause node, TContext ctx)
         {
             // The exit phase falls back to the generic compound hook.
@@ -247,7 +247,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(53, VisitorRequest.Before)]
+        [DelegateRequest(53, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSelectExceptClause(SparkSelectExceptClause node, TContext ctx)
         {
             // The before-children phase is forwarded to the select body clause hook.
@@ -259,7 +259,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(53, VisitorRequest.After)]
+        [DelegateRequest(53, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSelectExceptClause(SparkSelectExceptClause node, TContext ctx)
         {
             // The after-children phase is forwarded to the select body clause hook.
@@ -271,7 +271,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(53, VisitorRequest.Enter)]
+        [DelegateRequest(53, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeSelectExceptClause(SparkSelectExceptClause node, TContext ctx)
         {
             // The enter phase is forwarded to the select body clause hook. Keep it paired with the
@@ -284,7 +284,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(53, VisitorRequest.Exit)]
+        [DelegateRequest(53, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSelectExceptClause(SparkSelectExceptClause node, TContext ctx)
         {
             // The exit phase is forwarded to the select body clause hook, matching the enter
@@ -310,7 +310,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(54, VisitorRequest.Before)]
+        [DelegateRequest(54, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenFromInSchema(SparkFromInSchema node, TContext ctx)
         {
             // The cast chooses the SqlStat overload, so the before-children phase continues at the
@@ -323,7 +323,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(54, VisitorRequest.After)]
+        [DelegateRequest(54, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenFromInSchema(SparkFromInSchema node, TContext ctx)
         {
             // The cast chooses the SqlStat overload for the after-children phase.
@@ -335,7 +335,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(54, VisitorRequest.Enter)]
+        [DelegateRequest(54, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeFromInSchema(SparkFromInSchema node, TContext ctx)
         {
             // The cast chooses the SqlStat overload for the enter phase.
@@ -347,7 +347,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(54, VisitorRequest.Exit)]
+        [DelegateRequest(54, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeFromInSchema(SparkFromInSchema node, TContext ctx)
         {
             // The cast chooses the SqlStat overload for the exit phase.
@@ -372,7 +372,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(55, VisitorRequest.Before)]
+        [DelegateRequest(55, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLikeSqlNameOrRegex(SparkLikeSqlNameOrRegex node, TContext ctx)
         {
             // The cast routes the before-children phase to the SqlStat hook.
@@ -384,7 +384,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(55, VisitorRequest.After)]
+        [DelegateRequest(55, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLikeSqlNameOrRegex(SparkLikeSqlNameOrRegex node, TContext ctx)
         {
             // The cast routes the after-children phase to the SqlStat hook.
@@ -396,7 +396,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(55, VisitorRequest.Enter)]
+        [DelegateRequest(55, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLikeSqlNameOrRegex(SparkLikeSqlNameOrRegex node, TContext ctx)
         {
             // The cast routes the enter phase to the SqlStat hook.
@@ -408,7 +408,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(55, VisitorRequest.Exit)]
+        [DelegateRequest(55, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLikeSqlNameOrRegex(SparkLikeSqlNameOrRegex node, TContext ctx)
         {
             // The cast routes the exit phase to the SqlStat hook.
@@ -433,7 +433,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(56, VisitorRequest.Before)]
+        [DelegateRequest(56, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenShowFunctions(SparkShowFunctions node, TContext ctx)
         {
             // The cast sends the before-children phase to the SqlStat hook.
@@ -445,7 +445,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(56, VisitorRequest.After)]
+        [DelegateRequest(56, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenShowFunctions(SparkShowFunctions node, TContext ctx)
         {
             // The cast sends the after-children phase to the SqlStat hook.
@@ -457,7 +457,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(56, VisitorRequest.Enter)]
+        [DelegateRequest(56, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeShowFunctions(SparkShowFunctions node, TContext ctx)
         {
             // The cast sends the enter phase to the SqlStat hook.
@@ -469,7 +469,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(56, VisitorRequest.Exit)]
+        [DelegateRequest(56, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeShowFunctions(SparkShowFunctions node, TContext ctx)
         {
             // The cast sends the exit phase to the SqlStat hook.
@@ -494,7 +494,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(57, VisitorRequest.Before)]
+        [DelegateRequest(57, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenShowTablesViews(SparkShowTablesViews node, TContext ctx)
         {
             // The cast sends the before-children phase to the SqlStat hook.
@@ -506,7 +506,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(57, VisitorRequest.After)]
+        [DelegateRequest(57, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenShowTablesViews(SparkShowTablesViews node, TContext ctx)
         {
             // The cast sends the after-children phase to the SqlStat hook.
@@ -518,7 +518,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(57, VisitorRequest.Enter)]
+        [DelegateRequest(57, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeShowTablesViews(SparkShowTablesViews node, TContext ctx)
         {
             // The cast sends the enter phase to the SqlStat hook.
@@ -530,7 +530,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(57, VisitorRequest.Exit)]
+        [DelegateRequest(57, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeShowTablesViews(SparkShowTablesViews node, TContext ctx)
         {
             // The cast sends the exit phase to the SqlStat hook.
@@ -555,7 +555,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(58, VisitorRequest.Before)]
+        [DelegateRequest(58, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenConcatStat(SparkConcatStat node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
@@ -566,7 +566,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(58, VisitorRequest.After)]
+        [DelegateRequest(58, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenConcatStat(SparkConcatStat node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
@@ -577,7 +577,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(58, VisitorRequest.Enter)]
+        [DelegateRequest(58, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeConcatStat(SparkConcatStat node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
@@ -588,7 +588,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(58, VisitorRequest.Exit)]
+        [DelegateRequest(58, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeConcatStat(SparkConcatStat node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -611,7 +611,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(59, VisitorRequest.Before)]
+        [DelegateRequest(59, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDatabaseProperties(SparkDatabaseProperties node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
@@ -622,7 +622,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(59, VisitorRequest.After)]
+        [DelegateRequest(59, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDatabaseProperties(SparkDatabaseProperties node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
@@ -633,7 +633,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(59, VisitorRequest.Enter)]
+        [DelegateRequest(59, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDatabaseProperties(SparkDatabaseProperties node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
@@ -644,7 +644,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(59, VisitorRequest.Exit)]
+        [DelegateRequest(59, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDatabaseProperties(SparkDatabaseProperties node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -670,7 +670,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(60, VisitorRequest.Before)]
+        [DelegateRequest(60, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenDeleteStatement(SparkDeleteStatement node, TContext ctx)
         {
             // The cast sends the call to the SqlDeleteStatement overload. A plain call would bind
@@ -683,7 +683,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(60, VisitorRequest.After)]
+        [DelegateRequest(60, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenDeleteStatement(SparkDeleteStatement node, TContext ctx)
         {
             // The cast is needed here as well. With the more specific Spark overload in scope, a
@@ -696,7 +696,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(60, VisitorRequest.Enter)]
+        [DelegateRequest(60, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeDeleteStatement(SparkDeleteStatement node, TContext ctx)
         {
             // The cast selects the general Enter hook for delete statements. If the cast is
@@ -709,7 +709,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(60, VisitorRequest.Exit)]
+        [DelegateRequest(60, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDeleteStatement(SparkDeleteStatement node, TContext ctx)
         {
             // The cast keeps the exit chain moving up to SqlDeleteStatement instead of back into
@@ -736,7 +736,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(61, VisitorRequest.Before)]
+        [DelegateRequest(61, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLateralView(SparkLateralView node, TContext ctx)
         {
             // The cast pins the SqlSelectBodyClause overload, so later Spark overloads with this
@@ -749,7 +749,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(61, VisitorRequest.After)]
+        [DelegateRequest(61, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLateralView(SparkLateralView node, TContext ctx)
         {
             // The cast pins the SqlSelectBodyClause overload for the after-children phase.
@@ -761,7 +761,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(61, VisitorRequest.Enter)]
+        [DelegateRequest(61, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLateralView(SparkLateralView node, TContext ctx)
         {
             // The cast pins the SqlSelectBodyClause overload for the enter phase.
@@ -773,7 +773,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(61, VisitorRequest.Exit)]
+        [DelegateRequest(61, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLateralView(SparkLateralView node, TContext ctx)
         {
             // The cast pins the SqlSelectBodyClause overload for the exit phase.
@@ -798,7 +798,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(62, VisitorRequest.Before)]
+        [DelegateRequest(62, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLocalVariableSet(SparkLocalVariableSet node, TContext ctx)
         {
             // The before-children phase is forwarded to the SetItem hook.
@@ -810,7 +810,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(62, VisitorRequest.After)]
+        [DelegateRequest(62, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLocalVariableSet(SparkLocalVariableSet node, TContext ctx)
         {
             // The after-children phase is forwarded to the SetItem hook.
@@ -822,7 +822,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(62, VisitorRequest.Enter)]
+        [DelegateRequest(62, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLocalVariableSet(SparkLocalVariableSet node, TContext ctx)
         {
             // The enter phase is forwarded to the SetItem hook. Pair any override with the
@@ -835,7 +835,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(62, VisitorRequest.Exit)]
+        [DelegateRequest(62, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLocalVariableSet(SparkLocalVariableSet node, TContext ctx)
         {
             // The exit phase is forwarded to the SetItem hook.
@@ -860,7 +860,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(63, VisitorRequest.Before)]
+        [DelegateRequest(63, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenLocalVariableSetParen(SparkLocalVariableSetParen node, TContext ctx)
         {
             // The before-children phase is forwarded to the SetItem hook.
@@ -872,7 +872,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(63, VisitorRequest.After)]
+        [DelegateRequest(63, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenLocalVariableSetParen(SparkLocalVariableSetParen node, TContext ctx)
         {
             // The after-children phase is forwarded to the SetItem hook.
@@ -884,7 +884,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(63, VisitorRequest.Enter)]
+        [DelegateRequest(63, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeLocalVariableSetParen(SparkLocalVariableSetParen node, TContext ctx)
         {
             // The enter phase is forwarded to the SetItem hook.
@@ -896,7 +896,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(63, VisitorRequest.Exit)]
+        [DelegateRequest(63, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeLocalVariableSetParen(SparkLocalVariableSetParen node, TContext ctx)
         {
             // The exit phase is forwarded to the SetItem hook.
@@ -920,7 +920,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(64, VisitorRequest.Before)]
+        [DelegateRequest(64, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenMaskClause(SparkMaskClause node, TContext ctx)
         {
             BeforeChildrenCompound(node, ctx);
@@ -931,7 +931,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(64, VisitorRequest.After)]
+        [DelegateRequest(64, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenMaskClause(SparkMaskClause node, TContext ctx)
         {
             AfterChildrenCompound(node, ctx);
@@ -942,7 +942,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(64, VisitorRequest.Enter)]
+        [DelegateRequest(64, VisitorRequest.EnterNode)]
         protected virtual void EnterNodeMaskClause(SparkMaskClause node, TContext ctx)
         {
             EnterNodeCompound(node, ctx);
@@ -953,7 +953,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(64, VisitorRequest.Exit)]
+        [DelegateRequest(64, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeMaskClause(SparkMaskClause node, TContext ctx)
         {
             ExitNodeCompound(node, ctx);
@@ -977,7 +977,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(65, VisitorRequest.Before)]
+        [DelegateRequest(65, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenName(SparkName node, TContext ctx)
         {
             // The cast binds the call to the SqlName overload. Dropping it makes the method call
@@ -990,7 +990,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// It can be overridden in a derived SparkDelegateProvider to
         /// implement specific behavior.
         /// </summary>
-        [DelegateRequest(65, VisitorRequest.After)]
+        [DelegateRequest(65, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenName(SparkName node, TContext ctx)
         {
             // The cast passes the node on to the general SqlName hook. Without it, the call

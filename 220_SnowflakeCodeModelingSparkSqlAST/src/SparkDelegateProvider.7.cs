@@ -1,6 +1,6 @@
 namespace Snowflake.CodeModeling.Spark.Sql.AST
 {
-    using Zenletia.Common.Tools.DelegateProviderBase;
+    using static Zenletia.Common.Tools.DelegateProviderBase;
     using Zenletia.Common.Visitor;
     using Miberia.AnsiSql.AST;
     using System;
@@ -20,7 +20,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param
         /// <param name="ctx">The context to use.</param
-        [DelegateRequest(1, 99, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 99, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeDropAction(SparkDropAction node, TContext ctx)
         {
             // SparkDropAction is handed to the SparkCompound exit handler, not to a base SQL
@@ -39,7 +39,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param>
         /// <param name="ctx">The context to use.</param>
-        [DelegateRequest(1, 100, VisitorRequest.InVisit)]
+        [DelegateRequest(1, 100, VisitorRequest.Visit)]
         protected virtual void VisitAtom(SparkAtom node, TContext ctx)
         {
             // The cast to SqlAtom is what sends the call to the base SQL overload. Without it,
@@ -55,7 +55,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param>
         /// <param name="ctx">The context to use.</param>
-        [DelegateRequest(1, 100, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 100, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenAtom(SparkAtom node, TContext ctx)
         {
             // The cast chooses the base SQL before-children handler. Removing it turns this call
@@ -67,7 +67,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param>
         /// <param name="ctx">The context to use.</param>
-        [DelegateRequest(1, 100, VisitorRequest.PostChildrenVisit)]
+        [DelegateRequest(1, 100, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenAtom(SparkAtom node, TContext ctx)
         {
             // The cast chooses the base SQL after-children handler, so that the generic SQL
@@ -95,7 +95,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param>
         /// <param name="ctx">The context to use.</param>
-        [DelegateRequest(1, 100, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 100, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeAtom(SparkAtom node, TContext ctx)
         {
             // The exit step goes to the base SQL exit handler. The five steps of an atom stay
@@ -114,7 +114,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param>
         /// <param name="ctx">The context to use.</param>
-        [DelegateRequest(1, 101, VisitorRequest.InVisit)]
+        [DelegateRequest(1, 101, VisitorRequest.Visit)]
         protected virtual void VisitExpr(SparkExpr node, TContext ctx)
         {
             // The cast to SqlExpr selects the base SQL visit overload. The binary operation
@@ -129,7 +129,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param>
         /// <param name="ctx">The context to use.</param>
-        [DelegateRequest(1, 101, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 101, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenExpr(SparkExpr node, TContext ctx)
         {
             // The cast to SqlExpr is required, because without it this call would resolve back to
@@ -141,7 +141,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param>
         /// <param name="ctx">The context to use.</param>
-        [DelegateRequest(1, 101, VisitorRequest.PostChildrenVisit)]
+        [DelegateRequest(1, 101, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenExpr(SparkExpr node, TContext ctx)
         {
             // The after-children step is forwarded to the base SQL expression handler. Binary
@@ -169,7 +169,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param>
         /// <param name="ctx">The context to use.</param>
-        [DelegateRequest(1, 101, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 101, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeExpr(SparkExpr node, TContext ctx)
         {
             // The exit step is forwarded to the base SQL exit handler for expressions.
@@ -187,7 +187,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param
         /// <param name="ctx">The context to use.</param
-        [DelegateRequest(1, 102, VisitorRequest.InVisit)]
+        [DelegateRequest(1, 102, VisitorRequest.Visit)]
         protected virtual void VisitCalculationOperationBase(SparkCalculationOperationBase node, TContext ctx)
         {
             // No cast is used here. Overload resolution therefore picks
@@ -205,7 +205,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param
         /// <param name="ctx">The context to use.</param
-        [DelegateRequest(1, 102, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 102, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCalculationOperationBase(SparkCalculationOperationBase node, TContext ctx)
         {
             // The call goes through the Spark binary operation before-children handler and does
@@ -218,7 +218,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param
         /// <param name="ctx">The context to use.</param
-        [DelegateRequest(1, 102, VisitorRequest.PostChildrenVisit)]
+        [DelegateRequest(1, 102, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCalculationOperationBase(SparkCalculationOperationBase node, TContext ctx)
         {
             // Calculation operations share the after-children logic of binary operations, because
@@ -246,7 +246,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param
         /// <param name="ctx">The context to use.</param
-        [DelegateRequest(1, 102, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 102, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCalculationOperationBase(SparkCalculationOperationBase node, TContext ctx)
         {
             // The exit step is chained through the binary operation exit handler and then reaches
@@ -265,7 +265,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param
         /// <param name="ctx">The context to use.</param
-        [DelegateRequest(1, 103, VisitorRequest.InVisit)]
+        [DelegateRequest(1, 103, VisitorRequest.Visit)]
         protected virtual void VisitBinaryOperationBase(SparkBinaryOperationBase node, TContext ctx)
         {
             // The cast goes to SqlExpr and not to a base SQL binary operation type, so binary
@@ -282,7 +282,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param
         /// <param name="ctx">The context to use.</param
-        [DelegateRequest(1, 103, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 103, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenBinaryOperationBase(SparkBinaryOperationBase node, TContext ctx)
         {
             // The cast to SqlExpr skips BeforeChildrenExpr(SparkExpr), as noted on the visit step.
@@ -293,7 +293,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param
         /// <param name="ctx">The context to use.</param
-        [DelegateRequest(1, 103, VisitorRequest.PostChildrenVisit)]
+        [DelegateRequest(1, 103, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenBinaryOperationBase(SparkBinaryOperationBase node, TContext ctx)
         {
             // The cast to SqlExpr skips the Spark expression handler, and the call goes straight
@@ -320,7 +320,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param
         /// <param name="ctx">The context to use.</param
-        [DelegateRequest(1, 103, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 103, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeBinaryOperationBase(SparkBinaryOperationBase node, TContext ctx)
         {
             // The cast to SqlExpr goes straight to the base SQL exit handler.
@@ -338,7 +338,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param
         /// <param name="ctx">The context to use.</param
-        [DelegateRequest(1, 104, VisitorRequest.InVisit)]
+        [DelegateRequest(1, 104, VisitorRequest.Visit)]
         protected virtual void VisitPivotColumnList(SparkPivotColumnList node, TContext ctx)
         {
             // The cast to SparkCompound routes the pivot column list through the Spark compound
@@ -354,7 +354,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param
         /// <param name="ctx">The context to use.</param
-        [DelegateRequest(1, 104, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 104, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPivotColumnList(SparkPivotColumnList node, TContext ctx)
         {
             // The call goes through the SparkCompound before-children handler, which in turn
@@ -366,7 +366,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param
         /// <param name="ctx">The context to use.</param
-        [DelegateRequest(1, 104, VisitorRequest.PostChildrenVisit)]
+        [DelegateRequest(1, 104, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPivotColumnList(SparkPivotColumnList node, TContext ctx)
         {
             // The call goes through the SparkCompound after-children handler.
@@ -392,7 +392,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param
         /// <param name="ctx">The context to use.</param
-        [DelegateRequest(1, 104, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 104, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePivotColumnList(SparkPivotColumnList node, TContext ctx)
         {
             // The call goes through the SparkCompound exit handler.
@@ -410,7 +410,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param>
         /// <param name="ctx">The context to use.</param>
-        [DelegateRequest(1, 105, VisitorRequest.InVisit)]
+        [DelegateRequest(1, 105, VisitorRequest.Visit)]
         protected virtual void VisitSelectBodyClause(SparkSelectBodyClause node, TContext ctx)
         {
             // The cast to SqlSelectBodyClause selects the base SQL overload, which prevents
@@ -425,7 +425,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param>
         /// <param name="ctx">The context to use.</param>
-        [DelegateRequest(1, 105, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 105, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSelectBodyClause(SparkSelectBodyClause node, TContext ctx)
         {
             // The cast selects the base SQL before-children handler for select body clauses.
@@ -436,7 +436,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param>
         /// <param name="ctx">The context to use.</param>
-        [DelegateRequest(1, 105, VisitorRequest.PostChildrenVisit)]
+        [DelegateRequest(1, 105, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSelectBodyClause(SparkSelectBodyClause node, TContext ctx)
         {
             // The cast selects the base SQL after-children handler.
@@ -462,7 +462,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param>
         /// <param name="ctx">The context to use.</param>
-        [DelegateRequest(1, 105, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 105, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSelectBodyClause(SparkSelectBodyClause node, TContext ctx)
         {
             // The cast selects the base SQL exit handler.
@@ -480,7 +480,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param
         /// <param name="ctx">The context to use.</param
-        [DelegateRequest(1, 106, VisitorRequest.InVisit)]
+        [DelegateRequest(1, 106, VisitorRequest.Visit)]
         protected virtual void VisitCompound(SparkCompound node, TContext ctx)
         {
             // This is the shared point for Spark compounds. Pivot column lists, set items and drop
@@ -496,7 +496,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param
         /// <param name="ctx">The context to use.</param
-        [DelegateRequest(1, 106, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 106, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenCompound(SparkCompound node, TContext ctx)
         {
             // The cast to SqlCompound is needed. Without it this call would resolve to this method
@@ -508,7 +508,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param
         /// <param name="ctx">The context to use.</param
-        [DelegateRequest(1, 106, VisitorRequest.PostChildrenVisit)]
+        [DelegateRequest(1, 106, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenCompound(SparkCompound node, TContext ctx)
         {
             // The cast to SqlCompound selects the base SQL after-children handler.
@@ -534,7 +534,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param
         /// <param name="ctx">The context to use.</param
-        [DelegateRequest(1, 106, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 106, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeCompound(SparkCompound node, TContext ctx)
         {
             // Drop actions, pivot column lists and set items all reach this exit handler, which
@@ -552,7 +552,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param>
         /// <param name="ctx">The context to use.</param>
-        [DelegateRequest(1, 107, VisitorRequest.InVisit)]
+        [DelegateRequest(1, 107, VisitorRequest.Visit)]
         protected virtual void VisitPositionIdentifier(SparkPositionIdentifier node, TContext ctx)
         {
             // A position identifier is treated as an alter column action. The cast selects the
@@ -568,7 +568,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param>
         /// <param name="ctx">The context to use.</param>
-        [DelegateRequest(1, 107, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 107, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenPositionIdentifier(SparkPositionIdentifier node, TContext ctx)
         {
             // The cast selects the base SQL alter column action before-children handler.
@@ -579,7 +579,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param>
         /// <param name="ctx">The context to use.</param>
-        [DelegateRequest(1, 107, VisitorRequest.PostChildrenVisit)]
+        [DelegateRequest(1, 107, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenPositionIdentifier(SparkPositionIdentifier node, TContext ctx)
         {
             // The cast selects the base SQL alter column action after-children handler.
@@ -605,7 +605,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param>
         /// <param name="ctx">The context to use.</param>
-        [DelegateRequest(1, 107, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 107, VisitorRequest.ExitNode)]
         protected virtual void ExitNodePositionIdentifier(SparkPositionIdentifier node, TContext ctx)
         {
             // The cast selects the base SQL alter column action exit handler.
@@ -622,7 +622,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param
         /// <param name="ctx">The context to use.</param
-        [DelegateRequest(1, 108, VisitorRequest.InVisit)]
+        [DelegateRequest(1, 108, VisitorRequest.Visit)]
         protected virtual void VisitSetItem(SparkSetItem node, TContext ctx)
         {
             // A set item is routed through the Spark compound handlers in the same way as a pivot
@@ -637,7 +637,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param
         /// <param name="ctx">The context to use.</param
-        [DelegateRequest(1, 108, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 108, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenSetItem(SparkSetItem node, TContext ctx)
         {
             // The call goes through the SparkCompound before-children handler.
@@ -648,7 +648,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param
         /// <param name="ctx">The context to use.</param
-        [DelegateRequest(1, 108, VisitorRequest.PostChildrenVisit)]
+        [DelegateRequest(1, 108, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenSetItem(SparkSetItem node, TContext ctx)
         {
             // The call goes through the SparkCompound after-children handler.
@@ -674,7 +674,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param
         /// <param name="ctx">The context to use.</param
-        [DelegateRequest(1, 108, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 108, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeSetItem(SparkSetItem node, TContext ctx)
         {
             // The call goes through the SparkCompound exit handler.
@@ -691,7 +691,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param>
         /// <param name="ctx">The context to use.</param>
-        [DelegateRequest(1, 109, VisitorRequest.InVisit)]
+        [DelegateRequest(1, 109, VisitorRequest.Visit)]
         protected virtual void VisitStat(SparkStat node, TContext ctx)
         {
             // The cast to SqlStat selects the base SQL statement overload, which avoids
@@ -706,7 +706,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param>
         /// <param name="ctx">The context to use.</param>
-        [DelegateRequest(1, 109, VisitorRequest.PreVisit)]
+        [DelegateRequest(1, 109, VisitorRequest.BeforeChildren)]
         protected virtual void BeforeChildrenStat(SparkStat node, TContext ctx)
         {
             // The cast selects the base SQL before-children handler for statements.
@@ -717,7 +717,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param>
         /// <param name="ctx">The context to use.</param>
-        [DelegateRequest(1, 109, VisitorRequest.PostChildrenVisit)]
+        [DelegateRequest(1, 109, VisitorRequest.AfterChildren)]
         protected virtual void AfterChildrenStat(SparkStat node, TContext ctx)
         {
             // The cast selects the base SQL after-children handler for statements.
@@ -743,7 +743,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// </summary>
         /// <param name="node">The node to visit.</param>
         /// <param name="ctx">The context to use.</param>
-        [DelegateRequest(1, 109, VisitorRequest.PostVisit)]
+        [DelegateRequest(1, 109, VisitorRequest.ExitNode)]
         protected virtual void ExitNodeStat(SparkStat node, TContext ctx)
         {
             // The cast selects the base SQL exit handler for statements.

@@ -4,13 +4,9 @@ using System.ComponentModel.Design;
 using System.Diagnostics.CodeAnalysis;
 
 using Zenletia.Common.AST;
-using Zenletia.Common.CoreAST;
-using Zenletia.Common.Tools.Attributes;
-using Zenletia.Common.Tools.DelegateProviderBase;
-using Zenletia.Common.Utils;
+using static Zenletia.Common.Tools.DelegateProviderBase;
 using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Common;
 
 namespace Snowflake.CodeModeling.Spark.Sql.AST
 {

@@ -2,7 +2,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST {
     using System;
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Compound;
+    using static Zenletia.Common.AST.Compound;
     using Miberia.AnsiSql.AST;
     using System.ComponentModel.Composition;
     using Zenletia.Common.Serialization;

@@ -1,16 +1,11 @@
-using Artinsoft;
 using System;
 using System.ComponentModel.Composition;
 using System.Collections.Immutable;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Artinsoft.Utils;
-using Zenletia.Common.Catalog;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Miberia.Ast.Utils;
 using Miberia.AnsiSql.AST;
-using static Zenletia.Common.AST.AstTraverser;
 namespace Snowflake.CodeModeling.Spark.Sql.AST
 {
     [Miberia.Assessment.AssessmentMode.Attributes.CategoryAttribute("DDL Content", true, false)]

@@ -1,8 +1,6 @@
 #pragma warning disable
 #pragma warning restore
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Text;
-using Zenletia.Common.Assessment;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;

@@ -6,11 +6,6 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST {
     using Miberia.AnsiSql.AST;
     using Zenletia.Common;
     using Zenletia.Common.AST;
-    using Zenletia.Common.AST.Builders;
-    using Zenletia.Common.AST.Attributes;
-    using Zenletia.Common.AST.NativeTypes;
-    using Zenletia.Common.AST.TreePattern;
-    using Zenletia.Common.AST.TreePattern.TreePatternBuilders;
     using Zenletia.Common.Serialization;
     using Zenletia.Common.Tools;
     

@@ -6,7 +6,7 @@ using System.Linq;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 
@@ -226,7 +226,6 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         #endregion
 
         #region Constants
-        [ExcludeFromCodeCoverage]
         public new const string NodeName = "IntegerDivision";
 
         private static SparkIntegerDivisionFactory factory;

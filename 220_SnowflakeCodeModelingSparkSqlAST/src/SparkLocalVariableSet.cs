@@ -201,7 +201,6 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         [ExcludeFromCodeCoverage]
         protected override int SlotCount => 3;
 
-        [ExcludeFromCodeCoverage]
         private static Factory<SparkLocalVariableSet, Builder> factory;
 
         [ExcludeFromCodeCoverage]

@@ -9,10 +9,8 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tokenization;
 using Zenletia.Common.Tools;
 using Miberia.Assessment.AssessmentMode.Attributes;
-using Miberia.Assessment.AssessmentMode.Result;
 using Miberia.AnsiSql.AST;
 
 using Option_SparkUsingColumns = Zenletia.Common.AST.Option<Snowflake.CodeModeling.Spark.Sql.AST.SparkUsingColumns>;

@@ -6,8 +6,6 @@ using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
-using Miberia.AnsiSql.Serialization;
-using Miberia.AnsiSql.Importer;
 using Miberia.Assessment.AssessmentMode.Attributes;
 
 namespace Snowflake.CodeModeling.Spark.Sql.AST

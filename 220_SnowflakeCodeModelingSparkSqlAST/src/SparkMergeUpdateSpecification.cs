@@ -6,7 +6,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 
 namespace Snowflake.CodeModeling.Spark.Sql.AST
@@ -273,7 +273,6 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         #endregion
 
         #region Constants
-		[ExcludeFromCodeCoverage]
         public new const string NodeName = "MergeUpdateSpecification";
 
         private static readonly Nil InitToken;

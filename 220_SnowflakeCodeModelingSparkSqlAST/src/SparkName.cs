@@ -8,9 +8,7 @@ using Zenletia.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Visitor;
-using Zenletia.Common.Tokenization;
 using Zenletia.Common.Tools;
-using Miberia.Assessment.AssessmentMode.Result;
 using Miberia.AnsiSql.AST;
 
 using SparkName_Builder = Snowflake.CodeModeling.Spark.Sql.AST.SparkName.Builder;

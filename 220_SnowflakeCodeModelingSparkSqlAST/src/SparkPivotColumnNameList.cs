@@ -1,6 +1,5 @@
 namespace Snowflake.CodeModeling.Spark.Sql.AST {
   using Zenletia.Common.AST;
-  using Zenletia.Common.CoreAST;
   using Zenletia.Common.Serialization;
   using Zenletia.Common.Tools;
   using Miberia.AnsiSql.AST;

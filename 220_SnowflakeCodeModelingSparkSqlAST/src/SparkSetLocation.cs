@@ -8,7 +8,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
-using Zenletia.EmitCSharpLib;
 
 
 

@@ -1,7 +1,7 @@
 #pragma warning disable system
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Compound;
+using static Zenletia.Common.AST.Compound;
 using Zenletia.Common.Serialization;
 using System;
 using Zenletia.Common.Tools;

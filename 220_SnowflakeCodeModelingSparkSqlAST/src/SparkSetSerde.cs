@@ -2,14 +2,11 @@ using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.Markup;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode.Attributes;
 using Miberia.Assessment.AssessmentMode.Model;
-using TMarkup = Zenletia.Common.Markup.Markup;
-using static Miberia.Assessment.AssessmentMode.Model.AssessmentModeElements;
 
 namespace Snowflake.CodeModeling.Spark.Sql.AST
 {

@@ -165,7 +165,6 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 			}
 		}
 
-        [ExcludeFromCodeCoverage]
 		private static Factory<SparkShowFunctions, Builder> factory;
         [ExcludeFromCodeCoverage]
 		public static Factory<SparkShowFunctions, Builder> Factory => factory ?? (factory = new Factory1143());
@@ -227,7 +226,6 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// This key identifies the serializer for this node type; changing it makes data already
         /// written with the old key unreadable by this serializer.
         /// </summary>
-        [ExcludeFromCodeCoverage]
 		private const long uniqueKey = 638441945075179410;
 
         [ExcludeFromCodeCoverage]

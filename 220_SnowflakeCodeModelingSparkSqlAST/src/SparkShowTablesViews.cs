@@ -1,9 +1,7 @@
 using System;
 
-using Zenletia.Common.Exceptions;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.BaseBuilder;
-using Zenletia.Common.AST.Formatting;
+using static Zenletia.Common.AST.BaseBuilder;
 using Zenletia.Common.Serialization;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;

@@ -153,4 +153,27 @@ public class PostgresScriptTests
 
         Assert.Equal(Squash(sql), Squash(Print(source.Root)));
     }
+
+    [Fact(Timeout = 20000)]
+    public async Task ViewGroupedByAnUnqualifiedNameParses()
+    {
+        const string sql = "CREATE VIEW v AS SELECT name, sum(total) AS total FROM orders GROUP BY name;";
+        var source = await Task.Run(() => ParseScript(sql));
+
+        // GROUP ends the table name: it is not read as the alias of orders.
+        Assert.Empty(source.Errors);
+        Assert.Single(Assert.Single(Statements(source)).Descendants().OfType<SqlGroupBy>());
+        Assert.Equal(Squash(sql), Squash(Print(source.Root)));
+    }
+
+    [Fact(Timeout = 20000)]
+    public async Task TextLeftAfterAViewQueryIsReportedAndTheParseEnds()
+    {
+        const string sql = "CREATE VIEW v AS SELECT id FROM orders o extra;";
+        var source = await Task.Run(() => ParseScript(sql));
+
+        var error = Assert.Single(source.Errors);
+        Assert.Contains("Create View Options", error.Text);
+        Assert.Equal(Squash(sql), Squash(Print(source.Root)));
+    }
 }

@@ -61,4 +61,24 @@ public sealed class PostgresConversionTests : IDisposable
         var parsingError = Assert.Single(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,"));
         Assert.Contains(",broken.sql,1,1,", parsingError);
     }
+
+    [Fact]
+    public async Task Controller_ConvertsAViewGroupedByAnUnqualifiedColumn()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        var output = Path.Combine(root, "out");
+        File.WriteAllText(Path.Combine(input, "v.sql"),
+            "CREATE VIEW v AS SELECT name, sum(total) AS total FROM orders GROUP BY name;\n");
+
+        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+        Assert.True(engine.ActivateCodeProcessor(SourceDialect.Postgresql).Ok);
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output,
+            new Dictionary<string, string> { ["SourceLanguage"] = "Postgresql" }));
+        Assert.True(result.Ok, result.Error?.Message);
+
+        var view = File.ReadAllText(Directory.GetFiles(output, "v_Sql.sql", SearchOption.AllDirectories).Single());
+        Assert.Contains("SUM(total) AS total FROM orders GROUP BY name;", view);
+        Assert.DoesNotContain("SSC-EWI-0001", view);
+    }
 }

@@ -172,7 +172,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
 
             // Only time-bearing types carry a fractional-second precision; a DATE bound, for
             // example, yields -1.
-            return type is { Value: SqlType.TIME or SqlType.TIMESTAMP or SqlType.TIMESTAMP_WITH_LOCAL_TZ }
+            return type is { Value: SqlType.Time or SqlType.Timestamp or SqlType.TIMESTAMP_WITH_LOCAL_TZ }
                    && type.Size is { HasPrecision: true } size
                        ? (int)size.Precision
                        : -1;

@@ -13,13 +13,13 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
         public static bool IsCharacter(ISqlDataType type)
         {
             return type is SqlDataType data &&
-                    (data.Value == SqlType.VARCHAR ||
-                    data.Value == SqlType.STRING ||
-                    data.Value == SqlType.TEXT ||
-                    data.Value == SqlType.CHAR ||
-                    data.Value == SqlType.CHARACTER ||
-                    data.Value == SqlType.NCHAR ||
-                    data.Value == SqlType.NVARCHAR);
+                    (data.Value == SqlType.Varchar ||
+                    data.Value == SqlType.String ||
+                    data.Value == SqlType.Text ||
+                    data.Value == SqlType.Char ||
+                    data.Value == SqlType.Character ||
+                    data.Value == SqlType.NChar ||
+                    data.Value == SqlType.NVarchar);
         }
     }
 }

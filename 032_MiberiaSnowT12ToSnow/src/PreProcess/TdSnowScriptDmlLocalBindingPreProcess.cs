@@ -115,25 +115,25 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
         private static bool IsCharacterType(AnsiSql.SqlTypeAttribute typeAttribute)
         {
             return typeAttribute is AnsiSql.SqlDataTypeAttribute dataType &&
-                dataType.DataType.Value is AnsiSql.SqlType.CHAR
-                or AnsiSql.SqlType.CHARACTER
-                or AnsiSql.SqlType.CLOB
-                or AnsiSql.SqlType.VARCHAR
-                or AnsiSql.SqlType.TEXT
-                or AnsiSql.SqlType.NCHAR
-                or AnsiSql.SqlType.NVARCHAR;
+                dataType.DataType.Value is AnsiSql.SqlType.Char
+                or AnsiSql.SqlType.Character
+                or AnsiSql.SqlType.Clob
+                or AnsiSql.SqlType.Varchar
+                or AnsiSql.SqlType.Text
+                or AnsiSql.SqlType.NChar
+                or AnsiSql.SqlType.NVarchar;
         }
 
         private static bool IsCharacterType(AnsiSql.ISqlDataType dataType)
         {
             return dataType is AnsiSql.SqlDataType columnDataType &&
-                columnDataType.Value is AnsiSql.SqlType.CHAR
-                or AnsiSql.SqlType.CHARACTER
-                or AnsiSql.SqlType.CLOB
-                or AnsiSql.SqlType.VARCHAR
-                or AnsiSql.SqlType.TEXT
-                or AnsiSql.SqlType.NCHAR
-                or AnsiSql.SqlType.NVARCHAR;
+                columnDataType.Value is AnsiSql.SqlType.Char
+                or AnsiSql.SqlType.Character
+                or AnsiSql.SqlType.Clob
+                or AnsiSql.SqlType.Varchar
+                or AnsiSql.SqlType.Text
+                or AnsiSql.SqlType.NChar
+                or AnsiSql.SqlType.NVarchar;
         }
 
         private static bool ContainsColumnsCatalogObject(Compound node)

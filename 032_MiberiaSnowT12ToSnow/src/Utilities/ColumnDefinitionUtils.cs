@@ -29,9 +29,9 @@ public static class ColumnDefinitionUtils
         // True only for FLOAT, REAL and DOUBLE PRECISION.
         bool notFloatType = columnType.Value switch
         {
-            SqlType.SqlFloat => false,
-            SqlType.SqlReal => false,
-            SqlType.SqlDoublePrecision => false,
+            SqlType.Float => false,
+            SqlType.Real => false,
+            SqlType.DoublePrecision => false,
             _ => true
         };
 
@@ -50,7 +50,7 @@ public static class ColumnDefinitionUtils
         switch (defaultOption)
         {
             case SqlDefaultOptionDateTimeValueFunction sqlDefaultOptionDateTimeValueFunction:
-                functionName = sqlDefaultOptionDateTimeValueFunction.DateTimeValueFunction.Alias.Alias.Text;
+                functionName = ((SqlDateTimeValueOption)sqlDefaultOptionDateTimeValueFunction.DateTimeValueFunction.Alias).Alias.Text;
                 break;
 
             case TdDefaultOptionTime tdDefaultOptionTime:

@@ -36,19 +36,19 @@ namespace Miberia.Snow.T12ToSnow.Utilities
         static readonly HashSet<SqlType> TimestampTypes = new HashSet<SqlType>
         {
             SqlType.Timestamp,
-            SqlType.TimestampTz,
+            SqlType.Timestamptz,
             SqlType.TimestampLtz
         };
 
         static readonly HashSet<SqlType> TimeTypes = new HashSet<SqlType>
         {
             SqlType.Time,
-            SqlType.TimeTz
+            SqlType.Timetz
         };
 
         static readonly HashSet<SqlType> CharacterTypes = new HashSet<SqlType>
         {
-            SqlType.VarChar,
+            SqlType.Varchar,
             SqlType.CharType,
             SqlType.Char,
             SqlType.Clob
@@ -128,9 +128,9 @@ namespace Miberia.Snow.T12ToSnow.Utilities
             {
                 { SqlType.Date, "'yyyy-mm-dd'" },
                 { SqlType.Time, "'hh:mi:ss'" },
-                { SqlType.TimeTz, "'hh:mi:ss'" },
+                { SqlType.Timetz, "'hh:mi:ss'" },
                 { SqlType.Timestamp, "'yyyy-mm-ddbhh:mi:ss'" },
-                { SqlType.TimestampTz, "'yyyy-mm-ddbhh:mi:ss'" },
+                { SqlType.Timestamptz, "'yyyy-mm-ddbhh:mi:ss'" },
                 { SqlType.TimestampLtz, "'yyyy-mm-ddbhh:mi:ss'" }
             };
 
@@ -193,7 +193,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities
         {
             // Only TIMESTAMP WITH TIME ZONE qualifies, and a format that already transforms is
             // never reported as blocked by the offset alone.
-            if (typeValue != SqlType.TimestampTz
+            if (typeValue != SqlType.Timestamptz
                 || formatValue == null
                 || IsTransformableDatetimeFormat(typeValue, formatValue))
             {
@@ -486,8 +486,8 @@ namespace Miberia.Snow.T12ToSnow.Utilities
             return typeValue switch
             {
                 SqlType.Date => "TO_DATE",
-                SqlType.Timestamp or SqlType.TimestampLtz or SqlType.TimestampTz => "TO_TIMESTAMP",
-                SqlType.Time or SqlType.TimeTz => "TO_TIME",
+                SqlType.Timestamp or SqlType.TimestampLtz or SqlType.Timestamptz => "TO_TIMESTAMP",
+                SqlType.Time or SqlType.Timetz => "TO_TIME",
                 _ => null
             };
         }

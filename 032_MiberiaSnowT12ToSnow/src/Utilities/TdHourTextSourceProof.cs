@@ -68,7 +68,7 @@ public static class TdHourTextSourceProof
         SqlType? type2 = ctx.TypeSolver
             .GetType(expression)?.Value;
 
-        if (type2 is not (SqlType.CHAR or SqlType.VARCHAR or SqlType.LONG_VARCHAR))
+        if (type2 is not (SqlType.Char or SqlType.Varchar or SqlType.LONG_VARCHAR))
         {
             return false;
         }
@@ -117,7 +117,7 @@ public static class TdHourTextSourceProof
         // Both a non-empty key and a text type are needed; a resolved non-text column yields false
         // even when the key is set.
         return !string.IsNullOrEmpty(sourceKey)
-            && type?.Value is SqlType.CHAR or SqlType.VARCHAR or SqlType.LONG_VARCHAR;
+            && type?.Value is SqlType.Char or SqlType.Varchar or SqlType.LONG_VARCHAR;
     }
 
     private static string GetColumnKey(

@@ -227,8 +227,8 @@ public static class TdSecondsIntervalShape
         // CHAR must be exactly 8 long, while VARCHAR may be 8 or longer; any other type fails.
         var valid = type.Value switch
         {
-            SqlType.CHAR or SqlType.CHARACTER => length == TextLength,
-            SqlType.VARCHAR => length >= TextLength,
+            SqlType.Char or SqlType.Character => length == TextLength,
+            SqlType.Varchar => length >= TextLength,
             _ => false
         };
 

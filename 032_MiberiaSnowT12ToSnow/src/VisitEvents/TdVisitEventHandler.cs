@@ -64,7 +64,7 @@ public class TdVisitEventHandler : SqlVisitEventHandler
 
         // This tests the replaced node's original, not the node itself, because the section may
         // already have been rewritten by the time it ends.
-        if (replacerContext.ReplaceState.OriginalNode is SqlExceptionHandlerSection
+        if (replacerContext.OriginalNode is SqlExceptionHandlerSection
             && replacerContext.ContinueHandlerSectionFloors.Count > 0)
         {
             replacerContext.ContinueHandlerSectionFloors.Pop();

@@ -3,9 +3,7 @@ using Miberia.Common.Utils.Progress;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.DrToSnow;
 using Miberia.Snow.HvToSnow;
-#if TERADATA_CONVERTER
 using Miberia.Snow.T12ToSnow;
-#endif
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -84,10 +82,8 @@ namespace ParameterValidation
             // Only Teradata, Hive and Druid have their own definitions here; other languages use
             // the base FileDefinition.
             FileDefinition sourceLanguageFileDefinition =
-#if TERADATA_CONVERTER
                 string.Equals(_snowConfiguration.SourceLanguage, ValidationStrings.TeradataLanguage(), StringComparison.OrdinalIgnoreCase) ?
                     new TeradataFileDefinition() :
-#endif
                 string.Equals(_snowConfiguration.SourceLanguage, ValidationStrings.HiveLanguage(), StringComparison.OrdinalIgnoreCase) ?
                     new HiveFileDefinition() :
                 string.Equals(_snowConfiguration.SourceLanguage, ValidationStrings.DruidLanguage(), StringComparison.OrdinalIgnoreCase) ?

@@ -11,19 +11,13 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Configuration;
 using Miberia.Snow.ConversionTool.Tasks;
 using Miberia.Snow.Constants;
-#if DATABRICKS_CONVERTER
 using Miberia.Snow.DbxToSnow;
-#endif
 using Miberia.Snow.DrToSnow;
 using Miberia.Snow.HvToSnow;
 using Miberia.Snow.ScopeValidator;
 using Miberia.Snow.ScopeValidator.Results;
-#if SPARK_CONVERTER
 using Miberia.Snow.SparkToSnow;
-#endif
-#if TERADATA_CONVERTER
 using Miberia.Snow.T12ToSnow;
-#endif
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -54,22 +48,16 @@ namespace ParameterValidation
             _workerExecutionParameters = workerExecutionParameters;
 
             _fileDefinition =
-#if TERADATA_CONVERTER
                 string.Equals(sourceLanguage, ValidationStrings.TeradataLanguage(), StringComparison.OrdinalIgnoreCase) ?
                     new TeradataFileDefinition() :
-#endif
                 string.Equals(sourceLanguage, ValidationStrings.HiveLanguage(), StringComparison.OrdinalIgnoreCase) ?
                     new HiveFileDefinition() :
                 string.Equals(sourceLanguage, ValidationStrings.DruidLanguage(), StringComparison.OrdinalIgnoreCase) ?
                     new DruidFileDefinition() :
-#if SPARK_CONVERTER
                 string.Equals(sourceLanguage, ValidationStrings.PySparkLanguage(), StringComparison.OrdinalIgnoreCase) ?
                     new SparkFileDefinition() :
-#endif
-#if DATABRICKS_CONVERTER
                 string.Equals(sourceLanguage, ValidationStrings.DatabricksLanguage(), StringComparison.OrdinalIgnoreCase) ?
                     new DbxFileDefinition() :
-#endif
                         new FileDefinition();
         }
 

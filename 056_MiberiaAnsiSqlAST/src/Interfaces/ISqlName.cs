@@ -6,5 +6,7 @@ namespace Miberia.AnsiSql.AST;
 public interface ISqlName : ISqlCompound, ISqlExceptionValue
 {
     string GetName(NameFormat format);
+    /// <summary>The whole name as written (the Oracle converter, 186, asks for it without a format).</summary>
+    string GetName() => GetName(NameFormat.SimpleQualified);
     IEnumerable<string> Names { get; }
 }

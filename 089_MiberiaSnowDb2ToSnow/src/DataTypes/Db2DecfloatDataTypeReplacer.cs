@@ -23,7 +23,7 @@ public class Db2DecfloatDataTypeReplacer : SingleReplaceAstDelegate<SqlSimpleDat
 
     protected override bool IsApplicable(SqlSimpleDataType node, Db2ToSnowContext context)
     {
-        return node.GetName().Equals(DecfloatTypeName, StringComparison.OrdinalIgnoreCase);
+        return node.GetName(NameFormat.Name).Equals(DecfloatTypeName, StringComparison.OrdinalIgnoreCase);
     }
 
     protected override SqlDataType NewNode(SqlSimpleDataType node, Db2ToSnowContext ctx)

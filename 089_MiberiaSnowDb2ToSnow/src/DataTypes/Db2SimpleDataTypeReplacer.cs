@@ -15,12 +15,12 @@ public class Db2SimpleDataTypeReplacer : SingleReplaceAstDelegate<SqlSimpleDataT
     {
         // This match is case-sensitive, unlike the DECFLOAT check, so a lowercase "num" or
         // "double" is not rewritten here.
-        return datatypesNames.Contains(node.GetName());
+        return datatypesNames.Contains(node.GetName(NameFormat.Name));
     }
 
     protected override SqlDataType NewNode(SqlSimpleDataType node, Db2ToSnowContext ctx)
     {
-        switch (node.GetName())
+        switch (node.GetName(NameFormat.Name))
         {
             case "NUM":
                 // NUM keeps its original size, so precision and scale carry over unchanged.

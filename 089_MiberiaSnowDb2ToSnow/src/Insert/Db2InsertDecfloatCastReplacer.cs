@@ -32,24 +32,24 @@ namespace Miberia.Snow.Db2ToSnow.Insert
         /// </summary>
         private static readonly HashSet<SqlType> NumericTypes = new HashSet<SqlType>
         {
-            SqlType.SqlDecimal,
-            SqlType.SqlNumber,
-            SqlType.SqlNumeric,
-            SqlType.Db2Decimal,
-            SqlType.Db2Decfloat,
-            SqlType.Db2Double,
-            SqlType.Db2DoublePrecision,
-            SqlType.Db2Float,
-            SqlType.Db2BigInt,
-            SqlType.Db2Binary,
-            SqlType.Db2Integer,
-            SqlType.Db2Smallint,
-            SqlType.Db2Real,
-            SqlType.Db2Char,
-            SqlType.Db2CharForBit,
-            SqlType.Db2Character,
-            SqlType.Db2NChar,
-            SqlType.SnowFlakeNumber
+            SqlType.Decimal,
+            SqlType.Number,
+            SqlType.Numeric,
+            SqlType.Decimal,
+            SqlType.DecFloat,
+            SqlType.Double,
+            SqlType.DoublePrecision,
+            SqlType.Float,
+            SqlType.Bigint,
+            SqlType.Binary,
+            SqlType.Integer,
+            SqlType.Smallint,
+            SqlType.Real,
+            SqlType.Char,
+            SqlType.Char,
+            SqlType.Character,
+            SqlType.NChar,
+            SqlType.Number
         };
 
         public override PriorityLevel SCPriority => PriorityLevel.BeforeNormal.PreviousLevel.PreviousLevel.PreviousLevel.PreviousLevel.PreviousLevel.PreviousLevel.PreviousLevel.PreviousLevel.PreviousLevel.PreviousLevel;

@@ -13,6 +13,6 @@ namespace Miberia.Snow.Db2ToSnow.Preprocess
         /// </summary>
         protected override ImmutableHashSet<SqlType> UnsupportedAliases =>
             base.UnsupportedAliases
-                .Union(new SqlType[] { SqlType.CharAlias });
+                .Union(new SqlType[] { SqlType.Char });
     }
 }

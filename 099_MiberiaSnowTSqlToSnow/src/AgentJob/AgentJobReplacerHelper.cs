@@ -107,7 +107,7 @@ internal static class AgentJobReplacerHelper
         ISqlCodeUnitStateHandler codeUnitStateHandler,
         params string[] args)
     {
-        ewiProcessor.AddEwiDecoration(replacementNode, originalExec, ctx, issue, CommentPos.After, args);
+        ewiProcessor.AddEwiDecoration(replacementNode, originalExec, ctx, issue, CommentPos.Right, args);
 
         // The state handler is optional; when null, code unit flags are not updated.
         if (codeUnitStateHandler is not null)
@@ -130,7 +130,7 @@ internal static class AgentJobReplacerHelper
         ISqlCodeUnitStateHandler codeUnitStateHandler,
         params string[] args)
     {
-        ewiProcessor.AddEwiDecoration(node, ctx, issue, CommentPos.After, args);
+        ewiProcessor.AddEwiDecoration(node, ctx, issue, CommentPos.Right, args);
 
         // Only issues that are neither warnings nor errors comment the call out; warnings and
         // errors leave the original executable.

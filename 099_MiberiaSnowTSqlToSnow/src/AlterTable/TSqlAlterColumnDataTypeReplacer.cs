@@ -37,7 +37,7 @@ namespace Miberia.Snow.TSqlToSnow.AlterTable
             this.EwiProcessor.AddEwiDecoration(newNode,
                 ctx,
                 IssueName.SpecifyingSparseColumnNotSupported,
-                CommentPos.After,
+                CommentPos.Right,
                 "SPARSE COLUMN");
 
             return newNode;

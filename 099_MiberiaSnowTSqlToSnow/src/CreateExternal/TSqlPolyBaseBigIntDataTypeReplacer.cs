@@ -27,7 +27,7 @@ namespace Miberia.Snow.TSqlToSnow.CreateExternal
         {
             // This applies only while external table columns are being transformed; BIGINT
             // everywhere else is left to other rules.
-            return context.TransformExternalTableColumns && node.Value == SqlType.BigInt;
+            return context.TransformExternalTableColumns && node.Value == SqlType.Bigint;
         }
 
         protected override SqlDataType NewNode(SqlDataType node, TSqlToSnowContext ctx)

@@ -28,7 +28,7 @@ public class TSqlAliasTypeLocalVariableTypeReplacer : TSqlSingleReplaceAstDelega
         new Dictionary<SqlType, string>
         {
             [SqlType.Date] = "Date",
-            [SqlType.DateTime] = "Datetime",
+            [SqlType.Datetime] = "Datetime",
             [SqlType.Time] = "Time",
             [SqlType.DateTime2] = "Datetime2",
             [SqlType.DateTimeOffset] = "Datetimeoffset",

@@ -65,6 +65,6 @@ public class TSqlCharacterTypesReplacer :
         ImmutableDictionary.Create<SqlType, SqlTypeAlias>()
             .Add(SqlType.Char, SqlTypeAlias.Char)
             .Add(SqlType.NChar, SqlTypeAlias.NChar)
-            .Add(SqlType.VarChar, SqlTypeAlias.VarChar)
-            .Add(SqlType.NVarChar, SqlTypeAlias.NVarChar);
+            .Add(SqlType.Varchar, SqlTypeAlias.Varchar)
+            .Add(SqlType.NVarchar, SqlTypeAlias.NVarChar);
 }

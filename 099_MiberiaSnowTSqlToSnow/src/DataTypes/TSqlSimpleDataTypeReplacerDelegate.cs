@@ -38,7 +38,7 @@ namespace Miberia.Snow.TSqlToSnow.DataTypes
             .Add(SqlType.NText, SqlTypeAlias.Text)
             .Add(SqlType.RowVersion, SqlTypeAlias.Binary)
             .Add(SqlType.Text, SqlTypeAlias.Text)
-            .Add(SqlType.UniqueIdentifier, SqlTypeAlias.Varchar)
+            .Add(SqlType.UNIQUEIDENTIFIER, SqlTypeAlias.Varchar)
             .Add(SqlType.Numeric, SqlTypeAlias.Numeric)
             .Add(SqlType.Timestamp, SqlTypeAlias.Binary);
     }

@@ -32,7 +32,7 @@ namespace Miberia.Snow.TSqlToSnow.Expressions
         private static readonly HashSet<SqlType> ConvertibleOperandTypes = new HashSet<SqlType>
         {
             SqlType.Char,
-            SqlType.VarChar,
+            SqlType.Varchar,
             SqlType.Text,
             SqlType.Nchar,
             SqlType.NvarChar,
@@ -52,7 +52,7 @@ namespace Miberia.Snow.TSqlToSnow.Expressions
         private static readonly HashSet<SqlType> LengthBearingBinaryTargets = new HashSet<SqlType>
         {
             SqlType.Binary,
-            SqlType.VarBinary,
+            SqlType.Varbinary,
             SqlType.BinaryVarying
         };
 

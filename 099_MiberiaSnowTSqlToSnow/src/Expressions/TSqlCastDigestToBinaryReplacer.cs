@@ -85,7 +85,7 @@ namespace Miberia.Snow.TSqlToSnow.Expressions
             // IMAGE counts as variable-length, so it is never padded.
             isFixedLength = ((SqlDataType)targetType).Value == SqlType.Binary;
             return isFixedLength
-                || ((SqlDataType)targetType).Value is SqlType.VarBinary or SqlType.Image;
+                || ((SqlDataType)targetType).Value is SqlType.Varbinary or SqlType.Image;
         }
 
         /// <summary>

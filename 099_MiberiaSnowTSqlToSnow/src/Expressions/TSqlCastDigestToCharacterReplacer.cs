@@ -37,7 +37,7 @@ namespace Miberia.Snow.TSqlToSnow.Expressions
             // The issue note goes before the CAST text in the output.
             EwiProcessor.AddEwiDecoration(node, ctx,
                 IssueName.HashBytesCharacterWrapperUnknown,
-                Zenletia.Common.AST.CommentPos.Before,
+                Zenletia.Common.AST.CommentPos.Above,
                 "CAST");
             return node;
         }

@@ -86,7 +86,7 @@ namespace Miberia.Snow.TSqlToSnow.FromElements
             var replacement = TSql.VariableFactor(Sql.SimpleName(parameterName), null, node.Options);
             // The marker names the original, unrenamed identifier so the issue points at the name
             // as written in the T-SQL source.
-            EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.CouldNotResolveVariableName, CommentPos.Before, new[]
+            EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.CouldNotResolveVariableName, CommentPos.Above, new[]
             {
                 originalName.GetName(NameFormat.IdentifierName)
             });

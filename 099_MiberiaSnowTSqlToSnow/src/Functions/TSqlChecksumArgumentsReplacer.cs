@@ -126,7 +126,7 @@ public abstract class TSqlChecksumFunctionReplacerBase
             replacement,
             ctx,
             Miberia.Snow.Issues.IssueName.DEFF,
-            CommentPos.After,
+            CommentPos.Right,
             FunctionArgumentUtils.GetFunctionName(
                 originalFunction,
                 AnsiSql.AST.NameFormat.AsIs).ToUpperInvariant());

@@ -8,7 +8,6 @@ using Miberia.Transact.Sql.Ast;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 namespace Miberia.Snow.TSqlToSnow.Functions;
 

@@ -283,7 +283,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             var index = Sql.CastSpecification(
                 Sql.CastOperand(expr),
                 Sql.CastTargetType(
-                    Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.INT))));
+                    Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Int))));
             return BuildCaseExpression(node, localCtx, index);
         }
     }

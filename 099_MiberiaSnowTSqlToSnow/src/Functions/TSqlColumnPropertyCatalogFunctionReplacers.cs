@@ -136,7 +136,7 @@ public sealed class TSqlColumnPropertyIsIdentityInformationSchemaFunctionReplace
             ctx);
         // The warning is attached to the returned node so it is emitted before the rewritten call.
         EwiProcessor.AddEwiDecoration(
-            newExpr, ctx, IssueName.ColumnPropertyIsIdentityFromInformationSchema, CommentPos.Before, IsIdentityProperty);
+            newExpr, ctx, IssueName.ColumnPropertyIsIdentityFromInformationSchema, CommentPos.Above, IsIdentityProperty);
         return newExpr;
     }
 
@@ -291,7 +291,7 @@ public sealed class TSqlColumnPropertyOrderByOrdinalFunctionReplacer
         // warning.
         SqlExpr newNode = base.NewNode(node, ctx);
         EwiProcessor.AddEwiDecoration(
-            newNode, ctx, IssueName.ColumnPropertyOrdinalFromInformationSchema, CommentPos.Before);
+            newNode, ctx, IssueName.ColumnPropertyOrdinalFromInformationSchema, CommentPos.Above);
         return newNode;
     }
 }

@@ -222,7 +222,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                 // without a warning.
                 case TSqlHashBytesConvertHexText.Outcome.Refused:
                     var cast = BuildCast(node, ctx);
-                    EwiProcessor.AddEwiDecoration(cast, ctx, IssueName.TSQL1161_FUNCTION_TRANSLATION_MIGHT_NOT_BE_FUNCTIONALLY_EQUIVALENT, CommentPos.After, "CONVERT");
+                    EwiProcessor.AddEwiDecoration(cast, ctx, IssueName.TSQL1161_FUNCTION_TRANSLATION_MIGHT_NOT_BE_FUNCTIONALLY_EQUIVALENT, CommentPos.Right, "CONVERT");
                     return cast;
                 default:
                     return BuildCast(node, ctx);

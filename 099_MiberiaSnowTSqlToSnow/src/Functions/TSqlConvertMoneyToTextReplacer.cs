@@ -70,7 +70,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
         /// </summary>
         private static readonly HashSet<SqlType> VaryingLengthTargets = new HashSet<SqlType>
         {
-            SqlType.VarChar, SqlType.NVarChar,
+            SqlType.Varchar, SqlType.NVarchar,
         };
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                 result = Sql.CastSpecification(
                     Sql.CastOperand((SqlExpr)text),
                     Sql.CastTargetType(
-                        Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VarChar), (SqlDataTypeSize)target.DataTypeSize)));
+                        Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar), (SqlDataTypeSize)target.DataTypeSize)));
             }
 
             // VARCHAR/NVARCHAR targets stop here, with at most the cast and never padding.

@@ -35,9 +35,9 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             CommonAST.SqlType.SqlVariant,
             CommonAST.SqlType.Integer,
             CommonAST.SqlType.Int4,
-            CommonAST.SqlType.SmallInt,
+            CommonAST.SqlType.Smallint,
             CommonAST.SqlType.Int2,
-            CommonAST.SqlType.TinyInt,
+            CommonAST.SqlType.Tinyint,
             CommonAST.SqlType.Char,
             CommonAST.SqlType.CharVarying,
             CommonAST.SqlType.Sysname,
@@ -46,7 +46,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             CommonAST.SqlType.Date,
             CommonAST.SqlType.Time,
             CommonAST.SqlType.Timestamp,
-            CommonAST.SqlType.DateTime,
+            CommonAST.SqlType.Datetime,
             CommonAST.SqlType.DateTime2,
             CommonAST.SqlType.DateTimeOffset,
             CommonAST.SqlType.Text,
@@ -64,9 +64,9 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             CommonAST.SqlType.Decimal,
             CommonAST.SqlType.Money,
             CommonAST.SqlType.SmallMoney,
-            CommonAST.SqlType.VarChar,
+            CommonAST.SqlType.Varchar,
             CommonAST.SqlType.VarCharMax,
-            CommonAST.SqlType.UniqueIdentifier
+            CommonAST.SqlType.UNIQUEIDENTIFIER
         };
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
         private static readonly Dictionary<string, CommonAST.SqlType> BuiltInAliasTypes = new Dictionary<string, CommonAST.SqlType>(StringComparer.OrdinalIgnoreCase)
         {
             ["Sysname"] = CommonAST.SqlType.Sysname,
-            ["UniqueIdentifier"] = CommonAST.SqlType.UniqueIdentifier
+            ["UniqueIdentifier"] = CommonAST.SqlType.UNIQUEIDENTIFIER
         };
 
         protected TSqlConvertNullStyleReplacerBase(ITSqlDeclaredTypeReader declaredTypeReader)

@@ -19,7 +19,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
         /// </summary>
         protected override SqlExpr NewNode(SqlFunctionExpr node, TSqlToSnowContext ctx)
         {
-            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.TSqlFunctionNotHaveEquivalentInSnowflake, CommentPos.After);
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.TSqlFunctionNotHaveEquivalentInSnowflake, CommentPos.Right);
             return node;
         }
     }

@@ -98,7 +98,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
 
         private void MarkOneArgumentQuoteName(SqlFunctionExpr invocation, TSqlToSnowContext trackerTokenSource)
         {
-            EwiProcessor.AddEwiDecoration(invocation, trackerTokenSource, Snow.Issues.IssueName.QuotenameOneArgument, CommentPos.Leading);
+            EwiProcessor.AddEwiDecoration(invocation, trackerTokenSource, Snow.Issues.IssueName.QuotenameOneArgument, CommentPos.Above);
         }
     }
 }

@@ -87,7 +87,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
         private bool ReplaceAsEwi(SqlFunctionExpr node, TSqlEmbeddedStatementContext ctx, out SqlExpr result)
         {
             result = node;
-            EwiProcessor.AddEwiDecoration(result, ctx, Snow.Issues.IssueName.ExpressionNotConverted, CommentPos.Leading, FunctionArgumentUtils.GetFunctionName(node, NameFormat.AsIs), Queries);
+            EwiProcessor.AddEwiDecoration(result, ctx, Snow.Issues.IssueName.ExpressionNotConverted, CommentPos.Above, FunctionArgumentUtils.GetFunctionName(node, NameFormat.AsIs), Queries);
             if (ctx.OriginalNode is SqlFunctionExpr original)
             {
                 // The status is set on the original node so the assessment reports the function as

@@ -65,7 +65,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             {
                 // GETDATE() from Transact returns DATETIME, but the Snowflake conversion (CURRENT_TIMESTAMP) changes behavior, resulting in an EWI warning.
                 SqlExpr castedExpr = (result is SqlExplicitCast castedGetDateUtility) ? castedGetDateUtility.Expr : result;
-                EwiProcessor.AddEwiDecoration(castedExpr, ctx, IssueName.FunctionBehaviorChange, CommentPos.Leading, "GETDATE()");
+                EwiProcessor.AddEwiDecoration(castedExpr, ctx, IssueName.FunctionBehaviorChange, CommentPos.Above, "GETDATE()");
             }
 
             return result;

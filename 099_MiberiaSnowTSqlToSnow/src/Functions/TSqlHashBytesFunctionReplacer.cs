@@ -192,7 +192,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                     algorithm = literal.GetLiteral().TrimEnd(' ');
                     return true;
                 case SqlCastSpecification { Target: SqlCastTargetType { TypeTarget: SqlSimpleDataType target } } cast
-                    when target.Value == SqlType.VarcharType
+                    when target.Value == SqlType.Varchar
                     && TryResolveAlgorithm(cast.CastOperand.Operand.Value1!, out algorithm)
                     && CanHoldText(target, algorithm.Length):
                     return true;
@@ -369,7 +369,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             var targetDataType = cast.Target.GetDataType();
             var operand = cast.CastOperand.Operand.Value1!;
             if (cast.Target is SqlCastTargetType { TypeTarget: SqlSimpleDataType target }
-                && targetDataType == SqlType.VarcharType
+                && targetDataType == SqlType.Varchar
                 && TryGetAsciiVarcharCastLength(operand, out var textLength)
                 && CanHoldText(target, textLength))
             {
@@ -530,7 +530,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                     when TryClassifyCast(cast, ctx, out var castFamily)
                     && castFamily == HashBytesInputFamily.AsciiText
                     && target is SqlCastSpecification targetCast
-                    && targetCast.Target.GetDataType() == SqlType.VarcharType:
+                    && targetCast.Target.GetDataType() == SqlType.Varchar:
                     return true;
                 case SqlFunctionExpr function when IsSupportedHashBytes(function, ctx, out var sourceAlgorithm, out _):
                     // A nested HASHBYTES counts as binary only when its converted form calls the

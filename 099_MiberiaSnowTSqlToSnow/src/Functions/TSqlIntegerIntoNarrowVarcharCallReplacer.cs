@@ -181,12 +181,12 @@ public class TSqlIntegerIntoNarrowVarcharCallReplacer : SingleReplaceAstDelegate
             return false;
         }
 
-        return argumentType.Value is SqlType.Int or SqlType.BigInt;
+        return argumentType.Value is SqlType.Int or SqlType.Bigint;
     }
 
     private static bool IsNarrowVarchar(SqlSymbolType parameterType)
     {
-        if (parameterType.Value != SqlType.VarChar)
+        if (parameterType.Value != SqlType.Varchar)
         {
             return false;
         }

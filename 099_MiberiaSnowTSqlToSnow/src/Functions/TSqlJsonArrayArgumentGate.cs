@@ -456,8 +456,8 @@ public static class TSqlJsonArrayArgumentGate
         // Fixed-length CHAR and NCHAR types are not accepted either.
         return type?.Value switch
         {
-            SqlType.BigIntType or SqlType.IntType or SqlType.IntegerType or
-                SqlType.SmallIntType or SqlType.TinyIntType => ArgumentKind.Integer,
+            SqlType.Bigint or SqlType.IntType or SqlType.Integer or
+                SqlType.Smallint or SqlType.Tinyint => ArgumentKind.Integer,
 
             SqlType.VarCharType or SqlType.NVarCharType => ArgumentKind.PlainString,
 

@@ -134,10 +134,10 @@ public class TSqlNumericFormatFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
     {
         SqlType.Money,
         SqlType.SmallMoney,
-        SqlType.TinyInt,
-        SqlType.SmallInt,
+        SqlType.Tinyint,
+        SqlType.Smallint,
         SqlType.Int,
-        SqlType.BigInt,
+        SqlType.Bigint,
         SqlType.OdbcInt,
         SqlType.OdbcBigInt,
         SqlType.OdbcSmallInt,
@@ -228,12 +228,12 @@ public class TSqlNumericFormatFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
     private static readonly IReadOnlyDictionary<SqlType, (int IntegerDigits, int Scale)> FixedWidthExactNumericTypes =
         new Dictionary<SqlType, (int IntegerDigits, int Scale)>
         {
-            [SqlType.TinyInt] = (3, 0),
+            [SqlType.Tinyint] = (3, 0),
             [SqlType.OdbcTinyInt] = (3, 0),
-            [SqlType.SmallInt] = (5, 0),
+            [SqlType.Smallint] = (5, 0),
             [SqlType.Int] = (10, 0),
             [SqlType.OdbcInt] = (10, 0),
-            [SqlType.BigInt] = (19, 0),
+            [SqlType.Bigint] = (19, 0),
             [SqlType.OdbcBigInt] = (19, 0),
             [SqlType.Money] = (15, 4),
             [SqlType.SmallMoney] = (6, 4)
@@ -1078,7 +1078,7 @@ public class TSqlNumericFormatFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
         {
             if (!useDynamicFormat)
             {
-                EwiProcessor.AddEwiDecoration(node, ctx.OriginalNode, ctx, IssueName.FormatFunctionResultMayDiffer, CommentPos.Before, new[] { originalFormat });
+                EwiProcessor.AddEwiDecoration(node, ctx.OriginalNode, ctx, IssueName.FormatFunctionResultMayDiffer, CommentPos.Above, new[] { originalFormat });
             }
 
             var generationArguments = ReplaceFormatArgument(arguments, snowflakeFormat);
@@ -1255,7 +1255,7 @@ public class TSqlNumericFormatFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
     private void AddUnsupportedFormatEwi(SqlFunctionExpr node, TSqlToSnowContext ctx, string originalFormat)
     {
         var formatWithoutQuotes = LiteralEmitterUtils.RemoveQuotes(originalFormat);
-        EwiProcessor.AddEwiDecoration(node, ctx.OriginalNode, ctx, IssueName.FormatPatternNotSupported, CommentPos.Before, new[] { formatWithoutQuotes });
+        EwiProcessor.AddEwiDecoration(node, ctx.OriginalNode, ctx, IssueName.FormatPatternNotSupported, CommentPos.Above, new[] { formatWithoutQuotes });
     }
 
     private SqlExpr? TryConvertRoundedIntegerPicture(
@@ -1330,7 +1330,7 @@ public class TSqlNumericFormatFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
         // An unproven use still drops the empty arm, but is flagged as possibly differing.
         if (resultUse == RoundedIntegerResultUse.Unproven)
         {
-            EwiProcessor.AddEwiDecoration(node, ctx.OriginalNode, ctx, IssueName.FormatFunctionResultMayDiffer, CommentPos.Before, new[] { originalFormat });
+            EwiProcessor.AddEwiDecoration(node, ctx.OriginalNode, ctx, IssueName.FormatFunctionResultMayDiffer, CommentPos.Above, new[] { originalFormat });
         }
 
         return resultUse != RoundedIntegerResultUse.StringValue;
@@ -1935,7 +1935,7 @@ public class TSqlNumericFormatFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
         var exactCase = BuildPrefixedCurrencyCase(node, ctx, valueExpr, picture);
         if (picture.MarksCultureAssumption)
         {
-            EwiProcessor.AddEwiDecoration(exactCase, ctx.OriginalNode, ctx, IssueName.FormatFunctionResultMayDiffer, CommentPos.Before, new[] { originalFormat });
+            EwiProcessor.AddEwiDecoration(exactCase, ctx.OriginalNode, ctx, IssueName.FormatFunctionResultMayDiffer, CommentPos.Above, new[] { originalFormat });
         }
 
         return exactCase;

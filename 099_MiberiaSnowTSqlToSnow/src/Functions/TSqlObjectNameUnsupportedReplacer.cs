@@ -49,7 +49,7 @@ public class TSqlObjectNameUnsupportedReplacer : TSqlSingleReplaceAstDelegate<Sq
             node,
             ctx,
             IssueName.FunctionOutOfDeclareContext,
-            CommentPos.Before,
+            CommentPos.Above,
             "OBJECT_NAME");
 
         return node;

@@ -35,7 +35,7 @@ internal static class TSqlPatIndexInliner
     public static IReadOnlySet<SqlType> VaryingCharacterTypes { get; }
         = new HashSet<SqlType>
         {
-            SqlType.VARCHAR, SqlType.CHAR, SqlType.NCHAR, SqlType.NVARCHAR, SqlType.VARCHAR2, SqlType.NVARCHAR2
+            SqlType.Varchar, SqlType.Char, SqlType.NChar, SqlType.NVARCHAR, SqlType.VARCHAR2, SqlType.NVARCHAR2
         };
 
     /// <summary>

@@ -280,14 +280,14 @@ public sealed class TSqlSymmetricKeyFunctionReplacer
         var type = GetType(expression, context);
         if (
             type is not null
-            && type.Value == SqlType.UniqueIdentifier
+            && type.Value == SqlType.UNIQUEIDENTIFIER
         )
         {
             return true;
         }
 
         if (
-            GetCastTargetType(expression) == SqlType.UniqueIdentifier
+            GetCastTargetType(expression) == SqlType.UNIQUEIDENTIFIER
             || IsUniqueIdentifierCast(expression)
         )
         {
@@ -323,7 +323,7 @@ public sealed class TSqlSymmetricKeyFunctionReplacer
         };
 
         // Catches casts whose target is written by name rather than resolved to
-        // SqlType.UniqueIdentifier.
+        // SqlType.UNIQUEIDENTIFIER.
         if (
             targetType?.GetName(NameFormat.None)
                 .Equals("UniqueIdentifier", StringComparison.OrdinalIgnoreCase)

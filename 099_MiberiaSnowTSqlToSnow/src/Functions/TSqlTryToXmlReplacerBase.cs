@@ -35,7 +35,7 @@ public abstract class TSqlTryToXmlReplacerBase : TSqlSingleReplaceAstDelegate<Sq
         // is left as written.
         if (operand is null || text is null)
         {
-            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnsupportedFunction, CommentPos.After, node.GetNodeTypeName());
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnsupportedFunction, CommentPos.Right, node.GetNodeTypeName());
             return node;
         }
 

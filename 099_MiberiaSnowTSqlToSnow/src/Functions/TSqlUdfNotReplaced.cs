@@ -83,7 +83,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
 
                 // Every other function-expression or query-reader call gets the "procedures inside
                 // queries" warning, partial or not.
-                EwiProcessor.AddEwiDecoration(node, ctx, PublicApiIssueName.TSql_NotReplacedFunction_Query, CommentPos.After, Queries);
+                EwiProcessor.AddEwiDecoration(node, ctx, PublicApiIssueName.TSql_NotReplacedFunction_Query, CommentPos.Right, Queries);
             }
             else if (IsEnclosedInFunction(ctx) &&
                      ctx.FunctionCallCycles is { } cycles &&
@@ -92,7 +92,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                      cycles.IsOnCycle(caller, callee))
             {
                 // A call that is part of a cycle of user-defined functions is not migrated.
-                EwiProcessor.AddEwiDecoration(node, ctx, ScalarUdfMigrationIssueName.TSql_Scalar_Udf_Cycle_Migration, CommentPos.After);
+                EwiProcessor.AddEwiDecoration(node, ctx, ScalarUdfMigrationIssueName.TSql_Scalar_Udf_Cycle_Migration, CommentPos.Right);
             }
             else if (IsEnclosedInFunction(ctx) &&
                      ctx.FunctionFoldAdmissions is { } foldAdmissions &&
@@ -101,7 +101,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                      ReachesAdmittedQueryReader(node, convertedBoundCall, foldAdmissions, ctx))
             {
                 // A call whose arguments are bound to the caller's parameters cannot be folded into an admitted query reader.
-                EwiProcessor.AddEwiDecoration(node, ctx, ScalarUdfMigrationIssueName.TSql_Scalar_Udf_Fold_Not_Translatable, CommentPos.After);
+                EwiProcessor.AddEwiDecoration(node, ctx, ScalarUdfMigrationIssueName.TSql_Scalar_Udf_Fold_Not_Translatable, CommentPos.Right);
             }
 
             // Qualification runs before fold resolution, so the fold scope receives the qualified

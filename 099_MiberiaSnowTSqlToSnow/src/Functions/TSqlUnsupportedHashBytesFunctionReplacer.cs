@@ -25,7 +25,7 @@ public class TSqlUnsupportedHashBytesFunctionReplacer : TSqlSingleReplaceAstDele
     protected override SqlFunctionExpr NewNode(SqlFunctionExpr node, TSqlToSnowContext ctx)
     {
         EwiProcessor.AddEwiDecoration(node, ctx, PublicApiIssueName.TSql_UnsupportedFunctionOccurrences,
-            CommentPos.After, "HASHBYTES");
+            CommentPos.Right, "HASHBYTES");
 
         return node;
     }

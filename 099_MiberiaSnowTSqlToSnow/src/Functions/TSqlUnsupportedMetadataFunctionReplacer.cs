@@ -16,7 +16,7 @@ public abstract class TSqlUnsupportedMetadataFunctionReplacer : TSqlSingleReplac
     /// </summary>
     protected override SqlExpr NewNode(SqlFunctionExpr node, TSqlToSnowContext ctx)
     {
-        EwiProcessor.AddEwiDecoration(node, ctx, PublicApiIssueName.TSql_UnsupportedFunctionOccurrences, CommentPos.After,
+        EwiProcessor.AddEwiDecoration(node, ctx, PublicApiIssueName.TSql_UnsupportedFunctionOccurrences, CommentPos.Right,
             node.GetFunctionName(NameFormat.OriginalWithBrackets));
         return node;
     }

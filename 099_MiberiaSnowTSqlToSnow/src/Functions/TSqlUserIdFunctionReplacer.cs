@@ -35,7 +35,7 @@ public sealed class TSqlUserIdFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
                 : Sql.LiteralExpr(Sql.Literal(LiteralValue.Null));
         }
 
-        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UserIdRequiresSnowflakeSideMapping, CommentPos.After);
+        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UserIdRequiresSnowflakeSideMapping, CommentPos.Right);
         return node;
     }
 
@@ -132,7 +132,7 @@ public sealed class TSqlUserIdFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
     private static bool IsWideCharacterCast(SqlCastSpecification cast, int renderedLength) =>
         cast.Target is SqlCastTargetType { TypeTarget: SqlSimpleDataType
             {
-                Value: SqlType.Char or SqlType.NChar or SqlType.VarChar or SqlType.NVarChar,
+                Value: SqlType.Char or SqlType.NChar or SqlType.Varchar or SqlType.NVarchar,
                 DataTypeSize: { HasValue: true, Value.HasPrecision: true } dataTypeSize
             } }
         && dataTypeSize.Value.Precision >= renderedLength;

@@ -309,7 +309,7 @@ public static class TSqlForJsonAutoSubquery
     /// </summary>
     private static readonly HashSet<SqlType> RenderableTypes = new()
     {
-        SqlType.UniqueIdentifier,
+        SqlType.UNIQUEIDENTIFIER,
         SqlType.Short,
         SqlType.Integer,
         SqlType.LongInteger,

@@ -22,12 +22,12 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules {
             Miberia.AnsiSql.AST.SqlExpr unwrapped = TSqlSessionOptionRewriteAdmission.Unparenthesize(argument);
             switch (unwrapped) {
                 case Miberia.AnsiSql.AST.SqlDollarExpression _:
-                    return Miberia.AnsiSql.AST.SqlType.MONEY;
+                    return Miberia.AnsiSql.AST.SqlType.Money;
                 // Of all function calls, only the partition-number call has a known type here; any
                 // other call is unknown.
                 case Miberia.AnsiSql.AST.SqlFunctionExpr call:
                     if (Miberia.Snow.TSqlToSnow.Functions.TSqlPartitionNumberCall.IsPartitionNumberCall(call)) {
-                        return Miberia.AnsiSql.AST.SqlType.INT;
+                        return Miberia.AnsiSql.AST.SqlType.Int;
                     }
                     return null;
                 // Division and modulo are deliberately absent, so "a / b" is never typed
@@ -57,7 +57,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules {
                 if (literal != null && literal.Kind == Miberia.AnsiSql.AST.LiteralKind.Integer) {
                     string text = literal.Text;
                     if (int.TryParse(text, System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out _)) {
-                        return Miberia.AnsiSql.AST.SqlType.INT;
+                        return Miberia.AnsiSql.AST.SqlType.Int;
                     }
                 }
             }
@@ -97,7 +97,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules {
                 System.Nullable<Miberia.AnsiSql.AST.SqlType> type;
                 switch (current) {
                     case Miberia.AnsiSql.AST.SqlDollarExpression _:
-                        type = Miberia.AnsiSql.AST.SqlType.MONEY;
+                        type = Miberia.AnsiSql.AST.SqlType.Money;
                         break;
                     case Miberia.AnsiSql.AST.SqlExpr expr:
                         type = GetDeclaredType(expr, ctx);
@@ -123,7 +123,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules {
         /// Both currency types count, so a check against MONEY alone would miss SMALLMONEY.
         /// </summary>
         public static bool IsMoney(Miberia.AnsiSql.AST.SqlType type) {
-            return type == Miberia.AnsiSql.AST.SqlType.MONEY || type == Miberia.AnsiSql.AST.SqlType.SMALLMONEY;
+            return type == Miberia.AnsiSql.AST.SqlType.Money || type == Miberia.AnsiSql.AST.SqlType.SMALLMONEY;
         }
 
         /// <summary>
@@ -405,7 +405,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules {
                 return null;
             }
             if (Mappings.IntegerTypes.Contains(leftValue) && Mappings.IntegerTypes.Contains(rightValue)) {
-                return Miberia.AnsiSql.AST.SqlType.INT;
+                return Miberia.AnsiSql.AST.SqlType.Int;
             }
             return Miberia.AnsiSql.AST.SqlType.DECIMAL;
         }
@@ -441,7 +441,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules {
                     continue;
                 }
                 System.Nullable<Miberia.AnsiSql.AST.SqlType> cellType = unwrapped is Miberia.AnsiSql.AST.SqlDollarExpression
-                    ? Miberia.AnsiSql.AST.SqlType.MONEY
+                    ? Miberia.AnsiSql.AST.SqlType.Money
                     : GetDeclaredType(unwrapped, ctx);
                 if (!cellType.HasValue) {
                     return null;
@@ -453,7 +453,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules {
                         if (!IsMoney(commonValue) || !IsMoney(cellValue)) {
                             return null;
                         }
-                        cellValue = Miberia.AnsiSql.AST.SqlType.MONEY;
+                        cellValue = Miberia.AnsiSql.AST.SqlType.Money;
                     }
                 }
                 commonType = cellValue;

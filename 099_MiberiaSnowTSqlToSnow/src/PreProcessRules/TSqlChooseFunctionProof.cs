@@ -608,7 +608,7 @@ internal static class TSqlChooseFunctionProof
         };
 
     private static bool RequiresTruncation(SqlSymbolType type)
-        => type.Value is SqlType.DECIMAL or SqlType.NUMERIC or SqlType.MONEY or SqlType.SMALLMONEY
+        => type.Value is SqlType.DECIMAL or SqlType.NUMERIC or SqlType.Money or SqlType.SMALLMONEY
             || (type.Value is SqlType.INTERVAL
                 && type.Size is { HasScale: true, Scale: > 0 });
 

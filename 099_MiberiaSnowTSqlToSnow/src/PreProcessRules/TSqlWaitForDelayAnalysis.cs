@@ -451,7 +451,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
         }
 
         private static bool IsSupportedStringType(SqlType type)
-            => type is SqlType.VarChar or SqlType.NVarChar or SqlType.Char or SqlType.NChar;
+            => type is SqlType.Varchar or SqlType.NVarchar or SqlType.Char or SqlType.NChar;
 
         private static bool IsFixedLengthStringType(SqlType type)
             => type is SqlType.Char or SqlType.NChar;

@@ -42,10 +42,10 @@ public class TSqlXmlNamespacesPrologPreprocess : BaseSearchAstDelegate<Compound,
     private static readonly HashSet<SqlType> VaryingCharacterTypes = new()
     {
         SqlType.NChar,
-        SqlType.NVarChar,
+        SqlType.NVarchar,
         SqlType.Text,
-        SqlType.VarChar,
-        SqlType.XmlType,
+        SqlType.Varchar,
+        SqlType.Xml,
     };
 
     private readonly TSqlXmlFunctionHandler xmlFunctionHandler;

@@ -183,9 +183,9 @@ public class TSqlXmlNodesShredPreprocess(TSqlXmlNodesShredEmitter emitter)
 
         return valueType.Value switch
         {
-            SqlType.Int or SqlType.BigInt
+            SqlType.Int or SqlType.Bigint
                 => TSqlXmlShreddedAttributeComparison.Number,
-            SqlType.NVarChar or SqlType.Varchar
+            SqlType.NVarchar or SqlType.Varchar
                 => TSqlXmlShreddedAttributeComparison.Character,
             _ => TSqlXmlShreddedAttributeComparison.None,
         };

@@ -23,10 +23,10 @@ public class TSqlXmlShreddedValueReadTyper(
     [
         SqlType.Money,
         SqlType.SmallMoney,
-        SqlType.SmallInt,
-        SqlType.TinyInt,
+        SqlType.Smallint,
+        SqlType.Tinyint,
         SqlType.Int,
-        SqlType.BigInt,
+        SqlType.Bigint,
         SqlType.Decimal,
         SqlType.Numeric,
         SqlType.Float,
@@ -36,14 +36,14 @@ public class TSqlXmlShreddedValueReadTyper(
         SqlType.Char,
         SqlType.NChar,
         SqlType.Varchar,
-        SqlType.NVarChar,
+        SqlType.NVarchar,
         SqlType.Text,
         SqlType.NText,
         SqlType.TimeStamp,
         SqlType.Date,
         SqlType.Time,
         SqlType.SmallDateTime,
-        SqlType.DateTime,
+        SqlType.Datetime,
         SqlType.DateTime2
     ];
 

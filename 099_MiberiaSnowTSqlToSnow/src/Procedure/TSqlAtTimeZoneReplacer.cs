@@ -114,7 +114,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
 			// conversion.
 			if (IsCurrentTimeStamp(source)) // It will always throw an EWI.
 			{
-				EwiProcessor.AddEwiDecoration(source, ctx, IssueName.CurrentTimestampWillAlwaysMatchUtcCurrentTime, CommentPos.After);
+				EwiProcessor.AddEwiDecoration(source, ctx, IssueName.CurrentTimestampWillAlwaysMatchUtcCurrentTime, CommentPos.Right);
 			}
 
 			var original = OriginalOperand(source, ctx);

@@ -117,7 +117,7 @@ public class TSqlFunctionAtNameExprReplacer : TSqlSingleReplaceAstDelegate<TSqlA
                 if (ctx.IsInsideMainReturn && ctx.VariableInlining is { RequiresChainReport: true } exprInlining
                     && exprInlining.CarriesChainedValue(variableName))
                 {
-                    EwiProcessor.AddEwiDecoration(valueNode, ctx, IssueName.TsqlFunctionVariableInlining, CommentPos.Before, variableName);
+                    EwiProcessor.AddEwiDecoration(valueNode, ctx, IssueName.TsqlFunctionVariableInlining, CommentPos.Above, variableName);
                 }
             }
         }
@@ -125,7 +125,7 @@ public class TSqlFunctionAtNameExprReplacer : TSqlSingleReplaceAstDelegate<TSqlA
         // it gets a read-during-assign warning.
         if (isSelfRead && !readsAssignmentTarget)
         {
-            EwiProcessor.AddEwiDecoration(valueNode, ctx, IssueName.TsqlFunctionReadDuringAssign, CommentPos.Before, variableName);
+            EwiProcessor.AddEwiDecoration(valueNode, ctx, IssueName.TsqlFunctionReadDuringAssign, CommentPos.Above, variableName);
         }
         return valueNode;
     }

@@ -85,7 +85,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
 				}
 				else
 				{
-					this.EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.DefaultParamMissing, CommentPos.Default, originalParameter.GetParameterName());
+					this.EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.DefaultParamMissing, CommentPos.Above, originalParameter.GetParameterName());
 				}
 			}
 
@@ -110,7 +110,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
 				{
 					return tradeParameter;
 				}
-				this.EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.SnowflakeTableValuedParameter, CommentPos.Default, originalParameter.Name.Value.GetName(NameFormat.Unqualified));
+				this.EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.SnowflakeTableValuedParameter, CommentPos.Above, originalParameter.Name.Value.GetName(NameFormat.Unqualified));
 			}
 
 			if (ctx.ShouldMigrateToSnowScript)
@@ -145,21 +145,21 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
 			if (node.Varying.HasValue)
 			{
 				this.EwiProcessor.AddEwiDecoration(result, ctx, IssueName.UnsupportedFeatureFatal,
-					CommentPos.Default, "VARYING PARAMETERS");
+					CommentPos.Above, "VARYING PARAMETERS");
 			}
 			// READONLY is required on table-valued parameters, so it is reported only for other
 			// parameters.
 			if (node.Readonly.HasValue && !isTableValuedParameter)
 			{
 				this.EwiProcessor.AddEwiDecoration(result, ctx, IssueName.UnsupportedFeatureFatal, 
-					CommentPos.Default, "READONLY PARAMETERS");
+					CommentPos.Above, "READONLY PARAMETERS");
 			}
 			return result;
 		}
 
 		private void ReportBinaryParameterCallerContract(TSqlProcedureParameter node, TSqlToSnowContext ctx, SqlParameterDeclaration result, TSqlProcedureParameter originalParameter)
 		{
-			EwiProcessor.AddEwiDecoration(result, ctx, IssueName.BinaryParameterPassingContract, CommentPos.Default,
+			EwiProcessor.AddEwiDecoration(result, ctx, IssueName.BinaryParameterPassingContract, CommentPos.Above,
 				originalParameter.GetParameterName(),
 				NodePrinter.PrettyPrint(node.DataType).Trim().ToUpperInvariant());
 		}
@@ -171,7 +171,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
 			{
 				return;
 			}
-			EwiProcessor.AddEwiDecoration(result, ctx, IssueName.OutputParameterDefaultValueRemoved, CommentPos.Default,
+			EwiProcessor.AddEwiDecoration(result, ctx, IssueName.OutputParameterDefaultValueRemoved, CommentPos.Above,
 				originalParameter.GetParameterName());
 		}
 	}

@@ -297,7 +297,7 @@ public static class TSqlSpExecuteSqlNativeLowering
             statements.Add(Sf.Stat(Sf.InlineDeclaration(Sql.LocalVariableDeclare(
                 Sql.NameList(new System.Collections.Generic.List<SqlName>
                     { Sql.SimpleName((SqlIdent)RuntimeStatementVariable) }),
-                Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR))),
+                Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar))),
                 Sql.LocalVariableAssignExpression(Sql.AssignEqual(
                     Sql.AssignOperator(AssignOperators.eq)),
                     rewritten))), true));
@@ -1624,7 +1624,7 @@ public static class TSqlSpExecuteSqlNativeLowering
             return Sql.DateTimeType(Sql.TimestampNTZ(Sql.DataTypeSize(
                 Sql.LiteralPrecision((SqlLiteral)0), null, null, null)));
         }
-        return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR), null);
+        return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar), null);
     }
 
     public static SqlExpr CoerceInitializer(

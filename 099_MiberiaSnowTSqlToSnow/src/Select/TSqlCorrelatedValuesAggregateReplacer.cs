@@ -719,13 +719,13 @@ public class TSqlCorrelatedValuesAggregateReplacer
             node,
             ctx,
             IssueName.TSqlSubqueryNotCompliantWithPlacement,
-            CommentPos.Before);
+            CommentPos.Above);
         /* Scalar subqueries whose semantics are incompatible with Snow. */
         EwiProcessor.AddEwiDecoration(
             node,
             ctx,
             IssueName.TSqlIncompatibleScalarSubquery,
-            CommentPos.Before);
+            CommentPos.Above);
         return node;
     }
 

@@ -180,7 +180,7 @@ namespace Miberia.Snow.TSqlToSnow.Select
 
         private static bool IsStringType(SqlType type)
         {
-            return type is SqlType.Char or SqlType.NChar or SqlType.VarChar or SqlType.NVarChar;
+            return type is SqlType.Char or SqlType.NChar or SqlType.Varchar or SqlType.NVarchar;
         }
     }
 }

@@ -37,7 +37,7 @@ public class TSqlDbIdCurrentDatabaseFunctionReplacer : TSqlSingleReplaceAstDeleg
 
         // The warning is attached after the new call because the current database is not
         // guaranteed to match what the source id referred to.
-        EwiProcessor.AddEwiDecoration(replacement, ctx, Issues.IssueName.FunctionCurrentDatabaseMappedToCurrentDatabase, Zenletia.Common.AST.CommentPos.After);
+        EwiProcessor.AddEwiDecoration(replacement, ctx, Issues.IssueName.FunctionCurrentDatabaseMappedToCurrentDatabase, Zenletia.Common.AST.CommentPos.Right);
 
         return replacement;
     }

@@ -57,7 +57,7 @@ public class TSqlDefinitionCatalogObjectIdReplacer : TSqlSingleReplaceAstDelegat
         // session's current schema.
         if (rewrite.SchemaName.Length == 0)
         {
-            EwiProcessor.AddEwiDecoration(result, ctx, Issues.IssueName.SchemaAssumedFromConnectionContext, Zenletia.Common.AST.CommentPos.Before);
+            EwiProcessor.AddEwiDecoration(result, ctx, Issues.IssueName.SchemaAssumedFromConnectionContext, Zenletia.Common.AST.CommentPos.Above);
         }
 
         return result;

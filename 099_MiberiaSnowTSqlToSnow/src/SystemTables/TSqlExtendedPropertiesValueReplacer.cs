@@ -55,7 +55,7 @@ public class TSqlExtendedPropertiesValueReplacer
             TSql.SingleNameExpr(Sql.Ident(CommentColumn)),
             ctx);
 
-        EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.ExtendedPropertyValueTransformedToComment, Zenletia.Common.AST.CommentPos.After);
+        EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.ExtendedPropertyValueTransformedToComment, Zenletia.Common.AST.CommentPos.Right);
         return replacement;
     }
 

@@ -86,7 +86,7 @@ public class TSqlInlineUdfObjectIdExistsReplacer : TSqlSingleReplaceAstDelegate<
                 direct,
                 ctx,
                 Miberia.Snow.Issues.IssueName.TransformObjectIdToSchemaImpact,
-                Zenletia.Common.AST.CommentPos.Inline);
+                Zenletia.Common.AST.CommentPos.Right);
 
             return direct;
         }
@@ -96,7 +96,7 @@ public class TSqlInlineUdfObjectIdExistsReplacer : TSqlSingleReplaceAstDelegate<
             node,
             ctx,
             Miberia.Snow.Issues.IssueName.FunctionNotConvertedUnrecognized,
-            Zenletia.Common.AST.CommentPos.Before,
+            Zenletia.Common.AST.CommentPos.Above,
             "OBJECT_ID");
 
         return node;

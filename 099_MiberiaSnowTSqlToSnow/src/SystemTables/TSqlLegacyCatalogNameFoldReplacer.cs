@@ -47,7 +47,7 @@ public class TSqlLegacyCatalogNameFoldReplacer : TSqlSingleReplaceAstDelegate<Sq
             converted,
             ctx,
             IssueName.ConvertedFunctionNameCaseInvariance,
-            CommentPos.Inline,
+            CommentPos.Right,
             []);
 
         return converted;

@@ -71,7 +71,7 @@ public class TSqlSysconstraintsObjectNameReplacer : TSqlSingleReplaceAstDelegate
                 node,
                 ctx,
                 Miberia.Snow.Issues.IssueName.WarnTransferingNotSupported,
-                Zenletia.Common.AST.CommentPos.Before,
+                Zenletia.Common.AST.CommentPos.Above,
                 $"OBJECT_NAME({argumentText}) in sysconstraints query");
             return node;
         }
@@ -102,7 +102,7 @@ public class TSqlSysconstraintsObjectNameReplacer : TSqlSingleReplaceAstDelegate
                 node,
                 ctx,
                 Miberia.Snow.Issues.IssueName.WarnTransferingNotSupported,
-                Zenletia.Common.AST.CommentPos.Before,
+                Zenletia.Common.AST.CommentPos.Above,
                 "Non-literal comparison with OBJECT_NAME in sysconstraints query");
             return node;
         }
@@ -114,7 +114,7 @@ public class TSqlSysconstraintsObjectNameReplacer : TSqlSingleReplaceAstDelegate
             converted,
             ctx,
             Miberia.Snow.Issues.IssueName.OperationWithRuntimeValue,
-            Zenletia.Common.AST.CommentPos.Before);
+            Zenletia.Common.AST.CommentPos.Above);
         return converted;
     }
 

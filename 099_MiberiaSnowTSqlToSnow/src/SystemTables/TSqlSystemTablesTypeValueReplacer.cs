@@ -54,7 +54,7 @@ public class TSqlSystemTablesTypeValueReplacer
 
         // An unmapped type code keeps its original literal and gets an issue comment after it that
         // names the code and SYS.TABLES.
-        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.SystemTablesTypeUnmappedValue, CommentPos.After,
+        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.SystemTablesTypeUnmappedValue, CommentPos.Right,
             node.GetValue(), SysTablesQualifiedName);
         return node;
     }

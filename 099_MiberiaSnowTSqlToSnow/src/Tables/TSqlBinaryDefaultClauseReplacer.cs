@@ -20,7 +20,7 @@ public class TSqlBinaryDefaultClauseReplacer : TSqlSingleReplaceAstDelegate<SqlD
     private static readonly HashSet<SqlType> SupportedTypes = new()
     {
         SqlType.Binary,
-        SqlType.VarBinary,
+        SqlType.Varbinary,
         SqlType.Image
     };
 

@@ -26,7 +26,7 @@ public class TSqlColumnDefinitionReplacer : SingleReplaceAstDelegate<SqlColumnDe
         // Matches only sysname columns, which resolve to NVarChar, and only when no NULL or NOT
         // NULL option is written, so explicit nullability is kept.
         return symbol?.Type is { } type
-            && type == SqlType.NVarChar
+            && type == SqlType.NVarchar
             && type.Name.Equals(Sysname, StringComparison.OrdinalIgnoreCase)
             && !(node.ColumnOptions.Any(static option => option is SqlNullColumnConstraint));
     }

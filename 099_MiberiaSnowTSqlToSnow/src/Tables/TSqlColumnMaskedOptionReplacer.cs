@@ -26,7 +26,7 @@ public class TSqlColumnMaskedOptionReplacer : TSqlSingleReplaceAstDelegate<TSqlC
         {
             SqlType.Integer, SqlType.Int, SqlType.Number,
             SqlType.Decimal, SqlType.Real, SqlType.Numeric,
-            SqlType.SmallInt, SqlType.BigInt, SqlType.TinyInt,
+            SqlType.Smallint, SqlType.Bigint, SqlType.Tinyint,
             SqlType.Smallmoney, SqlType.Money
         };
 

@@ -46,7 +46,7 @@ namespace Miberia.Snow.TSqlToSnow.Tables
             SqlType.NChar,
             SqlType.VarNChar,
             SqlType.Char,
-            SqlType.VarChar,
+            SqlType.Varchar,
             SqlType.Text,
             SqlType.NText,
             SqlType.Character,
@@ -149,7 +149,7 @@ namespace Miberia.Snow.TSqlToSnow.Tables
                     result,
                     ctx,
                     IssueName.VariantConversion,
-                    CommentPos.Before);
+                    CommentPos.Above);
             }
 
             if (!Decorations.IsUnsupportedComputedColumn(original, ctx.ItemInstance) &&
@@ -159,7 +159,7 @@ namespace Miberia.Snow.TSqlToSnow.Tables
                     result,
                     ctx,
                     IssueName.ComputedColumnIifTruncatedDivision,
-                    CommentPos.After,
+                    CommentPos.Right,
                     node.ColumnName.GetName(NameFormat.Source),
                     truncatedScale.ToString(System.Globalization.CultureInfo.InvariantCulture));
             }
@@ -173,7 +173,7 @@ namespace Miberia.Snow.TSqlToSnow.Tables
                     result,
                     ctx,
                     IssueName.ComputedColumnOptionsRemoved,
-                    CommentPos.After,
+                    CommentPos.Right,
                     string.Join(", ", removedOptionNames),
                     node.ColumnName.GetName(NameFormat.Source));
             }

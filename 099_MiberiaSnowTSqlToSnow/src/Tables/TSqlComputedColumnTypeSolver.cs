@@ -15,24 +15,24 @@ namespace Miberia.Snow.TSqlToSnow.Tables
         private static readonly HashSet<SqlType> CharacterTypes = new HashSet<SqlType>
         {
             SqlType.TEXT,
-            SqlType.VARCHAR,
+            SqlType.Varchar,
             SqlType.NVARCHAR,
-            SqlType.CHAR,
-            SqlType.NCHAR,
+            SqlType.Char,
+            SqlType.NChar,
             SqlType.CHARACTER,
-            SqlType.CHARACTER_VARYING,
+            SqlType.CharacterVarying,
             SqlType.CHARACTER_LARGE_OBJECT,
             SqlType.NCHAR_VARYING,
-            SqlType.NATIONAL_CHARACTER,
+            SqlType.NationalCharacter,
             SqlType.NATIONAL_CHARACTER_VARYING,
         };
 
         private static readonly HashSet<SqlType> FixedLengthCharacterTypes = new HashSet<SqlType>
         {
-            SqlType.CHAR,
-            SqlType.NCHAR,
+            SqlType.Char,
+            SqlType.NChar,
             SqlType.CHARACTER,
-            SqlType.NATIONAL_CHARACTER,
+            SqlType.NationalCharacter,
         };
 
         private const long MaxNumericPrecision = 38;

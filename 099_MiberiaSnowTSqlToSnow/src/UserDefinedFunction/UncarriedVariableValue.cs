@@ -50,7 +50,7 @@ public static class UncarriedVariableValueReporter
         {
             if (IsRead(ctx, dropped))
                 ctx.EwiManager.AddEwiDecoration(dropped.Converted, dropped.Node, ctx,
-                    IssueName.UNCARRIED_BRANCH_VARIABLE, CommentPos.After, dropped.Variable);
+                    IssueName.UNCARRIED_BRANCH_VARIABLE, CommentPos.Right, dropped.Variable);
         }
 
         // Both collections are cleared after reporting, so a later call starts empty and reports

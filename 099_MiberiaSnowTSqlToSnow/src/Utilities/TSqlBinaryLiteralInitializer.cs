@@ -29,7 +29,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
                 !hexLiteral.Text.StartsWith(HexLiteralPrefix, StringComparison.OrdinalIgnoreCase) ||
                 !TSqlDataTypeSizeUtils.TryGetDeclaredLength(dataType, 1, out var typeLength) ||
                 typeLength < 1 ||
-                !(typeLength <= MaximumFixedLength || (type == SqlType.VarBinary && typeLength == long.MaxValue)))
+                !(typeLength <= MaximumFixedLength || (type == SqlType.Varbinary && typeLength == long.MaxValue)))
             {
                 return false;
             }

@@ -445,7 +445,7 @@ public static class TSqlCorrelatedScalarRowLimitAnalysis
 
         if (typeSolver.IsStringAlikeType(type))
         {
-            typeAlias = SqlTypeAlias.VARCHAR;
+            typeAlias = SqlTypeAlias.Varchar;
             return true;
         }
 

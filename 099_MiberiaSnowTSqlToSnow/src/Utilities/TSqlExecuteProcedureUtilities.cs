@@ -448,7 +448,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
                 return Sql.LiteralExpr(Sql.Literal(number));
             }
 
-            if (sqlType is SqlType.NVarChar or SqlType.VarChar &&
+            if (sqlType is SqlType.NVarchar or SqlType.Varchar &&
                 defaultValue is ISqlLiteral text)
             {
                 return Sql.LiteralExpr(Sql.Literal(text.GetLiteral(LiteralFormat.Value)));
@@ -472,7 +472,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
         }
 
         private static bool IsStringType(SqlType? sqlType) => sqlType is
-            SqlType.Char or SqlType.NChar or SqlType.NVarChar or SqlType.NText or SqlType.VarChar or SqlType.Text or SqlType.String;
+            SqlType.Char or SqlType.NChar or SqlType.NVarchar or SqlType.NText or SqlType.Varchar or SqlType.Text or SqlType.String;
 
         public static bool IsDefaultKeywordArgument(SqlExpr value)
         {

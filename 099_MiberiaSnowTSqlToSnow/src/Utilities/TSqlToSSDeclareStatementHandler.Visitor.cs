@@ -126,7 +126,7 @@ public class TSqlToSSDeclareStatementHandler
                         declareVariable.DataType.Value as ICompound,
                         context,
                         Snow.Issues.IssueName.TableTypeVariableNotLowerableToTable,
-                        CommentPos.Before,
+                        CommentPos.Above,
                         [originalNodeItem.VariablesNames.Names.First.GetName()]);
                 }
 

@@ -154,7 +154,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
 
             var columnSymbol = resolver.GetSymbol<IColumnSymbol>(tableSymbol.ObjectName + "." + columnSymbolName);
             var sqlType = columnSymbol?.Type?.Value;
-            if (!sqlType.HasValue || sqlType.Value != SqlType.VARCHAR)
+            if (!sqlType.HasValue || sqlType.Value != SqlType.Varchar)
             {
                 return false;
             }

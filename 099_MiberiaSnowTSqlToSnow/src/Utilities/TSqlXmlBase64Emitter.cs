@@ -24,7 +24,7 @@ public class TSqlXmlBase64Emitter
     // Binary types whose values are encoded as they are, without padding.
     private static readonly HashSet<SqlType> UnpaddedBinaryTypes =
     [
-        SqlType.Binary, SqlType.VarBinary,
+        SqlType.Binary, SqlType.Varbinary,
         SqlType.ImageDataType, SqlType.Image,
         SqlType.Timestamp, SqlType.RowVersion
     ];
@@ -32,14 +32,14 @@ public class TSqlXmlBase64Emitter
     // Character types whose base64 result is always treated as unbounded.
     private static readonly HashSet<SqlType> UnboundedCharacterResultTypes =
     [
-        SqlType.NVarChar, SqlType.NVarCharMax, SqlType.NText, SqlType.VarCharDataType, SqlType.VarCharMax, SqlType.Text
+        SqlType.NVarchar, SqlType.NVarCharMax, SqlType.NText, SqlType.VarCharDataType, SqlType.VarCharMax, SqlType.Text
     ];
 
     // Character types whose base64 result is treated as unbounded only when declared with a MAX length.
     private static readonly HashSet<SqlType> LengthBearingCharacterResultTypes =
     [
         SqlType.UniqueIDDataType, SqlType.Char, SqlType.Character, SqlType.XNVarChar,
-        SqlType.VarChar, SqlType.National
+        SqlType.Varchar, SqlType.National
     ];
 
     private static SqlEmit Sql => SqlEmit.Instance;

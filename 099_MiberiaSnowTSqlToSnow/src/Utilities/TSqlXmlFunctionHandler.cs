@@ -1513,7 +1513,7 @@ public class TSqlXmlFunctionHandler
         return literalExpr.Literal.Text.Contains("declare namespace", StringComparison.OrdinalIgnoreCase);
     }
 
-    private static readonly HashSet<SqlType> FixedCharacterTypes = [ SqlType.Char, SqlType.Character, SqlType.NChar, SqlType.NCharacter ];
+    private static readonly HashSet<SqlType> FixedCharacterTypes = [ SqlType.Char, SqlType.Character, SqlType.NChar, SqlType.NChar ];
 
     private static readonly HashSet<SqlType> VaryingCharacterTypes = [ SqlType.Varchar, SqlType.CharVarying, SqlType.CharacterVarying, SqlType.NVarchar, SqlType.NCharVarying, SqlType.NText ];
 

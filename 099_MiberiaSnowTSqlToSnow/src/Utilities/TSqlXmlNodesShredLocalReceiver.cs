@@ -187,8 +187,8 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
         {
             return type.Value is SqlType.Char
                 or SqlType.NChar
-                or SqlType.NVarChar
-                or SqlType.VarChar;
+                or SqlType.NVarchar
+                or SqlType.Varchar;
         }
     }
 }

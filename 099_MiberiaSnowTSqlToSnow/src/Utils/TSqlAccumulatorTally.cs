@@ -548,9 +548,9 @@ public static class
 			|| type.Value
 			is not (
 			SqlType.Char
-			or SqlType.VarChar
+			or SqlType.Varchar
 			or SqlType.NChar
-			or SqlType.NVarChar
+			or SqlType.NVarchar
 			or SqlType.TSqlNChar
 			or SqlType.TSqlNVarChar)
 			|| !TSqlDataTypeSizeUtils.TryGetDeclaredLength(type, 1, out var length)

@@ -96,7 +96,7 @@ public static class TSqlAssignmentSelectUtils
             case SqlType.Integer:
                 range = new IntegralRange(int.MinValue, int.MaxValue);
                 return true;
-            case SqlType.BigInt:
+            case SqlType.Bigint:
                 range = new IntegralRange(long.MinValue, long.MaxValue);
                 return true;
             case SqlType.Dec:

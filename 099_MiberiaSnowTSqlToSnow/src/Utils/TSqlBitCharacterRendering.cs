@@ -19,7 +19,7 @@ public static class TSqlBitCharacterRendering
         SqlType.National, SqlType.NationalVarchar, SqlType.NationalText,
         SqlType.VarBinaryType, SqlType.VarBinaryTypeMax, SqlType.BinaryLargeObject,
         SqlType.BinaryType,
-        SqlType.XmlType,
+        SqlType.Xml,
         SqlType.Text,
         SqlType.SysName
     ];

@@ -356,7 +356,7 @@ public static class TSqlCharacterColumnNumericDefaultUtils
         return kind
             is SqlType.CharacterType
             or SqlType.CharacterVaryingType
-            or SqlType.VarcharType
+            or SqlType.Varchar
             or SqlType.StringType
             or SqlType.TextType;
     }

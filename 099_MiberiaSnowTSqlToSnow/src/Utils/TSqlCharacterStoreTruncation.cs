@@ -44,7 +44,7 @@ public static class TSqlCharacterStoreTruncation
     /// CAST length check uses only the character set above.
     /// </summary>
     private static readonly HashSet<SqlType> StoreCharacterTypes =
-        [.. VaryingCharacterTypes, SqlType.Binary, SqlType.VarBinary, SqlType.XmlType, SqlType.TimestampType];
+        [.. VaryingCharacterTypes, SqlType.Binary, SqlType.Varbinary, SqlType.Xml, SqlType.TimestampType];
 
     /// <summary>
     /// Wraps the produced value for storage in the local variable

@@ -20,8 +20,8 @@ public static class TSqlConvertGetDateUtility
     {
         SqlType.Char,
         SqlType.NChar,
-        SqlType.NVarChar,
-        SqlType.VarChar
+        SqlType.NVarchar,
+        SqlType.Varchar
     };
 
     private const int FunctionArgCount = 3;
@@ -101,7 +101,7 @@ public static class TSqlConvertGetDateUtility
 
     private static bool IsValidDateTimeType(SqlType? type)
     {
-        return type is SqlType.DateTime or SqlType.DateTime2 or SqlType.SmallDateTime or SqlType.Date or SqlType.Time or SqlType.TimestampTZLocal;
+        return type is SqlType.Datetime or SqlType.DateTime2 or SqlType.SmallDateTime or SqlType.Date or SqlType.Time or SqlType.TimestampTZLocal;
     }
 
     /// <summary>

@@ -63,8 +63,8 @@ namespace Miberia.Snow.TSqlToSnow.Utils
         /// <summary>Exact numeric types.</summary>
         private static readonly HashSet<SqlType> ExactNumericTypes = new()
         {
-            SqlType.Int, SqlType.Integer, SqlType.SmallInt, SqlType.TinyInt,
-            SqlType.BigInt, SqlType.Decimal, SqlType.Dec, SqlType.Numeric, SqlType.Fixed,
+            SqlType.Int, SqlType.Integer, SqlType.Smallint, SqlType.Tinyint,
+            SqlType.Bigint, SqlType.Decimal, SqlType.Dec, SqlType.Numeric, SqlType.Fixed,
         };
 
         /// <summary>Approximate numeric types, whose value is rendered in scientific notation.</summary>
@@ -79,7 +79,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
         /// </summary>
         private static readonly HashSet<SqlType> MoneyOrBinaryTypes = new()
         {
-            SqlType.SmallMoney, SqlType.Money, SqlType.Binary, SqlType.VarBinary, SqlType.Timestamp,
+            SqlType.SmallMoney, SqlType.Money, SqlType.Binary, SqlType.Varbinary, SqlType.Timestamp,
         };
 
         private static readonly SqlEmit Sql = SqlEmit.Instance;

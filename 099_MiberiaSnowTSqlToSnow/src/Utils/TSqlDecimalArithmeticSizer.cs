@@ -131,7 +131,7 @@ public static class TSqlDecimalArithmeticSizer
 
         switch (type.Value)
         {
-            case SqlType.INT:
+            case SqlType.Int:
             case SqlType.INTEGER:
                 return IntegerShape(IntPrecision);
             case SqlType.BIGINT:
@@ -142,7 +142,7 @@ public static class TSqlDecimalArithmeticSizer
                 return IntegerShape(TinyintPrecision);
             case SqlType.DEC:
             case SqlType.DECIMAL:
-            case SqlType.MONEY:
+            case SqlType.Money:
                 return GetDeclaredDecimalShape(type);
             default:
                 return null;

@@ -162,7 +162,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 // The masking policies always will be write as varchars
                 var maskingName = Sql.SimpleName("\"" + maskingPolicyName.Replace("<sc-masking-separator>", "_") + "\"");
                 var maskingPolicyStatement = Sf.SetMaskingPolicy(maskingName);
-                this.ewiProcessor.AddEwiDecoration(maskingPolicyStatement, ctx, Miberia.Snow.Issues.IssueName.AlterColumnMaskingPolicyTransform, CommentPos.Inline);
+                this.ewiProcessor.AddEwiDecoration(maskingPolicyStatement, ctx, Miberia.Snow.Issues.IssueName.AlterColumnMaskingPolicyTransform, CommentPos.Right);
 
                 // Build the `ALTER COLUMN {columnName} SET MASKING POLICY {maskingPolicyName}`
                 var alterColumnDefinitionElement = Sf.AlterColumnDefinitionElement(Sql.SimpleName(entityName), maskingPolicyStatement, setAlterModify: true);
@@ -277,7 +277,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 variantColumnType,
                 ctx,
                 Miberia.Snow.Issues.IssueName.DefaultEqualsConstraintTransform,
-                Zenletia.Common.AST.CommentPos.Inline,
+                Zenletia.Common.AST.CommentPos.Right,
                 originalTypeName);
 
             return SqlEmit.Instance.ColumnDefinition(
@@ -328,7 +328,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                     inlinedConstraint,
                     ctx,
                     Miberia.Snow.Issues.IssueName.DefaultDateTimeInaccuratelyTransformed,
-                    CommentPos.Inline,
+                    CommentPos.Right,
                     literalDecision.Text);
             }
             else if (reportFloatOrMoneyDefault)

@@ -21,7 +21,7 @@ public static class TSqlEmptyStringDefaultUtils
 
     private static readonly HashSet<SqlType> DateTimeTypes =
     [
-        SqlType.DateTime,
+        SqlType.Datetime,
         SqlType.SmallDateTime,
         SqlType.DateTime2
     ];
@@ -39,11 +39,11 @@ public static class TSqlEmptyStringDefaultUtils
     private static readonly HashSet<SqlType> ZeroValuedNumericTypes =
     [
         SqlType.Bit,
-        SqlType.TinyInt,
-        SqlType.SmallInt,
+        SqlType.Tinyint,
+        SqlType.Smallint,
         SqlType.Int,
         SqlType.Integer,
-        SqlType.BigInt,
+        SqlType.Bigint,
         SqlType.Decimal,
         SqlType.Numeric,
         SqlType.SmallMoney,

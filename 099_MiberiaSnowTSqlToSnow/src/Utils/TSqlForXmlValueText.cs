@@ -39,7 +39,7 @@ public static class TSqlForXmlValueText
         [SqlType.String] = TSqlForXmlValueRendering.Plain,
         [SqlType.StringAnsi] = TSqlForXmlValueRendering.Plain,
         [SqlType.Character] = TSqlForXmlValueRendering.Plain,
-        [SqlType.NCharacter] = TSqlForXmlValueRendering.Plain,
+        [SqlType.NChar] = TSqlForXmlValueRendering.Plain,
         [SqlType.EnumerationValue] = TSqlForXmlValueRendering.Plain,
         [SqlType.Boolean] = TSqlForXmlValueRendering.Plain,
         [SqlType.Integer] = TSqlForXmlValueRendering.Plain,
@@ -50,7 +50,7 @@ public static class TSqlForXmlValueText
         [SqlType.Blob] = TSqlForXmlValueRendering.Plain,
         [SqlType.RawData] = TSqlForXmlValueRendering.Plain,
         [SqlType.Date] = TSqlForXmlValueRendering.IsoDate,
-        [SqlType.DateTime] = TSqlForXmlValueRendering.IsoDateTime
+        [SqlType.Datetime] = TSqlForXmlValueRendering.IsoDateTime
     };
 
     /// <summary>

@@ -25,6 +25,6 @@ public static class TSqlHashBytesCharacterCast
     /// </summary>
     public static bool IsCharacterTarget(SqlDataType? target) => target?.Value is
         SqlType.Char or SqlType.Character or SqlType.CharVarying or SqlType.CharacterVarying or
-        SqlType.NationalChar or SqlType.NationalCharacter or SqlType.NationalCharVarying or
+        SqlType.NChar or SqlType.NationalCharacter or SqlType.NationalCharVarying or
         SqlType.NationalCharacterVarying or SqlType.NationalText or SqlType.Text;
 }

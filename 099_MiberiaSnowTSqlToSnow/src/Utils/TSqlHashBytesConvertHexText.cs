@@ -206,7 +206,7 @@ public static class TSqlHashBytesConvertHexText
     }
 
     private static bool IsFixedWidth(SqlDataType target) => target.Value is
-        SqlType.Char or SqlType.Character or SqlType.NationalChar or SqlType.NationalCharacter;
+        SqlType.Char or SqlType.Character or SqlType.NChar or SqlType.NationalCharacter;
 
     private static SqlDataType? GetSourceCharTarget(TSqlToSnowContext ctx)
         => ctx.OriginalNode is SqlFunctionExpr original ? GetCharTarget(original) : null;

@@ -142,7 +142,7 @@ public static class TSqlHashBytesOperandProof
     private static TSqlExactNumericShape? GetSymbolShape(SqlSymbolType declaredType)
         => declaredType.Value switch
         {
-            SqlType.IntType or SqlType.IntegerType or SqlType.BigIntType or SqlType.SmallIntType or SqlType.TinyIntType => GetIntegerShape(declaredType.Value),
+            SqlType.IntType or SqlType.Integer or SqlType.Bigint or SqlType.Smallint or SqlType.Tinyint => GetIntegerShape(declaredType.Value),
             SqlType.DecType or SqlType.DecimalType or SqlType.NumberType or SqlType.NumericType => GetDeclaredExactNumericShape(declaredType.Size),
             _ => null
         };
@@ -150,10 +150,10 @@ public static class TSqlHashBytesOperandProof
     private static TSqlExactNumericShape? GetIntegerShape(SqlType type)
         => type switch
         {
-            SqlType.TinyIntType => new TSqlExactNumericShape(3, 0, false, true),
-            SqlType.SmallIntType => new TSqlExactNumericShape(5, 0, true, true),
-            SqlType.IntType or SqlType.IntegerType => new TSqlExactNumericShape(10, 0, true, true),
-            SqlType.BigIntType => new TSqlExactNumericShape(19, 0, true, true),
+            SqlType.Tinyint => new TSqlExactNumericShape(3, 0, false, true),
+            SqlType.Smallint => new TSqlExactNumericShape(5, 0, true, true),
+            SqlType.IntType or SqlType.Integer => new TSqlExactNumericShape(10, 0, true, true),
+            SqlType.Bigint => new TSqlExactNumericShape(19, 0, true, true),
             _ => null
         };
 
@@ -186,7 +186,7 @@ public static class TSqlHashBytesOperandProof
     private static TSqlExactNumericShape? GetWrittenTypeShape(SqlSimpleDataType targetType)
         => targetType.Value switch
         {
-            SqlType.TinyIntType or SqlType.SmallIntType or SqlType.IntType or SqlType.IntegerType or SqlType.BigIntType => GetIntegerShape(targetType.Value),
+            SqlType.Tinyint or SqlType.Smallint or SqlType.IntType or SqlType.Integer or SqlType.Bigint => GetIntegerShape(targetType.Value),
             SqlType.DecType or SqlType.DecimalType or SqlType.NumberType or SqlType.NumericType => GetWrittenExactNumericShape(targetType),
             _ => null
         };

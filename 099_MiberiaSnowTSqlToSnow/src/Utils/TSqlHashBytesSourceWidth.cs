@@ -127,11 +127,11 @@ public static class TSqlHashBytesSourceWidth
         {
             // A sized varchar within the cap carries its declared length; an unsized one, or one
             // longer than 8000, falls to the next case as Unbounded.
-            case SqlType.CHARACTER_VARYING or SqlType.VarcharType
+            case SqlType.CharacterVarying or SqlType.Varchar
                 when symbolType.Size is { HasPrecision: true, Precision: var precision } && precision <= SizedTypeCap:
                 return Leaf(precision);
 
-            case SqlType.CHARACTER_VARYING or SqlType.VarcharType:
+            case SqlType.CharacterVarying or SqlType.Varchar:
                 return Unbounded;
 
             default:
@@ -176,11 +176,11 @@ public static class TSqlHashBytesSourceWidth
             case SqlType.NStringType:
                 return Unbounded;
 
-            case SqlType.BinaryType or SqlType.CHARACTER or SqlType.CharacterType or SqlType.CHARACTER_VARYING
-                or SqlType.VarBinaryType or SqlType.VarcharType
-                or SqlType.NATIONAL_CHARACTER or SqlType.NATIONAL_CHARACTER_VARYING or SqlType.NCharType or SqlType.NVarcharType:
+            case SqlType.BinaryType or SqlType.CHARACTER or SqlType.CharacterType or SqlType.CharacterVarying
+                or SqlType.VarBinaryType or SqlType.Varchar
+                or SqlType.NationalCharacter or SqlType.NATIONAL_CHARACTER_VARYING or SqlType.NCharType or SqlType.NVarcharType:
                 var bytesPerCharacter = declaredType.Value is
-                        SqlType.NATIONAL_CHARACTER or SqlType.NATIONAL_CHARACTER_VARYING or SqlType.NCharType or SqlType.NVarcharType
+                        SqlType.NationalCharacter or SqlType.NATIONAL_CHARACTER_VARYING or SqlType.NCharType or SqlType.NVarcharType
                     ? NationalBytesPerCharacter
                     : 1L;
 

@@ -39,10 +39,10 @@ public static class TSqlHexIntegerLiteral
     public static int GetIntegerWidth(SqlSymbolType? type)
         => type?.Value switch
         {
-            SqlType.TinyIntType => TinyintWidth,
-            SqlType.SmallIntType => SmallintWidth,
-            SqlType.IntegerType or SqlType.InternalConstType => IntWidth,
-            SqlType.BigIntType => BigintWidth,
+            SqlType.Tinyint => TinyintWidth,
+            SqlType.Smallint => SmallintWidth,
+            SqlType.Integer or SqlType.InternalConstType => IntWidth,
+            SqlType.Bigint => BigintWidth,
             _ => NoIntegerWidth
         };
 

@@ -245,7 +245,7 @@ public class TSqlInsertIntoWithDmlFactorUtilities : ITSqlMergeOutputRewriter
             outputClause = sourceOutputClause.Copy(ctx: ctx);
         }
 
-        ewiProcessor.AddEwiDecoration(outputClause, ctx, Ewis.Transact267, CommentPos.Before, OutputClauseNode);
+        ewiProcessor.AddEwiDecoration(outputClause, ctx, Ewis.Transact267, CommentPos.Above, OutputClauseNode);
         return mergeStatement.Copy(ctx: ctx, outputClause: Zenletia.Common.AST.Option.New<SqlOutputClause>(outputClause));
     }
 
@@ -322,12 +322,12 @@ public class TSqlInsertIntoWithDmlFactorUtilities : ITSqlMergeOutputRewriter
     private TSqlInsertIntoWithDmlFactorUtilities.MergeOutStatements FinishMergeOut(TSqlMergeStatement mergeStatement, TSqlMergeStatement? sourceMerge, TSqlToSnowContext ctx, SqlInsertStatement insert)
     {
         var table = CreateTemporaryTable(mergeStatement, sourceMerge);
-        ewiProcessor.AddEwiDecoration(table, ctx, Ewis.SSC_APE016, CommentPos.Before);
+        ewiProcessor.AddEwiDecoration(table, ctx, Ewis.SSC_APE016, CommentPos.Above);
         // References to the INSERTED or DELETED pseudo-tables are flagged on the table as well,
         // since the joined rows hold their values only as they were before the merge.
         if (HasPseudoTableOutputReference(mergeStatement, sourceMerge))
         {
-            ewiProcessor.AddEwiDecoration(table, ctx, Ewis.Transact267, CommentPos.Before, OutputClauseNode);
+            ewiProcessor.AddEwiDecoration(table, ctx, Ewis.Transact267, CommentPos.Above, OutputClauseNode);
         }
 
         var merge = GetMergeWithLiveOutputIssue(mergeStatement, sourceMerge, ctx);

@@ -32,7 +32,7 @@ public static class TSqlIntegerCastTruncator
     private static readonly SqlEmit Sql = SqlEmit.Instance;
 
     /// <summary>Integer cast targets.</summary>
-    private static readonly HashSet<SqlType> IntegerTargetTypes = [SqlType.Bigint, SqlType.Int, SqlType.Integer, SqlType.SmallInt, SqlType.TinyInt];
+    private static readonly HashSet<SqlType> IntegerTargetTypes = [SqlType.Bigint, SqlType.Int, SqlType.Integer, SqlType.Smallint, SqlType.Tinyint];
 
     /// <summary>
     /// Operand types that can hold a fraction; a DECIMAL or NUMERIC with an explicit scale of 0 is

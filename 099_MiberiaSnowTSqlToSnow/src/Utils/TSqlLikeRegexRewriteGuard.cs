@@ -225,7 +225,7 @@ public static class TSqlLikeRegexRewriteGuard
         // non-character.
         return type is { } itemType
             && (!itemType.IsCharacter()
-                || itemType is SqlType.NVarChar);
+                || itemType is SqlType.NVarchar);
     }
 
     /// <summary>

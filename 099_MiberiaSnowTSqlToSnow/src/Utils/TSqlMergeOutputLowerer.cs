@@ -70,7 +70,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 merge.OutputClause.Value,
                 context,
                 IssueName.UnsupportedMergeOutputClause,
-                CommentPos.Before,
+                CommentPos.Above,
                 "OUTPUT CLAUSE");
         }
 

@@ -45,16 +45,16 @@ public static class TSqlOpenJsonWithSchemaShred
     /// </summary>
     private static readonly HashSet<SqlType> ExpressibleTypes = new()
     {
-        SqlType.BigIntType,
+        SqlType.Bigint,
         SqlType.IntType,
-        SqlType.SmallIntType,
-        SqlType.TinyIntType,
+        SqlType.Smallint,
+        SqlType.Tinyint,
         SqlType.VARBINARYType,
         SqlType.VARCHARType,
         SqlType.NVARCHARType,
-        SqlType.NCHAR,
+        SqlType.NChar,
         SqlType.BitType,
-        SqlType.CHAR,
+        SqlType.Char,
         SqlType.BINARYType,
         SqlType.XMLType,
         SqlType.FloatType,

@@ -97,7 +97,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
 
             // The rewrite emits a date expression in place of a DATETIME result, so any other
             // return type, a missing body or an empty parameter list rejects the routine.
-            if (node.ReturnsClause is not { HasValue: true, Value.ReturnsType: SqlReturnsDataType { DataType.Value: SqlType.DateTime } }
+            if (node.ReturnsClause is not { HasValue: true, Value.ReturnsType: SqlReturnsDataType { DataType.Value: SqlType.Datetime } }
                 || node.Body is not { HasValue: true, Value: TSqlRoutineBody sourceBody }
                 || node.ParameterList is not { HasValue: true } parameters)
             {
@@ -121,7 +121,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             // another type is not rewritten.
             if (Recognize(sourceBody, parameterTypes) is not { ProcessDate: { } processDate } shape
                 || !parameterTypes.TryGetValue(NameOf(processDate), out SqlType processDateType)
-                || processDateType != SqlType.DateTime)
+                || processDateType != SqlType.Datetime)
             {
                 return null;
             }
@@ -688,7 +688,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                     continue;
                 }
 
-                if (type == SqlType.DateTime && ReadDayOffset(initial) is { } offset
+                if (type == SqlType.Datetime && ReadDayOffset(initial) is { } offset
                     && parameterTypes.ContainsKey(NameOf(offset.Date)))
                 {
                     walked = name;

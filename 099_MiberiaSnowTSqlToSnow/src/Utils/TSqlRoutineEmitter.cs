@@ -58,7 +58,7 @@ public static class TSqlRoutineEmitter
             // A single-space string body is used when conversion produced nothing, so the function
             // is still emitted and the warning marker has a node to attach to.
             var asStringBody = Sf.AsStringBody(" ");
-            ctx.EwiProcessor.AddEwiDecoration(asStringBody, ctx, IssueName.BodyCouldNotBeTranspiled, CommentPos.Before,
+            ctx.EwiProcessor.AddEwiDecoration(asStringBody, ctx, IssueName.BodyCouldNotBeTranspiled, CommentPos.Above,
                 parameters: [funcName, startLine.ToString()]);
             result = EmitFunction(node, language, asStringBody, comment: comment);
         }
@@ -397,7 +397,7 @@ public static class TSqlRoutineEmitter
         {
             var asStringBody = Sf.AsStringBody(" ");
             ctx.EwiProcessor.AddEwiDecoration(asStringBody, ctx, IssueName.ProcedureBodyCouldNotBeTranspiled,
-                CommentPos.Before, parameters: [routineName.GetName(), line.ToString()]);
+                CommentPos.Above, parameters: [routineName.GetName(), line.ToString()]);
             procedure = EmitProcedure(routineName, sqlParameterList, ctx, asStringBody, headerComments, comment);
         }
 
@@ -470,7 +470,7 @@ public static class TSqlRoutineEmitter
             var name = originalNode.SchemaQualifiedRoutineName.GetName();
             var line = ctx.LocationService.GetNodeStartLine(node, ctx.CurrentFileLocator);
             ctx.EwiProcessor.AddEwiDecoration(result, body, ctx, IssueName.BodyCouldNotBeTranspiled,
-                CommentPos.Before, parameters: [name, line.ToString()]);
+                CommentPos.Above, parameters: [name, line.ToString()]);
         }
 
         return result;

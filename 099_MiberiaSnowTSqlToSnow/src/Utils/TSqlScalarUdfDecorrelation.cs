@@ -432,7 +432,7 @@ public static class TSqlScalarUdfDecorrelation
         // rejects the whole extremum.
         switch( type )
         {
-            case SqlType.BigInt:
+            case SqlType.Bigint:
             case SqlType.Decimal:
             case SqlType.Double:
             case SqlType.Float:
@@ -441,13 +441,13 @@ public static class TSqlScalarUdfDecorrelation
             case SqlType.Integer:
             case SqlType.Money:
             case SqlType.Numeric:
-            case SqlType.SmallInt:
+            case SqlType.Smallint:
             case SqlType.SmallMoney:
-            case SqlType.TinyInt:
+            case SqlType.Tinyint:
                 return ValueFamily.Numeric;
 
             case SqlType.Date:
-            case SqlType.DateTime:
+            case SqlType.Datetime:
             case SqlType.SmallDateTime:
             case SqlType.DateTime2:
                 return ValueFamily.Datetime;

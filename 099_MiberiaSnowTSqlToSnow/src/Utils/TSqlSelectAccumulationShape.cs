@@ -27,12 +27,12 @@ namespace Miberia.Snow.TSqlToSnow.Utils
         private static readonly HashSet<SqlType> NationalTypes = new()
         {
             SqlType.NChar,
-            SqlType.NVarChar,
+            SqlType.NVarchar,
             SqlType.NText,
             SqlType.NString,
             SqlType.NStringFixedLength,
             SqlType.NVarCharMax,
-            SqlType.XmlType,
+            SqlType.Xml,
         };
 
         /// <summary>
@@ -275,7 +275,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
         /// applies only to unsized declarations, which are therefore never MAX.
         /// </summary>
         public static bool IsMaxCharacterType(SqlDataType dataType)
-            => dataType.Value is SqlType.NVarChar or SqlType.VarChar &&
+            => dataType.Value is SqlType.NVarchar or SqlType.Varchar &&
                TSqlDataTypeSizeUtils.TryGetDeclaredLength(dataType, 0L, out var length) &&
                length == long.MaxValue;
 
@@ -286,7 +286,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
         /// malformed, negative, zero, or over-8000 declarations have no fixed cut-off.
         /// </summary>
         public static int? CutLength(SqlDataType? dataType)
-            => dataType?.Value is SqlType.NVarChar or SqlType.VarChar &&
+            => dataType?.Value is SqlType.NVarchar or SqlType.Varchar &&
                TSqlDataTypeSizeUtils.TryGetDeclaredLength(dataType, UnsizedVariableLength, out var length) &&
                length is >= 1 and <= MaxFiniteLength
                 ? checked((int)length)
@@ -520,7 +520,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
         /// </summary>
         private static SqlType? CanonicalInteger(SqlType type) => type switch
         {
-            SqlType.BigInt => SqlType.BigInt,
+            SqlType.Bigint => SqlType.Bigint,
             SqlType.Int or SqlType.Integer => SqlType.Int,
             _ => null,
         };

@@ -510,7 +510,7 @@ public static class TSqlStringAccumulatorUdf
             || list[0] is not TSqlLocalVariableDeclare variable
             || variable.VariablesNames is not { Names.Count: 1 }
             || variable.DataType is not { HasValue: true, Value: SqlDataTypeAttribute { DataType: { } dataType } }
-            || dataType.Value is SqlType.Binary or SqlType.VarBinary or SqlType.RowVersion or SqlType.TimeStamp
+            || dataType.Value is SqlType.Binary or SqlType.Varbinary or SqlType.RowVersion or SqlType.TimeStamp
             || !TryReadLength(dataType, out int? length))
         {
             return null;

@@ -423,10 +423,10 @@ public static class TSqlTableValuedParameterArrayRewrite
         return symbolType.Value switch
         {
             SqlType.Int
-                or SqlType.TinyInt
+                or SqlType.Tinyint
                 or SqlType.UtinyInt
-                or SqlType.SmallInt
-                or SqlType.BigInt
+                or SqlType.Smallint
+                or SqlType.Bigint
                 or SqlType.MediumInt
                 or SqlType.Bit
                 or SqlType.Serial

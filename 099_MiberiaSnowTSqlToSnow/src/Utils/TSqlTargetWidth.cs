@@ -134,12 +134,12 @@ public static class TSqlTargetWidth
 
     private static bool IsFixedCharacter(SqlType type) =>
         type is SqlType.Char or SqlType.Character
-            or SqlType.NationalChar or SqlType.NationalCharacter;
+            or SqlType.NChar or SqlType.NationalCharacter;
 
     private static bool IsCharacterType(SqlType type) =>
         type is SqlType.Char or SqlType.Character
             or SqlType.CharacterVarying or SqlType.CharVarying
-            or SqlType.NationalChar or SqlType.NationalCharVarying
+            or SqlType.NChar or SqlType.NationalCharVarying
             or SqlType.NationalCharacter or SqlType.NationalCharacterVarying
             or SqlType.NVarchar or SqlType.Varchar;
 

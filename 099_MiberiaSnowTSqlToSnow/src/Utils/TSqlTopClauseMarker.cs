@@ -39,7 +39,7 @@ public static class TSqlTopClauseMarker
             topClause.Expression, default(bool?), default(SqlWithTies), default(Comments));
         ewiProcessor.AddEwiDecoration(
             cleanClause, ctx,
-            IssueName.TSqlTranslationComment, CommentPos.Inline, clauseName);
+            IssueName.TSqlTranslationComment, CommentPos.Right, clauseName);
 
         // The start options are rebuilt in their original order, and only the exact original
         // clause instance is swapped for the copy. An equal but separate clause node stays

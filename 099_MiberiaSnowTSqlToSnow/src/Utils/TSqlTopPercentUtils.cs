@@ -74,13 +74,13 @@ namespace Miberia.Snow.TSqlToSnow.Utils
         private static readonly Dictionary<SqlType, OrderingProof> ProvenTypes = new()
         {
             [SqlType.ApproxNumeric] = OrderingProof.Number,
-            [SqlType.BigInt] = OrderingProof.Integral,
+            [SqlType.Bigint] = OrderingProof.Integral,
             [SqlType.Bit] = OrderingProof.Integral,
             [SqlType.Bool] = OrderingProof.Integral,
             [SqlType.Boolean] = OrderingProof.Integral,
             [SqlType.ByteInt] = OrderingProof.Integral,
             [SqlType.Date] = OrderingProof.Temporal,
-            [SqlType.DateTime] = OrderingProof.Temporal,
+            [SqlType.Datetime] = OrderingProof.Temporal,
             [SqlType.Dec] = OrderingProof.Number,
             [SqlType.DecFloat] = OrderingProof.Number,
             [SqlType.Decimal] = OrderingProof.Number,
@@ -96,7 +96,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             [SqlType.Number] = OrderingProof.Number,
             [SqlType.Numeric] = OrderingProof.Number,
             [SqlType.Real] = OrderingProof.Number,
-            [SqlType.SmallInt] = OrderingProof.Integral,
+            [SqlType.Smallint] = OrderingProof.Integral,
             [SqlType.Time] = OrderingProof.Temporal,
             [SqlType.Timestamp] = OrderingProof.Temporal,
             [SqlType.TimestampTz] = OrderingProof.Temporal,
@@ -104,7 +104,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             [SqlType.TimestampLtz] = OrderingProof.Temporal,
             [SqlType.TimestampNtz] = OrderingProof.Temporal,
             [SqlType.TimestampWithTimeZone] = OrderingProof.Temporal,
-            [SqlType.TinyInt] = OrderingProof.Integral,
+            [SqlType.Tinyint] = OrderingProof.Integral,
         };
 
         /// <summary>

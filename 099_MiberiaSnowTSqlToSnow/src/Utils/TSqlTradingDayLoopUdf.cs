@@ -53,9 +53,9 @@ public static class TSqlTradingDayLoopUdf
     private static readonly HashSet<SqlType> SignedIntegerTypes =
     [
         SqlType.Int,
-        SqlType.BigInt,
-        SqlType.SmallInt,
-        SqlType.TinyInt
+        SqlType.Bigint,
+        SqlType.Smallint,
+        SqlType.Tinyint
     ];
     private static readonly IdentifierNameComparer TransactNames = new(TSqlSymbolKeyFactory.Instance);
     private static readonly HashSet<string> EmittedColumnNames =

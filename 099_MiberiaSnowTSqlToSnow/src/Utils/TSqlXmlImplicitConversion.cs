@@ -25,7 +25,7 @@ public static class TSqlXmlImplicitConversion
         }
 
         return ctx.SymbolResolver
-            .GetSymbol<ILocalVariableSymbol>(variableName)?.Type == SqlType.XmlType;
+            .GetSymbol<ILocalVariableSymbol>(variableName)?.Type == SqlType.Xml;
     }
 
     /// <summary>
@@ -108,7 +108,7 @@ public static class TSqlXmlImplicitConversion
         }
         var targetVariableSymbol = ctx.SymbolResolver
             .GetSymbol<ILocalVariableSymbol>(xmlTargetVariableName);
-        if (targetVariableSymbol?.Type != SqlType.XmlType)
+        if (targetVariableSymbol?.Type != SqlType.Xml)
         {
             return false;
         }
@@ -129,7 +129,7 @@ public static class TSqlXmlImplicitConversion
             null,
             true);
         // If the type cannot be resolved, the value is treated as not XML, so a wrap is applied.
-        return type is not null && type == SqlType.XmlType;
+        return type is not null && type == SqlType.Xml;
     }
 
     private static bool NamesXmlTypeTarget(SqlExpr value)
@@ -137,7 +137,7 @@ public static class TSqlXmlImplicitConversion
         // A CAST whose target is the XML type already yields XML.
         if (value is SqlCastSpecification cast
             && cast.Target is SqlCastTargetType { TypeTarget: { } dataType }
-            && dataType.Value is SqlType.XmlType)
+            && dataType.Value is SqlType.Xml)
         {
             return true;
         }

@@ -40,8 +40,8 @@ namespace Miberia.Snow.TSqlToSnow.XML
         {
             AnsiSqlAst.SqlType.Char,
             AnsiSqlAst.SqlType.NChar,
-            AnsiSqlAst.SqlType.VarChar,
-            AnsiSqlAst.SqlType.NVarChar,
+            AnsiSqlAst.SqlType.Varchar,
+            AnsiSqlAst.SqlType.NVarchar,
         }.ToFrozenSet();
 
         private static readonly FrozenSet<TSqlForXmlExplicitAttributeKind> SortableKinds =
@@ -49,16 +49,16 @@ namespace Miberia.Snow.TSqlToSnow.XML
 
         private static readonly FrozenSet<AnsiSqlAst.SqlType> IntegerTypes = new[]
         {
-            AnsiSqlAst.SqlType.TinyInt,
-            AnsiSqlAst.SqlType.SmallInt,
+            AnsiSqlAst.SqlType.Tinyint,
+            AnsiSqlAst.SqlType.Smallint,
             AnsiSqlAst.SqlType.Int,
-            AnsiSqlAst.SqlType.BigInt,
+            AnsiSqlAst.SqlType.Bigint,
         }.ToFrozenSet();
 
         private static readonly FrozenSet<AnsiSqlAst.SqlType> BinaryTypes = new[]
         {
             AnsiSqlAst.SqlType.Binary,
-            AnsiSqlAst.SqlType.VarBinary,
+            AnsiSqlAst.SqlType.Varbinary,
         }.ToFrozenSet();
 
         /// <summary>

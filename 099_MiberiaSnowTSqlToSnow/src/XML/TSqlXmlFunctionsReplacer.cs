@@ -81,7 +81,7 @@ public class TSqlXmlFunctionsReplacer : TSqlSingleReplaceAstDelegate<SqlFunction
         SqlFunctionExpr result = node;
         // The node is returned unchanged apart from the warning, so the call text stays in the
         // output.
-        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.QueryXmlFieldUnsupported, CommentPos.Before, new[] { methodName });
+        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.QueryXmlFieldUnsupported, CommentPos.Above, new[] { methodName });
 
         // The alias check uses the original node, since the node passed in may already be altered
         // by other delegates.

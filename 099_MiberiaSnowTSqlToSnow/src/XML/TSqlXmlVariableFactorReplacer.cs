@@ -44,7 +44,7 @@ public class TSqlXmlVariableFactorReplacer : TSqlSingleReplaceAstDelegate<TSqlVa
         // Only applies when the variable resolves to an XML-typed symbol and the called method is
         // one of the five listed, compared case-insensitively, so "VALUE" matches "value".
         if (context.SymbolResolver.GetSymbol(symKey) is ISqlTypeSymbol typeSymbol
-            && typeSymbol.Type == SqlType.XmlType
+            && typeSymbol.Type == SqlType.Xml
             && SupportedXMLFunctions.Contains(atName.RightName.Value.GetEnd().Text))
         {
             return true;

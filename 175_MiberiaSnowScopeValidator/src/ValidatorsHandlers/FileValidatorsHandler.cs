@@ -7,9 +7,7 @@ using Miberia.Snow.ScopeValidator.FilesOutScopeReport;
 using Miberia.Snow.ScopeValidator.Results;
 using Miberia.Snow.ScopeValidator.Validators;
 using Miberia.Snow.ScopeValidator.Validators.FileValidators;
-#if TERADATA_CONVERTER
 using Miberia.Snow.T12ToSnow;
-#endif
 using System.Text;
 
 namespace Miberia.Snow.ScopeValidator.ValidatorsHandlers;
@@ -25,9 +23,7 @@ public static class FileValidatorsHandler
     /// </summary>
     private static readonly Dictionary<string, FileDefinition> FileDefinitionsByLanguage = new()
     {
-#if TERADATA_CONVERTER
         { "Teradata", new TeradataFileDefinition() },
-#endif
         { "Hive", new HiveFileDefinition() },
     };
     /// <summary>

@@ -5,6 +5,7 @@ using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Ora.Sql.Ast;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 using Miberia.Ora.SymbolTable;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;

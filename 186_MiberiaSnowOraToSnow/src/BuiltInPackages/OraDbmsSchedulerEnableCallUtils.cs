@@ -1,5 +1,6 @@
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 using Miberia.Snow.OraToSnow.Utilities;
 using Miberia.Snow.OraToSnow.Utilities.Interfaces;
 using System.Linq;

@@ -4,6 +4,7 @@ using Zenletia.Common.Tools.PrettyPrinter;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Script.Ast;
 using Miberia.Ora.Sql.Ast;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.Snow.OraToSnow.Utilities.Interfaces;

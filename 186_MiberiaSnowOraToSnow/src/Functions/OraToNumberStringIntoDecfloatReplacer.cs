@@ -11,6 +11,7 @@ using Miberia.Snow.Common;
 using Miberia.Snow.OraToSnow.DataTypes;
 using Miberia.Snow.OraToSnow.Utilities;
 using Miberia.Ora.Sql.Ast;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 namespace Miberia.Snow.OraToSnow.Functions
 {

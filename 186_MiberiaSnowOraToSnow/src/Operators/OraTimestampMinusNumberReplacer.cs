@@ -10,6 +10,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Ora.Sql.Ast;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 using Miberia.Ora.SymbolTable;
 using Miberia.Snow.Common;
 using Operator = Miberia.AnsiSql.AST.Operator;

@@ -7,6 +7,7 @@ using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Ora.Sql.Ast;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 using Miberia.Snow.Common;
 using Miberia.Snow.OraToSnow;
 using System.ComponentModel.Composition;

@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.Tools.Collections;
 using Zenletia.Common.Tools.Matching;
 using Miberia.AnsiSql.AST;
 using System.Collections.Generic;

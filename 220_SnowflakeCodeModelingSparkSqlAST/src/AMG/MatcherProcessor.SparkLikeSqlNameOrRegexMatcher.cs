@@ -1,4 +1,3 @@
-using Zenletia.Common.AST.Utils;
 using Zenletia.Common.Tools.Matching;
 
 namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG;

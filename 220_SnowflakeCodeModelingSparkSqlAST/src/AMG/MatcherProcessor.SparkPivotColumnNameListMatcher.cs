@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Utils;
 using Zenletia.Common.Tools.Matching;
 
 namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG;

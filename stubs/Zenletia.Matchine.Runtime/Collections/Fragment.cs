@@ -374,7 +374,8 @@ public struct Cursor<T>
     /// <summary>Reports the current position to the fragment the cursor walks (the rule succeeded).</summary>
     public readonly void SyncParent()
     {
-        if (fragment != null)
+        // A cursor still at the root keeps the end a recovery on the fragment recorded (TryRecover(in s), then SyncParent).
+        if (fragment != null && (forked || index != fragment.root))
             fragment.end = forked && child != null ? child.end : index;
     }
 

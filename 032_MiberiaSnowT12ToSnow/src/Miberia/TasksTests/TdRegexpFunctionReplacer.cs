@@ -185,7 +185,7 @@ namespace Miberia.TasksTests
             // The comparison ignores case, so ToUpper has no effect on the result.
             if (functionName.Equals(RegexSimilar.ToUpper(), StringComparison.OrdinalIgnoreCase)
                 && !string.IsNullOrEmpty(stringObjectName)
-                && objectType == SqlType.CHAR)
+                && objectType == SqlType.Char)
             {
                 base.EwiProcessor.AddEwiDecoration(result, ctx,
                     SqlIssues.SnowConversionWarning_TdRegexFunctionsFixedLengthStringProducesDifferentResult_TZWX0157,

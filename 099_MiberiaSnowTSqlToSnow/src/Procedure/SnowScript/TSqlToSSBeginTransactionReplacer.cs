@@ -42,7 +42,7 @@ public class TSqlToSSBeginTransactionReplacer : TSqlSingleReplaceAstDelegate<TSq
                 replacement,
                 ctx,
                 IssueName.TransactionMarkNotSupported,
-                CommentPos.Before,
+                CommentPos.Above,
                 WithMarkClause);
         }
 
@@ -53,7 +53,7 @@ public class TSqlToSSBeginTransactionReplacer : TSqlSingleReplaceAstDelegate<TSq
                 replacement,
                 ctx,
                 IssueName.TransactionWithNestedTransactionsEmulationRequired,
-                CommentPos.Before);
+                CommentPos.Above);
         }
 
         return replacement;

@@ -111,7 +111,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure.SnowScript
                     clonedNode,
                     ctx,
                     IssueName.UnsupportedSystemVariableInSnowflake,
-                    CommentPos.Default,
+                    CommentPos.Above,
                     TSqlSystemVariableUtils.GetSourceName(node));
             }
 
@@ -240,7 +240,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure.SnowScript
                 replacementNode,
                 ctx,
                 IssueName.PinnedModeGlobalMicrosoftVersionSpoofed,
-                CommentPos.Default,
+                CommentPos.Above,
                 literalText,
                 $"{MicrosoftVersionMajor}.{MicrosoftVersionMinor}.{MicrosoftVersionBuild}");
 

@@ -177,7 +177,7 @@ namespace Miberia.Snow.TSqlToSnow.UserDefinedFunction.ChainWalk
                         Sql.ExplicitCast(
                             CopyLiteral(walk.InitialChain),
                             Sql.SimpleDataType(
-                                Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR),
+                                Sql.TypeAliasKeyword(SqlTypeAlias.Varchar),
                                 Sql.DataTypeSize(Sql.LiteralPrecision(Length(walk.ChainLength))))),
                         ChainColumn),
                     Aliased(Call("ARRAY_CONSTRUCT", Column(walk.Alias, walk.KeyColumn)), VisitedColumn),
@@ -310,7 +310,7 @@ namespace Miberia.Snow.TSqlToSnow.UserDefinedFunction.ChainWalk
             Sql.LiteralExpr(Sql.Literal(literal.Literal.Text, literal.Literal.Kind));
 
         private static SqlDataType Varchar() =>
-            Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR), null);
+            Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar), null);
 
         private static SqlDataType Integer() =>
             Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.INTEGER), null);

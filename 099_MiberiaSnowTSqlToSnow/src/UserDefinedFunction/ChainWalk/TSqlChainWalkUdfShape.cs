@@ -68,9 +68,9 @@ public static class TSqlChainWalkUdfShape
     public static bool IsRegularIdentifier(string name) => RegularIdentifier.IsMatch(name);
 
     public static long? DeclaredLength(SqlDataType dataType) =>
-        dataType.Value is SqlType.VARCHAR or SqlType.NVARCHAR && dataType.GetSize() is { Precision: > 0 } size ? size.Precision : null;
+        dataType.Value is SqlType.Varchar or SqlType.NVARCHAR && dataType.GetSize() is { Precision: > 0 } size ? size.Precision : null;
 
-    public static SqlType? IdType(SqlDataType dataType) => dataType.Value is SqlType.BIGINT or SqlType.INT or SqlType.INTEGER or SqlType.SMALLINT or SqlType.TINYINT ? dataType.Value : null;
+    public static SqlType? IdType(SqlDataType dataType) => dataType.Value is SqlType.BIGINT or SqlType.Int or SqlType.INTEGER or SqlType.SMALLINT or SqlType.TINYINT ? dataType.Value : null;
 
     private static TSqlProcedureParameter? SingleParameter(SqlCreateFunction function) =>
         function.ParameterList.HasValue && function.ParameterList.Value.ParametersDeclarionList is [TSqlProcedureParameter parameter]

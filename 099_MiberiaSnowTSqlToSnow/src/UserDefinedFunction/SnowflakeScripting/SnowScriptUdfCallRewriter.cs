@@ -448,8 +448,8 @@ public static class SnowScriptUdfCallRewriter
         var returnType = ctx.FunctionPattern?.ReturnType;
         // Only a BOOLEAN function result gets a typed temp; every other return type uses VARIANT
         // so any value fits.
-        return returnType?.Value == SqlTypeAlias.BOOLEAN
-            ? Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.BOOLEAN))
+        return returnType?.Value == SqlTypeAlias.Boolean
+            ? Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Boolean))
             : Sql.VariantType();
     }
 

@@ -38,7 +38,7 @@ namespace Miberia.Snow.TSqlToSnow.UserDefinedFunction.SnowflakeScripting
                 node: result,
                 context: context,
                 ewi: IssueName.TSRF001TsqlScalarUdf,
-                commentPosition: CommentPos.After);
+                commentPosition: CommentPos.Right);
             return result;
         }
 

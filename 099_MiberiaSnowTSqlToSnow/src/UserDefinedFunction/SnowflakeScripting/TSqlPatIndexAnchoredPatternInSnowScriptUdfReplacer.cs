@@ -193,10 +193,10 @@ namespace Miberia.Snow.TSqlToSnow.UserDefinedFunction.SnowflakeScripting
 
         private static readonly HashSet<SqlType> UnicodeCharacterTypes = new()
         {
-            SqlType.NVarChar,
+            SqlType.NVarchar,
             SqlType.NText,
             SqlType.NCharVarying,
-            SqlType.NCharacter,
+            SqlType.NChar,
             SqlType.NChar,
         };
 
@@ -204,7 +204,7 @@ namespace Miberia.Snow.TSqlToSnow.UserDefinedFunction.SnowflakeScripting
         {
             SqlType.Char,
             SqlType.Character,
-            SqlType.NCharacter,
+            SqlType.NChar,
             SqlType.NChar,
         };
 

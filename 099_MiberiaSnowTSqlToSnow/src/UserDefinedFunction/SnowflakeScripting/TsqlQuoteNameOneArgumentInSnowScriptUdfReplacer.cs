@@ -75,7 +75,7 @@ namespace Miberia.Snow.TSqlToSnow.UserDefinedFunction.SnowflakeScripting
             if (quoted is not null)
             {
                 EwiProcessor.AddEwiDecoration(quoted, ctx, IssueName.DefectiveTransformation,
-                    CommentPos.Before, []);
+                    CommentPos.Above, []);
             }
             return quoted;
         }

@@ -336,10 +336,10 @@ public sealed class TSqlTableVariableConstantFill
         return column.ColumnType.Value.Value switch
         {
             SqlType.Bit => true,
-            SqlType.TinyInt => number is >= 0 and <= byte.MaxValue,
-            SqlType.SmallInt => number is >= short.MinValue and <= short.MaxValue,
+            SqlType.Tinyint => number is >= 0 and <= byte.MaxValue,
+            SqlType.Smallint => number is >= short.MinValue and <= short.MaxValue,
             SqlType.Int or SqlType.Integer => number is >= int.MinValue and <= int.MaxValue,
-            SqlType.BigInt => number is >= long.MinValue and <= long.MaxValue,
+            SqlType.Bigint => number is >= long.MinValue and <= long.MaxValue,
             _ => false,
         };
     }

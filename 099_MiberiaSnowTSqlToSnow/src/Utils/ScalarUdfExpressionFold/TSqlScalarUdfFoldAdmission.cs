@@ -579,16 +579,16 @@ public static partial class TSqlScalarUdfFoldAdmission
         => type is SqlType.Money or SqlType.SmallMoney;
 
     private static bool IsIntegerType(SqlType type)
-        => type is SqlType.BigInt or SqlType.Int or SqlType.Integer or SqlType.SmallInt or SqlType.TinyInt;
+        => type is SqlType.Bigint or SqlType.Int or SqlType.Integer or SqlType.Smallint or SqlType.Tinyint;
 
     private static bool IsBitType(SqlType type)
         => type == SqlType.Bit;
 
     private static bool IsStringType(SqlType type)
-        => type is SqlType.NVarChar or SqlType.VarChar;
+        => type is SqlType.NVarchar or SqlType.Varchar;
 
     private static bool IsStringValueType(SqlType type)
-        => type is SqlType.Char or SqlType.NChar or SqlType.NVarChar or SqlType.VarChar;
+        => type is SqlType.Char or SqlType.NChar or SqlType.NVarchar or SqlType.Varchar;
 
     private static long? DeclaredLength(SqlDataType type)
     {
@@ -623,7 +623,7 @@ public static partial class TSqlScalarUdfFoldAdmission
         if (targetType.Value == SqlType.Date && IsIsoDateLiteral(value))
             return true;
         // A qualified call with no declaration is admitted, truncated to the target's length.
-        if (targetType.Value == SqlType.NVarChar
+        if (targetType.Value == SqlType.NVarchar
             && DeclaredLength(targetType) is { } unresolvedLength
             && value is SqlFunctionExpr call
             && IsUnresolvedQualifiedCall(call, ctx))
@@ -636,7 +636,7 @@ public static partial class TSqlScalarUdfFoldAdmission
         }
         if (value is SqlNLiteralExpr nationalLiteral)
         {
-            if (targetType.Value != SqlType.NVarChar || DeclaredLength(targetType) is not { } literalLength)
+            if (targetType.Value != SqlType.NVarchar || DeclaredLength(targetType) is not { } literalLength)
                 return false;
             // A national literal that is too long is still admitted, with a cut recorded at the
             // declared length, because the store truncates it in T-SQL too.
@@ -666,10 +666,10 @@ public static partial class TSqlScalarUdfFoldAdmission
             return IsBitType(solved.Value) || IsIntegerType(solved.Value);
         // DateTime is admitted only when the solved type matches exactly. Date also accepts
         // DateTime, which the store narrows.
-        if (targetType.Value == SqlType.DateTime)
+        if (targetType.Value == SqlType.Datetime)
             return solved.Value == targetType.Value;
         if (targetType.Value == SqlType.Date)
-            return solved.Value is SqlType.Date or SqlType.DateTime;
+            return solved.Value is SqlType.Date or SqlType.Datetime;
         // A CHAR store pads in T-SQL, so only a value that provably fills the full width is
         // admitted.
         if (targetType.Value == SqlType.Char)
@@ -677,7 +677,7 @@ public static partial class TSqlScalarUdfFoldAdmission
         // Storing national text into varchar is refused, as is a target with no positive declared
         // length.
         if (!IsStringValueType(solved.Value)
-            || (targetType.Value == SqlType.VarChar && solved.Value is SqlType.NChar or SqlType.NVarChar)
+            || (targetType.Value == SqlType.Varchar && solved.Value is SqlType.NChar or SqlType.NVarchar)
             || DeclaredLength(targetType) is not { } length)
             return false;
 
@@ -686,7 +686,7 @@ public static partial class TSqlScalarUdfFoldAdmission
         if (bound is { Callees.Count: 0 } && bound.Constant <= length)
             return true;
         // A fixed-width solved type that may be too long is refused rather than truncated.
-        if (solved.Value is not (SqlType.NVarChar or SqlType.VarChar))
+        if (solved.Value is not (SqlType.NVarchar or SqlType.Varchar))
             return false;
         // A bound that depends on callees is checked later against each callee's result length,
         // with the constant part added.
@@ -723,7 +723,7 @@ public static partial class TSqlScalarUdfFoldAdmission
             if (solved is not null && !IsStringValueType(solved.Value))
                 continue;
             var boundedRoot = ReferenceEquals(call, root)
-                              && solved is { Value: SqlType.NVarChar or SqlType.VarChar, Size: { HasPrecision: true } };
+                              && solved is { Value: SqlType.NVarchar or SqlType.Varchar, Size: { HasPrecision: true } };
             // A call is recorded unless it is the whole value and its declared length reaches the
             // limit. With a limit of 50, a root call typed varchar(40) is recorded and one typed
             // varchar(60) is not; the cut at the store then covers the result. When the solver
@@ -795,7 +795,7 @@ public static partial class TSqlScalarUdfFoldAdmission
             || format.Any(c => char.IsLetter(c) && c is not ('d' or 'm' or 'y'))
             || ctx.TypeSolver.GetType(
                     Unwrap(arguments[1]), key => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key, null, default), null, true)
-                ?.Value is not (SqlType.Date or SqlType.DateTime))
+                ?.Value is not (SqlType.Date or SqlType.Datetime))
             return null;
         return format.Length;
     }

@@ -483,7 +483,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfSplitFill
                     // unreadable length gives no bound.
                     if (parameter is TSqlProcedureParameter plain
                         && !plain.OutOrOutput.HasValue
-                        && plain.DataType is { Value: SqlType.Char or SqlType.VarChar } type
+                        && plain.DataType is { Value: SqlType.Char or SqlType.Varchar } type
                         && TSqlDataTypeSizeUtils.TryGetDeclaredLength(type, 0, out var size)
                         && size > 0
                         && size <= LongestAggregatedText)
@@ -910,7 +910,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfSplitFill
             return expr is SqlCastSpecification cast &&
                    (castType =
                        cast.Target.DescendentCompounds().OfType<SqlDataType>().FirstOrDefault()) is
-                   { Value: SqlType.Char or SqlType.VarChar }
+                   { Value: SqlType.Char or SqlType.Varchar }
                 ? castType
                 : null;
         }

@@ -74,7 +74,7 @@ public class WithUpdateCteTargetRewriter : IWithUpdateCteTargetRewriter
 
         // Reached only when no rewrite applies; the WITH keeps its error and the top-level object
         // is marked invalid.
-        ewiProcessor.AddEwiDecoration(withQuery, ctx, IssueName.WithQueryNotSupporteInSnowFlake, CommentPos.Leading,
+        ewiProcessor.AddEwiDecoration(withQuery, ctx, IssueName.WithQueryNotSupporteInSnowFlake, CommentPos.Above,
             "WITH CTE");
         Decorations.SetInvalidTopLevelObject(ctx.ItemInstance, withQuery);
         return null;

@@ -5,6 +5,7 @@ using System.Text;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 using Miberia.Snow.Common;
 using Miberia.SnowFlake.Sql.Ast;
 

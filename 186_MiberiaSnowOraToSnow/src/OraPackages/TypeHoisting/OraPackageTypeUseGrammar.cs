@@ -4,6 +4,7 @@ using System.Linq;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 using Miberia.Snow.Common;
 
 namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting;

@@ -5,6 +5,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Ora.Sql.Ast;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;

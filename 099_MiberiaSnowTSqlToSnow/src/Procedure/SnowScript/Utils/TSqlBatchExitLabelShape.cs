@@ -203,7 +203,7 @@ public static class TSqlBatchExitLabelShape
             return;
         }
 
-        processor.AddEwiDecoration(node, context, issue, CommentPos.Before);
+        processor.AddEwiDecoration(node, context, issue, CommentPos.Above);
     }
 
     /// <summary>

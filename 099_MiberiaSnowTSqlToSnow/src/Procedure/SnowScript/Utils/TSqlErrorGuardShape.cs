@@ -692,7 +692,7 @@ public static class TSqlErrorGuardShape
         var scope = "@" + variableName;
         var type = context.SymbolResolver.GetSymbol<ILocalVariableSymbol>(scope)?.Type
             ?? context.SymbolResolver.GetSymbol<IParameterSymbol>(scope)?.Type;
-        return type is { Value: SqlType.Decimal or SqlType.Int or SqlType.BigInt };
+        return type is { Value: SqlType.Decimal or SqlType.Int or SqlType.Bigint };
     }
 
     static bool IsRowCount(SqlExpr column)

@@ -4,7 +4,6 @@ using Miberia.AnsiSql.AST;
 
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Expressions;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.PrettyPrinter;
 using System.Diagnostics.CodeAnalysis;
