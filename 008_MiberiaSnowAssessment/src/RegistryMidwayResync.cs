@@ -344,7 +344,7 @@ namespace Miberia.Snow.Assessment
 
         var newUnit = new CodeUnit
         {
-          Kind = CodeUnitKind.Db,
+          Kind = CodeUnitKind.DatabaseObject,
           Target = new Target
           {
             Database = NormalizeName(parsedObj.SourceDatabase),

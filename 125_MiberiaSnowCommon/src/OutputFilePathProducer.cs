@@ -152,7 +152,7 @@ namespace Miberia.Snow.Common
         public string GetOutputFileName(string currentFilePath)
         {
             var fileExtension = fileDefinition.GetFileExtension(currentFilePath);
-            if (fileExtension.GetKind() == FileKind.Sql)
+            if (fileExtension.GetKind() == FileKind.Script)
             {
                 var fileNameWithoutExtension = fileSystem.Path.GetFileNameWithoutExtension(currentFilePath);
                 var extension = toPython ? PythonExtension : SqlExtension;
@@ -183,10 +183,10 @@ namespace Miberia.Snow.Common
             if (string.IsNullOrEmpty(relativePath))
             {
                 var fileExtension = fileDefinition.GetFileExtension(fileName);
-                if (fileExtension.GetKind() == FileKind.Sql)
+                if (fileExtension.GetKind() == FileKind.Script)
                 {
-                    // Files directly in the input folder go under a folder named after their SQL
-                    // file kind rather than the output root.
+                    // Files directly in the input folder go under a folder named after their
+                    // script kind rather than the output root.
                     return fileExtension.GetName();
                 }
             }

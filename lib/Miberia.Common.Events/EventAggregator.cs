@@ -71,7 +71,7 @@ public class EventAggregator
     /// <summary>
     /// Calls <paramref name="handler"/> for the events <typeparamref name="T"/> published by
     /// <paramref name="senderType"/> or its subclasses (any publisher when null) under one of
-    /// <paramref name="contracts"/> (any contract when none are given).
+    /// <paramref name="contracts"/> (only events published under no contract when none are given).
     /// </summary>
     public void Subscribe<T>(T handler, Type senderType = null, params string[] contracts) where T : Delegate
     {
@@ -114,7 +114,7 @@ public class EventAggregator
                 continue;
             if (s.SenderType != null && (publisherType == null || !s.SenderType.IsAssignableFrom(publisherType)))
                 continue;
-            if (s.Contracts != null && (contract == null || Array.IndexOf(s.Contracts, contract) < 0))
+            if (s.Contracts == null ? contract != null : contract == null || Array.IndexOf(s.Contracts, contract) < 0)
                 continue;
             result = Delegate.Combine(result, s.Handler);
         }

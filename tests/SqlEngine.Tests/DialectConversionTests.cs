@@ -47,22 +47,22 @@ public sealed class DialectConversionTests : IDisposable
             ("orders.sql", "CREATE TABLE orders (id INTEGER, customer_id INTEGER);"),
             ("customer_orders.sql", "CREATE VIEW customer_orders AS SELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;"),
             ("broken.sql", "CREATE TABLE broken (id integer,, name text;"));
-        Assert.Contains("\"component\": \"redshift\"", Converted(output, "customers_Sql.sql"));
-        Assert.Contains("AS SELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;", Converted(output, "customer_orders_Sql.sql"));
+        Assert.Contains("\"component\": \"redshift\"", Converted(output, "customers.sql"));
+        Assert.Contains("AS SELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;", Converted(output, "customer_orders.sql"));
     }
 
     [Fact]
     public async Task Hive_FolderWithHqlFilesConverts()
     {
-        // .hql passes validation through HiveFileDefinition (033/175) and is written as <name>_Hql.sql (125).
+        // .hql passes validation through HiveFileDefinition (033/175) and is written as <name>.sql (125).
         var output = await ConvertAsync(SourceDialect.Hive,
             ("customers.hql", "CREATE TABLE customers (id INT, name STRING);"),
             ("orders.sql", "CREATE TABLE orders (id INT, customer_id INT);"),
             ("customer_orders.hql", "CREATE VIEW customer_orders AS SELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;"),
             ("broken.hql", "CREATE TABLE broken (id int,, name string;"));
-        Assert.StartsWith("CREATE TABLE customers(id INT, name STRING) COMMENT = '", Converted(output, "customers_Hql.sql"));
-        Assert.Contains("\"component\": \"hive\"", Converted(output, "orders_Sql.sql"));
-        Assert.Contains("CREATE VIEW customer_orders COMMENT = '", Converted(output, "customer_orders_Hql.sql"));
+        Assert.StartsWith("CREATE TABLE customers(id INT, name STRING) COMMENT = '", Converted(output, "customers.sql"));
+        Assert.Contains("\"component\": \"hive\"", Converted(output, "orders.sql"));
+        Assert.Contains("CREATE VIEW customer_orders COMMENT = '", Converted(output, "customer_orders.sql"));
     }
 
     [Fact]
@@ -72,7 +72,7 @@ public sealed class DialectConversionTests : IDisposable
             ("customers.sql", "CREATE TABLE customers (id INTEGER, name VARCHAR(100));"),
             ("customer_names.sql", "SELECT c.name FROM customers c WHERE c.id > 1;"),
             ("broken.sql", "SELECT FROM WHERE ,,;"));
-        Assert.Equal("CREATE TABLE customers(id INTEGER, name VARCHAR(100));", Converted(output, "customers_Sql.sql").Trim());
-        Assert.Equal("SELECT c.name FROM customers c WHERE c.id > 1;", Converted(output, "customer_names_Sql.sql").Trim());
+        Assert.Equal("CREATE TABLE customers(id INTEGER, name VARCHAR(100));", Converted(output, "customers.sql").Trim());
+        Assert.Equal("SELECT c.name FROM customers c WHERE c.id > 1;", Converted(output, "customer_names.sql").Trim());
     }
 }

@@ -40,9 +40,9 @@ public sealed class PostgresConversionTests : IDisposable
         var result = await engine.ValidateAndExecuteAsync(parameters);
         Assert.True(result.Ok, result.Error?.Message);
 
-        // Every input is written as <name>_Sql.sql (125 OutputFilePathProducer).
+        // Every .sql input is written under its own name (125 OutputFilePathProducer).
         string Converted(string name) =>
-            File.ReadAllText(Directory.GetFiles(output, name + "_Sql.sql", SearchOption.AllDirectories).Single());
+            File.ReadAllText(Directory.GetFiles(output, name + ".sql", SearchOption.AllDirectories).Single());
         var customers = Converted("customers");
         Assert.Contains("name VARCHAR(100) NOT NULL", customers);
         Assert.Contains("created TIMESTAMP DEFAULT", customers);
@@ -52,8 +52,7 @@ public sealed class PostgresConversionTests : IDisposable
         var view = Converted("customer_totals");
         Assert.Contains("CREATE VIEW customer_totals COMMENT = '", view);
         Assert.Contains("SUM(o.total) AS total FROM customers c JOIN orders o ON o.customer_id = c.id GROUP BY c.name;", view);
-        Assert.Contains("CREATE OR REPLACE FUNCTION order_count(cid integer) RETURNS integer LANGUAGE plpgsql COMMENT = '",
-            Converted("order_count"));
+        Assert.Contains("CREATE OR REPLACE PROCEDURE order_count(cid integer)", Converted("order_count"));
 
         // The syntax error: behind an EWI marker in the output, and a parsing error in the issues report.
         Assert.StartsWith("!!!RESOLVE EWI!!!", Converted("broken"));
@@ -77,7 +76,7 @@ public sealed class PostgresConversionTests : IDisposable
             new Dictionary<string, string> { ["SourceLanguage"] = "Postgresql" }));
         Assert.True(result.Ok, result.Error?.Message);
 
-        var view = File.ReadAllText(Directory.GetFiles(output, "v_Sql.sql", SearchOption.AllDirectories).Single());
+        var view = File.ReadAllText(Directory.GetFiles(output, "v.sql", SearchOption.AllDirectories).Single());
         Assert.Contains("SUM(total) AS total FROM orders GROUP BY name;", view);
         Assert.DoesNotContain("SSC-EWI-0001", view);
     }

@@ -37,7 +37,7 @@ public sealed class ScriptDialectConversionTests : IDisposable
     }
 
     private static string Converted(string output, string name) =>
-        File.ReadAllText(Directory.GetFiles(output, name + "_Sql.sql", SearchOption.AllDirectories).Single());
+        File.ReadAllText(Directory.GetFiles(output, name + ".sql", SearchOption.AllDirectories).Single());
 
     /// <summary>The syntax error of <paramref name="name"/>: behind an EWI marker, and a parsing error in the issues report.</summary>
     private static void AssertParsingError(string output, string name)

@@ -44,6 +44,8 @@ public abstract class AstSource : RepositoryItem, IAstSource, IDecorated
     /// <summary>The decoration named <paramref name="key"/> of the source's nodes (the builder's, for a built source).</summary>
     public Decoration<T> GetDecoration<T>(long key) => decorations.Get<T>(key);
 
+    internal DecorationTable Decorations => decorations;
+
     protected AstSource()
     {
     }
@@ -154,7 +156,7 @@ public abstract class AstSource : RepositoryItem, IAstSource, IDecorated
 /// <summary>The builder of a source: its name, encoding, root node and the decorations of its nodes.</summary>
 public abstract class AstSourceBuilder : RepositoryItemBuilder, IDecorable
 {
-    private readonly DecorationTable decorations = new();
+    private readonly DecorationTable decorations;
 
     internal DecorationTable Decorations => decorations;
 
@@ -164,16 +166,19 @@ public abstract class AstSourceBuilder : RepositoryItemBuilder, IDecorable
     /// <summary>Copies the decorations of <paramref name="from"/> onto <paramref name="to"/> (a node that replaces it); <paramref name="overwrite"/>: also over values <paramref name="to"/> already has.</summary>
     public void CopyDecorations(ICompound to, ICompound from, bool overwrite = false) => decorations.CopyAll(from, to, overwrite);
 
+    /// <summary>A builder of <paramref name="origin"/>: its root, and the decorations its nodes carry from earlier steps.</summary>
     protected AstSourceBuilder(AstSource origin)
         : base(origin)
     {
         Root = origin?.Root;
+        decorations = origin?.Decorations ?? new();
     }
 
     protected AstSourceBuilder(string name, Encoding encoding)
         : base(name)
     {
         Encoding = encoding;
+        decorations = new();
     }
 
     /// <summary>The source the builder started from, or null.</summary>

@@ -60,7 +60,7 @@ internal sealed class AdoptCatalog
         // With no types given, only table and view objects are returned.
         var wanted = types.Length == 0 ? new[] { "table", "view" } : types;
         return Units.Values.Where(unit =>
-            unit.Kind == CodeUnitKind.Objects && wanted.Contains(SourceType(unit), StringComparer.Ordinal));
+            unit.Kind == CodeUnitKind.DatabaseObject && wanted.Contains(SourceType(unit), StringComparer.Ordinal));
     }
 
     /// <summary>Every unit that names <paramref name="targetId"/> as a dependency —

@@ -35,8 +35,6 @@ namespace Snowflake.SnowConvert.CodeUnitRegistry
         Code = 7,
         [System.Runtime.Serialization.EnumMember(Value = @"database")]
         Database = 8,
-        [System.Runtime.Serialization.EnumMember(Value = @"db")]
-        Db = 9,
         [System.Runtime.Serialization.EnumMember(Value = @"ddl")]
         Ddl = 10,
         [System.Runtime.Serialization.EnumMember(Value = @"declaration")]
@@ -63,8 +61,6 @@ namespace Snowflake.SnowConvert.CodeUnitRegistry
         Function = 21,
         [System.Runtime.Serialization.EnumMember(Value = @"object")]
         Object = 22,
-        [System.Runtime.Serialization.EnumMember(Value = @"objects")]
-        Objects = 23,
         [System.Runtime.Serialization.EnumMember(Value = @"orchestration")]
         Orchestration = 24,
         [System.Runtime.Serialization.EnumMember(Value = @"package")]

@@ -917,8 +917,9 @@ internal sealed class ManagedRegistry
         }
     }
 
+    /// <summary>A batch item as a unit of its own (a copy: the item stays in the batch array).</summary>
     private static JsonObject AsUnit(JsonNode? node) =>
-        node as JsonObject ?? throw new RegistryException(ErrorCode.ValidationError, "A batch item is not a code unit object.");
+        node?.DeepClone() as JsonObject ?? throw new RegistryException(ErrorCode.ValidationError, "A batch item is not a code unit object.");
 
     private static JsonObject ParseUnit(string json) => ParseObject(json, "code unit");
 

@@ -34,7 +34,7 @@ internal static partial class WaveUnitFacts
         {
             CodeUnitKind.Script => "script",
             CodeUnitKind.Etl => "etl",
-            CodeUnitKind.Db when ObjectTypeOf(unit) is not (null or ObjectType.Query or ObjectType.Workflow) => "sql",
+            CodeUnitKind.DatabaseObject when ObjectTypeOf(unit) is not (null or ObjectType.Query or ObjectType.Workflow) => "sql",
             _ => "other",
         };
     }
@@ -73,13 +73,13 @@ internal static partial class WaveUnitFacts
     /// Whether the unit is a container: a database unit of a query or workflow type.
     /// </summary>
     public static bool IsContainer(CodeUnit unit) =>
-        unit.Kind == CodeUnitKind.Db && (ObjectTypeOf(unit) is ObjectType.Query or ObjectType.Workflow);
+        unit.Kind == CodeUnitKind.DatabaseObject && (ObjectTypeOf(unit) is ObjectType.Query or ObjectType.Workflow);
 
     /// <summary>
     /// Whether the unit is loadable data: a database unit of plain or documentation text.
     /// </summary>
     public static bool IsLoadableData(CodeUnit unit) =>
-        unit.Kind == CodeUnitKind.Db && ObjectTypeOf(unit) is ObjectType.PlainText or ObjectType.DocumentationText;
+        unit.Kind == CodeUnitKind.DatabaseObject && ObjectTypeOf(unit) is ObjectType.PlainText or ObjectType.DocumentationText;
 
     /// <summary>The label shown in the detail panel for the unit's type.</summary>
     public static string TypeLabel(CodeUnit unit)
