@@ -200,7 +200,9 @@ internal sealed class PythonEnvironment : IPythonEnvironment
         }
 
         logger?.LogInformation("Creating the Python virtual environment at {VenvPath}.", venvPath);
-        RunPython(location.PythonBinaryPath, null, logger, "-m", "venv", venvPath);
+        // The original downloads its own CPython; this one uses an installed Python, so the venv sees
+        // the packages installed with it (a requirement already there needs no download).
+        RunPython(location.PythonBinaryPath, null, logger, "-m", "venv", "--system-site-packages", venvPath);
     }
 
     private static string VirtualEnvironmentSitePackages(string venvPath, Version version)

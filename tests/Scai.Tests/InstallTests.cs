@@ -17,17 +17,17 @@ public sealed class InstallTests
     }
 
     [Fact]
-    public void Doctor_reports_the_missing_bundled_Python_sources_as_a_problem()
+    public void Doctor_finds_the_bundled_Python_sources_and_no_assessment_environment_yet()
     {
         using var user = new ScaiUser().GoOnline();
 
         var run = user.Run("doctor");
 
-        Assert.Equal(1, run.ExitCode);
+        Assert.True(run.ExitCode == 0, run.ToString());
         Assert.Contains("Install check", run.Output);
-        Assert.Matches(@"│ Python sources\s+│ Problem", run.Output);
-        Assert.Matches(@"Summary: 1 problem\(s\)", run.Output);
-        Assert.Contains("PRJ0028", run.Output);
+        Assert.Matches(@"│ Python sources\s+│ OK", run.Output);
+        Assert.Matches(@"│ Assessment env\s+│ Warning", run.Output);
+        Assert.Matches(@"Summary: 0 problem\(s\), 1 warning\(s\)", run.Output);
     }
 
     [Fact]

@@ -222,9 +222,7 @@ public static class DependencyInjection
         services.AddSingleton<DevChannelSpcsSetupHelper>();
         services.AddSingleton<ICSnakesTestingInputBuilder, CSnakesTestingInputBuilder>();
         services.AddSingleton<ITestGenerationOrchestrator, CSnakesTestingOrchestrator>();
-#if COVERAGE_INVENTORY // waiting for 029's coverage inventory (AddCoverageServices, IInventoryBuilder/IInventoryLoader implementations; see 014's csproj)
         services.AddTestCoverageServices();
-#endif
         services.AddTransient<IDewService, DewService>();
         services.AddSingleton<DataMigrationOrchestratorEnvironmentManager>();
         services.AddTransient<IOrchestratorService, OrchestratorService>();
