@@ -1,4 +1,3 @@
-using Miberia.Snow.Common.ContractExtensions;
 
 namespace Snowflake.SnowConvert.EtlToDbt;
 

@@ -13,7 +13,6 @@ using Snowflake.SnowConvert.EtlToDbt.EtlOrchestration;
 using Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.Enums;
 using Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorConfigurators.SSIS;
 using Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorMappers;
-using Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorMappers.OrchestratorMappersImplementations.SSIS;
 using Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.Variables;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
 using Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr;

@@ -2,12 +2,9 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.Common.EFTasks;
 using Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting;
-using Miberia.SnowFlake.Common.AST;
 using Snowflake.Etl.AST;
 using Snowflake.SnowConvert.Dtsx.AST;
-using Snowflake.SnowConvert.EtlToDbt.Commons;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.Dag;
 using Snowflake.SnowConvert.EtlToDbt.DtsxSsis;
@@ -15,7 +12,6 @@ using Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTranslator
 using Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.Variables;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
-using SnowFlake.Common.Script.AST;
 
 namespace Snowflake.SnowConvert.EtlToDbt;
 

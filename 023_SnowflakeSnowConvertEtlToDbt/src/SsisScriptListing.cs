@@ -5,9 +5,6 @@ using System.Text.Json;
 using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
 using Miberia.Snow.SnowConvert.API;
-using Snowflake.SnowConvert.Common;
-using Snowflake.SnowConvert.EtlToDbt.Application;
-using Snowflake.SnowConvert.EtlToDbt.Ssis;
 using Snowflake.SnowConvert.Testbed.Contracts;
 
 #pragma warning disable CA1416

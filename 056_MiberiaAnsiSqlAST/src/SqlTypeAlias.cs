@@ -32,6 +32,8 @@ public enum SqlTypeAlias {
 	Numeric, REAL = Real, SMALLINT = Smallint, STRING = String, TIME = Time, TIMESTAMP = Timestamp, TINYINT =
 	Tinyint, VARBINARY = Varbinary, VARCHAR = Varchar, VarChar = Varchar,
 	// The DB2 converter (089) spells DECFLOAT in capitals.
-	DECFLOAT = Decfloat
+	DECFLOAT = Decfloat,
+	// The ETL type mapper (023 BaseSnowflakeTypeMapper) spells TIMETZ in capitals.
+	TIMETZ = Timetz
 }
 } // namespace Miberia.AnsiSql.AST

@@ -1,5 +1,4 @@
 using Microsoft.Extensions.Logging;
-using Miberia.Snow.Common.LineageServices.Contracts;
 using System;
 using System.Text.Json.Nodes;
 

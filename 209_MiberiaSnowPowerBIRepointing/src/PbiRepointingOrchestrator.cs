@@ -4,7 +4,6 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Interfaces;
-using Miberia.Snow.Common.Interfaces.Replacers;
 using Miberia.Snow.Common.Replacers.Renaming;
 using System;
 using System.ComponentModel.Composition;

@@ -9,10 +9,7 @@ using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Repointing;
 using Miberia.Snow.Common.Replacers.Renaming;
-using Miberia.Snow.PowerBIRepointing.MultiDb;
-using Miberia.Snow.PowerBIRepointing.MultiDb.Splicing;
 
 namespace Miberia.Snow.PowerBIRepointing;
 

@@ -1,6 +1,5 @@
 using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.EtlToDbt.FileSystem;
-using Snowflake.SnowConvert.EtlToDbt.Xml;
 using System;
 using System.Collections.Generic;
 using System.Linq;

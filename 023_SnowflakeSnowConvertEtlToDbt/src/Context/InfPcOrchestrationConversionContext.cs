@@ -1,5 +1,4 @@
 using Snowflake.SnowConvert.EtlToDbt.FileSystem;
-using Snowflake.SnowConvert.EtlToDbt.Projection;
 using Snowflake.SnowConvert.EtlToDbt.Services;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
 using Snowflake.SnowConvert.InfPc.AST;

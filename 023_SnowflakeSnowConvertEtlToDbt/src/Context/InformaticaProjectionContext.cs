@@ -4,14 +4,12 @@ using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Services;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Services;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
-using Snowflake.SnowConvert.EtlToDbt.SourceFilesRepository;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Snowflake.SnowConvert.InfPc.AST;
 using System;
 using System.Collections.Generic;
 using Snowflake.SnowConvert.EtlToDbt.Dag;
 using System.Linq;
-using Miberia.Snow.Common.Tracking;
 
 namespace Snowflake.SnowConvert.EtlToDbt.Context;
 

@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Microsoft.Extensions.Logging;
-using Miberia.Common.EFTasks;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;

@@ -6,7 +6,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Dbt;
 /// <summary>
 /// DBT staging model for flat file sources.
 /// </summary>
-public class DbtFlatFileStagingModel : DbtStagingModel, ITranslationResult
+public class DbtFlatFileStagingModel(string originalName, string contents) : DbtStagingModel(originalName, contents: contents), ITranslationResult
 {
     /// <summary>
     /// Formats the model name for flat file staging models.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.UpdateStrategy;
 using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Services;
 
 namespace Snowflake.SnowConvert.EtlToDbt.Dbt;

@@ -1,7 +1,6 @@
 using System.Linq;
 using Snowflake.SnowConvert.EtlToDbt.Dag;
 using Snowflake.SnowConvert.EtlToDbt.Models;
-using Snowflake.SnowConvert.EtlToDbt.Models.Transformations;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.SqlExpressions.Operators;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration;

@@ -1,5 +1,5 @@
 using System.Text.RegularExpressions;
-using Zenletia.Common.AST.Sequence;
+using static Zenletia.Common.AST.Sequence;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;

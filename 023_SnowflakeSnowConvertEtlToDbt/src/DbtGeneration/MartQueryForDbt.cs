@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Microsoft.Extensions.Logging;
-using Snowflake.SnowConvert.EtlToDbt.Extensions;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration;

@@ -1,6 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Artinsoft.Parsers.Coco.Buffers;
+using Zenletia.Parsers.Coco.Buffers;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;

@@ -1,19 +1,11 @@
 using System;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Condition;
 using Miberia.SnowFlake.Sql.Ast;
 using Zenletia.Common.AST;
-using Miberia.AnsiSql.AST.Literal;
-using Miberia.AnsiSql.AST.Name;
-using Miberia.AnsiSql.AST.Operator;
+using static Miberia.AnsiSql.AST.Operator;
 using Miberia.Snow.Issues;
 using Miberia.Transact;
 using Snowflake.Etl.AST;
-using Snowflake.InfExpr.Ast;
-using Snowflake.InfExpr.Ast.Expr;
-using Snowflake.InfExpr.Parser;
-using Snowflake.InfPc.Ast;
-using Snowflake.InfPc.Parser;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
 using Snowflake.SnowConvert.EtlToDbt.Context;
@@ -21,9 +13,6 @@ using Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Snowflake.SnowConvert.Dtsx.AST;
 using Snowflake.SnowConvert.EtlToDbt.DtsxSsis;
-using Snowflake.SsisExpr.Ast.Lang;
-using Snowflake.SsisExpr.Ast.Expr;
-using Snowflake.SsisExpr.Parser;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration
 {

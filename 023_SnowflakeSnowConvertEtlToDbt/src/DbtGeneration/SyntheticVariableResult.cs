@@ -1,5 +1,4 @@
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;
-using Snowflake.SnowConvert.EtlToDbt.ExpressionSystem;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
 using Snowflake.SnowConvert.EtlToDbt.Variables;

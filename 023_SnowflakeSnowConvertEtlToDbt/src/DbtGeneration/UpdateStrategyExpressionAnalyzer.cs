@@ -1,6 +1,4 @@
 using System.Linq;
-using Snowflake.SnowConvert.EtlToDbt.Expressions.Constructs;
-using Snowflake.SnowConvert.EtlToDbt.ExpressionSystem.Expressions;
 using Snowflake.SnowConvert.InfExpr.AST;
 using Snowflake.SnowConvert.InfExpr.Parser;
 

@@ -2,7 +2,6 @@ using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.Dag;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;
-using Snowflake.SnowConvert.EtlToDbt.Extensions;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;

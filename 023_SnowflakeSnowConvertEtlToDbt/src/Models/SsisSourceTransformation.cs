@@ -1,5 +1,3 @@
-using Snowflake.SnowConvert.EtlToDbt.RelationalRead;
-using Snowflake.SnowConvert.EtlToDbt.RelationalRead.Index;
 
 namespace Snowflake.SnowConvert.EtlToDbt.Models;
 

@@ -1,4 +1,3 @@
-using IssuesTypes = Miberia.Snow.Common.Issues.Types;
 
 namespace Snowflake.SnowConvert.EtlToDbt.RelationalInventory;
 

@@ -1,10 +1,8 @@
-using Miberia.Common.Workspace.Models;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.AssessmentMode.ETLReplatform;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
-using Miberia.Snow.Issues.AssessmentMode;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using System.Collections.Generic;
 using Snowflake.SnowConvert.EtlToDbt.OutputSerialization.Models;

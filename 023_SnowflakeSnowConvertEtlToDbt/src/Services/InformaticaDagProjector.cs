@@ -2,13 +2,10 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using Microsoft.Extensions.Logging;
 using Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting;
-using Snowflake.SnowConvert.Common.Utils;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.InformaticaSpecific;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
-using Snowflake.SnowConvert.EtlToDbt.Services.Transformations;
-using Snowflake.SnowConvert.Exceptions;
 using Snowflake.SnowConvert.InfPc.AST;
 
 namespace Snowflake.SnowConvert.EtlToDbt.Services

@@ -16,7 +16,6 @@ using Snowflake.SnowConvert.Dtsx.AST;
 using Snowflake.SnowConvert.EtlToDbt.FileSystem;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
-using Snowflake.SnowConvert.EtlToDbt.Xml;
 
 namespace Snowflake.SnowConvert.EtlToDbt.Services;
 

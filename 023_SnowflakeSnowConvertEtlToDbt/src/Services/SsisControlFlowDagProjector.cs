@@ -3,7 +3,6 @@ using Microsoft.Extensions.Logging;
 using Snowflake.Etl.AST;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
-using Snowflake.SnowConvert.EtlToDbt.Services.ProjectConfiguration;
 
 namespace Snowflake.SnowConvert.EtlToDbt.Services;
 

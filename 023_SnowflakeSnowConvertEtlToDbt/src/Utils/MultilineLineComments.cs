@@ -1,5 +1,5 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Sequence;
+using static Zenletia.Common.AST.Sequence;
 using Miberia.AnsiSql.AST;
 
 namespace Snowflake.SnowConvert.EtlToDbt.Utils;

@@ -1,4 +1,3 @@
-using Snowflake.InfPc.Ast;
 using Zenletia.Common.AST;
 using Snowflake.SnowConvert.Dtsx.AST;
 using System;

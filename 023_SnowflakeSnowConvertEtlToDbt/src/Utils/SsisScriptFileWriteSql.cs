@@ -1,5 +1,4 @@
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Expr;
 using Miberia.SnowFlake.Sql.Ast;
 
 namespace Snowflake.SnowConvert.EtlToDbt.Utils;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Sequence;
+using static Zenletia.Common.AST.Sequence;
 using Miberia.AnsiSql.AST;
 
 namespace Snowflake.SnowConvert.EtlToDbt.Utils;

@@ -1,5 +1,5 @@
 using Miberia.Common.Tasks;
-using Miberia.Common.Tasks.Workspace;
+using static Miberia.Common.Tasks.Workspace;
 
 namespace Snowflake.SnowConvert.SeldavexRepointing.WorkspaceSetup;
 

@@ -16,7 +16,7 @@ public static class CommentsManagerExt
     /// <summary>
     /// Copies comments found on searchedNode at the locator onto receivingNode.
     /// </summary>
-    public static T SetComments<T>(this T receivingNode, Compound searchedNode, AstLocatorToken locator, ExtractOptions options = ExtractOptions.DefaultOptions, ICopyTrackerTokenSource copyTracker = null)
+    public static T SetComments<T>(this T receivingNode, Compound searchedNode, AstLocatorToken locator, ExtractOptions options = ExtractOptions.Default, ICopyTrackerTokenSource copyTracker = null)
     where T : class, ICompound
     {
         return CommentsManager.SetComments(receivingNode, searchedNode, locator, options, copyTracker);

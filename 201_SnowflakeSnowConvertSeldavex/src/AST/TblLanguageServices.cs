@@ -3,14 +3,17 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 using Zenletia.Common;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Visualization;
-using Zenletia.Common.Tools.Initialization;
 using static Zenletia.Common.AST.LanguageServices;
 
 namespace Snowflake.SnowConvert.Seldavex.AST;
 
 public partial class TblLanguageServices : LanguageServices
 {
+    // The language's name (the printer's Language) and the instance and init token that the static
+    // constructor sets; the first commit's half of the class that declares them is not in the tree.
+    public const string Seldavex = "Tbl";
+    public static readonly TblLanguageServices Instance;
+    internal static readonly Nil InitToken;
     /// <summary>
     /// Line comments use "//" and block comments use the XML markers; commented-out nodes are
     /// wrapped in the same XML markers with no third mark.

@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using Snowflake.SnowConvert.Dsx.AST;
 using Snowflake.SnowConvert.EtlToDbt.DataStage.Properties;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
-using Snowflake.SnowConvert.EtlToDbt.Models.Transformations.DataflowReferences;
 using Snowflake.SnowConvert.EtlToDbt.Transformations.Common;
 using Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel;
 using IssueName = Miberia.Snow.Issues.IssueName;

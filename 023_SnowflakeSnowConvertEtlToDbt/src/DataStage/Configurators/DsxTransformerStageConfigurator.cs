@@ -3,12 +3,10 @@ using Snowflake.SnowConvert.Dsx.AST;
 using Snowflake.SnowConvert.EtlToDbt.DataStage.DataSets;
 using Snowflake.SnowConvert.EtlToDbt.DataStage.ExpressionProcessing;
 using Snowflake.SnowConvert.EtlToDbt.DataStage.Properties;
-using Snowflake.SnowConvert.EtlToDbt.DataStage.Routines;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
 using Snowflake.SnowConvert.EtlToDbt.Models.DataStageSpecific;
 using Snowflake.SnowConvert.EtlToDbt.Transformations.Common;
-using Snowflake.SnowConvert.EtlToDbt.Transformations.Extraction;
 using Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel;
 using System.ComponentModel.Composition;
 

@@ -1,6 +1,5 @@
 using Miberia.Snow.Issues;
 using Snowflake.SnowConvert.EtlToDbt.Transformations.Common;
-using Snowflake.SnowConvert.EtlToDbt.Transformations.Extraction;
 using Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel;
 using System.ComponentModel.Composition;
 

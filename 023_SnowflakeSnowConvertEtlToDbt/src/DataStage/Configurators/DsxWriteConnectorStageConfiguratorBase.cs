@@ -5,7 +5,6 @@ using Snowflake.SnowConvert.EtlToDbt.DataStage.Properties;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.DataStageSpecific;
 using Snowflake.SnowConvert.EtlToDbt.Transformations.Common;
-using Snowflake.SnowConvert.EtlToDbt.Transformations.Extraction;
 using Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel;
 using System.Linq;
 

@@ -3,7 +3,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Snowflake.Ds.DsBasicExpr.AST;
-using Snowflake.SnowConvert.EtlToDbt.Extensions;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
 using static Snowflake.SnowConvert.EtlToDbt.DataStage.ExpressionProcessing.DsxExpressionHelpers;
 

@@ -6,7 +6,6 @@ using System.Linq;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Issues;
-using Miberia.Snow.Issues.Resources;
 using Snowflake.SnowConvert.EtlToDbt.DataStage.Connectors;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;

@@ -1,7 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using ArtinSoft.SnowConvert.EtlToDbt.Classification.EtlRaw;
-using Miberia.Etl.AST;
 using Miberia.AnsiSql.AST;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Shrinker;

@@ -1,4 +1,3 @@
-using ArtinSoft.SnowConvert.EtlToDbt.Classification.EtlRaw;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Shrinker;

@@ -1,4 +1,3 @@
-using ArtinSoft.SnowConvert.EtlToDbt.Classification.EtlRaw;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Shrinker;

@@ -4,8 +4,6 @@ using System.Linq;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Issues;
-using Snowflake.SnowConvert.EtlToDbt.Expressions.Common;
-using Snowflake.SnowConvert.EtlToDbt.Expressions.Constructs;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
 using Snowflake.SnowConvert.EtlToDbt.Variables;

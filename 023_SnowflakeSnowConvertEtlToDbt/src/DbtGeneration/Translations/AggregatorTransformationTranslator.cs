@@ -9,8 +9,6 @@ using Snowflake.SnowConvert.EtlToDbt.Dag;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
 using Snowflake.SnowConvert.EtlToDbt.Models.Order;
-using Snowflake.SnowConvert.EtlToDbt.Models.Order.Providers;
-using Snowflake.SnowConvert.EtlToDbt.Models.Relationships;
 using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Translations;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations

@@ -3,7 +3,6 @@ using Miberia.AnsiSql.AST;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
-using ColumnType = Snowflake.SnowConvert.EtlToDbt.Models.Columns.ColumnType;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;
 

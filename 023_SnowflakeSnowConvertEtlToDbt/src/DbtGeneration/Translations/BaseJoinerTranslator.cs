@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Enums;
-using Snowflake.SnowConvert.EtlToDbt.Models.Relationships;
 using OuterJoinType = Miberia.AnsiSql.AST.OuterJoinType;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;

@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.Common.Extensions;
 using Miberia.Snow.Issues;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;

@@ -6,11 +6,8 @@ using System.Threading.Tasks;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
-using Snowflake.InfExpr.Ast;
-using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Models;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
-using Miberia.Common.Workspace;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
 {

@@ -12,7 +12,6 @@ using Miberia.Snow.Issues;
 using Snowflake.SnowConvert.EtlToDbt.Dbt;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.Dag;
-using Snowflake.SnowConvert.EtlToDbt.Issues;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
 using Snowflake.SnowConvert.EtlToDbt.Models.InformaticaSpecific;

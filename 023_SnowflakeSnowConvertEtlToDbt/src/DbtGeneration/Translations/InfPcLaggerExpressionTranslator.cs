@@ -8,7 +8,6 @@ using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
 using Snowflake.SnowConvert.EtlToDbt.Models.InformaticaSpecific;
 using Snowflake.SnowConvert.EtlToDbt.Models.Order;
-using Snowflake.SnowConvert.EtlToDbt.Query.OrderingHelpers;
 using Snowflake.SnowConvert.EtlToDbt.SqlHelpers;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations

@@ -4,8 +4,6 @@ using System.Globalization;
 using System.Linq;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.Parser.Antlr;
-using Snowflake.InfPc.Ast;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;
 

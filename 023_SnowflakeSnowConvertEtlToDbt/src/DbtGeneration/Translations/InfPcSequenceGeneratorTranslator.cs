@@ -7,7 +7,6 @@ using Miberia.SnowFlake.Sql.Ast;
 using Snowflake.SnowConvert.EtlToDbt.Dag;
 using Snowflake.SnowConvert.EtlToDbt.Dbt;
 using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Translations;
-using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Translations.Extensions;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.InformaticaSpecific;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;

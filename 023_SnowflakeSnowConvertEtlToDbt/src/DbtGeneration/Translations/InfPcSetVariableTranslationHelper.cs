@@ -1,5 +1,4 @@
 using Miberia.AnsiSql.AST;
-using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Translations.Variables;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
 using Snowflake.SnowConvert.EtlToDbt.Models.InformaticaSpecific;

@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.Constants.Issues;
 using Snowflake.SnowConvert.EtlToDbt.Dbt;
 using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Translations;
 using Snowflake.SnowConvert.EtlToDbt.Models;

@@ -5,7 +5,6 @@ using Miberia.Snow.Issues;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
-using Snowflake.SnowConvert.EtlToDbt.Services.CodeConversion;
 using Snowflake.SnowConvert.EtlToDbt.Services.SqlProcessing;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;

@@ -1,6 +1,5 @@
 using Miberia.AnsiSql.AST;
 using Snowflake.SnowConvert.EtlToDbt.Dbt;
-using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Context;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
 using System.ComponentModel.Composition;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Snowflake.SnowConvert.EtlToDbt.Dbt;
-using Snowflake.SnowConvert.EtlToDbt.Help.Constants;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;

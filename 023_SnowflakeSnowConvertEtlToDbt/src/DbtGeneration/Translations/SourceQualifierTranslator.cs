@@ -12,15 +12,11 @@ using Miberia.AnsiSql.SymbolTable;
 using Miberia.Common.SymbolTable;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using Miberia.SnowConvert.Assessment.DbtReportsService;
 using Snowflake.SnowConvert.EtlToDbt.Dbt;
-using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.GroupVariables;
-using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Macrofy;
 using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Translations;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.RelationalInventory;
 using Snowflake.SnowConvert.EtlToDbt.Services.SqlProcessing;
-using Snowflake.SnowConvert.EtlToDbt.Translations;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
 

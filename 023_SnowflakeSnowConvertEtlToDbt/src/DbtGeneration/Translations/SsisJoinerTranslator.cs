@@ -7,8 +7,6 @@ using Miberia.Snow.Issues;
 using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.EtlToDbt.Dbt;
 using Snowflake.SnowConvert.EtlToDbt.Models;
-using Snowflake.SnowConvert.EtlToDbt.DbtConversion;
-using Snowflake.SnowConvert.Testbed.Contracts.EtlDbt;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;
 

@@ -1,8 +1,6 @@
 using System.Text;
-using Zenletia.Common.AST.Generators.Utils;
 using Microsoft.Extensions.Logging;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Generators;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
 using Snowflake.SnowConvert.EtlToDbt.Dag;

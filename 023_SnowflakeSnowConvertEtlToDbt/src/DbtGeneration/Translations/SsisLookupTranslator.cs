@@ -5,12 +5,10 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Issues;
 using Miberia.Transact.Script.Ast;
 using Snowflake.SnowConvert.EtlToDbt.Dbt;
-using Snowflake.SnowConvert.EtlToDbt.Dbt.Extensions;
 using Snowflake.SnowConvert.EtlToDbt.DtsxSsis;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
 using Snowflake.SnowConvert.EtlToDbt.Models.Enums;
-using Snowflake.SnowConvert.EtlToDbt.Services.Assessment.Extensions;
 using Snowflake.SnowConvert.EtlToDbt.Services.SqlProcessing;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 

@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using Miberia.AnsiSql.AST;
 using Zenletia.Common.AST;
-using Snowflake.SnowConvert.EtlToDbt.Exceptions;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Enums;
 using Snowflake.SnowConvert.EtlToDbt.Services.SqlProcessing;

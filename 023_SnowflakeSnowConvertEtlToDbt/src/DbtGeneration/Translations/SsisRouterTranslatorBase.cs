@@ -1,7 +1,6 @@
 using System.Collections;
 using Miberia.AnsiSql.AST;
 using Snowflake.SnowConvert.EtlToDbt.Dag;
-using Snowflake.SnowConvert.EtlToDbt.Extensions;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
 using Dag = Snowflake.SnowConvert.EtlToDbt.Dag;

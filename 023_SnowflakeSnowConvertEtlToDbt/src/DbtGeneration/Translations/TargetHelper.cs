@@ -1,7 +1,5 @@
 using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.EtlToDbt.Models;
-using Snowflake.SnowConvert.EtlToDbt.Models.ComponentModels;
-using Snowflake.SnowConvert.EtlToDbt.ProjectGeneration.IrPostProcessing;
 using Snowflake.SnowConvert.EtlToDbt.Services.SqlProcessing;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 

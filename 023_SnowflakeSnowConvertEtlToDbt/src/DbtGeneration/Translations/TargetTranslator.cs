@@ -10,7 +10,6 @@ using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
 using Snowflake.SnowConvert.EtlToDbt.Services.SqlProcessing;
 using Snowflake.SnowConvert.EtlToDbt.SqlHelpers;
-using Snowflake.SnowConvert.EtlToDbt.SymbolTables;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
 using Miberia.AnsiSql.AST;

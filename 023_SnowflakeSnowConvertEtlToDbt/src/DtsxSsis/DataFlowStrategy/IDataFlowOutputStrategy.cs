@@ -1,11 +1,6 @@
 using Miberia.AnsiSql.AST;
 using Snowflake.Etl.AST;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration;
-using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Context;
-using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.LineageReport;
-using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Source;
-using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Target;
-using Snowflake.SnowConvert.EtlToDbt.Mart.Context;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DtsxSsis.DataFlowStrategy;

@@ -3,7 +3,6 @@ using Microsoft.Extensions.Logging;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.Issues;
-using Snowflake.SnowConvert.Common.SsisExpressions.VariableResolution;
 using Snowflake.SnowConvert.EtlToDbt.DatabaseIngestion;
 using Snowflake.SnowConvert.EtlToDbt.Dag;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;

@@ -8,7 +8,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Transact.Sql.Ast;
-using Miberia.Workspace.Core.API;
 using Snowflake.SnowConvert.Dtsx.AST;
 using Snowflake.SnowConvert.EtlToDbt.Services.SqlProcessing;
 

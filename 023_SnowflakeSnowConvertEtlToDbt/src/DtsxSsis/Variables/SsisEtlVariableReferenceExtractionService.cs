@@ -1,8 +1,4 @@
-using ArtinSoft.SnowConvert.Ssis.Converters.Common.Variables;
-using ArtinSoft.SnowConvert.Ssis.Converters.Dtsx.Variables.FromComponent;
-using ArtinSoft.SnowConvert.Ssis.Converters.EtlToDBT;
 using Microsoft.Extensions.Logging;
-using Snowflake.Dtsx.Ast;
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Snowflake.SnowConvert.EtlToDbt.Context;

@@ -1,6 +1,5 @@
 using System;
 using Microsoft.Extensions.Logging;
-using Snowflake.Dtsx.Ast;
 using Snowflake.SnowConvert.Dtsx.AST;
 using Snowflake.SnowConvert.EtlToDbt.Constants;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;

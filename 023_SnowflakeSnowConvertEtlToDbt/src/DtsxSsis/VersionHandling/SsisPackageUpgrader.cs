@@ -8,7 +8,6 @@ using System.Xml.Linq;
 using System.Xml.XPath;
 using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.EtlToDbt.FileSystem;
-using Snowflake.SnowConvert.EtlToDbt.Xml;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DtsxSsis.VersionHandling;
 

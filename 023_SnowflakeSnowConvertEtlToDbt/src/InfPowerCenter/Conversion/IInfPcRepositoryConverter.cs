@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.Dbt;
-using Snowflake.SnowConvert.EtlToDbt.Dbt.Dspy;
 using Snowflake.SnowConvert.EtlToDbt.Services;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
 using Snowflake.SnowConvert.InfPc.AST;

@@ -1,14 +1,10 @@
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
-using Miberia.Snow.Assessment.Configuration;
-using Miberia.Snow.Assessment.Configuration.Etl;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using Snowflake.SnowConvert.EtlToDbt.CodeGeneration.Models.Mappings;
 using Snowflake.SnowConvert.EtlToDbt.DatabaseIngestion;
 using Snowflake.SnowConvert.EtlToDbt.Dbt;
-using Snowflake.SnowConvert.EtlToDbt.Dbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.Dag;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration;
@@ -24,7 +20,6 @@ using Snowflake.SnowConvert.EtlToDbt.Services;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
 using Snowflake.SnowConvert.InfPc.AST;
-using Snowflake.SnowConvert.ScriptingOrchestration.SfOrchestration;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 

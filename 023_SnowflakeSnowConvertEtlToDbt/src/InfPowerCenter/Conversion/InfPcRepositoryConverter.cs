@@ -18,7 +18,6 @@ using Snowflake.SnowConvert.EtlToDbt.OutputSerialization.Models;
 using Snowflake.SnowConvert.EtlToDbt.RelationalInventory;
 using Snowflake.SnowConvert.EtlToDbt.Services;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
-using Snowflake.SnowConvert.EtlToDbt.Services.SsisFlow;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
 using Snowflake.SnowConvert.InfPc.AST;

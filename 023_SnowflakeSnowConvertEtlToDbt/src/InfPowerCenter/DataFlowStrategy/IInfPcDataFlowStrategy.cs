@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.Dbt;
-using Snowflake.SnowConvert.EtlToDbt.Dbt.Dspy;
 using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Conversion;
 using Snowflake.SnowConvert.InfPc.AST;
 

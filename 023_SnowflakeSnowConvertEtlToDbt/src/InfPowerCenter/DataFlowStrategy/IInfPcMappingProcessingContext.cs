@@ -4,7 +4,6 @@ using Snowflake.SnowConvert.EtlToDbt.FileSystem;
 using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Conversion;
 using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Inventory;
 using Snowflake.SnowConvert.EtlToDbt.Models;
-using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces.Inventory;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
 using Snowflake.SnowConvert.InfPc.AST;
 using System.Collections.Generic;

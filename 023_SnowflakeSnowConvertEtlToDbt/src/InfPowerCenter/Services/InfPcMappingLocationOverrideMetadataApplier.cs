@@ -1,5 +1,4 @@
 using System.ComponentModel.Composition;
-using Snowflake.SnowConvert.EtlToDbt.Authoring;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 

@@ -7,7 +7,7 @@ using Miberia.AnsiSql.Parser;
 using Snowflake.SnowConvert.EtlToDbt.Dbt;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using SnowFlake.Common.Script.Ast;
-using Parsers_Coco_Buffers = Artinsoft.Parsers.Coco.Buffers;
+using Parsers_Coco_Buffers = Zenletia.Parsers.Coco.Buffers;
 
 namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SqlHelpers;
 

@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
-using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Utils;
 using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Services;
 using Snowflake.SnowConvert.InfPc.AST;
 

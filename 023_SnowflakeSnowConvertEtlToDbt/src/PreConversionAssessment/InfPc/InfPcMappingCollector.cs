@@ -1,7 +1,6 @@
 using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using Miberia.Snow.Assessment;
-using Snowflake.SnowConvert.EtlToDbt.Enums;
 using Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Context;
 using Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Delegates;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;

@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Runtime.CompilerServices;
 using Microsoft.Extensions.Logging;
 using Miberia.Snow.Assessment;
-using Snowflake.SnowConvert.EtlToDbt.Enums;
 using Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Context;
 using Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Delegates;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;

@@ -4,7 +4,6 @@ using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.Dtsx.AST;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Extensions;
 using Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Context;
 using Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Delegates;
 

@@ -5,8 +5,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Snow.Assessment.Testbed;
 using SelveDor.Lineage;
-using SelveDor.Lineage.Zones;
-using SelveDor.Lineage.Zones.Structural;
 using Snowflake.SnowConvert.Dtsx.AST;
 using Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Context;
 using Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Delegates;

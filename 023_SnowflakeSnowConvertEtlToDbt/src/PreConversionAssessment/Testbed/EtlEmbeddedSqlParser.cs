@@ -1,6 +1,5 @@
 using System.Collections.Concurrent;
 using Zenletia.Common.AST;
-using Miberia.SnowFlake.Sql.Ast.Statements;
 using Snowflake.SnowConvert.EtlToDbt.Services.SqlProcessing;
 
 namespace Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Testbed;

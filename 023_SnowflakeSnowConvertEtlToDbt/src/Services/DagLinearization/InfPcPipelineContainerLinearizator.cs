@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.EtlToDbt.Dag;
-using Snowflake.SnowConvert.EtlToDbt.Extensions;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel;
 using Snowflake.SnowConvert.EtlToDbt.Utils;

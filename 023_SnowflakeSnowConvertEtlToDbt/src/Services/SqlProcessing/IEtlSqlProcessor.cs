@@ -1,4 +1,3 @@
-using Snowflake.SnowConvert.Translation.Translators;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Issues;

@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using Snowflake.SnowConvert.Translation;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
 using System;
 using System.Collections.Generic;

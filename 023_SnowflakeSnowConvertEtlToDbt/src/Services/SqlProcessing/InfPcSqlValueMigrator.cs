@@ -7,8 +7,6 @@ using Miberia.Snow.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using SnowFlake.Common.Script.Ast;
-using Snowflake.Dtsx.Lineage;
-using Snowflake.SnowConvert.EtlToDbt.Utilities;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;
 using Miberia.AnsiSql.AST;

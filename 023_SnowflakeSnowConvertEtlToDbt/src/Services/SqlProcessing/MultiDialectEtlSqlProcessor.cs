@@ -7,7 +7,6 @@ using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Assessment.Models;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using Miberia.Snow.Issues.Extensions;
 using Miberia.Snow.SnowConvert.API;
 using Snowflake.SnowConvert.EtlToDbt.Services.Dialects;
 

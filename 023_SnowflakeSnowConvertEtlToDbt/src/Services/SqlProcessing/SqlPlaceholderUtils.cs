@@ -5,7 +5,6 @@ using Zenletia.Common.Tools.PrettyPrinter;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.Tools.PrettyPrinter;
-using Miberia.Common.Workspace;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Snowflake.SnowConvert.EtlToDbt.Utils;

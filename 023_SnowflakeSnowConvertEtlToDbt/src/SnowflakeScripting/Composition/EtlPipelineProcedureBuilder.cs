@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Microsoft.Extensions.Logging;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
-using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Package;
 using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SqlHelpers;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
 using Snowflake.SnowConvert.EtlToDbt.Variables;

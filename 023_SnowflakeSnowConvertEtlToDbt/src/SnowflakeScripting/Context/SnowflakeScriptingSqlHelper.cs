@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Microsoft.CodeAnalysis;
@@ -9,11 +8,8 @@ using Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration;
-using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Package;
-using Snowflake.SnowConvert.EtlToDbt.Diagnostics;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
-using Snowflake.SnowConvert.EtlToDbt.SnowflakeScripting.Inputs;
 using Snowflake.SnowConvert.EtlToDbt.SnowflakeScripting.Translations;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Snowflake.SnowConvert.EtlToDbt.Variables;

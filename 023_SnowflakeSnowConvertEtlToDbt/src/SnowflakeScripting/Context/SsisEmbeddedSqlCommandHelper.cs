@@ -1,6 +1,5 @@
 using System.Text;
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Visitor;
 using Microsoft.Extensions.Logging;
@@ -12,18 +11,12 @@ using Miberia.Transact.Sql.Ast;
 using Miberia.Snow.Common;
 using Microsoft.CodeAnalysis;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration;
-using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Package;
-using Snowflake.SnowConvert.EtlToDbt.Diagnostics;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
-using Snowflake.SnowConvert.EtlToDbt.SnowflakeScripting.Inputs;
 using Snowflake.SnowConvert.EtlToDbt.SnowflakeScripting.Context;
 using Snowflake.SnowConvert.EtlToDbt.SnowflakeScripting.Translations;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
-using Miberia.AnsiSql.AST.Expr.Name;
-using Miberia.AnsiSql.AST.Expr.Dt;
-using Miberia.AnsiSql.AST.Expr.Dt.Type.Terminal.Size;
 
 namespace Snowflake.SnowConvert.EtlToDbt.SnowflakeScripting.Context;
 

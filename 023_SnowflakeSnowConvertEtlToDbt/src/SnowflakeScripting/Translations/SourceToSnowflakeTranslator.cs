@@ -8,7 +8,6 @@ using Microsoft.Extensions.Logging;
 using Models;
 using Snowflake.SnowConvert.EtlToDbt.SnowflakeScripting.Composition;
 using Snowflake.SnowConvert.EtlToDbt.SnowflakeScripting.Context;
-using Snowflake.SnowConvert.EtlToDbt.Services.AssessmentReportsToDbt.IssueCollector;
 using Snowflake.SnowConvert.EtlToDbt.Services.SqlProcessing;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 

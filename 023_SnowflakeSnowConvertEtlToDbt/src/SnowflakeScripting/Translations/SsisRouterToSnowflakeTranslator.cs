@@ -3,8 +3,6 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using Microsoft.Extensions.Logging;
 using Miberia.AnsiSql.AST;
-using Miberia.Common.EFTasks;
-using Snowflake.SnowConvert.EtlToDbt.Common.Interfaces;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Microsoft.Extensions.Logging;
-using Miberia.Common.EFTasks;
-using Snowflake.SnowConvert.EtlToDbt.Common.Interfaces;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.SnowflakeScripting.Composition;

@@ -1,6 +1,5 @@
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;
-using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Models;
 using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Services;
 using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Translations;
 using Snowflake.SnowConvert.EtlToDbt.Models;

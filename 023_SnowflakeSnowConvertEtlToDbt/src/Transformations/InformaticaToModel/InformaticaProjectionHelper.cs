@@ -4,8 +4,6 @@ using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Services;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
-using Snowflake.SnowConvert.EtlToDbt.Models.Connection;
-using Snowflake.SnowConvert.EtlToDbt.Models.Connection.Attributes;
 using Snowflake.SnowConvert.EtlToDbt.Models.InformaticaSpecific;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Snowflake.SnowConvert.InfPc.AST;

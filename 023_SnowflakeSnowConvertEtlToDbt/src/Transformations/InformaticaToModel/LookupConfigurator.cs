@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zenletia.Common.AST;
-using Miberia.AnsiSql.AST.Override;
-using Miberia.SnowFlake.Sql.Ast.Mapping.Comparer;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter;
 using Snowflake.SnowConvert.EtlToDbt.Models;

@@ -13,7 +13,6 @@ using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
 using Snowflake.SnowConvert.EtlToDbt.Transformations.Common;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
-using Snowflake.SnowConvert.InfPc.Services;
 using static Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel.InformaticaProjectionHelper;
 
 namespace Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel;

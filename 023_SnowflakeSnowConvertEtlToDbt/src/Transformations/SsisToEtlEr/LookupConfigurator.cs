@@ -7,7 +7,6 @@ using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
 using Snowflake.SnowConvert.EtlToDbt.Models.Enums;
 using Snowflake.SnowConvert.EtlToDbt.Transformations.Common;
 using Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel;
-using Snowflake.SnowConvert.EtlToDbt.Transformations.ModelToCte;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 
 namespace Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr;

@@ -10,7 +10,6 @@ using Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
 using Snowflake.SnowConvert.EtlToDbt.Models.Order;
-using Snowflake.SnowConvert.EtlToDbt.Transformations.Context;
 
 namespace Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr;
 

@@ -11,7 +11,6 @@ using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Services.SqlProcessing;
 using Snowflake.SnowConvert.EtlToDbt.Transformations.Common;
 using Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel;
-using Snowflake.SnowConvert.EtlToDbt.Transformations.Context;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
 

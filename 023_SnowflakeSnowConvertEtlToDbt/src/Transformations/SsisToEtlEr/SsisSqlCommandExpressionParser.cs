@@ -1,5 +1,3 @@
-using Miberia.Common.Extensions;
-using Snowflake.Common.Core;
 using System.Text;
 using Snowflake.SnowConvert.Dtsx.AST;
 using Snowflake.SnowConvert.EtlToDbt.Models;

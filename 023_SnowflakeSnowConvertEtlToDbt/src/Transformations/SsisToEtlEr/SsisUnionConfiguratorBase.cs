@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Snowflake.Common.Core;
 using Snowflake.SnowConvert.Dtsx.AST;
 using Snowflake.SnowConvert.EtlToDbt.DtsxSsis;
 using Snowflake.SnowConvert.EtlToDbt.Models;

@@ -15,8 +15,8 @@ namespace Snowflake.SnowConvert.Seldavex.Tools.PrettyPrinter
     /// Exported through MEF as a PrettyPrinter so the host can discover the printer for the "Tbl"
     /// language.
     /// </summary>
-    [Export(typeof(PrettyPrinter))]
-    public class TblPrettyPrinter : PrettyPrinter
+    [Export(typeof(Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter))]
+    public class TblPrettyPrinter : Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter
     {
         /// <summary>
         /// Reading this field forces the language services' static state to initialise before the

@@ -1,6 +1,5 @@
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.DtsxSsis;
-using Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.Orchestrator.ControlFlow;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using System;

@@ -1,7 +1,6 @@
 using Snowflake.SnowConvert.Dtsx.AST;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.DtsxSsis;
-using Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.Orchestrator.ControlFlow;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr;
 using Snowflake.SnowConvert.EtlToDbt.Utils;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Snowflake.SnowConvert.Dtsx.AST;
 using Snowflake.SnowConvert.EtlToDbt.Context;
-using Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.Orchestrator.ControlFlow;
 using Newtonsoft.Json;
 using Snowflake.SnowConvert.EtlToDbt.DtsxSsis;
 using Snowflake.SnowConvert.EtlToDbt.Utils;

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using Snowflake.SnowConvert.Dtsx.AST;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.DtsxSsis;
-using Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.Orchestrator.ControlFlow;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
 
 namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorConfigurators.SSIS;

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using Miberia.Snow.Common;
 using Snowflake.SnowConvert.Dtsx.AST;
 using Snowflake.SnowConvert.EtlToDbt.Context;
-using Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.Orchestrator.ControlFlow;
 
 namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorConfigurators.SSIS;
 

@@ -2,7 +2,6 @@ using Miberia.AnsiSql.AST;
 using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration;
-using Miberia.Snow.Common.GeneralOptions;
 using Miberia.Snow.Issues;
 using Snowflake.SnowConvert.EtlToDbt.Services;
 using Snowflake.SnowConvert.EtlToDbt.Utils;

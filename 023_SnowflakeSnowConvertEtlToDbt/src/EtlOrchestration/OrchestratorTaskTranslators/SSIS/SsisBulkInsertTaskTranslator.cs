@@ -3,7 +3,6 @@ using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.Services;
 using Snowflake.SnowConvert.EtlToDbt.Services.SqlProcessing;
 using Microsoft.Extensions.Logging;
-using Snowflake.SnowConvert.EtlToDbt.Utils.ConsoleAppPrinters;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;

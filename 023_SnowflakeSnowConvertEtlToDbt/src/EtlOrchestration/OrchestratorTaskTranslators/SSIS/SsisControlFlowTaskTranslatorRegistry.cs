@@ -9,7 +9,6 @@ using Microsoft.Extensions.Logging;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Issues;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
-using Snowflake.SnowConvert.EtlToDbt.Utils.ConsoleAppPrinters;
 using Snowflake.SnowConvert.EtlToDbt.Services;
 
 namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTranslators.SSIS;

@@ -9,7 +9,6 @@ using Snowflake.SnowConvert.EtlToDbt.EtlOrchestration;
 using Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Extensions;
 using Snowflake.SnowConvert.EtlToDbt.Services;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
 using Snowflake.SnowConvert.EtlToDbt.Utils;

@@ -1,15 +1,12 @@
 using Zenletia.Common.AST;
 using Microsoft.CodeAnalysis;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Condition;
-using Miberia.Common.EFTasks;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.AssessmentMode;
 using Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Sql.Ast;
-using Miberia.SnowFlake.Sql.Ast.Name;
 using Snowflake.Etl.AST;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.Dag;

@@ -10,7 +10,6 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Sql.Ast;
-using Range = Miberia.AnsiSql.AST.Range;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration;
 using Snowflake.SnowConvert.EtlToDbt.Services;

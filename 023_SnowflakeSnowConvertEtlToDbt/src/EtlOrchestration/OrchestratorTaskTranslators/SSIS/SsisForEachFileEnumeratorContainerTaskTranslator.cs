@@ -1,6 +1,4 @@
-using Snowflake.Ast.EtlAstFactory;
 using Snowflake.SnowConvert.EtlToDbt.Context;
-using Snowflake.SnowConvert.EtlToDbt.Helpers;
 using Snowflake.SnowConvert.EtlToDbt.Services;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Zenletia.Common.AST;

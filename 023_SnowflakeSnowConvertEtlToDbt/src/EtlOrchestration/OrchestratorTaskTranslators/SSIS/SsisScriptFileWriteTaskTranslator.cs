@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.Common.Issues;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
 using Snowflake.SnowConvert.EtlToDbt.Context;

@@ -1,4 +1,3 @@
-using Miberia.Snow.Common.ExecutionContexts;
 using Miberia.AnsiSql.AST;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.Dbt;

@@ -3,12 +3,10 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Compo
 using System.Collections.Generic;
 using Microsoft.Extensions.Logging;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Symbols;
 using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Sql.Ast;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
 using Snowflake.SnowConvert.EtlToDbt.SnowflakeScripting.Composition;
-using Snowflake.SnowConvert.EtlToDbt.Transformations.SnowflakeScripting.Composition;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
 

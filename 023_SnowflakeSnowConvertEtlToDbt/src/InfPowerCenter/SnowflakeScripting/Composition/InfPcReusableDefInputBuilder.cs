@@ -5,7 +5,6 @@ using Snowflake.SnowConvert.EtlToDbt;
 using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Context;
 using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SqlHelpers;
 using Snowflake.SnowConvert.EtlToDbt.Models;
-using Snowflake.SnowConvert.EtlToDbt.Models.Expressions;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 
 namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Composition;

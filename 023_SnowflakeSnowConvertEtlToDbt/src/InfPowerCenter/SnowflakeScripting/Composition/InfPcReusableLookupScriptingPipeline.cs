@@ -10,10 +10,8 @@ using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
 using Snowflake.SnowConvert.EtlToDbt.Models.InformaticaSpecific;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
 using Snowflake.SnowConvert.EtlToDbt.SnowflakeScripting.Context;
-using Snowflake.SnowConvert.EtlToDbt.SnowflakeScripting.NameProviders;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using static Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Composition.InfPcScriptingPortResolver;
-using SqlDbType = Snowflake.SnowConvert.EtlToDbt.Models.SqlDbType;
 
 namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Composition;
 

@@ -1,9 +1,6 @@
 using Microsoft.Extensions.Logging;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Expressions;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.EntityExtensions;
-using Miberia.Snow.Common.LinqExt;
 using Miberia.Snow.Issues;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.Dag;

@@ -5,18 +5,14 @@ using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Sql.Ast;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;
-using Snowflake.SnowConvert.EtlToDbt.Extensions;
 using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Context;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
 using Snowflake.SnowConvert.EtlToDbt.Models.InformaticaSpecific;
-using Snowflake.SnowConvert.EtlToDbt.Semantics.IntermediateRepresentation;
 using Snowflake.SnowConvert.EtlToDbt.SnowflakeScripting.Context;
 using Snowflake.SnowConvert.EtlToDbt.SnowflakeScripting.Translations;
 using Snowflake.SnowConvert.EtlToDbt.SqlHelpers;
 using Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel;
-using Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel.Types;
-using Snowflake.SnowConvert.EtlToDbt.Transformations.Translations;
 
 namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Translations;
 

@@ -18,7 +18,6 @@ using SqlSelectBody = Miberia.AnsiSql.AST.SqlSelectBody;
 using SqlSelect = Miberia.AnsiSql.AST.SqlSelect;
 using SqlFromClause = Miberia.AnsiSql.AST.SqlFromClause;
 using SqlQualifiedNameExpr = Miberia.AnsiSql.AST.SqlQualifiedNameExpr;
-using SqlJoinCondition = Miberia.AnsiSql.AST.SqlJoinCondition;
 using SqlJoinClause = Miberia.AnsiSql.AST.SqlJoinClause;
 using SqlOrderBy = Miberia.AnsiSql.AST.SqlOrderBy;
 using SqlResultOffsetClause = Miberia.AnsiSql.AST.SqlResultOffsetClause;

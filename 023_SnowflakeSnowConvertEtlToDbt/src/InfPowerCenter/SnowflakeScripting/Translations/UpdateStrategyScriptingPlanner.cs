@@ -1,9 +1,6 @@
 using Miberia.AnsiSql.AST;
-using Miberia.Snow.Common.EntityExtensions;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;
-using Miberia.AnsiSql.AST.Expressions;
-using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Models.Expressions;
 using Snowflake.SnowConvert.InfExpr.AST;
 using System.Linq;
 

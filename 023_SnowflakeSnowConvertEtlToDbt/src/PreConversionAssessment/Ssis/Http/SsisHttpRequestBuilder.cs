@@ -9,7 +9,6 @@ using Miberia.Snow.Assessment.Testbed.Models;
 using Snowflake.SnowConvert.Dtsx.AST;
 using Snowflake.SnowConvert.EtlToDbt.DtsxSsis;
 using Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Context;
-using Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Ssis.FlatFile;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 
 namespace Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Ssis.Http;

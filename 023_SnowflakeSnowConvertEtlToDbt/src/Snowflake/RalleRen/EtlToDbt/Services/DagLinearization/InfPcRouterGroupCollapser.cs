@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Zenletia.Common.AST.Sequence;
+using static Zenletia.Common.AST.Sequence;
 using Snowflake.RalleRen.InfPc.AST;
-using Snowflake.RalleRen.EtlToDbt.Utils;
 
 namespace Snowflake.RalleRen.EtlToDbt.Services.DagLinearization;
 
