@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Store;
-using Zenletia.Common.Store.AST;
 using Miberia.Common.IO;
 using Snowflake.SnowConvert.Databricks.Parser;
 using Snowflake.SnowConvert.Scala.Parser;

@@ -13,6 +13,11 @@ namespace Miberia.Snow.SparkToSnow;
 [Export(typeof(SparkAssessmentSetup))]
 public class SparkAssessmentSetup : HvAssessmentSetup
 {
+   [ImportingConstructor]
+   public SparkAssessmentSetup([Import("Spark")] IObjectDefinition objectDefinition)
+      : this(objectDefinition, new SparkFileDefinition())
+   {
+   }
 
    /// <summary>
    /// Protected, with no ImportingConstructor, so MEF cannot build this class through this

@@ -5,7 +5,6 @@ using Miberia.Hv.Sql.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
 using Miberia.Snow.HvToSnow;
-using Miberia.Spark.Sql.SparkToSnow;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.SparkToSnow

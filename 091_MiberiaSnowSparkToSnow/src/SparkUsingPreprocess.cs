@@ -1,8 +1,6 @@
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Tasks;
-using Miberia.SnowFlake.Sql.SqlToSnow;
-using Miberia.Spark.Sql.SparkToSnow;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.SparkToSnow

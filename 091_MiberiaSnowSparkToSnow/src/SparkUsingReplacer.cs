@@ -1,7 +1,5 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.Snow.Common;
-using Miberia.SnowFlake.Sql.SqlToSnow;
-using Miberia.Spark.Sql.SparkToSnow.Transformations;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.SparkToSnow

@@ -3,8 +3,6 @@ using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Snow.Assessment;
-using Miberia.Snow.Assessment.AssessmentResults;
-using Miberia.Snow.Assessment.MetricsInformation;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Tasks;
 using Miberia.Snow.HvToSnow;

@@ -15,6 +15,12 @@ namespace Miberia.Snow.DbxToSnow
     [Export(typeof(DbxAssessmentSetup))]
     public class DbxAssessmentSetup : SparkAssessmentSetup
     {
+        [ImportingConstructor]
+        public DbxAssessmentSetup([Import("Databricks")] IObjectDefinition objectDefinition)
+            : base(objectDefinition, new DbxFileDefinition())
+        {
+        }
+
         public override string SourceLanguage => "Databricks";
 
         /// <summary>

@@ -7,7 +7,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.Snow.Common.Tasks;
 using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.Snow.Common.Tasks.RuleBasedLineage;
 using Miberia.Databricks.SymbolTable;
 
 namespace Miberia.Snow.DbxToSnow

@@ -17,7 +17,7 @@ namespace Miberia.Snow.DbxToSnow
             this.errorMessageCustomizer = errorMessageCustomizer;
         }
 
-        public SourceLanguage Language => SourceLanguage.Dbx;
+        public SourceLanguage Language => SourceLanguage.Databricks;
 
         public IRepoLoader GetLoader()
         {

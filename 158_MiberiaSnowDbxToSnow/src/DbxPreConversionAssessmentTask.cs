@@ -7,6 +7,7 @@ using Miberia.Databricks.SymbolTable;
 using Zenletia.Common.Tools.Transform;
 using Miberia.Snow.Common;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
+using Miberia.Snow.Assessment;
 
 namespace Miberia.Snow.DbxToSnow
 {

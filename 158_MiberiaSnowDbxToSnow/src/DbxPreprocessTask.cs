@@ -8,6 +8,7 @@ using Miberia.Snow.Common.Utils.Graph;
 using Miberia.Snow.Common;
 using Miberia.Databricks.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
+using Miberia.Snow.Assessment;
 
 namespace Miberia.Snow.DbxToSnow
 {

@@ -14,7 +14,6 @@ using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
 using Buffer = Zenletia.Parsers.Coco.Buffer;
 using DbxParser = Miberia.Databricks.Parser.DbxParser;
-using HvsExpression = Miberia.Hv.Script.Ast.HvsExpression;
 using HvsUnit = Miberia.Hv.Script.Ast.HvsUnit;
 using HvTokens = Miberia.Hv.Script.Parser.Tokens;
 using Keyword = Miberia.Databricks.Script.Ast.Keyword;

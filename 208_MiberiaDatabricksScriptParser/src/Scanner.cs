@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Threading;
 using DbxTokens = Miberia.Databricks.Script.Parser.Tokens;
+using Buffer = Zenletia.Parsers.Coco.Buffer;
 
 namespace Miberia.Databricks.Script.Parser
 {

@@ -25,7 +25,7 @@ namespace Snowflake.CodeModeling.Spark.Script.AST
         protected SparksCompound(Sequence<PlainAtom> text) : base(text) { }
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]	
-        protected SparksCompound(ref LocationInfo locationInfo) : base(ref locationInfo) { }  
+        protected SparksCompound(ref LocationInfo locationInfo) : base(ref locationInfo, true) { }  
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]	       
         protected SparksCompound(PlainAtom node) : base(node) { }

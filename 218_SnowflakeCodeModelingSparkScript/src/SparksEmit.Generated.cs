@@ -21,6 +21,16 @@ namespace Snowflake.CodeModeling.Spark.Script.AST {
     #region Constructors
 
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
+    internal  SparksEmptyStat(Zenletia.Common.AST.Option<SparksPunctuator> semicolon): this (semicolon, 0)
+    {
+    }
+
+    [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
+    internal  SparksEmptyStat(Zenletia.Common.AST.Option<SparksPunctuator> semicolon, ref Zenletia.Common.AST.LocationInfo locationInfo): this (ref locationInfo, semicolon)
+    {
+    }
+
+    [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
     private static bool MemberValidation()
     {
       // This check compares null with null and is never true, so the method always returns true.
@@ -423,6 +433,12 @@ namespace Snowflake.CodeModeling.Spark.Script.AST {
     {
       return Stat;
     }
+
+    SnowFlake.Common.Script.Ast.IScriptTopLevelElement SnowFlake.Common.Script.Ast.IScriptStatWithTermination.GetStat() => Stat as SnowFlake.Common.Script.Ast.IScriptTopLevelElement;
+
+    public SnowFlake.Common.Script.Ast.RelationKind RelationKind => SnowFlake.Common.Script.Ast.RelationKind.SqlStatement;
+
+    public bool HasTerminationToken() => Semicolon.HasValue;
 
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
     internal  SparksStatWithTermination(Miberia.AnsiSql.AST.ITopLevelElement stat, Zenletia.Common.AST.Option<SparksPunctuator> semicolon): this (MemberValidation(stat)?stat:null, semicolon, 0)

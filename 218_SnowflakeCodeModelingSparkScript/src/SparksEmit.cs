@@ -35,7 +35,7 @@ namespace Snowflake.CodeModeling.Spark.Script.AST
             // A statement with no semicolon has no text, so it gets an empty location instead of
             // one taken from a token.
             if (!semicolon.HasValue) 
-				return new SparksEmptyStat(semicolon, default(LocationInfo));
+				{ var location = default(LocationInfo); return new SparksEmptyStat(semicolon, ref location); }
             else
                 return new SparksEmptyStat(semicolon);
         }
@@ -66,7 +66,7 @@ namespace Snowflake.CodeModeling.Spark.Script.AST
         {
             // An empty unit has no text to place, so it gets an empty location.
             if (stats.IsEmpty) 
-				return new SparksUnit(stats, default(LocationInfo));
+				{ var location = default(LocationInfo); return new SparksUnit(stats, ref location); }
             else
                 return new SparksUnit(stats);
         }
@@ -87,42 +87,42 @@ namespace Snowflake.CodeModeling.Spark.Script.AST
             // one language.
             SparksLanguageServices languageServices = SparksLanguageServices.Instance;
             return new SparksComma(
-                            CreateEmitMetadata(languageServices, comments, out EmitMetadata x));
+                            ref CreateEmitMetadata(languageServices, comments, out EmitMetadata x));
         }
         [ExcludeFromCodeCoverage]
         public SparksIdent Ident(String text, Comments comments = default(Comments))
         {
             SparksLanguageServices languageServices = SparksLanguageServices.Instance;
             return new SparksIdent(text,
-                            CreateEmitMetadata(languageServices, comments, out EmitMetadata x));
+                            ref CreateEmitMetadata(languageServices, comments, out EmitMetadata x));
         }
         [ExcludeFromCodeCoverage]
         public SparksKeyword Keyword(Keyword kind, Comments comments = default(Comments))
         {
             SparksLanguageServices languageServices = SparksLanguageServices.Instance;
             return new SparksKeyword(kind,
-                            CreateEmitMetadata(languageServices, comments, out EmitMetadata x));
+                            ref CreateEmitMetadata(languageServices, comments, out EmitMetadata x));
         }
         [ExcludeFromCodeCoverage]
         public SparksLiteral Literal(String text, LiteralKind kind, Comments comments = default(Comments))
         {
             SparksLanguageServices languageServices = SparksLanguageServices.Instance;
             return new SparksLiteral(text, kind,
-                            CreateEmitMetadata(languageServices, comments, out EmitMetadata x));
+                            ref CreateEmitMetadata(languageServices, comments, out EmitMetadata x));
         }
         [ExcludeFromCodeCoverage]
         public SparksOperator Operator(Operator kind, Comments comments = default(Comments))
         {
             SparksLanguageServices languageServices = SparksLanguageServices.Instance;
             return new SparksOperator(kind,
-                            CreateEmitMetadata(languageServices, comments, out EmitMetadata x));
+                            ref CreateEmitMetadata(languageServices, comments, out EmitMetadata x));
         }
         [ExcludeFromCodeCoverage]
         public SparksPunctuator Punctuator(Punctuator kind, Comments comments = default(Comments))
         {
             SparksLanguageServices languageServices = SparksLanguageServices.Instance;
             return new SparksPunctuator(kind,
-                            CreateEmitMetadata(languageServices, comments, out EmitMetadata x));
+                            ref CreateEmitMetadata(languageServices, comments, out EmitMetadata x));
         }
 
         [ExcludeFromCodeCoverage]

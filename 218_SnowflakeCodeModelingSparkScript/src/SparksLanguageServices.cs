@@ -4,20 +4,16 @@ using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Grammar;
-using Zenletia.Common.StringUtils;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Grammar;
 using Miberia.Common.Text;
 
 namespace Snowflake.CodeModeling.Spark.Script.AST;
 
 using Zenletia.Common;
-using Miberia.AnsiSql.AST.Services;
 
 /// <summary>A Sparks script language service.</summary>
-public class SparksLanguageServices : LanguageServices
+public partial class SparksLanguageServices : LanguageServices
 {
   ////-----------------------------------------------------------------------------
   //// Lexical information providers
@@ -34,13 +30,13 @@ public class SparksLanguageServices : LanguageServices
   }
 
   ////<summary>Gets the list of block comment marks.</summary>
-  protected override ImmutableArray<(string start, string end)> InitBlockCommentMarks()
+  protected override ImmutableArray<(string, string)> InitBlockCommentMarks()
   {
     return ImmutableArray.Create<(string start, string end)>(("/*", "*/"));
   }
 
   ////<summary>Gets the configuration for translation of comments into AST.</summary>
-  protected override (string lineStart, string blockStart, string? blockEnd) InitCommentedAstMarks()
+  protected override (string, string, string) InitCommentedAstMarks()
   {
     // Comments carried into the AST are written as line comments both times, and the null block
     // end means there is no closing mark.
@@ -86,7 +82,7 @@ public class SparksLanguageServices : LanguageServices
         new[] { SparksTaggedConstants.EmptyStat, SparksTaggedConstants.StatWithTermination },
       };
     // The descendants info is left null, and nothing here fills it in.
-    SparksCompoundDescendants? descendants = null;
+    int[] descendants = null;
     var compNames = new[] {
         "EmptyStat",
         "StatWithTermination",

@@ -43,7 +43,7 @@ namespace Snowflake.CodeModeling.Spark.Script.AST
         /// <summary>
         /// The index comes from the comment sequence, not the atom one used by the atom classes.
         /// </summary>
-        static readonly int nodeIndex = Comment.GetNodeIndex(); 
+        static readonly int nodeIndex = Atom.GetNodeIndex(); 
         #endregion
     }
 }

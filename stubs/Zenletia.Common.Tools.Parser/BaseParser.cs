@@ -107,6 +107,18 @@ public abstract partial class BaseParser : ITokenMatcher
 
     protected bool MλMatch(Token token, int kind) => token != null && MatchToken(token, kind);
 
+    /// <summary>True when <paramref name="token"/> matches <paramref name="kind"/>; records the outcome as Match does (208's hand-written rules).</summary>
+    protected bool Check(Token token, int kind)
+    {
+        if (MλMatch(token, kind))
+        {
+            MλMatched(token);
+            return true;
+        }
+        MλFailed(token);
+        return false;
+    }
+
     /// <summary>
     /// The form hand-written rules (144's) match one token in: the first token of <paramref name="fragment"/>
     /// when it matches <paramref name="kind"/> (the fragment then ends after it, so the rule's next
@@ -359,6 +371,10 @@ public abstract class BaseParser<T> : BaseParser, IRepoLoader where T : AstSourc
 
     public T Parse(Zenletia.Parsers.Coco.Buffer buffer, CancellationToken cancellationToken = default)
         => Parse(null, buffer, cancellationToken);
+
+    /// <summary>Parses the file at <paramref name="filename"/>.</summary>
+    public T Parse(string filename)
+        => Parse(filename, File.ReadAllText(filename), default);
 
     /// <summary>
     /// Parses <paramref name="buffer"/> and gives the source as <typeparamref name="TResult"/> (default when it is

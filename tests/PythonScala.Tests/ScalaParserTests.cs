@@ -50,6 +50,15 @@ public class ScalaParserTests
     }
 
     [Fact]
+    public void MatchWithSeveralCasesParses()
+    {
+        var source = Parse("object M {\n  def f(x: Any): String = x match {\n    case 1 => \"one\"\n    case s: String => s\n    case _ => \"other\"\n  }\n  def g(): Int = 2\n}\n");
+
+        Assert.Empty(source.Errors);
+        Assert.Contains("g", source.Root.Descendants().OfType<SclIdent>().Select(i => i.Text));
+    }
+
+    [Fact]
     public void SyntaxErrorIsReportedNotThrown()
     {
         var source = Parse("object A {\n  val x = (1 + \n  def f(): Int = 2\n}\n");

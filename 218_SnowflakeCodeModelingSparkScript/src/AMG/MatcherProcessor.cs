@@ -37,7 +37,7 @@ public abstract class MatcherProcessor
     // When no Semicolon is present, the option matcher gets a null inner matcher, which the
     // generated matchers treat as "must be absent".
     return this.Factory.CreateSparksEmptyStatMatcher(
-      this.PrepareOptionTypeMatcher(false, empty.Semicolon is not null ? this.PrepareAtomValueMatcher(empty.Semicolon.Value, ctxt) : null)
+      this.PrepareOptionTypeMatcher(false, empty.Semicolon.HasValue ? this.PrepareAtomValueMatcher(empty.Semicolon.Value, ctxt) : null)
     );
   }
 
@@ -50,7 +50,7 @@ public abstract class MatcherProcessor
     var statWithTermination = (SparksStatWithTermination)xP;
     return this.Factory.CreateSparksStatWithTerminationMatcher(
       this.PrepareTypeMatcher(statWithTermination.Stat, ctxt),
-      this.PrepareOptionTypeMatcher(false, statWithTermination.Semicolon is not null ? this.PrepareAtomValueMatcher(statWithTermination.Semicolon.Value, ctxt) : null)
+      this.PrepareOptionTypeMatcher(false, statWithTermination.Semicolon.HasValue ? this.PrepareAtomValueMatcher(statWithTermination.Semicolon.Value, ctxt) : null)
     );
   }
 
@@ -94,12 +94,12 @@ public abstract class MatcherProcessor
         result = new MatchResult(true);
 
         // Second: Matching module for property : Semicolon
-        if (__local.Semicolon is not null && this.SemicolonPropMatcher.Specified)
+        if (__local.Semicolon.HasValue && this.SemicolonPropMatcher.Specified)
         {
           sl = this.SemicolonPropMatcher.Matcher.MatchAtom(__local.Semicolon.Value);
         }
         else
-        if (__local.Semicolon is null && !this.SemicolonPropMatcher.Specified)
+        if (__local!.Semicolon.HasValue && !this.SemicolonPropMatcher.Specified)
         {
           sl = new MatchResult(true);
         }
@@ -134,12 +134,12 @@ public abstract class MatcherProcessor
         IEnumerable<IMatchResult> sr;
 
         // Second: Matching module for property : Semicolon
-        if (cur1.Semicolon is not null && this.SemicolonPropMatcher.Specified)
+        if (cur1.Semicolon.HasValue && this.SemicolonPropMatcher.Specified)
         {
           sr = this.SemicolonPropMatcher.Matcher.MultiMatchAtom(cur1.Semicolon.Value, sl, ctxt);
         }
         else
-        if (cur1.Semicolon is null && !this.SemicolonPropMatcher.Specified)
+        if (cur1!.Semicolon.HasValue && !this.SemicolonPropMatcher.Specified)
         {
           // Both sides lack a semicolon, so the incoming bindings pass through unchanged as the
           // single result.
@@ -223,12 +223,12 @@ public abstract class MatcherProcessor
         result = result.Combine(sl);
 
         // Second: Matching module for property : Semicolon
-        if (__local.Semicolon is not null && this.SemicolonPropMatcher.Specified)
+        if (__local.Semicolon.HasValue && this.SemicolonPropMatcher.Specified)
         {
           sl = this.SemicolonPropMatcher.Matcher.MatchAtom(__local.Semicolon.Value);
         }
         else
-        if (__local.Semicolon is null && !this.SemicolonPropMatcher.Specified)
+        if (__local!.Semicolon.HasValue && !this.SemicolonPropMatcher.Specified)
         {
           sl = new MatchResult(true);
         }
@@ -266,12 +266,12 @@ public abstract class MatcherProcessor
           sl = __iter_bs0;
 
           // Second: Matching module for property : Semicolon
-          if (cur1.Semicolon is not null && this.SemicolonPropMatcher.Specified)
+          if (cur1.Semicolon.HasValue && this.SemicolonPropMatcher.Specified)
           {
             sr = this.SemicolonPropMatcher.Matcher.MultiMatchAtom(cur1.Semicolon.Value, sl, ctxt);
           }
           else
-          if (cur1.Semicolon is null && !this.SemicolonPropMatcher.Specified)
+          if (cur1!.Semicolon.HasValue && !this.SemicolonPropMatcher.Specified)
           {
             sr = MatchResult.SingleElementSequence(sl);
           }

@@ -44,7 +44,7 @@ namespace Snowflake.SnowConvert.Scala.Parser {
 			start = default(Commons.StartSet.Builder);
 			// "case" counts as an object start only when "object" follows it. A bare "case" starts
 			// an object only through the "object" entry.
-			start.Add(Tokens._CASE, new[] { Tokens._OBJECT });
+			start.AddSequence(Tokens._CASE, Tokens._OBJECT);
 			start.Add(Tokens._OBJECT);
 			ObjectStart = (Commons.StartSet)start;
 

@@ -1,0 +1,71 @@
+using Microsoft.Extensions.Logging.Abstractions;
+using Snowflake.SnowConvert.Databases.Abstractions;
+using Snowflake.SnowConvert.Jobs.Controller;
+using Snowflake.SnowConvert.Jobs.Controller.Configuration;
+using Snowflake.SnowConvert.Jobs.Services.ConversionEngine;
+using Snowflake.SnowConvert.Jobs.Services.Etl;
+
+namespace SqlEngine.Tests;
+
+/// <summary>
+/// A folder of Spark SQL (091, on the Spark script parser) and one of Databricks SQL (158, on 208's script
+/// parser) through controller, engine process, TaskManager and the dialect's converter.
+/// </summary>
+public sealed class SparkConversionTests : IDisposable
+{
+    private readonly string root = Directory.CreateTempSubdirectory("sqlengine-spark-").FullName;
+
+    public void Dispose() => Directory.Delete(root, recursive: true);
+
+    private async Task<string> ConvertAsync(SourceDialect dialect, params (string File, string Sql)[] files)
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        var output = Path.Combine(root, "out");
+        foreach (var (file, sql) in files)
+            File.WriteAllText(Path.Combine(input, file), sql + "\n");
+        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+        var activated = engine.ActivateCodeProcessor(dialect);
+        Assert.True(activated.Ok, activated.Error?.Message);
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output,
+            new Dictionary<string, string> { ["SourceLanguage"] = dialect.ToString() }));
+        Assert.True(result.Ok, result.Error?.Message);
+        // The syntax error of each folder is reported in the issues report, not thrown.
+        var issues = File.ReadAllLines(Directory.GetFiles(output, "Issues.*.csv", SearchOption.AllDirectories).Single());
+        Assert.Contains(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,") && line.Contains(",broken.sql,"));
+        return output;
+    }
+
+    private static string Converted(string output, string name) =>
+        File.ReadAllText(Directory.GetFiles(output, name, SearchOption.AllDirectories).Single());
+
+    [Fact]
+    public async Task Spark_FolderConverts()
+    {
+        var output = await ConvertAsync(SourceDialect.Spark,
+            ("events.sql", "CREATE TABLE events (id INT, payload STRING, day STRING) USING parquet PARTITIONED BY (day);"),
+            ("event_tags.sql", "CREATE VIEW event_tags AS SELECT e.id, t.tag FROM events e LATERAL VIEW explode(split(e.payload, ',')) t AS tag;"),
+            ("daily.sql", "CREATE TABLE daily AS SELECT day, COUNT(*) AS n FROM events GROUP BY day;"),
+            ("broken.sql", "CREATE TABLE broken (id int,, name string;"));
+        Assert.Contains("\"component\": \"spark\"", Converted(output, "events.sql"));
+        Assert.StartsWith("CREATE VIEW event_tags COMMENT = '", Converted(output, "event_tags.sql"));
+        Assert.StartsWith("CREATE TABLE daily COMMENT = '", Converted(output, "daily.sql"));
+    }
+
+    [Fact]
+    public async Task Databricks_FolderConverts()
+    {
+        var output = await ConvertAsync(SourceDialect.Databricks,
+            ("customers.sql", "CREATE TABLE customers (id BIGINT, name STRING) USING DELTA;"),
+            ("upsert.sql", "MERGE INTO customers t USING updates s ON t.id = s.id WHEN MATCHED THEN UPDATE SET t.name = s.name WHEN NOT MATCHED THEN INSERT (id, name) VALUES (s.id, s.name);"),
+            ("notebook.sql", "-- Databricks notebook source\nCREATE TABLE orders (id BIGINT, customer_id BIGINT);\n\n-- COMMAND ----------\n\nSELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;"),
+            ("broken.sql", "CREATE TABLE broken (id int,, name string;"));
+        Assert.Contains("\"component\": \"databricks\"", Converted(output, "customers.sql"));
+        Assert.Contains("MERGE INTO customers t USING updates s ON t.id = s.id", Converted(output, "upsert.sql"));
+        // Both cells of the notebook export convert.
+        var notebook = Converted(output, "notebook.sql");
+        Assert.Contains("CREATE TABLE orders(id BIGINT, customer_id BIGINT) COMMENT = '", notebook);
+        Assert.Contains("-- COMMAND ----------", notebook);
+        Assert.Contains("SELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;", notebook);
+    }
+}
