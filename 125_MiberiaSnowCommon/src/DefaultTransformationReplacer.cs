@@ -57,6 +57,14 @@ namespace Miberia.Snow.Common
 
         protected override Compound NewNode(Compound node, ToSnowContext ctx)
         {
+            // A call that a delegate of higher priority already converted (it recorded the call's migration
+            // status, as SqlBuiltInFunctionsMapperDelegate does) is that delegate's conversion.
+            if (ctx.OriginalNode is ISqlNodeWithSignatureCall call
+                && Miberia.Snow.Assessment.Decorations.AssessmentDecorations.GetMigrationStatus(call, ctx.ItemInstance)
+                    is Miberia.Snow.Assessment.FunctionMigrationStatus.Direct or Miberia.Snow.Assessment.FunctionMigrationStatus.Transformation)
+            {
+                return node;
+            }
             if (node is ISqlReferencingElement)
             {
                 // The helper is imported with AllowDefault, so it can be null and the dependency

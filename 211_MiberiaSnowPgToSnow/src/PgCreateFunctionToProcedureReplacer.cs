@@ -75,7 +75,9 @@ namespace Miberia.Snow.PgToSnow
     {
       var specs = new List<ISqlRoutineCharacteristic>(node.Specs.Concat(node.Characteristics));
 
-      ObjectTaggingProvider.AddObjectTagCommentAsDdlOption(specs, ctx);
+      // PgCreateFunctionReplacer (same priority, before this one) may have tagged the function already.
+      if (!specs.OfType<SfCommentClause>().Any())
+        ObjectTaggingProvider.AddObjectTagCommentAsDdlOption(specs, ctx);
 
       var emittedSpecs = Sequence.Create(specs);
 

@@ -79,5 +79,43 @@ public sealed class PostgresConversionTests : IDisposable
         var view = File.ReadAllText(Directory.GetFiles(output, "v.sql", SearchOption.AllDirectories).Single());
         Assert.Contains("SUM(total) AS total FROM orders GROUP BY name;", view);
         Assert.DoesNotContain("SSC-EWI-0001", view);
+        Assert.DoesNotContain("FUNCTION_NOT_SUPPORTED", view);
+    }
+
+    [Fact]
+    public async Task Controller_ConvertsPostgresRoutinesToSnowflakeScripting()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        var output = Path.Combine(root, "out");
+        File.WriteAllText(Path.Combine(input, "order_count.sql"),
+            "CREATE OR REPLACE FUNCTION order_count(cid integer) RETURNS integer AS $$\nDECLARE n integer;\nBEGIN\n  SELECT count(*) INTO n FROM orders WHERE customer_id = cid;\n  RETURN n;\nEND;\n$$ LANGUAGE plpgsql;\n");
+        File.WriteAllText(Path.Combine(input, "fill_orders.sql"),
+            "CREATE OR REPLACE PROCEDURE fill_orders(cnt integer) LANGUAGE plpgsql AS $$\nDECLARE i integer;\nBEGIN\n  FOR i IN 1..cnt LOOP\n    INSERT INTO orders (customer_id, total) VALUES (i, 0);\n  END LOOP;\nEXCEPTION WHEN others THEN\n  RAISE NOTICE 'failed';\nEND;\n$$;\n");
+
+        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+        Assert.True(engine.ActivateCodeProcessor(SourceDialect.Postgresql).Ok);
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output,
+            new Dictionary<string, string> { ["SourceLanguage"] = "Postgresql" }));
+        Assert.True(result.Ok, result.Error?.Message);
+
+        string Converted(string name) =>
+            File.ReadAllText(Directory.GetFiles(output, name + ".sql", SearchOption.AllDirectories).Single());
+        // The function becomes a Snowflake Scripting procedure behind the converter's own issue, tagged once.
+        var function = Converted("order_count");
+        Assert.Contains("SSC-EWI-FunctionToProcedureReplacementWithoutReturns", function);
+        Assert.Contains("CREATE OR REPLACE PROCEDURE order_count(cid integer) RETURNS integer", function);
+        Assert.Contains("DECLARE n integer; BEGIN SELECT COUNT(*) INTO : n FROM orders WHERE customer_id = : cid; RETURN n; END;", function);
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(function, "COMMENT = "));
+        // The procedure's loop and exception block in Snowflake Scripting.
+        var procedure = Converted("fill_orders");
+        Assert.Contains("FOR i IN 1 TO cnt LOOP INSERT INTO orders(customer_id, total) VALUES(: i, 0); END LOOP;", procedure);
+        Assert.Contains("EXCEPTION WHEN OTHER EXIT THEN", procedure);
+        foreach (var routine in new[] { function, procedure })
+        {
+            Assert.DoesNotContain("FUNCTION_NOT_SUPPORTED", routine);
+            Assert.DoesNotContain("MissingElementInTarget: CreateProcedure", routine);
+            Assert.DoesNotContain("MissingElementInTarget: ForRangeBody", routine);
+        }
     }
 }
