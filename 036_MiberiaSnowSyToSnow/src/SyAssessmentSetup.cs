@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.ComponentModel.Design;
-using Miberia.AnsiSql.SymbolTable.Enums;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.AnsiSql.SymbolTable.Symbols;
-using Miberia.Common.SymbolTable.Symbols;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.TSqlToSnow;
-using Miberia.Sybase.SymbolTable.Symbols;
 
 namespace Miberia.Snow.SyToSnow
 {
@@ -22,11 +18,17 @@ namespace Miberia.Snow.SyToSnow
 
     public class SyAssessmentSetup : TSqlAssessmentSetup
     {
+        [ImportingConstructor]
+        public SyAssessmentSetup([Import("Sybase")] IObjectDefinition objectDefinition)
+            : base(objectDefinition)
+        {
+        }
+
         /// <summary>
         /// Same "Sybase" name that keys this plug-in's exports.
         /// </summary>
         public override string SourceLanguage => "Sybase";
 
-        protected override IList<(string Language, Type AssemblyTypeRef)> CustomLanguages { get; }
+        protected override IList<(string Prefix, Type ConstantType)> CustomLanguages { get; }
     }
 }

@@ -1,4 +1,3 @@
-using Zenletia.Common.GraphTraversal;
 using Miberia.Snow.Common;
 
 namespace Miberia.Snow.SyToSnow

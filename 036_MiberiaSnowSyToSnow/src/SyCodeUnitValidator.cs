@@ -1,13 +1,10 @@
-using Miberia.Common.SymbolTable.Symbols.Definitions;
 
 namespace Miberia.Snow.SyToSnow
 {
     using System.ComponentModel.Composition;
-    using Miberia.AnsiSql.SymbolTable.Enums;
     using Miberia.Snow.Assessment;
     using Miberia.Snow.Common;
     using Miberia.Snow.TSqlToSnow;
-    using Miberia.Sybase.SymbolTable.Symbols.Definitions;
 
     [Export]
     public class SyCodeUnitValidator: CodeUnitValidator

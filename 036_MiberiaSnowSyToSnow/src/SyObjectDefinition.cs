@@ -1,12 +1,6 @@
-using Miberia.Common.SymbolTable.Symbols;
 using Miberia.Snow.Assessment;
 using System.Collections.Generic;
-using OfferingDefinition = Zenletia.Snowflake.Symbols.OfferingDefinition;
 using System.ComponentModel.Composition;
-using Miberia.AnsiSql.SymbolTable.Symbols;
-using Miberia.AnsiSql.SymbolTable.Enums;
-using Miberia.Sybase.SymbolTable.Symbols;
-using Miberia.Sybase.SymbolTable.Symbols.Definitions;
 
 namespace Miberia.Snow.SyToSnow
 {

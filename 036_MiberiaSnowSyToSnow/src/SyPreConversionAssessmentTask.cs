@@ -6,7 +6,6 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Tasks;
 using Miberia.Sybase.SymbolTable;
-using Miberia.Sybase.SymbolTable.Symbols;
 using Zenletia.Common.Tools.Transform;
 
 namespace Miberia.Snow.SyToSnow

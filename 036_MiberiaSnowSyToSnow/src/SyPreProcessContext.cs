@@ -1,20 +1,11 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.GraphTraversal;
-using Miberia.AnsiSql.AST.Expressions;
-using Miberia.AnsiSql.AST.Statements;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
-using Miberia.AnsiSql.SymbolTable.Symbols;
 using Miberia.Assessment.AssessmentMode.Storage;
-using Miberia.Common.SymbolTable.Symbols;
-using Miberia.Customizations.Common.Extensions;
-using Miberia.Snow.Common.Symbols;
-using Miberia.Snow.Common.Definitions;
 using Miberia.Snow.Issues;
 using Miberia.Sybase.Sql.Ast;
 using Miberia.Sybase.SymbolTable;
-using Miberia.Sybase.SymbolTable.Symbols;
 using Miberia.Snow.TSqlToSnow;
 
 namespace Miberia.Snow.SyToSnow

@@ -1,21 +1,8 @@
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Expressions;
-using Miberia.AnsiSql.AST.Expressions.LikeExpressions;
-using Miberia.AnsiSql.AST.Expressions.Operators;
-using Miberia.AnsiSql.AST.Statements;
-using Miberia.AnsiSql.SymbolTable.Symbols;
-using Miberia.DataSource.Metadata.Connection;
 using Miberia.Snow.Common;
-using Miberia.Snow.Orchestrator.SystemCatalogs.FilteringResolvers;
 using Miberia.Sybase.Sql.Ast;
-using Miberia.Sybase.Sql.Ast.Expressions;
-using Miberia.Transact.Ast;
-using Miberia.Transact.Ast.Expressions;
-using Miberia.Transact.Ast.Expressions.Operators;
-using Miberia.Transact.Ast.Expressions.Variables;
-using Miberia.Transact.Ast.Statements;
 using Miberia.Transact.Sql.Ast;
 
 namespace Miberia.Snow.SyToSnow

@@ -2,32 +2,22 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
-using Zenletia.Common.GraphTraversal;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Sybase.Sql.Ast;
 using Miberia.AnsiSql.SymbolTable;
-using Miberia.AnsiSql.SymbolTable.Enums;
-using Miberia.AnsiSql.SymbolTable.Symbols;
-using Miberia.AnsiSql.SymbolTable.Symbols.Functions;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Common;
-using Miberia.Snow.Common.Symbols;
-using Miberia.Snow.Common.Definitions;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Issues;
 using Miberia.Snow.Common.Utils;
-using Miberia.Snow.Orchestrator.Processors.Helpers;
 using Miberia.Sybase.SymbolTable;
-using Miberia.Sybase.SymbolTable.Symbols;
 using Miberia.Snow.TSqlToSnow;
 
 namespace Miberia.Snow.SyToSnow
 {
     using Zenletia.Common.AST;
     using Miberia.Snow.Common;
-    using Miberia.Snow.Common.Symbols;
-    using Miberia.Snow.Common.Definitions;
     using Miberia.Snow.Assessment;
 
     public class SyToSnowContext : TSqlToSnowContext

@@ -24,6 +24,8 @@ public enum LiteralKind {
 	Numeric = Number, NumericAnsi = Number, NumericDecimal = Decimal, NumericLiteral = Number, NumericWithDecimal
 	= Decimal, PLSQLIntegerLiteral = Integer, PLSQLRealLiteral = Real, QUOTED_STRING = String, QuotedString =
 	String, REAL = Real, STRING = String, Str = String, StringLit = String, StringLiteral = String, Timestamp =
-	TimeStamp, UNICODE_STRING = NLiteral, UnicodeString = NLiteral
+	TimeStamp, UNICODE_STRING = NLiteral, UnicodeString = NLiteral,
+	// The T-SQL converter (099) names money, unsigned integer and escaped character literals so.
+	Money = Decimal, UnsignedIntegerNumericLiteral = UnsignedInteger, EscapedChar = Char
 }
 } // namespace Miberia.AnsiSql.AST

@@ -115,5 +115,18 @@ public enum NameFormat {
 	TSql = SimpleQualified, FormattedMultipart = SimpleQualified, NamePlain = SimpleQualified,
 	PartialTokenString = SimpleQualified,
 	OnlyName = Simple, NamePure = Simple, OneNamePerTerminal = Simple,
+	// The T-SQL converter's conversion context (099) asks for the whole name under the first list and for the
+	// last segment under the second: aliases of SimpleQualified and Simple.
+	Class = SimpleQualified, ExactFormat = SimpleQualified, AsWritten = SimpleQualified, WrittenNameFull =
+	SimpleQualified, Optimum = SimpleQualified, Ast = SimpleQualified, AbsoluteQuery = SimpleQualified,
+	IdentifierAsIs = SimpleQualified, Destination = SimpleQualified, Destinarion = SimpleQualified, Absolute =
+	SimpleQualified, TSqlSource = SimpleQualified, NormalizedName = SimpleQualified, SqlScript = SimpleQualified,
+	PartsAndStars = SimpleQualified, TSqlQuote = SimpleQualified, Informational = SimpleQualified, SnowScript =
+	SimpleQualified, OriginalCaseName = SimpleQualified, FullId = SimpleQualified, UpperExcluded =
+	SimpleQualified, Excluded = SimpleQualified, Composed = SimpleQualified, DefaultParameterStyle =
+	SimpleQualified, Unescaped = SimpleQualified, ANSI_SQL_2003 = SimpleQualified, WithoutBracketsAndCasings =
+	SimpleQualified,
+	JavaScriptIdentifier = Simple, AtPrefix = Simple, TableVariableMemberColumn = Simple, GIdentifier = Simple,
+	ShortTyped = Simple, ShortName = Simple,
 }
 } // namespace Miberia.AnsiSql.AST

@@ -57,6 +57,8 @@ public enum SqlType {
 	TimeWithoutTimeZone = 1030, BinaryType = 1031,
 	// SMALLMONEY, DATETIME2, IMAGE and HIERARCHYID (099 data type replacers) at the T-SQL keyword ordinals
 	// (TSqlType.Smallmoney, Datetime2, Image, HierarchyId).
-	SmallMoney = 909, DateTime2 = 703, Image = 769, HierarchyId = 759
+	SmallMoney = 909, DateTime2 = 703, Image = 769, HierarchyId = 759,
+	// CURSOR and SYSNAME (099 parameter and store-width readers) at the T-SQL codes (TSqlType.Cursor, Sysname).
+	Cursor = 134, SysName = 926
 }
 } // namespace Miberia.AnsiSql.AST

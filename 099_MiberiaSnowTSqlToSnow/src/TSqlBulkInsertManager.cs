@@ -91,16 +91,16 @@ namespace Miberia.Snow.TSqlToSnow
             // with a different issue inside and outside dynamic blocks.
             if (ctx.DynamicCollector != null)
             {
-                ctx.DynamicCollector.Add(CopyCommandNotProcessed);
+                ctx.DynamicCollector.Add(BulkInsertPartiallyTransformed, Array.Empty<string>());
             }
             else if (ctx.IsInsideDynamicSqlBlock)
             {
-                ewiProcessor.AddEwiDecoration(put, ctx, CopyCommandNotProcessed);
+                ewiProcessor.AddEwiDecoration(put, ctx, BulkInsertPartiallyTransformed);
                 ctx.DynamicSqlBlockHasBulkInsert = true;
             }
             else
             {
-                ewiProcessor.AddEwiDecoration(put, ctx, DdlStatementNotProcessedAssessment);
+                ewiProcessor.AddEwiDecoration(put, ctx, PartialDdlFunctionality);
             }
         }
 
@@ -141,7 +141,7 @@ namespace Miberia.Snow.TSqlToSnow
             // name used in the COPY INTO stage path.
             List<SfPutOption> optionsList =
             [
-                snowflake.NameExprPutOption(sql.NameExprValue(leftAut, isEqualInOption: true, rightAut))
+                snowflake.NameExprPutOption(sql.NameExprValue(leftAut, true, rightAut))
             ];
             SfPut putStatement = snowflake.Put(fileName, stage, optionsList);
             this.ProcessEwi(ctx, putStatement);
@@ -160,10 +160,10 @@ namespace Miberia.Snow.TSqlToSnow
             List<ISfStageOption> optionList =
             [
                 snowflake.NameExprStageOption(sql.NameExprValue(leftFF,
-                    isEqualInOption: true,
+                    true,
                     rightFF))
             ];
-            var stat = snowflake.CreateStage(sql.SimpleName(StageName), sql.OrReplace(), replaceIfExists: null, ifNotExists: null, optionList
+            var stat = snowflake.CreateStage(sql.SimpleName(StageName), sql.OrReplace(), null, null, optionList
             );
 
             return TSqlsEmit.Instance.Stat(
@@ -182,7 +182,7 @@ namespace Miberia.Snow.TSqlToSnow
 
             foreach (var option in droppedOptions)
             {
-                ewiProcessor.AddEwiDecoration(createFileFormat, ctx, FileFormatBulkOptionUnknown, option);
+                ewiProcessor.AddEwiDecoration(createFileFormat, ctx, FormatOptionIgnored, CommentPos.Above, option);
             }
             return TSqlsEmit.Instance.Stat(createFileFormat, termination);
         }
@@ -241,7 +241,7 @@ namespace Miberia.Snow.TSqlToSnow
                 var mappedValue = snowflakeOptionName == SkipHeader
                     ? DecrementFirstRow(node.Value.Value.Value)
                     : node.Value.Value.Value;
-                return sql.NameExprValue(sql.SimpleName(snowflakeOptionName), isEqualInOption: true, mappedValue);
+                return sql.NameExprValue(sql.SimpleName(snowflakeOptionName), true, mappedValue);
             }
             return null;
         }
@@ -294,7 +294,7 @@ namespace Miberia.Snow.TSqlToSnow
         /// Commonly added termination for inner statements.
         /// </summary>
         private readonly TSqlsStatementTermination termination = TSqlsEmit.Instance.StatementTermination(
-                StatementTerminationEnum.SemicolumnSymbol
+                StatementTerminationEnum.Semicolon
             );
     }
 }

@@ -46,7 +46,7 @@ public static partial class TSqlDecorations
             (int)TSqlChooseIndexConversion.None);
         armFamily = (TSqlChooseArmFamily)GetDecoration(
             node, instance, ChooseArmFamilyKey,
-            (int)TSqlChooseArmFamily.NotClassified);
+            (int)TSqlChooseArmFamily.Unsupported);
         allArmsAreBoundedIntegers = GetDecoration(
             node, instance, ChooseAllArmsBoundedIntegerKey, false);
         isInsideHavingClause = GetDecoration(
@@ -58,7 +58,7 @@ public static partial class TSqlDecorations
         return indexConversion is TSqlChooseIndexConversion.None
                                   or TSqlChooseIndexConversion.Truncate
                                   or TSqlChooseIndexConversion.CastToInt
-               && armFamily is TSqlChooseArmFamily.String or TSqlChooseArmFamily.Number
+               && armFamily is TSqlChooseArmFamily.String or TSqlChooseArmFamily.Numeric
                    or TSqlChooseArmFamily.Binary or TSqlChooseArmFamily.Boolean;
     }
 

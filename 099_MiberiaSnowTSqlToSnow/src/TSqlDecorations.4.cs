@@ -194,7 +194,7 @@ public static partial class TSqlDecorations
 
         // A body that is not a TSqlExecuteBody, or that has no procedure symbol, gives false.
         return node.Execute.ExecuteBody is TSqlExecuteBody executeBody
-            && context.SymbolResolver.GetSymbol<global::Miberia.AnsiSql.SymbolTable.Interfaces.IProcedureSymbol>(executeBody) != null;
+            && context.SymbolResolver.GetSymbol<global::Miberia.AnsiSql.SymbolTable.Interfaces.IProcedureSymbol>(executeBody.GetName()) != null;
     }
 
     /// <summary>

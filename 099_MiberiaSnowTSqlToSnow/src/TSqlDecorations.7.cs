@@ -490,7 +490,7 @@ namespace Miberia.Snow.TSqlToSnow
 		/// value always wins, even if it equals the default, so a caller cannot tell a stored false
 		/// or null from an absent one.
 		/// </summary>
-		private static T GetDecoration<T>(ICompound node, IDecorable instance, long decorationKey, T defaultValue)
+		private static T GetDecoration<T>(ICompound node, IDecorable instance, long decorationKey, T defaultValue = default)
 		{
 			WritableDecoration<T> decoration = instance.GetDecoration<T>(decorationKey);
 			if (decoration != null && decoration.TryGetValue(node, out var value))

@@ -66,7 +66,7 @@ public static partial class TSqlDecorations
     /// "no predicate" apart from an empty one.
     /// </summary>
     public static List<string>? GetPositionedKeyPredicate(ICompound node, IDecorable instance)
-        => DecorationUtils.GetDecoration<List<string>>(node, instance, PositionedKeyPredicateKey);
+        => DecorationUtils.GetDecoration<List<string>>(node, instance, PositionedKeyPredicateKey, null);
 
     public static void MarkCursorForLoopScanned(this ICompound node, IDecorable instance)
         => DecorationUtils.SetDecoration(node, instance, CursorForLoopScannedKey, true);

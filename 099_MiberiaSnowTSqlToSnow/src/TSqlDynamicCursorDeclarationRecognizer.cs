@@ -508,7 +508,7 @@ public sealed class TSqlDynamicCursorDeclarationRecognizer
         {
             // The comments of each atom are read into reused buffers, so each atom's comments
             // replace the previous atom's.
-            atom.GetComments(ref preceding, ref inner, ref trailing1, ref trailing2);
+            atom.GetComments(out preceding, out inner, out trailing1, out trailing2);
 
             // Preceding and inner comments are counted before the atom is tested, and trailing
             // comments after it. An atom is therefore judged by the wrappers that surround it.

@@ -10,6 +10,7 @@ using Miberia.Snow.Common.DynamicSql.Tree;
 using Miberia.Snow.TSqlToSnow.Procedure;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Transact.Sql.Ast;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow
 {
@@ -155,7 +156,7 @@ namespace Miberia.Snow.TSqlToSnow
             isAppend = false;
             operands = new List<SqlExpr>();
             if (!assignment.Expr.HasValue || !assignment.Operator.HasValue
-                || assignment.Operator.Value.Kind != Operator.Assign)
+                || assignment.Operator.Value.Kind != Operator.Assignment)
             {
                 return false;
             }

@@ -26,7 +26,7 @@ public class TSqlFunctionSqlSplitGenerator
         // The emitted body uses yield, so the function expression must be emitted as a generator
         // for callers to iterate statements one by one.
         var func = Js.ExpressionStat(Js.FunctionExpr(true, "sqlsplit", ps, body));
-        target.Insert(func);
+        target.Insert(func, 0);
     }
 
     private JSBlock CreateFunctionSqlSplitBody()
@@ -46,7 +46,7 @@ public class TSqlFunctionSqlSplitGenerator
             Js.Call(Js.SingleAccess("ismark")),
             Js.Block(new List<JSStat>
             {
-                Js.ExpressionStat(Js.Assign(Js.SingleAccess("part"), AsgOperator.PlusAsg,
+                Js.ExpressionStat(Js.Assign(Js.SingleAccess("part"), AsgOperator.Plus,
                     Js.Plus(nextChar, nextChar))),
                 Js.While(
                     Js.And(
@@ -54,15 +54,15 @@ public class TSqlFunctionSqlSplitGenerator
                         Js.Not(Js.Call(Js.SingleAccess("ismark"), Js.ArgList()))),
                     Js.Block(new List<JSStat>
                     {
-                        Js.ExpressionStat(Js.Assign(Js.SingleAccess("part"), AsgOperator.PlusAsg,
+                        Js.ExpressionStat(Js.Assign(Js.SingleAccess("part"), AsgOperator.Plus,
                             Js.ExprElementAccess(Js.SingleAccess("sql"), Js.Inc(Js.SingleAccess("i")))))
                     })),
-                Js.ExpressionStat(Js.Assign(Js.SingleAccess("part"), AsgOperator.PlusAsg,
+                Js.ExpressionStat(Js.Assign(Js.SingleAccess("part"), AsgOperator.Plus,
                     Js.Plus(
                         Js.ExprElementAccess(Js.SingleAccess("sql"), Js.SingleAccess("i")),
                         Js.ExprElementAccess(Js.SingleAccess("sql"), Js.Inc(Js.SingleAccess("i"))))))
             }),
-            Js.Else(Js.ExpressionStat(Js.Assign(Js.SingleAccess("part"), AsgOperator.PlusAsg,
+            Js.Else(Js.ExpressionStat(Js.Assign(Js.SingleAccess("part"), AsgOperator.Plus,
                 Js.ExprElementAccess(Js.SingleAccess("sql"), Js.SingleAccess("i"))))));
 
         // Semicolons inside $$ blocks never split, because the inner while consumes them.

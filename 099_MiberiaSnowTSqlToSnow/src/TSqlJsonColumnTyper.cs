@@ -52,7 +52,7 @@ public sealed class TSqlJsonColumnTyper : ITSqlJsonColumnTyper
         // sysname is always typed as a string of length 128, whatever the classifier reported.
         if (TestbedTypeClassifier.IsSysname(resolved, typing.SourceLanguage))
         {
-            category.IsString = true;
+            category = category with { IsString = true };
             length = 128;
         }
         // The spelling stays null for an unnamed type, so the column carries no declared type

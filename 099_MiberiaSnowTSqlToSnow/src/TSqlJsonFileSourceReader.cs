@@ -217,7 +217,7 @@ public sealed class TSqlJsonFileSourceReader : ITSqlJsonFileSourceReader
             return text;
         }
 
-        issues.Add(TestbedJsonSourceIssue.RootPathNotLiteral);
+        issues.Add(TestbedJsonSourceIssue.RootPathUnresolved);
         return null;
     }
 
@@ -344,7 +344,7 @@ public sealed class TSqlJsonFileSourceReader : ITSqlJsonFileSourceReader
             var path = Literal(open.Path);
             if (path is null)
             {
-                issues.Add(TestbedJsonSourceIssue.FilePathNotLiteral);
+                issues.Add(TestbedJsonSourceIssue.FilePathUnresolved);
             }
 
             var option = open.BulkOptions
@@ -537,9 +537,9 @@ public sealed class TSqlJsonFileSourceReader : ITSqlJsonFileSourceReader
             path ??= "$." + name;
 
             // This issue is recorded at most once per call, however many columns fail.
-            if (!MemberPath.IsMatch(path) && !issues.Contains(TestbedJsonSourceIssue.ColumnPathNotMember))
+            if (!MemberPath.IsMatch(path) && !issues.Contains(TestbedJsonSourceIssue.ColumnPathUnsupported))
             {
-                issues.Add(TestbedJsonSourceIssue.ColumnPathNotMember);
+                issues.Add(TestbedJsonSourceIssue.ColumnPathUnsupported);
             }
 
             columns.Add(typer.Column(name, path, type, json, typing));

@@ -27,7 +27,7 @@ public class TSqlLabelManager
     {
         foreach (var label in labels)
         {
-            target.AddWithBuilder(label);
+            target.AddWithBuilder<JSExpressionStat, JSExpressionStat.Builder>(label);
         }
     }
 

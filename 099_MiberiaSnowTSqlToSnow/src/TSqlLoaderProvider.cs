@@ -22,7 +22,7 @@ public class TSqlLoaderProvider : ISqlLoaderProvider
         this.errorMessageCustomizer = errorMessageCustomizer;
     }
 
-    public SourceLanguage Language => SourceLanguage.TSql;
+    public SourceLanguage Language => SourceLanguage.Transact;
 
     /// <summary>
     /// Each call builds a new parser, so loaders share no parse state; nested comment closes are

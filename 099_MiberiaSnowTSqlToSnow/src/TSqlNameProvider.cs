@@ -506,7 +506,7 @@ namespace Miberia.Snow.TSqlToSnow
                     // is attached to it.
                     splitName.Insert(0, "dbo");
                     originalParts.Insert(0, null!);
-                    if (doubleDot.Left)
+                    if (doubleDot.Left.HasValue)
                     {
                         SplitName(doubleDot.Left.Value, ref splitName, ref originalParts);
                     }
@@ -584,7 +584,7 @@ namespace Miberia.Snow.TSqlToSnow
 
             // value is only the fallback text when splitName is empty.
             var value = string.Join(".", splitName);
-            var names = splitName.Count > 0
+            SqlName names = splitName.Count > 0
                 ? CarryLeafTrivia(GetOriginalAt(originalParts, 0), sqlEmit.SimpleName(tsqlEmit.Ident(splitName[0].Trim())))
                 : sqlEmit.SimpleName(tsqlEmit.Ident(value.Trim()));
             for (var i = 1; i < splitName.Count; i++)
@@ -622,7 +622,7 @@ namespace Miberia.Snow.TSqlToSnow
             var tsqlEmit = TSqlEmit.Instance;
             ConvertAllIdentifiersToSnowflake(ref splitName, inScript);
 
-            var nameParts = splitName.Count > 0
+            SqlExprName nameParts = splitName.Count > 0
             ? tsqlEmit.SingleNameExpr((SqlIdent)splitName[0].Trim())
             : tsqlEmit.SingleNameExpr((SqlIdent)newName.Trim());
             for (var i = 1; i < splitName.Count; i++)

@@ -24,6 +24,9 @@ public class TSqlToSnowNameTransformer : TSqlNameTransformer, ITSqlToSnowCanonic
     /// </summary>
     protected override string SquareBracketReplacement => "\"";
 
+    private static SqlEmit Sql => SqlEmit.Instance;
+    private static TSqlEmit TSql => TSqlEmit.Instance;
+
     /// <summary>
     /// Returns the input node unchanged when the rewritten name is blank or name handling throws an
     /// ArgumentException, so a bad name never stops the conversion.

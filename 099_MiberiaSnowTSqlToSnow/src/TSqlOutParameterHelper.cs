@@ -37,7 +37,7 @@ namespace Miberia.Snow.TSqlToSnow
             // statement unchanged.
             returnStatement = string.IsNullOrEmpty(ewi)
                 ? returnStatement
-                : returnStatement.AddCommentInPosition(CommentPos.BeforeAllUltimateAncestorTrivia, ewi, this.sql, decorable);
+                : returnStatement.AddCommentInPosition(CommentPos.Above, ewi, this.sql, decorable);
 
             return returnStatement;
         }
@@ -72,23 +72,23 @@ namespace Miberia.Snow.TSqlToSnow
                 // With no ORDER BY in the source query, rows are numbered by ORDER BY NULL. This
                 // records the order the rows arrive in, with no key.
                 orderedColumns ??= this.sql.OrderBy(Sequence.Create<SqlOrderByValue, SqlComma>(
-                    this.sql.OrderDirection(this.sql.SingleNameExpr(new SqlIdent("NULL")))));
+                    this.sql.OrderDirection(this.sql.SingleNameExpr(SqlEmit.Instance.Ident("NULL")))));
                 var windowSpecification = this.sql.WindowSpecification(null, null, orderedColumns, null);
                 var rowNumberCall = this.sql.CompositeFunction(
-                    this.sql.SingleNameExpr(new SqlIdent("ROW_NUMBER")),
+                    this.sql.SingleNameExpr(SqlEmit.Instance.Ident("ROW_NUMBER")),
                     this.sql.ArgumentList(),
                     Sequence.Create<ISqlPostFunction>(this.sql.OverExpression(
                         this.sql.WindowNameOrSpecification((Choice<SqlName, SqlWindowSpecification>)windowSpecification))));
                 var orderColumn = this.sql.ExprAlias(
                     rowNumberCall,
-                    this.sql.AsClause(this.sql.SimpleName(new SqlIdent(orderColumnName)), true));
+                    this.sql.AsClause(this.sql.SimpleName(SqlEmit.Instance.Ident(orderColumnName)), true));
 
                 projectedColumns.Add(orderColumn);
 
                 var cursorOutputBody = selectBody.Copy(
-                    selectStart: null,
+                    startOptions: null,
                     columns: Sequence.Create<SqlExpr, SqlComma>(projectedColumns),
-                    selectClauses: null);
+                    selectBodyClauses: null);
 
                 return base.BuildTempTableForCursor(
                     name,
@@ -96,9 +96,9 @@ namespace Miberia.Snow.TSqlToSnow
             }
 
             var unorderedBody = selectBody.Copy(
-                selectStart: null,
+                startOptions: null,
                 columns: Sequence.Create<SqlExpr, SqlComma>(projectedColumns),
-                selectClauses: null);
+                selectBodyClauses: null);
 
             return base.BuildTempTableForCursor(
                 name,
@@ -112,26 +112,26 @@ namespace Miberia.Snow.TSqlToSnow
         public override IEnumerable<SqlStat> CreateOutputCursorStatements(string cursorName, string tempTableName, string orderColumnName)
         {
             var selectAllFromTemporaryTable = this.sf.SelectAsterisk(
-                this.sql.SingleNameExpr(new SqlIdent("*")),
+                this.sql.SingleNameExpr(SqlEmit.Instance.Ident("*")),
                 this.sql.FunctionExpr(
-                    this.sql.SingleNameExpr(new SqlIdent("EXCLUDE")),
-                    this.sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(this.sql.Argument(this.sql.SingleNameExpr(new SqlIdent(orderColumnName)))))));
+                    this.sql.SingleNameExpr(SqlEmit.Instance.Ident("EXCLUDE")),
+                    this.sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(this.sql.Argument(this.sql.SingleNameExpr(SqlEmit.Instance.Ident(orderColumnName)))))));
             // The table name is wrapped in IDENTIFIER('...') because it arrives as a string. A
             // quote inside the name would break the literal.
             var temporaryTableSource = this.sql.TableOrQueryFactor(
-                this.sql.SimpleName(new SqlIdent($"IDENTIFIER('{tempTableName}')")));
+                this.sql.SimpleName(SqlEmit.Instance.Ident($"IDENTIFIER('{tempTableName}')")));
             var fromClause = this.sql.FromClause(
                 true,
                 Sequence.Create<SqlFromElement, SqlComma>(temporaryTableSource));
             var orderClause = this.sql.OrderBy(
                 Sequence.Create<SqlOrderByValue, SqlComma>(
-                    this.sql.OrderDirection(this.sql.SingleNameExpr(new SqlIdent(orderColumnName)))));
+                    this.sql.OrderDirection(this.sql.SingleNameExpr(SqlEmit.Instance.Ident(orderColumnName)))));
             var cursorOutputSelect = this.sql.SelectBody(
                 null,
                 Sequence.Create<SqlExpr, SqlComma>(selectAllFromTemporaryTable),
                 Sequence.Create<SqlSelectBodyClause>(fromClause, orderClause));
             var select = this.sql.Select(cursorOutputSelect);
-            var cursorSimpleName = this.sql.SimpleName(new SqlIdent(cursorName));
+            var cursorSimpleName = this.sql.SimpleName(SqlEmit.Instance.Ident(cursorName));
             var cursorDeclaration = this.sf.CursorDeclaration(
                 cursorSimpleName,
                 this.sql.CursorSetQueryOrName(select));
@@ -238,7 +238,7 @@ namespace Miberia.Snow.TSqlToSnow
                     : column;
                 projectedColumns.Add(SqlEmit.Instance.ExprAlias(
                     expression,
-                    SqlEmit.Instance.AsClause(SqlEmit.Instance.SimpleName(new SqlIdent(physicalName)), true)));
+                    SqlEmit.Instance.AsClause(SqlEmit.Instance.SimpleName(SqlEmit.Instance.Ident(physicalName)), true)));
             }
 
             return projectedColumns;
@@ -351,7 +351,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             var parameterName = calledProcedureParameter.Name.Trim('@');
             var hostName = "call_results:" + parameterName;
-            return this.BuildAssignment(callArgument, this.sql.HostParameterName(this.sql.SingleNameExpr(new SqlIdent(hostName))));
+            return this.BuildAssignment(callArgument, this.sql.HostParameterName(this.sql.SingleNameExpr(SqlEmit.Instance.Ident(hostName))));
         }
 
         protected SqlStat BuildOutParameterAssignment(string calledProcedureParameter, string execArg)
@@ -369,7 +369,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             var procedureArguments = new List<SqlArgumentBase>
             {
-                this.sql.Argument(this.sql.LiteralExpr(new SqlLiteral("SC_RET_VALUE"))),
+                this.sql.Argument(this.sql.LiteralExpr(SqlEmit.Instance.Literal("SC_RET_VALUE"))),
             };
 
             if (node.ReturnValue.HasValue)
@@ -387,7 +387,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             return this.sf.Stat(
                 this.sf.AssignStat(
-                    this.sql.SimpleName(new SqlIdent(variableName)),
+                    this.sql.SimpleName(SqlEmit.Instance.Ident(variableName)),
                     valueExpression),
                 true);
         }
@@ -396,12 +396,12 @@ namespace Miberia.Snow.TSqlToSnow
         {
             var argList = new List<SqlArgumentBase>()
             {
-                this.sql.Argument(this.sql.HostParameterName(this.sql.SingleNameExpr(new SqlIdent("call_results")))),
-                this.sql.Argument(this.sql.LiteralExpr(new SqlLiteral(calledProcedureParameter))),
+                this.sql.Argument(this.sql.HostParameterName(this.sql.SingleNameExpr(SqlEmit.Instance.Ident("call_results")))),
+                this.sql.Argument(this.sql.LiteralExpr(SqlEmit.Instance.Literal(calledProcedureParameter))),
             };
 
             return this.sql.FunctionExpr(
-                this.sql.SingleNameExpr(new SqlIdent("GET")),
+                this.sql.SingleNameExpr(SqlEmit.Instance.Ident("GET")),
                 this.sql.ArgumentList(argList));
         }
 

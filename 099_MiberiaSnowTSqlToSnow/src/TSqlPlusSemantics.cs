@@ -85,7 +85,7 @@ public static class TSqlPlusSemantics
             ewiProcessor?.AddEwiDecoration(
                 add,
                 ctx,
-                TSqlIssues.TS0106PlusOperatorCallHasUnknownReturnType);
+                IssueName.PlusOperandCallReturnTypeNotDetermined);
 
             return add;
         }
@@ -236,7 +236,7 @@ public static class TSqlPlusSemantics
     public static bool IsSysname(SqlSymbolType type)
         => type is not null
            && (type.Value == TSqlPredefinedTypes.Sysname.Value
-               || (type.Value == SqlType.CustomTopLevelType && IsSysnameTypeName(type.Name)));
+               || (type.Value == SqlType.UserDefined && IsSysnameTypeName(type.Name)));
 
     /// <summary>
     /// Whether a type name refers to the built-in <c>sysname</c> user type,
@@ -245,7 +245,7 @@ public static class TSqlPlusSemantics
     private static bool IsSysnameTypeName(string? typeName)
         => typeName is not null
            && string.Equals(
-               typeName.StripIdentifierDelimiters(),
+               CommonUtils.StripIdentifierDelimiters(typeName),
                TSqlPredefinedTypes.Sysname.Name,
                StringComparison.OrdinalIgnoreCase);
 
@@ -360,7 +360,7 @@ public static class TSqlPlusSemantics
     {
         // A custom type is followed one level only; a custom type whose kind is again custom gives
         // null instead of looping.
-        if (type == SqlType.CustomTopLevelType)
+        if (type == SqlType.UserDefined)
         {
             if (string.IsNullOrWhiteSpace(typeName))
             {
@@ -371,7 +371,7 @@ public static class TSqlPlusSemantics
 
             // A missing symbol, a symbol without kind, or a kind that is still custom all yield
             // null.
-            if (customType?.Kind is null || customType.Kind == SqlType.CustomTopLevelType)
+            if (customType?.Kind is null || customType.Kind.Value == SqlType.UserDefined)
             {
                 return null;
             }
@@ -418,6 +418,6 @@ public static class TSqlPlusSemantics
 
         // Only a simple data type decoration is considered; any other decoration leaves the
         // operand as character.
-        return !((SqlKeyword)simpleDataType.TypeAlias).Kind.IsString();
+        return !((SqlType)((SqlKeyword)simpleDataType.TypeAlias).Kind).IsString();
     }
 }

@@ -22,9 +22,9 @@ public class TSqlPreConversionAssessmentContext : Common.PreConversionAssessment
 		/// False when the stack is empty. Otherwise only the innermost category counts, so DML
 		/// nested inside DDL reports IsInsideDml.
 		/// </summary>
-		public bool IsInsideDml => NestedStatementCategoriesStack.Count > 0 ? NestedStatementCategoriesStack.Peek().Equals(Dml) : false;
+		public bool IsInsideDml => NestedStatementCategoriesStack.Count > 0 ? NestedStatementCategoriesStack.Peek().Equals(NestedStatementCategories.DML) : false;
 
-		public bool IsInsideDdl => NestedStatementCategoriesStack.Count > 0 ? NestedStatementCategoriesStack.Peek().Equals(Ddl) : false;
+		public bool IsInsideDdl => NestedStatementCategoriesStack.Count > 0 ? NestedStatementCategoriesStack.Peek().Equals(NestedStatementCategories.DDL) : false;
 
 		public int NestedTransactionsCount { get; set; }
 

@@ -91,10 +91,10 @@ namespace Miberia.Snow.TSqlToSnow
             {
                 ItemInstance = builder,
                 CurrentFileLocator = source.GetLocatorToken(),
-                SymbolResolver = SymbolTable.CreateSymbolResolver(),
+                SymbolResolver = (IAnsiSymbolResolver)SymbolTable.CreateSymbolResolver(),
                 ParentFileName = source.GetItemName(),
                 Logger = Logger,
-                ShouldMigrateToSnowScript = PLTargetLanguage == Constants.TargetLanguages.Snow,
+                ShouldMigrateToSnowScript = PLTargetLanguage == Constants.TargetLanguages.SnowScript,
                 DependencyGraph = DependenciesGraph.TryGetValue(builder.Name, out var graph) ? graph : null,
                 TransformationVisitors = TransformationVisitors,
                 FunctionDependencyGraph = FunctionDependenciesGraph,

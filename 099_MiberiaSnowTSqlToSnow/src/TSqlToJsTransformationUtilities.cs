@@ -53,7 +53,7 @@ public class TSqlToJsTransformationUtilities
         var varDeclStatement = Js.VarStat(Sequence.Create<JSVarDecl, JSComma>(declarators, null, false));
         
         ctx.HasProcedureVariables = true;
-        target.Insert(varDeclStatement);
+        target.Insert(varDeclStatement, 0);
     }
     
     public void AddJsStatementCheckingParameters(
@@ -67,7 +67,7 @@ public class TSqlToJsTransformationUtilities
         var statement = Js.ExpressionStat(expr, true);
         if (beforeComments != null)
         {
-            statement = beforeComments.CommentAsJs(statement);
+            statement = NodeCommentsUtils.CommentAsJs(beforeComments, statement);
         }
         // The identity helper call must come before the statement that depends on it.
         if (ctx.IdentityHelperCall != null)

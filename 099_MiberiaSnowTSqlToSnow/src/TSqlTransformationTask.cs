@@ -66,10 +66,10 @@ namespace Miberia.Snow.TSqlToSnow
         /// </summary>
         protected override TSqlToSnowContext CreateContext(IAstSource source, ref AstSourceBuilder builder)
         {
-            return new TSqlToSnowContext(EwiCalculator, LocationService)
+            return new TSqlToSnowContext(EwiCalculator, LocationService, null)
             {
                 NameGenerator = nameGenerator,
-                ShouldMigrateToSnowScript = PLTargetLanguage == Constants.TargetLanguages.Snow,
+                ShouldMigrateToSnowScript = PLTargetLanguage == Constants.TargetLanguages.SnowScript,
                 FunctionDependenciesGraph = functionDependenciesGraph,
                 FunctionFoldAdmissions = functionFoldAdmissions,
                 FunctionCallCycles = functionCallCycles,

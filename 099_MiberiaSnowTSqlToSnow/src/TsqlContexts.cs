@@ -77,7 +77,7 @@ namespace Miberia.Snow.TSqlToSnow
     [Export("PreProcessContract", typeof(IExtensibleAstDelegate))]
     public class TSqlCursorDeclareBinding : EmbeddedContext<SqlCursorDeclare, TSqlPreProcessContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.MEDIUM_HIGH;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
     }
 
     public struct CastToHierarchyIdLocalContext

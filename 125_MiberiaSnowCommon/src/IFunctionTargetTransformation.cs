@@ -35,5 +35,7 @@ namespace Miberia.Snow.Common
 		SnowScriptUDF = ToSsFunction,
 		StoredProcedure = ToSsProcedure,
 		SingleAccessQueryUdtf = ToSqlTableFunction,
+		// The T-SQL converter (099): a call whose registered inlining no longer holds becomes a raised SQL error.
+		RaisesSqlError = 10,
 	}
 }

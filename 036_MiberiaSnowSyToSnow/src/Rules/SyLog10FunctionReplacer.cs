@@ -1,4 +1,3 @@
-using Zenletia.Common.AST.Sequence;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;

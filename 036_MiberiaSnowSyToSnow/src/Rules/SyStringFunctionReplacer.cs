@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Sequence;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;

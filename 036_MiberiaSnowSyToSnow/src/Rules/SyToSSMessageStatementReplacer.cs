@@ -4,10 +4,8 @@ using Miberia.AnsiSql.SymbolTable;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using Miberia.Snow.TSqlToSnow.Rules;
 using Miberia.Sybase.Sql.Ast;
 using Miberia.Sybase.SymbolTable;
-using Miberia.Transact.Ast;
 using static Miberia.AnsiSql.AST.SqlObject;
 
 namespace Miberia.Snow.SyToSnow.Rules

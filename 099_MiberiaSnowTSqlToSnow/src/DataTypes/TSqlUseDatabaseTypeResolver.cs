@@ -2,6 +2,7 @@ using System;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
+using Miberia.AnsiSql.SymbolTable;
 using Miberia.AnsiSql.SymbolTable.Extensions;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Common.SymbolTable;

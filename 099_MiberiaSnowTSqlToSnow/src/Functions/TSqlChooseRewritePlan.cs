@@ -12,7 +12,9 @@ internal enum TSqlChooseArmFamily
     Null,
     Numeric,
     String,
-    Temporal
+    Temporal,
+    Binary,
+    Boolean
 }
 
 /// <summary>

@@ -10,6 +10,7 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Common.DynamicSql.Analysis;
 using Miberia.Transact.SymbolTable.Extensions;
 using Miberia.Transact.Sql.Ast;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.PreProcessRules
 {
@@ -249,7 +250,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
             return assignment is TSqlLocalVariableDeclare
                 || (assignment is TSqlSetLocalVariableStatement setLocal
                     && setLocal.Operator is { HasValue: true } op
-                    && op.Value.Kind == Operator.Equal);
+                    && op.Value.Kind == Operator.Assignment);
         }
 
         /// <summary>
@@ -722,7 +723,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
 
             internal static bool IsFullyResolved(IExpressionEvalResult result)
             {
-                if (result.ConfidenceLevel == EvalConfidenceLevel.Unresolvable)
+                if (result.IsUnresolvable())
                 {
                     return false;
                 }

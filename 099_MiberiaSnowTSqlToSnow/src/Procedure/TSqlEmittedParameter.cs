@@ -80,7 +80,7 @@ public static class TSqlEmittedParameter
 
         // Integer targets skip the precision and scale check, since the one-to-nine digit rule
         // alone guarantees a fit.
-        if (valueType.Value is SqlType.Signed32 or SqlType.BitUnsigned32)
+        if (valueType.Value is SqlType.Int or SqlType.Integer)
         {
             return IsWholeNumberWithinInt(text);
         }
@@ -160,7 +160,7 @@ public static class TSqlEmittedParameter
         return type switch
         {
             SqlType.Decimal => true,
-            SqlType.FloatingPoint64 => scale == 0 || precision <= MaxFloatExactDigits,
+            SqlType.Float => scale == 0 || precision <= MaxFloatExactDigits,
             _ => false,
         };
     }

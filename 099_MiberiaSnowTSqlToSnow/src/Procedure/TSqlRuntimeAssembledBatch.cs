@@ -53,7 +53,7 @@ public sealed class TSqlRuntimeAssembledBatch
     public static bool TryRead(string sourceText, string definitionText, [NotNullWhen(true)] out TSqlRuntimeAssembledBatch? batch)
     {
         batch = null;
-        var parameters = SqlLowering.ParseDeclarations(definitionText, withDefaults: false);
+        var parameters = SqlLowering.ParseDeclarations(definitionText);
         if (parameters.Count == 0 || parameters.Any(parameter => !IsSupported(parameter.Kind)))
         {
             return false;
@@ -202,7 +202,7 @@ public sealed class TSqlRuntimeAssembledBatch
     private static bool TryReadDeclare(Match declare, Dictionary<string, int> scope, List<SqlLowering.ParameterDeclaration> variables, List<Step> steps)
     {
         var name = declare.Groups[1].Value;
-        var parameter = SqlLowering.ParseDeclarations($"{name} {declare.Groups[2].Value.Trim()}", withDefaults: false);
+        var parameter = SqlLowering.ParseDeclarations($"{name} {declare.Groups[2].Value.Trim()}");
         // A DECLARE fails when its name is already in scope, so a local can never shadow a
         // parameter or an earlier local.
         if (parameter.Count != 1 || parameter[0].IsOutput || !IsSupported(parameter[0].Kind) || scope.ContainsKey(name))

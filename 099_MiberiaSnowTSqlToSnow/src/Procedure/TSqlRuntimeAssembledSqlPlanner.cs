@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.Procedure;
 
@@ -195,9 +196,9 @@ public static class TSqlRuntimeAssembledSqlPlanner
 
         switch (op.Value.Kind)
         {
-            case CompoundAssignmentOperator.Assign:
-            case CompoundAssignmentOperator.Add:
-                if (op.Value.Kind == CompoundAssignmentOperator.Add)
+            case Operator.Assignment:
+            case Operator.AddAssignment:
+                if (op.Value.Kind == Operator.AddAssignment)
                 {
                     operands.Add((OperandKind.Self, assignment.VariableName.ToNameExpr()!));
                 }
@@ -351,7 +352,7 @@ public static class TSqlRuntimeAssembledSqlPlanner
             if (hasSelfOperand)
             {
                 if (assignments[assignmentIndex].Operator is { HasValue: true } op &&
-                    op.Value.Kind == Operator.Assign)
+                    op.Value.Kind == Operator.Assignment)
                 {
                     toolChainReferenceCount++;
                 }
@@ -661,7 +662,7 @@ public static class TSqlRuntimeAssembledSqlPlanner
             assignments.Count == 1 &&
             census.NameCount(variable) == 3 &&
             assignments[0].Operator is { HasValue: true } op &&
-            op.Value.Kind == Operator.Assign &&
+            op.Value.Kind == Operator.Assignment &&
             census.TryGetTopLevelIndex(assignments[0], statements, out var assignmentIndex) &&
             assignmentIndex < executeIndex &&
             assignments[0].Expr is { HasValue: true } assignmentExpr &&

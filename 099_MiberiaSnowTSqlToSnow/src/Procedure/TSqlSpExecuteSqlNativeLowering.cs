@@ -10,6 +10,7 @@ using Miberia.Common.Contracts;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.DynamicSql.Markers;
+using Miberia.Snow.Common.DynamicSql.Tree;
 using Miberia.SnowFlake.Script.Ast;
 using Miberia.Transact.Script.Ast;
 using Miberia.Transact.Sql.Ast;
@@ -299,7 +300,7 @@ public static class TSqlSpExecuteSqlNativeLowering
                     { Sql.SimpleName((SqlIdent)RuntimeStatementVariable) }),
                 Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar))),
                 Sql.LocalVariableAssignExpression(Sql.AssignEqual(
-                    Sql.AssignOperator(AssignOperators.eq)),
+                    Sql.AssignOperator(AssignOperators.Equal)),
                     rewritten))), true));
             executable = Sql.HostParameterName(Sql.SingleNameExpr(
                 (SqlIdent)RuntimeStatementVariable));
@@ -792,7 +793,7 @@ public static class TSqlSpExecuteSqlNativeLowering
                     VariableName(outputTargets[index])), source), true));
         }
 
-        var loop = Sql.ForStatement(AsInKeyword.IN,
+        var loop = Sql.ForStatement(AsInKeyword.In,
             Sf.ForCursorBody(cursor), Sql.ForDoLoopBody(assignments, true),
             Sql.NameList(new SqlName[] { Sql.SimpleName((SqlIdent)recordName) }));
         statements.Add(Sf.Stat(loop, true));
@@ -868,7 +869,7 @@ public static class TSqlSpExecuteSqlNativeLowering
                 if (initializer is SqlLiteralExpr)
                 {
                     assignment = Sql.LocalVariableAssignExpression(
-                        Sql.AssignEqual(Sql.AssignOperator(AssignOperators.eq)), initializer);
+                        Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)), initializer);
                 }
                 else if (!outputIsUnused)
                 {
@@ -1587,7 +1588,7 @@ public static class TSqlSpExecuteSqlNativeLowering
         string name, ParameterDeclaration declaration, SqlExpr initializer)
     {
         var assignment = Sql.LocalVariableAssignExpression(
-            Sql.AssignEqual(Sql.AssignOperator(AssignOperators.eq)), initializer);
+            Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)), initializer);
         var variable = Sql.LocalVariableDeclare(
             Sql.NameList(new List<SqlName> { Sql.SimpleName((SqlIdent)name) }),
             Sql.DataTypeAttribute(CreateDataType(declaration)),
@@ -1656,7 +1657,7 @@ public static class TSqlSpExecuteSqlNativeLowering
         {
             if (value is ISqlLiteral literal)
             {
-                var text = literal.GetLiteral(LiteralFormat.Quoted);
+                var text = literal.GetLiteral(LiteralFormat.Raw);
                 if (text.Length >= 3 && text[0] is 'N' or 'n' && text[1] == '\'' &&
                     text[^1] == '\'')
                 {

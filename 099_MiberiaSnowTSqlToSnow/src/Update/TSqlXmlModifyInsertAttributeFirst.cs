@@ -156,7 +156,7 @@ namespace Miberia.Snow.TSqlToSnow.Update
             // unterminated one is rebuilt with an explicit termination. The cast assumes every
             // claimed statement is a TSqlsEmptyStat.
             if (((TSqlsEmptyStat)node).Termination.HasValue) return [node];
-            return [TSqls.Stat(node.Statement, TSqls.StatementTermination(StatementTerminationEnum.None))];
+            return [TSqls.Stat(node.Statement, TSqls.StatementTermination(StatementTerminationEnum.Semicolon))];
         }
     }
 

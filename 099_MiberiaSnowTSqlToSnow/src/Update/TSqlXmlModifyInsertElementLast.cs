@@ -125,7 +125,7 @@ public static class TSqlXmlModifyInsertElementLast
             key => ctx.SymbolResolver.GetSymbol(key));
         // Only XML-typed target columns with a character-valued inserted value are rewritten;
         // other combinations keep the original assignment.
-        if (type?.Value != SqlTypeName.XMLType ||
+        if (type?.Value != SqlType.Xml ||
             TSqlPlusSemantics.ClassifyOperand(null, mutation.Value, ctx) != TSqlPlusOperandKind.Character)
         {
             return false;

@@ -44,9 +44,9 @@ public static class TSqlBuiltInProcedureSignatures
     /// </summary>
     private static readonly Dictionary<string, ImmutableList<string>> ParametersByProcedureName = new(StringComparer.OrdinalIgnoreCase)
     {
-        [nameof(SQLDDLBuiltInProcedures.SP_ADDEXTENDEDPROPERTY)] = AddExtendedPropertyParameters,
-        [$"{SystemSchemaName}.{nameof(SQLDDLBuiltInProcedures.SP_ADDEXTENDEDPROPERTY)}"] = AddExtendedPropertyParameters,
-        [$"{DboSchemaName}.{nameof(SQLDDLBuiltInProcedures.SP_ADDEXTENDEDPROPERTY)}"] = AddExtendedPropertyParameters
+        ["SP_ADDEXTENDEDPROPERTY"] = AddExtendedPropertyParameters,
+        [$"{SystemSchemaName}.{"SP_ADDEXTENDEDPROPERTY"}"] = AddExtendedPropertyParameters,
+        [$"{DboSchemaName}.{"SP_ADDEXTENDEDPROPERTY"}"] = AddExtendedPropertyParameters
     };
 
     public static bool IsConvertedToHelper(string procedureName)

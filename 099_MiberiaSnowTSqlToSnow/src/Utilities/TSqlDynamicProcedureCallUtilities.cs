@@ -412,7 +412,7 @@ public static class TSqlDynamicProcedureCallUtilities
 
     private static string GetLiteralRoutineName(SqlExpr expression)
     {
-        return (expression as ISqlLiteral)?.GetLiteral(LiteralFormat.Canonical);
+        return (expression as ISqlLiteral)?.GetLiteral(LiteralFormat.Unquoted);
     }
 
 }

@@ -4,6 +4,7 @@ using Zenletia.Common.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.DynamicSql;
 using Miberia.Snow.Common.DynamicSql.Markers;
+using Miberia.Snow.Common.DynamicSql.Tree;
 
 namespace Miberia.Snow.TSqlToSnow.Utilities;
 

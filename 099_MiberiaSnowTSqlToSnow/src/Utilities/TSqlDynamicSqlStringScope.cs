@@ -158,8 +158,8 @@ public sealed class TSqlDynamicSqlStringScope : IScope
         return kind switch
         {
             TSqlSpExecuteSqlNativeLowering.ParameterKind.Integer => SqlPredefinedTypes.Integer,
-            TSqlSpExecuteSqlNativeLowering.ParameterKind.String => SqlPredefinedTypes.String,
-            TSqlSpExecuteSqlNativeLowering.ParameterKind.NString => SqlPredefinedTypes.String,
+            TSqlSpExecuteSqlNativeLowering.ParameterKind.Varchar => SqlPredefinedTypes.String,
+            TSqlSpExecuteSqlNativeLowering.ParameterKind.Nvarchar => SqlPredefinedTypes.String,
             _ => null
         };
     }

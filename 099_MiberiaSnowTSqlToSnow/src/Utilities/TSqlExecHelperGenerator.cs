@@ -223,7 +223,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
         protected JSCall EmitForEachReducer(JSSingleAccess columns, JSExpr index)
         {
             var reducers = Js.SingleAccess("reducers");
-            var value = Js.SingleAccess(nameof(value));
+            var value = Js.SingleAccess("value");
             var arrow = Js.ArrowFunction(Js.ArgList(value), Js.Call(Js.ExprElementAccess(reducers, index), value));
             return Js.Call(Js.ExprMemberAccess(Js.ExprElementAccess(columns, index), "forEach"), Js.ArgList(arrow));
         }
@@ -248,7 +248,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
             // position from error.stackTraceTxt.
             var newObject = Js.NewObject(
                 Js.SingleAccess("RegExp"),
-                Js.ArgList(Js.Literal(@"At .*, line (\\d+) position (\\d+)", QuoteType.Template))
+                Js.ArgList(Js.Literal(@"At .*, line (\\d+) position (\\d+)", QuoteType.BackTick))
             );
             var stackTraceRegExpDeclarator = Js.VarStat(VarDeclarationKeyword.Const, Js.VarDeclarator(Js.Ident("rStack"),
                 newObject));
@@ -301,7 +301,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
 
         private JSStat CreateSnowflakeExecute()
         {
-            var sqlTextPropertyAssignment = Js.NameValuePropertyAssignment("sqlText", Js.Literal("SELECT UPDATE_ERROR_VARS_UDF(?,?,?,?,?,?)", QuoteType.Double));
+            var sqlTextPropertyAssignment = Js.NameValuePropertyAssignment("sqlText", Js.Literal("SELECT UPDATE_ERROR_VARS_UDF(?,?,?,?,?,?)", QuoteType.DoubleQuote));
             // The order of these six binds must match the six ? placeholders: line, SQLCODE,
             // SQLSTATE, MESSAGE_TEXT, PROC_NAME, severity.
             var bindList = Js.ArrayLiteral(Js.ExprElementAccess(Js.SingleAccess("stackLine"), Js.Literal(1)), Js.SingleAccess("SQLCODE"), Js.SingleAccess("SQLSTATE".ToUpper()), Js.SingleAccess("MESSAGE_TEXT"), Js.SingleAccess("PROC_NAME"), Js.SingleAccess("severity"));

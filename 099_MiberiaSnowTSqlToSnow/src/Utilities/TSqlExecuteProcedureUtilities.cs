@@ -147,9 +147,9 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
                     var calleeName = ctx.SymbolResolver.GetSymbol<IProcedureSymbol>(ctx.CurrentProcedureName, true);
                     // Empty or missing parts of the enclosing procedure's name are dropped before
                     // joining, so no doubled underscores appear in the prefix.
-                    var catalog = calleeName?.DatabaseName?.ToSnowflakeIdentifier(null, caseInsensitive: true);
-                    var schema = calleeName?.SchemaName?.ToSnowflakeIdentifier(null, caseInsensitive: true);
-                    var name = calleeName?.ScopeName?.ToSnowflakeIdentifier(null, caseInsensitive: true);
+                    var catalog = calleeName?.DatabaseName?.ToSnowflakeIdentifier(null);
+                    var schema = calleeName?.SchemaName?.ToSnowflakeIdentifier(null);
+                    var name = calleeName?.ScopeName?.ToSnowflakeIdentifier(null);
 
                     var prefix = string.Join('_', new[] { catalog, schema, name }.Where(x => !string.IsNullOrEmpty(x)));
                     // For database DB, schema DBO, procedure P and cursor C the table name is
@@ -272,8 +272,8 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
             // SnowScript can hold a DECLARE: inside a procedure or a function converted to one.
             if (declaredParameters is null ||
                 !declaredParameters.TryGetValue(ParameterKey(declaredParameterName), out var parameterSymbol) ||
-                (parameterSymbol.Mode != ParameterModeKind.Output &&
-                    parameterSymbol.Mode != ParameterModeKind.InputOutput) ||
+                (parameterSymbol.Mode != ParameterModeKind.Out &&
+                    parameterSymbol.Mode != ParameterModeKind.InOut) ||
                 ctx is not TSqlToSnowContext { ShouldMigrateToSnowScript: true } tsqlCtx ||
                 (!tsqlCtx.IsInsideProcedure && !tsqlCtx.IsInsideFunctionConvertedToProcedure))
             {
@@ -402,7 +402,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
             if (sourceDefault is not null)
             {
                 var assignExpression = Sql.LocalVariableAssignExpression(
-                    Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equ)),
+                    Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
                     sourceDefault);
                 declareNode = Sql.LocalVariableDeclare(variableNameList, dataTypeAttribute, assignExpression);
             }
@@ -416,7 +416,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
             // a non-null default that could not be carried over is reported
             if (sourceDefault is null && parameterSymbol.DefaultValue is { } defaultValue && !ExpressionUtils.IsNullExpression(defaultValue))
             {
-                ewiProcessor.AddEwiDecoration(declarationItem, ctx, SPSPIssueName.DefaultValueIgnored, declaredParameterName);
+                ewiProcessor.AddEwiDecoration(declarationItem, ctx, IssueName.DefaultValueProblems, CommentPos.Above, declaredParameterName);
             }
 
             // The declarations list is created on first use, so declarations accumulate on the
@@ -451,7 +451,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
             if (sqlType is SqlType.NVarchar or SqlType.Varchar &&
                 defaultValue is ISqlLiteral text)
             {
-                return Sql.LiteralExpr(Sql.Literal(text.GetLiteral(LiteralFormat.Value)));
+                return Sql.LiteralExpr(Sql.Literal(text.GetLiteral(LiteralFormat.Unquoted)));
             }
 
             return null;
@@ -468,7 +468,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
             {
                 return SfEmit.Instance.StringType();
             }
-            return dataTypeMapper.Transform(parameterSymbol.Type, ctx, true);
+            return dataTypeMapper.Transform(SqlEmit.Instance.SimpleDataType(SqlEmit.Instance.TypeAliasKeyword((SqlTypeAlias)sqlType.Value)), ctx, true);
         }
 
         private static bool IsStringType(SqlType? sqlType) => sqlType is
@@ -535,7 +535,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
                 // so the call is never half rewritten.
                 if (passed.IsOutput ||
                     !parametersByName.TryGetValue(ParameterKey(declaredParameterName), out var parameterSymbol) ||
-                    TSqlEmittedParameter.Classify(parameterSymbol) != SnowflakeParameterKind.InputDefaultRenderable ||
+                    TSqlEmittedParameter.Classify(parameterSymbol) != SnowflakeParameterKind.Optional ||
                     !TSqlEmittedParameter.EmittedDefaultReproducesSourceValue(parameterSymbol))
                     return false;
 
@@ -705,7 +705,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
             ITSqlToSnowContext ctx)
         {
             var parameterSymbols = procedureSymbol.GetParameters(ctx.SymbolResolver.KeyFactory);
-            return parameterSymbols.HasDefaultParametersInMiddle();
+            return SymbolUtils.HasDefaultParametersInMiddle(parameterSymbols);
         }
 
         private static int GetDeclaredParameterCount(

@@ -142,12 +142,12 @@ public static class TSqlObjectIdExistenceSynthesizer
         var subQuery = Sql.SubQuery(
             query.Copy(
                 selectBody: body,
-                orderByClause: null,
-                resultOffsetClause: null,
+                orderBy: null,
+                resultOffset: null,
                 fetchFirstClause: null,
                 trackerTokenSource: trackerTokenSource),
-            hasParenthesis: true,
-            useKeywordAs: true,
+            lpar: true,
+            rpar: true,
             comments: null);
         var contains = Sql.FunctionExpr(
             Sql.SingleNameExpr("ARRAY_CONTAINS"),

@@ -148,7 +148,7 @@ public sealed class TSqlSessionTableCallGraph
     {
         // With a null resolver the symbol is null and the procedure is reported as not reentrant.
         var symbol = symbolResolver?
-            .GetSymbol<ITSqlProcedureSymbol>(procedure.GetName(), throwOnNotFound: true);
+            .GetSymbol<ITSqlProcedureSymbol>(procedure.GetName());
         if (symbol == null) return false;
         return ForResolver(symbolResolver).IsReentrant(WithoutSignature(symbol.ObjectName));
     }
@@ -170,7 +170,7 @@ public sealed class TSqlSessionTableCallGraph
     public static TSqlProcedureSessionTableScope GetScope(SqlCreateProcedure procedure, TSqlToSnowContext ctx)
     {
         var symbol = ctx.SymbolResolver
-            .GetSymbol<ITSqlProcedureSymbol>(procedure.GetName(), throwOnNotFound: true);
+            .GetSymbol<ITSqlProcedureSymbol>(procedure.GetName());
         // A procedure that uses no session tables at all skips graph construction entirely.
         if (symbol == null || !UsesSessionTables(symbol.TableUsage)) return TSqlProcedureSessionTableScope.Empty;
         ctx.SessionTableCallGraph ??= ForResolver(ctx.SymbolResolver);

@@ -4,6 +4,7 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Transact.Sql.Ast;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.Utilities
 {
@@ -126,7 +127,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
             var name = NormalizeName(assignment.VariableName);
             // No operator is treated as a plain assignment; any compound operator falls through to
             // the removal below.
-            if (!assignment.Operator.HasValue || assignment.Operator.Value.Kind == Operator.Assign)
+            if (!assignment.Operator.HasValue || assignment.Operator.Value.Kind == Operator.Assignment)
             {
                 if (assignment.Expr.HasValue && TryReadLiteral(assignment.Expr.Value, locator, out var literal))
                 {
@@ -152,7 +153,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
         {
             if (expression is ISqlLiteral literal)
             {
-                value = literal.GetLiteral(LiteralFormat.ANSI_SQL_2003);
+                value = literal.GetLiteral(LiteralFormat.Unquoted);
                 return true;
             }
 

@@ -37,7 +37,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
         {
             if (expression is SqlNLiteralExpr national)
             {
-                value = national.GetLiteral(LiteralFormat.ANSI_SQL_2003);
+                value = national.GetLiteral(LiteralFormat.Unquoted);
                 return true;
             }
 
@@ -45,7 +45,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
             // string.
             if (expression is SqlLiteralExpr { Literal: { Kind: LiteralKind.Char or LiteralKind.EscapedChar } } literal)
             {
-                value = literal.GetLiteral(LiteralFormat.ANSI_SQL_2003);
+                value = literal.GetLiteral(LiteralFormat.Unquoted);
                 return true;
             }
 

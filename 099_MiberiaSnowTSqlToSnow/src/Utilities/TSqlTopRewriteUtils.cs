@@ -241,11 +241,11 @@ public static class TSqlTopRewriteUtils
                 continue;
             }
 
-            if (columnSymbol.ConstraintTypes.HasFlag(ConstraintType.Pk))
+            if (columnSymbol.ConstraintTypes.HasFlag(SqlConstraintType.PrimaryKey))
             {
                 notNullUniqueKeys.Add(column);
             }
-            else if (nullableUniqueKeys.Count == 0 && columnSymbol.ConstraintTypes.HasFlag(ConstraintType.Unique))
+            else if (nullableUniqueKeys.Count == 0 && columnSymbol.ConstraintTypes.HasFlag(SqlConstraintType.Unique))
             {
                 nullableUniqueKeys.Add(column);
             }

@@ -16,8 +16,8 @@ public static class TSqlBitCharacterRendering
     private static readonly HashSet<SqlType> CharacterTypes =
     [
         SqlType.Character, SqlType.CharacterVarying, SqlType.CharacterLargeObject,
-        SqlType.National, SqlType.NationalVarchar, SqlType.NationalText,
-        SqlType.VarBinaryType, SqlType.VarBinaryTypeMax, SqlType.BinaryLargeObject,
+        SqlType.NChar, SqlType.NVarchar, SqlType.NText,
+        SqlType.Varbinary, SqlType.Varbinary, SqlType.BinaryLargeObject,
         SqlType.BinaryType,
         SqlType.Xml,
         SqlType.Text,
@@ -168,7 +168,7 @@ public static class TSqlBitCharacterRendering
 
             // Without a column list, identity and timestamp columns are skipped because INSERT
             // supplies no value for them. The list then lines up with the VALUES positions.
-            if ((column.ConstraintTypes & ConstraintType.Identity) == 0
+            if ((column.ConstraintTypes & SqlConstraintType.Identity) == 0
                 && column.Type != SqlType.Timestamp)
             {
                 fullTypes.Add(column.Type);
@@ -223,8 +223,8 @@ public static class TSqlBitCharacterRendering
             or SqlLiteralExpr
             or SqlExplicitCast
             ? transformed
-            : Sql.ParenthesizedExpr(transformed);
+            : Sql.ParenthesizedExpr(new SqlExpr[] { transformed });
 
-        return Sql.ExplicitCast(source, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Int4Type)));
+        return Sql.ExplicitCast(source, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Int)));
     }
 }

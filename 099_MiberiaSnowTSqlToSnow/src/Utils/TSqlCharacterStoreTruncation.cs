@@ -12,6 +12,7 @@ using Miberia.Snow.TSqlToSnow.Functions;
 using Miberia.Snow.TSqlToSnow.Utilities;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.SymbolTable;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 /// <summary>
 /// T-SQL character storage into a destination with a finite declared length:
@@ -33,10 +34,10 @@ public static class TSqlCharacterStoreTruncation
     [
         SqlType.Char,
         SqlType.Varchar,
-        SqlType.VarCharMax,
+        SqlType.Varchar,
         SqlType.NChar,
         SqlType.NVarchar,
-        SqlType.NVarcharMax,
+        SqlType.NVarchar,
     ];
 
     /// <summary>
@@ -44,7 +45,7 @@ public static class TSqlCharacterStoreTruncation
     /// CAST length check uses only the character set above.
     /// </summary>
     private static readonly HashSet<SqlType> StoreCharacterTypes =
-        [.. VaryingCharacterTypes, SqlType.Binary, SqlType.Varbinary, SqlType.Xml, SqlType.TimestampType];
+        [.. VaryingCharacterTypes, SqlType.Binary, SqlType.Varbinary, SqlType.Xml, SqlType.Timestamp];
 
     /// <summary>
     /// Wraps the produced value for storage in the local variable
@@ -98,6 +99,10 @@ public static class TSqlCharacterStoreTruncation
     /// </summary>
     public static long? CastLength(ISqlDataType targetType)
         => FiniteLength(TSqlTypeAnalyzer.Instance.CreateType(targetType), VaryingCharacterTypes);
+
+    /// <summary>Whether a value stored into <paramref name="targetType"/> is cut to a finite declared length.</summary>
+    public static bool CanTruncateOnStore(SqlSymbolType targetType)
+        => FiniteLength(targetType, StoreCharacterTypes) is not null;
 
     /// <summary>
     /// Whether the stored character value can be longer than
@@ -249,11 +254,11 @@ public static class TSqlCharacterStoreTruncation
                 // A literal that does not parse as a string gives no length, for example a number.
                 return TSqlStringLiteral.TryGetValue(literal, out _)
                     ? TSqlStringLiteral.ReadValue(
-                        literal.GetLiteral(LiteralFormat.None)).Length
+                        literal.GetLiteral(LiteralFormat.Unquoted)).Length
                     : null;
             case SqlNLiteralExpr nLiteral:
                 return TSqlStringLiteral.ReadValue(
-                    nLiteral.GetLiteral(LiteralFormat.None)).Length;
+                    nLiteral.GetLiteral(LiteralFormat.Unquoted)).Length;
             case SqlPlus
                 {
                     Left: var left,
@@ -302,7 +307,7 @@ public static class TSqlCharacterStoreTruncation
     private static long? DeclaredLength(SqlSymbolType type)
     {
         // sysname carries no size of its own, so it is given its fixed length of 128.
-        return type?.Value == SqlType.SysNameType
+        return type?.Value == SqlType.SysName
             ? SysnameLength
             : type?.Size is { HasPrecision: true } size && size.Precision > 0
                 ? size.Precision

@@ -7,6 +7,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow;
 using Miberia.Transact.Sql.Ast;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 /// <summary>
 /// The right-hand expansion of a T-SQL compound assignment
@@ -44,7 +45,7 @@ public sealed class TSqlCompoundAssignmentExpansions
 
         // With no operator, or a plain '=', the statement's own expression object is returned.
         // SetConvertedValue tells the two cases apart by reference.
-        if (!set.Operator.HasValue || set.Operator.Value.Kind == CompoundAssignmentOperator.None)
+        if (!set.Operator.HasValue || set.Operator.Value.Kind == Operator.Assignment)
         {
             return set.Expr.Value;
         }
@@ -126,14 +127,14 @@ public sealed class TSqlCompoundAssignmentExpansions
 
         SqlExpr expr = set.Operator.Value.Kind switch
         {
-            CompoundAssignmentOperator.PlusAssignment => Sql.Plus(variable, operand),
-            CompoundAssignmentOperator.MinusAssignment => Sql.Minus(variable, operand),
-            CompoundAssignmentOperator.MultipleAssignment => Sql.Mult(variable, operand),
-            CompoundAssignmentOperator.DivisionAssignment => Sql.Div(variable, operand),
-            CompoundAssignmentOperator.ModuloAssignment => Sql.Mod(variable, operand),
-            CompoundAssignmentOperator.BitwiseAndAssignment => Sql.LogicalAnd(variable, operand),
-            CompoundAssignmentOperator.BitwiseOrAssignment => Sql.LogicalOr(variable, operand),
-            CompoundAssignmentOperator.BitwiseExclusiveOrAssignment => TSql.BitwiseExclusiveOr(variable, operand),
+            Operator.AddAssignment => Sql.Plus(variable, operand),
+            Operator.SubtractAssignment => Sql.Minus(variable, operand),
+            Operator.MultiplyAssignment => Sql.Mult(variable, operand),
+            Operator.DivideAssignment => Sql.Div(variable, operand),
+            Operator.ModulusAssignment => Sql.Mod(variable, operand),
+            Operator.BitwiseAndAssignment => Sql.LogicalAnd(variable, operand),
+            Operator.BitwiseOrAssignment => Sql.LogicalOr(variable, operand),
+            Operator.BitwiseExclusiveOrAssignment => TSql.BitwiseExclusiveOr(variable, operand),
             _ => null,
         };
 

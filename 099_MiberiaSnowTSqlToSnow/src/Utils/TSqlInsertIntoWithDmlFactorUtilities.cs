@@ -127,7 +127,7 @@ public class TSqlInsertIntoWithDmlFactorUtilities : ITSqlMergeOutputRewriter
             }
         }
 
-        return node.Copy(ctx: ctx, columnList: Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(columns));
+        return node.Copy(columnList: Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(columns));
     }
 
     public static TSqlMergeStatement? GetMergeStatement(SqlInsertStatement node)
@@ -163,7 +163,7 @@ public class TSqlInsertIntoWithDmlFactorUtilities : ITSqlMergeOutputRewriter
             GetActionAliases(mergeStatement, sourceMerge),
             GetDerivedTableAlias(selectBody));
 
-        var selectSource = source.Copy(ctx: ctx, queryExpression: query);
+        var selectSource = source.Copy(queryExpression: query);
         var intoBody = insertBody.IntoBody;
 
         // The T-SQL into-body is copied so its own options are kept. Otherwise a plain INSERT INTO
@@ -171,10 +171,9 @@ public class TSqlInsertIntoWithDmlFactorUtilities : ITSqlMergeOutputRewriter
         if (intoBody is TSqlInsertIntoBodyStatement tSqlInsertIntoBodyStatement)
         {
             var insertedNode = tSqlInsertIntoBodyStatement.Copy(
-                ctx: ctx,
-                insertBodyValue: Zenletia.Common.AST.Option.New<SqlInsertIntoValues>(selectSource));
+                insertBody: Zenletia.Common.AST.Option.New<SqlInsertIntoValues>(selectSource));
 
-            return node.Copy(ctx: ctx, body: insertedNode);
+            return node.Copy(body: insertedNode);
         }
 
         var insertIntoBody = Sql.InsertIntoBody(
@@ -182,7 +181,7 @@ public class TSqlInsertIntoWithDmlFactorUtilities : ITSqlMergeOutputRewriter
             true,
             selectSource);
 
-        return node.Copy(ctx: ctx, body: insertIntoBody);
+        return node.Copy(body: insertIntoBody);
     }
 
     /// <summary>
@@ -242,11 +241,11 @@ public class TSqlInsertIntoWithDmlFactorUtilities : ITSqlMergeOutputRewriter
 
         if (sourceMerge?.OutputClause is { HasValue: true, Value: var sourceOutputClause })
         {
-            outputClause = sourceOutputClause.Copy(ctx: ctx);
+            outputClause = sourceOutputClause.Copy();
         }
 
-        ewiProcessor.AddEwiDecoration(outputClause, ctx, Ewis.Transact267, CommentPos.Above, OutputClauseNode);
-        return mergeStatement.Copy(ctx: ctx, outputClause: Zenletia.Common.AST.Option.New<SqlOutputClause>(outputClause));
+        ewiProcessor.AddEwiDecoration(outputClause, ctx, IssueName.NotMigratedOutputClause, CommentPos.Above, OutputClauseNode);
+        return mergeStatement.Copy(outputClause: Zenletia.Common.AST.Option.New<SqlOutputClause>(outputClause));
     }
 
     /// <summary>
@@ -280,9 +279,9 @@ public class TSqlInsertIntoWithDmlFactorUtilities : ITSqlMergeOutputRewriter
                 Sql.JoinedTable(
                     GetSourceFactor(mergeStatement),
                     Sql.NaturalQualifiedJoin(
-                        joinType: Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.LEFT)),
-                        joinedTableReference: GetTargetFactor(mergeStatement),
-                        joinSpecification: Sql.OnCondition(((SqlMergeStatement)mergeStatement).SearchCondition)))
+                        type: Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Left)),
+                        tableReference2: GetTargetFactor(mergeStatement),
+                        specification: Sql.OnCondition(((SqlMergeStatement)mergeStatement).SearchCondition)))
             });
         return Sql.CreateTable(
             Sql.CreateTableStart(Sql.OrReplace(), Sf.TableScope()),
@@ -322,12 +321,12 @@ public class TSqlInsertIntoWithDmlFactorUtilities : ITSqlMergeOutputRewriter
     private TSqlInsertIntoWithDmlFactorUtilities.MergeOutStatements FinishMergeOut(TSqlMergeStatement mergeStatement, TSqlMergeStatement? sourceMerge, TSqlToSnowContext ctx, SqlInsertStatement insert)
     {
         var table = CreateTemporaryTable(mergeStatement, sourceMerge);
-        ewiProcessor.AddEwiDecoration(table, ctx, Ewis.SSC_APE016, CommentPos.Above);
+        ewiProcessor.AddEwiDecoration(table, ctx, IssueName.OutputClauseNotSupported, CommentPos.Above);
         // References to the INSERTED or DELETED pseudo-tables are flagged on the table as well,
         // since the joined rows hold their values only as they were before the merge.
         if (HasPseudoTableOutputReference(mergeStatement, sourceMerge))
         {
-            ewiProcessor.AddEwiDecoration(table, ctx, Ewis.Transact267, CommentPos.Above, OutputClauseNode);
+            ewiProcessor.AddEwiDecoration(table, ctx, IssueName.NotMigratedOutputClause, CommentPos.Above, OutputClauseNode);
         }
 
         var merge = GetMergeWithLiveOutputIssue(mergeStatement, sourceMerge, ctx);
@@ -407,8 +406,7 @@ public class TSqlInsertIntoWithDmlFactorUtilities : ITSqlMergeOutputRewriter
     {
         return operation is SqlMergeWhenMatchedClause clause && clause.GetBranchKind() switch
         {
-            SqlBranchKind.MergeWhenMatchedDelete => clause.MergeQuerySpecification.Type == MergeAction.Delete,
-            SqlBranchKind.MergeWhenMatchedUpdate => clause.MergeQuerySpecification.Type == MergeAction.Update,
+            SqlBranchKind.MERGE_WHEN_MATCHED => clause.MergeQuerySpecification.Type is MergeAction.DELETE or MergeAction.UPDATE,
             _ => false,
         };
     }
@@ -624,11 +622,11 @@ public class TSqlInsertIntoWithDmlFactorUtilities : ITSqlMergeOutputRewriter
     {
         var matchedClauses = mergeStatement.MergeOperation.OfType<SqlMergeWhenMatchedClause>().ToList();
         var updateClause = matchedClauses.FirstOrDefault(clause =>
-            clause.GetBranchKind() == SqlBranchKind.MergeWhenMatchedUpdate &&
-            clause.MergeQuerySpecification.Type == MergeAction.Update);
+            clause.GetBranchKind() == SqlBranchKind.MERGE_WHEN_MATCHED &&
+            clause.MergeQuerySpecification.Type == MergeAction.UPDATE);
         var deleteClauses = matchedClauses.Where(clause =>
-            clause.GetBranchKind() == SqlBranchKind.MergeWhenMatchedDelete &&
-            clause.MergeQuerySpecification.Type == MergeAction.Delete).ToList();
+            clause.GetBranchKind() == SqlBranchKind.MERGE_WHEN_MATCHED &&
+            clause.MergeQuerySpecification.Type == MergeAction.DELETE).ToList();
         var hasUnconditionalDelete = deleteClauses.Any(clause => !clause.SearchCondition.HasValue);
         var deletePredicates = deleteClauses
             .Where(clause => clause.SearchCondition.HasValue)

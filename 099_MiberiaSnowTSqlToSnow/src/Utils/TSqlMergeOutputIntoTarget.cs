@@ -86,8 +86,8 @@ public static class TSqlMergeOutputIntoTarget
     /// </summary>
     private static bool IsPositional(SqlColumnDefinition column)
         => column.ColumnType.HasValue
-            && column.ColumnType.Value.Value is not SqlType._RowVersion
-                and not SqlType._DateTime2
+            && column.ColumnType.Value.Value is not SqlType.RowVersion
+                and not SqlType.DateTime2
             && !column.ColumnOptions.Any(option =>
                 option is ISqlIdentityColumnOption
                     or TSqlAsExpressionColumnOption);
@@ -129,7 +129,7 @@ public static class TSqlMergeOutputIntoTarget
     private static bool IsPositional(IColumnSymbol column)
         => column is not LazyColumnExpressionSymbol
             && column.Type is not null
-            && column.Type != SqlType._RowVersion
-            && column.Type != SqlType._DateTime2
-            && (column.ConstraintTypes & ColumnConstraintKind.Identity) == 0;
+            && column.Type != SqlType.RowVersion
+            && column.Type != SqlType.DateTime2
+            && (column.ConstraintTypes & SqlConstraintType.Identity) == 0;
 }

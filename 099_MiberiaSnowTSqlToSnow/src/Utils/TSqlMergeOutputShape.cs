@@ -197,7 +197,7 @@ public static class TSqlMergeOutputShape
     }
 
     private static bool HasNotMatchedBySource(List<SqlMergeWhenMatchedClause> clauses)
-        => clauses.Any(clause => clause.GetBranchKind() is SqlBranchKind.WhenNotMatchedBySource);
+        => clauses.Any(clause => clause.GetBranchKind() is SqlBranchKind.MERGE_WHEN_NOT_MATCHED_BY_SOURCE);
 
     /// <summary>True for OUTPUT $action INTO a @table_variable with at most one target column.</summary>
     private static bool IsActionIntoTableVariable(SqlOutputClause output)
@@ -279,9 +279,9 @@ public static class TSqlMergeOutputShape
         {
             // Each branch must be NOT MATCHED BY TARGET ... INSERT or MATCHED ... UPDATE; one
             // DELETE or BY SOURCE branch rejects the whole MERGE.
-            bool isInsert = clause.GetBranchKind() is SqlBranchKind.WhenNotMatchedByTarget
+            bool isInsert = clause.GetBranchKind() is SqlBranchKind.MERGE_WHEN_NOT_MATCHED_BY_TARGET
                 && clause.MergeQuerySpecification.Type == MergeAction.INSERT;
-            bool isUpdate = clause.GetBranchKind() is SqlBranchKind.WhenMatched
+            bool isUpdate = clause.GetBranchKind() is SqlBranchKind.MERGE_WHEN_MATCHED
                 && clause.MergeQuerySpecification.Type == MergeAction.UPDATE;
             if (!isInsert && !isUpdate)
             {

@@ -75,8 +75,8 @@ internal static class TSqlObjectNameStaticName
     internal static bool TryGetQuotedLiteral(SqlExpr? expression, out string literal)
     {
         literal = string.Empty;
-        var spelling = (expression as SqlLiteralExpr)?.GetLiteral(LiteralFormat.Original)
-                       ?? (expression as SqlNLiteralExpr)?.GetLiteral(LiteralFormat.Original)
+        var spelling = (expression as SqlLiteralExpr)?.GetLiteral(LiteralFormat.Raw)
+                       ?? (expression as SqlNLiteralExpr)?.GetLiteral(LiteralFormat.Raw)
                        ?? string.Empty;
         // Only the spelling's leading N characters are skipped, so N'x' and 'x' are accepted while
         // any other literal kind, or a non-literal, is rejected.
@@ -87,8 +87,8 @@ internal static class TSqlObjectNameStaticName
 
         // The value form is read separately from the spelling, so the returned text carries no
         // quotes or prefix.
-        literal = (expression as SqlLiteralExpr)?.GetLiteral(LiteralFormat.Value)
-                  ?? (expression as SqlNLiteralExpr)?.GetLiteral(LiteralFormat.Value)
+        literal = (expression as SqlLiteralExpr)?.GetLiteral(LiteralFormat.Unquoted)
+                  ?? (expression as SqlNLiteralExpr)?.GetLiteral(LiteralFormat.Unquoted)
                   ?? string.Empty;
         return true;
     }

@@ -88,9 +88,9 @@ public static class TSqlOpenQueryUnwrapUtils
             var parser = new TSqlScriptParser(errorMessageCustomizer, false) { DropNestedCommentCloses = true };
             var source = parser.Parse(
                 "openquery.sql",
-                new Artinsoft.Parsers.Coco.Buffers.StringBuffer(innerSql),
+                new Zenletia.Parsers.Coco.Buffers.StringBuffer(innerSql),
                 default(System.Threading.CancellationToken));
-            if (source == null || !source.Errors.IsDefaultOrEmpty)
+            if (source == null || source.Errors.Count != 0)
             {
                 return false;
             }

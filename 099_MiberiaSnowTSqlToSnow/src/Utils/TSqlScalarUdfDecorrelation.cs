@@ -211,7 +211,7 @@ public static class TSqlScalarUdfDecorrelation
 
         List< Compound > consumers = new();
         // This returns false when the read is not found under the owner.
-        return TryCollectConsumers( owner.Instance, read, consumers )
+        return TryCollectConsumers( (Compound)owner, read, consumers )
             && !consumers.Exists( consumer =>
                 consumer is SqlInPredicate or SqlExistsPredicate
                 || consumer is SqlComparisonOperation { Alias.HasValue: true } );
@@ -259,7 +259,7 @@ public static class TSqlScalarUdfDecorrelation
         List< Compound > consumers = new();
         // consumers[0] is the direct parent of the subquery, so the subquery must sit immediately
         // under EXISTS. The rest of the path is checked from index 1 upward.
-        return TryCollectConsumers( owner.Instance, node, consumers )
+        return TryCollectConsumers( (Compound)owner, node, consumers )
             && consumers.Count > 0
             && consumers[ 0 ] is SqlExistsPredicate
             && ReadsExistenceAsCondition( consumers );
@@ -571,7 +571,7 @@ public static class TSqlScalarUdfDecorrelation
         }
 
         List< Compound > consumers = new();
-        return TryCollectConsumers( owner.Instance, read, consumers )
+        return TryCollectConsumers( (Compound)owner, read, consumers )
             && consumers.TrueForAll( ConsumesOneValue );
     }
 

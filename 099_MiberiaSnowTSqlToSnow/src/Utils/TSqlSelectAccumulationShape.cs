@@ -11,6 +11,8 @@ namespace Miberia.Snow.TSqlToSnow.Utils
     using Miberia.Snow.AnsiToSnow.Utils;
     using Miberia.Snow.Common;
     using Miberia.Transact.Sql.Ast;
+    using Operator = Miberia.Transact.Sql.Ast.Operator;
+    using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
     /// <summary>
     /// Recognizes a T-SQL <c>SELECT</c> that accumulates rows into a local variable: string
@@ -30,8 +32,8 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             SqlType.NVarchar,
             SqlType.NText,
             SqlType.NString,
-            SqlType.NStringFixedLength,
-            SqlType.NVarCharMax,
+            SqlType.NChar,
+            SqlType.NVarchar,
             SqlType.Xml,
         };
 
@@ -113,7 +115,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 {
                     Variable: ISqlName variableName,
                     Expression: SqlPlus plus,
-                    Operator.Kind: Operator.SimpleAssignment,
+                    Operator.Kind: Operator.Assignment,
                 })
             {
                 return false;
@@ -446,7 +448,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 // A signed literal with an explicit sign, such as -1 or +1, is rejected, and so is
                 // any expression that is not a literal.
                 Literal.Kind: LiteralKind.NumericLiteral
-                or LiteralKind.SignedNumericLiteral,
+                or LiteralKind.Decimal,
             } and not SqlSignedNumericLiteral { Sign.HasValue: true };
         }
 

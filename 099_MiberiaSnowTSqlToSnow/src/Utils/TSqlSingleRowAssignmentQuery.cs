@@ -5,6 +5,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Common.Contracts;
 using Miberia.Snow.TSqlToSnow.Functions;
 using Miberia.Transact.Sql.Ast;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.Utils;
 
@@ -117,7 +118,7 @@ public static class TSqlSingleRowAssignmentQuery
         if (body.Columns.Count != 1
             || body.Columns.First is not TSqlLocalVariableAssignExpression assignment
             || assignment.Expression is not SqlExprName column
-            || assignment.Operator.Kind != Operator.Equals
+            || assignment.Operator.Kind != Operator.Assignment
             || column.GetName(NameFormat.OriginalCaseName) == StarProjection
             || body.StartOptions.Count > 0
             || body.GroupByClause is not null

@@ -139,7 +139,7 @@ public static class TSqlTargetWidth
     private static bool IsCharacterType(SqlType type) =>
         type is SqlType.Char or SqlType.Character
             or SqlType.CharacterVarying or SqlType.CharVarying
-            or SqlType.NChar or SqlType.NationalCharVarying
+            or SqlType.NChar or SqlType.NationalCharacterVarying
             or SqlType.NationalCharacter or SqlType.NationalCharacterVarying
             or SqlType.NVarchar or SqlType.Varchar;
 

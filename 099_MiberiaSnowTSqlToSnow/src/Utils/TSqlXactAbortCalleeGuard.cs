@@ -41,7 +41,7 @@ public static class TSqlXactAbortCalleeGuard {
         IProcedureSymbol callee = TSqlUseDatabaseTypeResolver.Resolve(
             symbolResolver,
             databaseKey,
-            () => symbolResolver.GetSymbol<IProcedureSymbol>(call)
+            () => symbolResolver.GetSymbol<IProcedureSymbol>(call.GetName())
                 ?? symbolResolver.GetAnyOverload<IProcedureSymbol>(call.ModuleName.Name.GetName(NameFormat.WithQuotes))
         );
         return callee is null ? TSqlXactAbortCallReach.Unresolved : Classify(callee, symbolResolver);

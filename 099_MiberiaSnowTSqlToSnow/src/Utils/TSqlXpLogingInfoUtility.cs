@@ -57,13 +57,12 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 ]));
 
             var selectBody = sql.SelectBody(
-                expressionList: [
+                columns: [
                     sql.SingleNameExpr("*")
                 ],
-                clause: [
+                selectBodyClauses: [
                     sql.FromClause(
-                        all: true,
-                        end: [
+                        tables: [
                             sql.TableOrQueryFactorExpression(tableFunctionInvocation)
                         ])
                 ]);

@@ -18,7 +18,7 @@ public class TSqlConstantFillInsertTransformer : TSqlBaseTransformer<SqlStat, TS
     /// <summary>
     /// Runs first so the fill INSERT is claimed before other statement transformers touch it.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.First;
+    public override PriorityLevel SCPriority => PriorityLevel.Highest;
 
     protected override bool IsApplicable(SqlStat delegator, TSqlFunctionToSqlContext context)
         => delegator is SqlInsertStatement insert && (context.ConstantFillScope?.IsFill(insert) ?? false);
@@ -39,7 +39,7 @@ public class TSqlConstantFillVariableFactorReplacer : TSqlSingleReplaceAstDelega
     /// <summary>
     /// Runs last so other replacers of variable factors get their chance first.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.Last;
+    public override PriorityLevel SCPriority => PriorityLevel.Lowest;
 
     protected override bool IsApplicable(TSqlAst.TSqlVariableFactor node, TSqlEmbeddedInFunctionContext context)
         => context.ConstantFillScope?.Reads(node) ?? false;
@@ -110,16 +110,16 @@ public sealed class TSqlTableVariableConstantFillScope
         }
 
         var rows = fill.Rows
-            .Select(row => (SqlExpr)Sql.ParenthesizedExpr(Sequence.Create(row.Select(Convert).ToList())))
+            .Select(row => (SqlExpr)Sql.ParenthesizedExpr(row.Select(Convert).ToList()))
             .ToList();
         var select = Sql.Select(Sql.SelectBody(
-            selectList: Sequence.Create(columns),
-            tableExpressionClauses: Sequence.Create((SqlSelectBodyClause)Sql.FromClause(
+            columns: Sequence.Create<SqlExpr, SqlComma>(columns),
+            selectBodyClauses: Sequence.Create((SqlSelectBodyClause)Sql.FromClause(
                 true,
-                Sequence.Create((SqlFromElement)Sql.FromValues(
-                    Sequence.Create(rows)))))));
+                Sequence.Create<SqlFromElement, SqlComma>((SqlFromElement)Sql.FromValues(
+                    Sequence.Create<SqlExpr, SqlComma>(rows)))))));
 
-        var subQuery = Sql.SubQuery(select, isTable: true, isParenthesized: true);
+        var subQuery = Sql.SubQuery(select, lpar: true, rpar: true);
         List<ISqlTableFactorOption> options = [Sql.AsCorrelationName(null, Sql.SimpleName(Alias(factor)))];
         return Sql.DerivedTableFactor(subQuery, options);
     }

@@ -46,21 +46,21 @@ public class TSqlConstantTableLookup
         {
             // Fields are read in the order Serialize writes them: the flag, the key count and
             // keys, then the value count and values.
-            node.ColumnIsLeftOperand = ctx.Read();
+            node.ColumnIsLeftOperand = ctx.Read<bool>();
             // The count is stored ahead of the entries so the reader knows how many keys follow;
             // zero gives an empty list.
-            var count = ctx.Read();
+            var count = ctx.Read<int>();
             for (var index = 0; index < count; index++)
             {
-                node.Keys.Add(ctx.Read());
+                node.Keys.Add(ctx.Read<string>());
             }
 
             // The values carry their own count, so a lookup whose keys and values differ in length
             // still round-trips as written.
-            var valueCount = ctx.Read();
+            var valueCount = ctx.Read<int>();
             for (var index = 0; index < valueCount; index++)
             {
-                node.Values.Add(ctx.Read());
+                node.Values.Add(ctx.Read<string>());
             }
         }
 

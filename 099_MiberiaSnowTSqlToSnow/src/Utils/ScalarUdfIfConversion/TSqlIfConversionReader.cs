@@ -9,6 +9,7 @@ using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.Functions;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.SymbolTable;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfIfConversion;
 
@@ -144,12 +145,12 @@ public static partial class TSqlIfConversionReader
     /// <summary>
     /// Whether a type is T-SQL's bit.
     /// </summary>
-    public static bool IsBitType(SqlType type) => type == SqlType.SqlBit;
+    public static bool IsBitType(SqlType type) => type == SqlType.Bit;
 
     /// <summary>
     /// Whether a type is T-SQL's date.
     /// </summary>
-    public static bool IsDateType(SqlDataType type) => type.Value == SqlType.SqlDate;
+    public static bool IsDateType(SqlDataType type) => type.Value == SqlType.Date;
 
     /// <summary>
     /// Whether a type is T-SQL's double-precision FLOAT.
@@ -160,22 +161,22 @@ public static partial class TSqlIfConversionReader
         /// A FLOAT whose declared precision is at most 24 bits is single precision; one without a
         /// declared precision, or with a higher one, is double precision.
         /// </remarks>
-        return type.Value == SqlType.SqlFloat
+        return type.Value == SqlType.Float
             && type.GetSize() is not { HasPrecision: true, Precision: <= SinglePrecisionFloatBits };
     }
 
     /// <summary>
     /// Whether a type is T-SQL's datetime.
     /// </summary>
-    public static bool IsDateTimeType(SqlDataType type) => type.Value == SqlType.SqlDateTime;
+    public static bool IsDateTimeType(SqlDataType type) => type.Value == SqlType.Datetime;
 
     /// <summary>
     /// Whether a type is any of T-SQL's whole-number types.
     /// </summary>
     public static bool IsIntegerType(SqlDataType type) => type.Value switch
     {
-        SqlType.SqlBigInt or SqlType.SqlInt or SqlType.SqlSmallInt or SqlType.SqlTinyInt
-            or SqlType.SqlInt32 => true,
+        SqlType.Bigint or SqlType.Int or SqlType.Smallint or SqlType.Tinyint
+            or SqlType.Integer => true,
         _ => false,
     };
 
@@ -196,7 +197,7 @@ public static partial class TSqlIfConversionReader
     {
         return type.Value switch
         {
-            SqlType.SqlChar or SqlType.SqlVarChar => DeclaredLength(type),
+            SqlType.Char or SqlType.Varchar => DeclaredLength(type),
             _ => null,
         };
     }
@@ -216,6 +217,32 @@ public static partial class TSqlIfConversionReader
     }
 
     private static bool IsNumericType(SqlDataType type) => IsIntegerType(type) || IsFloatType(type) || IsExactNumericType(type);
+
+    // Written from their callers: the exact numeric types, the types a converted variable may have, text
+    // operands, and a FROM that reads only derived tables.
+    private static bool IsExactNumericType(SqlDataType type)
+        => type.Value is SqlType.Decimal or SqlType.Numeric or SqlType.Dec or SqlType.Money or SqlType.SmallMoney;
+
+    private static bool IsAdmittedType(SqlDataType type)
+        => IsNumericType(type) || IsBitType(type) || IsDateType(type) || IsDateTimeType(type) || StringLength(type) is not null;
+
+    private static bool IsText(SqlExpr expr, IReadOnlyDictionary<string, SqlDataType> types)
+    {
+        switch (Unparenthesized(expr))
+        {
+            case TSqlAtNameExpr variable:
+                return types.TryGetValue(variable.GetName(NameFormat.FullyQualified), out var type)
+                    && StringLength(type) is not null;
+            case SqlLiteralExpr { Literal.Kind: LiteralKind.String or LiteralKind.Char }:
+                return true;
+            case var operand:
+                return ArithmeticOperands(operand).ToList() is { Count: > 0 } operands
+                    && operands.All(arithmeticOperand => IsText(arithmeticOperand, types));
+        }
+    }
+
+    private static bool HoldsOnlyDerivedTables(SqlSelect select, TSqlIfConversionQueryKind kind)
+        => select.SelectBody.FromClause is not { } from || from.Tables.All(table => table is SqlDerivedTableFactor);
 
     private static long? DeclaredLength(SqlDataType type)
     {
@@ -374,10 +401,10 @@ public static partial class TSqlIfConversionReader
     /// </summary>
     private static long? IntegerTextLength(SqlDataType type) => type.Value switch
     {
-        SqlType.SqlTinyInt => 3,
-        SqlType.SqlSmallInt => 6,
-        SqlType.SqlInt or SqlType.SqlInt32 => 11,
-        SqlType.SqlBigInt => 20,
+        SqlType.Tinyint => 3,
+        SqlType.Smallint => 6,
+        SqlType.Int or SqlType.Integer => 11,
+        SqlType.Bigint => 20,
         _ => null,
     };
 
@@ -1339,7 +1366,7 @@ public static partial class TSqlIfConversionReader
         private TSqlIfConversionState? Set(TSqlSetLocalVariableStatement set, TSqlIfConversionState state)
         {
             // Compound assignments such as `+=` are not read; only a plain `=` is.
-            if (!set.Expr.HasValue || set.Operator.HasValue && set.Operator.Value.Kind != Operator.Equal ||
+            if (!set.Expr.HasValue || set.Operator.HasValue && set.Operator.Value.Kind != Operator.Assignment ||
                 StoreTarget(set.VariableName.GetName(NameFormat.FullyQualified), state) is not { } target)
             {
                 return null;
@@ -1501,7 +1528,7 @@ public static partial class TSqlIfConversionReader
                         Variable: TSqlAtNameExpr target,
                         Operator: { } arithmetic,
                     } assignment
-                    || arithmetic.Kind != Operator.Equal
+                    || arithmetic.Kind != Operator.Assignment
                     || StoreTarget(target.GetName(NameFormat.FullyQualified), state) is not { } arm
                     || assignments.Any(other => string.Equals(other.Item2, arm.Item1, StringComparison.OrdinalIgnoreCase)))
                 {

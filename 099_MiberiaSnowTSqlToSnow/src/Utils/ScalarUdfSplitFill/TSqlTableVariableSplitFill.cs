@@ -10,6 +10,7 @@ using Miberia.Snow.TSqlToSnow.Utils.ScalarUdfExpressionFold;
 using Miberia.Snow.TSqlToSnow.Utils.TSqlRoutineBodyHelper;
 using Miberia.AnsiSql.AST;
 using Miberia.Transact.Sql.Ast;
+using Miberia.Snow.TSqlToSnow.Utils.ScalarUdfIfConversion;
 
 namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfSplitFill
 {
@@ -412,14 +413,14 @@ namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfSplitFill
             {
                 // Members must be integer literals, so the rewrite can test them against the split
                 // values. "NOT IN" and an empty IN list are not matched.
-                return condition.UnwrapParentheses() switch
+                return TSqlIfConversionReader.Unparenthesized(condition) switch
                 {
                     SqlEql equal
-                        when NamesColumn(equal.Left.UnwrapParentheses(), correlation)
-                        && IsIntegerLiteral(equal.Right.UnwrapParentheses()) =>
-                        new[] { equal.Right.UnwrapParentheses() },
+                        when NamesColumn(TSqlIfConversionReader.Unparenthesized(equal.Left), correlation)
+                        && IsIntegerLiteral(TSqlIfConversionReader.Unparenthesized(equal.Right)) =>
+                        new[] { TSqlIfConversionReader.Unparenthesized(equal.Right) },
                     SqlInPredicate { Not.HasValue: false, RowValuePredicand: var column, InPredicateValue: SqlParenthesizedExpr members }
-                        when NamesColumn(column.UnwrapParentheses(), correlation)
+                        when NamesColumn(TSqlIfConversionReader.Unparenthesized(column), correlation)
                         && members.Expr.Count > 0
                         && members.Expr.All(IsIntegerLiteral) =>
                         members.Expr.ToArray(),
@@ -461,7 +462,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfSplitFill
                 return new TSqlSplitFillAggregate(
                     separator,
                     text.Length,
-                    direction is { HasValue: true, Value: SqlAscDescDirection { Direction.Kind: SqlKeywordKind.DESC } }
+                    direction is { HasValue: true, Value: SqlAscDescDirection { Direction.Kind: Miberia.AnsiSql.AST.Keyword.Desc } }
                 );
             }
 
@@ -503,7 +504,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfSplitFill
         /// </summary>
         private static long? ListLength(SqlExpr list, Dictionary<string, long> parameterLengths)
         {
-            switch (list.UnwrapParentheses())
+            switch (TSqlIfConversionReader.Unparenthesized(list))
             {
                 // A parameter's declared length is an upper bound for its value's length.
                 case TSqlAtNameExpr variable
@@ -633,7 +634,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfSplitFill
                 } body
             } && string.Equals(first, "value", StringComparison.OrdinalIgnoreCase) &&
             body.FromClause.Tables.First is SqlTableValuedFunctionCall call
-            && call.IsStringSplit()
+            && IsStringSplit(call)
             && call.Options.All(static option => option is SqlAsCorrelationName)
                 ? call
                 : null;
@@ -815,7 +816,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfSplitFill
             IsNullArgument(isNull) is { } keptArgument
             && FunctionArgumentUtils.ToRegularArgument(isNull.ArgumentList.Arguments[1])?.Expr is { } substitute
             && TSqlStringLiteral.TryGetValue(substitute, out var text)
-            && TextLength(keptArgument.UnwrapParentheses(), fills) is { } largest
+            && TextLength(TSqlIfConversionReader.Unparenthesized(keptArgument), fills) is { } largest
             && text.Length <= largest
                 ? keptArgument
                 : null;
@@ -861,6 +862,13 @@ namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfSplitFill
         /// <c>NULL</c>, a <c>CHAR</c>/<c>VARCHAR</c> cast, a fill aggregate, or a <c>+</c>/<c>||</c>,
         /// <c>CASE</c> or <c>ISNULL</c> built from those. Anything else declines.
         /// </summary>
+        // Written from its callers: an integer literal, and a call of STRING_SPLIT.
+        private static bool IsIntegerLiteral(SqlExpr expr)
+            => expr is SqlLiteralExpr { Literal.Kind: LiteralKind.Integer };
+
+        private static bool IsStringSplit(SqlTableValuedFunctionCall call)
+            => string.Equals(call.Name.GetName(), "STRING_SPLIT", StringComparison.OrdinalIgnoreCase);
+
         private static bool IsText(
             IEnumerable<SqlExpr> expressions,
             List<TSqlTableVariableSplitFill> fills)
@@ -869,7 +877,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfSplitFill
             while (pending.Count > 0)
             {
                 // Parentheses are stripped first, so wrapped text is judged by what is inside.
-                var expr = pending.Pop().UnwrapParentheses();
+                var expr = TSqlIfConversionReader.Unparenthesized(pending.Pop());
                 if (!TSqlStringLiteral.TryGetValue(expr, out _)
                     && !ExpressionUtils.IsNullExpression(expr)
                     && StringCastType(expr) == null

@@ -16,7 +16,7 @@ using System.Text;
 namespace Miberia.Snow.Common.DynamicSql.Tree;
 
 /// <summary>The marker syntax of the text a dynamic SQL block is printed to.</summary>
-internal static class DynamicSqlBlockMarker
+public static class DynamicSqlBlockMarker
 {
     public const string OpenPrefix = "/*<<";
     public const string ClosePrefix = "/*>>";
@@ -28,6 +28,26 @@ internal static class DynamicSqlBlockMarker
 
     /// <summary>Whether <paramref name="c"/> can be part of a variable or object name.</summary>
     public static bool IsNamePart(char c) => char.IsLetterOrDigit(c) || c is '_' or '@' or '#' or '$';
+
+    /// <summary>Whether <paramref name="c"/> can start a variable or object name (099 reads names in dynamic SQL).</summary>
+    public static bool IsNameStart(char c) => char.IsLetter(c) || c is '_' or '@' or '#';
+
+    /// <summary>The payload of a <c>~src=</c> branch origin marker: the branch's text as Base64 of its UTF-8 bytes.</summary>
+    public static class SourceCodec
+    {
+        /// <summary>The branch text, or null when the payload is not valid Base64.</summary>
+        public static string Decode(string payload)
+        {
+            try
+            {
+                return Encoding.UTF8.GetString(Convert.FromBase64String(payload));
+            }
+            catch (FormatException)
+            {
+                return null;
+            }
+        }
+    }
 
     /// <summary>Parses marked text into a tree whose root stands for the whole text.</summary>
     internal sealed class Parser

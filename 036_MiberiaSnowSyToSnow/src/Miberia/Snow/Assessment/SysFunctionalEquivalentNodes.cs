@@ -10,9 +10,9 @@ namespace Miberia.Snow.Assessment
         // List of SysStat nodes that are considered functionally equivalent to their SQL counterparts and should be supported even if not explicitly handled in the translation rules
         public static ISet<string> SysToSql = new HashSet<string>
         {
-            nameof(Miberia.Sybase.Sql.Ast.SysEmptyStat),
-            nameof(Miberia.Sybase.Sql.Ast.SysStatWithTermination),
-            nameof(Miberia.Sybase.Sql.Ast.SysUnit)
+            nameof(Miberia.Sybase.Script.Ast.SysEmptyStat),
+            nameof(Miberia.Sybase.Script.Ast.SysStatWithTermination),
+            nameof(Miberia.Sybase.Script.Ast.SysUnit)
         };
     }
 }

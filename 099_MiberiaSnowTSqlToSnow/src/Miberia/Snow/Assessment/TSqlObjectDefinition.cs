@@ -30,9 +30,9 @@ namespace Miberia.Snow.Assessment
             get
             {
                 // All three refine the Tables category and are reported by occurrence rate.
-                yield return new CustomTopLevelObject(TopLevelType.Tables, "GlobalTemporaryTables", "OccurrenceRate");
-                yield return new CustomTopLevelObject(TopLevelType.Tables, "TemporaryTables", "OccurrenceRate");
-                yield return new CustomTopLevelObject(TopLevelType.Tables, "TablesWithCaseInsensitiveCollationColumns", "OccurrenceRate");
+                yield return new CustomTopLevelObject(TopLevelType.Table, "GlobalTemporaryTables", "OccurrenceRate");
+                yield return new CustomTopLevelObject(TopLevelType.Table, "TemporaryTables", "OccurrenceRate");
+                yield return new CustomTopLevelObject(TopLevelType.Table, "TablesWithCaseInsensitiveCollationColumns", "OccurrenceRate");
             }
         }
 
@@ -60,15 +60,15 @@ namespace Miberia.Snow.Assessment
         /// </summary>
         public override Dictionary<string, TopLevelType> TopLevelObjectTypeNames { get; } = new Dictionary<string, TopLevelType>
         {
-            { "SqlCreateFunction", TopLevelType.Functions },
-            { "SqlCreateMaterializedView", TopLevelType.MaterializedViews },
-            { "SqlCreateProcedure", TopLevelType.Procedures },
-            { "SqlCreateSchema", TopLevelType.Schemas },
-            { "SqlCreateTable", TopLevelType.Tables },
-            { "SqlCreateTrigger", TopLevelType.Triggers },
-            { "SqlCreateType", TopLevelType.Types },
-            { "SqlCreateView", TopLevelType.Views },
-            { "TSqlCreateIndex", TopLevelType.Indexes }
+            { "SqlCreateFunction", TopLevelType.Function },
+            { "SqlCreateMaterializedView", TopLevelType.MaterializedView },
+            { "SqlCreateProcedure", TopLevelType.Procedure },
+            { "SqlCreateSchema", TopLevelType.Schema },
+            { "SqlCreateTable", TopLevelType.Table },
+            { "SqlCreateTrigger", TopLevelType.Trigger },
+            { "SqlCreateType", TopLevelType.Type },
+            { "SqlCreateView", TopLevelType.View },
+            { "TSqlCreateIndex", TopLevelType.Index }
         };
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace Miberia.Snow.Assessment
             { "TSqlUpdateStatement", TopLevelType.Update },
             { "SqlSelect", TopLevelType.Select },
             { "TSqlMergeStatement", TopLevelType.Merge },
-            { "SqlWithCte", TopLevelType.With },
+            { "SqlWithCte", TopLevelType.WithCte },
             { "SqlSetOperation", TopLevelType.Select }
         };
 
