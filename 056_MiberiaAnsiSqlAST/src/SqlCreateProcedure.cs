@@ -15,7 +15,7 @@ namespace Miberia.AnsiSql.AST
 {
     [GrammarElement("CREATE PROCEDURE", true, false)]
     [Category("DDL", true, false)]
-    public partial class SqlCreateProcedure : global::Miberia.AnsiSql.AST.SqlDataDefinitionLanguage, ISqlNodeWithSignatureDefinition, ISqlTopLevelObject
+    public partial class SqlCreateProcedure : global::Miberia.AnsiSql.AST.SqlDataDefinitionLanguage, ISqlNodeWithSignatureDefinition, ISqlTopLevelObject, ISqlCodeUnit, ISqlReferencingElement, ISqlMineableObject
     {
         public readonly global::Miberia.AnsiSql.AST.SqlProcedureStart ProcedureStart;
         public readonly global::Miberia.AnsiSql.AST.SqlName SchemaQualifiedRoutineName;

@@ -5,4 +5,6 @@ namespace Miberia.AnsiSql.AST;
 /// <summary>A role of ANSI SQL nodes; the node classes implement it and callers take it as a member type.</summary>
 public interface ISqlBranchingStatement : ISqlCompound
 {
+    /// <summary>The arms of the construct, in source order (each implementer holds it).</summary>
+    System.Collections.Generic.IEnumerable<SqlBranchArm> GetBranchArms();
 }

@@ -11,6 +11,13 @@ public enum NeutralTypeFacet
     None,
     ScaleOptional,
     ScaleRequired,
+
+    // Merged from the other version's copy (NeutralTypeFacet.cs), which the testbed mining (125) names.
+    /// <summary>The type takes an optional length (precision).</summary>
+    Length,
+
+    /// <summary>The type takes an optional precision and scale.</summary>
+    PrecisionScale,
 }
 
 /// <summary>

@@ -17,6 +17,13 @@ public enum SliceIdiom
 
     /// <summary>Endpoint pair <c>SUBSTR(c, p, e)</c>.</summary>
     EndpointPair,
+
+    // Merged from the other version's copy (SliceIdiom.cs), which the testbed mining (125) names: head takes
+    // from the start, tail from the end, middle from a given position, and find locates a position.
+    Head,
+    Tail,
+    Middle,
+    Find,
 }
 
 /// <summary>

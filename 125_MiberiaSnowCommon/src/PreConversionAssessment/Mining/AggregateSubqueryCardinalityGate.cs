@@ -134,7 +134,7 @@ public class AggregateSubqueryCardinalityGate : ICardinalityGate
             return false;
         }
 
-        node = PredicateNode.Cardinality(tableName, aggregate, op, operand);
+        node = PredicateNode.Cardinality(tableName, aggregate, op, operand, filter: null);
         columns = Array.Empty<ResolvedColumnRef>();
         return true;
     }

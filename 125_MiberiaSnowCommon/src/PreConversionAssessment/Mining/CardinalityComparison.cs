@@ -59,7 +59,7 @@ public static class CardinalityComparison
         // A signed literal is accepted only if the literal text parses as a long. Decimals, or
         // integers outside the long range, are rejected rather than rounded.
         if (expr.GetExpr() is ISqlLiteral literal &&
-            long.TryParse(literal.GetLiteral(LiteralFormat.RawText), out operand))
+            long.TryParse(literal.GetLiteral(LiteralFormat.Raw), out operand))
         {
             return true;
         }

@@ -41,8 +41,8 @@ public static class CardinalityFilterBuilder
         if (where is null) return null;
 
         // Empty when the printer cannot render a node.
-        var printedWhole = NodePrinter.PrettyPrint(where, resolutionScope: null,
-            linkedDacPackagesCatalog: ctx.CurrentFileLocator) ?? string.Empty;
+        var printedWhole = NodePrinter.PrettyPrint(where, itemInstance: null,
+            locator: ctx.CurrentFileLocator) ?? string.Empty;
 
         // Deduplicates operands case-insensitively so a column referenced twice, as in a.x > 1 or
         // A.X < 5, is listed once in the read-set but still fills each hole.
@@ -121,8 +121,8 @@ public static class CardinalityFilterBuilder
 
         // Unlike BuildFilter, a null WHERE is not checked here; the caller must supply a
         // condition.
-        var printedWhole = NodePrinter.PrettyPrint(where!, resolutionScope: null,
-            linkedDacPackagesCatalog: ctx.CurrentFileLocator) ?? string.Empty;
+        var printedWhole = NodePrinter.PrettyPrint(where!, itemInstance: null,
+            locator: ctx.CurrentFileLocator) ?? string.Empty;
         return BranchPredicateFactory.Build(where, printedWhole, collected, ctx.Mappings.LikePatternSyntax);
     }
 

@@ -22,7 +22,7 @@ public class ComputedCountBranchRule : INonBindableBranchRule
             return false;
         }
 
-        subKind = BranchSubKinds.ComputedCount;
+        subKind = BranchRecord.SubKindComputedCount;
         return true;
     }
 

@@ -63,7 +63,7 @@ public sealed class CopiedColumnTracer : ICopiedColumnTracer
             }
             if (column is ILazyColumn ||
                 column.Parent is not ITableSymbol table ||
-                table.Name is { } owner && resolver.IsTemporaryTable(owner))
+                ((ISqlSymbol)table).Name is { } owner && resolver.IsTemporaryTable(owner))
             {
                 // Only a resolved column of a table other than an in-testbed temporary table, which never
                 // exists in the production catalog, has a physical origin.
@@ -101,7 +101,7 @@ public sealed class CopiedColumnTracer : ICopiedColumnTracer
         }
         // One underlying relation of the enclosing scope holding this exact name is the referenced
         // column; ambiguity or no match declines.
-        var matches = enclosing.NamedSymbols().OfType<IScope>()
+        var matches = enclosing.NamedSymbols().OfType<Miberia.Common.SymbolTable.Interfaces.IScope>()
             .SelectMany(relation => relation.NamedSymbols().OfType<IColumnSymbol>())
             .Where(candidate => string.Equals(resolver.KeyFactory.CreateKey(candidate.Name)?.Key, columnName,
                 StringComparison.Ordinal))

@@ -12,7 +12,7 @@ namespace Miberia.Snow.Common.PreConversionAssessment.Mining;
 public sealed class DeterministicScalarValueKindRule : IValueKindRule
 {
     /// <inheritdoc />
-    public Miberia.AnsiSql.SymbolTable.Interfaces.ValueFunctionClass Class => Miberia.AnsiSql.SymbolTable.Interfaces.ValueFunctionClass.Deterministic;
+    public Miberia.AnsiSql.SymbolTable.Interfaces.ValueFunctionClass Class => Miberia.AnsiSql.SymbolTable.Interfaces.ValueFunctionClass.DeterministicScalar;
 
     /// <inheritdoc />
     public int Precedence => 100;

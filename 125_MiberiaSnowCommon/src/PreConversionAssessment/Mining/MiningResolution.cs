@@ -24,9 +24,9 @@ public static class MiningResolution
 
     public static string? StringLiteralText(IValueExpressionShape node) => node switch
     {
-        SqlNLiteralExpr literal => literal.GetLiteral(LiteralFormat.Sql),
-        SqlLiteralExpr { Literal.Kind: LiteralKind.String or LiteralKind.NString or LiteralKind.Verbatim or LiteralKind.NVerbatim } literal
-            => literal.GetLiteral(LiteralFormat.Sql),
+        SqlNLiteralExpr literal => literal.GetLiteral(LiteralFormat.Raw),
+        SqlLiteralExpr { Literal.Kind: LiteralKind.String or LiteralKind.NString } literal
+            => literal.GetLiteral(LiteralFormat.Raw),
         _ => null,
     };
 
@@ -90,7 +90,7 @@ public static class MiningResolution
     public static string? GetQualifiedName(IDdlSymbol? symbol)
         => symbol is ISqlQualifiedSymbol qualified
             ? string.IsNullOrEmpty(qualified.SchemaName) ? qualified.ObjectName : $"{qualified.SchemaName}.{qualified.ObjectName}"
-            : symbol?.Name;
+            : ((ISqlSymbol?)symbol)?.Name;
 
     internal static bool TryResolveViewColumn(IColumnSymbol column, out string? table, out string? columnName)
     {
@@ -177,7 +177,7 @@ public static class MiningResolution
         var table = symbol as ITableSymbol ?? (symbol as IAliasSymbol)?.GetReference<ITableSymbol>();
         // The object name is preferred over the symbol name for the temporary-table test; an empty
         // name or a non-temporary table gives null.
-        if ((table?.ObjectName ?? table?.Name) is not { Length: > 0 } name || !resolver.IsTemporaryTable(name))
+        if ((table?.ObjectName ?? ((ISqlSymbol?)table)?.Name) is not { Length: > 0 } name || !resolver.IsTemporaryTable(name))
         {
             return null;
         }
@@ -340,7 +340,7 @@ public static class MiningResolution
             // to values): `'02/1'` keeps its quotes wherever it sits as a value/argument. NOT applied
             // to the compared literal of a predicate miner (`SqlLiteralExpr` there keeps its unquoted
             // legacy value).
-            ?? (value as ISqlLiteral)?.GetLiteral(LiteralFormat.Sql)
+            ?? (value as ISqlLiteral)?.GetLiteral(LiteralFormat.Raw)
             ?? Print(value, ctx);
 
     /// <summary>
@@ -382,7 +382,7 @@ public static class MiningResolution
 
         // The visitor returns false for a literal with no resolved value, so a literal whose Value
         // read would throw falls through to rendering instead.
-        return SqlValueNodeVisitor.TryLiteral(underlying, LiteralFormat.Sql, out literal);
+        return SqlValueNodeVisitor.TryLiteral(underlying, LiteralFormat.Raw, out literal);
     }
 
     /// <summary>
@@ -444,7 +444,7 @@ public static class MiningResolution
                 var classification = ClassifyType(column.Type, mappings);
                 var category = classification.Category;
                 var cref = ResolvedColumnRef.FromCategory(
-                    GetDeclaringColumnName(column, resolver!), GetQualifiedDeclaringTableName(column), column.Type?.ToString(),
+                    GetDeclaringColumnName(column, resolver!), GetQualifiedDeclaringTableName(column), column.Type?.ToString(), viaVariable: null, source: null,
                     category: category, precision: classification.Precision, scale: classification.Scale);
                 refs.Add(cref);
                 map[qualified] = cref;
@@ -506,7 +506,7 @@ public static class MiningResolution
         var first = matching.OrderBy(b => b.Source, StringComparer.Ordinal).First();
         var category = first.Category;
         return ResolvedColumnRef.FromCategory(
-            first.Column, first.Table, first.Type, variableName: variableName, source: first.Source,
+            first.Column, first.Table, first.Type, viaVariable: variableName, source: first.Source,
             category: category, precision: first.Precision, scale: first.Scale);
     }
 
@@ -547,8 +547,8 @@ public static class MiningResolution
     {
         // Facets are resolved from the same type and mappings as the category, so size, precision
         // and scale agree with the classification; a null type is passed through.
-        var (size, precision, scale) = TestbedTypeClassifier.ResolveFacets(type?.GetSize(), type, mappings);
-        return new ColumnTypeClassification(TestbedTypeClassifier.Classify(type, mappings), size, precision, scale);
+        var (precision, scale) = TestbedTypeClassifier.ResolveFacets(type?.GetSize(), type, mappings);
+        return new ColumnTypeClassification(TestbedTypeClassifier.Classify(type, mappings), precision, scale);
     }
 
     #endregion

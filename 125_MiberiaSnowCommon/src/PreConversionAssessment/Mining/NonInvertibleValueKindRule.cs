@@ -10,7 +10,7 @@ namespace Miberia.Snow.Common.PreConversionAssessment.Mining;
 public sealed class NonInvertibleValueKindRule : IValueKindRule
 {
     /// <summary>Non-invertible is the opaque catalog row, independent of any operand.</summary>
-    public ValueFunctionClass Class => ValueFunctionClass.UnknownOpaque;
+    public ValueFunctionClass Class => ValueFunctionClass.NonInvertible;
 
     /// <summary>The rule's precedence.</summary>
     public int Precedence => 400;

@@ -10,7 +10,7 @@ namespace Miberia.Snow.Common.PreConversionAssessment.Mining;
 public sealed class NondeterministicValueKindRule : IValueKindRule
 {
     /// <summary>Volatile is a read of moving state, independent of any operand.</summary>
-    public ValueFunctionClass Class => ValueFunctionClass.VolatileRead;
+    public ValueFunctionClass Class => ValueFunctionClass.Nondeterministic;
 
     /// <summary>The rule's precedence.</summary>
     public int Precedence => 200;

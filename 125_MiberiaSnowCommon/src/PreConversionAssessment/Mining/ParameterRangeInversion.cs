@@ -182,7 +182,7 @@ public static class ParameterRangeInversion
     {
         // Without parsable datetime bounds, no span extreme can be derived and the site emits no
         // record.
-        if (mappings.RepresentableDomain(SqlType.Datetime) is not (var minimum, var maximum)
+        if (mappings.RepresentableDomain(SqlType.Datetime, null, null) is not (var minimum, var maximum)
             || !System.DateTime.TryParse(minimum, CultureInfo.InvariantCulture, DateTimeStyles.None, out var low)
             || !System.DateTime.TryParse(maximum, CultureInfo.InvariantCulture, DateTimeStyles.None, out var high))
         {
@@ -216,7 +216,7 @@ public static class ParameterRangeInversion
         }
 
         if (node.Args?.FirstOrDefault() is not { } yearPart
-            || mappings.RepresentableDomain(SqlType.Datetime) is not (_, var maximum)
+            || mappings.RepresentableDomain(SqlType.Datetime, null, null) is not (_, var maximum)
             || !System.DateTime.TryParse(maximum, CultureInfo.InvariantCulture, DateTimeStyles.None, out var high))
         {
             return null;

@@ -56,7 +56,7 @@ public sealed class SplicedVariableReader
             return null;
         }
 
-        return Read(literal.GetLiteral(LiteralFormat.StringLiteral));
+        return Read(literal.GetLiteral(LiteralFormat.Unquoted));
     }
 
     /// <summary>

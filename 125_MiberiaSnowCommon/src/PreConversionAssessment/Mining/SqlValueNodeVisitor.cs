@@ -58,8 +58,7 @@ public sealed class SqlValueNodeVisitor : IValueExpressionVisitor
     /// folding.
     /// </summary>
     public bool IsEvaluable => !hasOpaque
-        && !classes.Contains(ValueFunctionClass.NondeterministicScalar)
-        && !classes.Contains(ValueFunctionClass.ContextDependentScalar);
+        && !classes.Contains(ValueFunctionClass.Nondeterministic);
 
     public SqlValueNodeVisitor(
         IReadOnlyDictionary<ValueFunctionClass, IValueKindRule> rulesByClass,
@@ -82,7 +81,7 @@ public sealed class SqlValueNodeVisitor : IValueExpressionVisitor
     public ValueNode Build(SqlExpr operand) => Descend(operand);
 
     public ValueNode Binary(string token, IValueExpressionShape left, IValueExpressionShape right) =>
-        namer.Operation(token?.Trim(), Descend(left), Descend(right));
+        namer.Operation(token?.Trim(), [Descend(left), Descend(right)]);
 
     public ValueNode Unary(string token, IValueExpressionShape operand)
     {
@@ -97,7 +96,7 @@ public sealed class SqlValueNodeVisitor : IValueExpressionVisitor
             return namer.Signed(ValueNode.LiteralValue(sign + descended.Literal), descended);
         }
 
-        return namer.Operation(normalized, descended);
+        return namer.Operation(normalized, [descended]);
     }
 
     public ValueNode Call(string name, IEnumerable<IValueExpressionShape> arguments)
@@ -150,7 +149,7 @@ public sealed class SqlValueNodeVisitor : IValueExpressionVisitor
         IValueExpressionShape condition,
         IValueExpressionShape whenTrue,
         IValueExpressionShape whenFalse) =>
-        namer.Conditional(Descend(condition), Descend(whenTrue), Descend(whenFalse));
+        namer.Conditional([Descend(condition), Descend(whenTrue), Descend(whenFalse)]);
 
     public ValueNode Case(
         IValueExpressionShape subject,
@@ -170,7 +169,7 @@ public sealed class SqlValueNodeVisitor : IValueExpressionVisitor
         for (var index = branches.Count - 1; index >= 0; index--)
         {
             var condition = CaseCondition(compared, branches[index].When);
-            result = namer.Conditional(condition, Descend(branches[index].Then), result);
+            result = namer.Conditional([condition, Descend(branches[index].Then), result]);
         }
 
         return result;
@@ -469,7 +468,7 @@ public sealed class SqlValueNodeVisitor : IValueExpressionVisitor
         var condition = Descend(when);
         // A simple CASE turns each WHEN into an equality with the subject, which is descended only
         // once and shared by every branch.
-        return compared == null ? condition : namer.Operation("=", compared, condition);
+        return compared == null ? condition : namer.Operation("=", [compared, condition]);
     }
 
     private static string DatePartKeyword(IValueExpressionShape argument)

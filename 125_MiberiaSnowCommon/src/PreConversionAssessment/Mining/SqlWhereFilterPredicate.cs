@@ -123,6 +123,6 @@ public static class SqlWhereFilterPredicate
             predicateText,
             columns,
             predicate,
-            subKind: null,
-            structuredParameters: BranchPredicateParameters.Collect(predicate)));
+            ConstructSubKind: null,
+            Parameters: BranchPredicateParameters.Collect(predicate)));
 }

@@ -21,14 +21,14 @@ internal static class StringSliceDetection
     /// </summary>
     public static int? PositiveConstantInt(SqlExpr? argument)
         => argument?.GetExpr() is ISqlLiteral { } literal
-           && int.TryParse(literal.GetLiteral(LiteralFormat.Unprefixed), NumberStyles.Integer, CultureInfo.InvariantCulture, out var value)
+           && int.TryParse(literal.GetLiteral(LiteralFormat.Unquoted), NumberStyles.Integer, CultureInfo.InvariantCulture, out var value)
            && value >= 1
             ? value
             : null;
 
     public static string? ConstantString(SqlExpr? argument)
         => argument?.GetExpr() is ISqlLiteral literal
-            ? literal.GetLiteral(LiteralFormat.Unprefixed) is { Length: > 0 } value ? value : null
+            ? literal.GetLiteral(LiteralFormat.Unquoted) is { Length: > 0 } value ? value : null
             : null;
 
     public static SqlExpr? ArgumentAt(SqlExpr[] arguments, int? index)

@@ -122,7 +122,7 @@ public class TestbedBranchCollector : TestbedMiningCollectorBase<ISqlBranchingSt
             }
 
             // An arm with no predicate, or whose printing gives null, is recorded as TRUE.
-            string predicateText = (arm.Predicate is null ? null : NodePrinter.PrettyPrint(arm.Predicate, locationAnchor: null, ctx.CurrentFileLocator)) ?? "TRUE";
+            string predicateText = (arm.Predicate is null ? null : NodePrinter.PrettyPrint(arm.Predicate, null, ctx.CurrentFileLocator)) ?? "TRUE";
             // Without a location anchor the line is 0.
             int line = arm.LocationAnchor is null ? 0 : locationService.GetNodeStartLine(arm.LocationAnchor, ctx.CurrentFileLocator);
 

@@ -72,8 +72,8 @@ public sealed class TestbedRoutineReturnTypeCollector(ITestbedMiningStore store)
         // name and, where one exists, its neutral canonical form.
         record.ReturnType = new RoutineReturnTypeRecord(
             returnType.ToString(),
-            representable?.DomainType,
-            representable?.PrecisionSpec,
+            representable?.Minimum,
+            representable?.Maximum,
             TestbedTargetType.Neutral(returnType.ToString(), ctx.Mappings)?.Canonical);
     }
 }

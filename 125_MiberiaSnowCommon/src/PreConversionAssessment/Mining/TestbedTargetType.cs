@@ -45,7 +45,7 @@ public static class TestbedTargetType
     /// facet declarations recorded with (unbounded declarations collapse to the bare
     /// type identifier).
     /// </summary>
-    public static (string Neutral, string Target)? Neutral(string? rendered, ILanguageMappings mappings)
+    public static (string Name, string Canonical)? Neutral(string? rendered, ILanguageMappings mappings)
     {
         if (string.IsNullOrWhiteSpace(rendered))
         {
@@ -73,11 +73,11 @@ public static class TestbedTargetType
         => neutral.Facet switch
         {
             NeutralTypeFacet.None => neutral.Name,
-            NeutralTypeFacet.OptionalPrecision when precision != null
+            NeutralTypeFacet.Length when precision != null
                 => FormattableString.Invariant($"{neutral.Name}({precision})"),
-            NeutralTypeFacet.OptionalPrecision when hasFacets && neutral.Unbounded => neutral.Name,
-            NeutralTypeFacet.OptionalPrecision => null!,
-            NeutralTypeFacet.OptionalPrecisionScale when precision != null
+            NeutralTypeFacet.Length when hasFacets && neutral.Unbounded => neutral.Name,
+            NeutralTypeFacet.Length => null!,
+            NeutralTypeFacet.PrecisionScale when precision != null
                 => FormattableString.Invariant($"{neutral.Name}({precision},{scale.GetValueOrDefault()})"),
             _ => null!,
         };

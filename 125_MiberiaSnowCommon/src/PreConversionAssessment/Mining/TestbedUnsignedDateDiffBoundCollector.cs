@@ -84,8 +84,8 @@ public sealed class TestbedUnsignedDateDiffBoundCollector : TestbedMiningCollect
         var (size, decimals) = TestbedTypeClassifier.ResolveFacets(declared.GetSize(), declared, ctx.Mappings);
         var domain = ctx.Mappings.RepresentableDomain(declared.Value, size, decimals);
         if (domain == null
-            || !decimal.TryParse(domain.Value.low, NumberStyles.Number, CultureInfo.InvariantCulture, out var low)
-            || !decimal.TryParse(domain.Value.high, NumberStyles.Number, CultureInfo.InvariantCulture, out var high)
+            || !decimal.TryParse(domain.Value.Minimum, NumberStyles.Number, CultureInfo.InvariantCulture, out var low)
+            || !decimal.TryParse(domain.Value.Maximum, NumberStyles.Number, CultureInfo.InvariantCulture, out var high)
             || low < decimal.Zero)
         {
             return null;

@@ -75,7 +75,7 @@ public abstract class TestbedValuePredicateCollectorBase<TNode> : TestbedMiningC
 
     // A value that is a qualified name resolving to no column.
     private static bool IsUnresolvedColumnReference(SqlExpr value, PreConversionAssessmentContext ctx)
-        => value?.GetExpr() is ISqlQualifiedName name &&
+        => value?.GetExpr() is ISqlQualifiedName and ISqlName name &&
            MiningResolution.ResolveColumn(name, ctx.SymbolResolver) == null;
 
     private static bool IsRunDateLookup(

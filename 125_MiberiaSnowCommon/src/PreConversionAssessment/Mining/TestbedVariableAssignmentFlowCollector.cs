@@ -51,11 +51,12 @@ public class TestbedVariableAssignmentFlowCollector : TestbedMiningCollectorBase
         var variables = node.GetAssignedVariableNames().ToList();
         // Every named variable is recorded as written, even in multi-target assignments, but only
         // when a value exists.
-        if (node.GetAssignedValues().FirstOrDefault() is var firstAssignedValue and not null)
+        var firstAssignedValue = node.GetAssignedValues().FirstOrDefault();
+        if (firstAssignedValue is not null)
         {
-            foreach (var variable in variables)
+            foreach (var assigned in variables)
             {
-                RecordVariableWrite(ctx, variable?.GetName());
+                RecordVariableWrite(ctx, assigned?.GetName());
             }
         }
 

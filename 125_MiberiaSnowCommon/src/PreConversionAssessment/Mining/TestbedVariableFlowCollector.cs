@@ -231,7 +231,7 @@ public class TestbedVariableFlowCollector : TestbedMiningCollectorBase<SqlSelect
             body,
             record,
             ctx,
-            scalarCardinality: null,
+            viaVariable: null,
             source: "assignment",
             out string countedTable,
             out var filter,

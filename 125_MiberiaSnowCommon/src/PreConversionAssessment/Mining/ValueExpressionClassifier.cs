@@ -120,7 +120,7 @@ public sealed class ValueExpressionClassifier : IValueExpressionClassifier
             return spliced;
 
         // A literal keeps its source formatting; only non-literals are rendered by the walk.
-        return SqlValueNodeVisitor.TryLiteral(expr.GetExpr(), LiteralFormat.Source, out var literal) ? literal : walk.Render(expr);
+        return SqlValueNodeVisitor.TryLiteral(expr.GetExpr(), LiteralFormat.Raw, out var literal) ? literal : walk.Render(expr);
     }
 
     private static IReadOnlyDictionary<ValueFunctionClass, IValueKindRule> IndexByClass(IEnumerable<IValueKindRule> rules)

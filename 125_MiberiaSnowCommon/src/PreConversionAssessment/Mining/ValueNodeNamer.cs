@@ -55,9 +55,9 @@ public sealed class ValueNodeNamer(ILanguageMappings mappings)
         {
             [OperandDomain.Text] = (TextTypes, TextTypes),
             [OperandDomain.Integer] = (["integer"], ["integer"]),
-            [OperandDomain.Decimal] = (["integer", "decimal"], ["decimal"]),
-            [OperandDomain.Number] = (NumberTypes, NumberTypes),
-            [OperandDomain.Concatenable] = ([.. NumberTypes, .. TextTypes], NumberTypes),
+            [OperandDomain.Exact] = (["integer", "decimal"], ["decimal"]),
+            [OperandDomain.Numeric] = (NumberTypes, NumberTypes),
+            [OperandDomain.NumericConvertingText] = ([.. NumberTypes, .. TextTypes], NumberTypes),
             [OperandDomain.Comparable] = (ComparableTypes, ComparableTypes),
         };
 
@@ -132,7 +132,7 @@ public sealed class ValueNodeNamer(ILanguageMappings mappings)
     /// A date part keeps its own spelling and is named by the profile's neutral word for it.
     /// </summary>
     public ValueNode DatePart(string keyword) =>
-        Named(ValueNode.LiteralValue(keyword, canonical: null), mappings.DateParts.GetValueOrDefault(keyword));
+        Named(ValueNode.LiteralValue(keyword), mappings.DateParts.GetValueOrDefault(keyword));
 
     /// <summary>
     /// Operand types are read before the operator node is built. If the operands were flattened
@@ -145,7 +145,7 @@ public sealed class ValueNodeNamer(ILanguageMappings mappings)
         var node = Named(ValueNode.Operator(token, Flattened(token, meaning?.Canonical, operands)), meaning?.Canonical);
         // Unchecked meanings still get their canonical name but never get a type. An unknown token
         // gets neither.
-        return meaning is null || meaning.Domain == OperandDomain.Unchecked ? node : Typed(node, YieldType(meaning.Domain, operandTypes));
+        return meaning is null || meaning.Domain == OperandDomain.Any ? node : Typed(node, YieldType(meaning.Domain, operandTypes));
     }
 
     /// <summary>
@@ -321,7 +321,7 @@ public sealed class ValueNodeNamer(ILanguageMappings mappings)
     /// </summary>
     private string StylePattern(string code, string formatted) =>
         int.TryParse(code, NumberStyles.None, CultureInfo.InvariantCulture, out var style) && mappings.ConvertStyles.TryGetValue(style, out var styles)
-            ? formatted == "date" && styles.Date is { } date ? date : styles.DateTime
+            ? styles.Format
             : null;
 
     /// <summary>

@@ -1,0 +1,67 @@
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging.Abstractions;
+using Miberia.Common.Contracts.CodeProcessor;
+using Snowflake.SnowConvert.CodeUnitRegistry;
+using Snowflake.SnowConvert.Databases.Abstractions;
+using Snowflake.SnowConvert.Jobs.Controller;
+using Snowflake.SnowConvert.Jobs.Controller.Configuration;
+using Snowflake.SnowConvert.Jobs.Services.ConversionEngine;
+using Snowflake.SnowConvert.Jobs.Services.Etl;
+using Snowflake.SnowConvert.Testbed.Hosting;
+using Snowflake.SnowConvert.Testbed.Init;
+using Snowflake.SnowConvert.Testbed.Spec;
+
+namespace SqlEngine.Tests;
+
+/// <summary>
+/// A PostgreSQL conversion inside a project writes the testbed artifacts (125's mining, 008's writer) and the
+/// code unit registry, and the testbed initializer and branch inspector that `scai testbed init` and
+/// `inspect-branches` run read them.
+/// </summary>
+public sealed class TestbedMiningTests : IDisposable
+{
+    private readonly string root = Directory.CreateTempSubdirectory("testbed-mining-").FullName;
+
+    public void Dispose() => Directory.Delete(root, recursive: true);
+
+    [Fact]
+    public async Task Conversion_WritesTestbedArtifactsThatTestbedInitReads()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "source")).FullName;
+        var artifacts = Directory.CreateDirectory(Path.Combine(root, "artifacts")).FullName;
+        File.WriteAllText(Path.Combine(input, "customers.sql"),
+            "CREATE TABLE customers (id integer PRIMARY KEY, name varchar(100) NOT NULL, tier integer);\n");
+        File.WriteAllText(Path.Combine(input, "orders.sql"),
+            "CREATE TABLE orders (id integer PRIMARY KEY, customer_id integer, total numeric(10,2));\n");
+        File.WriteAllText(Path.Combine(input, "set_tier.sql"),
+            "CREATE OR REPLACE PROCEDURE set_tier(p_limit integer) LANGUAGE plpgsql AS $$\nBEGIN\n" +
+            "  IF p_limit > 100 THEN\n    UPDATE customers SET tier = 2;\n  ELSE\n    UPDATE customers SET tier = 1;\n  END IF;\nEND;\n$$;\n");
+
+        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+        Assert.True(engine.ActivateCodeProcessor(SourceDialect.Postgresql).Ok);
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, Path.Combine(root, "snowflake"),
+            new Dictionary<string, string> { ["SourceLanguage"] = "Postgresql", ["ProjectPath"] = root, ["ArtifactsPath"] = artifacts }));
+        Assert.True(result.Ok, result.Error?.Message);
+
+        var customers = File.ReadAllText(Directory.GetFiles(artifacts, "customers.testbed.json", SearchOption.AllDirectories).Single());
+        Assert.Contains("\"object_type\": \"TABLE\"", customers);
+        Assert.Contains("\"primary_key\": true", customers);
+
+        // What `scai testbed init` and `scai testbed inspect-branches` run, on the registry the conversion wrote.
+        var services = new ServiceCollection().AddSingleton<ITestbedArtifactReader, TestbedArtifactReader>()
+            .AddTestbedState().AddTestbedStateBuilders().AddTestbedInitializer().BuildServiceProvider();
+        using var registry = Registry.Open(root);
+        var workspace = Path.Combine(root, ".scai");
+        var init = await services.GetRequiredService<TestbedInitializer>().InitializeAsync(root, workspace, "test", registry.FindAll());
+        Assert.True(init.Ok, init.Error?.Message);
+        Assert.Equal(2, init.Data.TablesPersisted);
+        Assert.Equal(1, init.Data.ProceduresPersisted);
+        var branches = await services.GetRequiredService<BranchInspector>().InspectWorkloadAsync(workspace);
+        Assert.True(branches.Ok, branches.Error?.Message);
+        var procedure = Assert.Single(branches.Data.Objects);
+        // Both arms of the IF on the parameter, each with its satisfying and negating view.
+        Assert.Equal(["ELSE", "IF"], procedure.Branches.Select(branch => branch.ConstructKind).Distinct().Order());
+        Assert.Contains(procedure.Branches, branch => branch.ConstructKind == "IF" && branch.PredicateText == "p_limit > 100");
+    }
+}
