@@ -35,17 +35,17 @@ namespace Miberia.Snow.OraToSnow
       var name = node.GetName();
       this.Query = SqlEmit.Instance.Select(
         SqlEmit.Instance.SelectBody(
-          selectBodyStartClauseOptSeq: null,
-          columns: Sequence.Create(SqlEmit.Instance.SingleNameExpr("*")),
-          selectBodyClauseSeq: Sequence.Create(
+          startOptions: null,
+          columns: Sequence.Create<SqlExpr, SqlComma>(SqlEmit.Instance.SingleNameExpr("*")),
+          selectBodyClauses: Sequence.Create<SqlSelectBodyClause>(
             SqlEmit.Instance.FromClause(
-              asKeywordExists: true,
-              fromElementSeq: Sequence.Create(
+              from: true,
+              tables: Sequence.Create<SqlFromElement, SqlComma>(
                 OraEmit.Instance.NameObjectReference(
-                  name: SqlEmit.Instance.SimpleName(name),
-                  tableFactorOptionSeq: null
+                  name: SqlEmit.Instance.SimpleName((SqlIdent)name.GetName(NameFormat.Fullname)),
+                  options: null
                 ) as SqlFromElement
-              )))), null);
+              )))));
       return true;
     }
 

@@ -50,12 +50,12 @@ internal static class ForAllRejectLoopFlattener
             Sql.InsertStartKeyword(),
             Sql.InsertIntoBody(
                 body.InsertionTarget,
-                hasInto: true,
+                true,
                 Sql.InsertValuesSubQuery(
                     buildRejectQuery(rewritten),
                     values.ColumnList.Value,
-                    overRideClause: null,
-                    usingDef: null)));
+                    overrideClause: null,
+                    usingClause: null)));
     }
 
     /// <summary>
@@ -209,7 +209,7 @@ internal static class ForAllRejectLoopFlattener
     private static IEnumerable<IAst> SelfAndDescendants(SqlExpr expression)
     {
         yield return expression;
-        foreach (IAst descendant in expression.Descendants(includeNullNodes: false))
+        foreach (IAst descendant in expression.Descendants())
         {
             yield return descendant;
         }

@@ -156,7 +156,7 @@ namespace Miberia.Snow.OraToSnow
         /// </summary>
         public bool IsTableOuterJoinedButNotToTables(string table)
         {
-            return joinedTables.TryGetValue(table, out var joinedTables) && joinedTables.Count == 0;
+            return joinedTables.TryGetValue(table, out var joined) && joined.Count == 0;
         }
 
         /// <summary>

@@ -414,7 +414,7 @@ namespace Miberia.Snow.OraToSnow
         // format first.
         if (!builtInPackageName.Equals("UTL_FILE.FOPEN"))
           str = OraBuiltInPackageTransformationUtils.AddUdfFormatToBuiltInPackage(str);
-        this.ewiProcessor.AddEwiDecoration(convertedNode, originalNode, ctx, issueName, CommentPos.Unspecified, new string[1]
+        this.ewiProcessor.AddEwiDecoration(convertedNode, originalNode, ctx, issueName, CommentPos.Above, new string[1]
         {
           str
         });
@@ -447,7 +447,7 @@ namespace Miberia.Snow.OraToSnow
     /// </summary>
     public static ICompound GetProceduralScope<TContext>(TContext context) where TContext : class, ISearchState
     {
-      return context.SearchState.GetParents().FirstOrDefault<TContext>(context, (ArrayList<Compound>.ConditionWithContext<TContext>) ((_, parent) => parent is OraPlProcedureDeclareSectionBody || parent is OraPlSqlBlock));
+      return context.SearchState.GetParents().FirstOrDefault<TContext>(context, (Func<TContext, Compound, bool>) ((_, parent) => parent is OraPlProcedureDeclareSectionBody || parent is OraPlSqlBlock));
     }
 
     public static bool IsAggregateTargetLoop(

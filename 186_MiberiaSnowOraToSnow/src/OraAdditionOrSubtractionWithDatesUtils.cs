@@ -75,12 +75,12 @@ namespace Miberia.Snow.OraToSnow
 				|| leftSymbolType == SqlType.Numeric && this.IsDateType(rightSymbolType))
 			{
 				this.ewiProcessor.AddEwiDecoration(result, context, (IssueName)ConversionStatus.InvalidNumberOfDays,
-					CommentPos.PrecedingItem, string.Empty);
+					CommentPos.Above, string.Empty);
 			}
 			else
 			{
 				this.ewiProcessor.AddEwiDecoration(result.Left, context, (IssueName)ConversionStatus.InvalidOperationForSymbolType,
-					CommentPos.PrecedingItem, leftSymbolEwiMessage, rightSymbolEwiMessage);
+					CommentPos.Above, leftSymbolEwiMessage, rightSymbolEwiMessage);
 			}
 
 			// When one side's type is unknown and the other is a date, the expression is still
@@ -97,7 +97,7 @@ namespace Miberia.Snow.OraToSnow
 			return result;
 		}
 
-		private bool IsDateType(SqlSymbolType type) => type == SqlType.Date || type == SqlType.DateTime;
+		private bool IsDateType(SqlSymbolType type) => type == SqlType.Date || type == SqlType.Datetime;
 
 		/// <summary>
 		/// Puts the date operand first whatever its position in the source: with a numeric left

@@ -20,7 +20,7 @@ public class OraAlterTypeAttributeTranslationReplacer
     /// <summary>
     /// Priority level used to order this delegate against others handling the same node.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.Is10;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     /// <summary>
     /// Only alter type statements that yield an attribute snapshot for the current item are

@@ -18,7 +18,7 @@ using Miberia.SnowFlake.Sql.Ast;
 [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
 public class OraAsOfTimestampReplacer : OraSingleReplaceAstDelegate<OraAsOfFlashback, SfAtBeforeTimeTravel, OraToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.Up;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     // Timestamp is not supported in Snowflake
     protected override bool IsApplicable(OraAsOfFlashback node, OraToSnowContext context)
@@ -37,7 +37,7 @@ public class OraAsOfTimestampReplacer : OraSingleReplaceAstDelegate<OraAsOfFlash
             newNode,
             ctx,
             IssueName.UnsupportedStatementSyntax,
-            CommentPos.End,
+            CommentPos.Below,
             []);
         return newNode;
     }

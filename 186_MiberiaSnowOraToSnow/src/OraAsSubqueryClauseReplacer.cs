@@ -26,7 +26,7 @@ public class OraAsSubqueryClauseReplacer : OraSingleReplaceAstDelegate<OraAsSubq
                 // alone may not carry the original column's meaning.
                 if (columnName is OraCtasColumnName ctasColumnName)
                 {
-                    this.EwiProcessor.AddEwiDecoration(ctasColumnName.Name, ctx, IssueName.CorrectnessOfCtasColumnName, CommentPos.NextInline);
+                    this.EwiProcessor.AddEwiDecoration(ctasColumnName.Name, ctx, IssueName.CorrectnessOfCtasColumnName, CommentPos.Right);
                     replacedElements.Add(ctasColumnName.Name);
                 }
                 else

@@ -9,7 +9,7 @@ namespace Miberia.Snow.OraToSnow;
 [Export("Ora->Js", typeof(IExtensibleAstDelegate))]
 public class OraBetweenPredicateTransformer : OraBaseTransformAstDelegate<SqlBetweenPredicate, OraToJsContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.LevelMinus10;
+    public override PriorityLevel SCPriority => PriorityLevel.Low;
     protected override ICompound DefaultValue => JSDefaults.DefaultExpression;
 
     protected override bool Transform(SqlBetweenPredicate node, ref PostfixResult postfixResult, OraToJsContext context, out ICompound result)

@@ -11,7 +11,7 @@ namespace Miberia.Snow.OraToSnow
     [Export("Ora->Snow", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
     public class OraBetweenWithInvalidOuterJoinWarningReplacer : BaseCommentOutEwiReplacer<SqlBetweenPredicate, OraToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.VeryLowLevel;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryLow;
 
         protected override bool IsApplicable(SqlBetweenPredicate node, OraToSnowContext context)
         {

@@ -72,8 +72,8 @@ namespace Miberia.Snow.OraToSnow
                 _ => Sf.NumberType(
                     Sql.DataTypeSize(
                         Sql.LiteralPrecision(IntegerPrecision),
-                        usesForm: true,
-                        emitBeforeForm: Sql.LiteralPrecision(0)))
+                        comma: true,
+                        scale: Sql.LiteralPrecision(0)))
             };
         }
 

@@ -19,7 +19,7 @@ namespace Miberia.Snow.OraToSnow
         private readonly IOraBuiltInPackageUtils OraBuiltInPackageUtils;
         private readonly IOraBuiltInPackageTransformationUtils OraBuiltInPackageTransformationUtils;
 
-        public override PriorityLevel SCPriority => PriorityLevel.Snowconvert;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
 
         [ImportingConstructor]

@@ -102,7 +102,7 @@ public class OraBuiltInPackageTransformationUtils : IOraBuiltInPackageTransforma
     public void AddUnsupportedBuiltInPackageEwi(ICompound node, string builtInPackageName, OraToSnowContext ctx)
     {
         var formattedBuiltInPackageName = this.OraBuiltInPackageUtils.FormatBuiltInPackageName(builtInPackageName);
-        ewiProcessor.AddEwiDecoration(node, ctx, SelectUnsupportedBuiltInPackageIssue(formattedBuiltInPackageName), CommentPos.Block, new[] { builtInPackageName });
+        ewiProcessor.AddEwiDecoration(node, ctx, SelectUnsupportedBuiltInPackageIssue(formattedBuiltInPackageName), CommentPos.Above, new[] { builtInPackageName });
     }
 
     /// <inheritdoc />
@@ -124,7 +124,7 @@ public class OraBuiltInPackageTransformationUtils : IOraBuiltInPackageTransforma
             // Comments are cut from the original node and reattached to the replacement so they
             // survive the rewrite; EmbeddedCommentsBehavior.CopyToBeCut also keeps comments
             // embedded inside the node.
-            var originalComments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.CopyToBeCut);
+            var originalComments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
             newNode = udfInvocation.AddOriginalComments(originalComments);
             this.OraBuiltInPackageUtils.AddWarnings(formattedBuiltInPackageName, ctx, ctx.OriginalNode, newNode);
         }
@@ -152,7 +152,7 @@ public class OraBuiltInPackageTransformationUtils : IOraBuiltInPackageTransforma
             var udfInvocation = ctx.UdfManager?.GetUdpInvocation(udpFormattedName, argumentList, ctx);
             // Comments are moved before the anonymous-block check, so the replacement built there
             // comes from node after its comments were cut.
-            var originalComments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.CopyToBeCut);
+            var originalComments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
             newNode = udfInvocation.AddOriginalComments(originalComments);
             // In a top-level anonymous block, the call is turned into an assignment of its result
             // instead of a bare call statement.
@@ -166,7 +166,7 @@ public class OraBuiltInPackageTransformationUtils : IOraBuiltInPackageTransforma
         else if (this.OraBuiltInPackageUtils.IsNoOpBuiltInPackage(formattedBuiltInPackageName))
         {
             const IssueName issueName = IssueName.OracleErrorProcedureRemoved;
-            this.ewiProcessor.AddEwiDecoration(newNode, ctx, issueName, CommentPos.Block, new[] { builtInPackageName });
+            this.ewiProcessor.AddEwiDecoration(newNode, ctx, issueName, CommentPos.Above, new[] { builtInPackageName });
             // Commenting out happens after the EWI is attached so the decoration goes out with the
             // commented text.
             Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, newNode);
@@ -192,7 +192,7 @@ public class OraBuiltInPackageTransformationUtils : IOraBuiltInPackageTransforma
             // The JS target calls the helper through a package-qualified name rebuilt from its
             // parts.
             NameManipulationUtils.GetNameParts(formattedBuiltInPackageNameToUse, out var packageToSearch, out var udpToSearch);
-            var originalComments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.CopyToBeCut);
+            var originalComments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
             var procedureNameFormat = packageToSearch + "." + udpToSearch;
             SqlArgumentList argumentList = node.ParameterList.HasValue
                 ? node.ParameterList.Value
@@ -231,7 +231,7 @@ public class OraBuiltInPackageTransformationUtils : IOraBuiltInPackageTransforma
             }
 
             var udpFormattedName = AddUdpFormatToBuiltInPackage(formattedBuiltInPackageName);
-            var originalComments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.CopyToBeCut);
+            var originalComments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
             var udfInvocation = ctx.UdfManager?.GetUdpInvocation(udpFormattedName, hasListArguments ? Sql.ArgumentList(listArguments) : functionExpr.ArgumentList, ctx);
             var call = Sf.Stat(udfInvocation!, true)!.AddOriginalComments(originalComments);
             this.OraBuiltInPackageUtils.AddWarnings(formattedBuiltInPackageName, ctx, ctx.OriginalNode, call);

@@ -15,7 +15,7 @@ namespace Miberia.Snow.OraToSnow
     {
         const string And = "AND";
 
-        public override PriorityLevel SCPriority => PriorityLevel.VeryLowLevel;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryLow;
 
         protected override bool IsApplicable(SqlBinaryOperation node, OraToSnowContext context)
         {

@@ -10,7 +10,7 @@ namespace Miberia.Snow.OraToSnow;
 [Export("Ora->Js", typeof(IExtensibleAstDelegate))]
 public class OraCaseExpressionTransformer : OraBaseTransformAstDelegate<SqlCaseExpr, OraToJsContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.LevelMinus10;
+    public override PriorityLevel SCPriority => PriorityLevel.Low;
     protected override ICompound DefaultValue => JSDefaults.DefaultExpression;
 
     /// <summary>

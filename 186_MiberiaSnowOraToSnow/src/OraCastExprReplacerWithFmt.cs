@@ -57,7 +57,7 @@ namespace Miberia.Snow.OraToSnow
             // was added.
             if (wasMissing && ctx.OriginalNode is SqlFunctionExpr functionExpr)
             {
-                AssessmentDecorations.SetMigrationStatus(functionExpr, ctx.ItemInstance, FunctionMigrationStatus.MISSING);
+                AssessmentDecorations.SetMigrationStatus(functionExpr, ctx.ItemInstance, FunctionMigrationStatus.Pending);
             }
 
             return wasMissing;

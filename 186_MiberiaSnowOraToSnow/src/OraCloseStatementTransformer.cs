@@ -24,7 +24,7 @@ public class OraCloseStatementTransformer : OraBaseTransformAstDelegate<SqlClose
 	protected override bool Transform(SqlCloseStatement node, ref PostfixResult postfixResult, OraToJsContext context, out ICompound result)
 	{
 		// Comments are copied before the node is replaced so they can be reattached to the output.
-		Dictionary<CommentPos, List<IComment>> comments = CommentUtils.CopyNodeComments<SqlCloseStatement>(node);
+		Dictionary<CommentPos, List<IComment>> comments = CommentUtils.CopyNodeComments<SqlCloseStatement>(node, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
 		// The first child result must be the converted cursor expression.
 		JSExpr arg = (JSExpr)postfixResult[0];
 		JSCall closeCall = Js.Call(Js.ExprMemberAccess(arg, (JSIdent)"CLOSE", default(Comments)), Js.ArgList((Sequence<JSExpr, JSComma>)null, default(Comments)));

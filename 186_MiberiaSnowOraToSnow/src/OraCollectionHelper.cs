@@ -120,7 +120,7 @@ namespace Miberia.Snow.OraToSnow
                 return ShouldBeCommented(exprName, symbolResolver);
 
             string typeName = ((AnsiTypeSolver)OraTypeSolver.Instance).GetType(
-                    expr, key => symbolResolver.GetSymbol(key), recursionContext: null, overrideVariables: false)?.Name
+                    expr, key => symbolResolver.GetSymbol(key), recursionContext: null, forceOriginalType: false)?.Name
                               ?? string.Empty;
 
             // A bulk-collection item is commented out even when its type does not resolve to a
@@ -177,7 +177,7 @@ namespace Miberia.Snow.OraToSnow
         {
             // Rejects EXTEND forms outside the subset, in the order listed; every rejection sends
             // the call to a non-dense path.
-            if (!IsCollectionMethod(node, CollectionMethodOptionalParam.EXTEND))
+            if (!IsCollectionMethod(node, CollectionMethodOptionalParam.Extend))
                 return false;
 
             // A call on a nested element (outer index present) is not a plain resize of the named
@@ -214,7 +214,7 @@ namespace Miberia.Snow.OraToSnow
             IAnsiSymbolResolver symbolResolver)
         {
             // TRIM takes at most one count argument and no element index of any kind.
-            if (!IsCollectionMethod(node, CollectionMethodOptionalParam.TRIM))
+            if (!IsCollectionMethod(node, CollectionMethodOptionalParam.Trim))
                 return false;
 
             if (node.ElementIndex.HasValue || node.OuterElementIndex.HasValue)
@@ -226,8 +226,8 @@ namespace Miberia.Snow.OraToSnow
 
         internal static bool IsExtendOrTrimMethod(OraPlCollectionMethodOptionalParam node)
         {
-            return IsCollectionMethod(node, CollectionMethodOptionalParam.EXTEND) ||
-                   IsCollectionMethod(node, CollectionMethodOptionalParam.TRIM);
+            return IsCollectionMethod(node, CollectionMethodOptionalParam.Extend) ||
+                   IsCollectionMethod(node, CollectionMethodOptionalParam.Trim);
         }
 
         /// <summary>
@@ -306,7 +306,7 @@ namespace Miberia.Snow.OraToSnow
                 countExpr,
                 key => symbolResolver.GetSymbol(key),
                 recursionContext: null,
-                overrideVariables: false);
+                forceOriginalType: false);
 
             return IsSupportedCountType(countType);
         }
@@ -326,26 +326,24 @@ namespace Miberia.Snow.OraToSnow
             return IsCharacterSqlType(type.Value) ||
                    (OraType)type.Value switch
                    {
-                       OraType.INTEGER => true,
-                       OraType.BOOLEAN => true,
-                       _ => (OraType)type.Value == OraType.SmallINTEGER
+                       (OraType)SqlType.Integer => true,
+                       (OraType)SqlType.Boolean => true,
+                       _ => (OraType)type.Value == (OraType)SqlType.Smallint
                    };
         }
 
         private static bool IsCharacterSqlType(SqlType sqlType)
         {
             return sqlType
-                is SqlType.CHAR
-                or SqlType.CHARACTER
-                or SqlType.CHARACTER_VARYING
-                or SqlType.NCHAR
-                or SqlType.NATIONAL_CHAR
-                or SqlType.NATIONAL_CHARACTER
-                or SqlType.VARYING_CHARACTER
-                or SqlType.NATIONAL_CHARACTER_VARYING
-                or SqlType.CHARACTER_LARGE_OBJECT
-                or SqlType.NCHAR_LARGE_OBJECT
-                or SqlType.VARCHAR;
+                is SqlType.Char
+                or SqlType.Character
+                or SqlType.CharacterVarying
+                or SqlType.NChar
+                or SqlType.NationalCharacter
+                or SqlType.NationalCharacterVarying
+                or SqlType.CharacterLargeObject
+                or SqlType.NcharLargeObject
+                or SqlType.Varchar;
         }
 
         /// <summary>
@@ -675,7 +673,7 @@ namespace Miberia.Snow.OraToSnow
                 // returned.
                 if (column?.Type == null ||
                     column.Type is SqlUserDefinedSymbolType ||
-                    column.Type.Value == SqlType.UNKNOWN)
+                    column.Type.Value == SqlType.UnknownType)
                 {
                     return false;
                 }
@@ -784,7 +782,7 @@ namespace Miberia.Snow.OraToSnow
                 nameExpr,
                 symbolKey => symbolResolver.GetSymbol(symbolKey),
                 recursionContext: null,
-                overrideVariables: false);
+                forceOriginalType: false);
 
             if (collectionType == null)
                 return AssociativeIntegerIndexKind.None;
@@ -873,7 +871,7 @@ namespace Miberia.Snow.OraToSnow
                     memberAccess,
                     symbolKey => symbolResolver.GetSymbol(symbolKey),
                     recursionContext: null,
-                    overrideVariables: false);
+                    forceOriginalType: false);
 
                 if (collectionType == null || !IsCollection(symbolResolver, collectionType.Name))
                     return false;
@@ -900,7 +898,7 @@ namespace Miberia.Snow.OraToSnow
                 nameExpr,
                 symbolKey => symbolResolver.GetSymbol(symbolKey),
                 recursionContext: null,
-                overrideVariables: false);
+                forceOriginalType: false);
 
             if (collectionType == null || !IsCollection(symbolResolver, collectionType.Name))
                 return false;

@@ -35,6 +35,6 @@ public class OraColumnDefaultFunctionReplacer : SqlColumnDefaultFunctionReplacer
              targetTransformations,
              functionName,
              out FunctionTargetTransformation transformation) &&
-           transformation == FunctionTargetTransformation.SnowScriptUdf;
+           transformation == FunctionTargetTransformation.SnowScriptUDF;
   }
 }

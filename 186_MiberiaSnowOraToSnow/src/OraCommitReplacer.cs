@@ -46,7 +46,7 @@ public class OraCommitReplacer : TopLevelUnitReplaceAstDelegate<OraCommit, OraCo
         node: result,
         context: ctx,
         issue: IssueName.GeneralSyntaxEwi,
-        position: CommentPos.Inner,
+        position: CommentPos.Above,
         node.GetFriendlyName());
     }
 
@@ -58,7 +58,7 @@ public class OraCommitReplacer : TopLevelUnitReplaceAstDelegate<OraCommit, OraCo
         node: result,
         context: ctx,
         issue: IssueName.ControlStatementOutsideAutonomousTransaction,
-        position: CommentPos.Inner,
+        position: CommentPos.Above,
         node.GetFriendlyName());
     }
 

@@ -136,9 +136,9 @@ namespace Miberia.Snow.OraToSnow
         /// <summary>SqlType values checked by <c>IsConstantOfTypeTimeDateOrTimestamp</c>.</summary>
         private static readonly HashSet<SqlType> TypesNeedCast = new()
         {
-            SqlType.BYTEINT,
-            SqlType.DECIMAL,
-            SqlType.NUMBER
+            SqlType.Byteint,
+            SqlType.Decimal,
+            SqlType.Number
         };
 
       #endregion

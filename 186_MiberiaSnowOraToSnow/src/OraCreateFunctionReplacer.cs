@@ -56,7 +56,7 @@ public class OraCreateFunctionReplacer
       routineName,
       out FunctionTargetTransformation transformation);
 
-    ctx.IsUdfUseInSnowScriptUDF = transformation == FunctionTargetTransformation.SnowScriptUdf;
+    ctx.IsUdfUseInSnowScriptUDF = transformation == FunctionTargetTransformation.SnowScriptUDF;
     ctx.IsInsidePipelinedTableFunction = transformation == FunctionTargetTransformation.InlineTabularScalar;
     ctx.IsInsideLiftedSqlFunction = transformation == FunctionTargetTransformation.LiftScalar;
     ctx.IsInsideCountExistenceFunction = node.HasCountExistenceFunction(ctx.ItemInstance);

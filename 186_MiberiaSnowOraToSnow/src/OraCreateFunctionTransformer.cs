@@ -35,7 +35,7 @@ namespace Miberia.Snow.OraToSnow
         {
             // Comments are copied from the body before rebuilding, so they can be reattached to
             // the new program.
-            var commentsDic = Miberia.Snow.Common.CommentUtils.CopyNodeComments(node.Body.Value);
+            var commentsDic = Miberia.Snow.Common.CommentUtils.CopyNodeComments(node.Body.Value, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
 
             var stmts = new List<IJSProgramElement>();
             for (int i = 0; i < postfixResult.Count; i++)

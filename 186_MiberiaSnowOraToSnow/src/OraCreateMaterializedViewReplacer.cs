@@ -66,7 +66,7 @@ namespace Miberia.Snow.OraToSnow
                 refreshMethod.Keyword.Text.Equals("COMPLETE", StringComparison.OrdinalIgnoreCase))
             {
                 newTableOptions.Add(Sf.SimpleDdlConfigurationElement(
-                    Sf.DdlConfigurationKeyword(DdlConfigurationOption.REFRESH_MODE),
+                    Sf.DdlConfigurationKeyword(DdlConfigurationOption.Refresh_Mode),
                     Sf.RefreshModeConfigurationValue(RefreshModeType.MATERIALIZED_VIEW_AUTO)));
             }
 

@@ -15,7 +15,7 @@ public class OraCreatePackageBodyBinding : ParametrizableStatement<OraCreatePack
     /// Runs late, so the package name is registered as the parametrizable scope after
     /// higher-priority passes.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.Down;
+    public override PriorityLevel SCPriority => PriorityLevel.Low;
 
     protected override AnsiSql.AST.ISqlName GetSymbolKey(OraCreatePackageBody node)
         => node.PackageStart.GetPackageName();

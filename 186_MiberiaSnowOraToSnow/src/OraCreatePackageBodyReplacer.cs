@@ -26,7 +26,7 @@ namespace Miberia.Snow.OraToSnow
         /// specs whose constants are gathered here.
         /// </summary>
         public override PriorityLevel SCPriority
-         => PriorityLevel.Second;
+         => PriorityLevel.High;
 
         #endregion
 

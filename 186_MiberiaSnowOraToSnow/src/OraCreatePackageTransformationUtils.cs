@@ -19,7 +19,7 @@ public static class OraCreatePackageTransformationUtils
     public static ISqlName FixPackageName(ISqlName name, IAssessmentSourceCalculator? sourceCalculator = null)
     {
         string fixedName;
-        if (name.IsQualifiedName())
+        if (NameManipulationUtils.IsQualifiedName(name))
         {
             var nameL = NameManipulationUtils.RemoveDoubleQuotesWithCaseSensitivity(NameManipulationUtils.GetLeftPart(name));
             var nameR = NameManipulationUtils.RemoveDoubleQuotesWithCaseSensitivity(NameManipulationUtils.GetRightPart(name));
@@ -49,7 +49,7 @@ public static class OraCreatePackageTransformationUtils
             return objectName;
         }
 
-        var implicitNameSqlName = implicitName.EmitSqlName();
+        var implicitNameSqlName = CommonUtils.EmitSqlName(implicitName);
         var newObjectName = RenamePackageElementDefinition(objectName, implicitNameSqlName, ctx, sourceCalculator) as SqlName;
         // If the renamed result is not a SqlName, the original name is kept.
         return newObjectName ?? objectName;
@@ -81,7 +81,7 @@ public static class OraCreatePackageTransformationUtils
 
     public static void AddInlineCommentsOnly(ISqlTopLevelStatement item, List<OrasStat> finalList)
     {
-        var itemComment = CommentUtils.CopyNodeComments(item, EmbeddedCommentsBehavior.InlineOnly);
+        var itemComment = CommentUtils.CopyNodeComments(item, EmbeddedCommentsBehavior.All);
         if (itemComment is null)
         {
             return;
@@ -191,7 +191,7 @@ public static class OraCreatePackageTransformationUtils
             }
         }
 
-        return newName.AddNameInTheLeftSide(ctx.CustomDatabaseName);
+        return NameManipulationUtils.AddNameInTheLeftSide(newName, ctx.CustomDatabaseName);
     }
 
     /// <summary>
@@ -239,7 +239,7 @@ public static class OraCreatePackageTransformationUtils
         var currentName = name;
         // The parts are collected from right to left, with quotes stripped. For example, "A"."B".C
         // becomes A.B.C.
-        while (currentName.IsQualifiedName())
+        while (NameManipulationUtils.IsQualifiedName(currentName))
         {
             var currentRightPart = NameManipulationUtils.RemoveDoubleQuotesWithCaseSensitivity(NameManipulationUtils.GetRightPart(currentName));
             sb.Insert(0, $".{currentRightPart}");
@@ -274,7 +274,7 @@ public static class OraCreatePackageTransformationUtils
 
         // On the definition side the database name is added without checking whether it is already
         // present.
-        return newName.AddNameInTheLeftSide(ctx.CustomDatabaseName);
+        return NameManipulationUtils.AddNameInTheLeftSide(newName, ctx.CustomDatabaseName);
     }
 
     private static ISqlName QuoteReservedObjectName(ISqlName name)
@@ -325,7 +325,7 @@ public static class OraCreatePackageTransformationUtils
         ISqlName? leftPartLeftPart = null;
         ISqlName leftPartRightPart;
 
-        if (fullPackageName.IsQualifiedName())
+        if (NameManipulationUtils.IsQualifiedName(fullPackageName))
         {
             leftPartLeftPart = NameManipulationUtils.GetLeftPart(fullPackageName);
             leftPartRightPart = NameManipulationUtils.GetRightPart(fullPackageName);
@@ -366,7 +366,7 @@ public static class OraCreatePackageTransformationUtils
                             leftPart is SqlSingleNameExpr;
 
         // Split in left part and right part
-        if (leftPart.IsQualifiedName())
+        if (NameManipulationUtils.IsQualifiedName(leftPart))
         {
             implicitSchema = NameManipulationUtils.GetLeftPart(leftPart);
             packageName = NameManipulationUtils.GetRightPart(leftPart);
@@ -374,7 +374,7 @@ public static class OraCreatePackageTransformationUtils
 
         ISqlName rightPart = NameManipulationUtils.GetRightPart(originalName);
 
-        var newName = FixPackageName(packageName.JoinNames(rightPart), sourceCalculator);
+        var newName = FixPackageName(NameManipulationUtils.JoinNames(packageName, rightPart), sourceCalculator);
 
         // A schema is kept only when the left part is schema.package. A bare package, or a left
         // part with more than two dotted segments, returns only the merged name. For example,
@@ -409,14 +409,14 @@ public static class OraCreatePackageTransformationUtils
         }
 
         ISqlName complexName = NameManipulationUtils.EmitName(ctx.GetImplicitHierarchyName(), originalName.GetType());
-        ISqlName withPackageName = complexName.JoinNames(originalName);
-        ISqlName? withPackageAndSchemaName = originalName.AddNameInTheLeftSide(schema);
+        ISqlName withPackageName = NameManipulationUtils.JoinNames(complexName, originalName);
+        ISqlName? withPackageAndSchemaName = NameManipulationUtils.AddNameInTheLeftSide(originalName, schema);
         // The schema is put in front of the hierarchy name only when there is no current implicit
         // schema.
         ISqlName? withOutSchemaInComplex = string.IsNullOrEmpty(ctx.CurrentImplicitSchema)
-            ? complexName.AddNameInTheLeftSide(schema)
+            ? NameManipulationUtils.AddNameInTheLeftSide(complexName, schema)
             : complexName;
-        ISqlName withSchemaAndPackage = withOutSchemaInComplex.JoinNames(originalName);
+        ISqlName withSchemaAndPackage = NameManipulationUtils.JoinNames(withOutSchemaInComplex, originalName);
 
         // The candidates are tried in a fixed order and the first one found in the symbol table
         // wins. If none is found, the original name is returned.
@@ -459,7 +459,7 @@ public static class OraCreatePackageTransformationUtils
             schema = ctx.CustomSchemaName;
         }
 
-        var newName = originalName.AddNameInTheLeftSide(schema);
+        var newName = NameManipulationUtils.AddNameInTheLeftSide(originalName, schema);
         return newName;
     }
 
@@ -492,7 +492,7 @@ public static class OraCreatePackageTransformationUtils
         string withPackageSearchName = !string.IsNullOrEmpty(ctx.CurrentImplicitSchema)
             ? $"{ctx.CurrentImplicitSchema}.{originalName.GetName(NameFormat.InUse)}"
             : originalName.GetName(NameFormat.InUse);
-        ISqlName withPackageAndSchemaName = leftPart.AddNameInTheLeftSide(schema).JoinNames(rightName);
+        ISqlName withPackageAndSchemaName = NameManipulationUtils.JoinNames(NameManipulationUtils.AddNameInTheLeftSide(leftPart, schema), rightName);
 
         // The name is rewritten only when a DDL symbol or a routine signature matches. Otherwise
         // the original qualified name is returned.

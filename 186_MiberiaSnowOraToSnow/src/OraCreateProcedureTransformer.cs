@@ -36,7 +36,7 @@ namespace Miberia.Snow.OraToSnow
         {
             // Comments come from the routine body, not the procedure node, and are reattached to
             // the generated program.
-            var commentsDic = Miberia.Snow.Common.CommentUtils.CopyNodeComments(node.RoutineBody);
+            var commentsDic = Miberia.Snow.Common.CommentUtils.CopyNodeComments(node.RoutineBody, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
 
             var stmts = new List<IJSProgramElement>();
             // Results are kept in order: program elements as they are, string literals wrapped as

@@ -35,7 +35,7 @@ public class OraCreateTypeCollectionReplacer
     public override PriorityLevel SCPriority
     {
         // Runs at Later priority, before the object-type replacer, which runs at Latest.
-        get { return PriorityLevel.Later; }
+        get { return PriorityLevel.Low; }
     }
 
     protected override bool IsApplicable(SqlCreateType node, OraToSnowContext context)
@@ -116,19 +116,19 @@ public class OraCreateTypeCollectionReplacer
         if (collBody.DefinitionStart.HasValue2
             && collBody.DefinitionStart.Value is OraCreateTypeVarrayStart varrayStart)
         {
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.VarrayLimitIgnored, CommentPos.NextLine,
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.VarrayLimitIgnored, CommentPos.Below,
                 varrayStart.SizeLimit.Text);
         }
 
         if (unresolvableElementName is not null)
         {
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.UnresolvableCollectionElement, CommentPos.NextLine,
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.UnresolvableCollectionElement, CommentPos.Below,
                 unresolvableElementName);
         }
 
         if (inlinedTypeWithMembers is not null)
         {
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.NestedTypeInlinedAsObject, CommentPos.NextLine,
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.NestedTypeInlinedAsObject, CommentPos.Below,
                 inlinedTypeWithMembers);
         }
 

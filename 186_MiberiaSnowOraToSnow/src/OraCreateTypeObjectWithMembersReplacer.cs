@@ -22,7 +22,7 @@ public class OraCreateTypeObjectWithMembersReplacer
 
     public override PriorityLevel SCPriority
     {
-        get { return PriorityLevel.Latest; }
+        get { return PriorityLevel.VeryLow; }
     }
 
     protected override bool IsApplicable(SqlCreateType node, OraToSnowContext context)
@@ -90,13 +90,13 @@ public class OraCreateTypeObjectWithMembersReplacer
         // gets no notes.
         if (unresolvableAttributeName is not null)
         {
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.UnresolvableObjectAttribute, CommentPos.NextLine,
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.UnresolvableObjectAttribute, CommentPos.Below,
                 unresolvableAttributeName);
         }
 
         if (inlinedTypeWithMembers is not null)
         {
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.NestedTypeInlinedAsObject, CommentPos.NextLine,
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.NestedTypeInlinedAsObject, CommentPos.Below,
                 inlinedTypeWithMembers);
         }
 

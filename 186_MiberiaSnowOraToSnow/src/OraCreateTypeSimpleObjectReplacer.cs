@@ -28,7 +28,7 @@ public class OraCreateTypeSimpleObjectReplacer : OraTopLevelObjectReplaceAstDele
     /// ADVANCED priority lets this replacer take simple object types ahead of the general CREATE
     /// TYPE replacer.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.ADVANCED;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     protected override bool IsApplicable(SqlCreateType node, OraToSnowContext context)
     {

@@ -18,7 +18,7 @@ namespace Miberia.Snow.OraToSnow
         : OraBaseTransformAstDelegate<OraPlCursorDeclaration, OraToJsContext>
     {
         private readonly IdentifierConverter ProceduralIdentifierConverter;
-        public override PriorityLevel SCPriority => PriorityLevel.HighImplementation;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         protected override ICompound DefaultValue => JSDefaults.DefaultStatement;
 

@@ -104,12 +104,11 @@ public static class OraCursorLoopFirstRowsLifter
     {
         shape = null;
         if (node is not SqlCreateFunction function
-            || function.Body is not Option<SqlRoutineBody> body
-            || body.Value is not OraPlRoutineBody ora
+            || function.Body.Value is not OraPlRoutineBody ora
             || ora.SourceBody is not OraPlProcedureDeclareSectionBody source
             || !ReturnsVaryingCharacter(function)
             || !GetParameters(function).All(parameter =>
-                parameter.GetParameterMode() is ParameterModeKind.In or ParameterModeKind.None
+                parameter.GetParameterMode() is ParameterModeKind.In or ParameterModeKind.DefaultMode
                 && !parameter.IsDefaultValue())
             || source.Body.ExceptionHandlerClause.HasValue
             || !TryReadDeclarations(source, out var cursorDefinition, out var cursorQuery, out var accumulator, out var counter))
@@ -292,7 +291,7 @@ public static class OraCursorLoopFirstRowsLifter
         // wrapped. Order is applied again through the hidden keys in the window instead.
         var bodyWithoutOrder = selectBody.Copy(
             null,
-            Sql.ExprSequence(columns),
+            Sequence.Create<SqlExpr, SqlComma>(columns),
             Sql.SelectBodySequence(selectBody.SelectBodyClauses.Where(clause => clause is not SqlOrderBy).ToArray()));
         var prefix = Sql.Select(bodyWithoutOrder);
 
@@ -306,20 +305,20 @@ public static class OraCursorLoopFirstRowsLifter
         var keptFields = SelectFrom(prefix, new List<SqlExpr>
         {
             Sql.SingleNameExpr(Sql.Ident(shape.Lift.FieldName)),
-            Alias(RowNumberOver(Sql.OrderBy(Sql.ExprSequence(orderColumns))), KeptRowColumn),
+            Alias(RowNumberOver(Sql.OrderBy(Sequence.Create<SqlOrderByValue, SqlComma>(orderColumns))), KeptRowColumn),
         }, Sql.WhereClause(Sql.NullPredicate(
             Call("NULLIF", Call("TRIM", fieldExpression), EmptyString()),
             Sql.NullPredicateIsNotNull(Sql.NotKeyword()))));
         // Rows past the limit still reach the aggregate so that COUNT(*) equals the loop's final
         // counter. Their CASE yields NULL, and LISTAGG skips it. For example, with limit 3 and
         // five non-blank rows, the count is 5 and only rows 1 to 3 are joined.
-        var valueWhenKept = Sql.CaseExpr(null, Sql.CaseOptionSequence(Sql.CaseWhen(
+        var valueWhenKept = Sql.CaseExpr(null, Sequence.Create<SqlCaseOption>(Sql.CaseWhen(
             Sql.LtEq(Sql.SingleNameExpr(Sql.Ident(KeptRowColumn)), Sql.LiteralExpr(Sql.Literal(shape.Lift.RowLimit))),
             Sql.SingleNameExpr(Sql.Ident(shape.Lift.FieldName)))));
         var joined = Sql.CompositeFunction(
             Sql.SingleNameExpr(Sql.Ident("LISTAGG")),
             Arguments(valueWhenKept, StringLiteral(shape.Lift.Separator)),
-            Sql.PostFunctionSequence(Sql.WithinGroup(true, true, OrderByColumn(KeptRowColumn))));
+            Sequence.Create<ISqlPostFunction>(Sql.WithinGroup(true, true, OrderByColumn(KeptRowColumn))));
         var kept = keptFields;
         // This layer has no GROUP BY, so it always returns exactly one row. When no row is kept,
         // COUNT(*) is 0 and LISTAGG gives NULL or empty text, which NULLIF turns into NULL,
@@ -358,7 +357,7 @@ public static class OraCursorLoopFirstRowsLifter
             otherwise = AppendSuffix(lift.OtherCountSuffix);
 
         options.Add(Sql.CaseElse(otherwise));
-        return Sql.CaseExpr(null, Sql.CaseOptionSequence(options));
+        return Sql.CaseExpr(null, Sequence.Create<SqlCaseOption>(options));
     }
 
     /// <summary>
@@ -382,23 +381,23 @@ public static class OraCursorLoopFirstRowsLifter
     private static SqlSelect SelectFrom(SqlSelect source, List<SqlExpr> columns, SqlWhereClause? where)
     {
         var from = Sql.FromClause(true,
-            Sql.ExprSequence(Sql.DerivedTableFactor(Sql.SubQuery(source, true, true))));
+            Sequence.Create<SqlFromElement, SqlComma>(Sql.DerivedTableFactor(Sql.SubQuery(source, true, true))));
         var clauses = new List<SqlSelectBodyClause> { from };
         if (where is not null)
             clauses.Add(where);
 
-        return Sql.Select(Sql.SelectBody(null, Sql.ExprSequence(columns), Sql.SelectBodySequence(clauses)));
+        return Sql.Select(Sql.SelectBody(null, Sequence.Create<SqlExpr, SqlComma>(columns), Sql.SelectBodySequence(clauses.ToArray())));
     }
 
     private static SqlExpr RowNumberOver(SqlOrderBy orderBy)
         => Sql.CompositeFunction(
             Sql.SingleNameExpr(Sql.Ident("ROW_NUMBER")),
             Sql.ArgumentList(),
-            Sql.PostFunctionSequence(Sql.OverExpression(Sql.WindowNameOrSpecification(
+            Sequence.Create<ISqlPostFunction>(Sql.OverExpression(Sql.WindowNameOrSpecification(
                 Sql.WindowSpecification(null, null, orderBy)))));
 
     private static SqlOrderBy OrderByColumn(string column)
-        => Sql.OrderBy(Sql.ExprSequence(Sql.OrderDirection(Sql.SingleNameExpr(Sql.Ident(column)))));
+        => Sql.OrderBy(Sequence.Create<SqlOrderByValue, SqlComma>(Sql.OrderDirection(Sql.SingleNameExpr(Sql.Ident(column)))));
 
     private static SqlExpr Alias(SqlExpr expr, string alias)
         => Sql.ExprAlias(expr, Sql.AsClause(Sql.SimpleName(Sql.Ident(alias)), true));

@@ -24,7 +24,7 @@ public class OraCursorOutParameterReplacer : OraSingleReplaceAstDelegate<
     /// Final priority makes this run after Highest-priority steps such as the nested parameter
     /// replacer.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.Final;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryLow;
 
     private readonly IOutCursorTypeCollector CursorTypeCollector;
 

@@ -94,13 +94,12 @@ namespace Miberia.Snow.OraToSnow
 			// match; a type matched by none yields null.
 			var result = type.Value switch
 			{
-				OraType.BFILE => GetSimpleDataType(OraTypeAlias.BFILE, type),
-				OraType.BINARY_DOUBLE => GetSimpleDataType(OraTypeAlias.BINARY_DOUBLE, type),
-				OraType.BINARY_FLOAT => GetSimpleDataType(OraTypeAlias.BINARY_FLOAT, type),
-				OraType.BINARY_INTEGER => GetSimpleDataType(OraTypeAlias.BINARY_INTEGER, type),
-				OraType.INTEGER => GetSimpleDataType(OraTypeAlias.INTEGER, type),
-				OraType.LONG => GetSimpleDataType(OraTypeAlias.LONG, type),
-				OraType.NATURAL => GetSimpleDataType(OraTypeAlias.NATURAL, type),
+				(SqlType)OraType.Bfile => GetSimpleDataType(OraTypeAlias.Bfile, type),
+				(SqlType)OraType.BinaryDouble => GetSimpleDataType(OraTypeAlias.Binary_Double, type),
+				(SqlType)OraType.BinaryFloat => GetSimpleDataType(OraTypeAlias.Binary_Float, type),
+				(SqlType)OraType.BinaryInteger => GetSimpleDataType(OraTypeAlias.Binary_Integer, type),
+				(SqlType)OraType.Long => GetSimpleDataType(OraTypeAlias.Long, type),
+				(SqlType)OraType.Natural => GetSimpleDataType(OraTypeAlias.Natural, type),
 				_ => CreateDataTypeFromOraTypeSecondPart(type),
 			};
 			return result;
@@ -116,13 +115,13 @@ namespace Miberia.Snow.OraToSnow
 			// goes through the generic SQL cast table.
 			switch (type)
 			{
-				case OraType.LONG:
+				case (SqlType)OraType.Long:
 					cst = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR), null);
 					break;
-				case OraType.BINARY_DOUBLE:
+				case (SqlType)OraType.BinaryDouble:
 					cst = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.FLOAT), null);
 					break;
-				case OraType.BINARY_FLOAT:
+				case (SqlType)OraType.BinaryFloat:
 					cst = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.FLOAT), null);
 					break;
 				default:
@@ -147,13 +146,9 @@ namespace Miberia.Snow.OraToSnow
 		{
 			var result = type.Value switch
 			{
-				OraType.MLSLABEL => GetSimpleDataType(OraTypeAlias.MLSLABEL, type),
-				OraType.NATURALN => GetSimpleDataType(OraTypeAlias.NATURALN, type),
-				OraType.NVARCHAR2 => GetSimpleDataType(OraTypeAlias.NVARCHAR2, type),
-				OraType.PLS_INTEGER => GetSimpleDataType(OraTypeAlias.PLS_INTEGER, type),
-				OraType.SIGNTYPE => GetSimpleDataType(OraTypeAlias.SIGNTYPE, type),
-				OraType.SIMPLE_INTEGER => GetSimpleDataType(OraTypeAlias.SIMPLE_INTEGER, type),
-				OraType.VARCHAR2 => GetSimpleDataType(OraTypeAlias.VARCHAR2, type),
+				(SqlType)OraType.NVarchar2 => GetSimpleDataType(OraTypeAlias.Nvarchar2, type),
+				(SqlType)OraType.PlsInteger => GetSimpleDataType(OraTypeAlias.Pls_Integer, type),
+				(SqlType)OraType.Varchar2 => GetSimpleDataType(OraTypeAlias.Varchar2, type),
 				_ => CreateDataTypeFromSqlTypeFirstPart(type),
 			};
 			return result;
@@ -164,14 +159,14 @@ namespace Miberia.Snow.OraToSnow
 		{
 			var result = type.Value switch
 			{
-				SqlType.BIGINT => GetSimpleDataType(SqlTypeAlias.BIGINT, type),
-				SqlType.BINARY => GetSimpleDataType(SqlTypeAlias.BINARY, type),
-				SqlType.BIT => GetSimpleDataType(SqlTypeAlias.BIT, type),
-				SqlType.BOOL => GetSimpleDataType(SqlTypeAlias.BOOL, type),
-				SqlType.BOOLEAN => GetSimpleDataType(SqlTypeAlias.BOOLEAN, type),
-				SqlType.CHAR => GetSimpleDataType(SqlTypeAlias.CHAR, type),
-				SqlType.CHARACTER => GetSimpleDataType(SqlTypeAlias.CHARACTER, type),
-				SqlType.DATE => ConversionFlagsService?.DisableDateAsTimestamp == true ?  GetSimpleDataType(SqlTypeAlias.DATE, type) : GetSimpleDataType(SqlTypeAlias.TIMESTAMP, type),
+				SqlType.Bigint => GetSimpleDataType(SqlTypeAlias.BIGINT, type),
+				SqlType.Binary => GetSimpleDataType(SqlTypeAlias.BINARY, type),
+				SqlType.Bit => GetSimpleDataType(SqlTypeAlias.BIT, type),
+				SqlType.Bool => GetSimpleDataType(SqlTypeAlias.BOOL, type),
+				SqlType.Boolean => GetSimpleDataType(SqlTypeAlias.BOOLEAN, type),
+				SqlType.Char => GetSimpleDataType(SqlTypeAlias.CHAR, type),
+				SqlType.Character => GetSimpleDataType(SqlTypeAlias.CHARACTER, type),
+				SqlType.Date => ConversionFlagsService?.DisableDateAsTimestamp == true ?  GetSimpleDataType(SqlTypeAlias.DATE, type) : GetSimpleDataType(SqlTypeAlias.TIMESTAMP, type),
 				_ => CreateDataTypeFromSqlTypeSecondPart(type),
 			};
 			return result;
@@ -182,14 +177,13 @@ namespace Miberia.Snow.OraToSnow
 		{
 			var result = type.Value switch
 			{
-				SqlType.DEC => GetSimpleDataType(SqlTypeAlias.DEC, type),
-				SqlType.DECIMAL => GetSimpleDataType(SqlTypeAlias.DECIMAL, type),
-				SqlType.FIXED => GetSimpleDataType(SqlTypeAlias.NUMERIC, type),
-				SqlType.FLOAT => GetSimpleDataType(SqlTypeAlias.FLOAT, type),
-				SqlType.FLOAT4 => GetSimpleDataType(SqlTypeAlias.FLOAT4, type),
-				SqlType.FLOAT8 => GetSimpleDataType(SqlTypeAlias.FLOAT8, type),
-				SqlType.INT => GetSimpleDataType(SqlTypeAlias.INT, type),
-				SqlType.NCHAR => GetSimpleDataType(SqlTypeAlias.NCHAR, type),
+				SqlType.Dec => GetSimpleDataType(SqlTypeAlias.DEC, type),
+				SqlType.Decimal => GetSimpleDataType(SqlTypeAlias.DECIMAL, type),
+				SqlType.Float => GetSimpleDataType(SqlTypeAlias.FLOAT, type),
+				SqlType.Float4 => GetSimpleDataType(SqlTypeAlias.FLOAT4, type),
+				SqlType.Float8 => GetSimpleDataType(SqlTypeAlias.FLOAT8, type),
+				SqlType.Int => GetSimpleDataType(SqlTypeAlias.INT, type),
+				SqlType.NChar => GetSimpleDataType(SqlTypeAlias.NCHAR, type),
 				_ => CreateDataTypeFromSqlTypeThirdPart(type),
 			};
 			return result;
@@ -200,11 +194,11 @@ namespace Miberia.Snow.OraToSnow
 		{
 			var result = type.Value switch
 			{
-				SqlType.NCLOB => GetSimpleDataType(SqlTypeAlias.NCLOB, type),
-				SqlType.NUMBER => GetSimpleDataType(OraTypeAlias.NUMBER, type),
-				SqlType.REAL => GetSimpleDataType(SqlTypeAlias.REAL, type),
-				SqlType.SMALLINT => GetSimpleDataType(SqlTypeAlias.SMALLINT, type),
-				SqlType.TIME => GetSimpleDataType(SqlTypeAlias.TIME, type),
+				SqlType.NClob => GetSimpleDataType(SqlTypeAlias.NCLOB, type),
+				SqlType.Number => GetSimpleDataType(OraTypeAlias.Number, type),
+				SqlType.Real => GetSimpleDataType(SqlTypeAlias.REAL, type),
+				SqlType.Smallint => GetSimpleDataType(SqlTypeAlias.SMALLINT, type),
+				SqlType.Time => GetSimpleDataType(SqlTypeAlias.TIME, type),
 				_ => CreateDataTypeFromSqlTypeFourthPart(type),
 			};
 			return result;
@@ -215,10 +209,10 @@ namespace Miberia.Snow.OraToSnow
 		{
 			var result = type.Value switch
 			{
-				SqlType.TIMESTAMP => GetSimpleDataType(SqlTypeAlias.TIMESTAMP, type),
-				SqlType.TINYINT => GetSimpleDataType(SqlTypeAlias.TINYINT, type),
-				SqlType.VARBINARY => GetSimpleDataType(SqlTypeAlias.VARBINARY, type),
-				SqlType.VARCHAR => GetSimpleDataType(SqlTypeAlias.VARCHAR, type),
+				SqlType.Timestamp => GetSimpleDataType(SqlTypeAlias.TIMESTAMP, type),
+				SqlType.Tinyint => GetSimpleDataType(SqlTypeAlias.TINYINT, type),
+				SqlType.Varbinary => GetSimpleDataType(SqlTypeAlias.VARBINARY, type),
+				SqlType.Varchar => GetSimpleDataType(SqlTypeAlias.VARCHAR, type),
 				_ => null,
 			};
 			return result;
@@ -245,13 +239,13 @@ namespace Miberia.Snow.OraToSnow
 		{
 			switch (type)
 			{
-				case SqlType.NUMBER:
-					return Sql.SimpleDataType(Ora.TypeAliasKeyword(OraTypeAlias.NUMBER), null);
-				case SqlType.INT:
+				case SqlType.Number:
+					return Sql.SimpleDataType(Ora.TypeAliasKeyword(OraTypeAlias.Number), null);
+				case SqlType.Int:
 					return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.INT), null);
-				case SqlType.DATE:
+				case SqlType.Date:
 					return Sql.DateTimeType(Sql.Date());
-				case SqlType.TIMESTAMP:
+				case SqlType.Timestamp:
 					return Sql.DateTimeType(Sql.Timestamp());
 				// Any type not listed is cast to VARCHAR without a length.
 				default:

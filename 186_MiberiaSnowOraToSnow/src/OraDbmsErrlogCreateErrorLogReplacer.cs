@@ -63,7 +63,7 @@ namespace Miberia.Snow.OraToSnow
             // empty string if it cannot be extracted, so the EWI always receives one parameter.
             if (issueCodeParams.Length == 0)
                 issueCodeParams = new[] { OraDbmsErrlogPreProcess.ExtractDmlTableNameArgument(node) ?? string.Empty };
-            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.SqlServerConversionTool_Error116, CommentPos.Relative, issueCodeParams);
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.SqlServerConversionTool_Error116, CommentPos.Above, issueCodeParams);
             PrettyPrinter.CommentOut(ctx.ItemInstance, node, default(ImmutableArray<string>));
             var tableName = issueCodeParams.Length > 0 ? issueCodeParams[0] : null;
             // The ALTER TABLE that enables error logging is queued for deployment setup only when

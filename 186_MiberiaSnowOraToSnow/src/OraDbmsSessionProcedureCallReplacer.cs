@@ -59,7 +59,7 @@ namespace Miberia.Snow.OraToSnow
             this.oraBuiltInPackageUtils = oraBuiltInPackageUtils;
         }
 
-        public override PriorityLevel SCPriority => PriorityLevel.HighPriority;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         /// <summary>
         /// Applies only to calls on the session package that is really the built-in one, and only

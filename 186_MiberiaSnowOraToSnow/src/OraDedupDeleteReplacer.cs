@@ -107,7 +107,7 @@ namespace Miberia.Snow.OraToSnow
                         Sql.SingleNameExpr((SqlIdent)"*")),
                     Sequence.Create<SqlSelectBodyClause>(
                         Sql.FromClause(
-                            thrown: true,
+                            from: true,
                             tables: Sequence.Create<SqlFromElement, SqlComma>(
                                 Sql.TableOrQueryFactor(targetTableName))),
                         Sql.Qualify(qualifyPredicate))));
@@ -123,7 +123,7 @@ namespace Miberia.Snow.OraToSnow
 
             // The key list is joined with ", ", so keys A and B appear as "A, B" in the warning.
             EwiProcessor.AddEwiDecoration(
-                deleteAsInsertReplacement, ctx, IssueName.DedupDeleteQualifyReplacement, CommentPos.Up,
+                deleteAsInsertReplacement, ctx, IssueName.DedupDeleteQualifyReplacement, CommentPos.Above,
                 string.Join(", ", keyNames),
                 isNegated ? KeepsOneRowPerGroupNote : RemovesOneRowPerGroupNote);
 
@@ -211,7 +211,7 @@ namespace Miberia.Snow.OraToSnow
 
             var query = subQuery.QueryExpression;
             // Unwrap nested query wrappers (e.g., parenthesization) down to a real SELECT body.
-            while (query is ISqlNestedQuery nested)
+            while (query is SqlNestedQuery nested)
                 query = nested.GetInnerQuery();
 
             return query as SqlSelect;
@@ -234,15 +234,15 @@ namespace Miberia.Snow.OraToSnow
                     }
 
                     var oraFunctionKeyword = oraGeneralSetFunction.Keyword.Kind;
-                    return (oraFunctionKeyword == AggregateFuncKeywords.Min ||
-                            oraFunctionKeyword == AggregateFuncKeywords.Max)
+                    return ((int)oraFunctionKeyword == (int)AggregateFuncKeywords.Min ||
+                            (int)oraFunctionKeyword == (int)AggregateFuncKeywords.Max)
                            && OraRowIdTransformationUtils.IsRowIdExpr(
                                oraGeneralSetFunction.ValueExpression);
 
                 case SqlGeneralSetFunctionAnsi ansiGeneralSetFunction:
                     var ansiComputationalOp = ansiGeneralSetFunction.ComputationalOperation.Kind;
-                    return (ansiComputationalOp == ComputationalOperationKeyword.Min ||
-                            ansiComputationalOp == ComputationalOperationKeyword.Max)
+                    return ((int)ansiComputationalOp == (int)ComputationalOperationKeyword.Min ||
+                            (int)ansiComputationalOp == (int)ComputationalOperationKeyword.Max)
                            && OraRowIdTransformationUtils.IsRowIdExpr(
                                ansiGeneralSetFunction.ValueExpression);
 
@@ -356,9 +356,9 @@ namespace Miberia.Snow.OraToSnow
             var orderByClause = Sql.OrderBy(orderList);
 
             var windowSpecification = Sql.WindowSpecification(
-                windowName: null,
-                windowPartitioning: partitionClause,
-                windowOrdering: orderByClause);
+                existingWindowName: null,
+                partitionClause: partitionClause,
+                orderByClause: orderByClause);
 
             var windowNameOrSpecification = Sql.WindowNameOrSpecification(windowSpecification);
             var overExpression = Sql.OverExpression(windowNameOrSpecification);

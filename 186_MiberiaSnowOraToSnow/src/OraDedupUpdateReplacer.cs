@@ -31,7 +31,7 @@ namespace Miberia.Snow.OraToSnow
         /// Absolute priority lets this replacer claim the statement before lower-priority UPDATE
         /// rewrites.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.ABSOLUTE;
+        public override PriorityLevel SCPriority => PriorityLevel.OverrideAll;
 
         #region Shape recognition
 

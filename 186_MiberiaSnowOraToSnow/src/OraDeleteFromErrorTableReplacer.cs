@@ -51,7 +51,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 // The statement stays a DELETE on the error table, so the base-table name is
                 // passed only for the issue text.
-                EwiProcessor.AddEwiDecoration(node, ctx, IssueName.OraErrorTableDeleteWithWhere, CommentPos.End, baseTableName);
+                EwiProcessor.AddEwiDecoration(node, ctx, IssueName.OraErrorTableDeleteWithWhere, CommentPos.Below, baseTableName);
                 result = node;
                 return true;
             }

@@ -20,7 +20,7 @@ namespace Miberia.Snow.OraToSnow
         /// Late priority lets earlier passes strip PARTITION and rebuild the statement before the
         /// predicate is recovered.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.Late;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
 
         protected override bool IsApplicable(SqlDeleteStatement node, OraToSnowContext context)
         {
@@ -46,7 +46,7 @@ namespace Miberia.Snow.OraToSnow
 
             result = node.Copy((Option<SqlFromClause>)stripped, (Option<SqlWhereClause>)mergedWhere, null, ctx);
 
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.OraPartitionCursorLoopRecovered, CommentPos.End);
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.OraPartitionCursorLoopRecovered, CommentPos.Below);
             return true;
         }
 

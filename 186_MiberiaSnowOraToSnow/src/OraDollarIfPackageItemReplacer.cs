@@ -34,7 +34,7 @@ namespace Miberia.Snow.OraToSnow
         protected override OraDollarIfPackageItem NewNode(OraDollarIfPackageItem node, OraToSnowContext ctx)
         {
             // The node is returned unchanged; only the EWI marks it.
-            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnsupportedOracleSyntax, CommentPos.Inside, node.GetFriendlyName());
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnsupportedOracleSyntax, CommentPos.Above, node.GetFriendlyName());
             return node;
         }
     }

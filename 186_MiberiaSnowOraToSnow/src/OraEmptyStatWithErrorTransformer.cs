@@ -14,7 +14,7 @@ namespace Miberia.Snow.OraToSnow
     public class OraEmptyStatWithErrorTransformer : OraBaseTransformAstDelegate<SqlStatementWithTermination, OraToJsContext>
     {
         public override PriorityLevel SCPriority =>
-            PriorityLevel.VeryBackground;
+            PriorityLevel.VeryLow;
 
         protected override ICompound DefaultValue =>
             JSDefaults.DefaultStatement;

@@ -41,7 +41,7 @@ namespace Miberia.Snow.OraToSnow
                 : IssueName.IsaCommentLogErrors;
 
             var ewiArguments = GetEwiArguments(node, ctx, issue);
-            EwiProcessor.AddEwiDecoration(node, ctx, issue, CommentPos.Inside, ewiArguments);
+            EwiProcessor.AddEwiDecoration(node, ctx, issue, CommentPos.Above, ewiArguments);
 
             // The clause is commented out rather than removed, so it stays visible beside its
             // warning.

@@ -107,7 +107,7 @@ namespace Miberia.Snow.OraToSnow
         internal static string? GetUnqualifiedName(SqlCreateTable createTable)
         {
             var tableName = createTable.TableName.GetName(NameFormat.NameOnly);
-            return tableName == null ? null : tableName.StripIdentifierDelimiters();
+            return tableName == null ? null : CommonUtils.StripIdentifierDelimiters(tableName);
         }
 
         /// <summary>

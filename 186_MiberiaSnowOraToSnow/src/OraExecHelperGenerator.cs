@@ -69,7 +69,7 @@ namespace Miberia.Snow.OraToSnow
         public JSCall EmitExecStatement(List<JSExpr> argumentList, Dictionary<CommentPos, List<IComment>> originalComments = null)
         {
             // Arguments are passed in order: SQL text first, then the bindings array when present.
-            var jsArgList = JsHelperGenerator.Js.ArgList(Sequence.Create(argumentList));
+            var jsArgList = JsHelperGenerator.Js.ArgList(Sequence.Create<JSExpr, JSComma>(argumentList));
             var jsCall = JsHelperGenerator.Js.Call(
                    JsHelperGenerator.Js.SingleAccess("EXEC"), jsArgList
             );
@@ -149,7 +149,7 @@ namespace Miberia.Snow.OraToSnow
               JsHelperGenerator.Js.Param("opts")
               );
             return JsHelperGenerator.Js.FunctionExpr(null, null, parameterList,
-                    JsHelperGenerator.Js.Block(Sequence.Create(tryCatchBlock))
+                    JsHelperGenerator.Js.Block(Sequence.Create<JSStat>(tryCatchBlock))
                 );
         }
 
@@ -220,7 +220,7 @@ namespace Miberia.Snow.OraToSnow
                     JsHelperGenerator.Js.Catch(
                         JsHelperGenerator.Js.Ident("error"),
                         JsHelperGenerator.Js.Block(
-                            Sequence.Create(
+                            Sequence.Create<JSStat>(
                                 JsHelperGenerator.Js.ExpressionStat(raiseCall)
                             )
                         )
@@ -317,7 +317,7 @@ namespace Miberia.Snow.OraToSnow
         {
             var name = node.GetNodeName();
             // A function with no recorded target transformation is not routed through EXEC.
-            return ctx.UserDefinedFunctionTargetTransformation.TryGetValue(name, out var transformation) && transformation == FunctionTargetTransformation.Procedure;
+            return ctx.UserDefinedFunctionTargetTransformation.TryGetValue(name, out var transformation) && transformation == FunctionTargetTransformation.ToSsProcedure;
         }
         #endregion
 
@@ -397,7 +397,7 @@ namespace Miberia.Snow.OraToSnow
             var finalExpr = JsHelperGenerator.Js.ExprMemberAccess(trimCall, JsHelperGenerator.Js.Ident("startsWith"));
             var finalCall = JsHelperGenerator.Js.Call(finalExpr, JsHelperGenerator.Js.Literal("SELECT"));
             var declarator = JsHelperGenerator.Js.VarDeclarator(JsHelperGenerator.Js.Ident("isSelect"), finalCall);
-            return JsHelperGenerator.Js.VarStat(JsHelperGenerator.Js.VarDeclaration(declarator));
+            return JsHelperGenerator.Js.VarStat(declarator);
         }
 
         /// <summary>
@@ -412,7 +412,7 @@ namespace Miberia.Snow.OraToSnow
             var getNumOfRowsAffectedCall = JsHelperGenerator.Js.Call(JsHelperGenerator.Js.ExprMemberAccess(JsHelperGenerator.Js.SingleAccess("_RS"), JsHelperGenerator.Js.Ident("getNumRowsAffected")));
             var condition = JsHelperGenerator.Js.Cond(JsHelperGenerator.Js.SingleAccess("isSelect"), getRowCountCall, getNumOfRowsAffectedCall);
             var declarator = JsHelperGenerator.Js.VarDeclarator(JsHelperGenerator.Js.Ident("affectedRows"), condition);
-            return JsHelperGenerator.Js.VarStat(JsHelperGenerator.Js.VarDeclaration(declarator));
+            return JsHelperGenerator.Js.VarStat(declarator);
         }
 
         /// <summary>
@@ -486,7 +486,7 @@ namespace Miberia.Snow.OraToSnow
                 returnFetchCall
                 );
             var intoFnExpr = JsHelperGenerator.Js.FunctionExpr(JsHelperGenerator.Js.ParamList(JsHelperGenerator.Js.Param("opts")), body);
-            return JsHelperGenerator.Js.VarStat(JsHelperGenerator.Js.VarDeclaration(JsHelperGenerator.Js.VarDeclarator(JsHelperGenerator.Js.Ident("INTO"), intoFnExpr)));
+            return JsHelperGenerator.Js.VarStat(JsHelperGenerator.Js.VarDeclarator(JsHelperGenerator.Js.Ident("INTO"), intoFnExpr));
         }
 
         private JSIf IntoIfOptsVar()
@@ -557,7 +557,7 @@ namespace Miberia.Snow.OraToSnow
                 }
              */
             var args = new List<JSExpr> { JsHelperGenerator.Js.SingleAccess("INTO".ToLower()), GetFetchCall() };
-            var into = JsHelperGenerator.Js.Call(JsHelperGenerator.Js.SingleAccess("FETCH_INTO_COLLECTIONS"), JsHelperGenerator.Js.ArgList(Sequence.Create(args)));
+            var into = JsHelperGenerator.Js.Call(JsHelperGenerator.Js.SingleAccess("FETCH_INTO_COLLECTIONS"), JsHelperGenerator.Js.ArgList(Sequence.Create<JSExpr, JSComma>(args)));
             var i = JsHelperGenerator.Js.SingleAccess("i");
             // The loop runs once per row, and each fetch advances the cursor by one row. For 3
             // rows, FETCH_INTO_COLLECTIONS receives rows 1, 2 and 3 in order.
@@ -568,7 +568,7 @@ namespace Miberia.Snow.OraToSnow
             var intoReturn = JsHelperGenerator.Js.Return(JsHelperGenerator.Js.SingleAccess("INTO".ToLower()));
             var block = JsHelperGenerator.Js.Block(forVar, intoReturn);
             var functionExpr = JsHelperGenerator.Js.FunctionExpr(JsHelperGenerator.Js.ParamList(JsHelperGenerator.Js.Param("INTO".ToLower())), block);
-            return JsHelperGenerator.Js.VarStat(JsHelperGenerator.Js.VarDeclaration(JsHelperGenerator.Js.VarDeclarator(JsHelperGenerator.Js.Ident("BULK_INTO_COLLECTION"), functionExpr)));
+            return JsHelperGenerator.Js.VarStat(JsHelperGenerator.Js.VarDeclarator(JsHelperGenerator.Js.Ident("BULK_INTO_COLLECTION"), functionExpr));
         }
 
         private JSCall GetFetchCall()
@@ -579,7 +579,7 @@ namespace Miberia.Snow.OraToSnow
             // getObj, and otherwise rows come back as arrays through getRow.
             var fmode = JsHelperGenerator.Js.ExprMemberAccess(JsHelperGenerator.Js.SingleAccess("opts"), JsHelperGenerator.Js.Ident("row"));
             List<JSExpr> args = new List<JSExpr> { _RS, _ROWS, fmode };
-            var callFunction = JsHelperGenerator.Js.Call(JsHelperGenerator.Js.SingleAccess("fetch"), JsHelperGenerator.Js.ArgList(Sequence.Create(args)));
+            var callFunction = JsHelperGenerator.Js.Call(JsHelperGenerator.Js.SingleAccess("fetch"), JsHelperGenerator.Js.ArgList(Sequence.Create<JSExpr, JSComma>(args)));
             return callFunction;
         }
 

@@ -198,7 +198,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 // An issue is added only when the SQL text could not be parsed at all; a statement
                 // that parsed but was commented out gets no marker here.
-                EwiProcessor?.AddEwiDecoration(commentedStat, node, context, IssueName.GenericTransformedWithIssue, CommentPos.Ahead, IssueStatement);
+                EwiProcessor?.AddEwiDecoration(commentedStat, node, context, IssueName.GenericTransformedWithIssue, CommentPos.Above, IssueStatement);
             }
 
             return commentedStat;

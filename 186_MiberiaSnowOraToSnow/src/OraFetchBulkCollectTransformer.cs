@@ -37,7 +37,7 @@ namespace Miberia.Snow.OraToSnow
 
         protected override bool Transform(SqlFetchStatement node, ref PostfixResult postfixResult, OraToJsContext context, out ICompound result)
         {
-            var comments = CommentUtils.CopyNodeComments(node);
+            var comments = CommentUtils.CopyNodeComments(node, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
             JSSingleAccess cursorName = null;
             JSArgList fetchTargets = null;
             // If several results of one kind appear, the last one wins; a missing cursor or target

@@ -23,7 +23,7 @@ namespace Miberia.Snow.OraToSnow
         }
         protected override bool Transform(SqlFetchStatement node, ref PostfixResult postfixResult, OraToJsContext context, out ICompound result)
         {
-            var comments = CommentUtils.CopyNodeComments(node);
+            var comments = CommentUtils.CopyNodeComments(node, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
             JSSingleAccess cursorName = null;
             JSArgList fetchTargets = null;
             for (int i = 0; i < postfixResult.Count; i++)

@@ -19,7 +19,7 @@ namespace Miberia.Snow.OraToSnow
     public class OraFieldDefinitionTransformer : OraBaseTransformAstDelegate<OraPlFieldDefinition, OraToJsContext>
     {
         private readonly IdentifierConverter ProceduralIdentifierConverter;
-        public override PriorityLevel SCPriority => PriorityLevel.BelowNormal;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
 
         protected override ICompound DefaultValue => Js.Field(Js.PropertyName("ERRORNAME"));
 
@@ -49,7 +49,7 @@ namespace Miberia.Snow.OraToSnow
                 }
             }
 
-            var commentsDictName = CommentUtils.CopyNodeComments(name);
+            var commentsDictName = CommentUtils.CopyNodeComments(name, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
 
             // Assumes a name child was found and its Name is an Atom; otherwise this throws.
             var sqlName = Js.PropertyName(((Atom)name.Name).Text).
@@ -66,7 +66,7 @@ namespace Miberia.Snow.OraToSnow
 
             // With a default, the definition node's comments are attached to the field as well as
             // the name's.
-            var comments = CommentUtils.CopyNodeComments(node);
+            var comments = CommentUtils.CopyNodeComments(node, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
 
             result = Js.Field(sqlName, varInit: defaultValue).
                 AddOriginalComments(comments);

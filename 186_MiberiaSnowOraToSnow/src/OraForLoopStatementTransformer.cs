@@ -80,7 +80,7 @@ namespace Miberia.Snow.OraToSnow
             JSBlock block = Js.Block(statementList);
 
             result = Js.ForVar(
-                VarDeclarationKeyword.VAR,
+                VarDeclarationKeyword.Var,
                 block,
                 varDecls,
                 condition,

@@ -20,7 +20,7 @@ namespace Miberia.Snow.OraToSnow
 	[Export("Ora->Js", typeof(IExtensibleAstDelegate))]
 	public class OraFunctionExprTransformer : OraBaseTransformAstDelegate<SqlExpr, OraToJsContext>
 	{
-		public override PriorityLevel SCPriority => PriorityLevel.BelowNormal;
+		public override PriorityLevel SCPriority => PriorityLevel.Low;
 
 		protected override ICompound DefaultValue => JSDefaults.DefaultExpression;
 

@@ -18,7 +18,7 @@ namespace Miberia.Snow.OraToSnow
     [Export("Ora->Js", typeof(IExtensibleAstDelegate))]
     public class OraFunctionExprWithOptionalUsingTransformer : OraBaseTransformAstDelegate<SqlFunctionExpr, OraToJsContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.BelowNormal;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
 
         protected override object SelectionKey => "CHR";
 

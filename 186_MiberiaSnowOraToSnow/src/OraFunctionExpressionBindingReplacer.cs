@@ -12,7 +12,7 @@ namespace Miberia.Snow.OraToSnow;
 [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
 public class OraFunctionExpressionBindingReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, SqlExpr, OraEmbeddedStatementContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.Up;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     /// <summary>
     /// Runs early so that the whole call becomes one bound value before its arguments are bound on

@@ -30,7 +30,7 @@ namespace Miberia.Snow.OraToSnow
 
         public List<SA.IScriptStat> ChangeSeparators(IEnumerable<SA.IScriptStat> stats, OraToSnowContext oraToSnowContext)
         {
-            var stmtTermination = OrasEmit.Instance.StatementTermination(StatementTerminationEnum.SEMICOLON);
+            var stmtTermination = OrasEmit.Instance.StatementTermination(StatementTerminationEnum.Semicolon);
             var newStats = new List<SA.IScriptStat>();
             foreach (var stat in stats)
             {

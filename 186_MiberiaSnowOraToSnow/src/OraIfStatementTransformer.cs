@@ -19,7 +19,7 @@ namespace Miberia.Snow.OraToSnow
 
     public class OraIfStatementTransformer : OraBaseTransformAstDelegate<SqlIfStatement, OraToJsContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.BelowNormal;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
 
         protected override ICompound DefaultValue => JSDefaults.DefaultStatement;
 

@@ -37,7 +37,7 @@ namespace Miberia.Snow.OraToSnow
 
         protected override bool Transform(OraPlCursorForLoop node, ref PostfixResult postfixResult, OraToJsContext context, out ICompound[] result)
         {
-            var comments = CommentUtils.CopyNodeComments(node);
+            var comments = CommentUtils.CopyNodeComments(node, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
             // Registers the CURSOR helper so its code is emitted wherever this loop is used.
             context.HelpersManager.AddHelperGenerator<OraToJsContext>("CURSOR", OraCursorHelperGenerator.Instance.GetCursorHelper);
             JSSingleAccess cursorName = null;
@@ -99,7 +99,7 @@ namespace Miberia.Snow.OraToSnow
 
             if(queryExec != null)
             {
-                var cursorQueryComments = CommentUtils.CopyNodeComments(queryExec);
+                var cursorQueryComments = CommentUtils.CopyNodeComments(queryExec, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
                 forVar = forVar.AddOriginalComments(cursorQueryComments);
             }
             else

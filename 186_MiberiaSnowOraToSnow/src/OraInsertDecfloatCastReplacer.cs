@@ -14,7 +14,7 @@ namespace Miberia.Snow.OraToSnow
     [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
     public class OraInsertDecfloatCastReplacer : OraSingleReplaceAstDelegate<SqlLiteralExpr, SqlExpr, OraToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.ModerateLow;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
 
         protected override void EnterNode(SqlLiteralExpr node, OraToSnowContext ctx)
         {

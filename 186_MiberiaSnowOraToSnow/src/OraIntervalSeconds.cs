@@ -299,7 +299,7 @@ namespace Miberia.Snow.OraToSnow
 			OraDecorations.TryGetIntervalSecondsPrecision(
 				original, ctx.ItemInstance, out int dayDigits, out int fractionDigits);
 			// Marks the original call as transformed for assessment before it is replaced.
-			AssessmentDecorations.SetMigrationStatus(original, ctx.ItemInstance, FunctionMigrationStatus.Transformed);
+			AssessmentDecorations.SetMigrationStatus(original, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
 			return OraIntervalSecondsExpressionBuilder.Format(
 				node.ArgumentList.Arguments.First.ToRegularArgument().Expr, dayDigits, fractionDigits);
 		}

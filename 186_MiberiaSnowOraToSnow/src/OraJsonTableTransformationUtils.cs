@@ -25,7 +25,7 @@ internal static class OraJsonTableTransformationUtils
 
     /// <summary>Whether the cleansed row path is exactly the implicit document array, "$[*]".</summary>
     internal static bool RowPathIsSupported(SqlLiteralExpr pathLiteral) =>
-        string.Equals(pathLiteral.GetLiteral(LiteralFormat.UidFormat), SupportedRowPath, System.StringComparison.Ordinal);
+        string.Equals(pathLiteral.GetLiteral(LiteralFormat.Unquoted), SupportedRowPath, System.StringComparison.Ordinal);
 
     /// <summary>
     /// Whether the document literal opens a JSON array. A syntactic check: the literal's first
@@ -33,7 +33,7 @@ internal static class OraJsonTableTransformationUtils
     /// </summary>
     internal static bool DocumentIsJsonArray(SqlLiteralExpr document)
     {
-        string literal = document.GetLiteral(LiteralFormat.UidFormat);
+        string literal = document.GetLiteral(LiteralFormat.Unquoted);
         // A null or empty literal is never treated as an array.
         if (string.IsNullOrEmpty(literal)) return false;
 
@@ -52,7 +52,7 @@ internal static class OraJsonTableTransformationUtils
 
     internal static string TryGetSimpleMember(SqlLiteralExpr pathLiteral)
     {
-        string path = pathLiteral.GetLiteral(LiteralFormat.UidFormat);
+        string path = pathLiteral.GetLiteral(LiteralFormat.Unquoted);
         // Substring(2) drops the leading "$." once the regex has matched, so "$.a.b" yields "a.b";
         // a bracketed, wildcard or predicated path yields null.
         return SimpleDottedPath.IsMatch(path) ? path.Substring(2) : null;
@@ -145,7 +145,7 @@ internal static class OraJsonTableTransformationUtils
 
     /// <summary>A bare VARCHAR data type without a size, the intermediate type of the scalar shred.</summary>
     internal static SqlDataType BareVarchar() =>
-        Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VarCharKeyword, new Comments()), null);
+        Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar, new Comments()), null);
 
     /// <summary>PARSE_JSON(arg) — the Snowflake bridge from a JSON document in a string to the
     /// semi-structured value FLATTEN consumes and the ":column" paths read.</summary>
@@ -245,8 +245,8 @@ internal static class OraJsonTableTransformationUtils
     internal static bool CorrelatedTypesAllSupported(OraJsonTableCorrelatedPlan plan, ISqlDataTypeMapper mapper, Common.ToSnowContext ctx)
     {
         // A cached verdict is returned as is, so the columns are checked at most once per plan.
-        if (plan.TypesVerdict != OraJsonTableTypesVerdict.Undetermined)
-            return plan.TypesVerdict == OraJsonTableTypesVerdict.AllTypesStreamable;
+        if (plan.TypesVerdict != 0)
+            return plan.TypesVerdict == 1;
 
         bool allSupported = true;
         foreach (SqlJsonTableColumnDefinition column in plan.Columns)
@@ -261,7 +261,7 @@ internal static class OraJsonTableTransformationUtils
         }
 
         // The verdict is stored on the plan so later calls take the cached branch above.
-        plan.TypesVerdict = allSupported ? OraJsonTableTypesVerdict.AllTypesStreamable : OraJsonTableTypesVerdict.WholePlanFallback;
+        plan.TypesVerdict = allSupported ? 1 : 2;
         return allSupported;
     }
 
@@ -340,36 +340,30 @@ internal static class OraJsonTableTransformationUtils
         SqlType.Character,
         SqlType.CharacterVarying,
         SqlType.Clob,
-        SqlType.Nchar,
+        SqlType.NChar,
         SqlType.NationalCharacter,
         SqlType.NationalCharacterLargeObject,
         SqlType.NationalCharacterVarying,
-        SqlType.Nvarchar,
-        SqlType.VarChar,
-        SqlType.VarCharKeyword
+        SqlType.NVarchar,
+        SqlType.Varchar,
     };
 
     private static readonly HashSet<SqlType> NumericScalarTypes = new HashSet<SqlType>
     {
         SqlType.Bigint,
-        SqlType.BigintTok,
-        SqlType.Binary_Double,
-        SqlType.Binary_Float,
+        (SqlType)OraType.BinaryDouble,
+        (SqlType)OraType.BinaryFloat,
         SqlType.Dec,
         SqlType.Decimal,
-        SqlType.DecimalKeyword,
         SqlType.Double,
-        SqlType.DoubleKeyword,
         SqlType.DoublePrecision,
         SqlType.Float,
         SqlType.Int,
-        SqlType.IntKeyword,
-        SqlType.IntTok,
         SqlType.Integer,
         SqlType.Number,
         SqlType.Numeric,
         SqlType.Real,
-        SqlType.SmallInt
+        SqlType.Smallint
     };
 
     /// <summary>The character and numeric target types the scalar shred supports.</summary>

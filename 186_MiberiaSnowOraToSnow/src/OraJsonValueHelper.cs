@@ -127,7 +127,7 @@ public class OraJsonValueHelper : IOraJsonValueHelper
 
     public void CommentNotSupportedNode(OraToSnowContext ctx, SqlExpr result, string arguments)
     {
-        ewiProcessor.AddEwiDecoration(result, ctx, IssueName.OraJsonValueReturningClauseNotSupported, CommentPos.Ahead, arguments);
+        ewiProcessor.AddEwiDecoration(result, ctx, IssueName.OraJsonValueReturningClauseNotSupported, CommentPos.Above, arguments);
     }
 
     /// <summary>

@@ -16,7 +16,7 @@ namespace Miberia.Snow.OraToSnow
     [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
     public class OraKeepDenseRankTopLevelReplacer : OraTopLevelQueryReplaceAstDelegate<SqlSelect, SqlQuery>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.DEFAULT;
+        public override PriorityLevel SCPriority => PriorityLevel.Default;
 
         protected override bool IsApplicable(SqlSelect node, OraToSnowContext context) =>
             OraDecorations.HasKeepDenseRankSubquery(node, context.ItemInstance);

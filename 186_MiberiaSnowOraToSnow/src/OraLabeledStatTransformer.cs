@@ -23,7 +23,7 @@ public class OraLabeledStatTransformer : OraBaseTransformAstDelegate<OraLabeledS
     {
         // Medium priority, so this transformer is chosen ahead of low-priority delegates for the
         // same node type.
-        get { return PriorityLevel.MEDIUM_PRIORITY; }
+        get { return PriorityLevel.Medium; }
     }
 
     /// <summary>

@@ -8,4 +8,4 @@ namespace Miberia.Snow.OraToSnow;
 /// parameter(s): the variable it is assigned to, the rewritten value and the
 /// column used as its condition.
 /// </summary>
-public sealed record OraLiftedBodyStep(string Variable, SqlExpr Value, string ConditionColumn);
+public sealed record OraLiftedBodyStep(string Variable, SqlExpr Value, string ConditionColumn = null);

@@ -25,7 +25,7 @@ public class OraLikeExpressionTransformer : OraBaseTransformAstDelegate<SqlLikeE
         this.oraLikeHelperGenerator = oraLikeHelperGenerator;
     }
 
-    public override PriorityLevel SCPriority { get => PriorityLevel.MEDIUM_PRIORITY; }
+    public override PriorityLevel SCPriority { get => PriorityLevel.Medium; }
 
     /// <summary>
     /// Expression default, used when no transform result is produced for a LIKE node.

@@ -12,7 +12,7 @@ public class OraLiteralExprTransformer : OraBaseTransformAstDelegate<SqlLiteralE
 {
     private const string EmptyStringLiteral = "''";
 
-    public override PriorityLevel SCPriority { get => PriorityLevel.LOW_PRIORITY; }
+    public override PriorityLevel SCPriority { get => PriorityLevel.Low; }
 
     protected override ICompound DefaultValue => JSDefaults.DefaultExpression;
 

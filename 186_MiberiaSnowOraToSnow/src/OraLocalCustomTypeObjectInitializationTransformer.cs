@@ -44,7 +44,7 @@ public class OraLocalCustomTypeObjectInitializationTransformer : OraBaseTransfor
 
         // Comments are copied before the node is replaced so they can be attached to the emitted
         // let statement.
-        var originalComments = CommentUtils.CopyNodeComments(node);
+        var originalComments = CommentUtils.CopyNodeComments(node, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
         // Only the first declared name is used; this declaration yields a single variable.
         var identifier = JSNameEmitterUtils.TransformNameToJSIdent(ProceduralIdentifierConverter, node.VariablesNames.Names.First, context);
         var init = GetVarInit(node, postfixResult, context);

@@ -17,14 +17,14 @@ public class OraLoopTransformer : OraBaseTransformAstDelegate<SqlLoop, OraToJsCo
 {
     public override PriorityLevel SCPriority
     {
-        get { return PriorityLevel.MEDIUM_PRIORITY; }
+        get { return PriorityLevel.Medium; }
     }
 
     protected override ICompound DefaultValue => JSDefaults.DefaultStatement;
 
     protected override bool Transform(SqlLoop node, ref PostfixResult postfixResult, OraToJsContext context, out ICompound result)
     {
-        var originalComments = CommentUtils.CopyNodeComments(node);
+        var originalComments = CommentUtils.CopyNodeComments(node, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
 
         var statements = new List<JSStat>();
 

@@ -33,6 +33,6 @@ public class OraMaterializedViewFunctionReplacer : SqlMaterializedViewFunctionRe
              targetTransformations,
              functionName,
              out FunctionTargetTransformation transformation) &&
-           transformation == FunctionTargetTransformation.SnowScriptUdf;
+           transformation == FunctionTargetTransformation.SnowScriptUDF;
   }
 }

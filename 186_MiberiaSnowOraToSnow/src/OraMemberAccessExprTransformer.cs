@@ -15,7 +15,7 @@ public class OraMemberAccessExprTransformer : OraBaseTransformAstDelegate<SqlMem
 
     public override PriorityLevel SCPriority
     {
-        get { return PriorityLevel.LOW_PRIORITY; }
+        get { return PriorityLevel.Low; }
     }
 
     protected override ICompound DefaultValue => JSDefaults.DefaultExpression;
@@ -78,7 +78,7 @@ public class OraMemberAccessExprTransformer : OraBaseTransformAstDelegate<SqlMem
 
     private JSExpr TransformMemberAccessExpr(SqlMemberAccessExpr node, JSExpr owner, JSIdent member, OraToJsContext context)
     {
-        var originalComments = CommentUtils.CopyNodeComments(node);
+        var originalComments = CommentUtils.CopyNodeComments(node, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
 
         var result = Js.ExprMemberAccess(owner, member)
             .AddOriginalComments(originalComments);

@@ -26,7 +26,7 @@ namespace Miberia.Snow.OraToSnow
             _typeEvolutionRegistry = typeEvolutionRegistry;
         }
 
-        public override PriorityLevel SCPriority => PriorityLevel.Level3;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         /// <summary>
         /// Both operands must have element types whose equality carries over to array comparison;

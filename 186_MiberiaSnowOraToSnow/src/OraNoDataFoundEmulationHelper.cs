@@ -59,7 +59,7 @@ namespace Miberia.Snow.OraToSnow
             // Raises by name, so it relies on BuildDeclarationItems having declared ExceptionName
             // in an enclosing scope.
             SqlRaise raise = Sql.Raise(new ISqlRaiseOption[] {
-                Sql.ReferencedName(Sql.SimpleName(Sql.Ident(ExceptionName)))
+                Sql.SingleNameExpr(Sql.Ident(ExceptionName))
             });
             // ACTIVITY_COUNT reflects the statement that ran just before, which is why the check
             // has to follow the query with nothing in between.

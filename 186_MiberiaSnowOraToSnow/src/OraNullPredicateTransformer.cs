@@ -12,7 +12,7 @@ public class OraNullPredicateTransformer : OraBaseTransformAstDelegate<SqlNullPr
 {
     public override PriorityLevel SCPriority
     {
-        get { return PriorityLevel.LOW_PRIORITY; }
+        get { return PriorityLevel.Low; }
     }
 
     protected override ICompound DefaultValue => JSDefaults.DefaultExpression;

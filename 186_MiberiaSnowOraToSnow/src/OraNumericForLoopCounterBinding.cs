@@ -32,7 +32,7 @@ public class OraNumericForLoopCounterBinding : BaseSearchAstDelegate<SqlSingleNa
         this.oraBuiltInPackageUtils = oraBuiltInPackageUtils;
     }
 
-    public override PriorityLevel SCPriority => PriorityLevel.Up;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     protected override void Visit(SqlSingleNameExpr node, OraPreprocessContext ctx)
     {

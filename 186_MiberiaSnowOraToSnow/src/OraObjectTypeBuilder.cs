@@ -62,7 +62,7 @@ namespace Miberia.Snow.OraToSnow
                     mapped,
                     ctx,
                     IssueName.NumericPrecisionScaleOutOfRange,
-                    CommentPos.Curly);
+                    CommentPos.Above);
             }
 
             return mapped;

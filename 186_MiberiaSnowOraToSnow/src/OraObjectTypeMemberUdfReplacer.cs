@@ -211,7 +211,7 @@ namespace Miberia.Snow.OraToSnow
                 routineCharacteristics:
                 new[]
                 {
-                    Sql.LanguageClause(Sf.SpecificLanguague(Sf.LanguagueNameKeyword(LanguageName.Sql)))
+                    Sql.LanguageClause(Sf.SpecificLanguague(Sf.LanguagueNameKeyword(LanguageName.SQL)))
                 },
                 bodyBlock:
                     Sf.RoutineBody(Sf.DoubleDollarSignBody(new[] { Sf.QuerySyntax(selectBody, null, null, null, null) })));

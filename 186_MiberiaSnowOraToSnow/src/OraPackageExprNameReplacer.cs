@@ -63,7 +63,7 @@ namespace Miberia.Snow.OraToSnow
                 if (!node.IsUnresolvedPackageStateSelectIntoTarget(ctx.ItemInstance))
                 {
                     EwiProcessor.AddEwiDecoration(node, ctx, IssueName.PackageStateInvalidationAssumed,
-                        CommentPos.Inside, UnresolvedPackageStateReference);
+                        CommentPos.Above, UnresolvedPackageStateReference);
                 }
                 return node;
             }

@@ -12,7 +12,7 @@ using Miberia.Snow.Constants;
 [Export("PreProcessContract", typeof(IExtensibleAstDelegate))]
 public class OraPackageFunctionBinding : EmbeddedContext<OraPlFunctionDefinition, OraPreprocessContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.Down;
+    public override PriorityLevel SCPriority => PriorityLevel.Low;
 
     /// <summary>
     /// Pushes the function name so that nested bindings resolve parameters within this function.

@@ -20,7 +20,7 @@ namespace Miberia.Snow.OraToSnow
     public class OraPackageProcedureBinding : EmbeddedContext<OraPlProcedureDefinition, OraPreprocessContext>
     {
         /// <inheritdoc/>
-        public override PriorityLevel SCPriority => PriorityLevel._10_MIN;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
 
         /// <inheritdoc/>
         protected override void VisitEmbeddedContext(OraPlProcedureDefinition node, OraPreprocessContext ctx)

@@ -102,7 +102,7 @@ namespace Miberia.Snow.OraToSnow
                 bodyInformation.SourceName,
                 bodyInformation.SourceModifiedNode,
                 serializedBodyFilePath,
-                productExtension: ".ignore");
+                extension: ".ignore");
 
             serializer.Serialize(
                 bodyInformation.SourceName,
@@ -131,7 +131,7 @@ namespace Miberia.Snow.OraToSnow
 
             var serializedItemFilePath = Path.Combine(inputPackageDirectory, specificFolder, fileName);
 
-            serializer.Serialize(sourceName, packageItem.Source, serializedItemFilePath, productExtension: ".ignore");
+            serializer.Serialize(sourceName, packageItem.Source, serializedItemFilePath, extension: ".ignore");
 
             // The converted item path is built under the source folder as
             // <package>/<procedure|function>/<name>.sql.

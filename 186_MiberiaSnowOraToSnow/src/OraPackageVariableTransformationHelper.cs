@@ -57,7 +57,7 @@ namespace Miberia.Snow.OraToSnow
             }
 
             var tableElementList = SqlEmit.TableElementList(builder.Build());
-            var scope = SqlEmit.TemporaryScope(TempOrTemporaryKeyword.TEMPORARY);
+            var scope = SqlEmit.TemporaryScope(TempOrTemporaryKeyword.Temporary);
             var startCreateTable = SqlEmit.CreateTableStart(SqlEmit.OrReplace(), scope);
             return SqlEmit.CreateTable(startCreateTable, SqlEmit.SimpleName((AnsiSql.AST.SqlIdent) packageName), null, tableElementList);
         }

@@ -57,10 +57,10 @@ public static class OraPackageVariablesTransformationUtils
         var varName = ((SqlLocalVariableDeclare)node).VariablesNames.Names.First();
         var convertedVarName = identConverter.TransformIdentifierName(varName.GetName(), out var isQuoted);
 
-        var imeplictSchemaAndName = ctx.GetImplicitHierarchyName().FixPackageName(identConverter);
+        var imeplictSchemaAndName = identConverter.FixPackageName(ctx.GetImplicitHierarchyName());
         var fixedPkgVariableName = $"\"{imeplictSchemaAndName}.{convertedVarName}\"";
 
-        var declaration = Sf.SetSingleVariable(SqlEmit.SimpleName(fixedPkgVariableName), setValue);
+        var declaration = Sf.SetSingleVariable(SqlEmit.Instance.SimpleName((SqlIdent)fixedPkgVariableName), setValue);
 
         if (isQuoted)
         {
@@ -95,9 +95,8 @@ public static class OraPackageVariablesTransformationUtils
     {
         return type switch
         {
-            OraType.NChar => StringPrefix,
-            OraType.NVarchar2 => NumericPrefix,
-            OraType.Varchar2 => NumericPrefix,
+            (SqlType)OraType.NVarchar2 => NumericPrefix,
+            (SqlType)OraType.Varchar2 => NumericPrefix,
             _ => GetSqlCharTypeCast(type)
         };
     }
@@ -293,7 +292,7 @@ public static class OraPackageVariablesTransformationUtils
 
     private static bool DeclaresRangeVariable(ICompound clause, string qualifier)
     {
-        foreach (var descendant in clause.DescendentCompounds(includeThis: false).Prepend(clause))
+        foreach (var descendant in clause.DescendentCompounds(includeSelf: false).Prepend(clause))
         {
             var declaresQualifier = descendant switch
             {
@@ -347,7 +346,7 @@ public static class OraPackageVariablesTransformationUtils
         var right = NameManipulationUtils.GetRightPart(nameNode)
             ?? throw new InvalidOperationException("ResolveCursorKey: GetRightPart returned null for '" + nameNode.GetName() + "'");
         var rawPackage = NameManipulationUtils.IsQualifiedName(left) ? left.GetName() : implicitSchema + "." + left.GetName();
-        var fixedPkg = rawPackage.FixPackageName(identifierConverter);
+        var fixedPkg = identifierConverter.FixPackageName(rawPackage);
         var fixedVar = identifierConverter.TransformIdentifierName(right.GetName(), out _);
         return (fixedPkg, fixedVar, $"\"{fixedPkg}.{fixedVar}\"");
     }
@@ -356,7 +355,7 @@ public static class OraPackageVariablesTransformationUtils
     public static (string FixedPkg, string FixedVar, string Key) ResolveCursorKeyIntraPackage(
         ISqlName nameNode, string implicitHierarchyName, IdentifierConverter identifierConverter)
     {
-        var fixedPkg = implicitHierarchyName.FixPackageName(identifierConverter);
+        var fixedPkg = identifierConverter.FixPackageName(implicitHierarchyName);
         var fixedVar = identifierConverter.TransformIdentifierName(nameNode.GetName(), out _);
         return (fixedPkg, fixedVar, $"\"{fixedPkg}.{fixedVar}\"");
     }
@@ -398,7 +397,7 @@ public static class OraPackageVariablesTransformationUtils
             var pname = pkgPart.GetName();
             rawPackage = string.IsNullOrEmpty(implicitSchema) ? pname : implicitSchema + "." + pname;
         }
-        var fixedPkg = rawPackage.FixPackageName(identifierConverter);
+        var fixedPkg = identifierConverter.FixPackageName(rawPackage);
         var fixedVar = identifierConverter.TransformIdentifierName(varPart.GetName(), out _);
         return (fixedPkg, fixedVar, $"\"{fixedPkg}.{fixedVar}\"");
     }
@@ -430,19 +429,19 @@ public static class OraPackageVariablesTransformationUtils
             return false;
         }
 
-        var fixedPackageName = parentPackage.FixPackageName(identifierConverter);
-        var varNameWithoutQuotes = oldPackageVariableName.RemoveDoubleQuotesWithCaseSensitivity();
+        var fixedPackageName = identifierConverter.FixPackageName(parentPackage);
+        var varNameWithoutQuotes = NameManipulationUtils.RemoveDoubleQuotesWithCaseSensitivity(oldPackageVariableName);
         fixedPackageVariableName = fixedPackageName + "." + varNameWithoutQuotes;
         return true;
     }
 
     public static SqlCall EmitUpdateVariableStateUdtCall(SqlExpr expression, OraToSnowContext ctx, string fixedPkgVariableName, IEwiProcessor ewiProcessor)
     {
-        var varArg = Sql.FunctionExpr(Sql.SingleNameExpr("TO_VARCHAR"), Sql.ArgumentList(Sequence.Create(Sql.Argument(expression))));
+        var varArg = Sql.FunctionExpr(Sql.SingleNameExpr("TO_VARCHAR"), Sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(Sql.Argument(expression))));
 
         var fixedPkgVariableNameLiteral = Sql.LiteralExpr(fixedPkgVariableName);
 
-        var arguments = Sql.ArgumentList(Sequence.Create(
+        var arguments = Sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(
             Sql.Argument(fixedPkgVariableNameLiteral),
             Sql.Argument(varArg)));
 
@@ -466,9 +465,9 @@ public static class OraPackageVariablesTransformationUtils
     private static string GetSqlCharTypeCast(SqlType type) => type switch
     {
         SqlType.Int => NumericPrefix,
-        SqlType.SmallInt => NumericPrefix,
+        SqlType.Smallint => NumericPrefix,
         SqlType.Time => DateTimePrefix,
-        SqlType.DateTime => DateTimePrefix,
+        SqlType.Datetime => DateTimePrefix,
         _ => StringPrefix,
     };
 
@@ -547,7 +546,7 @@ public static class OraPackageVariablesTransformationUtils
             }
 
             var charType = GetCharTypePrefix(node, ctx, isSnowScript);
-            var varExpr = setValue.Value.Value;
+            var varExpr = (SqlExpr)setValue.Value.Value;
             if (TryGetHoistedScalarSubtypeDomain(node, ctx, out var domain))
             {
                 varExpr = OraPackageTypeDomainEnforcer.Enforce(varExpr, domain);
@@ -555,12 +554,12 @@ public static class OraPackageVariablesTransformationUtils
 
             var concat = Sql.Concatenation(
                 Sql.LiteralExpr(charType),
-                Sql.ParenthesizedExpr(Sequence.Create(varExpr)));
+                Sql.ParenthesizedExpr(Sequence.Create<SqlExpr, SqlComma>(varExpr)));
 
             // Wrap in a scalar sub-select.
             if (varExpr is not SqlLiteralExpr)
             {
-                return Sql.SelectExpr(Sql.Select(Sql.SelectBody(selectItems: Sequence.Create((SqlExpr)concat))));
+                return Sql.SelectExpr(Sql.Select(Sql.SelectBody(columns: Sequence.Create<SqlExpr, SqlComma>((SqlExpr)concat))));
             }
 
             return concat;

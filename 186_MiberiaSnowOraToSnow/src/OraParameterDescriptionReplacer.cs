@@ -29,7 +29,7 @@ public class OraParameterDescriptionReplacer
     {
         // A non-short-circuit '&' is used, so both checks are always evaluated. OUT is kept only
         // when both are true.
-        var isOut = ctx.ProceduralContext.Is(ProceduralScope.ProceduralObjectKind.Executable) &
+        var isOut = ctx.ProceduralContext.Is(ProceduralScope.ProceduralObjectKind.None) &
             ctx.ProceduralContext.To(TargetLanguages.PlSql);
 
         // An empty modifier drops OUT from the rebuilt declaration. The cast below turns the
@@ -65,7 +65,7 @@ public class OraParameterDescriptionReplacer
             var arrayTypeRef = Sf.ArrayType(null, null, null);
             EwiProcessor.AddEwiDecoration(arrayTypeRef, ctx,
                 IssueName.OraBuiltInPackageNestedTableUsedAsParameterType,
-                CommentPos.Uncertain,
+                CommentPos.Above,
                 userDefinedType.TypeName.GetName(NameFormat.FriendlyName));
 
             return Ora.PlDataTypeAttributeRef(arrayTypeRef, null, null);

@@ -13,7 +13,7 @@ namespace Miberia.Snow.OraToSnow;
 public class OraParenthesizedExprTransformer : OraBaseTransformAstDelegate<SqlParenthesizedExpr, OraToJsContext>
 {
     protected override ICompound DefaultValue => JSDefaults.DefaultExpression;
-    public override Miberia.Snow.Common.PriorityLevel SCPriority => PriorityLevel.Internal4;
+    public override Miberia.Snow.Common.PriorityLevel SCPriority => PriorityLevel.Medium;
     protected override bool Transform(SqlParenthesizedExpr node,
         ref Zenletia.Common.Tools.Composition.PostfixResult postfixResult, OraToJsContext context,
         out ICompound result)

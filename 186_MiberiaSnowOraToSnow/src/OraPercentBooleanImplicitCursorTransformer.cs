@@ -14,7 +14,7 @@ namespace Miberia.Snow.OraToSnow
     public class OraPercentBooleanImplicitCursorTransformer : OraBaseTransformAstDelegate<OraPlSqlPercentBoolean, OraToJsContext>
     {
         protected override ICompound DefaultValue => JSDefaults.DefaultExpression;
-        public override Miberia.Snow.Common.PriorityLevel SCPriority => PriorityLevel.Internal4;
+        public override Miberia.Snow.Common.PriorityLevel SCPriority => PriorityLevel.Medium;
         protected override bool Transform(OraPlSqlPercentBoolean node,
             ref Zenletia.Common.Tools.Composition.PostfixResult postfixResult, OraToJsContext context,
             out ICompound result)

@@ -40,7 +40,7 @@ namespace Miberia.Snow.OraToSnow
                replacedByNull,
                ctx,
                Miberia.Snow.Issues.IssueName.OraCursorAttrNotHandLedEXPSNW001,
-               CommentPos.End,
+               CommentPos.Below,
                node.GetFriendlyName());
 
          return replacedByNull;
@@ -58,7 +58,7 @@ namespace Miberia.Snow.OraToSnow
                built,
                ctx,
                Miberia.Snow.Issues.IssueName.OraImplicitCursorBuiltInNotImplementedSNW002,
-               CommentPos.End);
+               CommentPos.Below);
 
          return built;
       }

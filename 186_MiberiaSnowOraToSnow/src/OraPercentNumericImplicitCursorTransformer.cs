@@ -16,7 +16,7 @@ namespace Miberia.Snow.OraToSnow
     public class OraPercentNumericImplicitCursorTransformer : OraBaseTransformAstDelegate<OraPlSqlPercentNumeric, OraToJsContext>
     {
         protected override ICompound DefaultValue => JSDefaults.DefaultExpression;
-        public override Miberia.Snow.Common.PriorityLevel SCPriority => PriorityLevel.Internal4;
+        public override Miberia.Snow.Common.PriorityLevel SCPriority => PriorityLevel.Medium;
 
         protected override bool IsApplicable(OraPlSqlPercentNumeric delegator, OraToJsContext context)
         {

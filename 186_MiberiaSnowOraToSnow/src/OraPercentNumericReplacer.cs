@@ -28,7 +28,7 @@ namespace Miberia.Snow.OraToSnow
 
       // Default path where Keyword != OraPlSqlNumericKeywordType.ROWCOUNT:
       SqlExpr replacedByNode = node;
-      EwiProcessor.AddEwiDecoration(replacedByNode, ctx, Miberia.Snow.Issues.IssueName.OraCursorAttrNotHandLedEXPSNW001, CommentPos.End, node.GetFriendlyName());
+      EwiProcessor.AddEwiDecoration(replacedByNode, ctx, Miberia.Snow.Issues.IssueName.OraCursorAttrNotHandLedEXPSNW001, CommentPos.Below, node.GetFriendlyName());
 
       return replacedByNode;
     }

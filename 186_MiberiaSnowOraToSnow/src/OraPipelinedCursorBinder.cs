@@ -155,7 +155,7 @@ public static class OraPipelinedCursorBinder
 		var searchState = new SearchState();
 		// Parent tracking is needed because the callbacks test state.Parent.
 		searchState.EnableParentTracking();
-		searcher.Execute(node, Traversal.OnlyInAstCompound, searchState);
+		searcher.Execute(node, Traversal.PreOrder, searchState);
 		return references;
 	}
 
@@ -360,7 +360,7 @@ public static class OraPipelinedCursorBinder
 				     Literal:
 				     {
 					     Kind: LiteralKind.String or LiteralKind.NationalString or LiteralKind.UnicodeString or
-					           LiteralKind.CharacterString or LiteralKind.AlternativeQuotedString
+					           LiteralKind.CharacterString
 				     }
 			     }:
 				return ValueCategory.CharacterLiteral;
@@ -376,8 +376,8 @@ public static class OraPipelinedCursorBinder
 				if (literal.Literal is
 				    {
 					    Kind: LiteralKind.Integer or LiteralKind.Decimal or LiteralKind.Real or LiteralKind.Float or
-					          LiteralKind.BigInteger or LiteralKind.BigDecimal or LiteralKind.Double or
-					          LiteralKind.Hexadecimal
+					          LiteralKind.Double
+					          
 				    })
 				{
 					return ValueCategory.Numeric;
@@ -628,8 +628,8 @@ public static class OraPipelinedCursorBinder
 	private static bool IsCharacterType(SqlType type)
 	{
 		return type is SqlType.Char or SqlType.Character or SqlType.CharVarying or SqlType.CharacterVarying or
-			SqlType.NChar or SqlType.NVarchar or SqlType.NVarchar2 or SqlType.NVarcharacter or
-			SqlType.String or SqlType.Text or SqlType.Varchar or SqlType.Varcharacter or SqlType.Varchar2;
+			SqlType.NChar or SqlType.NVarchar or SqlType.NVarChar2 or
+			SqlType.String or SqlType.Text or SqlType.Varchar or SqlType.Varchar2;
 	}
 
 	private enum DeclaredCategory

@@ -141,7 +141,7 @@ public static class OraPipelinedLoopStateLowerer
             var arguments = new List<SqlArgumentBase>
             {
                 Sql.Argument(boundCondition),
-                Sql.Argument(Sql.LiteralExpr(Sql.Literal("FALSE", LiteralKind.Bit))),
+                Sql.Argument(Sql.LiteralExpr(Sql.Literal("FALSE", LiteralKind.Boolean))),
             };
             var continueFunction = Sql.FunctionExpr(
                 (SqlExpr)Sql.SingleNameExpr((SqlIdent)"COALESCE"),
@@ -511,9 +511,7 @@ public static class OraPipelinedLoopStateLowerer
     {
         var text = literal.Literal.Text?.Trim().TrimStart('+', '-');
         return !(literal.Literal.Kind is
-                   LiteralKind.NationalStr or LiteralKind.Str or
-                   LiteralKind.NextLineString or LiteralKind.Octal or
-                   LiteralKind.HexaDecimal or LiteralKind.Null) &&
+                   LiteralKind.NationalStr or LiteralKind.Str or LiteralKind.Null) &&
                !string.IsNullOrEmpty(text) && text.All(char.IsAsciiDigit);
     }
 
@@ -524,8 +522,8 @@ public static class OraPipelinedLoopStateLowerer
     {
         var text = literal.Literal.Text?.Trim();
         return literal.Literal.Kind is
-                   LiteralKind.NationalStr or LiteralKind.Str or
-                   LiteralKind.NextLineString &&
+                   LiteralKind.NationalStr or LiteralKind.Str
+                   &&
                text is { Length: > 2 } && text[0] == '\'' && text[^1] == '\'';
     }
 
@@ -584,6 +582,6 @@ public static class OraPipelinedLoopStateLowerer
         {
             LabelName.HasValue: false,
             When.HasValue: false,
-            Action: { Kind: SqlKeywordKind.Exit }
+            Action: { Kind: Miberia.AnsiSql.AST.Keyword.Exit }
         };
 }

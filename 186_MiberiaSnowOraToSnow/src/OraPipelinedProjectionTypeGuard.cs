@@ -269,12 +269,12 @@ namespace Miberia.Snow.OraToSnow
             {
                 LiteralKind.Null => TypeClass.Null,
 
-                LiteralKind.CharString or LiteralKind.NationalCharString or
-                LiteralKind.BitString or LiteralKind.HexString or
-                LiteralKind.StringBuilder => TypeClass.Character,
+                LiteralKind.CharString or LiteralKind.NationalCharString
+                
+                => TypeClass.Character,
 
                 LiteralKind.Integer or LiteralKind.Decimal or
-                LiteralKind.Float or LiteralKind.DoublePrecision or
+                LiteralKind.Float or
                 LiteralKind.Real or LiteralKind.ApproximateNumericLiteral or
                 LiteralKind.Numeric or
                 LiteralKind.Boolean => TypeClass.Number,
@@ -288,7 +288,7 @@ namespace Miberia.Snow.OraToSnow
             return type switch
             {
                 _ when IsVaryingCharacterType(type) => TypeClass.Character,
-                SqlType.Number_ => TypeClass.Number,
+                SqlType.Number => TypeClass.Number,
                 _ => TypeClass.Unknown
             };
         }
@@ -312,13 +312,13 @@ namespace Miberia.Snow.OraToSnow
 
         internal static bool IsVaryingCharacterType(SqlType type)
         {
-            return type == SqlType.VarcharVarying ||
+            return type == SqlType.CharacterVarying ||
                    type == SqlType.CharVarying ||
-                   type == SqlType.NationalCharVarying ||
+                   type == SqlType.NCharVarying ||
                    type == SqlType.NationalCharacterVarying ||
-                   type == SqlType.NationalVarcharVarying ||
+                   type == SqlType.NationalCharacterVarying ||
                    type == SqlType.CharacterVarying ||
-                   type == SqlType.Nvarchar ||
+                   type == SqlType.NVarchar ||
                    type == SqlType.Varchar ||
                    type == SqlType.Varchar2;
         }

@@ -133,9 +133,9 @@ internal static class OraPipelinedTableFunctionAnalyzer
 	{
 		// A DECIMAL value fits only an unconstrained DECIMAL column, for example NUMBER with no
 		// precision or scale; NUMBER(10,2) is rejected.
-		if (valueType is SqlType.DECIMAL)
+		if (valueType is SqlType.Decimal)
 		{
-			return columnType.Value is SqlType.DECIMAL
+			return columnType.Value is SqlType.Decimal
 				&& columnType.Size is not { HasPrecision: true } and not { HasScale: true };
 		}
 		// Every value type other than DECIMAL must go into a varying-character column.
@@ -270,7 +270,7 @@ internal static class OraPipelinedTableFunctionAnalyzer
 					}
 					// Cursor definitions are checked first, which keeps them out of the local
 					// variable names here.
-					case OraPlVariableDeclaration variable when variable is not OraPlCursorDefinition:
+					case OraPlVariableDeclaration variable:
 						localNames.UnionWith(variable.VariablesNames.Names.Select(static name => name.GetName()));
 						break;
 					default:
@@ -707,11 +707,11 @@ internal static class OraPipelinedTableFunctionAnalyzer
 			return TryResolveObjectColumns(objectElement.CustomType, symbolResolver, out columns);
 		}
 		// An IDENTITY content type gives no usable column type, so the match fails.
-		if (contentType.Value is SqlType.IDENTITY)
+		if (contentType.Value is SqlType.UnknownType)
 		{
 			return false;
 		}
-		columns = [new PipelinedColumn(ScalarColumnName, contentType, IsScalarElement: true)];
+		columns = [new PipelinedColumn(ScalarColumnName, contentType, isScalarElement: true)];
 		return true;
 	}
 
@@ -797,26 +797,24 @@ internal static class OraPipelinedTableFunctionAnalyzer
 		if (generator is not null && IsGeneratorVariable(expression, generator))
 		{
 			// The generator PLS_INTEGER integer range forces a numeric column.
-			type = new SqlSymbolType(SqlType.DECIMAL, SqlType.DECIMAL.ToString());
+			type = new SqlSymbolType(SqlType.Decimal, SqlType.Decimal.ToString());
 			return true;
 		}
 		switch (expression)
 		{
 			case SqlSignedNumericLiteral:
-				type = new SqlSymbolType(SqlType.DECIMAL, SqlType.DECIMAL.ToString());
+				type = new SqlSymbolType(SqlType.Decimal, SqlType.Decimal.ToString());
 				return true;
 			case SqlLiteralExpr literal:
 				// Literal kinds that are not listed, such as dates, can't be inferred, so
 				// inference fails.
 				switch (literal.Literal?.Kind)
 				{
-					case LiteralKind.STRING or LiteralKind.NCHAR_STRING or LiteralKind.QUOTED_STRING
-						or LiteralKind.NCHAR_QUOTED_STRING or LiteralKind.UNICODE_STRING:
-						type = new SqlSymbolType(SqlType.NVARCHAR, SqlType.NVARCHAR.ToString());
+					case LiteralKind.String or LiteralKind.NLiteral:
+						type = new SqlSymbolType(SqlType.NVarchar, SqlType.NVarchar.ToString());
 						return true;
-					case LiteralKind.INTEGER or LiteralKind.NUMERIC or LiteralKind.DECIMAL or LiteralKind.REAL
-						or LiteralKind.FLOAT or LiteralKind.BINARY_FLOAT or LiteralKind.BINARY_DOUBLE or LiteralKind.SCIENTIFIC:
-						type = new SqlSymbolType(SqlType.DECIMAL, SqlType.DECIMAL.ToString());
+					case LiteralKind.Integer or LiteralKind.Number or LiteralKind.Decimal or LiteralKind.Real:
+						type = new SqlSymbolType(SqlType.Decimal, SqlType.Decimal.ToString());
 						return true;
 				}
 				return false;
@@ -826,7 +824,7 @@ internal static class OraPipelinedTableFunctionAnalyzer
 				if (symbolResolver.GetSymbol<ISqlTypeSymbol>(name.GetName()) is { Type: { } inferredType }
 					&& inferredType is not SqlUserDefinedSymbolType)
 				{
-					if (inferredType.Value is SqlType.IDENTITY)
+					if (inferredType.Value is SqlType.UnknownType)
 					{
 						return false;
 					}

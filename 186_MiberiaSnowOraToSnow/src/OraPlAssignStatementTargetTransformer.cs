@@ -16,7 +16,7 @@ namespace Miberia.Snow.OraToSnow
     [Export("Ora->Js", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
     public class OraPlAssignStatementTargetTransformer : OraBaseTransformAstDelegate<OraPlAssignStatementTarget, OraToJsContext>
     {
-        public override Miberia.Snow.Common.PriorityLevel SCPriority => PriorityLevel.Internal3;
+        public override Miberia.Snow.Common.PriorityLevel SCPriority => PriorityLevel.Medium;
 
         protected override ICompound DefaultValue => JSDefaults.DefaultExpression;
 

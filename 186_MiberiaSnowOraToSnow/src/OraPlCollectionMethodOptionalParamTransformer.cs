@@ -15,7 +15,7 @@ namespace Miberia.Snow.OraToSnow
     [Export("Ora->Js", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
     public class OraPlCollectionMethodOptionalParamTransformer : OraBaseTransformAstDelegate<OraPlCollectionMethodOptionalParam, OraToJsContext>
     {
-        public override Miberia.Snow.Common.PriorityLevel SCPriority => PriorityLevel.Internal4;
+        public override Miberia.Snow.Common.PriorityLevel SCPriority => PriorityLevel.Medium;
 
         protected override ICompound DefaultValue => JSDefaults.DefaultStatement;
 

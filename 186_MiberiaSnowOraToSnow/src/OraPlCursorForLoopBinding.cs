@@ -14,6 +14,6 @@ namespace Miberia.Snow.OraToSnow
     [Export("PreProcessContract", typeof(IExtensibleAstDelegate))]
     public class OraPlCursorForLoopBinding : EmbeddedContext<OraPlCursorForLoop, OraPreprocessContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel._10_MIN;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
     }
 }

@@ -38,7 +38,7 @@ namespace Miberia.Snow.OraToSnow
             // Anonymous blocks are excluded; only declarations inside a subprogram of a package
             // body are converted.
             return !context.IsAnonymousBlock()
-                && context.ProceduralContext.Is(ProceduralScope.ProceduralObjectKind.SubProgram)
+                && context.ProceduralContext.Is(ProceduralScope.ProceduralObjectKind.Procedure)
                 && context.IsPackageBody;
         }
 

@@ -43,14 +43,14 @@ namespace Miberia.Snow.OraToSnow
             var isOwnerLookupFunction = OraToSSPackageOwnerLookupReplacer.IsOwnerLookupFunction(node, ctx);
             if (isOwnerLookupFunction)
             {
-                functionTargetTransformation = FunctionTargetTransformation.Procedure;
+                functionTargetTransformation = FunctionTargetTransformation.ToSsProcedure;
                 ctx.UserDefinedFunctionTargetTransformation[UdfToProcedureHelper.NormalizeFunctionKey(functionDefinitionKey)] = functionTargetTransformation;
             }
 
             // These flags depend on the final target, so they must be set after the owner lookup
             // override.
             ctx.IsInsidePipelinedTableFunction = functionTargetTransformation == FunctionTargetTransformation.Table;
-            ctx.IsInsideLiftedSqlFunction = functionTargetTransformation == FunctionTargetTransformation.Procedure;
+            ctx.IsInsideLiftedSqlFunction = functionTargetTransformation == FunctionTargetTransformation.ToSsProcedure;
             ctx.IsInsideCountExistenceFunction = OraDecorations.HasCountExistenceFunction(node, ctx.ItemInstance);
             OraUdfTransformationService.GetProceduralContextInformation(functionTargetTransformation, out ProceduralScope.ProceduralObjectKind proceduralObjectKind, out TargetLanguages targetLanguage);
             ctx.ProceduralContext.Update(ProceduralScope.ProceduralObjectKind.Function, proceduralObjectKind, targetLanguage);
@@ -59,7 +59,7 @@ namespace Miberia.Snow.OraToSnow
             if (ctx.ShouldMigrateToSnowScript && functionTargetTransformation == FunctionTargetTransformation.UDF)
             {
                 //In this case SFScript is not supported at all
-                ctx.ProceduralContext.Update(ProceduralScope.ProceduralObjectKind.Function, proceduralObjectKind, TargetLanguages.Sql);
+                ctx.ProceduralContext.Update(ProceduralScope.ProceduralObjectKind.Function, proceduralObjectKind, TargetLanguages.SQL);
             }
             ctx.IsInsidePackageOwnerLookupFunction = isOwnerLookupFunction;
             base.BeforeChildren(node, ctx);

@@ -12,7 +12,7 @@ namespace Miberia.Snow.OraToSnow;
 public class OraPlProceduralSourceBodyReplacer : OraSingleReplaceAstDelegate<OraPlProceduralSourceBody, OraPlProceduralSourceBody, OraToSnowContext>
 {
     private readonly OraDeclareSectionProcessor DeclareSectionProcessor;
-    public override PriorityLevel SCPriority => PriorityLevel.HighestHighestParentPriority;
+    public override PriorityLevel SCPriority => PriorityLevel.OverrideAll;
 
     [ImportingConstructor]
     public OraPlProceduralSourceBodyReplacer([Import(AllowDefault = true)] OraDeclareSectionProcessor declareSectionProcessor)

@@ -17,7 +17,7 @@ namespace Miberia.Snow.OraToSnow
     [Export("Ora->Js", typeof(IExtensibleAstDelegate))]
     public class OraPlRecordTransformer : OraBaseTransformAstDelegate<SqlDotName, OraToJsContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.NodePromotion2;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override ICompound DefaultValue => Js.SingleAccess("ERRORNAME");
 
@@ -34,7 +34,7 @@ namespace Miberia.Snow.OraToSnow
 
         protected override bool Transform( SqlDotName node, ref PostfixResult postfixResult, OraToJsContext context,out ICompound result)
         {
-            var comments = CommentUtils.CopyNodeComments(node);
+            var comments = CommentUtils.CopyNodeComments(node, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
             // Every part is upper-cased, for example r.field.sub becomes R.FIELD.SUB. At least two
             // parts are assumed, since index 1 is read without a check.
             List<string> names = node.GetName().ToUpper().Split('.').ToList();

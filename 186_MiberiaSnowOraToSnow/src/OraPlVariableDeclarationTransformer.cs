@@ -41,7 +41,7 @@ public class OraPlVariableDeclarationTransformer : OraBaseTransformAstDelegate<O
                         initValue);
 
         var stat = Js.VarStat(
-                        VarDeclarationKeyword.VAR,
+                        VarDeclarationKeyword.Var,
                         Js.VarDecl(
                             varInit),
                         preserveSemi: true);

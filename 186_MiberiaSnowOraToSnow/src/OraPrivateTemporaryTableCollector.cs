@@ -11,7 +11,7 @@ namespace Miberia.Snow.OraToSnow
         /// <summary>
         /// This collector has a higher priority than the default.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.p1;
+        public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
         protected override string Key => "PrivateTemporaryTables";
     }

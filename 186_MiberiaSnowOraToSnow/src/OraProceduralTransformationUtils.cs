@@ -246,7 +246,7 @@ namespace Miberia.Snow.OraToSnow
                 // added to live, so later levels do not carry it; only condition columns survive
                 // to upper levels.
                 string conditionColumn = step.ConditionColumn ?? step.Variable;
-                List<SqlExpr> stepColumns = [sql.ExprAlias(step.Value, sql.AsClause(sql.SimpleName(conditionColumn), asKeyword: true))];
+                List<SqlExpr> stepColumns = [sql.ExprAlias(step.Value, sql.AsClause(sql.SimpleName(conditionColumn), aas: true))];
                 foreach (string name in live)
                 {
                     // The column being written is skipped so the new value replaces it rather than
@@ -288,7 +288,7 @@ namespace Miberia.Snow.OraToSnow
             foreach (OraLiftedBodyStep step in steps)
             {
                 string column = step.ConditionColumn ?? step.Variable;
-                List<SqlExpr> stepColumns = [sql.ExprAlias(step.Value, sql.AsClause(sql.SimpleName(column), asKeyword: true))];
+                List<SqlExpr> stepColumns = [sql.ExprAlias(step.Value, sql.AsClause(sql.SimpleName(column), aas: true))];
                 // A step that reassigns a column already exposed replaces it: the new value takes
                 // the alias and the old one is not carried up, so each column name appears once
                 // per level.
@@ -357,7 +357,7 @@ namespace Miberia.Snow.OraToSnow
                     // target.
                     if (value is SqlExprAliasBase alias) value = alias.Expr;
                     if (rootAggregate) value = BuildAnyValueCall(value);
-                    columns.Add(sql.ExprAlias(value, sql.AsClause(sql.SimpleName(targetAlias), asKeyword: true)));
+                    columns.Add(sql.ExprAlias(value, sql.AsClause(sql.SimpleName(targetAlias), aas: true)));
                 }
 
                 SqlSelectBody body = rootQueries[0].SelectBody;
@@ -385,7 +385,7 @@ namespace Miberia.Snow.OraToSnow
                 // two columns with the same alias. For example, inits x, y, x keep only y and the
                 // second x.
                 if (IsReassignedLater(rootInits, index)) continue;
-                constantColumns.Add(sql.ExprAlias(init.Value, sql.AsClause(sql.SimpleName(init.Variable), asKeyword: true)));
+                constantColumns.Add(sql.ExprAlias(init.Value, sql.AsClause(sql.SimpleName(init.Variable), aas: true)));
             }
             return CreateSelectWithoutIntoOver(query, ctx, rootAggregate,
                 sql.Select(sql.SelectBody(columns: constantColumns)));
@@ -471,7 +471,7 @@ namespace Miberia.Snow.OraToSnow
             // JavaScript while being empty.
             sb.Append($"// {reasonEmpty} ");
             SfAsStringBody output = SfEmit.Instance.AsStringBody(sb.ToString());
-            ctx.EwiProcessor.AddEwiDecoration(output, ctx, IssueName.EmptyProcedure, CommentPos.At, [procedureName, nodeLocation.Line.ToString()]);
+            ctx.EwiProcessor.AddEwiDecoration(output, ctx, IssueName.EmptyProcedure, CommentPos.Above, [procedureName, nodeLocation.Line.ToString()]);
 
             return output;
         }
@@ -492,7 +492,7 @@ namespace Miberia.Snow.OraToSnow
             }
             SqlSelectBodyClause[] clause = [body.FromClause, body.WhereClause, body.GroupByClause, having, body.WindowsClause,
                 body.OrderByClause, body.HierarchicalClause];
-            SqlSelectBody newBody = body.Copy(columns: columns, clauses: sql.SelectBodySequence(clause));
+            SqlSelectBody newBody = body.Copy(columns: columns, selectBodyClauses: sql.SelectBodySequence(clause));
             return sql.Select(newBody);
         }
 
@@ -512,7 +512,7 @@ namespace Miberia.Snow.OraToSnow
                 .DerivedTableFactor(emit.SubQuery(inner));
             SqlFromClause fromDerivedTable = emit.FromClause(tables: Sequence.Create<SqlFromElement, SqlComma>(derivedTable));
             SqlSelectBody newBody = emit.SelectBody(columns: columns,
-                clauses: Sequence.Create<SqlSelectBodyClause>(fromDerivedTable));
+                selectBodyClauses: Sequence.Create<SqlSelectBodyClause>(fromDerivedTable));
             return emit.Select(newBody);
         }
 
@@ -539,7 +539,7 @@ namespace Miberia.Snow.OraToSnow
                     value = BuildAnyValueCall(value);
                 }
                 SqlExprAlias expr = SqlEmit.Instance.ExprAlias(value,
-                    SqlEmit.Instance.AsClause(SqlEmit.Instance.SimpleName(alias), asKeyword: true));
+                    SqlEmit.Instance.AsClause(SqlEmit.Instance.SimpleName(alias), aas: true));
                 newElements.Add(expr);
             }
             return newElements;

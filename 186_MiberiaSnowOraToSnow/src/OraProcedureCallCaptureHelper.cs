@@ -448,7 +448,7 @@ namespace Miberia.Snow.OraToSnow
                     // appear, the last one decides.
                     case SqlFromClause from when from.SingleTableSource is ISqlSingleTableReference table:
                         hasDualSource = string.Equals(
-                            table.GetName()?.GetName(NameFormat.NameOnly), "DUAL", System.StringComparison.OrdinalIgnoreCase);
+                            table.GetBaseTableName()?.GetName(NameFormat.NameOnly), "DUAL", System.StringComparison.OrdinalIgnoreCase);
                         break;
                     // Any other clause, such as WHERE or GROUP BY, refuses the query.
                     default:

@@ -20,7 +20,7 @@ namespace Miberia.Snow.OraToSnow
             var nodeComments = CommentUtils.CopyNodeComments(node, EmbeddedCommentsBehavior.BlockCommentStyle);
             // The literal is normalised to single-quote form and then emitted inside backticks, so
             // it can sit inside an interpolated SQL string.
-            var jsSimpleLiteralExpr = Js.Literal(LiteralEmitterUtils.FixQStringLiteral(node.LiteralValue.Text, "'"), QuoteType.Backtick);
+            var jsSimpleLiteralExpr = Js.Literal(LiteralEmitterUtils.FixQStringLiteral(node.LiteralValue.Text, "'"), QuoteType.BackTick);
             result = jsSimpleLiteralExpr.AddOriginalComments(nodeComments);
 
             // Registering the result lets the enclosing interpolated expression recognise this

@@ -21,7 +21,7 @@ namespace Miberia.Snow.OraToSnow;
 [Export("Ora->Js", typeof(IExtensibleAstDelegate))]
 public class OraRecordConstructorTransformer : OraBaseTransformAstDelegate<SqlFunctionExpr, OraToJsContext>
 {
-	public override PriorityLevel SCPriority => PriorityLevel.AstTransform;
+	public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
 	protected override ICompound DefaultValue => JSDefaults.DefaultExpression;
 

@@ -154,7 +154,7 @@ public static class OraRecordMetadataResolver
 	private static bool IsScalarTypeKnown(SqlType type) => type switch
 	{
 		SqlType.UNDEFINED or SqlType.Undefined or SqlType.Refcursor
-			or SqlType.Anytype or SqlType.UnsupportedDataType or SqlType.Unknown => false,
+			or SqlType.AnyType or SqlType.UnsupportedDataType or SqlType.Unknown => false,
 		_ => true,
 	};
 }

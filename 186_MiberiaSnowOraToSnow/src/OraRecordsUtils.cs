@@ -182,7 +182,7 @@ public static class OraRecordsUtils
     /// </summary>
     public static bool IsRowTypeAttribute(SqlTypeAttribute? dataType)
     {
-        return dataType is OraPlTypeAttributeAccess { Keyword.Kind: OraKeywordKind.KwRowtype };
+        return dataType is OraPlTypeAttributeAccess { Keyword.Kind: Miberia.Ora.Sql.Ast.Keyword.Rowtype };
     }
 
     /// <summary>

@@ -33,7 +33,7 @@ namespace Miberia.Snow.OraToSnow
         /// <summary>
         /// The sequence currval capture replacer has to run before OraSequenceExprReplacer.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.High_10;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         /// <summary>
         /// Applies only when the item instance has a capture variable recorded for this sequence

@@ -24,7 +24,7 @@ namespace Miberia.Snow.OraToSnow
     [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
     public class OraReservedColumnAliasReplacer : OraSingleReplaceAstDelegate<SqlAsClause, SqlAsClause, OraToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Low_minus10;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
 
         protected override bool IsApplicable(SqlAsClause node,OraToSnowContext context)
         {

@@ -20,7 +20,7 @@ namespace Miberia.Snow.OraToSnow
         /// </summary>
         private readonly OraIdentifierConverter IdentifierConverter;
 
-        public override PriorityLevel SCPriority => PriorityLevel.Default_0;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         [ImportingConstructor]
         public OraReservedCorrelationNameReplacer(

@@ -28,7 +28,7 @@ public class OraRollbackReplacer : OraTopLevelObjectReplaceAstDelegate<SqlRollba
         node: result,
         context: ctx,
         issue: IssueName.GeneralSyntaxEwi,
-        position: CommentPos.Inner,
+        position: CommentPos.Above,
         node.GetFriendlyName());
     }
 
@@ -39,7 +39,7 @@ public class OraRollbackReplacer : OraTopLevelObjectReplaceAstDelegate<SqlRollba
         node: result,
         context: ctx,
         issue: IssueName.ControlStatementOutsideAutonomousTransaction,
-        position: CommentPos.Inner,
+        position: CommentPos.Above,
         node.GetFriendlyName());
     }
 

@@ -29,7 +29,7 @@ namespace Miberia.Snow.OraToSnow
         // Prefix of the recursive generator CTE name (GEN_LEVEL_n).
         private const string GeneratorPrefix = "GEN_LEVEL_";
 
-        public override PriorityLevel SCPriority => PriorityLevel.HighestImportantPriority;
+        public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
         protected override bool IsApplicable(
             SqlSelect node,

@@ -152,7 +152,7 @@ namespace Miberia.Snow.OraToSnow
                 typeName.Equals("INTEGER", StringComparison.OrdinalIgnoreCase) ||
                 typeName.Equals("INT", StringComparison.OrdinalIgnoreCase))
             {
-                return OraDataTypesConversionUtils.GetOraTypeCast(SqlType.NumberType);
+                return OraDataTypesConversionUtils.GetOraTypeCast(SqlType.Number);
             }
 
             if (typeName.Equals("VARCHAR", StringComparison.OrdinalIgnoreCase) ||

@@ -16,7 +16,7 @@ namespace Miberia.Snow.OraToSnow
     [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
     public class OraRowIdCursorLocatorDeleteReplacer : OraTopLevelQueryReplaceAstDelegate<SqlDeleteStatement, SqlDeleteStatement>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Late;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
 
         protected override bool IsApplicable(SqlDeleteStatement node, OraToSnowContext context)
         {

@@ -100,7 +100,7 @@ namespace Miberia.Snow.OraToSnow
                 && setElement.Expr is SqlEql eql
                 && eql.Left is SqlSingleNameExpr left
                 && left.GetName(NameFormat.EscapeQuotes).Equals(
-                    EnumValues.ToText(Keyword.ROW),
+                    EnumValues.ToText(Miberia.AnsiSql.AST.Keyword.Row),
                     StringComparison.OrdinalIgnoreCase);
         }
 

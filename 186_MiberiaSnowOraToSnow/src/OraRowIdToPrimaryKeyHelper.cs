@@ -284,7 +284,7 @@ public static class OraRowIdTransformationUtils
         var current = query;
         // Each nested-query wrapper is peeled until a non-nested query remains; null is returned
         // when that query is not a plain SELECT, such as a set operation.
-        while (current is ISqlNestedQuery nested)
+        while (current is SqlNestedQuery nested)
         {
             current = nested.GetInnerQuery();
         }

@@ -34,7 +34,7 @@ public class OraRowTypeRecordTransformer(
 {
     private readonly IdentifierConverter ProceduralIdentifierConverter = proceduralIdentifierConverter;
 
-    public override PriorityLevel SCPriority => PriorityLevel.Last;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryLow;
 
     protected override ICompound DefaultValue => JSDefaults.DefaultStatement;
 
@@ -54,7 +54,7 @@ public class OraRowTypeRecordTransformer(
     protected override bool Transform(OraPlVariableDeclaration node, ref PostfixResult postfixResult, OraToJsContext context,
         out ICompound result)
     {
-        var ctable = CommentUtils.CopyNodeComments(node);
+        var ctable = CommentUtils.CopyNodeComments(node, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
 
         // Registers the helper generator under the "ROWTYPE" key, so every var built here has the
         // emitted function it calls.
@@ -98,7 +98,7 @@ public class OraRowTypeRecordTransformer(
                 dataType,
                 ctx,
                 IssueName.RowTypeOfBuiltInType,
-                CommentPos.LTrail,
+                CommentPos.Right,
                 formattedDataTypeName);
             return placeholderExpression;                
         }

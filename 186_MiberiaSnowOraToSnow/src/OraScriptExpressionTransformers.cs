@@ -20,7 +20,7 @@ namespace Miberia.Snow.OraToSnow
     [Export("Ora->Js", typeof(IExtensibleAstDelegate))]
     public class OraCursorNumericPropertyAccessTransformer : OraBaseTransformAstDelegate<OraPlNamedCursorPercentNumeric, OraToJsContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.HighImplementation;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         protected override ICompound DefaultValue => JSDefaults.DefaultExpression;
 
@@ -49,7 +49,7 @@ namespace Miberia.Snow.OraToSnow
     {
         private readonly IdentifierConverter ProceduralIdentifierConverter;
 
-        public override PriorityLevel SCPriority => PriorityLevel.HighImplementation;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         protected override ICompound DefaultValue => JSDefaults.DefaultExpression;
 
@@ -82,7 +82,7 @@ namespace Miberia.Snow.OraToSnow
         : OraScopeTransformAstDelegate<OraPlCursorForLoop, OraToJsContext>
     {
         private readonly IdentifierConverter ProceduralIdentifierConverter;
-        public override PriorityLevel SCPriority => PriorityLevel.HighImplementation;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         protected override ICompound DefaultValue => JSDefaults.DefaultStatement;
 

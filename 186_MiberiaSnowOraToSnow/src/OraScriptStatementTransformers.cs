@@ -103,7 +103,7 @@ namespace Miberia.Snow.OraToSnow
     public class OraCursorParameterTransformer
         : OraBaseTransformAstDelegate<OraPlParameterDeclaration, OraToJsContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.HighImplementation;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         protected override ICompound DefaultValue => JSDefaults.DefaultExpression;
 

@@ -41,7 +41,7 @@ namespace Miberia.Snow.OraToSnow
         /// Runs at error priority, so this rewrite is considered ahead of lower-priority select
         /// replacers for the same node.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.SCError;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
 
         protected override bool IsApplicable(OraSelectBody node, OraToSnowContext ctx)
         {

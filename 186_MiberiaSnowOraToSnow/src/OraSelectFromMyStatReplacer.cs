@@ -23,7 +23,7 @@ namespace Miberia.Snow.OraToSnow
         /// <summary>
         /// High priority so this narrow rewrite is considered before the general select replacer.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.SCHigh;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         protected override void BeforeChildren(OraSelectBody node, OraToSnowContext ctx)
         {

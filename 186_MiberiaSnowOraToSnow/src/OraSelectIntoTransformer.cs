@@ -12,7 +12,7 @@ namespace Miberia.Snow.OraToSnow
     public class OraSelectIntoTransformer : OraBaseTransformAstDelegate<SqlSelect, OraToJsContext>
     {
         public override PriorityLevel SCPriority =>
-            PriorityLevel.VeryBackground;
+            PriorityLevel.VeryLow;
 
         protected override ICompound DefaultValue =>
             JSDefaults.DefaultStatement;
@@ -77,7 +77,7 @@ namespace Miberia.Snow.OraToSnow
             // before the call.
             if (!string.IsNullOrEmpty(intoStatement))
             {
-                result = result.AddCommentInPosition(CommentPos.UntaggedBefore, intoStatement);
+                result = result.AddCommentInPosition(CommentPos.Above, intoStatement);
             }
 
             return true;

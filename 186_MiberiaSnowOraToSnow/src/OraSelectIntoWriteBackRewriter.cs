@@ -54,7 +54,7 @@ internal static class OraSelectIntoWriteBackRewriter
 
         // The rewrite was needed but not completed, so the statement is kept and marked
         // unsupported with an explanatory note ahead of it.
-        ewiProcessor.AddEwiDecoration(node, ctx, IssueName.UnsupportedStatement, CommentPos.Ahead, IncompleteRewrite);
+        ewiProcessor.AddEwiDecoration(node, ctx, IssueName.UnsupportedStatement, CommentPos.Above, IncompleteRewrite);
         return [node];
     }
 }

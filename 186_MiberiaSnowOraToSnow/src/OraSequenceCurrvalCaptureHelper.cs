@@ -132,8 +132,8 @@ public static class OraSequenceCurrvalCaptureHelper
     {
         // NEXTVAL is emitted even though the variable captures currval: the value taken here is
         // the one later reads of currval must see.
-        var expr = Ora.SeqCurrvalNextvalExpr(sequenceName, Ora.CurrvalNextValKeyword(CurrValNextVal.NEXTVAL));
-        var body = Sql.SelectBody(selectList: new List<SqlExpr> { expr });
+        var expr = Ora.SeqCurrvalNextvalExpr(sequenceName, Ora.CurrvalNextValKeyword(CurrValNextVal.Nextval));
+        var body = Sql.SelectBody(columns: Sequence.Create<SqlExpr, SqlComma>(expr));
         var select = Sql.Select(body);
         var selectExpr = Sql.SelectExpr(select);
         return Sf.AssignStat(BuildAssignmentName(variableName, leadingSpacing), selectExpr);

@@ -15,7 +15,7 @@ namespace Miberia.Snow.OraToSnow
         /// </summary>
         private static readonly HashSet<char> BinaryEndings = new HashSet<char>() { 'd', 'D', 'f', 'F' };
 
-        public override PriorityLevel SCPriority => PriorityLevel.H;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override bool IsApplicable(SqlSignedNumericLiteral node, OraToSnowContext context)
         {

@@ -24,7 +24,7 @@ namespace Miberia.Snow.OraToSnow
         private readonly IdentifierConverter ProceduralIdentifierConverter;
         private readonly OraBindingTransformer oraBindingTransformer;
 
-        public override PriorityLevel SCPriority => PriorityLevel.Transformation;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         [ImportingConstructor]
         public OraSingleAccessBindingReplacer(

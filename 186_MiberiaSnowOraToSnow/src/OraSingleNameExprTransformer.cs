@@ -15,7 +15,7 @@ namespace Miberia.Snow.OraToSnow
     {
         private readonly IdentifierConverter ProceduralIdentifierConverter;
 
-        public override PriorityLevel SCPriority => PriorityLevel.NodePromotion;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         protected override Zenletia.Common.AST.ICompound DefaultValue => JSDefaults.DefaultExpression;
 
@@ -34,7 +34,7 @@ namespace Miberia.Snow.OraToSnow
 
         protected override bool Transform( SqlSingleNameExpr node, ref PostfixResult postfixResult, OraToJsContext context, out Zenletia.Common.AST.ICompound result)
         {
-            var comments = CommentUtils.CopyNodeComments(node);
+            var comments = CommentUtils.CopyNodeComments(node, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
             result = ProceduralIdentifierConverter.TransformNameToJSExprName(node, context)
                 .AddOriginalComments(comments);
 

@@ -13,7 +13,7 @@ namespace Miberia.Snow.OraToSnow
     [Export("Ora->Js", typeof(IExtensibleAstDelegate))]
     public class OraSqlCastSpecificationTransformer : OraBaseTransformAstDelegate<SqlCastSpecification, OraToJsContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.NodePromotion;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         protected override Zenletia.Common.AST.ICompound DefaultValue => JSDefaults.DefaultExpression;
 

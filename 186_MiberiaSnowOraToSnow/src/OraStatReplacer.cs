@@ -26,7 +26,7 @@ namespace Miberia.Snow.OraToSnow
             this.rowIdLocatorTablesRegistry = rowIdLocatorTablesRegistry;
         }
 
-        public override PriorityLevel SCPriority => PriorityLevel.VeryAfter;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryLow;
 
         /// <summary>
         /// After a DBMS_SQL pipeline rewrite, comments are handled by hand in NewNodes, so

@@ -15,84 +15,59 @@ public class OraSymbolTypeHelper : IOraSymbolTypeHelper
     /// nor scalar.
     /// </summary>
     private HashSet<SqlType> AnsiDateTypes { get; } = [
-        SqlType.DATE,
-        SqlType.DATETIME,
-        SqlType.DATETIME2,
-        SqlType.DATETIMEOFFSET,
-        SqlType.DATETIMN,
-        SqlType.SMALLDATETIME,
-        SqlType.TIME,
-        SqlType.TIMEN,
-        SqlType.TIMESTAMP,
-        SqlType.TIMESTAMPLTZ,
-        SqlType.TIMESTAMPTZ
+        SqlType.Date,
+        SqlType.Datetime,
+        SqlType.DateTime2,
+        SqlType.DateTimeOffset,
+        SqlType.SmallDateTime,
+        SqlType.Time,
+        SqlType.Timestamp,
+        SqlType.Timestamp_LTZ,
+        SqlType.Timestamptz
     ];
 
     /// <summary>
     /// Membership here makes IsNumericType true, and so also IsScalarType.
     /// </summary>
     private HashSet<SqlType> AnsiNumericTypes { get; } = [
-        SqlType.BIGINT,
-        SqlType.DECIMAL,
-        SqlType.DOUBLE,
-        SqlType.FLOAT,
-        SqlType.FLOATN,
-        SqlType.INT,
-        SqlType.INTN,
-        SqlType.MONEY,
-        SqlType.MONEYN,
-        SqlType.NUMERIC,
-        SqlType.NUSTR,
-        SqlType.NVARCHAR,
-        SqlType.REAL,
-        SqlType.SMALLINT,
-        SqlType.SMALLMONEY,
-        SqlType.TINYINT,
-        SqlType.DECIMALN,
-        SqlType.NUMERICN
+        SqlType.Bigint,
+        SqlType.Decimal,
+        SqlType.Double,
+        SqlType.Float,
+        SqlType.Int,
+        SqlType.Money,
+        SqlType.Numeric,
+        SqlType.NVarchar,
+        SqlType.Real,
+        SqlType.Smallint,
+        SqlType.SmallMoney,
+        SqlType.Tinyint,
     ];
 
     private HashSet<OraType> OracleNumericTypes { get; } = [
-        OraType.BINARY_DOUBLE,
-        OraType.BINARY_FLOAT,
-        OraType.BINARY_INTEGER,
-        OraType.FLOAT,
-        OraType.OIMAGEINT1,
-        OraType.PLS_INTEGER,
-        OraType.ROWID];
+        OraType.BinaryDouble,
+        OraType.BinaryFloat,
+        OraType.BinaryInteger,
+        OraType.PlsInteger,
+        OraType.RowId];
 
     private HashSet<SqlType> AnsiScalarTypes { get; } = [
-        SqlType.BIT,
-        SqlType.CHAR,
-        SqlType.NCHAR,
-        SqlType.NCHARN,
-        SqlType.NCHARV,
-        SqlType.NSTR,
-        SqlType.NTEXT,
-        SqlType.NVARCHARN,
-        SqlType.NVARCHARV,
-        SqlType.TEXT,
-        SqlType.TEXTN,
+        SqlType.Bit,
+        SqlType.Char,
+        SqlType.NChar,
+        SqlType.NText,
+        SqlType.Text,
         SqlType.UNIQUEIDENTIFIER,
-        SqlType.VARCHAR,
-        SqlType.CHARN,
-        SqlType.CHARV,
-        SqlType.VARCHARN,
-        SqlType.VARCHARV,
-        SqlType.SYSNAME,
-        SqlType.NVARCHARB,
-        SqlType.NVARCHARBN,
-        SqlType.BITN,
-        SqlType.VARBINARY,
-        SqlType.IMAGE,
-        SqlType.BINARY,
-        SqlType.XML,
+        SqlType.Varchar,
+        SqlType.SysName,
+        SqlType.Varbinary,
+        SqlType.Image,
+        SqlType.Binary,
+        SqlType.Xml,
     ];
 
     private HashSet<OraType> OracleScalarTypes { get; } = [
-        OraType.NULL,
-        OraType.QUESTION_MARK,
-        OraType.XMLTYPE
+        OraType.Xmltype
     ];
 
 
@@ -103,7 +78,7 @@ public class OraSymbolTypeHelper : IOraSymbolTypeHelper
     {
         return type != null &&
             (AnsiNumericTypes.Contains(type.Value) ||
-            OracleNumericTypes.Contains(type.Value));
+            OracleNumericTypes.Contains((OraType)type.Value));
     }
 
     public bool IsDateType(ISqlSymbolType type)
@@ -116,7 +91,7 @@ public class OraSymbolTypeHelper : IOraSymbolTypeHelper
         if (type == null) return false;
         // The value is taken as an OraType so the Oracle scalar set can be checked; the ANSI sets
         // use the same value as a SqlType.
-        OraType oraType = type.Value;
+        OraType oraType = (OraType)type.Value;
         return IsNumericType(type) ||
             IsDateType(type) ||
             AnsiScalarTypes.Contains(type.Value) ||

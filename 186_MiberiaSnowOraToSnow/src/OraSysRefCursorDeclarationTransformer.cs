@@ -17,7 +17,7 @@ namespace Miberia.Snow.OraToSnow
     {
         private readonly IdentifierConverter ProceduralIdentifierConverter;
 
-        public override PriorityLevel SCPriority => PriorityLevel.Transformation;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         protected override Zenletia.Common.AST.ICompound DefaultValue => JSDefaults.DefaultStatement;
 

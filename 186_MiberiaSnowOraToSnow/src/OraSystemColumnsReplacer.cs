@@ -117,7 +117,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 var qualifiedReference = GetQualifiedColumnReference(node, ctx) ?? memberAccessExpr;
                 EwiProcessor.AddEwiDecoration(qualifiedReference, ctx, Issues.IssueName.AnsiSqlDefinitionError,
-                    Zenletia.Common.AST.CommentPos.NewLine,
+                    Zenletia.Common.AST.CommentPos.Below,
                     qualifiedReference.GetName(NameFormat.Identifier), decoratedSource);
                 return node;
             }
@@ -164,7 +164,7 @@ namespace Miberia.Snow.OraToSnow
                         mappedExpr,
                         ctx,
                         Issues.IssueName.OraBitFieldChanged,
-                        Zenletia.Common.AST.CommentPos.NewLine);
+                        Zenletia.Common.AST.CommentPos.Below);
                 }
 
                 return mappedExpr;
@@ -187,7 +187,7 @@ namespace Miberia.Snow.OraToSnow
             }
 
             EwiProcessor.AddEwiDecoration(node, ctx, Issues.IssueName.AnsiSqlDefinitionError,
-                Zenletia.Common.AST.CommentPos.NewLine,
+                Zenletia.Common.AST.CommentPos.Below,
                 columnName, sourceSpelling);
             return node;
         }

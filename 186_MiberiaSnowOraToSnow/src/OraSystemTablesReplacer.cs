@@ -17,7 +17,7 @@ namespace Miberia.Snow.OraToSnow
     public class OraSystemTablesReplacer : OraSingleReplaceAstDelegate<OraNameObjectReference, SqlTableFactor, OraToSnowContext>
     {
         private readonly ISystemCatalogMapper mapper;
-        public override PriorityLevel SCPriority => PriorityLevel.System;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         protected override bool IsApplicable(OraNameObjectReference node, OraToSnowContext ctx)
         {

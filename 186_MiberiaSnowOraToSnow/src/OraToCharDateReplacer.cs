@@ -58,7 +58,7 @@ namespace Miberia.Snow.OraToSnow
 
         private static readonly HashSet<char> FormatSeparators = new() { ' ', '-', '/', ':', '.', ',', '_' };
 
-        public override PriorityLevel SCPriority => PriorityLevel.Specialized;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override object SelectionKey => ToChar;
 
@@ -566,7 +566,7 @@ namespace Miberia.Snow.OraToSnow
         private bool IsTypeDateOrTimeStamp(SqlExpr expr, OraToSnowContext context)
         {
             var type = OraTypeSolver.Instance.GetType(expr, key => context.SymbolResolver.GetSymbol(key));
-            return type == SqlType.Date || type == SqlType.TimeStamp;
+            return type == SqlType.Date || type == SqlType.Timestamp;
         }
 
         /// <summary>
@@ -581,7 +581,7 @@ namespace Miberia.Snow.OraToSnow
             var originalNode = ctx.OriginalNode as SqlFunctionExpr;
             if (originalNode != null)
             {
-                originalNode.SetMigrationStatus(ctx.ItemInstance!, FunctionMigrationStatus.Unsupported);
+                originalNode.SetMigrationStatus(ctx.ItemInstance!, FunctionMigrationStatus.Pending);
             }
 
             return node;

@@ -26,7 +26,7 @@ namespace Miberia.Snow.OraToSnow
 
         const int DaysInWeek = 7;
 
-        public override PriorityLevel SCPriority => PriorityLevel.StructuralGeneric;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         protected override bool IsApplicable(SqlFunctionExpr node, OraToSnowContext context)
         {
@@ -43,7 +43,7 @@ namespace Miberia.Snow.OraToSnow
             // The status is recorded on the node from before the rewrite, not on the rebuilt node.
             if (ctx.OriginalNode is SqlFunctionExpr originnalNode)
             {
-                originnalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Warned);
+                originnalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
             }
             // Currently we are using DAYOFWEEKISO function in order to avoid adaptations to match Oracle behaviour,
             // since DAYOFWEEK in Snowflake will return '0' for SUNDAY.

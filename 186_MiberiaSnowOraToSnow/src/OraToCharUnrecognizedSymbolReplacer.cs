@@ -23,7 +23,7 @@ namespace Miberia.Snow.OraToSnow
     {
         private const string ToChar = "TO_CHAR";
 
-        public override PriorityLevel SCPriority => PriorityLevel.ModerateLow;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
 
         protected override object SelectionKey => ToChar;
 
@@ -51,8 +51,8 @@ namespace Miberia.Snow.OraToSnow
                 toCharArgumentString = toCharArgumentExpr.GetName();
             }
             SqlFunctionExpr compound = node;
-            EwiProcessor.AddEwiDecoration(compound, ctx, IssueName.UNRECOGNIZED_SYMBOL_CHAR, CommentPos.Post, toCharArgumentString);
-            ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.NotMigrated);
+            EwiProcessor.AddEwiDecoration(compound, ctx, IssueName.UNRECOGNIZED_SYMBOL_CHAR, CommentPos.Below, toCharArgumentString);
+            ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Pending);
             // The call is returned unchanged; only the issue decoration and the NotMigrated status
             // are added.
             return compound;

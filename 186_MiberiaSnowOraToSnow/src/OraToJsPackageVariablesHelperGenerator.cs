@@ -234,11 +234,11 @@ public static class OraToJsPackageVariablesHelperGenerator
     {
         var packageNameDec =
             Js.VarStat(VarDeclarationKeyword.Let, Js.VarDeclarator(VarPackageName,
-                Js.Literal(PackageVariableNameInterpolation, QuoteType.Backtick)));
+                Js.Literal(PackageVariableNameInterpolation, QuoteType.BackTick)));
 
         var fixedDec =
             Js.VarStat(VarDeclarationKeyword.Let, Js.VarDeclarator(FixedValue,
-                Js.Literal(FixedValueInterpolation, QuoteType.Backtick)));
+                Js.Literal(FixedValueInterpolation, QuoteType.BackTick)));
 
         var execArgs = new List<JSExpr>
         {
@@ -263,7 +263,7 @@ public static class OraToJsPackageVariablesHelperGenerator
     {
         var packageNameDec =
             Js.VarStat(VarDeclarationKeyword.Let, Js.VarDeclarator(VarPackageName,
-                Js.Literal(PackageVariableNameInterpolation, QuoteType.Backtick)));
+                Js.Literal(PackageVariableNameInterpolation, QuoteType.BackTick)));
 
         var execArgs = new List<JSExpr>
         {

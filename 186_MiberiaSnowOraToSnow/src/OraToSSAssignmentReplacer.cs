@@ -189,7 +189,7 @@ namespace Miberia.Snow.OraToSnow
                 {
                     if (stampMissingTypeEwi)
                     {
-                        EwiProcessor.AddEwiDecoration(node, ctx, ObjectContainingMemberNotFound, CommentPos.InPlace, unresolvedFieldTypeName);
+                        EwiProcessor.AddEwiDecoration(node, ctx, ObjectContainingMemberNotFound, CommentPos.Above, unresolvedFieldTypeName);
                     }
 
                     return node;

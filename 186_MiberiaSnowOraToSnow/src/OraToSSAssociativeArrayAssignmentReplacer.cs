@@ -28,7 +28,7 @@ namespace Miberia.Snow.OraToSnow
         /// Runs at the same priority as the collection DELETE replacer, so both are offered whole
         /// assignment statements in the same pass.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.ReplacerSC_10;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
         protected override bool CustomIsApplicable(OraPlAssignmentStatement node, OraToSnowContext context)
         {
             // Applicability rests only on the decoration recorded for this node; an assignment

@@ -13,7 +13,7 @@ namespace Miberia.Snow.OraToSnow
     [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
     public class OraToSSAutonomousTransactionReplacer : BaseCommentOutEwiReplacer<SqlDeclarationItemWithSemiColon, OraToSnowContext>
     {
-        public override PriorityLevel SCPriority { get => PriorityLevel.Medium100; }
+        public override PriorityLevel SCPriority { get => PriorityLevel.VeryHigh; }
 
         protected override bool IsApplicable(SqlDeclarationItemWithSemiColon node, OraToSnowContext context)
         {

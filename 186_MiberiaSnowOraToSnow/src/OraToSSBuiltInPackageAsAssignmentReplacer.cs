@@ -30,7 +30,7 @@ namespace Miberia.Snow.OraToSnow
             "DBMS_LOB.INSTR"
         };
 
-        public override PriorityLevel SCPriority => PriorityLevel.HighPriority;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         [ImportingConstructor]
         public OraToSSBuiltInPackageAsAssignmentReplacer(

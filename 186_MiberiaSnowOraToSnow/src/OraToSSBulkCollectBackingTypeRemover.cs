@@ -14,7 +14,7 @@ namespace Miberia.Snow.OraToSnow
         /// <summary>
         /// Runs at a later priority than the assignment rewrites, which use priority 10.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.ReplacerSC_100;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         protected override bool IsApplicable(SqlDeclarationItemWithSemiColon node, OraToSnowContext context)
         {

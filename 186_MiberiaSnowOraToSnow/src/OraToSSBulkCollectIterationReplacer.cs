@@ -24,7 +24,7 @@ namespace Miberia.Snow.OraToSnow
 		private const string CollectionCountAttribute = "COUNT";
 		private const string DefaultProjectionColumn  = "VAL";
 
-		public override PriorityLevel SCPriority => PriorityLevel.Level_4;
+		public override PriorityLevel SCPriority => PriorityLevel.High;
 
 		/// <summary>
 		/// Children are not visited, so the original IF body is never transformed separately before
@@ -118,7 +118,7 @@ namespace Miberia.Snow.OraToSnow
 
 			var doBody = Sql.ForDoLoopBody(rewrittenStatements.Build());
 			var forBody = Sf.ForCursorBody(Sql.SimpleName(cursorName));
-			var forStmt = Sql.ForStatement(AsInKeyword.IN, forBody, doBody,
+			var forStmt = Sql.ForStatement(AsInKeyword.In, forBody, doBody,
 				Sql.NameList(Sequence.Create<SqlName, SqlComma>(Sql.SimpleName(RowVariableName))));
 
 			// The declaration and loop are returned as one statement, which is why this replacer's

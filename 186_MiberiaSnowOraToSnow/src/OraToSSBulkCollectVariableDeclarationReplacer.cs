@@ -14,7 +14,7 @@ namespace Miberia.Snow.OraToSnow;
 [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
 public class OraToSSBulkCollectVariableDeclarationReplacer : OraToSSSingleReplaceAstDelegate<OraPlVariableDeclaration, ISqlDeclarationItem, OraToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.Last;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryLow;
 
     protected override bool CustomIsApplicable(OraPlVariableDeclaration node, OraToSnowContext context)
     {

@@ -14,7 +14,7 @@ namespace Miberia.Snow.OraToSnow
 	public class OraToSSCallSpecificationReplacer :
 		BaseCommentOutEwiReplacer<OraPlCallSpecification, OraToSnowContext>
 	{
-		public override PriorityLevel SCPriority => PriorityLevel.Level_9;
+		public override PriorityLevel SCPriority => PriorityLevel.High;
 
 		protected override bool IsApplicable(OraPlCallSpecification node, OraToSnowContext context)
 		{

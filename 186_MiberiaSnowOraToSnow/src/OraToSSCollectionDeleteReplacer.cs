@@ -14,7 +14,7 @@ namespace Miberia.Snow.OraToSnow
     public class OraToSSCollectionDeleteReplacer
         : OraToSSSingleReplaceAstDelegate<OraPlCollectionMethodOptionalParam, SqlStat, OraToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.ReplacerSC_10;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override bool CustomIsApplicable(OraPlCollectionMethodOptionalParam node, OraToSnowContext context)
         {

@@ -33,7 +33,7 @@ public class OraToSSCollectionElementAssignmentReplacer
 	}
 
 	/// <inheritdoc />
-	public override PriorityLevel SCPriority => PriorityLevel.One;
+	public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
 	/// <inheritdoc />
 	protected override bool IsApplicable(

@@ -26,7 +26,7 @@ public class OraToSSCollectionExtendReplacer
 	private const string ExtendCountIteratorName = "SC_EXTEND_I";
 
 	/// <inheritdoc />
-	public override PriorityLevel SCPriority => PriorityLevel.One;
+	public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
 	/// <inheritdoc />
 	protected override bool CustomIsApplicable(

@@ -10,7 +10,7 @@ namespace Miberia.Snow.OraToSnow
     [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
     public class OraToSSCollectionExtendTrimReplacer : BaseCommentOutEwiReplacer<OraPlCollectionMethodOptionalParam, OraToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.HIGHER;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override bool IsApplicable(OraPlCollectionMethodOptionalParam node, OraToSnowContext context)
         {

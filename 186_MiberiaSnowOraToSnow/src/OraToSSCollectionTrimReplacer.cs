@@ -11,7 +11,7 @@ namespace Miberia.Snow.OraToSnow
     [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
     public class OraToSSCollectionTrimReplacer : OraToSSSingleReplaceAstDelegate<OraPlCollectionMethodOptionalParam, SqlStat, OraToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.HIGHER;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override bool CustomIsApplicable(OraPlCollectionMethodOptionalParam node, OraToSnowContext context)
         {

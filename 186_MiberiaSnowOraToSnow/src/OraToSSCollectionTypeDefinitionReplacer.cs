@@ -11,7 +11,7 @@ namespace Miberia.Snow.OraToSnow
     public class OraToSSCollectionTypeDefinitionReplacer
         : BaseCommentOutEwiReplacer<SqlDeclarationItemWithSemiColon, OraToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.LOW;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
 
         protected override bool IsApplicable(SqlDeclarationItemWithSemiColon node, OraToSnowContext context)
         {

@@ -17,7 +17,7 @@ namespace Miberia.Snow.OraToSnow
     public class OraToSSCollectionVariableDeclarationReplacer
         : OraToSSSingleReplaceAstDelegate<OraPlVariableDeclaration, ISqlDeclarationItem, OraToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.HIGHER;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override bool CustomIsApplicable(OraPlVariableDeclaration node, OraToSnowContext context)
         {
@@ -65,7 +65,7 @@ namespace Miberia.Snow.OraToSnow
                     var arrayDataType = Sf.ArrayType(null, null, null, null);
                     // The warning names the original package type so the lost element type stays
                     // visible.
-                    EwiProcessor.AddEwiDecoration(arrayDataType, ctx, IssueName.CustomCollection, CommentPos.RIGHT, typeName);
+                    EwiProcessor.AddEwiDecoration(arrayDataType, ctx, IssueName.CustomCollection, CommentPos.Right, typeName);
 
                     return Sql.LocalVariableDeclare(
                         node.VariablesNames,
@@ -115,7 +115,7 @@ namespace Miberia.Snow.OraToSnow
                 if (ctx.BulkCollectIntoTargets?.IsMarkerFreeObjectArrayTarget(variableKind) != true)
                 {
                     EwiProcessor.AddEwiDecoration(typeDescriptor, ctx, IssueName.CustomCollection,
-                        CommentPos.RIGHT, string.IsNullOrEmpty(typeKind) ? variableKind : typeKind);
+                        CommentPos.Right, string.IsNullOrEmpty(typeKind) ? variableKind : typeKind);
                 }
 
                 datatype = typeDescriptor;
@@ -133,7 +133,7 @@ namespace Miberia.Snow.OraToSnow
                     resultado,
                     ctx,
                     IssueName.OraDenseCollectionAsObject,
-                    CommentPos.LEFT
+                    CommentPos.Left
                 );
             }
 

@@ -16,7 +16,7 @@ namespace Miberia.Snow.OraToSnow
         protected override ISqlDeclarationItem NewNode(OraPlConstantDeclaration node, OraToSnowContext ctx)
         {
             ISqlDeclarationItem result;
-            var comments = Snow.Common.CommentUtils.CopyNodeComments(node);
+            var comments = Snow.Common.CommentUtils.CopyNodeComments(node, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
             // A declared type is kept only when it is an attribute reference; any other type falls
             // back to a variant type.
             var dataType = (node.DataType is OraPlDataTypeAttributeRef dataTypeAttribute) ? dataTypeAttribute.DataType : Sql.VariantType();

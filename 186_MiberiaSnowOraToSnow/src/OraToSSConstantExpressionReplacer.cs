@@ -12,7 +12,7 @@ public class OraToSSConstantExpressionReplacer : OraToSSSingleReplaceAstDelegate
 	/// <summary>
 	/// Minimum priority lets more specific member-access replacers act first.
 	/// </summary>
-	public override PriorityLevel SCPriority => PriorityLevel.Min;
+	public override PriorityLevel SCPriority => PriorityLevel.VeryLow;
 
 	protected override bool CustomIsApplicable(SqlMemberAccessExpr node, OraToSnowContext context)
 	{

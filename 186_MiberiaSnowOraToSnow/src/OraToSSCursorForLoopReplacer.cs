@@ -710,7 +710,7 @@ namespace Miberia.Snow.OraToSnow
             // When there is no single source table, the key column falls back to VARCHAR.
             if (tableName == null)
             {
-                return OraDataTypesConversionUtils.GetOraTypeCast(SqlType.VarChar);
+                return OraDataTypesConversionUtils.GetOraTypeCast(SqlType.Varchar);
             }
 
             // Symbol-table path: resolve the table symbol, then read the column symbol from that table's scope.
@@ -735,7 +735,7 @@ namespace Miberia.Snow.OraToSnow
                 }
             }
 
-            return OraDataTypesConversionUtils.GetOraTypeCast(SqlType.VarChar);
+            return OraDataTypesConversionUtils.GetOraTypeCast(SqlType.Varchar);
         }
 
         private static SqlSymbolType GetColumnSymbolType(

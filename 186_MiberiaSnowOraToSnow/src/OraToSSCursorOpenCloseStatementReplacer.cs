@@ -207,7 +207,7 @@ namespace Miberia.Snow.OraToSnow {
 		}
 
 		private static bool IsSnowScriptRoutineBody(OraToSnowContext ctx) =>
-			ctx.ProceduralContext.To(ProceduralObjectKind.StoredProcedure, TargetLanguages.SnowScript) ||
+			ctx.ProceduralContext.To(ProceduralObjectKind.Procedure, TargetLanguages.SnowScript) ||
 			ctx.ProceduralContext.To(ProceduralObjectKind.Function, TargetLanguages.SnowScript);
 
 		private static bool IsExecuteImmediateSelectIntoCandidate(SqlExecute execute, OraToSnowContext ctx)

@@ -12,7 +12,7 @@ namespace Miberia.Snow.OraToSnow;
 [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
 public class OraToSSCursorParameterBindingReplacer : OraToSSSingleReplaceAstDelegate<SqlSingleNameExpr, SqlExpr, OraForAllToSnowContext>
 {
-	public override PriorityLevel SCPriority => PriorityLevel.Min;
+	public override PriorityLevel SCPriority => PriorityLevel.VeryLow;
 
 	/// <summary>
 	/// Only FORALL statements rewritten with the Pattern transformation carry bindings; a missing

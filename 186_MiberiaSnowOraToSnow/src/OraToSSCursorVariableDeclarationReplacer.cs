@@ -21,7 +21,7 @@ namespace Miberia.Snow.OraToSnow
         /// Runs first so ref-cursor declarations are replaced before other declaration rules see
         /// them.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.First;
+        public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
         [ImportingConstructor]
         public OraToSSCursorVariableDeclarationReplacer(

@@ -25,7 +25,7 @@ public class OraToSSDeclarationStatementNotReplaced : OraToSSDeclarationItemRepl
     /// <summary>
     /// Restriction priority lets this rule claim the declaration ahead of ordinary rewrites.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.Restriction;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     /// <summary>
     /// Skips the children of the declaration statement before processing it.

@@ -21,7 +21,7 @@ public class OraToSSDefaultForAllInsertIntoReplacer(
     /// <summary>
     /// Restriction priority makes this rule win over the plain insert rewrite inside FORALL.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.Restriction;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     /// <summary>
     /// Applies only inside a FORALL using the default transformation that has an index name;

@@ -18,7 +18,7 @@ namespace Miberia.Snow.OraToSnow
         /// Runs last so the bulk-collect target records are complete before declarations are
         /// dropped.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.Last;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryLow;
 
         protected override bool IsApplicable(SqlDeclarationItemWithSemiColon node, OraToSnowContext context)
         {

@@ -19,7 +19,7 @@ namespace Miberia.Snow.OraToSnow;
     public class OraToSSExceptionInitReplacer
         : BaseCommentOutEwiReplacer<SqlDeclarationItemWithSemiColon, OraToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Custom;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         protected override bool IsApplicable(SqlDeclarationItemWithSemiColon node, OraToSnowContext context)
             => node.Item is OraPlPragmaExceptionInit p && p.ExceptionName != null;

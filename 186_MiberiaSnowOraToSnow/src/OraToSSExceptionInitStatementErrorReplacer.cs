@@ -60,7 +60,7 @@ namespace Miberia.Snow.OraToSnow;
             // The rebuilt section passes no action handler and no OTHERS handler. Only the
             // handlers in rewrittenHandlers survive.
             return Sql.ExceptionHandlerSection(
-                DeclareOrExceptionKeyword.EXCEPTION,
+                DeclareOrExceptionKeyword.Exception,
                 exceptionActionHandler: null,
                 others: null,
                 exceptionHandlers: Sequence.Create(rewrittenHandlers));

@@ -21,7 +21,7 @@ namespace Miberia.Snow.OraToSnow
         /// <summary>
         /// Runs first so the warning is attached before other fetch rules rewrite the statement.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.First;
+        public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
         protected override void BeforeChildren(SqlFetchStatement node, OraToSnowContext ctx)
         {

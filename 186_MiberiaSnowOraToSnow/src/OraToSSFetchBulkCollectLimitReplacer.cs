@@ -22,7 +22,7 @@ namespace Miberia.Snow.OraToSnow
         /// <summary>
         /// Runs last, after the bulk-collect target records used by the check have been filled in.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.Last;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryLow;
 
         protected override bool IsApplicable(SqlFetchStatement node, OraToSnowContext context)
         {

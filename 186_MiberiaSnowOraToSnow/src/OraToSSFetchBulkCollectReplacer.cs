@@ -28,7 +28,7 @@ namespace Miberia.Snow.OraToSnow
 
         private readonly UdfManager UdfManager;
 
-        public override PriorityLevel SCPriority => PriorityLevel.Higher;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         [ImportingConstructor]
         public OraToSSFetchBulkCollectReplacer([Import(AllowDefault = true)] UdfManager udfManager)

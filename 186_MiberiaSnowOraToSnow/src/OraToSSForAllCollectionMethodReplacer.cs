@@ -16,7 +16,7 @@ namespace Miberia.Snow.OraToSnow;
 public class OraToSSForAllCollectionMethodReplacer
     : BaseRemoveNodeReplacer<OraStat, OraToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.Custom;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     /// <summary>
     /// The call is removed only when the target is the snowflake_java runtime for a package, and a

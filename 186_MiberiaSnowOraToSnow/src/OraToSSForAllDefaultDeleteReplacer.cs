@@ -13,7 +13,7 @@ public class OraToSSForAllDefaultDeleteReplacer
 {
     private readonly IForAllSelectBuilder ForAllSelectBuilder;
 
-    public override PriorityLevel SCPriority => PriorityLevel.Custom;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     [ImportingConstructor]
     public OraToSSForAllDefaultDeleteReplacer([Import(AllowDefault = true)] IForAllSelectBuilder forAllSelectBuilder)

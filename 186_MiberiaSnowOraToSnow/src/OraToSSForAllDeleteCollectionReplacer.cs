@@ -25,7 +25,7 @@ namespace Miberia.Snow.OraToSnow
             var forallPattern = context.ForAllPattern;
             // This applies only when the procedural context is converted at file level to the
             // Snowflake target and the pattern identifies the call as a collection property.
-            return context.ProceduralContext.To(ProceduralScope.ProceduralObjectKind.File, TargetLanguages.OraToSFCode) &&
+            return context.ProceduralContext.To(ProceduralScope.ProceduralObjectKind.None, TargetLanguages.OraToSFCode) &&
                 forallPattern != null && forallPattern.IsCallingCollectionProperty(collectionName, methodName);
         }
 

@@ -19,7 +19,7 @@ public class OraToSSForAllDeleteReplacer : OraToSSSingleReplaceAstDelegate<SqlDe
 
 	private readonly IForAllSelectBuilder ForAllSelectBuilder;
     private readonly IOraCursorUsagesUtils OraCursorUsagesUtils;
-    public override PriorityLevel SCPriority { get; } = PriorityLevel.Level4;
+    public override PriorityLevel SCPriority { get; } = PriorityLevel.High;
 
 
 

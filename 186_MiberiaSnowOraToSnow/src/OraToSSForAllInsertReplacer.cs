@@ -18,7 +18,7 @@ public class OraToSSForAllInsertReplacer : OraToSSMultiReplaceAstDelegate<OraSta
 {
     private readonly IOraCursorUsagesUtils OraCursorUsagesUtils;
     private readonly IOraDynamicSqlUsagesHelper OraDynamicSqlUsagesHelper;
-    public override PriorityLevel SCPriority { get; } = PriorityLevel.Level1;
+    public override PriorityLevel SCPriority { get; } = PriorityLevel.Medium;
 
     [ImportingConstructor]
     public OraToSSForAllInsertReplacer(

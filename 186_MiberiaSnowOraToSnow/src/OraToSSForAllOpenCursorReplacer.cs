@@ -24,7 +24,7 @@ namespace Miberia.Snow.OraToSnow
         private const string HelperName = "OPEN_BULK_CURSOR_UDP";
         private readonly UdfManager UdfManager;
 
-        public override PriorityLevel SCPriority => PriorityLevel.HighOverride;
+        public override PriorityLevel SCPriority => PriorityLevel.OverrideAll;
 
         [ImportingConstructor]
         public OraToSSForAllOpenCursorReplacer([Import(AllowDefault = true)] UdfManager udfManager)

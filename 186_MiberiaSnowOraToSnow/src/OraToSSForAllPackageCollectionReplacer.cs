@@ -21,7 +21,7 @@ public class OraToSSForAllPackageCollectionReplacer : OraMultiReplaceAstDelegate
     private readonly IPackageForAllCollectionReferences PackageForAllCollectionReferences;
     private readonly OraPackageVariableTransformationHelper TransformationHelper;
 
-    public override PriorityLevel SCPriority => PriorityLevel.Standard;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     [ImportingConstructor]
     internal OraToSSForAllPackageCollectionReplacer(
@@ -54,7 +54,7 @@ public class OraToSSForAllPackageCollectionReplacer : OraMultiReplaceAstDelegate
     {
         // Procedural context marks a package-variable declaration for SnowScript while children
         // are visited; AfterChildren cleans it up.
-        ctx.ProceduralContext.Update(ProceduralObjectKind.PackageVariable, ProceduralObjectKind.Declaration, TargetLanguages.SnowScript);
+        ctx.ProceduralContext.Update(ProceduralObjectKind.PackageVariable, ProceduralObjectKind.None, TargetLanguages.SnowScript);
         base.EnterNode(node, ctx);
     }
 

@@ -230,7 +230,7 @@ public class OraToSSForAllPatternReplacer : OraToSSProcedureBodyReplacer<OraPlPr
     /// Ten times the standard priority, so this replacer is ordered apart from standard-priority
     /// delegates that also match procedure bodies.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.Standard * 10;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium * 10;
 
     [ImportingConstructor]
     public OraToSSForAllPatternReplacer(

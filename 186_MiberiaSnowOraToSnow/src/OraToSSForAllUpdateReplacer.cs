@@ -18,7 +18,7 @@ public class OraToSSForAllUpdateReplacer : OraToSSSingleReplaceAstDelegate<SqlUp
     private readonly IForAllSelectBuilder ForAllSelectBuilder;
     private readonly IOraCursorUsagesUtils OraCursorUsagesUtils;
 
-    public override PriorityLevel SCPriority => PriorityLevel.FastPlugin;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     [ImportingConstructor]
     public OraToSSForAllUpdateReplacer(

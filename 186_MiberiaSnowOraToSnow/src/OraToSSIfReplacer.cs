@@ -10,7 +10,7 @@ namespace Miberia.Snow.OraToSnow
     [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
     public class OraToSSIfReplacer : OraToSSSingleReplaceAstDelegate<SqlIfStatement, SqlIfStatement, OraToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Higher;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         /// <summary>
         /// Only the top-level statement list is rewritten here; the condition and its parentheses

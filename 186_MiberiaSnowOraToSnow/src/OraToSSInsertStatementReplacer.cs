@@ -156,7 +156,7 @@ namespace Miberia.Snow.OraToSnow
 			var selectBody = Sf.SelectBody(null, items, null);
 			var sqlSelect = Sql.Select(selectBody, null, null, null, default(Comments));
 			if (unpackedRecord)
-				EwiProcessor.AddEwiDecoration(sqlSelect, ctx, IssueName.With, CommentPos.Pre);
+				EwiProcessor.AddEwiDecoration(sqlSelect, ctx, IssueName.With, CommentPos.Above);
 
 			return Sql.InsertValuesSubQuery(sqlSelect, columns, null, null);
 		}
@@ -244,7 +244,7 @@ namespace Miberia.Snow.OraToSnow
 			// emitted, so the INSERT still has one value.
 			var recordName = GetRecordName(recordType);
 			var literal = Sql.LiteralExpr(Sql.Literal(LiteralValue.Null));
-			EwiProcessor.AddEwiDecoration(literal, ctx, IssueName.RecordUnpack, CommentPos.Post, recordName);
+			EwiProcessor.AddEwiDecoration(literal, ctx, IssueName.RecordUnpack, CommentPos.Below, recordName);
 			columns.Add(literal);
 
 			return false;

@@ -15,7 +15,7 @@ namespace Miberia.Snow.OraToSnow
     [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
     public class OraToSSLabeledStatReplacer : MultiReplaceAstDelegate<OraLabeledStat, SqlStat, OraToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Higher;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         /// <summary>
         /// Renders labels in PL/SQL form with no separators, so two labels a and b give
@@ -64,13 +64,13 @@ namespace Miberia.Snow.OraToSnow
             if (OraDecorations.GetDecorationLabelReferencedAsQualifier(node, ctx.ItemInstance))
             {
                 EwiProcessor.AddEwiDecoration(statements[0], ctx, IssueName.AdditionalLabelsDropped,
-                    CommentPos.Append, [FormatLabels(node.Labels)]);
+                    CommentPos.Below, [FormatLabels(node.Labels)]);
             }
 
             if (innerStatement is OraPlCursorForLoop)
             {
                 EwiProcessor.AddEwiDecoration(statements[0], ctx, IssueName.CursorForLoopLabelIgnored,
-                    CommentPos.Append, []);
+                    CommentPos.Below, []);
             }
 
             return statements.ToArray();

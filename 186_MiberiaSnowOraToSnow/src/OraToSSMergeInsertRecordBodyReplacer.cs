@@ -41,7 +41,7 @@ namespace Miberia.Snow.OraToSnow
             if (fieldNames.Count == 0)
             {
                 exprs.Add(Sql.LiteralExpr(Sql.Literal(LiteralValue.Null)));
-                EwiProcessor.AddEwiDecoration(exprs[0], ctx, IssueName.RecordCollectionsDependency, CommentPos.Suffix, GetRecordDisplayName(node.Expr));
+                EwiProcessor.AddEwiDecoration(exprs[0], ctx, IssueName.RecordCollectionsDependency, CommentPos.Right, GetRecordDisplayName(node.Expr));
             }
             else
             {

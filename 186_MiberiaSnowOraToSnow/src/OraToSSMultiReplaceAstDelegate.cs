@@ -22,7 +22,7 @@ public abstract class OraToSSMultiReplaceAstDelegate<TDelegator, TResult, TConte
         // Any context other than OraToSnowContext disables the delegate.
         if ( context is not OraToSnowContext snCtx) return false;
         var target = snCtx.ProceduralContext.To(ProceduralScope.ProceduralObjectKind.Package, Constants.TargetLanguages.Js);
-        var anonymous = snCtx.ProceduralContext.To(ProceduralScope.ProceduralObjectKind.AnonymousBlock, Constants.TargetLanguages.Js);
+        var anonymous = snCtx.ProceduralContext.To(ProceduralScope.ProceduralObjectKind.None, Constants.TargetLanguages.Js);
         // Non-short-circuit OR, so both scope checks always run before the result is combined.
         if (!(target | anonymous)) return false;
         // Subclasses can only narrow applicability; the scope check is sealed above.

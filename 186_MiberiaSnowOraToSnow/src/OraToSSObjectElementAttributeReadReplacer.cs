@@ -33,7 +33,7 @@ namespace Miberia.Snow.OraToSnow
             this.objectElementAccessResolver = objectElementAccessResolver;
         }
 
-        public override PriorityLevel SCPriority => PriorityLevel.DEFAULT;
+        public override PriorityLevel SCPriority => PriorityLevel.Default;
 
         protected override object SelectionKey => "FunctionOwnerMemberAccess";
 

@@ -14,7 +14,7 @@ namespace Miberia.Snow.OraToSnow
         private readonly IPackageForAllCollectionReferences PackageForAllCollectionReferences;
         private readonly IdentifierConverter IdentifierConverter;
 
-        public override Common.PriorityLevel SCPriority => Common.PriorityLevel.Higher;
+        public override Common.PriorityLevel SCPriority => Common.PriorityLevel.High;
 
         [ImportingConstructor]
         public OraToSSPackageCollectionNameReplacer(

@@ -59,7 +59,7 @@ namespace Miberia.Snow.OraToSnow
             this.proceduralIdentifierConverter = proceduralIdentifierConverter;
         }
 
-        public override PriorityLevel SCPriority => PriorityLevel.HighPriority;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         protected override bool IsApplicable(SqlSelect node, OraToSnowContext context, out LocalContext localCtx)
         {

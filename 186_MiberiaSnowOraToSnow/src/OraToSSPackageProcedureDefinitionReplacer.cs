@@ -66,7 +66,7 @@ namespace Miberia.Snow.OraToSnow
             ctx.PackageCursorState.ResetCounters();
             ctx.IncreaseEmbeddedLevel();
             //The context needs to clear previously held procedures or functions
-            ctx.ProceduralContext.Update(ProceduralScope.ProceduralObjectKind.NoInformation, ProceduralScope.ProceduralObjectKind.NoInformation,
+            ctx.ProceduralContext.Update(ProceduralScope.ProceduralObjectKind.None, ProceduralScope.ProceduralObjectKind.None,
                 TargetLanguages.SnowScript);
 
             // The owner-lookup fields are cleared before the lookup so a failed lookup leaves them

@@ -17,7 +17,7 @@ namespace Miberia.Snow.OraToSnow
     public class OraToSSPackageTypeReturnValueReplacer
         : OraToSSSingleReplaceAstDelegate<SqlReturnStatement, SqlStat, OraToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.DEFAULT;
+        public override PriorityLevel SCPriority => PriorityLevel.Default;
 
         protected override bool CustomIsApplicable(SqlReturnStatement node, OraToSnowContext context)
         {

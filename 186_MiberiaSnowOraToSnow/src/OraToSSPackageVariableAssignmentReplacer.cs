@@ -16,7 +16,7 @@ namespace Miberia.Snow.OraToSnow
     [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
     public class OraToSSPackageVariableAssignmentReplacer : OraToSSBaseReplaceAstDelegate<OraPlAssignmentStatement, SqlStat, OraToSnowContext, OraToSSPackageVariableAssignmentReplacer.LocalContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Ninth;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         private readonly IdentifierConverter ProceduralIdentifierConverter;
         private readonly IOraProcedureTransformedFunctionCallBinder CallBinder;

@@ -53,7 +53,7 @@ namespace Miberia.Snow.OraToSnow
                 node,
                 ctx,
                 IssueName.Snow1091,
-                CommentPos.BeforeWithIndent);
+                CommentPos.Above);
 
             return node;
         }

@@ -34,7 +34,7 @@ namespace Miberia.Snow.OraToSnow
             if (OraPljsonApiUtils.IsToCharCall(node))
             {
                 // TO_CHAR calls are still converted, but get an issue comment placed before them.
-                this.EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.Snow1081, CommentPos.BeforeWithIndent);
+                this.EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.Snow1081, CommentPos.Above);
             }
 
             return replacement;

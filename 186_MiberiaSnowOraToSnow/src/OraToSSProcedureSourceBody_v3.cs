@@ -22,7 +22,7 @@ namespace Miberia.Snow.OraToSnow
         private readonly OraDeclareSectionProcessor DeclareSectionProcessor;
         private readonly IOraBuiltInPackageUtils OraBuiltInPackageUtils;
         public override Common.PriorityLevel SCPriority =>
-            Common.PriorityLevel.ProcedureSourceBody;
+            Common.PriorityLevel.High;
 
         [ImportingConstructor]
         public OraToSSProcedureSourceBodyReplacer(
@@ -180,7 +180,7 @@ namespace Miberia.Snow.OraToSnow
     public class OraToSSQueryStatReplacer : OraToSSSingleReplaceAstDelegate<OraStat, OraStat, OraToSnowContext>
     {
         public override Common.PriorityLevel SCPriority 
-            => Common.PriorityLevel.QueryStatement;
+            => Common.PriorityLevel.Medium;
         /// <summary>
         /// Records the FORALL pattern in the context only when this statement matches one;
         /// AfterChildren clears it again.

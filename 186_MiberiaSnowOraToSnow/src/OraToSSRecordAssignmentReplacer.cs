@@ -27,7 +27,7 @@ namespace Miberia.Snow.OraToSnow
     public class OraToSSRecordAssignmentReplacer
         : OraToSSSingleReplaceAstDelegate<OraPlAssignmentStatement, SqlStat, OraToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.DEFAULT;
+        public override PriorityLevel SCPriority => PriorityLevel.Default;
 
         protected override bool CustomIsApplicable(
             OraPlAssignmentStatement node,

@@ -57,7 +57,7 @@ namespace Miberia.Snow.OraToSnow
                 m: node,
                 ctx: ctx,
                 issue: issue,
-                pos: CommentPos.Inner,
+                pos: CommentPos.Above,
                 values: nodeName);
 
             // Commenting out happens after the warning is attached, so the warning stays inside

@@ -29,8 +29,8 @@ namespace Miberia.Snow.OraToSnow
                     ctx.UserDefinedFunctionTargetTransformation,
                     functionKey,
                     out var transformation)
-                && (transformation == FunctionTargetTransformation.Procedure
-                    || transformation == FunctionTargetTransformation.TableFunction))
+                && (transformation == FunctionTargetTransformation.ToSsProcedure
+                    || transformation == FunctionTargetTransformation.ToSqlTableFunction))
                 || ctx.IsInsidePackageOwnerLookupFunction;
 
         }

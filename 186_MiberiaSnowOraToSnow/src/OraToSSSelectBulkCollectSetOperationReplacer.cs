@@ -21,7 +21,7 @@ namespace Miberia.Snow.OraToSnow
 
         private readonly IPackageForAllCollectionReferences PackageForAllCollectionReferences;
 
-        public override PriorityLevel SCPriority => PriorityLevel.First;
+        public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
         [ImportingConstructor]
         public OraToSSSelectBulkCollectSetOperationReplacer(

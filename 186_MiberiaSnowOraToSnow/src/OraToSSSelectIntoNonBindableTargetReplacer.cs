@@ -53,7 +53,7 @@ namespace Miberia.Snow.OraToSnow
         private const string CollectionKeyFormatNotProvable =
             "SELECT INTO A COLLECTION ELEMENT KEYED BY A NON-INTEGER OR UNRESOLVED INDEX EXPRESSION";
 
-        public override PriorityLevel SCPriority => PriorityLevel.First;
+        public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
         /// <summary>
         /// Applies only when the output is Snowflake Scripting and the INTO target cannot be bound
@@ -134,7 +134,7 @@ namespace Miberia.Snow.OraToSnow
             else if (localCtx.Kind == Utilities.OraSelectIntoTargetKind.PackageVariable
                      && (ctx.IsAnonymousBlock()
                          || ctx.ProceduralContext.To(ProceduralObjectKind.PackageDefinition, TargetLanguages.Standard)
-                         || (ctx.ProceduralContext.To(ProceduralObjectKind.ProcedureDefinition, TargetLanguages.Standard)
+                         || (ctx.ProceduralContext.To(ProceduralObjectKind.Procedure, TargetLanguages.Standard)
                              && IsDirectBodyMember(ctx, enclosingStat))))
             {
                 writeBack = TryBuildPackageVariableWriteBack(
@@ -173,7 +173,7 @@ namespace Miberia.Snow.OraToSnow
                 Decorations.SetSelectIntoWriteBackStatement(tempSelect, ctx.ItemInstance, writeBack);
                 if (fixedVariableName != null
                     && ctx.ProceduralContext.To(
-                        ProceduralObjectKind.ProcedureDefinition,
+                        ProceduralObjectKind.Procedure,
                         TargetLanguages.Standard)
                     && IsDirectBodyMember(ctx, enclosingStat))
                 {

@@ -21,7 +21,7 @@ namespace Miberia.Snow.OraToSnow
     public class OraToSSSelectStatementReplacer : BaseCommentOutEwiReplacer<SqlSelect, OraToSnowContext>
     {
         private readonly IPackageForAllCollectionReferences PackageForAllCollectionReferences;
-        public override PriorityLevel SCPriority => PriorityLevel.P10_Low;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
 
         [ImportingConstructor]
         public OraToSSSelectStatementReplacer([Import(AllowDefault = true)] IPackageForAllCollectionReferences packageForAllCollectionReferences)

@@ -15,7 +15,7 @@ namespace Miberia.Snow.OraToSnow
         /// Very high priority so the select is rewritten before the generic select replacer would
         /// comment it out.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.P100_very_high;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         [ImportingConstructor]
         public OraToSSSelectWithPackageCollectionReplacer([Import(AllowDefault = true)] IPackageForAllCollectionReferences packageForAllCollectionReferences)

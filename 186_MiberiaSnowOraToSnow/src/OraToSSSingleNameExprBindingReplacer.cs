@@ -122,7 +122,7 @@ namespace Miberia.Snow.OraToSnow
                 var newParamSymbol = new ParameterSymbol(
                         SqlSymbolKeyFactory.Instance.CreateKey((string)name),
                         (string)name,
-                        new SqlSymbolType(SqlType.VarChar, "VARCHAR", null),
+                        new SqlSymbolType(SqlType.Varchar, "VARCHAR", null),
                         ParameterModeKind.In,
                         node
                     );

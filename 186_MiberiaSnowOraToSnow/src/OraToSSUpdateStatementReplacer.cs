@@ -31,7 +31,7 @@ namespace Miberia.Snow.OraToSnow
         protected override bool IsApplicable(SqlUpdateStatement node, OraToSnowContext context, out OraToSSUpdateStatementReplacerLocalContext localCtx)
         {
             localCtx = default(OraToSSUpdateStatementReplacerLocalContext);
-            if (!context.ProceduralContext.To(ProceduralScope.ProceduralObjectKind.NO_DEFINED, TargetLanguages.TSQL))
+            if (!context.ProceduralContext.To(ProceduralScope.ProceduralObjectKind.None, TargetLanguages.TSQL))
             {
                 return false;
             }
@@ -324,7 +324,7 @@ namespace Miberia.Snow.OraToSnow
 
             return string.Equals(
                 name.GetName(NameFormat.CLASS),
-                Keyword.ROW.ToText(),
+                Keyword.Row.ToText(),
                 System.StringComparison.OrdinalIgnoreCase);
         }
 

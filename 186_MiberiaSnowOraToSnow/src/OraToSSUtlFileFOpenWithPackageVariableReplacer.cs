@@ -26,7 +26,7 @@ public class OraToSSUtlFileFOpenWithPackageVariableReplacer : OraToSSBaseReplace
     private const int OpenModeParameterPosition = 2;
     private readonly IOraBuiltInPackageUtils OraBuiltInPackageUtils;
     private readonly IdentifierConverter ProceduralIdentifierConverter;
-    public override PriorityLevel SCPriority => PriorityLevel.Delegate;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     [ImportingConstructor]
     public OraToSSUtlFileFOpenWithPackageVariableReplacer(

@@ -24,7 +24,7 @@ namespace Miberia.Snow.OraToSnow
         OraToSnowContext
   >
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Intermediate;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         /// <summary>
         /// These kinds are left out here, so variables of these types get no warning from this

@@ -93,7 +93,7 @@ namespace Miberia.Snow.OraToSnow
     public class OraToSSImplicitLabeledCursorForLoopReplacer :
         OraToSSImplicitCursorForLoopAbstractReplacer<OraLabeledStat>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.CustomTransformation;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         /// <summary>
         /// Matches a labeled statement only when its first statement is a cursor FOR loop over a

@@ -80,7 +80,7 @@ namespace Miberia.Snow.OraToSnow
         public static bool UsesInvokerRights(IEnumerable<ISqlRoutineCharacteristic>? characteristics)
         {
             // Check whether a routine was defined with AUTHID DEFINER (rights of definer) or AUTHID CURRENT_USER (rights of invoker).
-            return characteristics?.OfType<OraPlInvokerRightsClause>().Any(clause => clause.Keyword.Kind == OraTokenKind.CURRENT_USER) == true;
+            return characteristics?.OfType<OraPlInvokerRightsClause>().Any(clause => clause.Keyword.Kind == Miberia.Ora.Sql.Ast.Keyword.Current_User) == true;
         }
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace Miberia.Snow.OraToSnow
             // Comments are cut from the node before the transform so they can be attached to the
             // generated JavaScript statement rather than lost inside the SQL. The node is passed
             // by reference, so they are removed on the failure path as well.
-            var commentsDict = CommentUtils.CutNodeComments(ref node);
+            var commentsDict = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
             var snowNode = TransformNodeToSnow(node, ctx, out OraEmbeddedStatementContext? embedCtx);
             // Both values must be present, because the embedded context holds the bindings
             // gathered during the transform that the JavaScript statement needs.
@@ -134,20 +134,55 @@ namespace Miberia.Snow.OraToSnow
         public static void AddObjectVersioningWarning(ICompound sourceNode, ICompound resultNode, ToSnowContext ctx)
         {
             if (HasObjectVersioningModifier(sourceNode))
-                ctx.EwiProcessor.AddEwiDecoration(resultNode, ctx, IssueName.DbModifierObjectVersioningNotSupported, CommentPos.BeforeBegin);
+                ctx.EwiProcessor.AddEwiDecoration(resultNode, ctx, IssueName.DbModifierObjectVersioningNotSupported, CommentPos.Above);
+        }
+
+        /// <summary>Whether the node carries an EDITIONABLE/NONEDITIONABLE (or EDITIONING) option.</summary>
+        private static bool HasObjectVersioningModifier(ICompound node)
+            => node is Compound compound && compound.DescendentCompounds().OfType<OraEditionOption>().Any();
+
+        /// <summary>
+        /// Runs the Oracle-to-Snowflake replacer over a copied node from inside a Snowflake transform,
+        /// in an embedded context that shares the names, schemas and symbols of <paramref name="ctx"/>
+        /// and reports through <paramref name="ewiProcessor"/>; <paramref name="source"/> is the node the
+        /// copy was made from. When the transform fails the node is left as it was.
+        /// </summary>
+        internal static void ApplyTransformToSnow(ref IAst ast, OraToSnowContext ctx, IEwiProcessor ewiProcessor, Miberia.Assessment.AssessmentMode.Interfaces.ILocationService locationService, ICompound source)
+        {
+            var original = ast;
+            try
+            {
+                var transformReplacer = ctx.TransformationVisitors.GetReplacer<OraEmbeddedStatementContext>("Ora->Snow", Zenletia.Common.Visitor.Traversal.PreOrder);
+                var embeddedContext = new OraEmbeddedStatementContext(ewiProcessor, locationService, ctx.ExceptionHandler)
+                {
+                    CustomSchemaName = ctx.CustomSchemaName,
+                    CustomDatabaseName = ctx.CustomDatabaseName,
+                    TransformationVisitors = ctx.TransformationVisitors,
+                    ItemInstance = ctx.ItemInstance,
+                    SymbolResolver = ctx.SymbolResolver,
+                    CurrentFileLocator = ctx.CurrentFileLocator,
+                    UserDefinedFunctionTargetTransformation = ctx.UserDefinedFunctionTargetTransformation,
+                    IsEmbeddedInProceduralBlock = true,
+                };
+                transformReplacer.Execute(ref ast, embeddedContext, ctx);
+            }
+            catch (Exception)
+            {
+                ast = original;
+            }
         }
 
         /// <summary>
         /// Runs the Oracle-to-Snowflake replacer over an embedded statement using a fresh embedded
         /// context. A null embedded context on return is the only signal that the transform failed.
         /// </summary>
-        private static void ApplyTransformToSnow(ref IAst ast, OraToJsContext oraToJs, out OraEmbeddedStatementContext? embeddedContext)
+        internal static void ApplyTransformToSnow(ref IAst ast, OraToJsContext oraToJs, out OraEmbeddedStatementContext? embeddedContext)
         {
             try
             {
                 // The replacer walks pre-order, top-down, so a parent is rewritten before its
                 // children are visited.
-                var transformReplacer = oraToJs.TransformationVisitors.GetReplacer<OraEmbeddedStatementContext>("Ora->Snow", Zenletia.Common.Visitor.Traversal.PreOrderTopDown);
+                var transformReplacer = oraToJs.TransformationVisitors.GetReplacer<OraEmbeddedStatementContext>("Ora->Snow", Zenletia.Common.Visitor.Traversal.PreOrder);
                 // If the item is not a RepositoryItemBuilder, or its Origin is not an
                 // IContextSource, the cast throws. That lands in the catch below and is reported
                 // as a failed transform.
@@ -171,7 +206,7 @@ namespace Miberia.Snow.OraToSnow
                     CodeModelWriter = oraToJs.CodeModelWriter,
                     HasExec = oraToJs.HasExec,
                     Logger = oraToJs.Logger,
-                    ContextSource = (IContextSource)storeItem.Origin,
+                    ContextSource = (IAstSource)storeItem.Origin,
                     PartitionKey = oraToJs.PartitionKey,
                     InputPath = oraToJs.InputPath,
                     CurrentFileName = oraToJs.CurrentFileName,

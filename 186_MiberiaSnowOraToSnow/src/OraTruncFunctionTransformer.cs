@@ -16,7 +16,7 @@ namespace Miberia.Snow.OraToSnow
     {
         protected override object SelectionKey => "TRUNC";
 
-        public override PriorityLevel SCPriority => PriorityLevel.NodePromotion;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         protected override ICompound DefaultValue => JSDefaults.DefaultExpression;
 

@@ -193,7 +193,7 @@ public partial class OraUdfTransformationService
 
         // DECFLOAT is handled above, so only exact numerics with an explicit size anchor Sized; an
         // unsized NUMBER stays Neutral.
-        bool numericCast = simpleDataType.Value is SqlType.DecimalA or SqlType.DecimalB
+        bool numericCast = simpleDataType.Value is SqlType.Decimal or SqlType.Dec
             or SqlType.Number or SqlType.Numeric;
 
         return numericCast && simpleDataType.DataTypeSize.HasValue
@@ -267,7 +267,7 @@ public partial class OraUdfTransformationService
 
         bool exactNumeric = simpleDataType.Value switch
         {
-            SqlType.DecimalA or SqlType.DecimalB or SqlType.Number or SqlType.Numeric => true,
+            SqlType.Decimal or SqlType.Dec or SqlType.Number or SqlType.Numeric => true,
             _ => false
         };
 
@@ -286,7 +286,7 @@ public partial class OraUdfTransformationService
         // The copy keeps the transform from mutating the declaration's own type node. The
         // transform takes the node by ref and may replace it; a result that is not a SqlDataType
         // yields null.
-        IAst? copy = sourceType.Copy(copyTracker: ctx);
+        IAst? copy = sourceType.Copy(trackerTokenSource: ctx);
         if (copy == null)
             return null;
 
@@ -342,7 +342,7 @@ public partial class OraUdfTransformationService
         OraLiftedValueCategory declaredCategory = CategorizeTypeName(declaredType?.GetTypeName());
         // With no declared type, or a declared category outside the handled set, the projection is
         // returned unchanged.
-        if (declaredType == null || declaredCategory == OraLiftedValueCategory.Unsupported)
+        if (declaredType == null || declaredCategory == OraLiftedValueCategory.Unknown)
             return projection;
 
         var variables = BuildVariableCategories(node);
@@ -361,7 +361,7 @@ public partial class OraUdfTransformationService
 
             // An uncategorized value is cast only when a pending functional-equivalence EWI would
             // not already cover it and the package-domain check requires it.
-            return category == OraLiftedValueCategory.Unsupported &&
+            return category == OraLiftedValueCategory.Unknown &&
                    (declaredCategory == OraLiftedValueCategory.Numeric ||
                     declaredCategory == OraLiftedValueCategory.Character) &&
                    !CarriesPendingFunctionalEquivalenceReview(value, ctx) &&
@@ -462,7 +462,7 @@ public partial class OraUdfTransformationService
                 return (((category == OraLiftedValueCategory.Numeric ||
                           category == OraLiftedValueCategory.Character) &&
                          category != declaredCategory) ||
-                        (category == OraLiftedValueCategory.Unsupported &&
+                        (category == OraLiftedValueCategory.Unknown &&
                          (declaredCategory == OraLiftedValueCategory.Numeric ||
                           declaredCategory == OraLiftedValueCategory.Character) &&
                          !CarriesPendingFunctionalEquivalenceReview(projection, ctx) &&

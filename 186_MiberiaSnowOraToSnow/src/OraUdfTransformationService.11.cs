@@ -102,6 +102,14 @@ namespace Miberia.Snow.OraToSnow
             return null;
         }
 
+        /// <summary>Records the category of a named variable under its read-normalized name; a later
+        /// declaration of the same name replaces an earlier one, and unnamed ones are skipped.</summary>
+        private static void AddVariable(string name, OraLiftedValueCategory category, Dictionary<string, OraLiftedValueCategory> categories)
+        {
+            if (!string.IsNullOrEmpty(name))
+                categories[NormalizeVariableName(name)] = category;
+        }
+
         /// <summary>
         /// Parameters are added first, then declared variables. Declarations with no data type are
         /// skipped, so reads of them categorize as Unknown.
@@ -235,22 +243,10 @@ namespace Miberia.Snow.OraToSnow
                 case LiteralKind.Float:
                 case LiteralKind.Double:
                 case LiteralKind.Number:
-                case LiteralKind.NumericText:
-                case LiteralKind.Money:
-                case LiteralKind.Currency:
-                case LiteralKind.ApproximateNumeric:
-                case LiteralKind.MBDecimal:
-                case LiteralKind.MBDouble:
-                case LiteralKind.MBInteger:
-                case LiteralKind.MBMoney:
-                case LiteralKind.MBCurrency:
-                case LiteralKind.MBApproximateNumeric:
                     return OraLiftedValueCategory.Numeric;
                 case LiteralKind.String:
                 case LiteralKind.NString:
                 case LiteralKind.Character:
-                case LiteralKind.National:
-                case LiteralKind.XmlCharacter:
                     return OraLiftedValueCategory.Character;
                 default:
                     return OraLiftedValueCategory.Unknown;
@@ -390,7 +386,7 @@ namespace Miberia.Snow.OraToSnow
             // becomes SELECT ... INTO v FROM ... with the cursor's clauses in their original
             // order.
             SqlInto normalized = sql.Into(
-                Sequence.Create(
+                Sequence.Create<SqlArgumentBase, SqlComma>(
                     sql.Argument(sql.SingleNameExpr(variable))));
 
             List<SqlSelectBodyClause> clauses =
@@ -401,10 +397,9 @@ namespace Miberia.Snow.OraToSnow
             normalizedClauses.AddRange(clauses);
 
             SqlSelectBody body = select.SelectBody.Copy(
-                selectBodyStartOptions: null,
-                modifierKeywords: null,
+                startOptions: null,
                 selectBodyClauses: Sequence.Create(normalizedClauses.ToArray()),
-                copyTrackerTokenSource: null);
+                trackerTokenSource: null);
             // Decorations are copied only when a context is given. Callers passing null get the
             // body without them.
             if (ctx != null)
@@ -412,7 +407,7 @@ namespace Miberia.Snow.OraToSnow
                 ctx.CurrentItem.SourceBuilder.CopyDecorations(
                     body,
                     select.SelectBody,
-                    sourceIsOwner: false);
+                    overwrite: false);
             }
 
             return select.Copy(body);

@@ -392,9 +392,9 @@ namespace Miberia.Snow.OraToSnow
         private static SqlSelect AppendFetchFirstRow(SqlSelect select, OraToSnowContext ctx)
         {
             var fetchFirst = Sql.FetchFirstClause(
-                FirstNextKeyword.FIRST,
-                RowRowsKeyword.ROW,
-                (SqlKeyword)Keyword.ONLY,
+                FirstNextKeyword.First,
+                RowRowsKeyword.Row,
+                (SqlKeyword)Miberia.AnsiSql.AST.Keyword.Only,
                 Sql.FetchFirstQuantity(Sql.LiteralExpr(1)));
             // The SELECT body may have no clause list; the new clause is then its only clause.
             // Otherwise it is appended after the existing clauses.

@@ -47,7 +47,7 @@ namespace Miberia.Snow.OraToSnow
 			if (declare == null)
 				yield break;
 
-			foreach (var variableDeclaration in declare.DescendentCompounds(includeCurrent: false).OfType<OraPlVariableDeclaration>())
+			foreach (var variableDeclaration in declare.DescendentCompounds(includeSelf: false).OfType<OraPlVariableDeclaration>())
 			{
 				// Only the first declared name is taken.
 				var variableName = variableDeclaration.VariablesNames.Names.First.GetName(NameFormat.NameOnly);

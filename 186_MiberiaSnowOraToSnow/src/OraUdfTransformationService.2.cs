@@ -44,7 +44,7 @@ public partial class OraUdfTransformationService
                        ctx.UserDefinedFunctionTargetTransformation,
                        name.GetName(NameFormat.Pascal),
                        out var transformation) &&
-                   transformation == FunctionTargetTransformation.Procedure;
+                   transformation == FunctionTargetTransformation.ToSsProcedure;
         });
     }
 
@@ -54,8 +54,8 @@ public partial class OraUdfTransformationService
     public static SqlExpr BuildProcedureCallSubQuery(SqlFunctionExpr transformedFunctionExpr, SqlArgumentList argumentList)
     {
         var routineInvocation = Sql.RoutineInvocation(
-            name: SqlAstUtils.BuildQualifiedName(transformedFunctionExpr.GetNodeName()),
-            arguments: argumentList);
+            routineName: SqlAstUtils.BuildQualifiedName(transformedFunctionExpr.GetNodeName()),
+            argumentList: argumentList);
 
         var call = Sql.Call(routineInvocation);
 
@@ -176,7 +176,7 @@ public partial class OraUdfTransformationService
 
         var hostParameter = Sql.HostParameterName(Sql.SingleNameExpr(tempName));
         // The host parameter is given to the CALL as its target, so the result lands in the temp.
-        capture = Sf.Call(BuildProcedureInvocation(transformedFunctionExpr, argumentList), Sequence.Create(hostParameter));
+        capture = Sf.Call(BuildProcedureInvocation(transformedFunctionExpr, argumentList), Sequence.Create<SqlExpr, SqlComma>(hostParameter));
 
         // The returned host parameter is a separate node from the one inside the CALL.
         return Sql.HostParameterName(Sql.SingleNameExpr(tempName));
@@ -185,8 +185,8 @@ public partial class OraUdfTransformationService
     private static SqlRoutineInvocation BuildProcedureInvocation(SqlFunctionExpr transformedFunctionExpr, SqlArgumentList argumentList)
     {
         return Sql.RoutineInvocation(
-            name: SqlAstUtils.BuildQualifiedName(transformedFunctionExpr.GetNodeName()),
-            arguments: argumentList);
+            routineName: SqlAstUtils.BuildQualifiedName(transformedFunctionExpr.GetNodeName()),
+            argumentList: argumentList);
     }
 
     /// <summary>
@@ -201,8 +201,8 @@ public partial class OraUdfTransformationService
             : (SqlDataType)Sql.VariantType();
 
         return Sf.InlineDeclaration(
-            declarationItem: Sql.LocalVariableDeclare(
-                target: Sql.NameList(Sequence.Create(
+            declaration: Sql.LocalVariableDeclare(
+                variablesNames: Sql.NameList(Sequence.Create<SqlName, SqlComma>(
                     Sql.SimpleName(tempName))),
                 dataType: Sql.DataTypeAttribute(dataType: tempType)));
     }
@@ -348,7 +348,7 @@ public partial class OraUdfTransformationService
         {
             // The normalized key is stored, the same form CategorizeUserDefinedFunction registers.
             ctx.UserDefinedFunctionTargetTransformation[UdfToProcedureHelper.NormalizeFunctionKey(key)] =
-                FunctionTargetTransformation.TableFunction;
+                FunctionTargetTransformation.ToSqlTableFunction;
             return true;
         }
 
@@ -371,7 +371,7 @@ public partial class OraUdfTransformationService
             (OraDecorations.HasCountExistenceFunction(node, ctx.ItemInstance) ||
                 (functionBody is not null && HasOnlyOneSelectInto(node, functionBody))))
         {
-            target = FunctionTargetTransformation.SqlFunction;
+            target = FunctionTargetTransformation.SQLFunction;
         }
         else if (!unsupportedSelectIntoAssignments &&
                  TryFoldSelectIntoBody(
@@ -381,7 +381,7 @@ public partial class OraUdfTransformationService
                      out _,
                      out _))
         {
-            target = FunctionTargetTransformation.SqlFunction;
+            target = FunctionTargetTransformation.SQLFunction;
             // Only the first folded select decides whether the lifted query must stay an
             // aggregate. An empty fold sets no decoration.
             if (foldedSelects.Count > 0 &&
@@ -396,7 +396,7 @@ public partial class OraUdfTransformationService
         }
         else if (TryMatchNoDataFoundLookup(node, ctx, out var lookupSelect, out _))
         {
-            target = FunctionTargetTransformation.SqlFunction;
+            target = FunctionTargetTransformation.SQLFunction;
             if (RequiresAggregateToStayCallableFromQuery(lookupSelect, ctx))
             {
                 Decorations.SetDecorationLiftedFunctionQueryRequiresAggregateFunction(
@@ -406,26 +406,26 @@ public partial class OraUdfTransformationService
         }
         else if (TryMatchWhenOthersCountLift(node, ctx))
         {
-            target = FunctionTargetTransformation.SqlFunction;
+            target = FunctionTargetTransformation.SQLFunction;
         }
         else if (OraCursorLoopFirstRowsLifter.TryMatch(node, out var cursorLoopFirstRows) &&
                  OraCursorLoopFirstRowsLifter.ReadsResolvedTextColumns(node, cursorLoopFirstRows, ctx.SymbolResolver) &&
                  !CallsUserDefinedFunction(cursorLoopFirstRows.CursorQuery, ctx))
         {
-            target = FunctionTargetTransformation.SqlFunction;
+            target = FunctionTargetTransformation.SQLFunction;
             OraDecorations.SetLiftedCursorLoopFirstRows(node, ctx.ItemInstance, cursorLoopFirstRows.Lift);
         }
         else if (node is SqlCreateFunction && functionBody is not null && HasOnlyOneBareSelect(functionBody))
         {
-            target = FunctionTargetTransformation.SqlFunction;
+            target = FunctionTargetTransformation.SQLFunction;
         }
         else
         {
             // Anything no SQL path matched becomes a JavaScript function when the context allows
             // it and the function is not pipelined. Otherwise it becomes a procedure.
             target = CanCategorizeAsJsFunction(node, ctx)
-                ? FunctionTargetTransformation.JsFunction
-                : FunctionTargetTransformation.Procedure;
+                ? FunctionTargetTransformation.ToJsFunction
+                : FunctionTargetTransformation.ToSsProcedure;
         }
 
         // The key is normalized before registering, so later lookups by name find the same entry.
@@ -441,7 +441,7 @@ public partial class OraUdfTransformationService
         // SqlFunction overwrites any earlier category except Procedure. Every other target is
         // added only for a new key. Once a key holds Procedure it always stays Procedure, because
         // a later SqlFunction falls through to TryAdd, fails, and is set to Procedure again.
-        if (targetTransformation == FunctionTargetTransformation.SqlFunction &&
+        if (targetTransformation == FunctionTargetTransformation.SQLFunction &&
             !IsRegisteredAsProcedure(key, ctx))
         {
             ctx.UserDefinedFunctionTargetTransformation[key] = targetTransformation;
@@ -451,7 +451,7 @@ public partial class OraUdfTransformationService
         // A key that is already registered falls back to a procedure.
         if (!ctx.UserDefinedFunctionTargetTransformation.TryAdd(key, targetTransformation))
         {
-            ctx.UserDefinedFunctionTargetTransformation[key] = FunctionTargetTransformation.Procedure;
+            ctx.UserDefinedFunctionTargetTransformation[key] = FunctionTargetTransformation.ToSsProcedure;
         }
     }
 
@@ -467,7 +467,7 @@ public partial class OraUdfTransformationService
                    ctx.UserDefinedFunctionTargetTransformation,
                    key,
                    out var existingTransformation) &&
-               existingTransformation == FunctionTargetTransformation.Procedure;
+               existingTransformation == FunctionTargetTransformation.ToSsProcedure;
     }
 
     /// <summary>
@@ -485,19 +485,19 @@ public partial class OraUdfTransformationService
                 key,
                 out var targetTransformation))
         {
-            if (targetTransformation == FunctionTargetTransformation.SnowScriptFunction)
+            if (targetTransformation == FunctionTargetTransformation.ToSsFunction)
             {
                 sourceCalculator.Add("FunctionsTransformedToSnowScript", 1);
                 return;
             }
 
-            if (targetTransformation is FunctionTargetTransformation.SqlFunction or FunctionTargetTransformation.ScalarSubqueryFunction)
+            if (targetTransformation is FunctionTargetTransformation.SQLFunction or FunctionTargetTransformation.ToSqlInlineFunction)
             {
                 sourceCalculator.Add("FunctionsTransformedToSQLFunctions", 1);
                 return;
             }
 
-            if (targetTransformation == FunctionTargetTransformation.JsFunction)
+            if (targetTransformation == FunctionTargetTransformation.ToJsFunction)
             {
                 sourceCalculator.Add("FunctionsTransformedToJavascriptFunctions", 1);
                 return;
@@ -522,24 +522,24 @@ public partial class OraUdfTransformationService
         var commentClause = objectTaggingProvider.GetObjectTagComment(ctx);
         var shouldMigrateToSnowScript = ctx.ShouldMigrateToSnowScript;
         var functionLanguage = shouldMigrateToSnowScript
-            ? LanguageName.Snowscript
+            ? LanguageName.SQL
             : LanguageName.Javascript;
 
         // A SqlFunction whose transform returns null falls through to the procedure path below. It
         // does not fail.
         if (hasFunctionTransformation)
         {
-            if (transformationType is FunctionTargetTransformation.TableFunction)
+            if (transformationType is FunctionTargetTransformation.ToSqlTableFunction)
                 return TransformNodeToSqlTableFunction(node, functionName, parameterList, commentClause, ctx);
 
-            if (transformationType is FunctionTargetTransformation.SnowScriptFunction)
+            if (transformationType is FunctionTargetTransformation.ToSsFunction)
             {
                 return TransformNodeToSsFunction(node, functionName, returnsType, parameterList, commentClause, ctx, functionLanguage);
             }
 
-            if (transformationType == FunctionTargetTransformation.SqlFunction)
+            if (transformationType == FunctionTargetTransformation.SQLFunction)
             {
-                var sqlFunction = TransformNodeToSqlFunction(node, functionName, returnsType, parameterList, commentClause, ctx);
+                var sqlFunction = TransformNodeToSqlFunction(node, functionName, returnsType, parameterList.Value, commentClause, ctx);
 
                 if (sqlFunction is not null)
                 {
@@ -547,8 +547,8 @@ public partial class OraUdfTransformationService
                 }
             }
 
-            if (transformationType == FunctionTargetTransformation.JsFunction)
-                return TransformNodeToJsFunction(node, ctx, functionName, originalFunctionName, returnsType, parameterList, commentClause);
+            if (transformationType == FunctionTargetTransformation.ToJsFunction)
+                return TransformNodeToJsFunction(node, ctx, functionName, originalFunctionName, returnsType, parameterList.Value, commentClause);
         }
 
         SqlRoutineBody? body = null;
@@ -557,7 +557,7 @@ public partial class OraUdfTransformationService
         // plain routine body. Every other case is rebuilt as a procedural body with no-data-found
         // guards.
         if (shouldMigrateToSnowScript &&
-            transformationType is FunctionTargetTransformation.SqlFunction or FunctionTargetTransformation.Procedure)
+            transformationType is FunctionTargetTransformation.SQLFunction or FunctionTargetTransformation.ToSsProcedure)
         {
             body = GetRoutineBody(node);
         }
@@ -569,12 +569,12 @@ public partial class OraUdfTransformationService
                 originalFunctionName.GetName(NameFormat.Pascal),
                 ctx,
                 out _,
-                includeNoDataFoundGuards: true);
+                true);
         }
 
         var procedure = OraProceduralTransformationUtils.EmitSfProcedure(
             functionName,
-            parameterList,
+            parameterList.Value,
             returnsType,
             body,
             ctx,
@@ -629,13 +629,13 @@ public partial class OraUdfTransformationService
         }
 
         var transform = sql.CreateFunction(
-            definitionStart: sql.CreateFunctionStart(new[] { sql.OrReplace() }),
-            functionName: functionName,
-            parameterList: parameterList,
+            functionStart: sql.CreateFunctionStart(Sequence.Create<SqlStartOption>(sql.OrReplace())),
+            schemaQualifiedRoutineName: functionName,
+            parameterList: parameterList.Value,
             returnsClause: sql.ReturnsClause(returnsType),
-            routineCharacteristics: characteristics.ToSeq(),
-            routineClause: null,
-            routineBody: routineBody);
+            specs: characteristics.ToSeq(),
+            dispathClause: null,
+            body: routineBody);
 
         // Decorations move from the routine body to the created function, so later passes see them
         // on the emitted node.

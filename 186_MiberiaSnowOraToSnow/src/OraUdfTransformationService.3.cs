@@ -45,16 +45,16 @@ public partial class OraUdfTransformationService
                 functionName.GetName(),
                 ctx,
                 out List<string> _,
-                procedureBodyOnly: true);
+                true);
 
             return OraProceduralTransformationUtils.EmitSfProcedure(
                 functionName,
-                parameterList,
+                parameterList.Value,
                 returnType,
                 procedureBody,
                 ctx,
                 commentClause,
-                LanguageName.Sql);
+                LanguageName.SQL);
         }
 
         // The function now returns TABLE(...), so the collection type it used to return is dropped
@@ -62,7 +62,7 @@ public partial class OraUdfTransformationService
         ExcludeReturnCollectionFromMissingObjects(originalNode!, ctx);
 
         var columnTypes = pipelinedPattern!.Columns
-            .Select(column => this.dataTypeMapper.Transform(column.SymbolType, ctx, false))
+            .Select(column => OraDataTypesConversionUtils.GetOraTypeCast(column.SymbolType.Value))
             .ToList();
         var tableColumnElements = pipelinedPattern.Columns
             .Select((column, index) => (ISqlTableElement)Sql.ColumnDefinition(
@@ -90,12 +90,12 @@ public partial class OraUdfTransformationService
         {
             List<SqlWithElement> withElements = [
                 BuildLoopStateCte(pipelinedPattern.Loop)];
-            returnStatement = Sql.WithCte(returnStatement, cte: Sequence.Create<SqlWithElement, SqlComma>(withElements));
+            returnStatement = Sql.WithCte(returnStatement, cTEs: Sequence.Create<SqlWithElement, SqlComma>(withElements));
         }
 
         var routineBody = Sf.RoutineBody(Sf.DoubleDollarSignBody(Sequence.Create<ISqlStatement>(returnStatement)));
         List<ISqlRoutineCharacteristic> routineCharacteristics = [
-            Sql.LanguageClause(Sf.SpecificLanguague(Sf.LanguagueNameKeyword(LanguageName.Sql)))];
+            Sql.LanguageClause(Sf.SpecificLanguague(Sf.LanguagueNameKeyword(LanguageName.SQL)))];
         // A null comment clause is left out of the routine characteristics.
         if (commentClause != null)
         {
@@ -103,9 +103,9 @@ public partial class OraUdfTransformationService
         }
 
         var sqlFunctionNode = Sql.CreateFunction(
-            Sql.CreateFunctionStart(Sql.OrReplace()),
+            Sql.CreateFunctionStart(Sequence.Create<SqlStartOption>(Sql.OrReplace())),
             functionName,
-            parameterList,
+            parameterList.Value,
             returnTableType,
             routineCharacteristics.ToSeq(),
             null,
@@ -319,13 +319,13 @@ public partial class OraUdfTransformationService
     /// </summary>
     private static bool IsCompleteNameUdfCall(SqlExprName node, IOraToSnowContext ctx, IAnsiSymbolResolver symbolResolver)
     {
-        var synonymUdfName = node.ResolvePackageSynonymOwner(ctx);
+        var synonymUdfName = OraCreatePackageTransformationUtils.ResolvePackageSynonymOwner(node, ctx);
         if (ctx.SymbolResolver.IsFunction(synonymUdfName.GetName()))
         {
             return true;
         }
 
-        var udfName = synonymUdfName.GetCompleteElementName(ctx, symbolResolver, true);
+        var udfName = OraCreatePackageTransformationUtils.GetCompleteElementName(synonymUdfName, ctx, symbolResolver, true);
         return ctx.SymbolResolver.IsFunction(udfName.GetName());
     }
 }

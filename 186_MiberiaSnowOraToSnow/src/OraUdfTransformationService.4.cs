@@ -28,22 +28,22 @@ namespace Miberia.Snow.OraToSnow
 			SqlLiteralExpr elseLiteral;
 			// Once the existence shape matches, no later shape is tried, even if building the
 			// existence query fails.
-			if (countNode != null && this.TryMatchCountExistenceFunction(countNode, out countSelect, out literal, out elseLiteral))
+			if (countNode != null && TryMatchCountExistenceFunction(countNode, out countSelect, out literal, out elseLiteral))
 			{
 				// The match is transformed as a copy so the original node stays intact; the
 				// original is still passed as the source for locations and warnings.
 				IAst countCopy = countSelect.Copy((SqlSelectBody)null, null, null, null, ctx);
 				OraToSnowTransformationUtils.ApplyTransformToSnow(ref countCopy, ctx, this.ewiProcessor, ctx.LocationService, countSelect);
 				SqlSelect existenceSelect;
-				if (countCopy is SqlSelect transformedCount && this.TryBuildCountExistenceSelect(transformedCount, literal, elseLiteral, ctx, out existenceSelect))
+				if (countCopy is SqlSelect transformedCount && TryBuildCountExistenceSelect(transformedCount, literal, elseLiteral, ctx, out existenceSelect))
 				{
-					return this.FinishSqlFunction(node, functionName, returnsType, parameterList, commentClause, existenceSelect, ctx, null);
+					return FinishSqlFunction(node, functionName, returnsType, parameterList, commentClause, existenceSelect, ctx, null);
 				}
 				return null;
 			}
 			ICompound lookupNode = ctx.OriginalNode as ICompound;
 			SqlExpr handlerConstant = null;
-			if (lookupNode != null && this.TryMatchNoDataFoundLookupShape(lookupNode, out var lookupSelect, out handlerConstant))
+			if (lookupNode != null && TryMatchNoDataFoundLookupShape(lookupNode, out var lookupSelect, out handlerConstant))
 			{
 				IAst lookupCopy = lookupSelect.Copy((SqlSelectBody)null, null, null, null, ctx);
 				OraToSnowTransformationUtils.ApplyTransformToSnow(ref lookupCopy, ctx, this.ewiProcessor, ctx.LocationService, lookupSelect);
@@ -54,13 +54,13 @@ namespace Miberia.Snow.OraToSnow
 					bool requiresAggregate = Decorations.GetDecorationLiftedFunctionQueryRequiresAggregateFunction(lookupNode, ctx.ItemInstance);
 					SqlSelect foldedLookup = OraUdfTransformationService.EmitNoDataFoundLookupFold(transformedLookup, OraUdfTransformationService.BuildNoDataFoundSubstitute(node, returnsType, handlerConstant, ctx), requiresAggregate, ctx);
 					((ReplaceContext)ctx).CurrentItem.SourceBuilder.CopyDecorations((ICompound)foldedLookup.SelectBody, (ICompound)lookupSelect.SelectBody, false);
-					return this.FinishSqlFunction(node, functionName, returnsType, parameterList, commentClause, foldedLookup, ctx);
+					return FinishSqlFunction(node, functionName, returnsType, parameterList, commentClause, foldedLookup, ctx);
 				}
 			}
 			ICompound whenOthersNode = ctx.OriginalNode as ICompound;
 			// A missing lift decision counts as false, so this shape needs an explicit opt-in
 			// decoration.
-			if (whenOthersNode != null && OraDecorations.GetWhenOthersCountLiftDecision(whenOthersNode, ctx.ItemInstance).GetValueOrDefault() && this.TryMatchWhenOthersCountShape(whenOthersNode, out var whenOthersCount, out var whenOthersConstant, out var transitionTypes) && OraUdfTransformationService.IsScalarSelectInto(whenOthersCount, out var localName))
+			if (whenOthersNode != null && OraDecorations.GetWhenOthersCountLiftDecision(whenOthersNode, ctx.ItemInstance).GetValueOrDefault() && TryMatchWhenOthersCountShape(whenOthersNode, out var whenOthersCount, out var whenOthersConstant, out var transitionTypes) && OraUdfTransformationService.IsScalarSelectInto(whenOthersCount, out var localName))
 			{
 				if (!this.TryGetTransformedCountQuery(node, whenOthersCount, ctx, out var transformedWhenOthersCount))
 				{
@@ -69,7 +69,7 @@ namespace Miberia.Snow.OraToSnow
 				// The fold is built first; the DECFLOAT cast is then applied to its result.
 				SqlSelect foldedCount = OraUdfTransformationService.CastCountToDecfloatReturn(OraUdfTransformationService.EmitWhenOthersCountFold(transformedWhenOthersCount, localName, transitionTypes, OraUdfTransformationService.BuildNoDataFoundSubstitute(node, returnsType, whenOthersConstant, ctx)), whenOthersNode);
 				((ReplaceContext)ctx).CurrentItem.SourceBuilder.CopyDecorations((ICompound)foldedCount.SelectBody, (ICompound)transformedWhenOthersCount.SelectBody, false);
-				return this.FinishSqlFunction(node, functionName, returnsType, parameterList, commentClause, foldedCount, ctx);
+				return FinishSqlFunction(node, functionName, returnsType, parameterList, commentClause, foldedCount, ctx);
 			}
 			ICompound cursorNode = ctx.OriginalNode as ICompound;
 			if (cursorNode != null && OraDecorations.GetLiftedCursorLoopFirstRows(cursorNode, ctx.ItemInstance) is OraCursorLoopFirstRowsLift firstRowsLift && OraCursorLoopFirstRowsLifter.TryReadShape(cursorNode, firstRowsLift, out var shape))
@@ -87,30 +87,30 @@ namespace Miberia.Snow.OraToSnow
 					// carried onto the emitted query.
 					RemoveRepeatedMarkers(transformedCursorQuery, ctx.ItemInstance);
 					((ReplaceContext)ctx).CurrentItem.SourceBuilder.CopyDecorations((ICompound)firstRowsSelect.SelectBody, (ICompound)transformedCursorQuery.SelectBody, false);
-					return this.FinishSqlFunction(node, functionName, returnsType, parameterList, commentClause, firstRowsSelect, ctx);
+					return FinishSqlFunction(node, functionName, returnsType, parameterList, commentClause, firstRowsSelect, ctx);
 				}
 				return null;
 			}
-			OraPlBody functionBody = this.GetFunctionBody(node);
+			OraPlBody functionBody = GetFunctionBody(node);
 			// Inside a package owner lookup function, a body that is not a PL routine body takes
 			// the separate TransformNodeToSsFunction path.
 			if (ctx.IsInsidePackageOwnerLookupFunction)
 			{
-				SqlRoutineBody routineBody = this.GetRoutineBody(node);
+				SqlRoutineBody routineBody = GetRoutineBody(node);
 				if (routineBody != null && !(routineBody is OraPlRoutineBody))
 				{
-					return this.TransformNodeToSsFunction(node, functionName, returnsType, parameterList, commentClause, ctx);
+					return TransformNodeToSsFunction(node, functionName, returnsType, parameterList, commentClause, ctx, ctx.ShouldMigrateToSnowScript ? Miberia.SnowFlake.Sql.Ast.LanguageName.SQL : Miberia.SnowFlake.Sql.Ast.LanguageName.Javascript);
 				}
 			}
 			// Only the first statement of the body is considered as the query.
-			SqlSelect bodySelect = (functionBody != null) ? this.ExtractSqlStat(functionBody.Stats.First) as SqlSelect : null;
+			SqlSelect bodySelect = (functionBody != null) ? ExtractSqlStat(functionBody.Stats.First) as SqlSelect : null;
 			SqlRoutineBody harvestedRoutineBody = null;
 			OraPlBody originalBody = null;
 			bool bodyIsWhollyTheQuery = false;
 			ICompound originalNode = ctx.OriginalNode as ICompound;
 			if (originalNode != null)
 			{
-				originalBody = this.GetFunctionBody(originalNode);
+				originalBody = GetFunctionBody(originalNode);
 				bodyIsWhollyTheQuery = OraUdfTransformationService.BodyIsWhollyTheQuery(originalNode, originalBody);
 			}
 			// If the transformed body has no usable SELECT, the original's first statement is
@@ -118,10 +118,10 @@ namespace Miberia.Snow.OraToSnow
 			// embedded warnings are harvested below.
 			if (bodySelect == null && originalBody != null)
 			{
-				SqlSelect originalSelect = this.ExtractSqlStat(originalBody.Stats.First) as SqlSelect;
+				SqlSelect originalSelect = ExtractSqlStat(originalBody.Stats.First) as SqlSelect;
 				if (originalSelect != null && originalSelect.SelectBody.IntoClause != null)
 				{
-					harvestedRoutineBody = this.GetRoutineBody(node);
+					harvestedRoutineBody = GetRoutineBody(node);
 					bodySelect = originalSelect;
 				}
 			}
@@ -136,7 +136,7 @@ namespace Miberia.Snow.OraToSnow
 				// and the INTO is simply dropped.
 				if (bodySelect.SelectBody.IntoClause?.Arguments.Count > 1 && returnBody != null)
 				{
-					SqlReturnStatement returnStatement = this.ExtractSqlStat(returnBody.Stats.Last) as SqlReturnStatement;
+					SqlReturnStatement returnStatement = ExtractSqlStat(returnBody.Stats.Last) as SqlReturnStatement;
 					if (returnStatement != null)
 					{
 						resultSelect = OraProceduralTransformationUtils.CreateSelectWithSubquery(bodySelect, ctx, returnStatement);
@@ -149,7 +149,7 @@ namespace Miberia.Snow.OraToSnow
 			}
 			else
 			{
-				if (this.TryFoldSelectIntoBody(node, out var liftedSelects, out var steps, out var resultStepIndex, out var projectionExpr, ctx, this.LiftsNestedFunctions(ctx), this.DroppedCapturedLocals(ctx)))
+				if (TryFoldSelectIntoBody(node, out var liftedSelects, out var steps, out var resultStepIndex, out var projectionExpr, ctx, LiftsNestedFunctions(ctx), DroppedCapturedLocals(ctx)))
 				{
 					foreach (SqlSelect item in liftedSelects)
 					{
@@ -162,9 +162,9 @@ namespace Miberia.Snow.OraToSnow
 					// Sized-number initializers are constrained only when nothing was lifted, the
 					// declared return type is a DECFLOAT-source number, and every step up to the
 					// result is a declare initializer.
-					if (liftedSelects.Count == 0 && ctx.OriginalNode is ICompound declaredNode && OraNumberTypeReplacer.IsDecfloatSourceNumber(this.GetDeclaredReturnType(declaredNode)) && projectionExpr != null && OraUdfTransformationService.StepsAreOnlyDeclareInitializers(node, resultStepIndex, projectionExpr))
+					if (liftedSelects.Count == 0 && ctx.OriginalNode is ICompound declaredNode && OraNumberTypeReplacer.IsDecfloatSourceNumber(GetDeclaredReturnType(declaredNode)) && projectionExpr != null && OraUdfTransformationService.StepsAreOnlyDeclareInitializers(node, resultStepIndex, projectionExpr))
 					{
-						projection = OraUdfTransformationService.ConstrainSizedNumberInitializers(declaredNode, resultStepIndex, projection, ctx);
+						projection = ConstrainSizedNumberInitializers(declaredNode, resultStepIndex, projection, ctx);
 					}
 					resultSelect = OraProceduralTransformationUtils.EmitLiftedSelect(ctx, liftedSelects, hasScalarSubquery, steps, resultStepIndex, projection);
 				}
@@ -183,7 +183,7 @@ namespace Miberia.Snow.OraToSnow
 			{
 				return null;
 			}
-			return this.FinishSqlFunction(node, functionName, returnsType, parameterList, commentClause, resultSelect, ctx);
+			return FinishSqlFunction(node, functionName, returnsType, parameterList, commentClause, resultSelect, ctx);
 		}
 
 		/// <summary>
@@ -221,7 +221,7 @@ namespace Miberia.Snow.OraToSnow
 			{
 				return substitute;
 			}
-			return Sql.ExplicitCast(OraUdfTransformationService.WrapForCast(substitute, keepLiteralAtomic: true), returnType, default(Comments));
+			return Sql.ExplicitCast(OraUdfTransformationService.WrapForCast(substitute, namesAreAtomic: true), returnType, default(Comments));
 		}
 
 		/// <summary>
@@ -253,7 +253,7 @@ namespace Miberia.Snow.OraToSnow
 			bool grouped = selectBody.GroupByClause != null || selectBody.HavingClause != null;
 			// The printed INTO target becomes the derived table's column name, which the outer MAX
 			// refers to.
-			string text = CommonUtils.PrettyPrint(selectBody.IntoClause.Arguments.First, new AstLocatorToken?(ctx.CurrentFileLocator), useSsModifications: true);
+			string text = CommonUtils.PrettyPrint(selectBody.IntoClause.Arguments.First, ctx.CurrentFileLocator);
 			List<SqlExpr> list = new List<SqlExpr>();
 			if (grouped)
 			{
@@ -290,10 +290,10 @@ namespace Miberia.Snow.OraToSnow
 			// The body's first statement is preferred when it is still SELECT … INTO, since it is
 			// already transformed. Otherwise the original count is copied and transformed on its
 			// own.
-			OraPlBody functionBody = this.GetFunctionBody(node);
+			OraPlBody functionBody = GetFunctionBody(node);
 			if (functionBody != null)
 			{
-				SqlSelect sqlSelect = this.ExtractSqlStat(functionBody.Stats.First) as SqlSelect;
+				SqlSelect sqlSelect = ExtractSqlStat(functionBody.Stats.First) as SqlSelect;
 				if (sqlSelect != null && sqlSelect.SelectBody?.IntoClause != null)
 				{
 					countSelect = sqlSelect;

@@ -77,9 +77,9 @@ public partial class OraUdfTransformationService
         SqlDerivedTableFactor fromTable = Sql.DerivedTableFactor(Sql.SubQuery(subqueryQuery));
         // The outer query selects from the aliased subquery, so the variable is defined before IFF
         // reads it.
-        SqlFromClause fromSubquery = Sql.FromClause(body: Sequence.Create<SqlFromElement, SqlComma>(fromTable));
+        SqlFromClause fromSubquery = Sql.FromClause(tables: Sequence.Create<SqlFromElement, SqlComma>(fromTable));
 
-        return Sql.Select(selectBody: Sql.SelectBody(columns: new List<SqlExpr>([countComparison]), clauses: Sequence.Create<SqlSelectBodyClause>(fromSubquery)));
+        return Sql.Select(selectBody: Sql.SelectBody(columns: Sequence.Create<SqlExpr, SqlComma>(countComparison), selectBodyClauses: Sequence.Create<SqlSelectBodyClause>(fromSubquery)));
     }
 
     /// <summary>
@@ -88,7 +88,7 @@ public partial class OraUdfTransformationService
     /// </summary>
     private static SqlSelect CastCountToDecfloatReturn(SqlSelect countFold, ICompound source)
     {
-        string? returnType = GetDeclaredReturnType(source);
+        SqlDataType returnType = GetDeclaredReturnType(source);
         if (!OraNumberTypeReplacer.IsDecfloatDeclaredType(returnType))
             return countFold;
 
@@ -136,8 +136,8 @@ public partial class OraUdfTransformationService
         // Any other expression is returned as the same instance rather than a copy.
         return handlerConstant switch
         {
-            SqlNegate negate => negate.Copy(transformer: ctx),
-            SqlLiteralExpr literal => literal.Copy(transformer: ctx),
+            SqlNegate negate => negate.Copy(trackerTokenSource: ctx),
+            SqlLiteralExpr literal => literal.Copy(trackerTokenSource: ctx),
             _ => handlerConstant
         };
     }
@@ -263,7 +263,7 @@ public partial class OraUdfTransformationService
         }
 
         SqlGt comparison = Sql.Gt(
-            count.Copy(transformer: ctx),
+            count.Copy(trackerTokenSource: ctx),
             Sql.SignedNumericLiteral(0));
 
         SqlExpr booleanResult;
@@ -279,16 +279,16 @@ public partial class OraUdfTransformationService
                 Sql.SingleNameExpr("IFF"),
                 Sql.ArgumentList(new List<SqlArgumentBase>([
                     Sql.Argument(comparison),
-                    Sql.Argument(trueResult.Copy(transformer: ctx)),
-                    Sql.Argument(falseResult.Copy(transformer: ctx))
+                    Sql.Argument(trueResult.Copy(trackerTokenSource: ctx)),
+                    Sql.Argument(falseResult.Copy(trackerTokenSource: ctx))
                 ])));
             booleanResult = iff;
         }
 
         SqlSelectBody body = countSelect.SelectBody.Copy(
             columns: Sequence.Create<SqlExpr, SqlComma>(booleanResult),
-            transformer: ctx);
-        result = selectInto.Copy(selectBody: body, transformer: ctx);
+            trackerTokenSource: ctx);
+        result = selectInto.Copy(selectBody: body, trackerTokenSource: ctx);
         return true;
     }
 

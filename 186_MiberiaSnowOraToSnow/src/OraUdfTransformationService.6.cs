@@ -424,7 +424,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 SqlDataType? declaredType = GetDeclaredReturnType(node);
                 return declaredType != null
-                       && declaredType.Value == SqlType.BitT;
+                       && declaredType.Value == SqlType.Bit;
             }
 
             return IsNumericExistencePair(trueResult, falseResult)

@@ -163,7 +163,7 @@ public partial class OraUdfTransformationService {
         // The domain is assigned inside the accepted arm, so any other kind returns false with the
         // domain still null.
         return classified.Kind switch {
-            OraPackageTypeDomainKind.IntegralNumber or OraPackageTypeDomainKind.TextClass => (domain = classified) is not null,
+            OraPackageTypeDomainKind.IntegralNumber or OraPackageTypeDomainKind.Varchar2Byte or OraPackageTypeDomainKind.Varchar2Char => (domain = classified) is not null,
             _ => false
         };
     }
@@ -286,7 +286,7 @@ public partial class OraUdfTransformationService {
                      .OfType<SqlParameterDeclaration>() ?? []) {
             var mode = parameter.GetParameterMode();
             // An OUT parameter, or any mode other than IN and IN OUT, disqualifies the function.
-            if (mode is not (ParameterModeKind.InParameter or ParameterModeKind.InOutParameter))
+            if (mode is not (ParameterModeKind.In or ParameterModeKind.InOut))
                 return false;
 
             var name = NormalizeVariableName(parameter.GetParameterName());
@@ -339,7 +339,7 @@ public partial class OraUdfTransformationService {
             // The key is the alias when one is present. A repeated key, such as the same table
             // twice without aliases, bails, as does a table with no columns.
             var relationName = NormalizeReadName(reference.GetBaseTableName());
-            if (tableFactor.GetTableAlias() is { } alias)
+            if (tableFactor.GetOption<SqlAsCorrelationName>()?.CorrelationName.Value is { } alias)
                 relationName = NormalizeReadName(alias);
             if (relationColumns.Count == 0 || !map.TryAdd(relationName, relationColumns))
                 return false;

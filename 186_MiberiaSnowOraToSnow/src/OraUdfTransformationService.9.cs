@@ -34,7 +34,7 @@ namespace Miberia.Snow.OraToSnow
                         SqlDataTypeAttribute dataType => dataType.DataType,
                         _ => null
                     };
-                    if (maybeDataType is { Value: SqlDataTypeKind.Date })
+                    if (maybeDataType is { Value: SqlType.Date })
                     {
                         foreach (SqlName name in declaration.VariablesNames.Names)
                         {
@@ -154,22 +154,23 @@ namespace Miberia.Snow.OraToSnow
                     }
                     if (declaration.AssignExpression.HasValue)
                     {
-                        SqlExpr value = declaration.AssignExpression.Value.TargetExpression;
+                        SqlExpr value = declaration.AssignExpression.Value.Value as SqlExpr;
                         if (declaration.DataType.HasValue)
                         {
                             // When the attribute gives no type, the type is resolved from the
                             // node. A null result skips the digit check.
-                            OraPlDataType declaredType = OraPlDataType.FromAttribute(declaration.DataType.Value)
-                                ?? TryResolveDataTypeFromNode(declaration.DataType.Value);
-                            if (declaredType?.MaxDigits is { } maxDigits
+                            ITypeSize declaredSize = ((declaration.DataType.Value as SqlDataTypeAttribute)?.DataType
+                                ?? (declaration.DataType.Value as OraPlDataTypeAttributeRef)?.DataType)?.GetSize();
+                            if (declaredSize is { HasPrecision: true }
+                                && declaredSize.Precision - (declaredSize.HasScale ? declaredSize.Scale : 0) is var maxDigits
                                 && value is SqlLiteralExpr literal
-                                && literal.IsNumber)
+                                && literal.Literal.Kind is Miberia.AnsiSql.AST.LiteralKind.Integer or Miberia.AnsiSql.AST.LiteralKind.Decimal or Miberia.AnsiSql.AST.LiteralKind.Number or Miberia.AnsiSql.AST.LiteralKind.Real)
                             {
                                 // A number literal whose integer part has more digits than the
                                 // declared precision is dropped as an initializer. For NUMBER(3)
                                 // := -1234.5 the text becomes "1234", 4 > 3, so the local is
                                 // skipped. Leading zeros do not count, so "007.5" has 1 digit.
-                                string digits = ((SqlStringLiteralValue)literal).StringText.Trim()
+                                string digits = literal.Literal.Text.Trim()
                                     .TrimStart('+', '-');
                                 int integerDigits = digits.IndexOf(
                                     '.',
@@ -189,7 +190,7 @@ namespace Miberia.Snow.OraToSnow
                         // rather than their initializer expression.
                         if (liftedCapturedLocals?.Contains(NormalizeVariableName(variable)) == true)
                         {
-                            value = new LiftedVariableReference(variable);
+                            value = Sql.SingleNameExpr(Sql.Ident(variable));
                         }
 
                         yield return (variable, value);
@@ -580,7 +581,7 @@ namespace Miberia.Snow.OraToSnow
                 {
                     SqlExpr expression = FunctionArgumentUtils.GetExpression(argument);
                     bool alreadyDecfloat = expression is SqlLiteralExpr
-                        || (expression is SqlExplicitCast { DataType: SqlSimpleDataType { Value: SqlDataTypeKind.Decfloat } });
+                        || (expression is SqlExplicitCast { DataType: SqlSimpleDataType { Value: SqlType.DecFloat } });
                     if (expression is not null && !alreadyDecfloat)
                     {
                         cast.Add(WithDecfloatCast(argument, expression, ctx));

@@ -204,17 +204,17 @@ namespace Miberia.Snow.OraToSnow
             {
                 // The values and session-partition values forms share one mapping: a Java
                 // function.
-                case FunctionTargetTransformation.TransformAsValuesJavaProcedure:
-                case FunctionTargetTransformation.TransformAsSessionPartitionValuesJavaProcedure:
+                case FunctionTargetTransformation.ToSsFunctionWithoutSchema:
+                case FunctionTargetTransformation.ToSqlInlineFunction:
                     target = ProceduralScope.ProceduralObjectKind.Function;
-                    language = TargetLanguages.Java;
+                    language = TargetLanguages.SQL;
                     break;
-                case FunctionTargetTransformation.TransformAsTableProcedure:
-                case FunctionTargetTransformation.TransformAsSessionPartitionTableProcedure:
+                case FunctionTargetTransformation.ToJsFunction:
+                case FunctionTargetTransformation.ToJsProcedure:
                     target = ProceduralScope.ProceduralObjectKind.Function;
                     language = TargetLanguages.JavaScript;
                     break;
-                case FunctionTargetTransformation.TransformAsScalarProcedure:
+                case FunctionTargetTransformation.ToPyFunction:
                     target = ProceduralScope.ProceduralObjectKind.Function;
                     language = TargetLanguages.Python;
                     break;
@@ -244,7 +244,7 @@ namespace Miberia.Snow.OraToSnow
             return IsProcedureTransformedFunctionName(sourceName, ctx)
                 || (UdfToProcedureHelper.GetUserDefinedFunctionTargetTransformation(
                         ctx.UserDefinedFunctionTargetTransformation, sourceName.GetName(), out var transform)
-                    && transform == FunctionTargetTransformation.TransformAsCallableProcedure);
+                    && transform == FunctionTargetTransformation.ToSsProcedure);
         }
 
         /// <summary>
@@ -310,7 +310,7 @@ namespace Miberia.Snow.OraToSnow
             // transformation returns false.
             return UdfToProcedureHelper.GetUserDefinedFunctionTargetTransformation(
                        ctx.UserDefinedFunctionTargetTransformation, registryKey, out var transform)
-                   && transform == FunctionTargetTransformation.TransformAsCallableProcedure;
+                   && transform == FunctionTargetTransformation.ToSsProcedure;
         }
 
         #region Scalar-subtype hoist → SQL function lifting
@@ -367,7 +367,7 @@ namespace Miberia.Snow.OraToSnow
                              .OfType<ICompound>()
                              .SelectMany(statement => statement.Descendants(false).OfType<ISqlName>()))
                 {
-                    readByBody.Add(name.GetName(NameFormat.NoQuotes).Canonicalize());
+                    readByBody.Add(SnowflakeIdentifierComparer.Canonicalize(name.GetName(NameFormat.NoQuotes)));
                 }
             }
 
@@ -376,7 +376,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 // Names are compared in canonical form, but the result keeps each local's spelling
                 // as the caller passed it in.
-                if (!readByBody.Contains(local.Canonicalize()))
+                if (!readByBody.Contains(SnowflakeIdentifierComparer.Canonicalize(local)))
                     remaining.Add(local);
             }
 
@@ -389,12 +389,12 @@ namespace Miberia.Snow.OraToSnow
                 foreach (var declaration in GetDeclareInitializers(node, remaining, null))
                 {
                     foreach (var name in ValueNames(declaration.Item2))
-                        readByKeptDeclarations.Add(name.GetName(NameFormat.NoQuotes).Canonicalize());
+                        readByKeptDeclarations.Add(SnowflakeIdentifierComparer.Canonicalize(name.GetName(NameFormat.NoQuotes)));
                 }
 
                 // RemoveWhere returns the number of locals removed. Zero means a fixed point, and
                 // another pass would find the same names.
-                if (remaining.RemoveWhere(local => readByKeptDeclarations.Contains(local.Canonicalize())) == 0)
+                if (remaining.RemoveWhere(local => readByKeptDeclarations.Contains(SnowflakeIdentifierComparer.Canonicalize(local))) == 0)
                     break;
             }
 

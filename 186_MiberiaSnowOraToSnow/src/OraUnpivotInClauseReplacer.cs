@@ -77,7 +77,7 @@ public class OraUnpivotInClauseReplacer() : OraSingleReplaceAstDelegate<SqlPivot
             : node;
 
         if (!string.IsNullOrEmpty(pivotIssueBehavior))
-            EwiProcessor.AddEwiDecoration(newNode, ctx, Miberia.Snow.Issues.IssueName.UnsupportedSyntax, CommentPos.Inside, pivotIssueBehavior);
+            EwiProcessor.AddEwiDecoration(newNode, ctx, Miberia.Snow.Issues.IssueName.UnsupportedSyntax, CommentPos.Above, pivotIssueBehavior);
 
         return newNode;
     }

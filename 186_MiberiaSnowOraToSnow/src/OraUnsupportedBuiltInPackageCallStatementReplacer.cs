@@ -32,7 +32,7 @@ namespace Miberia.Snow.OraToSnow;
         /// <summary>
         /// Runs at the sixth priority level among Ora-&gt;Snow replacers.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.SixthPriority;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override bool IsApplicable(SqlCall node, OraToSnowContext ctx)
         {

@@ -31,7 +31,7 @@ namespace Miberia.Snow.OraToSnow
             typeof(SqlSubQuery)
         ];
 
-        public override PriorityLevel SCPriority => PriorityLevel.NodePromotion2;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override Zenletia.Common.AST.ICompound DefaultValue => JSDefaults.DefaultExpression;
 

@@ -21,7 +21,7 @@ namespace Miberia.Snow.OraToSnow
     public class OraUnsupportedLanguageFunctionReplacer :
         Miberia.Snow.Common.Replacers.TopLevelUnitReplaceAstDelegate<SqlCreateFunction, SqlCreateFunction, OraToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Intermediate;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         protected override bool IsApplicable(SqlCreateFunction node, OraToSnowContext context)
         {

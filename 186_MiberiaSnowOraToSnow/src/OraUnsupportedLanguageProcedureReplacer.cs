@@ -21,7 +21,7 @@ namespace Miberia.Snow.OraToSnow
     public class OraUnsupportedLanguageProcedureReplacer :
         Miberia.Snow.Common.Replacers.TopLevelUnitReplaceAstDelegate<SqlCreateProcedure, SqlCreateProcedure, OraToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Intermediate;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         protected override bool IsApplicable(SqlCreateProcedure node, OraToSnowContext context)
         {

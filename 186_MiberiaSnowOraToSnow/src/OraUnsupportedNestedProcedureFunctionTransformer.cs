@@ -28,7 +28,7 @@ namespace Miberia.Snow.OraToSnow
         private const string Procedure = "PROCEDURE";
         private const string Function = "FUNCTION";
 
-        public override PriorityLevel SCPriority => PriorityLevel.Transformation;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         protected override ICompound DefaultValue => JSDefaults.DefaultStatement;
 

@@ -701,12 +701,12 @@ public static class OraUsingClauseBindHoistHelper
             case global::Miberia.AnsiSql.AST.SqlType.Text:
             case global::Miberia.AnsiSql.AST.SqlType.Varchar:
                 return BindTypeFamily.Character;
-            case global::Miberia.AnsiSql.AST.SqlType.BigInt:
+            case global::Miberia.AnsiSql.AST.SqlType.Bigint:
             case global::Miberia.AnsiSql.AST.SqlType.Int:
             case global::Miberia.AnsiSql.AST.SqlType.Integer:
             case global::Miberia.AnsiSql.AST.SqlType.Bit:
-            case global::Miberia.AnsiSql.AST.SqlType.SmallInt:
-            case global::Miberia.AnsiSql.AST.SqlType.TinyInt:
+            case global::Miberia.AnsiSql.AST.SqlType.Smallint:
+            case global::Miberia.AnsiSql.AST.SqlType.Tinyint:
             case global::Miberia.AnsiSql.AST.SqlType.Numeric:
             case global::Miberia.AnsiSql.AST.SqlType.Integral:
             case global::Miberia.AnsiSql.AST.SqlType.Dec:
@@ -717,7 +717,7 @@ public static class OraUsingClauseBindHoistHelper
             case global::Miberia.AnsiSql.AST.SqlType.Real:
                 return BindTypeFamily.ApproximateNumeric;
             case global::Miberia.AnsiSql.AST.SqlType.Date:
-            case global::Miberia.AnsiSql.AST.SqlType.DateTime:
+            case global::Miberia.AnsiSql.AST.SqlType.Datetime:
             case global::Miberia.AnsiSql.AST.SqlType.SmallDateTime:
             case global::Miberia.AnsiSql.AST.SqlType.Time:
             case global::Miberia.AnsiSql.AST.SqlType.Timestamp:

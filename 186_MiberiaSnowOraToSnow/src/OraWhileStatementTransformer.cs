@@ -11,7 +11,7 @@ namespace Miberia.Snow.OraToSnow
     public class OraWhileStatementTransformer : OraBaseTransformAstDelegate<SqlWhile, OraToJsContext>
     {
         public override PriorityLevel SCPriority =>
-            PriorityLevel.Strategy;
+            PriorityLevel.Medium;
 
         protected override ICompound DefaultValue =>
              JSDefaults.DefaultStatement;

@@ -23,7 +23,7 @@ namespace Miberia.Snow.OraToSnow
         public override bool IsCurrentObjectProcedure(TopLevelType type)
         {
             // Procedures in package bodies are treated as procedures as well.
-            return type == TopLevelType.Procedure || type == TopLevelType.PackageProcedureBody;
+            return type == TopLevelType.Procedure || type == TopLevelType.Package;
         }
 
         public override bool ShouldCountAsTopLevel(Zenletia.Common.AST.ICompound node, ISnowReportContext ctx)

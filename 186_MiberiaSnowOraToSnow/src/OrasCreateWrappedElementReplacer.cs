@@ -25,7 +25,7 @@ namespace Miberia.Snow.OraToSnow
         private const string Function = "FUNCTION";
         private const string Procedure = "PROCEDURE";
         private const string Body = "BODY";
-        public override Snow.Common.PriorityLevel SCPriority => Snow.Common.PriorityLevel.ShouldBeFirst;
+        public override Snow.Common.PriorityLevel SCPriority => Snow.Common.PriorityLevel.MoreThanVeryHigh;
         /// <summary>
         /// Children are not skipped so the visitor still walks inside the wrapped element.
         /// </summary>

@@ -15,7 +15,7 @@ namespace Miberia.Snow.OraToSnow
         TopLevelUnitReplaceAstDelegate<OrasStat, OrasStat, OraToSnowContext>
     {
         public override PriorityLevel SCPriority => 
-            PriorityLevel.VeryBackground;
+            PriorityLevel.VeryLow;
 
         /// <summary>
         /// Keys are runtime types, so subclasses of these statements are not matched; each key's
@@ -68,7 +68,7 @@ namespace Miberia.Snow.OraToSnow
         protected override bool ReplaceTopLevel(OrasStat node, OraToSnowContext ctx, out OrasStat result)
         {
             result = node;
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.SqlPlusStatementSpoil, CommentPos.UntaggedBefore, 
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.SqlPlusStatementSpoil, CommentPos.Above, 
                 statementFriendlyName[node.GetType()]);
             return true;
         }

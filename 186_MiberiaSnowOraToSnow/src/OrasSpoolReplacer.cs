@@ -72,7 +72,7 @@ namespace Miberia.Snow.OraToSnow
                 {
                     if (newStatement is SfsSpool sfsSpool)
                     {
-                        EwiProcessor.AddEwiDecoration(sfsSpool, ctx, IssueName.SqlPlusStatementSpoil, CommentPos.UntaggedBefore,
+                        EwiProcessor.AddEwiDecoration(sfsSpool, ctx, IssueName.SqlPlusStatementSpoil, CommentPos.Above,
                             "SPOOL STATEMENT");
                     }
                 }

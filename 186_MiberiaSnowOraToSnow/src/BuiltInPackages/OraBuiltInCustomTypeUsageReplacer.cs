@@ -28,7 +28,7 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
             BuiltInPackageUtils = builtInPackageUtils;
         }
 
-        public override PriorityLevel SCPriority => PriorityLevel.IntermProcessingBased;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         public abstract SqlExpr GetCustomTypeUsage(T node);
         public abstract string GetCustomTypeUsageName(T node);
@@ -58,7 +58,7 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
         {
             // The node is kept as it is; only a trailing EWI is attached.
             T newNode = node;
-            EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.ItemNotSavedUsingCustomType, CommentPos.POST, GetCustomTypeUsageName(node));
+            EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.ItemNotSavedUsingCustomType, CommentPos.Below, GetCustomTypeUsageName(node));
             return newNode;
         }
     }

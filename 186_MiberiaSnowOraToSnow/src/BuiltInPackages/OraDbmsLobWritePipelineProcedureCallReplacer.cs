@@ -38,7 +38,7 @@ public class OraDbmsLobWritePipelineProcedureCallReplacer : OraToSSSingleReplace
 
     private readonly IOraBuiltInPackageUtils oraBuiltInPackageUtils;
 
-    public override PriorityLevel SCPriority => PriorityLevel.EXTENSIBLITY_HIGH_PRIORITY;
+    public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
     [ImportingConstructor]
     public OraDbmsLobWritePipelineProcedureCallReplacer(
@@ -83,7 +83,7 @@ public class OraDbmsLobWritePipelineProcedureCallReplacer : OraToSSSingleReplace
             locExpr,
             key => ctx.SymbolResolver.GetSymbol(key),
             recursionContext: null,
-            resolveQualifiedName: false) == SqlType.BLOB;
+            resolveQualifiedName: false) == SqlType.Blob;
         // A BLOB locator is left untouched for WRITEAPPEND, since the rewrite builds a string
         // concatenation; for CREATETEMPORARY it is rewritten only when it names a variable or
         // parameter of the enclosing routine.

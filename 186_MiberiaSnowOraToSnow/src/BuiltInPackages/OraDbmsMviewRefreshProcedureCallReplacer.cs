@@ -47,7 +47,7 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
             this.oraBuiltInPackageUtils = oraBuiltInPackageUtils;
         }
 
-        public override PriorityLevel SCPriority => PriorityLevel.ElementHigh;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         protected override bool CustomIsApplicable(OraPlProcedureCall node, OraToSnowContext ctx)
         {
@@ -233,12 +233,12 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
             // values.
             return type.Value switch
             {
-                SqlType.Char or SqlType.NChar or SqlType.VarChar or SqlType.NVarChar or SqlType.LongVarChar
-                    or SqlType.VarChar2 or SqlType.NVarChar2
+                SqlType.Char or SqlType.NChar or SqlType.Varchar or SqlType.NVarchar or SqlType.LongVarchar
+                    or SqlType.Varchar2 or SqlType.NVarChar2
                     or SqlType.String or SqlType.AlphaNumeric or SqlType.CharVarying or SqlType.CharVarying2
                     or SqlType.NChar2 or SqlType.NVarChar3
                     or SqlType.MaxChar or SqlType.MaxVarChar or SqlType.MaxVarChar2
-                    or SqlType.JSON or SqlType.XML => true,
+                    or SqlType.Json or SqlType.Xml => true,
                 _ => type.Value is OraType.Clob or OraType.NClob,
             };
         }

@@ -61,7 +61,7 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
         }
 
         /// <inheritdoc />
-        public override PriorityLevel SCPriority => PriorityLevel.P10;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         /// <inheritdoc />
         protected override object SelectionKey

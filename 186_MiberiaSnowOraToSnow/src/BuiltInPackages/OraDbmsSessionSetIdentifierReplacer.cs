@@ -29,7 +29,7 @@ public class OraDbmsSessionSetIdentifierReplacer(
     private const string QueryTag = "QUERY_TAG";
     private readonly IOraBuiltInPackageUtils OraBuiltInPackageUtils = oraBuiltInPackageUtils;
 
-    public override PriorityLevel SCPriority => PriorityLevel.Automatic;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     protected override bool IsApplicable(OraPlProcedureCall node, OraToSnowContext ctx)
     {

@@ -47,7 +47,7 @@ public class OraDbmsSleepProcedureCallReplacer : SingleReplaceAstDelegate<OraPlP
 
     private readonly IOraBuiltInPackageUtils OraBuiltInPackageUtils;
 
-    public override PriorityLevel SCPriority => PriorityLevel.FOURTH;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     [ImportingConstructor]
     public OraDbmsSleepProcedureCallReplacer(

@@ -35,7 +35,7 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
             this.statisticsOperation = statisticsOperation;
         }
 
-        public override PriorityLevel SCPriority => PriorityLevel.LOW;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
 
         protected override bool IsApplicable(OraPlProcedureCall node, OraToSnowContext ctx)
         {
@@ -76,7 +76,7 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
             // The warning is attached before commenting out, so it stays with the node that is
             // kept in place rather than replaced.
             base.EwiProcessor.AddEwiDecoration(node, ctx,
-                IssueName.MSCEWI_OraDbmsStatsOperationNoSnowflakeEquivalent, argument: statisticsOperation);
+                IssueName.MSCEWI_OraDbmsStatsOperationNoSnowflakeEquivalent, default, statisticsOperation);
             PrettyPrinter.CommentOut(ctx.ItemInstance, node);
             // The same node is returned, so the marker is what tells later stages it is commented
             // out rather than live code.

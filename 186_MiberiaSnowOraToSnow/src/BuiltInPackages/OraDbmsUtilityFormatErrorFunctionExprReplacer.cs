@@ -26,7 +26,7 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
         /// Inverted high priority lets this replacer claim these calls before lower-priority
         /// generic replacers.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.INVERTED_HIGH;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         /// <summary>
         /// The selection keys are bare member names, so any call with these names is offered here;

@@ -17,7 +17,7 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
     {
         private readonly IOraBuiltInPackageUtils OraBuiltInPackageUtils;
 
-        public override PriorityLevel SCPriority => PriorityLevel.INVERTED_HIGH;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         /// <summary>
         /// The key is only the member name GET_TIME, so unrelated GET_TIME calls also reach

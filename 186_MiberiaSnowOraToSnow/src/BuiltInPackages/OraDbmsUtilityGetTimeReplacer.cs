@@ -17,7 +17,7 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
     {
         private readonly IOraBuiltInPackageUtils OraBuiltInPackageUtils;
 
-        public override PriorityLevel SCPriority => PriorityLevel.INVERTED_HIGH;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         [ImportingConstructor]
         public OraDbmsUtilityGetTimeReplacer(

@@ -227,7 +227,7 @@ public static class OraJsonObjectTypeApiUtils
         expr is SqlLiteralExpr { Literal.Kind: LiteralKind.INT or LiteralKind.FLOAT };
 
     private static SqlDataType VarcharType() => Sql.SimpleDataType(
-        Sql.TypeAliasKeyword(SqlTypeAlias.CHARACTER_VARYING));
+        Sql.TypeAliasKeyword(SqlTypeAlias.Varchar));
 
     private static SqlDataType BooleanType() => Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.BOOLEAN));
 

@@ -19,7 +19,7 @@ public class OraBfileTypeReplacer : OraSingleReplaceAstDelegate<SqlSimpleDataTyp
 {
   private const string Bfile = "BFILE";
   private const string Varchar = "VARCHAR";
-  public override PriorityLevel SCPriority => PriorityLevel.OraBfileType;
+  public override PriorityLevel SCPriority => PriorityLevel.High;
 
   /// <summary>
   /// Only the direct parent is checked, so BFILE used anywhere but straight under a column

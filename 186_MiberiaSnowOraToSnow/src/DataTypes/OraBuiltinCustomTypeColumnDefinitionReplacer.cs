@@ -76,7 +76,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
             var typeName = node.ColumnType.Value.GetTypeName().ToUpper();
             
             // The original node is returned with only the issue added after it.
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.ObjectTypeNotSupported, CommentPos.Post, typeName);
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.ObjectTypeNotSupported, CommentPos.Below, typeName);
             
             return result;
         }

@@ -98,8 +98,8 @@ public static class OraColumnDefaultCastType
     bool isFloatFamily = type == SqlTypeAlias.Float
       || type == SqlTypeAlias.Double
       || type == SqlTypeAlias.DoublePrecision
-      || type == ((SqlType)OraTypeAlias.BinaryFloat)
-      || type == ((SqlType)OraTypeAlias.BinaryDouble);
+      || type == ((SqlType)OraTypeAlias.Binary_Float)
+      || type == ((SqlType)OraTypeAlias.Binary_Double);
     // Generic, Oracle binary and Snowflake float aliases all count as floating point.
     return isFloatFamily
       || type == ((SqlType)SnowTypeAlias.FloatSnow)

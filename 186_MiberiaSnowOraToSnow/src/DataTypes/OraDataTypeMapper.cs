@@ -62,7 +62,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
                 // unmapped types fall back silently.
                 if (ctx.OriginalNode is OraPlTypeAttributeAccess plTypeAttributeAccess)
                 {
-                    this.EwiProcessor.AddEwiDecoration(result, ctx, IssueName.PlTypeAttributeUnsupported, CommentPos.Suffix, plTypeAttributeAccess.Name.GetName(NameFormat.DefaultHumanReadable));
+                    this.EwiProcessor.AddEwiDecoration(result, ctx, IssueName.PlTypeAttributeUnsupported, CommentPos.Right, plTypeAttributeAccess.Name.GetName(NameFormat.DefaultHumanReadable));
                 }
 
                 return result;

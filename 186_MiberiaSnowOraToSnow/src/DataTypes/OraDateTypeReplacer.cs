@@ -29,7 +29,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
             // not affect the result.
             if (!ctx.IsInsideCountExistenceFunction && !OraDecorations.HasCountExistenceTypeProof(node, ctx.ItemInstance))
             {
-                EwiProcessor.AddEwiDecoration(type, ctx, IssueName.DateTypeMapping, CommentPos.Suffix);
+                EwiProcessor.AddEwiDecoration(type, ctx, IssueName.DateTypeMapping, CommentPos.Right);
             }
 
             return type;

@@ -76,7 +76,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
                 : Sql.DataTypeSize(precision);
             var result = isIntegerDataType
                 ? Sql.SimpleDataType(Ora.TypeAliasKeyword(OraTypeAlias.Number), dataTypeSize)
-                : node.Copy(dataTypeSize: dataTypeSize, copyCommentsType: ctx);
+                : node.Copy(dataTypeSize: dataTypeSize, trackerTokenSource: ctx);
 
             // NUMBER that reaches this point in CREATE TABLE gets the stored-DDL warning.
             if (isIntegerDataType && ctx.IsInCreateTable)
@@ -193,7 +193,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
             }
 
             var size = dataTypeSize.Value;
-            if (!IsAsterisk(size.Precision))
+            if (!IsAsterisk(size.Precision.Value))
             {
                 return false;
             }
@@ -296,7 +296,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
                         result,
                         ctx,
                         IssueName.UntranslatedDataTypeSizeArgument,
-                        CommentPos.Suffix,
+                        CommentPos.Right,
                         $"DATA TYPE SIZE ARGUMENT '{unresolvedSize}'");
                 }
             }
@@ -306,7 +306,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
         {
             foreach (var issue in issueNames)
             {
-                EwiProcessor.AddEwiDecoration(result, ctx, issue, CommentPos.Suffix);
+                EwiProcessor.AddEwiDecoration(result, ctx, issue, CommentPos.Right);
             }
         }
 
@@ -390,7 +390,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
 
             // A negative scale is parsed as a negated literal rather than a literal precision, so
             // the sign is put back into the text.
-            if (typeScale is OraPrecisionIntegerDefined { Value: SqlNegate { Operator.Kind: Operator.UnaryMinus, Expr: SqlLiteralExpr literalExpr } })
+            if (typeScale is OraPrecisionIntegerDefined { Value: SqlNegate { Operator.Kind: Miberia.AnsiSql.AST.Operator.Negative, Expr: SqlLiteralExpr literalExpr } })
             {
                 return "-" + literalExpr.Literal.Text;
             }
@@ -401,7 +401,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
         // if data type size is not empty and it contains SqlNumberPrecisionUndefined and the scale is undefined we use the default value for scale
         private static bool IsAsteriskNumberPrecision(Option<SqlDataTypeSize> dataTypeSize, bool hasScaleValue)
         {
-            return IsAsterisk(dataTypeSize.Value.Precision) && !hasScaleValue;
+            return IsAsterisk(dataTypeSize.Value.Precision.Value) && !hasScaleValue;
         }
 
         // if dataTypeSize is empty we consider it is equivalent with SqlNumberPrecisionUndefined which is equivalent with SqlNumericPrecisionDefined with 38 precision value.
@@ -411,7 +411,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
         {
             unresolvedPrecision = null;
             // Missing size or an asterisk means precision 38.
-            if (!dataTypeSize.HasValue || IsAsterisk(dataTypeSize.Value.Precision))
+            if (!dataTypeSize.HasValue || IsAsterisk(dataTypeSize.Value.Precision.Value))
             {
                 return DefaultPrecisionValue;
             }

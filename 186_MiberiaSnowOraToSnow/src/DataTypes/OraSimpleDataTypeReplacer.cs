@@ -36,17 +36,16 @@ namespace Miberia.Snow.OraToSnow.DataTypes
         /// </summary>
         protected override IDictionary<SqlType, SqlTypeAlias> Mappings { get; } =
           ImmutableDictionary.Create<SqlType, SqlTypeAlias>()
-            .Add(SqlType.NChar, SqlTypeAlias._VARCHAR)
-            .Add(SqlType.Char, SqlTypeAlias._VARCHAR)
-            .Add(SqlType.Bit, SqlTypeAlias._BOOLEAN)
-            .Add(SqlType.Text, SqlTypeAlias._VARCHAR)
-            .Add(SqlType.RowId, SqlTypeAlias._VARCHAR)
-            .Add(SqlType.URowId, SqlTypeAlias._VARCHAR)
-            .Add(SqlType.UText, SqlTypeAlias._VARCHAR)
-            .Add(SqlType.Float, SqlTypeAlias._FLOAT)
-            .Add(SqlType.Double, SqlTypeAlias._FLOAT)
-            .Add(SqlType.VarChar, SqlTypeAlias._VARCHAR)
-            .Add(SqlType.NVarChar, SqlTypeAlias._VARCHAR);
+            .Add(SqlType.NChar, SqlTypeAlias.Varchar)
+            .Add(SqlType.Char, SqlTypeAlias.Varchar)
+            .Add(SqlType.Bit, SqlTypeAlias.Boolean)
+            .Add(SqlType.Text, SqlTypeAlias.Varchar)
+            .Add(SqlType.RowId, SqlTypeAlias.Varchar)
+            .Add((SqlType)Miberia.Ora.Sql.Ast.OraType.URowId, SqlTypeAlias.Varchar)
+            .Add(SqlType.Float, SqlTypeAlias.Float)
+            .Add(SqlType.Double, SqlTypeAlias.Float)
+            .Add(SqlType.Varchar, SqlTypeAlias.Varchar)
+            .Add(SqlType.NVarchar, SqlTypeAlias.Varchar);
 
         [ImportingConstructor]
         public OraSimpleDataTypeReplacer(OraConversionService conversionService)
@@ -60,7 +59,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
             // size; UROWID keeps its declared size where possible.
             return type.Value switch
             {
-                SqlType.URowId => CreateURowIdSize(type, context),
+                (SqlType)Miberia.Ora.Sql.Ast.OraType.URowId => CreateURowIdSize(type, context),
                 SqlType.RowId => Sql.DataTypeSize(Sql.LiteralPrecision(GetRowIdSize())),
                 _ => base.CreateTypeSize(type, context)
             };

@@ -25,7 +25,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
         {
             get
             {
-                yield return SqlType.DateTime;
+                yield return SqlType.Datetime;
             }
         }
 

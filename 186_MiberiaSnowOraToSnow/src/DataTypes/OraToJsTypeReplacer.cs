@@ -24,7 +24,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
         /// <summary>
         /// Runs at a different priority level from the other type replacers in this folder.
         /// </summary>
-        public override PriorityLevel SCPriority { get; } = PriorityLevel.Level100;
+        public override PriorityLevel SCPriority { get; } = PriorityLevel.VeryHigh;
 
         protected override bool IsApplicable(SqlSimpleDataType node, OraToSnowContext context)
         {

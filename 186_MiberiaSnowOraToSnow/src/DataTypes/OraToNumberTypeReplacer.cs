@@ -26,7 +26,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
         {
             get
             {
-                yield return OraSqlType.Number;
+                yield return SqlType.Number;
             }
         }
 
@@ -41,14 +41,14 @@ namespace Miberia.Snow.OraToSnow.DataTypes
                 return SqlType.DecFloat;
             }
 
-            return OraSqlType.Number;
+            return SqlType.Number;
         }
 
         protected override SqlDataType CreateType(IType type, SqlDataTypeSize size, ToSnowContext ctx)
         {
             var emit = Ora.Sql.Ast.OraEmit.Instance;
             var context = (OraToSnowContext)ctx;
-            var simpleDataType = Sql.SimpleDataType(emit.TypeAliasKeyword(OraTypeAlias._NUMBER), size);
+            var simpleDataType = Sql.SimpleDataType(emit.TypeAliasKeyword(OraTypeAlias.Number), size);
             // A configured type customization takes precedence over the DECFLOAT and default-size
             // rules.
             if (TypeCustomizationReplacer.IsApplicable(simpleDataType, context))
@@ -65,7 +65,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
             // With no size, NUMBER defaults to NUMBER(38, 18).
             size ??= Sql.DataTypeSize(Sql.LiteralPrecision(38), true, Sql.LiteralPrecision(18));
             return simpleDataType
-                .Copy(typeAliasKeyword: null, typeSize: size);
+                .Copy(typeAlias: null, dataTypeSize: size);
         }
 
         private bool MapsToDecfloat(IType type, ToSnowContext context)

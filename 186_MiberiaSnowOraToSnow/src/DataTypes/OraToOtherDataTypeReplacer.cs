@@ -34,14 +34,13 @@ namespace Miberia.Snow.OraToSnow.DataTypes
         {
             SqlType.Bit,
             SqlType.Text,
-            SqlType.UText,
             SqlType.Float,
             SqlType.Double,
-            SqlType.Variant,
-            OraSqlType.AnyDataType,
-            OraSqlType.Timestamp,
-            OraSqlType.TimestampWithTimeZone,
-            OraSqlType.TimestampWithLocalTimeZone,
+            SqlType.VARIANT,
+            (SqlType)Miberia.Ora.Sql.Ast.OraType.AnyData,
+            SqlType.Timestamp,
+            SqlType.Timestamptz,
+            SqlType.Timestamp_LTZ,
         };
 
         /// <summary>
@@ -51,10 +50,10 @@ namespace Miberia.Snow.OraToSnow.DataTypes
         {
             SqlType.Char,
             SqlType.NChar,
-            SqlType.VarChar,
-            SqlType.NVarChar,
+            SqlType.Varchar,
+            SqlType.NVarchar,
             SqlType.RowId,
-            SqlType.URowId,
+            (SqlType)Miberia.Ora.Sql.Ast.OraType.URowId,
             SqlType.Binary,
         };
 
@@ -93,9 +92,9 @@ namespace Miberia.Snow.OraToSnow.DataTypes
         {
             return node.Value switch
             {
-                OraSqlType.Timestamp => true,
-                OraSqlType.TimestampWithTimeZone => true,
-                OraSqlType.TimestampWithLocalTimeZone => true,
+                SqlType.Timestamp => true,
+                SqlType.Timestamptz => true,
+                SqlType.Timestamp_LTZ => true,
                 _ => false
             };
         }
@@ -110,7 +109,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
             }
 
             var newNode = DataTypeMapper.Transform(node, ctx, Mappings.Contains(node.Value));
-            if (node.Value is SqlType.URowId or SqlType.RowId)
+            if (node.Value is (SqlType)Miberia.Ora.Sql.Ast.OraType.URowId or SqlType.RowId)
             {
                 // Remaining ROWID and UROWID conversions are flagged with an issue comment above
                 // the new type.
@@ -129,7 +128,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
             }
 
             // Captured before the lookup; only needed for the column fallback below.
-            bool isRowIdType = node.Value is SqlType.RowId or SqlType.URowId;
+            bool isRowIdType = node.Value is SqlType.RowId or (SqlType)Miberia.Ora.Sql.Ast.OraType.URowId;
             var locatorDeclaration = FindLocatorDeclaration(ctx);
             if (locatorDeclaration == null)
             {

@@ -14,8 +14,8 @@ namespace Miberia.Snow.OraToSnow.DataTypes
         {
             get
             {
-                yield return SqlType.Variant;
-                yield return OraSqlType.AnyDataType;
+                yield return SqlType.VARIANT;
+                yield return (SqlType)Miberia.Ora.Sql.Ast.OraType.AnyData;
             }
         }
 

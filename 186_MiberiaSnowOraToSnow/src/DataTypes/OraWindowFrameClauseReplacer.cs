@@ -52,7 +52,7 @@ public class OraWindowFrameClauseReplacer : OraSingleReplaceAstDelegate<SqlWindo
         }
 
         // Preserving original comments
-        var unitComments = CommentUtils.CopyNodeComments(node.Units);
+        var unitComments = CommentUtils.CopyNodeComments(node.Units, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
         // Every applicable frame ends up as ROWS, with the comments of the old unit copied so they
         // are not lost.
         var newUnit = NodeCommentsUtils.AddOriginalComments(Sql.RowsUnit(), unitComments, null);

@@ -38,7 +38,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             // The function has no mapping, so the output keeps the call as it is and adds a
             // warning comment above it naming the function.
             ctx.EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnmappedItemJustOrder, CommentPos.Above, [funcName]);
-            ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Manual);
+            ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Pending);
 
             return node;
         }

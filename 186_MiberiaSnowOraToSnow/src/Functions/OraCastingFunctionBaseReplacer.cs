@@ -45,14 +45,14 @@ public abstract class OraCastingFunctionBaseReplacer : SingleReplaceAstDelegate<
         if (defaultOnConversionError != null)
         {
             _ = EwiProcessor.AddEwiDecoration(snowFunctionExpr, ctx, IssueName.OraToDateReturnValueV2);
-            _ = originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Partially);
+            _ = originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }
 
         if (HasUnsupportedFormatParam(node, out var unsupportedFormat))
         {
             var args = new[] { node.GetNodeName(), $"WITH FORMAT {unsupportedFormat}" };
             _ = EwiProcessor.AddEwiDecoration(snowFunctionExpr, ctx, IssueName.OraUnsupportedConversionFormat, default(CommentPos), args);
-            _ = originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Partially);
+            _ = originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }
 
         return snowFunctionExpr;

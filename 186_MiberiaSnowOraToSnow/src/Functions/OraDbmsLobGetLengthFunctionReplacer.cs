@@ -28,7 +28,7 @@ public class OraDbmsLobGetLengthFunctionReplacer : OraSingleReplaceAstDelegate<S
         SqlType.Clob,
     };
 
-    public override PriorityLevel SCPriority => Common.PriorityLevel.Forced;
+    public override PriorityLevel SCPriority => Common.PriorityLevel.OverrideAll;
 
     protected override object SelectionKey => GetLength;
 

@@ -34,7 +34,7 @@ public class OraDbmsLobInstrFunctionReplacer : OraSingleReplaceAstDelegate<SqlFu
         SqlType.Varchar,
     };
 
-    public override PriorityLevel SCPriority => Common.PriorityLevel.Forced;
+    public override PriorityLevel SCPriority => Common.PriorityLevel.OverrideAll;
 
     protected override object SelectionKey => Instr;
 

@@ -65,7 +65,7 @@ public class OraDbmsLobSubstrFunctionReplacer : OraSingleReplaceAstDelegate<SqlF
 			EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.SubstrReceiverContainsCharAndLob);
 			// The status is set on the original node, not on the new one, so assessment counts the
 			// source call.
-			AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)ctx.OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.Manual);
+			AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)ctx.OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.Pending);
 		}
 
 		return newNode;

@@ -32,14 +32,14 @@ namespace Miberia.Snow.OraToSnow.Functions
         /// casing of the part name matches.
         /// </summary>
         private static HashSet<string> ExtractPartsToConvert { get; } = new HashSet<string>(StringComparer.InvariantCultureIgnoreCase) {
-            Keyword.DAY.ToText(), Keyword.DAYOFWEEK.ToText(),
-            Keyword.TIMEZONE_HOUR.ToText(), Keyword.TIMEZONE_MINUTE.ToText()
+            Keyword.Day.ToText(), Keyword.DAYOFWEEK.ToText(),
+            Keyword.Timezone_Hour.ToText(), Keyword.Timezone_Minute.ToText()
         };
         /// <summary>
         /// Parts with no Snowflake equivalent: the call is left as is and only gets a warning.
         /// </summary>
         private static HashSet<string> ExtractPartsForStub { get; } = new HashSet<string>(StringComparer.InvariantCultureIgnoreCase) {
-            Miberia.Ora.Sql.Ast.Keyword.TIMEZONE_ABBR.ToText(), Miberia.Ora.Sql.Ast.Keyword.TIMEZONE_REGION.ToText()
+            Miberia.Ora.Sql.Ast.Keyword.Timezone_abbr.ToText(), Miberia.Ora.Sql.Ast.Keyword.Timezone_region.ToText()
         };
         /// <summary>
         /// Parts that translate unchanged; listing them only makes IsApplicable accept the call,
@@ -47,7 +47,7 @@ namespace Miberia.Snow.OraToSnow.Functions
         /// </summary>
         private static HashSet<string> ExtractPartsFunctionallyEquivalent { get; } = new HashSet<string>(StringComparer.InvariantCultureIgnoreCase) {
             Keyword.DIV.ToText(),
-            Keyword.YEAR.ToText(), Keyword.HOUR.ToText(), Keyword.MINUTE.ToText()
+            Keyword.Year.ToText(), Keyword.Hour.ToText(), Keyword.Minute.ToText()
         };
 
         public override PriorityLevel SCPriority => PriorityLevel.High;
@@ -97,11 +97,11 @@ namespace Miberia.Snow.OraToSnow.Functions
 
         private SqlExpr TransformAnsiExtractField(SqlFunctionExpr node, string fieldName)
         {
-            if (fieldName.Equals(Keyword.TIMEZONE_HOUR.ToText(), StringComparison.OrdinalIgnoreCase))
+            if (fieldName.Equals(Keyword.Timezone_Hour.ToText(), StringComparison.OrdinalIgnoreCase))
             {
                 return TransformExtractSourceToTimestampTZ(node, fieldName);
             }
-            else if (fieldName.Equals(Keyword.TIMEZONE_MINUTE.ToText(), StringComparison.OrdinalIgnoreCase))
+            else if (fieldName.Equals(Keyword.Timezone_Minute.ToText(), StringComparison.OrdinalIgnoreCase))
             {
                 return TransformExtractSourceToTimestampTZ(node, fieldName);
             }

@@ -46,7 +46,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             var kind = ((OraKeyword)keepDenseRank.Keyword).Kind;
             // Only MAX ... KEEP FIRST and MIN ... KEEP LAST are handled; MAX/LAST and MIN/FIRST
             // are left alone.
-            var isFirst = kind == Keyword.FIRST && isMax;
+            var isFirst = kind == Keyword.First && isMax;
             var isLast = kind == Keyword.LAST && !isMax;
 
             return isFirst || isLast;

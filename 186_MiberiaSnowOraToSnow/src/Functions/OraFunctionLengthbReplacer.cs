@@ -34,10 +34,10 @@ namespace Miberia.Snow.OraToSnow.Functions
             var transformed = Sql.FunctionExpr(octetLengthName, node.ArgumentList.Copy(null, ctx));
             // OCTET_LENGTH counts bytes, but results may differ from LENGTHB, so the call is
             // flagged for review.
-            EwiProcessor.AddEwiDecoration(transformed, ctx, IssueName.FunctionDefMayVary, CommentPos.Postfix);
+            EwiProcessor.AddEwiDecoration(transformed, ctx, IssueName.FunctionDefMayVary, CommentPos.Below);
             // Status is recorded on the original node held in the replace state, not on the new
             // node.
-            AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)((ReplaceState)ctx).OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.Converted);
+            AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)((ReplaceState)ctx).OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
             return transformed;
         }
     }

@@ -103,7 +103,7 @@ public static class OraInstrFunctionReplacer
                     newNode, ctx,
                     IssueName.UsageOfNegativeStartingPosition
                     );
-                originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.FullyImplemented);
+                originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
             }
         }
     }

@@ -31,7 +31,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             "INSTR", "INSTRB", "INSTRC", "INSTR2", "INSTR4"
         };
 
-        public override PriorityLevel SCPriority => PriorityLevel.Override;
+        public override PriorityLevel SCPriority => PriorityLevel.OverrideAll;
 
         protected override object[] GetSelectionKeys()
         {

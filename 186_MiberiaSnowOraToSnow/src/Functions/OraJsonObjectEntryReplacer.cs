@@ -10,7 +10,7 @@ namespace Miberia.Snow.OraToSnow.Functions
     [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
     public class OraJsonObjectEntryReplacer : OraSingleReplaceAstDelegate<OraRegularEntryWithFormatClause, ISqlJsonObjectEntry, OraToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Override;
+        public override PriorityLevel SCPriority => PriorityLevel.OverrideAll;
 
         /// <summary>
         /// Entries inside JSON_OBJECTAGG are left to OraJsonObjectAggReplacer, which reads the key

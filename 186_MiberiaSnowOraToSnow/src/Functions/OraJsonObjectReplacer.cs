@@ -30,12 +30,12 @@ namespace Miberia.Snow.OraToSnow.Functions
             // A missing ON NULL clause leaves this null, so the null-keeping constructor is used
             // unless ABSENT is written.
             string nullHandling = node.JsonObjectContent.Value.JsonOnNullClause.Value?.AbsentOrNullKeyword.Text;
-            var objectContructType = ObjectConstructName.OBJECT_CONSTRUCT_KEEP_NULL;
+            var objectContructType = ObjectConstructName.Object_Construct_Keep_Null;
             // ABSENT ON NULL drops null-valued keys, which matches OBJECT_CONSTRUCT; any other
             // keyword keeps them.
             if (Absent.Equals(nullHandling, StringComparison.OrdinalIgnoreCase))
             {
-                objectContructType = ObjectConstructName.OBJECT_CONSTRUCT;
+                objectContructType = ObjectConstructName.Object_Construct;
             }
             return Sf.ObjectConstruct((SfObjectConstructKeyword)objectContructType, node.JsonObjectContent.Value.JsonObjectExpr);
         }

@@ -33,7 +33,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             EwiProcessor.AddEwiDecoration(keepDenseRankNode, ctx, IssuesName.QRY27);
             // Status is set on the original node, not the returned one, so assessment counts it as
             // needing manual migration.
-            _ = ((SqlFunctionExpr)(object)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Manual);
+            _ = ((SqlFunctionExpr)(object)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Pending);
 
             // The node is returned unchanged; only the issue and status are recorded.
             return node;

@@ -1486,7 +1486,7 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
         }
 
         var isMax = OraFirstOrLastFunctionReplacer.IsMaxFunction(composite);
-        var isFirstWithMax = keep.Keyword.Kind == Miberia.Ora.Sql.Ast.Keyword.FIRST && isMax;
+        var isFirstWithMax = keep.Keyword.Kind == Miberia.Ora.Sql.Ast.Keyword.First && isMax;
         var isLastWithMin = keep.Keyword.Kind == Miberia.Ora.Sql.Ast.Keyword.LAST && !isMax;
 
         return isFirstWithMax || isLastWithMin;

@@ -20,7 +20,7 @@ namespace Miberia.Snow.OraToSnow.Functions
         /// </summary>
         private readonly IOraToSnowFunctionUtils OraToSnowFunctionUtils;
 
-        public override PriorityLevel SCPriority => PriorityLevel.Optional;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
 
         [ImportingConstructor]
         public OraNotRecognizedFunctionExprReplacer(

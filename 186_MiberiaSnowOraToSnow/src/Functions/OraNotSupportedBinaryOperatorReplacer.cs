@@ -14,7 +14,7 @@ namespace Miberia.Snow.OraToSnow.Functions
     [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
     public class OraNotSupportedBinaryOperatorReplacer : OraSingleReplaceAstDelegate<SqlCalculationOperation, SqlExpr, OraToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Optional;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
 
         /// <summary>
         /// Holds the full operator phrases built by GetAdditionalOperatorText, compared

@@ -18,7 +18,7 @@ namespace Miberia.Snow.OraToSnow.Functions
         /// </summary>
         private readonly IOraToSnowFunctionUtils OraToSnowFunctionUtils;
 
-        public override PriorityLevel SCPriority => PriorityLevel.Optional;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
 
         [ImportingConstructor]
         public OraNotSupportedCompositeFunctionReplacer([Import(AllowDefault = true)] IOraToSnowFunctionUtils oraToSnowFunctionUtils)

@@ -44,7 +44,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             OraBuiltInPackageUtils = oraBuiltInPackageUtils;
         }
 
-        public override PriorityLevel SCPriority => PriorityLevel.Leaf;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         protected override object[] GetSelectionKeys()
         {

@@ -12,7 +12,7 @@ namespace Miberia.Snow.OraToSnow.Functions
     public class OraNotSupportedSeqCurrvalReplacer : OraSingleReplaceAstDelegate<OraSeqCurrvalNextvalExpr,
         OraSeqCurrvalNextvalExpr, OraToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Optional;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
 
         /// <summary>
         /// Only CURRVAL is flagged, and only when no capture variable has been recorded for it. A

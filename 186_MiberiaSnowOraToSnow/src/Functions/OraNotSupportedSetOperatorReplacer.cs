@@ -34,7 +34,7 @@ namespace Miberia.Snow.OraToSnow.Functions
 
         /// <inheritdoc />
         public override PriorityLevel SCPriority { get; } =
-            PriorityLevel.DontCareAnymore;
+            PriorityLevel.Low;
 
         /// <inheritdoc />
         protected override SqlSetOperationPart NewNode(SqlSetOperationPart node, OraToSnowContext ctx)

@@ -77,7 +77,7 @@ namespace Miberia.Snow.OraToSnow.Functions
                 AssessmentDecorations.SetMigrationStatus(
                     functionNode,
                     ctx.ItemInstance,
-                    FunctionMigrationStatus.FdlFudged);
+                    FunctionMigrationStatus.Transformation);
             }
 
             // Right comes before left so the result is left minus right, keeping the sign of the

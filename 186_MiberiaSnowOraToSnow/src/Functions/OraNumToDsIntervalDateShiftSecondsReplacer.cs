@@ -33,7 +33,7 @@ public class OraNumToDsIntervalDateShiftSecondsReplacer : OraSingleReplaceAstDel
     /// Runs at post-production, after the normal-priority replacer that may already have turned
     /// literal calls into interval literals.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.PostProduction;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryLow;
 
     protected override object[] GetSelectionKeys()
     {
@@ -106,7 +106,7 @@ public class OraNumToDsIntervalDateShiftSecondsReplacer : OraSingleReplaceAstDel
         // partially migrated.
         if (ctx.OriginalNode is SqlFunctionExpr originalNode)
         {
-            originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.PartiallyMigrated);
+            originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }
 
         var secondsMult = Sql.Mult(localCtx.Amount,

@@ -15,7 +15,7 @@ public class OraOraHashBucketedFunctionReplacer : OraOraHashFunctionBaseReplacer
 {
     private const int BucketedArity = 2;
 
-    public override PriorityLevel SCPriority => PriorityLevel.FUNCTIONS;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     /// <summary>
     /// Both arguments must resolve to expressions, since NewNode reads positions 0 and 1 without
@@ -33,7 +33,7 @@ public class OraOraHashBucketedFunctionReplacer : OraOraHashFunctionBaseReplacer
     {
         // Works on a copy of the argument list so the rewritten expression does not share nodes
         // with the original call.
-        var arguments = node.ArgumentList.Copy(ctx: ctx).Arguments;
+        var arguments = node.ArgumentList.Copy(trackerTokenSource: ctx).Arguments;
         var inputExpression = FunctionArgumentUtils.ToRegularArgument(arguments[0]).Expr;
         var maxBucketExpression = FunctionArgumentUtils.ToRegularArgument(arguments[1]).Expr;
         // Only the input is hashed; the bucket bound wraps the hash, e.g. MOD(ABS(HASH(x)), 10 +

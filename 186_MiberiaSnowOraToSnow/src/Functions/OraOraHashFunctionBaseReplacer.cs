@@ -54,12 +54,12 @@ public abstract class OraOraHashFunctionBaseReplacer : OraSingleReplaceAstDelega
     /// </summary>
     protected void ReportFunctionalDifference(SqlExpr result, OraToSnowContext ctx)
     {
-        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.Functional, CommentPos.EOL);
+        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.Functional, CommentPos.Below);
         // The migration status goes on the original call, not the replacement, and only when that
         // original node is a function expression.
         if (ctx.OriginalNode is SqlFunctionExpr originalFunction)
         {
-            AssessmentDecorations.SetMigrationStatus(originalFunction, ctx.ItemInstance, FunctionMigrationStatus.Reviewed);
+            AssessmentDecorations.SetMigrationStatus(originalFunction, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }
     }
 }

@@ -14,7 +14,7 @@ public class OraOraHashPlainFunctionReplacer : OraOraHashFunctionBaseReplacer
 {
     private const int PlainArity = 1;
 
-    public override PriorityLevel SCPriority => PriorityLevel.FUNCTIONS;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     protected override bool IsApplicable(SqlFunctionExpr node, OraToSnowContext context)
     {
@@ -25,7 +25,7 @@ public class OraOraHashPlainFunctionReplacer : OraOraHashFunctionBaseReplacer
 
     protected override SqlExpr NewNode(SqlFunctionExpr node, OraToSnowContext ctx)
     {
-        var argumentList = node.ArgumentList.Copy(ctx: ctx);
+        var argumentList = node.ArgumentList.Copy(trackerTokenSource: ctx);
         // Copies the original node with only its name changed, keeping the argument list as it
         // was.
         var functionExpr = node.Copy(Sql.SingleNameExpr((SqlIdent)"HASH"), argumentList, ctx);

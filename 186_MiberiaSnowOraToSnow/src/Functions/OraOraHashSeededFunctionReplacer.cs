@@ -14,7 +14,7 @@ public class OraOraHashSeededFunctionReplacer : OraOraHashFunctionBaseReplacer
 {
     private const int SeededArity = 3;
 
-    public override PriorityLevel SCPriority => PriorityLevel.FUNCTIONS;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     protected override bool IsApplicable(SqlFunctionExpr node, OraToSnowContext context)
     {
@@ -27,7 +27,7 @@ public class OraOraHashSeededFunctionReplacer : OraOraHashFunctionBaseReplacer
 
     protected override SqlExpr NewNode(SqlFunctionExpr node, OraToSnowContext ctx)
     {
-        var arguments = node.ArgumentList.Copy(ctx: ctx).Arguments;
+        var arguments = node.ArgumentList.Copy(trackerTokenSource: ctx).Arguments;
         var inputExpression = FunctionArgumentUtils.ToRegularArgument(arguments[0]).Expr;
         var maxBucketExpression = FunctionArgumentUtils.ToRegularArgument(arguments[1]).Expr;
         var seedExpression = FunctionArgumentUtils.ToRegularArgument(arguments[2]).Expr;

@@ -38,7 +38,7 @@ public class OraSingleAccessFunctionReplacer : SqlSingleAccessFunctionReplacer
             IssueName issueName = IssueName.ColumnValueNullWarning;
 
             // The warning is attached to the replacement, not to the source node, at end of line.
-            base.EwiProcessor.AddEwiDecoration(result, ctx, issueName, CommentPos.EOL);
+            base.EwiProcessor.AddEwiDecoration(result, ctx, issueName, CommentPos.Below);
         }
 
         return result;

@@ -15,7 +15,7 @@ public class OraSqlErrmFunctionReplacer : OraSingleReplaceAstDelegate<SqlFunctio
     /// <summary>
     /// Runs at function priority.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.FUNCTIONS;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     protected override object[] GetSelectionKeys()
     {

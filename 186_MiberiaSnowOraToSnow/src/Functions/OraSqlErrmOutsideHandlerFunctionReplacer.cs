@@ -21,7 +21,7 @@ namespace Miberia.Snow.OraToSnow.Functions
         /// </summary>
         private const string PendingNodeName = "SQLERRM OUTSIDE AN EXCEPTION HANDLER";
 
-        public override PriorityLevel SCPriority => PriorityLevel.PackageFallback;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
 
         protected override object SelectionKey => "SQLERRM";
 
@@ -58,7 +58,7 @@ namespace Miberia.Snow.OraToSnow.Functions
         /// </summary>
         private const string PendingNodeName = "SQLERRM OUTSIDE AN EXCEPTION HANDLER";
 
-        public override PriorityLevel SCPriority => PriorityLevel.PackageFallback;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
 
         protected override bool IsApplicable(SqlSingleNameExpr node, OraToSnowContext context)
         {

@@ -117,7 +117,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnsupportedSysContextArgument, CommentPos.Left, ewiArgument);
             // The status is set on the original node because the node returned here is the
             // untouched call that the assessment tracks.
-            AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)ctx.OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.Modified);
+            AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)ctx.OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
             return node;
         }
     }

@@ -78,14 +78,14 @@ namespace Miberia.Snow.OraToSnow.Functions
 
             bool isUnsupportedDataType = HasUnsupportedDataTypeParam(node);
             List<string> commentParams = new List<string>() { node.GetNodeName() };
-            FunctionMigrationStatus functionMigrationStatus = FunctionMigrationStatus.FullyMigrated;
+            FunctionMigrationStatus functionMigrationStatus = FunctionMigrationStatus.Transformation;
             if (isUnsupportedDataType)
             {
                 commentParams.Add($"WITH DATA TYPE {nodeArguments[0].GetStart().Text}");
                 // commentParams accumulates, so a later format warning also repeats the data type
                 // text.
                 ctx.EwiProcessor.AddEwiDecoration(node, ctx, IssueName.TransformationNotAvailable, CommentPos.Start, commentParams.ToArray());
-                functionMigrationStatus = FunctionMigrationStatus.TransformationNotAvailable;
+                functionMigrationStatus = FunctionMigrationStatus.Pending;
             }
             else
             {
@@ -98,7 +98,7 @@ namespace Miberia.Snow.OraToSnow.Functions
                 {
                     commentParams.Add($"WITH FORMAT {nodeArguments[1].GetStart().Text}");
                     ctx.EwiProcessor.AddEwiDecoration(node, ctx, IssueName.TransformationNotAvailable, CommentPos.Start, commentParams.ToArray());
-                    functionMigrationStatus = FunctionMigrationStatus.TransformationNotAvailable;
+                    functionMigrationStatus = FunctionMigrationStatus.Pending;
                 }
                 else
                 {
@@ -110,7 +110,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             {
                 // This assumes the NLS parameter is the third argument.
                 ctx.EwiProcessor.AddEwiDecoration(node, ctx, IssueName.NLSParameterNotSupported, CommentPos.Start, nodeArguments[2].GetStart().Text);
-                functionMigrationStatus = FunctionMigrationStatus.TransformationNotAvailable;
+                functionMigrationStatus = FunctionMigrationStatus.Pending;
             }
 
             // A direct cast, so a non-function original node throws. Only a null original skips

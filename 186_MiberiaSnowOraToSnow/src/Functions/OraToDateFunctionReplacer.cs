@@ -32,7 +32,7 @@ namespace Miberia.Snow.OraToSnow.Functions
 
         public override PriorityLevel SCPriority
         {
-            get { return PriorityLevel.DefaultPatternReplacer + 1; }
+            get { return PriorityLevel.Medium + 1; }
         }
 
         public OraToDateFunctionReplacer() : base()
@@ -121,7 +121,7 @@ namespace Miberia.Snow.OraToSnow.Functions
         {
             // Inside a JavaScript lambda the century rule is built inline instead of calling the
             // helper function.
-            var lambdaMode = ctx.ProceduralContext.To(ProceduralObjectKind.Lambda, TargetLanguages.JavaScript);
+            var lambdaMode = ctx.ProceduralContext.To(ProceduralObjectKind.Function, TargetLanguages.JavaScript);
 
             return lambdaMode ? OraRrCenturyPivotUtils.BuildRrDate(node) : AddDateToRRFormatUDF(node, ctx);
         }

@@ -443,15 +443,15 @@ public static class OraToNcharFunctionReplacer
     private static bool IsCharacterType(SqlSymbolType type) => type?.Value switch
     {
         SqlType.String
-            or SqlType.Ncharvarying
-            or SqlType.Nchar
+            or SqlType.NCharVarying
+            or SqlType.NChar
             or SqlType.Clob
-            or SqlType.Nclob
+            or SqlType.NClob
             or SqlType.Char
             or SqlType.Character
             or SqlType.CharVarying
-            or SqlType.Nvarchar
-            or SqlType.Nvarchar2
+            or SqlType.NVarchar
+            or SqlType.NVarChar2
             or SqlType.Varchar
             or SqlType.Varchar2
             or SqlType.JsonText

@@ -62,7 +62,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             var originalNode = ctx.OriginalNode as SqlFunctionExpr;
             if ( originalNode is not null )
             {
-                AssessmentDecorations.SetMigrationStatus( originalNode, ctx.ItemInstance, FunctionMigrationStatus.Fixed );
+                AssessmentDecorations.SetMigrationStatus( originalNode, ctx.ItemInstance, FunctionMigrationStatus.Transformation );
             }
 
             // Only the function name changes; the literal argument is carried over as it stands.

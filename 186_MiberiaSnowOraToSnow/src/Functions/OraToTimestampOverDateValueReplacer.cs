@@ -41,7 +41,7 @@ namespace Miberia.Snow.OraToSnow.Functions
         {
             if ( ctx.OriginalNode is SqlFunctionExpr originalNode )
             {
-                AssessmentDecorations.SetMigrationStatus( originalNode, ctx.ItemInstance, FunctionMigrationStatus.Fixed );
+                AssessmentDecorations.SetMigrationStatus( originalNode, ctx.ItemInstance, FunctionMigrationStatus.Transformation );
             }
 
             // Only the source expression is kept; the format argument is replaced by the fixed

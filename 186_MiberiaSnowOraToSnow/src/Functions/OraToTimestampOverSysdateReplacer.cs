@@ -44,7 +44,7 @@ namespace Miberia.Snow.OraToSnow.Functions
         {
             if ( ctx.OriginalNode is SqlFunctionExpr originalNode )
             {
-                AssessmentDecorations.SetMigrationStatus( originalNode, ctx.ItemInstance, FunctionMigrationStatus.Fixed );
+                AssessmentDecorations.SetMigrationStatus( originalNode, ctx.ItemInstance, FunctionMigrationStatus.Transformation );
             }
 
             // The whole call becomes a current-timestamp expression, so the original arguments are

@@ -40,7 +40,7 @@ namespace Miberia.Snow.OraToSnow.Functions
         {
             if (ctx.OriginalNode is SqlFunctionExpr originalNode)
             {
-                AssessmentDecorations.SetMigrationStatus(originalNode, ctx.ItemInstance, FunctionMigrationStatus.Fixed);
+                AssessmentDecorations.SetMigrationStatus(originalNode, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
             }
 
             var source = node.ArgumentList.Arguments[0].GetExpression();
@@ -85,12 +85,12 @@ namespace Miberia.Snow.OraToSnow.Functions
                 case SqlType.NationalChar:
                 case SqlType.NationalCharacter:
                 case SqlType.NationalCharacterVarying:
-                case SqlType.Nchar:
-                case SqlType.Nvarchar:
+                case SqlType.NChar:
+                case SqlType.NVarchar:
                 case SqlType.String:
                 case SqlType.Varchar:
                 case SqlType.Varchar2:
-                case SqlType.Nvarchar2:
+                case SqlType.NVarChar2:
                     return true;
                 default:
                     return false;

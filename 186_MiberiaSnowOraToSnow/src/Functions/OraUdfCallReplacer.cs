@@ -329,12 +329,12 @@ public class OraUdfCallReplacer : OraSingleReplaceAstDelegate<SourceContext, Tar
             functionExpr,
             ctx,
             IssueName.CAT_019,
-            CommentPos.Top,
+            CommentPos.Above,
             detail);
 
         // The status is set on the same node that is returned, so the EWI and the unchanged status
         // travel together.
-        functionExpr.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Unchanged);
+        functionExpr.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Direct);
 
         return functionExpr;
     }

@@ -26,7 +26,7 @@ namespace Miberia.Snow.OraToSnow.Functions;
 [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
 public class OraUdtConstructorMemberAccessReplacer : OraSingleReplaceAstDelegate<SqlMemberAccessExpr, SqlExpr, OraToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.BelowAverage;
+    public override PriorityLevel SCPriority => PriorityLevel.Low;
 
     /// <summary>
     /// Selection key this replacer responds to.
@@ -41,7 +41,7 @@ public class OraUdtConstructorMemberAccessReplacer : OraSingleReplaceAstDelegate
     {
         // Only constructor calls owning a member access in procedural context go through
         // here; collection variables are left to other replacers.
-        if (!context.ProceduralContext.To(TargetLanguages.Sql)
+        if (!context.ProceduralContext.To(TargetLanguages.SQL)
             || node.Owner is not SqlFunctionExpr functionExpr
             || functionExpr.Name is not ISqlName nameExpr
             || OraCollectionHelper.TryGetCollectionVariableCategory(functionExpr.Name, context, out _, out _))
@@ -76,7 +76,7 @@ public class OraUdtConstructorMemberAccessReplacer : OraSingleReplaceAstDelegate
             || callArgs.Count != fieldKeys.Count)
         {
             EwiProcessor.AddEwiDecoration(node, ctx, IssueName.FunctionDefaultMapping,
-                CommentPos.AfterWithSpace);
+                CommentPos.Right);
             return node;
         }
 
@@ -89,7 +89,7 @@ public class OraUdtConstructorMemberAccessReplacer : OraSingleReplaceAstDelegate
         if (index < 0)
         {
             EwiProcessor.AddEwiDecoration(node, ctx, IssueName.FunctionDefaultMapping,
-                CommentPos.AfterWithSpace);
+                CommentPos.Right);
             return node;
         }
 

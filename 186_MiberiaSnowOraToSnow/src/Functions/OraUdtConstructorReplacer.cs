@@ -34,7 +34,7 @@ public class OraUdtConstructorReplacer : OraSingleReplaceAstDelegate<SqlFunction
         this.typeRegistry = typeRegistry;
     }
 
-    public override PriorityLevel SCPriority => PriorityLevel.Average;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     protected override bool IsApplicable(SqlFunctionExpr node, OraToSnowContext context)
     {
@@ -47,7 +47,7 @@ public class OraUdtConstructorReplacer : OraSingleReplaceAstDelegate<SqlFunction
             // When this constructor call is itself the owner of a member access
             // (UDT(...).field) in procedural context, skip so the member-access replacer
             // produces a semi-structured access instead.
-            if (context.ProceduralContext.To(TargetLanguages.Sql)
+            if (context.ProceduralContext.To(TargetLanguages.SQL)
                 && context.Parent is SqlMemberAccessExpr memberAccess
                 && ReferenceEquals(memberAccess.Owner, node))
             {
@@ -113,7 +113,7 @@ public class OraUdtConstructorReplacer : OraSingleReplaceAstDelegate<SqlFunction
             // or the call is a value of an INSERT ... VALUES.
             // Emit EWI so the failure is observable, but leave the original expression in place.
             EwiProcessor.AddEwiDecoration(node, ctx, IssueName.FunctionDefaultMapping,
-                CommentPos.AfterWithSpace,
+                CommentPos.Right,
                 typeName);
             return node;
         }

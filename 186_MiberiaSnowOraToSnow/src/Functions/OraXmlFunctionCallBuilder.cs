@@ -23,7 +23,7 @@ internal static class OraXmlFunctionCallBuilder
 
         return Sql.FunctionExpr(
             Sql.SingleNameExpr(Sql.Ident(name)),
-            Sql.ArgumentList(Zenletia.Common.AST.Sequence.Create(argList)));
+            Sql.ArgumentList(Zenletia.Common.AST.Sequence.Create<SqlArgumentBase, SqlComma>(argList)));
     }
 
     /// <summary>

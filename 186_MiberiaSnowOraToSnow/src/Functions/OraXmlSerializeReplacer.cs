@@ -27,7 +27,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             // and only flagged.
             if (node.ValueExpr == null)
             {
-                EwiProcessor.AddEwiDecoration((ICompound)node, ctx, Snow.Issues.IssueName.ExpressionNotSuported, CommentPos.Unknown, FunctionName);
+                EwiProcessor.AddEwiDecoration((ICompound)node, ctx, Snow.Issues.IssueName.ExpressionNotSuported, CommentPos.Above, FunctionName);
                 return node;
             }
 

@@ -143,7 +143,7 @@ namespace Miberia.Snow.OraToSnow.Functions
                 return false;
             }
 
-            return name.RemoveDoubleQuotesWithCaseSensitivity() switch
+            return NameManipulationUtils.RemoveDoubleQuotesWithCaseSensitivity(name) switch
             {
                 "COALESCE"
                     => CanAnyArgumentYieldXmlType(function, 0, function.ArgumentList.Arguments.Count, 1, ctx),

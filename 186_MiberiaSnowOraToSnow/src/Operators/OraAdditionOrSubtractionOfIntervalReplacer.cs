@@ -119,7 +119,7 @@ namespace Miberia.Snow.OraToSnow.Operators
 
         private bool IsDateType(SqlSymbolType? type) =>
             type == SqlType.Date
-            || type == SqlType.Datetime2;
+            || type == SqlType.DateTime2;
 
         private SqlSymbolType? GetNodeType(SqlExpr node, OraToSnowContext ctx)
         {

@@ -20,7 +20,7 @@ public class OraAdditionOrSubtractionWithNumToIntervalReplacer:OraSingleReplaceA
     /// This runs at higher priority, so the date-interval pair is rewritten as a whole before its
     /// operands are transformed on their own.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.Higher;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     static HashSet<SqlType?> ApplicableDatesArithmeticTypes { get; } = new HashSet<SqlType?>()
     {

@@ -95,7 +95,7 @@ public class OraAdditionWithDatesReplacer : OraDateOperationBaseReplacer
         private static bool IsInsideSnowScriptFunction(OraToSnowContext ctx)
         {
             return ctx.ProceduralContext.To(
-                ProceduralScope.ProceduralObjectKind.StandaloneFunction,
+                ProceduralScope.ProceduralObjectKind.Function,
                 TargetLanguages.SnowScript);
         }
 

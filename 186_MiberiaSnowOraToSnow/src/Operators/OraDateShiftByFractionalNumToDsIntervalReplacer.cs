@@ -37,7 +37,7 @@ public class OraDateShiftByFractionalNumToDsIntervalReplacer : OraSingleReplaceA
 	/// Runs at postponed priority, after the whole-seconds replacer has had its normal-priority
 	/// pass.
 	/// </summary>
-	public override PriorityLevel SCPriority => PriorityLevel.Postponed;
+	public override PriorityLevel SCPriority => PriorityLevel.Low;
 
 	protected override bool IsApplicable(SqlBinaryOperation node, OraToSnowContext context, out OraDateShiftLocalContext localCtx)
 	{
@@ -48,7 +48,7 @@ public class OraDateShiftByFractionalNumToDsIntervalReplacer : OraSingleReplaceA
 
 		// A subtraction is recorded as sign -1 on the interval call, because the amount expression
 		// is kept as written and cannot be negated in place.
-		int sign = node.Operator.Kind == Miberia.AnsiSql.AST.Operator.MINUS ? -1 : 1;
+		int sign = node.Operator.Kind == Miberia.AnsiSql.AST.Operator.Minus ? -1 : 1;
 		// The sign is stored as a decoration on the numToDsInterval call rather than in the local
 		// context, so whatever later renders that call can read it.
 		OraDecorations.SetDecorationDateShiftIntervalSign(intervalFunc, context.ItemInstance, sign);
@@ -115,13 +115,13 @@ public class OraDateShiftByFractionalNumToDsIntervalReplacer : OraSingleReplaceA
 	/// <summary>Exact integer Oracle types: a value of one of these is a genuine whole amount (not fractional).</summary>
 	private static readonly HashSet<SqlType> IntegerTypes = new HashSet<SqlType>
 	{
-		SqlType.BIGINT,
-		SqlType.INT,
-		SqlType.INTEGER,
-		SqlType.SMALLINT,
-		SqlType.TINYINT,
-		SqlType.BYTEINT,
-		SqlType.ROWID,
+		SqlType.Bigint,
+		SqlType.Int,
+		SqlType.Integer,
+		SqlType.Smallint,
+		SqlType.Tinyint,
+		SqlType.Byteint,
+		SqlType.RowId,
 		SqlType.UROWID
 	};
 }

@@ -31,7 +31,7 @@ public class OraDateShiftByWholeSecondsNumToDsIntervalReplacer : OraSingleReplac
 
 		// This negation is applied after TryGetWholeSeconds, so a subtraction of 30 seconds is
 		// stored as -30.
-		if (node.Operator.Kind == Miberia.AnsiSql.AST.Operator.MINUS)
+		if (node.Operator.Kind == Miberia.AnsiSql.AST.Operator.Minus)
 			seconds = -seconds;
 
 		// The bare numToDsInterval call must not be replaced (the DATEADD node now carries the duration).
@@ -68,7 +68,7 @@ public class OraDateShiftByWholeSecondsNumToDsIntervalReplacer : OraSingleReplac
 		// Parentheses around the date side are removed before its type is solved.
 		SqlSymbolType dateType = OraTypeSolver.Instance.GetType(OraNumToDsIntervalShape.Unwrap(dateOperand), key => context.SymbolResolver.GetSymbol(key), null, false);
 		// A negative duration or a date side of any other type is left to the sibling replacer.
-		bool supportedOracleDate = !negative && dateType is { Value: SqlType.DATE or SqlType.TIMESTAMP };
+		bool supportedOracleDate = !negative && dateType is { Value: SqlType.Date or SqlType.Timestamp };
 		return supportedOracleDate;
 	}
 }

@@ -28,7 +28,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
         /// <summary>
         /// Runs at the default priority relative to the other preprocess rules.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.P10_DEFAULT;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         protected override void Visit(SqlCreateType node, OraPreprocessContext ctx)
         {

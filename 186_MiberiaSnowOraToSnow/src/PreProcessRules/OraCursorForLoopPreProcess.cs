@@ -14,7 +14,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
     [Export("PreProcessContract", typeof(IExtensibleAstDelegate))]
     public class OraCursorForLoopPreProcess : BaseSearchAstDelegate<OraPlCursorForLoop, OraPreprocessContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.HIGH;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override void Visit(OraPlCursorForLoop node, OraPreprocessContext ctx)
         {

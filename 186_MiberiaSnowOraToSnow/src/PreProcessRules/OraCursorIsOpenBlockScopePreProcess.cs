@@ -12,7 +12,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
     [Export("PreProcessContract", typeof(IExtensibleAstDelegate))]
     public class OraCursorIsOpenBlockScopePreProcess : BaseSearchAstDelegate<OraPlSqlBlock, OraPreprocessContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.HIGH;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override void Visit(OraPlSqlBlock node, OraPreprocessContext ctx)
         {

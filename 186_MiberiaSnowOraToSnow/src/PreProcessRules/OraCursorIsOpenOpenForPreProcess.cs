@@ -12,7 +12,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
     [Export("PreProcessContract", typeof(IExtensibleAstDelegate))]
     public class OraCursorIsOpenOpenForPreProcess : BaseSearchAstDelegate<OraPlOpenForStatement, OraPreprocessContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.HIGH;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override void Visit(OraPlOpenForStatement node, OraPreprocessContext ctx)
         {

@@ -13,7 +13,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
     [Export("PreProcessContract", typeof(IExtensibleAstDelegate))]
     public class OraCursorIsOpenOpenPreProcess : BaseSearchAstDelegate<OraPlOpenStatement, OraPreprocessContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.HIGH;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override void Visit(OraPlOpenStatement node, OraPreprocessContext ctx)
         {

@@ -16,7 +16,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
     [Export("PreProcessContract", typeof(IExtensibleAstDelegate))]
     public class OraCursorIsOpenOutCursorCallPreProcess : BaseSearchAstDelegate<OraPlProcedureCall, OraPreprocessContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.HIGH;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override void Visit(OraPlProcedureCall node, OraPreprocessContext ctx)
         {

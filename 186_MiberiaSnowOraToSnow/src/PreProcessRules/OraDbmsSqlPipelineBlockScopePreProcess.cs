@@ -13,7 +13,7 @@ public class OraDbmsSqlPipelineBlockScopePreProcess : BaseSearchAstDelegate<OraP
     /// <summary>
     /// Runs one level after Postprocess priority.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.Postprocess + 1;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryLow + 1;
 
     protected override void Visit(OraPlSqlBlock node, OraPreprocessContext ctx)
     {

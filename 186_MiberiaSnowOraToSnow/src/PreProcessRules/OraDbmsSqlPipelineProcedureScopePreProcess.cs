@@ -10,7 +10,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules;
 [Export("PreProcessContract", typeof(IExtensibleAstDelegate))]
 public class OraDbmsSqlPipelineProcedureScopePreProcess : BaseSearchAstDelegate<OraPlProcedureDeclareSectionBody, OraPreprocessContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.Postprocess + 1;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryLow + 1;
 
     protected override void Visit(OraPlProcedureDeclareSectionBody node, OraPreprocessContext ctx)
     {

@@ -22,7 +22,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
     public class OraExprNamePreProcess : BaseSearchAstDelegate<SqlExprName, OraPreprocessContext>
     {
         private readonly IdentifierConverter ProceduralIdentifierConverter;
-        public override PriorityLevel SCPriority => PriorityLevel.MAP08;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         [ImportingConstructor]
         public OraExprNamePreProcess(

@@ -62,7 +62,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
             if (OraDecorations.IsLiftedNestedFunction(node, ctx.ItemInstance))
             {
                 ctx.UserDefinedFunctionTargetTransformation[UdfToProcedureHelper.NormalizeFunctionKey(functionKey)] =
-                    FunctionTargetTransformation.Procedure;
+                    FunctionTargetTransformation.ToSsProcedure;
                 return;
             }
 
@@ -90,7 +90,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
                 if (OraUdfTransformationService.CanLiftHoistedScalarSubtypeReturnAsSqlFunction(node))
                 {
                     ctx.UserDefinedFunctionTargetTransformation[UdfToProcedureHelper.NormalizeFunctionKey(functionKey)] =
-                        FunctionTargetTransformation.Procedure;
+                        FunctionTargetTransformation.ToSsProcedure;
                     return;
                 }
 
@@ -151,10 +151,10 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
                     ctx.UserDefinedFunctionTargetTransformation,
                     UdfToProcedureHelper.NormalizeFunctionKey(calleeKey),
                     out var calleeTarget) &&
-                (calleeTarget is FunctionTargetTransformation.Procedure or FunctionTargetTransformation.SnowScript))
+                (calleeTarget is FunctionTargetTransformation.ToSsProcedure or FunctionTargetTransformation.SnowScript))
             {
                 ctx.UserDefinedFunctionTargetTransformation[UdfToProcedureHelper.NormalizeFunctionKey(functionKey)] =
-                    FunctionTargetTransformation.Procedure;
+                    FunctionTargetTransformation.ToSsProcedure;
                 return true;
             }
 

@@ -28,7 +28,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
         /// Runs at a priority offset of 10 from KeywordTransformation, so its ordering depends on
         /// that base level.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.KeywordTransformation + 10;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium + 10;
 
         private readonly DataTypeCustomizationObject DataTypeCustomization;
 

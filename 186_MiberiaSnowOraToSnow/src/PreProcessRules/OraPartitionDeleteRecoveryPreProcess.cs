@@ -11,7 +11,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules;
 [Export("PreProcessContract", typeof(IExtensibleAstDelegate))]
 public class OraPartitionDeleteRecoveryPreProcess : BaseSearchAstDelegate<SqlDeleteStatement, OraPreprocessContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.PreProcess;
+    public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
     protected override void Visit(SqlDeleteStatement node, OraPreprocessContext ctx)
     {

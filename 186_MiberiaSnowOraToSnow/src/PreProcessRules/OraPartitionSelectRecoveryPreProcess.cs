@@ -10,7 +10,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules;
 [Export("PreProcessContract", typeof(IExtensibleAstDelegate))]
 public class OraPartitionSelectRecoveryPreProcess : BaseSearchAstDelegate<OraSelectBody, OraPreprocessContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.PreProcess;
+    public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
     protected override void Visit(OraSelectBody node, OraPreprocessContext ctx)
     {

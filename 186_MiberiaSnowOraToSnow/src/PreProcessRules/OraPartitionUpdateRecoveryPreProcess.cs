@@ -11,7 +11,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules;
 [Export("PreProcessContract", typeof(IExtensibleAstDelegate))]
 public class OraPartitionUpdateRecoveryPreProcess : BaseSearchAstDelegate<SqlUpdateStatement, OraPreprocessContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.PreProcess;
+    public override PriorityLevel SCPriority => PriorityLevel.MoreThanVeryHigh;
 
     protected override void Visit(SqlUpdateStatement node, OraPreprocessContext ctx)
     {

@@ -26,7 +26,7 @@ public class OraRowIdCursorLocatorBindPreProcess : BaseSearchAstDelegate<OraPlCu
         this.rowIdLocatorTablesRegistry = rowIdLocatorTablesRegistry;
     }
 
-    public override PriorityLevel SCPriority => PriorityLevel.SuperLow;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryLow;
 
     protected override void BeforeChildren(OraPlCursorForLoop node, OraPreprocessContext ctx)
     {

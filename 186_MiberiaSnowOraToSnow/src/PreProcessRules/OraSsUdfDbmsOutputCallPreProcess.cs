@@ -25,7 +25,7 @@ public sealed class OraSsUdfDbmsOutputCallPreProcess
     /// <summary>
     /// Highest priority so the mark is set before other rules on the same call run.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.HIGHEST;
+    public override PriorityLevel SCPriority => PriorityLevel.Highest;
 
     /// <summary>
     /// Only standalone statement calls in a top-level function body, outside nested routine

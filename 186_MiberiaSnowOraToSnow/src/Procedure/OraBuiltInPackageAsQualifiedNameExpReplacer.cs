@@ -26,7 +26,7 @@ namespace Miberia.Snow.OraToSnow.Procedure
         /// OutOfRange priority places this delegate outside the normal ordering of delegates for
         /// this node type.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.OutOfRange;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
         
         [ImportingConstructor]
         public OraBuiltInPackageAsQualifiedNameExpReplacer(

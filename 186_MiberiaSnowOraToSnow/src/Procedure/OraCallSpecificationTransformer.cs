@@ -21,7 +21,7 @@ namespace Miberia.Snow.OraToSnow.Procedure
     {
         private const string NotSupportedMessage = "Call external programs is not supported";
         
-        public override PriorityLevel SCPriority => PriorityLevel.DependsOnThis;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         protected override ICompound DefaultValue => Js.Return(JSDefaults.DefaultExpression);
 

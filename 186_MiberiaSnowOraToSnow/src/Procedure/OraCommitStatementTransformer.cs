@@ -15,7 +15,7 @@ namespace Miberia.Snow.OraToSnow.Procedure
     public class OraCommitStatementTransformer :
         OraBaseTransformAstDelegate<OraCommit, OraToJsContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.DependsOnThis;
+        public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
         protected override ICompound DefaultValue => JSDefaults.DefaultStatement;
 

@@ -9,7 +9,7 @@ namespace Miberia.Snow.OraToSnow.Procedure
     [Export("Ora->Js", typeof(IExtensibleAstDelegate))]
     public class OraDeleteStatementTransformer : OraBaseTransformAstDelegate<SqlDeleteStatement, OraToJsContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Optional;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
         protected override ICompound DefaultValue => JSDefaults.DefaultStatement;
         /// <summary>
         /// Children are skipped because the whole statement is translated as SQL rather than built

@@ -9,7 +9,7 @@ namespace Miberia.Snow.OraToSnow.Procedure
     [Export("Ora->Js", typeof(IExtensibleAstDelegate))]
     public class OraMergeStatementTransformer : OraBaseTransformAstDelegate<SqlMergeStatement, OraToJsContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Optional;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
         protected override ICompound DefaultValue => JSDefaults.DefaultStatement;
         /// <summary>
         /// The merge body is SQL text, so its children are not visited by the JavaScript delegates.

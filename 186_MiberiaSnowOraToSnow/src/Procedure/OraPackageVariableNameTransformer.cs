@@ -18,7 +18,7 @@ namespace Miberia.Snow.OraToSnow.Procedure
         /// Overwrite priority lets this delegate replace other SqlName handlers for
         /// package-decorated names.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.Overwrite;
+        public override PriorityLevel SCPriority => PriorityLevel.OverrideAll;
         protected override ICompound DefaultValue => JSDefaults.DefaultExpression;
         [ImportingConstructor]
         public OraPackageVariableNameTransformer([Import("ProceduralIdentifierConverter")] IdentifierConverter proceduralIdentifierConverter)

@@ -18,7 +18,7 @@ namespace Miberia.Snow.OraToSnow.Procedure
         /// Optional priority means this delegate can be bypassed in favor of other procedure call
         /// handlers.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.Optional;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
         protected override ICompound DefaultValue => JSDefaults.DefaultStatement;
 
         [ImportingConstructor]

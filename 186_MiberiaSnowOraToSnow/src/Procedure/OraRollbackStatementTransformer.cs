@@ -12,7 +12,7 @@ namespace Miberia.Snow.OraToSnow.Procedure
     [Export("Ora->Js", typeof(IExtensibleAstDelegate))]
     public class OraRollbackStatementTransformer : OraBaseTransformAstDelegate<SqlRollback, OraToJsContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Optional;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
         protected override ICompound DefaultValue => JSDefaults.DefaultStatement;
         protected override bool Transform(SqlRollback node, ref PostfixResult postfixResult, OraToJsContext context, out ICompound result)
         {

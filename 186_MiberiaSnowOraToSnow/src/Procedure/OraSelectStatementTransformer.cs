@@ -9,7 +9,7 @@ namespace Miberia.Snow.OraToSnow.Procedure
     [Export("Ora->Js", typeof(IExtensibleAstDelegate))]
     public class OraSelectStatementTransformer : OraBaseTransformAstDelegate<SqlSetQuery, OraToJsContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Optional;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
         protected override ICompound DefaultValue => JSDefaults.DefaultStatement;
         protected override bool IsApplicable(SqlSetQuery delegator, OraToJsContext context)
         {

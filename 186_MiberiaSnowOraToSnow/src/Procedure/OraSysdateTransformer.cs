@@ -10,7 +10,7 @@ namespace Miberia.Snow.OraToSnow.Procedure
     [Export("Ora->Js", typeof(IExtensibleAstDelegate))]
     public class OraSysdateTransformer : OraBaseTransformAstDelegate<OraSysdateFunction, OraToJsContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Optional;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
         protected override ICompound DefaultValue => JSDefaults.DefaultExpression;
         protected override bool IsApplicable(OraSysdateFunction delegator, OraToJsContext context)
         {

@@ -9,7 +9,7 @@ namespace Miberia.Snow.OraToSnow.Procedure
     [Export("Ora->Js", typeof(IExtensibleAstDelegate))]
     public class OraUpdateStatementTransformer : OraBaseTransformAstDelegate<SqlUpdateStatement, OraToJsContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Optional;
+        public override PriorityLevel SCPriority => PriorityLevel.Low;
         protected override ICompound DefaultValue => JSDefaults.DefaultStatement;
         /// <summary>
         /// Skipping children keeps the update clauses as SQL instead of JavaScript expressions.

@@ -83,7 +83,7 @@ public class OraErrorTableCommentOutReplacer : SqlWithTerminationReplacer<IScrip
 
         EwiProcessor.AddEwiDecoration(node, ctx,
             IssueName.ErrorTableDdlWithDmlCommentedOut,
-            CommentPos.Prepend,
+            CommentPos.Above,
             baseTable);
 
         // When the issue is configured as a warning or an error, the DDL is left active with only

@@ -90,7 +90,7 @@ public class OraErrorTableNorvevex0051Replacer : SqlWithTerminationReplacer<IScr
     {
         EwiProcessor.AddEwiDecoration(node, ctx,
             IssueName.ErrorTableDdlWithDmlCompanion,
-            CommentPos.Prepend);
+            CommentPos.Above);
 
         return node;
     }

@@ -30,7 +30,7 @@ public class OraErrorTableToViewReplacer : OraTopLevelObjectReplaceAstDelegate<S
         this.projectionBuilder  = projectionBuilder;
     }
 
-    public override PriorityLevel SCPriority => PriorityLevel.PRE_STANDARD;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryLow;
 
     protected override bool IsApplicable(SqlCreateTable node, OraToSnowContext ctx)
     {

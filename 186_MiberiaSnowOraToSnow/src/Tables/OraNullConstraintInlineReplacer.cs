@@ -51,7 +51,7 @@ public class OraNullConstraintInlineReplacer
                     newNode,
                     ctx,
                     IssueName.OR0263_CONSTRAINT_STATE_COMMENTED_OUT,
-                    CommentPos.NodeRight,
+                    CommentPos.Right,
                     ewiParameters);
             }
         }

@@ -24,7 +24,7 @@ namespace Miberia.Snow.OraToSnow.Tables;
 public class OraOsonCheckInlineConstraintReplacer
     : OraSingleReplaceAstDelegate<OraColumnInlineConstraint, OraColumnInlineConstraint, OraToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.PRE_STANDARD;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryLow;
 
     protected override bool IsApplicable(OraColumnInlineConstraint node, OraToSnowContext context)
     {
@@ -47,7 +47,7 @@ public class OraOsonCheckInlineConstraintReplacer
         if (!OraDecorations.GetIsConstraintDisabled(node, ctx.ItemInstance))
         {
             string[] ewiParameters = { OraOsonCheckCondition.RemovedClauseLabel };
-            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.OR0253_OSON_FORMAT_NOT_SUPPORTED, CommentPos.NodeLeft, ewiParameters);
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.OR0253_OSON_FORMAT_NOT_SUPPORTED, CommentPos.Left, ewiParameters);
         }
 
         // The node is commented out in the output rather than removed, so the original check

@@ -453,7 +453,7 @@ namespace Miberia.Snow.OraToSnow.Utilities
                 indexExpr = Sql.ExplicitCast(
                     BuildFunction("ROUND", indexExpr),
                     Sql.SimpleDataType(
-                        Sql.TypeAliasKeyword(SqlTypeAlias._INT),
+                        Sql.TypeAliasKeyword(SqlTypeAlias.Int),
                         null));
             }
 
@@ -546,7 +546,7 @@ namespace Miberia.Snow.OraToSnow.Utilities
                     assignmentStat,
                     ctx,
                     IssueName.ArrayIndexAdjustedNORVEVEX,
-                    CommentPos.CommentBefore,
+                    CommentPos.Above,
                     new string[] { literalIndex.Literal.Text });
             }
         }
@@ -587,7 +587,7 @@ namespace Miberia.Snow.OraToSnow.Utilities
 
             // A literal whose text is empty counts as NULL. This covers the empty string literal,
             // which Oracle treats as NULL.
-            return string.IsNullOrEmpty(literal.GetLiteral(LiteralFormat.Literal));
+            return string.IsNullOrEmpty(literal.GetLiteral(LiteralFormat.Unquoted));
         }
 
         private static SqlExpr UnwrapParentheses(SqlExpr value)
@@ -636,7 +636,7 @@ namespace Miberia.Snow.OraToSnow.Utilities
                 functionExpr.ArgumentList.Arguments != null &&
                 functionExpr.ArgumentList.Arguments.Count == 1 &&
                 FunctionArgumentUtils.GetExpression(functionExpr.ArgumentList.Arguments.First) is SqlLiteralExpr literalExpr &&
-                literalExpr.GetLiteral(LiteralFormat.Literal).Equals("null", StringComparison.OrdinalIgnoreCase);
+                literalExpr.GetLiteral(LiteralFormat.Unquoted).Equals("null", StringComparison.OrdinalIgnoreCase);
         }
 
         private static SqlExpr BuildFunction(string name, params SqlExpr[] arguments)

@@ -53,7 +53,7 @@ public static class OraCollectionSizeMethodUtils
             return false;
         }
 
-        CustomTypeCategory? owner = OraDecorations.GetDecorationCustomTypeKindWithinExpression(memberAccess, ctx.ItemInstance);
+        CustomTypeCategory? owner = (CustomTypeCategory?)OraDecorations.GetDecorationCustomTypeKindWithinExpression(memberAccess, ctx.ItemInstance);
 
         if (owner is not (CustomTypeCategory.VARRAY or CustomTypeCategory.NESTEDTABLE))
         {
@@ -95,7 +95,7 @@ public static class OraCollectionSizeMethodUtils
         }
 
         CustomTypeCategory? owner =
-            OraDecorations.GetDecorationCustomTypeKindWithinExpression(memberAccess, ctx.ItemInstance);
+            (CustomTypeCategory?)OraDecorations.GetDecorationCustomTypeKindWithinExpression(memberAccess, ctx.ItemInstance);
 
         if (owner is not (CustomTypeCategory.VARRAY or CustomTypeCategory.NESTEDTABLE))
         {
@@ -136,9 +136,9 @@ public static class OraCollectionSizeMethodUtils
         }
 
         CustomTypeCategory? owner =
-            OraDecorations.GetDecorationCustomTypeKindWithinExpression(memberAccess, ctx.ItemInstance);
+            (CustomTypeCategory?)OraDecorations.GetDecorationCustomTypeKindWithinExpression(memberAccess, ctx.ItemInstance);
 
-        if (owner != CustomTypeCategory.ASSOCIATIVECOLLECTION)
+        if (owner != CustomTypeCategory.ASSOCIATIVEARRAY)
         {
             return false;
         }
@@ -177,9 +177,9 @@ public static class OraCollectionSizeMethodUtils
         }
 
         CustomTypeCategory? owner =
-            OraDecorations.GetDecorationCustomTypeKindWithinExpression(memberAccess, ctx.ItemInstance);
+            (CustomTypeCategory?)OraDecorations.GetDecorationCustomTypeKindWithinExpression(memberAccess, ctx.ItemInstance);
 
-        if (owner != CustomTypeCategory.ASSOCIATIVECOLLECTION)
+        if (owner != CustomTypeCategory.ASSOCIATIVEARRAY)
         {
             return false;
         }
@@ -221,20 +221,20 @@ public static class OraCollectionSizeMethodUtils
                     Call("TO_VARIANT", collection)));
 
         SqlExpr flatten = Sql.FunctionExpr(
-            functionName: Sql.SingleNameExpr(new SqlIdent("FLATTEN")),
+            name: Sql.SingleNameExpr((SqlIdent)"FLATTEN"),
             argumentList: Sql.ArgumentList(new List<SqlArgumentBase>
             {
-                Sql.NamedArgument(Sql.SimpleName(new SqlIdent("INPUT")), keys)
+                Sql.NamedArgument(Sql.SimpleName((SqlIdent)"INPUT"), keys)
             }));
 
         SqlTableValuedFunctionCall source = Sql.TableValuedFunctionCall(
-            Sql.SimpleName(new SqlIdent("TABLE")),
+            Sql.SimpleName((SqlIdent)"TABLE"),
             Sql.ArgumentList(new List<SqlArgumentBase> { Sql.Argument(flatten) }),
             null);
 
         // Keys come back as strings, so they are converted before MIN or MAX; otherwise "10" would
         // sort before "9".
-        SqlExpr projection = Call(aggregateName, Call("TO_NUMBER", Sql.SingleNameExpr(new SqlIdent("VALUE"))));
+        SqlExpr projection = Call(aggregateName, Call("TO_NUMBER", Sql.SingleNameExpr((SqlIdent)"VALUE")));
 
         SqlFromClause fromClause = Sql.FromClause(
             true,
@@ -256,7 +256,7 @@ public static class OraCollectionSizeMethodUtils
     private static SqlExpr Call(string functionName, SqlExpr argument)
     {
         return Sql.FunctionExpr(
-            functionName: Sql.SingleNameExpr(new SqlIdent(functionName)),
+            name: Sql.SingleNameExpr((SqlIdent)functionName),
             argumentList: Sql.ArgumentList(new List<SqlArgumentBase> { Sql.Argument(argument) }));
     }
 
@@ -283,7 +283,7 @@ public static class OraCollectionSizeMethodUtils
         // the expression appears twice, as in a guarded last.
         Func<SqlExpr> collection = bareVariableName == null
             ? () => memberAccess.Owner
-            : () => Sql.HostParameterName(Sql.SingleNameExpr(new SqlIdent(bareVariableName)));
+            : () => Sql.HostParameterName(Sql.SingleNameExpr((SqlIdent)bareVariableName));
 
         // Guarding repeats the collection inside IFF, so it is limited to bare variables, where
         // repeating the reference is a plain name.
@@ -340,7 +340,7 @@ public static class OraCollectionSizeMethodUtils
         SqlExpr empty = Sql.Eql(ArraySize(collection()), Sql.LiteralExpr(0));
 
         return Sql.FunctionExpr(
-            functionName: Sql.SingleNameExpr(new SqlIdent("IFF")),
+            name: Sql.SingleNameExpr((SqlIdent)"IFF"),
             argumentList: Sql.ArgumentList(new List<SqlArgumentBase>
             {
                 Sql.Argument(empty),
@@ -352,7 +352,7 @@ public static class OraCollectionSizeMethodUtils
     private static SqlExpr ArraySize(SqlExpr collection)
     {
         return Sql.FunctionExpr(
-            functionName: Sql.SingleNameExpr(new SqlIdent("ARRAY_SIZE")),
+            name: Sql.SingleNameExpr((SqlIdent)"ARRAY_SIZE"),
             argumentList: Sql.ArgumentList(new List<SqlArgumentBase> { Sql.Argument(collection) }));
     }
 }

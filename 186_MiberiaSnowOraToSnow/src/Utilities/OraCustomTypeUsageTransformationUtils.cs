@@ -210,7 +210,7 @@ public static class OraCustomTypeUsageTransformationUtils
             // without it.
             if (ctx.OriginalNode is SqlSelectBody)
             {
-                ewiProcessor.AddEwiDecoration(unparsableUserTypeExpr, originalColumn, ctx, IssueCatalog.DISTINCT_USER_TYPE, message: typeName);
+                ewiProcessor.AddEwiDecoration(unparsableUserTypeExpr, originalColumn, ctx, IssueName.UserDefinedTypeVariableNotSupported, default, typeName);
             }
             columnsExpressions.Add(unparsableUserTypeExpr);
         }
@@ -300,7 +300,7 @@ public static class OraCustomTypeUsageTransformationUtils
     public static bool IsMissingFromConversionInput(this SqlUserDefinedType type, OraToSnowContext ctx)
     {
         // Only user-defined kinds can be missing; built-in system types are never reported.
-        if (Decorations.GetDecorationCustomTypeKind(type, ctx.ItemInstance) != CustomTypeKind.USERDEFINEDTYPE)
+        if (Decorations.GetDecorationCustomTypeKind(type, ctx.ItemInstance) != (int)CustomTypeKind.USERDEFINEDTYPE)
         {
             return false;
         }

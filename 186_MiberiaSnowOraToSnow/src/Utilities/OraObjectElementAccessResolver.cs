@@ -182,7 +182,7 @@ public class OraObjectElementAccessResolver
         leafScalarType = null!;
         // Classifying null gives the default domain, which stays in place whenever the leaf has
         // column options or no scalar leaf is reached.
-        leafStoreDomain = OraPackageTypeDomain.ClassifyDataType(null);
+        leafStoreDomain = OraPackageTypeDomain.ClassifyDataType(null, false);
         if (attributeNames.Count == 0
             || !OraCollectionHelper.TryGetStructuredCollectionElementTypeName(ctx.SymbolResolver, collectionName, out var recordTypeName))
         {
@@ -247,9 +247,9 @@ public class OraObjectElementAccessResolver
             // The store domain is classified only for attributes with no column options; otherwise
             // it keeps the default value set at the start.
             if (attribute.ColumnOptions.Count == 0)
-                leafStoreDomain = OraPackageTypeDomain.ClassifyDataType(attributeType);
+                leafStoreDomain = OraPackageTypeDomain.ClassifyDataType(attributeType, false);
 
-            var transformed = dataTypeMapper.Transform(attributeType, ctx!, generateStructuredDataType: false);
+            var transformed = dataTypeMapper.Transform(attributeType, ctx!);
             // When an unsized source type maps to a sized target type, the keys are returned
             // without a leaf type so no sized cast is imposed that the source never declared.
             if (DeclaresNoSize(attributeType) && !DeclaresNoSize(transformed))

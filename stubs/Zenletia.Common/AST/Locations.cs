@@ -31,6 +31,9 @@ public class Location
     /// <summary>True when a position was found.</summary>
     public bool IsValid => Line > 0;
 
+    /// <summary>The white space before the node on its line: its column less one, as spaces (empty when unknown).</summary>
+    public HSpacing HSpacing => HSpacingFactory.Create(0, Column - 1);
+
     internal void Set(in LocationInfo info)
     {
         Line = info.StartLine;

@@ -82,12 +82,12 @@ public static class OraPackageScalarSubtypeAnalyzer
         // and every keyword other than TYPE are rejected.
         if (subtype.DataType is OraPlTypeAttributeAccess taAccess)
         {
-            if (taAccess.Keyword.Kind == OraKeyword.RECORD)
+            if (taAccess.Keyword.Kind == Miberia.Ora.Sql.Ast.Keyword.Record)
             {
                 return facts;
             }
 
-            if (taAccess.Keyword.Kind != OraKeyword.TYPE)
+            if (taAccess.Keyword.Kind != Miberia.Ora.Sql.Ast.Keyword.Type)
             {
                 return facts;
             }
@@ -821,7 +821,7 @@ public static class OraPackageScalarSubtypeAnalyzer
         {
             "NUMBER" => SqlTypeAlias.NUMBER,
             "INTEGER" => SqlTypeAlias.INTEGER,
-            "VARCHAR2" => SqlTypeAlias.VARCHAR2,
+            "VARCHAR2" => SqlTypeAlias.Varchar,
             "CHAR" => SqlTypeAlias.CHAR,
             "DATE" => SqlTypeAlias.DATE,
             _ => SqlTypeAlias.NUMBER

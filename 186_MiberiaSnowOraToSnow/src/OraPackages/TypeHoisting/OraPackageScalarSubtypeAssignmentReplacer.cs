@@ -13,7 +13,7 @@ namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting
     [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
     public class OraPackageScalarSubtypeAssignmentReplacer : OraSingleReplaceAstDelegate<OraPlAssignmentStatement, OraPlAssignmentStatement, OraToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.NA;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         protected override bool IsApplicable(OraPlAssignmentStatement node, OraToSnowContext context)
         {

@@ -29,7 +29,7 @@ namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting
             this.proceduralIdentifierConverter = proceduralIdentifierConverter;
         }
 
-        public override PriorityLevel SCPriority => PriorityLevel.NA;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         /// <summary>
         /// Selects every function call; filtering happens in IsApplicable rather than by name.

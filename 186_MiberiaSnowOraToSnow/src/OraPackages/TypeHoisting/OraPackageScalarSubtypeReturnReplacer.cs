@@ -31,7 +31,7 @@ public class OraPackageScalarSubtypeReturnReplacer : OraSingleReplaceAstDelegate
     }
 
     /// <inheritdoc />
-    public override PriorityLevel SCPriority => PriorityLevel.Local;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     /// <inheritdoc />
     protected override bool IsApplicable(SqlReturnStatement node, OraToSnowContext context)

@@ -25,7 +25,7 @@ public class OraPackageScalarSubtypeReturnTypeReplacer : OraSingleReplaceAstDele
         this.proceduralIdentifierConverter = proceduralIdentifierConverter;
     }
 
-    public override PriorityLevel SCPriority => PriorityLevel.INLINE_SUBSTITUTION;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     /// <summary>
     /// Applies only when the return type names a user-defined type that resolves to a hoisted

@@ -24,7 +24,7 @@ public class OraPackageScalarSubtypeTypeAttributeReplacer : OraSingleReplaceAstD
         this.proceduralIdentifierConverter = proceduralIdentifierConverter;
     }
 
-    public override PriorityLevel SCPriority => PriorityLevel.INLINE_SUBSTITUTION;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     protected override bool IsApplicable(
         OraPlDataTypeAttributeRef node, OraToSnowContext context)

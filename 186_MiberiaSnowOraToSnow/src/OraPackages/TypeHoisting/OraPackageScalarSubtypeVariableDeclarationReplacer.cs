@@ -13,7 +13,7 @@ namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting;
 public class OraPackageScalarSubtypeVariableDeclarationReplacer : OraSingleReplaceAstDelegate<
     OraPlVariableDeclaration, OraPlVariableDeclaration, OraToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.INLINE_SUBSTITUTION;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     protected override bool IsApplicable(OraPlVariableDeclaration node, OraToSnowContext context)
     {

@@ -111,7 +111,7 @@ namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting
             // fall through to Unsupported.
             if (anchors != null &&
                 typeAttribute is OraPlTypeAttributeAccess access &&
-                access.Keyword.Kind == OraKeywordKind.Type)
+                access.Keyword.Kind == Miberia.Ora.Sql.Ast.Keyword.Type)
             {
                 // A null result means the anchor could not be resolved, which also yields
                 // Unsupported rather than an error.

@@ -245,7 +245,7 @@ namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting
         private static string LiteralText(SqlExpr value)
         {
             // System literals are excluded so they are never treated as constant text or numbers.
-            if (!(value is SqlLiteralExpr literal) || literal.Literal is null || literal.Literal.Kind == LiteralKind.SystemLiteral)
+            if (!(value is SqlLiteralExpr literal) || literal.Literal is null || literal.Literal.Kind == LiteralKind.Any)
                 return null;
 
             // A leading minus is a separate sign node; it is restored so a negative bound like
@@ -287,13 +287,13 @@ namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting
             if (domain.Kind == OraPackageTypeDomainKind.Char)
             {
                 return Sql.SimpleDataType(
-                    Sql.TypeAliasKeyword(SqlTypeAlias.TypeChar),
+                    Sql.TypeAliasKeyword(SqlTypeAlias.Char),
                     Sql.DataTypeSize(Sql.LiteralPrecision(domain.Width)));
             }
 
             if (domain.Kind == OraPackageTypeDomainKind.Date)
             {
-                return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.TypeDate), null);
+                return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Date), null);
             }
 
             if (domain.Kind == OraPackageTypeDomainKind.UnconstrainedNumber)
@@ -307,7 +307,7 @@ namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting
 
             var precision = Sql.LiteralPrecision(domain.Width);
             return domain.IsTextual
-                ? Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.TypeVarChar), Sql.DataTypeSize(precision))
+                ? Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar), Sql.DataTypeSize(precision))
                 : Sf.NumberType(Sql.DataTypeSize(precision, true, Sql.LiteralPrecision(0)));
         }
 
@@ -319,7 +319,7 @@ namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting
         private static SqlExpr ByteWidthRoundTrip(SqlExpr value, int width)
         {
             var encoding = Sql.LiteralExpr(Sql.Literal(Utf8));
-            var textType = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.TypeVarChar), null);
+            var textType = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar), null);
             // Casting to BINARY(width) cuts the UTF-8 bytes to width before turning them back into
             // text, enforcing the byte limit rather than a character count.
             var converted = Call(
@@ -327,7 +327,7 @@ namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting
                 Sql.ExplicitCast(Atomic(value), textType),
                 encoding);
             var byteType = Sql.SimpleDataType(
-                Sql.TypeAliasKeyword(SqlTypeAlias.TypeBinary),
+                Sql.TypeAliasKeyword(SqlTypeAlias.Binary),
                 Sql.DataTypeSize(Sql.LiteralPrecision(width)));
             var truncated = Sql.ExplicitCast(converted, byteType);
             return Call("TO_CHAR", truncated, encoding);

@@ -199,8 +199,8 @@ namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting
                 return new OraPackageTypeHoistFacts
                 {
                     Kind = collection.IndexByClause.HasValue
-                        ? OraPackageTypeHoistKind.AssociativeArray
-                        : OraPackageTypeHoistKind.Array,
+                        ? OraPackageTypeHoistKind.Associative
+                        : OraPackageTypeHoistKind.ScalarArray,
                     ElementDomain = elementDomain.Encode()
                 };
             }
@@ -218,8 +218,8 @@ namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting
             return new OraPackageTypeHoistFacts
             {
                 Kind = collection.IndexByClause.HasValue
-                    ? OraPackageTypeHoistKind.AssociativeArray
-                    : OraPackageTypeHoistKind.RecordCollection,
+                    ? OraPackageTypeHoistKind.Associative
+                    : OraPackageTypeHoistKind.ObjectArray,
                 ElementRecordTypeName = elementTypeName,
                 AttributeNames = recordFacts.AttributeNames.ToList(),
                 AttributeDomains = recordFacts.AttributeDomains.ToList()
@@ -243,7 +243,7 @@ namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting
                     var owner = variables.ResolveOwner(node, variable);
                     // A use that resolves to no store of this name is a different name that
                     // happens to match, so it is skipped. An ambiguous owner refuses the hoist.
-                    if (owner == OraPackageTypeStoreOwner.None)
+                    if (owner == OraPackageTypeStoreOwner.Foreign)
                         continue;
                     if (owner == OraPackageTypeStoreOwner.Ambiguous)
                         return false;

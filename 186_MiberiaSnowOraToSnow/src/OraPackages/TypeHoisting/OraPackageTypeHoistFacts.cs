@@ -13,15 +13,14 @@ public sealed class OraPackageTypeHoistFacts
 {
     public OraPackageTypeHoistKind Kind { get; set; }
 
-    public bool IsHoistable => Kind != OraPackageTypeHoistKind.NotHoistable;
+    public bool IsHoistable => Kind != OraPackageTypeHoistKind.None;
 
     /// <summary>
     /// Only collection kinds and scalar subtypes produce a schema-level type of their own; other
     /// hoistable kinds do not.
     /// </summary>
-    public bool HasSchemaType => Kind is OraPackageTypeHoistKind.TableOfScalar
-        or OraPackageTypeHoistKind.TableOfRecord
-        or OraPackageTypeHoistKind.ArrayVarray
+    public bool HasSchemaType => Kind is OraPackageTypeHoistKind.ScalarArray
+        or OraPackageTypeHoistKind.ObjectArray
         or OraPackageTypeHoistKind.ScalarSubtype;
 
     /// <summary>
@@ -42,7 +41,7 @@ public sealed class OraPackageTypeHoistFacts
     /// </summary>
     public bool TryGetAttributeDomain(string attributeName, out OraPackageTypeDomain domain)
     {
-        domain = new OraPackageTypeDomain(OraPackageTypeDomainKind.Unsupported);
+        domain = new OraPackageTypeDomain(OraPackageTypeDomainKind.Unsupported, 0, false);
         if (string.IsNullOrEmpty(attributeName))
         {
             return false;

@@ -60,7 +60,7 @@ public static class OraPackageTypeItemIndex
         if (entry.AnchorResolver != null && ReferenceEquals(entry.AnchorScope, itemScope))
             return entry.AnchorResolver;
 
-        var resolver = new OraPackageTypeAnchorResolver(symbolResolver, itemScope, initialized: false, instance: instance);
+        var resolver = new OraPackageTypeAnchorResolver(symbolResolver, itemScope, itemInstance: instance);
         entry.AnchorResolver = resolver;
         entry.AnchorScope = itemScope;
         // Both memos depend on the anchor scope, so dropping them here keeps them from being
@@ -126,14 +126,14 @@ public static class OraPackageTypeItemIndex
 
     private static IEnumerable<OraPlRecordTypeDefinition> RecordTypeDefinitionsOf(Compound itemScope)
     {
-        foreach (var compound in itemScope.DescendentCompounds(deep: false))
+        foreach (var compound in itemScope.Children())
             if (compound is OraPlRecordTypeDefinition recordType)
                 yield return recordType;
     }
 
     private static IEnumerable<OraPlSubtypeDefinition> SubtypeDefinitionsOf(Compound itemScope)
     {
-        foreach (var compound in itemScope.DescendentCompounds(deep: false))
+        foreach (var compound in itemScope.Children())
             if (compound is OraPlSubtypeDefinition subtype)
                 yield return subtype;
     }
@@ -165,7 +165,7 @@ public static class OraPackageTypeItemIndex
         // The walk is shallow, so only packages, subtypes and routines that are direct child
         // compounds of the scope are seen; routines nested deeper are found only through each
         // package's own walk.
-        foreach (var compound in itemScope.DescendentCompounds(deep: false))
+        foreach (var compound in itemScope.Children())
         {
             switch (compound)
             {
@@ -291,7 +291,7 @@ public static class OraPackageTypeItemIndex
                 packageRecordTypes.Add(packageOwner + "." + recordType.TypeName.GetName(NameFormat.None));
         }
 
-        foreach (var child in ((Compound)package).DescendentCompounds(deep: false))
+        foreach (var child in ((Compound)package).Children())
         {
             if (child is OraPlFunctionDefinition or OraPlProcedureDefinition)
             {

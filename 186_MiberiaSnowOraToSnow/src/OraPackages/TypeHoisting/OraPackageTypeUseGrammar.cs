@@ -576,7 +576,7 @@ public sealed class OraPackageTypeUseGrammar
             return false;
         }
 
-        if (arithmetic.Operator.Kind == Operator.Divide)
+        if (arithmetic.Operator.Kind == Miberia.AnsiSql.AST.Operator.Divide)
         {
             // Both operands are certainly NUMBER. NUMBER division carries its
             // remainder; a dividend that is not certainly integral assigns it, and
@@ -584,7 +584,7 @@ public sealed class OraPackageTypeUseGrammar
             return IsIntegralArithmetic(arithmetic.Left) && IsSmallIntegerLiteral(arithmetic.Right);
         }
 
-        return arithmetic.Operator.Kind is Operator.Plus or Operator.Subtract or Operator.Multiply;
+        return arithmetic.Operator.Kind is Miberia.AnsiSql.AST.Operator.Plus or Miberia.AnsiSql.AST.Operator.Minus or Miberia.AnsiSql.AST.Operator.Multiply;
     }
 
     /// <summary>
@@ -622,7 +622,7 @@ public sealed class OraPackageTypeUseGrammar
 
             case SqlCalculationOperation inner:
                 // Division is left out here so a nested quotient is never treated as integral.
-                return inner.Operator.Kind is Operator.Plus or Operator.Subtract or Operator.Multiply
+                return inner.Operator.Kind is Miberia.AnsiSql.AST.Operator.Plus or Miberia.AnsiSql.AST.Operator.Minus or Miberia.AnsiSql.AST.Operator.Multiply
                        && IsIntegralArithmetic(inner.Left) && IsIntegralArithmetic(inner.Right);
 
             case SqlLiteralExpr:
@@ -843,7 +843,7 @@ public sealed class OraPackageTypeUseGrammar
         return literal.Literal.Kind switch
         {
             LiteralKind.NULL => OraPackageTypeValueKind.Null,
-            LiteralKind.STRING or LiteralKind.NATIONAL_STRING or LiteralKind.BIT_STRING => OraPackageTypeValueKind.Text,
+            LiteralKind.STRING or LiteralKind.NATIONAL_STRING => OraPackageTypeValueKind.Text,
             LiteralKind.INTEGER or LiteralKind.DECIMAL or LiteralKind.FLOAT => OraPackageTypeValueKind.Numeric,
             _ => OraPackageTypeValueKind.Unestablished,
         };
@@ -888,7 +888,7 @@ public sealed class OraPackageTypeUseGrammar
 
     private static bool IsNonEmptyStringLiteral(SqlExpr value)
     {
-        if (value is not SqlLiteralExpr { Literal.Kind: LiteralKind.STRING or LiteralKind.NATIONAL_STRING or LiteralKind.BIT_STRING } literal)
+        if (value is not SqlLiteralExpr { Literal.Kind: LiteralKind.STRING or LiteralKind.NATIONAL_STRING } literal)
         {
             return false;
         }

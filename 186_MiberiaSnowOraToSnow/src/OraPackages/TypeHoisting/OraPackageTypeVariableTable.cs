@@ -127,7 +127,7 @@ namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting
             // Classified as non-member even when the visible declaration is a package member.
             domain = OraPackageTypeDomain.Classify(
                 declaration.DataType.Value,
-                isMember: false,
+                notNull: false,
                 anchors);
             return domain.IsSupported;
         }

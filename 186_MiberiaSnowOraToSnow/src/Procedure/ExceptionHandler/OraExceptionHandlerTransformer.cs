@@ -20,7 +20,7 @@ public class OraExceptionHandlerTransformer : OraBaseTransformAstDelegate<SqlExc
 
     protected override bool Transform(SqlExceptionHandler node, ref PostfixResult postfixResult, OraToJsContext context, out ICompound result)
     {
-        var sectionComments = CommentUtils.CopyNodeComments(node);
+        var sectionComments = CommentUtils.CopyNodeComments(node, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
 
         var conditionComments = node.Then.Value.ExtractAtomComments();
 

@@ -14,7 +14,7 @@ public class OraExceptionNameTransformer : OraBaseTransformAstDelegate<SqlName, 
     /// <summary>
     /// Applies to exception names only, as case-label values.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.Delegate; //Makes the delegate more important than the default implementation.
+    public override PriorityLevel SCPriority => PriorityLevel.Medium; //Makes the delegate more important than the default implementation.
 
     protected override ICompound DefaultValue => Js.Literal("ERRORNAME");
 
@@ -27,7 +27,7 @@ public class OraExceptionNameTransformer : OraBaseTransformAstDelegate<SqlName, 
 
     protected override bool Transform(SqlName node, ref PostfixResult postfixResult, OraToJsContext context, out ICompound result)
     {
-        var nodeComments = CommentUtils.CopyNodeComments(node);
+        var nodeComments = CommentUtils.CopyNodeComments(node, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
 
         // Upper-cased without quotes so that, for example, no_data_found and NO_DATA_FOUND give
         // the same "NO_DATA_FOUND" label.

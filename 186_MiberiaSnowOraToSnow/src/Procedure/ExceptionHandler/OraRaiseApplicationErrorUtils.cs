@@ -90,7 +90,7 @@ public static class OraRaiseApplicationErrorUtils
         if (node.ParameterList.Value.Arguments.Count >= 3)
         {
             string keepErrorsText = node.ParameterList.Value.Arguments[2].GetEnd().Text;
-            ewiProcessor.AddEwiDecoration(result, node, ctx, IssueName.UnrepresentedRaiseApplicationErrorKeepErrors, CommentPos.PRE, keepErrorsText);
+            ewiProcessor.AddEwiDecoration(result, node, ctx, IssueName.UnrepresentedRaiseApplicationErrorKeepErrors, CommentPos.Above, keepErrorsText);
         }
 
         if (!SnowflakeExceptionCodeRange.IsSupported(exceptionCode))
@@ -98,11 +98,11 @@ public static class OraRaiseApplicationErrorUtils
             // The out-of-range EWI quotes both the original and the emitted code, so it is only
             // written when the original was actually read.
             if (wasExceptionCodeRead)
-                ewiProcessor.AddEwiDecoration(result, node, ctx, IssueName.RaiseApplicationErrorCodeOutOfSnowFlakeRange, CommentPos.PRE, exceptionCode.ToString(), declaredCode.ToString());
+                ewiProcessor.AddEwiDecoration(result, node, ctx, IssueName.RaiseApplicationErrorCodeOutOfSnowFlakeRange, CommentPos.Above, exceptionCode.ToString(), declaredCode.ToString());
             // An unreadable code always gets this EWI; a readable one gets it unless it sits on
             // the Oracle-only boundary.
             if (!wasExceptionCodeRead || !SnowflakeExceptionCodeRange.IsOracleOnlyBoundary(exceptionCode))
-                ewiProcessor.AddEwiDecoration(result, node, ctx, IssueName.RuntimeMessageNotAvailableInNonHandlerContext, CommentPos.PRE);
+                ewiProcessor.AddEwiDecoration(result, node, ctx, IssueName.RuntimeMessageNotAvailableInNonHandlerContext, CommentPos.Above);
         }
     }
 

@@ -11,7 +11,7 @@ namespace Miberia.Snow.OraToSnow.Procedure.SqlStatements;
 [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
 public class OraRaiseApplicationErrorReplacer : SingleReplaceAstDelegate<OraPlProcedureCall, AnsiSql.AST.SqlRaise, OraToSnowContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.Delegate;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     /// <summary>
     /// Handles only application-error calls whose message is known at conversion time.

@@ -20,7 +20,7 @@ public class OraRaiseApplicationErrorRuntimeMessageReplacer : OraMultiReplaceAst
     private static readonly OraEmit Ora = OraEmit.Instance;
     private const string DynamicExceptionName = "e";
 
-    public override PriorityLevel SCPriority => PriorityLevel.Delegate;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     /// <summary>
     /// Matches every statement; IsApplicable does the filtering.

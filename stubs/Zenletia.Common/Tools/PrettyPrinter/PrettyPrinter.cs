@@ -1,5 +1,5 @@
 // Replaces Zenletia.Common.Tools.PrettyPrinter (PrettyPrinter, IPrettyPrinter, PrettyPrinterContext,
-// PrettyPrinterOptions, PrintOp, AstTemplate, Template, SingleLanguageTemplate, TemplateReader) of the
+// PrettyPrinterOptions, PrintOp, AstTemplate, CompoundTemplate, Template, SingleLanguageTemplate, TemplateReader) of the
 // maker's framework (not in the first commit): writes a tree back as source text. The per-language
 // layout templates (*.pp resources) are not in the first commit either; without a template, a node is
 // printed token by token: comments around their tokens as the language's comment templates say, and
@@ -37,11 +37,18 @@ public class BaseSlotTemplate : AstTemplate
 {
 }
 
+/// <summary>The layout of one compound node: operations before and after it, and a slot template per slot (by index).</summary>
+public class CompoundTemplate : AstTemplate
+{
+    internal PrintOp[] OnBefore, OnAfter;
+    internal AstTemplate[] Slots;
+}
+
 /// <summary>Creates templates.</summary>
 public static class Template
 {
-    public static AstTemplate NewSlot(PrintOp[] before, PrintOp[] beforeItem, PrintOp[] afterItem, PrintOp[] between,
-        PrintOp[] beforeLast, PrintOp[] after, PrintOp[] ifEmpty)
+    public static AstTemplate NewSlot(PrintOp[] before = null, PrintOp[] beforeItem = null, PrintOp[] afterItem = null, PrintOp[] between = null,
+        PrintOp[] beforeLast = null, PrintOp[] after = null, PrintOp[] ifEmpty = null)
         => new BaseSlotTemplate
         {
             Before = before,
@@ -52,6 +59,10 @@ public static class Template
             After = after,
             IfEmpty = ifEmpty,
         };
+
+    /// <summary>The layout of a compound node (set on a node with <see cref="PrettyPrinter.SetTemplate"/>): one slot template per slot.</summary>
+    public static CompoundTemplate New(PrintOp[] onBefore, PrintOp[] onAfter, params AstTemplate[] slots)
+        => new CompoundTemplate { OnBefore = onBefore, OnAfter = onAfter, Slots = slots };
 }
 
 /// <summary>A language's printing templates, as read by its <see cref="TemplateReader"/>.</summary>
@@ -131,6 +142,7 @@ public class PrettyPrinterContext
     private bool pendingSpace;
     private bool pendingNewLine;
     private string last = string.Empty;
+    private int noNewLines, indent;
 
     public PrettyPrinterContext(TextWriter writer, PrettyPrinterOptions options)
     {
@@ -159,8 +171,12 @@ public class PrettyPrinterContext
             switch (op)
             {
                 case PrintOp.OptSpace: pendingSpace = true; break;
-                case PrintOp.OptNewLine: if (!atLineStart) pendingNewLine = true; break;
-                case PrintOp.NewLine: pendingNewLine = true; break;
+                case PrintOp.OptNewLine: if (!atLineStart && noNewLines == 0) pendingNewLine = true; break;
+                case PrintOp.NewLine: if (noNewLines == 0) pendingNewLine = true; break;
+                case PrintOp.DisableNewLines: noNewLines++; break;
+                case PrintOp.EnableNewLines: if (noNewLines > 0) noNewLines--; break;
+                case PrintOp.IncIndent: indent++; break;
+                case PrintOp.DecIndent: if (indent > 0) indent--; break;
             }
         }
     }
@@ -172,6 +188,7 @@ public class PrettyPrinterContext
         if (pendingNewLine)
         {
             writer.WriteLine();
+            writer.Write(Options.UseTabs ? new string('\t', indent) : new string(' ', indent * Options.IndentSize));
             atLineStart = true;
         }
         else if (!atLineStart && (pendingSpace || NeedsSpace(last, text)))
@@ -292,11 +309,53 @@ public abstract class PrettyPrinter : IPrettyPrinter
             case Compound commented when IsCommentedOut(commented, ctx, out var why):
                 PrintCommentedOut(commented, why, ctx);
                 break;
+            case Compound templated when ctx.Decorations != null
+                && ctx.Decorations.GetDecoration<CompoundTemplate>(TemplateDecorationKey).TryGetValue(templated, out var template):
+                PrintWithTemplate(templated, template, ctx);
+                break;
             case Compound compound:
                 foreach (var child in compound.ChildNodes())
                     PrintNode(child, ctx);
                 break;
         }
+    }
+
+    /// <summary>The key of the decoration that holds the templates set on nodes.</summary>
+    private const long TemplateDecorationKey = 0x436D706454656D70L;
+
+    /// <summary>Prints <paramref name="node"/> with <paramref name="template"/> in the source <paramref name="decorable"/> belongs to; returns the node.</summary>
+    public static T SetTemplate<T>(IDecorable decorable, T node, CompoundTemplate template)
+        where T : ICompound
+    {
+        decorable?.GetDecoration<CompoundTemplate>(TemplateDecorationKey).Save(node, template);
+        return node;
+    }
+
+    /// <summary>Prints each slot of <paramref name="node"/> with the slot template of the same index (slots past the templates print plainly).</summary>
+    private static void PrintWithTemplate(Compound node, CompoundTemplate template, PrettyPrinterContext ctx)
+    {
+        ctx.Apply(template.OnBefore);
+        for (int i = 0; i < node.GetSlotCount(); i++)
+        {
+            var slot = template.Slots != null && i < template.Slots.Length ? template.Slots[i] : null;
+            var items = node.GetSlotNodes(i).Where(n => n != null).ToList();
+            if (items.Count == 0)
+            {
+                ctx.Apply(slot?.IfEmpty);
+                continue;
+            }
+            ctx.Apply(slot?.Before);
+            for (int j = 0; j < items.Count; j++)
+            {
+                if (j > 0) ctx.Apply(slot?.Between);
+                if (j == items.Count - 1 && j > 0) ctx.Apply(slot?.BeforeLast);
+                ctx.Apply(slot?.BeforeItem);
+                PrintNode(items[j], ctx);
+                ctx.Apply(slot?.AfterItem);
+            }
+            ctx.Apply(slot?.After);
+        }
+        ctx.Apply(template.OnAfter);
     }
 
     /// <summary>Whether the source's comment-out decoration (see <see cref="CommentOut"/>) holds <paramref name="node"/>, with the lines saying why.</summary>

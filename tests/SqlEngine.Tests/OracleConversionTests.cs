@@ -1,0 +1,50 @@
+using Microsoft.Extensions.Logging.Abstractions;
+using Snowflake.SnowConvert.Databases.Abstractions;
+using Snowflake.SnowConvert.Jobs.Controller;
+using Snowflake.SnowConvert.Jobs.Controller.Configuration;
+using Snowflake.SnowConvert.Jobs.Services.ConversionEngine;
+using Snowflake.SnowConvert.Jobs.Services.Etl;
+
+namespace SqlEngine.Tests;
+
+/// <summary>
+/// An Oracle folder (tables, a view with NVL and DECODE, a package spec and body, a syntax error) through
+/// controller, engine process, TaskManager and the Oracle converter (186), as DialectConversionTests does.
+/// </summary>
+public sealed class OracleConversionTests : IDisposable
+{
+    private readonly string root = Directory.CreateTempSubdirectory("sqlengine-oracle-").FullName;
+
+    public void Dispose() => Directory.Delete(root, recursive: true);
+
+    [Fact]
+    public async Task Oracle_FolderConverts()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        var output = Path.Combine(root, "out");
+        File.WriteAllText(Path.Combine(input, "customers.sql"), "CREATE TABLE customers (id NUMBER(10), name VARCHAR2(100), created DATE);\n");
+        File.WriteAllText(Path.Combine(input, "customer_names.sql"),
+            "CREATE VIEW customer_names AS SELECT NVL(c.name, 'none') AS name, DECODE(c.id, 1, 'first', 'other') AS kind FROM customers c;\n");
+        File.WriteAllText(Path.Combine(input, "pkg_spec.sql"), "CREATE OR REPLACE PACKAGE pkg AS\n  FUNCTION get_name(p_id NUMBER) RETURN VARCHAR2;\nEND pkg;\n/\n");
+        File.WriteAllText(Path.Combine(input, "pkg_body.sql"),
+            "CREATE OR REPLACE PACKAGE BODY pkg AS\n  FUNCTION get_name(p_id NUMBER) RETURN VARCHAR2 IS\n    v_name VARCHAR2(100);\n  BEGIN\n    SELECT name INTO v_name FROM customers WHERE id = p_id;\n    RETURN v_name;\n  END get_name;\nEND pkg;\n/\n");
+        File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id NUMBER,, name VARCHAR2(10);\n");
+        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+        var activated = engine.ActivateCodeProcessor(SourceDialect.Oracle);
+        Assert.True(activated.Ok, activated.Error?.Message);
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output,
+            new Dictionary<string, string> { ["SourceLanguage"] = "Oracle" }));
+        Assert.True(result.Ok, result.Error?.Message);
+        var issues = File.ReadAllLines(Directory.GetFiles(output, "Issues.*.csv", SearchOption.AllDirectories).Single());
+        Assert.Contains(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,") && line.Contains(",broken."));
+        // DATE becomes TIMESTAMP (with its issue), which only the Oracle converter does; NVL and DECODE stay, as
+        // Snowflake has both; the package body is written out.
+        Assert.Contains("created TIMESTAMP", Converted(output, "customers.sql"));
+        Assert.Contains("NVL(c.name, 'none') AS name, DECODE(c.id, 1, 'first', 'other') AS kind", Converted(output, "customer_names.sql"));
+        Assert.Contains("FUNCTION get_name", Converted(output, "pkg_body.sql"));
+    }
+
+    private static string Converted(string output, string name) =>
+        File.ReadAllText(Directory.GetFiles(output, name, SearchOption.AllDirectories).Single());
+}
