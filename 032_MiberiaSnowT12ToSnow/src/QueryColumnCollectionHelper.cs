@@ -503,7 +503,7 @@ public class QueryColumnCollectionHelper : IQueryColumnCollectionHelper
         // Parent tracking must be on before Execute, because VisitNodeAction reads the parents to
         // classify each name.
         context.EnableParentTracking();
-        searcher.Execute<SqlSelectBody>(selectBody, Traversal.DepthFirst, context);
+        searcher.Execute<SqlSelectBody>(selectBody, Zenletia.Common.Visitor.Traversal.DepthFirst, context);
 
         return newColumnCollection;
     }

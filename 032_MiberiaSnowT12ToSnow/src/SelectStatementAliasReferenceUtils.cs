@@ -21,8 +21,8 @@ namespace Miberia.Snow.T12ToSnow
             AliasReferenceContext aliasCtx = GetAliasReferenceContext(ctx, columnCollection);
             // Works on a copy that takes the collection's reordered column list, so the original
             // node is left untouched if nothing gets replaced.
-            SqlSelectBody aliasReferenceSelectBody = node.Copy(null, columnCollection.GetQueryColumnExpressioList().ToSeq(), null, ctx);
-            Replacer<AliasReferenceContext> visitor = ctx.TransformationVisitors.GetReplacer<AliasReferenceContext>("AliasReferenceContract", Traversal.InFirstOut);
+            SqlSelectBody aliasReferenceSelectBody = node.Copy(null, columnCollection.GetQueryColumnExpressioList().ToSeq<SqlExpr, SqlComma>(), null, ctx);
+            Replacer<AliasReferenceContext> visitor = ctx.TransformationVisitors.GetReplacer<AliasReferenceContext>("AliasReferenceContract", Traversal.Default);
             IAst aliasReferenceAst = aliasReferenceSelectBody;
             // The visitor may swap aliasReferenceAst for a new tree; the result is true only when
             // it made a change.
@@ -61,7 +61,7 @@ namespace Miberia.Snow.T12ToSnow
             {
                 // The column collection comes from the context, so the output columns are rebuilt
                 // from it even when the node passed in is unchanged.
-                return node.Copy(null, columnCollection.GetQueryColumnExpressioListByItsOriginalOrder().ToSeq(), null, aliasContext);
+                return node.Copy(null, columnCollection.GetQueryColumnExpressioListByItsOriginalOrder().ToSeq<SqlExpr, SqlComma>(), null, aliasContext);
             }
             return node;
         }
@@ -113,7 +113,7 @@ namespace Miberia.Snow.T12ToSnow
                PotentialAliasReferenceContext aliasCtx,
                T12ToSnowReplacerContext ctx)
         {
-            Collector<PotentialAliasReferenceContext> collectorVisitor = ctx.TransformationVisitors.GetCollector<PotentialAliasReferenceContext>("VisitPotentialAliasReference", Traversal.InFirst);
+            Collector<PotentialAliasReferenceContext> collectorVisitor = ctx.TransformationVisitors.GetCollector<PotentialAliasReferenceContext>("VisitPotentialAliasReference", Traversal.PreOrder);
             collectorVisitor.Execute(node, aliasCtx, ctx);
 
         }

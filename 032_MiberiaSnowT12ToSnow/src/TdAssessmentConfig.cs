@@ -58,7 +58,7 @@ namespace Miberia.Snow.T12ToSnow
                 case TargetLanguages.JavaScript:
                     isSupportedWithDecoration = TdFunctionalEquivalentNodes.TdToJs.Contains(nodeName);
                     break;
-                case TargetLanguages.ScriptSql:
+                case TargetLanguages.SnowScript:
                     isSupportedWithDecoration = TdsFunctionalEquivalentNodes.TdsToSs.Contains(nodeName) || TdFunctionalEquivalentNodes.TdToSs.Contains(nodeName);
                     break;
                 default:

@@ -11,18 +11,21 @@ namespace Miberia.Snow.T12ToSnow
     [Export(typeof(ILanguageAssessmentSetup))]
     public class TdAssessmentSetup : LanguageAssessmentSetup
     {
+        [ImportingConstructor]
+        public TdAssessmentSetup([Import("Teradata")] IObjectDefinition objectDefinition)
+            : base(objectDefinition, new TeradataFileDefinition())
+        { }
+
         public override string SourceLanguage => "Teradata";
 
         /// <summary>
-        /// Registers each file kind under its FileLanguage key with the type that describes its
-        /// extensions and search pattern.
+        /// The grammars whose node kinds make the node name universe of the report (see the base class).
         /// </summary>
         protected override IList<(string, Type)> CustomLanguages { get; } = new (string, Type)[]
         {
-            (FileLanguage.GetKey(FileExtensions.ScriptSql), typeof(ScriptSqlFileLanguage)),
-            (FileLanguage.GetKey(FileExtensions.BTEQ), typeof(BteqFileLanguage)),
-            (FileLanguage.GetKey(FileExtensions.MultiLoad), typeof(MultiLoadFileLanguage)),
-            (FileLanguage.GetKey(FileExtensions.FastLoad), typeof(FastLoadFileLanguage))
+            // The node kinds of the Teradata SQL and script (BTEQ, MultiLoad, FastLoad ...) grammars.
+            (Miberia.T12Data.Sql.Ast.TdLanguageServices.Instance.Prefix, typeof(Miberia.T12Data.Sql.Ast.TdConstants)),
+            (Miberia.T12Data.Script.Ast.TdsLanguageServices.Instance.Prefix, typeof(Miberia.T12Data.Script.Ast.TdsConstants))
         };
     }
 }

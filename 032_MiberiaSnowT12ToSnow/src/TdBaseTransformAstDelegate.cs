@@ -85,7 +85,7 @@ public abstract class TdBaseTransformAstDelegate<TDelegator, TContext> :
         }
         IDecorable objToDecorate = ctx.ItemInstance;
         T12ToSnowReplacerContext replacerCtx = GetReplacerContext(ctx);
-        int ewiNumber = node.GetDecorationOrphanObject(objToDecorate);
+        int ewiNumber = Decorations.GetDecorationOrphanObject(node, objToDecorate);
         if (ewiNumber < 1)
         {
             return;

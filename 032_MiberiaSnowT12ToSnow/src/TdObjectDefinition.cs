@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using Miberia.T12Data.Script.Ast;
+using Miberia.T12Data.Sql.Ast;
+using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using System.ComponentModel.Composition;
 using Miberia.Snow.T12ToSnow;
@@ -38,9 +40,9 @@ namespace Miberia.Snow.T12ToSnow
                     { nameof(TdCreateIndex), TopLevelType.Index },
                     { nameof(TdCreateJoinIndex), TopLevelType.JoinIndex },
                     { nameof(TdCreateMacro), TopLevelType.Macro },
-                    { nameof(TdsBteqUnit), TopLevelType.BteqUnit }, //bteq
-                    { nameof(TdsFloadUnit), TopLevelType.FastLoad }, //fload
-                    { nameof(TdsMloadUnit), TopLevelType.MultiLoad }, //mload
+                    { nameof(TdsBteqUnit), TopLevelType.Bteq }, //bteq
+                    { nameof(TdsFloadUnit), TopLevelType.FLoad }, //fload
+                    { nameof(TdsMloadUnit), TopLevelType.MLoad }, //mload
                     { nameof(TdsTptUnit), TopLevelType.Tpt }, //tpt
                     { nameof(TdsTpumpUnit), TopLevelType.Tpump } //tpump
                 };

@@ -299,7 +299,7 @@ public sealed class TdProjectedColumnReferenceScope
         while (expression is SqlParenthesizedExpr { Expr: { Count: 1 } } parenthesized)
             expression = parenthesized.Expr![0];
 
-        return expression is TdCast cast ? cast.Expr : null;
+        return expression is Miberia.T12Data.Sql.Ast.TdCast cast ? cast.Expr : null;
     }
 
     private static string AliasOf(SqlExpr column)

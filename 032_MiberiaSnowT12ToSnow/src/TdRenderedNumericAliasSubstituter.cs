@@ -69,10 +69,10 @@ namespace Miberia.Snow.T12ToSnow
             }
 
             return body.Copy(
-                newStartOptions: null,
-                newColumns: columns.ToSeq<SqlExpr, SqlComma>(),
-                newClauses: null,
-                copyTracker: ctx);
+                startOptions: null,
+                columns: columns.ToSeq<SqlExpr, SqlComma>(),
+                selectBodyClauses: null,
+                trackerTokenSource: ctx);
         }
 
         /// <summary>

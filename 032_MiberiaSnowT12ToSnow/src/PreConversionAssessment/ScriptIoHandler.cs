@@ -94,14 +94,14 @@ public sealed class ScriptIoHandler : IScriptIoVisitor
 
         return pathClass switch
         {
-            ScriptIoPathClass.DdName => new ScriptIoPath
+            ScriptIoPathClass.Binding => new ScriptIoPath
             {
                 Kind = ScriptIoPathKind.DdName,
                 Name = BashVariable.StripWrapper(source),
                 Source = source,
                 Target = TdsToSnowBashVariableReplacingUtils.ConvertBashToCliSyntax(source)
             },
-            ScriptIoPathClass.FilePath => new ScriptIoPath
+            ScriptIoPathClass.Literal => new ScriptIoPath
             {
                 Kind = ScriptIoPathKind.File,
                 Source = source,

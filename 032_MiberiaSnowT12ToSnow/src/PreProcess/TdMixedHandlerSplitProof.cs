@@ -89,7 +89,7 @@ public static class TdMixedHandlerSplitProof
             // limits actions to CONTINUE and EXIT.
             List<ContinueCondition> conditions =
                 SqlExceptionHandlerSections.DetermineActionType(section)
-                    == ConditionHandler.CONTINUE
+                    == ConditionHandler.Continue
                     ? continueConditions
                     : exitConditions;
             if (!TryAddConditions(
@@ -171,14 +171,14 @@ public static class TdMixedHandlerSplitProof
                 // SQLEXCEPTION becomes a catch-all entry and SQLWARNING a warning entry; any other
                 // class type is rejected.
                 if (conditionHandler.GetConditionType()
-                    .Equals(nameof(SqlExceptionConditionType.SQLEXCEPTION),
+                    .Equals(nameof(ConditionHandlerValue.SqlException),
                         System.StringComparison.OrdinalIgnoreCase))
                 {
                     conditions.Add(ContinueCondition.CatchAll());
                     return true;
                 }
                 if (conditionHandler.GetConditionType()
-                    .Equals(nameof(SqlExceptionConditionType.SQLWARNING),
+                    .Equals(nameof(ConditionHandlerValue.SqlWarning),
                         System.StringComparison.OrdinalIgnoreCase))
                 {
                     conditions.Add(ContinueCondition.Warning());
@@ -249,9 +249,9 @@ public static class TdMixedHandlerSplitProof
     private static bool IsClassCondition(SqlConditionHandlerValue condition)
     {
         string type = condition.GetConditionType();
-        return type.Equals(nameof(SqlExceptionConditionType.SQLEXCEPTION),
+        return type.Equals(nameof(ConditionHandlerValue.SqlException),
                    System.StringComparison.OrdinalIgnoreCase)
-            || type.Equals(nameof(SqlExceptionConditionType.SQLWARNING),
+            || type.Equals(nameof(ConditionHandlerValue.SqlWarning),
                    System.StringComparison.OrdinalIgnoreCase);
     }
 

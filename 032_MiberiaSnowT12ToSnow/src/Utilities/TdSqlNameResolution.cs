@@ -26,7 +26,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities
             return symbol is IColumnSymbol column
                    && column.Parent is IDdlSymbol owningTable
                    && rowSourceTableNames.Contains(
-                       CommonUtils.StripIdentifierDelimiters(owningTable.Name ?? string.Empty));
+                       CommonUtils.StripIdentifierDelimiters(((ISqlSymbol)owningTable).Name ?? string.Empty));
         }
 
         /// <summary>

@@ -1,0 +1,55 @@
+using Microsoft.Extensions.Logging.Abstractions;
+using Snowflake.SnowConvert.Databases.Abstractions;
+using Snowflake.SnowConvert.Jobs.Controller;
+using Snowflake.SnowConvert.Jobs.Controller.Configuration;
+using Snowflake.SnowConvert.Jobs.Services.ConversionEngine;
+using Snowflake.SnowConvert.Jobs.Services.Etl;
+
+namespace SqlEngine.Tests;
+
+/// <summary>
+/// A Teradata folder (SQL files and a BTEQ script) through controller, engine process, TaskManager and the
+/// Teradata converter (032, its file definition and transformation task), as DialectConversionTests does for
+/// the other dialects.
+/// </summary>
+public sealed class TeradataConversionTests : IDisposable
+{
+    private readonly string root = Directory.CreateTempSubdirectory("sqlengine-teradata-").FullName;
+
+    public void Dispose() => Directory.Delete(root, recursive: true);
+
+    private static string[] Report(string output, string pattern) =>
+        File.ReadAllLines(Directory.GetFiles(output, pattern, SearchOption.AllDirectories).Single());
+
+    private static string Converted(string output, string name) =>
+        File.ReadAllText(Directory.GetFiles(Path.Combine(output, "Output"), name, SearchOption.AllDirectories).Single());
+
+    [Fact]
+    public async Task Teradata_FolderWithBteqScriptConverts()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        var output = Path.Combine(root, "out");
+        File.WriteAllText(Path.Combine(input, "customers.sql"), "CREATE TABLE customers (id INTEGER, name VARCHAR(100));\n");
+        File.WriteAllText(Path.Combine(input, "customer_names.sql"), "CREATE VIEW customer_names AS SELECT c.name FROM customers c WHERE c.id > 1;\n");
+        File.WriteAllText(Path.Combine(input, "names_macro.sql"), "CREATE MACRO names_macro AS (SELECT name FROM customers;);\n");
+        File.WriteAllText(Path.Combine(input, "load.bteq"), ".LOGON tdpid/user,pwd;\nSELECT name FROM customers;\n.LOGOFF;\n");
+        File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id integer,, name varchar(10);\n");
+        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+        var activated = engine.ActivateCodeProcessor(SourceDialect.Teradata);
+        Assert.True(activated.Ok, activated.Error?.Message);
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output,
+            new Dictionary<string, string> { ["SourceLanguage"] = "Teradata", ["BteqTargetLanguage"] = "SnowScript" }));
+        Assert.True(result.Ok, result.Error?.Message);
+
+        Assert.Contains("CREATE TABLE customers(id INTEGER, name VARCHAR(100));", Converted(output, "customers.sql"));
+        Assert.Contains("CREATE VIEW customer_names AS SELECT c.name FROM customers c WHERE c.id > 1;", Converted(output, "customer_names.sql"));
+        Assert.Contains("CREATE MACRO names_macro AS(SELECT name FROM customers;);", Converted(output, "names_macro.sql"));
+        // The BTEQ script is taken as a script file (TeradataFileDefinition) and parsed into its dot commands.
+        var elements = Report(output, "Elements.*.csv");
+        Assert.Contains(elements, line => line.Contains("/load.bteq,BTEQ,LOGON,") && line.Contains(",BTEQ,1,"));
+        Assert.Contains(elements, line => line.Contains("/load.bteq,<TdsLogOff-UNKNOWN>,LOGOFF,"));
+        var issues = Report(output, "Issues.*.csv");
+        Assert.Contains(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,") && line.Contains(",broken.sql,"));
+    }
+}
