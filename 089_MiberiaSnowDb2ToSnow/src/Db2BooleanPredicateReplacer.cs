@@ -50,8 +50,8 @@ namespace Miberia.Snow.Db2ToSnow
         {
             // Any keyword other than IS_TRUE or ON is treated as the false form; the cast assumes
             // the keyword is always a Db2Keyword.
-            return ((Db2Keyword)node.Keyword).Kind.Equals(Keyword.IS_TRUE) ||
-                ((Db2Keyword)node.Keyword).Kind.Equals(Keyword.ON);
+            return ((Db2Keyword)node.Keyword).Kind.Equals(Keyword.True) ||
+                ((Db2Keyword)node.Keyword).Kind.Equals(Keyword.On);
         }
     }
 }

@@ -45,7 +45,7 @@ namespace Miberia.Snow.Db2ToSnow {
                                         node.SchemaQualifiedRoutineName,
                                         returnClause,
                                         node.RoutineBody,
-                                        node.ParameterList,
+                                        node.ParameterList.Value,
                                         node.RoutineCharacteristics,
                                         comment);
 

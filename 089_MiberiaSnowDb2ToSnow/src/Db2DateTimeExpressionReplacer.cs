@@ -72,11 +72,11 @@ namespace Miberia.Snow.Db2ToSnow
         {
             switch (((Db2Keyword)dateTime.DefaultDateTimeValue).Kind)
             {
-                case Keyword.CURRENT_DATE:
+                case Keyword.Date:
                     return "CURRENT_DATE";
-                case Keyword.CURRENT_TIME:
+                case Keyword.Time:
                     return "CURRENT_TIME";
-                case Keyword.CURRENT_TIMESTAMP:
+                case Keyword.Timestamp:
                     return "CURRENT_TIMESTAMP";
                 default:
                     return string.Empty;

@@ -27,6 +27,6 @@ public class Db2DeclareTableStartReplacer : SingleReplaceAstDelegate<SqlDeclareT
             ? Sql.OrReplace()
             : null;
 
-        return Sql.CreateTableStart(orReplace, node.TableScope);
+        return Sql.CreateTableStart(orReplace, node.TableScope.Value);
     }
 }

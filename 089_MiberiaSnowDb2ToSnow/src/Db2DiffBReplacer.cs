@@ -14,7 +14,7 @@ namespace Miberia.Snow.Db2ToSnow
     {
         protected override SqlExpr NewNode(Db2DiffB node, Db2ToSnowContext ctx)
         {
-            return Sql.Different(node.Left, node.Right, node.Alias);
+            return Sql.Different(node.Left, node.Right, node.Alias.Value);
         }
     }
 }

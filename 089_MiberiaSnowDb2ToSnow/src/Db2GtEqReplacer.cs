@@ -19,7 +19,7 @@ namespace Miberia.Snow.Db2ToSnow
 
         protected override SqlExpr NewNode(Db2EvaluationOperation node, Db2ToSnowContext ctx)
         {
-            return Sql.GtEq(node.Left, node.Right, node.Alias);
+            return Sql.GtEq(node.Left, node.Right, node.Alias.Value);
         }
     }
 }

@@ -59,7 +59,7 @@ public class Db2IdentityColumnConverter : BaseIdentityColumnConverter
             SqlCreateTable.Builder createTableBuilder = new SqlCreateTable.Builder(createTable);
             // The rebuilt table always uses CREATE OR REPLACE, keeps the original table scope when
             // there is one, and drops IF NOT EXISTS.
-            createTableBuilder.TableStart = SqlEmit.Instance.CreateTableStart(SqlEmit.Instance.OrReplace(), createTable.TableStart is not SqlCreateTableStart createTableStart ? default(SqlTableScope?) : createTableStart.TableScope, default(SqlIfNotExists?));
+            createTableBuilder.TableStart = SqlEmit.Instance.CreateTableStart(SqlEmit.Instance.OrReplace(), createTable.TableStart is not SqlCreateTableStart createTableStart ? default(SqlTableScope?) : createTableStart.TableScope.Value, default(SqlIfNotExists?));
             createTableBuilder.TableContentsSource = SqlEmit.Instance.TableElementList();
             createTableBuilder.TableName = createTable.TableName;
             createTableBuilder.CreateTableOptions = createTable.CreateTableOptions;

@@ -19,7 +19,7 @@ namespace Miberia.Snow.Db2ToSnow
             SqlLimitClause? limitClause = node.LimitClause;
             // Only a limit clause that carries an offset value is marked for comma syntax; a plain
             // LIMIT n is left as it is.
-            if (limitClause?.OffsetWithin?.Value != null)
+            if (limitClause?.OffsetWithin.Value != null)
             {
                 Common.Decorations.SetDecorationLimitCommaSyntax(node, ctx.ItemInstance);
             }
@@ -54,7 +54,7 @@ namespace Miberia.Snow.Db2ToSnow
             {
                 var newBodyClauses = node.SelectBodyClauses.ToBuilder();
                 newBodyClauses.Add(Sql.LimitClause(Sql.LiteralExpr(0)));
-                result = node.Copy(selectBodyStartOptions: null, selectItems: null, newBodyClauses.Build());
+                result = node.Copy(startOptions: null, columns: null, newBodyClauses.Build());
             }
 
             // Each branch below rebuilds from the incoming node rather than from result. A later
@@ -89,7 +89,7 @@ namespace Miberia.Snow.Db2ToSnow
             bodyClauses.Add(limitClause);
             bodyClauses.Add(resultOffsetClause);
 
-            return node.Copy(selectBodyStartOptions: null, selectItems: null, bodyClauses.Build());
+            return node.Copy(startOptions: null, columns: null, bodyClauses.Build());
         }
 
         private static SqlSelectBody TransformLimitToOffsetFetch(SqlSelectBody node, Db2ToSnowContext ctx)
@@ -101,17 +101,17 @@ namespace Miberia.Snow.Db2ToSnow
 
             // Example: a limit of 5 with an offset of 20 becomes OFFSET 20 ROWS FETCH FIRST 5 ROWS
             // ONLY.
-            var resultOffsetClause = SqlEmit.Instance.ResultOffsetClause(limitClause.OffsetWithin!.Value.OffsetValue, RowRowsKeyword.ROWS);
+            var resultOffsetClause = SqlEmit.Instance.ResultOffsetClause(limitClause.OffsetWithin!.Value.OffsetValue, RowRowsKeyword.Rows);
 
             var fetchQuantity = SqlEmit.Instance.FetchFirstQuantity(limitClause.LimitValue);
-            var fetchFirstClause = SqlEmit.Instance.FetchFirstClause(FirstNextKeyword.FIRST, RowRowsKeyword.ROWS, (SqlKeyword)Keyword.ONLY, fetchQuantity);
+            var fetchFirstClause = SqlEmit.Instance.FetchFirstClause(FirstNextKeyword.First, RowRowsKeyword.Rows, (SqlKeyword)Keyword.Only, fetchQuantity);
 
             // OFFSET is added before FETCH FIRST to keep that order in the output.
             var bodyClauses = node.SelectBodyClauses.ToBuilder();
             bodyClauses.Add(resultOffsetClause);
             bodyClauses.Add(fetchFirstClause);
 
-            return node.Copy(selectBodyStartOptions: null, selectItems: null, bodyClauses.Build());
+            return node.Copy(startOptions: null, columns: null, bodyClauses.Build());
         }
     }
 }

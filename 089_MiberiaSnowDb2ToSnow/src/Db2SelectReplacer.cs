@@ -28,7 +28,7 @@ namespace Miberia.Snow.Db2ToSnow
             // its ORDER BY, offset and fetch-first clauses.
             if (node.Lpar.HasValue)
             {
-                return node.Copy(addParenthesis: false, orderByClause: null, resultOffsetClause: null, fetchFirstClause: null, addSpaceBeforeClause: false, tracker: ctx);
+                return node.Copy(lpar: false, orderBy: Option<SqlOrderBy>.Empty, resultOffset: Option<SqlResultOffsetClause>.Empty, fetchFirstClause: Option<SqlFetchFirstClause>.Empty, rpar: false, trackerTokenSource: ctx);
             }
             return node;
         }

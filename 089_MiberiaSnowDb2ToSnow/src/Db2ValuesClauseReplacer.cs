@@ -62,13 +62,13 @@ namespace Miberia.Snow.Db2ToSnow
             {
                 intoClauseValue
             };
-            var selectBody = Sf.SelectBody(selectItems: valuesRow.Exprs, selectBodyClauses: selectBodyClause);
+            var selectBody = Sf.SelectBody(columns: valuesRow.Exprs, selectBodyClauses: selectBodyClause);
             return Sql.Select(selectBody);
         }
 
         private SqlSelect ConvertValuesRowToSelect(Db2ValuesRow valuesRow)
         {
-            var selectBody = Sf.SelectBody(selectItems: valuesRow.Exprs);
+            var selectBody = Sf.SelectBody(columns: valuesRow.Exprs);
             return Sql.Select(selectBody);
         }
     }

@@ -11,7 +11,7 @@ namespace SqlEngine.Tests;
 /// The dialects whose converters stand on a script parser of their own (Vertica, DB2, Greenplum, Netezza):
 /// a folder of each converts through controller, engine process, TaskManager and the dialect's converter.
 /// </summary>
-public sealed class ScriptDialectConversionTests : IDisposable
+public sealed partial class ScriptDialectConversionTests : IDisposable
 {
     private readonly string root = Directory.CreateTempSubdirectory("sqlengine-tests-").FullName;
 

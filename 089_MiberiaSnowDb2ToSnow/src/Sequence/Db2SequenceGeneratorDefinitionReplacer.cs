@@ -35,8 +35,8 @@ namespace Miberia.Snow.Db2ToSnow.Sequence
 
             var result = Sf.CreateSequence(
                 node.SequenceGeneratorName,
-                node.StartOption,
-                node.IfNotExists,
+                node.StartOption.Value,
+                node.IfNotExists.Value,
                 options: options,
                 commentClause: objectTag);
 
