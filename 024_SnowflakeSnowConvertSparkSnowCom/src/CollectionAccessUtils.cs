@@ -6,7 +6,7 @@ namespace Snowflake.SnowConvert.SparkSnowCommon.Utils;
 /// </summary>
 public static class CollectionAccessUtils
 {
-    public static string? GetValueAtIndex(IEnumerable<string> elements, int index)
+    public static string? GetValueAtIndex(this IEnumerable<string> elements, int index)
     {
         return elements.ElementAtOrDefault(index);
     }
@@ -15,7 +15,7 @@ public static class CollectionAccessUtils
     /// Returns 0 when the index is missing or the text is not an integer, so a real 0 looks the
     /// same as a missing one.
     /// </summary>
-    public static int ParseIntValueAtIndex(IEnumerable<string> elements, int index)
+    public static int ParseIntValueAtIndex(this IEnumerable<string> elements, int index)
     {
         int parsedNumber = 0;
         string? valueAtIndex = GetValueAtIndex(elements, index);
@@ -34,7 +34,7 @@ public static class CollectionAccessUtils
     /// Returns false for a missing or unparseable value; parsing accepts "true" and "false" in any
     /// letter case.
     /// </summary>
-    public static bool ParseBoolValueAtIndex(IEnumerable<string> elements, int index)
+    public static bool ParseBoolValueAtIndex(this IEnumerable<string> elements, int index)
     {
         bool parsedBool = false;
         string? valueAtIndex = GetValueAtIndex(elements, index);

@@ -26,7 +26,7 @@ public static class HashUtils
         // ASCII encoding turns every non-ASCII character into '?', so inputs that differ only in
         // such characters get the same hash.
         var hash = MD5.HashData(Encoding.ASCII.GetBytes(input));
-        var hashString = Base32Converter.ToBase32String(hash, false);
+        var hashString = SimpleBase.Base32.Rfc4648.Encode(hash, false);
 
         var charactersToRemove = Math.Min(length, hashString.Length);
         return hashString[..charactersToRemove];

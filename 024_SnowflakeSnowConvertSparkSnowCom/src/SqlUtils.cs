@@ -19,8 +19,8 @@ public static class SqlUtils
         // passes through unchanged.
         return sqlFlavorParam switch
         {
-            nameof(SqlFlavor.HiveSql) => SourceLanguage.HiveSQL.ToString(),
-            nameof(SqlFlavor.SparkSql) => SourceLanguage.SparkSQL.ToString(),
+            nameof(SqlFlavor.HiveSql) => SourceLanguage.Hive.ToString(),
+            nameof(SqlFlavor.SparkSql) => SourceLanguage.Spark.ToString(),
             _ => sqlFlavorParam
         };
     }
@@ -29,9 +29,9 @@ public static class SqlUtils
     {
         return value switch
         {
-            "Built-In" => SqlFunctionCategory.BuiltIn,
-            "User-Defined" => SqlFunctionCategory.UserDefined,
-            _ => SqlFunctionCategory.Other
+            "Built-In" => SqlFunctionCategory.Built_In,
+            "User-Defined" => SqlFunctionCategory.User_Defined,
+            _ => SqlFunctionCategory.Not_Categorized
         };
     }
 

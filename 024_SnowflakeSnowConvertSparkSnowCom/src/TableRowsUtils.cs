@@ -39,18 +39,16 @@ public static class TableRowsUtils
     /// technology.
     /// </summary>
     private static bool IsHiveSourceCode(FileInventoryItem fileInventoryItem)
-        => fileInventoryItem.Technology is Technology.HiveSQL or Technology.HiveSQLScript;
+        => fileInventoryItem.Technology is Technology.Hql or Technology.HqlDbx;
 
     /// <summary>
     /// PySpark and SparkScala count as notebooks here, separately from the plain Python and Scala
     /// filters, so a file lands in exactly one of those groups by its technology value.
     /// </summary>
     private static bool IsNotebook(FileInventoryItem fileInventoryItem)
-        => fileInventoryItem.Technology is Technology.Jupyter
-            or Technology.Zeppelin
-            or Technology.PySpark
-            or Technology.SparkScala
-            or Technology.DatabricksNotebook
-            or Technology.SparkNotebook
-            or Technology.ScalaNotebook;
+        => fileInventoryItem.Technology is Technology.JupyterNotebook
+            or Technology.PythonDbxNotebook
+            or Technology.ScalaDbxNotebook
+            or Technology.SqlDbxNotebook
+            or Technology.HqlNotebook;
 }

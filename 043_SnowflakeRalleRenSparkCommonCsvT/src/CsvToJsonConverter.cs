@@ -2,14 +2,14 @@ using Microsoft.Extensions.Logging;
 using Miberia.Common.Utils.CsvUtils;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Snowflake.RalleRen.SparkCommon.Utils;
-using Snowflake.RalleRen.SparkSnowCommon.Utils;
+using Snowflake.SnowConvert.SparkCommon.Utils;
+using Snowflake.SnowConvert.SparkSnowCommon.Utils;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System;
 
-namespace Snowflake.RalleRen.SparkCommon.CsvToJson
+namespace Snowflake.SnowConvert.SparkCommon.CsvToJson
 {
     public class CsvToJsonConverter
     {

@@ -41,7 +41,7 @@ public class InventoryStorage<TInventoryItem> : IInventoryStorage<TInventoryItem
     public void AddItemFile(UsagesInventoryFileItem item)
     {
         CodeModelWriter.AddFile(
-            path: item.FilePath,
+            filePath: item.FilePath,
             technology: item.Technology,
             fileKind: item.FileKind,
             binaryKind: item.BinaryKind,

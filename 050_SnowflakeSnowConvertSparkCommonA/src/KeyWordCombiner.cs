@@ -1,4 +1,4 @@
-using Snowflake.SnowConvert.Contracts.AssessmentModel.Models;
+using Miberia.Common.Contracts.AssessmentModel.Models;
 using Snowflake.SnowConvert.SparkCommon.Assessment.ConversionStatus;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Rmap;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;

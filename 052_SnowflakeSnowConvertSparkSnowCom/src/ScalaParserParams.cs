@@ -43,4 +43,6 @@ public class ScalaParserParams : IScalaParserParams
     ///     The logger used for  the parser
     /// </summary>
     public ILogger Logger { get; }
+
+    public Func<System.Collections.Immutable.ImmutableArray<string>, System.Collections.Immutable.ImmutableArray<string>> ParsingErrorCustomization { get; }
 }

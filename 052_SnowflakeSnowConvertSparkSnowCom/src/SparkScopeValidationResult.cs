@@ -1,4 +1,4 @@
-using Snowflake.SnowConvert.Contracts.CodeProcessor;
+using Miberia.Common.Contracts.CodeProcessor;
 
 namespace Snowflake.SnowConvert.SparkSnow.Common;
 

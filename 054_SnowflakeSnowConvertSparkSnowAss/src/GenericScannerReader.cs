@@ -1,7 +1,7 @@
-using Snowflake.SnowConvert.AssessmentModel.Reader;
-using Snowflake.SnowConvert.AssessmentModel.Writer;
-using Snowflake.SnowConvert.Contracts.AssessmentModel;
-using Snowflake.SnowConvert.Contracts.AssessmentModel.Models;
+using Miberia.Common.AssessmentModel.Reader;
+using Miberia.Common.AssessmentModel.Writer;
+using Miberia.Common.Contracts.AssessmentModel;
+using Miberia.Common.Contracts.AssessmentModel.Models;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
 using System.Collections.Generic;
 using System.IO;

@@ -1,6 +1,6 @@
 using Microsoft.Extensions.Logging;
 using Miberia.Assessment.AssessmentMode.Interfaces;
-using Snowflake.SnowConvert.Contracts.AssessmentModel;
+using Miberia.Common.Contracts.AssessmentModel;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Reports;
 using Snowflake.SnowConvert.SparkCommon.Reports.Reports.Docx.Generators.DetailedGenerators;
 using Snowflake.SnowConvert.SparkCommon.Reports.Reports.Docx.Writers;

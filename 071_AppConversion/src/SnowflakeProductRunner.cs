@@ -1,8 +1,8 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
-using Snowflake.SnowConvert.Contracts.AssessmentModel;
-using Snowflake.SnowConvert.Contracts.CodeProcessor;
+using Miberia.Common.Contracts.AssessmentModel;
+using Miberia.Common.Contracts.CodeProcessor;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Tasks;
 using Snowflake.SnowConvert.SparkCommon.Assessment.AnalyzerModel;
 using Snowflake.SnowConvert.SparkCommon.Utils;

@@ -1,5 +1,5 @@
-using Snowflake.SnowConvert.Contracts.AssessmentModel;
-using Snowflake.SnowConvert.Contracts.CodeProcessor;
+using Miberia.Common.Contracts.AssessmentModel;
+using Miberia.Common.Contracts.CodeProcessor;
 using Snowflake.SnowConvert.SparkSnow.Common;
 using Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks;
 using Snowflake.SnowConvert.SparkSnowCommon.Utils;

@@ -1,6 +1,6 @@
 using System.Runtime.InteropServices;
 using System.Text;
-using Snowflake.SnowConvert.Contracts.CodeProcessor;
+using Miberia.Common.Contracts.CodeProcessor;
 using Snowflake.SnowConvert.SparkSnow.Configuration;
 using Snowflake.SnowConvertDesktop.Common.Utils;
 using System.Threading.Tasks;

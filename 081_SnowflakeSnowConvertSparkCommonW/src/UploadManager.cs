@@ -134,7 +134,7 @@ namespace Snowflake.SnowConvert.SparkCommon.WebAPIUtils
         {
             if (IsPamFile(inputFilePath))
             {
-                return CsvToJsonConverter.ConvertCsvToJsonFiles(inputFilePath, outputFolderPath);
+                return CsvToJsonConverter.Convert(inputFilePath, outputFolderPath);
             }
 
             return new[] { inputFilePath };

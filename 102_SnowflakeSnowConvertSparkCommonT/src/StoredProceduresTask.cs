@@ -2,7 +2,7 @@ namespace Snowflake.SnowConvert.SparkCommon.Tasks;
 
 using System.Text;
 using Microsoft.Extensions.Logging;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using SparkCommon.Contracts;
 using Logging.FileId;
 

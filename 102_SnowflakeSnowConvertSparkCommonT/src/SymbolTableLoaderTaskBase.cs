@@ -5,7 +5,7 @@ namespace Snowflake.SnowConvert.SparkCommon.Tasks;
 
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Analyzer;
 using Python.SymbolTable;
 using Scala.SymbolTable;

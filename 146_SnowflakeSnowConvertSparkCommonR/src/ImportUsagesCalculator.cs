@@ -26,6 +26,13 @@ public class ImportUsagesCalculator(ConversionStatusLibraryData conversionStatus
     /// Order matters: totals must be set before rows get percentages, and rows must be sorted
     /// before the tail is folded into "Others".
     /// </summary>
+    public void LoadData(IEnumerable<ImportUsagesInventoryItem> data, int maxLevelsToTake)
+    {
+        IdentifiedUsages = data;
+        this.maxLevelsToTake = maxLevelsToTake;
+        ImportCallsCount();
+    }
+
     private void ImportCallsCount()
     {
         InitializeValueProperties();

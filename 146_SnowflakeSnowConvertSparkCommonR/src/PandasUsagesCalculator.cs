@@ -8,7 +8,6 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Enums;
-using Snowflake.SnowConvert.SparkCommon.Utils.Logging;
 using Snowflake.SnowConvert.SparkCommon.Utils;
 
 namespace Snowflake.SnowConvert.SparkCommon.Reports;

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Microsoft.Extensions.Logging;
 using Miberia.Assessment.AssessmentMode.Interfaces;
-using Snowflake.SnowConvert.Contracts.AssessmentModel;
+using Miberia.Common.Contracts.AssessmentModel;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Issue;
 using Snowflake.SnowConvert.SparkSnow.Assessment;

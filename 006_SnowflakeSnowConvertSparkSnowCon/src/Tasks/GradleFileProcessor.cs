@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Microsoft.Extensions.Logging;
-using Snowflake.SnowConvert.Contracts.AssessmentModel;
+using Miberia.Common.Contracts.AssessmentModel;
 using Snowflake.SnowConvert.SparkSnow.Assessment;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 

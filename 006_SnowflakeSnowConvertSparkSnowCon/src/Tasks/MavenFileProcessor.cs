@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using Microsoft.Extensions.Logging;
-using Snowflake.SnowConvert.Contracts.AssessmentModel;
+using Miberia.Common.Contracts.AssessmentModel;
 using Snowflake.SnowConvert.SparkSnow.Assessment;
 using Snowflake.SnowConvert.SparkSnow.Common.Utils;
 using System.Xml;

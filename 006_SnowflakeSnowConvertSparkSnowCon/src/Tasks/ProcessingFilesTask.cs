@@ -1,7 +1,7 @@
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Common.Tasks.EFCustomTask;
-using Snowflake.SnowConvert.Contracts.AssessmentModel;
-using Snowflake.SnowConvert.Contracts.CodeProcessor;
+using Miberia.Common.Contracts.AssessmentModel;
+using Miberia.Common.Contracts.CodeProcessor;
 using Snowflake.SnowConvert.SparkCommon.Assessment.AnalyzerModel;
 using Snowflake.SnowConvert.SparkCommon.Tasks;
 using Snowflake.SnowConvert.SparkCommon.Tasks.Analyzer.Service;

@@ -17,5 +17,6 @@ public enum Origin : byte
     // the language runtime, and the tool's own symbols.
     Output,
     Runtime,
-    SnowConvert
+    SnowConvert,
+    Spark
 }

@@ -1,7 +1,6 @@
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 using System.IO.Abstractions;
-using Snowflake.SnowConvert.SparkCommon.Contracts.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Logging;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Enums;
 

@@ -2,7 +2,6 @@ using Miberia.Snow.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts.ArtifactsDependency;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment.CsvInventories.ArtifactDependencyInventory;
-using Snowflake.SnowConvert.SparkCommon.Assessment.Models;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Enums;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Logging;
 

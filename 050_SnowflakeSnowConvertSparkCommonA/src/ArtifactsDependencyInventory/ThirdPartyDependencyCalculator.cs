@@ -1,7 +1,6 @@
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment.CsvInventories.ArtifactDependencyInventory;
-using Snowflake.SnowConvert.SparkCommon.Assessment.Models;
 using Snowflake.SnowConvert.SparkCommon.Contracts.ArtifactsDependency;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Enums;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Logging;

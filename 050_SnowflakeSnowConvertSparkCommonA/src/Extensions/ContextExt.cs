@@ -4,7 +4,6 @@ using System.Text.RegularExpressions;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Microsoft.Extensions.Logging;
-using Snowflake.SnowConvert.Python.Extensions;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;
 using Snowflake.SnowConvert.SparkCommon.Logging.FileId;
 using Snowflake.SnowConvert.SparkCommon.Utils;

@@ -15,7 +15,7 @@ public static class NodeExt
     {
         if (node is null)
             return default;
-        node.GetLocation(locator, out var location);
+        node.GetLocation(locator, out Location location);
         return location;
     }
 

@@ -1,10 +1,7 @@
-using Snowflake.Common.SymbolTable.Implementations;
 using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.Python.SymbolTable;
-using Snowflake.SnowConvert.Python.SymbolTable.Symbols;
 using Snowflake.SnowConvert.SparkCommon.Assessment.ConversionStatus;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
-using Snowflake.SnowConvert.SparkCommon.Contracts.Symbols;
 
 namespace Snowflake.SnowConvert.SparkCommon.Assessment.Extensions;
 public static class SmaContextExt

@@ -1,5 +1,5 @@
-using Snowflake.SnowConvert.Contracts.AssessmentModel;
-using Snowflake.SnowConvert.Contracts.AssessmentModel.Models;
+using Miberia.Common.Contracts.AssessmentModel;
+using Miberia.Common.Contracts.AssessmentModel.Models;
 using Snowflake.SnowConvert.SparkCommon.Assessment.PackageSupportedData;
 
 namespace Snowflake.SnowConvert.SparkCommon.Assessment.ExtractSqlAssessment;

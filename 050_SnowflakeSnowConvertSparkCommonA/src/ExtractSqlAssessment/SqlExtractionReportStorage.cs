@@ -1,4 +1,5 @@
-using Snowflake.SnowConvert.Contracts.AssessmentModel;
+using Miberia.Common.Contracts.AssessmentModel.Models;
+using Miberia.Common.Contracts.AssessmentModel;
 
 namespace Snowflake.SnowConvert.SparkCommon.Assessment.ExtractSqlAssessment;
 

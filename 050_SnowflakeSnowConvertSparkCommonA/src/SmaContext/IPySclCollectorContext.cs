@@ -6,6 +6,7 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.ConversionStatus;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment.CsvInventories;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Settings;
+using Snowflake.SnowConvert.SparkCommon.Utils;
 
 namespace Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 

@@ -4,9 +4,7 @@ using Zenletia.Common.Tools.Transform;
 using Microsoft.Extensions.Logging;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Common.Contracts.AssessmentModel;
-using Miberia.Snow.Assessment.AssessmentMode.Utils;
 using Miberia.Snow.SnowConvert.API;
-using Snowflake.SnowConvert.Common.Sessions;
 using Snowflake.SnowConvert.Python.SymbolTable;
 using Snowflake.SnowConvert.Scala.SymbolTable;
 using Snowflake.SnowConvert.SparkCommon.Assessment.AnalyzerModel;
@@ -15,10 +13,8 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment.CsvInventories;
-using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment.Inventories.SparkKnowledgeLoad;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Enums;
-using Snowflake.SnowConvert.SparkCommon.Contracts.EntryPoint;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Issue;
 using Snowflake.SnowConvert.SparkCommon.Contracts.MappingLoader;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Reports;
@@ -87,7 +83,7 @@ public class PySclCollectorContext(ExceptionHandler exceptionHandler) : SearchCo
 
     public ISclSymbolResolver SclSymbolResolver { get; set; }
 
-    public IEnumerable<ICompound> Parents => parents;
+    public IEnumerable<ICompound> Parents => GetParents();
 
     public IMappingDictionaries MappingDictionaries { get; set; }
 
@@ -150,7 +146,7 @@ public class PySclCollectorContext(ExceptionHandler exceptionHandler) : SearchCo
 
     public SqlFlavor SqlFlavor { get; }
 
-    public WritableDecoration<(int StartLine, int EndLine, int BeginColumn, int EndColumn)> NotebookCellLocationDecoration { get; set; }
+    public WritableDecoration<(int line, int column, int endLine, int endColumn)> NotebookCellLocationDecoration { get; set; }
 
     /// <summary>
     /// Compares against the exact default of CurrentFileName, which means "not set".
@@ -166,6 +162,8 @@ public class PySclCollectorContext(ExceptionHandler exceptionHandler) : SearchCo
         => AuxSizingStat = new SizingStats();
 
     public IPySymbolResolver PySymbolResolver { get; set; }
+
+    public string GetElementPackage(string name) => PySymbolResolver.GetSymbol(name)?.PackageName ?? string.Empty;
 
     public string PandasVersion { get; }
 

@@ -1,5 +1,4 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.SearchContextExtension;
 using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.Json.AST;
 using Snowflake.SnowConvert.Scala.AST;

@@ -5,9 +5,7 @@ using Zenletia.Common.Tools.Transform;
 using Microsoft.Extensions.Logging;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Common.Contracts.AssessmentModel;
-using Miberia.Snow.Assessment.AssessmentMode.Utils;
 using Miberia.Snow.SnowConvert.API;
-using Snowflake.SnowConvert.Common.Sessions;
 using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.Python.SymbolTable;
 using Snowflake.SnowConvert.Scala.SymbolTable;
@@ -17,7 +15,6 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Enums;
-using Snowflake.SnowConvert.SparkCommon.Contracts.EntryPoint;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Issue;
 using Snowflake.SnowConvert.SparkCommon.Contracts.MappingLoader;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Replacer;
@@ -79,7 +76,7 @@ public class PySclReplacerContext
     public ILogger Logger { get; set; }
     public IDecorable ItemInstance { get; set; }
 
-    public WritableDecoration<(int StartLine, int EndLine, int BeginColumn, int EndColumn)> NotebookCellLocationDecoration { get; set; }
+    public WritableDecoration<(int line, int column, int endLine, int endColumn)> NotebookCellLocationDecoration { get; set; }
     public string CurrentFileName { get; } = string.Empty;
 
     public AstLocatorToken CurrentFileLocator => currentFileLocator;
@@ -97,7 +94,19 @@ public class PySclReplacerContext
     public ISclSymbolResolver SclSymbolResolver { get; set; }
 
 
-    public IEnumerable<ICompound> Parents => parents;
+    public IEnumerable<ICompound> Parents => GetParents();
+
+    public PyStat GetCurrentStatement(IAst currentNode)
+    {
+        PyStat parentStatement = null;
+        if (Parents.Any() && !IsStatementNode(currentNode))
+        {
+            parentStatement = Parents.OfType<PyStat>().FirstOrDefault(x => IsStatementNode(x));
+        }
+        return parentStatement ?? currentNode as PyStat;
+    }
+
+    private static bool IsStatementNode(IAst node) => node is PyStat || node is PySmallStat and not PyStarExprs;
 
     public bool ExtensionImportsWereAdded { get; set; }
 
@@ -139,7 +148,7 @@ public class PySclReplacerContext
     public int GetLineFromLocation(ICompound node)
     {
         int line = NotebookCellLocationDecoration.TryGetValue(node, out var notebookCellLocation)
-            ? notebookCellLocation.StartLine : node.GetLocation(CurrentFileLocator).Line;
+            ? notebookCellLocation.line : node.GetLocation(CurrentFileLocator).Line;
         return line;
     }
 }

@@ -34,4 +34,6 @@ public class PySclTasksContext : IAssessmentContext
     public Action<AstSourceBuilder> OverrideInstanceAsFailed { get; set; }
 
     public ILogger Logger { get; }
+
+    public ContextItem CurrentItem { get; set; }
 }

@@ -69,7 +69,7 @@ namespace Snowflake.SnowConvert.SparkCommon.Assessment.SqlElementsInfo
             data = new Dictionary<SqlElementsInfoItem.Key, SqlElementsInfoItem>();
             defaultValue = new SqlElementsInfoItem(
                 string.Empty,
-                SqlCategory.UNKNOWN,
+                SqlCategory.None,
                 SqlFlavor.None,
                 defaultEwiCode,
                 SqlConversionStatus.NotDefined);

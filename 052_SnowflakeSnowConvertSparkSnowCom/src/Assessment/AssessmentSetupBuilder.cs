@@ -1,7 +1,7 @@
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Model;
 using Miberia.Assessment.AssessmentMode.Reporter;
-using Snowflake.SnowConvert.Contracts.AssessmentModel;
+using Miberia.Common.Contracts.AssessmentModel;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Tasks;
 using Snowflake.SnowConvert.SparkSnow.Common.AssessmentMode;
 

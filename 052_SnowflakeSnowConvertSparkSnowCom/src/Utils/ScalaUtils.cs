@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Snowflake.SnowConvert.Scala.Tools.PrettyPrinter;
-using Snowflake.SnowConvert.Scala.Tools.MCsCustomization;
 
 using ICompound = Zenletia.Common.AST.ICompound;
 using System.IO;

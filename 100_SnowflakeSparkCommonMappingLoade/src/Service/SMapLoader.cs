@@ -73,7 +73,7 @@ namespace Snowflake.SparkCommon.MappingLoader.Service
                 var parsed = Parser.Parse(file);
                 // Parser errors are recorded before the file is rejected, so each error appears in
                 // the list ahead of the per-file message.
-                if (parsed.Errors.Length > 0)
+                if (parsed.Errors.Count > 0)
                 {
                     LogHelper.LogParserErrors(parsed.Errors.ToList());
                 }

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Microsoft.Extensions.Logging;
 using Miberia.Common.Contracts.CodeProcessor;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Snowflake.SnowConvert.SparkCommon.Contracts;
 using Snowflake.SnowConvert.SparkCommon.Contracts.OriginFilePath;
 using Snowflake.SnowConvert.SparkCommon.Logging.FileId;

@@ -1,7 +1,7 @@
 using System.IO;
 using System.Linq;
 using Microsoft.Extensions.Logging;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Snowflake.SnowConvert.SparkCommon.Contracts;
 using Snowflake.SnowConvert.SparkCommon.DBCExtract;
 using Snowflake.SnowConvert.SparkCommon.Utils;

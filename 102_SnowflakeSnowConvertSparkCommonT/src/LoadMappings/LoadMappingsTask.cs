@@ -5,7 +5,7 @@ using System.Linq;
 using Zenletia.Common.AST.ExtensibleAST;
 using Zenletia.Common.Tools.Composition;
 using Microsoft.Extensions.Logging;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Snowflake.SparkCommon.MappingLoader.Delegate;
 using Snowflake.SparkCommon.MappingLoader.Service;
 using Snowflake.SnowConvert.SparkCommon.Contracts.MappingLoader;

@@ -5,7 +5,7 @@ using Zenletia.Common.Tools.FileExtensions;
 using Zenletia.Common.Tools.Transform;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Common.Contracts.AssessmentModel;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Miberia.Common.Utils.Progress;
 using Miberia.Snow.SnowConvert.API;
 using Snowflake.SnowConvert.Python.AST;

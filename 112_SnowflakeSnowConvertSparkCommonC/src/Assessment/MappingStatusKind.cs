@@ -16,5 +16,8 @@ public enum MappingStatusKind
     Rename,
     Transformation,
     WorkAround,
-    Pending
+    Pending,
+    NotMapped,
+    MissingDependency,
+    Unknown,
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Snowflake.SnowConvert.SparkCommon.Contracts.Inventory;
 
 namespace Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 

@@ -1,4 +1,3 @@
-using Miberia.Common.Contracts.AssessmentModel.Items;
 
 namespace Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 

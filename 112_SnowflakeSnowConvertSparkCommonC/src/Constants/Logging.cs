@@ -1,5 +1,5 @@
 using Microsoft.Extensions.Logging;
-using Miberia.Common.Utils;
+using LoggerUtils = Miberia.Common.Utils.LoggerUtils;
 
 namespace Snowflake.SnowConvert.SparkCommon.Contracts.Constants;
 
@@ -26,7 +26,7 @@ public static class Logging
     ///     as an event thought the property SmaLogger.EventLoggerService.
     ///     Currently, the only class using EventLoggerService is the EventAppender in the Client
     /// </remarks>
-    public const LoggerUtils.LogLevel MinimumEventRaisingLevel = LoggerUtils.LogLevel.Information;
+    public const LoggerUtils.LogLevel MinimumEventRaisingLevel = LoggerUtils.LogLevel.Info;
 
     /// <summary>
     /// The minimum LogLevel to log in the console.
@@ -34,7 +34,7 @@ public static class Logging
     /// <remarks>
     ///     This constant is used along LogMessage method to log into the console the message.
     /// </remarks>
-    public const LoggerUtils.LogLevel MinimumConsoleLevel = LoggerUtils.LogLevel.Information;
+    public const LoggerUtils.LogLevel MinimumConsoleLevel = LoggerUtils.LogLevel.Info;
 
     /// <summary>
     /// Default tool log name

@@ -8,4 +8,7 @@ public enum NotebookType
     None,
     Dbx,
     Jupyter,
+    Unknown,
+    DbcArchive,
+    Ipynb,
 }

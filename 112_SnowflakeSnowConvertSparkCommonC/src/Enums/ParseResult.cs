@@ -6,5 +6,6 @@ namespace Snowflake.SnowConvert.SparkCommon.Contracts.Enums;
 public enum ParseResult
 {
     Error,
-    Success
+    Success,
+    NOT_PARSED
 }

@@ -12,5 +12,9 @@ namespace Snowflake.SnowConvert.SparkCommon.Contracts.Enums
         DQL,
         DCL,
         TCL,
+        Query,
+        TransactionControl,
+        Security,
+        Utility,
     }
 }

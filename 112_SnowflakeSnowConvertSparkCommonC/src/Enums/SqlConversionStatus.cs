@@ -13,4 +13,5 @@ public enum SqlConversionStatus
     NotSupported,
     Partial,
     WorkAround,
+    NotDefined,
 }

@@ -8,5 +8,6 @@ namespace Snowflake.SnowConvert.SparkCommon.Contracts.Enums
         Databricks,
         SparkSql,
         HiveSql,
+        None,
     }
 }

@@ -8,7 +8,10 @@ public enum IssueCategory
     None,
     Warning,
     ConversionError,
-    ParsingError
+    ParsingError,
+    PendingFunctionalEquivalence,
+    Unknown,
+    Error,
 }
 
 /// <summary>

@@ -1,6 +1,7 @@
 using System.Globalization;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Reports;
 using Snowflake.SnowConvert.SparkCommon.Utils;
+using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 
 namespace Snowflake.SnowConvert.SparkCommon.Reports.Extensions;
 

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace Snowflake.RalleRen.SparkCommon.DatabricksToJupyter.Classes.Databricks
+namespace Snowflake.SnowConvert.SparkCommon.DatabricksToJupyter.Classes.Databricks
 {
     /// <summary>
     /// A single command from the export; "command" holds the cell's source text.

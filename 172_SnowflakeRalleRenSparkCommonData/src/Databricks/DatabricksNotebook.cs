@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace Snowflake.RalleRen.SparkCommon.DatabricksToJupyter.Classes.Databricks
+namespace Snowflake.SnowConvert.SparkCommon.DatabricksToJupyter.Classes.Databricks
 {
     /// <summary>
     /// Root of the workspace's JSON export; Version, Guid, GlobalVars, IPythonMetadata and

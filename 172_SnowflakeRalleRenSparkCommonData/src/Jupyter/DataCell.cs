@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
-using Snowflake.RalleRen.SparkCommon.DatabricksToJupyter.Classes.Databricks;
+using Snowflake.SnowConvert.SparkCommon.DatabricksToJupyter.Classes.Databricks;
 
-namespace Snowflake.RalleRen.SparkCommon.DatabricksToJupyter.Classes.Jupyter
+namespace Snowflake.SnowConvert.SparkCommon.DatabricksToJupyter.Classes.Jupyter
 {
     /// <summary>
     /// Cell metadata kept under the workspace's cell key so the cell's title, widgets and id

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace Snowflake.RalleRen.SparkCommon.DatabricksToJupyter.Classes.Jupyter
+namespace Snowflake.SnowConvert.SparkCommon.DatabricksToJupyter.Classes.Jupyter
 {
     /// <summary>
     /// Root of the notebook file; format version defaults to 4.0.

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace Snowflake.RalleRen.SparkCommon.DatabricksToJupyter.Classes.Jupyter
+namespace Snowflake.SnowConvert.SparkCommon.DatabricksToJupyter.Classes.Jupyter
 {
     /// <summary>
     /// Wraps notebook data under the workspace's vendor-specific metadata key.

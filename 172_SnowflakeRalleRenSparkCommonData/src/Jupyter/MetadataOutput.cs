@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace Snowflake.RalleRen.SparkCommon.DatabricksToJupyter.Classes.Jupyter
+namespace Snowflake.SnowConvert.SparkCommon.DatabricksToJupyter.Classes.Jupyter
 {
     /// <summary>
     /// Wraps a command's raw results under the workspace's vendor-specific output key.

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace Snowflake.RalleRen.SparkCommon.DatabricksToJupyter.Classes.Jupyter
+namespace Snowflake.SnowConvert.SparkCommon.DatabricksToJupyter.Classes.Jupyter
 {
     /// <summary>
     /// A single cell output; the converter puts the raw results in metadata and leaves data null,

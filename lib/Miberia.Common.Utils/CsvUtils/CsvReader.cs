@@ -12,6 +12,11 @@ public sealed class CsvReader : IDisposable
         reader = new StreamReader(new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite), CsvFormat.Encoding, detectEncodingFromByteOrderMarks: true);
     }
 
+    public CsvReader(Stream stream)
+    {
+        reader = new StreamReader(stream, CsvFormat.Encoding, detectEncodingFromByteOrderMarks: true);
+    }
+
     /// <summary>
     /// The next row, or null at the end of the file.
     /// </summary>

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System;
 using DocumentFormat.OpenXml.Wordprocessing;
-using Snowflake.SnowConvert.SparkCommon.Reports.Docx.Generators;
+using Snowflake.SnowConvert.SparkCommon.Reports.Reports.Docx.Generators;
 using System.Linq;
 using Table = DocumentFormat.OpenXml.Wordprocessing.Table;
 using TableRow = DocumentFormat.OpenXml.Wordprocessing.TableRow;

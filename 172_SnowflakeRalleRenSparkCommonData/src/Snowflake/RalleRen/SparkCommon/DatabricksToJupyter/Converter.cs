@@ -1,11 +1,11 @@
 using Newtonsoft.Json;
-using Snowflake.RalleRen.SparkCommon.DatabricksToJupyter.Classes.Databricks;
-using Snowflake.RalleRen.SparkCommon.DatabricksToJupyter.Classes.Jupyter;
-using Snowflake.RalleRen.SparkCommon.Utils;
+using Snowflake.SnowConvert.SparkCommon.DatabricksToJupyter.Classes.Databricks;
+using Snowflake.SnowConvert.SparkCommon.DatabricksToJupyter.Classes.Jupyter;
+using Snowflake.SnowConvert.SparkCommon.Utils;
 using System.Linq;
-using Cell = Snowflake.RalleRen.SparkCommon.DatabricksToJupyter.Classes.Jupyter.Cell;
+using Cell = Snowflake.SnowConvert.SparkCommon.DatabricksToJupyter.Classes.Jupyter.Cell;
 
-namespace Snowflake.RalleRen.SparkCommon.DatabricksToJupyter
+namespace Snowflake.SnowConvert.SparkCommon.DatabricksToJupyter
 {
     public static class JupyterCellTypes
     {
