@@ -128,5 +128,63 @@ public enum NameFormat {
 	SimpleQualified,
 	JavaScriptIdentifier = Simple, AtPrefix = Simple, TableVariableMemberColumn = Simple, GIdentifier = Simple,
 	ShortTyped = Simple, ShortName = Simple,
+	// The T-SQL replacers (099) ask for the whole name as written under the first list, for a data type's
+	// name with its parameters under the second, and for the last segment under the third.
+	AllWithoutQuotes = SimpleQualified, AnsiName = SimpleQualified, AsAlias = SimpleQualified, AsNameAsIs =
+	SimpleQualified, AsReference = SimpleQualified, AsSource = SimpleQualified, Ascii = SimpleQualified, Base =
+	SimpleQualified, Basic = SimpleQualified, BeautifyIdentifiers = SimpleQualified, BestMatch = SimpleQualified,
+	BracketedFull = SimpleQualified, BracketedOriginalCase = SimpleQualified, CI = SimpleQualified, CP1252 =
+	SimpleQualified, CS_IDENTIFIER = SimpleQualified, CleanButQualify = SimpleQualified, Constant = SimpleQualified,
+	Create3Part = SimpleQualified, DbObject = SimpleQualified, DecoratedQuotedName = SimpleQualified, DefaultName =
+	SimpleQualified, DefaultOriginal = SimpleQualified, Definition = SimpleQualified, DefinitionAndDependencies =
+	SimpleQualified, Delimited = SimpleQualified, DescriptorObjectKeyCode = SimpleQualified, DollarAsFirstChar =
+	SimpleQualified, DotConcat = SimpleQualified, Dotted = SimpleQualified, Dslr = SimpleQualified, EnclosedDouble =
+	SimpleQualified, EscapedUncapped = SimpleQualified, EverythingInBrackets = SimpleQualified, EverythingUnescaped =
+	SimpleQualified, ExactOuter = SimpleQualified, ExcludeLeadingComments = SimpleQualified, ExpandBracket =
+	SimpleQualified, ExplicitMultipartNameWithoutServer = SimpleQualified, Follow = SimpleQualified, ForAll =
+	SimpleQualified, ForID = SimpleQualified, ForceCase = SimpleQualified, FullDotted = SimpleQualified, FullFormat =
+	SimpleQualified, FullNameFormat = SimpleQualified, FullyQualifiedUnquoted = SimpleQualified, GetPrintedName =
+	SimpleQualified, IgnoreCaseWhiteSpacesReplacedByUnderscoresAndRemoveBrackets = SimpleQualified, ImplicitObject =
+	SimpleQualified, IncludeQualifiers = SimpleQualified, Information = SimpleQualified, InternalName = SimpleQualified,
+	InvariantAlphaOnly = SimpleQualified, JustNames = SimpleQualified, KeepOriginal = SimpleQualified,
+	LeaveLastPartUnchanged = SimpleQualified, Lexical = SimpleQualified, LiteralName = SimpleQualified,
+	LoadedCaseSensitivity = SimpleQualified, LongNameRaw = SimpleQualified, LowerCanonical = SimpleQualified, LowerCasing
+	= SimpleQualified, Match = SimpleQualified, MatchOriginal = SimpleQualified, MinimalSql = SimpleQualified, MsUnquoted
+	= SimpleQualified, NONE = SimpleQualified, NameFormatNestedOptions = SimpleQualified, NameValue = SimpleQualified,
+	NameWithNoDelimitersOrBrackets = SimpleQualified, NameWithQuotes = SimpleQualified, NameWithoutQuotes =
+	SimpleQualified, NativeDefinition = SimpleQualified, NoCaseNoNull = SimpleQualified, NoDot = SimpleQualified,
+	NormalSingleLine = SimpleQualified, NormalizedNameNoBrackets = SimpleQualified, NotEscapedName = SimpleQualified,
+	Object = SimpleQualified, ObjectCaseUnquotedInsensitive = SimpleQualified, ObjectCaseUnquotedSensitive =
+	SimpleQualified, OriginalWithBrackets = SimpleQualified, Output = SimpleQualified, Parameter = SimpleQualified,
+	PartialFull = SimpleQualified, PartiallyQualified = SimpleQualified, PlainUnquoted = SimpleQualified, Populate =
+	SimpleQualified, PreserveCase = SimpleQualified, Primary = SimpleQualified, ProperCasing = SimpleQualified,
+	QualifiedIdentifierString = SimpleQualified, QualifiedNameDoubleQuotesUpperCase = SimpleQualified, QuotedInChain =
+	SimpleQualified, RawName = SimpleQualified, Readable = SimpleQualified, Real = SimpleQualified, RemoveAll =
+	SimpleQualified, RemoveTemp = SimpleQualified, RenameReservedWords = SimpleQualified, Representation =
+	SimpleQualified, Resolved = SimpleQualified, RetainMultiPartIdWithProcedureQuoteSensitivity = SimpleQualified, Return
+	= SimpleQualified, SNOWFLAKE = SimpleQualified, SchemaMemberChild = SimpleQualified, SchemaTableName =
+	SimpleQualified, SearchCondition = SimpleQualified, SnowError = SimpleQualified, SnowFlakeFormat = SimpleQualified,
+	Snowflake = SimpleQualified, SourceOriginal = SimpleQualified, SourceT = SimpleQualified, SourceText =
+	SimpleQualified, SqlServer = SimpleQualified, StrictSQL = SimpleQualified, Symbol = SimpleQualified, TSqlNameSymTable
+	= SimpleQualified, Text = SimpleQualified, ToDisplay = SimpleQualified, ToStringRepresentation = SimpleQualified,
+	ToUpper = SimpleQualified, TokenKind = SimpleQualified, TranslatedNormalized = SimpleQualified, Tsql =
+	SimpleQualified, UnQuoted = SimpleQualified, UnQuotedFullWithProhibitedCharacterReplacement = SimpleQualified,
+	UnaryNameList = SimpleQualified, Unchanged = SimpleQualified, Uncorrelated = SimpleQualified, Undecorated =
+	SimpleQualified, Undefined = SimpleQualified, Undefined_Type = SimpleQualified, UndelimitedName = SimpleQualified,
+	Unmodified = SimpleQualified, UnquotedIfRegular = SimpleQualified, Unspecified = SimpleQualified, Up =
+	SimpleQualified, UpperFull = SimpleQualified, UppercaseUnquoted = SimpleQualified, UseOriginalIdentifier =
+	SimpleQualified, UseSubscriptionName = SimpleQualified, UseTextWithBracketsIfNonTrivial = SimpleQualified,
+	UserDefined = SimpleQualified, VarOriginalCase = SimpleQualified, VisualSourceCode = SimpleQualified, WithBrackets =
+	SimpleQualified, WithDelimitersIfNeeded = SimpleQualified, WithInternalName = SimpleQualified,
+	WithMaclessAndWithoutBrackets = SimpleQualified, WithNoDelimiters = SimpleQualified, WithOutBraces = SimpleQualified,
+	WithSchemaPart = SimpleQualified, WithoutDecorations = SimpleQualified, WithoutPrefix = SimpleQualified,
+	WithoutQuoting = SimpleQualified, fullyQualifiedWithBrackets = SimpleQualified, qualified = SimpleQualified,
+	undelimited = SimpleQualified,
+	DataType = Fullname, Signature = Fullname, Type = Fullname,
+	AsNameIdent = Simple, AsRegularId = Simple, AsRegularIdIfPossible = Simple, FinalKeyName = Simple, IdPart = Simple,
+	IdentifierMarkName = Simple, LastNameWithoutIndexContext = Simple, NameFormatSimple = Simple, NoSchema = Simple,
+	NotQualified = Simple, ObjectNameOnly = Simple, PlainName = Simple, RemoveSchemaOrOwner = Simple, UnquotedIdent =
+	Simple, UnquotedLastPart = Simple, UpperCaseSimpleName = Simple, WithoutTableName = Simple, WithoutVariableAt =
+	Simple, idCol = Simple,
 }
 } // namespace Miberia.AnsiSql.AST

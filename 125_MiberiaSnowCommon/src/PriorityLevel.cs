@@ -25,4 +25,39 @@ public enum PriorityLevel
     HigherThanNormal = High,
     HigherBut1 = High - 1,
     BeforeNormal = Medium + 1,
+    // The T-SQL replacers (099) name the steps under many other names: aliases of the step each name
+    // says (the numbered ones of their number, above Medium and below High), higher runs first.
+    P10000 = OverrideAll, ClauseFunctionSelectSetCase10000 = OverrideAll, Override = OverrideAll,
+    InnerMostOverride = OverrideAll,
+    Maximum = MoreThanVeryHigh, Max = MoreThanVeryHigh, MaximumPriority = MoreThanVeryHigh, Top =
+    MoreThanVeryHigh, TopPriority = MoreThanVeryHigh, HIGHEST = MoreThanVeryHigh, HIGHEST_PRIORITY =
+    MoreThanVeryHigh, HighestPriority = MoreThanVeryHigh, First = MoreThanVeryHigh, Absolute =
+    MoreThanVeryHigh, UltraHigh = MoreThanVeryHigh, ExtremeHigh = MoreThanVeryHigh, SuperHigh =
+    MoreThanVeryHigh, Critical = MoreThanVeryHigh, CRITICAL = MoreThanVeryHigh, CriticalPriority =
+    MoreThanVeryHigh, NewElementMaxPriority = MoreThanVeryHigh, NewElementTopPriority = MoreThanVeryHigh,
+    PriorityLevel1000 = MoreThanVeryHigh, Function1000 = MoreThanVeryHigh, Primary = MoreThanVeryHigh,
+    RootLevel = MoreThanVeryHigh, TopLevelStatement = MoreThanVeryHigh, PreAny = MoreThanVeryHigh,
+    VERY_HIGH = VeryHigh, QUITE_HIGH = VeryHigh, PriorityLevel100 = VeryHigh, Function100 = VeryHigh,
+    PriorityStatement100 = VeryHigh, Important = VeryHigh, Strong = VeryHigh, Highly = VeryHigh, Second =
+    VeryHigh,
+    HIGH = High, HighPriority = High, High3 = High, HighSpecific = High, Higher = High, AboveNormal = High,
+    Upper = High, P10 = High, Priority10 = High, PriorityLevel10 = High, _10 = High, level10 = High, Specific
+    = High, MostSpecific = High, SyntaxSpecific = High, Special = High, Custom = High, TransactSqlCustom =
+    High, InnerMost = High, HRG = High,
+    N0 = Medium, STANDARD = Medium, Regular = Medium, Relevant = Medium, Base = Medium, New = Medium,
+    Normalize = Medium, Object = Medium, ObjectDefinition = Medium, ObjectId = Medium, Options = Medium,
+    Action = Medium, Target = Medium, Transformation = Medium, SemanticTransform = Medium, SimpleReplace =
+    Medium, REPLACE = Medium, DataTypeReplacer = Medium, BinaryDatatype = Medium, FunctionFix = Medium,
+    FUNCTION_CALLS = Medium, TRIGGER = Medium, LOAD = Medium, TSQL_CTE_SCOPE = Medium, TSQL_WITH_QUERY =
+    Medium, TSqlInsertIntoExecuteStatement = Medium, TableDecorations = Medium, ScriptScope = Medium,
+    SequenceFlavoredForEach = Medium, ParentColumnSubstitution = Medium, PositionHelpersPriority = Medium,
+    ReplaceHelperPriority = Medium, ChildContextAutoAliasing = Medium, ContextRequired = Medium,
+    QuotedIdentifierPreprocess = Medium, Commented = Medium, AlreadyCorrect = Medium, NoSchema = Medium,
+    PandoraLevel = Medium, DuringBooster = Medium, UDFRefactorPriority = Medium, C = Medium,
+    LOW = Low, LowPriority = Low, LevelMinus10 = Low, SemiFinal = Low,
+    Last = Lowest, Minimum = Lowest, Post = Lowest, PostProcess = Lowest, FinalActions = Lowest, Obsolete =
+    Lowest,
+    Level1 = Medium + 1, Level2 = Medium + 2, Medium2 = Medium + 2, P3 = Medium + 3, L3 = Medium + 3, ELevel3
+    = Medium + 3, Level_3 = Medium + 3, P5 = Medium + 5, Level6 = Medium + 6, Priority_6 = Medium + 6, Level8
+    = Medium + 8,
 }
