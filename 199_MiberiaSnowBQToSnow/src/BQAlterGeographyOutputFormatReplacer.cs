@@ -33,7 +33,7 @@ namespace Miberia.Snow.BQToSnow
             var nodes = new List<BQsStatWithTermination>();
 
             var alterSessionSetParameter = Sf.AlterSessionSetParameter(Sql.SimpleName(AlterSessionParameter), Sql.LiteralExpr(GeographyOutputFormat));
-            var commands = Sf.AlterSessionSet(Sequence.Create(alterSessionSetParameter));
+            var commands = Sf.AlterSessionSet(Sequence.Create<Miberia.SnowFlake.Sql.Ast.SfAlterSessionSetParameter, SqlComma>(alterSessionSetParameter));
 
             nodes.Add(BQs.StatWithTermination(Sf.AlterSession(commands), true));
             nodes.Add(node);

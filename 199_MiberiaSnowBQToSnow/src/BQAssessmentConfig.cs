@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
-using Zenletia.Common.Tools.EventAggregator;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using System;

@@ -22,7 +22,7 @@ public class BQLoaderProvider : ISqlLoaderProvider
         this.errorMessageCustomizer = errorMessageCustomizer;
     }
 
-    public SourceLanguage Language => SourceLanguage.BQ;
+    public SourceLanguage Language => SourceLanguage.BigQuery;
 
     public IRepoLoader GetLoader()
     {

@@ -12,7 +12,7 @@ namespace Miberia.Snow.BQToSnow;
 [Export("BigQuery", typeof(IObjectDefinition))]
 public class BQObjectDefinition : ObjectDefinition
 {
-    public override string SourceLanguage => nameof(Ids.BigQuery);
+    public override string SourceLanguage => LanguageName.BigQuery;
     /// <summary>
     /// Only BQsUnit is treated as a root node.
     /// </summary>

@@ -51,14 +51,14 @@ namespace Miberia.Snow.BQToSnow
         /// </summary>
         protected override bool IsApplicable(BQsStatWithTermination node, BQToSnowContext context)
         {
-            return IsApplicableChild(node) && !context.GetParents().HasOfType<SqlCompoundStat>();
+            return IsApplicableChild(node) && !context.GetParents().HasOfType<SqlCompoundStat>(context);
         }
 
         protected override BQsStatWithTermination NewNode(BQsStatWithTermination node, BQToSnowContext ctx)
         {
             // The statement is marked nested before it is placed alone inside the new compound
             // statement.
-            SfStat newStatNode = Sf.Stat(node.Stat as ISqlStatement, nested: true);
+            SfStat newStatNode = Sf.Stat(node.Stat as ISqlStatement, semicolon: true);
             SqlCompoundStat newStat = Sql.CompoundStat(new List<ISqlStatement> { newStatNode });
             return node.Copy(newStat);
         }

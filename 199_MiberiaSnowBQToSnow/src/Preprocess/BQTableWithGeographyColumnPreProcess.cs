@@ -43,7 +43,7 @@ namespace Miberia.Snow.BQToSnow.Preprocess
 
             return tableDef.Symbols.Any(element =>
             element is Miberia.AnsiSql.SymbolTable.Interfaces.IColumnSymbol columnSymbol
-                && columnSymbol.Type == SqlType.GeographyType);
+                && columnSymbol.Type == SqlType.Geography);
         }
         private static bool IsSelectAsterisk(SqlSelectBody selectBody)
         {
