@@ -27,4 +27,16 @@ public enum SourceLanguage
     Druid = 18,
     InformaticaPowerCenter = 19,
     NONE = 20,
+    // The ETL and Power BI parts (023, 093, 209) also name these: an unknown dialect, the PowerCenter
+    // short name, Pig, SQL Server, and the M-language (Power Query) sources over each database.
+    Unknown = 21,
+    InformaticaPc = 22,
+    Pig = 23,
+    SqlServer = 24,
+    MLanguage = 25,
+    MLanguageTransact = 26,
+    MLanguagePg = 27,
+    MLanguageOracle = 28,
+    MLanguageRs = 29,
+    MLanguageTeradata = 30,
 }

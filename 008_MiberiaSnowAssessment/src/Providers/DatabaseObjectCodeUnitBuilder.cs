@@ -137,18 +137,18 @@ public sealed class DatabaseObjectCodeUnitBuilder : SqlObjectCodeUnitBuilderProv
 
     /// <summary>
     /// Prefers the converted code-unit kind, then the report's source kind, then the item's own
-    /// type string; each step is taken only when the previous maps to Unknown.
+    /// type string; each step is taken only when the previous maps to UndefinedType (what CodeUnitMapper gives for a kind it does not know).
     /// </summary>
     private static ObjectType ResolveTargetObjectType(
         TopLevelCodeUnitReportItem report,
         SqlObjectItem info)
     {
         var objectType = CodeUnitMapper.ToObjectType(report.SnowflakeCodeUnit);
-        if (objectType != ObjectType.Unknown)
+        if (objectType != ObjectType.UndefinedType)
             return objectType;
 
         objectType = CodeUnitMapper.ToObjectType(report.CodeUnit);
-        if (objectType != ObjectType.Unknown)
+        if (objectType != ObjectType.UndefinedType)
             return objectType;
 
         return CodeUnitMapper.ToObjectType(info.SQLObjectType);

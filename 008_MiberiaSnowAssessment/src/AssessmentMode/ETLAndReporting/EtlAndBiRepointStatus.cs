@@ -22,4 +22,9 @@ public enum EtlAndBiRepointStatus
     Mapped,
     NotSupported,
     Unchanged,
+    // The outcomes the Seldavex and Power BI repointing (093, 209) report.
+    NotRelevant,
+    ReportedError,
+    ModifiedWithoutErrors,
+    NotApplicable,
 }

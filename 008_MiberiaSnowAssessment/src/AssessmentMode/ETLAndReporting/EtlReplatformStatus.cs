@@ -12,4 +12,6 @@ public enum EtlReplatformStatus
     NotSupported,
     Partial,
     NotApplicable,
+    // Items the ETL pre-conversion assessment (023) did not assess.
+    NotAssessed,
 }

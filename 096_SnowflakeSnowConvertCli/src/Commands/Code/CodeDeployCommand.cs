@@ -499,7 +499,7 @@ public class CodeDeployCommand : JobCommandBase<
         // units silently.
         bool reportSkips = !string.IsNullOrWhiteSpace(settings.WhereClause);
         var filteredCodeUnits = new List<CodeUnit>();
-        foreach (var codeUnit in allCodeUnits.Where(codeUnit => codeUnit.Kind == CodeUnitKind.Procedure))
+        foreach (var codeUnit in allCodeUnits.Where(codeUnit => codeUnit.Kind == CodeUnitKind.DatabaseObject))
         {
             var skipReason = SkipReason(codeUnit);
             if (skipReason is not null)
