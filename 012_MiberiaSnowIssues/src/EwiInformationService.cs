@@ -32,6 +32,7 @@ public class EwiInformationService : IEwiInformationService
 
     private readonly Dictionary<IssueName, EwiModel> byIssue = new();
     private readonly Dictionary<string, EwiModel> byCode = new(StringComparer.OrdinalIgnoreCase);
+    private readonly string catalogueUri;
 
     [ImportingConstructor]
     public EwiInformationService([Import("Issues")] string issuesFile)
@@ -41,6 +42,7 @@ public class EwiInformationService : IEwiInformationService
 
     public EwiInformationService(EwiModelReader reader)
     {
+        catalogueUri = new Uri(Path.GetFullPath(reader.Path)).AbsoluteUri;
         foreach (var model in reader.Read())
         {
             byCode[model.Code] = model;
@@ -107,7 +109,11 @@ public class EwiInformationService : IEwiInformationService
 
     public int GetMassManualFixPriority(IssueName issue) => Find(issue)?.MassManualFixPriority ?? 0;
 
-    public string GetDocumentationUrl(IssueName issue) => Find(issue)?.DocumentationUrl ?? string.Empty;
+    /// <summary>
+    /// The entry's "DocumentationUrl"; an issue without one is documented by the catalogue itself (its file URI), so the
+    /// conversion summary report, which links every issue code to its documentation, always has an absolute address.
+    /// </summary>
+    public string GetDocumentationUrl(IssueName issue) => Find(issue)?.DocumentationUrl is { Length: > 0 } url ? url : catalogueUri;
 
     /// <summary>
     /// Rank of a severity, most severe first (Critical 0, High 1, Medium 2, Low 3, Info 4); any other

@@ -49,7 +49,8 @@ namespace Miberia.Snow.BQToSnow
             var nodeName = node.GetType().Name;
             return BQFunctionalEquivalentNodes.BQToSql.Contains(nodeName) ||
                 BQsFunctionalEquivalentNodes.BQsToSql.Contains(nodeName) ||
-                base.IsNodeSupported(node, target);
+                base.IsNodeSupported(node, target) ||
+                IsReplacedByTranslationRule(node);
         }
     }
 }

@@ -44,7 +44,7 @@ public class BQCreateProcedureReplacer : BQTopLevelObjectReplaceAstDelegate<SqlC
             ProcedureOrFunctionFullName = node.SchemaQualifiedRoutineName.GetName(NameFormat.SimpleQualified)
         };
 
-        ctx.ArgumentSymbols = SymbolUtils.GetProcedureParameterSymbols(ctx, node, out _);
+        ctx.ArgumentSymbols = SymbolUtils.GetProcedureParameterSymbols(ctx, (ISqlNamedElement)ctx.OriginalNode, out _);
     }
 
     protected override SqlCreateProcedure NewNode(SqlCreateProcedure node, BQToSnowContext ctx)
@@ -61,10 +61,10 @@ public class BQCreateProcedureReplacer : BQTopLevelObjectReplaceAstDelegate<SqlC
         SfCreateProcedure? createProcedure = Sf.CreateProcedure(node.ProcedureStart,
             node.SchemaQualifiedRoutineName, Sql.ReturnsClause(Sql.ReturnsDataType(returnDataType)),
             node.RoutineBody,
-            parameterList: Sql.ParameterList(all: true, node.ParameterList.Value?.ParametersDeclarionList, skipFormatting: true),
-            configurationOptions: configurationOptions,
-            comment:comment,
-            executeAsCaller:executeAsCaller);
+            parameterList: Sql.ParameterList(true, node.ParameterList.Value?.ParametersDeclarionList, true),
+            routineCharacteristics: configurationOptions,
+            commentClause: comment,
+            callerOrOwner: executeAsCaller);
 
         // A non-null fallback means the procedure depends on something that could not be
         // converted, so a warning listing the reasons is attached.
@@ -74,8 +74,8 @@ public class BQCreateProcedureReplacer : BQTopLevelObjectReplaceAstDelegate<SqlC
             base.EwiProcessor.AddEwiDecoration(
                 (ICompound)createProcedure,
                 ctx,
-                BigQueryIssues.BqDecProcDependentObjectIssue,
-                reasons: unsupportedProcedureFallback.GetReasonListText());
+                IssueName.UnsupportedProcedureConversion,
+                default, unsupportedProcedureFallback.GetReasonListText());
         }
 
         return createProcedure;

@@ -50,36 +50,4 @@ public class PgAssessmentConfig : AssessmentConfiguration
             || base.IsNodeSupported(node, target)
             || IsReplacedByTranslationRule(node);
     }
-
-    private HashSet<System.Type> ruleNodeTypes;
-
-    /// <summary>
-    /// A node of a concrete type that one of the dialect's translation rules takes for every node of that type
-    /// (not only for some keys) or gives as its result is the converter's own work: that rule converts it, leaves
-    /// it, or made it. Function calls are not: they are judged by name (MissingObjectFunctionCallHelper).
-    /// </summary>
-    private bool IsReplacedByTranslationRule(Compound node)
-    {
-        ruleNodeTypes ??= TranslationRules.Select(rule => rule.Value)
-            .Where(rule => rule.GetType().GetMethod("GetSelectionKeys", BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(rule, null) == null)
-            .SelectMany(rule => RuleNodeTypes(rule.GetType()))
-            .Where(type => !type.IsAbstract && !type.IsInterface && !typeof(Miberia.AnsiSql.AST.SqlFunctionExpr).IsAssignableFrom(type))
-            .ToHashSet();
-        return ruleNodeTypes.Any(type => type.IsAssignableFrom(node.GetType()));
-    }
-
-    /// <summary>The node type a rule takes and, for a replace rule, the type it gives.</summary>
-    private static IEnumerable<System.Type> RuleNodeTypes(System.Type ruleType)
-    {
-        for (var type = ruleType; type != null; type = type.BaseType)
-        {
-            if (!type.IsGenericType)
-                continue;
-            var name = type.GetGenericTypeDefinition().Name;
-            if (name == "ExtensibleAstDelegate`2")
-                yield return type.GenericTypeArguments[0];
-            else if (name is "ReplaceAstDelegate`3" or "ReplaceAstDelegate`4")
-                yield return type.GenericTypeArguments[1];
-        }
-    }
 }

@@ -9,7 +9,8 @@ namespace SqlEngine.Tests;
 
 /// <summary>
 /// A folder of each dialect's SQL through controller, engine process, TaskManager and the dialect's converter
-/// (Redshift 204, Hive 064, Druid 087), as PostgresConversionTests does for PostgreSQL.
+/// (Redshift 204, Hive 064, Druid 087, BigQuery 199), as PostgresConversionTests does for PostgreSQL: output
+/// written, the syntax error flagged, the conversion summary report written.
 /// </summary>
 public sealed class DialectConversionTests : IDisposable
 {
@@ -33,6 +34,8 @@ public sealed class DialectConversionTests : IDisposable
         // The syntax error of every folder is in the issues report.
         var issues = File.ReadAllLines(Directory.GetFiles(output, "Issues.*.csv", SearchOption.AllDirectories).Single());
         Assert.Contains(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,") && line.Contains(",broken."));
+        // The conversion summary report, filled from the dialect's Word template beside the engine.
+        Assert.Single(Directory.GetFiles(output, "AssessmentReport.*.docx", SearchOption.AllDirectories));
         return output;
     }
 
@@ -46,9 +49,11 @@ public sealed class DialectConversionTests : IDisposable
             ("customers.sql", "CREATE TABLE customers (id INTEGER, name VARCHAR(100));"),
             ("orders.sql", "CREATE TABLE orders (id INTEGER, customer_id INTEGER);"),
             ("customer_orders.sql", "CREATE VIEW customer_orders AS SELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;"),
+            ("raise_ids.sql", "CREATE PROCEDURE raise_ids(x INTEGER) AS $$\nBEGIN\n  UPDATE orders SET id = id + x;\nEND;\n$$ LANGUAGE plpgsql;"),
             ("broken.sql", "CREATE TABLE broken (id integer,, name text;"));
         Assert.Contains("\"component\": \"redshift\"", Converted(output, "customers.sql"));
         Assert.Contains("AS SELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;", Converted(output, "customer_orders.sql"));
+        Assert.Contains("EXECUTE AS CALLER AS $$ BEGIN UPDATE orders SET id = id + : x; END; $$;", Converted(output, "raise_ids.sql"));
     }
 
     [Fact]
@@ -74,5 +79,23 @@ public sealed class DialectConversionTests : IDisposable
             ("broken.sql", "SELECT FROM WHERE ,,;"));
         Assert.Equal("CREATE TABLE customers(id INTEGER, name VARCHAR(100));", Converted(output, "customers.sql").Trim());
         Assert.Equal("SELECT c.name FROM customers c WHERE c.id > 1;", Converted(output, "customer_names.sql").Trim());
+    }
+
+    [Fact]
+    public async Task BigQuery_FolderConverts()
+    {
+        var output = await ConvertAsync(SourceDialect.BigQuery,
+            ("customers.sql", "CREATE TABLE dataset1.customers (id INT64, name STRING);"),
+            ("orders.sql", "CREATE TABLE dataset1.orders (id INT64, customer_id INT64);"),
+            ("customer_names.sql", "CREATE VIEW dataset1.customer_names AS SELECT c.name FROM dataset1.customers c WHERE c.id > 1;"),
+            ("raise_ids.sql", "CREATE PROCEDURE dataset1.raise_ids(x INT64)\nBEGIN\n  UPDATE dataset1.orders SET id = id + x WHERE TRUE;\nEND;"),
+            ("broken.sql", "CREATE TABLE dataset1.broken (id INT64,, name STRING;"));
+        Assert.StartsWith("CREATE TABLE dataset1.customers(id INTEGER, name STRING) COMMENT = '", Converted(output, "customers.sql"));
+        Assert.Contains("\"component\": \"bigquery\"", Converted(output, "customers.sql"));
+        Assert.Contains("SELECT c.name FROM dataset1.customers c WHERE c.id > 1;", Converted(output, "customer_names.sql"));
+        var procedure = Converted(output, "raise_ids.sql");
+        Assert.StartsWith("CREATE PROCEDURE dataset1.raise_ids(x INTEGER) RETURNS INT LANGUAGE SQL COMMENT = '", procedure);
+        Assert.Contains("EXECUTE AS CALLER AS $$ BEGIN UPDATE dataset1.orders SET id = id + x WHERE TRUE; END; $$;", procedure);
+        Assert.StartsWith("!!!RESOLVE EWI!!!", Converted(output, "broken.sql"));
     }
 }

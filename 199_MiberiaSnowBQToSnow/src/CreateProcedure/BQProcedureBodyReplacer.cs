@@ -12,7 +12,7 @@ namespace Miberia.Snow.BQToSnow.CreateProcedure;
 
 [System.ComponentModel.Composition.Export("BQ->Snow", typeof(IExtensibleAstDelegate))]
 
-public class BQProcedureBodyReplacer : BaseReplaceAstDelegate<BQRoutineBody, SqlRoutineBody, BQToSnowContext>
+public class BQProcedureBodyReplacer : BaseReplaceAstDelegate<BQRoutineBody, Miberia.SnowFlake.Sql.Ast.SfRoutineBody, BQToSnowContext>
 {
 
     private readonly IOutParameterHelper OutParameterHelper;
@@ -28,11 +28,11 @@ public class BQProcedureBodyReplacer : BaseReplaceAstDelegate<BQRoutineBody, Sql
         return context.IsProcedure;
     }
 
-    protected override bool Replace(BQRoutineBody node, BQToSnowContext ctx, out SqlRoutineBody result)
+    protected override bool Replace(BQRoutineBody node, BQToSnowContext ctx, out Miberia.SnowFlake.Sql.Ast.SfRoutineBody result)
     {
         // The procedure body is wrapped in an anonymous compound statement inside a $$-delimited
         // body, keeping the original exception section with it.
-        var sfCompound = Sf.CompoundStat(null, GetRoutineBody(node.RoutineBody, ctx), node.RoutineBody.Exception);
+        var sfCompound = Sf.CompoundStat(null, GetRoutineBody(node.RoutineBody, ctx), node.RoutineBody.Exception.Value);
         var sfStat = Sf.Stat(sfCompound, true);
         var doubleBody = Sf.DoubleDollarSignBody(new List<ISqlStatement>() { sfStat });
         result = Sf.RoutineBody(doubleBody);
