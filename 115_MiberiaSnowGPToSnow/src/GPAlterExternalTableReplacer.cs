@@ -11,15 +11,13 @@ using Miberia.Assessment.AssessmentMode.Model;
 using AnsiAst = Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.AST;
 using SnowFlake.Common;
-using Zenletia.Common.AST.Visitor;
 using AssessmentStatus = Miberia.Assessment.AssessmentMode.Model.AssessmentStatus;
-using Miberia.AnsiSql.AST.Builder;
 using Zenletia.Common.Tools.PrettyPrinter;
 using System.Collections.Immutable;
 using Miberia.Snow.Assessment;
 using Miberia.Pg.Sql.Ast;
 using Miberia.Snow.Issues;
-using Miberia.AnsiSql.SymbolTable.Static;
+using Miberia.Snow.Common.Replacers.Renaming;
 
 namespace Miberia.Snow.GPToSnow
 {

@@ -1,7 +1,7 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
-using Miberia.AnsiSql.AST.Builder;
+using Miberia.Snow.Common.Replacers.Renaming;
 using Miberia.GP.Script.Ast;
 using Miberia.Pg.Sql.Ast;
 using Miberia.Snow.Common;

@@ -28,6 +28,6 @@ namespace Miberia.Snow.GPToSnow
 
         public override string SourceLanguage => "Greenplum";
 
-        protected override IList<(string Prefix, Type Defintion)> CustomLanguages { get; }
+        protected override IList<(string Prefix, Type ConstantType)> CustomLanguages { get; }
     }
 }

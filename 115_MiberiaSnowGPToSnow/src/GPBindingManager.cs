@@ -4,7 +4,6 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.Snow.PgToSnow;
-using Miberia.AnsiSql.SymbolTable.Model;
 
 namespace Miberia.Snow.GPToSnow
 {

@@ -1,4 +1,3 @@
-using Zenletia.Common.ComponentModel;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.GP.Script.Ast;

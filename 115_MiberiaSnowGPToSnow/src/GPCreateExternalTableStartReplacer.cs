@@ -1,7 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
-using Miberia.AnsiSql.AST.Builder;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;

@@ -1,4 +1,5 @@
 using System.ComponentModel.Composition;
+using Miberia.Snow.Common;
 using Miberia.Snow.Common.Interfaces;
 using Zenletia.Common.Store;
 using Miberia.GP.Script.Parser;

@@ -2,7 +2,6 @@ using Zenletia.Common.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.PgToSnow;
-using SnowFlake.Common.VirtualLocation;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 
@@ -25,18 +24,18 @@ public class GPObjectDefinition : PgObjectDefinition
     public override Dictionary<string, TopLevelType> TopLevelObjectTypeNames { get; } = new()
     {
         { nameof(Miberia.GP.Sql.Ast.GPAlterExternalTable), TopLevelType.AlterExternalTable },
-        { nameof(Miberia.Pg.Sql.Ast.PgCreateAggregateStatement), TopLevelType.CreateAggregate }, //Pg
-        { nameof(Miberia.Pg.Sql.Ast.PgCreateFunction), TopLevelType.CreateFunction }, //Pg
-        { nameof(Miberia.Pg.Sql.Ast.PgCreateIndex), TopLevelType.CreateIndex }, //Pg
-        { nameof(Miberia.Pg.Sql.Ast.PgCreateProcedure), TopLevelType.CreateProcedure }, //Pg
-        { nameof(Miberia.AnsiSql.AST.SqlCreateExternalTable), TopLevelType.CreateExternalTable },
-        { nameof(Miberia.AnsiSql.AST.SqlCreateFunction), TopLevelType.CreateFunction},
-        { nameof(Miberia.AnsiSql.AST.SqlCreateIndex), TopLevelType.CreateIndex},
-        { nameof(Miberia.AnsiSql.AST.SqlCreateMaterializedView), TopLevelType.CreateMaterializedView},
-        { nameof(Miberia.AnsiSql.AST.SqlCreateProcedure), TopLevelType.CreateProcedure},
-        { nameof(Miberia.AnsiSql.AST.SqlCreateTable), TopLevelType.CreateTable},
-        { nameof(Miberia.AnsiSql.AST.SqlCreateType), TopLevelType.CreateCustomType},
-        { nameof(Miberia.AnsiSql.AST.SqlCreateView), TopLevelType.CreateView},
-        { nameof(Miberia.AnsiSql.AST.SqlSequenceGeneratorDefinition), TopLevelType.CreateSequence }
+        { nameof(Miberia.Pg.Sql.Ast.PgCreateAggregateStatement), TopLevelType.Aggregate }, //Pg
+        { nameof(Miberia.Pg.Sql.Ast.PgCreateFunction), TopLevelType.Function }, //Pg
+        { nameof(Miberia.Pg.Sql.Ast.PgCreateIndex), TopLevelType.Index }, //Pg
+        { nameof(Miberia.Pg.Sql.Ast.PgCreateProcedure), TopLevelType.Procedure }, //Pg
+        { nameof(Miberia.AnsiSql.AST.SqlCreateExternalTable), TopLevelType.ExternalTable },
+        { nameof(Miberia.AnsiSql.AST.SqlCreateFunction), TopLevelType.Function},
+        { nameof(Miberia.AnsiSql.AST.SqlCreateIndex), TopLevelType.Index},
+        { nameof(Miberia.AnsiSql.AST.SqlCreateMaterializedView), TopLevelType.MaterializedView},
+        { nameof(Miberia.AnsiSql.AST.SqlCreateProcedure), TopLevelType.Procedure},
+        { nameof(Miberia.AnsiSql.AST.SqlCreateTable), TopLevelType.Table},
+        { nameof(Miberia.AnsiSql.AST.SqlCreateType), TopLevelType.Type},
+        { nameof(Miberia.AnsiSql.AST.SqlCreateView), TopLevelType.View},
+        { nameof(Miberia.AnsiSql.AST.SqlSequenceGeneratorDefinition), TopLevelType.Sequence }
     };
 }

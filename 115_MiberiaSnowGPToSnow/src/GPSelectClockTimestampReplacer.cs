@@ -35,7 +35,7 @@ namespace Miberia.Snow.GPToSnow
             // its timestamps.
             var alterParameter = Sf.AlterSessionSetParameter(Sql.SimpleName("timestamp_output_format"),
                                  Sql.LiteralExpr(TimestampFormat));
-            var setExpr = Sf.AlterSessionSet(Sequence.Create(alterParameter));
+            var setExpr = Sf.AlterSessionSet(Sequence.Create<Miberia.SnowFlake.Sql.Ast.SfAlterSessionSetParameter, Miberia.AnsiSql.AST.SqlComma>(alterParameter));
 
             newNodes.Add(GPs.StatWithTermination(Sf.AlterSession(setExpr, null), true));
             newNodes.Add(node);

@@ -11,7 +11,7 @@ namespace Miberia.Snow.GPToSnow
         /// Passes the Greenplum binding manager so the Postgres preprocessing uses its Greenplum
         /// overrides.
         /// </summary>
-        public GPToSnowPreProcessContext() : base(bindingManagerInstance: GPBindingManager.Instance)
+        public GPToSnowPreProcessContext() : base(null, GPBindingManager.Instance)
         {
         }
 

@@ -23,19 +23,24 @@ namespace Miberia.Snow.NzToSnow
     [Export(typeof(NzAssessmentSetup))]
     public class NzAssessmentSetup : PgAssessmentSetup
     {
+        [ImportingConstructor]
+        public NzAssessmentSetup([Import("Netezza")] IObjectDefinition objectDefinition) : base(objectDefinition)
+        {
+        }
+
         public override string SourceLanguage => "Netezza";
 
         /// <summary>
-        /// Adds the Netezza object-name grammar under the "ObjectName" key to the languages the
-        /// base setup registers.
+        /// Adds the Netezza grammar to the languages the base setup registers. (The first commit names an
+        /// "ObjectName" grammar, NzObjectNames, that no file holds; the Netezza SQL AST's constants stand for it.)
         /// </summary>
-        protected override IList<(string, Type)> CustomLanguages { get; } = new List<(string, Type)>
+        protected override IList<(string Prefix, Type ConstantType)> CustomLanguages { get; } = new List<(string, Type)>
             {
                 (
-                    "ObjectName",
-                    typeof(NzObjectNames)
+                    Miberia.Netezza.Sql.Ast.NzLanguageServices.Instance.Prefix,
+                    typeof(Miberia.Netezza.Sql.Ast.NzConstants)
                 ),
-                
+                (Miberia.Pg.Sql.Ast.PgLanguageServices.Instance.Prefix, typeof(Miberia.Pg.Sql.Ast.PgConstants)),
             };
     }
 }

@@ -14,7 +14,7 @@ namespace Miberia.Snow.NzToSnow
 		/// <summary>
 		/// No exception handler is passed here.
 		/// </summary>
-		public NzToSnowPreProcessContext() : base(exceptionHandler: null, bindingManager: NzBindingManager.Instance)
+		public NzToSnowPreProcessContext() : base(null, NzBindingManager.Instance)
 		{
 		}
 	}

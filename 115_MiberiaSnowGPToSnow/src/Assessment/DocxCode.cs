@@ -1,5 +1,4 @@
 using System.ComponentModel.Composition;
-using Miberia.Snow.Common.Assessment.SqlCode;
 using Miberia.Snow.Assessment;
 
 namespace Miberia.Snow.GPToSnow.Assessment

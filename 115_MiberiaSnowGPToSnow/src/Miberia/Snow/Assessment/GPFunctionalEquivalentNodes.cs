@@ -12,7 +12,7 @@ namespace Miberia.Snow.Assessment
         {
             nameof(Miberia.GP.Sql.Ast.GPAlterExternalTable),
             nameof(Miberia.GP.Sql.Ast.GPStat),
-            nameof(Miberia.GP.Sql.Ast.SqlUserDefinedType)
+            nameof(Miberia.AnsiSql.AST.SqlUserDefinedType)
         };
     }
 }
