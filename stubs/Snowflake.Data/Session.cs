@@ -31,6 +31,8 @@ internal sealed class Session : IDisposable
     private static readonly Regex SessionFunction = new(
         @"\b(?<name>CURRENT_(?:ACCOUNT|ACCOUNT_NAME|ORGANIZATION_NAME|REGION|ROLE|AVAILABLE_ROLES|SECONDARY_ROLES|WAREHOUSE|DATABASE|SCHEMA|USER|VERSION|TRANSACTION|SESSION|CLIENT)|LAST_QUERY_ID)\s*\(\s*\)", Options);
     private static readonly Regex NowFunction = new(@"\b(?<name>CURRENT_TIMESTAMP|CURRENT_DATE|CURRENT_TIME|LOCALTIMESTAMP|LOCALTIME)\s*\(\s*\)", Options);
+    // Snowflake lets a select list end with a comma.
+    private static readonly Regex TrailingComma = new(@",(?=\s*FROM\b)", Options);
     private static readonly Regex Placeholder = new(@"(?<!:):(?<n>\d+)\b|\?", Options);
 
     private readonly NpgsqlConnectionStringBuilder target;
@@ -232,6 +234,7 @@ internal sealed class Session : IDisposable
             {
                 piece = SessionFunction.Replace(piece, m => SessionValue(m.Groups["name"].Value));
                 piece = NowFunction.Replace(piece, m => m.Groups["name"].Value);
+                piece = TrailingComma.Replace(piece, string.Empty);
                 return Placeholder.Replace(piece, m =>
                 {
                     int n = m.Value == "?" ? ++next : int.Parse(m.Groups["n"].Value, CultureInfo.InvariantCulture);

@@ -5,6 +5,7 @@
 using System.Data;
 using System.Data.Common;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using Npgsql;
 
 namespace Snowflake.Data.Client;
@@ -59,7 +60,8 @@ public class SnowflakeDbCommand : DbCommand
     public override object? ExecuteScalar()
     {
         using var reader = ExecuteDbDataReader(CommandBehavior.Default);
-        return reader.Read() ? reader.GetValue(0) : null;
+        // A DML statement answers one row in Snowflake: the number of rows it changed.
+        return reader.Read() ? reader.GetValue(0) : reader.FieldCount == 0 && reader.RecordsAffected >= 0 ? (long)reader.RecordsAffected : null;
     }
 
     protected override DbParameter CreateDbParameter() => new NpgsqlParameter();
@@ -67,7 +69,9 @@ public class SnowflakeDbCommand : DbCommand
     protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
     {
         var (command, ownsConnection) = PrepareLast();
-        return Session.Run(() => command.ExecuteReader(ownsConnection ? behavior | CommandBehavior.CloseConnection : behavior));
+        var rows = Session.Run(() => command.ExecuteReader(ownsConnection ? behavior | CommandBehavior.CloseConnection : behavior));
+        string statement = SqlText.Split(CommandText).LastOrDefault() ?? string.Empty;
+        return ownsConnection || Regex.IsMatch(statement, @"^\s*(SHOW|DESC)", RegexOptions.IgnoreCase) ? rows : new SnowflakeDbDataReader(rows, statement);
     }
 
     private (NpgsqlCommand Command, bool OwnsConnection) PrepareLast()

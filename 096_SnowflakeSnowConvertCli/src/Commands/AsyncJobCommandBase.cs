@@ -476,8 +476,8 @@ public abstract class AsyncJobCommandBase<TOptions, TLoadingOptions, TState, TRe
     {
         if (finalState.Data is TResult jobResult)
         {
-            // Any other terminal status carrying data is reported as a failure.
-            if (finalState.Status == JobStatus.Completed)
+            // Any other terminal status carrying data is reported as a failure; Finished follows Completed.
+            if (finalState.Status is JobStatus.Completed or JobStatus.Finished)
             {
                 Logger.LogInformation("Job completed successfully: {RemoteJobId}", remoteJobId);
 

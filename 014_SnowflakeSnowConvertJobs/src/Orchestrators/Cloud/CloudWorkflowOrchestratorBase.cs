@@ -54,6 +54,17 @@ public abstract class CloudWorkflowOrchestratorBase<TOptions, TLoadingOptions, T
     protected abstract string ServiceName { get; }
 
     /// <summary>
+    /// The job here is creating the workflow, which the caller then watches in Snowflake: it is
+    /// awaited, so the caller's state names the workflow (or the failure) when the start returns.
+    /// </summary>
+    protected override async Task<JobResult<string>> DispatchJobAsync(TOptions options, JobContext<TStateData> jobContext, string jobDescriptor)
+    {
+        jobContext.ReportStart();
+        await ExecuteJobCoreAsync(options, jobContext, jobDescriptor);
+        return JobResult<string>.Success(jobContext.JobId);
+    }
+
+    /// <summary>
     /// Mode name reported as the service type of the <c>cloudWorkflowCreated</c>
     /// telemetry event. Concrete orchestrators override this so the base can fire
     /// telemetry in a single place.

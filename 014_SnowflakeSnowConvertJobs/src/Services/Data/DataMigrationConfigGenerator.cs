@@ -147,7 +147,7 @@ namespace Snowflake.SnowConvert.Jobs.Services.Data
                     tables.Count,
                     string.IsNullOrWhiteSpace(options.Affinity) ? null : options.Affinity,
                     effectiveStrategy,
-                    extraction.Strategy ?? "regular",
+                    extraction?.Strategy ?? "regular",
                     TablesWithPartitionColumn: suggestedCount));
         }
 
@@ -217,7 +217,7 @@ namespace Snowflake.SnowConvert.Jobs.Services.Data
                     TableCount: 1,
                     affinity,
                     effectiveStrategy,
-                    extraction.Strategy ?? "regular",
+                    extraction?.Strategy ?? "regular",
                     TablesWithPartitionColumn: 0));
         }
 
@@ -317,7 +317,7 @@ namespace Snowflake.SnowConvert.Jobs.Services.Data
                     tables.Count,
                     config.Affinity,
                     effectiveStrategy,
-                    extraction.Strategy ?? "regular",
+                    extraction?.Strategy ?? "regular",
                     TablesWithPartitionColumn: 0,
                     SourceConnection: resolvedSourceConnection));
         }
