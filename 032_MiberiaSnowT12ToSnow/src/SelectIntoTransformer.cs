@@ -33,7 +33,7 @@ namespace Miberia.Snow.T12ToSnow
             var into = js.SingleAccess("INTO");
             var stringify = js.Call(into, arguments);
 
-            var assig = JSEmit.Instance.Assign(inputArgs, AsgOperator.Equal, stringify);
+            var assig = JSEmit.Instance.Assign(inputArgs, AsgOperator.Assign, stringify);
 
             // Once CounterForContinueHandler is above 1, the assignment is guarded with "!SQLCODE
             // && ...", so it is skipped when the last statement set an error code.
@@ -66,7 +66,7 @@ namespace Miberia.Snow.T12ToSnow
             var stringify = js.Call(into, js.ArgList());
             var access = js.ExprMemberAccess(js.SingleAccess("JSON"), js.Ident("parse"));
 
-            var assig = JSEmit.Instance.Assign(inputArgs, AsgOperator.Equal, JSEmit.Instance.Call(access, stringify));
+            var assig = JSEmit.Instance.Assign(inputArgs, AsgOperator.Assign, JSEmit.Instance.Call(access, stringify));
 
             var nots = js.Not(js.SingleAccess(js.Ident("SQLCODE")));
             target.Add(js.ExpressionStat(js.And(nots, assig)));

@@ -40,7 +40,7 @@ namespace Miberia.Snow.T12ToSnow
             // Helpers must be registered and added before the generated code is appended, so that
             // the helpers come first in the program.
             ctx.HelpersManager.AddHelperAdderMethod<T12ToJsTransformerContext>("HANDLE_NOTFOUND", Utilities.TdExecHelperGenerator.Instance.AddNotFoundHelpers);
-            var mainTarget = localCtx.MainBuilderSlot;
+            IBuilderSlot mainTarget = localCtx.MainBuilderSlot;
             var commentsExtraction = ExtractRoutineCharacteristicsComments(ref node);
             ctx.HelpersManager.AddHelpersToTarget(mainTarget, ctx, commentsExtraction);
             // When an exit handler is needed, the generated code goes inside a try block whose
@@ -108,7 +108,7 @@ namespace Miberia.Snow.T12ToSnow
             tryBuilder.Catch = ast.Catch(ExceptionName, ast.Block(
                 ast.If(exprNotEql, ast.Throw(ast.SingleAccess(ExceptionName), true), null)));
 
-            target.AddWithBuilder(tryBuilder);
+            target.AddWithBuilder<JSTry, JSTry.Builder>(tryBuilder);
 
             return tryBuilder.GetBodyBuilder().StatsBuilder;
         }

@@ -52,7 +52,7 @@ public class TdEmbeddedTransformer<TContext> : EmbeddedTransformer<TContext, T12
             CodeModelWriter = Context.CodeModelWriter,
             CurrentFileLocator = Context.CurrentFileLocator,
             DynamicCollector = dynamicCollector,
-            ContextSource = Context.ItemInstance.Origin,
+            ContextSource = ((AstSourceBuilder)Context.ItemInstance).Origin,
             AssessmentState = Context.AssessmentState,
             UserDefinedFunctionTargetTransformation = Context.UserDefinedFunctionTargetTransformation,
             UdfManager = Context.UdfManager

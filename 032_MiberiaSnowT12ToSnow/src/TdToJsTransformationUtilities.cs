@@ -73,7 +73,7 @@ namespace Miberia.Snow.T12ToSnow
 
         public void AddOutputParametersToAssignmentStatement(SqlCall node, IBuilderSlot target, T12ToJsTransformerContext ctx, Sequence<SqlArgumentBase, SqlComma> arguments)
         {
-            var procedureSymbol = ctx.SymbolResolver.GetSymbol<TdProcedureSymbol>(node.RoutineInvocation);
+            var procedureSymbol = ctx.SymbolResolver.GetSymbol<TdProcedureSymbol>(node.RoutineInvocation.RoutineName, true);
             if (procedureSymbol == null)
             {
                 return;
@@ -248,8 +248,8 @@ string reviewMessage = ctx.EwiManager.ProcessEWI(node, ctx, IssueName.BpReview);
             var js = JSEmit.Instance;
             // Comments are cut from the node before pretty printing so they appear as JavaScript
             // comments rather than inside the SQL string.
-            var originalComments = CommentUtils.CutNodeComments(ref node);
-            string query = CommonUtils.PrettyPrint(node, locator, toStringLabels: false, shouldRemoveParenIfNeeded: false, itemInstance);
+            var originalComments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
+            string query = CommonUtils.PrettyPrint(node, locator, decorated: itemInstance);
             JSStat stat;
             JSStat statRes = null;
             string resultVariable = string.Empty;
@@ -332,7 +332,7 @@ string reviewMessage = ctx.EwiManager.ProcessEWI(node, ctx, IssueName.BpReview);
                 Js.VarDeclarator((JSIdent)"_ROWS", null),
                 Js.VarDeclarator((JSIdent)"MESSAGE_TEXT", null),
                 JSEmitExt.VarDeclarator(Js, Js.Ident("SQLCODE"), JSEmitExt.Literal(Js, 0L)),
-                JSEmitExt.VarDeclarator(Js, Js.Ident("SQLSTATE".ToUpper()), JSEmitExt.Literal(Js, "00000", QuoteType.Double)),
+                JSEmitExt.VarDeclarator(Js, Js.Ident("SQLSTATE".ToUpper()), JSEmitExt.Literal(Js, "00000", QuoteType.DoubleQuote)),
                 Js.VarDeclarator((JSIdent)"ERROR_HANDLERS", null),
                 JSEmitExt.VarDeclarator(Js, Js.Ident("ACTIVITY_COUNT"), JSEmitExt.Literal(Js, 0L)),
                 Js.VarDeclarator((JSIdent)"INTO", null),

@@ -19,6 +19,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using ProceduralScope = Miberia.Snow.Common.ProceduralScope;
 
 namespace Miberia.Snow.T12ToSnow
 {
@@ -75,7 +76,7 @@ namespace Miberia.Snow.T12ToSnow
                 return sqlEmit.DateTimeType(sqlEmit.Date(new Comments()));
             }
 
-            if (supportedTypes.Contains(type.GetName()))
+            if (supportedTypes.Contains(type.GetName(NameFormat.Simple)))
             {
                 return sqlEmit.SimpleDataType(sqlEmit.TypeAliasKeyword(SqlTypeAlias.NUMBER, new Comments()), null);
             }
@@ -149,7 +150,7 @@ namespace Miberia.Snow.T12ToSnow
         /// </summary>
         public static bool CheckIfIsBuildInVariable(string variableName, T12ToSnowReplacerContext context)
         {
-            return context.ProceduralContext.To(Constants.TargetLanguages.Javascript) == true
+            return context.ProceduralContext.To(Constants.TargetLanguages.JavaScript) == true
                 && context.ProceduralContext.Is(ProceduralScope.ProceduralObjectKind.Trigger) == false
                 && SSBuildInVariableNameUtils.IsBuildInVariableName(variableName)
                 && IsVariableSymbol(context, variableName)
@@ -370,7 +371,7 @@ namespace Miberia.Snow.T12ToSnow
                 int tgt_idx = seqProgramElementTarget.Count - 1;
                 foreach (var item in sql_stmts)
                 {
-                    seqProgramElementTarget.Insert(tgt_idx++, item, null);
+                    seqProgramElementTarget.Insert(tgt_idx++, item);
                 }
             }
             else if (target is ISequenceBuilder<JSStat> seqStatTarget)
@@ -378,7 +379,7 @@ namespace Miberia.Snow.T12ToSnow
                 int tgt_idx = seqStatTarget.Count - 1;
                 foreach (var item in sql_stmts)
                 {
-                    seqStatTarget.Insert(tgt_idx++, item, null);
+                    seqStatTarget.Insert(tgt_idx++, item);
                 }
             }
             else
@@ -443,10 +444,10 @@ namespace Miberia.Snow.T12ToSnow
 
             // Comments directly before the column are preferred. If there are none, comments
             // anywhere before the statement are used.
-            var comments = nameExpr.GetCommentsAtPosition(CommentPos.Before);
+            var comments = CommentUtils.Natives.GetCommentsAtPosition(nameExpr, CommentPos.Before);
             if (comments == null || comments.Count == 0)
             {
-                comments = source.GetCommentsAtPosition(CommentPos.AnyBefore);
+                comments = CommentUtils.Natives.GetCommentsAtPosition(source, CommentPos.AnyBefore);
             }
 
             // Carried comments replace the warning: the warning is added only when there was no
@@ -455,7 +456,7 @@ namespace Miberia.Snow.T12ToSnow
             {
                 foreach (var item in comments)
                 {
-                    rebuilt = rebuilt.AddCommentInPosition(CommentPos.AnyBefore, item, ctx);
+                    rebuilt = CommentUtils.Natives.AddCommentInPosition(rebuilt, CommentPos.AnyBefore, item, ctx);
                 }
 
                 return rebuilt;
@@ -617,8 +618,8 @@ namespace Miberia.Snow.T12ToSnow
         {
             return columnExpr switch
             {
-                SqlExprName exprName => exprName.GetName(),
                 SqlQualifiedNameExpr qualifiedName => qualifiedName.Right.GetName(),
+                SqlExprName exprName => exprName.GetName(),
                 _ => null
             };
         }
@@ -696,7 +697,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // Counts as a macro execution when there is an argument list, the keyword is EXEC, or
             // the name resolves to a macro symbol.
-            bool isExecute = !(name.ArgumentList == null) || node.ExecuteStart.Execute.Kind == KeywordKind.EXEC;
+            bool isExecute = !(name.ArgumentList == null) || node.ExecuteStart.Execute.Kind == Miberia.AnsiSql.AST.Keyword.Exec;
             var execSymbol = symbolResolver.GetSymbol(SqlSymbolKeyFactory.Instance.CreateKey(name, null));
             return isExecute || execSymbol is IMacroSymbol;
 
@@ -785,7 +786,7 @@ namespace Miberia.Snow.T12ToSnow
             }, null, false);
 
             var selectBody = sqlEmit.SelectBody(
-                selectBodyStartOptions: null,
+                startOptions: null,
                 columns: new ArrayList<SqlExpr>()
                 {
                     sqlEmit.FunctionExpr(
@@ -830,7 +831,7 @@ namespace Miberia.Snow.T12ToSnow
                     isString = true;
             }
             else if (expr is SqlLiteralExpr litExpr)
-                isString = litExpr.Literal.Kind == LiteralKind.STRING;
+                isString = litExpr.Literal.Kind == Miberia.AnsiSql.AST.LiteralKind.STRING;
 
             return isString;
         }
@@ -869,7 +870,7 @@ namespace Miberia.Snow.T12ToSnow
             context.EwiProcessor.AddEwiDecoration(timestampTz, node, context, IssueName.DataTypeNotSupported, CommentPos.Before,
             [
                 CommonUtils.PrettyPrint(node, context.CurrentFileLocator),
-                timestampTz.GetName(),
+                timestampTz.GetName(NameFormat.Simple),
                 string.Empty
             ]);
 

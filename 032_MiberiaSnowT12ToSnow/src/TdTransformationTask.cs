@@ -146,9 +146,9 @@ namespace Miberia.Snow.T12ToSnow
             var ctx = base.InitializeContext(source, ref builder);
             ctx.IsScript = true;
 
-            // The Python target never applies to Bteq files; those always go to Snowflake
-            // scripting even when BteqTargetLanguage is Python.
-            ctx.IsScriptsTargetPython = BteqTargetLanguage == TargetLanguages.Python && !(ctx.CurrentFileLanguage == FileExtensions.BTEQ);
+            // Script files (BTEQ, MLOAD ...) follow BteqTargetLanguage; the Snowflake scripting path
+            // flags the kinds other than BTEQ as not supported (IsSupportedScriptToSnow).
+            ctx.IsScriptsTargetPython = BteqTargetLanguage == TargetLanguages.Python;
             return ctx.IsScriptsTargetPython
                 ? ExecuteScriptToPyTransformer(source, ref builder, language, ctx, out ewiProcessorContext)
                 : ExecuteScriptToSnowTransformer(source, ref builder, language, ctx, out ewiProcessorContext);

@@ -5,6 +5,7 @@ using Zenletia.Common.Tools.Transform;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.T12Data.Script.Ast;
+using Operator = Miberia.T12Data.Script.Ast.Operator;
 
 namespace Miberia.Snow.T12ToSnow;
 

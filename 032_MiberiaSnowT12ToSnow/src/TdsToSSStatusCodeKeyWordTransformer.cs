@@ -12,6 +12,7 @@ using Zenletia.Common.Tools;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
+using Keyword = Miberia.T12Data.Script.Ast.Keyword;
 
 namespace Miberia.Snow.T12ToSnow
 {
@@ -26,11 +27,11 @@ namespace Miberia.Snow.T12ToSnow
     private Dictionary<Keyword, string> BteqToSnowStatusVariableMapping { get; set; } = new Dictionary<Keyword, string>()
     {
       {
-        Keyword.ERRORCODE,
+        Keyword.ErrorCode,
         "SQLCODE"
       },
       {
-        Keyword.ACTIVITYCOUNT,
+        Keyword.ActivityCount,
         "SQLCODE"
       }
     };
@@ -42,7 +43,7 @@ namespace Miberia.Snow.T12ToSnow
       T12ScriptsToSnowTransformerContext context)
     {
       // WARNINGCODE applies only when decorated to be treated as an error code.
-      return context.IsSupportedScriptToSnow && (this.BteqToSnowStatusVariableMapping.ContainsKey(delegator.Keyword.Kind) || delegator.Keyword.Kind == Keyword.WARNINGCODE && TdDecorations.IsTreatAsErrorCode(delegator, context.ItemInstance));
+      return context.IsSupportedScriptToSnow && (this.BteqToSnowStatusVariableMapping.ContainsKey(delegator.Keyword.Kind) || delegator.Keyword.Kind == Keyword.WarningCode && TdDecorations.IsTreatAsErrorCode(delegator, context.ItemInstance));
     }
 
     protected override void Transform(
@@ -50,7 +51,7 @@ namespace Miberia.Snow.T12ToSnow
       IBuilderSlot target,
       T12ScriptsToSnowTransformerContext ctx)
     {
-      if (node.Keyword.Kind == Keyword.ACTIVITYCOUNT)
+      if (node.Keyword.Kind == Keyword.ActivityCount)
       {
         // Activity count goes to a single name instead of a status object array access.
         TargetUtils.Add<SqlSingleNameExpr>(target, Sql.SingleNameExpr((SqlIdent) "ACTIVITY_COUNT"));
@@ -59,14 +60,14 @@ namespace Miberia.Snow.T12ToSnow
       {
         Keyword key = node.Keyword.Kind;
         // From here on a decorated WARNINGCODE is handled exactly as ERRORCODE.
-        if (key == Keyword.WARNINGCODE && TdDecorations.IsTreatAsErrorCode(node, ctx.ItemInstance))
-          key = Keyword.ERRORCODE;
+        if (key == Keyword.WarningCode && TdDecorations.IsTreatAsErrorCode(node, ctx.ItemInstance))
+          key = Keyword.ErrorCode;
         string name = this.BteqToSnowStatusVariableMapping[key];
         SqlArrayAccess sqlArrayAccess = TdsStatusObjectHelper.BuildStatusObjectArrayAccess(ctx, name);
         string tdLiteralText;
         // The mismatch warning is attached only for ERRORCODE when ShouldEmitErrorCodeMismatchNorvevex
         // allows it.
-        if (key == Keyword.ERRORCODE && this.ShouldEmitErrorCodeMismatchNorvevex(node, ctx, out tdLiteralText))
+        if (key == Keyword.ErrorCode && this.ShouldEmitErrorCodeMismatchNorvevex(node, ctx, out tdLiteralText))
           sqlArrayAccess = this.ProccessWarningErrorCodeMismatchEwi(sqlArrayAccess, ctx, tdLiteralText);
         TargetUtils.Add<SqlArrayAccess>(target, sqlArrayAccess);
       }

@@ -69,6 +69,18 @@ namespace Zenletia.JavaScript.AST
             => js.SimpleLiteralExpr(literal);
 
         /// <summary>
+        /// A literal expression of the value (a string is double-quoted, as LiteralValue's conversion gives).
+        /// </summary>
+        public static JSSimpleLiteralExpr Lit(this JSEmit js, LiteralValue value)
+            => js.SimpleLiteralExpr(js.SimpleLiteral(value));
+
+        public static JSSimpleLiteral Int(this JSEmit js, int value)
+            => js.SimpleLiteral(value);
+
+        public static LiteralValue String(this JSEmit js, string value)
+            => value;
+
+        /// <summary>
         /// A backtick quote builds the literal through BtickLiteral, while every other quote type
         /// goes through SimpleLiteral.
         /// </summary>

@@ -1,10 +1,6 @@
 using Zenletia.Common.AST;
 using Miberia.Python.AST;
 using Miberia.T12Data.Script.Ast;
-using PyArgumentList = Miberia.Python.AST.ArgumentList;
-using PyArgumentOrComparision = Miberia.Python.AST.ArgumentOrComparision;
-using PyArgumentOrGenerator = Miberia.Python.AST.ArgumentOrGenerator;
-using PyArgumentOrNamedArgOrStar = Miberia.Python.AST.ArgumentOrNamedArgOrStar;
 
 namespace Miberia.Snow.T12ToPython
 {

@@ -11,6 +11,7 @@ using System.Text.RegularExpressions;
 using Miberia.Snow.Common;
 using Zenletia.Common.Tools;
 using Miberia.Snow.Issues;
+using LiteralValue = Miberia.Python.AST.LiteralValue;
 
 namespace Miberia.Snow.T12ToPython
 {

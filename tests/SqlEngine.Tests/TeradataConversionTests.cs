@@ -32,7 +32,10 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "customers.sql"), "CREATE TABLE customers (id INTEGER, name VARCHAR(100));\n");
         File.WriteAllText(Path.Combine(input, "customer_names.sql"), "CREATE VIEW customer_names AS SELECT c.name FROM customers c WHERE c.id > 1;\n");
         File.WriteAllText(Path.Combine(input, "names_macro.sql"), "CREATE MACRO names_macro AS (SELECT name FROM customers;);\n");
-        File.WriteAllText(Path.Combine(input, "load.bteq"), ".LOGON tdpid/user,pwd;\nSELECT name FROM customers;\n.LOGOFF;\n");
+        File.WriteAllText(Path.Combine(input, "orders.sql"), "CREATE MULTISET TABLE orders (id INTEGER, amount DECIMAL(10,2)) PRIMARY INDEX (id);\n");
+        File.WriteAllText(Path.Combine(input, "top_orders.sql"), "CREATE VIEW top_orders AS SELECT id, amount FROM orders QUALIFY ROW_NUMBER() OVER (ORDER BY amount DESC) <= 10;\n");
+        File.WriteAllText(Path.Combine(input, "add_order.sql"), "REPLACE PROCEDURE add_order (IN p_id INTEGER)\nBEGIN\n  DECLARE EXIT HANDLER FOR SQLEXCEPTION\n  BEGIN\n    INSERT INTO order_errors (id) VALUES (:p_id);\n  END;\n  INSERT INTO orders (id) VALUES (:p_id);\nEND;\n");
+        File.WriteAllText(Path.Combine(input, "load.bteq"), ".LOGON tdpid/user,pwd;\nSELECT name FROM customers;\n.IF ERRORCODE <> 0 THEN .GOTO FAILED;\n.QUIT 0;\n.LABEL FAILED\n.QUIT 8;\n.LOGOFF;\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id integer,, name varchar(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -45,11 +48,16 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("CREATE TABLE customers(id INTEGER, name VARCHAR(100));", Converted(output, "customers.sql"));
         Assert.Contains("CREATE VIEW customer_names AS SELECT c.name FROM customers c WHERE c.id > 1;", Converted(output, "customer_names.sql"));
         Assert.Contains("CREATE MACRO names_macro AS(SELECT name FROM customers;);", Converted(output, "names_macro.sql"));
+        Assert.Contains("CREATE MULTISET TABLE orders(id INTEGER, amount DECIMAL(10, 2)) PRIMARY INDEX(id);", Converted(output, "orders.sql"));
+        Assert.Contains("QUALIFY ROW_NUMBER() OVER(ORDER BY amount DESC) <= 10;", Converted(output, "top_orders.sql"));
+        Assert.Contains("DECLARE EXIT HANDLER FOR SQLEXCEPTION BEGIN INSERT INTO order_errors(id) VALUES(: p_id); END;", Converted(output, "add_order.sql"));
         // The BTEQ script is taken as a script file (TeradataFileDefinition) and parsed into its dot commands.
         var elements = Report(output, "Elements.*.csv");
         Assert.Contains(elements, line => line.Contains("/load.bteq,BTEQ,LOGON,") && line.Contains(",BTEQ,1,"));
         Assert.Contains(elements, line => line.Contains("/load.bteq,<TdsLogOff-UNKNOWN>,LOGOFF,"));
+        Assert.All(new[] { ",IF,", ",GOTO,", ",LABEL,", ",QUIT," }, kind => Assert.Contains(elements, line => line.Contains("/load.bteq,BTEQ" + kind)));
         var issues = Report(output, "Issues.*.csv");
+        Assert.Single(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,"));
         Assert.Contains(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,") && line.Contains(",broken.sql,"));
     }
 }

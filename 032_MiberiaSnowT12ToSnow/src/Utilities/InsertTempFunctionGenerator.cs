@@ -38,18 +38,18 @@ public class InsertTempFunctionGenerator
         // The query is emitted as a backtick template literal, so the SQL text can span several
         // lines in the generated JavaScript.
         var query = Js.Literal(
-            CommonUtils.PrettyPrint(node, ctx.CurrentFileLocator), QuoteType.Backtick);
+            CommonUtils.PrettyPrint(node, ctx.CurrentFileLocator), QuoteType.BackTick);
 
         // With no bindings, an empty array literal is still passed, so the call always gets
         // exactly two arguments.
         if (ctx.Bindings.Count > 0)
         {
-            bindingList = Js.ArrayLiteral(Sequence.Create(ctx.Bindings));
+            bindingList = Js.ArrayLiteral(Sequence.Create<JSExpr, JSComma>(ctx.Bindings));
         }
 
         var emitInsertTempCall = Js.Call(
             Js.SingleAccess(Js.Ident("INSERT_TEMP")),
-                Js.ArgList(Sequence.Create(new List<JSExpr>
+                Js.ArgList(Sequence.Create<JSExpr, JSComma>(new List<JSExpr>
                 { query, bindingList })));
 
         var exprStat = Js.ExpressionStat(emitInsertTempCall);
@@ -100,7 +100,7 @@ public class InsertTempFunctionGenerator
         // at run time, not by this generator.
         return Js.VarDeclarator(
             "sql_stmt",
-            Js.Literal("CREATE OR REPLACE TEMPORARY TABLE ${tablename} AS ${query}", QuoteType.Backtick));
+            Js.Literal("CREATE OR REPLACE TEMPORARY TABLE ${tablename} AS ${query}", QuoteType.BackTick));
     }
 
     private JSStat CreateInsertTempDeclaration()
@@ -114,7 +114,7 @@ public class InsertTempFunctionGenerator
 
     private JSCall BuildPushCallForResultSet()
     {
-        var args = Js.ArgList(Sequence.Create(new List<JSExpr>
+        var args = Js.ArgList(Sequence.Create<JSExpr, JSComma>(new List<JSExpr>
         {
             Js.SingleAccess("tablename")
         }));

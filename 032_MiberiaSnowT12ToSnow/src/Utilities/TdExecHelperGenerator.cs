@@ -14,6 +14,7 @@ using static Miberia.Snow.Common.JsHelperGenerator;
 using static Miberia.Snow.Common.NodeCommentsUtils;
 using static Miberia.Snow.Common.SnowToJsTransformerConstants;
 using static Miberia.Snow.Common.TargetUtils;
+using LiteralValue = Zenletia.JavaScript.AST.LiteralValue;
 
 namespace Miberia.Snow.T12ToSnow.Utilities;
 
@@ -43,7 +44,7 @@ public class TdExecHelperGenerator : ExecHelperGenerator<T12ToJsTransformerConte
 
         var argsList = Js.ArgList(Sequence.Create<JSExpr, JSComma>(itemsList));
 
-        return AddOriginalComments(
+        return NodeCommentsUtils.AddOriginalComments(
             Js.Call(
                 Js.SingleAccess(JsLit("EXEC")),
                 argsList),
@@ -55,7 +56,7 @@ public class TdExecHelperGenerator : ExecHelperGenerator<T12ToJsTransformerConte
     /// uppercased, so "sql_stmt" becomes SQL_STMT. Passing null bindings yields an empty array
     /// literal instead of leaving the argument out.
     /// </summary>
-    public JSCall CreateExecStatementExpression(string stmt, bool sysExec = false, List<JSExpr> bindings = null!)
+    public JSCall CreateExecStatementExpression(string stmt = null, bool sysExec = false, List<JSExpr> bindings = null!)
     {
         if (string.IsNullOrEmpty(stmt))
         {
@@ -141,7 +142,7 @@ public class TdExecHelperGenerator : ExecHelperGenerator<T12ToJsTransformerConte
             Js.Param(JsLit("opts"))]);
 
         var body = Js.Block(
-            Sequence.Create<JSStat>([tryCatchBlock]));
+            Sequence.Create<JSStat>(tryCatchBlock));
 
         return Js.FunctionExpr(
             args,
@@ -390,7 +391,7 @@ public class TdExecHelperGenerator : ExecHelperGenerator<T12ToJsTransformerConte
         };
 
         var caseBlock = emit.SwitchSection(
-            caseList.ToSeq(),
+            caseList.ToSeq<JSSwitchLabel>(),
             caseStats.ToSeq());
 
         var defaultCase = emit.DefaultSwitchSection(

@@ -34,4 +34,9 @@ public enum ProceduralObjectKind
     /// None
     /// </summary>
     None,
+
+    /// <summary>
+    /// Trigger (the Teradata converter asks whether it is inside one)
+    /// </summary>
+    Trigger,
 }
