@@ -22,6 +22,12 @@ namespace Miberia.Snow.SyToSnow
         public SyAssessmentSetup([Import("Sybase")] IObjectDefinition objectDefinition)
             : base(objectDefinition)
         {
+            // As the other derived dialects' setups do: the base dialect's prefix and the own one.
+            CustomLanguages = new List<(string Prefix, Type ConstantType)>
+            {
+                (Miberia.Transact.Sql.Ast.TSqlLanguageServices.Instance.Prefix, typeof(Miberia.Transact.Sql.Ast.TSqlConstants)),
+                (Miberia.Sybase.Sql.Ast.SyLanguageServices.Instance.Prefix, typeof(Miberia.Sybase.Sql.Ast.SyConstants))
+            };
         }
 
         /// <summary>

@@ -59,6 +59,9 @@ public enum SqlType {
 	// (TSqlType.Smallmoney, Datetime2, Image, HierarchyId).
 	SmallMoney = 909, DateTime2 = 703, Image = 769, HierarchyId = 759,
 	// CURSOR and SYSNAME (099 parameter and store-width readers) at the T-SQL codes (TSqlType.Cursor, Sysname).
-	Cursor = 134, SysName = 926
+	Cursor = 134, SysName = 926,
+	// MONEY and SQL_VARIANT (099 TSqlSimpleDataTypeReplacer, TSqlMoneyTypeReplacerDelegate) at the T-SQL keyword
+	// ordinals (TSqlType.Money, Sql_variant); Money (1012) and VARIANT (618) are other dialects' kinds.
+	MoneyType = 799, VariantType = 913
 }
 } // namespace Miberia.AnsiSql.AST

@@ -160,7 +160,7 @@ namespace Miberia.Snow.TSqlToSnow
                 AssessmentDecorations.SetMigrationStatus(
                     originalFunctionCall,
                     ctx.ItemInstance,
-                    Assessment.FunctionMigrationStatus.Transformed
+                    Assessment.FunctionMigrationStatus.Transformation
                 );
             }
         }

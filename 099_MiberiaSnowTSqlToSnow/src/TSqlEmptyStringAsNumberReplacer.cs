@@ -23,6 +23,14 @@ public class TSqlEmptyStringAsNumberReplacer : TSqlSingleReplaceAstDelegate<SqlL
     public override PriorityLevel SCPriority => PriorityLevel.TopPriority;
 
     /// <summary>
+    /// Only marked empty strings whose type has a default value are rewritten; any other literal is left alone.
+    /// </summary>
+    protected override bool IsApplicable(SqlLiteralExpr node, TSqlToSnowContext context)
+    {
+        return GetLiteralValue(TSqlDecorations.IsMarkedAsDataTypeEmptyString(node, context.ItemInstance)) is not null;
+    }
+
+    /// <summary>
     /// The default is wrapped as a literal. Binary types are also cast to BINARY, so the text "00"
     /// is read as a binary value.
     /// </summary>

@@ -94,7 +94,7 @@ public class TSqlFunctionExprXmlDescendantAttributeExistReplacer
         // function expression.
         if (ctx.OriginalNode is SqlFunctionExpr original)
         {
-            AssessmentDecorations.SetMigrationStatus(original, ctx.ItemInstance, FunctionMigrationStatus.Transformed);
+            AssessmentDecorations.SetMigrationStatus(original, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }
 
         return result;

@@ -87,7 +87,7 @@ public class TSqlFunctionExprXmlShreddedAttributeExistReplacer :
         // missing-object report before being returned.
         TSqlXmlMethodReceiver.WithdrawFromMissingObjects(converted, ctx);
         EwiProcessor.AddEwiDecoration(converted, ctx, Snow.Issues.IssueName.DontAnalyzeXmlByteOrder);
-        AssessmentDecorations.SetMigrationStatus(original, ctx.ItemInstance, FunctionMigrationStatus.Converted);
+        AssessmentDecorations.SetMigrationStatus(original, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         return converted;
     }
 }

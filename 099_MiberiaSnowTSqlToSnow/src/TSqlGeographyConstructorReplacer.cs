@@ -34,7 +34,7 @@ public abstract class TSqlGeographyConstructorReplacer : TSqlSingleReplaceAstDel
     {
         if (ctx.OriginalNode is SqlFunctionExpr original)
         {
-            AssessmentDecorations.SetMigrationStatus(original, ctx.ItemInstance, FunctionMigrationStatus.NotExpressible);
+            AssessmentDecorations.SetMigrationStatus(original, ctx.ItemInstance, FunctionMigrationStatus.Pending);
         }
 
         var functionName = node.GetFunctionName();

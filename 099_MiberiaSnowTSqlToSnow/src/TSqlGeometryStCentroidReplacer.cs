@@ -48,7 +48,7 @@ public class TSqlGeometryStCentroidReplacer
         // The status is recorded on the source node so reporting reflects the rewrite.
         if (ctx.OriginalNode is SqlFunctionExpr original)
         {
-            original.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformed);
+            original.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }
 
         return TSqlGeometryCentroid.BuildCentroid(receiver);

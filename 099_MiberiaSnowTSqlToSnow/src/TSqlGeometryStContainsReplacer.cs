@@ -75,7 +75,7 @@ public class TSqlGeometryStContainsReplacer
             TSqlGeographyScope.Call("TO_GEOMETRY", argument));
         if (ctx.OriginalNode is SqlFunctionExpr { } originalFunction)
         {
-            originalFunction.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformed);
+            originalFunction.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
             // The converted call no longer references the source method, so its name is removed
             // from the missing-object list.
             TSqlMissingObjectNameRemover.RemoveCallFromMissingObjects(

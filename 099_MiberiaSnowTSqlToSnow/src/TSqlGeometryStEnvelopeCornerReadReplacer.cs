@@ -46,7 +46,7 @@ public class TSqlGeometryStEnvelopeCornerReadReplacer
         {
             original.SetMigrationStatus(
                 ctx.ItemInstance,
-                FunctionMigrationStatus.Transformed);
+                FunctionMigrationStatus.Transformation);
         }
 
         // The node is returned unchanged; the enclosing corner replacer takes the receiver out of

@@ -143,7 +143,7 @@ public class TSqlPrimaryKeyMembershipReadReplacer : TSqlSingleReplaceAstDelegate
         var original = ((ReplaceState)ctx).OriginalNode as SqlFunctionExpr ?? node;
         // Marking the original call as migrated keeps it from being reported as an unmigrated
         // function.
-        original.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Migrated);
+        original.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         return TSqlPrimaryKeyMembershipCatalog.BuildMembershipRead(
             original.GetPrimaryKeyMembershipRead(ctx.ItemInstance));
     }

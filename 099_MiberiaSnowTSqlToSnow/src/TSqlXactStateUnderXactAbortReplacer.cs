@@ -50,7 +50,7 @@ namespace Miberia.Snow.TSqlToSnow
             {
                 // Marks the original call as cemented, since it is rewritten to a fixed
                 // expression.
-                AssessmentDecorations.SetMigrationStatus(originalFunction, ctx.ItemInstance, FunctionMigrationStatus.Cemented);
+                AssessmentDecorations.SetMigrationStatus(originalFunction, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
             }
 
             var currentTransactionFunctionCall = Sql.FunctionExpr(Sql.SingleNameExpr("CURRENT_TRANSACTION"), null);

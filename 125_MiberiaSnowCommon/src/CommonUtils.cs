@@ -308,9 +308,9 @@ namespace Miberia.Snow.Common
         /// Strips symmetric identifier delimiters from the outside of a single-token name.
         /// Only handles the simple wrapper case (e.g. <c>"thing"</c> → <c>thing</c>) — it does not
         /// track an opening delimiter or remove an unmatched one, so do not feed it
-        /// qualified or multi-token names.
+        /// qualified or multi-token names. An extension: the T-SQL replacers (099) call it on the name.
         /// </summary>
-        public static string StripIdentifierDelimiters(string name) => name.Trim('"', '\'', '[', ']');
+        public static string StripIdentifierDelimiters(this string name) => name.Trim('"', '\'', '[', ']');
 
         /// <summary>
         /// Strips <paramref name="schema"/> as a leading qualifier from <paramref name="name"/>

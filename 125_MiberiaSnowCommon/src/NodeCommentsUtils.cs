@@ -466,7 +466,8 @@ namespace Miberia.Snow.Common
             // Every CommentPos value is indexed directly, so the dictionary must hold a key for
             // each position or a KeyNotFoundException is thrown. The merged order follows the
             // enum's declaration order, not the dictionary's order.
-            foreach (CommentPos position in Enum.GetValues(typeof(CommentPos)))
+            // Distinct: the enum holds aliases of its four places (framework stand-in), which GetValues repeats.
+            foreach (CommentPos position in Enum.GetValues(typeof(CommentPos)).Cast<CommentPos>().Distinct())
             {
                 if (comments[position].Count > 0)
                 {

@@ -885,6 +885,9 @@ namespace Miberia.Transact.Parser {
 		{
 			start = new Dictionary<int, int>(128);
 			start.Add(64, 1);
+			// '#' starts a name too (#temp, ##global): state 1 takes it, and OnNextToken turns such an ATIDENT not
+			// starting with '@' into an IDENT. Added: the table lacked it.
+			start.Add(35, 1);
 			start.Add(92, 3);
 			start.Add(43, 4);
 			start.Add(38, 6);

@@ -8,8 +8,8 @@ using Snowflake.SnowConvert.Jobs.Services.Etl;
 namespace SqlEngine.Tests;
 
 /// <summary>
-/// A SQL Server folder through controller, engine process, TaskManager and the T-SQL converter (099), as
-/// DialectConversionTests does for the other dialects.
+/// A SQL Server, Azure Synapse and Sybase folder through controller, engine process, TaskManager and the T-SQL
+/// converter (099) and the ones built on it (009, 036), as DialectConversionTests does for the other dialects.
 /// </summary>
 public sealed class TSqlConversionTests : IDisposable
 {
@@ -17,26 +17,82 @@ public sealed class TSqlConversionTests : IDisposable
 
     public void Dispose() => Directory.Delete(root, recursive: true);
 
-    [Fact]
-    public async Task SqlServer_FolderConverts()
+    private async Task<string> ConvertAsync(SourceDialect dialect, params (string File, string Sql)[] files)
     {
         var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
         var output = Path.Combine(root, "out");
-        File.WriteAllText(Path.Combine(input, "customers.sql"), "CREATE TABLE dbo.customers (id INT, name VARCHAR(100));\n");
-        File.WriteAllText(Path.Combine(input, "customer_names.sql"), "CREATE VIEW dbo.customer_names AS SELECT c.name FROM dbo.customers c WHERE c.id > 1;\n");
-        File.WriteAllText(Path.Combine(input, "top_customers.sql"),
-            "CREATE PROCEDURE dbo.top_customers @n INT AS\nBEGIN\n    DECLARE @limit INT = @n;\n    SELECT TOP (@limit) name FROM dbo.customers;\nEND\n");
-        File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id int,, name varchar(10);\n");
+        foreach (var (file, sql) in files)
+            File.WriteAllText(Path.Combine(input, file), sql + "\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
-        var activated = engine.ActivateCodeProcessor(SourceDialect.SqlServer);
+        var activated = engine.ActivateCodeProcessor(dialect);
         Assert.True(activated.Ok, activated.Error?.Message);
         var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output,
-            new Dictionary<string, string> { ["SourceLanguage"] = "SqlServer" }));
+            new Dictionary<string, string> { ["SourceLanguage"] = dialect.ToString() }));
         Assert.True(result.Ok, result.Error?.Message);
-        foreach (var name in new[] { "customers.sql", "customer_names.sql", "top_customers.sql" })
-            Assert.Single(Directory.GetFiles(output, name, SearchOption.AllDirectories));
         var issues = File.ReadAllLines(Directory.GetFiles(output, "Issues.*.csv", SearchOption.AllDirectories).Single());
         Assert.Contains(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,") && line.Contains(",broken."));
+        Assert.DoesNotContain(issues, line => line.Contains(",SSC-EWI-0001,") && !line.Contains(",broken."));
+        return output;
+    }
+
+    private static string Converted(string output, string name) =>
+        File.ReadAllText(Directory.GetFiles(output, name, SearchOption.AllDirectories).Single());
+
+    [Fact]
+    public async Task SqlServer_FolderConverts()
+    {
+        var output = await ConvertAsync(SourceDialect.SqlServer,
+            ("customers.sql", "CREATE TABLE dbo.customers (id INT, name VARCHAR(100));"),
+            ("orders.sql", "CREATE TABLE dbo.orders (id INT, customer_id INT, total MONEY);"),
+            ("customer_names.sql", "CREATE VIEW dbo.customer_names AS SELECT c.name FROM dbo.customers c WHERE c.id > 1;"),
+            ("load_orders.sql", """
+                CREATE PROCEDURE dbo.load_orders @n INT AS
+                BEGIN
+                    DECLARE @limit INT = @n;
+                    BEGIN TRY
+                        CREATE TABLE #recent (id INT);
+                        INSERT INTO #recent SELECT TOP (@limit) id FROM dbo.orders;
+                        SELECT COUNT(*) FROM #recent;
+                    END TRY
+                    BEGIN CATCH
+                        SELECT ERROR_MESSAGE();
+                    END CATCH
+                END
+                """),
+            ("order_total.sql", """
+                CREATE FUNCTION dbo.order_total (@id INT) RETURNS MONEY AS
+                BEGIN
+                    RETURN (SELECT SUM(total) FROM dbo.orders WHERE customer_id = @id);
+                END
+                """),
+            ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
+        // MONEY becomes NUMBER(38, 4) (099's data type replacer); the #temp table parses; the view's literal converts.
+        Assert.Contains("total NUMBER(38, 4)", Converted(output, "orders.sql"));
+        Assert.Contains("CREATE TABLE #recent(id INT);", Converted(output, "load_orders.sql"));
+        Assert.EndsWith("WHERE c.id > 1;", Converted(output, "customer_names.sql").Trim());
+    }
+
+    [Fact]
+    public async Task AzureSynapse_FolderConverts()
+    {
+        var output = await ConvertAsync(SourceDialect.AzureSynapse,
+            ("sales.sql", "CREATE TABLE dbo.sales (id INT NOT NULL, amount DECIMAL(10, 2)) WITH (DISTRIBUTION = HASH(id), CLUSTERED COLUMNSTORE INDEX);"),
+            ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
+        Assert.Contains("CREATE TABLE dbo.sales(id INT NOT NULL, amount DECIMAL(10, 2))", Converted(output, "sales.sql"));
+    }
+
+    [Fact]
+    public async Task Sybase_FolderConverts()
+    {
+        var output = await ConvertAsync(SourceDialect.Sybase,
+            ("get_customer.sql", """
+                CREATE PROCEDURE dbo.get_customer @id INT AS
+                BEGIN
+                    SELECT name FROM dbo.customers WHERE id = @id
+                END
+                """),
+            ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
+        Assert.Contains("CREATE PROCEDURE dbo.get_customer", Converted(output, "get_customer.sql"));
     }
 }

@@ -33,7 +33,7 @@ public class TSqlDateTimeTypeReplacerDelegate : TypeReplaceDelegate
     > Mappings { get; } =
         ImmutableDictionary
             .Create<SqlType, Func<SqlDataTypeSize?, SqlDateTime>>()
-            .Add(SqlType.Datetime2Type, (size) => TypeReplaceDelegate.Sql.DateTimeDataType())
-            .Add(SqlType.SmalldatetimeType, (_) => TypeReplaceDelegate.Sql.DateTimeDataType())
-            .Add(SqlType.DatetimeoffsetType, (_) => TypeReplaceDelegate.Sql.TimestampLTZ());
+            .Add(SqlType.DateTime2, (size) => TypeReplaceDelegate.Sql.DateTimeDataType())
+            .Add(SqlType.SmallDateTime, (_) => TypeReplaceDelegate.Sql.DateTimeDataType())
+            .Add(SqlType.DateTimeOffset, (_) => TypeReplaceDelegate.Sql.TimestampLTZ());
 }

@@ -69,8 +69,12 @@ namespace Miberia.Snow.TSqlToSnow.DataTypes
             DataTypeMapper = dataTypeMapper;
         }
 
+        /// <summary>
+        /// A supported type the mapper holds no mapping for yet (DECIMAL: its delegate is not built) is left as
+        /// written rather than mapped to the mapper's VARIANT default.
+        /// </summary>
         protected override bool IsApplicable(SqlDataType node, TSqlToSnowContext context)
-            => SupportedTypes.Contains(node.Value);
+            => SupportedTypes.Contains(node.Value) && DataTypeMapper?.ShouldBeTransformed(node) == true;
 
         protected override SqlDataType NewNode(SqlDataType node, TSqlToSnowContext ctx)
         {

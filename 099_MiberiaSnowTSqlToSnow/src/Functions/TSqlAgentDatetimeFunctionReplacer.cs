@@ -135,7 +135,7 @@ public partial class TSqlAgentDatetimeFunctionReplacer
         if (ctx.OriginalNode is SqlFunctionExpr originalNode)
         {
             AssessmentDecorations.SetMigrationStatus(originalNode, ctx.ItemInstance,
-                FunctionMigrationStatus.Equivalent);
+                FunctionMigrationStatus.Direct);
         }
 
         Sequence<SqlArgumentBase, SqlComma> sourceArguments =

@@ -119,7 +119,7 @@ public abstract class TSqlChecksumFunctionReplacerBase
         AssessmentDecorations.SetMigrationStatus(
             originalFunction,
             ctx.ItemInstance,
-            FunctionMigrationStatus.Transformed);
+            FunctionMigrationStatus.Transformation);
         // The note carries the source function name in upper case, for example CHECKSUM, placed
         // after the replacement.
         EwiProcessor.AddEwiDecoration(

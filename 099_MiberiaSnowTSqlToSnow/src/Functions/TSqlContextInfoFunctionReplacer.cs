@@ -45,7 +45,7 @@ public class TSqlContextInfoFunctionReplacer : TSqlSingleReplaceAstDelegate<SqlF
         {
             originalContextFunction.SetMigrationStatus(
                 ctx.ItemInstance,
-                FunctionMigrationStatus.Replaced);
+                FunctionMigrationStatus.Transformation);
         }
 
         return TSqlContextRenmeVik.BuildRead();

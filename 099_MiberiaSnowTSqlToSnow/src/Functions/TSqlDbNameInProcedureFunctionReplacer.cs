@@ -34,7 +34,7 @@ public class TSqlDbNameInProcedureFunctionReplacer : TSqlSingleReplaceAstDelegat
     {
         if (ctx.OriginalNode is SqlFunctionExpr originalFunction)
         {
-            AssessmentDecorations.SetMigrationStatus(originalFunction, ctx.ItemInstance, FunctionMigrationStatus.DoneByMiberia);
+            AssessmentDecorations.SetMigrationStatus(originalFunction, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }
 
         // Backslashes are doubled before quotes are doubled, so that the escapes added for quotes

@@ -23,7 +23,7 @@ public sealed class TSqlFileGroupNameFunctionReplacer : TSqlSingleReplaceAstDele
         // node that is returned, which keeps the call unchanged.
         if (ctx.OriginalNode is SqlFunctionExpr originalNode)
         {
-            originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.NotSupportedInSnowflake);
+            originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Pending);
         }
         
         // SelectionKey is a non-null string constant, so ToString gives "FILEGROUP_NAME" as the

@@ -82,7 +82,7 @@ public abstract class TSqlForeignKeyRowFunctionReplacer : TSqlCatalogMetadataFun
         {
             // The status is recorded on the original node even when the rewrite below falls back
             // to returning the node unchanged.
-            nodeWithSignature.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.SupportedForTSqlIntegerValue);
+            nodeWithSignature.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }
 
         var constraintArgument = FunctionArgumentUtils.GetArgumentAt<SqlArgument>(node, 0)?.Expr;

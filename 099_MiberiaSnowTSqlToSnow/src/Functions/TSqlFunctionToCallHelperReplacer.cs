@@ -92,7 +92,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             {
                 // The status is set on the original node so the assessment reports the function as
                 // not converted.
-                AssessmentDecorations.SetMigrationStatus(original, ctx.ItemInstance, FunctionMigrationStatus.FailedConversion);
+                AssessmentDecorations.SetMigrationStatus(original, ctx.ItemInstance, FunctionMigrationStatus.Pending);
             }
             return true;
         }

@@ -99,7 +99,7 @@ public class TSqlIntegerIntoNarrowVarcharCallReplacer : SingleReplaceAstDelegate
 
         missingDependenciesHelper.CheckForMissingDependencies(node, ctx);
 
-        Miberia.Snow.Assessment.Decorations.AssessmentDecorations.SetMigrationStatus(sourceCall, ctx.ItemInstance, FunctionMigrationStatus.Warning);
+        Miberia.Snow.Assessment.Decorations.AssessmentDecorations.SetMigrationStatus(sourceCall, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
 
         this.EwiProcessor.AddEwiDecoration(
             node,

@@ -27,6 +27,6 @@ public class TSqlIsNullDatetimeDayCountFallbackReplacer
         // The day count is the already converted second argument, so nested rewrites inside it are
         // kept; only the base instant is fixed at 1900-01-01.
         var fallback = localContext.BuildDayCountInstant(ConvertedFallback(node));
-        return BuildNvl(node, ctx, fallback, FunctionMigrationStatus.DirectMapping);
+        return BuildNvl(node, ctx, fallback, FunctionMigrationStatus.Direct);
     }
 }

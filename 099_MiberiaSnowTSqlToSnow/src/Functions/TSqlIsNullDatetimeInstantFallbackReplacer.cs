@@ -22,6 +22,6 @@ public class TSqlIsNullDatetimeInstantFallbackReplacer
     {
         // The numeric literal becomes an exact typed timestamp, so the mapping is complete and
         // marked DirectMapping.
-        return BuildNvl(node, ctx, localContext.BuildInstant(), FunctionMigrationStatus.DirectMapping);
+        return BuildNvl(node, ctx, localContext.BuildInstant(), FunctionMigrationStatus.Direct);
     }
 }

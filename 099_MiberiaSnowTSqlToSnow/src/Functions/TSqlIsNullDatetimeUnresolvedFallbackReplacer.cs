@@ -25,7 +25,7 @@ public class TSqlIsNullDatetimeUnresolvedFallbackReplacer
     {
         // The converted numeric fallback is kept as is, so the result may not match T-SQL date
         // semantics; hence PartialSupport.
-        var result = BuildNvl(node, ctx, ConvertedFallback(node), FunctionMigrationStatus.PartialSupport);
+        var result = BuildNvl(node, ctx, ConvertedFallback(node), FunctionMigrationStatus.Transformation);
         // The issue is attached to the result node, and placed before it, so the warning appears
         // next to the emitted NVL.
         EwiProcessor.AddEwiDecoration(result, ctx, IssueName.IsNullDatetimeFallbackUnresolved, CommentPos.BEFORE);

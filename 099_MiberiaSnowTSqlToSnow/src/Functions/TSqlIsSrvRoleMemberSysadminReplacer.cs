@@ -67,7 +67,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             {
                 // The status is set only when the context exposes the original node as a function
                 // expression. Otherwise the rewrite still happens, but nothing is decorated.
-                AssessmentDecorations.SetMigrationStatus(originalFunction, ctx.ItemInstance, FunctionMigrationStatus.FullSupport);
+                AssessmentDecorations.SetMigrationStatus(originalFunction, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
             }
 
             // Build the scalar IFF predicate:

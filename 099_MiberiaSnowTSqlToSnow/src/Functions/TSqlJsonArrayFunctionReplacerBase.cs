@@ -27,7 +27,7 @@ public abstract class TSqlJsonArrayFunctionReplacerBase : TSqlSingleReplaceAstDe
     {
         SourceCall(node, ctx).SetMigrationStatus(
             ctx.ItemInstance,
-            FunctionMigrationStatus.AutoAdjusted
+            FunctionMigrationStatus.Transformation
         );
 
         return Call(

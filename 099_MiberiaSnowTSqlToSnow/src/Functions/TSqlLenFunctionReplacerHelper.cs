@@ -245,7 +245,7 @@ public static class TSqlLenFunctionReplacerHelper
         {
             sqlFunctionExpr.SetMigrationStatus(
                 context.ItemInstance,
-                FunctionMigrationStatus.AutoAdjusted);
+                FunctionMigrationStatus.Transformation);
         }
     }
 }

@@ -36,7 +36,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             {
                 original.SetMigrationStatus(
                     ctx.ItemInstance,
-                    FunctionMigrationStatus.NoFunctionalEquivalent);
+                    FunctionMigrationStatus.Pending);
             }
 
             EwiProcessor.AddEwiDecoration(

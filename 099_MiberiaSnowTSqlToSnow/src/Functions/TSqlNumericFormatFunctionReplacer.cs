@@ -433,7 +433,7 @@ public class TSqlNumericFormatFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
 
         if (ctx.OriginalNode is SqlFunctionExpr originalSourceFormat)
         {
-            AssessmentDecorations.SetMigrationStatus(originalSourceFormat, ctx.ItemInstance, FunctionMigrationStatus.Deferred);
+            AssessmentDecorations.SetMigrationStatus(originalSourceFormat, ctx.ItemInstance, FunctionMigrationStatus.Pending);
         }
 
         AddUnsupportedFormatEwi(node, ctx, originalFormat);

@@ -42,7 +42,7 @@ public class TSqlObjectNameUnsupportedReplacer : TSqlSingleReplaceAstDelegate<Sq
         // Mark the source OBJECT_NAME call as unsupported for the assessment.
         if (ctx.OriginalNode is ISqlNodeWithSignatureCall callNode)
         {
-            callNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Unsupported);
+            callNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Pending);
         }
 
         EwiProcessor.AddEwiDecoration(

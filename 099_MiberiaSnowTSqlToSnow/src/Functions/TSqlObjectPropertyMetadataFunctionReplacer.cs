@@ -49,7 +49,7 @@ public class TSqlObjectPropertyMetadataFunctionReplacer
         ((ISqlNodeWithSignature) ctx.OriginalNode)
             .SetMigrationStatus(
                 ctx.ItemInstance,
-                FunctionMigrationStatus.Transformed);
+                FunctionMigrationStatus.Transformation);
         return metadata!;
     }
 

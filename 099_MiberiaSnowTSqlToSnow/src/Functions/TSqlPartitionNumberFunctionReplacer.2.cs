@@ -59,7 +59,7 @@ public sealed class TSqlPartitionNumberSinglePartitionReplacer : ExtendedAstDele
         // The status is recorded on the original node, because the node being replaced may already
         // be a rewritten copy.
         if (ctx.OriginalNode is SqlFunctionExpr originalNode)
-            originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Converted);
+            originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
 
         return Sql.LiteralExpr(Sql.Literal(localCtx));
     }

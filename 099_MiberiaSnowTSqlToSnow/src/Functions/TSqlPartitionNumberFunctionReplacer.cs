@@ -73,7 +73,7 @@ public abstract class TSqlPartitionNumberFunctionReplacer
         {
             originalFunctionExpr.SetMigrationStatus(
                 ctx.ItemInstance,
-                FunctionMigrationStatus.FullSupported);
+                FunctionMigrationStatus.Transformation);
         }
 
         // The argument is converted once and the same node is reused in every branch of the

@@ -33,7 +33,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                     FunctionArgumentUtils.GetFunctionName(node));
                 AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)ctx.OriginalNode,
                     ctx.ItemInstance,
-                    Assessment.FunctionMigrationStatus.NotFunctional);
+                    Assessment.FunctionMigrationStatus.Pending);
             }
 
             return fun;

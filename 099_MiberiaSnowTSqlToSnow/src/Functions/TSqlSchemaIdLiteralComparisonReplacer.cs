@@ -70,7 +70,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             // still reports the source call as mapped.
             if (ctx.OriginalNode is SqlFunctionExpr originalNode)
             {
-                originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Mapped);
+                originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Direct);
             }
 
             return schemaIdComparison.BuildSchemaNameLookup(schemaName);

@@ -42,7 +42,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             // new node replaces it.
             if (ctx.OriginalNode is SqlFunctionExpr originalNode)
             {
-                originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Mapped);
+                originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Direct);
             }
 
             var replacement = Sql.FunctionExpr(Sql.SingleNameExpr("CURRENT_SCHEMA"));

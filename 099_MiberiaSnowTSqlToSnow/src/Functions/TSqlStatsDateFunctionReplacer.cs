@@ -37,7 +37,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             // equivalent.
             if (ctx.OriginalNode is SqlFunctionExpr originalNode)
             {
-                originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Unavailable);
+                originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Pending);
             }
 
             // The call is kept in the output and only tagged for manual migration.

@@ -66,7 +66,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                 AssessmentDecorations.SetMigrationStatus(
                     originalNode,
                     ctx.ItemInstance,
-                    FunctionMigrationStatus.UDF);
+                    FunctionMigrationStatus.Transformation);
             }
             
             var valueExpression = FunctionArgumentUtils.GetExpression(

@@ -46,7 +46,7 @@ public class TSqlStuffFunctionReplacer : TSqlSingleReplaceAstDelegate<SqlFunctio
         if (ctx.OriginalNode is SqlFunctionExpr originalNode)
         {
             AssessmentDecorations.SetMigrationStatus(originalNode, ctx.ItemInstance,
-                Assessment.FunctionMigrationStatus.Functional);
+                Assessment.FunctionMigrationStatus.Transformation);
         }
         SqlFunctionExpr insert = CopyCall(node, ctx, "INSERT", source, start, length,
             BuildReplacement(replacement, ctx));

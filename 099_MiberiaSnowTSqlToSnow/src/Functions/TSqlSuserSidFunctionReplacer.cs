@@ -29,7 +29,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             if (ctx.OriginalNode is SqlFunctionExpr originalNode)
             {
                 AssessmentDecorations.SetMigrationStatus(originalNode, ctx.ItemInstance,
-                    Assessment.FunctionMigrationStatus.NotFunctional);
+                    Assessment.FunctionMigrationStatus.Pending);
             }
             EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnrecognizedFunction,
                 CommentPos.AfterWithNewLine);

@@ -51,7 +51,7 @@ public class TSqlSysDateTimeFunctionReplacer
         // Set the migration status on the original node to Full
         if(((ReplaceState)ctx).OriginalNode is SqlFunctionExpr originalFunction)
             AssessmentDecorations.SetMigrationStatus(originalFunction,
-                    ctx.ItemInstance, FunctionMigrationStatus.Full);
+                    ctx.ItemInstance, FunctionMigrationStatus.Transformation);
 
         // The copy keeps the empty argument list, so the output is CURRENT_TIMESTAMP() with
         // parentheses.

@@ -60,7 +60,7 @@ public abstract class TSqlTryConvertCharacterToDateReplacerBase
         // The status goes on the original node, because the node being replaced may already be a
         // rewritten copy; any other node type is left unmarked.
         if (ctx.OriginalNode is SqlFunctionExpr original)
-            AssessmentDecorations.SetMigrationStatus(original, ctx.ItemInstance, FunctionMigrationStatus.Converted);
+            AssessmentDecorations.SetMigrationStatus(original, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
     }
 
     /// <summary>

@@ -74,11 +74,11 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                     // gets no warning and no database qualification.
                     if (TSqlWholeAssignmentCallShape.IsAdmitted(staged, ctx))
                     {
-                        AssessmentDecorations.SetMigrationStatus(staged, ctx.ItemInstance, FunctionMigrationStatus.Migrated);
+                        AssessmentDecorations.SetMigrationStatus(staged, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
                         return node;
                     }
 
-                    AssessmentDecorations.SetMigrationStatus(staged, ctx.ItemInstance, FunctionMigrationStatus.Partial);
+                    AssessmentDecorations.SetMigrationStatus(staged, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
                 }
 
                 // Every other function-expression or query-reader call gets the "procedures inside

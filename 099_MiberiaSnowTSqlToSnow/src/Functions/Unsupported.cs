@@ -118,7 +118,7 @@ public sealed class TSqlIndexPropertyIsStatisticsReplacer : TSqlSingleReplaceAst
         if (ctx.OriginalNode is SqlFunctionExpr original)
         {
             Miberia.Snow.Assessment.Decorations.AssessmentDecorations.SetMigrationStatus(
-                original, ctx.ItemInstance, FunctionMigrationStatus.Warning);
+                original, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }
         // The call becomes the constant 0, and the warning status is set on the source node so
         // assessment reports it.

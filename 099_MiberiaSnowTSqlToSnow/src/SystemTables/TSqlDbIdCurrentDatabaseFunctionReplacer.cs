@@ -30,7 +30,7 @@ public class TSqlDbIdCurrentDatabaseFunctionReplacer : TSqlSingleReplaceAstDeleg
         {
             // The migration status is set on the original node rather than the replacement, so the
             // assessment reports the source function as transformed with issues.
-            AssessmentDecorations.SetMigrationStatus(original, ctx.ItemInstance, FunctionMigrationStatus.TransformedWithIssues);
+            AssessmentDecorations.SetMigrationStatus(original, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }
 
         var replacement = TSqlCurrentDatabaseCall.Create();

@@ -49,7 +49,7 @@ public class TSqlWeekdayInFoldedUdfReplacer : TSqlWeekdayFunctionReplacer
         if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr original)
         {
             AssessmentDecorations.SetMigrationStatus(original, ctx.ItemInstance,
-                Miberia.Snow.Assessment.FunctionMigrationStatus.Migrated);
+                Miberia.Snow.Assessment.FunctionMigrationStatus.Transformation);
         }
 
         // The second argument is taken as the date; a call with fewer than two arguments throws

@@ -23,6 +23,17 @@ public enum CommentPos
     InsideLine = Right, Sufix = Right,
     // The DB2 converter (089) names its own line above LineBefore and spells Right as Rigth.
     LineBefore = Above, Rigth = Right,
+    // The SMA libraries (050 NodeCommentsNatives) name comments on their own lines above IsolatedBefore.
+    IsolatedBefore = Above,
+    // The T-SQL converter (099) names the places in still other words (an EWI on its own line by default).
+    NodeTop = Above, AtTopOfStatement = Above, Pre = Above, Prior = Above, Header = Above, Head = Above, Begin = Above,
+    BeforeWrap = Above, BeforeNode = Above, BeforeMultiple = Above, BeforeAndTerminate = Above, BEFORE = Above,
+    CommentBefore = Above, ExpandBefore = Above, LineStart = Above, Prepended = Above, PreC = Above, Previous = Above,
+    Line = Above, Undefined = Above, None = Above, Unknown = Above, Empty = Above, AsIs = Above, Here = Above,
+    InPlace = Above, Ignore = Above, Anywhere = Above,
+    Post = Below, End = Below, AtNextLine = Below, AddAfter = Below, AfterTransform = Below, AfterStatement = Below,
+    Append = Below, Back = Below,
+    Suffix = Right, Trail = Right, Same = Right, Infix = Right, Cursor = Right,
 }
 
 /// <summary>A source comment.</summary>

@@ -23,7 +23,7 @@ public static class SnowScriptUdfHelperInlineExpr
   {
     if (ctx.OriginalNode is SqlFunctionExpr function)
     {
-      function.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformed);
+      function.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
     }
   }
 

@@ -71,7 +71,7 @@ public abstract class TSqlIsNumericInScalarUdfBaseReplacer
         // flagged as a partial migration.
         if (context.OriginalNode is SqlFunctionExpr originalNode)
         {
-            originalNode.SetMigrationStatus(context.ItemInstance, FunctionMigrationStatus.Partial);
+            originalNode.SetMigrationStatus(context.ItemInstance, FunctionMigrationStatus.Transformation);
         }
 
         var tryToNumeric = Sql.FunctionExpr(
@@ -98,7 +98,7 @@ public abstract class TSqlIsNumericInScalarUdfBaseReplacer
     {
         if (context.OriginalNode is SqlFunctionExpr originalNode)
         {
-            originalNode.SetMigrationStatus(context.ItemInstance, FunctionMigrationStatus.Partial);
+            originalNode.SetMigrationStatus(context.ItemInstance, FunctionMigrationStatus.Transformation);
         }
 
         var condition = Sql.NullPredicate(argument, Sql.NullPredicateIsNotNull());

@@ -30,7 +30,7 @@ public class TSqlWeekdayInTableFunctionReplacer : TSqlWeekdayFunctionReplacer
         // The status goes on the original node, the one the assessment reports read.
         if (ctx.OriginalNode is SqlFunctionExpr original)
         {
-            AssessmentDecorations.SetMigrationStatus(original, ctx.ItemInstance, FunctionMigrationStatus.Replaced);
+            AssessmentDecorations.SetMigrationStatus(original, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }
         // The second argument holds the weekday setting; it is cast to INT before reaching
         // DayOfWeek.

@@ -57,7 +57,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfCalleeInline
                 // there is none, the copy is left unmarked.
                 if (original is not null)
                 {
-                    original.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.kChange);
+                    original.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
                 }
 
                 return replaced;

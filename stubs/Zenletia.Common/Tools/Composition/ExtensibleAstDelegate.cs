@@ -156,6 +156,9 @@ public abstract class ExtensibleAstDelegate<TNode, TContext> : ExtensibleAstDele
     /// <summary>The key (e.g. a function name) of the nodes the delegate handles (null: every node of its type). See <see cref="KeySelector"/>.</summary>
     protected virtual object SelectionKey => null;
 
+    /// <summary>The <see cref="SelectionKey"/> of a delegate that takes every node of its type whatever its key.</summary>
+    public const object AnyKey = null;
+
     /// <summary>The keys of the nodes the delegate handles (null: every node of its type); by default <see cref="SelectionKey"/>.</summary>
     protected virtual object[] GetSelectionKeys()
     {
