@@ -2,7 +2,7 @@ namespace Snowflake.SnowConvert.SparkCommon.Utils;
 
 public static class CalculatorUtils
 {
-    public static double CalculatePercentage(double quantity, double total, int decimalsQuantity)
+    public static double CalculatePercentage(double quantity, double total, int decimalsQuantity = 2)
     {
         // A zero total returns 0 so the division never yields infinity or NaN.
         if (total == 0)

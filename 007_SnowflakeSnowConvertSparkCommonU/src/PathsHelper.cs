@@ -82,7 +82,7 @@ public static class PathsHelper
     /// Removes startingPath from the front of path when both resolve to full paths and the prefix
     /// matches, e.g. "/x/y/z" with "/x" gives "y/z". Otherwise path is only normalised.
     /// </summary>
-    public static string TrimStartPath(string path, string startingPath, char? normalizedDirectorySeparator = null, bool calculateFullPathIfNotTrim = false)
+    public static string TrimStartPath(this string path, string startingPath, char? normalizedDirectorySeparator = null, bool calculateFullPathIfNotTrim = false)
     {
         string strippedPath;
         normalizedDirectorySeparator ??= System.IO.Path.DirectorySeparatorChar;

@@ -10,19 +10,19 @@ namespace Snowflake.SnowConvert.SparkSnowCommon.Utils;
 /// </summary>
 public static class TableRowsUtils
 {
-    public static IEnumerable<FileInventoryItem> GetPythonFiles(IEnumerable<FileInventoryItem> files)
+    public static IEnumerable<FileInventoryItem> GetPythonFiles(this IEnumerable<FileInventoryItem> files)
         => files.Where(IsPythonSourceCode);
 
-    public static IEnumerable<FileInventoryItem> GetScalaFiles(IEnumerable<FileInventoryItem> files)
+    public static IEnumerable<FileInventoryItem> GetScalaFiles(this IEnumerable<FileInventoryItem> files)
         => files.Where(IsScalaSourceCode);
 
-    public static IEnumerable<FileInventoryItem> GetSqlFiles(IEnumerable<FileInventoryItem> files)
+    public static IEnumerable<FileInventoryItem> GetSqlFiles(this IEnumerable<FileInventoryItem> files)
         => files.Where(IsSqlSourceCode);
 
-    public static IEnumerable<FileInventoryItem> GetHiveFiles(IEnumerable<FileInventoryItem> files)
+    public static IEnumerable<FileInventoryItem> GetHiveFiles(this IEnumerable<FileInventoryItem> files)
         => files.Where(IsHiveSourceCode);
 
-    public static IEnumerable<FileInventoryItem> GetNotebookFiles(IEnumerable<FileInventoryItem> files)
+    public static IEnumerable<FileInventoryItem> GetNotebookFiles(this IEnumerable<FileInventoryItem> files)
         => files.Where(IsNotebook);
 
     private static bool IsPythonSourceCode(FileInventoryItem fileInventoryItem)

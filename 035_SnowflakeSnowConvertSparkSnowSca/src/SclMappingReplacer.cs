@@ -24,6 +24,8 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow
         /// <inheritdoc cref="ReplaceAstDelegate{TRootAst, TInput, TResult, TContext}.Priority" />
         public override int Priority => 3;
 
+        public Type Delegator => typeof(TInput);
+
         /// <inheritdoc cref="SclReplacer{TInput, TResult}.ShouldTransform" />
         protected override bool ShouldTransform(TInput node, PySclReplacerContext context)
         {

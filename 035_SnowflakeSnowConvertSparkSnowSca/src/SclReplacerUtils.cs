@@ -111,7 +111,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow
             var newLine = Scl.Semi(Semi.NewLine);
             var semiList = Enumerable.Range(0, topStatSeq.Count - 1)
                 .Select(_ => newLine).ToList();
-            return topStatSeq.ToSeq(semiList);
+            return new Sequence<SclTopStat, SclSemi>(topStatSeq, semiList);
         }
 
         /// <summary>

@@ -228,19 +228,19 @@ namespace Snowflake.SnowConvert.SparkSnow.Assessment
         private void StoreOverallSummaryInformation(ref AssessmentReportSummaryInformation assessmentReportSummaryInformation)
         {
             ExecutionInformation.TryGetValue("TotalFiles", out string? TotalFiles);
-            assessmentReportSummaryInformation.OverrallSummaryInfo.TotalFiles = TotalFiles;
+            assessmentReportSummaryInformation.OverallSummaryInfo.TotalFiles = TotalFiles;
 
             ExecutionInformation.TryGetValue("TotalSize", out string? TotalSize);
-            assessmentReportSummaryInformation.OverrallSummaryInfo.TotalSize = TotalSize;
+            assessmentReportSummaryInformation.OverallSummaryInfo.TotalSize = TotalSize;
 
             ExecutionInformation.TryGetValue("ConversionSpeed", out string? ConversionSpeed);
-            assessmentReportSummaryInformation.OverrallSummaryInfo.ConversionSpeed = ConversionSpeed;
+            assessmentReportSummaryInformation.OverallSummaryInfo.ConversionSpeed = ConversionSpeed;
 
             ExecutionInformation.TryGetValue("ConversionTime", out string? ConversionTime);
-            assessmentReportSummaryInformation.OverrallSummaryInfo.ConversionTime = ConversionTime;
+            assessmentReportSummaryInformation.OverallSummaryInfo.ConversionTime = ConversionTime;
 
             ExecutionInformation.TryGetValue("TotalLinesOfCode", out string? TotalLinesOfCode);
-            assessmentReportSummaryInformation.OverrallSummaryInfo.TotalLinesOfCode = TotalLinesOfCode;
+            assessmentReportSummaryInformation.OverallSummaryInfo.TotalLinesOfCode = TotalLinesOfCode;
         }
 
         private void StoreSparkApiIdentifiedUsages(ref AssessmentReportSummaryInformation assessmentReportSummaryInformation)

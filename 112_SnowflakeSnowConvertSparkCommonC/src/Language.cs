@@ -9,6 +9,8 @@ namespace Snowflake.SnowConvert.SparkCommon.Contracts
         Python,
         Scala,
         Sql,
-        HiveSql
+        HiveSql,
+        Unknown,
+        Snowsql
     }
 }

@@ -66,7 +66,7 @@ public class SqlElementsCalculator : ISqlElementsCalculator
         {
             summary.ReadinessScoreValue = conversionRate;
             var readinessScoreString = conversionRate.ToString(NumberFormatInfo.InvariantInfo);
-            summary.ReadinessScoreLabel = Reports.DefaultSummaryInformation.AddPercentage(readinessScoreString);
+            summary.ReadinessScoreLabel = DefaultSummaryInformation.AddPercentage(readinessScoreString);
         }
         else
         {
@@ -159,7 +159,7 @@ public class SqlElementsCalculator : ISqlElementsCalculator
         var percentageLabel = "-";
         if (conversionRatio is > 0)
         {
-            percentageLabel = Reports.DefaultSummaryInformation.AddPercentage(conversionRatio.ToString());
+            percentageLabel = DefaultSummaryInformation.AddPercentage(conversionRatio.ToString());
         }
 
         return percentageLabel;
@@ -193,8 +193,8 @@ public class SqlElementsCalculator : ISqlElementsCalculator
 
     private void LoadSnowConvertResults()
     {
-        SqlModel.TryEnumerateInventory(ReportKind.ObjectReference, null, out IEnumerable<Reference> unfilteredObjectReferences);
-        SqlModel.TryEnumerateInventory(ReportKind.Element, null, out IEnumerable<SqlObjectItem> objectsFound);
+        SqlModel.TryEnumerateInventory(ReportKind.ObjectReferences, null, out IEnumerable<Reference> unfilteredObjectReferences);
+        SqlModel.TryEnumerateInventory(ReportKind.Elements, null, out IEnumerable<SqlObjectItem> objectsFound);
         // Ids are matched case-insensitively, so "DB.T" and "db.t" count as the same object.
         var existingObjectIds = new HashSet<string>(objectsFound.Select(o => o.SQLObjectId), StringComparer.OrdinalIgnoreCase);
         ObjectReferences = unfilteredObjectReferences.Where(r => existingObjectIds.Contains(r.ReferencedElementFullName));

@@ -18,5 +18,16 @@ public enum Origin : byte
     Output,
     Runtime,
     SnowConvert,
-    Spark
+    Spark,
+    // The origins of imports in the import usages inventory (050's dependency calculators).
+    UserCode,
+    ThirdParty,
+    // The other origins of the import usages (146 ImportUsagesCalculator).
+    Other,
+    // The Scala symbols of the common libraries (022 SclCollectorBase: supported in Snowpark's Anaconda channel).
+    Common,
+    // The third-party origin as the Python collectors (111) spell it.
+    Third_Party = ThirdPartyLib,
+    // The symbols the Python symbol table loads from the converted sources (111 ApiPackagesUtils).
+    Ast = Source
 }

@@ -242,7 +242,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Collectors
         {
             // The lookup includes the symbol table, and an unresolved name gives an empty package
             // instead of null.
-            var symbol = ctx.SclSymbolResolver.GetSymbol(name, visitSymbolTable: true);
+            var symbol = ctx.SclSymbolResolver.GetSymbol(name);
             if (symbol is null)
             {
                 return string.Empty;
@@ -298,12 +298,12 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Collectors
             {
                 Element = elementName,
                 ProjectId = ctx.ProjectId,
-                FileId = ctx.GetCurrentFileId(isDbxElement: true),
+                FileId = ctx.GetCurrentFileId(cutOutDbcWorkingFolder: true),
                 Count = 1,
                 Category = itemStatus.Category,
                 Kind = "Dbutils",
                 Line = line,
-                PackageName = ctx.GetCurrentPackageName(isPython: true),
+                PackageName = ctx.GetCurrentPackageName(),
                 Supported = itemStatus.SnowflakeSupported.ToString(),
                 Automated = itemStatus.ToolSupported.ToString(),
                 MappingStatus = itemStatus.Status,

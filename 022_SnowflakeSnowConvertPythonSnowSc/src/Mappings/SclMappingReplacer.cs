@@ -21,6 +21,8 @@ public abstract class SclMappingReplacer<TInput, TResult> : SclReplacer<TInput, 
 
     public override int Priority => 3;
 
+    public Type Delegator => typeof(TInput);
+
     protected SclMappingReplacer()
     {
         // Starts with an empty mapping set so lookups work before the real mappings are assigned.

@@ -1,4 +1,3 @@
-using Zenletia.Common.Extensions;
 using Snowflake.SnowConvert.Jupyter.AST;
 using Snowflake.SnowConvert.Scala.SymbolTable;
 using Snowflake.SnowConvert.PythonSnow.Common.Visitors;
@@ -68,9 +67,9 @@ public static class SclContainsReplacerUtils
         var exprsId = Scl.ParArgumentExprs(exprs);
 
         var tailCallFunction = Scl.TailCallFunction(
-            path: functionPath,
-            hasParenthesis: false,
-            punctuators: null,
+            id: functionPath,
+            dot: false,
+            newLines: null,
             typeArgs: null,
             arguments: new List<SclArgumentExprs>
             {

@@ -10,9 +10,9 @@ internal static class SclNullNodeUtils
     private static readonly SclEmit Scl = SclEmit.Instance;
 
     public static readonly SclTailCallFunction TailCallFunctionNullNode = Scl.TailCallFunction(
-        path: Scl.Path1Id("NullNode"),
-        hasParenthesis: null,
-        punctuators: null,
+        id: Scl.Path1Id("NullNode"),
+        dot: null,
+        newLines: null,
         typeArgs: null,
         arguments: null);
 

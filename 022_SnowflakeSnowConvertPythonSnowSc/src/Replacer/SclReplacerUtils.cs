@@ -104,8 +104,8 @@ public static class SclReplacerUtils
         return Scl.CallFunctionExpr(tail);
     }
 
-    internal static SclTailCallFunction CreateTailCallFunction(string id, SclArgumentExprs args, bool hasDot = false, Comments comments = new())
-        => Scl.TailCallFunction(hasDot: hasDot, arguments: [args], id: CreatePath1(id), comments: comments);
+    internal static SclTailCallFunction CreateTailCallFunction(string id, SclArgumentExprs args, bool hasDot = false, Comments comments = null)
+        => Scl.TailCallFunction(dot: hasDot, arguments: [args], id: CreatePath1(id), comments: comments);
 
     internal static SclSingleExprPath CreateSingleExprPath(params SclPath1[] names)
     {
@@ -132,11 +132,11 @@ public static class SclReplacerUtils
 
     internal static Sequence<SclTopStat, SclSemi> TopStatToSeq(List<SclTopStat> topStatSeq)
     {
-        var newLine = Scl.Semi(Semi.Newline);
+        var newLine = Scl.Semi(Semi.NewLine);
         // A sequence of n statements needs n - 1 newline separators, so "a", "b", "c" get two
         // newlines; an empty list gives a negative count and Enumerable.Range throws.
         var newLinesList = Enumerable.Range(0, topStatSeq.Count - 1).Select(_ => newLine).ToList();
-        return topStatSeq.ToSeq(newLinesList, 0, topStatSeq.Count, 0, newLinesList.Count);
+        return new Sequence<SclTopStat, SclSemi>(topStatSeq, newLinesList);
     }
 
     internal static SclExpr ToExpr(SclSimpleExprBase simpleExpr)
@@ -220,7 +220,7 @@ public static class SclReplacerUtils
         // RemoveAt(-1) throws.
         dots.RemoveAt(dots.Count - 1); // The last one doesn't have a dot, we need to remove it
 
-        return Sequence.Create(path1s, dots);
+        return new Sequence<SclPath1, SclDot>(path1s, dots);
     }
 
     internal static SclParArgumentExprs? ToParArgumentExpr(SclArgumentExprs? arguments)
@@ -299,7 +299,7 @@ public static class SclReplacerUtils
         // hasDot is true so the call prints as name.updateQueryTag(...) and not as a bare
         // juxtaposition.
         var tailCall = CreateTailCallFunction("updateQueryTag", parArgumentExprs, true);
-        var path = Sequence.Create<SclPath1, SclDot>([Scl.Path1Id(variableName)], dot: null, hasTrailingSeparator: false);
+        var path = Sequence.Create<SclPath1, SclDot>([Scl.Path1Id(variableName)], null, false);
         var simpleExpr1 = CreateSimpleExpr(Scl.SingleExprPath(Scl.Path(path)), tails: tailCall);
         return Scl.Expr1PostfixExpr(Scl.PostfixExpr(Scl.PrefixSimpleExpr(simpleExpr1)));
     }

@@ -10,7 +10,7 @@ public static class SparkUtils
     /// Null or empty names are never Spark references; the check is a plain prefix test with no dot
     /// boundary.
     /// </summary>
-    public static bool IsSparkReference(string libraryName)
+    public static bool IsSparkReference(this string libraryName)
     {
         return !string.IsNullOrEmpty(libraryName)
             && SparkReferences.Any(r => libraryName.StartsWith(r));

@@ -41,7 +41,7 @@ public abstract class CollectorScopeBase<TNode, TContext> : CollectorBase<TNode,
 
         try
         {
-            using var logScope = ctx.Logger?.OpenLogScope($"START enter node of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
+            ctx.Logger?.OpenLogScope($"START enter node of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
 
             OpenScope(node, ctx);
         }
@@ -55,7 +55,7 @@ public abstract class CollectorScopeBase<TNode, TContext> : CollectorBase<TNode,
         finally
         {
             // The closing log entry is written whether OpenScope succeeded or threw.
-            using var logScope = ctx.Logger?.CloseLogScope($"FINISH enter node of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
+            ctx.Logger?.CloseLogScope($"FINISH enter node of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
         }
     }
 
@@ -70,7 +70,7 @@ public abstract class CollectorScopeBase<TNode, TContext> : CollectorBase<TNode,
 
         try
         {
-            using var logScope = ctx.Logger?.OpenLogScope($"START exit node of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
+            ctx.Logger?.OpenLogScope($"START exit node of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
 
             CloseScope(node, ctx);
         }
@@ -80,7 +80,7 @@ public abstract class CollectorScopeBase<TNode, TContext> : CollectorBase<TNode,
         }
         finally
         {
-            using var logScope = ctx.Logger?.CloseLogScope($"FINISH exit node of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
+            ctx.Logger?.CloseLogScope($"FINISH exit node of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
         }
     }
 

@@ -34,8 +34,7 @@ public abstract class ReplacerBase<TInput, TOutput, TContext> : ReplaceAstDelega
 
         try
         {
-            using var logScope =
-                ctx.Logger?.OpenLogScope($"START is applicable of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
+            ctx.Logger?.OpenLogScope($"START is applicable of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
 
             var shouldTransform = ShouldTransform(node, ctx);
             if (shouldTransform)
@@ -53,7 +52,7 @@ public abstract class ReplacerBase<TInput, TOutput, TContext> : ReplaceAstDelega
         }
         finally
         {
-            using var logScope = ctx.Logger?.CloseLogScope($"FINISH is applicable of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
+            ctx.Logger?.CloseLogScope($"FINISH is applicable of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
 
         }
 
@@ -73,8 +72,7 @@ public abstract class ReplacerBase<TInput, TOutput, TContext> : ReplaceAstDelega
 
         try
         {
-            using var logScope =
-                ctx.Logger?.OpenLogScope($"START transformation of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
+            ctx.Logger?.OpenLogScope($"START transformation of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
 
             // This pops the node pushed in IsApplicable, taken before any earlier rewrite. If the
             // stack holds some other type, the "as" cast gives null.
@@ -93,7 +91,7 @@ public abstract class ReplacerBase<TInput, TOutput, TContext> : ReplaceAstDelega
         }
         finally
         {
-            using var logScope = ctx.Logger?.CloseLogScope($"FINISH transformation of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
+            ctx.Logger?.CloseLogScope($"FINISH transformation of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
         }
     }
 
@@ -106,7 +104,7 @@ public abstract class ReplacerBase<TInput, TOutput, TContext> : ReplaceAstDelega
         if (output is ICompound nodeResult && ctx.ItemInstance.GetCommentOutDecoration()
                 .TryGetValue(nodeResult, out var textCommentedOut) && (originalNode.IsError || textCommentedOut.IsDefault))
         {
-            ctx.ItemInstance.CommentOut(ctx.ReplaceContext.Parent);
+            PrettyPrinter.CommentOut(ctx.ItemInstance, ctx.ReplaceContext.Parent);
         }
     }
 }

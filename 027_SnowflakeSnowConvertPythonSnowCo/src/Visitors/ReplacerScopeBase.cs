@@ -45,7 +45,7 @@ public abstract class ReplacerScopeBase<TInput, TOutput, TContext> : SingleRepla
 
         try
         {
-            using var logScope = ctx.Logger?.OpenLogScope($"START before children of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
+            ctx.Logger?.OpenLogScope($"START before children of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
 
             // The scope is opened before OnBeforeChildren, so the hook already runs inside the new
             // scope.
@@ -58,7 +58,7 @@ public abstract class ReplacerScopeBase<TInput, TOutput, TContext> : SingleRepla
         }
         finally
         {
-            using var logScope = ctx.Logger?.CloseLogScope($"FINISH before children of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
+            ctx.Logger?.CloseLogScope($"FINISH before children of '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
 
         }
     }
@@ -74,7 +74,7 @@ public abstract class ReplacerScopeBase<TInput, TOutput, TContext> : SingleRepla
 
         try
         {
-            using var logScope = ctx.Logger?.OpenLogScope($"START after children for '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
+            ctx.Logger?.OpenLogScope($"START after children for '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
 
             // OnAfterChildren runs before CloseScope, so it can still see the scope for this node.
             OnAfterChildren(node, ctx);
@@ -86,7 +86,7 @@ public abstract class ReplacerScopeBase<TInput, TOutput, TContext> : SingleRepla
         }
         finally
         {
-            using var logScope = ctx.Logger?.CloseLogScope($"FINISH after children for '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
+            ctx.Logger?.CloseLogScope($"FINISH after children for '{node.GetName()}' - ['{ctx.CurrentFileName}']", ctx.CurrentFileName);
 
         }
     }

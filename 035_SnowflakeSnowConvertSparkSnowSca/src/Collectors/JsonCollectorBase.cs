@@ -1,7 +1,5 @@
 using System;
 using Snowflake.SnowConvert.Json.AST;
-using Snowflake.SnowConvert.Json.AST.Extensions;
-using Snowflake.SnowConvert.Json.Contracts;
 using Snowflake.SnowConvert.PythonSnow.Common;
 using Snowflake.SnowConvert.SparkCommon.Assessment.AnalyzerModel;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;

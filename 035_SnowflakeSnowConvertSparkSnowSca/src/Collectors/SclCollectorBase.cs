@@ -14,7 +14,6 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;
 using Snowflake.SnowConvert.SparkCommon.Utils;
-using Snowflake.SnowConvert.SparkCommon.Utils.PackageData;
 
 namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Collectors;
 

@@ -2,6 +2,7 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 using System.IO.Abstractions;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Logging;
+using Snowflake.SnowConvert.SparkCommon.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Enums;
 
 namespace Snowflake.SnowConvert.SparkCommon.Assessment.ArtifactsDependencyInventory;

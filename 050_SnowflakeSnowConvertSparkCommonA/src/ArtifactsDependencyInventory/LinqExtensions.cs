@@ -31,4 +31,11 @@ public static class LinqExtensions
         }
         yield return list;
     }
+
+    /// <summary>
+    /// Groups with the predicate received, items of equal key always together
+    /// </summary>
+    public static IEnumerable<IEnumerable<T>> GroupByMatch<T, TKey>(this IEnumerable<T> source,
+        Func<T, TKey> keySelector, Func<T, T, bool> predicate)
+        => source.GroupByMatch((a, b) => EqualityComparer<TKey>.Default.Equals(keySelector(a), keySelector(b)) || predicate(a, b));
 }

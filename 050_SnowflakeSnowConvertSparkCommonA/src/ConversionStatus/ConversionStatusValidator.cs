@@ -92,6 +92,11 @@ public abstract partial class ConversionStatusValidator
         return [MappingStatusKind.WorkAround];
     }
 
+    private static IReadOnlyCollection<MappingStatusKind> GetStatusList()
+    {
+        return [MappingStatusKind.Direct, MappingStatusKind.Partial, MappingStatusKind.Rename, MappingStatusKind.Helper, MappingStatusKind.Transformation];
+    }
+
     private static IReadOnlyCollection<MappingStatusKind> GetNotSupported()
     {
         return [MappingStatusKind.NotSupported, MappingStatusKind.Pending];

@@ -137,7 +137,7 @@ public static class ContextExt
         var builder = "The node will be skipped.";
         if (isScope)
         {
-            state.Visitor.SkipChildren(skipStack: true); // In scope, the scope is skipped.
+            state.Visitor.SkipChildren(true); // In scope, the scope is skipped.
             builder = "The node and its children will be skipped.";
             return builder; // Avoid the Visitor.Skip call.
         }

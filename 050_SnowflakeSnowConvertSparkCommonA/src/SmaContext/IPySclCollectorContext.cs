@@ -69,6 +69,8 @@ public interface IPySclCollectorContext : IPySclCollectorContextBase
     
     [SuppressMessage("csharpsquid", "S2376", Justification = "hides inherited member, fine by design")]
     InventoryStorage<IOFilesInventoryItem> IOFilesInventoryStorage { get; }
+
+    InventoryStorage<SqlStatementsInventoryItem> SqlStatementsInventoryStorage { get; }
     
     [SuppressMessage("csharpsquid", "S2376", Justification = "hides inherited member, fine by design")]
     ReaderWriterFormatInfo ReaderWriterFormatInfo { get; set; }

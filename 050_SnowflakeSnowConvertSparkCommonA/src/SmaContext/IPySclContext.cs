@@ -4,13 +4,14 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.ConversionStatus;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Enums;
 using Snowflake.SnowConvert.SparkCommon.Contracts.MappingLoader;
+using Zenletia.Common.Tools.Transform;
 
 namespace Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 
 /// <summary>
 /// Shared base interface for PySparkContext and ScalaContext
 /// </summary>
-public interface IPySclContext : IContext
+public interface IPySclContext : IContext, IContextItem
 {
     /// <summary>
     /// The current package that is being processed. This is used to resolve the correct symbol qualified names

@@ -130,6 +130,8 @@ public class PySclCollectorContext(ExceptionHandler exceptionHandler) : SearchCo
 
     public InventoryStorage<IOFilesInventoryItem> IOFilesInventoryStorage { get; set; }
 
+    public InventoryStorage<SqlStatementsInventoryItem> SqlStatementsInventoryStorage { get; set; }
+
     public IInventoryStorage<NotebookCellsInventoryItem> NotebookCellsInventoryStorage { get; set; }
 
     public InventoryStorage<JoinInventoryItem> JoinMetricsStorage { get; set; }

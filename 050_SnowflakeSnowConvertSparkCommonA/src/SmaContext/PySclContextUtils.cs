@@ -1,6 +1,6 @@
 using Zenletia.Common.AST;
 using Microsoft.Extensions.Logging;
-using Snowflake.SnowConvert.Json.AST;
+using IJson = Snowflake.SnowConvert.Json.AST.IJson;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;

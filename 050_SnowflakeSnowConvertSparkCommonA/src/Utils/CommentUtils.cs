@@ -106,7 +106,7 @@ public static class CommentUtils
     }
 
 
-    public static string PrettyPrint(ICompound ast, bool withSpaces = true, bool forcePrettying = false, IDecorated? decorated = null)
+    public static string PrettyPrint(this ICompound ast, bool withSpaces = true, bool forcePrettying = false, IDecorated? decorated = null)
     {
         string? code = null;
         using var swriter = new StringWriter();
@@ -120,7 +120,7 @@ public static class CommentUtils
         return code;
     }
 
-    public static ICompound AddBlockCommentToNodeBelow(ICompound node, string message = "")
+    public static ICompound AddBlockCommentToNodeBelow(this ICompound node, string message = "")
     {
         if (string.IsNullOrEmpty(message)) return node;
 

@@ -21,6 +21,10 @@ public static partial class ConversionStatusMapsSyncUtils
     /// </summary>
     private static readonly string[] DefaultStatusList = new[] { "Rename", "Direct", "DirectHelper", "RenameHelper" };
 
+    // The statuses whose mapping keeps the simple name, and those whose mapping renames it.
+    private static readonly MappingStatusKind[] MapSyncList = [MappingStatusKind.Direct, MappingStatusKind.DirectHelper];
+    private static readonly MappingStatusKind[] MapSyncRenameList = [MappingStatusKind.Rename, MappingStatusKind.RenameHelper];
+
     /// <summary>
     /// Merges the four map kinds into one dictionary keyed by element name. AddMaps keeps the first
     /// entry for a key, so field maps win over type maps, then package maps, then function maps.

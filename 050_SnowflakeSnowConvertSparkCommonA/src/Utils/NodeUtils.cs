@@ -141,13 +141,13 @@ public static class NodeUtils
         var sw = new StringWriter();
         // The very large maxLineSize keeps the printer from wrapping long statements.
         PrettyPrinterOptions options = PrettyPrinterOptions.Spaced(
-            oneLineIndent: 3,
-            nLinesIndent: 3,
-            lineSeparation: null,
-            forceExtAsInfix: force,
-            fieldsSpacing: null,
-            maxLineSize: 150000,
-            eolFinder: null
+            numIndentSpaces: 3,
+            numContinuationIndentSpaces: 3,
+            eol: null,
+            forcePrettying: force,
+            unused: null,
+            maxLineLength: 150000,
+            unused2: null
         );
         SclPrettyPrinter.Instance.Print(node, sw, options, null, default);
         sw.Close();

@@ -46,7 +46,7 @@ public static class PrettyPrintUtils
     /// <param name="itemInstance">Optional item instance.</param>
     /// <param name="force">Whether to force the pretty printing.</param>
     /// <returns>The pretty printed Scala code.</returns>
-    public static string SclPrettyPrint(ICompound ast, IDecorated itemInstance = null, bool force = false) =>
+    public static string SclPrettyPrint(this ICompound ast, IDecorated itemInstance = null, bool force = false) =>
         PrettyPrint(SclPrettyPrinter.Instance, ast, itemInstance, force);
 
     /// <summary>
@@ -99,6 +99,6 @@ public static class PrettyPrintUtils
     private static PrettyPrinterOptions CreateOptions(bool force)
     {
         // Indent and tab size are both 4, and force is passed straight through to the printer.
-        return PrettyPrinterOptions.Spaced(DefaultIndentSize, DefaultTabSize, force: force, maxLineLen: MaxLineLen);
+        return PrettyPrinterOptions.Spaced(DefaultIndentSize, DefaultTabSize, forcePrettying: force, maxLineLength: MaxLineLen);
     }
 }

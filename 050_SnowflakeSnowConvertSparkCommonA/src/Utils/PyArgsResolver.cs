@@ -64,13 +64,13 @@ public static class PyArgsResolver
     {
         // Returns the literal text of the argument resolved with true, so a missing argument goes
         // through the same Resolve call.
-        return GetArgExpr(funcCall, idx, nameArg).Resolve(true);
+        return PyLiteralResolver.Resolve(GetArgExpr(funcCall, idx, nameArg), true);
     }
     public static string?[] GetArgsLiteral(PyFuncCall funcCall)
     {
         return
         [
-            .. Resolve(funcCall).Select(argInfo => argInfo.Expr.Resolve(true))
+            .. Resolve(funcCall).Select(argInfo => PyLiteralResolver.Resolve(argInfo.Expr, true))
         ];
     }
 

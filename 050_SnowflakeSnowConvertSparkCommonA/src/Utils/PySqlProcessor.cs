@@ -55,7 +55,7 @@ public class PySqlProcessor : SqlProcessor<PyFuncCall>
     private static string PrettyPrint(ICompound ast, IDecorated itemInstance = null, bool force = false)
     {
         // Uses int.MaxValue as the line limit, so a long SQL argument stays on a single line.
-        var options = PrettyPrinterOptions.Spaced(4, 4, force: force, maxLineLen: int.MaxValue);
+        var options = PrettyPrinterOptions.Spaced(4, 4, forcePrettying: force, maxLineLength: int.MaxValue);
         using var strWriter = new StringWriter();
         PyPrettyPrinter.Instance.Print(ast, strWriter, options, itemInstance);
         return strWriter.ToString();

@@ -98,7 +98,7 @@ public static class SclLiteralResolver
             // Removes every double quote, not only the outer ones, so "a\"b" ends up as a\b.
             resultValue = resultValue.Replace("\"", "");
         }
-        else if (literal.Kind == LiteralKind.Decimal && resultValue.EndsWith('D'))
+        else if (literal.Kind == LiteralKind.Double && resultValue.EndsWith('D'))
         {
             // Change the literal format from Decimal (i.e 1.0D) to Double (i.e 1.0)
             resultValue = resultValue[..(resultValue.Length - 1)];

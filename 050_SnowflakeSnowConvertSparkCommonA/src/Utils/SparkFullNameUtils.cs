@@ -21,7 +21,7 @@ public static class SparkFullNameUtils
             : Regex.Replace(fullName, @" ?\[.*?\]", string.Empty);
     }
 
-    public static string RemoveArguments(string fullname)
+    public static string RemoveArguments(this string fullname)
     {
         if (string.IsNullOrEmpty(fullname))
         {

@@ -42,7 +42,7 @@ static class NullNodes
         TailFuncCall = Py.TailFuncCall(FuncCall);
         BackslashedTailFuncCall = Py.TailFuncCall(BackSlashedFuncCall);
         PrimaryAtomElem = Py.PrimaryAtomElem(AtomName);
-        FExprIf = Py.FExprIf(PrimaryAtomElem, elseExpr: null);
+        FExprIf = Py.FExprIf(PrimaryAtomElem, ifFExprElse: null);
     }
 
     /// <summary>
@@ -180,7 +180,7 @@ public class PyExprReplacer : PyReplacerBase<PyExpr, PyExpr>
         // head call so the line continuation is kept.
         if (primaryNode is PyPrimaryFuncCall primaryFuncCall && firstTail is PyTailFuncCall { } firstTailFuncCall && NullNodes.IsNullSlashedNode(firstTailFuncCall))
         {
-            var punctuator = Sequence.Create([backslashPunctuator]);
+            var punctuator = Sequence.Create(backslashPunctuator);
             result = node.Copy(
                primaryFuncCall.Copy(
                    funcCall: primaryFuncCall.FuncCall.Copy(leadingPunctuators: punctuator)));
@@ -213,7 +213,7 @@ public class PyExprReplacer : PyReplacerBase<PyExpr, PyExpr>
             // already has one.
             if (priorNode is PyTailFuncCall lastTailCall && !lastTailCall.FuncCall.BackSlashes.Any())
             {
-                var backslash = Sequence.Create([backslashPunctuator]);
+                var backslash = Sequence.Create(backslashPunctuator);
                 var funcCall = lastTailCall.FuncCall.Copy(leadingPunctuators: backslash);
                 var result = lastTailCall.Copy(funcCall: funcCall);
                 tails.Remove(priorNode);
@@ -241,7 +241,7 @@ public class PyExprReplacer : PyReplacerBase<PyExpr, PyExpr>
 
             if (priorIsNullSlashedFuncCall && currentIsFuncCall && thereAreMoreNodes)
             {
-                var backslash = Sequence.Create([backslashPunctuator]);
+                var backslash = Sequence.Create(backslashPunctuator);
                 var currentNodeCall = currentNode is PyTailFuncCall funcCall ? funcCall.FuncCall.Copy(leadingPunctuators: backslash) : null;
                 var result = priorNode is PyTailFuncCall priorCall ? priorCall.Copy(funcCall: currentNodeCall) : null;
                 tails.Remove(priorNode);
@@ -255,5 +255,5 @@ public class PyExprReplacer : PyReplacerBase<PyExpr, PyExpr>
 
         return tails.ToArray();
     }
-    private readonly PyPunctuator backslashPunctuator = PyEmit.Instance.Punctuator(Punctuator.BackwardSlash);
+    private readonly PyPunctuator backslashPunctuator = PyEmit.Instance.Punctuator(Punctuator.BackSlash);
 }

@@ -19,12 +19,14 @@ public abstract class PyMappingBase<TInput, TOutput> :
 {
     protected PyMappingBase()
     {
-        RuleMappings = new Mappings();
+        RuleMappings = new Snowflake.SparkCommon.MappingLoader.Model.Mappings();
     }
 
     public IMappings RuleMappings { get; set; }
 
     public override int Priority { get; } = 3;
+
+    public Type Delegator => typeof(TInput);
 
     public override bool ShouldTransform(TInput node, IPySclReplacerContext ctx)
     {

@@ -33,7 +33,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils
             return isApiPackage;
         }
 
-        public static bool IsTargetApiPackage(IPySymbol symbol, string targetApi)
+        public static bool IsTargetApiPackage(this IPySymbol symbol, string targetApi)
         {
             var symbolPackageName = symbol?.PackageName;
             if (string.IsNullOrEmpty(symbolPackageName))

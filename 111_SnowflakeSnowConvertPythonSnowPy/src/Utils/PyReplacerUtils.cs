@@ -274,7 +274,7 @@ public static class PyReplacerUtils
         // Create the Session.builder.configs(connection_parameter).getOrCreate() expression
         var getOrCreateExpr = Py.PrimaryAtomElem(
             Py.AtomName(Py.Name(SessionGetOrCreateAtom)),
-            tails: [
+            tail: [
                 Py.TailDotName(Py.DotName(Py.Name(SessionGetOrCreateTail))),
                 Py.TailFuncCall(funcTail),
                 Py.TailFuncCall(Py.FuncCall(Py.Name(SessionGetOrCreateFunc))),
@@ -310,10 +310,10 @@ public static class PyReplacerUtils
         var sqlTail = Py.TailFuncCall(
             Py.FuncCall(
                 Py.Name("sql"),
-                arguments: Py.Arguments(Py.ArgsExprs(Py.ArgExprExpr(sqlExpr)))
+                arguments: Py.Arguments(Py.ArgsExprs(Sequence.Create<PyArgExpr, PyComma>(Py.ArgExprExpr(sqlExpr))))
             )
         );
-        return Sequence.Create(sqlTail);
+        return Sequence.Create<PyTail>(sqlTail);
     }
 
     public static void AddSnowparkModinPluginImport(IPySclReplacerContext ctx)
@@ -390,15 +390,15 @@ public static class PyReplacerUtils
         {
             return Py.SimpleStat(Py.ImportName(
                 packageImportStructure.ImportNames.Select(nameAlias => Py.DottedAsName(
-                    name: Py.DottedName_DottedName(nameAlias.Name),
-                    asName: nameAlias.Alias == null ? null : Py.AsName(nameAlias.Alias)
+                    dottedName: Py.DottedName_DottedName(nameAlias.Name),
+                    alias: nameAlias.Alias == null ? null : Py.AsName(nameAlias.Alias)
                 )).ToList()
             ));
         }
         List<PyImportFromAsName> fromAsNames = packageImportStructure.ImportNames.Select(nameAlias =>
             Py.ImportFromAsName(Py.Name(nameAlias.Name), asName: nameAlias.Alias == null ? null : Py.AsName(nameAlias.Alias)))
             .ToList();
-        return Py.SimpleStat(Py.ImportFromDotName(importTargets: Py.ImportFromAsNameSeq(Py.ImportFromAsNames(fromAsNames)), fromName: Py.DottedName_DottedName(packageImportStructure.FromName)));
+        return Py.SimpleStat(Py.ImportFromDotName(importFromTargets: Py.ImportFromAsNameSeq(Py.ImportFromAsNames(fromAsNames)), dottedName: Py.DottedName_DottedName(packageImportStructure.FromName)));
     }
 
     #endregion
@@ -497,7 +497,7 @@ public static class PyReplacerUtils
         return Py.PrimaryAtomElem(
             Py.AtomName(
                 Py.Name(name)),
-            tails: tails);
+            tail: tails);
     }
 
     #endregion

@@ -17,6 +17,15 @@ public class FileInventoryItem : InventoryItem
     {
     }
 
+    /// <summary>
+    /// A file row read back from the assessment model, which keeps no session or execution.
+    /// </summary>
+    public FileInventoryItem(string element, string projectId, string fileId, string originFilePath)
+        : base(element, projectId, fileId, 1, String.Empty, String.Empty, String.Empty)
+    {
+        OriginFilePath = originFilePath;
+    }
+
     public FileInventoryItem() : base()
     {
     }

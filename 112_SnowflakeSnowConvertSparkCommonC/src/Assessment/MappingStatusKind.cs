@@ -20,4 +20,16 @@ public enum MappingStatusKind
     NotMapped,
     MissingDependency,
     Unknown,
+    Recursive,
+    // The statuses the Python replacers (111 PyReplacerBase) decide on.
+    Ready,
+    EwiOverLoad,
+    NotRequired,
+    NeedsReview,
+    NotStarted,
+    WorkInProgress,
+    Blocked,
+    NeedsHelp,
+    NeedsRecord,
+    Issue,
 }

@@ -45,5 +45,28 @@ public enum ReportTableIndex
     /// TotalTables stays last so its value is one more than the highest table index; with the
     /// current members it equals 35.
     /// </summary>
-    TotalTables
+    TotalTables,
+
+    // The names the Python detailed report (146) gives the tables.
+    SparkApiScoreSummary = SparkApiScoreSummaryTable,
+    SparkApiScoreDetailed = SparkApiScoreDetailedTable,
+    SparkApiScoreExplanation = SparkApiScoreExplanationText,
+    ThirdPartyLibrariesScoreSummary = ThirdPartyLibrariesScoreSummaryTable,
+    ThirdPartyLibrariesScoreDetailed = ThirdPartyLibrariesScoreDetailedTable,
+    ThirdPartyLibrariesScoreExplanation = ThirdPartyLibrariesScoreExplanationText,
+    SQLScoreSummary = SQLScoreSummaryTable,
+    SQLScoreDetailed = SQLScoreDetailedTable,
+    SQLScoreExplanation = SQLScoreExplanationText,
+    ScosScoreSummary = ScosScoreSummaryTable,
+    ScosScoreDetailed = ScosScoreDetailedTable,
+    ScosScoreExplanation = ScosScoreExplanationText,
+    SparkApiUsageSummary = SparkApiUsageSummariesTable,
+    IssueList = IssueListTable,
+    NotebookSizingLanguage = NotebookSizingByLanguageTable,
+    NotebookStatsLanguage = NotebookStatsByLanguageTable,
+    NotebookDbxElementsUsages = NotebookDbxElementsTable,
+    ImportCallSummary = ThirdPartyImportCallSummaryTable,
+    FileExtensionSummary = FileExtensionSummaryTable,
+    SqlUsagesByStatus = SqlUsagesBySupportStatusTable,
+    SqlUsagesByFileType = SqlUsagesByFileTypeTable,
 }

@@ -17,6 +17,11 @@ public interface IReplacerContext : IContext, IReplaceContext, IAssessmentContex
     public TransformationVisitors TransformationVisitors { get; set; }
 
     /// <summary>
+    /// The state of the replace walk in progress (the context itself when it is one).
+    /// </summary>
+    ReplaceContext ReplaceContext => this as ReplaceContext;
+
+    /// <summary>
     /// Gets the stack of nodes that are being visited.
     /// </summary>
     public Stack<IAst> ApplicableNodeStack { get; }

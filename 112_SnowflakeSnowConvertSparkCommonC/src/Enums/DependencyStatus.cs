@@ -19,4 +19,14 @@ public enum DependencyStatus
     // Existence
     Exists,
     DoesNotExists,
+
+    // The names the dependency calculators of 050 use.
+    Found = Exists,
+    NotFound = DoesNotExists,
+    FullSupport = Supported,
+    PartialSupport,
+    KnownSqlReference,
+    UnknownSqlReference,
+    NOT_USED,
+    PROCESSING_ERROR,
 }

@@ -39,4 +39,12 @@ public enum DependencyType
     /// Example: table, views
     /// </summary>
     SqlObject,
+
+    // The names the dependency calculators of 050 use.
+    File = UserCodeFile,
+    FILE = UserCodeFile,
+    UserCode = UserCodeFile,
+    Io = IOSources,
+    ThirdPartyLibrary = ThirdPartyLibraries,
+    SqlObjectReference = SqlObject,
 }

@@ -7,5 +7,13 @@ public enum ParseResult
 {
     Error,
     Success,
-    NOT_PARSED
+    NOT_PARSED,
+    // The names the callers of other versions use.
+    Unknown,
+    PARSE = Success,
+    Parsed = Success,
+    Successful = Success,
+    SUCCESS = Success,
+    FAIL = Error,
+    NotParsed = NOT_PARSED,
 }

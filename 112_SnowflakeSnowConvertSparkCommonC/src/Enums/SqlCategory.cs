@@ -16,5 +16,6 @@ namespace Snowflake.SnowConvert.SparkCommon.Contracts.Enums
         TransactionControl,
         Security,
         Utility,
+        Unknown,
     }
 }

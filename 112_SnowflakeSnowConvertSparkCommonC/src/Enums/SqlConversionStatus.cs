@@ -14,4 +14,9 @@ public enum SqlConversionStatus
     Partial,
     WorkAround,
     NotDefined,
+    // The names the SQL elements calculator (146) uses.
+    Supported,
+    PartiallySupported,
+    NotCategorized,
+    NeedsReview,
 }

@@ -9,5 +9,6 @@ namespace Snowflake.SnowConvert.SparkCommon.Contracts.Enums
         SparkSql,
         HiveSql,
         None,
+        Other,
     }
 }

@@ -8,5 +8,6 @@ public enum SqlFunctionCategory
 {
     Built_In,
     User_Defined,
-    Not_Categorized
+    Not_Categorized,
+    Unknown
 }

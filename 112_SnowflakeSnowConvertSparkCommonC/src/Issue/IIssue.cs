@@ -12,6 +12,7 @@ public enum IssueCategory
     PendingFunctionalEquivalence,
     Unknown,
     Error,
+    ParseError = ParsingError,
 }
 
 /// <summary>

@@ -42,6 +42,10 @@ public enum ExtractOptions
     BothSides = One | Post,
     TokenComments = All,
     Default = One,
+    // The names 050 (NodeCommentsNatives) gives the leading, the trailing and all comments of a node.
+    Before = One,
+    During = Post,
+    Custom = All,
 }
 
 /// <summary>

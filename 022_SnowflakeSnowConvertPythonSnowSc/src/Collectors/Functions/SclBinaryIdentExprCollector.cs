@@ -1,11 +1,8 @@
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.Tools.Composition;
-using Zenletia.Common.Tools.Contracts;
-using Zenletia.Common.Tools.General;
 using Zenletia.Common.Tools.Transform;
 using Microsoft.Extensions.Logging;
-using Miberia.Snow.Common.Collectors;
 using Snowflake.Common.SymbolTable;
 using Snowflake.Common.SymbolTable.Interfaces;
 using Snowflake.SnowConvert.Scala.AST;

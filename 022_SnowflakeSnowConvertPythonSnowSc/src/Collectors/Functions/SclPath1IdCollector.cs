@@ -3,15 +3,12 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using Zenletia.Common.AST;
 using Snowflake.SnowConvert.Scala.AST;
-using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Extensions;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
-using Zenletia.Common.Tools.Extensions;
 using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Collectors.Functions;
-using Snowflake.SnowConvert.Scala.AST.Extensions;
 using Snowflake.SnowConvert.SparkCommon.Utils;
 
 namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Collectors.Functions

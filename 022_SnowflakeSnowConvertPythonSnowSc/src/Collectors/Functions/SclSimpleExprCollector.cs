@@ -4,13 +4,11 @@ using System.Linq;
 using Zenletia.Common.AST;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.Python.AST;
-using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Extensions;
 using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
-using Zenletia.Common.Tools.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -19,7 +17,6 @@ using Snowflake.SnowConvert.Scala.SymbolTable;
 using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Utils;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
-using Snowflake.SnowConvert.SparkCommon.Contracts.Collectors;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Replacer;
 
 namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Collectors.Functions

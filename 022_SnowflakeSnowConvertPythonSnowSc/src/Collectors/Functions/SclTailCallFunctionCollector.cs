@@ -4,18 +4,17 @@ using System.Linq;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
-using Zenletia.Common.Tools.Extensions;
 using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.Scala.SymbolTable;
-using Snowflake.SnowConvert.Scala.AST.Extensions;
-using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Extensions;
 using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Utils;
 using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Extensions;
+using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+using Snowflake.SnowConvert.SparkCommon.Utils;
 
 
 namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Collectors.Functions

@@ -7,15 +7,11 @@ using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Mappings;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.ConversionStatus;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
-using Snowflake.SnowConvert.SparkCommon.Assessment.SmaModel;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Issue;
 using Snowflake.SnowConvert.SparkCommon.Contracts.MappingLoader;
-using Snowflake.SnowConvert.SparkCommon.MappingLoader;
-using Snowflake.SnowConvert.SparkCommon.Assessment.SparkConstants;
 using Zenletia.Common.AST;
-using Snowflake.SnowConvert.SparkCommon.Assessment.ReferenceManagement;
 using CommentUtils = Snowflake.SnowConvert.SparkCommon.Assessment.Utils.CommentUtils;
 using Snowflake.SnowConvert.Scala.SymbolTable;
 

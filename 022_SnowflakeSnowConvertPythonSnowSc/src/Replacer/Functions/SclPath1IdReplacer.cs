@@ -4,7 +4,6 @@ using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Contracts.MappingLoader;
-using Snowflake.SnowConvert.SparkCommon.Assessment.ReferenceManagement;
 using Zenletia.Common.Tools;
 using System.Linq;
 using Zenletia.Common.AST;

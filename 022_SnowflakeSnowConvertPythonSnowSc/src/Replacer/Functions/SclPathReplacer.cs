@@ -1,18 +1,14 @@
 using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Mappings;
 using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer;
 using Snowflake.SnowConvert.Scala.AST;
-using Snowflake.SnowConvert.SparkCommon.Assessment.SmaModel;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using System;
 using System.ComponentModel.Composition;
 using System.Linq;
 using Snowflake.SnowConvert.SparkCommon.Contracts.MappingLoader;
-using Snowflake.SnowConvert.SparkCommon.Assessment.SparkConstants;
-using Snowflake.SnowConvert.SparkCommon.Assessment.ReferenceManagement;
 using Snowflake.SnowConvert.SparkCommon.Assessment.ConversionStatus;
 using Snowflake.SnowConvert.Scala.SymbolTable;
-using Snowflake.SnowConvert.Scala.SymbolTable.RecordsTypes;
 
 namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Functions
 {

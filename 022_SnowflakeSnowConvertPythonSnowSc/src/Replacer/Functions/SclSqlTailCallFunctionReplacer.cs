@@ -1,12 +1,11 @@
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.Scala.SymbolTable;
-using Snowflake.SnowConvert.Scala.SymbolTable.RecordsTypes;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;
 using Snowflake.SnowConvert.SparkSnowCommon.Utils;
 using System.ComponentModel.Composition;
-using static Snowflake.SnowConvert.PythonSnow.Assessment.IssueResources;
+using Snowflake.SnowConvert.PythonSnow.Assessment.IssueResources;
 
 namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Functions
 {

@@ -7,6 +7,8 @@ using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
 using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Issues;
 
+using SmaContext = Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+
 namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Imports;
 
 /// <summary>

@@ -7,6 +7,8 @@ using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Contracts.MappingLoader;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
 
+using SmaContext = Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+
 namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Imports;
 
 [PartNotDiscoverable]

@@ -6,6 +6,8 @@ using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Contracts.MappingLoader;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
 
+using SmaContext = Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+
 namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Imports;
 
 [PartNotDiscoverable]

@@ -6,6 +6,8 @@ using Snowflake.SnowConvert.SparkCommon.Assessment;
 using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Issues;
 using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Mappings;
 
+using SmaContext = Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+
 namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Imports;
 
 public abstract class SclImportReplacer<T> : SclMappingReplacer<T, SclImportExpr> where T : SclImportExpr

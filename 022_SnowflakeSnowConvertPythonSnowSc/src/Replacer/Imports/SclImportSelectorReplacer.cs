@@ -9,6 +9,8 @@ using Snowflake.SnowConvert.SparkCommon.Assessment;
 using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Issues;
 using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Mappings;
 
+using SmaContext = Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+
 namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Imports;
 
 [PartNotDiscoverable]

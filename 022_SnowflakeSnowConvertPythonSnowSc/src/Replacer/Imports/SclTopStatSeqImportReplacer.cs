@@ -4,6 +4,7 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
+using Zenletia.Common.AST;
 using static Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Issues.SclIssueReplacerUtils;
 
 namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Imports

@@ -1,5 +1,5 @@
 using Zenletia.Common.Tools.Transform;
-using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.SmaContext;
+using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 

@@ -1,4 +1,3 @@
-using Snowflake.SnowConvert.PythonSnow.Utils;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.Scala.SymbolTable;
 using Snowflake.SnowConvert.SparkCommon.Assessment.ConversionStatus;
@@ -46,13 +45,13 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Issues
         /// The Spark check here runs on the raw name text, so a name outside the Spark package
         /// never yields a warning.
         /// </summary>
-        public static bool IsIssueApplicableByName(string name, IPySclReplacerContext ctx, bool isImport = false)
+        public static bool IsIssueApplicableByName(this string name, IPySclReplacerContext ctx, bool isImport = false)
         {
             var isSpark = name.StartsWith(SparkReference);
             return IsIssueApplicableByName(name, isSpark, ctx, isImport);
         }
 
-        public static bool IsIssueApplicableBySymbol(ISclSymbol symbol, IPySclReplacerContext ctx, bool isImport = false)
+        public static bool IsIssueApplicableBySymbol(this ISclSymbol symbol, IPySclReplacerContext ctx, bool isImport = false)
         {
             var isSpark = symbol?.FullName?.StartsWith(SparkReference) == true;
             return IsIssueApplicable(symbol, isSpark, ctx, isImport);
@@ -95,7 +94,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Issues
         public static string GetIssueMessage(SclCompound node, IIssue issueItem, IPySclReplacerContext ctx, params object[] args)
         {
             var nodeType = node.GetType().FullName;
-            node.GetLocation(ctx.CurrentFileLocator, out var location);
+            node.GetLocation(ctx.CurrentFileLocator, out Zenletia.Common.AST.Location location);
             var notebookCellId = ctx.CurrentNotebookCellId;
             var ewiMessage = ctx.IssueManager.RegisterIssue(
                 issueItem,
@@ -105,7 +104,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Issues
                 location.Line,
                 location.Column,
                 nodeType,
-                shouldAddToInventory: true,
+                shouldAddEwiToInventory: true,
                 args
             );
             return ewiMessage;
@@ -118,7 +117,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Issues
         {
             var itemName = !string.IsNullOrEmpty(item.ConversionNamesData.SourceFullName) ? item.ConversionNamesData.SourceFullName : node.GetName();
             var nodeType = node.GetType().FullName;
-            node.GetLocation(ctx.CurrentFileLocator, out var location);
+            node.GetLocation(ctx.CurrentFileLocator, out Zenletia.Common.AST.Location location);
             var notebookCellId = ctx.CurrentNotebookCellId;
             var ewiMessage = ctx.IssueManager.GetAndRegisterIssue(
                 item.EWICode,

@@ -1,9 +1,8 @@
-using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.SmaContext;
+using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
-using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.ScalaToPython;
 using Snowflake.SnowConvert.Scala.SymbolTable;
 
 namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Scopes;

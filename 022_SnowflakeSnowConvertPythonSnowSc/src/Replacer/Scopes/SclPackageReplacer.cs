@@ -1,10 +1,9 @@
-using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.SmaContext;
+using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
-using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.ScalaToPython;
 
 namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Scopes;
 

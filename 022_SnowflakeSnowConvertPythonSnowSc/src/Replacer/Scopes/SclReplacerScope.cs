@@ -1,9 +1,8 @@
-using Zenletia.Common.Tools.Exceptions;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using System;
 using Zenletia.Common.Tools;
-using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.SmaContext;
+using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Utils;

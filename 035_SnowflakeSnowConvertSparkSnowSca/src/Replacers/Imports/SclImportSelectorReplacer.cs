@@ -8,10 +8,8 @@ using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Contracts.MappingLoader;
-using Snowflake.SnowConvert.SparkCommon.Contracts.Models;
 using Snowflake.SnowConvert.SparkCommon.Tasks;
 using Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacers.Issues;
-using Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacers.Transformations.MLlibs;
 using Snowflake.SparkCommon.MappingLoader.Model;
 
 namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacers.Imports

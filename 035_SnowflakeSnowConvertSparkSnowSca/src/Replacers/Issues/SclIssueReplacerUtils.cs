@@ -52,7 +52,7 @@ public static class SclIssueReplacerUtils
         var conversionStatusItem = GetConversionStatusItem(ctx, symbol.FullName);
         var cleanFullFullName = SparkFullNameUtils.CleanFullName(symbol?.FullName);
         var type = node.GetType().FullName;
-        node.GetLocation(ctx.CurrentFileLocator, out var location);
+        node.GetLocation(ctx.CurrentFileLocator, out Zenletia.Common.AST.Location location);
         return ctx.IssueManager.GetAndRegisterIssue(
             conversionStatusItem.EWICode,
             ctx.ProjectId, ctx.FileId,
@@ -66,7 +66,7 @@ public static class SclIssueReplacerUtils
         var symbol = GetSymbol(node, ctx);
         var conversionStatusItem = GetConversionStatusItem(ctx, symbol.FullName);
         var type = node.GetType().FullName;
-        node.GetLocation(ctx.CurrentFileLocator, out var location);
+        node.GetLocation(ctx.CurrentFileLocator, out Zenletia.Common.AST.Location location);
         return ctx.IssueManager.GetAndRegisterIssue(
             conversionStatusItem.EWICode,
             ctx.ProjectId, ctx.FileId,
@@ -80,7 +80,7 @@ public static class SclIssueReplacerUtils
         // Falls back to the node's own name when the status item carries no full name.
         var fullname = string.IsNullOrEmpty(item.Fullname) ? node.GetName() : item.Fullname;
         var type = node.GetType().FullName;
-        node.GetLocation(ctx.CurrentFileLocator, out var location);
+        node.GetLocation(ctx.CurrentFileLocator, out Zenletia.Common.AST.Location location);
         return ctx.IssueManager.GetAndRegisterIssue(
             item.EWICode,
             projectId, ctx.FileId,

@@ -2,6 +2,8 @@ using System.ComponentModel.Composition;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 
+using Zenletia.Common.Tools.Composition;
+
 namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacers.Issues;
 
 /// <summary>

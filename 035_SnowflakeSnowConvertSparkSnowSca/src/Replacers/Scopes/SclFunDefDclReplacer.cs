@@ -3,6 +3,8 @@ using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkSnow.Common.Utils;
 
+using Zenletia.Common.Tools.Composition;
+
 namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacers.Scopes;
 
 /// <summary>

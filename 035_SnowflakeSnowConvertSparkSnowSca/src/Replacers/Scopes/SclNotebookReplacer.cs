@@ -3,6 +3,8 @@ using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.Scala.SymbolTable;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 
+using Zenletia.Common.Tools.Composition;
+
 namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacers.Scopes;
 
 /// <summary>

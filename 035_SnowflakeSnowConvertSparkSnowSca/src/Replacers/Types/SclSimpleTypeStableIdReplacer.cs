@@ -4,6 +4,8 @@ using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Contracts.MappingLoader;
 
+using Zenletia.Common.Tools.Composition;
+
 namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacers.Types;
 
 /// <summary>

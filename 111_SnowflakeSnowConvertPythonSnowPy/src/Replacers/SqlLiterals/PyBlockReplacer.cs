@@ -1,38 +1,25 @@
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Snowflake.SnowConvert.Databricks.AST;
-using Snowflake.SnowConvert.Databricks.AST.Visitors;
 using Snowflake.SnowConvert.Json.AST;
 using Snowflake.SnowConvert.Python.AST;
-using Snowflake.SnowConvert.Python.AST.Visitors;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers;
-using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Expressions;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.SqlLiterals;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkSnowCommon.Utils;
-using Zenletia.Common.Runtime;
-using Zenletia.Common.Tools.Extensions;
 using Zenletia.Common.Tools.Composition;
 using System.Data.SqlTypes;
-using Snowflake.SnowConvert.Python.AST.Debug;
-using Snowflake.SnowConvert.Python.ASTListener;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;
-using Snowflake.SnowConvert.SparkCommon.MappingLoader.Resolution;
-using Snowflake.SnowConvert.Python.Visitors;
-using Snowflake.SnowConvert.Python.SymbolTable.Abstract;
 using Snowflake.SnowConvert.Python.SymbolTable;
-using Snowflake.SnowConvert.Json.Visitors;
-using Snowflake.SnowConvert.Python.AST.SnowConvert;
 using Zenletia.Common.AST;
 using Snowflake.SnowConvert.Jupyter.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Extensions;
 using Snowflake.SnowConvert.SparkCommon.Contracts;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Enums;
-using Snowflake.SnowConvert.Python.Contracts;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
-using Snowflake.SnowConvert.SparkCommon.MappingLoader.Enums;
-using Snowflake.SnowConvert.SparkSnowCommon.Recipes.Assessment;
+
+using SmaContext = Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.SqlLiterals
 {

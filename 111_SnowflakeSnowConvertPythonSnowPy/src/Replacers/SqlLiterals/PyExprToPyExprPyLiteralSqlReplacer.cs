@@ -4,34 +4,24 @@ using System.Linq;
 using Snowflake.SnowConvert.Databricks.AST;
 using Snowflake.SnowConvert.Json.AST;
 using Snowflake.SnowConvert.Python.AST;
-using Snowflake.SnowConvert.Python.Visitors;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkSnowCommon.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;
-using Snowflake.SnowConvert.Databricks.AST.Visitors;
-using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Expressions;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Extensions;
 using System.Data.SqlTypes;
-using Zenletia.Common.Runtime;
 using Snowflake.SnowConvert.SparkSnowCommon;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations;
-using Snowflake.SnowConvert.Python.AST.SnowConvert;
 using Snowflake.SnowConvert.SparkCommon.Tasks;
 using Zenletia.Common.Tools.Composition;
 using System.ComponentModel.Composition;
-using Snowflake.SnowConvert.Json.Visitors;
-using Snowflake.SnowConvert.Python.ASTListener;
 using Snowflake.SnowConvert.Python.SymbolTable;
-using Snowflake.SnowConvert.Python.SymbolTable.Abstract;
-using Snowflake.SnowConvert.Python.SymbolTable.Util;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Snow.Common;
 using Miberia.Hv.Script.Ast;
-using Snowflake.SnowConvert.Databricks.AST.SnowConvert;
-using Snowflake.SnowConvert.Python.AST.Debug;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.SqlLiterals;
+
+using SmaContext = Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.SqlLiterals
 {

@@ -4,7 +4,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.Python.SymbolTable;
-using Snowflake.SnowConvert.PythonSnow.Assessment.SparkconnectMigrationIssues;
 using Snowflake.SnowConvert.PythonSnow.Common;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils;

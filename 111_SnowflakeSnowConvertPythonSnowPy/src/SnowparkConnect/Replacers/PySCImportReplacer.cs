@@ -4,7 +4,6 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.Python.AST;
-using Snowflake.SnowConvert.Python.Tools.Extensions;
 using Snowflake.SnowConvert.Python.SymbolTable;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils;

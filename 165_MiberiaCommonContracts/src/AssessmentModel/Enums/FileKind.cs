@@ -6,5 +6,7 @@ namespace Miberia.Common.Contracts.AssessmentModel.Enums
     public enum FileKind
     {
         ProjectFile, SourceCodeFile, ResourceFile, Other,
+        // The inventory files the SMA collectors (022) register.
+        Inventory,
     }
 }

@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using System.Linq;
 using Zenletia.Common.AST;
-using Snowflake.SnowConvert.PythonSnow.Utils;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Zenletia.Common.Tools.Transform;

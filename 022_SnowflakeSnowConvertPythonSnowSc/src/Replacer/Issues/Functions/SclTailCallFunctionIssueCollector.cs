@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Transform;
 using Zenletia.Common.Tools.Composition;
-using Snowflake.SnowConvert.PythonSnow.Utils;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Extensions;
 

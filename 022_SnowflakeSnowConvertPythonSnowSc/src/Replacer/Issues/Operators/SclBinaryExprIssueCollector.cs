@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using Snowflake.SnowConvert.PythonSnow.Utils;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Extensions;
 using Zenletia.Common.Tools.Transform;

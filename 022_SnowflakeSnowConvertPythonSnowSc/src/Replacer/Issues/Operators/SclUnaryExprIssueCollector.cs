@@ -1,5 +1,4 @@
 using System.ComponentModel.Composition;
-using Snowflake.SnowConvert.PythonSnow.Utils;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Extensions;
 using Zenletia.Common.Tools.Transform;

@@ -1,4 +1,3 @@
-using Snowflake.SnowConvert.PythonSnow.Utils;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;

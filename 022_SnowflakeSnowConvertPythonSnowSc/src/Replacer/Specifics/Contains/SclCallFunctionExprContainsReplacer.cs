@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
 using Snowflake.SnowConvert.Scala.AST;
 using Zenletia.Common.Tools.Composition;
-using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Base;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 
 namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Contains

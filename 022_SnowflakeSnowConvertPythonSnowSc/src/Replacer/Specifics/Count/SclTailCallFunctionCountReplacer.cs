@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using Snowflake.SnowConvert.Scala.AST;
 using Zenletia.Common.Tools.Composition;
-using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Base;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Zenletia.Common.AST;
 using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Utils;

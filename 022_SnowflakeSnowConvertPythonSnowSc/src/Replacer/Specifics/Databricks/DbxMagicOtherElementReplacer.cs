@@ -6,7 +6,6 @@ using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.Databricks.AST;
 using Snowflake.SnowConvert.Jupyter.AST;
 using Snowflake.SnowConvert.Python.AST;
-using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Base;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Configuration;
 using Snowflake.SnowConvert.SparkCommon.Tasks;

@@ -6,7 +6,6 @@ using Snowflake.SnowConvert.Databricks.AST;
 using Snowflake.SnowConvert.Jupyter.AST;
 using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.Scala.AST;
-using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Base;
 using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Utils;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Configuration;

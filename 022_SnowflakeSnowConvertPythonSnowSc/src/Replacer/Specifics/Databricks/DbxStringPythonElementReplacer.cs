@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using Snowflake.SnowConvert.Databricks.AST;
 using Snowflake.SnowConvert.Jupyter.AST;
 using Zenletia.Common.Tools.Composition;
-using Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Base;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Configuration;
 using Zenletia.Common.AST;

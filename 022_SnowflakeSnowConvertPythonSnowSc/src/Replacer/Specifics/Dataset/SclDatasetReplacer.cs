@@ -1,9 +1,7 @@
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Enums;
-using Snowflake.SnowConvert.Transforms.DataBricks.ScalaSpark;
 using System.ComponentModel.Composition;
-using static Snowflake.SnowConvert.Scala.AST.ScalaASTExtensions;
 
 namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Dataset
 {

@@ -2,11 +2,7 @@ using Zenletia.Common.AST;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Configuration;
-using Snowflake.SnowConvert.SparkCommon.Tasks.DBUtils;
-using Snowflake.SnowConvert.Transforms.DataBricks.ScalaSpark;
 using System.ComponentModel.Composition;
-using static Snowflake.SnowConvert.Scala.AST.ScalaASTExtensions;
-using static Snowflake.SnowConvert.SparkCommon.Tasks.DBUtils.DBUtilsConstants;
 
 namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Dbutils
 {

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
-using Zenletia.Common.StringExt;
 using Zenletia.Common.AST;
 using System.Linq;
 using Snowflake.SnowConvert.Scala.SymbolTable;

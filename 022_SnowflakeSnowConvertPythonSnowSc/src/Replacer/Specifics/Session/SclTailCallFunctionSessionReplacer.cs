@@ -11,7 +11,9 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using static Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.SclReplacerUtils;
+using static Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.SclReplacerUtils;
+
+using SmaContext = Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 
 namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Session
 {

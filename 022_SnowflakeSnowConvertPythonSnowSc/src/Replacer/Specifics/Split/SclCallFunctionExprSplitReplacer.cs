@@ -7,10 +7,12 @@ using System.Collections.Immutable;
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Text.RegularExpressions;
-using static Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.SclReplacerUtils;
+using static Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.SclReplacerUtils;
 using Zenletia.Common.AST;
 using static Snowflake.SnowConvert.SparkCommon.Assessment.Utils.CommentUtils;
 using System;
+
+using SmaContext = Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 
 namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Split
 {

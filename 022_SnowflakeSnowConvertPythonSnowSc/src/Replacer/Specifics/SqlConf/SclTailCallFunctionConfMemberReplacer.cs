@@ -7,6 +7,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
+using SmaContext = Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+
 namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.SqlConf
 {
     [Export("Spark->Snowpark", typeof(IExtensibleAstDelegate))]

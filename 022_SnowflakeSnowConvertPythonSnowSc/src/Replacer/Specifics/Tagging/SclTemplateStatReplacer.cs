@@ -5,7 +5,7 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
-using static Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.SclReplacerUtils;
+using static Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.SclReplacerUtils;
 using static Snowflake.SnowConvert.SparkCommon.Assessment.Utils.CommentUtils;
 
 namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Tagging

@@ -5,6 +5,8 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Utils;
 
+using Zenletia.Common.Tools.Composition;
+
 namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacer.Specifics.Col;
 
 /// <summary>

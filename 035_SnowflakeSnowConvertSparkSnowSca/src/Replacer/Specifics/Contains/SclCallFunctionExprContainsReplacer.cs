@@ -4,6 +4,8 @@ using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacer;
 
+using System.ComponentModel.Composition;
+
 namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacer.Specifics.Contains;
 
 /// <summary>

@@ -3,6 +3,8 @@ using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using System.Collections.Immutable;
 
+using System.ComponentModel.Composition;
+
 namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacer.Specifics.Contains;
 
 /// <summary>

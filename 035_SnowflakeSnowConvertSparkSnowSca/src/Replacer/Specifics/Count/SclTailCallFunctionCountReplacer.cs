@@ -2,6 +2,8 @@ using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 
+using System.ComponentModel.Composition;
+
 namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacer.Specifics.Count;
 
 /// <summary>

@@ -4,6 +4,8 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.Scala.SymbolTable;
 using Zenletia.Common.AST;
+using System.ComponentModel.Composition;
+
 namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacer.Specifics.DataFrameAlias;
 
 /// <summary>

@@ -4,6 +4,8 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacer;
 using Snowflake.SnowConvert.SparkCommon.Tasks;
 
+using System.ComponentModel.Composition;
+
 namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacer.Specifics.Databricks;
 
 /// <summary>

@@ -5,7 +5,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.Scala.SymbolTable;
-using Snowflake.SnowConvert.SparkCommon.Assessment.ReadAssessment;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Replacer;

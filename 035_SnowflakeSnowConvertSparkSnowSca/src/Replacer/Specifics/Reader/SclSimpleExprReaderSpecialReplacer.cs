@@ -8,7 +8,6 @@ using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.Scala.SymbolTable;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
-using Snowflake.SnowConvert.SparkCommon.Assessment.ReadAssessment;
 
 namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacer.Specifics.Reader
 {

@@ -7,7 +7,6 @@ using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.Scala.SymbolTable;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
-using Snowflake.SnowConvert.SparkCommon.Assessment.ReadAssessment;
 using Snowflake.SnowConvert.SparkSnow.Assessment;
 
 namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacer.Specifics.Reader

@@ -4,7 +4,6 @@ using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.Scala.SymbolTable;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
-using Snowflake.SnowConvert.SparkCommon.Assessment.ReadAssessment;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using System.Collections.Generic;

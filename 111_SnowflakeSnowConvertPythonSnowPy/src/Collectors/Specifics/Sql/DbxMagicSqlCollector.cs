@@ -1,10 +1,8 @@
 using System.ComponentModel.Composition;
 using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.Databricks.AST;
-using Snowflake.SnowConvert.PythonSnow.Assessment.AstJsonCollectors;
 using Snowflake.SnowConvert.PythonSnow.Common;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
-using Snowflake.SnowConvert.SparkCommon.Assessment.SqlStatements;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Zenletia.Common.Tools.Composition;
 

@@ -7,9 +7,7 @@ using Snowflake.SnowConvert.Jupyter.AST;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Configuration;
 using static Snowflake.SnowConvert.PythonSnow.Assessment.IssueResources.SmaIssues;
-using static Snowflake.SnowConvert.SparkCommon.Tasks.DbxToJupyterHelper;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
-using Snowflake.SnowConvert.SparkCommon.Contracts.Utils;
 using Snowflake.SnowConvert.Databricks.AST;
 using Snowflake.SnowConvert.Python.AST;
 

@@ -3,7 +3,6 @@ using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.Databricks.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.Jupyter.AST;
-using Snowflake.SnowConvert.SparkCommon.Contracts.Utils;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Databricks
 {

@@ -3,7 +3,6 @@ using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.Databricks.AST;
 using Snowflake.SnowConvert.Jupyter.AST;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Configuration;
-using Snowflake.SnowConvert.SparkCommon.Contracts.Utils;
 using Snowflake.SnowConvert.SparkCommon.Tasks;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 

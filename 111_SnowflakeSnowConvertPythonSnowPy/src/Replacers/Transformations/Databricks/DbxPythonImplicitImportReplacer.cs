@@ -3,26 +3,20 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Runtime.InteropServices;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools.Extensions;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Snowflake.SnowConvert.Databricks.AST;
-using Snowflake.SnowConvert.Databricks.AST.Visitors;
 using Snowflake.SnowConvert.Json.AST;
 using Snowflake.SnowConvert.Python.AST;
-using Snowflake.SnowConvert.Python.AST.Visitors;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers;
-using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Expressions;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.SqlLiterals;
-using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.StringLiterals;
-using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Functions;
-using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.FunctionInfos;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;
 using Snowflake.SnowConvert.Jupyter.AST;
-using Snowflake.SnowConvert.Python.AST.SnowConvert;
 using Snowflake.SnowConvert.Python.SymbolTable;
-using Snowflake.SnowConvert.Json.Visitors;
+
+using SmaContext = Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+using Zenletia.Common.Tools.Composition;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Databricks
 {

@@ -1,20 +1,18 @@
 using System.ComponentModel.Composition;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Snowflake.SnowConvert.Databricks.AST;
-using Snowflake.SnowConvert.Databricks.AST.Visitors;
 using Snowflake.SnowConvert.Json.AST;
 using Snowflake.SnowConvert.Python.AST;
-using Snowflake.SnowConvert.Python.AST.Visitors;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers;
-using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Expressions;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.SqlLiterals;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkSnowCommon.Utils;
 using Snowflake.SnowConvert.Jupyter.AST;
-using Snowflake.SnowConvert.Python.AST.SnowConvert;
-using Snowflake.SnowConvert.Json.Visitors;
 using Zenletia.Common.AST;
+
+using SmaContext = Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+using Zenletia.Common.Tools.Composition;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Databricks
 {

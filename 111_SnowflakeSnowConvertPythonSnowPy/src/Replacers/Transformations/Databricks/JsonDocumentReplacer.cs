@@ -3,9 +3,7 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Snowflake.SnowConvert.Databricks.AST;
 using Snowflake.SnowConvert.Json.AST;
-using Snowflake.SnowConvert.Json.Visitors;
 using Snowflake.SnowConvert.Python.AST;
-using Snowflake.SnowConvert.Python.AST.Visitors;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;
@@ -13,6 +11,8 @@ using Snowflake.SnowConvert.SparkCommon.Tasks;
 using System;
 using System.ComponentModel.Composition;
 using Configuration = Snowflake.SnowConvert.SparkCommon.Contracts.Configuration;
+
+using SmaContext = Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Databricks
 {

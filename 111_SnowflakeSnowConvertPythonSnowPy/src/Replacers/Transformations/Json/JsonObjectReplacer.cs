@@ -2,7 +2,6 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.Json.AST;
 using Snowflake.SnowConvert.PythonSnow.Common.Visitors;
-using Snowflake.SnowConvert.PythonSnow.Common.Visitors.Base;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Contracts;
 using Snowflake.SnowConvert.SparkCommon.Tasks;

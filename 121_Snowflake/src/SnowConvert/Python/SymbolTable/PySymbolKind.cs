@@ -13,5 +13,7 @@ public enum PySymbolKind : byte
     Class,
     Imported,
     Statement,
-    TypeParameter
+    TypeParameter,
+    // The fields of an entity class, as the Python collectors (111) name them.
+    Field
 }

@@ -5,7 +5,6 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.PythonSnow.Common.Visitors;
-using Snowflake.SnowConvert.PythonSnow.Common.Visitors.Base;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 

@@ -2,12 +2,10 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.Python.AST;
-using Snowflake.SnowConvert.Python.Visitors.Extensions;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils;
 using Snowflake.SnowConvert.PythonSnow.Common.Visitors;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
-using Snowflake.SnowConvert.PythonSnow.Common.Visitors.Base;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.Col
 {

@@ -6,18 +6,15 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.Json.AST;
 using Snowflake.SnowConvert.Python.AST;
-using Snowflake.SnowConvert.Python.Visitors.Extensions;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.PythonSnow.Assessment;
 using Snowflake.SnowConvert.PythonSnow.Common.Visitors;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkSnowCommon.Utils;
-using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils.Ewi;
 using Snowflake.SnowConvert.SparkCommon.Contracts;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Extensions;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Replacer;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils;
-using Snowflake.SnowConvert.PythonSnow.Common.Visitors.Base;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.Connectors
 {

@@ -3,14 +3,11 @@ using System.Linq;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.Python.AST;
-using Snowflake.SnowConvert.Python.Visitors.Extensions;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils;
 using Snowflake.SnowConvert.PythonSnow.Common.Visitors;
-using Snowflake.SnowConvert.PythonSnow.Common.Visitors.Base;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Extensions;
-using Zenletia.Common.Store.Extensions;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.DataFrameAlias
 {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using System.Linq;
 using Zenletia.Common.Tools.Composition;
-using Zenletia.Common.VCommonObject;
 using Snowflake.SnowConvert.PythonSnow.Common.Visitors;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils;
@@ -13,6 +12,8 @@ using Snowflake.SnowConvert.Python.SymbolTable;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.DataFrameCoalesce
 {
+    using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
+
     [Export("Spark->Snowpark", typeof(IExtensibleAstDelegate))]
     public class PyFuncCallReplacer : PyReplacerBase<PyFuncCall, PyFuncCall>
     {

@@ -8,6 +8,8 @@ using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.DataFrameReader
 {
+    using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
+
     public static class FormatReplacer
     {
         /// <summary>

@@ -1,11 +1,12 @@
 using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.PythonSnow.Assessment.IssueResources;
-using Snowflake.SnowConvert.PythonSnow.Extensions;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.DataFrameReader
 {
+    using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
+
     public static class JsonReplacer
     {
         /// <summary>

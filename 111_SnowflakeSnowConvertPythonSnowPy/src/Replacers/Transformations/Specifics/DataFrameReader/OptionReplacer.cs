@@ -6,11 +6,12 @@ using Snowflake.SnowConvert.Python.SymbolTable;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.PythonSnow.Assessment.IssueResources;
-using Snowflake.SnowConvert.PythonSnow.Extensions;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.DataFrameReader
 {
+    using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
+
     public static class OptionReplacer
     {
         public static PyFuncCall CsvTransform(PyFuncCall node, IPySclReplacerContext ctx)

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.Composition;
 using System.Linq;
 using Snowflake.SnowConvert.Python.AST;
-using Snowflake.SnowConvert.PythonSnow.Assessment.IssueResources.SmaIssues;
+using static Snowflake.SnowConvert.PythonSnow.Assessment.IssueResources.SmaIssues;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
@@ -13,6 +13,8 @@ using Snowflake.SnowConvert.Python.SymbolTable;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Ewi;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.DataFrameReader;
+
+using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
 
 [Export("Hive->Snow", typeof(IExtensibleAstDelegate))]
 [Export("SparkSql->Snow", typeof(IExtensibleAstDelegate))]

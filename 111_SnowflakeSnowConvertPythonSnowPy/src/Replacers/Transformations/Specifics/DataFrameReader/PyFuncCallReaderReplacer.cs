@@ -4,12 +4,13 @@ using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.Python.SymbolTable;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.PythonSnow.Assessment.IssueResources;
-using Snowflake.SnowConvert.PythonSnow.Extensions;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Replacer;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.DataFrameReader
 {
+    using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
+
     /// <summary>
     /// Registered through MEF under the Spark-&gt;Snowpark key, so it is discovered rather than
     /// constructed directly.

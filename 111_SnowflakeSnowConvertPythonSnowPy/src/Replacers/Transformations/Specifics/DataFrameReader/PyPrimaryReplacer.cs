@@ -1,6 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
-using Zenletia.Common.VCommonObject;
 using Snowflake.Common.SymbolTable;
 using Snowflake.SnowConvert.PythonSnow.Common.Visitors;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations;

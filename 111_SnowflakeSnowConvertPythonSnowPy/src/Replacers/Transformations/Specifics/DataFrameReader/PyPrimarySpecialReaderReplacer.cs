@@ -14,6 +14,8 @@ using Snowflake.SnowConvert.SparkCommon.Contracts.Replacer;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.DataFrameReader
 {
+    using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
+
     [Export("Spark->Snowpark", typeof(IExtensibleAstDelegate))]
     public class PyPrimarySpecialReaderReplacer : PyReplacerBase<PyPrimary, PyPrimary>
     {

@@ -13,7 +13,11 @@ using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 using Miberia.Common.Contracts.CodeProcessor;
 using comppy = System.ComponentModel.Composition;
 
+using Zenletia.Common.Tools.Composition;
+
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.Dbutils;
+
+using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
 
 /// <summary>
 /// Transformation rule for dbutils cases<br/>

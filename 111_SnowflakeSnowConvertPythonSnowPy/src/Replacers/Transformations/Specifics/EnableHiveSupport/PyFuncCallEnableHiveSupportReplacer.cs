@@ -3,8 +3,12 @@ using Snowflake.SnowConvert.Python.SymbolTable;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Composition = System.ComponentModel.Composition;
 
+using Zenletia.Common.Tools.Composition;
+
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.EnableHiveSupport
 {
+    using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
+
     /// <summary>
     /// Same removal as the master rule, at the same priority 14, for enableHiveSupport.
     /// </summary>

@@ -3,7 +3,11 @@ using Snowflake.SnowConvert.Python.SymbolTable;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Composition = System.ComponentModel.Composition;
 
+using Zenletia.Common.Tools.Composition;
+
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.Master;
+
+using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
 
 /// <summary>
 /// Removes a builder master call by substituting a null node.

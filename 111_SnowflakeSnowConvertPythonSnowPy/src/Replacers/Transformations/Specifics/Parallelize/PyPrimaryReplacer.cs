@@ -4,6 +4,8 @@ using Snowflake.SnowConvert.Python.SymbolTable;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Composition = System.ComponentModel.Composition;
 
+using Zenletia.Common.Tools.Composition;
+
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.Parallelize;
 
 /// <summary>

@@ -3,7 +3,11 @@ using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Composition = System.ComponentModel.Composition;
 
+using Zenletia.Common.Tools.Composition;
+
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.Persist;
+
+using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
 
 
 /// <summary>

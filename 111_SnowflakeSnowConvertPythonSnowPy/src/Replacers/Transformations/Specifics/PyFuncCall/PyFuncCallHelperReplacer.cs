@@ -9,10 +9,13 @@ using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Sp
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.PyFuncCall.DataFrameWriter;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.PyFuncCall.Split;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.PyFuncCall.Udf;
-using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.Sql;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.PyFuncCall.FromJson;
 
+using System.ComponentModel.Composition;
+
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.PyFuncCall;
+
+using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
 
 /// <summary>
 /// This part is the responsible of transformation all the funccall

@@ -6,6 +6,8 @@ using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Zenletia.Common.AST;
 
+using System.ComponentModel.Composition;
+
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.RDD;
 
 /// <summary>

@@ -7,7 +7,8 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using System.Collections.Generic;
-using Snowflake.SnowConvert.SparkCommon.Assessment.Transformations.TableUtils;
+using System.ComponentModel.Composition;
+
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.RegisterTempTable;
 
 /// <summary>

@@ -7,7 +7,11 @@ using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using System.Collections.Generic;
 
+using System.ComponentModel.Composition;
+
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.Repartition;
+
+using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
 
 /// <summary>
 /// This part takes care of removing repartition function calls.

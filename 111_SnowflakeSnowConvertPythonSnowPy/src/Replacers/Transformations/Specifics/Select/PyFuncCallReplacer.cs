@@ -7,7 +7,11 @@ using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 
+using System.ComponentModel.Composition;
+
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.Select;
+
+using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
 
 /// <summary>
 /// This part replaces select arguments that name a known dataframe with the dataframe expression

@@ -14,6 +14,8 @@ using System.Linq;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.SqlConfGet;
 
+using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
+
 [Export("Spark->Snowpark", typeof(IExtensibleAstDelegate))]
 public class PyFuncCallReplacer : PyReplacerBase<PyFuncCall, PyFuncCall>
 {

@@ -1,7 +1,7 @@
 using System.ComponentModel.Composition;
 using System.Linq;
 using Snowflake.SnowConvert.Python.AST;
-using Snowflake.SnowConvert.PythonSnow.Assessment.IssueResources.SmaIssues;
+using static Snowflake.SnowConvert.PythonSnow.Assessment.IssueResources.SmaIssues;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
@@ -11,6 +11,8 @@ using Snowflake.SnowConvert.SparkCommon.Contracts.Replacer;
 using System;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.DataFrameReader.format;
+
+using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
 
 [Export("Hive->Snow", typeof(IExtensibleAstDelegate))]
 [Export("SparkSql->Snow", typeof(IExtensibleAstDelegate))]

@@ -17,6 +17,8 @@ using Snowflake.SnowConvert.PythonSnow.Assessment.IssueResources;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.DataFrameReader.load
 {
+    using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
+
     [Export("Spark->Snowpark", typeof(IExtensibleAstDelegate))]
     public class PyFuncCallReplacer : PyReplacerBase<PyFuncCall, PyFuncCall>
     {

@@ -5,7 +5,11 @@ using Snowflake.SnowConvert.SparkCommon.Contracts.Replacer;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils;
 using Composition = System.ComponentModel.Composition;
 
+using Zenletia.Common.Tools.Composition;
+
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.DataFrameWriter.format;
+
+using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
 
 /// <summary>
 /// Removes the reader or writer format call when its first literal argument names the HYPERTABLE

@@ -5,7 +5,11 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Composition = System.ComponentModel.Composition;
 
+using Zenletia.Common.Tools.Composition;
+
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.DataFrameWriter.saveAsTable;
+
+using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
 
 
 /// <summary>

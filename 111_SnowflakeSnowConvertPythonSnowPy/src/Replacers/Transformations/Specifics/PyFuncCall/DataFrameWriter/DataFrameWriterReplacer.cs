@@ -8,6 +8,8 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.PyFuncCall.DataFrameWriter;
 
+using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
+
 /// <summary>
 /// Converts the computation the <a href="https://spark.apache.org/docs/latest/api/python/reference/pyspark.sql/api/pyspark.sql.DataFrameWriter.csv.html">
 /// pyspark.sql.DataFrameWriter.csv</a>, <a href="https://spark.apache.org/docs/latest/api/python/reference/pyspark.sql/api/pyspark.sql.DataFrameWriter.json.html">

@@ -9,6 +9,8 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.PyFuncCall.FromJson;
 
+using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
+
 /// <summary>
 /// Converts the computation of the pyspark
 /// <a href="https://spark.apache.org/docs/3.5.4/api/python/reference/pyspark.sql/api/pyspark.sql.functions.from_json.html">

@@ -10,6 +10,8 @@ using Snowflake.SnowConvert.SparkSnowCommon.Utils;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.PyFuncCall.Split;
 
+using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
+
 /// <summary>
 /// Wraps the split pattern in lit, or leaves the call untouched and attaches a warning when the
 /// pattern cannot be carried over.

@@ -2,7 +2,6 @@ using System.Linq;
 using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
-using Snowflake.SnowConvert.SparkCommon.Contracts.Transformations;
 using System.ComponentModel.Composition;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.PyFuncCall.ToDF;

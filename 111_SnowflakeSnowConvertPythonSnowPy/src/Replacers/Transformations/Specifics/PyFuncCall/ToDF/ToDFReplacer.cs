@@ -1,16 +1,15 @@
 using System.Linq;
 using Snowflake.SnowConvert.Python.AST;
-using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Context;
-using Snowflake.SnowConvert.PythonSnow.Constants;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
 using Snowflake.SnowConvert.PythonSnow.Assessment;
 using Snowflake.SnowConvert.PythonSnow.Assessment.IssueResources;
 using Snowflake.SnowConvert.Python.SymbolTable;
-using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Symbols;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.PyFuncCall.ToDF;
+
+using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
 
 /// <summary>
 /// A toDF call on an RDD has no counterpart, so the call is removed instead of rewritten.

@@ -3,8 +3,6 @@ using System.Linq;
 using Zenletia.Common.AST;
 using Snowflake.SnowConvert.PythonSnow.Assessment.IssueResources;
 using Snowflake.SnowConvert.Python.AST;
-using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Context;
-using Snowflake.SnowConvert.PythonSnow.Constants;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
 using Snowflake.SnowConvert.Python.SymbolTable;
@@ -13,6 +11,8 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.PyFuncCall.Udf;
+
+using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
 
 /// <summary>
 /// Rewrites udf calls into the Snowpark form, with the return type passed as the return_type

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel.Composition;
 using Snowflake.SnowConvert.Python.AST;
-using Snowflake.SnowConvert.PythonSnow.Assessment.IssueResources.SmaIssues;
+using static Snowflake.SnowConvert.PythonSnow.Assessment.IssueResources.SmaIssues;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;

@@ -8,6 +8,8 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.PyFuncCall.UnixTimestamp;
 
+using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
+
 /// <summary>
 /// Wraps the second argument with lit and reports calls with an unsupported number of arguments.
 /// </summary>

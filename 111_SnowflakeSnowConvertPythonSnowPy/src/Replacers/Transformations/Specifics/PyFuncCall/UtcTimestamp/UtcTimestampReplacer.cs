@@ -10,6 +10,8 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.PyFuncCall.UtcTimestamp;
 
+using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
+
 /// <summary>
 /// Rewrites to_utc_timestamp and from_utc_timestamp calls so that a literal or string-typed second
 /// argument is wrapped in lit; other calls are returned unchanged.

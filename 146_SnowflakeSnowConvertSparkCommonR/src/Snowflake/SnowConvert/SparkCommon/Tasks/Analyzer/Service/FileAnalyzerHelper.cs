@@ -51,7 +51,7 @@ public static class FileAnalyzerHelper
             characterLength,
             technology,
             isIgnoredFile,
-            status: ParseResult.Unknown);
+            parseResult: ParseResult.Unknown);
     }
 
     private static int CalculateTotalLinesOfCode(FileInfo fileInfo)
@@ -100,12 +100,12 @@ public static class FileAnalyzerHelper
 
             return InputAnalyzerUtils.HasHeader(content) ?
                 ScalaNotebookExported :
-                Scala;
+                Technology.Scala;
         }
 
         if (fileInfo.Extension.Equals(".py"))
         {
-            return InputAnalyzerUtils.HasHeader(content) ? PythonNotebookExported : Python;
+            return InputAnalyzerUtils.HasHeader(content) ? PythonNotebookExported : Technology.Python;
         }
 
         if (fileInfo.Extension.Equals(".python"))
