@@ -26,6 +26,8 @@ public enum LiteralKind {
 	String, REAL = Real, STRING = String, Str = String, StringLit = String, StringLiteral = String, Timestamp =
 	TimeStamp, UNICODE_STRING = NLiteral, UnicodeString = NLiteral,
 	// The T-SQL converter (099) names money, unsigned integer and escaped character literals so.
-	Money = Decimal, UnsignedIntegerNumericLiteral = UnsignedInteger, EscapedChar = Char
+	Money = Decimal, UnsignedIntegerNumericLiteral = UnsignedInteger, EscapedChar = Char,
+	// The Spark SQL parser (221) makes a {{ ... }} query-parameter block a literal of this kind; its text is kept as written.
+	ShowCase = String
 }
 } // namespace Miberia.AnsiSql.AST

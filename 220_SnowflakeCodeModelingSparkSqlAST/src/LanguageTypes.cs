@@ -285,6 +285,11 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST {
         /// </summary>
         TripleEqual = 80,
 
+        // Added: the kinds 221's SparkParser and SparkKeywordMapper name (REGEXP, an operator of unknown
+        // spelling, DESCRIBE) but that the enum did not hold; the token's own text is what gets printed.
+        regexp = 81,
+        unknone = 82,
+        DESCRIBE = 83,
     }
 
     /// <summary>
@@ -455,6 +460,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST {
     /// SparkTypeAlias specifies the types of spark type aliases allowed in SQL syntax.
     /// </summary>
     public enum SparkTypeAlias {
+        // Added: the "not a Spark alias" kind 221's SparkParser.ToSqlTypeAlias compares with.
+        Undefined = 0,
+
         /// <summary>
         /// FIRST nomad literal: FIRST
         /// </summary>

@@ -326,7 +326,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
     } // SparkPartitionLocation
     #endregion
     #region SparkPositionIdentifier
-    public abstract partial class SparkPositionIdentifier : SqlAlterColumnAction
+    public abstract partial class SparkPositionIdentifier : SqlAlterColumnAction, ISqlColumnDefinitionOption
     {
         public const string NodeName = "PositionIdentifier";
         static readonly Nil InitToken;

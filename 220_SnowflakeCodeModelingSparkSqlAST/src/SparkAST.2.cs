@@ -540,12 +540,12 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         }
 
         internal SparkFromOrInKeyword(string text, Miberia.AnsiSql.AST.FromOrInKeyword kind, ref AtomMetadata md)
-            : base(text, kind, ref md)
+            : base(text, (Keyword)kind, ref md)
         {
         }
 
         internal SparkFromOrInKeyword(Miberia.AnsiSql.AST.FromOrInKeyword kind, ref EmitMetadata md)
-            : base(kind, ref md)
+            : base((Keyword)kind, ref md)
         {
         }
 

@@ -55,7 +55,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             return true;
         }
         [ExcludeFromCodeCoverage]
-        protected SparkAddTableElement(SqlKeyword add, Option<SqlKeyword> column, SqlPunctuator lpar, Sequence<SqlAddColumnElement, SqlComma> elements, SqlPunctuator rpar, int __filler) : base(add, column, elements, 0)
+        protected SparkAddTableElement(SqlKeyword add, Option<SqlKeyword> column, SqlPunctuator lpar, Sequence<SqlAddColumnElement, SqlComma> elements, SqlPunctuator rpar, int __filler) : base(add, column, lpar, elements, rpar, 0)
         {
             // Reading InitToken forces the static constructor to run, which sets up
             // SparkLanguageServices before any instance is used.
@@ -68,7 +68,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         {
         }
         [ExcludeFromCodeCoverage]
-        protected SparkAddTableElement(ref LocationInfo locationInfo, SqlKeyword add, Option<SqlKeyword> column, SqlPunctuator lpar, Sequence<SqlAddColumnElement, SqlComma> elements, SqlPunctuator rpar) : base(ref locationInfo, add, column, elements)
+        protected SparkAddTableElement(ref LocationInfo locationInfo, SqlKeyword add, Option<SqlKeyword> column, SqlPunctuator lpar, Sequence<SqlAddColumnElement, SqlComma> elements, SqlPunctuator rpar) : base(ref locationInfo, add, column, lpar, elements, rpar)
         {
             var __dummy = SparkAddTableElement.InitToken;
             this.Lpar = lpar;
@@ -148,7 +148,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         [ExcludeFromCodeCoverage]
         protected override Compound Replace(ReplacerContext ctx)
         {
-            return SparkEmit.Instance.CreateAddTableElement(Add: ctx.Apply(this.Add), Column: ctx.Apply(this.Column), Lpar: ctx.Apply(this.Lpar), Elements: ctx.Apply(this.Elements), Rpar: ctx.Apply(this.Rpar));
+            return SparkEmit.Instance.CreateAddTableElement(add: ctx.Apply(this.Add), column: ctx.Apply(this.Column), lpar: ctx.Apply(this.Lpar), elements: ctx.Apply(this.Elements), rpar: ctx.Apply(this.Rpar));
         }
         [ExcludeFromCodeCoverage]
         public override LanguageServices Services
@@ -274,7 +274,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
                 {
                     // Without an origin, the emitter creates the keyword and punctuator tokens.
                     // Only Column, Elements and Comments come from the builder.
-                    return SparkEmit.Instance.AddTableElement(Column: this.column, Elements: this.elementsBuilder?.Build() ?? this.elements, Comments: this.Comments);
+                    return SparkEmit.Instance.AddTableElement(column: this.column, elements: this.elementsBuilder?.Build() ?? this.elements, comments: this.Comments);
                 }
                 catch (System.ArgumentNullException e)
                 {

@@ -183,7 +183,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             // forces a fresh COLUMN keyword, and false drops it to an empty option. Other
             // arguments fall back to the current member when null, so Copy can never clear a
             // required member.
-            var result = SparkEmit.Instance.CreateAlterColumnDefinition(alter??Alter, column==null?Column:column.Value?((Option<SqlKeyword>)(SqlKeyword)Keyword.Column):Option.Empty, columnIdentifier??ColumnIdentifier, alterColumnAction??AlterColumnAction);
+            var result = SparkEmit.Instance.CreateAlterColumnDefinition(alter??Alter, column==null?Column:column.Value?((Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Column):Option.Empty, columnIdentifier??ColumnIdentifier, alterColumnAction??AlterColumnAction);
             TrackCopy(result, trackerTokenSource);
             return result;
         }

@@ -13,7 +13,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 {
 	[GrammarElement("ANALYZE TABLE")]
 	[Category("DDL")]
-	public class SparkAnalyzeTable : SparkCompound
+	public class SparkAnalyzeTable : SparkCompound, ISqlQuery
 	{
 		public readonly SqlKeyword Analyze;
 		public readonly SqlKeyword Table;

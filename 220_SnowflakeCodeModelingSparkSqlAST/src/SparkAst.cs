@@ -19,8 +19,8 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         protected override int NodeIndex { get { return nodeIndex; } }
         protected override int AstType { get { return SparkConstants.TypeAliasKeyword; } }
         protected SparkTypeAliasKeyword() { }
-        internal SparkTypeAliasKeyword(string text, SparkTypeAlias kind, ref AtomMetadata md) : base(text, kind, ref md) { }
-        internal SparkTypeAliasKeyword(SparkTypeAlias kind, ref EmitMetadata md) : base(kind, ref md) { }
+        internal SparkTypeAliasKeyword(string text, SparkTypeAlias kind, ref AtomMetadata md) : base(text, (Miberia.AnsiSql.AST.Keyword)kind, ref md) { }
+        internal SparkTypeAliasKeyword(SparkTypeAlias kind, ref EmitMetadata md) : base((Miberia.AnsiSql.AST.Keyword)kind, ref md) { }
         /// <summary>
         /// The type name is the text of the Kind enum value, not the stored keyword text.
         /// </summary>

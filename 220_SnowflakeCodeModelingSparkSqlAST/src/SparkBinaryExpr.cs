@@ -31,7 +31,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         {
             get
             {
-                return Miberia.AnsiSql.AST.Precedence.Context;
+                return Miberia.AnsiSql.AST.Precedence.RelationalAndTypeTesting;
             }
         }
         

@@ -31,6 +31,8 @@ public class SparkComputeStatisticsOptions : SparkCompound
 
     // ReSharper disable UnusedParameter.Local, UnusedParameter.Local
 
+    // The internal constructor SparkEmit calls (as the other nodes have), forwarding to the protected one.
+    internal SparkComputeStatisticsOptions(Choice<SparkKeyword, SparkForClause> noscanForClause) : this(noscanForClause, 0) { }
     [ExcludeFromCodeCoverage]
     protected SparkComputeStatisticsOptions(Choice<SparkKeyword, SparkForClause> noscanForClause, int __filler)
          : base(0)

@@ -18,7 +18,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 #pragma warning restore 672
 #endregion
     [GrammarElement("CREATE WIDGET", true, false)]
-    public class SparkCreateWidget : SparkStat, ISqlQuery, IDml, ISqlTopLevelStatement, ISqlStatement, IStatement, IAst, IVisitable<IAst>, ILocatable, ISqlCompound, ICompound, ISql, ITopLevelElement, IReturnValue
+    public class SparkCreateWidget : SparkStat, ISqlQuery, IDml, ISqlTopLevelStatement, ISqlStatement, IStatement, IAst, IVisitable<IAst>, ILocatable, ISqlCompound, ICompound, ISql, ITopLevelElement, ISqlReturnValue
     {
         /// <summary>
         /// Node for CREATE WIDGET TEXT name followed by a default clause. All five members are

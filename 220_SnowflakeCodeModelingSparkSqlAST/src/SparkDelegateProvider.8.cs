@@ -23,401 +23,402 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 			// another extent never reaches a Spark delegate.
 			if (languageExtent == 1)
 			{
+				// The node classes hold AstType as an overridden property, not a constant, so the labels are their SparkConstants values.
 				switch (astType)
 				{
-					case SparkInitiallyDeferrable.AstType:
+					case SparkConstants._InitiallyDeferrable:
 					{
 						return new InitiallyDeferrableDelegate(this, request);
 					}
-					case SparkNoRelyConstraint.AstType:
+					case SparkConstants._NoRelyConstraint:
 					{
 						return new NoRelyConstraintDelegate(this, request);
 					}
-					case SparkTimeSeriesColumnItem.AstType:
+					case SparkConstants._TimeSeriesColumnItem:
 					{
 						return new TimeSeriesColumnItemDelegate(this, request);
 					}
-					case SparkAlterColumnComment.AstType:
+					case SparkConstants._AlterColumnComment:
 					{
 						return new AlterColumnCommentDelegate(this, request);
 					}
-					case SparkAlterColumnDefinition.AstType:
+					case SparkConstants._AlterColumnDefinition:
 					{
 						return new AlterColumnDefinitionDelegate(this, request);
 					}
-					case SparkMaskDrop.AstType:
+					case SparkConstants._MaskDrop:
 					{
 						return new MaskDropDelegate(this, request);
 					}
-					case SparkMaskSet.AstType:
+					case SparkConstants._MaskSet:
 					{
 						return new MaskSetDelegate(this, request);
 					}
-					case SparkSetDropNotNull.AstType:
+					case SparkConstants._SetDropNotNull:
 					{
 						return new SetDropNotNullDelegate(this, request);
 					}
-					case SparkSyncIdentity.AstType:
+					case SparkConstants._SyncIdentity:
 					{
 						return new SyncIdentityDelegate(this, request);
 					}
-					case SparkDropAlterTableAction.AstType:
+					case SparkConstants._DropAlterTableAction:
 					{
 						return new DropAlterTableActionDelegate(this, request);
 					}
-					case SparkDropConstraint.AstType:
+					case SparkConstants._DropConstraint:
 					{
 						return new DropConstraintDelegate(this, request);
 					}
-					case SparkDropForeignKey.AstType:
+					case SparkConstants._DropForeignKey:
 					{
 						return new DropForeignKeyDelegate(this, request);
 					}
-					case SparkDropPartition.AstType:
+					case SparkConstants._DropPartition:
 					{
 						return new DropPartitionDelegate(this, request);
 					}
-					case SparkDropPrimaryKey.AstType:
+					case SparkConstants._DropPrimaryKey:
 					{
 						return new DropPrimaryKeyDelegate(this, request);
 					}
-					case SparkDropRowFilter.AstType:
+					case SparkConstants._DropRowFilter:
 					{
 						return new DropRowFilterDelegate(this, request);
 					}
-					case SparkAddPartition.AstType:
+					case SparkConstants._AddPartition:
 					{
 						return new AddPartitionDelegate(this, request);
 					}
-					case SparkAddTableElement.AstType:
+					case SparkConstants._AddTableElement:
 					{
 						return new AddTableElementDelegate(this, request);
 					}
-					case SparkDropColumnDefinition.AstType:
+					case SparkConstants._DropColumnDefinition:
 					{
 						return new DropColumnDefinitionDelegate(this, request);
 					}
-					case SparkPartitionSetLocation.AstType:
+					case SparkConstants._PartitionSetLocation:
 					{
 						return new PartitionSetLocationDelegate(this, request);
 					}
-					case SparkRecoverPartitions.AstType:
+					case SparkConstants._RecoverPartitions:
 					{
 						return new RecoverPartitionsDelegate(this, request);
 					}
-					case SparkRenamePartition.AstType:
+					case SparkConstants._RenamePartition:
 					{
 						return new RenamePartitionDelegate(this, request);
 					}
-					case SparkSetLocation.AstType:
+					case SparkConstants._SetLocation:
 					{
 						return new SetLocationDelegate(this, request);
 					}
-					case SparkSetOwnerTo.AstType:
+					case SparkConstants._SetOwnerTo:
 					{
 						return new SetOwnerToDelegate(this, request);
 					}
-					case SparkSetRowFilter.AstType:
+					case SparkConstants._SetRowFilter:
 					{
 						return new SetRowFilterDelegate(this, request);
 					}
-					case SparkSetSerde.AstType:
+					case SparkConstants._SetSerde:
 					{
 						return new SetSerdeDelegate(this, request);
 					}
-					case SparkSetUnsetTags.AstType:
+					case SparkConstants._SetUnsetTags:
 					{
 						return new SetUnsetTagsDelegate(this, request);
 					}
-					case SparkWithSerdeProperties.AstType:
+					case SparkConstants._WithSerdeProperties:
 					{
 						return new WithSerdePropertiesDelegate(this, request);
 					}
-					case SparkAlterViewOwnerTo.AstType:
+					case SparkConstants._AlterViewOwnerTo:
 					{
 						return new AlterViewOwnerToDelegate(this, request);
 					}
-					case SparkAnalyzeTable.AstType:
+					case SparkConstants._AnalyzeTable:
 					{
 						return new AnalyzeTableDelegate(this, request);
 					}
-					case SparkComputeStatistics.AstType:
+					case SparkConstants._ComputeStatistics:
 					{
 						return new ComputeStatisticsDelegate(this, request);
 					}
-					case SparkComputeStatisticsOptions.AstType:
+					case SparkConstants._ComputeStatisticsOptions:
 					{
 						return new ComputeStatisticsOptionsDelegate(this, request);
 					}
-					case SparkForClause.AstType:
+					case SparkConstants._ForClause:
 					{
 						return new ForClauseDelegate(this, request);
 					}
-					case SparkPartitionClause.AstType:
+					case SparkConstants._PartitionClause:
 					{
 						return new PartitionClauseDelegate(this, request);
 					}
-					case SparkAlterChangeKeyword.AstType:
+					case SparkConstants._AlterChangeKeyword:
 					{
 						return new AlterChangeKeywordDelegate(this, request);
 					}
-					case SparkBinaryOperator.AstType:
+					case SparkConstants._BinaryOperator:
 					{
 						return new BinaryOperatorDelegate(this, request);
 					}
-					case SparkDatabaseSchemaKeyword.AstType:
+					case SparkConstants._DatabaseSchemaKeyword:
 					{
 						return new DatabaseSchemaKeywordDelegate(this, request);
 					}
-					case SparkDelimitedIdent.AstType:
+					case SparkConstants._DelimitedIdent:
 					{
 						return new DelimitedIdentDelegate(this, request);
 					}
-					case SparkDescOrDescribeKeyword.AstType:
+					case SparkConstants._DescOrDescribeKeyword:
 					{
 						return new DescOrDescribeKeywordDelegate(this, request);
 					}
-					case SparkFunctionKindKeyword.AstType:
+					case SparkConstants._FunctionKindKeyword:
 					{
 						return new FunctionKindKeywordDelegate(this, request);
 					}
-					case SparkIdent.AstType:
+					case SparkConstants._Ident:
 					{
 						return new IdentDelegate(this, request);
 					}
-					case SparkKeyword.AstType:
+					case SparkConstants._Keyword:
 					{
 						return new KeywordDelegate(this, request);
 					}
-					case SparkOperator.AstType:
+					case SparkConstants._Operator:
 					{
 						return new OperatorDelegate(this, request);
 					}
-					case SparkOverwriteIntoKeyword.AstType:
+					case SparkConstants._OverwriteIntoKeyword:
 					{
 						return new OverwriteIntoKeywordDelegate(this, request);
 					}
-					case SparkPunctuator.AstType:
+					case SparkConstants._Punctuator:
 					{
 						return new PunctuatorDelegate(this, request);
 					}
-					case SparkSetDropKeyword.AstType:
+					case SparkConstants._SetDropKeyword:
 					{
 						return new SetDropKeywordDelegate(this, request);
 					}
-					case SparkShallowDeepKeyword.AstType:
+					case SparkConstants._ShallowDeepKeyword:
 					{
 						return new ShallowDeepKeywordDelegate(this, request);
 					}
-					case SparkTablesViewsKeyword.AstType:
+					case SparkConstants._TablesViewsKeyword:
 					{
 						return new TablesViewsKeywordDelegate(this, request);
 					}
-					case SparkTypeAliasKeyword.AstType:
+					case SparkConstants._TypeAliasKeyword:
 					{
 						return new TypeAliasKeywordDelegate(this, request);
 					}
-					case SparkCreateDbSchemaComment.AstType:
+					case SparkConstants._CreateDbSchemaComment:
 					{
 						return new CreateDbSchemaCommentDelegate(this, request);
 					}
-					case SparkWithDatabaseProperties.AstType:
+					case SparkConstants._WithDatabaseProperties:
 					{
 						return new WithDatabasePropertiesDelegate(this, request);
 					}
-					case SparkCreateDatabaseSchema.AstType:
+					case SparkConstants._CreateDatabaseSchema:
 					{
 						return new CreateDatabaseSchemaDelegate(this, request);
 					}
-					case SparkTableCloneClause.AstType:
+					case SparkConstants._TableCloneClause:
 					{
 						return new TableCloneClauseDelegate(this, request);
 					}
-					case SparkLocation.AstType:
+					case SparkConstants._Location:
 					{
 						return new LocationDelegate(this, request);
 					}
-					case SparkTableContentsSourceOption.AstType:
+					case SparkConstants._TableContentsSourceOption:
 					{
 						return new TableContentsSourceOptionDelegate(this, request);
 					}
-					case SparkDataSourceOptions.AstType:
+					case SparkConstants._DataSourceOptions:
 					{
 						return new DataSourceOptionsDelegate(this, request);
 					}
-					case SparkDescribeTable.AstType:
+					case SparkConstants._DescribeTable:
 					{
 						return new DescribeTableDelegate(this, request);
 					}
-					case SparkFromOrInKeyword.AstType:
+					case SparkConstants._FromOrInKeyword:
 					{
 						return new FromOrInKeywordDelegate(this, request);
 					}
-					case SparkBinaryArgumentExpr.AstType:
+					case SparkConstants._BinaryArgumentExpr:
 					{
 						return new BinaryArgumentExprDelegate(this, request);
 					}
-					case SparkBinaryExpr.AstType:
+					case SparkConstants._BinaryExpr:
 					{
 						return new BinaryExprDelegate(this, request);
 					}
-					case SparkLateralTableFactor.AstType:
+					case SparkConstants._LateralTableFactor:
 					{
 						return new LateralTableFactorDelegate(this, request);
 					}
-					case SparkInsertIntoBody.AstType:
+					case SparkConstants._InsertIntoBody:
 					{
 						return new InsertIntoBodyDelegate(this, request);
 					}
-					case SparkInsertStatementBody.AstType:
+					case SparkConstants._InsertStatementBody:
 					{
 						return new InsertStatementBodyDelegate(this, request);
 					}
-					case SparkMergeInsertSpecification.AstType:
+					case SparkConstants._MergeInsertSpecification:
 					{
 						return new MergeInsertSpecificationDelegate(this, request);
 					}
-					case SparkMergeUpdateSpecification.AstType:
+					case SparkConstants._MergeUpdateSpecification:
 					{
 						return new MergeUpdateSpecificationDelegate(this, request);
 					}
-					case SparkIntegerDivision.AstType:
+					case SparkConstants._IntegerDivision:
 					{
 						return new IntegerDivisionDelegate(this, request);
 					}
-					case SparkPivot.AstType:
+					case SparkConstants._Pivot:
 					{
 						return new PivotDelegate(this, request);
 					}
-					case SparkPivotColumnName.AstType:
+					case SparkConstants._PivotColumnName:
 					{
 						return new PivotColumnNameDelegate(this, request);
 					}
-					case SparkPivotColumnNameList.AstType:
+					case SparkConstants._PivotColumnNameList:
 					{
 						return new PivotColumnNameListDelegate(this, request);
 					}
-					case SparkPivotInClause.AstType:
+					case SparkConstants._PivotInClause:
 					{
 						return new PivotInClauseDelegate(this, request);
 					}
-					case SparkSelectExceptClause.AstType:
+					case SparkConstants._SelectExceptClause:
 					{
 						return new SelectExceptClauseDelegate(this, request);
 					}
-					case SparkFromInSchema.AstType:
+					case SparkConstants._FromInSchema:
 					{
 						return new FromInSchemaDelegate(this, request);
 					}
-					case SparkLikeSqlNameOrRegex.AstType:
+					case SparkConstants._LikeSqlNameOrRegex:
 					{
 						return new LikeSqlNameOrRegexDelegate(this, request);
 					}
-					case SparkShowFunctions.AstType:
+					case SparkConstants._ShowFunctions:
 					{
 						return new ShowFunctionsDelegate(this, request);
 					}
-					case SparkShowTablesViews.AstType:
+					case SparkConstants._ShowTablesViews:
 					{
 						return new ShowTablesViewsDelegate(this, request);
 					}
-					case SparkConcatStat.AstType:
+					case SparkConstants._ConcatStat:
 					{
 						return new ConcatStatDelegate(this, request);
 					}
-					case SparkDatabaseProperties.AstType:
+					case SparkConstants._DatabaseProperties:
 					{
 						return new DatabasePropertiesDelegate(this, request);
 					}
-					case SparkDeleteStatement.AstType:
+					case SparkConstants._DeleteStatement:
 					{
 						return new DeleteStatementDelegate(this, request);
 					}
-					case SparkLateralView.AstType:
+					case SparkConstants._LateralView:
 					{
 						return new LateralViewDelegate(this, request);
 					}
-					case SparkLocalVariableSet.AstType:
+					case SparkConstants._LocalVariableSet:
 					{
 						return new LocalVariableSetDelegate(this, request);
 					}
-					case SparkLocalVariableSetParen.AstType:
+					case SparkConstants._LocalVariableSetParen:
 					{
 						return new LocalVariableSetParenDelegate(this, request);
 					}
-					case SparkMaskClause.AstType:
+					case SparkConstants._MaskClause:
 					{
 						return new MaskClauseDelegate(this, request);
 					}
-					case SparkName.AstType:
+					case SparkConstants._Name:
 					{
 						return new NameDelegate(this, request);
 					}
-					case SparkOptimize.AstType:
+					case SparkConstants._Optimize:
 					{
 						return new OptimizeDelegate(this, request);
 					}
-					case SparkOptions.AstType:
+					case SparkConstants._Options:
 					{
 						return new OptionsDelegate(this, request);
 					}
-					case SparkParameterDeclarationValue.AstType:
+					case SparkConstants._ParameterDeclarationValue:
 					{
 						return new ParameterDeclarationValueDelegate(this, request);
 					}
-					case SparkPartitionLocation.AstType:
+					case SparkConstants._PartitionLocation:
 					{
 						return new PartitionLocationDelegate(this, request);
 					}
-					case SparkPositionIdentifierAfter.AstType:
+					case SparkConstants._PositionIdentifierAfter:
 					{
 						return new PositionIdentifierAfterDelegate(this, request);
 					}
-					case SparkPositionIdentifierFirst.AstType:
+					case SparkConstants._PositionIdentifierFirst:
 					{
 						return new PositionIdentifierFirstDelegate(this, request);
 					}
-					case SparkQueryParameter.AstType:
+					case SparkConstants._QueryParameter:
 					{
 						return new QueryParameterDelegate(this, request);
 					}
-					case SparkRefresh.AstType:
+					case SparkConstants._Refresh:
 					{
 						return new RefreshDelegate(this, request);
 					}
-					case SparkRowFilter.AstType:
+					case SparkConstants._RowFilter:
 					{
 						return new RowFilterDelegate(this, request);
 					}
-					case SparkRowFilterStatement.AstType:
+					case SparkConstants._RowFilterStatement:
 					{
 						return new RowFilterStatementDelegate(this, request);
 					}
-					case SparkSetStatement.AstType:
+					case SparkConstants._SetStatement:
 					{
 						return new SetStatementDelegate(this, request);
 					}
-					case SparkStatement.AstType:
+					case SparkConstants._Statement:
 					{
 						return new StatementDelegate(this, request);
 					}
-					case SparkUsing.AstType:
+					case SparkConstants._Using:
 					{
 						return new UsingDelegate(this, request);
 					}
-					case SparkUsingColumns.AstType:
+					case SparkConstants._UsingColumns:
 					{
 						return new UsingColumnsDelegate(this, request);
 					}
-					case SparkZOrderClause.AstType:
+					case SparkConstants._ZOrderClause:
 					{
 						return new ZOrderClauseDelegate(this, request);
 					}
-					case SparkCreateWidget.AstType:
+					case SparkConstants._CreateWidget:
 					{
 						return new CreateWidgetDelegate(this, request);
 					}
-					case SparkRemoveWidget.AstType:
+					case SparkConstants._RemoveWidget:
 					{
 						return new RemoveWidgetDelegate(this, request);
 					}
@@ -1102,27 +1103,27 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 			/// </summary>
 			protected override void Visit(SparkAddTableElement node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)this.owner).VisitAddTableElement((SqlAddTableElement)node, ctx);
+				this.owner.VisitAddTableElement((SqlAddTableElement)node, ctx);
 			}
 			
 			protected override void BeforeChildren(SparkAddTableElement node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)this.owner).BeforeChildrenAddTableElement((SqlAddTableElement)node, ctx);
+				this.owner.BeforeChildrenAddTableElement((SqlAddTableElement)node, ctx);
 			}
 			
 			protected override void AfterChildren(SparkAddTableElement node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)this.owner).AfterChildrenAddTableElement((SqlAddTableElement)node, ctx);
+				this.owner.AfterChildrenAddTableElement((SqlAddTableElement)node, ctx);
 			}
 			
 			protected override void EnterNode(SparkAddTableElement node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)this.owner).EnterNodeAddTableElement((SqlAddTableElement)node, ctx);
+				this.owner.EnterNodeAddTableElement((SqlAddTableElement)node, ctx);
 			}
 			
 			protected override void ExitNode(SparkAddTableElement node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)this.owner).ExitNodeAddTableElement((SqlAddTableElement)node, ctx);
+				this.owner.ExitNodeAddTableElement((SqlAddTableElement)node, ctx);
 			}
 		}
 		
@@ -1143,7 +1144,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 			/// </summary>
 			protected override void Visit(SparkDropColumnDefinition node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)this.owner).VisitDropColumnDefinition((SqlDropColumnDefinition)node, ctx);
+				this.owner.VisitDropColumnDefinition((SqlDropColumnDefinition)node, ctx);
 			}
 			
 			/// <summary>
@@ -1152,7 +1153,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 			/// </summary>
 			protected override void BeforeChildren(SparkDropColumnDefinition node, TContext ctx)
 			{
-				((SqlDelegateProvider<TContext>)this.owner).BeforeChildrenDropColumnDefinition((SqlDropColumnDefinition)node, ctx);
+				this.owner.BeforeChildrenDropColumnDefinition((SqlDropColumnDefinition)node, ctx);
 			}
 		}
 		#endregion

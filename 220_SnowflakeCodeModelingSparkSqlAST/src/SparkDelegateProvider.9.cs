@@ -19,15 +19,15 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             /// </summary>
             protected override void AfterChildren(SparkDropColumnDefinition node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).AfterChildrenDropColumnDefinition(node, ctx);
+                this.owner.AfterChildrenDropColumnDefinition((SqlDropColumnDefinition)node, ctx);
             }
             protected override void EnterNode(SparkDropColumnDefinition node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).EnterNodeDropColumnDefinition(node, ctx);
+                this.owner.EnterNodeDropColumnDefinition((SqlDropColumnDefinition)node, ctx);
             }
             protected override void ExitNode(SparkDropColumnDefinition node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)this.owner).ExitNodeDropColumnDefinition(node, ctx);
+                this.owner.ExitNodeDropColumnDefinition((SqlDropColumnDefinition)node, ctx);
             }
         }
         /// <summary>
@@ -870,27 +870,27 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             /// </summary>
             protected override void Visit(SparkIdent node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).VisitIdent(node, ctx);
+                owner.VisitIdent((SqlIdent)node, ctx);
             }
 
             protected override void BeforeChildren(SparkIdent node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).BeforeChildrenIdent(node, ctx);
+                owner.BeforeChildrenIdent((SqlIdent)node, ctx);
             }
 
             protected override void AfterChildren(SparkIdent node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).AfterChildrenIdent(node, ctx);
+                owner.AfterChildrenIdent((SqlIdent)node, ctx);
             }
 
             protected override void EnterNode(SparkIdent node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).EnterNodeIdent(node, ctx);
+                owner.EnterNodeIdent((SqlIdent)node, ctx);
             }
 
             protected override void ExitNode(SparkIdent node, TContext ctx)
             {
-                ((SqlDelegateProvider<TContext>)owner).ExitNodeIdent(node, ctx);
+                owner.ExitNodeIdent((SqlIdent)node, ctx);
             }
         }
         /// <summary>

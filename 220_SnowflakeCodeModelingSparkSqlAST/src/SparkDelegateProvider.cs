@@ -12,7 +12,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 {
     [ExcludeFromCodeCoverage]
     [DelegateProviderRoot(1, 99)]
-    public abstract partial class SparkDelegateProvider<TContext>: SqlDelegateProvider<TContext>
+    public abstract partial class SparkDelegateProvider<TContext>: SqlDelegateProvider<TContext> where TContext : class
     {
         /// <summary>
         /// Binds the provider to the shared Spark language services. Subclasses that need a

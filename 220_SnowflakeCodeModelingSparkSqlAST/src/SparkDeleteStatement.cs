@@ -110,6 +110,15 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST {
         internal class Serializer : CompoundSerializer<SparkDeleteStatement> {
             public override long Key => SparkDeleteStatement.uniqueKey;
 
+            // As 062's SparkDeleteStatement.Serializer: the slots in CreateObject's read order.
+            protected override void WriteChildren(SparkDeleteStatement node, SerializerContext ctx) {
+                ctx.Write(node.Delete);
+                node.FromClause.Serialize(ctx);
+                node.Where.Serialize(ctx);
+                node.Using.Serialize(ctx);
+                node.Concat.Serialize(ctx);
+            }
+
             /// <summary>
             /// The reads must come in slot order: keyword first, then the four Option members, with
             /// Concat last.
@@ -172,6 +181,16 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST {
             Member<SqlUsing> @using;
 
             Member<SparkConcatStat> concat;
+
+            // As 062's SparkDeleteStatement.Builder: the constructor NodeFactory.CreateBuilder calls; it starts from the origin's members.
+            public Builder(SparkDeleteStatement origin = null) : base(origin) {
+                if (origin != null) {
+                    if (origin.FromClause.HasValue) fromClause.Value = origin.FromClause.Value;
+                    if (origin.Where.HasValue) @where.Value = origin.Where.Value;
+                    if (origin.Using.HasValue) @using.Value = origin.Using.Value;
+                    if (origin.Concat.HasValue) concat.Value = origin.Concat.Value;
+                }
+            }
 
             public override int TypeId => SparkConstants.DeleteStatement;
 

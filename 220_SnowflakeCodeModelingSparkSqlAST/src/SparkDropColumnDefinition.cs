@@ -42,6 +42,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         private static SparkDropColumnDefinition.NodeFactory factory;
 
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverageAttribute()]
+        // The internal constructors SparkEmit calls (as the other nodes have), forwarding to the protected ones.
+        internal SparkDropColumnDefinition(Option<SqlKeyword> column, Option<SqlIfNotExists> ifExists, Sequence<SqlName, SqlComma> columnName, Option<SqlDropBehavior> dropBehavior) : this(MemberValidation(columnName) ? column : default, ifExists, columnName, dropBehavior, 0) { }
+        internal SparkDropColumnDefinition(Option<SqlKeyword> column, Option<SqlIfNotExists> ifExists, Sequence<SqlName, SqlComma> columnName, Option<SqlDropBehavior> dropBehavior, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(columnName) ? column : default, ifExists, columnName, dropBehavior) { }
         protected SparkDropColumnDefinition(Option<SqlKeyword> column, Option<SqlIfNotExists> ifExists, Sequence<SqlName, SqlComma> columnName, Option<SqlDropBehavior> dropBehavior, int __filler) : base(column, ifExists, columnName, dropBehavior, default)
         {
             // Reading the static token makes each constructor depend on the type initializer. That
@@ -143,7 +146,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         {
             // A null column argument keeps this node's keyword, true puts the COLUMN keyword in,
             // and false drops it. For the other optional arguments, null keeps the current value.
-            var clone = SparkEmit.Instance.CreateDropColumnDefinition(column.HasValue ? column.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Column : (Option<SqlKeyword>)Option.Empty : Column, ifExists ?? IfExists, columnName ?? ColumnName, dropBehavior ?? DropBehavior);
+            var clone = SparkEmit.Instance.CreateDropColumnDefinition(column.HasValue ? column.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Column : (Option<SqlKeyword>)Option.Empty : Column, ifExists ?? IfExists, columnName ?? ColumnName, dropBehavior ?? DropBehavior);
             TrackCopy(clone, trackerTokenSource);
             return clone;
         }

@@ -209,7 +209,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
                 if (origin.IfExist.HasValue) this.ifExist.Value = origin.IfExist.Value;
                 this.name.Value = origin.Name;
                 // Only the keyword Kind is kept; BuildImpl rebuilds the keyword from that kind.
-                if (origin.CascadeOrRestrict.HasValue) this.cascadeOrRestrict = ((SqlCascadeRestrictKeyword) (SqlKeyword) origin.CascadeOrRestrict.Value).Kind;
+                if (origin.CascadeOrRestrict.HasValue) this.cascadeOrRestrict = (CascadeRestrictKeyword)((SqlCascadeRestrictKeyword) (SqlKeyword) origin.CascadeOrRestrict.Value).Kind;
             }
 
             public override int TypeId { get { return SparkConstants.DropConstraint; } }

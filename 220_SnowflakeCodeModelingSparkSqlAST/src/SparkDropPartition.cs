@@ -30,6 +30,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST {
 		public const string NodeName = "DropPartition";
 		private static Factory1099 factory;
 		private const long uniqueKey = 638403895412014730L;
+		// The internal constructors SparkEmit calls (as the other nodes have), forwarding to the protected ones.
+		internal SparkDropPartition(Option<SqlIfNotExists> ifExist, Sequence<SparkPartitionClause, SqlComma> partitionClauses, Option<SqlKeyword> purge) : this(ifExist, partitionClauses, purge, 0) { }
+		internal SparkDropPartition(Option<SqlIfNotExists> ifExist, Sequence<SparkPartitionClause, SqlComma> partitionClauses, Option<SqlKeyword> purge, ref LocationInfo locationInfo) : this(ref locationInfo, ifExist, partitionClauses, purge) { }
 		[ExcludeFromCodeCoverage]
 		protected SparkDropPartition(Option<SqlIfNotExists> ifExist, Sequence<SparkPartitionClause, SqlComma> partitionClauses, Option<SqlKeyword> purge, int __filler) : base(ifExist, __filler) {
 			PartitionClauses = partitionClauses;
@@ -84,7 +87,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST {
 		}
 		[ExcludeFromCodeCoverage]
 		public SparkDropPartition Copy(Option<SqlIfNotExists>? ifExist = null, Sequence<SparkPartitionClause, SqlComma> partitionClauses = null, Boolean? purge = null, ICopyTrackerTokenSource trackerTokenSource = null) {
-			var result = SparkEmit.Instance.CreateDropPartition(ifExist ?? IfExist, partitionClauses ?? PartitionClauses, purge.HasValue ? purge.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Purge : (Option<SqlKeyword>)Option.Empty : Purge);
+			var result = SparkEmit.Instance.CreateDropPartition(ifExist ?? IfExist, partitionClauses ?? PartitionClauses, purge.HasValue ? purge.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Purge : (Option<SqlKeyword>)Option.Empty : Purge);
 			this.TrackCopy(result, trackerTokenSource);
 			return result;
 		}

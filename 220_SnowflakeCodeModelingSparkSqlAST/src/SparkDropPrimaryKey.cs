@@ -161,7 +161,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST {
 					if (origin.CascadeOrRestrict.HasValue) {
 						// Only the keyword kind is kept, so building from this builder creates a
 						// new keyword token instead of reusing the origin's.
-						this.cascadeOrRestrict = ((SqlKeyword)origin.CascadeOrRestrict.Value).Kind;
+						this.cascadeOrRestrict = (CascadeRestrictKeyword)((SqlKeyword)origin.CascadeOrRestrict.Value).Kind;
 					}
 				}
 			}

@@ -58,7 +58,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             {
                 createdInitially = (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Initially, comments);
             }
-            var createdNot = not;
+            Option<SqlNotKeywordBase> createdNot = not;
             if (not == null)
             {
                 createdNot = (Option<SqlNotKeywordBase>)Option<SqlNotKeywordBase>.Empty;
@@ -263,9 +263,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         {
             var add = SqlEmit.Instance.Keyword(AnsiKeyword.Add, comments);
             var createdColumn = (column ?? addTableElementColumnDefaultValue) ? (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.Column, comments) : Option<SqlKeyword>.Empty;
-            var lpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.LPar, comments);
+            var lpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments);
             var elements2Sequence = elements ?? Sequence<SqlAddColumnElement, SqlComma>.Empty;
-            var rpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.RPar, comments);
+            var rpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments);
             return CreateAddTableElement(add, createdColumn, lpar, elements2Sequence, rpar);
         }
         [ExcludeFromCodeCoverage]
@@ -465,7 +465,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
                 createdAll = (Option<SqlKeyword>)SqlEmit.Instance.Keyword(AnsiKeyword.All, comments);
             }
             var createdFrom = SqlEmit.Instance.Keyword(AnsiKeyword.Columns, comments);
-            var columnNamesCreated = columnNames;
+            Option<SqlNameList> columnNamesCreated = columnNames;
             if (columnNames == null)
             {
                 columnNamesCreated = (Option<SqlNameList>)Option<SqlNameList>.Empty;
@@ -483,9 +483,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         {
             // The parentheses are always emitted, so a missing expression list gives PARTITION ().
             var partition = SqlEmit.Instance.Keyword(AnsiKeyword.Partition, comments);
-            var lpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.LPar, comments);
+            var lpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments);
             var exprCreated = expr != null ? expr : Sequence<SqlExpr, SqlComma>.Empty;
-            var rpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.RPar, comments);
+            var rpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments);
             return CreatePartitionClause(partition, lpar, exprCreated, rpar);
         }
         [ExcludeFromCodeCoverage]
@@ -692,7 +692,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         public SparkPivot Pivot(SparkPivotColumnList pivotColumnList, Sequence<SqlExpr, SqlComma> aggregateExprs = null, SparkPivotInClause pivotInClause = null, Comments comments = default(Comments))
         {
             var pivot = SqlEmit.Instance.Keyword(AnsiKeyword.Pivot, comments);
-            var lpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.LPar, comments);
+            var lpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments);
             var aggregateExprsCreated = aggregateExprs != null ? aggregateExprs : Sequence<SqlExpr, SqlComma>.Empty;
             var for_ = SqlEmit.Instance.Keyword(AnsiKeyword.For, comments);
             var pivotColumnListCreated = pivotColumnList;
@@ -702,7 +702,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             {
                 pivotInClauseCreated = Instance.PivotInClause();
             }
-            var rpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.RPar, comments);
+            var rpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments);
             return CreatePivot(pivot, lpar, aggregateExprsCreated, for_, pivotColumnListCreated, pivotInClauseCreated, rpar);
         }
         [ExcludeFromCodeCoverage]
@@ -735,9 +735,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         public SparkPivotInClause PivotInClause(Sequence<SqlExpr, SqlComma> expressionList = null, Comments comments = default(Comments))
         {
             var in_ = SqlEmit.Instance.Keyword(AnsiKeyword.In, comments);
-            var lpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.LPar, comments);
+            var lpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments);
             var expressionListCreated = expressionList != null ? expressionList : Sequence<SqlExpr, SqlComma>.Empty;
-            var rpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.RPar, comments);
+            var rpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments);
             return CreatePivotInClause(in_, lpar, expressionListCreated, rpar);
         }
         [ExcludeFromCodeCoverage]
@@ -903,7 +903,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             var lparOrDefault = lpar ?? localVariableSetParenLparDefaultValue;
             if (lparOrDefault != false)
             {
-                createdLpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.LPar, comments);
+                createdLpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments);
             }
             // When no names are given, an empty name list from SqlEmit is used.
             var variablesNamesCreated = variablesNames ?? SqlEmit.Instance.NameList();
@@ -911,21 +911,21 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             var rparOrDefault = rpar ?? localVariableSetParenRparDefaultValue;
             if (rparOrDefault != false)
             {
-                createdRpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.RPar, comments);
+                createdRpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments);
             }
             var equal = SqlEmit.Instance.Operator(AnsiOperator.Equal, comments);
             var createdLpar2 = Option<SqlPunctuator>.Empty;
             var lpar2OrDefault = lpar2 ?? localVariableSetParenLpar2DefaultValue;
             if (lpar2OrDefault != false)
             {
-                createdLpar2 = SqlEmit.Instance.Punctuator(AnsiPunctuator.LPar, comments);
+                createdLpar2 = SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments);
             }
             var variablesExpreCreated = variablesExpre != null ? variablesExpre : Sequence<SqlExpr, SqlComma>.Empty;
             var createdRpar2 = Option<SqlPunctuator>.Empty;
             var rpar2OrDefault = rpar2 ?? localVariableSetParenRpar2DefaultValue;
             if (rpar2OrDefault != false)
             {
-                createdRpar2 = SqlEmit.Instance.Punctuator(AnsiPunctuator.RPar, comments);
+                createdRpar2 = SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments);
             }
             return CreateLocalVariableSetParen(createdLpar, variablesNamesCreated, createdRpar, equal, createdLpar2, variablesExpreCreated, createdRpar2);
         }
@@ -962,7 +962,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             var optimize = Instance.Keyword(SparkKeywordKind.Optimize, comments);
             var tableNameCreated = tableName;
             // A null WHERE clause becomes an empty option, and the same holds for ZORDER.
-            var whereCreated = whereClause;
+            Option<SqlWhereClause> whereCreated = whereClause;
             if (whereClause == null)
             {
                 whereCreated = (Option<SqlWhereClause>)Option<SqlWhereClause>.Empty;
@@ -1084,9 +1084,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             var rowFilterCreated = rowFilter ?? Instance.RowFilter();
             var functionNameCreated = functionName;
             var on = SqlEmit.Instance.Keyword(AnsiKeyword.On, comments);
-            var lpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.LPar, comments);
+            var lpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments);
             var columnNameCreated = columnName != null ? columnName : Sequence<SqlName, SqlComma>.Empty;
-            var rpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.RPar, comments);
+            var rpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments);
             return CreateRowFilterStatement(rowFilterCreated, functionNameCreated, on, lpar, columnNameCreated, rpar);
         }
         [ExcludeFromCodeCoverage]
@@ -1138,9 +1138,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         {
             var using_ = SqlEmit.Instance.Keyword(AnsiKeyword.Using, comments);
             var columns = SqlEmit.Instance.Keyword(AnsiKeyword.Columns, comments);
-            var lpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.LPar, comments);
+            var lpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments);
             var columnNamesCreated = columnNames != null ? columnNames : Sequence<SqlName, SqlComma>.Empty;
-            var rpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.RPar, comments);
+            var rpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments);
             return CreateUsingColumns(using_, columns, lpar, columnNamesCreated, rpar);
         }
         [ExcludeFromCodeCoverage]
@@ -1154,9 +1154,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         {
             var zOrder = Instance.Keyword(SparkKeywordKind.ZOrder, comments);
             var by = SqlEmit.Instance.Keyword(AnsiKeyword.By, comments);
-            var lpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.LPar, comments);
+            var lpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Lpar, comments);
             var columnsCreated = columns != null ? columns : Sequence<SqlName, SqlComma>.Empty;
-            var rpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.RPar, comments);
+            var rpar = SqlEmit.Instance.Punctuator(AnsiPunctuator.Rpar, comments);
             return CreateZOrderClause(zOrder, by, lpar, columnsCreated, rpar);
         }
         [ExcludeFromCodeCoverage]

@@ -206,7 +206,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         [ExcludeFromCodeCoverage]
         public SparkForClause Copy(Nullable<bool> @all = null, Nullable<Option<SqlNameList>> @columnNames = null, ICopyTrackerTokenSource trackerTokenSource = null)
         {
-            var result = SparkEmit.Instance.CreateForClause(this.For, all.HasValue ? all.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.ALL : (Option<SqlKeyword>)Option.Empty : this.All, this.Columns, columnNames.HasValue ? columnNames.Value : this.ColumnNames);
+            var result = SparkEmit.Instance.CreateForClause(this.For, all.HasValue ? all.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.All : (Option<SqlKeyword>)Option.Empty : this.All, this.Columns, columnNames.HasValue ? columnNames.Value : this.ColumnNames);
             this.TrackCopy(result, trackerTokenSource);
             return result;
         }

@@ -166,8 +166,8 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 		{
 			SparkInsertIntoBody copy = SparkEmit.Instance.CreateInsertIntoBody(
 				overwriteInto ?? OverwriteInto,
-				table.HasValue ? (table.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.TABLE : Option.Empty) : Table,
-				into.HasValue ? (into.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.INTO : Option.Empty) : Into,
+				table.HasValue ? (table.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Table : Option.Empty) : Table,
+				into.HasValue ? (into.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Into : Option.Empty) : Into,
 				insertionTarget ?? InsertionTarget,
 				partitionClause.HasValue ? partitionClause.Value : PartitionClause,
 				insertBody.HasValue ? insertBody.Value : InsertBody);

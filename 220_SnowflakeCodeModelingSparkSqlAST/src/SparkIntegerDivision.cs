@@ -240,7 +240,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// Binds like multiplication. This decides where parentheses are needed when operands are
         /// themselves operations.
         /// </summary>
-        protected override Precedence Precedence => Precedence.Multiplication;
+        protected override Precedence Precedence => Precedence.Multiplicative;
 
         #endregion
         

@@ -21,7 +21,7 @@ using System.Runtime.CompilerServices;
     /// Language services for the Spark SQL dialect. It registers comment syntax, line endings, the
     /// compound node kinds that extend the ANSI SQL kinds, and the pretty-printer template.
     /// </summary>
-    public class SparkLanguageServices: LanguageServices
+    public partial class SparkLanguageServices: LanguageServices
     {
         /// <summary>
         /// Dialect name reported by the language services.

@@ -41,7 +41,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// The name comes only from an AS correlation option; with no such option the table has no
         /// name and null is returned.
         /// </summary>
-        public IName GetTableName()
+        public ISqlName GetTableName()
         {
             SqlAsCorrelationName option = GetOption<SqlAsCorrelationName>();
             if (option == null)

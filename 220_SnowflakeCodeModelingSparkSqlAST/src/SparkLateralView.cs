@@ -345,7 +345,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 			var newNode = SparkEmit.Instance.CreateLateralView(
 			Lateral, 
 			View, 
-			outer.HasValue ? outer.Value ? (Option<SqlKeyword>)(SqlKeyword)Keyword.OUTER : (Option<SqlKeyword>)Option.Empty : Outer, 
+			outer.HasValue ? outer.Value ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Outer : (Option<SqlKeyword>)Option.Empty : Outer, 
 			generatorFunction ?? GeneratorFunction, 
 			tableAlias.HasValue ? tableAlias.Value : TableAlias, 
 			columns ?? Columns);

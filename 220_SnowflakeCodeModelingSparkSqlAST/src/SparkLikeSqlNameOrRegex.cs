@@ -48,6 +48,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST {
         /// The unused int tells this overload apart. The deserializer and error-free paths use it
         /// without validation.
         /// </summary>
+        // The internal constructors SparkEmit calls (as the other nodes have), forwarding to the protected ones.
+        internal SparkLikeSqlNameOrRegex(Option<SqlKeyword> like, Choice<SqlName, SqlLiteralExpr> name) : this(MemberValidation(name) ? like : default, name, 0) { }
+        internal SparkLikeSqlNameOrRegex(Option<SqlKeyword> like, Choice<SqlName, SqlLiteralExpr> name, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(name) ? like : default, name) { }
         [ExcludeFromCodeCoverage]
         protected SparkLikeSqlNameOrRegex(Option<SqlKeyword> like, Choice<SqlName, SqlLiteralExpr> name, int __filler) : 
                 base(0) {
@@ -131,7 +134,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST {
         /// </summary>
         [ExcludeFromCodeCoverage]
         public SparkLikeSqlNameOrRegex Copy(bool? like = default, Choice<SqlName, SqlLiteralExpr> name = default, ICopyTrackerTokenSource trackerTokenSource = default) {
-            SparkLikeSqlNameOrRegex result = SparkEmit.Instance.CreateLikeSqlNameOrRegex(like.HasValue ? (like.Value ? ((Option<SqlKeyword>)(SqlKeyword)Keyword.Like) : ((Option<SqlKeyword>)Option.Empty)) : this.Like, name.Kind == 0 ? this.Name : name
+            SparkLikeSqlNameOrRegex result = SparkEmit.Instance.CreateLikeSqlNameOrRegex(like.HasValue ? (like.Value ? ((Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Like) : ((Option<SqlKeyword>)Option.Empty)) : this.Like, name.Kind == 0 ? this.Name : name
                         );
             this.TrackCopy(result, trackerTokenSource);
             return result;

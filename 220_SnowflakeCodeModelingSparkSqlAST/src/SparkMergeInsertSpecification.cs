@@ -26,7 +26,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 		/// <summary>
 		/// Always reports the insert action, whatever its children are.
 		/// </summary>
-		public override Miberia.AnsiSql.AST.MergeAction Type => Miberia.AnsiSql.AST.MergeAction.Insert;
+		public override Miberia.AnsiSql.AST.MergeAction Type => Miberia.AnsiSql.AST.MergeAction.INSERT;
 		/// <summary>
 		/// The public path validates both members for null before chaining. If both are null,
 		/// Insert is the one reported.

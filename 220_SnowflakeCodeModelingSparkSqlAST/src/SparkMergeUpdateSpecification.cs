@@ -244,7 +244,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             var result = SparkEmit.Instance.CreateMergeUpdateSpecification(
                 Update,
                 Set,
-                pointer.HasValue ? (pointer.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Asterisk : (Option<SqlPunctuator>)Option.Empty) : this.Pointer,
+                pointer.HasValue ? (pointer.Value ? (Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Pointer : (Option<SqlPunctuator>)Option.Empty) : this.Pointer,
                 setClauseList ?? this.SetClauseList
             );
             // Links the copy to this node for tracking and must run before the result is handed

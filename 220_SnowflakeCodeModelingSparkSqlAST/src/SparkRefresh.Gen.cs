@@ -193,7 +193,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         {
             // table null keeps the current Option; true creates a new TABLE keyword; false removes
             // it. So a copy with true does not reuse the original keyword token.
-            var node = SparkEmit.Instance.CreateRefresh(Refresh, table.HasValue ? (table.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(SqlKeyword)(Keyword.TABLE) : (Option<SqlKeyword>)Option.Empty) : this.Table, name == null ? this.Name : name);
+            var node = SparkEmit.Instance.CreateRefresh(Refresh, table.HasValue ? (table.Value ? (Zenletia.Common.AST.Option<Miberia.AnsiSql.AST.SqlKeyword>)(SqlKeyword)(Miberia.AnsiSql.AST.Keyword.Table) : (Option<SqlKeyword>)Option.Empty) : this.Table, name == null ? this.Name : name);
             TrackCopy(node, trackerTokenSource);
             return node;
         }

@@ -13,7 +13,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 {
     [Category("Statement", true, false)]
     [GrammarElement("REMOVE WIDGET", true, false)]
-	public class SparkRemoveWidget : SparkStat, ISqlQuery, IDml, ISqlTopLevelStatement, ISqlStatement, IStatement, IAst, IVisitable<IAst>, ILocatable, ISqlCompound, ICompound, ISql, ITopLevelElement, IReturnValue
+	public class SparkRemoveWidget : SparkStat, ISqlQuery, IDml, ISqlTopLevelStatement, ISqlStatement, IStatement, IAst, IVisitable<IAst>, ILocatable, ISqlCompound, ICompound, ISql, ITopLevelElement, ISqlReturnValue
 	{
         public readonly new SparkKeyword Remove;
         public readonly new SparkKeyword Widget;

@@ -328,13 +328,13 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 				// With an origin, building copies the origin so untouched members and the copy
 				// tracking are kept. Show and Functions come from the origin and cannot be changed
 				// through this builder.
-				if(Origin != null) return Origin.Copy(functionKind, fromInSchema.Current, sqlNameOrRegex.Current, CopyTrackerToken);
+				if(Origin != null) return Origin.Copy(functionKind, fromInSchema.GetValue(), sqlNameOrRegex.GetValue(), CopyTrackerToken);
             	try
 				{
 					// Without an origin, the emitter creates the node from the parts set here. A
 					// null member it rejects is reported as a missing-member error instead of a
 					// bare ArgumentNullException.
-					var node = SparkEmit.Instance.ShowFunctions(functionKind, fromInSchema.Current, sqlNameOrRegex.Current, Comments);
+					var node = SparkEmit.Instance.ShowFunctions(functionKind, fromInSchema.GetValue(), sqlNameOrRegex.GetValue(), Comments);
 					return node;
 				}
             	catch(ArgumentNullException e) { throw GetMissingMemberException(e); }

@@ -12,8 +12,8 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 {
 #pragma warning disable CS0660, CS0661, CS0108, CS0114, CS1591, CS1573
 
-    [CategoryAttribute("DDL Content", createMethods: true, isCte: false)]
-    [GrammarElementAttribute("SET MASK", createMethods: true, isCte: false)]
+    [CategoryAttribute("DDL Content")]
+    [GrammarElementAttribute("SET MASK")]
     public class SparkMaskSet
         : SqlAlterColumnAction
     {
@@ -308,8 +308,8 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 
     }
 
-    [CategoryAttribute("DDL Content", createMethods: true, isCte: false)]
-    [GrammarElementAttribute("SET NOT NULL", createMethods: true, isCte: false)]
+    [CategoryAttribute("DDL Content")]
+    [GrammarElementAttribute("SET NOT NULL")]
     public class SparkSetDropNotNull
         : SqlAlterColumnAction
     {
@@ -609,8 +609,8 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 
     }
 
-    [CategoryAttribute("DDL Content", createMethods: true, isCte: false)]
-    [GrammarElementAttribute("SYNC IDENTITY", createMethods: true, isCte: false)]
+    [CategoryAttribute("DDL Content")]
+    [GrammarElementAttribute("SYNC IDENTITY")]
     public class SparkSyncIdentity
         : SqlAlterColumnAction
     {

@@ -52,6 +52,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         /// The filler parameter only tells this overload apart from the others; it passes 0 to the
         /// base and takes no validation, as the serializer uses it.
         /// </summary>
+        // The internal constructors SparkEmit calls (as the other nodes have), forwarding to the protected ones.
+        internal SparkInitiallyDeferrable(Option<SqlKeyword> initially, Option<SqlNotKeywordBase> not, SqlKeyword deferrable) : this(MemberValidation(deferrable) ? initially : default, not, deferrable, 0) { }
+        internal SparkInitiallyDeferrable(Option<SqlKeyword> initially, Option<SqlNotKeywordBase> not, SqlKeyword deferrable, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(deferrable) ? initially : default, not, deferrable) { }
         [ExcludeFromCodeCoverage]
         protected SparkInitiallyDeferrable(Option<SqlKeyword> initially, Option<SqlNotKeywordBase> not, SqlKeyword deferrable, int __filler)
             : base(not, deferrable, 0)
@@ -137,7 +140,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
             var copy = SparkEmit.Instance.CreateInitiallyDeferrable(
                 initially.HasValue
                 ? initially.Value
-                    ? (Option<SqlKeyword>)(SqlKeyword)Keyword.Initially
+                    ? (Option<SqlKeyword>)(SqlKeyword)Miberia.AnsiSql.AST.Keyword.Initially
                     : Option.Empty
                 : Initially,
                 not.HasValue ? not.Value : Not,
@@ -474,7 +477,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
                 {
                     // The builder keeps only the keyword kind, not the keyword node, so it always
                     // holds a value, even when nothing was changed.
-                    this.relyNorely = origin.RelyNorely.Kind;
+                    this.relyNorely = (RelyNorelyKeyword)origin.RelyNorely.Kind;
                 }
             }
 

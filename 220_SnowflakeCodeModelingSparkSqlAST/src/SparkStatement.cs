@@ -138,7 +138,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
         [ExcludeFromCodeCoverage]
         public SparkStatement Copy(ISqlStatement stat = null, bool? semicolon = null, ICopyTrackerTokenSource trackerTokenSource = null) {
             var result = SparkEmit.Instance.CreateStatement((stat??this.Stat), 
-                semicolon.HasValue? (semicolon.Value?(Option<SqlPunctuator>)(SqlPunctuator)Punctuator.Semicolon:Option.Empty) : this.Semicolon);
+                semicolon.HasValue? (semicolon.Value?(Option<SqlPunctuator>)(SqlPunctuator)Miberia.AnsiSql.AST.Punctuator.Semicolon:Option.Empty) : this.Semicolon);
 
             base.TrackCopy(result, trackerTokenSource);
 

@@ -16,11 +16,13 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 	/// </summary>
     [Category("DDL Content")]
     [GrammarElement("CLONE TABLE")]
-    public class SparkTableCloneClause: SparkCompound, ISqlTableContentsSource, ITableCreationAlternative
+    public class SparkTableCloneClause: SparkCompound, ISqlTableContentsSource, ISqlTableCreationAlternative
     {
 		public readonly Option<SparkShallowDeepKeyword> CloneType;
 		public readonly SqlKeyword Clone;
 		public readonly SqlName SourceTable;
+		/// <summary>Gets the SqlName of the SourceTable (as 062's SparkTableCloneClause)</summary>
+		public SqlName GetSourceTable() => SourceTable;
         public const string NodeName = "TableCloneClause";
         private static readonly Nil InitToken;
         private static Factory1123 factory;
@@ -43,6 +45,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST
 
         #region Constructors
 
+		// The internal constructors SparkEmit calls (as the other nodes have), forwarding to the protected ones.
+		internal SparkTableCloneClause(Option<SparkShallowDeepKeyword> cloneType, SqlKeyword clone, SqlName sourceTable) : this(MemberValidation(clone, sourceTable) ? cloneType : default, clone, sourceTable, 0) { }
+		internal SparkTableCloneClause(Option<SparkShallowDeepKeyword> cloneType, SqlKeyword clone, SqlName sourceTable, ref LocationInfo locationInfo) : this(ref locationInfo, MemberValidation(clone, sourceTable) ? cloneType : default, clone, sourceTable) { }
         [ExcludeFromCodeCoverage]
 		protected SparkTableCloneClause(Option<SparkShallowDeepKeyword> cloneType, SqlKeyword clone, SqlName sourceTable, int __filler) : base(0)
 		{

@@ -5,13 +5,11 @@ using Miberia.AnsiSql.Parser;
 namespace Snowflake.CodeModeling.Spark.Sql.Parser {
 	using System.Collections.Generic;
 	using System.Collections.Immutable;
-	using Miberia.AnsiSql.AST;
-	using Miberia.AnsiSql.Parser;
 	using Snowflake.CodeModeling.Spark.Sql;
 
 
 	public partial class Scanner : Miberia.AnsiSql.Parser.Scanner {
-		public Scanner(Artinsoft.Parsers.Coco.Buffer buffer) : base(buffer) { }
+		public Scanner(Zenletia.Parsers.Coco.Buffer buffer) : base(buffer) { }
 
 		/// <summary>
 		/// Runs once per process, before the first Scanner is built, and fills the table that maps

@@ -5,7 +5,7 @@ using System.Collections.Immutable;
 
 namespace Snowflake.CodeModeling.Spark.Sql.Parser
 {
-	public class Scanner : Miberia.AnsiSql.Parser.Scanner
+	public partial class Scanner : Miberia.AnsiSql.Parser.Scanner
 	{
 		/// <summary>
 		/// The state flags use separate high bits, so they can be combined and tested with a
@@ -72,10 +72,10 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 			literalKinds.Add("SYNC", Tokens._SYNC);
 			literalKinds.Add("TABLES", Miberia.AnsiSql.Parser.Tokens._TABLES);
 			literalKinds.Add("TAGS", Tokens._TAGS);
-			literalKinds.Add("TBLPROPERTIES", Miberia.AnsiSql.Parser.Tokens._TBLPROPERTIES);
+			literalKinds.Add("TBLPROPERTIES", Tokens._TBLPROPERTIES);
 			literalKinds.Add("TRIPLEEQUAL", Tokens._TRIPLEEQUAL);
 			literalKinds.Add("TIMESERIES", Tokens._TIMESERIES);
-			literalKinds.Add("UNSET", Miberia.AnsiSql.Parser.Tokens._UNSET);
+			literalKinds.Add("UNSET", Tokens._UNSET);
 			literalKinds.Add("VIEWS", Tokens._VIEWS);
 			literalKinds.Add("WIDGET", Tokens._WIDGET);
 			literalKinds.Add("ZORDER", Tokens._ZORDER);
@@ -144,7 +144,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 		{
 			// Reaching end of input without a closing "}}" leaves the token kind unchanged, and
 			// the state is still popped.
-			while (ch != Buffer.EOF)
+			while (ch != Zenletia.Parsers.Coco.Buffer.EOF)
 			{
 				// Closing braces are not appended, so the token text holds no closing brace.
 				if (ch != '}')

@@ -1,4 +1,4 @@
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 
 namespace Snowflake.CodeModeling.Spark.Sql.Parser;
 
@@ -14,32 +14,32 @@ public class SparkKeywordMapper : Miberia.AnsiSql.Parser.KeywordMapping.SqlKeywo
     /// </summary>
     protected override Dictionary<(int tokenKind, string enumName), System.Enum> TokenToKeyword { get; } = new() {
         // AssignmentOperator
-        { (_EQ,                   "AssignOperators"), Miberia.AnsiSql.AST.AssignOperators.EQ },
-        { (_COLONASSIGN,          "AssignOperators"), Miberia.AnsiSql.AST.AssignOperators.COLONASSIGN },
+        { (_EQ,                   "AssignOperators"), Miberia.AnsiSql.AST.AssignOperators.Equal },
+        { (_COLONASSIGN,          "AssignOperators"), Miberia.AnsiSql.AST.AssignOperators.ColonAssign },
 
         // Typealias
-        { (_STRING,               "SparkTypeAlias"), AST.SparkTypeAlias.STRING },
-        { (Tokens._SHORT,         "SparkTypeAlias"), AST.SparkTypeAlias.SHORT },
-        { (_DOUBLE,               "SparkTypeAlias"), AST.SparkTypeAlias.DOUBLE },
-        { (_LONG,                 "SparkTypeAlias"), AST.SparkTypeAlias.LONG },
-        { (Tokens._BYTE,          "SparkTypeAlias"), AST.SparkTypeAlias.BYTE },
+        { (_STRING,               "SparkTypeAlias"), AST.SparkTypeAlias.String },
+        { (Tokens._SHORT,         "SparkTypeAlias"), AST.SparkTypeAlias.Short },
+        { (_DOUBLE,               "SparkTypeAlias"), AST.SparkTypeAlias.Double },
+        { (_LONG,                 "SparkTypeAlias"), AST.SparkTypeAlias.Long },
+        { (Tokens._BYTE,          "SparkTypeAlias"), AST.SparkTypeAlias.Byte },
 
         // Shallow/Deep Keywords
-        { (Tokens._DEEP,          "SparkShallowDeepKeywords"), AST.SparkShallowDeepKeywords.DEEP },
-        { (Tokens._SHALLOW,       "SparkShallowDeepKeywords"), AST.SparkShallowDeepKeywords.SHALLOW },
-        { (_USER,                  "SparkFunctionKindKeywords"), AST.SparkFunctionKindKeywords.USER },
-        { (_SYSTEM,                "SparkFunctionKindKeywords"), AST.SparkFunctionKindKeywords.SYSTEM },
-        { (_ALL,                   "SparkFunctionKindKeywords"), AST.SparkFunctionKindKeywords.ALL },
-        { (_DATABASE,              "SparkDatabaseSchemaKeywords"), AST.SparkDatabaseSchemaKeywords.DATABASE },
-        { (_SCHEMA,                "SparkDatabaseSchemaKeywords"), AST.SparkDatabaseSchemaKeywords.SCHEMA },
-        { (_TABLES,                "SparkTablesViewsKeywords"), AST.SparkTablesViewsKeywords.TABLES },
-        { (Tokens._VIEWS,          "SparkTablesViewsKeywords"), AST.SparkTablesViewsKeywords.VIEWS },
-        { (_DESC,                  "Keyword"), Miberia.AnsiSql.AST.Keyword.DESC },
-        { (_DESCRIBE,              "Keyword"), Miberia.AnsiSql.AST.Keyword.DESCRIBE },
+        { (Tokens._DEEP,          "SparkShallowDeepKeywords"), AST.SparkShallowDeepKeywords.Deep },
+        { (Tokens._SHALLOW,       "SparkShallowDeepKeywords"), AST.SparkShallowDeepKeywords.Shallow },
+        { (_USER,                  "SparkFunctionKindKeywords"), AST.SparkFunctionKindKeywords.User },
+        { (_SYSTEM,                "SparkFunctionKindKeywords"), AST.SparkFunctionKindKeywords.System },
+        { (_ALL,                   "SparkFunctionKindKeywords"), AST.SparkFunctionKindKeywords.All },
+        { (_DATABASE,              "SparkDatabaseSchemaKeywords"), AST.SparkDatabaseSchemaKeywords.Database },
+        { (_SCHEMA,                "SparkDatabaseSchemaKeywords"), AST.SparkDatabaseSchemaKeywords.Schema },
+        { (_TABLES,                "SparkTablesViewsKeywords"), AST.SparkTablesViewsKeywords.Tables },
+        { (Tokens._VIEWS,          "SparkTablesViewsKeywords"), AST.SparkTablesViewsKeywords.Views },
+        { (_DESC,                  "Keyword"), Miberia.AnsiSql.AST.Keyword.Desc },
+        { (_DESCRIBE,              "Keyword"), Miberia.AnsiSql.AST.Keyword.Describe },
 
         // SparkBinaryOperators
-        { (_IS,                    "BinaryOperator"), AST.BinaryOperator.IS },
-        { (_PERC,                  "BinaryOperator"), AST.BinaryOperator.PERC },
+        { (_IS,                    "BinaryOperator"), AST.BinaryOperator.Is },
+        { (_PERC,                  "BinaryOperator"), AST.BinaryOperator.Perc },
         { (_DESCRIBE,              "BinaryOperator"), AST.BinaryOperator.DESCRIBE },
     };
 

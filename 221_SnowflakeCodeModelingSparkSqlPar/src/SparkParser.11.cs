@@ -1,10 +1,9 @@
-using Artinsoft.AssertMatchines;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Parsers.Coco;
 using Snowflake.CodeModeling.Spark.Sql.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;

@@ -390,7 +390,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
                         // go into the node. Example: "a, b" gives names [a, b] and one comma.
                         if (!NullableFailTest.MλIsFail(Seq(this, in namesFragment,
                                 new BaseParser.SequenceElementParser<SqlName, SparkParser>((parser, part) => parser.Name(in part)),
-                                AnsiTokens._COMMA, out names, out commas, false, 1, int.MaxValue)))
+                                AnsiTokens._COMMA, ref names, ref commas, false, 1, int.MaxValue)))
                         {
                             c.c.Sync();
                             c.c.Commit();
@@ -709,7 +709,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
                                         fragment = c.c.CreateFragment();
                                         if (NullableFailTest.MλIsFail(Seq(this, in fragment,
                                                 new BaseParser.SequenceElementParser<SqlName, SparkParser>((parser, part) => parser.Name(in part)),
-                                                AnsiTokens._COMMA, out columns, out commas, false, 1, int.MaxValue)))
+                                                AnsiTokens._COMMA, ref columns, ref commas, false, 1, int.MaxValue)))
                                         {
                                             c.c.Rollback();
                                         }

@@ -6,11 +6,11 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
         /// Grammar: SET followed by a row filter statement. Returns null when either part is
         /// missing, with the cursor reset to where it started.
         /// </summary>
-        protected virtual global::Snowflake.CodeModeling.Spark.Sql.AST.SparkSetRowFilter SetRowFilter(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s)
+        protected virtual global::Snowflake.CodeModeling.Spark.Sql.AST.SparkSetRowFilter SetRowFilter(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
         {
-            global::Artinsoft.Matchine.Runtime.CursorForFragment<global::Artinsoft.Parsers.Coco.Token> c = default;
+            global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token> c = default;
             int start = 0;
-            global::Artinsoft.Parsers.Coco.Token p = default;
+            global::Zenletia.Parsers.Coco.Token p = default;
             global::Snowflake.CodeModeling.Spark.Sql.AST.SparkRowFilterStatement r = default;
             global::Snowflake.CodeModeling.Spark.Sql.AST.SparkRowFilterStatement t = default;
             if (s.MλAlloc(ref c))
@@ -18,14 +18,14 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
                 start = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._SET, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType)) == true)
+                    if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._SET, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)) == true)
                     {
                         this.MλMatched(p = c.c.Value);
                         // A save point before the nested rule lets a failed row filter be rolled
                         // back without losing the SET token match state.
                         c.c.Save();
                         var f = c.c.CreateFragment();
-                        if (global::Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(r = this.RowFilterStatement(in f)))
+                        if (global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(r = this.RowFilterStatement(in f)))
                         {
                             c.c.Rollback();
                         }
@@ -57,9 +57,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
         /// Tries the INSERT * shorthand first and falls back to the base ANSI rule. The order
         /// matters: the base rule could otherwise claim INSERT and miss the star form.
         /// </summary>
-        protected override global::Miberia.AnsiSql.AST.SqlMergeQuerySpecification MergeQuerySpecification(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s)
+        protected override global::Miberia.AnsiSql.AST.SqlMergeQuerySpecification MergeQuerySpecification(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
         {
-            global::Artinsoft.Matchine.Runtime.CursorForFragment<global::Artinsoft.Parsers.Coco.Token> c = default;
+            global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token> c = default;
             int start = 0;
             global::Miberia.AnsiSql.AST.SqlMergeQuerySpecification p = default;
             global::Miberia.AnsiSql.AST.SqlMergeQuerySpecification r = default;
@@ -68,7 +68,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
                 start = c.c.RootIndex;
                 c.c.Save();
                 var f = c.c.CreateFragment();
-                if (global::Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(p = this.SparkMergeInsertSpecification(in f)))
+                if (global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(p = this.SparkMergeInsertSpecification(in f)))
                 {
                     c.c.Rollback();
                 }
@@ -95,29 +95,29 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
         /// The star form must come first because the list form would fail on the star, so swapping
         /// them does not change results but costs a failed parse.
         /// </summary>
-        protected override global::Miberia.AnsiSql.AST.SqlMergeUpdateSpecification MergeUpdateSpecification(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s)
+        protected override global::Miberia.AnsiSql.AST.SqlMergeUpdateSpecification MergeUpdateSpecification(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
         {
-            global::Artinsoft.Matchine.Runtime.CursorForFragment<global::Artinsoft.Parsers.Coco.Token> c = default;
+            global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token> c = default;
             int start = 0;
-            global::Artinsoft.Parsers.Coco.Token p = default;
-            global::Artinsoft.Parsers.Coco.Token r = default;
-            global::Artinsoft.Parsers.Coco.Token t = default;
+            global::Zenletia.Parsers.Coco.Token p = default;
+            global::Zenletia.Parsers.Coco.Token r = default;
+            global::Zenletia.Parsers.Coco.Token t = default;
             if (s.MλAlloc(ref c))
             {
                 start = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._UPDATE, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType)) == true)
+                    if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._UPDATE, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)) == true)
                     {
                         this.MλMatched(p = c.c.Value);
                         if (c.c.MoveNext())
                         {
-                            if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._SET, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType)) == true)
+                            if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._SET, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)) == true)
                             {
                                 this.MλMatched(r = c.c.Value);
                                 if (c.c.MoveNext())
                                 {
-                                    if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._TIMES, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType)) == true)
+                                    if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._TIMES, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)) == true)
                                     {
                                         this.MλMatched(t = c.c.Value);
                                         goto L0;
@@ -141,32 +141,32 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
             // column assignments were given.
             return this.CreateMergeUpdateSpecification(p, r, t, null, null);
         L1:
-            global::Artinsoft.Parsers.Coco.Token u = default;
+            global::Zenletia.Parsers.Coco.Token u = default;
             global::System.Collections.Generic.IList<global::Miberia.AnsiSql.AST.SqlExpr> v = default;
-            global::System.Collections.Generic.IList<global::Artinsoft.Parsers.Coco.Token> w = default;
+            global::System.Collections.Generic.IList<global::Zenletia.Parsers.Coco.Token> w = default;
             if (s.MλAlloc(ref c))
             {
                 start = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._UPDATE, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType)) == true)
+                    if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._UPDATE, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)) == true)
                     {
                         this.MλMatched(u = c.c.Value);
                         if (c.c.MoveNext())
                         {
-                            if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._SET, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType)) == true)
+                            if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._SET, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)) == true)
                             {
                                 this.MλMatched(c.c.Value);
                                 c.c.Save();
                                 var f = c.c.CreateFragment();
                                 // ExpressionList fills v and w by reference. Success of the call
                                 // alone is not enough, which is why v is also checked below.
-                                if (!global::Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(this.ExpressionList(ref f, ref v, ref w)))
+                                if (!global::Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(this.ExpressionList(in f, out v, out w)))
                                 {
                                     c.c.Sync();
                                     // Rejects a successful match that produced no expression list.
                                     // That case falls to the rollback and the whole rule fails.
-                                    if (!global::Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(v))
+                                    if (!global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(v))
                                     {
                                         c.c.Commit();
                                         goto L2;
@@ -193,23 +193,23 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
         /// <summary>
         /// Grammar: INSERT *. Used only as the first choice of MergeQuerySpecification.
         /// </summary>
-        protected virtual global::Miberia.AnsiSql.AST.SqlMergeQuerySpecification SparkMergeInsertSpecification(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s)
+        protected virtual global::Miberia.AnsiSql.AST.SqlMergeQuerySpecification SparkMergeInsertSpecification(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
         {
-            global::Artinsoft.Matchine.Runtime.CursorForFragment<global::Artinsoft.Parsers.Coco.Token> c = default;
+            global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token> c = default;
             int start = 0;
-            global::Artinsoft.Parsers.Coco.Token p = default;
-            global::Artinsoft.Parsers.Coco.Token r = default;
+            global::Zenletia.Parsers.Coco.Token p = default;
+            global::Zenletia.Parsers.Coco.Token r = default;
             if (s.MλAlloc(ref c))
             {
                 start = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._INSERT, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType)) == true)
+                    if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._INSERT, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)) == true)
                     {
                         this.MλMatched(p = c.c.Value);
                         if (c.c.MoveNext())
                         {
-                            if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._TIMES, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType)) == true)
+                            if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._TIMES, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)) == true)
                             {
                                 this.MλMatched(r = c.c.Value);
                                 goto L0;
@@ -232,9 +232,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
         /// A position marker is either FIRST or AFTER name. FIRST is tried first, and each
         /// alternative resets the cursor before the next one is tried.
         /// </summary>
-        protected virtual global::Snowflake.CodeModeling.Spark.Sql.AST.SparkPositionIdentifier PositionIdentifier(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s)
+        protected virtual global::Snowflake.CodeModeling.Spark.Sql.AST.SparkPositionIdentifier PositionIdentifier(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
         {
-            global::Artinsoft.Matchine.Runtime.CursorForFragment<global::Artinsoft.Parsers.Coco.Token> c = default;
+            global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token> c = default;
             int start = 0;
             global::Snowflake.CodeModeling.Spark.Sql.AST.SparkPositionIdentifierFirst p = default;
             global::Snowflake.CodeModeling.Spark.Sql.AST.SparkPositionIdentifierFirst r = default;
@@ -243,7 +243,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
                 start = c.c.RootIndex;
                 c.c.Save();
                 var f = c.c.CreateFragment();
-                if (global::Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(p = this.PositionIdentifierFirst(in f)))
+                if (global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(p = this.PositionIdentifierFirst(in f)))
                 {
                     c.c.Rollback();
                 }
@@ -270,7 +270,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
                 start = c.c.RootIndex;
                 c.c.Save();
                 var f = c.c.CreateFragment();
-                if (global::Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(u = this.PositionIdentifierAfter(in f)))
+                if (global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(u = this.PositionIdentifierAfter(in f)))
                 {
                     c.c.Rollback();
                 }
@@ -293,17 +293,17 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
         /// <summary>
         /// Grammar: the single keyword FIRST.
         /// </summary>
-        protected virtual global::Snowflake.CodeModeling.Spark.Sql.AST.SparkPositionIdentifierFirst PositionIdentifierFirst(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s)
+        protected virtual global::Snowflake.CodeModeling.Spark.Sql.AST.SparkPositionIdentifierFirst PositionIdentifierFirst(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
         {
-            global::Artinsoft.Matchine.Runtime.CursorForFragment<global::Artinsoft.Parsers.Coco.Token> c = default;
+            global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token> c = default;
             int start = 0;
-            global::Artinsoft.Parsers.Coco.Token p = default;
+            global::Zenletia.Parsers.Coco.Token p = default;
             if (s.MλAlloc(ref c))
             {
                 start = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._FIRST, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType)) == true)
+                    if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._FIRST, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)) == true)
                     {
                         this.MλMatched(p = c.c.Value);
                         goto L0;
@@ -323,11 +323,11 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
         /// Grammar: AFTER followed by a column name. Returns null when the name is missing, so
         /// AFTER alone is rejected.
         /// </summary>
-        protected virtual global::Snowflake.CodeModeling.Spark.Sql.AST.SparkPositionIdentifierAfter PositionIdentifierAfter(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s)
+        protected virtual global::Snowflake.CodeModeling.Spark.Sql.AST.SparkPositionIdentifierAfter PositionIdentifierAfter(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
         {
-            global::Artinsoft.Matchine.Runtime.CursorForFragment<global::Artinsoft.Parsers.Coco.Token> c = default;
+            global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token> c = default;
             int start = 0;
-            global::Artinsoft.Parsers.Coco.Token p = default;
+            global::Zenletia.Parsers.Coco.Token p = default;
             global::Miberia.AnsiSql.AST.SqlName r = default;
             global::Miberia.AnsiSql.AST.SqlName t = default;
             if (s.MλAlloc(ref c))
@@ -335,12 +335,12 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
                 start = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._AFTER, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType)) == true)
+                    if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._AFTER, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)) == true)
                     {
                         this.MλMatched(p = c.c.Value);
                         c.c.Save();
                         var f = c.c.CreateFragment();
-                        if (global::Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(r = this.Name(ref f)))
+                        if (global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(r = this.Name(ref f)))
                         {
                             c.c.Rollback();
                         }
@@ -363,12 +363,12 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
         L1:
             return default;
         }
-        protected virtual global::Snowflake.CodeModeling.Spark.Sql.AST.SparkMaskClause MaskClause(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s)
+        protected virtual global::Snowflake.CodeModeling.Spark.Sql.AST.SparkMaskClause MaskClause(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
         {
-            global::Artinsoft.Matchine.Runtime.CursorForFragment<global::Artinsoft.Parsers.Coco.Token> c = default;
+            global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token> c = default;
             uint info = default;
             int start = 0;
-            global::Artinsoft.Parsers.Coco.Token p = default;
+            global::Zenletia.Parsers.Coco.Token p = default;
             global::Miberia.AnsiSql.AST.SqlName r = default;
             global::Miberia.AnsiSql.AST.SqlName t = default;
             global::Snowflake.CodeModeling.Spark.Sql.AST.SparkUsingColumns q = default;
@@ -378,12 +378,12 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
                 start = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if (c.c.Value?.MλMatch(Tokens._MASK, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType)) == true)
+                    if (c.c.Value?.MλMatch(Tokens._MASK, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)) == true)
                     {
                         this.MλMatched(p = c.c.Value);
                         c.c.Save();
                         var f = c.c.CreateFragment();
-                        if (global::Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(r = this.Name(ref f)))
+                        if (global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(r = this.Name(ref f)))
                         {
                             c.c.Rollback();
                             // Without a mask name there is nothing to build, so this skips the
@@ -408,7 +408,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
                             n = u;
                             c.c.Save();
                             var h = c.c.CreateFragment();
-                            if (global::Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(q = this.UsingColumns(in h)))
+                            if (global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(q = this.UsingColumns(in h)))
                             {
                                 c.c.Rollback();
                             }
@@ -455,32 +455,32 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
         /// Grammar: USING COLUMNS ( name [, name]* ). The list needs at least one name (min 1, max
         /// int.MaxValue) and uses commas as separators. v receives the separator tokens.
         /// </summary>
-        protected virtual global::Snowflake.CodeModeling.Spark.Sql.AST.SparkUsingColumns UsingColumns(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s)
+        protected virtual global::Snowflake.CodeModeling.Spark.Sql.AST.SparkUsingColumns UsingColumns(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
         {
-            global::Artinsoft.Matchine.Runtime.CursorForFragment<global::Artinsoft.Parsers.Coco.Token> c = default;
+            global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token> c = default;
             int start = 0;
-            global::Artinsoft.Parsers.Coco.Token p = default;
-            global::Artinsoft.Parsers.Coco.Token r = default;
-            global::Artinsoft.Parsers.Coco.Token t = default;
+            global::Zenletia.Parsers.Coco.Token p = default;
+            global::Zenletia.Parsers.Coco.Token r = default;
+            global::Zenletia.Parsers.Coco.Token t = default;
             global::System.Collections.Generic.IList<global::Miberia.AnsiSql.AST.SqlName> u = default;
-            global::System.Collections.Generic.IList<global::Artinsoft.Parsers.Coco.Token> v = default;
-            global::Artinsoft.Parsers.Coco.Token w = default;
+            global::System.Collections.Generic.IList<global::Zenletia.Parsers.Coco.Token> v = default;
+            global::Zenletia.Parsers.Coco.Token w = default;
             if (s.MλAlloc(ref c))
             {
                 start = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._USING, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType)) == true)
+                    if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._USING, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)) == true)
                     {
                         this.MλMatched(p = c.c.Value);
                         if (c.c.MoveNext())
                         {
-                            if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._COLUMNS, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType)) == true)
+                            if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._COLUMNS, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)) == true)
                             {
                                 this.MλMatched(r = c.c.Value);
                                 if (c.c.MoveNext())
                                 {
-                                    if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType)) == true)
+                                    if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)) == true)
                                     {
                                         this.MλMatched(t = c.c.Value);
                                         c.c.Save();
@@ -488,7 +488,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
                                         // When the name list fails, L1 rolls back the save made
                                         // just above before resetting, so save and rollback stay
                                         // paired.
-                                        if (global::Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(base.Seq<global::Miberia.AnsiSql.AST.SqlName, global::Snowflake.CodeModeling.Spark.Sql.Parser.SparkParser>(this, ref f, new global::Zenletia.Common.Tools.Parser.BaseParser.SequenceElementParser<global::Miberia.AnsiSql.AST.SqlName, global::Snowflake.CodeModeling.Spark.Sql.Parser.SparkParser>((p, s2) => p.Name(ref s2)), global::Miberia.AnsiSql.Parser.Tokens._COMMA, ref u, ref v, false, 1, int.MaxValue))) goto L1;
+                                        if (global::Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(base.Seq<global::Miberia.AnsiSql.AST.SqlName, global::Snowflake.CodeModeling.Spark.Sql.Parser.SparkParser>(this, ref f, new global::Zenletia.Common.Tools.Parser.BaseParser.SequenceElementParser<global::Miberia.AnsiSql.AST.SqlName, global::Snowflake.CodeModeling.Spark.Sql.Parser.SparkParser>((p, s2) => p.Name(ref s2)), global::Miberia.AnsiSql.Parser.Tokens._COMMA, ref u, ref v, false, 1, int.MaxValue))) goto L1;
                                         c.c.Sync();
                                         c.c.Commit();
                                         // The closing parenthesis is matched after the list is
@@ -497,7 +497,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
                                         // reset alone restores the position.
                                         if (c.c.MoveNext())
                                         {
-                                            if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType)) == true)
+                                            if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)) == true)
                                             {
                                                 this.MλMatched(w = c.c.Value);
                                                 goto L2;
@@ -530,23 +530,23 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
         /// Grammar: SYNC IDENTITY. Both keywords are required, and both tokens are kept so the node
         /// keeps its source positions.
         /// </summary>
-        protected virtual global::Snowflake.CodeModeling.Spark.Sql.AST.SparkSyncIdentity SyncIdentity(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s)
+        protected virtual global::Snowflake.CodeModeling.Spark.Sql.AST.SparkSyncIdentity SyncIdentity(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
         {
-            global::Artinsoft.Matchine.Runtime.CursorForFragment<global::Artinsoft.Parsers.Coco.Token> c = default;
+            global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token> c = default;
             int start = 0;
-            global::Artinsoft.Parsers.Coco.Token p = default;
-            global::Artinsoft.Parsers.Coco.Token r = default;
+            global::Zenletia.Parsers.Coco.Token p = default;
+            global::Zenletia.Parsers.Coco.Token r = default;
             if (s.MλAlloc(ref c))
             {
                 start = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if (c.c.Value?.MλMatch(Tokens._SYNC, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType)) == true)
+                    if (c.c.Value?.MλMatch(Tokens._SYNC, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)) == true)
                     {
                         this.MλMatched(p = c.c.Value);
                         if (c.c.MoveNext())
                         {
-                            if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._IDENTITY, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType)) == true)
+                            if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._IDENTITY, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)) == true)
                             {
                                 this.MλMatched(r = c.c.Value);
                                 goto L0;
@@ -569,11 +569,11 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
         /// Grammar: SET followed by a mask clause. Returns null when either part is missing, with
         /// the cursor reset to where it started.
         /// </summary>
-        protected virtual global::Snowflake.CodeModeling.Spark.Sql.AST.SparkMaskSet MaskSet(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s)
+        protected virtual global::Snowflake.CodeModeling.Spark.Sql.AST.SparkMaskSet MaskSet(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
         {
-            global::Artinsoft.Matchine.Runtime.CursorForFragment<global::Artinsoft.Parsers.Coco.Token> c = default;
+            global::Zenletia.Matchine.Runtime.CursorForFragment<global::Zenletia.Parsers.Coco.Token> c = default;
             int start = 0;
-            global::Artinsoft.Parsers.Coco.Token p = default;
+            global::Zenletia.Parsers.Coco.Token p = default;
             global::Snowflake.CodeModeling.Spark.Sql.AST.SparkMaskClause r = default;
             global::Snowflake.CodeModeling.Spark.Sql.AST.SparkMaskClause t = default;
             if (s.MλAlloc(ref c))
@@ -581,12 +581,12 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
                 start = c.c.RootIndex;
                 if (c.c.MoveNext())
                 {
-                    if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._SET, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType)) == true)
+                    if (c.c.Value?.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._SET, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType)) == true)
                     {
                         this.MλMatched(p = c.c.Value);
                         c.c.Save();
                         var f = c.c.CreateFragment();
-                        if (global::Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(r = this.MaskClause(in f)))
+                        if (global::Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(r = this.MaskClause(in f)))
                         {
                             c.c.Rollback();
                         }

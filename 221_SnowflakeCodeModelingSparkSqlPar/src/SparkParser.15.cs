@@ -9,11 +9,8 @@ using FailOps = Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.Matcher
 using NullableFailOps = Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps;
 using Zenletia.Parsers.Coco;
 using Zenletia.Matchine.Runtime;
-using Zenletia.Matchine.Runtime.Compiler.MatchProcessors.FuncMatchProcessors.ExpressionVisitor;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
-using Zenletia.Matchine.Runtime.Matcher.Functional;
-using Zenletia.Matchine.Runtime.Matcher.Maybe;
 using Zenletia.Common.Tools.Parser;
 
 namespace Snowflake.CodeModeling.Spark.Sql.Parser
@@ -268,11 +265,11 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 									Token leftParen = cursor.c.Value;
 									cursor.c.Save();
 									fragment = cursor.c.CreateFragment();
-									IList<sql.SqlAddColumnElement> columns;
-									IList<Token> commas;
+									IList<sql.SqlAddColumnElement> columns = null;
+									IList<Token> commas = null;
 									// Parses one or more comma-separated column elements. An empty
 									// list between the parentheses fails this rule.
-									if (NullableFailOps.MλIsFail<bool>(base.Seq<sql.SqlAddColumnElement, SparkParser>(this, in fragment, (SparkParser parser, Fragment<Token> elementFragment) => parser.AddColumnElement(in elementFragment), AnsiTokens._COMMA, out columns, out commas, false, 1, int.MaxValue)))
+									if (NullableFailOps.MλIsFail<bool>(base.Seq<sql.SqlAddColumnElement, SparkParser>(this, in fragment, (SparkParser parser, Fragment<Token> elementFragment) => parser.AddColumnElement(in elementFragment), AnsiTokens._COMMA, ref columns, ref commas, false, 1, int.MaxValue)))
 									{
 										cursor.c.Rollback();
 									}

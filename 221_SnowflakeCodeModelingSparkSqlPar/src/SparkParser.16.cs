@@ -1,10 +1,10 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.FailTest;
-using Artinsoft.Matchine.Runtime.Matcher;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.FailTest;
+using Zenletia.Matchine.Runtime.Matcher;
+using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Snowflake.CodeModeling.Spark.Sql.AST;
@@ -14,7 +14,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
     /// <summary>
     /// This class represents the Spark parser for SQL queries.
     /// </summary>
-    public class SparkParser : SqlParser
+    public partial class SparkParser : SqlParser
     {
         /// <summary>
         /// Parses CREATE WIDGET &lt;text&gt; &lt;name&gt; &lt;default-clause&gt;; all five parts

@@ -1,11 +1,11 @@
 using System;
-using Artinsoft.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Collections;
 using System.Collections.Generic;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Parsers.Coco;
+using Zenletia.Matchine.Runtime.Matcher;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Snowflake.CodeModeling.Spark.Sql.AST;
@@ -217,12 +217,12 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser {
 			auxF1.c.Reset(auxP);
 			return null;
 		}
-		protected override IDml Delete(Token init, in Fragment<Token> s)
+		protected override ISqlDml Delete(Token init, in Fragment<Token> s)
 		{
 			var auxF1 = default(CursorForFragment<Token>);
 			int auxP = default(int);
-			IDml auxD = default(IDml);
-			IDml auxD0 = default(IDml);
+			ISqlDml auxD = default(ISqlDml);
+			ISqlDml auxD0 = default(ISqlDml);
 			// Delete => init DeleteConcat
 			if (s.MλAlloc(ref auxF1)) {
 					auxP = auxF1.c.RootIndex;
@@ -247,7 +247,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser {
 			// gets the same input.
 			return base.Delete(init, in s);
 		}
-		protected virtual IDml DeleteConcat(Token init, in Fragment<Token> s)
+		protected virtual ISqlDml DeleteConcat(Token init, in Fragment<Token> s)
 		{
 			var auxF1 = default(CursorForFragment<Token>);
 			SqlFromClause auxF = default(SqlFromClause);

@@ -1,19 +1,14 @@
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.Parser;
 using System.Collections.Immutable;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Lexical;
-using Artinsoft.Matchine.Runtime.Collections.Sequences;
-using Artinsoft.Matchine.Runtime.FailTest;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.Matcher;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.FailTest;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.Matcher;
 using Miberia.AnsiSql.AST;
 using Snowflake.CodeModeling.Spark.Sql.AST;
-using Snowflake.CodeModeling.Base.Sql.AST;
 using Miberia.AnsiSql.Parser.KeywordMapping;
-using SourceCode.SyntaxProviders.Sql.Common;
-using Miberia.AnsiSql.AST.DQL.Query_Specification;
 using Zenletia.Common.AST;
 
 namespace Snowflake.CodeModeling.Spark.Sql.Parser;

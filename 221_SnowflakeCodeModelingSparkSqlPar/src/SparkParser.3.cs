@@ -1,21 +1,17 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Parsers.Coco.SyntacticConstruction;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
 using Snowflake.CodeModeling.Spark.Sql.AST;
 using System.Collections.Generic;
-using IL = Miberia.AnsiSql.AST.IntervalQualifier;
 using KW = Miberia.AnsiSql.AST.Keyword;
 using P = Miberia.AnsiSql.AST.Punctuator;
 using SP = Snowflake.CodeModeling.Spark.Sql.AST.Punctuator;
-using Ref = Zenletia.Common.AST.Reference;
 using AnsiSqlKeyword = Miberia.AnsiSql.AST.SqlKeyword;
-using static Snowflake.CodeModeling.Spark.Sql.AST.SparkFunctionKindKeywordSemantics;
 
 namespace Snowflake.CodeModeling.Spark.Sql.Parser;
 
@@ -32,11 +28,11 @@ public partial class SparkParser : SqlParser
                                      IList<SqlAddColumnElement> elements,
                                      IList<Token> commas,
                                      Token rp
-     ) => new SparkAddTableElement(ToAtom(tkAdd, KW._ADD),
+     ) => new SparkAddTableElement(ToAtom(tkAdd, KW.Add),
                                            tkColumn,
-                                           ToAtom(lp, P._LEFT_PAREN),
+                                           ToAtom(lp, P.Lpar),
                                            ToCommaSeq(elements, commas),
-                                           ToAtom(rp, P._RIGHT_PAREN));
+                                           ToAtom(rp, P.Rpar));
     #region Column
 
     protected SqlParameterDeclarationValue CreateParameterDeclarationValue(
@@ -69,7 +65,7 @@ public partial class SparkParser : SqlParser
                                             SparkPartitionClause partitionClause,
                                             SqlInsertIntoValues intoValues
          ) => new SparkInsertIntoBody(CreateOverwriteIntoKeywordAST(overwriteInto), //Overwrite Into
-                                  ToAtom(table, KW._TABLE), // Table
+                                  ToAtom(table, KW.Table), // Table
                                   Option.Empty, //OnlyTable
                                   insertionTarget,
                                   partitionClause,
@@ -81,12 +77,12 @@ public partial class SparkParser : SqlParser
     protected SparkDatabaseProperties CreateDatabaseProperties(
                                       Token tkDbProperties,
                                       SqlArgumentList args
-        ) => new (ToAtom(tkDbProperties, Keywords._DBPROPERTIES), args);
+        ) => new (ToAtom(tkDbProperties, Snowflake.CodeModeling.Spark.Sql.AST.Keyword.DbProperties), args);
 
     protected virtual SparkWithDatabaseProperties CreateWithDatabaseProperties(
                                                   Token tkWith,
                                                   SparkDatabaseProperties dbProperties
-        ) => new (ToAtom(tkWith, KW._WITH), dbProperties);
+        ) => new (ToAtom(tkWith, KW.With), dbProperties);
 
     protected virtual SparkCreateDatabaseSchema CreateDatabaseSchema(
                                                 Token tkCreate,
@@ -94,7 +90,7 @@ public partial class SparkParser : SqlParser
                                                 SqlIfNotExists ifExists,
                                                 SqlName name,
                                                 IList<ISparkCreateDbSchemaOption> options
-        ) => new (ToAtom(tkCreate, KW._CREATE),
+        ) => new (ToAtom(tkCreate, KW.Create),
                   kwDbSchema,
                   ifExists,
                   name,
@@ -106,7 +102,7 @@ public partial class SparkParser : SqlParser
                      Token set,
                      IList<SparkSetItem> items,
                      IList<Token> commas
-        ) => new (ToAtom(set, KW._SET),
+        ) => new (ToAtom(set, KW.Set),
                   ToCommaSeq(items, commas));
     #endregion
     #region SET and LOCAL VARIABLE
@@ -115,7 +111,7 @@ public partial class SparkParser : SqlParser
                                             SqlName name,
                                             Token assi,
                                             SqlExpr expression
-        ) => new (name, ToAtom(assi, Operators._ASSIGN), expression);
+        ) => new (name, ToAtom(assi, Miberia.AnsiSql.AST.Operator.Assign), expression);
 
     protected virtual SparkLocalVariableSetParen CreateLocalVariableSetParen(
                                                  Token lpar,
@@ -126,13 +122,13 @@ public partial class SparkParser : SqlParser
                                                  IList<SqlExpr> items,
                                                  IList<Token> commas,
                                                  Token rpar2
-        ) => new (ToAtom(lpar, P._LEFT_PAREN),
+        ) => new (ToAtom(lpar, P.Lpar),
                   names,
-                  ToAtom(rpar, P._RIGHT_PAREN),
-                  ToAtom(assi, Operators._ASSIGN),
-                  ToAtom(lpar2, P._LEFT_PAREN),
+                  ToAtom(rpar, P.Rpar),
+                  ToAtom(assi, Miberia.AnsiSql.AST.Operator.Assign),
+                  ToAtom(lpar2, P.Lpar),
                   ToCommaSeq(items, commas),
-                  ToAtom(rpar2, P._RIGHT_PAREN));
+                  ToAtom(rpar2, P.Rpar));
     #endregion
     #region Widget
 
@@ -142,9 +138,9 @@ public partial class SparkParser : SqlParser
                                         Token tkText,
                                         SqlName name,
                                         SqlDefaultClause defaultClause
-        ) => new (ToAtom(tkCreate, KW._CREATE),
-                  ToAtom(tkWidget, Keywords._WIDGET),
-                  ToAtom(tkText, KW._TEXT),
+        ) => new (ToAtom(tkCreate, KW.Create),
+                  ToAtom(tkWidget, Snowflake.CodeModeling.Spark.Sql.AST.Keyword.Widget),
+                  ToAtom(tkText, KW.Text),
                   name,
                   defaultClause);
 
@@ -152,8 +148,8 @@ public partial class SparkParser : SqlParser
                                         Token tkRemove,
                                         Token tkWidget,
                                         SqlName name
-        ) => new (ToAtom(tkRemove, Keywords._REMOVE),
-                  ToAtom(tkWidget, Keywords._WIDGET),
+        ) => new (ToAtom(tkRemove, Snowflake.CodeModeling.Spark.Sql.AST.Keyword.Remove),
+                  ToAtom(tkWidget, Snowflake.CodeModeling.Spark.Sql.AST.Keyword.Widget),
                   name);
     #endregion
 
@@ -161,9 +157,9 @@ public partial class SparkParser : SqlParser
                         Token dblLBrac,
                         SqlLiteral literal,
                         Token dblRBrac
-        ) => new SparkQueryParameter(ToAtom(dblLBrac, SP._LLBRAC),
+        ) => new SparkQueryParameter(ToAtom(dblLBrac, SP.DoubleLBraces),
                                                   literal,
-                                                  ToAtom(dblRBrac, SP._RRBRAC));
+                                                  ToAtom(dblRBrac, SP.DoubleRBraces));
 
     /// <summary>
     /// The block token becomes a literal of kind ShowCase.
@@ -200,7 +196,7 @@ public partial class SparkParser : SqlParser
     }
     protected SparkLikeSqlNameOrRegex CreateLikeSqlNameOrRegex(Token tkLike, Choice<SqlName, SqlLiteralExpr> value)
     {
-        return new(ToAtom(tkLike, KW._LIKE), value);
+        return new(ToAtom(tkLike, KW.Like), value);
     }
     protected SparkShowFunctions CreateShowFunctions(
             Token tkS,
@@ -211,7 +207,7 @@ public partial class SparkParser : SqlParser
         )
     {
         // Function kind, schema and LIKE parts are passed as given and may be null when absent.
-        return new(ToAtom(tkS, KW._SHOW), fK, ToAtom(tkF, Keywords._FUNCTIONS), fIS, sqlNORx);
+        return new(ToAtom(tkS, KW.Show), fK, ToAtom(tkF, Snowflake.CodeModeling.Spark.Sql.AST.Keyword.Functions), fIS, sqlNORx);
     }
     protected SparkShowTablesViews CreateShowTablesViews(Token tkShow,
                                                   SparkTablesViewsKeyword kwTablesViews,
@@ -219,7 +215,7 @@ public partial class SparkParser : SqlParser
                                                   SparkLikeSqlNameOrRegex sqlNORx
         )
     {
-        return new(ToAtom(tkShow, KW._SHOW), kwTablesViews, fromInSchema, sqlNORx);
+        return new(ToAtom(tkShow, KW.Show), kwTablesViews, fromInSchema, sqlNORx);
     }
     #region SELECT
 
@@ -227,7 +223,7 @@ public partial class SparkParser : SqlParser
                                               Token lateralToken,
                                               SqlExpr derivedTable,
                                               IList<ISqlTableFactorOption> options
-    ) => new ( ToAtom(lateralToken, KW._LATERAL),
+    ) => new ( ToAtom(lateralToken, KW.Lateral),
                                                         derivedTable,
                                                         options.ToSeq());
     #endregion
@@ -249,7 +245,7 @@ public partial class SparkParser : SqlParser
                                 SqlWhereClause whereClause,
                                 SqlUsing usingClause,
                                 Token concat
-        ) => new SparkDeleteStatement(ToAtom(delete, KW._DELETE),
+        ) => new SparkDeleteStatement(ToAtom(delete, KW.Delete),
                                 fromClause,
                                 whereClause,
                                 usingClause,
@@ -272,8 +268,8 @@ public partial class SparkParser : SqlParser
     {
         // The EXTENDED token is mapped like the other keywords; partition and column name are
         // passed as given.
-        return new(descKw, ToAtom(tableTk, KW._TABLE),
-                        ToAtom(extendedTk, Keywords._EXTENDED), name, partition, colName);
+        return new(descKw, ToAtom(tableTk, KW.Table),
+                        ToAtom(extendedTk, Snowflake.CodeModeling.Spark.Sql.AST.Keyword.Extended), name, partition, colName);
     }
     /// <summary>
     /// Refresh
@@ -282,8 +278,8 @@ public partial class SparkParser : SqlParser
                                   Token refresh,
                                   Token table,
                                   SqlName name
-                    ) => new(ToAtom(refresh, KW._REFRESH),
-                             ToAtom(table, KW._TABLE),
+                    ) => new(ToAtom(refresh, KW.Refresh),
+                             ToAtom(table, KW.Table),
                              name);
     /// <summary>
     /// Lateral View
@@ -297,9 +293,9 @@ public partial class SparkParser : SqlParser
                                SqlName nm,
                                IList<SqlAsClause> asCls,
                                IList<Token> commas
-                    ) => new(ToAtom(lat, KW._LATERAL),
-                             ToAtom(vw, KW._VIEW),
-                             ot is not null ? Option.New(ToAtom(ot, KW._OUTER)) : Option<SqlKeyword>.Empty,
+                    ) => new(ToAtom(lat, KW.Lateral),
+                             ToAtom(vw, KW.View),
+                             ot is not null ? Option.New(ToAtom(ot, KW.Outer)) : Option<SqlKeyword>.Empty,
                              exp,
                              Option.New(nm),
                              ToCommaSeq(asCls, commas));
@@ -322,7 +318,7 @@ public partial class SparkParser : SqlParser
     protected virtual SparkOptions CreateOptions(
                                   Token options,
                                   SqlArgumentList args
-        ) => new(ToAtom(options, Keywords._OPTIONS), args);
+        ) => new(ToAtom(options, Snowflake.CodeModeling.Spark.Sql.AST.Keyword.Options), args);
     #region Others
 
     protected SparkAlterColumnComment CreateAlterColumnComment(
@@ -356,7 +352,7 @@ public partial class SparkParser : SqlParser
         Miberia.AnsiSql.Parser.Tokens._SAVEPOINT ,
         Miberia.AnsiSql.Parser.Tokens._SET ,
         Miberia.AnsiSql.Parser.Tokens._SHOW ,
-        Miberia.AnsiSql.Parser.Tokens._TBLPROPERTIES
+        Tokens._TBLPROPERTIES
     };
 
     /// <summary>

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
-using Artinsoft.Parsers.Coco;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
-using Artinsoft.Matchine.Runtime.FailTest.Nullable;
+using Zenletia.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch;
+using Zenletia.Matchine.Runtime.FailTest.Nullable;
 using Zenletia.Common.Tools.Parser;
 using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.AST;
@@ -613,7 +613,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser {
         /// Tries CREATE DATABASE/SCHEMA and then CREATE TYPE, each starting just after the CREATE
         /// token ct. Returns null when neither matches, which tells Statement to back off.
         /// </summary>
-        protected virtual IDdl Create(Token ct, in Fragment<Token> s)
+        protected virtual ISqlDdl Create(Token ct, in Fragment<Token> s)
         {
             #pragma warning disable
             CursorForFragment<Token> c = default(CursorForFragment<Token>);

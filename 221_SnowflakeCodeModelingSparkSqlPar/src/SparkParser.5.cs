@@ -1,12 +1,10 @@
 using Zenletia.Common.AST;
-using Zenletia.Common.Collections;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
 using Zenletia.Matchine.Runtime.Matcher;
 using Zenletia.Parsers.Coco;
-using Miberia.AnsiSql.Helpers;
 using Miberia.AnsiSql.Parser;
 using Miberia.AnsiSql.AST;
 using System;
@@ -548,7 +546,7 @@ protected virtual SparkPivotInClause PivotInClause(in Fragment<Token> s)
                         // The list allows zero items (minimum 0), so "IN ()" parses with empty
                         // expressions and commas. The false argument is passed through as given.
                         // commas holds the separators between items.
-                        if (FailTest.Nullable.MatcherOps.MλIsFail(Seq<SqlExpr, SparkParser>(this, ref items, new SequenceElementParser<SqlExpr, SparkParser>((p, s2) => p.ExpressionWithOptionalAsClause(in s2)), Miberia.AnsiSql.Parser.Tokens._COMMA, ref expressions, ref commas, false, 0, int.MaxValue)))
+                        if (FailTest.Nullable.MatcherOps.MλIsFail(Seq<SqlExpr, SparkParser>(this, ref items, new SequenceElementParser<SqlExpr, SparkParser>((p, s2) => p.ExpressionWithOptionalAsClause(in s2, false)), Miberia.AnsiSql.Parser.Tokens._COMMA, ref expressions, ref commas, false, 0, int.MaxValue)))
                         {
                             cursor.c.Rollback();
                             cursor.c.Reset(rootIndex);

@@ -1,16 +1,16 @@
 namespace Snowflake.CodeModeling.Spark.Sql.Parser
 {
-    using Artinsoft.Matchine.Runtime;
+    using Zenletia.Matchine.Runtime;
     using System.Runtime.CompilerServices;
     using Miberia.AnsiSql.Parser;
     using System.Collections.Generic;
     using System;
     using Zenletia.Common.Tools;
     using Zenletia.Common.Tools.Parser;
-    using Artinsoft.Matchine.Runtime.Matcher;
-    using Artinsoft.Parsers.Coco;
+    using Zenletia.Matchine.Runtime.Matcher;
+    using Zenletia.Parsers.Coco;
     using AST = Zenletia.Common.AST;
-    using Artinsoft.Matchine.Runtime.Collections;
+    using Zenletia.Matchine.Runtime.Collections;
     using Snowflake.CodeModeling.Spark.Sql.AST;
     using Snowflake.CodeModeling.Spark.Sql.Parser;
 public partial class SparkParser : SqlParser
@@ -20,11 +20,11 @@ public partial class SparkParser : SqlParser
     /// returns null. Returns an empty list, not null, when no option matches, so a caller can tell
     /// "no options" from "no input fragment", which returns null.
     /// </summary>
-    protected IList<global::Miberia.AnsiSql.AST.ISqlCreateTableOption> CreateSparkTableOptions(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s, bool enableRecovery)
+    protected IList<global::Miberia.AnsiSql.AST.ISqlCreateTableOption> CreateSparkTableOptions(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s, bool enableRecovery)
     {
         IList<global::Miberia.AnsiSql.AST.ISqlCreateTableOption> _cardinalityVar = new List<global::Miberia.AnsiSql.AST.ISqlCreateTableOption>();
-        CursorForFragment<global::Artinsoft.Parsers.Coco.Token> _cur;
-        _cur = default(CursorForFragment<global::Artinsoft.Parsers.Coco.Token>);
+        CursorForFragment<global::Zenletia.Parsers.Coco.Token> _cur;
+        _cur = default(CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
         int _Save = 0;
         global::Miberia.AnsiSql.AST.ISqlCreateTableOption _r1 = null;
         int _countInitial = 0;
@@ -63,12 +63,12 @@ public partial class SparkParser : SqlParser
     /// USING followed by a name. Returns null, with the cursor reset, when USING is absent or no
     /// name follows it, so USING alone is never accepted.
     /// </summary>
-    protected SparkUsing UsingName(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s)
+    protected SparkUsing UsingName(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
     {
-        CursorForFragment<global::Artinsoft.Parsers.Coco.Token> _cur;
-        _cur = default(CursorForFragment<global::Artinsoft.Parsers.Coco.Token>);
+        CursorForFragment<global::Zenletia.Parsers.Coco.Token> _cur;
+        _cur = default(CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
         int _Save = 0;
-        global::Artinsoft.Parsers.Coco.Token _curUsing = null;
+        global::Zenletia.Parsers.Coco.Token _curUsing = null;
         global::Miberia.AnsiSql.AST.SqlName _r1 = null;
         global::Miberia.AnsiSql.AST.SqlName _br1 = null;
         if (s.MλAlloc(ref _cur))
@@ -108,12 +108,12 @@ public partial class SparkParser : SqlParser
     /// tried in that order only, so a ZORDER clause written before WHERE leaves WHERE unread by
     /// this rule.
     /// </summary>
-    protected SparkStat Optimize(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s)
+    protected SparkStat Optimize(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
     {
-        CursorForFragment<global::Artinsoft.Parsers.Coco.Token> _cur;
-        _cur = default(CursorForFragment<global::Artinsoft.Parsers.Coco.Token>);
+        CursorForFragment<global::Zenletia.Parsers.Coco.Token> _cur;
+        _cur = default(CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
         int _Save = 0;
-        global::Artinsoft.Parsers.Coco.Token _curOPTIMIZE = null;
+        global::Zenletia.Parsers.Coco.Token _curOPTIMIZE = null;
         global::Miberia.AnsiSql.AST.SqlName _r1 = null;
         global::Miberia.AnsiSql.AST.SqlName _br1 = null;
         global::Miberia.AnsiSql.AST.SqlWhereClause _r2 = null;
@@ -205,17 +205,17 @@ public partial class SparkParser : SqlParser
     /// Both the names and the comma tokens are passed to CreateZOrderClause, so the separators stay
     /// in the tree.
     /// </summary>
-    protected SparkZOrderClause ZOrderClause(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s)
+    protected SparkZOrderClause ZOrderClause(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
     {
-        CursorForFragment<global::Artinsoft.Parsers.Coco.Token> _cur;
-        _cur = default(CursorForFragment<global::Artinsoft.Parsers.Coco.Token>);
+        CursorForFragment<global::Zenletia.Parsers.Coco.Token> _cur;
+        _cur = default(CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
         int _Save = 0;
-        global::Artinsoft.Parsers.Coco.Token _curZORDER = null;
-        global::Artinsoft.Parsers.Coco.Token _curBY = null;
-        global::Artinsoft.Parsers.Coco.Token _curLPAR = null;
+        global::Zenletia.Parsers.Coco.Token _curZORDER = null;
+        global::Zenletia.Parsers.Coco.Token _curBY = null;
+        global::Zenletia.Parsers.Coco.Token _curLPAR = null;
         IList<global::Miberia.AnsiSql.AST.SqlName> _tmpName = null;
-        IList<global::Artinsoft.Parsers.Coco.Token> _sepName1 = null;
-        global::Artinsoft.Parsers.Coco.Token _curRPAR = null;
+        IList<global::Zenletia.Parsers.Coco.Token> _sepName1 = null;
+        global::Zenletia.Parsers.Coco.Token _curRPAR = null;
         if (s.MλAlloc(ref _cur))
         {
             _Save = _cur.c.RootIndex;
@@ -244,7 +244,7 @@ public partial class SparkParser : SqlParser
                                     // The final false and the 1 and int.MaxValue bounds are the
                                     // Seq arguments for this list. An empty list such as "ZORDER
                                     // BY ()" fails here and the clause returns null.
-                                    if (global::Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(Seq(this, _cur.c.CreateFragment(), (SequenceElementParser<global::Miberia.AnsiSql.AST.SqlName, global::Snowflake.CodeModeling.Spark.Sql.Parser.SparkParser>)((p, s2) => p.Name(s2)), global::Miberia.AnsiSql.Parser.Tokens._COMMA, ref _tmpName, ref _sepName1, false, 1, int.MaxValue)))
+                                    if (global::Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(Seq(this, _cur.c.CreateFragment(), (SequenceElementParser<global::Miberia.AnsiSql.AST.SqlName, global::Snowflake.CodeModeling.Spark.Sql.Parser.SparkParser>)((p, s2) => p.Name(s2)), global::Miberia.AnsiSql.Parser.Tokens._COMMA, ref _tmpName, ref _sepName1, false, 1, int.MaxValue)))
                                     {
                                         _cur.c.Rollback();
                                     }
@@ -279,12 +279,12 @@ public partial class SparkParser : SqlParser
     /// before deferring to the base rules. Each attempt starts from the same position because the
     /// cursor is reset between them.
     /// </summary>
-    protected override bool? IsInvalidIdentForAlias(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s)
+    protected override bool? IsInvalidIdentForAlias(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
     {
-        CursorForFragment<global::Artinsoft.Parsers.Coco.Token> _cur;
-        _cur = default(CursorForFragment<global::Artinsoft.Parsers.Coco.Token>);
+        CursorForFragment<global::Zenletia.Parsers.Coco.Token> _cur;
+        _cur = default(CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
         int _Save = 0;
-        global::Artinsoft.Parsers.Coco.Token _oLPAR = null;
+        global::Zenletia.Parsers.Coco.Token _oLPAR = null;
         if (s.MλAlloc(ref _cur))
         {
             _Save = _cur.c.RootIndex;
@@ -297,7 +297,7 @@ public partial class SparkParser : SqlParser
                     // The token after OVERLAY is peeked with GetRelativeItem and not consumed.
                     // OVERLAY counts as invalid only when "(" follows it, so a bare OVERLAY can
                     // still serve as an alias.
-                    if (MatcherOps.GetRelativeItem(ref _cur.c, 1, out _oLPAR))
+                    if (MatcherOps.GetRelativeItem(ref _cur.c, 1, ref _oLPAR))
                     {
                         if (_oLPAR == null || !_oLPAR.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(RObjectType))) MλFailed(_oLPAR);
                         else
@@ -313,7 +313,7 @@ public partial class SparkParser : SqlParser
         // The reset is needed so the LEFT attempt reads the same first token the OVERLAY attempt
         // did.
         _cur.c.Reset(_Save);
-        global::Artinsoft.Parsers.Coco.Token _lJOIN = null;
+        global::Zenletia.Parsers.Coco.Token _lJOIN = null;
         if (s.MλAlloc(ref _cur))
         {
             _Save = _cur.c.RootIndex;
@@ -325,7 +325,7 @@ public partial class SparkParser : SqlParser
                     MλMatched(_cur.c.Value);
                     // LEFT is refused as an alias only when JOIN follows it. Without this, "FROM t
                     // LEFT JOIN u" could take LEFT as the alias of t.
-                    if (MatcherOps.GetRelativeItem(ref _cur.c, 1, out _lJOIN))
+                    if (MatcherOps.GetRelativeItem(ref _cur.c, 1, ref _lJOIN))
                     {
                         if (_lJOIN == null || !_lJOIN.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._JOIN, this, default(RObjectType))) MλFailed(_lJOIN);
                         else
@@ -339,7 +339,7 @@ public partial class SparkParser : SqlParser
             }
         }
         _cur.c.Reset(_Save);
-        global::Artinsoft.Parsers.Coco.Token _vVIEW = null;
+        global::Zenletia.Parsers.Coco.Token _vVIEW = null;
         if (s.MλAlloc(ref _cur))
         {
             _Save = _cur.c.RootIndex;
@@ -351,7 +351,7 @@ public partial class SparkParser : SqlParser
                     MλMatched(_cur.c.Value);
                     // LATERAL followed by VIEW starts a lateral view clause, so LATERAL must not
                     // be taken as an alias there.
-                    if (MatcherOps.GetRelativeItem(ref _cur.c, 1, out _vVIEW))
+                    if (MatcherOps.GetRelativeItem(ref _cur.c, 1, ref _vVIEW))
                     {
                         if (_vVIEW == null || !_vVIEW.MλMatch(global::Miberia.AnsiSql.Parser.Tokens._VIEW, this, default(RObjectType))) MλFailed(_vVIEW);
                         else
@@ -373,12 +373,12 @@ public partial class SparkParser : SqlParser
     /// The dialect's delimited identifier is tried first and becomes a single-part name. Any other
     /// token falls back to the base Name with NamesValidation.
     /// </summary>
-    protected override global::Miberia.AnsiSql.AST.SqlName Name(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s)
+    protected override global::Miberia.AnsiSql.AST.SqlName Name(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
     {
-        CursorForFragment<global::Artinsoft.Parsers.Coco.Token> _cur;
-        _cur = default(CursorForFragment<global::Artinsoft.Parsers.Coco.Token>);
+        CursorForFragment<global::Zenletia.Parsers.Coco.Token> _cur;
+        _cur = default(CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
         int _Save = 0;
-        global::Artinsoft.Parsers.Coco.Token _curDELIMITEDIDENT = null;
+        global::Zenletia.Parsers.Coco.Token _curDELIMITEDIDENT = null;
         if (s.MλAlloc(ref _cur))
         {
             _Save = _cur.c.RootIndex;
@@ -403,10 +403,10 @@ public partial class SparkParser : SqlParser
     /// A host parameter is tried before identifiers, so input that HostParameterName accepts is
     /// never read as a plain name.
     /// </summary>
-    protected override global::Miberia.AnsiSql.AST.SqlExpr NameExpr(in global::Artinsoft.Matchine.Runtime.Collections.Fragment<global::Artinsoft.Parsers.Coco.Token> s)
+    protected override global::Miberia.AnsiSql.AST.SqlExpr NameExpr(in global::Zenletia.Matchine.Runtime.Collections.Fragment<global::Zenletia.Parsers.Coco.Token> s)
     {
-        CursorForFragment<global::Artinsoft.Parsers.Coco.Token> _cur;
-        _cur = default(CursorForFragment<global::Artinsoft.Parsers.Coco.Token>);
+        CursorForFragment<global::Zenletia.Parsers.Coco.Token> _cur;
+        _cur = default(CursorForFragment<global::Zenletia.Parsers.Coco.Token>);
         int _Save = 0;
         global::Miberia.AnsiSql.AST.SqlHostParameterName _r1 = null;
         global::Miberia.AnsiSql.AST.SqlHostParameterName _br1 = null;
@@ -432,7 +432,7 @@ public partial class SparkParser : SqlParser
         }
         // The reset rewinds any tokens that the failed host-parameter attempt read.
         _cur.c.Reset(_Save);
-        global::Artinsoft.Parsers.Coco.Token _curSingleName = null;
+        global::Zenletia.Parsers.Coco.Token _curSingleName = null;
         bool _matched = false;
         if (s.MλAlloc(ref _cur))
         {

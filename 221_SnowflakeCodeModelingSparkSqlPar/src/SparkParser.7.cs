@@ -1,11 +1,11 @@
 using Zenletia.Common.Tools.Parser;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Matchine.Runtime.Collections;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Matchine.Runtime.Collections;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using Miberia.AnsiSql.AST;
 
 namespace Snowflake.CodeModeling.Spark.Sql.Parser
@@ -41,7 +41,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
             var matched = false;
             Token? dot = null;
 
-            if (s.λAlloc(ref c))
+            if (s.MλAlloc(ref c))
             {
                 λ0 = c.c.RootIndex;
                 λkeys0 = names is null ? 0 : names.Count;
@@ -108,7 +108,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
                                         if (allowed == null || allowed.Contains(c.c.Value.kind))
                                         {
                                             MatcherOps.AddBinding(ref names, c.c.Value);
-                                            if (!Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.λIsFail(dot))
+                                            if (!Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.λIsFail(dot))
                                             {
                                                 MatcherOps.AddBinding(ref dots, dot);
                                                 c.c.Save();
@@ -182,14 +182,14 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
             var c = default(CursorForFragment<Token>);
             var mark = 0;
 
-            if (s.λAlloc(ref c))
+            if (s.MλAlloc(ref c))
             {
                 mark = c.c.RootIndex;
                 c.c.Save();
 
                 // When the current token is one that may not serve as an alias, the rule yields
                 // null so it is not taken as one. Otherwise it rewinds and the base rule runs.
-                if (Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.λIsFail(IsInvalidIdentForAlias(c.c.CreateFragment())))
+                if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.λIsFail(IsInvalidIdentForAlias(c.c.CreateFragment())))
                 {
                     c.c.Rollback();
                 }
@@ -213,12 +213,12 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
             var c = default(CursorForFragment<Token>);
             var mark = 0;
 
-            if (s.λAlloc(ref c))
+            if (s.MλAlloc(ref c))
             {
                 mark = c.c.RootIndex;
                 c.c.Save();
 
-                if (Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.λIsFail(IsInvalidIdentForAlias(c.c.CreateFragment())))
+                if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.λIsFail(IsInvalidIdentForAlias(c.c.CreateFragment())))
                 {
                     c.c.Rollback();
                 }
@@ -242,14 +242,14 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
             var c = default(CursorForFragment<Token>);
             var mark = 0;
 
-            if (s.λAlloc(ref c))
+            if (s.MλAlloc(ref c))
             {
                 mark = c.c.RootIndex;
                 c.c.Save();
 
                 // Same alias check as in AsClause, run before the dialect identifier kinds are
                 // tried.
-                if (Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.λIsFail(IsInvalidIdentForAlias(c.c.CreateFragment())))
+                if (Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.λIsFail(IsInvalidIdentForAlias(c.c.CreateFragment())))
                 {
                     c.c.Rollback();
                 }
@@ -268,7 +268,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
             {
                 Token? t0 = null;
 
-                if (s.λAlloc(ref c))
+                if (s.MλAlloc(ref c))
                 {
                     mark = c.c.RootIndex;
                     if (c.c.MoveNext())
@@ -295,7 +295,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
             {
                 Token? t1 = null;
 
-                if (s.λAlloc(ref c))
+                if (s.MλAlloc(ref c))
                 {
                     mark = c.c.RootIndex;
                     if (c.c.MoveNext())

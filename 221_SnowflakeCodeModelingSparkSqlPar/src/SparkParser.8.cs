@@ -1,17 +1,17 @@
 namespace Snowflake.CodeModeling.Spark.Sql.Parser
 {
-  using Artinsoft.Matchine.Runtime;
+  using Zenletia.Matchine.Runtime;
   using Miberia.AnsiSql.Parser;
   using Snowflake.CodeModeling.Spark.Sql.AST;
   using System.Collections.Generic;
   using System;
   using System.Collections;
   using System.Linq;
-  using Artinsoft.Parsers.Coco;
+  using Zenletia.Parsers.Coco;
   using Miberia.AnsiSql.AST;
-  using Artinsoft.Matchine.Runtime.Collections;
+  using Zenletia.Matchine.Runtime.Collections;
   using System.Collections.Immutable;
-  using RObjectType = Artinsoft.Matchine.Runtime.Matcher.RObjectType;
+  using RObjectType = Zenletia.Matchine.Runtime.Matcher.RObjectType;
 
   public partial class SparkParser : SqlParser
   {

@@ -409,7 +409,8 @@ public partial class SparkParser : SqlParser
                     // Reads the token after ALL by relative offset instead of MoveNext, so FROM is
                     // checked without being consumed. For "SELECT ALL FROM t" this returns true,
                     // because ALL followed by FROM cannot be a quantifier there.
-                    if (RuntimeMatcherOps.GetRelativeItem<CocoToken>(ref c.c, 1, out var next))
+                    CocoToken next = null;
+                    if (RuntimeMatcherOps.GetRelativeItem<CocoToken>(ref c.c, 1, ref next))
                     {
                         if (next is null || !next.MλMatch<RObjectType>(AnsiTokens._FROM_, this, default))
                         {

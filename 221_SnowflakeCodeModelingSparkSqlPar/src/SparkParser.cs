@@ -1,11 +1,8 @@
 #nullable enable
 
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Atoms;
-using Zenletia.Common.Tools.Formatter;
 using Zenletia.Common.Tools.Parser;
 using Zenletia.Parsers.Coco;
-using Zenletia.Parsers.Parser;
 using System.Collections.Generic;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.Parser;
@@ -13,6 +10,7 @@ using Snowflake.CodeModeling.Spark.Sql.AST;
 using Keyword = Snowflake.CodeModeling.Spark.Sql.AST.Keyword;
 using Punctuator = Snowflake.CodeModeling.Spark.Sql.AST.Punctuator;
 using AnsiKeyword = Miberia.AnsiSql.AST.Keyword;
+using Buffer = Zenletia.Parsers.Coco.Buffer;
 using AnsiPunctuator = Miberia.AnsiSql.AST.Punctuator;
 
 namespace Snowflake.CodeModeling.Spark.Sql.Parser
@@ -442,7 +440,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
         /// <summary>
         /// Keeps the USING keyword atom together with the name that follows it.
         /// </summary>
-        protected SparkUsing CreateUsing(Token tk, Miberia.AnsiSql.AST.SqlName nm) => new SparkUsing(ToAtom(tk, AnsiKeyword.USING), nm);
+        protected SparkUsing CreateUsing(Token tk, Miberia.AnsiSql.AST.SqlName nm) => new SparkUsing(ToAtom(tk, AnsiKeyword.Using), nm);
 
         protected SparkAlterChangeKeyword ToAlterChangeKeyword(Token keyword)
         {
@@ -508,7 +506,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
         /// <summary>
         /// Wraps a parsed statement together with its terminating semicolon atom.
         /// </summary>
-        protected virtual SparkStat CreateLanguageStatement(ISqlStatement stat, Token semicolon) => new SparkStatement(stat, ToAtom(semicolon, AnsiPunctuator.SEMICOLON));
+        protected virtual SparkStat CreateLanguageStatement(ISqlStatement stat, Token semicolon) => new SparkStatement(stat, ToAtom(semicolon, AnsiPunctuator.Semicolon));
 
         /// <summary>
         /// ToCommaSeq pairs the expressions with their separating commas. For example, "a, b, c"
@@ -516,19 +514,19 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
         /// </summary>
         protected SparkPivot CreatePivot(Token pv, Token lp, IList<SqlExpr> items, IList<Token> commas,
                                          Token fr, SparkPivotColumnList cls, SparkPivotInClause inCl, Token rp)
-            => new(ToAtom(pv, AnsiKeyword.PIVOT), ToAtom(lp, AnsiPunctuator.LPAREN), ToCommaSeq(items, commas), ToAtom(fr, AnsiKeyword.FOR), cls, inCl, ToAtom(rp, AnsiPunctuator.RPAREN));
+            => new(ToAtom(pv, AnsiKeyword.Pivot), ToAtom(lp, AnsiPunctuator.Lpar), ToCommaSeq(items, commas), ToAtom(fr, AnsiKeyword.For), cls, inCl, ToAtom(rp, AnsiPunctuator.Rpar));
 
         /// <summary>
         /// The IN list of a pivot. Items and commas are paired the same way as in CreatePivot.
         /// </summary>
         protected SparkPivotInClause CreatePivotInClause(Token inTk, Token lp, IList<SqlExpr> items, IList<Token> commas, Token rp)
-            => new(ToAtom(inTk, AnsiKeyword.IN), ToAtom(lp, AnsiPunctuator.LPAREN), ToCommaSeq(items, commas), ToAtom(rp, AnsiPunctuator.RPAREN));
+            => new(ToAtom(inTk, AnsiKeyword.In), ToAtom(lp, AnsiPunctuator.Lpar), ToCommaSeq(items, commas), ToAtom(rp, AnsiPunctuator.Rpar));
 
         /// <summary>
         /// The argument list after EXCEPT holds the columns to exclude from the selection.
         /// </summary>
         protected SparkSelectExceptClause CreateSelectExceptClause(Token ecTk, Miberia.AnsiSql.AST.SqlArgumentList arguments)
-            => new(ToAtom(ecTk, AnsiKeyword.EXCEPT), arguments);
+            => new(ToAtom(ecTk, AnsiKeyword.Except), arguments);
 
         protected SparkPivotColumnName CreatePivotColumnName(Miberia.AnsiSql.AST.SqlName nm) => new(nm);
 
@@ -558,14 +556,14 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
         /// new owner's name.
         /// </summary>
         protected virtual SparkSetOwnerTo CreateOwnerTo(Token tkset, Token tkowner, Token tkto, Miberia.AnsiSql.AST.SqlName newOwnerName) =>
-            new(ToAtom(tkset, AnsiKeyword.SET), ToAtom(tkowner, AnsiKeyword.OWNER), ToAtom(tkto, AnsiKeyword.TO), newOwnerName);
+            new(ToAtom(tkset, AnsiKeyword.Set), ToAtom(tkowner, AnsiKeyword.Owner), ToAtom(tkto, AnsiKeyword.To), newOwnerName);
 
         /// <summary>
         /// Option.New wraps the WHERE clause and the ZORDER clause, which may both be missing, so
         /// the node records each one as present or absent.
         /// </summary>
         private SparkStat CreateOptimize(Token opt, Miberia.AnsiSql.AST.SqlName name, Miberia.AnsiSql.AST.SqlWhereClause whr, SparkZOrderClause zOrd) =>
-            new SparkOptimize(ToAtom(opt, Keyword.OPTIMIZE),
+            new SparkOptimize(ToAtom(opt, Keyword.Optimize),
                               name,
                               Option.New(whr),
                               Option.New(zOrd));
@@ -575,8 +573,8 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
         /// after ZORDER BY.
         /// </summary>
         private SparkZOrderClause CreateZOrderClause(Token zOrd, Token by, Token lp, IList<Miberia.AnsiSql.AST.SqlName> columns, IList<Token> commas, Token rp) =>
-            new SparkZOrderClause(ToAtom(zOrd, Keyword.ZORDER), ToAtom(by, AnsiKeyword.BY), ToAtom(lp, AnsiPunctuator.LPAREN),
-                                  ToCommaSeq(columns, commas), ToAtom(rp, AnsiPunctuator.RPAREN));
+            new SparkZOrderClause(ToAtom(zOrd, Keyword.ZOrder), ToAtom(by, AnsiKeyword.By), ToAtom(lp, AnsiPunctuator.Lpar),
+                                  ToCommaSeq(columns, commas), ToAtom(rp, AnsiPunctuator.Rpar));
 
         /// <summary>
         /// A null token gives a null keyword, so optional keywords such as ALL or COLUMNS can be
@@ -613,16 +611,16 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
         /// atoms.
         /// </summary>
         protected virtual SparkPartitionClause CreatePartitionClause(Token partition, Token lpar, IList<SqlExpr> expr, IList<Token> commas, Token rpar) =>
-            new(ToAtom(partition, AnsiKeyword.PARTITION), ToAtom(lpar, AnsiPunctuator.LPAREN), ToCommaSeq(expr, commas), ToAtom(rpar, AnsiPunctuator.RPAREN));
+            new(ToAtom(partition, AnsiKeyword.Partition), ToAtom(lpar, AnsiPunctuator.Lpar), ToCommaSeq(expr, commas), ToAtom(rpar, AnsiPunctuator.Rpar));
 
         /// <summary>
         /// ALL and COLUMNS are passed in as tokens and may be null when they do not appear in the
         /// source. ToAtom then leaves those atoms null.
         /// </summary>
         protected virtual SparkForClause CreateForClause(Token tkfor, Token tkall, Token tkcolumns, Miberia.AnsiSql.AST.SqlNameList nameList) =>
-            new(ToAtom(tkfor, AnsiKeyword.FOR), ToAtom(tkall, AnsiKeyword.ALL), ToAtom(tkcolumns, AnsiKeyword.COLUMNS), nameList);
+            new(ToAtom(tkfor, AnsiKeyword.For), ToAtom(tkall, AnsiKeyword.All), ToAtom(tkcolumns, AnsiKeyword.Columns), nameList);
 
-        protected virtual SparkKeyword CreateNoscanKeyword(Token noscan) => ToAtom(noscan, Keyword.NOSCAN);
+        protected virtual SparkKeyword CreateNoscanKeyword(Token noscan) => ToAtom(noscan, Keyword.Noscan);
 
         /// <summary>
         /// Holds exactly one of two options: the NOSCAN keyword or a FOR clause.
@@ -635,6 +633,6 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
         /// metadata.
         /// </summary>
         protected virtual SparkComputeStatistics CreateComputeStatistics(Token tkcompute, Token tkstatistics, SparkComputeStatisticsOptions computeStatisticsOptions) =>
-            new(ToAtom(tkcompute, AnsiKeyword.COMPUTE), ToAtom(tkstatistics, AnsiKeyword.STATISTICS), computeStatisticsOptions);
+            new(ToAtom(tkcompute, AnsiKeyword.Compute), ToAtom(tkstatistics, AnsiKeyword.Statistics), computeStatisticsOptions);
     }
 }

@@ -1,14 +1,12 @@
-using Artinsoft.Matchine.Runtime.Collections;
-using Artinsoft.Matchine.Runtime.GenericDirectives;
+using Zenletia.Matchine.Runtime.Collections;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Artinsoft.Matchine.Runtime;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Matchine.Runtime;
+using Zenletia.Parsers.Coco;
 using System.Collections.Immutable;
-using Matcher = Artinsoft.Matchine.Runtime.Matcher;
-using Generator = Artinsoft.Matchine.Runtime.Generator;
-using Coco = Artinsoft.Parsers.Coco;
+using Matcher = Zenletia.Matchine.Runtime.Matcher;
+using Coco = Zenletia.Parsers.Coco;
 namespace Snowflake.CodeModeling.Spark.Sql.Parser
 {
 	public partial class SparkParser : Miberia.AnsiSql.Parser.SqlParser
@@ -17,9 +15,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 		/// Matches WITH followed by database properties. Both are required; if either is missing,
 		/// the cursor is reset and null is returned.
 		/// </summary>
-		protected virtual Snowflake.CodeModeling.Spark.Sql.AST.SparkWithDatabaseProperties WithDatabaseProperties(in Artinsoft.Matchine.Runtime.Collections.Fragment<Coco.Token> s)
+		protected virtual Snowflake.CodeModeling.Spark.Sql.AST.SparkWithDatabaseProperties WithDatabaseProperties(in Zenletia.Matchine.Runtime.Collections.Fragment<Coco.Token> s)
 		{
-			global::Artinsoft.Matchine.Runtime.CursorForFragment<Coco.Token> c = default(global::Artinsoft.Matchine.Runtime.CursorForFragment<Coco.Token>);
+			global::Zenletia.Matchine.Runtime.CursorForFragment<Coco.Token> c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<Coco.Token>);
 			var λ00110 = 0;
 			Coco.Token token1 = null;
 			Snowflake.CodeModeling.Spark.Sql.AST.SparkDatabaseProperties props3 = null;
@@ -33,7 +31,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 					λ00110 = c.c.RootIndex;
 					if (c.c.MoveNext())
 					{
-						if (!(c.c.Value == null ? Miberia.AnsiSql.Parser.Tokens._WITH == null : c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._WITH, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType))))
+						if (!(c.c.Value == null ? Miberia.AnsiSql.Parser.Tokens._WITH == null : c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._WITH, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))))
 							MλFailed(c.c.Value);
 						else
 						{
@@ -47,7 +45,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 							// A failed DatabaseProperties after WITH is not reported separately.
 							// The whole rule fails, and the WITH token is given back by the Reset
 							// below.
-							if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00118))
+							if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00118))
 								c.c.Rollback();
 							else
 							{
@@ -78,9 +76,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 		/// matches wins, and null means none of them applied. CreateDatabaseSchema relies on that
 		/// null to end its option loop.
 		/// </summary>
-		protected virtual Snowflake.CodeModeling.Spark.Sql.AST.ISparkCreateDbSchemaOption DatabaseSchemaOption(in Artinsoft.Matchine.Runtime.Collections.Fragment<Coco.Token> s)
+		protected virtual Snowflake.CodeModeling.Spark.Sql.AST.ISparkCreateDbSchemaOption DatabaseSchemaOption(in Zenletia.Matchine.Runtime.Collections.Fragment<Coco.Token> s)
 		{
-			global::Artinsoft.Matchine.Runtime.CursorForFragment<Coco.Token> c = default(global::Artinsoft.Matchine.Runtime.CursorForFragment<Coco.Token>);
+			global::Zenletia.Matchine.Runtime.CursorForFragment<Coco.Token> c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<Coco.Token>);
 			var λ00134 = 0;
 			Snowflake.CodeModeling.Spark.Sql.AST.SparkCreateDbSchemaComment n0 = null;
 			Snowflake.CodeModeling.Spark.Sql.AST.SparkLocation n2 = null;
@@ -94,7 +92,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 					c.c.Save();
 					var λ00137 = c.c.CreateFragment();
 					Snowflake.CodeModeling.Spark.Sql.AST.SparkCreateDbSchemaComment λ00140 = CreateDbSchemaComment(in λ00137);
-					if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00140))
+					if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00140))
 						c.c.Rollback();
 					else
 					{
@@ -124,7 +122,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 					c.c.Save();
 					var λ00158 = c.c.CreateFragment();
 					Snowflake.CodeModeling.Spark.Sql.AST.SparkLocation λ00161 = Location(in λ00158);
-					if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00161))
+					if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00161))
 						c.c.Rollback();
 					else
 					{
@@ -152,7 +150,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 					c.c.Save();
 					var λ00179 = c.c.CreateFragment();
 					Snowflake.CodeModeling.Spark.Sql.AST.SparkWithDatabaseProperties λ00182 = WithDatabaseProperties(in λ00179);
-					if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00182))
+					if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00182))
 						c.c.Rollback();
 					else
 					{
@@ -177,9 +175,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 		/// Wraps a generic comment clause in the database/schema comment node. It returns null when
 		/// no comment clause is present.
 		/// </summary>
-		protected Snowflake.CodeModeling.Spark.Sql.AST.SparkCreateDbSchemaComment CreateDbSchemaComment(in Artinsoft.Matchine.Runtime.Collections.Fragment<Coco.Token> s)
+		protected Snowflake.CodeModeling.Spark.Sql.AST.SparkCreateDbSchemaComment CreateDbSchemaComment(in Zenletia.Matchine.Runtime.Collections.Fragment<Coco.Token> s)
 		{
-			global::Artinsoft.Matchine.Runtime.CursorForFragment<Coco.Token> c = default(global::Artinsoft.Matchine.Runtime.CursorForFragment<Coco.Token>);
+			global::Zenletia.Matchine.Runtime.CursorForFragment<Coco.Token> c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<Coco.Token>);
 			var λ00199 = 0;
 			Miberia.AnsiSql.AST.SqlCommentClause λ00198 = null;
 
@@ -190,7 +188,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 					c.c.Save();
 					var λ00202 = c.c.CreateFragment();
 					Miberia.AnsiSql.AST.SqlCommentClause λ00205 = Comment(ref λ00202);
-					if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00205))
+					if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00205))
 						c.c.Rollback();
 					else
 					{
@@ -217,10 +215,10 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 		/// </summary>
 		protected virtual Snowflake.CodeModeling.Spark.Sql.AST.SparkCreateDatabaseSchema CreateDatabaseSchema(
 			Coco.Token ct,
-			in Artinsoft.Matchine.Runtime.Collections.Fragment<Coco.Token> s)
+			in Zenletia.Matchine.Runtime.Collections.Fragment<Coco.Token> s)
 		{
 			var try1 = false;
-			global::Artinsoft.Matchine.Runtime.CursorForFragment<Coco.Token> c = default(global::Artinsoft.Matchine.Runtime.CursorForFragment<Coco.Token>);
+			global::Zenletia.Matchine.Runtime.CursorForFragment<Coco.Token> c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<Coco.Token>);
 			uint mask2 = 0u;
 			var λ00222 = 0;
 			Snowflake.CodeModeling.Spark.Sql.AST.SparkDatabaseSchemaKeyword λ00225 = default(Snowflake.CodeModeling.Spark.Sql.AST.SparkDatabaseSchemaKeyword);
@@ -239,7 +237,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 					c.c.Save();
 					var λ00234 = c.c.CreateFragment();
 					λ00225 = DatabaseSchemaKeyword(in λ00234);
-					if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00225))
+					if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00225))
 					{
 						// A missing database/schema keyword goes to the plain reset. try1 is still
 						// false at that point, so no recovery is attempted and null is returned.
@@ -266,7 +264,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 					c.c.Save();
 					var λ00242 = c.c.CreateFragment();
 					λ00226 = IfNotExists(ref λ00242);
-					if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00226))
+					if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00226))
 					{
 						c.c.Rollback();
 						// If IF NOT EXISTS does not match, control jumps to the backtrack handler.
@@ -281,7 +279,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 					c.c.Save();
 					var λ00245 = c.c.CreateFragment();
 					λ00228 = Name(ref λ00245);
-					if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00228))
+					if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00228))
 					{
 						c.c.Rollback();
 						// A name failure also backtracks. If IF NOT EXISTS had matched, the parse
@@ -301,7 +299,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 					c.c.Save();
 					var λ00250 = c.c.CreateFragment();
 					k0103 = DatabaseSchemaOption(in λ00250);
-					if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(k0103))
+					if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(k0103))
 					{
 						c.c.Rollback();
 						// The loop always ends on an option that fails to parse. This is why its
@@ -310,11 +308,11 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 					}
 					c.c.Sync();
 					c.c.Commit();
-					Artinsoft.Matchine.Runtime.MatcherOps.AddBinding(ref λ00230, k0103);
+					Zenletia.Matchine.Runtime.MatcherOps.AddBinding(ref λ00230, k0103);
 					λ00231 = (λ00230 == null) ? 0 : λ00230.Count;
 					goto λ00238;
 				λ00255:;
-					Artinsoft.Matchine.Runtime.MatcherOps.SetLength(λ00230, λ00231);
+					Zenletia.Matchine.Runtime.MatcherOps.SetLength(λ00230, λ00231);
 					goto λ00257;
 				λ00926:;
 					// This runs at most once per call because of bit 1. The second failure rolls
@@ -345,7 +343,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 				// Recovery runs on the original fragment s, not on the cursor position. If
 				// recovery also fails, null is returned.
 				Snowflake.CodeModeling.Spark.Sql.AST.SparkCreateDatabaseSchema λ00939 = base.TryRecover<Snowflake.CodeModeling.Spark.Sql.AST.SparkCreateDatabaseSchema>(in s, CreateDbSchemaRecovery, Snowflake.CodeModeling.Spark.Sql.AST.SparkCreateDatabaseSchema.Factory);
-				if (!Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00939))
+				if (!Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00939))
 					return λ00939;
 			}
 			return null;
@@ -354,13 +352,13 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 		/// SET followed by one or more items separated by commas. Both the items and the comma
 		/// tokens are collected, so the node can keep the separators.
 		/// </summary>
-		protected virtual Snowflake.CodeModeling.Spark.Sql.AST.SparkSetStatement SetStatement(in Artinsoft.Matchine.Runtime.Collections.Fragment<Coco.Token> s)
+		protected virtual Snowflake.CodeModeling.Spark.Sql.AST.SparkSetStatement SetStatement(in Zenletia.Matchine.Runtime.Collections.Fragment<Coco.Token> s)
 		{
-			global::Artinsoft.Matchine.Runtime.CursorForFragment<Coco.Token> c = default(global::Artinsoft.Matchine.Runtime.CursorForFragment<Coco.Token>);
+			global::Zenletia.Matchine.Runtime.CursorForFragment<Coco.Token> c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<Coco.Token>);
 			var λ00263 = 0;
 			Coco.Token token1 = null;
 			System.Collections.Generic.IList<Snowflake.CodeModeling.Spark.Sql.AST.SparkSetItem> λ00269 = default(System.Collections.Generic.IList<Snowflake.CodeModeling.Spark.Sql.AST.SparkSetItem>);
-			System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> λ00270 = default(System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token>);
+			System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> λ00270 = default(System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token>);
 
 			{
 				if (s.MλAlloc(ref c))
@@ -368,7 +366,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 					λ00263 = c.c.RootIndex;
 					if (c.c.MoveNext())
 					{
-						if (!(c.c.Value == null ? Miberia.AnsiSql.Parser.Tokens._SET == null : c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._SET, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType))))
+						if (!(c.c.Value == null ? Miberia.AnsiSql.Parser.Tokens._SET == null : c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._SET, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))))
 							MλFailed(c.c.Value);
 						else
 						{
@@ -378,7 +376,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 							var λ00268 = c.c.CreateFragment();
 							// With a minimum count of 1, SET with no item fails the whole
 							// statement, and the SET token is released by the Reset.
-							if (!Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(Seq<Snowflake.CodeModeling.Spark.Sql.AST.SparkSetItem, SparkParser>(this, ref λ00268, (SparkParser p, Artinsoft.Matchine.Runtime.Collections.Fragment<Coco.Token> s2) => p.SetItem(in s2), Miberia.AnsiSql.Parser.Tokens._COMMA, ref λ00269, ref λ00270, false, 1, int.MaxValue)))
+							if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(Seq<Snowflake.CodeModeling.Spark.Sql.AST.SparkSetItem, SparkParser>(this, ref λ00268, (SparkParser p, Zenletia.Matchine.Runtime.Collections.Fragment<Coco.Token> s2) => p.SetItem(in s2), Miberia.AnsiSql.Parser.Tokens._COMMA, ref λ00269, ref λ00270, false, 1, int.MaxValue)))
 							{
 								c.c.Sync();
 								c.c.Commit();
@@ -403,9 +401,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 		/// Tries the plain "name = expression" form before the parenthesized form. The first that
 		/// matches is returned.
 		/// </summary>
-		protected virtual Snowflake.CodeModeling.Spark.Sql.AST.SparkSetItem SetItem(in Artinsoft.Matchine.Runtime.Collections.Fragment<Coco.Token> s)
+		protected virtual Snowflake.CodeModeling.Spark.Sql.AST.SparkSetItem SetItem(in Zenletia.Matchine.Runtime.Collections.Fragment<Coco.Token> s)
 		{
-			global::Artinsoft.Matchine.Runtime.CursorForFragment<Coco.Token> c = default(global::Artinsoft.Matchine.Runtime.CursorForFragment<Coco.Token>);
+			global::Zenletia.Matchine.Runtime.CursorForFragment<Coco.Token> c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<Coco.Token>);
 			var λ00287 = 0;
 			Snowflake.CodeModeling.Spark.Sql.AST.SparkLocalVariableSet n0 = null;
 			Snowflake.CodeModeling.Spark.Sql.AST.SparkLocalVariableSetParen n2 = null;
@@ -418,7 +416,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 					c.c.Save();
 					var λ00290 = c.c.CreateFragment();
 					Snowflake.CodeModeling.Spark.Sql.AST.SparkLocalVariableSet λ00293 = LocalVariableSet(in λ00290);
-					if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00293))
+					if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00293))
 						c.c.Rollback();
 					else
 					{
@@ -446,7 +444,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 					c.c.Save();
 					var λ00311 = c.c.CreateFragment();
 					Snowflake.CodeModeling.Spark.Sql.AST.SparkLocalVariableSetParen λ00314 = LocalVariableSetParen(in λ00311);
-					if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00314))
+					if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00314))
 						c.c.Rollback();
 					else
 					{
@@ -467,9 +465,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 		λ00328:;
 			return null;
 		}
-		protected virtual Snowflake.CodeModeling.Spark.Sql.AST.SparkLocalVariableSet LocalVariableSet(in Artinsoft.Matchine.Runtime.Collections.Fragment<Coco.Token> s)
+		protected virtual Snowflake.CodeModeling.Spark.Sql.AST.SparkLocalVariableSet LocalVariableSet(in Zenletia.Matchine.Runtime.Collections.Fragment<Coco.Token> s)
 		{
-			global::Artinsoft.Matchine.Runtime.CursorForFragment<Coco.Token> c = default(global::Artinsoft.Matchine.Runtime.CursorForFragment<Coco.Token>);
+			global::Zenletia.Matchine.Runtime.CursorForFragment<Coco.Token> c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<Coco.Token>);
 			var λ00330 = 0;
 			Miberia.AnsiSql.AST.SqlName name1 = null;
 			Coco.Token token2 = null;
@@ -482,7 +480,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 					c.c.Save();
 					var λ00333 = c.c.CreateFragment();
 					Miberia.AnsiSql.AST.SqlName λ00336 = Name(ref λ00333);
-					if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00336))
+					if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00336))
 						c.c.Rollback();
 					else
 					{
@@ -493,7 +491,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 						// input after the name fails the rule.
 						if (c.c.MoveNext())
 						{
-							if (!(c.c.Value == null ? Miberia.AnsiSql.Parser.Tokens._EQ == null : c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._EQ, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType))))
+							if (!(c.c.Value == null ? Miberia.AnsiSql.Parser.Tokens._EQ == null : c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._EQ, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))))
 								MλFailed(c.c.Value);
 							else
 							{
@@ -502,7 +500,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 								c.c.Save();
 								var λ00341 = c.c.CreateFragment();
 								Miberia.AnsiSql.AST.SqlExpr λ00344 = Expression(ref λ00341);
-								if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00344))
+								if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00344))
 									c.c.Rollback();
 								else
 								{
@@ -532,9 +530,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 		/// 2 for the second LPAR, and 1 for the final RPAR. A set bit means "treated as absent".
 		/// The = token and at least one expression are required.
 		/// </summary>
-		protected virtual Snowflake.CodeModeling.Spark.Sql.AST.SparkLocalVariableSetParen LocalVariableSetParen(in Artinsoft.Matchine.Runtime.Collections.Fragment<Coco.Token> s)
+		protected virtual Snowflake.CodeModeling.Spark.Sql.AST.SparkLocalVariableSetParen LocalVariableSetParen(in Zenletia.Matchine.Runtime.Collections.Fragment<Coco.Token> s)
 		{
-			global::Artinsoft.Matchine.Runtime.CursorForFragment<Coco.Token> c = default(global::Artinsoft.Matchine.Runtime.CursorForFragment<Coco.Token>);
+			global::Zenletia.Matchine.Runtime.CursorForFragment<Coco.Token> c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<Coco.Token>);
 			var λ00362 = 0;
 
 			/* Try seq */
@@ -543,21 +541,21 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 				if (s.MλAlloc(ref c))
 				{
 					λ00362 = c.c.RootIndex;
-					Artinsoft.Parsers.Coco.Token λ00365 = default(Artinsoft.Parsers.Coco.Token);
+					Zenletia.Parsers.Coco.Token λ00365 = default(Zenletia.Parsers.Coco.Token);
 					Miberia.AnsiSql.AST.SqlNameList λ00366 = default(Miberia.AnsiSql.AST.SqlNameList);
 					Miberia.AnsiSql.AST.SqlNameList λ00367 = default(Miberia.AnsiSql.AST.SqlNameList);
-					Artinsoft.Parsers.Coco.Token λ00368 = default(Artinsoft.Parsers.Coco.Token);
-					Artinsoft.Parsers.Coco.Token λ00369 = default(Artinsoft.Parsers.Coco.Token);
-					Artinsoft.Parsers.Coco.Token λ00370 = default(Artinsoft.Parsers.Coco.Token);
+					Zenletia.Parsers.Coco.Token λ00368 = default(Zenletia.Parsers.Coco.Token);
+					Zenletia.Parsers.Coco.Token λ00369 = default(Zenletia.Parsers.Coco.Token);
+					Zenletia.Parsers.Coco.Token λ00370 = default(Zenletia.Parsers.Coco.Token);
 					System.Collections.Generic.IList<Miberia.AnsiSql.AST.SqlExpr> λ00371 = default(System.Collections.Generic.IList<Miberia.AnsiSql.AST.SqlExpr>);
-					System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token> λ00372 = default(System.Collections.Generic.IList<Artinsoft.Parsers.Coco.Token>);
-					Artinsoft.Parsers.Coco.Token λ00373 = default(Artinsoft.Parsers.Coco.Token);
+					System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token> λ00372 = default(System.Collections.Generic.IList<Zenletia.Parsers.Coco.Token>);
+					Zenletia.Parsers.Coco.Token λ00373 = default(Zenletia.Parsers.Coco.Token);
 					// The l0102–l0105 values hold the default token for each optional parenthesis.
 					// A retry restores them, so an absent parenthesis reaches the node as default.
-					Artinsoft.Parsers.Coco.Token l0102 = λ00373;
-					Artinsoft.Parsers.Coco.Token l0103 = λ00370;
-					Artinsoft.Parsers.Coco.Token l0104 = λ00368;
-					Artinsoft.Parsers.Coco.Token l0105 = λ00365;
+					Zenletia.Parsers.Coco.Token l0102 = λ00373;
+					Zenletia.Parsers.Coco.Token l0103 = λ00370;
+					Zenletia.Parsers.Coco.Token l0104 = λ00368;
+					Zenletia.Parsers.Coco.Token l0105 = λ00365;
 					c.c.Save();
 					if (!c.c.MoveNext())
 					{
@@ -570,7 +568,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 						mask2 = mask2 & 4294967287u;
 						l0105 = λ00365;
 						bool τ3;
-						if (c.c.Value == null ? Miberia.AnsiSql.Parser.Tokens._LPAR == null : (τ3 = c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType))))
+						if (c.c.Value == null ? Miberia.AnsiSql.Parser.Tokens._LPAR == null : (τ3 = c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))))
 						{
 							MλMatched(c.c.Value);
 							λ00365 = c.c.Value;
@@ -588,7 +586,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 					c.c.Save();
 					var λ00376 = c.c.CreateFragment();
 					λ00366 = NameList(ref λ00376);
-					if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00366))
+					if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00366))
 					{
 						c.c.Rollback();
 						goto λ01546;
@@ -606,7 +604,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 						mask2 = mask2 & 4294967291u;
 						l0104 = λ00368;
 						bool τ4;
-						if (c.c.Value == null ? Miberia.AnsiSql.Parser.Tokens._RPAR == null : (τ4 = c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType))))
+						if (c.c.Value == null ? Miberia.AnsiSql.Parser.Tokens._RPAR == null : (τ4 = c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))))
 						{
 							MλMatched(c.c.Value);
 							λ00368 = c.c.Value;
@@ -623,7 +621,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 					if (!c.c.MoveNext())
 					{ goto λ01545; }
 					bool τ5;
-					if (c.c.Value == null ? Miberia.AnsiSql.Parser.Tokens._EQ == null : (τ5 = c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._EQ, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType))))
+					if (c.c.Value == null ? Miberia.AnsiSql.Parser.Tokens._EQ == null : (τ5 = c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._EQ, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))))
 					{
 						MλMatched(c.c.Value);
 						λ00369 = c.c.Value;
@@ -643,7 +641,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 						mask2 = mask2 & 4294967293u;
 						l0103 = λ00370;
 						bool τ6;
-						if (c.c.Value == null ? Miberia.AnsiSql.Parser.Tokens._LPAR == null : (τ6 = c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType))))
+						if (c.c.Value == null ? Miberia.AnsiSql.Parser.Tokens._LPAR == null : (τ6 = c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._LPAR, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))))
 						{
 							MλMatched(c.c.Value);
 							λ00370 = c.c.Value;
@@ -659,7 +657,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 					var λ00376b = c.c.CreateFragment();
 					// Expressions are comma-separated with at least one required. The commas are
 					// kept in λ00372 alongside the values in λ00371.
-					if (!Artinsoft.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(Seq<Miberia.AnsiSql.AST.SqlExpr, SparkParser>(this, ref λ00376b, (SparkParser p, Artinsoft.Matchine.Runtime.Collections.Fragment<Coco.Token> s2) => p.Expression(ref s2), Miberia.AnsiSql.Parser.Tokens._COMMA, ref λ00371, ref λ00372, false, 1, int.MaxValue)))
+					if (!Zenletia.Matchine.Runtime.FailTest.Nullable.MatcherOps.MλIsFail(Seq<Miberia.AnsiSql.AST.SqlExpr, SparkParser>(this, ref λ00376b, (SparkParser p, Zenletia.Matchine.Runtime.Collections.Fragment<Coco.Token> s2) => p.Expression(ref s2), Miberia.AnsiSql.Parser.Tokens._COMMA, ref λ00371, ref λ00372, false, 1, int.MaxValue)))
 					{
 						c.c.Sync();
 						c.c.Commit();
@@ -674,7 +672,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 						mask2 = mask2 & 4294967294u;
 						l0102 = λ00373;
 						bool τ3b;
-						if (c.c.Value == null ? Miberia.AnsiSql.Parser.Tokens._RPAR == null : (τ3b = c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(global::Artinsoft.Matchine.Runtime.Matcher.RObjectType))))
+						if (c.c.Value == null ? Miberia.AnsiSql.Parser.Tokens._RPAR == null : (τ3b = c.c.Value.MλMatch(Miberia.AnsiSql.Parser.Tokens._RPAR, this, default(global::Zenletia.Matchine.Runtime.Matcher.RObjectType))))
 						{
 							MλMatched(c.c.Value);
 							λ00373 = c.c.Value;
@@ -749,9 +747,9 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 		/// <summary>
 		/// Ordered choice between creating and removing a widget. Null means neither form matched.
 		/// </summary>
-		protected Snowflake.CodeModeling.Spark.Sql.AST.SparkStat Widget(in Artinsoft.Matchine.Runtime.Collections.Fragment<Coco.Token> s)
+		protected Snowflake.CodeModeling.Spark.Sql.AST.SparkStat Widget(in Zenletia.Matchine.Runtime.Collections.Fragment<Coco.Token> s)
 		{
-			global::Artinsoft.Matchine.Runtime.CursorForFragment<Coco.Token> c = default(global::Artinsoft.Matchine.Runtime.CursorForFragment<Coco.Token>);
+			global::Zenletia.Matchine.Runtime.CursorForFragment<Coco.Token> c = default(global::Zenletia.Matchine.Runtime.CursorForFragment<Coco.Token>);
 			var λ00350 = 0;
 			Snowflake.CodeModeling.Spark.Sql.AST.SparkCreateWidget n0 = null;
 			Snowflake.CodeModeling.Spark.Sql.AST.SparkRemoveWidget n2 = null;
@@ -764,7 +762,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 					c.c.Save();
 					var λ00353 = c.c.CreateFragment();
 					Snowflake.CodeModeling.Spark.Sql.AST.SparkCreateWidget λ00356 = CreateWidget(in λ00353);
-					if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00356))
+					if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00356))
 						c.c.Rollback();
 					else
 					{
@@ -792,7 +790,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
 					c.c.Save();
 					var λ00368 = c.c.CreateFragment();
 					Snowflake.CodeModeling.Spark.Sql.AST.SparkRemoveWidget λ00371 = RemoveWidget(in λ00368);
-					if (Artinsoft.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00371))
+					if (Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(λ00371))
 						c.c.Rollback();
 					else
 					{

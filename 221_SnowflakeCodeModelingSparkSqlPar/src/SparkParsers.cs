@@ -615,7 +615,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
         /// Builds CREATE TABLE from its start, name, contents source and options, in that order;
         /// any failed step rewinds the whole rule to rootIndex.
         /// </summary>
-        protected override IDdl TableDefinition (in Fragment<Token> s, bool isNested)
+        protected override ISqlDdl TableDefinition (in Fragment<Token> s, bool isNested)
         {
             bool tableStartMatched = false;
             CursorForFragment<Token> c = default;
@@ -626,7 +626,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
                 rootIndex = c.c.RootIndex;
                 c.c.Save();
                 Fragment<Token> next = c.c.CreateFragment();
-                SqlTableStart tableStart = TableStart(ref next);
+                ISqlCreateTableStart tableStart = TableStart(ref next);
                 if (FailOps.MλIsFail(tableStart))
                 {
                     c.c.Rollback();
@@ -675,7 +675,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
                                 c.c.Sync();
                                 c.c.Commit();
                                 c.c.SyncParent();
-                                return CreateCreateTable(tableStart, name, contentsSource, tableOptions);
+                                return CreateCreateTable(tableStart, name, null, contentsSource, tableOptions);
                             }
                         }
                     }

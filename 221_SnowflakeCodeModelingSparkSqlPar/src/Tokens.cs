@@ -109,7 +109,13 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser
         /// <summary>
         /// Next available token kind after the Spark non-reserved Keywords
         /// </summary>
-        public static readonly  int NEXT_TOKEN_KIND = _ZORDER + 1;
+        /// <summary>
+        /// Added: TBLPROPERTIES and UNSET, which the scanner and the SET/UNSET TBLPROPERTIES rules use but no
+        /// token list held (the Hive parser, 139, has them as its own kinds).
+        /// </summary>
+        public static readonly  int _TBLPROPERTIES  = _ZORDER + 1;
+        public static readonly  int _UNSET  = _TBLPROPERTIES + 1;
+        public static readonly  int NEXT_TOKEN_KIND = _UNSET + 1;
 
         /// <summary>
         /// Fixed at 50000 rather than derived from Extent, so it stays apart from the chained kinds

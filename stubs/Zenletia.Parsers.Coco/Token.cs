@@ -81,6 +81,9 @@ public class Token
     public bool λMatch<TR>(int kind, ITokenMatcher parser, TR type = default)
         => parser.MatchToken(this, kind);
 
+    /// <summary>As λMatch(kind, parser, type) without the tag (<c>c.c.Value?.λMatch(Tokens._IDENT, this)</c>, 221).</summary>
+    public bool λMatch(int kind, ITokenMatcher parser) => parser.MatchToken(this, kind);
+
     public bool Match(int kind, ITokenMatcher parser) => parser.MatchToken(this, kind);
 
     /// <summary>The token test by kind alone (keywords), without a parser: <c>token?.Match(Tokens._DROP) == true</c>.</summary>

@@ -11,6 +11,18 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG
 	{
 	public partial class SparkDeleteStatementMatcher : BaseTypeMatcher
 	{
+		// The members and constructor as in 062's SparkDeleteStatementMatcher; the first commit holds only its methods here.
+		private OptionMatcher FromClausePropMatcher;
+		private OptionMatcher WherePropMatcher;
+		private OptionMatcher UsingPropMatcher;
+		private OptionMatcher ConcatPropMatcher;
+		public SparkDeleteStatementMatcher(OptionMatcher FromClausePropMatcher, OptionMatcher WherePropMatcher, OptionMatcher UsingPropMatcher, OptionMatcher ConcatPropMatcher)
+		{
+			this.FromClausePropMatcher = FromClausePropMatcher;
+			this.WherePropMatcher = WherePropMatcher;
+			this.UsingPropMatcher = UsingPropMatcher;
+			this.ConcatPropMatcher = ConcatPropMatcher;
+		}
 
 		/// <summary>
 		/// Yields every way a SparkDeleteStatement can fit this pattern, threading the bindings

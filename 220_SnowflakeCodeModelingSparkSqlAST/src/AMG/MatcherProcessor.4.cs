@@ -14,75 +14,7 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG
 
     public abstract partial class MatcherProcessor : BaseMatcherProcessor
     {
-        public partial class SparkMaskClauseMatcher : BaseTypeMatcher
-        {
-            /// <summary>
-            /// Yields one result per way the Literal can match combined with the SparkUsingColumns
-            /// rule. SparkUsingColumns matches when both the node value and the pattern are
-            /// present, or both are absent. Any other pairing stops the whole sequence.
-            /// </summary>
-            public override IEnumerable<IMatchResult> MultiMatchCompound(ICompound compound, IMatchResult currBs, IMatchContext ctxt)
-            {
-                IMatchResult bs = currBs;
-
-                if (compound is SparkMaskClause node)
-                {
-                    SparkMaskClause f = node;
-
-                    // bs is overwritten by each result, so every later property is matched against
-                    // the bindings gathered so far. A Literal that never matches yields nothing.
-                    foreach (var child in this.LiteralPropMatcher.MultiMatchCompound(f.Literal, bs, ctxt))
-                    {
-                        bs = child;
-                        bool flag = true ;
-
-                        var maybPropBsULengthRangeVar58_16_149_202 = f.SparkUsingColumns;
-                        // When both the value and the pattern are present, every match of
-                        // SparkUsingColumns is yielded. The node value is read again from f below,
-                        // not from this local.
-                        if ( maybPropBsULengthRangeVar58_16_149_202.HasValue
-                            && this.SparkUsingColumnsPropMatcher.Specified)
-                        {
-
-                            foreach (var child2 in this.SparkUsingColumnsPropMatcher.Matcher.MultiMatchCompound(f.SparkUsingColumns.Value, bs, ctxt))
-                            {
-                                bs = child2;
-                                yield return bs;
-                            }
-
-                            // A failed inner match still clears flag, so a present value that
-                            // cannot match yields nothing for this Literal result and the loop
-                            // goes on to the next one.
-                            flag = false ;
-                        }
-
-                        var maybPropBsUMatchPropsVar58_16_307_349 = f.SparkUsingColumns;
-                        // This test excludes the one above, so at most one of the two branches
-                        // runs for each Literal result.
-                        if ( !maybPropBsUMatchPropsVar58_16_307_349.HasValue
-                            && !this.SparkUsingColumnsPropMatcher.Specified)
-                        {
-                            yield return bs;
-                            flag = false ;
-                        }
-
-                        // flag stays set only when exactly one of the value and the pattern is
-                        // present. That mismatch is the same for every Literal result, so the loop
-                        // ends at the first one.
-                        if (flag)
-                        {
-                            yield break;
-                        }
-                    }
-
-                }
-                else
-                {
-                    yield break;
-                }
-
-            }
-        }
+        // SparkMaskClauseMatcher.MultiMatchCompound is in MatcherProcessor.3.cs (with the rest of that matcher); a second copy here was removed (CS0111).
 
         /// <summary>
         /// Matches a SparkName node by its Ident atom only.

@@ -11,6 +11,14 @@ namespace Snowflake.CodeModeling.Spark.Sql.AST.AMG {
         #region [class] SparkDataSourceOptionsMatcher
 
         public partial class SparkDataSourceOptionsMatcher : BaseTypeMatcher {
+            // The members and constructor as in 062's SparkDataSourceOptionsMatcher; the first commit holds only its methods here.
+            private IMatcher UsingPropMatcher;
+            private IMatcher OptionsPropMatcher;
+            public SparkDataSourceOptionsMatcher(IMatcher UsingPropMatcher, IMatcher OptionsPropMatcher)
+            {
+                this.UsingPropMatcher = UsingPropMatcher;
+                this.OptionsPropMatcher = OptionsPropMatcher;
+            }
             /// <summary>
             /// Yields every way the node can match. The Using matcher runs first, and each of its
             /// results becomes the starting bindings for the Options matcher. The output is

@@ -82,6 +82,9 @@ public abstract class Atom : IAtom
 
         /// <summary>The token is written with a blank after it (Scala punctuators, 021).</summary>
         HasRBlanks = 2097152,
+
+        /// <summary>The token is an identifier that takes part in name resolution (Spark SQL identifiers, 220).</summary>
+        IdentifierResolution = 4194304,
     }
 
     private static int nodeIndexCounter;
