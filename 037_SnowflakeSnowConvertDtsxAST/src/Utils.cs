@@ -34,7 +34,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// Returns false and leaves the out value null when the key is missing or its value is only
         /// '#' characters. Otherwise it returns the value as written, untrimmed.
         /// </summary>
-        public static bool TryGetInitialCatalogFromConnectionString(string connectionString, out string? initialCatalog)
+        public static bool TryGetInitialCatalogFromConnectionString(this string connectionString, out string? initialCatalog)
         {
             initialCatalog = null;
 

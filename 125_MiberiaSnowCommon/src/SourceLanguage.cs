@@ -39,4 +39,8 @@ public enum SourceLanguage
     MLanguageOracle = 28,
     MLanguageRs = 29,
     MLanguageTeradata = 30,
+    // The SQL engine's TaskManager (120) names the ETL run kinds: ETL replatform, CP4D ETL and Databricks ETL.
+    Etl = 31,
+    Cp4DEtl = 32,
+    DatabricksEtl = 33,
 }

@@ -60,8 +60,8 @@ public static class InfPcParameterFileParser
                 Name: name,
                 Value: NormalizeValue(rawValue),
                 Section: section,
-                LineNumber: lineNumber,
-                SourceName: sourceName));
+                Line: lineNumber,
+                Source: sourceName));
         }
 
         return definitions;

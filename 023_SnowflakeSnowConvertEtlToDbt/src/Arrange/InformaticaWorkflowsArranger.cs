@@ -72,8 +72,8 @@ public sealed class InformaticaWorkflowsArranger
             .Select(u => new InfPcArrangeSkip(
                 u.SourceFile,
                 ToLegacyReason(u.Reason),
-                WorkflowsCount: 0,
-                RepositoryToFolderSessions: new Dictionary<string, int>()))
+                WorkflowCount: 0,
+                ElementCounts: new Dictionary<string, int>()))
             .ToList();
 
         // The second count is the number of written split files, not workflows; skips always

@@ -182,7 +182,7 @@ public sealed class InformaticaXmlSplitter
 
             // The name is sanitized a second time for file-system use. The fallback names go
             // through the same step, so repository and folder directories are always sanitized.
-            repoDir = FileNameSanitizer.Sanitize(repoDir, keepExtension: false);
+            repoDir = FileNameSanitizer.Sanitize(repoDir);
 
             // Both context arrays are built once per repository and reused for every folder and
             // artifact in it.
@@ -206,7 +206,7 @@ public sealed class InformaticaXmlSplitter
                     folderDir = "_UnknownFolder";
                 }
 
-                folderDir = FileNameSanitizer.Sanitize(folderDir, keepExtension: false);
+                folderDir = FileNameSanitizer.Sanitize(folderDir);
 
                 // This flag only drives the debug message below. Folders with nothing to split
                 // still serve as context through the shared-context arrays.
@@ -352,7 +352,7 @@ public sealed class InformaticaXmlSplitter
             repositoryName,
             folderName,
             subdir,
-            FileNameSanitizer.Sanitize(elementName, keepExtension: false) + XmlExtension);
+            FileNameSanitizer.Sanitize(elementName) + XmlExtension);
 
         // Containment is checked on the combined path, after every sanitizing step, so any segment
         // that still resolves outside processedPath is caught here.

@@ -5,11 +5,7 @@ namespace Miberia.Snow.ConversionTool.Tasks;
 using System;
 using System.Collections.Generic;
 using Zenletia.Common.AST;
-using Common.Extensions;
-using Zenletia.Common.Extensions;
-using Common.Workspace.Extensions;
 
-using global::Miberia.Common.EFTasks.EntityFramework;
 using global::Miberia.Common.Tasks;
 using global::Miberia.Common.Utils.Progress;
 using Microsoft.Extensions.Logging;
@@ -20,7 +16,8 @@ using System.IO;
 using System.Threading.Tasks;
 using global::Snowflake.SnowConvert.Dtsx.AST;
 using global::Snowflake.SnowConvert.InfPc.AST;
-using ZenletiaCommonUtils = Zenletia.Common.AST.Utils;
+// Snowflake.* below means the root namespace, not the Miberia.Snowflake one this namespace sits beside.
+using Snowflake = global::Snowflake;
 
 /// <summary>
 /// Runs each ETL source through the dbt runner exported under its technology key, then writes

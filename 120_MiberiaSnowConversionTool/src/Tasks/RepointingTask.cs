@@ -1,11 +1,7 @@
 namespace Miberia.Snow.ConversionTool.Tasks;
 
 using Zenletia.Common.AST;
-using Common.Extensions;
-using Common.Workspace.Extensions;
-using Zenletia.Common.Extensions;
 
-using global::Miberia.Common.EFTasks.EntityFramework;
 using global::Miberia.Common.Tasks;
 using Microsoft.Extensions.Logging;
 using Miberia.Snow.Common;
@@ -14,10 +10,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
-using Snowflake.SnowConvert.Seldavex.AST;
-using Snowflake.SnowConvert.SeldavexRepointing;
-using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
-using ZenletiaCommonUtils = Zenletia.Common.AST.Utils;
+using global::Snowflake.SnowConvert.Seldavex.AST;
+using global::Snowflake.SnowConvert.SeldavexRepointing;
+using global::Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
 using Miberia.Snow.Common.Dbt;
 using Miberia.Snow.Issues;
 

@@ -6,7 +6,7 @@ public enum DsxScanEventKind
     /// <summary>
     /// The incremental scanner emits blocks as begin/end pairs with properties in between.
     /// </summary>
-    BlockBegin,
+    BlockStart,
     BlockEnd,
     Property
 }

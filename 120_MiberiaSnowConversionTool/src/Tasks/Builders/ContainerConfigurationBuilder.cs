@@ -13,11 +13,9 @@ using Miberia.Snow.Common.Utils.Graph;
 using Miberia.Snow.Configuration;
 using Miberia.Snow.Constants;
 using Miberia.Snow.SnowConvert.API;
-#if ETL_PARTS
 using Snowflake.SnowConvert.EtlToDbt.FileSystem;
 using Snowflake.SnowConvert.EtlToDbt.Services;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
-#endif
 using System.IO.Abstractions;
 using System.Text.Json;
 
@@ -433,9 +431,7 @@ internal sealed class ContainerConfigurationBuilder
             // The container itself is passed in, so this object can resolve exports composed
             // before this point.
             container.ComposeExportedValue<ISnowConvertLight>(new SnowConvertLight(sourceLanguage.ToString(), container));
-#if ETL_PARTS
             AddSsisConnectionManagerServiceDependency(container);
-#endif
         }
         // Seldavex Server repointing does not use the ETL pipeline, but still needs to
         // register SnowConvert services for connection/logging mapping.
@@ -445,7 +441,6 @@ internal sealed class ContainerConfigurationBuilder
         }
     }
 
-#if ETL_PARTS
     private static void AddSsisConnectionManagerServiceDependency(CompositionContainer container)
     {
         // The file-system service is exported first and then read back, so both SSIS services
@@ -462,7 +457,6 @@ internal sealed class ContainerConfigurationBuilder
             new SsisConnectionManagerService(fileSystemService, logger,
                 container.GetExportedValue<ISsisProjectParameterService>()));
     }
-#endif
 
     #endregion
 
@@ -512,10 +506,7 @@ internal sealed class ContainerConfigurationBuilder
                     logger?.LogWarning("ODBC dialect mapping file not found: '{FullPath}'", fullPath);
                     return;
                 }
-#if !ETL_PARTS
-                throw new NotSupportedException("Waiting: the ODBC dialect mapping needs part 023_SnowflakeSnowConvertEtlToDbt, which is not built yet.");
-#else
-                var mappingData = JsonSerializer.Deserialize<Snowflake.SnowConvert.EtlToDbt.Configuration.OdbcDialectMappingData>(File.ReadAllText(fullPath));
+                var mappingData = JsonSerializer.Deserialize<global::Snowflake.SnowConvert.EtlToDbt.Configuration.OdbcDialectMappingData>(File.ReadAllText(fullPath));
                 if (mappingData is not null)
                 {
                     container.ComposeExportedValue("OdbcDialectMappingData", mappingData);
@@ -525,7 +516,6 @@ internal sealed class ContainerConfigurationBuilder
                 {
                     logger?.LogWarning("ODBC dialect mapping file '{FullPath}' is empty or invalid", fullPath);
                 }
-#endif
             }
             catch (Exception ex)
             {

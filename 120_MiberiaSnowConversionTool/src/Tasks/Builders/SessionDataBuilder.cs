@@ -14,14 +14,11 @@ using Miberia.Snow.Constants;
 using Miberia.Snow.ConversionTool.Tasks.Builders;
 using Miberia.T12Data;
 using Snowflake.SnowConvert.CodeUnitRegistry;
-#if ETL_PARTS
 using Snowflake.SnowConvert.EtlToDbt;
 using Snowflake.SnowConvert.EtlToDbt.FileSystem;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
-using Snowflake.SnowConvert.Tbl.AST;
 using Snowflake.SnowConvert.SeldavexRepointing.WorkspaceSetup;
 using Snowflake.SnowConvert.EtlToDbt.WorkspaceSetup;
-#endif
 
 using System.Text;
 
@@ -216,7 +213,6 @@ internal sealed class SessionDataBuilder
         {
             builder.Add(new Zenletia.Common.Store.Loader.Flavor(sourceLanguage.ToString(), ".json"));
         }
-#if ETL_PARTS
         else if (!string.IsNullOrEmpty(replatformPath))
         {
             var cp4dDataStageFolderName = new RelevantEtlFileNameCollector(customLogger, null, true).ReadListedCp4dFlows(replatformPath);
@@ -225,7 +221,6 @@ internal sealed class SessionDataBuilder
                 builder.Add(new Zenletia.Common.Store.Loader.Flavor("Cp4dDataStage", item));
             }
         }
-#endif
 
         // Add custom encoding if specified, otherwise add defaults
         var encodingValue = executionParameters.GetAdditionalParameter("Encoding", "");
@@ -280,7 +275,6 @@ internal sealed class SessionDataBuilder
                         : WorkspaceSetup.T12Workspace;
         var seldavexWspPath = executionParameters.GetAdditionalParameter("SeldavexRepointing", "");
 
-#if ETL_PARTS
         // Seldavex only (no Etl)
         if (!string.IsNullOrEmpty(seldavexWspPath) && string.IsNullOrEmpty(etlWspPath))
         {
@@ -297,24 +291,19 @@ internal sealed class SessionDataBuilder
             result.Add(workspace);
             return result;
         }
-#endif
         // Neither Seldavex and Etl
-#if ETL_PARTS
         if (string.IsNullOrEmpty(etlWspPath) && string.IsNullOrEmpty(seldavexPath))
-#endif
         {
             var result = new ItemMetadata.Builder();
             result.Add(workspace);
             return result;
         }
-#if ETL_PARTS
         // Seldavex and Etl
         var result2 = new ItemMetadata.Builder();
         result2.Add(EtlWorkspaceSetup.CreateEtlWorkspaceSetup(etlWspPath));
         result2.Add(SeldavexWorkspaceSetup.CreateSeldavexWorkspaceSetup(seldavexPath));
         result2.Add(workspace);
         return result2;
-#endif
     }
 
     private static Encoding GetEncoding(string encodingValue)
@@ -329,9 +318,6 @@ internal sealed class SessionDataBuilder
         // Null, not empty, signals "no ETL input". The callers test with IsNullOrEmpty or
         // IsNullOrWhiteSpace, so either value works.
         if (string.IsNullOrEmpty(etlReplatformSourcePath)) return null;
-#if !ETL_PARTS
-        throw new NotSupportedException("Waiting: ETL replatform needs part 023_SnowflakeSnowConvertEtlToDbt, which is not built yet.");
-#endif
         if (!Path.Exists(etlReplatformSourcePath))
         {
             customLogger?.LogWarning("Path for ETL replatform files does not exist: '{0}'", etlReplatformSourcePath);
@@ -347,11 +333,9 @@ internal sealed class SessionDataBuilder
             // The old list is deleted before regenerating, so entries from an earlier run in the
             // same folder cannot carry over into this one.
             ResetWorkspaceFileList(wspFilePath);
-#if ETL_PARTS
             var relevantEtlFileNameCollector = new RelevantEtlFileNameCollector(customLogger, null,
                 RelevantEtlFileNameCollector.IncludesCp4dFlows(sourceLanguage));
             relevantEtlFileNameCollector.CreateReplatformFileList(etlReplatformSourcePath, wspFilePath);
-#endif
         }
         return wspFilePath;
     }
@@ -361,9 +345,6 @@ internal sealed class SessionDataBuilder
         var seldavexSourcePath = executionParameters.GetAdditionalParameter("SeldavexRepointing", "");
 
         if (string.IsNullOrEmpty(seldavexSourcePath)) return null;
-#if !ETL_PARTS
-        throw new NotSupportedException("Waiting: Seldavex repointing needs parts 023_SnowflakeSnowConvertEtlToDbt and 093_SnowflakeSnowConvertSeldavexRepo, which are not built yet.");
-#endif
         if (!Path.Exists(seldavexSourcePath))
         {
             customLogger?.LogWarning("Path for Seldavex repointing files does not exist: '{0}'", seldavexSourcePath);
@@ -377,10 +358,8 @@ internal sealed class SessionDataBuilder
         if (resetWspFileIfExits)
         {
             ResetWorkspaceFileList(wspFilePath);
-#if ETL_PARTS
             var relevantEtlFileNameCollector = new RelevantEtlFileNameCollector(customLogger, null, true);
             relevantEtlFileNameCollector.CreateReplatformFileList(seldavexSourcePath, wspFilePath);
-#endif
         }
         return wspFilePath;
     }
