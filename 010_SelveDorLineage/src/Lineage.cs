@@ -77,8 +77,9 @@ namespace SelveDor.Lineage
             // read the parent chain.
             ctx.EnableParentTracking();
             // Collectors run in sibling order, which lets USE statements set the scope seen by
-            // later statements.
-            transformationVisitors.GetCollector<LineageContext>("Lineage", Traversal.PreOrder).Execute(builder, ctx);
+            // later statements; a node is visited after its children, so a caller's Visit hands on
+            // the references its children recorded on the tracker.
+            transformationVisitors.GetCollector<LineageContext>("Lineage", Traversal.PostOrder).Execute(builder, ctx);
 
             return Task.FromResult<RepositoryItemBuilder>(builder);
         }

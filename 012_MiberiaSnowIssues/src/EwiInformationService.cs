@@ -12,9 +12,9 @@ namespace Miberia.Snow.Issues;
 
 /// <summary>
 /// Catalogue information of each <see cref="IssueName"/>, from the entries of IssueResources.json whose
-/// "Name" is the member's name. An issue the catalogue does not list is reported by its member name: its
-/// code is the member name under the EWI type prefix ("SSC-EWI-ParsingError", so the trackers and reports,
-/// which sort issues by code prefix, count it as an EWI), its friendly name is the member name and its
+/// "Name" is the member's name. An issue the catalogue does not list is reported by its number (its position
+/// in <see cref="IssueName"/>, which reports refer to) under the EWI type prefix ("SSC-EWI-0015", so the trackers
+/// and reports, which read numbered codes and sort them by prefix, count it as an EWI), its friendly name is the member name and its
 /// description the member name with its arguments; its severity is "Unknown" and it is classified as an
 /// error, as the EWI repositories and the assessment count unclassified issues. A listed issue without a
 /// "FriendlyName" or "Description" is named and described the same way.
@@ -62,7 +62,7 @@ public class EwiInformationService : IEwiInformationService
 
     private EwiModel Find(IssueName issue) => byIssue.TryGetValue(issue, out var model) ? model : null;
 
-    public string GetCode(IssueName issue) => Find(issue)?.Code ?? IssueTypePrefix.EwiIssuePrefix + "-" + issue;
+    public string GetCode(IssueName issue) => Find(issue)?.Code ?? IssueTypePrefix.EwiIssuePrefix + "-" + ((int)issue).ToString("D4");
 
     public string GetDescription(IssueName issue, params object[] args)
     {

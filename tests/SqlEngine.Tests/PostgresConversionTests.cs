@@ -103,7 +103,7 @@ public sealed class PostgresConversionTests : IDisposable
             File.ReadAllText(Directory.GetFiles(output, name + ".sql", SearchOption.AllDirectories).Single());
         // The function becomes a Snowflake Scripting procedure behind the converter's own issue, tagged once.
         var function = Converted("order_count");
-        Assert.Contains("SSC-EWI-FunctionToProcedureReplacementWithoutReturns", function);
+        Assert.Matches(@"SSC-EWI-\d{4} - FunctionToProcedureReplacementWithoutReturns", function);
         Assert.Contains("CREATE OR REPLACE PROCEDURE order_count(cid integer) RETURNS integer", function);
         Assert.Contains("DECLARE n integer; BEGIN SELECT COUNT(*) INTO : n FROM orders WHERE customer_id = : cid; RETURN n; END;", function);
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(function, "COMMENT = "));

@@ -24,6 +24,7 @@ public sealed class RegistryConversionTests
         var paths = ProjectPaths.GetCurrentProjectPaths(user.WorkDir);
         File.WriteAllText(Path.Combine(paths.Source, "customers.sql"), "CREATE TABLE customers (id integer, name text);\n");
         File.WriteAllText(Path.Combine(paths.Source, "v_customers.sql"), "CREATE VIEW v_customers AS SELECT id, name FROM customers;\n");
+        File.WriteAllText(Path.Combine(paths.Source, "customer_count.sql"), "CREATE OR REPLACE FUNCTION customer_count() RETURNS integer AS $$\nDECLARE n integer;\nBEGIN\n  SELECT count(*) INTO n FROM customers;\n  RETURN n;\nEND;\n$$ LANGUAGE plpgsql;\n");
 
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -40,9 +41,35 @@ public sealed class RegistryConversionTests
         Assert.Matches(@"│ v_customers\s+│ View", find.Output);
         var accept = user.Run("code", "accept");
         Assert.True(accept.ExitCode == 0, accept.ToString());
-        Assert.Contains("Accepted changes from 2 objects", accept.Output);
+        Assert.Contains("Accepted changes from 3 objects", accept.Output);
         Assert.True(File.Exists(Path.Combine(paths.Snowflake, "v_customers.sql")));
         // The units are written as the kind that code adopt counts.
         Assert.Contains("tables/views (2)", user.Run("code", "adopt", "status").Output);
+        // The view depends on its table, so the in-scope pair (a function is registered out of scope) has one root.
+        Assert.Contains("2 objects, 1 roots", user.Run("assessment", "waves", "coverage").Output);
+        // The markers carry numbered codes, so each of the function's two issues is counted.
+        Assert.Equal(0, user.Run("assessment", "conversion-issues").ExitCode);
+        Assert.Contains("\"total_instances\": 2", File.ReadAllText(Path.Combine(user.WorkDir, "artifacts", "assessment", "conversion-issues.json")));
+    }
+
+    [Fact]
+    public async Task Two_conversions_at_once_each_write_their_own_output()
+    {
+        var root = Directory.CreateTempSubdirectory("scai-two-").FullName;
+        async Task<string> Convert(string name)
+        {
+            var input = Directory.CreateDirectory(Path.Combine(root, name)).FullName;
+            File.WriteAllText(Path.Combine(input, name + ".sql"), $"CREATE TABLE {name} (id integer);\n");
+            var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+            var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+            Assert.True(engine.ActivateCodeProcessor(SourceDialect.Postgresql).Ok);
+            var output = Path.Combine(root, name + "_out");
+            var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output,
+                new Dictionary<string, string> { ["SourceLanguage"] = "Postgresql" }));
+            Assert.True(result.Ok, result.Error?.Message);
+            return string.Join(",", Directory.GetFiles(output, "*.sql", SearchOption.AllDirectories).Select(Path.GetFileName));
+        }
+        Assert.Equal(["first.sql", "second.sql"], await Task.WhenAll(Task.Run(() => Convert("first")), Task.Run(() => Convert("second"))));
+        Directory.Delete(root, true);
     }
 }

@@ -60,7 +60,7 @@ public sealed partial class ScriptDialectConversionTests : IDisposable
         var customers = Converted(output, "customers");
         Assert.Contains("born TIMESTAMP_NTZ", customers);
         Assert.Contains("\"component\": \"vertica\"", customers);
-        Assert.Contains("SSC-EWI-ORDERBYUSEDINTABLEDEFINITION", Converted(output, "orders"));
+        Assert.Matches(@"SSC-EWI-\d{4} - ORDERBYUSEDINTABLEDEFINITION", Converted(output, "orders"));
         Assert.Contains("SUM(o.total) AS total FROM customers c JOIN orders o ON o.customer_id = c.id GROUP BY c.name;", Converted(output, "customer_totals"));
         Assert.Contains("CREATE PROCEDURE raise_totals(x INT) LANGUAGE PLvSQL AS $$", Converted(output, "raise_totals"));
         AssertParsingError(output, "broken");
