@@ -49,7 +49,7 @@ namespace Miberia.Snow.OraToSnow
             // An empty lookup result keeps the node unchanged, and only alias-kind type keywords
             // are candidates.
             return DataTypeCustomization?.ShouldApply is true
-                   && ((SqlKeyword)node.TypeAlias).Kind == SqlKeywordKind.ALIAS 
+                   && node.TypeAlias is SqlTypeAliasKeywordBase // every type keyword here (ANSI or Oracle) is an alias keyword
                    && types.Length != 0;
         }
 

@@ -8,7 +8,8 @@ using Snowflake.SnowConvert.Jobs.Services.Etl;
 namespace SqlEngine.Tests;
 
 /// <summary>
-/// An Oracle folder (tables, a view with NVL and DECODE, a package spec and body, a syntax error) through
+/// An Oracle folder (tables, a view with NVL and DECODE, a package spec and body, a trigger, a SQL*Plus script, a
+/// syntax error) through
 /// controller, engine process, TaskManager and the Oracle converter (186), as DialectConversionTests does.
 /// </summary>
 public sealed class OracleConversionTests : IDisposable
@@ -25,9 +26,13 @@ public sealed class OracleConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "customers.sql"), "CREATE TABLE customers (id NUMBER(10), name VARCHAR2(100), created DATE);\n");
         File.WriteAllText(Path.Combine(input, "customer_names.sql"),
             "CREATE VIEW customer_names AS SELECT NVL(c.name, 'none') AS name, DECODE(c.id, 1, 'first', 'other') AS kind FROM customers c;\n");
-        File.WriteAllText(Path.Combine(input, "pkg_spec.sql"), "CREATE OR REPLACE PACKAGE pkg AS\n  FUNCTION get_name(p_id NUMBER) RETURN VARCHAR2;\nEND pkg;\n/\n");
+        File.WriteAllText(Path.Combine(input, "pkg_spec.sql"), "CREATE OR REPLACE PACKAGE pkg AS\n  FUNCTION get_name(p_id NUMBER) RETURN VARCHAR2;\n  PROCEDURE touch(p_id NUMBER);\nEND pkg;\n/\n");
         File.WriteAllText(Path.Combine(input, "pkg_body.sql"),
-            "CREATE OR REPLACE PACKAGE BODY pkg AS\n  FUNCTION get_name(p_id NUMBER) RETURN VARCHAR2 IS\n    v_name VARCHAR2(100);\n  BEGIN\n    SELECT name INTO v_name FROM customers WHERE id = p_id;\n    RETURN v_name;\n  END get_name;\nEND pkg;\n/\n");
+            "CREATE OR REPLACE PACKAGE BODY pkg AS\n  FUNCTION get_name(p_id NUMBER) RETURN VARCHAR2 IS\n    v_name VARCHAR2(100);\n  BEGIN\n    SELECT name INTO v_name FROM customers WHERE id = p_id;\n    RETURN v_name;\n  END get_name;\n  PROCEDURE touch(p_id NUMBER) IS\n  BEGIN\n    UPDATE customers SET created = SYSDATE WHERE id = p_id;\n  END touch;\nEND pkg;\n/\n");
+        File.WriteAllText(Path.Combine(input, "trg_customers.sql"),
+            "CREATE OR REPLACE TRIGGER trg_customers BEFORE INSERT ON customers FOR EACH ROW\nBEGIN\n  :NEW.created := SYSDATE;\nEND;\n/\n");
+        File.WriteAllText(Path.Combine(input, "load.sql"),
+            "SET SERVEROUTPUT ON\nPROMPT loading customers\nINSERT INTO customers (id, name, created) VALUES (1, 'first', SYSDATE);\nCOMMIT;\nEXIT\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id NUMBER,, name VARCHAR2(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -38,11 +43,13 @@ public sealed class OracleConversionTests : IDisposable
         Assert.True(result.Ok, result.Error?.Message);
         var issues = File.ReadAllLines(Directory.GetFiles(output, "Issues.*.csv", SearchOption.AllDirectories).Single());
         Assert.Contains(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,") && line.Contains(",broken."));
-        // DATE becomes TIMESTAMP (with its issue), which only the Oracle converter does; NVL and DECODE stay, as
-        // Snowflake has both; the package body is written out.
+        // DATE becomes TIMESTAMP (with its issue), which only the Oracle converter does.
         Assert.Contains("created TIMESTAMP", Converted(output, "customers.sql"));
+        // NVL and DECODE stay, as Snowflake has both; the package body, trigger and script are written out.
         Assert.Contains("NVL(c.name, 'none') AS name, DECODE(c.id, 1, 'first', 'other') AS kind", Converted(output, "customer_names.sql"));
         Assert.Contains("FUNCTION get_name", Converted(output, "pkg_body.sql"));
+        Assert.Contains("trg_customers", Converted(output, "trg_customers.sql"));
+        Assert.Contains("INSERT INTO customers", Converted(output, "load.sql"));
     }
 
     private static string Converted(string output, string name) =>
