@@ -12,7 +12,7 @@ namespace Snowflake.CodeModeling.Spark.Script.Parser
 {
     #region Comments Filter
     
-    internal class CommentsFilter : Zenletia.Common.Tools.Parser.CommentsFilter
+    public class CommentsFilter : Zenletia.Common.Tools.Parser.CommentsFilter
     {
         ArrayList<IComment> comments;
         

@@ -1,4 +1,4 @@
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 
 namespace Snowflake.CodeModeling.Spark.Script.Parser
 {
@@ -205,7 +205,7 @@ namespace Snowflake.CodeModeling.Spark.Script.Parser
 			return next;
 		}
 
-		protected virtual Artinsoft.Parsers.Coco.Token NextTokenImpl(int recEnd)
+		protected virtual Zenletia.Parsers.Coco.Token NextTokenImpl(int recEnd)
 		{
 			const int NoMatch = 0;
 			const int Done = -2;

@@ -64,6 +64,19 @@ namespace Snowflake.CodeModeling.Spark.Script.Parser
             return base.Parse(filename, new StringBuffer(code), cancellationToken);
         }
 
+        // Added: IScriptParser's ParseName and ParseEmbedded, which this class declares it implements but does not
+        // hold; written as the ANSI script parser's (124, AnsisParser), with the nested Spark SQL parser (221).
+        public ICompound ParseName(string code, CancellationToken cancellationToken = default)
+        {
+            nested ??= new SparkParser(parsingErrorMessageCustomizer);
+            return nested.ParseName(new StringBuffer(code), cancellationToken);
+        }
+
+        public ICompound ParseEmbedded(string code, CancellationToken cancellationToken = default)
+        {
+            return Parse(null, new StringBuffer(code), cancellationToken)?.Root ?? CreateCommentedRoot();
+        }
+
         protected override ImmutableArray<string> GetErrorMessage(int code, string exprKind, int line, int col, Token start)
         {
             var messageOrNull = this.parsingErrorMessageCustomizer?.GetErrorMessage(code, exprKind, line, col, start);
