@@ -409,7 +409,7 @@ namespace Snowflake.CodeModeling.Spark.Script.AST {
     #endregion Constructors
   }
 
-  public class SparksStatWithTermination : SparksStat, SnowFlake.Common.Script.Ast.IScriptStatWithTermination
+  public class SparksStatWithTermination : SparksStat, SnowFlake.Common.Script.Ast.IScriptStatWithTermination, Miberia.AnsiSql.AST.ITopLevelElement
     {
     #region Members
 

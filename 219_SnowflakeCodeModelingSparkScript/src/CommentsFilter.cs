@@ -45,7 +45,7 @@ namespace Snowflake.CodeModeling.Spark.Script.Parser
             
             var cmtlist = default(List<(string, LocationInfo)>);
 			
-			LocationInfo li;
+			LocationInfo li = default;
             // Consumes consecutive filtered tokens and stops at the first other token, which is
             // left in tk and reported by returning true; false means the scanner ran out.
             do
@@ -54,7 +54,7 @@ namespace Snowflake.CodeModeling.Spark.Script.Parser
 				{
                 case 20001:
 					cmtlist = cmtlist ?? new List<(string, LocationInfo)>();
-                    cmtlist.Add((tk.val, CreateLocationInfo(tk, out li, false)));
+                    cmtlist.Add((tk.val, CreateLocationInfo(tk, ref li, false)));
                     break;
                 
                 // Kind 20001 tokens are buffered and emitted together with the next 20000 token as
@@ -62,30 +62,30 @@ namespace Snowflake.CodeModeling.Spark.Script.Parser
                 case 20000:
 					if ((cmtlist == null) || (cmtlist.Count == 0))
 					{
-                        Comments().Add(CreateBlockComment(new[] { (tk.val, CreateLocationInfo(tk, out li, false)) }, 0));
+                        Comments().Add(CreateBlockComment(new[] { (tk.val, CreateLocationInfo(tk, ref li, false)) }, 0));
 					}
 					else
 					{
-						cmtlist.Add((tk.val, CreateLocationInfo(tk, out li, false)));
+						cmtlist.Add((tk.val, CreateLocationInfo(tk, ref li, false)));
 						Comments().Add(CreateBlockComment(cmtlist.ToArray(), 0));
 						cmtlist.Clear();
 					}
 					break;
                 
 				case 28:
-					var locdir = CreateLocationInfo(tk, out li, false);
+					var locdir = CreateLocationInfo(tk, ref li, false);
 					Comments().Add(CreateLineComment(tk.val, ref locdir, 0));
                     break;
 
 				case 29:
-					Comments().Add(new SparksWhitespace(tk.val, CreateLocationInfo(tk, out li, false)));
+					Comments().Add(new SparksWhitespace(tk.val, ref CreateLocationInfo(tk, ref li, false)));
 					break;
 
 				default:
 					return true;					
                 }
             }
-			while(scanner.Next(out tk));
+			while(scanner.Next(ref tk));
 			
             return false;
         }
@@ -108,7 +108,7 @@ namespace Snowflake.CodeModeling.Spark.Script.Parser
             int i = 0, l = comments.Count;
             AstLocatorToken tok = GetLocatorToken();
 
-            Location o;
+            FullLocation o;
             while (i < l && comments[i].GetLocation(tok, out o) && o.Offset1 < offset) i++;
 
             // When nothing is kept, i stays 0 and the whole list is cleared.

@@ -13,6 +13,49 @@ namespace Snowflake.CodeModeling.Spark.Script.Parser
         const int CarriageReturn = 13;
         char valCh = (char)0;
 
+        // The generated tables NextTokenImpl reads: noSym is maxT, the kind after the last grammar kind
+        // (27, which Tokens leaves free), and start maps a first character to the state reached after it;
+        // the states nothing jumps to are the start states, each named below by the token it begins.
+        static readonly int maxT = 27;
+        readonly int noSym = maxT;
+        readonly System.Collections.Generic.Dictionary<int, int> start = StartStates;
+        static readonly System.Collections.Generic.Dictionary<int, int> StartStates;
+
+        static Scanner()
+        {
+            StartStates = new System.Collections.Generic.Dictionary<int, int>(128);
+            for (int i = 0; i < IdentifierStartRanges.Length; i += 2)
+                for (int c = IdentifierStartRanges[i]; c <= IdentifierStartRanges[i + 1]; c++)
+                    StartStates[c] = 2;
+            for (int c = '1'; c <= '9'; c++) StartStates[c] = 53;
+            for (int c = 0; c <= 65535; c++)
+                if (IsWhitespace(c)) StartStates[c] = 52;
+            StartStates['\\'] = 4;  // identifier that begins with a \u escape
+            StartStates['&'] = 1;    // prefixed identifier
+            StartStates['@'] = 1;
+            StartStates['#'] = 9;    // #...# (kind 3)
+            StartStates['$'] = 54;   // $name or ${...} (kind 2)
+            StartStates['0'] = 55;   // also 0x.. and 0b..
+            StartStates['.'] = 56;
+            StartStates['"'] = 57;
+            StartStates['\''] = 58;
+            StartStates['='] = 36;
+            StartStates['>'] = 59;
+            StartStates['<'] = 60;
+            StartStates['*'] = 40;
+            StartStates['|'] = 41;
+            StartStates['-'] = 61;
+            StartStates['+'] = 43;
+            StartStates[';'] = 44;
+            StartStates[','] = 45;
+            StartStates['('] = 46;
+            StartStates[')'] = 47;
+            StartStates['['] = 48;
+            StartStates[']'] = 49;
+            StartStates['/'] = 50;
+            StartStates[Zenletia.Parsers.Coco.Buffer.EOF] = -1;
+        }
+
         public Scanner(Zenletia.Parsers.Coco.Buffer buffer) : base(buffer)
         {
             pos = -1;

@@ -81,7 +81,7 @@ namespace Snowflake.CodeModeling.Spark.Script.Parser
         {
             var messageOrNull = this.parsingErrorMessageCustomizer?.GetErrorMessage(code, exprKind, line, col, start);
             // A null from the customizer, or no customizer at all, falls back to the base message.
-            return messageOrNull ?? base.GetErrorMessage(code, exprKind, line, col, start);
+            return messageOrNull != null ? ImmutableArray.Create(messageOrNull) : base.GetErrorMessage(code, exprKind, line, col, start);
         }
 
         protected override CommentsFilter CreateCommentsFilter(Zenletia.Common.Tools.Parser.Scanner scanner)
@@ -104,8 +104,8 @@ namespace Snowflake.CodeModeling.Spark.Script.Parser
         protected virtual SparksSource CreateSource(SparksUnit unit)
         {
             return unit != null
-                ? new SparksSource(CreateSourceMetadata(unit, out var m), unit)
-                : new SparksSource(CreateSourceMetadata(null, out var __), CreateCommentedRoot());
+                ? new SparksSource(CreateSourceMetadata(unit), unit)
+                : new SparksSource(CreateSourceMetadata(null), CreateCommentedRoot());
         }
 
         protected override bool IsIdent(Token tk)
@@ -134,7 +134,7 @@ namespace Snowflake.CodeModeling.Spark.Script.Parser
                         nested = host.nested ?? (host.nested = new SparkParser(host.parsingErrorMessageCustomizer));
                         return InitializeNestedParser(in tokens, nested, validateStart: true);
                     },
-                    (SparkParser nested, in Fragment<Token> tokens, string ctx) => nested.Parse(in tokens)) as ITopLevelElement;
+                    (SparkParser nested, in Fragment<Token> tokens, string ctx) => nested.Parse(in tokens, default)) as ITopLevelElement;
             }
             catch (Exception)
             {
@@ -149,19 +149,19 @@ namespace Snowflake.CodeModeling.Spark.Script.Parser
 
         protected virtual SparksStat CreateStatWithTermination(ITopLevelElement stat, Token terminator) =>
             new SparksStatWithTermination(stat,
-                ToPunctuator(terminator, Punctuator.SemiColon));
+                ToPunctuator(terminator, Punctuator.Semicolon));
 
         protected virtual SparksStat CreateEmptyStat(Token terminator) =>
             new SparksEmptyStat(
-                ToPunctuator(terminator, Punctuator.SemiColon));
+                ToPunctuator(terminator, Punctuator.Semicolon));
 
         private SparksKeyword ToKeyword(Token tk, Keyword kind) => tk is null
             ? null
-            : new SparksKeyword(tk.val, kind, CreateAtomMetadata(tk, out _, false));
+            : new SparksKeyword(tk.val, kind, ref CreateAtomMetadata(tk, false));
 
         private SparksPunctuator ToPunctuator(Token tk, Punctuator kind) => tk is null
             ? null
-            : new SparksPunctuator(tk.val, kind, CreateAtomMetadata(tk, out _, false));
+            : new SparksPunctuator(tk.val, kind, ref CreateAtomMetadata(tk, false));
 
         /**
          * @brief <pre>
