@@ -31,4 +31,13 @@ public class JupyterParserTests
         Assert.Single(nodes.OfType<JupyterMarkdownCell>());
         Assert.Contains(nodes, n => n is PyProgram);
     }
+
+    [Fact]
+    public void CodeCellWithASyntaxErrorIsReportedNotThrown()
+    {
+        var source = Parse(Notebook("df = spark.read.csv('sales.csv').groupBy(("));
+
+        Assert.Single(source.Errors);
+        Assert.Single(source.Root.Descendants().OfType<JupyterCodeCell>());
+    }
 }

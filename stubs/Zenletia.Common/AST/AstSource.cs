@@ -76,12 +76,14 @@ public abstract class AstSource : RepositoryItem, IAstSource, IDecorated
     /// <summary>Whether <paramref name="root"/> may be the root of this kind of source.</summary>
     protected virtual bool IsValidRoot(Compound root) => true;
 
-    /// <summary>A source made by a builder: the builder's name and root.</summary>
+    /// <summary>A source made by a builder: the builder's name and root, and the errors of the source it started from.</summary>
     protected AstSource(AstSourceBuilder builder)
         : base(builder.Name)
     {
         Root = builder.Root;
         decorations = builder.Decorations;
+        if (builder.Origin != null)
+            errors.AddRange(builder.Origin.Errors);
     }
 
     /// <summary>The root node of the parsed source.</summary>
