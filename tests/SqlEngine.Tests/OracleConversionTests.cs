@@ -43,8 +43,8 @@ public sealed class OracleConversionTests : IDisposable
         Assert.True(result.Ok, result.Error?.Message);
         var issues = File.ReadAllLines(Directory.GetFiles(output, "Issues.*.csv", SearchOption.AllDirectories).Single());
         Assert.Contains(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,") && line.Contains(",broken."));
-        // DATE becomes TIMESTAMP (with its issue), which only the Oracle converter does.
-        Assert.Contains("created TIMESTAMP", Converted(output, "customers.sql"));
+        // NUMBER(10) stays, VARCHAR2 becomes VARCHAR and DATE becomes TIMESTAMP (with its issue): the Oracle converter's types.
+        Assert.Contains("customers(id NUMBER(10), name VARCHAR(100), created TIMESTAMP", Converted(output, "customers.sql"));
         // NVL and DECODE stay, as Snowflake has both; the package body, trigger and script are written out.
         Assert.Contains("NVL(c.name, 'none') AS name, DECODE(c.id, 1, 'first', 'other') AS kind", Converted(output, "customer_names.sql"));
         Assert.Contains("FUNCTION get_name", Converted(output, "pkg_body.sql"));

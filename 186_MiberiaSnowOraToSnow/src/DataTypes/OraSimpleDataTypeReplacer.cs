@@ -45,6 +45,8 @@ namespace Miberia.Snow.OraToSnow.DataTypes
             .Add(SqlType.Float, SqlTypeAlias.Float)
             .Add(SqlType.Double, SqlTypeAlias.Float)
             .Add(SqlType.Varchar, SqlTypeAlias.Varchar)
+            .Add((SqlType)Miberia.Ora.Sql.Ast.OraType.Varchar2, SqlTypeAlias.Varchar)
+            .Add((SqlType)Miberia.Ora.Sql.Ast.OraType.NVarchar2, SqlTypeAlias.Varchar)
             .Add(SqlType.NVarchar, SqlTypeAlias.Varchar);
 
         [ImportingConstructor]

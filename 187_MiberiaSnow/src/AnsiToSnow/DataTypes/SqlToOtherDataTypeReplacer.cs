@@ -24,7 +24,7 @@ namespace Miberia.Snow.AnsiToSnow.DataTypes;
 [Export("Pg->Snow", typeof(IExtensibleAstDelegate))]
 [Export("RS->Snow", typeof(IExtensibleAstDelegate))]
 [Export("Vt->Snow", typeof(IExtensibleAstDelegate))]
-[Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
+// Not "Ora->Snow": the contract-less mapper has no NUMBER (VARIANT); OraToOther/OraNumberTypeReplacer map Oracle types.
 [Export("TSql->Snow", typeof(IExtensibleAstDelegate))]
 [Export("Sy->Snow", typeof(IExtensibleAstDelegate))]
 public class SqlToOtherDataTypeReplacer : SingleReplaceAstDelegate<SqlDataType, SqlDataType, ToSnowContext>
