@@ -51,7 +51,7 @@ namespace Miberia.Snow.T12ToSnow
             // Only PAGELENGTH and an explicit FORMAT OFF are block-bound; FORMAT ON is left alone.
             return statement is TdsPageLength ||
                 statement is TdsFormat { OnOrOff: { HasValue: true } onOrOff } &&
-                onOrOff.Value.Kind == (int)TdTokenEnum.TD_OFF;
+                onOrOff.Value.Kind == Miberia.T12Data.Script.Ast.Keyword.Off;
         }
 
         private static void MarkBlock(

@@ -77,7 +77,7 @@ namespace Miberia.Snow.T12ToSnow
             }
 
             // Reached only when no entry is executable, including when the block is empty.
-            block.Add(Sf.Stat(Sql.NullStatement(), true), null);
+            block.Add(Sf.Stat(Sql.NullStatement(), true));
         }
 
         private static bool IsNonExecutableEntry(
@@ -92,10 +92,9 @@ namespace Miberia.Snow.T12ToSnow
                 return EmptyBranchGuard.IsNonExecutable(stat, instance);
             }
 
-            // A builder that is not a statement builder, or one without a statement, counts as
-            // executable, so the block is not padded.
-            return block.GetBuilder(index) is SfStat.Builder { Stat: { } sfStat }
-                && EmptyBranchGuard.IsNonExecutable(sfStat, instance);
+            // The block's indexer builds a pending builder, so only a missing entry reaches here;
+            // it counts as executable, so the block is not padded.
+            return false;
         }
 
         private static bool IsFormattingCommand(TdsStatementSColon stat) =>

@@ -71,7 +71,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // Every applicable statement is marked as fully transformed, including those that emit
             // nothing, such as consumed SELECTs and EXPORT RESET.
-            node.MarkTransformation(ctx, AssessmentStatus.Total);
+            node.MarkTransformation(ctx, AssessmentStatus.Migrated);
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace Miberia.Snow.T12ToSnow
                 case TdsRTitle _:
                     return ".SET RTITLE";
                 // SUPPRESS is flagged only when it is OFF; SUPPRESS ON falls through to null.
-                case TdsSuppress suppress when suppress.OnOrOff.Value?.Kind == TeddyKeyWords.Off:
+                case TdsSuppress suppress when suppress.OnOrOff.Value?.Kind == Miberia.T12Data.Script.Ast.Keyword.Off:
                     return ".SET SUPPRESS";
                 case TdsDefaults _:
                     return ".SET DEFAULTS";
@@ -132,7 +132,7 @@ namespace Miberia.Snow.T12ToSnow
                 case TdsRetLimit retLimit when IsNoLimitRetLimit(retLimit):
                     return ".SET RETLIMIT";
                 // RECORDMODE is flagged only when it is explicitly OFF.
-                case TdsRecordMode recordMode when recordMode.OnOrOff.HasValue && recordMode.OnOrOff.Value?.Kind == TeddyKeyWords.Off:
+                case TdsRecordMode recordMode when recordMode.OnOrOff.HasValue && recordMode.OnOrOff.Value?.Kind == Miberia.T12Data.Script.Ast.Keyword.Off:
                     return ".SET RECORDMODE OFF";
                 default:
                     return null;
@@ -215,7 +215,7 @@ namespace Miberia.Snow.T12ToSnow
                 case TdsOperator op:
                     firstIsNoLimit = IsAsterisk(op);
                     break;
-                case TdsLiteral literal when literal.Kind == LiteralKind.NumericLiteral:
+                case TdsLiteral literal when literal.Kind == Miberia.T12Data.Script.Ast.LiteralKind.Number:
                     firstIsNoLimit = IsZero(literal);
                     break;
                 default:

@@ -69,7 +69,7 @@ namespace Miberia.Snow.T12ToSnow
             }
 
             TargetUtils.Add(target, stat);
-            node.MarkTransformation(ctx, AssessmentStatus.Total);
+            node.MarkTransformation(ctx, AssessmentStatus.Migrated);
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace Miberia.Snow.T12ToSnow
         protected override void Transform(TdsStatementSColon node, IBuilderSlot target, T12ScriptsToSnowTransformerContext ctx)
         {
             // Nothing is added to the target; marking the statement is the only effect.
-            node.MarkTransformation(ctx, AssessmentStatus.Total);
+            node.MarkTransformation(ctx, AssessmentStatus.Migrated);
         }
     }
 }

@@ -48,7 +48,7 @@ namespace Miberia.Snow.T12ToSnow
             foreach (TdsRun node in runNodes)
             {
                 TdsRunResolution resolution = TdsRunDecorations.GetTdsRunResolution(node, ctx.ItemInstance).Value;
-                if (resolution.Kind == TdsRunKind.TaskOutput && !string.IsNullOrEmpty(resolution.OutputPutPath))
+                if (resolution.Kind == TdsRunResolutionKind.Resolved && !string.IsNullOrEmpty(resolution.OutputPutPath))
                 {
                     outputFiles.Add(resolution.OutputPutPath);
                 }
@@ -81,8 +81,8 @@ namespace Miberia.Snow.T12ToSnow
                 Sql.IfNotExists(true, default),
                 null,
                 default);
-            Statement stat = Sfs.StatWithTermination(createStage, true, default);
-            statsBuilder.Add(stat, null);
+            var stat = Sfs.StatWithTermination(createStage, true, default);
+            statsBuilder.Add(stat);
         }
 
         private void AddPutStatement(
@@ -105,8 +105,8 @@ namespace Miberia.Snow.T12ToSnow
             // run as written.
             NodeCommentsUtils.CommentOutSqlNodeWithEwi(put, originalNode, ctx, IssueName.NotSupportedFunctionOrNaming, ["PUT"]);
 
-            Statement stat = Sfs.StatWithTermination(put, true, default);
-            statsBuilder.Add(stat, null);
+            var stat = Sfs.StatWithTermination(put, true, default);
+            statsBuilder.Add(stat);
         }
     }
 }

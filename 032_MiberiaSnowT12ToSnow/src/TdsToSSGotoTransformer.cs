@@ -20,7 +20,7 @@ namespace Miberia.Snow.T12ToSnow
         /// A GOTO without a target name is left to other delegates.
         /// </summary>
         protected override bool IsApplicable(TdsStatementSColon delegator, T12ScriptsToSnowTransformerContext context) 
-            => context.IsSupportedScriptToSnow && delegator.Statement is TdsGoto tdsGoto && tdsGoto.NameOf() != null;
+            => context.IsSupportedScriptToSnow && delegator.Statement is TdsGoto tdsGoto && TdsDotCommandSection.NameOf(tdsGoto) != null;
 
         protected override void Transform(TdsStatementSColon node, IBuilderSlot target, T12ScriptsToSnowTransformerContext ctx)
         {
@@ -33,9 +33,9 @@ namespace Miberia.Snow.T12ToSnow
 
             // Comments are cut from the GOTO so they move onto the first emitted statement instead
             // of being lost.
-            var comments = CommentUtils.CutNodeComments(ref gotoStat);
+            var comments = CommentUtils.CutNodeComments(ref gotoStat, EmbeddedCommentsBehavior.All);
 
-            var routineName = gotoStat.NameOf();
+            var routineName = TdsDotCommandSection.NameOf(gotoStat);
 
             if (ctx.UnitHasLabels)
             {

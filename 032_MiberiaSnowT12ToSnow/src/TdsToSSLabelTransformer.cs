@@ -34,20 +34,20 @@ public class TdsToSSLabelTransformer : TdBaseTransformAstDelegate<TdsLabel, T12S
             // name, so the marker is never null while name is not.
             var markerKey = ctx.LabelSections?.KeyOf(node) ?? name;
             var markerAssign = Sf.Stat(Sf.AssignStat(
-                Sql.SimpleName(new SqlIdent("SC_LABEL")),
-                Sql.LiteralExpr(new SqlLiteral(markerKey)),
+                Sql.SimpleName(Sql.Ident("SC_LABEL")),
+                Sql.LiteralExpr(markerKey),
                 default));
             // CONTINUE follows the marker so control leaves the current pass, and the assigned
             // SC_LABEL value can then pick the section to run.
             var breakOut = Sf.Stat(Sql.FlowInterruptionStatement(
-                FlowInterruptionAction.CONTINUE, null, null, null, default));
+                FlowInterruptionAction.Continue, null, null, null, default));
             TargetUtils.Add(target, markerAssign);
             TargetUtils.Add(target, breakOut);
         }
         else
         {
             // Otherwise the label becomes a CALL <name>() statement.
-            var invocation = Sql.RoutineInvocation(Sql.SimpleName(new SqlIdent(name)), Sql.ArgumentList(null));
+            var invocation = Sql.RoutineInvocation(Sql.SimpleName(Sql.Ident(name)), Sql.ArgumentList(null));
             // The routine name is the raw label name, so a label FOO becomes CALL FOO() with no
             // arguments.
             TargetUtils.Add(target, Sf.Stat(Sql.Call(invocation)));

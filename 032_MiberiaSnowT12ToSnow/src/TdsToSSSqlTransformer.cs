@@ -41,11 +41,11 @@ namespace Miberia.Snow.T12ToSnow
                     // The status reset goes ahead of the statement so its result is not read from
                     // an earlier request.
                     if (ctx.IsSupportedScriptToSnow)
-                        seqBuilder.Add(TdsStatusObjectHelper.BuildStatusResetStatement(ctx), (object)null);
+                        seqBuilder.Add(TdsStatusObjectHelper.BuildStatusResetStatement(ctx));
                     // Each collected call-out argument is set to NULL before the statement, in the
                     // order the replacers recorded it.
                     foreach (string callOutArgumentName in callOutArgumentResets)
-                        seqBuilder.Add(Sf.Stat((ISqlStatement)Sf.AssignStat((ISqlSetTarget)Sql.SimpleName((SqlIdent)callOutArgumentName), (ISqlVariableValue)Sql.LiteralExpr(Sql.Literal(Null, LiteralKind.NullToken, new Comments())), new Comments()), new bool?(true), new Comments()), (object)null);
+                        seqBuilder.Add(Sf.Stat((ISqlStatement)Sf.AssignStat((ISqlSetTarget)Sql.SimpleName((SqlIdent)callOutArgumentName), (ISqlVariableValue)Sql.LiteralExpr(Sql.Literal(Null, Miberia.AnsiSql.AST.LiteralKind.NullToken, new Comments())), new Comments()), new bool?(true), new Comments()));
                     // Cleared again so these names are not emitted a second time by a later
                     // statement.
                     callOutArgumentResets.Clear();
@@ -67,14 +67,14 @@ namespace Miberia.Snow.T12ToSnow
                                         collectedComments
                                     }
                                 }, (ICopyTrackerTokenSource)null);
-                            seqBuilder.Add(Sf.Stat((ISqlStatement)dropIfExists, new bool?(true), new Comments()), (object)null);
+                            seqBuilder.Add(Sf.Stat((ISqlStatement)dropIfExists, new bool?(true), new Comments()));
                             // The rewritten drop replaces the ordinary statement, so the method
                             // returns without emitting it.
                             return;
                         }
                     }
                     SfStat sfStat = Sf.Stat((ISqlStatement)ssSqlStatement, new bool?(true), new Comments());
-                    seqBuilder.Add((ISqlStatement)sfStat, (object)null);
+                    seqBuilder.Add((ISqlStatement)sfStat);
                     return;
                 }
             }
@@ -118,7 +118,7 @@ namespace Miberia.Snow.T12ToSnow
           ISqlTopLevelStatement query,
           T12ScriptsToSnowTransformerContext ctx)
         {
-            return T12ScriptReplacersApplier.ApplyToReportQuery(query, query is ISqlSelect, ctx);
+            return (ISqlStatement)T12ScriptReplacersApplier.ApplyToReportQuery(query, query is ISqlSelect, ctx);
         }
     }
 }

@@ -90,7 +90,7 @@ namespace Miberia.Snow.T12ToSnow
                 }
 
                 var errorArgs = ParsingErrorInformationHelper.GetArgumentsForParsingError(errNode, ctx);
-                EwiProcessor.AddEwiDecoration(errNode, errNode, ctx, IssueName.T12UnitLevelParsingError, CommentPos.pre, errorArgs);
+                EwiProcessor.AddEwiDecoration(errNode, errNode, ctx, IssueName.T12UnitLevelParsingError, CommentPos.Pre, errorArgs);
             }
         }
 
@@ -107,7 +107,7 @@ namespace Miberia.Snow.T12ToSnow
             if (ctx.T12ToSnowReplacerContext.HasBashVariableReference)
             {
                 var processedComment = EwiProcessor.ProcessEWI(node, ctx, IssueName.T12ScriptBashOutsideUnitsProcessingError);
-                NodeCommentsUtils.AddCommentsViaBuilder(localCtx.CompoundBuilder, processedComment, CommentPos.pre, SfLanguageServices.Instance);
+                NodeCommentsUtils.AddCommentsViaBuilder(localCtx.CompoundBuilder, processedComment, CommentPos.Pre, SfLanguageServices.Instance);
             }
 
             // Declarations generated while the children were transformed are appended after the
@@ -143,17 +143,9 @@ namespace Miberia.Snow.T12ToSnow
         /// </summary>
         private static void EnsureExecutableBody(SequenceBuilder<ISqlStatement> statements, T12ScriptsToSnowTransformerContext ctx)
         {
-            foreach (var pair in statements)
+            // The sequence builder hands out its entries built, nested builders included.
+            foreach (var item in statements)
             {
-                // An entry that still holds an open builder is counted as possibly executable, so
-                // nothing is appended.
-                if (pair.Builder != null)
-                {
-                    // A still-open nested builder may carry executable statements.
-                    return;
-                }
-
-                var item = pair.Item;
                 if (item != null && EmptyBranchGuard.HasExecutableStatement(new ISqlStatement[] { item }, ctx.ItemInstance))
                 {
                     return;
@@ -190,15 +182,16 @@ namespace Miberia.Snow.T12ToSnow
             var statsBuilder = (ISequenceBuilder<IScriptStat>)target;
             // The whole unit is wrapped in EXECUTE IMMEDIATE $$ ... $$ with a compound block
             // inside it.
-            var execStart = new SfsStatWithTermination.Builder(null)
+            var execStat = new SfsStatWithTermination.Builder(null)
             {
                 Semicolon = true
-            }.GetStatBuilder<SqlExecute, SqlExecute.Builder>(SqlExecute.Factory);
+            };
+            var execStart = execStat.GetStatBuilder<SqlExecute, SqlExecute.Builder>(SqlExecute.Factory);
             execStart.ExecuteStart =
                 (SqlExecuteStart)Sql.ExecuteImmediate();
             var sqlStatements = execStart
-                .GetExecuteBodyBuilder<SfExecuteDollarSignBody, SfExecuteDollarSignBody.Builder>()
-                .GetDollarSignBodyBuilder<SfDoubleDollarSignBody, SfDoubleDollarSignBody.Builder>()
+                .GetExecuteBodyBuilder(SfExecuteDollarSignBody.Factory)
+                .GetDollarSignBodyBuilder(SfDoubleDollarSignBody.Factory)
                 .StatsBuilder;
             var compoundStatBuilder = sqlStatements.AddWithFactory<SfCompoundStat, SfCompoundStat.Builder>(SfCompoundStat.Factory);
 
@@ -237,7 +230,7 @@ namespace Miberia.Snow.T12ToSnow
                 // them fills the declaration builder.
                 SetDeclareSection(ref compoundStatBuilder, statsBeforeLabel, labels, sets, ctx, ref localCtx);
                 BuildLabelStateMachine(compoundStatBuilder, statsBeforeLabel, labels, localCtx.FormattingCommandBlocks, ctx);
-                statsBuilder.AddWithBuilder(execStart);
+                statsBuilder.AddWithBuilder(execStat);
                 // Statements collected while building the body are added after the EXECUTE
                 // IMMEDIATE, so the execute must be added first.
                 DrainPostExecuteImmediateStats(statsBuilder, ctx);
@@ -258,7 +251,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // The catch-all handler is attached only after the body is built.
             compoundStatBuilder.Exception = GetExceptionSection(ctx);
-            statsBuilder.AddWithBuilder(execStart);
+            statsBuilder.AddWithBuilder(execStat);
             DrainPostExecuteImmediateStats(statsBuilder, ctx);
         }
 
@@ -338,7 +331,7 @@ namespace Miberia.Snow.T12ToSnow
                 var collectedComments = new List<IComment>();
                 foreach (var sourceNode in new[] { activeErrorLevel, activeDrop, activeStatusIf, activeResetErrorLevel })
                 {
-                    var collected = Common.CommentUtils.CopyNodeComments(sourceNode, EmbeddedCommentsBehavior.Collect);
+                    var collected = Common.CommentUtils.CopyNodeComments(sourceNode, EmbeddedCommentsBehavior.All);
                     if (collected != null)
                     {
                         collectedComments.AddRange(NodeCommentsUtils.GetFlatComments(collected));
@@ -433,7 +426,7 @@ namespace Miberia.Snow.T12ToSnow
             {
                 foreach (var side in new IAst[] { binaryOperation.Left, binaryOperation.Right })
                 {
-                    if (side is TdsStatusCodeKeyWord statusCode && statusCode.Keyword.Kind == Keyword.ERRORCODE)
+                    if (side is TdsStatusCodeKeyWord statusCode && statusCode.Keyword.Kind == Miberia.T12Data.Script.Ast.Keyword.ErrorCode)
                     {
                         errorLevelKeyword = statusCode;
                         return true;
@@ -468,7 +461,7 @@ namespace Miberia.Snow.T12ToSnow
             }
 
             var keyword = node.Argument.Value.Arguments.Value1;
-            if (keyword.Keyword.Kind != Keyword.ERRORCODE)
+            if (keyword.Keyword.Kind != Miberia.T12Data.Script.Ast.Keyword.ErrorCode)
             {
                 return false;
             }
@@ -553,17 +546,17 @@ namespace Miberia.Snow.T12ToSnow
 
             // The status object starts as OBJECT_CONSTRUCT('SQLCODE', 0).
             var functionCall = Sql.FunctionExpr(
-                 functionName: Sql.SingleNameExpr("OBJECT_CONSTRUCT"),
-                 arguments: Sql.ArgumentList(new List<SqlArgumentBase>() {
+                 name: Sql.SingleNameExpr("OBJECT_CONSTRUCT"),
+                 argumentList: Sql.ArgumentList(new List<SqlArgumentBase>() {
                     Sql.Argument(Sql.LiteralExpr("SQLCODE")),
                     Sql.Argument(Sql.SingleNameExpr("0"))
                 }));
-            var functionAssignmentValue = Sql.AssignEqual(assignmentOperation: Sql.AssignOperator(AssignOperators.Equal));
+            var functionAssignmentValue = Sql.AssignEqual(assign: Sql.AssignOperator(AssignOperators.Equal));
             var statusObjectDeclare = Sql.LocalVariableDeclare(
-                variableNames: Sql.NameList(nameList),
-                type: Sql.DataTypeAttribute(
+                variablesNames: Sql.NameList(nameList),
+                dataType: Sql.DataTypeAttribute(
                     dataType: Sf.ObjectType()),
-                value: Sql.LocalVariableAssignExpression(functionAssignmentValue, functionCall));
+                assignExpression: Sql.LocalVariableAssignExpression(functionAssignmentValue, functionCall));
 
             // item for status object declare
             var statusObjectDeclareItem = Sql.DeclarationItemWithSemiColon(statusObjectDeclare);
@@ -586,15 +579,15 @@ namespace Miberia.Snow.T12ToSnow
             }
 
             // SC_PROCESS
-            var functionAssignmentValueVarchar = Sql.AssignEqual(assignmentOperation: Sql.AssignOperator(AssignOperators.Equal));
+            var functionAssignmentValueVarchar = Sql.AssignEqual(assign: Sql.AssignOperator(AssignOperators.Equal));
             var stringValue = Sql.LiteralExpr("SC_PROCESS");
             var varcharType = Sql.DataTypeAttribute(
                 dataType: Sql.SimpleDataType(
-                    type: Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR)));
+                    typeAlias: Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR)));
             var labelVariableDeclare = Sql.LocalVariableDeclare(
-                variableNames: Sql.NameList(new List<SqlName>() { Sql.SimpleName("SC_LABEL") }),
-                type: varcharType,
-                value: Sql.LocalVariableAssignExpression(functionAssignmentValueVarchar, stringValue));
+                variablesNames: Sql.NameList(new List<SqlName>() { Sql.SimpleName("SC_LABEL") }),
+                dataType: varcharType,
+                assignExpression: Sql.LocalVariableAssignExpression(functionAssignmentValueVarchar, stringValue));
 
             // item for label declare
             var labelDeclareItem = Sql.DeclarationItemWithSemiColon(labelVariableDeclare);
@@ -645,7 +638,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // Leave the loop if no section matched.
             loopBodyBuilder.StatementsBuilder.Add(Sf.Stat(Sql.FlowInterruptionStatement(
-                FlowInterruptionAction.LEAVE,
+                FlowInterruptionAction.Leave,
                 null,
                 null,
                 null)));
@@ -667,7 +660,7 @@ namespace Miberia.Snow.T12ToSnow
                 .GetStatBuilder<SqlIfStatement, SqlIfStatement.Builder>(SqlIfStatement.Factory);
             // The section runs only when SC_LABEL equals its name, for example IF (SC_LABEL =
             // 'SC_PROCESS').
-            conditionalIfStatement.ConditionalExpression = Sql.ParenthesizedExpr(Sql.Eql(Sql.SingleNameExpr("SC_LABEL"), Sql.LiteralExpr(sectionName)));
+            conditionalIfStatement.ConditionalExpression = Sql.ParenthesizedExpr(Sequence.Create<SqlExpr, SqlComma>(Sql.Eql(Sql.SingleNameExpr("SC_LABEL"), Sql.LiteralExpr(sectionName))));
 
             // The markers run on each section's statements before the statements are built.
             BteqStrayTerminatorMarker.Mark(sectionStats, ctx);
@@ -693,14 +686,14 @@ namespace Miberia.Snow.T12ToSnow
             var functionCall = GetObjectConstructorWithErrorsVariables();
 
             var statusSnowflakeVariableAssign = Sf.Stat(Sf.AssignStat(
-                target: Sql.SimpleName(ctx.StatusVariablesObjectName),
-                value: functionCall));
+                name: Sql.SimpleName(ctx.StatusVariablesObjectName),
+                expr: functionCall));
 
             var exceptionActions = new List<ISqlStatement> {
                 statusSnowflakeVariableAssign,
             };
 
-            var continueHandler = Sql.ConditionHandlerKeyword(ConditionHandler.CONTINUE);
+            var continueHandler = Sql.ConditionHandlerKeyword(ConditionHandler.Continue);
             var exceptionHandler = Sf.ExceptionHandler(
                 true,
                 Sequence.Create<SqlExceptionCondition, SqlComma>(exceptionOther),
@@ -708,7 +701,7 @@ namespace Miberia.Snow.T12ToSnow
                 true,
                 exceptionActions);
             return Sql.ExceptionHandlerSection(
-                DeclareOrExceptionKeyword.EXCEPTION,
+                DeclareOrExceptionKeyword.Exception,
                 null,
                 false,
                 new List<SqlExceptionHandler>() { exceptionHandler });

@@ -60,4 +60,9 @@ public enum PriorityLevel
     Level1 = Medium + 1, Level2 = Medium + 2, Medium2 = Medium + 2, P3 = Medium + 3, L3 = Medium + 3, ELevel3
     = Medium + 3, Level_3 = Medium + 3, P5 = Medium + 5, Level6 = Medium + 6, Priority_6 = Medium + 6, Level8
     = Medium + 8,
+    // The Teradata converter (032) names the steps in its own words: aliases of the step each name says.
+    SC_MED = Medium, DEFAULT = Medium, NORMAL = Medium, Avg = Medium, Cero = Medium, LevelZero = Medium,
+    SC_HIGH = High, LevelTen = High, Priority_10 = High, TEN_PLUS = High, HighestLevel = MoreThanVeryHigh,
+    VeryHighest = MoreThanVeryHigh, LowFewStatements = Low, TEN_LESS = Low, BelowNormal = Low, Verylow = VeryLow,
+    LOWEST = Lowest,
 }

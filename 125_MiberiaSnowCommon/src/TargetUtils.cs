@@ -298,7 +298,7 @@ public static partial class TargetUtils
         _ => null
     };
 
-    public static TBuilder? AddSqlStatToBuilder<TNode, TBuilder>(IBuilderSlot slot, IBuilderFactory<TNode, TBuilder> factory)
+    public static TBuilder? AddSqlStatToBuilder<TNode, TBuilder>(this IBuilderSlot slot, IBuilderFactory<TNode, TBuilder> factory)
         where TNode : class, ISqlStatement
         where TBuilder : BaseBuilder, IAstBuilder<TNode>
     => slot switch
@@ -308,7 +308,7 @@ public static partial class TargetUtils
         _ => null
     };
 
-    public static TBuilder? AddBuilderForSqlExpr<TNode, TBuilder>(IBuilderSlot slot, IBuilderFactory<TNode, TBuilder> factory)
+    public static TBuilder? AddBuilderForSqlExpr<TNode, TBuilder>(this IBuilderSlot slot, IBuilderFactory<TNode, TBuilder> factory)
         where TNode : SqlExpr
         where TBuilder : BaseBuilder, IAstBuilder<TNode>
     => slot switch

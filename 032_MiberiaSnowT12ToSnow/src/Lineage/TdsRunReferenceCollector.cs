@@ -71,7 +71,7 @@ public class TdsRunReferenceCollector : LineageCollector<TdsRun, LineageContext>
         string basename, ElementKind? type)
     {
         // The line is -1 when the node has no location; otherwise it is offset by ctx.LineOffset.
-        int line = node.GetLocation(ctx.Locator, out var loc)
+        int line = node.GetLocation(ctx.Locator, out Location loc)
             ? ctx.LineOffset + loc.Line
             : -1;
 
@@ -82,10 +82,10 @@ public class TdsRunReferenceCollector : LineageCollector<TdsRun, LineageContext>
         var info = new ReferenceInfo(
             line:             line,
             name:             basename,
-            relationType:     ctx.Tracker.RelationType,
+            relationKind:     ctx.Tracker.RelationType,
             schema:           null,
             database:         null,
-            file:             repoPath,
+            fullObjectName:   repoPath,
             type:             type);
 
         // A typed row goes to ObjectReferences and an untyped one to MissingObjects; either list
