@@ -21,6 +21,8 @@ public enum SqlTypeAlias {
 	// ARRAY and VARIANT at their keyword ordinals (as SqlType.Array, Keyword.Variant): the PostgreSQL converter (211) maps
 	// array, range and unknown types to them.
 	Array = 20, Variant = 618,
+	// TABLE at its keyword ordinal (as SqlType.Table): 099's result-set variable declarations.
+	Table = 548,
 	// STRING at its keyword ordinal (as SqlType.String): the BigQuery converter (199 BQSimpleDataTypeReplacer) keeps STRING.
 	String = 536,
 	// UNKNOWN (Keyword.Unknown): 211 gives a function without a RETURNS clause this return type.

@@ -61,8 +61,8 @@ public class TSqlToSSReturnResultsetsEmitter: SqlReturnResultsetsEmitter
         // Builds TABLE(name), returning the single result set as a table.
         var functionExpr = Sql.FunctionExpr(
             Sql.SingleNameExpr("TABLE"),
-            Sql.ArgumentList(Sequence.Create(
-                Sql.Argument(Sql.SingleNameExpr(resultSetName)))));
+            Sql.ArgumentList(
+                Sql.Argument(Sql.SingleNameExpr(resultSetName))));
 
         return Sql.ReturnStatement(functionExpr);
     }
@@ -104,9 +104,9 @@ public class TSqlToSSReturnResultsetsEmitter: SqlReturnResultsetsEmitter
             Sql.LiteralExpr(Sql.Literal("0", LiteralKind.Integer)));
 
         return Sql.Select(Sql.SelectBody(
-            items: Sequence.Create(
+            columns: Sequence.Create<SqlExpr, SqlComma>(
                 selectedColumn),
-            clauseOptions: Sql.SelectBodySequence(
+            selectBodyClauses: Sql.SelectBodySequence(
                 Sql.WhereClause(alwaysFalseCondition))));
     }
 }
@@ -193,7 +193,7 @@ public class TSqlToSSReturnStatementReplacer : SqlReturnStatementReplacer
         // procedure status.
         if (!node.ReturnValue.HasValue && StatusReachesTheCaller(context))
         {
-            return node.Copy(returnValue: Sql.LiteralExpr(DefaultProcedureStatus), copyTracker: context);
+            return node.Copy(returnValue: Sql.LiteralExpr(DefaultProcedureStatus), trackerTokenSource: context);
         }
 
         // A value-carrying return that reaches the caller is rebuilt only when its status has a numeric type.
@@ -205,7 +205,7 @@ public class TSqlToSSReturnStatementReplacer : SqlReturnStatementReplacer
             var visibleStatus = BuildCallerVisibleStatus(statusExpression, status, context);
             if (visibleStatus is not null)
             {
-                return node.Copy(returnValue: visibleStatus, copyTracker: context);
+                return node.Copy(returnValue: visibleStatus, trackerTokenSource: context);
             }
         }
         return base.NewNode(node, context);

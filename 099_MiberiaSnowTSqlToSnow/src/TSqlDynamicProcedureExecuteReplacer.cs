@@ -130,7 +130,7 @@ public class TSqlDynamicProcedureExecuteReplacer(TSqlExecuteProcedureUtilities e
             return false;
         }
         var typeValue = symbolType.Value;
-        return typeValue is not SqlType.TableType and not SqlType.CursorType;
+        return typeValue is not SqlType.Table and not SqlType.Cursor;
     }
 
     protected override bool ReplaceTopLevel(SqlExecute node, TSqlToSnowContext ctx, out ISqlStatement result)
@@ -271,7 +271,7 @@ public class TSqlDynamicProcedureExecuteReplacer(TSqlExecuteProcedureUtilities e
         if (variableSymbolHasNoLiteral)
         {
             var assignHelper = Sf.Stat(
-                Sf.AssignStat(Sql.SimpleName(helperName), qualifiedName), nestedStatement: true);
+                Sf.AssignStat(Sql.SimpleName(helperName), qualifiedName), semicolon: true);
 
             // The terminated form is nested inside a loop or an anonymous block. In other places
             // the bare EXECUTE is kept.
@@ -289,7 +289,7 @@ public class TSqlDynamicProcedureExecuteReplacer(TSqlExecuteProcedureUtilities e
         if (ctx.BatchToAnonymousBlock ||
             AncestorSearchExtensions.HasOfType<ISqlLoopStatement>(ctx.GetParents(), ctx))
         {
-            return Sf.Stat(execute, nestedStatement: true);
+            return Sf.Stat(execute, semicolon: true);
         }
 
         return execute;
@@ -312,7 +312,7 @@ public class TSqlDynamicProcedureExecuteReplacer(TSqlExecuteProcedureUtilities e
             ctx);
         var assignHelper = Sf.Stat(
             Sf.AssignStat(Sql.SimpleName(helperName), qualifiedName),
-            nestedStatement: true);
+            semicolon: true);
 
         var arguments = new List<SqlArgumentBase>();
         var convertedArguments = convertedBody.Parameters;
@@ -359,7 +359,7 @@ public class TSqlDynamicProcedureExecuteReplacer(TSqlExecuteProcedureUtilities e
             Sql.RoutineInvocation(
                 Sf.IdentifierName(Sql.HostParameterName(Sql.SingleNameExpr(helperName))),
                 Sql.ArgumentList(arguments)));
-        List<ISqlStatement> statements = [assignHelper, Sf.Stat(call, nestedStatement: true)];
+        List<ISqlStatement> statements = [assignHelper, Sf.Stat(call, semicolon: true)];
         return Sql.CompoundStat(statements, null, null);
     }
 
@@ -501,7 +501,7 @@ public class TSqlDynamicProcedureExecuteReplacer(TSqlExecuteProcedureUtilities e
     // The literal text a call target was initialized with, or null when the initializer is
     // not a literal.
     private static string GetLiteralProcedureName(SqlExpr expression) =>
-        expression is ISqlLiteral literal ? literal.GetLiteral(LiteralFormat.Trim) : null;
+        expression is ISqlLiteral literal ? literal.GetLiteral() : null;
 
     private static SqlExpr PrefixWithCurrentDatabase(SqlExpr procedureName, string separator)
     {
@@ -550,7 +550,7 @@ public class TSqlDynamicProcedureExecuteReplacer(TSqlExecuteProcedureUtilities e
         // An N'...' literal is turned into a plain string literal before it is bound to a helper.
         if (expression is SqlNLiteralExpr nationalLiteral)
         {
-            expression = Sql.LiteralExpr(nationalLiteral.GetLiteral(LiteralFormat.Trim));
+            expression = Sql.LiteralExpr(nationalLiteral.GetLiteral());
         }
         if (expression is ISqlName variable)
         {
@@ -565,7 +565,7 @@ public class TSqlDynamicProcedureExecuteReplacer(TSqlExecuteProcedureUtilities e
         var sourceArgument = originalArguments[index].GetExpr();
         // The argument's own type wins; the callee parameter type is the fallback.
         var type = TSqlTypeSolver.Instance.GetType(
-                sourceArgument, key => ctx.SymbolResolver.GetSymbol(key), null, true)
+                sourceArgument, key => ctx.SymbolResolver.GetSymbol(key), null, true) as IType
             ?? ParameterType(calleeParameters, index);
         SqlDataType bindType = dataTypeMapper.Transform(type, ctx, true);
         if (IsVariantParameter(calleeParameters, index))
@@ -588,7 +588,7 @@ public class TSqlDynamicProcedureExecuteReplacer(TSqlExecuteProcedureUtilities e
         dynamicProcedureCallIndex == 0 ? baseName : $"{baseName}_{dynamicProcedureCallIndex + 1}";
 
     private static IType ParameterType(IReadOnlyList<IParameterSymbol> parameters, int index) =>
-        parameters is not null && index < parameters.Count ? parameters[index].Type : null;
+        parameters is not null && index < parameters.Count ? parameters[index].Type as IType : null;
 
     private static bool IsVariantParameter(IReadOnlyList<IParameterSymbol> parameters, int index) =>
         ParameterType(parameters, index) is { Value: SqlType.VariantType };
@@ -602,7 +602,7 @@ public class TSqlDynamicProcedureExecuteReplacer(TSqlExecuteProcedureUtilities e
         SqlLocalVariableAssignExpression assignment = null;
         if (initializer is not null)
         {
-            var operation = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Eq));
+            var operation = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal));
             assignment = Sql.LocalVariableAssignExpression(operation, initializer);
         }
         List<SqlName> names = [Sql.SimpleName(name)];

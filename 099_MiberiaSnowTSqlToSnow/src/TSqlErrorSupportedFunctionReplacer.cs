@@ -21,9 +21,9 @@ namespace Miberia.Snow.TSqlToSnow
         /// </summary>
         static readonly IReadOnlyDictionary<string, string> ErrorFunctionsMappings = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
-            { TSqlFunctionNames.ERROR_NUMBER, "SQLCODE" },
-            { TSqlFunctionNames.ERROR_MESSAGE, "SQLERRM" },
-            { TSqlFunctionNames.ERROR_STATE, "SQLSTATE" },
+            { TSqlFunctionNames.ErrorNumber, "SQLCODE" },
+            { TSqlFunctionNames.ErrorMessage, "SQLERRM" },
+            { TSqlFunctionNames.ErrorState, "SQLSTATE" },
         };
 
         /// <summary>
@@ -40,7 +40,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             // ERROR_STATE is skipped because it needs a numeric conversion, which its own replacer
             // adds.
-            var selectionKeys = ErrorFunctionsMappings.Keys.Where(name => !name.Equals(TSqlFunctionNames.ERROR_STATE, StringComparison.OrdinalIgnoreCase)).ToArray();
+            var selectionKeys = ErrorFunctionsMappings.Keys.Where(name => !name.Equals(TSqlFunctionNames.ErrorState, StringComparison.OrdinalIgnoreCase)).ToArray();
             return selectionKeys;
         }
 
@@ -54,7 +54,7 @@ namespace Miberia.Snow.TSqlToSnow
             var errorHandlerBindingName = TSqlErrorHandlerBinding.Name(ErrorFunctionsMappings[errorFunctionName], ctx);
             // The decoration goes on the binding itself, because the binding is what replaces the
             // call.
-            EwiProcessor.AddEwiDecoration(errorHandlerBindingName, ctx, IssueNames.ErrorUnsupportedFunction, TSqlErrorFunctionNorvevexText.ByFunctionName[errorFunctionName]);
+            EwiProcessor.AddEwiDecoration(errorHandlerBindingName, ctx, IssueName.PartiallyUnsupportedFunction, default, TSqlErrorFunctionNorvevexText.ByFunctionName[errorFunctionName]);
             return errorHandlerBindingName;
         }
     }

@@ -84,7 +84,7 @@ public static class TSqlIntegerDivisionUtils
     public static bool DividesIntegerSpelledLiterals(SqlDiv node)
     {
         // Parentheses are stripped first, so (7)/(2) counts like 7/2.
-        return IsIntegerSpelledLiteral(node.Left.Unparenthesize()) && IsIntegerSpelledLiteral(node.Right.Unparenthesize());
+        return IsIntegerSpelledLiteral(Utils.ScalarUdfIfConversion.TSqlIfConversionReader.Unparenthesized(node.Left)) && IsIntegerSpelledLiteral(Utils.ScalarUdfIfConversion.TSqlIfConversionReader.Unparenthesized(node.Right));
     }
 
     private static bool IsIntegerSpelledLiteral(SqlExpr expr)

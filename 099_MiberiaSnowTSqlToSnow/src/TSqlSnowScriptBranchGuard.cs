@@ -116,8 +116,8 @@ namespace Miberia.Snow.TSqlToSnow
                 // The rebuilt block drops its exception handler and trailing name.
                 var replacement = compound.Copy(
                     Sequence.Create(body),
-                    exceptionHandler: null,
-                    trailingName: null,
+                    exception: null,
+                    endLabelName: null,
                     ctx);
                 // Terminated statements keep `;`; nested block heads do not.
                 if (statement is ISqlStatementWithTermination)

@@ -46,7 +46,7 @@ namespace Miberia.Snow.TSqlToSnow
         protected override void InitTopLevelDependencies(SqlCreateProcedure node, TSqlToSnowContext ctx)
         {
             var nameProvider = TSqlNameProvider.ForRoutineName(ctx, node.SchemaQualifiedRoutineName);
-            var migratedProcedureName = nameProvider.GetNewName(node.SchemaQualifiedRoutineName, forReferences: false);
+            var migratedProcedureName = nameProvider.GetNewName(node.SchemaQualifiedRoutineName);
             ctx.ProcedureOrFunctionName = migratedProcedureName.GetName(NameFormat.QualifiedIdentifierString);
             ctx.ArgumentSymbols = SymbolUtils.GetProcedureParameterSymbols(ctx, node, out _);
             ctx.SnowScriptParameterDataTypes.Clear();
@@ -99,9 +99,7 @@ namespace Miberia.Snow.TSqlToSnow
             // being replaced may no longer carry them.
             var originalNode = ctx.OriginalNode as SqlCreateProcedure ?? node;
             var parameters = CommentUtils.CopyNodeComments(originalNode.ParameterList.Value,
-                            EmbeddedCommentsBehavior.ConvertToPreserveOriginalCommentsBefore,
-                            commentToReferenceTo: null,
-                            tag: null);
+                            EmbeddedCommentsBehavior.All);
 
             var commentClause = this.ObjectTaggingProvider.GetObjectTagComment(ctx);
             result = EmitProcedure(routineName, node.ParameterList.Value, ctx, body.Build(), parameters, commentClause);
@@ -155,10 +153,8 @@ namespace Miberia.Snow.TSqlToSnow
                 return procedure;
             }
 
-            var renamedProcedure = procedure.Copy(routineName: renamedProcedureName,
-                                                  ctx: ctx,
-                                                  procedureStart: null,
-                                                  execAsClause: null);
+            var renamedProcedure = procedure.Copy(schemaQualifiedRoutineName: renamedProcedureName,
+                                                  trackerTokenSource: ctx);
             EwiProcessor.AddEwiDecoration(renamedProcedure,
                                           ctx,
                                           IssueName.ProcedureVersionFlattened,
@@ -276,7 +272,7 @@ namespace Miberia.Snow.TSqlToSnow
 
             var resolvedRoutineName = TSqlNameProvider
                 .ForRoutineName(ctx, routineName)
-                .GetNewName(routineName, forReferences: false);
+                .GetNewName(routineName);
             return body.RunsWithOwnerRights(resolvedRoutineName, ctx.ItemInstance);
         }
 

@@ -67,12 +67,12 @@ public static class TSqlToSSCursorBindingUtils
   {
     // Arguments staged under another owner for the same cursor key are discarded rather than
     // merged, so each owner starts a fresh list.
-    if (!ctx.CursorBindArguments.TryGetValue(cursorKey, out var bindArguments) || !ReferenceEquals(bindArguments.Owner, owner))
+    if (!ctx.CursorBindArguments.TryGetValue(cursorKey, out var bindArguments) || !ReferenceEquals(bindArguments.FirstHost, owner))
     {
       bindArguments = (owner, []);
       ctx.CursorBindArguments[cursorKey] = bindArguments;
     }
-    bindArguments.Arguments.Add(new TSqlCursorBindArgument(argumentName, placeholder));
+    bindArguments.Args.Add(new TSqlCursorBindArgument(argumentName, placeholder));
   }
 
   /// <summary>Clears every staged bind argument.</summary>
@@ -84,7 +84,7 @@ public static class TSqlToSSCursorBindingUtils
   /// <summary>Checks whether an open node has at least one bind argument.</summary>
   public static bool HasBindArguments(TSqlToSnowContext ctx, ICompound node, string cursorKey) =>
     TSqlDecorations.IsCursorBindAdmitted(node, ctx.ItemInstance) &&
-      ctx.CursorBindArguments.TryGetValue(cursorKey, out var bindArguments) && bindArguments.Arguments.Count > 0;
+      ctx.CursorBindArguments.TryGetValue(cursorKey, out var bindArguments) && bindArguments.Args.Count > 0;
 
   /// <summary>Builds the <c>USING</c> clause for an <c>OPEN</c> node when bind arguments are present.</summary>
   public static SqlUsing BuildUsing(TSqlToSnowContext ctx, TSqlOpen node)
@@ -96,7 +96,7 @@ public static class TSqlToSSCursorBindingUtils
       return null;
 
     var bindArguments = new List<ISqlUsingItem>();
-    foreach (var argument in ctx.CursorBindArguments[cursorKey].Arguments)
+    foreach (var argument in ctx.CursorBindArguments[cursorKey].Args)
       bindArguments.Add(Sql.UsingItem(Sql.SingleNameExpr(argument.Name)));
 
     // The USING clause lists arguments in the order held after PlaceholdersMatchArguments has
@@ -120,10 +120,10 @@ public static class TSqlToSSCursorBindingUtils
   private static bool PlaceholdersMatchArguments(TSqlToSnowContext ctx, string cursorKey, ICompound convertedQuery)
   {
     // With nothing staged there is nothing to check, so the query counts as balanced.
-    if (!ctx.CursorBindArguments.TryGetValue(cursorKey, out var bindArguments) || bindArguments.Arguments.Count == 0)
+    if (!ctx.CursorBindArguments.TryGetValue(cursorKey, out var bindArguments) || bindArguments.Args.Count == 0)
       return true;
 
-    var placeholders = bindArguments.Arguments.Select(argument => argument.Placeholder).ToList();
+    var placeholders = bindArguments.Args.Select(argument => argument.Placeholder).ToList();
     // Placeholder expressions are matched by reference because equal-looking "?" nodes must still
     // map to their own argument.
     var tracked = new HashSet<object>(placeholders, ReferenceEqualityComparer.Instance);
@@ -140,7 +140,7 @@ public static class TSqlToSSCursorBindingUtils
     if (encountered.Count != placeholders.Count)
       return false;
 
-    var argumentOf = bindArguments.Arguments.ToDictionary(argument => (object)argument.Placeholder, ReferenceEqualityComparer.Instance);
+    var argumentOf = bindArguments.Args.ToDictionary(argument => (object)argument.Placeholder, ReferenceEqualityComparer.Instance);
     var ordered = new List<TSqlCursorBindArgument>();
     for (var i = 0; i < encountered.Count; i++)
     {
@@ -151,8 +151,8 @@ public static class TSqlToSSCursorBindingUtils
       ordered.Add(argument);
     }
     // The list is rewritten in place because the registry tuple holds this same list instance.
-    bindArguments.Arguments.Clear();
-    bindArguments.Arguments.AddRange(ordered);
+    bindArguments.Args.Clear();
+    bindArguments.Args.AddRange(ordered);
     return true;
   }
 

@@ -237,9 +237,9 @@ public static class TSqlToSSCursorUtils
         // The target's own comments are cut first and put back after the replaced statement's
         // comments, so the moved comments come first.
         Dictionary<CommentPos, List<IComment>> removedComments =
-            CommentUtils.CutNodeComments(ref anchor);
+            CommentUtils.CutNodeComments(ref anchor, EmbeddedCommentsBehavior.All);
         anchor = NodeCommentsUtils.AddOriginalComments(anchor,
-            CommentUtils.CopyNodeComments(replaced));
+            CommentUtils.CopyNodeComments(replaced, EmbeddedCommentsBehavior.All));
         anchor = NodeCommentsUtils.AddOriginalComments(anchor, removedComments);
 
         foreach (Ewi ewi in AssessmentDecorations.GetDecorationEwis(replaced, instance))
@@ -294,7 +294,7 @@ public static class TSqlToSSCursorUtils
         Dictionary<CommentPos, List<IComment>>? anchorComments = null;
         if (removedPrecedeAnchor)
         {
-            anchorComments = CommentUtils.CutNodeComments(ref anchor);
+            anchorComments = CommentUtils.CutNodeComments(ref anchor, EmbeddedCommentsBehavior.All);
         }
 
         foreach ((SqlDeclarationItemWithSemiColon declaration, _) in removed)
@@ -303,7 +303,7 @@ public static class TSqlToSSCursorUtils
                 anchor,
                 CommentUtils.CopyNodeComments(
                     declaration,
-                    EmbeddedCommentsBehavior.Extract));
+                    EmbeddedCommentsBehavior.All));
         }
 
         anchor = NodeCommentsUtils.AddOriginalComments(anchor, anchorComments);
@@ -316,7 +316,7 @@ public static class TSqlToSSCursorUtils
                 anchor,
                 context,
                 IssueName.PortingWarning,
-                details: name);
+                args: name);
         }
 
         return anchor;
@@ -423,7 +423,7 @@ public static class TSqlToSSCursorUtils
                 declaration,
                 context,
                 IssueName.EverywhereCursorUsage,
-                details: reason);
+                args: reason);
         }
 
         return declaration;
@@ -474,7 +474,7 @@ public static class TSqlToSSCursorUtils
                 tagged,
                 context,
                 IssueName.EverywhereCursorUsage,
-                details: UpdatabilityClause);
+                args: UpdatabilityClause);
         }
 
         return tagged;

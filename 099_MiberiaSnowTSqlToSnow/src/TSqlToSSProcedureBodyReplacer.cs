@@ -681,7 +681,7 @@ namespace Miberia.Snow.TSqlToSnow
 								nestedExecStat,
 								context,
 								isSingleResultSet,
-								isInsideProcedureBody: true,
+								true,
 								ref currentResultSetIndex
 							);
 							processedStatements.AddRange(replacements);
@@ -702,7 +702,7 @@ namespace Miberia.Snow.TSqlToSnow
 					execStat,
 					context,
 					isSingleResultSet,
-					isInsideProcedureBody: true,
+					true,
 					ref currentResultSetIndex
 				);
 
@@ -777,7 +777,7 @@ namespace Miberia.Snow.TSqlToSnow
 				&& emitted.ReturnValue.Value is SqlExpr contractValue)
 			{
 				// The rewriter's copy is token-tracked.
-				annotated = original.Copy(returnValue: contractValue, context: context);
+				annotated = original.Copy(returnValue: contractValue, trackerTokenSource: context);
 			}
 
 			// Valueless-source RETURNs got the positional-retyping decoration at parse time.
@@ -801,12 +801,12 @@ namespace Miberia.Snow.TSqlToSnow
 				Sql.CastTargetType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Int))));
 			var selectItem = Sql.ExprAlias(loggedNullLiteral, Sql.AsClause(Sql.SimpleName("result_value")));
 			var select = Sql.SelectBody(
-				selectBodyStartOptions: null,
-				selectBodyExprs: Sequence.Create<SqlExpr, SqlComma>(selectItem),
+				startOptions: null,
+				columns: Sequence.Create<SqlExpr, SqlComma>(selectItem),
 				selectBodyClauses: Sql.SelectBodySequence(Sql.WhereClause(Sql.LiteralExpr(Sql.Literal(LiteralValue.False)))));
 			var emptyResultSetInitialization = TSqlToSSReturnResultsetsEmitter.EmitSingleNameAsignment(
 				Sql.Select(select),
-				variableName: "ProcedureResultSet");
+				resultSetName: "ProcedureResultSet");
 
 			return new ISqlStatement[] { emptyResultSetInitialization }.Concat(statements).ToArray();
 		}
@@ -841,7 +841,7 @@ namespace Miberia.Snow.TSqlToSnow
 					return statements;
 				}
 
-				return CompoundHandler.AddReturnResultSet(statements, totalResultSetCount, context, variableName: "ProcedureResultSet");
+				return CompoundHandler.AddReturnResultSet(statements, totalResultSetCount, context, resultSetName: "ProcedureResultSet");
 			}
 
 			if (context.ConvertedPolyBaseExternalTableInProcedure || CompoundHandler.ShouldAddDefaultReturn(statements, context))
@@ -880,7 +880,7 @@ namespace Miberia.Snow.TSqlToSnow
 			TSqlToSSCursorUtils.MarkUninitializedCursorsAsError(context, context.SnowScriptProcedureDeclarations, emittedStatements);
 			if (context.SnowScriptProcedureDeclarations.Count == 0) return null;
 
-			var declarationSection = Sql.DeclareStatement(
+			var declarationSection = Sql.DeclareStatement(true,
 				Sql.DeclarationItemList(context.SnowScriptProcedureDeclarations)
 			);
 
@@ -927,7 +927,7 @@ namespace Miberia.Snow.TSqlToSnow
 			TSqlToSSReturnResultsetsEmitter.GetReturnVariableDeclaration(
 				totalResultSetCount,
 				context.ResultSetToReturnDeclaration,
-				variableName: "ProcedureResultSet",
+				resultSetName: "ProcedureResultSet",
 				returnsTheResultSetBeforeItIsAssigned);
 
 			context.SnowScriptProcedureDeclarations ??= [];
@@ -1050,15 +1050,15 @@ namespace Miberia.Snow.TSqlToSnow
 
 		private SfStat PreserveEndComments(SqlSource node, SfCompoundStat compoundStatement)
 		{
-			var sfStatement = Sf.Stat(compoundStatement, topLevel: true);
+			var sfStatement = Sf.Stat(compoundStatement, semicolon: true);
 
 			if (node.End_.HasValue)
 			{
-				var commentsMap = Common.CommentUtils.CopyNodeComments(node.End_.Value);
+				var commentsMap = Common.CommentUtils.CopyNodeComments(node.End_.Value, EmbeddedCommentsBehavior.All);
 				if (commentsMap is not null)
 				{
 					var flatComments = Common.NodeCommentsUtils.GetFlatComments(commentsMap);
-					Common.NodeCommentsUtils.AddOriginalComments(ref sfStatement, commentsMap: flatComments);
+					Common.NodeCommentsUtils.AddOriginalComments(ref sfStatement, below: flatComments);
 				}
 			}
 
@@ -1302,7 +1302,7 @@ namespace Miberia.Snow.TSqlToSnow
 			var declareStatement = BuildDeclarationSection(
 				context, totalResultSetCount, node, statements, emittedStatements: null, out var uncapturedRowSource);
 
-			var scProcessCall = Sf.Stat(CreateSynthesisedCall(mainProcName, context.ItemInstance), topLevel: true);
+			var scProcessCall = Sf.Stat(CreateSynthesisedCall(mainProcName, context.ItemInstance), semicolon: true);
 
 			var outerStatements = BuildOuterStatements(scProcessCall, totalResultSetCount, context, returnVarName);
 
@@ -1330,7 +1330,7 @@ namespace Miberia.Snow.TSqlToSnow
 					new ISqlStatement[] { mainCall },
 					totalResultSetCount,
 					context,
-					variableName: "ProcedureResultSet"
+					resultSetName: "ProcedureResultSet"
 				);
 			}
 
@@ -1338,7 +1338,7 @@ namespace Miberia.Snow.TSqlToSnow
 			// value, so it is NULL when no section assigned it.
 			var returnStat = Sf.Stat(
 				Sql.ReturnStatement(Sql.HostParameterName(Sql.SingleNameExpr(returnVarName))),
-				topLevel: true
+				semicolon: true
 			);
 			return [mainCall, returnStat];
 		}
@@ -1417,7 +1417,7 @@ namespace Miberia.Snow.TSqlToSnow
 				null // NULL for EXCEPTION
 			);
 
-			var statement = Sf.Stat(compoundStat, topLevel: false);
+			var statement = Sf.Stat(compoundStat, semicolon: false);
 
 			var body = Sf.NestedProcedureBody(new ISqlStatement[] { statement });
 
@@ -1426,7 +1426,7 @@ namespace Miberia.Snow.TSqlToSnow
 
 		private static SfStat CreateCallStatement(string labelName, Zenletia.Common.AST.IDecorable instance)
 		{
-			return Sf.Stat(CreateSynthesisedCall(labelName, instance), topLevel: true);
+			return Sf.Stat(CreateSynthesisedCall(labelName, instance), semicolon: true);
 		}
 
 		private static SqlCall CreateSynthesisedCall(string sectionName, Zenletia.Common.AST.IDecorable instance)

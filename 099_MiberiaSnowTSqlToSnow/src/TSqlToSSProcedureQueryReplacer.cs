@@ -112,7 +112,7 @@ public class TSqlToSSProcedureQueryReplacer
         TSqlToSnowContext ctx,
         string resultSetVariableName)
     {
-        var dataType = Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.TABLE)));
+        var dataType = Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Table)));
 
         var declareNode = Sql.LocalVariableDeclare(
             Sql.NameList(
@@ -159,14 +159,14 @@ public class TSqlToSSProcedureQueryReplacer
         // over; an empty array means an ELSE existed with no statements.
         var processedElse = processedElseStatements is not null
             ? Sql.Else(processedElseStatements)
-            : originalIf.Else;
+            : originalIf.Else.Value;
 
         return Sf.Stat(Sf.IfStatement(
                 originalIf.ConditionalExpression,
                 thenStatements,
                 elseIfs,
                 processedElse),
-            singleLine: true);
+            semicolon: true);
     }
 
     private static SqlElseIf[] BuildElseIfPaths(
@@ -272,7 +272,7 @@ public class TSqlToSSProcedureQueryReplacer
                 Sql.SimpleName("ProcedureResultSet"),
                 Sql.SubQuery(capturedCall, true, true));
 
-            return [Sf.Stat(capturedQuery, singleLine: true)];
+            return [Sf.Stat(capturedQuery, semicolon: true)];
         }
 
         if (captureDynamicProcedureResult &&

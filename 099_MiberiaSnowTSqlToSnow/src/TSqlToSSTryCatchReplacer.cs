@@ -37,15 +37,15 @@ public class TSqlToSSTryCatchReplacer : TSqlSingleReplaceAstDelegate<Transact.Sq
         // CATCH takes every error, so it becomes a handler for any other exception running all the
         // catch statements.
         var exceptionHandler = Sql.ExceptionHandler(
-            others: true,
-            exceptionCondition: [Sf.ExceptionOther()],
-            executeStar: true,
+            when: true,
+            condition: [Sf.ExceptionOther()],
+            then: true,
             statements: catchStatement);
 
         var exceptionHandlerSection = Sql.ExceptionHandlerSection(
-            declareOrException: DeclareOrExceptionKeyword.EXCEPTION,
+            declareOrException: DeclareOrExceptionKeyword.Exception,
             exceptionActionHandler: null,
-            isOrmore: false,
+            @for: false,
             new List<SqlExceptionHandler> { exceptionHandler });
 
         // Exit labels are lowered before guarding, so the guards see the body that will be

@@ -16,7 +16,7 @@ namespace Miberia.Transact.Sql.Ast {
   /// <summary>
   /// Represents the <c>stat</c> rule
   /// </summary>
-  public class TSqlStat : Miberia.AnsiSql.AST.SqlStat, ITSqlAst, SnowFlake.Common.Script.Ast.IScriptLineageRelation {
+  public class TSqlStat : Miberia.AnsiSql.AST.SqlStat, ISqlStatementWithTermination, ITSqlAst, SnowFlake.Common.Script.Ast.IScriptLineageRelation {
     public readonly ISqlStatement Stat;
     public readonly Option<SqlPunctuator> Semicolon;
     public const string NodeName = "Stat";

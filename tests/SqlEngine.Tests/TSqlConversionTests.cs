@@ -71,6 +71,13 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("total NUMBER(38, 4)", Converted(output, "orders.sql"));
         Assert.Contains("CREATE TABLE #recent(id INT);", Converted(output, "load_orders.sql"));
         Assert.EndsWith("WHERE c.id > 1;", Converted(output, "customer_names.sql").Trim());
+        // The procedure becomes a Snowflake Scripting procedure; TRY/CATCH becomes a block with an EXCEPTION handler.
+        var procedure = Converted(output, "load_orders.sql");
+        Assert.StartsWith("CREATE OR REPLACE PROCEDURE dbo.load_orders", procedure);
+        Assert.Contains("RETURNS STRING LANGUAGE SQL", procedure);
+        Assert.Contains("EXECUTE AS CALLER AS $$ BEGIN", procedure);
+        Assert.Contains("EXCEPTION WHEN OTHER THEN", procedure);
+        Assert.Contains("SQLERRM; END; END; $$", procedure);
     }
 
     [Fact]

@@ -68,7 +68,7 @@ public class TSqlSynonymTransformerManager : ITSqlSynonymTransformerManager
 
         // Lookup order is plain name, then the body's own binding, then a synonym; a real
         // procedure sharing a synonym's name always wins.
-        return target ?? resolver.GetSymbol<IProcedureSymbol>(body)
+        return target ?? resolver.GetSymbol<IProcedureSymbol>(body.ModuleName.Name)
             ?? ResolveProcedureThroughSynonym(name, resolver);
     }
 
@@ -113,7 +113,7 @@ public class TSqlSynonymTransformerManager : ITSqlSynonymTransformerManager
             var container = GetSynonymBaseObject(synonym, root, resolver);
             if (container == null) return null;
             return container.GetSymbol(
-                qualified.PruneParent(), symbolResolutionContext: null) as IColumnSymbol;
+                qualified.PruneParent(), context: null) as IColumnSymbol;
         }
         // Bare column: bind within the innermost query or table scope.
         foreach (var (scope, _) in scopes)
@@ -162,7 +162,7 @@ public class TSqlSynonymTransformerManager : ITSqlSynonymTransformerManager
                 var target = GetSynonymBaseObject(inner, root, resolver);
                 // An unresolvable synonym makes the whole binding unprovable rather than skipped.
                 if (target == null) return null;
-                if (target.GetSymbol(columnKey, symbolResolutionContext: null) is IColumnSymbol hit)
+                if (target.GetSymbol(columnKey, context: null) is IColumnSymbol hit)
                 {
                     // More than one candidate: ambiguous, leave the column unresolved.
                     if (own != null) return null;
@@ -174,7 +174,7 @@ public class TSqlSynonymTransformerManager : ITSqlSynonymTransformerManager
             {
                 // A table or view that also owns the column would compete with the synonym, so
                 // binding fails below.
-                if (scope.GetSymbol(columnKey, symbolResolutionContext: null) == null) continue;
+                if (scope.GetSymbol(columnKey, context: null) == null) continue;
             }
             // Any other kind of child, or a table owning the column, leaves the column unresolved.
             return null;
@@ -273,14 +273,14 @@ public class TSqlSynonymTransformerManager : ITSqlSynonymTransformerManager
             // The root is stamped before the reference is read so the alias resolves against the
             // current root.
             if (alias is IRootAwareScope rootAware) rootAware.SetRoot(root);
-            current = alias.GetReference<ISymbol>(symbolResolutionContext: null);
+            current = alias.GetReference<ISymbol>(context: null);
         }
         if (current is ISqlLazyScope lazy)
         {
             ((IRootAwareScope)lazy).SetRoot(root);
             // A lazy scope resolves to the symbol it stands for; an alias that points to a lazy
             // scope is followed through both steps.
-            return lazy.GetSymbolReference(symbolResolutionContext: null);
+            return lazy.GetSymbolReference(context: null);
         }
         return current;
     }

@@ -77,7 +77,7 @@ public static class TSqlNestLevelRead
     private static void Declare(TSqlToSnowContext ctx)
     {
         var dataType = Sql.DataTypeAttribute(Sql.SimpleDataType(
-            Sql.TypeAliasKeyword(SqlTypeAlias.T_INT)));
+            Sql.TypeAliasKeyword(SqlTypeAlias.Int)));
         List<SqlName> names = [Sql.SimpleName(VariableName)];
         var declaration = Sql.LocalVariableDeclare(
             Sql.NameList(names),

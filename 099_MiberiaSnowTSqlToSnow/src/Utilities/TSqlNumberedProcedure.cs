@@ -54,7 +54,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
                         trackerTokenSource);
                     return right is null
                         ? null
-                        : dotName.Copy(right: right, copyTokenSource: trackerTokenSource);
+                        : dotName.Copy(right: right, trackerTokenSource: trackerTokenSource);
                 case SqlSimpleName simpleName:
                     string identifier = VersionedIdentifier(
                         simpleName.Name.Text,

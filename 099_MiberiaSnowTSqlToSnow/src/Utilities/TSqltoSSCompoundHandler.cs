@@ -31,7 +31,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
         public List<ISqlStatement> AddDefaultReturn(Zenletia.Common.AST.Sequence<ISqlStatement> statements)
         {
             // The default return yields an empty string literal and is emitted on its own line.
-            var defaultReturn = Sf.Stat(Sql.ReturnStatement(Sql.LiteralExpr(string.Empty)), cr: true);
+            var defaultReturn = Sf.Stat(Sql.ReturnStatement(Sql.LiteralExpr(string.Empty)), semicolon: true);
             // A block that is empty or holds a single empty statement gets only the default
             // return, so the placeholder statement is dropped.
             if (statements.IsEmpty ||

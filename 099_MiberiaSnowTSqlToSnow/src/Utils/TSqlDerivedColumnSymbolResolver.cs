@@ -222,7 +222,7 @@ public sealed class TSqlDerivedColumnSymbolResolver
     {
         column = null;
 
-        var alias = factor.GetOption<SqlAsCorrelationName>()?.CorrelationName?.Value
+        var alias = factor.GetOption<SqlAsCorrelationName>()?.CorrelationName.Value
             ?.GetName(NameFormat.Value);
         var body = GetFollowableBody(factor);
 

@@ -41,7 +41,7 @@ public static class TSqlHexIntegerLiteral
         {
             SqlType.Tinyint => TinyintWidth,
             SqlType.Smallint => SmallintWidth,
-            SqlType.Integer or SqlType.InternalConstType => IntWidth,
+            SqlType.Integer => IntWidth,
             SqlType.Bigint => BigintWidth,
             _ => NoIntegerWidth
         };

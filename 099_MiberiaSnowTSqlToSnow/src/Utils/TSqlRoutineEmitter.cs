@@ -12,7 +12,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.JavaScript.AST;
 using Zenletia.Common.Tools.Transform;
-using LanguageName = Miberia.AnsiSql.AST.LanguageName;
+using LanguageName = Miberia.SnowFlake.Sql.Ast.LanguageName;
 
 namespace Miberia.Snow.TSqlToSnow.Utils;
 
@@ -59,7 +59,7 @@ public static class TSqlRoutineEmitter
             // is still emitted and the warning marker has a node to attach to.
             var asStringBody = Sf.AsStringBody(" ");
             ctx.EwiProcessor.AddEwiDecoration(asStringBody, ctx, IssueName.BodyCouldNotBeTranspiled, CommentPos.Above,
-                parameters: [funcName, startLine.ToString()]);
+                args: [funcName, startLine.ToString()]);
             result = EmitFunction(node, language, asStringBody, comment: comment);
         }
 
@@ -74,14 +74,14 @@ public static class TSqlRoutineEmitter
         var linesOfCode = ctx.LocationService.GetLinesOfCodeNumber(node, ctx.CurrentFileLocator);
         var jsbody = GetJSTextBodyForProcedure(node, ctx, funcName, "TSql->Javascript");
         var jsparameterList =
-            SqlEmit.ParameterList(parameterList: parameterlist?.ParametersDeclarionList);
+            SqlEmit.ParameterList(parametersDeclarionList: parameterlist?.ParametersDeclarionList);
 
         if (parameterlist != null)
         {
             // The parameter list's own comments are cut from the source and moved onto the emitted
             // list so they are not lost or duplicated.
             var movedComments =
-                CommentUtils.CutNodeComments(ref parameterlist, copyBehavior: EmbeddedCommentsBehavior.OwnComments);
+                CommentUtils.CutNodeComments(ref parameterlist, EmbeddedCommentsBehavior.None);
             jsparameterList = jsparameterList.AddOriginalComments(movedComments);
         }
 
@@ -106,7 +106,7 @@ public static class TSqlRoutineEmitter
 
             var subctx = CreateFunctionToSqlContext(node, ctx, ctx.FunctionPattern);
             var target = new Target<TSqlRoutineBody>();
-            subctx.Init<TSqlRoutineBody>(target, null);
+            subctx.Init(target);
             transformer.Execute(node, subctx, ctx);
 
             // Set after the transform has run, so it applies to the nodes the transformer removed
@@ -198,7 +198,7 @@ public static class TSqlRoutineEmitter
                 UserDefinedFunctionTargetTransformation = ctx.UserDefinedFunctionTargetTransformation,
             };
             var target = new Target<JSProgram>();
-            subctx.Init<JSProgram>(target, null);
+            subctx.Init(target);
 
             // Here the ignore flag is set before the transformer runs, while the function path
             // sets it only after the run.
@@ -221,8 +221,8 @@ public static class TSqlRoutineEmitter
         // accesses throw otherwise.
         var body = (TSqlRoutineBody)node.Body;
         var comments = new Dictionary<CommentPos, List<IComment>>();
-        var aasComments = body.Aas.Value.CopyNodeComments();
-        var beginComments = body.Begin.Value.CopyNodeComments();
+        var aasComments = body.Aas.Value.CopyNodeComments(EmbeddedCommentsBehavior.All);
+        var beginComments = body.Begin.Value.CopyNodeComments(EmbeddedCommentsBehavior.All);
         // The comments are merged in source order: AS, then BEGIN, then END. For END, only its own
         // comments are copied and comments embedded inside it are not.
         MergeComments(ref comments, aasComments);
@@ -230,7 +230,7 @@ public static class TSqlRoutineEmitter
 
         if (body.End_.HasValue)
         {
-            var endComments = body.GetEnd().CopyNodeComments(copyBehavior: EmbeddedCommentsBehavior.None);
+            var endComments = body.GetEnd().CopyNodeComments(EmbeddedCommentsBehavior.None);
             MergeComments(ref comments, endComments);
         }
 
@@ -276,14 +276,14 @@ public static class TSqlRoutineEmitter
         SqlDataType dataType = Sf.StringType();
         if (ctx.ShouldMigrateToSnowScript)
         {
-            language = LanguageName.SnowScript;
+            language = LanguageName.SQL;
             if (ctx.ResultSetToReturnDeclaration?.Count > 0)
             {
                 // Scripting procedures that return result sets return a variant when there is
                 // exactly one set and an array when there are several; example: 1 gives variant, 3
                 // gives array.
                 dataType = ctx.ResultSetToReturnDeclaration.Count == 1
-                    ? SqlEmit.SimpleDataType(TSqlEmit.TypeAliasKeyword(TSqlTypeAlias.Variant),
+                    ? SqlEmit.SimpleDataType(TSqlEmit.TypeAliasKeyword(TSqlTypeAlias.Sql_variant),
                         SqlEmit.DataTypeSize())
                     : Sf.ArrayType();
             }
@@ -330,15 +330,14 @@ public static class TSqlRoutineEmitter
 
         var procedure =
             Sf.CreateProcedure(
-                startOptions: SqlEmit.CreateProcedureStart(startOptions.ToSeq()),
-                name: provider.GetNewName(routineName),
-                returnType: SqlEmit.ReturnsClause(SqlEmit.ReturnsDataType(returns: dataType)),
-                body: procedureBody ?? Sf.AsStringBody("// Empty body"),
-                parameters: sqlParameterList?.Copy(
-                                includeWhitespace: true,
-                                copyTracker: ctx) //It has to come from a different source tree to the original node
+                procedureStart: SqlEmit.CreateProcedureStart(startOptions.ToSeq()),
+                schemaQualifiedRoutineName: provider.GetNewName(routineName),
+                returnsClause: SqlEmit.ReturnsClause(SqlEmit.ReturnsDataType(dataType)),
+                routineBody: procedureBody ?? Sf.AsStringBody("// Empty body"),
+                parameterList: sqlParameterList?.Copy(
+                                trackerTokenSource: ctx) //It has to come from a different source tree to the original node
                             ?? SqlEmit.ParameterList(),
-                characteristics: Sequence.Create(routine_characteristics)
+                routineCharacteristics: Sequence.Create(routine_characteristics)
             );
 
         return procedure;
@@ -368,12 +367,12 @@ public static class TSqlRoutineEmitter
         var newBody = Sf.RoutineBody(
             Sf
                 .DoubleDollarSignBody(instructions)
-                .AddOriginalComments(body.RoutineBody.Value.CopyNodeComments())
+                .AddOriginalComments(body.RoutineBody.Value2.CopyNodeComments(EmbeddedCommentsBehavior.All))
         );
 
         // The rebuilt body is a new node, so the comments owned by the old body are carried over
         // onto it.
-        return ((ICompound)body).PreserveComments(newBody);
+        return CommentUtils.PreserveComments(body, newBody);
     }
 
     private static SqlRoutineBody AddHeaderCommentsToProcedureBody(JSProgram body, 
@@ -397,7 +396,7 @@ public static class TSqlRoutineEmitter
         {
             var asStringBody = Sf.AsStringBody(" ");
             ctx.EwiProcessor.AddEwiDecoration(asStringBody, ctx, IssueName.ProcedureBodyCouldNotBeTranspiled,
-                CommentPos.Above, parameters: [routineName.GetName(), line.ToString()]);
+                CommentPos.Above, args: [routineName.GetName(), line.ToString()]);
             procedure = EmitProcedure(routineName, sqlParameterList, ctx, asStringBody, headerComments, comment);
         }
 
@@ -415,12 +414,12 @@ public static class TSqlRoutineEmitter
         return Sf.CreateFunction(
             SqlEmit.CreateFunctionStart(new SqlStartOption[] { SqlEmit.Instance.OrReplace() }),
             node.SchemaQualifiedRoutineName,
-            SqlEmit.ParameterList(parameterList: node.ParameterList.Value?.ParametersDeclarionList),
-            node.ReturnsClause,
+            SqlEmit.ParameterList(parametersDeclarionList: node.ParameterList.Value?.ParametersDeclarionList),
+            node.ReturnsClause.Value,
             Sequence.Create(procedure_characteristics),
-            asStringBody: program != null ? program : 
+            body: program != null ? program : 
                           Sf.AsStringBody(codeText),
-            comment: comment);
+            commentClause: comment);
     }
 
     private static TSqlRoutineBody GetFunctionRoutineBody(ICompound node,
@@ -438,7 +437,7 @@ public static class TSqlRoutineEmitter
         var builder = target.Builder;
         if (builder != null)
         {
-            result = builder.BuildAst() as TSqlRoutineBody;
+            result = builder.Build() as TSqlRoutineBody;
         }
 
         return result;
@@ -450,7 +449,7 @@ public static class TSqlRoutineEmitter
         var builder = target.Builder;
         if (builder != null)
         {
-            result = builder.BuildAst() as JSProgram;
+            result = builder.Build() as JSProgram;
         }
 
         return result;
@@ -470,7 +469,7 @@ public static class TSqlRoutineEmitter
             var name = originalNode.SchemaQualifiedRoutineName.GetName();
             var line = ctx.LocationService.GetNodeStartLine(node, ctx.CurrentFileLocator);
             ctx.EwiProcessor.AddEwiDecoration(result, body, ctx, IssueName.BodyCouldNotBeTranspiled,
-                CommentPos.Above, parameters: [name, line.ToString()]);
+                CommentPos.Above, args: [name, line.ToString()]);
         }
 
         return result;

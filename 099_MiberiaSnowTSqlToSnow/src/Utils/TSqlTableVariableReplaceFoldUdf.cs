@@ -393,7 +393,7 @@ public static class TSqlTableVariableReplaceFoldUdf
                       ArgumentList.Arguments: [var target, var search, var replacement]
                   } replaceCall
               } assignment
-              && ((TSqlOperator)assignment.AssignmentOperator).Kind == Operator.EqualsTo
+              && ((TSqlOperator)assignment.AssignmentOperator).Kind == Transact.Sql.Ast.Operator.Assignment
               && TransactNames.Equals(localName, assignedName.GetName(NameFormat.Simple))
               && TSqlFunctionIdentity.HasDirectAsciiName(replaceCall, "REPLACE")
               && FunctionArgumentUtils.ToRegularArgument(target)?.Expr is TSqlAtNameExpr returned
@@ -464,7 +464,7 @@ public static class TSqlTableVariableReplaceFoldUdf
     {
         var text = expression switch
         {
-            SqlLiteralExpr { Literal.Kind: LiteralKind.String or LiteralKind.EString or LiteralKind.String2, Literal.Text: { } literalText } => literalText,
+            SqlLiteralExpr { Literal.Kind: LiteralKind.String, Literal.Text: { } literalText } => literalText,
             SqlNLiteralExpr { LiteralValue.Text: { } national } => national,
             _ => null
         };
@@ -538,7 +538,7 @@ public static class TSqlTableVariableReplaceFoldUdf
         // a\.b, written as the literal 'a\\.b'.
         var escaped = text.Replace(RegexEscape.ToString(), $"{RegexEscape}{RegexEscape}", StringComparison.Ordinal)
                           .Replace(Quote.ToString(), EscapedQuote, StringComparison.Ordinal);
-        return Sql.LiteralExpr(Sql.Literal($"{Quote}{escaped}{Quote}", LiteralKind.String2));
+        return Sql.LiteralExpr(Sql.Literal($"{Quote}{escaped}{Quote}", LiteralKind.String));
     }
 
     /// <summary>

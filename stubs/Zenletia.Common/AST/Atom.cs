@@ -218,6 +218,15 @@ public abstract class Atom : IAtom
 
     internal void SetLocation(in LocationInfo value) => location = value;
 
+    /// <summary>A copy of this atom placed at the location of <paramref name="source"/> (099's TRUNC and CHOOSE
+    /// rewrites keep the source position). The spacing flags have nothing to act on: a location here holds no spacing.</summary>
+    public Atom CopyWithLocationFrom(Atom source, bool preferSourceSpacing = true, bool forceFollowingNewLine = false)
+    {
+        var copy = CloneAtom();
+        copy.SetLocation(source.Location);
+        return copy;
+    }
+
     public override string ToString() => text;
 
     /// <summary>

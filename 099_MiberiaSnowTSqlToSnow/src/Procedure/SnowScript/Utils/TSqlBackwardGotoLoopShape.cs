@@ -72,7 +72,7 @@ public static class TSqlBackwardGotoLoopShape
         jumpIndex = -1;
         // A nested labeled block that is not claimed by a forward skip rules
         // the shape out.
-        if (labeled.Descendants(rec: false).OfType<TSqlLabeledMultiStat>().Any(label => !IsClaimed(label, forwardSkipLabels)))
+        if (labeled.Descendants().OfType<TSqlLabeledMultiStat>().Any(label => !IsClaimed(label, forwardSkipLabels)))
             return false;
 
         var statements = labeled.Statements;
@@ -138,7 +138,7 @@ public static class TSqlBackwardGotoLoopShape
         // Statements that are neither a goto nor a compound are taken to contain no goto.
         var compound = statement as ICompound;
         return compound is not null
-               && compound.Descendants(rec: false).OfType<SqlGoto>().Any(jump => !IsClaimedJump(jump, forwardSkipLabels));
+               && compound.Descendants().OfType<SqlGoto>().Any(jump => !IsClaimedJump(jump, forwardSkipLabels));
     }
 
     private static bool IsClaimedJump(SqlGoto jump, HashSet<string> forwardSkipLabels)
@@ -148,7 +148,7 @@ public static class TSqlBackwardGotoLoopShape
     /// Label names are compared ignoring case, matching how the collected dictionary is keyed.
     /// </summary>
     private static int CountGotosTargeting(TSqlRoutineBody node, string labelName)
-        => node.Descendants(rec: false)
+        => node.Descendants()
             .OfType<SqlGoto>()
             .Count(gotoStatement => gotoStatement.Label is not null
                 && string.Equals(gotoStatement.Label.GetName(NameFormat.ShortName), labelName, StringComparison.OrdinalIgnoreCase));

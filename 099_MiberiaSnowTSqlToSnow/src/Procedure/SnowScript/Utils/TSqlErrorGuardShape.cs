@@ -175,7 +175,7 @@ public static class TSqlErrorGuardShape
         var names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         foreach (var statement in list)
         {
-            foreach (var comparison in statement?.DescendentCompounds(includeOneself: false).OfType<SqlComparisonOperation>() ?? [])
+            foreach (var comparison in statement?.DescendentCompounds().OfType<SqlComparisonOperation>() ?? [])
             {
                 AddNonZeroComparedName(Unparenthesize(comparison.Left), Unparenthesize(comparison.Right), names);
                 AddNonZeroComparedName(Unparenthesize(comparison.Right), Unparenthesize(comparison.Left), names);
@@ -189,7 +189,7 @@ public static class TSqlErrorGuardShape
     {
         if (variable is SqlHostParameterName name && !IsNoError(other))
         {
-            names.Add(name.GetName());
+            names.Add(name.GetName(NameFormat.None));
         }
     }
 
@@ -235,7 +235,7 @@ public static class TSqlErrorGuardShape
         {
             // A failure test becomes the exception handler itself; EnsureNonEmpty keeps the
             // handler body from being empty.
-            return WrapExceptionBlock(guarded, body2.EnsureNonEmpty(instance));
+            return WrapExceptionBlock(guarded, EmptyBranchGuard.EnsureNonEmpty(body2, instance));
         }
 
         return BuildSuccessGuardedBlock(guarded, body2, context);
@@ -343,7 +343,7 @@ public static class TSqlErrorGuardShape
     static SqlLocalVariableDeclare DeclareFailureFlag()
     {
         var assign = Sql.LocalVariableAssignExpression(
-            Sql.AssignEqual(Sql.AssignOperator(AssignOperators.EqualAssign)),
+            Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
             Sql.LiteralExpr(false));
         return Sql.LocalVariableDeclare(
             Sql.NameList(new SqlName[] { Sql.SimpleName(Sql.Ident(FailureFlag)) }),
@@ -370,7 +370,7 @@ public static class TSqlErrorGuardShape
             Sequence.Create(handled.ToArray()));
         List<SqlExceptionHandler> handlers = [handler];
         SqlExceptionHandlerSection section = Sql.ExceptionHandlerSection(
-            DeclareOrExceptionKeyword.EXCEPTION,
+            DeclareOrExceptionKeyword.Exception,
             null,
             false,
             Sequence.Create(handlers.ToArray()));
@@ -454,7 +454,7 @@ public static class TSqlErrorGuardShape
         }
 
         return statement is ICompound compound &&
-               compound.DescendentCompounds(includeOneself: false).Any(node => IsRowSource(node, instance, capturesExecutes));
+               compound.DescendentCompounds().Any(node => IsRowSource(node, instance, capturesExecutes));
     }
 
     static bool IsRowSource(IAst node, IDecorable instance, bool capturesExecutes)
@@ -702,7 +702,7 @@ public static class TSqlErrorGuardShape
 
     static bool ReadsCapture(SqlExpr operand, string captureName)
     {
-        return operand is SqlHostParameterName parameter && parameter.GetName().Equals(captureName, StringComparison.OrdinalIgnoreCase);
+        return operand is SqlHostParameterName parameter && parameter.GetName(NameFormat.None).Equals(captureName, StringComparison.OrdinalIgnoreCase);
     }
 
     static List<ISqlStatement> Terminate(IEnumerable<ISqlStatement> statements, IDecorable instance)

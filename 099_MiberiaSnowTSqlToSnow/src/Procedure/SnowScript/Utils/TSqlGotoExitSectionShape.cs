@@ -127,7 +127,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure.SnowScript.Utils
                 new List<SqlExceptionHandler> { handler });
             var compound = Sf.CompoundStat(
                 declaration, Sequence.Create<ISqlStatement>(raised.ToArray()), section, null);
-            return Sf.Stat(compound, unambiguousSyntax: true);
+            return Sf.Stat(compound, semicolon: true);
         }
 
         /// <summary>
@@ -196,10 +196,10 @@ namespace Miberia.Snow.TSqlToSnow.Procedure.SnowScript.Utils
         {
             var searcher = new ReplaceSearcher
             {
-                Spec = RSpec<ReplaceState>.New<TSqlStat, ReplaceState, SqlStat>(
+                Spec = RSpec<ReplaceState>.New<TSqlStat, ReplaceState, SqlStat[]>(
                            (TSqlStat statement, ReplaceState state) =>
                                RaiseInsteadOfJump(statement, statement, labelName, exceptionName))
-                       | RSpec<ReplaceState>.New<SfStat, ReplaceState, SqlStat>(
+                       | RSpec<ReplaceState>.New<SfStat, ReplaceState, SqlStat[]>(
                            (SfStat statement, ReplaceState state) =>
                                RaiseInsteadOfJump(statement, statement, labelName, exceptionName)),
             };
@@ -244,7 +244,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure.SnowScript.Utils
         /// </summary>
         private static SqlStat Raise(string exceptionName)
         {
-            return TSql.Stat(Sf.Raise(Sql.SimpleName(exceptionName)), unambiguousSyntax: true);
+            return TSql.Stat(Sf.Raise(Sql.SimpleName(exceptionName)), semicolon: true);
         }
 
         private static SqlEmit Sql => SqlEmit.Instance;

@@ -21,7 +21,7 @@ public static class TSqlOwnerRightsProcedureBody
 
     /// <summary>Whether the converted body keeps 'EXECUTE AS OWNER' authority</summary>
     /// <remarks>Every statement must spell out what it does. Anything that reads, writes, emits DDL or executes dynamic SQL beyond the recognized statements refuses.</remarks>
-    public static bool RunsWithOwnerRights(SfRoutineBody body, SqlName procedureName, IDecorable instance)
+    public static bool RunsWithOwnerRights(this SfRoutineBody body, SqlName procedureName, IDecorable instance)
     {
         // Temporary tables are gathered over the whole body first, so a drop is accepted even when
         // it comes before its create in traversal order.
@@ -43,7 +43,7 @@ public static class TSqlOwnerRightsProcedureBody
                 SqlCall { } call => CallsProcedure(call, procedureName),
                 SqlSingleNameExpr { } variable => !IsSessionVariable(variable.Name.Text),
                 SqlFunctionExpr { } function => !ReadsSessionVariable(function),
-                ISqlStatementWithTermination wrapper => IsOwnerRightsStatement(Unwrap(wrapper), instance, temporaryTables),
+                ISqlStatementWithTermination wrapper => IsOwnerRightsStatement(Unwrap(wrapper.GetStatement()), instance, temporaryTables),
                 _ => true,
             };
             if (!allowed) return false;

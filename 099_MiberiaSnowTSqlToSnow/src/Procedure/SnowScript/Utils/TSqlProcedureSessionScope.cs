@@ -235,7 +235,7 @@ public static class TSqlProcedureSessionScope
             return [..RestoreStatements(parameters), statement];
 
         var localVariableAssignExpression = Sql.LocalVariableAssignExpression(
-            assignClause: Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
+            assignment: Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
             value: value);
 
         // VARIANT lets the spill variable hold a return value of any type.
@@ -257,7 +257,6 @@ public static class TSqlProcedureSessionScope
         // does not produce duplicate declarations in one scope.
         var block = Sf.CompoundStat(
             null,
-            mustBeEnclosed: null,
             Sequence.Create<ISqlStatement>(statements),
             null,
             null);
@@ -266,7 +265,7 @@ public static class TSqlProcedureSessionScope
         return
         [
             Sf.Stat(block).AddOriginalComments(
-                statement.CopyNodeComments(EmbeddedCommentsBehavior.Copy)),
+                statement.CopyNodeComments(EmbeddedCommentsBehavior.All)),
         ];
     }
 
@@ -319,12 +318,12 @@ public static class TSqlProcedureSessionScope
 
         return Sql.ExceptionHandlerSection(
             DeclareOrExceptionKeyword.Exception,
-            handlers:
+            exceptionHandlers:
             [
                 Sql.ExceptionHandler(
-                    isExceptionKeyword: true,
+                    when: true,
                     Sequence.Create<SqlExceptionCondition, SqlComma>(Sf.ExceptionOther()),
-                    isThenKeyword: true,
+                    then: true,
                     Sequence.Create<ISqlStatement>(statements)),
             ]);
     }
@@ -351,7 +350,7 @@ public static class TSqlProcedureSessionScope
             Sql.ArgumentList([Sql.Argument(lastQueryId)]));
 
         var fromClause = Sql.FromClause(
-            fromBegin: true,
+            from: true,
             Sequence.Create<SqlFromElement, SqlComma>(
                 Sql.TableValuedFunctionCall(Sql.SimpleName("TABLE"), Sql.ArgumentList([Sql.Argument(resultScan)]))));
 
@@ -361,7 +360,7 @@ public static class TSqlProcedureSessionScope
             Sequence.Create<SqlSelectBodyClause>(fromClause)));
 
         var storage = Sql.LocalVariableAssignExpression(
-            assignClause: Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
+            assignment: Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
             value: Sql.SubQuery(q));
 
         var localVariableDeclare = Sql.LocalVariableDeclare(
