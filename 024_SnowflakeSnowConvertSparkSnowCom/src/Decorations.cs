@@ -20,13 +20,13 @@ public static class Decorations
     /// The Mark, Set and Add methods do not check decorable for null, while the readers return a
     /// default when it is null.
     /// </summary>
-    public static void MarkUnsupportedSqlEmbeddedExpr(ICompound node, IDecorable decorable)
+    public static void MarkUnsupportedSqlEmbeddedExpr(this ICompound node, IDecorable decorable)
     {
         var storage = decorable.GetDecoration<bool>(UnsupportedSqlEmbeddedExpr);
         storage.Save(node, true);
     }
 
-    public static bool IsUnsupportedSqlEmbeddedExpr(ICompound node, IDecorable decorable)
+    public static bool IsUnsupportedSqlEmbeddedExpr(this ICompound node, IDecorable decorable)
     {
         if (decorable is null)
         {
@@ -36,13 +36,13 @@ public static class Decorations
         return GetDecoration(node, decorable, UnsupportedSqlEmbeddedExpr, false);
     }
 
-    public static void MarkSqlArgToProcess(ICompound node, IDecorable decorable)
+    public static void MarkSqlArgToProcess(this ICompound node, IDecorable decorable)
     {
         var storage = decorable.GetDecoration<bool>(ProcessSqlLiteralArg);
         storage.Save(node, true);
     }
 
-    public static bool IsSqlArgToProcess(ICompound node, IDecorable decorable)
+    public static bool IsSqlArgToProcess(this ICompound node, IDecorable decorable)
     {
         if (decorable is null)
         {
@@ -52,7 +52,7 @@ public static class Decorations
         return GetDecoration(node, decorable, ProcessSqlLiteralArg, false);
     }
 
-    public static void MarkSqlInterpolation(ICompound node, IDecorable decorable, Dictionary<string, string> placeholderDict)
+    public static void MarkSqlInterpolation(this ICompound node, IDecorable decorable, Dictionary<string, string> placeholderDict)
     {
         var storage = decorable.GetDecoration<Dictionary<string, string>>(SqlInterpolation);
         storage.Save(node, placeholderDict);
@@ -74,13 +74,13 @@ public static class Decorations
         return result ?? newDictionary;
     }
 
-    public static void MarkSqlVarToProcess(ICompound node, IDecorable decorable)
+    public static void MarkSqlVarToProcess(this ICompound node, IDecorable decorable)
     {
         var storage = decorable.GetDecoration<bool>(SqlLiteralVarArg);
         storage.Save(node, true);
     }
 
-    public static bool IsSqlVarToProcess(ICompound node, IDecorable decorable)
+    public static bool IsSqlVarToProcess(this ICompound node, IDecorable decorable)
     {
         if (decorable is null)
         {
@@ -109,7 +109,7 @@ public static class Decorations
     /// <summary>
     /// Returns 0 when no line was stored.
     /// </summary>
-    public static int GetLineFromSqlNode(PyLiteralSql node, IDecorable decorable)
+    public static int GetLineFromSqlNode(this PyLiteralSql node, IDecorable decorable)
     {
         if (decorable is null)
         {
@@ -119,7 +119,7 @@ public static class Decorations
         return GetDecoration(node, decorable, LineKey, 0);
     }
 
-    public static void AddLineToSqlNode(PyLiteralSql node, IDecorable decorable, int value)
+    public static void AddLineToSqlNode(this PyLiteralSql node, IDecorable decorable, int value)
     {
         var storage = decorable.GetDecoration<int>(LineKey);
         storage.Save(node, value);
@@ -134,7 +134,7 @@ public static class Decorations
     /// <summary>
     /// Returns -1 when no cell id is stored, so "no cell" can be told apart from cell 0.
     /// </summary>
-    public static int GetCellId(ICompound node, IDecorable decorable)
+    public static int GetCellId(this ICompound node, IDecorable decorable)
     {
         if (decorable is null)
         {

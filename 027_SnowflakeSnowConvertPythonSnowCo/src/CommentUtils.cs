@@ -1,6 +1,6 @@
 using System.Linq;
 using Zenletia.Common.AST;
-using Zenletia.Common.Tools;
+using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.Python.AST;
 using PyEmit = Snowflake.SnowConvert.Python.AST.PyEmit;
 
@@ -34,7 +34,10 @@ namespace Snowflake.SnowConvert.PythonSnow.Common
             /// <summary>
             /// Place comments below the node
             /// </summary>
-            Below
+            Below,
+
+            // The names 111's replacers give the place above the node.
+            Before = Above, Leading = Above, PreviousStatement = Above, NewLine = Above
         }
 
         /// <summary>

@@ -39,9 +39,9 @@ public static class JoinTypeResolver
             return literalArguments[2] switch
             {
                 "inner" => JoinType.Inner,
-                "outer" or "full" or "fullouter" or "full_outer" => JoinType.FullOuter,
-                "left" or "leftouter" or "left_outer" => JoinType.LeftOuter,
-                "right" or "rightouter" or "right_outer" => JoinType.RightOuter,
+                "outer" or "full" or "fullouter" or "full_outer" => JoinType.Outer,
+                "left" or "leftouter" or "left_outer" => JoinType.Left,
+                "right" or "rightouter" or "right_outer" => JoinType.Right,
                 "anti" or "leftanti" or "left_anti" => JoinType.Anti,
                 "semi" or "leftsemi" or "left_semi" => JoinType.Semi,
                 _ => throw new InvalidOperationException($"Invalid join Type: {literalArguments[2]}"),

@@ -20,7 +20,7 @@ public static class ReaderWriterFormatUtils
         // UnknownFormat instead of throwing.
         if(!Enum.TryParse<ReaderWriterFormat>(value, true, out var result))
         {
-            return ReaderWriterFormat.UnknownFormat;
+            return ReaderWriterFormat.Undefined;
         }
 
         return result;

@@ -118,7 +118,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow
         /// Wraps the simple expression upward through prefix, postfix and Expr1 layers to get a
         /// full expression.
         /// </summary>
-        internal static SclExpr ToExpr(SclSimpleExprBase simpleExpr)
+        internal static SclExpr ToExpr(this SclSimpleExprBase simpleExpr)
         {
             var prefixSimpleExpr = Scl.PrefixSimpleExpr(simpleExpr);
             var postfixExpr = Scl.PostfixExpr(prefixSimpleExpr);
@@ -237,7 +237,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow
                 dots.Add(dot);
             }
             dots.RemoveAt(dots.Count - 1);
-            return Sequence.Create(path1s, dots);
+            return new Sequence<SclPath1, SclDot>(path1s, dots);
         }
 
         internal static SclParArgumentExprs ToParArgumentExpr(SclArgumentExprs arguments)

@@ -20,6 +20,6 @@ public static class IssueManagerExtensions
     public static string GetAndRegisterIssue(this IIssueManager manager, string issueCode, string projectId, string fileId, int line, int column, string nodeType, bool shouldAddEwiToInventory = true, params object[] args)
     {
         var issue = SclIssueResources.GetInstance().GetIssue(issueCode);
-        return manager.RegisterIssue(issue, projectId, fileId, line, column, nodeType, shouldAddEwiToInventory, args);
+        return manager.RegisterIssue(issue, projectId, fileId, 0, line, column, nodeType, shouldAddEwiToInventory, args);
     }
 }

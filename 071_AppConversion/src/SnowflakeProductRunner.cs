@@ -8,9 +8,8 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.AnalyzerModel;
 using Snowflake.SnowConvert.SparkCommon.Utils;
 using Snowflake.SnowConvert.SparkSnow.Common;
 using Snowflake.SnowConvert.SparkCommon.Tasks;
-using Snowflake.SnowConvert.SparkCommon.OutputSolution;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Reports;
-using Snowflake.SnowConvert.AssessmentModel.Writer;
+using Miberia.Common.AssessmentModel.Writer;
 using static Snowflake.SnowConvert.SparkSnowCommon.SharedConstants;
 
 namespace App.Conversion

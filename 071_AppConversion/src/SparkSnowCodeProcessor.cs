@@ -3,21 +3,17 @@ using Miberia.Common.Contracts.CodeProcessor;
 using Snowflake.SnowConvert.SparkSnow.Common;
 using Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks;
 using Snowflake.SnowConvert.SparkSnowCommon.Utils;
-using Snowflake.SnowConvert.Utils.LoggerUtils;
-using Snowflake.SnowConvert.Utils.Progress;
+using Miberia.Common.Utils.LoggerUtils;
+using Miberia.Common.Utils.Progress;
 using Snowflake.SnowConvert.SparkSnow.Configuration;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
-using Snowflake.SnowConvert.SparkCommon.Extensions;
 using Snowflake.SnowConvert.SparkCommon.Reports;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Configuration;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Reports;
 using Snowflake.SnowConvert.SparkCommon.Tasks;
 using Snowflake.SnowConvert.SparkCommon.Utils;
-using Snowflake.SnowConvert.Utils;
-using Snowflake.SnowConvert.AssessmentModel.Writer;
-using Snowflake.SnowConvert.SparkCommon.OutputSolution;
-using Snowflake.SnowConvert.Utils.Cli;
-using Snowflake.SnowConvert.Utils.JobResultMetadata;
+using Miberia.Common.Utils;
+using Miberia.Common.AssessmentModel.Writer;
 
 namespace App.Conversion
 {

@@ -16,7 +16,7 @@ namespace Snowflake.SnowConvert.SparkCommon.Tasks
         public string TaskName { get; private set; }
         public abstract bool ExecuteTask();
 
-        protected CustomTaskBase(string taskName) : base(taskName)
+        protected CustomTaskBase(string taskName) : base(taskName, false)
         {
             // This sets a static logger, so the task constructed last decides where LoggerHelper
             // writes.

@@ -68,7 +68,7 @@ public abstract class ItemsTaskBase : WorkspaceTask
     }
 
     protected override Task<RepositoryItemBuilder> UpdateItemAsync(
-        WorkspaceBuilder workspace,
+        Row itemRow,
         IAstSource item
     )
     {
@@ -114,7 +114,7 @@ public abstract class ItemsTaskBase : WorkspaceTask
         }
     }
 
-    protected override Task ProcessItemAsync(Workspace workspace, IAstSource item)
+    protected override Task ProcessItemAsync(Row itemRow, IAstSource item)
     {
         try
         {

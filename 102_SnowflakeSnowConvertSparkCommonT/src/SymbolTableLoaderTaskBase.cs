@@ -17,6 +17,7 @@ using SparkCommon.Issues;
 using SparkCommon.Utils;
 using Microsoft.Extensions.Logging;
 using System.Collections.Immutable;
+using FilesHelper = Snowflake.SnowConvert.SparkCommon.Utils.FilesHelper;
 
 /// <summary>
 /// Parses the files to process, lets a subclass fill the symbol tables, and turns failures into

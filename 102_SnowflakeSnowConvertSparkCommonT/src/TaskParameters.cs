@@ -3,8 +3,6 @@ namespace Snowflake.SnowConvert.SparkCommon.Tasks;
 using System.Diagnostics.CodeAnalysis;
 using SparkCommon.Contracts.Tasks;
 using Miberia.Common.Contracts.CodeProcessor;
-using Miberia.Common.Contracts.FileProvider;
-using Miberia.Common.Contracts.Workspace.Parameters;
 using Contracts.Settings;
 using Contracts.Settings.TechnicalDiscovery;
 using System;

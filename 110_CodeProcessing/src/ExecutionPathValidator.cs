@@ -32,8 +32,8 @@ namespace CodeProcessing
             var workerParameters = new WorkerExecutionParameters(
                     inputPath: parameters.InputPath,
                     outputPath: Path.Combine(parameters.OutputPath, ToolNames.OUTPUT_FOLDER),
-                    logsPath: Path.Combine(parameters.OutputPath, ToolNames.LOGS_FOLDER),
                     reportsPath: Path.Combine(parameters.OutputPath, ToolNames.REPORTS_FOLDER),
+                    logsPath: Path.Combine(parameters.OutputPath, ToolNames.LOGS_FOLDER),
                     parameters.ExecutionMode,
                     parameters.AdditionalParameters);
             _pythonSnowParameters = workerParameters;

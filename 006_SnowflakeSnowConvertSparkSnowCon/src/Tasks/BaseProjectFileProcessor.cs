@@ -38,7 +38,7 @@ public abstract class BaseProjectFileProcessor
 
         // Every issue raised by the processors goes through this context's issue manager, so it is
         // built once per processor from the same writer, assessment context and logger.
-        TasksContext = new PySclTasksContext(codeModelWriter, assessmentContext, logger);
+        TasksContext = new PySclTasksContext(codeModelWriter, assessmentContext, logger, new SparkCommon.Issues.EwiCatalog());
     }
 
     /// <summary>
@@ -206,7 +206,7 @@ public abstract class BaseProjectFileProcessor
                 // one position in it.
                 TasksContext.IssueManager.GetAndRegisterIssue(
                     SclIssueResources.GetInstance().FailedToAddDependencyIssueCode,
-                    projectId, fileId, 0, 0, NodeType, true, dependency ?? "");
+                    projectId, fileId, 0, 0, 0, NodeType, true, dependency ?? "");
             }
         }
     }

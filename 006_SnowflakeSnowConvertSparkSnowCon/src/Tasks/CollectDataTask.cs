@@ -1,9 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Store;
-using Zenletia.Common.Tasks;
-using Miberia.Assessment.AssessmentMode.Core;
-using Miberia.Common.Tasks.EFCustomTask;
-using Miberia.Common.Workspace;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Snowflake.SnowConvert.Scala.Parser;
 using Snowflake.SnowConvert.Scala.SymbolTable;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
@@ -17,7 +14,6 @@ using Snowflake.SnowConvert.SparkCommon.Logging.FileId;
 using Snowflake.SnowConvert.SparkCommon.Tasks;
 using Snowflake.SnowConvert.SparkCommon.Tasks.CollectData;
 using Snowflake.SnowConvert.SparkSnow.ConversionTool.Transformers;
-using Snowflake.SnowConvert.SparkSnow.Loggers;
 using Snowflake.SnowConvert.SparkSnow.ScalaToSnow;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -30,6 +26,12 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
         [TaskParam(Required = true)]
         private readonly string assessmentModelPath;
 
+        [TaskParam]
+        private readonly SclSymbolTable sclSymbolTable;
+
+        [TaskParam]
+        private readonly InventoryStorage<SqlStatementsInventoryItem> sqlStatementsInventoryStorage;
+
         [TaskParam(Required = true)]
         private readonly IDictionary<string, string> sqlRegExExtractionDictionary;
 
@@ -38,6 +40,8 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
 
         [TaskParam(Required = true)]
         private readonly InventoryStorage<PackagesInventoryItem> packagesInventoryStorage;
+
+        public CollectDataTask() : base(parallelize: false) { }
 
         /// <inheritdoc />
         protected override void ExecuteCollectors(AstSource source, ICollectorContext context)
@@ -65,7 +69,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
             // A null source yields a null file name, but the resolver below still receives the
             // null source.
             var fileName = source?.Name;
-            var sclSymbolResolver = (ISclSymbolResolver)symbolTable.CreateSymbolResolver();
+            var sclSymbolResolver = (ISclSymbolResolver)sclSymbolTable.CreateSymbolResolver();
             sclSymbolResolver.Source = source;
             
 
@@ -91,7 +95,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
                 ConversionStatusData = conversionStatusData,
                 SessionId = sessionId,
                 SnowConvertCoreVersion = snowConvertCoreVersion,
-                SnowparkVersion = "1.7.0",
+                SnowparkScalaVersion = "1.7.0",
                 Logger = Logger,
                 InputSummary = InputSumarySingleton.GetInstance().inputSummary,
                 ItemInstance = builder,

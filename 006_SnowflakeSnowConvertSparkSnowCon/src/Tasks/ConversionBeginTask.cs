@@ -1,8 +1,6 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Store;
-using Zenletia.Common.Tasks;
-using Zenletia.Common.Workspace;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.Scala.Parser;
 using Snowflake.SnowConvert.Scala.SymbolTable;
@@ -12,9 +10,7 @@ using Snowflake.SnowConvert.SparkCommon.Contracts.Enums;
 using Snowflake.SnowConvert.SparkCommon.Logging.FileId;
 using Snowflake.SnowConvert.SparkCommon.Tasks;
 using Snowflake.SnowConvert.SparkCommon.Tasks.Analyzer;
-using Snowflake.SnowConvert.SparkCommon.Tasks.ConversionBeginTask;
 using Snowflake.SnowConvert.SparkSnow.ConversionTool.Transformers;
-using Snowflake.SnowConvert.SparkSnow.Loggers;
 using Snowflake.SnowConvert.SparkSnow.Common;
 using Microsoft.Extensions.Logging;
 using System.Diagnostics.CodeAnalysis;
@@ -24,7 +20,11 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
     [ExcludeFromCodeCoverage]
     public class ConversionBeginTask : ConversionBeginTaskBase
     {
-        private readonly SclFileNameExtensions fileNameExtensionHandler;
+        private readonly SclFileNameExtensions fileNameExtensionHandler = new();
+
+        public ConversionBeginTask(System.IO.Abstractions.IFileSystem fileSystem) : base(fileSystem)
+        {
+        }
 
         /// <summary>
         /// Records whether each processed file parsed, and logs pretty-printed parse error text for
@@ -42,14 +42,14 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
                 return builder;
             }
 
-            var parseResult = HasParsingErrors(item) ? ParseResult.FAIL : ParseResult.SUCCESS;
+            var parseResult = HasParsingErrors(item) ? ParseResult.Error : ParseResult.Success;
             // The parse result is recorded for every processed file, before the Scala-only logging
             // below.
             InputSumarySingleton.GetInstance().inputSummary.UpdateFileParseResult(fileName, parseResult);
 
             // A file with a null root still gets its parse result recorded but never reaches the
             // logging step.
-            if (item.Root != null && parseResult.Equals(ParseResult.SUCCESS))
+            if (item.Root != null && parseResult.Equals(ParseResult.Success))
             {
                 if (item is SclSource sclSource)
                 {

@@ -1,16 +1,14 @@
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Tasks;
 using Snowflake.SnowConvert.SparkCommon.Reports;
 using Snowflake.SnowConvert.SparkCommon.Utils;
 using Snowflake.SnowConvert.SparkSnow.Assessment;
-using Snowflake.SnowConvert.SparkSnow.Reports;
-using Snowflake.SnowConvert.SparkSnow.Transformers;
-using Snowflake.SnowConvert.Utils.Progress;
 using System.IO;
 using System.Threading.Tasks;
 using System.Diagnostics.CodeAnalysis;
 using System;
+using Miberia.Common.Utils.Progress;
 
 namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
 {
@@ -40,7 +38,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
         {
             // Marks result writing as started before the base setup, so progress is reported even
             // if the base step fails.
-            writeResultsProgressDescriptor.UpdateState(ProgressStatus.STARTED);
+            writeResultsProgressDescriptor.UpdateState(ProgressStatus.Started);
             return base.BeforeExecuteAsync();
         }
 

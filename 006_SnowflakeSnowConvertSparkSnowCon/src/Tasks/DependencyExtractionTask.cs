@@ -1,5 +1,5 @@
 using Microsoft.Extensions.Logging;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Snowflake.SnowConvert.Scala.SymbolTable;
 using Snowflake.SnowConvert.SparkCommon.Tasks;
 using Snowflake.SnowConvert.Javap.Parser;

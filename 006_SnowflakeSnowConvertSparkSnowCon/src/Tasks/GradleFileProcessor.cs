@@ -252,6 +252,7 @@ public class GradleFileProcessor : BaseProjectFileProcessor
                 fileId,
                 0,
                 0,
+                0,
                 NodeType,
                 true,
                 sparkCoreVersion[SparkCoreVersionStartIndex..]);

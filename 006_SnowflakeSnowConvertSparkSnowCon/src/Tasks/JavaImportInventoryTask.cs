@@ -1,7 +1,7 @@
 using Snowflake.SnowConvert.SparkCommon.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 using System.Diagnostics.CodeAnalysis;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Snowflake.SnowConvert.SparkCommon.Logging.FileId;
 using Snowflake.SnowConvert.SparkCommon.Tasks;
 using System.IO.Abstractions;

@@ -248,6 +248,7 @@ public class MavenFileProcessor : BaseProjectFileProcessor
                 fileId,
                 0,
                 0,
+                0,
                 NodeType,
                 true,
                 sparkCoreVersion[SparkCoreVersionStartIndex..]);

@@ -12,7 +12,7 @@ using Zenletia.Common.Tools.Parser;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
 using Miberia.Assessment.AssessmentMode.Interfaces;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Miberia.Common.Contracts.AssessmentModel;
 using Miberia.Common.Contracts.CodeProcessor;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
@@ -141,7 +141,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
                 column = int.TryParse(values.ElementAtOrDefault(2), out var c) ? c : 0;
                 token = values.ElementAtOrDefault(0);
             }
-            else if (source.Errors.Length > 0)
+            else if (source.Errors.Count > 0)
             {
                 var parseError = source.Errors[0];
                 line = parseError.Line;
@@ -155,7 +155,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
 
         private void CheckForRecoveredParsingErrors(AstSource source)
         {
-            if (source.Errors.Length > 0)
+            if (source.Errors.Count > 0)
             {
                 var fileName = source.Name;
                 var nodeType = source.GetType().ToString();
@@ -170,14 +170,14 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
 
         private string GetEwiMessage(string fileName, string nodeType, IParsingErrorLocation parsingErrorLocation)
         {
-            var pySclTasksContext = new PySclTasksContext(codeModelWriter, assessmentContext, Logger);
+            var pySclTasksContext = new PySclTasksContext(codeModelWriter, assessmentContext, Logger, new SparkCommon.Issues.EwiCatalog());
             var relativeInputPath = PathsHelper.TrimStartPath(fileName, inputPath);
             var issueSparkCode = SclIssueResources.GetInstance().FileWithParsingErrorsIssueCode;
 
             // The file path is made relative to the input folder, so the issue points to the same
             // file whatever the input root is.
             return pySclTasksContext.IssueManager.GetAndRegisterIssue(issueSparkCode, projectId,
-                relativeInputPath, parsingErrorLocation.Line, parsingErrorLocation.Column, nodeType, true);
+                relativeInputPath, 0, parsingErrorLocation.Line, parsingErrorLocation.Column, nodeType, true);
         }
 
         private void CreateOutputFile(string sourceName, string parsingErrorMessage)
@@ -221,7 +221,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
 
             // In any other mode, the issue is registered and the file is logged, but no file is
             // written.
-            if (ExecutionModeValue is ExecutionMode.FullRun)
+            if (ExecutionModeValue is ExecutionMode.Full)
             {
                 var parsingErrorMessage = GetParsingErrorMessage(ewiMessage, parsingErrorLocation);
                 CreateOutputFile(fileName, parsingErrorMessage);

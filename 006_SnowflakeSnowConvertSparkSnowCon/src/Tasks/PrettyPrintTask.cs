@@ -6,7 +6,7 @@ using Zenletia.Common.Store;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Snowflake.CodeModeling.Spark.Script.AST;
 using Snowflake.SnowConvert.Databricks.AST;
 using Snowflake.SnowConvert.Databricks.Parser;
@@ -79,22 +79,22 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
             Logger?.LogInformation("Wrote file {0}", fileNameAfterInput);
         }
 
-        private static string PrettyPrint(IAstSource ast, IDecorable decorable, bool withSpaces = true,
+        internal static string PrettyPrint(IAstSource ast, IDecorable decorable, bool withSpaces = true,
             bool forcePrettying = false, string outputEncryptionKey = "")
         {
             string source = null;
             using (var writer = CreateTextWriter(outputEncryptionKey))
             {
                 var printOptions = (withSpaces)
-                    ? PrettyPrinterOptions.Spaced(forcePrintingEols: forcePrettying)
-                    : PrettyPrinterOptions.Tabbed(forcePrintingEols: forcePrettying);
+                    ? PrettyPrinterOptions.Spaced(forcePrettying: forcePrettying)
+                    : PrettyPrinterOptions.Tabbed(forcePrettying: forcePrettying);
 
                 // This holds the extension, not the file name. Files with an extension that is not
                 // fully supported are written as empty text.
                 var fileName = Path.GetExtension(ast.Name);
                 if (new SclFileNameExtensions().IsFullSupportedExtension(fileName))
                 {
-                    if (ShouldPrintDbxToJupyter(fileName))
+                    if (ShouldPrintDbxToJupyter(fileName, ast.Name))
                     {
                         // Both branches print the JSON root as a Jupyter notebook. A root that is
                         // not a JsonDocument is passed on as null.

@@ -1,5 +1,5 @@
 using Miberia.Assessment.AssessmentMode.Interfaces;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Miberia.Common.Contracts.AssessmentModel;
 using Miberia.Common.Contracts.CodeProcessor;
 using Snowflake.SnowConvert.SparkCommon.Assessment.AnalyzerModel;

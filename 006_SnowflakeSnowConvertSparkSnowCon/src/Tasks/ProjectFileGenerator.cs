@@ -80,7 +80,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
                 // wins.
                 foreach (var originalProjectFileFullPath in projectConfigurationPath)
                 {
-                    var originalProjectFile = fileSystem.FileInfo.FromFileName(originalProjectFileFullPath);
+                    var originalProjectFile = fileSystem.FileInfo.New(originalProjectFileFullPath);
                     var originalProjectFileFullName = originalProjectFile.FullName;
                     var originalProjectName = originalProjectFile.Name;
                     var destinyProjectFileFullPath = Path.Combine(destinyDirectory.FullName, originalProjectName);
@@ -88,9 +88,9 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
                         GetProjectFileProcessor(originalProjectName, codeModelWriter, assessmentContext);
 
                     codeModelWriter.AddProject(originalProjectFileFullName, originalProjectName,
-                        ProjectKind.BuildAutomation, SupportedStatus.Ready, ProcessedStatus.Succeeded);
+                        ProjectKind.BuildAutomation, SupportedStatus.Supported, ProcessedStatus.Success);
 
-                    var inputName = fileSystem.FileInfo.FromFileName(inputPath).Name;
+                    var inputName = fileSystem.FileInfo.New(inputPath).Name;
                     var trimedFileName = PathsHelper.TrimStartPath(originalProjectFileFullName, inputPath);
 
                     projectFileProcessor.ProcessProjectFile(originalProjectFileFullName,
@@ -128,7 +128,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
             foreach (var file in directoryFiles)
             {
                 var fileInfo =
-                    fileSystem.FileInfo.FromFileName(file);
+                    fileSystem.FileInfo.New(file);
                 if (IsProjectFile(fileInfo.Name))
                 {
                     yield return file;
@@ -156,7 +156,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
 
         private void ReportProjectFileNotFound(ICodeModelWriter codeModelWriter, IAssessmentContext assessmentContext)
         {
-            var pySclTasksContext = new PySclTasksContext(codeModelWriter, assessmentContext, logger);
+            var pySclTasksContext = new PySclTasksContext(codeModelWriter, assessmentContext, logger, new SparkCommon.Issues.EwiCatalog());
             pySclTasksContext.IssueManager.GetAndRegisterIssue(
                 SclIssueResources.GetInstance().ProjectFileNotFoundIssueCode,
                 ProjectId,

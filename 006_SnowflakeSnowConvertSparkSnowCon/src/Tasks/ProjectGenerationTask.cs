@@ -1,7 +1,7 @@
 using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using System.IO.Abstractions;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Microsoft.Extensions.Logging;
 using Miberia.Common.Contracts.AssessmentModel;
@@ -72,7 +72,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
         public override bool ExecuteTask()
         {
             // Required parameter, so it is assumed set here; a null value would throw at Value.
-            if (ExecutionModeValue!.Value.Equals(ExecutionMode.AssessmentOnly))
+            if (ExecutionModeValue!.Value.Equals(ExecutionMode.Assessment))
             {
                 var projectFileGenerator = new ProjectFileGenerator(projectId, inputPath, outputPath, fileSystem, dependenciesToAdd, dependenciesToRemove, Logger);
                 projectFileGenerator.Generate(codeModelWriter, assessmentContext);

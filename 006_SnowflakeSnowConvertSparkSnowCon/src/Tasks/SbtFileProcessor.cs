@@ -177,6 +177,7 @@ public class SbtFileProcessor : BaseProjectFileProcessor
                 file,
                 0,
                 0,
+                0,
                 NodeType,
                 true,
                 sparkCoreVersion);

@@ -1,8 +1,8 @@
 using Snowflake.SnowConvert.SparkSnow.Assessment;
+using Snowflake.SnowConvert.SparkSnow.Common;
 using Snowflake.SnowConvert.Scala.SymbolTable;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.Composition.Hosting;
-using Snowflake.SnowConvert.SparkCommon.Tasks.FileLoad;
 using Zenletia.Common.Store;
 using Zenletia.Common.AST;
 using Snowflake.SnowConvert.Scala.AST;
@@ -11,9 +11,9 @@ using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Tasks;
 using Snowflake.SnowConvert.SparkCommon.Tasks.Analyzer;
 using Microsoft.Extensions.Logging;
-using Artinsoft.Parsers.Coco;
+using Zenletia.Parsers.Coco;
 using Snowflake.SnowConvert.Jupyter.Parser;
-using Artinsoft.Parsers.Coco.Buffers;
+using Zenletia.Parsers.Coco.Buffers;
 using Snowflake.SnowConvert.Databricks.Parser;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Tasks;
 
@@ -34,17 +34,17 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
         }
         protected override IIssueResources GetIssueResource => SclIssueResources.GetInstance();
 
-        protected override int SymbolErrorsCount => GetSymbolTable<SclSymbolTable>().ErrorList.Count;
+        protected override int SymbolErrorsCount => sclSymbolTable.ErrorList.Count;
 
         protected override void CreateSymbolTableAndLoadSparkSymbols()
         {
             var repository = GetRepository();
             // The configured timeout is read as milliseconds.
             TimeSpan symbolTableTimeOut = TimeSpan.FromMilliseconds(taskParams.SclSymbolTableTimeout);
-            symbolTable = new SclSymbolTable(repository, Logger, symbolTableTimeOut);
+            sclSymbolTable = new SclSymbolTable(repository, Logger, symbolTableTimeOut);
 
             Logger?.LogInformation("Loading spark symbols");
-            (symbolTable as SclSymbolTable).LoadSparkSymbols();
+            (sclSymbolTable as SclSymbolTable).LoadSparkSymbols(repository);
             Logger?.LogInformation("Done loading spark symbols");
         }
 
@@ -53,7 +53,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
             // A dump is written only when the flag is explicitly true; null counts as false.
             bool generateDump = shouldGenerateDump ?? false;
 
-            GetSymbolTable<SclSymbolTable>().LoadSourceSymbols(inputPath, sources, generateDump, rootOutputPath, Logger);
+            sclSymbolTable.LoadSourceSymbols(inputPath, sources, generateDump, rootOutputPath, Logger);
         }
 
         protected override AstSource ParseByExtension(string filePath, string content)

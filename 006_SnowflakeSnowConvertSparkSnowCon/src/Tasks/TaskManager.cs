@@ -14,7 +14,6 @@ using Microsoft.Extensions.Logging;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Common.SymbolTable;
 using Miberia.Common.Tasks;
-using Miberia.Common.Workspace;
 using Miberia.Common.Contracts.AssessmentModel.Models;
 using Miberia.Common.Contracts.CodeProcessor;
 using Snowflake.SnowConvert.Scala.SymbolTable;
@@ -37,7 +36,7 @@ using Snowflake.SnowConvert.SparkCommon.Utils;
 using Snowflake.SnowConvert.SparkSnow.Assessment;
 using Snowflake.SnowConvert.SparkSnow.Common;
 using Snowflake.SnowConvert.SparkSnow.Common.Assessment;
-using Snowflake.SnowConvert.Utils.Progress;
+using Miberia.Common.Utils.Progress;
 
 namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks;
 
@@ -53,9 +52,9 @@ public class TaskManager : TaskManagerBase
 
     public TaskManager(WorkerExecutionParameters executionParameters,
         ICustomExecutionParams customExecutionParams,
-        Utils.LoggerUtils.ILogger logger,
-        Contracts.AssessmentModel.ICodeModelWriter codeModelWriter,
-        Contracts.AssessmentModel.ICodeModelReader codeModelReader,
+        Miberia.Common.Utils.LoggerUtils.ILogger logger,
+        Miberia.Common.Contracts.AssessmentModel.ICodeModelWriter codeModelWriter,
+        Miberia.Common.Contracts.AssessmentModel.ICodeModelReader codeModelReader,
         Configuration.SparkSnowConfiguration sparkSnowConfiguration,
         IUsagesCalculator? usagesCalculator = null,
         ImportUsagesCalculator? importUsagesCalculator = null,
@@ -73,7 +72,7 @@ public class TaskManager : TaskManagerBase
         // receive sqlExtractionReportStorage through the context data can write to it.
         sqlExtractionReportStorage.AddInventory();
         this.sparkSnowConfiguration = sparkSnowConfiguration;
-        tasksContext = new PySclTasksContext(this.codeModelWriter, null, customLogger);
+        tasksContext = new PySclTasksContext(this.codeModelWriter, null, customLogger, new SparkCommon.Issues.EwiCatalog());
         genericScannerReader = new Assessment.GenericScannerReader(this.codeModelWriter);
         // The calculator is a shared singleton. It is reset per TaskManager so values from an
         // earlier run in the same process do not reach this report.

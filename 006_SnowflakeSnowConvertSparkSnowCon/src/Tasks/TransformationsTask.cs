@@ -28,7 +28,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
     public class TransformationsTask : TransformationTaskBase
     {
         private readonly SclFileNameExtensions fileNameExtensionHandler;
-        public TransformationsTask() : base(new FileSystem())
+        public TransformationsTask(IFileSystem fileSystem) : base(fileSystem, false)
         {
             fileNameExtensionHandler = new SclFileNameExtensions();
         }
@@ -47,6 +47,9 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
             PrettyPrintTask.PrettyPrintSource(Logger,
                 item, builder, item.Name, inputPath, outputPath, outputEncryptionKey);
         }
+
+        protected override string PrettyPrintSource(IAstSource item, AstSourceBuilder builder) =>
+            PrettyPrintTask.PrettyPrint(item, builder, outputEncryptionKey: outputEncryptionKey);
 
         protected override FilenameExtensionsBase GetFileNameExtensionHandler()
         {
@@ -71,13 +74,13 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
                 InputPath = inputPath,
                 CurrentFileName = itemInstance.Name,
                 CurrentFileLocator = locator,
-                SclSymbolResolver = symbolTable!.CreateSymbolResolver() as ISclSymbolResolver,
+                SclSymbolResolver = sclSymbolTable!.CreateSymbolResolver() as ISclSymbolResolver,
                 OutputPath = outputPath,
                 ConversionStatusData = conversionStatusData,
                 ProjectId = projectId,
                 ExtensionImportsWereAdded = false,
                 IsNotebook = itemInstance is JsonSource,
-                ReaderFormat = ReaderWriterFormat.Scala,
+                ReaderFormat = ReaderWriterFormat.Undefined,
                 ReaderReplacerFlags = new ReaderReplacerFlags(),
                 ItemInstance = builder,
                 AssemblyCoreVersion = assemblyCoreVersion

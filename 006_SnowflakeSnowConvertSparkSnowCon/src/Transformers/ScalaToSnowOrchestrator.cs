@@ -19,9 +19,9 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Transformers
         /// </summary>
         public bool Execute(ref IAstSource root, AstSource sourceInstance, IContextItem parentContext = null)
         {
-            ctx.TransformationVisitors.GetReplacer("Scala->Snow",
+            ctx.TransformationVisitors.GetReplacer<IPySclReplacerContext>("Scala->Snow",
                                     Traversal.PreOrder)
-                                    .Execute(sourceInstance, ctx, true);
+                                    .Execute(sourceInstance.ToBuilder(), ctx, true);
             // Assumes the context is a ReplaceContext; any other type throws an invalid cast.
             root = ((ReplaceContext)ctx).CurrentItem.SourceBuilder.Build() as AstSource;
 

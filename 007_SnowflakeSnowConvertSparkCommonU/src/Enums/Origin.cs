@@ -29,5 +29,9 @@ public enum Origin : byte
     // The third-party origin as the Python collectors (111) spell it.
     Third_Party = ThirdPartyLib,
     // The symbols the Python symbol table loads from the converted sources (111 ApiPackagesUtils).
-    Ast = Source
+    Ast = Source,
+    THIRD_PARTY = ThirdPartyLib,
+    None = Unknown,
+    RepositoryFile = Source,
+    InputCode = Source
 }

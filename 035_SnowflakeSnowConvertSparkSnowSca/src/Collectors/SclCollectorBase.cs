@@ -8,6 +8,8 @@ using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.Scala.SymbolTable;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Assessment.ConversionStatus;
+using Snowflake.SnowConvert.SparkCommon.Assessment.Extensions;
+using Snowflake.SnowConvert.SparkCommon.Assessment.PackageSupportedData;
 using Snowflake.SnowConvert.SparkCommon.Assessment.ExtractSqlAssessment;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
@@ -92,7 +94,7 @@ public abstract class
             var conversionStatus = ctx.ConversionStatusData.GetConversionStatusItem(fullName);
             // When the lookup returns the default item, the cleaned name is rebuilt from the
             // symbol and looked up again.
-            if (conversionStatus.Equals(ctx.ConversionStatusData.DefaultValue()))
+            if (conversionStatus.Equals(ctx.ConversionStatusData.ScalaDefaultValue()))
             {
                 fullName = SparkFullNameUtils.CleanFullName(symbol?.FullName);
                 conversionStatus = ctx.ConversionStatusData.GetConversionStatusItem(fullName);
@@ -131,7 +133,7 @@ public abstract class
         var fullName = (node as SclImport).ImportExprs.FirstOrDefault()
             .GetNames()
             .FirstOrDefault();
-        var supported = ctx.SclPackageSupportedData.IsPackageSupported(fullName).ToString();
+        var supported = new SclPackageSupportedData().IsPackageSupported(fullName).ToString();
         var symbol = ctx.SclSymbolResolver.GetSymbolFromFullName(name);
         // An unresolved symbol gives an empty origin rather than null.
         var origin = symbol?.Origin.ToString() ?? string.Empty;
@@ -149,7 +151,7 @@ public abstract class
         {
             Element = fullname,
             Kind = string.Empty,
-            PackageName = ctx.CurrentPackageName,
+            PackageName = ctx.ScalaCurrentPackageName,
             ElementPackage = elementPackage,
             Alias = alias,
             Line = line,
@@ -158,10 +160,10 @@ public abstract class
             MappingStatus = conversionStatusItem.Status,
             Statement = statement,
             ProjectId = ctx.ProjectId,
-            FileId = PySclContextUtils.GetCurrentFileId(ctx),
+            FileId = ctx.GetCurrentFileId(),
             SessionId = ctx.SessionId,
             SnowConvertCoreVersion = ctx.SnowConvertCoreVersion,
-            SnowparkVersion = ctx.SnowparkVersion,
+            SnowparkVersion = ctx.SnowparkScalaVersion,
             CellId = ctx.CurrentNotebookCellId,
             ExecutionId = ctx.ExecutionId,
             Origin = origin
@@ -190,7 +192,7 @@ public abstract class
         {
             Element = fullName,
             Kind = kind,
-            PackageName = ctx.CurrentPackageName,
+            PackageName = ctx.ScalaCurrentPackageName,
             Alias = alias,
             Line = line,
             Supported = conversionStatusItem.Supported.ToString(),
@@ -198,10 +200,10 @@ public abstract class
             MappingStatus = conversionStatusItem.Status,
             Statement = statement,
             ProjectId = ctx.ProjectId,
-            FileId = PySclContextUtils.GetCurrentFileId(ctx),
+            FileId = ctx.GetCurrentFileId(),
             SessionId = ctx.SessionId,
             SnowConvertCoreVersion = ctx.SnowConvertCoreVersion,
-            SnowparkVersion = ctx.SnowparkVersion,
+            SnowparkVersion = ctx.SnowparkScalaVersion,
             CellId = ctx.CurrentNotebookCellId,
             ExecutionId = ctx.ExecutionId,
         };
@@ -214,7 +216,7 @@ public abstract class
     /// </summary>
     protected void AddSparkUsagesInventoryFileItem(IPySclCollectorContext ctx)
     {
-        var fileId = PySclContextUtils.GetCurrentFileId(ctx);
+        var fileId = ctx.GetCurrentFileId();
         // The file id is compared against this sentinel text, which marks a file with no source
         // name; no file item is written then.
         if (!fileId.Equals("current filename source is empty"))
@@ -226,8 +228,8 @@ public abstract class
             {
                 FilePath = fileId,
                 Technology = "Scala",
-                FileKind = Contracts.AssessmentModel.Enums.FileKind.Code,
-                BinaryKind = Contracts.AssessmentModel.Enums.FileBinaryKind.Text,
+                FileKind = Miberia.Common.Contracts.AssessmentModel.Enums.FileKind.SourceCodeFile,
+                BinaryKind = Miberia.Common.Contracts.AssessmentModel.Enums.FileBinaryKind.Text,
                 Bytes = fileSize
             };
             ctx.SparkUsagesInventoryStorage.AddItemFile(item);
@@ -250,13 +252,13 @@ public abstract class
                 Element = regexName,
                 SqlStatement = sqlExtracted,
                 PathFileName = ctx.CurrentFileName,
-                PackageName = ctx.CurrentPackageName,
+                PackageName = ctx.ScalaCurrentPackageName,
                 Alias = ctx.CurrentAlias,
                 Method = functionName,
                 Line = line,
                 SnippetName = snippetName,
                 ProjectId = ctx.ProjectId,
-                FileId = PySclContextUtils.GetCurrentFileId(ctx)
+                FileId = ctx.GetCurrentFileId()
             };
 
             ctx.SqlExtractionReportStorage.AddItem(reportItem);
@@ -278,11 +280,11 @@ public abstract class
         {
             Element = element,
             ProjectId = ctx.ProjectId,
-            FileId = PySclContextUtils.GetCurrentFileId(ctx),
+            FileId = ctx.GetCurrentFileId(),
             Alias = alias,
             Kind = kind,
             Line = line,
-            PackageName = ctx.CurrentPackageName ?? string.Empty,
+            PackageName = ctx.ScalaCurrentPackageName ?? string.Empty,
             Statement = statement,
             SessionId = ctx.SessionId,
             CellId = ctx.CurrentNotebookCellId,
@@ -304,7 +306,7 @@ public abstract class
         var inventoryItem = new IOFilesInventoryItem(
             ctx.ReaderWriterFormatInfo.ElementName,
             ctx.ProjectId,
-            PySclContextUtils.GetCurrentFileId(ctx),
+            ctx.GetCurrentFileId(),
             1,
             ctx.SessionId,
             line,
@@ -346,7 +348,7 @@ public abstract class
 
     private void PrivateCollect(TDelegator node, PySclCollectorContext ctx)
     {
-        var fileId = PySclContextUtils.GetCurrentFileId(ctx);
+        var fileId = ctx.GetCurrentFileId();
         var line = ctx.GetLine(node);
         // The log message uses the symbol '₡' to split the file name from the message text.
         ctx.Logger?.LogDebug($"{ctx.CurrentFileName}₡Start collecting node: {typeof(TDelegator)}, '{fileId}:{line}'");

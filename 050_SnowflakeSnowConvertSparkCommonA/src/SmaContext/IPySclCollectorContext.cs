@@ -71,6 +71,7 @@ public interface IPySclCollectorContext : IPySclCollectorContextBase
     InventoryStorage<IOFilesInventoryItem> IOFilesInventoryStorage { get; }
 
     InventoryStorage<SqlStatementsInventoryItem> SqlStatementsInventoryStorage { get; }
+    ExtractSqlAssessment.SqlExtractionReportStorage SqlExtractionReportStorage { get; }
     
     [SuppressMessage("csharpsquid", "S2376", Justification = "hides inherited member, fine by design")]
     ReaderWriterFormatInfo ReaderWriterFormatInfo { get; set; }

@@ -131,6 +131,7 @@ public class PySclCollectorContext(ExceptionHandler exceptionHandler) : SearchCo
     public InventoryStorage<IOFilesInventoryItem> IOFilesInventoryStorage { get; set; }
 
     public InventoryStorage<SqlStatementsInventoryItem> SqlStatementsInventoryStorage { get; set; }
+    public ExtractSqlAssessment.SqlExtractionReportStorage SqlExtractionReportStorage { get; set; }
 
     public IInventoryStorage<NotebookCellsInventoryItem> NotebookCellsInventoryStorage { get; set; }
 

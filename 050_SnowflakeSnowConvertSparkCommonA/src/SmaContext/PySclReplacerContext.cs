@@ -35,7 +35,7 @@ public class PySclReplacerContext
 
     public bool ShouldAddEwiToInventory { get; set; } = true;
 
-    public PySclReplacerContext(ExceptionHandler exceptionHandler)
+    public PySclReplacerContext(ExceptionHandler exceptionHandler = null)
         : base(exceptionHandler)
     {
         // Runs before any object initializer, so Logger and EwiCatalog are still null when they
@@ -51,13 +51,13 @@ public class PySclReplacerContext
     public bool IsSqlEmbeddedFunction { get; set; }
     public SqlFlavor SqlFlavor { get; }
 
-    public string InputPath { get; } = string.Empty;
+    public string InputPath { get; init; } = string.Empty;
 
     public string InputFolderName { get; } = string.Empty;
 
-    public string OutputPath { get; }
+    public string OutputPath { get; init; }
 
-    public string ProjectId { get; }
+    public string ProjectId { get; init; }
     public int LineForEmbedded { get; set; }
     /// <summary>
     /// Unlike the collector's FileId, this has no validity check; both inputs default to empty.
@@ -77,9 +77,9 @@ public class PySclReplacerContext
     public IDecorable ItemInstance { get; set; }
 
     public WritableDecoration<(int line, int column, int endLine, int endColumn)> NotebookCellLocationDecoration { get; set; }
-    public string CurrentFileName { get; } = string.Empty;
+    public string CurrentFileName { get; init; } = string.Empty;
 
-    public AstLocatorToken CurrentFileLocator => currentFileLocator;
+    public AstLocatorToken CurrentFileLocator { get => currentFileLocator; init => currentFileLocator = value; }
 
     public ICodeModelWriter CodeModelWriter { get; set; }
 
@@ -133,7 +133,8 @@ public class PySclReplacerContext
     public SnowConvertLight SnowConvert { get; init; }
 
     public IEwiCatalog EwiCatalog { get; set; }
-    public required ExecutionMode ExecutionMode { get; set; }
+    public ExecutionMode ExecutionMode { get; set; }
+    public Version AssemblyCoreVersion { get; set; }
     public int CurrentNotebookCellId { get; set; } = 0;
 
     public void CollectEwi(string ewi)

@@ -94,7 +94,7 @@ public static class CommentUtils
     /// <param name="node">Input node.</param>
     /// <param name="context">Context holding the collected comments.</param>
     /// <returns>Input node with the comments.</returns>
-    public static ICompound AddCommentsToNode(ICompound node, IPySclReplacerContext context)
+    public static ICompound AddCommentsToNode(this ICompound node, IPySclReplacerContext context)
     {
 
         // Duplicate messages are merged into one block comment, one per line, separated by the

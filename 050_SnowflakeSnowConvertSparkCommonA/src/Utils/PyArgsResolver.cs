@@ -60,7 +60,7 @@ public static class PyArgsResolver
         return (argExpr, argIndex);
     }
 
-    public static string? GetArgLiteralValue(PyFuncCall funcCall, int idx, string? nameArg = null)
+    public static string? GetArgLiteralValue(this PyFuncCall funcCall, int idx, string? nameArg = null)
     {
         // Returns the literal text of the argument resolved with true, so a missing argument goes
         // through the same Resolve call.

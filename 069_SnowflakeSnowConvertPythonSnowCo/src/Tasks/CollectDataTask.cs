@@ -2,14 +2,12 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Microsoft.Extensions.Logging;
 using Miberia.Common.Contracts.AssessmentModel;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Zenletia.Common.AST;
 using Zenletia.Common.Visitor;
-using Miberia.Common.MEF;
 using Snowflake.SnowConvert.PythonSnow;
 using Snowflake.SnowConvert.Scala.SymbolTable;
 using Snowflake.SnowConvert.Python.SymbolTable;
-using Snowflake.SnowConvert.Python.SymbolTable.Output;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Assessment.AnalyzerModel;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SqlElementsInfo;
@@ -20,8 +18,6 @@ using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Enums;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Tasks;
 using Snowflake.SnowConvert.SparkCommon.Logging.FileId;
-using SnowflakeSpark.DependencyInjection;
-using Snowflake.SnowConvert.Python.SymbolTable.EnclosureSymbolTable;
 using Snowflake.SnowConvert.SparkCommon.Tasks.CollectData;
 using Snowflake.SnowConvert.SparkCommon.Tasks.DbxExportedCode;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Issue;
@@ -117,7 +113,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
             // A fresh context per file; per-file counters such as AuxSizingStat and
             // DataFrameAssignmentsQuantity start empty, while the storages are shared across
             // files.
-            return new SmaCollectorContext(sqlFlavor, codeModelWriter)
+            return new SmaCollectorContext(sqlFlavor, codeModelWriter, null)
             {
                 SnowConvert = snowConvert,
                 SparkUsagesInventoryStorage = sparkApiUsagesInventoryStorage,
@@ -151,7 +147,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
                 AuxSizingStat = new SizingStats(),
                 ExecutionId = executionId,
                 ItemInstance = builder,
-                NotebookCellLocationDecoration = builder.GetDecoration<(int LineOffset, int SplitCellLine, int SplitCellColumn, int CellsTotalLineCount)>(SparkCommon.Assessment.Utils.NotebookFileUtils.NotebookCellDecoration),
+                NotebookCellLocationDecoration = builder.GetDecoration<(int LineOffset, int SplitCellLine, int SplitCellColumn, int CellsTotalLineCount)>(638580215149252970L),
                 EwiCatalog = ewiCatalog,
                 SmaSettings = taskParams.SmaSettings,
                 ModuleSymbolFullNameToFilePathDictionary = ModuleSymbolFullNameToFilePathDictionary,

@@ -7,7 +7,7 @@ using Zenletia.Common.Tools.Transform;
 using Zenletia.Common.Visitor;
 using Microsoft.Extensions.Logging;
 using Miberia.Common.Contracts.AssessmentModel;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Miberia.Common.Utils.Progress;
 using Zenletia.Common.AST;
 using Snowflake.SnowConvert.Python.AST;
@@ -19,13 +19,9 @@ using Snowflake.SnowConvert.SparkCommon.Logging.FileId;
 using Snowflake.SnowConvert.SparkSnowCommon.Utils;
 using Snowflake.SnowConvert.SparkSnow.ConversionTool.Transformers;
 using Snowflake.SnowConvert.SparkCommon.Assessment.AnalyzerModel;
-using Snowflake.SnowConvert.Python.VisitorPartialRecovery;
-using Snowflake.SnowConvert.SparkCommon.Utils.Processing;
-using TransformationVisitorUtils = Snowflake.SnowConvert.Python.VisitorPartialRecovery.TransformationVisitorUtils;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Enums;
 using System.Linq;
-using WrapperVisitorUtils = Snowflake.SnowConvert.Python.WrapperVisitor.WrapperVisitorUtils;
 using Snowflake.SnowConvert.SparkCommon.Utils;
 using Snowflake.SnowConvert.SparkCommon.Tasks.Analyzer;
 using System.Diagnostics.CodeAnalysis;
@@ -102,7 +98,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
                 return builder;
             }
             string fileName = dbxExportedAliasNaming.GetSource(filePath);
-            bool isSqlFile = fileName.IsSqlFile();
+            bool isSqlFile = SqlUtils.IsSqlFile(fileName);
             bool hasCustomErrors = HasCustomErrors(astSource);
             // SQL files and files with custom errors always count as NotParsed, even when the tree
             // parsed cleanly.
@@ -120,7 +116,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
                 // from parallel files does not interleave.
                 lock (LockObj){
                     var parsingGeneratedErrorsMessage = $"There {isWere} {nonInconsistentErrorsAmount} parsing {errorErrors} in the file {fileName}";
-                    Logger?.LogError(LogFormat, fileName, LoggerConstants.Separator, parsingGeneratedErrorsMessage);
+                    Logger?.LogError(LogFormat, fileName, LoggingConstants.ColonSignSeparator, parsingGeneratedErrorsMessage);
                     foreach (var error in nonInconsistentErrors)
                     {
                         RegisterParsingError(error, fileName);
@@ -140,7 +136,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
                 }else{
                     errorMessage = ParsingErrorsUtils.GetParsingErrorMessage(PrintSource(astSource), fileName);
                 }
-                Logger?.LogError(LogFormat, fileName, LoggerConstants.Separator, errorMessage);
+                Logger?.LogError(LogFormat, fileName, LoggingConstants.ColonSignSeparator, errorMessage);
             }
 
             return builder;

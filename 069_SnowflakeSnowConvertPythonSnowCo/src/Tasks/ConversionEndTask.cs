@@ -3,17 +3,14 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using System.IO.Abstractions;
 using Microsoft.Extensions.Logging;
-using Miberia.Common.MEF;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Miberia.Common.Utils.Progress;
 using Miberia.Snow.Common;
 using Snowflake.SnowConvert.PythonSnow.Reports;
 using Snowflake.SnowConvert.SparkCommon.Contracts;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Configuration;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Tasks;
-using SnowflakeSpark.DependencyInjection;
 using Snowflake.SnowConvert.SparkCommon.Reports;
-using Snowflake.SnowConvert.Python.SymbolTable.EnclosureSymbolTable;
 using Snowflake.SnowConvert.SparkCommon.Tasks;
 using Snowflake.SnowConvert.SparkCommon.Utils;
 

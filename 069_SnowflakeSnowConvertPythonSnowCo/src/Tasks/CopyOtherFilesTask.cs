@@ -1,5 +1,5 @@
 using Zenletia.Common.Store;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Miberia.Snow.Common;
 using Snowflake.SnowConvert.PythonSnow.Common;
 using Snowflake.SnowConvert.SparkCommon.Assessment;

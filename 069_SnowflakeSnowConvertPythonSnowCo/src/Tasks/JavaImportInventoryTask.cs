@@ -1,5 +1,5 @@
 using Microsoft.Extensions.Logging;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Snowflake.SnowConvert.PythonSnow.Common;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Assessment.ConversionStatus;

@@ -1,4 +1,4 @@
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Snowflake.SnowConvert.PythonSnow.Assessment.PackageVersion;
 using Snowflake.SnowConvert.SparkCommon.Contracts;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;

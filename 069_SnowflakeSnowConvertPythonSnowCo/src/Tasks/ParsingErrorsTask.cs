@@ -14,7 +14,7 @@ using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.Scala.SymbolTable;
 using Snowflake.SnowConvert.SparkCommon.Tasks;
 using Snowflake.SnowConvert.SparkSnowCommon.Utils;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using System.Diagnostics.CodeAnalysis;
 using System.Text.RegularExpressions;
 using Snowflake.SnowConvert.SparkCommon.Logging.FileId;
@@ -113,7 +113,7 @@ public class ParsingErrorsTask : ItemsTaskBase
         }
 
         // SQL files and files with no errors produce nothing.
-        if (SqlUtils.IsSqlFile(source.Name) || source.Errors.Length <= 0)
+        if (SqlUtils.IsSqlFile(source.Name) || source.Errors.Count <= 0)
         {
             return;
         }
@@ -127,7 +127,7 @@ public class ParsingErrorsTask : ItemsTaskBase
     private void ReportErrorsFromErrorCollection(AstSource source)
     {
         var fileName = source.Name;
-        if (source.Errors.Length <= 0) return;
+        if (source.Errors.Count <= 0) return;
 
         LogFileWithParsingErrorsWasIdentified(fileName);
 
@@ -215,7 +215,7 @@ public class ParsingErrorsTask : ItemsTaskBase
             col = int.TryParse(groups.ElementAtOrDefault(2), out aux) ? aux : 0;
             token = groups.ElementAtOrDefault(0);
         }
-        else if (astSource.Errors.Length > 0)
+        else if (astSource.Errors.Count > 0)
         {
             var firstError = astSource.Errors[0];
             line = firstError.Line;

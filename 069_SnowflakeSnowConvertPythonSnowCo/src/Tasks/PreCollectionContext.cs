@@ -2,23 +2,16 @@ using System.Collections.Concurrent;
 using System.ComponentModel.Composition.Hosting;
 using System.Diagnostics.CodeAnalysis;
 using Zenletia.Common.AST;
-using Zenletia.Common.AST.Decoration;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Transform;
 using Microsoft.Extensions.Logging;
 using Miberia.Common.Tasks;
 using Miberia.Snow.SnowConvert.API;
 using Snowflake.SnowConvert.Json.AST;
-using Snowflake.SnowConvert.PythonSnow.Common.MappingDictionaries;
 using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.Python.SymbolTable;
-using Snowflake.SnowConvert.Python.Visitors;
-using Snowflake.SnowConvert.Python.Visitors.Databricks;
 using Snowflake.SnowConvert.PythonSnow.Assessment;
 using Snowflake.SnowConvert.PythonSnow.Configuration;
-using Snowflake.SnowConvert.PythonSnow.Configuration.Builders;
-using Snowflake.SnowConvert.PythonSnow.Configuration.Services;
-using Snowflake.SnowConvert.PythonSnow.Extensions;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow;
 using Snowflake.SnowConvert.PythonSnow.Reports;
 using Snowflake.SnowConvert.Scala.AST;
@@ -30,16 +23,12 @@ using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment.CsvInventories;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Enums;
-using Snowflake.SnowConvert.SparkCommon.Contracts.Helpers;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Issue;
 using Snowflake.SnowConvert.SparkCommon.Utils;
-using Snowflake.SnowConvert.SparkCommon.Assessment.Factories;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts.MappingLoader;
-using Miberia.Snow.Common.SqlStatementsProcessing;
 using System.IO.Abstractions;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Reports;
-using Snowflake.SnowConvert.SparkCommon.Assessment.Conversion;
 
 
 namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks;
@@ -69,7 +58,7 @@ public class PreCollectionContext : SearchContext, IPreCollectionContext
 
     // Utils
     public ILogger Logger { get; set; }
-    public IEnumerable<ICompound> Parents => this.parents;
+    public IEnumerable<ICompound> Parents => GetParents();
     public int LineForEmbedded { get; set; }
     public IDecorable ItemInstance { get; set; }
     public SqlFlavor SqlFlavor { get; }

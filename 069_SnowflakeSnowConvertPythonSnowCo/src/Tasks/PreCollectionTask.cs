@@ -20,7 +20,7 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.CsvInventories;
 using Snowflake.SnowConvert.SparkCommon.Assessment.TechnicalDiscoveryInventory;
 using Snowflake.SnowConvert.SparkCommon.Utils;
 using Snowflake.SnowConvert.SparkSnowCommon.Utils;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using System.Diagnostics.CodeAnalysis;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Enums;
@@ -116,7 +116,7 @@ public class PreCollectionTask : ItemsTaskBase
         // Parent tracking is switched on before the top-down "UsagesInventory" collector runs over
         // the tree.
         innerContext.EnableParentTracking();
-        var collector = transformationVisitors.Value.GetCollector<PreCollectionContext>("UsagesInventory", Traversal.Topdown);
+        var collector = transformationVisitors.Value.GetCollector<PreCollectionContext>("UsagesInventory", Traversal.PreOrder);
         collector.Execute(source, innerContext);
     }
 

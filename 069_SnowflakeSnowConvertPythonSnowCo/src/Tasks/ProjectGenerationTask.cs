@@ -3,7 +3,7 @@ using System.IO.Abstractions;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Common.Contracts.AssessmentModel;
 using Miberia.Common.Contracts.CodeProcessor;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Snowflake.SnowConvert.PythonSnow.Configuration;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Issue;
 using Snowflake.SnowConvert.SparkCommon.Tasks;
@@ -45,7 +45,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
             if (!(hasScalaSourceCodeFiles ?? true)) return true;
             // Project files are generated only in Runtime mode; the other modes return success
             // without touching the output.
-            if (ExecutionModeValue.Value.Equals(ExecutionMode.Runtime))
+            if (ExecutionModeValue.Value.Equals(ExecutionMode.Full))
             {
                 var projectFileDetector = new ProjectFileDetector(this.fileSystem);
                 var projectFileProcessorFactory = new ProjectFileProcessorFactory(

@@ -4,14 +4,12 @@ using Zenletia.Common.Tools.Transform;
 using Microsoft.Extensions.Logging;
 using Miberia.Assessment.AssessmentMode.Interfaces;
 using Miberia.Common.Contracts.AssessmentModel;
-using Miberia.T12Data.Workspace;
 using Snowflake.SnowConvert.Python.SymbolTable;
 using Snowflake.SnowConvert.PythonSnow.Common.Utils;
 using Snowflake.SnowConvert.Scala.SymbolTable;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Assessment.AnalyzerModel;
 using Snowflake.SnowConvert.SparkCommon.Assessment.ConversionStatus;
-using Snowflake.SnowConvert.SparkCommon.Assessment.Scala;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SqlElementsInfo;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SqlFunctionsInfo;
@@ -32,7 +30,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.Snow.SnowConvert.API;
 using Snowflake.SnowConvert.PythonSnow.Common;
-using Zenletia.Common.AstBuilderExtensions;
 
 namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks;
 
@@ -40,7 +37,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks;
 /// SMA implementation for an given file
 /// </summary>
 [ExcludeFromCodeCoverage]
-public class SmaCollectorContext : SearchContext, ISmaCollectorContext
+public class SmaCollectorContext : SearchContext, IPySclCollectorContext, IAssessmentContext
 {
     /// <summary>
     /// Every collection, version string and manager is set here so that a fresh context can be used
@@ -103,7 +100,7 @@ public class SmaCollectorContext : SearchContext, ISmaCollectorContext
 
     public IPyCollectorInventoriesWriter PyCollectorInventoriesWriter { get; set; }
 
-    public IEnumerable<ICompound> Parents => parents;
+    public IEnumerable<ICompound> Parents => GetParents();
 
     public IInventoryStorage<NotebookCellsInventoryItem> NotebookCellsInventoryStorage { get; init; }
 
@@ -163,7 +160,9 @@ public class SmaCollectorContext : SearchContext, ISmaCollectorContext
     public bool IntoSqlAst { get; set; }
     public SqlParsingErrorExtractor ParsingErrorExtractor { get; set; }
     public IDecorable ItemInstance { get; set; }
-    public WritableDecoration<(int Line, int Column, int StartIndex, int EndIndex)> NotebookCellLocationDecoration { get; set; }
+    public WritableDecoration<(int line, int column, int endLine, int endColumn)> NotebookCellLocationDecoration { get; set; }
+    public InventoryStorage<SqlStatementsInventoryItem> SqlStatementsInventoryStorage { get; set; }
+    public SparkCommon.Assessment.ExtractSqlAssessment.SqlExtractionReportStorage SqlExtractionReportStorage { get; set; }
 
     /// <summary>
     /// Stack that tracks the current class being declared.

@@ -35,7 +35,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks;
 /// SMA implementation for an given file
 /// </summary>
 [ExcludeFromCodeCoverage]
-public class SmaReplacerContext : ReplaceContext, ISmaReplacerContext
+public class SmaReplacerContext : ReplaceContext, IPySclReplacerContext
 {
     public IDictionary<string, string> AliasInfo { get; private set; }
     /// <summary>
@@ -70,7 +70,7 @@ public class SmaReplacerContext : ReplaceContext, ISmaReplacerContext
 
     public IPySymbolResolver PySymbolResolver { get; set; }
 
-    public IEnumerable<ICompound> Parents => parents;
+    public IEnumerable<ICompound> Parents => GetParents();
 
     public IMappingDictionaries MappingDictionaries { get; set; }
 
@@ -84,7 +84,7 @@ public class SmaReplacerContext : ReplaceContext, ISmaReplacerContext
     /// Recomputed on each read as CurrentFileName with the InputPath prefix trimmed and the
     /// directories kept, so it follows any later change to either property.
     /// </summary>
-    public string FileId => PathsHelper.TrimStartPath(this.CurrentFileName, InputPath, extractFileName: false);
+    public string FileId => PathsHelper.TrimStartPath(this.CurrentFileName, InputPath);
 
     public int PackageScopesOpened { get; set; }
 
@@ -140,7 +140,7 @@ public class SmaReplacerContext : ReplaceContext, ISmaReplacerContext
     }
 
     public IDecorable ItemInstance { get; set; }
-    public WritableDecoration<(int Line, int Column, int StartIndex, int EndIndex)> NotebookCellLocationDecoration { get; set; }
+    public WritableDecoration<(int line, int column, int endLine, int endColumn)> NotebookCellLocationDecoration { get; set; }
     public ReaderWriterFormat ReadFormat { get; set; }
     public bool HasNotMatchBySource { get; set; }
     
@@ -232,7 +232,7 @@ public class SmaReplacerContext : ReplaceContext, ISmaReplacerContext
 
         if (NotebookCellLocationDecoration.TryGetValue(node, out var notebookLocation))
         {
-            returnValue = notebookLocation.Line;
+            returnValue = notebookLocation.line;
         }
         else
         {

@@ -9,9 +9,10 @@ using Zenletia.Common.Tools.Transform;
 using Zenletia.Common.Visitor;
 using Miberia.Common.Contracts.CodeProcessor;
 using Miberia.Common.SymbolTable.Interfaces;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Miberia.Snow.SnowConvert.API;
 using Snowflake.SnowConvert.Python.SymbolTable;
+using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.Scala.SymbolTable;
 using Snowflake.SnowConvert.SparkCommon.Contracts;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;
@@ -117,14 +118,14 @@ public class SqlLiteralProcessingTask : ItemsTaskBase
     return builder;
   }
 
-  private bool ExecuteSqlLiteralsReplacers(ref IAstSource item, ISmaReplacerContext ctx)
+  private bool ExecuteSqlLiteralsReplacers(ref IAstSource item, IPySclReplacerContext ctx)
   {
     // Names the replacer that finds SQL literals; it must match the name under which that replacer
     // is registered.
     var visitout = "LiteralSql";
     // The target is the same builder stored as ItemInstance when the context was created.
     var targetSource = ((IContext)ctx).ItemInstance as AstSourceBuilder;
-    ctx.TransformationVisitors.GetReplacer<ISmaReplacerContext>(visitout).Execute(targetSource, ctx);
+    ctx.TransformationVisitors.GetReplacer<IPySclReplacerContext>(visitout).Execute(targetSource, ctx);
     return item is not null;
   }
 
@@ -136,8 +137,8 @@ public class SqlLiteralProcessingTask : ItemsTaskBase
   /// <param name="item">Reference to the current item.</param>
   /// <param name="builder">Reference to the builder.</param>
   /// <param name="addResolvers">Whether to add symbol resolvers (default: true).</param>
-  /// <returns>The created ISmaReplacerContext.</returns>
-  private ISmaReplacerContext CreateSmaReplacerContext(
+  /// <returns>The created IPySclReplacerContext.</returns>
+  private IPySclReplacerContext CreateSmaReplacerContext(
     AstSource source,
     string fileId,
     ref IAstSource item,

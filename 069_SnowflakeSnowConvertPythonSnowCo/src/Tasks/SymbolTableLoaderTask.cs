@@ -9,7 +9,7 @@ using Zenletia.Common.Store;
 using Zenletia.Common.Tools.Parser;
 using Microsoft.Extensions.Logging;
 using Miberia.Common.Tasks;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.Python.Parser;
 using Snowflake.SnowConvert.Python.SymbolTable;
@@ -26,7 +26,7 @@ using Snowflake.SnowConvert.SparkCommon.Tasks.Analyzer;
 using Snowflake.SnowConvert.Databricks.Parser;
 using Snowflake.SnowConvert.Jupyter.Parser;
 using Snowflake.SnowConvert.SparkSnowCommon.Utils;
-using Parsers = Artinsoft.Parsers.Coco;
+using Parsers = Zenletia.Parsers.Coco;
 using Snowflake.SnowConvert.Databricks.AST;
 using Snowflake.SnowConvert.Jupyter.AST;
 
@@ -50,7 +50,7 @@ public class SymbolTableLoaderTask : SymbolTableLoaderTaskBase
     /// An <see cref="IIssueResources"/> instance containing the Spark conversion issue definitions,
     /// which detail potential migration issues and recommended solutions when converting PySpark and Scala Spark workloads to Snowflake.
     /// </returns>
-    protected override IIssueResources GetIssueResource => IssueResources.SmaIssues.GetInstance(ewiCatalog);
+    protected override IIssueResources GetIssueResource => Assessment.IssueResources.SmaIssues.GetInstance(ewiCatalog);
 
     /// <summary>
     /// Gets the total count of symbol resolution errors from Python and Scala symbol tables.
@@ -85,7 +85,7 @@ public class SymbolTableLoaderTask : SymbolTableLoaderTaskBase
             ? TimeSpan.MaxValue
             : TimeSpan.FromMilliseconds(taskParams.SclSymbolTableTimeout);
         // Same zero-means-unlimited rule as the Python timeout. Jar importing is turned off here.
-        sclSymbolTable = new SclSymbolTable(sclSymbolTableRepository, Logger, sclSymbolTimeout, importJars: false);
+        sclSymbolTable = new SclSymbolTable(sclSymbolTableRepository, Logger, sclSymbolTimeout);
         sclSymbolTable.LoadSparkSymbols(sclSymbolTableRepository);
         Logger?.LogInformation("[SMA] Done loading Scala symbols");
     }
@@ -124,7 +124,7 @@ public class SymbolTableLoaderTask : SymbolTableLoaderTaskBase
     /// <returns>Ast Source, null if no parser found.</returns>
     protected override AstSource ParseByExtension(string filePath, string content)
     {
-        var packageName = filePath.GetPackageName(inputPath);
+        var packageName = NamesHelper.GetPackageName(filePath, inputPath);
         var extension = Path.GetExtension(filePath).ToLower();
         // Only the first non-whitespace character is checked. Any file whose content starts with
         // "{" counts as JSON whatever its extension.
@@ -168,7 +168,7 @@ public class SymbolTableLoaderTask : SymbolTableLoaderTaskBase
             // The second argument makes the container thread-safe. Each call builds a new
             // container and storage, so two calls never share state.
             var container = new CompositionContainer(new ApplicationCatalog(), true);
-            var storage = new MemoryStorage(container, new Dictionary<string, string>());
+            var storage = new MemoryStorage.MemoryStorage(container, new Dictionary<string, string>());
             repository = new Repository(container, loggerFactory, storage);
         }
 

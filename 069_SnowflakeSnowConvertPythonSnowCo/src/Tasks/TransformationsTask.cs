@@ -8,8 +8,9 @@ using Zenletia.Common.Store;
 using Microsoft.Extensions.Logging;
 using Miberia.Common.Contracts.CodeProcessor;
 using Miberia.Common.Tasks;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Snowflake.SnowConvert.Python.SymbolTable;
+using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.PythonSnow.Assessment;
 using Snowflake.SnowConvert.PythonSnow.Common;
 using Snowflake.SnowConvert.PythonSnow.ConversionTool.Transformers;
@@ -69,7 +70,7 @@ public partial class TransformationsTask : TransformationTaskBase
     /// <summary>
     /// Initializes a new instance of the <see cref="TransformationsTask"/> class.
     /// </summary>
-    public TransformationsTask() : this(new FileSystem(), true)
+    public TransformationsTask() : base(new FileSystem(), true)
     { }
 
     /// <summary>
@@ -129,7 +130,7 @@ public partial class TransformationsTask : TransformationTaskBase
         // The context's current file name comes from the alias lookup, while the package name
         // below is still computed from the raw path.
         var currentFileName = dbxExportedAliasNaming.GetSource(filename!);
-        var packageName = filename.GetPackageName(inputPath);
+        var packageName = NamesHelper.GetPackageName(filename, inputPath);
         // GetExportedValue throws unless exactly one SqlFlavor export exists. The version lookup
         // below yields null when nothing is exported.
         var sqlFlavor = Container.GetExportedValue<SqlFlavor>("SqlFlavor");
@@ -156,7 +157,7 @@ public partial class TransformationsTask : TransformationTaskBase
             MappingDictionaries = mappingDictionaries,
             ProjectId = this.projectId,
             ExtensionImportsWereAdded = false,
-            IsNotebook = source is Json.JsonSource,
+            IsNotebook = source is Json.AST.JsonSource,
             ReaderReplacerFlags = new ReaderReplacerFlags(),
             ItemInstance = builder,
             NotebookCellLocationDecoration = builder.GetDecoration<(int index, int line, int offset, int length)>(638580215149252970L),
@@ -176,11 +177,11 @@ public partial class TransformationsTask : TransformationTaskBase
     /// <param name="source">The source AST.</param>
     /// <param name="snowCtx">The transformation context.</param>
     /// <returns>True if any transformation was performed.</returns>
-    private bool ExecutePythonOrchestrator(ref IAstSource root, AstSource source, ISmaReplacerContext snowCtx)
+    private bool ExecutePythonOrchestrator(ref IAstSource root, AstSource source, IPySclReplacerContext snowCtx)
     {
         // A new orchestrator is created for every file, and it runs without a session.
         var orchestrator = new PythonToSnowOrchestrator(snowCtx, Container);
-        return orchestrator.Execute(ref root, source, session: null);
+        return orchestrator.Execute(ref root, source);
     }
 
     /// <summary>
@@ -197,6 +198,6 @@ public partial class TransformationsTask : TransformationTaskBase
         // under the output path.
         var newPath = PathsHelper.TrimStartPath(fileName, inputPath);
         var destFileName = Path.Combine(outputPath, newPath);
-        FilesHelper.CopyFile(fileName, destFileName);
+        SparkCommon.Utils.FilesHelper.CopyFile(fileName, destFileName);
     }
 }

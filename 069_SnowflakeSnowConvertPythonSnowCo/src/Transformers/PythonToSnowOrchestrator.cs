@@ -2,7 +2,8 @@ using System.ComponentModel.Composition.Hosting;
 using Zenletia.Common.AST;
 using Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;
-using Snowflake.SnowConvert.SparkCommon.Transformers;
+using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+using Snowflake.SnowConvert.SparkSnow.ConversionTool.Transformers;
 
 namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Transformers;
 
@@ -11,10 +12,10 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Transformers;
 /// </summary>
 public class PythonToSnowOrchestrator : IToSnowOrchestrator
 {
-    private readonly ISmaReplacerContext ctx;
+    private readonly IPySclReplacerContext ctx;
     private readonly CompositionContainer container;
     public PythonToSnowOrchestrator(
-        ISmaReplacerContext ctx, CompositionContainer container)
+        IPySclReplacerContext ctx, CompositionContainer container)
     {
         this.ctx = ctx;
         this.container = container;
@@ -31,7 +32,7 @@ public class PythonToSnowOrchestrator : IToSnowOrchestrator
         // The replacer works on the context's item as an AstSourceBuilder; if the item is of
         // another type, null is passed.
         var replacingSource = ((IContext)ctx).ItemInstance as AstSourceBuilder;
-        ((IReplacerContext)ctx).TransformationVisitors.GetReplacer<ISmaReplacerContext>(
+        ((IReplacerContext)ctx).TransformationVisitors.GetReplacer<IPySclReplacerContext>(
                 mainMigrationContract)
             .Execute(replacingSource, ctx);
 

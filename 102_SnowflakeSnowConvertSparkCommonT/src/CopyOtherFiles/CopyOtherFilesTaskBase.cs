@@ -3,12 +3,13 @@ using System.IO;
 using System.IO.Abstractions;
 using System.Linq;
 using Miberia.Common.Contracts.CodeProcessor;
-using Miberia.Common.Tasks.EFCustomTask;
 using Snowflake.SnowConvert.SparkCommon.Assessment.CheckpointFiles;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Snowflake.SnowConvert.SparkCommon.Contracts;
 using Snowflake.SnowConvert.SparkCommon.Tasks.Analyzer;
 using Snowflake.SnowConvert.SparkCommon.Tasks.DbxExportedCode;
 using Snowflake.SnowConvert.SparkCommon.Utils;
+using Configuration = Snowflake.SnowConvert.SparkCommon.Contracts.Configuration;
 
 namespace Snowflake.SnowConvert.SparkCommon.Tasks.CopyOtherFiles
 {
@@ -83,7 +84,7 @@ namespace Snowflake.SnowConvert.SparkCommon.Tasks.CopyOtherFiles
                 .ToList();
             var directoriesToExclude = directoriesToIgnore.Select(directory => fileSystem.DirectoryInfo.New(directory).Name).ToList();
 
-            FilesHelper.CopyFilesRecursively(inputPath, outputPath, filesToIgnore: filesToExclude, directoriesToIgnore: directoriesToExclude, filesToCopy: extensionsToCopy);
+            FilesHelper.CopyFilesRecursively(inputPath, outputPath, filesToExclude: filesToExclude, directoriesToExclude: directoriesToExclude, extensionsToInclude: extensionsToCopy);
 
             // With the directory-to-ignore option active, hidden files are not copied.
             if (DirectoryToIgnore.IsActive)
@@ -99,7 +100,7 @@ namespace Snowflake.SnowConvert.SparkCommon.Tasks.CopyOtherFiles
                 var receiver = hiddenFile.DirectoryName?.Replace(inputPath, outputPath);
                 // skipExisting false means hidden files overwrite whatever the main copy placed
                 // there.
-                FilesHelper.CopyFile(hiddenFile, receiver, skipExisting: false);
+                FilesHelper.CopyFile(hiddenFile, receiver, deleteSourceFile: false);
             }
         }
         

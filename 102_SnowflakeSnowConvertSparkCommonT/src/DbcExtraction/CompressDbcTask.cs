@@ -7,6 +7,7 @@ using Microsoft.Extensions.Logging;
 using static Miberia.Common.Tasks.EFCustomTask;
 using Snowflake.SnowConvert.SparkCommon.Contracts;
 using Snowflake.SnowConvert.SparkCommon.Utils;
+using Configuration = Snowflake.SnowConvert.SparkCommon.Contracts.Configuration;
 
 namespace Snowflake.SnowConvert.SparkCommon.Tasks.DbcExtraction;
 
@@ -40,7 +41,7 @@ public class CompressDbcTask : DbcExtractionTaskBase
             FilesHelper.CopyFilesRecursively(
                 sourceDbcDirectory,
                 targetDbcFilePath,
-                filesToIgnore: ["manifest.mf"]);
+                filesToExclude: ["manifest.mf"]);
             return;
         }
 

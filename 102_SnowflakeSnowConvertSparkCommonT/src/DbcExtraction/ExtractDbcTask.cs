@@ -5,6 +5,7 @@ using static Miberia.Common.Tasks.EFCustomTask;
 using Snowflake.SnowConvert.SparkCommon.Contracts;
 using Snowflake.SnowConvert.SparkCommon.DBCExtract;
 using Snowflake.SnowConvert.SparkCommon.Utils;
+using Configuration = Snowflake.SnowConvert.SparkCommon.Contracts.Configuration;
 
 namespace Snowflake.SnowConvert.SparkCommon.Tasks.DbcExtraction;
 

@@ -8,12 +8,13 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
-using Miberia.Common.AssessmentModel.Model;
-using Miberia.Common.Tasks.EFCustomTask;
+using static Miberia.Common.Tasks.EFCustomTask;
 using Newtonsoft.Json;
 using Snowflake.SnowConvert.SparkCommon.Contracts;
 using Snowflake.SnowConvert.SparkCommon.DatabricksToJupyter.Classes.Databricks;
 using Snowflake.SnowConvert.SparkCommon.Utils;
+using Configuration = Snowflake.SnowConvert.SparkCommon.Contracts.Configuration;
+using Constants = Snowflake.SnowConvert.SparkCommon.Contracts.Constants;
 
 namespace Snowflake.SnowConvert.SparkCommon.Tasks.DbxExportedCode;
 
@@ -229,8 +230,8 @@ public abstract class DbxExportedCodeTaskBase : CustomTaskBase
             name: notebookName,
             language: language,
             commands: commands,
-            id: Guid.NewGuid(),
-            exportedFormat: ReposExportFormat
+            guid: Guid.NewGuid(),
+            reposExportFormat: ReposExportFormat
         ));
 
         if (!fileSystem.Directory.Exists(directoryPathToNotebook) && directoryPathToNotebook != null)

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;
 using System.IO.Abstractions;
 using System.Linq;
-using Zenletia.Common.AST.ExtensibleAST;
 using Zenletia.Common.Tools.Composition;
 using Microsoft.Extensions.Logging;
 using static Miberia.Common.Tasks.EFCustomTask;

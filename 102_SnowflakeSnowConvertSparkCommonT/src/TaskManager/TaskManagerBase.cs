@@ -24,14 +24,11 @@ using Miberia.Common.Contracts.CodeProcessor;
 using Miberia.Common.Tasks;
 using Miberia.Common.Utils.LoggerUtils;
 using Miberia.Common.Utils.Progress;
-using Miberia.Hv.Diagnostics;
 using MappingDictionaries = Snowflake.SparkCommon.MappingLoader.Model.MappingDictionaries;
-using Snowflake.SnowConvert.SparkCommon.Reports.ImportsCalculator;
 using Snowflake.SnowConvert.PythonSnow.Assessment;
 using Snowflake.SnowConvert.SparkSnowCommon.Utils;
 using System.Collections.Immutable;
 using Zenletia.Common.Store;
-using Snowflake.SnowConvert.SparkCommon.Reports.Issues;
 using System.IO.Abstractions;
 using Snowflake.SnowConvert.SparkCommon.Assessment.AnalyzerModel;
 using Snowflake.SnowConvert.SparkSnow.ConversionTool.Transformers;
@@ -182,7 +179,7 @@ public abstract class TaskManagerBase
       ICodeProcessor executedCodeProcessorWorker)
     {
       this.executedCodeProcessorWorker = executedCodeProcessorWorker;
-      FinalResult finalResult = FinalResult.SUCCESS;
+      FinalResult finalResult = FinalResult.Success;
       Dictionary<string, string> resultExecutionSummary = this.GetExecutionResultSummary();
       InputSummary inputSummary;
       try
@@ -206,7 +203,7 @@ public abstract class TaskManagerBase
         ISmaLogger customLogger = this.customLogger;
         if (customLogger != null)
           Microsoft.Extensions.Logging.LoggerExtensions.LogCritical((Microsoft.Extensions.Logging.ILogger) customLogger, "A critical error occurred while executing the CodeProcessor: {Exception}", (object) ex);
-        finalResult = FinalResult.FAILURE;
+        finalResult = FinalResult.Failed;
       }
       finally
       {
@@ -229,7 +226,7 @@ public abstract class TaskManagerBase
       // a critical entry recorded by the logger still forces FAILURE.
       this.customLogger?.Dispose();
       if (this.customLogger?.EfCritical == true)
-        finalResult = FinalResult.FAILURE;
+        finalResult = FinalResult.Failed;
       var executionStatus = new ExecutionStatus(finalResult, (Exception) null);
       return new CodeProcessorExecutionResult((ICodeProcessorWorker)this.executedCodeProcessorWorker, executionStatus, resultExecutionSummary);
     }
@@ -249,9 +246,9 @@ public abstract class TaskManagerBase
       {
         ISmaLogger customLogger = this.customLogger;
         if (customLogger == null)
-          return FinalResult.FAILURE;
+          return FinalResult.Failed;
         Microsoft.Extensions.Logging.LoggerExtensions.LogCritical((Microsoft.Extensions.Logging.ILogger) customLogger, "A critical error occurred during finally block operation '{Operation}': {Exception}", (object) operationName, (object) ex);
-        return FinalResult.FAILURE;
+        return FinalResult.Failed;
       }
     }
 
@@ -265,7 +262,7 @@ public abstract class TaskManagerBase
       string destinationDirectory = Path.Combine(TaskManagerBase.GetAssessmentModelPath(this.codeModelWriter), "SnowConvertReports");
       DirectoriesHelper.CreateDirectory(destinationDirectory);
       // A null normalized root is replaced by an empty string before the folder path is resolved.
-      FilesHelper.CopyFilesRecursively(SnowConvertApiUtils.GetSnowConvertFolderPath(PathsHelper.NormalizeFolderPath(this.executionParameters.AdditionalParameters["Root"]) ?? string.Empty), destinationDirectory, fileExtensions: ((IList<string>) new List<string>()
+      FilesHelper.CopyFilesRecursively(SnowConvertApiUtils.GetSnowConvertFolderPath(PathsHelper.NormalizeFolderPath(this.executionParameters.AdditionalParameters["Root"]) ?? string.Empty), destinationDirectory, extensionsToInclude: ((IList<string>) new List<string>()
       {
         ".csv",
         ".docx",

@@ -1,7 +1,5 @@
 using Zenletia.Common.AST;
 using Zenletia.Common.Store;
-using Zenletia.Common.Store.Attributes;
-using Zenletia.Common.Tools.FileExtensions;
 using Zenletia.Common.Tools.Transform;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Common.Contracts.AssessmentModel;
@@ -17,7 +15,6 @@ using Snowflake.SnowConvert.SparkCommon.Contracts.Configuration;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Constants;
 using Snowflake.SnowConvert.SparkCommon.Contracts.MappingLoader;
 using Snowflake.SnowConvert.SparkCommon.Contracts.OriginFilePath;
-using Snowflake.SnowConvert.SparkCommon.Contracts.Processor;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Tasks;
 using Snowflake.SnowConvert.SparkCommon.Logging;
 using Snowflake.SnowConvert.SparkCommon.Tasks.Analyzer;
@@ -31,6 +28,7 @@ using System.IO;
 using System.IO.Abstractions;
 using System.Linq;
 using System.Threading.Tasks;
+using FilesHelper = Snowflake.SnowConvert.SparkCommon.Utils.FilesHelper;
 
 namespace Snowflake.SnowConvert.SparkCommon.Tasks.TransformationTask
 {
@@ -161,7 +159,7 @@ namespace Snowflake.SnowConvert.SparkCommon.Tasks.TransformationTask
             {
                 snowConvert.Convert(
                         astSource,
-                        out var convertedSQL);
+                        out string convertedSQL);
 
                 FilesHelper.CreateFile(
                     PrettyPrintTaskHelper.GetFilePath(filePath, inputPath, outputPath),

@@ -183,7 +183,7 @@ public class PyExprReplacer : PyReplacerBase<PyExpr, PyExpr>
             var punctuator = Sequence.Create(backslashPunctuator);
             result = node.Copy(
                primaryFuncCall.Copy(
-                   funcCall: primaryFuncCall.FuncCall.Copy(leadingPunctuators: punctuator)));
+                   funcCall: primaryFuncCall.FuncCall.Copy(backSlashes: punctuator)));
         }
 
         // Relocation runs before removal so any marker still left is dropped after its backslash
@@ -214,7 +214,7 @@ public class PyExprReplacer : PyReplacerBase<PyExpr, PyExpr>
             if (priorNode is PyTailFuncCall lastTailCall && !lastTailCall.FuncCall.BackSlashes.Any())
             {
                 var backslash = Sequence.Create(backslashPunctuator);
-                var funcCall = lastTailCall.FuncCall.Copy(leadingPunctuators: backslash);
+                var funcCall = lastTailCall.FuncCall.Copy(backSlashes: backslash);
                 var result = lastTailCall.Copy(funcCall: funcCall);
                 tails.Remove(priorNode);
                 tails.Add(result);
@@ -242,7 +242,7 @@ public class PyExprReplacer : PyReplacerBase<PyExpr, PyExpr>
             if (priorIsNullSlashedFuncCall && currentIsFuncCall && thereAreMoreNodes)
             {
                 var backslash = Sequence.Create(backslashPunctuator);
-                var currentNodeCall = currentNode is PyTailFuncCall funcCall ? funcCall.FuncCall.Copy(leadingPunctuators: backslash) : null;
+                var currentNodeCall = currentNode is PyTailFuncCall funcCall ? funcCall.FuncCall.Copy(backSlashes: backslash) : null;
                 var result = priorNode is PyTailFuncCall priorCall ? priorCall.Copy(funcCall: currentNodeCall) : null;
                 tails.Remove(priorNode);
                 tails.Add(result);

@@ -43,7 +43,7 @@ public class PyLiteralSqlReplacer : PyReplacerBase<PyLiteralSql, PyLitString>
         var column = node.GetColumnFromSqlNode(ctx.ItemInstance);
         // Cell id, line and column are passed so conversion messages point back to the original
         // notebook position.
-        ctx.SnowConvert.Convert(sqlSource, out var transpiledSource, line, column, id);
+        ctx.SnowConvert.Convert(sqlSource, out string transpiledSource, line, column, id);
 
         (
             SqlEmbeddedHelper.InterpolationKind kind,
@@ -72,7 +72,7 @@ public class PyLiteralSqlReplacer : PyReplacerBase<PyLiteralSql, PyLitString>
             transpiledSource,
             string.Empty,
             "",
-            AllLiteralKind.Snowln
+            AllLiteralKind.MDString
         );
 
         result = co.LitStringLiteral(co.LiteralString(transpiledLiteral));

@@ -90,8 +90,8 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers
         private PyBlock ConvertTryExceptStarNode(PyTryExceptStar tryExceptStar, PyBlock block, PySmallStat sessionDeclaration, PySmallStat queryTag)
         {
             var mainReturn = CreateBlockWithReturn(tryExceptStar.Body, sessionDeclaration, queryTag);
-            var elseClause = PyReplacerUtils.AddReturnNodeToElse(tryExceptStar.Else);
-            var finallyBlock = PyReplacerUtils.AddReturnNodeToFinally(tryExceptStar.Finally);
+            var elseClause = PyReplacerUtils.AddReturnNodeToElse(tryExceptStar.Else.Value);
+            var finallyBlock = PyReplacerUtils.AddReturnNodeToFinally(tryExceptStar.Finally.Value);
             var exceptStarBlocks = PyReplacerUtils.AddReturnNodeToExceptStar(tryExceptStar.Excepts, Py.Literal(1));
             tryExceptStar = tryExceptStar.Copy(mainReturn, exceptStarBlocks, elseClause, finallyBlock);
             // The rebuilt block holds only the try, so any statements after it in the original
@@ -103,8 +103,8 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers
         {
             var mainReturn = CreateBlockWithReturn(tryExcepts.Body, sessionDeclaration, queryTag);
             var exceptsWithReturn = PyReplacerUtils.AddReturnNodeToExcepts(tryExcepts.Excepts, Py.Literal(1));
-            var elseClause = PyReplacerUtils.AddReturnNodeToElse(tryExcepts.Else);
-            var finallyBlock = PyReplacerUtils.AddReturnNodeToFinally(tryExcepts.Finally);
+            var elseClause = PyReplacerUtils.AddReturnNodeToElse(tryExcepts.Else.Value);
+            var finallyBlock = PyReplacerUtils.AddReturnNodeToFinally(tryExcepts.Finally.Value);
             tryExcepts = tryExcepts.Copy(mainReturn, exceptsWithReturn, elseClause, finallyBlock);
             return block.Copy(new[] { tryExcepts });
         }
@@ -138,8 +138,8 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers
                 Py.ParamNoDefault(Py.Param(Py.Name(ArgsParamName)))
             ]);
             var definition = Py.FuncDef(
-                defName: defName,
-                parameters: parameters,
+                name: defName,
+                @params: parameters,
                 block: block);
             return definition;
         }
@@ -158,11 +158,11 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers
         {
             var defName = Py.Name(EntryPointDefName);
             // The session variable keeps its name as the first argument; args is passed as None.
-            var argsIdentifier = Py.Arguments(Py.ArgsExprs(Py.Expr_Name(PyReplacerUtils.GetStatName(sessionDeclaration)), Py.Expr_Name(ArgsParamValue)));
-            var funcCallSentence = Py.FuncCall(defName, args: argsIdentifier);
+            var argsIdentifier = Py.Arguments(Py.ArgsExprs([Py.ArgExprExpr(Py.Expr_Name(PyReplacerUtils.GetStatName(sessionDeclaration))), Py.ArgExprExpr(Py.Expr_Name(ArgsParamValue))]));
+            var funcCallSentence = Py.FuncCall(defName, arguments: argsIdentifier);
             // The session declaration and query tag stay in the guard so the session exists before
             // the entry point is called; all other body lines move into the function.
-            pyIf = pyIf.Copy(null, Py.Block(sessionDeclaration, queryTag, Py.StarExprs(Py.StarExprExpr(Py.FExprIf(Py.PrimaryFuncCall(funcCallSentence))))));
+            pyIf = pyIf.Copy(null, Py.Block(sessionDeclaration, queryTag, Py.StarExprs([Py.StarExprExpr(Py.FExprIf(Py.PrimaryFuncCall(funcCallSentence)))])));
             return pyIf;
         }
     }

@@ -49,7 +49,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils
             return symbolPackageName.StartsWith(targetApi + ".") || symbolPackageName.Equals(targetApi);
         }
 
-        public static IIssue GetIssue(IPySymbol symbol, IPySclReplacerContext ctx)
+        public static IIssue GetIssue(this IPySymbol symbol, IPySclReplacerContext ctx)
         {
             // Symbols under the special error package get a fixed error-package issue instead of
             // their conversion status code.

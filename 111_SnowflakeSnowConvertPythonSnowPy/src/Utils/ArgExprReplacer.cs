@@ -22,14 +22,14 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils
             // A call without arguments is returned as is.
             if (node.Arguments.HasValue)
             {
-                result = node.Copy(Arguments: Replace(node.Arguments.Value, idx, expr));
+                result = node.Copy(arguments: Replace(node.Arguments.Value, idx, expr));
             }
             return result;
         }
 
         private static PyArguments Replace(PyArguments node, int idx, PyExpr expr)
         {
-            return node.Copy(Args: Replace(node.Args, idx, expr));
+            return node.Copy(args: Replace(node.Args, idx, expr));
         }
 
         private static PyArgs Replace(PyArgs node, int idx, PyExpr expr)
@@ -43,17 +43,17 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils
                     var argExpr = Replace(argExprs.ArgExprs[idx], expr);
                     var newSequence = argExprs.ArgExprs.ToList();
                     newSequence[idx] = argExpr;
-                    result = argExprs.Copy(ArgExprs: newSequence);
+                    result = argExprs.Copy(argExprs: newSequence);
                 }
                 else if (argExprs.CommaKwargs.HasValue && idx == argExprs.ArgExprs.Count)
                 {
-                    result = argExprs.Copy(CommaKwargs: Replace(argExprs.CommaKwargs.Value, idx - argExprs.ArgExprs.Count, expr));
+                    result = argExprs.Copy(commaKwargs: Replace(argExprs.CommaKwargs.Value, idx - argExprs.ArgExprs.Count, expr));
                 }
             }
             else if (node is PyArgsKwargs argsKwargs)
             {
                 // With no positional arguments, idx indexes the keyword list directly.
-                result = argsKwargs.Copy(Kwargs: Replace(argsKwargs.Kwargs, idx, expr));
+                result = argsKwargs.Copy(kwargs: Replace(argsKwargs.Kwargs, idx, expr));
             }
             return result;
         }
@@ -61,7 +61,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils
         private static PyCommaKwargs Replace(PyCommaKwargs node, int idx, PyExpr expr)
         {
             var kwargs = Replace(node.Kwargs, idx, expr);
-            return node.Copy(Kwargs: kwargs);
+            return node.Copy(kwargs: kwargs);
         }
 
         /// <summary>
@@ -72,8 +72,8 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils
         {
             return node switch
             {
-                PyArgStarExpr pyArgStarExpr => pyArgStarExpr.Copy(StarredExpr: Replace(pyArgStarExpr.StarredExpr, expr)),
-                PyArgAssigExpr pyArgAssigExpr => pyArgAssigExpr.Copy(AssignmentExpr: Replace(pyArgAssigExpr.AssignmentExpr, expr)),
+                PyArgStarExpr pyArgStarExpr => pyArgStarExpr.Copy(starredExpr: Replace(pyArgStarExpr.StarredExpr, expr)),
+                PyArgAssigExpr pyArgAssigExpr => pyArgAssigExpr.Copy(assignmentExpr: Replace(pyArgAssigExpr.AssignmentExpr, expr)),
                 PyArgExprExpr pyArgExprExpr => pyArgExprExpr.Copy(expr),
                 _ => node
             };
@@ -81,19 +81,19 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils
 
         private static PyStarredExpr Replace(PyStarredExpr node, PyExpr expr)
         {
-            return node.Copy(Expr: expr);
+            return node.Copy(expr: expr);
         }
 
         private static PyAssignmentExpr Replace(PyAssignmentExpr node, PyExpr expr)
         {
-            return node.Copy(Expr: expr);
+            return node.Copy(expr: expr);
         }
 
         public static PyNamedExpr Replace(PyNamedExpr node, PyExpr expr)
         {
             return node switch
             {
-                PyNamedExprName pyNamedExprName => pyNamedExprName.Copy(Expr: expr),
+                PyNamedExprName pyNamedExprName => pyNamedExprName.Copy(expr: expr),
                 PyNamedExprExpr pyNamedExprExpr => pyNamedExprExpr.Copy(expr),
                 _ => node
             };
@@ -118,7 +118,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils
             // node.
             if (newKwargsStarSeq != node.KwargsStarSeq)
             {
-                result = node.Copy(Kwarg: newKwargsStarSeq.KwargOrStar, CommaKwargOrStars: newKwargsStarSeq.KwargOrStars);
+                result = node.Copy(kwargOrStar: newKwargsStarSeq.KwargOrStar, kwargOrStars: newKwargsStarSeq.KwargOrStars);
             }
             return result;
         }
@@ -129,7 +129,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils
             var newKwargsDoubleStarSeq = Replace(node.KwargsDoubleStarSeq, idx, expr);
             if (newKwargsDoubleStarSeq != node.KwargsDoubleStarSeq)
             {
-                result = node.Copy(KwargOrDoubleStars: newKwargsDoubleStarSeq.KwargOrDoubleStars);
+                result = node.Copy(kwargOrDoubleStars: newKwargsDoubleStarSeq.KwargOrDoubleStars);
             }
             return result;
         }
@@ -142,14 +142,14 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils
             // it is only reached when the same index did not fit the star sequence.
             if (newKwargsStarSeq != node.KwargsStarSeq)
             {
-                result = node.Copy(KwargsStarSeq: newKwargsStarSeq);
+                result = node.Copy(kwargsStarSeq: newKwargsStarSeq);
             }
             else
             {
                 var newKwargsDoubleStarSeq = Replace(node.KwargsDoubleStarSeq, idx, expr);
                 if (newKwargsDoubleStarSeq != node.KwargsDoubleStarSeq)
                 {
-                    result = node.Copy(KwargsDoubleStarSeq: newKwargsDoubleStarSeq);
+                    result = node.Copy(kwargsDoubleStarSeq: newKwargsDoubleStarSeq);
                 }
             }
             return result;
@@ -162,14 +162,14 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils
             // maps to list entry 2.
             if (idx == 0)
             {
-                result = node.Copy(KwargOrStar: Replace(node.KwargOrStar, expr));
+                result = node.Copy(kwargOrStar: Replace(node.KwargOrStar, expr));
             }
             else if (idx - 1 < node.KwargOrStars.Count)
             {
                 var newKwargOrStar = Replace(node.KwargOrStars[idx - 1], expr);
                 var newSequence = node.KwargOrStars.ToList();
                 newSequence[idx - 1] = newKwargOrStar;
-                result = node.Copy(KwargOrStars: newSequence);
+                result = node.Copy(kwargOrStars: newSequence);
             }
             return result;
         }
@@ -177,15 +177,15 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils
         private static PyCommaKwargOrStar Replace(PyCommaKwargOrStar node, PyExpr expr)
         {
             var kwargOrStar = Replace(node.KwargOrStar, expr);
-            return node.Copy(KwargOrStar: kwargOrStar);
+            return node.Copy(kwargOrStar: kwargOrStar);
         }
 
         public static PyKwargOrStar Replace(PyKwargOrStar node, PyExpr expr)
         {
             return node switch
             {
-                PyKwargOrStarKwarg pyKwargOrStarKwarg => pyKwargOrStarKwarg.Copy(Expr: expr),
-                PyKwargOrStarStar pyKwargOrStarStar => pyKwargOrStarStar.Copy(Expr: expr),
+                PyKwargOrStarKwarg pyKwargOrStarKwarg => pyKwargOrStarKwarg.Copy(expr: expr),
+                PyKwargOrStarStar pyKwargOrStarStar => pyKwargOrStarStar.Copy(expr: expr),
                 _ => node
             };
         }
@@ -199,7 +199,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils
                 var newKwargOrDoubleStar = Replace(node.KwargOrDoubleStars[idx], expr);
                 var newSequence = node.KwargOrDoubleStars.ToList();
                 newSequence[idx] = newKwargOrDoubleStar;
-                result = node.Copy(KwargOrDoubleStars: newSequence);
+                result = node.Copy(kwargOrDoubleStars: newSequence);
             }
             return result;
         }
@@ -208,7 +208,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils
         {
             return node switch
             {
-                PyKwargOrDoubleStarKwarg pyKwargOrDoubleStarKwarg => pyKwargOrDoubleStarKwarg.Copy(Expr: expr),
+                PyKwargOrDoubleStarKwarg pyKwargOrDoubleStarKwarg => pyKwargOrDoubleStarKwarg.Copy(expr: expr),
                 PyKwargOrDoubleStarDoubleStar pyKwargOrDoubleStarDoubleStar => pyKwargOrDoubleStarDoubleStar.Copy(expr),
                 _ => node
             };

@@ -13,7 +13,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils;
 
 internal static class FuncCallHelper
 {
-    internal static IPySymbol GetFuncCallSymbol(PyFuncCall node, IPySclReplacerContext ctx)
+    internal static IPySymbol GetFuncCallSymbol(this PyFuncCall node, IPySclReplacerContext ctx)
     {
         // Uses the nearest enclosing primary as receiver context so method calls resolve against
         // their object.
@@ -58,14 +58,14 @@ internal static class FuncCallHelper
         var caseWhenColumn = Py.FExprIf(Py.PrimaryFuncCall(Py.FuncCall(
             Py.Name(functionName),
             null,
-            Py.Arguments(Py.ArgsExprs(argsOption.ArgExprs.LastOrDefault()))
+            Py.Arguments(Py.ArgsExprs([argsOption.ArgExprs.LastOrDefault()]))
         )));
 
         return Py.Arguments(Py.ArgsExprs(
-            Sequence.Create(
+            [
                 argsOption.ArgExprs.FirstOrDefault(),
                 Py.ArgExprExpr(caseWhenColumn)
-            )
+            ]
         ));
     }
 
@@ -75,10 +75,10 @@ internal static class FuncCallHelper
         // Keeps only the first argument. If there are no arguments, FirstOrDefault gives a null
         // entry.
         return Py.Arguments(Py.ArgsExprs(
-            Sequence.Create(new List<PyArgExpr>
+            new List<PyArgExpr>
             {
                 argsOption.ArgExprs.FirstOrDefault()
-            }))
+            })
         );
     }
 
@@ -92,10 +92,10 @@ internal static class FuncCallHelper
         
         var pyArgs = Py.Arguments(
             Py.ArgsExprs(
-                Sequence.Create(
+                [
                     Py.ArgExprExpr(Py.FExprIf(Py.PrimaryAtomElem(Py.AtomStrings(keyName)))),
                      secondArg
-                )
+                ]
             )
         );
         // Copy keeps the callee and other parts of the call and replaces only its arguments.
@@ -177,7 +177,7 @@ internal static class FuncCallHelper
     { 
         // A missing path yields an argument whose expression is null; the caller is not stopped
         // here.
-        return Py.Arguments(Py.ArgsExprs(Sequence.Create(Py.ArgExprExpr(path?.Expr)), formatTypeOptionsNode));
+        return Py.Arguments(Py.ArgsExprs([Py.ArgExprExpr(path?.Expr)], formatTypeOptionsNode));
     }
 
     private static PyKwargOrStarKwarg CreatePartitionByNode(PyArgInfo partitionBy)
@@ -227,7 +227,7 @@ internal static class FuncCallHelper
         
         return CreateCommaKwargs(
             Py.KwargOrStarKwarg(Py.Kwarg("format_type_options", dictNode)), 
-            Sequence.Create([overWriteNode])
+            [overWriteNode]
         );
     }
     
@@ -334,14 +334,14 @@ internal static class FuncCallHelper
             tails.Add(Py.TailFuncCall(Py.FuncCall(
                 Py.Name("alias"),
                 arguments: Py.Arguments(
-                    Py.ArgsExprs(Sequence.Create(Py.ArgExprExpr(
-                        Py.FExprIf(Py.PrimaryAtomElem(Py.AtomStrings(tailText)))))))
+                    Py.ArgsExprs([Py.ArgExprExpr(
+                        Py.FExprIf(Py.PrimaryAtomElem(Py.AtomStrings(tailText))))]))
             )));
         }
 
         // The first segment stays the atom; the rest become dot tails, with .alias(...) appended
         // last when requested.
-        return Py.PrimaryAtomElem(Py.AtomName(Py.Name(firstName)), tails: Sequence.Create(tails));
+        return Py.PrimaryAtomElem(Py.AtomName(Py.Name(firstName)), tail: Sequence.Create(tails));
     }
 
     internal const string ColFullName = "pyspark.sql.functions.col";

@@ -202,7 +202,7 @@ public static class PyReplacerUtils
         TOutput node,
         IPySclReplacerContext ctx,
         IIssue? issue,
-        string[]? args = null)
+        params string[]? args)
         where TOutput : class, IPyCompound
     {
         // No issue means nothing is registered and the caller receives null instead of a message.
@@ -335,7 +335,7 @@ public static class PyReplacerUtils
     /// Check and remove Sequence empty nodes of an expression made of a statt
     /// </summary>
     /// <param name="node"> A Python statement  </param>
-    public static PyStat RemoveNullNodesIfNeeded(PyStat node)
+    public static PyStat RemoveNullNodesIfNeeded(this PyStat node)
     {
         if (node is PySimpleStat simpleStat && ThereAreNullNodes(simpleStat))
         {

@@ -91,7 +91,7 @@ internal static class SessionBuilderHelper
     {
         var argsConfigParameter = CreateArguments("connection_parameter");
         return Py.PrimaryAtomElem(
-                Py.AtomName("Session"), tails:
+                Py.AtomName("Session"), tail:
                 [
                     Py.TailDotName(Py.DotName(Py.Name("builder"))),
                     CreateTailFuncCall("configs", argsConfigParameter),
@@ -171,10 +171,9 @@ internal static class SessionBuilderHelper
             taggingStatements.Add(
                 Py.SimpleStat(
                     Py.StarExprs(
-                        Py.Sequence<PyStarExpr>(
-                            [
-                                CreateStarExprExpr(statsList[index].GetName(), "update_query_tag", argumentsTag)
-                            ]))));
+                        [
+                            CreateStarExprExpr(statsList[index].GetName(), "update_query_tag", argumentsTag)
+                        ])));
         }
 
         return taggingStatements;
@@ -213,7 +212,7 @@ internal static class SessionBuilderHelper
     {
         // The file name is emitted as a quoted literal, read relative to the working directory of
         // the converted script.
-        var openCallFunction = Py.StarExprExpr(Py.Expr_Primary(Py.AtomName("open"), tails: [Py.TailArguments_ArgNamedExpr(Py.Expr_Name(@"""connection.json"""))]));
+        var openCallFunction = Py.StarExprExpr(Py.Expr_Primary(Py.AtomName("open"), tail: [Py.TailArguments_ArgNamedExpr(Py.Expr_Name(@"""connection.json"""))]));
         var replaceJsonToConnectionParameter = CreateAssignStar("jsonFile", openCallFunction);
 
         var argsFileParameter = CreateArguments("jsonFile");
@@ -222,7 +221,7 @@ internal static class SessionBuilderHelper
         var replaceConfigFileToJsonLoad = CreateAssignStar("connection_parameter", jsonLoadStarExprExpr);
 
         // The file is closed after json.load, because the parsed dict no longer needs it.
-        var closeCallFunction = Py.StarExprs(Py.Sequence<PyStarExpr>(CreateStarExprExpr("jsonFile", "close")));
+        var closeCallFunction = Py.StarExprs([CreateStarExprExpr("jsonFile", "close")]);
 
         return new List<PyStat>
         {
@@ -234,17 +233,17 @@ internal static class SessionBuilderHelper
 
     internal static PyAssignStar CreateAssignStar(string assignName, PyStarExprExpr starExprExpr)
     {
-        return Py.AssignStar(Py.AnnotatedStars(Py.StarExprs(Py.Sequence<PyStarExpr>(starExprExpr))), Py.StarTargetsAssigns(assignName));
+        return Py.AssignStar(Py.AnnotatedStars(Py.StarExprs([starExprExpr])), Py.StarTargetsAssigns(assignName));
     }
 
     private static PyStarExprExpr CreateStarExprExpr(string atomName, string funcCallName, PyArguments? arg = null)
     {
-        return Py.StarExprExpr(Py.Expr_Primary(Py.AtomName(atomName), tails: [Py.TailFuncCall(Py.FuncCall(Py.Name(funcCallName), args: arg))]));
+        return Py.StarExprExpr(Py.Expr_Primary(Py.AtomName(atomName), tail: [Py.TailFuncCall(Py.FuncCall(Py.Name(funcCallName), arguments: arg))]));
     }
 
     private static PyArguments CreateArguments(string exprName)
     {
-        return Py.Arguments(Py.ArgsExprs(Py.Sequence<PyArgExpr>(Py.ArgExprExpr(Py.Expr_Name(exprName)))));
+        return Py.Arguments(Py.ArgsExprs([Py.ArgExprExpr(Py.Expr_Name(exprName))]));
     }
 
     /// <summary>
@@ -266,10 +265,10 @@ internal static class SessionBuilderHelper
 
     private static PyPrimaryAtomElem CreateActiveSessionNode()
     {
-        return Py.PrimaryAtomElem(Py.AtomName("Session"), tails: [CreateTailFuncCall("getActiveSession")]);
+        return Py.PrimaryAtomElem(Py.AtomName("Session"), tail: [CreateTailFuncCall("getActiveSession")]);
     }
     internal static PyTailFuncCall CreateTailFuncCall(string name, PyArguments? arg = null)
     {
-        return Py.TailFuncCall(Py.FuncCall(Py.Name(name), args: arg));
+        return Py.TailFuncCall(Py.FuncCall(Py.Name(name), arguments: arg));
     }
 }

@@ -6,6 +6,8 @@ namespace Snowflake.SnowConvert.SparkCommon.Contracts.Assessment
     public enum AccessMode
     {
         Read,
-        Write
+        Write,
+        READ = Read,
+        WRITE = Write
     }
 }

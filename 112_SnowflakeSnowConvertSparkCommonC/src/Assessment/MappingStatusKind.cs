@@ -32,4 +32,7 @@ public enum MappingStatusKind
     NeedsHelp,
     NeedsRecord,
     Issue,
+    Unsupported = NotSupported,
+    PartiallySupported = Partial,
+    MissingMapping = NotMapped,
 }

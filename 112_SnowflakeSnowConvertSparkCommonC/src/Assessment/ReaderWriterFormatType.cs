@@ -9,5 +9,7 @@ namespace Snowflake.SnowConvert.SparkCommon.Contracts.Assessment
         Load,
         Save,
         Specific,
+        None,
+        Option,
     }
 }

@@ -20,5 +20,15 @@ public enum ReaderWriterFormat
     /// <summary>
     /// Marks a format that could not be identified.
     /// </summary>
-    Undefined
+    Undefined,
+    CSV = Csv,
+    JSON = Json,
+    ORC = Orc,
+    PARQUET = Parquet,
+    TEXT = Text,
+    AVRO = Avro,
+    XML = Xml,
+    JDBC = Jdbc,
+    Unknown = Undefined,
+    UNKNOWN = Undefined
 }

@@ -22,5 +22,18 @@ namespace Miberia.Common.Contracts.CodeProcessor
         Client = 6,
 
         Trial = 7,
+
+        // The SMA engine's modes (102's task parameters and tasks): Default is no mode set.
+        Default = Unset,
+
+        Command = 8,
+
+        CopyOtherFiles = 9,
+
+        CONNECT = 10,
+
+        Full = 11,
+
+        Hybrid = 12,
     }
 }

@@ -23,7 +23,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Collectors.Functions
         protected override void Collect(SclPath1Id node, IPySclCollectorContext ctx)
         {
             var name = node.GetName();
-            var nodeParent = ctx.SearchState.Parent as SclPath;
+            var nodeParent = ctx.SearchContext.Parent as SclPath;
 
 
             // Only qualified paths such as a.b are recorded; a bare single identifier has nothing

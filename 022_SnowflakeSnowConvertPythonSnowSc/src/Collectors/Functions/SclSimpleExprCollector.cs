@@ -54,7 +54,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Collectors.Functions
             if (isRead | isWrite)
             {
                 // Read wins when both flags are set.
-                ctx.ReaderWriterFormatInfo.AccessMode = isRead ? AccessMode.Reader : AccessMode.Writer;
+                ctx.ReaderWriterFormatInfo.AccessMode = isRead ? AccessMode.Read : AccessMode.Write;
                 // Format must be filled in before the support check below, which reads it.
                 SetReaderWriterContextsValue(node, ctx);
                 ctx.ReaderWriterFormatInfo.IsFormatSupported = isRead
@@ -150,7 +150,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Collectors.Functions
         private static string GetArgExprValue(SclTailCallFunction tailCall, out bool isLiteral)
         {
             // A literal string argument is preferred, and the literal flag is set only then.
-            var strArg = SclArgsResolver.GetArgLiteral(tailCall);
+            var strArg = SclArgsResolver.GetArgLiteral(tailCall, 0);
 
             if (strArg != null)
             {
@@ -159,7 +159,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Collectors.Functions
             }
             
             isLiteral = false;
-            var argInfo = SclArgsResolver.GetArgInfo(tailCall);
+            var argInfo = SclArgsResolver.GetArgInfo(tailCall, 0);
 
             // An empty string, not null, is returned when there is no argument at all; any other
             // expression is printed back as source text.

@@ -17,7 +17,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Collectors.Functions
         {
             // Only member selections whose direct parent is a simple expression are recorded,
             // since that parent is needed to resolve the symbol.
-            var parent = ctx.SearchState.Parent as SclSimpleExpr;
+            var parent = ctx.SearchContext.Parent as SclSimpleExpr;
             if (parent != null)
             {
                 var name = node.GetName();

@@ -77,7 +77,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Collectors.Functions
         private bool ShouldCollect(SclTailCallFunction node, IPySclCollectorContext ctx, out string fullName)
         {
             fullName = string.Empty;
-            var parent = ctx.SearchState.Parent as SclSimpleExpr;
+            var parent = ctx.SearchContext.Parent as SclSimpleExpr;
             if (parent != null)
             {
                 var symbol = ctx.SclSymbolResolver.GetSymbolWithParent(node, parent);

@@ -56,7 +56,7 @@ public class SclImportCollector : SclCollectorBase<SclImport>
 
         var potentialInternalSymbol = ctx.SclSymbolResolver.GetSymbol(namesParts.FirstOrDefault());
         if (potentialInternalSymbol is SclValSymbol or SclVarSymbol
-            or SclClassSymbol { Kind: SclSymbolKind.TemplateObject } or SclParamSymbol)
+            or SclClassSymbol { Kind: SclSymbolKind.Object } or SclParamSymbol)
         {
             var potentialInternalSymbolWithType = potentialInternalSymbol as ISclSymbolWithType;
             if (potentialInternalSymbolWithType is not null)

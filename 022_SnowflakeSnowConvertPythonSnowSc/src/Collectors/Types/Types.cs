@@ -10,6 +10,7 @@ using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.Scala.SymbolTable;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+using Snowflake.SnowConvert.SparkCommon.Utils;
 using SearchState = Zenletia.Common.Tools.SearchState;
 
 namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Collectors.Types;

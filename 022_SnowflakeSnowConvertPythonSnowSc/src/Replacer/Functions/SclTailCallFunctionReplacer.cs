@@ -43,7 +43,7 @@ public class SclTailCallFunctionReplacer : SclMappingReplacer<SclTailCallFunctio
                 // rewrite keeps them.
                 if (path1Id.Id.GetComments(out var nodeLeading, out var dataLeading, out var dataTrailing, out var nodeTrailing))
                 {
-                    var replacementIdent = Scl.Ident(comboDescription.TargetSimpleName).SetComments(
+                    var replacementIdent = CommentsManagerExt.SetComments(Scl.Ident(comboDescription.TargetSimpleName), 
                         nodeLeading, dataLeading, dataTrailing, nodeTrailing);
                     originalId = path1Id.Id.Text;
                     newPath = path1Id.Copy(replacementIdent);
@@ -62,16 +62,16 @@ public class SclTailCallFunctionReplacer : SclMappingReplacer<SclTailCallFunctio
                 if (path1SuperId.Id.GetComments(out var nodeLeadingSuper, out var dataLeadingSuper,
                         out var dataTrailingSuper, out var nodeTrailingSuper))
                 {
-                    var replacementIdentSuper = Scl.Ident(comboDescription.TargetSimpleName).SetComments(
+                    var replacementIdentSuper = CommentsManagerExt.SetComments(Scl.Ident(comboDescription.TargetSimpleName), 
                         nodeLeadingSuper, dataLeadingSuper, dataTrailingSuper, nodeTrailingSuper);
                     originalId = path1SuperId.Id.Text;
-                    newPath = path1SuperId.Copy(replacementIdent: replacementIdentSuper);
+                    newPath = path1SuperId.Copy(id: replacementIdentSuper);
                 }
                 else
                 {
                     var replacementIdentSuper = Scl.Ident(comboDescription.TargetSimpleName);
                     originalId = path1SuperId.Id.Text;
-                    newPath = path1SuperId.Copy(replacementIdent: replacementIdentSuper);
+                    newPath = path1SuperId.Copy(id: replacementIdentSuper);
                 }
                 break;
         }
@@ -82,7 +82,7 @@ public class SclTailCallFunctionReplacer : SclMappingReplacer<SclTailCallFunctio
         {
             // Replaces the argument list with an empty sequence, so the call is emitted with no
             // arguments.
-            result = node.Copy(argumentExprs: Zenletia.Common.AST.Sequence<SclArgumentExprs>.Empty, 
+            result = node.Copy(arguments: Zenletia.Common.AST.Sequence<SclArgumentExprs>.Empty, 
                 id: newPath);
         }
         else

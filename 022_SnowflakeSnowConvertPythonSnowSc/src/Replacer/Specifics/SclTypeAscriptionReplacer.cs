@@ -51,10 +51,10 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics
 
             // The argument keeps its outer expression node but swaps the ascription for its bare
             // postfix expression, so the type annotation is dropped.
-            var newExprs = exprs.Copy(new SclExpr[] { expr0.Copy(expr1: Scl.Expr1PostfixExpr(expr0Ja.PostfixExpr)) });
+            var newExprs = exprs.Copy(new SclExpr[] { expr0.Copy(expr: Scl.Expr1PostfixExpr(expr0Ja.PostfixExpr)) });
             var newArgs = args.Copy(newExprs);
 
-            result = node.Copy(argumentExprs: new[] { newArgs });
+            result = node.Copy(arguments: new[] { newArgs });
             return true;
         }
     }

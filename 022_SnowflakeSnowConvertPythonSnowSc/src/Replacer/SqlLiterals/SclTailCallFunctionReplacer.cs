@@ -25,7 +25,7 @@ public class SclTailCallFunctionReplacer : SclReplacer<SclTailCallFunction, SclT
     {
         // The symbol can only be resolved with its receiver, so a call without a simple-expression
         // parent is never matched.
-        if (ctx.SearchState.Parent is SclSimpleExpr simpleExpr)
+        if (ctx.SearchContext.Parent is SclSimpleExpr simpleExpr)
         {
             var identity = ctx.SclSymbolResolver.GetSymbolWithParent(node, simpleExpr);
             return identity != null && SqlEmbeddedFunctions.Contains(identity.FullName);

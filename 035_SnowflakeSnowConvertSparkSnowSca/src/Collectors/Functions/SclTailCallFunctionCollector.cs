@@ -5,7 +5,9 @@ using Snowflake.SnowConvert.Scala.SymbolTable;
 using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+using Snowflake.SnowConvert.SparkCommon.Assessment.Extensions;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
+using Snowflake.SnowConvert.SparkCommon.Utils;
 using Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacer.Specifics;
 
 namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Collectors.Functions;
@@ -53,7 +55,7 @@ public class SclTailCallFunctionCollector: SclCollectorBase<SclTailCallFunction>
 
     private Join GetCurrentJoin(PySclCollectorContext ctx, SclTailCallFunction node, ISclSymbol symbol)
     {
-        var currentLine = ctx.GetLine(node);
+        var currentLine = ctx.GetLineNumber(node);
         var simpleExprParent = ctx.Parents.OfType<SclSimpleExpr>().FirstOrDefault();
         var join = new Join
         {

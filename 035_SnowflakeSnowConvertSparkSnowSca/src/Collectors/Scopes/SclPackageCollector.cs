@@ -3,6 +3,7 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+using Snowflake.SnowConvert.SparkCommon.Assessment.Extensions;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 
 namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Collectors.Scopes
@@ -14,7 +15,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Collectors.Scopes
         protected override void OpenScope(SclPackage node, IPySclCollectorContext ctx)
         {
             var packageName = node.GetName();
-            ctx.CurrentPackageName = packageName;
+            ctx.ScalaCurrentPackageName = packageName;
             // "a.b.c" opens three nested scopes, a, b and c, and PackageScopesOpened grows by
             // three.
             foreach (var packageNameSegment in packageName.Split('.'))
@@ -38,7 +39,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Collectors.Scopes
             string fullyQualifiedPackageName = node.GetName();
             // Set again here since Collect may run apart from OpenScope, for example when the
             // package name is needed for inventory items.
-            ctx.CurrentPackageName = fullyQualifiedPackageName;
+            ctx.ScalaCurrentPackageName = fullyQualifiedPackageName;
             AddPackageToInventory(ctx, fullyQualifiedPackageName);
         }
 
@@ -48,7 +49,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Collectors.Scopes
             {
                 Element = fullQualifiedPackageName,
                 ProjectId = ctx.ProjectId,
-                FileId = PySclContextUtils.GetCurrentFileId(ctx),
+                FileId = ctx.GetCurrentFileId(),
             };
             ctx.PackagesInventoryStorage.AddItem(packageItem);
         }

@@ -24,7 +24,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Collectors.Scopes
         protected override void CloseScope(SclUnit node, IPySclCollectorContext ctx)
         {
             // Cleared first so nothing recorded after this unit is attributed to its package.
-            ctx.CurrentPackageName = null;
+            ctx.ScalaCurrentPackageName = null;
             while (ctx.PackageScopesOpened > 0)
             {
                 base.CloseScope(node, ctx);

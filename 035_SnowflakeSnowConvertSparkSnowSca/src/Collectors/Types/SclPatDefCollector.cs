@@ -3,6 +3,7 @@ using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+using Snowflake.SnowConvert.SparkCommon.Utils;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
 
 namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Collectors.Types;

@@ -67,7 +67,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacers.Functions
             }
             var fullName = SparkFullNameUtils.CleanFullName(symbol.FullName);
             var conversionStatusItem = context.ConversionStatusData.GetConversionStatusItem(fullName);
-            if (conversionStatusItem.Equals(context.ConversionStatusData.DefaultValue()))
+            if (conversionStatusItem.Equals(context.ConversionStatusData.ScalaDefaultValue()))
             {
                 fullName = SparkFullNameUtils.CleanFullName(symbol?.FullName);
                 conversionStatusItem = context.ConversionStatusData.GetConversionStatusItem(fullName);

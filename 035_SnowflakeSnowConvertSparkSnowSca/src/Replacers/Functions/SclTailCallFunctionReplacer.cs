@@ -1,6 +1,7 @@
 using System.ComponentModel.Composition;
 using System.Collections.Immutable;
 using System.Linq;
+using Zenletia.Common.Tools;
 using Zenletia.Common.AST;
 using Snowflake.SnowConvert.Scala.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
@@ -41,7 +42,7 @@ public class SclTailCallFunctionReplacer : SclMappingReplacer<SclTailCallFunctio
                 var tailCallId = Scl.Ident(mapping.TargetSimpleName);
                 text = idNode.Id.Text;
                 if (hasComments)
-                    tailCallId = tailCallId.SetComments(leading, trailing, innerLeading, innerTrailing);
+                    tailCallId = CommentsManagerExt.SetComments(tailCallId, leading, trailing, innerLeading, innerTrailing);
                 id = idNode.Copy(tailCallId, null);
                 break;
             }
@@ -52,7 +53,7 @@ public class SclTailCallFunctionReplacer : SclMappingReplacer<SclTailCallFunctio
                 var tailSuperCallId = Scl.Ident(mapping.TargetSimpleName);
                 text = idSuperNode.Id.Text;
                 if (hasComments)
-                    tailSuperCallId = tailSuperCallId.SetComments(leading, trailing, innerLeading, innerTrailing);
+                    tailSuperCallId = CommentsManagerExt.SetComments(tailSuperCallId, leading, trailing, innerLeading, innerTrailing);
                 // A super path holds the identifier in its second slot, so the new id goes there
                 // instead of the first.
                 id = idSuperNode.Copy(default, tailSuperCallId);

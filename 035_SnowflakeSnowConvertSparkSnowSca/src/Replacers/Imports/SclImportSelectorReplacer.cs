@@ -84,7 +84,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacers.Imports
             // The status is compared directly, so GetConversionStatusItem is expected to return an
             // item even for unknown names.
             return ctx.ConversionStatusData.GetConversionStatusItem(mapping?.SourceFullName).Status ==
-                   MappingStatusKind.ConversionStatusMapping;
+                   MappingStatusKind.Transformation;
         }
 
         private SclImportExprImportSelector GetParent(IPySclReplacerContext ctx)

@@ -33,7 +33,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacers.Imports
         {
             // The import list is filtered only when some descendant is flagged for removal, and
             // otherwise it is copied unchanged.
-            var setsMakesInvalid = node.DescendentCompounds(includeParents: false).Any(SclIssueReplacerUtils.ShouldBeRemoved);
+            var setsMakesInvalid = node.DescendentCompounds(includeSelf: false).Any(SclIssueReplacerUtils.ShouldBeRemoved);
             var topStats = setsMakesInvalid ? CleanStatements(node.TopStats) : node.TopStats.ToList();
             // In notebooks the flag stays set after the first cell, so later cells do not repeat
             // the extension imports. Elsewhere, every sequence gets them.

@@ -55,7 +55,7 @@ public static class SclIssueReplacerUtils
         node.GetLocation(ctx.CurrentFileLocator, out Zenletia.Common.AST.Location location);
         return ctx.IssueManager.GetAndRegisterIssue(
             conversionStatusItem.EWICode,
-            ctx.ProjectId, ctx.FileId,
+            ctx.ProjectId, ctx.FileId, ctx.CurrentNotebookCellId,
             location.Line, location.Column, type,
             ctx.ShouldAddEwiToInventory, cleanFullFullName
         );
@@ -69,7 +69,7 @@ public static class SclIssueReplacerUtils
         node.GetLocation(ctx.CurrentFileLocator, out Zenletia.Common.AST.Location location);
         return ctx.IssueManager.GetAndRegisterIssue(
             conversionStatusItem.EWICode,
-            ctx.ProjectId, ctx.FileId,
+            ctx.ProjectId, ctx.FileId, ctx.CurrentNotebookCellId,
             location.Line, location.Column, type,
             ctx.ShouldAddEwiToInventory, args
         );
@@ -78,12 +78,12 @@ public static class SclIssueReplacerUtils
     public static string GetIssueMessage(SclCompound node, ConversionStatusItem item, IPySclReplacerContext ctx, string projectId)
     {
         // Falls back to the node's own name when the status item carries no full name.
-        var fullname = string.IsNullOrEmpty(item.Fullname) ? node.GetName() : item.Fullname;
+        var fullname = string.IsNullOrEmpty(item.ConversionNamesData.SourceFullName) ? node.GetName() : item.ConversionNamesData.SourceFullName;
         var type = node.GetType().FullName;
         node.GetLocation(ctx.CurrentFileLocator, out Zenletia.Common.AST.Location location);
         return ctx.IssueManager.GetAndRegisterIssue(
             item.EWICode,
-            projectId, ctx.FileId,
+            projectId, ctx.FileId, ctx.CurrentNotebookCellId,
             location.Line, location.Column, type,
             ctx.ShouldAddEwiToInventory, fullname
         );
@@ -111,9 +111,9 @@ public static class SclIssueReplacerUtils
         foreach (var fullName in domainNames)
         {
             var item = ctx.ConversionStatusData.GetConversionStatusItem(fullName);
-            if (item.Equals(ctx.ConversionStatusData.DefaultValue()))
+            if (item.Equals(ctx.ConversionStatusData.ScalaDefaultValue()))
             {
-                item = new ConversionStatusItem(fullName, item.Supported, item.Automated, item.Status, item.EWICode, item.Comments);
+                item = new ConversionStatusItem(item.Category, new(fullName, string.Empty, string.Empty), item.Supported, item.Automated, item.Status, item.EWICode, item.Comments, item.IsScosSupported, item.IsScosToolSupported, item.ScosEwi);
                 ctx.ConversionStatusData.AddConversionStatusItem(item);
             }
 
@@ -175,7 +175,7 @@ public static class SclIssueReplacerUtils
     private static ConversionStatusItem GetConversionStatusItem(IPySclReplacerContext ctx, string fullName)
     {
         var item = ctx.ConversionStatusData.GetConversionStatusItem(fullName);
-        if (item.Equals(ctx.ConversionStatusData.DefaultValue()))
+        if (item.Equals(ctx.ConversionStatusData.ScalaDefaultValue()))
         {
             var newFullName = SparkFullNameUtils.CleanFullName(fullName);
             item = ctx.ConversionStatusData.GetConversionStatusItem(newFullName);

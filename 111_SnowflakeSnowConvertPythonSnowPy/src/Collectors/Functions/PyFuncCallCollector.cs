@@ -11,6 +11,7 @@ using Snowflake.SnowConvert.SparkCommon.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Extensions;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
+using Snowflake.SnowConvert.SparkCommon.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Replacer;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils;

@@ -2,6 +2,7 @@ using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+using Snowflake.SnowConvert.SparkCommon.Utils;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 

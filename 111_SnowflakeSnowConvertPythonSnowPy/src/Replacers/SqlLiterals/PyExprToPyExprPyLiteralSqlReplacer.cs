@@ -140,7 +140,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.SqlLiterals
         {
             // The new literal holds the rewritten SQL with no prefix, so the original quotes and
             // prefix do not carry over.
-            var literalValue = Snowflake.SnowConvert.Python.AST.LiteralValue.String(sqlCode, string.Empty, "", Snowflake.SnowConvert.Python.AST.AllLiteralKind.String);
+            var literalValue = Snowflake.SnowConvert.Python.AST.LiteralValue.String(sqlCode, string.Empty, "", Snowflake.SnowConvert.Python.AST.AllLiteralKind.DString);
             var literalStr = co.LiteralString(literalValue);
             var newLitSql = co.LiteralSql(literalStr);
             SetLocationAndSource(node, newLitSql, columnOffset, source, ctx);

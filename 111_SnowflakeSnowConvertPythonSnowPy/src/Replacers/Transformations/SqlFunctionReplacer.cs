@@ -1,3 +1,4 @@
+using IssueResources = Snowflake.SnowConvert.PythonSnow.Assessment.IssueResources;
 using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;

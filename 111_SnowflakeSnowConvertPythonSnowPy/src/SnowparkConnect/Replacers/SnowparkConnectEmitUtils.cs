@@ -64,7 +64,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.SnowparkConnect.Replacer
 
             return Py.PrimaryAtomElem(
                 EmitSnowparkConnectAtomElem(),
-                tails: tails
+                tail: tails
             );
         }
 

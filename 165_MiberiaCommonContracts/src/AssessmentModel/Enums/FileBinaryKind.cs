@@ -8,5 +8,6 @@ namespace Miberia.Common.Contracts.AssessmentModel.Enums
         Binary, NotBinary, Unknown,
         // The later name of NotBinary.
         Text = NotBinary,
+        TEXT_FILE = NotBinary,
     }
 }

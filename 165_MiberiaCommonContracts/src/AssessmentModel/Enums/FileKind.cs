@@ -8,5 +8,6 @@ namespace Miberia.Common.Contracts.AssessmentModel.Enums
         ProjectFile, SourceCodeFile, ResourceFile, Other,
         // The inventory files the SMA collectors (022) register.
         Inventory,
+        CODE = SourceCodeFile,
     }
 }

@@ -5,6 +5,6 @@ namespace Miberia.Common.Contracts.AssessmentModel.Enums
     /// </summary>
     public enum ProjectKind
     {
-        Executable, Library
+        Executable, Library, BuildAutomation
     }
 }

@@ -39,7 +39,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Contai
             var newArgs = GetNewContainsArgument(containsNode, firstArgument, secondArgument);
 
             var functionName = Scl.Path1Id("com.snowflake.snowpark.functions.contains");
-            var newIsCall = containsNode.Copy(false, callFunctionName: functionName, argumentExprs: newArgs);
+            var newIsCall = containsNode.Copy(false, id: functionName, arguments: newArgs);
             // The empty tail list drops every tail expression of the original call, leaving only
             // the rewritten contains call.
             result = originalNode.Copy(newIsCall,[]);

@@ -41,7 +41,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Object
         {
             var functionObjectPath = SclReplacerUtils.CreatePath1(ObjectStructFuncName);
             var argumentsFunctionCall = TransformArgs(node.Arguments.FirstOrDefault());
-            result = node.Copy(arguments: new List<SclArgumentExprs> { argumentsFunctionCall }, name: functionObjectPath);
+            result = node.Copy(arguments: new List<SclArgumentExprs> { argumentsFunctionCall }, id: functionObjectPath);
             return true;
         }
 

@@ -61,7 +61,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Persis
         {
             // An empty Option produces "()" with no expressions inside.
             var optionExpr = new Option<SclExprs>();
-            var parameterExprs = Scl.ParArgumentExprs(optionExpr);
+            var parameterExprs = Scl.ParArgumentExprs(optionExpr.Value);
             var argumentsFunctionCall = new List<SclArgumentExprs>
             {
                 parameterExprs

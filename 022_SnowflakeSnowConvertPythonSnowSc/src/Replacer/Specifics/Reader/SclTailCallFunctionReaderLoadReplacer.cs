@@ -81,6 +81,6 @@ public class SclTailCallFunctionReaderLoadReplacer : SclReplacer<SclTailCallFunc
         // The method name is the lowercased format, for example a CSV format turns load(path) into
         // csv(path).
         var path = SclReplacerUtils.CreatePath1(context.ReadFormat.ToString().ToLower());
-        return node.Copy(pathExpr: path);
+        return node.Copy(id: path);
     }
 }

@@ -76,7 +76,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Split
                 Scl.TailExprArgumentExprs(
                     Scl.ParArgumentExprs(
                         Scl.Exprs(
-                            Sequence.Create(arguments.LastOrDefault()?.Expr)
+                            Sequence.Create<SclExpr, SclComma>(arguments.LastOrDefault()?.Expr)
                         )
                     )
                 );
@@ -91,10 +91,10 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Split
 
             return
                 node.CallFunction.Copy(
-                    functionArgument: Sequence.Create(
+                    arguments: Sequence.Create<SclArgumentExprs>(
                         Scl.ParArgumentExprs(
                             Scl.Exprs(
-                                Sequence.Create(
+                                Sequence.Create<SclExpr, SclComma>(
                                     arguments.FirstOrDefault()?.Expr, currentTail)))));
         }
 

@@ -33,7 +33,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Taggin
             var codeToAdd = CreateUpdateQueryTag(sessionName, context.ScalaTag);
             // Issues collected while visiting nested expressions are attached here as comments;
             // with an empty list the statement is returned unchanged.
-            if (context.CurrentEwiList.Count > 0) node = AddCommentsToNode(node, context) as SclTemplateStat;
+            if (context.CurrentEwiList.Count > 0) node = node.AddCommentsToNode(context) as SclTemplateStat;
 
             // Order matters: the query tag update must follow the statement that creates the
             // session, so it is emitted second.

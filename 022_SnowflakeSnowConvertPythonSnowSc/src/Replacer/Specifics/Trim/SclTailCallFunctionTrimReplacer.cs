@@ -77,7 +77,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Trim
                 arguments = GenerateTwoArgumentCase(node.Arguments.FirstOrDefault());
             }
 
-            return node.Copy(argumentExprs: new List<SclArgumentExprs> { arguments });
+            return node.Copy(arguments: new List<SclArgumentExprs> { arguments });
         }
 
         private int GetArgumentsQuantity(SclTailCallFunction node)

@@ -4,6 +4,7 @@ using Zenletia.Common.Tools.Composition;
 using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.Databricks.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+using Snowflake.SnowConvert.SparkCommon.Assessment.Extensions;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.PythonSnow.Common;
 
@@ -21,7 +22,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Collectors.Specifics.Sql
             ctx.Logger?.LogDebug("{FileName}{Separator}{Message}", ctx.CurrentFileName, "₡", "Start CollectStringSqlStatements");
 
             var sqlLiteralInfo = new DbxStringSqlProcessor().GetLiteralInformation(node);
-            var sqlElementStatementRowIndex = PySclContextUtils.GetLineNumber(ctx, node).ToString();
+            var sqlElementStatementRowIndex = ctx.GetLineNumber(node).ToString();
             var inventoryItem = PySclSqlStatementsCollectorUtils.GetSqlStatementsInventoryItem(ctx, sqlLiteralInfo, "NotebookCell", sqlElementStatementRowIndex);
             ctx.SqlStatementsInventoryStorage.AddItem(inventoryItem);
 

@@ -50,7 +50,7 @@ public class SclCallFunctionExprColReplacer : SclReplacer<SclCallFunctionExpr, S
         }
 
         // Step 2: Search for the column name in the already aliased dataframes
-        var columnName = SclArgsResolver.GetArgLiteral(node.CallFunction);
+        var columnName = SclArgsResolver.GetArgLiteral(node.CallFunction, 0);
         // Even a genuine `col` call is only rewritten when the column name appears in an aliased
         // dataframe.
         return SclColReplacerUtils.HasAliasedDataFrame(context, columnName);
@@ -76,7 +76,7 @@ public class SclCallFunctionExprColReplacer : SclReplacer<SclCallFunctionExpr, S
     {
         // The column name is read again here because `Transform` receives no state from
         // `ShouldTransform`.
-        var columnName = SclArgsResolver.GetArgLiteral(node.CallFunction);
+        var columnName = SclArgsResolver.GetArgLiteral(node.CallFunction, 0);
         // The nearest enclosing tail call, if any, is the call whose argument list contains this
         // `col` expression.
         var tailCallFunctionNode = context.Parents.OfType<SclTailCallFunction>().FirstOrDefault();

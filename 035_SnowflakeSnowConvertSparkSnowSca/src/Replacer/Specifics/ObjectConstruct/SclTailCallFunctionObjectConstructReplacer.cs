@@ -52,7 +52,7 @@ public class SclTailCallFunctionObjectConstructReplacer : SclReplacer<SclTailCal
 
         // Each aliased column expands into a name/value pair, e.g. struct(a.as("x"), b.as("y"))
         // becomes object_construct(lit("x"), a, lit("y"), b).
-        result = node.Copy(path: structPath, arguments: new List<SclArgumentExprs> { newArguments });
+        result = node.Copy(id: structPath, arguments: new List<SclArgumentExprs> { newArguments });
 
         return true;
     }

@@ -51,7 +51,7 @@ public class SclTailCallFunctionPersistReplacer : SclReplacer<SclTailCallFunctio
 
         IList<SclArgumentExprs> emptyArguments = GenerateEmptyArguments();
 
-        result = originalNode.Copy(path: cacheIdentifier, arguments: emptyArguments.ToList());
+        result = originalNode.Copy(id: cacheIdentifier, arguments: emptyArguments.ToList());
         return true;
     }
 
@@ -62,6 +62,6 @@ public class SclTailCallFunctionPersistReplacer : SclReplacer<SclTailCallFunctio
     private IList<SclArgumentExprs> GenerateEmptyArguments() =>
         new List<SclArgumentExprs>
         {
-            Scl.ParArgumentExprs(new Option<SclExprs>())
+            Scl.ParArgumentExprs()
         };
 }

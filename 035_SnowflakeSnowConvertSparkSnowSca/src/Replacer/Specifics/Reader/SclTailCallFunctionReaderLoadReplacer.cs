@@ -81,7 +81,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacer.Specifics.Reader
             // The lower-cased format becomes the method name. With ReadFormat Csv, load("f") turns
             // into csv("f") and keeps its arguments.
             var formatName = SclReplacerUtils.CreatePath1(context.ReadFormat.ToString().ToLower());
-            return node.Copy(path: formatName);
+            return node.Copy(id: formatName);
         }
     }
 }

@@ -32,7 +32,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacer.Specifics.Select
         {
             // The symbol of a tail call can only be resolved with its enclosing simple expression,
             // so tails without one are skipped.
-            if(context.SearchState.Parent is not SclSimpleExpr simpleExpr)
+            if(context.Parent is not SclSimpleExpr simpleExpr)
             {
                 return false;
             }
@@ -70,7 +70,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacer.Specifics.Select
                 }
 
                 // fromSelect marks the generated expression as coming from a select argument.
-                var newIdentifiedExpr = SclColReplacerUtils.CreateCallFunctionExpr(context, resolvedLiteral, fromSelect:true);
+                var newIdentifiedExpr = SclColReplacerUtils.CreateCallFunctionExpr(context, resolvedLiteral, shouldAddAliasNode:true);
                 var identifiedExpr = Scl.ExprExpr1(
                     Scl.Expr1PostfixExpr(
                         Scl.PostfixExpr(
@@ -83,7 +83,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacer.Specifics.Select
             // replaces the original ones.
             var newArgsNode = SclReplacerUtils.SclParArgumentExprs(newArgs.ToArray());
             var newSelectNode = node.Copy(
-                paramTypes: Sequence.Create<SclArgumentExprs>(newArgsNode)
+                arguments: Sequence.Create<SclArgumentExprs>(newArgsNode)
             );
             result = newSelectNode;
             return true;

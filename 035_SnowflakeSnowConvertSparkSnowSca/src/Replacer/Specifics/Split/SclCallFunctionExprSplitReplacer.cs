@@ -89,7 +89,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacer.Specifics.Split
                 newArgumentsExpr));
 
             return node.CallFunction.Copy(
-                paramTypes: newArguments
+                arguments: newArguments
             );
         }
 

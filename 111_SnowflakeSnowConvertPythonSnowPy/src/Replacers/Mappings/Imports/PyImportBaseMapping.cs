@@ -1,3 +1,4 @@
+using SC = Snowflake.SnowConvert.SparkCommon.Contracts.Configuration;
 using System;
 using System.Linq;
 using Zenletia.Common.Tools.Composition;

@@ -36,7 +36,7 @@ public class PyImportNameMapping : PyImportBaseMapping<PyImportName>
                 // The full target path replaces the whole dotted name, whatever the number of
                 // parts.
                 var targetCommaList = co.DottedName_DottedName(newName);
-                item = dottedAsName.Copy(name: targetCommaList);
+                item = dottedAsName.Copy(dottedName: targetCommaList);
             }
 
             dotAsName.Add(item);

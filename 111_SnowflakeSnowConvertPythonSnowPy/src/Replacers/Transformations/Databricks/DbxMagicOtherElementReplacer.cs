@@ -1,3 +1,4 @@
+using IssueResources = Snowflake.SnowConvert.PythonSnow.Assessment.IssueResources;
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Text.RegularExpressions;

@@ -1,3 +1,4 @@
+using IssueResources = Snowflake.SnowConvert.PythonSnow.Assessment.IssueResources;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;

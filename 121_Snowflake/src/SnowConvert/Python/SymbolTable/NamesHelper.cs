@@ -92,7 +92,7 @@ public static class NamesHelper
                fullName == "_SpecialErrorPackage";
     }
 
-    public static string TrimStartSpecialErrorPackage(string fullName)
+    public static string TrimStartSpecialErrorPackage(this string fullName)
     {
         var prefix = "_SpecialErrorPackage.";
         var result = fullName;

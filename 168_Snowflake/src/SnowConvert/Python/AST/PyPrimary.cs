@@ -1,7 +1,7 @@
 // Added: the first commit uses this node class (PyConstants.Primary, the base of PyPrimaryAtomElem and
 // PyPrimaryFuncCall, whose constructors, CopyPrimary overrides and GetName call it, the delegate provider,
 // the parser (001) and the symbol table (121)) but does not hold it; written from its callers, in the form of
-// the other abstract node classes (PyFExpr). 076 holds the older, non-abstract twin.
+// the other abstract node classes (PyFExpr), with their public Copy over the protected one (111 calls Copy(tail:)). 076 holds the older, non-abstract twin.
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
@@ -60,6 +60,11 @@ namespace Snowflake.SnowConvert.Python.AST
         /// A copy with another await (null keeps it, false drops it, true adds one) and another tail
         /// (null keeps it); the head of the subclass is kept.
         /// </summary>
+        public PyPrimary Copy(bool? @await = null, Sequence<PyTail> @tail = null, ICopyTrackerTokenSource trackerTokenSource = null)
+        {
+            return CopyPrimary(@await, @tail, trackerTokenSource);
+        }
+
         protected abstract PyPrimary CopyPrimary(bool? @await, Sequence<PyTail> @tail, ICopyTrackerTokenSource trackerTokenSource);
 
         /// <summary>

@@ -48,7 +48,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
         public override bool ShouldTransform(PyImport node, IPySclReplacerContext ctx)
         {
             return GetSymbols(node, ctx)
-                .Where(symbol => IsTargetApiPackage(symbol, "pyspark"))
+                .Where(symbol => symbol.IsTargetApiPackage("pyspark"))
                 .Select(sparkSymbol => ctx.GetConversionStatusItem(sparkSymbol))
                 .Any(itemInfo => !string.IsNullOrWhiteSpace(itemInfo.EWICode));
         }
@@ -255,7 +255,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
         {
             var target = new StringWriter();
             // forceMultiline is false unless requested; every caller shown uses the default.
-            PrettyPrinterOptions options = PrettyPrinterOptions.Spaced(forceMultiline: force);
+            PrettyPrinterOptions options = PrettyPrinterOptions.Spaced(forcePrettying: force);
             Instance.Print(node, target, options);
             target.Close();
             return target.ToString();

@@ -9,6 +9,7 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Specifics.Col
 {
+    using PyFuncCall = Snowflake.SnowConvert.Python.AST.PyFuncCall;
     /// <summary>
     /// Rewrites col("name") into a column reference on a known DataFrame when the literal argument
     /// matches a DataFrame, for example one recorded as an alias.

@@ -1,3 +1,4 @@
+using IssueResources = Snowflake.SnowConvert.PythonSnow.Assessment.IssueResources;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;

@@ -89,7 +89,7 @@ public class PyPrimaryReplacer : PyReplacerBase<PyPrimary, PyPrimary>
                 if (tail is PyTailFuncCall funcCall)
                 {
                     var newFunctionCall = funcCall.FuncCall
-                        .Copy(new PyName("createDataFrame"));
+                        .Copy(PyEmit.Instance.Name("createDataFrame"));
                     var newTail = funcCall.Copy(funcCall: newFunctionCall);
                     newTails.Add(newTail);
                 }

@@ -36,7 +36,7 @@ public class PyFuncCallReplacer : PyReplacerBase<PyFuncCall, PyFuncCall>
         // Copies from the original node rather than the already-transformed one, so changes made
         // earlier by lower-priority rules to this call are not kept.
         result = originalNode.Copy(
-            new PyName(cacheResultArgument),
+            PyEmit.Instance.Name(cacheResultArgument),
             arguments: new Option<PyArguments>()
         );
 

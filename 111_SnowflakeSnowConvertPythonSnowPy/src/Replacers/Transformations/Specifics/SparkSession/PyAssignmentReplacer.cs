@@ -52,7 +52,7 @@ public class PyAssignmentReplacer : PyReplacerBase<PyAssignStar, PyAssignStar>
                                                 annotatedStars);
         
         newAssignStart = newAssignStart.ApplyToComments(
-                                            commentAction: commentBuilder =>
+                                            above: commentBuilder =>
                                                            {
                                                                commentBuilder.Add(comment);
                                                            });

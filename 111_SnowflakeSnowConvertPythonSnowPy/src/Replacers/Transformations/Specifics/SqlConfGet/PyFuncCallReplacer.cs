@@ -1,3 +1,4 @@
+using IssueResources = Snowflake.SnowConvert.PythonSnow.Assessment.IssueResources;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.Python.AST;
@@ -52,7 +53,7 @@ public class PyFuncCallReplacer : PyReplacerBase<PyFuncCall, PyFuncCall>
     {
         // Calls whose argument is not a resolvable literal are returned unchanged with no issue
         // raised.
-        if (PyArgsResolver.GetArgLiteralValue(node) is { } literalValue)
+        if (PyArgsResolver.GetArgLiteralValue(node, 0) is { } literalValue)
         {
             foreach(var key in SqlConfKeysNotSupported)
             {

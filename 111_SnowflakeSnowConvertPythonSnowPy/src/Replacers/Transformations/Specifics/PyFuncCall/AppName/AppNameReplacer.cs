@@ -31,7 +31,7 @@ public static class AppNameReplacer
         Snowflake.SnowConvert.Python.AST.PyFuncCall originalNode)
     {
         return node.Copy(
-            new PyName(SnowparkName),
+            PyEmit.Instance.Name(SnowparkName),
             arguments: GetNewArguments(node)
             );
     }

@@ -44,7 +44,7 @@ public static class FromJsonReplacer
         PyArguments arguments = node.Arguments.Value.Copy(args: Py.ArgsExprs(args));
         // The name is replaced with parse_json while the arguments object is copied, so its
         // parentheses and surrounding tokens are kept.
-        PyFuncCall transformedNode = node.Copy(funcName: SnowparkName, arguments: arguments);
+        PyFuncCall transformedNode = node.Copy(name: PyEmit.Instance.Name(SnowparkName), arguments: arguments);
 
         var issue = ctx.EwiCatalog.GetIssue(SmaIssues.Python.FromJsonResultMayBeDifferent);
         // The warning is attached to originalNode, not to the rewritten call.

@@ -40,9 +40,7 @@ public static class SplitReplacer
             return transformedNode;
         }
 
-        transformedNode = node.Copy(funcName: null,
-        hasParenthesis: null,
-        arguments: FuncCallHelper.WrapSecondParameterWithAFunction(node, "lit"));
+        transformedNode = node.Copy(arguments: FuncCallHelper.WrapSecondParameterWithAFunction(node, "lit"));
         
 
         return transformedNode;

@@ -42,7 +42,7 @@ public static class UdfReplacer
         var isFunction = hasDecoratorParent ? 0 : 1;
 
         (var argType, var argTypeIndex) =
-                    PyArgsResolver.GetArgExprAndIndex(node, isFunction, parameterName: "returnType");
+                    PyArgsResolver.GetArgExprAndIndex(node, isFunction, nameArg: "returnType");
 
         // When no return type is found, the call is kept and a warning records which form and what
         // was missing.
@@ -65,7 +65,7 @@ public static class UdfReplacer
             return transformedNode;
         }
 
-        (_, var argArrowIndex) = PyArgsResolver.GetArgExprAndIndex(node, 2, parameterName: "useArrow");
+        (_, var argArrowIndex) = PyArgsResolver.GetArgExprAndIndex(node, 2, nameArg: "useArrow");
 
         /* Remove the returnType and useArrow arguments; the return type is
             passed again as the return_type keyword argument.

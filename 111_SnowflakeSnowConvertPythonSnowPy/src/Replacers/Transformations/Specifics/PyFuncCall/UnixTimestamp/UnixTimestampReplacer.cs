@@ -53,9 +53,7 @@ public static class UnixTimestampReplacer
         var secondParamliteralValue = argList.Length.Equals(2) ? argList[1] : null;
         if (secondParamliteralValue is not null)
         {
-            transformedNode = node.Copy(funcName: null,
-            hasParenthesis: null,
-            arguments: FuncCallHelper.WrapSecondParameterWithAFunction(node, "lit"));
+            transformedNode = node.Copy(arguments: FuncCallHelper.WrapSecondParameterWithAFunction(node, "lit"));
         }
         return transformedNode;
     }

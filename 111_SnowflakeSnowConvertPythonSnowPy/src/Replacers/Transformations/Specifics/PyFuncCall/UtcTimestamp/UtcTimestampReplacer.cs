@@ -45,9 +45,7 @@ public static class UtcTimestampReplacer
         PyFuncCall transformedNode = originalNode;
         if (ItNeedsWrapper(node, ctx))
         {
-            transformedNode = node.Copy(funcName: null,
-            hasParenthesis: null,
-            arguments: FuncCallHelper.WrapSecondParameterWithAFunction(node, "lit"));
+            transformedNode = node.Copy(arguments: FuncCallHelper.WrapSecondParameterWithAFunction(node, "lit"));
         }
         return transformedNode;
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.PythonSnow.Assessment;
