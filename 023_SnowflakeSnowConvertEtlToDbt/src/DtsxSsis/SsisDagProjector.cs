@@ -51,7 +51,7 @@ public class SsisDagProjector : DagProjectorService<DtsxComponent, Transformatio
         // Any transformation that is not an UnsupportedTransformation counts as a success,
         // including ones that are only partly converted.
         var status = transformation is UnsupportedTransformation
-            ? EtlReplatformStatus.Unsupported
+            ? EtlReplatformStatus.NotSupported
             : EtlReplatformStatus.Success;
         context.EtlAssessmentBuilderForPipelineContainer.RegisterStatus(transformation.Id, status);
 
@@ -110,7 +110,7 @@ public class SsisDagProjector : DagProjectorService<DtsxComponent, Transformatio
             // connections can be marked unsupported.
             if (isErrorConnection && !isTranslatedErrorPath)
             {
-                pathStatus = EtlReplatformStatus.Unsupported;
+                pathStatus = EtlReplatformStatus.NotSupported;
             }
 
             context.EtlAssessmentBuilderForPipelineContainer.RegisterStatus(pathRefId, pathStatus);

@@ -1,9 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using Snowflake.SnowConvert.EtlToDbt.Context;
+using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Transformations.Common;
 
-namespace Snowflake.SnowConvert.EtlToDbt.Models;
+namespace Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel;
 
 public class TransformationConfiguratorRegistry<T, TProjectionContext>
     : ITransformationConfiguratorRegistry<T, TProjectionContext>,

@@ -90,7 +90,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Services
             // Status depends only on the node's concrete type. Any node that is not an
             // UnsupportedTransformation counts as Supported, even when it carries mapplet EWIs.
             var status = transformation is UnsupportedTransformation
-                ? EtlReplatformStatus.Unsupported
+                ? EtlReplatformStatus.NotSupported
                 : EtlReplatformStatus.Supported;
             context.EtlAssessmentBuilderForPipelineContainer.RegisterStatus(transformation.Id, status);
 

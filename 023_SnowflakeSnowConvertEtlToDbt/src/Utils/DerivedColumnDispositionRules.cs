@@ -117,7 +117,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Utils
 
             // Output columns of every output other than the error output can redirect as well.
             foreach (var column in component.Outputs
-                         .Where(output => output.IsErrorOut == false && output.OutputColumns.HasValue)
+                         .Where(output => !(bool)output.IsErrorOut && output.OutputColumns.HasValue)
                          .SelectMany(output => output.OutputColumns.Value.Columns))
             {
                 var expression = ExpressionText(column.Properties.Value?.Properties);

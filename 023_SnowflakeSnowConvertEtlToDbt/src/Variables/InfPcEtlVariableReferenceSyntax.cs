@@ -8,7 +8,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Variables;
 /// </summary>
 public sealed class InfPcEtlVariableReferenceSyntax : IEtlVariableReferenceSyntax
 {
-  public (string Ns, string Name) Parse(string variableReference)
+  public (string? Category, string Name) Parse(string variableReference)
   {
     if (string.IsNullOrEmpty(variableReference))
     {

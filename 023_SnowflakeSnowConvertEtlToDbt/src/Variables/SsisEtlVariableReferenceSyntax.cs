@@ -7,7 +7,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Variables;
 /// </summary>
 public sealed class SsisEtlVariableReferenceSyntax : IEtlVariableReferenceSyntax
 {
-  public (string Ns, string Name) Parse(string variableReference)
+  public (string? Category, string Name) Parse(string variableReference)
       => SsisVariableReferenceUtils.ParseVariableReference(variableReference);
 
   public bool IsProjectVariable(string variableReference)

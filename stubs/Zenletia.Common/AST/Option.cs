@@ -66,6 +66,9 @@ public readonly struct Option<T> : IEquatable<Option<T>>
     /// <summary>The node, or default (null) when empty, like <see cref="Value"/>: 168's emitters write <c>x ?? (X)Option&lt;X&gt;.Empty</c>.</summary>
     public static explicit operator T(Option<T> option) => option.value;
 
+    /// <summary>Whether the option holds a node (023 tests flag attributes written only when set, as SSIS's isErrorOut).</summary>
+    public static explicit operator bool(Option<T> option) => option.hasValue;
+
     /// <summary>
     /// A token kind (a value of a language's keyword/punctuator enum) as an option of its token node:
     /// the node comes from the conversion operator the node class <typeparamref name="T"/> declares

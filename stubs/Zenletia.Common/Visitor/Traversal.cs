@@ -33,4 +33,10 @@ public enum Traversal
 
     /// <summary>Both walks (016's collectors); every walk is depth-first, see <see cref="BreadthFirst"/>.</summary>
     DepthAndBreadth = DepthFirst | BreadthFirst,
+
+    /// <summary>Every node below the root, each match (023's searchers); the walk is that of <see cref="Default"/>.</summary>
+    Children = 128,
+
+    /// <summary>A node's children before the node: <see cref="PostOrder"/>.</summary>
+    ChildrenFirst = PostOrder,
 }

@@ -57,7 +57,7 @@ public abstract class BaseGenericTransformationTranslator<T> : BaseEtlElementTra
         SqlExpr expr = TranslateExpression(expressionCode, ctx, currentColumns, variableReferences, receivingColumn: column);
         // The alias is always written with an explicit AS keyword, giving "expr AS alias" in the
         // select list.
-        return Sql.ExprAlias(expr, Sql.AsClause(Sql.SimpleName(aliasToUse), asKeyword: true));
+        return Sql.ExprAlias(expr, Sql.AsClause(Sql.SimpleName(aliasToUse), true));
     }
 
     /// <summary>

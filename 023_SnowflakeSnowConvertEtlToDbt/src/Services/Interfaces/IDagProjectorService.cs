@@ -7,7 +7,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
 /// By Projected DAG, we considerate a DAG of different types that each connection is almost equal to an SQL
 /// transformation. But the types are different, like a DAG AST to dict,DbtYaml, or other useful forms to compute.
 /// </summary>
-public interface IDagProjectorService<in TInputNode, out TOutputNode, in TProjectionContext>
+public interface IDagProjectorService<TInputNode, TOutputNode, in TProjectionContext>
 {
     /// <summary>
     /// Keeps the DAG shape while projecting each node type; for example a DAG of AST nodes becomes

@@ -77,7 +77,7 @@ public static class SsisUnsupportedSqlHelper
         // The status is registered under the same id the issue was attached to.
         context.AssessmentReportsServiceForContainer.RegisterStatus(
             transformation.Id,
-            Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting.EtlReplatformStatus.Unsupported);
+            Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting.EtlReplatformStatus.NotSupported);
 
         return SnowflakeTranslationResult.FromCte(placeholderCte);
     }

@@ -316,7 +316,7 @@ public class SsisDerivedColumnTransformationConfigurator : BaseSsisConfigurator,
         expressionTransformation.IssuesToAdd = [
             .. expressionTransformation.IssuesToAdd,
             (
-                IssueName: IssueExtensions.ColumnWithNameAlreadyDefinedX,
+                IssueName: IssueName.SSISOutputColumnRenamedForCollision,
                 Context: new object[] { originalColumnName.Trim('"'), resolvedColumnName }
             )
         ];

@@ -83,7 +83,7 @@ public static class InfPcUnsupportedSqlHelper
             unsupported?.IssueCodeForNotConverted ?? IssueName.ElementNotConverted,
             unsupported?.IssueArgs.ToArray() ?? System.Array.Empty<object?>());
         context.AssessmentReportsServiceForContainer.RegisterStatus(
-            transformation.Id, EtlReplatformStatus.Unsupported);
+            transformation.Id, EtlReplatformStatus.NotSupported);
 
         return SnowflakeTranslationResult.FromCte(cte);
     }
