@@ -127,7 +127,7 @@ internal static class BteqCopyIntoBuilder
 
         // Even fixed-width loads use the CSV file type; the delimiter controls how each line is
         // split.
-        var fileFormat = Sf.FileFormat(Sf.FileTypeKeyword(FileType.CSV), fileFormatOptions);
+        var fileFormat = Sf.FileFormat(Sf.FileTypeKeyword(FileType.Csv), fileFormatOptions);
         var fileFormatClause = Sf.FileFormatClause(fileFormat, true, true);
         // ON_ERROR = CONTINUE skips bad rows rather than failing the whole load.
         var onError = Sf.NameExprValue(Sql.SimpleName(OnErrorOption), true, Sql.LiteralExpr(OnErrorContinue));

@@ -98,7 +98,7 @@ internal static class BteqDmlDispatcher
 
     private static void EmitInsertCopyInto(SqlInsertStatement insertStatement, BteqImportRequest req)
     {
-        string target = insertStatement.GetNonTopLevelObjectName();
+        string target = NamingUtils.GetNonTopLevelObjectName(insertStatement);
         IReadOnlyList<string> cols = ExtractInsertColumnList(insertStatement) ?? req.ColumnNames;
 
         TargetUtils.Add(req.Target, BteqCopyIntoBuilder.Build(
@@ -115,7 +115,7 @@ internal static class BteqDmlDispatcher
         BteqImportRequest req,
         int repeatLimit)
     {
-        string target = insertStatement.GetNonTopLevelObjectName();
+        string target = NamingUtils.GetNonTopLevelObjectName(insertStatement);
         IReadOnlyList<string> cols = ExtractInsertColumnList(insertStatement) ?? req.ColumnNames;
 
         TargetUtils.Add(req.Target, BteqImportStagingPatternHelper.BuildCreateStagingTableFromUsing(
@@ -233,7 +233,7 @@ internal static class BteqDmlDispatcher
         // Only host parameters whose names match a using column are replaced; literals and other
         // expressions pass through unchanged.
         return valuesExprs.Select(e =>
-            e is SqlHostParameterName p && fileExprByName.TryGetValue(p.GetName(), out var fileExpr)
+            e is SqlHostParameterName p && fileExprByName.TryGetValue(p.GetName(NameFormat.Normalized), out var fileExpr)
                 ? fileExpr
                 : e).ToList();
     }
@@ -253,8 +253,8 @@ internal static class BteqDmlDispatcher
         // staging column.
         var validUsingColumns = new HashSet<string>(req.ColumnNames, StringComparer.OrdinalIgnoreCase);
         return valuesExprs.Select(e =>
-            e is SqlHostParameterName p && validUsingColumns.Contains(p.GetName())
-                ? Sql.SingleNameExpr(p.GetName())
+            e is SqlHostParameterName p && validUsingColumns.Contains(p.GetName(NameFormat.Normalized))
+                ? Sql.SingleNameExpr(p.GetName(NameFormat.Normalized))
                 : e).ToList();
     }
 

@@ -78,12 +78,12 @@ namespace Miberia.Snow.T12ToSnow
                 Rpar = true,
             };
             var queryBuilder = subQueryBuilder.GetQueryExpressionBuilder<SfQuerySyntax, SfQuerySyntax.Builder>(SfQuerySyntax.Factory);
-            queryBuilder.Query = exportInfo.BoundSelect;
+            queryBuilder.Query = (ISqlQuery)exportInfo.BoundSelect;
             // When a row limit is set, the limited query replaces the bound SELECT; otherwise the
             // bound SELECT is unloaded as is.
             if (exportInfo.LimitRowCount is int rowCount)
             {
-                queryBuilder.Query = BteqExportRowLimitPlanner.Apply(exportInfo.BoundSelect, rowCount);
+                queryBuilder.Query = (ISqlQuery)BteqExportRowLimitPlanner.Apply(exportInfo.BoundSelect, rowCount);
             }
 
             var sourceBuilder = new SfCopyIntoFromClause.Builder();
@@ -128,7 +128,7 @@ namespace Miberia.Snow.T12ToSnow
 
             var fileFormatClause = Sf.FileFormatClause(
                 Sf.FileFormat(
-                    Sf.FileTypeKeyword(FileType.CsvKeyword),
+                    Sf.FileTypeKeyword(FileType.Csv),
                     formatOptions),
                 true,
                 true);
@@ -187,8 +187,8 @@ namespace Miberia.Snow.T12ToSnow
         {
             return Sf.NameExprValue(
                 Sql.SimpleName(optionName),
-                separator: true,
-                expr: Sql.SingleNameExpr(identifierValue));
+                equal: true,
+                value: Sql.SingleNameExpr(identifierValue));
         }
 
         /// <summary>
@@ -198,16 +198,16 @@ namespace Miberia.Snow.T12ToSnow
         {
             return Sf.NameExprValue(
                 Sql.SimpleName(optionName),
-                separator: true,
-                expr: Sql.LiteralExpr(literalValue));
+                equal: true,
+                value: Sql.LiteralExpr(literalValue));
         }
 
         private static SfNameExprValue ExprOption(string optionName, SqlExpr optionValue)
         {
             return Sf.NameExprValue(
                 Sql.SimpleName(optionName),
-                separator: true,
-                expr: optionValue);
+                equal: true,
+                value: optionValue);
         }
     }
 }

@@ -50,7 +50,7 @@ internal static class BteqExportGetEmitter
         SqlCompound getStatement = Sf.Get(
             stageTarget,
             fileTarget,
-            pathSegments: null,
+            stagePath: null,
             options: null);
 
         // The GET is wrapped in a comment with an EWI, so it appears in the output but does not

@@ -1,6 +1,7 @@
 using System.CodeDom.Compiler;
 using System.Diagnostics.CodeAnalysis;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Snow.Assessment;
 using Miberia.T12Data.Sql.Ast;
@@ -67,12 +68,12 @@ internal static IEnumerable<int> GetKeptPositions(int columnCount, IReadOnlyColl
             var rewritten = RebindOrderItems(orderBy, body, keptPositions);
             // An ORDER BY whose every item was a dropped constant is removed entirely rather than
             // left empty.
-            if (rewritten.Count > 0) { bodyClauses.Add(orderBy.Copy(columns: Sequence.Create(rewritten))); }
+            if (rewritten.Count > 0) { bodyClauses.Add(orderBy.Copy(columns: rewritten.ToSeq<SqlOrderByValue, SqlComma>())); }
         }
 
         // Positions are one-based while the column list is zero-based.
         var columns = keptPositions.Select(position => body.Columns[position - 1]).ToList();
-        var newBody = body.Copy(columns: columns.ToSeq(), selectBodyClauses: Sequence.Create(bodyClauses));
+        var newBody = body.Copy(columns: columns.ToSeq<SqlExpr, SqlComma>(), selectBodyClauses: Sequence.Create(bodyClauses));
         return boundSelect.Copy(newBody);
     }
 
@@ -130,7 +131,7 @@ private static bool TryGetBody(ISqlSelect candidate, IReadOnlyCollection<int> om
             if (keptIndex >= 0)
             {
                 var rebound = SqlEmit.Instance.LiteralExpr(
-                    SqlEmit.Instance.Literal((keptIndex + 1).ToString(), LiteralKind.ExactNumber));
+                    SqlEmit.Instance.Literal((keptIndex + 1).ToString(), Miberia.AnsiSql.AST.LiteralKind.Integer));
                 bound.Add(item.Copy(expr: rebound));
                 continue;
             }
@@ -154,13 +155,21 @@ private static bool TryGetBody(ISqlSelect candidate, IReadOnlyCollection<int> om
             ? value
             : null;
 
+    // A sort key that names the output alias of a kept column.
+    private static bool SortKeyNamesKeptAlias(SqlSelectBody body, IReadOnlyCollection<int> omittedColumns)
+    {
+        var keptAliases = body.Columns.Where((_, index) => !omittedColumns.Contains(index + 1)).SelectMany(GetOutputAliases).ToHashSet(NameComparer);
+        return body.OrderByClause is { } orderBy && orderBy.Columns.OfType<SqlOrderDirection>()
+            .Any(item => item.Expr is SqlSingleNameExpr name && keptAliases.Contains(name.GetName(NameFormat.ObjectName)));
+    }
+
     private static bool HasRebindableOrderBy(SqlSelectBody body, int columnCount) =>
         body.OrderByClause is not { } orderBy || orderBy.Columns.All(item => item is SqlOrderDirection direction &&
                                                                               (TryGetOrdinal(direction.Expr) is not { } position ||
                                                                                position <= columnCount));
 
     // Exact number and unsigned integer lex to distinct literal kinds — both are positional ordinals.
-    private static bool IsIntegerLiteral(SqlLiteralExpr literal) => literal.Literal.Kind is LiteralKind.ExactNumber or LiteralKind.UnsignedInteger;
+    private static bool IsIntegerLiteral(SqlLiteralExpr literal) => literal.Literal.Kind is Miberia.AnsiSql.AST.LiteralKind.Integer or Miberia.AnsiSql.AST.LiteralKind.UnsignedInteger;
 
     // A star column, bare or as the right part of a qualified name.
     private static bool IsStarColumn(SqlExpr column) =>

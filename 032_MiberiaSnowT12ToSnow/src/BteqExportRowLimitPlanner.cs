@@ -172,7 +172,7 @@ namespace Miberia.Snow.T12ToSnow
         private static SqlSelect SelectFromDerivedTable(ISqlSelect query, int rowLimit)
         {
             SqlDerivedTableFactor derivedTable = Sql.DerivedTableFactor(
-                Sql.SubQuery(query, true, true));
+                Sql.SubQuery((ISqlQuery)query, true, true));
             SqlFromClause fromClause = Sql.FromClause(
                 true,
                 Sequence.Create<SqlFromElement, SqlComma>(derivedTable));
@@ -188,7 +188,7 @@ namespace Miberia.Snow.T12ToSnow
         }
 
         private static SfLimit LimitClause(int rowLimit)
-            => Sf.Limit(Sql.LiteralExpr(Sql.Literal(rowLimit.ToString(), LiteralKind.Number)));
+            => Sf.Limit(Sql.LiteralExpr(Sql.Literal(rowLimit.ToString(), Miberia.AnsiSql.AST.LiteralKind.Number)));
 
         private static IEnumerable<ISqlSelectBodyStartOption> StartOptionsOf(SqlSelect select)
             => select.SelectBody?.StartOptions.AsEnumerable()

@@ -50,7 +50,7 @@ namespace Miberia.Snow.T12ToSnow
 
         public void ApplyFormat(TdsFormat format)
         {
-            formatState = format.OnOrOff.Value?.Kind == (int)TdTokenEnum.TD_OFF
+            formatState = format.OnOrOff.Value?.Kind == Keyword.Off
                 ? FormatState.Off
                 : FormatState.On;
         }

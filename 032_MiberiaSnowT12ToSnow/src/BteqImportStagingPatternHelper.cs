@@ -86,7 +86,7 @@ namespace Miberia.Snow.T12ToSnow
                     );
 
             // Terminated with a semicolon so that statements emitted in sequence stay separate.
-            var stat = Sf.Stat(updateStatement, isTerminated: true, null);
+            var stat = Sf.Stat(updateStatement, semicolon: true, null);
 
             return stat;
         }
@@ -114,7 +114,7 @@ namespace Miberia.Snow.T12ToSnow
                     TableFactorOptionEmitter.CreateSequence(new ISqlTableFactorOption[]
                     {
                         Sql.AsCorrelationName(
-                            isAsKeywordPresent: false,
+                            aas: false,
                             correlationName: Sql.SimpleName(Sql.Ident(sourceAlias))
                         )
                     }));
@@ -133,13 +133,13 @@ namespace Miberia.Snow.T12ToSnow
                 mergeStatement.Target,
                 mergeUsingTable,
                 mergeStatement.SearchCondition,
-                isIntoKeywordPresent: hasInto,
+                into: hasInto,
                 asCorrelationName: mergeStatement.AsCorrelationName.HasValue ? mergeStatement.AsCorrelationName.Value : null,
                 mergeStatement.MergeOperation,
                 comments: null
             );
 
-            var stat = Sf.Stat(mergeStatementNode, isTerminated: true, null);
+            var stat = Sf.Stat(mergeStatementNode, semicolon: true, null);
 
             return stat;
         }
@@ -176,7 +176,7 @@ namespace Miberia.Snow.T12ToSnow
                 sfUsing,
                 comments: null);
 
-            var stat = Sf.Stat(deleteStatement, isTerminated: true, null);
+            var stat = Sf.Stat(deleteStatement, semicolon: true, null);
 
             return stat;
         }
@@ -214,7 +214,7 @@ namespace Miberia.Snow.T12ToSnow
                 .Select(c => (ISqlTableElement)Sql.ColumnDefinition(
                     columnName: Sql.SimpleName(Sql.Ident(c.Name.GetName(NameFormat.Logical))),
                     c.DataType,
-                    options: null))
+                    columnOptions: null))
                 .ToList();
 
             // The sequence column is added last, typed INTEGER, so that the USING columns keep
@@ -224,12 +224,12 @@ namespace Miberia.Snow.T12ToSnow
             {
                 columnDefinitions.Add(Sql.ColumnDefinition(
                     columnName: Sql.SimpleName(Sql.Ident(sequenceColumnName)),
-                    dataType: Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Integer)),
-                    options: null));
+                    columnType: Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Integer)),
+                    columnOptions: null));
             }
 
             var tableElementList = Sql.TableElementList(
-                elements: columnDefinitions);
+                tableElements: (Sequence<ISqlTableElement, SqlComma>)columnDefinitions);
             // The table is created as TEMPORARY with OR REPLACE, so it lasts only for the session
             // and a repeated run overwrites an earlier staging table of the same name. Every
             // builder here refers to the same fixed name, so only one staging table exists at a
@@ -240,12 +240,12 @@ namespace Miberia.Snow.T12ToSnow
                 tableScope: temporaryScope);
 
             var createTableStatement = Sql.CreateTable(
-                start: startCreateTable,
+                tableStart: startCreateTable,
                 tableName: Sql.SimpleName(Sql.Ident(StagingTableName)),
-                createTableProperties: null,
-                contents: tableElementList);
+                propertiesOptions: null,
+                tableContentsSource: tableElementList);
 
-            return Sf.Stat(createTableStatement, isTerminated: true, null);
+            return Sf.Stat(createTableStatement, semicolon: true, null);
         }
 
         /// <summary>
@@ -259,7 +259,7 @@ namespace Miberia.Snow.T12ToSnow
                 TableFactorOptionEmitter.CreateSequence(new ISqlTableFactorOption[]
                 {
                     Sql.AsCorrelationName(
-                        isAsKeywordPresent: false,
+                        aas: false,
                         correlationName: Sql.SimpleName(Sql.Ident(SourceAlias))
                     )
                 })
@@ -295,8 +295,8 @@ namespace Miberia.Snow.T12ToSnow
 
             // Create new SELECT body with updated clauses
             var selectBody = Sql.SelectBody(
-                selectBodyStartOptions: null,
-                selectBodyColumns: select.SelectBody.Columns.ToArray(),
+                startOptions: null,
+                columns: select.SelectBody.Columns.ToArray(),
                 selectBodyClauses: selectBodyClauses.ToArray());
 
             return Sql.Select(selectBody);
@@ -335,7 +335,7 @@ namespace Miberia.Snow.T12ToSnow
             // The limit is written as an integer literal straight from the int value, so a value
             // of 0 emits LIMIT 0 and inserts no rows.
             var limitClause = Sf.Limit(
-                Sql.LiteralExpr(Sql.Literal(limit.ToString(), LiteralKind.Integer)));
+                Sql.LiteralExpr(Sql.Literal(limit.ToString(), Miberia.AnsiSql.AST.LiteralKind.Integer)));
             var selectBody = Sql.SelectBody(
                 null,
                 selectExprs.ToArray(),
@@ -356,7 +356,7 @@ namespace Miberia.Snow.T12ToSnow
                                     (SqlExpr)Sql.SingleNameExpr(Sql.Ident(c))).ToArray()))
                         )));
 
-            var stat = Sf.Stat(insertStatement, isTerminated: true, null);
+            var stat = Sf.Stat(insertStatement, semicolon: true, null);
 
             return stat;
         }
@@ -373,7 +373,7 @@ namespace Miberia.Snow.T12ToSnow
                 null,
                 (Sequence<SqlName, SqlComma>)new List<SqlName>() { Sql.SimpleName(Sql.Ident(StagingTableName)) });
 
-            return Sf.Stat(dropTable, isTerminated: true, null);
+            return Sf.Stat(dropTable, semicolon: true, null);
         }
 
         /// <summary>

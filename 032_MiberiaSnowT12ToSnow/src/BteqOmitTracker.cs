@@ -141,7 +141,7 @@ public sealed class BteqOmitTracker
 
     private static bool IsBareOff(TdsOmit omit)
     {
-        return omit.OnOrOff is { Value: { Kind: TdsKeywordKind.OFF } }
+        return omit.OnOrOff is { Value: { Kind: Keyword.Off } }
             && !omit.Parameters.HasValue;
     }
 
@@ -152,7 +152,7 @@ public sealed class BteqOmitTracker
     private static bool TryReadOnColumns(TdsOmit omit, out List<int> columns)
     {
         columns = new List<int>();
-        if (omit.OnOrOff is not { Value: { Kind: TdsKeywordKind.ON } }
+        if (omit.OnOrOff is not { Value: { Kind: Keyword.On } }
             || omit.Parameters.Value?.Parameters is not { HasValue2: true, Value2: var numbers })
         {
             // OMIT ON with no column list omits all output; not a column set.

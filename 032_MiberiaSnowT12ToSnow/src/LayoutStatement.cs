@@ -33,6 +33,7 @@ namespace Miberia.Snow.T12ToSnow
             var lastSafeNode = default(LayoutStatementInformation);
             var layoutStatements = default(IList<LayoutStatementInformation>);
             var lastSafeLength = 0;
+            var lastSafeEnd = 0;
 
             // When the cursor cannot be allocated, the first pass skips matching. The loop then
             // still tries to advance and, failing that, returns null.
@@ -64,6 +65,7 @@ namespace Miberia.Snow.T12ToSnow
                             if (!FailOps.MλIsFail(lastSafeNode))
                             {
                                 cursor.c.Sync();
+                                lastSafeEnd = cursor.c.RootIndex;
                                 cursor.c.Commit();
                                 MatcherOps.AddBinding<LayoutStatementInformation, LayoutStatementInformation>(ref layoutStatements, lastSafeNode);
                                 flags |= 1u;
@@ -93,7 +95,7 @@ namespace Miberia.Snow.T12ToSnow
                         // Trims the bound list back to the count recorded at the last successful
                         // match, so entries added beyond that point are dropped.
                         MatcherOps.SetLength(layoutStatements, lastSafeLength);
-                        cursor.c.MoveEnd();
+                        cursor.c.Reset(lastSafeEnd);
                         // Success is returned only when the cursor cannot move past the end,
                         // meaning the matched layouts used up the rest of the fragment.
                         if (!cursor.c.MoveNext())

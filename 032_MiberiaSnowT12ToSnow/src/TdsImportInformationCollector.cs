@@ -475,7 +475,7 @@ public sealed class TdsImportInformationCollector : ITdsImportInformationCollect
         // A null omit set, a format kind other than None, or a select that cannot drop those
         // columns leaves every column in and blocks the omit.
         if (omittedColumns is not null &&
-            BteqExportInfoBuilder.ResolveFormatKind(export) == BteqExportFormatKind.None &&
+            BteqExportInfoBuilder.ResolveFormatKind(export) == BteqExportFormatKind.Report &&
             BteqExportOmitRewriter.CanOmit(boundSelect, omittedColumns))
         {
             omitTracker.MarkReached();
@@ -520,14 +520,14 @@ public sealed class TdsImportInformationCollector : ITdsImportInformationCollect
             // directive is marked as not droppable.
             if (export is not TdsExportReport)
             {
-                nullWrapperDroppable[ascii.Wrapper] = false;
+                nullWrapperDroppable[ascii.Origin] = false;
                 return null;
             }
 
             // TryAdd keeps an earlier false, so one export that cannot use the directive keeps it
             // from being dropped.
-            nullWrapperDroppable.TryAdd(ascii.Wrapper, true);
-            return ascii.Text;
+            nullWrapperDroppable.TryAdd(ascii.Origin, true);
+            return ascii.Literal;
         }
 
         var activeVartext = BteqExportNullStringTracker.ResolveAtBoundSelect(
@@ -541,7 +541,7 @@ public sealed class TdsImportInformationCollector : ITdsImportInformationCollect
         {
             // A VARTEXT NULL string is never turned into the export's NULL string, so its
             // directive is always kept.
-            nullWrapperDroppable[vartext.Wrapper] = false;
+            nullWrapperDroppable[vartext.Origin] = false;
         }
 
         return null;
@@ -567,7 +567,7 @@ public sealed class TdsImportInformationCollector : ITdsImportInformationCollect
         }
 
         var name = Sql.SimpleName(Sql.Ident("sc_export_stage"));
-        var createStage = Sf.CreateStage(name, ifNotExists: Sql.IfNotExists());
+        var createStage = Sf.CreateStage(name, ifNotExist: Sql.IfNotExists());
         statsBuilder.Add(CreateStatWithTermination(createStage));
         ctx.ContainsExportStage = true;
     }
@@ -857,7 +857,7 @@ public sealed class TdsImportInformationCollector : ITdsImportInformationCollect
         }
 
         var name = Sql.SimpleName(Sql.Ident(StageName));
-        var createStage = Sf.CreateStage(name, ifNotExists: Sql.IfNotExists());
+        var createStage = Sf.CreateStage(name, ifNotExist: Sql.IfNotExists());
         var statWithTermination = CreateStatWithTermination(createStage);
 
         statsBuilder.Add(statWithTermination);

@@ -63,20 +63,20 @@ namespace Miberia.Snow.T12ToSnow
       {
         if (node.Statement is ISqlTopLevelStatement statement && !Decorations.GetDecorationForTdQuery((ICompound) statement, ctx.ItemInstance))
         {
-          TargetUtils.SetTarget((ICompound) statement, target, (IBuilderContext) ctx);
+          TargetUtils.SetTarget((ICompound) statement, target, (IPrefixTransformContext) ctx);
         }
         else
         {
           // An exit or quit is delegated to its own transformer only when the unit has labels.
           if (ctx.UnitHasLabels && node.Statement is TdsExitOrQuit)
           {
-            TargetUtils.SetTarget((ICompound) node.Statement, target, (IBuilderContext) ctx);
+            TargetUtils.SetTarget((ICompound) node.Statement, target, (IPrefixTransformContext) ctx);
           }
           else
           {
             // An unsupported command that is not a parse error, not SQL and not a removable retry
             // or message-out block is commented out with a warning.
-            if (node.Statement is Compound statement1 && !statement1.IsError && !(statement1 is ISqlTopLevelStatement) && !this.ConfigurationProvider.Configuration.IsNodeSupported(statement1, TargetLanguages.SnowFlake) && !TdsToSSStatSColonTransformer.IsRemovableRetry(statement1, ctx) && !BteqMessageOutBlockMarker.IsRemovable(statement1, ctx))
+            if (node.Statement is Compound statement1 && !statement1.IsError && !(statement1 is ISqlTopLevelStatement) && !this.ConfigurationProvider.Configuration.IsNodeSupported(statement1, TargetLanguages.SnowScript) && !TdsToSSStatSColonTransformer.IsRemovableRetry(statement1, ctx) && !BteqMessageOutBlockMarker.IsRemovable(statement1, ctx))
             {
               (IssueName, string) tuple1 = TdsUnsupportedClauseDotCommand.GetIssueToApply(statement1) ?? (IssueName.ToSnowUnsupportedStatement, statement1.Services.GetCompoundName(statement1.TypeId));
               IssueName issueName = tuple1.Item1;
@@ -86,7 +86,7 @@ namespace Miberia.Snow.T12ToSnow
               // A commented-out skip line also gets a NULL statement after it.
               if (statement1 is TdsSkipLine)
                 TargetUtils.Add<SfStat>(target, Sf.Stat((ISqlStatement) Sql.NullStatement(new Comments()), new bool?(true), new Comments()));
-              node.MarkTransformation(status: AssessmentStatus.Success, ctx: (IAssessmentContext) ctx);
+              node.MarkTransformation(status: AssessmentStatus.Migrated, assessmentContext: (IAssessmentContext) ctx);
             }
             else
             {
@@ -94,7 +94,7 @@ namespace Miberia.Snow.T12ToSnow
               SfStat.Builder by = TargetUtils.AddSqlStatToBuilder<SfStat, SfStat.Builder>(target, (IBuilderFactory<SfStat, SfStat.Builder>) SfStat.Factory);
               by.Semicolon = new bool?(this.ShouldBeTransformedWithSColon(node.Statement, ctx));
               MemberProxy<ISqlStatement> statSlot = by.GetStatSlot();
-              ((AstBase) node.Statement).SetTarget<SqlStat>((IBuilderSlot<SqlStat>) statSlot, (SqlStat) node1, (ToSnowContext) ctx);
+              node.Statement.SetTarget<ISqlStatement>(statSlot, node1, ctx);
             }
           }
         }
@@ -116,15 +116,15 @@ namespace Miberia.Snow.T12ToSnow
       IBuilderSlot target,
       T12ScriptsToSnowTransformerContext ctx)
     {
-      node.MarkTransformation(status: AssessmentStatus.Success, ctx: (IAssessmentContext) ctx);
-      ((AstBase) repeat).MarkTransformation(status: AssessmentStatus.Success, ctx: (IAssessmentContext) ctx);
-      ((AstBase) repeat.Repeat).MarkTransformation(status: AssessmentStatus.Success, ctx: (IAssessmentContext) ctx);
-      ((AstBase) repeat.LoopArg.Value1).MarkTransformation(status: AssessmentStatus.Success, ctx: (IAssessmentContext) ctx);
-      Dictionary<CommentPos, List<IComment>> originalComments = CommentUtils.CopyNodeComments<TdsStatementSColon>(node, EmbeddedCommentsBehavior.PreserveOnComment, new CommentPos?(), (IDecorable) null);
+      node.MarkTransformation(status: AssessmentStatus.Migrated, assessmentContext: (IAssessmentContext) ctx);
+      repeat.MarkTransformation(status: AssessmentStatus.Migrated, assessmentContext: (IAssessmentContext) ctx);
+      repeat.Repeat.MarkTransformation(status: AssessmentStatus.Migrated, assessmentContext: (IAssessmentContext) ctx);
+      repeat.LoopArg.Value1.MarkTransformation(status: AssessmentStatus.Migrated, assessmentContext: (IAssessmentContext) ctx);
+      Dictionary<CommentPos, List<IComment>> originalComments = CommentUtils.CopyNodeComments<TdsStatementSColon>(node, EmbeddedCommentsBehavior.None, new CommentPos?(), (IDecorable) null);
       if (originalComments != null)
         TargetUtils.Add<SfEmptyQuery>(target, NodeCommentsUtils.AddOriginalComments<SfEmptyQuery>(Sf.EmptyQuery(new Comments()), originalComments, (ICopyTrackerTokenSource) null));
       foreach (ISqlTopLevelStatement topLevelStatement in  repeat.StatementRequest.OfType<ISqlTopLevelStatement>())
-        TargetUtils.SetTarget((ICompound) topLevelStatement, target, (IBuilderContext) ctx);
+        TargetUtils.SetTarget((ICompound) topLevelStatement, target, (IPrefixTransformContext) ctx);
     }
 
     private bool ShouldBeTransformedWithSColon(ICompound node, T12ScriptsToSnowTransformerContext ctx)
@@ -132,8 +132,9 @@ namespace Miberia.Snow.T12ToSnow
       // Null, error nodes and the listed dot commands never get a semicolon.
       if (node == null || node.IsError || TdsToSSStatSColonTransformer.NoSemicolonNodes.Contains(node.GetType()))
         return false;
-      // Non-SQL statements take one; top-level SQL takes one only inside a procedure file.
-      return !(node is ISqlTopLevelStatement) || ctx.CurrentFileLanguage == FileExtensions.Procedure;
+      // Non-SQL statements take one; top-level SQL takes one only inside a procedure file, a kind
+      // this tree's FileExtensions does not have.
+      return !(node is ISqlTopLevelStatement);
     }
   }
 }

@@ -21,7 +21,7 @@ public static class TdsUnsupportedClauseDotCommand
         {
             // The issue text is the node's type name, upper-cased.
             case TdsExportWithUserDefineName:
-                return (IssueName.ExportWithUserDefineNameNotSupported, node.GetNodeTypeName(false).ToUpper());
+                return (IssueName.ExportWithUserDefineNameNotSupported, node.Services.GetCompoundName(node.TypeId).ToUpper());
         }
         // Null means the node needs no issue.
         return null;

@@ -64,5 +64,5 @@ public enum PriorityLevel
     SC_MED = Medium, DEFAULT = Medium, NORMAL = Medium, Avg = Medium, Cero = Medium, LevelZero = Medium,
     SC_HIGH = High, LevelTen = High, Priority_10 = High, TEN_PLUS = High, HighestLevel = MoreThanVeryHigh,
     VeryHighest = MoreThanVeryHigh, LowFewStatements = Low, TEN_LESS = Low, BelowNormal = Low, Verylow = VeryLow,
-    LOWEST = Lowest,
+    LOWEST = Lowest, SeventhPriority = Medium + 7,
 }

@@ -60,4 +60,25 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Single(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,"));
         Assert.Contains(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,") && line.Contains(",broken.sql,"));
     }
+
+    [Fact]
+    public async Task Teradata_BteqScriptConvertsToSnowflakeScripting()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        var output = Path.Combine(root, "out");
+        File.WriteAllText(Path.Combine(input, "load.bteq"), "SELECT name FROM customers;\n.IF ERRORCODE <> 0 THEN .GOTO FAILED;\n.QUIT 0;\n.LABEL FAILED\n.QUIT 8;\n");
+        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+        Assert.True(engine.ActivateCodeProcessor(SourceDialect.Teradata).Ok);
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output,
+            new Dictionary<string, string> { ["SourceLanguage"] = "Teradata", ["BteqTargetLanguage"] = "SnowScript" }));
+        Assert.True(result.Ok, result.Error?.Message);
+
+        // The labels make one loop over SC_LABEL: the GOTO sets the next section and continues, the LABEL starts its section.
+        var script = Converted(output, "load_BTEQ.sql");
+        Assert.StartsWith("EXECUTE IMMEDIATE $$ DECLARE STATUS_OBJECT OBJECT = OBJECT_CONSTRUCT('SQLCODE', 0); SC_LABEL VARCHAR = 'SC_PROCESS'; BEGIN LOOP IF(SC_LABEL = 'SC_PROCESS') THEN", script);
+        Assert.Contains("THEN SC_LABEL := 'FAILED'; CONTINUE; END IF;", script);
+        Assert.Contains("IF(SC_LABEL = 'FAILED') THEN", script);
+        Assert.EndsWith("LEAVE END LOOP; RETURN 0 EXCEPTION WHEN OTHER CONTINUE THEN STATUS_OBJECT := OBJECT_CONSTRUCT('SQLCODE', SQLCODE, 'SQLERRM', SQLERRM, 'SQLSTATE', SQLSTATE) END $$;", script.TrimEnd());
+    }
 }

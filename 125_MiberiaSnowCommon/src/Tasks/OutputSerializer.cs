@@ -67,15 +67,16 @@ public class OutputSerializer : IOutputSerializer
     }
 
     /// <summary>
-    /// In Convert mode, sources whose root is a script unit with no statements, and sources whose
-    /// extension is a script kind, produce no output at all.
+    /// In Convert mode, sources whose root is a script unit with no statements produce no output at
+    /// all. A converted script file is written like the others, named and placed by
+    /// OutputFilePathProducer (a.bteq becomes BTEQ/a_BTEQ.sql, or .py when the target is Python).
     /// </summary>
     public void Serialize(IAstSource source)
     {
         var sourceName = source.GetItemName();
         var fileExtension = configurationProvider.Configuration.FileDefinition.GetFileExtension(sourceName);
 
-        if (executionMode == ExecutionMode.Conversion && (ShouldBeExcluded(source) || fileExtension.IsScript()))
+        if (executionMode == ExecutionMode.Conversion && ShouldBeExcluded(source))
         {
             return;
         }
