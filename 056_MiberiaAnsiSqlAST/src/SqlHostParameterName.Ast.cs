@@ -16,7 +16,7 @@ namespace Miberia.AnsiSql.AST
 	/// provides definitions for the <see cref="SqlHostParameterName"/>(<see cref="SqlConstants.HostParameterName"/>) class. It is part of the <link AnsiSqlGrammarAst.Ast.root, Ansi sql generated Ast></link>.
 	/// </content>
     [global::System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
-    public partial class SqlHostParameterName : SqlExpr, ISqlBinding, INamedOperand
+    public partial class SqlHostParameterName : SqlExpr, ISqlBinding, INamedOperand, ISqlName
 	{
 		/// <summary>Name of the SqlHostParameterName node type.</summary>
 		public const string NodeName = "HostParameterName";

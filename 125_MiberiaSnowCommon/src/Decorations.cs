@@ -270,7 +270,7 @@ public static class Decorations
     }
 
     public static void SetSplitObjectCandidateDecoration(
-        ISqlTopLevelStatement node,
+        this ISqlTopLevelStatement node,
         int key,
         IDecorable instance)
     {

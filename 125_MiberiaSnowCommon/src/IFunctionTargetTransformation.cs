@@ -37,5 +37,11 @@ namespace Miberia.Snow.Common
 		SingleAccessQueryUdtf = ToSqlTableFunction,
 		// The T-SQL converter (099): a call whose registered inlining no longer holds becomes a raised SQL error.
 		RaisesSqlError = 10,
+		// The Oracle converter (186): a function kept as a SQL UDF, a script UDF, a pipelined table function.
+		UDF = ToSqlFunction,
+		SnowScript = ToSsFunction,
+		Table = ToSqlTableFunction,
+		// A scalar function returning a ref cursor, planned as a table UDF (OraRefCursorTableReturnPlanner).
+		ScalarToTableUdf = 11,
 	}
 }

@@ -108,7 +108,7 @@ namespace Miberia.Snow.OraToSnow
 
         protected override SqlStat NewNode(SqlSelect node, OraToSnowContext ctx, ref LocalContext localCtx)
         {
-            ctx.OriginalNode.MarkTransformation(ctx, AssessmentStatus.FullySupported);
+            ctx.OriginalNode.MarkTransformation(ctx, AssessmentStatus.Migrated);
             if (localCtx.IsPackageVariable && localCtx.Target != null)
             {
                 return BuildPackageVariableAssignment(localCtx.Target, localCtx.OwnerSchema, ctx) ?? node;
@@ -184,7 +184,7 @@ namespace Miberia.Snow.OraToSnow
             // routine during symbol resolution.
             if (TryGetOwnerLookupInOutParameter(node, CreateMatchContext(ctx), out parameterName) &&
                 ctx.SymbolResolver is IOraSymbolResolver resolver &&
-                ctx.SymbolResolver.GetSymbol<IProcedureSymbol>(node) is IProcedureSymbol routine &&
+                ctx.SymbolResolver.GetSymbol<IProcedureSymbol>(node.Heading.Name, true) is IProcedureSymbol routine &&
                 resolver.TryGetPackageOwnerLookupInOutParameter(
                     routine,
                     out _,
@@ -963,7 +963,7 @@ namespace Miberia.Snow.OraToSnow
                     Sql.NameList(Sequence.Create<SqlName, SqlComma>(Sql.SimpleName(temporary))),
                     Sql.DataTypeAttribute(Sql.VariantType()),
                     Sql.LocalVariableAssignExpression(
-                        Sql.AssignEqual(Sql.AssignOperator(AssignOperators.CEqual)),
+                        Sql.AssignEqual(Sql.AssignOperator(AssignOperators.ColonAssign)),
                         Sql.LiteralExpr(Sql.Literal(LiteralValue.Null)))));
             ctx.StatsToBeAddedToPlBody.Add(declaration);
 
@@ -976,7 +976,7 @@ namespace Miberia.Snow.OraToSnow
             // In functions the package state procedure cannot be called, so the temporary is
             // recorded and the caller writes it back.
             if (ctx.IsInsidePackageOwnerLookupFunction ||
-                ctx.ProceduralContext.To(ProceduralObjectKind.Function, TargetLanguages.Snowflake))
+                ctx.ProceduralContext.To(ProceduralObjectKind.Function, TargetLanguages.SnowScript))
             {
                 ctx.PackageVariableSelectIntoScratchVariables[fixedName] = temporary;
                 return assignment;

@@ -49,6 +49,8 @@ public sealed class OracleConversionTests : IDisposable
         Assert.Contains("NVL(c.name, 'none') AS name, DECODE(c.id, 1, 'first', 'other') AS kind", Converted(output, "customer_names.sql"));
         Assert.Contains("FUNCTION get_name", Converted(output, "pkg_body.sql"));
         Assert.Contains("trg_customers", Converted(output, "trg_customers.sql"));
+        // The trigger's :NEW bind is a name to the dynamic SQL analysis (it failed on the trigger before).
+        Assert.DoesNotContain("Dynamic SQL analysis failed", File.ReadAllText(Directory.GetFiles(output, "ConversionLog.*.log", SearchOption.AllDirectories).Single()));
         Assert.Contains("INSERT INTO customers", Converted(output, "load.sql"));
     }
 
