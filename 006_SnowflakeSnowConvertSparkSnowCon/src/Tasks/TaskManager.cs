@@ -61,7 +61,7 @@ public class TaskManager : TaskManagerBase
         ThirdPartyImportUsagesCalculator? thirdPartyImportsCalculator = null)
         : base(executionParameters, customExecutionParams, logger, codeModelWriter, codeModelReader, 
         usagesCalculator, importUsagesCalculator, thirdPartyImportsCalculator, 
-        new Assessment.ScalaConversionStatus().Load("SPRKSCL1142"), new SparkCommon.Assessment.PackageSupportedData.SclPackageSupportedData())
+        new Assessment.ScalaConversionStatus().LoadLibrary(), new Assessment.ScalaConversionStatus().LoadDbxElements())
 
     {
         LoggerHelper.Logger = customLogger;
@@ -84,7 +84,7 @@ public class TaskManager : TaskManagerBase
         
         // The owner values come from the optional additional parameters and are passed on as they
         // are, even when a key is missing.
-        assessmentReportSummaryInformation.ExecutionSummary.SetCustomerInformation(ownerEmail, ownerCompany, ownerName);
+        assessmentReportSummaryInformation.ExecutionSummary.SetCustomerInformation(ownerEmail, ownerCompany, ownerName, GetValueFromAdditionalParameters("LicenseKey"));
     }
     
     /// <inheritdoc />
@@ -326,7 +326,7 @@ public class TaskManager : TaskManagerBase
         var importUsagesEntries = importUsagesInventoryStorage.GetInventory();
         var inputFilesEntries = inputFilesInventoryStorage.GetInventory();
         var sparkApiItems = conversionStatus.GenerateItemsFromInventoryEntries(sparkApiUsagesEntries, sessionId, executionId);
-        var importUsagesItems = conversionStatus.GenerateImportUsagesItemsFromInventoryEntries(importUsagesEntries,sessionId,executionId);
+        var importUsagesItems = conversionStatus.GenerateItemsFromImportInventoryEntries(importUsagesEntries,sessionId,executionId);
         var filesItems = conversionStatus
             .GenerateItemsFromInputFilesInventoryEntries(inputFilesEntries, sessionId, executionId).ToList();
         var sparkAssessmentIssueResources = Assessment.SclIssueResources.GetInstance();
@@ -355,14 +355,14 @@ public class TaskManager : TaskManagerBase
         inputFilesCalculator.StoreCalculationResults(assessmentReportSummaryInformation);
 
         assessmentReportSummaryInformation.FileTypeSummaryTable = inputFilesCalculator.GenerateFileTypeSummaryTable(filesItems);
-        assessmentReportSummaryInformation.ExecutionSummary.SnowConvertVersion = snowConvertCoreVersion;
-        assessmentReportSummaryInformation.ExecutionSummary.SnowparkLibraryVersion = "1.7.0";
-        assessmentReportSummaryInformation.ExecutionSummary.ToolExecutionId = executionId;
+        assessmentReportSummaryInformation.ExecutionSummary.SnowConvertVersion = AssemblyCodeProcessorVersionString;
+        assessmentReportSummaryInformation.ExecutionSummary.SnowparkScalaLibraryVersion = "1.7.0";
+        assessmentReportSummaryInformation.ExecutionSummary.ExecutionId = executionId;
         assessmentReportSummaryInformation.ExecutionSummary.SessionId = sessionId;
         
         // The file inventory is read a second time rather than reusing inputFilesEntries, so the
         // sizing calculator works from a fresh enumeration.
-        var sizingCalculator = new SizingCalculator(inputFilesInventoryStorage.GetInventory().ToFileInventoryItems(), SparkCommon.Contracts.Enums.Technology.Snowpark);
+        var sizingCalculator = new SizingCalculator(conversionStatus.GenerateItemsFromInputFilesInventoryEntries(inputFilesInventoryStorage.GetInventory(), sessionId, executionId));
         assessmentReportSummaryInformation.SizingTable = sizingCalculator.GetSizingTable();
         
         // Notebook sizing reads from the process-wide InputSumarySingleton, so this depends on
@@ -405,7 +405,7 @@ public class TaskManager : TaskManagerBase
         // Dictionary.Add throws on a duplicate key, so this method must run only once per result
         // object.
         sparkSnowExecutionResult.Summary.Add("TotalFiles", assessmentReportSummaryInformation.CodeFilesSummaryInfo.TotalFiles);
-        sparkSnowExecutionResult.Summary.Add("ConversionTime", assessmentReportSummaryInformation.OverrallSummaryInfo.ConversionTime);
+        sparkSnowExecutionResult.Summary.Add("ConversionTime", assessmentReportSummaryInformation.OverallSummaryInfo.ConversionTime);
         sparkSnowExecutionResult.Summary.Add("ScalaFiles", assessmentReportSummaryInformation.CodeFilesSummaryInfo.CodeFiles);
         sparkSnowExecutionResult.Summary.Add("IdentifiedUsages", assessmentReportSummaryInformation.SparkAppConversionSummaryInfo.IdentifiedUsages);
     }

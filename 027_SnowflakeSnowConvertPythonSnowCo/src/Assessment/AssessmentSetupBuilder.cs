@@ -34,11 +34,11 @@ public class AssessmentSetupBuilder : IAssessmentSetupBuilder
             CollectAssessmentContracts = AssessmentModeLanguageData.GetCurrentAssessmentContracts(),
             CodeModelWriter = codeModelWriter,
             CodeModelReader = codeModelReader,
-            DefaultNodeStatus = AssessmentStatus.Supported,
+            DefaultNodeStatus = AssessmentStatus.Migrated,
             RequiredObjectDetails = AssessmentModeLanguageData.GetCurrentRequiredObjectDetails(),
             EnableEmbeddedCategory = AssessmentModeLanguageData.GetCurrentEnableEmbeddedCategory(),
             SessionTimestamp = sessionTimestamp,
-            Reports = ReportFlags.Embedded | ReportFlags.Summary,
+            Reports = ReportFlags.Elements | ReportFlags.Summary,
         };
     }
 }

@@ -26,6 +26,6 @@ public class SmaAssessmentSetup : IExtendedAssessmentSetup
     }
 
     public string ReportPath { get; }
-    public AssessmentStatus DefaultNodeStatus => AssessmentStatus.Supported;
-    public ReportFlags Reports => ReportFlags.Embedded | ReportFlags.Summary;
+    public AssessmentStatus DefaultNodeStatus => AssessmentStatus.Migrated;
+    public ReportFlags Reports => ReportFlags.Elements | ReportFlags.Summary;
 }

@@ -35,12 +35,12 @@ public class AssessmentSetupBuilder : IAssessmentSetupBuilder
             CollectAssessmentContracts = AssessmentModeLanguageData.GetCurrentAssessmentContracts(),
             CodeModelWriter = codeModelWriter,
             CodeModelReader = codeModelReader,
-            DefaultNodeStatus = AssessmentStatus.NonBlocker,
+            DefaultNodeStatus = AssessmentStatus.Migrated,
             RequiredObjectDetails = AssessmentModeLanguageData.GetCurrentRequiredObjectDetails(),
             EnableEmbeddedCategory = AssessmentModeLanguageData.GetCurrentEnableEmbeddedCategory(),
             SessionTimestamp = sessionTimestamp,
             Reports =
-                ReportFlags.MigrationProblemsByExtension | ReportFlags.UserCodeWorkItems | ReportFlags.IntelliPrintDetailed
+                ReportFlags.All
         };
     }
 }

@@ -114,7 +114,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
                 FileId = fileId,
                 SessionId = sessionId,
                 SnowConvertCoreVersion = snowConvertCoreVersion,
-                SnowparkVersion = Constants.SnowparkVersion.ProductVersion(3),
+                SnowparkVersion = FormatHelper.ProductVersion("1.17.0", 3),
                 IsSnowparkAnacondaSupported = isSnowparkAnacondaSupported.ToString(),
                 Origin = origin.ToString(),
                 Technology = technology.ToString(),

@@ -188,7 +188,7 @@ public class TaskManager : TaskManagerBase
     {
         // The CSV of issues is written before the calculations run, and the execution summary is
         // added after them, because it reads totals that StoreCalcsResults fills in.
-        customLogger?.LogInfoInLevel(logLevel: 1, "Start AfterRunTask process:");
+        customLogger?.LogInfoInLevel(level: 1, "Start AfterRunTask process:");
 
         LogIdFiles();
 
@@ -198,7 +198,7 @@ public class TaskManager : TaskManagerBase
 
         AddExecutionSummaryData();
 
-        customLogger?.LogInfoInLevel(logLevel: 1, "Done AfterRunTask process");
+        customLogger?.LogInfoInLevel(level: 1, "Done AfterRunTask process");
     }
 
     protected override EFTask CreateTasksSequence()
@@ -207,7 +207,7 @@ public class TaskManager : TaskManagerBase
         var loadMappingsTask = new PySclLoadMappingsTask();
         var extractDbcTask = new ExtractDbcTask();
         var processExportedSourceCodeTask = new ProcessExportedSourceCodeTask();
-        var copyNotebookProjectFilesTask = new ProjectGenerationTask(fileSystem, customLogger);
+        var copyNotebookProjectFilesTask = new ProjectGenerationTask(fileSystem, null);
         var preconversionTask = new ProcessingFilesTask();
         var conversionBeginTask = new ConversionBeginTask(fileSystem, parallelize);
         var parsingErrorsTask = new ParsingErrorsTask(fileSystem, parallelize);
@@ -296,13 +296,13 @@ public class TaskManager : TaskManagerBase
         // count and size.
         var logMessage = inputSummary.TotalSize < 0
             ? "[SMA] Starting the parsing process, this might take a while..."
-            : $"[SMA] Starting the parsing process of {inputSummary.TotalFiles} {filesText} with {inputSummary.TotalSize.GetFormattedBytesString()} of code, this might take a while...";
+            : $"[SMA] Starting the parsing process of {inputSummary.TotalFiles} {filesText} with {InputAnalyzerLogHelper.GetFormattedBytesString(inputSummary.TotalSize)} of code, this might take a while...";
         customLogger?.LogInformation(logMessage);
     }
 
     protected override ItemMetadata GetItemMetadata()
     {
-        var sqlSourceLanguage = SqlFlavor.GetSourceLanguange();
+        var sqlSourceLanguage = SqlUtils.GetSourceLanguange(SqlFlavor);
         //Different SQL Extensions used by the DBX notebooks
         ItemMetadata.Builder itemMetadataBuilder = new ItemMetadata.Builder
         {
@@ -318,7 +318,7 @@ public class TaskManager : TaskManagerBase
                 ("Jupyter", ".ipynb"),
                 ("Databricks", ".python;.dbxsql"),
                 ("Scala", ".scala"),
-                (Miberia.T12Data.WorkspaceSetup.SqlFiles, ".sql;.hql")
+                (nameof(Miberia.T12Data.WorkspaceSetup.SqlFiles), ".sql;.hql")
             )
         };
 
@@ -375,8 +375,8 @@ public class TaskManager : TaskManagerBase
         container.AddParts<ICustomExecutionParams>([customExecutionParams], typeof(ICustomExecutionParams).CreateExportDefinition());
         var timestamp = (string)sessionData["SessionTimestamp"];
         var sqlFlavorParameter = GetValueFromAdditionalParameters("SqlFlavor");
-        var sqlFlavor = sqlFlavorParameter.GetFlavorOrDefault();
-        var sqlSourceLanguage = sqlFlavorParameter.GetSourceLanguange();
+        var sqlFlavor = SqlUtils.GetFlavorOrDefault(sqlFlavorParameter);
+        var sqlSourceLanguage = SqlUtils.GetSourceLanguange(sqlFlavorParameter);
         var root = executionParameters.AdditionalParameters["Root"];
         var snowConvertFolderPath = SnowConvertApiUtils.GetSnowConvertFolderPath(root);
         DirectoriesHelper.CreateDirectory(snowConvertFolderPath);
@@ -388,10 +388,10 @@ public class TaskManager : TaskManagerBase
             executionParameters.OutputPath,
             snowConvertFolderPath,
             timestamp,
-            customerProject: assessmentReportSummaryInformation!.ExecutionSummary!.ProjectName,
-            customerLicense: assessmentReportSummaryInformation.ExecutionSummary.Customer.License,
-            assemblyVersion: assemblyCodeProcessorVersion.ToString(),
-            email: assessmentReportSummaryInformation.ExecutionSummary.Customer.Email,
+            projectName: assessmentReportSummaryInformation!.ExecutionSummary!.ProjectName,
+            license: assessmentReportSummaryInformation.ExecutionSummary.Customer.License,
+            appVersion: assemblyCodeProcessorVersion.ToString(),
+            ownerEmail: assessmentReportSummaryInformation.ExecutionSummary.Customer.Email,
             logger: customLogger,
             codeModelWriter: codeModelWriter,
             codeModelReader: codeModelReader
@@ -404,7 +404,7 @@ public class TaskManager : TaskManagerBase
         AttributedModelServices.ComposeExportedValue(container, "SqlFlavor", sqlFlavor);
         AttributedModelServices.ComposeExportedValue(container, "AssemblyCodeProcessorVersion", assemblyCodeProcessorVersion);
         // Snowpark Connect is switched on only in Scos execution mode.
-        AttributedModelServices.ComposeExportedValue(container, "IsSnowparkConnectEnabled", executionParameters.ExecutionMode == ExecutionMode.Scos);
+        AttributedModelServices.ComposeExportedValue(container, "IsSnowparkConnectEnabled", executionParameters.ExecutionMode == ExecutionMode.CONNECT);
         // A version 7 GUID sorts by time; it is Base64-encoded into a 24-character id.
         var migrationId = Convert.ToBase64String(System.Guid.CreateVersion7().ToByteArray());
         AttributedModelServices.ComposeExportedValue(container, "MigrationId", migrationId);
@@ -454,7 +454,7 @@ public class TaskManager : TaskManagerBase
     /// </summary>
     private void StoreCalcsResults()
     {
-        customLogger?.LogInfoInLevel(logLevel: 2, "Start calculation results process");
+        customLogger?.LogInfoInLevel(level: 2, "Start calculation results process");
 
         // The list is cleared so that only errors from this calculation pass count toward the
         // warning in ValidateCriticalErrors.
@@ -472,7 +472,7 @@ public class TaskManager : TaskManagerBase
 
         ValidateCriticalErrors();
 
-        customLogger?.LogInfoInLevel(logLevel: 2, "Done calculation results process");
+        customLogger?.LogInfoInLevel(level: 2, "Done calculation results process");
     }
 
     private CalculationContext PrepareCalculationContext()
@@ -587,12 +587,12 @@ public class TaskManager : TaskManagerBase
     {
         try
         {
-            customLogger?.LogInfoInLevel(logLevel: 3, $"Getting inventory: " + inventoryStorage.InventoryName);
+            customLogger?.LogInfoInLevel(level: 3, $"Getting inventory: " + inventoryStorage.InventoryName);
             return inventoryStorage.GetInventory();
         }
         catch (Exception ex)
         {
-            customLogger?.LogErrorInLevel(logLevel: 3, $"Failed to get inventory: {inventoryStorage.InventoryName}. Exception: {ex}");
+            customLogger?.LogErrorInLevel(level: 3, $"Failed to get inventory: {inventoryStorage.InventoryName}. Exception: {ex}");
             return Array.Empty<InventoryEntry>();
         }
     }
@@ -1010,7 +1010,7 @@ public class TaskManager : TaskManagerBase
 
     private void StoreScosCalculationResults(IEnumerable<ApiUsagesInventoryItem> apiUsagesInventoryItems, AssessmentReportSummaryInformation reportSummaryInformation)
     {
-        customLogger?.LogInfoInLevel(logLevel: 3, "Storing Snowpark Connect statistics");
+        customLogger?.LogInfoInLevel(level: 3, "Storing Snowpark Connect statistics");
         new ScosStatsCalculator(apiUsagesInventoryItems, conversionStatusData).StoreCalculationResults(reportSummaryInformation);
     }
 
@@ -1021,22 +1021,22 @@ public class TaskManager : TaskManagerBase
         IEnumerable<IOFilesInventoryItem> ioUsagesData
     )
     {
-        customLogger?.LogInfoInLevel(logLevel: 2, "Start artifact dependency inventory process.");
+        customLogger?.LogInfoInLevel(level: 2, "Start artifact dependency inventory process.");
 
         // dependencyGraph is filled by the call and written out along with the rows. The object
         // references come from sqlElementsCalculator, so its data must be loaded first.
         var artifactDependencyInventoryRows = ArtifactDependencyInventory.CalculateInventory(
-            importUsagesData: importUsagesData,
-            inputFilesData: inputFilesData,
-            ioUsagesData: ioUsagesData,
+            importUsagesInventory: importUsagesData,
+            inputFilesInventory: inputFilesData,
+            ioInventory: ioUsagesData,
             missingObjectReferences: sqlElementsCalculator.MissingObjectReferences,
             objectReferences: sqlElementsCalculator.ObjectReferences,
             sqlFlavor: SqlFlavor,
-            sessionId: executionId,
+            executionId: executionId,
             out DependencyGraph dependencyGraph,
-            customLogger: customLogger);
+            logger: customLogger);
 
-        customLogger?.LogInfoInLevel(logLevel: 3, "Start writing the artifact dependency inventory file.");
+        customLogger?.LogInfoInLevel(level: 3, "Start writing the artifact dependency inventory file.");
 
         var root = executionParameters.AdditionalParameters["Root"];
         // The report is written under
@@ -1045,9 +1045,9 @@ public class TaskManager : TaskManagerBase
 
         ArtifactDependencyInventory.WriteInventory(reportPath, artifactDependencyInventoryRows, dependencyGraph);
 
-        customLogger?.LogInfoInLevel(logLevel: 3, "Done writing the artifact dependency inventory file.");
+        customLogger?.LogInfoInLevel(level: 3, "Done writing the artifact dependency inventory file.");
 
-        customLogger?.LogInfoInLevel(logLevel: 2, "Done artifact dependency inventory process.");
+        customLogger?.LogInfoInLevel(level: 2, "Done artifact dependency inventory process.");
     }
 
     /// <summary>
@@ -1063,7 +1063,7 @@ public class TaskManager : TaskManagerBase
     {
         try
         {
-            customLogger?.LogInfoInLevel(logLevel: 3, operationName);
+            customLogger?.LogInfoInLevel(level: 3, operationName);
             return operation();
         }
         catch (Exception ex)
@@ -1084,7 +1084,7 @@ public class TaskManager : TaskManagerBase
     {
         try
         {
-            customLogger?.LogInfoInLevel(logLevel: 3, operationName);
+            customLogger?.LogInfoInLevel(level: 3, operationName);
             operation();
         }
         catch (Exception ex)
@@ -1100,23 +1100,23 @@ public class TaskManager : TaskManagerBase
         switch (severity)
         {
             case ErrorSeverity.Recoverable:
-                customLogger?.LogErrorInLevel(logLevel: 3, "[Recoverable] " + errorMessage);
+                customLogger?.LogErrorInLevel(level: 3, "[Recoverable] " + errorMessage);
                 break;
 
             case ErrorSeverity.Critical:
-                customLogger?.LogErrorInLevel(logLevel: 3, "[Critical] " + errorMessage);
+                customLogger?.LogErrorInLevel(level: 3, "[Critical] " + errorMessage);
                 // Collected here so that ValidateCriticalErrors can warn that the report may be
                 // incomplete.
                 criticalErrors.Add((operationName, exception));
                 break;
 
             case ErrorSeverity.Fatal:
-                customLogger?.LogErrorInLevel(logLevel: 3, "[Fatal] " + errorMessage);
+                customLogger?.LogErrorInLevel(level: 3, "[Fatal] " + errorMessage);
                 // This is the only path out of the calculation steps that throws; the original
                 // exception is kept as the inner exception.
                 throw new InvalidOperationException($"Fatal calculation error in {operationName}", exception);
             default:
-                customLogger?.LogErrorInLevel(logLevel: 3, errorMessage);
+                customLogger?.LogErrorInLevel(level: 3, errorMessage);
                 break;
         }
     }
@@ -1129,7 +1129,7 @@ public class TaskManager : TaskManagerBase
         if (criticalErrors.Count == 0)
             return;
 
-        customLogger?.LogWarningInLevel(logLevel: 2,
+        customLogger?.LogWarningInLevel(level: 2,
             $"[WARNING] Calculation process completed with {criticalErrors.Count} critical error(s). The assessment report may be incomplete.");
     }
 
@@ -1138,14 +1138,14 @@ public class TaskManager : TaskManagerBase
     /// </summary>
     private void AddExecutionSummaryData()
     {
-        customLogger?.LogInfoInLevel(logLevel: 2, "Start adding execution summary data process");
+        customLogger?.LogInfoInLevel(level: 2, "Start adding execution summary data process");
         // Dictionary.Add throws if a key is already there, so this method can run only once for
         // each execution result.
         pythonSnowExecutionResult.Summary.Add("TotalFiles", assessmentReportSummaryInformation.CodeFilesSummaryInfo.TotalFiles);
         pythonSnowExecutionResult.Summary.Add("ConversionTime", assessmentReportSummaryInformation.OverallSummaryInfo.ConversionTime);
         pythonSnowExecutionResult.Summary.Add("PythonFiles", assessmentReportSummaryInformation.CodeFilesSummaryInfo.CodeFiles);
         pythonSnowExecutionResult.Summary.Add("IdentifiedUsages", assessmentReportSummaryInformation.SparkAppConversionSummaryInfo.IdentifiedUsages);
-        customLogger?.LogInfoInLevel(logLevel: 2, "Done adding execution summary data process");
+        customLogger?.LogInfoInLevel(level: 2, "Done adding execution summary data process");
     }
 
     /// <summary>

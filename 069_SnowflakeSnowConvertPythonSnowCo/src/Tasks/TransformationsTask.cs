@@ -70,7 +70,10 @@ public partial class TransformationsTask : TransformationTaskBase
     /// <summary>
     /// Initializes a new instance of the <see cref="TransformationsTask"/> class.
     /// </summary>
-    public TransformationsTask() : base(new FileSystem(), true)
+    public TransformationsTask() : this(new FileSystem(), true)
+    { }
+
+    public TransformationsTask(IFileSystem fileSystem, bool parallelize) : base(fileSystem, parallelize)
     { }
 
     /// <summary>
