@@ -40,7 +40,8 @@ namespace Miberia.Snow.SyToSnow
             // lists until they are updated. Anything not listed falls back to the base check.
             return SyFunctionalEquivalentNodes.SyToSql.Contains(nodeName)
                 || SysFunctionalEquivalentNodes.SysToSql.Contains(nodeName)
-                || base.IsNodeSupported(node, target);
+                || base.IsNodeSupported(node, target)
+                || IsReplacedByTranslationRule(node);
         }
     }
 

@@ -100,6 +100,11 @@ public sealed class TSqlConversionTests : IDisposable
                 END
                 """),
             ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
-        Assert.Contains("CREATE PROCEDURE dbo.get_customer", Converted(output, "get_customer.sql"));
+        // The procedure becomes a Snowflake Scripting procedure, not commented out (SSC-EWI-0013).
+        var procedure = Converted(output, "get_customer.sql");
+        Assert.Contains("CREATE OR REPLACE PROCEDURE dbo.get_customer", procedure);
+        Assert.Contains("RETURNS STRING LANGUAGE SQL", procedure);
+        Assert.Contains("AS $$ BEGIN SELECT name FROM dbo.customers", procedure);
+        Assert.DoesNotContain("SSC-EWI-0013", procedure);
     }
 }
