@@ -119,7 +119,7 @@ namespace Miberia.Snow.T12ToSnow
                         Sql.SimpleName(normalizedName)
                     }),
                     Sql.DataTypeAttribute(Sf.StringType()),
-                    Sql.LocalVariableAssignExpression(Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Assign)), value)
+                    Sql.LocalVariableAssignExpression(Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)), value)
                 )
             );
         }

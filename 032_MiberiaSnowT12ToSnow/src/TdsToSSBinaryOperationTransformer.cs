@@ -6,6 +6,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.T12Data.Script.Ast;
 using Operator = Miberia.T12Data.Script.Ast.Operator;
+using Keyword = Miberia.T12Data.Script.Ast.Keyword;
 
 namespace Miberia.Snow.T12ToSnow;
 
@@ -115,42 +116,42 @@ public class TdsToSSBinaryOperationTransformer :
     {
         switch (opKind)
         {
-            case Operator.Equal:
+            case Operator.Equals:
             {
                 var builder = target.AddBuilderForSqlExpr(SqlEql.Factory);
                 leftSlot = builder.GetLeftSlot();
                 rightSlot = builder.GetRightSlot();
                 return true;
             }
-            case Operator.NotEqual:
+            case Operator.NonEquals:
             {
                 var builder = target.AddBuilderForSqlExpr(SqlNotEq.Factory);
                 leftSlot = builder.GetLeftSlot();
                 rightSlot = builder.GetRightSlot();
                 return true;
             }
-            case Operator.Less:
+            case Operator.LessThan:
             {
                 var builder = target.AddBuilderForSqlExpr(SqlLt.Factory);
                 leftSlot = builder.GetLeftSlot();
                 rightSlot = builder.GetRightSlot();
                 return true;
             }
-            case Operator.LessEq:
+            case Operator.LtEquals:
             {
                 var builder = target.AddBuilderForSqlExpr(SqlLtEq.Factory);
                 leftSlot = builder.GetLeftSlot();
                 rightSlot = builder.GetRightSlot();
                 return true;
             }
-            case Operator.Greater:
+            case Operator.GreaterThan:
             {
                 var builder = target.AddBuilderForSqlExpr(SqlGt.Factory);
                 leftSlot = builder.GetLeftSlot();
                 rightSlot = builder.GetRightSlot();
                 return true;
             }
-            case Operator.GreaterEq:
+            case Operator.GtEquals:
             {
                 var builder = target.AddBuilderForSqlExpr(SqlGtEq.Factory);
                 leftSlot = builder.GetLeftSlot();
@@ -168,6 +169,6 @@ public class TdsToSSBinaryOperationTransformer :
         // TRANCOUNT counts as an error code only when decorated to be treated as one for this
         // item.
         return kw.Keyword.Kind == Keyword.ErrorCode
-            || (kw.Keyword.Kind == Keyword.TranCount && TdDecorations.IsTreatAsErrorCode(kw, ctx.ItemInstance));
+            || (kw.Keyword.Kind == Keyword.WarningCode && TdDecorations.IsTreatAsErrorCode(kw, ctx.ItemInstance));
     }
 }

@@ -36,11 +36,11 @@ public class TdsToSSLabelTransformer : TdBaseTransformAstDelegate<TdsLabel, T12S
             var markerAssign = Sf.Stat(Sf.AssignStat(
                 Sql.SimpleName(Sql.Ident("SC_LABEL")),
                 Sql.LiteralExpr(markerKey),
-                default));
+                default), true);
             // CONTINUE follows the marker so control leaves the current pass, and the assigned
             // SC_LABEL value can then pick the section to run.
             var breakOut = Sf.Stat(Sql.FlowInterruptionStatement(
-                FlowInterruptionAction.Continue, null, null, null, default));
+                FlowInterruptionAction.Continue, null, null, null, default), true);
             TargetUtils.Add(target, markerAssign);
             TargetUtils.Add(target, breakOut);
         }

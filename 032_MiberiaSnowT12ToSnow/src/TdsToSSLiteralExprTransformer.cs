@@ -45,7 +45,7 @@ public class TdsToSSLiteralExprTransformer : TdBaseTransformAstDelegate<TdsLiter
         if (LocalVariableHelper.IsNotConcatenated(literal) && ctx.IsMload)
         {
             var localvar = LocalVariableHelper.BuildNormalizedLocalVariableName(literal);
-            return Sql.HostParameterName(Sql.SingleNameExpr(new SqlIdent(localvar)));
+            return Sql.HostParameterName(Sql.SingleNameExpr(localvar));
         }
 
         // Check for local variable placeholders that need concatenation

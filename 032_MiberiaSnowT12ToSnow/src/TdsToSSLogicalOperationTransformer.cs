@@ -5,6 +5,7 @@ using Zenletia.Common.Tools.Transform;
 using Miberia.Snow.Common;
 using Miberia.T12Data.Script.Ast;
 using Zenletia.Common.Tools.Composition;
+using Operator = Miberia.T12Data.Script.Ast.Operator;
 
 namespace Miberia.Snow.T12ToSnow;
 /// <summary>
@@ -19,7 +20,7 @@ public class TdsToSSLogicalOperationTransformer : TdBaseTransformAstDelegate<Tds
     {
         // Only the first part's operator picks the root node; an operator that is not OR is
         // treated as AND.
-        if (node.LogicalOperationParts[0].LogicalOperator.Kind == Operator.OR)
+        if (node.LogicalOperationParts[0].LogicalOperator.Kind == Operator.Or)
         {
             var orBuilder = TargetUtils.AddBuilderForSqlExpr(target, SqlOr.Factory);
             SetOrBuilderExpressions(orBuilder, node, ctx);
@@ -88,7 +89,7 @@ public class TdsToSSLogicalOperationTransformer : TdBaseTransformAstDelegate<Tds
         {
             // The operator at this index joins 'left' to the subtree for the later parts; an
             // operator that is not OR counts as AND.
-            if (logicalOperationParts[index].LogicalOperator.Kind != Operator.OR)
+            if (logicalOperationParts[index].LogicalOperator.Kind != Operator.Or)
             {
                 var andBuilder = new SqlAnd.Builder();
                 left.SetTarget(andBuilder.GetLeftSlot(), SqlDefaults.DefaultCondition, ctx);
@@ -107,7 +108,7 @@ public class TdsToSSLogicalOperationTransformer : TdBaseTransformAstDelegate<Tds
     private IAstBuilder<SqlExpr> CreateOperationBuilder(TdsExpr left, TdsLogicalOperationPart logicalOperationPart, T12ScriptsToSnowTransformerContext ctx)
     {
         // At the last part the node gets both operands directly, with no further recursion.
-        var sqlExprBuilder = logicalOperationPart.LogicalOperator.Kind != Operator.OR
+        var sqlExprBuilder = logicalOperationPart.LogicalOperator.Kind != Operator.Or
             ? (IAstBuilder<SqlExpr>)CreateAndOperationBuilder(left, logicalOperationPart.Right, ctx)
             : (IAstBuilder<SqlExpr>)CreateOrOperationBuilder(left, logicalOperationPart.Right, ctx);
 

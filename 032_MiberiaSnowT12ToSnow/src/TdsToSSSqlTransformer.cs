@@ -45,7 +45,7 @@ namespace Miberia.Snow.T12ToSnow
                     // Each collected call-out argument is set to NULL before the statement, in the
                     // order the replacers recorded it.
                     foreach (string callOutArgumentName in callOutArgumentResets)
-                        seqBuilder.Add(Sf.Stat((ISqlStatement)Sf.AssignStat((ISqlSetTarget)Sql.SimpleName((SqlIdent)callOutArgumentName), (ISqlVariableValue)Sql.LiteralExpr(Sql.Literal(Null, Miberia.AnsiSql.AST.LiteralKind.NullToken, new Comments())), new Comments()), new bool?(true), new Comments()));
+                        seqBuilder.Add(Sf.Stat((ISqlStatement)Sf.AssignStat((ISqlSetTarget)Sql.SimpleName((SqlIdent)callOutArgumentName), (ISqlVariableValue)Sql.LiteralExpr(Sql.Literal(Null, Miberia.AnsiSql.AST.LiteralKind.Null, new Comments())), new Comments()), new bool?(true), new Comments()));
                     // Cleared again so these names are not emitted a second time by a later
                     // statement.
                     callOutArgumentResets.Clear();

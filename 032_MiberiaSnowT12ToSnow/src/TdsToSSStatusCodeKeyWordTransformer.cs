@@ -112,7 +112,7 @@ namespace Miberia.Snow.T12ToSnow
       }
       // Outside a binary operation the warning is skipped only when the keyword sits under an exit
       // or quit.
-      return !ctx.GetParents().HasOfType<TdsExitOrQuit>((IBuilderContext) ctx);
+      return !ctx.GetParents().HasOfType<TdsExitOrQuit>((IPrefixTransformContext) ctx);
     }
   }
 }

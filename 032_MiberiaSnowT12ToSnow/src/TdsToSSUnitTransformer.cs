@@ -641,11 +641,11 @@ namespace Miberia.Snow.T12ToSnow
                 FlowInterruptionAction.Leave,
                 null,
                 null,
-                null)));
+                null), true));
 
             // return 0 after the loop
             compoundStatBuilder.StatementsBuilder.Add(Sf.Stat(
-                Sql.ReturnStatement(Sql.SignedNumericLiteral(0))));
+                Sql.ReturnStatement(Sql.SignedNumericLiteral(0)), true));
 
             // exception
             compoundStatBuilder.Exception = GetExceptionSection(ctx);
@@ -687,7 +687,7 @@ namespace Miberia.Snow.T12ToSnow
 
             var statusSnowflakeVariableAssign = Sf.Stat(Sf.AssignStat(
                 name: Sql.SimpleName(ctx.StatusVariablesObjectName),
-                expr: functionCall));
+                expr: functionCall), true);
 
             var exceptionActions = new List<ISqlStatement> {
                 statusSnowflakeVariableAssign,

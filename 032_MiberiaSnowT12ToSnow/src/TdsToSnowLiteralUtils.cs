@@ -13,14 +13,13 @@ namespace Miberia.Snow.T12ToSnow
         /// </summary>
         private static readonly Dictionary<T12Data.Script.Ast.LiteralKind, LiteralKind> LiteralKindMappings = new()
         {
-            { T12Data.Script.Ast.LiteralKind.Identifier, LiteralKind.Identifier },
+            { T12Data.Script.Ast.LiteralKind.Ident, LiteralKind.Any },
             { T12Data.Script.Ast.LiteralKind.String, LiteralKind.String },
-            { T12Data.Script.Ast.LiteralKind.HexaNumeric, LiteralKind.HexaNumeric },
-            { T12Data.Script.Ast.LiteralKind.Numeric, LiteralKind.Numeric },
-            { T12Data.Script.Ast.LiteralKind.Date, LiteralKind.Date },
+            { T12Data.Script.Ast.LiteralKind.Other, LiteralKind.Any },
+            { T12Data.Script.Ast.LiteralKind.Number, LiteralKind.Numeric },
         };
 
-        public static SqlLiteral TransformLiteral(TdsLiteral literal)
+        public static SqlLiteral TransformLiteral(this TdsLiteral literal)
         {
             var literalKind = LiteralKindMappings[literal.Kind];
             return Sql.Literal(literal.Text, literalKind);

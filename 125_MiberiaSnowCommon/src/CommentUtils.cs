@@ -112,7 +112,7 @@ namespace Miberia.Snow.Common
 
 		public static Dictionary<CommentPos, List<IComment>> CopyNodeComments<T>(
 			this T node,
-			EmbeddedCommentsBehavior behavior,
+			EmbeddedCommentsBehavior behavior = EmbeddedCommentsBehavior.All,
 			CommentPos? customPositionForInner = null,
 			IDecorable decorationInstance = null)
 			where T : class, IAst

@@ -79,7 +79,7 @@ public static partial class TargetUtils
     /// Returns the builder created for the new statement, or null when the slot is not a Python
     /// statement target, so callers must check for null.
     /// </summary>
-    public static TBuilder? AddStat<TNode, TBuilder>(IBuilderSlot slot, IBuilderFactory<TNode, TBuilder> factory)
+    public static TBuilder? AddStat<TNode, TBuilder>(this IBuilderSlot slot, IBuilderFactory<TNode, TBuilder> factory)
         where TNode : PyStat, ICompound
         where TBuilder : BaseBuilder, IAstBuilder<TNode>
     => slot switch

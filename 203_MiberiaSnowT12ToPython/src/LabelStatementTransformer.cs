@@ -46,9 +46,15 @@ namespace Miberia.Snow.T12ToPython
         /// <returns>The new subset of statements that should land in the label definition</returns>
         public IEnumerable<ITdsScriptStatement> ProcessStatsAndSetTargets(TdsUnit node, List<Miberia.Python.AST.PyFuncDef2.Builder> labelsDefinitions, T12ToPythonContext ctx, SequenceBuilder<Miberia.Python.AST.PyStat> statsToInsertInTryBuilder, ref SourceContextStruct localCtx)
         {
-            // newStats receives the statements that fall outside every label; they are still
-            // emitted into the try block after the first label's target is set.
+            // newStats receives the statements before the first label; they are emitted into the
+            // try block ahead of the first label's call, which runs when they fall through to it.
             var labelData = this.labelHandler.GetLabelsWithStats(node.Stats.OfType<ITdsScriptStatement>(), out var newStats);
+
+            //Set the target labels to the initial code and unreacheable code.
+            foreach (var stat in newStats)
+            {
+                stat.SetTarget(statsToInsertInTryBuilder, ctx);
+            }
 
             // With no labels, only the statements outside labels are targeted and no label
             // functions are created.
@@ -62,12 +68,6 @@ namespace Miberia.Snow.T12ToPython
                 FindRepeatedLabels(ctx, labelData.Select(element => TdsDotCommandSection.NameOf(element.LabelNode).ToUpper()).ToList());
                 CreateFunctionsForLabels(node, labelData, labelsDefinitions, ctx, ref localCtx);
 
-            }
-
-            //Set the target labels to the initial code and unreacheable code.
-            foreach (var stat in newStats)
-            {
-                stat.SetTarget(statsToInsertInTryBuilder, ctx);
             }
 
             return newStats;
@@ -160,7 +160,7 @@ namespace Miberia.Snow.T12ToPython
             var labelName = TdsDotCommandSection.NameOf(labelInfo.LabelNode).ToUpper();
 
             //Create function declaration
-            var funValue = new Miberia.Python.AST.PyFuncDef2.Builder().AddOriginalComments(comments, Miberia.Python.AST.PyLanguageServices.Instance);
+            var funValue = new Miberia.Python.AST.PyFuncDef2.Builder().AddOriginalComments<Miberia.Python.AST.PyFuncDef2.Builder, Miberia.Python.AST.PyFuncDef2>(comments, Miberia.Python.AST.PyLanguageServices.Instance);
             target.Add(funValue);
 
             // Both names go through the duplicate mapping, so a renamed label and the call that

@@ -154,7 +154,7 @@ namespace Miberia.Snow.T12ToPython
                     }
 
                     //Must remove the ewis
-                    CommentUtils.CutNodeComments(ref currentColumn, EmbeddedCommentsBehavior.PreserveComments);
+                    CommentUtils.CutNodeComments(ref currentColumn, EmbeddedCommentsBehavior.All);
                     columns.Add(NodePrinter.PrettyPrint(currentColumn));
                 }
             }

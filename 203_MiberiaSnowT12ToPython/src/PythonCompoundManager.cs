@@ -48,7 +48,7 @@ namespace Miberia.Snow.T12ToPython
 
             // DCF and BTEQ scripts keep every DROP TABLE. Only drops in other script kinds are
             // checked against the names collected for commenting.
-            if (currentFileExtension == FileExtensions.Dcf || currentFileExtension == FileExtensions.BTEQ)
+            if (currentFileExtension == FileExtensions.BTEQ)
             {
                 return false;
             }
@@ -71,7 +71,7 @@ namespace Miberia.Snow.T12ToPython
             // Only an INSERT wrapped in a semicolon-terminated statement inside a FastLoad file
             // qualifies. The same INSERT in any other file kind is kept.
             return comp is TdsStatementSColon statementSC && ct is T12ToPythonContext context
-                ? context.CurrentFileLanguage == FileExtensions.Fload && statementSC.Statement is SqlInsertStatement
+                ? context.CurrentFileLanguage == FileExtensions.FastLoad && statementSC.Statement is SqlInsertStatement
                 : false;
         }
 
@@ -90,9 +90,9 @@ namespace Miberia.Snow.T12ToPython
         /// </summary>
         private static HashSet<CompoundToConvert> CompoundsToConvert { get; } =
             [
-                new(typeof(TdDropTable), ConversionAction.Remove,  ConversionActionFrequence.OnCondition,  IssueName.NotSet, (ICompound c, ISearchState ctx) => IsDropErrorTable(c, ctx)),
-                new(typeof(SqlDropTableStatement),  ConversionAction.Remove,  ConversionActionFrequence.OnCondition, IssueName.NotSet,(ICompound c, ISearchState ctx) => IsDropErrorTable(c, ctx)),
-                new(typeof(SqlInsertStatement), ConversionAction.Remove, ConversionActionFrequence.OnCondition, IssueName.NotSet, (comp, ctx) => IsFastLoadInsert(comp, ctx)),
+                new(typeof(TdDropTable), ConversionAction.Remove,  ConversionActionFrequence.Conditional,  IssueName.NotSet, (ICompound c, ISearchState ctx) => IsDropErrorTable(c, ctx)),
+                new(typeof(SqlDropTableStatement),  ConversionAction.Remove,  ConversionActionFrequence.Conditional, IssueName.NotSet,(ICompound c, ISearchState ctx) => IsDropErrorTable(c, ctx)),
+                new(typeof(SqlInsertStatement), ConversionAction.Remove, ConversionActionFrequence.Conditional, IssueName.NotSet, (comp, ctx) => IsFastLoadInsert(comp, ctx)),
                 new(typeof(TdCreateErrorTable), ConversionAction.Comment,  ConversionActionFrequence.Always),
                 new(typeof(TdCreateIndex), ConversionAction.Remove,  ConversionActionFrequence.Always),
                 new(typeof(SqlCreateIndex), ConversionAction.Remove,  ConversionActionFrequence.Always)
@@ -132,7 +132,7 @@ namespace Miberia.Snow.T12ToPython
 
             // If an entry is OnCondition but has no validator, it is treated as not applying
             // rather than applying unconditionally.
-            return conversionInformation.ActionFrequence != ConversionActionFrequence.OnCondition || (conversionInformation.ConditionalValidator != null && conversionInformation.ConditionalValidator(query, context));
+            return conversionInformation.ActionFrequence != ConversionActionFrequence.Conditional || (conversionInformation.ConditionalValidator != null && conversionInformation.ConditionalValidator(query, context));
         }
 
         private CompoundToConvert GetCompoundConversionInformation(global::System.Type compoundType, ConversionAction action)

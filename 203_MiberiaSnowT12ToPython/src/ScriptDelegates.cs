@@ -42,8 +42,8 @@ namespace Miberia.Snow.T12ToPython
                 statements.Insert(0, assignment);
                 var if2 = Py.If2(
                      Py.Eq(
-                         Py.SingleAccess(new PyName( "ssc_repeat_position")),
-                        Py.SingleAccess(new PyName( "0"))),
+                         Py.SingleAccess((PyName)( "ssc_repeat_position")),
+                        Py.SingleAccess((PyName)( "0"))),
                      Py.Block(statements));
 
                 target.Add(if2);
@@ -69,7 +69,7 @@ namespace Miberia.Snow.T12ToPython
             var usingStatement = node as TdUsingRequestModifier;
             var comments = CommentUtils.CutNodeComments(ref usingStatement, ctx.EmbeddedCommentsBehavior);
             var variables = GetVariables(usingStatement);
-            variables.Add(PyEmit.Instance.SimpleArgument(PyEmit.Instance.SingleAccess(new PyName("rows_to_read")), PyEmit.Instance.AssignExpr(rowsToRead)));
+            variables.Add(PyEmit.Instance.SimpleArgument(PyEmit.Instance.SingleAccess((PyName)("rows_to_read")), PyEmit.Instance.AssignExpr(rowsToRead)));
             var snowExpressionUsing = NodeCommentsUtils
                 .AddOriginalComments(
                     Utilities.CreateFunctionCall(
@@ -191,7 +191,7 @@ namespace Miberia.Snow.T12ToPython
         {
             var arguments = new List<PyExpr>()
             {
-                PyEmit.Instance.SingleAccess(new PyName($"fr\"{path.Trim('"')}\""))
+                PyEmit.Instance.SingleAccess((PyName)($"fr\"{path.Trim('"')}\""))
             };
 
             AddFunctionCallArgument(ref arguments, "skip",skip);
@@ -206,7 +206,7 @@ namespace Miberia.Snow.T12ToPython
                 // The keyword argument is written as raw source text "name=value", so the value
                 // must already be a valid Python expression. A null value omits the argument
                 // entirely.
-                arguments.Add(PyEmit.Instance.SingleAccess(new PyName(name + "=" + value)));
+                arguments.Add(PyEmit.Instance.SingleAccess((PyName)(name + "=" + value)));
             }
         }
 

@@ -4,6 +4,7 @@ using Miberia.Snow.T12ToSnow;
 using Miberia.Python.AST;
 using Miberia.T12Data.Script.Ast;
 using System.ComponentModel.Composition;
+using Keyword = Miberia.T12Data.Script.Ast.Keyword;
 using static Miberia.Snow.Common.NodeCommentsUtils;
 using static Miberia.Snow.Common.CommentUtils;
 
@@ -14,25 +15,25 @@ namespace Miberia.Snow.T12ToPython
     {
         protected override void Transform(TdsStatusCodeKeyWord node, IBuilderSlot target, T12ToPythonContext ctx)
         {
-            var comments = CopyNodeComments(node);
+            var comments = node.CopyNodeComments();
             // Known status keywords map to fixed attribute names on the helper module. Any other
             // keyword keeps its source spelling. For example, ERROR_CODE becomes
             // "<helper>.error_code".
             var reference = node.Keyword.Kind switch
             {
-                Keyword.ACTIVITY_COUNT => "activity_count",
-                Keyword.ERROR_CODE => "error_code",
-                Keyword.ERROR_LEVEL => "error_level",
-                Keyword.WARNING_CODE => "warning_code",
-                Keyword.SystemErrorCode => "system_return_code",
+                Keyword.ActivityCount => "activity_count",
+                Keyword.ErrorCode => "error_code",
+                Keyword.ErrorLevel => "error_level",
+                Keyword.WarningCode => "warning_code",
+                Keyword.SystemReturnCode => "system_return_code",
                 _ => node.Keyword.Text,
             };
             // Original comments are attached to the member name, not to the module access, so they
             // stay next to the converted keyword.
             var expr = PyEmit.Instance.ExprAtomExpr(PyEmit.Instance.SingleAccess(ctx.SnowConvertHelperModuleName)
-                                                                        , AddOriginalComments(
+                                                                        , 
                                                                             PyEmit.Instance.MemberAccessExpr(PyEmit.Instance.Name(reference))
-                                                                            , comments));
+                                                                            .AddOriginalComments(comments));
 
             // The expression is emitted only into a single-expression slot or an expression
             // sequence. Any other target receives nothing.

@@ -22,7 +22,7 @@ namespace Miberia.Snow.T12ToPython
         /// were on the replaced node.
         /// </summary>
         protected override ICompound CreateDefaultPlaceholderNode(Dictionary<CommentPos, List<IComment>> comments)
-            => AddOriginalComments(PyEmit.Instance.SimpleLiteralExpr(PyLiteral.None), comments);
+            => PyEmit.Instance.SimpleLiteralExpr(PyLiteral.None).AddOriginalComments(comments);
 
         /// <summary>
         /// The check is made against the functional-equivalent table kept for Python conversion.

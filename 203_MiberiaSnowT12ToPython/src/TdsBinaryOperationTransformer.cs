@@ -5,6 +5,7 @@ using Miberia.Snow.T12ToSnow;
 using Miberia.Python.AST;
 using Miberia.T12Data.Script.Ast;
 using System.ComponentModel.Composition;
+using Operator = Miberia.T12Data.Script.Ast.Operator;
 
 namespace Miberia.Snow.T12ToPython
 {
@@ -27,45 +28,44 @@ namespace Miberia.Snow.T12ToPython
 
             switch (node.Operator.Kind)
             {
-                case Operator.AND:
+                case Operator.And:
                     var andBuilder = exprBuilderSlot.GetBuilder(PyBinAnd.Factory);
                     leftSlot = andBuilder.GetLeftSlot();
                     rightSlot = andBuilder.GetRightSlot();
                     break;
-                case Operator.EQ:
+                case Operator.Equals:
                     var eqBuilder = exprBuilderSlot.GetBuilder(PyEq.Factory);
                     leftSlot = eqBuilder.GetLeftSlot();
                     rightSlot = eqBuilder.GetRightSlot();
                     break;
                 // Both the "not equal" operator and the secondary form become the same Python
                 // distinctness comparison.
-                case Operator.NE:
-                case Operator.Secondary:
+                case Operator.NonEquals:
                     var distinctBuilder = exprBuilderSlot.GetBuilder(PyDistinct.Factory);
                     leftSlot = distinctBuilder.GetLeftSlot();
                     rightSlot = distinctBuilder.GetRightSlot();
                     break;
-                case Operator.OR:
+                case Operator.Or:
                     var orBuilder = exprBuilderSlot.GetBuilder(PyBinOr.Factory);
                     leftSlot = orBuilder.GetLeftSlot();
                     rightSlot = orBuilder.GetRightSlot();
                     break;
-                case Operator.GT:
+                case Operator.GreaterThan:
                     var gtBuilder = exprBuilderSlot.GetBuilder(PyGreaterThan.Factory);
                     leftSlot = gtBuilder.GetLeftSlot();
                     rightSlot = gtBuilder.GetRightSlot();
                     break;
-                case Operator.GE:
+                case Operator.GtEquals:
                     var geqBuilder = exprBuilderSlot.GetBuilder(PyGreaterThanOrEqual.Factory);
                     leftSlot = geqBuilder.GetLeftSlot();
                     rightSlot = geqBuilder.GetRightSlot();
                     break;
-                case Operator.LT:
+                case Operator.LessThan:
                     var ltBuilder = exprBuilderSlot.GetBuilder(PyLessThan.Factory);
                     leftSlot = ltBuilder.GetLeftSlot();
                     rightSlot = ltBuilder.GetRightSlot();
                     break;
-                case Operator.LE:
+                case Operator.LtEquals:
                     var leqBuilder = exprBuilderSlot.GetBuilder(PyLessThanOrEqual.Factory);
                     leftSlot = leqBuilder.GetLeftSlot();
                     rightSlot = leqBuilder.GetRightSlot();

@@ -19,7 +19,7 @@ namespace Miberia.Snow.T12ToPython
             var comments = CommentUtils.CutNodeComments(ref node, ctx.EmbeddedCommentsBehavior);
             // Every DEFAULTS command becomes the same fixed call with no arguments, regardless of
             // the command's content.
-            var sensorStmt = AddOriginalComments(Utilities.CreateFunctionCall("Export", "defaults"), comments);
+            var sensorStmt = Utilities.CreateFunctionCall("Export", "defaults").AddOriginalComments(comments);
             TargetUtils.Add<PyStat>(target, sensorStmt);
         }
     }

@@ -177,7 +177,7 @@ namespace Miberia.Snow.T12ToPython
             new T12ToSnowOrchestrator(context.T12ToSnowReplacerContext).ExecuteAndReportEwis(
                 ref astToTransform,
                 context,
-                isLocalContext: true);
+                isSubTraversal: true);
             return astToTransform;
         }
 
@@ -259,6 +259,14 @@ namespace Miberia.Snow.T12ToPython
             return transformedQueries;
         }
 
+        /// <summary>Takes the first option of type <typeparamref name="T"/> out of <paramref name="options"/>; null when there is none.</summary>
+        private T ExtractUpdateOption<T>(List<SqlUpdateOption> options) where T : SqlUpdateOption
+        {
+            var option = options.OfType<T>().FirstOrDefault();
+            options.Remove(option);
+            return option;
+        }
+
         private string GetStringFromUpdateWhereOption(SqlUpdateWhereOption whereOption)
         {
             if (whereOption is null)
@@ -269,14 +277,14 @@ namespace Miberia.Snow.T12ToPython
             var condition = whereOption.WhereClause.Condition;
             // The braces emit a Python conditional inside the f-string: with conditions already
             // present it writes AND, otherwise WHERE.
-            var start = $" {{'AND' if len({Constants.QueryConditions}) > 0 else 'WHERE'}} ";
+            var start = $" {{'AND' if len({ToPythonConstants.QueryConditions}) > 0 else 'WHERE'}} ";
             return start + NodePrinter.PrettyPrint(condition, null);
         }
 
         private string GetStringFromUpdateFromOption(SqlUpdateFromOption fromOption)
         {
             // The temp table is always joined as SRC, followed by the runtime query conditions.
-            var fromPyVar = $"{{{Constants.TempTableName}}} AS SRC {{{Constants.QueryConditions}}}";
+            var fromPyVar = $"{{{ToPythonConstants.TempTableName}}} AS SRC {{{ToPythonConstants.QueryConditions}}}";
             if (fromOption is not null && fromOption.FromClause.Tables.Any())
             {
                 // An existing FROM list keeps its tables and gets the temp table appended after a
@@ -314,7 +322,7 @@ namespace Miberia.Snow.T12ToPython
                 var completeQuery = insertStatNewQuery +
                     Environment.NewLine +
                     "FROM " +
-                    $"{{{Constants.TempTableName}}} SRC {{{Constants.QueryConditions}}}";
+                    $"{{{ToPythonConstants.TempTableName}}} SRC {{{ToPythonConstants.QueryConditions}}}";
 
                 return completeQuery.Replace("TGT.", string.Empty);
             }
@@ -346,7 +354,7 @@ namespace Miberia.Snow.T12ToPython
         {
             SqlInsertIntoValues insertValues = ((SqlInsertIntoBody)insertStatement.Body).InsertBody.Value;
 
-            var tableName = ((SqlUpdateTargetName)updateStatement.TargetTable.First).NameTarget.GetName(NameFormat.V1);
+            var tableName = ((SqlUpdateTargetName)updateStatement.TargetTable.First).NameTarget.GetName(NameFormat.SimpleQualified);
             // Requires the update to have a WHERE option; without one this throws a
             // NullReferenceException. Its condition becomes the MERGE ON clause.
             var whereCondition = ((SqlUpdateWhereOption)updateStatement.UpdateOptions.FirstOrDefault(x => x is SqlUpdateWhereOption)).WhereClause.Condition;
@@ -358,13 +366,13 @@ namespace Miberia.Snow.T12ToPython
         private string BuildMergeString(string tableName, SqlExpr whereCondition, SqlUpdateSetClause setClause, SqlInsertIntoValues insertValues)
         {
             // use a query to compose the table instead of a temporary table
-            var query = $"SELECT * FROM {{{Constants.TempTableName}}} {{{Constants.QueryConditions}}}";
+            var query = $"SELECT * FROM {{{ToPythonConstants.TempTableName}}} {{{ToPythonConstants.QueryConditions}}}";
 
             var stringBuilder = new StringBuilder();
 
             // For a table T the result starts "MERGE INTO T" followed by the target alias, a
             // subquery over the temp table filtered by query conditions, and the source alias.
-            stringBuilder.Append($"MERGE INTO {tableName} {Constants.TGT} USING ({query}) {Constants.SRC} ON ");
+            stringBuilder.Append($"MERGE INTO {tableName} {ToPythonConstants.Tgt} USING ({query}) {ToPythonConstants.Src} ON ");
             stringBuilder.AppendLine(NodePrinter.PrettyPrint(whereCondition));
 
             stringBuilder.Append($"WHEN MATCHED THEN UPDATE ");
@@ -385,7 +393,7 @@ namespace Miberia.Snow.T12ToPython
             return Utilities.CreateFunctionCall(
                 null,
                 "exec",
-                SqlExpr);
+                [SqlExpr]);
         }
     }
 }

@@ -68,7 +68,7 @@ namespace Miberia.Snow.T12ToPython
             // int.Parse throws on text that is not a plain integer, so the level must already be
             // numeric.
             var pythonValue = PyEmit.Instance.SimpleLiteralExpr(PyEmit.Instance.Literal(int.Parse(value.Text), default));
-            if (errNo is TdsLiteral { Kind: LiteralKind.Integer })
+            if (errNo is TdsLiteral { Kind: T12Data.Script.Ast.LiteralKind.Number })
             {
                 var pythonErrorNumber = int.Parse(errNo.Text);
                 var pythonErrNo = PyEmit.Instance.SimpleLiteralExpr(PyEmit.Instance.Literal(pythonErrorNumber, default));

@@ -18,11 +18,11 @@ namespace Miberia.Snow.T12ToPython
             var pythonFileName = PyEmit.Instance.SimpleLiteralExpr(nameString);
             // A null module name means exec_file is emitted as a bare function, not through the
             // helper module.
-            var statement = Utilities.CreateFunctionCall(null, FunctionName, pythonFileName);
+            var statement = Utilities.CreateFunctionCall(null, FunctionName, [pythonFileName]);
             // A warning is always raised, because file execution is not fully supported. It
             // travels with the statement as a comment.
             var issueMessage = EwiProcessor.ProcessEWI(node, ctx, Issues.IssueName.ExecInfileOrOutfileWasNotSupported);
-            var comments = Utilities.GetComments(node, issueMessage);
+            var comments = Utilities.GetComments(node, issueMessage, CommentPos.Above);
             target.Add(statement.AddOriginalComments(comments));
         }
     }

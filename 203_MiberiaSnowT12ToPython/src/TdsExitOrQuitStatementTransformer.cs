@@ -41,7 +41,7 @@ namespace Miberia.Snow.T12ToPython
             }
             else
             {
-                var pythonFunction = Utilities.CreateFunctionCall(helperName, functionName, null).AddOriginalComments(copyNodeComments);
+                var pythonFunction = Utilities.CreateFunctionCall(helperName, functionName).AddOriginalComments(copyNodeComments);
                 if (sequenceTarget is not null)
                     sequenceTarget.Add(pythonFunction);
                 else
@@ -54,7 +54,7 @@ namespace Miberia.Snow.T12ToPython
         {
             // The literal text is emitted unchanged, without quoting or conversion.
             var value = PyEmit.Instance.SingleAccess(literal.Text);
-            return Utilities.CreateFunctionCall(helperName, functionName, value);
+            return Utilities.CreateFunctionCall(helperName, functionName, [value]);
 
         }
     }

@@ -38,7 +38,7 @@ namespace Miberia.Snow.T12ToPython
 
         private void TransformGoTo(TdsGoto node, IBuilderSlot target, T12ToPythonContext ctx, string labelName)
         {
-            var expr = Python.AST.Create.ExprStat(labelName).AddOriginalComments(node);
+            var expr = Utilities.CreateFunctionCall(null, labelName).AddOriginalComments(node.CopyNodeComments());
             var targetSeq = target as ISequenceBuilder<PyStat>;
             // In a statement sequence the call is followed by a return, so code after the jump
             // does not run after control comes back.

@@ -28,7 +28,7 @@ namespace Miberia.Snow.T12ToPython
             // AddStat may yield null, and the null-conditionals pass null slots on so that the
             // child transforms still run.
             var ifStatement = target.AddStat(PyIf2.Factory)
-                ?.AddOriginalComments(comments);
+                ?.AddOriginalComments<PyIf2.Builder, PyIf2>(comments, PyLanguageServices.Instance);
 
             var conditionSlot = ifStatement?.GetConditionSlot();
             var bodySeq = ifStatement?.GetThenBuilder().StatsBuilder;

@@ -25,7 +25,7 @@ namespace Miberia.Snow.T12ToPython
         {
             // Comments are cut, not copied, so they are attached once to the call and not printed
             // again elsewhere.
-            var comments = node.CutNodeComments(ctx.EmbeddedCommentsBehavior);
+            var comments = CommentUtils.CutNodeComments(ref node, ctx.EmbeddedCommentsBehavior);
             var file = GetFile(node);
             var separator = node.GetSeparator();
 

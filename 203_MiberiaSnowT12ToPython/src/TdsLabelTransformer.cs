@@ -39,7 +39,7 @@ namespace Miberia.Snow.T12ToPython
         {
             // A standalone label becomes a call to the function of the same upper-cased name,
             // matching what GOTO emits.
-            target.Add(Utilities.CreateFunctionCall(null, TdsDotCommandSection.NameOf(node).ToUpper(), null));
+            target.Add(Utilities.CreateFunctionCall(null, TdsDotCommandSection.NameOf(node).ToUpper()));
         }
     }
 }

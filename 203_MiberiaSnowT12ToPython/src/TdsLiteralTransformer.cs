@@ -6,6 +6,7 @@ using Miberia.Snow.T12ToSnow;
 using Miberia.T12Data.Script.Ast;
 using System.ComponentModel.Composition;
 using System.Security.Cryptography;
+using LiteralKind = Miberia.T12Data.Script.Ast.LiteralKind;
 
 namespace Miberia.Snow.T12ToPython
 {

@@ -18,7 +18,7 @@ namespace Miberia.Snow.T12ToPython
             var outputFileName = node.File.FullOriginalPath;
             var fileArg = Py.SingleAccess((PyName)("fr\"" + outputFileName + "\""));
             var args = new PyExpr[] { fileArg };
-            var comments = node.CutNodeComments(ctx.EmbeddedCommentsBehavior);
+            var comments = CommentUtils.CutNodeComments(ref node, ctx.EmbeddedCommentsBehavior);
             var messageOut = Utilities.CreateFunctionCall("MessageOut", "file", args)
                 .AddOriginalComments(comments);
             // configure_log is added after MessageOut.file, so logging is set up once the output

@@ -56,7 +56,7 @@ namespace Miberia.Snow.T12ToPython
             }
 
             // A node carrying this query decoration produces no output here.
-            if (node.GetDecorationForTdQuery(ctx.ItemInstance))
+            if (Decorations.GetDecorationForTdQuery(node, ctx.ItemInstance))
             {
                 return;
             }
@@ -69,7 +69,7 @@ namespace Miberia.Snow.T12ToPython
 
             // Read before the conversion, because the converted node may differ; the level is
             // copied onto the execute statement afterward.
-            var topologicalLevel = node.GetDecorationTopologicalLevel(decorationsContainer: ctx.ItemInstance);
+            var topologicalLevel = node.GetDecorationTopologicalLevel(ctx.ItemInstance);
 
             // The cast assumes every applicable top-level statement is a Compound; any other kind
             // throws here.

@@ -49,7 +49,7 @@ namespace Miberia.Snow.T12ToPython
             }
             // Only comments placed before the semicolon are collected; an absent semicolon
             // contributes nothing.
-            var sco = node.Semicolon.Value[CommentPos.Before];
+            var sco = Snow.Common.CommentUtils.Natives.GetCommentsAtPosition(node.Semicolon.Value, CommentPos.Before);
 
             if (sco != null)
             {

@@ -17,6 +17,7 @@ namespace Miberia.Snow.T12ToPython
         public const string SnowConvertHelperErrorLevel = $"{SnowConvertHelpers}.error_level";
         public const string QueryConditions = "queryConditions";
         public const string Src = "SRC";
+        public const string Tgt = "TGT";
         public const string TempTableName = "tempTableName";
         public const string InputDataPlaceHolder = "inputDataPlaceholder";
         public const string Format = "format";

@@ -12,6 +12,7 @@ using Miberia.Snow.Common;
 using Zenletia.Common.Tools;
 using Miberia.Snow.Issues;
 using LiteralValue = Miberia.Python.AST.LiteralValue;
+using LiteralKind = Miberia.T12Data.Script.Ast.LiteralKind;
 
 namespace Miberia.Snow.T12ToPython
 {
@@ -70,7 +71,7 @@ namespace Miberia.Snow.T12ToPython
                 PyEmit.Instance.SimpleArgument(PyEmit.Instance.SingleAccess("using"), PyEmit.Instance.AssignExpr("using"))));
         }
 
-        public static PyStat CreateFunctionCall(string? moduleName, string functionName, PyExpr[]? arguments = null)
+        public static PyStat CreateFunctionCall(string? moduleName, string functionName, params PyExpr[]? arguments)
         {
             // A null argument array is treated as no arguments, giving a call with empty
             // parentheses.
@@ -158,8 +159,8 @@ namespace Miberia.Snow.T12ToPython
             if (!literalValue.HasValue) return literal;
             switch (literalValue.Value.Kind)
             {
-                case LiteralKind.TdsString:
-                case LiteralKind.DelimitedIdent:
+                case LiteralKind.NlString:
+                case LiteralKind.Ident:
                     var str = literalValue.Value.Text;
                     // Text shorter than two characters keeps the default value, because it cannot
                     // hold a pair of quotes.
@@ -179,7 +180,7 @@ namespace Miberia.Snow.T12ToPython
                         }
                     }
                     break;
-                case LiteralKind.TdsNumber:
+                case LiteralKind.Number:
                     // Numbers go through Convert.ToInt32, so a fractional or out-of-range value
                     // throws instead of returning the default.
                     literal = Convert.ToInt32(literalValue.Value.Text);
@@ -255,7 +256,7 @@ namespace Miberia.Snow.T12ToPython
         {
             // Copies the node's comments and adds the message at the given position, creating the
             // entry or the whole map when missing.
-            var comments = CommentUtils.CopyNodeComments(node, EmbeddedCommentsBehavior.Restore);
+            var comments = CommentUtils.CopyNodeComments(node, EmbeddedCommentsBehavior.All);
 
             var warningComment = PyEmit.Instance.LineComment(message);
             if (comments is not null)
@@ -356,7 +357,7 @@ namespace Miberia.Snow.T12ToPython
             {
                 FormatSpecificationValue = nonVartextFormat.ValueKeywords.Kind switch
                 {
-                    TdsSqlTokenKinds.UNFORMATTED_DATA => "'UNFORMATTED'",
+                    T12Data.Script.Ast.Keyword.Unformatted => "'UNFORMATTED'",
                     _ => string.Empty,
                 };
             }
@@ -405,7 +406,7 @@ namespace Miberia.Snow.T12ToPython
             var fullSQLSentences = node;
             // The orchestrator runs over the whole item instance before the node is printed, so
             // the printed SQL reflects the replacements.
-            new T12ToSnow.T12ToSnowOrchestrator(ctx.T12ToSnowReplacerContext).Execute(ctx.ItemInstance, ctx);
+            new T12ToSnow.T12ToSnowOrchestrator(ctx.T12ToSnowReplacerContext).Execute((AstSourceBuilder)ctx.ItemInstance, ctx);
             string value = NodePrinter.PrettyPrint(fullSQLSentences);
             PyLString strLiteral = PyEmit.Instance.LString(value);
             return PyEmit.Instance.SimpleLiteralExpr(strLiteral);
@@ -413,7 +414,7 @@ namespace Miberia.Snow.T12ToPython
 
         public static void CommentOutExprWithEwi(TdsExpr node, IBuilderSlot builder, IssueName issue, T12ToPythonContext context, string[] ewiArgs)
         {
-            var parameterComment = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.Restore, limitedSearchStrategy: false);
+            var parameterComment = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
             var stringValue = NodePrinter.PrettyPrint(node);
             var expressionSpecification = context.EwiManager.ProcessEWI(node, context, issue, ewiArgs);
             var literal = PyEmit.Instance.Literal(stringValue, CommentUtils.ToCommentsStruct(parameterComment));

@@ -36,11 +36,11 @@ namespace Miberia.Snow.T12ToPython
         /// Keys are matched ignoring case, so "bteq" and "BTEQ" both map to SCRIPT.
         /// </summary>
         readonly Dictionary<string, TopLevelType> scriptsTopLevelTypes = new Dictionary<string, TopLevelType>(StringComparer.OrdinalIgnoreCase){
-            { "BTEQ", TopLevelType.SCRIPT },
-            { "FLOAD", TopLevelType.FLOAD },
-            { "MLOAD", TopLevelType.MLOAD },
-            { "TPUMP", TopLevelType.TPUMP },
-            { "TPT", TopLevelType.TPT },
+            { "BTEQ", TopLevelType.Bteq },
+            { "FLOAD", TopLevelType.FLoad },
+            { "MLOAD", TopLevelType.MLoad },
+            { "TPUMP", TopLevelType.Tpump },
+            { "TPT", TopLevelType.Tpt },
         };
 
         [ImportingConstructor]
@@ -92,7 +92,7 @@ namespace Miberia.Snow.T12ToPython
             var quitTranformation = Utilities.CreateFunctionCall(ctx.SnowConvertHelperModuleName, "quit_application");
 
             //program
-            var programSlot = target.GetBuilder(PyProgram.Factory).StatsBuilder;
+            var programSlot = ((IBuilderSlot<PyProgram>)target).GetBuilder(PyProgram.Factory).StatsBuilder;
 
             // BTEQ statements go through the label transformer, which may split them into separate
             // functions; other non-TPT languages go straight into main, and TPT is handled by
@@ -155,8 +155,8 @@ namespace Miberia.Snow.T12ToPython
         {
             switch (ctx.CurrentFileLanguage)
             {
-                case FileExtensions.MLOAD:
-                case FileExtensions.FLOAD:
+                case FileExtensions.MultiLoad:
+                case FileExtensions.FastLoad:
                     CollectLabelLayoutRelations(node.Stats, ctx);
                     LayoutStatementTransformer.Instance.ObtainLayoutPattern(node.Stats, ctx);
                     TdsDmlLabelStatementTransformer.Instance.TransformLabelsWithInsert(node.Stats, sourceStatements, ctx);
@@ -215,10 +215,10 @@ namespace Miberia.Snow.T12ToPython
 
         private PyImportFromDotName CreateFromModuleImport(string module, string submodule)
         {
-            var importAsName = Py.ImportFromAsNames(Sequence.Create(
+            var importAsName = Py.ImportFromAsNames(Sequence.Create<PyImportFromAsName, PyComma>(
                         Py.ImportFromAsName(Py.Name(submodule))));
             return PyEmit.Instance.ImportFromDotName(Py.ImportFromAsNameSeq(importAsName),
-                                                     dottedName: Py.DottedName(Sequence.Create(Py.Name(module))));
+                                                     dottedName: Py.DottedName(Sequence.Create<PyName, PyDot>(Py.Name(module))));
         }
 
         private PyImportName CreateImportModule(string singleAccess, string memberAccess = null)
@@ -227,8 +227,8 @@ namespace Miberia.Snow.T12ToPython
             // When memberAccess is given it is placed first, giving memberAccess.singleAccess.
             if (memberAccess != null) path.Add(Py.Name(memberAccess));
             path.Add(Py.Name(singleAccess));
-            var dottedName = Py.DottedName(Sequence.Create(path));
-            return PyEmit.Instance.ImportName(Sequence.Create(Py.DottedAsName(dottedName)));
+            var dottedName = Py.DottedName(Sequence.Create<PyName, PyDot>(path));
+            return PyEmit.Instance.ImportName(Sequence.Create<PyDottedAsName, PyComma>(Py.DottedAsName(dottedName)));
         }
 
         private PyStat CreateLogOn(string helperName)
@@ -267,14 +267,14 @@ namespace Miberia.Snow.T12ToPython
             var result = new List<string>();
             var searcher = new Searcher<SearchState>()
             {
-                Spec = TdsMLWorkTables.RSearch((sa, state) =>
+                Spec = Spec.New<TdsMLWorkTables, SearchState>((sa, state) =>
                 {
                     foreach (var item in sa.TablesName)
                     {
                         AddTableNameToList(item, result);
                     }
                 })
-                | TdsMLErrorTables.RSearch((sa, state) =>
+                | Spec.New<TdsMLErrorTables, SearchState>((sa, state) =>
                 {
                     foreach (var item in sa.TablesNames)
                     {
@@ -282,12 +282,12 @@ namespace Miberia.Snow.T12ToPython
                         AddTableNameToList(item.TableName02, result);
                     }
                 })
-                | TdsFLBeginLoading.RSearch((sa, state) =>
+                | Spec.New<TdsFLBeginLoading, SearchState>((sa, state) =>
                 {
                     AddTableNameToList(sa.ErrorTableName01, result);
                     AddTableNameToList(sa.ErrorTableName02, result);
                 })
-                | TdsTPumpErrorTable.RSearch((sa, state) =>
+                | Spec.New<TdsTPumpErrorTable, SearchState>((sa, state) =>
                 {
                     AddTableNameToList(sa.TableName, result);
                 })

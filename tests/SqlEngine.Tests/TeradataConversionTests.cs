@@ -74,11 +74,33 @@ public sealed class TeradataConversionTests : IDisposable
             new Dictionary<string, string> { ["SourceLanguage"] = "Teradata", ["BteqTargetLanguage"] = "SnowScript" }));
         Assert.True(result.Ok, result.Error?.Message);
 
-        // The labels make one loop over SC_LABEL: the GOTO sets the next section and continues, the LABEL starts its section.
+        // The labels make one loop over SC_LABEL: the GOTO sets the next section and continues, the LABEL starts its section;
+        // the SELECT runs after the status reset, ERRORCODE reads the status object and .QUIT returns its code.
         var script = Converted(output, "load_BTEQ.sql");
-        Assert.StartsWith("EXECUTE IMMEDIATE $$ DECLARE STATUS_OBJECT OBJECT = OBJECT_CONSTRUCT('SQLCODE', 0); SC_LABEL VARCHAR = 'SC_PROCESS'; BEGIN LOOP IF(SC_LABEL = 'SC_PROCESS') THEN", script);
-        Assert.Contains("THEN SC_LABEL := 'FAILED'; CONTINUE; END IF;", script);
-        Assert.Contains("IF(SC_LABEL = 'FAILED') THEN", script);
-        Assert.EndsWith("LEAVE END LOOP; RETURN 0 EXCEPTION WHEN OTHER CONTINUE THEN STATUS_OBJECT := OBJECT_CONSTRUCT('SQLCODE', SQLCODE, 'SQLERRM', SQLERRM, 'SQLSTATE', SQLSTATE) END $$;", script.TrimEnd());
+        Assert.StartsWith("EXECUTE IMMEDIATE $$ DECLARE STATUS_OBJECT OBJECT = OBJECT_CONSTRUCT('SQLCODE', 0); SC_LABEL VARCHAR = 'SC_PROCESS'; BEGIN LOOP IF(SC_LABEL = 'SC_PROCESS') THEN STATUS_OBJECT := OBJECT_CONSTRUCT('SQLCODE', 0);", script);
+        Assert.Contains("SELECT name FROM customers; IF(STATUS_OBJECT ['SQLCODE']", script);
+        Assert.Contains("!= 0) THEN SC_LABEL := 'FAILED'; CONTINUE; END IF; RETURN 0; SC_LABEL := 'FAILED'; CONTINUE; END IF; IF(SC_LABEL = 'FAILED') THEN RETURN 8; END IF;", script);
+        Assert.EndsWith("LEAVE; END LOOP; RETURN 0; EXCEPTION WHEN OTHER CONTINUE THEN STATUS_OBJECT := OBJECT_CONSTRUCT('SQLCODE', SQLCODE, 'SQLERRM', SQLERRM, 'SQLSTATE', SQLSTATE); END $$;", script.TrimEnd());
+    }
+
+    [Fact]
+    public async Task Teradata_BteqScriptConvertsToPython()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        var output = Path.Combine(root, "out");
+        File.WriteAllText(Path.Combine(input, "load.bteq"), "SELECT name FROM customers;\n.IF ERRORCODE <> 0 THEN .GOTO FAILED;\n.QUIT 0;\n.LABEL FAILED\n.QUIT 8;\n");
+        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+        Assert.True(engine.ActivateCodeProcessor(SourceDialect.Teradata).Ok);
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output,
+            new Dictionary<string, string> { ["SourceLanguage"] = "Teradata", ["BteqTargetLanguage"] = "Python" }));
+        Assert.True(result.Ok, result.Error?.Message);
+
+        // The script becomes main() over the helpers module: the SELECT runs through exec, ERRORCODE is the helpers' error_code,
+        // the GOTO calls the label's function and returns, .QUIT quits with its code and the LABEL is a function main falls into.
+        var script = string.Join(" ", Converted(output, "load_BTEQ.py").Split((char[]?)null, StringSplitOptions.RemoveEmptyEntries));
+        Assert.Contains("def main() : snowconvert.helpers.configure_log() con = snowconvert.helpers.log_on() exec(\"\"\"", script);
+        Assert.Contains("SELECT name FROM customers \"\"\") if snowconvert.helpers.error_code != 0 : FAILED() return snowconvert.helpers.quit_application(0) FAILED()", script);
+        Assert.Contains("def FAILED() : snowconvert.helpers.quit_application(8)", script);
     }
 }

@@ -313,8 +313,12 @@ public abstract class CompoundBuilder<T> : BaseBuilder<T>, IAstBuilder<T> where 
     /// <summary>Makes the node from the members.</summary>
     protected abstract T BuildImpl();
 
+    /// <summary>Called with this builder when <see cref="Build"/> starts, before its members are read (a last member can still be added).</summary>
+    public Action<BaseBuilder> OnBuildStarted { get; set; }
+
     public override T Build()
     {
+        OnBuildStarted?.Invoke(this);
         MakeReadOnly();
         if (Origin != null && !IsModified)
             return ApplyPendingComments(Origin);
