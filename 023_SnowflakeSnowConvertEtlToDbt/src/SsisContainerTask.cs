@@ -34,8 +34,8 @@ public abstract class SsisContainerTask : SsisOrchestratorTask, IEtlOrchestrator
     /// <summary>
     /// Returns an empty string when the container has no description.
     /// </summary>
-    public string GetDescription() => ContainerAst.Description is Option<DtsxLiteral>.Some(literal)
-        ? literal.Value.Text
+    public string GetDescription() => ContainerAst.Description is { HasValue: true } description
+        ? description.Value.Value.Text
         : "";
 
     /// <summary>

@@ -48,8 +48,8 @@ public class SsisEventHandlerOrchestrator : IEtlOrchestrator
     /// A handler that has no executables block yields no tasks instead of failing.
     /// </summary>
     public IEnumerable<IEtlOrchestratorTask> GetInnerTasks() =>
-        eventHandler.Executables is Option<DtsxExecutables>.Some(executables)
-            ? executables.Executables
+        eventHandler.Executables is { HasValue: true } executables
+            ? executables.Value.Executables
             : [];
 
     public IEnumerable<IEtlOrchestratorTaskLink> GetLinks() => eventHandler.PrecedenceConstraints;

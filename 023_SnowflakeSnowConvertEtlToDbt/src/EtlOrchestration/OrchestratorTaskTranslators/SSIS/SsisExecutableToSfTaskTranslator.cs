@@ -20,6 +20,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Snowflake.SnowConvert.EtlToDbt.DtsxSsis;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
+using Snowflake.SnowConvert.EtlToDbt.Variables;
 using Snowflake.SnowConvert.Dtsx.AST;
 using System.Text.RegularExpressions;
 
