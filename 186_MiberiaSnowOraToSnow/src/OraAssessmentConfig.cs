@@ -48,7 +48,7 @@ namespace Miberia.Snow.OraToSnow
                   OraFunctionalEquivalentNodes.OraToSql.Contains(typeName);
 
             // A node counts as supported if the Oracle lists or the base rules accept it.
-            return functionalEquivalentNodes || base.IsNodeSupported(node, target);
+            return functionalEquivalentNodes || base.IsNodeSupported(node, target) || IsReplacedByTranslationRule(node);
         }
     }
 }

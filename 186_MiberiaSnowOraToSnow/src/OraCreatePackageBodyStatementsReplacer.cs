@@ -46,7 +46,7 @@ public class OraCreatePackageBodyStatementsReplacer : OraMultiReplaceAstDelegate
         var packageBody = (OraCreatePackageBody)node.Stat;
         AssessmentDecorations.GetDecorationEwis(packageBody, ctx.ItemInstance);
 
-        var originalComments = CommentUtils.CopyNodeComments(node, EmbeddedCommentsBehavior.ParantOwner);
+        var originalComments = CommentUtils.CopyNodeComments(node, EmbeddedCommentsBehavior.None);
         // Preserved comments carrying analyzer markers would be commented out together with
         // members, so this flags the case and the markers are stripped before reuse.
         var hasPreservedCommentsAtCommentoutRisk = originalComments is not null
@@ -146,7 +146,7 @@ public class OraCreatePackageBodyStatementsReplacer : OraMultiReplaceAstDelegate
             body,
             ctx,
             null,
-            LanguageName.Ora);
+            Miberia.SnowFlake.Sql.Ast.LanguageName.SQL);
 
         return OraCreatePackageTransformationUtils.ConvertSqlQueryToOrasStat(helperProcedure);
     }

@@ -37,7 +37,7 @@ namespace Miberia.Snow.OraToSnow
         {
             var chunk = (OraCreatePackage)node.Stat;
             var originalComments = node.CopyNodeComments(
-                EmbeddedCommentsBehavior.MergeCommentsInsideWhenOuterCommentsExist);
+                EmbeddedCommentsBehavior.All);
             // Non-error routine items are filtered out here and never become statements of their
             // own.
             var statementsFromMembers = ConvertMembersToStatements(
@@ -106,11 +106,11 @@ namespace Miberia.Snow.OraToSnow
             var fixedPackageName = node.PackageStart.GetPackageName().FixPackageName(SourceCalculator);
             // Falls back to the unprefixed package name when adding the custom database name does
             // not yield a SqlName.
-            var packageName = fixedPackageName.AddNameInTheLeftSide(ctx.CustomDatabaseName) as SqlName ?? node.PackageStart.GetPackageName() as SqlName;
+            var packageName = NameManipulationUtils.AddNameInTheLeftSide(fixedPackageName, ctx.CustomDatabaseName) as SqlName ?? node.PackageStart.GetPackageName() as SqlName;
             var ddlOptions = new List<ISqlDdlOption>();
             ObjectTaggingProvider.AddObjectTagCommentAsDdlOption(ddlOptions, ctx);
             // IF NOT EXISTS keeps the script rerunnable when the schema was created earlier.
-            return Sf.CreateSchema(ifNotExists: Sql.IfNotExists(true), schemaName: Sql.SchemaNameClause(packageName), ddlOption: ddlOptions.ToSeq())
+            return Sf.CreateSchema(ifNotExists: Sql.IfNotExists(true), name: Sql.SchemaNameClause(packageName), options: ddlOptions.ToSeq())
                 .ConvertSqlQueryToOrasStat();
         }
     }

@@ -16,7 +16,7 @@ public static class OraCreatePackageTransformationUtils
 {
     private static OrasEmit oras = OrasEmit.Instance;
 
-    public static ISqlName FixPackageName(ISqlName name, IAssessmentSourceCalculator? sourceCalculator = null)
+    public static ISqlName FixPackageName(this ISqlName name, IAssessmentSourceCalculator? sourceCalculator = null)
     {
         string fixedName;
         if (NameManipulationUtils.IsQualifiedName(name))
@@ -58,7 +58,7 @@ public static class OraCreatePackageTransformationUtils
     /// <summary>
     /// Function that receives a `stat` and output a statement termination nested in a `stat` that is nested in a `statWithoutStatDeclarationItems` rule.
     /// </summary>
-    public static OrasStat ConvertSqlQueryToOrasStat(IScriptTopLevelElement query)
+    public static OrasStat ConvertSqlQueryToOrasStat(this IScriptTopLevelElement query)
     {
         return oras.StatWithTermination(query, null);
     }
@@ -68,18 +68,18 @@ public static class OraCreatePackageTransformationUtils
     /// </summary>
     /// <param name="item"> Attribute that is nested inside of termination rule </param>
     /// <returns> `stat` rule with a `declaration_value` rule nested </returns>
-    public static OrasStat ConvertDeclarationItemToStat(SqlDeclarationItemWithSemiColon item)
+    public static OrasStat ConvertDeclarationItemToStat(this SqlDeclarationItemWithSemiColon item)
     {
         return oras.DeclarationItemStat(item);
     }
 
-    public static ISqlTopLevelStatement? GetPackageMemberItem(ISqlDeclarationItem member)
+    public static ISqlTopLevelStatement? GetPackageMemberItem(this ISqlDeclarationItem member)
     {
         // Flatten ISqlDeclarationItem
         return member is SqlDeclarationItemWithSemiColon declarationItemWithSemiColon ? declarationItemWithSemiColon.Item : member;
     }
 
-    public static void AddInlineCommentsOnly(ISqlTopLevelStatement item, List<OrasStat> finalList)
+    public static void AddInlineCommentsOnly(this ISqlTopLevelStatement item, List<OrasStat> finalList)
     {
         var itemComment = CommentUtils.CopyNodeComments(item, EmbeddedCommentsBehavior.All);
         if (itemComment is null)

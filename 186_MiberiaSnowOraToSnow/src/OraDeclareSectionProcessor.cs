@@ -187,7 +187,7 @@ namespace Miberia.Snow.OraToSnow
                     : Ora.PlVariableDeclaration(Sql.NameList(new List<SqlName> { Sql.SimpleName(Sql.Ident(fixedName)) }), (SqlTypeAttribute)typeDefinition, notnull, assignExpr));
 
             // Source comments are carried over so they stay attached to the generated declaration.
-            var comments = constant.CopyNodeComments();
+            var comments = constant.CopyNodeComments(EmbeddedCommentsBehavior.All);
 
             return NodeCommentsUtils.AddOriginalComments(declarationItem, comments);
         }

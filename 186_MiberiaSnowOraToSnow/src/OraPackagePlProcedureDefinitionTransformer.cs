@@ -38,7 +38,7 @@ namespace Miberia.Snow.OraToSnow
         {
             // Comments of the routine body are copied first and then attached to the resulting
             // program.
-            var comments = CommentUtils.CopyNodeComments(node.RoutineBody.Value, EmbeddedCommentsBehavior.ApostilleWithOriginalParent);
+            var comments = CommentUtils.CopyNodeComments(node.RoutineBody.Value, EmbeddedCommentsBehavior.All);
 
             var jsStatements = new List<IJSProgramElement>();
             for (var i = 0; i < postfixResult.Count; i++)

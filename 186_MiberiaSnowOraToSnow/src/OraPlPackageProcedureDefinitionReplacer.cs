@@ -59,7 +59,7 @@ namespace Miberia.Snow.OraToSnow
             ctx.PackageCursorState.ResetCounters();
             // The procedural context is cleared to None before the base call, so nested scopes in
             // this procedure start from a neutral kind and target Snowflake Scripting.
-            ctx.ProceduralContext.Update(ProceduralObjectKind.None, ProceduralObjectKind.None, TargetLanguages.SnowFlakeScript);
+            ctx.ProceduralContext.Update(ProceduralObjectKind.None, ProceduralObjectKind.None, TargetLanguages.SnowScript);
 
             base.BeforeChildren(node, ctx);
         }
@@ -82,18 +82,18 @@ namespace Miberia.Snow.OraToSnow
             var body = OraProceduralTransformationUtils.GetProceduralBody(node, oldName, originalName, ctx, out _, true);
 
             // Get new name
-            var newName = OraCreatePackageTransformationUtils.GetProceduralObjectNewName(node.GetName(), ctx);
+            var newName = OraCreatePackageTransformationUtils.GetProceduralObjectNewName(node.Heading.Name, ctx);
 
             // Transform return type
-            var returnTypeDeclaration = ora.ReturnsDataType(OraDataTypes.Varchar2Type(null), null);
+            var returnTypeDeclaration = SqlEmit.Instance.ReturnsDataType(SqlEmit.Instance.SimpleDataType(ora.TypeAliasKeyword(OraTypeAlias.Varchar2)));
 
             // Create embedding comment
             var comment = ObjectTaggingProvider.GetObjectTagComment(ctx);
 
             // Translate result
             result = OraProceduralTransformationUtils.EmitSfProcedure(
-                newName, node.Heading.ParametersList, returnTypeDeclaration,
-                body, ctx, comment, LanguageName.SnowFlakeScript);
+                newName, node.Heading.ParametersList.Value, returnTypeDeclaration,
+                body, ctx, comment, Miberia.SnowFlake.Sql.Ast.LanguageName.SQL);
 
             // Store packaged object
             if (PackageSplitter.IsSourceStored(ctx.CurrentFileName, ctx.OriginalNode.GetHashCode()))

@@ -45,7 +45,7 @@ public static class OraRefCursorVariableDeclarationUtils
         // Matches only the built-in type written through a data-type attribute reference.
         return ((SqlLocalVariableDeclare)node).DataType.Value is OraPlDataTypeAttributeRef
         {
-            DataType: SqlSimpleDataType { TypeAlias.Kind: OraKeywordKind.KwIsRefCursor }
+            DataType: SqlSimpleDataType { TypeAlias.Kind: (Miberia.AnsiSql.AST.Keyword)OraTypeAlias.Sys_Refcursor }
         };
     }
 

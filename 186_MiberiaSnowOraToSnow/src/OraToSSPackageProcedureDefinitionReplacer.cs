@@ -48,7 +48,7 @@ namespace Miberia.Snow.OraToSnow
         {
             return context.ShouldMigrateToSnowScript
                 && !string.IsNullOrEmpty(context.CurrentPackageName)
-                && !Decorations.IsValidNestedProcedure(node, context.ItemInstance);
+                && !(node is ISqlNestedProcedureDefinition nested && Decorations.IsValidNestedProcedure(nested, context.ItemInstance));
         }
 
         protected override void InitTopLevelDependencies(OraPlProcedureDefinition node, OraToSnowContext ctx)
@@ -113,11 +113,11 @@ namespace Miberia.Snow.OraToSnow
             // The procedure is always emitted with a VARCHAR return type.
             result = OraProceduralTransformationUtils.EmitSfProcedure(
                 name,
-                node.Heading.ParametersList,
+                node.Heading.ParametersList.Value,
                 Sql.ReturnsDataType(
                     Sql.SimpleDataType(
                         Sql.TypeAliasKeyword(SqlTypeAlias.Varchar))),
-                node.RoutineBody,
+                node.RoutineBody.Value,
                 ctx,
                 tagComment);
 

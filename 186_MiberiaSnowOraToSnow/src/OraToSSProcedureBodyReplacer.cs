@@ -79,7 +79,7 @@ namespace Miberia.Snow.OraToSnow
             var procedureStatements = ReplaceNode(node, ctx, ref localEwis);
             // Nested procedures are embedded in the parent body, so their statement gets no
             // trailing semicolon.
-            var statWrapper = Sf.Stat(procedureStatements, needsSemicolon: !ctx.IsNestedProcedure);
+            var statWrapper = Sf.Stat(procedureStatements, semicolon: !ctx.IsNestedProcedure);
             SqlStat[] procedureStatementWrapper = [statWrapper];
 
             result = (!ctx.IsNestedProcedure) ?

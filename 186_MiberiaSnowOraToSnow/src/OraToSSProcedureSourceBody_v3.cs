@@ -145,7 +145,7 @@ namespace Miberia.Snow.OraToSnow
             var statements = procedureStatements.ToList();
             statements.Add(Sf.Stat(
                 Sql.ReturnStatement(Sql.LiteralExpr(string.Empty)),
-                needsSemicolon: true));
+                semicolon: true));
             return Sequence.Create(statements);
         }
 

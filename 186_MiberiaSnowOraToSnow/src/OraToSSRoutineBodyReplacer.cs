@@ -66,7 +66,7 @@ namespace Miberia.Snow.OraToSnow
                        {
                            Sf.Stat(
                                Sql.ReturnStatement(Sql.LiteralExpr(ExternalCalloutNotSupportedMessage)),
-                               needsSemicolon: true)
+                               semicolon: true)
                        };
 
             var routineBody = Sf.RoutineBody(Sf.DoubleDollarSignBody(statements));

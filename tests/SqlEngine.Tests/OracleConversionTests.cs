@@ -47,11 +47,18 @@ public sealed class OracleConversionTests : IDisposable
         Assert.Contains("customers(id NUMBER(10), name VARCHAR(100), created TIMESTAMP", Converted(output, "customers.sql"));
         // NVL and DECODE stay, as Snowflake has both; the package body, trigger and script are written out.
         Assert.Contains("NVL(c.name, 'none') AS name, DECODE(c.id, 1, 'first', 'other') AS kind", Converted(output, "customer_names.sql"));
-        Assert.Contains("FUNCTION get_name", Converted(output, "pkg_body.sql"));
-        Assert.Contains("trg_customers", Converted(output, "trg_customers.sql"));
+        // The package becomes a schema and its function a SQL UDF in it (its target chosen by the function preprocess).
+        Assert.Contains("FUNCTION pkg.get_name(p_id DECFLOAT) RETURNS VARCHAR", Converted(output, "pkg_body.sql"));
+        Assert.Contains("AS $$ SELECT name FROM customers WHERE id = p_id $$", Converted(output, "pkg_body.sql"));
+        Assert.Contains("CREATE SCHEMA IF NOT EXISTS pkg", Converted(output, "pkg_spec.sql"));
+        // Snowflake has no triggers: the trigger is an out-of-scope unit, commented out with its issue.
+        Assert.Contains("SSC-EWI-1522 - CodeUnitUnsupported: CREATE TRIGGER ***/!!! CREATE OR REPLACE TRIGGER trg_customers", Converted(output, "trg_customers.sql"));
         // The trigger's :NEW bind is a name to the dynamic SQL analysis (it failed on the trigger before).
         Assert.DoesNotContain("Dynamic SQL analysis failed", File.ReadAllText(Directory.GetFiles(output, "ConversionLog.*.log", SearchOption.AllDirectories).Single()));
-        Assert.Contains("INSERT INTO customers", Converted(output, "load.sql"));
+        // The script's INSERT converts (SYSDATE); its SQL*Plus commands are flagged, as Snowflake has none.
+        Assert.Contains("VALUES(1, 'first', CURRENT_TIMESTAMP())", Converted(output, "load.sql"));
+        Assert.Contains("SSC-EWI-2689 - SqlPlusStatementSpoil: SET STATEMENT", Converted(output, "load.sql"));
+        Assert.DoesNotContain("MissingElementInTarget: StatWithTermination", Converted(output, "load.sql"));
     }
 
     private static string Converted(string output, string name) =>

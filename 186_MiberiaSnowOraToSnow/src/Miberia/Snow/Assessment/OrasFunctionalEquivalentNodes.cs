@@ -14,5 +14,6 @@ public class OrasFunctionalEquivalentNodes
         "OrasEmptyStat",
         "OrasStatWithTermination",
         "OrasUnit",
+        "SfsStatWithTermination",
     };
 }
