@@ -145,7 +145,7 @@ public static class TSqlAvailabilityReplicaStatesCatalog
         // The null FROM means the subquery reads no table at all.
         var selectBody = Sql.SelectBody(
             null,
-            Sequence.Create(output, (SqlComma)null),
+            Sequence.Create(output, (SqlComma)null, false),
             Sql.SelectBodySequence(BuildNoRowsFilter()));
         var subQuery = Sql.SubQuery(Sql.Select(selectBody), true, true);
 
@@ -176,7 +176,7 @@ public static class TSqlAvailabilityReplicaStatesCatalog
 
         return selectBody.Copy(
             null,
-            Sequence.Create(output, (SqlComma)null),
+            Sequence.Create(output, (SqlComma)null, false),
             Sql.SelectBodySequence(clauses.ToArray()),
             null);
     }

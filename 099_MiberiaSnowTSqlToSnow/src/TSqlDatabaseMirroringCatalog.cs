@@ -135,7 +135,7 @@ public static class TSqlDatabaseMirroringCatalog
     private static bool HasMirroringGuidIsNotNullPredicate(SqlExpr? condition) =>
         condition switch
         {
-            TSqlIs { Right: SqlLiteralExpr { Literal.Kind: LiteralKind.NULL }, Not: not null } predicate =>
+            TSqlIs { Right: SqlLiteralExpr { Literal.Kind: LiteralKind.NULL }, Not.HasValue: true } predicate =>
                 IsMirroringGuidColumn(predicate.Left),
             SqlAnd predicate =>
                 HasMirroringGuidIsNotNullPredicate(predicate.Left)

@@ -87,7 +87,7 @@ public class TSqlDatabaseMirroringIfExistsReplacer
 
         var replaced = RewriteSingleRowValuesInsert(tsqlStatement.Stat, ctx);
         // The rewritten inner statement is wrapped again as a full statement, not only a label.
-        return TSql.Stat(replaced, justlabel: false);
+        return TSql.Stat(replaced, semicolon: false);
     }
 
     private static ISqlStatement RewriteSingleRowValuesInsert(
@@ -119,10 +119,10 @@ public class TSqlDatabaseMirroringIfExistsReplacer
         // and column list carry over from the original nodes.
         var selectInsertIntoBody = insertIntoBody.Copy(
             insertBody: Sql.InsertValuesSubQuery(selectSource),
-            sourceTokenSource: ctx);
+            trackerTokenSource: ctx);
 
-        var selectInsertBody = insertBody.Copy(intoBody: selectInsertIntoBody, sourceTokenSource: ctx);
-        return insert.Copy(body: selectInsertBody, sourceTokenSource: ctx);
+        var selectInsertBody = insertBody.Copy(intoBody: selectInsertIntoBody, trackerTokenSource: ctx);
+        return insert.Copy(body: selectInsertBody, trackerTokenSource: ctx);
     }
 
     private static bool TryGetElseStatement(

@@ -32,7 +32,7 @@ namespace Miberia.Snow.TSqlToSnow
 
         protected override TSqlToSnowContext CreateContext(IDynamicSqlEwiInformation dynamicCollector = null)
         {
-            var ctx = new TSqlToSnowContext(Context.EwiManager, Context.LocationService)
+            var ctx = new TSqlToSnowContext(Context.EwiManager, Context.LocationService, null)
             {
                 AssessmentState = Context.AssessmentState,
                 CodeModelWriter = Context.CodeModelWriter,

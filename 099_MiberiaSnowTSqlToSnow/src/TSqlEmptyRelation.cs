@@ -129,7 +129,7 @@ namespace Miberia.Snow.TSqlToSnow
         /// instead of sharing one instance across trees.
         /// </summary>
         public static Func<SqlDataType> BigInt()
-            => () => Simple(SqlTypeAlias.BigInt);
+            => () => Simple(SqlTypeAlias.Bigint);
 
         public static Func<SqlDataType> Integer()
             => () => Simple(SqlTypeAlias.Integer);

@@ -139,8 +139,8 @@ internal static class TSqlRowLimitQualifyBuilder
             // expressed by the QUALIFY built alongside it.
             return tsqlOrderBy.Copy(
                 withNullOrdering,
-                resultOffsetClause: null,
-                fetchFirstClause: null,
+                resultOffset: Option.Empty,
+                fetch: Option.Empty,
                 trackerTokenSource: trackerTokenSource);
         }
         return orderBy.Copy(withNullOrdering, trackerTokenSource);

@@ -88,7 +88,7 @@ namespace Miberia.Snow.TSqlToSnow
             // again or later passes would stop treating it as a table variable.
             if (TSqlDecorations.IsTableVariableReference(node, ctx.ItemInstance))
             {
-                result.MarkAsTableVariableReference(ctx.ItemInstance);
+                TSqlDecorations.MarkAsTableVariableReference(result, ctx.ItemInstance);
             }
 
             return result;

@@ -51,8 +51,8 @@ namespace Miberia.Snow.TSqlToSnow
         public override bool ReplaceNode(TSqlStat node, TSqlToSnowContext ctx, out SqlStat[] result)
         {
             var comments = CommentUtils.CutNodeComments(ref node,
-                            EmbeddedCommentsBehavior.ConvertToPreserveOriginalCommentsBefore,
-                            copyOnlyTrivia: false);
+                            EmbeddedCommentsBehavior.All,
+                            usePrune: false);
             var decl = (SqlDeclareStatement)node.Stat;
             // Inside a script UDF, a constant table-variable declaration becomes an empty query,
             // because its value is used in place of the variable.
@@ -61,7 +61,7 @@ namespace Miberia.Snow.TSqlToSnow
                 var originalNode = ctx.OriginalNode as TSqlStat;
                 if (originalNode is not null &&
                        originalNode.Stat is SqlDeclareStatement originalDec &&
-                       originalDec.IsConstantTableVariableStatement(ctx.ItemInstance))
+                       TSqlDecorations.IsConstantTableVariableStatement(originalDec, ctx.ItemInstance))
                 {
                     result = new SqlStat[] { Sf.EmptyQuery().AddOriginalComments(comments) };
                     ExitNode(ctx);
@@ -88,7 +88,7 @@ namespace Miberia.Snow.TSqlToSnow
                 }
                 else
                 {
-                    var stat = Sf.Stat(resultStat, isStat: true);
+                    var stat = Sf.Stat((ISqlStatement)resultStat, semicolon: true);
                     result = new SqlStat[] { stat.AddOriginalComments(comments) };
                 }
 
@@ -97,7 +97,7 @@ namespace Miberia.Snow.TSqlToSnow
                 // treated as a replacement.
                 return result.First() is not TSqlEmptyStat;
             }
-            var originalDeclareStatement = ctx.OriginalNode.GetOriginal<SqlDeclareStatement>(decl);
+            var originalDeclareStatement = TSqlOriginalNodeUtils.GetOriginal(ctx.OriginalNode, decl);
             var statList = DeclareStatementHandler.HandleBasicDeclareCases(decl, originalDeclareStatement, ctx, comments);
             // An empty list still yields one empty query, so the declare is always replaced.
             result = statList.Count > 0 ? statList.ToArray() : new SqlStat[] { Sf.EmptyQuery() };

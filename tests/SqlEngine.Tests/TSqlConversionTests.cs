@@ -73,11 +73,12 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.EndsWith("WHERE c.id > 1;", Converted(output, "customer_names.sql").Trim());
         // The procedure becomes a Snowflake Scripting procedure; TRY/CATCH becomes a block with an EXCEPTION handler.
         var procedure = Converted(output, "load_orders.sql");
-        Assert.StartsWith("CREATE OR REPLACE PROCEDURE dbo.load_orders", procedure);
+        // The parameter list is parenthesized and the DECLARE becomes the block's DECLARE section, names without @.
+        Assert.StartsWith("CREATE OR REPLACE PROCEDURE dbo.load_orders(N INT)", procedure);
         Assert.Contains("RETURNS STRING LANGUAGE SQL", procedure);
-        Assert.Contains("EXECUTE AS CALLER AS $$ BEGIN", procedure);
+        Assert.Contains("EXECUTE AS CALLER AS $$ DECLARE LIMIT INT =", procedure);
         Assert.Contains("EXCEPTION WHEN OTHER THEN", procedure);
-        Assert.Contains("SQLERRM; END; END; $$", procedure);
+        Assert.Contains("SQLERRM; END; $$", procedure);
     }
 
     [Fact]

@@ -8,6 +8,7 @@ using Miberia.Snow.Common.DynamicSql.Markers;
 using Miberia.Snow.TSqlToSnow.Utilities;
 using Miberia.Transact.Script.Ast;
 using Miberia.Transact.Sql.Ast;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 using SnowFlake.Common.Script.Ast;
 
 namespace Miberia.Snow.TSqlToSnow.DynamicSql;
@@ -390,7 +391,7 @@ public static class TSqlDynamicSqlDropIndexRecognizer
         var comments = new List<IComment>();
         Zenletia.Common.Tools.CommentsManager.ExtractComments(
             node,
-            ExtractOptions.Descendants | ExtractOptions.AllComments,
+            ExtractOptions.All,
             ref comments);
 
         // Only lines starting with "<<" after leading whitespace are marker bodies, and the "<<"
@@ -550,7 +551,7 @@ public static class TSqlDynamicSqlDropIndexRecognizer
                 var set = (TSqlSetLocalVariableStatement)node;
                 // A compound operator such as "+=" reads its target. Its identifier is therefore
                 // an own-assignment read, not a plain assignment.
-                if (set.Operator.HasValue && set.Operator.Value.Kind != Operator.Equal)
+                if (set.Operator.HasValue && set.Operator.Value.Kind != Operator.Assignment)
                     this.ownAssignmentReads.Add(target.Name);
                 else
                     this.assignedOrExecuted.Add(target.Name);

@@ -8,6 +8,7 @@ using Miberia.Snow.TSqlToSnow.Procedure;
 using Miberia.Snow.TSqlToSnow.Utilities;
 using Miberia.Transact.Script.Ast;
 using Miberia.Transact.Sql.Ast;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.DynamicSql;
 
@@ -127,7 +128,7 @@ public sealed class TSqlStatementVariableParameterCollector
         variable = null;
         // Assignments without a value or with a compound operator are not plain assignments.
         if (statement is not TSqlSetLocalVariableStatement { Expr.HasValue: true } candidate ||
-            candidate.Operator.HasValue && candidate.Operator.Value.Kind == Operator.UseDb)
+            candidate.Operator.HasValue && candidate.Operator.Value.Kind != Operator.Assignment)
         {
             return false;
         }

@@ -4,6 +4,7 @@ using System.Linq;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Transact.Sql.Ast;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.DynamicSql;
 
@@ -83,7 +84,7 @@ public sealed class TSqlUntrackedVariableWriteCollector
             // Only a plain single-part target with no operator or a plain assign operator matches.
             // Compound assignments fall through, so their references stay untracked.
             case TSqlSetLocalVariableStatement { VariableName: TSqlAtName { RightName.HasValue: false } target } assignment
-                when assignment.Operator is { HasValue: false } or { Value.Kind: Operator.Assign }:
+                when assignment.Operator is { HasValue: false } or { Value.Kind: Operator.Assignment }:
                 // A compound assignment reads its target, so its RHS-only
                 // references must not count as holding the value.
                 tracked.Add(target.Name);

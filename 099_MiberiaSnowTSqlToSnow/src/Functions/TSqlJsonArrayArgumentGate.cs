@@ -194,7 +194,7 @@ public static class TSqlJsonArrayArgumentGate
     private static bool IsIntegerLiteral(SqlSignedNumericLiteral literal)
     {
         // TrimStart removes every leading sign, so `+-5` would also count as digits `5`.
-        var digits = literal.GetLiteral(LiteralFormat.Default).TrimStart('+', '-');
+        var digits = literal.GetLiteral(LiteralFormat.Unquoted).TrimStart('+', '-');
         // The sign is removed before counting, so `-12` has two digits. Up to 38 digits are
         // accepted, while an empty string, a decimal point or an exponent is rejected.
         return digits.Length is > 0 and <= MaxIntegerLiteralDigits && digits.All(char.IsAsciiDigit);
@@ -204,7 +204,7 @@ public static class TSqlJsonArrayArgumentGate
     {
         // Only a literal spelled with a leading single quote is text; other unprefixed literals
         // such as binary or money are rejected.
-        return literal.GetLiteral(LiteralFormat.OriginalCase).StartsWith('\'');
+        return literal.GetLiteral(LiteralFormat.Raw).StartsWith('\'');
     }
 
     private static ArgumentKind ClassifyCast(SqlCastSpecification cast, TSqlToSnowContext ctx, bool resolveNames)
@@ -459,7 +459,7 @@ public static class TSqlJsonArrayArgumentGate
             SqlType.Bigint or SqlType.IntType or SqlType.Integer or
                 SqlType.Smallint or SqlType.Tinyint => ArgumentKind.Integer,
 
-            SqlType.VarCharType or SqlType.NVarCharType => ArgumentKind.PlainString,
+            SqlType.Varchar or SqlType.NVarchar => ArgumentKind.PlainString,
 
             _ => ArgumentKind.Unsupported
         };

@@ -35,6 +35,24 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
             }
         }
 
+        /// <summary>
+        /// Marks, in a tree parsed from a string, every DML statement that holds a JSON_MODIFY whose new value reads a column
+        /// </summary>
+        public static void RecordSourceFacts(IAst root, IDecorable instance)
+        {
+            if (root is not ICompound compoundRoot)
+            {
+                return;
+            }
+            foreach (var dml in compoundRoot.Descendants(false).Prepend(compoundRoot).OfType<ISqlDml>())
+            {
+                if (dml.Descendants(false).OfType<SqlFunctionExpr>().Any(NewValueReadsColumn))
+                {
+                    TSqlJsonModifyNewValueDecorations.MarkJsonModifyNewValueReadsColumn(dml, instance);
+                }
+            }
+        }
+
         private static bool NewValueReadsColumn(SqlFunctionExpr call)
         {
             // With no new value argument, or one without an expression, the call counts as not

@@ -53,7 +53,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
             }
 
             SqlSelectBody? selectBody = ctx.GetParents()
-                .FirstOfType<SqlSelectBody>(ctx: ctx);
+                .FirstOfType<SqlSelectBody>(ctx);
 
             // The source must be declared by the enclosing select under the same qualifier, so a
             // column read through some other alias is not marked.

@@ -35,7 +35,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
 		/// </summary>
 		protected override void BeforeChildren(TSqlProcedureParameter node, TSqlToSnowContext ctx)
 		{
-			ctx.IsInsideParameterForSqlFunction = ctx.FunctionPattern != null && ctx.FunctionPattern.Pattern == FunctionTargetTransformation.EntryFunction;
+			ctx.IsInsideParameterForSqlFunction = ctx.FunctionPattern != null && ctx.FunctionPattern.Pattern == FunctionTargetTransformation.ToSqlFunction;
 		}
 
 		protected override SqlParameterDeclaration NewNode(TSqlProcedureParameter node, TSqlToSnowContext ctx)
@@ -100,7 +100,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
 				ReportBinaryParameterCallerContract(node, ctx, newNode, originalParameter);
 			}
 
-			var isTableValuedParameter = originalParameter.IsTableValuedParameter();
+			var isTableValuedParameter = originalParameter.IsTableValuedParameter;
 			if (isTableValuedParameter)
 			{
 				// A lowerable table-valued parameter becomes a VARIANT and returns here, skipping

@@ -233,7 +233,7 @@ public static class TSqlRuntimeDynamicSqlNativeLowering
     {
         if (expression is ISqlLiteral literal)
         {
-            value = literal.GetLiteral(LiteralFormat.Snow);
+            value = literal.GetLiteral(LiteralFormat.Unquoted);
             return true;
         }
 

@@ -152,7 +152,7 @@ public static class TSqlDynamicSqlEmittedRowsHelper
         if (call.ArgumentList?.Arguments is not { Count: 1 }
             || call.ArgumentList.Arguments.First is not SqlArgument argument
             || argument.Expr is not SqlLiteralExpr { Literal: { } literal }
-            || literal.Kind is not (LiteralKind.Integral or LiteralKind.Decimal or LiteralKind.Money)
+            || literal.Kind is not (LiteralKind.Integer or LiteralKind.Decimal or LiteralKind.Money)
             || !int.TryParse(literal.Text, NumberStyles.None, CultureInfo.InvariantCulture, out int code)
             || code < 1
             || code > MaxAsciiCodePoint)

@@ -432,7 +432,7 @@ public static class TSqlEmbeddedDynamicSqlPreparer
             Stack<(Compound Node, TSqlInsertIntoValues? InsertValues, BatchChain? Batches)> pending = new();
             // The walk is an explicit stack, so deep nesting cannot overflow the call stack; each
             // entry carries the enclosing VALUES insert and batch chain down to its children.
-            pending.Push((root.Instance, null, null));
+            pending.Push(((Compound)root, null, null));
             while (pending.Count > 0)
             {
                 (Compound node, TSqlInsertIntoValues? insertValues, BatchChain? batches) = pending.Pop();
@@ -446,7 +446,7 @@ public static class TSqlEmbeddedDynamicSqlPreparer
 
                 switch (node)
                 {
-                    case TSqlsBatch statementBatch when !batchRoot || ReferenceEquals(node, root.Instance):
+                    case TSqlsBatch statementBatch when !batchRoot || ReferenceEquals(node, root):
                         scan.batches.Add(statementBatch);
                         batches = new BatchChain(statementBatch, batches);
                         break;
@@ -475,7 +475,7 @@ public static class TSqlEmbeddedDynamicSqlPreparer
                     case TSqlInsertIntoValues valuesQuery:
                         // An insert holding DEFAULT VALUES clears the carried insert, so divisions
                         // beneath it are not recorded against any insert.
-                        insertValues = valuesQuery.HoldsDefaultValue() ? null : valuesQuery;
+                        insertValues = TSqlDateCastShape.HoldsDefaultValue(valuesQuery) ? null : valuesQuery;
                         break;
                     case SqlDiv division when insertValues is not null:
                         scan.insertValuesDivisions.Add((insertValues, division));

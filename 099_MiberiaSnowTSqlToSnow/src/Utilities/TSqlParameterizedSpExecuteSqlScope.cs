@@ -80,7 +80,7 @@ public static class TSqlParameterizedSpExecuteSqlScope
         }
 
         return new TSqlExecutedStringParameters(
-            TSqlSpExecuteSqlNativeLowering.ParseDeclarations(definition, inputOnly: true));
+            TSqlSpExecuteSqlNativeLowering.ParseDeclarations(definition));
     }
 
     public static TSqlsBatch OutermostBatch(this ArrayList<Compound>.Array parents)

@@ -270,7 +270,7 @@ public class TSqlToSSDeclareStatementHandler
         // Only plain string literals are cut here. Other character defaults pass through
         // unchanged, and the caller decides whether to wrap them.
         if (CharacterStringTypes.Contains(declaredName) &&
-            defaultValue is SqlLiteralExpr { Literal.Kind: LiteralKind.SqlAnsiStringLit or LiteralKind.SqlNationalStringLit } character)
+            defaultValue is SqlLiteralExpr { Literal.Kind: LiteralKind.String or LiteralKind.NLiteral } character)
         {
             var length = DeclaredLength(variableType.DataType);
             // Example: VARCHAR(3) = 'abcd' counts 4 > 3 and becomes LEFT('abcd', 3). A declaration
@@ -347,7 +347,7 @@ public class TSqlToSSDeclareStatementHandler
     {
         SqlNegate unary => NumericLiteralOf(unary.Expr),
         SqlPositive unary => NumericLiteralOf(unary.Expr),
-        SqlLiteralExpr { Literal.Kind: not (LiteralKind.SqlAnsiStringLit or LiteralKind.SqlNationalStringLit or LiteralKind.SqlNullLit) } literal => literal,
+        SqlLiteralExpr { Literal.Kind: not (LiteralKind.String or LiteralKind.NLiteral or LiteralKind.Null) } literal => literal,
         _ => null,
     };
 
@@ -495,7 +495,7 @@ public class TSqlToSSDeclareStatementHandler
         var variableName = NameManipulationUtils.RemoveAtCharacterFromName(tableDeclare.VariablesNames.Names.First);
         var simpleTableName = Sql.SimpleName(variableName);
 
-        var createTableStatement = Sql.CreateTable(createTableStart, simpleTableName, contentsSource: elements.ColumnDefintionList);
+        var createTableStatement = Sql.CreateTable(createTableStart, simpleTableName, tableContentsSource: elements.ColumnDefintionList);
 
         // Adding the create Drop Table
         var dropStatement = Sf.Stat(Sql.DropTableStatement(Sql

@@ -27,7 +27,7 @@ public static class TSqlAtNameReferenceBuilder
         // These function patterns take the name without keeping its original spelling.
         if (functionPattern is { IsSelectAccumulationFunction: true }
             or { IsConstantRowsAntiJoinFunction: true })
-            atName = provider.TransformTSqlName(node, ctx, keepName: false);
+            atName = provider.TransformTSqlName(node, ctx);
         TSqlAtNameExpr atNameExpr = TSql.AtNameExpr(atName);
         // Inline UDF bodies and table variable references keep the @name form, with no host
         // parameter or bind.
@@ -45,7 +45,7 @@ public static class TSqlAtNameReferenceBuilder
                 && (cursor.UpdatabilityClause is not { HasValue: true, Value.ForValue.HasValue1: true }
                     && TSqlNonConstantTopRowLimit.ChooseForm(
                         ctx.GetParents().FirstOfType<TSqlSelectBody>(ctx), ctx)
-                    != TSqlNonConstantTopRowLimit.Form.RowNumberWindowFilter)))
+                    != TSqlNonConstantTopRowLimit.Form.Qualify)))
         {
             string cursorKey = TSqlToSSCursorBindingUtils.GetCursorKey(cursor.CursorName);
             SqlSingleNameExpr boundParameter = Sql.SingleNameExpr("?");

@@ -26,7 +26,7 @@ public static class TSqlDateCastShape
             {
                 TypeTarget: SqlDateTimeType { DateTime: TSqlDateTimes date }
             }
-               && date.Value == TSqlDateTimesType.DATE;
+               && date.Value == SqlType.Date;
     }
 
     /// <summary>

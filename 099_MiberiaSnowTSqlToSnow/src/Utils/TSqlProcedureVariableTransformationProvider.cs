@@ -39,7 +39,7 @@ public class TSqlProcedureVariableTransformationProvider : ProcedureVariableTran
 		// A scalar UDF converted to a procedure keeps its parameter declaration but generates locals;
 		// conflicting names need the same rename that was applied at references.
 		if (pattern is null ||
-			pattern.Pattern != FunctionTargetTransformation.TransformToSnowScriptFunctionPattern ||
+			pattern.Pattern != FunctionTargetTransformation.ToSsFunction ||
 			!IsDeclaredParameter(sourceName, pattern))
 		{
 			return transformedName;
@@ -110,7 +110,7 @@ public class TSqlProcedureVariableTransformationProvider : ProcedureVariableTran
 			return false;
 		}
 
-		return ctx.FunctionPattern.Pattern == FunctionTargetTransformation.TransformToSnowScriptFunctionPattern ||
+		return ctx.FunctionPattern.Pattern == FunctionTargetTransformation.ToSsFunction ||
 			ctx.FunctionPattern.IsStringAccumulatorFunction ||
 			ctx.FunctionPattern.IsSelectAccumulationFunction ||
 			ctx.FunctionPattern.IsConstantRowsAntiJoinFunction ||
@@ -132,7 +132,7 @@ public class TSqlProcedureVariableTransformationProvider : ProcedureVariableTran
 	{
 		if (IsSelfAddInput(node, ctx))
 		{
-			node.MarkTransformation(ctx, AssessmentStatus.Transformed);
+			node.MarkTransformation(ctx, AssessmentStatus.Migrated);
 			return "INPUT_VAL";
 		}
 
@@ -142,7 +142,7 @@ public class TSqlProcedureVariableTransformationProvider : ProcedureVariableTran
 			ShouldApplyCollisionRename(node, ctx) &&
 			ResolveSignatureName(node, ctx.FunctionPattern) is { } renamedParameter)
 		{
-			node.MarkTransformation(ctx, AssessmentStatus.Transformed);
+			node.MarkTransformation(ctx, AssessmentStatus.Migrated);
 			return renamedParameter;
 		}
 
@@ -154,7 +154,7 @@ public class TSqlProcedureVariableTransformationProvider : ProcedureVariableTran
 			name = ctx.SessionTableScope.RewriteObjectPart(name).Replace("@", "T_");
 		}
 
-		node.MarkTransformation(ctx, AssessmentStatus.Transformed);
+		node.MarkTransformation(ctx, AssessmentStatus.Migrated);
 		return this.TransformName(name);
 	}
 

@@ -334,9 +334,9 @@ public static class TSqlRoutineEmitter
                 schemaQualifiedRoutineName: provider.GetNewName(routineName),
                 returnsClause: SqlEmit.ReturnsClause(SqlEmit.ReturnsDataType(dataType)),
                 routineBody: procedureBody ?? Sf.AsStringBody("// Empty body"),
-                parameterList: sqlParameterList?.Copy(
+                parameterList: sqlParameterList?.Copy(true, rpar: true,
                                 trackerTokenSource: ctx) //It has to come from a different source tree to the original node
-                            ?? SqlEmit.ParameterList(),
+                            ?? SqlEmit.ParameterList(true, null, true),
                 routineCharacteristics: Sequence.Create(routine_characteristics)
             );
 

@@ -41,6 +41,10 @@ namespace Miberia.Snow.TSqlToSnow.Utils
 
         private static TSqlEmit TSql => TSqlEmit.Instance;
 
+        /// <summary>The mapper takes an AST type: a field's symbol type as the simple data type of its kind (the alias
+        /// and the type enums share the keyword ordinals).</summary>
+        private static IType AstType(SqlSymbolType type) => Sql.SimpleDataType(Sql.TypeAliasKeyword((SqlTypeAlias)type.Value), null);
+
         /// <summary>
         /// Runs the same three checks as TryBuildRowSource, so a true result here means that method
         /// will not return null for the same type and context.
@@ -121,8 +125,8 @@ namespace Miberia.Snow.TSqlToSnow.Utils
 
             switch (ctx.FunctionPattern.Pattern)
             {
-                case FunctionTargetTransformation.ReturnInlineTableFunction:
-                case FunctionTargetTransformation.ReturnTable:
+                case FunctionTargetTransformation.ToSqlInlineFunction:
+                case FunctionTargetTransformation.ToSqlTableFunction:
                     break;
                 default:
                     // For any other pattern, the bare-name spelling is accepted only inside a
@@ -261,7 +265,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             {
                 resolved.Add(new KeyValuePair<string, SqlDataType>(
                     field.ItemName,
-                    dataTypeMapper.Transform(field.SymbolType, ctx, false)));
+                    dataTypeMapper.Transform(AstType(field.SymbolType), ctx, false)));
             }
 
             columns = resolved;
@@ -287,7 +291,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             {
                 if (field == null
                     || string.IsNullOrWhiteSpace(field.ItemName)
-                    || !dataTypeMapper.ShouldBeTransformed(field.SymbolType))
+                    || !dataTypeMapper.ShouldBeTransformed(AstType(field.SymbolType)))
                 {
                     return false;
                 }
