@@ -11,6 +11,7 @@ using Snowflake.SnowConvert.Jupyter.AST;
 using Snowflake.SnowConvert.PythonSnow.Assessment;
 using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.Scala.AST;
+using Snowflake.SnowConvert.Scala.Tools;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Extensions;
 using Snowflake.SnowConvert.SparkSnowCommon.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;
@@ -130,7 +131,7 @@ namespace Snowflake.SnowConvert.SparkCommon.Tasks
         {
             // The issue is located on the original Scala unit, while the printed text comes from
             // scalaUnit, which may already be transformed.
-            var ewiMessage = DbxToJupyterHelper.GenerateEwiMessage(originalScalaUnit, ctx, IssueResources.SmaIssues.Dbx.ScalaCellsNotSupported);
+            var ewiMessage = DbxToJupyterHelper.GenerateEwiMessage(originalScalaUnit, ctx, PythonSnow.Assessment.IssueResources.SmaIssues.Dbx.ScalaCellsNotSupported);
             string scalaCode = scalaUnit.Print();
 
             // The program holds a single empty comment statement, so the Scala text lives only in
@@ -139,7 +140,7 @@ namespace Snowflake.SnowConvert.SparkCommon.Tasks
 
             var comments = BuildScalaCodeComments(ewiMessage, scalaCode);
 
-            return program.ApplyToComments(leadingAppender: lc => lc.AddRange(comments));
+            return CommentsManager.ApplyToComments(program, above: lc => lc.AddRange(comments));
         }
 
         public static IEnumerable<string> GetAllStringValues(string name, string text)

@@ -4,7 +4,8 @@ using Miberia.Common.Utils.LoggerUtils;
 using Snowflake.SnowConvert.SparkCommon.Contracts;
 using Snowflake.SnowConvert.SparkCommon.Utils;
 using Snowflake.SnowConvert.SparkSnowCommon.Utils;
-using Filename = Snowflake.SnowConvert.SparkCommon.Contracts.Constants.Filename;
+using Constants = Snowflake.SnowConvert.SparkCommon.Contracts.Constants;
+using Filename = Snowflake.SnowConvert.SparkCommon.Contracts.Constants.FileNames;
 
 namespace Snowflake.SnowConvert.SparkCommon.Tasks;
 
@@ -55,7 +56,7 @@ public class FoldersOrganizer
         snowConvertReportsPath = SnowConvertApiUtils.GetSnowConvertFolderPath(rootPath);
         scAssessmentModelPath = Path.Combine(
             this.assessmentModelPath,
-            Constants.Assessment.SnowConvertReports
+            SnowConvertApiUtils.ReportsFolderName
         );
     }
 
@@ -107,7 +108,7 @@ public class FoldersOrganizer
     /// </summary>
     private static string GetCsvAsPam(string assessmentInventoryPath, string csvFileName)
     {
-        var pamFilename = Path.ChangeExtension(csvFileName, Constants.FileExtensions.Pam);
+        var pamFilename = Path.ChangeExtension(csvFileName, Constants.FileExtensions.InventoryPamExtension);
         return Path.Combine(assessmentInventoryPath, pamFilename);
     }
 
@@ -155,33 +156,32 @@ public class FoldersOrganizer
         // These pam files stay in the model and are not copied to the reports.
         List<string> filesToExclude =
         [
-            Constants.Filename.NotificationsPam,
-            Constants.Filename.FilesPam,
-            Constants.Filename.ParseErrorsPam,
-            Constants.Filename.ConversionRatesPam,
-            Constants.Filename.ExecutionInfoPam,
+            Constants.FileNames.AssessmentModel.NotificationsPamFileName,
+            Constants.FileNames.AssessmentModel.FilesPamFile,
+            Constants.FileNames.AssessmentModel.ParseErrorsPamFile,
+            Constants.FileNames.AssessmentModel.ConversionRatesPamFile,
+            Constants.FileNames.ExecutionInfoFileName,
         ];
 
         // Moving inventories from assessment model to reports, replacing or adding files that already exists
         FilesHelper.CopyFilesRecursively(
             Path.Combine(
                 assessmentModelPath,
-                Constants.Assessment.Inventories
+                Constants.FolderNames.AssessmentModel.InventoriesFolderName
             ),
             rootReportsPath,
-            allowedExtensions: Constants.FileExtensions.InventoryExtensions,
-            overwriteFiles: false
+            extensionsToInclude: Constants.FileExtensions.InventoryExtensions
         );
 
         // Moving other files inside of assessment model that are not in inventories folder, replacing or adding files that already exists
         FilesHelper.CopyFilesRecursively(
             assessmentModelPath,
             rootReportsPath,
-            allowedExtensions: Constants.FileExtensions.InventoryExtensions,
-            foldersToExclude:
+            extensionsToInclude: Constants.FileExtensions.InventoryExtensions,
+            directoriesToExclude:
             [
-                Constants.Assessment.Inventories,
-                Constants.Assessment.SnowConvertReports,
+                Constants.FolderNames.AssessmentModel.InventoriesFolderName,
+                SnowConvertApiUtils.ReportsFolderName,
             ],
             filesToExclude: filesToExclude
         );
@@ -189,12 +189,12 @@ public class FoldersOrganizer
         // After the copies, every pam file under the reports root is renamed to csv, overwriting a
         // csv of the same name.
         var csvFiles = FilesHelper
-            .GetFiles(fs.DirectoryInfo.New(rootReportsPath), [Constants.FileExtensions.Pam])
+            .GetFiles(fs.DirectoryInfo.New(rootReportsPath), [Constants.FileExtensions.InventoryPamExtension])
             .Select(f => f.FullName);
 
         foreach (var csvFile in csvFiles)
         {
-            File.Move(csvFile, Path.ChangeExtension(csvFile, Constants.FileExtensions.Csv), true);
+            File.Move(csvFile, Path.ChangeExtension(csvFile, Constants.FileExtensions.InventoryCsvExtension), true);
         }
     }
 
@@ -203,8 +203,7 @@ public class FoldersOrganizer
         // Moving SnowConvertReports from root folder to assessment model
         var moved = FilesHelper.CopyFilesRecursively(
             snowConvertReportsPath,
-            Path.Combine(rootReportsPath, Constants.Assessment.SnowConvertReports),
-            overwriteFiles: true
+            Path.Combine(rootReportsPath, SnowConvertApiUtils.ReportsFolderName)
         );
 
         if (moved)
@@ -217,8 +216,7 @@ public class FoldersOrganizer
         // Moving tool folder files to root
         FilesHelper.CopyFilesRecursively(
             Path.Combine(rootReportsPath, toolName),
-            rootReportsPath,
-            overwriteFiles: true
+            rootReportsPath
         );
     }
 
@@ -230,49 +228,49 @@ public class FoldersOrganizer
     {
         var inventoriesPath = Path.Combine(
             assessmentModelPath,
-            Constants.Assessment.Inventories
+            Constants.FolderNames.AssessmentModel.InventoriesFolderName
         );
 
-        var rootIssueFile = Path.Combine(rootReportsPath, Filename.IssuesCsv);
-        var rootDataframesInventory = Path.Combine(rootReportsPath, Filename.DataFramesInventoryCsv);
+        var rootIssueFile = Path.Combine(rootReportsPath, Filename.IssuesCsvFileName);
+        var rootDataframesInventory = Path.Combine(rootReportsPath, Filename.Inventories.DataFramesInventoryCsvFileName);
         var rootCheckpointsInventory = Path.Combine(
             rootReportsPath,
-            Filename.CheckpointsInventoryCsv
+            Filename.Inventories.CheckpointsInventoryCsvFileName
         );
         var rootArtifactInventory = Path.Combine(
             rootReportsPath,
-            Filename.ArtifactDependencyInventoryCsv
+            Filename.Inventories.ArtifactDependencyInventoryCsvFileName
         );
         var rootExecutionFlowInventory = Path.Combine(
             rootReportsPath,
-            Filename.ExecutionFlowInventoryCsv
+            Filename.Inventories.ExecutionFlowInventoryCsvFileName
         );
 
-        var gitHubIssueFile = Path.Combine(assessmentModelPath, Filename.IssuesCsv);
+        var gitHubIssueFile = Path.Combine(assessmentModelPath, Filename.IssuesCsvFileName);
         var technicalDiscoveryPath = Path.Combine(
             rootReportsPath,
-            Filename.TechnicalDiscoveryInventoryCsv
+            Filename.Inventories.TechnicalDiscoveryInventoryCsvFileName
         );
 
         var inventoryAsPamDataframes = GetCsvAsPam(
             inventoriesPath,
-            Filename.DataFramesInventoryCsv
+            Filename.Inventories.DataFramesInventoryCsvFileName
         );
         var inventoryAsPamCheckpoints = GetCsvAsPam(
             inventoriesPath,
-            Filename.CheckpointsInventoryCsv
+            Filename.Inventories.CheckpointsInventoryCsvFileName
         );
         var inventoryAsPamArtifacts = GetCsvAsPam(
             inventoriesPath,
-            Filename.ArtifactDependencyInventoryCsv
+            Filename.Inventories.ArtifactDependencyInventoryCsvFileName
         );
         var inventoryAsPamExecutionFlow = GetCsvAsPam(
             inventoriesPath,
-            Filename.ExecutionFlowInventoryCsv
+            Filename.Inventories.ExecutionFlowInventoryCsvFileName
         );
         var inventoryAsPamTechnicalDiscovery = GetCsvAsPam(
             inventoriesPath,
-            Filename.TechnicalDiscoveryInventoryCsv
+            Filename.Inventories.TechnicalDiscoveryInventoryCsvFileName
         );
 
         FilesHelper.CopyFile(rootIssueFile, gitHubIssueFile);
@@ -300,8 +298,8 @@ public class FoldersOrganizer
             // found is moved.
             var zipExtension =
                 language == Language.Scala
-                    ? Constants.FileExtensions.Jar
-                    : Constants.FileExtensions.Zip;
+                    ? Constants.SProcConstants.JarExtension
+                    : Constants.SProcConstants.ZipExtension;
             var zipFilenames = Directory.GetFiles(
                 Path.Combine(rootOutputPath, toolName),
                 $"*{zipExtension}",
@@ -327,8 +325,7 @@ public class FoldersOrganizer
         var toolOutputPath = Path.Combine(rootOutputPath, toolName);
         var moved = FilesHelper.CopyFilesRecursively(
             toolOutputPath,
-            rootOutputPath,
-            overwriteFiles: true
+            rootOutputPath
         );
         // The tool folder is deleted recursively only after a copy was reported, so uncopied files
         // are not lost when nothing moved.
@@ -347,16 +344,14 @@ public class FoldersOrganizer
                 "GenericScanner"
             ),
             rootLogsPath,
-            allowedExtensions: Constants.FileExtensions.LogExtensions,
-            overwriteFiles: true
+            extensionsToInclude: Constants.FileExtensions.LogExtensions
         );
 
         // These will be in the assessment model later, should be moved after assessment model is copied
         FilesHelper.CopyFilesRecursively(
             Path.Combine(rootLogsPath, toolName),
             rootLogsPath,
-            allowedExtensions: Constants.FileExtensions.LogExtensions,
-            overwriteFiles: true
+            extensionsToInclude: Constants.FileExtensions.LogExtensions
         );
     }
 
@@ -370,7 +365,7 @@ public class FoldersOrganizer
         DirectoriesHelper.DeleteEmptyDirectories(snowConvertReportsPath, true);
         DirectoriesHelper.DeleteEmptyDirectories(rootReportsPath, true);
         DirectoriesHelper.DeleteEmptyDirectories(Path.Combine(rootOutputPath, toolName), true);
-        DirectoriesHelper.DeleteEmptyDirectories(rootOutputPath, deleteParentEmptyDirectory: false);
+        DirectoriesHelper.DeleteEmptyDirectories(rootOutputPath);
     }
 
     private void SortInventoryFiles(string folderPath)
@@ -417,11 +412,11 @@ public class FoldersOrganizer
                 )
             )
             {
-                CsvFilesHelper.SortCsvFile(filePath, idxInventory, ignoreIfMissingColumns: true);
+                CsvFilesHelper.SortCsvFile(filePath, idxInventory);
             }
             else
             {
-                CsvFilesHelper.SortCsvFile(filePath, ignoreIfMissingColumns: true);
+                CsvFilesHelper.SortCsvFile(filePath);
             }
         }
         catch (Exception ex)

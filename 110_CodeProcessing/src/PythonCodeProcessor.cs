@@ -199,7 +199,7 @@ namespace CodeProcessing
             // This must run after the tasks, because GetPath disposes the writer. If the writer is
             // not a CodeModelWriter, a null path is passed on.
             var folderOrganizer = new FoldersOrganizer(GetPath(codeModelAnalyzerWriter), workerParameters, Logger);
-            folderOrganizer.ReorganizeFolders(Language.python);
+            folderOrganizer.ReorganizeFolders(Language.Python);
 
             return result;
         }
@@ -273,7 +273,7 @@ namespace CodeProcessing
         private List<Miberia.Common.Contracts.CodeProcessor.FileDescriptor> GetFileDescriptors(string path)
         {
             var files = new List<Miberia.Common.Contracts.CodeProcessor.FileDescriptor>();
-            var inputAnalyzer = new PyInputAnalyzer(inputPath: path);
+            var inputAnalyzer = new PyInputAnalyzer(null, inputPath: path);
             var fileList = inputAnalyzer.Analyze().GetFileInformationList();
             foreach (FileInformation file in fileList)
             {

@@ -99,6 +99,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
                 Logger = Logger,
                 InputSummary = InputSumarySingleton.GetInstance().inputSummary,
                 ItemInstance = builder,
+                NotebookCellLocationDecoration = builder.GetDecoration<(int, int, int, int)>(638580215149252970L),
                 AuxSizingStat = new SizingStats(),
                 ExecutionId = executionId
             };

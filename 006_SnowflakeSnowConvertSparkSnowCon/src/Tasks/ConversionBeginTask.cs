@@ -49,7 +49,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
 
             // A file with a null root still gets its parse result recorded but never reaches the
             // logging step.
-            if (item.Root != null && parseResult.Equals(ParseResult.Success))
+            if (item.Root != null && parseResult.Equals(ParseResult.Error))
             {
                 if (item is SclSource sclSource)
                 {

@@ -15,6 +15,13 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
         [TaskParam(Required = true)]
         protected IFileIdStorage fileIdStorage;
 
+        // Made here (as 069's ConversionBeginTask does) for the later tasks that take it.
+        [TaskParam(Required = true)]
+        private System.Lazy<Zenletia.Common.Tools.Transform.TransformationVisitors> transformationVisitors;
+
+        protected System.Lazy<Zenletia.Common.Tools.Transform.TransformationVisitors> InitTransformationVisitors()
+            => new(() => new Zenletia.Common.Tools.Transform.TransformationVisitors(Container));
+
         protected readonly IFileSystem fileSystem;
 
         protected ConversionBeginTaskBase(IFileSystem fileSystem) : base("Conversion begin", false)
@@ -24,8 +31,18 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
 
         protected abstract FilenameExtensionsBase GetFileNameExtensionHandler();
 
-        protected bool ShouldProcessThisFile(string fileName) =>
-            GetFileNameExtensionHandler().IsFullSupportedExtension(fileSystem.Path.GetExtension(fileName));
+        // The files the symbol table loader parses: the accepted ones are recorded (as 069's ConversionBeginTask does).
+        [TaskParam(Required = true)]
+        private System.Collections.Generic.ICollection<string> filesToProcess;
+
+        protected bool ShouldProcessThisFile(string fileName)
+        {
+            if (!GetFileNameExtensionHandler().IsFullSupportedExtension(fileSystem.Path.GetExtension(fileName)))
+                return false;
+            lock (filesToProcess)
+                filesToProcess.Add(fileName);
+            return true;
+        }
 
         protected static bool HasParsingErrors(IAstSource item) => item.Errors.Count > 0;
     }

@@ -35,7 +35,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
         private IFileIdStorage fileIdStorage;
 
         [TaskParam(Required = true)]
-        private IImmutableSet<string> filesToIgnore;
+        private ISet<string> filesToIgnore;
 
         private readonly JavaReaderHelper javaReaderHelper;
         private readonly IFileSystem fileSystem;

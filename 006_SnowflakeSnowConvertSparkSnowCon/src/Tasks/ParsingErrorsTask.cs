@@ -56,7 +56,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
 
         [TaskParam(Required = true)] private IFileIdStorage fileIdStorage;
 
-        [TaskParam(Required = true)] private IImmutableSet<string> filesToIgnore;
+        [TaskParam(Required = true)] private ISet<string> filesToIgnore;
 
         public ParsingErrorsTask() : base("Processing parsing errors", true)
         {

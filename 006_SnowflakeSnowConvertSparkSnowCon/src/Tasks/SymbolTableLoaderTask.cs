@@ -108,7 +108,8 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
 
         private AstSource ScalaParse(string filePath, string content)
         {
-            var scalaParserParams = Container.GetExportedValue<IScalaParserParams>();
+            // 027 exports a parser-params part too (the Python engine's); the Scala engine takes its own.
+            var scalaParserParams = Container.GetExportedValues<IScalaParserParams>().OfType<Common.ScalaParserParams>().First();
             var scalaParser = new ScalaParser(scalaParserParams);
             var buffer = new StringBuffer(content);
             SclSource source = scalaParser.Parse(filePath, buffer);

@@ -194,7 +194,9 @@ public class TaskManager : TaskManagerBase
             { "dependenciesToRemove",                      sparkSnowConfiguration.DependenciesToRemove},
             { "dependenciesToAdd",                         sparkSnowConfiguration.DependenciesToAdd },
             { "sqlRegExExtractionDictionary",              sparkSnowConfiguration.SqlRegExExtractionDictionary },
-            { "packagesInventoryStorage", packagesInventoryStorage}
+            { "packagesInventoryStorage", packagesInventoryStorage},
+            { "dbcOriginFilePathHelper",                   new SparkCommon.Tasks.DbcOriginFilePath.DbcOriginFilePathHelper() },
+            { "dbxExportedAliasNaming",                    new SparkCommon.Tasks.DbxExportedCode.DbxExportedAliasNamingUtils() }
         };
     }
 
@@ -282,6 +284,8 @@ public class TaskManager : TaskManagerBase
             var cts = new CancellationTokenSource();
             EFTask task = CreateTasksSequence();
             StartConversion(inputSummary);
+            // The embedded-SQL converter the collect and transformation tasks take (as 069's TaskManager sets it).
+            sessionData["snowConvert"] = new Miberia.Snow.SnowConvert.API.SnowConvertLight(SparkSnowCommon.Utils.SqlUtils.GetSourceLanguange(SqlFlavor), compositionContainer);
             var conversionExceptionHandler = new ConversionExceptionHandler();
             using (EFProcess process = new()
             {

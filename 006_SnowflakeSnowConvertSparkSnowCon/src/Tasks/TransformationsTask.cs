@@ -83,6 +83,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
                 ReaderFormat = ReaderWriterFormat.Undefined,
                 ReaderReplacerFlags = new ReaderReplacerFlags(),
                 ItemInstance = builder,
+                NotebookCellLocationDecoration = builder.GetDecoration<(int, int, int, int)>(638580215149252970L),
                 AssemblyCoreVersion = assemblyCoreVersion
             };
             // update symbol resolver with current source

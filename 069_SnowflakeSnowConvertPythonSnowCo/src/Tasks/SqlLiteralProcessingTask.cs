@@ -172,6 +172,7 @@ public class SqlLiteralProcessingTask : ItemsTaskBase
       IsNotebook = source is JsonSource,
       ReaderReplacerFlags = new ReaderReplacerFlags(),
       ItemInstance = builder,
+      NotebookCellLocationDecoration = builder.GetDecoration<(int, int, int, int)>(638580215149252970L),
       PythonCurrentPackageName = packageName,
       EwiCatalog = ewiCatalog,
       SnowConvert = snowConvert,

@@ -74,7 +74,9 @@ public partial class TransformationsTask : TransformationTaskBase
     { }
 
     public TransformationsTask(IFileSystem fileSystem, bool parallelize) : base(fileSystem, parallelize)
-    { }
+    {
+        fileNameExtensionHandler = new PySclFileNameExtensions();
+    }
 
     /// <summary>
     /// Transform the file using the Python to Snow orchestrator.

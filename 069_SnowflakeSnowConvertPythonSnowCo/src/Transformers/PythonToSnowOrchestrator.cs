@@ -34,7 +34,7 @@ public class PythonToSnowOrchestrator : IToSnowOrchestrator
         var replacingSource = ((IContext)ctx).ItemInstance as AstSourceBuilder;
         ((IReplacerContext)ctx).TransformationVisitors.GetReplacer<IPySclReplacerContext>(
                 mainMigrationContract)
-            .Execute(replacingSource, ctx);
+            .Execute(replacingSource, ctx, true);
 
         // The result reflects only whether the root reference is set; the replacer's outcome does
         // not affect it.

@@ -34,6 +34,9 @@ public interface IAstSource : IRepositoryItem
     string Language { get; }
     LanguageServices Services { get; }
     AstLocatorToken GetLocatorToken();
+
+    /// <summary>The indentation the source uses (as the container's <see cref="Store.ConsumerContainer.IndentString"/>).</summary>
+    string IndentString => "    ";
 }
 
 /// <summary>A parsed source unit.</summary>
@@ -81,6 +84,7 @@ public abstract class AstSource : RepositoryItem, IAstSource, IDecorated
         : base(builder.Name)
     {
         Root = builder.Root;
+        IndentString = builder.IndentString;
         decorations = builder.Decorations;
         if (builder.Origin != null)
             errors.AddRange(builder.Origin.Errors);
@@ -88,6 +92,9 @@ public abstract class AstSource : RepositoryItem, IAstSource, IDecorated
 
     /// <summary>The root node of the parsed source.</summary>
     public Compound Root { get; protected set; }
+
+    /// <summary>The indentation the source uses; a source built from a builder keeps the builder's.</summary>
+    public string IndentString { get; protected set; } = "    ";
 
     /// <summary>The syntax errors found while parsing.</summary>
     public IReadOnlyList<ParseError> Errors => errors;
@@ -173,6 +180,7 @@ public abstract class AstSourceBuilder : RepositoryItemBuilder, IDecorable
         : base(origin)
     {
         Root = origin?.Root;
+        IndentString = origin?.IndentString ?? IndentString;
         decorations = origin?.Decorations ?? new();
     }
 
@@ -191,6 +199,9 @@ public abstract class AstSourceBuilder : RepositoryItemBuilder, IDecorable
 
     /// <summary>The root node of the source.</summary>
     public Compound Root { get; set; }
+
+    /// <summary>The indentation of the source it makes (the origin's, by default).</summary>
+    public string IndentString { get; set; } = "    ";
 
     /// <summary>Makes the language's source class from this builder.</summary>
     protected abstract AstSource CreateSource();

@@ -80,7 +80,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Databr
                 value = value == string.Empty ? " " : value;
 
                 var magic = GetMagicCommand(match.Value.Split("%").Last(), value);
-                var messageWarning = DbxToJupyterHelper.GenerateEwiMessage(magic, ctx, IssueResources.SmaIssues.Dbx.MagicCommandNotSupported);
+                var messageWarning = DbxToJupyterHelper.GenerateEwiMessage(magic, ctx, SmaIssues.Dbx.MagicCommandNotSupported);
 
                 // The warning line goes before the commented command so the issue sits next to the
                 // line it reports.

@@ -65,12 +65,12 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Specifics.Databr
             // The built expression is a val pattern definition binding "spark" to the path
             // Session.builder.getOrCreate.
             var pattern2 = Scl.Pattern2Id("spark");
-            var path = Scl.Path(Scl.Path1Id("Session"), Scl.Path1Id("builder"), Scl.Path1Id("getOrCreate"));
+            var path = Scl.Path(new SclPath1[] { Scl.Path1Id("Session"), Scl.Path1Id("builder"), Scl.Path1Id("getOrCreate") });
             var simpleExprBuilder = Scl.SimpleExpr(Scl.SingleExprPath(path));
             var unaryExprBuilder = Scl.Expr1PostfixExpr(Scl.PostfixExpr(Scl.PrefixSimpleExpr(simpleExprBuilder)));
             var exprBuilder = Scl.ExprExpr1(unaryExprBuilder);
             return  Scl.DefPatVarDef(Scl.PatVarDefVar(
-                    Scl.VarDefPatDef(Scl.PatDef(exprBuilder, pattern2))
+                    Scl.VarDefPatDef(Scl.PatDef(exprBuilder, new SclPattern2[] { pattern2 }))
                 ));
         }
     }

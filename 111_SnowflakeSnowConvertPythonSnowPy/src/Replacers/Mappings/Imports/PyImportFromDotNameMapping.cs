@@ -13,6 +13,7 @@ using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Mappings.Imports;
+using Zenletia.Common.Tools;
 
 [PartNotDiscoverable]
 [Export("Spark->Snowpark", typeof(IExtensibleAstDelegate))]

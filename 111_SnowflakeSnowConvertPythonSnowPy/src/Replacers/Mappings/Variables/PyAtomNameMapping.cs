@@ -5,13 +5,11 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Mappings.Varia
     using System.Linq;
 
     using Snowflake.SnowConvert.Python.SymbolTable;
-    using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Mappings;
     using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
     using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;
 
     using Zenletia.Common.Tools.Composition;
     using Snowflake.SnowConvert.SparkCommon.Contracts.MappingLoader;
-    using Snowflake.SnowConvert.SparkCommon.RuleJson;
 
     [PartNotDiscoverable]
     [Export("Spark->Snowpark", typeof(IExtensibleAstDelegate))]

@@ -3,7 +3,6 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Mappings.Varia
     using Snowflake.SnowConvert.Python.AST;
 
     using Snowflake.SnowConvert.Python.SymbolTable;
-    using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Mappings;
     using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
     using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;
 
@@ -11,7 +10,6 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Mappings.Varia
     using System.Linq;
     using Zenletia.Common.Tools.Composition;
     using Snowflake.SnowConvert.SparkCommon.Contracts.MappingLoader;
-    using Snowflake.SnowConvert.SparkCommon.RuleSettings.Imports;
 
     [PartNotDiscoverable]
     [Export("Spark->Snowpark", typeof(IExtensibleAstDelegate))]
