@@ -1,6 +1,5 @@
 // Tests of the Python parser (001 PythonParser over 168's Python AST) as the program runs it: 169's Jupyter
 // parser and the SMA loaders create new PythonParser(parserParams) and call Parse(name, buffer, token).
-using System.Text.RegularExpressions;
 using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.Python.Parser;
 using Zenletia.Common.AST;
@@ -21,8 +20,6 @@ public class PythonParserTests
 
     private static string Print(IAst node) => ((PrettyPrinter)node.Services.PrettyPrinter).Print(node);
 
-    private static string Squash(string text) => Regex.Replace(text, @"\s+", string.Empty);
-
     [Fact]
     public void ImportsDecoratedFunctionClassAndSparkChainBuildTheProgramAndWriteBack()
     {
@@ -39,7 +36,7 @@ public class PythonParserTests
         var function = Assert.IsType<PyFuncDef>(program.Stats[2]);
         Assert.Equal("add", function.Name.Text);
         var decorator = Assert.Single(function.Decorators.Value.Decorator);
-        Assert.Equal("@udf", Squash(Print(decorator)));
+        Assert.Equal("@udf", Print(decorator));
         Assert.IsType<PyReturn>(function.Block.Children().OfType<PySimpleStat>().Single().Children().First());
 
         var type = Assert.IsType<PyClassDef>(program.Stats[3]);
@@ -48,9 +45,9 @@ public class PythonParserTests
         var chain = Assert.IsType<PySimpleStat>(program.Stats[4]).Descendants().OfType<PyPrimaryAtomElem>().First();
         Assert.Equal(new[] { "select", "filter" }, chain.Tail.OfType<PyTailFuncCall>().Select(t => t.Descendants().OfType<PyName>().First().Text));
 
-        // The printer writes the tokens back in order (the framework printer lays out no Python lines, so the
-        // text is compared without its white space).
-        Assert.Equal(Squash(code), Squash(Print(source.Root)));
+        // The printer writes the program back as written: its lines, blank lines and indentation (the end of the
+        // last line is no token).
+        Assert.Equal(code, Print(source.Root) + "\n");
     }
 
     [Fact]
@@ -62,6 +59,6 @@ public class PythonParserTests
         var error = Assert.Single(source.Errors);
         Assert.Contains("FAILED TOKEN: ':' at line 1, column 12", error.ToString());
         Assert.True(source.Root.IsError);
-        Assert.Equal(Squash(code), Squash(Print(source.Root)));
+        Assert.Equal(code, Print(source.Root) + "\n");
     }
 }

@@ -143,6 +143,8 @@ public class PrettyPrinterContext
     private bool pendingNewLine;
     private string last = string.Empty;
     private int noNewLines, indent;
+    private int lastLine, lastColumn; // where the last token read from the source ended there
+    private bool lastWasRead;
 
     public PrettyPrinterContext(TextWriter writer, PrettyPrinterOptions options)
     {
@@ -157,6 +159,9 @@ public class PrettyPrinterContext
 
     /// <summary>The token naming the printed node's source, when the caller gave it.</summary>
     public AstLocatorToken Locator { get; init; }
+
+    /// <summary>Whether tokens read from the source keep their lines and columns (see <see cref="PrettyPrinter.KeepsLayout"/>).</summary>
+    internal bool AsWritten { get; init; }
 
     public AstTemplate AboveCommentsTemplate { get; set; }
     public AstTemplate LeftCommentsTemplate { get; set; }
@@ -181,15 +186,31 @@ public class PrettyPrinterContext
         }
     }
 
-    /// <summary>Writes a token, with a space before it unless it or the previous token hugs.</summary>
-    internal void WriteToken(string text)
+    /// <summary>
+    /// Writes a token, with a space before it unless it or the previous token hugs. In a language that keeps its
+    /// layout (<see cref="AsWritten"/>) and unless prettying is forced, a token read from the source
+    /// (<paramref name="at"/>) keeps the lines and columns it was written at after the last one written.
+    /// </summary>
+    internal void WriteToken(string text, LocationInfo at = default)
     {
         if (string.IsNullOrEmpty(text)) return;
-        if (pendingNewLine)
+        bool asWritten = AsWritten && !Options.ForcePrettying && at.StartLine > 0 && (lastLine > 0 || !atLineStart);
+        if (asWritten && string.IsNullOrWhiteSpace(text)) return; // a line break read as a token (Scala's): the lines say it
+        if (asWritten && at.StartLine > lastLine)
+        {
+            for (int i = lastLine > 0 ? lastLine : at.StartLine - 1; i < at.StartLine; i++)
+                writer.WriteLine();
+            writer.Write(new string(' ', Math.Max(0, at.StartColumn - 1)));
+        }
+        else if (pendingNewLine)
         {
             writer.WriteLine();
             writer.Write(Options.UseTabs ? new string('\t', indent) : new string(' ', indent * Options.IndentSize));
             atLineStart = true;
+        }
+        else if (asWritten && at.StartLine == lastLine && lastWasRead && at.StartColumn >= lastColumn)
+        {
+            writer.Write(new string(' ', at.StartColumn - lastColumn));
         }
         else if (!atLineStart && (pendingSpace || NeedsSpace(last, text)))
         {
@@ -199,12 +220,14 @@ public class PrettyPrinterContext
         writer.Write(text);
         atLineStart = false;
         last = text;
+        if (lastWasRead = at.StartLine > 0)
+            (lastLine, lastColumn) = (at.EndLine, at.EndColumn);
     }
 
     /// <summary>Writes a comment: on its own line for line comments.</summary>
     internal void WriteComment(IComment comment)
     {
-        WriteToken(comment.Text);
+        WriteToken(comment.Text, comment.Location);
         if (comment is LineComment)
             pendingNewLine = true;
     }
@@ -259,6 +282,9 @@ public abstract class PrettyPrinter : IPrettyPrinter
     /// <summary>Sets the comment templates of a new context.</summary>
     protected abstract void SetupContext(PrettyPrinterContext ctx);
 
+    /// <summary>Whether the language's layout lives only in where its tokens were written (Python's blocks, Scala's line ends).</summary>
+    protected virtual bool KeepsLayout => false;
+
     /// <summary>Forgets the setup, so the next printing sets it up again.</summary>
     protected void ResetSetup()
     {
@@ -269,7 +295,7 @@ public abstract class PrettyPrinter : IPrettyPrinter
     /// <summary>Prints <paramref name="node"/> to <paramref name="writer"/>.</summary>
     public void Print(IAst node, TextWriter writer, PrettyPrinterOptions options = null, IDecorated decorations = null, AstLocatorToken locator = default)
     {
-        var ctx = new PrettyPrinterContext(writer, options) { Decorations = decorations, Locator = locator };
+        var ctx = new PrettyPrinterContext(writer, options) { Decorations = decorations, Locator = locator, AsWritten = KeepsLayout };
         lock (setupLock)
         {
             if (!setupDone)
@@ -373,6 +399,7 @@ public abstract class PrettyPrinter : IPrettyPrinter
         var inner = new PrettyPrinterContext(writer, ctx.Options)
         {
             Locator = ctx.Locator,
+            AsWritten = ctx.AsWritten,
             AboveCommentsTemplate = ctx.AboveCommentsTemplate,
             LeftCommentsTemplate = ctx.LeftCommentsTemplate,
             RightCommentsTemplate = ctx.RightCommentsTemplate,
@@ -413,7 +440,7 @@ public abstract class PrettyPrinter : IPrettyPrinter
             PrintComments(comments.Above, ctx.AboveCommentsTemplate, ctx);
             PrintComments(comments.Left, ctx.LeftCommentsTemplate, ctx);
         }
-        ctx.WriteToken(atom.Text);
+        ctx.WriteToken(atom.Text, atom.Location);
         if (comments != null)
         {
             PrintComments(comments.Right, ctx.RightCommentsTemplate, ctx);

@@ -35,6 +35,9 @@ public class SclPrettyPrinter : Zenletia.Common.Tools.PrettyPrinter.PrettyPrinte
 
     public override string Language { get { return "Scala"; } }
 
+    /// <summary>Scala's line ends are parsed as blank tokens: tokens keep where they were written.</summary>
+    protected override bool KeepsLayout => true;
+
     private static readonly Nil InitToken = SclLanguageServices.InitToken;
 
     /// <summary>

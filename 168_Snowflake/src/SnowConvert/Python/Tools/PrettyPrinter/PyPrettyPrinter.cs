@@ -73,6 +73,9 @@ public class PyPrettyPrinter : PrettyPrinters
 
     public override string Language => "Py";
 
+    /// <summary>Python's blocks are its lines and indentation: tokens keep where they were written.</summary>
+    protected override bool KeepsLayout => true;
+
     protected override void SetupContext(PrettyPrinterContext ctx)
     {
         ctx.AboveCommentsTemplate = AboveCommentsTemplate;
