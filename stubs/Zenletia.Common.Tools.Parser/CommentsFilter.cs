@@ -219,9 +219,23 @@ public abstract class CommentsFilter
     /// <summary>Records <paramref name="location"/> as <see cref="SkippedCommentLocation"/>.</summary>
     protected void SetActualSkippedCommentId(LocationInfo location) => SkippedCommentLocation = location;
 
-    /// <summary>A line comment ("-- ..."): the text as scanned (the marker is added when the scanner dropped it).</summary>
+    /// <summary>
+    /// A line comment ("-- ..."): the text as scanned; when the scanner dropped its marker, the marker as written
+    /// before it in the source (a Python "#"), else "--".
+    /// </summary>
     protected IComment CreateLineComment(string text, LocationInfo location)
-        => new LineComment(text != null && (text.StartsWith("--", StringComparison.Ordinal) || text.StartsWith("//", StringComparison.Ordinal)) ? text : "--" + text, location);
+    {
+        if (text != null && (text.StartsWith("--", StringComparison.Ordinal) || text.StartsWith("//", StringComparison.Ordinal)))
+            return new LineComment(text, location);
+        var buffer = parser.Buffer;
+        for (int k = 1; k <= 2 && buffer != null && location.EndOffset + k <= buffer.Length; k++)
+        {
+            var written = buffer.GetString(location.StartOffset, location.EndOffset + k);
+            if (written.EndsWith(text ?? string.Empty, StringComparison.Ordinal) && !written.Take(k).Any(char.IsWhiteSpace))
+                return new LineComment(written, location);
+        }
+        return new LineComment("--" + text, location);
+    }
 
     protected IComment CreateLineComment(string text, ref LocationInfo location) => CreateLineComment(text, location);
 

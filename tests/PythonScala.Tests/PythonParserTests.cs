@@ -24,7 +24,7 @@ public class PythonParserTests
     public void ImportsDecoratedFunctionClassAndSparkChainBuildTheProgramAndWriteBack()
     {
         const string code = "import os\nfrom pyspark.sql import functions as F\n\n@udf\ndef add(a, b=1):\n    return a + b\n\n"
-            + "class Job(Base):\n    name = 'etl'\n\ndf.select('a', F.col('b')).filter(df.a > 1)\n";
+            + "class Job(Base):\n    name = 'etl'\n\n# the sales\ndf.select('a', F.col('b')).filter(df.a > 1)\n";
         var source = Parse(code);
 
         Assert.Empty(source.Errors);
