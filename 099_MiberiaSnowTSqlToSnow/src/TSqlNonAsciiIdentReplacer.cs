@@ -45,7 +45,7 @@ public class TSqlNonAsciiIdentReplacer : TSqlSingleReplaceAstDelegate
 
     private static bool RequiresDoubleQuotes(string ident)
     {
-        return RequiresQuoting(ident) && !ident.ContainsOnlyAlphaNumericCharacters();
+        return RequiresQuoting(ident) && !CommonUtils.ContainsOnlyAlphaNumericCharacters(ident);
     }
 
     private static bool RequiresQuoting(string ident)

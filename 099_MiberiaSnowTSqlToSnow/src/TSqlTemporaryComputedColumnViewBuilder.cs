@@ -89,7 +89,7 @@ public sealed class TSqlTemporaryComputedColumnViewBuilder : ITSqlTemporaryCompu
         var start = Sql.CreateViewStart(
             Sequence.Create<SqlStartOption>(
                 Sql.OrReplace(),
-                Sql.TemporaryStartOption(TempOrTemporaryKeyword.TEMPORARY)));
+                Sql.TemporaryStartOption(TempOrTemporaryKeyword.Temporary)));
 
         // When the query is not a plain SELECT the workaround query is kept as it is and only the
         // header is changed.
@@ -102,11 +102,11 @@ public sealed class TSqlTemporaryComputedColumnViewBuilder : ITSqlTemporaryCompu
                 selectBody.SelectBodyClauses);
 
             return workaroundView.Copy(
-                title: start,
+                viewStart: start,
                 queryExpression: Sql.ViewQueryExpression(Sql.Select(temporarySelectBody)));
         }
 
-        return workaroundView.Copy(title: start);
+        return workaroundView.Copy(viewStart: start);
     }
 
     private static List<SqlExpr> InDeclaredOrder(IEnumerable<SqlExpr> viewColumns, SqlCreateTable converted)

@@ -67,9 +67,9 @@ public sealed class TSqlConversionTests : IDisposable
                 END
                 """),
             ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
-        // MONEY becomes NUMBER(38, 4) (099's data type replacer); the #temp table parses; the view's literal converts.
+        // MONEY becomes NUMBER(38, 4) (099's data type replacer); the #temp table becomes a temporary table; the view's literal converts.
         Assert.Contains("total NUMBER(38, 4)", Converted(output, "orders.sql"));
-        Assert.Contains("CREATE TABLE #recent(id INT);", Converted(output, "load_orders.sql"));
+        Assert.Contains("CREATE OR REPLACE TEMPORARY TABLE T_recent(id INT);", Converted(output, "load_orders.sql"));
         Assert.EndsWith("WHERE c.id > 1;", Converted(output, "customer_names.sql").Trim());
         // The procedure becomes a Snowflake Scripting procedure; TRY/CATCH becomes a block with an EXCEPTION handler.
         var procedure = Converted(output, "load_orders.sql");
@@ -87,7 +87,7 @@ public sealed class TSqlConversionTests : IDisposable
         var output = await ConvertAsync(SourceDialect.AzureSynapse,
             ("sales.sql", "CREATE TABLE dbo.sales (id INT NOT NULL, amount DECIMAL(10, 2)) WITH (DISTRIBUTION = HASH(id), CLUSTERED COLUMNSTORE INDEX);"),
             ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
-        Assert.Contains("CREATE TABLE dbo.sales(id INT NOT NULL, amount DECIMAL(10, 2))", Converted(output, "sales.sql"));
+        Assert.Contains("CREATE OR REPLACE TABLE dbo.sales(id INT NOT NULL, amount DECIMAL(10, 2))", Converted(output, "sales.sql"));
     }
 
     [Fact]

@@ -44,15 +44,15 @@ namespace Miberia.Snow.TSqlToSnow.Tables
         private static readonly HashSet<SqlType> CharacterTypes = new()
         {
             SqlType.NChar,
-            SqlType.VarNChar,
+            SqlType.NVarchar,
             SqlType.Char,
             SqlType.Varchar,
             SqlType.Text,
             SqlType.NText,
             SqlType.Character,
             SqlType.CharacterVarying,
-            SqlType.National,
-            SqlType.LongCharacterVarying,
+            SqlType.NationalCharacter,
+            SqlType.LongVarchar,
             SqlType.NationalCharacterVarying
         };
 
@@ -105,11 +105,11 @@ namespace Miberia.Snow.TSqlToSnow.Tables
             {
                 Decorations.SetUnsupportedComputedColumn(
                     original,
-                    UnsupportedComputedColumnReason.ContainsUdfHelperInvocation,
+                    UnsupportedComputedColumnReason.UdfHelperFunction,
                     ctx.ItemInstance);
                 Decorations.AddToParentTableAsUnsupported(
                     original,
-                    UnsupportedComputedColumnReason.ContainsUdfHelperInvocation,
+                    UnsupportedComputedColumnReason.UdfHelperFunction,
                     ctx.GetParents(),
                     ctx.ItemInstance);
             }
@@ -317,7 +317,7 @@ namespace Miberia.Snow.TSqlToSnow.Tables
             // Decimal arithmetic is sized only when the plain expression type needs no mapping; a
             // sized result is both the column type and an explicit cast, so the generated value
             // matches the declared precision and scale.
-            if (!DataTypeMapper.ShouldBeTransformed(expressionType))
+            if (!DataTypeMapper.ShouldBeTransformed(TSqlTableValuedParameterFlattenBuilder.AstType(expressionType)))
             {
                 var decimalShape = TSqlDecimalArithmeticSizer.GetDecimalResult(
                     computedExpression,
@@ -331,7 +331,7 @@ namespace Miberia.Snow.TSqlToSnow.Tables
                         SqlPredefinedTypes.Decimal.Name,
                         decimalShape.Precision,
                         decimalShape.Scale);
-                    var mappedType = DataTypeMapper.Transform(decimalType, ctx);
+                    var mappedType = DataTypeMapper.Transform(TSqlTableValuedParameterFlattenBuilder.AstType(decimalType), ctx);
                     var decimalColumnType = new ComputedColumnType(mappedType, mappedType, false);
                     // A truncating quotient keeps the sized decimal but records its scale so a
                     // warning can report where digits are cut off.
@@ -360,7 +360,7 @@ namespace Miberia.Snow.TSqlToSnow.Tables
                               ?? ctx.SymbolResolver.GetSymbol<IColumnSymbol>(node.ColumnName.GetName(NameFormat.Source))?.Type;
             // An unmappable derived type becomes VARIANT, flagged so the caller adds the
             // variant-conversion warning.
-            if (!DataTypeMapper.ShouldBeTransformed(derivedType))
+            if (!DataTypeMapper.ShouldBeTransformed(TSqlTableValuedParameterFlattenBuilder.AstType(derivedType)))
             {
                 return new ComputedColumnType(
                     Sql.VariantType(),
@@ -382,7 +382,7 @@ namespace Miberia.Snow.TSqlToSnow.Tables
             }
 
             return new ComputedColumnType(
-                DataTypeMapper.Transform(derivedType, ctx),
+                DataTypeMapper.Transform(TSqlTableValuedParameterFlattenBuilder.AstType(derivedType), ctx),
                 null,
                 false);
         }

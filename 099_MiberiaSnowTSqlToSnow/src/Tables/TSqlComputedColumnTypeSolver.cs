@@ -14,24 +14,24 @@ namespace Miberia.Snow.TSqlToSnow.Tables
     {
         private static readonly HashSet<SqlType> CharacterTypes = new HashSet<SqlType>
         {
-            SqlType.TEXT,
+            SqlType.Text,
             SqlType.Varchar,
-            SqlType.NVARCHAR,
+            SqlType.NVarchar,
             SqlType.Char,
             SqlType.NChar,
-            SqlType.CHARACTER,
+            SqlType.Character,
             SqlType.CharacterVarying,
-            SqlType.CHARACTER_LARGE_OBJECT,
-            SqlType.NCHAR_VARYING,
+            SqlType.CharacterLargeObject,
+            SqlType.NCharVarying,
             SqlType.NationalCharacter,
-            SqlType.NATIONAL_CHARACTER_VARYING,
+            SqlType.NationalCharacterVarying,
         };
 
         private static readonly HashSet<SqlType> FixedLengthCharacterTypes = new HashSet<SqlType>
         {
             SqlType.Char,
             SqlType.NChar,
-            SqlType.CHARACTER,
+            SqlType.Character,
             SqlType.NationalCharacter,
         };
 

@@ -65,7 +65,7 @@ public class TSqlCreateTableReplacer(
                 TableScope.HasValue: true,
                 TableScope.Value: SqlTemporaryScope
                 {
-                    Keyword.Value: null or TSqlLocalGlobalKeyword { Kind: TSqlKind.Local }
+                    Keyword.Value: null or SqlLocalGlobalKeyword { Kind: Miberia.AnsiSql.AST.Keyword.Local }
                 }
             };
     }
@@ -228,7 +228,7 @@ public class TSqlCreateTableReplacer(
         // OR REPLACE is used unless the source already has IF NOT EXISTS or a decoration asks for
         // it on either node. In those cases IF NOT EXISTS is emitted instead, so exactly one of
         // the two appears.
-        var orReplace = (start?.IfNotExists ?? false) ||
+        var orReplace = (start?.IfNotExists.HasValue ?? false) ||
                         TSqlDecorations.ShouldAddIfNotExists(node, ctx.ItemInstance) ||
                         ctx.OriginalNode is SqlCreateTable original &&
                         TSqlDecorations.ShouldAddIfNotExists(original, ctx.ItemInstance)
@@ -280,6 +280,17 @@ public class TSqlCreateTableReplacer(
         }
 
         return result;
+    }
+
+    // Adds the CLUSTER BY that the clustered-index preprocess recorded on the source table.
+    private void AddClusterByIfExistsDecoration<T>(SqlCreateTable node, TSqlToSnowContext ctx, List<T> options)
+    {
+        var columns = TSqlDecorations.GetColumnsWithClusterBy(ctx.OriginalNode as SqlCreateTable ?? node, ctx.ItemInstance);
+        if (columns.Count > 0)
+        {
+            options.Add((T)(object)Sql.ClusterBy(Sql.Cluster(), true, Sequence.Create<SqlExpr, SqlComma>(
+                columns.Select(c => (SqlExpr)Sql.SingleNameExpr(Sql.Ident(c))).ToArray()), true));
+        }
     }
 
     private void ReportOptionsOfColumnsMovedToView(
@@ -351,7 +362,7 @@ public class TSqlCreateTableReplacer(
             // after. Otherwise warnings attached to the original column would be lost.
             var newComputedColumn = computedColumn.Copy(
                 columnOption: Sequence<ISqlColumnDefinitionOption>.Empty,
-                copyTracker: ctx);
+                trackerTokenSource: ctx);
             ctx.CurrentItem.SourceBuilder.CopyDecorations(newComputedColumn, computedColumn);
             tableElements.Add(newComputedColumn);
 
@@ -367,7 +378,7 @@ public class TSqlCreateTableReplacer(
 
             extractedConstraints.Add(Sql.TableConstraintDefinition(
                 uniqueConstraint,
-                unique.NameDefinition,
+                unique.NameDefinition.Value,
                 null));
         }
 
@@ -380,7 +391,7 @@ public class TSqlCreateTableReplacer(
 
         return tableElementList.Copy(
             Sequence.Create<ISqlTableElement, SqlComma>(tableElements.Concat(extractedConstraints).ToArray()),
-            copyTracker: ctx);
+            trackerTokenSource: ctx);
     }
 
     private static ISqlTableContentsSource MergeDeferredHybridConstraints(
@@ -400,7 +411,7 @@ public class TSqlCreateTableReplacer(
 
         // The merged list is copied without a copy tracker, unlike the elements produced by
         // ForHybridCreate.
-        return tableElementList.Copy(Sequence.Create<ISqlTableElement, SqlComma>(tableElements), copyTracker: null);
+        return tableElementList.Copy(Sequence.Create<ISqlTableElement, SqlComma>(tableElements), trackerTokenSource: null);
     }
 
     private static ISqlTableElement ForHybridCreate(
@@ -416,10 +427,10 @@ public class TSqlCreateTableReplacer(
                     null,
                     unique.Lpar.HasValue,
                     unique.ColumnList,
-                    unique.OverlapsSpecification,
+                    unique.OverlapsSpecification.Value,
                     unique.Rpar.HasValue),
-                copyTracker: ctx)
-            : constraint.Copy(null, copyTracker: ctx);
+                trackerTokenSource: ctx)
+            : constraint.Copy(null, trackerTokenSource: ctx);
     }
 
     /// <summary>

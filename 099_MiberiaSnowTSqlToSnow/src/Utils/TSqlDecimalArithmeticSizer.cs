@@ -76,8 +76,8 @@ public static class TSqlDecimalArithmeticSizer
             {
                 Literal: 
                 {
-                    Kind: LiteralKind.MONEY or LiteralKind.UNSIGNED_INTEGER
-                        or LiteralKind.UNSIGNED_NUMERICAL or LiteralKind.SIGNED_NUMERICAL
+                    Kind: LiteralKind.Money or LiteralKind.Integer
+                        or LiteralKind.Number
                 } literal
             }:
                 return new DecimalSize(GetLiteralShape(literal.Text), false, false);
@@ -132,16 +132,16 @@ public static class TSqlDecimalArithmeticSizer
         switch (type.Value)
         {
             case SqlType.Int:
-            case SqlType.INTEGER:
+            case SqlType.Integer:
                 return IntegerShape(IntPrecision);
-            case SqlType.BIGINT:
+            case SqlType.Bigint:
                 return IntegerShape(BigintPrecision);
-            case SqlType.SMALLINT:
+            case SqlType.Smallint:
                 return IntegerShape(SmallintPrecision);
-            case SqlType.TINYINT:
+            case SqlType.Tinyint:
                 return IntegerShape(TinyintPrecision);
-            case SqlType.DEC:
-            case SqlType.DECIMAL:
+            case SqlType.Dec:
+            case SqlType.Decimal:
             case SqlType.Money:
                 return GetDeclaredDecimalShape(type);
             default:
