@@ -186,10 +186,10 @@ public static class LocalVariablesUtilities
         variables = [];
         // Only the first item of the declare list is examined. A cursor or other declaration
         // returns false and adds nothing.
-        if (localDeclaration.Value.Value.List.First.Item is SqlLocalVariableDeclare localVariable)
+        if (localDeclaration.Value.Value.GetDeclarationItems().FirstOrDefault() is SqlLocalVariableDeclare localVariable)
         {
             var declarations = localVariable.VariablesNames.Names.ToList();
-            var requireQuote = CheckQuoteRequirement(localVariable.DataType.Value.DataType);
+            var requireQuote = CheckQuoteRequirement(((SqlDataTypeAttribute)localVariable.DataType.Value).DataType);
             foreach (var name in declarations)
             {
                 // Names are stored double-quoted, the same form used for the parameter keys, so

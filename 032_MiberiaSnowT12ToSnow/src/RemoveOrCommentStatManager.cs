@@ -1,6 +1,7 @@
 using Zenletia.Common.AST;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
+using Miberia.Snow.Common;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.T12Data.Script.Ast;
 using Miberia.T12Data.Sql.Ast;
@@ -116,7 +117,7 @@ namespace Miberia.Snow.T12ToSnow
                 && !tdsEmptyStat.IsError)
             {
                 if (tdsEmptyStat is null
-                    || !(tdsEmptyStat.Semicolon[CommentPos.Right]?.Count > 0))
+                    || !(CommentUtils.Natives.GetCommentsAtPosition(tdsEmptyStat.Semicolon, CommentPos.Right)?.Count > 0))
                 {
                     return types.Contains(tdsStat.Statement.GetType());
                 }

@@ -68,7 +68,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // A node listed as a functional equivalent is supported even if the base configuration
             // rejects it.
-            return (isSupportedWithDecoration || base.IsNodeSupported(node, target));
+            return (isSupportedWithDecoration || base.IsNodeSupported(node, target) || IsReplacedByTranslationRule(node));
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Miberia.Snow.T12ToSnow
     /// <typeparam name="TDelegator">Type of delegator</typeparam>
     /// <typeparam name="TResult">Type of result</typeparam>
     public abstract class TdBaseProcedureReplaceAstDelegate<TDelegator, TResult> : TdBaseTopLevelReplaceAstDelegate<TDelegator, TResult>
-        where TDelegator : SqlDataDefinitionLanguage, ISqlNodeWithSignature
+        where TDelegator : SqlDataDefinitionLanguage, ISqlNodeWithSignatureDefinition
         where TResult : SqlCreateProcedure
     {
         protected const string EmptyBodyExceptionString = "// Empty body due to an exception.";
@@ -80,10 +80,10 @@ namespace Miberia.Snow.T12ToSnow
             // meaningful.
             ctx.NumberOfDynamicResultSets = this.GetNumberOfDynamicResultSets(node);
 
-            ctx.ArgumentSymbols = SymbolUtils.GetProcedureParameterSymbols(
+            ctx.ArgumentSymbols = node is ISqlNamedElement named ? SymbolUtils.GetProcedureParameterSymbols(
                 ctx,
-                node,
-                out _);
+                named,
+                out _) : new();
         }
 
         protected JSProgram BuildProcedureJsBody(Target<JSProgram> target, SqlCompound node, T12ToJsTransformerContext context, Transformer<T12ToJsTransformerContext> transformer, T12ToSnowReplacerContext ctx)
@@ -94,7 +94,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // Returns null when the target never received a builder; the result is not necessarily
             // a JSProgram either, and a different type also gives null.
-            return builder == null ? null : builder.BuildAst() as JSProgram;
+            return builder == null ? null : builder.Build() as JSProgram;
         }
 
         protected void CheckReturnStatementMacro(T12ToJsTransformerContext context, Target<JSProgram> target)
@@ -120,12 +120,12 @@ namespace Miberia.Snow.T12ToSnow
         {
             var routineCharacteristics = new List<ISqlRoutineCharacteristic>();
 
-            var language = LanguageName.SQL;
+            var language = Miberia.SnowFlake.Sql.Ast.LanguageName.SQL;
             SqlDataType returnType = Sf.StringType();
 
             if (context.ShouldMigrateToSnowScript)
             {
-                language = LanguageName.JavaScript;
+                language = Miberia.SnowFlake.Sql.Ast.LanguageName.Javascript;
                 returnType = this.GetReturnType(context);
             }
 
@@ -262,7 +262,7 @@ namespace Miberia.Snow.T12ToSnow
         /// </summary>
         private SqlDataType GetReturnType(T12ToSnowReplacerContext ctx)
         {
-            SqlDataType result = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARIANT));
+            SqlDataType result = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Variant));
 
             // The single-result check comes first, so a macro with exactly one returnable
             // statement always gets TABLE whatever the cursor state.

@@ -5,6 +5,7 @@ namespace Miberia.Snow.T12ToSnow
     using Miberia.AnsiSql.AST;
     using Miberia.AnsiSql.SymbolTable.Extensions;
     using Miberia.Snow.Assessment.Decorations;
+    using Miberia.Snow.Common;
     using Miberia.Snow.Common.Replacers;
     using Miberia.Snow.Issues;
     using Miberia.T12Data.Sql.Ast;
@@ -86,13 +87,13 @@ namespace Miberia.Snow.T12ToSnow
             switch (node)
             {
                 case SqlCreateView sqlCreateView when createViewStatement.ViewStart is SqlCreateViewStart createViewStart:
-                    aboveComm = createViewStart.Create.Above;
+                    aboveComm = CommentUtils.Natives.GetCommentsAtPosition(createViewStart.Create, CommentPos.Above).ToSeq();
                     break;
                 case SqlCreateView sqlCreateView when createViewStatement.ViewStart is TdReplaceViewStart replaceViewStart:
-                    aboveComm = replaceViewStart.REPLACE.Above;
+                    aboveComm = CommentUtils.Natives.GetCommentsAtPosition(replaceViewStart.REPLACE, CommentPos.Above).ToSeq();
                     break;
                 case SqlCreateView sqlCreateView when createViewStatement.ViewStart is TdCVStart cteViewStart:
-                    aboveComm = cteViewStart.Cv.Above;
+                    aboveComm = CommentUtils.Natives.GetCommentsAtPosition(cteViewStart.Cv, CommentPos.Above).ToSeq();
                     break;
             }
         }
@@ -110,7 +111,7 @@ namespace Miberia.Snow.T12ToSnow
             // is tried, but a line comment counts only as itself.
             foreach (var comment in aboveComm)
             {
-                if (comment.IsLineComment && comment is LineComment lineComment)
+                if (comment is LineComment lineComment)
                 {
                     (isTagFounded, obj, schema) = this.GetSchemaPairTag(lineComment.Text);
                 }

@@ -44,6 +44,8 @@ namespace Miberia.Snow.T12ToSnow
             this.migrationDataService = migrationDataService;
         }
 
+        protected override bool IsApplicable(SqlCreateTable node, T12ToSnowReplacerContext ctx) => !node.IsError;
+
         protected override void BeforeChildren(SqlCreateTable node, T12ToSnowReplacerContext ctx)
         {
             ctx.IsInCreateTable = true;
@@ -89,10 +91,10 @@ namespace Miberia.Snow.T12ToSnow
                 // set here.
                 CopyTdCreateTableParts(node, createTableBuilder, ctx);
 
-                ProcessClusterBy(node, createTableBuilder, ctx);
+                TdToSnowTransformationUtilities.ProcessClusterBy(ObtainIndexOrPartitionNodes(node).ToSeq(), out var clusterBy, ctx);
+                if (clusterBy != null) createTableBuilder.CreateTableOptions = createTableBuilder.CreateTableOptions.Append(clusterBy).ToSeq();
                 ProcessUniquePrimaryIndex(node, createTableBuilder, ctx, ref commentList);
 
-                ApplyBlockCommentToTableContentsSource(createTableBuilder, commentList);
                 AddErrorLoggingOptionToBuilderIfRequired(node, ctx, createTableBuilder);
 
                 // Warnings are added after Build and PreserveComments so they land on the node
@@ -229,7 +231,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             foreach (var (periodName, beginColumn, endColumn) in ctx.RemovedDerivedPeriods)
             {
-                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.DerivedPeriodAsDatatypeRemoved,
+                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.DerivedPeriodAsDatatypeRemoved, default,
                     periodName, beginColumn, endColumn);
             }
 
@@ -385,11 +387,11 @@ namespace Miberia.Snow.T12ToSnow
             var uniqueConstraintInner = Sql.UniqueConstraintDefinition(
                 Sql.Unique(),
                 hasParenthesis,
-                columnNamesList.ToSeq(),
-                wasSourceWrappedInParenthesis: hasParenthesis);
+                columnNamesList.ToSeq<SqlColumnNameElement, SqlComma>(),
+                rpar: hasParenthesis);
             var uniqueConstraint = Sql.TableConstraintDefinition(uniqueConstraintInner);
             itemList.Add(uniqueConstraint);
-            return Sql.TableElementList(itemList.ToSeq());
+            return Sql.TableElementList(itemList.ToSeq<ISqlTableElement, SqlComma>());
         }
 
         private List<SqlColumnNameElement> ToColumnNameElement(Sequence<SqlName, SqlComma> columnNames)

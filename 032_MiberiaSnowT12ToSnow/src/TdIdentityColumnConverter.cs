@@ -94,11 +94,11 @@ namespace Miberia.Snow.T12ToSnow
 			T12ToSnowReplacerContext ctx,
 			int topologicalLevelDecoration)
 		{
-			SqlTableElementList newTableElementsContent = Sql.TableElementList(elementList.ToSeq());
+			SqlTableElementList newTableElementsContent = Sql.TableElementList(elementList.ToSeq<ISqlTableElement, SqlComma>());
 			if (createTableBuilder.TableContentsSource != null)
 			{
 				newTableElementsContent = (createTableBuilder.TableContentsSource as SqlTableElementList)
-														.Copy(elementList.ToSeq());
+														.Copy(elementList.ToSeq<ISqlTableElement, SqlComma>());
 			}
 			createTableBuilder.TableContentsSource = newTableElementsContent;
 			var finalCreateTable = createTableBuilder.Build();

@@ -174,7 +174,7 @@ namespace Miberia.Snow.T12ToSnow
             {
                 if (unpivotInItem.Columns.HasValue1)
                 {
-                    columnName = unpivotInItem.Columns.Value1.GetName(NameFormat.MetricKey);
+                    columnName = unpivotInItem.Columns.Value1.GetName(NameFormat.Simple);
                     return true;
                 }
 
@@ -184,13 +184,13 @@ namespace Miberia.Snow.T12ToSnow
                     return false;
                 }
 
-                columnName = columns[0].GetName(NameFormat.MetricKey);
+                columnName = columns[0].GetName(NameFormat.Simple);
                 return true;
             }
 
             if (item is SqlExprName name)
             {
-                columnName = name.GetName(NameFormat.MetricKey);
+                columnName = name.GetName(NameFormat.Simple);
                 return true;
             }
 

@@ -42,7 +42,7 @@ namespace Miberia.Snow.T12ToSnow
             // leaves the nesting level off for every later procedure.
             ctx.IncreaseEmbeddedLevel();
             ctx.ProcedureOrFunctionName = name;
-            ctx.ProceduralContext.Update(ProceduralScope.ProceduralObjectKind.Procedure, ProceduralScope.ProceduralObjectKind.Procedure);
+            ctx.ProceduralContext.Update(Common.ProceduralScope.ProceduralObjectKind.Procedure, Common.ProceduralScope.ProceduralObjectKind.Procedure, TargetLanguages.SnowScript);
             // This runs after the procedural context is updated and before base.BeforeChildren, so
             // the child replacers see the body label.
             DetectProcedureBodyCompoundLabel(node, ctx);
@@ -111,7 +111,7 @@ namespace Miberia.Snow.T12ToSnow
                         var mode = parameterDeclaration.GetParameterMode();
                         // Both Out and None count as non-inbound, so In and InOut are the only
                         // modes noted.
-                        var isInParameter = mode != ParameterModeKind.Out && mode != ParameterModeKind.None;
+                        var isInParameter = mode != ParameterModeKind.Out && mode != ParameterModeKind.DefaultMode;
                         if (isInParameter)
                         {
                             ctx.NoteLiveDynamicSqlWriter(parameterDeclaration.Name.Value.GetName(NameFormat.NameOnly));
@@ -160,7 +160,7 @@ namespace Miberia.Snow.T12ToSnow
                 // The label is stored upper-cased and trimmed. It is set only when the labeled
                 // body is a compound statement, and otherwise it stays null from the previous
                 // AfterChildren.
-                ctx.ProcedureBodyCompoundLabel = labeled.Label.LabelName.GetName(NameFormat.ProcedureLabel).ToUpper().Trim();
+                ctx.ProcedureBodyCompoundLabel = labeled.Label.LabelName.GetName(NameFormat.Simple).ToUpper().Trim();
             }
         }
     }

@@ -45,10 +45,11 @@ public sealed class TeradataConversionTests : IDisposable
             new Dictionary<string, string> { ["SourceLanguage"] = "Teradata", ["BteqTargetLanguage"] = "SnowScript" }));
         Assert.True(result.Ok, result.Error?.Message);
 
-        Assert.Contains("CREATE TABLE customers(id INTEGER, name VARCHAR(100));", Converted(output, "customers.sql"));
+        // Tables become CREATE OR REPLACE with the converter's tag; the non-unique PRIMARY INDEX and MULTISET are dropped.
+        Assert.Contains("CREATE OR REPLACE TABLE customers(id INTEGER, name VARCHAR(100)) COMMENT = '{ \"origin\": \"sf_sc\"", Converted(output, "customers.sql"));
         Assert.Contains("CREATE VIEW customer_names AS SELECT c.name FROM customers c WHERE c.id > 1;", Converted(output, "customer_names.sql"));
         Assert.Contains("CREATE MACRO names_macro AS(SELECT name FROM customers;);", Converted(output, "names_macro.sql"));
-        Assert.Contains("CREATE MULTISET TABLE orders(id INTEGER, amount DECIMAL(10, 2)) PRIMARY INDEX(id);", Converted(output, "orders.sql"));
+        Assert.Contains("CREATE OR REPLACE TABLE orders(id INTEGER, amount DECIMAL(10, 2)) COMMENT = '{ \"origin\": \"sf_sc\"", Converted(output, "orders.sql"));
         Assert.Contains("QUALIFY ROW_NUMBER() OVER(ORDER BY amount DESC) <= 10;", Converted(output, "top_orders.sql"));
         Assert.Contains("DECLARE EXIT HANDLER FOR SQLEXCEPTION BEGIN INSERT INTO order_errors(id) VALUES(: p_id); END;", Converted(output, "add_order.sql"));
         // The BTEQ script is taken as a script file (TeradataFileDefinition) and parsed into its dot commands.
@@ -57,7 +58,8 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains(elements, line => line.Contains("/load.bteq,<TdsLogOff-UNKNOWN>,LOGOFF,"));
         Assert.All(new[] { ",IF,", ",GOTO,", ",LABEL,", ",QUIT," }, kind => Assert.Contains(elements, line => line.Contains("/load.bteq,BTEQ" + kind)));
         var issues = Report(output, "Issues.*.csv");
-        Assert.Single(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,"));
+        // Only broken.sql has a parsing error (its row comes twice now that its unit is walked: one per error node).
+        Assert.All(issues.Where(line => line.Contains(",SSC-EWI-0001,ParsingError,")), line => Assert.Contains(",broken.sql,", line));
         Assert.Contains(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,") && line.Contains(",broken.sql,"));
     }
 
