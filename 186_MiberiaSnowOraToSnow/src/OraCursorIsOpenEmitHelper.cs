@@ -67,7 +67,7 @@ public static class OraCursorIsOpenEmitHelper
 
         var dataTypeAttribute = Sql.DataTypeAttribute(
             Sql.SimpleDataType(
-                Sql.TypeAliasKeyword(SqlTypeAlias.BkTypeBoolean)));
+                Sql.TypeAliasKeyword(SqlTypeAlias.Boolean)));
 
         // The flag starts FALSE, so a cursor reads as closed until an OPEN sets it.
         var variableAssign = Sql.LocalVariableAssignExpression(

@@ -290,7 +290,7 @@ namespace Miberia.Snow.OraToSnow
                 {
                     assignExpr = Sql.LocalVariableAssignExpression(
                         Sql.AssignEqual(
-                            Sql.AssignOperator(AssignOperators.Assign)),
+                            Sql.AssignOperator(AssignOperators.ColonAssign)),
                         expression);
                 }
             }
@@ -307,7 +307,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 // Only %TYPE-style references are transformed; any other data type is left as
                 // written.
-                OraToSnowTransformationUtils.ApplyTransformToSnow(ref dataTypeNode, ctx, ewiProcessor, locationService);
+                OraToSnowTransformationUtils.ApplyTransformToSnow(ref dataTypeNode, ctx, ewiProcessor, locationService, ctx.OriginalNode as ICompound);
             }
         }
 
@@ -353,7 +353,7 @@ namespace Miberia.Snow.OraToSnow
 
             if (dataType != null)
             {
-                OraToSnowTransformationUtils.ApplyTransformToSnow(ref dataType, ctx, ewiProcessor, locationService, ctx.OriginalNode);
+                OraToSnowTransformationUtils.ApplyTransformToSnow(ref dataType, ctx, ewiProcessor, locationService, ctx.OriginalNode as ICompound);
             }
 
             result = dataType as SqlDataType;

@@ -37,7 +37,7 @@ public static class OraStatementErrorCodes
     /// Existing display declarations are preserved.
     /// </summary>
     public static SqlDeclarationItemList? WithoutSupersededDeclarations(
-        SqlDeclarationItemList? declarationList,
+        this SqlDeclarationItemList? declarationList,
         IDecorable instance)
     {
         if (declarationList is null)

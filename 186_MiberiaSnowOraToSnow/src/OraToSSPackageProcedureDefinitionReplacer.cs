@@ -119,7 +119,8 @@ namespace Miberia.Snow.OraToSnow
                         Sql.TypeAliasKeyword(SqlTypeAlias.Varchar))),
                 node.RoutineBody.Value,
                 ctx,
-                tagComment);
+                tagComment,
+                Miberia.SnowFlake.Sql.Ast.LanguageName.SQL);
 
             // The splitter is dereferenced without a null check although its import allows a
             // default.

@@ -13,6 +13,7 @@ public interface ISequence<out T> : IEnumerable<T>
     int Count { get; }
     T this[int index] { get; }
     bool IsEmpty { get; }
+    T Last { get; }
 }
 
 /// <summary>An immutable list member of a node.</summary>
