@@ -14,6 +14,7 @@ using Snowflake.SnowConvert.SparkCommon.Tasks;
 using Snowflake.SnowConvert.SparkCommon.Utils;
 using Miberia.Common.Utils;
 using Miberia.Common.AssessmentModel.Writer;
+using Snowflake.SnowConvert.SparkCommon.Contracts;
 
 namespace App.Conversion
 {
@@ -260,7 +261,7 @@ namespace App.Conversion
             // it may include files the filter rejects.
             var inputAnalyzer = new SclInputAnalyzer(null, inputFolder);
             var analyzerResult = inputAnalyzer.Analyze();
-            analyzerResult.GetFileInformationList()
+            analyzerResult.GetFileInformationList().ToList()
                 .ForEach(fileInformation =>
                 {
                     fileDescriptors.Add(new FileDescriptor(

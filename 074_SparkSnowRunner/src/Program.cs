@@ -5,6 +5,10 @@ using Snowflake.SnowConvert.SparkSnow.Configuration;
 using Snowflake.SnowConvertDesktop.Common.Utils;
 using System.Threading.Tasks;
 using Resources;
+using App.Conversion;
+using CodeProcessing;
+using CodeProcessorHost;
+using Miberia.Snow.Configuration;
 
 namespace SparkSnowRunner
 {
@@ -17,14 +21,14 @@ namespace SparkSnowRunner
             // bool.Parse throws before any work starts.
             var asyncActions = bool.Parse(args[1]);
             string executionId = args.Length > 2 ? args[2] : StringTable.DefaultOutputPath();
-            SparkSnowConfiguration config = ConfigurationLoader.Load<SparkSnowConfiguration>(sourceDirectory, StringTable.DefaultProfileName());
-            var codeProcessor = new SparkCodeProcessor(config, StringTable.DefaultDialect());
-            ICodeProcessor processorContract = codeProcessor;
+            SparkSnowConfiguration config = ConfigurationLoader.LoadSection<SparkSnowConfiguration>(sourceDirectory, StringTable.DefaultDialect(), StringTable.DefaultProfileName());
+            var codeProcessor = new SparkSnowCodeProcessor(config, StringTable.DefaultDialect());
+            ICodeProcessor processorContract = new SparkOrPythonCodeProcessor(codeProcessor, new PythonCodeProcessor());
             SparkExecutionParametersProcessor processor = new SparkExecutionParametersProcessor();
             // The job is disposed asynchronously when the block exits, including when A throws.
-            await using (var console = new ConversionJob(processorContract, asyncActions, processor, executionId))
+            await using (var console = new CodeProcessorPipeHost(processorContract, asyncActions, processor, executionId))
             {
-                await console.A();
+                await console.RunAsync();
             }
         }
     }

@@ -396,6 +396,9 @@ public class TaskManager : TaskManagerBase
             codeModelWriter: codeModelWriter,
             codeModelReader: codeModelReader
         );
+        // The symbol-table provider and the EWI ticket setting the assessment parts import, as 120's TaskManager composes them.
+        AttributedModelServices.ComposeExportedValue<Miberia.Snow.Assessment.ISymbolTableProvider>(container, new Miberia.Snow.Common.SymbolTableProvider(container));
+        AttributedModelServices.ComposeExportedValue(container, "EwiTicketCreation", executionParameters.AdditionalParameters.GetValueOrDefault("EwiTicketCreation"));
         var extendedAssessmentSetup = new SmaAssessmentSetup("Python", executionParameters.ReportsPath);
         container.AddParts<SmaAssessmentSetup>([extendedAssessmentSetup], typeof(Miberia.Snow.Assessment.AssessmentMode.IExtendedAssessmentSetup).CreateExportDefinition());
         container.AddParts<string>([templatesDirectoryPath], typeof(string).CreateExportDefinition());

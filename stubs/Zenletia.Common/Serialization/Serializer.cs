@@ -109,6 +109,9 @@ public class Serializer
     private readonly Dictionary<Type, ISerializerDelegate> byType = new();
     private readonly Dictionary<long, ISerializerDelegate> byKey = new();
 
+    /// <summary>Keys two types share (two versions of one AST in one process: 220's and 062's Spark SQL nodes).</summary>
+    private readonly HashSet<long> sharedKeys = new();
+
     /// <summary>The registered delegates (the storages stamp their data with them).</summary>
     internal IEnumerable<ISerializerDelegate> Delegates => byKey.Values;
 
@@ -140,8 +143,13 @@ public class Serializer
     {
         if (d.Key == 0)
             throw new SerializerException($"Serializer delegate {d.GetType().FullName} has the reserved key 0.");
+        // Either type is written; data with a shared key cannot be read back (ForKey throws).
         if (byKey.TryGetValue(d.Key, out var other) && other.Type != d.Type)
-            throw new SerializerException($"Serializer key {d.Key} is used by {other.Type.FullName} and {d.Type.FullName}.");
+        {
+            sharedKeys.Add(d.Key);
+            byType[d.Type] = d;
+            return;
+        }
         byKey[d.Key] = d;
         byType[d.Type] = d;
     }
@@ -163,7 +171,8 @@ public class Serializer
     }
 
     internal ISerializerDelegate ForKey(long key)
-        => byKey.TryGetValue(key, out var d) ? d : throw new SerializerException($"No serializer delegate for key {key}.");
+        => sharedKeys.Contains(key) ? throw new SerializerException($"Serializer key {key} is used by more than one type.")
+            : byKey.TryGetValue(key, out var d) ? d : throw new SerializerException($"No serializer delegate for key {key}.");
 
     /// <summary>A context that writes to (<paramref name="write"/> true) or reads from <paramref name="stream"/>.</summary>
     public SerializerContext CreateContext(Stream stream, CancellationToken cancellationToken = default, bool write = true)

@@ -1,0 +1,82 @@
+using Miberia.Common.Contracts.CodeProcessor;
+using Snowflake.SnowConvert.Jobs.Controller;
+using Snowflake.SnowConvert.Jobs.Controller.Configuration;
+using Snowflake.SnowConvert.Jobs.Controller.Utils;
+
+namespace SparkEngine.Tests;
+
+public sealed class SparkConversionTests : IDisposable
+{
+    private readonly string root = Directory.CreateTempSubdirectory("sparkengine-tests-").FullName;
+
+    public void Dispose() => Directory.Delete(root, recursive: true);
+
+    private string Convert(string input)
+    {
+        var output = Path.Combine(root, "out");
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        Assert.True(controller.ChangeActiveCodeProcessor(IsolatedCodeProcessorType.Python.ToString(), ExecutionMode.Conversion, false));
+        var parameters = new ProductExecutionParameters(input, output, ExecutionMode.Conversion, new Dictionary<string, string>());
+        Assert.Null(controller.ValidateAndGetCodeDescriptor(parameters).status.Error?.Message);
+        Assert.All(controller.Execute(parameters).CodeProcessorExecutionsResult,
+            result => Assert.Equal(FinalResult.Success, result.ExecutionStatus.FinalResult));
+        return output;
+    }
+
+    [Fact]
+    public void Controller_ConvertsPySparkFolderThroughEngineProcess()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        File.WriteAllText(Path.Combine(input, "job.py"), """
+            from pyspark.sql import SparkSession
+            from pyspark.sql.functions import col, udf
+            from pyspark.sql.types import StringType
+
+            spark = SparkSession.builder.appName("job").getOrCreate()
+            sales = spark.read.option("header", "true").csv("/data/sales.csv")
+            totals = sales.withColumn("amount", col("amount").cast("double")).filter(col("amount") > 0).groupBy("region").count()
+            spark.sql("SELECT region, count(*) AS n FROM sales GROUP BY region").show()
+            upper = udf(lambda s: s.upper(), StringType())
+            totals.withColumn("region", upper(col("region"))).write.mode("overwrite").parquet("/data/out")
+            """);
+        File.WriteAllText(Path.Combine(input, "broken.py"), "def broken(:\n    return 1\n");
+        var output = Convert(input);
+
+        // The file is written back as it was read (its lines kept), and the syntax error is an issue of its file.
+        Assert.StartsWith("from pyspark.sql import SparkSession\nfrom pyspark.sql.functions import col, udf\n", File.ReadAllText(Path.Combine(output, "Output", "PythonSnowConvert", "job.py")));
+        Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "PythonSnowConvert", "Issues.csv")),
+            line => line.StartsWith("SPRKPY1001,") && line.Contains(",broken.py,in,1,"));
+    }
+
+    [Fact]
+    public void Controller_ConvertsScalaSparkFileThroughEngineProcess()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        File.WriteAllText(Path.Combine(input, "Job.scala"), """
+            import org.apache.spark.sql.SparkSession
+            import org.apache.spark.sql.functions._
+
+            object Job {
+              def main(args: Array[String]): Unit = {
+                val spark = SparkSession.builder.appName("job").getOrCreate()
+                val sales = spark.read.option("header", "true").csv("/data/sales.csv")
+                val totals = sales.withColumn("amount", col("amount").cast("double")).filter(col("amount") > 0).groupBy("region").agg(sum("amount"))
+                spark.sql("SELECT region, count(*) FROM sales GROUP BY region").show()
+                totals.write.mode("overwrite").parquet("/data/out")
+              }
+            }
+            """);
+        File.WriteAllText(Path.Combine(input, "Broken.scala"), "object Broken {\n  def f( = 1\n}\n");
+        var output = Convert(input);
+
+        // The Spark imports become Snowpark's, in the output file of the same name.
+        var converted = File.ReadAllText(Path.Combine(output, "Output", "Job.scala"));
+        Assert.Contains("import com.snowflake.snowpark", converted);
+        Assert.DoesNotContain("import org.apache.spark.sql.SparkSession", converted);
+        // The SMA reports: the Spark usages inventory, and the syntax error in the issues.
+        Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SparkUsagesInventory.csv")),
+            line => line.StartsWith("org.apache.spark.sql.SparkSession,in,Job.scala,"));
+        Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "Issues.csv")),
+            line => line.StartsWith("SPRKSCL1001,Parsing error,") && line.Contains(",Broken.scala,in,2,"));
+    }
+}
