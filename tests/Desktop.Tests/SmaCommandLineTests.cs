@@ -16,18 +16,18 @@ public class SmaCommandLineTests
     }
 
     [Fact]
-    public void ScalaFolder_ConvertsThroughTheEngine()
+    public void PySparkFolder_ConvertsThroughTheEngine()
     {
         var root = Directory.CreateTempSubdirectory("sma-cli-").FullName;
         var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
-        File.WriteAllText(Path.Combine(input, "Job.scala"),
-            "import org.apache.spark.sql.SparkSession\nobject Job { val spark = SparkSession.builder.getOrCreate() }\n");
+        const string code = "from pyspark.sql import SparkSession\n\nspark = SparkSession.builder.getOrCreate()\n";
+        File.WriteAllText(Path.Combine(input, "job.py"), code);
         var output = new StringBuilder();
 
-        var exitCode = new CommandLine(text => output.Append(text)).Run([CliArgs.Platforms.Scala, "-i", input, "-o", Path.Combine(root, "out"), "-y"]);
+        var exitCode = new CommandLine(text => output.Append(text)).Run([CliArgs.Platforms.Python, "-i", input, "-o", Path.Combine(root, "out"), "-y"]);
 
         Assert.True(exitCode == 0, output.ToString());
-        Assert.Contains("import com.snowflake.snowpark", File.ReadAllText(Path.Combine(root, "out", "Output", "Job.scala")));
+        Assert.StartsWith("from pyspark.sql import SparkSession\n", File.ReadAllText(Path.Combine(root, "out", "Output", "PythonSnowConvert", "job.py")));
         Directory.Delete(root, recursive: true);
     }
 }
