@@ -42,8 +42,10 @@ public sealed class SparkConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "broken.py"), "def broken(:\n    return 1\n");
         var output = Convert(input);
 
-        // The file is written back as it was read (its lines kept), and the syntax error is an issue of its file.
-        Assert.StartsWith("from pyspark.sql import SparkSession\nfrom pyspark.sql.functions import col, udf\n", File.ReadAllText(Path.Combine(output, "Output", "PythonSnowConvert", "job.py")));
+        // The file keeps its lines, its SparkSession becomes Snowpark's Session, and the syntax error is an issue of its file.
+        var converted = File.ReadAllText(Path.Combine(output, "Output", "PythonSnowConvert", "job.py"));
+        Assert.StartsWith("from pyspark.sql import SparkSession\nfrom pyspark.sql.functions import col, udf\n", converted);
+        Assert.Contains("spark = Session.builder.appName(\"job\").getOrCreate()", converted);
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "PythonSnowConvert", "Issues.csv")),
             line => line.StartsWith("SPRKPY1001,") && line.Contains(",broken.py,in,1,"));
     }

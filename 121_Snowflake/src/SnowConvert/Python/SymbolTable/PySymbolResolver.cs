@@ -743,9 +743,9 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
             {
                 OpenLogScope(nameof(GetSymbol), nodeName);
 
-                // For node entries, the timeout budget is based on the number of nested compound
-                // nodes beneath the node.
-                var fullNameSegments = node.DescendentCompounds().Count();
+                // For node entries, the timeout budget is based on the node and the nested compound
+                // nodes beneath it, so a leaf name still gets one node.
+                var fullNameSegments = node.DescendentCompounds(true).Count();
 
                 InitializeTimeout(fullNameSegments);
 
@@ -770,7 +770,7 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
             {
                 OpenLogScope(nameof(GetSymbols), nodeName);
 
-                var fullNameSegments = node.DescendentCompounds().Count();
+                var fullNameSegments = node.DescendentCompounds(true).Count();
 
                 InitializeTimeout(fullNameSegments);
 
@@ -795,7 +795,7 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
             {
                 OpenLogScope(nameof(GetSymbolWithParent), nodeName);
 
-                var fullNameSegments = parent.DescendentCompounds().Count();
+                var fullNameSegments = parent.DescendentCompounds(true).Count();
 
                 InitializeTimeout(fullNameSegments);
 
@@ -820,7 +820,7 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
             {
                 OpenLogScope(nameof(GetSymbolWithParent), nodeName);
 
-                var fullNameSegments = parent.DescendentCompounds().Count();
+                var fullNameSegments = parent.DescendentCompounds(true).Count();
 
                 InitializeTimeout(fullNameSegments);
 
@@ -1566,7 +1566,7 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
             {
                 OpenLogScope(nameof(ResolveTypes), nodeName);
 
-                var fullNameSegments = node?.DescendentCompounds().Count();
+                var fullNameSegments = node?.DescendentCompounds(true).Count();
 
                 InitializeTimeout(fullNameSegments ?? 1);
 
@@ -1715,7 +1715,7 @@ namespace Snowflake.SnowConvert.Python.SymbolTable
             {
                 OpenLogScope(nameof(ResolveType), nodeName);
 
-                var fullNameSegments = node.DescendentCompounds().Count();
+                var fullNameSegments = node.DescendentCompounds(true).Count();
 
                 InitializeTimeout(fullNameSegments);
 
