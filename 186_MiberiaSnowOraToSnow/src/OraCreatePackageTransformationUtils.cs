@@ -60,7 +60,9 @@ public static class OraCreatePackageTransformationUtils
     /// </summary>
     public static OrasStat ConvertSqlQueryToOrasStat(this IScriptTopLevelElement query)
     {
-        return oras.StatWithTermination(query, null);
+        // Each converted statement ends with its own ';' (the member's semicolon is not carried over); the empty
+        // query that only carries comments gets none.
+        return oras.StatWithTermination(query, query is Miberia.SnowFlake.Sql.Ast.SfEmptyQuery ? null : oras.StatementTermination(StatementTerminationEnum.Semicolon));
     }
 
     /// <summary>

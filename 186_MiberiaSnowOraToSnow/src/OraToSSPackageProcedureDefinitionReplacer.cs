@@ -66,7 +66,8 @@ namespace Miberia.Snow.OraToSnow
             ctx.PackageCursorState.ResetCounters();
             ctx.IncreaseEmbeddedLevel();
             //The context needs to clear previously held procedures or functions
-            ctx.ProceduralContext.Update(ProceduralScope.ProceduralObjectKind.None, ProceduralScope.ProceduralObjectKind.None,
+            // Its target is a Snowflake Scripting procedure: IsSnowScriptTarget, which the OraToSS body replacers check, reads that.
+            ctx.ProceduralContext.Update(ProceduralScope.ProceduralObjectKind.None, ProceduralScope.ProceduralObjectKind.Procedure,
                 TargetLanguages.SnowScript);
 
             // The owner-lookup fields are cleared before the lookup so a failed lookup leaves them

@@ -21,13 +21,13 @@ namespace Miberia.Snow.OraToSnow
             string customDbName = string.IsNullOrEmpty(ctx.CustomDatabaseName) ? string.Empty : ctx.CustomDatabaseName;
 
             var provider = new OraNameProvider(OraNameProvider.GetSchemaName(node.NameTarget, ctx), customDbName, string.Empty, ctx.UseExistingNameQualification, SourceCalculator);
-            // Passing ignoreSchema false keeps the schema part in the requalified name.
-            var newTable = provider.GetNewName(node.NameTarget, ignoreSchema: false);
+            // The full name is read, so the schema part stays in the requalified name.
+            var newTable = provider.GetNewName(node.NameTarget);
 
-            var newNode = node.Copy(name: newTable);
+            var newNode = node.Copy(nameTarget: newTable);
             // Decorations move to the new node without comments, so the comments are not emitted
             // twice.
-            ctx.CurrentItem.SourceBuilder.CopyDecorations(newNode, node.NameTarget, copyComments: false);
+            ctx.CurrentItem.SourceBuilder.CopyDecorations(newNode, node.NameTarget);
 
             return newNode;
         }

@@ -93,14 +93,14 @@ namespace Miberia.Snow.OraToSnow
             Option<SqlConstraintNameDefinition> constraintName = constraintDefinition.ConstraintNameDefinition;
             SqlReferentialConstraintDefinition constraintReference = (SqlReferentialConstraintDefinition)constraintDefinition.TableConstraint;
 
-            OraForeignKeyConstraint outOfLineRefConstraint = Ora.ForeignKeyConstraint(constraintReference, constraintName, ormConstraint.State);
+            OraForeignKeyConstraint outOfLineRefConstraint = Ora.ForeignKeyConstraint(constraintReference, constraintName.GetValueOrDefault(), ormConstraint.State.GetValueOrDefault());
             // Decorations such as issue markers are carried from the original out-of-line
             // constraint to the new one.
             ctx.CurrentItem.SourceBuilder.CopyDecorations(outOfLineRefConstraint, foreignKeyConstraint.Key);
 
             var addConstraint = Ora.AddConstraint(outOfLineRefConstraint);
             // The dictionary value is the table name the ALTER targets.
-            var alterTableStatement = Ora.AlterTableStatement(new List<SqlName> { foreignKeyConstraint.Value }, actions: new List<SqlAlterTableAction>() { addConstraint });
+            var alterTableStatement = Ora.AlterTableStatement(new List<SqlName> { foreignKeyConstraint.Value }, alterTableAction: new List<SqlAlterTableAction>() { addConstraint });
             return OrasEmit.Instance.StatWithTermination(alterTableStatement);
         }
 

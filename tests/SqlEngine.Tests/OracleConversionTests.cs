@@ -50,6 +50,11 @@ public sealed class OracleConversionTests : IDisposable
         // The package becomes a schema and its function a SQL UDF in it (its target chosen by the function preprocess).
         Assert.Contains("FUNCTION pkg.get_name(p_id DECFLOAT) RETURNS VARCHAR", Converted(output, "pkg_body.sql"));
         Assert.Contains("AS $$ SELECT name FROM customers WHERE id = p_id $$", Converted(output, "pkg_body.sql"));
+        // The procedure becomes a Snowflake Scripting procedure, and the members are separated by ';'.
+        Assert.Contains("$$; CREATE OR REPLACE PROCEDURE pkg.touch(p_id DECFLOAT) RETURNS VARCHAR LANGUAGE SQL", Converted(output, "pkg_body.sql"));
+        Assert.Contains("AS $$ BEGIN UPDATE customers SET created = CURRENT_TIMESTAMP() WHERE id = p_id; END; $$;", Converted(output, "pkg_body.sql"));
+        Assert.DoesNotContain("MissingElementInTarget", Converted(output, "pkg_body.sql"));
+        Assert.EndsWith("END; $$;", Converted(output, "pkg_body.sql")); // the SQL*Plus '/' is dropped
         Assert.Contains("CREATE SCHEMA IF NOT EXISTS pkg", Converted(output, "pkg_spec.sql"));
         // Snowflake has no triggers: the trigger is an out-of-scope unit, commented out with its issue.
         Assert.Contains("SSC-EWI-1522 - CodeUnitUnsupported: CREATE TRIGGER ***/!!! CREATE OR REPLACE TRIGGER trg_customers", Converted(output, "trg_customers.sql"));

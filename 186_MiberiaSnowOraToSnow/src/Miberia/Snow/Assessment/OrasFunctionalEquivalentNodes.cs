@@ -15,5 +15,7 @@ public class OrasFunctionalEquivalentNodes
         "OrasStatWithTermination",
         "OrasUnit",
         "SfsStatWithTermination",
+        "SfRoutineBody",
+        "SfDoubleDollarSignBody",
     };
 }
