@@ -27,7 +27,7 @@ public static class TSqlDoubleDotObjectRenamer
         }
 
         // Renaming is looked up by the exact outer form of the terminal name only.
-        if (!RenamingUtils.GetTargetName(doubleDot.Right.GetName(NameFormat.ExactOuter), context, ref change))
+        if (!RenamingUtils.GetTargetName(doubleDot.Right.GetName(NameFormat.ExactOuter), context, out change))
         {
             return node;
         }

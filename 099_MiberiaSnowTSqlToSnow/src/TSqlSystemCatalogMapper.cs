@@ -26,6 +26,9 @@ public partial class TSqlSystemCatalogMapper : ISystemCatalogMapper
     /// </summary>
     public virtual ImmutableDictionary<string, IssueName> UnconvertibleObjectIssues => UnconvertibleObjects;
 
+    private static readonly ImmutableDictionary<string, ObjectMapping> Mapping;
+    private static readonly ImmutableDictionary<string, IssueName> UnconvertibleObjects;
+
     static TSqlSystemCatalogMapper()
     {
         // Both tables ignore case on their keys, so SYS.TABLES, sys.tables and Sys.Tables all find

@@ -57,7 +57,7 @@ public class TSqlTableNameConverter : ITSqlTableNameConverter
         out var databaseName,
         false,
         isCreateTarget,
-        isNameOfEnclosingCte: IsNameOfEnclosingCte(node, ctx));
+        isCommonTableExpression: IsNameOfEnclosingCte(node, ctx));
       var bindableDatabase = bindableDatabaseRegistry
         .ForSqlConversionOnly(ctx.CurrentItem.Source);
       // Only three-part names register their first part with the bindable database.

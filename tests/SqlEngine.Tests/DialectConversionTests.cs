@@ -53,7 +53,7 @@ public sealed class DialectConversionTests : IDisposable
             ("broken.sql", "CREATE TABLE broken (id integer,, name text;"));
         Assert.Contains("\"component\": \"redshift\"", Converted(output, "customers.sql"));
         Assert.Contains("AS SELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;", Converted(output, "customer_orders.sql"));
-        Assert.Contains("EXECUTE AS CALLER AS $$ BEGIN UPDATE orders SET id = id + : x; END; $$;", Converted(output, "raise_ids.sql"));
+        Assert.Contains("EXECUTE AS CALLER AS $$ BEGIN UPDATE orders SET id = id + :x; END; $$;", Converted(output, "raise_ids.sql"));
     }
 
     [Fact]

@@ -67,16 +67,16 @@ public sealed class TSqlConversionTests : IDisposable
                 END
                 """),
             ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
-        // MONEY becomes NUMBER(38, 4) (099's data type replacer); the #temp table becomes a temporary table; the view's literal converts.
+        // MONEY becomes NUMBER(38, 4) (099's data type replacer); the #temp table becomes a temporary table, its references too; the view's literal converts.
         Assert.Contains("total NUMBER(38, 4)", Converted(output, "orders.sql"));
-        Assert.Contains("CREATE OR REPLACE TEMPORARY TABLE T_recent(id INT);", Converted(output, "load_orders.sql"));
+        Assert.Contains("CREATE OR REPLACE TEMPORARY TABLE T_recent(id INT); INSERT INTO T_recent SELECT TOP(:LIMIT) id", Converted(output, "load_orders.sql"));
         Assert.EndsWith("WHERE c.id > 1;", Converted(output, "customer_names.sql").Trim());
         // The procedure becomes a Snowflake Scripting procedure; TRY/CATCH becomes a block with an EXCEPTION handler.
         var procedure = Converted(output, "load_orders.sql");
         // The parameter list is parenthesized and the DECLARE becomes the block's DECLARE section, names without @.
         Assert.StartsWith("CREATE OR REPLACE PROCEDURE dbo.load_orders(N INT)", procedure);
         Assert.Contains("RETURNS STRING LANGUAGE SQL", procedure);
-        Assert.Contains("EXECUTE AS CALLER AS $$ DECLARE LIMIT INT =", procedure);
+        Assert.Contains("EXECUTE AS CALLER AS $$ DECLARE LIMIT INT = :N;", procedure);
         Assert.Contains("EXCEPTION WHEN OTHER THEN", procedure);
         Assert.Contains("SQLERRM; END; $$", procedure);
     }

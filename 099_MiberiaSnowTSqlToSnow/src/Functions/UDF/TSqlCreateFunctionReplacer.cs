@@ -15,6 +15,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Transact.Sql.Ast;
+using LanguageName = Miberia.SnowFlake.Sql.Ast.LanguageName;
 
 namespace Miberia.Snow.TSqlToSnow.Functions.UDF
 {
@@ -55,8 +56,8 @@ namespace Miberia.Snow.TSqlToSnow.Functions.UDF
             // A function turned into either kind of procedure is visited as procedure code, so
             // exactly one of the two flags below is true.
             bool isUdfConvertedToProcedure =
-                ctx.FunctionPattern?.Pattern == FunctionTargetTransformation.TransformToProcedure
-                || ctx.FunctionPattern?.Pattern == FunctionTargetTransformation.TransformFunctionToJavascriptProcedure;
+                ctx.FunctionPattern?.Pattern == FunctionTargetTransformation.ToSsProcedure
+                || ctx.FunctionPattern?.Pattern == FunctionTargetTransformation.ToJsProcedure;
 
             // These flags stay set while the children are visited and are cleared in
             // AfterChildren.
@@ -96,8 +97,8 @@ namespace Miberia.Snow.TSqlToSnow.Functions.UDF
                 // The table variable and element list are dropped from the copied returns type, so
                 // the emitted header keeps only the returned table shape.
                 TSqlReturnsTableType copiedSource = tableType.Copy(
-                    tableVariable: Option<SqlName>.Empty,
-                    tableElementList: default,
+                    variableName: Option<SqlName>.Empty,
+                    tableElementList: Option<SqlTableElementList>.Empty,
                     ctx);
                 SqlReturnsClause copiedClause = node.ReturnsClause.Value.Copy(copiedSource, ctx);
                 string declineReason = ctx.TableFunctionBodyDeclineReason;
@@ -109,13 +110,13 @@ namespace Miberia.Snow.TSqlToSnow.Functions.UDF
                     // Only the declared columns are kept; the body is emitted empty.
                     result = Sf.CreateFunction(
                             Sql.CreateFunctionStart(
-                                orReplace: Sql.OrReplace()),
+                                [ Sql.OrReplace() ]),
                             node.SchemaQualifiedRoutineName,
                             (SqlParameterList)node.ParameterList,
                             TSqlTableFunctionBodyShape.DeclaredColumnsOnly(node.ReturnsClause.Value, tableType, ctx),
                             node.Specs,
                             ObjectTaggingProvider.GetObjectTagComment(ctx),
-                            dispatchClause: node.DispathClause,
+                            dispathClause: node.DispathClause.Value,
                             body: Sf.AsStringBody(" "));
 
                     EwiProcessor.AddEwiDecoration(result, ctx, IssueName.TableValuedFunctionBodyNotEmitted, default, declineReason);
@@ -128,13 +129,13 @@ namespace Miberia.Snow.TSqlToSnow.Functions.UDF
 
                     result = Sf.CreateFunction(
                             Sql.CreateFunctionStart(
-                                orReplace: Sql.OrReplace()),
+                                [ Sql.OrReplace() ]),
                             node.SchemaQualifiedRoutineName,
                             (SqlParameterList)node.ParameterList,
                             copiedClause,
                             node.Specs,
                             ObjectTaggingProvider.GetObjectTagComment(ctx),
-                            dispatchClause: node.DispathClause,
+                            dispathClause: node.DispathClause.Value,
                             body: Sf.RoutineBody(
                                 Sf.DoubleDollarSignBody(
                                     Sequence.Create(shapedStatements))));
@@ -145,13 +146,13 @@ namespace Miberia.Snow.TSqlToSnow.Functions.UDF
                     // top-level object with a not-supported EWI.
                     result = Sf.CreateFunction(
                             Sql.CreateFunctionStart(
-                                orReplace: Sql.OrReplace()),
+                                [ Sql.OrReplace() ]),
                             node.SchemaQualifiedRoutineName,
                             (SqlParameterList)node.ParameterList,
                             copiedClause,
                             node.Specs,
                             ObjectTaggingProvider.GetObjectTagComment(ctx),
-                            dispatchClause: node.DispathClause,
+                            dispathClause: node.DispathClause.Value,
                             body: (SqlRoutineBody)node.Body);
 
                     EwiProcessor.AddEwiDecoration(result, ctx, IssueName.TableValuedFunctionNotSupported);
@@ -178,43 +179,43 @@ namespace Miberia.Snow.TSqlToSnow.Functions.UDF
                 (SqlReturnsClause)node.ReturnsClause,
                 node.Specs,
                 comment,
-                dispatchClause: node.DispathClause,
+                dispathClause: node.DispathClause.Value,
                 body: (SqlRoutineBody)node.Body);
 
             // A null pattern falls to the default arm and becomes a procedure through
             // GetCreateProcedure.
             return (context.FunctionPattern?.Pattern) switch
             {
-                FunctionTargetTransformation.TransformFunctionToJetstreamScalarUDF
+                FunctionTargetTransformation.ToSsFunction
                     => TSqlRoutineEmitter.EmitFunction(
                         NewRoutine(node.SchemaQualifiedRoutineName),
-                        LanguageName.TsDeno,
+                        LanguageName.SQL,
                         (SqlRoutineBody)node.Body,
                         string.Empty,
                         comment),
-                FunctionTargetTransformation.TransformJssUdfToProcedure
+                FunctionTargetTransformation.ToSsFunctionWithoutSchema
                     => TSqlRoutineEmitter.EmitFunction(
                         NewRoutine(Sql.SimpleName(node.SchemaQualifiedRoutineName.GetName(NameFormat.Unquoted))),
-                        LanguageName.TsDeno,
+                        LanguageName.SQL,
                         (SqlRoutineBody)node.Body,
                         string.Empty,
                         comment),
-                FunctionTargetTransformation.TransformFunctionToSnowFlakeUDF
+                FunctionTargetTransformation.ToSqlFunction
                     => TSqlRoutineEmitter.GetCreateFunction(
                         Sf.CreateFunction(
                             Sql.CreateFunctionStart(
-                                orReplace: Sql.OrReplace()),
+                                [ Sql.OrReplace() ]),
                             node.SchemaQualifiedRoutineName,
                             (SqlParameterList)node.ParameterList,
                             (SqlReturnsClause)node.ReturnsClause,
                             node.Specs,
                             comment,
-                            dispatchClause: node.DispathClause,
+                            dispathClause: node.DispathClause.Value,
                             body: (SqlRoutineBody)node.Body),
                         context,
-                        LanguageName.TsDeno,
+                        LanguageName.SQL,
                         comment),
-                FunctionTargetTransformation.TransformToProcedure
+                FunctionTargetTransformation.ToSsProcedure
                     => TSqlRoutineEmitter.EmitProcedure(
                         node.SchemaQualifiedRoutineName,
                         node.ParameterList.Value,
@@ -262,7 +263,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions.UDF
 
             // Only a plain Snowflake UDF with a constant-fill declaration that may fail per row
             // gets this EWI.
-            if (pattern is { Pattern: FunctionTargetTransformation.TransformFunctionToSnowFlakeUDF } &&
+            if (pattern is { Pattern: FunctionTargetTransformation.ToSqlFunction } &&
                 pattern.ConstantFillDeclaration is not null &&
                 pattern.ConstantFillMayFailAtPerRowCall)
             {
@@ -280,8 +281,8 @@ namespace Miberia.Snow.TSqlToSnow.Functions.UDF
         {
             FunctionTargetTransformation pattern = ctx.FunctionPattern.Pattern;
 
-            if (pattern == FunctionTargetTransformation.TransformFunctionToJetstreamScalarUDF
-                || pattern == FunctionTargetTransformation.TransformJssUdfToProcedure)
+            if (pattern == FunctionTargetTransformation.ToSsFunction
+                || pattern == FunctionTargetTransformation.ToSsFunctionWithoutSchema)
             {
                 SourceCalculator.Add(
                     "FunctionsTransformedToSnowScript",
@@ -299,9 +300,9 @@ namespace Miberia.Snow.TSqlToSnow.Functions.UDF
             // Nothing is added or counted for the three function targets, nor when the original
             // node is not a function.
             if (ctx.OriginalNode is not SqlCreateFunction original
-                || ctx.FunctionPattern.Pattern is FunctionTargetTransformation.TransformFunctionToSnowFlakeUDF
-                    or FunctionTargetTransformation.TransformFunctionToJetstreamScalarUDF
-                    or FunctionTargetTransformation.TransformJssUdfToProcedure)
+                || ctx.FunctionPattern.Pattern is FunctionTargetTransformation.ToSqlFunction
+                    or FunctionTargetTransformation.ToSsFunction
+                    or FunctionTargetTransformation.ToSsFunctionWithoutSchema)
             {
                 return;
             }
@@ -325,7 +326,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions.UDF
         {
             // A SnowScript UDF either emits its body inline or is marked as used in a SnowScript
             // UDF; never both.
-            bool isSnowScriptUdf = ctx.FunctionPattern?.Pattern is FunctionTargetTransformation.TransformFunctionToJetstreamScalarUDF or FunctionTargetTransformation.TransformJssUdfToProcedure;
+            bool isSnowScriptUdf = ctx.FunctionPattern?.Pattern is FunctionTargetTransformation.ToSsFunction or FunctionTargetTransformation.ToSsFunctionWithoutSchema;
             bool isBodyCapableOfInlineEmission = node.Body.HasValue
                 && node.Body.Value is TSqlRoutineBody tSqlRoutineBody
                 && SnowScriptUdfInlineBody.IsInlineEmittableSource(tSqlRoutineBody);
@@ -383,7 +384,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions.UDF
             // procedure if none is recorded.
             pattern.FoldsIntoExpression = false;
             pattern.Pattern = ctx.GetFunctionPattern(key)
-                ?? FunctionTargetTransformation.TransformToProcedure;
+                ?? FunctionTargetTransformation.ToSsProcedure;
 
             TSqlDecorations.MarkFunctionPattern(node, pattern, ctx.ItemInstance);
         }
@@ -396,7 +397,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions.UDF
             FunctionPatternInfo pattern = ctx.FunctionPattern;
 
             // Applies only to Jetstream scalar UDFs and only when fold admissions exist.
-            if (pattern is not { Pattern: FunctionTargetTransformation.TransformFunctionToJetstreamScalarUDF }
+            if (pattern is not { Pattern: FunctionTargetTransformation.ToSsFunction }
                 || ctx.FunctionFoldAdmissions is not { } folds)
             {
                 return;
@@ -406,7 +407,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions.UDF
 
             if (folds.IsInliningWithdrawn(key))
             {
-                pattern.Pattern = FunctionTargetTransformation.TransformToProcedure;
+                pattern.Pattern = FunctionTargetTransformation.ToSsProcedure;
 
                 TSqlDecorations.MarkFunctionPattern(node, pattern, ctx.ItemInstance);
             }
@@ -422,7 +423,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions.UDF
 
             // No recorded pattern, or a recorded plain Snowflake UDF, keeps the if-conversion as
             // it is.
-            if (!resolved.HasValue || resolved.Value == FunctionTargetTransformation.TransformFunctionToSnowFlakeUDF)
+            if (!resolved.HasValue || resolved.Value == FunctionTargetTransformation.ToSqlFunction)
             {
                 return;
             }
@@ -468,10 +469,10 @@ namespace Miberia.Snow.TSqlToSnow.Functions.UDF
             ISymbolKey key = SqlSymbolKeyFactory.Instance.CreateKey(node, null);
 
             // A JavaScript procedure is already the target, so it is not remarked.
-            if (currentPattern != FunctionTargetTransformation.TransformFunctionToJavascriptProcedure
+            if (currentPattern != FunctionTargetTransformation.ToJsProcedure
                 && ctx.FunctionDependenciesGraph.ShouldBeProcedure(key))
             {
-                ctx.FunctionPattern.Pattern = FunctionTargetTransformation.TransformFunctionToJavascriptProcedure;
+                ctx.FunctionPattern.Pattern = FunctionTargetTransformation.ToJsProcedure;
                 TSqlDecorations.MarkFunctionPattern(node, ctx.FunctionPattern, ctx.ItemInstance);
             }
         }

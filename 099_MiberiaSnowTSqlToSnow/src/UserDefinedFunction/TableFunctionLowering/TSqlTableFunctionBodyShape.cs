@@ -68,7 +68,7 @@ public static class TSqlTableFunctionBodyShape
         return function.Body.HasValue
             && function.Body.Value is { } routineBody
             && routineBody
-                .DescendentCompounds(ascending: false)
+                .DescendentCompounds()
                 .OfType<SqlTableFactor>()
                 .Any(
                     factor => TSqlXmlNodesShredFactor.TryRead(factor) is not null);
@@ -125,7 +125,7 @@ public static class TSqlTableFunctionBodyShape
             || insertBody.Value is not SqlInsertValuesSubQuery
             || (!allowVariableReads
                 && insertStatement
-                    .DescendentCompounds(ascending: false)
+                    .DescendentCompounds()
                     .OfType<TSqlAtNameExpr>()
                     .Any(reference => !IsInsertionTarget(into, reference))))
         {
@@ -208,7 +208,7 @@ public static class TSqlTableFunctionBodyShape
             return returnsClause.Copy(
                 tableType.Copy(
                     variableName: Zenletia.Common.AST.Option<SqlName>.Empty,
-                    ctx: ctx),
+                    trackerTokenSource: ctx),
                 ctx);
         }
 
@@ -221,7 +221,7 @@ public static class TSqlTableFunctionBodyShape
                     columnDefinition.Copy(
                         columnOptions:
                             Zenletia.Common.AST.Sequence<ISqlColumnDefinitionOption>.Empty,
-                        ctx: ctx));
+                        trackerTokenSource: ctx));
             }
             else
             {
@@ -230,14 +230,14 @@ public static class TSqlTableFunctionBodyShape
         }
 
         var tableElementList = tableType.TableElementList.Value.Copy(
-            Zenletia.Common.AST.Sequence.Create(columns),
+            Zenletia.Common.AST.Sequence.Create(columns, (SqlComma)null, false),
             ctx);
 
         return returnsClause.Copy(
             tableType.Copy(
                 variableName: Zenletia.Common.AST.Option<SqlName>.Empty,
                 tableElementList: Zenletia.Common.AST.Option.New(tableElementList),
-                ctx: ctx),
+                trackerTokenSource: ctx),
             ctx);
     }
 

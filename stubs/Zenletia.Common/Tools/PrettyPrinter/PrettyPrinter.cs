@@ -163,6 +163,15 @@ public class PrettyPrinterContext
     /// <summary>Whether tokens read from the source keep their lines and columns (see <see cref="PrettyPrinter.KeepsLayout"/>).</summary>
     internal bool AsWritten { get; init; }
 
+    /// <summary>When <see cref="AsWritten"/>: whether a node starts a line (see <see cref="PrettyPrinter.StartsLine"/>).</summary>
+    internal Func<ICompound, bool> LineStarter { get; init; }
+
+    /// <summary>The indentation of the last line-starting node read from the source: a converter's node that starts a line takes it.</summary>
+    internal int LineIndent { private get; set; }
+
+    /// <summary>Whether the next token is written right after the last one (a host parameter's name after its ':').</summary>
+    internal bool Hug { private get; set; }
+
     public AstTemplate AboveCommentsTemplate { get; set; }
     public AstTemplate LeftCommentsTemplate { get; set; }
     public AstTemplate RightCommentsTemplate { get; set; }
@@ -205,18 +214,18 @@ public class PrettyPrinterContext
         else if (pendingNewLine)
         {
             writer.WriteLine();
-            writer.Write(Options.UseTabs ? new string('\t', indent) : new string(' ', indent * Options.IndentSize));
+            writer.Write(Options.UseTabs ? new string('\t', indent) : new string(' ', indent * Options.IndentSize + LineIndent));
             atLineStart = true;
         }
         else if (asWritten && at.StartLine == lastLine && lastWasRead && at.StartColumn >= lastColumn)
         {
             writer.Write(new string(' ', at.StartColumn - lastColumn));
         }
-        else if (!atLineStart && (pendingSpace || NeedsSpace(last, text)))
+        else if (!atLineStart && !Hug && (pendingSpace || NeedsSpace(last, text)))
         {
             writer.Write(' ');
         }
-        pendingSpace = pendingNewLine = false;
+        pendingSpace = pendingNewLine = Hug = false;
         writer.Write(text);
         atLineStart = false;
         last = text;
@@ -285,6 +294,9 @@ public abstract class PrettyPrinter : IPrettyPrinter
     /// <summary>Whether the language's layout lives only in where its tokens were written (Python's blocks, Scala's line ends).</summary>
     protected virtual bool KeepsLayout => false;
 
+    /// <summary>When the layout is kept: whether a node a converter made (no source place) starts a line of its own, at the indentation of the line before (Python's statements).</summary>
+    protected virtual bool StartsLine(ICompound node) => false;
+
     /// <summary>Forgets the setup, so the next printing sets it up again.</summary>
     protected void ResetSetup()
     {
@@ -295,7 +307,7 @@ public abstract class PrettyPrinter : IPrettyPrinter
     /// <summary>Prints <paramref name="node"/> to <paramref name="writer"/>.</summary>
     public void Print(IAst node, TextWriter writer, PrettyPrinterOptions options = null, IDecorated decorations = null, AstLocatorToken locator = default)
     {
-        var ctx = new PrettyPrinterContext(writer, options) { Decorations = decorations, Locator = locator, AsWritten = KeepsLayout };
+        var ctx = new PrettyPrinterContext(writer, options) { Decorations = decorations, Locator = locator, AsWritten = KeepsLayout, LineStarter = KeepsLayout ? StartsLine : null };
         lock (setupLock)
         {
             if (!setupDone)
@@ -325,6 +337,8 @@ public abstract class PrettyPrinter : IPrettyPrinter
         return w.ToString();
     }
 
+    private static readonly PrintOp[] LineStart = { PrintOp.OptNewLine };
+
     private static void PrintNode(IAst node, PrettyPrinterContext ctx)
     {
         switch (node)
@@ -340,8 +354,19 @@ public abstract class PrettyPrinter : IPrettyPrinter
                 PrintWithTemplate(templated, template, ctx);
                 break;
             case Compound compound:
+                var start = ctx.LineStarter?.Invoke(compound) == true ? compound.GetStart()?.Location : null;
+                if (start?.StartLine == 0)
+                    ctx.Apply(LineStart);
+                // A lone ':' before one operand is a host parameter's prefix (:name): the operand hugs it.
+                bool hostParameter = compound.ChildNodes().Count() == 2 && compound.ChildNodes().First() is Atom { Text: ":" };
                 foreach (var child in compound.ChildNodes())
+                {
                     PrintNode(child, ctx);
+                    ctx.Hug = hostParameter;
+                    hostParameter = false;
+                }
+                if (start?.StartLine > 0)
+                    ctx.LineIndent = Math.Max(0, start.Value.StartColumn - 1);
                 break;
         }
     }
@@ -400,6 +425,7 @@ public abstract class PrettyPrinter : IPrettyPrinter
         {
             Locator = ctx.Locator,
             AsWritten = ctx.AsWritten,
+            LineStarter = ctx.LineStarter,
             AboveCommentsTemplate = ctx.AboveCommentsTemplate,
             LeftCommentsTemplate = ctx.LeftCommentsTemplate,
             RightCommentsTemplate = ctx.RightCommentsTemplate,

@@ -76,6 +76,9 @@ public class PyPrettyPrinter : PrettyPrinters
     /// <summary>Python's blocks are its lines and indentation: tokens keep where they were written.</summary>
     protected override bool KeepsLayout => true;
 
+    /// <summary>A statement a converter adds goes on a line of its own (no template says so).</summary>
+    protected override bool StartsLine(Zenletia.Common.AST.ICompound node) => node is PyStat;
+
     protected override void SetupContext(PrettyPrinterContext ctx)
     {
         ctx.AboveCommentsTemplate = AboveCommentsTemplate;
