@@ -113,19 +113,19 @@ namespace Miberia.Snow.T12ToSnow
         }
 
         /// <summary>
-        /// Without script migration the procedure is emitted as SQL returning a string; with script
-        /// migration it is emitted as JavaScript and the return type comes from GetReturnType.
+        /// Without script migration the procedure is emitted as JavaScript returning a string; with script
+        /// migration it is emitted as SQL (Snowflake Scripting) and the return type comes from GetReturnType.
         /// </summary>
         protected virtual SfCreateProcedure EmitProcedure(SqlName procedureName, SqlRoutineBody routineBody, SqlParameterList parameterList, T12ToSnowReplacerContext context)
         {
             var routineCharacteristics = new List<ISqlRoutineCharacteristic>();
 
-            var language = Miberia.SnowFlake.Sql.Ast.LanguageName.SQL;
+            var language = Miberia.SnowFlake.Sql.Ast.LanguageName.Javascript;
             SqlDataType returnType = Sf.StringType();
 
             if (context.ShouldMigrateToSnowScript)
             {
-                language = Miberia.SnowFlake.Sql.Ast.LanguageName.Javascript;
+                language = Miberia.SnowFlake.Sql.Ast.LanguageName.SQL;
                 returnType = this.GetReturnType(context);
             }
 

@@ -182,6 +182,7 @@ namespace Miberia.Snow.T12ToSnow
         /// VerifiedHourTextSourceKey.
         /// </summary>
         private const long VerifiedHourTextCallKey = 639299100000000007;
+        private const long HasNonLiteralExceptionMessageKey = 639299100000000107;
         // Marks a projected column as one whose own query sorts by it.
         private const long ProjectedColumnSortsByQueryKey = 639258030000000002;
         /// <summary>
@@ -458,6 +459,16 @@ namespace Miberia.Snow.T12ToSnow
         {
             node.SetDecoration(instance, VerifiedHourTextCallKey, verified);
         }
+
+        /// <summary>
+        /// Marks a procedure body that signals an exception with a non-literal message (read by the
+        /// Snowflake Scripting body replacer, which then declares CUSTOM_SQLERRM).
+        /// </summary>
+        public static void SetDecorationHasNonLiteralExceptionMessage(this TdProcedureBody node, IDecorable instance)
+            => node.SetDecoration(instance, HasNonLiteralExceptionMessageKey, true);
+
+        public static bool GetDecorationHasNonLiteralExceptionMessage(this TdProcedureBody node, IDecorable instance)
+            => node.GetDecoration<bool>(instance, HasNonLiteralExceptionMessageKey, false);
 
         /// <summary>
         /// Whether a text source's function call was verified.

@@ -12,8 +12,6 @@ using Miberia.Snow.Common;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.Snow.Common.ProceduralScope;
-using static Miberia.Snow.Common.HelperConstants;
-using static Miberia.Snow.Common.HelperConstants.Symbols;
 
 
 namespace Miberia.Snow.T12ToSnow
@@ -63,7 +61,7 @@ namespace Miberia.Snow.T12ToSnow
             ctx.IncreaseEmbeddedLevel();
             // Marks the procedural context as able to return dynamic result sets while the
             // children are converted; ReplaceTopLevel cleans it afterwards.
-            ctx.ProceduralContext.Update(ProceduralObjectKind.ReturnableProcedure, ProceduralObjectKind.DynamicResultSets);
+            ctx.ProceduralContext.Update(ProceduralObjectKind.Macro, ProceduralObjectKind.Procedure, TargetLanguages.SnowScript);
             base.BeforeChildren(node, ctx);
         }
 
@@ -89,7 +87,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // The body is built before the parameters, and building it records
             // MacroReturnableStatsCount in the context.
-            result = EmitProcedure(node.MacroName, BuildRoutineBodyFromGivenStatementList(node.SqlStatement.ToList(), ctx), BuildParamenterListFromGivenColumnList(node.MacroColumns), ctx);
+            result = EmitProcedure(node.MacroName, BuildRoutineBodyFromGivenStatementList(node.SqlStatement.ToList(), ctx), BuildParamenterListFromGivenColumnList(node.MacroColumns.GetValueOrDefault()), ctx);
             // Reset after emitting so that a later macro does not inherit this macro's returnable
             // count.
             ctx.MacroReturnableStatsCount = ReturnableStatsCountDefaultValue;
@@ -174,7 +172,7 @@ namespace Miberia.Snow.T12ToSnow
             // transaction.
             if (addTxn)
             {
-                macroStatsFromList.Insert(0, Sf.Stat(Sql.BeginTransaction()));
+                macroStatsFromList.Insert(0, Sf.Stat(Sql.BeginTransaction(BeginStartKeywords.Begin, null)));
                 macroStatsFromList.Add(Sf.Stat(Sf.Commit()));
             }
 
@@ -185,11 +183,11 @@ namespace Miberia.Snow.T12ToSnow
 
             // The exception section is added only together with BEGIN and COMMIT; a rollback
             // handler without an open transaction would have nothing to undo.
-            var compounrdStatement = Sf.CompoundStat(       declareKeyword: EmitDeclareSection(declarationStatementList),
-                                                       isArrow: false,
+            var compounrdStatement = Sf.CompoundStat(       declareSection: EmitDeclareSection(declarationStatementList),
+                                                       atomic: false,
                                                        statements: macroStatsFromList,
-                                                       exceptionSection: addTxn ? BuildRollbackRaiseHandler() : null);
-            return      Sf.RoutineBody(body: Sf.DoubleDollarSignBody(Sf.Stat(compounrdStatement)));
+                                                       exception: addTxn ? BuildRollbackRaiseHandler() : null);
+            return      Sf.RoutineBody(Sf.DoubleDollarSignBody(new Sequence<ISqlStatement>(Sf.Stat(compounrdStatement))));
         }
 
         /// <summary>
@@ -239,10 +237,10 @@ namespace Miberia.Snow.T12ToSnow
                         sqlTable.TableOrQuery is SqlName tableOrQuery)
                     {
                         var truncate = Sql.TruncateTableStatement(
-                            optionTableKeyword: true,
-                            tables: Sequence.Create<SqlName, SqlComma>(tableOrQuery));
+                            table: true,
+                            names: Sequence.Create<SqlName, SqlComma>(tableOrQuery));
                         var originalDelete = NodePrinter.PrettyPrint(sqlDelete).Trim();
-                        EwiProcessor.AddEwiDecoration(truncate, ctx, IssueName.SingleDeleteConvertedToTruncate, argumentsEwi: originalDelete);
+                        EwiProcessor.AddEwiDecoration(truncate, ctx, IssueName.SingleDeleteConvertedToTruncate, default, originalDelete);
                         procedureStatements.Add(Sf.Stat(truncate));
                         continue;
                     }
@@ -278,7 +276,7 @@ namespace Miberia.Snow.T12ToSnow
                         // in a second comment.
                         var isReplaced = macroStatement.Stat.IsCommented(ctx.ItemInstance) || macroStatement.Stat.IsCommented(ctx.ItemInstance);
                         var canBeCommented = !(macroStatement.Stat is SfEmptyQuery) && !isReplaced;
-                        procedureStatements.Add(Sf.Stat(macroStatement.Stat, isComment: canBeCommented));
+                        procedureStatements.Add(Sf.Stat(macroStatement.Stat, semicolon: canBeCommented));
                     }
                 }
             }
@@ -344,10 +342,10 @@ namespace Miberia.Snow.T12ToSnow
             // emitted; this is the case for zero or one returnable statement.
             return declarationStatementList.Count != 0
                 ? Sql.DeclareStatement(
-                    optionVarConstant: true,
-                    declareStatementBody:
+                    declare: true,
+                    value:
                         Sql.DeclarationItemList(
-                            declarationItems: declarationStatementList.ToArray()))
+                            list: declarationStatementList.ToArray()))
                 : null;
         }
 

@@ -22,15 +22,15 @@ namespace Miberia.Snow.T12ToSnow
         public static SqlExceptionHandlerSection WhenOther(params SqlStat[] handlerStatements)
         {
             return Sql.ExceptionHandlerSection(
-                declareOrExceptionKeyword: DeclareOrExceptionKeyword.EXCEPTION,
+                declareOrException: DeclareOrExceptionKeyword.Exception,
                 exceptionActionHandler: null,  
-                options: false,
+                @for: false,
                 exceptionHandlers: new[]
                 {
                     Sql.ExceptionHandler(
-                        declareOrExceptionKeyword: true,
-                        sqlExceptionConditions: Sequence.Create<SqlExceptionCondition, SqlComma>(Sf.ExceptionOther()),
-                        options: true,
+                        when: true,
+                        condition: Sequence.Create<SqlExceptionCondition, SqlComma>(Sf.ExceptionOther()),
+                        then: true,
                         // hand-offs the caller’s statements:
                         statements: handlerStatements
                     )

@@ -20,7 +20,7 @@ namespace Miberia.Snow.T12ToSnow
 		private readonly IOutParameterHelper OutParameterHelper; 
 		private readonly ITdDeclareStatementEmitter TdDeclareStatementEmitter;
 
-		public override PriorityLevel SCPriority => PriorityLevel.CriticalSecond;
+		public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
 		/// <summary>
 		/// Comments are gathered by hand in ExtractCommentsFromNode and placed on the new compound
@@ -104,7 +104,7 @@ namespace Miberia.Snow.T12ToSnow
 			if (charPrepStmts != null)
 				ctx.CharacterPreparedStatements.UnionWith(charPrepStmts);
 			// Mark this procedure body as the parent procedure body, so its sub-statements can check it
-			node.SetDecorationIsParentProcedureBody(ctx.ItemInstance);
+			ProcedureBodyUtils.SetDecorationIsParentProcedureBody(node, ctx.ItemInstance);
 
 			base.BeforeChildren(node, ctx);
 		}
@@ -128,8 +128,7 @@ namespace Miberia.Snow.T12ToSnow
 			};
 
 			var customVariableDeclaration = Sql.LocalVariableDeclare(Sql.NameList(customVariableName), Sql.DataTypeAttribute(
-				 Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR, default)),
-				 null));
+				 Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR, default))));
 
 			context.ProcedureDeclarationItemTracker.AddDeclaration(Sql.DeclarationItemWithSemiColon(customVariableDeclaration));
 		}
@@ -176,8 +175,8 @@ namespace Miberia.Snow.T12ToSnow
 			var handlers = GetHandlers(ctx);
 			var declarations = GetDeclarations(ctx);
 			var comments = new Comments();
-			comments.Add(extractedComments);
-			var end = Sql.Keyword(Keyword.END).AddOriginalComments(compound.End_.ExtractAtomComments(), ctx);
+			comments.Add(extractedComments, null, null, null);
+			var end = Sql.Keyword(Miberia.AnsiSql.AST.Keyword.End_).AddOriginalComments(CommentUtils.ExtractAtomComments(compound.End_), ctx);
 			var statements = compound.Statements;
 
 			// A RETURN for cursors is appended only when some cursor is both declared returnable
@@ -285,7 +284,7 @@ namespace Miberia.Snow.T12ToSnow
 			if (ctx.Handlers.Count > 0)
 			{
 				return Sql.ExceptionHandlerSection(
-								DeclareOrExceptionKeyword.EXCEPTION,
+								DeclareOrExceptionKeyword.Exception,
 								null,
 								false,
 								new Sequence<SqlExceptionHandler>(ctx.Handlers));
@@ -342,13 +341,13 @@ namespace Miberia.Snow.T12ToSnow
 			{
 				// Only declarations whose properties carry a returnability clause are recorded.
 				case SqlCursorDeclare { CursorProperties.HasValue: true } cursorDeclare when cursorDeclare.CursorProperties.Value.Returnability is not null:
-					ctx.CursorsWithReturnInformation.AddCursorWithReturn(cursorDeclare.CursorName.GetNonTopLevelObjectName());
+					ctx.CursorsWithReturnInformation.AddCursorWithReturn(NamingUtils.GetNonTopLevelObjectName(cursorDeclare.CursorName));
 					break;
 
 				// Opening a cursor registers it both as opened and as a return candidate. A cursor
 				// counts as returnable when it is also declared with returnability.
 				case SqlOpenStatement openStatement:
-					var cursorName = openStatement.CursorName.GetNonTopLevelObjectName();
+					var cursorName = NamingUtils.GetNonTopLevelObjectName(openStatement.CursorName);
 					ctx.CursorsWithReturnInformation.RegisterReturnableCursor(cursorName);
 					ctx.CursorsWithReturnInformation.RegisterOpenedCursor(cursorName);
 					break;

@@ -25,7 +25,7 @@ namespace Miberia.Snow.T12ToSnow
                 });
             SqlFunctionExpr func = Sql.FunctionExpr(Sql.SingleNameExpr("TABLE"), argList);
             SqlReturnStatement returnStat = Sql.ReturnStatement(func);
-            SfStat retTableFuncStat = Sf.Stat(returnStat);
+            SfStat retTableFuncStat = Sf.Stat(returnStat, true);
             return retTableFuncStat;
         }
 
@@ -38,7 +38,7 @@ namespace Miberia.Snow.T12ToSnow
                 Sql.SimpleName("res"),
                 Sf.ColonAssign(),
                 Sql.NestedQuery(query));
-            SfStat asignStat = Sf.Stat(Sf.InlineDeclaration(resultsetDecl));
+            SfStat asignStat = Sf.Stat(Sf.InlineDeclaration(resultsetDecl), true);
             return asignStat;
         }
 

@@ -48,17 +48,23 @@ public sealed class TeradataConversionTests : IDisposable
         // Tables become CREATE OR REPLACE with the converter's tag; the non-unique PRIMARY INDEX and MULTISET are dropped.
         Assert.Contains("CREATE OR REPLACE TABLE customers(id INTEGER, name VARCHAR(100)) COMMENT = '{ \"origin\": \"sf_sc\"", Converted(output, "customers.sql"));
         Assert.Contains("CREATE VIEW customer_names AS SELECT c.name FROM customers c WHERE c.id > 1;", Converted(output, "customer_names.sql"));
-        Assert.Contains("CREATE MACRO names_macro AS(SELECT name FROM customers;);", Converted(output, "names_macro.sql"));
+        // The macro becomes a Snowflake Scripting procedure that returns its SELECT as a table.
+        var macro = Converted(output, "names_macro.sql");
+        Assert.StartsWith("CREATE OR REPLACE PROCEDURE names_macro() RETURNS TABLE() LANGUAGE SQL COMMENT = ", macro);
+        Assert.EndsWith("EXECUTE AS CALLER AS $$ BEGIN LET res RESULTSET := (SELECT name FROM customers); RETURN TABLE(res); END $$;", macro.TrimEnd());
         Assert.Contains("CREATE OR REPLACE TABLE orders(id INTEGER, amount DECIMAL(10, 2)) COMMENT = '{ \"origin\": \"sf_sc\"", Converted(output, "orders.sql"));
         Assert.Contains("QUALIFY ROW_NUMBER() OVER(ORDER BY amount DESC) <= 10;", Converted(output, "top_orders.sql"));
-        Assert.Contains("DECLARE EXIT HANDLER FOR SQLEXCEPTION BEGIN INSERT INTO order_errors(id) VALUES(: p_id); END;", Converted(output, "add_order.sql"));
+        // The procedure stays as written, flagged, until its EXIT handler can become an EXCEPTION section (see the 032 csproj).
+        var procedure = Converted(output, "add_order.sql");
+        Assert.Contains("SSC-EWI-2106 - MissingElementInTarget: CreateProcedure", procedure);
+        Assert.Contains("REPLACE PROCEDURE add_order(IN p_id INTEGER) BEGIN DECLARE EXIT HANDLER FOR SQLEXCEPTION BEGIN INSERT INTO order_errors(id) VALUES(", procedure);
         // The BTEQ script is taken as a script file (TeradataFileDefinition) and parsed into its dot commands.
         var elements = Report(output, "Elements.*.csv");
         Assert.Contains(elements, line => line.Contains("/load.bteq,BTEQ,LOGON,") && line.Contains(",BTEQ,1,"));
         Assert.Contains(elements, line => line.Contains("/load.bteq,<TdsLogOff-UNKNOWN>,LOGOFF,"));
         Assert.All(new[] { ",IF,", ",GOTO,", ",LABEL,", ",QUIT," }, kind => Assert.Contains(elements, line => line.Contains("/load.bteq,BTEQ" + kind)));
         var issues = Report(output, "Issues.*.csv");
-        // Only broken.sql has a parsing error (its row comes twice now that its unit is walked: one per error node).
+        // Only broken.sql has a parsing error (its row comes twice: the EWI the conversion decorated on the error node is registered by both PrintEwis replacers).
         Assert.All(issues.Where(line => line.Contains(",SSC-EWI-0001,ParsingError,")), line => Assert.Contains(",broken.sql,", line));
         Assert.Contains(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,") && line.Contains(",broken.sql,"));
     }
@@ -80,8 +86,7 @@ public sealed class TeradataConversionTests : IDisposable
         // the SELECT runs after the status reset, ERRORCODE reads the status object and .QUIT returns its code.
         var script = Converted(output, "load_BTEQ.sql");
         Assert.StartsWith("EXECUTE IMMEDIATE $$ DECLARE STATUS_OBJECT OBJECT = OBJECT_CONSTRUCT('SQLCODE', 0); SC_LABEL VARCHAR = 'SC_PROCESS'; BEGIN LOOP IF(SC_LABEL = 'SC_PROCESS') THEN STATUS_OBJECT := OBJECT_CONSTRUCT('SQLCODE', 0);", script);
-        Assert.Contains("SELECT name FROM customers; IF(STATUS_OBJECT ['SQLCODE']", script);
-        Assert.Contains("!= 0) THEN SC_LABEL := 'FAILED'; CONTINUE; END IF; RETURN 0; SC_LABEL := 'FAILED'; CONTINUE; END IF; IF(SC_LABEL = 'FAILED') THEN RETURN 8; END IF;", script);
+        Assert.Contains("SELECT name FROM customers; IF(STATUS_OBJECT ['SQLCODE'] != 0) THEN SC_LABEL := 'FAILED'; CONTINUE; END IF; RETURN 0; SC_LABEL := 'FAILED'; CONTINUE; END IF; IF(SC_LABEL = 'FAILED') THEN RETURN 8; END IF;", script);
         Assert.EndsWith("LEAVE; END LOOP; RETURN 0; EXCEPTION WHEN OTHER CONTINUE THEN STATUS_OBJECT := OBJECT_CONSTRUCT('SQLCODE', SQLCODE, 'SQLERRM', SQLERRM, 'SQLSTATE', SQLSTATE); END $$;", script.TrimEnd());
     }
 

@@ -28,7 +28,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
             // the flag.
             if (ctx.HasNonLiteralExceptionMessages)
             {
-                Decorations.SetDecorationHasNonLiteralExceptionMessage(node, ctx.ItemInstance);
+                TdDecorations.SetDecorationHasNonLiteralExceptionMessage(node, ctx.ItemInstance);
             }
         }
     }

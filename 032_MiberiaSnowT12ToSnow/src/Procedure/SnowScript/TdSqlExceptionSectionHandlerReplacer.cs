@@ -28,7 +28,7 @@ public sealed class TdSqlExceptionSectionHandlerReplacer
     private const string TeradataSqlStatePrefix = "T";
     private const string EqualsOption = "=";
 
-    public override PriorityLevel SCPriority => PriorityLevel.T12Sql;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     [ImportingConstructor]
     public TdSqlExceptionSectionHandlerReplacer(

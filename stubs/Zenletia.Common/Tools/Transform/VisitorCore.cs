@@ -103,6 +103,7 @@ internal abstract class VisitorCore : IDelegatorVisitor<IAst>
     private readonly EventSource events;
     private readonly Traversal traversal;
     private readonly List<Compound> ancestors = new();
+    private Compound transforming; // the node whose top-down delegate is running (see TransformInto)
     private readonly Stack<Frame> frames = new();
     private object ctx;
     private Type ctxType;
@@ -531,6 +532,11 @@ internal abstract class VisitorCore : IDelegatorVisitor<IAst>
     {
         if (node == null || stopped)
             return false;
+        // A node its parent's delegate hands on (child.SetTarget) has that parent as its innermost ancestor.
+        var parent = transforming;
+        transforming = null;
+        if (parent != null)
+            ancestors.Add(parent);
         var frame = new Frame { Node = node };
         Enter(frame);
         var ps = Participants(node, d => d.Kind is DelegateKind.Prefix or DelegateKind.Search, true, DelegateKind.Prefix);
@@ -547,12 +553,17 @@ internal abstract class VisitorCore : IDelegatorVisitor<IAst>
             {
                 try
                 {
+                    transforming = node as Compound;
                     chosen.Delegate.TransformInto(node, target, ctx, chosen.Local);
                     handled = true;
                 }
                 catch (Exception ex) when (Handle(chosen.Delegate, node, "Transform", ex))
                 {
                     Failed(node, ex);
+                }
+                finally
+                {
+                    transforming = null;
                 }
                 if (handled)
                     events.Raise<NodeTransformed>(chosen.Delegate.GetType(), h => h(chosen.Delegate, node, ctx as ISearchContext));
@@ -579,6 +590,9 @@ internal abstract class VisitorCore : IDelegatorVisitor<IAst>
             foreach (var p in entered)
                 Call(p, VisitorRequest.ExitNode, node, "ExitNode");
             Leave(frame);
+            if (parent != null)
+                ancestors.RemoveAt(ancestors.Count - 1);
+            transforming = parent;
         }
         return handled;
     }
