@@ -80,7 +80,7 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable
             try
             {
                 OpenLogScope(nameof(ResolveType), nodeName);
-                int nodesToResolve = node.DescendentCompounds(false).Count();
+                int nodesToResolve = node.DescendentCompounds(true).Count();
                 InitializeTimeout(nodesToResolve);
                 return ResolveTypePrivate(node);
             }

@@ -131,10 +131,9 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable
             try
             {
                 OpenLogScope(nameof(GetSymbol), nodeName);
-                // The budget is proportional to the number of compound descendants of the node. A
-                // leaf node gives 0, and then any CheckTimeout after the first tick boundary
-                // throws.
-                int nodesToResolve = node.DescendentCompounds(false).Count();
+                // The budget is proportional to the node and its compound descendants, so a leaf
+                // node still gets one node's budget.
+                int nodesToResolve = node.DescendentCompounds(true).Count();
                 InitializeTimeout(nodesToResolve);
                 return GetSymbolPrivate(node);
             }
@@ -865,7 +864,7 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable
                 OpenLogScope(nameof(GetSymbolWithParent), nodeName);
                 // The budget covers only the part of the parent expression up to and including
                 // this tail.
-                var nodesToResolve = parent.SubExpr(tail).DescendentCompounds(false).Count();
+                var nodesToResolve = parent.SubExpr(tail).DescendentCompounds(true).Count();
                 InitializeTimeout(nodesToResolve);
                 return GetSymbolWithParentPrivate(tail, parent);
             }
@@ -887,7 +886,7 @@ namespace Snowflake.SnowConvert.Scala.SymbolTable
             try
             {
                 OpenLogScope(nameof(GetSymbolWithParent), nodeName);
-                var nodesToResolve = parent.SubExpr(path1Id).DescendentCompounds(false).Count();
+                var nodesToResolve = parent.SubExpr(path1Id).DescendentCompounds(true).Count();
                 InitializeTimeout(nodesToResolve);
                 return GetSymbolWithParentPrivate(path1Id, parent);
             }

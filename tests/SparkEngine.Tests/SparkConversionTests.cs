@@ -42,10 +42,18 @@ public sealed class SparkConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "broken.py"), "def broken(:\n    return 1\n");
         var output = Convert(input);
 
-        // The file keeps its lines, its SparkSession becomes Snowpark's Session, and the syntax error is an issue of its file.
-        var converted = File.ReadAllText(Path.Combine(output, "Output", "PythonSnowConvert", "job.py"));
-        Assert.StartsWith("from pyspark.sql import SparkSession\nfrom pyspark.sql.functions import col, udf\n", converted);
-        Assert.Contains("spark = Session.builder.appName(\"job\").getOrCreate()", converted);
+        // Its SparkSession becomes Snowpark's Session, and the query tag the converter adds after it is a line of its own.
+        var converted = File.ReadAllLines(Path.Combine(output, "Output", "PythonSnowConvert", "job.py"));
+        // 162's status rows for the mapped names: their imports become Snowpark's and carry no SPRKPY1032 (a name without a row does).
+        Assert.Equal(["from snowflake.snowpark import Session", "from snowflake.snowpark.functions import col, udf"], converted[..2]);
+        Assert.StartsWith("from snowflake.snowpark.types import StringType", converted[2]);
+        var session = Array.IndexOf(converted, "spark = Session.builder.appName(\"job\").getOrCreate()");
+        Assert.StartsWith("spark.update_query_tag(", converted[session + 1]);
+        // The DataFrame chain resolves against PySpark's API and is renamed as python/Maps says; the read is inventoried.
+        Assert.Contains(converted, line => line.StartsWith("totals = sales.with_column(\"amount\"") && line.Contains(".group_by(\"region\")"));
+        Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SparkUsagesInventory.csv")),
+            line => line.StartsWith("pyspark.sql.SparkSession.read,in,job.py,"));
+        // The syntax error is an issue of its file.
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "PythonSnowConvert", "Issues.csv")),
             line => line.StartsWith("SPRKPY1001,") && line.Contains(",broken.py,in,1,"));
     }

@@ -62,6 +62,10 @@ public abstract class PyReplacerBase<TInput, TOutput> : SingleReplacerBase<TInpu
                     MappingStatusKind.EwiOverLoad  => true,
                     MappingStatusKind.NotRequired  => true,
                     MappingStatusKind.NotSupported => true,
+                    // The catalogue marks a mapped element Direct or Rename (050 ConversionStatusMapsSyncUtils,
+                    // ConversionStatusValidator); the import mappings keep and rename those names.
+                    MappingStatusKind.Direct => false,
+                    MappingStatusKind.Rename => false,
                     MappingStatusKind.NeedsReview => false,
                     MappingStatusKind.NotStarted => false,
                     MappingStatusKind.WorkInProgress => false,

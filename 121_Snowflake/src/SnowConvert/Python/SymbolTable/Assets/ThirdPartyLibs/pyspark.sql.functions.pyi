@@ -1,0 +1,6 @@
+# PySpark's public pyspark.sql.functions used by DataFrame chains and UDFs.
+from typing import Any, Callable
+from pyspark.sql import Column
+
+def col(col: str) -> Column: ...
+def udf(f: Callable = None, returnType: Any = None) -> Callable: ...
