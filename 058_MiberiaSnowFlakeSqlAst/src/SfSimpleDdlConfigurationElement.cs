@@ -13,7 +13,7 @@ namespace Miberia.SnowFlake.Sql.Ast
     /// Node for a "keyword = value" configuration element with three required children: keyword,
     /// the equals operator and the value.
     /// </summary>
-    public class SfSimpleDdlConfigurationElement : SqlCompound, ISfDdlConfigurationElement, ISqlViewSpecification
+    public class SfSimpleDdlConfigurationElement : SqlCompound, ISfDdlConfigurationElement, ISqlViewSpecification, ISfCreateTaskOption
     {
         public const string  NodeName = "SimpleDdlConfigurationElement";
 

@@ -32,7 +32,7 @@ namespace Snowflake.SnowConvert.SeldavexRepointing
             // A stored-proc relation is always reported as an error, whatever the content and
             // attribute flags say, because it is never converted.
             var reportStatus = isStoredProcRelation
-                    ? new TblRepointingReportStatus(EtlAndBiRepointStatus.ReportedError, "Seldavex SQL Server stored procedures have no Snowflake equivalent. The stored-proc relation was not converted. Review the data source manually.", containsSql, currentConnectorName)
+                    ? new TblRepointingReportStatus(EtlAndBiRepointStatus.Unsupported, "Seldavex SQL Server stored procedures have no Snowflake equivalent. The stored-proc relation was not converted. Review the data source manually.", containsSql, currentConnectorName)
                     : ProcessReportStatus(hasContent, contentChanged, attributesChanged, containsSql, currentConnectorName);
 
             ctx.RepointingReportStatus = reportStatus;
@@ -62,9 +62,9 @@ namespace Snowflake.SnowConvert.SeldavexRepointing
             // a content change whenever content is present.
             var (etlRepointStatus, pendingWork) = (hasContent, xmlElementContentStatus, xmlElementAttributeStatus) switch
             {
-                (true, true, _) or (false, _, true) => (EtlAndBiRepointStatus.ModifiedWithoutErrors, string.Empty),
-                (true, false, _) => (EtlAndBiRepointStatus.ReportedError, "The connection was not repointed. Pattern is not supported. Please, double-check the information manually."),
-                _ => (EtlAndBiRepointStatus.NotApplicable, "This connection is not applicable for repointing or has been excluded for other reasons.")
+                (true, true, _) or (false, _, true) => (EtlAndBiRepointStatus.Repointed, string.Empty),
+                (true, false, _) => (EtlAndBiRepointStatus.Unsupported, "The connection was not repointed. Pattern is not supported. Please, double-check the information manually."),
+                _ => (EtlAndBiRepointStatus.Unmodified, "This connection is not applicable for repointing or has been excluded for other reasons.")
             };
 
             return new TblRepointingReportStatus(etlRepointStatus, pendingWork, containsSql, currentConnectorName);
@@ -92,7 +92,7 @@ namespace Snowflake.SnowConvert.SeldavexRepointing
             CurrentFileName = string.Empty;
             PendingWorkDescription = string.Empty;
             CurrentConnectionName = string.Empty;
-            Status = EtlAndBiRepointStatus.NotApplicable;
+            Status = EtlAndBiRepointStatus.Unmodified;
         }
 
         internal string CurrentFileName { get; set; }

@@ -56,7 +56,7 @@ public class SeldavexRepointerOrchestrator
 
             // The context is built with a null source and the shared calculator; the replacer
             // supplies node positions while walking.
-            var ctx = new SeldavexRepointContext(source : null, calculator : _repointingCalculator);
+            var ctx = new SeldavexRepointContext(null, _repointingCalculator);
             // Runs the "SeldavexRepointing" replacer pre-order, so a parent is seen before its
             // children and can inform how they are rewritten.
             replacer.Execute(builder, ctx, true);

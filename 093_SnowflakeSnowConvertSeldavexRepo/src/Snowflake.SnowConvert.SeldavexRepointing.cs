@@ -273,7 +273,7 @@ public class TblRawSqlCalculationRepointer : ReplaceAstDelegate<XmElement, XmEle
     [ImportingConstructor]
     public TblRawSqlCalculationRepointer(SourceLanguage sourceLanguage)
     {
-        rewritesIsnull = sourceLanguage == SourceLanguage.SqlServer;
+        rewritesIsnull = sourceLanguage == SourceLanguage.Transact;
     }
 
     protected override bool IsApplicable(XmElement node, SeldavexRepointContext context)
@@ -394,7 +394,7 @@ public abstract class TblSqlTransformationBase : ReplaceAstDelegate<XmElement, X
                 Path.GetFileNameWithoutExtension(currentFileName));
             var updatedInputAst = inputAstBuilder.ToSource();
 
-            if (snowConvertLightForCurrentDialect.Convert(updatedInputAst, out var ast, lineOffset: 0, columnOffset: 0, stmtOffset: 0))
+            if (snowConvertLightForCurrentDialect.Convert(updatedInputAst, out AstSourceBuilder ast, lineOffset: 0, columnOffset: 0))
             {
                 // Post-processing runs on the converted tree before printing, so its changes
                 // appear in the emitted SQL.
@@ -435,7 +435,7 @@ public abstract class TblSqlTransformationBase : ReplaceAstDelegate<XmElement, X
         using var convertedWriter = new StringWriter();
         // The very wide page width keeps the printer from wrapping long lines of the converted
         // query.
-        var prettyPrinterOptions = PrettyPrinterOptions.Spaced(mleAllman: 2, mleExpr: 2, eolOverride: null, trimEols: true, null, pageWidth: 10000, eolFinder: null, editorconfigPath: null);
+        var prettyPrinterOptions = PrettyPrinterOptions.Spaced(2, 2, null, true, null, 10000, null, null);
         converted.Root.Services.PrettyPrinter.Print(converted.ToSource(), convertedWriter, prettyPrinterOptions);
         return convertedWriter.ToString();
     }
@@ -488,7 +488,7 @@ public abstract class TblSqlTransformationBase : ReplaceAstDelegate<XmElement, X
 public class SeldavexRepointContext(ExceptionHandler exceptionHandler, IEtlAndBiRepointingCalculator tblRepointingCalculator) : ReplaceContext(exceptionHandler)
 {
     public TblRepointingReportStatus RepointingReportStatus { get; set; } =
-        new(EtlAndBiRepointStatus.REFERENCED_DATABASE_DATA_SOURCE_OBJECT_NOT_FOUND, string.Empty, false, string.Empty);
+        new(EtlAndBiRepointStatus.Unmodified, string.Empty, false, string.Empty);
 
     internal readonly IEtlAndBiRepointingCalculator repointingCalculator = tblRepointingCalculator;
 }

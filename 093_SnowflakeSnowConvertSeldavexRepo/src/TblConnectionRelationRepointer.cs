@@ -126,7 +126,7 @@ namespace Snowflake.SnowConvert.SeldavexRepointing
                         // The text keeps its node kind, text or CDATA, and only its value is
                         // replaced with the converted SQL.
                         contentsBuilder[0] = xmText.Copy(
-                            XmEmit.Instance.LiteralValue(transformResult.transformedContent));
+                            XmEmit.Instance.LiteralValue(transformResult.Sql, 0));
                         changed = true;
                     }
                     break;
@@ -136,7 +136,7 @@ namespace Snowflake.SnowConvert.SeldavexRepointing
                         var unquotedValue = xmCData.Value.Value.AsString();
                         var transformResult = TransformSqlQuery(unquotedValue, "dummy.sql");
                         contentsBuilder[0] = xmCData.Copy(
-                            XmEmit.Instance.LiteralValue(transformResult.transformedContent));
+                            XmEmit.Instance.LiteralValue(transformResult.Sql, 0));
                         changed = true;
                     }
                     break;

@@ -108,7 +108,7 @@ namespace Snowflake.SnowConvert.SeldavexRepointing
                     try
                     {
                         var transformResult = TransformSqlQuery(attValue, "dummy.sql");
-                        var transformedValue = transformResult.status ? transformResult.transformedContent : attValue;
+                        var transformedValue = transformResult.Converted ? transformResult.Sql : attValue;
                         newAttributeBuilder[i] = currentAtt.Copy(value: XmEmit.Instance.LiteralFromString(transformedValue));
                     }
                     catch (Exception)

@@ -28,17 +28,12 @@ public enum SourceLanguage
     InformaticaPowerCenter = 19,
     NONE = 20,
     // The ETL and Power BI parts (023, 093, 209) also name these: an unknown dialect, the PowerCenter
-    // short name, Pig, SQL Server, and the M-language (Power Query) sources over each database.
+    // short name, Pig, SQL Server, and the M-language (Power Query) source.
     Unknown = 21,
     InformaticaPc = 22,
     Pig = 23,
     SqlServer = 24,
     MLanguage = 25,
-    MLanguageTransact = 26,
-    MLanguagePg = 27,
-    MLanguageOracle = 28,
-    MLanguageRs = 29,
-    MLanguageTeradata = 30,
     // The SQL engine's TaskManager (120) names the ETL run kinds: ETL replatform, CP4D ETL and Databricks ETL.
     Etl = 31,
     Cp4DEtl = 32,

@@ -514,12 +514,12 @@ namespace Miberia.Snow.PowerBIRepointing
             var pairs = PbiConnectorReaderHelper.Instance.ExtractRenamePairsWithPositionsFromSuffix(suffix);
 
             var distinctBySource = pairs
-                .GroupBy(pair => pair.OldName, StringComparer.OrdinalIgnoreCase);
+                .GroupBy(pair => pair.L, StringComparer.OrdinalIgnoreCase);
 
             foreach (var group in distinctBySource)
             {
                 var distinctTargets = group
-                    .Select(pair => pair.OldName)
+                    .Select(pair => pair.L)
                     .Distinct(StringComparer.Ordinal)
                     .ToList();
                 if (distinctTargets.Count != 1)

@@ -113,7 +113,7 @@ public class ColumnMappingsEmbeddedSqlValidator
         return root switch
         {
             SqlSelect directSelect => directSelect,
-            SnowFlake.Common.Script.Ast.IScriptUnit scriptUnit => ExtractFromScriptUnit(scriptUnit),
+            global::SnowFlake.Common.Script.Ast.IScriptUnit scriptUnit => ExtractFromScriptUnit(scriptUnit),
             Zenletia.Common.AST.ICompound rootCompound => ExtractFromCompoundRoot(rootCompound),
             _ => null
         };
@@ -386,7 +386,7 @@ public class ColumnMappingsEmbeddedSqlValidator
     /// <summary>
     /// Extract SqlSelect from a script unit's statements.
     /// </summary>
-    private SqlSelect? ExtractFromScriptUnit(SnowFlake.Common.Script.Ast.IScriptUnit scriptUnit)
+    private SqlSelect? ExtractFromScriptUnit(global::SnowFlake.Common.Script.Ast.IScriptUnit scriptUnit)
     {
         // Statements are scanned in script order, and the first one that yields a SELECT wins.
         foreach (var statement in scriptUnit.GetStatements())
@@ -394,7 +394,7 @@ public class ColumnMappingsEmbeddedSqlValidator
             var selectStatement = statement switch
             {
                 SqlSelect sqlSelect => sqlSelect,
-                SnowFlake.Common.Script.Ast.IScriptStatWithTermination statWithTermination =>
+                global::SnowFlake.Common.Script.Ast.IScriptStatWithTermination statWithTermination =>
                     ExtractFromStatWithTermination(statWithTermination),
                 _ => null
             };
@@ -410,7 +410,7 @@ public class ColumnMappingsEmbeddedSqlValidator
     /// Extract SqlSelect from a script statement with termination.
     /// </summary>
     private SqlSelect? ExtractFromStatWithTermination(
-    SnowFlake.Common.Script.Ast.IScriptStatWithTermination statWithTermination)
+    global::SnowFlake.Common.Script.Ast.IScriptStatWithTermination statWithTermination)
     {
         var innerStat = statWithTermination.GetStat();
 
@@ -554,9 +554,9 @@ public class ColumnMappingsEmbeddedSqlValidator
         // expose a second table. For any other join kind the right side adds nothing.
         return joinedTable.Join switch
         {
-            SqlNaturalQualifiedJoin { TableReference2: { HasValue: true } tableRef } => tableRef.Value,
             Transact.Sql.Ast.TSqlNaturalQualifiedJoin { TableReference2: { HasValue: true } tableRef } =>
                 tableRef.Value,
+            SqlNaturalQualifiedJoin { TableReference2: { HasValue: true } tableRef } => tableRef.Value,
             _ => null
         };
     }

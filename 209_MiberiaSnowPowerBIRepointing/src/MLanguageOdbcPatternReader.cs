@@ -11,7 +11,7 @@ namespace Miberia.Snow.PowerBIRepointing
 	[Export(typeof(PbiPatternReader))]
 	public class MLanguageOdbcPatternReader : PbiPatternReader, IPbiEmbeddedQueryPatternReader
 	{
-		public MLanguageOdbcPatternReader() : base(SourceLanguage.MLanguageTeradata) { }
+		public MLanguageOdbcPatternReader() : base(SourceLanguage.Teradata) { }
 
 
 		public override MQueryUnit? ParseQuery(string mQuery)

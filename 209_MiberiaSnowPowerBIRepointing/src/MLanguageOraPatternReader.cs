@@ -11,7 +11,7 @@ namespace Miberia.Snow.PowerBIRepointing
 	[Export(typeof(PbiPatternReader))]
 	public class MLanguageOraPatternReader : PbiPatternReader, IPbiEntityPatternReader, IPbiEmbeddedQueryPatternReader
 	{
-		public MLanguageOraPatternReader() : base(SourceLanguage.MLanguageOracle) { }
+		public MLanguageOraPatternReader() : base(SourceLanguage.Oracle) { }
 
 		public override MQueryUnit? ParseQuery(string mQuery)
 		{

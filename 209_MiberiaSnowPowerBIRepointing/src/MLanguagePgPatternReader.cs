@@ -11,7 +11,7 @@ namespace Miberia.Snow.PowerBIRepointing
 [Export(typeof(PbiPatternReader))]
 public class MLanguagePgPatternReader : PbiPatternReader, IPbiEmbeddedQueryPatternReader, IPbiEntityPatternReader
 {
-        public MLanguagePgPatternReader() : base(SourceLanguage.MLanguagePg) { }
+        public MLanguagePgPatternReader() : base(SourceLanguage.PostgreSQL) { }
 
 
         public override MQueryUnit? ParseQuery(string mQuery)

@@ -11,7 +11,7 @@ namespace Miberia.Snow.PowerBIRepointing
 	[Export(typeof(PbiPatternReader))]
 	public class MLanguageRsPatternReader : PbiPatternReader, IPbiEntityPatternReader, IPbiEmbeddedQueryPatternReader
 	{
-		public MLanguageRsPatternReader() : base(SourceLanguage.MLanguageRs) { }
+		public MLanguageRsPatternReader() : base(SourceLanguage.RedShift) { }
 
 
 		public override MQueryUnit? ParseQuery(string mQuery)

@@ -11,7 +11,7 @@ namespace Miberia.Snow.PowerBIRepointing
 	[Export(typeof(PbiPatternReader))]
 	public class MLanguageTSqlPatternReader : PbiPatternReader, IPbiEmbeddedQueryPatternReader, IPbiEntityPatternReader
 	{
-		public MLanguageTSqlPatternReader() : base(SourceLanguage.MLanguageTransact) { }
+		public MLanguageTSqlPatternReader() : base(SourceLanguage.Transact) { }
 
 
 		public override MQueryUnit? ParseQuery(string mQuery)

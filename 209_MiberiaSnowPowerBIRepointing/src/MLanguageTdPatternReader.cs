@@ -12,7 +12,7 @@ namespace Miberia.Snow.PowerBIRepointing
 	[Export(typeof(PbiPatternReader))]
 	public class MLanguageTdPatternReader : PbiPatternReader, IPbiEmbeddedQueryPatternReader, IPbiEntityPatternReader
 	{
-		public MLanguageTdPatternReader() : base(SourceLanguage.MLanguageTeradata) { }
+		public MLanguageTdPatternReader() : base(SourceLanguage.Teradata) { }
 
 
 		public override MQueryUnit? ParseQuery(string mQuery)

@@ -1,4 +1,5 @@
 using System;
+using Miberia.Snow.Common;
 using System.Text.Json.Nodes;
 
 namespace Miberia.Snow.PowerBIRepointing;

@@ -1,4 +1,5 @@
 using System;
+using Miberia.Snow.Common;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;

@@ -259,7 +259,7 @@ public class PowerBiRepointingService
     {
         if (PbiConnectorReaderHelper.Instance.HasMultipleDatabaseConnections(sourceMQueryParts))
         {
-            reportEntryBuilder.Status = EtlAndBiRepointStatus.WithWarnings;
+            reportEntryBuilder.Status = EtlAndBiRepointStatus.PartiallySupported;
             reportEntryBuilder.PendingWorkDescription = "Query contains multiple database connections and cannot be automatically repointed. Review and refactor manually.";
             return true;
         }
@@ -274,7 +274,7 @@ public class PowerBiRepointingService
     {
         CurrentFileName = parsedDataModelSchema.InputFileName,
         CurrentQueryName = tableName,
-        Status = EtlAndBiRepointStatus.NotRelevant,
+        Status = EtlAndBiRepointStatus.Unmodified,
         PendingWorkDescription = "No native database connector identified. Repointing is likely not needed. Please confirm."
     };
 
@@ -297,7 +297,7 @@ public class PowerBiRepointingService
                 // leaving the original connection in place.
                 if (isQueryRepointing && StatusReportClassification.ContainsUnrecognizedTokenError(pbiRepointingContext.CurrentMigratedSqlQuery))
                 {
-                    reportEntryBuilder.Status = EtlAndBiRepointStatus.WithWarnings;
+                    reportEntryBuilder.Status = EtlAndBiRepointStatus.PartiallySupported;
                     reportEntryBuilder.PendingWorkDescription = "Migrated SQL contains unrecognized tokens (SSC-EWI-0001). Review and fix the query manually.";
                     reportEntryBuilder.ContainsSql = true;
                     return;
@@ -317,13 +317,13 @@ public class PowerBiRepointingService
     {
         if (repointingStatus && connectionWriterStatus)
         {
-            reportEntryBuilder.Status = EtlAndBiRepointStatus.RequireConnect;
+            reportEntryBuilder.Status = EtlAndBiRepointStatus.Repointed;
             reportEntryBuilder.PendingWorkDescription = "Examine column names manually to ensure they are compatible with the original version.";
             // Only the success path sets ContainsSql; failures leave it unchanged.
             reportEntryBuilder.ContainsSql = isEmbeddedSql;
             return;
         }
-        reportEntryBuilder.Status = EtlAndBiRepointStatus.NotRelevant;
+        reportEntryBuilder.Status = EtlAndBiRepointStatus.Unmodified;
         reportEntryBuilder.PendingWorkDescription = "Repointing was not applied due to an unsupported pattern.";
     }
 
@@ -346,8 +346,8 @@ public class PowerBiRepointingService
             var partitionForSql = queryNodeOverride
                 ?? (table is JsonArray && partition is JsonObject ? partition : table);
             var migratedSqlReaderArguments = new MigratedQueryRequest(
-                outputPath: pbiRepointingContext.PbiReportPathConf.OutputPath,
-                element: parsedDataModelSchema, modelNode: partitionForSql, context: pbiRepointingContext
+                pbiRepointingContext.PbiReportPathConf.OutputPath,
+                parsedDataModelSchema, partitionForSql, pbiRepointingContext
             );
             pbiRepointingContext.CurrentMigratedSqlQuery = GetActiveQueryReader().GetMigratedSqlQueries(migratedSqlReaderArguments);
             if (!string.IsNullOrEmpty(pbiRepointingContext.CurrentMigratedSqlQuery))
@@ -392,7 +392,7 @@ public class PowerBiRepointingService
         // Splicing applies only to T-SQL sources with multi-database support on and non-empty
         // migrated SQL.
         if (!pbiRepointingContext.PbiMultiDbEnabled
-            || pbiRepointingContext.SourceLanguage != SourceLanguage.Tsql
+            || pbiRepointingContext.SourceLanguage != SourceLanguage.Transact
             || string.IsNullOrEmpty(pbiRepointingContext.CurrentMigratedSqlQuery))
             return;
 

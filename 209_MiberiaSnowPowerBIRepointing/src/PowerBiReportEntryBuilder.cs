@@ -24,7 +24,7 @@ public class PowerBiReportEntryBuilder
         CurrentFileName = string.Empty;
         PendingWorkDescription = string.Empty;
         CurrentQueryName = string.Empty;
-        Status = EtlAndBiRepointStatus.NotRelevant;
+        Status = EtlAndBiRepointStatus.Unmodified;
     }
 
     public EtlAndBiRepointingReportItem Build() => new()

@@ -210,21 +210,21 @@ string.Join(", ", columnRenamings.Select(pair => $"{{ \"{pair.Item1}\", \"{pair.
             return
 $@"{sourceVariable},
 
-    {SnowRepointingConstants.RenamingColumnsApproach.FirstVariableRename} = [
+    {PbiNameConstants.RenameDictVariable} = [
         {dictEntries}
     ],
 
-    {SnowRepointingConstants.RenamingColumnsApproach.SecondVariableRename} = Table.ColumnNames({sourceVariable}),
+    {PbiNameConstants.CurrentColumnsVariable} = Table.ColumnNames({sourceVariable}),
 
-    {SnowRepointingConstants.RenamingColumnsApproach.ThirdVariableRename} = List.Transform(
-        {SnowRepointingConstants.RenamingColumnsApproach.SecondVariableRename},
+    {PbiNameConstants.RenameListVariable} = List.Transform(
+        {PbiNameConstants.CurrentColumnsVariable},
         each {{
             _,
             Record.FieldOrDefault(RenameDict, Text.Lower(_), Record.FieldOrDefault(RenameDict, Text.Lower(Text.Trim(_)), _))
         }}
     ),
 
-    {SnowRepointingConstants.RenamingColumnsApproach.RenamedTable} = Table.RenameColumns({sourceVariable}, {SnowRepointingConstants.RenamingColumnsApproach.ThirdVariableRename}, MissingField.Ignore)";
+    {PbiNameConstants.RenamedTableVariable} = Table.RenameColumns({sourceVariable}, {PbiNameConstants.RenameListVariable}, MissingField.Ignore)";
         }
 
         /// <summary>
@@ -252,7 +252,7 @@ $@"{sourceVariable},
             // Each navigation step derives its binding from FirstBinding plus a suffix (SfDb,
             // SfSchema, SfTbl), and GenerateLastExpression depends on the SfTbl name. The entity
             // name is uppercased using the current culture.
-            return $@"{entityModel.FirstBinding} = Snowflake.Databases({SnowRepointingConstants.ServerLink}, {SnowRepointingConstants.WareHouse}, [Implementation=""2.0"", Role = {SnowRepointingConstants.Role}]),
+            return $@"{entityModel.FirstBinding} = Snowflake.Databases({PbiNameConstants.SnowflakeServerLink}, {PbiNameConstants.SnowflakeWarehouseName}, [Implementation=""2.0"", Role = {PbiNameConstants.SnowflakeRoleName}]),
 {spaceForIndentation}{entityModel.FirstBinding}SfDb = {entityModel.FirstBinding}{{[Name={resolvedDbName}, Kind=""Database""]}}[Data],
 {spaceForIndentation}{entityModel.FirstBinding}SfSchema = {entityModel.FirstBinding}SfDb{{[Name={ResolveSchemaName(entityModel)}, Kind=""Schema""]}}[Data],
 {spaceForIndentation}{entityModel.FirstBinding}{SfTbl} = {entityModel.FirstBinding}SfSchema{{[Name=""{entityModel.RenamingEntityName.ToUpper()}"", Kind=""{entityType}""]}}[Data],
@@ -273,7 +273,7 @@ $@"{sourceVariable},
 
             // This snippet closes its own let-block with "in" and returns the database node, which
             // dependent entity queries reference through BaseConnectionExpressionName.
-            return $@"{baseConnectionModel.FirstBinding} = Snowflake.Databases({SnowRepointingConstants.ServerLink}, {SnowRepointingConstants.WareHouse}, [Implementation=""2.0"", Role = {SnowRepointingConstants.Role}]),
+            return $@"{baseConnectionModel.FirstBinding} = Snowflake.Databases({PbiNameConstants.SnowflakeServerLink}, {PbiNameConstants.SnowflakeWarehouseName}, [Implementation=""2.0"", Role = {PbiNameConstants.SnowflakeRoleName}]),
 {spaceForIndentation}{baseConnectionModel.FirstBinding}SfDb = {baseConnectionModel.FirstBinding}{{[Name={resolvedDbName}, Kind=""Database""]}}[Data]
 in
 {spaceForIndentation}{baseConnectionModel.FirstBinding}SfDb";
@@ -326,7 +326,7 @@ in
 
             // CurrentMigratedSqlQuery is inserted verbatim as the native-query argument, so it
             // must already be a valid M expression such as a quoted text.
-            return $@"{queryModel?.FirstBinding} = Value.NativeQuery(Snowflake.Databases({SnowRepointingConstants.ServerLink},{SnowRepointingConstants.WareHouse},[Role = {SnowRepointingConstants.Role}, Implementation=""2.0""]){{[Name={resolvedDbName}]}}[Data], {context.CurrentMigratedSqlQuery}, null, [EnableFolding=true])";
+            return $@"{queryModel?.FirstBinding} = Value.NativeQuery(Snowflake.Databases({PbiNameConstants.SnowflakeServerLink},{PbiNameConstants.SnowflakeWarehouseName},[Role = {PbiNameConstants.SnowflakeRoleName}, Implementation=""2.0""]){{[Name={resolvedDbName}]}}[Data], {context.CurrentMigratedSqlQuery}, null, [EnableFolding=true])";
         }
 
         /// <summary>
@@ -374,7 +374,7 @@ in
 
             // Schema columns are read from the current table's JSON "Columns" node, which may be
             // null.
-            var schemaColumns = context.CurrentTableJsonNode?[SnowRepointingConstants.JsonFormatConstants.Columns];
+            var schemaColumns = context.CurrentTableJsonNode?[PbiNameConstants.Columns];
             return columnMappingsGenerator.MergeWithSchemaColumns(context.CurrentColumnRenamingMappingList, schemaColumns);
         }
 
@@ -400,7 +400,7 @@ in
                 return true;
             }
 
-            var schemaColumns = context.CurrentTableJsonNode?[SnowRepointingConstants.JsonFormatConstants.Columns];
+            var schemaColumns = context.CurrentTableJsonNode?[PbiNameConstants.Columns];
             var schemaMappings = columnMappingsGenerator.JsonApproachRenamingColumns(schemaColumns);
             return columnMappingsGenerator.HasQuotedIdentifierCaseConflict(schemaMappings);
         }
@@ -413,7 +413,7 @@ in
             var columnRenamingTemplate = GetTemplateForColumnsRenaming(context.CurrentColumnRenamingMappingList);
             var renamingColumnsMethod = $"Table.RenameColumns({sfSource}, {{{columnRenamingTemplate}}})";
 
-            return $@"{sfSource} = Value.NativeQuery(Snowflake.Databases({SnowRepointingConstants.ServerLink},{SnowRepointingConstants.WareHouse},[Role = {SnowRepointingConstants.Role}, Implementation=""2.0""]){{[Name={dbParamName}]}}[Data], {context.CurrentMigratedSqlQuery}, null, [EnableFolding=true]),
+            return $@"{sfSource} = Value.NativeQuery(Snowflake.Databases({PbiNameConstants.SnowflakeServerLink},{PbiNameConstants.SnowflakeWarehouseName},[Role = {PbiNameConstants.SnowflakeRoleName}, Implementation=""2.0""]){{[Name={dbParamName}]}}[Data], {context.CurrentMigratedSqlQuery}, null, [EnableFolding=true]),
 {indentation}{queryModel?.FirstBinding} = {renamingColumnsMethod}";
         }
 
@@ -444,23 +444,23 @@ in
             var dictEntries = GenerateRenameDictEntries(columnMappings, indentation);
 
             return
-$@"{sfSource} = Value.NativeQuery(Snowflake.Databases({SnowRepointingConstants.ServerLink},{SnowRepointingConstants.WareHouse},[Role = {SnowRepointingConstants.Role}, Implementation=""2.0""]){{[Name={dbParamName}]}}[Data], {context.CurrentMigratedSqlQuery}, null, [EnableFolding=true]),
+$@"{sfSource} = Value.NativeQuery(Snowflake.Databases({PbiNameConstants.SnowflakeServerLink},{PbiNameConstants.SnowflakeWarehouseName},[Role = {PbiNameConstants.SnowflakeRoleName}, Implementation=""2.0""]){{[Name={dbParamName}]}}[Data], {context.CurrentMigratedSqlQuery}, null, [EnableFolding=true]),
 
-{indentation}{SnowRepointingConstants.RenamingColumnsApproach.FirstVariableRename} = [
+{indentation}{PbiNameConstants.RenameDictVariable} = [
 {doubleIndent}{dictEntries}
 {indentation}],
 
-{indentation}{SnowRepointingConstants.RenamingColumnsApproach.SecondVariableRename} = Table.ColumnNames({sfSource}),
+{indentation}{PbiNameConstants.CurrentColumnsVariable} = Table.ColumnNames({sfSource}),
 
-{indentation}{SnowRepointingConstants.RenamingColumnsApproach.ThirdVariableRename} = List.Transform(
-{doubleIndent}{SnowRepointingConstants.RenamingColumnsApproach.SecondVariableRename},
+{indentation}{PbiNameConstants.RenameListVariable} = List.Transform(
+{doubleIndent}{PbiNameConstants.CurrentColumnsVariable},
 {doubleIndent}each {{
 {tripleIndent}_,
 {tripleIndent}Record.FieldOrDefault(RenameDict, Text.Lower(_), Record.FieldOrDefault(RenameDict, Text.Lower(Text.Trim(_)), _))
 {doubleIndent}}}
 {indentation}),
 
-{indentation}{queryModel?.FirstBinding} = Table.RenameColumns({sfSource}, {SnowRepointingConstants.RenamingColumnsApproach.ThirdVariableRename}, MissingField.Ignore)";
+{indentation}{queryModel?.FirstBinding} = Table.RenameColumns({sfSource}, {PbiNameConstants.RenameListVariable}, MissingField.Ignore)";
         }
         #endregion
     }

@@ -92,12 +92,12 @@ public class SourceConnectorMapper
 	{
 		return sourceLanguage switch
 		{
-			SourceLanguage.MLanguageTransact => (str.Contains(SqlServerConnectionCall) || str.Contains(SqlServerConnectionCallPlural)),
-			SourceLanguage.MLanguageOracle => str.Contains(OracleConnectionCall),
-			SourceLanguage.MLanguageTeradata => (str.Contains(OdbcTeradataConnectionCall) || str.Contains(TeradataConnectionCall)),
+			SourceLanguage.Transact => (str.Contains(SqlServerConnectionCall) || str.Contains(SqlServerConnectionCallPlural)),
+			SourceLanguage.Oracle => str.Contains(OracleConnectionCall),
+			SourceLanguage.Teradata => (str.Contains(OdbcTeradataConnectionCall) || str.Contains(TeradataConnectionCall)),
 			SourceLanguage.MLanguage => (str.Contains(SqlServerConnectionCall) || str.Contains(SqlServerConnectionCallPlural)),
-			SourceLanguage.MLanguagePg => str.Contains(PostgresConnectionCall),
-			SourceLanguage.MLanguageRs => str.Contains(RedshiftConnectionCall),
+			SourceLanguage.PostgreSQL => str.Contains(PostgresConnectionCall),
+			SourceLanguage.RedShift => str.Contains(RedshiftConnectionCall),
 			_ => false
 		};
 	}

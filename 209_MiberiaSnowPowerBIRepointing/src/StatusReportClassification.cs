@@ -14,8 +14,8 @@ public class StatusReportClassification
     public static void CheckForUnsupportedOrUnmodifiedQuery(string str, PowerBiReportEntryBuilder entryBuilder, SourceLanguage sourceLanguage)
     {
         var containsSqlDatabaseCalls = SourceConnectorMapper.ContainsSqlDatabaseCalls(str, sourceLanguage);
-        entryBuilder.Status = containsSqlDatabaseCalls ? EtlAndBiRepointStatus.WithWarnings : EtlAndBiRepointStatus.NotRelevant;
-        if (entryBuilder.Status.Equals(EtlAndBiRepointStatus.NotRelevant))
+        entryBuilder.Status = containsSqlDatabaseCalls ? EtlAndBiRepointStatus.PartiallySupported : EtlAndBiRepointStatus.Unmodified;
+        if (entryBuilder.Status.Equals(EtlAndBiRepointStatus.Unmodified))
             entryBuilder.PendingWorkDescription = "No native database connector identified. Repointing is likely not needed. Please confirm.";
         else
             entryBuilder.PendingWorkDescription = containsSqlDatabaseCalls ? "Examine query manually to ensure and change it to point to Snowflake." : string.Empty;

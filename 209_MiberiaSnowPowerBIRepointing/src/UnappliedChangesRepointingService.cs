@@ -52,7 +52,7 @@ namespace Miberia.Snow.PowerBIRepointing
         {
             // This throws when unappliedChanges is null, and it returns null when the key is
             // absent.
-            return unappliedChanges[RepointingFileConstants.UnappliedChange.Queries]?.AsArray();
+            return unappliedChanges[PbiNameConstants.Queries]?.AsArray();
         }
 
         /// <summary>
@@ -65,7 +65,7 @@ namespace Miberia.Snow.PowerBIRepointing
         {
             var textArray = BuildTextArray(repointedText);
             // The M text is stored as an array of lines, replacing any existing array.
-            queryNode[RepointingFileConstants.UnappliedChange.Text] = textArray;
+            queryNode[PbiNameConstants.QueryText] = textArray;
 
             UpdateLastLoadedFormulaText(queryNode, textArray);
         }
@@ -78,7 +78,7 @@ namespace Miberia.Snow.PowerBIRepointing
         public void WriteUnappliedChangesFile(string temporaryPath, JsonNode unappliedChanges)
         {
             var filePath = GetUnappliedChangesFilePath(temporaryPath);
-            PbiFileHandler.WriteInternalJsonFile(filePath, unappliedChanges, isFormatted: false);
+            PbiFileHandler.WriteInternalJsonFile(filePath, unappliedChanges, indented: false);
         }
 
         private static JsonArray BuildTextArray(string repointedText)
@@ -100,7 +100,7 @@ namespace Miberia.Snow.PowerBIRepointing
         {
             // The formula text is rewritten only when the property already exists; it is never
             // added.
-            if (queryNode[RepointingFileConstants.UnappliedChange.LastLoadedFormulaTypes.LastLoadedAsTableFormulaText] is null)
+            if (queryNode[PbiNameConstants.LastLoadedAsTableFormulaText] is null)
             {
                 return;
             }
@@ -110,7 +110,7 @@ namespace Miberia.Snow.PowerBIRepointing
             PreserveExistingFormulaProperties(queryNode, lastLoadedFormula);
 
             // The property holds a JSON object serialized as a string, not a nested object.
-            queryNode[RepointingFileConstants.UnappliedChange.LastLoadedFormulaTypes.LastLoadedAsTableFormulaText] =
+            queryNode[PbiNameConstants.LastLoadedAsTableFormulaText] =
                 lastLoadedFormula.ToJsonString(RelaxedJsonOptions);
         }
 
@@ -122,9 +122,9 @@ namespace Miberia.Snow.PowerBIRepointing
         {
             return new JsonObject
             {
-                [RepointingFileConstants.UnappliedChange.LastLoadedFormulaTypes.IncludesReferencedQueries] = false,
-                [RepointingFileConstants.UnappliedChange.LastLoadedFormulaTypes.RootFormulaText] = formulaText,
-                [RepointingFileConstants.UnappliedChange.LastLoadedFormulaTypes.ReferencedQueriesFormulaText] = new JsonObject()
+                [PbiNameConstants.IncludesReferencedQueries] = false,
+                [PbiNameConstants.RootFormulaText] = formulaText,
+                [PbiNameConstants.ReferencedQueriesFormulaText] = new JsonObject()
             };
         }
 
@@ -137,7 +137,7 @@ namespace Miberia.Snow.PowerBIRepointing
             // never blocks the write.
             try
             {
-                var existingFormulaText = queryNode[RepointingFileConstants.UnappliedChange.LastLoadedFormulaTypes.LastLoadedAsTableFormulaText]?.ToString();
+                var existingFormulaText = queryNode[PbiNameConstants.LastLoadedAsTableFormulaText]?.ToString();
 
                 if (string.IsNullOrEmpty(existingFormulaText))
                 {
@@ -159,13 +159,13 @@ namespace Miberia.Snow.PowerBIRepointing
         /// </summary>
         private static void CopyIncludesReferencedQueriesFlag(JsonNode existingFormula, JsonObject formulaObj)
         {
-            if (existingFormula?[RepointingFileConstants.UnappliedChange.LastLoadedFormulaTypes.IncludesReferencedQueries] is null)
+            if (existingFormula?[PbiNameConstants.IncludesReferencedQueries] is null)
             {
                 return;
             }
 
-            formulaObj[RepointingFileConstants.UnappliedChange.LastLoadedFormulaTypes.IncludesReferencedQueries] =
-                existingFormula[RepointingFileConstants.UnappliedChange.LastLoadedFormulaTypes.IncludesReferencedQueries].GetValue<bool>();
+            formulaObj[PbiNameConstants.IncludesReferencedQueries] =
+                existingFormula[PbiNameConstants.IncludesReferencedQueries].GetValue<bool>();
         }
 
         /// <summary>
@@ -173,20 +173,20 @@ namespace Miberia.Snow.PowerBIRepointing
         /// </summary>
         private static void CopyReferencedQueriesFormulaText(JsonNode existingFormula, JsonObject formulaObj)
         {
-            if (existingFormula?[RepointingFileConstants.UnappliedChange.LastLoadedFormulaTypes.ReferencedQueriesFormulaText] is null)
+            if (existingFormula?[PbiNameConstants.ReferencedQueriesFormulaText] is null)
             {
                 return;
             }
 
             // The node is cloned through a serialize and reparse round trip, because a JsonNode
             // cannot be attached to two parents.
-            formulaObj[RepointingFileConstants.UnappliedChange.LastLoadedFormulaTypes.ReferencedQueriesFormulaText] =
-                JsonNode.Parse(existingFormula[RepointingFileConstants.UnappliedChange.LastLoadedFormulaTypes.ReferencedQueriesFormulaText].ToJsonString() ?? "{}");
+            formulaObj[PbiNameConstants.ReferencedQueriesFormulaText] =
+                JsonNode.Parse(existingFormula[PbiNameConstants.ReferencedQueriesFormulaText].ToJsonString() ?? "{}");
         }
 
         private static string GetUnappliedChangesFilePath(string temporaryPath)
         {
-            return PbiFileHandler.PathCombine(temporaryPath, RepointingFileConstants.PbipFolderStructure.TempDataFolder, RepointingFileConstants.PbipFolderStructure.UnappliedChangesFile);
+            return PbiFileHandler.PathCombine(temporaryPath, PbiNameConstants.TempDataDirName, PbiNameConstants.UnappliedChangesFileName);
         }
     }
 }

@@ -286,7 +286,7 @@ public static class DbtSqlFormatter
     private static bool ContainsLookupArgOuterRowAliasSentinel(ICompound sqlQueryAst)
     {
         // visitOnlyOnce is false so that shared nodes are inspected every time they occur.
-        return sqlQueryAst.DescendentCompounds(visitOnlyOnce: false)
+        return sqlQueryAst.DescendentCompounds()
             .OfType<SqlLiteralExpr>()
             .Any(literal => literal.GetLiteral(default(LiteralFormat))?.Contains(
                 "__sc_lookup_outer_row__",

@@ -47,7 +47,7 @@ public static class DbtStructuralPlaceholderLowerer
         var ast = root as Zenletia.Common.AST.IAst;
         try
         {
-            searcher.Execute(ref ast, Zenletia.Common.Visitor.Traversal.Descendents);
+            searcher.Execute(ref ast, Zenletia.Common.Visitor.Traversal.Children);
             lowered = (ICompound)ast!;
             return true;
         }
@@ -188,14 +188,13 @@ public static class DbtStructuralPlaceholderLowerer
         var directExpressionComment = Sql.LineComment(
             $" __MACRO_CTE_JINJA__ __DIRECT_CTE_EXPRESSION__ {replacement}");
 
-        var directSelect = Sql.Select(Sql.SelectBody(null, [Sql.LiteralExpr(Sql.Literal("1", LiteralKind.None))]))
+        var directSelect = Sql.Select(Sql.SelectBody(null, [Sql.LiteralExpr(Sql.Literal("1", LiteralKind.Integer))]))
             .ApplyToComments(comments => comments.Add(directExpressionComment));
 
         // ignoreComments is set so the original CTE comments are not copied over the marker.
         return Sql.CommonTableExpression(
             cte.QueryName,
-            directSelect,
-            ignoreComments: true);
+            directSelect);
     }
 
     private static SqlExpr LowerExpression(SqlFunctionExpr function)

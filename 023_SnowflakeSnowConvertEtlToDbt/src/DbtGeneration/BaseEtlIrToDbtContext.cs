@@ -189,7 +189,7 @@ public abstract class BaseEtlIrToDbtContext
     /// </summary>
     public T AddStackedIssuesToElement<T>(
         T compound,
-        IReadOnlyList<(IssueName IssueName, object[] Args)> issues)
+        IReadOnlyList<(IssueName issueName, object?[]? args)> issues)
         where T : class, ICompound
     {
         return SqlUtils.AddStackedIssuesToElement(

@@ -8,7 +8,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration;
 /// Intermediate SQL query for one transformation, kept as an AST until rendered as a dbt model.
 /// Being a record, copies made with "with" share every property not reassigned.
 /// </summary>
-public record IntermediateQueryForDbt : IIntermediateQueryForDbt
+public record IntermediateQueryForDbt : IIntermediateQueryForDbt, IVariablePlaceholderQuery
 {
     public IntermediateQueryForDbt(ICompound SqlQueryAst, string TransformationName, Transformation Transformation,
         DbtArtifactMetadata Metadata, string? OverrideName = null, string? sourceElementOutput = null)

@@ -6,7 +6,7 @@ using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
 using SnowFlake.Common.Script.Ast;
 using System.Collections.Generic;
 using System.Linq;
-using static Miberia.AnsiSql.AST.CommentsManagerExt;
+using static Snowflake.SnowConvert.EtlToDbt.CommentsManagerExt;
 using static Miberia.AnsiSql.AST.SqlEmit;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration;

@@ -238,7 +238,7 @@ public static class SsisExpressionHelper
                 .ExtractVariableReferencesFromExpression(rootExpression, orchestrationContext.Variables.ToList())
                 .Select(SsisVariableReferenceUtils.ParseVariableReference)
                 .Select(varDef => orchestrationContext.AllDefinitions.FirstOrDefault(v =>
-                    v.Namespace == varDef.Namespace && v.Name == varDef.Name))
+                    v.Namespace == varDef.Scope && v.Name == varDef.Identifier))
                 .Where(variableDefinition => variableDefinition != null)
                 .Select(variableDefinition => new EtlVariableReference { ReferencedVariable = variableDefinition!, IsInput = true })
                 .ToArray();
@@ -256,7 +256,7 @@ public static class SsisExpressionHelper
             // Any exception yields the fallback name with an UnsupportedStatement issue carrying
             // the pretty-printed source, so the caller sees both the marker and the original text.
             var fallbackExpression = SqlEmit.Instance.SingleNameExpr(FallbackResultSymbol);
-            var innerExpressionText = CommonUtils.PrettyPrint(rootExpression);
+            var innerExpressionText = CommonUtils.PrettyPrint(rootExpression, null);
             return (SqlExpr)ewiHandler(fallbackExpression, IssueName.UnsupportedStatement, [innerExpressionText]);
         }
     }

@@ -183,8 +183,8 @@ public class SsisExpressionTranslationContext(
         }
 
         var parsed = SsisVariableReferenceUtils.ParseVariableReference(variableReference);
-        var variableNameSpace = parsed.Namespace;
-        var variableName = parsed.VariableName;
+        var variableNameSpace = parsed.Scope;
+        var variableName = parsed.Identifier;
         return VariableReferences.FindByNameAndNamespace(variableName, variableNameSpace);
     }
 
@@ -313,7 +313,7 @@ public class SsisExpressionTranslationContext(
 
     private bool IsStringLiteral(SsisExprLiteralExpr lit)
     {
-        return lit.Value.Kind == LiteralKind.String;
+        return lit.Value.Kind == Snowflake.SnowConvert.SsisExpr.AST.LiteralKind.String;
     }
 
     private bool IsStringVariableAccess(SsisExprVariableAccess variableAccess)

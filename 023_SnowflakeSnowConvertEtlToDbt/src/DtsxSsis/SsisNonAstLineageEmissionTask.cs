@@ -190,12 +190,12 @@ public class SsisNonAstLineageEmissionTask : WorkspaceTask
             // independently from its own row.
             yield return new Reference(
                 partitionKey: partitionKey,
-                elementFileName: fileNameForLineage,
-                elementType: "ETL PROCESS", elementSchema: "N/A", elementDatabase: "N/A",
-                elementId: lineageId, elementFullId: lineageId,
-                referencedType: "SSIS PACKAGE", referencedSchema: "N/A", referencedDatabase: "N/A",
-                referencedId: childPackageName, referencedFullId: childPackageName,
-                referencedDepth: "0", statementType: "EXECUTE");
+                fileName: fileNameForLineage,
+                callerCodeUnit: "ETL PROCESS", callerCodeUnitSchema: "N/A", callerCodeUnitDatabase: "N/A",
+                callerCodeUnitName: lineageId, callerCodeUnitFullName: lineageId,
+                referencedElementType: "SSIS PACKAGE", referencedElementSchema: "N/A", referencedElementDatabase: "N/A",
+                referencedElementName: childPackageName, referencedElementFullName: childPackageName,
+                line: "0", relationType: "EXECUTE");
         }
     }
 

@@ -42,7 +42,7 @@ public class FileSystemService : IFileSystemService
         return Path.GetExtension(fileName);
     }
 
-    public string JoinPaths(string[] paths)
+    public string JoinPaths(params string[] paths)
     {
         if (paths == null || paths.Length == 0)
         {

@@ -10,7 +10,7 @@ public interface IFileSystemService
 
     void CreateDirectory(string path);
 
-    string JoinPaths(string[] paths);
+    string JoinPaths(params string[] paths);
 
     string GetFileNameExtension(string fileName);
 

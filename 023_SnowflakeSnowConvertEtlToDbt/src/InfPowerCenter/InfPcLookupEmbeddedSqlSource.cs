@@ -105,7 +105,7 @@ public class InfPcLookupEmbeddedSqlSource : IInfPcEmbeddedSqlSource
             yield return InfPcEmbeddedSqlFragmentFactory.Create(
                 sqlOverride,
                 callerLineageId,
-                attributeName);
+                attributeName, null);
         }
 
         // A custom override replaces the table read; emitting both would add lineage to a table
@@ -143,7 +143,7 @@ public class InfPcLookupEmbeddedSqlSource : IInfPcEmbeddedSqlSource
             }
 
             foreach (var fragment in InfPcEmbeddedSqlFragmentFactory.EmitUpstreamSourceReads(
-                         upstreamInstance, callerLineageId, "SourceQualifierLookupRead",
+                         upstreamInstance, callerLineageId, "SourceQualifierLookupRead", null,
                          instancesByName: context.InstancesByName,
                          lookupService: context.LookupService,
                          connectionMappings: context.ConnectionMappings))
@@ -167,6 +167,6 @@ public class InfPcLookupEmbeddedSqlSource : IInfPcEmbeddedSqlSource
         yield return InfPcEmbeddedSqlFragmentFactory.Create(
             $"SELECT * FROM {lookupTableName}",
             callerLineageId,
-            "DefaultModeLookupRead");
+            "DefaultModeLookupRead", null);
     }
 }

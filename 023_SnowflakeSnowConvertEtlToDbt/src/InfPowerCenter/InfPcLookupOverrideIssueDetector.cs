@@ -78,7 +78,7 @@ internal static class InfPcLookupOverrideIssueDetector
             {
                 // Only ParsingError diagnostics fail the probe; other diagnostics still count as
                 // parseable.
-                var diagnostics = sqlProcessor.TransformOutputOnlySqlQuery(sql, fileName).Diagnostics;
+                var diagnostics = sqlProcessor.TransformOutputOnlySqlQuery(sql, fileName).Item2;
                 foreach (var (issueName, _) in diagnostics)
                 {
                     if (issueName == IssueName.ParsingError)

@@ -95,18 +95,18 @@ public class InfPcNonAstLineageEmitter : IInfPcNonAstLineageEmitter
         return new Reference(
             partitionKey: partitionKey,
             fileName: fileName,
-            callerExternalElementType: "ETL PROCESS",
-            schemaName: "N/A",
-            databaseName: "N/A",
-            callerElementShortName: sessionShortName,
+            callerCodeUnit: "ETL PROCESS",
+            callerCodeUnitSchema: "N/A",
+            callerCodeUnitDatabase: "N/A",
+            callerCodeUnitName: sessionShortName,
             callerCodeUnitFullName: sessionFullName,
             referencedElementType: InfPcMappingType,
-            referencedElementDatabaseName: "N/A",
-            referencedElementSchemaName: "N/A",
-            referencedElementShortName: mappingShortName,
+            referencedElementDatabase: "N/A",
+            referencedElementSchema: "N/A",
+            referencedElementName: mappingShortName,
             referencedElementFullName: folderName + "." + mappingShortName,
-            lineNumber: "0",
-            relation: ExecuteRelation);
+            line: "0",
+            relationType: ExecuteRelation);
     }
 
     internal static IEnumerable<Reference> EnumerateSessionToMappingReferences(
@@ -280,18 +280,18 @@ public class InfPcNonAstLineageEmitter : IInfPcNonAstLineageEmitter
                     yield return new Reference(
                         partitionKey: partitionKey,
                         fileName: sourceFileName,
-                        callerExternalElementType: "ETL PROCESS",
-                        schemaName: "N/A",
-                        databaseName: "N/A",
-                        callerElementShortName: instanceName,
+                        callerCodeUnit: "ETL PROCESS",
+                        callerCodeUnitSchema: "N/A",
+                        callerCodeUnitDatabase: "N/A",
+                        callerCodeUnitName: instanceName,
                         callerCodeUnitFullName: referencedFullName,
                         referencedElementType: "STORED PROCEDURE",
-                        referencedElementDatabaseName: databaseName,
-                        referencedElementSchemaName: schemaName,
-                        referencedElementShortName: procedureName,
+                        referencedElementDatabase: databaseName,
+                        referencedElementSchema: schemaName,
+                        referencedElementName: procedureName,
                         referencedElementFullName: procedureFullName,
-                        lineNumber: "0",
-                        relation: "CALL");
+                        line: "0",
+                        relationType: "CALL");
                 }
             }
         }

@@ -68,7 +68,7 @@ public class InfPowerCenterScEtlToDbtRunner : BaseRunner, IScEtlToDbtRunner
                 // repository to take it from.
                 var repositoryName = FileSystemService.GetFileName(sourcePath);
                 ewiService.RegisterConversionLevelIssue(
-                    EtlToDbtIssuesName.ETL_TO_DBT_UNKNOWN_OBJECT_FOUND,
+                    IssueName.InformaticaPcFileParseError,
                     repositoryName,
                     repositoryName,
                     infPcPowermart.ParseFailureReason.Value.GetName());

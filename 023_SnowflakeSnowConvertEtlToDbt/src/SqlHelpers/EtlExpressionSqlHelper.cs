@@ -51,7 +51,7 @@ public static class EtlExpressionSqlHelper
         {
             // The sentinel travels inside literal text, so matching uses the original literal form
             // and an ordinal substring test.
-            var literalValue = literalExpr.GetLiteral(LiteralFormat.Original);
+            var literalValue = literalExpr.GetLiteral(LiteralFormat.Raw);
             if (literalValue is not null &&
                 literalValue.IndexOf(LookupArgOuterRowAliasSentinel, StringComparison.Ordinal) >= 0)
             {
@@ -127,7 +127,7 @@ public static class EtlExpressionSqlHelper
         var seeker = new Searcher();
         seeker.Spec = Spec.New<SqlLiteralExpr>(literalExpr =>
         {
-            var literalValue = literalExpr.GetLiteral(LiteralFormat.Original);
+            var literalValue = literalExpr.GetLiteral(LiteralFormat.Raw);
             // Once found is set, later literals are not examined further; the walk itself still
             // visits the whole tree.
             if (!found && literalValue is not null &&
@@ -192,8 +192,8 @@ public static class EtlExpressionSqlHelper
     private static SqlSelect CreateSelectFromSourceData(IEnumerable<SqlExpr> columns, SqlExpr rowFilter)
     {
         var fromClause = Sql.FromClause(
-            isOnly: true,
-            Sql.TableOrQueryFactor(Sql.SimpleName("source_data")));
+            true,
+            new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName("source_data")) });
 
         // The WHERE clause is added only when a row filter is supplied; otherwise the SELECT has
         // just a FROM clause.
@@ -252,9 +252,9 @@ public static class EtlExpressionSqlHelper
         var finalSelectBody = Sql.SelectBody(
             null,
             finalColumns.ToArray(),
-            Sql.FromClause(
-                isOnly: true,
-                Sql.TableOrQueryFactor(Sql.SimpleName(QueryWithLocalsCte))));
+            new SqlSelectBodyClause[] { Sql.FromClause(
+                true,
+                new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(QueryWithLocalsCte)) }) });
 
         var finalSelect = Sql.Select(finalSelectBody);
 

@@ -122,7 +122,7 @@ public static class EtlSourceDataCteBuilder
         return Sql.CommonTableExpression(
             Sql.SimpleName(SourceDataName),
             Sql.Select(selectCore),
-            useAs: true);
+            aas: true);
     }
 
     /// <summary>
@@ -286,7 +286,7 @@ public static class EtlSourceDataCteBuilder
         return Sql.CommonTableExpression(
             Sql.SimpleName(SourceDataName),
             Sql.Select(selectCore),
-            useAs: true);
+            aas: true);
     }
 
     /// <summary>

@@ -81,7 +81,7 @@ public static class InfPcVariableReferenceUtils
         if (expr is null)
             return;
 
-        var varRefAccesses = expr.DescendentCompounds(searchDepth: false)
+        var varRefAccesses = expr.DescendentCompounds(false)
             .OfType<InfExprVarRefAccess>();
 
         foreach (var varRefAccess in varRefAccesses)
@@ -94,10 +94,3 @@ public static class InfPcVariableReferenceUtils
     }
 }
 
-/// <summary>
-/// Represents a variable token match with its position in text.
-/// </summary>
-/// <param name="Index">The starting position of the token in the text.</param>
-/// <param name="Length">The length of the token (including $ or $$ prefix).</param>
-/// <param name="Name">The variable name without the $ or $$ prefix.</param>
-public record VariableTokenMatch(int Index, int Length, string Name);

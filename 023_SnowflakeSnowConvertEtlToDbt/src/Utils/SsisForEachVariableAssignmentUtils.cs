@@ -29,7 +29,7 @@ public static class SsisForEachVariableAssignmentUtils
         // FlattenValueColumn.
         var qualifiedRef = Sql.QualifiedNameExpr(varNameRef, valueColumnRef);
 
-        var assignEqual = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.EqualsOperator));
+        var assignEqual = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal));
         var valueAssignment = Sql.LocalVariableAssignExpression(assignEqual, qualifiedRef);
 
         // The declaration gives no type, so the value assignment alone sets the initial value.

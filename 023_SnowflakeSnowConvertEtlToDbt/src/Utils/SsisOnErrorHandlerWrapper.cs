@@ -190,19 +190,19 @@ public static class SsisOnErrorHandlerWrapper
         {
             Sql.DeclarationItemWithSemiColon(Sql.LocalVariableDeclare(
                 Sql.NameList(new SqlName[] { Sql.SimpleName(HandledFlag) }),
-                TypeOf(SqlTypeAlias.boolean),
+                TypeOf(SqlTypeAlias.Boolean),
                 Sql.LocalVariableAssignExpression(
                     Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
                     Sql.LiteralExpr(Sql.Literal(LiteralValue.False))))),
             Sql.DeclarationItemWithSemiColon(Sql.LocalVariableDeclare(
                 Sql.NameList(new SqlName[] { Sql.SimpleName(ErrorCodeFlag) }),
-                TypeOf(SqlTypeAlias.@string))),
+                TypeOf(SqlTypeAlias.String))),
             Sql.DeclarationItemWithSemiColon(Sql.LocalVariableDeclare(
                 Sql.NameList(new SqlName[] { Sql.SimpleName(ErrorDescriptionFlag) }),
-                TypeOf(SqlTypeAlias.text))),
+                TypeOf(SqlTypeAlias.Varchar))),
             Sql.DeclarationItemWithSemiColon(Sql.LocalVariableDeclare(
                 Sql.NameList(new SqlName[] { Sql.SimpleName(ErrorSourceFlag) }),
-                TypeOf(SqlTypeAlias.text))),
+                TypeOf(SqlTypeAlias.Varchar))),
         }));
     }
 

@@ -355,7 +355,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Utils
                         Sf.DdlIdentConfigurationValue(Sql.SimpleName(orchestrationLocation.TaskWarehouse))),
                     Sf.AfterClause(Sequence.Create<ISqlName, SqlComma>(predecessors))),
                 Statement = Sf.Stat(Sql.CompoundStat(
-                    new ISqlStatement[] { CreateCall(procedureName, packageName, packageId) }), hasStatementTerminator: true),
+                    new ISqlStatement[] { CreateCall(procedureName, packageName, packageId) }), semicolon: true),
             };
             return builder.Build();
         }
@@ -369,16 +369,16 @@ namespace Snowflake.SnowConvert.EtlToDbt.Utils
             // WHEN OTHER catches every exception, so the handler statements run on any failure
             // inside the block; they have to rethrow, for example with RaiseStatement, if the
             // error should still propagate.
-            SqlExceptionHandler handler = Sql.ExceptionHandler(basic: true, conditions:
-                Sequence.Create<SqlExceptionCondition, SqlComma>(Sf.ExceptionOther()), exceptionHandlerKeyword: true, statements: handlerStatements.ToArray());
+            SqlExceptionHandler handler = Sql.ExceptionHandler(when: true, condition:
+                Sequence.Create<SqlExceptionCondition, SqlComma>(Sf.ExceptionOther()), then: true, statements: handlerStatements.ToArray());
             return Sf.Stat(Sf.CompoundStat(declareSection, statements.ToArray(),
                 Sql.ExceptionHandlerSection(DeclareOrExceptionKeyword.Exception, null, false, new[] { handler })),
-                hasStatementTerminator: true);
+                semicolon: true);
         }
 
         /// <summary>Bare `RAISE`, which rethrows the caught exception.</summary>
         internal static ISqlStatement RaiseStatement()
-            => Sql.StatementWithTermination(Sql.Raise(), hasStatementTerminator: true);
+            => Sql.StatementWithTermination(Sql.Raise(), semicolon: true);
 
         internal static ISqlStatement CreateCall(string procedureName, IReadOnlyList<SqlExpr> arguments)
         {
@@ -389,7 +389,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Utils
             foreach (SqlExpr expression in arguments)
                 argumentList.Add(Sql.Argument(expression));
             var invocation = Sql.RoutineInvocation(procedureBaseName, Sql.ArgumentList(argumentList));
-            return Sql.StatementWithTermination(Sql.Call(invocation), hasStatementTerminator: true);
+            return Sql.StatementWithTermination(Sql.Call(invocation), semicolon: true);
         }
 
         private static SqlParameterDeclaration CreateOptionalParameter(string parameterName, SqlTypeAlias type)
@@ -410,7 +410,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Utils
                 Sql.NameList(new SqlName[] { Sql.SimpleName(variableName) }),
                 Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(type))),
                 assignment);
-            return Sql.StatementWithTermination(Sf.InlineDeclaration(declare), hasStatementTerminator: true);
+            return Sql.StatementWithTermination(Sf.InlineDeclaration(declare), semicolon: true);
         }
 
         /// <summary>Dot-joined parts of a name; other names fall back to their text.</summary>

@@ -51,7 +51,7 @@ public static class SsisSystemVariableMapper
     private static readonly Dictionary<string, (string SnowflakeType, Func<SqlExpr> ReadExpression)> RunValues = new(StringComparer.OrdinalIgnoreCase)
     {
         [StartTime] = ("TIMESTAMP_NTZ", () => Sql.ExplicitCast(
-            expression: Sql.FunctionExpr(Sql.SingleNameExpr("CURRENT_TIMESTAMP"), Sql.ArgumentList(null)),
+            expr: Sql.FunctionExpr(Sql.SingleNameExpr("CURRENT_TIMESTAMP"), Sql.ArgumentList(null)),
             dataType: Sql.DateTimeType(Sql.TimestampNTZ(null))
         )),
         [ExecutionInstanceGuid] = ("VARCHAR", RunScopedMapping(ExecutionInstanceGuid)),
@@ -95,7 +95,7 @@ public static class SsisSystemVariableMapper
                            )
                        )
                    ),
-                   terminatedWithSemicolon: true
+                   semicolon: true
                );
     }
 
@@ -109,7 +109,7 @@ public static class SsisSystemVariableMapper
     public static SqlExpr CreateStagedStartTimeRead(string? scope)
     {
         return Sql.ExplicitCast(
-            expression: VariableCodeGenerationHelper.BuildGetControlVariableUdfCallFromLiteral(
+            expr: VariableCodeGenerationHelper.BuildGetControlVariableUdfCallFromLiteral(
                 StartTimeConstantReference,
                 scope
             ),

@@ -63,7 +63,7 @@ public static class SsisTaskExceptionHandlerWrapper
             handlerStatements.Add(
                 Sql.StatementWithTermination(
                     logCall,
-                    terminatedWithSemicolon: true
+                    semicolon: true
                 ));
         }
 
@@ -82,17 +82,17 @@ public static class SsisTaskExceptionHandlerWrapper
 
         var exceptionOther = Sf.ExceptionOther();
         var exceptionHandler = Sql.ExceptionHandler(
-            declareKeyword: true,
-            exceptionConditionOrOfKeyword: Sequence.Create<SqlExceptionCondition, SqlComma>(exceptionOther),
-            thenKeyword: true,
+            when: true,
+            condition: Sequence.Create<SqlExceptionCondition, SqlComma>(exceptionOther),
+            then: true,
             statements: handlerStatements.ToArray()
         );
 
         var exceptionSection = Sql.ExceptionHandlerSection(
-            exceptionKeyword: DeclareOrExceptionKeyword.Exception,
-            actionHandler: null,
-            handlerExists: false,
-            handlers: new[] { exceptionHandler }
+            declareOrException: DeclareOrExceptionKeyword.Exception,
+            exceptionActionHandler: null,
+            @for: false,
+            exceptionHandlers: new[] { exceptionHandler }
         );
 
         // Flag declarations go in the compound block's declare section only when the on-error
@@ -105,7 +105,7 @@ public static class SsisTaskExceptionHandlerWrapper
                 statementsArray,
                 exceptionSection
             ),
-            terminatedWithSemicolon: true
+            semicolon: true
         );
     }
 

@@ -187,16 +187,16 @@ public static class VariableCodeGenerationHelper
 
         // Build: variableName := <assignedExpr>
         var assignment = Sql.LocalVariableAssignExpression(
-            columnDefinitionOption: Sql.AssignEqual(
+            assignment: Sql.AssignEqual(
                 Sql.AssignOperator(AssignOperators.Equal)),
             value: assignedExpr);
 
         // Build declare statement with optional type attribute
         var letTypeAttribute = GetLetTypeAttribute(variable.DataType, typeMapper);
         var declareStatement = Sql.LocalVariableDeclare(
-            Sql.NameList(Sql.SimpleName(variable.ConstantReference)),
+            Sql.NameList(new SqlName[] { Sql.SimpleName(variable.ConstantReference) }),
             letTypeAttribute,
-            assignmentItem: assignment);
+            assignExpression: assignment);
 
         // The let is emitted as an inline declaration with its type, so the variable is declared
         // and filled in one statement.
@@ -305,14 +305,14 @@ public static class VariableCodeGenerationHelper
 
         // Build: LET localVariableName VARCHAR := <valueExpr>
         var assignment = Sql.LocalVariableAssignExpression(
-            columnDefinitionOption: Sql.AssignEqual(
+            assignment: Sql.AssignEqual(
                 Sql.AssignOperator(AssignOperators.Equal)),
             value: valueExpr);
 
         var declareStatement = Sql.LocalVariableDeclare(
-            Sql.NameList(Sql.SimpleName(localVariableName)),
+            Sql.NameList(new SqlName[] { Sql.SimpleName(localVariableName) }),
             varcharTypeAttribute,
-            assignmentItem: assignment);
+            assignExpression: assignment);
 
         return Sql.StatementWithTermination(
             Sf.InlineDeclaration(declareStatement, null), true);
@@ -539,15 +539,15 @@ public static class VariableCodeGenerationHelper
                     Sql.TypeAliasKeyword(SqlTypeAlias.Varchar)));
 
         var assignment = Sql.LocalVariableAssignExpression(
-            columnDefinitionOption: Sql.AssignEqual(
+            assignment: Sql.AssignEqual(
                 Sql.AssignOperator(AssignOperators.Equal)),
             value: getRunParamFilePathExpr);
 
         var declareStatement = Sql.LocalVariableDeclare(
             Sql.NameList(
-                Sql.SimpleName("paramfile_path")),
+                new SqlName[] { Sql.SimpleName("paramfile_path") }),
             varcharTypeAttribute,
-            assignmentItem: assignment);
+            assignExpression: assignment);
 
         // The path is declared as VARCHAR under the fixed name paramfile_path, which later
         // statements refer to by that name.
@@ -589,7 +589,7 @@ public static class VariableCodeGenerationHelper
             appendCall);
 
         var ancestorsLetStatement = Sql.LocalVariableDeclare(
-            Sql.NameList(Sql.SimpleName(ancestorsLetName)),
+            Sql.NameList(new SqlName[] { Sql.SimpleName(ancestorsLetName) }),
             arrayType,
             ancestorsAssignment);
 
@@ -621,7 +621,7 @@ public static class VariableCodeGenerationHelper
                 coalesceExpr);
 
             var fallbackLetStatement = Sql.LocalVariableDeclare(
-                Sql.NameList(Sql.SimpleName(paramfileLetName)),
+                Sql.NameList(new SqlName[] { Sql.SimpleName(paramfileLetName) }),
                 varcharType,
                 fallbackAssignment);
 
@@ -669,8 +669,8 @@ public static class VariableCodeGenerationHelper
         // The CALL sits inside the IF so a blank or missing path skips loading instead of calling
         // the procedure with no file.
         var skipIfBlankStatement = Sql.IfStatement(
-            condition: skipCondition,
-            trueStatements: Sequence.Create<ISqlStatement>(statementContent));
+            conditionalExpression: skipCondition,
+            statements: Sequence.Create<ISqlStatement>(statementContent));
 
         statements.Add(Sql.StatementWithTermination(skipIfBlankStatement, true));
 
@@ -688,19 +688,19 @@ public static class VariableCodeGenerationHelper
     {
         var assignedExpr = CallToRetrieveVariableFromControlTable(variable, typeMapper, currentFileScopeName);
         var assignment = Sql.LocalVariableAssignExpression(
-            columnDefinitionOption: Sql.AssignEqual(
+            assignment: Sql.AssignEqual(
                 Sql.AssignOperator(AssignOperators.Equal)),
             value: assignedExpr);
 
         var declareStatement = Sql.LocalVariableDeclare(
-            Sql.NameList(Sql.SimpleName(variable.ConstantReference)),
+            Sql.NameList(new SqlName[] { Sql.SimpleName(variable.ConstantReference) }),
             null, // No type attribute
-            assignmentItem: assignment);
+            assignExpression: assignment);
 
         // Without a type attribute this is a plain assignment to an already declared variable
         // rather than a new declaration.
         return Sql.StatementWithTermination(
-            Sf.Stat(declareStatement, false), true);
+            Sf.Stat(Sf.InlineDeclaration(declareStatement), false), true);
     }
 
     public static ISqlStatement CreateUpdateControlVariableCall(string variableConstantReference,

@@ -61,17 +61,17 @@ public class DbtRepointingPopulator
                 // repointing.
                 if (isUnsupported)
                 {
-                    repointStatus = EtlAndBiRepointStatus.RequiresManualRepointing;
+                    repointStatus = EtlAndBiRepointStatus.Unsupported;
                     statusReason  = "Contains unsupported Jinja constructs; manual migration required.";
                 }
                 else if (ewiByFilePath.TryGetValue(normalizedRelative, out int ewiCount))
                 {
-                    repointStatus = EtlAndBiRepointStatus.RequiresGeneralManualRepointing;
+                    repointStatus = EtlAndBiRepointStatus.PartiallySupported;
                     statusReason  = $"Converted with {ewiCount} conversion issue(s); review EWI comments in output.";
                 }
                 else
                 {
-                    repointStatus = EtlAndBiRepointStatus.Completed;
+                    repointStatus = EtlAndBiRepointStatus.Repointed;
                     statusReason  = string.Empty;
                 }
 
@@ -84,7 +84,7 @@ public class DbtRepointingPopulator
                     FileName                 = Path.GetFileName(filePath),
                     ContainsSql              = true,
                     Status                   = repointStatus,
-                    PendingWork              = repointStatus != EtlAndBiRepointStatus.Completed,
+                    PendingWork              = repointStatus != EtlAndBiRepointStatus.Repointed,
                     PendingWorkDescription   = statusReason,
                 });
             }

@@ -33,11 +33,9 @@ using Miberia.Snow.ConversionTool.Interfaces;
 using Miberia.Snow.ConversionTool.Tasks.Builders;
 using Miberia.Snow.Issues;
 using Miberia.Snow.ProcessExtensibilityTasks;
-#if ETL_PARTS
 using Miberia.Snow.SSISInventory;
 using Snowflake.SnowConvert.EtlToDbt.FileSystem;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
-#endif
 using ILogger = Miberia.Common.Utils.LoggerUtils.ILogger;
 
 namespace Miberia.Snow.ConversionTool.Tasks
@@ -144,11 +142,9 @@ namespace Miberia.Snow.ConversionTool.Tasks
                 // ETL sources carry no sc-tags, so only non-ETL languages are checked here.
                 switch (sourceLanguage)
                 {
-#if ETL_PARTS
                     case SourceLanguage.Etl:
                     case SourceLanguage.Cp4DEtl:
                         break;
-#endif
                     default:
                         if (!ValidateAllInputFilesHaveScTags())
                         {
@@ -193,11 +189,7 @@ namespace Miberia.Snow.ConversionTool.Tasks
 
             ResolveEtlReplatformPathFromInputIfNeeded();
             // Only Cp4DEtl asks TSqlCodeArranger to give database-less objects a default database.
-#if ETL_PARTS
             var executedTask = sourceLanguage == SourceLanguage.Cp4DEtl;
-#else
-            var executedTask = false;
-#endif
             var databaseLessObjectCounts = ExecuteExtendedPreProcessTasks(container, preprocessingProgressDescriptor, out _, assignDefaultDatabaseToDatabaseLessObjects: executedTask);
             // The three keys are written together only when some arranger counted database-less
             // objects; an empty dictionary leaves the summary untouched.
@@ -209,12 +201,10 @@ namespace Miberia.Snow.ConversionTool.Tasks
                 snowExecutionResult.Add(DatabaseLessObjectsByDatabaseKey, JsonSerializer.Serialize(databaseLessObjectCounts));
             }
 
-#if ETL_PARTS
             var etlArrangeOrchestrator = new EtlArrangeOrchestrator(customLogger, snowExecutionResult, executionParameters, new FileSystemService());
             // The orchestrator may return new parameters whose InputPath points to the arranged
             // tree, so the field is replaced before that path is logged.
             executionParameters = etlArrangeOrchestrator.Orchestrate();
-#endif
 
             customLogger.LogInformation("========================================");
             customLogger.LogInformation("Arrange-Only Mode Completed Successfully");
@@ -478,7 +468,7 @@ namespace Miberia.Snow.ConversionTool.Tasks
         private static SourceLanguage GetSourceLanguageFromString(string? langString)
         {
             // A missing or unknown name gives SourceLanguage.Unknown instead of throwing.
-            return Enum.TryParse<SourceLanguage>(langString, true, out var result) ? result : SourceLanguage.NONE;
+            return Enum.TryParse<SourceLanguage>(langString, true, out var result) ? result : SourceLanguage.Unknown;
         }
 
         private void RunProcess(SingleProgressDescriptor preprocessingProgressDescriptor, SingleProgressDescriptor parsingProgressDescriptor, SingleProgressDescriptor processingProgressDescriptor, SingleProgressDescriptor writeResultsProgressDescriptor, SingleProgressDescriptor postProcessProgressDescriptor, ExecutionMetadata executionMetadata)
@@ -516,9 +506,6 @@ namespace Miberia.Snow.ConversionTool.Tasks
                 var runEtlArranger = runEtlArrange || GetFlagValueOfAdditionalExecutionParameter("EtlArrange");
                 if (runEtlArranger)
                 {
-#if !ETL_PARTS
-                    throw new NotSupportedException("Waiting: ETL arrange needs part 023_SnowflakeSnowConvertEtlToDbt, which is not built yet.");
-#else
                     var etlArrangeOrchestrator = new EtlArrangeOrchestrator(customLogger, snowExecutionResult, executionParameters, new FileSystemService());
                     executionParameters = etlArrangeOrchestrator.Orchestrate();
                     // The conversion stops here without running preprocessing or post-processing;
@@ -528,7 +515,6 @@ namespace Miberia.Snow.ConversionTool.Tasks
                         customLogger?.LogError("ETL arrange could not resolve Informatica parameter references. Conversion will not continue.");
                         return;
                     }
-#endif
                 }
 
                 var sourceCalculatedSummaryContributors = container.GetExportedValues<ICalculatedSummaryContributor>().ToList();
@@ -629,9 +615,6 @@ namespace Miberia.Snow.ConversionTool.Tasks
                     // logged and conversion goes on.
                     try
                     {
-#if !ETL_PARTS
-                        throw new NotSupportedException("Waiting: the SSIS inventory needs part 067_MiberiaSnowSSISInventory, which is not built yet.");
-#else
                         var etlAndReporting = container.GetExport<IEtlAndBiRepointingCalculator>().Value;
                         var handler = new SSISInventoryHandler(inputRepointing, etlAndReporting, connectionMappingsFilePath);
                         handler.GenerateInventory(inputRepointing, Path.Combine(executionParameters.ReportsPath, "ssis_inventory"));
@@ -639,7 +622,6 @@ namespace Miberia.Snow.ConversionTool.Tasks
                         container.ComposeExportedValue<ISSISInventoryHandler>(handler);
                         container.ComposeExportedValue<IEtlAndBiRepointingHandler>(handler);
                         customLogger?.LogInformation("SSIS inventory processing completed successfully");
-#endif
                     }
                     catch (Exception exception)
                     {
@@ -735,11 +717,9 @@ namespace Miberia.Snow.ConversionTool.Tasks
             {
                 switch (sourceLanguage)
                 {
-#if ETL_PARTS
                     case SourceLanguage.Etl:
                     case SourceLanguage.Cp4DEtl:
                         break;
-#endif
                     default:
                         if (!ValidateInputHasScTags())
                         {
@@ -916,14 +896,11 @@ namespace Miberia.Snow.ConversionTool.Tasks
 
             // A DatabricksEtl parameter overrides the configuration; otherwise a non-blank
             // configured language wins over the parameter.
-#if ETL_PARTS
             if (parsedSourceLanguage == SourceLanguage.DatabricksEtl && snowConfig is not null)
             {
                 snowConfig.SourceLanguage = parsedSourceLanguage.ToString();
             }
-            else
-#endif
-            if (snowConfig is not null && !string.IsNullOrWhiteSpace(snowConfig.SourceLanguage))
+            else if (snowConfig is not null && !string.IsNullOrWhiteSpace(snowConfig.SourceLanguage))
             {
                 parsedSourceLanguage = GetSourceLanguageFromString(snowConfig.SourceLanguage);
             }
@@ -967,12 +944,8 @@ namespace Miberia.Snow.ConversionTool.Tasks
                     File.Delete(wspPath);
                 }
 
-#if !ETL_PARTS
-                throw new NotSupportedException("Waiting: ETL replatform needs part 023_SnowflakeSnowConvertEtlToDbt, which is not built yet.");
-#else
                 var relevantFileNameCollector = new RelevantEtlFileNameCollector(customLogger, null, RelevantEtlFileNameCollector.IncludesCp4dFlows(sourceLanguage));
                 relevantFileNameCollector.CreateReplatformFileList(replatformSourcesPath, wspPath);
-#endif
             }
 
             return wspPath;
@@ -997,10 +970,6 @@ namespace Miberia.Snow.ConversionTool.Tasks
 
             try
             {
-#if !ETL_PARTS
-                // Waiting: ETL sources are detected by part 023_SnowflakeSnowConvertEtlToDbt, which is not built yet.
-                return;
-#else
                 var collector = new RelevantEtlFileNameCollector(customLogger, null, RelevantEtlFileNameCollector.IncludesCp4dFlows(sourceLanguage));
                 if (!collector.HasAnyEtlFile(inputPath))
                 {
@@ -1013,7 +982,6 @@ namespace Miberia.Snow.ConversionTool.Tasks
                 // Setting the parameter here makes later calls, such as
                 // GetEtlReplatformPathIfExists, see the input path as the replatform path.
                 executionParameters.SetAdditionalParameter("EtlReplatformSourcesPath", inputPath);
-#endif
             }
             catch (Exception exception)
             {
@@ -1114,12 +1082,8 @@ namespace Miberia.Snow.ConversionTool.Tasks
 
             ResolveEtlReplatformPathFromInputIfNeeded();
 
-#if !ETL_PARTS
-            throw new NotSupportedException("Waiting: ETL arrange needs part 023_SnowflakeSnowConvertEtlToDbt, which is not built yet.");
-#else
             var etlArrangeOrchestrator = new EtlArrangeOrchestrator(customLogger, snowExecutionResult, executionParameters, new FileSystemService());
             executionParameters = etlArrangeOrchestrator.Orchestrate();
-#endif
 
             // Progress is marked completed even when the arrange failed with a parameter file
             // error.

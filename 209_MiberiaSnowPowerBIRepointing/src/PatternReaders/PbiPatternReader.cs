@@ -90,7 +90,7 @@ public abstract class PbiPatternReader
                   out var tableNameConcatParams, ConnectorReaderHelper.equalExpressionChar)) ||
                 sourceConnectorType != expectedConnectorType)
         {
-            return new MQueryUnit(PbiEntityRepointingModel.Unsupported, mQuery, startOfBindings, tmpIdx);
+            return new MQueryUnit(null, mQuery, startOfBindings, tmpIdx);
         }
 
         sourceDbNameConcatParams.TryGetValue(ConnectorReaderHelper.schemaExpressionString,

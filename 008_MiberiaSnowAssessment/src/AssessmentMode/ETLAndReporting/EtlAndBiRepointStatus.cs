@@ -22,9 +22,4 @@ public enum EtlAndBiRepointStatus
     Mapped,
     NotSupported,
     Unchanged,
-    // The outcomes the Seldavex and Power BI repointing (093, 209) report.
-    NotRelevant,
-    ReportedError,
-    ModifiedWithoutErrors,
-    NotApplicable,
 }

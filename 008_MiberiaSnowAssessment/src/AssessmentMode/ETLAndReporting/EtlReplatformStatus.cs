@@ -14,4 +14,6 @@ public enum EtlReplatformStatus
     NotApplicable,
     // Items the ETL pre-conversion assessment (023) did not assess.
     NotAssessed,
+    // The status 023's Informatica inventory collectors and sequence-generator translator register.
+    Ready,
 }

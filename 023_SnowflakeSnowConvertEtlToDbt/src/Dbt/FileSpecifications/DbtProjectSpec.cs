@@ -63,7 +63,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Dbt.FileSpecifications
             List<string> seedPaths,
             List<string> macroPaths,
             List<string> snapshotPaths,
-            DbtProjectModelsFolderStructure models
+            DbtProjectModelsFolderStructure modelsFolderStructure
         )
         {
             Name = name;
@@ -76,7 +76,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Dbt.FileSpecifications
             SeedPaths = seedPaths;
             MacroPaths = macroPaths;
             SnapshotPaths = snapshotPaths;
-            Models = models;
+            Models = modelsFolderStructure;
         }
     }
 }

@@ -58,7 +58,7 @@ public abstract class BaseEtlElementTranslator : IEtlIrElementToDbtArtifactTrans
     /// </summary>
     public const string FallbackTableName = "DUAL";
     protected const string NotFoundPlaceholder = "NOT_FOUND";
-    private static readonly PrettyPrinterOptions PrinterOptionsForGeneratedModels = PrettyPrinterOptions.Spaced(indentLen: 3, columnWidth: 3);
+    private static readonly PrettyPrinterOptions PrinterOptionsForGeneratedModels = PrettyPrinterOptions.Spaced(3, 3);
     protected const string Indent = "    ";
 
     public abstract string TypeNameToApplyTo { get; }
@@ -74,10 +74,10 @@ public abstract class BaseEtlElementTranslator : IEtlIrElementToDbtArtifactTrans
         var rowNumberFunctionExpr = Sql.FunctionExpr(Sql.SingleNameExpr("ROW_NUMBER"));
 
         var partition = Sql.WindowPartitionClause(
-            partitionExpr: partitionExpressions.ToSeq<SqlExpr, SqlComma>());
+            partitionReference: partitionExpressions.ToSeq<SqlExpr, SqlComma>());
 
         var windowSpec = Sql.WindowSpecification(
-            windowPartitionClause: partition,
+            partitionClause: partition,
             orderByClause: orderByClause);
 
         var windowRef = Sql.WindowNameOrSpecification(windowSpec);
@@ -259,7 +259,7 @@ public abstract class BaseEtlElementTranslator : IEtlIrElementToDbtArtifactTrans
             masked,
             placeholders,
             variableDefinitions,
-            dataPipelineName: ctx.CurrentContextName);
+            currentMappingName: ctx.CurrentContextName);
     }
 
     /// <summary>
@@ -313,10 +313,10 @@ public abstract class BaseEtlElementTranslator : IEtlIrElementToDbtArtifactTrans
             var (sqlCode, _) = SqlPlaceholderUtils.SubstituteVariableTokens(edge.Sql);
             try
             {
-                sqlProcessor.TransformSqlQuery(sqlCode: sqlCode,
-                    fileName: ctx.CurrentFileName,
-                    outputElementKey: null,
-                    explicitLineageIdHint: edge.CallerLineageId);
+                sqlProcessor.TransformSqlQuery(sqlCode,
+                    ctx.CurrentFileName,
+                    null,
+                    edge.CallerLineageId);
             }
             catch (Exception e)
             {
@@ -343,11 +343,11 @@ public abstract class BaseEtlElementTranslator : IEtlIrElementToDbtArtifactTrans
             var placeholderToField = SqlPlaceholderUtils.BuildPlaceholderMapping(placeholders);
             try
             {
-                sqlProcessor.TransformSqlQuery(sqlCode: masked,
-                    fileName: ctx.CurrentFileName,
-                    outputElementKey: null,
-                    explicitLineageIdHint: edge.CallerLineageId,
-                    fieldMappingOverride: placeholderToField);
+                sqlProcessor.TransformSqlQuery(masked,
+                    ctx.CurrentFileName,
+                    null,
+                    edge.CallerLineageId,
+                    placeholderToField);
             }
             catch (Exception e)
             {
@@ -367,7 +367,7 @@ public abstract class BaseEtlElementTranslator : IEtlIrElementToDbtArtifactTrans
         if (ctx.IsGeneratingMacro)
         {
             var options = aliasName != null
-                ? Sql.AsCorrelationName(true, Sql.SimpleName(aliasName)).SingleSeq()
+                ? new[] { Sql.AsCorrelationName(true, Sql.SimpleName(aliasName)) }
                 : [];
             return Sql.TableOrQueryFactor(Sql.SimpleName(refName), options);
         }
@@ -378,11 +378,11 @@ public abstract class BaseEtlElementTranslator : IEtlIrElementToDbtArtifactTrans
             Sql.SingleNameExpr("ref"),
             Sql.ArgumentList(Sql.Argument(modelNameLiteral)));
 
-        var parenthesizedExpr = Sql.ParenthesizedExpr(refFunction.SingleSeq());
+        var parenthesizedExpr = Sql.ParenthesizedExpr(new[] { refFunction });
 
         if (aliasName is not null)
         {
-            var correlationName = Sql.AsCorrelationName(true, Sql.SimpleName(aliasName)).SingleSeq();
+            var correlationName = new[] { Sql.AsCorrelationName(true, Sql.SimpleName(aliasName)) };
             return Sql.TableFunctionFactor(parenthesizedExpr, correlationName);
         }
 
@@ -413,11 +413,11 @@ public abstract class BaseEtlElementTranslator : IEtlIrElementToDbtArtifactTrans
                 Sql.Argument(sourceOriginLiteral),
                 Sql.Argument(sourceNameLiteral)));
 
-        var parenthesizedExpr = Sql.ParenthesizedExpr(sourceFunction.SingleSeq());
+        var parenthesizedExpr = Sql.ParenthesizedExpr(new[] { sourceFunction });
 
         if (aliasName is not null)
         {
-            var correlationName = Sql.AsCorrelationName(true, Sql.SimpleName(aliasName)).SingleSeq();
+            var correlationName = new[] { Sql.AsCorrelationName(true, Sql.SimpleName(aliasName)) };
             return Sql.TableFunctionFactor(parenthesizedExpr, correlationName);
         }
 
@@ -444,11 +444,11 @@ public abstract class BaseEtlElementTranslator : IEtlIrElementToDbtArtifactTrans
                 Sql.Argument(sourceOriginLiteral),
                 Sql.Argument(variableExpr)));
 
-        var parenthesizedExpr = Sql.ParenthesizedExpr(sourceFunction.SingleSeq());
+        var parenthesizedExpr = Sql.ParenthesizedExpr(new[] { sourceFunction });
 
         if (aliasName is not null)
         {
-            var correlationName = Sql.AsCorrelationName(true, Sql.SimpleName(aliasName)).SingleSeq();
+            var correlationName = new[] { Sql.AsCorrelationName(true, Sql.SimpleName(aliasName)) };
             return Sql.TableFunctionFactor(parenthesizedExpr, correlationName);
         }
 
@@ -540,7 +540,7 @@ public abstract class BaseEtlElementTranslator : IEtlIrElementToDbtArtifactTrans
 
         IReadOnlyList<ISqlTableFactorOption> sourceDataOptions = [Sql.AsCorrelationName(true, Sql.SimpleName(SourceDataAlias))];
         IReadOnlyList<SqlFromElement>
-            fromClauseItems = [Sql.TableOrQueryFactor(Sql.SimpleName(SourceDataName), sourceDataOptions)];
+            fromClauseItems = [Sql.TableOrQueryFactor(Sql.SimpleName(SourceDataName), sourceDataOptions.ToSeq())];
 
         var childColumns = inputColumns.ToList();
         // The error columns always come after the input columns, so positional consumers see the
@@ -548,7 +548,7 @@ public abstract class BaseEtlElementTranslator : IEtlIrElementToDbtArtifactTrans
         childColumns.AddRange(DataConvertDispositionRules.BuildErrorColumns());
         SqlExpr[] outputColumns = childColumns.ToArray();
 
-        SqlSelectBodyClause[] selectBodyClauses = [Sql.FromClause(true, fromClauseItems), redirectWhere];
+        SqlSelectBodyClause[] selectBodyClauses = [Sql.FromClause(true, fromClauseItems.ToSeq<SqlFromElement, SqlComma>()), redirectWhere];
 
         SqlWithElement[] ctes = [sourceCte];
 
@@ -582,7 +582,7 @@ public abstract class BaseEtlElementTranslator : IEtlIrElementToDbtArtifactTrans
         // When no source model name resolves, the CTE reads from the DUAL fallback.
         var tableRef = CreateTableRef(sourceModelName ?? FallbackTableName, sourceKind, ctx);
 
-        var fromClause = Sql.FromClause(true, tableRef);
+        var fromClause = Sql.FromClause(true, new[] { tableRef });
 
         return EtlSourceDataCteBuilder.BuildSourceDataCte(ctx, transformation, fromClause, aliasWithInputColumnNames,
             additionalCols, incomingEntity, whereCondition, null, null);
@@ -604,7 +604,7 @@ public abstract class BaseEtlElementTranslator : IEtlIrElementToDbtArtifactTrans
 
         var selectStatement = CreateSourceDataSelect(columns, whereClause);
 
-        var rootStatement = Sql.WithCte(selectStatement, null, cte.SingleSeq());
+        var rootStatement = Sql.WithCte(selectStatement, null, new[] { cte });
 
         var errorOutputMetadata = new DbtArtifactMetadata(null, null, null, null, null, null, null, null, null, null,
             null, null, false, null, null, null, true);
@@ -614,8 +614,8 @@ public abstract class BaseEtlElementTranslator : IEtlIrElementToDbtArtifactTrans
     protected static SqlSelect CreateSourceDataSelect(List<SqlExpr> columns, SqlWhereClause @where)
     {
         var tableFactor = Sql.TableOrQueryFactor(Sql.SimpleName(SourceDataName),
-            Sql.AsCorrelationName(true, Sql.SimpleName(SourceDataAlias)).SingleSeq());
-        var fromClause = Sql.FromClause(true, tableFactor.SingleSeq());
+            new[] { Sql.AsCorrelationName(true, Sql.SimpleName(SourceDataAlias)) });
+        var fromClause = Sql.FromClause(true, new[] { tableFactor });
 
         List<SqlSelectBodyClause> clauses = [fromClause];
         if (@where is not null)
@@ -623,7 +623,7 @@ public abstract class BaseEtlElementTranslator : IEtlIrElementToDbtArtifactTrans
             clauses.Add(@where);
         }
 
-        var selectBody = Sql.SelectBody(selectExpr: columns.ToSeq<SqlExpr, SqlComma>(), clauses: clauses.ToArray());
+        var selectBody = Sql.SelectBody(columns: columns.ToSeq<SqlExpr, SqlComma>(), selectBodyClauses: clauses.ToArray());
 
         return Sql.Select(selectBody);
     }
@@ -830,7 +830,7 @@ public abstract class BaseEtlElementTranslator : IEtlIrElementToDbtArtifactTrans
         {
             foreach (var cte in withCte.CTEs.OfType<SqlCommonTableExpression>())
             {
-                namesToAvoid.Add(cte.QueryName.GetName(NameFormat.Unquote));
+                namesToAvoid.Add(cte.QueryName.GetName(NameFormat.Unquoted));
             }
         });
 
@@ -929,10 +929,10 @@ public abstract class BaseEtlElementTranslator : IEtlIrElementToDbtArtifactTrans
         // bodies, not only the outermost one.
         replaceSearcher.Spec = RSpec<ReplaceState>.New((SqlSelectBody select) =>
         {
-            var existingClausesBuilder = select.SelectBodyClauses.ToBuilder();
+            var existingClausesBuilder = new Sequence.Builder<SqlSelectBodyClause>(select.SelectBodyClauses);
             AddOrInsertQualifyClause(existingClausesBuilder, qualifyClause);
             return select.Copy(
-                selectBodyClauses: existingClausesBuilder.Build()
+                selectBodyClauses: existingClausesBuilder.ToSequence()
             );
         });
         var compound = querySourceBuilder.Root;
@@ -973,8 +973,8 @@ public abstract class BaseEtlElementTranslator : IEtlIrElementToDbtArtifactTrans
         // Minimal select with comments containing the sql code for human review
         var selectStatement = Sql.Select(
             Sql.SelectBody(
-                selectExpr: Sql.SingleNameExpr("*").SingleSeq(),
-                clauses: Sql.FromClause(true, Sql.TableOrQueryFactor(Sql.SimpleName(FallbackTableName))).SingleSeq<SqlSelectBodyClause>()
+                columns: new[] { Sql.SingleNameExpr("*") },
+                selectBodyClauses: new SqlSelectBodyClause[] { Sql.FromClause(true, new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(FallbackTableName)) }) }
             ));
         selectStatement = etlIrToDbtContext.AddIssueToElement(selectStatement, issueName, sourceLanguageName);
         selectStatement = selectStatement.ApplyToComments(above =>
@@ -1062,7 +1062,7 @@ public abstract class BaseEtlElementTranslator : IEtlIrElementToDbtArtifactTrans
         var sourceModelKind = ctx.GetReferencedModelKind(sourceEntity);
         var tableRef = CreateTableRef(sourceEntityModelName, sourceModelKind, ctx, alias);
 
-        return Sql.FromClause(true, tableRef.SingleSeq());
+        return Sql.FromClause(true, new[] { tableRef });
     }
 
     /// <summary>Returns true if any other Source in the same DAG reads the same physical table under a different connection.</summary>

@@ -54,7 +54,7 @@ public abstract class BaseGenericTransformationTranslator<T> : BaseEtlElementTra
         // The receiving column may be null when no column matches the alias; the expression is
         // still translated without it.
         Column? column = ctx.FindReceivingColumn(currentColumns, aliasToUse);
-        SqlExpr expr = TranslateExpression(expressionCode, ctx, currentColumns, variableReferences, receivingColumn: column);
+        SqlExpr expr = TranslateExpression(expressionCode, ctx, currentColumns, variableReferences, targetColumn: column);
         // The alias is always written with an explicit AS keyword, giving "expr AS alias" in the
         // select list.
         return Sql.ExprAlias(expr, Sql.AsClause(Sql.SimpleName(aliasToUse), true));
@@ -72,6 +72,6 @@ public abstract class BaseGenericTransformationTranslator<T> : BaseEtlElementTra
         // model or a macro reference is emitted.
         var (modelName, kind) = ResolveSourceModelInfo(transformation, ctx);
         var tableRef = CreateTableRef(modelName, kind, ctx);
-        return Sql.FromClause(true, Sql.Seq(tableRef));
+        return Sql.FromClause(true, new[] { tableRef });
     }
 }

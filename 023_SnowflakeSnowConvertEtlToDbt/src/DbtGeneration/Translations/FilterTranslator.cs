@@ -71,8 +71,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                 sourceNodeName);
 
             var body = Sql.SelectBody(
-                selectExpressions: projectedColumns.ToArray(),
-                clauses: new SqlSelectBodyClause[] { fromClause, whereClause });
+                columns: projectedColumns.ToArray(),
+                selectBodyClauses: new SqlSelectBodyClause[] { fromClause, whereClause });
 
             var select = Sql.Select(body);
 

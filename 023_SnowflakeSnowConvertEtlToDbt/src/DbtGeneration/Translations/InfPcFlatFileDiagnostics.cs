@@ -22,7 +22,7 @@ internal static class InfPcFlatFileDiagnostics
         {
             return new List<(IssueName, object[])>
             {
-                (Issues.EtlPcssPrj_FlatFileNotDelimitedNotSupported, new object[] { source.Name })
+                (IssueName.InformaticaPcFlatFileFixedWidthNotSupported, new object[] { source.Name })
             };
         }
 
@@ -31,7 +31,7 @@ internal static class InfPcFlatFileDiagnostics
         // on.
         if (!source.IsDelimited && !source.IsLineSequential)
         {
-            issues.Add((Issues.EtlPcssPrj_FlatFileStructuredFormatNotSupported, new object[] { source.Name }));
+            issues.Add((IssueName.InformaticaPcFlatFileFixedWidthNotSupported, new object[] { source.Name }));
         }
 
         // A code page with no encoding mapping is reported with its raw value. An empty code page
@@ -39,18 +39,18 @@ internal static class InfPcFlatFileDiagnostics
         if (!string.IsNullOrEmpty(source.CodePage)
             && !FlatFileStageHelper.CodePageToEncoding.ContainsKey(source.CodePage))
         {
-            issues.Add((Issues.EtlPcssPrj_FlatFileUnsupportedCodePage, new object[] { source.CodePage }));
+            issues.Add((IssueName.InformaticaPcFlatFileUnmappedCodePage, new object[] { source.CodePage }));
         }
 
         if (HasUndecodableTextQualifier(source.TextQualifier))
         {
-            issues.Add((Issues.EtlPcssPrj_FlatFileUndecodableTextQualifier, new object[] { source.TextQualifier }));
+            issues.Add((IssueName.InformaticaPcFlatFileUnsupportedTextQualifier, new object[] { source.TextQualifier }));
         }
 
         if (source.IsIndirectListFile)
         {
             // This message has no placeholders, so it gets no arguments.
-            issues.Add((Issues.EtlPcssPrj_FlatFileIndirectSourceNotSupported, Array.Empty<object>()));
+            issues.Add((IssueName.InformaticaPcFlatFileIndirectListFileBound, Array.Empty<object>()));
         }
 
         return issues;
@@ -66,19 +66,19 @@ internal static class InfPcFlatFileDiagnostics
         {
             return new List<(IssueName, object[])>
             {
-                (Issues.EtlPcssPrj_FlatFileUnsupportedType, new object[] { target.Name })
+                (IssueName.InformaticaPcFlatFileTargetFixedWidthNotSupported, new object[] { target.Name })
             };
         }
 
         var issues = new List<(IssueName, object[])>();
         if (HasUndecodableTextQualifier(target.TextQualifier))
         {
-            issues.Add((Issues.EtlPcssPrj_FlatFileUndecodableTextQualifier, new object[] { target.TextQualifier }));
+            issues.Add((IssueName.InformaticaPcFlatFileUnsupportedTextQualifier, new object[] { target.TextQualifier }));
         }
 
         if (target.AppendIfExists)
         {
-            issues.Add((Issues.EtlPcssPrj_AppendToFlatFileOption, new object[] { target.Name }));
+            issues.Add((IssueName.InformaticaPcFlatFileTargetAppendNotSupported, new object[] { target.Name }));
         }
 
         // A mapped code page is reported only when its encoding is not UTF8. A code page with no
@@ -89,12 +89,12 @@ internal static class InfPcFlatFileDiagnostics
         {
             // The arguments follow the message placeholders: the source code page first, then the
             // mapped encoding.
-            issues.Add((Issues.EtlPcssPrj_FlatFileTargetCodePage, new object[] { target.CodePage, codePage }));
+            issues.Add((IssueName.InformaticaPcFlatFileTargetEncodingNotSupported, new object[] { target.CodePage, codePage }));
         }
 
         if (!string.IsNullOrWhiteSpace(target.EscapeCharacter))
         {
-            issues.Add((Issues.EtlPcssPrj_FlatFileEscapeCharacterDropped, new object[] { target.EscapeCharacter }));
+            issues.Add((IssueName.InformaticaPcFlatFileTargetEscapeCharNotSupported, new object[] { target.EscapeCharacter }));
         }
 
         return issues;

@@ -66,8 +66,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             // The raw folder goes in as preNormalizedFolder, and no connection manager identity is
             // passed for ForEach bindings.
             return FlatFileStageHelper.BuildSsisBoundForEachLandStagePath(
-                landPackageName, managerName: null, isProjectLevel: false,
-                managerDtsId: null, projectScope: projectScope, preNormalizedFolder: folder);
+                landPackageName, null, false,
+                null, projectScope, folder);
         }
     }
 }

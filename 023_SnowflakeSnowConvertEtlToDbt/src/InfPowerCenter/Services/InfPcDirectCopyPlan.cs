@@ -144,7 +144,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Services
             // The stage call binds the path and file format, so a path narrowed by
             // WithSourceFileName limits the read to that one file.
             selectBuilder.SelectBodyClausesBuilder.Add(
-                Sql.FromClause(true, FlatFileStageHelper.BuildBoundLandStageCall(StagePath, FileFormatName)), null);
+                Sql.FromClause(true, new SqlFromElement[] { FlatFileStageHelper.BuildBoundLandStageCall(StagePath, FileFormatName) }));
 
             var copyIntoFromClause = new SfCopyIntoFromClause.Builder();
             copyIntoFromClause.SetSubQueryBuilder(subQueryBuilder);

@@ -145,12 +145,12 @@ internal static class InfPcMappingRecordExtractor
                     transformNameValues,
                     Array.Empty<string>(),
                     EmptyAttributes,
-                    SourceInstanceName: null,
-                    SourceTableName: null,
-                    TargetTableName: null,
-                    LookupTableName: null,
-                    IsFlatFile: false,
-                    FlatFileName: null);
+                    null,
+                    null,
+                    null,
+                    null,
+                    false,
+                    null);
             })
             .ToList();
 

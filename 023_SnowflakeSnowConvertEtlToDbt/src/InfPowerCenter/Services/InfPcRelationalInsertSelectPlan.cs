@@ -176,7 +176,7 @@ public sealed record InfPcRelationalInsertSelectPlan(
             role,
             connectionName,
             new RelationalObjectCallSite(
-                SourceFile: null,
-                RepositoryRelativePath: null,
-                ObjectName: table))]);
+                null,
+                null,
+                table))]);
 }

@@ -57,7 +57,7 @@ public static class InfPcSourceQualifierSqlHelper
 
         // Comments are cut from the old node and reattached to the rebuilt statement, otherwise
         // they would be lost when the original statement is discarded.
-        var comments = Miberia.Snow.Common.CommentUtils.CutNodeComments(ref createTable);
+        var comments = Miberia.Snow.Common.CommentUtils.CutNodeComments(ref createTable, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
         return Miberia.Snow.Common.NodeCommentsUtils.AddOriginalComments(rebuilt, comments);
     }
 

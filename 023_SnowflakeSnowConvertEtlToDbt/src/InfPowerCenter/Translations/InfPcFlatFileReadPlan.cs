@@ -315,10 +315,10 @@ public sealed record InfPcFlatFileReadPlan(
         {
             return Sql.Select(
                 Sql.SelectBody(
-                    columnList: BuildPositionalColumns()
+                    columns: BuildPositionalColumns()
                         .Concat(fileRowNumber)
                         .ToArray(),
-                    body: new SqlSelectBodyClause[] { from }
+                    selectBodyClauses: new SqlSelectBodyClause[] { from }
                 )
             );
         }
@@ -363,13 +363,13 @@ public sealed record InfPcFlatFileReadPlan(
         TryBuildNullCharacter(Source, out SqlExpr nullCharacter);
         SqlSelect slicedStageQuery = Sql.Select(
             Sql.SelectBody(
-                columnList: fields
+                columns: fields
                     .Select(field => (SqlExpr)Sql.ExprAlias(
                         BuildFieldSlice(field.offset, field.length, nullCharacter),
                         Sql.AsClause(Sql.SimpleName(field.Name))))
                     .Concat(fileRowNumber)
                     .ToArray(),
-                body: new SqlSelectBodyClause[] { recordsFrom }
+                selectBodyClauses: new SqlSelectBodyClause[] { recordsFrom }
             )
         );
 
@@ -412,7 +412,7 @@ public sealed record InfPcFlatFileReadPlan(
         }
 
         SqlFromClause fromClause = Sql.FromClause(
-            elements: new SqlFromElement[]
+            tables: new SqlFromElement[]
             {
                 Sql.DerivedTableFactor(Sql.SubQuery(slicedStageQuery)),
             }
@@ -448,8 +448,8 @@ public sealed record InfPcFlatFileReadPlan(
         {
             return Sql.Select(
                 Sql.SelectBody(
-                    columnList: positionalColumns,
-                    body: new SqlSelectBodyClause[] { fromClause }
+                    columns: positionalColumns,
+                    selectBodyClauses: new SqlSelectBodyClause[] { fromClause }
                 )
             );
         }
@@ -461,8 +461,8 @@ public sealed record InfPcFlatFileReadPlan(
 
         return Sql.Select(
             Sql.SelectBody(
-                columnList: positionalColumns,
-                body: new SqlSelectBodyClause[] { fromClause, Sql.WhereClause(failedCast) }
+                columns: positionalColumns,
+                selectBodyClauses: new SqlSelectBodyClause[] { fromClause, Sql.WhereClause(failedCast) }
             )
         );
     }
@@ -582,7 +582,7 @@ public sealed record InfPcFlatFileReadPlan(
         // fixed-width record is not a rejected row: it contributes a shorter,
         // possibly empty, field.
         SqlGt slicedFieldInBounds = Sql.Gt(Call("LENGTH", line), Sql.LiteralExpr(Sql.Literal(offset)));
-        SqlLiteralExpr nullProjection = Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.Expression));
+        SqlLiteralExpr nullProjection = Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.Null));
 
         // Here the null marker applies only when the field lies within the record. A field past
         // the record end keeps its slice, which SUBSTR returns empty.
@@ -620,11 +620,11 @@ public sealed record InfPcFlatFileReadPlan(
 
         SqlSelect boundedFile = Sql.Select(
             Sql.SelectBody(
-                columnList: new SqlExpr[]
+                columns: new SqlExpr[]
                 {
                     Sql.ExprAlias(records, Sql.AsClause(Sql.SimpleName(FileBodyColumn))),
                 },
-                body: new SqlSelectBodyClause[] { stageFrom }));
+                selectBodyClauses: new SqlSelectBodyClause[] { stageFrom }));
 
         var fileBody = Sql.SingleNameExpr(FileBodyColumn);
         var fileLength = Call("LENGTH", fileBody);
@@ -650,14 +650,14 @@ public sealed record InfPcFlatFileReadPlan(
 
         SqlSelect recordSource = Sql.Select(
             Sql.SelectBody(
-                columnList: new SqlExpr[]
+                columns: new SqlExpr[]
                 {
                     Call("SUBSTR", fileBody, Sql.Plus(Sql.SingleNameExpr(FlattenValueColumn), Sql.LiteralExpr(Sql.Literal(1))), Sql.LiteralExpr(Sql.Literal(recordLength))),
                 },
-                body: new SqlSelectBodyClause[]
+                selectBodyClauses: new SqlSelectBodyClause[]
                 {
                     Sql.FromClause(
-                        elements: new SqlFromElement[]
+                        tables: new SqlFromElement[]
                         {
                             Sql.DerivedTableFactor(Sql.SubQuery(boundedFile)),
                             Sql.LateralTableFactor(recordGenerator),
@@ -665,7 +665,7 @@ public sealed record InfPcFlatFileReadPlan(
                 }));
 
         return Sql.FromClause(
-            elements: new SqlFromElement[]
+            tables: new SqlFromElement[]
             {
                 Sql.DerivedTableFactor(Sql.SubQuery(recordSource)),
             }
@@ -696,7 +696,7 @@ public sealed record InfPcFlatFileReadPlan(
     {
         SqlTableOrQueryFactor boundCall = FlatFileStageHelper.BuildBoundLandStageCall(boundStagePath, fileFormatName);
         return Sql.FromClause(
-            elements: new SqlFromElement[]
+            tables: new SqlFromElement[]
             {
                 boundCall,
             });

@@ -7,4 +7,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.OutputSerialization.Models;
 /// ProjectHeaderComment defaults to empty; a null MartsOnSchemaChange leaves the setting
 /// unspecified.
 /// </summary>
-public record EtlDbtProjectContents(IEnumerable<IDbtArtifact> DbtArtifacts, string ProjectHeaderComment = "", string? MartsOnSchemaChange = null);
+public record EtlDbtProjectContents(IEnumerable<IDbtArtifact> DbtArtifacts, string ProjectHeaderComment = "", string? MartsOnSchemaChange = null)
+{
+    // No artifacts: the empty contents IDbtProjectStructureWriter creates a bare project with.
+    public EtlDbtProjectContents() : this([]) { }
+}

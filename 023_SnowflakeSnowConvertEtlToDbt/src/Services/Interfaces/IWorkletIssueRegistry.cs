@@ -9,12 +9,12 @@ public interface IWorkletIssueRegistry
 {
     void RegisterWorkletIssues(
         WorkletKey key,
-        IReadOnlyList<(IssueName issueName, object[] args)> issues);
+        IReadOnlyList<(IssueName Issue, object[] Args)> issues);
 
     /// <summary>
     /// Returns the issues registered for the key, each as an issue name with its format arguments.
     /// </summary>
-    IReadOnlyList<(IssueName issueName, object[] args)> GetWorkletIssues(WorkletKey key);
+    IReadOnlyList<(IssueName Issue, object[] Args)> GetWorkletIssues(WorkletKey key);
 
     bool HasIssues(WorkletKey key);
 }

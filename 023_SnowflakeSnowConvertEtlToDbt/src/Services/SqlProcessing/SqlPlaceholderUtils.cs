@@ -514,7 +514,7 @@ internal static class SqlPlaceholderUtils
 			.Trim();
 
 		// EXEC prefix wrapping is restricted to MsSql and unknown input; other dialects are left untouched.
-		if (sourceLanguage == SourceLanguage.MsSql || sourceLanguage == SourceLanguage.Unknown)
+		if (sourceLanguage == SourceLanguage.Transact || sourceLanguage == SourceLanguage.Unknown)
 		{
 			var alreadyWrapped = sanitized.Contains("EXEC ", StringComparison.OrdinalIgnoreCase)
 				|| sanitized.Contains("EXECUTE ", StringComparison.OrdinalIgnoreCase)

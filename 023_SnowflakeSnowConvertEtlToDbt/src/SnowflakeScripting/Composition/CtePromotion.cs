@@ -44,7 +44,7 @@ public static class CtePromotion
         }
 
         // The fallback name is used only when the CTE has no query name of its own.
-        var cteName = result.Cte.QueryName?.GetName(Miberia.AnsiSql.AST.NameFormat.Typical) ?? fallbackCteName;
+        var cteName = result.Cte.QueryName?.GetName(Miberia.AnsiSql.AST.NameFormat.Simple) ?? fallbackCteName;
         // An explicit TempTableName is used when set; otherwise "cte_orders" becomes
         // "tmp_cte_orders".
         var wrappingTempTableName = result.TempTableName ?? TempTableWrappingCteName(cteName);
@@ -55,12 +55,12 @@ public static class CtePromotion
         tempTableStatement = CommentUtils.PreserveComments(result.Cte, tempTableStatement);
         // The CTE is cleared so the same query is not emitted both as a CTE and as a temp table.
         return new SnowflakeTranslationResult(
-            cte: null,
-            ewis: result.Ewis,
-            tempTableStatement: tempTableStatement,
-            tempTableName: wrappingTempTableName,
-            preHookStatements: result.PreHookStatements,
-            postHookStatements: result.PostHookStatements);
+            Cte: null, FinalStatement: null,
+            Ewis: result.Ewis,
+            TempTableStatement: tempTableStatement,
+            TempTableName: wrappingTempTableName,
+            PreHookStatements: result.PreHookStatements,
+            PostHookStatements: result.PostHookStatements);
     }
 
     public const string TempTablePrefix = "tmp_";

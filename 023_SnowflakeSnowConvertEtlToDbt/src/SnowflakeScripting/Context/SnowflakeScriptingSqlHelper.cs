@@ -15,7 +15,7 @@ using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
 using Miberia.Transact.Sql.Ast;
 
-namespace Snowflake.SnowConvert.EtlToDbt.SnowflakeScripting.Context;
+namespace Snowflake.SnowConvert.EtlToDbt.SnowflakeScripting.Composition;
 
 /// <summary>
 /// Provides utility methods for generating SQL statements and CTE wrappers
@@ -34,10 +34,10 @@ public static class SnowflakeScriptingSqlHelper
     {
         var createStart = Sql.CreateTableStart(
             Sql.OrReplace(),
-            Sql.TemporaryScope(TempOrTemporaryKeyword.TEMPORARY));
+            Sql.TemporaryScope(TempOrTemporaryKeyword.Temporary));
         var subQ = Sql.SubQuery(query);
         // withData: true makes the temp table hold the query's rows, not just its column layout.
-        var subClause = Sql.AsSubqueryClause(subQ, withData: true);
+        var subClause = Sql.AsSubqueryClause(subQ);
         return Sql.CreateTable(
             createStart,
             Sql.SimpleName(tempTableName),
@@ -66,12 +66,12 @@ public static class SnowflakeScriptingSqlHelper
             var combinedCtes = ctes.Cast<SqlWithElement>()
                 .Concat(nestedWith.CTEs)
                 .ToArray()
-                .ToSeq();
+                .ToSeq<SqlWithElement, SqlComma>();
             // The nested WITH's inner query becomes the body, dropping one level of WITH.
             return Sql.WithCte(nestedBody, null, combinedCtes, null);
         }
 
-        var ctesSeq = ctes.Cast<SqlWithElement>().ToArray().ToSeq();
+        var ctesSeq = ctes.Cast<SqlWithElement>().ToArray().ToSeq<SqlWithElement, SqlComma>();
         return Sql.WithCte(body, null, ctesSeq, null);
     }
 }

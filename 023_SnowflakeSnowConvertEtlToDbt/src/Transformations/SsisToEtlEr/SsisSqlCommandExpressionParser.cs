@@ -36,7 +36,7 @@ public static class SsisSqlCommandExpressionParser
         {
             // Line endings become spaces so a multi-line expression parses as one line without
             // gluing tokens together.
-            expr = new SsisExprParser().ParseExpr(rawExpression.ReplaceLineEndings(" "));
+            expr = new SsisExprParser().ParseExpr(rawExpression.ReplaceLineEndings(" "), default);
         }
         catch (Exception)
         {

@@ -121,10 +121,10 @@ internal sealed class EtlArrangeOrchestrator
 			// StartTime is the single timestamp for this run. Produce it here so the
 			// arranger and the split units all carry the same value.
 			var arrangeResult = arranger.PrepareForMigration(
-				sourcesPath: inputPath,
-				processedOutputPath: processedPath,
+				inputPath: inputPath,
+				processedPath: processedPath,
 				reportsPath: executionParameters.ReportsPath,
-				runTimestamp: DateTime.Now.ToString("yyyyMMddHHmmssfff"));
+				executionTimestamp: DateTime.Now.ToString("yyyyMMddHHmmssfff"));
 
 			if (arrangeResult.FilesArranged > 0)
 			{
@@ -528,7 +528,7 @@ internal sealed class EtlArrangeOrchestrator
 	private static string FormatSkipMessage(string relativePath, InfPcArrangeSkip skip) =>
 		skip.Reason switch
 		{
-			InfPcSkipReason.ArrangeError
+			InfPcSkipReason.NoWorkflow
 				=> $"Skipping \"{relativePath}\": file could not be split (parse failure, empty repository, or missing element/folder name). See the SCAI Informatica PowerCenter Extraction Guide.",
 			_ => $"Skipping \"{relativePath}\": unknown reason ({skip.Reason}).",
 		};

@@ -4,11 +4,9 @@ using Miberia.Snow.Assessment.Interfaces;
 using Miberia.Common.Tasks;
 using Miberia.Snow.Common;
 using Miberia.Snow.ConversionTool.Tasks;
-#if ETL_PARTS
 using Snowflake.SnowConvert.EtlToDbt.DtsxSsis;
 
 using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter;
-#endif
 namespace Miberia.Snow.ConversionTool.Tasks.Builders;
 
 /// <summary>
@@ -92,7 +90,6 @@ internal sealed class TaskSequenceBuilder
         orderedTasks.Add(new PreConversionAssessmentTask());
         // ETL preprocessing and assessment run only when an ETL path is given and the run is not a
         // resync.
-#if ETL_PARTS
         if (!isResync && !string.IsNullOrEmpty(etlReplatformPath))
         {
             orderedTasks.Add(new EtlPreprocessTask());
@@ -119,7 +116,6 @@ internal sealed class TaskSequenceBuilder
                 orderedTasks.Add(new InfPcNonAstLineageEmissionTask());
             }
         }
-#endif
 
         // Runs after SqlLineage and every ETL-based emission pass.
         orderedTasks.Add(new LineageRepositoryCheckpointTask(GetLineageSourceLanguage()));
@@ -133,7 +129,6 @@ internal sealed class TaskSequenceBuilder
             orderedTasks.Add(new TargetSymbolFullFillingTask());
 
             // Repointing is added when a Seldavex path is given or the run targets dbt.
-#if ETL_PARTS
             if (!string.IsNullOrEmpty(seldavexPath) || isDbt)
             {
                 orderedTasks.Add(new RepointingTask());
@@ -143,7 +138,6 @@ internal sealed class TaskSequenceBuilder
             {
                 orderedTasks.Add(new EtlTransformationTask());
             }
-#endif
         }
         else
         {

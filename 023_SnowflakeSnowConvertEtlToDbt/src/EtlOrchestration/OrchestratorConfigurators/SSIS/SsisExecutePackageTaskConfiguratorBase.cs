@@ -1,3 +1,4 @@
+using Miberia.Snow.Common;
 using Snowflake.SnowConvert.Dtsx.AST;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.DtsxSsis;

@@ -215,7 +215,7 @@ public class SsisFileSystemTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
     private static ISqlStatement CreateVarcharLet(string name, SqlExpr value)
     {
         var assignment = Sql.LocalVariableAssignExpression(
-            Sql.AssignEqual(Sql.AssignOperator(AssignOperators.EqualAssign)),
+            Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
             value);
         SqlLocalVariableDeclare declaration = Sql.LocalVariableDeclare(
             Sql.NameList(new[]
@@ -224,7 +224,7 @@ public class SsisFileSystemTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
             }),
             Sql.DataTypeAttribute(
                 Sql.SimpleDataType(
-                    Sql.TypeAliasKeyword(SqlTypeAlias.varchar))),
+                    Sql.TypeAliasKeyword(SqlTypeAlias.Varchar))),
             assignment);
         return Sql.StatementWithTermination(Sf.InlineDeclaration(declaration));
     }

@@ -269,10 +269,10 @@ public static class SsisPrecedenceExpressionGuardBuilder
             // The declaration search reaches nested compounds, so a declaration inside an IF or
             // block counts too. includeItself is false, so a statement that is itself a
             // declaration is not matched here.
-            foreach (var declaration in compound.DescendentCompounds(includeItself: false).OfType<SqlLocalVariableDeclare>())
+            foreach (var declaration in compound.DescendentCompounds(includeSelf: false).OfType<SqlLocalVariableDeclare>())
             {
                 foreach (var name in
-                    declaration.DescendentCompounds(includeItself: false).OfType<ISqlName>())
+                    declaration.DescendentCompounds(includeSelf: false).OfType<ISqlName>())
                 {
                     var text = name.GetName(NameFormat.Mixed);
                     if (!string.IsNullOrWhiteSpace(text))
@@ -317,7 +317,7 @@ public static class SsisPrecedenceExpressionGuardBuilder
     }
 
     private static string Read(DagEdge<IOrchestratorTask> edge, string key)
-        => edge.TryGetMetadata<string>(key, out var value) && value != null ? value : string.Empty;
+        => edge.TryGetMetadata(key, out var value) && value != null ? value : string.Empty;
 
     /// <summary>True for the constraint kinds that carry an expression to evaluate.</summary>
     private static bool UsesExpression(string evalOp)
@@ -405,7 +405,7 @@ public static class SsisPrecedenceExpressionGuardBuilder
     {
         // The root itself is prepended because includeItself is false. Without it, a condition
         // that is itself a function call would pass.
-        foreach (var compound in expression.DescendentCompounds(includeItself: false).Prepend(expression))
+        foreach (var compound in expression.DescendentCompounds(includeSelf: false).Prepend(expression))
         {
             if (compound is SqlHostParameterName or SqlFunctionExpr)
                 return false;
@@ -426,7 +426,7 @@ public static class SsisPrecedenceExpressionGuardBuilder
         var variables = new List<EtlVariableDefinition>();
         var seen = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
-        foreach (var parameter in expression.DescendentCompounds(includeItself: false).Prepend(expression)
+        foreach (var parameter in expression.DescendentCompounds(includeSelf: false).Prepend(expression)
                      .OfType<SqlHostParameterName>())
         {
             var name = parameter.GetName(NameFormat.Mixed);
@@ -463,7 +463,7 @@ public static class SsisPrecedenceExpressionGuardBuilder
             variable,
             SsisToSnowflakeTypeMapper.Instance,
             scopeName,
-            declareConversions: true);
+            applyCast: true);
         var variableValue = Sql.LocalVariableAssignExpression(
             Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
             retrieveExpression);

@@ -67,7 +67,7 @@ public static class SsisPrecedenceStatusTracker
         // Only predecessors that are tracked contribute; edges from untracked steps add nothing,
         // and with no such edge the result stays null.
         foreach (var edge in pipeline.Edges.Where(edge =>
-            edge.IsEdgeTo(task.FullName) && tracked.Contains(edge.From.Id)))
+            SSISOrchestratorDagBuilder.IsEdgeTo(edge, task.FullName) && tracked.Contains(edge.From.Id)))
         {
             condition = condition.AndIfPresent(EdgeCondition(edge));
         }
@@ -121,10 +121,10 @@ public static class SsisPrecedenceStatusTracker
                     Sql.LiteralExpr(Sql.Literal(Failure)))).ToList();
             // For caught steps A and B this gives :ssis_status_A = 'FAILURE' OR :ssis_status_B =
             // 'FAILURE'.
-            var failureCondition = failureExpressions.Aggregate((left, right) => Sql.Or(left, right));
+            var failureCondition = failureExpressions.Aggregate<SqlExpr>((left, right) => Sql.Or(left, right));
             var raise = Sql.Raise(new ISqlRaiseOption[]
             {
-                Sql.ReferencedName(Sql.SimpleName(FailedException))
+                Sql.SingleNameExpr(FailedException)
             });
             // The check runs after all body statements, so the failure is raised only once
             // dependent steps have run.
@@ -163,12 +163,12 @@ public static class SsisPrecedenceStatusTracker
         DagPipeline<IOrchestratorTask> pipeline,
         string id)
     {
-        return pipeline.Edges.Any(edge => edge.IsEdgeFrom(id));
+        return pipeline.Edges.Any(edge => SSISOrchestratorDagBuilder.IsEdgeFrom(edge, id));
     }
 
     private static bool IsCaught(DagPipeline<IOrchestratorTask> pipeline, string id)
     {
-        var outgoing = pipeline.Edges.Where(edge => edge.IsEdgeFrom(id)).ToList();
+        var outgoing = pipeline.Edges.Where(edge => SSISOrchestratorDagBuilder.IsEdgeFrom(edge, id)).ToList();
         // A single completion edge disqualifies the step, even if it also has expression-only
         // edges.
         return outgoing.Any(SSISOrchestratorDagBuilder.IsExpressionOnly)
@@ -191,7 +191,7 @@ public static class SsisPrecedenceStatusTracker
                 continue;
             }
 
-            foreach (var edge in pipeline.Edges.Where(edge => edge.IsEdgeFrom(id)))
+            foreach (var edge in pipeline.Edges.Where(edge => SSISOrchestratorDagBuilder.IsEdgeFrom(edge, id)))
             {
                 queue.Enqueue(edge.To.Id);
             }
@@ -205,7 +205,7 @@ public static class SsisPrecedenceStatusTracker
         var reference = StatusReference(edge.From.Element);
         // Expression-only and completion edges only need the predecessor to have run, so a
         // non-null status is enough.
-        if (edge.IsExpressionOnly() || edge.IsCompletion())
+        if (SSISOrchestratorDagBuilder.IsExpressionOnly(edge) || SSISOrchestratorDagBuilder.IsCompletion(edge))
         {
             return Sql.NullPredicate(
                 reference,
@@ -213,7 +213,7 @@ public static class SsisPrecedenceStatusTracker
         }
 
         // Any other edge kind is treated as a success constraint.
-        var status = edge.IsFailure() ? Failure : Success;
+        var status = SSISOrchestratorDagBuilder.IsFailure(edge) ? Failure : Success;
         return Sql.Eql(reference, Sql.LiteralExpr(Sql.Literal(status)));
     }
 
@@ -225,7 +225,7 @@ public static class SsisPrecedenceStatusTracker
                 Sql.TypeAliasKeyword(SqlTypeAlias.String))),
             Sql.LocalVariableAssignExpression(
                 Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
-                Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.SQL_NULL))));
+                Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.Null))));
         return Sql.StatementWithTermination(Sf.InlineDeclaration(declaration));
     }
 

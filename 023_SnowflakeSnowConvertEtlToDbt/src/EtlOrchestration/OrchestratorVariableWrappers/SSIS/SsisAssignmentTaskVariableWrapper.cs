@@ -123,7 +123,7 @@ public class SsisEventHandlerTaskVariableWrapper([Import("SsisToDbt")] IEtlOrche
         // The declaration carries both type and initializer, so the variable has its DTSX default
         // as soon as it is declared.
         var declaration = Sql.LocalVariableDeclare(
-            Sql.NameList(Sql.SimpleName(varName)),
+            Sql.NameList(new SqlName[] { Sql.SimpleName(varName) }),
             typeAttribute,
             assignExpression);
 

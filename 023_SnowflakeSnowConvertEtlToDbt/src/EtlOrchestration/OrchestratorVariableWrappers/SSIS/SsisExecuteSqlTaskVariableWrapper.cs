@@ -54,10 +54,10 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorVariableWr
                 Sql.StatementWithTermination(
                     Sf.InlineDeclaration(
                         Sql.LocalVariableDeclare(
-                            Sql.NameList(Sql.SimpleName(SsisSystemVariableMapper.StartTimeConstantReference)),
+                            Sql.NameList(new SqlName[] { Sql.SimpleName(SsisSystemVariableMapper.StartTimeConstantReference) }),
                             Sql.DataTypeAttribute(Sql.DateTimeType(Sql.TimestampNTZ())),
                             Sql.LocalVariableAssignExpression(
-                                Sql.AssignEqual(Sql.AssignOperator(AssignOperators.AssignOperator)),
+                                Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
                                 SsisSystemVariableMapper.CreateStagedStartTimeRead(ssisCtx.VariableScope)))),
                     true));
         }

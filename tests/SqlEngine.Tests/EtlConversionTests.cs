@@ -1,0 +1,40 @@
+using Microsoft.Extensions.Logging.Abstractions;
+using Snowflake.SnowConvert.Databases.Abstractions;
+using Snowflake.SnowConvert.Jobs.Controller;
+using Snowflake.SnowConvert.Jobs.Controller.Configuration;
+using Snowflake.SnowConvert.Jobs.Services.ConversionEngine;
+using Snowflake.SnowConvert.Jobs.Services.Etl;
+
+namespace SqlEngine.Tests;
+
+public sealed class EtlConversionTests : IDisposable
+{
+    private readonly string root = Directory.CreateTempSubdirectory("sqlengine-etl-").FullName;
+
+    public void Dispose() => Directory.Delete(root, recursive: true);
+
+    // `scai code convert -e <folder>` on a SQL Server project: the engine arranges the SSIS folder (120
+    // EtlArrangeOrchestrator), loads the package it lists (129's .dtsx loader) and runs the ETL tasks beside the SQL.
+    [Fact]
+    public async Task Controller_ArrangesAnSsisFolderAndConvertsTheSqlBesideIt()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        var etl = Directory.CreateDirectory(Path.Combine(root, "etl")).FullName;
+        var output = Path.Combine(root, "out");
+        File.WriteAllText(Path.Combine(input, "customers.sql"), "CREATE TABLE dbo.Customers (Id INT, Name NVARCHAR(100));\n");
+        File.Copy(Path.Combine(AppContext.BaseDirectory, "Data", "Load.dtsx"), Path.Combine(etl, "Load.dtsx"));
+
+        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+        Assert.True(engine.ActivateCodeProcessor(SourceDialect.SqlServer).Ok);
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output, new Dictionary<string, string>
+        {
+            ["SourceLanguage"] = "SqlServer", ["EtlReplatformSourcesPath"] = etl, ["EtlArrange"] = "true",
+        }));
+        Assert.True(result.Ok, result.Error?.Message);
+
+        Assert.Contains("Load.dtsx", File.ReadAllLines(Path.Combine(root, "etl_Processed_SSIS", "etl_input.etlwsp")));
+        Assert.True(File.Exists(Path.Combine(output, "Output", "SnowConvert", "customers.sql")));
+        Assert.True(File.Exists(Path.Combine(output, "Output", "SnowConvert", "ETL", "etl_configuration", "tables", "control_variables_table.sql")));
+    }
+}
