@@ -169,7 +169,7 @@ namespace Miberia.Snow.T12ToSnow
             // The cast to the base type reaches the Value the varying type stores, which tells the
             // truncating spellings apart from the other varying forms.
             var charVaryingKind = ((SqlDataType)characterVaryingType).Value;
-            if (charVaryingKind != SqlType.CharacterVaryingCharacter && charVaryingKind != SqlType.VaryingCharacterCharacter)
+            if (charVaryingKind != SqlType.CharacterVarying && charVaryingKind != SqlType.CharVarying)
             {
                 return null;
             }
@@ -251,15 +251,15 @@ namespace Miberia.Snow.T12ToSnow
             // Resolution runs in order: the type the context recorded for the transformed operand,
             // then inference from the expression itself, then the source column definition. Each
             // later step runs only while the result is still Void.
-            var type = sourceExpr is not null ? ctx.GetTypeNodeTransformed(sourceExpr) : SqlType.Void;
+            var type = sourceExpr is not null ? ctx.GetTypeNodeTransformed(sourceExpr) : SqlType.UnknownType;
 
-            if (type == SqlType.Void)
+            if (type == SqlType.UnknownType)
             {
                 type = ResolveTypeByTypeSolver(sourceExpr?.GetExpr(), ctx);
             }
 
             // Fall back to the operand's source column definition.
-            if (type == SqlType.Void)
+            if (type == SqlType.UnknownType)
             {
                 type = TdSourceDefinitionColumnTypeReader.GetFormatCastOperandType(node, ctx);
             }
@@ -272,7 +272,7 @@ namespace Miberia.Snow.T12ToSnow
         /// </summary>
         private static SqlType ResolveTypeByTypeSolver(SqlExpr? expr, T12ToSnowReplacerContext ctx)
         {
-            if (expr is null) return SqlType.Void;
+            if (expr is null) return SqlType.UnknownType;
 
             // The solver looks up names through the context's symbol resolver, so a column
             // reference is typed from its symbol.
@@ -290,7 +290,7 @@ namespace Miberia.Snow.T12ToSnow
             return expr switch
             {
                 SqlCalculationOperation calc => ResolveArithmeticType(calc, ctx),
-                _ => SqlType.Void
+                _ => SqlType.UnknownType
             };
         }
 
@@ -309,7 +309,7 @@ namespace Miberia.Snow.T12ToSnow
             if (!IsNumericOrDefault(left) || !IsNumericOrDefault(right) ||
                 (!IsTypeNumeric(left) && !IsTypeNumeric(right)))
             {
-                return SqlType.Void;
+                return SqlType.UnknownType;
             }
 
             return SqlType.Number;
@@ -317,7 +317,7 @@ namespace Miberia.Snow.T12ToSnow
 
         private static bool IsNumericOrDefault(SqlType type)
         {
-            return type == SqlType.Void || IsTypeNumeric(type);
+            return type == SqlType.UnknownType || IsTypeNumeric(type);
         }
 
         /// <summary>
@@ -377,13 +377,13 @@ namespace Miberia.Snow.T12ToSnow
             {
                 // The target's comments are copied, not cut, because the source node is still in
                 // place at this point.
-                var castTargetComments = CommentUtils.CopyNodeComments(sqlCastSpecification.Target, EmbeddedCommentsBehavior.KeepEmbeddedComment);
+                var castTargetComments = CommentUtils.CopyNodeComments(sqlCastSpecification.Target, EmbeddedCommentsBehavior.None);
                 newNode = newNode.AddOriginalComments(castTargetComments);
             }
 
             // The node's own comments are then cut, so they move to the new node and are not
             // written twice.
-            var comments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.KeepEmbeddedComment);
+            var comments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.None);
             newNode = newNode.AddOriginalComments(comments);
 
             // The new node is registered with the given type so that later lookups of its operand
@@ -422,7 +422,7 @@ namespace Miberia.Snow.T12ToSnow
             newCast = CheckIfFormatCommentIsNeeded(node, newCast, ctx);
 
             // The rebuilt cast is registered as TdNumber whatever the target type is.
-            return RegisterNodeWithComments(node, SqlType.TdNumber, ctx, ref newCast);
+            return RegisterNodeWithComments(node, SqlType.Number, ctx, ref newCast);
         }
 
         public static bool IsEnclosingCastConsumer(T12ToSnowReplacerContext ctx)
@@ -454,9 +454,9 @@ namespace Miberia.Snow.T12ToSnow
         private static IssueName OutputFormatIssue(string formatString, IFormatTransformationsInformationProvider? informationProvider)
         {
             if (informationProvider is null || FormatTransformer.HasUnsupportedFormatElements(formatString, informationProvider))
-                return MessageCode.UnsupportedFormatWarning;
+                return IssueName.FormatNotSupportedRemoved;
 
-            return MessageCode.TransformedFormatWarning;
+            return IssueName.DateFormatMayNotBeIdentical;
         }
 
 

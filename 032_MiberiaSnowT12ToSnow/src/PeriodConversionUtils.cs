@@ -64,7 +64,7 @@ namespace Miberia.Snow.T12ToSnow
                 resultUdf,
                 context,
                 IssueName.PeriodUserDefinedFunctionRequiresReview,
-                issueArgs: Array.Empty<string>());
+                args: Array.Empty<string>());
             return resultUdf;
         }
 
@@ -98,7 +98,7 @@ namespace Miberia.Snow.T12ToSnow
             // CURRENT_DATE is matched by name, case-insensitively, because it is not a date
             // literal node but still yields a DATE value.
             return periodFirstArgument is SqlDateLiteral ||
-                periodFirstArgument.GetNonTopLevelObjectName().Equals("CURRENT_DATE", StringComparison.OrdinalIgnoreCase);
+                NamingUtils.GetNonTopLevelObjectName(periodFirstArgument).Equals("CURRENT_DATE", StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
@@ -217,7 +217,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // CURRENT_TIMESTAMP maps to the local-time-zone family, so the bound compares in the
             // same timestamp family as the begin value.
-            if (elementType == SqlType.TIMESTAMPLTZ || IsCurrentTimestampArgument(fallbackExpr))
+            if (elementType == SqlType.Timestamp_LTZ || IsCurrentTimestampArgument(fallbackExpr))
             {
                 return BuildTimestampLtzMaxBoundLiteral(elementSymbolType, useElementPrecision);
             }
@@ -248,7 +248,7 @@ namespace Miberia.Snow.T12ToSnow
                 return Sql.DateLiteral(Sql.Literal(MaxDateBoundValue));
             }
 
-            if (elementType.Value == SqlType.TIMESTAMPLTZ)
+            if (elementType.Value == SqlType.Timestamp_LTZ)
             {
                 return BuildTimestampLtzMaxBoundLiteral(elementType, useElementPrecision: true);
             }
@@ -275,8 +275,8 @@ namespace Miberia.Snow.T12ToSnow
         /// <returns>True if the current expression is a CURRENT TIMESTAMP.</returns>
         private static bool IsCurrentTimestampArgument(SqlExpr beginExpr)
         {
-            return beginExpr
-                .GetNonTopLevelObjectName()
+            return NamingUtils
+                .GetNonTopLevelObjectName(beginExpr)
                 .Equals("CURRENT_TIMESTAMP", StringComparison.OrdinalIgnoreCase);
         }
 

@@ -211,7 +211,7 @@ namespace Miberia.Snow.T12ToSnow
         internal static bool IsTimeElementType(SqlSymbolType elementType)
         {
             var value = elementType.Value;
-            return value is SqlType.Time or SqlType.TimeWithTimeZone;
+            return value is SqlType.Time or SqlType.Timetz;
         }
 
         internal static bool IsDayTimeIntervalExpression(
@@ -232,14 +232,14 @@ namespace Miberia.Snow.T12ToSnow
                 literal.IntervalQualifier.HasValue)
             {
                 var startKind = literal.IntervalQualifier.Value.Start.Keyword.Value.Kind;
-                if (startKind == DatetimeKeyword.DAY)
+                if (startKind == Keyword.Day)
                 {
                     return includeDay;
                 }
 
-                return startKind is DatetimeKeyword.HOUR or
-                    DatetimeKeyword.MINUTE or
-                    DatetimeKeyword.SECOND;
+                return startKind is Keyword.Hour or
+                    Keyword.Minute or
+                    Keyword.Second;
             }
 
             if (TdTypeSolver.Instance.GetType(

@@ -37,7 +37,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities
         {
             SqlType.Timestamp,
             SqlType.Timestamptz,
-            SqlType.TimestampLtz
+            SqlType.Timestamp_LTZ
         };
 
         static readonly HashSet<SqlType> TimeTypes = new HashSet<SqlType>
@@ -49,7 +49,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities
         static readonly HashSet<SqlType> CharacterTypes = new HashSet<SqlType>
         {
             SqlType.Varchar,
-            SqlType.CharType,
+            SqlType.Char,
             SqlType.Char,
             SqlType.Clob
         };
@@ -131,7 +131,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities
                 { SqlType.Timetz, "'hh:mi:ss'" },
                 { SqlType.Timestamp, "'yyyy-mm-ddbhh:mi:ss'" },
                 { SqlType.Timestamptz, "'yyyy-mm-ddbhh:mi:ss'" },
-                { SqlType.TimestampLtz, "'yyyy-mm-ddbhh:mi:ss'" }
+                { SqlType.Timestamp_LTZ, "'yyyy-mm-ddbhh:mi:ss'" }
             };
 
         internal static bool IsDatetimeType(SqlType typeValue)
@@ -394,8 +394,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities
             // Outer quotes are removed before conversion, and a null teradataFormat throws here
             // because nothing guards it.
             return NumberFormatConvertUtils.Instance.ConvertNumberFormat(
-                teradataFormat.Trim('\''),
-                forceFormat: true);
+                teradataFormat.Trim('\''));
         }
 
         internal static bool IsStringLiteral(SqlExpr expr)
@@ -486,7 +485,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities
             return typeValue switch
             {
                 SqlType.Date => "TO_DATE",
-                SqlType.Timestamp or SqlType.TimestampLtz or SqlType.Timestamptz => "TO_TIMESTAMP",
+                SqlType.Timestamp or SqlType.Timestamp_LTZ or SqlType.Timestamptz => "TO_TIMESTAMP",
                 SqlType.Time or SqlType.Timetz => "TO_TIME",
                 _ => null
             };

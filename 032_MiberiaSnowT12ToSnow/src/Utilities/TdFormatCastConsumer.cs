@@ -88,7 +88,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities
 				return false;
 
 			SqlDataType targetType = CastSpecificationUtils.GetTargetDataType(castForDataType);
-			return targetType != null && CastSpecificationUtils.IsCharOrCharacterType(targetType.GetName(NameFormat.Usage));
+			return targetType != null && CastSpecificationUtils.IsCharOrCharacterType(targetType.GetName(NameFormat.Simple));
 		}
 
 		private static bool HasDataAttributes(Sequence<TdDataTypeAttribute, SqlComma> attributes)
@@ -379,7 +379,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities
 			if (returnType == null)
 				return false;
 			// A return type the analyzer cannot map becomes PrimitiveUnknown, which is not a date.
-			return CastSpecificationUtils.IsTypeDate(TdTypeAnalyzer.Instance.CreateType(returnType)?.Value ?? SqlType.PrimitiveUnknown);
+			return CastSpecificationUtils.IsTypeDate(TdTypeAnalyzer.Instance.CreateType(returnType)?.Value ?? SqlType.UnknownType);
 		}
 
 		/// <summary>
@@ -652,17 +652,10 @@ namespace Miberia.Snow.T12ToSnow.Utilities
 				return false;
 			switch (literal.Literal.Kind)
 			{
-				case LiteralKind.Integer:
-				case LiteralKind.Decimal:
-				case LiteralKind.Float:
-				case LiteralKind.Double:
-				case LiteralKind.Real:
-				case LiteralKind.BigInt:
-				case LiteralKind.SmallInt:
-				case LiteralKind.Byteint:
-				case LiteralKind.HexInteger:
-				case LiteralKind.Exponent:
-				case LiteralKind.MoneyConstant:
+				case Miberia.AnsiSql.AST.LiteralKind.Integer:
+				case Miberia.AnsiSql.AST.LiteralKind.Decimal:
+				case Miberia.AnsiSql.AST.LiteralKind.Double:
+				case Miberia.AnsiSql.AST.LiteralKind.Real:
 					return true;
 				default:
 					return false;

@@ -19,13 +19,13 @@ namespace Miberia.Snow.T12ToSnow.Utilities
     public static class TdFormatPictureReceiver
     {
         /// <summary>
-        /// True only when a receiver type resolves (not SqlType.Error) and the caller's predicate
+        /// True only when a receiver type resolves (not SqlType.UnknownType) and the caller's predicate
         /// accepts it, so an unresolved receiver never satisfies the predicate.
         /// </summary>
         public static bool ReadsValueAs(T12ToSnowReplacerContext ctx, Func<SqlType, bool> isReceivingType)
         {
             SqlType receiverType = GetReceiverType(ctx);
-            return receiverType != SqlType.Error && isReceivingType(receiverType);
+            return receiverType != SqlType.UnknownType && isReceivingType(receiverType);
         }
 
         /// <summary>
@@ -113,16 +113,16 @@ namespace Miberia.Snow.T12ToSnow.Utilities
         /// </summary>
         public static bool StoresIntoUnresolvedUpdateColumn(T12ToSnowReplacerContext ctx)
         {
-            return TryGetUpdateSetColumnType(ctx, out SqlType columnType) && columnType == SqlType.Error;
+            return TryGetUpdateSetColumnType(ctx, out SqlType columnType) && columnType == SqlType.UnknownType;
         }
 
         /// <summary>
         /// Returns true only for the shape SET col = value with the value as the right side;
-        /// columnType may still be SqlType.Error when the column's type is unknown.
+        /// columnType may still be SqlType.UnknownType when the column's type is unknown.
         /// </summary>
         private static bool TryGetUpdateSetColumnType(T12ToSnowReplacerContext ctx, out SqlType columnType)
         {
-            columnType = SqlType.Error;
+            columnType = SqlType.UnknownType;
             int consumerIndex = NearestNonParenthesizedIndex(ctx);
             ArrayList<Compound>.Array parents = ctx.GetParents();
             // The SqlEql must be the Expr of its SqlUpdateSetExprElement, and the value must be
@@ -141,21 +141,21 @@ namespace Miberia.Snow.T12ToSnow.Utilities
 
         /// <summary>
         /// The first non-parenthesis parent decides the receiver kind; an empty or all-parenthesis
-        /// parent chain yields SqlType.Error.
+        /// parent chain yields SqlType.UnknownType.
         /// </summary>
         private static SqlType GetReceiverType(T12ToSnowReplacerContext ctx)
         {
             int consumerIndex = NearestNonParenthesizedIndex(ctx);
             if (consumerIndex < 0)
             {
-                return SqlType.Error;
+                return SqlType.UnknownType;
             }
 
             Compound consumer = ctx.GetParents()[consumerIndex];
             switch (consumer)
             {
                 // Only +, -, *, / and MOD take the other operand's type; other binary operators
-                // fall through to SqlType.Error.
+                // fall through to SqlType.UnknownType.
                 case SqlBinaryOperation operation when IsArithmetic(operation):
                     return OpposingOperandType(operation, ctx);
                 case SqlComparisonOperation comparison:
@@ -167,7 +167,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities
                 case SqlExprAliasBase or SqlSelectBody:
                     return SelectListReceiverType(ctx, consumerIndex, SelectListReceiverKind.Any);
                 default:
-                    return SqlType.Error;
+                    return SqlType.UnknownType;
             }
         }
 
@@ -178,7 +178,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities
 
         /// <summary>
         /// Whichever side holds the value, the type comes from the other side; if neither side is
-        /// the value, the result is SqlType.Error.
+        /// the value, the result is SqlType.UnknownType.
         /// </summary>
         private static SqlType OpposingOperandType(SqlBinaryOperation operation, T12ToSnowReplacerContext ctx)
         {
@@ -190,12 +190,12 @@ namespace Miberia.Snow.T12ToSnow.Utilities
             {
                 return ExpressionType(operation.Left, ctx);
             }
-            return SqlType.Error;
+            return SqlType.UnknownType;
         }
 
         private static SqlType SelectListReceiverType(T12ToSnowReplacerContext ctx, int consumerIndex, SelectListReceiverKind kind)
         {
-            return SelectListReceiver(ctx, consumerIndex, kind, out _)?.Type?.Value ?? SqlType.Error;
+            return SelectListReceiver(ctx, consumerIndex, kind, out _)?.Type?.Value ?? SqlType.UnknownType;
         }
 
         /// <summary>
@@ -247,7 +247,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities
                 body.Columns.Count);
             // The derived-table route is tried only when no insert column type resolved, and only
             // for Any.
-            if ((insertColumn?.Type?.Value ?? SqlType.Error) == SqlType.Error && kind == SelectListReceiverKind.Any)
+            if ((insertColumn?.Type?.Value ?? SqlType.UnknownType) == SqlType.UnknownType && kind == SelectListReceiverKind.Any)
             {
                 return DerivedTableColumnReceiver(ctx, bodyIndex, body, position);
             }
@@ -454,7 +454,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities
 
         private static SqlType VariableType(ISqlName name, T12ToSnowReplacerContext ctx)
         {
-            return Variable(name, ctx)?.Type?.Value ?? SqlType.Error;
+            return Variable(name, ctx)?.Type?.Value ?? SqlType.UnknownType;
         }
 
         private static ISqlTypeSymbol? Variable(ISqlName name, T12ToSnowReplacerContext ctx)
@@ -469,7 +469,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities
         {
             SqlType? type = Miberia.T12Data.SymbolTable.TdTypeSolver.Instance.GetType(expr,
                     key => ctx.SymbolResolver.GetSymbol(key))?.Value;
-            return type ?? SqlType.Error;
+            return type ?? SqlType.UnknownType;
         }
 
         // The projected item one level below the select-list body: the node being replaced when the body is the

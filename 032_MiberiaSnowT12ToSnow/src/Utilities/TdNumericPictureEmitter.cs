@@ -87,7 +87,7 @@ public static class TdNumericPictureEmitter
         // A value exactly halfway above an even integer rounds down to it; every other value
         // rounds to the nearest integer.
         SqlEql isHalfAboveEven = Sql.Eql(Call("MOD", magnitude, Sql.LiteralExpr(Two)),
-            Sql.LiteralExpr(Sql.Literal(EvenIntegerHalf, LiteralKind.ExactNumeric)));
+            Sql.LiteralExpr(Sql.Literal(EvenIntegerHalf, LiteralKind.Number)));
         SqlExpr rounded = Call("IFF", isHalfAboveEven, Call("FLOOR", magnitude), Call("ROUND", magnitude));
 
         // The bound is 1 followed by 19 zeros, wider than any 18-digit picture, so a value too
@@ -158,11 +158,11 @@ public static class TdNumericPictureEmitter
         // The operand is clamped to one past the picture's widest value on either side, so a
         // value that does not fit still overflows the picture instead of the conversion.
         SqlLiteralExpr minimumValue = Sql.LiteralExpr(Sql.Literal("1"
-            + new string('0', picture.IntegerDigits), LiteralKind.CompatibleExactNumeric));
+            + new string('0', picture.IntegerDigits), LiteralKind.Number));
         // The cast to NUMBER gives GREATEST and LEAST an exact operand, so the clamp does not
         // shift the value.
         SqlCastSpecification operandDigits = Sql.CastSpecification(Sql.CastOperand(operand),
-            Sql.CastTargetType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.NUMBER_SYN))));
+            Sql.CastTargetType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Number))));
         SqlExpr operandMagnitude = Call("LEAST", Call("GREATEST", operandDigits,
             Sql.Negate(minimumValue)), minimumValue);
         // Rounding follows the clamp, so a value of any size reaches TO_VARCHAR as a bounded

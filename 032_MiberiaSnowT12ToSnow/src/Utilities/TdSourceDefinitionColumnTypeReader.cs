@@ -23,7 +23,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities
                 return GetFormatCastOperandType(innerCast, ctx);
 
             if (CastSpecificationUtils.GetFormatAttribute(cast) == null || !(operand is SqlExprName columnName))
-                return SqlType.IntegerNumeric;
+                return SqlType.Integer;
 
             var columnNames = columnName.Names
                 .Select(CommonUtils.StripIdentifierDelimiters)
@@ -34,7 +34,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities
                 || columnNames.Count < 2
                 || columnNames.Count > 3)
             {
-                return SqlType.IntegerNumeric;
+                return SqlType.Integer;
             }
 
             // The part just before the column is the alias or table qualifier, for both 2- and
@@ -48,7 +48,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities
                     out var sqlType)
                 || !IsFormatCastParityType((SqlType)sqlType, cast, ctx))
             {
-                return SqlType.IntegerNumeric;
+                return SqlType.Integer;
             }
 
             return (SqlType)sqlType;
