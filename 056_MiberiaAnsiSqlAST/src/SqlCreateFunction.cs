@@ -25,7 +25,7 @@ namespace Miberia.AnsiSql.AST;
 * */
 [GrammarElement("CREATE FUNCTION")]
 [Category("DDL")]
-public class SqlCreateFunction : SqlDataDefinitionLanguage, ISqlFunctionDefinition, ISqlCodeUnit, ISqlReferencingElement, ISqlMineableObject
+public class SqlCreateFunction : SqlDataDefinitionLanguage, ISqlFunctionDefinition, ISqlNodeWithSignatureDefinition, ISqlCodeUnit, ISqlReferencingElement, ISqlMineableObject
 {
     public readonly SqlFunctionDefinitionStart FunctionStart;
     public readonly SqlName SchemaQualifiedRoutineName;

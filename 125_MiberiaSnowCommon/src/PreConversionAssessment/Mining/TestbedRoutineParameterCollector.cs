@@ -26,8 +26,8 @@ public abstract class TestbedRoutineParameterCollector<TNode> : TestbedMiningCol
     {
         IEnumerable<ITypedParameter>? declared = node switch
         {
-            ISqlNodeWithSignatureDefinition routine => routine.StatementParameters,
             SqlCreateFunction function => function.StatementParameters,
+            ISqlNodeWithSignatureDefinition routine => routine.StatementParameters,
             _ => null,
         };
         GetObjectRecord(ctx).Parameters = (declared ?? []).Select(parameter => Build(parameter, ctx)).ToList();
