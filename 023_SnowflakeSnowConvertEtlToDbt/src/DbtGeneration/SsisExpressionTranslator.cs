@@ -100,7 +100,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration
                 case SsisExprLiteralExpr literal:
                     return TranslateLiteral(literal, ctx);
                 case SsisExprNestedExpr nestedExpr:
-                    return SqlEmit.Instance.ParenthesizedExpr(Translate(nestedExpr.Expr, ctx));
+                    return SqlEmit.Instance.ParenthesizedExpr(new[] { Translate(nestedExpr.Expr, ctx) });
                 case SsisExprNot notExpr:
                     return SqlEmit.Instance.Not(Translate(notExpr.Expr, ctx));
                 case SsisExprQualifiedAccess qualifiedAccess:
@@ -171,7 +171,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration
             // A compound operand is wrapped in parentheses so the cast applies to the whole
             // expression and not just its last term.
             if (exp is not (SqlParenthesizedExpr or SqlSingleNameExpr or SqlLiteralExpr))
-                exp = SqlEmit.Instance.ParenthesizedExpr(exp);
+                exp = SqlEmit.Instance.ParenthesizedExpr(new[] { exp });
             return SqlEmit.Instance.ExplicitCast(exp, targetType);
         }
 
@@ -304,7 +304,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration
             // Convert to a CASE expression if we have multiple conditions
             if (conditionPairs.Count > 2) // At least 2 conditions + 1 else
             {
-                var result = conditionPairs.Select(p =>
+                var result = conditionPairs.Select<(SsisExprExpression? condition, SsisExprExpression value), SqlCaseOption>(p =>
                     {
                         if (p.condition != null)
                         {
@@ -330,8 +330,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration
         {
             switch (literal.Value.Kind)
             {
-                case SsisLiteralKind.Int:
-                case SsisLiteralKind.Decimal:
+                case SsisLiteralKind.Number:
+                case SsisLiteralKind.RealNumber:
                     return SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.Literal(literal.Value.Text, SqlLiteralKind.Numeric));
                 case SsisLiteralKind.String:
                     return SqlEmit.Instance.LiteralExpr(
@@ -462,7 +462,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration
                 var expressionStr = matchedVariable.ReferencedVariable.Expression;
 
                 var parser = new SsisExprParser();
-                var parsedExpression = parser.ParseExpr(expressionStr);
+                var parsedExpression = parser.ParseExpr(expressionStr, default);
 
                 // Variables reached through this expanded expression inherit the control-flow
                 // marking. This lets them also be emitted as host parameters rather than dbt
@@ -485,7 +485,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration
                 // The parentheses keep the expanded expression's precedence intact wherever the
                 // variable sat in the outer expression. For example, @[User::A] * 2 with A = x + 1
                 // becomes (x + 1) * 2.
-                return SqlEmit.Instance.ParenthesizedExpr(translatedExpr)
+                return SqlEmit.Instance.ParenthesizedExpr(new[] { translatedExpr })
                     .ApplyToComments(null, null, b =>
                     {
                         b.Add(SqlEmit.Instance.BlockComment($"Expanded Variable: {variableAccess.Id.Text}"));

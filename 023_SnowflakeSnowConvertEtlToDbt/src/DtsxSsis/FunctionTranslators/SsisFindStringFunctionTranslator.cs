@@ -117,9 +117,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DtsxSsis.FunctionTranslators
                     UdfName,
                     args,
                     ctx.UdfProcessorContext,
-                    isXmlOutputTest: false,
-                    xmlFunctionContent: null,
-                    sourceLanguage: SourceLanguage.SSIS
+                    udfSourceLanguage: SourceLanguage.SSIS
                 );
 
                 return result;

@@ -403,7 +403,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTransl
                 if (variable.HasExpression)
                 {
                     readsExpressionVariable = true;
-                    return Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.Unknown));
+                    return Sql.LiteralExpr(Sql.Literal("NULL", Miberia.AnsiSql.AST.LiteralKind.Null));
                 }
 
                 return VariableCodeGenerationHelper.CallToRetrieveVariableFromControlTable(
@@ -423,7 +423,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTransl
                 expression,
                 context.OrchestrationContext,
                 SsisPackageEventHandlerSql.CreateSystemVariableResolver(task.FullName),
-                variableReader: condition);
+                variableResolver: condition);
 
             // The flag is set during translation, so it has to be checked after the call returns.
             return readsExpressionVariable ? null : translated;
@@ -954,7 +954,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTransl
                 var expressionTranslation = SsisExpressionHelper.TranslateExpressionForControlFlow(
                     variableSsisReference,
                     context.OrchestrationContext,
-                    addTaskIssue: (compound, issueName, args)
+                    ewiHandler: (compound, issueName, args)
                         => AddTaskIssue(compound, issueName, task, context, args),
                     systemVariableResolver: SsisPackageEventHandlerSql.CreateSystemVariableResolver(task.FullName));
                 // A fallback translation is discarded, so the named reference is kept instead of
