@@ -170,7 +170,7 @@ namespace Miberia.Snow.T12ToSnow
 			return bodyStatements;
 		}
 
-		private SfCompoundStat EmitBodyCompoundStat(SqlCompoundStat compound, List<IComment> extractedComments, T12ToSnowReplacerContext ctx)
+		private SqlCompoundStat EmitBodyCompoundStat(SqlCompoundStat compound, List<IComment> extractedComments, T12ToSnowReplacerContext ctx)
 		{
 			var handlers = GetHandlers(ctx);
 			var declarations = GetDeclarations(ctx);
@@ -204,7 +204,12 @@ namespace Miberia.Snow.T12ToSnow
 				// without statements also stay valid.
 				statements = Sequence.Create(EmptyBranchGuard.EnsureNonEmpty(statements, ctx.ItemInstance));
 			}
-			return Sf.CompoundStatWithEnd(declarations, statements, end, handlers, comments);
+			var bodyCompound = Sf.CompoundStatWithEnd(declarations, statements, end, handlers, comments);
+			// The new compound keeps the Teradata one's exception-handler mark and is walked by the replacers
+			// (TdProcedureBodyReplacer skips the body's children), so its handler becomes an EXCEPTION section.
+			if (compound.IsCompoundStatWithExceptionHandler(ctx.ItemInstance))
+				bodyCompound.MarkAsCompoundStatWithExceptionHandler(ctx.ItemInstance);
+			return ctx.ContinueReplacing<SqlCompoundStat>(bodyCompound) ?? bodyCompound;
 		}
 
 		private Sequence<ISqlStatement> GetAdditionalStatementsForCursorWithReturn(List<ISqlStatement> statements, T12ToSnowReplacerContext ctx)

@@ -54,10 +54,10 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.EndsWith("EXECUTE AS CALLER AS $$ BEGIN LET res RESULTSET := (SELECT name FROM customers); RETURN TABLE(res); END $$;", macro.TrimEnd());
         Assert.Contains("CREATE OR REPLACE TABLE orders(id INTEGER, amount DECIMAL(10, 2)) COMMENT = '{ \"origin\": \"sf_sc\"", Converted(output, "orders.sql"));
         Assert.Contains("QUALIFY ROW_NUMBER() OVER(ORDER BY amount DESC) <= 10;", Converted(output, "top_orders.sql"));
-        // The procedure stays as written, flagged, until its EXIT handler can become an EXCEPTION section (see the 032 csproj).
+        // The procedure becomes Snowflake Scripting; its EXIT handler becomes an EXCEPTION section after the body.
         var procedure = Converted(output, "add_order.sql");
-        Assert.Contains("SSC-EWI-2106 - MissingElementInTarget: CreateProcedure", procedure);
-        Assert.Contains("REPLACE PROCEDURE add_order(IN p_id INTEGER) BEGIN DECLARE EXIT HANDLER FOR SQLEXCEPTION BEGIN INSERT INTO order_errors(id) VALUES(", procedure);
+        Assert.StartsWith("CREATE OR REPLACE PROCEDURE add_order(P_ID INTEGER) RETURNS VARIANT LANGUAGE SQL COMMENT = ", procedure);
+        Assert.EndsWith("AS $$ BEGIN INSERT INTO orders(id) VALUES(:p_id); EXCEPTION WHEN OTHER EXIT THEN CASE WHEN SQLEXCEPTION THEN BEGIN INSERT INTO order_errors(id) VALUES(:p_id); END; END; RAISE; END $$;", procedure.TrimEnd());
         // The BTEQ script is taken as a script file (TeradataFileDefinition) and parsed into its dot commands.
         var elements = Report(output, "Elements.*.csv");
         Assert.Contains(elements, line => line.Contains("/load.bteq,BTEQ,LOGON,") && line.Contains(",BTEQ,1,"));
