@@ -39,6 +39,10 @@ public class SclFunDefDclLoader : SclLoaderDelegate<ISclFunDefDcl>
         this.MustOpenLoaderScope(ctx.SymbolResolver.GetSymbol(name, true) as ISclScopeSymbol, ctx);
         ctx.ScopeSymbolStack.Push(ctx.SymbolResolver.GetSymbol(name, true) as ISclScopeSymbol);
         ctx.QualifiedNameStack.Push(name);
+        // The written result type (def f(..): R), looked up once every type of the sources exists, so
+        // a call chain resolves through the function's type (SclFunctionSymbol.ResolveType).
+        if (ctx.CurrentScopeSymbol is ISclFunctionSymbol function && node.GetTypeName() is { } typeName)
+            function.SetType(ctx.SymbolResolver.GetSymbol(typeName) as ISclTypeSymbol);
     }
 
     protected override void ExitNode2(ISclFunDefDcl node, ISclSymbolTableLoaderContext ctx)

@@ -79,10 +79,12 @@ public sealed class SparkConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "Broken.scala"), "object Broken {\n  def f( = 1\n}\n");
         var output = Convert(input);
 
-        // The Spark imports become Snowpark's, in the output file of the same name.
+        // 016's Spark symbols resolve the file's imports and calls; scala.map and 162's rows make SparkSession Snowpark's Session.
         var converted = File.ReadAllText(Path.Combine(output, "Output", "Job.scala"));
-        Assert.Contains("import com.snowflake.snowpark", converted);
-        Assert.DoesNotContain("import org.apache.spark.sql.SparkSession", converted);
+        Assert.StartsWith("import com.snowflake.snowpark.Session", converted);
+        Assert.Contains("val spark = Session.builder.appName(\"job\").getOrCreate()", converted);
+        Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SparkUsagesInventory.csv")),
+            line => line.StartsWith("org.apache.spark.sql.DataFrame.groupBy,in,Job.scala,") && line.Contains(",True,True,Direct,"));
         // The SMA reports: the Spark usages inventory, and the syntax error in the issues.
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SparkUsagesInventory.csv")),
             line => line.StartsWith("org.apache.spark.sql.SparkSession,in,Job.scala,"));
