@@ -84,9 +84,9 @@ namespace Miberia.Snow.TSqlToSnow
             FunctionTargetTransformation? t = context.FunctionPattern?.Pattern;
             // Only these three function patterns are rewritten here; any other pattern, or no
             // pattern, leaves the body to other delegates.
-            if (t is not (FunctionTargetTransformation.UserDefinedFunctionTransformation
-                or FunctionTargetTransformation.SnowScriptUserDefinedFunction
-                or FunctionTargetTransformation.UserDefinedFunctionWithNewBody))
+            if (t is not (FunctionTargetTransformation.ToSsFunction
+                or FunctionTargetTransformation.ToSsFunction
+                or FunctionTargetTransformation.ToSsFunctionWithoutSchema))
             {
                 return false;
             }
@@ -210,7 +210,7 @@ namespace Miberia.Snow.TSqlToSnow
                 bodyStatements = SnowScriptUdfConditionalBlockFlattener.Rewrite(bodyStatements) ?? bodyStatements;
             }
 
-            if (ctx.FunctionPattern?.Pattern is FunctionTargetTransformation.SnowScriptUserDefinedFunction or FunctionTargetTransformation.UserDefinedFunctionWithNewBody)
+            if (ctx.FunctionPattern?.Pattern is FunctionTargetTransformation.ToSsFunction or FunctionTargetTransformation.ToSsFunctionWithoutSchema)
             {
                 bodyStatements = SnowScriptUdfCallRewriter.Rewrite(bodyStatements, ctx) ?? bodyStatements;
             }
@@ -410,6 +410,6 @@ namespace Miberia.Snow.TSqlToSnow
 
         private static bool IsBitScalarReturn(TSqlToSnowContext ctx)
             => (ctx.GetParents().FirstOrDefault() as SqlCreateFunction)?.ReturnsClause is { HasValue: true } returnsClause
-                && returnsClause.Value.ReturnsType is SqlReturnsDataType { DataType.Value: SqlType.BIT };
+                && returnsClause.Value.ReturnsType is SqlReturnsDataType { DataType.Value: SqlType.Bit };
     }
 }

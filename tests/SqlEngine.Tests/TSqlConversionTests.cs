@@ -71,6 +71,9 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("total NUMBER(38, 4)", Converted(output, "orders.sql"));
         Assert.Contains("CREATE OR REPLACE TEMPORARY TABLE T_recent(id INT); INSERT INTO T_recent SELECT TOP(:LIMIT) id", Converted(output, "load_orders.sql"));
         Assert.EndsWith("WHERE c.id > 1;", Converted(output, "customer_names.sql").Trim());
+        // The scalar function becomes a Snowflake SQL UDF whose body is the returned expression, its parameter without @.
+        Assert.StartsWith("CREATE OR REPLACE FUNCTION dbo.order_total(ID INT) RETURNS NUMBER(38, 4)", Converted(output, "order_total.sql"));
+        Assert.EndsWith("AS $$ (SELECT SUM(total) FROM dbo.orders WHERE customer_id = ID) $$", Converted(output, "order_total.sql").Trim());
         // The procedure becomes a Snowflake Scripting procedure; TRY/CATCH becomes a block with an EXCEPTION handler.
         var procedure = Converted(output, "load_orders.sql");
         // The parameter list is parenthesized and the DECLARE becomes the block's DECLARE section, names without @.

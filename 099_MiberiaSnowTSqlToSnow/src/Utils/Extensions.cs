@@ -66,7 +66,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             return tableOrQuery is SqlDotName dotName
                     ? tsql.QualifiedNameExpr(
                         tsql.SingleNameExpr(tsql.Ident(dotName.Left.GetName())),
-                        (TSqlDotDoubleDotPunctuator)DotDoubleDotOperator.DotAndDoubleDot,
+                        (TSqlDotDoubleDotPunctuator)DotDoubleDotOperator.Dot,
                         tsql.SingleNameExpr(tsql.Ident(dotName.Right.GetName())))
             : tableOrQuery is SqlSimpleName tableName
                     ? sql.SingleNameExpr(tableName.Name)
@@ -96,12 +96,30 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                    && GetQualifiedNamePart(dotName.Left) is SqlExprName leftExpr
                    ? tsql.QualifiedNameExpr(
                         leftExpr,
-                        (TSqlDotDoubleDotPunctuator)DotDoubleDotOperator.DotAndDoubleDot,
+                        (TSqlDotDoubleDotPunctuator)DotDoubleDotOperator.Dot,
                         tsql.SingleNameExpr(tsql.Ident(rightPart.GetName())))
                     : namePart is SqlSimpleName simpleName
                     ? tsql.SingleNameExpr(tsql.Ident(simpleName.GetName()))
                     : null;
         }
+
+        /// <summary>
+        /// The key a called function's pattern is stored under; a database-qualified key loses its
+        /// database part (the same key TSqlUdfNotReplaced.GetDefinitionPatternKey, kept out, gives).
+        /// </summary>
+        public static Miberia.Common.SymbolTable.Interfaces.ISymbolKey GetDefinitionPatternKey(this SqlFunctionExpr node)
+        {
+            var key = Miberia.AnsiSql.SymbolTable.SqlSymbolKeyFactory.Instance.CreateKey(node);
+            return key is Miberia.Common.SymbolTable.Interfaces.IQualifiedSymbolKey { KeyCount: 3 } databaseQualified
+                ? databaseQualified.PruneParent()
+                : key;
+        }
+
+        /// <summary>
+        /// IS NOT NULL: SqlNullPredicate answers itself, 123's TSqlIs by its NOT keyword.
+        /// </summary>
+        public static bool IsNegated(this ISqlNullCheck check)
+            => check is SqlNullPredicate predicate ? predicate.IsNegated() : check is TSqlIs { Not.HasValue: true };
 
         /// <summary>
         /// True only for a parameter declared OUTPUT whose type is cursor; other symbols, or none,
@@ -113,8 +131,8 @@ namespace Miberia.Snow.TSqlToSnow.Utils
         {
             return resolver.GetSymbol(
                 TSqlSymbolKeyFactory.Instance.CreateKey(name.GetName())) is IParameterSymbol parameterSymbol
-                && parameterSymbol.Mode == ParameterModeKind.Output
-                && parameterSymbol.Type?.Value == SqlType._Cursor;
+                && parameterSymbol.Mode == ParameterModeKind.Out
+                && parameterSymbol.Type?.Value == SqlType.Cursor;
         }
 
         public static bool IsTableValuedParameter(this TSqlProcedureParameter parameter)

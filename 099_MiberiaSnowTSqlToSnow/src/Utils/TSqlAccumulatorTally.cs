@@ -277,7 +277,7 @@ public static class
 					Sql.OverExpression(
 						Sql.WindowNameOrSpecification(
 							Sql.WindowSpecification(
-								ordering: Sql.OrderBy(
+								orderByClause: Sql.OrderBy(
 									Sequence.Create<SqlOrderByValue, SqlComma>(
 										Sql.OrderDirection(number)))))))
 			);
@@ -551,8 +551,8 @@ public static class
 			or SqlType.Varchar
 			or SqlType.NChar
 			or SqlType.NVarchar
-			or SqlType.TSqlNChar
-			or SqlType.TSqlNVarChar)
+			or SqlType.NationalCharacter
+			or SqlType.NationalCharacterVarying)
 			|| !TSqlDataTypeSizeUtils.TryGetDeclaredLength(type, 1, out var length)
 			|| length is < 1 or > MaximumBoundingLength)
 		{
@@ -574,7 +574,7 @@ public static class
 			expression is SqlLiteralExpr
 			{
 				Literal.Kind: LiteralKind.Integer
-					or LiteralKind.FloatingPoint
+					or LiteralKind.Real
 			} literal
 			&& literal is not SqlSignedNumericLiteral
 			{

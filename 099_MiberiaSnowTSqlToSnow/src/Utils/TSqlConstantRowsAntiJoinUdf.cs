@@ -10,6 +10,7 @@ using Miberia.Snow.TSqlToSnow.Utilities;
 using Miberia.Snow.TSqlToSnow.Utils.TSqlRoutineBodyHelper;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Transact.Sql.Ast;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.Utils;
 
@@ -354,7 +355,7 @@ public static class TSqlConstantRowsAntiJoinUdf
                          {
                              Variable: ISqlName target,
                              Expression: SqlFunctionExpr aggregate,
-                             Operator.Kind: Operator.Equal
+                             Operator.Kind: Operator.Assignment
                          }],
                 FromClause: { Tables: [SqlTableReference reference] } from,
                 WhereClause.Condition: { } condition,
@@ -469,7 +470,7 @@ public static class TSqlConstantRowsAntiJoinUdf
 
     private static bool IsLeftJoin(SqlNaturalQualifiedJoin join) =>
         join.Type is { HasValue: true, Value: SqlJoinTypeOuter outer }
-        && ((SqlKeyword)outer.Type).Kind == SqlKeywords.Left;
+        && ((SqlKeyword)outer.Type).Kind == (Miberia.AnsiSql.AST.Keyword)OuterJoinType.Left;
 
     /// <summary>
     /// A single source that neither joins further nor reads a table variable.

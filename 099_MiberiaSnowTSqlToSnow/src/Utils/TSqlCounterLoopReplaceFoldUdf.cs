@@ -9,6 +9,7 @@ using Miberia.Transact.Sql.Ast;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.Utils;
 
@@ -168,7 +169,7 @@ public static class TSqlCounterLoopReplaceFoldUdf
     /// fixed length such as 4000 is rejected.
     /// </summary>
     private static bool IsMaxString(SqlDataType dataType)
-        => dataType.Value is SqlType.Nvarchar or SqlType.Varchar
+        => dataType.Value is SqlType.NVarchar or SqlType.Varchar
             && TSqlDataTypeSizeUtils.TryGetDeclaredLength(dataType, 0, out var length)
             && length == long.MaxValue;
 
@@ -352,7 +353,7 @@ public static class TSqlCounterLoopReplaceFoldUdf
     }
 
     private static bool IsPlainAssignment(TSqlCompoundAssignmentOperator assignmentOperator)
-        => assignmentOperator.Kind == Operator.Assign;
+        => assignmentOperator.Kind == Operator.Assignment;
 
     /// <summary>
     /// The literal text must match exactly and carry no sign. "+1" or "01" do not match.
@@ -401,7 +402,7 @@ public static class TSqlCounterLoopReplaceFoldUdf
             Sql.Select(
                 Sql.SelectBody(
                     columns: Sequence.Create<SqlExpr, SqlComma>(Function("COUNT", Sql.SingleNameExpr("*"))),
-                    clauses: Sequence.Create<SqlSelectBodyClause>(From(countedTable)))));
+                    selectBodyClauses: Sequence.Create<SqlSelectBodyClause>(From(countedTable)))));
 
         // The loop visits only the integer keys 1 through COUNT(*). With 3 rows it visits keys 1,
         // 2 and 3. The filter applies the same rule, so a key of 0, 4 or 2.5 is never applied.
@@ -414,7 +415,7 @@ public static class TSqlCounterLoopReplaceFoldUdf
         return Sql.SelectExpr(
             Sql.Select(Sql.SelectBody(
                 columns: Sequence.Create<SqlExpr, SqlComma>(packedRows),
-                clauses: Sequence.Create<SqlSelectBodyClause>(
+                selectBodyClauses: Sequence.Create<SqlSelectBodyClause>(
                     From(lookupTable),
                     Sql.WhereClause(@while)))));
     }
@@ -447,8 +448,8 @@ public static class TSqlCounterLoopReplaceFoldUdf
 
     private static SqlFromClause From(SqlTableOrQueryFactor table)
         => Sql.FromClause(
-            isLeadingComma: true,
-            items: Sequence.Create<SqlFromElement, SqlComma>(table));
+            from: true,
+            tables: Sequence.Create<SqlFromElement, SqlComma>(table));
 
     private static SqlFunctionExpr Function(string name, params SqlExpr[] arguments)
         => Sql.FunctionExpr(
@@ -459,7 +460,7 @@ public static class TSqlCounterLoopReplaceFoldUdf
                     .ToArray())));
 
     private static SqlExpr StringLiteral(string text)
-        => Sql.LiteralExpr(Sql.Literal("'" + text + "'", LiteralKind.SingleQuotedString));
+        => Sql.LiteralExpr(Sql.Literal("'" + text + "'", LiteralKind.String));
 
     /// <summary>
     /// Row members are semi-structured values, so they are cast to VARCHAR before REPLACE receives

@@ -7,6 +7,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.Common;
 using Miberia.Transact.Sql.Ast;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.Utils;
 
@@ -84,8 +85,8 @@ public static class TSqlInt32AssignmentSemantics
     {
         result = convertedExpression;
         var pattern = context.FunctionPattern?.Pattern;
-        if (pattern != FunctionTargetTransformation.StringToTimestamp
-            && pattern != FunctionTargetTransformation.StringToTimestampWithTimezone)
+        if (pattern != FunctionTargetTransformation.ToSsFunction
+            && pattern != FunctionTargetTransformation.ToSsFunctionWithoutSchema)
         {
             return false;
         }
@@ -275,7 +276,7 @@ public static class TSqlInt32AssignmentSemantics
         var declaredType =
             context.SymbolResolver.GetSymbol<ILocalVariableSymbol>(normalizedName)?.Type
             ?? context.SymbolResolver.GetSymbol<IParameterSymbol>(normalizedName)?.Type;
-        return declaredType?.Value == SqlType.Int32;
+        return declaredType?.Value == SqlType.Int;
     }
 
     private static bool IsPlainOperator(
@@ -283,7 +284,7 @@ public static class TSqlInt32AssignmentSemantics
         => assignmentOperator.HasValue && IsPlainOperator(assignmentOperator.Value);
 
     private static bool IsPlainOperator(TSqlCompoundAssignmentOperator assignmentOperator)
-        => assignmentOperator.Kind == Operator.Equal;
+        => assignmentOperator.Kind == Operator.Assignment;
 
     private static bool NamesMatch(ISqlName left, ISqlName right)
         => left.GetName(NameFormat.Default)

@@ -14,6 +14,7 @@ using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.SymbolTable;
 using FunctionArgumentUtils = Miberia.Snow.Common.FunctionArgumentUtils;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.Utils
 {
@@ -783,7 +784,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 [TSqlSetLocalVariableStatement
                 {
                     Expr: { HasValue: true, Value: var value },
-                    Operator: { HasValue: false } or { Value.Kind: Operator.Equal },
+                    Operator: { HasValue: false } or { Value.Kind: Operator.Assignment },
                     VariableName: var assigned
                 }]
                 && SameName(assigned.GetName(NameFormat.BestMatch), variable)

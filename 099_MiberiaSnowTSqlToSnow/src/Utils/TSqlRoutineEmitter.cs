@@ -414,7 +414,7 @@ public static class TSqlRoutineEmitter
         return Sf.CreateFunction(
             SqlEmit.CreateFunctionStart(new SqlStartOption[] { SqlEmit.Instance.OrReplace() }),
             node.SchemaQualifiedRoutineName,
-            SqlEmit.ParameterList(parametersDeclarionList: node.ParameterList.Value?.ParametersDeclarionList),
+            SqlEmit.ParameterList(true, node.ParameterList.Value?.ParametersDeclarionList, true),
             node.ReturnsClause.Value,
             Sequence.Create(procedure_characteristics),
             body: program != null ? program : 

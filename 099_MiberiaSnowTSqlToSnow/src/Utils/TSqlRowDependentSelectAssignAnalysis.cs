@@ -6,6 +6,7 @@ using System.Linq;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Transact.Sql.Ast;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 /// <summary>
 /// Finds the T-SQL scalar-assignment SELECTs whose result depends on the rows
@@ -430,16 +431,16 @@ public static class TSqlRowDependentSelectAssignAnalysis
     /// </summary>
     private static bool IsPlainOrAddAssignment(TSqlLocalVariableAssignExpression assignment)
     {
-        var op = assignment.Operator.Kind;
-        return op == CompoundAssignmentOperator.Assign
-            || op == CompoundAssignmentOperator.AddAssign;
+        var op = (CompoundAssignmentOperator)assignment.Operator.Kind;
+        return op == CompoundAssignmentOperator.Assignment
+            || op == CompoundAssignmentOperator.AddAssignment;
     }
 
     /// <summary>
     /// Whether <paramref name="assignment"/> uses <c>=</c>.
     /// </summary>
     private static bool IsPlainAssignment(TSqlLocalVariableAssignExpression assignment)
-        => assignment.Operator.Kind == Operator.Assign;
+        => assignment.Operator.Kind == Operator.Assignment;
 
     /// <summary>
     /// Whether <paramref name="assignment"/> assigns a variable to itself,

@@ -96,7 +96,7 @@ public static class TSqlSelectAccumulationUdf
                 TSqlSelectAccumulationShape.IsMaxCharacterType(returnType),
             TSqlSelectAccumulationKind.IntegerSum =>
                 declaredTypes.GetValueOrDefault(variable) is { } fromType &&
-                TSqlSelectAccumulationShape.IsIntegerType(returnType) &&
+                ScalarUdfIfConversion.TSqlIfConversionReader.IsIntegerType(returnType) &&
                 returnType.Value == fromType.Value,
             _ => false
         };
@@ -196,7 +196,7 @@ public static class TSqlSelectAccumulationUdf
                 // The clause list is rebuilt without INTO, so the SELECT returns its value instead
                 // of assigning a variable.
                 var clauses = selectBody.SelectBodyClauses.ToBuilder();
-                clauses.Remove(intoClause);
+                clauses.RemoveAt(clauses.ToList().IndexOf(intoClause));
                 var rewritten = Sql.Select(
                     Sql.SelectBody(null, selectBody.Columns, clauses.Build()));
                 // Null is returned when no statement qualifies.

@@ -8,6 +8,7 @@ using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Transact.Script.Ast;
 using Miberia.Snow.TSqlToSnow.Utils.TSqlRoutineBodyHelper;
 using Miberia.Transact.Sql.Ast;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.Utils
 {
@@ -159,7 +160,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             if (!node.ParameterList.HasValue
                 || node.ParameterList.Value.ParametersDeclarionList is not { Count: 1 } parameters
                 || parameters[0] is not TSqlProcedureParameter parameter
-                || parameter.DataType is not { Value: SqlTypeAlias.Int })
+                || parameter.DataType is not { Value: SqlType.Int })
             {
                 return false;
             }
@@ -174,7 +175,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
         {
             return node.ReturnsClause.HasValue
                 && node.ReturnsClause.Value.ReturnsType is SqlReturnsDataType returnsType
-                && returnsType.DataType is { Value: SqlTypeAlias.Int };
+                && returnsType.DataType is { Value: SqlType.Int };
         }
 
         private static bool IsInertIntDeclaration(SqlDeclareStatement declaration, string parameterName)
@@ -188,7 +189,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 {
                     DataType:
                     {
-                        Value: SqlTypeAlias.Int
+                        Value: SqlType.Int
                     }
                 }
                 && variable.AssignExpression.HasValue
@@ -220,7 +221,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                     Expression: ISqlName expressionName,
                     Operator:
                     {
-                        Kind: Operator.PlusAssign
+                        Kind: Operator.AddAssignment
                     }
                 }
                 && NamesMatch(parameterName, variableName.GetName(NameFormat.OnlyName))

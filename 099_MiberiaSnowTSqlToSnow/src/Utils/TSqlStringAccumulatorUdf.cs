@@ -13,6 +13,7 @@ using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.SymbolTable;
 using SqlDataType = Miberia.AnsiSql.AST.SqlDataType;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.Utils;
 
@@ -510,7 +511,7 @@ public static class TSqlStringAccumulatorUdf
             || list[0] is not TSqlLocalVariableDeclare variable
             || variable.VariablesNames is not { Names.Count: 1 }
             || variable.DataType is not { HasValue: true, Value: SqlDataTypeAttribute { DataType: { } dataType } }
-            || dataType.Value is SqlType.Binary or SqlType.Varbinary or SqlType.RowVersion or SqlType.TimeStamp
+            || dataType.Value is SqlType.Binary or SqlType.Varbinary or SqlType.RowVersion or SqlType.Timestamp
             || !TryReadLength(dataType, out int? length))
         {
             return null;
@@ -583,13 +584,13 @@ public static class TSqlStringAccumulatorUdf
             return null;
         }
 
-        CompoundAssignmentOperator kind = assignment.Operator.Kind;
-        if (kind == CompoundAssignmentOperator.AddAssign)
+        CompoundAssignmentOperator kind = (CompoundAssignmentOperator)assignment.Operator.Kind;
+        if (kind == CompoundAssignmentOperator.AddAssignment)
         {
             // A += step has a single operand, the whole right-hand expression.
             return new Accumulation(assignment.Variable, null, [assignment.Expression]);
         }
-        if (kind != CompoundAssignmentOperator.Assign)
+        if (kind != CompoundAssignmentOperator.Assignment)
         {
             return null;
         }
@@ -685,7 +686,7 @@ public static class TSqlStringAccumulatorUdf
         SqlSymbolType? type = TSqlTypeSolver.Instance.GetType(
                 expr, key => ctx.SymbolResolver.GetSymbol(key, null, default), null, false)
             ?? ResolveColumnType(expr, select, ctx);
-        if (type is null || type.Value == SqlType.Unknown)
+        if (type is null || type.Value == SqlType.UnknownType)
         {
             return OperandKind.Unresolved;
         }
@@ -785,7 +786,7 @@ public static class TSqlStringAccumulatorUdf
     /// </summary>
     private static bool IsPlainAssignment(TSqlSetLocalVariableStatement statement) =>
         statement.Expr.HasValue
-        && (!statement.Operator.HasValue || statement.Operator.Value.Kind == Operator.Assign);
+        && (!statement.Operator.HasValue || statement.Operator.Value.Kind == Operator.Assignment);
 
     #endregion
 }

@@ -7,6 +7,7 @@ using Miberia.Snow.Common;
 using Miberia.Transact.Sql.Ast;
 using SfEmit = Miberia.SnowFlake.Sql.Ast.SfEmit;
 using TSqlSymbolKeyFactory = Miberia.Transact.SymbolTable.TSqlSymbolKeyFactory;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.Utils;
 
@@ -945,7 +946,7 @@ public static class TSqlTradingDayLoopUdf
     private static bool IsPlainAssignment(TSqlSetLocalVariableStatement set)
     {
         return set.Expr.HasValue &&
-            (!set.Operator.HasValue || set.Operator.Value.Kind == Operator.Assign);
+            (!set.Operator.HasValue || set.Operator.Value.Kind == Operator.Assignment);
     }
 
     private static bool IsBuiltIn(SqlFunctionExpr function, string name)

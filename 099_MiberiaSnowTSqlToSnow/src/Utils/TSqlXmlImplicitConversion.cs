@@ -60,7 +60,7 @@ public static class TSqlXmlImplicitConversion
     /// </summary>
     public static SqlSymbolType? ResolveColumnType(string tableName, string? columnName, TSqlPreProcessContext ctx)
     {
-        SqlName? sqlName = tableName.CreateNewTableName();
+        SqlName? sqlName = TSqlDotNameUtilities.CreateNewTableName(tableName);
         // An unparsable table name or an empty column name gives null instead of a partial lookup.
         if (sqlName is null || string.IsNullOrEmpty(columnName))
         {

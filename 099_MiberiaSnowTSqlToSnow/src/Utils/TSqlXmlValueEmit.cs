@@ -36,7 +36,7 @@ public static class TSqlXmlValueEmit
         // PARSE_XML(expr) ELSE NULL END.
         return Sql.CaseExpr(
             null,
-            Sequence.Create(
+            Sequence.Create<SqlCaseOption>(
                 Sql.CaseWhen(
                     Sql.NullPredicate(isOid, Sql.NullPredicateIsNotNull()),
                     ParseXml(expr)),

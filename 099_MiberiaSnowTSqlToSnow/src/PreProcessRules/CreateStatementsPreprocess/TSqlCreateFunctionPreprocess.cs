@@ -175,7 +175,7 @@ public class TSqlCreateFunctionPreprocess : BaseSearchAstDelegate<SqlCreateFunct
             return;
         }
 
-        IScopeKey? functionScopeKey = node.GetScopeKey(ctx.ItemInstance);
+        ISymbolKey? functionScopeKey = node.GetScopeKey(ctx.ItemInstance);
         if (functionScopeKey is not null && TSqlScalarUdfCalleeInlineAdmitter.IsInlinableCallee(node))
         {
             IReadOnlyList<TSqlInlinedCalleeLiteral> literalInitializers =
@@ -248,21 +248,21 @@ public class TSqlCreateFunctionPreprocess : BaseSearchAstDelegate<SqlCreateFunct
         // return value is a non-subquery expression that reads only decorrelatable queries.
         if (patternCheck is { HasQueries: true })
         {
-            return patternInfo is { Pattern: FunctionTargetTransformation.FoldIntoExpression, IsInlineScalarFunction: true, HasCorrelatedQueryRead: true } &&
+            return patternInfo is { Pattern: FunctionTargetTransformation.ToSqlFunction, IsInlineScalarFunction: true, HasCorrelatedQueryRead: true } &&
                 !patternCheck.HoldsUnhostableCorrelatedRead &&
                 patternInfo.MainReturnStatement is { } returnStatement &&
                 returnStatement.ReturnValue.HasValue &&
                 returnStatement.ReturnValue.Value is SqlExpr returnValue and not SqlSubQuery &&
-                returnValue.ReadsOnlyDecorrelatableQueries();
+                TSqlScalarUdfDecorrelation.ReadsOnlyDecorrelatableQueries(returnValue);
         }
 
         // Without queries, a folded function always qualifies; a SnowScript UDF qualifies only as
         // a self-add assignment or as an inline scalar whose body can be emitted inline.
         return patternInfo.Pattern switch
         {
-            FunctionTargetTransformation.FoldIntoExpression => true,
-            FunctionTargetTransformation.SnowScriptUdf or
-                FunctionTargetTransformation.SnowScriptUdfWithSchemaRemoval =>
+            FunctionTargetTransformation.ToSqlFunction => true,
+            FunctionTargetTransformation.ToSsFunction or
+                FunctionTargetTransformation.ToSsFunctionWithoutSchema =>
                 patternInfo.IsSelfAddAssignmentFunction ||
                 patternInfo.IsInlineScalarFunction &&
                 node.Body is { HasValue: true, Value: TSqlRoutineBody body } &&
@@ -422,14 +422,14 @@ public class TSqlCreateFunctionPreprocess : BaseSearchAstDelegate<SqlCreateFunct
             out inlinedCalls);
         // The constant fill is set aside only for a fold, so every other target gets it back
         // before the fill is read below.
-        if (targetTransformation is not FunctionTargetTransformation.FoldIntoExpression)
+        if (targetTransformation is not FunctionTargetTransformation.ToSqlFunction)
         {
             patternCheck.ReinstateConstantFill();
         }
 
         // If-conversion is tried only for a SnowScript function that no fold admitted. A
         // cursor-fetch body skips the if-conversion admitter, but both still end up folded.
-        bool admitIfConversion = targetTransformation is FunctionTargetTransformation.SnowScriptFunction
+        bool admitIfConversion = targetTransformation is FunctionTargetTransformation.ToSsProcedure
             && foldAdmission is null
             && ctx.ShouldMigrateToSnowScript;
         bool isCursorFetchFunction = admitIfConversion && TSqlCursorFetchReader.Read(node) is not null;
@@ -439,7 +439,7 @@ public class TSqlCreateFunctionPreprocess : BaseSearchAstDelegate<SqlCreateFunct
         bool isIfConversionFunction = ifConversionAdmission is not null;
         if (isIfConversionFunction || isCursorFetchFunction)
         {
-            targetTransformation = FunctionTargetTransformation.FoldIntoExpression;
+            targetTransformation = FunctionTargetTransformation.ToSqlFunction;
         }
 
         // Saved after the if-conversion and cursor-fetch override, so the stored transformation is
@@ -458,7 +458,7 @@ public class TSqlCreateFunctionPreprocess : BaseSearchAstDelegate<SqlCreateFunct
             && patternCheck.HoldsPerRowCallRejectedRead;
         // Split fills are recorded only when the fold admission set them, that is through
         // AdmitSplitFillFold.
-        if (targetTransformation is FunctionTargetTransformation.FoldIntoExpression && foldAdmission is not null)
+        if (targetTransformation is FunctionTargetTransformation.ToSqlFunction && foldAdmission is not null)
         {
             functionPatternsInfo.SplitFillDeclarations = [.. patternCheck.SplitFills.Select(fill => fill.Declaration)];
             functionPatternsInfo.SplitFillInserts = [.. patternCheck.SplitFills.Select(fill => fill.Insert)];
@@ -553,7 +553,7 @@ public class TSqlCreateFunctionPreprocess : BaseSearchAstDelegate<SqlCreateFunct
             EmittedFunctionShape.ConstantRowsAntiJoin or
             EmittedFunctionShape.TableVariableReplaceFold)
         {
-            return FunctionTargetTransformation.SnowScriptUdf;
+            return FunctionTargetTransformation.ToSsFunction;
         }
 
         bool canRemoveDefaultSchema = CanRemoveDefaultSchema(node, functionSymbol, ctx);
@@ -568,7 +568,7 @@ public class TSqlCreateFunctionPreprocess : BaseSearchAstDelegate<SqlCreateFunct
         if (ctx.ShouldMigrateToSnowScript && node.Body.Value is TSqlRoutineBody sourceBody &&
             HasRowDependentParameterAssignment(node, sourceBody))
         {
-            return FunctionTargetTransformation.SnowScriptFunction;
+            return FunctionTargetTransformation.ToSsProcedure;
         }
 
         if (ctx is { ToSnowScriptUdf: true, ShouldMigrateToSnowScript: true } && requiresInt32AssignmentGuards)
@@ -582,7 +582,7 @@ public class TSqlCreateFunctionPreprocess : BaseSearchAstDelegate<SqlCreateFunct
         if (ctx is { ToSnowScriptUdf: true, ShouldMigrateToSnowScript: true })
         {
             isPlainSnowScriptFunction = true;
-            return FunctionTargetTransformation.SnowScriptUdf;
+            return FunctionTargetTransformation.ToSsFunction;
         }
 
         // From here on, ToSnowScriptUdf is false or migration is off. The split-fill fold goes
@@ -591,7 +591,7 @@ public class TSqlCreateFunctionPreprocess : BaseSearchAstDelegate<SqlCreateFunct
         foldAdmission = AdmitSplitFillFold(node, patternCheck, ctx, requiresInt32AssignmentGuards);
         if (foldAdmission is not null)
         {
-            return FunctionTargetTransformation.FoldIntoExpression;
+            return FunctionTargetTransformation.ToSqlFunction;
         }
 
         bool fit = patternCheck.CheckCount(node);
@@ -617,7 +617,7 @@ public class TSqlCreateFunctionPreprocess : BaseSearchAstDelegate<SqlCreateFunct
                 foldAdmission = AdmitGuardedWriteFold(node, patternCheck, ctx, requiresInt32AssignmentGuards);
             }
 
-            return FunctionTargetTransformation.FoldIntoExpression;
+            return FunctionTargetTransformation.ToSqlFunction;
         }
 
         // The fold admission below needs a query-free body with the fill reinstated; the branching
@@ -626,7 +626,7 @@ public class TSqlCreateFunctionPreprocess : BaseSearchAstDelegate<SqlCreateFunct
         foldAdmission = AdmitFoldIntoExpression(node, patternCheck, ctx, requiresInt32AssignmentGuards);
         if (foldAdmission is not null)
         {
-            return FunctionTargetTransformation.FoldIntoExpression;
+            return FunctionTargetTransformation.ToSqlFunction;
         }
 
         // A simple body without queries, DML or loops becomes a SnowScript function when
@@ -634,8 +634,8 @@ public class TSqlCreateFunctionPreprocess : BaseSearchAstDelegate<SqlCreateFunct
         if (patternCheck is { HasQueries: false, HasDml: false, HasWhile: false })
         {
             return ctx.ShouldMigrateToSnowScript
-                ? FunctionTargetTransformation.SnowScriptFunction
-                : FunctionTargetTransformation.JavaScriptUdf;
+                ? FunctionTargetTransformation.ToSsProcedure
+                : FunctionTargetTransformation.ToJsFunction;
         }
 
         if (ctx.ShouldMigrateToSnowScript)
@@ -644,7 +644,7 @@ public class TSqlCreateFunctionPreprocess : BaseSearchAstDelegate<SqlCreateFunct
             if (chainWalk is not null)
             {
                 TSqlDecorations.SetChainWalkUdf(node, chainWalk, ctx.ItemInstance);
-                return FunctionTargetTransformation.FoldIntoExpression;
+                return FunctionTargetTransformation.ToSqlFunction;
             }
         }
 
@@ -653,12 +653,12 @@ public class TSqlCreateFunctionPreprocess : BaseSearchAstDelegate<SqlCreateFunct
         inlinedCalls = AdmitCalleeInlining(node, patternCheck, ctx, requiresInt32AssignmentGuards, functionSymbol);
         if (inlinedCalls is not null)
         {
-            return FunctionTargetTransformation.SnowScriptUdf;
+            return FunctionTargetTransformation.ToSsFunction;
         }
 
         return ctx.ShouldMigrateToSnowScript
-            ? FunctionTargetTransformation.SnowScriptFunction
-            : FunctionTargetTransformation.JavaScriptProcedure;
+            ? FunctionTargetTransformation.ToSsProcedure
+            : FunctionTargetTransformation.ToJsProcedure;
     }
 
     /// Admits inlining of the user-function calls the gateways above could not, re-deriving their fold steps
@@ -695,7 +695,7 @@ public class TSqlCreateFunctionPreprocess : BaseSearchAstDelegate<SqlCreateFunct
             return null;
         }
 
-        return TSqlScalarUdfFoldAdmission.Analyze(node, steps, FunctionTargetTransformation.SnowScriptFunction, ctx);
+        return TSqlScalarUdfFoldAdmission.Analyze(node, steps, FunctionTargetTransformation.ToSsProcedure, ctx);
     }
 
     /// Admits a body a constant fill keeps out of every split-fill attempt — the correlated instance —
@@ -722,8 +722,8 @@ public class TSqlCreateFunctionPreprocess : BaseSearchAstDelegate<SqlCreateFunct
 
         HashSet<string> fillTableVariables = fills.Select(fill => fill.VariableName)
             .ToHashSet(StringComparer.Ordinal);
-        IReadOnlyList<TSqlScalarUdfFoldStep>? steps = TSqlScalarUdfFoldShape.ReadSteps(body,
-            treatSplitIfesAsGuardedWrites: true, fillTableVariables);
+        List<TSqlScalarUdfFoldStep>? steps = TSqlScalarUdfFoldShape.ReadSteps(body,
+            readsGuardedWrites: true, fillTableVariables);
         // Rejects steps that write a variable one of the fills reads, and bodies that read queries
         // other than through the fills.
         if (steps is not null &&
@@ -733,7 +733,7 @@ public class TSqlCreateFunctionPreprocess : BaseSearchAstDelegate<SqlCreateFunct
                 steps.SelectMany(step => (IEnumerable<SqlExpr>)[step.Condition, step.Value, step.ElseValue])
                     .OfType<SqlExpr>(),
                 fills) &&
-            TSqlScalarUdfFoldAdmission.Analyze(node, steps, FunctionTargetTransformation.SnowScriptFunction,
+            TSqlScalarUdfFoldAdmission.Analyze(node, steps, FunctionTargetTransformation.ToSsProcedure,
                 ctx) is { } admission)
         {
             // Split fills are stored only on success, so a failed attempt leaves the pattern check
@@ -757,14 +757,14 @@ public class TSqlCreateFunctionPreprocess : BaseSearchAstDelegate<SqlCreateFunct
         if (ctx is not { FunctionDependencyGraph: not null }
             || patternCheck is not { HasQueries: true, HasDml: false, HasWhile: false, HasCursor: false, HasRowCount: false }
             || requiresInt32AssignmentGuards || node.Body is not { HasValue: true, Value: TSqlRoutineBody body } ||
-            TSqlScalarUdfFoldShape.ReadSteps(body, treatSplitIfesAsGuardedWrites: true) is not { } steps
+            TSqlScalarUdfFoldShape.ReadSteps(body, readsGuardedWrites: true) is not { } steps
             || !steps.Any(step => step.Kind == TSqlScalarUdfFoldStepKind.GuardedWrite)
             || !TSqlScalarUdfFoldAdmission.ReadsQueriesOnlyThroughExists(steps))
         {
             return null;
         }
 
-        return TSqlScalarUdfFoldAdmission.Analyze(node, steps, FunctionTargetTransformation.FoldIntoExpression,
+        return TSqlScalarUdfFoldAdmission.Analyze(node, steps, FunctionTargetTransformation.ToSqlFunction,
             ctx);
     }
 
@@ -851,8 +851,8 @@ public class TSqlCreateFunctionPreprocess : BaseSearchAstDelegate<SqlCreateFunct
     private static FunctionTargetTransformation ChooseSsFunctionTarget(bool canRemoveDefaultSchema)
     {
         return canRemoveDefaultSchema
-            ? FunctionTargetTransformation.SnowScriptUdfWithSchemaRemoval
-            : FunctionTargetTransformation.SnowScriptUdf;
+            ? FunctionTargetTransformation.ToSsFunctionWithoutSchema
+            : FunctionTargetTransformation.ToSsFunction;
     }
 
     private bool CanRemoveDefaultSchema(SqlCreateFunction node, ScalarFunction? functionSymbol,
@@ -947,7 +947,7 @@ public class TSqlCreateFunctionPreprocess : BaseSearchAstDelegate<SqlCreateFunct
             targetTransformation))
         {
             ctx.UserDefinedFunctionTargetTransformation[functionSymbol.Key.Key] =
-                FunctionTargetTransformation.SnowScriptFunction;
+                FunctionTargetTransformation.ToSsProcedure;
         }
 
         // Copies the list, because ExitNode swaps in a fresh one for the next function.

@@ -44,8 +44,8 @@ public static class TSqlChainWalkUdfAdmitter
         if (!HasIdType(table, walk.KeyColumn, walk.IdType, ctx) ||
             !HasIdType(table, walk.NextColumn, walk.IdType, ctx) ||
             !walk.ItemColumns.All(column =>
-                TSqlXmlImplicitConversion.ResolveColumnType(table, column, ctx)?.Value is SqlType.NonUnicodeChar
-                    or SqlType.NonUnicodeVarChar))
+                TSqlXmlImplicitConversion.ResolveColumnType(table, column, ctx)?.Value is SqlType.Char
+                    or SqlType.Varchar))
         {
             return null;
         }

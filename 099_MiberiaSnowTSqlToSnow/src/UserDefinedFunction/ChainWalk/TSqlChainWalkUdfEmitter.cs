@@ -6,6 +6,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.SnowFlake.Sql.Ast;
+using LanguageName = Miberia.SnowFlake.Sql.Ast.LanguageName;
 
 namespace Miberia.Snow.TSqlToSnow.UserDefinedFunction.ChainWalk
 {
@@ -155,9 +156,9 @@ namespace Miberia.Snow.TSqlToSnow.UserDefinedFunction.ChainWalk
                     (SqlParameterList)function.ParameterList,
                     returns,
                     function.Specs,
-                    function.DispathClause,
+                    function.DispathClause.Value,
                     body),
-                LanguageName.Sql,
+                LanguageName.SQL,
                 body,
                 "// Empty body",
                 comment);

@@ -4,8 +4,10 @@ using System.Linq;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Transact.Sql.Ast;
+using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Snow.TSqlToSnow.Utils.TSqlRoutineBodyHelper;
 using System.Text.RegularExpressions;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.UserDefinedFunction.ChainWalk;
 
@@ -68,9 +70,9 @@ public static class TSqlChainWalkUdfShape
     public static bool IsRegularIdentifier(string name) => RegularIdentifier.IsMatch(name);
 
     public static long? DeclaredLength(SqlDataType dataType) =>
-        dataType.Value is SqlType.Varchar or SqlType.NVARCHAR && dataType.GetSize() is { Precision: > 0 } size ? size.Precision : null;
+        dataType.Value is SqlType.Varchar or SqlType.NVarchar && dataType.GetSize() is { Precision: > 0 } size ? size.Precision : null;
 
-    public static SqlType? IdType(SqlDataType dataType) => dataType.Value is SqlType.BIGINT or SqlType.Int or SqlType.INTEGER or SqlType.SMALLINT or SqlType.TINYINT ? dataType.Value : null;
+    public static SqlType? IdType(SqlDataType dataType) => dataType.Value is SqlType.Bigint or SqlType.Int or SqlType.Integer or SqlType.Smallint or SqlType.Tinyint ? dataType.Value : null;
 
     private static TSqlProcedureParameter? SingleParameter(SqlCreateFunction function) =>
         function.ParameterList.HasValue && function.ParameterList.Value.ParametersDeclarionList is [TSqlProcedureParameter parameter]
@@ -127,7 +129,7 @@ public static class TSqlChainWalkUdfShape
         var items = new List<(string Name, SqlExpr Value)>();
         foreach (var column in body.Columns)
         {
-            if (column is not TSqlLocalVariableAssignExpression { Variable: TSqlAtNameExpr item, Operator.Kind: Operator.EQ } assignment)
+            if (column is not TSqlLocalVariableAssignExpression { Variable: TSqlAtNameExpr item, Operator.Kind: Operator.Assignment } assignment)
                 return null;
             items.Add((item.GetName(NameFormat.FullyQualifiedName), assignment.Expression));
         }
@@ -224,7 +226,7 @@ public static class TSqlChainWalkUdfShape
         statement is SqlReturnStatement { ReturnValue.HasValue: true } return_statement && return_statement.ReturnValue.Value is SqlExpr value && IsVariable(value, variable);
 
     private static (string Name, SqlExpr Value)? PlainSet(ISqlStatement statement) =>
-        statement is TSqlSetLocalVariableStatement value_set && value_set.Expr.HasValue && (!value_set.Operator.HasValue || value_set.Operator.Value.Kind == Operator.EQ)
+        statement is TSqlSetLocalVariableStatement value_set && value_set.Expr.HasValue && (!value_set.Operator.HasValue || value_set.Operator.Value.Kind == Operator.Assignment)
             ? (value_set.VariableName.GetName(NameFormat.FullyQualifiedName), value_set.Expr.Value)
             : null;
 
@@ -235,7 +237,7 @@ public static class TSqlChainWalkUdfShape
 
     private static bool SameVariable(string left, string right) => string.Equals(left, right, StringComparison.OrdinalIgnoreCase);
 
-    private static bool IsStringLiteral(SqlExpr expression) => expression is SqlLiteralExpr { Literal.Kind: LiteralKind.SZLITERAL or LiteralKind.NSZLITERAL };
+    private static bool IsStringLiteral(SqlExpr expression) => expression is SqlLiteralExpr { Literal.Kind: LiteralKind.String or LiteralKind.NLiteral };
 
     private static IEnumerable<ISqlStatement> Flatten(IEnumerable<ISqlStatement> statements)
     {

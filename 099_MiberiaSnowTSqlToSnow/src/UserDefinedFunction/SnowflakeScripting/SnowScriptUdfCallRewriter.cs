@@ -127,7 +127,7 @@ public static class SnowScriptUdfCallRewriter
     {
         var wrapped = Wrap(returnStat);
 
-        if (returnStat.ReturnValue.TryGetValue(out var returnValue) && returnValue is SqlExpr expr)
+        if (returnStat.ReturnValue.GetValueOrDefault() is SqlExpr expr)
         {
             var safe = MakeQueryBlockSafe(expr, ctx);
             if (safe is not null)
@@ -167,7 +167,7 @@ public static class SnowScriptUdfCallRewriter
         }
 
         var newElseCase = caseStat.ElseCase;
-        if (caseStat.ElseCase.TryGetValue(out var elseCase))
+        if (caseStat.ElseCase.GetValueOrDefault() is { } elseCase)
         {
             var rewrittenElse = Rewrite(elseCase.Stats, ctx);
             if (rewrittenElse is not null)
@@ -216,7 +216,7 @@ public static class SnowScriptUdfCallRewriter
             caseOptions.Add((SqlCaseOption)Sql.CaseWhen(when.CaseExpr[0], value!));
         }
 
-        if (caseStat.ElseCase.TryGetValue(out var elseCase))
+        if (caseStat.ElseCase.GetValueOrDefault() is { } elseCase)
         {
             // An ELSE must assign the same variable too, or the CASE cannot become one expression.
             if (!TryGetSingleAssignment(elseCase.Stats, out var elseVarName, out var elseValue) || elseVarName != commonVarName)
@@ -234,7 +234,7 @@ public static class SnowScriptUdfCallRewriter
 
         // A searched CASE has no value to match, so valueToMatch stays null and a searched CASE
         // expression is built.
-        caseStat.ValueToMatch.TryGetValue(out var valueToMatch);
+        var valueToMatch = caseStat.ValueToMatch.GetValueOrDefault();
         var caseExpr = Sql.CaseExpr(valueToMatch, Sequence.Create(caseOptions));
 
         var safe = MakeQueryBlockSafe(caseExpr, ctx);
@@ -297,7 +297,7 @@ public static class SnowScriptUdfCallRewriter
             yield break;
         }
 
-        var tempName = DeclareTempVar(ctx, "UDF_CALL_RESULT", Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.BoolType)));
+        var tempName = DeclareTempVar(ctx, "UDF_CALL_RESULT", Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Boolean)));
 
         yield return BuildSelectInto(safe, tempName);
 
@@ -309,7 +309,7 @@ public static class SnowScriptUdfCallRewriter
 
     private static SqlElse? RewriteElse(SqlBaseIf ifStat, TSqlToSnowContext ctx)
     {
-        if (!ifStat.Else.TryGetValue(out var elseClause))
+        if (ifStat.Else.GetValueOrDefault() is not { } elseClause)
         {
             return null;
         }
@@ -331,7 +331,7 @@ public static class SnowScriptUdfCallRewriter
         if (!ContainsUdfCall(condition, ctx))
         {
             // No UDF in condition, but body statements may have been rewritten.
-            return Wrap(Sql.While(whileStat.Condition, Sql.LoopBody(rewrittenStatements, bodyLoop: true)));
+            return Wrap(Sql.While(whileStat.Condition, Sql.LoopBody(rewrittenStatements, end_: true)));
         }
 
         // The unwrapped condition is evaluated, but the fallback paths keep the original
@@ -339,7 +339,7 @@ public static class SnowScriptUdfCallRewriter
         var safe = MakeQueryBlockSafe(condition, ctx);
         if (safe is null)
         {
-            return Wrap(Sql.While(whileStat.Condition, Sql.LoopBody(rewrittenStatements, bodyLoop: true)));
+            return Wrap(Sql.While(whileStat.Condition, Sql.LoopBody(rewrittenStatements, end_: true)));
         }
 
         // Replace with:
@@ -349,7 +349,7 @@ public static class SnowScriptUdfCallRewriter
         //       IF (NOT :UDF_CALL_RESULT) THEN BREAK; END IF;
         //       <original body statements>
         //   END LOOP;
-        var tempName = DeclareTempVar(ctx, "UDF_CALL_RESULT", Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.BoolType)));
+        var tempName = DeclareTempVar(ctx, "UDF_CALL_RESULT", Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Boolean)));
 
         var evalStat  = BuildSelectInto(safe, tempName);
         var breakStat = Wrap(Sql.FlowInterruptionStatement(FlowInterruptionAction.Break));
@@ -357,7 +357,7 @@ public static class SnowScriptUdfCallRewriter
 
         var bodyStatements = new List<ISqlStatement> { evalStat, ifStat };
         bodyStatements.AddRange(rewrittenStatements);
-        var body = Sql.LoopBody(Sequence.Create<ISqlStatement>(bodyStatements), bodyLoop: true);
+        var body = Sql.LoopBody(Sequence.Create<ISqlStatement>(bodyStatements), end_: true);
 
         var trueConditionValue = Sql.LiteralExpr(Sql.Literal(true));
         var trueConditionParen = Sql.ParenthesizedBooleanValueExpression(trueConditionValue);
@@ -389,8 +389,8 @@ public static class SnowScriptUdfCallRewriter
         var intoClause  = Sql.Into(Sequence.Create<SqlArgumentBase, SqlComma>(
             Sql.Argument(Sql.SingleNameExpr(intoVariableName))));
         var selectBody  = Sql.SelectBody(
-            selectList:     selectListBuilder.Build(),
-            bodyClauses:    Sequence.Create<SqlSelectBodyClause>(intoClause));
+            columns:     selectListBuilder.Build(),
+            selectBodyClauses:    Sequence.Create<SqlSelectBodyClause>(intoClause));
 
         return Wrap(Sql.Select(selectBody));
     }
@@ -399,7 +399,7 @@ public static class SnowScriptUdfCallRewriter
         Sql.HostParameterName(Sql.SingleNameExpr(name));
 
     private static ISqlStatement Wrap(ISqlStatement inner) =>
-        Sf.Stat(inner, terminated: true);
+        Sf.Stat(inner, semicolon: true);
 
     private static string DeclareTempVar(TSqlToSnowContext ctx, string baseName, SqlDataType dataType)
     {
@@ -448,7 +448,7 @@ public static class SnowScriptUdfCallRewriter
         var returnType = ctx.FunctionPattern?.ReturnType;
         // Only a BOOLEAN function result gets a typed temp; every other return type uses VARIANT
         // so any value fits.
-        return returnType?.Value == SqlTypeAlias.Boolean
+        return returnType?.Value == SqlType.Boolean
             ? Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Boolean))
             : Sql.VariantType();
     }

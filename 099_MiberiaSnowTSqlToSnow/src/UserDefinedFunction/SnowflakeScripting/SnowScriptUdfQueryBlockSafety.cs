@@ -106,7 +106,7 @@ public static class SnowScriptUdfQueryBlockSafety
             // One inner expression that cannot be isolated fails the whole parenthesized list; a
             // partial list is never built.
             if (rebuilt is null) return null;
-            builder.Add(rebuilt, null);
+            builder.Add(rebuilt);
         }
         return parenthesized.Copy(builder.Build(), ctx);
     }
@@ -179,14 +179,14 @@ public static class SnowScriptUdfQueryBlockSafety
                 // A non-scalar argument is kept unchanged only when it holds no helper call, since
                 // such an argument cannot be rebuilt.
                 if (ContainsCall(argument, isHelperCall)) return null;
-                builder.Add(argument, null);
+                builder.Add(argument);
                 continue;
             }
             var rebuilt = IsolateCalls(scalar.Expr, isHelperCall, ctx);
             if (rebuilt is null) return null;
             // Each argument is copied around its rebuilt expression so its position in the list is
             // preserved.
-            builder.Add(scalar.Copy(null, rebuilt, ctx), null);
+            builder.Add(scalar.Copy(null, rebuilt, ctx));
         }
         // A non-helper function is rebuilt with the new argument list, while its name stays as
         // written.
@@ -197,7 +197,7 @@ public static class SnowScriptUdfQueryBlockSafety
     private static SqlExpr AsScalarSubquery(SqlFunctionExpr call)
     {
         var builder = new SequenceBuilder<SqlExpr, SqlComma>(null);
-        builder.Add(call, null);
+        builder.Add(call);
         // The select body is built with a single item, the call itself, and no FROM clause, which
         // gives the form (SELECT call).
         return Sql.SelectExpr(

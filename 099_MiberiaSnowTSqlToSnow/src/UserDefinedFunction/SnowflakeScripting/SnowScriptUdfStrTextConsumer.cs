@@ -117,7 +117,7 @@ public static class SnowScriptUdfStrTextConsumer
 
         // The first argument must be the DATE type itself; other target types are left to other
         // replacers.
-        return convert.ArgumentList.Arguments[0] is TSqlDataTypeArgument { DataType.Value: TSqlDataTypeOption.Date };
+        return convert.ArgumentList.Arguments[0] is TSqlDataTypeArgument { DataType.Value: SqlType.Date };
     }
 
     /// <summary>

@@ -5,6 +5,7 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Snow.TSqlToSnow.Utils.TSqlRoutineBodyHelper;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.Utils.ConstantTableVariable;
 
@@ -63,7 +64,7 @@ public static class TSqlConstantTableVariableRecognizer
             // A GOTO can jump around the population or reach a read before it, so statement order
             // would no longer prove the table is filled before use; any GOTO rejects the whole
             // body.
-            if ((body.DescendentCompounds(withSelf: false).OfType<SqlGoto>()).Any()) { return admissions; }
+            if ((body.DescendentCompounds(includeSelf: false).OfType<SqlGoto>()).Any()) { return admissions; }
 
             var topLevel = statements.ToList();
             var characterVariables = CharacterVariables(function, body);
@@ -156,7 +157,7 @@ public static class TSqlConstantTableVariableRecognizer
             SqlElseIf elseIf => elseIf.ConditionalExpression,
             _ => null
         };
-        foreach (var child in node.Children(withSelf: false).OfType<ICompound>())
+        foreach (var child in node.Children(includeSelf: false).OfType<ICompound>())
         {
             // An EXISTS read is only taken as the whole condition of an IF or ELSE IF, parentheses
             // aside; the same predicate nested inside AND or OR is walked as an ordinary child
@@ -200,7 +201,7 @@ public static class TSqlConstantTableVariableRecognizer
         {
             SqlComparisonOperation comparison => !comparison.Alias.HasValue,
             TSqlSetLocalVariableStatement setStatement =>
-                setStatement.Operator is { HasValue: true, Value: { Kind: Operator.Equal } },
+                setStatement.Operator is { HasValue: true, Value: { Kind: Operator.Assignment } },
             SqlBinaryOperation or SqlArgument or SqlReturnStatement or SqlLocalVariableAssignExpression => true,
             _ => false
         };
@@ -216,7 +217,7 @@ public static class TSqlConstantTableVariableRecognizer
             !ReadComparison(select, table, characterVariables, out var keyColumn, out var columnIsLeftOperand) ||
             select.SelectBody.Columns.Any(column => column is
                                                TSqlLocalVariableAssignExpression ||
-                                                    column.DescendentCompounds(withSelf: false)
+                                                    column.DescendentCompounds(includeSelf: false)
                                                         .OfType<SqlSubQuery>().Any()
                                          )
            )
@@ -490,9 +491,9 @@ public static class TSqlConstantTableVariableRecognizer
         {
             // The empty literal is kept apart from other text: with null text it can fill a value
             // but never serve as a key.
-            case LiteralKind.EmptyString:
+            case LiteralKind.String when literal.GetUnquotedLiteral().Length == 0:
                 return true;
-            case LiteralKind.DelimitedString1 or LiteralKind.DelimitedString2:
+            case LiteralKind.String or LiteralKind.NLiteral:
                 {
                     var word = literal.GetUnquotedLiteral();
                     if (word.Any(character =>
@@ -669,7 +670,7 @@ public static class TSqlConstantTableVariableRecognizer
 
         // Declarations anywhere in the body count, including those in nested blocks, regardless of
         // where they appear relative to the read.
-        foreach (var declaration in body.DescendentCompounds(withSelf: false).OfType<SqlLocalVariableDeclare>())
+        foreach (var declaration in body.DescendentCompounds(includeSelf: false).OfType<SqlLocalVariableDeclare>())
         {
             if (declaration.DataType is { HasValue: true, Value: SqlDataTypeAttribute { DataType: { } declarationType } } &&
                 IsCharacterVarying(declarationType))
@@ -695,7 +696,7 @@ public static class TSqlConstantTableVariableRecognizer
         }
 
         var count = 0;
-        foreach (var node in root.DescendentCompounds(withSelf: false))
+        foreach (var node in root.DescendentCompounds(includeSelf: false))
         {
             // Both the expression form and the bare name form of a variable are counted, so table
             // factors in FROM and references in expressions are seen alike.

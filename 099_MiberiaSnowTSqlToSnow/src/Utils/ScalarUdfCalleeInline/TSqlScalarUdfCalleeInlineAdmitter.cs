@@ -16,6 +16,7 @@ using Miberia.Snow.TSqlToSnow.Utils.TSqlRoutineBodyHelper;
 using Miberia.Snow.TSqlToSnow.UserDefinedFunction.SnowflakeScripting;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.SymbolTable;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfCalleeInline
 {
@@ -387,7 +388,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfCalleeInline
                 && !variable.RightName.HasValue
                 && assignment.Expr.HasValue
                 && (!assignment.Operator.HasValue
-                    || assignment.Operator.Value.Kind is Operator.DivideAssign or Operator.ModuloAssign))
+                    || assignment.Operator.Value.Kind is Operator.DivideAssignment or Operator.ModulusAssignment))
             {
                 return true;
             }

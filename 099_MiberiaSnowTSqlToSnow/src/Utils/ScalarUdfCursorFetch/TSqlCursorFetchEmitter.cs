@@ -9,6 +9,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfCursorFetch
     using Miberia.Snow.TSqlToSnow.Utils.ScalarUdfExpressionFold;
     using Miberia.Snow.TSqlToSnow.Utils.ScalarUdfIfConversion;
     using Miberia.Transact.Sql.Ast;
+    using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
     using System;
     using System.Globalization;
 
@@ -42,7 +43,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfCursorFetch
             }
 
             SqlSelect emitted = Sql.Select(
-                Sql.SelectBody(null, Sequence.Create(Sql.LiteralExpr(Sql.Literal(LiteralValue.Null, default)))), null, null, null, default);
+                Sql.SelectBody(null, Sequence.Create<SqlExpr, SqlComma>(Sql.LiteralExpr(Sql.Literal(LiteralValue.Null, default)))), null, null, null, default);
             ewiProcessor.AddEwiDecoration(emitted, body, ctx, IssueName.ParsingError);
             return emitted;
         }
@@ -85,7 +86,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfCursorFetch
             // The original start options and clauses are kept; only the projection is replaced
             // with the computed value.
             return Sql.Select(
-                Sql.SelectBody(body.StartOptions, Sequence.Create(value), body.SelectBodyClauses), null, null, null, default);
+                Sql.SelectBody(body.StartOptions, Sequence.Create<SqlExpr, SqlComma>(value), body.SelectBodyClauses), null, null, null, default);
         }
 
         public static SqlExpr Convert(ICompound node, ITSqlFoldScope scope, TSqlFunctionToSqlContext ctx)

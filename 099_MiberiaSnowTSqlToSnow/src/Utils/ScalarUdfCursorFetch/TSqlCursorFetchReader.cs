@@ -8,6 +8,7 @@ using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.Utils.ScalarUdfIfConversion;
 using Miberia.Snow.TSqlToSnow.Utils.TSqlRoutineBodyHelper;
 using Miberia.Transact.Sql.Ast;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfCursorFetch;
 
@@ -217,7 +218,7 @@ public static class TSqlCursorFetchReader
         var variableName = set.VariableName.GetName(NameFormat.Default);
         if (set.Expr.HasValue &&
             (!set.Operator.HasValue
-             || set.Operator.Value.Kind == Operator.Eq) &&
+             || set.Operator.Value.Kind == Operator.Assignment) &&
             parameterTypes.TryGetValue(variableName, out var declaredType) &&
             TSqlIfConversionReader.StringLength(declaredType) is not null)
         {
@@ -234,8 +235,8 @@ public static class TSqlCursorFetchReader
         TSqlCursorFetchProgram program,
         IReadOnlyDictionary<string, SqlDataType> parameterTypes) =>
         program.ParameterWrites.All(write =>
-            !ScalarUdfIfConversion.TSqlIfConversionReader.HoldsQuery(write.Expression)
-            && ReadsOnlyParameters(write.Expression, parameterTypes))
+            !ScalarUdfIfConversion.TSqlIfConversionReader.HoldsQuery(write.Value)
+            && ReadsOnlyParameters(write.Value, parameterTypes))
         && ExpandsWithinBound(program.ParameterWrites)
         && !TSqlIfConversionReader.HoldsQuery(program.Query.SelectBody)
         && ReadsOnlyParameters(program.Query, parameterTypes);
@@ -328,7 +329,7 @@ public static class TSqlCursorFetchReader
         {
             TSqlSetLocalVariableStatement { Expr.HasValue: true } setStatement
                 when (!setStatement.Operator.HasValue
-                      || setStatement.Operator.Value.Kind == Operator.Eq)
+                      || setStatement.Operator.Value.Kind == Operator.Assignment)
                     && NamesMatch(setStatement.VariableName.GetName(NameFormat.Default), variable) =>
                 setStatement.Expr.Value,
             SqlSelect
@@ -336,7 +337,7 @@ public static class TSqlCursorFetchReader
                 SelectBody: { Columns: [TSqlLocalVariableAssignExpression
                 {
                     Variable: ISqlName assignedVariable,
-                    Operator.Kind: Operator.Eq,
+                    Operator.Kind: Operator.Assignment,
                     Expression: var expression
                 }] } selectBody
             } when !selectBody.StartOptions.Any()
@@ -367,7 +368,7 @@ public static class TSqlCursorFetchReader
     /// </summary>
     private static bool IsNumericKind(LiteralKind kind) =>
         kind is LiteralKind.Number
-                or LiteralKind.Int or LiteralKind.BigInt
+                or LiteralKind.Int or LiteralKind.Integer
                 or LiteralKind.Float or LiteralKind.Real
                 or LiteralKind.Decimal;
 

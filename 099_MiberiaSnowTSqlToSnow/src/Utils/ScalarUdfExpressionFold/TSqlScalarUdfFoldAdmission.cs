@@ -293,7 +293,7 @@ public static partial class TSqlScalarUdfFoldAdmission
     private static (SqlExpr? WhenTrue, SqlExpr? WhenFalse) ReadIifArms(SqlFunctionExpr call)
     {
         // Only a three-argument IIF has arms; any other call gives no arms.
-        if (!call.HasDirectAsciiName("IIF") || call.ArgumentList.Arguments.Count != IifArgumentCount)
+        if (!TSqlFunctionIdentity.HasDirectAsciiName(call, "IIF") || call.ArgumentList.Arguments.Count != IifArgumentCount)
             return (null, null);
         var whenTrue = FunctionArgumentUtils.ToRegularArgument(call.ArgumentList.Arguments[1])?.Expr;
         var whenFalse = FunctionArgumentUtils.ToRegularArgument(call.ArgumentList.Arguments[2])?.Expr;
@@ -308,7 +308,7 @@ public static partial class TSqlScalarUdfFoldAdmission
     private static bool IsTruthOperand(SqlExpr operand, Dictionary<string, SqlDataType> declaredTypes)
         => operand switch
         {
-            SqlLiteralExpr { Literal.Kind: LiteralKind.IntValue } literal =>
+            SqlLiteralExpr { Literal.Kind: LiteralKind.Integer } literal =>
                 long.TryParse(literal.GetUnquotedLiteral(), out var number) && (number == 0 || number == 1),
             TSqlAtNameExpr read => IsBitRead(read, declaredTypes),
             _ => false,
@@ -339,7 +339,7 @@ public static partial class TSqlScalarUdfFoldAdmission
         return value switch
         {
             TSqlAtNameExpr read => CarriesType(read, type, declaredTypes),
-            SqlLiteralExpr { Literal.Kind: LiteralKind.IntValue } => IsBitType(type.Value),
+            SqlLiteralExpr { Literal.Kind: LiteralKind.Integer } => IsBitType(type.Value),
             _ => false,
         };
     }
@@ -468,7 +468,7 @@ public static partial class TSqlScalarUdfFoldAdmission
     {
         switch (Extensions.UnwrapParentheses(value))
         {
-            case SqlLiteralExpr { Literal.Kind: LiteralKind.NullValue }:
+            case SqlLiteralExpr { Literal.Kind: LiteralKind.Null }:
                 return true;
             case SqlLiteralExpr { Literal.Kind: LiteralKind.CharString or LiteralKind.NationalCharString } literal:
                 // The length of the unquoted text is compared, so a literal of exactly the
@@ -575,6 +575,20 @@ public static partial class TSqlScalarUdfFoldAdmission
         return types;
     }
 
+    /// <summary>
+    /// Integer, money, decimal, bit, character and DATE types: the stores the fold reproduces.
+    /// </summary>
+    private static bool IsFoldableType(SqlDataType type)
+        => ExactNumericClassOf(type.Value) is not null || IsBitType(type.Value) || IsStringValueType(type.Value)
+           || type.Value == SqlType.Date;
+
+    private static bool IsScaledNumericType(SqlDataType type)
+        => ExactNumericClassOf(type.Value) == NumericClass.Decimal;
+
+    private static bool IsExactNumericValue(SqlExpr value, Dictionary<string, SqlDataType> declaredTypes,
+        TSqlPreProcessContext ctx)
+        => ExactNumericClassOf(value, declaredTypes, ctx) is not null;
+
     private static bool IsMoneyType(SqlType type)
         => type is SqlType.Money or SqlType.SmallMoney;
 
@@ -644,13 +658,13 @@ public static partial class TSqlScalarUdfFoldAdmission
                 truncations.Add(new TSqlFoldTruncation(value, literalLength, false));
             return true;
         }
-        if (IsBitType(targetType.Value) && value is SqlLiteralExpr { Literal.Kind: LiteralKind.IntValue })
+        if (IsBitType(targetType.Value) && value is SqlLiteralExpr { Literal.Kind: LiteralKind.Integer })
             return true;
         if (IsBitType(targetType.Value)
             && value is SqlFunctionExpr iif
             && ReadIifArms(iif) is ({ } whenTrue, { } whenFalse)
-            && ((whenTrue is SqlLiteralExpr { Literal.Kind: LiteralKind.IntValue }
-                 && whenFalse is SqlLiteralExpr { Literal.Kind: LiteralKind.IntValue })
+            && ((whenTrue is SqlLiteralExpr { Literal.Kind: LiteralKind.Integer }
+                 && whenFalse is SqlLiteralExpr { Literal.Kind: LiteralKind.Integer })
                 || (IsBitArm(whenTrue, declaredTypes) && IsBitArm(whenFalse, declaredTypes))))
             return true;
 
@@ -786,11 +800,11 @@ public static partial class TSqlScalarUdfFoldAdmission
     /// </summary>
     private static long? DateStyleTextLength(SqlFunctionExpr function, long width, TSqlPreProcessContext ctx)
     {
-        if (!function.HasDirectAsciiName("CONVERT")
+        if (!TSqlFunctionIdentity.HasDirectAsciiName(function, "CONVERT")
             || function.ArgumentList?.Arguments is not { Count: 3 } arguments
             || arguments[0] is not TSqlDataTypeArgument { DataType: { Value: SqlType.Char } target }
             || DeclaredLength(target) != width
-            || Unwrap(arguments[2]) is not SqlLiteralExpr { Literal.Kind: LiteralKind.IntValue } style
+            || Unwrap(arguments[2]) is not SqlLiteralExpr { Literal.Kind: LiteralKind.Integer } style
             || !TSqlGetDateFormat.Formats.TryGetValue(style.GetUnquotedLiteral(), out var format)
             || format.Any(c => char.IsLetter(c) && c is not ('d' or 'm' or 'y'))
             || ctx.TypeSolver.GetType(
@@ -808,11 +822,11 @@ public static partial class TSqlScalarUdfFoldAdmission
     {
         switch (value)
         {
-            case SqlLiteralExpr { Literal.Kind: LiteralKind.IntValue or LiteralKind.NullValue }:
+            case SqlLiteralExpr { Literal.Kind: LiteralKind.Integer or LiteralKind.Null }:
                 // A NULL literal is counted as an integer, the narrowest class, so it never widens
                 // a result.
                 return NumericClass.Integer;
-            case SqlLiteralExpr { Literal.Kind: LiteralKind.RealValue } literal:
+            case SqlLiteralExpr { Literal.Kind: LiteralKind.Real } literal:
                 return IsDecimalLiteral(literal) ? NumericClass.Decimal : null;
             case SqlParenthesizedExpr { Expr.Count: 1 } parenthesized:
                 return ExactNumericClassOf(parenthesized.Expr[0], declaredTypes, ctx);
@@ -861,7 +875,7 @@ public static partial class TSqlScalarUdfFoldAdmission
             return NumericClass.Integer;
         if (IsMoneyType(type))
             return NumericClass.Money;
-        return type is SqlType.Dec or SqlType.Decimal or SqlType.Fixed or SqlType.Number or SqlType.Numeric
+        return type is SqlType.Dec or SqlType.Decimal or SqlType.ExactNumeric or SqlType.Number or SqlType.Numeric
             ? NumericClass.Decimal
             : null;
     }
@@ -910,13 +924,13 @@ public static partial class TSqlScalarUdfFoldAdmission
                 function, key => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key, null, default), null, true);
             return solved is null ? null : ExactNumericClassOf(solved.Value);
         }
-        if (!function.HasDirectAsciiName("ROUND"))
+        if (!TSqlFunctionIdentity.HasDirectAsciiName(function, "ROUND"))
             return SolvedExactNumericClass(function, ctx);
         var arguments = function.GetArguments().ToList();
         // Only ROUND with an integer literal precision keeps its first argument's class; any other
         // ROUND has no class.
         if (arguments.Count != 2
-            || Unwrap(arguments[1]) is not SqlLiteralExpr { Literal.Kind: LiteralKind.IntValue })
+            || Unwrap(arguments[1]) is not SqlLiteralExpr { Literal.Kind: LiteralKind.Integer })
             return null;
         return ExactNumericClassOf(Unwrap(arguments[0]), declaredTypes, ctx);
     }
@@ -960,7 +974,7 @@ public static partial class TSqlScalarUdfFoldAdmission
             return exact;
         // Real literals that were not taken as exact decimals, that is those in exponent notation,
         // are approximate.
-        if (operand is SqlLiteralExpr { Literal.Kind: LiteralKind.RealValue })
+        if (operand is SqlLiteralExpr { Literal.Kind: LiteralKind.Real })
             return NumericClass.Approximate;
         var type = operand is TSqlAtNameExpr read
             ? declaredTypes.GetValueOrDefault(read.GetName(NameFormat.Unquoted))?.Value
@@ -1024,7 +1038,7 @@ public static partial class TSqlScalarUdfFoldAdmission
             var result = CaseResult(option);
             // A NULL branch adds no length. A branch that calls a user-defined function makes the
             // whole CASE unbounded.
-            if (result is SqlLiteralExpr { Literal.Kind: LiteralKind.NullValue })
+            if (result is SqlLiteralExpr { Literal.Kind: LiteralKind.Null })
                 continue;
             if (result is null || LengthBound(result, localTypes, ctx) is not { Callees.Count: 0 } bound)
                 return null;
@@ -1036,11 +1050,11 @@ public static partial class TSqlScalarUdfFoldAdmission
 
     private static LengthBoundTerms? FunctionLengthBound(SqlFunctionExpr function, TSqlPreProcessContext? ctx)
     {
-        var leftOrRight = function.HasDirectAsciiName("LEFT") || function.HasDirectAsciiName("RIGHT");
+        var leftOrRight = TSqlFunctionIdentity.HasDirectAsciiName(function, "LEFT") || TSqlFunctionIdentity.HasDirectAsciiName(function, "RIGHT");
         var arguments = function.GetArguments().ToList();
         if (leftOrRight
             && arguments.Count == 2
-            && Unwrap(arguments[1]) is SqlLiteralExpr { Literal.Kind: LiteralKind.IntValue } count
+            && Unwrap(arguments[1]) is SqlLiteralExpr { Literal.Kind: LiteralKind.Integer } count
             && long.TryParse(count.GetUnquotedLiteral(), out var length)
             && length >= 0)
             return new LengthBoundTerms(length, []);

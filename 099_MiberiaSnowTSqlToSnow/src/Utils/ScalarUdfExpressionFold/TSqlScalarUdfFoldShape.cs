@@ -6,6 +6,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.TSqlToSnow.Utils.ScalarUdfConstantFill;
 using Miberia.Snow.TSqlToSnow.Utils.ScalarUdfSplitFill;
 using Miberia.Transact.Sql.Ast;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfExpressionFold;
 
@@ -208,7 +209,7 @@ public static class TSqlScalarUdfFoldShape
         // original FROM and WHERE clauses.
         var columns = new SqlExpr[]
         {
-            Sql.LiteralExpr(Sql.Literal("1", LiteralKind.IntegerConstant)),
+            Sql.LiteralExpr(Sql.Literal("1", LiteralKind.Integer)),
         };
         var guardQuery = Sql.Select(
             Sql.SelectBody(

@@ -6,6 +6,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfExpressionFold
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
     // Recognizes EXISTS (SELECT ... FROM STRING_SPLIT(<list>, '<c>') WHERE value = '<literal>')
     // and the form WHERE value IN ('<literal>', ...), where T-SQL's STRING_SPLIT
@@ -107,7 +108,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfExpressionFold
         private static bool IsStringLiteral(SqlLiteralExpr literal)
         {
             // Hex literals count as strings here, alongside single-quoted strings.
-            return literal.Literal.Kind is LiteralKind.SingleQuotedString or LiteralKind.HexLiteral;
+            return literal.Literal.Kind is LiteralKind.String or LiteralKind.Blob;
         }
 
         private static bool IsValueColumn(TSqlSingleNameExpr column)

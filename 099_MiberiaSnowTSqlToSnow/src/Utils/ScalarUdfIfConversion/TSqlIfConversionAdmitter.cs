@@ -47,7 +47,7 @@ public static partial class TSqlIfConversionAdmitter
             .OfType<ICompound>()
             .Where(IsPredicate)
             .SelectMany(predicate => predicate.Descendants())
-            .ToHashSet(ReferenceEqualityComparer.Instance);
+            .ToHashSet<IAst>(ReferenceEqualityComparer.Instance);
         // Reference equality is used because structurally equal calls at different places must be
         // told apart.
         var queried = program.Queries
@@ -163,7 +163,7 @@ public static partial class TSqlIfConversionAdmitter
 
         // The final flag is true only when the body contains at least one query.
         return new TSqlFunctionCalleeAdmission(
-            FunctionTargetTransformation.Retype,
+            FunctionTargetTransformation.ToSsProcedure,
             admittedKeys,
             [],
             evaluatedKeys,
@@ -403,6 +403,13 @@ public static partial class TSqlIfConversionAdmitter
             || TSqlIfConversionReader.IsDateTimeType(type);
 
     /// <summary>
+    /// The store types a predicate reads back as stored: the ones an unknown value is stored into,
+    /// the other character types and BIT.
+    /// </summary>
+    private static bool IsPredicateReadStoreType(SqlDataType type) =>
+        StoresUnknownValue(type) || type.Value is SqlType.Varchar or SqlType.Char or SqlType.NChar or SqlType.Bit;
+
+    /// <summary>
     /// The node kinds that denote a search condition: comparisons, NULL checks, IN, BETWEEN
     /// and LIKE.
     /// </summary>
@@ -511,7 +518,7 @@ public static partial class TSqlIfConversionAdmitter
     {
         if (
             value.IsNullExpression()
-            || TSqlIfConversionReader.Unparenthesized(value) is SqlLiteralExpr { Literal.Kind: LiteralKind.Null or LiteralKind.Bit }
+            || TSqlIfConversionReader.Unparenthesized(value) is SqlLiteralExpr { Literal.Kind: LiteralKind.Null or LiteralKind.Boolean }
         )
         {
             return true;
@@ -521,7 +528,7 @@ public static partial class TSqlIfConversionAdmitter
         return ctx.TypeSolver.GetType(value, key => ctx.SymbolResolver.GetSymbol(key)) is { } type
             && (
                 TSqlIfConversionReader.IsBitType(type.Value)
-                || type.Value is SqlType.Bool or SqlType.Boolean or SqlType.Logical or SqlType.Tinyint or SqlType.Bit
+                || type.Value is SqlType.Bool or SqlType.Boolean or SqlType.Boolean or SqlType.Tinyint or SqlType.Bit
             );
     }
 
