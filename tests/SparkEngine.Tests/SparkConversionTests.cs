@@ -47,12 +47,14 @@ public sealed class SparkConversionTests : IDisposable
         // 162's status rows for the mapped names: their imports become Snowpark's and carry no SPRKPY1032 (a name without a row does).
         Assert.Equal(["from snowflake.snowpark import Session", "from snowflake.snowpark.functions import col, udf"], converted[..2]);
         Assert.StartsWith("from snowflake.snowpark.types import StringType", converted[2]);
-        var session = Array.IndexOf(converted, "spark = Session.builder.appName(\"job\").getOrCreate()");
+        var session = Array.IndexOf(converted, "spark = Session.builder.app_name(\"job\", True).getOrCreate()");
         Assert.StartsWith("spark.update_query_tag(", converted[session + 1]);
+        // The read resolves as pyspark.sql.readwriter's DataFrameReader, so 111's reader replacer gives its option Snowpark's name.
+        Assert.Contains(converted, line => line.StartsWith("sales = spark.read.option(\"PARSE_HEADER\", \"true\").csv("));
         // The DataFrame chain resolves against PySpark's API and is renamed as python/Maps says; the read is inventoried.
         Assert.Contains(converted, line => line.StartsWith("totals = sales.with_column(\"amount\"") && line.Contains(".group_by(\"region\")"));
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SparkUsagesInventory.csv")),
-            line => line.StartsWith("pyspark.sql.SparkSession.read,in,job.py,"));
+            line => line.StartsWith("pyspark.sql.session.SparkSession.read,in,job.py,") && line.Contains(",True,True,Direct,"));
         // The syntax error is an issue of its file.
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "PythonSnowConvert", "Issues.csv")),
             line => line.StartsWith("SPRKPY1001,") && line.Contains(",broken.py,in,1,"));
@@ -85,6 +87,8 @@ public sealed class SparkConversionTests : IDisposable
         Assert.Contains("val spark = Session.builder.appName(\"job\").getOrCreate()", converted);
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SparkUsagesInventory.csv")),
             line => line.StartsWith("org.apache.spark.sql.DataFrame.groupBy,in,Job.scala,") && line.Contains(",True,True,Direct,"));
+        Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SparkUsagesInventory.csv")),
+            line => line.StartsWith("org.apache.spark.sql.DataFrameReader.option,in,Job.scala,") && line.Contains(",True,True,Direct,"));
         // The SMA reports: the Spark usages inventory, and the syntax error in the issues.
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SparkUsagesInventory.csv")),
             line => line.StartsWith("org.apache.spark.sql.SparkSession,in,Job.scala,"));
