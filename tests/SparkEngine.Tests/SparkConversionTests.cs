@@ -51,6 +51,8 @@ public sealed class SparkConversionTests : IDisposable
         Assert.StartsWith("spark.update_query_tag(", converted[session + 1]);
         // The read resolves as pyspark.sql.readwriter's DataFrameReader, so 111's reader replacer gives its option Snowpark's name.
         Assert.Contains(converted, line => line.StartsWith("sales = spark.read.option(\"PARSE_HEADER\", \"true\").csv("));
+        // spark.sql's literal goes through the SQL engine's Spark conversion (069's SQL-literal task, 111's LiteralSql walk).
+        Assert.Contains(converted, line => line.Contains("SELECT region, COUNT(*) AS n FROM sales GROUP BY region;"));
         // The DataFrame chain resolves against PySpark's API and is renamed as python/Maps says; the read is inventoried.
         Assert.Contains(converted, line => line.StartsWith("totals = sales.with_column(\"amount\"") && line.Contains(".group_by(\"region\")"));
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SparkUsagesInventory.csv")),

@@ -191,15 +191,20 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.SqlLiterals
                 {
                     // Only plain variables and environment variables qualify; parameters,
                     // attributes and other kinds are rejected.
-                    VariableKind: Python.SymbolTable.PyVariableKind.Variable or Python.SymbolTable.PyVariableKind.EnvironmentVariable
+                    VariableKind: Python.SymbolTable.PyVariableKind.Local or Python.SymbolTable.PyVariableKind.Module
                 } symbol
-                && symbol.VariableKind == Python.SymbolTable.PyVariableKind.EnvironmentVariable == fromPyProgram)
+                && symbol.VariableKind == Python.SymbolTable.PyVariableKind.Module == fromPyProgram)
             {
                 varName = atom.Name.Text;
                 return true;
             }
             return false;
         }
+
+        // The name's symbol as the resolver finds it in the open scopes; null when it is no variable.
+        private static Python.SymbolTable.PyVariableSymbol GetVariableSymbol(this PyAtomName atom,
+            Python.SymbolTable.IPySymbolResolver resolver) =>
+            resolver.GetSymbol(atom) as Python.SymbolTable.PyVariableSymbol;
 
         private static bool IsSqlLiteral(PyExpr expr)
         {

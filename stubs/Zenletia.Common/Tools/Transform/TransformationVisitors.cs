@@ -42,11 +42,12 @@ public partial class TransformationVisitors
     public Transformer<T> GetBottomUpTransformer<T>(string contract, Traversal traversal = Traversal.Default)
         => Track(contract, new BottomUpTransformer<T>(Table(contract), Events(contract), traversal));
 
-    /// <summary>The delegates of a contract, read from the container once.</summary>
+    /// <summary>The delegates of a contract, read from the container once (one read at a time: a container made
+    /// without IsThreadSafe, as 069's, breaks when the tasks of two files compose the same parts at once).</summary>
     private DelegateTable Table(string contract)
     {
         ArgumentNullException.ThrowIfNull(contract);
-        return tables.GetOrAdd(contract, c => new DelegateTable(c, container.GetExportedValues<IExtensibleAstDelegate>(c)));
+        return tables.GetOrAdd(contract, c => { lock (tables) return new DelegateTable(c, container.GetExportedValues<IExtensibleAstDelegate>(c)); });
     }
 
     /// <summary>The events of a contract's visitors: through the container's EventAggregator, when one is exported (looked up each time, as a process exports it when it starts).</summary>

@@ -96,7 +96,8 @@ public class Replacer<T> : TransformationVisitor
 
     /// <summary>
     /// Replaces in the root of <paramref name="builder"/>, between the ReplacerStarted and ReplacerFinished
-    /// events; <paramref name="reverse"/>: the new root is written back to the builder. True when a node was replaced.
+    /// events; the new root is written back to the builder (callers without <paramref name="reverse"/>, as 069's
+    /// SQL-literal task, read the builder after too). True when a node was replaced.
     /// </summary>
     public bool Execute(AstSourceBuilder builder, T ctx, bool reverse = false)
     {
@@ -107,10 +108,8 @@ public class Replacer<T> : TransformationVisitor
             state.CurrentItem = item;
         Events.Raise<ReplacerStarted>(GetType(), h => h(this, new ReplacerEventArgs(root, ctx)));
         var (result, changed) = CreateWalk(ctx, typeof(T)).ReplaceAll(root, ctx, item);
-        if (reverse)
-            builder.Root = AsRoot(result, root);
-        var newRoot = reverse ? builder.Root : result.Single ?? root;
-        Events.Raise<ReplacerFinished>(GetType(), h => h(this, new ReplacerEventArgs(newRoot, ctx)));
+        builder.Root = AsRoot(result, root);
+        Events.Raise<ReplacerFinished>(GetType(), h => h(this, new ReplacerEventArgs(builder.Root, ctx)));
         return changed;
     }
 
