@@ -181,6 +181,8 @@ public enum NameFormat {
 	WithoutQuoting = SimpleQualified, fullyQualifiedWithBrackets = SimpleQualified, qualified = SimpleQualified,
 	undelimited = SimpleQualified,
 	DataType = Fullname, Signature = Fullname, Type = Fullname,
+	// The ETL embedded-SQL reader (023) asks for column and table names as written under these names.
+	DoubleQuotes = SimpleQualified, SchemaName = SimpleQualified,
 	AsNameIdent = Simple, AsRegularId = Simple, AsRegularIdIfPossible = Simple, FinalKeyName = Simple, IdPart = Simple,
 	IdentifierMarkName = Simple, LastNameWithoutIndexContext = Simple, NameFormatSimple = Simple, NoSchema = Simple,
 	NotQualified = Simple, ObjectNameOnly = Simple, PlainName = Simple, RemoveSchemaOrOwner = Simple, UnquotedIdent =

@@ -36,6 +36,8 @@ public enum SqlTypeAlias {
 	// The DB2 converter (089) spells DECFLOAT in capitals.
 	DECFLOAT = Decfloat,
 	// The ETL type mapper (023 BaseSnowflakeTypeMapper) spells TIMETZ in capitals.
-	TIMETZ = Timetz
+	TIMETZ = Timetz,
+	// TIMESTAMP_NTZ at its keyword ordinal (Keyword.Timestamp_NTZ): 023's SSIS casts spell it in both cases.
+	Timestamp_Ntz = 564, TIMESTAMP_NTZ = Timestamp_Ntz
 }
 } // namespace Miberia.AnsiSql.AST

@@ -13,5 +13,8 @@ public enum EtlMiningSourceKind
 	Database = Table,
 	Unknown  = None,
 	// An instance fed by a PowerCenter source definition (150 InfPcMapping).
-	Source   = 1 << 2
+	Source   = 1 << 2,
+	// A source reading the result of its SQL command (023 SSIS consumer reads, source projections).
+	SqlQuery = 1 << 3,
+	Query    = SqlQuery
 }

@@ -8,5 +8,7 @@ public enum EtlMiningSqlBinding
 	ByName,
 	PositionThenName,
 	// A SQL override that binds one source only (150 InfPcTransformation).
-	BindsOneSource
+	BindsOneSource,
+	// Columns the SQL names are bound by name, never by position (023 EtlEmbeddedSqlOrigins).
+	NameExtracted
 }

@@ -185,6 +185,9 @@ public abstract class Atom : IAtom
 
     public Atom GetEnd() => this;
 
+    /// <summary>The token's comments at <paramref name="pos"/>, null when it has none there.</summary>
+    public Sequence<IComment> this[CommentPos pos] => Comments[pos] is { Count: > 0 } list ? new Sequence<IComment>(list) : null;
+
     /// <summary>The comments attached to the token (never null).</summary>
     public Comments Comments => comments ??= new Comments();
 

@@ -34,6 +34,8 @@ public enum CommentPos
     Post = Below, End = Below, AtNextLine = Below, AddAfter = Below, AfterTransform = Below, AfterStatement = Below,
     Append = Below, Back = Below,
     Suffix = Right, Trail = Right, Same = Right, Infix = Right, Cursor = Right,
+    // 023's dbt shrinker reads the comments waiting left of a token.
+    PendingLeft = Left,
 }
 
 /// <summary>A source comment.</summary>

@@ -317,6 +317,9 @@ public static class Sequence
 
     public static Sequence<T, TSeparator> Create<T, TSeparator>(params T[] items) => new Sequence<T, TSeparator>(items);
 
+    /// <summary>An empty builder (023's shrinker passes the expected count, which needs no reserving here).</summary>
+    public static SequenceBuilder<T, TSeparator> CreateBuilder<T, TSeparator>(int capacity) => new SequenceBuilder<T, TSeparator>();
+
     /// <summary>
     /// Items separated by <paramref name="separator"/>, or by new separators (<see cref="SeparatorFactory{T}"/>)
     /// when it is null; with <paramref name="closingSeparator"/> one more separator ends the list (001).

@@ -75,6 +75,15 @@ public class SequenceBuilder<T> : BaseBuilder<Sequence<T>>, ISequenceBuilder<T>,
         SetModified();
     }
 
+    /// <summary>Removes the first entry that is <paramref name="item"/> (023's mapplet dissolvers).</summary>
+    public bool Remove(T item)
+    {
+        var index = entries.IndexOf(item);
+        if (index >= 0)
+            RemoveAt(index);
+        return index >= 0;
+    }
+
     /// <summary>Adds an item that <paramref name="builder"/> makes when this sequence is built.</summary>
     public void AddWithBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : T
     {
@@ -110,6 +119,7 @@ public class SequenceBuilder<T, TSeparator> : BaseBuilder<Sequence<T, TSeparator
 {
     private readonly SequenceBuilder<T> items;
     private readonly Sequence<T, TSeparator> origin;
+    private readonly Dictionary<int, TSeparator> givenSeparators = new();
 
     public SequenceBuilder()
     {
@@ -138,6 +148,14 @@ public class SequenceBuilder<T, TSeparator> : BaseBuilder<Sequence<T, TSeparator
     {
         items.Add(item);
         SetModified();
+    }
+
+    /// <summary>Adds <paramref name="item"/> with <paramref name="separator"/> (when not null) as the separator before it (023's shrinker keeps a comma's comments so).</summary>
+    public void Add(TSeparator separator, T item)
+    {
+        if (separator != null && items.Count > 0)
+            givenSeparators[items.Count - 1] = separator;
+        Add(item);
     }
 
     public void Insert(int index, T item)
@@ -185,6 +203,12 @@ public class SequenceBuilder<T, TSeparator> : BaseBuilder<Sequence<T, TSeparator
         var separators = new List<TSeparator>();
         if (origin != null)
             separators.AddRange(origin.Separators.Take(Math.Max(0, list.Count - 1)));
+        foreach (var (index, separator) in givenSeparators.Where(given => given.Key < list.Count - 1))
+        {
+            while (separators.Count <= index)
+                separators.Add(SeparatorFactory<TSeparator>.Create());
+            separators[index] = separator;
+        }
         return new Sequence<T, TSeparator>(list, separators);
     }
 }

@@ -39,4 +39,7 @@ public enum Traversal
 
     /// <summary>A node's children before the node: <see cref="PostOrder"/>.</summary>
     ChildrenFirst = PostOrder,
+
+    // 023's dbt shrinker spells three of them so.
+    Dfs = DepthFirst, Preorder = PreOrder, PosOrder = PostOrder,
 }

@@ -116,7 +116,7 @@ public sealed class ValueNode
     /// A deep argument is clipped to an opaque leaf here, so a rebuilt tree can render differently
     /// from the one passed in.
     /// </summary>
-    public static ValueNode Function(string fn, IEnumerable<ValueNode> args) =>
+    public static ValueNode Function(string fn, params IEnumerable<ValueNode> args) =>
         new(KindFunction, fn, args, null, null, null, null, null);
 
     public static ValueNode ColumnRef(string column, string? text = null) =>
@@ -158,7 +158,7 @@ public sealed class ValueNode
 
     /// <summary>An operator application, operands left to right; Fn is the
     /// operator as written.</summary>
-    public static ValueNode Operator(string op, IEnumerable<ValueNode> operands) =>
+    public static ValueNode Operator(string op, params IEnumerable<ValueNode> operands) =>
         new(KindOperator, op, operands, null, null, null, null, null);
 
     /// <summary>
