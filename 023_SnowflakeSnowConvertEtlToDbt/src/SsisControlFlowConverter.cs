@@ -75,8 +75,8 @@ namespace Snowflake.SnowConvert.EtlToDbt
             {
                 enteredPackageProcedure = SsisOnErrorHandlerWrapper.EnterPackageProcedure(
                     context,
-                    createSetupStatements: () => ProcedureVariableUpdates(context),
-                    createCleanupStatements: () => ProcedureVariableReloads(context));
+                    persistStatements: () => ProcedureVariableUpdates(context),
+                    reloadStatements: () => ProcedureVariableReloads(context));
             }
 
             string orchestratorBody;
@@ -172,7 +172,7 @@ namespace Snowflake.SnowConvert.EtlToDbt
             // existing only when such a handler was configured.
             var onPreExecuteTask = context.PackageEventHandlerTasks.First(eventHandler =>
                 eventHandler.EventType.Equals("OnPreExecute", StringComparison.OrdinalIgnoreCase));
-            assessmentBuilder.RegisterEwi(onPreExecuteTask.FullName, IssueInstances.SsisNameSanitizedWarning);
+            assessmentBuilder.RegisterEwi(onPreExecuteTask.FullName, IssueInstances.SsisNameSanitizedWarning.issueName);
             assessmentBuilder.RegisterStatus(onPreExecuteTask.FullName, EtlReplatformStatus.Partial);
         }
 
@@ -224,7 +224,7 @@ namespace Snowflake.SnowConvert.EtlToDbt
             var isReusable = reusabilityTracker.IsPackageReusable(packageIdentity);
             var targetOutput = isReusable
                 ? EtlOrchestrationTargetOutput.StoredProcedure
-                : EtlOrchestrationTargetOutput.Task;
+                : EtlOrchestrationTargetOutput.TaskGraph;
             // Throws when no imported mapper matches, since a package without a mapper cannot
             // produce a body.
             var mapper = OrchestratorMappers.FirstOrDefault(mapper => mapper.TargetOutput == targetOutput);

@@ -145,7 +145,7 @@ public class SsisControlFlowTasksConverter
                 {
                     assessmentBuilder.RegisterStatus(
                         eventHandlerId,
-                        EtlReplatformStatus.NotSupported_ReplatformExpected);
+                        EtlReplatformStatus.NotSupported);
                 }
                 RegisterEventHandlerPrecedenceConstraints(assessmentBuilder, orchestratorEventHandler);
             }
@@ -157,7 +157,7 @@ public class SsisControlFlowTasksConverter
         // The package is always marked fully replatformed, whatever its children report.
         var objectId = orchestrator.RefId.Value.AsString();
         assessmentBuilder.RegisterSubtype(objectId, "Package");
-        assessmentBuilder.RegisterStatus(objectId, EtlReplatformStatus.FullyReplatformed);
+        assessmentBuilder.RegisterStatus(objectId, EtlReplatformStatus.Full);
         var variableNameToInitialValue = orchestrator.Variables.ToVariablesVsExpressionsDictionary();
         // A package with no variables gets no variable additional info at all, rather than an
         // empty entry.
@@ -181,7 +181,7 @@ public class SsisControlFlowTasksConverter
             assessmentBuilder.RegisterSubtype(id, "ConnectionManager");
             // We cannot know if it will not be supported or not so not be default it would be not supported
             // because we know it is going to impact our translation
-            assessmentBuilder.RegisterStatus(id, EtlReplatformStatus.NotSupported_ReplatformExpectedforObject);
+            assessmentBuilder.RegisterStatus(id, EtlReplatformStatus.NotSupported);
             // The creation name is recorded as the provider for each connection manager.
             var provider = connectionManager.CreationName.Value.AsString();
             assessmentBuilder.RegisterAdditionalInfo(id, "creationName", provider);
@@ -251,12 +251,12 @@ public class SsisControlFlowTasksConverter
             // evaluation whose value is Success or Completion, compared case-insensitively. Any
             // other evaluation operation or value stays not supported, so the consumer has to
             // rebuild it by hand.
-            var status = EtlReplatformStatus.NotSupported_ReplatformExpected;
+            var status = EtlReplatformStatus.NotSupported;
             if (evalOpText.Equals("Constraint", StringComparison.OrdinalIgnoreCase) &&
                 (constraintValue.Equals("Success", StringComparison.OrdinalIgnoreCase) ||
                  constraintValue.Equals("Completion", StringComparison.OrdinalIgnoreCase)))
             {
-                status = EtlReplatformStatus.FullyReplatformed;
+                status = EtlReplatformStatus.Full;
             }
             // The combinator, evaluation operation and constraint value are stored whatever the
             // status, so downstream consumers never have to parse the DTSX again.

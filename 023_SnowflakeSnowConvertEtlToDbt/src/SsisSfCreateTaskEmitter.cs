@@ -10,6 +10,7 @@ using Snowflake.SnowConvert.EtlToDbt.Dag;
 using Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTranslators.SSIS;
 using Snowflake.SnowConvert.EtlToDbt.Services;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
+using Snowflake.SnowConvert.EtlToDbt.Utils;
 
 namespace Snowflake.SnowConvert.EtlToDbt;
 
@@ -100,7 +101,7 @@ public class SsisSfCreateTaskEmitter : SfCreateTaskEmitter
 		var guard = SsisPrecedenceExpressionGuardBuilder.Plan(
 			orchestratorTask,
 			translationContext,
-			ownsBodyGuard: true);
+			allowTaskWhen: true);
 		var condition = guard.WhenCondition;
 		// Issue comments go on the WHEN condition only when the plan produced one.
 		if (condition is not null)
@@ -191,7 +192,7 @@ public class SsisSfCreateTaskEmitter : SfCreateTaskEmitter
 		List<ISqlStatement> statements)
 	{
 		var guard = SsisPrecedenceExpressionGuardBuilder.Plan(
-			task, context, ownsBodyGuard: true);
+			task, context, allowTaskWhen: true);
 		if (!guard.HasWork || guard.WhenCondition is not null)
 		{
 			// A WHEN condition already carries the expression.
@@ -240,7 +241,7 @@ public class SsisSfCreateTaskEmitter : SfCreateTaskEmitter
 			[
 				SfEmit.Instance.Stat(
 					SqlEmit.Instance.CompoundStat(result.ToArray()),
-					withSemicolon: true)
+					semicolon: true)
 			];
 		}
 

@@ -67,7 +67,7 @@ public sealed class RelationalLandingResolver : IRelationalLandingResolver
         // Classification can still report the configuration as unresolved, which also yields false
         // and a null dictionary.
         if (configurationStatus is null ||
-            configurationStatus.State != DatabaseIngestionConfigurationState.Resolved)
+            configurationStatus.State != DatabaseIngestionConfigurationState.Applied)
         {
             return false;
         }
@@ -78,7 +78,7 @@ public sealed class RelationalLandingResolver : IRelationalLandingResolver
             {
                 var classification = relationalObject.Ingestion;
                 return classification is not null &&
-                    classification.State == RelationalObjectIngestionState.Resolved &&
+                    classification.State == RelationalObjectIngestionState.Ingestion &&
                     classification.Landing is not null;
             })
             .ToDictionary(

@@ -22,11 +22,11 @@ public static class RelationalLandingTablesDdlBuilder
                 relationalObject is
                 {
                     Kind: RelationalObjectKind.Table,
-                    ResolutionState: RelationalObjectResolutionState.Precise,
+                    ResolutionState: RelationalObjectResolutionState.Resolved,
                     Ingestion:
                     {
-                        State: RelationalIngestionClassificationState.Active,
-                        Mode: RelationalIngestionMode.DownloadOnly,
+                        State: RelationalObjectIngestionState.Ingestion,
+                        Mode: RelationalObjectIngestionMode.Snapshot,
                         Landing: not null,
                     },
                 }

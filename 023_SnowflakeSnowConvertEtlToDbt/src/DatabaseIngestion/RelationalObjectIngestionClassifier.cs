@@ -173,7 +173,7 @@ public static class RelationalObjectIngestionClassifier
         && relationalObject is
         {
           Kind: RelationalObjectKind.Table,
-          ResolutionState: RelationalResolutionState.ExactStatic,
+          ResolutionState: RelationalObjectResolutionState.Resolved,
           Identity: not null,
         })
     {
@@ -231,7 +231,7 @@ public static class RelationalObjectIngestionClassifier
     // A Server scope matches only data-source servers and a Connection scope only named
     // connections, so one rule can never match both.
     if (scope.Server is not null && (
-          server.Kind != RelationalServerKind.DataSource
+          server.Kind != RelationalServerKind.ResolvedHost
           || !IdentifierEquals(scope.Server, server.Value)))
     {
       return false;

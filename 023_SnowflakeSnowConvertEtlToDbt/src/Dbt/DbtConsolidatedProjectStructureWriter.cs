@@ -283,17 +283,17 @@ public class DbtConsolidatedProjectStructureWriter : IDbtConsolidatedProjectStru
         // The project name and profile are fixed literal values. The same Name and Profile are
         // written for every package, whatever packageName is.
         var projectSpec = new DbtConsolidatedProjectSpec(
-            Name: "YOUR_PROJECT_NAME",
-            Version: "1.0.0",
-            ConfigVersion: 2,
-            Profile: "YOUR_PROFILE_NAME",
-            ModelPaths: ["models"],
-            AnalysisPaths: ["analyses"],
-            TestPaths: ["tests"],
-            SeedPaths: ["seeds"],
-            MacroPaths: ["macros"],
-            SnapshotPaths: ["snapshots"],
-            Models: modelsFolderStructure);
+            name: "YOUR_PROJECT_NAME",
+            version: "1.0.0",
+            configVersion: 2,
+            profile: "YOUR_PROFILE_NAME",
+            modelPaths: ["models"],
+            analysisPaths: ["analyses"],
+            testPaths: ["tests"],
+            seedPaths: ["seeds"],
+            macroPaths: ["macros"],
+            snapshotPaths: ["snapshots"],
+            models: modelsFolderStructure);
 
         var varsDict = DbtProjectVarsBuilder.BuildVarsDictionary(variables);
         // The vars block is set only when at least one variable produced an entry. With no

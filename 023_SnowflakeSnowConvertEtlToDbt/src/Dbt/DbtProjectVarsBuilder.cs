@@ -134,10 +134,10 @@ public static class DbtProjectVarsBuilder
         SqlTypeOf(dataType) switch
         {
             SqlType.Bool or SqlType.Boolean => false,
-            SqlType.BigInt or SqlType.ByteInt or SqlType.Dec or SqlType.Decimal or SqlType.Double
+            SqlType.Bigint or SqlType.Byteint or SqlType.Dec or SqlType.Decimal or SqlType.Double
                 or SqlType.Float or SqlType.Float4 or SqlType.Float8 or SqlType.Int or SqlType.Integer
-                or SqlType.Number or SqlType.Numeric or SqlType.Real or SqlType.SmallInt
-                or SqlType.TinyInt => 0,
+                or SqlType.Number or SqlType.Numeric or SqlType.Real or SqlType.Smallint
+                or SqlType.Tinyint => 0,
             _ => string.Empty,
         };
 

@@ -1,3 +1,4 @@
+using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Services;
 using Snowflake.SnowConvert.EtlToDbt.OutputSerialization.Models;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
 using System.Collections.Generic;

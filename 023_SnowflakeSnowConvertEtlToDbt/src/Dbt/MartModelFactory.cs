@@ -55,22 +55,19 @@ public static class MartModelFactory
         // default.
         var acrossDbDefault = query.Metadata.DatabaseVar is not null ? query.Metadata.TargetDatabase : null;
         var incremental = new DbtIncrementalConfig(
-            DbtIncrementalStrategy: dbtIncrementalStrategy,
-            DbtUniqueKey: dbtUniqueKey,
-            UpdateStrategyUpdateColumns: updateColumns,
+            IncrementalStrategy: dbtIncrementalStrategy,
+            UniqueKey: dbtUniqueKey,
+            MergeUpdateColumns: updateColumns,
             TargetSchema: targetSchema,
-            LookupDependencies: null,
-            OverrideName: null,
-            Tags: null,
-            SchemaVar: schemaVar,
+            TargetSchemaVar: schemaVar,
             TargetDatabase: acrossDatabase,
-            TargetDatabaseIsAbsolute: identity is not null || pin.IsAbsolute || query.Metadata.TargetSchemaIsAbsolute,
+            SchemaIsAbsolute: identity is not null || pin.IsAbsolute || query.Metadata.TargetSchemaIsAbsolute,
             AliasVar: query.Metadata.AliasVar,
-            TargetSchemaVarDefault: acrossVars,
-            DatabaseVar: acrossDbVar,
-            TargetDatabaseVarDefault: acrossDbDefault,
-            UpdateStrategyMergeUpdateLegs: query.Metadata.MergeUpdateLegs,
-            UpdateStrategyMergeUpdateLegInsertsUnmatched: query.Metadata.MergeUpdateLegInsertsUnmatched);
+            SchemaVarDefault: acrossVars,
+            TargetDatabaseVar: acrossDbVar,
+            DatabaseVarDefault: acrossDbDefault,
+            MergeUpdateLegs: query.Metadata.MergeUpdateLegs,
+            MergeUpdateLegInsertsUnmatched: query.Metadata.MergeUpdateLegInsertsUnmatched);
 
         // Raw-contents bypass: same pattern as IntermediateModelFactory /
         // StagingModelFactory. When the artifact carries an explicit rendered

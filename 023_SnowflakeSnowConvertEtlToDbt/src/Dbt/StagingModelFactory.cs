@@ -25,7 +25,7 @@ public static class StagingModelFactory
                 query.TransformationName,
                 tags: null,
                 materialization: null,
-                sqlContent: DbtSqlFormatter.StripTrailingSemicolon(rawOverride),
+                contents: DbtSqlFormatter.StripTrailingSemicolon(rawOverride),
                 preHook: null,
                 postHook: null);
         }

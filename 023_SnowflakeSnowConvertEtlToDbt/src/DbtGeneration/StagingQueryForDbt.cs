@@ -15,7 +15,7 @@ public record StagingQueryForDbt(
     string TransformationName,
     Transformation Transformation,
     DbtArtifactMetadata Metadata
-    ) : IStagingQueryForDbt
+    ) : IStagingQueryForDbt, IVariablePlaceholderQuery
 {
     /// <summary>
     /// Settable after construction; left null unless the caller assigns them.

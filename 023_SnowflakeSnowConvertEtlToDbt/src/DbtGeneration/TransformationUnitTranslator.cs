@@ -89,7 +89,7 @@ public class TransformationUnitTranslator : IEtlIrToDbtTranslator
         // The issue and the not-converted status are registered against the original
         // transformation id before the placeholder model is built.
         ctx.AssessmentReportsServiceForContainer.RegisterEwi(transformation.Id, issueName, issueArgs);
-        ctx.AssessmentReportsServiceForContainer.RegisterStatus(transformation.Id, Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting.EtlReplatformStatus.NotConverted);
+        ctx.AssessmentReportsServiceForContainer.RegisterStatus(transformation.Id, Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting.EtlReplatformStatus.NotSupported);
 
         return new UnsupportedTransformationTranslator().Translate(unsupportedTransformation, ctx);
     }

@@ -278,11 +278,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DtsxSsis
                 // final result.
                 var context = new SsisOrchestrationConversionContext(
                     source.GetItemName(),
-                    new MigrationPathInfo(
-                        etlReplatformPath: _etlReplatformPath,
-                        codePath: outputDir,
-                        infPath: null,
-                        codeIsFile: true),
+                    new MigrationPathInfo(_etlReplatformPath, outputDir),
                     reportsBuilderForFile,
                     currentFileName,
                     _fileSystemService,
@@ -407,14 +403,14 @@ namespace Snowflake.SnowConvert.EtlToDbt.DtsxSsis
                     // The callback runs once per task that orchestration conversion records. The
                     // target type is read from context at call time, so it reflects whether
                     // stored-procedure output was chosen for this package.
-                    orchestratorUnits = _orchestrationConverter.ConvertOrchestrators(source.AsTypedSource<DtsxExecutable>(), context, recordTaskDetail: (executable, ctx) =>
+                    orchestratorUnits = _orchestrationConverter.ConvertOrchestrators(new[] { item }, context, recordTaskDetail: (executable, ctx) =>
                     {
                         RecordControlFlowTaskTargets(
                             source.GetItemName(),
                             ctx,
                             context.IsGeneratingStoredProcedure
                                 ? EtlOrchestrationTargetOutput.StoredProcedure
-                                : EtlOrchestrationTargetOutput.Task,
+                                : EtlOrchestrationTargetOutput.TaskGraph,
                             EtlOrchestratorTargetPath.FromSourceFile(context.FileName));
                     });
 
@@ -460,12 +456,12 @@ namespace Snowflake.SnowConvert.EtlToDbt.DtsxSsis
 
                 // Create result object
                 var result = new EtlConversionResult(
-                    dbtArtifacts: dbtArtifacts,
-                    procedureCreationScripts: orchestratorUnits,
-                    variableDefinitions: allDefinitions,
-                    socBindings: validConnectionManagers,
-                    udfManager: _udfManager,
-                    fileFormatScripts: fileFormatScripts,
+                    dbtArtifacts,
+                    orchestratorUnits,
+                    allDefinitions,
+                    validConnectionManagers,
+                    _udfManager,
+                    fileFormatScripts,
                     null,
                     null,
                     EtlTechnology.Ssis)
@@ -591,8 +587,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.DtsxSsis
                     executable: executable,
                     dagPipeline: transformationDag,
                     ewiService: _ewiService,
-                    replatformReportsBuilder: pipelineContainerBuilder,
-                    fileName: source.GetItemName())
+                    etlAssessmentBuilderForPipelineContainer: pipelineContainerBuilder,
+                    inputFileName: source.GetItemName())
                 {
                     AllDefinitions = allDefinitions,
                     TransformedSqlCache = context.TransformedSqlCache,
@@ -640,11 +636,11 @@ namespace Snowflake.SnowConvert.EtlToDbt.DtsxSsis
                 var pipelineRelationalObjects = SsisRelationalObjectCollector.Collect(
                     singleTaskEligibleTransformations,
                     new SsisRelationalObjectCollectContext(
-                        rawFileName: source.GetItemName(),
-                        dataFlowName: dataFlowName,
-                        executableDtsId: projectionContext.ExecutableDtsid,
-                        connectionManagerService: _connectionManagerService,
-                        projectLanguage: _sqlProcessor.CurrentLanguageName));
+                        PackagePath: source.GetItemName(),
+                        DataFlowName: dataFlowName,
+                        ExecutableDtsId: projectionContext.ExecutableDtsid,
+                        ConnectionManagerService: _connectionManagerService,
+                        SourceDialect: _sqlProcessor.CurrentLanguageName));
                 // Relational objects are added before promotion. Promotion then acts on the same
                 // objects that go into the result.
                 relationalObjects.AddRange(pipelineRelationalObjects);
@@ -660,17 +656,13 @@ namespace Snowflake.SnowConvert.EtlToDbt.DtsxSsis
                 // Prepare context for data flow processing strategy
                 var dataFlowContext = new DataFlowProcessingContext
                 {
-                    TransformationDag = transformationDag,
+                    TransformationDag = transformationPipeline,
                     ExecutionOrder = executionOrder,
                     DataFlowName = dataFlowName,
                     ExecutableName = executableRefIdValue,
                     DbtProjectContext = dbtGenerationContext,
                     ReportsBuilder = pipelineContainerBuilder,
-                    PathInfo = new MigrationPathInfo(
-                          etlReplatformPath: _etlReplatformPath,
-                          codePath: outputDir,
-                          infPath: source.GetItemName(),
-                          codeIsFile: true),
+                    PathInfo = new MigrationPathInfo(_etlReplatformPath, outputDir, source.GetItemName()),
                     DecoratedSource = source,
                     FileSystemService = _fileSystemService,
                     ProjectionContext = projectionContext,
@@ -730,11 +722,11 @@ namespace Snowflake.SnowConvert.EtlToDbt.DtsxSsis
                         }
                         var procedureAst = EtlPipelineProcedureBuilder.BuildProcedure(
                             procedureName: procedureName,
-                            bodyScript: processingResult.SnowflakeScript,
-                            allDefinitions: allDefinitions,
+                            compositorBody: processingResult.SnowflakeScript,
+                            variableCatalog: allDefinitions,
                             procedureEmitter: _procedureEmitter,
                             logger: _logger,
-                            additionalStatements: postStatements);
+                            extraStatements: postStatements);
                         var procedureScript = _prettyPrinterService.PrettyPrintCode(procedureAst);
                         context.DataFlowProcedureUnits.Add(new MappingProcedureSnowflakeUnit(
                             MappingProcedureName: procedureName,

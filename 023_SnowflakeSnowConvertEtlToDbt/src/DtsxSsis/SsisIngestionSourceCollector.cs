@@ -232,7 +232,7 @@ internal static class SsisIngestionSourceCollector
                     out var runtimeVariableName,
                     out var runtimeVariableTokens))
             {
-                selection = new IngestionSelection(IngestionSelectionKind.RuntimePath);
+                selection = new IngestionSelection(IngestionSelectionKind.RuntimePath, null, null, false);
                 destinationKeyPolicy = IngestionDestinationKeyPolicy.RelativeFromRoot;
                 resolutionState = IngestionResolutionState.RequiresMapping;
                 observedLocations = ObservedLocations(
@@ -257,12 +257,12 @@ internal static class SsisIngestionSourceCollector
                     destinationKeyPolicy = IngestionDestinationKeyPolicy.Basename;
                     selection = new IngestionSelection(
                         IngestionSelectionKind.Exact,
-                        staticFileName);
+                        staticFileName, null, false);
                 }
                 else
                 {
                     destinationKeyPolicy = IngestionDestinationKeyPolicy.RelativeFromRoot;
-                    selection = new IngestionSelection(IngestionSelectionKind.RuntimePath);
+                    selection = new IngestionSelection(IngestionSelectionKind.RuntimePath, null, null, false);
                     var variableTokens = new List<string>();
                     // The expression's variable tokens are rewritten as dbt constant references
                     // for the runtime binding.
@@ -285,7 +285,7 @@ internal static class SsisIngestionSourceCollector
                     : null;
                 selection = new IngestionSelection(
                     IngestionSelectionKind.Exact,
-                    exactFileName ?? "UNKNOWN_FILE");
+                    exactFileName ?? "UNKNOWN_FILE", null, false);
                 destinationKeyPolicy = IngestionDestinationKeyPolicy.Basename;
                 resolutionState = string.IsNullOrWhiteSpace(exactFileName)
                     ? IngestionResolutionState.RequiresMapping
@@ -312,26 +312,25 @@ internal static class SsisIngestionSourceCollector
             stableForEachSelection,
             destinationKeyPolicy);
         return new IngestionSource(
-            id: $"ssis:{(source.IsProjectLevelConnection ? "project" : "package")}-cm:{Hash(scopedIdentity, 12)}",
-            technology: IngestionTechnology.Ssis,
+            Id: $"ssis:{(source.IsProjectLevelConnection ? "project" : "package")}-cm:{Hash(scopedIdentity, 12)}",
+            Technology: IngestionTechnology.Ssis,
             identityScope,
-            packageName: PackageDisplayName(source),
-            connectionName: ConnectionDisplayName(source.ConnectionManagerName),
-            boundPrefix: landPrefix,
-            observedLocations: observedLocations,
-            selection: selection,
-            destinationKeyPolicy: destinationKeyPolicy,
-            parameters: IngestionSourceParameters.CreateMigrationDefaults(),
-            consumers: [
+            PackageName: PackageDisplayName(source),
+            ConnectionName: ConnectionDisplayName(source.ConnectionManagerName),
+            BoundPrefix: landPrefix,
+            OriginalLocations: observedLocations,
+            Selection: selection,
+            DestinationKeyPolicy: destinationKeyPolicy,
+            SourceParameters: IngestionSourceParameters.CreateMigrationDefaults(),
+            Consumers: [
                 new IngestionConsumer(
                     source.PackageName + "." + SsisNameUtilities.GetComponentNameWithoutPackage(source.TransformationId),
                     source.FileFormatName)],
-            resolution: resolutionState,
-            idempotency: new IngestionIdempotencyPolicy(
-                IngestionIdempotencyMode.EtagThenSizeAndModifiedTime,
-                SupportsManifestMetadata: true),
-            mapping: null,
-            runtimePathBinding: runtimePathBinding);
+            ResolutionState: resolutionState,
+            Idempotency: new IngestionIdempotencyPolicy(
+                IngestionIdempotencyMode.EtagThenSizeAndModifiedTime),
+            Mapping: null,
+            RuntimePathBinding: runtimePathBinding);
     }
 
     private static string BuildIdentity(

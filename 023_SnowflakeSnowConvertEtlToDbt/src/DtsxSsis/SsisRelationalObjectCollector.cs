@@ -342,7 +342,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DtsxSsis
         }
 
         private static string? ResolveVariableExpression(
-            Variables.EtlVariableReference? variableReference,
+            EtlToDbt.Variables.EtlVariableReference? variableReference,
             string? fallback,
             string defaultExpression)
         {

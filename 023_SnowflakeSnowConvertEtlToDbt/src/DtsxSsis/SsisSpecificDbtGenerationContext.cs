@@ -24,7 +24,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DtsxSsis;
 /// and model kinds against the DAG, and translates package expressions with this flow's column and
 /// variable state.
 /// </summary>
-public class SsisSpecificDbtGenerationContext : BaseEtlIrToDbtContext
+public class SsisSpecificDbtGenerationContext : BaseEtlIrToDbtContext, IEtlIrToDbtContext
 {
     private IDecorated decoratedSource;
     private readonly string executableName;

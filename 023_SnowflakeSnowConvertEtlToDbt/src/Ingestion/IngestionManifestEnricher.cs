@@ -34,7 +34,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Ingestion
             var fileName = source.Selection.FileName;
             // A RegularName selection with a blank or whitespace file name counts as a scan of the
             // prefix, so both object paths stay null.
-            bool fileSelector = source.Selection.Kind == IngestionSelectionKind.RegularName
+            bool fileSelector = source.Selection.Kind == IngestionSelectionKind.Exact
                 && !string.IsNullOrWhiteSpace(fileName);
 
             // Bucket and stage paths share the same BoundPrefix and file name, so the two object

@@ -10,7 +10,7 @@ internal static class IngestionPathMapper
     {
         // Only sources in the Mapped state can produce a destination.
         ArgumentNullException.ThrowIfNull(source);
-        if (source.ResolutionState != IngestionResolutionState.Mapped)
+        if (source.ResolutionState != IngestionResolutionState.Resolved)
             throw new InvalidOperationException($"ingestion source '{source.Id}' requires a customer mapping.");
         ValidateBoundPrefix(source.BoundPrefix);
         // A blank source prefix becomes empty, so the whole key is treated as relative.

@@ -10,4 +10,4 @@ public readonly record struct EmbeddedSqlFragment(
     string LineageId,
     string FileName,
     string ImplicitScope,
-    SourceLanguage? OverrideDialect);
+    SourceLanguage? OverrideDialect = null);

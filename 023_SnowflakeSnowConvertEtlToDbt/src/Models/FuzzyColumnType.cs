@@ -15,5 +15,8 @@ public enum FuzzyColumnType
     Confidence,
 
     /// <summary>Per-column similarity score.</summary>
-    SimilarityPerColumn
+    SimilarityPerColumn,
+
+    // A column whose role is not yet set: FuzzyOutputColumn's default.
+    Unknown
 }

@@ -94,7 +94,7 @@ public static class DatabaseOpenflowVersionedFlowSnapshotEmitter
     => relationalObject?.Kind == RelationalObjectKind.Table
       && relationalObject.ResolutionState == RelationalObjectResolutionState.Resolved
       && relationalObject.Identity is not null
-      && relationalObject.Ingestion is { State: RelationalObjectIngestionState.IngestionChoiceRecorded, Mode: RelationalObjectIngestionMode.Snapshot } ingestion
+      && relationalObject.Ingestion is { State: RelationalObjectIngestionState.Ingestion, Mode: RelationalObjectIngestionMode.Snapshot } ingestion
       && ingestion.Landing is not null;
 
   private static DatabaseSourceGroup BuildSourceGroup(

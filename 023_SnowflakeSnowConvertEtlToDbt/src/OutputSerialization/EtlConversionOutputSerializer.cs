@@ -576,7 +576,7 @@ public class EtlConversionOutputSerializer(
     {
         var pending = contract.Objects.Where(relationalObject =>
             relationalObject is not null &&
-            relationalObject.Ingestion?.State == DatabaseIngestionResolutionState.Resolved &&
+            relationalObject.Ingestion?.State == RelationalObjectIngestionState.Ingestion &&
             relationalObject.Ingestion.Mode == RelationalObjectIngestionMode.Snapshot &&
             (relationalObject.ResolutionState == RelationalObjectResolutionState.RequiresMapping ||
              relationalObject.Kind == RelationalObjectKind.Query));
@@ -747,9 +747,7 @@ public class EtlConversionOutputSerializer(
             entry => entry.Key,
             entry => new WorkloadDataFlowArtifacts(
                 entry.Value.DbtArtifacts,
-                entry.Value.MartsOnSchemaChange,
-                HasRuntimeJobParameters: false,
-                HasNonMacroPreHooks: false));
+                entry.Value.MartsOnSchemaChange));
         lock (workloadPackagesLock)
         {
             // Key by technology + package, not the bare package name, so that two

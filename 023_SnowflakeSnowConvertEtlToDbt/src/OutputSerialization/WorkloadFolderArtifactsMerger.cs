@@ -53,9 +53,7 @@ public static class WorkloadFolderArtifactsMerger
 
             mappings[mappingName] = new WorkloadDataFlowArtifacts(
                 dbtArtifacts,
-                mapping.MartsOnSchemaChange,
-                hasProjectTests: true,
-                hasSelectorArtifacts: true);
+                mapping.MartsOnSchemaChange);
         }
 
         var mergedVariables = new Dictionary<string, EtlVariableDefinition>(StringComparer.Ordinal);

@@ -55,7 +55,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment
 
             // With no resolver, column leaves keep whatever default naming the expression's own
             // decomposition uses.
-            return condition.DecomposePredicate(predicateText).Root;
+            return condition.DecomposePredicate(predicateText, null).Root;
         }
 
         /// <summary>
@@ -166,7 +166,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment
             {
                 // Only SQL expressions get the unquoted-literal hook, so a quoted '$$Name' in an
                 // SSIS or Informatica condition stays a plain string literal.
-                return sqlExpr.DecomposePredicate(predicateText, column, LikePatternSyntax.Unanchored, unquoted => ReadQuotedMappingVariable(unquoted));
+                return sqlExpr.DecomposePredicate(predicateText, column, LikePatternSyntax.Standard, unquoted => ReadQuotedMappingVariable(unquoted));
             }
 
             // A null condition gives a null decomposition, which the callers pass on through

@@ -16,9 +16,9 @@ internal sealed record EtlEmbeddedSelectItem(
     internal bool IsExpression => Expression != null;
 
     /// <summary>
-    /// Pairs are (bare name, written form), in the same shape ReferencedOperands returns.
+    /// Pairs are (table, column), the resolved operand columns the reader records.
     /// </summary>
-    internal IReadOnlyList<(string BareName, string Written)> Operands { get; init; }
+    internal IReadOnlyList<(string Table, string Column)> Operands { get; init; }
 
     /// <summary>
     /// The item as structure; <see cref="Operands"/> is its bare/written operand projection.

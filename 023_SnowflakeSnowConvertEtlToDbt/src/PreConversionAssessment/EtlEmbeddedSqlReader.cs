@@ -301,7 +301,7 @@ internal static class EtlEmbeddedSqlReader
 
         return RelationOf(profile, name, relations, keyFactory)
                 ?.Resolve(name.GetName(NameFormat.DoubleQuotes) ?? string.Empty) is { } resolved
-            ? resolved.Item2.Unbracketed()
+            ? resolved.Item2.StripIdentifierDelimiters()
             : null;
     }
 
@@ -757,7 +757,7 @@ internal static class EtlEmbeddedSqlReader
                 // converted column is still listed but is not mapped to an output.
                 if (keepsType)
                 {
-                    outputName = (OutputName(item) ?? string.Empty).Unbracketed();
+                    outputName = (OutputName(item) ?? string.Empty).StripIdentifierDelimiters();
                 }
 
                 collector.Add(TableColumnOf(profile, columnRef, relations, keyFactory), outputName);
@@ -818,7 +818,7 @@ internal static class EtlEmbeddedSqlReader
         if (node.Kind == "atom"
             && node.Columns?.FirstOrDefault() is { } column
             && !node.Columns.Skip(1).Any()
-            && column.Unbracketed() is { } name
+            && column.StripIdentifierDelimiters() is { } name
             && node.Operands?.FirstOrDefault(operand => operand.Kind == "literal") is { Text: { } text })
         {
             literals.TryAdd(name, text);
@@ -902,7 +902,7 @@ internal static class EtlEmbeddedSqlReader
 
             foreach (var column in EtlSourceFilterPredicates.ReferencedColumns(predicate))
             {
-                if (column.Unbracketed() is not { } name)
+                if (column.StripIdentifierDelimiters() is not { } name)
                 {
                     continue;
                 }

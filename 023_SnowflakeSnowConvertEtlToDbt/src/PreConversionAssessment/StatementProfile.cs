@@ -211,14 +211,14 @@ public sealed class StatementProfile
                                            {
                                                Type: SqlOuterJoinTypeKeyword
                                                {
-                                                   Kind: Keyword.LEFT or Keyword.FULL
+                                                   Kind: Keyword.Left or Keyword.Full
                                                }
                                            }
                                            || nesting.Joined.Join is SqlCrossOuterApplyClause
                                            {
                                                CrossOuter: SqlCrossOuterKeyword
                                                {
-                                                   Kind: Keyword.OUTER
+                                                   Kind: Keyword.Outer
                                                }
                                            };
     }
@@ -604,7 +604,7 @@ public sealed class StatementProfile
                                                              {
                                                                  Type: SqlOuterJoinTypeKeyword
                                                                  {
-                                                                     Kind: Keyword.RIGHT or Keyword.FULL
+                                                                     Kind: Keyword.Right or Keyword.Full
                                                                  }
                                                              };
     }

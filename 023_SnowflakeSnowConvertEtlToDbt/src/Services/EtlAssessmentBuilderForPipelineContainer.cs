@@ -189,10 +189,10 @@ public class EtlAssessmentBuilderForPipelineContainer : IEtlAssessmentBuilderFor
                 subtype,
                 status,
                 issues,
-                defaultKind: GetDefaultKindForContainerChild(),
+                kind: GetDefaultKindForContainerChild(),
                 additionalInfoValue,
                 declarationName,
-                friendlyName: displayName
+                displayName: displayName
             );
 
             if (ewis.TryGetValue(fullName, out ewiList))
@@ -207,16 +207,16 @@ public class EtlAssessmentBuilderForPipelineContainer : IEtlAssessmentBuilderFor
         }
     }
 
-    public IReadOnlyList<(IssueName IssueName, object[] Args)> GetCollectedIssuesWithArgs()
+    public IReadOnlyList<(IssueName Name, object[] Args)> GetCollectedIssuesWithArgs()
     {
         // Flattens issues from all components, in per-component registration order; component
         // order follows dictionary enumeration.
         return ewis.Values.SelectMany(ewiList => ewiList).ToList();
     }
 
-    public IReadOnlyDictionary<string, IReadOnlyList<(IssueName IssueName, object[] Args)>> GetCollectedIssuesByComponent()
+    public IReadOnlyDictionary<string, IReadOnlyList<(IssueName Name, object[] Args)>> GetCollectedIssuesByComponent()
     {
-        var collectedIssuesByComponent = new Dictionary<string, IReadOnlyList<(IssueName IssueName, object[] Args)>>(ewis.Count);
+        var collectedIssuesByComponent = new Dictionary<string, IReadOnlyList<(IssueName Name, object[] Args)>>(ewis.Count);
 
         foreach (var (fullName, ewiList) in ewis)
         {

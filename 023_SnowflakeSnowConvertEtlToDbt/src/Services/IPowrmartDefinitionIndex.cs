@@ -8,11 +8,11 @@ namespace Snowflake.SnowConvert.EtlToDbt.Services;
 /// </summary>
 public interface IPowrmartDefinitionIndex
 {
-    IReadOnlyDictionary<string, (InfPcTransformation, string)> Transformations { get; }
+    IReadOnlyDictionary<string, (InfPcTransformation Definition, string FullName)> Transformations { get; }
 
     IReadOnlyList<string> DuplicateTransformationNames { get; }
 
-    IReadOnlyDictionary<string, (InfPcTransformation, string)> FolderTransformations { get; }
+    IReadOnlyDictionary<string, (InfPcTransformation Definition, string FullName)> FolderTransformations { get; }
 
     IReadOnlyDictionary<string, InfPcSourceElement> Sources { get; }
 

@@ -25,7 +25,7 @@ public class InfPcMappingTransformationIssueRegistry : IInfPcMappingTransformati
 
     public void RegisterMappingIssues(
         string relativeFilePath,
-        IReadOnlyDictionary<string, IReadOnlyList<(IssueName issueName, object[] parameters)>> issuesByComponent)
+        IReadOnlyDictionary<string, IReadOnlyList<(IssueName Name, object[] Args)>> issuesByComponent)
     {
         if (string.IsNullOrWhiteSpace(relativeFilePath) || issuesByComponent == null)
         {
@@ -35,7 +35,7 @@ public class InfPcMappingTransformationIssueRegistry : IInfPcMappingTransformati
         issuesByMapping[relativeFilePath] = issuesByComponent;
     }
 
-    public IReadOnlyDictionary<string, IReadOnlyList<(IssueName issueName, object[] parameters)>> GetMappingIssues(
+    public IReadOnlyDictionary<string, IReadOnlyList<(IssueName Name, object[] Args)>> GetMappingIssues(
         string relativeFilePath)
     {
         if (string.IsNullOrWhiteSpace(relativeFilePath))

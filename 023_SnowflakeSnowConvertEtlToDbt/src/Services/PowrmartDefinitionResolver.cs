@@ -306,6 +306,6 @@ public class PowrmartDefinitionResolver : IPowrmartDefinitionResolver
         var requiredFolderName = shortcut.Shortcut is null
             ? null
             : InfPcExtensionUtils.GetName(shortcut.Shortcut.FolderName);
-        return (shortcut.Name, requiredFolderName);
+        return (shortcut.Definition, requiredFolderName);
     }
 }

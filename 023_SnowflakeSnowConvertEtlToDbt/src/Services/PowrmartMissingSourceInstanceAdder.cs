@@ -56,10 +56,10 @@ public class PowrmartMissingSourceInstanceAdder : IPowrmartMissingSourceInstance
                 && missingSources.Contains(lookupTableName)
                 && !instanceSourcesNames.Contains(lookupTableName))
             {
-                Sequence.Builder<InfPcInstanceElement> instancesBuilder = mapping.Instances.GetInstance();
+                var instancesBuilder = mapping.Instances.ToBuilder();
                 instancesBuilder
                     .Add(InfPcEmit.Instance.InstanceElement(
-                        literal: InfPcEmit.Instance.Literal(lookupTableName),
+                        name: InfPcEmit.Instance.Literal(lookupTableName),
                         reusable: null,
                         type: InfPcEmit.Instance.Literal("SOURCE"),
                         description: null,
@@ -67,7 +67,7 @@ public class PowrmartMissingSourceInstanceAdder : IPowrmartMissingSourceInstance
                         transformationName: InfPcEmit.Instance.Literal(lookupTableName)));
                 // A new mapping is built from the extended sequence and replaces the caller's
                 // reference.
-                mapping = mapping.Copy(instances: instancesBuilder.ToSeq());
+                mapping = mapping.Copy(instances: instancesBuilder.Build());
                 // The name is recorded straight away so later lookups on the same table are
                 // ignored.
                 instanceSourcesNames.Add(lookupTableName);

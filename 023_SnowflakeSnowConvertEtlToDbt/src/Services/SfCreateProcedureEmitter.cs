@@ -170,7 +170,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Services
             // tag, then EXECUTE AS CALLER.
             var characteristics = new List<ISqlRoutineCharacteristic>
             {
-                Sql.LanguageClause(Sf.SpecificLanguague(Sf.LanguagueNameKeyword(LanguageName.SQL, default))),
+                Sql.LanguageClause(Sf.SpecificLanguague(Sf.LanguagueNameKeyword(Miberia.SnowFlake.Sql.Ast.LanguageName.SQL, default))),
             };
 
             // A null tag is skipped so the sequence holds no null characteristic.
@@ -235,7 +235,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Services
             var defaultClause = Sql.DefaultClause(Sql.DefaultOptionExpression(defaultValue));
             
             // Create parameter declaration with default value
-            var parameter = Sf.ParameterDeclaration(dataType, paramName, defaultParameterValue: defaultClause);
+            var parameter = Sf.ParameterDeclaration(dataType, paramName, defaultClause: defaultClause);
             
             // Create parameter list with single parameter
             var parameters = new List<SqlParameterDeclaration> { parameter };

@@ -131,7 +131,7 @@ public class SsisEmbeddedOrchestrationTasksConverter : IEmbeddedOrchestrationTas
             return SsisPrecedenceStatusTracker.TrackBody(
                 projectedDagPipeline,
                 orchestrator.GetName(),
-                continueOnFailureRequired: !IsPackageOnPostExecuteHandler(orchestrator, orchestrationContext),
+                raisesFailure: !IsPackageOnPostExecuteHandler(orchestrator, orchestrationContext),
                 taskStatements,
                 orchestrationContext);
         }

@@ -34,7 +34,7 @@ public static class DtsxExecutableExtensions
     /// Returns the root task name: the scoped package name when the context has one, otherwise the
     /// file name without the .dtsx extension.
     /// </summary>
-    public static string GetRootTaskName(IOrchestrationConversionContext conversionContext)
+    public static string GetRootTaskName(this IOrchestrationConversionContext conversionContext)
     {
         // Only the SSIS context carries a scoped package name. Other contexts, or a null package
         // name, fall back to the file name.

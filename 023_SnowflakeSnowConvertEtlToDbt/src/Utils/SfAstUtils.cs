@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Zenletia.Common.AST;
+using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
 
@@ -45,10 +46,10 @@ namespace Snowflake.SnowConvert.EtlToDbt.Utils
             {
                 // Compose the positioned comments: those above go on the first statement,
                 // those below go on the last statement
-                var aboveComments = stat.GetStart()[CommentPos.Above];
+                stat.GetStart().GetComments(out var aboveComments, out _, out _, out _);
                 // Above comments come from the start of the wrapper and below comments from its
                 // end, so comments attached to BEGIN and END are the ones that move.
-                var belowComments = stat.GetEnd()[CommentPos.Below];
+                stat.GetEnd().GetComments(out _, out _, out _, out var belowComments);
 
                 // Now get the statements from this section
                 var statements = compoundStat.Statements.ToBuilder();

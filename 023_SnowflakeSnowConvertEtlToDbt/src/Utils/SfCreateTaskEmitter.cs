@@ -54,7 +54,7 @@ public abstract class SfCreateTaskEmitter : ISfCreateTaskEmitter
         {
             OrReplace = Sql.OrReplace(),
             Name = GetSnowflakeTaskName(orchestratorTask),
-            Options = Sequence.Create([
+            Options = Sequence.Create((ISfCreateTaskOption[])[
                 BuildWarehouseClause(),
                 BuildPredecessorClause(orchestratorTask, translationContext),
                 ..GetAdditionalTaskOptions(orchestratorTask, translationContext)
@@ -113,7 +113,7 @@ public abstract class SfCreateTaskEmitter : ISfCreateTaskEmitter
         {
             OrReplace = Sql.OrReplace(),
             Name = rootTaskName,
-            Options = Sequence.Create([.. createTaskOptions]),
+            Options = Sequence.Create((ISfCreateTaskOption[])[.. createTaskOptions]),
             Statement = BuildTaskBodyStatement(sqlStatements, shouldEncapsulate),
         };
 
@@ -123,7 +123,7 @@ public abstract class SfCreateTaskEmitter : ISfCreateTaskEmitter
     private ISfCreateTaskOption BuildWarehouseClause()
     {
         return Sf.SimpleDdlConfigurationElement(
-            Sf.DdlConfigurationKeyword(DdlConfigurationOption.WAREHOUSE),
+            Sf.DdlConfigurationKeyword(DdlConfigurationOption.Warehouse),
             Sf.DdlIdentConfigurationValue(Sql.SimpleName(orchestrationLocation.TaskWarehouse))
         );
     }

@@ -266,7 +266,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Utils
             var patternLiteralExpr = Sql.LiteralExpr(Sql.Literal(patternValue));
             var patternArg = Sql.NameExprValue(Sql.Ident("PATTERN"), true, patternLiteralExpr);
             var listExprCmd = Sf.List(stagePathExpr, patternArg);
-            return Sf.Stat(listExprCmd, includeSemicolon: true);
+            return Sf.Stat(listExprCmd, semicolon: true);
         }
 
         // Non-Recursive mode filtering helpers
@@ -362,7 +362,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Utils
             // The cursor is declared inline, so this statement must appear where declarations are
             // allowed, before the loop that fetches the rows.
             var cursors = Sf.InlineDeclaration(cursorDecl);
-            return Sf.Stat(cursors, includeSemicolon: true);
+            return Sf.Stat(cursors, semicolon: true);
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 // Written for this build from its callers (FlatFileStageHelper, SsisIngestionSourceCollector, the SSIS
 // configurators, translators and variable extractors); the first commit does not hold this class. Only the
-// members called are here (ResolvePackageLineagePrefix is not: its one caller names a record member that is
-// in no file). It sits in the part's root namespace, where its callers in every sub-namespace see it
+// members called are here. It sits in the part's root namespace, where its callers in every sub-namespace see it
 // without a using. SSIS ref ids read "Package\Container\Component" with ".Outputs[...]" etc. after a component.
 using System.Text;
 using System.Text.RegularExpressions;
@@ -82,6 +81,13 @@ public static class SsisNameUtilities
         var name = (packageName ?? string.Empty).Trim();
         return name.EndsWith(".dtsx", StringComparison.OrdinalIgnoreCase) ? name[..^5] : name;
     }
+
+    /// <summary>
+    /// The package's lineage prefix: the DTSX root's DTS:ObjectName (the first segment of its ref ids), or, for a
+    /// package not parsed, its file name without extension.
+    /// </summary>
+    public static string ResolvePackageLineagePrefix(string? objectName, string filePath) =>
+        string.IsNullOrEmpty(objectName) ? GetPackageNameFromFileName(filePath) : objectName;
 
     /// <summary>The package name of a package file: its file name without extension.</summary>
     public static string GetPackageNameFromFileName(string? fileName, IFileSystemService? fileSystemService = null)

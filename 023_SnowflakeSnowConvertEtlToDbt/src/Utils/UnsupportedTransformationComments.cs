@@ -12,7 +12,7 @@ public static class UnsupportedTransformationComments
     /// <summary>
     /// Prepends the original SSIS transformation source as line comments above the provided AST node.
     /// </summary>
-    public static T WithSourceText<T>(T node, string originalTransformationText) where T : class, ICompound
+    public static T WithSourceText<T>(this T node, string originalTransformationText) where T : class, ICompound
     {
         // Blank source text leaves the node unchanged rather than adding empty comment lines.
         if (string.IsNullOrWhiteSpace(originalTransformationText))

@@ -73,7 +73,7 @@ public class SsisRegistryConversion : IRegistryStrategy
         var workflow = migrationDataService.EngineWorkFlow;
         // Both ETL workflows qualify, but an empty inventory skips the strategy so no registry is
         // opened when there is nothing to record.
-        return (workflow == EngineWorkFlow.Etl || workflow == EngineWorkFlow.EtlReConversion)
+        return (workflow == EngineWorkFlow.RegularConversion || workflow == EngineWorkFlow.OverrideConversion)
                && ssisInventory.GetAllPackages().Any();
     }
 
@@ -203,8 +203,8 @@ public class SsisRegistryConversion : IRegistryStrategy
 
             var outputs = outputTracker.GetAllForPackage(package.FilePath);
             var item = new SsisCodeUnitItem(package, outputs, etlTargetBasePath);
-            var context = new CodeUnitBuildContext(item, resolver);
-            var entry = provider.BuildForTarget(context, prefix, isEtl: true);
+            var context = new CodeUnitBuildContext(item, resolver, null);
+            var entry = provider.BuildForTarget(context, prefix, includeSource: true);
 
             // The builder may leave Files or CodeStatus unset, so they are created before the
             // source, artifacts and status are assigned.
@@ -229,7 +229,7 @@ public class SsisRegistryConversion : IRegistryStrategy
                 ConverterVersion = converterVersion
             };
 
-            RegistryOperations.StampRegistration(entry);
+            RegistryOperations.StampRegistration(entry, migrationDataService.SourceId);
             WarnOnPartsWithoutTarget(package.FilePath, entry);
             return entry;
         }

@@ -61,7 +61,7 @@ public class SsisRegistryParseAndAssess : IRegistryStrategy
 
     public bool IsApplicable()
     {
-        return migrationDataService.EngineWorkFlow == EngineWorkFlow.Parse && ssisInventory.GetAllPackages().Count > 0;
+        return migrationDataService.EngineWorkFlow == EngineWorkFlow.ParseAndAssess && ssisInventory.GetAllPackages().Count > 0;
     }
 
     public void Execute()
@@ -147,8 +147,8 @@ public class SsisRegistryParseAndAssess : IRegistryStrategy
         try
         {
             // With no outputs and no target base, the builder produces a source-only entry.
-            var item = new SsisCodeUnitItem(package, outputs: null, etlTargetBasePath: null);
-            var context = new CodeUnitBuildContext(item, resolver);
+            var item = new SsisCodeUnitItem(package, PerExecutableConversion: null, PackageTargetFolder: null);
+            var context = new CodeUnitBuildContext(item, resolver, null);
             var entry = provider.BuildForSource(context);
 
             // The source path is rewritten below, so an entry without Files.Source cannot be
@@ -161,7 +161,7 @@ public class SsisRegistryParseAndAssess : IRegistryStrategy
 
             var packageRelPath = RegistryPath.RelativeFrom(etlSourcesPath, package.FilePath);
             entry.Files.Source.Path = RegistryOperations.BuildSourceFilePath(etlFolderName, packageRelPath);
-            RegistryOperations.StampRegistration(entry);
+            RegistryOperations.StampRegistration(entry, migrationDataService.SourceId);
 
             return entry;
         }

@@ -26,8 +26,8 @@ internal static class SsisRegistryPartDependencyPopulator
             referenceCalculator,
             logger,
             logPrefix: "[CUR-SSIS]",
-            familyLabel: "SSIS",
-            buildPartUpdateBatch: references =>
+            dialectLabel: "SSIS",
+            buildBatch: references =>
             {
                 // Each entry's lineage prefix is the DTSX root element's `DTS:ObjectName`, which may
                 // differ from the file name. Folder-walk fallback covers the unparsed case.

@@ -185,7 +185,7 @@ public sealed class ChainConsolidator
             if (tailQuery.SqlQueryAst is SqlSelect
                 && statementNoComments is SqlSelect newSelect)
             {
-                tailOriginalComments = CommentUtils.CutNodeComments(ref newSelect);
+                tailOriginalComments = CommentUtils.CutNodeComments(ref newSelect, EmbeddedCommentsBehavior.All);
                 statementNoComments = newSelect;
             }
             else
@@ -674,7 +674,7 @@ public sealed class ChainConsolidator
     {
         // Without a qualified use of the old name, a rename alone is enough, and adding an alias
         // would only add noise.
-        if (!IdentityReprojectCteRemover.HasNameOutsideTablePosition(query, oldName))
+        if (!IdentityReprojectCteRemover.HasNameOutsideTablePosition([(ICompound)query], oldName))
         {
             return query;
         }

@@ -1,5 +1,6 @@
 using System.Runtime.CompilerServices;
 using Zenletia.Common.AST;
+using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Snowflake.SnowConvert.EtlToDbt.Dag;
@@ -123,9 +124,9 @@ public sealed class ChainDetector
                         // gives Root B, Steps [C], Leaf D.
                         chainNodes.Reverse(); // oldest first
                         chains.Add(new ModelChain(
-                            Root: chainNodes[0],
-                            Steps: chainNodes.Skip(1).ToList(),
-                            Leaf: leaf));
+                            Head: chainNodes[0],
+                            Body: chainNodes.Skip(1).ToList(),
+                            Tail: leaf));
                     }
 
                     break;
@@ -158,9 +159,9 @@ public sealed class ChainDetector
                     {
                         chainNodes.Reverse();
                         chains.Add(new ModelChain(
-                            Root: chainNodes[0],
-                            Steps: chainNodes.Skip(1).ToList(),
-                            Leaf: leaf));
+                            Head: chainNodes[0],
+                            Body: chainNodes.Skip(1).ToList(),
+                            Tail: leaf));
 
                         // Predecessor becomes a start point for discovery
                         toStartFrom.Add(pred.From);

@@ -65,9 +65,9 @@ public sealed class DbtArtifactDagBuilder : IDbtArtifactDagBuilder
             // Node ids must be unique per output: a transformation with outputs "a" and "b" yields
             // ids "T1__a" and "T1__b", while a single-output one keeps "T1".
             var node = new DagNode<DbtArtifactNode>(
-                Id: MakeArtifactId(result.Transformation.Id, result.SourceElementOutput),
-                Type: "DbtArtifact",
-                Element: artifactNode);
+                id: MakeArtifactId(result.Transformation.Id, result.SourceElementOutput),
+                type: "DbtArtifact",
+                element: artifactNode);
             pipeline.Nodes.Add(node);
         }
 
@@ -111,10 +111,10 @@ public sealed class DbtArtifactDagBuilder : IDbtArtifactDagBuilder
                     {
                         var edgeMeta = new DbtArtifactEdgeMetadata(SourceGroup: sourceGroup);
                         pipeline.Edges.Add(new DagEdge<DbtArtifactNode>(
-                            From: fromArtifact,
-                            To: toArtifact,
-                            Type: sourceGroup,
-                            Metadata: SerializeMetadata(edgeMeta)));
+                            from: fromArtifact,
+                            to: toArtifact,
+                            label: sourceGroup,
+                            additionalMetadata: SerializeMetadata(edgeMeta)));
                     }
                 }
             }

@@ -26,7 +26,7 @@ public static class DbtRefFinder
     private static IEnumerable<DbtRefLocation> FindAllIterator(ICompound root)
     {
         // The root itself is skipped, so a ref that is the root node is never reported.
-        foreach (var node in root.DescendentCompounds(includeStartCompound: false))
+        foreach (var node in root.DescendentCompounds(includeSelf: false))
         {
             if (node is SqlTableFunctionFactor factor
                 && TryExtractRefModelName(factor, out var modelName))

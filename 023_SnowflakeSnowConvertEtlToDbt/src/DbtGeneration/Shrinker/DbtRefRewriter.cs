@@ -182,7 +182,7 @@ internal static class DbtRefRewriter
             : withCte.Statement;
 
         // The CTE list and body are replaced; the other arguments are passed as null.
-        return withCte.Copy(withAutonomous: null, ctes: ctes, recursive: null, statement: statement);
+        return withCte.Copy(cTEs: ctes, statement: statement);
     }
 
     private static SqlSelect RewriteSelectFromElements(

@@ -33,7 +33,7 @@ public sealed class IdentityReprojectCteRemover
                 if (string.Equals(n.Name.Text, oldName, StringComparison.OrdinalIgnoreCase))
                 {
                     return SqlEmit.Instance.SimpleName(newName)
-                        .AddOriginalComments(n.CopyNodeComments(EmbeddedCommentsBehavior.Exclude), trackerToken: null);
+                        .AddOriginalComments(n.CopyNodeComments(EmbeddedCommentsBehavior.None), context: null);
                 }
                 return n;
             })
@@ -332,10 +332,10 @@ public sealed class IdentityReprojectCteRemover
 
                 // Comments come from the name when it has any, else from the whole factor, so they
                 // move to the new upstream name.
-                var comments = factor.TableOrQuery.CopyNodeComments(EmbeddedCommentsBehavior.Exclude)
-                               ?? factor.CopyNodeComments(EmbeddedCommentsBehavior.Exclude);
+                var comments = factor.TableOrQuery.CopyNodeComments(EmbeddedCommentsBehavior.None)
+                               ?? factor.CopyNodeComments(EmbeddedCommentsBehavior.None);
                 var upstream = SqlEmit.Instance.SimpleName(upstreamName)
-                    .AddOriginalComments(comments, trackerToken: null);
+                    .AddOriginalComments(comments, context: null);
                 return SqlEmit.Instance.TableOrQueryFactor(upstream, options);
             })
         };
@@ -530,7 +530,7 @@ public sealed class IdentityReprojectCteRemover
         var found = false;
         var spec = Spec.New<SqlLiteralExpr>(literal =>
         {
-            var text = literal.GetLiteral(LiteralFormat.Interpreted);
+            var text = literal.GetLiteral(LiteralFormat.Unquoted);
             if (text is not null && TextMentionsName(text, cteName, skipJsonKeys: false))
                 found = true;
         })

@@ -119,7 +119,7 @@ public sealed class PassthroughCteMerger
 
         // The upstream keeps its FROM and other clauses; only its select list changes to the
         // tail's columns and names.
-        folded = upstreamQuery.Copy(body: upstreamQuery.SelectBody.Copy(columns: foldedColumns));
+        folded = upstreamQuery.Copy(selectBody: upstreamQuery.SelectBody.Copy(columns: foldedColumns));
         return true;
     }
 
@@ -685,7 +685,7 @@ public sealed class PassthroughCteMerger
             : SubstituteRenamesAndKeepOutputNames(consumer.SelectBody.Columns!, renames);
 
         var body = consumer.SelectBody.Copy(columns: columns);
-        var rewritten = consumer.Copy(body: body);
+        var rewritten = consumer.Copy(selectBody: body);
         // References qualified with the candidate's name are switched to the upstream's name after
         // the select list has been rewritten.
         return (SqlSelect)IdentityReprojectCteRemover.RenameSimpleNames(rewritten, candidateName, upstreamName);
@@ -804,7 +804,7 @@ public sealed class PassthroughCteMerger
         for (var i = 0; i < builder.Count; i++)
             builder[i] = DropRedundantIdentityAlias(builder[i]);
 
-        var stripped = select.Copy(body: select.SelectBody.Copy(columns: builder.Build()));
+        var stripped = select.Copy(selectBody: select.SelectBody.Copy(columns: builder.Build()));
         // The correlation is removed after the identity aliases, because a column left as X.COL AS
         // COL would stop EveryColumnIsQualifiedWith from matching.
         return UnqualifySingleTableAlias(stripped);
@@ -882,7 +882,7 @@ public sealed class PassthroughCteMerger
             }
         }
 
-        var rewritten = select.Copy(body: select.SelectBody.Copy(columns: columns.Build(), selectBodyClauses: bodyClauses.Build()));
+        var rewritten = select.Copy(selectBody: select.SelectBody.Copy(columns: columns.Build(), selectBodyClauses: bodyClauses.Build()));
         return rewritten;
     }
 

@@ -91,7 +91,7 @@ internal static class ExternalMetadataCastHelper
         {
             var typeAlias = metadataType == CharTypeName
                 ? SqlTypeAlias.CHARACTER
-                : SqlTypeAlias.CHARACTER_VARYING;
+                : SqlTypeAlias.Varchar;
             var dataType = Sql.SimpleDataType(
                 Sql.TypeAliasKeyword(typeAlias),
                 Sql.DataTypeSize(Sql.LiteralPrecision(column.ExternalMetadataLength.Value))

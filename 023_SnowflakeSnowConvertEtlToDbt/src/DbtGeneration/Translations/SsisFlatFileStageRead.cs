@@ -476,10 +476,10 @@ internal static class SsisFlatFileStageRead
 
         var stmt = Sf.CreateFileFormat(
             name: Sql.SimpleName(EtlNameUtilities.SanitizeIdentifier(formatName, forceUpperCase: true)),
-            ifNotExists: Sql.IfNotExists(true),
+            ifNotExist: Sql.IfNotExists(true),
             options: options);
 
-        return Miberia.Snow.Common.CommonUtils.PrettyPrint(Sf.Stat(stmt)).TrimEnd();
+        return Miberia.Snow.Common.CommonUtils.PrettyPrint(Sf.Stat(stmt), null).TrimEnd();
     }
 
     private static SfEmit Sf => SfEmit.Instance;

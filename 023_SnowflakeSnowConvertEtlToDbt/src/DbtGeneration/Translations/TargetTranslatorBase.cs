@@ -1,14 +1,40 @@
 // Written from its callers (no file of the first commit holds TargetTranslatorBase): only the static members
 // that InfPcRelationalInsertSelectPlan, InfPcDirectCopyPlan, RelationalLandingSqlNames and
-// RelationalDirectInsertDecorator call. The instance part (TargetPlan, BuildTargetPlan, ...) waits for
+// RelationalDirectInsertDecorator call, and RegisterTargetWriteLineage for the SSIS data-flow plans. The instance part (TargetPlan, BuildTargetPlan, ...) waits for
 // BaseGenericTransformationTranslator.
 using Miberia.AnsiSql.AST;
+using Microsoft.Extensions.Logging;
+using Snowflake.SnowConvert.EtlToDbt.Models;
+using Snowflake.SnowConvert.EtlToDbt.Services.SqlProcessing;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;
 
 public abstract partial class TargetTranslatorBase
 {
+    /// <summary>
+    /// Has the SQL processor read "INSERT INTO db.schema.table DEFAULT VALUES" under the target's lineage id, so the
+    /// lineage records the target's write; a failure is logged and the translation goes on.
+    /// </summary>
+    public static void RegisterTargetWriteLineage(TargetTransformation target, string fileName, string lineageId, IEtlSqlProcessor sqlProcessor, ILogger logger)
+    {
+        var fullTableName = string.Join(".", new[] { target.Database, target.SchemaName, target.TableName ?? target.Name }.Where(p => !string.IsNullOrWhiteSpace(p)));
+        if (string.IsNullOrEmpty(fullTableName))
+        {
+            return;
+        }
+        try
+        {
+            var (substitutedSql, mapping) = SqlPlaceholderUtils.SubstituteVariableTokens($"INSERT INTO {fullTableName} DEFAULT VALUES");
+            sqlProcessor.TransformSqlQuery(substitutedSql, fileName, implicitLineageContext: lineageId,
+                etlVariablePlaceholderMapping: SqlPlaceholderUtils.BuildPlaceholderMapping(mapping));
+        }
+        catch (Exception ex)
+        {
+            logger.LogWarning(ex, "Lineage capture failed for target {TargetName}; continuing translation.", target.Name);
+        }
+    }
+
     /// <summary>database.schema.table as one name; blank parts are left out with their dot.</summary>
     public static SqlName BuildQualifiedTargetName(string? database, string? schema, string table)
     {

@@ -50,7 +50,7 @@ public class UnsupportedTransformationTranslator : BaseEtlElementTranslator
                 Sql.AsClause(
                     Sql.SimpleName(
                         Sql.IdentMultipleLines(columnName)),
-                    isUsingAs: true));
+                    aas: true));
 
             selectElements.Add(columnExpr);
         }

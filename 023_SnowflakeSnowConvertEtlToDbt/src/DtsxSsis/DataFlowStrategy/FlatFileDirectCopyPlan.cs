@@ -606,8 +606,7 @@ public sealed class FlatFileDirectCopyPlan
         copyIntoBuilder.TargetName = ComposeCopyTargetName(target);
         copyIntoBuilder.ColNames = Sf.CopyIntoColNames(
             Sequence.Create<SqlExpr, SqlComma>(
-                target.Columns.Select(BuildTargetColumnExpression).ToList(),
-                split: false));
+                target.Columns.Select(BuildTargetColumnExpression).ToList()));
 
         copyIntoBuilder.SetSourceBuilder(BuildSource(
             projections,
@@ -623,16 +622,16 @@ public sealed class FlatFileDirectCopyPlan
             // Snowflake applies the regex to the staged file name during COPY INTO.
             copyOptions.Add(Sf.NameExprValue(
                 Sql.SimpleName("PATTERN"),
-                constantReference: true,
+                equal: true,
                 value: Sql.LiteralExpr(Sql.Literal(
                     SsisForEachFileEnumeratorUtils.EscapeSqlStringLiteralContent(copyPattern)))));
         }
         copyOptions.Add(Sf.NameExprValue(
             Sql.SimpleName("FORCE"),
             // TRUE is a reserved keyword, not a dbt variable — emit a bare keyword expression.
-            constantReference: true,
+            equal: true,
             value: Sql.SingleNameExpr(TrueLiteral)));
-        copyIntoBuilder.Options = Sequence.Create<ISfCopyIntoOption>([.. copyOptions]);
+        copyIntoBuilder.Options = Sequence.Create<ISfCopyIntoOption>(copyOptions);
         return statBuilder.Build();
     }
 
@@ -703,7 +702,7 @@ public sealed class FlatFileDirectCopyPlan
 
         var fileFormat = Sf.FileFormatClause(
             Sf.FileFormat(
-                Sf.FileTypeKeyword(FileType.CSV),
+                Sf.FileTypeKeyword(FileType.Csv),
                 Sequence.Create(formatOptions)),
             true,
             true);
@@ -717,7 +716,7 @@ public sealed class FlatFileDirectCopyPlan
     }
 
     private static SfNameExprValue IdentifierOption(string name, string value)
-        => Sf.NameExprValue(Sql.SimpleName(name), constantReference: true, value: Sql.SingleNameExpr(value));
+        => Sf.NameExprValue(Sql.SimpleName(name), equal: true, value: Sql.SingleNameExpr(value));
 
     private static SfNameExprValue LiteralOption(string name, string value, bool escapeBackslash = true)
     {
@@ -725,7 +724,7 @@ public sealed class FlatFileDirectCopyPlan
         // string literal; for example a\b'c becomes a\\b''c.
         var literalValue = escapeBackslash ? value.Replace(@"\", @"\\") : value;
         literalValue = literalValue.Replace("'", "''");
-        return Sf.NameExprValue(Sql.SimpleName(name), constantReference: true, value: Sql.LiteralExpr(Sql.Literal(literalValue)));
+        return Sf.NameExprValue(Sql.SimpleName(name), equal: true, value: Sql.LiteralExpr(Sql.Literal(literalValue)));
     }
 
     private static SqlExpr BuildTargetColumnExpression(Column column) =>

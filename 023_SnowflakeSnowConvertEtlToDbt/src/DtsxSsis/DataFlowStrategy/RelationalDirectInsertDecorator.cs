@@ -6,6 +6,7 @@ using Miberia.Snow.Issues;
 using Snowflake.SnowConvert.EtlToDbt.DatabaseIngestion;
 using Snowflake.SnowConvert.EtlToDbt.Dag;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;
+using Snowflake.SnowConvert.EtlToDbt.DtsxSsis.FullReplace;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
 using Snowflake.SnowConvert.EtlToDbt.RelationalInventory;
@@ -358,7 +359,7 @@ public class RelationalDirectInsertDecorator : IDataFlowOutputStrategy
         // projection helpers.
         var columnNames = target.Columns.Select(column => column.Name).ToList();
         var insert = TargetTranslatorBase.BuildInsert(relationName, columnNames, projections, sourceRelationName);
-        return (Sf.Stat(insert, terminator: true), displayName, ingestionIdentity);
+        return (Sf.Stat(insert, semicolon: true), displayName, ingestionIdentity);
     }
 
     /// <summary>

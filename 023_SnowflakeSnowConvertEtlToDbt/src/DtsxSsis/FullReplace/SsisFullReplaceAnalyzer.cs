@@ -6,6 +6,7 @@ using SnowFlake.Common.Script.Ast;
 using Miberia.Transact.Script.Ast;
 using Miberia.Transact.Sql.Ast;
 using Snowflake.SnowConvert.Dtsx.AST;
+using Snowflake.SnowConvert.EtlToDbt.Services;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
 using Snowflake.SnowConvert.EtlToDbt.Services.SqlProcessing;
 using Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr;
@@ -356,7 +357,7 @@ public sealed class SsisFullReplaceAnalyzer : ISsisFullReplaceAnalyzer
             var operationDisplay = coreClassification.IsDelete ? DeleteFromCommand : TruncateDisplay;
             // The display text is rebuilt from the parsed name as a four-part name, for example
             // "DELETE FROM srv.db.dbo.T;".
-            result.Add((coreClassification.Table, coreClassification.Operation, coreClassification.IsDelete, operationDisplay + " " + qualifiedName.GetName(NameFormat.LinkedServerDatabaseSchemaAndObject) + ";"));
+            result.Add((coreClassification.Table, coreClassification.Operation, coreClassification.IsDelete, operationDisplay + " " + qualifiedName.GetName(NameFormat.FullyQualified) + ";"));
         }
         return result;
     }
@@ -400,7 +401,7 @@ public sealed class SsisFullReplaceAnalyzer : ISsisFullReplaceAnalyzer
         }
         // Takes only the first string literal in the condition as the guard's table name; later
         // literals are ignored, so the name must appear before any other string.
-        foreach (var atom in condition.DescendentAtoms(false)) if (atom is SqlLiteral literal && literal.Kind is LiteralKind.String or LiteralKind.UnicodeString && guardTable is null) guardTable = IdentityFromQualifiedName(literal.Text, connectionId, packageDtsId, packagePath);
+        foreach (var atom in condition.DescendentAtoms(false)) if (atom is SqlLiteral literal && literal.Kind is Miberia.AnsiSql.AST.LiteralKind.String or Miberia.AnsiSql.AST.LiteralKind.UnicodeString && guardTable is null) guardTable = IdentityFromQualifiedName(literal.Text, connectionId, packageDtsId, packagePath);
         // Accepts IF EXISTS ... OBJECT_ID or a negated OBJECT_ID test, and only when the guarded
         // name resolves to exactly the emptied table; any other guard leaves the task opaque.
         return sqlServerExists && objectId && guardTable is not null && guardTable.Matches(emptyingTable) || negated && objectId && guardTable is not null && guardTable.Matches(emptyingTable);
@@ -503,7 +504,7 @@ public sealed class SsisFullReplaceAnalyzer : ISsisFullReplaceAnalyzer
     {
         // Names with more than four parts, or none, cannot map to server.database.schema.table.
         var count = name.Names.Count();
-        return count is < 1 or > 4 ? null : IdentityFromQualifiedName(name.GetName(NameFormat.LinkedServerDatabaseSchemaAndObject), connectionId, packageDtsId, packagePath);
+        return count is < 1 or > 4 ? null : IdentityFromQualifiedName(name.GetName(NameFormat.FullyQualified), connectionId, packageDtsId, packagePath);
     }
 
     private SsisResolvedTableIdentity FinishIdentity(string? server, string? database, string? schema, string table, string? connectionId, string packageDtsId, string packagePath)
@@ -588,7 +589,7 @@ public sealed class SsisFullReplaceAnalyzer : ISsisFullReplaceAnalyzer
         if (sqlTaskData is null) return "MissingSqlTaskData";
         // Result sets, parameter or result bindings, or a Disabled expression mean the task cannot
         // be suppressed as a plain statement.
-        if (sqlTaskData.GetResultSetType() != ResultSetType.ResultSetType_None) return "ResultSet";
+        if (sqlTaskData.GetResultSetType() != Enums.SsisResultSetType.None) return "ResultSet";
         if (sqlTaskData.ParameterBinding.Any() || sqlTaskData.ResultBinding.Any()) return "Bindings";
         if (executable.PropertyExpressions.ToPropertyExpressionDictionary().ContainsKey("Disabled")) return "DisabledExpression";
         return null;

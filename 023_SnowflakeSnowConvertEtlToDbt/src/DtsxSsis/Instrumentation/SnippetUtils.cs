@@ -8,7 +8,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DtsxSsis.Instrumentation
         /// SSIS expects the string GUIDs to be formatted in upper case
         /// enclosed in curly braces
         /// </summary>
-        public static string FormatGuid(Guid guid)
+        public static string FormatGuid(this Guid guid)
         {
             // The "B" format gives the braced form, so the result looks like
             // "{B4939A46-284E-42A5-A4A4-6AD1B12EAE6E}".

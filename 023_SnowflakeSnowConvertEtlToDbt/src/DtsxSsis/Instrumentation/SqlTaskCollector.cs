@@ -46,7 +46,7 @@ public class SqlTaskCollector : ITableReferenceCollector
     )
     {
         TaskConfig? configuredTask = null;
-        if (dtsxControlFlowExecutable.DTSID is { } executableDtsId)
+        if (dtsxControlFlowExecutable.DTSID is { Value: { } executableDtsId })
         {
             string? database = null;
             string connectionManagerName = string.Empty;
@@ -55,25 +55,25 @@ public class SqlTaskCollector : ITableReferenceCollector
             if (
                 dtsxControlFlowExecutable.ObjectData.Count > 0
                 && dtsxControlFlowExecutable.ObjectData[0] is DtsxSqlTaskData dtsxSqlTaskData
-                && dtsxSqlTaskData.Connection is { } connectionId
+                && dtsxSqlTaskData.Connection is { Value: { } connectionId }
                 && ctx.TryGetConnectionManager(
                     connectionId.AsString(),
                     out DtsxExecutableConnectionManager? connectionManagerInstance
                 )
             )
             {
-                if (dtsxSqlTaskData.SqlStatementSource is { } sqlCommand)
+                if (dtsxSqlTaskData.SqlStatementSource is { Value: { } sqlCommand })
                 {
                     string connectionString =
-                        connectionManagerInstance.ObjectData.ConnectionManager.Value?.ConnectionString?.Value?.AsString()
+                        connectionManagerInstance.ObjectData.ConnectionManager.Value?.ConnectionString.Value?.AsString()
                         ?? string.Empty;
                     connectionManagerName =
-                        connectionManagerInstance.ObjectName?.AsString() ?? string.Empty;
+                        connectionManagerInstance.ObjectName.Value?.AsString() ?? string.Empty;
 
                     // When the connection string names no initial catalog, database stays null and
                     // every two-part name below is skipped, since the tables cannot be fully
                     // qualified.
-                    Utils.TryGetInitialCatalogFromConnectionString(connectionString, out database);
+                    Dtsx.AST.Utils.TryGetInitialCatalogFromConnectionString(connectionString, out database);
 
                     // Placeholders are sanitized before parsing. Any parse error discards the
                     // whole statement instead of collecting a partial table list.
@@ -82,7 +82,7 @@ public class SqlTaskCollector : ITableReferenceCollector
                     );
                     if (
                         sqlProcessor.ParseSqlQuery(sanitizedSqlForParsing, "dummy.sql") is { } parsed
-                        && parsed.Errors.Length == 0
+                        && parsed.Errors.Count == 0
                     )
                     {
                         ProcessQueryTree(
@@ -98,11 +98,11 @@ public class SqlTaskCollector : ITableReferenceCollector
 
             string taskRefId = dtsxControlFlowExecutable.RefId.AsString();
             // Falls back to the refId when the task has no object name, so TaskName is never null.
-            string taskName = dtsxControlFlowExecutable.ObjectName?.AsString() ?? taskRefId;
+            string taskName = dtsxControlFlowExecutable.ObjectName.Value?.AsString() ?? taskRefId;
             configuredTask = new TaskConfig(
                 taskName,
                 taskRefId,
-                dtsxControlFlowExecutable.DTSID.AsString(),
+                executableDtsId.AsString(),
                 tablesToMonitor
             );
         }

@@ -105,12 +105,12 @@ public class SsisEtlOrchestratorVariablesConverter : IEtlOrchestratorVariablesCo
                 // reference.
                 var fromControlTableCall = CallToRetrieveVariableFromControlTable(variable, SsisToSnowflakeTypeMapper.Instance, currentFileScopeName, true);
                 var variableAssignment = Sql.LocalVariableAssignExpression(
-                    Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equals)),
+                    Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
                     fromControlTableCall);
                 var dataTypeAttribute = Sql.DataTypeAttribute(SsisToSnowflakeTypeMapper.Instance.GetSqlDataTypeFromSfType(variable.DataType));
                 var declaration = Sf.InlineDeclaration(
                     Sql.LocalVariableDeclare(
-                        Sql.NameList(Sql.SimpleName(variable.ConstantReference)),
+                        Sql.NameList(new[] { Sql.SimpleName(variable.ConstantReference) }),
                         dataTypeAttribute,
                         variableAssignment));
 
@@ -126,16 +126,16 @@ public class SsisEtlOrchestratorVariablesConverter : IEtlOrchestratorVariablesCo
             {
                 var fromControlTableCall = CallToRetrieveVariableFromControlTable(variable, SsisToSnowflakeTypeMapper.Instance, currentFileScopeName, true);
                 var variableAssignment = Sql.LocalVariableAssignExpression(
-                    Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equals)),
+                    Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
                     fromControlTableCall);
                 // The declare has no data type attribute, so this assigns to a variable that a LET
                 // has already declared instead of declaring a new one.
                 var reassignment = Sql.LocalVariableDeclare(
-                    Sql.NameList(Sql.SimpleName(variable.ConstantReference)),
+                    Sql.NameList(new[] { Sql.SimpleName(variable.ConstantReference) }),
                     null,
                     variableAssignment);
 
-                return Sql.StatementWithTermination(Sf.Stat(reassignment, false), true);
+                return Sql.StatementWithTermination(reassignment, true);
             });
     }
 
@@ -282,9 +282,9 @@ public class SsisEtlOrchestratorVariablesConverter : IEtlOrchestratorVariablesCo
         };
 
         var selectBody = Sql.SelectBody(
-            bodyStartOption: null,
-            projection: Sequence.Create<SqlExpr, SqlComma>(expressions),
-            clauses: Sequence.Create<SqlSelectBodyClause>());
+            startOptions: null,
+            columns: Sequence.Create<SqlExpr, SqlComma>(expressions),
+            selectBodyClauses: Sequence.Create<SqlSelectBodyClause>());
 
         return Sql.Select(selectBody);
     }
@@ -293,7 +293,7 @@ public class SsisEtlOrchestratorVariablesConverter : IEtlOrchestratorVariablesCo
     {
         var tableName = GetControlTableName();
         var tableRef = Sql.TableOrQueryFactor(tableName);
-        var fromClause = Sql.FromClause(keyword: true, tableRef);
+        var fromClause = Sql.FromClause(true, Sequence.Create<SqlFromElement, SqlComma>(tableRef));
 
         // The delete compares against the same prefixed expression the insert writes, so it
         // removes only this run's rows for the scope.

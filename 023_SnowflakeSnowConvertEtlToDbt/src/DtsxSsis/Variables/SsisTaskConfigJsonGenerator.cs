@@ -65,10 +65,10 @@ namespace Snowflake.SnowConvert.EtlToDbt.DtsxSsis.Variables
                 v => v.ConstantReference,
                 v => new VariableConfigEntry
                 {
-                    Value = rewritten[v].RewrittenValue,
+                    Value = rewritten[v].Value,
                     Type = v.DataType,
                     IsParameter = v.IsParameter,
-                    SourceValue = rewritten[v].Original
+                    SourceValue = rewritten[v].OriginalPath
                 });
         }
     }

@@ -172,7 +172,7 @@ public class InfPcMappingProcessor : IInfPcMappingProcessor
 				folder.Name.GetName(),
 				mapping.Name.GetName(),
 				drivingSessions,
-				inlineSqlLayoutEnabled: inlineSqlModeEnabled));
+				sourceQualifiersSliceFixedWidth: inlineSqlModeEnabled));
 
 		var mappingRelationalObjects = InfPcRelationalObjectCollector.Collect(
 			mappingTaskExecutionOrder.TopologicalOrder,

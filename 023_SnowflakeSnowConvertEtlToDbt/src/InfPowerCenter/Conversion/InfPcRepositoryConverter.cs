@@ -765,7 +765,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Conversion
                 context.OutputTracker.RecordWorklet(
                     logicalKey,
                     new InfPcExecutableConversionRecord(
-                        InfPcOutputTrackerService.TargetFormatForInfPc,
+                        Snowflake.SnowConvert.CodeUnitRegistry.TargetFormat.Sql,
                         $"reusable_orchestrators/{procedureName}.sql",
                         procedureName,
                         System.Array.Empty<InfPcExecutableIssue>(),

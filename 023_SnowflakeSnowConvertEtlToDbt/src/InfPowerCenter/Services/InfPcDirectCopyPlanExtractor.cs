@@ -32,8 +32,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Services
             var readPlan = InfPcFlatFileReadPlan.For(
                 InfPcFlatFileSourceConfigurator.BuildFromSourceDefinition(resolved.Source, folder.Name.Value.AsString()),
                 mapping.Name.Value.AsString(),
-                folder.Name.Value.AsString(),
-                includeHeaderRecord: false);
+                folder.Name.Value.AsString());
 
             // Without a stage read there is no file location to copy from, so no plan is built.
             if (readPlan is null || !readPlan.HasStageRead)

@@ -241,7 +241,7 @@ internal static class InfPcIngestionSourceCollector
                 .Select(token => token.Item2)
                 .Distinct(StringComparer.OrdinalIgnoreCase)
                 .ToList();
-            selection = new IngestionSelection(IngestionSelectionKind.RuntimePath);
+            selection = new IngestionSelection(IngestionSelectionKind.RuntimePath, null, null, false);
             destinationKeyPolicy = IngestionDestinationKeyPolicy.RelativeFromRoot;
             runtimePathBinding = new IngestionRuntimePathBinding(
                 runtimePath!,
@@ -257,7 +257,7 @@ internal static class InfPcIngestionSourceCollector
                 ?? "UNKNOWN_FILE";
             selection = new IngestionSelection(
                 IngestionSelectionKind.Exact,
-                exactValue: exactFileName);
+                exactFileName, null, false);
             destinationKeyPolicy = IngestionDestinationKeyPolicy.Basename;
         }
 
@@ -265,9 +265,9 @@ internal static class InfPcIngestionSourceCollector
             Id: id,
             Technology: IngestionTechnology.InformaticaPowerCenter,
             IdentityScope: IngestionIdentityScope.InformaticaSourceDefinition,
-            CoDomain: string.IsNullOrWhiteSpace(sourceFolder) ? "Shared" : sourceFolder,
-            DisplayName: sourceName,
-            DestinationPrefix: destinationPrefix,
+            PackageName: string.IsNullOrWhiteSpace(sourceFolder) ? "Shared" : sourceFolder,
+            ConnectionName: sourceName,
+            BoundPrefix: destinationPrefix,
             OriginalLocations: originalLocations,
             Selection: selection,
             DestinationKeyPolicy: destinationKeyPolicy,
@@ -280,8 +280,7 @@ internal static class InfPcIngestionSourceCollector
             ],
             ResolutionState: resolutionState,
             Idempotency: new IngestionIdempotencyPolicy(
-                IngestionIdempotencyMode.EtagThenSizeAndModifiedTime,
-                IgnoresObjectTags: true),
+                IngestionIdempotencyMode.EtagThenSizeAndModifiedTime),
             RuntimePathBinding: runtimePathBinding);
     }
 

@@ -31,19 +31,19 @@ internal static class InfPcRelationalInsertSelectPlanExtractor
         var sourceOwner = resolved.Source.OwnerName.HasValue
             ? resolved.Source.OwnerName!.Value.Value.AsString()?.Trim()
             : null;
-        var sourceSchema = !string.IsNullOrWhiteSpace(sourceOwner) ? sourceOwner! : sourceConnection.Schema;
+        var sourceSchema = !string.IsNullOrWhiteSpace(sourceOwner) ? sourceOwner! : null;
 
         return new InfPcRelationalInsertSelectPlan(
             repositoryName,
             folder.Name.Value.AsString(),
             mapping.Name.Value.AsString(),
             SourceConnectionName: resolved.SourceInstance.DbdName.Value?.Value.AsString()?.Trim(),
-            SourceDatabase: sourceConnection.Database,
+            SourceDatabase: null,
             SourceSchema: sourceSchema,
             SourceTableName: resolved.SourceDefinitionName,
             TargetConnectionName: resolved.TargetInstance.DbdName.Value?.Value.AsString()?.Trim(),
-            TargetDatabase: targetConnection.Database,
-            TargetSchema: targetConnection.Schema,
+            TargetDatabase: null,
+            TargetSchema: null,
             TargetTableName: resolved.TargetDefinitionName,
             Columns: resolved.Columns);
     }

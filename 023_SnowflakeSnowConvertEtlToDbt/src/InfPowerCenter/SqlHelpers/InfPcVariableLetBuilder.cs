@@ -46,7 +46,7 @@ public static class InfPcVariableLetBuilder
         return Sql.StatementWithTermination(
             Sf.InlineDeclaration(
                 Sql.LocalVariableDeclare(
-                    Sql.NameList(Sql.SimpleName(varName)),
+                    Sql.NameList(new SqlName[] { Sql.SimpleName(varName) }),
                     Sql.DataTypeAttribute(sqlDataType),
                     assignment
                 )

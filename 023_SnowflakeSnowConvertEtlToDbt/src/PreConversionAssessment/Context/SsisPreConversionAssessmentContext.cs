@@ -110,7 +110,7 @@ public class SsisPreConversionAssessmentContext : EtlPreConversionAssessmentCont
 
         try
         {
-            return new SsisExprParser().ParseExpr(expressionText);
+            return new SsisExprParser().ParseExpr(expressionText, System.Threading.CancellationToken.None);
         }
         catch (Exception)
         {
@@ -264,7 +264,7 @@ public class SsisPreConversionAssessmentContext : EtlPreConversionAssessmentCont
 
         return
         [
-            new EtlMiningFilterRelation(owner, dtsx.GetMiningSchemaColumns().ToList(), synthesized: false, true)
+            new EtlMiningFilterRelation(owner, dtsx.GetMiningSchemaColumns().ToList(), PreferDdlCasing: true)
         ];
     }
 

@@ -14,7 +14,7 @@ public interface ISsisPathExpressionEvaluator
     /// with the value it resolved to.
     /// </summary>
     string Evaluate(string expression, SsisPreConversionAssessmentContext ctx, List<TestbedFlatFileVariable> variables,
-        List<(string token, string value)>? tokenValues = null);
+        List<(string Reference, string Value)>? tokenValues = null);
 
     /// <summary>
     /// The resolvers below each give a token's value from one source: a variable, a run-time value,

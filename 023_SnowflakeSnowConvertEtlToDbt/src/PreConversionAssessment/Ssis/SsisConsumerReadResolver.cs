@@ -125,7 +125,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Ssis
             return DataConvertDispositionRules.IsStringType(type)
                    && int.TryParse(declaredSize?.Trim(), NumberStyles.None, CultureInfo.InvariantCulture, out var width)
                    && width > 0
-                ? new TestbedColumnConsumerType($"{ctx.MapToSnowflakeType(type)}({width})", type, consumer, declaredLength: width)
+                ? new TestbedColumnConsumerType($"{ctx.MapToSnowflakeType(type)}({width})", type, consumer, IntegerLow: null, IntegerHigh: null, MaxLength: width)
                 : null;
         }
 
@@ -222,7 +222,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Ssis
             => data.ResultBinding
                 .Select(b => SsisEmbeddedSqlEnumerator.DeclaredVariable(b.DtsVariableName.Value?.Value.AsString()?.Trim(), scopes))
                 .OfType<DtsxVariable>()
-                .Distinct(ReferenceEqualityComparer.Instance);
+                .Distinct<DtsxVariable>(ReferenceEqualityComparer.Instance);
 
         // The rowset variable a For Each ADO loop enumerates; a table enumeration yields none.
         private static string EnumeratedRowsetOf(DtsxControlFlowExecutable loop)

@@ -130,23 +130,23 @@ public sealed class SsisFlatFileLayoutBuilder
             ColumnNamesInFirstDataRow: data?.ColumnNamesInFirstDataRow ?? false,
             HeaderRowsToSkip: (int)(data?.HeaderRowsToSkip ?? 0),
             DataRowsToSkip: (int)(data?.DataRowsToSkip ?? 0),
-            RowHeaderDelimiter: Decoded(data?.HeaderRowDelimiter),
+            HeaderRowDelimiter: Decoded(data?.HeaderRowDelimiter),
             RowDelimiter: Decoded(rowDelimiter),
             TextQualifier: DecodedQualifier(data?.TextQualifier),
             CodePage: data?.CodePage,
             Unicode: data?.Unicode ?? false,
             LocaleId: data?.LocaleId,
-            PackageKey: ctx.PackageKey,
+            PackagePath: ctx.PackageKey,
             ConnectionManagerName: connection.Name,
-            DtsId: EtlTestbedPaths.Absent(facts?.DtsId),
-            IsProjectLevel: connection.IsProjectLevel,
+            ConnectionManagerDtsId: EtlTestbedPaths.Absent(facts?.DtsId),
+            IsProjectLevelConnection: connection.IsProjectLevel,
             DesignTimePath: designTimePath,
-            ResolvedPath: resolvedPath,
+            SourcePath: resolvedPath,
             FileName: fileName,
             StagePath: stagePath,
-            PropertyExpression: EtlTestbedPaths.Absent(propertyExpression),
-            Variables: NullWhenEmpty(tokenValues),
-            Flags: NullWhenEmpty(flags));
+            ConnectionStringExpression: EtlTestbedPaths.Absent(propertyExpression),
+            ExpressionVariables: NullWhenEmpty(tokenValues),
+            Issues: NullWhenEmpty(flags));
     }
 
     private static List<TestbedFlatFileColumn> BuildColumns(
@@ -233,7 +233,7 @@ public sealed class SsisFlatFileLayoutBuilder
             ColumnDelimiter: columnDelimiter,
             MaximumWidth: maximumWidth,
             ColumnWidth: columnWidth,
-            SqlType: sqlType,
+            Type: sqlType,
             IsInteger: category.IsInteger,
             IsNumber: category.IsNumber,
             IsString: category.IsString,
@@ -301,7 +301,7 @@ public sealed class SsisFlatFileLayoutBuilder
 
         // A file loop counts only when its enumerator options can be read. If they cannot, the
         // source is treated as not looping and gets a bound stage path.
-        return DataFlowStrategy.FlatFileDirectCopyPlan.TryGetForEachFileOptions(
+        return DtsxSsis.DataFlowStrategy.FlatFileDirectCopyPlan.TryGetForEachFileOptions(
             enclosingFileLoop,
             out _,
             out _,
@@ -522,7 +522,7 @@ public sealed class SsisFlatFileLayoutBuilder
             }
 
             foreach (var component in pipeline.Components.Components
-                         .Where(component => component.GetMiningDestinationKind() != DataDestinationKind.None))
+                         .Where(component => component.GetMiningDestinationKind() != Snowflake.Etl.AST.Mining.EtlMiningSourceKind.None))
             {
                 foreach (var input in component.Inputs.Where(input => input.InputColumns != null))
                 {

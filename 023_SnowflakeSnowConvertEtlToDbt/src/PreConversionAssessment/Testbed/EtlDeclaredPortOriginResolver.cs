@@ -138,7 +138,7 @@ public sealed class EtlDeclaredPortOriginResolver : IEtlPortOriginResolver
             return null;
         }
 
-        var origin = ReferenceColumn(owner, new EtlMiningPortRef(Table: null, column));
+        var origin = ReferenceColumn(owner, new EtlMiningPortRef(null, column));
         // A blank table means the reference could not be placed, so the caller falls back to the
         // declared origin.
         return string.IsNullOrWhiteSpace(origin.Table) ? null : origin;

@@ -90,7 +90,8 @@ public sealed class EtlJoinEdgeEmitter
                 leftKeys.Select(key => key.Column).ToList(),
                 rightTable,
                 rightKeys.Select(key => key.Column).ToList(),
-                joinType)
+                joinType,
+                IsAnti: false)
             {
                 LeftColumnDefinitions = Definitions(leftKeys),
                 RightColumnDefinitions = Definitions(rightKeys),

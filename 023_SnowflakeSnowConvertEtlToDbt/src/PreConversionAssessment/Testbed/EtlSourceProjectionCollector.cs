@@ -92,7 +92,7 @@ public static class EtlSourceProjections
                     // bodies, such as subqueries or union branches, are ignored because of ??=.
                     projections ??= ProjectColumns(body);
                 }, null, null, null, null)
-        }.Execute(parsed.Root, Traversal.Full);
+        }.Execute(parsed.Root, Traversal.PreOrder);
 
         return projections ?? Array.Empty<ColumnDefinition>();
     }
@@ -148,7 +148,7 @@ public static class EtlSourceProjections
         var refs = new List<string>();
         foreach (var qn in expr.Descendants(false).OfType<ISqlQualifiedName>())
         {
-            var name = qn.GetName(NameFormat.Unquoted);
+            var name = (qn as ISqlName)?.GetName(NameFormat.Unquoted);
             // References are deduplicated ignoring case, in first-seen order; for example, "a + A
             // + b" yields a and b.
             if (!string.IsNullOrEmpty(name) && !refs.Contains(name, StringComparer.OrdinalIgnoreCase))

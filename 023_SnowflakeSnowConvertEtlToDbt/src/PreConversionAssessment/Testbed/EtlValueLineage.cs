@@ -28,7 +28,7 @@ public sealed class EtlValueLineage
     // The port roles a reference definition owns: its reference columns and
     // its returned value.
     private const EtlMiningPortRoles ReferencePortRoles =
-        EtlMiningPortRoles.Reference | EtlMiningPortRoles.Value;
+        EtlMiningPortRoles.Reference | EtlMiningPortRoles.Return;
 
     /// <summary>
     /// State shared by the lineage of a flow and of its sub-flows.
@@ -53,7 +53,7 @@ public sealed class EtlValueLineage
     /// <param name="restateTable">Name of a source table; defaults to the table's mining name.</param>
     public EtlValueLineage(IEtlMiningFlowServices services, EtlEmbeddedSqlOrigins sqlOrigins, Func<string, IValueExpressionShape?> parse, Func<IEtlMiningTable, string?>? restateTable = null)
     {
-        shared = new Shared(services, sqlOrigins, parse, restateTable ?? (static table => table.GetMiningTableName()));
+        shared = new Shared(services, sqlOrigins, parse, restateTable ?? (static table => table.GetMiningTableName(EtlMiningTablePurpose.Source)));
         start = new Frame(services.Flow, parent: null, componentInParent: null);
     }
 
@@ -350,7 +350,7 @@ public sealed class EtlValueLineage
             var component = parent.Component(componentName);
             // Only components with the ContainerSubFlow role are resolved as sub-flows. Any other
             // component gets no frame.
-            var subFlow = component is not null && component.GetMiningComponentRole() == EtlMiningComponentRole.ContainerSubFlow
+            var subFlow = component is not null && component.GetMiningComponentRole() == EtlMiningComponentRole.SubFlow
                 ? services.ResolveSubFlow(parent.Flow, component)
                 : null;
             return subFlow is null ? null : new Frame(subFlow, parent, componentName);
@@ -379,10 +379,10 @@ public sealed class EtlValueLineage
                 case EtlMiningComponentRole.Source:
                     return SourceColumn(frame, fromComponent, fromPort);
 
-                case EtlMiningComponentRole.ContainerSubFlow:
+                case EtlMiningComponentRole.SubFlow:
                     return TraceOutOfSubFlow(frame, fromComponent, fromPort, depth);
 
-                case EtlMiningComponentRole.ContainerHost:
+                case EtlMiningComponentRole.SubFlowInput:
                     var parent = frame.Parent;
                     var componentInParent = frame.ComponentInParent;
                     if (parent is not null && componentInParent is not null)
@@ -600,7 +600,7 @@ public sealed class EtlValueLineage
             var definition = string.IsNullOrEmpty(callee) ? null : ResolveDefinition(frame, callee);
             var value = definition is null
                 ? null
-                : PortsOf(definition).FirstOrDefault(port => port.GetMiningPortRoles().HasFlag(EtlMiningPortRoles.Value));
+                : PortsOf(definition).FirstOrDefault(port => port.GetMiningPortRoles().HasFlag(EtlMiningPortRoles.Return));
             // An unresolved callee, or one without a value port, stays an opaque computed origin
             // at inline depth 1. This lets it still be inlined by StructuredValue.
             return definition is null || value is null
@@ -629,7 +629,7 @@ public sealed class EtlValueLineage
 
             string? calleeName = null;
             List<EtlValueOrigin>? arguments = null;
-            if (expression.GetMiningValueKind() == EtlMiningValueKind.Function)
+            if (expression.GetMiningValueKind() == EtlMiningValueKind.Call)
             {
                 var callArguments = expression.GetMiningValueArguments();
                 // Arguments are recorded only for function calls that have at least one argument.
@@ -699,7 +699,7 @@ public sealed class EtlValueLineage
             var inlined = 0;
             var rewritten = rewriter.Rewrite(
                 structuredValue,
-                columnReference: (leaf, leafDepth) =>
+                column: (leaf, leafDepth) =>
                 {
                     // An empty column, or a column naming the port being computed, is left as is,
                     // so a self-reference does not inline into itself.

@@ -72,7 +72,7 @@ public sealed record EtlValueOrigin(EtlValueOriginKind Kind, string? Table, stri
     /// <summary>
     /// Gets a value indicating whether the origin is a materialized dbt column.
     /// </summary>
-    public bool IsColumn => Kind is EtlValueOriginKind.IntermediateColumn or EtlValueOriginKind.LookupColumn;
+    public bool IsColumn => Kind is EtlValueOriginKind.SourceColumn or EtlValueOriginKind.LookupColumn;
 
     /// <summary>
     /// Gets a value indicating whether the origin is a literal or a SSIS parameter - a value fixed before each run.

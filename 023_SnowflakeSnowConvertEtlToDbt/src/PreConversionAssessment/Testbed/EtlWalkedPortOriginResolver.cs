@@ -100,7 +100,7 @@ public sealed class EtlWalkedPortOriginResolver : IEtlPortOriginResolver
 
         switch (flowComponent.GetMiningComponentRole())
         {
-            case MiningRole.SourceAdapter or MiningRole.LookupTransformation:
+            case MiningRole.Source or MiningRole.LookupProcedure:
                 // Definitions are looked up by instance name in the current lineage, so a name
                 // absent from this flow or sub-flow yields null.
                 var definition = lineage.ResolveDefinition(flowComponent.GetMiningInstanceName());
@@ -122,7 +122,7 @@ public sealed class EtlWalkedPortOriginResolver : IEtlPortOriginResolver
     public IEtlJoinLineage EnterSubFlow(IEtlMiningComponent component)
     {
         if (component is not IEtlMiningFlowComponent flowComponent
-            || flowComponent.GetMiningComponentRole() != MiningRole.Container)
+            || flowComponent.GetMiningComponentRole() != MiningRole.SubFlow)
         {
             return null;
         }
@@ -212,7 +212,7 @@ public sealed class EtlWalkedPortOriginResolver : IEtlPortOriginResolver
         foreach (var port in owner.GetMiningPorts())
         {
             // Only ports flagged as available input contribute schema evidence.
-            if (!port.GetMiningPortRoles().HasFlag(EtlMiningPortRoles.AvailableInput))
+            if (!port.GetMiningPortRoles().HasFlag(EtlMiningPortRoles.Input))
             {
                 continue;
             }
@@ -273,7 +273,7 @@ public sealed class EtlWalkedPortOriginResolver : IEtlPortOriginResolver
         {
             var role = component.GetMiningComponentRole();
             var name = component.GetMiningInstanceName();
-            if (role == MiningRole.Container)
+            if (role == MiningRole.SubFlow)
             {
                 // A container deeper than MaxSubFlowDepth is skipped without error, so tables
                 // mentioned only below that depth are left out.
@@ -297,7 +297,7 @@ public sealed class EtlWalkedPortOriginResolver : IEtlPortOriginResolver
                 continue;
             }
 
-            if (role == MiningRole.LookupTransformation
+            if (role == MiningRole.LookupProcedure
                 && definition is IEtlMiningReference reference)
             {
                 var referenceTable = reference.GetMiningReferenceTable();

@@ -102,7 +102,7 @@ public interface IEtlMiningContext
     public string ResolveMinedTableName(IEtlCompound table, string declaredName) => declaredName;
 
     public string ResolveMinedTableName(IEtlMiningTable table) =>
-        ResolveMinedTableName(table, table.GetMiningTableName());
+        ResolveMinedTableName(table, table.GetMiningTableName(EtlMiningTablePurpose.Source));
 
     public IReadOnlyList<SqlExpr> ResolveJoinConditionFilters(string query) => [];
 }

@@ -360,7 +360,7 @@ public abstract class InfPcPipelineContainerLinearizator<TContainer>
                         }
 
                         instancesBuilder[i] = instancesBuilder[i].Copy(
-                            fromInstance: InfPcEmit.Instance.Literal(id));
+                            transformationName: InfPcEmit.Instance.Literal(id));
                         break;
                     }
                 }

@@ -32,7 +32,7 @@ public class EtlDialectCollectorService : IEtlDialectCollectorService
     {
         ["Oracle"] = SourceLanguage.Oracle,
         ["Microsoft SQL Server"] = SourceLanguage.Transact,
-        ["DB2"] = SourceLanguage.Db2,
+        ["DB2"] = SourceLanguage.DB2,
         ["Teradata"] = SourceLanguage.Teradata,
         ["PostgreSQL"] = SourceLanguage.PostgreSQL,
         ["Netezza"] = SourceLanguage.Netezza
@@ -49,7 +49,7 @@ public class EtlDialectCollectorService : IEtlDialectCollectorService
         // Parsing ignores case, and None is rejected as well, so mainDialect is never None and
         // every fallback below returns a real dialect.
         if (Enum.TryParse<SourceLanguage>(sourceLanguageString, true, out var parsedDialect) &&
-            parsedDialect != SourceLanguage.None)
+            parsedDialect != SourceLanguage.NONE)
         {
             mainDialect = parsedDialect;
         }
@@ -152,7 +152,7 @@ public class EtlDialectCollectorService : IEtlDialectCollectorService
 
             // None counts as invalid here, so a mapping file entry of "None" falls back to the
             // main dialect, just as an unparsable name does.
-            if (dialect != SourceLanguage.None)
+            if (dialect != SourceLanguage.NONE)
             {
                 logger?.LogInformation("Mapped ODBC connection '{ConnectionName}' to dialect {Dialect}",
                     connectionName, dialect);
@@ -183,7 +183,7 @@ public class EtlDialectCollectorService : IEtlDialectCollectorService
         // whichever member has that value.
         if (!Enum.TryParse<SourceLanguage>(dialectName, true, out var dialect))
         {
-            return SourceLanguage.None;
+            return SourceLanguage.NONE;
         }
         return dialect;
     }

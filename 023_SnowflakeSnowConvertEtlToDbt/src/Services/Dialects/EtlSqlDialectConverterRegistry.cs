@@ -17,7 +17,7 @@ public class EtlSqlDialectConverterRegistry : IEtlSqlDialectConverterRegistry
 {
     private readonly Dictionary<SourceLanguage, ISnowConvertLight> converters = [];
     private readonly ILogger<EtlSqlDialectConverterRegistry> logger;
-    private SourceLanguage mainDialect = SourceLanguage.None;
+    private SourceLanguage mainDialect = SourceLanguage.NONE;
 
     [ImportingConstructor]
     public EtlSqlDialectConverterRegistry([Import(AllowDefault = true)] ILogger<EtlSqlDialectConverterRegistry>? logger = null)
@@ -50,7 +50,7 @@ public class EtlSqlDialectConverterRegistry : IEtlSqlDialectConverterRegistry
         }
         // The fallback applies only after SetMainDialect has been called with a value other than
         // None and a converter exists for that dialect; otherwise the call throws.
-        if (mainDialect != SourceLanguage.None && converters.TryGetValue(mainDialect, out var mainConverter))
+        if (mainDialect != SourceLanguage.NONE && converters.TryGetValue(mainDialect, out var mainConverter))
         {
             logger?.LogWarning(
                 "Converter for dialect {RequestedDialect} not found. Falling back to main dialect {MainDialect}.",

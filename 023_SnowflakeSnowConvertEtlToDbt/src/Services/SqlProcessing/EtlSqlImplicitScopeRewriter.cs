@@ -121,7 +121,7 @@ public static class EtlSqlImplicitScopeRewriter
         // SequenceEqual uses the default equality of the name nodes; when no name was qualified,
         // the original statement is kept.
         if (qualifiedNames.SequenceEqual(originalNames)) return truncate;
-        return truncate.Copy(moreThanOneTarget: null, names: qualifiedNames);
+        return truncate.Copy(names: qualifiedNames);
     }
 
     /// <summary>

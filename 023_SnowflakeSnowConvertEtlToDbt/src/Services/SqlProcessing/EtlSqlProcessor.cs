@@ -103,7 +103,7 @@ public class EtlSqlProcessor : IEtlSqlProcessor
                 AssessmentDecorations.SetEmbeddedLobColumnTypes(outputBuilder, knownLobColumnTypes);
             var astOuput = outputBuilder.ToSource();
             // The three zero arguments are passed as given to the converter.
-            if (snowConvertLightForCurrentDialect.Convert(astOuput, out var output, 0, 0, 0))
+            if (snowConvertLightForCurrentDialect.Convert(astOuput, out AstSourceBuilder output, 0, 0, 0))
             {
                 // Issues are collected before the second rewrite, so they reflect the converted
                 // tree as produced.

@@ -24,7 +24,7 @@ public interface IEtlSqlProcessor
     /// source (VariableOnlySource / OleDbTable / SqlStatementSource).
     /// </param>
     /// <returns>Tuple of (Transformed SQL AST source, migration issues encountered) ready for output</returns>
-    (AstSourceBuilder, IEnumerable<(IssueName, object[])>) TransformSqlQuery(
+    (AstSourceBuilder output, IEnumerable<(IssueName code, object[] args)> ewiCodes) TransformSqlQuery(
         string code,
         string currentFileName,
         string implicitScope = null,
@@ -46,7 +46,7 @@ public interface IEtlSqlProcessor
     /// forward results into <c>SnowflakeContext.KnownLobColumnTypes</c>. <c>null</c>
     /// (or an empty dict) skips struct registration and preserves the existing behaviour.
     /// </param>
-    (AstSourceBuilder, IEnumerable<(IssueName, object[])>) TransformSqlQuery(
+    (AstSourceBuilder output, IEnumerable<(IssueName code, object[] args)> ewiCodes) TransformSqlQuery(
         string code,
         string currentFileName,
         string implicitScope,
@@ -59,7 +59,7 @@ public interface IEtlSqlProcessor
     /// Overload for output-only lineage contexts. The output AST still carries the
     /// component tag, while query-step Lineage/ASTLineage validations are skipped.
     /// </summary>
-    (AstSourceBuilder, IEnumerable<(IssueName, object[])>) TransformOutputOnlySqlQuery(
+    (AstSourceBuilder output, IEnumerable<(IssueName code, object[] args)> ewiCodes) TransformOutputOnlySqlQuery(
         string code,
         string currentFileName,
         string implicitLineageContext = null)

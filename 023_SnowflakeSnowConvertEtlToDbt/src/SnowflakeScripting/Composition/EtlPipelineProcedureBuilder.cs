@@ -100,7 +100,7 @@ public static class EtlPipelineProcedureBuilder
         // to any of them.
         var scopeParam = BuildScopeParameter();
         return procedureEmitter.EmitReusablePackageProcedureStatement(
-            procedureName, bodyStatements, [scopeParam], returnExpression: null);
+            procedureName, bodyStatements, [scopeParam], returnsClause: null);
     }
 
     /// <summary>
@@ -115,10 +115,10 @@ public static class EtlPipelineProcedureBuilder
     {
         // Even an empty body is wrapped in a compound so placeholder and real procedures share one
         // shape and one signature.
-        var compound = Sql.CompoundStat(Sf.Stat(emptyBody, true));
+        var compound = Sql.CompoundStat([Sf.Stat(emptyBody, true)]);
         var scopeParam = BuildScopeParameter();
         return procedureEmitter.EmitReusablePackageProcedureStatement(
-            procedureName, [compound], [scopeParam], returnExpression: null);
+            procedureName, [compound], [scopeParam], returnsClause: null);
     }
 
     /// <summary>
@@ -145,7 +145,7 @@ public static class EtlPipelineProcedureBuilder
             Sql.HostParameterName(Sql.SingleNameExpr(scopeVariableName)));
         var invocation = Sql.RoutineInvocation(functionName, Sql.ArgumentList([scopeArg]));
         var call = Sql.Call(invocation);
-        return Sql.StatementWithTermination(call, withSemicolon: true);
+        return Sql.StatementWithTermination(call, semicolon: true);
     }
 
     private static ISqlStatement BuildVariableLet(
@@ -184,7 +184,7 @@ public static class EtlPipelineProcedureBuilder
     {
         var scopeName = Sql.SimpleName("scope");
         // UNKNOWN leaves the scope parameter's type to the procedure emitter's alias mapping.
-        var scopeType = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.UNKNOWN));
+        var scopeType = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Unknown));
         return Sf.ParameterDeclaration(scopeType, scopeName, null);
     }
 }

@@ -207,10 +207,10 @@ public class InfPcFlatFileSourceConfigurator : BaseInformaticaPowerCenterConfigu
         // up by index.
         transformation.FieldLayouts = sourceDef.SourceFields
             .Select(field => new InfPcFlatFileFieldLayout(
-                Offset: ParseOptionalInt(field.PhysicalOffset.Value?.Value.AsString()),
-                Length: ParseOptionalInt(field.PhysicalLength.Value?.Value.AsString()),
+                PhysicalOffset: ParseOptionalInt(field.PhysicalOffset.Value?.Value.AsString()),
+                PhysicalLength: ParseOptionalInt(field.PhysicalLength.Value?.Value.AsString()),
                 Occurs: ParseOptionalInt(field.Occurs.Value?.Value.AsString()) ?? 0,
-                FieldPropertiesBitmask: ParseOptionalInt(field.FieldProperty.Value?.Value.AsString()) ?? 0))
+                FieldProperty: ParseOptionalInt(field.FieldProperty.Value?.Value.AsString()) ?? 0))
             .ToList();
 
         // Input, output and source columns share one list instance, so changing one changes all

@@ -77,7 +77,7 @@ public class LookupConfigurator : BaseSsisConfigurator, ITransformationConfigura
         // defaulted before collisions are resolved; ProcessOutputColumns here is the override
         // below.
         ProcessEffectiveColumns(source, transformation, context,
-            fillColumns: true, fillOutputColumns: true, preserveFullCase: false);
+            fillColumns: true, fillInputColumns: false, fillOutputColumns: true);
         ProcessOutputColumns(source, transformation, context,
             fillColumns: true, fillOutputColumns: true);
 
@@ -356,7 +356,7 @@ public class LookupConfigurator : BaseSsisConfigurator, ITransformationConfigura
         SsisProjectionContext context,
         SsisLookupTransformation transformation)
     {
-        var errorOutput = source.Outputs.FirstOrDefault(o => o.IsErrorOut);
+        var errorOutput = source.Outputs.FirstOrDefault(o => (bool)o.IsErrorOut);
         // Checked before the path lookup, so an untranslated error route is never recorded even
         // when a path leaves the error output.
         if (errorOutput == null || !IsErrorOutputTranslated(source))

@@ -250,7 +250,7 @@ public class OleDbCommandSqlAnalyzer
                 // "C = value" (which includes "T.C = value", the multi-table UPDATE form).
                 case TSqlUpdateSetExprElement { Name: { } name } assignmentElement:
                     columnName = CleanIdentifier(name.GetName() ?? string.Empty);
-                    if (assignmentElement.AssignmentOperator.Kind == Operator.EQUAL)
+                    if (assignmentElement.AssignmentOperator.Kind == Miberia.Transact.Sql.Ast.Operator.Assignment)
                     {
                         valueExpression = assignmentElement.Expr;
                     }

@@ -34,7 +34,7 @@ public class SsisDataConvertTransformationConfigurator: BaseSsisConfigurator,
 
         foreach (var output in instance.Outputs)
         {
-            if (output.IsErrorOut) continue;
+            if ((bool)output.IsErrorOut) continue;
             
             if (output.OutputColumns.HasValue)
             {

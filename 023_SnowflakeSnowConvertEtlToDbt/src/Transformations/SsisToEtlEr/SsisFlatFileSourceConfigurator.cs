@@ -82,7 +82,7 @@ public class SsisFlatFileSourceConfigurator
         SetupDefaultProperties(source, transformation);
         // Runs before the connection manager is read, so the output columns are set up even when
         // that lookup fails and returns early.
-        ProcessOutputColumns(source, transformation, context, dataTypesIssueNeedsTargetType: true, updateOutputRefIds: true);
+        ProcessOutputColumns(source, transformation, context, fillColumns: true, fillOutputColumns: true);
 
         transformation.PackageName = ExtractPackageName(context.InputFileName);
         transformation.ScopedPackageName = context.ScopedPackageName;

@@ -14,7 +14,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Assessment.Registry.Providers;
 public sealed class InfPcCodeUnitBuilder : CodeUnitBuilderProvider<InfPcCodeUnitItem>
 {
     public override CodeUnitBuilderProviderKind ProviderKind =>
-        CodeUnitBuilderProviderKind.InformaticaPowerCenter;
+        CodeUnitBuilderProviderKind.InfPc;
 
     protected override CodeUnit BuildForSource(
         CodeUnitBuildContext context,

@@ -71,13 +71,13 @@ public sealed class SsisCodeUnitBuilder : CodeUnitBuilderProvider<SsisCodeUnitIt
         string packageName = SsisCommandPackageExtractor.ExtractNameFromPath(item.FilePath);
         return new CodeUnit
         {
-            Kind = CodeUnitKind.File,
+            Kind = CodeUnitKind.Etl,
             Source = new Source
             {
                 Name = packageName,
                 CanonicalName = packageName,
                 ObjectType = ObjectType.SsisPackage,
-                Platform = SourcePlatform.ETL_SSIS
+                Platform = SourcePlatform.Ssis
             },
             Files = new Files
             {
@@ -108,7 +108,7 @@ public sealed class SsisCodeUnitBuilder : CodeUnitBuilderProvider<SsisCodeUnitIt
     {
         return new CodeUnit
         {
-            Kind = CodeUnitKind.File,
+            Kind = CodeUnitKind.Etl,
             Target = new Target { ObjectType = ObjectType.SsisPackage },
             Files = new Files(),
             CodeStatus = new CodeStatus()

@@ -43,13 +43,11 @@ public static class InfPcMappletProcedureBuilder
         {
             Sql.DeclarationItemWithSemiColon(
                 Sf.ResultsetDeclaration(
-                    Sql.SimpleName(ResultSetVariableName),
-                    mode: null,
-                    setQuery: null))
+                    Sql.SimpleName(ResultSetVariableName)))
         };
         var planDeclarations = Sql.DeclareStatement(
-            wrapInBeginEnd: true,
-            body: Sql.DeclarationItemList(decItemList));
+            true,
+            Sql.DeclarationItemList(decItemList));
         var assignResStatement = Sf.Stat(
             Sf.AssignStat(Sql.SimpleName(ResultSetVariableName), Sql.SelectExpr(bodyQuery)));
         var tableFunctionExpr = Sql.FunctionExpr(Sql.SingleNameExpr("TABLE"), Sql.ArgumentList(

@@ -2,9 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using static Zenletia.Common.AST.Sequence;
-using Snowflake.RalleRen.InfPc.AST;
+using Snowflake.SnowConvert.InfPc.AST;
+using Snowflake.SnowConvert.EtlToDbt.Utils;
 
-namespace Snowflake.RalleRen.EtlToDbt.Services.DagLinearization;
+namespace Snowflake.SnowConvert.EtlToDbt.Services.DagLinearization;
 
 /// <summary>
 /// Reverses InfPcRouterGroupExpander: folds each "{Router}___{Group}" node back into its router and

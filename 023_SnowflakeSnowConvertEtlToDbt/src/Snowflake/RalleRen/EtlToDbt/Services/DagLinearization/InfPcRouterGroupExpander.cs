@@ -2,9 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using static Zenletia.Common.AST.Sequence;
-using Snowflake.RalleRen.InfPc.AST;
+using Snowflake.SnowConvert.InfPc.AST;
+using Snowflake.SnowConvert.EtlToDbt.Utils;
 
-namespace Snowflake.RalleRen.EtlToDbt.Services.DagLinearization;
+namespace Snowflake.SnowConvert.EtlToDbt.Services.DagLinearization;
 
 /// <summary>
 /// Splits each Router into one router_group node per output group so later steps see each group as
@@ -71,11 +72,11 @@ public static class InfPcRouterGroupExpander
                 // Add the new instance for the RouterGroup inside the canvas
                 var groupInstance = InfPcEmit.Instance.InstanceElement(
                     name: InfPcEmit.Instance.Literal(groupTransformationName),
-                    description: routerInstance.Description,
+                    description: routerInstance.Description.Value,
                     type: InfPcEmit.Instance.Literal(TransformationInstanceType),
-                    reusable: routerInstance.Reusable,
-                    transformation: InfPcEmit.Instance.Literal(RouterGroupType),
-                    save: InfPcEmit.Instance.Literal(groupTransformationName)
+                    reusable: routerInstance.Reusable.Value,
+                    transformationType: InfPcEmit.Instance.Literal(RouterGroupType),
+                    transformationName: InfPcEmit.Instance.Literal(groupTransformationName)
                 );
                 instancesBuilder.Add(groupInstance);
 

@@ -39,8 +39,8 @@ internal static class SsisCurInventory
 
     private static bool IsKnownSsisPackage(CodeUnit unit)
     {
-        return unit.Kind == CodeUnitKind.Unsupported &&
-            unit.Source?.Platform == SourcePlatform.SqlServerSsis &&
+        return unit.Kind == CodeUnitKind.Etl &&
+            unit.Source?.Platform == SourcePlatform.Ssis &&
             !string.IsNullOrWhiteSpace(PackagePath(unit));
     }
 
