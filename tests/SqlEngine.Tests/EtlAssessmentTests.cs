@@ -1,0 +1,48 @@
+using Microsoft.Extensions.Logging.Abstractions;
+using Miberia.Common.Contracts.CodeProcessor;
+using Scai.Tests;
+using Snowflake.SnowConvert.Databases.Abstractions;
+using Snowflake.SnowConvert.Jobs.Controller;
+using Snowflake.SnowConvert.Jobs.Controller.Configuration;
+using Snowflake.SnowConvert.Jobs.Services.ConversionEngine;
+using Snowflake.SnowConvert.Jobs.Services.Etl;
+using Snowflake.SnowConvert.Jobs.Services.Project;
+
+namespace SqlEngine.Tests;
+
+public sealed class EtlAssessmentTests
+{
+    // `scai code convert -e source/_etl` on a SQL Server project registers its SSIS package (arranged into
+    // source/_etl_Processed_SSIS) in the code unit registry; `scai assessment etl generate` assesses it, and
+    // `summary` and `scan-package` answer from that assessment.
+    [Fact]
+    public async Task Conversion_registers_the_package_that_assessment_etl_reports()
+    {
+        using var user = new ScaiUser().GoOnline();
+        Assert.Equal(0, user.Run("init", "-n", "demo", "-l", "SqlServer").ExitCode);
+        var paths = ProjectPaths.GetCurrentProjectPaths(user.WorkDir);
+        var etl = Directory.CreateDirectory(Path.Combine(paths.Source, "_etl")).FullName;
+        File.Copy(Path.Combine(AppContext.BaseDirectory, "Data", "Load.dtsx"), Path.Combine(etl, "Load.dtsx"));
+        File.WriteAllText(Path.Combine(paths.Source, "customers.sql"), "CREATE TABLE dbo.Customers (Id INT, Name NVARCHAR(100));\n");
+
+        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+        Assert.True(engine.ActivateCodeProcessor(SourceDialect.SqlServer).Ok);
+        var parameters = new Dictionary<string, string> { ["SourceLanguage"] = "SqlServer", ["EtlReplatformSourcesPath"] = etl, ["EtlArrange"] = "true" };
+        new CodeWorkflowService(engine, null!, null!, null!, null!, NullLogger<CodeWorkflowService>.Instance).AddProjectContextParameters(parameters, paths);
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(
+            paths.Source, paths.EngineOutput, parameters, ExecutionMode.Conversion, paths.ConversionReports, paths.Logs));
+        Assert.True(result.Ok, result.Error?.Message);
+
+        var generate = user.Run("assessment", "etl", "generate");
+        Assert.True(generate.ExitCode == 0, generate.ToString());
+        // generate prints the path of the assessment it wrote; the package is named inside it.
+        Assert.Contains("Load", File.ReadAllText(generate.Output.Trim().Split('\n')[^1].Trim()));
+        foreach (var command in new[] { new[] { "summary" }, new[] { "scan-package", "source/_etl_Processed_SSIS/Load.dtsx" } })
+        {
+            var run = user.Run(["assessment", "etl", .. command]);
+            Assert.True(run.ExitCode == 0, run.ToString());
+            Assert.Contains("Load", run.Output);
+        }
+    }
+}
