@@ -36,5 +36,8 @@ public sealed class EtlConversionTests : IDisposable
         Assert.Contains("Load.dtsx", File.ReadAllLines(Path.Combine(root, "etl_Processed_SSIS", "etl_input.etlwsp")));
         Assert.True(File.Exists(Path.Combine(output, "Output", "SnowConvert", "customers.sql")));
         Assert.True(File.Exists(Path.Combine(output, "Output", "SnowConvert", "ETL", "etl_configuration", "tables", "control_variables_table.sql")));
+        var models = Path.Combine(output, "Output", "SnowConvert", "ETL", "Load", "load_Copy", "models");
+        Assert.Contains("FROM {{ ref('int_Source') }}", File.ReadAllText(Path.Combine(models, "intermediate", "int_Upper.sql")));
+        Assert.True(File.Exists(Path.Combine(models, "sources.yml")));
     }
 }

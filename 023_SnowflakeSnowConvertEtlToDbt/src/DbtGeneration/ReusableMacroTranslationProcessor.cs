@@ -177,7 +177,7 @@ public static class ReusableMacroTranslationProcessor
             });
         }
 
-        var macroApplication = new MacroCallForDbt(resolvedUsageName, macroName, transformation, metadata, inputBindings: inputBindings)
+        var macroApplication = new MacroCallForDbt(resolvedUsageName, macroName, transformation, metadata, inboundSources: inputBindings)
         {
             LeadingComments = leadingComments
         };
@@ -248,7 +248,7 @@ public static class ReusableMacroTranslationProcessor
                 BuildCarryColumnsPlaceholder("__carry_columns_passthrough__"));
         }
 
-        return sqlWithCte.Copy(ctes: ctes, statement: finalStatement);
+        return sqlWithCte.Copy(cTEs: ctes, statement: finalStatement);
     }
 
     private static ISqlDml RewriteFirstSelect(
@@ -292,7 +292,7 @@ public static class ReusableMacroTranslationProcessor
             {
                 ctes[cteIndex] = cte.Copy(
                     query: RewriteFirstSelect(cte.Query, inputPortNames, carryColumnsPlaceholder));
-                return innerCte.Copy(ctes: ctes);
+                return innerCte.Copy(cTEs: ctes);
             }
         }
 
@@ -328,7 +328,7 @@ public static class ReusableMacroTranslationProcessor
                 Sql.ArgumentList(
                     Sql.Argument(Sql.LiteralExpr(Sql.Literal("source_data"))),
                     Sql.Argument(Sql.LiteralExpr(Sql.Literal(portName))))),
-            Sql.AsClause(Sql.SimpleName(Sql.Ident(portName)), forceUseAsKeyword: true));
+            Sql.AsClause(Sql.SimpleName(Sql.Ident(portName)), aas: true));
 
     private static SqlExpr BuildCarryColumnsPlaceholder(string functionName) =>
         Sql.FunctionExpr(

@@ -15,8 +15,8 @@ public static class EtlNameUtilities
     /// is double-quoted. <paramref name="isField"/>, <paramref name="isIdentifier"/> and
     /// <paramref name="caseInsensitive"/> replace every other character by '_' instead, so the result
     /// never needs quotes; reserved words are quoted only when a keyword flag asks for it. An empty
-    /// result stays empty ("_" with <paramref name="ensureNonEmpty"/>); null is refused unless
-    /// <paramref name="allowEmpty"/>.
+    /// result stays empty ("_" with <paramref name="ensureNonEmpty"/>); null stays null (BaseSsisConfigurator
+    /// passes the absent metadata column name) or is empty with <paramref name="allowEmpty"/>.
     /// </summary>
     public static string SanitizeIdentifier(this string name, bool useMultipleLines = false, bool caseInsensitive = false,
         bool uppercase = false, bool upperCase = false, bool forceUpperCase = false, bool lowerCase = false,
@@ -27,7 +27,7 @@ public static class EtlNameUtilities
         if (name == null)
         {
             if (allowEmpty) return string.Empty;
-            throw new ArgumentNullException(nameof(name));
+            return null;
         }
 
         var text = name.Trim();

@@ -301,6 +301,9 @@ public static class Sequence
 
         /// <summary>The items as a sequence.</summary>
         public Sequence<T> ToSequence() => new Sequence<T>(this);
+
+        /// <summary>The items as a sequence (023's spelling of <see cref="ToSequence"/>).</summary>
+        public Sequence<T> Build() => ToSequence();
     }
 
     public static Sequence<T> Create<T>(IEnumerable<T> items) => new Sequence<T>(items);

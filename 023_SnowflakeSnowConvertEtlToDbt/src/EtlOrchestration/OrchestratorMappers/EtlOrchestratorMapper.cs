@@ -64,7 +64,7 @@ public abstract class EtlOrchestratorMapper : IEtlOrchestratorMapper
         if (statement is SqlCompound sqlCompound)
         {
             conversionDetails.AssessmentBuilder.RegisterEwi(orchestratorName, issueName, issueArguments);
-            return issueCommentGenerator.AddIssueCommentToSqlNode(
+            return (ISqlStatement)issueCommentGenerator.AddIssueCommentToSqlNode(
                 sqlCompound,
                 (issueName, issueArguments));
         }

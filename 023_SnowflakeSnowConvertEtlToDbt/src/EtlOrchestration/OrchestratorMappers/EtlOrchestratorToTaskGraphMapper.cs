@@ -75,6 +75,6 @@ public abstract class EtlOrchestratorToTaskGraphMapper : EtlOrchestratorMapper
         var compound = SqlEmit.Instance.CompoundStat(statements);
         // Marked replaceable so rerunning the script replaces the earlier definition instead of
         // failing.
-        return SfEmit.Instance.Stat(compound, replaceable: true);
+        return SfEmit.Instance.Stat(compound, semicolon: true);
     }
 }
