@@ -29,11 +29,7 @@ public static class SsisPackageIdentityKeys
     }
 
     /// <summary>The path with '/' separators and without its ".dtsx" extension, so "Child" and "Child.dtsx" meet.</summary>
-    public static string ReusabilityKey(string packageName)
-    {
-        var key = packageName.Trim().Replace('\\', '/');
-        return key.EndsWith(".dtsx", StringComparison.OrdinalIgnoreCase) ? key[..^".dtsx".Length] : key;
-    }
+    public static string ReusabilityKey(string packageName) => SsisNameUtilities.RemoveDtsxSuffix(packageName.Replace('\\', '/'));
 
     public static bool HasDirectoryComponent(string packageName) =>
         !string.IsNullOrEmpty(packageName) && packageName.Replace('\\', '/').Contains('/');
