@@ -7,7 +7,7 @@ using Zenletia.Common.AST;
 namespace Snowflake.SnowConvert.InfPc.AST
 {
     /// <summary>A node of a PowerCenter export made of child members.</summary>
-    public abstract class InfPcCompound : Compound, IInfPcNode
+    public abstract class InfPcCompound : Compound, IInfPcNode, Snowflake.Etl.AST.IEtlXmlSerializableCompound
 	{
         public const string NodeName = "Compound";
 

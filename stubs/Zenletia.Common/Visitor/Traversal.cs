@@ -42,4 +42,10 @@ public enum Traversal
 
     // 023's dbt shrinker spells three of them so.
     Dfs = DepthFirst, Preorder = PreOrder, PosOrder = PostOrder,
+
+    // 023's Informatica inventory and mapplet converter spell these so.
+    VisitNative = Default, Postorder = PostOrder,
+
+    // 023's Informatica expression translator spells these so (a walk visits each node once).
+    AllChildren = Children, NoRepeat = Default,
 }
