@@ -1,5 +1,5 @@
 // Written for this build from their callers (the PowerCenter repository converter and mapping processor,
-// the SSIS and DataStage runners, the orchestrator converters), which the first commit does not hold:
+// the SSIS and DataStage runners, the orchestrator converters, the worklet converter), which the first commit does not hold:
 // the Snowflake files of an ETL conversion, as ISnowflakeEtlOrchestrationUnit writes them.
 using Snowflake.SnowConvert.EtlToDbt.OutputSerialization.Constants;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
@@ -27,4 +27,11 @@ public record SnowflakeEtlOrchestrator(string OrchestratorName, string SourceFil
 {
     public string FileName => EtlNameUtilities.BuildSqlFileName(OrchestratorName);
     public IEnumerable<string> PathParts => [];
+}
+
+/// <summary>The reusable procedure of a worklet, written under reusable_orchestrators, where the output tracker records it.</summary>
+public record ReusableSnowflakeOrchestrationUnit(string ProcedureName, string SourceFileName, string Content) : ISnowflakeEtlOrchestrationUnit
+{
+    public string FileName => ProcedureName + ".sql";
+    public IEnumerable<string> PathParts => ["reusable_orchestrators"];
 }

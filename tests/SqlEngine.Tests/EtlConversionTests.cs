@@ -37,7 +37,11 @@ public sealed class EtlConversionTests : IDisposable
         Assert.True(File.Exists(Path.Combine(output, "Output", "SnowConvert", "customers.sql")));
         Assert.True(File.Exists(Path.Combine(output, "Output", "SnowConvert", "ETL", "etl_configuration", "tables", "control_variables_table.sql")));
         var models = Path.Combine(output, "Output", "SnowConvert", "ETL", "Load", "load_Copy", "models");
-        Assert.Contains("FROM {{ ref('int_Source') }}", File.ReadAllText(Path.Combine(models, "intermediate", "int_Upper.sql")));
-        Assert.True(File.Exists(Path.Combine(models, "sources.yml")));
+        // The OLE DB source reads its table through source(), and sources.yml lists that table.
+        Assert.Contains("SELECT Name AS Name FROM {{ source('raw', 'Customers_Stage') }}", File.ReadAllText(Path.Combine(models, "staging", "stg_raw__Source.sql")));
+        Assert.Contains("- \"name\": Customers_Stage", File.ReadAllText(Path.Combine(models, "sources.yml")));
+        // The Derived Column's SSIS expression is translated, and the destination writes the table's column.
+        Assert.Contains("SELECT IFF((Name) IS NULL, 'none', UPPER(Name)) AS UpperName, Name AS Name FROM source_data", File.ReadAllText(Path.Combine(models, "intermediate", "int_Upper.sql")));
+        Assert.Contains("SELECT UpperName :: VARCHAR(100) AS Name FROM source_data", File.ReadAllText(Path.Combine(models, "marts", "Destination.sql")));
     }
 }

@@ -10,7 +10,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Dbt;
 /// identifier parameters control the mapping to a Snowflake database/schema/table and the
 /// dbt-native <c>identifier</c> field.
 /// </summary>
-public class DbtSourceEntry : IDbtArtifact
+public class DbtSourceEntry : IDbtArtifact, ITranslationResult
 {
     /// <summary>
     /// The group defaults to "raw"; blank names throw, but the group is not checked.

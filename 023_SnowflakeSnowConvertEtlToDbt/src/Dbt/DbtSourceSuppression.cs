@@ -8,7 +8,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Dbt;
 /// declaration for a given table, while leaving the model's generated SQL untouched. References
 /// to other models already resolve through <c>ref()</c>, so such a table needs no source declaration.
 /// </summary>
-public record DbtSourceSuppression(string Name) : IDbtArtifact
+public record DbtSourceSuppression(string Name) : IDbtArtifact, ITranslationResult
 {
     /// <summary>
     /// Record equality means two suppressions with the same name are equal.

@@ -25,7 +25,7 @@ public static class IncrementalStrategyMacroFactory
         return new DbtMacro(
             name: "get_incremental_update_only_sql",
             parameters: ["arg_dict"],
-            rawBody: """
+            body: """
 
     {%- set target_relation = arg_dict["target_relation"] -%}
     {%- set temp_relation = arg_dict["temp_relation"] -%}
@@ -80,7 +80,7 @@ public static class IncrementalStrategyMacroFactory
         return new DbtMacro(
             name: "get_incremental_delete_only_sql",
             parameters: ["arg_dict"],
-            rawBody: """
+            body: """
 
     {%- set target_relation = arg_dict["target_relation"] -%}
     {%- set temp_relation = arg_dict["temp_relation"] -%}
@@ -123,7 +123,7 @@ public static class IncrementalStrategyMacroFactory
         return new DbtMacro(
             name: "get_incremental_insert_only_sql",
             parameters: ["arg_dict"],
-            rawBody: """
+            body: """
 
     {%- set target_relation = arg_dict["target_relation"] -%}
     {%- set temp_relation = arg_dict["temp_relation"] -%}
@@ -178,7 +178,7 @@ public static class IncrementalStrategyMacroFactory
         return new DbtMacro(
             name: "get_incremental_merge_by_update_leg_sql",
             parameters: ["arg_dict"],
-            rawBody: """
+            body: """
 
     {%- set target_relation = arg_dict["target_relation"] -%}
     {%- set temp_relation = arg_dict["temp_relation"] -%}

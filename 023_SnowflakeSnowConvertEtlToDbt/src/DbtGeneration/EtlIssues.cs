@@ -1,4 +1,4 @@
-// Written from its caller (no file of the first commit holds it): ReusableMacroTranslationProcessor's issue name, the
+// Written from its caller (no file of the first commit holds it): ReusableMacroTranslationProcessor's and InformaticaExpressionTranslator's issue names, the
 // 012 IssueName entry of the same meaning.
 using Miberia.Snow.Issues;
 
@@ -7,4 +7,10 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration;
 public static class EtlIssues
 {
     public const IssueName ReusableTransformationUsedMultipleTimes = IssueName.InformaticaPcReusableTransformationDuplicated;
+    public const IssueName ConceptNotSupported = IssueName.InformaticaPcFunctionNotConverted;
+    public const IssueName FunctionConceptNeedsToBeDefined = IssueName.InformaticaPcPowerNegativeBaseNonIntegerExponent;
+    public const IssueName AbortFunctionNotImplemented = IssueName.InformaticaPcAbortFunctionNotSupported;
+    public const IssueName ErrorFunctionNotImplemented = IssueName.InformaticaPcErrorFunctionNotSupported;
+    public const IssueName ElementHasTransactionScope = IssueName.InformaticaPcSorterTransactionScope;
+    public const IssueName CaseSensitiveSurvivorTie = IssueName.InformaticaPcSorterDistinctCaseInsensitiveSurvivor;
 }

@@ -427,7 +427,7 @@ public class InfPcMappletConverter : IInfPcMappletConverter
         // names.
         foreach (var placeholderQuery in sqlQueries.OfType<IVariablePlaceholderQuery>())
         {
-            macroBody = macroBody.ApplyPlaceholderJinjaMap(placeholderQuery.VariablePlaceholderReplacements);
+            macroBody = SqlPlaceholderUtils.ApplyPlaceholderJinjaMap(macroBody, placeholderQuery.VariablePlaceholderReplacements);
         }
 
         dbtArtifacts.Add(CreateMappletMacro(mapplet, mappletName, macroBody));
@@ -553,7 +553,7 @@ public class InfPcMappletConverter : IInfPcMappletConverter
         // body.
         if (mappletToProcess.MappingVariables.Any(variable => !InfPcMappletVariableEligibility.IsSupported(variable)))
         {
-            return macroBodyAst.AddIssueToElement(
+            return SqlUtils.AddIssueToElement(macroBodyAst,
                 IssueName.NoMappletReusableVariableSupport,
                 this.ewiService,
                 assessmentBuilder,

@@ -23,5 +23,5 @@ public class InfPcWorkletAssessmentBuilderForPipelineContainer : EtlAssessmentBu
     /// Worklet children are always marked not migratable, overriding any status computed by the
     /// base builder.
     /// </summary>
-    protected override EtlReplatformStatus? GetStatusOverrideForContainerChild() => EtlReplatformStatus.NotMigratable;
+    protected override EtlReplatformStatus? GetStatusOverrideForContainerChild() => EtlReplatformStatus.NotSupported;
 }

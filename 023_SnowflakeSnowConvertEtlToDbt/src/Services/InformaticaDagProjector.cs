@@ -91,7 +91,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Services
             // UnsupportedTransformation counts as Supported, even when it carries mapplet EWIs.
             var status = transformation is UnsupportedTransformation
                 ? EtlReplatformStatus.NotSupported
-                : EtlReplatformStatus.Supported;
+                : EtlReplatformStatus.Success;
             context.EtlAssessmentBuilderForPipelineContainer.RegisterStatus(transformation.Id, status);
 
             ReportDbtModelMetadata(transformation, context);

@@ -48,15 +48,15 @@ namespace Snowflake.SnowConvert.EtlToDbt.Services
                 var cte = Sql.CommonTableExpression(
                     Sql.SimpleName(queryName),
                     dmlQuery,
-                    columnNamesList: null,
-                    useAs: true
+                    withColumnNameList: null,
+                    aas: true
                 );
                 ctes.Add(cte);
             }
 
             var selectClause = BuildFinalSelect(queryList.Last().TransformationName);
 
-            return Sql.WithCte(selectClause, ctes: ctes.ToArray());
+            return Sql.WithCte(selectClause, cTEs: ctes.ToArray<SqlWithElement>());
         }
 
         /// <summary>
@@ -107,15 +107,15 @@ namespace Snowflake.SnowConvert.EtlToDbt.Services
                 var cte = Sql.CommonTableExpression(
                     Sql.SimpleName(queryName),
                     finalDmlQuery,
-                    columnNamesList: null,
-                    useAs: true
+                    withColumnNameList: null,
+                    aas: true
                 );
                 ctes.Add(cte);
             }
 
             var selectClause = BuildFinalSelect(queryList.Last().TransformationName);
 
-            return Sql.WithCte(selectClause, ctes: ctes.ToArray());
+            return Sql.WithCte(selectClause, cTEs: ctes.ToArray<SqlWithElement>());
         }
 
         private static ISqlDml AddCarryColumnPlaceholder(
@@ -225,7 +225,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Services
                 finalQuery = AddPlaceholderToSelect(finalSelect, placeholderExpr);
             }
 
-            return withCte.Copy(statement: finalQuery, ctes: updatedCtes);
+            return withCte.Copy(statement: finalQuery, cTEs: updatedCtes);
         }
 
         /// <summary>
@@ -384,8 +384,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.Services
             // The final SELECT reads * from the last CTE, so the list order determines which
             // transformation's output the macro returns.
             var fromClause = Sql.FromClause(
-                base_: true,
-                new[] { Sql.TableOrQueryFactor(Sql.SimpleName(lastCteName), optionalIsOnly: null) }
+                from: true,
+                tables: new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(lastCteName)) }
             );
 
             var selectBody = Sql.SelectBody(
@@ -404,7 +404,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Services
         {
             // Compared case-insensitively, so LOOKUP_REFERENCE is also skipped; a null name never
             // matches.
-            var cteName = cte.QueryName.GetName(NameFormat.PeriodSeparatorString);
+            var cteName = cte.QueryName.GetName(NameFormat.SimpleQualified);
             return cteName != null && cteName.Equals("lookup_reference", StringComparison.OrdinalIgnoreCase);
         }
     }

@@ -26,7 +26,7 @@ public class MappletIssueRegistry : IMappletIssueRegistry
 
     public void RegisterMappletIssues(
         MappletKey key,
-        IReadOnlyList<(IssueName Issue, object[] Args)> issues)
+        IReadOnlyList<(IssueName Name, object[] Args)> issues)
     {
         // A null list is stored as empty, so readers never see null and HasIssues stays false.
         issuesByMapplet[key] = issues ?? Array.Empty<(IssueName, object[])>();
@@ -50,7 +50,7 @@ public class MappletIssueRegistry : IMappletIssueRegistry
         string mappletName,
         IssueName issueName,
         object[] args,
-        IReadOnlyList<(IssueName Issue, object[] Args)>? collected = null)
+        IReadOnlyList<(IssueName Name, object[] Args)>? collected = null)
     {
         // The collected list is copied before the extra issue is appended, so the caller's list is
         // never changed.
@@ -64,7 +64,7 @@ public class MappletIssueRegistry : IMappletIssueRegistry
         RegisterMappletIssues(key, issues);
     }
 
-    public IReadOnlyList<(IssueName Issue, object[] Args)> GetMappletIssues(MappletKey key)
+    public IReadOnlyList<(IssueName Name, object[] Args)> GetMappletIssues(MappletKey key)
     {
         // An unknown key gives an empty list, never null.
         return issuesByMapplet.TryGetValue(key, out var issues) ? issues : Array.Empty<(IssueName, object[])>();

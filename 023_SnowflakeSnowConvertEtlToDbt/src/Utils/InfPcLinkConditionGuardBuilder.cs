@@ -334,7 +334,7 @@ public static class InfPcLinkConditionGuardBuilder
             translationVariables,
             null,
             null,
-            isAssignationContext: true,
+            isControlFlowContext: true,
             null,
             null,
             null,
@@ -367,7 +367,7 @@ public static class InfPcLinkConditionGuardBuilder
                     Sql.ArgumentList(new SqlArgumentBase[]
                     {
                         Sql.Argument(guardCondition),
-                        Sql.Argument(Sql.LiteralExpr(Miberia.AnsiSql.AST.SqlEmitExt.Literal(Sql, "FALSE", LiteralKind.Bool))),
+                        Sql.Argument(Sql.LiteralExpr(Miberia.AnsiSql.AST.SqlEmitExt.Literal(Sql, "FALSE", Miberia.AnsiSql.AST.LiteralKind.Bool))),
                     }))));
 
         var ifStatement = Sql.IfStatement(

@@ -61,7 +61,7 @@ public static class InfPcNameUtilities
     /// Trims each dot-separated part, then turns dots, hyphens and spaces into underscores.
     /// Example: "A. my-task" becomes "A_my_task".
     /// </summary>
-    public static string GetFormattedFullNameForDdl(string fullName)
+    public static string GetFormattedFullNameForDdl(this string fullName)
         => string.Join('.', fullName.Split('.').Select(part => part.Trim())).Replace('-', '_').Replace(' ', '_').Replace('.', '_');
 
     public static string GetScopeVariableName(string taskInstanceName, bool isInsideStoredProcedure)
@@ -149,7 +149,7 @@ public static class InfPcNameUtilities
     /// <summary>
     /// Removes leading $ characters from PowerCenter parameter names (e.g. "$PMSessionLogFile" → "PMSessionLogFile").
     /// </summary>
-    public static string StripVariablePrefix(string? variableName)
+    public static string StripVariablePrefix(this string? variableName)
     {
         // Null or whitespace input is returned as it is, so the result can be null despite the
         // return type.

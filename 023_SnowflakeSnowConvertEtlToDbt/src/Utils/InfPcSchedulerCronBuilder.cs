@@ -21,7 +21,7 @@ internal static class InfPcSchedulerCronBuilder
             ["SATURDAY"]  = "6",
         };
 
-    public static (string? cron, string? reason) BuildCronExpression(InfPcScheduler scheduler)
+    public static (string? Cron, string? EwiNote) BuildCronExpression(InfPcScheduler scheduler)
     {
         var info = scheduler.ScheduleInfo;
 

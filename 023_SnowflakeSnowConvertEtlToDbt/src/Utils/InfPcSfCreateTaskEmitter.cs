@@ -101,7 +101,7 @@ public class InfPcSfCreateTaskEmitter : SfCreateTaskEmitter
 
             conversionContext.AssessmentInfoBuilder.RegisterEwiEntry(
                 orchestratorName, IssueName.TaskWorkflowParameterImport);
-            rootTask = issueCommentGenerator.AddIssueCommentToSqlNode(
+            rootTask = (ISqlStatement)issueCommentGenerator.AddIssueCommentToSqlNode(
                 compound,
                 (IssueName.TaskWorkflowParameterImport, [ ]));
 
@@ -159,7 +159,7 @@ public class InfPcSfCreateTaskEmitter : SfCreateTaskEmitter
         if (schedulerCron.Cron is null)
             return [ ];
 
-        var usingCronKeyword = Sf.DdlConfigurationKeyword(DdlConfigurationOption.schedule);
+        var usingCronKeyword = Sf.DdlConfigurationKeyword(DdlConfigurationOption.Schedule);
         // The timezone follows the Cron text, for example "USING CRON 0 0 * * * America/Toronto"
         // when none is configured.
         var usingCronValue = Sf.DdlLiteralConfigurationValue(Sql.Literal($"USING CRON {schedulerCron.Cron} {taskScheduleTimezone}"));
@@ -424,23 +424,16 @@ public class InfPcSfCreateTaskEmitter : SfCreateTaskEmitter
         // Only decision-outcome resolution and issue reporting are wired; variables and parameters
         // are null because link conditions are translated without a session or mapping scope.
         var context = new InformaticaExpressionTranslator.TranslationContext(
-            Variables: null,
-            FunctionMappings: InformaticaFunctionMappings.FunctionMappings,
-            FunctionProcessor: null,
-            ReportIssue: (compound, issueName, args) =>
+            functionRenamings: InformaticaFunctionMappings.FunctionMappings,
+            issueReporter: (compound, issueName, args) =>
             {
                 translationContext.OrchestratorAssessmentBuilder.RegisterEwi(orchestratorTask.FullName, issueName, args);
                 return compound;
             },
-            WorkflowVariables: null,
-            MappletParameters: null,
-            Parameters: null,
-            ReplaceDelete: true,
-            ResolveDecisionOutcome: decisionTaskName => ResolveDecisionDdlName(decisionTaskName, edge, decisionDdlNames),
-            ParseSession: null,
-            ParseWorkflow: null,
-            OrchestratorName: translationContext.OrchestratorName,
-            FolderName: (orchestratorTask as InfPcOrchestratorTask)?.FolderName);
+            isControlFlowContext: true,
+            decisionDdlNameResolver: decisionTaskName => ResolveDecisionDdlName(decisionTaskName, edge, decisionDdlNames),
+            orchestratorName: translationContext.OrchestratorName,
+            folderName: (orchestratorTask as InfPcOrchestratorTask)?.FolderName);
 
         // Translator failures of these two kinds are turned into an EWI for this link, so one bad
         // condition does not stop conversion of the workflow.
@@ -857,7 +850,7 @@ public class InfPcSfCreateTaskEmitter : SfCreateTaskEmitter
         var exceptionHandlerSection = Sql.ExceptionHandlerSection(
             DeclareOrExceptionKeyword.Exception,
             null,
-            first: false,
+            @for: false,
             new[] { exceptionHandler });
 
         // The handler sets FAILED and ends the block normally, so the task reports a failure

@@ -4,6 +4,7 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Issues;
 using Snowflake.SnowConvert.InfExpr.AST;
+using InfLiteralKind = Snowflake.SnowConvert.InfExpr.AST.LiteralKind;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
 {
@@ -31,7 +32,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
             // time.
             if (
                 call.Args[1] is InfExprLiteralExpr searchLiteral
-                && searchLiteral.Kind == AstKind.Literal
+                && searchLiteral.Value.Kind == InfLiteralKind.String
             )
             {
                 var searchLiteralText = ((Atom)searchLiteral.Value).Text;
@@ -48,7 +49,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
                 // Unlike the length above, the escaping is given the full text, quotes included.
                 // It is then wrapped in a new quoted pattern.
                 var escapedLiteralTextStringExpr = Snowflake.SnowConvert
-                    .EtlToDbt.Utils.SsisStringExpressionUtils.EscapeRegexSpecialCharacters(
+                    .EtlToDbt.SsisStringExpressionUtils.EscapeRegexSpecialCharacters(
                         ((Atom)searchLiteral.Value).Text
                     );
                 // The greedy ^.* consumes as much as possible before the group, so the group,
@@ -152,7 +153,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
             // leaving occurrence at 0 and returning false.
             return occurrenceLiteral != null
                 && occurrenceLiteral.Value.Kind
-                    == Snowflake.SnowConvert.InfExpr.AST.LiteralKind.Integer
+                    == Snowflake.SnowConvert.InfExpr.AST.LiteralKind.Number
                 && int.TryParse(
                     ((Atom)occurrenceLiteral.Value).Text,
                     System.Globalization.NumberStyles.None,

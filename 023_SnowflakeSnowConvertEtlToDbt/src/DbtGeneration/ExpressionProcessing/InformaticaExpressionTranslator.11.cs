@@ -6,7 +6,6 @@ using System.Text;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Issues;
 using Snowflake.SnowConvert.InfExpr.AST;
-using AstKind = Zenletia.Common.AST.AstKind;
 using InfLiteralKind = Snowflake.SnowConvert.InfExpr.AST.LiteralKind;
 using SqlLiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
@@ -44,7 +43,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
                 // String literal oldChars: build REPLACE for a single char, otherwise
                 // REGEXP_REPLACE with a character class of the distinct chars.
                 if (oldCharsArg is InfExprLiteralExpr oldCharsLit
-                    && oldCharsLit.Kind == AstKind.String)
+                    && oldCharsLit.Value.Kind == InfLiteralKind.String)
                 {
                     // The literal text still carries its surrounding single quotes, so they are
                     // trimmed off before the characters are collected.
@@ -284,7 +283,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
                 // 70000, and anything in the surrogate range 0xD800 to 0xDFFF, are rejected
                 // because one char cannot hold them as a complete character.
                 if (!(call.Args[0] is InfExprLiteralExpr codepointLit)
-                    || codepointLit.Value.Kind != InfLiteralKind.Int
+                    || codepointLit.Value.Kind != InfLiteralKind.Number
                     || !int.TryParse(codepointLit.Value.Text,
                         NumberStyles.Integer,
                         CultureInfo.InvariantCulture,
@@ -497,7 +496,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
             /// </summary>
             private SqlExpr TranslateRegexStringLiteralArg(InfExprExpression arg, TranslationContext ctx)
             {
-                if (arg is InfExprLiteralExpr path && path.Kind == AstKind.String)
+                if (arg is InfExprLiteralExpr path && path.Value.Kind == InfLiteralKind.String)
                 {
                     // Every backslash in the literal is doubled. For example, '.\d' is emitted as
                     // '.\\d', so the regex engine receives .\d.

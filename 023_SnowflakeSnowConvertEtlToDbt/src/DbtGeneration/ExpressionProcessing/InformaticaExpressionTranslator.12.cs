@@ -7,6 +7,7 @@ using Snowflake.SnowConvert.EtlToDbt.Constants;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Snowflake.SnowConvert.InfExpr.AST;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
 {
@@ -47,9 +48,9 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
             // The order-by value is the constant literal "1".
             var constantOrderBy = SqlEmit.Instance.OrderDirection(
                 SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.Literal(1)));
-            var orderBy = SqlEmit.Instance.OrderBy(constantOrderBy);
+            var orderBy = SqlEmit.Instance.OrderBy(new SqlOrderByValue[] { constantOrderBy });
             var windowSpec = SqlEmit.Instance.WindowSpecification(
-                windowOrdering: orderBy);
+                orderByClause: orderBy);
             var window = SqlEmit.Instance.WindowNameOrSpecification(windowSpec);
             return SqlEmit.Instance.WindowFunctionExpr(rowNumberFunction, window);
         }
@@ -442,7 +443,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
 
             // The macro yields text, and the cast makes the value usable as a timestamp wherever
             // it is consumed.
-            return SqlEmit.Instance.ExplicitCast(funcExpr, SqlEmit.Instance.SimpleDataType(SqlEmit.Instance.TypeAliasKeyword(SqlTypeAlias.DateTime)));
+            return SqlEmit.Instance.ExplicitCast(funcExpr, SqlEmit.Instance.SimpleDataType(SqlEmit.Instance.TypeAliasKeyword(SqlTypeAlias.Timestamp_Ntz)));
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.Linq;
 using Miberia.Snow.Issues;
 using Miberia.AnsiSql.AST;
 using Snowflake.SnowConvert.InfExpr.AST;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 using SqlIdent = Miberia.AnsiSql.AST.SqlIdent;
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
 {
@@ -43,7 +44,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
                 SqlEmit.Instance.NullPredicateIsNotNull()
             );
             SqlLiteralExpr nullIdentifierLiteral = SqlEmit.Instance.LiteralExpr(
-                SqlEmit.Instance.Literal(InformaticaNullIdentifier, LiteralKind.IdentifierLiteral)
+                SqlEmit.Instance.Literal(InformaticaNullIdentifier, LiteralKind.Null)
             );
             caseOptions.Add(
                 SqlEmit.Instance.CaseWhen(nullPred, nullIdentifierLiteral)
@@ -99,7 +100,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
                 );
             }
             SqlSingleNameExpr leastName = SqlEmit.Instance.SingleNameExpr(
-                new SqlIdent("LEAST")
+                (SqlIdent)"LEAST"
             );
             SqlArgumentList argList = SqlEmit.Instance.ArgumentList(arguments.ToArray());
             SqlFunctionExpr leastFuncExpr = SqlEmit.Instance.FunctionExpr(leastName, argList);
@@ -147,7 +148,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
                 TranslateIifOptionalArgument(onTrueValue, onFalseValue, ctx)
             );
 
-            SqlSingleNameExpr iffName = SqlEmit.Instance.SingleNameExpr(new SqlIdent("IFF"));
+            SqlSingleNameExpr iffName = SqlEmit.Instance.SingleNameExpr((SqlIdent)"IFF");
             SqlArgumentList iffArgs = SqlEmit.Instance.ArgumentList(new List<SqlArgumentBase>() { cond, onTrue, onFalse });
             return SqlEmit.Instance.FunctionExpr(iffName, iffArgs);
         }
@@ -342,7 +343,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
                 return Translate(onFalseValue, ctx);
             }
             SqlLiteralExpr nullLiteral = SqlEmit.Instance.LiteralExpr(
-                SqlEmit.Instance.Literal(InformaticaNullIdentifier, LiteralKind.IdentifierLiteral)
+                SqlEmit.Instance.Literal(InformaticaNullIdentifier, LiteralKind.Null)
             );
 
             // The warning marks the NULL false branch that is supplied when the source has only
@@ -403,7 +404,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
                 ? argumentExpr
                 : CastToVarchar(argumentExpr);
             SqlSingleNameExpr tryToDoubleName =
-                SqlEmit.Instance.SingleNameExpr(new SqlIdent("TRY_TO_DOUBLE"));
+                SqlEmit.Instance.SingleNameExpr((SqlIdent)"TRY_TO_DOUBLE");
             SqlArgumentList tryToDoubleArgs = SqlEmit.Instance.ArgumentList(
                 new List<SqlArgumentBase>() { SqlEmit.Instance.Argument(castedExpr) });
             return SqlEmit.Instance.FunctionExpr(tryToDoubleName, tryToDoubleArgs);
@@ -437,14 +438,14 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
             SqlNullPredicate nullCondition = SqlEmit.Instance.NullPredicate(
                 argumentExpr,
                 SqlEmit.Instance.NullPredicateIsNotNull());
-            SqlSingleNameExpr trimName = SqlEmit.Instance.SingleNameExpr(new SqlIdent(InformaticaNullIdentifier));
+            SqlSingleNameExpr trimName = SqlEmit.Instance.SingleNameExpr((SqlIdent)InformaticaNullIdentifier);
             // The spaces check yields 1 or 0 through the inner IFF.
             SqlExpr spacesPredicate = BuildIsSpacesPredicate(argumentExpr);
             SqlLiteralExpr trueLiteral = SqlEmit.Instance.LiteralExpr(
-                SqlEmit.Instance.Literal("1", LiteralKind.Decimal38));
+                SqlEmit.Instance.Literal("1", LiteralKind.Decimal));
             SqlLiteralExpr falseLiteral = SqlEmit.Instance.LiteralExpr(
-                SqlEmit.Instance.Literal("0", LiteralKind.Decimal38));
-            SqlSingleNameExpr trimIfName = SqlEmit.Instance.SingleNameExpr(new SqlIdent("IFF"));
+                SqlEmit.Instance.Literal("0", LiteralKind.Decimal));
+            SqlSingleNameExpr trimIfName = SqlEmit.Instance.SingleNameExpr((SqlIdent)"IFF");
             SqlArgumentList argListOne = SqlEmit.Instance.ArgumentList(new List<SqlArgumentBase>() {
                 SqlEmit.Instance.Argument(spacesPredicate),
                 SqlEmit.Instance.Argument(trueLiteral),

@@ -221,7 +221,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
                 valueExpr,
                 Miberia.AnsiSql.AST.SqlEmit.Instance.NullPredicateIsNotNull()
             );
-            var nullLit = Miberia.AnsiSql.AST.SqlEmit.Instance.LiteralExpr(Miberia.AnsiSql.AST.SqlEmitExt.Literal(Miberia.AnsiSql.AST.SqlEmit.Instance, InformaticaNullIdentifier, Miberia.AnsiSql.AST.LiteralKind.Keyword));
+            var nullLit = Miberia.AnsiSql.AST.SqlEmit.Instance.LiteralExpr(Miberia.AnsiSql.AST.SqlEmitExt.Literal(Miberia.AnsiSql.AST.SqlEmit.Instance, InformaticaNullIdentifier, Miberia.AnsiSql.AST.LiteralKind.Null));
             return Call("IFF", isNotNull, nullLit, resultExpr);
         }
 
@@ -239,7 +239,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
                 return true;
             }
 
-            if (call.Args[1] is not Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralExpr literal || literal.Kind != Zenletia.Common.AST.AstKind.literal)
+            if (call.Args[1] is not Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralExpr literal || literal.Value.Kind != Snowflake.SnowConvert.InfExpr.AST.LiteralKind.String)
             {
                 return false;
             }

@@ -131,7 +131,7 @@ public partial class InformaticaExpressionTranslator
         }
 
         if (flag is InfExprLiteralExpr literal_node &&
-            literal_node.Value is { Kind: LiteralKind.Integer } &&
+            literal_node.Value is { Kind: LiteralKind.Number } &&
             long.TryParse(literal_node.Value.Text, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out value))
         {
             if (negative)
@@ -173,10 +173,10 @@ public partial class InformaticaExpressionTranslator
     }
 
     private SqlExpr TranslateToBigintFunction(InfExprCall call, TranslationContext ctx)
-        => this.TranslateToIntegerTypeFunction(call, ctx, strictMin: 1, strictMax: 2, SqlTypeAlias.Bigint);
+        => this.TranslateToIntegerTypeFunction(call, ctx, minArgs: 1, maxArgs: 2, SqlTypeAlias.Bigint);
 
     private SqlExpr TranslateToIntegerFunction(InfExprCall call, TranslationContext ctx)
-        => this.TranslateToIntegerTypeFunction(call, ctx, strictMin: 1, strictMax: 2, SqlTypeAlias.Integer);
+        => this.TranslateToIntegerTypeFunction(call, ctx, minArgs: 1, maxArgs: 2, SqlTypeAlias.Integer);
 
     private SqlExpr? TranslateToFloatFunction(InfExprCall call, TranslationContext ctx)
     {

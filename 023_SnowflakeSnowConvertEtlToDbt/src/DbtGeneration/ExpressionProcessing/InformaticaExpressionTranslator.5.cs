@@ -215,16 +215,16 @@ public partial class InformaticaExpressionTranslator
     {
         // Integer and float literals both become SQL numbers, and their text is copied as written;
         // any other literal kind throws.
-        var litKind = literal.Kind switch
+        var litKind = literal.Value.Kind switch
         {
-            LiteralKind.Integer => Miberia.AnsiSql.AST.LiteralKind.Number,
-            LiteralKind.Float => Miberia.AnsiSql.AST.LiteralKind.Number,
+            LiteralKind.Number => Miberia.AnsiSql.AST.LiteralKind.Number,
+            LiteralKind.RealNumber => Miberia.AnsiSql.AST.LiteralKind.Number,
             LiteralKind.String => Miberia.AnsiSql.AST.LiteralKind.String,
             _ => throw new NotImplementedException()
         };
         // Backslashes are plain characters in Informatica strings, so they are escaped for the SQL literal.
         var valueText = literal.Value.Text;
-        if (literal.Kind == LiteralKind.String)
+        if (literal.Value.Kind == LiteralKind.String)
             return BuildStringLiteralExpr(valueText.Replace("\\", "\\\\"));
         return SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.Literal(valueText, litKind));
     }
@@ -254,7 +254,7 @@ public partial class InformaticaExpressionTranslator
     /// This appends a block comment after the expression without changing its value.
     /// </summary>
     private static SqlExpr AddBlockCommentToTheRight(SqlExpr expr, string commentText)
-        => expr.ApplyToComments(commentsRight: c => c.Add(SqlEmit.Instance.BlockComment(commentText)));
+        => expr.ApplyToComments(right: c => c.Add(SqlEmit.Instance.BlockComment(commentText)));
 
     private SqlExpr TranslateMakeDateTimeFunction(InfExprCall call, TranslationContext ctx)
     {

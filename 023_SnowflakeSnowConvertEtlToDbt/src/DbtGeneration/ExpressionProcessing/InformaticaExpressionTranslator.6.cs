@@ -6,9 +6,12 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common.Utils.FormatTransformer;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
+using Snowflake.SnowConvert.EtlToDbt.Constants;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Snowflake.SnowConvert.InfExpr.AST;
 using Snowflake.SnowConvert.InfExpr.Parser;
+using InfLiteralKind = Snowflake.SnowConvert.InfExpr.AST.LiteralKind;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
 {
@@ -35,7 +38,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
             SqlExpr datePart;
             // Only a true string literal is looked up in the format map. Other literal kinds and
             // non-literals go through the dynamic branch below.
-            if (call.Args[1] is InfExprLiteralExpr { Kind: AstKind.Literal } dateStyleLiteral)
+            if (call.Args[1] is InfExprLiteralExpr { Value.Kind: InfLiteralKind.String } dateStyleLiteral)
             {
                 var formatStyle = dateStyleLiteral.Value.Text.Trim('\'');
                 if (InformaticaDateFormatMappings.TryGetValue(formatStyle, out var snowflakeFormat))
@@ -123,7 +126,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
             {
                 // A literal that isn't a string, such as a number, is treated as a runtime format
                 // string and rewritten in SQL.
-                if (formatLiteral.Kind is not AstKind.Literal)
+                if (formatLiteral.Value.Kind is not InfLiteralKind.String)
                 {
                     var dynamicFormat = BuildRuntimeToDateFormat(Translate(formatArgument, ctx));
                     return ctx.AddEwiToExpression(
@@ -153,7 +156,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
                 var hasUnsupportedElements = FormatTransformer.HasUnsupportedFormatElements(format, formatProvider);
                 var usesRrFormat = RRFormatRegex.IsMatch(format);
 
-                var transformedFormat = FormatTransformer.TransformFormat(format, formatProvider);
+                var transformedFormat = FormatTransformer.TransformFormat(format, formatProvider, false);
 
                 // Any time element switches the call to TRY_TO_TIMESTAMP so the time of day is
                 // kept.
@@ -240,7 +243,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
                 return false;
             }
 
-            if (call.Args[1] is not InfExprLiteralExpr formatLiteral || formatLiteral.Kind is not AstKind.Literal)
+            if (call.Args[1] is not InfExprLiteralExpr formatLiteral || formatLiteral.Value.Kind is not InfLiteralKind.String)
             {
                 return false;
             }
@@ -354,17 +357,17 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
         /// </summary>
         private static SqlExpr BuildDayOfYearDate(SqlExpr year, SqlExpr dayOfYear)
         {
-            var daysInYear = Call(TranslationConstants.SF_DAYOFYEAR, Call(TranslationConstants.SF_DATE_FROM_PARTS, year, NumberLiteral("12"), NumberLiteral("31")));
+            var daysInYear = Call(Miberia.Snow.SnowflakeFunctionNames.DayOfYear, Call(Miberia.Snow.SnowflakeFunctionNames.DateFromParts, year, NumberLiteral("12"), NumberLiteral("31")));
             var isValidDayOfYear = SqlEmit.Instance.BetweenPredicate(
                 dayOfYear,
                 SqlEmit.Instance.BetweenPredicatePart2(NumberLiteral("1"), daysInYear));
             var date = Call(
-                TranslationConstants.SF_DATEADD,
-                SqlEmit.Instance.SingleNameExpr((SqlIdent)TranslationConstants.SF_DATEADD_PART_DAY),
+                Miberia.Snow.SnowflakeFunctionNames.Dateadd,
+                SqlEmit.Instance.SingleNameExpr((SqlIdent)SnowflakeDatePartNames.Day),
                 SqlEmit.Instance.Minus(dayOfYear, NumberLiteral("1")),
-                Call(TranslationConstants.SF_DATE_FROM_PARTS, year, NumberLiteral("1"), NumberLiteral("1")));
+                Call(Miberia.Snow.SnowflakeFunctionNames.DateFromParts, year, NumberLiteral("1"), NumberLiteral("1")));
             var nullTimestampNtz = SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.Literal(InformaticaNullIdentifier, LiteralKind.Null));
-            return Call(TranslationConstants.SF_IFF, isValidDayOfYear, date, nullTimestampNtz);
+            return Call(Miberia.Snow.SnowflakeFunctionNames.Iff, isValidDayOfYear, date, nullTimestampNtz);
         }
 
         private static SqlExpr Call(string functionName, params SqlExpr[] arguments)

@@ -81,7 +81,7 @@ public partial class InformaticaExpressionTranslator
             var dateFormatLiteral = SqlEmit.Instance.LiteralExpr(
                 SqlEmit.Instance.Literal(
                     $"'{dateTruncFormat}'",
-                    LiteralKind.SingleQuotedString
+                    LiteralKind.String
                 )
             );
             var dateTruncFunc = SqlEmit.Instance.FunctionExpr(
@@ -241,7 +241,7 @@ public partial class InformaticaExpressionTranslator
             var formatArg = call.Args[1] as InfExprLiteralExpr;
             // The literal kind tells the two call shapes apart. ROUND(d, 'MM') takes the date
             // path, while ROUND(x, 2) stays numeric.
-            if (formatArg is not null && formatArg.Value.Kind == InfLiteralKind.SingleQuotedString)
+            if (formatArg is not null && formatArg.Value.Kind == InfLiteralKind.String)
             {
                 // Second literal-string argument after the value argument is Informaticas
                 // date-format rounding pattern. Numeric precision literals (`ROUND(value,
@@ -296,7 +296,7 @@ public partial class InformaticaExpressionTranslator
     private static bool IsNumericLiteral(InfExprExpression expression) =>
         expression switch
         {
-            InfExprLiteralExpr literal => literal.Value.Kind != InfLiteralKind.SingleQuotedString,
+            InfExprLiteralExpr literal => literal.Value.Kind != InfLiteralKind.String,
             InfExprNegative negative => IsNumericLiteral(negative.Expr),
             _ => false
         };
@@ -344,7 +344,7 @@ public partial class InformaticaExpressionTranslator
         }
 
         var datePartLiteral = SqlEmit.Instance.LiteralExpr(
-            SqlEmit.Instance.Literal($"'{datePart}'", LiteralKind.SingleQuotedString)
+            SqlEmit.Instance.Literal($"'{datePart}'", LiteralKind.String)
         );
         var dateTruncFunc = SqlEmit.Instance.FunctionExpr(
             SqlEmit.Instance.SingleNameExpr((SqlIdent)"DATE_TRUNC"),
@@ -379,7 +379,7 @@ public partial class InformaticaExpressionTranslator
         SqlExpr formatExpr;
         // Only a quoted-string literal can be looked up in the format map. Any other literal kind,
         // or any non-literal expression, takes the review-tagged pass-through branch below.
-        if (formatArg is not null && formatArg.Kind == Zenletia.Common.AST.AstKind.QuotedString)
+        if (formatArg is not null && formatArg.Value.Kind == InfLiteralKind.String)
         {
             var format = formatArg.Value.Text.Trim('\'');
             if (InformaticaDateFormatToSnowflakePart.TryGetValue(format, out var snowflakeFormat))

@@ -218,7 +218,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
             // Register the helper UDF so that it gets generated.
             if (ctx != null && ctx.UdfManager != null && ctx.UdfProcessorContext != null)
             {
-                ctx.UdfManager.AddUDF("CRC32_UDF", ctx.UdfProcessorContext, null, Miberia.Snow.Common.SourceLanguage.Informatica);
+                ctx.UdfManager.AddUDF("CRC32_UDF", ctx.UdfProcessorContext, null, Miberia.Snow.Common.SourceLanguage.InformaticaPowerCenter);
             }
 
             // The helper name is qualified through the UDF manager when possible, otherwise a

@@ -265,7 +265,7 @@ public partial class InformaticaExpressionTranslator
         // A string literal search is escaped now, so the emitted pattern is a plain literal; any
         // other search is escaped at run time by REGEXP_REPLACE over the same special-character
         // class.
-        if (searchArg is InfExprLiteralExpr { Kind: LiteralKind.StrLiteral } literal)
+        if (searchArg is InfExprLiteralExpr { Value.Kind: LiteralKind.String } literal)
         {
             var escaped = SsisStringExpressionUtils.EscapeRegexSpecialCharacters(literal.Value.Text);
             return BuildStringLiteralExpr("'" + escaped + "'");
@@ -287,7 +287,7 @@ public partial class InformaticaExpressionTranslator
         return expr switch
         {
             InfExprNegative { Expr: InfExprLiteralExpr } => true,
-            InfExprLiteralExpr { Kind: LiteralKind.IntegerLiteral or LiteralKind.NumberLiteral } literal
+            InfExprLiteralExpr { Value.Kind: LiteralKind.Number or LiteralKind.RealNumber } literal
                 => literal.Value.Text.StartsWith("-"),
             _ => false
         };
@@ -308,7 +308,7 @@ public partial class InformaticaExpressionTranslator
         var literalText = expr switch
         {
             InfExprNegative { Expr: InfExprLiteralExpr literal } => literal.Value.Text,
-            InfExprLiteralExpr { Kind: LiteralKind.IntegerLiteral or LiteralKind.NumberLiteral } literal
+            InfExprLiteralExpr { Value.Kind: LiteralKind.Number or LiteralKind.RealNumber } literal
                 when literal.Value.Text.StartsWith('-') => literal.Value.Text[1..],
             _ => null
         };

@@ -7,6 +7,8 @@ using Miberia.Snow.Common.Utils.FormatTransformer;
 using Miberia.Snow.Issues;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Snowflake.SnowConvert.InfExpr.AST;
+using InfLiteralKind = Snowflake.SnowConvert.InfExpr.AST.LiteralKind;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
 {
@@ -26,9 +28,9 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
 
             return SqlEmit.Instance.CaseExpr(
                 null,
-                SqlEmit.Instance.CaseWhen(SqlEmit.Instance.Lt(dateExpr1, dateExpr2), SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.Literal("-1", LiteralKind.IntLiteral))),
-                SqlEmit.Instance.CaseWhen(SqlEmit.Instance.Eql(dateExpr1, dateExpr2), SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.Literal("0", LiteralKind.IntLiteral))),
-                SqlEmit.Instance.CaseWhen(SqlEmit.Instance.Gt(dateExpr1, dateExpr2), SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.Literal("1", LiteralKind.IntLiteral)))
+                [SqlEmit.Instance.CaseWhen(SqlEmit.Instance.Lt(dateExpr1, dateExpr2), SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.Literal("-1", LiteralKind.Integer))),
+                SqlEmit.Instance.CaseWhen(SqlEmit.Instance.Eql(dateExpr1, dateExpr2), SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.Literal("0", LiteralKind.Integer))),
+                SqlEmit.Instance.CaseWhen(SqlEmit.Instance.Gt(dateExpr1, dateExpr2), SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.Literal("1", LiteralKind.Integer)))]
             );
         }
 
@@ -49,7 +51,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
             // A format that is not a string literal is only known at runtime, so it is passed
             // through unchanged and flagged with SSC691.
             if (call.Args[1] is not InfExprLiteralExpr formatLiteralExpr
-                || formatLiteralExpr.Kind != AstKind.StringLiteral)
+                || formatLiteralExpr.Value.Kind != InfLiteralKind.String)
             {
                 InfExprExpression exp = call.Args[1];
                 var formatArg = Translate(exp, ctx);
@@ -85,7 +87,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
             }
 
             // The quotes are added here, which is why the transformer is told not to add them.
-            var convertedFormatString = FormatTransformer.TransformFormat(formatString, to_charTransformationsInformationProvider, addQuotation: false);
+            var convertedFormatString = FormatTransformer.TransformFormat(formatString, to_charTransformationsInformationProvider, removeWhiteSpaces: false);
             var formatStringExpr = BuildStringLiteralExpr("'" + convertedFormatString + "'");
             argList.Add(SqlEmit.Instance.Argument(formatStringExpr));
 
@@ -170,7 +172,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
             SqlExpr datePartToAdd;
 
             if (call.Args[1] is InfExprLiteralExpr stringLiteral
-                && stringLiteral.Kind == AstKind.StringLiteral)
+                && stringLiteral.Value.Kind == InfLiteralKind.String)
             {
                 string dateFormat = stringLiteral.Value.Text.Trim('\'');
 
@@ -299,7 +301,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.ExpressionProcessing
             SqlExpr datePartExpression;
 
             if (call.Args[1] is InfExprLiteralExpr stringLiteral
-                && stringLiteral.Kind == AstKind.StringLiteral)
+                && stringLiteral.Value.Kind == InfLiteralKind.String)
             {
                 string dateFormat = stringLiteral.Value.Text.Trim('\'');
 

@@ -50,11 +50,11 @@ public partial class InformaticaExpressionTranslator
         var transformationColumn = Translate(call.Args[1], ctx)!;
         var condition = Translate(call.Args[0], ctx)!;
 
-        var caseWhen = SqlEmit.Instance.CaseWhen(whenexpr: transformationColumn, thenexpr: condition);
+        var caseWhen = SqlEmit.Instance.CaseWhen(condition: transformationColumn, expr: condition);
 
         // No ELSE branch is emitted, so non-matching rows yield NULL and the aggregate skips them.
         // With an ELSE 0, the filtered rows would skew MIN, AVG and COUNT.
-        var caseExpr = SqlEmit.Instance.CaseExpr(operand: null, whenthens: [caseWhen]);
+        var caseExpr = SqlEmit.Instance.CaseExpr(expr: null, caseOption: [caseWhen]);
 
         var funcName = SqlEmit.Instance.SingleNameExpr((SqlIdent)snowflakeFunctionName);
         var funcCall = SqlEmit.Instance.FunctionExpr(
@@ -159,8 +159,8 @@ public partial class InformaticaExpressionTranslator
             // Any non-null constant works here, because COUNT counts non-null values. Rows failing
             // the condition yield NULL and are not counted.
             var literalOne = SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.Literal("1", LiteralKind.Numeric));
-            var caseWhen = SqlEmit.Instance.CaseWhen(whenexpr: condition, thenexpr: literalOne);
-            var caseExpr = SqlEmit.Instance.CaseExpr(operand: null, whenthens: [caseWhen]);
+            var caseWhen = SqlEmit.Instance.CaseWhen(condition: condition, expr: literalOne);
+            var caseExpr = SqlEmit.Instance.CaseExpr(expr: null, caseOption: [caseWhen]);
 
             var funcName = SqlEmit.Instance.SingleNameExpr((SqlIdent)"COUNT");
             var funcCall = SqlEmit.Instance.FunctionExpr(
@@ -229,7 +229,7 @@ public partial class InformaticaExpressionTranslator
         SqlExpr percentileValue;
         // A numeric literal percentile is folded at translation time. Invariant culture keeps the
         // decimal point independent of the machine locale.
-        if (call.Args[1] is InfExprLiteralExpr { Value.Kind: InfLiteralKind.Integer or InfLiteralKind.Numeric } numericLiteral
+        if (call.Args[1] is InfExprLiteralExpr { Value.Kind: InfLiteralKind.Number or InfLiteralKind.RealNumber } numericLiteral
             && double.TryParse(numericLiteral.Value.Text, NumberStyles.Any, CultureInfo.InvariantCulture, out var numericPercentile))
         {
             // For example, a literal 25 becomes 0.25 and 50 becomes 0.5. "G" prints the shortest
@@ -255,9 +255,9 @@ public partial class InformaticaExpressionTranslator
         {
             var condition = Translate(call.Args[2], ctx)!;
             var column = Translate(call.Args[0], ctx)!;
-            var caseWhen = SqlEmit.Instance.CaseWhen(whenexpr: condition, thenexpr: column);
+            var caseWhen = SqlEmit.Instance.CaseWhen(condition: condition, expr: column);
             // Rows failing the filter order as NULL, and PERCENTILE_CONT ignores them.
-            orderValue = SqlEmit.Instance.CaseExpr(operand: null, whenthens: [caseWhen]);
+            orderValue = SqlEmit.Instance.CaseExpr(expr: null, caseOption: [caseWhen]);
         }
         else
         {
@@ -268,7 +268,7 @@ public partial class InformaticaExpressionTranslator
         var functionArgs = SqlEmit.Instance.ArgumentList(
             SqlEmit.Instance.Argument(percentileValue));
         var orderBy = SqlEmit.Instance.OrderBy(
-            SqlEmit.Instance.OrderDirection(orderValue));
+            new SqlOrderByValue[] { SqlEmit.Instance.OrderDirection(orderValue) });
         var withinGroup = SqlEmit.Instance.WithinGroup(true, true, orderBy);
         var compositeFunction = SqlEmit.Instance.CompositeFunction(
             functionName,
@@ -348,9 +348,9 @@ public partial class InformaticaExpressionTranslator
 
         // Here argument 0 is the value and argument 1 is the condition, giving SUM(CASE WHEN cond
         // THEN x END).
-        var caseWhen = SqlEmit.Instance.CaseWhen(whenexpr: condition, thenexpr: transformationColumn);
+        var caseWhen = SqlEmit.Instance.CaseWhen(condition: condition, expr: transformationColumn);
 
-        var caseExpr = SqlEmit.Instance.CaseExpr(operand: null, whenthens: [caseWhen]);
+        var caseExpr = SqlEmit.Instance.CaseExpr(expr: null, caseOption: [caseWhen]);
 
         var funcName = SqlEmit.Instance.SingleNameExpr((SqlIdent)"SUM");
         var funcCall = SqlEmit.Instance.FunctionExpr(

@@ -34,18 +34,17 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                 .CompositeFunction(
                     Sql.SingleNameExpr(RowNumberFunctionName),
                     Sql.ArgumentList(),
-                    Sql.OverExpression(
+                    new ISqlPostFunction[] { Sql.OverExpression(
                         Sql.WindowNameOrSpecification(
                             Sql.WindowSpecification(
-                                windowPartitionClause: Sql.WindowPartitionClause(
-                                    withPartitionByKeyword: true,
-                                    groupByCols
+                                partitionClause: Sql.WindowPartitionClause(
+                                    partitionReference: groupByCols
                                     ),
-                                windowOrderingClause:
+                                orderByClause:
                                         Sql.OrderBy(
                                             orderByColumns))
                             )
-                    )
+                    ) }
                 );
 
             // An empty ordering leaves the kept row arbitrary, so the call is flagged rather than
@@ -55,16 +54,16 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                 rowNumberFunction = ctx.AddIssueToElement(rowNumberFunction, IssueName.MissingRecoveryStrategyOrderCriteria);
             }
 
-            SqlSelect aggSelect = Sql
+            SqlSelect aggSelect = Sql.Select(Sql
                 .SelectBody(
-                    selectColumns: columns.ToArray(),
+                    columns: columns.ToArray(),
                     selectBodyClauses: new SqlSelectBodyClause[]
                     {
                         fromClause,
                         Sql.Qualify(
                             Sql.Eql(rowNumberFunction, Sql.LiteralExpr(Sql.Literal(1))))
                     }
-                ).Select();
+                ));
 
             return aggSelect;
         }
@@ -75,15 +74,14 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
         /// </summary>
         static SqlSelect GetFinalSelectStatement(List<SqlExpr> columns)
         {
-            return Sql
+            return Sql.Select(Sql
                 .SelectBody(
-                    selectColumns: columns.ToArray(),
+                    columns: columns.ToArray(),
                     selectBodyClauses: new SqlSelectBodyClause[]
                     {
-                        Sql.FromClause(
-                            Sql.TableOrQueryFactor(Sql.SimpleName(AggregationCteVariableName)))
+                        Sql.FromClause(true, new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(AggregationCteVariableName)) })
                     }
-                ).Select();
+                ));
         }
 
         private static SqlExpr CallWindowFunction(string functionName, SqlExpr[] args, SqlExpr[] groupByColumns, SqlOrderDirection[] orderDirections = null, bool ignoreNulls = false, bool unboundedFrame = false)
@@ -111,11 +109,10 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             var over = Sql.OverExpression(
                 Sql.WindowNameOrSpecification(
                     Sql.WindowSpecification(
-                        windowPartitionClause: Sql.WindowPartitionClause(
-                            withPartitionByKeyword: true,
-                            groupByColumns),
-                        windowOrderingClause: orderBy,
-                        windowFrameClause: frameClause
+                        partitionClause: Sql.WindowPartitionClause(
+                            partitionReference: groupByColumns),
+                        orderByClause: orderBy,
+                        frameClause: frameClause
                     )
                 )
             );
@@ -150,8 +147,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             SqlCommonTableExpression fromClauseInnerCte = CreateCteFromInput(
                 aggTransformation,
                 ctx,
-                extraColumnsRequiredFromSource,
-                orderCriteriaWasFound: true
+                extraColumnsRequiredFromSource
             );
             // Group columns that cannot be traced to a column of the incoming entity are left out
             // of every PARTITION BY. If none remain, each window covers the whole input.
@@ -211,7 +207,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             SqlCommonTableExpression aggregationCte = Sql
                 .CommonTableExpression(
                     Sql.SimpleName(AggregationCteVariableName),
-                    GetSelectPerformingAggregation(columns, Sql.FromClause(aggregateSource), groupByCols, orderSpecifiers, orderCriteraWasFound, ctx),
+                    GetSelectPerformingAggregation(columns, Sql.FromClause(true, new SqlFromElement[] { aggregateSource }), groupByCols, orderSpecifiers, orderCriteraWasFound, ctx),
                     null,
                     null,
                     true
@@ -219,7 +215,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
 
             // The final select names only the non-local outputs, so the ROW_NUMBER filter
             // expression and any local columns stay inside the CTEs.
-            var finalSelect = GetFinalSelectStatement(NonLocalOutputColumns(aggTransformation).Select(col => Sql.SingleNameExpr(col.Name)).ToList());
+            var finalSelect = GetFinalSelectStatement(NonLocalOutputColumns(aggTransformation).Select(col => (SqlExpr)Sql.SingleNameExpr(col.Name)).ToList());
 
             // The CTE order follows the dependencies: source, then local variables, then
             // aggregation.
@@ -227,9 +223,9 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                 ? [fromClauseInnerCte, localVarsCte, aggregationCte]
                 : [fromClauseInnerCte, aggregationCte];
 
-            SqlSelect wrappedSelect = Sql.WithCte(
+            var wrappedSelect = Sql.WithCte(
                 finalSelect,
-                commonTableExpressions: allCtes
+                cTEs: allCtes
             );
 
             var modelName = ctx.GetModelName(aggTransformation);
@@ -273,12 +269,12 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
 
             var localSource = Sql.TableOrQueryFactor(Sql.SimpleName(SourceDataName));
             var localSelect = Sql.SelectBody(
-                selectColumns: localProjections.ToArray(),
-                selectBodyClauses: new SqlSelectBodyClause[] { Sql.FromClause(localSource) }).Select();
+                columns: localProjections.ToArray(),
+                selectBodyClauses: new SqlSelectBodyClause[] { Sql.FromClause(true, new SqlFromElement[] { localSource }) });
 
             return Sql.CommonTableExpression(
                 Sql.SimpleName(WithLocalVarsCteVariableName),
-                localSelect,
+                Sql.Select(localSelect),
                 null,
                 null,
                 true);
@@ -358,9 +354,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                                 Sql.OverExpression(
                                     Sql.WindowNameOrSpecification(
                                         Sql.WindowSpecification(
-                                            windowPartitionClause: Sql.WindowPartitionClause(
-                                                withPartitionByKeyword: true,
-                                                groupByCols)
+                                            partitionClause: Sql.WindowPartitionClause(
+                                                partitionReference: groupByCols)
                                         )
                                     )
                                 ))
@@ -444,8 +439,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
         {
             return detectedDirection switch
             {
-                Models.Order.OrderDirection.Ascending => Sql.AscDescDirection(Direction.asc),
-                Models.Order.OrderDirection.Descending => Sql.AscDescDirection(Direction.desc),
+                Models.Order.OrderDirection.Ascending => Sql.AscDescDirection(Direction.Asc),
+                Models.Order.OrderDirection.Descending => Sql.AscDescDirection(Direction.Desc),
                 _ => null
             };
         }
@@ -491,14 +486,14 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             // when at least one remains; with none, the query aggregates the whole input into a
             // single row.
             List<SqlGroupingElement> groupByElems = AggregatorTranslatorBase.ConnectedGroupByColumns(aggTransformation, ctx)
-                .Select(col => Sql.GroupingExpr(Sql.SingleNameExpr(col.Name)))
+                .Select(col => (SqlGroupingElement)Sql.GroupingExpr(Sql.SingleNameExpr(col.Name)))
                 .ToList();
 
             var aggregateSource = Sql.TableOrQueryFactor(Sql.SimpleName(SourceDataName));
 
             List<SqlSelectBodyClause> bodyClauses = new List<SqlSelectBodyClause>()
             {
-                Sql.FromClause(aggregateSource)
+                Sql.FromClause(true, new SqlFromElement[] { aggregateSource })
             };
             if (groupByElems.Count > 0)
             {
@@ -506,14 +501,14 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             }
 
             SqlSelectBody bodyWithGroupBy = Sql.SelectBody(
-                selectColumns: columns.ToArray(),
+                columns: columns.ToArray(),
                 selectBodyClauses: bodyClauses.ToArray()
             );
-            SqlSelect finalSelect = bodyWithGroupBy.Select();
+            SqlSelect finalSelect = Sql.Select(bodyWithGroupBy);
 
-            SqlSelect wrappedSelect = Sql.WithCte(
+            var wrappedSelect = Sql.WithCte(
                 finalSelect,
-                commonTableExpressions: new SqlCommonTableExpression[] { childCte }
+                cTEs: new SqlCommonTableExpression[] { childCte }
             );
 
             var modelName = ctx.GetModelName(aggTransformation);

@@ -107,7 +107,7 @@ public abstract class BaseJoinerTranslator<T> : BaseGenericTransformationTransla
 
         // The whole join goes in as a single table factor, so the FROM clause has one item and no
         // comma-separated tables.
-        return Sql.FromClause(true, Sql.Seq(joinedTable));
+        return Sql.FromClause(true, new SqlFromElement[] { joinedTable });
     }
 
     /// <summary>
@@ -121,9 +121,9 @@ public abstract class BaseJoinerTranslator<T> : BaseGenericTransformationTransla
         return joinType switch
         {
             JoinType.InnerJoin => Sql.Inner(),
-            JoinType.LeftJoin => Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Left), includeOuterKeyword: false),
-            JoinType.RightJoin => Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Right), includeOuterKeyword: false),
-            JoinType.FullJoin => Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Full), includeOuterKeyword: false),
+            JoinType.LeftJoin => Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Left), outer: false),
+            JoinType.RightJoin => Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Right), outer: false),
+            JoinType.FullJoin => Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Full), outer: false),
             _ => Sql.Inner(),
         };
     }

@@ -44,11 +44,11 @@ public class DataConvertTranslator : BaseEtlElementTranslator
         // and every row passes.
         var successWhereClause = errorScopes.Count > 0
             ? Sql.WhereClause(Sql.Not(Sql.ParenthesizedExpr(
-                DataConvertDispositionRules.CombineRedirectPredicates(errorScopes))))
+                new[] { DataConvertDispositionRules.CombineRedirectPredicates(errorScopes) })))
             : null;
         var initialSelect = CreateCteFromInput(transformation, ctx);
         var selectStatement = HandleDataConvertCast(transformation, ctx, split, successWhereClause);
-        var queryWithCte = Sql.WithCte(selectStatement, withCte: initialSelect);
+        var queryWithCte = Sql.WithCte(selectStatement, cTEs: new SqlWithElement[] { initialSelect });
 
         var modelName = ctx.GetModelName(transformation);
         var metadata = new DbtArtifactMetadata();
@@ -79,7 +79,7 @@ public class DataConvertTranslator : BaseEtlElementTranslator
             (SqlWhereClause)Sql.WhereClause(DataConvertDispositionRules.CombineRedirectPredicates(errorScopes)),
             IssueName.SSISDataConversionUnsupported);
         var selectStatement = CreateSourceDataSelect(projected, errorWhere);
-        var errorQueryWithCte = Sql.WithCte((SqlSelect)selectStatement, withCte: CreateCteFromInput(transformation, ctx));
+        var errorQueryWithCte = Sql.WithCte((SqlSelect)selectStatement, cTEs: new SqlWithElement[] { CreateCteFromInput(transformation, ctx) });
         return new IntermediateQueryForDbt(
             errorQueryWithCte,
             modelName,

@@ -54,7 +54,7 @@ public class ExpressionTransformationTranslator
         // Unmapped all-zero ports force table materialization; otherwise the materialization is
         // left unset and the project default applies.
         DbtModelMaterialization? materialization = hasUnmappedAllZeroPorts ? DbtModelMaterialization.Table : null;
-        var metadata = new DbtArtifactMetadata(null, materialization, TestingConnectionTable: true);
+        var metadata = new DbtArtifactMetadata(null, materialization);
         List<ITranslationResult> results =
         [
             new IntermediateQueryForDbt(cte, modelName, exprTransformation, metadata)
@@ -146,7 +146,7 @@ public class ExpressionTransformationTranslator
             entity => ctx.GetOriginColumnName(entity, exprTransformation, outputCol.Name) != null);
 
     private static SqlExpr AliasPassthrough(SqlExpr exprToUse, string aliasName) =>
-        Sql.ExprAlias(exprToUse, Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(aliasName)), addAs: true));
+        Sql.ExprAlias(exprToUse, Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(aliasName)), aas: true));
 
     /// <summary>
     /// Builds the companion model that keeps the rows the redirect predicates send to the error
@@ -202,7 +202,7 @@ public class ExpressionTransformationTranslator
         selectClauses.Add(where);
 
         var updatedSelect = select.Copy(
-            body: select.SelectBody.Copy(selectBodyClauses: selectClauses.Build()));
+            selectBody: select.SelectBody.Copy(selectBodyClauses: selectClauses.Build()));
 
         return withCte.Copy(statement: updatedSelect);
     }

@@ -118,7 +118,7 @@ public abstract class ExpressionTranslatorBase
                     AliasName = colExpr.Name,
                     Issues = [
                         .. BuildSetVariableIssues(colExpr),
-                        .. colExpr.IssuesToAdd.Select(issue => new PendingEwi(issue.Name, issue.Args))
+                        .. colExpr.IssuesToAdd.Select(issue => new PendingEwi(issue.issueName, issue.args))
                     ],
                 });
             }

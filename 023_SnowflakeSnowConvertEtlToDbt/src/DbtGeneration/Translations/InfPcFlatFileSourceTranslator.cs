@@ -66,7 +66,7 @@ public class InfPcFlatFileSourceTranslator : BaseEtlElementTranslator
         // The cast assumes this context also carries the folder name; a context without it throws
         // here. isDataSource is false because this is the mapping-source path.
         var plan = InfPcFlatFileReadPlan.For(
-            source, ctx.CurrentContextName, ((IInfPcDbtOverrideContext)ctx).FolderName, isDataSource: false);
+            source, ctx.CurrentContextName, ((IInfPcDbtOverrideContext)ctx).FolderName);
         if (plan is null) return (null, null);
 
         var staging = BuildStagingArtifact(plan, ctx);

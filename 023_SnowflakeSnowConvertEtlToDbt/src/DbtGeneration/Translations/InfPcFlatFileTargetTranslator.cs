@@ -102,8 +102,8 @@ public class InfPcFlatFileTargetTranslator : BaseGenericTransformationTranslator
         // hook to read from.
         var postHookMacroCall = BuildPostHookMacroCall(writePlan);
         var metadata = new DbtArtifactMetadata(
-            materialization: Snowflake.SnowConvert.EtlToDbt.Dbt.DbtModelMaterialization.Table,
-            postHook: postHookMacroCall);
+            Materialization: Snowflake.SnowConvert.EtlToDbt.Dbt.DbtModelMaterialization.Table,
+            PostHook: postHookMacroCall);
 
         var flatFileEntryMetadata = new MartQueryForDbt(withCte, modelName, target, metadata);
 
@@ -142,7 +142,7 @@ public class InfPcFlatFileTargetTranslator : BaseGenericTransformationTranslator
 
         var modelName = ctx.GetModelName(target);
         // There is no post-hook here, so nothing is written to the stage file for this target.
-        var metadata = new DbtArtifactMetadata(materialization: Snowflake.SnowConvert.EtlToDbt.Dbt.DbtModelMaterialization.Table);
+        var metadata = new DbtArtifactMetadata(Materialization: Snowflake.SnowConvert.EtlToDbt.Dbt.DbtModelMaterialization.Table);
         var flatFileEntryMetadata = new MartQueryForDbt(nullQuery, modelName, target, metadata);
 
         return new ITranslationResult[]

@@ -118,8 +118,8 @@ public class InfPcJoinerTranslator
 
         // Build the SELECT statement
         var selectBody = BaseEtlElementTranslator.Sql.SelectBody(
-            finalColumns: selectColumns.ToArray(),
-            fromClause: fromClause);
+            columns: selectColumns.ToArray(),
+            selectBodyClauses: new SqlSelectBodyClause[] { fromClause });
 
         return selectBody;
     }
@@ -146,7 +146,7 @@ public class InfPcJoinerTranslator
             transformation,
             ctx,
             sharedUpstream,
-            sourceAlias: primaryAlias);
+            tableAliasOverride: primaryAlias);
 
         // No de-duplication against the master columns here, unlike the two-source branch. A name
         // present on both sides is projected twice, once per alias.
@@ -155,7 +155,7 @@ public class InfPcJoinerTranslator
             transformation,
             ctx,
             sharedUpstream,
-            sourceAlias: detailAlias);
+            tableAliasOverride: detailAlias);
 
         var selectColumns = leftSelectExprs.Concat(rightSelectExprs);
 
@@ -201,8 +201,8 @@ public class InfPcJoinerTranslator
             transformation.JoinType);
 
         return BaseEtlElementTranslator.Sql.SelectBody(
-            finalColumns: selectColumns.ToArray(),
-            fromClause: fromClause);
+            columns: selectColumns.ToArray(),
+            selectBodyClauses: new SqlSelectBodyClause[] { fromClause });
     }
 
     private SqlFromClause GenerateFromClause(

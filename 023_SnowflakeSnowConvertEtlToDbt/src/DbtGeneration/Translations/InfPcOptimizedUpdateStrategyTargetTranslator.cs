@@ -16,7 +16,7 @@ using Miberia.Snow.Issues;
 using Zenletia.Common.AST;
 using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Translations;
 using UpdateStrategyOperations = Snowflake.SnowConvert.EtlToDbt.DbtGeneration.UpdateStrategyExpressionAnalyzer.UpdateStrategyOperations;
-using UpdateStrategyExpressionAnalyzer = Snowflake.SnowConvert.EtlToDbt.UpdateStrategyExpressionAnalyzer;
+using UpdateStrategyExpressionAnalyzer = Snowflake.SnowConvert.EtlToDbt.DbtGeneration.UpdateStrategyExpressionAnalyzer;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;
 
@@ -308,7 +308,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
         {
             var mergeUpdateColumns = ExtractMergeUpdateColumnsOptimized(transformation);
             martMetadata = new DbtArtifactMetadata(
-                Materialized: DbtModelMaterialization.Incremental,
+                Materialization: DbtModelMaterialization.Incremental,
                 PreHook: deleteHookRaw,
                 PostHook: null,
                 IncrementalStrategy: MergeIncrementalStrategy,
@@ -324,7 +324,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
         else
         {
             martMetadata = new DbtArtifactMetadata(
-                Materialized: DbtModelMaterialization.Incremental,
+                Materialization: DbtModelMaterialization.Incremental,
                 PreHook: deleteHookRaw,
                 PostHook: null,
                 IncrementalStrategy: MergeIncrementalStrategy,
@@ -389,7 +389,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
         var mergeUpdateColumns = ExtractMergeUpdateColumnsOptimized(transformation);
 
         var martMetadata = new DbtArtifactMetadata(
-            Materialized: DbtModelMaterialization.Incremental,
+            Materialization: DbtModelMaterialization.Incremental,
             PreHook: null,
             PostHook: null,
             IncrementalStrategy: MergeIncrementalStrategy,
@@ -421,7 +421,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
             transformation.Name);
 
         var martMetadata = new DbtArtifactMetadata(
-            Materialized: DbtModelMaterialization.Incremental,
+            Materialization: DbtModelMaterialization.Incremental,
             PreHook: null,
             PostHook: null,
             IncrementalStrategy: AppendIncrementalStrategy,
@@ -466,7 +466,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
         }
 
         var martMetadata = new DbtArtifactMetadata(
-            Materialized: DbtModelMaterialization.Incremental,
+            Materialization: DbtModelMaterialization.Incremental,
             PreHook: null,
             PostHook: null,
             IncrementalStrategy: AppendIncrementalStrategy,
@@ -487,7 +487,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
         IEtlIrToDbtContext ctx)
     {
         var martMetadata = new DbtArtifactMetadata(
-            Materialized: DbtModelMaterialization.Table,
+            Materialization: DbtModelMaterialization.Table,
             PreHook: null,
             PostHook: null,
             IncrementalStrategy: null,
@@ -526,7 +526,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
         var mergeUpdateColumns = ExtractMergeUpdateColumnsOptimized(transformation);
 
         var martMetadata = new DbtArtifactMetadata(
-            Materialized: DbtModelMaterialization.Incremental,
+            Materialization: DbtModelMaterialization.Incremental,
             PreHook: null,
             PostHook: null,
             IncrementalStrategy: transformation.IsUpdateOnlyWriteMode
@@ -583,7 +583,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
         var mergeUpdateColumns = ExtractMergeUpdateColumnsOptimized(transformation);
 
         var martMetadata = new DbtArtifactMetadata(
-            Materialized: DbtModelMaterialization.Incremental,
+            Materialization: DbtModelMaterialization.Incremental,
             PreHook: null,
             PostHook: null,
             IncrementalStrategy: transformation.IsUpdateOnlyWriteMode
@@ -670,7 +670,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
             // GetDeleteBuiltinExpression; the two DELETE hooks render their comparison
             // differently.
             var expressionString = NodePrinter.PrettyPrint(
-                Sql.Eql(expressionSql, Sql.LiteralExpr(Sql.Literal("2", LiteralKind.NumberDecimal))));
+                Sql.Eql(expressionSql, Sql.LiteralExpr(Sql.Literal("2", LiteralKind.Decimal))));
             deleteHookRaw = $@"
       DELETE FROM {{{{ this }}}}
       WHERE ({uniqueKeyList}) IN (
@@ -695,7 +695,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
         var deleteSelect = Sql.Select(queryBody);
 
         var martMetadata = new DbtArtifactMetadata(
-            Materialized: DbtModelMaterialization.Incremental,
+            Materialization: DbtModelMaterialization.Incremental,
             PreHook: deleteHookRaw,
             PostHook: null,
             IncrementalStrategy: MergeIncrementalStrategy,
@@ -750,7 +750,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
             {
                 var aliasClause = Sql.AsClause(
                     Sql.SimpleName(Sql.IdentMultipleLines(targetColumnName)),
-                    useAlias: true);
+                    true);
                 var aliasedExpr = Sql.ExprAlias(columnExpr, aliasClause);
                 columns.Add(aliasedExpr);
             }
@@ -808,7 +808,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
         var columnExpressions = BuildSelectForOptimizedPath(transformation, incomingNode, ctx).columnExpressions;
         var operationAlias = Sql.AsClause(
             Sql.SimpleName(Sql.IdentMultipleLines("etl_dml_operation__")),
-            useAlias: true);
+            true);
         var selectColumns = new List<SqlExpr>(columnExpressions)
         {
             Sql.ExprAlias(TranslateUpdateStrategyExpression(transformation.InlinedUpdateStrategyExpression, ctx), operationAlias)
@@ -856,7 +856,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
         {
             clauses.Add(Sql.WhereClause(Sql.Eql(
                 TranslateUpdateStrategyExpression(transformation.InlinedUpdateStrategyExpression, ctx),
-                Sql.LiteralExpr(Sql.Literal("2", LiteralKind.NumberDecimal)))));
+                Sql.LiteralExpr(Sql.Literal("2", LiteralKind.Decimal)))));
         }
 
         var columns = transformation.Columns
@@ -1168,7 +1168,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
 
                     var columnName = col.Name;
                     SqlExpr reference = Sql.MemberAccessExpr(sdAlias, Sql.SimpleName(Sql.IdentMultipleLines(columnName)));
-                    var aliasClause = Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(columnName)), useAlias: true);
+                    var aliasClause = Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(columnName)), true);
                     return (SqlExpr)Sql.ExprAlias(reference, aliasClause);
                 })
                 .ToArray();
@@ -1182,7 +1182,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
             {
                 var columnName = col.Name;
                 SqlExpr reference = Sql.MemberAccessExpr(sdAliasFallback, Sql.SimpleName(Sql.IdentMultipleLines(columnName)));
-                var aliasClause = Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(columnName)), useAlias: true);
+                var aliasClause = Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(columnName)), true);
                 return (SqlExpr)Sql.ExprAlias(reference, aliasClause);
             })
             .ToArray();
@@ -1265,12 +1265,12 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
 
     private static SqlExpr BuildUpdateLegMarker(int legNumber)
     {
-        var literal = Sql.LiteralExpr(Sql.Literal(legNumber.ToString(), LiteralKind.NumberDecimal));
+        var literal = Sql.LiteralExpr(Sql.Literal(legNumber.ToString(), LiteralKind.Decimal));
         return Sql.ExprAlias(
             literal,
             Sql.AsClause(
                 Sql.SimpleName(Sql.IdentMultipleLines(UpdateLegMarkerColumn)),
-                useAlias: true));
+                true));
     }
 
     /// <summary>Deduped union of the non-PK columns across every <see cref="InfPcAccumulatedTargetLeg"/>,
@@ -1478,7 +1478,7 @@ public class InfPcOptimizedUpdateStrategyTargetTranslator
         contents.AppendLine("{% endif %}");
 
         var martMetadata = new DbtArtifactMetadata(
-            Materialized: DbtModelMaterialization.Incremental,
+            Materialization: DbtModelMaterialization.Incremental,
             PreHook: null,
             PostHook: null,
             IncrementalStrategy: AppendIncrementalStrategy,

@@ -80,14 +80,14 @@ public class InfPcSequenceGeneratorTranslator : InfPcSequenceGeneratorTranslator
             nextValAlias
         };
 
-        var primarySelect = Sql.Select(Sql.SelectBody(null, primarySelectItems.ToArray(), Sql.FromClause(Sql.TableOrQueryFactor(Sql.SimpleName(SourceDataName), null))));
+        var primarySelect = Sql.Select(Sql.SelectBody(null, primarySelectItems.ToArray(), new SqlSelectBodyClause[] { Sql.FromClause(true, new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(SourceDataName), null) }) }));
 
         // NEXTVAL is computed once in this materialized CTE, so CURRVAL reads the numbered rows
         // instead of generating them again.
         var sequenceDataCte = Sql.CommonTableExpression(
                                Sql.SimpleName(SequenceDataCte),
                                primarySelect,
-                               materializedFlag: true
+                               aas: true
                                );
 
         // CURRVAL is added only when a later step in the pipeline reads it; otherwise the row is
@@ -112,11 +112,12 @@ public class InfPcSequenceGeneratorTranslator : InfPcSequenceGeneratorTranslator
             selectItems.Add(Sql.SingleNameExpr("*"));
         }
 
-        var selectFromSequenceData = Sql.Select(Sql.SelectBody(null, selectItems.ToArray(), Sql.FromClause(Sql.TableOrQueryFactor(Sql.SimpleName(SequenceDataCte), null))));
+        var selectFromSequenceData = Sql.Select(Sql.SelectBody(null, selectItems.ToArray(), new SqlSelectBodyClause[] { Sql.FromClause(true, new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(SequenceDataCte), null) }) }));
 
         // The source CTE must come first, because sequence_data selects from it by name.
         var result = Sql.WithCte(
             selectFromSequenceData,
+            null,
             [sourceDataCte, sequenceDataCte]);
 
         // Issues are attached to the finished query, so they appear on the emitted model.
@@ -165,19 +166,19 @@ public class InfPcSequenceGeneratorTranslator : InfPcSequenceGeneratorTranslator
         sibling = siblingTransformation;
         var tableRef = CreateTableRef(siblingRefName, ctx.GetReferencedModelKind(siblingTransformation), ctx);
 
-        var fromClause = Sql.FromClause(tableRef);
+        var fromClause = Sql.FromClause(true, new SqlFromElement[] { tableRef });
 
         var selectBody = Sql.SelectBody(
             null,
-            Sql.SingleNameExpr("*"),
-            fromClause);
+            new SqlExpr[] { Sql.SingleNameExpr("*") },
+            new SqlSelectBodyClause[] { fromClause });
 
         var select = Sql.Select(selectBody);
 
         var cte = Sql.CommonTableExpression(
             Sql.SimpleName(SourceDataName),
             select,
-            materializedFlag: true);
+            aas: true);
 
         return cte;
     }

@@ -26,7 +26,7 @@ public class InfPcSorterTranslator : InfPcSorterTranslatorBase
         // CTE 2: "sorted" holding the sort output.
         var sortedCte = Sql.CommonTableExpression(
             Sql.SimpleName(SortedCteName),
-            sortedSelect);
+            sortedSelect, aas: true);
 
         // Final SELECT: SELECT * FROM sorted.
         var selectClause = Sql.FromClause(true, [Sql.TableOrQueryFactor(Sql.SimpleName(SortedCteName))]);
@@ -42,8 +42,8 @@ public class InfPcSorterTranslator : InfPcSorterTranslatorBase
         // The outer SELECT always projects `*`, so the output columns are whatever the sorted CTE
         // yields.
         var selectBody = Sql.SelectBody(
-            selectList: [Sql.SingleNameExpr(Sql.Id("*"))],
-            clauses: [.. bodyClauses]);
+            columns: [Sql.SingleNameExpr(Sql.Ident("*"))],
+            selectBodyClauses: [.. bodyClauses]);
         var finalSelect = Sql.Select(selectBody);
 
         // SourceData must come before sorted, since the sorted CTE reads from SourceData by name.
@@ -65,15 +65,12 @@ public class InfPcSorterTranslator : InfPcSorterTranslatorBase
 
         var modelName = ctx.GetModelName(transformation);
         // The model is always materialized as a table.
-        var metadata = new DbtArtifactMetadata()
-        {
-            MaterializationOrNull = DbtModelMaterialization.Table,
-        };
+        var metadata = new DbtArtifactMetadata(Materialization: DbtModelMaterialization.Table);
         return [
             new IntermediateQueryForDbt(
-                Statement: finalWithCte,
-                Model: modelName,
-                Dependency: transformation,
+                SqlQueryAst: finalWithCte,
+                TransformationName: modelName,
+                Transformation: transformation,
                 Metadata: metadata)
         ];
     }
@@ -85,8 +82,8 @@ public class InfPcSorterTranslator : InfPcSorterTranslatorBase
         // With Distinct, only the output columns are listed, so DISTINCT compares just those
         // columns; otherwise `*` passes every column through.
         var selectList = transformation.Distinct
-            ? transformation.OutputColumns.Select(col => Sql.SingleNameExpr(Sql.Id(col.Name))).ToArray()
-            : [Sql.SingleNameExpr(Sql.Id("*"))];
+            ? transformation.OutputColumns.Select(col => Sql.SingleNameExpr(Sql.Ident(col.Name))).ToArray()
+            : [Sql.SingleNameExpr(Sql.Ident("*"))];
 
         var fromSource = Sql.FromClause(true, [Sql.TableOrQueryFactor(Sql.SimpleName(SourceDataName))]);
         // QUALIFY is added only when the case-insensitive dedup applies, and it must follow FROM.

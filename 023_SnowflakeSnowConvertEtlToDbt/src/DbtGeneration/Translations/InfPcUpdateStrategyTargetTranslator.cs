@@ -116,12 +116,12 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             // Build DBT metadata
             var dbtMetadata = new DbtArtifactMetadata(
                 // DBT properties
-                materialization: DbtModelMaterialization.Incremental,
-                customPreHook: preHook,
-                incrementalStrategy: "merge",
-                uniqueKey: uniqueKey,
-                mergeUpdateColumns: mergeUpdateColumns,
-                replayPlan: BuildControlColumnReplayPlan(transformation, upstreamModel, incomingNode, ctx, uniqueKey)
+                Materialization: DbtModelMaterialization.Incremental,
+                PreHook: preHook,
+                IncrementalStrategy: "merge",
+                UniqueKey: uniqueKey,
+                MergeUpdateColumns: mergeUpdateColumns,
+                UpdateStrategyReplay: BuildControlColumnReplayPlan(transformation, upstreamModel, incomingNode, ctx, uniqueKey)
             );
 
             var modelName = ctx.GetModelName(transformation);
@@ -161,10 +161,10 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
 
             // Create the mart model for DBT
             var martModel = new MartQueryForDbt(
-                selectStmt: selectNode,
-                modelName: modelName,
-                transformation: transformation,
-                metadata: dbtMetadata,
+                SqlQueryAst: selectNode,
+                TransformationName: modelName,
+                Transformation: transformation,
+                Metadata: dbtMetadata,
                 targetTableAlias
             );
 
@@ -434,9 +434,9 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                 sqlProcessor.TransformSqlQuery(
                     substitutedSql,
                     ctx.CurrentFileName,
-                    discoveryType: null,
-                    lineageId: ctx.GetLineageIdForTransformation(target),
-                    scaiPlaceholderMapping: placeholderMapping);
+                    implicitScope: null,
+                    implicitLineageContext: ctx.GetLineageIdForTransformation(target),
+                    etlVariablePlaceholderMapping: placeholderMapping);
             }
             catch (Exception ex)
             {

@@ -1,5 +1,7 @@
 using System.Data;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common.AST;
+using Zenletia.Common.Tools;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Snow.Issues;
 using Snowflake.SnowConvert.EtlToDbt.Context;
@@ -98,15 +100,15 @@ public abstract class LookupTranslatorBase<T> : BaseGenericTransformationTransla
     {
         // ORDER BY (SELECT NULL) is used instead of a bare NULL literal so the window still has an
         // ORDER BY item while imposing no real order.
-        var innerSelectBody = Sql.SelectBody(items: null, list: [nullExpression], clause: null);
-        var innerSelect = Sql.Select(body: innerSelectBody);
-        var subQuery = Sql.SubQuery(query: innerSelect, isListClause: true, isTableFactor: true);
+        var innerSelectBody = Sql.SelectBody(startOptions: null, columns: [nullExpression], selectBodyClauses: null);
+        var innerSelect = Sql.Select(selectBody: innerSelectBody);
+        var subQuery = Sql.SubQuery(queryExpression: innerSelect);
         SqlOrderDirection nullSubQueryOrderDirection = Sql.OrderDirection(
             expr: subQuery,
-            direction: null,
-            nullsFirstLast: null
+            direc: null,
+            nullsDirec: null
         );
-        return Sql.OrderBy(values: [nullSubQueryOrderDirection]);
+        return Sql.OrderBy(columns: [nullSubQueryOrderDirection]);
     }
 
     /// <summary>
@@ -149,8 +151,7 @@ public abstract class LookupTranslatorBase<T> : BaseGenericTransformationTransla
             if (issueName == IssueName.InfPcLookupMultiMatchPolicyIssue)
             {
                 issueMessage = InfPcLookupMultiMatchPolicyMessages.FormatDescription(
-                    policy,
-                    includeDismissText: false
+                    policy
                 );
             }
 
@@ -186,7 +187,7 @@ public abstract class LookupTranslatorBase<T> : BaseGenericTransformationTransla
                     ? ctx.GetOriginColumnName(incomingEntity, transformation, column.Name)
                         ?? column.Name
                     : column.Name;
-            var selectedColumn = Sql.SingleNameExpr(SqlIdent.Auto(originName));
+            var selectedColumn = Sql.SingleNameExpr(Sql.Ident(originName));
 
             // only add AS clause if output column name differs from resolved source column name
             if (originName.Equals(column.Name, StringComparison.OrdinalIgnoreCase))
@@ -207,7 +208,7 @@ public abstract class LookupTranslatorBase<T> : BaseGenericTransformationTransla
         // Lookup columns are selected by their own names with no renaming, so the names must match
         // the reference table.
         return transformation.LookupColumns.Select<Column, SqlExprAlias>(column =>
-            Sql.ExprAlias(expr: Sql.SingleNameExpr(SqlIdent.Auto(column.Name)), alias: null)
+            Sql.ExprAlias(expr: Sql.SingleNameExpr(Sql.Ident(column.Name)), alias: null)
         );
     }
 
@@ -226,8 +227,8 @@ public abstract class LookupTranslatorBase<T> : BaseGenericTransformationTransla
 
             // qualified column reference with input_data prefix
             var qualifiedRef = Sql.QualifiedNameExpr(
-                Sql.SingleNameExpr(SqlIdent.Auto(InputCteAliasName)),
-                Sql.SingleNameExpr(SqlIdent.Auto(columnReference))
+                Sql.SingleNameExpr(Sql.Ident(InputCteAliasName)),
+                Sql.SingleNameExpr(Sql.Ident(columnReference))
             );
 
             // only add AS clause if column name differs from the lineage reference
@@ -263,8 +264,8 @@ public abstract class LookupTranslatorBase<T> : BaseGenericTransformationTransla
                 ?? column.Name;
 
             var qualifiedRef = Sql.QualifiedNameExpr(
-                Sql.SingleNameExpr(SqlIdent.Auto(LookupCteAliasName)),
-                Sql.SingleNameExpr(SqlIdent.Auto(originName))
+                Sql.SingleNameExpr(Sql.Ident(LookupCteAliasName)),
+                Sql.SingleNameExpr(Sql.Ident(originName))
             );
 
             // only add AS clause if output column name differs from resolved source column name
@@ -292,15 +293,13 @@ public abstract class LookupTranslatorBase<T> : BaseGenericTransformationTransla
         // The model kind decides how CreateTableRef renders the reference to the incoming model.
         ReferencedModelKind inputCteKind = ctx.GetIncomingModelKind(transformation);
         return Sql.Select(
-            body: Sql.SelectBody(
-                list: columns.ToList(),
-                clause:
+            selectBody: Sql.SelectBody(
+                columns: columns.ToList(),
+                selectBodyClauses:
                 [
-                    Sql.FromClause(
-                        isEnabled: true,
-                        list:
+                    Sql.FromClause(from: true, tables:
                         [
-                            CreateTableRef(incomingModelName, inputCteKind, ctx, tableAlias: null),
+                            CreateTableRef(incomingModelName, inputCteKind, ctx, aliasName: null),
                         ]
                     ),
                 ]
@@ -344,12 +343,12 @@ public abstract class LookupTranslatorBase<T> : BaseGenericTransformationTransla
             string rightAlias = leftIsSourceSide ? LookupCteAliasName : InputCteAliasName;
 
             var leftColumnRef = Sql.QualifiedNameExpr(
-                Sql.SingleNameExpr(SqlIdent.Auto(leftAlias)),
-                Sql.SingleNameExpr(SqlIdent.Auto(condition.Left))
+                Sql.SingleNameExpr(Sql.Ident(leftAlias)),
+                Sql.SingleNameExpr(Sql.Ident(condition.Left))
             );
             var rightColumnRef = Sql.QualifiedNameExpr(
-                Sql.SingleNameExpr(SqlIdent.Auto(rightAlias)),
-                Sql.SingleNameExpr(SqlIdent.Auto(condition.Right))
+                Sql.SingleNameExpr(Sql.Ident(rightAlias)),
+                Sql.SingleNameExpr(Sql.Ident(condition.Right))
             );
 
             // Any operator outside this set throws, so a single unsupported condition fails the
@@ -379,7 +378,7 @@ public abstract class LookupTranslatorBase<T> : BaseGenericTransformationTransla
                 string lookupColumnName = leftIsSourceSide ? condition.Right : condition.Left;
                 // The caller's list is mutated here; passing a reused list would duplicate
                 // partition keys across calls.
-                partitionExpressions.Add(Sql.SingleNameExpr(SqlIdent.Auto(lookupColumnName)));
+                partitionExpressions.Add(Sql.SingleNameExpr(Sql.Ident(lookupColumnName)));
             }
 
             // Conditions are AND-ed left to right in the order given, e.g. a = x, b > y gives (a =
@@ -413,7 +412,7 @@ public abstract class LookupTranslatorBase<T> : BaseGenericTransformationTransla
 
         SqlSelectBodyClause[] finalQueryClauses =
         [
-            Sql.FromClause(isEnabled: true, list: [joinedTableReference]),
+            Sql.FromClause(from: true, tables: [joinedTableReference]),
         ];
         // The QUALIFY must follow the FROM clause, so the clause array is rebuilt with it appended
         // rather than prepended.
@@ -422,22 +421,24 @@ public abstract class LookupTranslatorBase<T> : BaseGenericTransformationTransla
             // Add QUALIFY clause after FROM/JOIN to filter rows based on error detection
             finalQueryClauses =
             [
-                Sql.FromClause(isEnabled: true, list: [joinedTableReference]),
+                Sql.FromClause(from: true, tables: [joinedTableReference]),
                 postJoinQualify,
             ];
         }
 
         SqlSelect finalQuery = Sql.Select(
-            body: Sql.SelectBody(list: allSelectColumns, clause: finalQueryClauses)
+            selectBody: Sql.SelectBody(columns: allSelectColumns, selectBodyClauses: finalQueryClauses)
         );
 
         SqlCommonTableExpression lookupCte = Sql.CommonTableExpression(
-            name: lookupCteName,
-            query: lookupCteQuery
+            queryName: lookupCteName,
+            query: lookupCteQuery,
+            aas: true
         );
         SqlCommonTableExpression inputCte = Sql.CommonTableExpression(
-            name: inputCteName,
-            query: inputCteQuery
+            queryName: inputCteName,
+            query: inputCteQuery,
+            aas: true
         );
 
         // lookup_reference is emitted before input_data; both names are fixed, so the join and
@@ -446,8 +447,8 @@ public abstract class LookupTranslatorBase<T> : BaseGenericTransformationTransla
 
         return Sql.WithCte(
             statement: finalQuery,
-            recursive: null,
-            list: cteList.ToSeq<SqlWithElement, SqlComma>()
+            lpar: null,
+            cTEs: cteList.ToSeq<SqlWithElement, SqlComma>()
         );
     }
 
@@ -459,9 +460,8 @@ public abstract class LookupTranslatorBase<T> : BaseGenericTransformationTransla
         // If the query has several ORDER BY clauses, each match overwrites the previous one, so
         // the last one visited by the search is returned.
         SqlOrderBy? orderByClause = null;
-        sqlQuery
-            .Root.Search(RSpec.New<SqlOrderBy, SqlOrderBy>(orderBy => orderByClause = orderBy))
-            .Execute();
+        _ = new Searcher().Also(s => s.Spec = Spec.New<SqlOrderBy>(orderBy => orderByClause = orderBy))
+            .Execute(sqlQuery.Root, Zenletia.Common.Visitor.Traversal.Default);
         return orderByClause;
     }
 }

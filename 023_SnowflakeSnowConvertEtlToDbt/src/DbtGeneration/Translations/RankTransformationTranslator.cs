@@ -57,7 +57,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                 rankIndexExpr,
                 Sql.AsClause(
                     Sql.SimpleName(transformation.RankIndexColumnName),
-                    keyword: true));
+                    true));
 
             // The rank column must come last so that every column before it, including computed
             // ones, is available under its alias in the CTE that projects it.
@@ -88,7 +88,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
 
             var query = Sql.WithCte(
                 finalSelect,
-                ctes: Sql.WithSequence(ctes.ToArray())
+                null,
+                ctes.ToArray()
             );
 
             var modelName = ctx.GetModelName(transformation);
@@ -110,13 +111,13 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
         private static SqlExpr BuildRankIndexExpression(
             RankTransformation transformation)
         {
-            var orderDirection = transformation.IsTop ? Direction.DESC : Direction.ASC;
+            var orderDirection = transformation.IsTop ? Direction.Desc : Direction.Asc;
 
             var orderBy = Sql.OrderDirection(
                 Sql.SingleNameExpr(transformation.RankPortName),
                 Sql.AscDescDirection(orderDirection));
 
-            var orderByClause = Sql.OrderBy(orderBy);
+            var orderByClause = Sql.OrderBy(new SqlOrderByValue[] { orderBy });
 
             SqlWindowPartitionClause? partitionClause = null;
 
@@ -135,8 +136,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             }
 
             var windowSpec = Sql.WindowSpecification(
-                partition: partitionClause,
-                order: orderByClause
+                partitionClause: partitionClause,
+                orderByClause: orderByClause
             );
 
             var overExpr = Sql.OverExpression(Sql.WindowNameOrSpecification(windowSpec));
@@ -144,14 +145,14 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             return Sql.CompositeFunction(
                 Sql.SingleNameExpr(RowNumberFunctionName),
                 Sql.ArgumentList(),
-                overExpr);
+                new ISqlPostFunction[] { overExpr });
         }
 
         private SqlCommonTableExpression BuildLocalsCte(List<SqlExpr> outputColumns)
         {
             var sourceTable = Sql.TableOrQueryFactor(Sql.SimpleName(SourceDataName));
 
-            var fromClause = Sql.FromClause(true, sourceTable);
+            var fromClause = Sql.FromClause(true, new SqlFromElement[] { sourceTable });
 
             var selectBody = Sql.SelectBody(
                 null,
@@ -188,7 +189,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             selectColumns.Add(Sql.SingleNameExpr(transformation.RankIndexColumnName));
 
             var sourceTable = Sql.TableOrQueryFactor(Sql.SimpleName("results_with_locals"));
-            var fromClause = Sql.FromClause(true, sourceTable);
+            var fromClause = Sql.FromClause(true, new SqlFromElement[] { sourceTable });
 
             var qualifyClause = BuildRankQualify(transformation);
 
@@ -217,7 +218,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
         {
             var sourceTable = Sql.TableOrQueryFactor(Sql.SimpleName(SourceDataName));
 
-            var fromClause = Sql.FromClause(true, sourceTable);
+            var fromClause = Sql.FromClause(true, new SqlFromElement[] { sourceTable });
 
             var qualifyClause = BuildRankQualify(transformation);
 
@@ -249,7 +250,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
 
             var fromClause = Sql.FromClause(
                 true,
-                Sql.TableOrQueryFactor(Sql.SimpleName(RankedDataCte)));
+                new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(RankedDataCte)) });
 
             var selectBody = Sql.SelectBody(
                 null,

@@ -61,16 +61,16 @@ public abstract class RouterTranslator<T>
 
             var withCte = Sql.WithCte(
                 select,
-                withIsRecursive: null,
+                lpar: null,
                 new SqlWithElement[] { inputCte }
             );
 
             var groupModelName = GetGroupDbtModelName(router, group);
 
             var sqlModel = new IntermediateQueryForDbt(
-                query: withCte,
-                artifactFriendlyName: router.Name,
-                transformationForDependencies: router,
+                SqlQueryAst: withCte,
+                TransformationName: router.Name,
+                Transformation: router,
                 new DbtArtifactMetadata(
                     null,
                     null,
@@ -90,8 +90,8 @@ public abstract class RouterTranslator<T>
                     null,
                     true
                 ),
-                modelName: groupModelName,
-                groupName: group.Name
+                OverrideName: groupModelName,
+                sourceElementOutput: group.Name
             );
 
             resultList.Add(sqlModel);
@@ -148,7 +148,7 @@ public abstract class RouterTranslator<T>
 
         var withCte = Sql.WithCte(
             select,
-            withIsRecursive: null,
+            lpar: null,
             new SqlWithElement[] { cte }
         );
 
@@ -157,9 +157,9 @@ public abstract class RouterTranslator<T>
         var groupModelName = GetGroupDbtModelName(router, router.DefaultGroup!);
 
         var sqlModel = new IntermediateQueryForDbt(
-            query: withCte,
-            artifactFriendlyName: router.Name,
-            transformationForDependencies: router,
+            SqlQueryAst: withCte,
+            TransformationName: router.Name,
+            Transformation: router,
             new DbtArtifactMetadata(
                 null,
                 null,
@@ -179,8 +179,8 @@ public abstract class RouterTranslator<T>
                 null,
                 true
             ),
-            modelName: groupModelName,
-            groupName: "DEFAULT"
+            OverrideName: groupModelName,
+            sourceElementOutput: "DEFAULT"
         );
 
         resultList.Add(sqlModel);
@@ -292,7 +292,7 @@ public abstract class RouterTranslator<T>
                     Sql.Argument(translatedExpr),
                     Sql.Argument(
                         Sql.LiteralExpr(
-                            Sql.Literal("FALSE", LiteralKind.Literal)
+                            Sql.Literal("FALSE", LiteralKind.Bool)
                         )
                     )
                 )
@@ -335,8 +335,8 @@ public abstract class RouterTranslator<T>
     )
     {
         var selectBody = Sql.SelectBody(
-            selectBodyStartOptions: null,
-            select_list: columns.ToArray(),
+            startOptions: null,
+            columns: columns.ToArray(),
             new SqlSelectBodyClause[] { fromClause, whereClause }
         );
 
@@ -346,11 +346,11 @@ public abstract class RouterTranslator<T>
     private static SqlFromClause CreateFromSourceDataClause()
     {
         var tableFinalName = Sql.TableOrQueryFactor(
-            base_name: Sql.SimpleName(SourceDataName)
+            tableOrQuery: Sql.SimpleName(SourceDataName)
         );
 
         var fromClause = Sql.FromClause(
-            only: true,
+            from: true,
             new SqlFromElement[] { tableFinalName }
         );
 
@@ -382,7 +382,7 @@ public abstract class RouterTranslator<T>
                         ) ?? Sql.LiteralExpr(
                             Sql.Literal(LiteralValue.Null)
                         );
-                        return Sql.ExprAlias(defaultExpr, Sql.AsClause(Sql.SimpleName(sanitizedColumnName)));
+                        return (SqlExpr)Sql.ExprAlias(defaultExpr, Sql.AsClause(Sql.SimpleName(sanitizedColumnName)));
                     }
 
                     var sanitizedInputName = EtlNameUtilities.SanitizeIdentifier(inputPortName);
@@ -562,7 +562,7 @@ public abstract class RouterTranslator<T>
                 // case. Downstream selects and conditions refer to port names.
                 if (!entry.OriginName.Equals(entry.PortName, StringComparison.OrdinalIgnoreCase))
                 {
-                    return Sql.ExprAlias(
+                    return (SqlExpr)Sql.ExprAlias(
                         eColumn,
                         Sql.AsClause(Sql.SimpleName(EtlNameUtilities.SanitizeIdentifier(entry.PortName)), true)
                     );
@@ -573,7 +573,7 @@ public abstract class RouterTranslator<T>
         }
 
         var fromClause = Sql.FromClause(
-            only: true,
+            from: true,
             new SqlFromElement[]
             {
                 BaseEtlElementTranslator.CreateTableRef(ctx.GetIncomingDbtModelName(router) ?? NotFoundPlaceholder, ctx.GetIncomingModelKind(router), ctx)
@@ -581,7 +581,7 @@ public abstract class RouterTranslator<T>
         );
 
         var selectBody = Sql.SelectBody(
-            selectBodyStartOptions: null,
+            startOptions: null,
             sqlExpr,
             new SqlSelectBodyClause[] { fromClause }
         );
@@ -591,9 +591,9 @@ public abstract class RouterTranslator<T>
         // All group models share this CTE, so it is built once before the loop and passed into
         // every WITH clause.
         var cte = Sql.CommonTableExpression(
-            withName: Sql.SimpleName(SourceDataName),
-            dml: select,
-            materialized: true
+            queryName: Sql.SimpleName(SourceDataName),
+            query: select,
+            aas: true
         );
 
         return (cte, livePorts);

@@ -97,8 +97,7 @@ public class SourceQualifierTranslator : InfPcSourceQualifierTranslatorBase
             [sourceQualifier.Name, plan.ResolvedDialect.ToString(), mainDialect.ToString()]);
         return [ctx.CreateEwiCommentString(
             IssueName.EtlSourceQualifierSqlOverrideWithNondefaultDialectSnowConvert,
-            generatePrefix: false,
-            sourceQualifier.Name, plan.ResolvedDialect.ToString(), mainDialect.ToString())];
+            args: [sourceQualifier.Name, plan.ResolvedDialect.ToString(), mainDialect.ToString()])];
     }
 
     private QueryBody BuildQueryBody(SourceQualifier sourceQualifier, IEtlIrToDbtContext ctx, SourceQualifierPlan plan, IReadOnlyList<string>? norvevexCommentsForMigrator)
@@ -189,8 +188,7 @@ public class SourceQualifierTranslator : InfPcSourceQualifierTranslatorBase
         var metadata = new DbtArtifactMetadata(
             Materialization: materialization,
             PreHook: preHookString,
-            PostHook: postHookString,
-            NeedsDynamicBinding: true);
+            PostHook: postHookString);
 
         // NeedsDynamicBinding is set to true here as well, even though this branch is for sessions
         // that do not need binding.
@@ -236,7 +234,7 @@ public class SourceQualifierTranslator : InfPcSourceQualifierTranslatorBase
             sourceQualifier.InfPcSession().SessionName,
             migratedSessionSqlOverride, sessionPreHookSql, sessionPostHookSql);
 
-        return new ModelContent(modelContent, new DbtArtifactMetadata(NeedsDynamicBinding: true));
+        return new ModelContent(modelContent, new DbtArtifactMetadata());
     }
 
     private static ModelContent InjectSelfReferenceComment(SourceQualifier sourceQualifier, ICompound modelQuery, ModelContent modelContent)
@@ -325,7 +323,7 @@ public class SourceQualifierTranslator : InfPcSourceQualifierTranslatorBase
                     originalSourceRef, martName);
                 rawSQL = ctx.CreateEwiCommentString(
                     IssueName.EtlSelfRefOverrideFailed,
-                    generatePrefix: false, rawSourceName, martName) + "\n" + rawSQL;
+                    args: [rawSourceName, martName]) + "\n" + rawSQL;
                 ctx.AssessmentReportsServiceForContainer.RegisterEwi(
                     sourceQualifier.Id,
                     IssueName.EtlSelfRefOverrideFailed,
@@ -458,8 +456,8 @@ public class SourceQualifierTranslator : InfPcSourceQualifierTranslatorBase
             // fall through to the ignored-statement NORVEVEX.
             var parsed = this.SqlProcessor.ParseSqlQuery(
                 sqlCode,
-                statementId: ctx.CurrentFileName,
-                sourceLanguage: dialect);
+                currentFileName: ctx.CurrentFileName,
+                dialect: dialect);
             // Only a successful parse is checked. A null parse result falls through to the full
             // transform below.
             if (parsed?.Root != null && ContainsVariableAssignment(parsed.Root))
@@ -478,10 +476,9 @@ public class SourceQualifierTranslator : InfPcSourceQualifierTranslatorBase
             var sqlForParser = Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SqlHelpers.InfPcSqlServerIdentifierNormalizer.NormalizeBracketQuoting(sqlCode) ?? sqlCode;
             var (transformedAst, transformEwis) = this.SqlProcessor.TransformSqlQuery(
                 sqlForParser,
-                statementId: ctx.CurrentFileName,
-                sourceLanguage: dialect,
-                outputLanguage: null,
-                lineageId: ctx.GetLineageIdForTransformation(sourceQualifier));
+                currentFileName: ctx.CurrentFileName,
+                dialect: dialect,
+                implicitLineageContext: ctx.GetLineageIdForTransformation(sourceQualifier));
 
             // Rewrite table references to use DBT source() calls, collecting the
             // model names used in the SQL
@@ -521,7 +518,7 @@ public class SourceQualifierTranslator : InfPcSourceQualifierTranslatorBase
         // The flag is set on every match. Visiting the whole tree instead of stopping early only
         // affects cost.
         _ = new Searcher().Also(s => s.Spec = Spec.New<ISqlVariableAssignment>(_ => found = true))
-            .Execute(root, Zenletia.Common.Visitor.Traversal.PostorderRTL);
+            .Execute(root, Zenletia.Common.Visitor.Traversal.PostOrder);
         return found;
     }
 
@@ -552,7 +549,7 @@ public class SourceQualifierTranslator : InfPcSourceQualifierTranslatorBase
                 .FirstOrDefault() ?? sourceQualifier.FlatFileSource.Name;
             SqlTableFactor fromTable = BaseEtlElementTranslator.CreateTableRef(
                 sourceQualifier.FlatFileSource.Name, ReferencedModelKind.FlatFileStaging, ctx, flatFileOverride);
-            fromClause = BaseEtlElementTranslator.Sql.FromClause(FromBracketed: true, [fromTable]);
+            fromClause = BaseEtlElementTranslator.Sql.FromClause(true, [fromTable]);
         }
         else
         {
@@ -708,7 +705,7 @@ public class SourceQualifierTranslator : InfPcSourceQualifierTranslatorBase
     protected internal override ISqlTableFactorOption[] GetTableOptions(SqlTableOrQueryFactor tblOrQuery, string simpleName)
         => !((SqlTableFactor)tblOrQuery).Options.IsEmpty
             ? [.. ((SqlTableFactor)tblOrQuery).Options]
-            : [Sql.AsCorrelationName(TriviaMode: true, Sql.SimpleName(simpleName))];
+            : [Sql.AsCorrelationName(true, Sql.SimpleName(simpleName))];
 
     /// <summary>
     /// Builds a WHERE-clause query text for Conditions mode: <c>SELECT … FROM … WHERE …</c>.
@@ -829,13 +826,13 @@ public class SourceQualifierTranslator : InfPcSourceQualifierTranslatorBase
             rawSql,
             ctx.CurrentFileName,
             tableName => ResolvePromotedSourceName(sourceQualifier, ctx, tableName),
-            contextComments: norvevexComments,
+            norvevexComments: norvevexComments,
             lineageComponentName: lineageId,
-            transformAstCompound: astTransform,
-            sourceLanguageOverride: dialect,
+            astTransform: astTransform,
+            dialect: dialect,
             sourceOriginResolver: BuildSourceOriginResolver(sourceQualifier, ctx),
-            allVariableDefinitions: definitions,
-            currentProcedureName: only);
+            variableDefinitions: definitions,
+            currentScopeName: only);
 
         var jinjaSql = SqlValueMigrator.MigrateToJinjaBody(id, definitions, only);
 

@@ -48,7 +48,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             // database or schema.
             return group is null
                 ? new ITranslationResult[] { new DbtSourceEntry(table, RawSourceOrigin) }
-                : new ITranslationResult[] { new DbtSourceEntry(table, group, SourceDatabase: source.Database, SourceSchema: source.Schema) };
+                : new ITranslationResult[] { new DbtSourceEntry(table, group, database: source.Database, schema: source.Schema) };
         }
     }
 }

@@ -45,8 +45,8 @@ public static class SsisAggregatePlanBuilder
     )
     {
         var from = Sql.FromClause(
-            hasFrom: true,
-            Sql.TableOrQueryFactor(Sql.SimpleName(sourceName))
+            from: true,
+            new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(sourceName)) }
         );
         var bodyClauses = new System.Collections.Generic.List<SqlSelectBodyClause> { from };
 
@@ -167,7 +167,7 @@ public static class SsisAggregatePlanBuilder
     private static SqlExpr BuildCountDistinctExpression(AggregateOutputColumn col)
     {
         var argument = Sql.CompositeArgument(
-            Sql.SetQuantifierDistinct(),
+            new ISqlPreArgument[] { Sql.SetQuantifierDistinct() },
             Sql.Argument(Column(col))
         );
         return Sql.CompositeFunction(
@@ -202,8 +202,8 @@ public static class SsisAggregatePlanBuilder
     )
     {
         var elements = groupByColumns
-            .Select(col => Sql.GroupingExpr(Column(col)))
-            .ToList();
+            .Select(col => (SqlGroupingElement)Sql.GroupingExpr(Column(col)))
+            .ToArray();
         return Sql.GroupBy(elements);
     }
 }

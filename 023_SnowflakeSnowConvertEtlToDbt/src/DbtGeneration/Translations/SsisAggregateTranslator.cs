@@ -25,7 +25,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             // the upstream shape is.
             var cte = CreateCteFromInput(transformation, ctx);
             var body = SsisAggregatePlanBuilder.BuildSelect(columns, SourceDataName);
-            var query = Sql.WithCte(body, cte: cte);
+            var query = Sql.WithCte(body, cTEs: new SqlWithElement[] { cte });
             // The query is still emitted when comparison flags are set, but it is tagged with an
             // issue because grouping and counting may compare values differently from the source
             // step.
@@ -46,9 +46,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                     query,
                     model,
                     transformation,
-                    new DbtArtifactMetadata(
-                        includeModel: true
-                    )
+                    new DbtArtifactMetadata()
                 ),
             };
         }

@@ -65,7 +65,7 @@ public class SsisSourceTranslator : BaseEtlElementTranslator
 
         var modelName = ctx.GetModelName(sourceTransformation);
         var metadata = new DbtArtifactMetadata();
-        var stagingQuery = new StagingQueryForDbt(Query: query, modelName, sourceTransformation, metadata);
+        var stagingQuery = new StagingQueryForDbt(SqlQueryAst: query, modelName, sourceTransformation, metadata);
 
         if (isUnsupported)
         {
@@ -94,7 +94,7 @@ public class SsisSourceTranslator : BaseEtlElementTranslator
                 // generated project does not reference the generic <table_name> placeholder.
                 results.Add(new DbtSourceEntry(
                     landingIdentity.Table,
-                    RawSourceOrigin: LandingSourceOrigin,
+                    group: LandingSourceOrigin,
                     landingIdentity.Database,
                     landingIdentity.Schema,
                     null));
@@ -102,12 +102,12 @@ public class SsisSourceTranslator : BaseEtlElementTranslator
             else
             {
                 // Map from the staging query result to dbt source
-                results.Add(new DbtSourceEntry(GetSourceTableName(sourceTransformation), RawSourceOrigin: RawSourceOrigin));
+                results.Add(new DbtSourceEntry(GetSourceTableName(sourceTransformation), group: RawSourceOrigin));
             }
         }
 
         // Enqueue other sources as DbtSourceEntry entries
-        results.AddRange(referencedSources.Select(sourceName => new DbtSourceEntry(sourceName, RawSourceOrigin: RawSourceOrigin)));
+        results.AddRange(referencedSources.Select(sourceName => new DbtSourceEntry(sourceName, group: RawSourceOrigin)));
         ReportAccessMode(sourceTransformation, ctx);
         return results.ToArray();
     }
@@ -170,7 +170,7 @@ public class SsisSourceTranslator : BaseEtlElementTranslator
         var variableReference = DbtUtils.CreateDbtVariableReference(sourceTransformation.SqlCommandVariableReference);
 
         // SELECT @variable
-        var selectBody = Sql.SelectBody(selectClause: null, new SqlExpr[] { variableReference });
+        var selectBody = Sql.SelectBody(startOptions: null, new SqlExpr[] { variableReference });
         var selectStmt = Sql.Select(selectBody, null, null, null);
 
         // WITH __source_data__ AS (SELECT @variable)
@@ -186,7 +186,7 @@ public class SsisSourceTranslator : BaseEtlElementTranslator
         var columns = GetSelectColumns(sourceTransformation);
         // Use output column aliases if present, otherwise star
         var fromClause = Sql.FromClause(true, new SqlFromElement[] { tableRef });
-        var selectBody2 = Sql.SelectBody(selectClause: null, columns, new[] { fromClause });
+        var selectBody2 = Sql.SelectBody(startOptions: null, columns, new[] { fromClause });
         var cteQuery = Sql.Select(selectBody2, null, null, null);
         var result = Sql.WithCte(cteQuery, null, new SqlWithElement[] { cteStatement }.ToSeq<SqlWithElement, SqlComma>());
         return (result, new HashSet<string>());
@@ -204,7 +204,7 @@ public class SsisSourceTranslator : BaseEtlElementTranslator
             CreateSourceCallFromVariable(sourceTransformation.TableNameVariableReference, null, null);
         var columns = GetSelectColumns(sourceTransformation);
         var fromClause = Sql.FromClause(true, new SqlFromElement[] { sourceTableCtfSource });
-        var selectBody = Sql.SelectBody(selectClause: null, columns, new[] { fromClause });
+        var selectBody = Sql.SelectBody(startOptions: null, columns, new[] { fromClause });
         return (Sql.Select(selectBody, null, null, null), new HashSet<string>());
     }
 
@@ -218,13 +218,12 @@ public class SsisSourceTranslator : BaseEtlElementTranslator
         {
             sourceTableCtfSource = CreateSourceCall(
                 ingestionLanding.Table,
-                originalSourceTableName: sourceTransformation.TableName,
-                originHashInputOverride: LandingSourceOrigin);
+                sourceOrigin: LandingSourceOrigin);
         }
 
         var columns = GetSelectColumns(sourceTransformation);
         var fromClause = Sql.FromClause(true, new SqlFromElement[] { sourceTableCtfSource });
-        var selectBody = Sql.SelectBody(selectClause: null, columns, new[] { fromClause });
+        var selectBody = Sql.SelectBody(startOptions: null, columns, new[] { fromClause });
         return (Sql.Select(selectBody, null, null, null), new HashSet<string>());
     }
 
@@ -481,9 +480,7 @@ public class SsisSourceTranslator : BaseEtlElementTranslator
                     placeholderMap.TryGetValue(identifierText, out var variableReference))
                 {
                     return DbtUtils.CreateDbtVariableReference(
-                        new EtlVariableDefinition(variableReference),
-                        useCurrentPropagationAsAlias: false,
-                        usePreserveSingleQuotes: false);
+                        new EtlVariableReference { ReferencedVariable = new EtlVariableDefinition { Name = variableReference } });
                 }
 
                 return nameExpr;
@@ -495,9 +492,7 @@ public class SsisSourceTranslator : BaseEtlElementTranslator
                     placeholderMap.TryGetValue(identifierText, out var variableReference))
                 {
                     return DbtUtils.CreateDbtVariableReference(
-                        new EtlVariableDefinition(variableReference),
-                        useCurrentPropagationAsAlias: false,
-                        usePreserveSingleQuotes: false);
+                        new EtlVariableReference { ReferencedVariable = new EtlVariableDefinition { Name = variableReference } });
                 }
                 return qualNameExpr;
             })
@@ -508,15 +503,15 @@ public class SsisSourceTranslator : BaseEtlElementTranslator
                     placeholderMap.TryGetValue(identifierText, out var variableReference))
                 {
                     return DbtUtils.CreateDbtVariableReference(
-                        new EtlVariableDefinition(variableReference),
-                        useCurrentPropagationAsAlias: false,
-                        usePreserveSingleQuotes: false);
+                        new EtlVariableReference { ReferencedVariable = new EtlVariableDefinition { Name = variableReference } });
                 }
                 return tsqlNameExpr;
             });
 
         // Apply the main replacement
-        querySourceBuilder.Root = replacementSearcher.Execute(querySourceBuilder.Root, ReplacerVisitor.FullTraversal);
+        var root = querySourceBuilder.Root;
+        replacementSearcher.Execute(ref root);
+        querySourceBuilder.Root = root;
 
         return querySourceBuilder;
     }
@@ -527,7 +522,7 @@ public class SsisSourceTranslator : BaseEtlElementTranslator
         IReadOnlySet<string> identifiedSources,
         IEtlIrToDbtContext ctx)
     {
-        var printedQuery = CommonUtils.PrettyPrint(query.Root);
+        var printedQuery = CommonUtils.PrettyPrint(query.Root, null);
         // The expression path is abandoned when a placeholder ended up inside a collected table
         // name, or when the number of distinct placeholders surviving conversion differs from the
         // expression's variable count; the caller then falls back to the raw SQL.
@@ -573,7 +568,9 @@ public class SsisSourceTranslator : BaseEtlElementTranslator
                         match => $"__dbt_var__('{placeholderMap[match.Value]}')");
                     return Sql.LiteralExpr(Sql.NlString(replacedContent));
                 });
-        query.Root = replacementSearcher.Execute(query.Root, ReplacerVisitor.FullTraversal);
+        var root = query.Root;
+        replacementSearcher.Execute(ref root);
+        query.Root = root;
 
         return query;
     }
@@ -583,7 +580,7 @@ public class SsisSourceTranslator : BaseEtlElementTranslator
     /// </summary>
     private static readonly Regex PlainSnowflakeIdentifierRegex = new("^[A-Za-z_][A-Za-z0-9_$]*$", RegexOptions.Compiled);
 
-    override protected (AstSourceBuilder query, IReadOnlySet<string> referencedSources) ReplaceTableReferences(
+    override protected (AstSourceBuilder querySourceBuilder, IReadOnlySet<string> IdentifiedSources) ReplaceTableReferences(
         AstSourceBuilder querySourceBuilder,
         Func<string, string> tableNamePreprocessFunction) =>
         SsisTranslatorTableReferencesHelper.ReplaceTableReferences(querySourceBuilder, tableNamePreprocessFunction, this);
@@ -600,8 +597,9 @@ public class SsisSourceTranslator : BaseEtlElementTranslator
                 NormalizeTSqlNameExpr(node));
 
         // Postfix traversal rewrites inner names before the alias nodes that contain them.
-        querySourceBuilder.Root = replacementSearcher.Execute(
-            querySourceBuilder.Root, ReplacerVisitor.PostfixTraversal);
+        var root = querySourceBuilder.Root;
+        replacementSearcher.Execute(ref root);
+        querySourceBuilder.Root = root;
         return querySourceBuilder;
     }
 

@@ -69,7 +69,7 @@ internal static class SsisTranslatorTableReferencesHelper
                     // this relies on the top-down traversal visiting the WITH clause before the
                     // table factors that reference its CTEs.
                     foreach (var cte in withCte.CTEs.OfType<SqlCommonTableExpression>())
-                        namesToAvoid.Add(cte.QueryName.GetName(NameFormat.Existing));
+                        namesToAvoid.Add(cte.QueryName.GetName(NameFormat.Unquoted));
                 })
                 | RSpec<ReplaceState>.New<TSqlsStat, TSqlsStat>(statementWithTermination =>
                 {

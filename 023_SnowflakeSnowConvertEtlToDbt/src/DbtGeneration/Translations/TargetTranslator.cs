@@ -13,6 +13,7 @@ using Snowflake.SnowConvert.EtlToDbt.SqlHelpers;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common.AST;
 using Microsoft.Extensions.Logging;
 using Miberia.Snow.Common.Utils;
 using Miberia.Snow.Issues;
@@ -48,12 +49,12 @@ public class TargetTranslator : TargetTranslatorBase
         // PHASE 2: Build SqlCommonTableExpression
         // ====================================================================
         var redirectPredicate = target.HasSplitErrorOutput
-            ? Sql.Not(Sql.ParenthesizedExpr(BuildDestinationRejection(target, ctx)))
+            ? Sql.Not(Sql.ParenthesizedExpr(new[] { BuildDestinationRejection(target, ctx) }))
             : null;
         // The redirect predicate drops rows the error output will claim, so with a split error
         // output the main model and the error model take complementary row sets from the same
         // input.
-        SqlCommonTableExpression cte = CreateCteFromInput(target, ctx, redirectRowPredicate: redirectPredicate);
+        SqlCommonTableExpression cte = CreateCteFromInput(target, ctx, whereCondition: redirectPredicate);
 
         // ====================================================================
         // PHASE 3: Build final SELECT
@@ -84,16 +85,16 @@ public class TargetTranslator : TargetTranslatorBase
         // SELECT with single FROM clause, connected directly to CTE
         var fromClause = Sql.FromClause(
             true, // joinToFollowing: true for SELECT-only statements
-            Sql.TableOrQueryFactor(
+            new SqlFromElement[] { Sql.TableOrQueryFactor(
                 Sql.SimpleName(SourceDataName),
-                Sql.AsCorrelationName(true, Sql.SimpleName(SourceDataAlias))
-            )
+                new ISqlTableFactorOption[] { Sql.AsCorrelationName(true, Sql.SimpleName(SourceDataAlias)) }
+            ) }
         );
 
         // Build with CTE wrapping the SELECT
-        var selectBody = Sql.SelectBody(null, [.. projections], null, null, null, fromClause);
+        var selectBody = Sql.SelectBody(null, [.. projections], new SqlSelectBodyClause[] { fromClause });
         var select = Sql.Select(selectBody);
-        var withCte = Sql.WithCte(select, ctes: new SqlWithElement[] { cte });
+        var withCte = Sql.WithCte(select, null, new SqlWithElement[] { cte });
 
         // ====================================================================
         // PHASE 3b: Duplicate target (issue 730) — UNION ALL model
@@ -155,12 +156,7 @@ public class TargetTranslator : TargetTranslatorBase
 
         withCte = ReportTableNamePrefixIssues(target, ctx, martName, withCte);
 
-        // Extract injected-SqlWith warnings BEFORE placeholder replacement so
-        // markers can still resolve which expression triggered the issue.
-        EnrichmentMetadataPolicy.CollectInjectedSqlWithIssuesFromAst(ctx, withCte);
-
-        // Apply placeholder replacement for semicolon-containing expressions
-        withCte = PlaceholderStorage.ReplacePlaceholders(ctx, withCte);
+        // Placeholders are replaced where the model is printed (GetModelQueryString).
 
         // ====================================================================
         // PHASE 3c: Sidecar DML metadata — {{ config(...) }} rendering mode
@@ -181,27 +177,17 @@ public class TargetTranslator : TargetTranslatorBase
             // SuppressAutoWakeRewrite is set only on the dynamic-binding path; hooks here go
             // through the Jinja preamble, so PreHook and PostHook stay null.
             martMetadata = ApplyLandingLocation(new DbtArtifactMetadata(
-                DbtCompatibleModelNames: null,
                 Materialization: plan.DynamicBindingMaterialization,
                 PreHook: null,
                 PostHook: null,
                 IncrementalStrategy: null,
-                UniqueKeyColumn: null,
-                UniqueKeyColumns: null,
                 MergeUpdateColumns: null,
-                HardDelete: null,
-                MergeExcludeColumns: null,
-                ColumnTypes: null,
-                ModelComment: null,
-                OmitIncrementalIsRun: false,
-                TargetColumnNames: targetColumnNames,
-                UpdateReplayPlan: null,
-                UpdateColumnLineage: null,
-                SuppressAutoWakeRewrite: true), target);
+                TargetColumnNames: targetColumnNames), target);
 
             DynamicBindingHelper.RegisterSyntheticVariables(ctx, synVarName,
                 target.InfPcSession().WorkflowName,
                 target.InfPcSession().SessionName,
+                sessionSqlOverride: null,
                 sessionPreSql: hooks.SessionPreSql,
                 sessionPostSql: hooks.SessionPostSql);
 
@@ -244,19 +230,11 @@ public class TargetTranslator : TargetTranslatorBase
                 postHook = mappedSinkInsert;
             }
             martMetadata = ApplyLandingLocation(new DbtArtifactMetadata(
-                DbtCompatibleModelNames: null,
                 Materialization: materialization,
                 PreHook: preHook,
                 PostHook: postHook,
                 IncrementalStrategy: null,
-                UniqueKeyColumn: null,
-                UniqueKeyColumns: null,
                 MergeUpdateColumns: null,
-                HardDelete: null,
-                MergeExcludeColumns: null,
-                ColumnTypes: null,
-                ModelComment: null,
-                OmitIncrementalIsRun: false,
                 TargetColumnNames: targetColumnNames), target);
             mart = new MartQueryForDbt(withCte, martName, target, martMetadata, alias);
         }
@@ -323,7 +301,7 @@ public class TargetTranslator : TargetTranslatorBase
 
         // Conversion failures already carry their own Ewi through ErrorOutputChecks; a
         // row with no reason at all gets the generic destination rejection below.
-        var rejection = Sql.LiteralExpr(Sql.Literal("FALSE", Miberia.AnsiSql.AST.LiteralKind.Boolean));
+        SqlExpr rejection = Sql.LiteralExpr(Sql.Literal("FALSE", Miberia.AnsiSql.AST.LiteralKind.Boolean));
         IssueName? rejectionIssue = null;
         if (target.HasSplitErrorOutput)
         {
@@ -392,7 +370,7 @@ public class TargetTranslator : TargetTranslatorBase
     {
         var targetModelName = target.TableName ?? martName;
         var leg = new InfPcAccumulatedTargetLeg(
-            cte.Query,
+            (SqlSelect)cte.Query,
             columns.ToArray(),
             UpdateStrategyExpressionAnalyzer.UpdateStrategyOperations.None,
             string.Empty,
@@ -459,7 +437,7 @@ public class TargetTranslator : TargetTranslatorBase
         var legs = new List<InfPcAccumulatedTargetLeg>(existingModel.Legs)
         {
             new InfPcAccumulatedTargetLeg(
-                cte.Query,
+                (SqlSelect)cte.Query,
                 columns.ToArray(),
                 UpdateStrategyExpressionAnalyzer.UpdateStrategyOperations.None,
                 string.Empty,
@@ -480,12 +458,12 @@ public class TargetTranslator : TargetTranslatorBase
             legCtes.Add(Sql.CommonTableExpression(Sql.SimpleName(legAlias), leg.CteInnerQuery));
             var legFromClause = Sql.FromClause(
                 true, // joinToFollowing
-                Sql.TableOrQueryFactor(
+                new SqlFromElement[] { Sql.TableOrQueryFactor(
                     Sql.SimpleName(legAlias),
-                    Sql.AsCorrelationName(true, Sql.SimpleName(SourceDataAlias))
-                )
+                    new ISqlTableFactorOption[] { Sql.AsCorrelationName(true, Sql.SimpleName(SourceDataAlias)) }
+                ) }
             );
-            var selectBody = Sql.SelectBody(null, [.. leg.OutputColumns], null, null, null, legFromClause);
+            var selectBody = Sql.SelectBody(null, [.. leg.OutputColumns], new SqlSelectBodyClause[] { legFromClause });
             legSelects.Add(Sql.Select(selectBody));
         }
 
@@ -501,10 +479,10 @@ public class TargetTranslator : TargetTranslatorBase
 
         var setOperation = Sql.SetOperation(
             left: (ISqlStatement)legSelects[0],
-            rightParts: [.. unionParts]);
+            parts: [.. unionParts]);
 
         // Wrap: WITH source_1 AS (...), source_2 AS (...) SELECT ... UNION ALL SELECT ...
-        SqlStatement withCte = Sql.WithCte(setOperation, ctes: legCtes.ToArray());
+        var withCte = Sql.WithCte(setOperation, null, legCtes.ToArray());
         withCte = ctx.AddIssueToElement(
             withCte,
             ctx.IssueNameForDuplicateTargetsUnionAll);
@@ -536,6 +514,7 @@ public class TargetTranslator : TargetTranslatorBase
             DynamicBindingHelper.RegisterSyntheticVariables(ctx, synVarName,
                 target.InfPcSession().WorkflowName,
                 target.InfPcSession().SessionName,
+                sessionSqlOverride: null,
                 sessionPreSql: hooks.SessionPreSql,
                 sessionPostSql: hooks.SessionPostSql);
 
@@ -564,8 +543,8 @@ public class TargetTranslator : TargetTranslatorBase
         if (updatedPreHooks.Count > 0 || updatedPostHooks.Count > 0)
         {
             var dynamicConfig = DynamicBindingHelper.BuildDynamicConfigBlockWithLists(
-                preHooks: updatedPreHooks,
-                postHooks: updatedPostHooks);
+                preHookElements: updatedPreHooks,
+                postHookElements: updatedPostHooks);
             // The merged model keeps the first target's mart name, transformation and alias, so
             // all duplicate targets render into one dbt model.
             var mart = new MartQueryForDbt(

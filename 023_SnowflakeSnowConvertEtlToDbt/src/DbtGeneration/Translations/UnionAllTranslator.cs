@@ -58,7 +58,7 @@ public class UnionAllTranslator : BaseEtlElementTranslator
 
         // Create CTE element for pivot input
         ctes.Add(
-            Sql.CommonTableExpression(Sql.SimpleName(pivotCteName), pivotCteQuery));
+            Sql.CommonTableExpression(Sql.SimpleName(pivotCteName), pivotCteQuery, aas: true));
         unionQueries.Add(pivotSelectQuery);
 
         // Handle additional inputs
@@ -71,7 +71,7 @@ public class UnionAllTranslator : BaseEtlElementTranslator
 
             // Create CTE element for additional input
             ctes.Add(
-                Sql.CommonTableExpression(Sql.SimpleName(cteAliasName), inputCteQuery));
+                Sql.CommonTableExpression(Sql.SimpleName(cteAliasName), inputCteQuery, aas: true));
             unionQueries.Add(inputQuery);
         }
 
@@ -123,8 +123,8 @@ public class UnionAllTranslator : BaseEtlElementTranslator
 
         // Create SELECT
         var selectBody = Sql.SelectBody(
-            columnOrTableExpression: [.. outputColumnsArray],
-            clauses: [fromClause]);
+            columns: [.. outputColumnsArray],
+            selectBodyClauses: [fromClause]);
 
         return Sql.Select(selectBody: selectBody);
     }
@@ -176,8 +176,8 @@ public class UnionAllTranslator : BaseEtlElementTranslator
                 .ToArray();
 
             return Sql.Select(selectBody: Sql.SelectBody(
-                columnOrTableExpression: emptyColumns,
-                clauses: [Sql.LimitClause(Sql.LiteralExpr(0))]));
+                columns: emptyColumns,
+                selectBodyClauses: [Sql.LimitClause(Sql.LiteralExpr(0))]));
         }
 
         // When have source, create SELECT with proper column mapping
@@ -207,8 +207,8 @@ public class UnionAllTranslator : BaseEtlElementTranslator
 
         return Sql.Select(
             selectBody: Sql.SelectBody(
-                columnOrTableExpression: [.. selectColumns],
-                clauses: [fromClause]));
+                columns: [.. selectColumns],
+                selectBodyClauses: [fromClause]));
     }
 
     /// <summary>

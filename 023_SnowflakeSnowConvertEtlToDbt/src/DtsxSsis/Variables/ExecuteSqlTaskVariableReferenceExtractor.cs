@@ -249,7 +249,7 @@ public class ExecuteSqlTaskVariableReferenceExtractor : BaseEtlVariableReference
         // parsing; a null source passes through as null.
         var sanitized = rawSource is null
             ? null
-            : SqlPlaceholderUtils.SanitizeSqlForParsing(rawSource, Miberia.Snow.Common.SourceLanguage.Dtsx);
+            : SqlPlaceholderUtils.SanitizeSqlForParsing(rawSource, Miberia.Snow.Common.SourceLanguage.SSIS);
         if (!SsisVariableReferenceUtils.TryExtractDirectInputExecVariableName(sanitized, out var variableName))
         {
             return null;

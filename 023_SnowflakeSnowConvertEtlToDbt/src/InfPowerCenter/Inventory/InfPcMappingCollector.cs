@@ -46,7 +46,7 @@ public class InfPcMappingCollector : InfPcBaseMappingCollector<InfPcMapping, Inf
             ctx.GetCategory(),
             ctx.FormatFullName(mappingElementName),
             MappingCategory,
-            Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting.EtlReplatformStatus.Executable,
+            Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting.EtlReplatformStatus.Ready,
             [],
             DeclarationEntryType,
             mappingProperties
@@ -66,7 +66,7 @@ public class InfPcMappingCollector : InfPcBaseMappingCollector<InfPcMapping, Inf
                 MappingCategory,
                 InfPcNameUtilities.FormatTransformationId(ctx.CurrentFolder?.Name.Value.AsString(), mappingElementName, instance.Name.Value.AsString(), instance.TransformationType.Value?.Value.AsString()),
                 transformationName,
-                Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting.EtlReplatformStatus.Supported,
+                Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting.EtlReplatformStatus.Success,
                 [],
                 InstanceEntryType,
                 string.Empty

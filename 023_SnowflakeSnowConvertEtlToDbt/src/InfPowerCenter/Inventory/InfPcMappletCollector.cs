@@ -37,7 +37,7 @@ public class InfPcMappletCollector : InfPcBaseMappingCollector<InfPcMapplet, Inf
             ctx.GetCategory(),
             ctx.FormatFullName(node.Name.Value.AsString()),
             MappletCategory,
-            Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting.EtlReplatformStatus.Executable,
+            Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting.EtlReplatformStatus.Ready,
             [],
             DeclarationEntryType,
             mappingProperties);

@@ -21,7 +21,7 @@ public class InfPcSessionCollector : InfPcBaseInventoryDelegate<InfPcSession>
             ctx.GetCategory(),
             ctx.FormatFullName(node.Name.Value.AsString()),
             SessionText,
-            Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting.EtlReplatformStatus.Executable,
+            Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting.EtlReplatformStatus.Ready,
             [],
             DeclarationEntryType,
             props);

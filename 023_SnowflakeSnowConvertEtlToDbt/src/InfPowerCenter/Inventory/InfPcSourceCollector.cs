@@ -16,7 +16,7 @@ public class InfPcSourceCollector : InfPcBaseInventoryDelegate<InfPcSourceElemen
             ctx.GetCategory(),
             ctx.FormatFullName(node.GetName()),
             "Source Definition",
-            Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting.EtlReplatformStatus.Executable,
+            Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting.EtlReplatformStatus.Ready,
             [],
             DeclarationEntryType,
             "{ \"databaseType\": \"" + node.DatabaseType.Value.AsString() + "\"}");

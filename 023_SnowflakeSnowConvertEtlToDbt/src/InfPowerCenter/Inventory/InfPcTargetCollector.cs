@@ -16,7 +16,7 @@ public class InfPcTargetCollector : InfPcBaseInventoryDelegate<InfPcTarget>
             ctx.GetCategory(),
             ctx.FormatFullName(node.GetName()),
             "Target Definition",
-            Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting.EtlReplatformStatus.Executable,
+            Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting.EtlReplatformStatus.Ready,
             [],
             DeclarationEntryType,
             "{ \"databaseType\": \"" + node.DatabaseType.Value.AsString() + "\"}");

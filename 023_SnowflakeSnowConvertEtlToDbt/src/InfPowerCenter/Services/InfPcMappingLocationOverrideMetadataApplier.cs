@@ -223,15 +223,15 @@ public sealed class InfPcMappingLocationOverrideMetadataApplier : IInfPcMappingL
             kind,
             groupName,
             tableName,
-            databaseVariableName: "sc_override_" + sanitized + "_db",
-            schemaVariableName: "sc_override_" + sanitized + "_schema",
-            tableNameVariableName: "sc_override_" + tableVarName + "_table",
-            databaseDefault: databaseDefault ?? "YOUR_DB",
-            schemaDefault: schemaDefault,
-            tableNameDefault: EtlNameUtilities.SanitizeIdentifier(tableName, true),
-            hasConnectionOverride: connection.HasOverride,
-            connectionDisplay: connection.Display,
-            hasExplicitOverride: hasExplicitOverride);
+            DbVarKey: "sc_override_" + sanitized + "_db",
+            SchemaVarKey: "sc_override_" + sanitized + "_schema",
+            TableVarKey: "sc_override_" + tableVarName + "_table",
+            DbDefault: databaseDefault ?? "YOUR_DB",
+            SchemaDefault: schemaDefault,
+            TableDefault: EtlNameUtilities.SanitizeIdentifier(tableName, true),
+            HasConnectionOverride: connection.HasOverride,
+            ConnectionDisplay: connection.Display,
+            HasExplicitOverride: hasExplicitOverride);
     }
 
     /// <summary>

@@ -71,7 +71,7 @@ public static class InfPcScriptingSqlAstHelper
         return select
             .DescendentCompounds()
             .OfType<SqlTableOrQueryFactor>()
-            .Select(table => table.TableOrQuery.GetName(NameFormat.EasternRendering | NameFormat.Quoted))
+            .Select(table => table.TableOrQuery.GetName(NameFormat.SimpleQualified | NameFormat.Quoted))
             .Any(name => SqlPlaceholderUtils.PlaceholderSplitRegex.IsMatch(name));
     }
 
@@ -116,12 +116,12 @@ public static class InfPcScriptingSqlAstHelper
                 })
                 | RSpec<ReplaceState>.New<SqlLiteralExpr, SqlExpr>(literalExpr =>
                 {
-                    var literal = literalExpr.GetLiteral(LiteralFormat.Value);
+                    var literal = literalExpr.GetLiteral(LiteralFormat.Unquoted);
                     return literal != null && replacements.TryGetValue(literal, out var replacement)
                         ? replacement
                         : literalExpr;
                 })
-        }.Execute(ref compound, Traversal.Inner);
+        }.Execute(ref compound, Traversal.Default);
 
         // Execute takes the root by ref and may swap it out, so the possibly new root is written
         // back to the builder.

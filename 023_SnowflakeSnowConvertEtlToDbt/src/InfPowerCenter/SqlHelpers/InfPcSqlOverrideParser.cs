@@ -124,9 +124,8 @@ public static class InfPcSqlOverrideParser
         try
         {
             var parser = new SqlParser(
-                parsingErrorMessageCustomizer: null,
-                enumValuesUtils: null,
-                parseForAnsiSqlDialect: false);
+                parsingErrorCustomizer: null,
+                enumValues: null);
             var buffer = new Parsers_Coco_Buffers.StringBuffer(sql, 0, sql.Length);
             var statement = parser.ParseStat(buffer, CancellationToken.None);
 

@@ -195,10 +195,10 @@ internal sealed class InfPcFlatFileWritePlan
         var create = Sf.CreateFileFormat(
             Sql.SimpleName(fileFormatName),
             orReplace: null,
-            ifNotExists: Sql.IfNotExists(true),
+            ifNotExist: Sql.IfNotExists(true),
             options: BuildFileFormatOptions());
 
-        return Sf.Stat(create, true).PrettyPrint(null, true, false, null).TrimEnd();
+        return Miberia.Snow.Common.CommonUtils.PrettyPrint(Sf.Stat(create, true), null, true, false, null).TrimEnd();
     }
 
     private List<SqlNameExprValue> BuildFileFormatOptions()

@@ -354,8 +354,8 @@ public abstract class InfPcSequenceGeneratorTranslatorBase
         var orderBy = Sql.OrderBy(new SqlOrderByValue[] { orderExpr });
 
         var windowSpec = Sql.WindowSpecification(
-            partitionBy: null,
-            orderBy: orderBy
+            partitionClause: null,
+            orderByClause: orderBy
         );
 
         return Sql.OverExpression(Sql.WindowNameOrSpecification(windowSpec));

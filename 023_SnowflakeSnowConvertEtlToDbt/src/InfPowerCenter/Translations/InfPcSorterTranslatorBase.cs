@@ -49,8 +49,8 @@ public abstract class InfPcSorterTranslatorBase
                 var directionExpr = BuildComparisonExpr(key.ColumnName, key.DataType, transformation.CaseInsensitive);
 
                 var directionModifier = key.Direction == OrderDirection.Ascending
-                    ? SqlEmit.Instance.AscDescDirection(Direction.Ascend)
-                    : SqlEmit.Instance.AscDescDirection(Direction.Descend);
+                    ? SqlEmit.Instance.AscDescDirection(Direction.Asc)
+                    : SqlEmit.Instance.AscDescDirection(Direction.Desc);
 
                 var nullsDirection = GetNullsDirection(key.Direction, transformation.NullTreatedLow);
 
@@ -64,7 +64,7 @@ public abstract class InfPcSorterTranslatorBase
         return transformation.OutputColumns
             .Select(column => SqlEmit.Instance.OrderDirection(
                 BuildComparisonExpr(column.Name, column.DataType, transformation.CaseInsensitive),
-                SqlEmit.Instance.AscDescDirection(Direction.Ascend),
+                SqlEmit.Instance.AscDescDirection(Direction.Asc),
                 GetNullsDirection(OrderDirection.Ascending, transformation.NullTreatedLow)))
             .ToArray();
     }
@@ -147,8 +147,8 @@ public abstract class InfPcSorterTranslatorBase
             transformation.OutputColumns.Select(column =>
                     SqlEmit.Instance.OrderDirection(
                         BaseEtlElementTranslator.Sql.SingleNameExpr(column.Name),
-                        SqlEmit.Instance.AscDescDirection(Direction.Ascend),
-                        SqlEmit.Instance.NullsFirstLast(NullDirection.LastNull)))
+                        SqlEmit.Instance.AscDescDirection(Direction.Asc),
+                        SqlEmit.Instance.NullsFirstLast(NullDirection.Last)))
                 .ToArray());
 
         var rankFunc = BaseEtlElementTranslator.AssembleRowNumberWindow(partitionExprs, orderBy);
@@ -179,7 +179,7 @@ public abstract class InfPcSorterTranslatorBase
             : direction == OrderDirection.Descending;
 
         return SqlEmit.Instance.NullsFirstLast(
-            nullsFirst ? NullDirection.FirstNull : NullDirection.LastNull);
+            nullsFirst ? NullDirection.First : NullDirection.Last);
     }
 
     private static bool IsStringDataType(string dataType) =>

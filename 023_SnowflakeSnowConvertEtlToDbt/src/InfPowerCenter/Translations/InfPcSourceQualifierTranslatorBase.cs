@@ -22,7 +22,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System;
 using Miberia.Snow.Common;
-using static Snowflake.SnowConvert.EtlToDbt.Utils.VariableTokenUtils;
 
 using static Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations.BaseEtlElementTranslator;
 
@@ -506,7 +505,7 @@ public abstract class InfPcSourceQualifierTranslatorBase
                 InfPcTranslationHelpers.TranslateVariableTokensForScripting(dialectTranslatedOverride));
             // A non-SELECT parse, such as a set operation, returns whatever SELECT the parser
             // produced without port aliasing. A star SELECT is used only when none was produced.
-            if (parseResult.ParseKind != InfPcSqlOverrideParser.ParseKind.Select || parseResult.Select == null)
+            if (parseResult.ParseKind != InfPcSqlOverrideParser.Kind.ParsedSelect || parseResult.Select == null)
             {
                 return parseResult.Select ?? InfPcSqlOverrideParser.StarSelectWithoutFrom();
             }
@@ -602,7 +601,7 @@ public abstract class InfPcSourceQualifierTranslatorBase
             catch { }
 
             var result = InfPcSqlOverrideParser.Parse("SELECT 1 WHERE " + sqlText);
-            if (result != null && result.ParseKind == InfPcSqlOverrideParser.ParseKind.Select && result.Select != null)
+            if (result != null && result.ParseKind == InfPcSqlOverrideParser.Kind.ParsedSelect && result.Select != null)
             {
                 var body = result.Select.SelectBody;
                 var wherePart = body?.WhereClause?.Condition;
@@ -713,7 +712,7 @@ public abstract class InfPcSourceQualifierTranslatorBase
 
             // DECLARE <letVariableName> VARCHAR DEFAULT ...
             var letAssignExpression = Sql.LocalVariableAssignExpression(
-                Sql.AssignEqual(Sql.AssignOperator(AssignOperators.EQ)),
+                Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
                 rhsExpr);
             var procedureLet = Sql.LocalVariableDeclare(
                 Sql.NameList(new SqlName[] { Sql.SimpleName(letVariableName) }),

@@ -198,7 +198,7 @@ public static class InfPcTranslationHelpers
         );
 
         var assignment = Sql.LocalVariableAssignExpression(
-            Sql.AssignEqual(Sql.AssignOperator(AssignOperators.EqualTo)),
+            Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
             coalesceExpr
         );
         var innerDecl = Sql.LocalVariableDeclare(
@@ -208,7 +208,7 @@ public static class InfPcTranslationHelpers
         );
         // Emitted without a semicolon; termination is left to whatever assembles the surrounding
         // block.
-        return Sql.StatementWithTermination(Sf.InlineDeclaration(innerDecl), addSemicolon: false);
+        return Sql.StatementWithTermination(Sf.InlineDeclaration(innerDecl), semicolon: false);
     }
 
     /// <summary>
@@ -240,7 +240,7 @@ public static class InfPcTranslationHelpers
 
         // The IF is emitted without a semicolon, while the EXECUTE IMMEDIATE inside it carries its
         // own.
-        return Sql.StatementWithTermination(ifStmt, addSemicolon: false);
+        return Sql.StatementWithTermination(ifStmt, semicolon: false);
     }
 
     /// <summary>
@@ -270,7 +270,7 @@ public static class InfPcTranslationHelpers
             Sql.Execute(
                 Sql.ExecuteImmediate(),
                 bodyExpr),
-            addSemicolon: true);
+            semicolon: true);
     }
 
     /// <summary>
@@ -438,7 +438,7 @@ public static class InfPcTranslationHelpers
             .BuildSizedSnowflakeType(col.DataType, col.Precision, col.Scale);
         // The NULL is cast so the projected column carries the sized type even though every row is
         // NULL, unlike the bare NULL projection which leaves the type to the engine.
-        var nullExpr = Sql.ExplicitCast(Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.Null)), castType);
+        var nullExpr = Sql.ExplicitCast(Sql.LiteralExpr(Sql.Literal("NULL", Miberia.AnsiSql.AST.LiteralKind.Null)), castType);
         return BuildAliasedExpression(nullExpr, col.Name);
     }
 

@@ -156,7 +156,7 @@ public class InfPcEtlOrchestratorVariablesConverter
             );
 
             SqlLocalVariableAssignExpression localVariableAssignExpression =
-                Sql.LocalVariableAssignExpression(Sql.AssignEqual(), assignSqlExpression);
+                Sql.LocalVariableAssignExpression(Sql.AssignEqual(Sql.AssignOperator(AssignOperators.ColonAssign)), assignSqlExpression);
 
             // A definition with no data type is declared as VARCHAR.
             var dataType = InfPcToSnowflakeTypeMapper.Instance.GetSqlDataTypeFromSfType(
@@ -167,7 +167,7 @@ public class InfPcEtlOrchestratorVariablesConverter
             SqlDataTypeAttribute dataTypeAttribute = Sql.DataTypeAttribute(dataType);
 
             SqlLocalVariableDeclare localVariableDeclare = Sql.LocalVariableDeclare(
-                Sql.NameList(Sql.SimpleName(variable.Name)),
+                Sql.NameList(new SqlName[] { Sql.SimpleName(variable.Name) }),
                 dataTypeAttribute,
                 localVariableAssignExpression
             );

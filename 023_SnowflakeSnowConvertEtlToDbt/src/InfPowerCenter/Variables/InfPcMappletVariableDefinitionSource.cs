@@ -71,7 +71,7 @@ public class InfPcMappletVariableDefinitionSource : IInfPcMappletVariableDefinit
                 // mapplet and later mapplets are still extracted.
                 try
                 {
-                    var userDefined = mappingVariable.UserDefined?.Value?.Value.AsString();
+                    var userDefined = mappingVariable.UserDefined.GetValueOrDefault()?.Value.AsString();
                     // Only an explicit "NO" excludes a variable. A missing UserDefined value
                     // counts as user-defined.
                     if (string.Equals(userDefined, "NO", StringComparison.OrdinalIgnoreCase))
@@ -79,7 +79,7 @@ public class InfPcMappletVariableDefinitionSource : IInfPcMappletVariableDefinit
 
                     var dataType = InfPcVariableDefinitionSourceUtilities.Clean(mappingVariable.DataType.Value.AsString());
                     var defaultValue = InfPcVariableDefinitionSourceUtilities.GetDefaultValue(
-                        mappingVariable.DefaultValue?.Value?.Value.AsString(),
+                        mappingVariable.DefaultValue.GetValueOrDefault()?.Value.AsString(),
                         dataType,
                         logger
                     );
@@ -90,14 +90,14 @@ public class InfPcMappletVariableDefinitionSource : IInfPcMappletVariableDefinit
                     // An exact "YES" match, ignoring case, is needed. A missing value means the
                     // variable is not a parameter.
                     var isParam = string.Equals(
-                        mappingVariable.IsParam?.Value?.Value.AsString() ?? string.Empty,
+                        mappingVariable.IsParam.GetValueOrDefault()?.Value.AsString() ?? string.Empty,
                         "YES",
                         StringComparison.OrdinalIgnoreCase
                     );
 
                     string? expression = null;
                     if (string.Equals(
-                        mappingVariable.IsExpressionVariable?.Value?.Value.AsString() ?? string.Empty,
+                        mappingVariable.IsExpressionVariable.GetValueOrDefault()?.Value.AsString() ?? string.Empty,
                         "YES",
                         StringComparison.OrdinalIgnoreCase))
                     {
@@ -135,7 +135,7 @@ public class InfPcMappletVariableDefinitionSource : IInfPcMappletVariableDefinit
                             IsParameter = isParam,
                             IsProjectVariable = true,
                             IsPersistent = !isParam,
-                            AggregationFunction = mappingVariable.AggFunction?.Value?.Value.AsString(),
+                            AggregationFunction = mappingVariable.AggFunction.GetValueOrDefault()?.Value.AsString(),
                             ScopeHierarchy = InfPcVariableDefinitionSourceUtilities.BuildMappingScopeHierarchy(mapping.MappingName),
                             KeyShape = EtlVariableKeyShape.NamespaceName,
                         }

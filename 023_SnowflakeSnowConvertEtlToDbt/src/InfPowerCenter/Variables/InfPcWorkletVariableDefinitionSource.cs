@@ -125,7 +125,7 @@ public class InfPcWorkletVariableDefinitionSource : IInfPcWorkletVariableDefinit
                     mappingRecord,
                     fileName,
                     workflow: null,
-                    owner: session,
+                    session: session,
                     instanceName: instanceName,
                     scopeChain: sessionScopeChain
                 )

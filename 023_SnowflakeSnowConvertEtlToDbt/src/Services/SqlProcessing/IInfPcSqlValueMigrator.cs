@@ -39,14 +39,14 @@ public interface IInfPcSqlValueMigrator
         IReadOnlyList<EtlVariableDefinition> variableDefinitions = null,
         string currentScopeName = null);
 
-    (string migratedSql, IReadOnlyList<(IssueName, object[])> issues) MigrateWithIssues(
+    (string SqlText, IReadOnlyList<(IssueName IssueName, object[] Params)> Ewis) MigrateWithIssues(
         string rawSql,
         string fileName,
         string lineageComponentName = null,
         IReadOnlyList<EtlVariableDefinition> variableDefinitions = null,
         string currentScopeName = null);
 
-    (string migratedSql, IReadOnlyList<(IssueName, object[])> issues) MigrateWithIssues(
+    (string SqlText, IReadOnlyList<(IssueName IssueName, object[] Params)> Ewis) MigrateWithIssues(
         string rawSql,
         string fileName,
         string lineageComponentName,
@@ -54,9 +54,9 @@ public interface IInfPcSqlValueMigrator
         string currentScopeName,
         IReadOnlyDictionary<string, SqlType> knownLobColumnTypes);
 
-    (string migratedSql,
-     IReadOnlySet<string> sources,
-     IReadOnlyList<(IssueName, object[])> issues) MigrateWithSources(
+    (string SqlText,
+     IReadOnlySet<string> IdentifiedSources,
+     IReadOnlyList<(IssueName IssueName, object[] Params)> Ewis) MigrateWithSources(
         string rawSql,
         string fileName,
         Func<string, string> sourceNameSanitizer,

@@ -19,7 +19,7 @@ public interface IMultiDialectEtlSqlProcessor
     /// <param name="implicitScope">Optional implicit scope for column lineage tracking</param>
     /// <param name="etlVariablePlaceholderMapping">Optional mapping from ||Param|| placeholder to et_param_&lt;sanitized_param&gt;</param>
     /// <returns>A tuple containing the transformed AST and any issues found</returns>
-    (AstSourceBuilder Source, IEnumerable<(IssueName IssueName, object[] Args)>) TransformSqlQuery(
+    (AstSourceBuilder Source, IEnumerable<(IssueName Name, object?[] Args)> Ewis) TransformSqlQuery(
         string code,
         string currentFileName,
         SourceLanguage dialect,
@@ -32,7 +32,7 @@ public interface IMultiDialectEtlSqlProcessor
     /// Transforms a SQL query from the specified dialect and converts it to AnsiSql, using
     /// a catalog of known LOB column types.
     /// </summary>
-    (AstSourceBuilder Source, IEnumerable<(IssueName IssueName, object[] Args)>) TransformSqlQuery(
+    (AstSourceBuilder Source, IEnumerable<(IssueName Name, object?[] Args)> Ewis) TransformSqlQuery(
         string code,
         string currentFileName,
         SourceLanguage dialect,

@@ -137,14 +137,14 @@ public class InfPcSqlValueMigrator : IInfPcSqlValueMigrator
             if (dialect != null)
             {
                 (astSourceBuilder, ewis) = multiDialectSqlProcessor.TransformSqlQuery(
-                    substitutedSql, fileName, dialect.Value, lineageComponentName: lineageComponentName,
-                    variableMapping: (Dictionary<string, string>)placeholderMapping);
+                    substitutedSql, fileName, dialect.Value, implicitLineageContext: lineageComponentName,
+                    etlVariablePlaceholderMapping: (Dictionary<string, string>)placeholderMapping);
             }
             else
             {
                 (astSourceBuilder, ewis) = sqlProcessor.TransformSqlQuery(substitutedSql, fileName,
-                    lineageComponentName: lineageComponentName,
-                    variableMapping: (Dictionary<string, string>)placeholderMapping);
+                    implicitLineageContext: lineageComponentName,
+                    etlVariablePlaceholderMapping: (Dictionary<string, string>)placeholderMapping);
             }
 
             // Collect the names of table sources built from variables while table references are rewritten.
@@ -159,12 +159,11 @@ public class InfPcSqlValueMigrator : IInfPcSqlValueMigrator
                         // explicit "AS name" alias, so later references to the bare name still
                         // resolve after the table reference is rewritten.
                         if (tbl.Options.IsEmpty && !placeholderMapping.ContainsKey(simpleName))
-                            return [new SqlAsCorrelationName(default, SqlEmit.Instance.SimpleName(simpleName), includeAs: true)];
+                            return [SqlEmit.Instance.AsCorrelationName(true, SqlEmit.Instance.SimpleName(simpleName))];
                         return tbl.Options.ToArray();
                     },
                     placeholderMapping.Keys.ToHashSet(StringComparer.OrdinalIgnoreCase),
-                    rewriteFunctionCalls: true,
-                    functionNameResolver: (factor, simpleName) =>
+                    buildSourceForExcludedName: (factor, simpleName) =>
                     {
                         // Only calls that resolve to a variable-built table source are recorded,
                         // so VariableSourceNames lists just the sources that came from workflow
@@ -174,7 +173,7 @@ public class InfPcSqlValueMigrator : IInfPcSqlValueMigrator
                             variableSourceNames.Add(fullySanitized);
                         return func;
                     },
-                    sourceOriginResolver);
+                    sourceOriginResolver: sourceOriginResolver);
 
             // The caller's AST transform runs after table references are rewritten, so it sees the
             // sanitized source names, and before formatting, so its changes reach the output text.
@@ -252,8 +251,8 @@ public class InfPcSqlValueMigrator : IInfPcSqlValueMigrator
         try
         {
             var (astSourceBuilder, ewis) = sqlProcessor.TransformSqlQuery(
-                substitutedSql, fileName, lineageComponentName: lineageComponentName,
-                variableMapping: (Dictionary<string, string>)placeholderMapping);
+                substitutedSql, fileName, implicitLineageContext: lineageComponentName,
+                etlVariablePlaceholderMapping: (Dictionary<string, string>)placeholderMapping);
 
             var resultSql = SqlPlaceholderUtils.AstToString(astSourceBuilder);
 
@@ -380,7 +379,7 @@ public class InfPcSqlValueMigrator : IInfPcSqlValueMigrator
             // The placeholder name must match the form SubstituteVariableTokens produces, or the
             // text stays unchanged.
             var placeholder = $"SCPLACEHOLDER{i}VAR";
-            sql = sql.Replace(placeholder, identification.VariableTokens[i].Original,
+            sql = sql.Replace(placeholder, identification.VariableTokens[i].Item1,
                               StringComparison.OrdinalIgnoreCase);
         }
         return sql;
@@ -511,11 +510,11 @@ public class InfPcSqlValueMigrator : IInfPcSqlValueMigrator
             // the overload that does not take them.
             var (astSourceBuilder, ewis) = knownLobColumnTypes == null
                 ? sqlProcessor.TransformSqlQuery(
-                    substitutedSql, fileName, lineageComponentName: lineageComponentName,
-                    variableMapping: (Dictionary<string, string>)placeholderMapping)
+                    substitutedSql, fileName, implicitLineageContext: lineageComponentName,
+                    etlVariablePlaceholderMapping: (Dictionary<string, string>)placeholderMapping)
                 : sqlProcessor.TransformSqlQuery(
-                    substitutedSql, fileName, lineageComponentName: lineageComponentName,
-                    variableMapping: (Dictionary<string, string>)placeholderMapping,
+                    substitutedSql, fileName, implicitScope: null, implicitLineageContext: lineageComponentName,
+                    etlVariablePlaceholderMapping: (Dictionary<string, string>)placeholderMapping,
                     knownLobColumnTypes: knownLobColumnTypes);
 
             if (norvevexComments is { Count: > 0 })

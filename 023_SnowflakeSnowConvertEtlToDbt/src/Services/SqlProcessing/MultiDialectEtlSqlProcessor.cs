@@ -158,7 +158,7 @@ public class MultiDialectEtlSqlProcessor : IMultiDialectEtlSqlProcessor
         // kept to carry them through.
         if (etlVariablePlaceholderMapping is EtlVariablePlaceholderMapping metadataAwareMapping)
         {
-            sourceBuilder.SetEtlVariablePlaceholderTypes(metadataAwareMapping.DeclaredTypes);
+            AssessmentDecorations.SetEtlVariablePlaceholderTypes(sourceBuilder, metadataAwareMapping.DeclaredTypes);
         }
 
         if (outerJoinsToOnlyAnsiSyntax)
@@ -168,7 +168,7 @@ public class MultiDialectEtlSqlProcessor : IMultiDialectEtlSqlProcessor
 
         if (knownLobColumnTypes != null)
         {
-            sourceBuilder.SetEmbeddedLobColumnTypes(knownLobColumnTypes);
+            AssessmentDecorations.SetEmbeddedLobColumnTypes(sourceBuilder, knownLobColumnTypes);
         }
 
         AstSource sourceForParser = sourceBuilder.ToSource();
@@ -176,7 +176,7 @@ public class MultiDialectEtlSqlProcessor : IMultiDialectEtlSqlProcessor
         // Conversion runs on a fresh source built after every hint is set, so the scope,
         // placeholder, join and LOB settings must all be applied before this point or the
         // converter never sees them.
-        if (!converter.Convert(sourceForParser, out var targetAstBuilder, 0, 0, 0))
+        if (!converter.Convert(sourceForParser, out AstSourceBuilder targetAstBuilder, 0, 0, 0))
         {
             throw new NotSupportedException("Unsupported embedded SQL query");
         }

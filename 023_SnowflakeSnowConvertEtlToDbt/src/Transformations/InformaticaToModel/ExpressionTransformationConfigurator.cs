@@ -263,9 +263,9 @@ public class ExpressionTransformationConfigurator
                                 new AccumulatorSpec(
                                     ConditionText: match.ConditionText,
                                     IncrementText: match.IncrementText,
-                                    SitsOnTrueBranch: false,
-                                    PriorRowsPreservedByBufferedLag: true,
-                                    StickyLookupHit: match.StickyHit);
+                                    IncrementOnTrueBranch: false,
+                                    StickyLookupCache: true,
+                                    StickyHit: match.StickyHit);
                         break;
                     }
                     // The variable is recorded both as a seeded counter and as unrecognized.
@@ -299,11 +299,11 @@ public class ExpressionTransformationConfigurator
                                     new AccumulatorSpec(
                                         ConditionText: match.ConditionText,
                                         IncrementText: match.IncrementText,
-                                        SitsOnTrueBranch:
+                                        IncrementOnTrueBranch:
                                             match.Shape ==
                                             SelfRefAccumulatorShape.IncrementOnTrueBranch,
-                                        PriorRowsPreservedByBufferedLag: false,
-                                        StickyLookupHit: StickyLookupHit.FirstNonEmpty);
+                                        StickyLookupCache: false,
+                                        StickyHit: StickyLookupHit.FirstNonEmpty);
                         }
                         break;
                 }

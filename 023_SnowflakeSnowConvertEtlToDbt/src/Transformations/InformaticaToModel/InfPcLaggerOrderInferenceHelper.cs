@@ -148,8 +148,8 @@ public static class InfPcLaggerOrderInferenceHelper
         // any keyword other than DESC maps to Asc.
         return direction.Direc is { HasValue: true } option && option.Value is SqlAscDescDirection atom
             ? string.Equals(atom.Direction.Text, "DESC", StringComparison.OrdinalIgnoreCase)
-                ? OrderDirection.Desc
-                : OrderDirection.Asc
+                ? OrderDirection.Descending
+                : OrderDirection.Ascending
             : null;
     }
 }

@@ -236,7 +236,7 @@ public class SourceQualifierTransformationConfigurator : BaseInformaticaPowerCen
                 projectionContext.GetDrivingSessions(mappingName),
                 folderName,
                 sqName,
-                sourceLanguage: null,
+                dialect: null,
                 sourceInstancesByName,
                 lookupService));
     }

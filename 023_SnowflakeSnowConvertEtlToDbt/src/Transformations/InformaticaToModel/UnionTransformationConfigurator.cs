@@ -218,7 +218,7 @@ public class UnionTransformationConfigurator : BaseInformaticaPowerCenterConfigu
             return string.Empty;
         }
 
-        return InfPcNameUtilities.FormatTransformationId(folderName, pipelineContainerName, firstInstanceName);
+        return InfPcNameUtilities.FormatTransformationId(folderName, pipelineContainerName, firstInstanceName, transformationType: null);
     }
 
     /// <summary>

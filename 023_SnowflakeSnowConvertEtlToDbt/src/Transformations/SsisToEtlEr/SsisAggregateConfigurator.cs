@@ -48,7 +48,7 @@ public class SsisAggregateConfigurator : BaseSsisConfigurator,
 
         // Columns are forced into existence here; the output columns and aggregate columns are
         // then replaced below by the ones parsed from the component's own column definitions.
-        FillColumns(instance, transformation, context, forceCreate: true, stopForceCreateColumns: true, childrenInputColumnDependency: false);
+        FillColumns(instance, transformation, context, true, true, false);
 
         var (outputColumns, aggregateColumns) = ParseOutputColumns(instance);
         transformation.OutputColumns = outputColumns;

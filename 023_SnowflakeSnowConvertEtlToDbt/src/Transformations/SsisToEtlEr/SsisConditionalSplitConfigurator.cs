@@ -33,7 +33,7 @@ public class SsisConditionalSplitConfigurator: BaseSsisConfigurator,
         var routerTransformation = new SsisRouterTransformation();
         SetupDefaultProperties(source, routerTransformation);
         CollectVariableReferences(source, routerTransformation, context, variableReferenceService);
-        ProcessEffectiveColumns(source, routerTransformation, context, propagateInputColumns: true, includeOutputColumns: true, true);
+        ProcessEffectiveColumns(source, routerTransformation, context, true, true, true);
 
         // Outputs are ordered by EvaluationOrder, and lower values are tested first. The default
         // output gets int.MaxValue, so it comes out last.

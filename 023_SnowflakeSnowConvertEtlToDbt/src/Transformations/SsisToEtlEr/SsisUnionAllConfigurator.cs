@@ -35,7 +35,7 @@ public class SsisUnionAllConfigurator : SsisUnionConfiguratorBase, ITransformati
         // last.
         ProcessUnionOutputColumns(outputColumns!, transformation);
         ProcessUnionInputColumns(source, context, outputColumns!, transformation);
-        ProcessOutputColumns(source, transformation, context, isSource: true, hasRelatedConnection: true);
+        ProcessOutputColumns(source, transformation, context, true, true);
         return transformation;
     }
 }

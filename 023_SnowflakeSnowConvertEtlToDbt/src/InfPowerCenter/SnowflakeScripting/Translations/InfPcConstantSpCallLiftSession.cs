@@ -168,7 +168,7 @@ public sealed class InfPcConstantSpCallLiftSession
             IssueName.StoredProcedureAssignmentOutputParameterReadFromDatabase));
         // Calls whose result is discarded still run once in the pre-hooks; the expression itself
         // becomes NULL.
-        replacement = Sql.LiteralExpr(SqlEmitExt.Literal(Sql, "NULL"));
+        replacement = Sql.LiteralExpr(SqlEmitExt.Literal(Sql, "NULL", Miberia.AnsiSql.AST.LiteralKind.Null));
         return true;
     }
 
@@ -193,7 +193,7 @@ public sealed class InfPcConstantSpCallLiftSession
             Sql.NestedQuery(body));
 
         var forStatement = Sql.ForStatement(
-            AsInKeyword.IN,
+            AsInKeyword.In,
             Sf.ForCursorBody(
                 Sql.SimpleName(resultSetName)),
             Sql.ForDoLoopBody(
@@ -327,7 +327,7 @@ public sealed class InfPcConstantSpCallLiftSession
         }
         else
         {
-            replacement = Sql.LiteralExpr(SqlEmitExt.Literal(Sql, "NULL"));
+            replacement = Sql.LiteralExpr(SqlEmitExt.Literal(Sql, "NULL", Miberia.AnsiSql.AST.LiteralKind.Null));
         }
         return true;
     }
@@ -495,7 +495,7 @@ public sealed class InfPcConstantSpCallLiftSession
             Sql.NameList(new List<SqlName> { Sql.SimpleName(name) }),
             Sql.DataTypeAttribute(dataType),
             Sql.LocalVariableAssignExpression(
-                Sql.AssignEqual(Sql.AssignOperator(AssignOperators.EqualsToken)),
+                Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
                 value));
 
         return Sf.Stat(Sf.InlineDeclaration(declare), true);
@@ -704,7 +704,7 @@ public sealed class InfPcConstantSpCallLiftSession
                     Sql.TypeAliasKeyword(
                         DbtGeneration.Translations.InfPcStoredProcedureTranslationPlanning.MapToTypeAlias(snowflakeType)))),
             Sql.LocalVariableAssignExpression(
-                Sql.AssignEqual(Sql.AssignOperator(AssignOperators.EqualsToken)),
+                Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
                 Sql.LiteralExpr(Sql.Literal(LiteralValue.Null))));
 
         return Sf.Stat(Sf.InlineDeclaration(declare), false);

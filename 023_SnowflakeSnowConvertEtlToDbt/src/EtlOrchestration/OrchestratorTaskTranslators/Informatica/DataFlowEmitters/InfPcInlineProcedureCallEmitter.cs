@@ -38,7 +38,7 @@ public class InfPcInlineProcedureCallEmitter : IInfPcDataFlowTaskBodyEmitter
                 IsGeneratingStoredProcedure: true
             })
         {
-            scopeArgument = InfPcNameUtilities.GetScopeVariableName(task.Name);
+            scopeArgument = InfPcNameUtilities.GetScopeVariableName(task.Name, true);
         }
 
         return new List<ISqlStatement>

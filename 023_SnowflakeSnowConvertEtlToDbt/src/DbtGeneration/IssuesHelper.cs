@@ -1,0 +1,13 @@
+// Written from its callers (no file of the first commit holds it): the issue names the dbt translators
+// ask IssuesHelper for, each the 012 IssueName entry of the same meaning.
+using Miberia.Snow.Issues;
+
+namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration;
+
+public static class IssuesHelper
+{
+    public static class IssueCodes
+    {
+        public const IssueName DerivedColumnErrorOutput = IssueName.SSISDerivedColumnErrorOutputSplit;
+    }
+}

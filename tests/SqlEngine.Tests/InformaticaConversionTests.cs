@@ -1,0 +1,76 @@
+using Microsoft.Extensions.Logging.Abstractions;
+using Snowflake.SnowConvert.Databases.Abstractions;
+using Snowflake.SnowConvert.Jobs.Controller;
+using Snowflake.SnowConvert.Jobs.Controller.Configuration;
+using Snowflake.SnowConvert.Jobs.Services.ConversionEngine;
+using Snowflake.SnowConvert.Jobs.Services.Etl;
+
+namespace SqlEngine.Tests;
+
+public sealed class InformaticaConversionTests : IDisposable
+{
+    private readonly string root = Directory.CreateTempSubdirectory("sqlengine-infpc-").FullName;
+
+    public void Dispose() => Directory.Delete(root, recursive: true);
+
+    // A PowerCenter mapping Source -> Source Qualifier -> Filter -> Target, as `scai code convert -e <folder>` sends it:
+    // the engine arranges it, the PowerCenter runner converts it to a dbt project (the Filter condition becomes a WHERE).
+    private const string Mapping = """
+        <?xml version="1.0" encoding="UTF-8"?>
+        <POWERMART CREATION_DATE="01/15/2024 10:00:00" REPOSITORY_VERSION="188.97">
+        <REPOSITORY NAME="REPO" VERSION="188" CODEPAGE="UTF-8" DATABASETYPE="Oracle">
+        <FOLDER NAME="SALES" GROUP="" OWNER="admin" SHARED="NOTSHARED" DESCRIPTION="" PERMISSIONS="rwx---r--" UUID="0f0e">
+          <SOURCE DATABASETYPE="Oracle" DBDNAME="ORA" NAME="CUSTOMERS" OWNERNAME="APP">
+            <SOURCEFIELD DATATYPE="varchar2" FIELDNUMBER="1" KEYTYPE="NOT A KEY" NAME="NAME" NULLABLE="NULL" PRECISION="50" SCALE="0"/>
+          </SOURCE>
+          <TARGET DATABASETYPE="Oracle" NAME="DIM_CUSTOMER">
+            <TARGETFIELD DATATYPE="varchar2" FIELDNUMBER="1" KEYTYPE="NOT A KEY" NAME="NAME" NULLABLE="NULL" PRECISION="50" SCALE="0"/>
+          </TARGET>
+          <MAPPING ISVALID="YES" NAME="m_load_customers">
+            <TRANSFORMATION NAME="SQ_CUSTOMERS" REUSABLE="NO" TYPE="Source Qualifier">
+              <TRANSFORMFIELD DATATYPE="string" NAME="NAME" PORTTYPE="INPUT/OUTPUT" PRECISION="50" SCALE="0"/>
+            </TRANSFORMATION>
+            <TRANSFORMATION NAME="FIL_NOT_NULL" REUSABLE="NO" TYPE="Filter">
+              <TRANSFORMFIELD DATATYPE="string" NAME="NAME" PORTTYPE="INPUT/OUTPUT" PRECISION="50" SCALE="0"/>
+              <TABLEATTRIBUTE NAME="Filter Condition" VALUE="NOT ISNULL(NAME)"/>
+            </TRANSFORMATION>
+            <INSTANCE NAME="CUSTOMERS" TRANSFORMATION_NAME="CUSTOMERS" TRANSFORMATION_TYPE="Source Definition" TYPE="SOURCE" DBDNAME="ORA"/>
+            <INSTANCE NAME="SQ_CUSTOMERS" REUSABLE="NO" TRANSFORMATION_NAME="SQ_CUSTOMERS" TRANSFORMATION_TYPE="Source Qualifier" TYPE="TRANSFORMATION">
+              <ASSOCIATED_SOURCE_INSTANCE NAME="CUSTOMERS"/>
+            </INSTANCE>
+            <INSTANCE NAME="FIL_NOT_NULL" REUSABLE="NO" TRANSFORMATION_NAME="FIL_NOT_NULL" TRANSFORMATION_TYPE="Filter" TYPE="TRANSFORMATION"/>
+            <INSTANCE NAME="DIM_CUSTOMER" TRANSFORMATION_NAME="DIM_CUSTOMER" TRANSFORMATION_TYPE="Target Definition" TYPE="TARGET"/>
+            <CONNECTOR FROMFIELD="NAME" FROMINSTANCE="CUSTOMERS" FROMINSTANCETYPE="Source Definition" TOFIELD="NAME" TOINSTANCE="SQ_CUSTOMERS" TOINSTANCETYPE="Source Qualifier"/>
+            <CONNECTOR FROMFIELD="NAME" FROMINSTANCE="SQ_CUSTOMERS" FROMINSTANCETYPE="Source Qualifier" TOFIELD="NAME" TOINSTANCE="FIL_NOT_NULL" TOINSTANCETYPE="Filter"/>
+            <CONNECTOR FROMFIELD="NAME" FROMINSTANCE="FIL_NOT_NULL" FROMINSTANCETYPE="Filter" TOFIELD="NAME" TOINSTANCE="DIM_CUSTOMER" TOINSTANCETYPE="Target Definition"/>
+          </MAPPING>
+        </FOLDER>
+        </REPOSITORY>
+        </POWERMART>
+        """;
+
+    [Fact]
+    public async Task Controller_ConvertsAnInformaticaFilterMappingToADbtProject()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        var etl = Directory.CreateDirectory(Path.Combine(root, "etl")).FullName;
+        var output = Path.Combine(root, "out");
+        File.WriteAllText(Path.Combine(input, "customers.sql"), "CREATE TABLE dbo.Customers (Id INT, Name NVARCHAR(100));\n");
+        File.WriteAllText(Path.Combine(etl, "m_load_customers.xml"), Mapping);
+
+        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+        Assert.True(engine.ActivateCodeProcessor(SourceDialect.SqlServer).Ok);
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output, new Dictionary<string, string>
+        {
+            ["SourceLanguage"] = "SqlServer", ["EtlReplatformSourcesPath"] = etl, ["EtlArrange"] = "true",
+        }));
+        Assert.True(result.Ok, result.Error?.Message);
+
+        var models = Path.Combine(output, "Output", "SnowConvert", "ETL", "REPO", "SALES", "pipelines", "m_load_customers", "models");
+        Assert.Contains("WHERE NOT(NAME IS NULL)", File.ReadAllText(Path.Combine(models, "intermediate", "int_FIL_NOT_NULL.sql")));
+        Assert.Contains("- \"name\": CUSTOMERS", File.ReadAllText(Path.Combine(models, "sources.yml")));
+        Assert.Contains("FROM {{ source('raw', 'CUSTOMERS') }}", File.ReadAllText(Path.Combine(models, "staging", "stg_raw__SQ_CUSTOMERS.sql")));
+        Assert.Contains("FROM {{ ref('int_FIL_NOT_NULL') }}", File.ReadAllText(Path.Combine(models, "marts", "DIM_CUSTOMER.sql")));
+    }
+}
