@@ -36,6 +36,7 @@ public sealed class EtlConversionTests : IDisposable
         Assert.Contains("Load.dtsx", File.ReadAllLines(Path.Combine(root, "etl_Processed_SSIS", "etl_input.etlwsp")));
         Assert.True(File.Exists(Path.Combine(output, "Output", "SnowConvert", "customers.sql")));
         Assert.True(File.Exists(Path.Combine(output, "Output", "SnowConvert", "ETL", "etl_configuration", "tables", "control_variables_table.sql")));
+        Assert.True(File.Exists(Path.Combine(output, "Output", "SnowConvert", "ETL", "etl_configuration", "functions", "ResolveVariablePlaceholders.sql")));
         var models = Path.Combine(output, "Output", "SnowConvert", "ETL", "Load", "load_Copy", "models");
         // The OLE DB source reads its table through source(), and sources.yml lists that table.
         Assert.Contains("SELECT Name AS Name FROM {{ source('raw', 'Customers_Stage') }}", File.ReadAllText(Path.Combine(models, "staging", "stg_raw__Source.sql")));
@@ -43,5 +44,7 @@ public sealed class EtlConversionTests : IDisposable
         // The Derived Column's SSIS expression is translated, and the destination writes the table's column.
         Assert.Contains("SELECT IFF((Name) IS NULL, 'none', UPPER(Name)) AS UpperName, Name AS Name FROM source_data", File.ReadAllText(Path.Combine(models, "intermediate", "int_Upper.sql")));
         Assert.Contains("SELECT UpperName :: VARCHAR(100) AS Name FROM source_data", File.ReadAllText(Path.Combine(models, "marts", "Destination.sql")));
+        // The task graph runs the data flow's dbt project.
+        Assert.Contains("EXECUTE DBT PROJECT load_Copy ARGS = 'run --target dev'", File.ReadAllText(Path.Combine(output, "Output", "SnowConvert", "ETL", "Load", "Load.sql")));
     }
 }

@@ -13,4 +13,11 @@ public static class EtlIssues
     public const IssueName ErrorFunctionNotImplemented = IssueName.InformaticaPcErrorFunctionNotSupported;
     public const IssueName ElementHasTransactionScope = IssueName.InformaticaPcSorterTransactionScope;
     public const IssueName CaseSensitiveSurvivorTie = IssueName.InformaticaPcSorterDistinctCaseInsensitiveSurvivor;
+    public const IssueName LookupUnknownConditionFound = IssueName.InformaticaPcLookupConditionNotFullyConverted;
+    public const IssueName LookupUnsupportedMultipleMatchValue = IssueName.InformaticaPcConnectedLookupUseAllValuesFanOut;
+    public const IssueName LookupOutputNewLookupRowNotImplemented = IssueName.InformaticaPcDynamicLookupCacheGenerated;
+    public const IssueName LookupCaseInsensitiveStringComparison = IssueName.InformaticaPcConnectedLookupCaseInsensitiveStringComparison;
+    public const IssueName LookupSqlOverrideNotImplemented = IssueName.LookupOverrideUnparseable;
+    public const IssueName LookupSqlFilterNotImplemented = IssueName.InformaticaPcLookupSourceFilterNotConverted;
+    public const IssueName LookupTableOverrideUnresolvedVariable = IssueName.InformaticaPcLookupTableOverrideUsesUnresolvedVariable;
 }

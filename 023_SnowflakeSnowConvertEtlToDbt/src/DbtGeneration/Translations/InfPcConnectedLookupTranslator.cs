@@ -37,7 +37,7 @@ public class InfPcConnectedLookupTranslator : InfPcLookupTranslatorBase
         IEtlIrToDbtContext ctx)
     {
         var lookupSource = ResolveLookupSource(ctx, transformation);
-        return CreateSourceCall(lookupSource.Table, sourceGroupOrigin: lookupSource.Origin);
+        return CreateSourceCall(lookupSource.Table, sourceOrigin: lookupSource.Origin);
     }
 
     protected virtual ITranslationResult[] AppendAdditionalArtifacts(
@@ -68,7 +68,7 @@ public class InfPcConnectedLookupTranslator : InfPcLookupTranslatorBase
         var inputColumnProjections =
             incomingEntity is not null
                 ? BuildInputColumnProjections(transformation, ctx, incomingEntity.Element)
-                : transformation.InputColumns.Select(c => ExprAlias(SingleNameExpr(c.Name)));
+                : transformation.InputColumns.Select(c => Sql.ExprAlias(Sql.SingleNameExpr(Sql.Ident(c.Name))));
 
         var inputColumns = BuildQualifiedInputColumns(transformation);
         var outputColumns =
@@ -85,29 +85,29 @@ public class InfPcConnectedLookupTranslator : InfPcLookupTranslatorBase
         // Build the join condition from the lookup conditions, registering the partition expressions
         // for the window function used later in the query; without any usable condition, join on TRUE.
         var joinCondition = transformation.Conditions.Count == 0 && transformation.HasUnsupportedConditions
-            ? ctx.AddIssueToElement(LiteralExpr(Literal(true)), EtlToDbtIssues.LookupUnknownConditionFound)
+            ? ctx.AddIssueToElement(Sql.LiteralExpr(Sql.Literal(LiteralValue.True)), EtlIssues.LookupUnknownConditionFound)
             : BuildJoinCondition(transformation, partitionExpressions);
         // This is the partial case. The translated conditions are kept, and the issue is attached
         // so the untranslated ones are not lost without notice.
         if (transformation.Conditions.Count != 0 && transformation.HasUnsupportedConditions) {
             // Some parsed conditions could not be translated; flag the lookup so their semantics
             // are not silently lost.
-            joinCondition = ctx.AddIssueToElement(joinCondition, EtlToDbtIssues.LookupUnknownConditionFound);
+            joinCondition = ctx.AddIssueToElement(joinCondition, EtlIssues.LookupUnknownConditionFound);
         }
 
         // Each policy or feature that cannot be reproduced adds its own issue to the joined table.
         // A lookup can therefore carry several issues at once.
         var joinedTable = transformation.PolicyMultipleMatch == InfPcLookupPolicyMultipleMatchType.All
-            ? ctx.AddIssueToElement(BuildJoinedTableReference(joinCondition), EtlToDbtIssues.LookupUnsupportedMultipleMatchValue, transformation.Name, transformation.Source)
+            ? ctx.AddIssueToElement(BuildJoinedTableReference(joinCondition), EtlIssues.LookupUnsupportedMultipleMatchValue, transformation.Name, transformation.Source)
             : BuildJoinedTableReference(joinCondition);
         if (transformation.GeneratesNewLookupRow)
         {
-            joinedTable = ctx.AddIssueToElement(joinedTable, EtlToDbtIssues.LookupOutputNewLookupRowNotImplemented, transformation.Name);
+            joinedTable = ctx.AddIssueToElement(joinedTable, EtlIssues.LookupOutputNewLookupRowNotImplemented, transformation.Name);
         }
 
         if (transformation.CaseInsensitiveStringComparison && HasStringEqualityJoinKey(transformation))
         {
-            joinedTable = ctx.AddIssueToElement(joinedTable, EtlToDbtIssues.LookupCaseInsensitiveStringComparison, transformation.Name);
+            joinedTable = ctx.AddIssueToElement(joinedTable, EtlIssues.LookupCaseInsensitiveStringComparison, transformation.Name);
         }
 
         var policyName = ResolvePolicyName(transformation);
@@ -253,8 +253,8 @@ public class InfPcConnectedLookupTranslator : InfPcLookupTranslatorBase
                 // from the input CTE, not the lookup value.
                 if (generatesNewLookupRow && associatedInputByPort.TryGetValue(column.Name, out var originalInputPortName))
                 {
-                    var originalInputReference = QualifiedNameExpr(InputCteAliasName, originalInputPortName);
-                    return (SqlExpr)ExprAlias(originalInputReference, AsClause(column.Name));
+                    var originalInputReference = InfPcUpdateStrategyTranslatorBase.QualifiedName(InputCteAliasName, originalInputPortName);
+                    return (SqlExpr)Sql.ExprAlias(originalInputReference, Sql.AsClause(Sql.SimpleName(column.Name)));
                 }
 
                 // Resolve renamed lookup columns to their original database column name
@@ -266,11 +266,11 @@ public class InfPcConnectedLookupTranslator : InfPcLookupTranslatorBase
                 if (!string.IsNullOrEmpty(column.DefaultValue))
                 {
                     var coalesceFunction = BuildCoalesceExpr(columnName, column, ctx);
-                    var asClause = AsClause(columnName);
-                    return (SqlExpr)ExprAlias(coalesceFunction, asClause);
+                    var asClause = Sql.AsClause(Sql.SimpleName(columnName));
+                    return (SqlExpr)Sql.ExprAlias(coalesceFunction, asClause);
                 }
 
-                return QualifiedNameExpr(LookupCteAliasName, columnName);
+                return InfPcUpdateStrategyTranslatorBase.QualifiedName(LookupCteAliasName, columnName);
             });
     }
 
@@ -280,7 +280,7 @@ public class InfPcConnectedLookupTranslator : InfPcLookupTranslatorBase
     /// </summary>
     private Miberia.AnsiSql.AST.SqlFunctionExpr BuildCoalesceExpr(string columnName, Column column, IEtlIrToDbtContext ctx)
     {
-        var lookupCteColumn = QualifiedNameExpr(LookupCteAliasName, columnName);
+        var lookupCteColumn = InfPcUpdateStrategyTranslatorBase.QualifiedName(LookupCteAliasName, columnName);
         var translatedDefaultValue = TranslateExpression(column.DefaultValue, ctx);
 
         var argumentList = Sql.ArgumentList(
@@ -310,11 +310,11 @@ public class InfPcConnectedLookupTranslator : InfPcLookupTranslatorBase
                 if (transformation.GeneratesNewLookupRow &&
                     string.Equals(column.Name, transformation.NewLookupRowPort, StringComparison.OrdinalIgnoreCase))
                 {
-                    return ExprAlias(BuildNewLookupRowExpr(transformation), AsClause(column.Name));
+                    return Sql.ExprAlias(BuildNewLookupRowExpr(transformation), Sql.AsClause(Sql.SimpleName(column.Name)));
                 }
 
-                var inputColumn = QualifiedNameExpr(InputCteAliasName, column.Name);
-                return (SqlExpr)ExprAlias(inputColumn);
+                var inputColumn = InfPcUpdateStrategyTranslatorBase.QualifiedName(InputCteAliasName, column.Name);
+                return (SqlExpr)Sql.ExprAlias(inputColumn);
             });
     }
 
@@ -325,7 +325,7 @@ public class InfPcConnectedLookupTranslator : InfPcLookupTranslatorBase
     protected internal override ISqlTableFactorOption[] GetTableOptions(SqlTableOrQueryFactor tblOrQuery, string simpleName)
     {
         var options = base.GetTableOptions(tblOrQuery, simpleName);
-        return options.Length == 0 ? [AsCorrelationName(true, SimpleName(simpleName))] : options;
+        return options.Length == 0 ? [Sql.AsCorrelationName(true, Sql.SimpleName(simpleName))] : options;
     }
 
     private (SqlSelect cte, IReadOnlySet<string> newSources, List<(string placeholder, string owningView)> variableTokens) BuildSqlOverrideLookupQueryWithVariables(
@@ -350,7 +350,7 @@ public class InfPcConnectedLookupTranslator : InfPcLookupTranslatorBase
         // replaced and reported, and its sources are dropped.
         if (overrideStatement is not SqlSelect and not SqlSetOperation)
         {
-            return (CreateReplacementForUnsupportedSqlStatement(sqlOverride, ctx, sqlProcessor.CurrentLanguageName, EtlToDbtIssues.LookupSqlOverrideNotImplemented), ReadOnlySet<string>.Empty, variableTokens);
+            return (CreateReplacementForUnsupportedSqlStatement(sqlOverride, ctx, sqlProcessor.CurrentLanguageName, EtlIssues.LookupSqlOverrideNotImplemented), ReadOnlySet<string>.Empty, variableTokens);
         }
 
         if (overrideStatement is SqlSelect overrideSelect)
@@ -425,7 +425,7 @@ public class InfPcConnectedLookupTranslator : InfPcLookupTranslatorBase
         if (InfPcLookupQueryPlan.ExtractSelect(result) is null)
         {
             var errorResult = BuildFallbackLookupResult(partitionExpressions, policyName, transformation, ctx, newSources, variableTokens);
-            return (ctx.AddIssueToElement(errorResult.cte, EtlToDbtIssues.LookupSqlFilterNotImplemented, filter), errorResult.newSources, errorResult.variableTokens);
+            return (ctx.AddIssueToElement(errorResult.cte, EtlIssues.LookupSqlFilterNotImplemented, filter), errorResult.newSources, errorResult.variableTokens);
         }
 
         var windowFunction = BuildDedupWindow(partitionExpressions, policyName, ctx, result);
@@ -458,7 +458,7 @@ public class InfPcConnectedLookupTranslator : InfPcLookupTranslatorBase
         => BuildLookupQueryFromFactor(
             inputColumnProjections,
             windowFunction,
-            CreateSourceCall(transformation.Source, sourceGroupOrigin: ResolveSourceGroupOrigin(ctx, ctx.GetModelName(transformation))));
+            CreateSourceCall(transformation.Source, sourceOrigin: ResolveSourceGroupOrigin(ctx, ctx.GetModelName(transformation))));
 
     /// <summary>
     /// Produces SELECT projections FROM the factor. QUALIFY window = 1 is added only when a window
@@ -470,14 +470,14 @@ public class InfPcConnectedLookupTranslator : InfPcLookupTranslatorBase
         SqlFromElement fromFactor)
     {
         var fromClause = Sql.FromClause(
-            usesFromKeyword: true,
-            relations: new SqlFromElement[] { fromFactor }
+            true,
+            [fromFactor]
         );
 
         return Sql.Select(
             Sql.SelectBody(
                 columns: inputColumnProjections.ToList(),
-                selectBodyClause: windowFunction is null
+                selectBodyClauses: windowFunction is null
                     ? [fromClause]
                     : [
                         fromClause,
@@ -496,10 +496,10 @@ public class InfPcConnectedLookupTranslator : InfPcLookupTranslatorBase
         return Sql.Select(
             Sql.SelectBody(
                 columns: inputColumnProjections.ToList(),
-                selectBodyClause: [
+                selectBodyClauses: [
                     Sql.FromClause(
-                        usesFromKeyword: true,
-                        relations: [
+                        true,
+                        [
                             Sql.TableOrQueryFactor(Sql.SimpleName(transformation.Source))
                         ]
                     )
@@ -528,8 +528,8 @@ public class InfPcConnectedLookupTranslator : InfPcLookupTranslatorBase
         var (query, issues) = sqlProcessor.TransformSqlQuery(
             processedQuery,
             ctx.CurrentFileName,
-            lineageId: ctx.GetLineageIdForTransformation(transformation),
-            placeholderMapping: placeholderMapping);
+            implicitLineageContext: ctx.GetLineageIdForTransformation(transformation),
+            etlVariablePlaceholderMapping: placeholderMapping);
 
         BaseEtlElementTranslator.ReportEwisInQueryConversion(transformation, ctx, issues.ToList());
 
@@ -577,7 +577,7 @@ public class InfPcConnectedLookupTranslator : InfPcLookupTranslatorBase
                         && IsWholeTablePlaceholder(tblOrQuery, simpleName)
                         && !tblOrQuery.Options.Any())
                     {
-                        return tblOrQuery.Copy(null, [AsCorrelationName(true, SimpleName(transformation.Source))]);
+                        return tblOrQuery.Copy(null, [Sql.AsCorrelationName(true, Sql.SimpleName(transformation.Source))]);
                     }
                     return tblOrQuery;
                 })
@@ -591,8 +591,7 @@ public class InfPcConnectedLookupTranslator : InfPcLookupTranslatorBase
         var rewriteResult = BaseEtlElementTranslator.RewriteTableReferences(query, schemaNameRewriter,
             GetTableOptions,
             placeholderNames,
-            includeAllPlaceholders: true,
-            resolveTableFunctionFallback: (factor, simpleName) => IsWholeTablePlaceholder(factor, simpleName) &&
+            buildSourceForExcludedName: (factor, simpleName) => IsWholeTablePlaceholder(factor, simpleName) &&
                 placeholderMapping.TryGetValue(simpleName, out var originalName) &&
                 (variableDefinitions is null || !SqlPlaceholderUtils.IsDefinedVariableName(originalName.TrimStart('$'), variableDefinitions))
                     ? null
@@ -600,7 +599,7 @@ public class InfPcConnectedLookupTranslator : InfPcLookupTranslatorBase
                         variableDefinitions, ctx.CurrentContextName, varSourceIdentifiers),
             sourceOriginResolver: sourceOriginResolver);
 
-        return (rewriteResult.ast, rewriteResult.sources, variableTokens);
+        return (rewriteResult.querySourceBuilder, rewriteResult.IdentifiedSources, variableTokens);
     }
 
     private static bool IsWholeTablePlaceholder(SqlTableOrQueryFactor factor, string simpleName)
@@ -764,7 +763,7 @@ public class InfPcConnectedLookupTranslator : InfPcLookupTranslatorBase
                 if (clause is null) return select;
                 var clauses = select.SelectBodyClauses.ToBuilder();
                 clauses.Remove(clause);
-                return select.Copy(selectBodyClause: clauses.Build());
+                return select.Copy(selectBodyClauses: clauses.Build());
             })
         };
 
@@ -838,7 +837,7 @@ public class InfPcConnectedLookupTranslator : InfPcLookupTranslatorBase
 
         foreach (var (sourceIdentifier, placeholder) in varSourceIdentifiers)
         {
-            transformationResult.Add(new DbtSourceEntry(sourceIdentifier, RawSourceOrigin, VarPlaceholder: placeholder));
+            transformationResult.Add(new DbtSourceEntry(sourceIdentifier, RawSourceOrigin));
         }
 
         return transformationResult.ToArray();

@@ -92,7 +92,7 @@ public abstract class InfPcLookupTranslatorBase :
         null,
         null,
         BaseEtlElementTranslator.Sql.JoinTypeOuter(
-          BaseEtlElementTranslator.Sql.OuterJoinTypeKeyword(OuterJoinType.LEFT)
+          BaseEtlElementTranslator.Sql.OuterJoinTypeKeyword(OuterJoinType.Left)
         ),
         BaseEtlElementTranslator.Sql.TableOrQueryFactor(lookupCteName),
         null,

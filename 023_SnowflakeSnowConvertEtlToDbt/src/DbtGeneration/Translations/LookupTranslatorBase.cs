@@ -102,7 +102,7 @@ public abstract class LookupTranslatorBase<T> : BaseGenericTransformationTransla
         // ORDER BY item while imposing no real order.
         var innerSelectBody = Sql.SelectBody(startOptions: null, columns: [nullExpression], selectBodyClauses: null);
         var innerSelect = Sql.Select(selectBody: innerSelectBody);
-        var subQuery = Sql.SubQuery(queryExpression: innerSelect);
+        var subQuery = Sql.SubQuery(queryExpression: innerSelect, lpar: true, rpar: true);
         SqlOrderDirection nullSubQueryOrderDirection = Sql.OrderDirection(
             expr: subQuery,
             direc: null,

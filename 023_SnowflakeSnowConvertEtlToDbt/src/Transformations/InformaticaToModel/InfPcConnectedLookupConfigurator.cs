@@ -82,7 +82,7 @@ public class InfPcConnectedLookupConfigurator : LookupConfigurator,
         InformaticaProjectionContext context)
     {
         var infPcConnectedLookup = CreateAndConfigureBase<InfPcConnectedLookup>(source, context);
-        var lookupService = powrmartLookupServiceFactory.Create(context);
+        var lookupService = cdc.Create(context);
         if (!lookupService.TryGetTransformationDefinition(
                 source,
                 out var transformationDef,

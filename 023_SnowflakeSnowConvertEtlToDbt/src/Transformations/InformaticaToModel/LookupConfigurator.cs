@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenletia.Common.AST;
 using Snowflake.SnowConvert.EtlToDbt.Context;
+using Snowflake.SnowConvert.EtlToDbt.DbtGeneration;
 using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
@@ -182,7 +183,19 @@ public abstract class LookupConfigurator : BaseInformaticaPowerCenterConfigurato
         // lookup's own name.
         var callerId = string.IsNullOrEmpty(sessionEdge.CallerLineageId) ? transformation.Name : sessionEdge.CallerLineageId;
 
-        context.EwiService.RegisterConversionLevelIssue(DbtIssues.LookupTableOverrideUnresolvedVariable, callerId, transformation.Name, variableName!);
+        context.EwiService.RegisterConversionLevelIssue(EtlIssues.LookupTableOverrideUnresolvedVariable, callerId, transformation.Name, variableName!);
+    }
+
+    // Written from its two callers (in no file): a "Lookup Procedure" instance whose definition resolves,
+    // connected when a connector feeds it.
+    private bool TryMatchLookup(InfPcInstanceElement pipelineElement, InformaticaProjectionContext context, bool connected, out InfPcTransformation lookup)
+    {
+        lookup = null;
+        if (!"Lookup Procedure".Equals(pipelineElement.TransformationType.Value?.Value.AsString(), StringComparison.OrdinalIgnoreCase))
+            return false;
+        var lookupService = cdc.Create(context);
+        return lookupService.TryGetTransformationDefinition(pipelineElement, out lookup, out _)
+            && lookupService.GetConnectorsToInstance(pipelineElement).Any() == connected;
     }
 
     protected bool TryMatchConnectedLookup(InfPcInstanceElement pipelineElement, InformaticaProjectionContext context, out InfPcTransformation lookup) =>

@@ -36,8 +36,7 @@ public class SsisDataFlowTaskConfigurator : IOrchestratorTaskConfigurator<DtsxCo
             propertyExpressions, 
             pipelineElement.Variables.ToVariablesVsExpressionsDictionary(),
             variablesToRead,
-            context.PackageName,
-            contextVariableName: string.Empty)
+            context.PackageName)
             {
             IsDisabled = pipelineElement.IsDisabled(),
             DbtModelPropertyExpressions = GetDbtModelPropertyExpressions(pipelineElement, propertyExpressions, context)
@@ -107,8 +106,7 @@ public class SsisDataFlowTaskConfigurator : IOrchestratorTaskConfigurator<DtsxCo
             // anything has filled it.
             context.RowsetSourceQueries[variableName] = new RowsetSourceInfo(
                 SsisRecordsetDestinationNames.BuildReadQuery(tableName, columnNames),
-                Array.Empty<Variables.EtlParameterBindingReference>(),
-                IsEmptyByDefault: true);
+                Array.Empty<EtlToDbt.Variables.EtlParameterBindingReference>());
         }
     }
 }

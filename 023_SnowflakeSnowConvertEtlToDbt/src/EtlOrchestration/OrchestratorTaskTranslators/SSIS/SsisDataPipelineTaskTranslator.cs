@@ -229,12 +229,12 @@ public class SsisDataPipelineTaskTranslator : SsisExecutableToSfTaskTranslator<S
                 variableDefinition,
                 SsisToSnowflakeTypeMapper.Instance,
                 context.OrchestratorName,
-                isInSameOrchestration: true);
+                applyCast: true);
             resultingStatements.Add(OrchestratorTaskTranslator<SsisDataPipelineTask, IOrchestratorTaskTranslationContext>.Sf.Stat(
                 OrchestratorTaskTranslator<SsisDataPipelineTask, IOrchestratorTaskTranslationContext>.Sf.AssignStat(
                     OrchestratorTaskTranslator<SsisDataPipelineTask, IOrchestratorTaskTranslationContext>.Sql.SimpleName(variableDefinition.ConstantReference),
                     callRetrieveVariable),
-                asCallStatement: true));
+                semicolon: true));
         }
     }
 
@@ -299,7 +299,7 @@ public class SsisDataPipelineTaskTranslator : SsisExecutableToSfTaskTranslator<S
             context,
             definesVariables,
             variableScope,
-            selectedModels: selectedModels);
+            selectClauses: selectedModels);
 
         // This path checks a different property from the script paths, which use
         // HasUnappliedPropertyExpressions. Here only the expressions outside the dbt models are
@@ -312,7 +312,7 @@ public class SsisDataPipelineTaskTranslator : SsisExecutableToSfTaskTranslator<S
 
         List<ISqlStatement> resultingStatements =
         [
-            OrchestratorTaskTranslator<SsisDataPipelineTask, IOrchestratorTaskTranslationContext>.Sf.Stat(resultingStatement, asCallStatement: true)
+            OrchestratorTaskTranslator<SsisDataPipelineTask, IOrchestratorTaskTranslationContext>.Sf.Stat(resultingStatement, semicolon: true)
         ];
 
         // Restore variables captured before execution (nested orchestrations) before
