@@ -46,5 +46,7 @@ public sealed class EtlConversionTests : IDisposable
         Assert.Contains("SELECT UpperName :: VARCHAR(100) AS Name FROM source_data", File.ReadAllText(Path.Combine(models, "marts", "Destination.sql")));
         // The task graph runs the data flow's dbt project.
         Assert.Contains("EXECUTE DBT PROJECT load_Copy ARGS = 'run --target dev'", File.ReadAllText(Path.Combine(output, "Output", "SnowConvert", "ETL", "Load", "Load.sql")));
+        // The Execute SQL task's statement is converted inside its task.
+        Assert.Contains("AS BEGIN -- Start block 'Package\\Truncate'\nTRUNCATE TABLE Sales.dbo.Customers;", File.ReadAllText(Path.Combine(output, "Output", "SnowConvert", "ETL", "Load", "Load.sql")));
     }
 }

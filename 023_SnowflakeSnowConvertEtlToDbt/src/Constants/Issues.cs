@@ -8,4 +8,6 @@ public static class Issues
 {
     public const IssueName UnknownEtlElement = IssueName.SSISTransformationNotSupported;
     public const IssueName DataconversionDefaultLiteralUsed = IssueName.ErrorTable_ErrorCodeMayDiffer;
+    // SingleRowResultBindingProcessor: a result binding that cannot be applied to the task's statement.
+    public const IssueName SSC_EWI_SF_0001 = IssueName.SSISResultBindingConfiguredForNonQueryStatement;
 }

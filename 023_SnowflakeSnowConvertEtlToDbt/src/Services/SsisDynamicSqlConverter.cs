@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Microsoft.Extensions.Logging;
@@ -117,7 +118,7 @@ public class SsisDynamicSqlConverter : ISsisDynamicSqlConverter
 
             // Parse the SSIS expression using the existing parser
             var parser = new SsisExprParser();
-            var ast = parser.ParseExpr(normalizedExpression);
+            var ast = parser.ParseExpr(normalizedExpression, CancellationToken.None);
 
             if (ast == null)
             {
@@ -221,7 +222,7 @@ public class SsisDynamicSqlConverter : ISsisDynamicSqlConverter
                     .Replace("\n", " ")
                     .Replace("\r", " ");
                 var parser = new SsisExprParser();
-                var exprAst = parser.ParseExpr(normalizedExpr);
+                var exprAst = parser.ParseExpr(normalizedExpr, CancellationToken.None);
 
                 if (exprAst is SsisExprVariableAccess)
                 {
@@ -390,9 +391,9 @@ public class SsisDynamicSqlConverter : ISsisDynamicSqlConverter
         var result = new DynamicSqlConversionResult
         {
             ConvertedExpression = $"IFF({condition}, {thenResult.ConvertedExpression}, {elseResult.ConvertedExpression})",
-            Issues = thenResult.Issues.Union(elseResult.Issues).ToList()
+            Issues = thenResult.Issues.Union(elseResult.Issues).ToList(),
+            SystemVariableIssues = thenResult.SystemVariableIssues.Union(elseResult.SystemVariableIssues).ToList()
         };
-        result.SystemVariableIssues = new(thenResult.SystemVariableIssues.Union(elseResult.SystemVariableIssues));
         return result;
     }
 
@@ -422,8 +423,8 @@ public class SsisDynamicSqlConverter : ISsisDynamicSqlConverter
                 .OfType<SnowFlake.Common.Script.Ast.IScriptStatWithTermination>()
                 .Count(stat => stat.GetStat() is ISqlStatement sqlStat
                     && sqlStat is not SfEmptyQuery
-                    && !Decorations.IsCommented(sqlStat, convertedSql)
-                    && (stat is null || !Decorations.IsCommented(stat, convertedSql)));
+                    && !Miberia.Snow.Common.Decorations.IsCommented(sqlStat, convertedSql)
+                    && (stat is null || !Miberia.Snow.Common.Decorations.IsCommented(stat, convertedSql)));
     }
 
     private static bool IsConcatenation(SsisExprExpression expr) => expr switch
@@ -521,9 +522,9 @@ public class SsisDynamicSqlConverter : ISsisDynamicSqlConverter
             .Where(reference => !SsisSystemVariableMapper.IsSystemVariable(reference.ReferencedVariable)
                 && !reference.ReferencedVariable.HasExpression)
             .ToList();
-        var translated = DbtGeneration.SsisExpressionHelper.TranslateControlFlowExpressionOrNull(expr.PrettyPrint(null, true), userVariableReferences);
+        var translated = DbtGeneration.SsisExpressionHelper.TranslateControlFlowExpressionOrNull(CommonUtils.PrettyPrint(expr, null, true), userVariableReferences);
         // A result of null means the piece could not be translated.
-        return translated?.PrettyPrint(null, true)?.Trim();
+        return (translated is null ? null : CommonUtils.PrettyPrint(translated, null, true))?.Trim();
     }
 
     private bool ExtractFromVariable(
@@ -547,7 +548,7 @@ public class SsisDynamicSqlConverter : ISsisDynamicSqlConverter
             var parser = new SsisExprParser();
             // Unlike the top-level parse, this expression is parsed without normalizing line
             // endings.
-            var exprAst = parser.ParseExpr(variableRef.ReferencedVariable.Expression);
+            var exprAst = parser.ParseExpr(variableRef.ReferencedVariable.Expression, CancellationToken.None);
             return exprAst != null && ExtractComponentsRecursive(
                     exprAst, components, resolvedVariableReferences, true, variableExpressionPlaceholders, branchSelector);
         }
@@ -657,7 +658,7 @@ public class SsisDynamicSqlConverter : ISsisDynamicSqlConverter
             {
                 // Mapped system expressions are only swapped in while the pieces are emitted. That
                 // way they stay outside the quoted SQL literals.
-                deferredSubstitutions[componentValue] = systemExprAst.PrettyPrint(null, true);
+                deferredSubstitutions[componentValue] = CommonUtils.PrettyPrint(systemExprAst, null, true);
             }
             else if (isUnhandledSystemVariable)
             {

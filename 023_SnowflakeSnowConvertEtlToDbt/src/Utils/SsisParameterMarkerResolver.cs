@@ -1,4 +1,5 @@
 using Miberia.AnsiSql.AST;
+using Zenletia.Common.AST;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
 
 namespace Snowflake.SnowConvert.EtlToDbt.Utils;
@@ -88,7 +89,8 @@ public static class SsisParameterMarkerResolver
     public static bool TryGetMarkerOffset(SqlDynamicParameterSpecification marker, AstLocatorToken locator, out int offset)
     {
         Zenletia.Common.AST.Location location = default;
-        bool found = marker.QuestionMark.GetLocation(locator, ref location);
+        marker.QuestionMark.GetLocation(locator, ref location);
+        bool found = location.Line > 0;
         offset = location.Offset1;
         return found;
     }

@@ -118,7 +118,7 @@ public class SsisExecuteSqlTaskConfigurator : IOrchestratorTaskConfigurator<
             // anyway it is emitted as a platform-unsupported task carrying its serialized XML.
             return SsisUnsupportedTask.CreatePlatformUnsupportedTask(
                 pipelineElement,
-                EtlCompoundXmlSerializer.Serialize(pipelineElement),
+                pipelineElement is Etl.AST.IEtlXmlSerializableCompound compound ? EtlCompoundXmlSerializer.Serialize(compound) : string.Empty,
                 packageName);
         }
 
@@ -144,7 +144,7 @@ public class SsisExecuteSqlTaskConfigurator : IOrchestratorTaskConfigurator<
 
         // Sanitize SQL placeholders early so downstream analysis (heuristics, dynamic detection)
         // sees normalized SQL.
-        var sqlCommandSanitized = SqlPlaceholderUtils.SanitizeSqlForParsing(sqlCommand, SourceLanguage.Ssis);
+        var sqlCommandSanitized = SqlPlaceholderUtils.SanitizeSqlForParsing(sqlCommand, SourceLanguage.SSIS);
         // This is computed from the sanitized command so that placeholder syntax does not hide a
         // direct variable reference.
         var hasSqlCommandSemantics = HasVariableSemantics(sqlTaskData, sqlTaskDataSourceType, sqlCommandSanitized, propertyExpressions, context.AllDefinitions);
@@ -154,7 +154,7 @@ public class SsisExecuteSqlTaskConfigurator : IOrchestratorTaskConfigurator<
         // none matches both results stay null and the static command is used.
         var commandResolution = SsisExecuteSqlCommandResolver.Resolve(pipelineElement, context.AllDefinitions);
 
-        if (commandResolution.Kind == SsisExecuteSqlSourceKind.DynamicExpression)
+        if (commandResolution.Kind == SsisExecuteSqlSourceKind.PropertyExpression)
         {
             // If the expression path is chosen but no SqlStatementSource expression exists, the
             // result is null.
@@ -398,7 +398,7 @@ public class SsisExecuteSqlTaskConfigurator : IOrchestratorTaskConfigurator<
                 context.AssessmentBuilder.RegisterEwiEntry(outputToRegisterEWI, issue.Item1, issue.Item2);
             }
 
-            var transformedSql = CommonUtils.PrettyPrint(astSql.Root)
+            var transformedSql = CommonUtils.PrettyPrint(astSql.Root, null)
                 .Trim();
 
             // Cache the transformed SQL

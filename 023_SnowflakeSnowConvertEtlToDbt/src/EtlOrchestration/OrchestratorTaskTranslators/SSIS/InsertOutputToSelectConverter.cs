@@ -115,7 +115,7 @@ public class InsertOutputToSelectConverter : IInsertOutputToSelectConverter
         }
 
         var source = sqlProcessor.ParseSqlQuery(sql, "embedded.sql");
-        if (source == null || source.Errors.Length > 0)
+        if (source == null || source.Errors.Count > 0)
         {
             return false;
         }
@@ -138,14 +138,14 @@ public class InsertOutputToSelectConverter : IInsertOutputToSelectConverter
             {
                 if (intoBodyStatement.InsertionTarget is SqlInsertionTargetName target)
                 {
-                    tableName = target.InsertionTarget.GetName(NameFormat.Unaltered);
+                    tableName = target.InsertionTarget.GetName(NameFormat.SimpleQualified);
                 }
 
                 if (intoBodyStatement.ColumnList.HasValue)
                 {
                     foreach (var col in intoBodyStatement.ColumnList.Value.Expr)
                     {
-                        var name = NameManipulationUtils.GetExpressionName(col, NameFormat.Unaltered);
+                        var name = NameManipulationUtils.GetExpressionName(col, NameFormat.SimpleQualified);
                         if (!string.IsNullOrEmpty(name))
                         {
                             insertColumns.Add(name.Trim('[', ']', '"'));
@@ -250,7 +250,7 @@ public class InsertOutputToSelectConverter : IInsertOutputToSelectConverter
     private static bool HasDeletedColumns(SqlExpr column, List<string> outputColumns)
     {
         bool hasDeletedColumns = false;
-        var name = NameManipulationUtils.GetExpressionName(column, NameFormat.Unaltered);
+        var name = NameManipulationUtils.GetExpressionName(column, NameFormat.SimpleQualified);
         if (string.IsNullOrEmpty(name))
         {
             return false;

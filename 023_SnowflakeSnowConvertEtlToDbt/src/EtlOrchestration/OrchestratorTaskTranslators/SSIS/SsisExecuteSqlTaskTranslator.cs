@@ -156,7 +156,7 @@ public class SsisExecuteSqlTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
         if (promotedStatements.Count == 0)
         {
             // Nothing is left to run: a null statement carries the issues.
-            result.Add(Sf.Stat(Sql.NullStatement(), pendingSemiColonTermination: true));
+            result.Add(Sf.Stat(Sql.NullStatement(), semicolon: true));
         }
         else
         {
@@ -279,7 +279,7 @@ public class SsisExecuteSqlTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
         }
 
         // Fallback: 2+ statements that couldn't be single-row bound — add issue.
-        var compoundStatement = Sf.Stat(Sql.CompoundStat(statementList), pendingSemiColonTermination: true);
+        var compoundStatement = Sf.Stat(Sql.CompoundStat(statementList), semicolon: true);
         return [AddTaskIssue(compoundStatement, IssueName.ResultBindingNotSupported, task, context)];
     }
 
@@ -319,11 +319,11 @@ public class SsisExecuteSqlTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
         {
             if (!string.IsNullOrWhiteSpace(line))
             {
-                result = result.AddCommentInPosition(CommentPos.Before, $"-- {line.Trim()}", Sql);
+                result = result.AddCommentInPosition(CommentPos.Before, $"-- {line.Trim()}", Sql, null);
             }
         }
         
-        return Sf.Stat(result, pendingSemiColonTermination: true);
+        return Sf.Stat(result, semicolon: true);
     }
 
     private static void ReportResultSetType(SsisExecuteSqlTask task, IOrchestratorTaskTranslationContext context)
@@ -342,7 +342,7 @@ public class SsisExecuteSqlTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
         if (task.PropertyExpressions.Count == 0) return;
         context.OrchestratorAssessmentBuilder.RegisterAdditionalInfo(
             task.Name, "overriddenByExpr",
-            [.. task.PropertyExpressions.Keys]);
+            task.PropertyExpressions.Keys.ToList());
     }
 
     protected override void RegisterInitialAssessmentDetails(
@@ -383,7 +383,7 @@ public class SsisExecuteSqlTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
         {
             queryStatement = (ISqlStatement)SingleRowResultBindingProcessor.ProcessResultBindingsWithIssueHandling(queryStatement, resultBindings, task, (compound, issueName, t) =>
                 AddTaskIssue(compound, issueName, t, context));
-            return [Sf.Stat(queryStatement, pendingSemiColonTermination: true)];
+            return [Sf.Stat(queryStatement, semicolon: true)];
         }
 
         var hasIndexBasedBinding = resultBindings.Any(binding => SingleRowResultBindingProcessor.IsIndexBasedBinding(binding.ResultName));
@@ -439,7 +439,7 @@ public class SsisExecuteSqlTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
         // is not lost.
         var fallbackSql = GetTransformedSqlAsString(transformedSource);
         var commentedStatement = Sf.EmptyQuery()
-            .AddCommentInPosition(CommentPos.Before, $"-- Transformed SQL: {fallbackSql}", Sql);
+            .AddCommentInPosition(CommentPos.Before, $"-- Transformed SQL: {fallbackSql}", Sql, null);
         yield return commentedStatement;
     }
 
@@ -492,7 +492,7 @@ public class SsisExecuteSqlTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
     {
         if (!commentedOut)
         {
-            return Sf.Stat((ISqlStatement)statement, pendingSemiColonTermination: true);
+            return Sf.Stat((ISqlStatement)statement, semicolon: true);
         }
 
         // A commented-out statement is printed and its lines turned into "--" comments, so its
@@ -517,7 +517,7 @@ public class SsisExecuteSqlTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
             preservedStatement = preservedStatement.AddCommentInPosition(
                 CommentPos.Before,
                 line,
-                Sql);
+                Sql, null);
         }
 
         PrettyPrinter.CommentOut(decorable, preservedStatement);
@@ -526,7 +526,7 @@ public class SsisExecuteSqlTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
 
     private static bool IsCommentedOut(IDecorable decorable, ICompound node)
     {
-        return Decorations.IsCommented(node, decorable);
+        return Miberia.Snow.Common.Decorations.IsCommented(node, decorable);
     }
 
     private static string PrintNode(ICompound node, IDecorated? decorated)
@@ -609,7 +609,7 @@ public class SsisExecuteSqlTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
     {
         using var textWriter = new StringWriter();
         // A wide fit length keeps a long qualified name on one line, so both checks see all of it.
-        SqlPrettyPrinter.Instance.Print(function.Name, textWriter, PrettyPrinterOptions.Spaced(fitLength: 200), null, default);
+        SqlPrettyPrinter.Instance.Print(function.Name, textWriter, PrettyPrinterOptions.Spaced(maxLineLength: 200), null, default);
         var printed = textWriter.ToString();
 
         // A name matches only when it holds both "AIM_DB" and "RAISERROR_UDF", ignoring case.
@@ -650,18 +650,18 @@ public class SsisExecuteSqlTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
             task,
             context,
             [task.FullName, 0, context.FileName])
-            .AddCommentInPosition(CommentPos.Before, errorComment, Sql);
+            .AddCommentInPosition(CommentPos.Before, errorComment, Sql, null);
 
         // Add original SQL lines as comments
         foreach (var line in sqlLines)
         {
             if (!string.IsNullOrWhiteSpace(line))
             {
-                result = result.AddCommentInPosition(CommentPos.Before, $"-- {line.Trim()}", Sql);
+                result = result.AddCommentInPosition(CommentPos.Before, $"-- {line.Trim()}", Sql, null);
             }
         }
         
-        return Sf.Stat(result, pendingSemiColonTermination: true);
+        return Sf.Stat(result, semicolon: true);
     }
     
     /// <remarks>
@@ -743,7 +743,7 @@ public class SsisExecuteSqlTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
                 // that has a binding; any break in that chain leaves the marker as written and
                 // flags the task.
                 if (locator is not null &&
-                    SsisParameterMarkerResolver.TryGetMarkerOffset(parameterNode, locator.Value, out var markerOffset) &&
+                    SsisParameterMarkerResolver.TryGetMarkerOffset(parameterNode, locator, out var markerOffset) &&
                     markerPositionByOffset.TryGetValue(markerOffset, out var markerPosition) &&
                     markerPosition < positionalBindingsByMarkerPosition.Count &&
                     positionalBindingsByMarkerPosition[markerPosition] is { } binding)
@@ -834,7 +834,7 @@ public class SsisExecuteSqlTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
         // or decimal points make it unsupported.
         return expr is SqlHostParameterName ||
                (expr is SqlSingleNameExpr name && name.Name.Text.StartsWith(':')) ||
-               (expr is SqlLiteralExpr { Literal.Kind: LiteralKind.Integer } literal &&
+               (expr is SqlLiteralExpr { Literal.Kind: Miberia.AnsiSql.AST.LiteralKind.Integer } literal &&
                 literal.Literal.Text.All(char.IsAsciiDigit));
     }
 
@@ -852,10 +852,10 @@ public class SsisExecuteSqlTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
 
         // Leading comments go ahead of the inner expression's own, in order; trailing comments follow them.
         return wrapper.Expr.First.ApplyToComments(
-            builder => InsertLeadingComments(builder, start[CommentPos.Before]),
-            builder => InsertLeadingComments(builder, start[CommentPos.Before_Newline]),
-            builder => AppendTrailingComments(builder, end[CommentPos.After]),
-            builder => AppendTrailingComments(builder, end[CommentPos.After_Newline]));
+            builder => InsertLeadingComments(builder, start[CommentPos.Above]),
+            builder => InsertLeadingComments(builder, start[CommentPos.Left]),
+            builder => AppendTrailingComments(builder, end[CommentPos.Right]),
+            builder => AppendTrailingComments(builder, end[CommentPos.Below]));
     }
 
     private static void InsertLeadingComments(Sequence.Builder<IComment> builder, Sequence<IComment>? comments)
@@ -889,7 +889,7 @@ public class SsisExecuteSqlTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
         {
             return (
                 SsisParameterMarkerResolver.MarkerPositionsByOffset(root, sourceAst.GetLocatorToken()),
-                sourceAst.Errors.Length == 0);
+                sourceAst.Errors.Count == 0);
         }
 
         // With no parse, the map is empty and the parse is reported as having errors, so no marker
@@ -995,11 +995,11 @@ public class SsisExecuteSqlTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
                     // Per-marker local: USING arguments must be bind variables.
                     var paramVariableName = $"ssis_using_{usingLocals.Count}";
                     usingLocals.Add(Sql.DeclarationItemWithSemiColon(Sql.LocalVariableDeclare(
-                        Sql.NameList(
-                            Sql.SimpleName(Sql.Ident(paramVariableName))),
-                        Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Snow_TEXT))),
+                        Sql.NameList(new SqlName[] {
+                            Sql.SimpleName(Sql.Ident(paramVariableName)) }),
+                        Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.String))),
                         Sql.LocalVariableAssignExpression(
-                            Sql.AssignEqual(Sql.AssignOperator(AssignOperators.None)),
+                            Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
                             bindingExpression))));
                     usingItems.Add(Sql.UsingItem(Sql.SingleNameExpr(Sql.Ident(paramVariableName))));
                 }
@@ -1014,20 +1014,20 @@ public class SsisExecuteSqlTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
                             bindingExpression);
                         // Assignments are yielded before the EXECUTE, so every writable variable
                         // holds its bound value when the USING list is read.
-                        yield return Sql.StatementWithTermination(Sf.Stat(assignment, pendingSemiColonTermination: false), pendingSemiColonTermination: true);
+                        yield return Sql.StatementWithTermination(Sf.Stat(assignment, semicolon: false), semicolon: true);
                     }
                     usingItems.Add(Sql.UsingItem(Sql.SingleNameExpr(Sql.Ident(parameterName))));
                 }
             }
 
-            var usingClause = Sql.Using(resolved: true, usingExpressions: usingItems, withValueNoInout: true);
+            var usingClause = Sql.Using(true, usingItems, true);
             executeBodyOptions.Add(Sql.ExecuteBodyUsing(usingClause));
         }
 
         var executeImmediate = Sql.ExecuteBodyExpr(
             sqlSourceExpr,
             executeBodyOptions.Count > 0 ? executeBodyOptions.ToArray() : null);
-        SfStat apresStatement = Sf.Stat(Sql.Execute(Sql.ExecuteImmediate(), executeImmediate), pendingSemiColonTermination: true);
+        SfStat apresStatement = Sf.Stat(Sql.Execute(Sql.ExecuteImmediate(), executeImmediate), semicolon: true);
 
         // Read-only bindings are declared as locals in a block wrapping the
         // EXECUTE, which passes them as its USING params.
@@ -1035,10 +1035,10 @@ public class SsisExecuteSqlTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
         {
             var compound = Sf.CompoundStat(
                 Sql.DeclareStatement(
-                    pendingSemiColonTermination: true,
-                    declarationItemsWithSemiColon: Sql.DeclarationItemList(usingLocals.ToArray())),
+                    true,
+                    Sql.DeclarationItemList(usingLocals.ToArray())),
                 new ISqlStatement[] { apresStatement });
-            apresStatement = Sf.Stat(compound, pendingSemiColonTermination: true);
+            apresStatement = Sf.Stat(compound, semicolon: true);
         }
 
         // Markers without a matching binding are flagged.
@@ -1086,9 +1086,9 @@ public class SsisExecuteSqlTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
         // in the generated script.
         if (!context.DynamicSqlVariableDeclared)
         {
-            var declareStatement = Sql.LocalVariableAssignExpression(Sql.AssignEqual(Sql.AssignOperator(AssignOperators.None)), dynamicSqlExpr);
-            var localVariableDeclare = Sql.LocalVariableDeclare(Sql.NameList(Sql.SimpleName(Sql.Ident(DynamicSqlVariableName))), Sql.DataTypeAttribute(Sf.StringType()), declareStatement);
-            dynamicSqlStatement = Sql.StatementWithTermination(Sf.InlineDeclaration(localVariableDeclare), pendingSemiColonTermination: true);
+            var declareStatement = Sql.LocalVariableAssignExpression(Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)), dynamicSqlExpr);
+            var localVariableDeclare = Sql.LocalVariableDeclare(Sql.NameList(new SqlName[] { Sql.SimpleName(Sql.Ident(DynamicSqlVariableName)) }), Sql.DataTypeAttribute(Sf.StringType()), declareStatement);
+            dynamicSqlStatement = Sql.StatementWithTermination(Sf.InlineDeclaration(localVariableDeclare), semicolon: true);
             // Set only after the declaration is built, so the first dynamic task in a context
             // declares and every later one assigns.
             context.DynamicSqlVariableDeclared = true;
@@ -1098,7 +1098,7 @@ public class SsisExecuteSqlTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
             var assignStatement = Sf.AssignStat(
                 Sql.SimpleName(Sql.Ident(DynamicSqlVariableName)),
                 dynamicSqlExpr);
-            dynamicSqlStatement = Sql.StatementWithTermination(Sf.Stat(assignStatement, pendingSemiColonTermination: false), pendingSemiColonTermination: true);
+            dynamicSqlStatement = Sql.StatementWithTermination(Sf.Stat(assignStatement, semicolon: false), semicolon: true);
         }
         
         // Create issues for system variable references that might cause issues
@@ -1131,7 +1131,7 @@ public class SsisExecuteSqlTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
         // them.
         return statements.Count == 1
             ? [AddTaskIssue(statements[0], IssueName.EwiSsisExpressionNotSupported, task, context)]
-            : [AddTaskIssue(Sf.Stat(Sql.CompoundStat(statements), pendingSemiColonTermination: true), IssueName.EwiSsisExpressionNotSupported, task, context)];
+            : [AddTaskIssue(Sf.Stat(Sql.CompoundStat(statements), semicolon: true), IssueName.EwiSsisExpressionNotSupported, task, context)];
     }
 
     /// <summary>

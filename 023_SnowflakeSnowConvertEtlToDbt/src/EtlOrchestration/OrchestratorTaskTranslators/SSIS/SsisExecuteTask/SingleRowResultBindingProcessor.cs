@@ -8,6 +8,8 @@ using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.Issues;
 using Miberia.Transact.Sql.Ast;
+using Snowflake.SnowConvert.Constants;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.DtsxSsis.Enums;
 using Snowflake.SnowConvert.EtlToDbt.Variables;
@@ -420,16 +422,16 @@ public static class SingleRowResultBindingProcessor
 
     private static ISqlStatement CreateResultPendingDeclaration() =>
         Sf.Stat(Sf.InlineDeclaration(Sql.LocalVariableDeclare(
-            Sql.NameList(Sql.SimpleName(ResultPendingVariableName)),
+            Sql.NameList(new SqlName[] { Sql.SimpleName(ResultPendingVariableName) }),
             Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Boolean))),
             Sql.LocalVariableAssignExpression(
-                Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Assign)),
-                Sql.LiteralExpr(Sql.Literal("TRUE", LiteralKind.Identifier))))));
+                Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
+                Sql.LiteralExpr(Sql.Literal("TRUE", LiteralKind.Boolean))))));
 
     private static ISqlStatement ClearResultPending() =>
         Sf.Stat(Sf.AssignStat(
             Sql.SimpleName(ResultPendingVariableName),
-            Sql.LiteralExpr(Sql.Literal("FALSE", LiteralKind.Identifier))));
+            Sql.LiteralExpr(Sql.Literal("FALSE", LiteralKind.Boolean))));
 
     private static ISqlStatement UnwrapStatement(ISqlStatement statement) => statement switch
     {
@@ -609,7 +611,7 @@ public static class SingleRowResultBindingProcessor
         List<SqlSelectBodyClause> selectBodyClauses =
         [
             Sql.Into(targets.ToArray()),
-            Sql.FromClause(true, Sql.DerivedTableFactor(Sql.SubQuery(sourceQuery, true, true))),
+            Sql.FromClause(true, new SqlFromElement[] { Sql.DerivedTableFactor(Sql.SubQuery(sourceQuery, true, true)) }),
         ];
 
         if (needsFinalLimit)
@@ -620,7 +622,7 @@ public static class SingleRowResultBindingProcessor
         return Sql.Select(
             Sql.SelectBody(
                 selectBodyClauses: Sequence.Create(selectBodyClauses.ToArray()),
-                columns: Sequence.Create(arrayElements.ToArray())));
+                columns: Sequence.Create<SqlExpr, SqlComma>(arrayElements)));
     }
 
     private static SqlSelect? GetLeftmostSelect(ISqlStatement statement) => statement switch
@@ -873,7 +875,7 @@ public static class SingleRowResultBindingProcessor
 
         var into = Sql.Into(intoTargets.ToArray());
 
-        var from = Sql.FromClause(true, sourceTable);
+        var from = Sql.FromClause(true, new SqlFromElement[] { sourceTable });
         var limit = Sql.LimitClause(
             Sql.LiteralExpr(1));
 
@@ -917,7 +919,7 @@ public static class SingleRowResultBindingProcessor
         {
             yield return Sf.Stat(Sf.InlineDeclaration(
                 Sql.LocalVariableDeclare(
-                    Sql.NameList(Sql.SimpleName(ResultArrayVariableName)),
+                    Sql.NameList(new SqlName[] { Sql.SimpleName(ResultArrayVariableName) }),
                     Sql.DataTypeAttribute(
                         Sf.ArrayType())))
             );
@@ -936,7 +938,7 @@ public static class SingleRowResultBindingProcessor
         {
             yield return Sf.Stat(Sf.InlineDeclaration(
                 Sql.LocalVariableDeclare(
-                    Sql.NameList(Sql.SimpleName(slotName)),
+                    Sql.NameList(new SqlName[] { Sql.SimpleName(slotName) }),
                     Sql.DataTypeAttribute(
                         Sql.VariantType()))));
         }
@@ -969,7 +971,7 @@ public static class SingleRowResultBindingProcessor
                     selectBodyClauses:
                     [
                         Sql.Into(intoArgs.ToArray()),
-                        Sql.FromClause(true, directTableRef),
+                        Sql.FromClause(true, new SqlFromElement[] { directTableRef }),
                         Sql.LimitClause(Sql.LiteralExpr(1))
                     ]));
         }
@@ -983,8 +985,8 @@ public static class SingleRowResultBindingProcessor
                         Sql.Into(intoArgs.ToArray()),
                         Sql.FromClause(
                             true,
-                            Sql.TableOrQueryFactor(
-                                Sql.SimpleName("original_query"))),
+                            new SqlFromElement[] { Sql.TableOrQueryFactor(
+                                Sql.SimpleName("original_query")) }),
                         Sql.LimitClause(
                             Sql.LiteralExpr(1))
                     ])
@@ -1009,7 +1011,7 @@ public static class SingleRowResultBindingProcessor
                 var parseJsonExpr = Sql.FunctionExpr(
                     Sql.SingleNameExpr("PARSE_JSON"),
                     Sql.ArgumentList(
-                        Sql.Argument(Sql.LiteralExpr(Sql.Literal("'null'", LiteralKind.SingleString)))));
+                        Sql.Argument(Sql.LiteralExpr(Sql.Literal("'null'", LiteralKind.String)))));
                 // NULL slots become JSON null so ARRAY_CONSTRUCT keeps every position; a SQL NULL
                 // there would shift later elements.
                 var arrayElementExpr = Sql.FunctionExpr(
@@ -1023,13 +1025,13 @@ public static class SingleRowResultBindingProcessor
             })
             .ToArray();
 
-        yield return Sf.Stat(Sql.LocalVariableDeclare(
-            Sql.NameList(Sql.SimpleName(ResultArrayVariableName)),
-            initValue: Sql.LocalVariableAssignExpression(
-                Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Assign)),
+        yield return Sql.StatementWithTermination(Sql.LocalVariableDeclare(
+            Sql.NameList(new SqlName[] { Sql.SimpleName(ResultArrayVariableName) }),
+            assignExpression: Sql.LocalVariableAssignExpression(
+                Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
                 Sql.FunctionExpr(
                     Sql.SingleNameExpr("ARRAY_CONSTRUCT"),
-                    Sql.ArgumentList(assignValues)))));
+                    Sql.ArgumentList(assignValues)))), true);
 
         foreach (var binding in indexBindings)
         {
@@ -1041,14 +1043,14 @@ public static class SingleRowResultBindingProcessor
                 Sql.DimsExpr(Sql.LiteralExpr(bindingIndex)));
 
             var initValue = Sql.LocalVariableAssignExpression(
-                Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Assign)),
+                Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
                 arrayAccess);
 
             var varDecl = Sql.LocalVariableDeclare(
-                Sql.NameList(Sql.SimpleName(varName ?? "")),
-                initValue: initValue);
+                Sql.NameList(new SqlName[] { Sql.SimpleName(varName ?? "") }),
+                assignExpression: initValue);
 
-            yield return Sf.Stat(varDecl);
+            yield return Sql.StatementWithTermination(varDecl, true);
         }
     }
 
@@ -1086,7 +1088,7 @@ public static class SingleRowResultBindingProcessor
                 [
                     Sql.FromClause(
                         true,
-                        tableFactor)
+                        new SqlFromElement[] { tableFactor })
                 ]));
 
         var statements = task.ResultSetType switch
