@@ -8,6 +8,8 @@ using Snowflake.SnowConvert.SparkCommon.Utils.Enums;
 
 namespace PythonScala.Tests;
 
+// The application folder is process-wide: the tests that point it at a copy run one at a time.
+[Collection("Application folder")]
 public class PySymbolTableTests
 {
     [Fact]

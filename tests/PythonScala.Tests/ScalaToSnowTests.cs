@@ -12,6 +12,8 @@ using Zenletia.Common.Visitor;
 
 namespace PythonScala.Tests;
 
+// The application folder is process-wide: the tests that point it at a copy run one at a time.
+[Collection("Application folder")]
 public class ScalaToSnowTests
 {
     [Fact]
