@@ -45,8 +45,9 @@ public sealed class EtlConversionTests : IDisposable
         Assert.Contains("SELECT IFF((Name) IS NULL, 'none', UPPER(Name)) AS UpperName, Name AS Name FROM source_data", File.ReadAllText(Path.Combine(models, "intermediate", "int_Upper.sql")));
         Assert.Contains("SELECT UpperName :: VARCHAR(100) AS Name FROM source_data", File.ReadAllText(Path.Combine(models, "marts", "Destination.sql")));
         // The task graph runs the data flow's dbt project.
-        Assert.Contains("EXECUTE DBT PROJECT load_Copy ARGS = 'run --target dev'", File.ReadAllText(Path.Combine(output, "Output", "SnowConvert", "ETL", "Load", "Load.sql")));
+        var taskGraph = File.ReadAllText(Path.Combine(output, "Output", "SnowConvert", "ETL", "Load", "Load.sql"));
+        Assert.Contains("EXECUTE DBT PROJECT load_Copy ARGS = 'run --target dev'", taskGraph);
         // The Execute SQL task's statement is converted inside its task.
-        Assert.Contains("AS BEGIN -- Start block 'Package\\Truncate'\nTRUNCATE TABLE Sales.dbo.Customers;", File.ReadAllText(Path.Combine(output, "Output", "SnowConvert", "ETL", "Load", "Load.sql")));
+        Assert.Contains("AS BEGIN -- Start block 'Package\\Truncate'\nTRUNCATE TABLE Sales.dbo.Customers;", taskGraph);
     }
 }
