@@ -99,7 +99,7 @@ namespace Miberia.Snow.HvToSnow
             // Without a column list the columns come from the staged files, so partition columns
             // can't be appended to the definition; they are added afterwards as separate ALTER
             // TABLE statements queued on the context.
-            if (node.TableContentsSource.NotHasValue)
+            if (!node.TableContentsSource.HasValue)
             {
                 if (context.PartitionedColumns.Count > 0)
                 {
@@ -153,11 +153,11 @@ namespace Miberia.Snow.HvToSnow
                 context);
 
             var fromClause = Sql.FromClause(
-                fromElements: [inferSchemaFunctionCall]);
+                tables: [inferSchemaFunctionCall]);
 
             var selectStar = Sql.SelectBody(
                 null,
-                selectItems: [arrayAggFunctionCall],
+                columns: [arrayAggFunctionCall],
                 selectBodyClauses: [fromClause]);
 
             var select = Sql.Select(selectStar);
@@ -212,7 +212,7 @@ namespace Miberia.Snow.HvToSnow
                 Sql.ArgumentList(createFileFormatFunctionCallArguments));
 
             var tableFunctionFactor = Sql.TableFunctionFactor(
-                Sql.ParenthesizedExpr(createFileFormatFunctionCall));
+                Sql.ParenthesizedExpr([createFileFormatFunctionCall]));
 
             if (string.IsNullOrEmpty(context.FilePathWithoutWildcard))
             {
@@ -246,20 +246,20 @@ namespace Miberia.Snow.HvToSnow
                 Sql.SingleNameExpr(fileType));
 
             // Create parentheses expression.
-            SqlParenthesizedExpr parentheses = Sql.ParenthesizedExpr(sqlEql);
+            SqlParenthesizedExpr parentheses = Sql.ParenthesizedExpr([sqlEql]);
 
             // Create FILE_FORMAT option.
-            SfNameExprValue fileFormatOption = Sf.NameExprValue(Sql.SimpleName("FILE_FORMAT"), withEqual: true, parentheses);
+            SfNameExprValue fileFormatOption = Sf.NameExprValue(Sql.SimpleName("FILE_FORMAT"), equal: true, parentheses);
 
             // Create MATCH_BY_COLUMN_NAME option.
-            SfNameExprValue matchByColumnNameOption = Sf.NameExprValue(Sql.SimpleName("MATCH_BY_COLUMN_NAME"), withEqual: true, Sql.SingleNameExpr("CASE_INSENSITIVE"));
+            SfNameExprValue matchByColumnNameOption = Sf.NameExprValue(Sql.SimpleName("MATCH_BY_COLUMN_NAME"), equal: true, Sql.SingleNameExpr("CASE_INSENSITIVE"));
 
             var options = new List<ISfCopyIntoOption>() { fileFormatOption, matchByColumnNameOption };
 
             return Sf.CopyInto(
                 TableName,
                 fileLocationPath,
-                fromColNames: null,
+                colNames: null,
                 options: options);
         }
 
@@ -269,13 +269,13 @@ namespace Miberia.Snow.HvToSnow
 
             foreach (var item in context.PartitionedColumns)
             {
-                AstNode target = Sql.AlterTableStatement(
-                    tableNames: [ TableName ],
-                    alterTableActions: [
+                var target = Sql.AlterTableStatement(
+                    tableName: [ TableName ],
+                    alterTableAction: [
                         Sql.AddTableElement(
                             true,
                             null,
-                            addColumnActions: [ Sql.AddColumnTableElement(item) ])]);
+                            elements: [ Sql.AddColumnTableElement(item) ])]);
 
                 this.EwiProcessor.AddEwiDecoration(target, context, IssueName.PartitionColumnsToAdd);
 

@@ -16,15 +16,15 @@ namespace Miberia.Snow.HvToSnow
     public class HvInsertIntoBodyReplacer : SingleReplaceAstDelegate<HvInsertIntoBody, HvInsertIntoBody, HvToSnowContext>
     {
         /// <summary>
-        /// Only partitionSpec is given an explicit empty Option; the other arguments are passed as
-        /// null, false or default.
+        /// Drops the TABLE keyword (false) and the partition spec (an explicit empty Option); the
+        /// other arguments are passed as null or default, which keep the node's own.
         /// </summary>
         protected override HvInsertIntoBody NewNode(HvInsertIntoBody node, HvToSnowContext ctx)
         {
             return node.Copy(
                 keywordWriteInto: default(HvOverwriteIntoKeyword),
-                into: false,
-                table: null,
+                table: false,
+                into: null,
                 partitionClause: Option<HvPartitionClause>.Empty,
                 insertBody: null,
                 trackerTokenSource: ctx

@@ -60,8 +60,11 @@ public class SparkAssessmentConfig : HvAssessmentConfig
 
         // The name sets are checked before the base, so the base is only asked about names in
         // neither set.
+        // A MERGE's UPDATE SET col = expr, ... (no *) is the ANSI update Snowflake reads as written;
+        // UPDATE SET * is not.
         return SparkFunctionalEquivalentNodes.SparkToSql.Contains(name)
             || SparksFunctionalEquivalentNodes.SparksToSql.Contains(name)
+            || node is Miberia.Spark.Sql.Ast.SparkMergeUpdateSpecification { Pointer.HasValue: false }
             || base.IsNodeSupported(node, target);
     }
 

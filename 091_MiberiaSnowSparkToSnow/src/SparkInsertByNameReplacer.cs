@@ -54,7 +54,7 @@ public class SparkInsertByNameReplacer
 
         // Reached when the body is not a SELECT subquery or no columns were found; ByExpr is known
         // to have a value because IsApplicable required it.
-        EwiProcessor.AddEwiDecoration(node.ByExpr.Value, ctx, IssueName.SparkInsertByName, CommentPos.Replace, "INSERT BY NAME");
+        EwiProcessor.AddEwiDecoration(node.ByExpr.Value, ctx, IssueName.SparkInsertByName, CommentPos.InPlace, "INSERT BY NAME");
 
         return node;
     }
@@ -77,7 +77,7 @@ public class SparkInsertByNameReplacer
         if (columns.Count > 0)
         {
             // Emitted only when columns were found, marking the rewritten insert.
-            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.EmbeddedCode, CommentPos.Replace);
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.EmbeddedCode, CommentPos.InPlace);
         }
 
         return columns;

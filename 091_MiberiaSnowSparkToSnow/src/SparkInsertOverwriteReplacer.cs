@@ -17,25 +17,25 @@ namespace Miberia.Snow.SparkToSnow
     [Export("Dbx->Snow", typeof(IExtensibleAstDelegate))]
     public class SparkInsertOverwriteReplacer : SingleReplaceAstDelegate<SqlInsertStatement, SqlInsertStatement, SparkToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Overwrite;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium + 100;
 
         protected override bool IsApplicable(SqlInsertStatement node, SparkToSnowContext context)
         {
             // Only INSERT OVERWRITE bodies that lack an explicit INTO qualify; once rewritten,
             // INTO is set, so the node no longer matches and is not rewritten twice.
             return node.Body is Spark.Sql.Ast.SparkInsertIntoBody b
-                && b.OverwriteInto.Kind == HvKeywordKind.OVERWRITE_INTO    
+                && b.OverwriteInto.Kind == (Miberia.Hv.Sql.Ast.Keyword)OverwriteInto.Overwrite
                 && !b.Into.HasValue;
         }
 
         protected override SqlInsertStatement NewNode(SqlInsertStatement node, SparkToSnowContext ctx)
         {
-            // Clears the overwrite keyword, partition, BY, REPLACE WHERE and VALUES parts and
-            // marks INTO, leaving a plain insert.
+            // Marks INTO; the null arguments keep the overwrite keyword, target, partition, BY,
+            // REPLACE WHERE and VALUES parts as they are.
             SqlInsertStatementBody body = node.Body is Spark.Sql.Ast.SparkInsertIntoBody b
                 ? b.Copy(overwriteInto: null, into: true, insertionTarget: null,
-                        optionalPartitionClause: null, optionalByExpr: null, optionalReplaceWhere: null,
-                        optionalInsertValues: null, targetToken: ctx)
+                        partitionClause: null, byExpr: null, replaceWhereClause: null,
+                        insertBody: null, trackerTokenSource: ctx)
                 : null;
             return node.Copy(null, body, ctx);
         }

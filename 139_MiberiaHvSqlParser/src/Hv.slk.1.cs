@@ -32,7 +32,8 @@ namespace Miberia.Hv.Sql.Parser
         /// assigns neither; written from those callers on the pattern of SqlParser's static constructor:
         /// ON, TO and END are no names (so "JOIN s ON ..." does not read ON as the alias of s), nor are
         /// JOIN and USING, which this dialect otherwise accepts as identifiers (so "FROM t JOIN s" and
-        /// "JOIN s USING (id)" do not read them as aliases), and an IF
+        /// "JOIN s USING (id)" do not read them as aliases), nor LIMIT (so "FROM t LIMIT 10" keeps its LIMIT
+        /// clause, as SqlParser's AsCorrelationName, which this parser overrides, refuses LIMIT n), and an IF
         /// statement that does not parse is skipped up to the semicolon under this parser's IF code.
         /// </summary>
         static HvParser()
@@ -43,7 +44,8 @@ namespace Miberia.Hv.Sql.Parser
                 global::Miberia.AnsiSql.Parser.Tokens._TO_,
                 global::Miberia.AnsiSql.Parser.Tokens._END_,
                 global::Miberia.AnsiSql.Parser.Tokens._JOIN,
-                global::Miberia.AnsiSql.Parser.Tokens._USING
+                global::Miberia.AnsiSql.Parser.Tokens._USING,
+                global::Miberia.AnsiSql.Parser.Tokens._LIMIT
             };
             IfStart = new global::Zenletia.Common.Tools.Parser.StartSet(global::Miberia.AnsiSql.Parser.Tokens._IF_);
             IfStatRecovery = new global::Zenletia.Common.Tools.Parser.RecoverySetup(

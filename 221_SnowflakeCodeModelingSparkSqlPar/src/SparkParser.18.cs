@@ -20,31 +20,32 @@ public partial class SparkParser : SqlParser
     /// </summary>
     protected virtual SparkOptions Options(in Fragment<Token> s)
     {
-        CursorForFragment<Token> cursor = s.GetCursor();
-        // Captured before any matching so the failure path can return the cursor to exactly this
-        // point.
-        int __recrdp = cursor.CurrentRestoreIndex;
-        Token _OPTIONS = default;
-        SqlArgumentList __argumentList = default;
-
-        var __sequence__ = Seq(s,
-        (ref Fragment<Token> s0) => (_OPTIONS = Match(ref s0, Tokens._OPTIONS)),
-        (ref Fragment<Token> s1) => (__argumentList = ArgumentList(ref s1))
-            );
-
-        // True only when both the keyword and the argument list match in order.
-        if (__sequence__.MoveNext())
+        CursorForFragment<Token> cursor = default(CursorForFragment<Token>);
+        if (s.MλAlloc(ref cursor))
         {
-            cursor.Sync();
-            cursor.Commit();
-            return CreateOptions(
-             _OPTIONS       
-              ,      __argumentList        );
+            // Captured before any matching so the failure path can return the cursor to exactly this
+            // point.
+            int rootIndex = cursor.c.RootIndex;
+            // OPTIONS, then the argument list, in order.
+            if (cursor.c.MoveNext() && cursor.c.Value != null && cursor.c.Value.MλMatch(Tokens._OPTIONS, this, default(RObjectType)))
+            {
+                this.MλMatched(cursor.c.Value);
+                Token _OPTIONS = cursor.c.Value;
+                cursor.c.Save();
+                SqlArgumentList __argumentList = ArgumentList(cursor.c.CreateFragment());
+                if (__argumentList != null)
+                {
+                    cursor.c.Sync();
+                    cursor.c.Commit();
+                    cursor.c.SyncParent();
+                    return CreateOptions(_OPTIONS, __argumentList);
+                }
+                cursor.c.Rollback();
+            }
+            // Rewinds to the position saved before matching, so a failed OPTIONS or argument list
+            // consumes no tokens and a caller can try another rule from the same place.
+            cursor.c.Reset(rootIndex);
         }
-
-        // Rewinds to the position saved before matching, so a failed OPTIONS or argument list
-        // consumes no tokens and a caller can try another rule from the same place.
-        cursor.Reset(__recrdp);
         return default(SparkOptions);
     }
 }

@@ -1,9 +1,6 @@
-// Added: two rules SparkParser calls but does not hold in a form this build's matcher runtime takes, written
-// in the form of the Hive parser's rules (139, HvParser.14.cs):
-// - Options (OPTIONS followed by an argument list; SparkParser.11 calls it): the first commit's
-//   SparkParser.18.cs writes it against another runtime (a Seq of lambdas, cursor restore indexes), so that
-//   file is kept out.
-// - SetUnsetKeyword (SET or UNSET; SparkParser.15 calls it).
+// Added: a rule SparkParser calls but does not hold, written in the form of the Hive parser's rules
+// (139, HvParser.14.cs): SetUnsetKeyword (SET or UNSET; SparkParser.15 calls it). (Options, which
+// SparkParser.11 calls, stands in SparkParser.18.cs.)
 using Miberia.AnsiSql.AST;
 using Zenletia.Matchine.Runtime;
 using Zenletia.Matchine.Runtime.Collections;
@@ -14,32 +11,6 @@ namespace Snowflake.CodeModeling.Spark.Sql.Parser;
 
 public partial class SparkParser
 {
-    protected virtual Snowflake.CodeModeling.Spark.Sql.AST.SparkOptions Options(in Fragment<Token> s)
-    {
-        CursorForFragment<Token> cursor = default(CursorForFragment<Token>);
-        if (s.MλAlloc(ref cursor))
-        {
-            int rootIndex = cursor.c.RootIndex;
-            if (cursor.c.MoveNext() && cursor.c.Value != null && cursor.c.Value.MλMatch(Tokens._OPTIONS, this, default(RObjectType)))
-            {
-                this.MλMatched(cursor.c.Value);
-                Token options = cursor.c.Value;
-                cursor.c.Save();
-                SqlArgumentList args = ArgumentList(cursor.c.CreateFragment());
-                if (args != null)
-                {
-                    cursor.c.Sync();
-                    cursor.c.Commit();
-                    cursor.c.SyncParent();
-                    return CreateOptions(options, args);
-                }
-                cursor.c.Rollback();
-            }
-            cursor.c.Reset(rootIndex);
-        }
-        return null;
-    }
-
     protected virtual SqlSetUnsetKeyword SetUnsetKeyword(in Fragment<Token> s)
     {
         CursorForFragment<Token> cursor = default(CursorForFragment<Token>);

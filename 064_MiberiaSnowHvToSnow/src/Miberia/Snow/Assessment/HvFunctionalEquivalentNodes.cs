@@ -65,6 +65,9 @@ namespace Miberia.Snow.Assessment
             // The fix is to allow the assessment to be performed without further processing.
             // Point of Reference: MAP-10695
             nameof(SqlDropTableStatement),
+
+            // MERGE INTO ... USING ... ON ... WHEN [NOT] MATCHED THEN ... reads in Snowflake as written.
+            nameof(SqlMergeStatement),
         };
     }
 
