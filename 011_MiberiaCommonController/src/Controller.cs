@@ -41,7 +41,7 @@ public class Controller : IController, IDisposable, IAssessmentModelHolder
 {
     private ControllerSettings settings;
     private readonly LoggerManager loggerManager;
-    private readonly ControllerErrorManager errorHandler;
+    private ControllerErrorManager errorHandler;
     private readonly object lockObj;
     private CodeDescriptor codeDescriptor;
     private IFingerprint fingerprint;
@@ -211,6 +211,9 @@ public class Controller : IController, IDisposable, IAssessmentModelHolder
         // before the executer is rebuilt and the run starts.
         dependencies.InitializationManager.WaitForInitializationCompletion();
         dependencies.InitializationManager.ApplyInitializationResults(productExecutionParameters.AdditionalParameters);
+        // Each run writes its assessment model with a writer of its own: the executer disposes it when the run ends.
+        dependencies.AssessmentModelManager = new AssessmentModelManager(new ExecutionEnvironment(dependencies.ControllerLogger).GetExecutionEnvironmentData(SessionId), this, settings);
+        errorHandler = new ControllerErrorManager(dependencies.ControllerMonitor, dependencies.AssessmentModelManager.AssessmentModelWriter);
         // The executer is built again so it gets the codeDescriptor and fingerprint set by
         // ValidateAndGetCodeDescriptor, and the current dependencies.
         controllerExecuter = new ControllerExecuter(dependencies, settings, loggerManager, codeDescriptor, SessionId, errorHandler, fingerprint);

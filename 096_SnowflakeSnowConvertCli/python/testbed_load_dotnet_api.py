@@ -46,14 +46,24 @@ def _line(kind, **values):
     return json.dumps(dict(type=kind, **values))
 
 
-def _copy(connection, schema, table, csv_path, clear):
+def _clear(tables):
+    """Empties the tables children first (highest load_level first), so no foreign key blocks a parent's rows;
+    a table that cannot be emptied is left for its copy to report."""
+    for connection, schema, table in reversed(tables):
+        try:
+            with connection.cursor() as cursor:
+                cursor.execute(sql.SQL("DELETE FROM {}").format(sql.Identifier(_name(schema), _name(table))))
+            connection.commit()
+        except psycopg2.Error:
+            connection.rollback()
+
+
+def _copy(connection, schema, table, csv_path):
     with connection.cursor() as cursor, open(csv_path, encoding="utf-8") as f:
         target = sql.Identifier(_name(schema), _name(table))
         header = f.readline()
         f.seek(0)
         columns = sql.SQL(", ").join(sql.Identifier(_name(c)) for c in header.strip().split(","))
-        if clear:
-            cursor.execute(sql.SQL("DELETE FROM {}").format(target))
         cursor.copy_expert(sql.SQL("COPY {} ({}) FROM STDIN WITH (FORMAT csv, HEADER true)")
                            .format(target, columns).as_string(cursor), f)
         rows = cursor.rowcount
@@ -67,23 +77,35 @@ def load(request_json):
     with open(os.path.join(root, ".scai", "testbed", "manifest.json"), encoding="utf-8") as f:
         tables = [t for t in json.load(f)["tables"]
                   if not request.get("whereObjectNames") or t["object"] in request["whereObjectNames"]]
+    # Parents (lower load_level) are loaded before the tables whose foreign keys reference them.
+    tables.sort(key=lambda t: t.get("load_level") or 0)
     summary = dict(tables_total=len(tables), tables_loaded=0, tables_failed=0, tables_skipped=0, rows_loaded=0,
                    tables_migrated=0, tables_migrate_failed=0, rows_migrated=0)
     try:
         source = _source(request)
         target = None if request.get("sourceOnly") else _snowflake(request.get("snowflakeConnectionName"),
                                                                     request.get("snowflakeDatabase"))
+        bindings = request.get("targetDatabaseBindings") or {}
+        targets = {}
+        for t in tables:
+            database = t.get("target_database") or bindings.get(t["object"])
+            targets[t["object"]] = _snowflake(request.get("snowflakeConnectionName"), database) \
+                if target is not None and database else target
     except Exception as error:  # noqa: BLE001 - any connection failure stops the load in setup
         yield _line("setup_failed", step="connect", reason=str(error).strip())
         yield _line("exit", code=2)
         return
-    bindings = request.get("targetDatabaseBindings") or {}
+    if not request.get("skipClear"):
+        _clear([(source, t["source_schema"], t["source_name"]) for t in tables])
+    if target is not None:
+        _clear([(targets[t["object"]], t.get("target_schema") or t["source_schema"],
+                 t.get("target_name") or t["source_name"]) for t in tables])
     for done, t in enumerate(tables):
         csv_path = os.path.join(root, t["csv_path"])
         yield _line("progress", table=t["object"], phase="loading", completed=done, total=len(tables),
                     rows_loaded=summary["rows_loaded"])
         try:
-            rows = _copy(source, t["source_schema"], t["source_name"], csv_path, not request.get("skipClear"))
+            rows = _copy(source, t["source_schema"], t["source_name"], csv_path)
             summary["tables_loaded"] += 1
             summary["rows_loaded"] += rows
             yield _line("table", table=t["object"], loaded=True, rows=rows)
@@ -95,19 +117,18 @@ def load(request_json):
         if target is None:
             continue
         try:
-            database = t.get("target_database") or bindings.get(t["object"])
-            connection = _snowflake(request.get("snowflakeConnectionName"), database) if database else target
+            connection = targets[t["object"]]
             rows = _copy(connection, t.get("target_schema") or t["source_schema"],
-                         t.get("target_name") or t["source_name"], csv_path, True)
-            if connection is not target:
-                connection.close()
+                         t.get("target_name") or t["source_name"], csv_path)
             summary["tables_migrated"] += 1
             summary["rows_migrated"] += rows
             yield _line("migrate", table=t["object"], phase="loaded", rows_copied=rows)
         except Exception as error:  # noqa: BLE001 - reported per table
-            target.rollback()
+            targets[t["object"]].rollback()
             summary["tables_migrate_failed"] += 1
             yield _line("migrate", table=t["object"], phase="failed", error=str(error).strip())
+    for connection in set(targets.values()) - {target}:
+        connection.close()
     yield _line("progress", table="", phase="done", completed=len(tables), total=len(tables),
                 rows_loaded=summary["rows_loaded"])
     yield _line("summary", **summary)
@@ -121,6 +142,6 @@ def source_now(request_json):
 
 def check_source(request_json):
     try:
-        return json.dumps(dict(ok=True, source_clock=source_now(request_json)))
+        return json.dumps(dict(ok=True, sourceClock=source_now(request_json)))
     except Exception as error:  # noqa: BLE001 - the answer names the failing part
         return json.dumps(dict(ok=False, component="connection", library="psycopg2", detail=str(error).strip()))

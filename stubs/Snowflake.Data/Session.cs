@@ -4,8 +4,9 @@
 // SESSION, CURRENT_xxx(), SHOW ..., DESCRIBE DATABASE/SCHEMA, CREATE DATABASE, EXPLAIN USING) from the session
 // and PostgreSQL's catalog, and hands every other statement to PostgreSQL as given, with the few Snowflake
 // forms PostgreSQL spells otherwise written its way (CREATE OR REPLACE TABLE, COMMENT = '...', CURRENT_TIMESTAMP(),
-// ? and :n placeholders). A Snowflake database is a PostgreSQL database, a schema a PostgreSQL schema; names
-// fold as in Snowflake (unquoted: upper case in the session, lower case in PostgreSQL).
+// ? and :n placeholders, CREATE/DROP SCHEMA named with its database). A Snowflake database is a PostgreSQL
+// database, a schema a PostgreSQL schema; names fold as in Snowflake (unquoted: upper case in the session, lower
+// case in PostgreSQL).
 using System.Data.Common;
 using System.Globalization;
 using System.Text.RegularExpressions;
@@ -25,6 +26,7 @@ internal sealed class Session : IDisposable
         @"(?:\s+IN\s+(?:(?<scope>ACCOUNT|DATABASE|SCHEMA)\b\s*)?(?<in>[^\s;]+)?)?(?:\s+STARTS\s+WITH\s+'[^']*')?(?:\s+LIMIT\s+(?<limit>\d+))?\s*$", Options);
     private static readonly Regex Describe = new(@"^DESC(?:RIBE)?\s+(?<kind>DATABASE|SCHEMA)\s+(?<name>.+?)\s*$", Options);
     private static readonly Regex CreateDatabase = new(@"^CREATE\s+(?:OR\s+REPLACE\s+)?(?:TRANSIENT\s+)?DATABASE\s+(?<ifnot>IF\s+NOT\s+EXISTS\s+)?(?<name>""(?:[^""]|"""")+""|[^\s;]+)", Options);
+    private static readonly Regex SchemaStatement = new(@"^(?:CREATE\s+(?:OR\s+REPLACE\s+)?(?:TRANSIENT\s+)?|DROP\s+)SCHEMA\s+(?:IF\s+(?:NOT\s+)?EXISTS\s+)?(?<name>(?:""(?:[^""]|"""")+""|[^\s;""]+)+)", Options);
     private static readonly Regex ExplainUsing = new(@"^EXPLAIN\s+USING\s+\w+\s+", Options);
     private static readonly Regex ReplaceTable = new(@"^CREATE\s+OR\s+REPLACE\s+(?<kind>(?:TRANSIENT\s+|TEMPORARY\s+|TEMP\s+)?TABLE)\s+(?<ifnot>IF\s+NOT\s+EXISTS\s+)?(?<name>(?:""(?:[^""]|"""")+""|[^\s(""]+)(?:\.(?:""(?:[^""]|"""")+""|[^\s(""]+))*)", Options);
     private static readonly Regex CommentClause = new(@"\s+COMMENT\s*=\s*'(?:[^']|'')*'", Options);
@@ -213,6 +215,13 @@ internal sealed class Session : IDisposable
         else
         {
             string text = ExplainUsing.Replace(bare, "EXPLAIN ");
+            if ((match = SchemaStatement.Match(text)).Success && NameParts(match.Groups["name"].Value) is { Count: > 1 } schemaName)
+            {
+                // PostgreSQL names a schema without its database: the statement runs in that database.
+                other = SfName(schemaName[^2]) == Database ? null : PgName(schemaName[^2]);
+                text = text[..match.Groups["name"].Index] + schemaName[^1] + text[(match.Groups["name"].Index + match.Groups["name"].Length)..];
+            }
+
             if (Regex.IsMatch(text, @"^(CREATE|ALTER)\b", Options))
             {
                 text = CommentClause.Replace(text, string.Empty);
@@ -287,7 +296,7 @@ internal sealed class Session : IDisposable
         parameters.Add(like);
         parameters.Add(Database);
         parameters.Add(schema is null ? null : PgName(schema));
-        string other = database is not null && PgName(database) != (Postgres.Database ?? string.Empty) ? PgName(database) : null!;
+        string other = database is not null && SfName(database) != Database && PgName(database) != (Postgres.Database ?? string.Empty) ? PgName(database) : null!;
         string databaseName = $"{Upper("current_database()")} AS database_name";
 
         switch (kind)

@@ -17,6 +17,7 @@ public sealed class DataMigrationTests
             + "INSERT INTO customers VALUES (1, 'ann', 1.5), (2, 'bob', 2.25), (3, 'cy', NULL); "
             + "CREATE TABLE orders (id INT PRIMARY KEY, customer_id INT, placed DATE); INSERT INTO orders VALUES (10, 1, '2024-01-02'), (11, 2, '2024-02-03')");
         using var user = DataUser(postgres);
+        Assert.Matches(@"✓\s+│ CREATE SCHEMA privilege ", user.Run("data", "doctor").Output);
         Assert.True(user.Run("data", "migrate", "generate-config", "-y").ExitCode == 0);
 
         var migrate = user.Run("data", "migrate", "start");
@@ -29,6 +30,22 @@ public sealed class DataMigrationTests
         Assert.True(validate.ExitCode == 0, validate.ToString());
         Assert.Matches(@"orders\s+│ Valid ", validate.Output);
         Assert.Contains("1 table(s) failed validation (orders: failed checks: Metrics, Rows)", revalidate.Output);
+    }
+
+    [Fact]
+    public void Migrate_of_a_table_the_source_does_not_hold_fails_with_its_reason()
+    {
+        using var postgres = new SnowflakeStandIn.Tests.LocalPostgres();
+        Psql(postgres, "postgres", "CREATE DATABASE db1");
+        Psql(postgres, "postgres", "CREATE DATABASE demo");
+        Psql(postgres, "db1", "CREATE TABLE orders (id INT PRIMARY KEY)");
+        using var user = DataUser(postgres);
+        Assert.True(user.Run("data", "migrate", "generate-config", "-y").ExitCode == 0);
+
+        var migrate = user.Run("data", "migrate", "start");
+
+        Assert.True(migrate.ExitCode != 0, migrate.ToString());
+        Assert.Contains("relation \"public.customers\" does not exist", migrate.Output);
     }
 
     private static ScaiRun Validate(ScaiUser user)

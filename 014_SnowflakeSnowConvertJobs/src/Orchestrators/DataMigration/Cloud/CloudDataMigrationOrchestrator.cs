@@ -248,6 +248,12 @@ public class CloudDataMigrationOrchestrator(
             state.Status = stateData.WorkflowStatus == DataMigrationWorkflow.WorkflowStatus.Failed
                 ? JobStatus.Failed
                 : stateData.IsFinished ? JobStatus.Completed : JobStatus.Running;
+            // A failed job carries its reason, the first error the workflow recorded, in place of its earlier message.
+            if (state.Status == JobStatus.Failed
+                && stateData.ErrorRows.FirstOrDefault(row => !string.IsNullOrWhiteSpace(row.LastErrorMessage)) is { } errorRow)
+            {
+                state.Message = errorRow.LastErrorMessage!;
+            }
 
             return state;
         });
