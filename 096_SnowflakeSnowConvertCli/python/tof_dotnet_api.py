@@ -6,13 +6,15 @@ sources (Informatica XML: each WORKFLOW reads the SOURCE and writes the TARGET t
 its sessions, and a workflow reading a table another writes depends on it; SSIS .dtsx: a package that
 executes another package comes before it). It writes cur_lineage.json: the workflows, the edges, the
 execution levels and, when both sides are read, the source edges the registry lacks (gaps).
-run_testing runs the seeded test cases for test capture (source) and test validate (Snowflake).
+run_testing runs the seeded test cases for test capture (source) and test validate (Snowflake, with the coverage
+payload of the calls it ran under --coverage), and the converted ETL units for test etl-validate.
 """
 import glob
 import json
 import os
 import re
 import shutil
+import subprocess
 import threading
 import tomllib
 import xml.etree.ElementTree as ElementTree
@@ -20,7 +22,9 @@ import xml.etree.ElementTree as ElementTree
 import psycopg2
 import yaml
 
-from testbed_load_dotnet_api import _POSTGRES_DIALECTS, _snowflake
+from psycopg2 import sql
+
+from testbed_load_dotnet_api import _POSTGRES_DIALECTS, _name, _snowflake
 
 _cancel = threading.Event()
 _DTS = "{www.microsoft.com/SqlServer/Dts}"
@@ -178,17 +182,195 @@ def _cases(root, only):
         stem = os.path.splitext(os.path.basename(test_file))[0]
         for number, args in enumerate((spec.get("validation") or {}).get("test_cases") or [], 1):
             name = "%s#%d" % (stem, number)
-            if not only or name in only:
-                yield stem, name, spec["validation"]["steps"], list(args or [])
+            if not only or number in only:
+                yield stem, name, spec["validation"]["steps"], list(args or []), test_file
+
+
+def _registry_units(root):
+    """The code units of the project's registry (.scai/registry/code-units.json); none when it is missing."""
+    path = os.path.join(root, ".scai", "registry", "code-units.json")
+    if not os.path.isfile(path):
+        return []
+    with open(path, encoding="utf-8") as f:
+        return json.load(f).get("codeUnits", [])
+
+
+def _unit_of_test(units, root, test_file):
+    """The unit whose artifacts folder holds the test file (<artifacts path>/test/<unit>.yml)."""
+    folder = os.path.relpath(os.path.dirname(os.path.dirname(test_file)), root).replace(os.sep, "/")
+    return next((u for u in units if (((u.get("files") or {}).get("artifacts") or {}).get("path") or "").strip("/") == folder),
+                None)
 
 
 def _run(connection, query, args):
-    # The seeded call leaves its argument list empty: the case's arguments fill it as parameters.
-    if query.rstrip().endswith("()"):
+    # The seeded call holds a slot "{ N }" for the case's argument N, or leaves its argument list empty: the case's
+    # arguments fill it as parameters.
+    slots = [int(n) for n in re.findall(r"\{\s*(\d+)\s*\}", query)]
+    if slots:
+        query, args = re.sub(r"\{\s*\d+\s*\}", "%s", query), [args[n] for n in slots]
+    elif query.rstrip().endswith("()"):
         query = query.rstrip()[:-1] + ", ".join(["%s"] * len(args)) + ")"
     with connection.cursor() as cursor:
         cursor.execute(query, args)
         return [[None if v is None else str(v) for v in row] for row in cursor.fetchall()] if cursor.description else []
+
+
+def _unit_name(unit):
+    return (unit.get("source") or {}).get("name") or unit["id"]
+
+
+def _like(pattern):
+    """A SQL LIKE pattern (% any run, _ any character) as a case-insensitive regular expression."""
+    return re.compile("^" + "".join(".*" if c == "%" else "." if c == "_" else re.escape(c) for c in pattern) + "$", re.I)
+
+
+def _sql_statements(text):
+    """The statements of a SQL file, split at semicolons outside quotes and $$ bodies."""
+    statements, start, quote, i = [], 0, None, 0
+    while i < len(text):
+        if quote:
+            if text.startswith(quote, i):
+                i, quote = i + len(quote), None
+                continue
+        elif text.startswith("$$", i) or text[i] in "'\"":
+            quote = "$$" if text.startswith("$$", i) else text[i]
+            i += len(quote)
+            continue
+        elif text.startswith("--", i):
+            i = text.find("\n", i) if text.find("\n", i) >= 0 else len(text)
+            continue
+        elif text[i] == ";":
+            statements.append(text[start:i])
+            start = i + 1
+        i += 1
+    statements.append(text[start:])
+    return [st.strip() for st in statements if st.strip()]
+
+
+def _converted_sql_files(unit, root):
+    """The unit's converted SQL: its converted file or folder and the .sql targets of its parts."""
+    paths = [((unit.get("files") or {}).get("converted") or {}).get("path")]
+    paths += [(part.get("target") or {}).get("path") for part in unit.get("parts") or []]
+    files = []
+    for path in filter(None, paths):
+        full = os.path.join(root, path)
+        found = sorted(glob.glob(os.path.join(full, "**", "*.sql"), recursive=True)) if os.path.isdir(full) else [full]
+        files += [f for f in found if f.lower().endswith(".sql") and os.path.isfile(f) and f not in files]
+    return files
+
+
+def _table_rows(connection, table):
+    with connection.cursor() as cursor:
+        cursor.execute(sql.SQL("SELECT * FROM {}").format(sql.Identifier(*[_name(n) for n in table.split(".")[-2:]])))
+        return sorted(["" if v is None else str(v) for v in row] for row in cursor.fetchall())
+
+
+def _etl_validate(request, config, result):
+    """etl-validate: each converted ETL unit of the platform (the registry's etl units, narrowed by --pipeline, in
+    lineage order with --with-lineage) that test seed gave an etl-test file (<artifacts>/etl-test/<unit>.yml):
+    the package runs on its platform (unless --skip-source-execution), the unit's converted SQL runs on Snowflake,
+    and each comparison.tables pair is compared, source rows against Snowflake rows. --check-env checks the
+    Snowflake connection, the platform's executable and the units instead."""
+    root, platform = request["projectRoot"], (config.get("platform") or "").lower()
+    target = request.get("target") or {}
+    units = [u for u in _registry_units(root) if u.get("kind") == "etl"
+             and ((u.get("source") or {}).get("platform") or "").lower() == platform]
+    if config.get("pipeline"):
+        units = [u for u in units if _like(config["pipeline"]).match(_unit_name(u))]
+    if config.get("withLineage"):
+        with open(os.path.join(root, "reports", "lineage", "cur_lineage.json"), encoding="utf-8") as f:
+            level = {w: i for i, names in enumerate(json.load(f).get("levels", [])) for w in names}
+        units = sorted((u for u in units if _unit_name(u) in level), key=lambda u: level[_unit_name(u)])
+
+    def snowflake():
+        return _snowflake(config.get("snowflakeConnectionName") or target.get("connectionName"),
+                          config.get("validationDatabase") or target.get("database"))
+
+    def outcome(name, status, message=None, infra=None):
+        key = {"PASS": "passed", "FAIL": "failed", "ERROR": "errors", "NO_TEST": "no_baseline"}[status]
+        result[key] += 1
+        if status in ("FAIL", "ERROR"):
+            result["failed_cases"].append({"name": name, "status": status.lower(), "error_message": message,
+                                           "infra_reason": infra})
+        return json.dumps({"type": "progress", "procedure": name, "status": status})
+
+    if config.get("checkEnv"):
+        probe = json.loads(probe_etl_connection(platform, config.get("etlConnectionName"), root))
+        checks = [("%s units" % platform, bool(units), "no converted %s unit is in the registry" % platform),
+                  ("%s executable" % platform, probe["ok"], probe["message"])]
+        try:
+            snowflake().close()
+            checks.append(("Snowflake connection", True, None))
+        except (OSError, KeyError, psycopg2.Error) as error:
+            checks.append(("Snowflake connection", False, str(error).strip()))
+        for name, ok, message in checks:
+            result["total_cases"] += 1
+            yield outcome(name, "PASS" if ok else "ERROR", None if ok else message, None if ok else "environment")
+        return
+    for unit in units:
+        if _cancel.is_set():
+            break
+        name = _unit_name(unit)
+        stem = os.path.splitext(os.path.basename(((unit.get("files") or {}).get("source") or {}).get("path") or unit["id"]))[0]
+        spec_path = os.path.join(root, ((unit.get("files") or {}).get("artifacts") or {}).get("path") or "", "etl-test", stem + ".yml")
+        result["total_cases"] += 1
+        if not os.path.isfile(spec_path):
+            yield outcome(name, "NO_TEST")
+            continue
+        with open(spec_path, encoding="utf-8") as f:
+            spec = yaml.safe_load(f) or {}
+        tables = [t for t in (spec.get("comparison") or {}).get("tables") or [] if t.get("source") and t.get("target")]
+        connection = None
+        try:
+            source = None
+            if not config.get("skipSourceExecution"):
+                probe = json.loads(probe_etl_connection(platform, config.get("etlConnectionName"), root))
+                if not probe["ok"]:
+                    yield outcome(name, "ERROR", "the package cannot run on its platform here: %s "
+                                  "(--skip-source-execution validates the Snowflake side alone)" % probe["message"], "source_execution")
+                    continue
+                fields = probe.get("fields") or {}
+                package = os.path.join(root, ((unit.get("files") or {}).get("source") or {}).get("path") or "")
+                command = [fields.get("pmcmd_path") or "pmcmd", "startworkflow", "-sv", fields.get("service", ""), "-d",
+                           fields.get("domain", ""), "-u", fields.get("user", ""), "-p", fields.get("password", ""), "-wait", name] \
+                    if platform == "informatica" else ["dtexec", "/F", package]
+                run = subprocess.run(command, capture_output=True, text=True, timeout=3600, check=False)
+                if run.returncode != 0:
+                    yield outcome(name, "ERROR", "the package's run on %s failed: %s" % (platform, (run.stdout + run.stderr).strip()[-500:]),
+                                  "source_execution")
+                    continue
+            # The source tables are read through the source connection (PostgreSQL and Redshift speak its protocol);
+            # without one, only the Snowflake side is checked.
+            fields = request.get("source") or {}
+            if fields and fields.get("platform") not in _POSTGRES_DIALECTS:
+                yield outcome(name, "ERROR", "the source tables of a %s source cannot be read here" % fields.get("platform"),
+                              "source_connection")
+                continue
+            if fields:
+                source = psycopg2.connect(host=fields.get("host"), port=fields.get("port") or 5432, user=fields.get("username"),
+                                          password=fields.get("password"), dbname=fields.get("database"), connect_timeout=10)
+            connection = snowflake()
+            ran = 0
+            for path in _converted_sql_files(unit, root):
+                with open(path, encoding="utf-8") as f:
+                    for statement in _sql_statements(f.read()):
+                        with connection.cursor() as cursor:
+                            cursor.execute(statement)
+                        ran += 1
+            connection.commit()
+            if ran == 0:
+                yield outcome(name, "ERROR", "the unit has no converted SQL to run")
+                continue
+            differences = []
+            for table in tables:
+                target_rows = _table_rows(connection, table["target"])
+                if source is not None and _table_rows(source, table["source"]) != target_rows:
+                    differences.append("%s -> %s" % (table["source"], table["target"]))
+            yield outcome(name, "FAIL", "the rows of %s differ" % ", ".join(differences)) if differences else outcome(name, "PASS")
+        except (OSError, KeyError, psycopg2.Error) as error:
+            if connection is not None:
+                connection.rollback()
+            yield outcome(name, "ERROR", str(error).strip())
 
 
 def run_testing(config_json):
@@ -201,6 +383,13 @@ def run_testing(config_json):
     result = {"type": "result", "success": False, "total_cases": 0, "passed": 0, "failed": 0, "errors": 0,
               "no_baseline": 0, "failed_cases": [], "baseline_files": [], "captured_rows": 0}
     try:
+        if mode == "etl-validate":
+            yield from _etl_validate(request, config, result)
+            result["success"] = result["passed"] > 0 and not result["failed"] and not result["errors"]
+            if not result["total_cases"]:
+                result["error_message"] = "no converted %s unit is in the registry" % config.get("platform")
+            yield json.dumps(result)
+            return
         if mode == "capture":
             source = request.get("source") or {}
             if source.get("platform") not in _POSTGRES_DIALECTS:
@@ -214,7 +403,10 @@ def run_testing(config_json):
         else:
             raise ValueError("'%s' is not run by this test runner" % mode)
         baselines = {}
-        for stem, name, steps, args in _cases(root, config.get("onlyCases")):
+        # --coverage: the statements each procedure's cases ran on Snowflake, by registry unit.
+        coverage = {} if mode == "validate" and config.get("coverage") else None
+        units = _registry_units(root) if coverage is not None else []
+        for stem, name, steps, args, test_file in _cases(root, config.get("onlyCases")):
             if _cancel.is_set():
                 break
             result["total_cases"] += 1
@@ -233,8 +425,14 @@ def run_testing(config_json):
                     result["no_baseline"] += 1
                 else:
                     # The converted objects live in the validation database: the source database qualifier goes.
-                    rows = [_run(connection, re.sub(r"^(\s*CALL\s+)\w+\.(\w+\.\w+)", r"\1\2", step["target_query"], flags=re.I), args)
-                            for step in steps]
+                    queries = [re.sub(r"^(\s*CALL\s+)\w+\.(\w+\.\w+)", r"\1\2", step["target_query"], flags=re.I)
+                               for step in steps]
+                    rows = [_run(connection, query, args) for query in queries]
+                    unit = _unit_of_test(units, root, test_file) if coverage is not None else None
+                    if unit is not None:
+                        ran = coverage.setdefault(unit["id"], ((unit.get("source") or {}).get("name") or stem, {}))[1]
+                        for query in queries:
+                            ran[query] = ran.get(query, 0) + 1
                     if rows == baselines[stem][name]:
                         result["passed"] += 1
                     else:
@@ -249,6 +447,14 @@ def run_testing(config_json):
             finally:
                 connection.rollback()
             yield json.dumps({"type": "progress", "procedure": name, "status": status})
+        if coverage is not None:
+            yield json.dumps({"type": "coverage", "run_id": request.get("sessionId") or "validate", "complete": False,
+                              "incomplete_reasons": ["the Snowflake connection keeps no history of the statements a "
+                                                     "call runs, so only the calls themselves are recorded"],
+                              "procedures": [{"procedure_id": unit_id, "procedure": procedure,
+                                              "statements": [{"text": text, "count": count, "depth": 0}
+                                                             for text, count in ran.items()]}
+                                             for unit_id, (procedure, ran) in coverage.items()]})
         if mode == "capture":
             for stem, cases in baselines.items():
                 path = os.path.join(root, ".scai", "baselines", stem + ".json")

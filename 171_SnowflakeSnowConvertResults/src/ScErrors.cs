@@ -3756,7 +3756,7 @@ public static class ScErrors
         Register(
             Testing.EtlPlatformNotDetermined,
             ErrorCategory.Testing,
-            "Could not determine the ETL platform from the project ({details})",
+            "Could not determine the ETL platform from the project ({Details})",
             "Pass --platform explicitly ({Platforms})");
 
         Register(

@@ -68,12 +68,83 @@ public sealed class PythonJobTests
         WriteCustomersTable(user);
         Assert.True(user.Run("testbed", "init").ExitCode == 0);
         Assert.True(user.Run("testbed", "generate", "--rows", "3").ExitCode == 0);
+        Assert.Matches(@"20\d\d-\d\d-\d\dT\d\d:\d\d:\d\d", user.Run("testbed", "load", "--check-source", "-s", "src").Output);
 
         var run = user.Run("testbed", "load", "-s", "src");
 
         Assert.True(run.ExitCode == 0, run.ToString());
         Assert.Equal("3", Psql(postgres, "db1", "SELECT count(*) FROM customers WHERE email LIKE '%@%'"));
         Assert.Equal("3", Psql(postgres, "demo", "SELECT count(*) FROM customers WHERE full_name LIKE '% %'"));
+    }
+
+    [Fact]
+    public void Testbed_load_loads_and_empties_the_parent_table_around_the_table_whose_foreign_key_references_it()
+    {
+        using var postgres = new SnowflakeStandIn.Tests.LocalPostgres();
+        const string Tables = "CREATE TABLE public.customers (id INT PRIMARY KEY, full_name VARCHAR(60), email VARCHAR(80)); "
+            + "CREATE TABLE public.orders (id INT PRIMARY KEY, customer_id INT NOT NULL REFERENCES public.customers (id))";
+        Psql(postgres, "postgres", "CREATE DATABASE db1");
+        Psql(postgres, "postgres", "CREATE DATABASE demo");
+        Psql(postgres, "db1", Tables);
+        Psql(postgres, "demo", Tables);
+        using var user = StandInUser(postgres, "postgresql");
+        Assert.True(user.Run("init", "-n", "demo", "-l", "Postgresql").ExitCode == 0);
+        Assert.True(user.Run("project", "defaults", "set", "--database", "DEMO").ExitCode == 0);
+        WriteCustomersTable(user);
+        var registry = Path.Combine(user.WorkDir, ".scai", "registry", "code-units.json");
+        File.WriteAllText(registry, File.ReadAllText(registry).Replace("]}", """
+            ,{"schemaVersion": 1, "kind": "databaseObject", "id": "00000000-0000-0000-0000-000000000002", "inScope": true,
+              "source": {"platform": "postgres", "database": "db1", "schema": "public", "name": "orders", "objectType": "table"},
+              "files": {"artifacts": {"path": "artifacts/db1/public/orders"}}}]}
+            """));
+        ScaiUser.WriteUserFile(Path.Combine(user.WorkDir, "artifacts", "db1", "public", "orders", "testbed", "orders.testbed.json"), """
+            {"object": "db1.public.orders", "object_type": "TABLE", "branches": [], "predicates": [], "edges": [],
+             "assignments": [], "partition_column": null, "partition_range": null, "primary_key": ["id"], "columns": [
+              {"name": "id", "type": "INT", "primary_key": true, "is_integer": true, "enum_domain": []},
+              {"name": "customer_id", "type": "INT", "is_integer": true, "enum_domain": [], "foreign_key": true,
+               "foreign_key_referenced_table": "db1.public.customers", "foreign_key_referenced_column": "id"}]}
+            """);
+        Assert.True(user.Run("testbed", "init").ExitCode == 0);
+        Assert.True(user.Run("testbed", "generate", "--rows", "3").ExitCode == 0);
+        Assert.True(user.Run("testbed", "load", "-s", "src").ExitCode == 0);
+
+        var again = user.Run("testbed", "load", "-s", "src");
+
+        Assert.True(again.ExitCode == 0, again.ToString());
+        Assert.Equal("3", Psql(postgres, "db1", "SELECT count(*) FROM orders JOIN customers ON customers.id = orders.customer_id"));
+        Assert.Equal("3", Psql(postgres, "demo", "SELECT count(*) FROM orders JOIN customers ON customers.id = orders.customer_id"));
+    }
+
+    [Fact]
+    public void Test_capture_calls_a_procedure_of_the_registry_signature_with_its_case_arguments()
+    {
+        using var postgres = new SnowflakeStandIn.Tests.LocalPostgres();
+        Psql(postgres, "postgres", "CREATE DATABASE db1");
+        Psql(postgres, "postgres", "CREATE DATABASE demo");
+        const string Procedure = "CREATE PROCEDURE public.refresh_orders(p integer) LANGUAGE plpgsql AS $$ BEGIN "
+            + "IF p < 0 THEN RAISE EXCEPTION 'negative'; END IF; END; $$";
+        Psql(postgres, "db1", Procedure);
+        Psql(postgres, "demo", Procedure);
+        using var user = StandInUser(postgres, "redshift");
+        Assert.True(user.Run("init", "-n", "demo", "-l", "Redshift").ExitCode == 0);
+        ScaiUser.WriteUserFile(Path.Combine(user.WorkDir, ".scai", "registry", "code-units.json"), """
+            {"schemaVersion": 1, "codeUnits": [
+             {"schemaVersion": 1, "kind": "databaseObject", "id": "00000000-0000-0000-0000-0000000000b1", "inScope": true,
+              "source": {"platform": "redshift", "database": "db1", "schema": "public", "name": "refresh_orders", "objectType": "procedure"},
+              "signature": {"parameters": {"arguments": [{"name": "p", "type": "integer", "direction": "in"}]}},
+              "files": {"source": {"path": "source/refresh_orders.sql"}, "artifacts": {"path": "artifacts/refresh_orders"}}}]}
+            """);
+        ScaiUser.WriteUserFile(Path.Combine(user.WorkDir, "source", "refresh_orders.sql"), Procedure);
+        Assert.True(user.Run("test", "seed", "--no-execution-log", "-s", "src").ExitCode == 0);
+        var cases = Path.Combine(user.WorkDir, "artifacts", "refresh_orders", "test", "refresh_orders.yml");
+        File.WriteAllText(cases, File.ReadAllText(cases).Replace("  # test_cases:\n  # - [<p>]", "  test_cases:\n  - [2]\n  - [-1]"));
+
+        var capture = user.Run("test", "capture", "-s", "src");
+
+        Assert.Contains("✅ refresh_orders#1", capture.Output);
+        Assert.Contains("❌ refresh_orders#2", capture.Output);
+        Assert.NotEqual(0, capture.ExitCode);
+        Assert.Contains("\"refresh_orders#1\"", File.ReadAllText(Path.Combine(user.WorkDir, ".scai", "baselines", "refresh_orders.json")));
     }
 
     /// <summary>A user whose Snowflake connection is the stand-in on <paramref name="postgres"/> (database demo) and
@@ -147,6 +218,22 @@ public sealed class PythonJobTests
     }
 
     [Fact]
+    public void Test_etl_validate_infers_the_platform_from_the_converted_package()
+    {
+        using var user = PythonUser("SqlServer");
+        ScaiUser.WriteUserFile(Path.Combine(user.WorkDir, ".scai", "registry", "code-units.json"), """
+            {"schemaVersion": 1, "codeUnits": [
+             {"schemaVersion": 1, "kind": "etl", "id": "00000000-0000-0000-0000-0000000000e1",
+              "source": {"platform": "ssis", "name": "Load", "canonicalName": "Load", "objectType": "ssisPackage"},
+              "files": {"source": {"path": "source/_etl/Load.dtsx"}, "artifacts": {"path": "artifacts/Load"}}}]}
+            """);
+
+        var run = user.Run("test", "etl-validate");
+
+        Assert.Matches(@"Platform\s+│ ssis ", run.Output);
+    }
+
+    [Fact]
     public void Assessment_report_writes_the_code_units_and_the_waves_it_is_given()
     {
         using var user = PythonUser("Postgresql");
@@ -176,8 +263,8 @@ public sealed class PythonJobTests
         Assert.True(user.Run("init", "-n", "demo", "-l", "Redshift").ExitCode == 0);
         ScaiUser.WriteUserFile(Path.Combine(user.WorkDir, ".scai", "registry", "code-units.json"), """
             {"schemaVersion": 1, "codeUnits": [
-             {"schemaVersion": 1, "kind": "databaseObject", "id": "00000000-0000-0000-0000-0000000000a1", "inScope": true,
-              "source": {"platform": "redshift", "database": "db1", "schema": "public", "name": "add_order", "objectType": "procedure"},
+             {"schemaVersion": 1, "kind": "definition", "id": "00000000-0000-0000-0000-0000000000a1", "inScope": true,
+              "source": {"platform": "redshift", "database": "db1", "schema": "public", "name": "add_order", "canonicalName": "db1.public.add_order", "objectType": "procedure"},
               "files": {"source": {"path": "source/add_order.sql"}, "artifacts": {"path": "artifacts/add_order"}}}]}
             """);
         ScaiUser.WriteUserFile(Path.Combine(user.WorkDir, "source", "add_order.sql"), Procedure);
@@ -193,5 +280,12 @@ public sealed class PythonJobTests
         Assert.Contains("\"21.0\"", File.ReadAllText(Path.Combine(user.WorkDir, ".scai", "baselines", "add_order.json")));
         Assert.True(validate.ExitCode == 0, validate.ToString());
         Assert.Contains("✅ add_order#2", validate.Output);
+        // --only-cases takes the cases' numbers: case 1 runs alone.
+        var first = user.Run("test", "validate", "--only-cases", "1");
+        Assert.Contains("✅ add_order#1", first.Output);
+        Assert.DoesNotContain("add_order#2", first.Output);
+        // --coverage writes the run's coverage report under .scai/coverage.
+        var covered = user.Run("test", "validate", "--coverage");
+        Assert.True(File.Exists(Path.Combine(user.WorkDir, ".scai", "coverage", "report", "coverage-report.json")), covered.ToString());
     }
 }

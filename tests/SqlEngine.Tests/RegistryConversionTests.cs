@@ -24,6 +24,7 @@ public sealed class RegistryConversionTests
         var paths = ProjectPaths.GetCurrentProjectPaths(user.WorkDir);
         File.WriteAllText(Path.Combine(paths.Source, "customers.sql"), "CREATE TABLE customers (id integer, name text);\n");
         File.WriteAllText(Path.Combine(paths.Source, "v_customers.sql"), "CREATE VIEW v_customers AS SELECT id, name FROM customers;\n");
+        File.WriteAllText(Path.Combine(paths.Source, "order_items.sql"), "CREATE TABLE sales.order_items (id integer, qty integer);\n");
         File.WriteAllText(Path.Combine(paths.Source, "customer_count.sql"), "CREATE OR REPLACE FUNCTION customer_count() RETURNS integer AS $$\nDECLARE n integer;\nBEGIN\n  SELECT count(*) INTO n FROM customers;\n  RETURN n;\nEND;\n$$ LANGUAGE plpgsql;\n");
 
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
@@ -39,14 +40,19 @@ public sealed class RegistryConversionTests
         Assert.True(find.ExitCode == 0, find.ToString());
         Assert.Matches(@"│ customers\s+│ Table", find.Output);
         Assert.Matches(@"│ v_customers\s+│ View", find.Output);
+        // The target's name is the object's own, its schema apart: the schema shows once.
+        Assert.Matches(@"│ sales\.order_items\s+│ Table", find.Output);
+        Assert.Contains("Accepted changes from 1 object in", user.Run("code", "accept", "--where", "source.name = 'v_customers'").Output);
         var accept = user.Run("code", "accept");
         Assert.True(accept.ExitCode == 0, accept.ToString());
-        Assert.Contains("Accepted changes from 3 objects", accept.Output);
+        Assert.Contains("Accepted changes from 4 objects", accept.Output);
         Assert.True(File.Exists(Path.Combine(paths.Snowflake, "v_customers.sql")));
-        // The units are written as the kind that code adopt counts.
-        Assert.Contains("tables/views (2)", user.Run("code", "adopt", "status").Output);
-        // The view depends on its table, so the in-scope pair (a function is registered out of scope) has one root.
-        Assert.Contains("2 objects, 1 roots", user.Run("assessment", "waves", "coverage").Output);
+        // The units are written as the kind that code adopt counts, and its details name each of them.
+        var adopt = user.Run("code", "adopt", "status", "--details").Output;
+        Assert.Contains("tables/views (3)", adopt);
+        Assert.Contains("\n  sales.order_items\n", adopt);
+        // The view depends on its table, so the in-scope three (a function is registered out of scope) have two roots.
+        Assert.Contains("3 objects, 2 roots", user.Run("assessment", "waves", "coverage").Output);
         // The markers carry numbered codes, so each of the function's two issues is counted.
         Assert.Equal(0, user.Run("assessment", "conversion-issues").ExitCode);
         Assert.Contains("\"total_instances\": 2", File.ReadAllText(Path.Combine(user.WorkDir, "artifacts", "assessment", "conversion-issues.json")));

@@ -129,10 +129,28 @@ public sealed class DatabaseObjectCodeUnitBuilder : SqlObjectCodeUnitBuilderProv
         {
             Database = CoalesceTargetIdentity(report.SnowflakeDatabase, info.SourceDatabase),
             Schema = CoalesceTargetIdentity(report.SnowflakeSchema, info.SourceSchema),
-            Name = CoalesceTargetIdentity(report.SnowflakeBaseName, info.SourceName) ?? string.Empty,
+            Name = CoalesceTargetIdentity(LastNamePart(report.SnowflakeBaseName), info.SourceName) ?? string.Empty,
             ObjectType = ResolveTargetObjectType(report, info),
             Format = info.TargetFormat
         };
+    }
+
+    /// <summary>
+    /// The base name is the converted object's name as written, qualified by its schema ("sales.order_items");
+    /// the target keeps its schema and database apart, so its name is the part after the last dot outside quotes.
+    /// </summary>
+    private static string LastNamePart(string name)
+    {
+        var quoted = false;
+        for (var i = (name ?? string.Empty).Length - 1; i >= 0; i--)
+        {
+            if (name[i] == '"')
+                quoted = !quoted;
+            else if (name[i] == '.' && !quoted)
+                return name[(i + 1)..];
+        }
+
+        return name;
     }
 
     /// <summary>

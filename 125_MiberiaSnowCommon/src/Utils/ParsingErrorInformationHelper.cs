@@ -29,16 +29,16 @@ public static class ParsingErrorInformationHelper
     }
 
     /// <summary>
-    /// The arguments of the parsing-error EWI of <paramref name="errorNode"/>, read from the message of the parse
-    /// error the parser recorded for it on the current source: the token the failed statement starts at, the text
+    /// The arguments of the parsing-error EWI of <paramref name="errorNode"/>, read from the parse error the parser
+    /// recorded for it on the current source: its line and column, then from its message the token the failed statement starts at, the text
     /// the grammar expected, the last matching token with its line and column, and the failed token with its line
     /// and column. A part the message does not give is <see cref="UnavailableInformationPlaceholder"/>.
     /// (Added: callers in this part, 032 and 186 use it; the class held only its patterns.)
     /// </summary>
     public static string[] GetArgumentsForParsingError(ICompound errorNode, ISqlTransformContext context)
     {
-        var message = context?.CurrentItem?.Source?.Errors
-            .FirstOrDefault(error => ReferenceEquals(error.Node, errorNode))?.Text ?? string.Empty;
+        var error = context?.CurrentItem?.Source?.Errors.FirstOrDefault(e => ReferenceEquals(e.Node, errorNode));
+        var message = error?.Text ?? string.Empty;
 
         var startAndExpected = StartTokenAndExpectedExtractor.Match(message);
         var lastMatching = LastMatchingTokenExtractor.Match(message);
@@ -46,6 +46,7 @@ public static class ParsingErrorInformationHelper
 
         return new[]
         {
+            error?.Line.ToString() ?? UnavailableInformationPlaceholder, error?.Column.ToString() ?? UnavailableInformationPlaceholder,
             Group(startAndExpected, 1), Group(startAndExpected, 2),
             Group(lastMatching, 1), Group(lastMatching, 2), Group(lastMatching, 3),
             Group(failed, 1), Group(failed, 2), Group(failed, 3),

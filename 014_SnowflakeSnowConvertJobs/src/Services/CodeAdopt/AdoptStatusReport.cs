@@ -86,7 +86,7 @@ internal static class AdoptStatusReport
             TablesViewsNotStabilized = objectsOpen.Select(unit => new ObjectPending
             {
                 Id = unit.Id,
-                Name = unit.Source?.CanonicalName,
+                Name = SourceLabel(unit),
                 ObjectType = AdoptCatalog.SourceType(unit),
                 Status = catalog.MidwayStatus(unit) ?? "not_processed"
             }).ToList(),
@@ -157,7 +157,7 @@ internal static class AdoptStatusReport
                 TablesViews = objectsDone.Select(unit => new AppliedObject
                 {
                     Id = unit.Id,
-                    Name = unit.Source?.CanonicalName,
+                    Name = SourceLabel(unit),
                     ObjectType = AdoptCatalog.SourceType(unit),
                     Target = TargetLabel(unit),
                     Status = "stabilized"
@@ -169,7 +169,7 @@ internal static class AdoptStatusReport
                     TablesViews = objectsSkipped.Select(unit => new NamedUnit
                     {
                         Id = unit.Id,
-                        Name = unit.Source?.CanonicalName,
+                        Name = SourceLabel(unit),
                         ObjectType = AdoptCatalog.SourceType(unit)
                     }).ToList()
                 }
@@ -345,6 +345,13 @@ internal static class AdoptStatusReport
         // and name. Each of these may be null.
         return AdoptNames.JoinFqn(unit.Target?.Database, unit.Target?.Schema, unit.Target?.Name);
     }
+
+    /// <summary>
+    /// The source's canonical name; a unit the conversion wrote without one is named by its qualified source name.
+    /// </summary>
+    private static string SourceLabel(CodeUnit unit) => !string.IsNullOrEmpty(unit.Source?.CanonicalName)
+        ? unit.Source!.CanonicalName!
+        : AdoptNames.JoinFqn(unit.Source?.Database, unit.Source?.Schema, unit.Source?.Name);
 
     private static NamedUnit Named(CodeUnit unit) => new() { Id = unit.Id, Name = unit.Source?.Name };
 

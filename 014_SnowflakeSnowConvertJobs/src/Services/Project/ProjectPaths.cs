@@ -289,7 +289,7 @@ public static class ProjectPaths
         Path.Combine(projectRoot, ReportsRoot, Lineage, CurLineageReportFileName);
 
     public static string GetEtlRegistryDir(string projectRoot) =>
-        Path.Combine(projectRoot, Registry);
+        Path.Combine(projectRoot, SnowCtRoot, Registry);
 
     /// <summary>
     /// Subdirectories that <c>scai init</c> creates if missing.

@@ -71,14 +71,17 @@ public class CodeAcceptCommand(
                 return Task.FromResult(Result.Failure(filteredResult.Error));
             }
 
-            // Registry IDs are matched case-insensitively, and blank IDs are dropped so that an
-            // empty CodeUnitId in the report can never match an unnamed registry entry.
-            var matchingIds = filteredResult.Data.Select(cu => cu.Id).Where(id => !string.IsNullOrWhiteSpace(id)).ToHashSet(StringComparer.OrdinalIgnoreCase);
+            // The registry's ids are its own (GUIDs), not the report's CodeUnitId: a matching unit names its
+            // source file (relative to the project), and the report names the same file relative to the converted
+            // folder, so a report row is kept when a matching unit's source path ends with its file name. Blank
+            // paths are dropped so that an empty FileName can never match an unnamed registry entry.
+            var matchingPaths = filteredResult.Data.Select(cu => cu.Files?.Source?.Path?.Replace('\\', '/'))
+                .Where(path => !string.IsNullOrWhiteSpace(path)).ToList();
             // Backslashes become forward slashes so that report names written with Windows
             // separators compare equal to the names the accept service uses; the set also ignores
             // case.
             fileNamesToAccept = reportResult.Data.CodeUnits
-                .Where(row => matchingIds.Contains(row.CodeUnitId))
+                .Where(row => matchingPaths.Any(path => IsSameFile(path!, row.FileName.Replace('\\', '/'))))
                 .Select(cu => cu.FileName.Replace('\\', '/'))
                 .Where(name => !string.IsNullOrWhiteSpace(name))
                 .ToHashSet(StringComparer.OrdinalIgnoreCase);
@@ -166,4 +169,9 @@ public class CodeAcceptCommand(
 
         return Task.FromResult(Result.Success());
     }
+
+    private static bool IsSameFile(string registryPath, string reportFileName) =>
+        !string.IsNullOrWhiteSpace(reportFileName)
+        && (registryPath.Equals(reportFileName, StringComparison.OrdinalIgnoreCase)
+            || registryPath.EndsWith("/" + reportFileName, StringComparison.OrdinalIgnoreCase));
 }

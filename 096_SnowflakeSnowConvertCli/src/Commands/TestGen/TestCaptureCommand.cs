@@ -37,6 +37,10 @@ public class TestCaptureCommand
     protected override SnowflakeResolutionPolicy SnowflakePolicy =>
         _keepBaselines ? SnowflakeResolutionPolicy.LocalMetadataOptional : base.SnowflakePolicy;
 
+    /// <summary>A case the source rejected is an error of the capture, and fails the run as its summary says.</summary>
+    protected override bool HasFailures(TestGenerationResult result)
+        => result.Failed > 0 || result.Errors > 0;
+
     public TestCaptureCommand(
         ITestGenerationOrchestrator orchestrator,
         Console.Writers.IResultWriter<TestCaptureOptions, TestGenerationResult> writer,

@@ -237,7 +237,7 @@ public class TestEtlValidateCommand : TestGenerationCommandBase<TestEtlValidateO
             return Result<string>.Failure(findResult.Error);
 
         var etlUnits = (findResult.Data ?? [])
-            .Where(cu => cu.Kind == CodeUnitKind.EtlWorkflow)
+            .Where(cu => cu.Kind == CodeUnitKind.Etl)
             .ToList();
 
         // Only units that carry a platform count. Distinct collapses repeats, so ten units from
