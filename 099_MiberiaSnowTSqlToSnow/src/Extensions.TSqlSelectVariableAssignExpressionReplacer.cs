@@ -89,7 +89,7 @@ public class TSqlSelectVariableAssignExpressionReplacer(
                             // Truncation to the declared character length is applied only for
                             // plain "=" assignment; compound operators such as "+=" stop after the
                             // XML step.
-                            if (((TSqlOperator)originalAssign.Operator).Kind != Operator.Eq)
+                            if (((TSqlOperator)originalAssign.Operator).Kind != Transact.Sql.Ast.Operator.Assignment)
                             {
                                 break;
                             }

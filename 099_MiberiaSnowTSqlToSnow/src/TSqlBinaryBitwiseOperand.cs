@@ -56,7 +56,7 @@ public static class TSqlBinaryBitwiseOperand
         // and are left unconverted.
         if (!TryReadSingleByte(originalOperand, out var substring))
         {
-            issue = MigratingBitwiseBinaryOperations;
+            issue = BinaryBitwiseOperandNotConverted;
             return convertedOperand;
         }
 
@@ -64,7 +64,7 @@ public static class TSqlBinaryBitwiseOperand
         // rewritten; otherwise the operand is flagged as unsupported.
         if (!TryReadSingleByte(convertedOperand, out var convertedSubstring))
         {
-            issue = BinaryBitwiseOperandNormalizationUnsupported;
+            issue = BinaryBitwiseByteReadNotConverted;
             return convertedOperand;
         }
 
@@ -76,7 +76,7 @@ public static class TSqlBinaryBitwiseOperand
         if (!IsStableSourceStart(start, context)
             || !IsStableConvertedStart(convertedStart, start))
         {
-            issue = BinaryBitwiseOperandNormalizationUnsupported;
+            issue = BinaryBitwiseByteReadNotConverted;
             return convertedOperand;
         }
 
@@ -96,7 +96,7 @@ public static class TSqlBinaryBitwiseOperand
             Sql.Argument(Sql.LiteralExpr((SqlLiteral)1)),
             Sql.Argument(Sql.LiteralExpr((SqlLiteral)0))
         ], context);
-        var bytes = convertedSubstring.Copy(arguments: left, context: context);
+        var bytes = convertedSubstring.Copy(argumentList: left, trackerTokenSource: context);
         var expression = Sql.CaseExpr(null,
         [
             Sql.CaseWhen(

@@ -36,7 +36,7 @@ namespace Miberia.Snow.TSqlToSnow
 			var elseStatement = BuildElseStatementWithSetEquivalent(node.CaseOption, variableToAssign, context);
 			// A simple CASE keeps its operand in parentheses; a searched CASE has none and passes
 			// null.
-			SqlExpr expression = node.Expr.HasValue? Sql.ParenthesizedExpr(new List<SqlExpr> { node.Expr }) : null;
+			SqlExpr expression = node.Expr.HasValue? Sql.ParenthesizedExpr(new List<SqlExpr> { node.Expr.Value }) : null;
 
 			context.IsInsideCaseStatement = false;
 			return Sql.CaseStatement(expression, whenStatements, elseStatement);
@@ -71,7 +71,7 @@ namespace Miberia.Snow.TSqlToSnow
 				statements.Add(
 					Sql.CaseWhenStatement(
 						seqBuilder.Build(), 
-						Sequence.Of(Sf.Stat(valuesToAssign[index], true))
+						Sequence.Create<ISqlStatement>(Sf.Stat(valuesToAssign[index], true))
 						)
 					);
 			}

@@ -87,7 +87,7 @@ namespace Miberia.Snow.TSqlToSnow
                 // that share this context.
                 ctx.IsStringForExecuteStatement = true;
                 var transformer = new TSqlEmbeddedTransformer<TSqlToSnowContext>(ctx, node);
-                DynamicTSqlTransformationHelper.TransformExecutedStringExpression(node.Expr, ctx, transformer, out var transformedExpression);
+                DynamicTSqlTransformationHelper.TransformExecutedStringExpression(node.Expr.Value, ctx, transformer, out var transformedExpression);
                 ctx.IsStringForExecuteStatement = false;
 
                 var objectInsertExpression = BuildObjectInsertExpression(variableName, propertyName, transformedExpression);
@@ -127,7 +127,7 @@ namespace Miberia.Snow.TSqlToSnow
 
                 if (node.Expr is { HasValue: true }
                     && node.Operator is { HasValue: true }
-                    && ((TSqlOperator)node.Operator.Value).Kind == Transact.Sql.Ast.Operator.As)
+                    && ((TSqlOperator)node.Operator.Value).Kind == Transact.Sql.Ast.Operator.Assignment)
                 {
                     var sourceExpression = node.Expr.Value;
                     var targetExpression = node.VariableName.ToNameExpr();
@@ -189,7 +189,8 @@ namespace Miberia.Snow.TSqlToSnow
                         variableTypeName,
                         variableTypeName.GetName(NameFormat.Standard),
                         EwiProcessor,
-                        ctx);
+                        ctx,
+                        CommentPos.Above);
                 }
 
                 // Fixed-width truncation is applied last so it wraps the fully built value. This
@@ -224,11 +225,11 @@ namespace Miberia.Snow.TSqlToSnow
             }
 
             SqlExpr sourceExpression;
-            if (((TSqlOperator)originalNode.Operator.Value).Kind == Transact.Sql.Ast.Operator.As)
+            if (((TSqlOperator)originalNode.Operator.Value).Kind == Transact.Sql.Ast.Operator.Assignment)
             {
                 sourceExpression = originalNode.Expr.Value;
             }
-            else if (((TSqlOperator)originalNode.Operator.Value).Kind == Transact.Sql.Ast.Operator.CompoundAddAssignment)
+            else if (((TSqlOperator)originalNode.Operator.Value).Kind == Transact.Sql.Ast.Operator.AddAssignment)
             {
                 // For '+=' the stored value is var + expr. Its length is judged on the original
                 // operands, for example CHAR(5) 'abc' + 'def' gives 6 characters before
@@ -347,14 +348,14 @@ namespace Miberia.Snow.TSqlToSnow
                 && DynamicSqlAnalyzerCoverage.ShouldSkipLegacyEmbeddedTransform(node.Expr.Value, context);
 
             bool isPlainAssignment = node.Operator is not { HasValue: true }
-                || ((TSqlOperator)node.Operator.Value).Kind == Transact.Sql.Ast.Operator.As;
+                || ((TSqlOperator)node.Operator.Value).Kind == Transact.Sql.Ast.Operator.Assignment;
 
             if (isAssignmentInsideExecutedString)
             {
                 // Assignments inside executed strings are registered with assignment tracking, so
                 // later EXECUTE conversion can follow the variable's value.
                 DynamicSqlTransformationHelper<CollectDynamicTSqlInfoContext>
-                    .RegisterExecuteVariableInContext(modifiedVariableName, context, trackAssignment: true);
+                    .RegisterExecuteVariableInContext(modifiedVariableName, context, true);
             }
 
             if (isAssignmentInsideExecutedString && isPlainAssignment)
@@ -387,7 +388,7 @@ namespace Miberia.Snow.TSqlToSnow
 
                 bool isReadonlyAsExecutedString = TSqlDynamicSqlDropIndexRecognizer.TransformOnlyExecutedString(
                     context,
-                    node.Expr,
+                    node.Expr.Value,
                     () => TSqlDynamicSqlDropIndexRecognizer.IsReadOnlyAsExecutedString(modifiedVariableName, context),
                     out expression,
                     node,
@@ -438,7 +439,7 @@ namespace Miberia.Snow.TSqlToSnow
             // operator would throw.
             SqlExpr assignedExpression = ((TSqlOperator)node.Operator.Value).Kind switch
             {
-                Transact.Sql.Ast.Operator.CompoundAddAssignment =>
+                Transact.Sql.Ast.Operator.AddAssignment =>
                     TSqlPlusSemantics.BuildAddAssignment(
                         textStoreSourceExpr,
                         variableNameExpr,
@@ -447,15 +448,15 @@ namespace Miberia.Snow.TSqlToSnow
                         context,
                         EwiProcessor,
                         isAssignmentInsideExecutedString),
-                Transact.Sql.Ast.Operator.CompoundSubtractAssignment => Sql.Minus(variableNameExpr, expression),
-                Transact.Sql.Ast.Operator.CompoundMultiplyAssignment => Sql.Mult(variableNameExpr, expression),
-                Transact.Sql.Ast.Operator.CompoundDivideAssignment => Sql.Div(variableNameExpr, expression),
-                Transact.Sql.Ast.Operator.CompoundModuloAssignment => Sql.Mod(variableNameExpr, expression),
-                Transact.Sql.Ast.Operator.CompoundBitwiseAndAssignment =>
+                Transact.Sql.Ast.Operator.SubtractAssignment => Sql.Minus(variableNameExpr, expression),
+                Transact.Sql.Ast.Operator.MultiplyAssignment => Sql.Mult(variableNameExpr, expression),
+                Transact.Sql.Ast.Operator.DivideAssignment => Sql.Div(variableNameExpr, expression),
+                Transact.Sql.Ast.Operator.ModulusAssignment => Sql.Mod(variableNameExpr, expression),
+                Transact.Sql.Ast.Operator.BitwiseAndAssignment =>
                     TSqlBitwiseCallBuilder.Build("BITAND", variableNameExpr, expression, textStoreSourceExpr, assignmentSource, context),
-                Transact.Sql.Ast.Operator.CompoundBitwiseOrAssignment =>
+                Transact.Sql.Ast.Operator.BitwiseOrAssignment =>
                     TSqlBitwiseCallBuilder.Build("BITOR", variableNameExpr, expression, textStoreSourceExpr, assignmentSource, context),
-                Transact.Sql.Ast.Operator.CompoundBitwiseXorAssignment =>
+                Transact.Sql.Ast.Operator.BitwiseExclusiveOrAssignment =>
                     TSqlBitwiseCallBuilder.Build("BITXOR", variableNameExpr, expression, textStoreSourceExpr, assignmentSource, context),
                 _ => ConvertCharacterPlus(
                     expression,

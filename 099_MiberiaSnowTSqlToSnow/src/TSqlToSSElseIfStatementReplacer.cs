@@ -4,7 +4,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.TSqlToSnow.Utils;
 using System.ComponentModel.Composition;
-using TSqlSnowScriptBranchGuard = Miberia.Snow.TSqlToSnow.Utilities.TSqlSnowScriptBranchGuard;
 
 namespace Miberia.Snow.TSqlToSnow
 {
@@ -30,7 +29,7 @@ namespace Miberia.Snow.TSqlToSnow
         protected override SfElseIf NewNode(SqlElseIf node, TSqlToSnowContext ctx)
         {
             return Sf.ElseIf(Sql.ElseIfStartDefinition(), node.ConditionalExpression,
-                            isStat: true, TSqlSnowScriptBranchGuard.GuardStatements(node.Statements, ctx));
+                            then: true, TSqlSnowScriptBranchGuard.GuardStatements(node.Statements, ctx));
         }
     }
 }

@@ -3,7 +3,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.TSqlToSnow.Utils;
 using System.ComponentModel.Composition;
-using TSqlSnowScriptBranchGuard = Miberia.Snow.TSqlToSnow.Utilities.TSqlSnowScriptBranchGuard;
 
 namespace Miberia.Snow.TSqlToSnow
 {

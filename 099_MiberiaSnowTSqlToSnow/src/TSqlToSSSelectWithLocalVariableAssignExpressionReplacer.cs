@@ -57,7 +57,7 @@ namespace Miberia.Snow.TSqlToSnow
                         variableName = variableNameName.GetName(NameFormat.Constant);
                         // The variable is reassigned here, so any string template recorded for it
                         // would be stale.
-                        ctx.VariableStringTemplates.Remove(variableNameName.RemoveAtCharacterFromName());
+                        ctx.VariableStringTemplates.Remove(NameManipulationUtils.RemoveAtCharacterFromName(variableNameName));
                     }
                     TSqlLocalVariableAssignExpression originalItem = null;
                     if (originalBody is not null && i < originalBody.Columns.Count && originalBody.Columns[i] is TSqlLocalVariableAssignExpression originalColumn)
@@ -73,7 +73,7 @@ namespace Miberia.Snow.TSqlToSnow
                     SqlExpr resultWidth = null;
                     // A plain assignment takes the width of its value; a compound assignment
                     // leaves the width null unless it is expanded below.
-                    if (item.Operator.Kind == Operator.Assign)
+                    if (item.Operator.Kind == Transact.Sql.Ast.Operator.Assignment)
                     {
                         resultWidth = valueTarget;
                     }
@@ -82,7 +82,7 @@ namespace Miberia.Snow.TSqlToSnow
                         expression = TSqlXmlRawTextStoreRendering.RenderAsText(expression, ctx);
                     }
 
-                    if (ExpandsAddAssignment(node, ctx) && item.Operator.Kind == Operator.AddAssignment)
+                    if (ExpandsAddAssignment(node, ctx) && item.Operator.Kind == Transact.Sql.Ast.Operator.AddAssignment)
                     {
                         var left = item.Variable;
                         if (left is not null)
@@ -153,11 +153,11 @@ namespace Miberia.Snow.TSqlToSnow
             }
             if (ewi && !IsLoweredToRowLoop(ctx))
             {
-                EwiProcessor.AddEwiDecoration(selectBody, ctx, IssueName.InsertOneByOne, [$"SELECT"]);
+                EwiProcessor.AddEwiDecoration(selectBody, ctx, IssueName.InsertOneByOne, args: [$"SELECT"]);
             }
             if (TSqlSelectAssignmentIntoSupport.HasNestedQueryInAssignments(node))
             {
-                EwiProcessor.AddEwiDecoration(selectBody, ctx, IssueName.NotSupportedYet, [NestedQueryInAssignmentList]);
+                EwiProcessor.AddEwiDecoration(selectBody, ctx, IssueName.NotSupportedYet, args: [NestedQueryInAssignmentList]);
             }
 
             return selectBody;
@@ -226,7 +226,7 @@ namespace Miberia.Snow.TSqlToSnow
 
             return node.Columns.OfType<TSqlLocalVariableAssignExpression>()
                 .All(assignment => assignment.Variable is ISqlName variableName
-                    && declared.Contains(variableName.RemoveAtCharacterFromName()));
+                    && declared.Contains(NameManipulationUtils.RemoveAtCharacterFromName(variableName)));
         }
 
         private static bool IsLoweredToRowLoop(TSqlToSnowContext ctx)

@@ -43,7 +43,7 @@ namespace Miberia.Snow.TSqlToSnow
             var condition = node.Condition;
             // The body is rewritten with mutable state allowed, since loop bodies may reassign
             // variables between iterations.
-            var statements = TSqlErrorGuardShape.RewriteStatementSequence(rawBody.Statements, ctx, hasMutableState: true);
+            var statements = TSqlErrorGuardShape.RewriteStatementSequence(rawBody.Statements, ctx, insideLoop: true);
             // A condition that is already parenthesized is kept as is; anything else is wrapped,
             // so the output never gets doubled parentheses.
             var replacementCondition = condition is SqlParenthesizedExpr
@@ -56,18 +56,18 @@ namespace Miberia.Snow.TSqlToSnow
             var guardedStatements = TSqlSnowScriptBranchGuard.GuardNestedBlocks(statements, ctx);
             if (hasEmptyBody)
             {
-                // A body with nothing executable gets a BREAK, flagged with a warning, so the
+                // A body with nothing executable gets a BREAK, so the
                 // converted loop ends instead of spinning on an unchanged condition.
                 guardedStatements = AddDefaultBreak(guardedStatements);
             }
 
             // Comments are cut from the original nodes so they move onto the new loop and body
             // rather than being dropped or emitted twice.
-            var whileComments = CommentUtils.CutNodeComments(ref node);
-            var bodyComments = CommentUtils.CutNodeComments(ref rawBody);
-            var emptyStatComments = default(Comments);
+            var whileComments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
+            var bodyComments = CommentUtils.CutNodeComments(ref rawBody, EmbeddedCommentsBehavior.All);
+            var emptyStatComments = new Comments();
             emptyStatComments.Add(null, null, null, NodeCommentsUtils.GetFlatComments(bodyComments));
-            var body = Sql.LoopBody(guardedStatements, embeddedStatement: true, commentTag: null, comments: emptyStatComments);
+            var body = Sql.LoopBody(guardedStatements, end_: true, comments: emptyStatComments);
 
             result = Sql.While(replacementCondition, body, whileComments.ToCommentsStruct());
             return true;
@@ -90,7 +90,7 @@ namespace Miberia.Snow.TSqlToSnow
                 if (statement is TSqlEmptyStat)
                     continue;
 
-                if (TSqlSnowScriptBranchGuard.EmitsExecutableStatement(statement, context.ItemInstance))
+                if (TSqlSnowScriptBranchGuard.EmitsExecutableStatement([statement], context.ItemInstance))
                     return false;
             }
 
@@ -99,7 +99,7 @@ namespace Miberia.Snow.TSqlToSnow
 
         private Sequence<ISqlStatement> AddDefaultBreak(Sequence<ISqlStatement> statements)
         {
-            var breakStat = Sf.Stat(Sql.FlowInterruptionStatement(FlowInterruptionAction.Break), ewi: true);
+            var breakStat = Sf.Stat(Sql.FlowInterruptionStatement(FlowInterruptionAction.Break));
             if (statements.IsEmpty)
                 return [breakStat];
 

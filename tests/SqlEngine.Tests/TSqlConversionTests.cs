@@ -66,6 +66,15 @@ public sealed class TSqlConversionTests : IDisposable
                     RETURN (SELECT SUM(total) FROM dbo.orders WHERE customer_id = @id);
                 END
                 """),
+            ("classify.sql", """
+                CREATE PROCEDURE dbo.classify @id INT, @label VARCHAR(20) OUTPUT AS
+                BEGIN
+                    DECLARE @t MONEY;
+                    SELECT @t = total FROM dbo.orders WHERE id = @id;
+                    IF @t > 100 SET @label = 'big'; ELSE IF @t > 10 SET @label = 'medium'; ELSE SET @label = 'small';
+                    WHILE @t > 0 BEGIN SET @t = @t - 50; END
+                END
+                """),
             ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
         // MONEY becomes NUMBER(38, 4) (099's data type replacer); the #temp table becomes a temporary table, its references too; the view's literal converts.
         Assert.Contains("total NUMBER(38, 4)", Converted(output, "orders.sql"));
@@ -82,6 +91,12 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("EXECUTE AS CALLER AS $$ DECLARE LIMIT INT = :N;", procedure);
         Assert.Contains("EXCEPTION WHEN OTHER THEN", procedure);
         Assert.Contains("SQLERRM; END; $$", procedure);
+        // The body's T-SQL becomes Snowflake Scripting: assignment SELECT as SELECT ... INTO, SET as :=, ELSE IF as ELSEIF, WHILE as a loop.
+        var classify = Converted(output, "classify.sql");
+        Assert.Contains("SELECT total INTO :T FROM dbo.orders WHERE id = :ID;", classify);
+        Assert.Contains("LABEL := 'medium';", classify);
+        Assert.Contains("ELSEIF(:T > 10) THEN", classify);
+        Assert.Contains("WHILE(:T > 0) LOOP", classify);
     }
 
     [Fact]
@@ -103,6 +118,15 @@ public sealed class TSqlConversionTests : IDisposable
                     SELECT name FROM dbo.customers WHERE id = @id
                 END
                 """),
+            ("classify.sql", """
+                CREATE PROCEDURE dbo.classify @id INT, @label VARCHAR(20) OUTPUT AS
+                BEGIN
+                    DECLARE @t MONEY
+                    SELECT @t = total FROM dbo.orders WHERE id = @id
+                    IF @t > 100 SELECT @label = 'big' ELSE IF @t > 10 SELECT @label = 'medium' ELSE SELECT @label = 'small'
+                    WHILE @t > 0 BEGIN SELECT @t = @t - 50 END
+                END
+                """),
             ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
         // The procedure becomes a Snowflake Scripting procedure, not commented out (SSC-EWI-0013).
         var procedure = Converted(output, "get_customer.sql");
@@ -110,5 +134,12 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("RETURNS STRING LANGUAGE SQL", procedure);
         Assert.Contains("AS $$ BEGIN SELECT name FROM dbo.customers", procedure);
         Assert.DoesNotContain("SSC-EWI-0013", procedure);
+        // Its assignment SELECTs become SELECT ... INTO, ELSE IF becomes ELSEIF and WHILE a loop.
+        var classify = Converted(output, "classify.sql");
+        Assert.Contains("SELECT 'medium' INTO :LABEL;", classify);
+        Assert.Contains("ELSEIF(:T > 10) THEN", classify);
+        Assert.Contains("WHILE(:T > 0) LOOP", classify);
+        Assert.DoesNotContain("MissingElementInTarget", classify);
+        Assert.DoesNotContain("MissingElementInTarget", procedure); // what a rule converted (statement, parameter, body) is not marked missing
     }
 }

@@ -273,7 +273,7 @@ public class TSqlRuntimeAssembledSqlLowerer : ITSqlRuntimeAssembledSqlLowerer
         // argument, and the rest start as NULL.
         for (int index = 0; index < batch.Variables.Count; index++)
         {
-            SqlExpr initializer = Sql.LiteralExpr(Sql.Literal(NullKeyword, LiteralKind.Other));
+            SqlExpr initializer = Sql.LiteralExpr(Sql.Literal(NullKeyword, LiteralKind.Null));
             if (index < batch.ParameterCount)
             {
                 initializer = TSqlSpExecuteSqlNativeLowering.CoerceInitializer(batch.Variables[index],
@@ -463,7 +463,7 @@ public class TSqlRuntimeAssembledSqlLowerer : ITSqlRuntimeAssembledSqlLowerer
             context.RuntimeAssembledOriginIndex = index;
         }
         Location location = default;
-        if (!node.GetLocation(context.CurrentFileLocator, ref location))
+        if (!node.GetLocation(context.CurrentFileLocator, out location))
         {
             return null;
         }
@@ -478,7 +478,7 @@ public class TSqlRuntimeAssembledSqlLowerer : ITSqlRuntimeAssembledSqlLowerer
         Location location = default;
         foreach (var descendant in originRoot.DescendentCompounds(false))
         {
-            if (descendant.GetLocation(locator, ref location))
+            if (descendant.GetLocation(locator, out location))
             {
                 var key = (descendant.TypeId, location.Offset1);
                 // The first descendant found with a given type and offset is kept, and later ones

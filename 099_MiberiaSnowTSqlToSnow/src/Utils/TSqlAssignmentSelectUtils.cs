@@ -30,7 +30,7 @@ public static class TSqlAssignmentSelectUtils
     {
         if (!IsAssignmentOnlySelect(node)) return false;
         return node.SelectBody.Columns.All(static column =>
-            column is TSqlLocalVariableAssignExpression assign && assign.Operator.Kind == Operator.Assign);
+            column is TSqlLocalVariableAssignExpression assign && assign.Operator.Kind == Transact.Sql.Ast.Operator.Assignment);
     }
 
     public static bool IsPlainAssignmentOnlySelect(SqlSelect node)
@@ -75,7 +75,7 @@ public static class TSqlAssignmentSelectUtils
         bool exact = ctx.TypeSolver.IsExactNumberType(type.Value);
         // Numeric and SqTinyInt are admitted here even when the type solver does not report them
         // as exact.
-        bool valid = type.Value is SqlType.Numeric or SqlType.SqTinyInt;
+        bool valid = type.Value is SqlType.Numeric or SqlType.Tinyint;
         if (!(exact || valid)) return false;
         var size = type.Size;
         // Only a zero or absent scale counts as integral; decimal(10,2) is rejected even though
@@ -103,10 +103,10 @@ public static class TSqlAssignmentSelectUtils
             case SqlType.Decimal:
             case SqlType.Numeric:
                 return TryGetDecimalRange(type, out range);
-            case SqlType.SqSmallInt:
+            case SqlType.Smallint:
                 range = new IntegralRange(short.MinValue, short.MaxValue);
                 return true;
-            case SqlType.SqTinyInt:
+            case SqlType.Tinyint:
                 range = new IntegralRange(TinyintLow, TinyintHigh);
                 return true;
             default:

@@ -352,8 +352,8 @@ public static class TSqlSetRowcountLoopUtils
 
             // Compound operators such as += give no fixed result and NULL assignments can still
             // satisfy an IS NULL filter, so only plain assignments of non-null literals are kept.
-            if (assignment.AssignmentOperator.Kind == Operator.EqualTo
-                && Unparenthesize(assignment.Expr) is SqlLiteralExpr { Literal.Kind: not LiteralKind.NullLiteral } literal)
+            if (assignment.AssignmentOperator.Kind == Miberia.Transact.Sql.Ast.Operator.Assignment
+                && Unparenthesize(assignment.Expr) is SqlLiteralExpr { Literal.Kind: not Miberia.AnsiSql.AST.LiteralKind.Null } literal)
             {
                 // A column assigned twice keeps its last literal.
                 assignments[assignment.Name.GetName(NameFormat.Regular)] = literal;
@@ -431,8 +431,8 @@ public static class TSqlSetRowcountLoopUtils
         value = 0m;
         // A signed literal is rejected, so a filter of -1 is never treated as a number here.
         if (literal is SqlSignedNumericLiteral { Sign.HasValue: true }
-            || literal.Literal.Kind is not (LiteralKind.NumericLiteral or LiteralKind.ExactNumericLiteral or
-                                            LiteralKind.ApproximateNumericLiteral))
+            || literal.Literal.Kind is not (Miberia.AnsiSql.AST.LiteralKind.Number or Miberia.AnsiSql.AST.LiteralKind.Integer
+                                            or Miberia.AnsiSql.AST.LiteralKind.Decimal or Miberia.AnsiSql.AST.LiteralKind.Real))
         {
             return false;
         }
@@ -504,7 +504,7 @@ public static class TSqlSetRowcountLoopUtils
         return statement is not null
             && TSqlSetRowcountUtils.Unwrap(statement) is SqlFlowInterruptionStatement
             {
-                Action.Kind: Keyword.Break, LabelName.HasValue: false, Condition.HasValue: false
+                Action.Kind: Miberia.AnsiSql.AST.Keyword.Break, LabelName.HasValue: false, Condition.HasValue: false
             };
     }
 

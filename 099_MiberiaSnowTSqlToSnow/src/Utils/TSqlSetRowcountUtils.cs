@@ -304,7 +304,7 @@ public static class TSqlSetRowcountUtils
     {
         // Descendants do not include the statement itself, so a statement that is itself an
         // assignment is added in front.
-        var assignments = statement.Descendants(onlyDescendOneLevel: false).OfType<ISqlVariableAssignment>();
+        var assignments = statement.Descendants().OfType<ISqlVariableAssignment>();
         if (statement is ISqlVariableAssignment self)
             assignments = assignments.Prepend(self);
 
@@ -318,7 +318,7 @@ public static class TSqlSetRowcountUtils
         var occurrences = 0;
         foreach (var statement in statements)
         {
-            foreach (var node in statement.Descendants(onlyDescendOneLevel: false))
+            foreach (var node in statement.Descendants())
             {
                 // Names are compared case-insensitively in unquoted form, so @Limit and @LIMIT
                 // count as the same variable.
