@@ -48,7 +48,7 @@ namespace Miberia.Snow.Db2ToSnow
 				return true;
 			}
 
-			return base.IsNodeSupported(node, target);
+			return base.IsNodeSupported(node, target) || IsReplacedByTranslationRule(node);
 		}
 	}
 }

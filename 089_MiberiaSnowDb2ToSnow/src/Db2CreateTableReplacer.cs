@@ -71,14 +71,9 @@ public class Db2CreateTableReplacer : Db2TopLevelObjectReplaceAstDelegate<SqlCre
         // The untransformed statement is kept separately because computed-column metrics and
         // stripping need the source columns, not the rewritten ones.
         var originalCreateTable = ctx.OriginalNode as SqlCreateTable;
-        if (objectTaggingUtils != null)
-        {
-            objectTaggingUtils.AddCommentClauseToTable(node, ctx, out result);
-        }
-        else
-        {
-            result = node;
-        }
+        // The tag comment is added once, by the common SqlCreateTableReplacer (also exported for
+        // Db2, at a lower priority, so it runs after this one).
+        result = node;
 
         // A policy is added only when at least one column carried a SECURED WITH label.
         if (ctx.SecurityLabelAndNames.Count > 0)

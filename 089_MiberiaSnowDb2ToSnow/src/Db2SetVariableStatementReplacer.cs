@@ -23,11 +23,11 @@ namespace Miberia.Snow.Db2ToSnow
         /// </summary>
         protected override ISqlStatementWithTermination[] NewNodes(ISqlStatementWithTermination node, ToSnowContext ctx)
         {
-            return ((node.GetStatement() as ISqlSetStatement).GetParts().Select(x =>
-               Sf.Stat(Sf.AssignStat(x.GetTarget(), x.GetValue()),
-                    scriptPrefix: true
-                )
-            )).ToArray();
+            // Db2SetVariableElement is the set body that holds the target and the value. The array is of
+            // the result type (an SfStat[] would not take the comment-preserving copies).
+            return ((node.GetStatement() as ISqlSetStatement).GetParts().Cast<Miberia.DB2.Sql.Ast.Db2SetVariableElement>().Select(x =>
+               Sf.Stat(Sf.AssignStat(x.GetTarget(), x.GetValue()), semicolon: true)
+            )).ToArray<ISqlStatementWithTermination>();
         }
     }
 }

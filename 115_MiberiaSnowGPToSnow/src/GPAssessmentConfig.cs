@@ -37,7 +37,8 @@ namespace Miberia.Snow.GPToSnow
                 PgsFunctionalEquivalentNodes.PgsToSql.Contains(typeName) ||
                 GPFunctionalEquivalentNodes.GPToSql.Contains(typeName) ||
                 GPsFunctionalEquivalentNodes.GPsToSql.Contains(typeName) ||
-                base.IsNodeSupported(node, target);
+                base.IsNodeSupported(node, target) ||
+                IsReplacedByTranslationRule(node);
         }
     }
 }

@@ -39,7 +39,7 @@ public class BQDeclareStatementReplacer : MultiReplaceAstDelegate<BQStat, SfStat
                     Sql.LocalVariableDeclare(
                         Sql.NameList(new List<SqlName> { variableName }), // Declare one variable for each variable in variableDefinition
                         dataType,
-                        variableDefinition.AssignExpression.Value))));
+                        variableDefinition.AssignExpression.Value)), semicolon: true));
 
         return definitions.ToArray();
     }

@@ -39,7 +39,7 @@ namespace Miberia.Snow.BQToSnow
             // SET (a, b) = (1, 2), a gets 1 and b gets 2.
             foreach (SqlName variableName in bqSetLocalVar.VariableName)
             {
-                var splitName = bqSetLocalVar.VariableName.ToArrayList().GetRef(position);
+                var splitName = bqSetLocalVar.VariableName.ToList()[position];
                 var assignExpression = GetAssignExpression(bqSetLocalVar.AssignExpression.Value.Value as SqlExpr,
                     position);
                 // Variables decorated as session variables keep the SET form. Every other variable
@@ -62,7 +62,7 @@ namespace Miberia.Snow.BQToSnow
         private void GetTranslateWithSessionVariable(SqlName name, SqlExpr expr,
             ref ArrayList<SqlStat> assignStats)
         {
-            var assign = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Assign)
+            var assign = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)
             );
             assignStats.Add(Sf.Stat(BQ.SetLocalVariable(null,
                         Sequence.Create<SqlName, SqlComma>(name), null, Sql.LocalVariableAssignExpression(assign, expr),
@@ -84,7 +84,7 @@ namespace Miberia.Snow.BQToSnow
             return expr switch
             {
                 SqlSingleNameExpr sqlSingleNameExpr => sqlSingleNameExpr.GetExpr(),
-                SqlParenthesizedExpr sqlParenthesizedExpr => sqlParenthesizedExpr.Expr.ToArrayList().GetRef(position),
+                SqlParenthesizedExpr sqlParenthesizedExpr => sqlParenthesizedExpr.Expr.ToList()[position],
                 _ => expr
             };
         }

@@ -162,7 +162,7 @@ public class RSProcedureRoutineBodyDollarQuoteReplacer :
                     Sql.LocalVariableDeclare(
                         Sql.NameList(new SqlName[] { Sql.SimpleName(outParameter.Name) }),
                         Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Variant))))),
-                    isMultiDeclaration: true));
+                    semicolon: true));
             }
 
             var sourceStatements = body.Statements.ToList();

@@ -27,7 +27,7 @@ public class RSRefcursorOutDeclarePreProcess : BaseSearchAstDelegate<PgLocalVari
             node.VariablesNames.Names.First,
             key => ctx.SymbolResolver.GetSymbol(key));
 
-        if (declareType != Miberia.AnsiSql.AST.SqlType.Refcursor)
+        if (declareType != (Miberia.AnsiSql.AST.SqlType)Miberia.Pg.Sql.Ast.PgType.Refcursor)
             return;
 
         var varName = node.VariablesNames.Names.First.GetName(NameFormat.SimpleQualified);

@@ -30,7 +30,7 @@ public class RSRefcursorVariablePreProcess : BaseSearchAstDelegate<SqlName, RSTo
             return;
         }
 
-        if (localVariableSymbol.Type != SqlType.Refcursor)
+        if (localVariableSymbol.Type != (SqlType)Miberia.Pg.Sql.Ast.PgType.Refcursor)
         {
             return;
         }

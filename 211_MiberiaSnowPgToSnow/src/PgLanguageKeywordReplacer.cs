@@ -26,10 +26,10 @@ public class PgLanguageKeywordReplacer
 
     protected override SqlLanguageName? NewNode(PgLanguageKeyword node, PgToSnowContext ctx)
     {
-        // plpgsql is kept as is, whatever the enclosing routine.
-        if (node.Keyword.Kind == SqlKeywords.PLPGSQL)
+        // plpgsql becomes SQL (Snowflake Scripting), whatever the enclosing routine.
+        if (node.Keyword.Kind == Miberia.Pg.Sql.Ast.Keyword.Plpgsql)
         {
-            return Sql.SpecificLanguage(LanguageName.Plpgsql);
+            return Sql.SpecificLanguage(LanguageName.SQL);
         }
 
         // Any other language inside a function is mapped to Java.

@@ -10,15 +10,22 @@ public sealed partial class ScriptDialectConversionTests
     {
         var output = await Convert(SourceDialect.Db2, "Db2",
             ("customers", "CREATE TABLE customers (id INTEGER NOT NULL, name VARCHAR(100), born TIMESTAMP);\n"),
+            ("orders", "CREATE TABLE orders (id INTEGER, total NUMERIC(12,2), created TIMESTAMP DEFAULT CURRENT TIMESTAMP);\n"),
+            ("top_orders", "SELECT id FROM orders ORDER BY total DESC FETCH FIRST 10 ROWS ONLY;\n"),
             ("customer_names", "CREATE VIEW customer_names AS SELECT name FROM customers;\n"),
-            ("rename_customer", "CREATE PROCEDURE rename_customer(IN x INTEGER)\nLANGUAGE SQL\nBEGIN\n  UPDATE customers SET name = 'x' WHERE id = x;\nEND;\n"),
+            ("rename_customer", "CREATE PROCEDURE rename_customer(IN x INTEGER, OUT n INTEGER)\nLANGUAGE SQL\nBEGIN\n  SET n = x;\n  UPDATE customers SET name = 'x' WHERE id = x;\nEND;\n"),
             ("broken", "CREATE TABLE broken (id INTEGER,, name VARCHAR(10);\n"));
 
         var customers = Converted(output, "customers");
         Assert.Contains("CREATE TABLE customers(id INTEGER NOT NULL, name VARCHAR(100), born TIMESTAMP)", customers);
         Assert.Contains("\"component\": \"db2\"", customers);
         Assert.Contains("AS SELECT name FROM customers;", Converted(output, "customer_names"));
-        Assert.Contains("CREATE PROCEDURE rename_customer(IN x INTEGER) RETURNS VARCHAR LANGUAGE SQL", Converted(output, "rename_customer"));
+        Assert.Contains("CREATE PROCEDURE rename_customer(x INTEGER, n OUT INTEGER) RETURNS VARCHAR LANGUAGE SQL", Converted(output, "rename_customer"));
+        Assert.Contains("n := x;", Converted(output, "rename_customer"));
+        var orders = Converted(output, "orders");
+        Assert.Contains("total NUMERIC(12, 2), created TIMESTAMP DEFAULT CURRENT_TIMESTAMP())", orders);
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(orders, "COMMENT = "));
+        Assert.Contains("ORDER BY total DESC FETCH FIRST 10 ROWS ONLY;", Converted(output, "top_orders"));
         AssertParsingError(output, "broken");
     }
 }

@@ -47,13 +47,17 @@ public sealed class DialectConversionTests : IDisposable
     {
         var output = await ConvertAsync(SourceDialect.Redshift,
             ("customers.sql", "CREATE TABLE customers (id INTEGER, name VARCHAR(100));"),
-            ("orders.sql", "CREATE TABLE orders (id INTEGER, customer_id INTEGER);"),
+            ("orders.sql", "CREATE TABLE orders (id INTEGER, customer_id INTEGER, total NUMERIC(12,2));"),
             ("customer_orders.sql", "CREATE VIEW customer_orders AS SELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;"),
             ("raise_ids.sql", "CREATE PROCEDURE raise_ids(x INTEGER) AS $$\nBEGIN\n  UPDATE orders SET id = id + x;\nEND;\n$$ LANGUAGE plpgsql;"),
+            ("bump.sql", "CREATE PROCEDURE bump(x INTEGER) LANGUAGE plpgsql AS $$\nDECLARE n NUMERIC(12,2);\nBEGIN\n  n := x;\nEND;\n$$;"),
             ("broken.sql", "CREATE TABLE broken (id integer,, name text;"));
         Assert.Contains("\"component\": \"redshift\"", Converted(output, "customers.sql"));
         Assert.Contains("AS SELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;", Converted(output, "customer_orders.sql"));
         Assert.Contains("EXECUTE AS CALLER AS $$ BEGIN UPDATE orders SET id = id + :x; END; $$;", Converted(output, "raise_ids.sql"));
+        Assert.Contains("total NUMBER(12, 2)", Converted(output, "orders.sql"));
+        Assert.Contains("RETURNS BOOLEAN LANGUAGE SQL", Converted(output, "bump.sql"));
+        Assert.Contains("DECLARE n NUMBER(12, 2)", Converted(output, "bump.sql"));
     }
 
     [Fact]
@@ -63,11 +67,13 @@ public sealed class DialectConversionTests : IDisposable
         var output = await ConvertAsync(SourceDialect.Hive,
             ("customers.hql", "CREATE TABLE customers (id INT, name STRING);"),
             ("orders.sql", "CREATE TABLE orders (id INT, customer_id INT);"),
+            ("reload.hql", "INSERT OVERWRITE TABLE orders PARTITION (dt='2024-01-01') SELECT id, customer_id, total, created FROM orders WHERE dt = '2023-12-31';"),
             ("customer_orders.hql", "CREATE VIEW customer_orders AS SELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;"),
             ("broken.hql", "CREATE TABLE broken (id int,, name string;"));
         Assert.StartsWith("CREATE TABLE customers(id INT, name STRING) COMMENT = '", Converted(output, "customers.sql"));
         Assert.Contains("\"component\": \"hive\"", Converted(output, "orders.sql"));
         Assert.Contains("CREATE VIEW customer_orders COMMENT = '", Converted(output, "customer_orders.sql"));
+        Assert.Contains("INSERT OVERWRITE INTO orders SELECT id, customer_id, total, created FROM orders WHERE dt = '2023-12-31';", Converted(output, "reload.sql"));
     }
 
     [Fact]
@@ -86,9 +92,10 @@ public sealed class DialectConversionTests : IDisposable
     {
         var output = await ConvertAsync(SourceDialect.BigQuery,
             ("customers.sql", "CREATE TABLE dataset1.customers (id INT64, name STRING);"),
-            ("orders.sql", "CREATE TABLE dataset1.orders (id INT64, customer_id INT64);"),
+            ("orders.sql", "CREATE TABLE dataset1.orders (id INT64, customer_id INT64, total NUMERIC(12,2));"),
             ("customer_names.sql", "CREATE VIEW dataset1.customer_names AS SELECT c.name FROM dataset1.customers c WHERE c.id > 1;"),
             ("raise_ids.sql", "CREATE PROCEDURE dataset1.raise_ids(x INT64)\nBEGIN\n  UPDATE dataset1.orders SET id = id + x WHERE TRUE;\nEND;"),
+            ("bump.sql", "CREATE PROCEDURE dataset1.bump(x INT64, OUT y STRING)\nBEGIN\n  DECLARE n NUMERIC;\n  SET n = x;\n  SET y = 'big';\nEND;"),
             ("broken.sql", "CREATE TABLE dataset1.broken (id INT64,, name STRING;"));
         Assert.StartsWith("CREATE TABLE dataset1.customers(id INTEGER, name STRING) COMMENT = '", Converted(output, "customers.sql"));
         Assert.Contains("\"component\": \"bigquery\"", Converted(output, "customers.sql"));
@@ -97,5 +104,9 @@ public sealed class DialectConversionTests : IDisposable
         Assert.StartsWith("CREATE PROCEDURE dataset1.raise_ids(x INTEGER) RETURNS INT LANGUAGE SQL COMMENT = '", procedure);
         Assert.Contains("EXECUTE AS CALLER AS $$ BEGIN UPDATE dataset1.orders SET id = id + x WHERE TRUE; END; $$;", procedure);
         Assert.StartsWith("!!!RESOLVE EWI!!!", Converted(output, "broken.sql"));
+        Assert.Contains("total NUMERIC(12, 2)", Converted(output, "orders.sql"));
+        var bump = Converted(output, "bump.sql");
+        Assert.Contains("CREATE PROCEDURE dataset1.bump(x INTEGER, y OUT STRING)", bump);
+        Assert.Contains("n := x;", bump);
     }
 }

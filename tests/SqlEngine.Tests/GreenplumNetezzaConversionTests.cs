@@ -10,12 +10,14 @@ public sealed partial class ScriptDialectConversionTests
     {
         var output = await Convert(SourceDialect.Netezza, "Netezza",
             ("customers", "CREATE TABLE customers (id INTEGER NOT NULL, name VARCHAR(100), born TIMESTAMP) DISTRIBUTE ON (id);\n"),
+            ("orders", "CREATE TABLE orders (id INTEGER, total NUMERIC(12,2)) DISTRIBUTE ON (id);\n"),
             ("customer_names", "CREATE VIEW customer_names AS SELECT name FROM customers;\n"),
             ("broken", "CREATE TABLE broken (id INTEGER,, name VARCHAR(10);\n"));
 
         var customers = Converted(output, "customers");
         Assert.Contains("CREATE TABLE customers(id INTEGER NOT NULL, name VARCHAR(100), born TIMESTAMP) COMMENT", customers);
         Assert.Contains("\"component\": \"netezza\"", customers);
+        Assert.Contains("total NUMBER(12, 2)", Converted(output, "orders"));
         Assert.Contains("AS SELECT name FROM customers;", Converted(output, "customer_names"));
         AssertParsingError(output, "broken");
     }
@@ -25,6 +27,7 @@ public sealed partial class ScriptDialectConversionTests
     {
         var output = await Convert(SourceDialect.Greenplum, "Greenplum",
             ("customers", "CREATE TABLE customers (id INTEGER NOT NULL, name VARCHAR(100), born TIMESTAMP) DISTRIBUTED BY (id);\n"),
+            ("orders", "CREATE TABLE orders (id INTEGER, total NUMERIC(12,2)) DISTRIBUTED BY (id);\n"),
             ("customer_names", "CREATE VIEW customer_names AS SELECT name FROM customers;\n"),
             ("rename_customer", "CREATE FUNCTION rename_customer(x INTEGER) RETURNS VOID AS $$\nBEGIN\n  UPDATE customers SET name = 'x' WHERE id = x;\nEND;\n$$ LANGUAGE plpgsql;\n"),
             ("broken", "CREATE TABLE broken (id INTEGER,, name VARCHAR(10);\n"));
@@ -32,8 +35,10 @@ public sealed partial class ScriptDialectConversionTests
         var customers = Converted(output, "customers");
         Assert.Contains("CREATE TABLE customers(id INTEGER NOT NULL, name VARCHAR(100), born TIMESTAMP) COMMENT", customers);
         Assert.Contains("\"component\": \"greenplum\"", customers);
+        Assert.Contains("total NUMBER(12, 2)", Converted(output, "orders"));
         Assert.Contains("AS SELECT name FROM customers;", Converted(output, "customer_names"));
-        Assert.Contains("CREATE OR REPLACE PROCEDURE rename_customer(x INTEGER) RETURNS VOID LANGUAGE plpgsql", Converted(output, "rename_customer"));
+        Assert.Contains("CREATE OR REPLACE PROCEDURE rename_customer(x INTEGER) RETURNS VARIANT LANGUAGE SQL", Converted(output, "rename_customer"));
+        Assert.Contains("UPDATE customers SET name = 'x' WHERE id = :x;", Converted(output, "rename_customer"));
         AssertParsingError(output, "broken");
     }
 }

@@ -29,6 +29,8 @@ public sealed class PostgresConversionTests : IDisposable
             "CREATE OR REPLACE FUNCTION order_count(cid integer) RETURNS integer AS $$\nDECLARE n integer;\nBEGIN\n  SELECT count(*) INTO n FROM orders WHERE customer_id = cid;\n  RETURN n;\nEND;\n$$ LANGUAGE plpgsql;\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"),
             "CREATE TABLE broken (id integer,, name text;\n");
+        // A syntax error that leaves no matching token to report: the file still comes out, with its parsing error.
+        File.WriteAllText(Path.Combine(input, "shop_broken.sql"), "CREATE TABLE shop.broken (id integer,, name text\n");
 
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -49,6 +51,7 @@ public sealed class PostgresConversionTests : IDisposable
         Assert.Contains("CURRENT_TIMESTAMP()", customers);
         Assert.DoesNotContain("now()", customers);
         Assert.Contains("\"component\": \"postgresql\"", customers);
+        Assert.Contains("total NUMBER(10, 2)", Converted("orders"));
         var view = Converted("customer_totals");
         Assert.Contains("CREATE VIEW customer_totals COMMENT = '", view);
         Assert.Contains("SUM(o.total) AS total FROM customers c JOIN orders o ON o.customer_id = c.id GROUP BY c.name;", view);
@@ -57,7 +60,9 @@ public sealed class PostgresConversionTests : IDisposable
         // The syntax error: behind an EWI marker in the output, and a parsing error in the issues report.
         Assert.StartsWith("!!!RESOLVE EWI!!!", Converted("broken"));
         var issues = File.ReadAllLines(Directory.GetFiles(output, "Issues.*.csv", SearchOption.AllDirectories).Single());
-        var parsingError = Assert.Single(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,"));
+        var parsingError = Assert.Single(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,") && line.Contains(",broken.sql,"));
+        Assert.Contains(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,") && line.Contains(",shop_broken.sql,1,1,"));
+        Assert.Contains("CREATE TABLE shop.broken", Converted("shop_broken"));
         Assert.Contains(",broken.sql,1,1,", parsingError);
     }
 
@@ -111,6 +116,7 @@ public sealed class PostgresConversionTests : IDisposable
         var procedure = Converted("fill_orders");
         Assert.Contains("FOR i IN 1 TO cnt LOOP INSERT INTO orders(customer_id, total) VALUES(:i, 0); END LOOP;", procedure);
         Assert.Contains("EXCEPTION WHEN OTHER EXIT THEN", procedure);
+        Assert.Contains("RETURNS BOOLEAN LANGUAGE SQL", procedure);
         foreach (var routine in new[] { function, procedure })
         {
             Assert.DoesNotContain("FUNCTION_NOT_SUPPORTED", routine);

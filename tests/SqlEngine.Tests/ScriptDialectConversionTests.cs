@@ -55,12 +55,15 @@ public sealed partial class ScriptDialectConversionTests : IDisposable
             ("orders", "CREATE TABLE orders (id IDENTITY, customer_id INT, total NUMERIC(10,2)) ORDER BY id;\n"),
             ("customer_totals", "CREATE VIEW customer_totals AS SELECT c.name, SUM(o.total) AS total FROM customers c JOIN orders o ON o.customer_id = c.id GROUP BY c.name;\n"),
             ("raise_totals", "CREATE PROCEDURE raise_totals(x INT) LANGUAGE PLvSQL AS $$\nBEGIN\n  UPDATE orders SET total = total + x;\nEND;\n$$;\n"),
+            ("born_days", "SELECT TO_CHAR(born, 'YYYY-MM-DD') AS day FROM customers;\n"),
             ("broken", "CREATE TABLE broken (id INT,, name VARCHAR(10);\n"));
 
         var customers = Converted(output, "customers");
         Assert.Contains("born TIMESTAMP_NTZ", customers);
         Assert.Contains("\"component\": \"vertica\"", customers);
         Assert.Matches(@"SSC-EWI-\d{4} - ORDERBYUSEDINTABLEDEFINITION", Converted(output, "orders"));
+        Assert.Contains("total NUMERIC(10, 2)", Converted(output, "orders"));
+        Assert.Contains("SELECT TO_CHAR(born, 'YYYY-MM-DD') AS day FROM customers;", Converted(output, "born_days"));
         Assert.Contains("SUM(o.total) AS total FROM customers c JOIN orders o ON o.customer_id = c.id GROUP BY c.name;", Converted(output, "customer_totals"));
         Assert.Contains("CREATE PROCEDURE raise_totals(x INT) LANGUAGE PLvSQL AS $$", Converted(output, "raise_totals"));
         AssertParsingError(output, "broken");

@@ -45,11 +45,13 @@ public sealed class SparkConversionTests : IDisposable
         var output = await ConvertAsync(SourceDialect.Spark,
             ("events.sql", "CREATE TABLE events (id INT, payload STRING, day STRING) USING parquet PARTITIONED BY (day);"),
             ("event_tags.sql", "CREATE VIEW event_tags AS SELECT e.id, t.tag FROM events e LATERAL VIEW explode(split(e.payload, ',')) t AS tag;"),
+            ("reload.sql", "INSERT OVERWRITE TABLE orders PARTITION (dt='2024-01-01') SELECT id, customer_id, total, created FROM orders WHERE dt = '2023-12-31';"),
             ("daily.sql", "CREATE TABLE daily AS SELECT day, COUNT(*) AS n FROM events GROUP BY day;"),
             ("broken.sql", "CREATE TABLE broken (id int,, name string;"));
         Assert.Contains("\"component\": \"spark\"", Converted(output, "events.sql"));
         Assert.StartsWith("CREATE VIEW event_tags COMMENT = '", Converted(output, "event_tags.sql"));
         Assert.StartsWith("CREATE TABLE daily COMMENT = '", Converted(output, "daily.sql"));
+        Assert.StartsWith("INSERT OVERWRITE INTO orders ", Converted(output, "reload.sql"));
     }
 
     [Fact]
@@ -57,6 +59,7 @@ public sealed class SparkConversionTests : IDisposable
     {
         var output = await ConvertAsync(SourceDialect.Databricks,
             ("customers.sql", "CREATE TABLE customers (id BIGINT, name STRING) USING DELTA;"),
+            ("orders_load.sql", "MERGE INTO orders t USING (SELECT 1 AS id, 5 AS customer_id) s ON t.id = s.id\nWHEN MATCHED THEN UPDATE SET customer_id = s.customer_id\nWHEN NOT MATCHED THEN INSERT (id, customer_id) VALUES (s.id, s.customer_id);\nSELECT id, nvl(total, 0) AS t, date_format(created, 'yyyy-MM-dd') AS d FROM orders LIMIT 10;"),
             ("upsert.sql", "MERGE INTO customers t USING updates s ON t.id = s.id WHEN MATCHED THEN UPDATE SET t.name = s.name WHEN NOT MATCHED THEN INSERT (id, name) VALUES (s.id, s.name);"),
             ("notebook.sql", "-- Databricks notebook source\nCREATE TABLE orders (id BIGINT, customer_id BIGINT);\n\n-- COMMAND ----------\n\nSELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;"),
             ("broken.sql", "CREATE TABLE broken (id int,, name string;"));
@@ -67,5 +70,9 @@ public sealed class SparkConversionTests : IDisposable
         Assert.Contains("CREATE TABLE orders(id BIGINT, customer_id BIGINT) COMMENT = '", notebook);
         Assert.Contains("-- COMMAND ----------", notebook);
         Assert.Contains("SELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;", notebook);
+        // The MERGE reads in Snowflake as written, and LIMIT 10 stays whole.
+        var load = Converted(output, "orders_load.sql");
+        Assert.DoesNotContain("MissingElementInTarget", load);
+        Assert.Contains("SELECT id, NVL(total, 0) AS t, TO_VARCHAR(created, 'YYYY-MM-DD') AS d FROM orders LIMIT 10;", load);
     }
 }

@@ -1,3 +1,4 @@
+using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
@@ -38,7 +39,7 @@ namespace Miberia.Snow.BQToSnow.MathematicalFunctions
                 return node;
             }
 
-            var arguments = node.ArgumentList.Arguments.ToArrayList();
+            var arguments = node.ArgumentList.Arguments.ToList();
 
             // A mode that is not a literal cannot be mapped statically, so a warning naming
             // rounding_mode is attached and the node is kept.

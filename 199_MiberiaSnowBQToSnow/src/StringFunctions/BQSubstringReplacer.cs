@@ -23,7 +23,7 @@ namespace Miberia.Snow.BQToSnow.StringFunctions
         protected override SqlFunctionExpr NewNode(SqlFunctionExpr node, BQToSnowContext ctx)
         {
             // Assumes at least a string and a start argument; a call with fewer fails on indexing.
-            var arguments = node.ArgumentList.Arguments.ToArrayList();
+            var arguments = node.ArgumentList.Arguments.ToList();
             SqlArgument inputString = CreatePositionArgumentValidation(arguments[0], arguments[1]);
             arguments[1] = inputString;
             var newNode = node.Copy(null, Sql.ArgumentList(arguments), ctx);

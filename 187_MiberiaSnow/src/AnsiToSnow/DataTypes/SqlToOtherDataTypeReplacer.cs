@@ -24,7 +24,7 @@ namespace Miberia.Snow.AnsiToSnow.DataTypes;
 [Export("Pg->Snow", typeof(IExtensibleAstDelegate))]
 [Export("RS->Snow", typeof(IExtensibleAstDelegate))]
 [Export("Vt->Snow", typeof(IExtensibleAstDelegate))]
-// Not "Ora->Snow": the contract-less mapper has no NUMBER (VARIANT); OraToOther/OraNumberTypeReplacer map Oracle types.
+// Not "Ora->Snow": OraToOther/OraNumberTypeReplacer map Oracle types.
 [Export("TSql->Snow", typeof(IExtensibleAstDelegate))]
 [Export("Sy->Snow", typeof(IExtensibleAstDelegate))]
 public class SqlToOtherDataTypeReplacer : SingleReplaceAstDelegate<SqlDataType, SqlDataType, ToSnowContext>
@@ -60,7 +60,9 @@ public class SqlToOtherDataTypeReplacer : SingleReplaceAstDelegate<SqlDataType, 
     }
 
     /// <summary>
-    /// Types whose size, if any, is removed when mapped.
+    /// Types whose size, if any, is removed when mapped. NUMBER and NUMERIC are not here: the
+    /// contract-less mapper has no delegate for them (it gave VARIANT); they keep their precision and
+    /// scale, or the dialect's own replacers map them.
     /// </summary>
     private static readonly ISet<SqlType> Mappings = new HashSet<SqlType>()
     {
@@ -68,8 +70,6 @@ public class SqlToOtherDataTypeReplacer : SingleReplaceAstDelegate<SqlDataType, 
         SqlType.BIGSERIAL,
         SqlType.Bigint,
         SqlType.Boolean,
-        SqlType.Number,
-        SqlType.Numeric,
         SqlType.Datetime,
         SqlType.Json,
         SqlType.VARIANT,
