@@ -31,6 +31,7 @@ public sealed class SparkConversionTests : IDisposable
             from pyspark.sql import SparkSession
             from pyspark.sql.functions import col, udf
             from pyspark.sql.types import StringType
+            from pyspark.sql import functions as F
 
             spark = SparkSession.builder.appName("job").getOrCreate()
             sales = spark.read.option("header", "true").csv("/data/sales.csv")
@@ -47,6 +48,7 @@ public sealed class SparkConversionTests : IDisposable
         // 162's status rows for the mapped names: their imports become Snowpark's and carry no SPRKPY1032 (a name without a row does).
         Assert.Equal(["from snowflake.snowpark import Session", "from snowflake.snowpark.functions import col, udf"], converted[..2]);
         Assert.StartsWith("from snowflake.snowpark.types import StringType", converted[2]);
+        Assert.Contains(converted, line => line.StartsWith("from snowflake.snowpark import functions as F"));
         var session = Array.IndexOf(converted, "spark = Session.builder.app_name(\"job\", True).getOrCreate()");
         Assert.StartsWith("spark.update_query_tag(", converted[session + 1]);
         // The read resolves as pyspark.sql.readwriter's DataFrameReader, so 111's reader replacer gives its option Snowpark's name.
@@ -57,6 +59,7 @@ public sealed class SparkConversionTests : IDisposable
         Assert.Contains(converted, line => line.StartsWith("totals = sales.with_column(\"amount\"") && line.Contains(".group_by(\"region\")"));
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SparkUsagesInventory.csv")),
             line => line.StartsWith("pyspark.sql.session.SparkSession.read,in,job.py,") && line.Contains(",True,True,Direct,"));
+        Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SparkUsagesInventory.csv")), line => line.StartsWith("pyspark.sql.session.SparkSession.read,in,job.py,") && line.Split(',')[6] == "7");
         // The syntax error is an issue of its file.
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "PythonSnowConvert", "Issues.csv")),
             line => line.StartsWith("SPRKPY1001,") && line.Contains(",broken.py,in,1,"));
@@ -73,6 +76,7 @@ public sealed class SparkConversionTests : IDisposable
             object Job {
               def main(args: Array[String]): Unit = {
                 val spark = SparkSession.builder.appName("job").getOrCreate()
+                val other = SparkSession.builder().appName("other").getOrCreate()
                 val sales = spark.read.option("header", "true").csv("/data/sales.csv")
                 val totals = sales.withColumn("amount", col("amount").cast("double")).filter(col("amount") > 0).groupBy("region").agg(sum("amount"))
                 spark.sql("SELECT region, count(*) FROM sales GROUP BY region").show()
@@ -83,10 +87,12 @@ public sealed class SparkConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "Broken.scala"), "object Broken {\n  def f( = 1\n}\n");
         var output = Convert(input);
 
-        // 016's Spark symbols resolve the file's imports and calls; scala.map and 162's rows make SparkSession Snowpark's Session.
+        // 016's Spark symbols resolve the file's imports and calls; scala.map and 162's rows make SparkSession Snowpark's Session,
+        // and 035's session replacer builds it from the connection.properties it writes beside the output.
         var converted = File.ReadAllText(Path.Combine(output, "Output", "Job.scala"));
         Assert.StartsWith("import com.snowflake.snowpark.Session", converted);
-        Assert.Contains("val spark = Session.builder.appName(\"job\").getOrCreate()", converted);
+        Assert.Contains("val spark = Session.builder.configFile(\"connection.properties\")", converted);
+        Assert.Contains("val other = Session.builder.configFile(\"connection.properties\")", converted);
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SparkUsagesInventory.csv")),
             line => line.StartsWith("org.apache.spark.sql.DataFrame.groupBy,in,Job.scala,") && line.Contains(",True,True,Direct,"));
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SparkUsagesInventory.csv")),

@@ -15,7 +15,9 @@ public static class NodeExt
     {
         if (node is null)
             return default;
-        node.GetLocation(locator, out Location location);
+        // A compound the parser built without a location of its own stands where its first token does.
+        if (!node.GetLocation(locator, out Location location) && node is ICompound compound && compound.GetStart() is { } start)
+            start.GetLocation(locator, out location);
         return location;
     }
 

@@ -62,6 +62,7 @@ public class ParsingErrorsTask : ItemsTaskBase
 
     private static readonly Regex CellRegex = new(@" (at cell [0-9]+)", RegexOptions.Compiled);
     private static readonly Regex LastQuotedValue = new(@"^.*'([^']*)'[^']*$");
+    private static readonly Regex LastTokenWithLocation = new(@"'([^']*)' at line (\d+), column (\d+)[^']*$");
 
     public ParsingErrorsTask(IFileSystem fileSystem, bool parallelize) : base("Processing parsing errors", parallelize)
     {
@@ -139,9 +140,7 @@ public class ParsingErrorsTask : ItemsTaskBase
             {
                 continue;
             }
-            var line = error.Line;
-            var column = error.Column;
-            var parsingErrorLocation = new ParsingErrorLocation(GetLastTokenTextFromMessage(error.Message), line, column);
+            var parsingErrorLocation = GetFailedTokenLocation(error);
             var nodeType = source.GetType().ToString();
             var additionalText = GetCellMessageIfExists(error);
             var parsingErrorIssueCode = GetErrorCodeForParsingWithRecovery(source);
@@ -218,9 +217,10 @@ public class ParsingErrorsTask : ItemsTaskBase
         else if (astSource.Errors.Count > 0)
         {
             var firstError = astSource.Errors[0];
-            line = firstError.Line;
-            col = firstError.Column;
-            token = GetLastTokenTextFromMessage(firstError.Message);
+            var failedTokenLocation = GetFailedTokenLocation(firstError);
+            line = failedTokenLocation.Line;
+            col = failedTokenLocation.Column;
+            token = failedTokenLocation.Token;
         }
 
         return new ParsingErrorLocation(token, line, col);
@@ -234,6 +234,18 @@ public class ParsingErrorsTask : ItemsTaskBase
             SclSource => PrettyPrintUtils.SclPrettyPrint(astSource, false),
             _ => null
         };
+    }
+
+    /// <summary>
+    /// The parser's error stands at the start of the construct it could not parse; the message's last token
+    /// ("FAILED TOKEN: ':' at line 5, column 7.") is where it failed, and the location reported with that token.
+    /// </summary>
+    private static IParsingErrorLocation GetFailedTokenLocation(ParseError error)
+    {
+        var match = LastTokenWithLocation.Match(error.Message.FirstOrDefault() ?? string.Empty);
+        return match.Success
+            ? new ParsingErrorLocation(match.Groups[1].Value, int.Parse(match.Groups[2].Value), int.Parse(match.Groups[3].Value))
+            : new ParsingErrorLocation(GetLastTokenTextFromMessage(error.Message), error.Line, error.Column);
     }
 
     /// <summary>

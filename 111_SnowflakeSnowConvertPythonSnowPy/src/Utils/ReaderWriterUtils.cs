@@ -134,7 +134,7 @@ public static class ReaderWriterUtils
                     FillFormat(ref result, currentValue);
                     // A format call marks the chain as read or written through the session reader
                     // or writer, whichever direction it is.
-                    result.FormatType = ReaderWriterFormatType.SPARK_SESS_READ_WRITE_METHOD;
+                    result.FormatType = ReaderWriterFormatType.Format;
                     break;
                 case "load":
                 case "save":
@@ -142,7 +142,7 @@ public static class ReaderWriterUtils
                     // keyword argument "format".
                     currentValue = PyArgsResolver.GetArgLiteralValue(funcCall, 1, "format");
                     FillFormat(ref result, currentValue);
-                    result.FormatType = name == "load" ? ReaderWriterFormatType.DATAFRAME_READER : ReaderWriterFormatType.DATAFRAME_WRITER;
+                    result.FormatType = name == "load" ? ReaderWriterFormatType.Load : ReaderWriterFormatType.Save;
                     break;
                 case "option":
                     var opt = GetOption(funcCall);
@@ -153,7 +153,7 @@ public static class ReaderWriterUtils
                     // Any other call name, such as csv or parquet, is treated as the format
                     // itself, so a name that is not a format gives Unknown.
                     FillFormat(ref result, name);
-                    result.FormatType = ReaderWriterFormatType.AUTOCAST_CALL;
+                    result.FormatType = ReaderWriterFormatType.Specific;
                     break;
             }
         }

@@ -7,5 +7,7 @@ public enum SqlParsingStatus
 {
     Success,
     Failed,
-    Partial
+    Partial,
+    // The SQL literal went through the SQL converters (111 SqlEmbeddedCollector: a PyLiteralSql argument).
+    Custom
 }

@@ -30,5 +30,7 @@ public enum ReaderWriterFormat
     XML = Xml,
     JDBC = Jdbc,
     Unknown = Undefined,
-    UNKNOWN = Undefined
+    UNKNOWN = Undefined,
+    // An ODBC connection, whose URL 111's PyFuncCallCollector records without its query string.
+    ODBC
 }

@@ -64,7 +64,9 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Collectors.Functions
             var containsReaderWriterFullName =  symbol.FullName.Contains("pyspark.sql.readwriter.");
             // FormatType comes from context state set by earlier calls in the chain, so this check
             // depends on the visit order of the reader/writer chain.
-            var isCsv = ctx.ReaderWriterFormatInfo.FormatType == ReaderWriterFormatType.CSV && containsReaderWriterFullName;
+            // A call named by its format (csv(...), parquet(...)) takes the path; other calls of the chain (mode) do not.
+            var isCsv = ctx.ReaderWriterFormatInfo.FormatType == ReaderWriterFormatType.Specific && containsReaderWriterFullName
+                && Enum.TryParse<ReaderWriterFormat>(symbol.Name, true, out _);
             var fullNameOption = ReaderWriterUtils.FullNameOption.Contains(symbol.FullName);
             var fullNameOptions = ReaderWriterUtils.FullNameOptions.Contains(symbol.FullName);
             // A CSV format alone would match every reader/writer call, so option/options calls are
@@ -252,7 +254,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Collectors.Functions
         {
             if (symbol.FullName == CrossJoinFullName)
             {
-                return JoinType.CROSS;
+                return JoinType.Cross;
             }
 
             // An unresolvable or missing "how" gives an empty name and falls through to INNER,
@@ -261,13 +263,13 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Collectors.Functions
 
             return typeName switch
             {
-                "inner" => JoinType.INNER,
-                "outer" or "full" or "fullouter" or "full_outer" => JoinType.OUTER,
-                "left" or "leftouter" or "left_outer" => JoinType.LEFT,
-                "right" or "rightouter" or "right_outer" => JoinType.RIGHT,
-                "anti" or "left_anti" or "leftanti" => JoinType.ANTI,
-                "semi" or "left_semi" or "leftsemi" => JoinType.SEMI,
-                _ => JoinType.INNER
+                "inner" => JoinType.Inner,
+                "outer" or "full" or "fullouter" or "full_outer" => JoinType.Outer,
+                "left" or "leftouter" or "left_outer" => JoinType.Left,
+                "right" or "rightouter" or "right_outer" => JoinType.Right,
+                "anti" or "left_anti" or "leftanti" => JoinType.Anti,
+                "semi" or "left_semi" or "leftsemi" => JoinType.Semi,
+                _ => JoinType.Inner
             };
         }
 

@@ -45,7 +45,7 @@ public class SqlEmbeddedCollector : PyCollectorBase<PyFuncCall>
             var sqlParsingStatus = GetParsingStatus(descendants);
             // A PyLiteralSql descendant counts as a literal even when no PyAtomStrings node is
             // present.
-            var hasLiteral = CheckHasLiteral(descendants) || sqlParsingStatus.Equals(SqlParsingStatus.CUSTOM);
+            var hasLiteral = CheckHasLiteral(descendants) || sqlParsingStatus.Equals(SqlParsingStatus.Custom);
             var hasFunction = CheckHasFunction(descendants);
             var hasVariable = CheckHasVariable(descendants);
             // When a function call appears among the arguments, interpolation is always false and
@@ -74,7 +74,7 @@ public class SqlEmbeddedCollector : PyCollectorBase<PyFuncCall>
     private SqlParsingStatus GetParsingStatus(IEnumerable<Zenletia.Common.AST.Compound> descendants)
     {
         var customLiteralExists = descendants.OfType<PyLiteralSql>().Any();
-        return customLiteralExists ? SqlParsingStatus.CUSTOM : SqlParsingStatus.SUCCESS;
+        return customLiteralExists ? SqlParsingStatus.Custom : SqlParsingStatus.Success;
     }
 
     private bool CheckHasLiteral(IEnumerable<Zenletia.Common.AST.Compound> descendants)
@@ -106,7 +106,7 @@ public class SqlEmbeddedCollector : PyCollectorBase<PyFuncCall>
     {
         var stringWriter = new StringWriter();
         var options =
-            PrettyPrinterOptions.Spaced(4, 4, forceTabs: force, lineBreaksQuota: 150000);
+            PrettyPrinterOptions.Spaced(4, 4, forcePrettying: force);
         PyPrettyPrinter.Instance.Print(node, stringWriter, options);
         stringWriter.Close();
         // Line breaks become spaces so multi-line SQL is stored as a single line.

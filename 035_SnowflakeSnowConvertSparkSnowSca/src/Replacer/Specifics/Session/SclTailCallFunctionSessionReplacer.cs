@@ -119,7 +119,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacer.Specifics.Session
             var acc = new List<(StringBuilder, SclTailExpr)>();
             var connectionProperties =
                 SclReplacerUtils.CreateTailCallFunction(ConfigFile,
-                    GetConfigPropertiesArgument());
+                    GetConfigPropertiesArgument(), hasDot: true);
             acc.Add((null, connectionProperties));
 
             foreach (var tail in currentTailList)
