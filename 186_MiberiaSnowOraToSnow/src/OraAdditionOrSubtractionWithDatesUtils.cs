@@ -74,12 +74,12 @@ namespace Miberia.Snow.OraToSnow
 			if (this.IsDateType(leftSymbolType) && rightSymbolType == SqlType.Numeric
 				|| leftSymbolType == SqlType.Numeric && this.IsDateType(rightSymbolType))
 			{
-				this.ewiProcessor.AddEwiDecoration(result, context, (IssueName)ConversionStatus.InvalidNumberOfDays,
+				this.ewiProcessor.AddEwiDecoration(result, context, IssueName.ArithmeticTypesNotSupported,
 					CommentPos.Above, string.Empty);
 			}
 			else
 			{
-				this.ewiProcessor.AddEwiDecoration(result.Left, context, (IssueName)ConversionStatus.InvalidOperationForSymbolType,
+				this.ewiProcessor.AddEwiDecoration(result.Left, context, IssueName.BinaryOperationNotSupported,
 					CommentPos.Above, leftSymbolEwiMessage, rightSymbolEwiMessage);
 			}
 
@@ -89,7 +89,7 @@ namespace Miberia.Snow.OraToSnow
 			if (leftSymbolEwiMessage.Equals(Unknown) && this.symbolTypeHelper.IsDateType(rightSymbolType)
 				|| (this.symbolTypeHelper.IsDateType(leftSymbolType) && rightSymbolEwiMessage.Equals(Unknown)))
 			{
-				var isDiffDates = node.Operator.Kind.Equals(Operator.DateSubtract);
+				var isDiffDates = node.Operator.Kind.Equals(Operator.Minus);
 				var udfName = isDiffDates ? DateDiffUdf : DateAddUdf;
 				return this.EmitUdf(node, udfName, context, isDiffDates ? null : DateAddUdfInterval);
 			}
@@ -141,7 +141,7 @@ namespace Miberia.Snow.OraToSnow
 			var argumentsList = sql.ArgumentList(args);
 			// The UDF manager supplies the invocation; the optional file name selects which UDF
 			// definition it uses.
-			var functionCall = context.UdfManager.GetUdfInvocation(udfName, argumentsList, context, udfFileName: udfFileName);
+			var functionCall = context.UdfManager.GetUdfInvocation(udfName, argumentsList, context, fileName: udfFileName);
 
 			// Decorations such as EWIs on the original node are carried over so they stay attached
 			// to the replacement call.

@@ -159,8 +159,8 @@ namespace Miberia.Snow.OraToSnow
         private static ISqlStatement NewBeginTransaction()
         {
             return Sf.Stat(
-                Sql.BeginTransaction(BeginStartKeywords.Transaction),
-                withTermination: true);
+                Sql.BeginTransaction(BeginStartKeywords.Begin),
+                semicolon: true);
         }
 
         private static bool IsTcl(ISqlStatement statement)
@@ -207,7 +207,7 @@ namespace Miberia.Snow.OraToSnow
                     // unchanged statements keep their identity.
                     return ReferenceEquals(pairedInner, inner)
                         ? statement
-                        : Sf.Stat(pairedInner, withTermination: true, null);
+                        : Sf.Stat(pairedInner, semicolon: true);
                 }
             }
 
@@ -218,13 +218,13 @@ namespace Miberia.Snow.OraToSnow
                 SqlIfStatement ifStatement => PairIfStatement(ifStatement, ctx),
                 SqlLoop loop => loop.Copy(
                     statements: PairNestedStatements(loop.Body.Statements, ctx),
-                    context: ctx),
+                    trackerTokenSource: ctx),
                 SqlForStatement forStatement => forStatement.Copy(
                     loopBody: PairLoopBody(forStatement.LoopBody, ctx),
-                    context: ctx),
+                    trackerTokenSource: ctx),
                 SqlWhile whileStatement => whileStatement.Copy(
                     body: PairLoopBody(whileStatement.Body, ctx),
-                    context: ctx),
+                    trackerTokenSource: ctx),
                 SqlCaseStatement caseStatement => PairCaseStatement(caseStatement, ctx),
                 _ => statement,
             };
@@ -252,14 +252,14 @@ namespace Miberia.Snow.OraToSnow
                     statements: PairNestedStatements(
                         elseIfs[i].Statements,
                         ctx),
-                    context: ctx);
+                    trackerTokenSource: ctx);
             }
 
             return ifStatement.Copy(
                 statements: PairNestedStatements(paired.Statements, ctx),
-                elseIfs: elseIfs.Build(),
+                elseIf: elseIfs.Build(),
                 @else: elseStatement,
-                context: ctx);
+                trackerTokenSource: ctx);
         }
 
         private static SqlCaseStatement PairCaseStatement(
@@ -275,7 +275,7 @@ namespace Miberia.Snow.OraToSnow
                     stats: PairNestedStatements(
                         whenCases[i].Stats,
                         ctx),
-                    context: ctx);
+                    trackerTokenSource: ctx);
             }
 
             var elseCase = paired.ElseCase;
@@ -289,10 +289,10 @@ namespace Miberia.Snow.OraToSnow
 
             // The copy passes a null search expression.
             return paired.Copy(
-                searchExpr: null,
+                valueToMatch: null,
                 whenCases: whenCases.Build(),
                 elseCase: elseCase,
-                context: ctx);
+                trackerTokenSource: ctx);
         }
 
         private static SqlBaseLoopBody PairLoopBody(
@@ -301,7 +301,7 @@ namespace Miberia.Snow.OraToSnow
         {
             return body.Copy(
                 statements: PairNestedStatements(body.Statements, ctx),
-                context: ctx);
+                trackerTokenSource: ctx);
         }
     }
 }

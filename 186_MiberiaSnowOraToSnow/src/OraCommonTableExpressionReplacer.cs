@@ -15,7 +15,7 @@ public class OraCommonTableExpressionReplacer : ScopeReplaceAstDelegate<SqlCommo
     {
         // Only the query name, body and column list are passed on; SEARCH and CYCLE are dropped
         // here, which is why each present clause gets its own EWI below.
-        result = SqlEmit.Instance.CommonTableExpression(node.QueryName, node.Query, false, node.WithColumnNameList, true, null, null);
+        result = SqlEmit.Instance.CommonTableExpression(node.QueryName, node.Query, false, node.WithColumnNameList.HasValue ? node.WithColumnNameList.Value : null, true, null, null);
         if (node.Search.HasValue)
         {
             EwiProcessor.AddEwiDecoration(result, ctx, IssueName.Created_CTE_Search_Clause);

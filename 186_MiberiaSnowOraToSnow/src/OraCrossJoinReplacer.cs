@@ -26,8 +26,8 @@ namespace Miberia.Snow.OraToSnow
             var crossJoin = node as OraCrossJoin;
             return crossJoin is not null
                 && crossJoin.Natural.HasValue
-                ? OraEmit.Instance.CrossJoin(tableReference2: crossJoin.TableReference2)
-                : Sql.NaturalQualifiedJoin(null, true, tableReference2: crossJoin is not null ? (SqlTableReference?)crossJoin.TableReference2 : null);
+                ? OraEmit.Instance.CrossJoin(tableReference2: crossJoin.TableReference2.HasValue ? crossJoin.TableReference2.Value : null)
+                : Sql.NaturalQualifiedJoin(null, true, tableReference2: crossJoin is not null ? (crossJoin.TableReference2.HasValue ? crossJoin.TableReference2.Value : null) : null);
         }
     }
 }

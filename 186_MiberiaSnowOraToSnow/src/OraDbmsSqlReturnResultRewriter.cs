@@ -107,19 +107,17 @@ public static class OraDbmsSqlReturnResultRewriter
         var newBody = compound.Copy(
             declareSection: newDeclare,
             statements: MiberiaAST.Sequence.Create(statements),
-            ctx: ctx);
+            trackerTokenSource: ctx);
 
         var routineBody = Sf.RoutineBody(Sf.DoubleDollarSignBody(
             new[] { Sf.Stat(newBody) }));
 
         result = converted.Copy(
-            procedureName: null,
-            parameters: default,
-            returns: returnPlan.ReturnsClause,
-            procedureDefinition: routineBody,
-            ctx: ctx);
+            returnsClause: returnPlan.ReturnsClause,
+            routineBody: routineBody,
+            trackerTokenSource: ctx);
 
-        original.MarkTransformation(ctx, Miberia.Assessment.AssessmentMode.Model.AssessmentStatus.Transformed);
+        original.MarkTransformation(ctx, Miberia.Assessment.AssessmentMode.Model.AssessmentStatus.Migrated);
         return true;
     }
 
@@ -264,7 +262,7 @@ public static class OraDbmsSqlReturnResultRewriter
         return call.ParameterList.HasValue == false ||
             call.ParameterList.Value.Arguments.Count == 1 ||
             OraDbmsSqlProtocolHelpers.ArgumentAt(call, 1) is SqlLiteralExpr logical &&
-            logical.GetLiteral(LiteralFormat.Logical).Equals("TRUE", StringComparison.OrdinalIgnoreCase);
+            logical.GetLiteral(LiteralFormat.Unquoted).Equals("TRUE", StringComparison.OrdinalIgnoreCase);
     }
 
     private static bool TryBuildReturnsClause(
@@ -331,7 +329,7 @@ public static class OraDbmsSqlReturnResultRewriter
 
                 columns.Add(new ReturnColumn(
                     name,
-                    dataTypeMapper.Transform(sourceType, ctx)));
+                    dataTypeMapper.Transform(AsType(sourceType), ctx)));
             }
 
             schemas.Add(columns);
@@ -359,7 +357,12 @@ public static class OraDbmsSqlReturnResultRewriter
         return true;
     }
 
-    private static IType? ResolveColumnTypeFromQuery(SqlSelect select, ISqlName columnName, OraToSnowContext ctx)
+    /// <summary>
+    /// The solver and the symbol table type a column as a SqlSymbolType; the mapper maps a data type node of that kind.
+    /// </summary>
+    private static IType AsType(SqlSymbolType type) => Sql.SimpleDataType(Sql.TypeAliasKeyword((SqlTypeAlias)(int)type.Value));
+
+    private static SqlSymbolType? ResolveColumnTypeFromQuery(SqlSelect select, ISqlName columnName, OraToSnowContext ctx)
     {
         if (select.SelectBody.FromClause is not { } fromClause)
         {
@@ -480,15 +483,15 @@ public static class OraDbmsSqlReturnResultRewriter
             {
                 var sanitized = RemoveGeneratedErrorReturns(inner.Body.ExceptionHandlerClause.Value, ctx);
                 var block = inner.Copy(
-                    body: inner.Body.Copy(exceptionHandlerClause: sanitized, ctx: ctx),
-                    ctx: ctx);
+                    body: inner.Body.Copy(exceptionHandlerClause: sanitized, trackerTokenSource: ctx),
+                    trackerTokenSource: ctx);
                 if (statement is SfStat sfBlock)
                 {
-                    result.Add(sfBlock.Copy(block, ctx: ctx));
+                    result.Add(sfBlock.Copy(block, trackerTokenSource: ctx));
                 }
                 else if (statement is OraStat oraBlock)
                 {
-                    result.Add(oraBlock.Copy(block, ctx: ctx));
+                    result.Add(oraBlock.Copy(block, trackerTokenSource: ctx));
                 }
                 else
                 {
@@ -505,14 +508,14 @@ public static class OraDbmsSqlReturnResultRewriter
             if (compound is not null && compound.Exception.HasValue)
             {
                 var sanitized = RemoveGeneratedErrorReturns(compound.Exception.Value, ctx);
-                var block = compound.Copy(exception: sanitized, ctx: ctx);
+                var block = compound.Copy(exception: sanitized, trackerTokenSource: ctx);
                 if (statement is SfStat sfBlock)
                 {
-                    result.Add(sfBlock.Copy(block, ctx: ctx));
+                    result.Add(sfBlock.Copy(block, trackerTokenSource: ctx));
                 }
                 else if (statement is OraStat oraBlock)
                 {
-                    result.Add(oraBlock.Copy(block, ctx: ctx));
+                    result.Add(oraBlock.Copy(block, trackerTokenSource: ctx));
                 }
                 else
                 {
@@ -532,12 +535,12 @@ public static class OraDbmsSqlReturnResultRewriter
         var handlers = section.ExceptionHandlers.Select(handler =>
             handler.Copy(
                 statements: MiberiaAST.Sequence.Create(handler.Statements.Where(item => !OraDbmsSqlProtocolHelpers.IsGeneratedErrorReturn(item)).ToList()),
-                ctx: ctx))
+                trackerTokenSource: ctx))
             .ToList();
 
         return section.Copy(
             exceptionHandlers: MiberiaAST.Sequence.Create(handlers),
-            ctx: ctx);
+            trackerTokenSource: ctx);
     }
 
     private static ISqlQuery BindReturnResultQuery(
@@ -554,7 +557,7 @@ public static class OraDbmsSqlReturnResultRewriter
             .Select(column => BindReturnResultColumn(column, plan))
             .ToList();
 
-        return select.Copy(select.SelectBody.Copy(selectList: MiberiaAST.Sequence.Create<SqlExpr, SqlComma>(selectedColumns), ctx: ctx), ctx: ctx);
+        return select.Copy(select.SelectBody.Copy(columns: MiberiaAST.Sequence.Create<SqlExpr, SqlComma>(selectedColumns), trackerTokenSource: ctx), trackerTokenSource: ctx);
     }
 
     private static SqlExpr BindReturnResultColumn(SqlExpr column, ReturnResultPlan plan)
@@ -573,7 +576,7 @@ public static class OraDbmsSqlReturnResultRewriter
             // Without an alias the bare local would become the host-parameter expression, so an
             // alias with its original name is added to keep the column name the RETURNS clause was
             // built from.
-            return Sql.ExprAlias(Sql.HostParameterName(column), Sql.AsClause(Sql.SimpleName(name.GetName(NameFormat.FormatOnly)), withAs: true));
+            return Sql.ExprAlias(Sql.HostParameterName(column), Sql.AsClause(Sql.SimpleName(name.GetName(NameFormat.FormatOnly)), aas: true));
         }
 
         return column;
@@ -619,7 +622,7 @@ public static class OraDbmsSqlReturnResultRewriter
                     var statementsForElseIf = RewriteReturnResultStatements(elseIf.Statements, queries, cursorNames, ctx, ewiProcessor, ref markerAdded);
                     elseIfs.Add(elseIf.Copy(
                         statements: MiberiaAST.Sequence.Create(statementsForElseIf),
-                        ctx: ctx));
+                        trackerTokenSource: ctx));
                 }
 
                 SqlElse? rewrittenElse = null;
@@ -633,15 +636,15 @@ public static class OraDbmsSqlReturnResultRewriter
                     statements: MiberiaAST.Sequence.Create(whenTrue),
                     elseIf: MiberiaAST.Sequence.Create(elseIfs),
                     @else: rewrittenElse,
-                    ctx: ctx);
+                    trackerTokenSource: ctx);
 
                 if (outerStatement is not null)
                 {
-                    result.Add(outerStatement.Copy(ifStatement, ctx: ctx));
+                    result.Add(outerStatement.Copy(ifStatement, trackerTokenSource: ctx));
                 }
                 else if (outerOraStatement is not null)
                 {
-                    result.Add(outerOraStatement.Copy(ifStatement, ctx: ctx));
+                    result.Add(outerOraStatement.Copy(ifStatement, trackerTokenSource: ctx));
                 }
                 else
                 {

@@ -88,6 +88,9 @@ namespace Miberia.Snow.OraToSnow
         private const long CursorFetchRecordFieldNamesKey = 639700000000000101L;
         private const long CursorFetchRecordFlagsKey = 639700000000000102L;
         private const long ForAllPatternKey = 638066116149415029L;
+        // The collector's summary (on the loop) and the replacer's pattern (on the statement) are values of two types,
+        // so each has its own key: a decoration table holds values of one type.
+        private const long ForAllPatternSummaryKey = 639700000000000103L;
 
         private const long ForAllErrorLoggingHandlerKey = 639187200000000002L;
         private const long ForAllErrorLoggingStatementKey = 639187200000000003L;
@@ -1019,12 +1022,12 @@ namespace Miberia.Snow.OraToSnow
 
         public static void SetForAllPatternSummary(this ICompound node, IDecorable instance, ForAllPatternSummary patternSummary)
         {
-            instance.GetDecoration<ForAllPatternSummary>(ForAllPatternKey).Save(node, patternSummary);
+            instance.GetDecoration<ForAllPatternSummary>(ForAllPatternSummaryKey).Save(node, patternSummary);
         }
 
         public static ForAllPatternSummary GetForAllPatternSummary(this ICompound node, IDecorable instance)
         {
-            return GetDecoration<ForAllPatternSummary>(node, instance, ForAllPatternKey, null);
+            return GetDecoration<ForAllPatternSummary>(node, instance, ForAllPatternSummaryKey, null);
         }
 
         public static void MarkForAllAsInvalid(this ICompound node, IDecorable instance)

@@ -247,18 +247,18 @@ internal static class OraDynamicDropShape
 
         switch (suffix)
         {
-            case ISqlName sqlName:
-                targetName = NormalizeTargetName(sqlName.GetName(NameFormat.FullName));
-                return !string.IsNullOrEmpty(targetName);
             // A member access yields owner.member, the same form that IsSelectedCursorColumn
-            // compares against.
+            // compares against (tested first: a member access is also an ISqlName here).
             case SqlMemberAccessExpr { Owner: ISqlName owner, Member: { } member }:
                 targetName = $"{owner.GetName(NameFormat.Unformatted)}.{member.GetName(NameFormat.Unformatted)}";
+                return !string.IsNullOrEmpty(targetName);
+            case ISqlName sqlName:
+                targetName = NormalizeTargetName(sqlName.GetName(NameFormat.FullName));
                 return !string.IsNullOrEmpty(targetName);
         }
 
         var hostParameters = suffix
-            .Descendants(includeThis: false)
+            .Descendants(includeSelf: false)
             .OfType<SqlHostParameterName>()
             .ToArray();
         // Other suffixes qualify only when they contain exactly one host parameter, which becomes

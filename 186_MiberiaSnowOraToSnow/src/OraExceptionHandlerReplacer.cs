@@ -72,11 +72,11 @@ namespace Miberia.Snow.OraToSnow
                 : (dynamic ? DynamicSqlSource : null);
 
             if (source != null)
-                EwiProcessor.AddEwiDecoration(result, ctx, GeneratedIssuesNames.NO_DATA_FOUND_CONVERSION_NAME_1250, default(CommentPos), source);
+                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.NoDataFoundFromUninstrumentedSourceNotCaught, default(CommentPos), source);
             if (facts.HasFlag(OraNoDataFoundHandlerFacts.ReadsErrorState))
-                EwiProcessor.AddEwiDecoration(result, ctx, GeneratedIssuesNames.NO_DATA_FOUND_ERROR_STATE_NAME_1251);
+                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.NoDataFoundHandlerErrorStateDiffers);
             if (facts.HasFlag(OraNoDataFoundHandlerFacts.NotDeclaredInScope))
-                EwiProcessor.AddEwiDecoration(result, ctx, GeneratedIssuesNames.NO_DATA_FOUND_SCOPE_LOST_NAME_1254);
+                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.NoDataFoundEmulationShadowed);
         }
 
         private static SqlExceptionHandler BuildHandler(SqlExceptionHandler node, OraNoDataFoundHandlerFacts noDataFoundFacts, OraToSnowContext ctx)

@@ -47,7 +47,7 @@ namespace Miberia.Snow.OraToSnow
                 left: left,
                 right: right,
                 escapeSpecifier: ReencodedEscape(node, ctx),
-                ctx: ctx);
+                trackerTokenSource: ctx);
         }
 
         private static bool EscapeNeedsReencoding(SqlLikeExpression node)

@@ -66,7 +66,7 @@ namespace Miberia.Snow.OraToSnow
             for (int index = 0; index < parents.Count; index++)
             {
                 Compound parent = parents[index];
-                if (parent is ISequence)
+                if (parent is ISequence<object>)
                 {
                     continue;
                 }
@@ -475,7 +475,7 @@ namespace Miberia.Snow.OraToSnow
         {
             for (int index = start; index < parents.Count; index++)
             {
-                if (parents[index] is not ISequence)
+                if (parents[index] is not ISequence<object>)
                 {
                     return parents[index];
                 }

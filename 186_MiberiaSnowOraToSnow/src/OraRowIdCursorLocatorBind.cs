@@ -37,7 +37,7 @@ namespace Miberia.Snow.OraToSnow
                             ?? forLoop.CursorName.GetName(NameFormat.Plain);
             var rowAccess = emit.MemberAccessExpr(emit.SingleNameExpr((SqlIdent)indexName),
                                                   emit.SimpleName((SqlIdent)alias));
-            var assign = emit.AssignEqual(emit.AssignOperator(AssignOperators.Assign));
+            var assign = emit.AssignEqual(emit.AssignOperator(AssignOperators.ColonAssign));
             var assignment = emit.LocalVariableAssignExpression(assign, rowAccess);
 
             return emit.LocalVariableDeclare(

@@ -21,7 +21,7 @@ public abstract class OraToSSBaseReplaceAstDelegate<TDelegator, TResult, TContex
         // localCtx is set by the base call even when this method then returns false.
         if (base.IsApplicable(node, context, out localCtx) && context is OraToSnowContext snCtx)
         {
-            return snCtx.ProceduralContext.To(ProceduralScope.ProceduralObjectKind.Package, Constants.TargetLanguages.Js);
+            return snCtx.IsSnowScriptTarget();
         }
         return false;
     }

@@ -72,8 +72,9 @@ namespace Miberia.Snow.OraToSnow
             // Paired with the DecreaseEmbeddedLevel and flag reset in AfterChildren; both must
             // stay balanced.
             ctx.IsInsideProcedure = true;
-            // Reset procedural scope context so state from a previous procedure body does not leak.
-            ctx.ProceduralContext.Update(ProceduralObjectKind.None, ProceduralObjectKind.None, Constants.TargetLanguages.OraclePlSql);
+            // Reset procedural scope context so state from a previous procedure body does not leak; its target is a
+            // Snowflake Scripting procedure (IsSnowScriptTarget, which the OraToSS body replacers check, reads that).
+            ctx.ProceduralContext.Update(ProceduralObjectKind.None, ProceduralObjectKind.Procedure, Constants.TargetLanguages.SnowScript);
             // Initialize nested PROCEDURE declaration registry.
             ctx.NestedProceduresNames = new System.Collections.Generic.HashSet<string>(
                 System.StringComparer.OrdinalIgnoreCase);
@@ -96,12 +97,12 @@ namespace Miberia.Snow.OraToSnow
 
             result = OraProceduralTransformationUtils.EmitSfProcedure(
                 schemaName,
-                node.ParameterList,
-                returnType: Sql.ReturnsDataType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR))),
+                node.ParameterList.HasValue ? node.ParameterList.Value : null,
+                returnsType: Sql.ReturnsDataType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar))),
                 node.RoutineBody,
                 ctx,
                 tagComment,
-                LanguageName.jsKeyword);
+                Miberia.SnowFlake.Sql.Ast.LanguageName.SQL);
 
             // DBMS_SQL.RETURN_RESULT: when the helper recognizes the pattern it returns a rewritten procedure.
             var sqlSource = ctx.OriginalNode as SqlCreateProcedure;

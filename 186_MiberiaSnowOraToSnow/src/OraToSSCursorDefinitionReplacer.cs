@@ -20,7 +20,7 @@ namespace Miberia.Snow.OraToSnow
             var cursorName = CommonUtils.EmitSqlName(node.CursorNameParameters.CursorName.GetName(NameFormat.FormattedName));
             var sfcursorDeclaration = Sf.CursorDeclaration(
                                                         cursorName,
-                                                        Sql.CursorSetQueryOrName(node.SelectQuery.QueryExpression)
+                                                        Sql.CursorSetQueryOrName(new Choice<ISqlQuery, SqlName>(node.SelectQuery.QueryExpression))
                                                         );
             if (Decorations.GetNestedCursor(node, ctx.ItemInstance))
               EwiProcessor.AddEwiDecoration(sfcursorDeclaration, ctx, Miberia.Snow.Issues.IssueName.NestedCursorConversionNotSupported);

@@ -179,12 +179,12 @@ namespace Miberia.Snow.OraToSnow
                     // branch's else parts are removed.
                     var tableName = proceduralIdentifierConverter.TransformIdentifierName(localCtx.DropTableIfBind, out _);
                     var dropLoop = ifStat.Copy(
-                        thenBlock: Sequence.Create<ISqlStatement>(CreateDropTableIfExists("IDENTIFIER(:" + tableName + ")")),
-                        elseIfList: default,
-                        elseBlock: default,
-                        ctx: ctx);
+                        statements: Sequence.Create<ISqlStatement>(CreateDropTableIfExists("IDENTIFIER(:" + tableName + ")")),
+                        elseIf: Sequence<SqlElseIf>.Empty,
+                        @else: Option<SqlElse>.Empty,
+                        trackerTokenSource: ctx);
 
-                    result = new[] { Sf.Stat(dropLoop, addSemicolon: true) };
+                    result = new[] { Sf.Stat(dropLoop, semicolon: true) };
                     return true;
                 }
 
@@ -279,18 +279,18 @@ namespace Miberia.Snow.OraToSnow
                 callArgs.Add(Sql.Argument(argsExpr));
             }
 
-            var replacement = Sf.Stat(callStat: Sql.Call(routineInvocation: Sql.RoutineInvocation(
+            var replacement = Sf.Stat(Sql.Call(routineInvocation: Sql.RoutineInvocation(
                 routineName: Sql.SimpleName("PACKAGE_CURSOR.OPEN_CURSOR"),
                 argumentList: Sql.ArgumentList(callArgs.ToArray()))),
-                addSemicolon: true);
+                semicolon: true);
 
             // The open-without-definition warning is always added. The mismatch warning is added
             // on top of it when needed.
-            EwiProcessor.AddEwiDecoration(replacement, ctx, IssuesDatabase.PackageCursorOpenNoDef, CommentPos.Leading);
+            EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.PackageLevelCursorOpenCursor, CommentPos.Leading);
 
             if (argMismatch)
             {
-                EwiProcessor.AddEwiDecoration(replacement, ctx, IssuesDatabase.PackageCursorOpenParamMismatch, CommentPos.Leading, cursorQualifiedName);
+                EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.PackageLevelCursorParametersNotFound, CommentPos.Leading, cursorQualifiedName);
             }
 
             result = new[] { replacement };
@@ -337,50 +337,50 @@ namespace Miberia.Snow.OraToSnow
 
             var declareResultsetStat = Sf.Stat(
                 Sf.InlineDeclaration(materializedResultsetDeclaration),
-                addSemicolon: true);
+                semicolon: true);
 
             var fetchArgs = Sql.ArgumentList(
                 Sql.Argument(Sql.LiteralExpr(cursorKey)));
 
             var materializationSelect = Sql.SubQuery(
-                query: Sql.Call(Sql.RoutineInvocation(
+                queryExpression: Sql.Call(Sql.RoutineInvocation(
                     Sql.SimpleName("PACKAGE_CURSOR.FETCH_CURSOR"),
                     fetchArgs)),
-                hasLeftParen: true,
-                hasRightParen: true);
+                lpar: true,
+                rpar: true);
 
             var selectMaterializedResult = Sf.Stat(
                 Sf.AssignStat(
-                    returningTargetName: Sql.SimpleName(fetchedResultsetIdent),
-                    assignedExpr: materializationSelect),
-                addSemicolon: true);
+                    name: Sql.SimpleName(fetchedResultsetIdent),
+                    expr: materializationSelect),
+                semicolon: true);
 
             var declareOracleResultsetStat = Sf.Stat(
                 Sf.InlineDeclaration(
-                    inlineItem: Sf.CursorDeclaration(
+                    declaration: Sf.CursorDeclaration(
                         Sql.SimpleName(simpleOracleResultsetIdent),
                         Sql.CursorSetQueryOrName(Sql.SimpleName(fetchedResultsetIdent)))),
-                addSemicolon: true);
+                semicolon: true);
 
             var materializeToOracleCursorStat = Sf.Stat(
                 Sql.OpenStatement(Sql.SimpleName(simpleOracleResultsetIdent)),
-                addSemicolon: true);
+                semicolon: true);
 
             var fetchStatement = Sf.Stat(
                 Sql.FetchStatement(
-                    target: Sql.FetchName(Sql.SimpleName(simpleOracleResultsetIdent)),
-                    action: fetchStat.Action),
-                addSemicolon: true);
+                    fetchTarget: Sql.FetchName(Sql.SimpleName(simpleOracleResultsetIdent)),
+                    action: fetchStat.Action.HasValue ? fetchStat.Action.Value : null),
+                semicolon: true);
 
             var closeStatement = Sf.Stat(
                 Sql.CloseStatement(
-                    What: Sql.CloseStatementName(
-                        Name: Sql.SimpleName(simpleOracleResultsetIdent))),
-                addSemicolon: true);
+                    value: Sql.CloseStatementName(
+                        name: Sql.SimpleName(simpleOracleResultsetIdent))),
+                semicolon: true);
 
             // The warning is attached to the first emitted statement, so it appears before the
             // whole generated group.
-            EwiProcessor.AddEwiDecoration(declareResultsetStat, ctx, IssuesDatabase.PackageCursorFetchNoDef, CommentPos.Leading);
+            EwiProcessor.AddEwiDecoration(declareResultsetStat, ctx, IssueName.PackageLevelCursorFetchCursor, CommentPos.Leading);
 
             // The order matters here. The resultset is declared, then filled from FETCH_CURSOR,
             // then wrapped in a cursor that is opened, fetched with the original action and
@@ -447,38 +447,36 @@ namespace Miberia.Snow.OraToSnow
             // The cursor definition is returned as text and executed through EXECUTE IMMEDIATE.
             // The resultset of that execution feeds the loop.
             var selectQuery = Sql.SubQuery(
-                query: Sql.Execute(
+                queryExpression: Sql.Execute(
                     Sql.ExecuteImmediate(),
                     executeBody),
-                hasLeftParen: true,
-                hasRightParen: true);
+                lpar: true,
+                rpar: true);
 
             var declareCursorStat = Sf.Stat(
                 Sf.InlineDeclaration(Sf.ResultsetDeclaration(Sql.SimpleName(temporaryCursorName))),
-                addSemicolon: true);
+                semicolon: true);
 
             var assignQueryStat = Sf.Stat(
                 Sf.AssignStat(Sql.SimpleName(temporaryCursorName), selectQuery),
-                addSemicolon: true);
+                semicolon: true);
 
             var forStatement = Sql.ForStatement(
-                cursorForKeyWord: AsInKeyword.In,
+                asIn: AsInKeyword.In,
                 forBody: Sf.ForCursorBody(Sql.SimpleName(temporaryCursorName)),
-                statementsBody: Sql.ForDoLoopBody(
-                    statementList: OraProcedureCallCaptureHelper.WithHoistedBindsAndCaptures(forLoop.Loop.Statements, ctx.ItemInstance),
-                    isInParen: true,
-                    optionLabel: default),
-                refList: Sql.NameList(forLoop.CursorName)
+                loopBody: Sql.ForDoLoopBody(
+                    statements: Sequence.Create<ISqlStatement>(OraProcedureCallCaptureHelper.WithHoistedBindsAndCaptures(forLoop.Loop.Statements, ctx.ItemInstance)), end_: true),
+                nameList: Sql.NameList(Sequence.Create<SqlName, SqlComma>(forLoop.CursorName))
             );
 
-            EwiProcessor.AddEwiDecoration(forStatement, ctx, IssuesDatabase.PackageCursorFor, CommentPos.Leading, cursorQualifiedName);
+            EwiProcessor.AddEwiDecoration(forStatement, ctx, IssueName.PackageLevelCursorForLoop, CommentPos.Leading, cursorQualifiedName);
 
             if (forLoopArgMismatch)
             {
-                EwiProcessor.AddEwiDecoration(forStatement, ctx, IssuesDatabase.PackageCursorOpenParamMismatch, CommentPos.Leading, cursorQualifiedName);
+                EwiProcessor.AddEwiDecoration(forStatement, ctx, IssueName.PackageLevelCursorParametersNotFound, CommentPos.Leading, cursorQualifiedName);
             }
 
-            result = new[] { declareCursorStat, assignQueryStat, Sf.Stat(forStatement, addSemicolon: true) };
+            result = new[] { declareCursorStat, assignQueryStat, Sf.Stat(forStatement, semicolon: true) };
             return true;
         }
 
@@ -600,7 +598,7 @@ namespace Miberia.Snow.OraToSnow
 
             var temporaryCursorDeclaration = Sf.CursorDeclaration(
                 Sql.SimpleName(temporaryCursorName),
-                Sql.CursorSetQueryOrName((ISqlQuery)forLoop.CursorOrSelect.Value2));
+                Sql.CursorSetQueryOrName(new Choice<ISqlQuery, SqlName>((ISqlQuery)forLoop.CursorOrSelect.Value2)));
 
             var rowIdKeyPlan = OraRowIdPrimaryKeyRewritePlan.Read(forLoop, ctx.ItemInstance);
             if (rowIdKeyPlan != null)
@@ -616,30 +614,28 @@ namespace Miberia.Snow.OraToSnow
             var locatorBind = OraRowIdCursorLocatorBind.TryBuildLoopBindingDeclaration(forLoop, ctx);
             if (locatorBind != null)
             {
-                loopBodyStatements.Add(Sf.Stat(Sf.InlineDeclaration(locatorBind), addSemicolon: true));
+                loopBodyStatements.Add(Sf.Stat(Sf.InlineDeclaration(locatorBind), semicolon: true));
             }
             loopBodyStatements.AddRange(forLoop.Loop.Statements);
 
-            var forStat = Sql.ForStatement(cursorForKeyWord: AsInKeyword.In,
+            var forStat = Sql.ForStatement(asIn: AsInKeyword.In,
                 forBody: Sf.ForCursorBody(Sql.SimpleName(temporaryCursorName)),
-                statementsBody: Sql.ForDoLoopBody(
-                    statementList: OraProcedureCallCaptureHelper.WithHoistedBindsAndCaptures(loopBodyStatements, ctx.ItemInstance),
-                    isInParen: true,
-                    optionLabel: default),
-                refList: Sql.NameList(forLoop.CursorName)
+                loopBody: Sql.ForDoLoopBody(
+                    statements: Sequence.Create<ISqlStatement>(OraProcedureCallCaptureHelper.WithHoistedBindsAndCaptures(loopBodyStatements, ctx.ItemInstance)), end_: true),
+                nameList: Sql.NameList(Sequence.Create<SqlName, SqlComma>(forLoop.CursorName))
             );
 
-            EwiProcessor.AddEwiDecoration(forStat, ctx, IssuesDatabase.SSCursorLoopNotSupported, CommentPos.Leading);
+            EwiProcessor.AddEwiDecoration(forStat, ctx, IssueName.IsCursorForLoopUsage, CommentPos.Leading);
 
             if (Decorations.GetNestedCursor(forLoop, ctx.ItemInstance))
             {
-                EwiProcessor.AddEwiDecoration(forStat, ctx, IssuesDatabase.SSNestedLineCursorNotSupported, CommentPos.Leading);
+                EwiProcessor.AddEwiDecoration(forStat, ctx, IssueName.NestedCursorConversionNotSupported, CommentPos.Leading);
             }
 
             result = new SqlStat[]
             {
-                Sf.Stat(Sf.InlineDeclaration(temporaryCursorDeclaration), addSemicolon: true),
-                Sf.Stat(forStat, addSemicolon: true),
+                Sf.Stat(Sf.InlineDeclaration(temporaryCursorDeclaration), semicolon: true),
+                Sf.Stat(forStat, semicolon: true),
             };
             return true;
         }
@@ -662,8 +658,8 @@ namespace Miberia.Snow.OraToSnow
             result = new SqlStat[]
             {
                 Sf.Stat(Sf.CompoundStat(
-                        statementList: Sequence.Create<ISqlStatement>(dropTableStats)),
-                        addSemicolon: true),
+                        statements: Sequence.Create<ISqlStatement>(dropTableStats)),
+                        semicolon: true),
             };
             return true;
         }
@@ -672,9 +668,9 @@ namespace Miberia.Snow.OraToSnow
         {
             return Sf.Stat(Sql.DropTableStatement(
                     ifNotExists: Sql.IfNotExists(false),
-                    tableNames: Sequence.Create(
+                    tableNames: Sequence.Create<SqlName, SqlComma>(
                         (SqlName)Sql.SimpleName(tableName))),
-                addSemicolon: true);
+                semicolon: true);
         }
 
         private static ISqlStatement BuildRowIdKeyBinding(
@@ -689,15 +685,15 @@ namespace Miberia.Snow.OraToSnow
                 Sql.SimpleName(keyColumn));
 
             var assign = Sql.LocalVariableAssignExpression(
-                Sql.AssignEqual(Sql.AssignOperator(AssignOperators.AssignEqual)),
+                Sql.AssignEqual(Sql.AssignOperator(AssignOperators.ColonAssign)),
                 right);
 
             return Sf.Stat(
                 Sf.InlineDeclaration(Sql.LocalVariableDeclare(
-                    Sql.NameList(Sql.SimpleName(OraRowIdPrimaryKeyRewritePlan.GetBindVariableName(index))),
+                    Sql.NameList(Sequence.Create<SqlName, SqlComma>(Sql.SimpleName(OraRowIdPrimaryKeyRewritePlan.GetBindVariableName(index)))),
                     Sql.DataTypeAttribute(ResolveKeyColumnDataType(forLoop, ctx, keyColumn)),
                     assign)),
-                addSemicolon: true);
+                semicolon: true);
         }
 
         private static SqlDataType ResolveKeyColumnDataType(OraPlCursorForLoop forLoop, OraToSnowContext ctx, string keyColumn)
@@ -768,7 +764,7 @@ namespace Miberia.Snow.OraToSnow
         {
             // The name is first tried as written and without inheritance. The later string forms
             // use the resolver's default lookup.
-            var symbol = ctx.SymbolResolver.GetSymbol<ITableSymbol>(tableName, inherit: false);
+            var symbol = ctx.SymbolResolver.GetSymbol<ITableSymbol>(tableName);
             if (symbol != null)
             {
                 return symbol;
@@ -795,7 +791,7 @@ namespace Miberia.Snow.OraToSnow
             // Comments are cut from the loop before it is rebuilt and then reattached to the new
             // FOR statement. CutNodeComments may replace forLoop, which is why the original is
             // kept for the decoration lookup.
-            var commentsDict = CommentUtils.CutNodeComments(ref forLoop, EmbeddedCommentsBehavior.MoveToRoot, false, null);
+            var commentsDict = CommentUtils.CutNodeComments(ref forLoop, EmbeddedCommentsBehavior.All, false, null);
 
             var statements = new List<ISqlStatement>();
             SqlUsing argumentList = null;
@@ -830,7 +826,7 @@ namespace Miberia.Snow.OraToSnow
             var locatorBind = OraRowIdCursorLocatorBind.TryBuildLoopBindingDeclaration(forLoop, ctx);
             if (locatorBind != null)
             {
-                statements.Add(Sf.Stat(Sf.InlineDeclaration(locatorBind), addSemicolon: true));
+                statements.Add(Sf.Stat(Sf.InlineDeclaration(locatorBind), semicolon: true));
             }
 
             // The counter is declared before OPEN and incremented at the top of each iteration.
@@ -844,21 +840,19 @@ namespace Miberia.Snow.OraToSnow
             statements.AddRange(OraProcedureCallCaptureHelper.WithHoistedBindsAndCaptures(forLoop.Loop.Statements, ctx.ItemInstance));
             var cursorName = forLoop.CursorOrSelect.Value1.CursorName;
             var replaced = Miberia.Snow.Common.NodeCommentsUtils.AddOriginalComments<SqlForStatement>(
-                Sql.ForStatement(cursorForKeyWord: AsInKeyword.In,
+                Sql.ForStatement(asIn: AsInKeyword.In,
                     forBody: Sf.ForCursorBody(cursorName),
-                    statementsBody: Sql.ForDoLoopBody(
-                        statementList: statements,
-                        isInParen: true,
-                        optionLabel: default),
-                    refList: Sql.NameList(forLoop.CursorName)
+                    loopBody: Sql.ForDoLoopBody(
+                        statements: Sequence.Create<ISqlStatement>(statements), end_: true),
+                    nameList: Sql.NameList(Sequence.Create<SqlName, SqlComma>(forLoop.CursorName))
                 ), commentsDict, null);
 
-            EwiProcessor.AddEwiDecoration(replaced, ctx, IssuesDatabase.SSCursorLoopNotSupported, CommentPos.Leading);
+            EwiProcessor.AddEwiDecoration(replaced, ctx, IssueName.IsCursorForLoopUsage, CommentPos.Leading);
 
             if (Decorations.GetNestedCursor(node.Stat, ctx.ItemInstance))
             {
                 EwiProcessor.AddEwiDecoration(replaced, ctx,
-                    IssuesDatabase.SSNestedLineCursorNotSupported, CommentPos.Leading);
+                    IssueName.NestedCursorConversionNotSupported, CommentPos.Leading);
             }
 
             var replacedStatements = new List<SqlStat>();
@@ -869,9 +863,9 @@ namespace Miberia.Snow.OraToSnow
 
             // OPEN comes before the loop and CLOSE after it, so the explicit cursor is closed once
             // the loop is done.
-            replacedStatements.Add(Sf.Stat(Sql.OpenStatement(cursorName, argumentList), addSemicolon: true));
-            replacedStatements.Add(Sf.Stat(replaced, addSemicolon: true));
-            replacedStatements.Add(Sf.Stat(Sql.CloseStatement(Sql.CloseStatementName(cursorName)), addSemicolon: true));
+            replacedStatements.Add(Sf.Stat(Sql.OpenStatement(cursorName, argumentList), semicolon: true));
+            replacedStatements.Add(Sf.Stat(replaced, semicolon: true));
+            replacedStatements.Add(Sf.Stat(Sql.CloseStatement(Sql.CloseStatementName(cursorName)), semicolon: true));
 
             result = replacedStatements.ToArray();
             return true;
@@ -920,12 +914,12 @@ namespace Miberia.Snow.OraToSnow
         {
             return Sf.Stat(Sf.InlineDeclaration(
                     Sql.LocalVariableDeclare(
-                        Sql.NameList(Sql.SimpleName(counterName)),
+                        Sql.NameList(Sequence.Create<SqlName, SqlComma>(Sql.SimpleName(counterName))),
                         Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Number))),
                         Sql.LocalVariableAssignExpression(
-                            Sql.AssignEqual(Sql.AssignOperator(AssignOperators.AssignEqual)),
+                            Sql.AssignEqual(Sql.AssignOperator(AssignOperators.ColonAssign)),
                             Sql.SignedNumericLiteral(0)))),
-                addSemicolon: true);
+                semicolon: true);
         }
 
         private static SfStat BuildRowCountIncrement(string counterName)
@@ -935,7 +929,7 @@ namespace Miberia.Snow.OraToSnow
             var increment = Sql.Plus(Sql.HostParameterName(Sql.SingleNameExpr(counterName)),
                 Sql.SignedNumericLiteral(1));
 
-            return Sf.Stat(Sf.AssignStat(Sql.SimpleName(counterName), increment), addSemicolon: true);
+            return Sf.Stat(Sf.AssignStat(Sql.SimpleName(counterName), increment), semicolon: true);
         }
 
         private static SfStat BuildRecordObject(string recordObjectName, OraCursorForLoopFrame frame)
@@ -952,23 +946,23 @@ namespace Miberia.Snow.OraToSnow
             }
 
             var constructFunction = Sql.FunctionExpr(Sql.SingleNameExpr("OBJECT_CONSTRUCT"), Sql.ArgumentList(argList));
-            var assignment = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.AssignEqual));
+            var assignment = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.ColonAssign));
             var local = Sql.LocalVariableAssignExpression(assignment, constructFunction);
-            var declaration = Sql.LocalVariableDeclare(Sql.NameList(Sql.SimpleName(recordObjectName)),
+            var declaration = Sql.LocalVariableDeclare(Sql.NameList(Sequence.Create<SqlName, SqlComma>(Sql.SimpleName(recordObjectName))),
                 Sql.DataTypeAttribute(Sf.ObjectType()), local);
-            return Sf.Stat(Sf.InlineDeclaration(declaration), addSemicolon: true);
+            return Sf.Stat(Sf.InlineDeclaration(declaration), semicolon: true);
         }
 
         private SfStat BuildRecordCursorVariable(SqlName cursorName)
         {
             var cursorRecord = "sc_cursor_record";
             var cursorField = Sql.SingleNameExpr(cursorName.GetName(NameFormat.UpperCaseFull) + "." + cursorRecord);
-            var assignment = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.AssignEqual));
+            var assignment = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.ColonAssign));
             var local = Sql.LocalVariableAssignExpression(assignment, cursorField);
             var objectType = Sf.ObjectType();
             var varNames = new List<SqlName>() { cursorName };
             var declaration = Sql.LocalVariableDeclare(Sql.NameList(varNames), Sql.DataTypeAttribute(objectType), local);
-            return Sf.Stat(Sf.InlineDeclaration(declaration), addSemicolon: true);
+            return Sf.Stat(Sf.InlineDeclaration(declaration), semicolon: true);
         }
     }
 }

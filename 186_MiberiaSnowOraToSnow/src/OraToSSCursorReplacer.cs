@@ -73,10 +73,10 @@ namespace Miberia.Snow.OraToSnow
 
             var decoratedCursorModes = OraDecorations.GetDecorationCursorColumnsToObjectConstruct(node, ctx.ItemInstance);
 
-            // Object-construct usage alone selects FOR-loop handling; field-variable usage does so
-            // only when the cursor has parameters.
-            if ((decoratedCursorModes & CursorUsages.ObjectConstruct) != CursorUsages.None ||
-                ((decoratedCursorModes & CursorUsages.FieldVariables) != CursorUsages.None && ctx.ParameterSymbols.Count > 0))
+            // Use in a cursor FOR loop (its columns read as an object) alone selects FOR-loop handling; fetching
+            // into variables does so only when the cursor has parameters.
+            if ((decoratedCursorModes & CursorUsages.Loop) != CursorUsages.None ||
+                ((decoratedCursorModes & CursorUsages.FetchVariable) != CursorUsages.None && ctx.ParameterSymbols.Count > 0))
             {
                 ctx.IsInCursorForLoop = true;
             }

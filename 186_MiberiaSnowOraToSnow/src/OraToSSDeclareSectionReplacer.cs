@@ -27,7 +27,7 @@ public class OraToSSDeclareSectionReplacer : OraToSSSingleReplaceAstDelegate<Sql
         // exit.
         ctx.BulkCollectIntoTargetScopes.Push(ctx.BulkCollectIntoTargets);
 
-        var proceduralScope = ctx.GetProceduralScope();
+        var proceduralScope = OraBulkCollectLoopUtils.GetProceduralScope(ctx);
         // Targets come from the nearest procedural scope, or are null when there is none.
         ctx.BulkCollectIntoTargets = proceduralScope is not null
             ? OraDecorations.GetBulkCollectIntoTargets(proceduralScope, ctx.ItemInstance)

@@ -39,6 +39,6 @@ public class OraToSSDefaultForAllInsertIntoReplacer(
 
         return Sql.InsertValuesSubQuery(
             Sql.NestedQuery(dualTable),
-            node.ColumnList);
+            node.ColumnList.HasValue ? node.ColumnList.Value : null);
     }
 }

@@ -106,8 +106,8 @@ public class OraToSSForLoopReplacer : OraToSSSingleReplaceAstDelegate<OraPlForLo
 
         // Comments are cut off before the bounds are replaced and put back afterwards, so a
         // substituted bound keeps the source comments.
-        var lowerComments = CommentUtils.CutNodeComments(ref lowerBound);
-        var upperComments = CommentUtils.CutNodeComments(ref upperBound);
+        var lowerComments = CommentUtils.CutNodeComments(ref lowerBound, EmbeddedCommentsBehavior.All);
+        var upperComments = CommentUtils.CutNodeComments(ref upperBound, EmbeddedCommentsBehavior.All);
 
         // The original node is used because collection-method bounds must be recognised in their
         // untransformed form.

@@ -56,7 +56,7 @@ namespace Miberia.Snow.OraToSnow
             }
 
             // Reconstruiu arms e else: ParenthesizedExpr preservado, Statements e ElseIf (e Else) novos.
-            return Sf.IfStatement(node.ConditionalExpression, guardedStatements, elseIf, elseBranch);
+            return Sf.IfStatement(node.ConditionalExpression, guardedStatements, elseIf, elseBranch.HasValue ? elseBranch.Value : null);
         }
 
         /// <summary>
@@ -71,6 +71,6 @@ namespace Miberia.Snow.OraToSnow
                 Sql.ParenthesizedExpr(Sequence.Create<SqlExpr, SqlComma>(condition)),
                 Sequence.Create<ISqlStatement>(statements),
                 elseIfs,
-                elseBranch);
+                elseBranch.HasValue ? elseBranch.Value : null);
     }
 }

@@ -158,7 +158,7 @@ namespace Miberia.Snow.OraToSnow
 			if (unpackedRecord)
 				EwiProcessor.AddEwiDecoration(sqlSelect, ctx, IssueName.With, CommentPos.Above);
 
-			return Sql.InsertValuesSubQuery(sqlSelect, columns, null, null);
+			return Sql.InsertValuesSubQuery(sqlSelect, columns.HasValue ? columns.Value : null, null, null);
 		}
 
 		private static SqlInsertColumnList LeaveOutDefaultItems(SqlInsertValuesConstructor node, ArrayList<SqlExpr> items)

@@ -21,10 +21,8 @@ public abstract class OraToSSMultiReplaceAstDelegate<TDelegator, TResult, TConte
     {
         // Any context other than OraToSnowContext disables the delegate.
         if ( context is not OraToSnowContext snCtx) return false;
-        var target = snCtx.ProceduralContext.To(ProceduralScope.ProceduralObjectKind.Package, Constants.TargetLanguages.Js);
-        var anonymous = snCtx.ProceduralContext.To(ProceduralScope.ProceduralObjectKind.None, Constants.TargetLanguages.Js);
-        // Non-short-circuit OR, so both scope checks always run before the result is combined.
-        if (!(target | anonymous)) return false;
+        // Limited to Snowflake Scripting output (procedures, functions and anonymous blocks), as OraToSSSingleReplaceAstDelegate.
+        if (!snCtx.IsSnowScriptTarget()) return false;
         // Subclasses can only narrow applicability; the scope check is sealed above.
         return CustomIsApplicable(node, context);
     }
@@ -55,9 +53,7 @@ public abstract class OraToSSMultiReplaceAstDelegate<TDelegator, TResult, TConte
     {
         if (base.IsApplicable(node, context, out localCtx) && context is OraToSnowContext snCtx)
         {
-            // Anonymous blocks qualify here without the JavaScript target check that packages
-            // need.
-            return snCtx.IsAnonymousBlock() || snCtx.ProceduralContext.To(ProceduralScope.ProceduralObjectKind.Package, Constants.TargetLanguages.Js);
+            return snCtx.IsSnowScriptTarget();
         }
         return false;
     }

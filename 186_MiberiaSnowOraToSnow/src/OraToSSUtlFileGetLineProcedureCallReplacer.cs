@@ -107,7 +107,7 @@ public class OraToSSUtlFileGetLineProcedureCallReplacer
 
         // Comments are cut from the original call and reattached to the new statement so they are
         // not lost.
-        var comments = CommentUtils.CutNodeComments(ref call);
+        var comments = CommentUtils.CutNodeComments(ref call, EmbeddedCommentsBehavior.All);
         var statement = Sf.Stat(sqlCall, true).AddOriginalComments(comments);
 
         if (arguments.Count == 3)

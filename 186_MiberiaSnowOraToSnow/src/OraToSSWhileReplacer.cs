@@ -27,7 +27,7 @@ namespace Miberia.Snow.OraToSnow
         {
             // Procedure call captures are added to the body, and the body is kept non-empty, since
             // an empty loop body would fail.
-            var body = node.Body.Copy(Sequence.Create<ISqlStatement>(EmptyBranchGuard.EnsureNonEmpty(OraProcedureCallCaptureHelper.WithCaptures(node.Body.Statements, ctx.ItemInstance), ctx.ItemInstance)), context: ctx);
+            var body = node.Body.Copy(Sequence.Create<ISqlStatement>(EmptyBranchGuard.EnsureNonEmpty(OraProcedureCallCaptureHelper.WithCaptures(node.Body.Statements, ctx.ItemInstance), ctx.ItemInstance)), trackerTokenSource: ctx);
 
             return Sf.While(node.Condition, body);
         }

@@ -46,7 +46,7 @@ namespace Miberia.Snow.OraToSnow
             var target = targetName.Copy(null, Option.Empty, null, ctx);
             var updateOptions = MergeWhere(node.UpdateOptions, predicate);
 
-            result = node.Copy(targetTable: Sequence.Create<ISqlUpdateTarget>(target), updateOptions: Sequence.Create<SqlUpdateOption>(updateOptions), ctx: ctx);
+            result = node.Copy(targetTable: Sequence.Create<ISqlUpdateTarget>(target), updateOptions: Sequence.Create<SqlUpdateOption>(updateOptions), trackerTokenSource: ctx);
 
             // A warning is attached because the partition restriction now appears as an ordinary
             // filter.

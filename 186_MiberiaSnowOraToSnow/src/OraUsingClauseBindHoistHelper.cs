@@ -101,7 +101,7 @@ public static class OraUsingClauseBindHoistHelper
         // within one context.
         ctx.UsingClauseBindCounter = ctx.UsingClauseBindCounter + 1;
         var variableName = $"{variablePrefix}{ctx.UsingClauseBindCounter}";
-        var assignment = Sql.LocalVariableAssignExpression(Sql.AssignEqual(Sql.AssignOperator(AssignOperators.SetEqual)), initializer);
+        var assignment = Sql.LocalVariableAssignExpression(Sql.AssignEqual(Sql.AssignOperator(AssignOperators.ColonAssign)), initializer);
         reference = Sql.SingleNameExpr(variableName);
         var declare = Sql.LocalVariableDeclare(
             Sql.NameList(new List<SqlName> { Sql.SimpleName(variableName) }),
@@ -347,24 +347,22 @@ public static class OraUsingClauseBindHoistHelper
         }
         switch (literal.Literal.Kind)
         {
-            case LiteralKind.Binary:
+            case LiteralKind.Blob:
             case LiteralKind.AnsiStr:
-            case LiteralKind.USqlStr:
-            case LiteralKind.XStr:
-            case LiteralKind.HexStr:
+            case LiteralKind.NLiteral:
                 return BindTypeFamily.Character;
             case LiteralKind.Integer:
             case LiteralKind.Decimal:
             case LiteralKind.Float:
-            case LiteralKind.USqlNum:
-            case LiteralKind.USqlFixed:
-            case LiteralKind.Sci:
-                // Float and Sci literals fall in the exact family too. When their text holds an
+            case LiteralKind.Number:
+            case LiteralKind.Dec:
+            case LiteralKind.Double:
+                // Float and Double literals fall in the exact family too. When their text holds an
                 // exponent, the scale comes back null, and such literals are not hoisted.
                 return BindTypeFamily.ExactNumeric;
             case LiteralKind.Timestamp:
             case LiteralKind.Date:
-            case LiteralKind.Interval:
+            case LiteralKind.DateTime:
                 return BindTypeFamily.Timestamp;
             default:
                 return null;
@@ -442,7 +440,7 @@ public static class OraUsingClauseBindHoistHelper
 
     private static SqlDataType TimestampType()
     {
-        return Sql.SimpleDataType(Sql.TypeAliasKeyword(global::Miberia.AnsiSql.AST.SqlTypeAlias.TimestampNtz), null);
+        return Sql.SimpleDataType(Sql.TypeAliasKeyword(global::Miberia.AnsiSql.AST.SqlTypeAlias.Timestamp_Ntz), null);
     }
 
     /// <summary>
@@ -629,7 +627,7 @@ public static class OraUsingClauseBindHoistHelper
             {
                 case SqlSelect select:
                     return select;
-                case ISqlNestedQuery nested:
+                case OraNestedQuery nested:
                     query = nested.GetInnerQuery();
                     continue;
                 default:
@@ -668,7 +666,7 @@ public static class OraUsingClauseBindHoistHelper
     {
         // The symbol type's value is first read as an Oracle type. Values not listed here are
         // mapped through the ANSI type enum.
-        global::Miberia.Ora.Sql.Ast.OraType oraType = type.Value;
+        global::Miberia.Ora.Sql.Ast.OraType oraType = (global::Miberia.Ora.Sql.Ast.OraType)type.Value;
         switch (oraType)
         {
             case global::Miberia.Ora.Sql.Ast.OraType.Varchar2:
@@ -708,7 +706,7 @@ public static class OraUsingClauseBindHoistHelper
             case global::Miberia.AnsiSql.AST.SqlType.Smallint:
             case global::Miberia.AnsiSql.AST.SqlType.Tinyint:
             case global::Miberia.AnsiSql.AST.SqlType.Numeric:
-            case global::Miberia.AnsiSql.AST.SqlType.Integral:
+            case global::Miberia.AnsiSql.AST.SqlType.ExactNumeric:
             case global::Miberia.AnsiSql.AST.SqlType.Dec:
             case global::Miberia.AnsiSql.AST.SqlType.Decimal:
                 return BindTypeFamily.ExactNumeric;

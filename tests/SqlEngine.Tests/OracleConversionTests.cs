@@ -8,7 +8,7 @@ using Snowflake.SnowConvert.Jobs.Services.Etl;
 namespace SqlEngine.Tests;
 
 /// <summary>
-/// An Oracle folder (tables, a view with NVL and DECODE, a package spec and body, a trigger, a SQL*Plus script, a
+/// An Oracle folder (tables, a view with NVL and DECODE, a package spec and body, a standalone procedure, a trigger, a SQL*Plus script, a
 /// syntax error) through
 /// controller, engine process, TaskManager and the Oracle converter (186), as DialectConversionTests does.
 /// </summary>
@@ -33,6 +33,9 @@ public sealed class OracleConversionTests : IDisposable
             "CREATE OR REPLACE TRIGGER trg_customers BEFORE INSERT ON customers FOR EACH ROW\nBEGIN\n  :NEW.created := SYSDATE;\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "load.sql"),
             "SET SERVEROUTPUT ON\nPROMPT loading customers\nINSERT INTO customers (id, name, created) VALUES (1, 'first', SYSDATE);\nCOMMIT;\nEXIT\n");
+        File.WriteAllText(Path.Combine(input, "classify.sql"),
+            "CREATE TABLE orders (id NUMBER(10) PRIMARY KEY, customer_id NUMBER(10), total NUMBER(12,2), created DATE DEFAULT SYSDATE);\n\n" +
+            "CREATE OR REPLACE PROCEDURE classify(p_id IN NUMBER, p_label OUT VARCHAR2) IS\n  v_total NUMBER;\n  CURSOR c IS SELECT id FROM orders;\nBEGIN\n  SELECT total INTO v_total FROM orders WHERE id = p_id;\n  IF v_total > 100 THEN\n    p_label := 'big';\n  ELSIF v_total > 10 THEN\n    p_label := 'medium';\n  ELSE\n    p_label := 'small';\n  END IF;\n  FOR r IN c LOOP\n    UPDATE orders SET total = total + 1 WHERE id = r.id;\n  END LOOP;\nEXCEPTION\n  WHEN NO_DATA_FOUND THEN\n    p_label := 'none';\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id NUMBER,, name VARCHAR2(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -56,6 +59,15 @@ public sealed class OracleConversionTests : IDisposable
         Assert.DoesNotContain("MissingElementInTarget", Converted(output, "pkg_body.sql"));
         Assert.EndsWith("END; $$;", Converted(output, "pkg_body.sql")); // the SQL*Plus '/' is dropped
         Assert.Contains("CREATE SCHEMA IF NOT EXISTS pkg", Converted(output, "pkg_spec.sql"));
+        // A standalone procedure becomes a Snowflake Scripting procedure: DECLARE with the cursor, IF/ELSEIF, the cursor
+        // FOR loop (its UPDATE converted, `total + 1` no longer thrown on) and the EXCEPTION section.
+        var classify = Converted(output, "classify.sql");
+        Assert.Contains("PROCEDURE classify(p_id IN DECFLOAT, p_label OUT VARCHAR) RETURNS VARCHAR LANGUAGE SQL", classify);
+        Assert.Contains("c CURSOR FOR SELECT id FROM orders;", classify);
+        Assert.Contains("ELSEIF(v_total > 10) THEN", classify);
+        Assert.Contains("FOR r IN c DO", classify);
+        Assert.Contains("UPDATE orders SET total = total + 1 WHERE id = r.id;", classify);
+        Assert.Contains("EXCEPTION WHEN NO_DATA_FOUND THEN", classify);
         // Snowflake has no triggers: the trigger is an out-of-scope unit, commented out with its issue.
         Assert.Contains("SSC-EWI-1522 - CodeUnitUnsupported: CREATE TRIGGER ***/!!! CREATE OR REPLACE TRIGGER trg_customers", Converted(output, "trg_customers.sql"));
         // The trigger's :NEW bind is a name to the dynamic SQL analysis (it failed on the trigger before).

@@ -108,7 +108,7 @@ public class OraListAggFunctionReplacer : OraSingleReplaceAstDelegate<SqlFunctio
 				.RemoveElementsFromSequence<ISqlPreArgument, SqlSetQuantifier>(IsSetQuantifierAll);
 		}
 
-		arguments.Add(Sql.CompositeArgument(preArguments, compositeArgument.Argument, postArguments));
+		arguments.Add(Sql.CompositeArgument(preArguments, compositeArgument.Argument.HasValue ? compositeArgument.Argument.Value : null, postArguments));
 	}
 
 	/// <summary>

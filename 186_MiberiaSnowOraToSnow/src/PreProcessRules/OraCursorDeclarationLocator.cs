@@ -85,7 +85,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
         /// </summary>
         public static bool TryGetDeclarationSite(OraPlCursorDefinition declaration, AstLocatorToken locator, out int declarationSite)
         {
-            Location location = default;
+            FullLocation location = default;
             if (declaration.GetLocation(locator, ref location) && location.IsValid)
             {
                 declarationSite = location.Offset1;
