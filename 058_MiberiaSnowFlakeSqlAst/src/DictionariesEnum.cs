@@ -39,7 +39,8 @@ namespace Miberia.SnowFlake.Sql.Ast
         Json = 281,
         Orc = 395,
         Parquet = 416,
-        Xml = 637
+        Xml = 637,
+        VARIANT = 618
     }
 
     public enum AtBefore

@@ -14,7 +14,7 @@ namespace Miberia.SnowFlake.Sql.Ast
     /// optional parentheses and either a format name or an inline format. FileFormat, Assign and
     /// FormatOption are required; Lpar and Rpar may each be empty independently.
     /// </summary>
-    public class SfFileFormatClause : SfCompound, ISfCopyIntoOption
+    public class SfFileFormatClause : SfCompound, ISfCopyIntoOption, ISqlCreateTableOption
     {
         public readonly SfKeyword FileFormat;
         

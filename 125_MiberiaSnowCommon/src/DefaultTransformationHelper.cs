@@ -96,7 +96,7 @@ public class DefaultTransformationHelper : IDefaultTransformationHelper
         // same instance is returned.
         var result = node;
 
-        if (!NodeIsFunctionalEquivalent(node, ctx.SourceLanguage))
+        if (!NodeIsFunctionalEquivalent(node, ctx.SourceLanguage) && !IsConvertedByRule(ctx))
         {
             string functionName;
             var issue = IssueName.MissingElementInTarget;
@@ -143,6 +143,20 @@ public class DefaultTransformationHelper : IDefaultTransformationHelper
 
         return result;
     }
+
+    /// <summary>
+    /// A node that a translation rule of higher priority already replaced is that rule's conversion, whatever
+    /// node type the rule is declared over: the assessment marks the original node migrated on the rule's
+    /// NodeReplaced, before this helper runs. A statement that did not parse is no conversion.
+    /// </summary>
+    private static bool IsConvertedByRule(ToSnowContext ctx) =>
+        ctx.OriginalNode is ICompound original && !original.IsError
+        && !(original is global::SnowFlake.Common.Script.Ast.IScriptStatWithTermination statement && statement.GetStat() is { IsError: true })
+        && ctx.CurrentItem?.SourceBuilder is { } builder
+        && builder.GetDecoration<Miberia.Assessment.AssessmentMode.Model.AssessmentStatus>(
+            Miberia.Assessment.AssessmentMode.AssessmentStatusDecoration.DecorationKey).TryGetValue(original, out var status)
+        && status is Miberia.Assessment.AssessmentMode.Model.AssessmentStatus.Migrated
+            or Miberia.Assessment.AssessmentMode.Model.AssessmentStatus.EmbeddedMigrated;
 
     /// <summary>
     /// Handles node entry events to register code units and supply renaming data before the node is processed.

@@ -18,13 +18,13 @@ public class SqlCommentOnRoutineArgumentsReplacer : SingleReplaceAstDelegate<Sql
     {
         // Applies only to names inside a COMMENT ON statement for procedures or functions; other
         // object kinds keep their plain name.
-        return context.IsInsideComment && node.Keyword.Kind is CommentOnStmtKind.Procedure or CommentOnStmtKind.Function;
+        return context.IsInsideComment && node.Keyword.Kind is Keyword.Procedure or Keyword.Function;
     }
 
     ///<inheritdoc/>
     protected override SqlCommentOnRoutineArgType NewNode(SqlObjectName node, ToSnowContext ctx)
     {
-        var keyword = node.Keyword.Kind == CommentOnStmtKind.Procedure
+        var keyword = node.Keyword.Kind == Keyword.Procedure
                         ? RoutineKeywordEnum.Procedure
                         : RoutineKeywordEnum.Function;
         // An empty parameter list is always attached, since the source name carries no argument

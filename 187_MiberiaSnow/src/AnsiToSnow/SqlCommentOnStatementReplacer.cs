@@ -50,28 +50,28 @@ public class SqlCommentOnStatementReplacer : TopLevelQueryReplaceAstDelegate<Sql
             && node.CommentedObjectType.Value is SqlObjectName objectType
             && objectType.Keyword.Text.Trim().Equals("TABLE", StringComparison.OrdinalIgnoreCase))
         {
-            var alterSetObjectProperties = Sf.AlterSetObjectProperties(columns: new List<SqlNameExprValue>
+            var alterSetObjectProperties = Sf.AlterSetObjectProperties(properties: new List<SqlNameExprValue>
                 {
                     Sql.NameExprValue(
                         name: Sql.SimpleName(Sql.Ident("COMMENT")),
-                        expr: comment,
-                        isEqualSign: true)
+                        equal: true,
+                        value: comment)
                 });
 
             return Sf.AlterTable(
-                objectName: objectType.ObjectName,
+                name: objectType.ObjectName,
                 alterAction: alterSetObjectProperties);
         }
 
         var asIsComment = Sql.AsIsComment(
             comment,
-            Sql.AsIsKeyword(AsIsKeywords.COMMENT_ON));
+            Sql.AsIsKeyword(AsIsKeywords.Is));
 
         // Reaching this line assumes CommentedObjectType has a value; reading Value when it is
         // absent is not guarded here.
         return Sf.CommentOn(
             asIsComment: asIsComment,
-            commentedObjectType: node.CommentedObjectType.Value,
-            isEqualSign: true);
+            on: true,
+            commentedObjectType: node.CommentedObjectType.Value);
     }
 }

@@ -25,12 +25,12 @@ public class SqlLeaveStatementReplacer : SingleReplaceAstDelegate<SqlFlowInterru
 
     protected override bool IsApplicable(SqlFlowInterruptionStatement node, ToSnowContext context)
     {
-        return node.Action.Kind == FlowInterruptionAction.Leave;
+        return node.Action.Kind == Keyword.Leave;
     }
 
     protected override SqlStat NewNode(SqlFlowInterruptionStatement node, ToSnowContext ctx)
     {
-        var label = GetNameFromLabel(node.LabelName);
+        var label = GetNameFromLabel(node.LabelName.HasValue ? node.LabelName.Value : null);
 
         SqlFlowInterruptionStatement copiedNode;
         // Leaving the procedure body's own label ends the whole procedure, so RETURN with no value
@@ -44,14 +44,14 @@ public class SqlLeaveStatementReplacer : SingleReplaceAstDelegate<SqlFlowInterru
             copiedNode = node.Copy(
                 action: FlowInterruptionAction.Break,
                 labelName: Sql.SimpleName(Sql.Ident(label)),
-                contextCopy: ctx);
+                trackerTokenSource: ctx);
         }
         else
         {
             copiedNode = node.Copy(
                 action: FlowInterruptionAction.Break,
                 labelName: null,
-                contextCopy: ctx);
+                trackerTokenSource: ctx);
         }
 
 

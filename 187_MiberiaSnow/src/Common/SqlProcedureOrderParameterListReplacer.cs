@@ -114,7 +114,7 @@ public class SqlProcedureOrderParameterListReplacer : SingleReplaceAstDelegate<S
         // never does, since nothing follows the default.
         var seenDefault = false;
         var hasDefaultBeforeAnother = false;
-        nodeParameterList.ParametersDeclarionList.ForEach((item, _, _) =>
+        nodeParameterList.ParametersDeclarionList.ForEach((item, _) =>
         {
             if (seenDefault)
             {
@@ -136,7 +136,7 @@ public class SqlProcedureOrderParameterListReplacer : SingleReplaceAstDelegate<S
         ToSnowContext ctx)
     {
         var sourceOrder = new List<SqlParameterDeclaration>();
-        nodeParameterList.ParametersDeclarionList.ForEach((item, _, _) => sourceOrder.Add(item));
+        nodeParameterList.ParametersDeclarionList.ForEach((item, _) => sourceOrder.Add(item));
 
         var reordered = new List<SqlParameterDeclaration>(sourceOrder.Count);
         // Each source index is copied once per occurrence in the emission order; the result has
@@ -147,7 +147,7 @@ public class SqlProcedureOrderParameterListReplacer : SingleReplaceAstDelegate<S
         }
 
         var parameterSequence = Sequence.Create<SqlParameterDeclaration, SqlComma>(reordered);
-        return nodeParameterList.Copy(parametersSequence: parameterSequence, ctSource: ctx);
+        return nodeParameterList.Copy(parametersDeclarionList: parameterSequence, trackerTokenSource: ctx);
     }
 
     private void StoreOriginalParameterNames(SqlParameterList originalNode, ToSnowContext ctx)
@@ -161,7 +161,7 @@ public class SqlProcedureOrderParameterListReplacer : SingleReplaceAstDelegate<S
         }
 
         var paramNames = new List<string>();
-        originalNode.ParametersDeclarionList.ForEach((item, _, _) =>
+        originalNode.ParametersDeclarionList.ForEach((item, _) =>
         {
             paramNames.Add(item.GetParameterName());
         });
@@ -191,7 +191,7 @@ public class SqlProcedureOrderParameterListReplacer : SingleReplaceAstDelegate<S
     {
         var kinds = new List<SnowflakeParameterKind>();
         var established = true;
-        nodeParameterList.ParametersDeclarionList.ForEach((item, _, _) =>
+        nodeParameterList.ParametersDeclarionList.ForEach((item, _) =>
         {
             // One unrecognised item makes the whole classification fail; the remaining items are
             // still visited but their kinds are discarded.
@@ -202,7 +202,7 @@ public class SqlProcedureOrderParameterListReplacer : SingleReplaceAstDelegate<S
             }
 
             // INOUT is grouped with OUT here, so both count as output-only for ordering.
-            var isOutputOnly = item.GetParameterMode() is ParameterModeKind.OUT or ParameterModeKind.INOUT;
+            var isOutputOnly = item.GetParameterMode() is ParameterModeKind.Out or ParameterModeKind.InOut;
             kinds.Add(SnowflakeParameterOrder.Classify(isOutputOnly, item.IsDefaultValue()));
         });
 

@@ -170,11 +170,7 @@ public class SqlCreateExternalTableReplacer
             FileType fileType = (FileType)context.ExternalTableFileType;
             var fileFormat = Sf.FileFormat(Sf.FileTypeKeyword(fileType), null);
             snowOptions.Add(
-                Sf.FileFormatClause(
-                    fileFormat,
-                    hasEqual: true,
-                    eqIsOptional: true
-                )
+                Sf.FileFormatClause(fileFormat, true, true)
             );
         }
         // The options converted from the source come after the generated LOCATION, AUTO_REFRESH
@@ -202,7 +198,7 @@ public class SqlCreateExternalTableReplacer
         var fromClis = Sql.FromClause(true, new List<SqlFromElement>() { inferSchema });
         SqlEmit _new = Sql;
         SqlSelect query = _new.Select(Sql.SelectBody(null, new Sequence<SqlExpr, SqlComma>(new List<SqlExpr>() { aggFunction }),
-                          selectBodyClause: new List<SqlSelectBodyClause>() { fromClis }));
+                          selectBodyClauses: new List<SqlSelectBodyClause>() { fromClis }));
 
         var template = Sf.UsingTemplateTableSource(query);
         if (context.ExternalTableFileType == 121)

@@ -34,7 +34,7 @@ public class SqlExternalTableColumnDefinitionReplacer : SingleReplaceAstDelegate
         // Inserted at position zero so the AS expression precedes any existing column options.
         columnOptions.Insert(0, columnOption);
 
-        return node.Copy(columnOptions: columnOptions, ctx: ctx);
+        return node.Copy(columnOptions: columnOptions, trackerTokenSource: ctx);
     }
 
     private SqlAsExpressionColumnOption CreateAsExpressionColumnOption(string columnName, SqlDataType columnType, ToSnowContext context)
