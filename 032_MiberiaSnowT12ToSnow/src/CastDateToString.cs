@@ -94,7 +94,7 @@ namespace Miberia.Snow.T12ToSnow
             if (UsesIntegerDateDigitPicture(node, ctx, format))
             {
                 SqlFunctionExpr integerDateExpr = emit.FunctionExpr(
-                    emit.SingleNameExpr(new SqlIdent("TO_CHAR")),
+                    emit.SingleNameExpr("TO_CHAR"),
                     emit.ArgumentList(new List<SqlArgumentBase>
                     {
                         emit.Argument(operandExpr),
@@ -279,7 +279,7 @@ namespace Miberia.Snow.T12ToSnow
         private static bool IsIntegerDateCharTarget(SqlCast node)
         {
             // A missing target type gives an empty name, which fails the CHAR check.
-            string targetName = CastSpecificationUtils.GetTargetDataType(node)?.GetName(NameFormat.CommentsNProbablyWRONG) ?? string.Empty;
+            string targetName = CastSpecificationUtils.GetTargetDataType(node)?.GetName(NameFormat.SqlForm) ?? string.Empty;
             if (!targetName.Equals("CHAR", StringComparison.OrdinalIgnoreCase)
                 && !targetName.Equals("CHARACTER", StringComparison.OrdinalIgnoreCase))
             {

@@ -88,7 +88,7 @@ namespace Miberia.Snow.T12ToSnow
             newNode = CastSpecificationUtils.CheckIfFormatCommentIsNeeded(node, newNode, ctx);
             // The node is registered as a STRING result so later passes treat it as character
             // data.
-            ctx.AddTransformedNode(newNode, SnowSqlType.STRING);
+            ctx.AddTransformedNode(newNode, SqlType.String);
 
             return newNode;
         }

@@ -66,7 +66,6 @@ public static class CastNumericToString
         { SqlType.Decimal, "MITM9" },
         { SqlType.Double, "MI0." + new string('0', 14) + "EEEEE" },
         { SqlType.Float, "MI0." + new string('0', 14) + "EEEEE" },
-        { SqlType.Float64, "MI0." + new string('0', 14) + "EEEEE" },
         { SqlType.Real, "MI0." + new string('0', 14) + "EEEEE" },
         { SqlType.Smallint, TextMinimalNumber },
         { SqlType.Tinyint, TextMinimalNumber }
@@ -99,7 +98,7 @@ public static class CastNumericToString
         // The picture-driven conversion is tried first. TO_VARCHAR with a resolved format is used
         // only when that attempt returns null.
         var toVarChar = node.BuildFromNumericPicture(castof, ctx)
-            ?? node.BuildToVarcharCall(castof, node.ResolveFormat(castof, ctx));
+            ?? BuildToVarcharCall(castof, node.ResolveFormat(castof, ctx));
 
         // Padding or trimming to the target length runs before the format comment check, so the
         // comment and registration see the final expression.
@@ -338,10 +337,9 @@ public static class CastNumericToString
             return false;
         switch (literal.Kind)
         {
-            case LiteralKind.Integer:
-            case LiteralKind.Decimal:
-            case LiteralKind.Numeric:
-            case LiteralKind.Number:
+            case Miberia.AnsiSql.AST.LiteralKind.Integer:
+            case Miberia.AnsiSql.AST.LiteralKind.Decimal:
+            case Miberia.AnsiSql.AST.LiteralKind.Number:
                 // An exponent in the text, as in 1e3, marks a floating value even when the kind is
                 // numeric.
                 return literal.Text is { } && !literal.Text.Contains('e', System.StringComparison.OrdinalIgnoreCase);

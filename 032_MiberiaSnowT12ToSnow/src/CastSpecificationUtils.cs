@@ -25,6 +25,10 @@ namespace Miberia.Snow.T12ToSnow
     public static class CastSpecificationUtils
     {
         #region Constants
+        /// <summary>Decoration keys: the cast operand's target is INTEGER / JSON.</summary>
+        public const long TargetIsInteger = 5102847361928473653;
+        public const long TargetIsJson = 5102847361928473654;
+
         /// <summary>
         /// Names are matched case-insensitively against GetName output in upper case, so a
         /// multi-word type must be listed with single spaces exactly as that output spells it.
@@ -70,11 +74,12 @@ namespace Miberia.Snow.T12ToSnow
         public static bool IsTypeTime(SqlType type) => type == SqlType.Time;
         public static bool IsTypeString(SqlType type) => type == SqlType.Varchar;
         public static bool IsTypePeriod(TdType type) => type == TdType.Period;
+        public static bool IsTypePeriod(this SqlType type) => type == (SqlType)TdType.Period;
         /// <summary>
         /// SqlType.Number is tested separately, so a generic number counts as numeric even when it
         /// is in neither mapping set.
         /// </summary>
-        public static bool IsTypeNumeric(SqlType type) => Mappings.ExactNumericTypes.Contains(type) ||
+        public static bool IsTypeNumeric(this SqlType type) => Mappings.ExactNumericTypes.Contains(type) ||
                                                           Mappings.AproxNumericTypes.Contains(type) ||
                                                           type == SqlType.Number;
         #endregion
@@ -85,14 +90,14 @@ namespace Miberia.Snow.T12ToSnow
         /// returns false here.
         /// </summary>
         public static bool IsTargetTime(SqlCastSpecification node) => node.Target is TdDateCastTarget tdDate && tdDate.DateTime is SqlTime;
-        public static bool IsTargetDate(SqlCast node) => GetTargetDateTime(node) is SqlDate;
+        public static bool IsTargetDate(this SqlCast node) => GetTargetDateTime(node) is SqlDate;
         public static bool IsTargetTimeStamp(SqlCast node) => GetTargetDateTime(node) is SqlTimestamp;
         public static bool IsTargetNumeric(SqlCast node)
         {
             var targetDataType = GetTargetDataType(node);
             return targetDataType != null && NumericTypes.Contains(targetDataType.GetName(NameFormat.UpperCase | NameFormat.BracketsIfNeed));
         }
-        public static bool IsTargetString(SqlCast node) => IsCharacterDataType(GetTargetDataType(node));
+        public static bool IsTargetString(this SqlCast node) => IsCharacterDataType(GetTargetDataType(node));
 
         /// <summary>
         /// True when the target type denotes character data (CHAR, VARCHAR, ...).
@@ -121,7 +126,7 @@ namespace Miberia.Snow.T12ToSnow
             return target is TdDataAttributeCastTarget attributeTarget && attributeTarget.DataAttribute is TdFormatDataTypeAttribute;
         }
 
-        public static SqlExpr GetStringCastToLeftOrRpad(SqlCast node, SqlExpr currentExpr, T12ToSnowReplacerContext context)
+        public static SqlExpr GetStringCastToLeftOrRpad(this SqlCast node, SqlExpr currentExpr, T12ToSnowReplacerContext context)
         {
             // No target type means there is no width to apply, so the expression is returned
             // unchanged.
@@ -245,7 +250,7 @@ namespace Miberia.Snow.T12ToSnow
         #endregion
 
         #region Types & format information
-        public static SqlType GetTypeCasts(SqlCast node, T12ToSnowReplacerContext ctx)
+        public static SqlType GetTypeCasts(this SqlCast node, T12ToSnowReplacerContext ctx)
         {
             var sourceExpr = ObtainCastOperandExpr(node);
             // Resolution runs in order: the type the context recorded for the transformed operand,
@@ -323,7 +328,7 @@ namespace Miberia.Snow.T12ToSnow
         /// <summary>
         /// Gets the target data type from a cast node (handles both SqlCast and TdCast)
         /// </summary>
-        public static SqlDataType? GetTargetDataType(SqlCast node)
+        public static SqlDataType? GetTargetDataType(this SqlCast node)
         {
             // For SqlCastSpecification, extract from SqlCastTargetType
             if (node is SqlCastSpecification castSpec)
@@ -346,7 +351,7 @@ namespace Miberia.Snow.T12ToSnow
         /// Returns the declared width of a string target (e.g. Char(30) → 30),
         /// or null when the target is not a string type or carries no length.
         /// </summary>
-        public static int? GetStringTargetWidth(SqlCast node)
+        public static int? GetStringTargetWidth(this SqlCast node)
         {
             // This checks against the character-type names, so a non-string target returns null
             // before any size is read.
@@ -371,7 +376,7 @@ namespace Miberia.Snow.T12ToSnow
             };
         }
 
-        public static T RegisterNodeWithComments<T>(SqlCast node, SqlType type, T12ToSnowReplacerContext ctx, ref T newNode) where T : class, ICompound
+        public static T RegisterNodeWithComments<T>(this SqlCast node, SqlType type, T12ToSnowReplacerContext ctx, ref T newNode) where T : class, ICompound
         {
             if (node is SqlCastSpecification sqlCastSpecification)
             {
@@ -497,7 +502,7 @@ namespace Miberia.Snow.T12ToSnow
             return dataAttribute;
         }
 
-        public static SqlExpr CheckIfFormatCommentIsNeeded(SqlCast node, SqlExpr newNode, T12ToSnowReplacerContext ctx,
+        public static SqlExpr CheckIfFormatCommentIsNeeded(this SqlCast node, SqlExpr newNode, T12ToSnowReplacerContext ctx,
             IFormatTransformationsInformationProvider? informationProvider = null, IssueName? removedFormatIssue = null)
         {
             // When an outer cast consumes this result, no warning is added, so a nested cast chain
@@ -627,7 +632,7 @@ namespace Miberia.Snow.T12ToSnow
             return format.QuotedString.Text.Trim('\'');
         }
 
-        public static SqlExpr? ObtainCastOperandExpr(SqlCast cast)
+        public static SqlExpr? ObtainCastOperandExpr(this SqlCast cast)
         {
             return cast switch
             {
@@ -642,7 +647,7 @@ namespace Miberia.Snow.T12ToSnow
         /// Returns string.Empty if there is no operand. For format metadata on SELECT column items, see
         /// <see cref="SubstituteNamedSelectAlias"/>.
         /// </summary>
-        public static string GetOperandFormat(SqlCast cast, T12ToSnowReplacerContext ctx)
+        public static string GetOperandFormat(this SqlCast cast, T12ToSnowReplacerContext ctx)
         {
             var operand = ObtainCastOperandExpr(cast);
             if (operand == null)

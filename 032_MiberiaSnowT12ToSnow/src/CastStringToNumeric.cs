@@ -90,7 +90,7 @@ namespace Miberia.Snow.T12ToSnow
             {
                 // Any other format mask is converted to the numeric format syntax and passed as
                 // the second argument before the precision and scale.
-                string formatString = NumberFormatConvertUtils.Instance.ConvertNumberFormat(format, isReceiverExpressionNumeric: true);
+                string formatString = NumberFormatConvertUtils.Instance.ConvertNumberFormat(format, isNumeric: true);
                 _arguments.Add(sql.Argument(sql.LiteralExpr(sql.Literal(formatString))));
                 ValidateTargetType(targetType, ref _arguments, ctx);
                 transformedExpr =
@@ -108,7 +108,7 @@ namespace Miberia.Snow.T12ToSnow
                     && sqlSimpleDT.DataTypeSize is { HasValue: true } argumens)
                 {
                     _arguments.Add(sql.Argument(sql.LiteralExpr(((SqlLiteralPrecision)argumens.Value.Precision.Value).Precision)));
-                    if (argumens.Value.Scale)
+                    if (argumens.Value.Scale.HasValue)
                     {
                         _arguments.Add(sql.Argument(sql.LiteralExpr(((SqlLiteralPrecision)argumens.Value.Scale.Value).Precision)));
                     }
@@ -230,9 +230,9 @@ namespace Miberia.Snow.T12ToSnow
             if (operand is SqlLiteralExpr literalExpr)
             {
                 var kind = literalExpr.Literal.Kind;
-                return kind == LiteralKind.CharacterString
-                    || kind == LiteralKind.NationalCharacterString
-                    || kind == LiteralKind.UnicodeCharacterString;
+                return kind == Miberia.AnsiSql.AST.LiteralKind.CharacterString
+                    || kind == Miberia.AnsiSql.AST.LiteralKind.NLiteral
+                    || kind == Miberia.AnsiSql.AST.LiteralKind.NlString;
             }
 
             return false;

@@ -20,6 +20,6 @@ public static class CastStringToString
 		var identifierToStringCastExpr = CastSpecificationUtils.GetStringCastToLeftOrRpad(node, expr, ctx);
 		var identifierToStringCast = CastSpecificationUtils.CheckIfFormatCommentIsNeeded(node, identifierToStringCastExpr,
 			ctx);
-		return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Varchar, ctx, identifierToStringCast);
+		return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Varchar, ctx, ref identifierToStringCast);
 	}
 }

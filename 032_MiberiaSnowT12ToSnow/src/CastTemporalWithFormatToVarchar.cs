@@ -90,6 +90,6 @@ public static class CastTemporalWithFormatToVarchar
 			_ => null,
 		};
 
-		return type is SqlType.Date or SqlType.Timestamp or SqlType.TimeStampWithZone or SqlType.TimeStampWithLocalZone;
+		return type is SqlType.Date or SqlType.Timestamp or SqlType.Timestamptz or SqlType.Timestamp_LTZ;
 	}
 }

@@ -5,8 +5,6 @@ using Miberia.AnsiSql.AST;
 using System.Collections.Generic;
 using Miberia.Snow.Common.Utils.FormatTransformer;
 using Miberia.Snow.Issues;
-using static Miberia.Snow.Common.Utils.FormatTransformer.TeradataTimestampPatternChangedToSnowflake;
-using static Miberia.Snow.Common.Utils.FormatTransformer.TeradataTimestampPatternChanged;
 
 namespace Miberia.Snow.T12ToSnow;
 

@@ -1,6 +1,7 @@
 using System.ComponentModel.Composition;
 using System.Text.RegularExpressions;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common.AST;
 using Miberia.Snow.Common;
 using Miberia.T12Data.Sql.Ast;
 
@@ -37,7 +38,7 @@ public class NativePeriodNormalizeHelper : INativePeriodNormalizeHelper
             || !body.SelectBodyClauses.All(
                 clause => clause is SqlFromClause or SqlWhereClause)
             || sourceNode.SelectBody is not { } sourceBody
-            || sourceBody.GetDecorationSelectHasResetWhenCondition(ctx.ItemInstance) is not null)
+            || Decorations.GetDecorationSelectHasResetWhenCondition(sourceBody, ctx.ItemInstance) is not null)
         {
             return false;
         }
@@ -194,11 +195,11 @@ public class NativePeriodNormalizeHelper : INativePeriodNormalizeHelper
         // On the first row of a partition the frame is empty, MAX yields NULL, the comparison is
         // not true and the ELSE branch marks a new group with 1.
         SqlExpr groupStart = Sql.CaseExpr(
-            alternatives:
-            [
+            caseOption: new List<SqlCaseOption>
+            {
                 Sql.CaseWhen(isAdjacent, EmitNumber(0)),
                 Sql.CaseElse(EmitNumber(1)),
-            ]);
+            }.ToSeq());
         var columns = new List<SqlExpr>(2)
         {
             EmitQualifiedAsterisk(BoundsName),
@@ -231,7 +232,7 @@ public class NativePeriodNormalizeHelper : INativePeriodNormalizeHelper
             Sql.NullPredicate(
                 Sql.SingleNameExpr(beginName),
                 Sql.NullPredicateIsNotNull()),
-            Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.Null)),
+            Sql.LiteralExpr(Sql.Literal("NULL", Miberia.AnsiSql.AST.LiteralKind.Null)),
             runningGroupStart);
         var columns = new List<SqlExpr>(2)
         {
@@ -275,7 +276,7 @@ public class NativePeriodNormalizeHelper : INativePeriodNormalizeHelper
         return EmitSelect(
             columns,
             EmitDerivedTable(groups, GroupsName),
-            [Sql.GroupBy(grouping)]);
+            [Sql.GroupBy(grouping.ToSeq<SqlGroupingElement, SqlComma>())]);
     }
 
     private static SqlWindowSpecification EmitWindow(
@@ -295,14 +296,14 @@ public class NativePeriodNormalizeHelper : INativePeriodNormalizeHelper
         // With no non-period columns the whole result is one partition.
         if (keyNames.Count == 0)
         {
-            return Sql.WindowSpecification(ordering: ordering, frameClause: frameClause);
+            return Sql.WindowSpecification(orderByClause: ordering, frameClause: frameClause);
         }
         var partition = Sql.WindowPartitionClause(
-            columns: keyNames.Select(name => Sql.SingleNameExpr(name)).ToList());
+            partitionReference: keyNames.Select(name => (SqlExpr)Sql.SingleNameExpr(name)).ToSeq<SqlExpr, SqlComma>());
 
         return Sql.WindowSpecification(
-            windowPartition: partition,
-            ordering: ordering,
+            partitionClause: partition,
+            orderByClause: ordering,
             frameClause: frameClause);
     }
 
@@ -320,7 +321,7 @@ public class NativePeriodNormalizeHelper : INativePeriodNormalizeHelper
         params SqlExpr[] arguments)
         => Sql.FunctionExpr(
             Sql.SingleNameExpr(functionName),
-            Sql.ArgumentList(arguments.Select(argument => Sql.Argument(argument)).ToList()));
+            Sql.ArgumentList(arguments.Select(argument => (SqlArgumentBase)Sql.Argument(argument)).ToArray()));
 
     private static SqlExprAlias EmitAlias(SqlExpr expr, string name)
         => Sql.ExprAlias(expr, Sql.AsClause(Sql.SimpleName(name)));
@@ -338,7 +339,7 @@ public class NativePeriodNormalizeHelper : INativePeriodNormalizeHelper
         => Sql.DerivedTableFactor(
             Sql.SubQuery(select, true, true),
             TableFactorOptionEmitter.CreateSequence(
-                Sql.AsCorrelationName(name: Sql.SimpleName(correlationName))));
+                Sql.AsCorrelationName(correlationName: Sql.SimpleName(correlationName))));
 
     private static SqlSelect EmitSelect(
         List<SqlExpr> columns,

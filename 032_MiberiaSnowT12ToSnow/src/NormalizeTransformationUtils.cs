@@ -104,7 +104,7 @@ namespace Miberia.Snow.T12ToSnow
 
         private SqlWindowPartitionClause EmitPartitionBy(List<SqlExpr> partitionValueList)
         {
-            return Sql.WindowPartitionClause(partitionValuesList: partitionValueList);
+            return Sql.WindowPartitionClause(partitionReference: partitionValueList.ToSeq<SqlExpr, SqlComma>());
         }
 
         private SqlOrderBy EmitOrderBy(List<SqlExpr> orderByValueList)
@@ -176,7 +176,7 @@ namespace Miberia.Snow.T12ToSnow
             SqlCaseWhen caseWhen = Sql.CaseWhen(condition, thenExpressionValue);
 
             return Sql.ParenthesizedExpr(new List<SqlExpr> {
-                Sql.CaseExpr(operand: null, options: new List<SqlCaseOption> { caseWhen, caseElse }) });
+                Sql.CaseExpr(caseOption: new List<SqlCaseOption> { caseWhen, caseElse }.ToSeq()) });
         }
 
         private SqlExpr EmitGroupStartCodition(SqlSingleNameExpr startDate, SqlSingleNameExpr endDate, List<SqlExpr> columnNameExpressionList)

@@ -16,7 +16,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // Depends on ValidQuery having already attached a SelectTopCollector decoration; a
             // different decoration type would fail this cast.
-            var collector = (SelectTopCollector)node.GetTopPercentageDecoration(ctx.ItemInstance);
+            var collector = (SelectTopCollector)Decorations.GetTopPercentageDecoration(node, ctx.ItemInstance);
             var columns = node.SelectBody.Columns;
             var qualify = EmitQualify(node.SelectBody.OrderByClause, node.SelectBody.FromClause, collector);
             // The list order follows SQL clause order, with QUALIFY after WINDOW and before ORDER

@@ -112,7 +112,7 @@ namespace Miberia.Snow.T12ToSnow
 
             if (expression is SqlExprAlias exprAlias && exprAlias.Alias.HasValue)
             {
-                name = exprAlias.Alias.Value.Name.GetName(NameFormat.ExistingOrParent);
+                name = exprAlias.Alias.Value.Name.GetName(NameFormat.Simple);
             }
             else if (expression is SqlExprName exprName)
             {

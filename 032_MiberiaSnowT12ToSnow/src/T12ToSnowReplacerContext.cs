@@ -36,8 +36,11 @@ namespace Miberia.Snow.T12ToSnow;
 /// </summary>
 public class T12ToSnowReplacerContext :
     ToSnowContext,
-    ITdToSnowContext, IReplaceAssessmentContext
+    ITdToSnowContext, IReplaceAssessmentContext, IForbiddenVariableContext
 {
+    /// <summary>Variables assigned a query that must not be executed (as T12ToJsTransformerContext keeps them).</summary>
+    public Dictionary<string, bool> DontExecuteVariable { get; set; } = new Dictionary<string, bool>();
+
     #region Constants
 
     /// <summary>

@@ -4,7 +4,6 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
-using SchemaConstants = Miberia.Snow.Constants.Constants;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
 using TdCastSpecification = Miberia.AnsiSql.AST.SqlCastSpecification;
@@ -14,7 +13,7 @@ using Miberia.Snow.Assessment;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.T12Data.Script.Ast;
 using Miberia.Snow.T12ToSnow.Utilities;
-using TdNode = Miberia.AnsiSql.AST.SqlNode;
+using TdNode = Miberia.AnsiSql.AST.SqlCompound;
 using StringComparison = System.StringComparison;
 
 namespace Miberia.Snow.T12ToSnow;
@@ -517,7 +516,7 @@ public class TdCastSpecificationReplacer
 
     private void TargetIsJson(TdCastSpecification node, T12ToSnowReplacerContext ctx)
     {
-        var decoration = ctx.ItemInstance.GetDecoration<bool>(SchemaConstants.TargetIsJson);
+        var decoration = ctx.ItemInstance.GetDecoration<bool>(CastSpecificationUtils.TargetIsJson);
         var isJson = node.Target is TdCastTargetType targetType &&
                      targetType.TypeTarget is TdJsonType;
         decoration.Save(node.CastOperand, isJson);

@@ -299,7 +299,7 @@ namespace Miberia.Snow.T12ToSnow
             {
                 // This marker type matches none of the rules, so the fallback path renders the
                 // numeric picture for its reader.
-                return SqlType.UnknownContextualInfoForFurtherTransformation;
+                return SqlType.UnknownType;
             }
 
             // When the cast itself has no string width, the width of an enclosing string cast is
@@ -836,7 +836,7 @@ namespace Miberia.Snow.T12ToSnow
         private static bool MayBeTeradataNumber(SqlExpr operand, SqlType operandType, T12ToSnowReplacerContext ctx)
         {
             // Unresolved or unknown types may be numbers.
-            if (operandType == SqlType.Character || operandType == SqlType.Unknown)
+            if (operandType == SqlType.Character || operandType == SqlType.UnknownType)
             {
                 return true;
             }

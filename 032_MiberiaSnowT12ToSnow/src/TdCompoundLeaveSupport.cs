@@ -91,7 +91,7 @@ public static class TdCompoundLeaveSupport
             SfEmit.Instance.AssignStat(
                 SqlEmit.Instance.SimpleName(flagName),
                 SqlEmit.Instance.LiteralExpr(
-                    SqlEmit.Instance.Literal("FALSE", LiteralKind.Bool)),
+                    SqlEmit.Instance.Literal("FALSE", Miberia.AnsiSql.AST.LiteralKind.Bool)),
                 default(Comments)),
             true);
 
@@ -224,7 +224,7 @@ public static class TdCompoundLeaveSupport
             return Rewrap(
                 transformed,
                 transSfLabelComp.Copy(
-                    body: inner.ToSeq()));
+                    statements: inner.ToSeq()));
         }
 
         if (origCore is SqlCompoundStat origComp &&

@@ -25,7 +25,7 @@ namespace Miberia.Snow.T12ToSnow
         private readonly JSEmit js = JSEmit.Instance;
         private const string CurrentTime = "CURRENT_TIME";
 
-        public override PriorityLevel SCPriority => PriorityLevel.LOCALVARIABLE;
+        public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
         private static readonly HashSet<string> AproxNumericTypes = new()
         {
@@ -62,13 +62,13 @@ namespace Miberia.Snow.T12ToSnow
             if (node.Value.Value is not SqlDeclarationItemList decList)
                 return;
 
-            var comments = CommentUtils.CopyNodeComments(node, EmbeddedCommentsBehavior.CopyChainedCommentsToFirstNode);
+            var comments = CommentUtils.CopyNodeComments(node, EmbeddedCommentsBehavior.All);
             var varStats = new List<IJSProgramElement>();
             // Only the first declaration item is read, so every name in this statement shares its
             // data type and default.
             var declaration = (SqlLocalVariableDeclare)decList.List.First.Item;
             // A null default means each name is declared with no initializer.
-            var jsExprForDataType = declaration.AssignExpression ? GetJSExprForDataType(declaration, ctx) : null;
+            var jsExprForDataType = declaration.AssignExpression.HasValue ? GetJSExprForDataType(declaration, ctx) : null;
 
             foreach (SqlName varName in declaration.VariablesNames.Names)
             {
@@ -149,12 +149,12 @@ namespace Miberia.Snow.T12ToSnow
                 return this.ProcessDateTimeType(defaultLiteral, ctx, node);
             }
 
-            return this.js.Literal(literal?.Literal.Text.Trim('\''), QuoteType.FixedSingle);
+            return this.js.Literal(literal?.Literal.Text.Trim('\''), QuoteType.SingleQuote);
         }
 
         private JSExpr ProcessCharacterStringType(SqlLiteralExpr? literalExpr)
         {
-            return this.js.Literal(literalExpr?.Literal.Text.Trim('\''), QuoteType.FixedSingle);
+            return this.js.Literal(literalExpr?.Literal.Text.Trim('\''), QuoteType.SingleQuote);
         }
 
         private JSExpr? ProcessNumericType(SqlDataType dataType, SqlLiteralExpr? literalExpr)
@@ -245,7 +245,7 @@ namespace Miberia.Snow.T12ToSnow
                 // The default expression is typed through the symbol resolver; an integer result
                 // means the legacy integer date encoding.
                 var dataTypeDef = ((AnsiSql.SymbolTable.AnsiTypeSolver)TdTypeSolver.Instance).GetType(dataType, key => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key, null, default), null, false);
-                if (dataTypeDef == AnsiSql.SymbolTable.AnsiSql.Integer)
+                if (dataTypeDef == Miberia.AnsiSql.SymbolTable.SqlPredefinedTypes.Integer)
                 {
                     // This assumes the integer came from a literal; text that is null or not an
                     // int makes the parse throw.
@@ -257,7 +257,7 @@ namespace Miberia.Snow.T12ToSnow
 
 
             // With no integer date, the Date is built with no arguments.
-            var newExpression = this.js.NewObject(this.js.Id("Date"), args);
+            JSExpr newExpression = this.js.NewObject(this.js.Id("Date"), args);
 
             // Apply Warning summary if Any
             if (functionName != null && functionName.Equals(CurrentTime, StringComparison.OrdinalIgnoreCase))

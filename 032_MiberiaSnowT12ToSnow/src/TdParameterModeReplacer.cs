@@ -58,7 +58,7 @@ public class TdParameterModeReplacer : TdSingleReplaceAstDelegate<SqlParameterMo
         if (ctx.NumberOfDynamicResultSets > 0)
         {
             const string errorMessage = "OUTPUT PARAMETERS ALONG WITH DYNAMIC RESULT SET";
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.SupportedOutArgumentParameters, errorMessage);
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.SupportedOutArgumentParameters, default, errorMessage);
         }
         else
         {

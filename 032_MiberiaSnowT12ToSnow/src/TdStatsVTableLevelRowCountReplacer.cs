@@ -213,7 +213,7 @@ namespace Miberia.Snow.T12ToSnow
 
                 // An explicit alias is kept, so callers that read the result by that name still
                 // find it. For example, RowCount AS n becomes ROW_COUNT AS n.
-                rewritten = Sql.ExprAlias(rowCount, projectionAlias.Alias);
+                rewritten = Sql.ExprAlias(rowCount, projectionAlias.Alias.GetValueOrDefault());
                 return true;
             }
 
@@ -388,7 +388,7 @@ namespace Miberia.Snow.T12ToSnow
                 return null;
             }
 
-            var name = Strip(tableAlias.GetName(NameFormat.WithoutErrorTag));
+            var name = Strip(tableAlias.GetName(NameFormat.WithoutDecorations));
             // An alias that strips to an empty string is treated as no alias, so a blank qualifier
             // can never match.
             return name.Length == 0 ? null : name;

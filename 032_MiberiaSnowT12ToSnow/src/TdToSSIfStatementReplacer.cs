@@ -37,7 +37,7 @@ public class TdToSSIfStatementReplacer: TdSingleReplaceAstDelegate<SQLAst.SqlIfS
                             statements,
                             node.ElseIf,
                             node.Else,
-                            CreateKeyword(node.End_, SQLAst.Keyword.End, ctx), CreateKeyword(node.If2, SQLAst.Keyword.If, ctx));
+                            CreateKeyword(node.End_, SQLAst.Keyword.End_, ctx), CreateKeyword(node.If2, SQLAst.Keyword.If, ctx));
 
         static Sequence<ISqlStatement> EmptyBranchGuardSequence(Sequence<ISqlStatement> statements, T12ToSnowReplacerContext ctx)
             => Sequence.Create(EmptyBranchGuard.EnsureNonEmpty(statements, ctx.ItemInstance));

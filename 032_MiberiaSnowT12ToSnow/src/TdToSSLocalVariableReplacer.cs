@@ -15,7 +15,7 @@ using Miberia.T12Data.Sql.Ast;
 /// block and leaves an empty query in place.
 /// </summary>
 [Export("T12->SqlSnow", typeof(IExtensibleAstDelegate))]
-public class TdToSSLocalVariableReplacer : TdMultiReplaceAstDelegate<SqlDeclareStatement, SqlStat, T12ToSnowReplacerContext>
+public class TdToSSLocalVariableReplacer : TdSingleReplaceAstDelegate<SqlDeclareStatement, SqlStat, T12ToSnowReplacerContext>
 {
     protected override bool IsApplicable(SqlDeclareStatement node, T12ToSnowReplacerContext context)
     {
@@ -26,7 +26,7 @@ public class TdToSSLocalVariableReplacer : TdMultiReplaceAstDelegate<SqlDeclareS
         }
         return false;
     }
-    protected override bool Replace(SqlDeclareStatement node, T12ToSnowReplacerContext ctx, out SqlStat result)
+    protected override bool ReplaceNode(SqlDeclareStatement node, T12ToSnowReplacerContext ctx, out SqlStat result)
     {
         var localVariable = (node.Value.Value as SqlDeclarationItemList).List.First.Item as SqlLocalVariableDeclare;
         SqlDataTypeAttribute typeAttribute = (SqlDataTypeAttribute) localVariable.DataType;
@@ -67,7 +67,7 @@ public class TdToSSLocalVariableReplacer : TdMultiReplaceAstDelegate<SqlDeclareS
             // for each name; for "DECLARE a, b INT" only a's declaration carries them.
             if (i == 0)
             {
-                var commentsMap = CommentUtils.CopyNodeComments(node, EmbeddedCommentsBehavior.EmitFirstCommentOnly);
+                var commentsMap = CommentUtils.CopyNodeComments(node, EmbeddedCommentsBehavior.Starting);
                 sqlDeclarationItemWithSemiColon = NodeCommentsUtils.AddOriginalComments(sqlDeclarationItemWithSemiColon, commentsMap, ctx);
             }
             ctx.ProcedureDeclarationItemTracker.AddDeclaration(sqlDeclarationItemWithSemiColon);

@@ -173,7 +173,6 @@ namespace Miberia.Snow.T12ToSnow
 		private SqlCompoundStat EmitBodyCompoundStat(SqlCompoundStat compound, List<IComment> extractedComments, T12ToSnowReplacerContext ctx)
 		{
 			var handlers = GetHandlers(ctx);
-			var declarations = GetDeclarations(ctx);
 			var comments = new Comments();
 			comments.Add(extractedComments, null, null, null);
 			var end = Sql.Keyword(Miberia.AnsiSql.AST.Keyword.End_).AddOriginalComments(CommentUtils.ExtractAtomComments(compound.End_), ctx);
@@ -204,12 +203,19 @@ namespace Miberia.Snow.T12ToSnow
 				// without statements also stay valid.
 				statements = Sequence.Create(EmptyBranchGuard.EnsureNonEmpty(statements, ctx.ItemInstance));
 			}
-			var bodyCompound = Sf.CompoundStatWithEnd(declarations, statements, end, handlers, comments);
+			var bodyCompound = Sf.CompoundStatWithEnd(null, statements, end, handlers, comments);
+			bodyCompound.SetDecorationIsParentProcedureBody(ctx.ItemInstance);
 			// The new compound keeps the Teradata one's exception-handler mark and is walked by the replacers
 			// (TdProcedureBodyReplacer skips the body's children), so its handler becomes an EXCEPTION section.
 			if (compound.IsCompoundStatWithExceptionHandler(ctx.ItemInstance))
 				bodyCompound.MarkAsCompoundStatWithExceptionHandler(ctx.ItemInstance);
-			return ctx.ContinueReplacing<SqlCompoundStat>(bodyCompound) ?? bodyCompound;
+			var replaced = ctx.ContinueReplacing<SqlCompoundStat>(bodyCompound) ?? bodyCompound;
+			// The body's DECLARE statements reach the declaration tracker while its statements are replaced,
+			// so the DECLARE section is read after that.
+			var declarations = GetDeclarations(ctx);
+			return declarations != null && replaced is SfCompoundStat sfCompound
+				? sfCompound.Copy(declareSection: (Option<SqlDeclareStatement>)declarations)
+				: replaced;
 		}
 
 		private Sequence<ISqlStatement> GetAdditionalStatementsForCursorWithReturn(List<ISqlStatement> statements, T12ToSnowReplacerContext ctx)

@@ -40,7 +40,7 @@ public class TdToSSVariableAssignReplacer : TdSingleReplaceAstDelegate<TdStat, S
         public int ErrorTextLength;
     }
 
-    public override PriorityLevel SCPriority => PriorityLevel.DOMAIN_LOGIC;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     /// <summary>
     /// Runs for every statement before its children, so the dynamic-SQL bookkeeping for the target
@@ -169,7 +169,7 @@ public class TdToSSVariableAssignReplacer : TdSingleReplaceAstDelegate<TdStat, S
             SfAssignStat variableAssign = Sf.AssignStat(
                 left,
                 rightValue);
-            return Sf.Stat(variableAssign);
+            return Sf.Stat(variableAssign, node.Semicolon.HasValue);
         }
 
         // Non-assignment statements that still passed the gate are wrapped as they are.

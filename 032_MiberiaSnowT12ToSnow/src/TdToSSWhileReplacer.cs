@@ -9,7 +9,7 @@ namespace Miberia.Snow.T12ToSnow;
 [Export("T12->SqlSnow", typeof(IExtensibleAstDelegate))]
 public class TdToSSWhileReplacer : TdSingleReplaceAstDelegate<SqlWhile, SqlWhile, T12ToSnowReplacerContext>
 {
-    public override PriorityLevel SCPriority => PriorityLevel.DOMAIN_LOGIC;
+    public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     /// <summary>
     /// Pairs with the increment in BeforeChildren, so LoopCounter is the nesting depth of while
@@ -39,7 +39,7 @@ public class TdToSSWhileReplacer : TdSingleReplaceAstDelegate<SqlWhile, SqlWhile
         // emitted.
         SqlExpr condition = node.Condition is SqlParenthesizedExpr or SqlParenthesizedBooleanValueExpression
             ? node.Condition
-            : Sql.ParenthesizedExpr(Sequence.Create(node.Condition));
+            : Sql.ParenthesizedExpr(Sequence.Create<SqlExpr, SqlComma>(node.Condition));
 
         System.Collections.Generic.IEnumerable<ISqlStatement> body = node.Body.Statements;
         // An empty loop body would be invalid, so the guard supplies a statement when the body has
@@ -47,6 +47,6 @@ public class TdToSSWhileReplacer : TdSingleReplaceAstDelegate<SqlWhile, SqlWhile
         System.Collections.Generic.List<ISqlStatement> guardedBody =
             EmptyBranchGuard.EnsureNonEmpty(body, ctx.ItemInstance);
 
-        return node.Copy(condition, Sql.LoopBody(guardedBody), ctx);
+        return node.Copy(condition, Sql.LoopBody(guardedBody, end_: true), ctx);
     }
 }

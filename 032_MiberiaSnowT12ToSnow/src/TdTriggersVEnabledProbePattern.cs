@@ -238,10 +238,8 @@ public static class TdTriggersVEnabledProbePattern
         }
 
         var kind = literalExpr.Literal.Kind;
-        if (kind != LiteralKind.LIT_CHARSTRING
-            && kind != LiteralKind.LIT_NCHARSTRING
-            && kind != LiteralKind.LIT_NNCHARSTRING
-            && kind != LiteralKind.LIT_UESCAPEDSTRING)
+        if (kind != LiteralKind.String
+            && kind != LiteralKind.NLiteral)
         {
             return false;
         }

@@ -35,6 +35,8 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "orders.sql"), "CREATE MULTISET TABLE orders (id INTEGER, amount DECIMAL(10,2)) PRIMARY INDEX (id);\n");
         File.WriteAllText(Path.Combine(input, "top_orders.sql"), "CREATE VIEW top_orders AS SELECT id, amount FROM orders QUALIFY ROW_NUMBER() OVER (ORDER BY amount DESC) <= 10;\n");
         File.WriteAllText(Path.Combine(input, "add_order.sql"), "REPLACE PROCEDURE add_order (IN p_id INTEGER)\nBEGIN\n  DECLARE EXIT HANDLER FOR SQLEXCEPTION\n  BEGIN\n    INSERT INTO order_errors (id) VALUES (:p_id);\n  END;\n  INSERT INTO orders (id) VALUES (:p_id);\nEND;\n");
+        File.WriteAllText(Path.Combine(input, "classify.sql"), "REPLACE PROCEDURE classify(IN p_id INTEGER, OUT p_label VARCHAR(20))\nBEGIN\n  DECLARE v_total DECIMAL(12,2);\n  SELECT amount INTO v_total FROM orders WHERE id = p_id;\n  IF v_total > 100 THEN\n    SET p_label = 'big';\n  ELSE\n    SET p_label = 'small';\n  END IF;\n  WHILE v_total > 0 DO\n    SET v_total = v_total - 50;\n  END WHILE;\nEND;\n");
+        File.WriteAllText(Path.Combine(input, "recent_orders.sql"), "SEL TOP 10 id, created (FORMAT 'YYYYMMDD') AS d FROM orders;\n");
         File.WriteAllText(Path.Combine(input, "load.bteq"), ".LOGON tdpid/user,pwd;\nSELECT name FROM customers;\n.IF ERRORCODE <> 0 THEN .GOTO FAILED;\n.QUIT 0;\n.LABEL FAILED\n.QUIT 8;\n.LOGOFF;\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id integer,, name varchar(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
@@ -58,6 +60,15 @@ public sealed class TeradataConversionTests : IDisposable
         var procedure = Converted(output, "add_order.sql");
         Assert.StartsWith("CREATE OR REPLACE PROCEDURE add_order(P_ID INTEGER) RETURNS VARIANT LANGUAGE SQL COMMENT = ", procedure);
         Assert.EndsWith("AS $$ BEGIN INSERT INTO orders(id) VALUES(:p_id); EXCEPTION WHEN OTHER EXIT THEN CASE WHEN SQLEXCEPTION THEN BEGIN INSERT INTO order_errors(id) VALUES(:p_id); END; END; RAISE; END $$;", procedure.TrimEnd());
+        // A procedure with an OUT parameter: its DECLARE moves to the DECLARE section, SET becomes :=, WHILE a LOOP.
+        var classify = Converted(output, "classify.sql");
+        Assert.All(new[] { "PROCEDURE classify(P_ID INTEGER, P_LABEL OUT VARCHAR(20))", "DECLARE v_total DECIMAL(12, 2);", "p_label := 'big';", "v_total := v_total - 50;", "END LOOP;" }, part => Assert.Contains(part, classify));
+        Assert.True(classify.IndexOf("DECLARE v_total") < classify.IndexOf("BEGIN"));
+        Assert.DoesNotContain("MissingElementInTarget", classify);
+        // SEL is SELECT; the cast with FORMAT carries the converter's own EWI (no exception EWI).
+        var recent = Converted(output, "recent_orders.sql");
+        Assert.StartsWith("SELECT TOP 10 id, ", recent);
+        Assert.Contains("SSC-EWI-1860 - FormatNotSupportedRemoved: YYYYMMDD ***/!!!\ncreated AS d FROM orders;", recent);
         // The BTEQ script is taken as a script file (TeradataFileDefinition) and parsed into its dot commands.
         var elements = Report(output, "Elements.*.csv");
         Assert.Contains(elements, line => line.Contains("/load.bteq,BTEQ,LOGON,") && line.Contains(",BTEQ,1,"));

@@ -105,7 +105,7 @@ public class TdSelectStatementReplacer : TdBaseTopLevelQueryAstDelegate<SqlSelec
         selectClauses.Add(Sf.Limit(node.One));  
         
         // ORDER BY, offset and FETCH FIRST are carried over from the consume node.
-        var newSelect = Sql.Select(Sf.SelectBody(node.SelectBody.StartOptions, node.SelectBody.Columns, selectClauses.Build()), node.OrderBy, node.ResultOffset, node.FetchFirstClause);
+        var newSelect = Sql.Select(Sf.SelectBody(node.SelectBody.StartOptions, node.SelectBody.Columns, selectClauses.Build()), node.OrderBy.GetValueOrDefault(), node.ResultOffset.GetValueOrDefault(), node.FetchFirstClause.GetValueOrDefault());
         EwiProcessor.AddEwiDecoration(newSelect, ctx, Issues.IssueName.SelectConsume);
 
         return newSelect;
@@ -116,7 +116,7 @@ public class TdSelectStatementReplacer : TdBaseTopLevelQueryAstDelegate<SqlSelec
         var expandOnCte = ExpandOnHelper.BuildCte(node, expandOn, ctx);
         var withElements = new System.Collections.Generic.List<SqlWithElement> { expandOnCte };
         // The EXPAND ON clause is moved into a CTE, so it is removed from the outer select.
-        return Sql.WithCte(RemoveExpandOnClause(node), elements: withElements);
+        return Sql.WithCte(RemoveExpandOnClause(node), cTEs: withElements.ToSeq<SqlWithElement, SqlComma>());
     }
 
     private SqlSelect RemoveExpandOnClause(SqlSelect select)
@@ -153,7 +153,7 @@ public class TdSelectStatementReplacer : TdBaseTopLevelQueryAstDelegate<SqlSelec
         }
 
         EwiProcessor.AddEwiDecoration(normalizeSetQuantifier, normalizeSetQuantifier, ctx,
-            Issues.IssueName.NmParameterTransformFailWithContext,
+            Issues.IssueName.NmParameterTransformFailWithContext, default,
             NamingUtils.GetNodeTypeName(normalizeSetQuantifier, false));
     }
 

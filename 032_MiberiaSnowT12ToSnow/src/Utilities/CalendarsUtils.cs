@@ -10,9 +10,7 @@ public static class CalendarsUtils
         // A match needs exactly two arguments. The second one is compared with its quotes,
         // case-insensitively, so ISO and iso both match.
         return node.ArgumentList.Arguments.Count is 2
-            && FunctionArgumentUtils
-            .GetArgumentAt(node.ArgumentList.Arguments, 1)
-            .GetNonTopLevelObjectName()
+            && NamingUtils.GetNonTopLevelObjectName(FunctionArgumentUtils.GetArgumentAt(node.ArgumentList.Arguments, 1))
             .ToUpperInvariant()
             .Equals("'ISO'");
     }
@@ -21,9 +19,7 @@ public static class CalendarsUtils
     {
         // Same rule as IsIsoCalendar, but with the compatible calendar keyword.
         return node.ArgumentList.Arguments.Count is 2
-            && FunctionArgumentUtils
-                .GetArgumentAt(node.ArgumentList.Arguments, 1)
-                .GetNonTopLevelObjectName()
+            && NamingUtils.GetNonTopLevelObjectName(FunctionArgumentUtils.GetArgumentAt(node.ArgumentList.Arguments, 1))
                 .ToUpperInvariant()
                 .Equals("'COMPATIBLE'");
     }

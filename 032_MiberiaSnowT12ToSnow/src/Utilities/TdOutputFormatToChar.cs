@@ -36,10 +36,8 @@ public static class TdOutputFormatToChar
         // A datetime format is transformed to its Snowflake counterpart.
         if (TdColumnFormatHelper.IsTransformableDatetimeFormat(operandType, format))
         {
-            // Characters the transformer does not recognise are carried through as literal text
-            // instead of making the conversion fail.
             string temporalFormat = FormatTransformer.TransformFormat(format,
-                DatetimeFormatProvider, allowUnrecognizableCharactersToBeTreatedLiterally: true);
+                DatetimeFormatProvider);
             return BuildToChar(operand, temporalFormat);
         }
 

@@ -7,7 +7,7 @@ using Miberia.SnowFlake.Sql.Ast;
 namespace Miberia.Snow.T12ToSnow.Utilities;
 
 // Builds the Snowflake-native representation of every Teradata seconds-interval
-// shape: the declared exception type, the PUBLIC.TDINTERVALSECONDS data type,
+// shape: the declared exception type, the seconds data type (NUMBER(38, 0)),
 // literals, durations, text rendering, extraction, shifts, and range checks.
 // Shape recognition lives in TdSecondsIntervalShape.
 public static class TdSecondsIntervalEmitter
@@ -218,7 +218,7 @@ public static class TdSecondsIntervalEmitter
     public static SqlDataType BuildSecondsType()
     {
         return Sql.SimpleDataType(
-            Sql.TypeAliasKeyword(SqlTypeAlias.TDINTERVALSECONDS),
+            Sql.TypeAliasKeyword(SqlTypeAlias.Number),
             Sql.DataTypeSize(Sql.LiteralPrecision(38), true, Sql.LiteralPrecision(0)));
     }
 

@@ -33,9 +33,9 @@ public static class TdSecondsIntervalShape
         return qualifier != null
             && qualifier.To.HasValue
             && qualifier.End.HasValue
-            && IsField(qualifier.Start, DatetimeKeyword.MINUTE)
+            && IsField(qualifier.Start, DatetimeKeyword.Minute)
             && ReadPrecision(qualifier.Start) == LeadingPrecision
-            && IsField(qualifier.End.Value, DatetimeKeyword.SECOND)
+            && IsField(qualifier.End.Value, DatetimeKeyword.Second)
             && ReadPrecision(qualifier.End.Value) == FractionalPrecision;
     }
 
@@ -311,8 +311,8 @@ public static class TdSecondsIntervalShape
         seconds = 0;
         if (!literal.IntervalQualifier.HasValue
             || literal.IntervalQualifier.Value is not { To.HasValue: true, End.HasValue: true } qualifier
-            || !IsField(qualifier.Start, DatetimeKeyword.MINUTE)
-            || !IsField(qualifier.End.Value, DatetimeKeyword.SECOND))
+            || !IsField(qualifier.Start, DatetimeKeyword.Minute)
+            || !IsField(qualifier.End.Value, DatetimeKeyword.Second))
         {
             return false;
         }

@@ -50,7 +50,7 @@ public class TdToSSCompoundReplacer : TdSingleReplaceAstDelegate<SqlCompoundStat
 		var declareStatement = TdDeclareStatementEmitter.GetSnowScriptDeclareStatement(ctx);
 		ctx.ProcedureDeclarationItemTracker.RemoveScope();
 
-		Sequence<ISqlStatement> body = Sequence.Create<ISqlStatement>(node.Statements.EnsureNonEmpty(ctx.ItemInstance));
+		Sequence<ISqlStatement> body = Sequence.Create<ISqlStatement>(EmptyBranchGuard.EnsureNonEmpty(node.Statements, ctx.ItemInstance));
 
 		// Snowflake SQL requires a statement between BEGIN and END within SnowScript anonymous blocks.
 		// Treat the block as empty when no statements or only SfEmptyQuery; if we just condition
@@ -62,7 +62,7 @@ public class TdToSSCompoundReplacer : TdSingleReplaceAstDelegate<SqlCompoundStat
 			body = Sequence.Create<ISqlStatement>(Sf.Stat(Sql.NullStatement(), true));
 
 		// Comments attached to the source END are carried over to the new END keyword.
-		SqlKeyword end = Sql.Keyword(Keyword.End).AddOriginalComments(node.End_.ExtractAtomComments(), ctx);
+		SqlKeyword end = Sql.Keyword(Miberia.AnsiSql.AST.Keyword.End_).AddOriginalComments(CommentUtils.ExtractAtomComments(node.End_), ctx);
 		return Sf.CompoundStatWithEnd(declareStatement, body, end);
 	}
 }
