@@ -59,7 +59,7 @@ namespace Miberia.Snow.Common
             var executionDirectory = fileSystem.Path.GetExecutionDirectory();
             try
             {
-                fileSystem.File.Copy(fileSystem.Path.Combine(executionDirectory, "readme.md"), fileSystem.Path.Combine(migrationDataService.OutputPath, "readme.md"));
+                fileSystem.File.Copy(fileSystem.Path.Combine(executionDirectory, "readme.md"), fileSystem.Path.Combine(migrationDataService.OutputPath, "readme.md"), overwrite: true);
             }
             catch (Exception e)
             {

@@ -49,5 +49,47 @@ public sealed class EtlConversionTests : IDisposable
         Assert.Contains("EXECUTE DBT PROJECT load_Copy ARGS = 'run --target dev'", taskGraph);
         // The Execute SQL task's statement is converted inside its task.
         Assert.Contains("AS BEGIN -- Start block 'Package\\Truncate'\nTRUNCATE TABLE Sales.dbo.Customers;", taskGraph);
+        // The statement is written there only, not also as a file of its own.
+        Assert.Empty(Directory.GetFiles(output, "*.dtsx.sql", SearchOption.AllDirectories));
+    }
+
+    // An `-e` folder holding an SSIS package (its OLE DB source reading an SQL command) and a PowerCenter export
+    // converts both; an empty folder is reported to the user.
+    [Fact]
+    public async Task Controller_ConvertsAMixedSsisAndPowerCenterFolder()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        var etl = Directory.CreateDirectory(Path.Combine(root, "etl")).FullName;
+        var output = Path.Combine(root, "out");
+        File.WriteAllText(Path.Combine(input, "customers.sql"), "CREATE TABLE dbo.Customers (Id INT, Name NVARCHAR(100));\n");
+        File.WriteAllText(Path.Combine(etl, "Load.dtsx"), File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "Load.dtsx"))
+            .Replace("name=\"OpenRowset\">[dbo].[Customers_Stage]<", "name=\"SqlCommand\">SELECT Name FROM dbo.Customers_Stage<")
+            .Replace("name=\"AccessMode\">0<", "name=\"AccessMode\">2<"));
+        File.WriteAllText(Path.Combine(etl, "m_load_customers.xml"), InformaticaConversionTests.Mapping);
+
+        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+        Assert.True(engine.ActivateCodeProcessor(SourceDialect.SqlServer).Ok);
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output, new Dictionary<string, string>
+        {
+            ["SourceLanguage"] = "SqlServer", ["EtlReplatformSourcesPath"] = etl, ["EtlArrange"] = "true",
+        }));
+        Assert.True(result.Ok, result.Error?.Message);
+
+        // No run logs the readme copy as CRITICAL.
+        Assert.DoesNotContain("Unable to copy readme.md", string.Concat(Directory.GetFiles(Path.Combine(output, "Logs"), "*.log", SearchOption.AllDirectories).Select(File.ReadAllText)));
+        var etlOutput = Path.Combine(output, "Output", "SnowConvert", "ETL");
+        Assert.Contains("FROM {{ ref('int_FIL_NOT_NULL') }}", File.ReadAllText(Path.Combine(etlOutput, "REPO", "SALES", "pipelines", "m_load_customers", "models", "marts", "DIM_CUSTOMER.sql")));
+        // The SQL command's table is read through source() by its table name, as sources.yml lists it.
+        var models = Path.Combine(etlOutput, "Load", "load_Copy", "models");
+        Assert.Contains("FROM {{ source('raw', 'Customers_Stage') }}", File.ReadAllText(Path.Combine(models, "staging", "stg_raw__Source.sql")));
+        Assert.Contains("- \"name\": Customers_Stage", File.ReadAllText(Path.Combine(models, "sources.yml")));
+
+        var empty = Directory.CreateDirectory(Path.Combine(root, "empty")).FullName;
+        var failed = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, Path.Combine(root, "out2"), new Dictionary<string, string>
+        {
+            ["SourceLanguage"] = "SqlServer", ["EtlReplatformSourcesPath"] = empty, ["EtlArrange"] = "true",
+        }));
+        Assert.Contains("contains no recognized ETL sources", failed.Error?.Context["error"]?.ToString());
     }
 }

@@ -15,7 +15,7 @@ public sealed class InformaticaConversionTests : IDisposable
 
     // A PowerCenter mapping Source -> Source Qualifier -> Filter -> Target, as `scai code convert -e <folder>` sends it:
     // the engine arranges it, the PowerCenter runner converts it to a dbt project (the Filter condition becomes a WHERE).
-    private const string Mapping = """
+    internal const string Mapping = """
         <?xml version="1.0" encoding="UTF-8"?>
         <POWERMART CREATION_DATE="01/15/2024 10:00:00" REPOSITORY_VERSION="188.97">
         <REPOSITORY NAME="REPO" VERSION="188" CODEPAGE="UTF-8" DATABASETYPE="Oracle">

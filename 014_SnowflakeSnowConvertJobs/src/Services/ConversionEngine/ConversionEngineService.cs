@@ -422,6 +422,14 @@ public class ConversionEngineService : IConversionEngineService
                     ("error", errorMessage));
             }
 
+            // An ETL folder the engine could not arrange (no recognized sources) fails the run though the engine succeeded.
+            var arrangeError = result.CodeProcessorExecutionsResult.Select(r => r.CustomResultDetails?.GetValueOrDefault("ArrangeError")).FirstOrDefault(e => !string.IsNullOrWhiteSpace(e));
+            if (arrangeError is not null)
+            {
+                _logger.LogError("Engine execution failed: {ErrorMessage}", arrangeError);
+                return Result<ControllerExecutionResult>.Failure("CVT0008", ("error", arrangeError));
+            }
+
             _logger.LogDebug("Engine execution completed successfully", Array.Empty<object>());
             return Result<ControllerExecutionResult>.Success(result);
         }

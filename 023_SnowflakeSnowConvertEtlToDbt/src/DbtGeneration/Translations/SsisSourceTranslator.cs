@@ -358,11 +358,12 @@ public class SsisSourceTranslator : BaseEtlElementTranslator
                     true);
             }
 
-            // The identity function keeps table names as written; the helper returns the tables it
-            // found so they can be emitted as separate dbt sources.
+            // Each table keeps only its last name part (the conversion prefixed the Initial Catalog), as a
+            // table-access source does; the helper returns the tables it found so they can be emitted as
+            // separate dbt sources.
             var (replacedQuery, referenceTables) = ReplaceTableReferences(
                 transformedQuery,
-                static tableName => tableName);
+                ExtractTableName);
 
             // A null map means there were no bindings or the counts disagreed, and replacement is
             // skipped.

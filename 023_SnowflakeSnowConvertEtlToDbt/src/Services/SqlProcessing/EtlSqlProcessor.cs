@@ -101,6 +101,9 @@ public class EtlSqlProcessor : IEtlSqlProcessor
                 AssessmentDecorations.SetEtlVariablePlaceholderTypes(outputBuilder, cleanMapping.DeclaredTypes);
             if (knownLobColumnTypes != null)
                 AssessmentDecorations.SetEmbeddedLobColumnTypes(outputBuilder, knownLobColumnTypes);
+            // Marked last (the scope rewrite may replace the root): an embedded statement is written only
+            // inside its ETL output, never as a file of its own.
+            AssessmentDecorations.MarkAsEphemeral(outputBuilder.Root, outputBuilder);
             var astOuput = outputBuilder.ToSource();
             // The three zero arguments are passed as given to the converter.
             if (snowConvertLightForCurrentDialect.Convert(astOuput, out AstSourceBuilder output, 0, 0, 0))

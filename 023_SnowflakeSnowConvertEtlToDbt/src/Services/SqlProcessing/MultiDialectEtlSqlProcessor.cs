@@ -171,6 +171,9 @@ public class MultiDialectEtlSqlProcessor : IMultiDialectEtlSqlProcessor
             AssessmentDecorations.SetEmbeddedLobColumnTypes(sourceBuilder, knownLobColumnTypes);
         }
 
+        // Marked last (the scope rewrite may replace the root): an embedded statement is written only inside
+        // its ETL output, never as a file of its own.
+        sourceBuilder.Root.MarkAsEphemeral(sourceBuilder);
         AstSource sourceForParser = sourceBuilder.ToSource();
 
         // Conversion runs on a fresh source built after every hint is set, so the scope,

@@ -90,9 +90,9 @@ internal sealed class EtlArrangeOrchestrator
 			PrepareSsisPackagesForMigration(pathForReplatform);
 		}
 
-		// Informatica runs last, so if it produces output its redirect overrides both the
-		// DataStage and the SSIS redirects.
-		var processedInformaticaPackages = PrepareInformaticaWorkflowsForMigration(pathForReplatform, parameterBinding);
+		// Informatica runs last; beside SSIS packages its split files join them in the SSIS processed
+		// folder, so the redirect keeps both.
+		var processedInformaticaPackages = PrepareInformaticaWorkflowsForMigration(pathForReplatform, parameterBinding, hasSsisContent);
 		// The SSIS file count is ignored here; the presence of a .dtsx or .ispac file is enough to
 		// avoid the no-sources error.
 		if (!hasSsisContent && processedInformaticaPackages == 0 && processedDataStagePackages == 0)
@@ -421,12 +421,13 @@ internal sealed class EtlArrangeOrchestrator
 
 	private int PrepareInformaticaWorkflowsForMigration(
 		string inputPath,
-		InfPcParameterBinding? parameterBinding)
+		InfPcParameterBinding? parameterBinding,
+		bool hasSsisContent)
 	{
 		try
 		{
-			// Mirror the SSIS / ISPAC convention: append "_Processed_InfPc" to the original source path.
-			var processedPath = Path.TrimEndingDirectorySeparator(inputPath) + "_Processed_InfPc";
+			// Mirror the SSIS / ISPAC convention: append "_Processed_InfPc" (or the SSIS folder's suffix) to the original source path.
+			var processedPath = Path.TrimEndingDirectorySeparator(inputPath) + (hasSsisContent ? "_Processed_SSIS" : "_Processed_InfPc");
 
 			var arranger = new InformaticaWorkflowsArranger(customLogger, fileSystem);
 			var result = arranger.PrepareForMigration(inputPath, processedPath, parameterBinding);
