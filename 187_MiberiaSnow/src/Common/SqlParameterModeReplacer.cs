@@ -12,6 +12,7 @@ namespace Miberia.Snow.Common;
 [Export("RS->Snow", typeof(IExtensibleAstDelegate))]
 [Export("T12->SqlSnow", typeof(IExtensibleAstDelegate))]
 [Export("GP->Snow", typeof(IExtensibleAstDelegate))]
+[Export("Db2->Snow", typeof(IExtensibleAstDelegate))]
 public class SqlParameterModeReplacer : SingleReplaceAstDelegate<SqlBaseParameterMode, SqlParameterMode, ToSnowContext>
 {
     public override PriorityLevel SCPriority => PriorityLevel.High;

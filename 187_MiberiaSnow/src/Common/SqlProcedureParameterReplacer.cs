@@ -14,6 +14,7 @@ namespace Miberia.Snow.Common;
 [Export("Nz->Snow", typeof(IExtensibleAstDelegate))]
 [Export("RS->Snow", typeof(IExtensibleAstDelegate))]
 [Export("GP->Snow", typeof(IExtensibleAstDelegate))]
+[Export("Db2->Snow", typeof(IExtensibleAstDelegate))]
 public class SqlProcedureParameterReplacer : SingleReplaceAstDelegate<SqlParameterDeclaration, SfParameterDeclaration, ToSnowContext>
 {
     /// <summary>
