@@ -52,7 +52,7 @@ namespace Miberia.Snow.BQToSnow
         // The enclosing CREATE FUNCTION, read off the ancestor stack.
         private static SqlCreateFunction GetEnclosingCreateFunction(IReplacerEwiProcessorContext ctx) =>
             ctx is ToSnowContext to
-                ? to.GetParents().FirstOfType<SqlCreateFunction>()
+                ? to.GetParents().FirstOfType<SqlCreateFunction>(to)
                 : null;
 
         // Options that the target has no use for are left out of the unsupported-option warning.

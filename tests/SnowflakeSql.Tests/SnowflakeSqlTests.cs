@@ -179,7 +179,7 @@ public class SnowflakeSqlTests
 
         Assert.Equal(3, body.Stats.Count);
         Assert.Equal(
-            "{ var rs = snowflake.execute({ sqlText : \"SELECT COUNT(*) FROM t\" }); if(rs.next()) { return rs.getColumnValue(1); } return null; }",
+            "{ var rs = snowflake.execute({ sqlText : \"SELECT COUNT(*) FROM t\" });\nif(rs.next()) { return rs.getColumnValue(1);\n} return null;\n}",
             JSPrettyPrinter.Instance.Print(body));
     }
 }

@@ -54,7 +54,7 @@ public sealed class DialectConversionTests : IDisposable
             ("broken.sql", "CREATE TABLE broken (id integer,, name text;"));
         Assert.Contains("\"component\": \"redshift\"", Converted(output, "customers.sql"));
         Assert.Contains("AS SELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;", Converted(output, "customer_orders.sql"));
-        Assert.Contains("EXECUTE AS CALLER AS $$ BEGIN UPDATE orders SET id = id + :x; END; $$;", Converted(output, "raise_ids.sql"));
+        Assert.Contains("EXECUTE AS CALLER AS $$ BEGIN UPDATE orders SET id = id + :x;\nEND;\n$$;", Converted(output, "raise_ids.sql"));
         Assert.Contains("total NUMBER(12, 2)", Converted(output, "orders.sql"));
         Assert.Contains("RETURNS BOOLEAN LANGUAGE SQL", Converted(output, "bump.sql"));
         Assert.Contains("DECLARE n NUMBER(12, 2)", Converted(output, "bump.sql"));
@@ -102,7 +102,7 @@ public sealed class DialectConversionTests : IDisposable
         Assert.Contains("SELECT c.name FROM dataset1.customers c WHERE c.id > 1;", Converted(output, "customer_names.sql"));
         var procedure = Converted(output, "raise_ids.sql");
         Assert.StartsWith("CREATE PROCEDURE dataset1.raise_ids(x INTEGER) RETURNS INT LANGUAGE SQL COMMENT = '", procedure);
-        Assert.Contains("EXECUTE AS CALLER AS $$ BEGIN UPDATE dataset1.orders SET id = id + x WHERE TRUE; END; $$;", procedure);
+        Assert.Contains("EXECUTE AS CALLER AS $$ BEGIN UPDATE dataset1.orders SET id = id + x WHERE TRUE;\nEND;\n$$;", procedure);
         Assert.StartsWith("!!!RESOLVE EWI!!!", Converted(output, "broken.sql"));
         Assert.Contains("total NUMERIC(12, 2)", Converted(output, "orders.sql"));
         var bump = Converted(output, "bump.sql");

@@ -54,10 +54,10 @@ public sealed class OracleConversionTests : IDisposable
         Assert.Contains("FUNCTION pkg.get_name(p_id DECFLOAT) RETURNS VARCHAR", Converted(output, "pkg_body.sql"));
         Assert.Contains("AS $$ SELECT name FROM customers WHERE id = p_id $$", Converted(output, "pkg_body.sql"));
         // The procedure becomes a Snowflake Scripting procedure, and the members are separated by ';'.
-        Assert.Contains("$$; CREATE OR REPLACE PROCEDURE pkg.touch(p_id DECFLOAT) RETURNS VARCHAR LANGUAGE SQL", Converted(output, "pkg_body.sql"));
-        Assert.Contains("AS $$ BEGIN UPDATE customers SET created = CURRENT_TIMESTAMP() WHERE id = p_id; END; $$;", Converted(output, "pkg_body.sql"));
+        Assert.Contains("$$;\nCREATE OR REPLACE PROCEDURE pkg.touch(p_id DECFLOAT) RETURNS VARCHAR LANGUAGE SQL", Converted(output, "pkg_body.sql"));
+        Assert.Contains("AS $$ BEGIN UPDATE customers SET created = CURRENT_TIMESTAMP() WHERE id = p_id;\nEND;\n$$;", Converted(output, "pkg_body.sql"));
         Assert.DoesNotContain("MissingElementInTarget", Converted(output, "pkg_body.sql"));
-        Assert.EndsWith("END; $$;", Converted(output, "pkg_body.sql")); // the SQL*Plus '/' is dropped
+        Assert.EndsWith("END;\n$$;", Converted(output, "pkg_body.sql")); // the SQL*Plus '/' is dropped
         Assert.Contains("CREATE SCHEMA IF NOT EXISTS pkg", Converted(output, "pkg_spec.sql"));
         // A standalone procedure becomes a Snowflake Scripting procedure: DECLARE with the cursor, IF/ELSEIF, the cursor
         // FOR loop (its UPDATE converted, `total + 1` no longer thrown on) and the EXCEPTION section.

@@ -110,11 +110,12 @@ public sealed class PostgresConversionTests : IDisposable
         var function = Converted("order_count");
         Assert.Matches(@"SSC-EWI-\d{4} - FunctionToProcedureReplacementWithoutReturns", function);
         Assert.Contains("CREATE OR REPLACE PROCEDURE order_count(cid integer) RETURNS integer", function);
-        Assert.Contains("DECLARE n integer; BEGIN SELECT COUNT(*) INTO :n FROM orders WHERE customer_id = :cid; RETURN n; END;", function);
+        // Each statement of the body starts a line of its own.
+        Assert.Contains("DECLARE n integer;\nBEGIN SELECT COUNT(*) INTO :n FROM orders WHERE customer_id = :cid;\nRETURN n;\nEND;", function);
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(function, "COMMENT = "));
         // The procedure's loop and exception block in Snowflake Scripting.
         var procedure = Converted("fill_orders");
-        Assert.Contains("FOR i IN 1 TO cnt LOOP INSERT INTO orders(customer_id, total) VALUES(:i, 0); END LOOP;", procedure);
+        Assert.Contains("FOR i IN 1 TO cnt LOOP INSERT INTO orders(customer_id, total) VALUES(:i, 0);\nEND LOOP;", procedure);
         Assert.Contains("EXCEPTION WHEN OTHER EXIT THEN", procedure);
         Assert.Contains("RETURNS BOOLEAN LANGUAGE SQL", procedure);
         foreach (var routine in new[] { function, procedure })

@@ -53,9 +53,9 @@ public sealed class RegistryConversionTests
         Assert.Contains("\n  sales.order_items\n", adopt);
         // The view depends on its table, so the in-scope three (a function is registered out of scope) have two roots.
         Assert.Contains("3 objects, 2 roots", user.Run("assessment", "waves", "coverage").Output);
-        // The markers carry numbered codes, so each of the function's two issues is counted.
+        // The markers carry numbered codes, so the function's issue (it becomes a procedure) is counted.
         Assert.Equal(0, user.Run("assessment", "conversion-issues").ExitCode);
-        Assert.Contains("\"total_instances\": 2", File.ReadAllText(Path.Combine(user.WorkDir, "artifacts", "assessment", "conversion-issues.json")));
+        Assert.Contains("\"total_instances\": 1", File.ReadAllText(Path.Combine(user.WorkDir, "artifacts", "assessment", "conversion-issues.json")));
     }
 
     [Fact]

@@ -78,7 +78,7 @@ public sealed class TSqlConversionTests : IDisposable
             ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
         // MONEY becomes NUMBER(38, 4) (099's data type replacer); the #temp table becomes a temporary table, its references too; the view's literal converts.
         Assert.Contains("total NUMBER(38, 4)", Converted(output, "orders.sql"));
-        Assert.Contains("CREATE OR REPLACE TEMPORARY TABLE T_recent(id INT); INSERT INTO T_recent SELECT TOP(:LIMIT) id", Converted(output, "load_orders.sql"));
+        Assert.Contains("CREATE OR REPLACE TEMPORARY TABLE T_recent(id INT);\nINSERT INTO T_recent SELECT TOP(:LIMIT) id", Converted(output, "load_orders.sql"));
         Assert.EndsWith("WHERE c.id > 1;", Converted(output, "customer_names.sql").Trim());
         // The scalar function becomes a Snowflake SQL UDF whose body is the returned expression, its parameter without @.
         Assert.StartsWith("CREATE OR REPLACE FUNCTION dbo.order_total(ID INT) RETURNS NUMBER(38, 4)", Converted(output, "order_total.sql"));
@@ -90,7 +90,7 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("RETURNS STRING LANGUAGE SQL", procedure);
         Assert.Contains("EXECUTE AS CALLER AS $$ DECLARE LIMIT INT = :N;", procedure);
         Assert.Contains("EXCEPTION WHEN OTHER THEN", procedure);
-        Assert.Contains("SQLERRM; END; $$", procedure);
+        Assert.Contains("SQLERRM;\nEND;\n$$", procedure);
         // The body's T-SQL becomes Snowflake Scripting: assignment SELECT as SELECT ... INTO, SET as :=, ELSE IF as ELSEIF, WHILE as a loop.
         var classify = Converted(output, "classify.sql");
         Assert.Contains("SELECT total INTO :T FROM dbo.orders WHERE id = :ID;", classify);

@@ -53,13 +53,13 @@ public sealed class TeradataConversionTests : IDisposable
         // The macro becomes a Snowflake Scripting procedure that returns its SELECT as a table.
         var macro = Converted(output, "names_macro.sql");
         Assert.StartsWith("CREATE OR REPLACE PROCEDURE names_macro() RETURNS TABLE() LANGUAGE SQL COMMENT = ", macro);
-        Assert.EndsWith("EXECUTE AS CALLER AS $$ BEGIN LET res RESULTSET := (SELECT name FROM customers); RETURN TABLE(res); END $$;", macro.TrimEnd());
+        Assert.EndsWith("EXECUTE AS CALLER AS $$ BEGIN LET res RESULTSET := (SELECT name FROM customers);\nRETURN TABLE(res);\nEND $$;", macro.TrimEnd());
         Assert.Contains("CREATE OR REPLACE TABLE orders(id INTEGER, amount DECIMAL(10, 2)) COMMENT = '{ \"origin\": \"sf_sc\"", Converted(output, "orders.sql"));
         Assert.Contains("QUALIFY ROW_NUMBER() OVER(ORDER BY amount DESC) <= 10;", Converted(output, "top_orders.sql"));
         // The procedure becomes Snowflake Scripting; its EXIT handler becomes an EXCEPTION section after the body.
         var procedure = Converted(output, "add_order.sql");
         Assert.StartsWith("CREATE OR REPLACE PROCEDURE add_order(P_ID INTEGER) RETURNS VARIANT LANGUAGE SQL COMMENT = ", procedure);
-        Assert.EndsWith("AS $$ BEGIN INSERT INTO orders(id) VALUES(:p_id); EXCEPTION WHEN OTHER EXIT THEN CASE WHEN SQLEXCEPTION THEN BEGIN INSERT INTO order_errors(id) VALUES(:p_id); END; END; RAISE; END $$;", procedure.TrimEnd());
+        Assert.EndsWith("AS $$ BEGIN INSERT INTO orders(id) VALUES(:p_id);\nEXCEPTION WHEN OTHER EXIT THEN CASE WHEN SQLEXCEPTION THEN BEGIN INSERT INTO order_errors(id) VALUES(:p_id);\nEND;\nEND;\nRAISE;\nEND $$;", procedure.TrimEnd());
         // A procedure with an OUT parameter: its DECLARE moves to the DECLARE section, SET becomes :=, WHILE a LOOP.
         var classify = Converted(output, "classify.sql");
         Assert.All(new[] { "PROCEDURE classify(P_ID INTEGER, P_LABEL OUT VARCHAR(20))", "DECLARE v_total DECIMAL(12, 2);", "p_label := 'big';", "v_total := v_total - 50;", "END LOOP;" }, part => Assert.Contains(part, classify));
@@ -96,9 +96,9 @@ public sealed class TeradataConversionTests : IDisposable
         // The labels make one loop over SC_LABEL: the GOTO sets the next section and continues, the LABEL starts its section;
         // the SELECT runs after the status reset, ERRORCODE reads the status object and .QUIT returns its code.
         var script = Converted(output, "load_BTEQ.sql");
-        Assert.StartsWith("EXECUTE IMMEDIATE $$ DECLARE STATUS_OBJECT OBJECT = OBJECT_CONSTRUCT('SQLCODE', 0); SC_LABEL VARCHAR = 'SC_PROCESS'; BEGIN LOOP IF(SC_LABEL = 'SC_PROCESS') THEN STATUS_OBJECT := OBJECT_CONSTRUCT('SQLCODE', 0);", script);
-        Assert.Contains("SELECT name FROM customers; IF(STATUS_OBJECT ['SQLCODE'] != 0) THEN SC_LABEL := 'FAILED'; CONTINUE; END IF; RETURN 0; SC_LABEL := 'FAILED'; CONTINUE; END IF; IF(SC_LABEL = 'FAILED') THEN RETURN 8; END IF;", script);
-        Assert.EndsWith("LEAVE; END LOOP; RETURN 0; EXCEPTION WHEN OTHER CONTINUE THEN STATUS_OBJECT := OBJECT_CONSTRUCT('SQLCODE', SQLCODE, 'SQLERRM', SQLERRM, 'SQLSTATE', SQLSTATE); END $$;", script.TrimEnd());
+        Assert.StartsWith("EXECUTE IMMEDIATE $$ DECLARE STATUS_OBJECT OBJECT = OBJECT_CONSTRUCT('SQLCODE', 0);\nSC_LABEL VARCHAR = 'SC_PROCESS';\nBEGIN LOOP IF(SC_LABEL = 'SC_PROCESS') THEN STATUS_OBJECT := OBJECT_CONSTRUCT('SQLCODE', 0);", script);
+        Assert.Contains("SELECT name FROM customers;\nIF(STATUS_OBJECT ['SQLCODE'] != 0) THEN SC_LABEL := 'FAILED';\nCONTINUE;\nEND IF;\nRETURN 0;\nSC_LABEL := 'FAILED';\nCONTINUE;\nEND IF;\nIF(SC_LABEL = 'FAILED') THEN RETURN 8;\nEND IF;", script);
+        Assert.EndsWith("LEAVE;\nEND LOOP;\nRETURN 0;\nEXCEPTION WHEN OTHER CONTINUE THEN STATUS_OBJECT := OBJECT_CONSTRUCT('SQLCODE', SQLCODE, 'SQLERRM', SQLERRM, 'SQLSTATE', SQLSTATE);\nEND $$;", script.TrimEnd());
     }
 
     [Fact]

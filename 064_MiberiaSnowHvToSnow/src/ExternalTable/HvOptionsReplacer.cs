@@ -4,6 +4,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Common.Collections;
 using Miberia.Hv.Sql.Ast;
 using Miberia.Snow.AnsiToSnow;
+using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Zenletia.Common.Tools.Composition;
@@ -32,7 +33,7 @@ public class HvOptionsReplacer : SqlOptionsReplacer
     protected override HvTableProperties GetUnsupportedOptions(IssueName issue, ArrayList<ISqlDdlOption> options,
         IEnumerable<string> optionNames, IReplacerEwiProcessorContext ctx)
     {
-        var result = Hv.TableProperties(options, Comments.None);
+        var result = Hv.TableProperties(options, Comments.Empty());
         // The issue text lists the property names upper-cased and comma separated, e.g.
         // "ORC.COMPRESS, TRANSACTIONAL".
         var comment = string.Join(", ", optionNames).ToUpper();

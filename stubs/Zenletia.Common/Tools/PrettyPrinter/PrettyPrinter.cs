@@ -2,8 +2,9 @@
 // PrettyPrinterOptions, PrintOp, AstTemplate, CompoundTemplate, Template, SingleLanguageTemplate, TemplateReader) of the
 // maker's framework (not in the first commit): writes a tree back as source text. The per-language
 // layout templates (*.pp resources) are not in the first commit either; without a template, a node is
-// printed token by token: comments around their tokens as the language's comment templates say, and
-// tokens separated by one space except where punctuation hugs its neighbour.
+// printed token by token: comments around their tokens as the language's comment templates say,
+// tokens separated by one space except where punctuation hugs its neighbour, and a line ended after
+// each statement's ';' (a language that keeps its written layout keeps its lines instead).
 using Zenletia.Common.AST;
 
 namespace Zenletia.Common.Tools.PrettyPrinter;
@@ -169,6 +170,9 @@ public class PrettyPrinterContext
     /// <summary>The indentation of the last line-starting node read from the source: a converter's node that starts a line takes it.</summary>
     internal int LineIndent { private get; set; }
 
+    /// <summary>How many parentheses the tokens written so far left open.</summary>
+    internal int Parentheses { get; private set; }
+
     /// <summary>Whether the next token is written right after the last one (a host parameter's name after its ':').</summary>
     internal bool Hug { private get; set; }
 
@@ -214,7 +218,8 @@ public class PrettyPrinterContext
         else if (pendingNewLine)
         {
             writer.WriteLine();
-            writer.Write(Options.UseTabs ? new string('\t', indent) : new string(' ', indent * Options.IndentSize + LineIndent));
+            writer.Write(asWritten ? new string(' ', Math.Max(0, at.StartColumn - 1))
+                : Options.UseTabs ? new string('\t', indent) : new string(' ', indent * Options.IndentSize + LineIndent));
             atLineStart = true;
         }
         else if (asWritten && at.StartLine == lastLine && lastWasRead && at.StartColumn >= lastColumn)
@@ -227,10 +232,28 @@ public class PrettyPrinterContext
         }
         pendingSpace = pendingNewLine = Hug = false;
         writer.Write(text);
+        if (text == "(")
+            Parentheses++;
+        else if (text == ")" && Parentheses > 0)
+            Parentheses--;
         atLineStart = false;
         last = text;
         if (lastWasRead = at.StartLine > 0)
             (lastLine, lastColumn) = (at.EndLine, at.EndColumn);
+    }
+
+    /// <summary>
+    /// In a language that keeps its layout: goes to the line and column a token read from the source was written at,
+    /// so that the comments above it stand on its line, before it, and the token follows them on a line of its own.
+    /// </summary>
+    internal void GoToLineOf(LocationInfo at)
+    {
+        if (!AsWritten || Options.ForcePrettying || at.StartLine <= lastLine || lastLine == 0)
+            return;
+        for (int i = lastLine; i < at.StartLine; i++)
+            writer.WriteLine();
+        writer.Write(new string(' ', Math.Max(0, at.StartColumn - 1)));
+        (lastLine, lastColumn, lastWasRead, atLineStart, pendingSpace, pendingNewLine) = (at.StartLine, at.StartColumn, true, true, false, false);
     }
 
     /// <summary>Writes a comment: on its own line for line comments.</summary>
@@ -463,15 +486,21 @@ public abstract class PrettyPrinter : IPrettyPrinter
         var comments = atom.HasComments ? atom.Comments : null;
         if (comments != null)
         {
+            // A converter's comment above a token read from the source (an EWI) stands on that token's line.
+            if (comments.Above.Count > 0 && comments.Above[0].Location.StartLine == 0)
+                ctx.GoToLineOf(atom.Location);
             PrintComments(comments.Above, ctx.AboveCommentsTemplate, ctx);
             PrintComments(comments.Left, ctx.LeftCommentsTemplate, ctx);
         }
         ctx.WriteToken(atom.Text, atom.Location);
         if (comments != null)
-        {
             PrintComments(comments.Right, ctx.RightCommentsTemplate, ctx);
+        // A statement's terminator ends its line (not one inside parentheses, as a JavaScript for's), unless the
+        // language keeps the lines it was written on.
+        if (atom.Text == ";" && !ctx.AsWritten && ctx.Parentheses == 0)
+            ctx.Apply(LineStart);
+        if (comments != null)
             PrintComments(comments.Below, ctx.BelowCommentsTemplate, ctx);
-        }
     }
 
     private static void PrintComments(IReadOnlyList<IComment> comments, AstTemplate template, PrettyPrinterContext ctx)
