@@ -263,7 +263,7 @@ public sealed class PythonJobTests
         Assert.True(user.Run("init", "-n", "demo", "-l", "Redshift").ExitCode == 0);
         ScaiUser.WriteUserFile(Path.Combine(user.WorkDir, ".scai", "registry", "code-units.json"), """
             {"schemaVersion": 1, "codeUnits": [
-             {"schemaVersion": 1, "kind": "definition", "id": "00000000-0000-0000-0000-0000000000a1", "inScope": true,
+             {"schemaVersion": 1, "kind": "databaseObject", "id": "00000000-0000-0000-0000-0000000000a1", "inScope": true,
               "source": {"platform": "redshift", "database": "db1", "schema": "public", "name": "add_order", "canonicalName": "db1.public.add_order", "objectType": "procedure"},
               "files": {"source": {"path": "source/add_order.sql"}, "artifacts": {"path": "artifacts/add_order"}}}]}
             """);

@@ -20,6 +20,7 @@ public abstract class SqlObjectCodeUnitBuilderProvider : CodeUnitBuilderProvider
             Database = SourceNameNormalizer.Normalize(sourceDatabase),
             Schema = SourceNameNormalizer.Normalize(item.SourceSchema),
             Name = item.SourceName,
+            CanonicalName = (item as SqlObjectItem)?.GetCanonicalName(),
             Platform = context.SourceLanguage!.ToSourcePlatform(),
             Format = item.FileExtension.ToSourceFormat()
         };

@@ -55,7 +55,7 @@ internal sealed class ScaiRegistryReader : IRegistryReader
     /// InScope is nullable, so a unit with no scope flag recorded counts as out of scope.
     /// </summary>
     private static bool IsInScopeProcedure(CodeUnit codeUnit) =>
-        codeUnit.InScope == true && codeUnit.Kind == CodeUnitKind.Definition && codeUnit.Source?.ObjectType == ObjectType.Procedure;
+        codeUnit.InScope == true && codeUnit.Kind == CodeUnitKind.DatabaseObject && codeUnit.Source?.ObjectType == ObjectType.Procedure;
 
     /// <summary>
     /// These three are exactly the members ToEntry dereferences with the null-forgiving operator,

@@ -82,6 +82,9 @@ public class Sequence<T> : ISequence<T>, IReadOnlyList<T>, IList<T>
 
     IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();
 
+    /// <summary>A copy of the items as a list that the caller may change.</summary>
+    public List<T> ToArrayList() => new List<T>(items);
+
     /// <summary>The nodes of the sequence in document order (items, and separators where there are).</summary>
     public virtual IReadOnlyList<IAst> Nodes() => items.OfType<IAst>().ToList();
 

@@ -299,7 +299,7 @@ public sealed class CoverageArtifactCoordinator(ICodeUnitRegistryProvider regist
         {
             // Only in-scope procedures with a converted path qualify. The existence check below
             // uses an unresolved path, so Resolve still validates it later.
-            if (unit is not { Id: { } id, Kind: CodeUnitKind.Procedure, InScope: true, Files.Converted.Path: { } convertedPath }) continue;
+            if (unit is not { Id: { } id, Kind: CodeUnitKind.DatabaseObject, Source.ObjectType: ObjectType.Procedure, InScope: true, Files.Converted.Path: { } convertedPath }) continue;
             if (!_fs.File.Exists(_fs.Path.Combine(projectRoot, convertedPath))) continue;
             var dependencyIds = unit.Dependencies?.DependsOn?.Select(dependency => dependency.Id)
                 .OfType<string>().ToHashSet(StringComparer.Ordinal) ?? new HashSet<string>();

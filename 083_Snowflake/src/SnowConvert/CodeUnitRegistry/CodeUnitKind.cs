@@ -39,8 +39,6 @@ namespace Snowflake.SnowConvert.CodeUnitRegistry
         Ddl = 10,
         [System.Runtime.Serialization.EnumMember(Value = @"declaration")]
         Declaration = 11,
-        [System.Runtime.Serialization.EnumMember(Value = @"definition")]
-        Definition = 12,
         [System.Runtime.Serialization.EnumMember(Value = @"etlMigrationHelper")]
         ETLMigrationHelper = 13,
         [System.Runtime.Serialization.EnumMember(Value = @"elt")]
