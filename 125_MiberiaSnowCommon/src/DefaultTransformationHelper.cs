@@ -149,7 +149,7 @@ public class DefaultTransformationHelper : IDefaultTransformationHelper
     /// node type the rule is declared over: the assessment marks the original node migrated on the rule's
     /// NodeReplaced, before this helper runs. A statement that did not parse is no conversion.
     /// </summary>
-    private static bool IsConvertedByRule(ToSnowContext ctx) =>
+    internal static bool IsConvertedByRule(ToSnowContext ctx) =>
         ctx.OriginalNode is ICompound original && !original.IsError
         && !(original is global::SnowFlake.Common.Script.Ast.IScriptStatWithTermination statement && statement.GetStat() is { IsError: true })
         && ctx.CurrentItem?.SourceBuilder is { } builder

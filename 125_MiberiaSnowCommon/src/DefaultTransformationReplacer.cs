@@ -65,7 +65,9 @@ namespace Miberia.Snow.Common
             {
                 return node;
             }
-            if (node is ISqlReferencingElement)
+            // A node a rule already converted had its dependencies checked by that rule's handler
+            // (CodeUnitStateHandler checks every top-level result), so it is checked once.
+            if (node is ISqlReferencingElement && !DefaultTransformationHelper.IsConvertedByRule(ctx))
             {
                 // The helper is imported with AllowDefault, so it can be null and the dependency
                 // check is then skipped.

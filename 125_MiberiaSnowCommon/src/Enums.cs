@@ -25,6 +25,10 @@ namespace Miberia.Snow.Common
         FetchRecord = 0x0002,
         FetchVariable = 0x0004,
         FetchBulkCollect = 0x0008,
+        // Added from 186's callers: how a FORALL reads the cursor's columns.
+        ObjectConstruct = 0x0020,
+        Individual = 0x0040,
+        AsObjectParameter = 0x0080,
 
         /// <summary>
         /// The named combinations equal the OR of their parts, so checks compare against them

@@ -65,6 +65,8 @@ public sealed class SparkConversionTests : IDisposable
             ("broken.sql", "CREATE TABLE broken (id int,, name string;"));
         Assert.Contains("\"component\": \"databricks\"", Converted(output, "customers.sql"));
         Assert.Contains("MERGE INTO customers t USING updates s ON t.id = s.id", Converted(output, "upsert.sql"));
+        // The missing source table is marked once on the MERGE.
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(Converted(output, "upsert.sql"), "MissingDependency:  \"updates\""));
         // Both cells of the notebook export convert.
         var notebook = Converted(output, "notebook.sql");
         Assert.Contains("CREATE TABLE orders(id BIGINT, customer_id BIGINT) COMMENT = '", notebook);

@@ -19,6 +19,23 @@ public class CoCoCliApi
     private readonly bool autoApprove;
     private readonly global::Miberia.Common.Utils.LoggerUtils.ILogger logger;
 
+    /// <summary>
+    /// The CLI's output is logged to a file in <paramref name="logsPath"/> (nowhere without one); the CLI must be
+    /// installed.
+    /// </summary>
+    public CoCoCliApi(IAiContextBuilder aiContextBuilder, string connection, string workDir, string defaultModel, bool autoApprove, string logsPath)
+    {
+        cortexPath = CheckCortexInstalled();
+        this.aiContextBuilder = aiContextBuilder;
+        this.connection = connection;
+        this.workDir = workDir;
+        this.defaultModel = defaultModel;
+        this.autoApprove = autoApprove;
+        logger = string.IsNullOrEmpty(logsPath)
+            ? new NullLogger()
+            : new Logger(Path.Combine(logsPath, "AiTransformation.log"));
+    }
+
     private static string CheckCortexInstalled()
     {
         var cortexExe = FindExecutable("cortex");
