@@ -24,5 +24,6 @@ namespace App.Conversion
         public const string Sbt = ".sbt";
         public const string JarExt = ".jar";
         public const string ClassExt = ".class";
+        public const string DbcExt = FileExtensions.DatabricksArchiveExtension;
     }
 }

@@ -104,7 +104,8 @@ namespace App.Conversion
             SparkConstants.ScalaFileExtExt,
             SparkConstants.Sbt,
             SparkConstants.JarExt,
-            SparkConstants.ClassExt
+            SparkConstants.ClassExt,
+            SparkConstants.DbcExt
         };
 
         public bool IsAssessmentAutomaticallyUploaded { get => _assessmentAutomaticallyUploadFlag; set => _assessmentAutomaticallyUploadFlag = value; }

@@ -78,6 +78,8 @@ namespace CodeProcessing
                 ".R",
                 ".ipynb",
                 ".scl",
+                // Databricks archives: the engine's ExtractDbcTask opens them and their notebooks convert.
+                ".dbc",
             };
 
         /// <summary>

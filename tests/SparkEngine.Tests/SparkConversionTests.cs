@@ -66,6 +66,59 @@ public sealed class SparkConversionTests : IDisposable
     }
 
     [Fact]
+    public void Controller_ConvertsJupyterNotebookWithSqlMagicCell()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        File.WriteAllText(Path.Combine(input, "sales.ipynb"), """
+            {"cells": [
+              {"cell_type": "markdown", "metadata": {}, "source": ["# Sales"]},
+              {"cell_type": "code", "execution_count": null, "metadata": {}, "outputs": [], "source": [
+                "from pyspark.sql import SparkSession\n",
+                "spark = SparkSession.builder.appName(\"nb\").getOrCreate()\n",
+                "sales = spark.read.option(\"header\", \"true\").csv(\"/data/sales.csv\")"]},
+              {"cell_type": "code", "execution_count": null, "metadata": {}, "outputs": [], "source": ["%sql\n", "SELECT region, COUNT(*) FROM sales GROUP BY region"]}],
+             "metadata": {"kernelspec": {"display_name": "Python 3", "language": "python", "name": "python3"}, "language_info": {"name": "python"}},
+             "nbformat": 4, "nbformat_minor": 5}
+            """);
+        File.WriteAllText(Path.Combine(input, "broken.ipynb"), "{ \"cells\": [ {\"cell_type\": \"code\", \"source\": [\"x = 1\"] ");
+        var output = Convert(input);
+
+        using var notebook = System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(output, "Output", "PythonSnowConvert", "sales.ipynb")));
+        string Source(int cell) => string.Concat(notebook.RootElement.GetProperty("cells")[cell].GetProperty("source").EnumerateArray().Select(line => line.GetString()));
+        Assert.Contains("spark = Session.builder.app_name(\"nb\", True).getOrCreate()", Source(1));
+        // 169's parser gives the %sql magic the cell's next lines, so the SELECT is the magic's SQL, not Python with a parse error.
+        Assert.Matches(@"^%sql\s+SELECT region, COUNT\(\*\) FROM sales GROUP BY region$", Source(2));
+        var issues = File.ReadAllLines(Path.Combine(output, "Reports", "PythonSnowConvert", "Issues.csv"));
+        Assert.DoesNotContain(issues, line => line.StartsWith("SPRKPY1101,"));
+        // A notebook that is not JSON gets its parse-error row (069's task reads it as a Python one) and is copied unchanged.
+        Assert.Contains(issues, line => line.StartsWith("SPRKPY1001,") && line.Contains(",broken.ipynb,"));
+        Assert.Equal(File.ReadAllText(Path.Combine(input, "broken.ipynb")), File.ReadAllText(Path.Combine(output, "Output", "PythonSnowConvert", "broken.ipynb")));
+    }
+
+    [Fact]
+    public void Controller_ConvertsDatabricksSourceNotebook()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        File.WriteAllText(Path.Combine(input, "report.py"), """
+            # Databricks notebook source
+            from pyspark.sql.functions import col
+            sales = spark.read.option("header", "true").csv("/data/sales.csv")
+
+            # COMMAND ----------
+
+            display(sales)
+            """);
+        var output = Convert(input);
+
+        // The notebook's cells become a Jupyter notebook; its first cell is the implicit imports cell (030's
+        // Assets.ImplicitImports.py), which 111's replacer ends with the session the other cells use.
+        var notebook = File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(output, "Output"), "report.ipynb", SearchOption.AllDirectories)));
+        Assert.Contains("\"source\": \"import sfutils\\nfrom snowflake.snowpark import Session\\nspark = Session.getActiveSession() or Session.builder.configs(connection_parameter).getOrCreate()\"", notebook);
+        Assert.Contains("\"source\": \"from snowflake.snowpark.functions import col\\nsales = spark.read.option(", notebook);
+        Assert.Contains("\"source\": \"display(sales)\"", notebook);
+    }
+
+    [Fact]
     public void Controller_ConvertsScalaSparkFileThroughEngineProcess()
     {
         var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;

@@ -49,6 +49,9 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
         [TaskParam(Required = true)]
         private readonly InventoryStorage<SqlEmbeddedUsageInventoryItem> sqlEmbeddedUsageInventoryStorage;
 
+        [TaskParam]
+        private readonly InventoryStorage<SqlStatementsInventoryItem> sqlStatementsInventoryStorage;
+
         [TaskParam(Required = true)]
         private readonly SqlElementsInfoData sqlElementsInfoData;
 
@@ -122,6 +125,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ConversionTool.Tasks
                 IOFilesInventoryStorage = iOFilesInventoryStorage,
                 SqlElementsInventoryStorage = sqlElementsInventoryStorage,
                 SqlEmbeddedUsageInventoryStorage = sqlEmbeddedUsageInventoryStorage,
+                SqlStatementsInventoryStorage = sqlStatementsInventoryStorage,
                 NotebookCellsInventoryStorage = notebookCellsInventoryStorage,
                 ThirdPartyUsagesInventoryStorage = thirdPartyUsagesInventoryStorage,
                 DbxElementsInventoryStorage = dbxElementsInventoryStorage,

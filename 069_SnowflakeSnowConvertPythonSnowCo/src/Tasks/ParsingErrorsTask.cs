@@ -296,8 +296,8 @@ public class ParsingErrorsTask : ItemsTaskBase
     }
 
     /// <summary>
-    /// Returns null for sources that are neither Python nor Scala, so the header is then commented
-    /// with a null token.
+    /// Returns null for sources that are neither Python nor Scala (a notebook's JSON has no comments), so such a
+    /// file is copied without the header.
     /// </summary>
     private static string GetCommentToke(AstSource astSource) =>
         astSource switch
@@ -308,11 +308,12 @@ public class ParsingErrorsTask : ItemsTaskBase
         };
 
     /// <summary>
-    /// Returns null for non-Python, non-Scala sources, and that null is passed on to RegisterIssue.
+    /// Returns null for sources that are neither Python (a notebook included) nor Scala.
     /// </summary>
     private static IIssue GetParsingErrorIssue(AstSource astSource)
     {
-        var isPyCode = astSource is PySource;
+        // A notebook (JSON source) of this task is a Python one, as GetErrorCodeForParsingWithRecovery reads it.
+        var isPyCode = astSource is PySource or Json.AST.JsonSource;
         var code = string.Empty;
 
         if (isPyCode)
@@ -454,6 +455,11 @@ public class ParsingErrorsTask : ItemsTaskBase
     private string GetParsingErrorOutputCode(string sourceName, string parsingErrorMessage, string commentToken)
     {
         var sourceCode = fileSystem.File.ReadAllText(sourceName);
+        if (commentToken is null)
+        {
+            return sourceCode;
+        }
+
         var commentedParsingErrorMessage = CommentsHelper.CommentCode(parsingErrorMessage, commentToken);
         return commentedParsingErrorMessage + Environment.NewLine + sourceCode;
     }

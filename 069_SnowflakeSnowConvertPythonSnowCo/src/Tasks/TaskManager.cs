@@ -67,6 +67,7 @@ public class TaskManager : TaskManagerBase
     private readonly GenericScannerReader genericScannerReader;
     private readonly InventoryStorage<PackagesInventoryItem> packagesInventoryStorage;
     private readonly InventoryStorage<SqlEmbeddedUsageInventoryItem> sqlEmbeddedUsageInventoryStorage;
+    private readonly InventoryStorage<SqlStatementsInventoryItem> sqlStatementsInventoryStorage;
     private readonly DbxExportedAliasNamingUtils dbxExportedAliasNaming;
     private readonly List<(string operation, Exception exception)> criticalErrors = new();
     private readonly IOriginFilePathHelper dbcOriginFilePathHelper;
@@ -102,6 +103,7 @@ public class TaskManager : TaskManagerBase
         pandasUsagesInventoryStorage = new InventoryStorage<PandasUsagesInventoryItem>(PandasUsagesInventoryItem.InventoryName, this.codeModelWriter, this.codeModelReader);
         sqlElementsInventoryStorage = new InventoryStorage<SqlElementsInventoryItem>(SqlElementsInventoryItem.InventoryName, this.codeModelWriter, this.codeModelReader);
         sqlEmbeddedUsageInventoryStorage = new InventoryStorage<SqlEmbeddedUsageInventoryItem>(SqlEmbeddedUsageInventoryItem.InventoryName, this.codeModelWriter, this.codeModelReader);
+        sqlStatementsInventoryStorage = new InventoryStorage<SqlStatementsInventoryItem>(SqlStatementsInventoryItem.InventoryName, this.codeModelWriter, this.codeModelReader);
         packageVersionsInventoryStorage = new PackageVersionsInventoryStorage(this.codeModelWriter, this.codeModelReader);
         pythonSnowExecutionResult = new PythonSnowExecutionResult();
         this.pandasUsagesCalculator = pandasUsagesCalculator ?? new ApiUsagesCalculator();
@@ -267,6 +269,8 @@ public class TaskManager : TaskManagerBase
         context.Add("pandasUsagesInventoryStorage", pandasUsagesInventoryStorage);
         context.Add("sqlElementsInventoryStorage", sqlElementsInventoryStorage);
         context.Add("sqlEmbeddedUsageInventoryStorage", sqlEmbeddedUsageInventoryStorage);
+        // The notebook SQL cells' inventory (111's Databricks SQL collectors), as the Scala engine's TaskManager hands it on.
+        context.Add("sqlStatementsInventoryStorage", sqlStatementsInventoryStorage);
         context.Add("packageVersionsInventoryStorage", packageVersionsInventoryStorage);
         context.Add("genericScannerReader", genericScannerReader);
         context.Add("pythonSnowExecutionResult", pythonSnowExecutionResult);

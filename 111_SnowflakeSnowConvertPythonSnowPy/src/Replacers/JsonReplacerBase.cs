@@ -38,7 +38,7 @@ public abstract class JsonReplacerBase<TInput, TOutput>
     )
     {
         // Runs only while the Jupyter conversion manager setting is active, whatever the node.
-        return Contracts.Configuration.EnableJupyterConversionManager.IsActive;
+        return SparkCommon.Contracts.Configuration.EnableJupyterConversionManager.IsActive;
     }
 
     /// <summary>

@@ -7,6 +7,7 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Enums;
+using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils;
 
@@ -48,7 +49,7 @@ public static class DbxMagicCollectorUtils
 			SnowConvertCoreVersion = ctx.SnowConvertCoreVersion,
 			CellId               = ctx.CurrentNotebookCellId,
 			ExecutionId          = ctx.ExecutionId,
-			Technology           = Technology.PythonSnow.ToString()
+			Technology           = Technology.Python.ToString()
 		};
 		return newItem;
 	}

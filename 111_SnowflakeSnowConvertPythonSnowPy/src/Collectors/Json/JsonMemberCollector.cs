@@ -14,7 +14,7 @@ public class JsonMemberCollector : JsonCollectorBase<JsonMember>
     {
         // Each Databricks cell moves the cell counter forward, including non-code cells, so ids
         // follow the cell's position in the notebook.
-        if (ctx.NotebookType == NotebookType.Databricks && JsonCollectorHelper.IsDatabricksCell(node))
+        if (ctx.NotebookType == NotebookType.DbcArchive && JsonCollectorHelper.IsDatabricksCell(node))
         {
             ctx.CurrentNotebookCellId++;
             if (JsonCollectorHelper.IsDatabricksCellCode(node))

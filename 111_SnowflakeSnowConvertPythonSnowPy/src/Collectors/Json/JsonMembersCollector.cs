@@ -16,7 +16,7 @@ public class JsonMembersCollector : JsonCollectorBase<JsonMembers>
     /// </summary>
     public override void Collect(JsonMembers node, IPySclCollectorContext ctx)
     {
-        if(ctx.NotebookType == NotebookType.Jupyter)
+        if(ctx.NotebookType == NotebookType.Ipynb)
         {
             foreach (var member in node.Member)
             {

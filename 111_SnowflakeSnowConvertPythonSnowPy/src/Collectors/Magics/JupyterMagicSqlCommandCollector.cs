@@ -15,7 +15,8 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Collectors.Magics
         {
             // The cell id is set first so parse results carry the Jupyter cell they came from.
             Decorations.SetCellId(node, ctx.ItemInstance, ctx.CurrentNotebookCellId);
-            SnowConvertParseAndLoad(node, node.Text.Text, ctx);
+            // The parser keeps a magic's SQL as the notebook's JSON text without its quotes; the base decodes a quoted JSON string.
+            SnowConvertParseAndLoad(node, $"\"{node.Text.Text}\"", ctx);
         }
     }
 }

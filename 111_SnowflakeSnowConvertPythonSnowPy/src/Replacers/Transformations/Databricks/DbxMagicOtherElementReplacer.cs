@@ -7,6 +7,7 @@ using Zenletia.Common.Tools.Composition;
 using Snowflake.SnowConvert.Jupyter.AST;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Configuration;
+using static Snowflake.SnowConvert.SparkCommon.Tasks.DbxToJupyterHelper;
 using static Snowflake.SnowConvert.PythonSnow.Assessment.IssueResources.SmaIssues;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.Databricks.AST;

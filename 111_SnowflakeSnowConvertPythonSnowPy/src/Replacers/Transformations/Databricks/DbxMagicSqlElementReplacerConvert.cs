@@ -9,6 +9,7 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkSnowCommon.Utils;
 using Zenletia.Common.Tools.Composition;
+using Configuration = Snowflake.SnowConvert.SparkCommon.Contracts.Configuration;
 using System.Data.SqlTypes;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;
 using Snowflake.SnowConvert.Python.SymbolTable;

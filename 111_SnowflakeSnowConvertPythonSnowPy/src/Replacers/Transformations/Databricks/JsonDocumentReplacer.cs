@@ -40,7 +40,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
             // Only Databricks notebooks are rebuilt as Jupyter, and only when the conversion
             // manager is active; every other document passes through unchanged.
             var shouldTransformToJupyter =
-                ctx.NotebookType is SparkCommon.Contracts.Enums.NotebookType.Databricks
+                ctx.NotebookType is SparkCommon.Contracts.Enums.NotebookType.DbcArchive
                 && Configuration.EnableJupyterConversionManager.IsActive;
 
             result = shouldTransformToJupyter ? DbxToJupyterHelper.ConvertToJupyterIfNotJupyterExtension(node, ctx) : node;

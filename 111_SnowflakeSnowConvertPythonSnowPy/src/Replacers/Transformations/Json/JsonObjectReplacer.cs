@@ -5,6 +5,7 @@ using Snowflake.SnowConvert.PythonSnow.Common.Visitors;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
 using Snowflake.SnowConvert.SparkCommon.Contracts;
 using Snowflake.SnowConvert.SparkCommon.Tasks;
+using Configuration = Snowflake.SnowConvert.SparkCommon.Contracts.Configuration;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformations.Json
 {

@@ -41,7 +41,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
         public override bool ShouldTransform(JsonMembers node, IPySclReplacerContext ctx)
         {
             // Only process Databricks notebooks
-            if (ctx.NotebookType != NotebookType.Databricks)
+            if (ctx.NotebookType != NotebookType.DbcArchive)
             {
                 return false;
             }

@@ -496,6 +496,19 @@ namespace Snowflake.SnowConvert.Jupyter.Parser
                     var jsonStringElement = (JsonStringElement)jsonElements[i];
                     if (IsMagicElement(jsonStringElement))
                     {
+                        // A language magic (%sql, %%sql, %python, %scala) makes the rest of the cell its code: the
+                        // lines after it join its string (each carries its own encoded newline).
+                        if (GetMagicCommandType(GetMagicCommandName(jsonStringElement)) is MagicCommandType.Python or MagicCommandType.Scala or MagicCommandType.Sql)
+                        {
+                            var magicText = RemoveQuotes(jsonStringElement);
+                            while (i + 1 < jsonElements.Count && !IsMagicElement((JsonStringElement)jsonElements[i + 1]))
+                            {
+                                magicText += RemoveQuotes((JsonStringElement)jsonElements[++i]);
+                            }
+
+                            jsonStringElement = JsonEmit.Instance.StringElement($"\"{magicText}\"");
+                        }
+
                         var jupyterMagicElement = CreateMagicJupyterElement(jsonStringElement);
                         // A single piece that fails makes the whole array return null. The caller
                         // then falls back to the EWI comment form for the entire source, instead

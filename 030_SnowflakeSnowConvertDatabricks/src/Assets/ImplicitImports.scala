@@ -1,0 +1,1 @@
+import org.apache.spark.sql.SparkSession
