@@ -162,7 +162,7 @@ namespace Snowflake.SnowConvert.PythonSnow.Common
                     content = PrettyPrintUtils.PyPrettyPrint(dbxPythonImplicitImportsElement.Program);
                     break;
                 case DbxScalaImplicitImportsElement dbxScalaImplicitImportsElement:
-                    element = Language.Sparkscala.ToString().ToLower();
+                    element = Language.Scala.ToString().ToLower();
                     content = PrettyPrintUtils.SclPrettyPrint(dbxScalaImplicitImportsElement.Unit);
                     parsingError = SetScalaParsingResult(dbxScalaImplicitImportsElement.Unit);
                     break;
@@ -171,7 +171,7 @@ namespace Snowflake.SnowConvert.PythonSnow.Common
                     content = PrettyPrintUtils.PyPrettyPrint(dbxStringPythonElement.Program);
                     break;
                 case DbxStringScalaElement dbxStringScalaElement:
-                    element = Language.Sparkscala.ToString().ToLower();
+                    element = Language.Scala.ToString().ToLower();
                     content = PrettyPrintUtils.SclPrettyPrint(dbxStringScalaElement.Unit);
                     parsingError = SetScalaParsingResult(dbxStringScalaElement.Unit);
                     break;
@@ -207,11 +207,11 @@ namespace Snowflake.SnowConvert.PythonSnow.Common
                         .GetMagicExpressionText(jupyterMagicStringGeneralElement).RemoveStartAndFinalQuotes();
                     break;
                 case JupyterArrayScalaElement jupyterArrayScalaElement:
-                    element = Language.Sparkscala.ToString().ToLower();
+                    element = Language.Scala.ToString().ToLower();
                     content = PrettyPrintUtils.SclPrettyPrint(jupyterArrayScalaElement.StringScalaElement.Notebook.Unit);
                     break;
                 case JupyterStringScalaElement jupyterStringScalaElement:
-                    element = Language.Sparkscala.ToString().ToLower();
+                    element = Language.Scala.ToString().ToLower();
                     content = PrettyPrintUtils.SclPrettyPrint(jupyterStringScalaElement.Notebook.Unit);
                     parsingError = SetScalaParsingResult(jupyterStringScalaElement.Notebook);
                     break;
@@ -296,7 +296,7 @@ namespace Snowflake.SnowConvert.PythonSnow.Common
                 return cellInformation.ParsingError;
             }
 
-            var fileErrorCode = IssueResources
+            var fileErrorCode = PythonSnow.Assessment.IssueResources
                 .SclIssueResources.GetInstance()
                 .FileWithParsingErrorsIssueCode;
 

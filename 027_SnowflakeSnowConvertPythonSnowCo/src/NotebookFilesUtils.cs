@@ -8,6 +8,7 @@ using Snowflake.SnowConvert.Jupyter.Parser;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts;
 using Snowflake.SnowConvert.SparkCommon.Utils;
+using Language = Snowflake.SnowConvert.SparkCommon.Contracts.Language;
 
 namespace Snowflake.SnowConvert.PythonSnow.Common
 {
@@ -69,7 +70,7 @@ namespace Snowflake.SnowConvert.PythonSnow.Common
             string result = language switch
             {
                 Language.Python => PrettyPrintUtils.PyPrettyPrint(sourceNode),
-                Language.Sparkscala => PrettyPrintUtils.SclPrettyPrint(sourceNode),
+                Language.Scala => PrettyPrintUtils.SclPrettyPrint(sourceNode),
                 _ => throw new System.NotSupportedException($"The language with value '{language}' is not supported"),
             };
             return result;

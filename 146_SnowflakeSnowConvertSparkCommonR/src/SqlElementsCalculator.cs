@@ -75,14 +75,13 @@ public class SqlElementsCalculator : ISqlElementsCalculator
     }
 
     /// <summary>
-    /// maxLevelsToTake is not used here. SqlModel must already be set by
-    /// LoadSnowConvertModelAndSummary, because LoadSnowConvertResults reads it.
+    /// maxLevelsToTake is not used here. The object references are read by
+    /// LoadSnowConvertModelAndSummary, while the container that holds their store is alive.
     /// </summary>
     public void LoadData(IEnumerable<SqlElementsInventoryItem> data, int maxLevelsToTake)
     {
         UsagesByStatusTableRowList = GetSqlUsagesByStatus(data);
         SqlElementsItems = data;
-        LoadSnowConvertResults();
     }
 
     public void LoadSnowConvertModelAndSummary(CompositionContainer container)
@@ -110,6 +109,7 @@ public class SqlElementsCalculator : ISqlElementsCalculator
 
         ((IDisposable)setup.CodeModelWriter).Dispose();
         SnowConvertSummary = summarizer.GetConversionSummary(assessmentModeModel);
+        LoadSnowConvertResults(assessmentModeModel);
     }
 
     private List<SqlUsagesByStatusTableRow> GetSqlUsagesByStatus(IEnumerable<SqlElementsInventoryItem> data)
@@ -191,13 +191,15 @@ public class SqlElementsCalculator : ISqlElementsCalculator
         };
     }
 
-    private void LoadSnowConvertResults()
+    private void LoadSnowConvertResults(IAssessmentModeModel assessmentModeModel)
     {
-        SqlModel.TryEnumerateInventory(ReportKind.ObjectReferences, null, out IEnumerable<Reference> unfilteredObjectReferences);
-        SqlModel.TryEnumerateInventory(ReportKind.Elements, null, out IEnumerable<SqlObjectItem> objectsFound);
+        SqlModel.TryEnumerateInventory(ReportKind.ObjectReferences, assessmentModeModel, out IEnumerable<Reference> unfilteredObjectReferences);
+        SqlModel.TryEnumerateInventory(ReportKind.Elements, assessmentModeModel, out IEnumerable<SqlObjectItem> objectsFound);
         // Ids are matched case-insensitively, so "DB.T" and "db.t" count as the same object.
         var existingObjectIds = new HashSet<string>(objectsFound.Select(o => o.SQLObjectId), StringComparer.OrdinalIgnoreCase);
-        ObjectReferences = unfilteredObjectReferences.Where(r => existingObjectIds.Contains(r.ReferencedElementFullName));
-        MissingObjectReferences = unfilteredObjectReferences.Where(r => !existingObjectIds.Contains(r.ReferencedElementFullName));
+        // Read now: the references' store closes with the container, before the inventories read them.
+        var references = unfilteredObjectReferences.ToList();
+        ObjectReferences = references.Where(r => existingObjectIds.Contains(r.ReferencedElementFullName));
+        MissingObjectReferences = references.Where(r => !existingObjectIds.Contains(r.ReferencedElementFullName));
     }
 }

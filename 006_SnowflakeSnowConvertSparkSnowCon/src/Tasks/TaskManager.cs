@@ -47,6 +47,7 @@ public class TaskManager : TaskManagerBase
     private readonly Configuration.SparkSnowConfiguration sparkSnowConfiguration;
     private readonly SqlExtractionReportStorage sqlExtractionReportStorage;
     private readonly InventoryStorage<PackagesInventoryItem> packagesInventoryStorage;
+    private readonly InventoryStorage<SqlStatementsInventoryItem> sqlStatementsInventoryStorage;
     private readonly PySclTasksContext tasksContext;
     private readonly Assessment.GenericScannerReader genericScannerReader;
 
@@ -68,6 +69,7 @@ public class TaskManager : TaskManagerBase
         sparkSnowExecutionResult = new Configuration.Models.SparkSnowExecutionResult();
         sqlExtractionReportStorage = new SqlExtractionReportStorage(this.codeModelWriter, this.codeModelReader);
         packagesInventoryStorage = new InventoryStorage<PackagesInventoryItem>(PackagesInventoryItem.InventoryName, this.codeModelWriter, this.codeModelReader);
+        sqlStatementsInventoryStorage = new InventoryStorage<SqlStatementsInventoryItem>(SqlStatementsInventoryItem.InventoryName, this.codeModelWriter, this.codeModelReader);
         // The SQL extraction inventory is registered here, before any task runs, so tasks that
         // receive sqlExtractionReportStorage through the context data can write to it.
         sqlExtractionReportStorage.AddInventory();
@@ -195,6 +197,7 @@ public class TaskManager : TaskManagerBase
             { "dependenciesToAdd",                         sparkSnowConfiguration.DependenciesToAdd },
             { "sqlRegExExtractionDictionary",              sparkSnowConfiguration.SqlRegExExtractionDictionary },
             { "packagesInventoryStorage", packagesInventoryStorage},
+            { "sqlStatementsInventoryStorage", sqlStatementsInventoryStorage },
             { "dbcOriginFilePathHelper",                   new SparkCommon.Tasks.DbcOriginFilePath.DbcOriginFilePathHelper() },
             { "dbxExportedAliasNaming",                    new SparkCommon.Tasks.DbxExportedCode.DbxExportedAliasNamingUtils() }
         };

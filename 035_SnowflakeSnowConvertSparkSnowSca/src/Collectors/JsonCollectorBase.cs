@@ -26,7 +26,7 @@ public abstract class JsonCollectorBase<TDelegator> : SearchAstDelegate<TDelegat
     {
         var phyicalName = PathsHelper.TrimStartPath(ctx.CurrentFileName, ctx.InputPath);
         var cellId = ctx.CurrentNotebookCellId;
-        var commandInformation = DbcCellsUtils.GetCommandInformation(element, ctx.CurrentFileName);
+        var commandInformation = DbcCellsUtils.GetCommandInformation(element, ctx.CurrentFileName, ctx);
         var cellItem = DbcCellsUtils.GetItem(commandInformation, phyicalName, ctx.ProjectId, ctx.SessionId, cellId, ctx.ExecutionId);
         ctx.NotebookCellsInventoryStorage.AddItem(cellItem);
 

@@ -32,5 +32,7 @@ public enum ReaderWriterFormat
     Unknown = Undefined,
     UNKNOWN = Undefined,
     // An ODBC connection, whose URL 111's PyFuncCallCollector records without its query string.
-    ODBC
+    ODBC,
+    // An HTTP API source, whose URL 022's SclSimpleExprCollector records without its query string.
+    APIHttp
 }

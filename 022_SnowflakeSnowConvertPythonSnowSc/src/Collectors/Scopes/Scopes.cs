@@ -213,7 +213,7 @@ public class SclPackageCollector : SclCollectorScopeBase<SclPackage>
             Element = fullQualifiedPackageName,
             ProjectId = ctx.ProjectId,
             FileId = ctx.GetCurrentFileId(),
-            Technology = Technology.Spark.ToString()
+            Technology = Technology.Scala.ToString()
         };
         ctx.PackagesInventoryStorage.AddItem(packageItem);
     }

@@ -26,7 +26,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Functions
             // been registered in the model and collected for this node.
             result = node;
             var issue = context.EwiCatalog.GetIssue(SmaIssues.Scala.EmbeddedNotProcessed);
-            var issueKey = context.IssueManager.RegisterIssue(issue, context.ProjectId, node, registerInModel: true);
+            var issueKey = context.IssueManager.RegisterIssue(issue, context.ProjectId, node, shouldAddEwiToInventory: true);
             context.CollectEwi(issueKey);
             return true;
         }

@@ -32,7 +32,7 @@ public class SclBlockReplacer : SclReplacer<SclBlock, SclBlock>
     protected override bool Transform(SclBlock node, SmaContext.IPySclReplacerContext context, SclBlock originalNode, out SclBlock result)
     {
         var statements = CleanStatements(node.Stats);
-        result = node.Copy(statements.ToSeq());
+        result = node.Copy(statements.ToSeq<SclBlockStat, SclSemi>());
         return true;
     }
 
@@ -40,6 +40,6 @@ public class SclBlockReplacer : SclReplacer<SclBlock, SclBlock>
     {
         // Non-import statements are always kept; an import statement is kept only while it is not
         // flagged.
-        return blockStats.Where(stat => stat is not SclBlockStatImport statImport || !statImport.Import.ShouldBeRemoved()).ToList();
+        return blockStats.Where(stat => stat is not SclBlockStatImport statImport || !SclIssueReplacerUtils.ShouldBeRemoved(statImport.Import)).ToList();
     }
 }

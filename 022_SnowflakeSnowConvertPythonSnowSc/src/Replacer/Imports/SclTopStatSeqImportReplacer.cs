@@ -44,7 +44,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Imports
                 InsertImport(ref topStatsToTransform, functionsImport);
             }
 
-            result = node.Copy(topStatsToTransform.TopStatToSeq());
+            result = node.Copy(SclReplacerUtils.TopStatToSeq(topStatsToTransform));
 
             if (context.IsNotebook)
             {
@@ -70,7 +70,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Imports
         private List<SclTopStat> CleanStatements(Sequence<SclTopStat, SclSemi> topStats)
         {
             return topStats.Where(stat => stat is not SclTopStatImport import
-                    || !import.Import.ShouldBeRemoved()).ToList();
+                    || !ShouldBeRemoved(import.Import)).ToList();
         }
 
         /// <summary>

@@ -94,7 +94,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Issues
         public static string GetIssueMessage(SclCompound node, IIssue issueItem, IPySclReplacerContext ctx, params object[] args)
         {
             var nodeType = node.GetType().FullName;
-            node.GetLocation(ctx.CurrentFileLocator, out Zenletia.Common.AST.Location location);
+            var location = SparkCommon.Assessment.Extensions.NodeExt.GetLocation(node, ctx.CurrentFileLocator);
             var notebookCellId = ctx.CurrentNotebookCellId;
             var ewiMessage = ctx.IssueManager.RegisterIssue(
                 issueItem,
@@ -117,7 +117,7 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Replacer.Issues
         {
             var itemName = !string.IsNullOrEmpty(item.ConversionNamesData.SourceFullName) ? item.ConversionNamesData.SourceFullName : node.GetName();
             var nodeType = node.GetType().FullName;
-            node.GetLocation(ctx.CurrentFileLocator, out Zenletia.Common.AST.Location location);
+            var location = SparkCommon.Assessment.Extensions.NodeExt.GetLocation(node, ctx.CurrentFileLocator);
             var notebookCellId = ctx.CurrentNotebookCellId;
             var ewiMessage = ctx.IssueManager.GetAndRegisterIssue(
                 item.EWICode,

@@ -52,7 +52,7 @@ public static class SclIssueReplacerUtils
         var conversionStatusItem = GetConversionStatusItem(ctx, symbol.FullName);
         var cleanFullFullName = SparkFullNameUtils.CleanFullName(symbol?.FullName);
         var type = node.GetType().FullName;
-        node.GetLocation(ctx.CurrentFileLocator, out Zenletia.Common.AST.Location location);
+        var location = SparkCommon.Assessment.Extensions.NodeExt.GetLocation(node, ctx.CurrentFileLocator);
         return ctx.IssueManager.GetAndRegisterIssue(
             conversionStatusItem.EWICode,
             ctx.ProjectId, ctx.FileId, ctx.CurrentNotebookCellId,
@@ -66,7 +66,7 @@ public static class SclIssueReplacerUtils
         var symbol = GetSymbol(node, ctx);
         var conversionStatusItem = GetConversionStatusItem(ctx, symbol.FullName);
         var type = node.GetType().FullName;
-        node.GetLocation(ctx.CurrentFileLocator, out Zenletia.Common.AST.Location location);
+        var location = SparkCommon.Assessment.Extensions.NodeExt.GetLocation(node, ctx.CurrentFileLocator);
         return ctx.IssueManager.GetAndRegisterIssue(
             conversionStatusItem.EWICode,
             ctx.ProjectId, ctx.FileId, ctx.CurrentNotebookCellId,
@@ -80,7 +80,7 @@ public static class SclIssueReplacerUtils
         // Falls back to the node's own name when the status item carries no full name.
         var fullname = string.IsNullOrEmpty(item.ConversionNamesData.SourceFullName) ? node.GetName() : item.ConversionNamesData.SourceFullName;
         var type = node.GetType().FullName;
-        node.GetLocation(ctx.CurrentFileLocator, out Zenletia.Common.AST.Location location);
+        var location = SparkCommon.Assessment.Extensions.NodeExt.GetLocation(node, ctx.CurrentFileLocator);
         return ctx.IssueManager.GetAndRegisterIssue(
             item.EWICode,
             projectId, ctx.FileId, ctx.CurrentNotebookCellId,

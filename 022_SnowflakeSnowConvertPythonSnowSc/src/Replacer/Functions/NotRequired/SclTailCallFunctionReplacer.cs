@@ -31,7 +31,7 @@ public class SclTailCallFunctionReplacer : SclReplacer
         
         // Normalized the same way as in the expression replacer, so both see the same not-required
         // set.
-        var normalizedFullName = SclReplacerUtils.NormalizeGenericFullName(fullName,considerSinglequotes:false);
+        var normalizedFullName = SclReplacerUtils.NormalizeGenericFullName(fullName);
         return SclReplacerUtils.NotRequiredTailExprFunctionsFullNames.Contains(normalizedFullName);
     }
 

@@ -21,7 +21,7 @@ public class DbxMagicOtherElementReplacer : JsonReplacerBase<DbxMagicOtherElemen
         out JupyterMagicStringGeneralElement result)
     {
         // The command text is carried over as is; only its name and body are rewrapped.
-        var expression = Jupyter.MagicExpression(node.Command.Text.Text);
+        var expression = Jupyter.Text(node.Command.Text.Text);
         var command = Jupyter.MagicCommand(Jupyter.MagicId(node.Command.Name.Text), expression);
         result = Jupyter.MagicStringGeneralElement(command);
 

@@ -19,8 +19,8 @@ public class DbxMagicSqlElementReplacer : JsonReplacerBase<DbxMagicSqlElement, J
         DbxMagicSqlElement originalNode,
         out JupyterMagicStringSqlElement result)
     {
-        // The SQL unit is kept as parsed; only the cell kind changes.
-        var command = Jupyter.MagicSqlCommand(Jupyter.SqlKeyword(), node.Command.Unit);
+        // The SQL unit is kept as written, under the single % the Databricks magic had; only the cell kind changes.
+        var command = Jupyter.MagicSqlCommand(true, Jupyter.SqlKeyword(), Jupyter.Text(node.Command.Unit.Text));
 
         result = Jupyter.MagicStringSqlElement(command);
 

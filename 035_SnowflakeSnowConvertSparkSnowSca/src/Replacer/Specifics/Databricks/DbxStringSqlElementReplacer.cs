@@ -1,5 +1,4 @@
 using Zenletia.Common.Tools.Composition;
-using Miberia.AnsiSql.AST;
 using Snowflake.SnowConvert.Databricks.AST;
 using Snowflake.SnowConvert.Jupyter.AST;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
@@ -20,8 +19,8 @@ public class DbxStringSqlElementReplacer : JsonReplacerBase<DbxStringSqlElement,
         DbxStringSqlElement originalNode,
         out JupyterStringSqlElement result)
     {
-        // Typed as ISqlUnit so the Jupyter factory receives the interface it expects.
-        ISqlUnit unit = node.Unit;
+        // The Jupyter element holds the unit's text.
+        var unit = Jupyter.Text(node.Unit.Text);
 
         result = Jupyter.StringSqlElement(unit);
 
