@@ -35,7 +35,7 @@ namespace Miberia.Snow.OraToSnow
             var maskedPassword = string.IsNullOrEmpty(dbLinkInfo.UserPassword) ? dbLinkInfo.UserPassword : "********";
             // The warning is anchored on the original link name, not the already visited node.
             EwiProcessor.AddEwiDecoration(snowflakeNode, ((OraAtDbLinkNameExpr)ctx.OriginalNode).DbLinkName.Right, ctx,
-                issueName: IssueName.DbLinksWereConnected, data: [dbLinkInfo.Name, dbLinkInfo.UserName, maskedPassword, dbLinkInfo.ConnectionString]);
+                IssueName.DbLinksWereConnected, args: [dbLinkInfo.Name, dbLinkInfo.UserName, maskedPassword, dbLinkInfo.ConnectionString]);
             return snowflakeNode;
         }
     }

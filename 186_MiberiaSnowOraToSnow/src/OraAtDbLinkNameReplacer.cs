@@ -27,7 +27,7 @@ namespace Miberia.Snow.OraToSnow
             // The order of the data items (name, user, password, connection string) must match the
             // one used in the expression replacer.
             EwiProcessor.AddEwiDecoration(snowflakeNode, ((OraAtDbLinkName)ctx.OriginalNode).Right, ctx,
-                issueName: IssueName.DbLinksWereConnected, data: [dbLinkInfo.Name, dbLinkInfo.UserName, maskedPassword, dbLinkInfo.ConnectionString]);
+                IssueName.DbLinksWereConnected, args: [dbLinkInfo.Name, dbLinkInfo.UserName, maskedPassword, dbLinkInfo.ConnectionString]);
             return snowflakeNode;
         }
     }

@@ -1,3 +1,4 @@
+using Miberia.AnsiSql.AST;
 using System;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;

@@ -1,3 +1,4 @@
+using Zenletia.Common.AST;
 using Miberia.Ora.Sql.Ast;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Snow.Assessment;

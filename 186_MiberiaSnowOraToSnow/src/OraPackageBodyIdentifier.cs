@@ -1,3 +1,4 @@
+using Miberia.AnsiSql.AST;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Matchine.Runtime;

@@ -38,7 +38,7 @@ namespace Miberia.Snow.OraToSnow
             var splitParameter = false;
             // Only the first case-insensitive match is split. Later parameters with the same name
             // are copied unchanged.
-            node.ParametersDeclarionList.ForEach((parameter, _, _) =>
+            node.ParametersDeclarionList.ForEach((parameter, _) =>
             {
                 if (!splitParameter
                     && string.Equals(

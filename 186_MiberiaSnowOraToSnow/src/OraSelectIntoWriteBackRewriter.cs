@@ -1,3 +1,4 @@
+using Zenletia.Common.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Ora.Sql.Ast;

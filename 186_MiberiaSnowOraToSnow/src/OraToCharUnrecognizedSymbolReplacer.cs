@@ -1,3 +1,4 @@
+using Zenletia.Common.AST;
 using System.ComponentModel.Composition;
 using System.Linq;
 using Zenletia.Common.Tools.Composition;

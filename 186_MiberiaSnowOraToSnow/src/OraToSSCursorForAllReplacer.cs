@@ -46,7 +46,7 @@ namespace Miberia.Snow.OraToSnow
                     Sql.Argument(Sql.LiteralExpr(Sql.NlString(selectQueryString)))));
             // With no UDF manager on the context the initializer is null.
             var viewInit = ctx.UdfManager?.GetUdfInvocation(HelperName, args, ctx);
-            var variableInitAssignation = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.EqualsOf));
+            var variableInitAssignation = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal));
             // The cursor becomes an OBJECT-typed local variable initialized by the helper call
             // instead of a cursor declaration.
             var localVariableDeclare = Sql

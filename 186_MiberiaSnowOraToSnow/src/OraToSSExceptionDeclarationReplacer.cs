@@ -1,3 +1,4 @@
+using Zenletia.Common.AST;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.Ora.Sql.Ast;

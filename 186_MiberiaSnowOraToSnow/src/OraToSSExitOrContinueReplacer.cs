@@ -5,6 +5,7 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
 using Zenletia.Common.Tools.Composition;
 using System.ComponentModel.Composition;
+using Keyword = Miberia.AnsiSql.AST.Keyword;
 
 namespace Miberia.Snow.OraToSnow;
 
@@ -23,7 +24,7 @@ namespace Miberia.Snow.OraToSnow;
             // The cast assumes Action is always a SqlKeyword. Any other node type would throw
             // here.
             var action = ((SqlKeyword)node.Action).Kind;
-            return action == Keyword.EXIT || action == Keyword.CONTINUE;
+            return action == Keyword.Exit || action == Keyword.Continue;
         }
 
         protected override SqlStat NewNode(SqlFlowInterruptionStatement node, OraToSnowContext ctx)
@@ -31,7 +32,7 @@ namespace Miberia.Snow.OraToSnow;
             // Every action other than CONTINUE maps to BREAK, so this only turns EXIT into BREAK
             // after the applicability check. The label is kept on both.
             SqlStat flowStatement = Sql.FlowInterruptionStatement(
-                ((SqlKeyword)node.Action).Kind == Keyword.CONTINUE ? Keyword.CONTINUE : Keyword.BREAK,
+                ((SqlKeyword)node.Action).Kind == Keyword.Continue ? FlowInterruptionAction.Continue : FlowInterruptionAction.Break,
                 (SqlName?)node.LabelName);
 
             if (!node.When.HasValue)
@@ -39,7 +40,7 @@ namespace Miberia.Snow.OraToSnow;
 
             // For example, EXIT WHEN x > 5 becomes IF (x > 5) with BREAK inside.
             var statements = new List<ISqlStatement>();
-            statements.Add(Ora.Stat(flowStatement));
+            statements.Add(Ora.Stat(flowStatement, true));
             return Sf.IfStatement((SqlExpr)node.Condition, Sequence.Create(statements));
         }
     }

@@ -71,7 +71,7 @@ namespace Miberia.Snow.OraToSnow
 
             // The original node is marked as transformed for the assessment report before the
             // replacement is returned.
-            ctx.OriginalNode.MarkTransformation(ctx, AssessmentStatus.Transformed);
+            ctx.OriginalNode.MarkTransformation(ctx, AssessmentStatus.Migrated);
 
             return arg;
         }

@@ -70,8 +70,8 @@ namespace Miberia.Snow.OraToSnow
             if (argumentsDictionary.Any())
             {
                 var argumentsList = argumentsDictionary.Values
-                    .Select(arg => Sql.Argument(arg))
-                    .ToArray().Sequence();
+                    .Select(arg => (SqlArgumentBase)Sql.Argument(arg))
+                    .ToSeq<SqlArgumentBase, SqlComma>();
 
                 var argumentsArrayFunction =
                     Sql.FunctionExpr(Sql.SingleNameExpr("ARRAY_CONSTRUCT"),
@@ -85,7 +85,7 @@ namespace Miberia.Snow.OraToSnow
             var helperCall = ctx.UdfManager?.GetUdpInvocation(
                 HelperName,
                 Sql.ArgumentList(arguments.Build()),
-                processorContext: (IUdfProcessorContext)ctx);
+                context: (IUdfProcessorContext)ctx);
 
             // Wrapped as a subquery so the helper call can stand as the right side of the
             // assignment.

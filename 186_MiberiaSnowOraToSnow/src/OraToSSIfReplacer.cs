@@ -47,30 +47,9 @@ namespace Miberia.Snow.OraToSnow
             // list.
             var guardedStatements = EmptyBranchGuard.EnsureNonEmpty(statements, ctx.ItemInstance);
 
-            // A bare condition is wrapped in parentheses; an already parenthesized one is passed
-            // through to avoid doubling them.
-            if (!isParenCondition)
-            {
-                return WithParenthesizedCondition(
-                    node.ConditionalExpression, guardedStatements, elseIf, elseBranch);
-            }
-
-            // Reconstruiu arms e else: ParenthesizedExpr preservado, Statements e ElseIf (e Else) novos.
+            // The condition is kept as it stands: the common IF replacer (SqlIfStatementReplacer, exported
+            // for Oracle too) wraps a bare one in parentheses, so wrapping it here as well doubled them.
             return Sf.IfStatement(node.ConditionalExpression, guardedStatements, elseIf, elseBranch.HasValue ? elseBranch.Value : null);
         }
-
-        /// <summary>
-        /// Builds the IF with the condition wrapped as a one-element parenthesized expression list.
-        /// </summary>
-        private static SqlIfStatement WithParenthesizedCondition(
-            SqlExpr condition,
-            List<ISqlStatement> statements,
-            Sequence<SqlElseIf> elseIfs,
-            Option<SqlElse> elseBranch)
-            => Sql.IfStatement(
-                Sql.ParenthesizedExpr(Sequence.Create<SqlExpr, SqlComma>(condition)),
-                Sequence.Create<ISqlStatement>(statements),
-                elseIfs,
-                elseBranch.HasValue ? elseBranch.Value : null);
     }
 }

@@ -226,7 +226,7 @@ namespace Miberia.Snow.OraToSnow
             bool isValid = symbol is IParameterSymbol
                 || symbol is ILocalVariableSymbol
                 || symbol is Miberia.Ora.SymbolTable.IOraConstantSymbol
-                || symbol is Miberia.Ora.SymbolTable.IOraReferenceTypeSymbol;
+                || symbol is Miberia.Ora.SymbolTable.Interfaces.IOraReferenceTypeSymbol;
 
             // Non-short-circuit OR: the symbol test is computed even when the binding manager
             // already says yes.

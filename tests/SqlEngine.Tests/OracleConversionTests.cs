@@ -8,7 +8,8 @@ using Snowflake.SnowConvert.Jobs.Services.Etl;
 namespace SqlEngine.Tests;
 
 /// <summary>
-/// An Oracle folder (tables, a view with NVL and DECODE, a package spec and body, a standalone procedure, a trigger, a SQL*Plus script, a
+/// An Oracle folder (tables, a view with NVL and DECODE, a package spec and body, a standalone procedure, a SELECT with ROWNUM and a MERGE,
+/// a trigger, a SQL*Plus script, a
 /// syntax error) through
 /// controller, engine process, TaskManager and the Oracle converter (186), as DialectConversionTests does.
 /// </summary>
@@ -36,6 +37,10 @@ public sealed class OracleConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "classify.sql"),
             "CREATE TABLE orders (id NUMBER(10) PRIMARY KEY, customer_id NUMBER(10), total NUMBER(12,2), created DATE DEFAULT SYSDATE);\n\n" +
             "CREATE OR REPLACE PROCEDURE classify(p_id IN NUMBER, p_label OUT VARCHAR2) IS\n  v_total NUMBER;\n  CURSOR c IS SELECT id FROM orders;\nBEGIN\n  SELECT total INTO v_total FROM orders WHERE id = p_id;\n  IF v_total > 100 THEN\n    p_label := 'big';\n  ELSIF v_total > 10 THEN\n    p_label := 'medium';\n  ELSE\n    p_label := 'small';\n  END IF;\n  FOR r IN c LOOP\n    UPDATE orders SET total = total + 1 WHERE id = r.id;\n  END LOOP;\nEXCEPTION\n  WHEN NO_DATA_FOUND THEN\n    p_label := 'none';\nEND;\n/\n");
+        File.WriteAllText(Path.Combine(input, "report.sql"),
+            "SELECT id, NVL(total, 0) AS t, TO_CHAR(created, 'YYYY-MM-DD') AS d FROM orders WHERE ROWNUM <= 10;\n" +
+            "MERGE INTO orders t USING (SELECT 1 id, 5 customer_id FROM dual) s ON (t.id = s.id)\nWHEN MATCHED THEN UPDATE SET t.customer_id = s.customer_id\n" +
+            "WHEN NOT MATCHED THEN INSERT (id, customer_id) VALUES (s.id, s.customer_id);\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id NUMBER,, name VARCHAR2(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -55,7 +60,7 @@ public sealed class OracleConversionTests : IDisposable
         Assert.Contains("AS $$ SELECT name FROM customers WHERE id = p_id $$", Converted(output, "pkg_body.sql"));
         // The procedure becomes a Snowflake Scripting procedure, and the members are separated by ';'.
         Assert.Contains("$$;\nCREATE OR REPLACE PROCEDURE pkg.touch(p_id DECFLOAT) RETURNS VARCHAR LANGUAGE SQL", Converted(output, "pkg_body.sql"));
-        Assert.Contains("AS $$ BEGIN UPDATE customers SET created = CURRENT_TIMESTAMP() WHERE id = p_id;\nEND;\n$$;", Converted(output, "pkg_body.sql"));
+        Assert.Contains("AS $$ BEGIN UPDATE customers SET created = CURRENT_TIMESTAMP() WHERE id = :p_id;\nEND;\n$$;", Converted(output, "pkg_body.sql"));
         Assert.DoesNotContain("MissingElementInTarget", Converted(output, "pkg_body.sql"));
         Assert.EndsWith("END;\n$$;", Converted(output, "pkg_body.sql")); // the SQL*Plus '/' is dropped
         Assert.Contains("CREATE SCHEMA IF NOT EXISTS pkg", Converted(output, "pkg_spec.sql"));
@@ -64,10 +69,15 @@ public sealed class OracleConversionTests : IDisposable
         var classify = Converted(output, "classify.sql");
         Assert.Contains("PROCEDURE classify(p_id IN DECFLOAT, p_label OUT VARCHAR) RETURNS VARCHAR LANGUAGE SQL", classify);
         Assert.Contains("c CURSOR FOR SELECT id FROM orders;", classify);
-        Assert.Contains("ELSEIF(v_total > 10) THEN", classify);
+        Assert.Contains("SELECT total INTO :v_total FROM orders WHERE id = :p_id;", classify); // variables and parameters are bound
+        Assert.Contains("IF(:v_total > 100) THEN", classify); // parenthesized once
+        Assert.Contains("ELSEIF(:v_total > 10) THEN", classify);
         Assert.Contains("FOR r IN c DO", classify);
         Assert.Contains("UPDATE orders SET total = total + 1 WHERE id = r.id;", classify);
         Assert.Contains("EXCEPTION WHEN NO_DATA_FOUND THEN", classify);
+        // NVL and TO_CHAR stay, ROWNUM becomes a row number; the MERGE keeps its form.
+        Assert.Contains("SELECT id, NVL(total, 0) AS t, TO_CHAR(created, 'YYYY-MM-DD') AS d FROM orders WHERE seq8() + 1 <= 10;", Converted(output, "report.sql"));
+        Assert.Contains("MERGE INTO orders t USING(SELECT 1 id, 5 customer_id FROM dual) s ON(t.id = s.id) WHEN MATCHED THEN UPDATE SET t.customer_id = s.customer_id WHEN NOT MATCHED THEN INSERT(id, customer_id) VALUES(s.id, s.customer_id);", Converted(output, "report.sql"));
         // Snowflake has no triggers: the trigger is an out-of-scope unit, commented out with its issue.
         Assert.Contains("SSC-EWI-1522 - CodeUnitUnsupported: CREATE TRIGGER ***/!!! CREATE OR REPLACE TRIGGER trg_customers", Converted(output, "trg_customers.sql"));
         // The trigger's :NEW bind is a name to the dynamic SQL analysis (it failed on the trigger before).

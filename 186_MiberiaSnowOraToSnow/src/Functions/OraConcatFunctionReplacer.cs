@@ -1,3 +1,4 @@
+using Zenletia.Common.AST;
 using System.Collections.Generic;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
@@ -41,7 +42,7 @@ public static class OraConcatFunctionReplacer
             arguments_.Add(GenerateNewArgument(argument));
         }
 
-        var sequence = Sequence.Create(arguments_);
+        var sequence = Sequence.Create<SqlArgumentBase, SqlComma>(arguments_);
         return Sql.FunctionExpr(node.Name, Sql.ArgumentList(sequence));
     }
 
@@ -67,7 +68,7 @@ public static class OraConcatFunctionReplacer
             // The cast comes before NVL so that both NVL arguments are strings, for example
             // NVL(CAST(col AS string), '').
             var newArgument = Sql.Argument(Sql.ExplicitCast(arg, Sf.StringType()));
-            var arguments = Sequence.Create([(SqlArgumentBase)newArgument, defaultEmpty]);
+            var arguments = Sequence.Create<SqlArgumentBase, SqlComma>((SqlArgumentBase)newArgument, defaultEmpty);
             return Sql.Argument(Sql.FunctionExpr(Sql.SingleNameExpr(Sql.Ident(Nvl)), Sql.ArgumentList(arguments)));
         }
 

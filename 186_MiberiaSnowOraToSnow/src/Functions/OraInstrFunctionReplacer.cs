@@ -1,3 +1,4 @@
+using Zenletia.Common.AST;
 using System;
 using System.Collections.Generic;
 using Miberia.AnsiSql.AST;
@@ -67,7 +68,7 @@ public static class OraInstrFunctionReplacer
             args.Add(inputArgs[2]);
         }
         
-        var seq = Sequence.Create(args);
+        var seq = Sequence.Create<SqlArgumentBase, SqlComma>(args);
         
         var nNode = sql.FunctionExpr(
             sql.SingleNameExpr(sql.Ident(Position)),

@@ -46,8 +46,8 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
                 string cursorName = ((SqlFetchName)node.FetchTarget).Name.GetName(NameFormat.Original);
 
                 CursorUsages usage = isRecord
-                    ? CursorUsages.FetchIntoRecord
-                    : CursorUsages.FetchIntoVariable;
+                    ? CursorUsages.FetchRecord
+                    : CursorUsages.FetchVariable;
 
                 // Usages are flags and accumulate with OR, so a cursor fetched both into a record
                 // and into a variable carries both.
@@ -70,9 +70,35 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
                     string cursorName = target.Name.GetName(NameFormat.Original);
                     // TryAdd leaves an existing usage unchanged, so a bulk fetch does not add its
                     // flag to a cursor already fetched with INTO.
-                    ctx.CursorsUsage.TryAdd(cursorName, CursorUsages.FetchIntoBulkCollect);
+                    ctx.CursorsUsage.TryAdd(cursorName, CursorUsages.FetchBulkCollect);
                     RegisterBoundedFetch(bulkFetch, cursorName, ctx);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Records the shape of a FETCH ... INTO record target in the cursor's profile: the cursor's own
+        /// %ROWTYPE, or the fields of another record or row type (an empty list when they cannot be resolved).
+        /// </summary>
+        private static void RegisterFetchRecordTarget(string cursorName, SqlIdent recordName, OraPreprocessContext ctx)
+        {
+            if (!ctx.CursorFetchRecordProfiles.TryGetValue(cursorName, out var profile))
+            {
+                ctx.CursorFetchRecordProfiles[cursorName] = profile = new OraCursorFetchRecordProfile();
+            }
+
+            var rowType = FindDeclaredRecordType((string)recordName, ctx, out var recordType);
+            if (OraRecordsUtils.GetTypeAttributeName(rowType) is { } rowTypeName
+                && IsName(rowTypeName, OraIdentifierUtils.NormalizeIdentifier(cursorName)))
+            {
+                profile.HasCursorShapeTarget = true;
+            }
+            else
+            {
+                profile.OtherShapeFieldNames.Add(
+                    recordType != null ? recordType.FieldDefinition.Select(field => field.Field.GetName(NameFormat.Original)).ToList()
+                    : OraRecordsUtils.GetTypeAttributeName(rowType) is { } tableName ? OraRecordsUtils.GetTableColumnNames(tableName.GetName(NameFormat.Original), ctx.SymbolResolver, null).ToList()
+                    : new List<string>());
             }
         }
 

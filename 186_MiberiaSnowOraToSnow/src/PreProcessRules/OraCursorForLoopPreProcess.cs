@@ -26,7 +26,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
                 // OR-ing keeps bits that other rules set for the same name; a name seen for the
                 // first time starts from 0.
                 ctx.CursorsUsage[name] = (ctx.CursorsUsage.ContainsKey(name) ? ctx.CursorsUsage[name] : 0)
-                                          | CursorUsages.cfl;
+                                          | CursorUsages.Loop;
 
                 // Find the matching cursor declaration (for the declaration
                 // boundary) and the names declared since it.

@@ -85,7 +85,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
                         OraDecorations.SetCursorFetchRecordFlags(
                             cursorDef,
                             ctx.ItemInstance,
-                            fetchRecordProfile.GetFlags((usage & CursorUsages.Readed) != 0));
+                            fetchRecordProfile.GetFlags((usage & CursorUsages.Loop) != 0));
                     }
                 }
             }
