@@ -54,7 +54,7 @@ namespace Miberia.Snow.Db2ToSnow
 
             // The options list becomes the new function body, so any option added above ends up in
             // the output.
-            var result = node.Copy(functionBody: options.ToSequence(), tracker: ctx);
+            var result = node.Copy(specs: Zenletia.Common.AST.Sequence.Create(options), trackerTokenSource: ctx);
             // Counting happens only once the node is actually rewritten, so the assessment report
             // counts only applied conversions.
             TrackFunctionTransformation(node, ctx);

@@ -72,13 +72,12 @@ namespace Miberia.Snow.Db2ToSnow
 
             // Snowflake procedures always must be defined using OR REPLACE. Using of SqlOrReplace for works around this issue.
             return Sf.CreateProcedure(
-                Sql.CreateProcedureStart(
-                    orReplace: new SqlOrReplace[] { Sql.OrReplace() }),
+                Sql.CreateProcedureStart([Sql.OrReplace()]),
                 node.SchemaQualifiedRoutineName,
                 returnClause,
-                node.Body,
-                node.ParameterList,
-                routineAttributes: options.ToSequence());
+                node.Body.Value,
+                node.ParameterList.Value,
+                routineCharacteristics: Zenletia.Common.AST.Sequence.Create(options));
         }
     }
 }

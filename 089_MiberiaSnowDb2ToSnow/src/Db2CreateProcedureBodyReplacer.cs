@@ -41,9 +41,9 @@ namespace Miberia.Snow.Db2ToSnow
         }
         protected override SfRoutineBody NewNode(Db2ProcedureBody node, Db2ToSnowContext ctx)
         {
-            // Only compound bodies are rebuilt. A single statement is wrapped as it is in the
-            // $$-delimited body.
-            ISqlStatement processedContent = node.Stat is SqlCompoundStat sqlCompound ? Db2CompoundStatUtils.CreateSfCompoundStat(sqlCompound) : node.Stat;
+            // Only compound bodies are rebuilt, ending with ';' as Db2CompoundStatReplacer ends a
+            // nested block. A single statement is wrapped as it is in the $$-delimited body.
+            ISqlStatement processedContent = node.Stat is SqlCompoundStat sqlCompound ? Sf.Stat(Db2CompoundStatUtils.CreateSfCompoundStat(sqlCompound), true) : node.Stat;
             
             List<ISqlStatement> container = new List<ISqlStatement>() { processedContent };
             

@@ -63,7 +63,7 @@ public class Db2DecimalFunctionReplacer : SingleReplaceAstDelegate<SqlFunctionEx
 
         if (ctx.OriginalNode is SqlFunctionExpr originalFunctionExpr)
         {
-            AssessmentDecorations.SetMigrationStatus(originalFunctionExpr, ctx.ItemInstance, FunctionMigrationStatus.Warning);
+            AssessmentDecorations.SetMigrationStatus(originalFunctionExpr, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }
 
         return Sql.ExplicitCast(truncated, targetType);

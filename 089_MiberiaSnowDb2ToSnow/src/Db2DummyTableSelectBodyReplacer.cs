@@ -47,7 +47,7 @@ public class Db2DummyTableSelectBodyReplacer
 				Sql.LiteralExpr(DummyColumnValue),
 				Sql.AsClause(Sql.SimpleName(DummyColumnName), true));
 
-			return node.Copy(null, Zenletia.Common.AST.Sequence.Create(syntheticColumn), retainedClauses, ctx);
+			return node.Copy(null, Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(syntheticColumn), retainedClauses, ctx);
 		}
 
 		// Passing null keeps the original column list.

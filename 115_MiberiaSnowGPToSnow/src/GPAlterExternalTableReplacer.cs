@@ -7,6 +7,7 @@ using Miberia.GP.Script.Ast;
 using Miberia.GP.Sql.Ast;
 using System.Collections.Generic;
 using System.Linq;
+using Miberia.Assessment.AssessmentMode;
 using Miberia.Assessment.AssessmentMode.Model;
 using AnsiAst = Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.AST;
@@ -97,7 +98,7 @@ namespace Miberia.Snow.GPToSnow
             List<GPsStat> listEmit = new();
             // The table name is wrapped in a new sequence so each emitted statement shares the
             // same name list.
-            var tableName = Sequence.Create(alterExternalTable.TableName);
+            var tableName = Sequence.Create<SqlName, SqlComma>(alterExternalTable.TableName);
             var alterActions = alterExternalTable.AlterTableAction;
             for (int cont = 0; cont < alterActions.Count; cont++)
             {
@@ -129,14 +130,14 @@ namespace Miberia.Snow.GPToSnow
 
         private SqlAlterTableStatement CreateNewAlterTable(SqlAlterTableAction node, Sequence<SqlName, SqlComma> tableName)
         {
-            var alterAction = Sequence.Create(node);
+            var alterAction = Sequence.Create<SqlAlterTableAction, SqlComma>(node);
             Comments comments = default;
             return Sql.AlterTableStatement(tableName, alterAction, comments);
         }
 
         private GPAlterExternalTable CreateNewAlterExternalOwnerTo(SqlAlterTableAction node, Sequence<SqlName, SqlComma> tableName, GPToSnowContext ctx)
         {
-            var alterAction = Sequence.Create(node);
+            var alterAction = Sequence.Create<SqlAlterTableAction, SqlComma>(node);
             // Only the first name of the sequence is used; an empty sequence passes a default
             // name.
             var alterTable = GPEmit.Instance.AlterExternalTable(tableName.FirstOrDefault(), alterAction);
@@ -144,7 +145,7 @@ namespace Miberia.Snow.GPToSnow
             // The owner statement is kept in the output but commented out, as there is no matching
             // target statement.
             PrettyPrinter.CommentOut(ctx.ItemInstance, alterTable);
-            node.MarkTransformation((Common.ToSnowContext)ctx, false);
+            node.MarkTransformation((Common.ToSnowContext)ctx, AssessmentStatus.NotSupported);
             // Its lines are counted as out of scope for the assessment.
             outOfScopeCodeUnitCalculator.AddOutOfScopeLinesOfCode(alterTable, ctx.LocatorToken);
             return alterTable;

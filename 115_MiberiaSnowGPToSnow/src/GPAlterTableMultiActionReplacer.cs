@@ -22,7 +22,7 @@ namespace Miberia.Snow.GPToSnow
         /// High priority so multi-action ALTER TABLE statements are split before lower-priority
         /// rules run on them.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.High_10;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         [ImportingConstructor]
         public GPAlterTableMultiActionReplacer(
@@ -47,7 +47,7 @@ namespace Miberia.Snow.GPToSnow
         protected override void EnterNodeExt(GPsStatWithTermination node, GPToSnowContext ctx, ref AlterTableLocalContext localCtx)
         {
             //PGs must skip children for all multistatement actions.
-            if (((PgAlterTableStatement)node.Stat).AlterTableAction.Any(a => a is PgAlterTableSet || a is PgAlterTableReset))
+            if (((PgAlterTableStatement)node.Stat).AlterTableAction.Any(a => a is PgAlterTableSetResetStorageParameter))
                 ctx.Visitor.SkipChildren();
         }
 

@@ -11,14 +11,14 @@ namespace Miberia.Snow.NzToSnow
     [Export("Nz->Snow", typeof(IExtensibleAstDelegate))]
     public class NzColonNameReplacer : SingleReplaceAstDelegate<SqlName, SqlName, NzToSnowContext>
     {
-        public override PriorityLevel SCPriority => PriorityLevel.Type;
+        public override PriorityLevel SCPriority => PriorityLevel.DataTypeReplacer;
 
         /// <summary>
         /// Quoted names are left alone, so a colon inside double quotes survives.
         /// </summary>
         protected override bool IsApplicable(SqlName node, NzToSnowContext context)
         {
-            var name = node.GetName(NameFormat.Clean);
+            var name = node.GetName(NameFormat.NoQuotes);
             return !CommonUtils.StartsAndEndsWithDoubleQuotes(name) &&
                    name.StartsWith(':');
         }
@@ -28,7 +28,7 @@ namespace Miberia.Snow.NzToSnow
         /// </summary>
         protected override SqlName NewNode(SqlName node, NzToSnowContext ctx)
         {
-            return Sql.SimpleName(node.GetName(NameFormat.Clean).Replace(":", String.Empty));
+            return Sql.SimpleName(node.GetName(NameFormat.NoQuotes).Replace(":", String.Empty));
         }
     }
 }

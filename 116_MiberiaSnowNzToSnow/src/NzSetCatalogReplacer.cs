@@ -30,11 +30,11 @@ namespace Miberia.Snow.NzToSnow
         {
             var registry = this.bindableDatabaseRegistry.ForSqlConversionOnly(ctx.CurrentItem.Source);
             registry?.Register(
-                node.Name.GetName(NameFormat.Clean));
+                node.Name.GetName(NameFormat.NoQuotes));
 
             // A non-empty custom database name wins over the catalog named in the script.
             var dbName = string.IsNullOrEmpty(ctx.CustomDatabaseName)
-                ? node.Name.GetName(NameFormat.Clean)
+                ? node.Name.GetName(NameFormat.NoQuotes)
                 : ctx.CustomDatabaseName;
             // If the registry has a token for the chosen name, the token is emitted instead; with
             // no registry the plain name is kept.
@@ -43,7 +43,7 @@ namespace Miberia.Snow.NzToSnow
                 dbName = token;
             }
 
-            return Sf.UseStatement(StorageKind.DATABASE, Sql.SimpleName(dbName));
+            return Sf.UseStatement(StorageKind.Database, Sql.SimpleName(dbName));
         }
     }
 }

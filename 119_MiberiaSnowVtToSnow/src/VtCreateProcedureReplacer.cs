@@ -31,7 +31,8 @@ public class VtCreateProcedureReplacer : VtTopLevelObjectReplaceAstDelegate<SqlC
             EwiProcessor.AddEwiDecoration(result, ctx, IssueName.VtUnsupportedProcedureAttribute, args: [inlineProcedureEligibility.GetReasonListText()]);
         }
 
-        // Returning true marks the node handled even when no warning was added.
-        return true;
+        // Kept as is, the procedure is converted only when the fallback's warning marks it; else
+        // it is left to the last-resort replacer, which marks it missing in the target.
+        return inlineProcedureEligibility != null;
     }
 }

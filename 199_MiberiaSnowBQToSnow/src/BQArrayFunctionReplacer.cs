@@ -38,7 +38,7 @@ namespace Miberia.Snow.BQToSnow
 
             var fromClause = Sql.FromClause(
                 true,
-                Sequence.Create(
+                Sequence.Create<SqlFromElement, SqlComma>(
                     Sql.DerivedTableFactor(node.Subquery, null)));
 
             var rest = Sql.SelectBody(

@@ -29,7 +29,7 @@ public class BQLibraryOptionReplacer : BQDdlOptionReplacer
         // The library option is kept but commented out and flagged as needing a storage
         // integration.
         EwiProcessor.AddEwiDecoration(node, ctx, IssueName.StorageIntegrationNeeded);
-        ctx.ItemInstance.CommentOut(node);
+        Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, node);
         return node;
     }
 

@@ -27,7 +27,7 @@ public class RSMonthBetweenFunctionReplacer : SingleReplaceAstDelegate<SqlFuncti
         // Each argument is cast on its own, so a call with N arguments still has N arguments
         // afterwards.
         var newArguments = node.ArgumentList.Arguments
-                .Select<SqlArgumentBase>(arg => Sql.Argument(Sql.ExplicitCast(arg, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.TSqlDatetime)))))
+                .Select<SqlArgumentBase, SqlArgumentBase>(arg => Sql.Argument(Sql.ExplicitCast(arg, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.TIMESTAMP_NTZ)))))
                 .ToList();
         // Only the argument list is replaced. The function name stays as it was.
         return node.Copy(null, Sql.ArgumentList(newArguments), ctx);

@@ -26,7 +26,7 @@ public class RSObjectTransformFunctionReplacer : SingleReplaceAstDelegate<RSObje
         if (!node.KeepValues.IsEmpty)
         {
             List<SqlExpr> keep = node.KeepValues
-              .Select<SqlExpr>(item => Sql.Argument(PathSanitizer(item)))
+              .Select<SqlExpr, SqlExpr>(item => Sql.Argument(PathSanitizer(item)))
               .ToList();
             var keepArray = Sql.ArrayExpression(Sql.Lb(), Sql.Rb(), null, keep);
             input = ctx.UdfManager.GetUdfInvocation(

@@ -52,7 +52,7 @@ namespace Miberia.Snow.PgToSnow
             // Strips the explicit conversion.
             var expression = node.Expr;
             // Mark this to be reviewed.
-            ctx.OriginalNode.MarkTransformation(ctx, allowConsecutive: true, addEwi: true);
+            ctx.OriginalNode.MarkTransformation(ctx, Miberia.Assessment.AssessmentMode.Model.AssessmentStatus.MigratedWithWarnings);
             return expression;
         }
 

@@ -31,7 +31,7 @@ public class PgSubstringReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, Sql
         var transformedFunction = ProcessFunctionSubstring(node);
         // This marks the change for assessment reports only; the returned node is the actual
         // rewrite.
-        ctx.OriginalNode.MarkTransformation(ctx, isMandatoryChange: true, onlyMarkAssessments: true);
+        ctx.OriginalNode.MarkTransformation(ctx);
         return transformedFunction;
     }
 

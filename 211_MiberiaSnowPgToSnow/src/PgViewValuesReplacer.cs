@@ -31,7 +31,7 @@ public class PgViewValuesReplacer : BaseTopLevelReplaceAstDelegate<SqlCreateView
         // The view name is reused as the alias of the derived table, e.g. "AS v".
         List<ISqlTableFactorOption> tableFactorOptions = new()
         {
-            Sql.AsCorrelationName(includeAs: true, node.ViewName)
+            Sql.AsCorrelationName(aas: true, correlationName: node.ViewName)
         };
 
         // A column list is added to the alias only when the source view had one. With no columns,
@@ -45,7 +45,7 @@ public class PgViewValuesReplacer : BaseTopLevelReplaceAstDelegate<SqlCreateView
         // (VALUES ...) AS v(cols).
         var subquery = Sql.DerivedTableFactor(Sql.SubQuery(values, true, true), tableFactorOptions);
         var fromClause = Sql.FromClause(true, [subquery]);
-        var selectBody = Sql.SelectBody(null, Sql.SingleNameExpr("*").Unit(), fromClause.Unit());
+        var selectBody = Sql.SelectBody(null, Sequence.Create<SqlExpr, SqlComma>(Sql.SingleNameExpr("*")), Sequence.Create<SqlSelectBodyClause>(fromClause));
         var select = Sql.Select(selectBody);
 
         // The view's own column options are dropped because the column names now live on the
@@ -53,8 +53,8 @@ public class PgViewValuesReplacer : BaseTopLevelReplaceAstDelegate<SqlCreateView
         result = Sql.CreateView(
             viewStart: node.ViewStart
             , viewName: node.ViewName
-            , viewColumnsOptions: null
-            , hasQueryExpression: true
+            , viewSpecification: null
+            , aas: true
             , queryExpression: Sql.ViewQueryExpression(select)
             , viewOptions: node.ViewOptions
         );

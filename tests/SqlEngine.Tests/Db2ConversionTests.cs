@@ -22,6 +22,7 @@ public sealed partial class ScriptDialectConversionTests
         Assert.Contains("AS SELECT name FROM customers;", Converted(output, "customer_names"));
         Assert.Contains("CREATE PROCEDURE rename_customer(x INTEGER, n OUT INTEGER) RETURNS VARCHAR LANGUAGE SQL", Converted(output, "rename_customer"));
         Assert.Contains("n := x;", Converted(output, "rename_customer"));
+        Assert.Contains("\nEND;\n$$;", Converted(output, "rename_customer")); // the body's block ends with ';'
         var orders = Converted(output, "orders");
         Assert.Contains("total NUMERIC(12, 2), created TIMESTAMP DEFAULT CURRENT_TIMESTAMP())", orders);
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(orders, "COMMENT = "));

@@ -69,11 +69,13 @@ public sealed class DialectConversionTests : IDisposable
             ("orders.sql", "CREATE TABLE orders (id INT, customer_id INT);"),
             ("reload.hql", "INSERT OVERWRITE TABLE orders PARTITION (dt='2024-01-01') SELECT id, customer_id, total, created FROM orders WHERE dt = '2023-12-31';"),
             ("customer_orders.hql", "CREATE VIEW customer_orders AS SELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;"),
+            ("structs.hql", "SELECT named_struct('a', 1, 'b', 'x') AS s FROM t;\nSELECT struct(1, 'x');\nSELECT STRUCT<a: INT, b: STRING>(1, 'x') AS s;\nSELECT STRUCT<a INT, b STRING>(1, 'x') AS s;"),
             ("broken.hql", "CREATE TABLE broken (id int,, name string;"));
         Assert.StartsWith("CREATE TABLE customers(id INT, name STRING) COMMENT = '", Converted(output, "customers.sql"));
         Assert.Contains("\"component\": \"hive\"", Converted(output, "orders.sql"));
         Assert.Contains("CREATE VIEW customer_orders COMMENT = '", Converted(output, "customer_orders.sql"));
         Assert.Contains("INSERT OVERWRITE INTO orders SELECT id, customer_id, total, created FROM orders WHERE dt = '2023-12-31';", Converted(output, "reload.sql"));
+        Assert.Fail(Converted(output, "structs.sql"));
     }
 
     [Fact]
@@ -96,6 +98,7 @@ public sealed class DialectConversionTests : IDisposable
             ("customer_names.sql", "CREATE VIEW dataset1.customer_names AS SELECT c.name FROM dataset1.customers c WHERE c.id > 1;"),
             ("raise_ids.sql", "CREATE PROCEDURE dataset1.raise_ids(x INT64)\nBEGIN\n  UPDATE dataset1.orders SET id = id + x WHERE TRUE;\nEND;"),
             ("bump.sql", "CREATE PROCEDURE dataset1.bump(x INT64, OUT y STRING)\nBEGIN\n  DECLARE n NUMERIC;\n  SET n = x;\n  SET y = 'big';\nEND;"),
+            ("unix.sql", "SELECT UNIX_SECONDS(created) AS s FROM dataset1.orders;"),
             ("broken.sql", "CREATE TABLE dataset1.broken (id INT64,, name STRING;"));
         Assert.StartsWith("CREATE TABLE dataset1.customers(id INTEGER, name STRING) COMMENT = '", Converted(output, "customers.sql"));
         Assert.Contains("\"component\": \"bigquery\"", Converted(output, "customers.sql"));
@@ -108,5 +111,6 @@ public sealed class DialectConversionTests : IDisposable
         var bump = Converted(output, "bump.sql");
         Assert.Contains("CREATE PROCEDURE dataset1.bump(x INTEGER, y OUT STRING)", bump);
         Assert.Contains("n := x;", bump);
+        Assert.Contains("SELECT DATE_PART('epoch_seconds', created) AS s FROM dataset1.orders;", Converted(output, "unix.sql"));
     }
 }

@@ -66,6 +66,7 @@ public sealed partial class ScriptDialectConversionTests : IDisposable
         Assert.Contains("SELECT TO_CHAR(born, 'YYYY-MM-DD') AS day FROM customers;", Converted(output, "born_days"));
         Assert.Contains("SUM(o.total) AS total FROM customers c JOIN orders o ON o.customer_id = c.id GROUP BY c.name;", Converted(output, "customer_totals"));
         Assert.Contains("CREATE PROCEDURE raise_totals(x INT) LANGUAGE PLvSQL AS $$", Converted(output, "raise_totals"));
+        Assert.StartsWith("!!!RESOLVE EWI!!! /*** SSC-EWI-2106 - MissingElementInTarget: CreateProcedure ***/!!!", Converted(output, "raise_totals"));
         AssertParsingError(output, "broken");
     }
 }

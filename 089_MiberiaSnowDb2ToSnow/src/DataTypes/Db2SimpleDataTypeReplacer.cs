@@ -25,8 +25,8 @@ public class Db2SimpleDataTypeReplacer : SingleReplaceAstDelegate<SqlSimpleDataT
             case "NUM":
                 // NUM keeps its original size, so precision and scale carry over unchanged.
                 return Sql.SimpleDataType(Sql.TypeAliasKeyword(
-                    SqlTypeAlias.LowerNumber),
-                    node.DataTypeSize);
+                    SqlTypeAlias.NUMBER),
+                    node.DataTypeSize.Value);
             case "DOUBLE":
                 return Sf.DoubleType();
             default:

@@ -18,6 +18,6 @@ namespace Miberia.Snow.NzToSnow.DataTypes
 		protected override IDictionary<SqlType, SqlTypeAlias> Mappings { get; } =
 			System.Collections.Immutable.ImmutableDictionary.Create<SqlType, SqlTypeAlias>()
 				.Add(NzsSqlType.Nvarchar2, SqlTypeAlias.Varchar)
-				.Add(NzsSqlType.Nvarchar, SnowflakeSqlTypeAlias.Varchar);
+				.Add(NzsSqlType.Nvarchar, SqlTypeAlias.Varchar);
 	}
 }

@@ -57,7 +57,7 @@ namespace Miberia.Snow.NzToSnow.DataTypes
             // NVARCHAR2 is mapped without one.
             if (node.Value == NzsSqlType.Nvarchar)
             {
-                EwiProcessor.AddEwiDecoration(result, ctx, Issues.IssueName.NvarcharDataTypeEquivalence, Zenletia.Common.AST.CommentPos.Leading, node.GetName(NameFormat.CaseInsensitiveCleanDoubleQuote), result.GetName(NameFormat.CaseInsensitiveCleanDoubleQuote), string.Empty);
+                EwiProcessor.AddEwiDecoration(result, ctx, Issues.IssueName.NvarcharDataTypeEquivalence, Zenletia.Common.AST.CommentPos.Leading, node.GetName(NameFormat.CaseInsensitive), result.GetName(NameFormat.CaseInsensitive), string.Empty);
             }
             return result;
         }

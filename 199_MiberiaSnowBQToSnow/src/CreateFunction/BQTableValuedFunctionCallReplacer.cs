@@ -53,7 +53,7 @@ public class BQTableValuedFunctionCallReplacer : SingleReplaceAstDelegate<SqlTab
             .ToList();
 
         return Sql
-            .ArgumentList(args.ToSeq());
+            .ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(args));
     }
 
     /// <summary>
