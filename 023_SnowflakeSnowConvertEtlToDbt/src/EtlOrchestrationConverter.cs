@@ -66,6 +66,8 @@ public abstract class EtlOrchestrationConverter<TOrchestrator, TContext> : IEtlO
         {
             var assessmentBuilder = CreateAssessmentBuilderForOrchestrator(orchestrator, context);
             var unit = orchestratorConverter.Convert(orchestrator, context, assessmentBuilder);
+            // The tasks, connection managers and variables the converter registered become the file's report rows.
+            assessmentBuilder.RegisterPendingEntries();
             logger?.LogDebug("Converted {Category} orchestrator to {FileName}", Category, unit.FileName);
             yield return new OrchestrationConversionResult(Path.GetFileNameWithoutExtension(unit.FileName), unit, assessmentBuilder);
         }

@@ -31,7 +31,20 @@ public class DtsxParser : IRepoLoader
     public bool Load(string itemName, in LoadContext context, out LoaderResult result)
     {
         CreateEmbeddedSqlParser();
-        var xmlDocument = XDocument.Load(itemName);
+        XDocument xmlDocument;
+        try
+        {
+            xmlDocument = XDocument.Load(itemName);
+        }
+        catch (System.Xml.XmlException ex)
+        {
+            // An unreadable package stands as an empty one carrying its reason, so the runner reports it by name.
+            var empty = new DtsxSource(itemName, DtsxExecutable.ReadFrom(XElement.Parse("<DTS:Executable xmlns:DTS=\"www.microsoft.com/SqlServer/Dts\" DTS:refId=\"Package\" DTS:ExecutableType=\"Microsoft.Package\" />"), ScriptParser));
+            var builder = empty.ToBuilder();
+            builder.GetDecoration<string>(Snowflake.SnowConvert.Dtsx.Tools.SsisEtlDecorations.LoadFailureReasonKey).Save(empty.Root, ex.Message);
+            result = new LoaderResult((DtsxSource)builder.ToSource());
+            return true;
+        }
         var dtsxSource = ParseAndProcessFromXDocument(itemName, xmlDocument);
         result = new LoaderResult(dtsxSource);
         return true;

@@ -53,8 +53,110 @@ public sealed class EtlConversionTests : IDisposable
         Assert.Empty(Directory.GetFiles(output, "*.dtsx.sql", SearchOption.AllDirectories));
     }
 
+    // A data flow reading orders with an SQL command, looking up each order's customer name and writing both.
+    private const string LookupPackage = """
+        <?xml version="1.0"?>
+        <DTS:Executable xmlns:DTS="www.microsoft.com/SqlServer/Dts" DTS:refId="Package" DTS:CreationName="Microsoft.Package" DTS:DTSID="{11111111-0000-0000-0000-000000000009}" DTS:ExecutableType="Microsoft.Package" DTS:ObjectName="Enrich">
+        <DTS:ConnectionManagers>
+        <DTS:ConnectionManager DTS:refId="Package.ConnectionManagers[Shop]" DTS:CreationName="OLEDB" DTS:DTSID="{22222222-0000-0000-0000-000000000009}" DTS:ObjectName="Shop">
+        <DTS:ObjectData>
+        <DTS:ConnectionManager DTS:ConnectionString="Data Source=localhost;Initial Catalog=Shop;Provider=SQLNCLI11.1;Integrated Security=SSPI;" />
+        </DTS:ObjectData>
+        </DTS:ConnectionManager>
+        </DTS:ConnectionManagers>
+        <DTS:Executables>
+        <DTS:Executable DTS:refId="Package\Orders" DTS:CreationName="Microsoft.Pipeline" DTS:DTSID="{33333333-0000-0000-0000-000000000009}" DTS:ExecutableType="Microsoft.Pipeline" DTS:ObjectName="Orders">
+        <DTS:ObjectData>
+        <pipeline version="1">
+        <components>
+        <component refId="Package\Orders\Orders Src" componentClassID="Microsoft.OLEDBSource" name="Orders Src">
+        <properties>
+        <property dataType="System.String" name="SqlCommand">SELECT OrderId, CustomerId, Amount FROM dbo.Orders_Src</property>
+        <property dataType="System.Int32" name="AccessMode">2</property>
+        </properties>
+        <connections>
+        <connection refId="Package\Orders\Orders Src.Connections[OleDbConnection]" connectionManagerID="{22222222-0000-0000-0000-000000000009}:external" connectionManagerRefId="Package.ConnectionManagers[Shop]" name="OleDbConnection" />
+        </connections>
+        <outputs>
+        <output refId="Package\Orders\Orders Src.Outputs[OLE DB Source Output]" name="OLE DB Source Output">
+        <outputColumns>
+        <outputColumn refId="Package\Orders\Orders Src.Outputs[OLE DB Source Output].Columns[OrderId]" dataType="i4" lineageId="Package\Orders\Orders Src.Outputs[OLE DB Source Output].Columns[OrderId]" name="OrderId" />
+        <outputColumn refId="Package\Orders\Orders Src.Outputs[OLE DB Source Output].Columns[CustomerId]" dataType="i4" lineageId="Package\Orders\Orders Src.Outputs[OLE DB Source Output].Columns[CustomerId]" name="CustomerId" />
+        <outputColumn refId="Package\Orders\Orders Src.Outputs[OLE DB Source Output].Columns[Amount]" dataType="numeric" precision="10" scale="2" lineageId="Package\Orders\Orders Src.Outputs[OLE DB Source Output].Columns[Amount]" name="Amount" />
+        </outputColumns>
+        </output>
+        </outputs>
+        </component>
+        <component refId="Package\Orders\Lookup Customer" componentClassID="Microsoft.Lookup" name="Lookup Customer">
+        <properties>
+        <property dataType="System.String" name="SqlCommand">SELECT CustomerId, CustomerName FROM dbo.Customers</property>
+        <property dataType="System.String" name="ReferenceMetadataXml">&lt;referenceMetadata&gt;&lt;referenceColumns&gt;&lt;referenceColumn name="CustomerId" dataType="DT_I4" length="0" precision="0" scale="0" codePage="0"/&gt;&lt;referenceColumn name="CustomerName" dataType="DT_WSTR" length="50" precision="0" scale="0" codePage="0"/&gt;&lt;/referenceColumns&gt;&lt;/referenceMetadata&gt;</property>
+        <property dataType="System.Int32" name="CacheType">0</property>
+        <property dataType="System.Int32" name="NoMatchBehavior">0</property>
+        </properties>
+        <connections>
+        <connection refId="Package\Orders\Lookup Customer.Connections[OleDbConnection]" connectionManagerID="{22222222-0000-0000-0000-000000000009}:external" connectionManagerRefId="Package.ConnectionManagers[Shop]" name="OleDbConnection" />
+        </connections>
+        <inputs>
+        <input refId="Package\Orders\Lookup Customer.Inputs[Lookup Input]" name="Lookup Input">
+        <inputColumns>
+        <inputColumn refId="Package\Orders\Lookup Customer.Inputs[Lookup Input].Columns[CustomerId]" cachedDataType="i4" cachedName="CustomerId" lineageId="Package\Orders\Orders Src.Outputs[OLE DB Source Output].Columns[CustomerId]">
+        <properties>
+        <property dataType="System.String" name="JoinToReferenceColumn">CustomerId</property>
+        </properties>
+        </inputColumn>
+        </inputColumns>
+        </input>
+        </inputs>
+        <outputs>
+        <output refId="Package\Orders\Lookup Customer.Outputs[Lookup Match Output]" name="Lookup Match Output">
+        <outputColumns>
+        <outputColumn refId="Package\Orders\Lookup Customer.Outputs[Lookup Match Output].Columns[CustomerName]" dataType="wstr" length="50" lineageId="Package\Orders\Lookup Customer.Outputs[Lookup Match Output].Columns[CustomerName]" name="CustomerName">
+        <properties>
+        <property dataType="System.String" name="CopyFromReferenceColumn">CustomerName</property>
+        </properties>
+        </outputColumn>
+        </outputColumns>
+        </output>
+        <output refId="Package\Orders\Lookup Customer.Outputs[Lookup No Match Output]" name="Lookup No Match Output" />
+        <output refId="Package\Orders\Lookup Customer.Outputs[Lookup Error Output]" name="Lookup Error Output" isErrorOut="true" />
+        </outputs>
+        </component>
+        <component refId="Package\Orders\Orders Dst" componentClassID="Microsoft.OLEDBDestination" name="Orders Dst">
+        <properties>
+        <property dataType="System.String" name="OpenRowset">[dbo].[Orders_Enriched]</property>
+        <property dataType="System.Int32" name="AccessMode">3</property>
+        </properties>
+        <connections>
+        <connection refId="Package\Orders\Orders Dst.Connections[OleDbConnection]" connectionManagerID="{22222222-0000-0000-0000-000000000009}:external" connectionManagerRefId="Package.ConnectionManagers[Shop]" name="OleDbConnection" />
+        </connections>
+        <inputs>
+        <input refId="Package\Orders\Orders Dst.Inputs[OLE DB Destination Input]" name="OLE DB Destination Input">
+        <inputColumns>
+        <inputColumn refId="Package\Orders\Orders Dst.Inputs[OLE DB Destination Input].Columns[OrderId]" cachedDataType="i4" cachedName="OrderId" externalMetadataColumnId="Package\Orders\Orders Dst.Inputs[OLE DB Destination Input].ExternalColumns[OrderId]" lineageId="Package\Orders\Orders Src.Outputs[OLE DB Source Output].Columns[OrderId]" />
+        <inputColumn refId="Package\Orders\Orders Dst.Inputs[OLE DB Destination Input].Columns[CustomerName]" cachedDataType="wstr" cachedName="CustomerName" externalMetadataColumnId="Package\Orders\Orders Dst.Inputs[OLE DB Destination Input].ExternalColumns[CustomerName]" lineageId="Package\Orders\Lookup Customer.Outputs[Lookup Match Output].Columns[CustomerName]" />
+        </inputColumns>
+        <externalMetadataColumns isUsed="True">
+        <externalMetadataColumn refId="Package\Orders\Orders Dst.Inputs[OLE DB Destination Input].ExternalColumns[OrderId]" dataType="i4" name="OrderId" />
+        <externalMetadataColumn refId="Package\Orders\Orders Dst.Inputs[OLE DB Destination Input].ExternalColumns[CustomerName]" dataType="wstr" length="50" name="CustomerName" />
+        </externalMetadataColumns>
+        </input>
+        </inputs>
+        </component>
+        </components>
+        <paths>
+        <path refId="Package\Orders.Paths[p1]" endId="Package\Orders\Lookup Customer.Inputs[Lookup Input]" name="p1" startId="Package\Orders\Orders Src.Outputs[OLE DB Source Output]" />
+        <path refId="Package\Orders.Paths[p2]" endId="Package\Orders\Orders Dst.Inputs[OLE DB Destination Input]" name="p2" startId="Package\Orders\Lookup Customer.Outputs[Lookup Match Output]" />
+        </paths>
+        </pipeline>
+        </DTS:ObjectData>
+        </DTS:Executable>
+        </DTS:Executables>
+        </DTS:Executable>
+        """;
+
     // An `-e` folder holding an SSIS package (its OLE DB source reading an SQL command) and a PowerCenter export
-    // converts both; an empty folder is reported to the user.
+    // converts both; an unreadable package and an empty folder are reported to the user.
     [Fact]
     public async Task Controller_ConvertsAMixedSsisAndPowerCenterFolder()
     {
@@ -66,6 +168,8 @@ public sealed class EtlConversionTests : IDisposable
             .Replace("name=\"OpenRowset\">[dbo].[Customers_Stage]<", "name=\"SqlCommand\">SELECT Name FROM dbo.Customers_Stage<")
             .Replace("name=\"AccessMode\">0<", "name=\"AccessMode\">2<"));
         File.WriteAllText(Path.Combine(etl, "m_load_customers.xml"), InformaticaConversionTests.Mapping);
+        File.WriteAllText(Path.Combine(etl, "Enrich.dtsx"), LookupPackage);
+        File.WriteAllText(Path.Combine(etl, "Bad.dtsx"), "not a package");
 
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -84,6 +188,11 @@ public sealed class EtlConversionTests : IDisposable
         var models = Path.Combine(etlOutput, "Load", "load_Copy", "models");
         Assert.Contains("FROM {{ source('raw', 'Customers_Stage') }}", File.ReadAllText(Path.Combine(models, "staging", "stg_raw__Source.sql")));
         Assert.Contains("- \"name\": Customers_Stage", File.ReadAllText(Path.Combine(models, "sources.yml")));
+        // The Lookup joins the staging model's columns to the reference query's and passes both on.
+        Assert.Contains("input_data AS(SELECT OrderId, CustomerId, Amount FROM {{ ref('stg_raw__Orders_Src') }}) SELECT input_data.OrderId, input_data.CustomerId, input_data.Amount, lookup_reference.CustomerName FROM input_data", File.ReadAllText(Path.Combine(etlOutput, "Enrich", "enrich_Orders", "models", "intermediate", "int_Lookup_Customer.sql")));
+
+        // A package that is not XML is named in the ETL report.
+        Assert.Contains(",Package,Package,Bad.dtsx,", File.ReadAllText(Directory.GetFiles(Path.Combine(output, "Reports", "SnowConvert"), "ETL.Elements.*.csv").Single()));
 
         var empty = Directory.CreateDirectory(Path.Combine(root, "empty")).FullName;
         var failed = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, Path.Combine(root, "out2"), new Dictionary<string, string>

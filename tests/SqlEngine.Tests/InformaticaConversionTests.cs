@@ -13,7 +13,7 @@ public sealed class InformaticaConversionTests : IDisposable
 
     public void Dispose() => Directory.Delete(root, recursive: true);
 
-    // A PowerCenter mapping Source -> Source Qualifier -> Filter -> Target, as `scai code convert -e <folder>` sends it:
+    // A PowerCenter mapping Source -> Source Qualifier -> Filter -> Target and the workflow whose session runs it, as `scai code convert -e <folder>` sends it:
     // the engine arranges it, the PowerCenter runner converts it to a dbt project (the Filter condition becomes a WHERE).
     internal const string Mapping = """
         <?xml version="1.0" encoding="UTF-8"?>
@@ -44,6 +44,19 @@ public sealed class InformaticaConversionTests : IDisposable
             <CONNECTOR FROMFIELD="NAME" FROMINSTANCE="SQ_CUSTOMERS" FROMINSTANCETYPE="Source Qualifier" TOFIELD="NAME" TOINSTANCE="FIL_NOT_NULL" TOINSTANCETYPE="Filter"/>
             <CONNECTOR FROMFIELD="NAME" FROMINSTANCE="FIL_NOT_NULL" FROMINSTANCETYPE="Filter" TOFIELD="NAME" TOINSTANCE="DIM_CUSTOMER" TOINSTANCETYPE="Target Definition"/>
           </MAPPING>
+          <WORKFLOW DESCRIPTION="" ISENABLED="YES" ISVALID="YES" NAME="wf_load_customers" REUSABLE_SCHEDULER="NO" SCHEDULERNAME="Scheduler" SERVERNAME="" SUSPEND_ON_ERROR="NO" VERSIONNUMBER="1">
+            <TASK DESCRIPTION="" NAME="Start" REUSABLE="NO" TYPE="Start" VERSIONNUMBER="1"/>
+            <SESSION DESCRIPTION="" ISVALID="YES" MAPPINGNAME="m_load_customers" NAME="s_m_load_customers" REUSABLE="NO" SORTORDER="Binary" VERSIONNUMBER="1">
+              <SESSTRANSFORMATIONINST ISREPARTITIONPOINT="NO" PIPELINE="1" SINSTANCENAME="DIM_CUSTOMER" STAGE="1" TRANSFORMATIONNAME="DIM_CUSTOMER" TRANSFORMATIONTYPE="Target Definition"/>
+              <SESSIONEXTENSION NAME="Relational Writer" SINSTANCENAME="DIM_CUSTOMER" SUBTYPE="Relational Writer" TRANSFORMATIONTYPE="Target Definition" TYPE="WRITER">
+                <CONNECTIONREFERENCE CNXREFNAME="DB Connection" CONNECTIONNAME="ORA" CONNECTIONNUMBER="1" CONNECTIONSUBTYPE="Oracle" CONNECTIONTYPE="Relational" VARIABLE=""/>
+                <ATTRIBUTE NAME="Truncate target table option" VALUE="YES"/>
+              </SESSIONEXTENSION>
+            </SESSION>
+            <TASKINSTANCE DESCRIPTION="" ISENABLED="YES" NAME="Start" REUSABLE="NO" TASKNAME="Start" TASKTYPE="Start"/>
+            <TASKINSTANCE DESCRIPTION="" FAIL_PARENT_IF_INSTANCE_DID_NOT_RUN="NO" FAIL_PARENT_IF_INSTANCE_FAILS="YES" ISENABLED="YES" NAME="s_m_load_customers" REUSABLE="NO" TASKNAME="s_m_load_customers" TASKTYPE="Session" TREAT_INPUTLINK_AS_AND="YES"/>
+            <WORKFLOWLINK CONDITION="" FROMTASK="Start" TOTASK="s_m_load_customers"/>
+          </WORKFLOW>
         </FOLDER>
         </REPOSITORY>
         </POWERMART>
@@ -72,5 +85,7 @@ public sealed class InformaticaConversionTests : IDisposable
         Assert.Contains("- \"name\": CUSTOMERS", File.ReadAllText(Path.Combine(models, "sources.yml")));
         Assert.Contains("FROM {{ source('raw', 'CUSTOMERS') }}", File.ReadAllText(Path.Combine(models, "staging", "stg_raw__SQ_CUSTOMERS.sql")));
         Assert.Contains("FROM {{ ref('int_FIL_NOT_NULL') }}", File.ReadAllText(Path.Combine(models, "marts", "DIM_CUSTOMER.sql")));
+        // The workflow's session runs the mapping's dbt project.
+        Assert.Contains("EXECUTE DBT PROJECT m_load_customers ARGS = 'run --target dev';", File.ReadAllText(Path.Combine(output, "Output", "SnowConvert", "ETL", "REPO", "SALES", "tasks", "wf_load_customers.sql")));
     }
 }

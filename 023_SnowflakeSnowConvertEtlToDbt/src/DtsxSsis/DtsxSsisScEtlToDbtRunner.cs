@@ -228,6 +228,15 @@ namespace Snowflake.SnowConvert.EtlToDbt.DtsxSsis
             // The file-level assessment builder is created before the try block, so it exists for
             // every error path that registers failed executables.
             var reportsBuilderForFile = _replatformReports.CreateForFile(source.GetItemName(), EtlTechnology.Ssis);
+            // A package the loader could not read (129's DtsxParser) is reported by name with its reason, and not converted.
+            if (source.GetDecoration<string>(Snowflake.SnowConvert.Dtsx.Tools.SsisEtlDecorations.LoadFailureReasonKey).TryGetValue(source.Root, out var loadFailure))
+            {
+                _logger.LogError("The package {FileName} could not be read: {Reason}", source.GetItemName(), loadFailure);
+                reportsBuilderForFile.RegisterReplatformEntry("Package", _fileSystemService.GetFileName(source.GetItemName()), "Package",
+                    Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting.EtlReplatformStatus.Error, [IssueName.SSISPackageComponentDidNotTranslate],
+                    additionalInfo: EtlAdditionalInfoSerializer.Serialize(new Dictionary<string, object> { ["parseError"] = loadFailure }));
+                return;
+            }
             try
             {
                 _logger.LogInformation("Starting ETL to DBT conversion process");
@@ -662,7 +671,9 @@ namespace Snowflake.SnowConvert.EtlToDbt.DtsxSsis
                     ExecutableName = executableRefIdValue,
                     DbtProjectContext = dbtGenerationContext,
                     ReportsBuilder = pipelineContainerBuilder,
-                    PathInfo = new MigrationPathInfo(_etlReplatformPath, outputDir, source.GetItemName()),
+                    // The package's output sits in a folder of its file's name (the serializer's UseFileNameAsSubfolder).
+                    PathInfo = new MigrationPathInfo(_etlReplatformPath, outputDir, source.GetItemName(), true),
+                    DbtProjectName = _consolidateDbtProjects ? dataFlowName : SsisNameUtilities.DataFlowObjectName(context.ScopedPackageName, dataFlowName),
                     DecoratedSource = source,
                     FileSystemService = _fileSystemService,
                     ProjectionContext = projectionContext,

@@ -346,7 +346,9 @@ public class SsisProjectionContext : BaseProjectionContext, IDagProjectionContex
         "Microsoft.Merge",
         "Microsoft.UnPivot",
         "Microsoft.MergeJoin",
-        "Microsoft.FuzzyLookup"
+        "Microsoft.FuzzyLookup",
+        // A Sort outputs only the columns it lists (SsisSortConfigurator strips the inherited ones).
+        "Microsoft.Sort"
     };
 
     internal bool ShouldStopColumnWalkback(DtsxComponent component) =>

@@ -349,9 +349,11 @@ public class SsisSpecificDbtGenerationContext : BaseEtlIrToDbtContext, IEtlIrToD
         return GetDefaultExpressionForNonConvertedExpression(expression, SSISMigrationIssues.SSISExpressionNotConverted, defaultExpr);
     }
 
+    internal string? DbtProjectName { get; init; }
+
     protected override string GetDbtProjectName()
     {
-        return SsisNameUtilities.GetComponentNameWithoutPackage(executableName);
+        return DbtProjectName ?? SsisNameUtilities.GetComponentNameWithoutPackage(executableName);
     }
 
     private DagNode<Transformation>? GetNode(string fromEntity)

@@ -14,6 +14,7 @@ namespace Miberia.Snow.Assessment.AssessmentMode.Writers;
 public class EtlReplatformReportWriter : SnowCustomReportWriter<EtlReplatformReportItem>
 {
     private bool shouldGenerateReport;
+    private readonly string etlInputPath;
 
     [ImportingConstructor]
     public EtlReplatformReportWriter(
@@ -28,7 +29,8 @@ public class EtlReplatformReportWriter : SnowCustomReportWriter<EtlReplatformRep
     {
         // Decided once at construction time. An empty or null EtlInputPath disables both the
         // report and its telemetry entry.
-        shouldGenerateReport = !string.IsNullOrEmpty(migrationDataService.EtlInputPath);
+        etlInputPath = migrationDataService.EtlInputPath;
+        shouldGenerateReport = !string.IsNullOrEmpty(etlInputPath);
         if (shouldGenerateReport)
         {
             telemetry.AddReport(Kind, FormattedReportName);
@@ -37,7 +39,8 @@ public class EtlReplatformReportWriter : SnowCustomReportWriter<EtlReplatformRep
 
     public override string ReportName => "ETL.Elements.{0}.csv";
 
-    protected override string EmptyReportMessage => "No ETL files were processed";
+    // Names the folder, so a folder with no readable ETL source is named in the report, not only in the log.
+    protected override string EmptyReportMessage => $"No ETL files were processed in {etlInputPath}";
 
     protected override ReportKind Kind => ReportKind.EtlReplatformReport;
 

@@ -89,9 +89,9 @@ public class InfPcRegistryConversion : IRegistryStrategy
     public bool IsApplicable()
     {
         var workFlow = this.migrationDataService.EngineWorkFlow;
-        // This runs only for the ETL and SQO workflows, and only when the inventory holds at least
+        // This runs only for a conversion (as SsisRegistryConversion), and only when the inventory holds at least
         // one workflow. A project with mappings but no workflows is skipped.
-        return (workFlow == EngineWorkFlow.ETL || workFlow == EngineWorkFlow.SQO) &&
+        return (workFlow == EngineWorkFlow.RegularConversion || workFlow == EngineWorkFlow.OverrideConversion) &&
                this.infPcInventory.GetAllWorkflows().Count > 0;
     }
 

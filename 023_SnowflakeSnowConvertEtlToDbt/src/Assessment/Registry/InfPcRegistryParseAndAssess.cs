@@ -211,7 +211,7 @@ public class InfPcRegistryParseAndAssess : IRegistryStrategy
         try
         {
             var codeUnitItem = new InfPcCodeUnitItem(workflow);
-            var codeUnitBuildContext = new CodeUnitBuildContext(codeUnitItem, resolver);
+            var codeUnitBuildContext = new CodeUnitBuildContext(codeUnitItem, resolver, null);
             // The unit's id and Source.Name come from the builder. The workflow-to-mapping index
             // later relies on mapping Source.Name.
             var unit = provider.BuildForSource(codeUnitBuildContext);

@@ -1,6 +1,5 @@
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using System.ComponentModel.Composition;
-using Shields = Miberia.Snow.Issues.Shields<Miberia.Snow.Issues.ShieldCategoryIssues.EtlUnhandled>;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
 {
@@ -20,10 +19,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             var columnExpressions = transformation.OutputColumns
                 .Select(c => Sql.SingleNameExpr(c.Name));
 
-            var selectBody = Sql.SelectBody(
-                options: null,
-                selectList: [.. columnExpressions],
-                clauses: [fromClauseForTranslation]);
+            var selectBody = Sql.SelectBody(null, [.. columnExpressions], [fromClauseForTranslation]);
 
             var selectModelQuery = Sql.Select(selectBody);
 
@@ -31,16 +27,13 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             // query instead of failing translation.
             if (transformation.TreatDuplicateKeysAsError)
             {
-                selectModelQuery = ctx.AddIssueToElement(selectModelQuery, Shields.Unassigned.DestinationRejectsDuplicateKeys());
+                selectModelQuery = ctx.AddIssueToElement(selectModelQuery, Miberia.Snow.Issues.IssueName.SSISCacheTreatDuplicateKeysAsErrorNotSupported, transformation.Name);
             }
 
             var modelName = ctx.GetModelName(transformation);
 
             // Default metadata is used, with no materialization override and no hooks.
-            return [new IntermediateQueryForDbt(QueryCode: selectModelQuery,
-                    ModelName: modelName,
-                    Etl: transformation,
-                    DbtMetadata: new DbtArtifactMetadata())];
+            return [new IntermediateQueryForDbt(selectModelQuery, modelName, transformation, new DbtArtifactMetadata())];
         }
     }
 }

@@ -58,7 +58,7 @@ public static class SortPlanBuilder
         return plan.ProjectedColumns.Select(column => (SqlExpr)(column.IsRenamed
             ? Sql.ExprAlias(
                 Sql.SingleNameExpr(Sql.Ident(column.SourceName)),
-                Sql.AsClause(Sql.SimpleName(Sql.Ident(column.OutputName)), isAs: true))
+                Sql.AsClause(Sql.SimpleName(Sql.Ident(column.OutputName))))
             : Sql.SingleNameExpr(Sql.Ident(column.OutputName)))).ToArray();
     }
 
@@ -172,8 +172,8 @@ public static class SortPlanBuilder
     {
         return direction switch
         {
-            OrderDirection.Ascending => Sql.AscDescDirection(Direction.ASC),
-            OrderDirection.Descending => Sql.AscDescDirection(Direction.DESC),
+            OrderDirection.Ascending => Sql.AscDescDirection(Direction.Asc),
+            OrderDirection.Descending => Sql.AscDescDirection(Direction.Desc),
             _ => null!
         };
     }

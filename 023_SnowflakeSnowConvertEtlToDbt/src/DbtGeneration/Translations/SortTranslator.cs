@@ -58,7 +58,7 @@ public class SortTranslator : BaseGenericTransformationTranslator<SortTransforma
         {
             query = ctx.AddIssueToElement(
                 query,
-                DtsIssueNames.ElementWithIncompatibleFunctionalityInSnow,
+                Miberia.Snow.Issues.IssueName.CollationWarning,
                 SortPlanBuilder.ComparisonFlagsIssueArgument);
         }
 

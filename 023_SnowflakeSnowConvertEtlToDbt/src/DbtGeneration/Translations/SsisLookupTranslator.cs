@@ -53,7 +53,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             // If the source model cannot be resolved, a placeholder name is used instead of
             // failing the translation.
             var inputModelName =
-                ctx.GetSourceModelName(transformation) ?? NotFoundPlaceholder;
+                ctx.GetSourceModelNameForRelation(inputNode.Element, transformation) ?? NotFoundPlaceholder;
             var inputCteQuery = BuildInputCteQuery(
                 transformation,
                 ctx,
@@ -67,8 +67,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             // reference match. Every other setting uses an inner join, which drops those rows from
             // the main model.
             var joinType = transformation.NoMatchBehavior != SsisLookupNoMatchBehavior.IgnoreFailure
-                ? Sql.Inner()
-                : Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(), false);
+                ? (SqlJoinType)Sql.Inner()
+                : Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Left), false);
 
             var joinedTableReference = BuildJoinedTableReference(joinCondition, joinType);
 
@@ -245,7 +245,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                 return CreateTableRef(ctx.GetModelName(transformation), ReferencedModelKind.Staging, ctx);
             }
 
-            return Sql.DerivedTableFactor(Sql.SubQuery(inlinedReferenceQuery));
+            return Sql.DerivedTableFactor(Sql.SubQuery(inlinedReferenceQuery, true, true), null);
         }
 
         /// <summary>
@@ -265,8 +265,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
 
             SqlSelectBodyClause[] clauses =
                 whereCondition is null
-                    ? [Sql.FromClause(true, joinedTableReference)]
-                    : [Sql.FromClause(true, joinedTableReference), Sql.WhereClause(whereCondition)];
+                    ? [Sql.FromClause(true, [joinedTableReference])]
+                    : [Sql.FromClause(true, [joinedTableReference]), Sql.WhereClause(whereCondition)];
 
             var selectQuery = Sql.Select(Sql.SelectBody(null, allSelectColumns, clauses));
 
@@ -274,7 +274,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             var cteInput = Sql.CommonTableExpression(inputCteName, inputCteQuery);
             var ctes = new List<SqlWithElement> { cteLookup, cteInput };
 
-            return Sql.WithCte(selectQuery, topLevel: null, ctes.ToSeq());
+            return Sql.WithCte(selectQuery, null, ctes.ToSeq<SqlWithElement, SqlComma>());
         }
 
         private SqlSelect BuildSimpleLookupCteQuery(
@@ -284,7 +284,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             var lookupColumnProjections = BuildLookupInputColumnProjections(transformation);
 
             var simpleSelect = Sql.Select(
-                Sql.SelectBody(null, lookupColumnProjections.ToList(), Sql.FromClause(true, referenceTable))
+                Sql.SelectBody(null, lookupColumnProjections.ToList(), [Sql.FromClause(true, [referenceTable])])
             );
 
             return simpleSelect;
@@ -315,7 +315,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
         {
             var simpleLookupCte = BuildSimpleLookupCteQuery(transformation, referenceTable);
 
-            var leftJoinType = Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(), false);
+            var leftJoinType = Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Left), false);
             var leftJoinedTableReference = BuildJoinedTableReference(joinCondition, leftJoinType);
             // This filter uses the column from the left side of the first condition. Adding or
             // reordering conditions changes which column decides the filter.
@@ -405,7 +405,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
 
         protected override (
             AstSourceBuilder querySourceBuilder,
-            IReadOnlySet<string> identifiedFullyQualifiedSources
+            IReadOnlySet<string> IdentifiedSources
         ) ReplaceTableReferences(
             AstSourceBuilder querySourceBuilder,
             Func<string, string> tableNamePreprocessFunction

@@ -38,17 +38,14 @@ public abstract class SsisLookupTranslatorBase : LookupTranslatorBase<SsisLookup
         var lookupRef = Sql.SimpleName(LookupCteAliasName);
         var inputRef  = Sql.SimpleName(InputCteAliasName);
 
-        var joinSpec = Sql.NaturalQualifiedJoin(
-            joinType: joinType,
-            tableReference: Sql.TableOrQueryFactor(lookupRef),
-            on: Sql.OnCondition(joinCondition));
+        var joinSpec = Sql.NaturalQualifiedJoin(null, null, joinType, Sql.TableOrQueryFactor(lookupRef), null, Sql.OnCondition(joinCondition));
 
         // The input CTE is the left table and the lookup CTE the right one, so a left join type
         // keeps every input row.
         return Sql.JoinedTable(Sql.TableOrQueryFactor(inputRef), joinSpec);
     }
 
-    protected override (SqlSelect Query, IReadOnlySet<string> CteColumnNames) BuildLookupCteQuery(
+    protected override (SqlSelect lookupCteQuery, IReadOnlySet<string> lookupColumns) BuildLookupCteQuery(
         IEnumerable<SqlExpr> inputColumnProjections,
         SqlWindowFunctionExpr? windowFunction,
         SsisLookupTransformation transformation,
@@ -77,9 +74,9 @@ public abstract class SsisLookupTranslatorBase : LookupTranslatorBase<SsisLookup
         var qualify = Sql.Qualify(windowEqualsOne);
 
         var selectBody = Sql.SelectBody(
-            top: null,
-            result: inputColumnProjections.ToList(),
-            body: new SqlSelectBodyClause[]
+            null,
+            inputColumnProjections.ToList(),
+            new SqlSelectBodyClause[]
             {
                 Sql.FromClause(true, new SqlFromElement[] { referenceTable }),
                 qualify
@@ -112,7 +109,7 @@ public abstract class SsisLookupTranslatorBase : LookupTranslatorBase<SsisLookup
 
             // Without a cache, NULL keys on both sides count as a match; with any cache type,
             // plain equality applies and a NULL key never joins.
-            var exprCondition = transformation.CacheType == OleDbCommandCacheType.NoCache
+            var exprCondition = transformation.CacheType == SsisLookupCacheType.NoCache
                 ? CreateEqualNullConditionExpr(leftExpr, rightExpr)
                 : Sql.Eql(leftExpr, rightExpr);
 

@@ -72,6 +72,9 @@ public class DataFlowProcessingContext
 
     public SsisConsolidatedModelNameRegistry? ConsolidatedModelNames { get; init; }
 
+    /// <summary>Gets the folder the data flow's dbt project is written to (the key of its artifacts).</summary>
+    public string? DbtProjectName { get; init; }
+
     /// <summary>
     /// Gets the enclosing control-flow ForEach File Enumerator container collapsed
     /// into this data flow, if any.

@@ -77,7 +77,7 @@ public class SsisDbtDataFlowStrategy : IDataFlowOutputStrategy
                 context.ProjectionContext.GetReverseCollisionCausingColumns(),
                 context.DataFlowName,
                 context.ConsolidatedModelNames)
-            { ForEachFileBinding = forEachFileBinding },
+            { ForEachFileBinding = forEachFileBinding, DbtProjectName = context.DbtProjectName },
             (currentTransformation, results, conversionContext) =>
             {
                 // Consolidated names are resolved before the error-output EWI is added, so the

@@ -127,7 +127,7 @@ public static class SsisEmbeddedSqlCommandHelper
             return null;
         }
 
-        var statement = root.UnwrapSingleStatement();
+        var statement = Snowflake.SnowConvert.EtlToDbt.DbtGeneration.SqlUtils.UnwrapSingleStatement(root);
         // Yields null when the root is not a single statement or that statement is not a SELECT.
         return statement as SqlSelect;
     }

@@ -76,8 +76,10 @@ public class LookupConfigurator : BaseSsisConfigurator, ITransformationConfigura
         // Effective columns are processed before output columns, and table references are
         // defaulted before collisions are resolved; ProcessOutputColumns here is the override
         // below.
+        // The columns the lookup passes through are its input columns (read from the input CTE); its
+        // output columns are the reference columns it adds (read from the lookup CTE), as SsisLookupTranslator reads them.
         ProcessEffectiveColumns(source, transformation, context,
-            fillColumns: true, fillInputColumns: false, fillOutputColumns: true);
+            fillColumns: true, fillInputColumns: true, fillOutputColumns: false);
         ProcessOutputColumns(source, transformation, context,
             fillColumns: true, fillOutputColumns: true);
 

@@ -31,7 +31,7 @@ public class
         SetupDefaultProperties(source, transformation);
         // All three fill flags are on, so columns go into the general, input and output lists
         // alike.
-        FillColumns(source:source, transformation:transformation, context:context,true,true,true);
+        FillColumns(source, transformation, context, true, true, true);
         return transformation;
     }
 }

@@ -44,7 +44,7 @@ public class SsisSortConfigurator : BaseSsisConfigurator, ITransformationConfigu
 
         // Input and output columns are both collected first, so the strip and the rename below
         // work on the full merged set.
-        FillColumns(instance, transformation, context, includeInputColumns: true, includeOutputColumns: true);
+        FillColumns(instance, transformation, context, fillInputColumns: true, fillOutputColumns: true);
 
         // SSIS Sort is a blocking transformation — it fully materializes its input (including all
         // merged upstream columns) to sort it.  Unlike the gap-filling strategy used by
@@ -56,7 +56,7 @@ public class SsisSortConfigurator : BaseSsisConfigurator, ITransformationConfigu
 
         // Output columns are built after stripping, so renamed outputs cover only the columns that
         // are kept.
-        transformation.OutputColumns = BuildOutputColumns(instance, transformation.InputColumns);
+        transformation.OutputColumns = BuildOutputColumns(instance, transformation.InputColumns, context);
 
         // Parse properties from DTSX
         transformation.EliminateDuplicates = ParseEliminateDuplicates(instance);
@@ -97,7 +97,7 @@ public class SsisSortConfigurator : BaseSsisConfigurator, ITransformationConfigu
     /// Builds output columns by renaming input columns according to the SSIS output-to-input column mapping.
     /// SSIS Sort output columns may have different names than input columns (e.g., "ROW" sorted as "ORDEN").
     /// </summary>
-    private static List<Column> BuildOutputColumns(DtsxComponent component, List<Column> inputColumns)
+    private static List<Column> BuildOutputColumns(DtsxComponent component, List<Column> inputColumns, SsisProjectionContext context)
     {
         // The first output that is not an error output and has columns is taken as the main one;
         // the error output would otherwise supply wrong names.
@@ -110,7 +110,10 @@ public class SsisSortConfigurator : BaseSsisConfigurator, ITransformationConfigu
 
         var inputNames = GetAllInputColumns(component).Select(c => c.CachedName.Value.Value.AsString()).ToList();
         var outputNames = mainOutput.OutputColumns!.Value.Columns
-            .Select(c => EtlNameUtilities.SanitizeIdentifier(c.Name.Value.Value.AsString(), normalizeReservedWordsOrKeywords: true))
+            // An output colliding with an upstream column is read downstream under its resolved name ("Sort.Column").
+            .Select(c => context.GetResolvedColumnName(
+                EtlNameUtilities.SanitizeIdentifier(c.Name.Value.Value.AsString(), normalizeReservedWordsOrKeywords: true),
+                c.LineageId.Value?.AsString() ?? string.Empty))
             .ToList();
 
         var nameMap = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
@@ -201,10 +204,8 @@ public class SsisSortConfigurator : BaseSsisConfigurator, ITransformationConfigu
             .Where(e => e.sortKeyPosition is not null && e.sortKeyPosition != 0)
             .OrderBy(e => Math.Abs(e.sortKeyPosition!.Value))
             .Select(e => new OrderSpecifier(
-                Expression: e.columnName!,
-                Direction: e.sortKeyPosition!.Value > 0 ? OrderDirection.Ascending : OrderDirection.Descending,
-                Nulls: false,
-                NumericValue: false))
+                e.columnName!,
+                e.sortKeyPosition!.Value > 0 ? OrderDirection.Ascending : OrderDirection.Descending))
             .ToList();
     }
 

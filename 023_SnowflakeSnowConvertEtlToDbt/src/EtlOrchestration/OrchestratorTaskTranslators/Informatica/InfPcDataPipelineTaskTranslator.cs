@@ -62,7 +62,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTransl
             // emitter's first statement is a SqlCompound, and it throws if it is not.
             if (task.VariableReferenceExtractionFailed && mainStatements.Count > 0)
             {
-                mainStatements[0] = AddTaskIssue((SqlCompound)mainStatements[0], IssueName.InfPcUnreplaceableExpression, task, context);
+                mainStatements[0] = AddTaskIssue(mainStatements[0], IssueName.InfPcUnreplaceableExpression, task, context);
             }
 
             // Returning early when there are no session commands keeps the body exactly as the
@@ -121,7 +121,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTransl
             // original order. The delimiters are neutralized so a line cannot end the surrounding
             // dollar-quoted body too early.
             var body = command.Commands.Aggregate(comment, (current, commandLine) =>
-                current.AddCommentInPosition(CommentPos.AfterNode, SfDollarQuotedBody.NeutralizeDelimiters(commandLine), Sql));
+                current.AddCommentInPosition(CommentPos.AfterNode, SfDollarQuotedBody.NeutralizeDelimiters(commandLine), Sql, null));
 
             return Sf.Stat(body, true);
         }
@@ -144,10 +144,10 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTransl
             {
                 var reference = Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.InfPcNonAstLineageEmissionTask.BuildSessionToMappingReference(
                     folderName: task.FolderName,
-                    sessionName: task.Name,
+                    sessionShortName: task.Name,
                     sessionFullName: task.FullName,
-                    mappingName: task.MappingName,
-                    sessionRelativePath: Miberia.Snow.Common.AgentJob.LineageFileNameUtils.GetRelativeFileName(context.FileName, migrationData),
+                    mappingShortName: task.MappingName,
+                    fileName: Miberia.Snow.Common.AgentJob.LineageFileNameUtils.GetRelativeFileName(context.FileName, migrationData),
                     partitionKey: migrationData.PartitionKey);
 
                 referenceCalculator.AddDirect(reference);

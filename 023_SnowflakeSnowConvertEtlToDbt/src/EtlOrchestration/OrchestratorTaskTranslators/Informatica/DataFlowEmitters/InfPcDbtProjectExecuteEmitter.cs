@@ -142,7 +142,7 @@ public class InfPcDbtProjectExecuteEmitter : IInfPcDataFlowTaskBodyEmitter
         // successors read the task's scope variable.
         bool capturesVariableResult = isInsideWorkletProcedure;
         string? resultVariableName = capturesVariableResult
-            ? InfPcNameUtilities.GetScopeVariableName(task.Name)
+            ? InfPcNameUtilities.GetScopeVariableName(task.Name, isInsideStoredProcedure: true)
             : null;
         var selectClauses = BuildSelectClauses(task);
 
@@ -154,10 +154,9 @@ public class InfPcDbtProjectExecuteEmitter : IInfPcDataFlowTaskBodyEmitter
             "dev",
             capturesVariableResult,
             resultVariableName,
-            selectClauses,
-            isUnsupportedOrMalformed: true);
+            selectClauses);
 
-        var executeStmtStatement = Sf.Stat(executeStatement, ExecuteAsAlias: true);
+        ISqlStatement executeStmtStatement = Sf.Stat(executeStatement, semicolon: true);
         executeStmtStatement = AddConnectionOverrideNorvevex(executeStmtStatement, task, context);
 
         var executeStatements = new List<ISqlStatement>();
