@@ -79,9 +79,9 @@ namespace Miberia.Snow.TSqlToSnow
 
             // Unsupported options are flagged on the statement, which is kept instead of
             // rewritten.
-            if (TSqlCursorClauseSupport.HasUnsupportedDeclarationClause(original.UpdatabilityClause))
+            if (TSqlCursorClauseSupport.HasUnsupportedDeclarationClause(original.UpdatabilityClause.GetValueOrDefault()))
             {
-                TSqlsStat markNode = TSqlToSSCursorUtils.MarkCursorPropertiesErrors(node, context, original.CursorProperties, original.UpdatabilityClause, false);
+                TSqlsStat markNode = TSqlToSSCursorUtils.MarkCursorPropertiesErrors(node, context, original.CursorProperties, original.UpdatabilityClause.GetValueOrDefault(), false);
                 result = [markNode];
                 return true;
             }
@@ -89,7 +89,7 @@ namespace Miberia.Snow.TSqlToSnow
 
 
             //GetComments
-            var commentMap = Common.CommentUtils.CutNodeComments(ref node, Common.EmbeddedCommentsBehavior.CombineWithStatements, false, null);
+            var commentMap = Common.CommentUtils.CutNodeComments(ref node, Common.EmbeddedCommentsBehavior.All, false, null);
 
             // Comments are cut before this call so the declaration handler can carry them over.
             declarationHandler.FileAssignedDeclaration(setCursor, original, context, commentMap);

@@ -22,7 +22,7 @@ public class
     /// </summary>
     protected override void Transform(TSqlBeginTransaction node, IBuilderSlot target, TSqlToJSContext ctx)
     {
-        var originalStatement = CommentUtils.CutNodeComments(ref node);
+        var originalStatement = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
         SfBegin emitteBegin = NodeCommentsUtils.AddOriginalComments(SfEmit.Instance.Begin(), originalStatement);
         // A separate embedded context is built from this transformer's services and the current
         // file and unit information, so warnings raised inside the embedded statement are reported

@@ -63,6 +63,6 @@ public class TSqlBulkInsertDependenciesReplacer : TSqlsStatHandler
         return TSqlsEmit.Instance.Stat(
             node.Statement,
             TSqlsEmit.Instance.StatementTermination(
-                StatementTerminationEnum.SemiColon));
+                StatementTerminationEnum.Semicolon));
     }
 }

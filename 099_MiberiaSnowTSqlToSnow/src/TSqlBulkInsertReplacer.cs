@@ -41,7 +41,7 @@ public class TSqlBulkInsertReplacer
             {
                 with.MarkTransformation(
                     (IAssessmentContext)ctx,
-                    AssessmentStatus.Transformed, false,
+                    AssessmentStatus.Migrated, false,
                     true);
             }
         }

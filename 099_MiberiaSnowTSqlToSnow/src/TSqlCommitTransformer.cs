@@ -18,7 +18,7 @@ public class TSqlCommitTransformer : TSqlBaseTransformer<TSqlCommitTransaction, 
     {
         // The original node's comments are cut and moved onto the emitted COMMIT, keeping them
         // with the statement that replaces it.
-        var originalStatement = CommentUtils.CutNodeComments(ref node);
+        var originalStatement = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
         SfCommit emitteBegin = NodeCommentsUtils.AddOriginalComments(  SfEmit.Instance.Commit(), originalStatement);
         // The context is built the same way as for BEGIN, so errors inside the embedded COMMIT are
         // reported for the current file and unit.

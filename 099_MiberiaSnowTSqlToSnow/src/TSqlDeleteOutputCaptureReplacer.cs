@@ -61,7 +61,7 @@ public class TSqlDeleteOutputCaptureReplacer : TSqlsStatHandler
         // The capture INSERT is emitted as its own statement before the DELETE.
         return new ITSqlsStatement[]
         {
-            TSqls.Stat(capture, TSqls.StatementTermination(StatementTerminationEnum.SemiColon)),
+            TSqls.Stat(capture, TSqls.StatementTermination(StatementTerminationEnum.Semicolon)),
             node,
         };
     }

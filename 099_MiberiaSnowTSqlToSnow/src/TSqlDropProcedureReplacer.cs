@@ -53,7 +53,7 @@ public class TSqlDropProcedureReplacer : TSqlsStatHandler
                 ifExists,
                 Sequence.Create<SqlName, SqlComma>(new System.Collections.Generic.List<SqlName> { nameVal }, null, false),
                 argumentsOptional),
-                TSqls.StatementTermination(StatementTerminationEnum.SemiColon)));
+                TSqls.StatementTermination(StatementTerminationEnum.Semicolon)));
         }
 
         result = statements.ToArray();

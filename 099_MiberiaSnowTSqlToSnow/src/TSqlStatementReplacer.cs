@@ -56,7 +56,7 @@ public class TSqlStatementReplacer : TSqlsStatHandler
         {
             // Comments are cut first so they travel with the filed declaration instead of being
             // lost with the removed statement.
-            var comments = Miberia.Snow.Common.CommentUtils.CutNodeComments(ref node);
+            var comments = Miberia.Snow.Common.CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
             var original = (SqlCursorDeclare)node.Statement;
             var unchanged = TSqlOriginalNodeUtils.GetOriginal(ctx.OriginalNode, original);
             // The declaration is handed to the cursor handler and the statement itself becomes
@@ -76,7 +76,7 @@ public class TSqlStatementReplacer : TSqlsStatHandler
                 result = new[] { TSqls.EmptyStat() };
                 return true;
             }
-            var translated = TSqls.Stat(FetchHandler.BuildFetch(fetchStatement, ctx), TSqls.StatementTermination(StatementTerminationEnum.SemiColon));
+            var translated = TSqls.Stat(FetchHandler.BuildFetch(fetchStatement, ctx), TSqls.StatementTermination(StatementTerminationEnum.Semicolon));
             // Applied after building, so the translated statement is commented out when the fetch
             // has no INTO target.
             FetchHandler.CommentOutIfIntoIsMissing(translated, fetchStatement, ctx);
@@ -118,7 +118,7 @@ public class TSqlStatementReplacer : TSqlsStatHandler
         }
         else if (!node.Termination.HasValue && shouldEndWithSemicolon)
         {
-            var termination = TSqls.StatementTermination(StatementTerminationEnum.SemiColon);
+            var termination = TSqls.StatementTermination(StatementTerminationEnum.Semicolon);
             statement = TSqls.Stat(statement.Statement, termination);
         }
 

@@ -36,7 +36,7 @@ namespace Miberia.Snow.TSqlToSnow
 
             // Comments are cut from the node before conversion so they are attached once, to the
             // generated throw, and not carried into the literal.
-            var comments = CommentUtils.CutNodeComments(ref node);
+            var comments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
             var objectLiteral = GetObjectLiteral(node, ctx);
             var generatedCode = Js.Throw(objectLiteral).AddOriginalComments(comments);
 

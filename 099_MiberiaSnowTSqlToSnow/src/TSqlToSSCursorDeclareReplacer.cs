@@ -34,16 +34,16 @@ public class TSqlToSSCursorDeclareReplacer : TSqlStatHandler
     var syNode = node.Stat;
     // Comments are cut before the cast so they can be reattached to whichever statement is
     // emitted.
-    var embeddedComments = CommentUtils.CutNodeComments(ref node);
+    var embeddedComments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
     var cursor = (SqlCursorDeclare)node.Stat;
     var originalNode = TSqlOriginalNodeUtils.GetOriginal<SqlCursorDeclare>(ctx.OriginalNode, cursor);
     // Declarations with unsupported updatability clauses are kept as the original statement and
     // marked, not converted.
-    if (originalNode.UpdatabilityClause.HasUnsupportedDeclarationClause())
+    if (TSqlCursorClauseSupport.HasUnsupportedDeclarationClause(originalNode.UpdatabilityClause.GetValueOrDefault()))
     {
       var cursorDeclaration = TSql.Stat(originalNode, true).AddOriginalComments(embeddedComments);
-      cursorDeclaration = cursorDeclaration.MarkCursorPropertiesErrors(
-        ctx, originalNode.CursorProperties, originalNode.UpdatabilityClause);
+      cursorDeclaration = TSqlToSSCursorUtils.MarkCursorPropertiesErrors(cursorDeclaration,
+        ctx, originalNode.CursorProperties.GetValueOrDefault(), originalNode.UpdatabilityClause.GetValueOrDefault());
       result = [cursorDeclaration];
       // Each exit path that handles the declaration closes the scope opened in EnterNode.
       ctx.TryCloseScope(syNode);

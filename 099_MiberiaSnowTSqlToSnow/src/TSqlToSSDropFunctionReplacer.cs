@@ -53,13 +53,13 @@ namespace Miberia.Snow.TSqlToSnow
                 var flags = Sql.IfNotExists(false);
                 var dropStat = Sf.DropFunction(flags, Sequence.Create<SqlName, SqlComma>(new List<SqlName> { name }, null, false), parametersTypes);
 
-                res.Add(TSql.Stat(dropStat, withSemiColon: true));
+                res.Add(TSql.Stat(dropStat, semicolon: true));
             }
 
             // The assessment mark goes on the original node, not the rewritten one; a cast miss
             // leaves it unmarked but the replacement still happens.
             var original = ((ReplaceState)ctx).OriginalNode as TSqlStat;
-            original?.Stat.MarkTransformation(ctx, AssessmentStatus.Converted);
+            original?.Stat.MarkTransformation(ctx, AssessmentStatus.Migrated);
 
             result = [.. res];
             return true;

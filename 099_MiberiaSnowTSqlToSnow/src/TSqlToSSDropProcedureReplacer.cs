@@ -55,13 +55,13 @@ namespace Miberia.Snow.TSqlToSnow
                 var flags = Sql.IfNotExists(false);
                 var dropStat = Sf.DropProcedure(procedureStart, flags, Sequence.Create<SqlName, SqlComma>(new List<SqlName> { name }, null, false), parametersTypes);
 
-                res.Add(TSql.Stat(dropStat, withSemiColon: true));
+                res.Add(TSql.Stat(dropStat, semicolon: true));
             }
 
             // Marking uses the original node so the report counts the source statement once, even
             // when several drops are produced.
             var original = ((ReplaceState)ctx).OriginalNode as TSqlStat;
-            original?.Stat.MarkTransformation(ctx, AssessmentStatus.Converted);
+            original?.Stat.MarkTransformation(ctx, AssessmentStatus.Migrated);
 
             result = [.. res];
             return true;

@@ -35,10 +35,10 @@ namespace Miberia.Snow.TSqlToSnow
             {
                 var flags = Sql.IfNotExists(false);
                 var stat = Sql.DropTableStatement(flags, Sequence.Create<SqlName, SqlComma>(new List<SqlName> { name }, null, false), null);
-                stats.Add(TSql.Stat(stat, withSemiColon: true));
+                stats.Add(TSql.Stat(stat, semicolon: true));
             }
 
-            ((TSqlStat)((ReplaceState)ctx).OriginalNode).Stat.MarkTransformation(ctx, AssessmentStatus.Converted);
+            ((TSqlStat)((ReplaceState)ctx).OriginalNode).Stat.MarkTransformation(ctx, AssessmentStatus.Migrated);
 
             // An empty name list gives an empty result that still reports success.
             result = stats.ToArray();

@@ -35,10 +35,10 @@ namespace Miberia.Snow.TSqlToSnow
             {
                 var flags = Sql.IfNotExists(false);
                 var stat = Sql.DropViewStatement(flags, Sequence.Create<SqlName, SqlComma>(new List<SqlName> { name }, null, false), null);
-                stats.Add(TSql.Stat(stat, withSemiColon: true));
+                stats.Add(TSql.Stat(stat, semicolon: true));
             }
 
-            ((TSqlStat)((ReplaceState)ctx).OriginalNode).Stat.MarkTransformation(ctx, AssessmentStatus.Converted);
+            ((TSqlStat)((ReplaceState)ctx).OriginalNode).Stat.MarkTransformation(ctx, AssessmentStatus.Migrated);
 
             // True is returned even when no names were listed, replacing the statement with
             // nothing.

@@ -115,7 +115,7 @@ public class TSqlUpdateReplacer : TSqlTopLevelQueryReplaceAstDelegate<TSqlUpdate
 
             var sqlAliasName = Sql.AsCorrelationName(null, tableName);
 
-            NodeCommentsUtils.AddOriginalComments(ref sqlAliasName, null, removedEwis: localCtx.EwisFromRemovedNodes);
+            NodeCommentsUtils.AddOriginalComments(ref sqlAliasName, null, right: localCtx.EwisFromRemovedNodes);
             // The target is rebuilt from the bracketed full name, with the alias attached as its
             // correlation name.
             var newName = TSqlDotNameUtilities.CreateNewTableName(updateTargetName);
@@ -183,14 +183,14 @@ public class TSqlUpdateReplacer : TSqlTopLevelQueryReplaceAstDelegate<TSqlUpdate
             rewrittenStatement is not null)
         {
             EwiProcessor.AddEwiDecoration(rewrittenStatement, node, ctx,
-                IssueName.StatementSemanticsNotPreserved, data: tableName.GetName());
+                IssueName.StatementSemanticsNotPreserved, default, tableName.GetName());
             return rewrittenStatement;
         }
 
         // When the rewrite cannot be built, the statement keeps its copied parts and the TOP
         // clause is flagged as unrecognized.
         var statement = BuildWithOptions(node, []);
-        EwiProcessor.AddEwiDecoration(statement, node, ctx, IssueName.UnrecognizedConstruct, data: "TOP CLAUSE");
+        EwiProcessor.AddEwiDecoration(statement, node, ctx, IssueName.UnrecognizedConstruct, default, "TOP CLAUSE");
         return statement;
     }
 

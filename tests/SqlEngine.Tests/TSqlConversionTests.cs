@@ -39,6 +39,30 @@ public sealed class TSqlConversionTests : IDisposable
     private static string Converted(string output, string name) =>
         File.ReadAllText(Directory.GetFiles(output, name, SearchOption.AllDirectories).Single());
 
+    // A GO-separated table, procedure and view, and a file of queries.
+    private static readonly (string, string) Batch = ("batch.sql", """
+        CREATE TABLE dbo.orders2 (id INT IDENTITY(1,1) PRIMARY KEY, customer_id INT NOT NULL, total MONEY, created DATETIME DEFAULT GETDATE());
+        GO
+        CREATE PROCEDURE dbo.classify2 @id INT, @label VARCHAR(20) OUTPUT
+        AS
+        BEGIN
+          SET NOCOUNT ON;
+          DECLARE @t MONEY;
+          SELECT @t = total FROM dbo.orders2 WHERE id = @id;
+          IF @t > 100
+            SET @label = 'big';
+          ELSE
+            SET @label = 'small';
+        END
+        GO
+        CREATE VIEW dbo.v_totals AS SELECT customer_id, SUM(total) AS total, COUNT(*) AS n, MAX(created) AS last_at FROM dbo.orders2 GROUP BY customer_id;
+        GO
+        """);
+    private static readonly (string, string) Queries = ("queries.sql", """
+        SELECT TOP 10 id, ISNULL(total, 0) AS t, CONVERT(VARCHAR(10), created, 120) AS d FROM dbo.orders;
+        UPDATE o SET total = 0 FROM dbo.orders o JOIN dbo.v_totals v ON v.customer_id = o.customer_id WHERE v.n > 3;
+        """);
+
     [Fact]
     public async Task SqlServer_FolderConverts()
     {
@@ -75,6 +99,7 @@ public sealed class TSqlConversionTests : IDisposable
                     WHILE @t > 0 BEGIN SET @t = @t - 50; END
                 END
                 """),
+            Batch, Queries,
             ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
         // MONEY becomes NUMBER(38, 4) (099's data type replacer); the #temp table becomes a temporary table, its references too; the view's literal converts.
         Assert.Contains("total NUMBER(38, 4)", Converted(output, "orders.sql"));
@@ -82,7 +107,7 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.EndsWith("WHERE c.id > 1;", Converted(output, "customer_names.sql").Trim());
         // The scalar function becomes a Snowflake SQL UDF whose body is the returned expression, its parameter without @.
         Assert.StartsWith("CREATE OR REPLACE FUNCTION dbo.order_total(ID INT) RETURNS NUMBER(38, 4)", Converted(output, "order_total.sql"));
-        Assert.EndsWith("AS $$ (SELECT SUM(total) FROM dbo.orders WHERE customer_id = ID) $$", Converted(output, "order_total.sql").Trim());
+        Assert.EndsWith("AS $$ (SELECT SUM(total) FROM dbo.orders WHERE customer_id = ID) $$;", Converted(output, "order_total.sql").Trim());
         // The procedure becomes a Snowflake Scripting procedure; TRY/CATCH becomes a block with an EXCEPTION handler.
         var procedure = Converted(output, "load_orders.sql");
         // The parameter list is parenthesized and the DECLARE becomes the block's DECLARE section, names without @.
@@ -97,6 +122,17 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("LABEL := 'medium';", classify);
         Assert.Contains("ELSEIF(:T > 10) THEN", classify);
         Assert.Contains("WHILE(:T > 0) LOOP", classify);
+        AssertBatchAndQueries(output);
+    }
+
+    // The procedure that ends a GO batch is terminated; UPDATE alias ... FROM keeps its alias; CONVERT's style converts.
+    private static void AssertBatchAndQueries(string output)
+    {
+        Assert.Contains("\n$$;\n", Converted(output, "batch.sql"));
+        Assert.Contains("\nCREATE VIEW dbo.v_totals AS SELECT", Converted(output, "batch.sql"));
+        var queries = Converted(output, "queries.sql");
+        Assert.Contains("UPDATE dbo.orders o SET total = 0 FROM dbo.v_totals v WHERE v.customer_id = o.customer_id AND(v.n > 3);", queries);
+        Assert.Contains("LEFT(TO_VARCHAR(created, 'yyyy-mm-dd hh:mi:ss'), 10) AS d", queries);
     }
 
     [Fact]
@@ -104,8 +140,10 @@ public sealed class TSqlConversionTests : IDisposable
     {
         var output = await ConvertAsync(SourceDialect.AzureSynapse,
             ("sales.sql", "CREATE TABLE dbo.sales (id INT NOT NULL, amount DECIMAL(10, 2)) WITH (DISTRIBUTION = HASH(id), CLUSTERED COLUMNSTORE INDEX);"),
+            Batch, Queries,
             ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
         Assert.Contains("CREATE OR REPLACE TABLE dbo.sales(id INT NOT NULL, amount DECIMAL(10, 2))", Converted(output, "sales.sql"));
+        AssertBatchAndQueries(output);
     }
 
     [Fact]

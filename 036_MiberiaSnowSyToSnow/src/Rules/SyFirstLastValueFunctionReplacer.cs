@@ -48,7 +48,7 @@ public class SyFirstLastValueFunctionReplacer : SingleReplaceAstDelegate<SqlFunc
         var ignoreOrRespectNulls = GetNullTreatmentType(compositeArgument);
 
         // All post arguments of the last argument are dropped, not only the null treatment.
-        var newCompositeArgument = compositeArgument.Copy(postArguments: [], copyCtx: ctx);
+        var newCompositeArgument = compositeArgument.Copy(postArguments: [], trackerTokenSource: ctx);
 
         var newArguments = node.ArgumentList.Arguments.ToList();
         newArguments[^1] = newCompositeArgument;

@@ -33,7 +33,7 @@ public class SyIfNullFunctionReplacer : SingleReplaceAstDelegate<SqlFunctionExpr
 
         return node.Copy(
             Sql.SingleNameExpr(Iff),
-            Sql.ArgumentList(argsBuilder),
+            Sql.ArgumentList(argsBuilder.Build()),
             ctx
         );
     }

@@ -40,6 +40,6 @@ public class SyInsertStrFunctionReplacer : SingleReplaceAstDelegate<SqlFunctionE
         // is only inserted.
         argsBuilder[2] = Sql.Argument(Sql.LiteralExpr(0));
 
-        return node.Copy(Sql.SingleNameExpr(Insert), Sql.ArgumentList(argsBuilder), ctx);
+        return node.Copy(Sql.SingleNameExpr(Insert), Sql.ArgumentList(argsBuilder.Build()), ctx);
     }
 }

@@ -41,7 +41,7 @@ namespace Miberia.Snow.SyToSnow.Rules
             arguments.Insert(0, Sql.Argument(Sql.LiteralExpr(10)));
 
             // Copy keeps the rest of the original node and swaps in only the name and arguments.
-            return node.Copy(Sql.SingleNameExpr((SqlIdent)Log), Sql.ArgumentList(arguments), ctx);
+            return node.Copy(Sql.SingleNameExpr((SqlIdent)Log), Sql.ArgumentList(arguments.Build()), ctx);
         }
     }
 }

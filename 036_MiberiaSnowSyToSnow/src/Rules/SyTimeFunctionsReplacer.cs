@@ -30,8 +30,8 @@ namespace Miberia.Snow.SyToSnow.Rules
                     Sql.DateTimeType(
                         Sql.Timestamp())));
             return node.Copy(
-                argumentList: Sql.ArgumentList(args),
-                copyContext: ctx);
+                argumentList: Sql.ArgumentList(args.Build()),
+                trackerTokenSource: ctx);
         }
     }
 }

@@ -97,7 +97,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                 // only when the source operand is not numeric-valued; numeric sources fall through
                 // to the plain cast path below.
                 if (TSqlConvertGetDateUtility.TryGetDateStyle(node.ArgumentList.Arguments[2], out var literalStyle)
-                    && TSqlNumericToDatetimeConversion.GetSourceOperand(ctx) is var sourceOperand
+                    && TSqlNumericToDatetimeConversion.GetSourceOperand(ctx, 1) is var sourceOperand
                     && !(sourceOperand is not null && TSqlNumericToDatetimeConversion.IsNumericValuedOperand(sourceOperand, ctx)))
                 {
                     var format = TSqlGetDateFormat.GetFormat(literalStyle!);
@@ -157,7 +157,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             // the cast is returned unchanged.
             if (ctx.OriginalNode is not SqlFunctionExpr node
                 || node.ArgumentList.Arguments[0] is not TSqlDataTypeArgument { DataType: { } targetDataType }
-                || TSqlNumericToDatetimeConversion.GetSourceOperand(ctx) is not { } source)
+                || TSqlNumericToDatetimeConversion.GetSourceOperand(ctx, 1) is not { } source)
                 return cast;
 
             return TSqlIntegerCastTruncator.TruncateOperand(cast, source, targetDataType, ctx, EwiProcessor);
@@ -175,7 +175,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                 || original.ArgumentList.Arguments[0] is not TSqlDataTypeArgument { DataType: { } targetDataType }
                 || !TSqlBitCharacterRendering.IsCharacter(targetDataType)
                 || ctx.GetParents().HasOfType<SqlTableElement>(ctx)
-                || TSqlNumericToDatetimeConversion.GetSourceOperand(ctx) is not { } source
+                || TSqlNumericToDatetimeConversion.GetSourceOperand(ctx, 1) is not { } source
                 || !TSqlBitCharacterRendering.IsBitValued(source, ctx)
                 || node.ArgumentList.Arguments[1] is not SqlArgument valueArgument)
                 return node;
@@ -215,7 +215,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
         {
             switch (TSqlHashBytesConvertHexText.TryBuildHexText(node, ctx, out var hexText))
             {
-                case TSqlHashBytesConvertHexText.Outcome.Applied:
+                case TSqlHashBytesConvertHexText.Outcome.HexText:
                     return hexText;
                 // Refused means the hex rendering cannot be guaranteed, so a plain cast is emitted
                 // and flagged as possibly not equivalent; any other outcome gets the plain cast
@@ -270,7 +270,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                 && node.ArgumentList.Arguments[1] is SqlArgument { Expr: { } source }
                 && TSqlCharacterStoreTruncation.CastLength(dataType) is { } targetLength
                 && !ctx.GetParents().HasOfType<SqlTableElement>(ctx)
-                && TSqlNumericToDatetimeConversion.GetSourceOperand(ctx) is { } resolvedSource
+                && TSqlNumericToDatetimeConversion.GetSourceOperand(ctx, 1) is { } resolvedSource
                 && TSqlCharacterStoreTruncation.MayExceed(resolvedSource, targetLength, ctx.GetParents().FirstOfType<SqlSelect>(ctx), ctx))
             {
                 // For example CONVERT(VARCHAR(10), col) becomes LEFT(col, 10) cast to VARCHAR(10),
@@ -291,9 +291,9 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                 : dateTimeType.DateTime switch
                 {
                     SqlDate => (true, false),
-                    TSqlDateTimes t when ((TSqlKeyword)t.Alias).Kind == TransactKeyword.DATE => (true, false),
+                    TSqlDateTimes t when ((TSqlKeyword)t.Alias).Kind == TransactKeyword.Date => (true, false),
                     SqlTimestampNTZ => (false, true),
-                    TSqlDateTimes t when ((TSqlKeyword)t.Alias).Kind == TransactKeyword.TIME || ((TSqlKeyword)t.Alias).Kind == TransactKeyword.TIMESTAMP => (false, true),
+                    TSqlDateTimes t when ((TSqlKeyword)t.Alias).Kind == TransactKeyword.Time || ((TSqlKeyword)t.Alias).Kind == TransactKeyword.Timestamp => (false, true),
                     _ => (false, false),
                 };
 
@@ -326,7 +326,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             }
 
             if (dataType is SqlSimpleDataType sqlSimpleDataType
-                && ((SqlKeyword)sqlSimpleDataType.TypeAlias).Kind is AnsiKeyword.CHARACTER or AnsiKeyword.CHAR)
+                && ((SqlKeyword)sqlSimpleDataType.TypeAlias).Kind is AnsiKeyword.Character or AnsiKeyword.Char)
             {
                 // http://msdn.microsoft.com/en-us/library/ms176089.aspx
                 // If n is not specified in a data definition or variable declaration statement,

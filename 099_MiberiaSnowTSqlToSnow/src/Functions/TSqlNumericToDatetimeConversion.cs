@@ -37,7 +37,7 @@ public static class TSqlNumericToDatetimeConversion
         return dateTimeType.DateTime switch
         {
             SqlDate or SqlTimestampNTZ => true,
-            TSqlDateTimes tsqlDateTime => tsqlDateTime.Alias.Kind != Keyword.TIME,
+            TSqlDateTimes tsqlDateTime => tsqlDateTime.Alias.Kind != Miberia.Transact.Sql.Ast.Keyword.Time,
             _ => false
         };
     }
@@ -69,7 +69,7 @@ public static class TSqlNumericToDatetimeConversion
         // Only datetime and datetime2 count here; date, smalldatetime and the other datetime
         // spellings fall through as ordinary conversions.
         return targetType is SqlDateTimeType { DateTime: TSqlDateTimes tsqlDateTime } &&
-            tsqlDateTime.Alias.Kind is Keyword.DATETIME or Keyword.DATETIME2;
+            tsqlDateTime.Alias.Kind is Miberia.Transact.Sql.Ast.Keyword.Datetime or Miberia.Transact.Sql.Ast.Keyword.Datetime2;
     }
 
     /// <summary>

@@ -28,7 +28,7 @@ public class TSqlCursorCloseTransformer : TSqlBaseTransformer<SqlCloseStatement,
         {
             // The close statement is handled by the cursor helper, and here its cursor name is
             // recorded as transformed for assessment.
-            node.Value.MarkTransformation(ctx, AssessmentStatus.Transformed, false, true);
+            node.Value.MarkTransformation(ctx, AssessmentStatus.Migrated, false, true);
         }
     }
 }

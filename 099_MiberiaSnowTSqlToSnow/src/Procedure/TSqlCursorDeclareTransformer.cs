@@ -52,7 +52,7 @@ public class TSqlCursorDeclareTransformer : TSqlBaseTransformer<SqlCursorDeclare
             // the transformed name.
             ctx.CursorName = transformedCursorName;
 
-            node.CursorProperties.Value.MarkTransformation(ctx, AssessmentStatus.Transformed, false, true);
+            node.CursorProperties.Value.MarkTransformation(ctx, AssessmentStatus.Migrated, false, true);
             // Only a WITH RETURN clause yields true; the flag is passed to the cursor init as a
             // JavaScript literal.
             bool withReturn = node.CursorProperties.Value.Returnability is SqlWithReturn;

@@ -30,7 +30,7 @@ public class TSqlCursorFetchTransformer : TSqlBaseTransformer<SqlFetchStatement,
         // status they already carry.
         if (node.FetchTarget is SqlFetchName fetchName)
         {
-            fetchName.MarkTransformation(ctx, AssessmentStatus.Transformed, false, true);
+            fetchName.MarkTransformation(ctx, AssessmentStatus.Migrated, false, true);
         }
     }
 }

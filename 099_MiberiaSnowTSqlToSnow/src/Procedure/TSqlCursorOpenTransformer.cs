@@ -28,6 +28,6 @@ public class TSqlCursorOpenTransformer : TSqlBaseTransformer<SqlOpenStatement, T
 
         // The cursor name is marked transformed once the open is emitted, for the assessment
         // report.
-        node.CursorName.MarkTransformation(ctx, AssessmentStatus.Transformed, false, false);
+        node.CursorName.MarkTransformation(ctx, AssessmentStatus.Migrated, false, false);
     }
 }

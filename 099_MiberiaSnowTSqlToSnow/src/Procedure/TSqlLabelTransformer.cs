@@ -25,9 +25,9 @@ public class TSqlLabelTransformer : TSqlBaseTransformer<TSqlLabeledMultiStat, TS
         var jsEmit = JSEmit.Instance;
 
         // Comments are moved from the node onto the function so they are not emitted twice.
-        var comments = CommentUtils.CutNodeComments(ref node);
+        var comments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
         var exprStat = new JSExpressionStat.Builder().
-            AddOriginalComments(comments, JSLanguageServices.Instance);
+            AddOriginalComments<JSExpressionStat.Builder, JSExpressionStat>(comments, JSLanguageServices.Instance);
         var function = new JSFunctionExpr.Builder();
         var funcBody = function.GetBodyBuilder<JSBlock, JSBlock.Builder>(JSBlock.Factory);
         // Also yields the function name, keeping the call and the function declaration in step.

@@ -20,9 +20,9 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
         {
             // Comments are cut from the node before conversion so they are carried over once, onto
             // the JavaScript return, rather than again through the value.
-            var nodeComments = CommentUtils.CutNodeComments(ref node);
+            var nodeComments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
 
-            var js = new JSReturn.Builder().AddOriginalComments(nodeComments, JSLanguageServices.Instance);
+            var js = new JSReturn.Builder().AddOriginalComments<JSReturn.Builder, JSReturn>(nodeComments, JSLanguageServices.Instance);
 
             // A bare return yields a JavaScript return without a value.
             if (node.ReturnValue.HasValue)

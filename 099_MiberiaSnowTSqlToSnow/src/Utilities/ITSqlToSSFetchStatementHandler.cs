@@ -12,6 +12,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities;
 /// <summary>The contract of <see cref="TSqlToSSFetchStatementHandler"/>, as its callers use it.</summary>
 public interface ITSqlToSSFetchStatementHandler
 {
+    bool IsRemovedByCursorForLoop(TSqlFetchStatement fetch, TSqlToSnowContext context);
     SqlFetchStatement BuildFetch(TSqlFetchStatement fetch, TSqlToSnowContext context);
     void CommentOutIfIntoIsMissing(ICompound statement, TSqlFetchStatement fetch, TSqlToSnowContext context);
 }

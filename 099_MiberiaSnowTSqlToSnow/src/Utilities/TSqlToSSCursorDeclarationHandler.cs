@@ -75,8 +75,8 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
                 declarationItemWithComments = TSqlToSSCursorUtils.MarkCursorPropertiesErrors(
                     declarationItemWithComments,
                     context,
-                    cursorDeclare.CursorProperties,
-                    cursorDeclare.UpdatabilityClause);
+                    cursorDeclare.CursorProperties.GetValueOrDefault(),
+                    cursorDeclare.UpdatabilityClause.GetValueOrDefault());
                 declarationItemWithComments = TSqlToSSCursorUtils.MarkCursorBindNotSupported(
                     declarationItemWithComments,
                     context,
@@ -86,7 +86,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
             {
                 declarationItem = Sql.LocalVariableDeclare(
                     Sql.NameList(new List<SqlName>() { name }),
-                    Sql.DataTypeAttribute(Sql.SimpleDataType(TSql.TypeAliasKeyword(TSqlTypeAlias.Int))),
+                    Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Int))),
                     null);
                 declarationItemWithComments = Sql.DeclarationItemWithSemiColon(declarationItem).AddOriginalComments(comments);
                 var host = TSqlUnreferencedCursorVariableDecorations.GetUnreferencedCursorVariable(
@@ -134,7 +134,8 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
         {
             // Only a select expression can be converted; any other cursor expression leaves the
             // declarations untouched.
-            if (cursorSet.Expr.TryGetValue1(out var selectStatement) == false || selectStatement == null)
+            var selectStatement = cursorSet.Expr.Value1;
+            if (!cursorSet.Expr.HasValue1 || selectStatement == null)
             {
                 return;
             }
@@ -165,7 +166,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
                 declarationItem,
                 context,
                 originalCursorSet.CursorProperties,
-                originalCursorSet.UpdatabilityClause);
+                originalCursorSet.UpdatabilityClause.GetValueOrDefault());
             declarationItem = TSqlToSSCursorUtils.MarkCursorBindNotSupported(
                 declarationItem,
                 context,
@@ -173,10 +174,10 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
 
             if (existingDeclarationIndex >= 0)
             {
-                // The earlier declaration's comments move onto the new item, skipping duplicates,
-                // and the new item takes its position.
-                declarations[existingDeclarationIndex] = declarations[existingDeclarationIndex]
-                    .CopyCommentsTo(declarationItem, EmbeddedCommentsBehavior.DontCopyDuplicates);
+                // The earlier declaration's comments move onto the new item, and the new item takes
+                // its position.
+                declarations[existingDeclarationIndex] = declarationItem
+                    .AddOriginalComments(declarations[existingDeclarationIndex].CopyNodeComments());
                 return;
             }
 
@@ -216,7 +217,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
             {
                 // When the column symbol cannot be resolved the mapper is given a null type.
                 var symbolType = context.SymbolResolver.GetSymbol<IColumnSymbol>(keyVariables[index + 1])?.Type;
-                var keyType = Sql.DataTypeAttribute(dataTypeMapper.Transform(symbolType, context, false));
+                var keyType = Sql.DataTypeAttribute(dataTypeMapper.Transform(TSqlTableValuedParameterFlattenBuilder.AstType(symbolType), context, false));
                 SqlLocalVariableAssignExpression expression = null;
 
                 var declaration = Sql.LocalVariableDeclare(
@@ -276,7 +277,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
                 // otherwise it starts from the source value.
                 if (!snapshotInBody)
                 {
-                    var assignOperator = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Eq));
+                    var assignOperator = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal));
                     expression = Sql.LocalVariableAssignExpression(assignOperator, Sql.SingleNameExpr(sourceName));
                 }
 

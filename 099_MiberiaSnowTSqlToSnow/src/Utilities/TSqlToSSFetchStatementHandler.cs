@@ -49,7 +49,7 @@ public class TSqlToSSFetchStatementHandler : ITSqlToSSFetchStatementHandler
         var fetchTarget = GetFetchTarget(fetch, context);
         // The fetch keeps the source action; only the target may be replaced by the cursor
         // lifetime name.
-        var fetchStatement = sql.FetchStatement(fetchTarget, null, fetch.Action);
+        var fetchStatement = sql.FetchStatement(fetchTarget, null, fetch.Action.GetValueOrDefault());
 
         // A fetch that is neither NEXT nor a FIRST decorated as reading the next row carries the
         // RS0002 warning, since only forward reads are rendered as they stand.
@@ -89,7 +89,7 @@ public class TSqlToSSFetchStatementHandler : ITSqlToSSFetchStatementHandler
             return;
         }
 
-        EwiProcessor.AddEwiDecoration(statement, context, IssueName.SSC_ParsingUnrepresentableNode53, "FETCH WITHOUT INTO");
+        EwiProcessor.AddEwiDecoration(statement, context, IssueName.SSC_ParsingUnrepresentableNode53, default, "FETCH WITHOUT INTO");
         // The warning is attached before commenting out so it is printed with the commented text.
         PrettyPrinter.CommentOut(context.ItemInstance, statement, default);
     }

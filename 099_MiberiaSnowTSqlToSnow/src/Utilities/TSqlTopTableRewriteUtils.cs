@@ -31,7 +31,7 @@ public static class TSqlTopTableRewriteUtils
         // do.
         var keptRows = BuildKeptRowsPredicate(condition, rowCount);
         var projection = BuildProjection(condition, null);
-        var select = Sql.Select(Sql.SelectBody(null, Sequence.Create(projection), Sequence.Create<SqlSelectBodyClause>(
+        var select = Sql.Select(Sql.SelectBody(null, Sequence.Create<SqlExpr, SqlComma>(projection), Sequence.Create<SqlSelectBodyClause>(
             BuildFromClause(tableName, condition),
             Sql.Qualify(keptRows))));
 
@@ -58,12 +58,12 @@ public static class TSqlTopTableRewriteUtils
             .ToList();
         var replaceClause = Sql.FunctionExpr(
             Sql.SingleNameExpr((SqlIdent)"REPLACE"),
-            Sql.ArgumentList(Sequence.Create(replacementArguments)));
+            Sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(replacementArguments)));
         // REPLACE swaps only the assigned columns, and the star keeps every other column
         // unchanged.
         var projection = BuildProjection(condition, replaceClause);
 
-        var select = Sql.Select(Sql.SelectBody(null, Sequence.Create(projection), Sequence.Create<SqlSelectBodyClause>(
+        var select = Sql.Select(Sql.SelectBody(null, Sequence.Create<SqlExpr, SqlComma>(projection), Sequence.Create<SqlSelectBodyClause>(
             BuildFromClause(tableName, condition))));
 
         rewrite = BuildInsertOverwrite(tableName, select);
@@ -117,7 +117,7 @@ public static class TSqlTopTableRewriteUtils
             // applies to all rows.
             replacement = Sql.FunctionExpr(
                 Sql.SingleNameExpr((SqlIdent)"IFF"),
-                Sql.ArgumentList(Sequence.Create(new List<SqlArgumentBase>
+                Sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(new List<SqlArgumentBase>
                 {
                     Sql.Argument(selectedRows),
                     Sql.Argument(value),
@@ -135,7 +135,7 @@ public static class TSqlTopTableRewriteUtils
         {
             exclude = Sql.FunctionExpr(
                 Sql.SingleNameExpr((SqlIdent)"EXCLUDE"),
-                Sql.ArgumentList(Sequence.Create(Sql.Argument(Sql.SingleNameExpr((SqlIdent)MatchColumnName)))));
+                Sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(Sql.Argument(Sql.SingleNameExpr((SqlIdent)MatchColumnName)))));
         }
 
         return Sf.SelectAsterisk(
@@ -150,12 +150,12 @@ public static class TSqlTopTableRewriteUtils
         if (condition is null)
         {
             return Sql.FromClause(
-                Sequence.Create((SqlFromElement)Sql.TableOrQueryFactor(tableName)));
+                tables: Sequence.Create<SqlFromElement, SqlComma>(Sql.TableOrQueryFactor(tableName)));
         }
 
         var matchExpr = Sql.FunctionExpr(
             Sql.SingleNameExpr((SqlIdent)"IFF"),
-            Sql.ArgumentList(Sequence.Create(
+            Sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(
                 Sql.Argument(condition),
                 Sql.Argument(Sql.SignedNumericLiteral(MatchedValue)),
                 Sql.Argument(Sql.SignedNumericLiteral(UnmatchedValue)))));
@@ -163,14 +163,14 @@ public static class TSqlTopTableRewriteUtils
 
         var innerSelect = Sql.Select(Sql.SelectBody(
             null,
-            Sequence.Create(Sql.SingleNameExpr((SqlIdent)"*"), matchExprAlias),
-            Sequence.Create<SqlSelectBodyClause>(Sql.FromClause(Sequence.Create((SqlFromElement)Sql.TableOrQueryFactor(tableName))))));
+            Sequence.Create<SqlExpr, SqlComma>(Sql.SingleNameExpr((SqlIdent)"*"), matchExprAlias),
+            Sequence.Create<SqlSelectBodyClause>(Sql.FromClause(tables: Sequence.Create<SqlFromElement, SqlComma>(Sql.TableOrQueryFactor(tableName))))));
         var derivedFactor = Sql.DerivedTableFactor(
             Sql.SubQuery(innerSelect),
             Sequence.Create<ISqlTableFactorOption>(
-                Sql.AsCorrelationName(Sql.SimpleName((SqlIdent)tableName.GetName(NameFormat.Fullname)))));
+                Sql.AsCorrelationName(correlationName: Sql.SimpleName((SqlIdent)tableName.GetName(NameFormat.Fullname)))));
 
-        return Sql.FromClause(Sequence.Create((SqlFromElement)derivedFactor));
+        return Sql.FromClause(tables: Sequence.Create<SqlFromElement, SqlComma>(derivedFactor));
     }
 
     private static SqlExpr? BuildSelectedRowsPredicate(SqlExpr? condition, SqlExpr rowCount)
@@ -201,7 +201,7 @@ public static class TSqlTopTableRewriteUtils
 
         // The parentheses make NOT apply to the whole conjunction. Kept rows are then the
         // unmatched rows plus matched rows numbered beyond rowCount.
-        var selectedRows = Sql.ParenthesizedExpr(Sequence.Create(BuildSelectedRowsPredicate(condition, rowCount)!));
+        var selectedRows = Sql.ParenthesizedExpr(Sequence.Create<SqlExpr, SqlComma>(BuildSelectedRowsPredicate(condition, rowCount)!));
         return Sql.Not(selectedRows);
     }
 
@@ -218,7 +218,7 @@ public static class TSqlTopTableRewriteUtils
         if (partitioned)
         {
             partition = Sql.WindowPartitionClause(
-                expr: Sequence.Create((SqlExpr)Sql.SingleNameExpr((SqlIdent)MatchColumnName)));
+                partitionReference: Sequence.Create<SqlExpr, SqlComma>(Sql.SingleNameExpr((SqlIdent)MatchColumnName)));
         }
 
         // Rows are numbered in SEQ8() order, so which rows count as the first rowCount follows
@@ -228,8 +228,8 @@ public static class TSqlTopTableRewriteUtils
                 Sql.SingleNameExpr((SqlIdent)"SEQ8"),
                 Sql.ArgumentList()));
         var specification = Sql.WindowSpecification(
-            ordering: Sql.OrderBy(Sequence.Create(order)),
-            partition: partition);
+            orderByClause: Sql.OrderBy(Sequence.Create<SqlOrderByValue, SqlComma>(order)),
+            partitionClause: partition);
         var over = Sql.OverExpression(Sql.WindowNameOrSpecification(specification));
 
         return Sql.CompositeFunction(

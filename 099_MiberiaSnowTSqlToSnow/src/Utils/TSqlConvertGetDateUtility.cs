@@ -96,12 +96,12 @@ public static class TSqlConvertGetDateUtility
         }
 
         var sourceSymbolType = GetSymbolType(sourceArgument, ctx)?.Value;
-        return sourceSymbolType == SqlType.TimestampTZLocal;
+        return sourceSymbolType == SqlType.Timestamp_LTZ;
     }
 
     private static bool IsValidDateTimeType(SqlType? type)
     {
-        return type is SqlType.Datetime or SqlType.DateTime2 or SqlType.SmallDateTime or SqlType.Date or SqlType.Time or SqlType.TimestampTZLocal;
+        return type is SqlType.Datetime or SqlType.DateTime2 or SqlType.SmallDateTime or SqlType.Date or SqlType.Time or SqlType.Timestamp_LTZ;
     }
 
     /// <summary>
@@ -134,7 +134,7 @@ public static class TSqlConvertGetDateUtility
             {
                 DataType: SqlSimpleDataType
                 {
-                    DataTypeSize: not null
+                    DataTypeSize.HasValue: true
                 } simpleDataType
             })
         {
@@ -292,7 +292,7 @@ public static class TSqlConvertGetDateUtility
     {
         return node.ArgumentList.Arguments.First is TSqlDataTypeArgument
         {
-            DataType: SqlSimpleDataType { DataTypeSize: not null }
+            DataType: SqlSimpleDataType { DataTypeSize.HasValue: true }
         };
     }
 
@@ -327,7 +327,7 @@ public static class TSqlConvertGetDateUtility
         return true;
     }
 
-    private static bool IsLiteralStyle(SqlArgumentBase arg)
+    internal static bool IsLiteralStyle(SqlArgumentBase arg)
     {
         return UnwrapStyleArgument(arg, stripAllParentheses: true) is SqlSignedNumericLiteral;
     }

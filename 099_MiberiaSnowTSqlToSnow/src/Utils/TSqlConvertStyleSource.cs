@@ -64,14 +64,14 @@ namespace Miberia.Snow.TSqlToSnow.Utils
         private static readonly HashSet<SqlType> ExactNumericTypes = new()
         {
             SqlType.Int, SqlType.Integer, SqlType.Smallint, SqlType.Tinyint,
-            SqlType.Bigint, SqlType.Decimal, SqlType.Dec, SqlType.Numeric, SqlType.Fixed,
+            SqlType.Bigint, SqlType.Decimal, SqlType.Dec, SqlType.Numeric, SqlType.Number,
         };
 
         /// <summary>Approximate numeric types, whose value is rendered in scientific notation.</summary>
         private static readonly HashSet<SqlType> ApproximateNumericTypes = new()
         {
             SqlType.Float, SqlType.Real, SqlType.Double, SqlType.DoublePrecision, SqlType.Float4,
-            SqlType.Float8, SqlType.BinaryDouble,
+            SqlType.Float8,
         };
 
         /// <summary>
@@ -334,7 +334,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             // literal kinds.
             return literal.Literal.Kind switch
             {
-                LiteralKind.String or LiteralKind.NChar or LiteralKind.UnicodeString => Kind.Character,
+                LiteralKind.String or LiteralKind.NLiteral => Kind.Character,
                 _ when ExactNumericLiteral.IsMatch(value) => Kind.ExactNumeric,
                 _ when FloatLiteral.IsMatch(value) => Kind.ApproximateNumeric,
                 _ when BinaryLiteral.IsMatch(value) => Kind.MoneyOrBinary,

@@ -14,10 +14,10 @@ public static class TSqlHashBytesCharacterCast
     /// </summary>
     public static bool WrapsDigestBytes(SqlExpr? operand)
         => operand?.GetExpr() is SqlFunctionExpr { } f &&
-            (f.HasDirectAsciiName("HASHBYTES") ||
-             f.HasDirectConvertedName("MD5_BINARY") ||
-             f.HasDirectConvertedName("SHA1_BINARY") ||
-             f.HasDirectConvertedName("SHA2_BINARY"));
+            (TSqlFunctionIdentity.HasDirectAsciiName(f, "HASHBYTES") ||
+             TSqlFunctionIdentity.HasDirectConvertedName(f, "MD5_BINARY") ||
+             TSqlFunctionIdentity.HasDirectConvertedName(f, "SHA1_BINARY") ||
+             TSqlFunctionIdentity.HasDirectConvertedName(f, "SHA2_BINARY"));
 
     /// <summary>
     /// Fixed-width, varying, national and text types all count; a null target is never a character
@@ -25,6 +25,5 @@ public static class TSqlHashBytesCharacterCast
     /// </summary>
     public static bool IsCharacterTarget(SqlDataType? target) => target?.Value is
         SqlType.Char or SqlType.Character or SqlType.CharVarying or SqlType.CharacterVarying or
-        SqlType.NChar or SqlType.NationalCharacter or SqlType.NationalCharVarying or
-        SqlType.NationalCharacterVarying or SqlType.NationalText or SqlType.Text;
+        SqlType.NChar or SqlType.NationalCharacter or SqlType.NVarchar or SqlType.NationalCharacterVarying or SqlType.NText or SqlType.Text;
 }

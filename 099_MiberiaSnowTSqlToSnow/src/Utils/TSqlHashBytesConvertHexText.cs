@@ -126,18 +126,18 @@ public static class TSqlHashBytesConvertHexText
     private static bool HasHashBytesSource(TSqlToSnowContext ctx)
         => ctx.OriginalNode is SqlFunctionExpr { ArgumentList.Arguments.Count: > 1 } original &&
             FunctionArgumentUtils.GetExpression(original.ArgumentList.Arguments[1]) is
-                SqlFunctionExpr source && source.HasDirectAsciiName("HASHBYTES");
+                SqlFunctionExpr source && TSqlFunctionIdentity.HasDirectAsciiName(source, "HASHBYTES");
 
     public static bool TryGetEmittedDigestByteWidth(SqlFunctionExpr digest, out int width)
     {
         width = 0;
-        if (digest.HasDirectConvertedName("MD5_BINARY"))
+        if (TSqlFunctionIdentity.HasDirectConvertedName(digest, "MD5_BINARY"))
         {
             width = 16;
             return true;
         }
 
-        if (digest.HasDirectConvertedName("SHA1_BINARY"))
+        if (TSqlFunctionIdentity.HasDirectConvertedName(digest, "SHA1_BINARY"))
         {
             width = 20;
             return true;
@@ -145,7 +145,7 @@ public static class TSqlHashBytesConvertHexText
 
         // SHA2's bit length must be an unsigned integer literal divisible by 8; for example 256
         // gives a width of 32 bytes. A signed or computed length is not recognised.
-        if (digest.HasDirectConvertedName("SHA2_BINARY") &&
+        if (TSqlFunctionIdentity.HasDirectConvertedName(digest, "SHA2_BINARY") &&
             FunctionArgumentUtils.GetArgumentAt<SqlArgument>(digest, 1) is
                 { Expr: SqlSignedNumericLiteral { Sign.HasValue: false } lengthLiteral } &&
             int.TryParse(

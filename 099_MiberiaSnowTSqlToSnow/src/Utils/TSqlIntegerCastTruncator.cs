@@ -38,7 +38,7 @@ public static class TSqlIntegerCastTruncator
     /// Operand types that can hold a fraction; a DECIMAL or NUMERIC with an explicit scale of 0 is
     /// excluded later by HasFraction.
     /// </summary>
-    private static readonly HashSet<SqlType> TruncatedOperandTypes = [SqlType.Decimal, SqlType.Money, SqlType.SmallMoney, SqlType.Double, SqlType.Real, SqlType.Float, SqlType.Numeric, SqlType.SqlNumber, SqlType.Double2];
+    private static readonly HashSet<SqlType> TruncatedOperandTypes = [SqlType.Decimal, SqlType.Money, SqlType.SmallMoney, SqlType.Double, SqlType.Real, SqlType.Float, SqlType.Numeric, SqlType.Number, SqlType.DoublePrecision];
 
     /// <summary>
     /// Reads the original <c>CAST</c> when its target is an explicit data type and its operand is an
@@ -137,7 +137,7 @@ public static class TSqlIntegerCastTruncator
             return converted;
         }
 
-        if (columnType.Value is SqlType.Unknown)
+        if (columnType.Value is SqlType.UnknownType)
         {
             marker = IssueName.IntegerCastOperandTypeNotResolved;
             return converted;

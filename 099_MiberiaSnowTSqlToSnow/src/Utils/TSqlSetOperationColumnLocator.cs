@@ -359,7 +359,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                     // checks see the real target.
                     if (target is ISqlLazyScope lazy)
                     {
-                        target = lazy.GetSymbolReference();
+                        target = lazy.GetSymbolReference(context: null);
                     }
 
                     switch (target)

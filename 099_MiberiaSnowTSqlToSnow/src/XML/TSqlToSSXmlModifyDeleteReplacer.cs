@@ -52,7 +52,7 @@ public class TSqlToSSXmlModifyDeleteReplacer : TSqlSingleReplaceAstDelegate<
 
         // It is marked as transformed only once a replacement is certain, so any statement left
         // untouched keeps its assessment status.
-        ctx.OriginalNode.MarkTransformation(ctx, AssessmentStatus.Transformed);
+        ctx.OriginalNode.MarkTransformation(ctx, AssessmentStatus.Migrated);
         var replacement = TSqlXmlModifyDeleteIdiom.BuildReassignment(
             xmlText,
             deleteExpression,

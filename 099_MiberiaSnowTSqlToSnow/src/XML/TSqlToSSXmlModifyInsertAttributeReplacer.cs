@@ -48,7 +48,7 @@ public class TSqlToSSXmlModifyInsertAttributeReplacer : TSqlSingleReplaceAstDele
             return node;
         }
 
-        ctx.OriginalNode.MarkTransformation(ctx, AssessmentStatus.Transformed);
+        ctx.OriginalNode.MarkTransformation(ctx, AssessmentStatus.Migrated);
         // The exception name and code are passed through so that the statement built for a null
         // variable raises that named error.
         var replacement = TSqlXmlModifyInsertAttributeIdiom.BuildStatement(

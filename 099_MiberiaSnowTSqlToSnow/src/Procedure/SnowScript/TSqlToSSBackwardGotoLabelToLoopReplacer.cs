@@ -40,9 +40,9 @@ public class TSqlToSSBackwardGotoLabelToLoopReplacer : TSqlSingleReplaceAstDeleg
         }
 
         // A trailing CONTINUE re-enters the loop, emulating the backward jump to the label.
-        innerBodyStatements.Add(Sf.Stat(Sql.FlowInterruptionStatement(FlowInterruptionAction.Continue), hasSemicolon: true));
+        innerBodyStatements.Add(Sf.Stat(Sql.FlowInterruptionStatement(FlowInterruptionAction.Continue), semicolon: true));
 
-        var loopStat = Sf.Stat(Sql.Loop(Sql.LoopBody(Sequence.Create(innerBodyStatements.ToArray()), hasSemicolon: true)), hasSemicolon: true);
+        var loopStat = Sf.Stat(Sql.Loop(Sql.LoopBody(Sequence.Create(innerBodyStatements.ToArray()), end_: true)), semicolon: true);
 
         var suffixStatements = new List<ISqlStatement> { loopStat };
         // Statements after the loop body run once after the loop exits.
@@ -59,11 +59,11 @@ public class TSqlToSSBackwardGotoLabelToLoopReplacer : TSqlSingleReplaceAstDeleg
         }
 
         var outerBlock = Sf.CompoundStat(
-            declareStatement: null,
+            declareSection: null, atomic: null,
             statements: Sequence.Create(suffixStatements.ToArray()),
-            exceptionHandlerSection: null);
+            exception: null);
 
-        return Sf.Stat(outerBlock, hasSemicolon: true);
+        return Sf.Stat(outerBlock, semicolon: true);
     }
 
     private static int GetLoopBodyEnd(TSqlLabeledMultiStat node, int statementCount, TSqlToSnowContext context)

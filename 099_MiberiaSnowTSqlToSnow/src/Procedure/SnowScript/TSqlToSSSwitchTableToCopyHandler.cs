@@ -41,7 +41,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure.SnowScript
             {
                 // The source statement is marked transformed so assessment counts it even though
                 // new nodes replace it.
-                originalStat.Stat.MarkTransformation(ctx, AssessmentStatus.Transformed, false, true, null);
+                originalStat.Stat.MarkTransformation(ctx, AssessmentStatus.Migrated, false, true, null);
 
                 if (TSqlSwitchTableRewriteBuilder.TryGetNames(originalStat.Stat, out _, out SqlName originalTarget, out _))
                 {

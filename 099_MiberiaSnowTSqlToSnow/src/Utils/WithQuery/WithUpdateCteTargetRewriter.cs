@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
+using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.Snow.Assessment;
@@ -93,7 +94,7 @@ public class WithUpdateCteTargetRewriter : IWithUpdateCteTargetRewriter
         // Comments are cut from the WITH node before rewriting and reattached to the replacement
         // so they survive the change of statement kind.
         Dictionary<CommentPos, List<Zenletia.Common.AST.IComment>>? withQueryComments = CommentUtils
-            .CutNodeComments(ref withQuery, EmbeddedCommentsBehavior.BoundingCommentsToStatement);
+            .CutNodeComments(ref withQuery, EmbeddedCommentsBehavior.All);
         CteTarget? target = Recognize(withQuery);
         if (target is null)
         {
@@ -386,7 +387,7 @@ public class WithUpdateCteTargetRewriter : IWithUpdateCteTargetRewriter
         }
 
         List<SqlUpdateSetElement> setElements = target.Assignments.Select(
-                assignment => Sql.UpdateSetExprElement(
+                assignment => (SqlUpdateSetElement)Sql.UpdateSetExprElement(
                     Sql.Eql(assignment.Column.ToNameExpr(), assignment.Value)))
             .ToList();
 
