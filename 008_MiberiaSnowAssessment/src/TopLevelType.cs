@@ -66,4 +66,9 @@ public enum TopLevelType
     /// None is distinct from Unknown; the two values are not interchangeable.
     /// </summary>
     None,
+    /// <summary>
+    /// The struct context of a PIVOT's or UNPIVOT's target columns (187's struct literal replacer reads them).
+    /// </summary>
+    PivotColumnsInfo,
+    UnpivotColumnsInfo,
 }

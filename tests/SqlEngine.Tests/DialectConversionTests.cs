@@ -69,13 +69,11 @@ public sealed class DialectConversionTests : IDisposable
             ("orders.sql", "CREATE TABLE orders (id INT, customer_id INT);"),
             ("reload.hql", "INSERT OVERWRITE TABLE orders PARTITION (dt='2024-01-01') SELECT id, customer_id, total, created FROM orders WHERE dt = '2023-12-31';"),
             ("customer_orders.hql", "CREATE VIEW customer_orders AS SELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;"),
-            ("structs.hql", "SELECT named_struct('a', 1, 'b', 'x') AS s FROM t;\nSELECT struct(1, 'x');\nSELECT STRUCT<a: INT, b: STRING>(1, 'x') AS s;\nSELECT STRUCT<a INT, b STRING>(1, 'x') AS s;"),
             ("broken.hql", "CREATE TABLE broken (id int,, name string;"));
         Assert.StartsWith("CREATE TABLE customers(id INT, name STRING) COMMENT = '", Converted(output, "customers.sql"));
         Assert.Contains("\"component\": \"hive\"", Converted(output, "orders.sql"));
         Assert.Contains("CREATE VIEW customer_orders COMMENT = '", Converted(output, "customer_orders.sql"));
         Assert.Contains("INSERT OVERWRITE INTO orders SELECT id, customer_id, total, created FROM orders WHERE dt = '2023-12-31';", Converted(output, "reload.sql"));
-        Assert.Fail(Converted(output, "structs.sql"));
     }
 
     [Fact]

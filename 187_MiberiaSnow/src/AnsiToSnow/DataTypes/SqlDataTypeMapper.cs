@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using Miberia.AnsiSql.AST;
+using Miberia.AnsiSql.SymbolTable;
 using Miberia.Snow.AnsiToSnow.Interfaces;
 using Miberia.Snow.Common;
 
@@ -43,6 +44,11 @@ public class SqlDataTypeMapper : ISqlDataTypeMapper
 
         return CreateDefaultType();
     }
+
+    /// <summary>The mapper takes an AST type: a symbol type as the simple data type of its kind and size (the alias
+    /// and the type enums share the keyword ordinals).</summary>
+    public static IType AstType(SqlSymbolType type) => type == null ? null : SqlEmit.Instance.SimpleDataType(SqlEmit.Instance.TypeAliasKeyword((SqlTypeAlias)type.Value),
+        type.Size is { HasPrecision: true } s ? SqlEmit.Instance.DataTypeSize(SqlEmit.Instance.LiteralPrecision(s.Precision), s.HasScale, s.HasScale ? SqlEmit.Instance.LiteralPrecision(s.Scale) : null) : null);
 
     public bool ShouldBeTransformed(IType type)
     {

@@ -153,8 +153,8 @@ public abstract class SqlStructLiteralExprReplacer : SingleReplaceAstDelegate<Sq
     private static void TryPreserveReferencedItemDecorations(SqlStructLiteralExpr node, ToSnowContext ctx, SqlExpr result)
     {
         // Keep the original ReferencedItem decorations on the result.
-        result.SetDecorationReferencedItem(node.GetDecorationReferencedItem(ctx.ItemInstance), ctx.ItemInstance);
-        result.SetDecorationReferencedItemDataType(node.GetDecorationReferencedItemDataType(ctx.ItemInstance), ctx.ItemInstance);
+        Decorations.SetDecorationReferencedItem(result, Decorations.GetDecorationReferencedItem(node, ctx.ItemInstance), ctx.ItemInstance);
+        Decorations.SetDecorationReferencedItemDataType(result, Decorations.GetDecorationReferencedItemDataType(node, ctx.ItemInstance), ctx.ItemInstance);
     }
 
     /// <summary>
@@ -170,14 +170,14 @@ public abstract class SqlStructLiteralExprReplacer : SingleReplaceAstDelegate<Sq
     {
         // A nesting level above 0 selects location-based lookup. Level 0 uses the argument's
         // position.
-        var isNested = node.GetDecorationStructNestingLevel(ctx.ItemInstance) > 0;
-        var structContextInformation = ctx.CodeUnitInformationHierarchy.GetCurrentCodeUnit()?.OriginalNode.GetDecorationStructContextInformation(ctx.ItemInstance);
+        var isNested = Decorations.GetDecorationStructNestingLevel(node, ctx.ItemInstance) > 0;
+        var structContextInformation = Decorations.GetDecorationStructContextInformation(ctx.CodeUnitInformationHierarchy.GetCurrentCodeUnit()?.OriginalNode as SqlCompound, ctx.ItemInstance);
         var referencedObjectSymbol = GetReferencedColumnSymbol(structContextInformation, ctx, node, isNested, ref localCtx);
 
         TypedFieldInfo targetSymbol;
         if (isNested)
         {
-            var argumentLocation = convertedStructArg.GetDecorationStructLocation(ctx.ItemInstance);
+            var argumentLocation = Decorations.GetDecorationStructLocation(convertedStructArg, ctx.ItemInstance);
             targetSymbol = GetTargetSymbol(referencedObjectSymbol, argumentLocation, convertedStructArg, ctx);
         }
         else
@@ -249,7 +249,7 @@ public abstract class SqlStructLiteralExprReplacer : SingleReplaceAstDelegate<Sq
                 return ctx.SymbolResolver.GetSymbol<ISqlTypeSymbol>(tableNamePivot + "." + referencedItemPivot);
 
             case TopLevelType.UnpivotColumnsInfo:
-                var referencedItemUnpivot = node.GetDecorationReferencedItem(ctx.ItemInstance);
+                var referencedItemUnpivot = Decorations.GetDecorationReferencedItem(node, ctx.ItemInstance);
                 var tableNameUnpivot = structContextInformation.ReferencedObjectsNames.First();
                 return ctx.SymbolResolver.GetSymbol<ISqlTypeSymbol>(tableNameUnpivot + "." + referencedItemUnpivot);
 
@@ -274,7 +274,7 @@ public abstract class SqlStructLiteralExprReplacer : SingleReplaceAstDelegate<Sq
                     || !functionExpr.GetFunctionName().Equals("OBJECT_CONSTRUCT")))
             {
                 // The third argument is passed as true for every field mapped here.
-                var sqlDataType = dataTypeMapper.Transform(targetSymbol.SymbolType, ctx, true);
+                var sqlDataType = dataTypeMapper.Transform(SqlDataTypeMapper.AstType(targetSymbol.SymbolType), ctx, true);
                 var castArgument = Sql.Argument(Sql.ExplicitCast(originalStructArg, sqlDataType));
                 return (Sql.Argument(Sql.LiteralExpr(targetSymbol.ItemName)), castArgument);
             }
@@ -289,8 +289,8 @@ public abstract class SqlStructLiteralExprReplacer : SingleReplaceAstDelegate<Sq
     /// </summary>
     private bool TryGetItemNameAndTypeFromDecoration(SqlExpr originalStructArg, IDecorable instance, out TypedFieldInfo target)
     {
-        var decorationStructReferencedItem = originalStructArg.GetDecorationReferencedItem(instance);
-        var decorationReferencedItemDataType = originalStructArg.GetDecorationReferencedItemDataType(instance);
+        var decorationStructReferencedItem = Decorations.GetDecorationReferencedItem(originalStructArg, instance);
+        var decorationReferencedItemDataType = Decorations.GetDecorationReferencedItemDataType(originalStructArg, instance);
         // The type is built even when the decoration is missing. Callers rely on the return value,
         // not on target, to know whether the lookup succeeded.
         var type = TypeAnalyzer.CreateType(decorationReferencedItemDataType);
