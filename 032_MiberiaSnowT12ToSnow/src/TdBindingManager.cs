@@ -174,9 +174,30 @@ namespace Miberia.Snow.T12ToSnow
             }
 
             var variableName = node.GetName(NameFormat.NameOnly);
-            // Locals are keyed as "object.variable", so the lookup uses the innermost object name
-            // on the stack.
-            return ctx.SymbolResolver.GetSymbol<ISqlSymbol>($"{parentName}.{variableName}") is ILocalVariableSymbol;
+            return GetScopedSymbol(parentName, variableName, ctx) is ILocalVariableSymbol;
+        }
+
+        /// <inheritdoc/>
+        public override bool IsParameterOrLocalVariable(string parentName, string symbolName, PreProcessContext ctx)
+        {
+            if (string.IsNullOrEmpty(parentName))
+            {
+                return false;
+            }
+
+            var symbol = GetScopedSymbol(parentName, symbolName, ctx);
+            return symbol is ILocalVariableSymbol || symbol is IParameterSymbol;
+        }
+
+        /// <summary>
+        /// The symbol keyed as "object.variable" under the innermost object name on the stack, or else
+        /// the name as it resolves in the scope the preprocess opened for that object (the Teradata
+        /// loader keys parameters and locals in the procedure's own scope).
+        /// </summary>
+        private static ISqlSymbol GetScopedSymbol(string parentName, string name, PreProcessContext ctx)
+        {
+            return ctx.SymbolResolver.GetSymbol<ISqlSymbol>($"{parentName}.{name}")
+                ?? ctx.SymbolResolver.GetSymbol<ISqlSymbol>(name);
         }
     }
 }

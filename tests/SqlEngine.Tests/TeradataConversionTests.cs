@@ -60,12 +60,13 @@ public sealed class TeradataConversionTests : IDisposable
         var procedure = Converted(output, "add_order.sql");
         Assert.StartsWith("CREATE OR REPLACE PROCEDURE add_order(P_ID INTEGER) RETURNS VARIANT LANGUAGE SQL COMMENT = ", procedure);
         Assert.EndsWith("AS $$ BEGIN INSERT INTO orders(id) VALUES(:p_id);\nEXCEPTION WHEN OTHER EXIT THEN CASE WHEN SQLEXCEPTION THEN BEGIN INSERT INTO order_errors(id) VALUES(:p_id);\nEND;\nEND;\nRAISE;\nEND $$;", procedure.TrimEnd());
-        // A procedure with an OUT parameter: its DECLARE moves to the DECLARE section, SET becomes :=, WHILE a LOOP.
+        // A procedure with an OUT parameter: its DECLARE moves to the DECLARE section, SET becomes :=, WHILE a LOOP;
+        // the variable and parameter of its SELECT INTO are bound with ':'.
         var classify = Converted(output, "classify.sql");
-        Assert.All(new[] { "PROCEDURE classify(P_ID INTEGER, P_LABEL OUT VARCHAR(20))", "DECLARE v_total DECIMAL(12, 2);", "p_label := 'big';", "v_total := v_total - 50;", "END LOOP;" }, part => Assert.Contains(part, classify));
+        Assert.All(new[] { "PROCEDURE classify(P_ID INTEGER, P_LABEL OUT VARCHAR(20))", "DECLARE v_total DECIMAL(12, 2);", "SELECT amount INTO :v_total FROM orders WHERE id = :p_id;", "p_label := 'big';", "v_total := v_total - 50;", "END LOOP;" }, part => Assert.Contains(part, classify));
         Assert.True(classify.IndexOf("DECLARE v_total") < classify.IndexOf("BEGIN"));
         Assert.DoesNotContain("MissingElementInTarget", classify);
-        // SEL is SELECT; the cast with FORMAT carries the converter's own EWI (no exception EWI).
+        // SEL is SELECT; the cast with FORMAT over a column of unknown type carries the converter's own EWI (no exception EWI).
         var recent = Converted(output, "recent_orders.sql");
         Assert.StartsWith("SELECT TOP 10 id, ", recent);
         Assert.Contains("SSC-EWI-1860 - FormatNotSupportedRemoved: YYYYMMDD ***/!!!\ncreated AS d FROM orders;", recent);

@@ -14,6 +14,7 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.T12Data.SymbolTable;
+using Keyword = Miberia.AnsiSql.AST.Keyword;
 
 namespace Miberia.Snow.T12ToSnow.PreProcess
 {
@@ -62,10 +63,10 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
         /// </summary>
         private static readonly (Keyword Kind, string Name, long MicrosecondsPerUnit)[] DayTimeFields =
         {
-            (Keyword.DAY, "DAY", 24L * 60 * 60 * 1_000_000),
-            (Keyword.HOUR, "HOUR", 60L * 60 * 1_000_000),
-            (Keyword.MINUTE, "MINUTE", 60L * 1_000_000),
-            (Keyword.SECOND, "SECOND", 1_000_000L),
+            (Keyword.Day, "DAY", 24L * 60 * 60 * 1_000_000),
+            (Keyword.Hour, "HOUR", 60L * 60 * 1_000_000),
+            (Keyword.Minute, "MINUTE", 60L * 1_000_000),
+            (Keyword.Second, "SECOND", 1_000_000L),
         };
 
         private readonly ILanguageMappings mappings;
@@ -172,7 +173,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
 
             // Only time-bearing types carry a fractional-second precision; a DATE bound, for
             // example, yields -1.
-            return type is { Value: SqlType.Time or SqlType.Timestamp or SqlType.TIMESTAMP_WITH_LOCAL_TZ }
+            return type is { Value: SqlType.Time or SqlType.Timestamp or SqlType.Timestamp_LTZ }
                    && type.Size is { HasPrecision: true } size
                        ? (int)size.Precision
                        : -1;
@@ -276,7 +277,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
         private static bool TrySkipSeparator(string text, ref int position, int previousField)
         {
             // Between time fields exactly one ':' must follow, as in '05:30' HOUR TO MINUTE.
-            if (DayTimeFields[previousField].Kind != Keyword.DAY)
+            if (DayTimeFields[previousField].Kind != Keyword.Day)
             {
                 if (position >= text.Length) return false;
                 bool colon = text[position] == ':';
@@ -481,8 +482,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
             if (this.mappings.ValueFunctions.TryGetValue(functionName, out ValueFunction valueFunction) is false)
                 return true;
 
-            return valueFunction.Class != ValueFunctionClass.Deterministic
-                   && valueFunction.Class != ValueFunctionClass.Constant;
+            return valueFunction.Class != ValueFunctionClass.DeterministicScalar;
         }
     }
 }

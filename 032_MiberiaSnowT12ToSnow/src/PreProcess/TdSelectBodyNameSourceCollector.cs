@@ -85,7 +85,7 @@ public static class TdSelectBodyNameSourceCollector
             {
                 // Semantic format is used for the name; nodes with no name or an empty name are
                 // skipped.
-                string name = table.TableOrQuery?.GetName(NameFormat.Semantic);
+                string name = table.TableOrQuery?.GetName(NameFormat.Normalized);
                 if (name is { Length: > 0 })
                 {
                     names.Add(name);

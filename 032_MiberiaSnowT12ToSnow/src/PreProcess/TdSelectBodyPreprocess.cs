@@ -93,7 +93,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
             // unmarked.
             if (TryGetFirstPeriodColumnIndex(node.Columns, ctx, out int periodColumnIndex))
             {
-                node.Columns[periodColumnIndex].SetDecorationFirstPeriodColumn((IDecorable)ctx.ItemInstance);
+                Decorations.SetDecorationFirstPeriodColumn(node.Columns[periodColumnIndex], (IDecorable)ctx.ItemInstance);
             }
 
             fixedIntervalExpandOnPlanReader.Decorate(node, ctx);
@@ -142,7 +142,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
                 return true;
             }
 
-            return TdTypeSolver.Instance.GetType(value, key => ctx.SymbolResolver.GetSymbol(key)) == SqlType.Period;
+            return TdTypeSolver.Instance.GetType(value, key => ctx.SymbolResolver.GetSymbol(key)) == (SqlType)TdType.Period;
         }
 
         /// <summary>
@@ -236,7 +236,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
                     continue;
                 }
 
-                if (TdTypeSolver.Instance.GetType(columnExpr, key => ctx.SymbolResolver.GetSymbol(key)) == SqlType.Period)
+                if (TdTypeSolver.Instance.GetType(columnExpr, key => ctx.SymbolResolver.GetSymbol(key)) == (SqlType)TdType.Period)
                 {
                     periodColumnIndex = columnIndex;
                     return true;

@@ -330,7 +330,7 @@ public static class TdPictureProjectionReferenceInliner
                 // An unknown function might not accept the operand's expression in place of the
                 // alias, so only the listed functions pass; a function without a name is compared
                 // as an empty string and fails.
-                case SqlFunctionExpr function when !InlinableFunctionNames.Contains(function.GetFunctionName(NameFormat.AttributeValue) ?? string.Empty):
+                case SqlFunctionExpr function when !InlinableFunctionNames.Contains(function.GetFunctionName(NameFormat.Simple) ?? string.Empty):
                     return false;
                 // A reference to another output name of this body would resolve differently once
                 // moved into a different position, so the operand is refused.
@@ -426,7 +426,7 @@ public static class TdPictureProjectionReferenceInliner
             case SqlOrderByValue or SqlOrderBy or SqlGroupBy or SqlGroupingElement:
                 return true;
             case SqlFunctionExpr function:
-                return NumericArgumentFunctionNames.Contains(function.GetFunctionName(NameFormat.AttributeValue) ?? string.Empty);
+                return NumericArgumentFunctionNames.Contains(function.GetFunctionName(NameFormat.Simple) ?? string.Empty);
             case SqlCastOperand:
                 // operand of a containing cast: only a numeric-target cast reads the value
                 // numerically.
