@@ -103,7 +103,7 @@ public sealed class DialectConversionTests : IDisposable
         Assert.Contains("SELECT c.name FROM dataset1.customers c WHERE c.id > 1;", Converted(output, "customer_names.sql"));
         var procedure = Converted(output, "raise_ids.sql");
         Assert.StartsWith("CREATE PROCEDURE dataset1.raise_ids(x INTEGER) RETURNS INT LANGUAGE SQL COMMENT = '", procedure);
-        Assert.Contains("EXECUTE AS CALLER AS $$ BEGIN UPDATE dataset1.orders SET id = id + x WHERE TRUE;\nEND;\n$$;", procedure);
+        Assert.Contains("EXECUTE AS CALLER AS $$ BEGIN UPDATE dataset1.orders SET id = id + :x WHERE TRUE;\nEND;\n$$;", procedure);
         Assert.StartsWith("!!!RESOLVE EWI!!!", Converted(output, "broken.sql"));
         Assert.Contains("total NUMERIC(12, 2)", Converted(output, "orders.sql"));
         var bump = Converted(output, "bump.sql");

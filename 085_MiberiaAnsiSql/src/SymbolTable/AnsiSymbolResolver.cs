@@ -550,7 +550,7 @@ namespace Miberia.AnsiSql.SymbolTable
 
         /// <summary>
         /// A name the key factory already parses as qualified is never prefixed; otherwise "dbo"
-        /// and "f" give "dbo.f". With hasSignature the key carries one unresolved argument type, so
+        /// and "f" give "dbo.f". With hasSignature the key carries the one Any argument type, so
         /// it can match any overload.
         /// </summary>
         private ISymbolKey GetSymbolKeyGivenObjectNameOnly(string name, string customSchema, bool hasSignature) 
@@ -561,7 +561,7 @@ namespace Miberia.AnsiSql.SymbolTable
                 name :
                 $"{customSchema}.{name}";
 
-            return hasSignature ? this.KeyFactory.CreateKey(nameWithCustomSchema, [SqlType.DefaultType], new List<string>(), new List<bool>(), true) 
+            return hasSignature ? this.KeyFactory.CreateKey(nameWithCustomSchema, [SqlType.AnyType], new List<string>(), new List<bool>(), true) 
                                 : this.KeyFactory.CreateKey(nameWithCustomSchema);
         }
 
