@@ -63,6 +63,7 @@ public sealed class SparkConversionTests : IDisposable
         // The syntax error is an issue of its file.
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "PythonSnowConvert", "Issues.csv")),
             line => line.StartsWith("SPRKPY1001,") && line.Contains(",broken.py,in,1,"));
+        Assert.True(File.Exists(Path.Combine(output, "Reports", "PythonSnowConvert", "DetailedReport.docx")));
     }
 
     [Fact]
@@ -86,8 +87,8 @@ public sealed class SparkConversionTests : IDisposable
         using var notebook = System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(output, "Output", "PythonSnowConvert", "sales.ipynb")));
         string Source(int cell) => string.Concat(notebook.RootElement.GetProperty("cells")[cell].GetProperty("source").EnumerateArray().Select(line => line.GetString()));
         Assert.Contains("spark = Session.builder.app_name(\"nb\", True).getOrCreate()", Source(1));
-        // 169's parser gives the %sql magic the cell's next lines, so the SELECT is the magic's SQL, not Python with a parse error.
-        Assert.Matches(@"^%sql\s+SELECT region, COUNT\(\*\) FROM sales GROUP BY region$", Source(2));
+        // 169's parser gives the %sql magic the cell's next lines, so the SELECT is the magic's SQL (111's magic collectors), converted.
+        Assert.Equal("%sql SELECT region, COUNT(*) FROM sales GROUP BY region;", Source(2));
         var issues = File.ReadAllLines(Path.Combine(output, "Reports", "PythonSnowConvert", "Issues.csv"));
         Assert.DoesNotContain(issues, line => line.StartsWith("SPRKPY1101,"));
         // A notebook that is not JSON gets its parse-error row (069's task reads it as a Python one) and is copied unchanged.
@@ -107,6 +108,11 @@ public sealed class SparkConversionTests : IDisposable
             # COMMAND ----------
 
             display(sales)
+
+            # COMMAND ----------
+
+            # MAGIC %sql
+            # MAGIC SELECT region, COUNT(*) FROM sales GROUP BY region
             """);
         var output = Convert(input);
 
@@ -116,6 +122,7 @@ public sealed class SparkConversionTests : IDisposable
         Assert.Contains("\"source\": \"import sfutils\\nfrom snowflake.snowpark import Session\\nspark = Session.getActiveSession() or Session.builder.configs(connection_parameter).getOrCreate()\"", notebook);
         Assert.Contains("\"source\": \"from snowflake.snowpark.functions import col\\nsales = spark.read.option(", notebook);
         Assert.Contains("\"source\": \"display(sales)\"", notebook);
+        Assert.Contains("\"source\": \"SELECT region, COUNT(*) FROM sales GROUP BY region;\"", notebook);
     }
 
     [Fact]
@@ -155,5 +162,8 @@ public sealed class SparkConversionTests : IDisposable
             line => line.StartsWith("org.apache.spark.sql.SparkSession,in,Job.scala,"));
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "Issues.csv")),
             line => line.StartsWith("SPRKSCL1001,Parsing error,") && line.Contains(",Broken.scala,in,2,"));
+        Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SqlStatementsInventory.csv")),
+            line => line.StartsWith("org.apache.spark.sql.SparkSession.sql,"));
+        Assert.True(File.Exists(Path.Combine(output, "Reports", "DetailedReport.docx")));
     }
 }

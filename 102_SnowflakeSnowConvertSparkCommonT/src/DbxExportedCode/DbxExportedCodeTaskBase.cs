@@ -220,7 +220,7 @@ public abstract class DbxExportedCodeTaskBase : CustomTaskBase
         var relativePath = fileSystem.Path.GetRelativePath(inputPath, parentDirectory);
         // Removing "./" and ".\" drops the "." that GetRelativePath returns for files at the input
         // root. For example, "in/WF/./nb.python" becomes "in/WF/nb.python".
-        var pathToNotebook = fileSystem.Path.Combine(inputFolder, workingFolderPath, relativePath, notebookName + notebookExtension)
+        var pathToNotebook = fileSystem.Path.Combine(workingFolderPath, relativePath, notebookName + notebookExtension)
                 .Replace(@"./", string.Empty)
                 .Replace(@".\", string.Empty);
         var directoryPathToNotebook = fileSystem.Path.GetDirectoryName(pathToNotebook);
