@@ -15,5 +15,7 @@ public enum HybridTableConversionMode
     Auto,
     // Member of another version of this enum that 033's parameter validation names (hybrid tables
     // created through a procedure call), appended by E3.
-    ProceduralCall
+    ProceduralCall,
+    // Hybrid tables whose constraints are ignored; Netezza's NzOrganizeOnReplacer then drops ORGANIZE ON.
+    IgnoreConstraints
 }

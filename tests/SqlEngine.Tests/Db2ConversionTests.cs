@@ -14,6 +14,7 @@ public sealed partial class ScriptDialectConversionTests
             ("top_orders", "SELECT id FROM orders ORDER BY total DESC FETCH FIRST 10 ROWS ONLY;\n"),
             ("customer_names", "CREATE VIEW customer_names AS SELECT name FROM customers;\n"),
             ("rename_customer", "CREATE PROCEDURE rename_customer(IN x INTEGER, OUT n INTEGER)\nLANGUAGE SQL\nBEGIN\n  SET n = x;\n  UPDATE customers SET name = 'x' WHERE id = x;\nEND;\n"),
+            ("classify", "CREATE PROCEDURE classify(IN p_id INTEGER, OUT p_label VARCHAR(20))\nLANGUAGE SQL\nBEGIN\n  DECLARE v_total NUMERIC(12,2);\n  SELECT total INTO v_total FROM orders WHERE id = p_id;\n  SET p_label = 'x';\nEND;\n"),
             ("broken", "CREATE TABLE broken (id INTEGER,, name VARCHAR(10);\n"));
 
         var customers = Converted(output, "customers");
@@ -23,6 +24,7 @@ public sealed partial class ScriptDialectConversionTests
         Assert.Contains("CREATE PROCEDURE rename_customer(x INTEGER, n OUT INTEGER) RETURNS VARCHAR LANGUAGE SQL", Converted(output, "rename_customer"));
         Assert.Contains("n := x;", Converted(output, "rename_customer"));
         Assert.Contains("\nEND;\n$$;", Converted(output, "rename_customer")); // the body's block ends with ';'
+        Assert.Contains("SELECT total INTO :v_total FROM orders WHERE id = :p_id;", Converted(output, "classify"));
         var orders = Converted(output, "orders");
         Assert.Contains("total NUMERIC(12, 2), created TIMESTAMP DEFAULT CURRENT_TIMESTAMP())", orders);
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(orders, "COMMENT = "));

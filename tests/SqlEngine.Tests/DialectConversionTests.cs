@@ -97,6 +97,7 @@ public sealed class DialectConversionTests : IDisposable
             ("raise_ids.sql", "CREATE PROCEDURE dataset1.raise_ids(x INT64)\nBEGIN\n  UPDATE dataset1.orders SET id = id + x WHERE TRUE;\nEND;"),
             ("bump.sql", "CREATE PROCEDURE dataset1.bump(x INT64, OUT y STRING)\nBEGIN\n  DECLARE n NUMERIC;\n  SET n = x;\n  SET y = 'big';\nEND;"),
             ("unix.sql", "SELECT UNIX_SECONDS(created) AS s FROM dataset1.orders;"),
+            ("struct.sql", "SELECT STRUCT(1 AS a, 'x' AS b) AS s;"),
             ("broken.sql", "CREATE TABLE dataset1.broken (id INT64,, name STRING;"));
         Assert.StartsWith("CREATE TABLE dataset1.customers(id INTEGER, name STRING) COMMENT = '", Converted(output, "customers.sql"));
         Assert.Contains("\"component\": \"bigquery\"", Converted(output, "customers.sql"));
@@ -110,5 +111,6 @@ public sealed class DialectConversionTests : IDisposable
         Assert.Contains("CREATE PROCEDURE dataset1.bump(x INTEGER, y OUT STRING)", bump);
         Assert.Contains("n := x;", bump);
         Assert.Contains("SELECT DATE_PART('epoch_seconds', created) AS s FROM dataset1.orders;", Converted(output, "unix.sql"));
+        Assert.Contains("SELECT OBJECT_CONSTRUCT('a', 1, 'b', 'x') AS s;", Converted(output, "struct.sql"));
     }
 }

@@ -33,18 +33,13 @@ namespace Miberia.Snow.Db2ToSnow.CreateType
             var dataType = (Db2ArrayDataType)(((node.CreateTypeBody.Value as SqlCreateTypeBody)?.TypeDefinition.Value?.DefinitionBody as SqlCreateTypePredefinedDefinition)?.Type)!;
             // The element type is copied from the source array, and the array itself is built
             // without a size.
-            var sfType = Sf.ArrayType(
-            dataType: null)
-                .Copy(
-                    dataTypeIsSet: true,
-                    dataType: dataType.DataType,
-                    isContainingColObject: true);
+            var sfType = Sf.ArrayType(lpar: true, innerType: dataType.DataType, rpar: true);
             var result = TransformWithDataType(node, sfType, ctx);
             // Only a literal array length raises a warning, carrying its text; a non-literal
             // length is dropped without one.
             if (dataType.Expr.HasValue && dataType.Expr.Value is SqlLiteralExpr arrayLenExpr)
             {
-                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.Db2CreateType2, text: arrayLenExpr.Literal.Text);
+                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.Db2CreateType2, default, arrayLenExpr.Literal.Text);
             }
             return result;
         }

@@ -52,7 +52,7 @@ namespace Miberia.Snow.Db2ToSnow.Insert
             SqlType.Number
         };
 
-        public override PriorityLevel SCPriority => PriorityLevel.BeforeNormal.PreviousLevel.PreviousLevel.PreviousLevel.PreviousLevel.PreviousLevel.PreviousLevel.PreviousLevel.PreviousLevel.PreviousLevel.PreviousLevel;
+        public override PriorityLevel SCPriority => (PriorityLevel)((int)PriorityLevel.BeforeNormal - 10); // ten steps below BeforeNormal
 
         protected override void EnterNode(SqlLiteralExpr node, Db2ToSnowContext ctx)
         {
@@ -159,7 +159,7 @@ namespace Miberia.Snow.Db2ToSnow.Insert
             {
                 for (int i = 0; i < row.Exprs.Count; i++)
                 {
-                    if (row.Exprs[i].ContainsExpression(literal))
+                    if (CommonUtils.ContainsExpression(row.Exprs[i], literal))
                     {
                         return i;
                     }

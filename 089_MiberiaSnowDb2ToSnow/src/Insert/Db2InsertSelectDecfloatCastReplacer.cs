@@ -21,7 +21,7 @@ namespace Miberia.Snow.Db2ToSnow.Insert
     {
         private const string DecfloatTypeName = "DECFLOAT";
 
-        public override PriorityLevel SCPriority => PriorityLevel.BeforeNormal.PreviousLevel.PreviousLevel.PreviousLevel.PreviousLevel.PreviousLevel.PreviousLevel.PreviousLevel.PreviousLevel.PreviousLevel.PreviousLevel;
+        public override PriorityLevel SCPriority => (PriorityLevel)((int)PriorityLevel.BeforeNormal - 10); // ten steps below BeforeNormal
 
         protected override bool IsApplicable(SqlExprName node, Db2ToSnowContext context)
         {
@@ -155,7 +155,7 @@ namespace Miberia.Snow.Db2ToSnow.Insert
             }
 
             // Non-dotted items match when the name appears anywhere inside them.
-            return expr.ContainsExpression(node);
+            return CommonUtils.ContainsExpression(expr, node);
         }
 
         private string GetTableName(SqlInsertStatement insertStatement)

@@ -21,7 +21,7 @@ public class BQAggregateStartOptionReplacer : SingleReplaceAstDelegate<BQAggrega
     protected override BQAggregateStartOption NewNode(BQAggregateStartOption node, BQToSnowContext ctx)
     {
         //This check is only valid for Table valued functions as it is valid in Scalar functions but we have not way to check that
-        EwiProcessor.AddEwiDecoration(node, ctx, Issue.AggregateFunctionNotSupported);
+        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.BQSqlAggregateFunctionNotSupported);
         return node;
     }
 }

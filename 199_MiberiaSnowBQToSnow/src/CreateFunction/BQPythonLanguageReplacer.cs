@@ -15,7 +15,7 @@ public class BQPythonLanguageReplacer : BaseReplaceAstDelegate<BQPythonLanguage,
         // Python has no direct target here, so the language becomes JAVA and the node is flagged
         // inline for manual conversion.
         result = Sf.SpecificLanguague(Sf.LanguagueNameKeyword(Miberia.SnowFlake.Sql.Ast.LanguageName.Java));
-        EwiProcessor.AddEwiDecoration(result, ctx, Issue.FunctionPythonNotSupported, CommentPos.Right);
+        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.BQPythonUdfRequiresManualReview, CommentPos.Right);
         return true;
     }
 }

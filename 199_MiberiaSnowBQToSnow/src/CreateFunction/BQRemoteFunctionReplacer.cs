@@ -14,6 +14,6 @@ public class BQRemoteFunctionReplacer : BaseCommentOutEwiReplacer<BQRemoteFuncti
     {
         // Remote functions are commented out of the output and flagged as external functions that
         // cannot be converted.
-        return Issue.ExternalFunctionsNotSupported;
+        return IssueName.BQRemoteFunctionRequiresApiIntegration;
     }
 }
