@@ -17,8 +17,8 @@ public class OraArgumentTransformer : OraBaseTransformAstDelegate<SqlArgument, O
     /// </summary>
     protected override void BeforeChildren(SqlArgument node, OraToJsContext ctx)
     {
-        if (node.GetDecorationIgnoreUnusableObject(ctx.ItemInstance))
-            node.Expr.SetDecorationIgnoreUnusableObject(ctx.ItemInstance);
+        if (Decorations.GetDecorationIgnoreUnusableObject(node, ctx.ItemInstance))
+            Decorations.SetDecorationIgnoreUnusableObject(node.Expr, ctx.ItemInstance);
     }
 
     protected override bool Transform(SqlArgument node, ref PostfixResult postfixResult, OraToJsContext context, out ICompound result)

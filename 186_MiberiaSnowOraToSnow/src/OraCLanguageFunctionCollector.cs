@@ -20,11 +20,11 @@ public class OraCLanguageFunctionCollector
         SqlCreateFunction node,
         OraPreConversionAssessmentContext context)
     {
-        return nameof(AssessmentKeys.UnScopeCFunctionsObjects);
+        return "UnScopeCFunctionsObjects";
     }
 
     protected override string GetLinesOfCodeKey(SqlCreateFunction node, OraPreConversionAssessmentContext context)
     {
-        return nameof(AssessmentKeys.UnScopeCFunctionsLoC);
+        return "UnScopeCFunctionsLoC";
     }
 }

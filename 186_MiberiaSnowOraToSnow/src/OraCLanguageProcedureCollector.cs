@@ -19,11 +19,11 @@ public class OraCLanguageProcedureCollector
         SqlCreateProcedure node,
         OraPreConversionAssessmentContext context)
     {
-        return nameof(AssessmentKeys.UnScopeCProceduresObjects);
+        return "UnScopeCProceduresObjects";
     }
 
     protected override string GetLinesOfCodeKey(SqlCreateProcedure node, OraPreConversionAssessmentContext context)
     {
-        return nameof(AssessmentKeys.UnScopeCProceduresLoC);
+        return "UnScopeCProceduresLoC";
     }
 }

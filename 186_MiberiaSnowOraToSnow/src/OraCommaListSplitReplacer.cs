@@ -588,7 +588,7 @@ namespace Miberia.Snow.OraToSnow
         {
             if (source is Miberia.Ora.Sql.Ast.OraPlPlaceHolderExpr placeHolder)
             {
-                var name = placeHolder.PlaceHolder.HostVariable.GetName();
+                var name = placeHolder.PlaceHolder.HostVariable.GetName(NameFormat.Default);
                 // A host variable without a name is left as it was written.
                 if (name != null && name.Length > 0)
                     return Sql.HostParameterName(Sql.SingleNameExpr(name));

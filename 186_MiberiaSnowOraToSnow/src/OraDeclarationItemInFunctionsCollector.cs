@@ -10,7 +10,7 @@ public class OraDeclarationItemInFunctionsCollector
 {
     public override PriorityLevel SCPriority => PriorityLevel.High;
 
-    protected override string Key => nameof(AssessmentKeys.NestedRoutinesInFunctions);
+    protected override string Key => ReportFieldKey.NestedRoutinesInFunctions;
 
     protected override bool IsApplicable(SqlDeclarationItemWithSemiColon node, OraPreConversionAssessmentContext ctx)
     {

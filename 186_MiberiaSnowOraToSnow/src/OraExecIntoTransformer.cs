@@ -35,7 +35,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 // Marks each INTO target so that targets with no usable object are not reported on
                 // their own while the statement is converted.
-                argument.SetDecorationIgnoreUnusableObject(ctx.ItemInstance);
+                Decorations.SetDecorationIgnoreUnusableObject(argument, ctx.ItemInstance);
             }
         }
 

@@ -24,7 +24,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 // Each INTO target is marked before its children are visited, so the target is not
                 // flagged as an unusable object.
-                arg.SetDecorationIgnoreUnusableObject(ctx.ItemInstance);
+                Decorations.SetDecorationIgnoreUnusableObject(arg, ctx.ItemInstance);
             }
         }
 

@@ -19,11 +19,11 @@ public class OraJavaLanguageFunctionCollector
         SqlCreateFunction node,
         OraPreConversionAssessmentContext context)
     {
-        return nameof(AssessmentKeys.UnScopeJavaFunctionsObjects);
+        return "UnScopeJavaFunctionsObjects";
     }
 
     protected override string GetLinesOfCodeKey(SqlCreateFunction node, OraPreConversionAssessmentContext context)
     {
-        return nameof(AssessmentKeys.UnScopeJavaFunctionsLoC);
+        return "UnScopeJavaFunctionsLoC";
     }
 }

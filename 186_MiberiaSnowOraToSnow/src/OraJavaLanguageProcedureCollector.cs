@@ -19,11 +19,11 @@ public class OraJavaLanguageProcedureCollector
         SqlCreateProcedure node,
         OraPreConversionAssessmentContext context)
     {
-        return nameof(AssessmentKeys.UnScopeJavaProceduresObjects);
+        return "UnScopeJavaProceduresObjects";
     }
 
     protected override string GetLinesOfCodeKey(SqlCreateProcedure node, OraPreConversionAssessmentContext context)
     {
-        return nameof(AssessmentKeys.UnScopeJavaProceduresLoC);
+        return "UnScopeJavaProceduresLoC";
     }
 }

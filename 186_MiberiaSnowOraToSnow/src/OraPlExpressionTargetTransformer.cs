@@ -26,7 +26,7 @@ namespace Miberia.Snow.OraToSnow
         {
             // Set before the children run so that the name's transformation can see the
             // decoration.
-            node.Expr.SetDecorationIgnoreUnusableObject(ctx.ItemInstance);
+            Decorations.SetDecorationIgnoreUnusableObject(node.Expr, ctx.ItemInstance);
         }
         protected override bool Transform(OraPlExpressionTarget node,
             ref Zenletia.Common.Tools.Composition.PostfixResult postfixResult, OraToJsContext context,

@@ -11,5 +11,5 @@ namespace Miberia.Snow.OraToSnow;
 public class OraPlFunctionForLoopCollector
     : OraBaseFunctionElementCollector<OraPlForLoopStatement>
 {
-    protected override string Key => nameof(AssessmentKeys.FunctionLoopOccurrences);
+    protected override string Key => "FunctionLoopOccurrences";
 }

@@ -215,7 +215,7 @@ internal static class OraReturningIntoRewriter
                 insertIntoBody.Into.HasValue,
                 Sql.InsertValuesConstructor(
                     columnList,
-                    insertValues.OverrideClause,
+                    insertValues.OverrideClause.Value,
                     true,
                     Sequence.Create<SqlExpr, SqlComma>(values),
                     true,

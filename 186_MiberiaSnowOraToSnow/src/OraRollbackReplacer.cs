@@ -17,7 +17,7 @@ public class OraRollbackReplacer : OraTopLevelObjectReplaceAstDelegate<SqlRollba
     // Only the WORK/TRANSACTION keyword survives; savepoint and FORCE options are dropped from the
     // output.
     SqlRollback result = Sql.Rollback(
-      node.WorkOrTransaction,
+      node.WorkOrTransaction.Value,
       comments: new Comments());
 
     // Options are read from the original node because the rewritten one no longer carries them.
@@ -25,7 +25,7 @@ public class OraRollbackReplacer : OraTopLevelObjectReplaceAstDelegate<SqlRollba
         x => x is SqlSavepointClause or OraForceString))
     {
       EwiProcessor.AddEwiDecoration(
-        node: result,
+        convertedNode: result,
         context: ctx,
         issue: IssueName.GeneralSyntaxEwi,
         position: CommentPos.Above,
@@ -36,7 +36,7 @@ public class OraRollbackReplacer : OraTopLevelObjectReplaceAstDelegate<SqlRollba
     if (!OraAutonomousScopedTransactionHelper.IsPairableAutonomousRoutine(ctx))
     {
       EwiProcessor.AddEwiDecoration(
-        node: result,
+        convertedNode: result,
         context: ctx,
         issue: IssueName.ControlStatementOutsideAutonomousTransaction,
         position: CommentPos.Above,

@@ -57,7 +57,7 @@ namespace Miberia.Snow.OraToSnow
 
             var output = node.Copy(
                 null,
-                Sequence.Create(columns),
+                Sequence.Create<SqlExpr, SqlComma>(columns),
                 null,
                 ctx);
 
@@ -102,7 +102,7 @@ namespace Miberia.Snow.OraToSnow
 
             return node.Copy(
                 null,
-                Sequence.Create(columns),
+                Sequence.Create<SqlExpr, SqlComma>(columns),
                 null,
                 ctx);
         }

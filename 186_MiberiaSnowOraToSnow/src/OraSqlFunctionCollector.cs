@@ -10,5 +10,5 @@ namespace Miberia.Snow.OraToSnow;
 public class OraSqlFunctionCollector
     : OraBaseFunctionElementCollector<OraPlProcedureDeclareSectionBody>
 {
-    protected override string Key => nameof(AssessmentKeys.SqlLanguageFunctions);
+    protected override string Key => ReportFieldKey.SqlLanguageFunctions;
 }

@@ -16,6 +16,6 @@ public class OraToSSCaseStatementReplacer : OraToSSSingleReplaceAstDelegate<OraP
     {
         // PL/SQL CASE statement has the same shape as SQL CASE statement (ValueToMatch + WhenCase list + ELSE).
         // The base type already has all the data we need; preserve the Case2 form.
-        return Sql.CaseStatement(node.ValueToMatch, node.WhenCases, node.ElseCase, node.Case2);
+        return Sql.CaseStatement(node.ValueToMatch.Value, node.WhenCases, node.ElseCase.Value, node.Case2.HasValue);
     }
 }

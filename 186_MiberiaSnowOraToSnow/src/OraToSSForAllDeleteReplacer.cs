@@ -60,16 +60,16 @@ public class OraToSSForAllDeleteReplacer : OraToSSSingleReplaceAstDelegate<SqlDe
             Sql.AsCorrelationName(null, Sql.SimpleName(collectionName)) : null;
 
         var result = Sf.Delete(
-            node.FromClause,
+            node.FromClause.Value,
 			Sf.Using(
 				true,
-				Sequence.Create(
+				Sequence.Create<ISqlUsingItem, SqlComma>(
                     Sql.UsingItem(
 						Sql.SubQuery(
 							subQuery))),
 				true,
 				correlationName),
-			node.Where,
+			node.Where.Value,
 			null);
 
         // A cursor given by name gets no warning here; any other cursor query marks the result

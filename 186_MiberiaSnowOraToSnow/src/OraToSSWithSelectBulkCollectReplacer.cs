@@ -80,7 +80,7 @@ namespace Miberia.Snow.OraToSnow
 
          var select = Sql.Select(
              selectBody,
-             selectNode.OrderBy,
+             selectNode.OrderBy.Value,
              selectNode.ResultOffset,
              selectNode.FetchFirstClause);
 

@@ -78,6 +78,7 @@ public sealed class OracleConversionTests : IDisposable
         // NVL and TO_CHAR stay, ROWNUM becomes a row number; the MERGE keeps its form.
         Assert.Contains("SELECT id, NVL(total, 0) AS t, TO_CHAR(created, 'YYYY-MM-DD') AS d FROM orders WHERE seq8() + 1 <= 10;", Converted(output, "report.sql"));
         Assert.Contains("MERGE INTO orders t USING(SELECT 1 id, 5 customer_id FROM dual) s ON(t.id = s.id) WHEN MATCHED THEN UPDATE SET t.customer_id = s.customer_id WHEN NOT MATCHED THEN INSERT(id, customer_id) VALUES(s.id, s.customer_id);", Converted(output, "report.sql"));
+        Assert.DoesNotContain("MissingDependency", Converted(output, "report.sql")); // DUAL is one of Oracle's built-in tables
         // Snowflake has no triggers: the trigger is an out-of-scope unit, commented out with its issue.
         Assert.Contains("SSC-EWI-1522 - CodeUnitUnsupported: CREATE TRIGGER ***/!!! CREATE OR REPLACE TRIGGER trg_customers", Converted(output, "trg_customers.sql"));
         // The trigger's :NEW bind is a name to the dynamic SQL analysis (it failed on the trigger before).

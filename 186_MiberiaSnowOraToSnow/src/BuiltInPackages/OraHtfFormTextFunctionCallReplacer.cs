@@ -54,7 +54,7 @@ public class OraHtfFormTextFunctionCallReplacer : OraSingleReplaceAstDelegate<Sq
             !memberAccess.Member.GetName().Equals(Member, StringComparison.OrdinalIgnoreCase))
             return false;
 
-        var owner = memberAccess.GetOwnerName();
+        var owner = memberAccess.GetOwnerName(NameFormat.Default);
         var builtInPackageName = OraBuiltInPackageUtils.GetBuiltInPackageName(owner);
         // The name argument is required: a call without it is not claimed, so NewNode never sees a
         // missing name in practice.

@@ -37,7 +37,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
                 size = Sql.DataTypeSize(Sql.LiteralPrecision(DefaultPrecision));
                 // The node is rebuilt so later steps see the default precision while the time zone
                 // clause is kept.
-                node = Sql.Timestamp(size, node.WithWithoutTimeZone);
+                node = Sql.Timestamp(size, node.WithWithoutTimeZone.Value);
             }
 
             if (node.WithWithoutTimeZone.HasValue)

@@ -84,7 +84,7 @@ namespace Miberia.Snow.OraToSnow.Functions
 
             // POSITION returns 0 when there is no match, and the formula would then give a nonzero
             // value, so the not-found case is returned as 0 first.
-            return Sql.CaseExpr(null, Sequence.Create(
+            return Sql.CaseExpr(null, Sequence.Create<SqlCaseOption>(
                 Sql.CaseWhen(isNotFound, Sql.SignedNumericLiteral(0)),
                 Sql.CaseElse(found)
             ));

@@ -84,7 +84,7 @@ namespace Miberia.Snow.OraToSnow.Functions
                 fallbackOccurrence
             );
 
-            return Sql.CaseExpr(null, Sequence.Create(
+            return Sql.CaseExpr(null, Sequence.Create<SqlCaseOption>(
                 Sql.CaseWhen(isNotFound, Sql.SignedNumericLiteral(0)),
                 Sql.CaseElse(found)
             ));

@@ -77,14 +77,14 @@ namespace Miberia.Snow.OraToSnow.Functions
         protected static bool TryGetStringLiteralValue(SqlExpr expression, out string value)
         {
             value = string.Empty;
-            if (expression is not SqlLiteralExpr { Literal.Kind: LiteralKind.String or LiteralKind.NationalString or LiteralKind.UnicodeString or LiteralKind.UnicodeStringDoubleQuotes } literalExpression)
+            if (expression is not SqlLiteralExpr { Literal.Kind: LiteralKind.String or LiteralKind.NationalString or LiteralKind.UnicodeString } literalExpression)
             {
                 return false;
             }
 
             // The source form still carries its quotes. A text without a leading and trailing
             // single quote is not treated as a plain literal.
-            var text = literalExpression.GetLiteral(LiteralFormat.Source);
+            var text = literalExpression.GetLiteral(LiteralFormat.Raw);
             if (text.Length < 2 || text[0] != '\'' || text[^1] != '\'')
             {
                 return false;

@@ -175,7 +175,7 @@ namespace Miberia.Snow.OraToSnow.Functions
         private static SqlFunctionExpr BuildPositionCall(SqlExpr substringExpr, SqlExpr stringExpr)
         {
             var args = new List<SqlArgumentBase> { Sql.Argument(substringExpr), Sql.Argument(stringExpr) };
-            return Sql.FunctionExpr(Sql.SingleNameExpr(Sql.Ident("POSITION")), Sql.ArgumentList(Sequence.Create(args)));
+            return Sql.FunctionExpr(Sql.SingleNameExpr(Sql.Ident("POSITION")), Sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(args)));
         }
 
         /// <summary>
@@ -188,7 +188,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             {
                 args.Add(Sql.Argument(arg));
             }
-            return Sql.FunctionExpr(Sql.SingleNameExpr(Sql.Ident(functionName)), Sql.ArgumentList(Sequence.Create(args)));
+            return Sql.FunctionExpr(Sql.SingleNameExpr(Sql.Ident(functionName)), Sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(args)));
         }
     }
 }

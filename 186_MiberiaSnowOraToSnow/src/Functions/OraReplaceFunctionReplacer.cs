@@ -75,7 +75,7 @@ public class OraReplaceFunctionReplacer : OraSingleReplaceAstDelegate<SqlFunctio
                     Sql.Argument(Sql.LiteralExpr((SqlLiteral)string.Empty)))));
         }
 
-        return Sql.FunctionExpr(node.Name, Sql.ArgumentList(Sequence.Create(arguments)));
+        return Sql.FunctionExpr(node.Name, Sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(arguments)));
     }
 
     private void ValidateArgument(SqlArgumentBase argument, OraToSnowContext ctx)

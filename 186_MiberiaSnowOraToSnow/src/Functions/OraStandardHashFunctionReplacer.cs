@@ -63,7 +63,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             // The switch has no default arm, so an unlisted method such as SHA224 throws
             // SwitchExpressionException. Matching is case-sensitive, so 'sha256' throws as well.
             SqlIdent? name = GenerateFunctionName(cryptoMethod, ref argList);
-            var arguments = Sequence.Create(argList);
+            var arguments = Sequence.Create<SqlArgumentBase, SqlComma>(argList);
             return node.Copy(sqlEmit.SingleNameExpr(name), sqlEmit.ArgumentList(arguments), ctx);
         }
 

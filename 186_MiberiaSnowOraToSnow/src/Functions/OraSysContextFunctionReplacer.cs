@@ -106,7 +106,7 @@ namespace Miberia.Snow.OraToSnow.Functions
 
         private SqlArgumentList CreateFunctionArgument(SqlArgumentBase argument)
         {
-            var sufix = Sequence.Create(new List<SqlArgumentBase>() { argument }, null, false);
+            var sufix = Sequence.Create<SqlArgumentBase, SqlComma>(new List<SqlArgumentBase>() { argument }, null, false);
             return sqlEmit.ArgumentList(sufix);
         }
 

@@ -25,7 +25,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             var sqlEmit = SqlEmit.Instance;
             // Extra arguments are dropped from the output. Each one is reported by
             // SetWarningDecorationsAboutFunctionArguments.
-            var argumentList = Sequence.Create(node.ArgumentList.Arguments.Take(1).ToList());
+            var argumentList = Sequence.Create<SqlArgumentBase, SqlComma>(node.ArgumentList.Arguments.Take(1).ToList());
             var result = sqlEmit.FunctionExpr(sqlEmit.SingleNameExpr(sqlEmit.Ident("TO_VARCHAR")), sqlEmit.ArgumentList(argumentList));
             ctx.CurrentItem.SourceBuilder.CopyDecorations(result, node);
             SetWarningDecorationsAboutFunctionArguments(node, result, ctx);

@@ -48,7 +48,7 @@ namespace Miberia.Snow.OraToSnow.Procedure
                 return true;
             }
 
-            var ownerName = node.GetOwnerName();
+            var ownerName = node.GetOwnerName(NameFormat.Default);
             var packageName = OraBuiltInPackageUtils.GetBuiltInPackageName(ownerName);
             // Members that are directly the parent of a function call are left alone, as are names
             // that resolve to a range variable shadowing a package name.
@@ -85,12 +85,12 @@ namespace Miberia.Snow.OraToSnow.Procedure
             // Backtrace and call-stack members of DBMS_UTILITY get a dedicated replacement; all
             // other members go through the generic package transform.
             if (OraDbmsUtilityFormatErrorBuilder.IsBacktraceOrCallStackMember(memberName) &&
-                OraDbmsUtilityFormatErrorBuilder.IsDbmsUtility(OraBuiltInPackageUtils, node.GetOwnerName(), ctx))
+                OraDbmsUtilityFormatErrorBuilder.IsDbmsUtility(OraBuiltInPackageUtils, node.GetOwnerName(NameFormat.Default), ctx))
             {
                 return OraDbmsUtilityFormatErrorBuilder.Build(memberName, EwiProcessor, ctx);
             }
 
-            var qualifiedExpression = node.GetName();
+            var qualifiedExpression = node.GetName(NameFormat.Default);
             return OraBuiltInPackageTransformationUtils.TransformBuiltInPackageSqlExpr(
                 node,
                 qualifiedExpression,

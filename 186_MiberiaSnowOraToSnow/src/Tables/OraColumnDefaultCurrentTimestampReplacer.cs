@@ -49,7 +49,7 @@ public class OraColumnDefaultCurrentTimestampReplacer
         var oraDataType = OraToSnowTableUtils.GetParentColumnDefinitionType(context);
         // A column whose type cannot be resolved is never matched, so NewNode can rely on the cast
         // below succeeding.
-        if (oraDataType is not null && stringTypes.Contains(oraDataType.GetName()))
+        if (oraDataType is not null && stringTypes.Contains(oraDataType.GetName(NameFormat.Default)))
             // Check default clause value
             if (node.DefaultOption.Value is SqlDefaultOptionExpression sqlDefaultOptionExpression &&
                 sqlDefaultOptionExpression.ValueExpression is SqlSingleNameExpr singleNameExpr)
@@ -66,7 +66,7 @@ public class OraColumnDefaultCurrentTimestampReplacer
 
         // Produces TO_VARCHAR(CURRENT_TIMESTAMP, 'YYYY-MM-DD HH:MI:SS'), reusing the original name
         // node so its spelling and decorations carry over.
-        var newExpression = Sequence.Create(
+        var newExpression = Sequence.Create<SqlArgumentBase, SqlComma>(
             new SqlArgumentBase[]
             {
                 Sql.Argument(expressionNode.ValueExpression),

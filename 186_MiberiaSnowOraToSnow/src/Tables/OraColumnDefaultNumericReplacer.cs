@@ -35,7 +35,7 @@ public class OraColumnDefaultNumericReplacer
         var oraDataType = OraToSnowTableUtils.GetParentColumnDefinitionType(context);
 
         // Check data type first
-        if (oraDataType is not null && NumericTypes.Contains(oraDataType.GetName()))
+        if (oraDataType is not null && NumericTypes.Contains(oraDataType.GetName(NameFormat.Default)))
             // Check default clause value
             if (node.DefaultOption.Value is SqlDefaultOptionExpression sqlDefaultOptionExpression &&
                 sqlDefaultOptionExpression.ValueExpression is SqlLiteralExpr)

@@ -29,7 +29,7 @@ public class OraColumnDefinitionDefaultReplacer : OraSingleReplaceAstDelegate<Or
     {
         // The column type must be present; a column without a declared type is never touched.
         if (context.Parent is SqlColumnDefinition column && column.ColumnType.HasValue &&
-            types.Contains( column.ColumnType.Value.GetName()))
+            types.Contains( column.ColumnType.Value.GetName(NameFormat.Default)))
             return IsDefaultColumnConstraint(node);
         return false;
     }

@@ -31,7 +31,7 @@ public class OraIntoTransformer : OraBaseTransformAstDelegate<SqlInto, OraToJsCo
     protected override void BeforeChildren(SqlInto node, OraToJsContext ctx)
     {
         foreach(var arg in node.Arguments)
-            arg.SetDecorationIgnoreUnusableObject(ctx.ItemInstance);
+            Decorations.SetDecorationIgnoreUnusableObject(arg, ctx.ItemInstance);
     }
 
     protected override bool Transform(SqlInto node, ref PostfixResult postfixResult, OraToJsContext context, out ICompound result)
