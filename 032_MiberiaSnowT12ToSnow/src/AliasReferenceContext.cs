@@ -10,7 +10,7 @@ using Miberia.Snow.Assessment;
 
 namespace Miberia.Snow.T12ToSnow
 {
-	public class AliasReferenceContext : ReplaceContext, IReplacerEwiProcessorContext
+	public class AliasReferenceContext : ReplaceContext, IReplacerEwiProcessorContext, Zenletia.Common.Tools.Composition.IExtensibleAstDelegateContext, Miberia.Assessment.AssessmentMode.Interfaces.ILocationContext
 	{
 		public bool EnableEmbeddedCategory { get; set; } = true;
 

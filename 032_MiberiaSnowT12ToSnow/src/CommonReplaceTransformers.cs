@@ -22,7 +22,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // Decorations are copied from the original node onto the replacement so they are not
             // lost when an alias reference is substituted.
-            ctx.CurrentItem.SourceBuilder.CopyDecorations(node, ctx.OriginalNode, true);
+            ctx.CurrentItem.SourceBuilder.CopyDecorations(node, (AST.ICompound)ctx.OriginalNode, true);
             return node;
         }
     }

@@ -300,7 +300,7 @@ public class TdCastSpecificationReplacer
 
         if (!string.IsNullOrEmpty(format))
         {
-            newNode.SetDecorationFormatValue(ctx.ItemInstance, format);
+            Decorations.SetDecorationFormatValue(newNode, ctx.ItemInstance, format);
         }
 
         return (TdExpr)newNode;

@@ -6,7 +6,7 @@ using Miberia.Snow.T12ToSnow.Utilities;
 
 namespace Miberia.Snow.T12ToSnow;
 
-[Export(Constants.T12ExportName, typeof(IExtensibleAstDelegate))]
+[Export(T12ToSnowChain.TdTransformations, typeof(IExtensibleAstDelegate))]
 public class TdDerivedPictureColumnReaderReplacer
 	: TdSingleReplaceAstDelegate<SqlExprName, SqlExpr> {
 	public override PriorityLevel SCPriority => PriorityLevel.High;

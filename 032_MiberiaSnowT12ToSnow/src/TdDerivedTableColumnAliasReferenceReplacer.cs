@@ -5,7 +5,7 @@ using Miberia.Snow.Common;
 
 namespace Miberia.Snow.T12ToSnow;
 
-[Export(Constants.T12ExportName, typeof(IExtensibleAstDelegate))]
+[Export(T12ToSnowChain.TdTransformations, typeof(IExtensibleAstDelegate))]
 public class TdDerivedTableColumnAliasReferenceReplacer
 	: TdSingleReplaceAstDelegate<SqlSingleNameExpr, SqlExprName> {
 	/// <summary>

@@ -7,7 +7,7 @@ using Miberia.Snow.Common;
 
 namespace Miberia.Snow.T12ToSnow;
 
-[Export(Constants.T12ExportName, typeof(IExtensibleAstDelegate))]
+[Export(T12ToSnowChain.TdTransformations, typeof(IExtensibleAstDelegate))]
 public class TdGlobalTemporaryReferenceReplacer
 	: TdSingleReplaceAstDelegate<SqlName, SqlName> {
 	public override PriorityLevel SCPriority => PriorityLevel.High;

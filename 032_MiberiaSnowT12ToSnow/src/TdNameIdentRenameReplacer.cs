@@ -13,7 +13,7 @@ namespace Miberia.Snow.T12ToSnow;
 /// Beware that this replacer should run only after identifying names of columns and tables, otherwise it could rename all the identifiers
 /// and they would never be the same as the columns or tables identifiers.
 /// </summary>
-[Export(Constants.T12ExportName, typeof(IExtensibleAstDelegate))]
+[Export(T12ToSnowChain.TdTransformations, typeof(IExtensibleAstDelegate))]
 public class TdNameIdentRenameReplacer
 	: TdSingleReplaceAstDelegate<SqlName, SqlName> {
 	/// <summary>

@@ -8,7 +8,7 @@ using Miberia.T12Data.Sql.Ast;
 
 namespace Miberia.Snow.T12ToSnow;
 
-[Export(Constants.T12ExportName, typeof(IExtensibleAstDelegate))]
+[Export(T12ToSnowChain.TdTransformations, typeof(IExtensibleAstDelegate))]
 public class TdNamedParameterReplacer
 	: TdSingleReplaceAstDelegate<TdNamedParameter, SqlExpr> {
 	protected override bool IsApplicable(TdNamedParameter node, T12ToSnowReplacerContext context)

@@ -9,7 +9,7 @@ using Miberia.T12Data.Sql.Ast;
 
 namespace Miberia.Snow.T12ToSnow;
 
-[Export(Constants.T12ExportName, typeof(IExtensibleAstDelegate))]
+[Export(T12ToSnowChain.TdTransformations, typeof(IExtensibleAstDelegate))]
 public class TdRenameDbcDotNameReplacer
 	: TdSingleReplaceAstDelegate<SqlDotName, SqlDotName> {
 	private const string ColumnsV = "columnsv";
@@ -67,7 +67,7 @@ public class TdRenameDbcDotNameReplacer
 
 		if (isDotNameUnsupported) {
 			replacement = node;
-			ctx.AddEwiDecoration(replacement, Issues.IssueName.T12DictProtoUnsupportedDotName, node.GetName(NameFormat.Normalized));
+			ctx.EwiProcessor.AddEwiDecoration(replacement, ctx, Issues.IssueName.T12DictProtoUnsupportedDotName, default, node.GetName(NameFormat.Normalized));
 		}
 		else {
 			replacement = sqlDotNameToReplace!;
@@ -75,10 +75,10 @@ public class TdRenameDbcDotNameReplacer
 			// those apply only where the view is actually queried.
 			if (ctx.Parent is not TdLockingSimpleConfig) {
 				if (isDotNameFromColumnsV) {
-					ctx.AddEwiDecoration(replacement, Issues.IssueName.T12EnterprisePermissionsNotSupported);
+					ctx.EwiProcessor.AddEwiDecoration(replacement, ctx, Issues.IssueName.T12EnterprisePermissionsNotSupported);
 				}
 				if (isDotNameFromDatabasesV) {
-					ctx.AddEwiDecoration(replacement, Issues.IssueName.T12EnterpriseHierarchyNotSupported);
+					ctx.EwiProcessor.AddEwiDecoration(replacement, ctx, Issues.IssueName.T12EnterpriseHierarchyNotSupported);
 				}
 			}
 		}

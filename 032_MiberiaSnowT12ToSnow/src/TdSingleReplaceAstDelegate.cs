@@ -38,6 +38,16 @@ namespace Miberia.Snow.T12ToSnow
             => !((ICompound)node).IsError;
     }
 
+    /// <summary>
+    /// The same replacement with the Teradata-to-Snowflake replacer context, which the replacers that name only
+    /// their node types use.
+    /// </summary>
+    public abstract class TdSingleReplaceAstDelegate<TDelegator, TResult> : TdSingleReplaceAstDelegate<TDelegator, TResult, T12ToSnowReplacerContext>
+        where TDelegator : class, IAst
+        where TResult : class, IAst
+    {
+    }
+
 
     /// <summary>
     /// Convenience abstract class for transformations which 

@@ -12,6 +12,7 @@ using Miberia.T12Data.Sql.Ast;
 using System.Collections.Generic;
 using SnowFlake.Common.Script.Ast;
 using Miberia.Snow.Assessment;
+using LiteralValue = Miberia.Python.AST.LiteralValue;
 
 
 

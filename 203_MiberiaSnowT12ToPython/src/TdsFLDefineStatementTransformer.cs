@@ -47,7 +47,7 @@ namespace Miberia.Snow.T12ToPython
 
             var assign2 = Py.Assignment2(
                    Py.SingleAccess("ssc_define_file"),
-                        Py.SimpleLiteralExpr(fileName.ToLString())).AddCommentInPosition(CommentPos.AnchorTrail,
+                        Py.SimpleLiteralExpr(fileName.ToLString())).AddCommentInPosition(CommentPos.Trail,
                                                                                 "Set file name manually if empty",
                                                                                 SqlEmit.Instance,
                                                                                 ctx.ItemInstance);

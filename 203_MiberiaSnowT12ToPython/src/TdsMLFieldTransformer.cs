@@ -20,13 +20,13 @@ namespace Miberia.Snow.T12ToPython
         /// </summary>
         protected override bool IsApplicable(Miberia.T12Data.Script.Ast.TdsMLField delegator, Miberia.Snow.T12ToSnow.T12ToPythonContext context)
         {
-            return context.CurrentFileLanguage == FileExtensions.MainframeLanguageLayout;
+            return context.CurrentFileLanguage == FileExtensions.MultiLoad;
         }
 
         protected override void Transform(TdsMLField node, IBuilderSlot target, T12ToPythonContext ctx)
         {
-            // Nothing is emitted; the node is only recorded as unchanged for assessment.
-            node.MarkTransformation(ctx, AssessmentStatus.Unchanged);
+            // Nothing is emitted; the node is only recorded as migrated for assessment.
+            node.MarkTransformation(ctx, AssessmentStatus.Migrated);
         }
     }
 }

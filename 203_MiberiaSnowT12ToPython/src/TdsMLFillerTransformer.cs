@@ -19,13 +19,13 @@ namespace Miberia.Snow.T12ToPython
         /// </summary>
         protected override bool IsApplicable(Miberia.T12Data.Script.Ast.TdsMLFiller delegator, Miberia.Snow.T12ToSnow.T12ToPythonContext context)
         {
-            return context.CurrentFileLanguage == FileExtensions.MainframeLanguageLayout;
+            return context.CurrentFileLanguage == FileExtensions.MultiLoad;
         }
 
         protected override void Transform(TdsMLFiller node, IBuilderSlot target, T12ToPythonContext ctx)
         {
-            // Nothing is emitted, but the node is still counted as unchanged in the assessment.
-            node.MarkTransformation(ctx, AssessmentStatus.Unchanged);
+            // Nothing is emitted, but the node is still counted as migrated in the assessment.
+            node.MarkTransformation(ctx, AssessmentStatus.Migrated);
         }
     }
 }

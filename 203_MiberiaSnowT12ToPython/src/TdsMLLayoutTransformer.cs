@@ -22,7 +22,7 @@ namespace Miberia.Snow.T12ToPython
         /// </summary>
         protected override bool IsApplicable(Miberia.T12Data.Script.Ast.TdsMLLayout delegator, Miberia.Snow.T12ToSnow.T12ToPythonContext context)
         {
-            return context.CurrentFileLanguage == FileExtensions.MainframeLanguageLayout;
+            return context.CurrentFileLanguage == FileExtensions.MultiLoad;
         }
 
         protected override void Transform(TdsMLLayout node, IBuilderSlot target, T12ToPythonContext ctx)
@@ -38,7 +38,7 @@ namespace Miberia.Snow.T12ToPython
                 target.Add(transformedLayout);
 
             // The node is marked only after its stored statements have been added.
-            node.MarkTransformation(ctx, AssessmentStatus.Unchanged);
+            node.MarkTransformation(ctx, AssessmentStatus.Migrated);
         }
 
     }

@@ -21,7 +21,7 @@ namespace Miberia.Snow.T12ToPython
         /// </summary>
         protected override void Transform(T12.TdsFoldLine node, IR.IBuilderSlot target, T12ToPythonContext ctx)
         {
-            var resultValue = node.OnOrOff.Value?.Kind == T12.TdsToken.TokenType.ON
+            var resultValue = string.Equals(node.OnOrOff.Value?.Text, "on", System.StringComparison.OrdinalIgnoreCase)
                 ? "True"
                 : "False";
 

@@ -20,14 +20,14 @@ public class TdsTPumpFieldTransformer :
     /// </summary>
     protected override bool IsApplicable(TdsTPumpField delegator, T12ToPythonContext context)
     {
-        return context.CurrentFileLanguage == FileExtensions.Python;
+        return context.CurrentFileLanguage == FileExtensions.TPump;
     }
 
     protected override void Transform(TdsTPumpField node, IBuilderSlot target, T12ToPythonContext ctx)
     {
-        // Nothing is emitted for a field. It is only recorded for assessment with Unknown status.
+        // Nothing is emitted for a field. It is only recorded for assessment with Migrated status (its layout emits its code).
         node.MarkTransformation(
             ctx,
-            AssessmentStatus.Unknown);
+            AssessmentStatus.Migrated);
     }
 }

@@ -23,14 +23,14 @@ public class TdsTPumpFillerTransformer :
     /// </summary>
     protected override bool IsApplicable(TdsTPumpFiller delegator, T12ToPythonContext context)
     {
-        return context.CurrentFileLanguage == FileExtensions.Python;
+        return context.CurrentFileLanguage == FileExtensions.TPump;
     }
 
     protected override void Transform(TdsTPumpFiller node, IBuilderSlot target, T12ToPythonContext ctx)
     {
-        // Fillers produce no code and are only marked with Unknown assessment status.
+        // Fillers produce no code and are only marked with Migrated assessment status.
         node.MarkTransformation(
             ctx,
-            AssessmentStatus.Unknown);
+            AssessmentStatus.Migrated);
     }
 }

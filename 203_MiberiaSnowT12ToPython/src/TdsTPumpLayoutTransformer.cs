@@ -16,7 +16,7 @@ public class TdsTPumpLayoutTransformer :
 {
     protected override bool IsApplicable(TdsTPumpLayout delegator, T12ToPythonContext context)
     {
-        return context.CurrentFileLanguage == FileExtensions.Python;
+        return context.CurrentFileLanguage == FileExtensions.TPump;
     }
 
     protected override void Transform(TdsTPumpLayout node, IBuilderSlot target, T12ToPythonContext ctx)

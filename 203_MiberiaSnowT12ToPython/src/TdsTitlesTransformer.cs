@@ -17,7 +17,7 @@ namespace Miberia.Snow.T12ToPython
         /// </summary>
         protected override void Transform(T12.TdsTitles node, IR.IBuilderSlot target, T12ToPythonContext ctx)
         {
-            string resultValue = node.OnOrOff.Value?.Kind == T12.TdsToken.TokenType.ON
+            string resultValue = string.Equals(node.OnOrOff.Value?.Text, "on", System.StringComparison.OrdinalIgnoreCase)
                 ? "True"
                 : "False";
 

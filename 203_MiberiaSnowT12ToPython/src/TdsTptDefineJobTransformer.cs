@@ -32,7 +32,7 @@ public class TdsTptDefineJobTransformer :
 
         ISequenceBuilder<PyStat> scriptStats = (target as ISequenceBuilder<PyStat>)!;
 
-        Dictionary<CommentPos, List<IComment>> classComments = CommentUtils.CopyNodeComments(node, EmbeddedCommentsBehavior.AsSiblings);
+        Dictionary<CommentPos, List<IComment>> classComments = CommentUtils.CopyNodeComments(node, EmbeddedCommentsBehavior.All);
 
         var pyClassBuilder = new PyClass.Builder
         {

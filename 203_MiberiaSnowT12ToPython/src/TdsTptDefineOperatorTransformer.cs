@@ -48,7 +48,7 @@ public class TdsTptDefineOperatorTransformer  :
         // then attached to its result.
         var transformed = TptOperatorTypeTransformer.TransformOperator(node,localCtx.OperatorType,ctx);
         ISequenceBuilder<PyStat> scriptStats = (target as ISequenceBuilder<PyStat>)!;
-        var originalComments = CommentUtils.CopyNodeComments(node, EmbeddedCommentsBehavior.AsSiblings);
+        var originalComments = CommentUtils.CopyNodeComments(node, EmbeddedCommentsBehavior.All);
         scriptStats.Add(transformed.AddOriginalComments(originalComments));
     }
 

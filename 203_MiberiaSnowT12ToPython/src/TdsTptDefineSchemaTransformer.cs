@@ -23,7 +23,7 @@ public class TdsTptDefineSchemaTransformer :
 
         ISequenceBuilder<PyStat> scriptStats = (target as ISequenceBuilder<PyStat>)!;
 
-        Dictionary<CommentPos, List<IComment>> classComments = CommentUtils.CopyNodeComments(node, EmbeddedCommentsBehavior.AsSiblings);
+        Dictionary<CommentPos, List<IComment>> classComments = CommentUtils.CopyNodeComments(node, EmbeddedCommentsBehavior.All);
 
         
         var description = node.Description.HasValue

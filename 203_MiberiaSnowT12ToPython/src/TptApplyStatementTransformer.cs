@@ -66,7 +66,7 @@ namespace Miberia.Snow.T12ToPython
                     var producerOperatorName = item.OperatorSpec.Value1;
                     // Each producer operator is first called as a method on self, and its DML
                     // follows it in the body.
-                    var instruction = (T12Name)producerOperatorName.Literal.ProducerOperatorName.Name;
+                    var instruction = (TdsAtom)producerOperatorName.Literal.ProducerOperatorName.Name;
                     var producerSelfDef = Utilities.CreateFunctionCall("self", instruction.Text);
                     body.Add(producerSelfDef);
                     ProcessDlExprSequence(item, body, ctx, null);
@@ -118,7 +118,7 @@ namespace Miberia.Snow.T12ToPython
                 return;
             }
 
-            var code = ((T12Name)literal.Literal).Text;
+            var code = ((TdsAtom)literal.Literal).Text;
             var wasTransformed = TransformLiteral(code, literal, ctx, out var newCode, out var ast);
             // Only an INSERT under a consumer operator is rewritten as INSERT…SELECT over the
             // producer; any other statement that translates goes through the plain path below.
@@ -140,7 +140,7 @@ namespace Miberia.Snow.T12ToPython
 
         private void TransformDmlWithConsumerOperator(List<PyStat> body, T12ToPythonContext ctx, TdsTptApplyQuerySpec querySpec, TdsTptConsumerOperatorSpec operatorSpec, TdsLiteralExpr literal, string newCode)
         {
-            var oldCode = ((T12Name)literal.Literal).Text;
+            var oldCode = ((TdsAtom)literal.Literal).Text;
             newCode = ModifyScriptVariablesReferences(newCode);
             newCode = GenerateNewInsertStatement(newCode, querySpec, operatorSpec);
 
@@ -156,7 +156,7 @@ namespace Miberia.Snow.T12ToPython
 
         private void TransformDml(List<PyStat> body, T12ToPythonContext ctx, TdsLiteralExpr literal)
         {
-            var code = ((T12Name)literal.Literal).Text;
+            var code = ((TdsAtom)literal.Literal).Text;
             // The literal is translated a second time here; only the success flag and the new text
             // are used, not the parsed tree.
             var isValid = TransformLiteral(code, literal, ctx, out var newCode, out _);
@@ -225,8 +225,8 @@ namespace Miberia.Snow.T12ToPython
         {
             // The consumer name comes from the consumer operator spec and the producer name from
             // the apply query's template, and both become method calls on self in the f-string.
-            var consumerName = ((T12Name)operatorSpec.Literal.ProducerOperatorName.Name).Text;
-            var producerName = ((T12Name)querySpec.QuerySpec.ProducerOperatorSpecification.TemplateSpec.ProducerOption.Name).Text;
+            var consumerName = ((TdsAtom)operatorSpec.Literal.ProducerOperatorName.Name).Text;
+            var producerName = ((TdsAtom)querySpec.QuerySpec.ProducerOperatorSpecification.TemplateSpec.ProducerOption.Name).Text;
             sb.AppendLine("FROM (");
             var columns = querySpec.QuerySpec.Columns;
             if (columns.HasValue1)
@@ -262,10 +262,10 @@ namespace Miberia.Snow.T12ToPython
             switch(column)
             {
                 case TdsSingleAccess colum:
-                    columnName = ((T12Name)colum.Name).Text;
+                    columnName = ((TdsAtom)colum.Name).Text;
                     break;
                 case TdsLiteralExpr colum:
-                    columnName = ((T12Name)colum.Literal).Text;
+                    columnName = ((TdsAtom)colum.Literal).Text;
                     break;
                 default:
                     columnName = string.Empty;
