@@ -27,7 +27,7 @@ namespace Miberia.Snow.TSqlToSnow
         /// Host-variable names are matched with Transact identifier rules, so a declaration that
         /// differs only in case still counts as already present.
         /// </summary>
-        private static readonly Miberia.Snow.Assessment.IdentifierNameComparer TransactNames = IdentifierNameComparerFactory.Create("Transact");
+        private static readonly Miberia.Snow.Assessment.IdentifierNameComparer TransactNames = IdentifierNameComparerFactory.Create("Transact", null);
         private const string AllColumns = "*";
 
         /// <summary>
@@ -67,8 +67,7 @@ namespace Miberia.Snow.TSqlToSnow
                 Sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(Sql.Argument(predecessor))));
             var fromTable = Sql.TableValuedFunctionCall(Sql.SimpleName("TABLE"),
                 Sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(Sql.Argument(source))));
-            // The FROM clause is marked breakable so the emitter may wrap it onto its own line.
-            var from = Sql.FromClause(breakable: true, Sequence.Create<SqlFromElement, SqlComma>(fromTable), default);
+            var from = Sql.FromClause(true, Sequence.Create<SqlFromElement, SqlComma>(fromTable), default);
             var count = Sql.FunctionExpr(Sql.SingleNameExpr("COUNT"),
                 Sql.ArgumentList(Sql.Argument(Sql.SingleNameExpr(AllColumns))));
             var query = Sql.Select(Sql.SelectBody(null,
@@ -77,8 +76,8 @@ namespace Miberia.Snow.TSqlToSnow
             // Becomes CURSOR_ROWS_AT_OPEN := (SELECT COUNT(*) FROM
             // TABLE(RESULT_SCAN(LAST_QUERY_ID())));
             return Sf.Stat(Sf.AssignStat(Sql.SimpleName(CountVariable),
-                    Sql.SubQuery(query, breakable: true, removable: true)),
-                breakable: true);
+                    Sql.SubQuery(query)),
+                semicolon: true);
         }
 
         private static void EnsureDeclared(TSqlToSnowContext ctx)
@@ -95,7 +94,7 @@ namespace Miberia.Snow.TSqlToSnow
             }
             // INT holds the count, so a result set above the INT range does not fit.
             var declare = Sql.LocalVariableDeclare(
-                Sql.NameList(Sql.SimpleName(CountVariable)),
+                Sql.NameList(Sequence.Create<SqlName, SqlComma>(Sql.SimpleName(CountVariable))),
                 Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Int))));
             declarations.Add(Sql.DeclarationItemWithSemiColon(declare));
         }

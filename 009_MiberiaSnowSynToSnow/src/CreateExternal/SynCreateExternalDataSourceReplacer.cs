@@ -17,7 +17,7 @@ namespace Miberia.Snow.SynToSnow.CreateExternal
     public class SynCreateExternalDataSourceReplacer : TSqlsStatHandler
     {
         private readonly TSqlsStatementTermination termination
-            = TSqlsEmit.Instance.StatementTermination(StatementTerminationEnum.None);
+            = TSqlsEmit.Instance.StatementTermination(StatementTerminationEnum.Semicolon);
 
         /// <summary>
         /// Placeholder written into the output, because the source statement carries no tenant ID
@@ -73,23 +73,23 @@ namespace Miberia.Snow.SynToSnow.CreateExternal
             {
                 Sql.NameExprValue(
                     name: Sql.SimpleName(TypeOption),
-                    isConnectedBefore: true,
+                    equal: true,
                     value: Sql.SingleNameExpr(ExternalStageType)),
                 Sql.NameExprValue(
                     name: Sql.SimpleName(StorageProviderOption),
-                    isConnectedBefore: true,
+                    equal: true,
                     value: Sql.LiteralExpr(Sql.Literal(AzureProvider))),
                 Sql.NameExprValue(
                     name: Sql.SimpleName(EnabledOption),
-                    isConnectedBefore: true,
+                    equal: true,
                     value: Sql.SingleNameExpr(TrueValue)),
                 Sql.NameExprValue(
                     name: Sql.SimpleName(AzureTenantIdOption),
-                    isConnectedBefore: true,
+                    equal: true,
                     value: Sql.LiteralExpr(Sql.Literal(TodoTenantId))),
                 Sql.NameExprValue(
                     name: Sql.SimpleName(StorageAllowedLocationsOption),
-                    isConnectedBefore: true,
+                    equal: true,
                     value: Sql.ParenthesizedExpr(Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(new List<SqlExpr>
                     {
                         Sql.LiteralExpr(Sql.Literal(snowflakeUrl))
@@ -98,7 +98,7 @@ namespace Miberia.Snow.SynToSnow.CreateExternal
 
             SfCreateStorageIntegration storageIntegration = Sf.CreateStorageIntegration(
                 name: Sql.SimpleName(Sql.Ident(integrationName, default)),
-                ifNotExists: Sql.IfNotExists(true),
+                ifNotExist: Sql.IfNotExists(true),
                 options: Zenletia.Common.AST.Sequence.Create(integrationOptions));
 
             // Attaches an issue marker to the integration so the report flags that it needs manual
@@ -106,23 +106,23 @@ namespace Miberia.Snow.SynToSnow.CreateExternal
             ewiProcessor?.AddEwiDecoration(
                 storageIntegration,
                 ctx,
-                IssueNameNew.ExtDataSrcConvertToStorageIntegration.ToIssueName());
+                IssueName.StorageIntegrationNeeded);
 
             var stageOptions = new List<ISfStageOption>
             {
                 Sf.NameExprStageOption(Sql.NameExprValue(
                     name: Sql.SimpleName(StorageIntegrationOption),
-                    isConnectedBefore: true,
+                    equal: true,
                     value: Sql.SingleNameExpr(Sql.Ident(integrationName, default)))),
                 Sf.NameExprStageOption(Sql.NameExprValue(
                     name: Sql.SimpleName(UrlOption),
-                    isConnectedBefore: true,
+                    equal: true,
                     value: Sql.LiteralExpr(Sql.Literal(snowflakeUrl)))),
             };
 
             SfCreateStage stage = Sf.CreateStage(
                 name: Sql.SimpleName(Sql.Ident(stageName, default)),
-                ifNotExists: Sql.IfNotExists(true),
+                ifNotExist: Sql.IfNotExists(true),
                 options: Zenletia.Common.AST.Sequence.Create(stageOptions));
 
             // The integration must come before the stage because the stage refers to it by name.
@@ -157,7 +157,7 @@ namespace Miberia.Snow.SynToSnow.CreateExternal
             {
                 if (option is TSqlExternalDataSourceLocation locationOption)
                 {
-                    string? location = (locationOption.Value as ISqlLiteral)?.GetLiteral(LiteralFormat.Normal);
+                    string? location = (locationOption.Value as ISqlLiteral)?.GetLiteral(LiteralFormat.Unquoted);
                     return location == null ? string.Empty : CommonUtils.StripIdentifierDelimiters(location).Trim();
                 }
             }

@@ -94,7 +94,7 @@ public class TsqlCreateExternalFileFormatReplacer :
             node.Name,
             orReplace: null,
             temporary: null,
-            ifNotExists: Sql.IfNotExists(true),
+            ifNotExist: Sql.IfNotExists(true),
             options: Sequence.Create(options));
 
         if (unsupportedFormat)
@@ -102,8 +102,8 @@ public class TsqlCreateExternalFileFormatReplacer :
             EwiProcessor.AddEwiDecoration(
                 createFileFormat,
                 ctx,
-                Issues.SYNTOSNOWUnsupportedTypeClause,
-                extraMessageArgs: tsqlFormatType);
+                Issues.IssueName.ExternalFileFormatTypeNotSupported,
+                args: tsqlFormatType);
         }
 
         // Each dropped option gets a separate warning on the same node, in the order it was
@@ -113,8 +113,8 @@ public class TsqlCreateExternalFileFormatReplacer :
             EwiProcessor.AddEwiDecoration(
                 createFileFormat,
                 ctx,
-                Issues.TSQLToSfUnknownParameter,
-                extraMessageArgs: droppedOption);
+                Issues.IssueName.ExternalFileFormatOptionNotSupported,
+                args: droppedOption);
         }
 
         result = createFileFormat;
@@ -236,7 +236,7 @@ public class TsqlCreateExternalFileFormatReplacer :
         // The value may arrive as a name or as a literal, so both forms are read. Anything else
         // compares as an empty string and is treated as not FALSE.
         var value = item.Value is ISqlName name
-            ? name.GetName(NameFormat.AllHandlingQuotes)
+            ? name.GetName(NameFormat.Simple)
             : (item.Value as ISqlLiteral)?.GetLiteral() ?? string.Empty;
 
         // Only USE_TYPE_DEFAULT = FALSE has an equivalent, EMPTY_FIELD_AS_NULL = TRUE. Any other
