@@ -48,6 +48,8 @@ namespace Miberia.Snow.Common
 
         public ConcurrentBag<string> FilesCopiedToOutput { get; }
 
+        private static readonly object ReadmeCopyLock = new();
+
         /// <summary>
         /// True when the engine is running in artifacts mode — that is, work is
         /// redirected to a separate folder via <see cref="IMigrationDataService.ArtifactsPath"/>.
@@ -59,7 +61,11 @@ namespace Miberia.Snow.Common
             var executionDirectory = fileSystem.Path.GetExecutionDirectory();
             try
             {
-                fileSystem.File.Copy(fileSystem.Path.Combine(executionDirectory, "readme.md"), fileSystem.Path.Combine(migrationDataService.OutputPath, "readme.md"), overwrite: true);
+                // An ETL run's conversions serialize side by side; the copies take turns at the one destination.
+                lock (ReadmeCopyLock)
+                {
+                    fileSystem.File.Copy(fileSystem.Path.Combine(executionDirectory, "readme.md"), fileSystem.Path.Combine(migrationDataService.OutputPath, "readme.md"), overwrite: true);
+                }
             }
             catch (Exception e)
             {
