@@ -9,7 +9,9 @@ execution levels and, when both sides are read, the source edges the registry la
 run_testing runs the seeded test cases for test capture (source) and test validate (Snowflake, with the coverage
 payload of the calls it ran under --coverage), and the converted ETL units for test etl-validate.
 """
+import datetime
 import glob
+import hashlib
 import json
 import os
 import re
@@ -147,15 +149,24 @@ def run_etl_lineage(config_json):
         yield json.dumps({"type": "result", "success": False, "error_message": str(error)})
 
 
-def probe_etl_connection(platform, connection_name, project_root):
+def _etl_connections_file(platform):
     home = os.environ.get("SNOWFLAKE_HOME") or os.path.join(os.path.expanduser("~"), ".snowflake")
-    path = os.path.join(home, "scai", "connections", platform + ".toml")
+    return os.path.join(home, "scai", "connections", platform + ".toml")
+
+
+def _etl_connection(path, connection_name):
+    """The name and the fields, secrets included, of an ETL connection of the platform's connections file."""
+    with open(path, "rb") as f:
+        document = tomllib.load(f)
+    name = connection_name or document.get("default_connection", "")
+    return name, document.get("connections", {})[name]
+
+
+def probe_etl_connection(platform, connection_name, project_root):
+    path = _etl_connections_file(platform)
     steps = []
     try:
-        with open(path, "rb") as f:
-            document = tomllib.load(f)
-        name = connection_name or document.get("default_connection", "")
-        fields = document.get("connections", {})[name]
+        name, fields = _etl_connection(path, connection_name)
         steps.append({"name": "Credentials", "ok": True, "detail": ""})
     except (OSError, KeyError, tomllib.TOMLDecodeError) as error:
         steps.append({"name": "Credentials", "ok": False, "detail": "no connection '%s' in %s (%s)" % (
@@ -265,18 +276,66 @@ def _table_rows(connection, table):
         return sorted(["" if v is None else str(v) for v in row] for row in cursor.fetchall())
 
 
+def _pmrep(fields):
+    """pmrep as the ETL connection names it, else beside pmcmd, else on PATH."""
+    beside = os.path.join(os.path.dirname(fields.get("pmcmd_path") or ""), "pmrep")
+    return fields.get("pmrep_path") or (beside if os.path.isfile(beside) else "pmrep")
+
+
+def _deploy(platform, unit, root, connection_name, run_id, dry_run):
+    """--deploy-units: the unit's workflow export is imported into the PowerCenter repository of its ETL connection
+    (pmrep connect, then objectimport, replacing what the folder holds); with dry_run the deploy is only resolved.
+    Gives the deploy record and the commands (the password masked); a platform with no deploy gives None."""
+    if platform != "informatica":
+        return None, []
+    fields = _etl_connection(_etl_connections_file(platform), connection_name)[1]
+    if not fields.get("repository"):
+        raise ValueError("the ETL connection names no repository (--repository) to import the workflow into")
+    artifact = os.path.join(root, ((unit.get("files") or {}).get("source") or {}).get("path") or "")
+    export = ElementTree.parse(artifact).getroot()
+    source_repository, folder = export.find("REPOSITORY").get("NAME"), next(export.iter("FOLDER")).get("NAME")
+    control = os.path.join(root, ".scai", "deploy", _unit_name(unit) + ".import.xml")
+    pmrep = _pmrep(fields)
+    commands = [[pmrep, "connect", "-r", fields["repository"], "-d", fields.get("domain", ""), "-n", fields.get("user", ""),
+                 "-x", fields.get("password", ""), "-s", fields.get("security_domain") or "Native"],
+                [pmrep, "objectimport", "-i", artifact, "-c", control]]
+    shown = [" ".join("****" if i and c[i - 1] == "-x" else a for i, a in enumerate(c)) for c in commands]
+    if not dry_run:
+        os.makedirs(os.path.dirname(control), exist_ok=True)
+        with open(control, "w", encoding="utf-8") as f:
+            f.write('<?xml version="1.0" encoding="UTF-8"?>\n<!DOCTYPE IMPORTPARAMS SYSTEM "impcntl.dtd">\n'
+                    '<IMPORTPARAMS CHECKIN_AFTER_IMPORT="YES" CHECKIN_COMMENTS="scai test etl-validate --deploy-units">\n'
+                    '<FOLDERMAP SOURCEFOLDERNAME="%s" SOURCEREPOSITORYNAME="%s" TARGETFOLDERNAME="%s" TARGETREPOSITORYNAME="%s"/>\n'
+                    '<RESOLVECONFLICT><TYPEOBJECT OBJECTTYPENAME="ALL" RESOLUTION="REPLACE"/></RESOLVECONFLICT>\n'
+                    '</IMPORTPARAMS>\n' % (folder, source_repository, folder, fields["repository"]))
+        for command, text in zip(commands, shown):
+            run = subprocess.run(command, capture_output=True, text=True, timeout=3600, check=False)
+            if run.returncode != 0:
+                raise ValueError("the import failed (%s): %s" % (text, (run.stdout + run.stderr).strip()[-500:]))
+    with open(artifact, "rb") as f:
+        sha256 = hashlib.sha256(f.read()).hexdigest()
+    return {"run_id": run_id, "platform": platform, "unit_id": unit["id"], "artifact_path": artifact,
+            "artifact_sha256": sha256, "target_location": "%s/%s" % (fields["repository"], folder), "tool": "pmrep",
+            "deployed_at": "" if dry_run else datetime.datetime.now(datetime.timezone.utc).isoformat()}, shown
+
+
 def _etl_validate(request, config, result):
     """etl-validate: each converted ETL unit of the platform (the registry's etl units, narrowed by --pipeline, in
     lineage order with --with-lineage) that test seed gave an etl-test file (<artifacts>/etl-test/<unit>.yml):
     the package runs on its platform (unless --skip-source-execution), the unit's converted SQL runs on Snowflake,
-    and each comparison.tables pair is compared, source rows against Snowflake rows. --check-env checks the
-    Snowflake connection, the platform's executable and the units instead."""
+    and each comparison.tables pair is compared, source rows against Snowflake rows. --where keeps the units the
+    registry selected (unitIds); --deploy-units imports each unit into its platform first (_deploy), and
+    --deploy-dry-run only resolves and logs every unit's deploy, each unit skipped. --check-env checks the Snowflake
+    connection, the platform's executable (and the deploy tooling) and the units instead."""
     root, platform = request["projectRoot"], (config.get("platform") or "").lower()
     target = request.get("target") or {}
     units = [u for u in _registry_units(root) if u.get("kind") == "etl"
              and ((u.get("source") or {}).get("platform") or "").lower() == platform]
     if config.get("pipeline"):
         units = [u for u in units if _like(config["pipeline"]).match(_unit_name(u))]
+    if config.get("unitIds") is not None:
+        units = [u for u in units if u["id"] in config["unitIds"]]
+    deploy, dry_run = config.get("deployUnits") or config.get("deployDryRun"), config.get("deployDryRun")
     if config.get("withLineage"):
         with open(os.path.join(root, "reports", "lineage", "cur_lineage.json"), encoding="utf-8") as f:
             level = {w: i for i, names in enumerate(json.load(f).get("levels", [])) for w in names}
@@ -287,7 +346,7 @@ def _etl_validate(request, config, result):
                           config.get("validationDatabase") or target.get("database"))
 
     def outcome(name, status, message=None, infra=None):
-        key = {"PASS": "passed", "FAIL": "failed", "ERROR": "errors", "NO_TEST": "no_baseline"}[status]
+        key = {"PASS": "passed", "FAIL": "failed", "ERROR": "errors", "NO_TEST": "no_baseline", "SKIPPED": "not_run"}[status]
         result[key] += 1
         if status in ("FAIL", "ERROR"):
             result["failed_cases"].append({"name": name, "status": status.lower(), "error_message": message,
@@ -303,6 +362,10 @@ def _etl_validate(request, config, result):
             checks.append(("Snowflake connection", True, None))
         except (OSError, KeyError, psycopg2.Error) as error:
             checks.append(("Snowflake connection", False, str(error).strip()))
+        if deploy and platform == "informatica":
+            fields = probe.get("fields") or {}
+            checks += [("pmrep executable", shutil.which(_pmrep(fields)) is not None, "'%s' is not an executable on this machine" % _pmrep(fields)),
+                       ("deploy repository", bool(fields.get("repository")), "the ETL connection names no repository (--repository)")]
         for name, ok, message in checks:
             result["total_cases"] += 1
             yield outcome(name, "PASS" if ok else "ERROR", None if ok else message, None if ok else "environment")
@@ -314,8 +377,22 @@ def _etl_validate(request, config, result):
         stem = os.path.splitext(os.path.basename(((unit.get("files") or {}).get("source") or {}).get("path") or unit["id"]))[0]
         spec_path = os.path.join(root, ((unit.get("files") or {}).get("artifacts") or {}).get("path") or "", "etl-test", stem + ".yml")
         result["total_cases"] += 1
-        if not os.path.isfile(spec_path):
+        if not dry_run and not os.path.isfile(spec_path):
             yield outcome(name, "NO_TEST")
+            continue
+        try:
+            record, commands = _deploy(platform, unit, root, config.get("etlConnectionName"),
+                                       request.get("sessionId") or "etl-validate", dry_run) if deploy else (None, [])
+        except (OSError, KeyError, ValueError, StopIteration, AttributeError, tomllib.TOMLDecodeError, ElementTree.ParseError) as error:
+            yield outcome(name, "ERROR", "the unit's deploy failed: %s" % error, "deploy")
+            continue
+        if record is not None:
+            result["deploy_records"].append(record)
+        if dry_run:
+            result["deploy_dry_run_units"] += 1
+            yield json.dumps({"type": "output", "message": "%s: %s" % (name, "; ".join(commands) if commands
+                                                                        else "%s has no deploy step" % platform)})
+            yield outcome(name, "SKIPPED")
             continue
         with open(spec_path, encoding="utf-8") as f:
             spec = yaml.safe_load(f) or {}
@@ -329,7 +406,7 @@ def _etl_validate(request, config, result):
                     yield outcome(name, "ERROR", "the package cannot run on its platform here: %s "
                                   "(--skip-source-execution validates the Snowflake side alone)" % probe["message"], "source_execution")
                     continue
-                fields = probe.get("fields") or {}
+                fields = _etl_connection(_etl_connections_file(platform), config.get("etlConnectionName"))[1]
                 package = os.path.join(root, ((unit.get("files") or {}).get("source") or {}).get("path") or "")
                 command = [fields.get("pmcmd_path") or "pmcmd", "startworkflow", "-sv", fields.get("service", ""), "-d",
                            fields.get("domain", ""), "-u", fields.get("user", ""), "-p", fields.get("password", ""), "-wait", name] \
@@ -381,11 +458,13 @@ def run_testing(config_json):
     request = json.loads(config_json)
     mode, root, config = request["mode"], request["projectRoot"], request.get("config") or {}
     result = {"type": "result", "success": False, "total_cases": 0, "passed": 0, "failed": 0, "errors": 0,
-              "no_baseline": 0, "failed_cases": [], "baseline_files": [], "captured_rows": 0}
+              "no_baseline": 0, "not_run": 0, "failed_cases": [], "baseline_files": [], "captured_rows": 0,
+              "deploy_records": [], "deploy_dry_run_units": 0}
     try:
         if mode == "etl-validate":
             yield from _etl_validate(request, config, result)
-            result["success"] = result["passed"] > 0 and not result["failed"] and not result["errors"]
+            result["success"] = (result["passed"] > 0 or result["deploy_dry_run_units"] > 0) and not result["failed"] \
+                and not result["errors"]
             if not result["total_cases"]:
                 result["error_message"] = "no converted %s unit is in the registry" % config.get("platform")
             yield json.dumps(result)
@@ -405,10 +484,14 @@ def run_testing(config_json):
         baselines = {}
         # --coverage: the statements each procedure's cases ran on Snowflake, by registry unit.
         coverage = {} if mode == "validate" and config.get("coverage") else None
-        units = _registry_units(root) if coverage is not None else []
+        # --where: only the cases of the units the registry selected.
+        only_units = config.get("unitIds")
+        units = _registry_units(root) if coverage is not None or only_units is not None else []
         for stem, name, steps, args, test_file in _cases(root, config.get("onlyCases")):
             if _cancel.is_set():
                 break
+            if only_units is not None and (_unit_of_test(units, root, test_file) or {}).get("id") not in only_units:
+                continue
             result["total_cases"] += 1
             path = os.path.join(root, ".scai", "baselines", stem + ".json")
             if stem not in baselines:
@@ -464,7 +547,8 @@ def run_testing(config_json):
                 result["baseline_files"].append(path)
         result["success"] = result["total_cases"] > 0 and result["total_cases"] == result["passed"]
         if result["total_cases"] == 0:
-            result["error_message"] = "no seeded test case has arguments (validation.test_cases of artifacts/**/test/*.yml)"
+            result["error_message"] = "no seeded test case has arguments (validation.test_cases of artifacts/**/test/*.yml)" \
+                + ("" if only_units is None else " among the %d unit(s) --where selects" % len(only_units))
     except (OSError, ValueError, KeyError, psycopg2.Error) as error:
         result["error_message"] = str(error).strip()
     yield json.dumps(result)

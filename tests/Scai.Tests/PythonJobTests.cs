@@ -231,6 +231,8 @@ public sealed class PythonJobTests
         var run = user.Run("test", "etl-validate");
 
         Assert.Matches(@"Platform\s+│ ssis ", run.Output);
+        // A dry run resolves each unit's deploy and skips it.
+        Assert.Contains("Deploy dry run: 1 unit(s) resolved and skipped", user.Run("test", "etl-validate", "--deploy-dry-run").Output);
     }
 
     [Fact]
@@ -284,6 +286,8 @@ public sealed class PythonJobTests
         var first = user.Run("test", "validate", "--only-cases", "1");
         Assert.Contains("✅ add_order#1", first.Output);
         Assert.DoesNotContain("add_order#2", first.Output);
+        // --where keeps the cases of the units it selects.
+        Assert.Contains("among the 0 unit(s) --where selects", user.Run("test", "validate", "--where", "source.name = 'other'").Output);
         // --coverage writes the run's coverage report under .scai/coverage.
         var covered = user.Run("test", "validate", "--coverage");
         Assert.True(File.Exists(Path.Combine(user.WorkDir, ".scai", "coverage", "report", "coverage-report.json")), covered.ToString());

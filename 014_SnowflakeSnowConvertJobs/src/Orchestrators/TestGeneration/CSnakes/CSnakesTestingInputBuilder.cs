@@ -6,6 +6,8 @@ using Snowflake.SnowConvert.Jobs.Orchestrators.TestGeneration.CSnakes.Models;
 using Snowflake.SnowConvert.Jobs.Orchestrators.TestGeneration.Models;
 using Snowflake.SnowConvert.Jobs.Services.Credentials;
 using Snowflake.SnowConvert.Jobs.Services.Credentials.Models;
+using Snowflake.SnowConvert.CodeUnitRegistry;
+using Snowflake.SnowConvert.Jobs.Services.CodeRegistry;
 using Snowflake.SnowConvert.Results;
 
 namespace Snowflake.SnowConvert.Jobs.Orchestrators.TestGeneration.CSnakes;
@@ -25,14 +27,16 @@ public class CSnakesTestingInputBuilder
     private readonly StartupOptions _startupOptions;
 
     private readonly ValidationDatabasePatcher _validationDatabasePatcher;
-
+    private readonly ICodeUnitRegistryProvider _registryProvider;
 
     public CSnakesTestingInputBuilder(
         ICredentialsManager credentialsManager,
         StartupOptions startupOptions,
-        ValidationDatabasePatcher validationDatabasePatcher)
+        ValidationDatabasePatcher validationDatabasePatcher,
+        ICodeUnitRegistryProvider registryProvider)
         : base(credentialsManager, "testing orchestration")
     {
+        _registryProvider = registryProvider;
         _startupOptions = startupOptions;
         _validationDatabasePatcher = validationDatabasePatcher;
     }
@@ -101,6 +105,20 @@ public class CSnakesTestingInputBuilder
             return Result<CSnakesTestingInput>.Failure(patchResult.Error);
         }
 
+        // --where is evaluated by the registry (the syntax of 'scai code deploy --where'); the runner
+        // keeps the units it selects.
+        List<string>? unitIds = null;
+        if (!string.IsNullOrWhiteSpace(options.Where))
+        {
+            var found = _registryProvider.FindAll(options.ProjectRoot,
+                new FindOptions { Filter = options.Where, IncludeDependencies = options.IncludeDependencies });
+            if (!found.Ok)
+            {
+                return Result<CSnakesTestingInput>.Failure(found.Error);
+            }
+            unitIds = found.Data!.Select(unit => unit.Id).ToList();
+        }
+
         var config = new TestingOrchestrationConfig
         {
             KeepBaselines = options.KeepBaselines,
@@ -109,6 +127,7 @@ public class CSnakesTestingInputBuilder
             SchemaOnly = options.SchemaOnly,
             Where = options.Where,
             IncludeDependencies = options.IncludeDependencies,
+            UnitIds = unitIds,
             Workers = options.Workers,
             ValidationDatabase = validationDatabase,
             SourceBindingWrappers = options.SourceBindingWrappers,

@@ -89,6 +89,10 @@ public class TestingOrchestrationConfig
     [JsonPropertyName("includeDependencies")]
     public bool IncludeDependencies { get; set; }
 
+    /// <summary>The ids of the registry units <see cref="Where"/> selects; null without a filter.</summary>
+    [JsonPropertyName("unitIds")]
+    public List<string>? UnitIds { get; set; }
+
     /// <summary>
     /// This is nullable so the runner can choose its own worker count when none is set.
     /// </summary>
