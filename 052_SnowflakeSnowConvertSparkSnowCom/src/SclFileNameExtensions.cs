@@ -9,7 +9,7 @@ public class SclFileNameExtensions : FilenameExtensionsBase
 {
     public ImmutableHashSet<string> SupportedProjectConfigurationExtensions => ImmutableHashSet.Create(StringComparer.OrdinalIgnoreCase, new[] { ".gradle", ".sbt", ".xml" });
 
-    public override ImmutableHashSet<string> FullSupportedExtensions => ImmutableHashSet.Create(StringComparer.OrdinalIgnoreCase, new[] { ".scala", ".ipynb", ".sql" });
+    public override ImmutableHashSet<string> FullSupportedExtensions => ImmutableHashSet.Create(StringComparer.OrdinalIgnoreCase, new[] { ".scala", ".ipynb", ".sql", ".python", ".dbxsql" });
 
     public override ImmutableHashSet<string> PartialSupportedExtensions => ImmutableHashSet.Create(StringComparer.OrdinalIgnoreCase, new[] { ".dbc", ".java" });
 

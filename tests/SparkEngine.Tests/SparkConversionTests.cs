@@ -39,6 +39,7 @@ public sealed class SparkConversionTests : IDisposable
             spark.sql("SELECT region, count(*) AS n FROM sales GROUP BY region").show()
             upper = udf(lambda s: s.upper(), StringType())
             totals.withColumn("region", upper(col("region"))).write.mode("overwrite").parquet("/data/out")
+            spark.sql("CREATE")
             """);
         File.WriteAllText(Path.Combine(input, "broken.py"), "def broken(:\n    return 1\n");
         var output = Convert(input);
@@ -63,6 +64,9 @@ public sealed class SparkConversionTests : IDisposable
         // The syntax error is an issue of its file.
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "PythonSnowConvert", "Issues.csv")),
             line => line.StartsWith("SPRKPY1001,") && line.Contains(",broken.py,in,1,"));
+        // An embedded statement that does not parse gets the SQL engine's parse-error row, its message from the catalogue beside the engine.
+        Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "PythonSnowConvert", "Issues.csv")),
+            line => line.StartsWith("SSC-EWI-0001,") && line.Contains("STARTING AT 'CREATE'. EXPECTED 'STATEMENT' GRAMMAR. LAST MATCHING TOKEN WAS 'CREATE'"));
         Assert.True(File.Exists(Path.Combine(output, "Reports", "PythonSnowConvert", "DetailedReport.docx")));
     }
 
@@ -145,6 +149,15 @@ public sealed class SparkConversionTests : IDisposable
             }
             """);
         File.WriteAllText(Path.Combine(input, "Broken.scala"), "object Broken {\n  def f( = 1\n}\n");
+        File.WriteAllText(Path.Combine(input, "Report.scala"), """
+            // Databricks notebook source
+            val sales = spark.read.option("header", "true").csv("/data/sales.csv")
+
+            // COMMAND ----------
+
+            // MAGIC %sql
+            // MAGIC SELECT region, COUNT(*) FROM sales GROUP BY region
+            """);
         var output = Convert(input);
 
         // 016's Spark symbols resolve the file's imports and calls; scala.map and 162's rows make SparkSession Snowpark's Session,
@@ -165,5 +178,9 @@ public sealed class SparkConversionTests : IDisposable
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SqlStatementsInventory.csv")),
             line => line.StartsWith("org.apache.spark.sql.SparkSession.sql,"));
         Assert.True(File.Exists(Path.Combine(output, "Reports", "DetailedReport.docx")));
+        // A Databricks source notebook goes through the Databricks parser (046's .scala loader reads its JSON working copy)
+        // and becomes a Jupyter notebook whose SQL cell keeps its magic.
+        using var notebook = System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(output, "Output", "Report.ipynb")));
+        Assert.Equal("%sql \nSELECT region, COUNT(*) FROM sales GROUP BY region\n", notebook.RootElement.GetProperty("cells")[2].GetProperty("source").GetString());
     }
 }

@@ -31,6 +31,7 @@ using Snowflake.SnowConvert.SparkCommon.Reports.Extensions;
 using Snowflake.SnowConvert.SparkCommon.Tasks;
 using Snowflake.SnowConvert.SparkCommon.Tasks.Analyzer.Service;
 using Snowflake.SnowConvert.SparkCommon.Tasks.DbcExtraction;
+using Snowflake.SnowConvert.SparkCommon.Tasks.DbxExportedCode;
 using Snowflake.SnowConvert.SparkCommon.Tasks.TaskManager;
 using Snowflake.SnowConvert.SparkCommon.Utils;
 using Snowflake.SnowConvert.SparkSnow.Assessment;
@@ -134,6 +135,7 @@ public class TaskManager : TaskManagerBase
     {
         var loadMappingsTask = new SclLoadMappingsTask();
         var extractDbcTask = new ExtractDbcTask();
+        var processExportedSourceCodeTask = new ProcessExportedSourceCodeTask();
         var projectGenerationTask = new ProjectGenerationTask(fileSystem, null);
         var processingFilesTask = new ProcessingFilesTask();
         
@@ -147,6 +149,7 @@ public class TaskManager : TaskManagerBase
         var transformations = new TransformationsTask(fileSystem);
         var compressExtractedDbcTask = new CompressDbcTask();
         var cleanExtractedDbcTask = new CleanExtractedDbcTask();
+        var cleanExportedCodeNotebooksTask = new CleanExportedCodeNotebooksTask();
         var conversionEndTask = new ConversionEndTask();
 
         // The steps run in this order. Mappings load first, DBC archives are extracted before
@@ -156,6 +159,7 @@ public class TaskManager : TaskManagerBase
         {
             loadMappingsTask,
             extractDbcTask,
+            processExportedSourceCodeTask,
             projectGenerationTask,
             processingFilesTask,
             
@@ -169,6 +173,7 @@ public class TaskManager : TaskManagerBase
             transformations,
             compressExtractedDbcTask,
             cleanExtractedDbcTask,
+            cleanExportedCodeNotebooksTask,
             conversionEndTask
         });
         return conversionTaskSequence;
@@ -214,7 +219,10 @@ public class TaskManager : TaskManagerBase
         var itemMetadata = new ItemMetadata.Builder
         {
             new Zenletia.Common.Store.Loader.Flavor("SparkSql", ".sql"),
-            new Workspace.Setup(("Scala", ".scala"), ("Jupyter", ".ipynb"), ("Sql", ".sql"))
+            // The working copies of Databricks source notebooks (102's ProcessExportedSourceCodeTask), as 069's TaskManager sets them.
+            new Zenletia.Common.Store.Loader.Flavor(SqlFlavor, ".python"),
+            new Zenletia.Common.Store.Loader.Flavor(SqlFlavor, ".dbxsql"),
+            new Workspace.Setup(("Scala", ".scala"), ("Jupyter", ".ipynb"), ("Databricks", ".python;.dbxsql"), ("Sql", ".sql"))
         };
         var encodingKeyValue = GetValueFromAdditionalParameters("Encoding");
         // A custom encoding is applied only when a value is given that is neither "default" nor

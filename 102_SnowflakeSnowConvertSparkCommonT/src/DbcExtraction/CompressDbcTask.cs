@@ -45,8 +45,9 @@ public class CompressDbcTask : DbcExtractionTaskBase
             return;
         }
 
-        // Only these extensions are archived; the set is case-sensitive, so ".PY" is skipped.
-        var dbcExtensionsToCopy = new HashSet<string> { ".py", ".python", ".scala", ".dbxsql", ".mf" };
+        // Only these extensions are archived; the set is case-sensitive, so ".PY" is skipped. A converted SQL
+        // notebook is written as .sql (PrettyPrintTaskHelper.GetFilePath), the name it takes in the archive.
+        var dbcExtensionsToCopy = new HashSet<string> { ".py", ".python", ".scala", ".sql", ".dbxsql", ".mf" };
         using var destination = ZipFile.Open(targetDbcFilePath, ZipArchiveMode.Create, System.Text.Encoding.UTF8);
         // 260 chars covers a typical Windows path; EntryFromPath grows the buffer when a relative
         // path is longer.

@@ -20,7 +20,8 @@ public class DbxMagicSqlElementReplacer : JsonReplacerBase<DbxMagicSqlElement, J
         out JupyterMagicStringSqlElement result)
     {
         // The SQL unit is kept as written, under the single % the Databricks magic had; only the cell kind changes.
-        var command = Jupyter.MagicSqlCommand(true, Jupyter.SqlKeyword(), Jupyter.Text(node.Command.Unit.Text));
+        // The Databricks unit holds the JSON string's quotes, which the Jupyter cell prints itself.
+        var command = Jupyter.MagicSqlCommand(true, Jupyter.SqlKeyword(), Jupyter.Text(Snowflake.SnowConvert.Json.AST.JsonUtils.RemoveStartAndFinalQuotes(node.Command.Unit.Text)));
 
         result = Jupyter.MagicStringSqlElement(command);
 
