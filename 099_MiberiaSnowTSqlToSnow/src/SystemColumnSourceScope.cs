@@ -404,7 +404,7 @@ namespace Miberia.Snow.TSqlToSnow
                 SqlTableOrQueryFactor factor => IsBuiltinFactor(factor, ctx, mapper),
                 SqlParenthesizedJoinedTable parenthesized => HasBuiltinTableReference(parenthesized.Element, ctx, mapper),
                 SqlJoinedTable joinedOuter => HasBuiltinTableReference(joinedOuter.TableReference, ctx, mapper)
-                    || (joinedOuter.Join?.TableReference2 is { } secondSide && HasBuiltinTableReference(secondSide, ctx, mapper)),
+                    || (joinedOuter.Join?.TableReference2.GetValueOrDefault() is { } secondSide && HasBuiltinTableReference(secondSide, ctx, mapper)),
                 _ => false
             };
         }
@@ -422,7 +422,7 @@ namespace Miberia.Snow.TSqlToSnow
                 SqlTableOrQueryFactor factor => IsMappedCatalogFactor(factor, mapper, mappedSourceName, alias),
                 SqlParenthesizedJoinedTable parenthesized => HasMappedCatalogReference(parenthesized.Element, mapper, mappedSourceName, alias, instance),
                 SqlJoinedTable joinedOuter => HasMappedCatalogReference(joinedOuter.TableReference, mapper, mappedSourceName, alias, instance)
-                    || (joinedOuter.Join?.TableReference2 is { } secondSide && HasMappedCatalogReference(secondSide, mapper, mappedSourceName, alias, instance)),
+                    || (joinedOuter.Join?.TableReference2.GetValueOrDefault() is { } secondSide && HasMappedCatalogReference(secondSide, mapper, mappedSourceName, alias, instance)),
                 _ => false
             };
         }
@@ -453,7 +453,7 @@ namespace Miberia.Snow.TSqlToSnow
                         yield return factor;
                     }
 
-                    if (joined.Join?.TableReference2 is { } joinedReference)
+                    if (joined.Join?.TableReference2.GetValueOrDefault() is { } joinedReference)
                     {
                         foreach (var factor in DirectFactors(joinedReference))
                         {
@@ -983,7 +983,7 @@ namespace Miberia.Snow.TSqlToSnow
 
                 case SqlJoinedTable joinedOuter:
                     return TryGetMappedBuiltinReference(joinedOuter.TableReference, ctx, mapper, alias, requireMapping, out sourceName, out mapping)
-                        || (joinedOuter.Join?.TableReference2 is { } secondSide && TryGetMappedBuiltinReference(secondSide, ctx, mapper, alias, requireMapping, out sourceName, out mapping));
+                        || (joinedOuter.Join?.TableReference2.GetValueOrDefault() is { } secondSide && TryGetMappedBuiltinReference(secondSide, ctx, mapper, alias, requireMapping, out sourceName, out mapping));
             }
 
             return false;
@@ -1047,7 +1047,7 @@ namespace Miberia.Snow.TSqlToSnow
 
                 case SqlJoinedTable joined:
                     CollectDeclaringSources(joined.TableReference, ctx, columnName, declaring);
-                    if (joined.Join?.TableReference2 is { } joinedReference)
+                    if (joined.Join?.TableReference2.GetValueOrDefault() is { } joinedReference)
                     {
                         CollectDeclaringSources(joinedReference, ctx, columnName, declaring);
                     }

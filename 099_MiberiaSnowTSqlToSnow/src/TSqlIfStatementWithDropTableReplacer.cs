@@ -80,7 +80,7 @@ namespace Miberia.Snow.TSqlToSnow
                 existsPredicate,
                 Sequence.Create<ISqlStatement>(innerStat),
                 node.ElseIf,
-                node.Else);
+                node.Else.GetValueOrDefault());
 
             // Wrapped in a compound statement so the IF ... END IF block can stand as a single
             // top-level statement.

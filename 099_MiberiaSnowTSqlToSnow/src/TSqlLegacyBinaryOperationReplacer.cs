@@ -66,11 +66,11 @@ namespace Miberia.Snow.TSqlToSnow
                     return Sql.GtEq(notLessThan.Left, notLessThan.Right);
                 // Handle SqlLegacy* operations
                 case SqlLegacyDifferent legacyBinOperation:
-                    return Sql.Different(legacyBinOperation.Left, legacyBinOperation.Right, legacyBinOperation.Alias);
+                    return Sql.Different(legacyBinOperation.Left, legacyBinOperation.Right, legacyBinOperation.Alias.GetValueOrDefault());
                 case SqlLegacyGtEq legacyBinOperation:
-                    return Sql.GtEq(legacyBinOperation.Left, legacyBinOperation.Right, legacyBinOperation.Alias);
+                    return Sql.GtEq(legacyBinOperation.Left, legacyBinOperation.Right, legacyBinOperation.Alias.GetValueOrDefault());
                 case SqlLegacyLtEq legacyBinOperation:
-                    return Sql.LtEq(legacyBinOperation.Left, legacyBinOperation.Right, legacyBinOperation.Alias);
+                    return Sql.LtEq(legacyBinOperation.Left, legacyBinOperation.Right, legacyBinOperation.Alias.GetValueOrDefault());
                 case SqlLegacyNotEq legacyBinOperation:
                     return Sql.NotEq(legacyBinOperation.Left, legacyBinOperation.Right);
                 // Only reached by an ISqlLegacyOperation type not listed above; such a node is

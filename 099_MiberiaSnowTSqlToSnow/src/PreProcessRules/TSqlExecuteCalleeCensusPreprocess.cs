@@ -331,7 +331,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
                         break;
                 }
 
-                foreach (var child in node.Children(true))
+                foreach (var child in node.Children())
                 {
                     pending.Push((child, routineBody));
                 }

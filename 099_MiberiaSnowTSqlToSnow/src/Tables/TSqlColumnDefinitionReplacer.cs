@@ -37,6 +37,6 @@ public class TSqlColumnDefinitionReplacer : SingleReplaceAstDelegate<SqlColumnDe
         // Appends NOT NULL after the existing options, leaving their order unchanged.
         definitionOptions.Add(Sql.NullColumnConstraint(null, Sql.NotKeyword(), new Comments()));
 
-        return Sql.ColumnDefinition(node.ColumnName, node.ColumnType, definitionOptions);
+        return Sql.ColumnDefinition(node.ColumnName, node.ColumnType.GetValueOrDefault(), definitionOptions);
     }
 }

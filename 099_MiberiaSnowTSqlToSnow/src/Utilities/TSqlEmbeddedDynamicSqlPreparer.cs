@@ -487,7 +487,7 @@ public static class TSqlEmbeddedDynamicSqlPreparer
                         break;
                 }
 
-                foreach (Compound child in node.Children(true))
+                foreach (Compound child in node.Children())
                 {
                     // Children inherit the state set by this node, so a batch or insert entered
                     // here scopes everything below it, while siblings keep the state popped with

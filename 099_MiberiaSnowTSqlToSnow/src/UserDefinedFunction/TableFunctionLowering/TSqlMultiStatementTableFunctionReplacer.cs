@@ -58,9 +58,9 @@ public class TSqlMultiStatementTableFunctionReplacer
         // dispatch clause, with only the declared columns as its returned table.
         return Sf.CreateFunction(
             Sql.CreateFunctionStart(new SqlStartOption[] { SqlEmit.Instance.OrReplace() }, null),
-            node.SchemaQualifiedRoutineName, node.ParameterList, columns, node.Specs,
+            node.SchemaQualifiedRoutineName, node.ParameterList.GetValueOrDefault(), columns, node.Specs,
             ObjectTaggingProvider.GetObjectTagComment(ctx),
-            null, node.DispathClause, body);
+            null, node.DispathClause.GetValueOrDefault(), body);
     }
 
     protected override void AfterChildren(SqlCreateFunction node, TSqlToSnowContext ctx)
