@@ -38,8 +38,8 @@ namespace Miberia.Snow.T12ToSnow
             SqlEmit emit = SqlEmit.Instance;
             // The whole cast operand is wrapped, which includes any operand-level attributes.
             SqlExpr newExprDateToTimestamp = emit.FunctionExpr(
-                emit.SingleNameExpr(new SqlIdent("TO_TIMESTAMP_LTZ")),
-                emit.ArgumentList(new List<SqlArgumentBase> { emit.Argument(node.CastOperand.Operand) }));
+                emit.SingleNameExpr("TO_TIMESTAMP_LTZ"),
+                emit.ArgumentList(new List<SqlArgumentBase> { emit.Argument(node.CastOperand.Operand.Value1) }));
 
             newExprDateToTimestamp = CastSpecificationUtils.CheckIfFormatCommentIsNeeded(node, newExprDateToTimestamp, ctx);
 
@@ -52,7 +52,7 @@ namespace Miberia.Snow.T12ToSnow
             if (castTarget.Timezone.HasValue && castTarget.Timezone.Value.AtTimeZoneValue is TdTimeZoneValue timeZoneValue)
             {
                 SqlExpr newExpr = emit.FunctionExpr(
-                    emit.SingleNameExpr(new SqlIdent("CONVERT_TIMEZONE")),
+                    emit.SingleNameExpr("CONVERT_TIMEZONE"),
                     emit.ArgumentList(new List<SqlArgumentBase>
                     {
                         emit.Argument(timeZoneValue.Expr),
@@ -61,12 +61,12 @@ namespace Miberia.Snow.T12ToSnow
 
                 // Both branches register the result as TimestampWithTimeZone, matching the LTZ
                 // result type.
-                newExpr = CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.TimestampWithTimeZone, ctx, ref newExpr);
+                newExpr = CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Timestamp_LTZ, ctx, ref newExpr);
                 return newExpr;
             }
             else
             {
-                return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.TimestampWithTimeZone, ctx, ref newExprDateToTimestamp);
+                return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Timestamp_LTZ, ctx, ref newExprDateToTimestamp);
             }
         }
     }

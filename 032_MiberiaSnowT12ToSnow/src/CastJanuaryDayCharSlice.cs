@@ -196,9 +196,9 @@ public static class CastJanuaryDayCharSlice
     /// </summary>
     private static bool IsDateOrTimestamp(SqlExpr expr, T12ToSnowReplacerContext ctx)
     {
-        if (expr is SqlLiteralExpr { Literal.Kind: LiteralKind.KeywordDate
-            or LiteralKind.KeywordTimestamp
-            or LiteralKind.KeywordCurrentDate })
+        if (expr is SqlLiteralExpr { Literal.Kind: LiteralKind.Date
+            or LiteralKind.TimeStamp
+            or LiteralKind.DateTime })
         {
             return true;
         }
@@ -221,7 +221,7 @@ public static class CastJanuaryDayCharSlice
     /// </summary>
     private static bool IsIntegerMonth(SqlExpr expr, T12ToSnowReplacerContext ctx)
     {
-        if (expr is SqlLiteralExpr { Literal.Kind: LiteralKind.KeywordInteger })
+        if (expr is SqlLiteralExpr { Literal.Kind: LiteralKind.Integer })
         {
             return true;
         }
@@ -843,13 +843,6 @@ public static class CastJanuaryDayCharSlice
     private static bool TryParseNumericLiteral(SqlLiteralExpr literal, out decimal value)
     {
         value = default;
-        // A delimited identifier is a quoted name rather than a number, even when its text looks
-        // numeric.
-        if (literal.Literal.Kind == LiteralKind.DelimitedIdentifier)
-        {
-            return false;
-        }
-
         var text = literal.GetLiteral();
         if (string.IsNullOrEmpty(text))
         {
@@ -1000,26 +993,14 @@ public static class CastJanuaryDayCharSlice
     private static bool IsIntegerLiteralKind(LiteralKind kind)
     {
         return kind
-            is LiteralKind.Integer
-            or LiteralKind.ByteInteger
-            or LiteralKind.SmallInteger
-            or LiteralKind.BigInteger
-            or LiteralKind.KeywordByteInt
-            or LiteralKind.KeywordSmallInt
-            or LiteralKind.KeywordInt
-            or LiteralKind.KeywordBigInt
-            or LiteralKind.KeywordNumberInteger
-            or LiteralKind.KeywordInteger;
+            is LiteralKind.Integer;
     }
 
     private static bool IsDecimalLiteralKind(LiteralKind kind)
     {
         return kind
             is LiteralKind.Decimal
-            or LiteralKind.Float
-            or LiteralKind.Exponent
-            or LiteralKind.KeywordDecimal
-            or LiteralKind.KeywordFloat;
+            or LiteralKind.Float;
     }
 
     /// <summary>
@@ -1070,7 +1051,6 @@ public static class CastJanuaryDayCharSlice
     private static bool IsUnquotedLiteral(SqlExpr expr, string text)
     {
         return expr is SqlLiteralExpr literal
-            && literal.Literal.Kind != LiteralKind.DelimitedIdentifier
             && literal.GetLiteral().Equals(text, StringComparison.OrdinalIgnoreCase);
     }
 

@@ -72,13 +72,12 @@ namespace Miberia.Snow.T12ToSnow
 
             // Copies every member of the original target, including any format, and only swaps the
             // type to INT so the picture can still be converted afterwards.
-            TdCastTargetType.Builder builder = new TdCastTargetType.Builder(null)
-                                                        .WithAllMembersFrom(((TdCastTargetType)node.Target))
-                                                        .WithTypeTarget(SqlType.Int);
+            TdCastTargetType.Builder builder = new TdCastTargetType.Builder((TdCastTargetType)node.Target)
+            {
+                TypeTarget = SqlEmit.Instance.SimpleDataType(SqlEmit.Instance.TypeAliasKeyword(SqlTypeAlias.Int))
+            };
 
-            SqlExpr newNode = new SqlCastSpecification.Builder(null)
-                .WithCastOperand(node.CastOperand)
-                .WithTarget((SqlCastTarget)builder.Build()).Build();
+            SqlExpr newNode = node.Copy(node.CastOperand, builder.Build());
 
             return CastSpecificationUtils.ConvertAndRegisterNumericFormatPicture(node, newNode, SqlType.Int, ctx);
         }

@@ -71,7 +71,7 @@ namespace Miberia.Snow.T12ToSnow
             }
 
             var type = CastSpecificationUtils.GetTypeCasts(format, ctx);
-            return type is SqlType.CharacterString or SqlType.String ||
+            return type is SqlType.Character or SqlType.String ||
                    Mappings.IntegerTypes.Contains(type);
         }
 

@@ -55,7 +55,7 @@ namespace Miberia.Snow.T12ToSnow
         private static readonly SqlEmit Sql = SqlEmit.Instance;
         #endregion
 
-        public static SqlExpr CreateMethodCastPeriodToDateTime(SqlCast node, T12ToSnowReplacerContext ctx, string function)
+        public static SqlExpr CreateMethodCastPeriodToDateTime(this SqlCast node, T12ToSnowReplacerContext ctx, string function)
         {
             // A null operand is passed on as an argument unchanged; this method does not check for
             // it.
@@ -89,9 +89,9 @@ namespace Miberia.Snow.T12ToSnow
         /// Only the SqlCastSpecification shape with a date target is recognised; a TdCast to TIME
         /// returns false here.
         /// </summary>
-        public static bool IsTargetTime(SqlCastSpecification node) => node.Target is TdDateCastTarget tdDate && tdDate.DateTime is SqlTime;
+        public static bool IsTargetTime(this SqlCastSpecification node) => node.Target is TdDateCastTarget tdDate && tdDate.DateTime is SqlTime;
         public static bool IsTargetDate(this SqlCast node) => GetTargetDateTime(node) is SqlDate;
-        public static bool IsTargetTimeStamp(SqlCast node) => GetTargetDateTime(node) is SqlTimestamp;
+        public static bool IsTargetTimeStamp(this SqlCast node) => GetTargetDateTime(node) is SqlTimestamp;
         public static bool IsTargetNumeric(SqlCast node)
         {
             var targetDataType = GetTargetDataType(node);
@@ -213,7 +213,7 @@ namespace Miberia.Snow.T12ToSnow
                 Sql.Argument(width)
             }));
 
-        public static bool IsCharOrCharacterType(string typeName)
+        public static bool IsCharOrCharacterType(this string typeName)
         {
             return typeName.Equals("CHAR", StringComparison.OrdinalIgnoreCase) ||
                    typeName.Equals("CHARACTER", StringComparison.OrdinalIgnoreCase);
@@ -621,7 +621,7 @@ namespace Miberia.Snow.T12ToSnow
             return RegisterNodeWithComments(node, SqlType.Varchar, ctx, ref newNode);
         }
 
-        public static string ObtainCastFormat(SqlCast node)
+        public static string ObtainCastFormat(this SqlCast node)
         {
             var format = GetFormatAttribute(node);
             if (format == null)

@@ -19,6 +19,6 @@ public static class CastStringToPeriod
 		// period.
 		var operand = node.CastOperand.Operand.Value1;
 		var toPeriod = CastSpecificationUtils.CheckIfFormatCommentIsNeeded(node, operand, ctx);
-		return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Varchar, ctx, toPeriod);
+		return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Varchar, ctx, ref toPeriod);
 	}
 }

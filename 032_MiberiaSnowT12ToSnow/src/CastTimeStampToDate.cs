@@ -26,7 +26,7 @@ public static class CastTimeStampToDate
 		T12ToSnowReplacerContext ctx)
 	{
 		var emit = SqlEmit.Instance;
-		var operand = node.CastOperand.Operand;
+		var operand = node.CastOperand.Operand.Value1;
 
 		// For WITH TIME ZONE targets with explicit zero displacement (+00:00),
 		// the semantic is UTC -> sessionTimezone conversion then take the date.
@@ -44,7 +44,7 @@ public static class CastTimeStampToDate
 		// The date format provider is passed so format checks use date-time picture rules.
 		var toDateWithCheck = CastSpecificationUtils.CheckIfFormatCommentIsNeeded(node, toDate, ctx, DatetimeFormatProvider);
 
-		return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Date, ctx, toDateWithCheck);
+		return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Date, ctx, ref toDateWithCheck);
 	}
 
 	/// <summary>
@@ -87,5 +87,5 @@ public static class CastTimeStampToDate
 	}
 	
 	private static bool IsTimeStampWithZone(SqlType type) =>
-		type is SqlType.TimeStampWithZone or SqlType.TimeStampWithLocalZone;
+		type is SqlType.Timestamptz or SqlType.Timestamp_LTZ;
 }

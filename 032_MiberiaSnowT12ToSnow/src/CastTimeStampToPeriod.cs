@@ -27,12 +27,12 @@ public static class CastTimeStampToPeriod
 		// so the UDF receives dates.
 		if (typeTarget.DateTime.DateTime is SqlTimestamp)
 		{
-			arguments = emit.ArgumentList(new List<SqlArgumentBase> { emit.Argument(node.CastOperand.Operand) });
+			arguments = emit.ArgumentList(new List<SqlArgumentBase> { emit.Argument(node.CastOperand.Operand.Value1) });
 		}
 		else
 		{
 			var toDate = emit.FunctionExpr(emit.SingleNameExpr("TO_DATE"),
-					emit.ArgumentList(new List<SqlArgumentBase> { emit.Argument(node.CastOperand.Operand) }));
+					emit.ArgumentList(new List<SqlArgumentBase> { emit.Argument(node.CastOperand.Operand.Value1) }));
 			arguments = emit.ArgumentList(new List<SqlArgumentBase> { emit.Argument(toDate) });
 		}
 
@@ -41,6 +41,6 @@ public static class CastTimeStampToPeriod
 		var timeStampToPeriod = CastSpecificationUtils.CheckIfFormatCommentIsNeeded(node, function, ctx);
 
 		// Registered as VARCHAR, matching the string-to-period handler.
-		return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Varchar, ctx, timeStampToPeriod);
+		return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Varchar, ctx, ref timeStampToPeriod);
 	}
 }

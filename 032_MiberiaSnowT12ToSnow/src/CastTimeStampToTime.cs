@@ -22,13 +22,13 @@ public static class CastTimeStampToTime
 		var toTime =
 			emit.FunctionExpr(
 				emit.SingleNameExpr("TO_TIME"),
-				emit.ArgumentList(new List<SqlArgumentBase> { emit.Argument(node.CastOperand.Operand) })
+				emit.ArgumentList(new List<SqlArgumentBase> { emit.Argument(node.CastOperand.Operand.Value1) })
 			);
 		var toTimeWithCheck = CastSpecificationUtils.CheckIfFormatCommentIsNeeded(node, toTime, ctx);
 		// Decorations on the target's date-time part are copied so they follow the new TO_TIME
 		// node.
 		ctx.CurrentItem.SourceBuilder.
 			CopyDecorations(toTimeWithCheck, ((TdDateCastTarget)node.Target).DateTime);
-		return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Time, ctx, toTimeWithCheck);
+		return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Time, ctx, ref toTimeWithCheck);
 	}
 }

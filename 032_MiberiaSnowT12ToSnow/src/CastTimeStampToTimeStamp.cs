@@ -32,16 +32,16 @@ public static class CastTimeStampToTimeStamp
 
 		// When the receiver reads the value as a timestamp and the format is transformable, the
 		// operand is kept as is.
-		if (ReadsTimestampValue(node, ctx)) { return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Timestamp, ctx, operand); }
+		if (ReadsTimestampValue(node, ctx)) { return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Timestamp, ctx, ref operand); }
 
 		// A renderable picture that could not be rendered here is reported under the TO_VARCHAR
 		// issue name.
 		var toTimeStampCheckedWithCorrectFormat =
 			format is not null && IsRenderablePicture(node, format)
-				? CastSpecificationUtils.CheckIfFormatCommentIsNeeded(node, operand, ctx, issueName: IssueName.CastTemporalWithFormatToVarchar)
+				? CastSpecificationUtils.CheckIfFormatCommentIsNeeded(node, operand, ctx, removedFormatIssue: IssueName.CastTemporalWithFormatToVarchar)
 				: CastSpecificationUtils.CheckIfFormatCommentIsNeeded(node, operand, ctx);
 
-		return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Timestamp, ctx, toTimeStampCheckedWithCorrectFormat);
+		return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Timestamp, ctx, ref toTimeStampCheckedWithCorrectFormat);
 	}
 
 	private static bool RendersPictureAsText(SqlCastSpecification node, TdFormatDataTypeAttribute format,

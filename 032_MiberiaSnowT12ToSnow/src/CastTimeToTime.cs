@@ -16,9 +16,9 @@ public static class CastTimeToTime
     }
     public static SqlExpr TransformCastTimeToTime(SqlCastSpecification node, T12ToSnowReplacerContext ctx)
     {
-        SqlExpr timeExpr = ((SqlExpr) node.CastOperand.Operand);
+        SqlExpr timeExpr = node.CastOperand.Operand.Value1;
         timeExpr = CastSpecificationUtils.CheckIfFormatCommentIsNeeded(node, timeExpr, ctx);
         // The node is registered as TIME so that type lookups on the rewritten tree still resolve.
-        return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Time, ctx, timeExpr);
+        return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Time, ctx, ref timeExpr);
     }
 }

@@ -25,7 +25,7 @@ public static class CastTimeToTimeStamp
                                             emit.SingleNameExpr("TO_TIMESTAMP_LTZ"),
                                             emit.ArgumentList(new List<SqlArgumentBase>()
                                             {
-                                                emit.Argument(CreateExpression(emit, node.CastOperand.Operand))
+                                                emit.Argument(CreateExpression(emit, node.CastOperand.Operand.Value1))
                                             }
                                             ));
         // The format comment is attached to the inner expression, so it also sits inside any
@@ -50,7 +50,7 @@ public static class CastTimeToTimeStamp
                     }
                 ));
 
-                return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Timestamp, ctx, sqlFunction);
+                return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Timestamp, ctx, ref sqlFunction);
             }
             else if (timezone.AtTimeZoneValue is TdSourceValue)
             {
@@ -63,12 +63,12 @@ public static class CastTimeToTimeStamp
                     }
                 ));
 
-                return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Timestamp, ctx, sqlFunction);
+                return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Timestamp, ctx, ref sqlFunction);
             }
         }
         // Reached when there is no timezone clause, or when the zone value is neither of the two
         // handled kinds.
-        return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Timestamp, ctx, functionExpression);
+        return CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Timestamp, ctx, ref functionExpression);
     }
 
     /// <summary>

@@ -165,7 +165,7 @@ public static class CastTypeToFormat
             return node;
         }
 
-        SqlExpr operand = ((SqlExpr)node.CastOperand.Operand);
+        SqlExpr operand = node.CastOperand.Operand.Value1;
 
         // This only marks the cast for silent format removal. Processing still continues below.
         if (suppressLocateStartFormatWarning ||
@@ -188,7 +188,7 @@ public static class CastTypeToFormat
         }
 
         operand = CastSpecificationUtils.CheckIfFormatCommentIsNeeded(node, operand, ctx);
-        return CastSpecificationUtils.RegisterNodeWithComments(node, operandType, ctx, operand);
+        return CastSpecificationUtils.RegisterNodeWithComments(node, operandType, ctx, ref operand);
     }
 
     /// <summary>
@@ -216,7 +216,7 @@ public static class CastTypeToFormat
             TdFormatCastConsumer.UsesTypedValue(ctx) ||
             TdFormatPictureReceiver.ReadsValueAs(ctx, receiverType => receiverType == operandType))
         {
-            converted = CastSpecificationUtils.RegisterNodeWithComments(node, operandType, ctx, operand);
+            converted = CastSpecificationUtils.RegisterNodeWithComments(node, operandType, ctx, ref operand);
             return true;
         }
 
@@ -226,7 +226,7 @@ public static class CastTypeToFormat
         {
             string snowflakeFormat = TimeFormatConvertUtils.Instance.ConvertTeradataTimeFormatForOutput(format, true);
             converted = TdOutputFormatToChar.BuildToChar(operand, snowflakeFormat);
-            converted = CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Varchar, ctx, converted);
+            converted = CastSpecificationUtils.RegisterNodeWithComments(node, SqlType.Varchar, ctx, ref converted);
             return true;
         }
 

@@ -171,7 +171,7 @@ public static class CastYearPrefixCharSlice
         var sql = SqlEmit.Instance;
         var arguments = new List<SqlArgumentBase>
         {
-            sql.Argument(sql.LiteralExpr(sql.Literal("NULL", LiteralKind.Identifier))),
+            sql.Argument(sql.LiteralExpr(sql.Literal("NULL", LiteralKind.Null))),
             sql.Argument(sql.LiteralExpr(YearMonthDayPicture))
         };
         return sql.FunctionExpr(sql.SingleNameExpr("TO_DATE"), sql.ArgumentList(arguments));
@@ -179,8 +179,7 @@ public static class CastYearPrefixCharSlice
 
     private static bool IsUnquotedLiteral(SqlExpr expr, string text)
         => expr is SqlLiteralExpr literal
-           && literal.Literal.Kind != LiteralKind.Identifier
-           && literal.GetLiteral(LiteralFormat.PreserveOriginal).Equals(text, StringComparison.OrdinalIgnoreCase);
+           && literal.GetLiteral(LiteralFormat.Raw).Equals(text, StringComparison.OrdinalIgnoreCase);
 
     private static SqlExpr Rebuild(SqlExpr dateValue)
     {

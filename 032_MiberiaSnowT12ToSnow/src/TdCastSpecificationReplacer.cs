@@ -15,6 +15,7 @@ using Miberia.T12Data.Script.Ast;
 using Miberia.Snow.T12ToSnow.Utilities;
 using TdNode = Miberia.AnsiSql.AST.SqlCompound;
 using StringComparison = System.StringComparison;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 namespace Miberia.Snow.T12ToSnow;
 
@@ -23,6 +24,11 @@ public class TdCastSpecificationReplacer
     : TdSingleReplaceAstDelegate<TdCastSpecification, TdExpr, T12ToSnowReplacerContext>
 {
     private const int MaxTypeSize = 40;
+    // The operand types the resolution and the picture evidence give: none found (what GetTypeCasts
+    // returns for an unresolved operand), a numeric picture and a timestamp picture.
+    private const SqlType EmptyType = SqlType.UnknownType;
+    private const SqlType TypeNumeric = SqlType.Numeric;
+    private const SqlType TypeTimeStampLiteral = SqlType.Timestamp;
     private const string MonthDayYearPicture = "MM/DD/YYYY";
     private static readonly HashSet<string> NumericByConstructionFunctions = new(StringComparer.OrdinalIgnoreCase)
     {
@@ -483,7 +489,7 @@ public class TdCastSpecificationReplacer
 
         // A NULL literal never gets TRUNC wrapped around it, even when the target is an integer
         // type.
-        if (GetOriginalCast(node, ctx).CastOperand.GetDecorationForCastToInteger(ctx.ItemInstance) && !isNullLiteral)
+        if (Common.Decorations.GetDecorationForCastToInteger(GetOriginalCast(node, ctx).CastOperand, ctx.ItemInstance) && !isNullLiteral)
         {
             return AddTruncToCast(node, ctx);
         }
@@ -559,7 +565,7 @@ public class TdCastSpecificationReplacer
             && (TdFormatCastConsumer.UsesTypedValue(ctx)
                 || TdFormatCastConsumer.AddsOrSubtractsNumericLiteral(ctx)))
         {
-            result = node.Copy(operand: null, target: target, ctx);
+            result = node.Copy(castOperand: null, target: target, ctx);
             return true;
         }
 
@@ -572,7 +578,7 @@ public class TdCastSpecificationReplacer
         if (CastSpecificationUtils.IsTargetDate(node)
             && IsWeekdayNameRenderedByFixedWidthCharacterCast(format, ctx))
         {
-            return node.Copy(operand: null, RemoveFormat(node.Target), ctx);
+            return node.Copy(castOperand: null, RemoveFormat(node.Target), ctx);
         }
 
         // An enclosing character cast decides the rendering. The FORMAT is dropped silently only
@@ -581,7 +587,7 @@ public class TdCastSpecificationReplacer
         if (enclosingType != EmptyType)
         {
             return TdColumnFormatHelper.IsSnowflakeStandardFormat(enclosingType, format.FormatValue)
-                ? node.Copy(operand: null, RemoveFormat(node.Target), ctx)
+                ? node.Copy(castOperand: null, RemoveFormat(node.Target), ctx)
                 : RemoveFormatAndAddWarningFormat(node, ctx, format);
         }
 
@@ -610,14 +616,14 @@ public class TdCastSpecificationReplacer
             && TdColumnFormatHelper.IsSnowflakeStandardFormat(SqlType.Date, format.FormatValue)
             && TdFormatCastConsumer.IsComparedValue(ctx))
         {
-            var cleaned = node.Copy(operand: null, RemoveFormat(node.Target), ctx);
+            var cleaned = node.Copy(castOperand: null, RemoveFormat(node.Target), ctx);
             EwiProcessor.AddEwiDecoration(cleaned, ctx,
                 IssueName.FormatOptionTransformedByHelper, CommentPos.Above);
             return cleaned;
         }
 
         if (IsNullLiteralWithDefaultDatePicture(node, format))
-            return node.Copy(operand: null, RemoveFormat(node.Target), ctx);
+            return node.Copy(castOperand: null, RemoveFormat(node.Target), ctx);
 
         return RemoveFormatAndAddWarningFormat(node, ctx, format);
     }
@@ -689,7 +695,7 @@ public class TdCastSpecificationReplacer
         TdFormatDataTypeAttribute format)
     {
         var rendered = TdNumericPictureEmitter.Build(
-            node.CastOperand.Operand.Value1, picture, invertWrapSigns: true);
+            node.CastOperand.Operand.Value1, picture, keepFixedWidth: false);
         // The rendered picture is registered as a character result so that later type resolution
         // treats it as text.
         ctx.AddTransformedNode(rendered, SqlType.Char);
@@ -799,10 +805,10 @@ public class TdCastSpecificationReplacer
         // The TO_DECFLOAT argument uses a copy of a function operand, because the original node is
         // already placed inside TRIM.
         if (operand is SqlFunctionExpr functionOperand)
-            keptOperand = functionOperand.Copy(name: null, arguments: null, ctx);
+            keptOperand = functionOperand.Copy(name: null, argumentList: null, ctx);
         var condition = sql.Eql(
             UnaryCall("TRIM", operand),
-            sql.LiteralExpr(sql.Literal("''", LiteralKind.SqlFormSingleQuotedString)));
+            sql.LiteralExpr(sql.Literal("''", LiteralKind.String)));
 
         var numericOperand = sql.LiteralExpr(sql.Literal("0", LiteralKind.IntegerLiteral));
 
@@ -816,7 +822,7 @@ public class TdCastSpecificationReplacer
         return sql.FunctionExpr(
             sql.SingleNameExpr(sql.Ident("IFF")),
             sql.ArgumentList(
-                Sequence.Create(arguments)));
+                arguments));
     }
 
     private static SqlFunctionExpr UnaryCall(string functionName, TdExpr argument)
@@ -828,7 +834,7 @@ public class TdCastSpecificationReplacer
 
         return SqlEmit.Instance.FunctionExpr(
             SqlEmit.Instance.SingleNameExpr(SqlEmit.Instance.Ident(functionName)),
-            SqlEmit.Instance.ArgumentList(Sequence.Create(arguments)));
+            SqlEmit.Instance.ArgumentList(arguments));
     }
 
 
