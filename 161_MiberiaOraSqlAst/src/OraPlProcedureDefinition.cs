@@ -23,7 +23,7 @@ namespace Miberia.Ora.Sql.Ast;
 /// </summary>
 [Category("DDL Content", true, false)]
 [GrammarElement("NESTED PROCEDURE", true, false)]
-public class OraPlProcedureDefinition : OraPlRoutineElement, IOraTypeDeclElement{
+public class OraPlProcedureDefinition : OraPlRoutineElement, IOraTypeDeclElement, ISqlNestedProcedureDefinition{
    public const string NodeName = "PlProcedureDefinition";
 
    /// <summary>

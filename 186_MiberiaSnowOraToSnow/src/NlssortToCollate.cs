@@ -122,7 +122,7 @@ namespace Miberia.Snow.OraToSnow
         {
             var emit = SqlEmit.Instance;
             return emit.FunctionExpr(
-                expr: emit.SingleNameExpr((SqlIdent)"COLLATE"),
+                name: emit.SingleNameExpr((SqlIdent)"COLLATE"),
                 argumentList: emit.ArgumentList(
                         (Sequence<SqlArgumentBase, SqlComma>)new List<SqlArgumentBase> { node.ArgumentList.Arguments.First,
                             emit.Argument(emit.LiteralExpr((SqlLiteral)newValue))}

@@ -61,7 +61,7 @@ namespace Miberia.Snow.OraToSnow
             // invalid so they do not run.
             result = node;
             EwiProcessor.AddEwiDecoration(result, ctx, IssueName.CommandCommentedOut);
-            PrettyPrinter.CommentOut(ctx.ItemInstance, result);
+            Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, result);
             Decorations.SetInvalidTopLevelObject(ctx.ItemInstance, result);
             return true;
         }
@@ -97,7 +97,7 @@ namespace Miberia.Snow.OraToSnow
                 if (parameter.Equals(NlsNumericCharacters, StringComparison.OrdinalIgnoreCase))
                 {
                     result = node;
-                    PrettyPrinter.CommentOut(ctx.ItemInstance, node);
+                    Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, node);
                     EwiProcessor.AddEwiDecoration(result, ctx, IssueName.OraAlterSessionParameterCommentedOut);
                     return true;
                 }

@@ -22,7 +22,7 @@ public class OraAsOfTimestampReplacer : OraSingleReplaceAstDelegate<OraAsOfFlash
 
     // Timestamp is not supported in Snowflake
     protected override bool IsApplicable(OraAsOfFlashback node, OraToSnowContext context)
-        => node.ScnOrTimestamp.Kind == TokenType.TIMESTAMP;
+        => (int)node.ScnOrTimestamp.Kind == (int)ScnTimestamp.Timestamp;
 
     protected override SfAtBeforeTimeTravel NewNode(OraAsOfFlashback node, OraToSnowContext ctx)
     {

@@ -31,7 +31,7 @@ namespace Miberia.Snow.OraToSnow
     protected override string Key => "BasicCursor";
 
     protected override bool IsApplicable(OraPlCursorDefinition node, OraPreConversionAssessmentContext ctx) =>
-      node.CursorNameParameters.CursorParameters.IsNone
+      !node.CursorNameParameters.CursorParameters.HasValue
       && !ctx.HasNestedCursorExpression;
   }
 }

@@ -30,6 +30,6 @@ namespace Miberia.Snow.OraToSnow
     /// <param name="dataType">Column data type to validate.</param>
     /// <returns>Return true if data type was BINARY_FLOAT.</returns>
     protected override bool ValidateDataType(SqlDataType dataType)
-      => dataType is SqlSimpleDataType typeInfo && typeInfo.TypeAlias.Kind == WellKnown.Keywords.BINARY_FLOAT;
+      => dataType is SqlSimpleDataType typeInfo && typeInfo.TypeAlias.Kind == (Miberia.AnsiSql.AST.Keyword)Miberia.Ora.Sql.Ast.OraTypeAlias.Binary_Float;
   }
 }

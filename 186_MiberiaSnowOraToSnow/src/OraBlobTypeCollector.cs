@@ -31,7 +31,7 @@ namespace Miberia.Snow.OraToSnow
 
     protected override bool IsApplicable(SqlSimpleDataType node, OraPreConversionAssessmentContext ctx)
     {
-      bool isBlob = node.TypeAlias.Kind == WellKnown.Keywords.BLOB;
+      bool isBlob = node.TypeAlias.Kind == (Miberia.AnsiSql.AST.Keyword)SqlTypeAlias.Blob;
       return base.IsApplicable(node, ctx) && isBlob;
     }
   }

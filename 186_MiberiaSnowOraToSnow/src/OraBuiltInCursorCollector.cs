@@ -30,6 +30,6 @@ namespace Miberia.Snow.OraToSnow
     /// <param name="ctx">The pre-conversion assessment context.</param>
     /// <returns>True if the node is applicable; otherwise, false.</returns>
     protected override bool IsApplicable(SqlMemberAccessExpr node, OraPreConversionAssessmentContext ctx) =>
-      node.GetName().Equals("DBMS_SQL.OPEN_CURSOR", StringComparison.OrdinalIgnoreCase);
+      node.GetName(NameFormat.Original).Equals("DBMS_SQL.OPEN_CURSOR", StringComparison.OrdinalIgnoreCase);
   }
 }

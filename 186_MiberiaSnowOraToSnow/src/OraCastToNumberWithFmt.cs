@@ -288,7 +288,7 @@ public static class OraCastToNumberWithFmt
         var scalarTypeName = target.TypeTarget.GetName(NameFormat.Upper);
         // DECFLOAT has no TO_ function of its own, so it maps to TO_NUMBER; other types map to TO_
         // plus the type name.
-        return string.Equals(scalarTypeName, SqlTypeAlias.npmdecfloat_.ToString(), StringComparison.OrdinalIgnoreCase)
+        return string.Equals(scalarTypeName, "DECFLOAT", StringComparison.OrdinalIgnoreCase)
             ? "TO_NUMBER"
             : "TO_" + scalarTypeName;
     }

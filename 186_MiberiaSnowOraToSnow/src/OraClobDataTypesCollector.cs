@@ -32,8 +32,8 @@ namespace Miberia.Snow.OraToSnow
     protected override bool IsApplicable(SqlSimpleDataType node, OraPreConversionAssessmentContext ctx)
     {
       // Check whether the node is CLOB or NCLOB data type
-      var isClobType = node.TypeAlias.Kind == WellKnown.Keywords.CLOB ||
-        node.TypeAlias.Kind == WellKnown.Keywords.NCLOB;
+      var isClobType = node.TypeAlias.Kind == (Miberia.AnsiSql.AST.Keyword)SqlTypeAlias.Clob ||
+        node.TypeAlias.Kind == (Miberia.AnsiSql.AST.Keyword)SqlTypeAlias.NClob;
       return base.IsApplicable(node, ctx) && isClobType;
     }
   }

@@ -666,7 +666,7 @@ public static class OraCompoundDateFormatUtils
     {
         return Sql.FunctionExpr(
             Sql.SingleNameExpr(functionName),
-            Sql.ArgumentList(arguments.Select(argument => Sql.Argument(argument)).ToList()));
+            Sql.ArgumentList((Sequence<SqlArgumentBase, SqlComma>)arguments.Select(argument => (SqlArgumentBase)Sql.Argument(argument)).ToList()));
     }
 
     private static SqlFunctionExpr BuildSubstr(SqlExpr valueExpr, int start, int length)

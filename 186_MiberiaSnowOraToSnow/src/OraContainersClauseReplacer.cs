@@ -24,7 +24,7 @@ public class OraContainersClauseReplacer
     protected override OraNameObjectReference NewNode(OraContainersClause node, OraToSnowContext ctx)
     {
         var opt = TableFactorOptionEmitter.CreateSequence(node.GetOption<SqlAsCorrelationName>());
-        var result = Ora.Sql.Ast.OraEmit.Instance.NameObjectReference(
+        var result = Miberia.Ora.Sql.Ast.OraEmit.Instance.NameObjectReference(
             node.Name,
             opt);
 

@@ -16,5 +16,5 @@ public class OraCursorFoundPropertyCollector : OraBaseAssessmentCollector<OraPlN
     /// All three boolean cursor attributes share one node type, so the keyword tells them apart.
     /// </summary>
     protected override bool IsApplicable(OraPlNamedCursorPercentBoolean node, OraPreConversionAssessmentContext ctx)
-        => ((OraKeyword)node.Keyword).Kind == OraSqlSymbolTableDictionary.OraKeywordKind.FOUND;
+        => (int)node.Keyword.Kind == (int)FoundIsOpenNotFound.Found;
 }

@@ -13,7 +13,7 @@ namespace Miberia.Snow.OraToSnow
         /// </summary>
         protected override bool IsApplicable(OraPlNamedCursorPercentBoolean node, OraPreConversionAssessmentContext ctx)
         {
-            return node.Keyword.Kind == OraSqlKeyWordKind.Found;
+            return (int)node.Keyword.Kind == (int)FoundIsOpenNotFound.Found;
         }
 
         protected override void VisitLogic(OraPlNamedCursorPercentBoolean node, OraPreConversionAssessmentContext ctx)

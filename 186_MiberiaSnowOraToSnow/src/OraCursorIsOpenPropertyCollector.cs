@@ -16,5 +16,5 @@ public class OraCursorIsOpenPropertyCollector : OraBaseAssessmentCollector<OraPl
     /// Matches only the ISOPEN keyword among the boolean cursor attributes.
     /// </summary>
     protected override bool IsApplicable(OraPlNamedCursorPercentBoolean node, OraPreConversionAssessmentContext ctx)
-        => ((OraKeyword)node.Keyword).Kind == OraSqlSymbolTableDictionary.OraKeywordKind.ISOPEN;
+        => (int)node.Keyword.Kind == (int)FoundIsOpenNotFound.IsOpen;
 }

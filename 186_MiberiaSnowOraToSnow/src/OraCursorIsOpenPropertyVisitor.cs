@@ -12,7 +12,7 @@ namespace Miberia.Snow.OraToSnow
         /// </summary>
         protected override bool IsApplicable(OraPlNamedCursorPercentBoolean node, OraPreConversionAssessmentContext ctx)
         {
-            return node.Keyword.Kind == OraSqlKeyWordKind.IsOpen;
+            return (int)node.Keyword.Kind == (int)FoundIsOpenNotFound.IsOpen;
         }
 
         protected override void VisitLogic(OraPlNamedCursorPercentBoolean node, OraPreConversionAssessmentContext ctx)

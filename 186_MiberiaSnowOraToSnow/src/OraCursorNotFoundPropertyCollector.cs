@@ -16,5 +16,5 @@ public class OraCursorNotFoundPropertyCollector : OraBaseAssessmentCollector<Ora
     /// Matches only the NOTFOUND keyword among the boolean cursor attributes.
     /// </summary>
     protected override bool IsApplicable(OraPlNamedCursorPercentBoolean node, OraPreConversionAssessmentContext ctx)
-        => ((OraKeyword)node.Keyword).Kind == OraSqlSymbolTableDictionary.OraKeywordKind.NOTFOUND;
+        => (int)node.Keyword.Kind == (int)FoundIsOpenNotFound.NotFound;
 }

@@ -13,7 +13,7 @@ namespace Miberia.Snow.OraToSnow
         /// </summary>
         protected override bool IsApplicable(OraPlNamedCursorPercentBoolean node, OraPreConversionAssessmentContext ctx)
         {
-            return node.Keyword.Kind == OraSqlKeyWordKind.NotFound;
+            return (int)node.Keyword.Kind == (int)FoundIsOpenNotFound.NotFound;
         }
 
         protected override void VisitLogic(OraPlNamedCursorPercentBoolean node, OraPreConversionAssessmentContext ctx)

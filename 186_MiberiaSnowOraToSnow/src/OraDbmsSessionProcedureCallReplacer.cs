@@ -112,7 +112,7 @@ namespace Miberia.Snow.OraToSnow
             // A no-op call keeps its node but is decorated with the issue, commented out and
             // marked, so the output shows the dropped line with a warning.
             this.EwiProcessor.AddEwiDecoration(node, ctx, issueName);
-            PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, node);
+            Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, node);
             Decorations.SetHasCommentOutMarker(node, ctx.ItemInstance);
             return node;
         }

@@ -26,6 +26,6 @@ namespace Miberia.Snow.OraToSnow
     /// <param name="dataType">Column data type to validate.</param>
     /// <returns>Return true if data type was FLOAT.</returns>
     protected override bool ValidateDataType(SqlDataType dataType)
-      => dataType is SqlSimpleDataType typeInfo && typeInfo.TypeAlias.Kind == WellKnown.Keywords.FLOAT;
+      => dataType is SqlSimpleDataType typeInfo && typeInfo.TypeAlias.Kind == (Miberia.AnsiSql.AST.Keyword)SqlTypeAlias.Float;
   }
 }

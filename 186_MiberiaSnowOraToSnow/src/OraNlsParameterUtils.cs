@@ -68,8 +68,8 @@ namespace Miberia.Snow.OraToSnow
 
             // Any parameter not skipped above is flagged with its raw text as the issue argument.
             string ewiArgument = GetNlsParamName(node);
-            ctx.EwiManager.AddEwiDecoration(result, ctx, IssueNames.AN_Snf_TO_DATE_WITH_NLS_IN_FAMILY_ARGUMENT,
-                arguments: ewiArgument);
+            ctx.EwiManager.AddEwiDecoration(result, ctx, IssueName.NlsParameterNotSupported,
+                args: ewiArgument);
         }
 
         // Splits the NLS parameter into its name and its value, with quotes

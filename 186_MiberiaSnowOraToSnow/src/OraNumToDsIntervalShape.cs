@@ -51,7 +51,7 @@ namespace Miberia.Snow.OraToSnow
         {
             // Preset to true so that a false result still leaves a defined value.
             intervalOnRight = true;
-            if (node.Operator.Kind != Operator.Add && node.Operator.Kind != Operator.Subtraction)
+            if (node.Operator.Kind != Miberia.AnsiSql.AST.Operator.Plus && node.Operator.Kind != Miberia.AnsiSql.AST.Operator.Minus)
             {
                 return false;
             }
@@ -62,7 +62,7 @@ namespace Miberia.Snow.OraToSnow
             intervalOnRight = false;
             // Only addition is commutative, so date - interval matches but interval - date does
             // not.
-            return node.Operator.Kind == Operator.Add && isShift(node.Left, node.Right);
+            return node.Operator.Kind == Miberia.AnsiSql.AST.Operator.Plus && isShift(node.Left, node.Right);
         }
 
         public static (SqlExpr Minuend, SqlExpr Interval) ShiftOperands(SqlBinaryOperation node, bool intervalOnRight)
@@ -129,7 +129,7 @@ namespace Miberia.Snow.OraToSnow
         {
             difference = null;
             if (TryRead(expr, out _, out SqlExpr? amount, out string unit) && unit == DayUnit &&
-                Unwrap(amount!) is SqlBinaryOperation { Operator.Kind: Operator.Subtraction } binary &&
+                Unwrap(amount!) is SqlBinaryOperation { Operator.Kind: Miberia.AnsiSql.AST.Operator.Minus } binary &&
                 !OraDateFormatLiteral.IsTimeBearingDateConversion(binary.Left) &&
                 !OraDateFormatLiteral.IsTimeBearingDateConversion(binary.Right))
             {
@@ -152,15 +152,15 @@ namespace Miberia.Snow.OraToSnow
         {
             SqlExpr unwrapped = Unwrap(operand);
             SqlSymbolType? type = OraTypeSolver.Instance.GetType(unwrapped!, key => context.SymbolResolver.GetSymbol(key), null, false);
-            if (type?.Value == SqlTypes.DateTime)
+            if (type?.Value == SqlType.Date)
             {
                 return true;
             }
             // A name typed as a timestamp still counts as a date when its column symbol is a DATE.
-            if (type?.Value == SqlTypes.Timestamp && unwrapped is SqlExprName name)
+            if (type?.Value == SqlType.Timestamp && unwrapped is SqlExprName name)
             {
                 return context.SymbolResolver.GetSymbol(OraSymbolKeyFactory.Instance.CreateKey(name.GetName(NameFormat.PlainText))) is ColumnSymbol column &&
-                    column.Type?.Value == SqlTypes.DateTime;
+                    column.Type?.Value == SqlType.Date;
             }
             return false;
         }
@@ -217,8 +217,7 @@ namespace Miberia.Snow.OraToSnow
                 {
                     Literal.Kind:
                         LiteralKind.Integer or LiteralKind.Decimal or LiteralKind.Float or
-                        LiteralKind.Number or LiteralKind.QuotedNumber or
-                        LiteralKind.HexNumber
+                        LiteralKind.Number
                 } numeric)
             {
                 literal = numeric;

@@ -33,7 +33,7 @@ namespace Miberia.Snow.OraToSnow
 
     protected override bool IsApplicable(SqlSimpleDataType node, OraPreConversionAssessmentContext ctx) => 
       base.IsApplicable(node, ctx) &&
-      node.TypeAlias.Kind == WellKnown.Keywords.NUMBER;
+      node.TypeAlias.Kind == (Miberia.AnsiSql.AST.Keyword)SqlTypeAlias.Number;
 
     protected override void Visit(SqlSimpleDataType node, OraPreConversionAssessmentContext ctx)
     {

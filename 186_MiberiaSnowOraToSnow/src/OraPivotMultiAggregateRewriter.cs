@@ -104,7 +104,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 var groupingElements = groupingColumns.Select(column =>
                     Sql.GroupingExpr(Sql.SingleNameExpr(column))).ToList();
-                bodyClauses.Add(Sql.GroupBy(groupingElements));
+                bodyClauses.Add(Sql.GroupBy((Sequence<SqlGroupingElement, SqlComma>)groupingElements.Cast<SqlGroupingElement>().ToList()));
             }
 
             var subQuery = Sql.Select(

@@ -130,12 +130,12 @@ namespace Miberia.Snow.OraToSnow
                     sql.RoutineInvocation(
                         sql.SimpleName("PACKAGE_CURSOR.CREATE_CURSOR"),
                         sql.ArgumentList(
-                            Sequence.Create(new List<SqlArgumentBase>
+                            (Sequence<SqlArgumentBase, SqlComma>)new List<SqlArgumentBase>
                             {
                                 sql.Argument(sql.LiteralExpr(quotedName)),
                                 sql.Argument(sql.LiteralExpr(selectQuery)),
                                 sql.Argument(sql.LiteralExpr(openDefinition))
-                            }, (SqlComma)null))
+                            })
                     )));
 
             // Marks the helper as used for every cursor converted.

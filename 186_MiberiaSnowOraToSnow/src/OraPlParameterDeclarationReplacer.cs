@@ -97,7 +97,7 @@ public class OraPlParameterDeclarationReplacer : OraSingleReplaceAstDelegate<Ora
         }
 
         // An OUT or IN OUT parameter with a NULL default still counts as unconvertible.
-        if (description.Mode is ParameterModeKind.None or ParameterModeKind.In &&
+        if (description.Mode is ParameterModeKind.DefaultMode or ParameterModeKind.In &&
             defaultExpression is SqlLiteralExpr { Literal: { Kind: LiteralKind.NullLiteral } })
         {
             return Sql.DefaultClause(Sql.DefaultOptionExpression(defaultExpression));

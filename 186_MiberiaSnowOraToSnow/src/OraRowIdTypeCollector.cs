@@ -32,7 +32,7 @@ namespace Miberia.Snow.OraToSnow
     protected override bool IsApplicable(SqlSimpleDataType node, OraPreConversionAssessmentContext ctx)
     {
       // Check whether the node is ROWID data type
-      bool isRowId = node.TypeAlias.Kind == WellKnown.Keywords.ROWID;
+      bool isRowId = node.TypeAlias.Kind == (Miberia.AnsiSql.AST.Keyword)OraTypeAlias.RowId;
       return base.IsApplicable(node, ctx) && isRowId;
     }
   }

@@ -113,7 +113,7 @@ namespace Miberia.Snow.OraToSnow
 			{
 				// Only top-level assignment statements are rewritten; other statements and nested
 				// blocks are copied unchanged.
-				_ = rewrittenStatements.Add(RewriteStatement(stat, collectionName, iterName, iteratorName));
+				rewrittenStatements.Add(RewriteStatement(stat, collectionName, iterName, iteratorName));
 			}
 
 			var doBody = Sql.ForDoLoopBody(rewrittenStatements.Build());

@@ -53,7 +53,7 @@ namespace Miberia.Snow.OraToSnow
             var variableName = node.VariablesNames.Names.First.GetName(NameFormat.QuotedOrUpperCase);
             // The name gets the resultset suffix, so references elsewhere must apply the same
             // suffix to match.
-            var variableSimpleName = Sql.SimpleName(new SqlIdent(OraCursorVariableUtils.AddResultsetSuffix(variableName)));
+            var variableSimpleName = Sql.SimpleName((SqlIdent)OraCursorVariableUtils.AddResultsetSuffix(variableName));
 
             return Sf.ResultsetDeclaration(variableSimpleName);
         }

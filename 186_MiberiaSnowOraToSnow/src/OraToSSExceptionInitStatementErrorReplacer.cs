@@ -62,7 +62,6 @@ namespace Miberia.Snow.OraToSnow;
             return Sql.ExceptionHandlerSection(
                 DeclareOrExceptionKeyword.Exception,
                 exceptionActionHandler: null,
-                others: null,
                 exceptionHandlers: Sequence.Create(rewrittenHandlers));
         }
 

@@ -40,7 +40,7 @@ namespace Miberia.Snow.OraToSnow
 
             return Sql.ReturnStatement(
                 Sql.FunctionExpr(
-                    Sql.SingleNameExpr(SqlIdent.Create("NULLIF")),
+                    Sql.SingleNameExpr((SqlIdent)"NULLIF"),
                     Sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(arguments))));
         }
     }

@@ -88,7 +88,7 @@ namespace Miberia.Snow.OraToSnow
                         node,
                         ctx,
                         Issues.IssueName.OraRecordFieldAccessInSqlDml,
-                        issueArgs: new[] { node.GetName(NameFormat.Original) });
+                        args: new[] { node.GetName(NameFormat.Original) });
                 }
                 return node;
             }

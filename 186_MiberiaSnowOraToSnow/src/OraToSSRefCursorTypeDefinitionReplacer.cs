@@ -54,11 +54,11 @@ namespace Miberia.Snow.OraToSnow
                 : IssueName.OraRefCursorDeclarationNotResolved;
 
             EwiProcessor.AddEwiDecoration(
-                m: node,
-                ctx: ctx,
+                convertedNode: node,
+                context: ctx,
                 issue: issue,
-                pos: CommentPos.Above,
-                values: nodeName);
+                position: CommentPos.Above,
+                args: nodeName);
 
             // Commenting out happens after the warning is attached, so the warning stays inside
             // the commented-out text.

@@ -127,7 +127,7 @@ namespace Miberia.Snow.OraToSnow
             // identifier comparison; otherwise the outer query could not refer to each column
             // unambiguously.
             if (exposedNames.All(name => name is not null and not "")
-                && exposedNames.Distinct(Utils.SnowflakeIdentifierComparer.Instance).Count() == exposedNames.Count)
+                && exposedNames.Distinct(Miberia.Snow.Common.Utils.SnowflakeIdentifierComparer.Instance).Count() == exposedNames.Count)
             {
                 columnNames = exposedNames.OfType<string>().ToList();
                 return true;

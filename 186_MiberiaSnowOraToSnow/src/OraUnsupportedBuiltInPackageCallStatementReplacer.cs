@@ -59,7 +59,7 @@ namespace Miberia.Snow.OraToSnow;
                 if (oraBuiltInPackageUtils.TryGetRemovedNoOpBuiltInPackageIssue(formattedName, out var removedIssue))
                 {
                     EwiProcessor.AddEwiDecoration(result, ctx, removedIssue);
-                    ctx.ItemInstance.CommentOut(result);
+                    Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, result);
                     return defaultReplacement;
                 }
 

@@ -28,7 +28,7 @@ namespace Miberia.Snow.OraToSnow
             // counted.
             var key = SqlSymbolKeyFactory.Instance.CreateKey(node.GetName(NameFormat.Normal));
             var symbol = ctx.SymbolResolver.GetSymbol(key);
-            return (symbol as IColumnSymbol)?.Type == SqlType.Custom;
+            return (symbol as IColumnSymbol)?.Type == SqlType.UserDefined;
         }
     }
 }

@@ -52,7 +52,7 @@ namespace Miberia.Snow.OraToSnow
             // commented block.
             EwiProcessor.AddEwiDecoration(result, ctx, Snow.Issues.IssueName.SourceNotAvailable, CommentPos.Above, $"Wrapped {type}");
             // Marked as converted even though the code only ends up commented out.
-            node.MarkTransformation(ctx, AssessmentStatus.Converted);
+            node.MarkTransformation(ctx, AssessmentStatus.Migrated);
             PrettyPrinter.CommentOut(ctx.ItemInstance, result);
             // The lines are counted as out of scope because nothing inside a wrapped unit can be
             // translated.

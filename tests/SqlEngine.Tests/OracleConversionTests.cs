@@ -73,7 +73,7 @@ public sealed class OracleConversionTests : IDisposable
         Assert.Contains("IF(:v_total > 100) THEN", classify); // parenthesized once
         Assert.Contains("ELSEIF(:v_total > 10) THEN", classify);
         Assert.Contains("FOR r IN c DO", classify);
-        Assert.Contains("UPDATE orders SET total = total + 1 WHERE id = r.id;", classify);
+        Assert.Contains("UPDATE orders SET total = total + 1 WHERE id = r.ID;", classify); // the record field folds to upper case, as Oracle's
         Assert.Contains("EXCEPTION WHEN NO_DATA_FOUND THEN", classify);
         // NVL and TO_CHAR stay, ROWNUM becomes a row number; the MERGE keeps its form.
         Assert.Contains("SELECT id, NVL(total, 0) AS t, TO_CHAR(created, 'YYYY-MM-DD') AS d FROM orders WHERE seq8() + 1 <= 10;", Converted(output, "report.sql"));

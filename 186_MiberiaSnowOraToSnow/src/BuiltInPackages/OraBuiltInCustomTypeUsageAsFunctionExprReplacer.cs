@@ -69,7 +69,7 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
 
             // The original node is preferred because earlier replacements may have changed the
             // name, and the type lookup needs the source form.
-            var originalFunctionExpr = ctx.ReplaceState.OriginalNode as SqlFunctionExpr ?? node;
+            var originalFunctionExpr = ctx.OriginalNode as SqlFunctionExpr ?? node;
             if (OraCookieTableUsageUtils.IsCookieTableTyped(originalFunctionExpr.Name, ctx)
                 && originalFunctionExpr.ArgumentList.Arguments.OfType<SqlArgument>().FirstOrDefault() is { } cookieArgument)
             {

@@ -122,7 +122,7 @@ public class OraDbmsLobWritePipelineProcedureCallReplacer : OraToSSSingleReplace
         if (ResourceMembers.Contains(calledMember))
         {
             EwiProcessor.AddEwiDecoration(node, ctx, IssueName.TEMP_COMMENTED_CODE_FROM_ORACLE_DBMS_LOB, CommentPos.Prefix, node.Name.GetName(NameFormat.WITHOUT_QUOTING));
-            PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, node);
+            Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, node);
             return node;
         }
 

@@ -52,7 +52,7 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
                 return floorCall;
             }
 
-            return Sql.ExprAlias(floorCall, Sql.AsClause(Sql.SimpleName((SqlIdent)Member), as_: true));
+            return Sql.ExprAlias(floorCall, Sql.AsClause(Sql.SimpleName((SqlIdent)Member), aas: true));
         }
     }
 }

@@ -19,7 +19,7 @@ public class OraAnydataTypeReplacer : OraSingleReplaceAstDelegate<SqlUserDefined
     /// user-defined types are left alone.
     /// </summary>
     protected override bool IsApplicable(SqlUserDefinedType node, OraToSnowContext context)
-        => node.GetDecorationCustomTypeKind(context.ItemInstance) == CustomTypeKind.Anydata;
+        => node.GetDecorationCustomTypeKind(context.ItemInstance) == (int)Utilities.OraCustomTypeUsageTransformationUtils.CustomTypeKind.ANYDATA;
 
     /// <summary>
     /// ANYDATA becomes VARIANT, which can likewise hold values of differing types.

@@ -21,7 +21,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
 		}
 		protected override SqlDataType NewNode(SqlUserDefinedType node, OraToSnowContext ctx)
 		{
-			return Sql.SimpleDataType(SqlDataTypeNames.VARCHAR);
+			return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar));
 		}
 	}
 }

@@ -32,7 +32,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
         protected override SqlDataType CreateType(IType type, SqlDataTypeSize size, ToSnowContext ctx)
         {
             var typeAlias = conversionService?.DisableDateAsTimestamp == true
-                ? SqlTypeAlias._DATE
+                ? SqlTypeAlias.Date
                 : SqlTypeAlias.TIMESTAMP_NTZ;
             // Built without a size, so no precision is carried over.
             return Sql.SimpleDataType(Sql.TypeAliasKeyword(typeAlias), null);

@@ -24,7 +24,7 @@ public class OraBfilenameFunctionReplacer : OraSingleReplaceAstDelegate<SqlFunct
     /// </summary>
     protected override bool IsApplicable(SqlFunctionExpr node, OraToSnowContext context)
     {
-        return FunctionArgumentUtils.GetFunctionName(node, NameFormat.Sql92Like).Equals(Bfilename, StringComparison.OrdinalIgnoreCase);
+        return FunctionArgumentUtils.GetFunctionName(node, NameFormat.Original).Equals(Bfilename, StringComparison.OrdinalIgnoreCase);
     }
 
     protected override SqlFunctionExpr NewNode(SqlFunctionExpr node, OraToSnowContext ctx)

@@ -33,7 +33,7 @@ public class OraBuiltInCollectionConstructorReplacer : OraSingleReplaceAstDelega
             return false;
         }
 
-        var functionName = nameExpr.GetName(NameFormat.Sql92Like);
+        var functionName = nameExpr.GetName(NameFormat.Original);
 
         if (!OraCollectionHelper.IsCollection(context.SymbolResolver, functionName))
         {

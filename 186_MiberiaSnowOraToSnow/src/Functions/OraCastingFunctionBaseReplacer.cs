@@ -35,7 +35,7 @@ public abstract class OraCastingFunctionBaseReplacer : SingleReplaceAstDelegate<
     protected sealed override SqlFunctionExpr NewNode(SqlFunctionExpr node, OraToSnowContext ctx)
     {
         var snowFunctionExpr = CreateResultFunction(node, ctx);
-        _ = OraNlsParameterUtils.AddNlsParamEwiDecoration(node, ctx, ref snowFunctionExpr, true);
+        OraNlsParameterUtils.AddNlsParamEwiDecoration(node, ctx, ref snowFunctionExpr, true);
 
         // Migration status goes on the node as it was before any rewriting, not on the new call.
         var originalNode = (SqlFunctionExpr)ctx.OriginalNode;
@@ -44,15 +44,15 @@ public abstract class OraCastingFunctionBaseReplacer : SingleReplaceAstDelegate<
         var defaultOnConversionError = GetDefaultOnConversionErrorClause(snowFunctionExpr);
         if (defaultOnConversionError != null)
         {
-            _ = EwiProcessor.AddEwiDecoration(snowFunctionExpr, ctx, IssueName.OraToDateReturnValueV2);
-            _ = originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
+            EwiProcessor.AddEwiDecoration(snowFunctionExpr, ctx, IssueName.OraToDateReturnValueV2);
+            originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }
 
         if (HasUnsupportedFormatParam(node, out var unsupportedFormat))
         {
             var args = new[] { node.GetNodeName(), $"WITH FORMAT {unsupportedFormat}" };
-            _ = EwiProcessor.AddEwiDecoration(snowFunctionExpr, ctx, IssueName.OraUnsupportedConversionFormat, default(CommentPos), args);
-            _ = originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
+            EwiProcessor.AddEwiDecoration(snowFunctionExpr, ctx, IssueName.OraUnsupportedConversionFormat, default(CommentPos), args);
+            originalNode.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }
 
         return snowFunctionExpr;

@@ -44,7 +44,7 @@ namespace Miberia.Snow.OraToSnow.Functions
 
             // A missing path still fills the second slot with a NULL literal, so the error and
             // empty arguments keep their positions.
-            SqlExpr jsonPathExpr = node.JsonPathExpr.HasValue ? node.JsonPathExpr.Value : Sql.LiteralExpr(Sql.Literal((LiteralValue)"NULL"));
+            SqlExpr jsonPathExpr = node.JsonPathExpr.HasValue ? node.JsonPathExpr.Value : Sql.LiteralExpr(Sql.Literal((Miberia.AnsiSql.AST.LiteralValue)"NULL"));
             SqlArgument errorExpr = JsonValueHelper.ReplaceErrorClause(node);
             SqlArgument emptyExpr = JsonValueHelper.ReplaceEmptyClause(node);
             // Argument order is fixed as expression, path, error clause, empty clause; the helper

@@ -82,6 +82,6 @@ public class OraRowIdToCharReplacer : OraSingleReplaceAstDelegate<SqlFunctionExp
         // A locator with no recorded target table does not qualify.
         var targetTable = OraDecorations.GetRowIdLocatorTargetTable(unwrappedExpression, ctx.ItemInstance);
         return targetTable != null &&
-               OraRowIdConversionUtils.RequiresScRowUid(targetTable.EmitSqlName(), ctx, this.rowIdLocatorTablesRegistry);
+               OraRowIdConversionUtils.RequiresScRowUid(CommonUtils.EmitSqlName(targetTable), ctx, this.rowIdLocatorTablesRegistry);
     }
 }

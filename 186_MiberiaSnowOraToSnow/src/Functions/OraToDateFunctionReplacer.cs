@@ -260,7 +260,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             var type = ((AnsiTypeSolver)OraTypeSolver.Instance).GetType(expression, key => ((ISymbolResolver)ctx.SymbolResolver).GetSymbol(key))?.Value;
             return type == SqlType.Date ||
                 type == SqlType.Timestamp ||
-                type == SqlType.TimestampWithTz;
+                type == SqlType.Timestamptz;
         }
 
         private SqlExpr GetFirstArgumentExpr(SqlFunctionExpr node)

@@ -29,7 +29,7 @@ public static class OraUnistrFunctionReplacer
             .Replace("\\", "\\u");
         
         return SqlEmit.Instance.FunctionExpr(
-            targs:SqlEmit.Instance.SingleNameExpr("TO_VARCHAR"),
+            name:SqlEmit.Instance.SingleNameExpr("TO_VARCHAR"),
             argumentList: SqlEmit.Instance.ArgumentList(
                 new List<SqlArgumentBase>
                 {

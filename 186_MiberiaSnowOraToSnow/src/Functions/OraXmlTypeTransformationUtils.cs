@@ -221,7 +221,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             // written in that exact case matches.
             return function.Name is SqlMemberAccessExpr access
                 && string.Equals(
-                    access.Member.GetName().RemoveDoubleQuotesWithCaseSensitivity(),
+                    NameManipulationUtils.RemoveDoubleQuotesWithCaseSensitivity(access.Member.GetName()),
                     ExtractMethodName,
                     StringComparison.Ordinal);
         }
@@ -240,7 +240,7 @@ namespace Miberia.Snow.OraToSnow.Functions
                     "An XMLTYPE member-call replacer requires member-access syntax.");
 
             return receiver is ISqlName name
-                ? name.GetName().EmitSqlExprName()
+                ? CommonUtils.EmitSqlExprName(name.GetName())
                 : receiver;
         }
 

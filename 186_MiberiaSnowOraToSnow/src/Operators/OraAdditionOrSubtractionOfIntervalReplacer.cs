@@ -31,7 +31,7 @@ namespace Miberia.Snow.OraToSnow.Operators
         protected override bool IsApplicable(SqlBinaryOperation node, OraToSnowContext context)
         {
             // Only plus and minus are considered; other binary operators pass through untouched.
-            if (node.Operator.Kind is not (Operator.Addition or Operator.Subtraction))
+            if (node.Operator.Kind is not (Miberia.AnsiSql.AST.Operator.Plus or Miberia.AnsiSql.AST.Operator.Minus))
             {
                 return false;
             }
@@ -56,7 +56,7 @@ namespace Miberia.Snow.OraToSnow.Operators
 
         protected override void EnterNode(SqlBinaryOperation node, OraToSnowContext ctx)
         {
-            var operationType = OraTypeSolver.Instance.GetType(node, key => ctx.SymbolResolver.GetSymbol(key: key));
+            var operationType = OraTypeSolver.Instance.GetType(node, key => ctx.SymbolResolver.GetSymbol(key));
 
             // An unresolved type is marked as missing dependencies rather than guessed.
             if (operationType is null)
@@ -123,7 +123,7 @@ namespace Miberia.Snow.OraToSnow.Operators
 
         private SqlSymbolType? GetNodeType(SqlExpr node, OraToSnowContext ctx)
         {
-            return OraTypeSolver.Instance.GetType(node, key => ctx.SymbolResolver.GetSymbol(key: key));
+            return OraTypeSolver.Instance.GetType(node, key => ctx.SymbolResolver.GetSymbol(key));
         }
     }
 }

@@ -86,7 +86,7 @@ namespace Miberia.Snow.OraToSnow.Operators
 
             // Empty string ('') was converted to NULL, Sql.Concat[Str_Null] = Null.
             if ((originalExpr is SqlLiteralExpr sqlLiteralExpr)
-                && sqlLiteralExpr.Literal.Kind == LiteralKind.NullString)
+                && sqlLiteralExpr.Literal.Kind == LiteralKind.Null)
             {
                 return emptyString;
             }

@@ -121,7 +121,6 @@ public class OraDateShiftByFractionalNumToDsIntervalReplacer : OraSingleReplaceA
 		SqlType.Smallint,
 		SqlType.Tinyint,
 		SqlType.Byteint,
-		SqlType.RowId,
-		SqlType.UROWID
+		SqlType.RowId
 	};
 }

@@ -40,7 +40,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
             // OPEN FOR counts as conditional, and its ordinal lets guards placed before every open
             // be found later.
             scopeUsage.RecordOpen(entityKey, cursorVariableName, node,
-                isConditional: true, statementOrdinal: statementOrdinal);
+                isOpenFor: true, statementIndex: statementOrdinal);
         }
     }
 }

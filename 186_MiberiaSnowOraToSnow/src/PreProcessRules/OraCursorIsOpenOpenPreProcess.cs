@@ -28,7 +28,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
             // The statement ordinal orders this open against %ISOPEN close guards in the same
             // scope.
             scopeUsage.RecordOpen(entityKey, cursorVariableName, node,
-                isConditional: false, statementOrdinal: statementOrdinal);
+                isOpenFor: false, statementIndex: statementOrdinal);
         }
     }
 }

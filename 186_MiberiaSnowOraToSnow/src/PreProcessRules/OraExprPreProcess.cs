@@ -128,8 +128,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
                 {
                     // For a qualified column such as t."c"(+), the qualifier without its last part
                     // names the outer-joined table.
-                    string tableName = memberAccessExpr.NameSkipLast()
-                        .RemoveDoubleQuotesWithCaseSensitivity();
+                    string tableName = NameManipulationUtils.RemoveDoubleQuotesWithCaseSensitivity(memberAccessExpr.NameSkipLast());
                     OraDecorations.SetOutJoinedTable(exprOuterJoin, ctx.ItemInstance, tableName);
                     break;
                 }

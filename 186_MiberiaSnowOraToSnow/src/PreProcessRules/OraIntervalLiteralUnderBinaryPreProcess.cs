@@ -28,13 +28,13 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
 
             if (directParent is SqlBinaryOperation
                 {
-                    Operator.Kind: Operator.Addition or Operator.Subtraction
+                    Operator.Kind: Miberia.AnsiSql.AST.Operator.Plus or Miberia.AnsiSql.AST.Operator.Minus
                 })
             {
                 // Direct parent: always needs the conversion (e.g. LENGTH(x) + INTERVAL ...)
                 Decorations.SetDecorationIntervalLiteralUnderBinary(node, ctx.ItemInstance);
             }
-            else if (directParent is SqlBinaryOperation { Operator: { Kind: Operator.Multiplication } }
+            else if (directParent is SqlBinaryOperation { Operator: { Kind: Miberia.AnsiSql.AST.Operator.Multiply } }
                      && HasDateTimeAdditionOrSubtractionAncestor(ctx))
             {
                 Decorations.SetDecorationIntervalLiteralUnderBinary(node, ctx.ItemInstance);
@@ -58,7 +58,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
 
                 if (ancestor is not SqlBinaryOperation
                     {
-                        Operator.Kind: Operator.Addition or Operator.Subtraction
+                        Operator.Kind: Miberia.AnsiSql.AST.Operator.Plus or Miberia.AnsiSql.AST.Operator.Minus
                     } op)
                     continue;
 
@@ -94,6 +94,6 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
         /// stamping.
         /// </summary>
         private static bool IsDateTimeType(SqlType? type)
-            => type is SqlType.Date or SqlType.Timestamp or SqlType.TimestampWithTimeZone;
+            => type is SqlType.Date or SqlType.Timestamp or SqlType.Timestamptz;
     }
 }

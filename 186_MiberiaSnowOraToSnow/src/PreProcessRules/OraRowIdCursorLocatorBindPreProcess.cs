@@ -80,7 +80,7 @@ public class OraRowIdCursorLocatorBindPreProcess : BaseSearchAstDelegate<OraPlCu
         // The final argument is passed as true; the implicit schema is supplied for names given
         // without a schema.
         var tableSymbol = OraRowIdConversionUtils.ResolveTableSymbol(
-            frame.TableFullName.EmitSqlName(),
+            CommonUtils.EmitSqlName(frame.TableFullName),
             ctx.SymbolResolver,
             ctx.CurrentImplicitSchema,
             true);

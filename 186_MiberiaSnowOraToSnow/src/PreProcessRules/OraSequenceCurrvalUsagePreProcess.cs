@@ -41,7 +41,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
                 return;
             }
 
-            var isNextval = node.Keyword.Kind.Equals(Keyword.OP_Sequence_Nextval);
+            var isNextval = node.Keyword.Kind.Equals((Miberia.Ora.Sql.Ast.Keyword)CurrValNextVal.Nextval);
             var (occurrencePath, insideStatement, isStatementConditional) =
                 ComputeOccurrence(node, scope, ctx);
             var usage = OraDecorations.GetSequenceCurrvalUsage(scope, ctx.ItemInstance);

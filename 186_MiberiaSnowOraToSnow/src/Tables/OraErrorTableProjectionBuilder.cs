@@ -217,6 +217,6 @@ public class OraErrorTableProjectionBuilder : IOraErrorTableProjectionBuilder
     private static SqlExplicitCast AsText(SqlExpr expr)
         => Sql.ExplicitCast(
             expr,
-            Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Text))
+            Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar))
         );
 }

@@ -29,7 +29,7 @@ namespace Miberia.Snow.OraToSnow.PreConversionAssessment.Visitors
         protected override bool IsApplicable(
             SqlMemberAccessExpr node,
             OraPreConversionAssessmentContext ctx)
-            => node.GetName()
+            => node.GetName(NameFormat.Original)
                 .Equals("DBMS_SQL.OPEN_CURSOR",
                 StringComparison.OrdinalIgnoreCase);
     }
