@@ -10,9 +10,10 @@ namespace Snowflake.SnowConvert.PythonSnow.Common
     {
         protected override string GetSqlStatementArgumentValue(DbxMagicSqlElement node)
         {
-            // Command.Unit is cast to Atom, which throws for any other node type. Its text is
-            // returned wrapped in double quotes.
-            return $"\"{((Atom)node.Command.Unit).Text}\"";
+            // Command.Unit is cast to Atom, which throws for any other node type. Its text, the
+            // notebook JSON's string, is decoded and returned wrapped in triple double quotes.
+            var text = ((Atom)node.Command.Unit).Text;
+            return $"\"\"\"{(text.StartsWith('"') ? System.Text.Json.JsonSerializer.Deserialize<string>(text) : text)}\"\"\"";
         }
 
         protected override string GetStringLiteralValue(string substring)

@@ -9,8 +9,10 @@ namespace Snowflake.SnowConvert.PythonSnow.Common
     {
         protected override string GetSqlStatementArgumentValue(DbxStringSqlElement node)
         {
-            // Unit is cast to Atom, and its text is returned wrapped in double quotes.
-            return $"\"{((Atom)node.Unit).Text}\"";
+            // Unit is cast to Atom; its text, the notebook JSON's string, is decoded and
+            // returned wrapped in triple double quotes.
+            var text = ((Atom)node.Unit).Text;
+            return $"\"\"\"{(text.StartsWith('"') ? System.Text.Json.JsonSerializer.Deserialize<string>(text) : text)}\"\"\"";
         }
 
         protected override int GetInterpolationCount(DbxStringSqlElement node, string sqlLiteral)

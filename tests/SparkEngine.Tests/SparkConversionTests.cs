@@ -68,6 +68,8 @@ public sealed class SparkConversionTests : IDisposable
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "PythonSnowConvert", "Issues.csv")),
             line => line.StartsWith("SSC-EWI-0001,") && line.Contains("STARTING AT 'CREATE'. EXPECTED 'STATEMENT' GRAMMAR. LAST MATCHING TOKEN WAS 'CREATE'"));
         Assert.True(File.Exists(Path.Combine(output, "Reports", "PythonSnowConvert", "DetailedReport.docx")));
+        // 017's counter has its "*" fallback configuration, so the generic scanner's analyzer runs.
+        Assert.DoesNotContain("KeyNotFoundException", File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(output, "Logs", "GenericScanner"), "*.log"))));
     }
 
     [Fact]
@@ -127,6 +129,9 @@ public sealed class SparkConversionTests : IDisposable
         Assert.Contains("\"source\": \"from snowflake.snowpark.functions import col\\nsales = spark.read.option(", notebook);
         Assert.Contains("\"source\": \"display(sales)\"", notebook);
         Assert.Contains("\"source\": \"SELECT region, COUNT(*) FROM sales GROUP BY region;\"", notebook);
+        // The SQL cell's statement is measured on its decoded text: one literal, its keywords counted.
+        Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SqlStatementsInventory.csv")),
+            line => line.StartsWith("NotebookCell,in,report.py,1,0,\"{\"\"SELECT\"\":1,\"\"FROM\"\":1,\"\"GROUP BY\"\":1}\",") && line.Split("}\",")[1].StartsWith("54,1,0,"));
     }
 
     [Fact]
