@@ -31,7 +31,7 @@ public class BQArrayAccessReplacer : SingleReplaceAstDelegate<SqlArrayAccess, Sq
                     expr: null,
                     dimsExpr: Sql.DimsExpr(GetIndexArgument(indexFunctionExpr)));
                     
-                EwiProcessor.AddEwiDecoration(result, ctx, AnsiIssuesName.ArrayElementAccessNotSupported);
+                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.ArrayAccessProducesNullInsteadOfOutOfBounds);
                 break;
 
             // ORDINAL is one-based, so one is subtracted, e.g. arr[ORDINAL(3)] becomes arr[3 - 1].
@@ -43,7 +43,7 @@ public class BQArrayAccessReplacer : SingleReplaceAstDelegate<SqlArrayAccess, Sq
                         SubtractOneToIndex(GetIndexArgument(indexFunctionExpr))
                     ));
                     
-                EwiProcessor.AddEwiDecoration(result, ctx, AnsiIssuesName.ArrayElementAccessNotSupported);
+                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.ArrayAccessProducesNullInsteadOfOutOfBounds);
                 break;
 
         // Safe forms call the UDF instead of indexing, with no warning attached.
@@ -61,7 +61,7 @@ public class BQArrayAccessReplacer : SingleReplaceAstDelegate<SqlArrayAccess, Sq
 
         default:
             result = node;
-                EwiProcessor.AddEwiDecoration(result, ctx, AnsiIssuesName.ArrayElementAccessNotSupported);
+                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.ArrayAccessProducesNullInsteadOfOutOfBounds);
                 break;
         }
 

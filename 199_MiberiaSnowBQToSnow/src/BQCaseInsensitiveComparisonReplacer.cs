@@ -95,7 +95,7 @@ public class BQCaseInsensitiveComparisonReplacer : SingleReplaceAstDelegate<ISql
 
     private bool IsConcatenatingLikeFormatExpression(ISqlStringComparison node, IList<ISqlExpressionWithValue> arguments)
     {
-        string functionName = ((ISqlNodeWithExpressionArguments)node.GetRightPart()).GetNodeName();
+        string functionName = (node.GetRightPart() as SqlFunctionExpr)?.GetNodeName();
 
         // Exactly three arguments, with a bare '%' first and last; a lone '%' in the middle is not
         // checked.

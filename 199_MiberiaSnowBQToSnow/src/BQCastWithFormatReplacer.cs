@@ -41,7 +41,7 @@ namespace Miberia.Snow.BQToSnow
                 return node;
             }
 
-            bool isSafeCast = node.Cast.Kind == BQSqlTokenKind.SAFE_CAST;
+            bool isSafeCast = node.Cast.Kind == Miberia.BQ.Sql.Ast.Keyword.Safe_Cast;
             // The format is passed through unchanged as a literal after its outer quotes are
             // removed.
             string formatLit = node.FormatString.Literal!.Text.RemoveQuotes();
@@ -59,7 +59,7 @@ namespace Miberia.Snow.BQToSnow
                 SqlDateTimeType { DateTime: SqlTime } => isSafeCast ? FunctionNames.TryToTime : FunctionNames.ToTime,
                 SqlDateTimeType _ when hasNumericTzOffset => isSafeCast ? FunctionNames.TryToTimestampTz : FunctionNames.ToTimestampTz,
                 SqlDateTimeType _ => isSafeCast ? FunctionNames.TryToTimestampNtz : FunctionNames.ToTimestampNtz,
-                SqlSimpleDataType { Value: SqlDataType.String } => FunctionNames.ToChar,
+                SqlSimpleDataType { Value: SqlType.String } => FunctionNames.ToChar,
                 _ => null,
             };
 
@@ -74,7 +74,7 @@ namespace Miberia.Snow.BQToSnow
             var result = Sql.FunctionExpr(
                 Sql.SingleNameExpr(fn),
                 Sql.ArgumentList([
-                    Sql.Argument(node.CastOperand.Operand!),
+                    Sql.Argument((SqlExpr)node.CastOperand.Operand.Value),
                     Sql.Argument(Sql.LiteralExpr(formatLit)),
                 ]));
 

@@ -55,11 +55,11 @@ public class BQDefaultCollateOptionReplacer : SingleReplaceAstDelegate<BQDefault
         // und-ci.
         var collationStr = ((Atom)node.Collate.Literal.First.Literal).Text.Trim('\'').Replace(':', '-');
         var ddlConfigElement = Sf.SimpleDdlConfigurationElement(
-            Sf.DdlConfigurationKeyword(DdlConfigurationOption.Collate), Sf.DdlLiteralConfigurationValue(
+            Sf.DdlConfigurationKeyword(DdlConfigurationOption.DefaultDdlCollation), Sf.DdlLiteralConfigurationValue(
                 (SqlLiteral)collationStr));
 
-        // Marks the original node as transformed, keeping it in the output for reference.
-        ctx.OriginalNode.MarkTransformation(ctx, includeOriginal: true);
+        // Marks the original node as transformed.
+        ctx.OriginalNode.MarkTransformation(ctx);
 
         return ddlConfigElement;
     }

@@ -21,9 +21,9 @@ public class BQExceptReplaceReplacer : SingleReplaceAstDelegate<Miberia.BQ.Sql.A
         if (node.ExceptReplaceFunction.GetName().GetName(NameFormat.SimpleQualified).Equals("EXCEPT", StringComparison.OrdinalIgnoreCase))
         {
             SqlFunctionExpr except = node.ExceptReplaceFunction.Copy(
-                newName: Sql.SingleNameExpr(Exclude));
+                name: Sql.SingleNameExpr(Exclude));
 
-            return node.Copy(ctx:ctx, newExceptReplaceFunction: except);
+            return node.Copy(exceptReplaceFunction: except, trackerTokenSource: ctx);
         }
 
         return node;
@@ -35,7 +35,7 @@ public class BQExceptReplaceReplacer : SingleReplaceAstDelegate<Miberia.BQ.Sql.A
     protected override void EnterNode(Miberia.BQ.Sql.Ast.BQExceptReplaceOperator node, BQToSnowContext ctx)
     {
         // Children are skipped so the column list inside EXCEPT is not rewritten by other rules.
-        ctx.Visitor.SkipChildren(skipTokens: false);
+        ctx.Visitor.SkipChildren();
         base.EnterNode(node, ctx);
     }
 }

@@ -305,15 +305,15 @@ public abstract class BQExecuteImmediateReplacerBase : SingleReplaceAstDelegate<
         foreach (var expr in orderedExprs)
             newItems.Add(firstOriginalItem.Copy(expr, ctx));
 
-        var newUsing = originalUsing.Copy(true, newItems.ToSeq(), true, ctx);
+        var newUsing = originalUsing.Copy(true, Zenletia.Common.AST.Sequence.Create<ISqlUsingItem, SqlComma>(newItems), true, ctx);
 
         var rebuiltBody = BQExecuteImmediateSnowflakeLowering
             .ReplaceUsingClause(bodyExpr, newUsing, ctx);
 
         // Substitute the transformed literal.
-        rebuiltBody = rebuiltBody.Copy(newLiteral, options: null, ctx);
+        rebuiltBody = rebuiltBody.Copy(newLiteral, trackerTokenSource: ctx);
 
         return BQExecuteImmediateSnowflakeLowering
-            .NormalizeAndLowerIfNeeded(execute.Copy(start: null, rebuiltBody, ctx), ctx);
+            .NormalizeAndLowerIfNeeded(execute.Copy(executeBody: rebuiltBody, trackerTokenSource: ctx), ctx);
     }
 }

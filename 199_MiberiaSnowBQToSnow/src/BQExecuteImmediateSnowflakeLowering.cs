@@ -285,7 +285,7 @@ namespace Miberia.Snow.BQToSnow
         private static SfStat CreateLetVariant(SqlName name, SqlExpr valueExpr)
         {
             var assignExpr = SqlAst.LocalVariableAssignExpression(
-                SqlAst.AssignEqual(SqlAst.AssignOperator(AssignOperators.Assign, default(Comments))),
+                SqlAst.AssignEqual(SqlAst.AssignOperator(AssignOperators.ColonAssign, default(Comments))),
                 valueExpr);
             var localDecl = SqlAst.LocalVariableDeclare(
                 SqlAst.NameList((Sequence<SqlName, SqlComma>)new List<SqlName> { name }),

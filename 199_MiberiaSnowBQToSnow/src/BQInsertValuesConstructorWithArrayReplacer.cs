@@ -27,8 +27,8 @@ public class BQInsertValuesConstructorWithArrayReplacer : SingleReplaceAstDelega
             // fails here.
             var select = Sql.Select(
                 Sql.SelectBody(null, (sqlExpr as SqlParenthesizedExpr).Expr, null));
-            query = query is null ? select : Sql.SetOperation(query,
-                Sql.SetOperationPart(Sql.Union(Sql.SetQuantifierAll(default)), select));
+            query = query is null ? select : Sql.SetOperation(query, Zenletia.Common.AST.Sequence.Create<ISqlQuery>(
+                Sql.SetOperationPart(Sql.Union(Sql.SetQuantifierAll(default)), select)));
         }
 
         // With no rows the query stays null.

@@ -59,7 +59,7 @@ namespace Miberia.Snow.BQToSnow
             type = ctx.TypeSolver.GetType(originalArgument);
             // JSON-typed input is passed through as is. Anything else, or an unknown type, is
             // wrapped in PARSE_JSON, which assumes it is JSON text.
-            if (type != null && type.Value == UnidentifiedType.Json)
+            if (type != null && type.Value == SqlType.Json)
             {
                 return argument;
             }

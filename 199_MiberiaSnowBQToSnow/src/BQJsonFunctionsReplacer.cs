@@ -75,7 +75,7 @@ namespace Miberia.Snow.BQToSnow
             var firstArg = ((SqlFunctionExpr)ctx.OriginalNode).ArgumentList.Arguments.First;
             type = ctx.TypeSolver.GetType(firstArg);
             // VARIANT input is already JSON, so PARSE_JSON is skipped.
-            if (type == SqlSymbolType.Variant)
+            if (type == SqlType.VARIANT)
                 return argument;
             var parseJsonArgumentList = Sql.ArgumentList(
                     Sql.Argument(argument)
@@ -88,7 +88,7 @@ namespace Miberia.Snow.BQToSnow
         {
             // A string input gives a string result, so the VARIANT is cast to VARCHAR to keep that
             // type.
-            if (FirstArgumentType == SqlSymbolType.String)
+            if (FirstArgumentType == SqlType.String)
                 return Sql.ExplicitCast(result, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar)));
 
             return result;

@@ -29,17 +29,17 @@ public class BQParseDatetimeReplacer : SingleReplaceAstDelegate<SqlFunctionExpr,
         // The format must be a literal here, because IsApplicable rejects any other first
         // argument.
         string format = FunctionArgumentUtils.ExtractLiteralArgument(node, FormatPosition);
-        string transformedFormat = Utils.FormatTransformer.FormatTransformer.TransformFormat(format, Provider);
+        string transformedFormat = FormatTransformer.TransformFormat(format, Provider, false);
         SqlArgumentBase handledFormat = Sql.Argument(Sql.LiteralExpr(transformedFormat));
         SqlFunctionExpr copy = node.Copy(Sql.SingleNameExpr("TO_TIMESTAMP_NTZ"),
             Sql.ArgumentList(node.ArgumentList.Arguments[1], handledFormat), ctx);
 
         // A warning is attached if any format element has no equivalent or maps to a function,
         // since the result may then differ.
-        if (Utils.FormatTransformer.FormatTransformer.HasUnsupportedFormatElements(format, Provider) ||
-            Utils.FormatTransformer.FormatTransformer.HasFunctionMappings(format, Provider))
+        if (FormatTransformer.HasUnsupportedFormatElements(format, Provider) ||
+            FormatTransformer.HasFunctionMappings(format, Provider))
         {
-            EwiProcessor.AddEwiDecoration(copy, ctx.OriginalNode, ctx, PPR.EWI.NORVEVEX, new[] { format });
+            EwiProcessor.AddEwiDecoration(copy, ctx.OriginalNode, ctx, IssueName.FormatSpecifierNotSupported, Zenletia.Common.AST.CommentPos.Right, new[] { format });
         }
 
         return copy;

@@ -50,7 +50,7 @@ public class BQParseJsonReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, Sql
 
         if (hasWideNumberMode)
         {
-            EwiProcessor.AddEwiDecoration(n, ctx, PPR.EWI.NIMP);
+            EwiProcessor.AddEwiDecoration(n, ctx, IssueName.ParseJsonWideNumberModeRemoved);
         }
 
         return n;

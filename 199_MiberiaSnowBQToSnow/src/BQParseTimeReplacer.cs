@@ -34,15 +34,15 @@ public class BQParseTimeReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, Sql
         // with an inline warning naming format_string.
         if (FunctionArgumentUtils.GetExpression(formatArg) is not SqlLiteralExpr)
         {
-            EwiProcessor.AddEwiDecoration(node, ctx, PPR.EWI.IREG, CommentPos.Right, new[] { FormatParameter });
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.ParameterIsNotALiteralValue, CommentPos.Right, new[] { FormatParameter });
             return node;
         }
 
         string format = FunctionArgumentUtils.ExtractLiteralArgument(node, FormatPosition);
         var formatProvider = new BQParseDateFormatInformationProvider();
         // This check runs on the raw source format before it is transformed.
-        var hasUnsupportedElements = Utils.FormatTransformer.FormatTransformer.HasUnsupportedFormatElements(format, formatProvider);
-        string transformedFormat = Utils.FormatTransformer.FormatTransformer.TransformFormat(format, formatProvider);
+        var hasUnsupportedElements = FormatTransformer.HasUnsupportedFormatElements(format, formatProvider);
+        string transformedFormat = FormatTransformer.TransformFormat(format, formatProvider, false);
 
         SqlLiteralExpr formatLiteral = Sql.LiteralExpr(transformedFormat);
 
@@ -60,7 +60,7 @@ public class BQParseTimeReplacer : SingleReplaceAstDelegate<SqlFunctionExpr, Sql
         if (hasUnsupportedElements)
         {
             // The warning shows the source format with its quotes removed.
-            EwiProcessor.AddEwiDecoration(copy, ctx.OriginalNode, ctx, PPR.EWI.NORVEVEX, new[] { ((string?)format).RemoveQuotes() });
+            EwiProcessor.AddEwiDecoration(copy, ctx.OriginalNode, ctx, IssueName.FormatSpecifierNotSupported, CommentPos.Right, new[] { ((string?)format).RemoveQuotes() });
         }
         return copy;
     }

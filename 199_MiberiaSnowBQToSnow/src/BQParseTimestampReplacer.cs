@@ -28,7 +28,7 @@ public class BQParseTimestampReplacer : SingleReplaceAstDelegate<SqlFunctionExpr
 
         if (FunctionArgumentUtils.GetExpression(formatArg) is not SqlLiteralExpr)
         {
-            EwiProcessor.AddEwiDecoration(node, ctx, PPR.EWI.IREG, CommentPos.Right, [FormatParameter]);
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.ParameterIsNotALiteralValue, CommentPos.Right, [FormatParameter]);
             return node;
         }
 
@@ -69,7 +69,7 @@ public class BQParseTimestampReplacer : SingleReplaceAstDelegate<SqlFunctionExpr
             convertTzFunction,
             Sql.DateTimeType(Sf.TimestampTZ()));
 
-        EwiProcessor.AddEwiDecoration(result, ctx, PPR.EWI.HADS, CommentPos.Right);
+        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.FunctionSupportedButMayHaveFunctionalDifferences, CommentPos.Right);
         return result;
     }
 
@@ -83,7 +83,7 @@ public class BQParseTimestampReplacer : SingleReplaceAstDelegate<SqlFunctionExpr
 
         var provider = new BQParseDateFormatInformationProvider();
 
-        string transformedFormat = Utils.FormatTransformer.FormatTransformer.TransformFormat(logicFormat, provider);
+        string transformedFormat = FormatTransformer.TransformFormat(logicFormat, provider, false);
 
         return Sql.LiteralExpr(transformedFormat);
     }

@@ -53,13 +53,12 @@ namespace Miberia.Snow.BQToSnow
                 Sf.ExceptionData(Sql.Literal(errorCode), Sql.Literal(exceptionMessage))
             );
 
-            var exceptionDeclareStatement = Sql.DeclareStatement(isCursor: true,
-                Sql.DeclarationItemList(Sql.DeclarationItemWithSemiColon(exceptionDeclaration))
+            var exceptionDeclareStatement = Sql.DeclareStatement(true,
+                Sql.DeclarationItemList(Sequence.Create(Sql.DeclarationItemWithSemiColon(exceptionDeclaration)))
             );
 
-            var referencedExceptionName = Sql.ReferencedName(Sql.SimpleName(exceptionName));
-            var raiseStatement = Sql.Raise(Sequence.Create<ISqlRaiseOption>(referencedExceptionName));
-            var raiseStatementSf = Sf.Stat(raiseStatement, isEndingWithSemiColonNoneEwi: true);
+            var raiseStatement = Sf.Raise(Sql.SimpleName(exceptionName));
+            var raiseStatementSf = Sf.Stat(raiseStatement);
 
             // The EWI goes on the raise statement because a dynamic message can't be kept in the
             // declared exception.
@@ -68,7 +67,7 @@ namespace Miberia.Snow.BQToSnow
                 EwiProcessor.AddEwiDecoration(raiseStatementSf, ctx, IssueName.DynamicExceptionMessage, CommentPos.Above, "RAISE USING MESSAGE");
             }
 
-            return Sf.CompoundStat(exceptionDeclareStatement, raiseStatementSf);
+            return Sf.CompoundStat(exceptionDeclareStatement, Sequence.Create<ISqlStatement>(raiseStatementSf));
         }
 
         private static SqlExpr GetMessageExpression(SqlUsing usingClause)

@@ -24,9 +24,9 @@ namespace Miberia.Snow.BQToSnow
             {
                 // An operand whose resolved type is not known to be a string is wrapped in
                 // TO_VARCHAR. Operands already of string type are passed through directly.
-                SqlExpr coerceOrIdentity = ctx.TypeSolver.GetType((SqlExpr)operand, null!) is not { Value: SqlDataType.String }
-                    ? Sql.FunctionExpr(Sql.SingleNameExpr(FunctionNames.ToVarchar), Sql.ArgumentList([Sql.Argument((SqlExpr)operand)]))
-                    : (SqlExpr)operand;
+                SqlExpr coerceOrIdentity = ctx.TypeSolver.GetType((SqlExpr)operand.Value, null!) is not { Value: SqlType.String }
+                    ? Sql.FunctionExpr(Sql.SingleNameExpr(FunctionNames.ToVarchar), Sql.ArgumentList([Sql.Argument((SqlExpr)operand.Value)]))
+                    : (SqlExpr)operand.Value;
                 return Sf.TryCastFunction(coerceOrIdentity, castType.TypeTarget);
             }
 

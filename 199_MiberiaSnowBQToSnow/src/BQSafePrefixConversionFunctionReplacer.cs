@@ -77,7 +77,7 @@ public class BQSafePrefixConversionFunctionReplacer : SingleReplaceAstDelegate<S
         BQToCharDateFormatInformationProvider formatProvider = new();
         // BigQuery puts the format first and the value second; Snowflake TRY_TO_DATE takes value
         // then format, so the arguments are swapped below.
-        string snowflakeFormat = FormatTransformer.TransformFormat(bqFormat, formatProvider, isDate: false);
+        string snowflakeFormat = FormatTransformer.TransformFormat(bqFormat, formatProvider, false);
 
         SqlArgumentBase valueArg = node.ArgumentList.Arguments[ParseDateValuePosition];
         SqlArgument formatLiteral = Sql.Argument(Sql.LiteralExpr(snowflakeFormat), null);

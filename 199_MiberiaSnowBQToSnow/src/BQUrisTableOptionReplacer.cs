@@ -58,7 +58,7 @@ public class BQUrisTableOptionReplacer : BQDdlOptionReplacer
         // One or more URIs had no file path, so their pattern entries are only placeholders.
         if (placeholderCounter > 0)
         {
-            EwiProcessor.AddEwiDecoration(patternOption, ctx, BQIssues.BQ0507_URIS_FILE_PATH_PLACEHOLDER);
+            EwiProcessor.AddEwiDecoration(patternOption, ctx, IssueName.PatternNotResolved);
         }
 
         var locationOption = Sql.NameExprValue(
@@ -66,7 +66,7 @@ public class BQUrisTableOptionReplacer : BQDdlOptionReplacer
                                         true,
                                         Sql.SingleNameExpr("@EXTERNAL_STAGE"));
 
-        EwiProcessor.AddEwiDecoration(locationOption, ctx, BQIssues.BQ0505_URIS_SET_TO_STAGE, externalLocation);
+        EwiProcessor.AddEwiDecoration(locationOption, ctx, IssueName.ExternalTableRequiresExternalStage, default(CommentPos), externalLocation);
 
         // The LOCATION option is passed through the context and PATTERN is returned in place of
         // URIS.

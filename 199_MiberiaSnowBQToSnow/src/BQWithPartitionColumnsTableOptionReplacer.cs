@@ -25,7 +25,7 @@ public class BQWithPartitionColumnsTableOptionReplacer : SingleReplaceAstDelegat
     protected override BQWithPartitionColumnsTableOption NewNode(BQWithPartitionColumnsTableOption node, BQToSnowContext ctx)
     {
         var processedNode = node;
-        EwiProcessor.AddEwiDecoration(processedNode, ctx, BQIssues.BQ0512_PART_COLUMNS_NOT_SUPPORTED);
+        EwiProcessor.AddEwiDecoration(processedNode, ctx, IssueName.HivePartitionedExternalTableNotSupported);
         return processedNode;
     }
 }

@@ -34,7 +34,7 @@ namespace Miberia.Snow.RSToSnow
                 return false;
 
             var procedureSymbol = context.SymbolResolver
-                .GetSymbol<IProcedureSymbol>(sqlCall.RoutineInvocation.RoutineName, allowAmbiguity: true);
+                .GetSymbol<IProcedureSymbol>(sqlCall.RoutineInvocation.RoutineName, true);
             if (procedureSymbol is null)
                 return false;
 
@@ -48,7 +48,7 @@ namespace Miberia.Snow.RSToSnow
         {
             SqlCall sqlCall = (SqlCall) node.Stat;
             var parameters = ctx.SymbolResolver
-                .GetSymbol<IProcedureSymbol>(sqlCall.RoutineInvocation.RoutineName, allowAmbiguity: true)
+                .GetSymbol<IProcedureSymbol>(sqlCall.RoutineInvocation.RoutineName, true)
                 .GetParameters(ctx.SymbolResolver.KeyFactory);
 
             // Null when the call has no argument list; every parameter then falls through without

@@ -1,6 +1,7 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common.AST;
 using Miberia.Snow.Common;
 
 namespace Miberia.Snow.RSToSnow
@@ -27,8 +28,8 @@ namespace Miberia.Snow.RSToSnow
         /// </summary>
         protected override SqlCaseStatement NewNode(SqlCaseStatement node, RSToSnowContext ctx)
         {
-            var elseClause = Sql.CaseElseStatement(Sf.Stat(Sql.Raise(Sql.ReferencedName(Sql.SimpleName(Sql.Ident(ExceptionName)))), unchanged: true));
-            return node.Copy(elseClauses: elseClause, unchanged: false);
+            var elseClause = Sql.CaseElseStatement(Sequence.Create<ISqlStatement>(Sf.Stat(Sf.Raise(Sql.SimpleName(Sql.Ident(ExceptionName))))));
+            return node.Copy(elseCase: Option.New(elseClause), trackerTokenSource: ctx);
         }
     }
 }

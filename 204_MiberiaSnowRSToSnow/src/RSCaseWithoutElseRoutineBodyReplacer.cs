@@ -2,6 +2,7 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common.AST;
 using Miberia.Snow.Common;
 
 namespace Miberia.Snow.RSToSnow
@@ -25,8 +26,8 @@ namespace Miberia.Snow.RSToSnow
         protected override SqlRoutineBodyDollarQuote NewNode(SqlRoutineBodyDollarQuote node, RSToSnowContext ctx)
         {
             var exDec = RSCaseWithoutElseUtils.EmitExceptionDeclareItem();
-            var itemList = Sql.DeclarationItemList(exDec);
-            var declareStatement = Sql.DeclareStatement(unchanged: true, itemList);
+            var itemList = Sql.DeclarationItemList(Sequence.Create(exDec));
+            var declareStatement = Sql.DeclareStatement(true, itemList);
 
             var body = node.Statements.ToList();
             // Index 0 places the declaration before every statement that may raise it.

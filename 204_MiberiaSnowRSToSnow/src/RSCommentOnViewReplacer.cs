@@ -20,13 +20,12 @@ namespace Miberia.Snow.RSToSnow
         public override PriorityLevel SCPriority => PriorityLevel.High;
 
         /// <summary>
-        /// Only applies when the commented object resolves to a materialized view in the current
-        /// scope, without searching parent scopes.
+        /// Only applies when the commented object resolves to a materialized view.
         /// </summary>
         protected override bool IsApplicable(SqlCommentOn node, PgToSnowContext context) 
             => node.CommentedObjectType.HasValue &&
                 node.CommentedObjectType.Value is PgCommentOnObject commentOnObject && 
-                context.SymbolResolver.GetSymbol<IMaterializedViewSymbol>(commentOnObject.ObjectName, searchInParent: false) is not null;
+                context.SymbolResolver.GetSymbol<IMaterializedViewSymbol>(commentOnObject.ObjectName) is not null;
 
         protected override SfCommentOn NewNode(SqlCommentOn node, PgToSnowContext ctx)
         {
@@ -38,7 +37,7 @@ namespace Miberia.Snow.RSToSnow
             // The source comment text is kept as is alongside the rewritten statement.
             var asIsComment = BuildAsIsComment(node);
 
-            return Sf.CommentOn(unChanged: true, commentedObjectType: temporarilyViewCommented, asIsComment: asIsComment);
+            return Sf.CommentOn(commentedObjectType: temporarilyViewCommented, asIsComment: asIsComment);
         }
     }
 }

@@ -190,7 +190,7 @@ namespace Miberia.Snow.RSToSnow
 		}
 
 		private static ISqlCreateTableStart CreateIcebergTableStart(ISqlCreateTableStart originalStart)
-			=> Sf.CreateIcebergTableStart(originalStart.GetOrReplace(), null, originalStart.GetIfNotExists());
+			=> Sf.CreateIcebergTableStart(originalStart.GetOrReplace(), null, (originalStart as SqlCreateExternalTableStart)?.GetIfNotExists());
 
 		private ISqlTableElement AdjustIcebergColumnType(ISqlTableElement element, RSToSnowContext ctx)
 		{
@@ -219,7 +219,7 @@ namespace Miberia.Snow.RSToSnow
 
 			if (colDef.ColumnType.Value is SqlSimpleDataType simpleType)
 			{
-				if (simpleType.Value == SqlDataType.UUID)
+				if (simpleType.Value == (SqlType)Miberia.Pg.Sql.Ast.PgType.Uuid)
 				{
 					// UUID and spatial columns keep their original type and only get an inline
 					// issue comment, so the output still names a type the target format cannot

@@ -55,10 +55,9 @@ namespace Miberia.Snow.RSToSnow
 
             result = dynamicTableReplacer.Replace(
                 node.ViewName,
-                node.QueryExpression,
+                node.QueryExpression.Value,
                 ctx,
-                tableOptions,
-                scdType2Mode: false);
+                tableOptions);
 
             // Runs on the built dynamic table, so it sees the converted query.
             dynamicTableReplacer.CheckForIntervalColumns(result, node.ViewName, ctx);

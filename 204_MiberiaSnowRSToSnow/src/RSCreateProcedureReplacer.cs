@@ -18,6 +18,13 @@ namespace Miberia.Snow.RSToSnow
     [Export("RS->Snow", typeof(IExtensibleAstDelegate))]
     public class RSCreateProcedureReplacer : PgCreateProcedureReplacer
     {
+        /// <summary>
+        /// A procedure holding a parenthesized CTAS is RSParenthesizedCtasProcedureReplacer's, which runs this
+        /// translation itself; converting it twice wrote its COMMENT twice.
+        /// </summary>
+        protected override bool IsApplicable(SqlCreateProcedure node, PgToSnowContext context)
+            => !RSDecorations.IsParenthesizedCtasProcedure(node, context.ItemInstance) && base.IsApplicable(node, context);
+
         protected override bool ReplaceTopLevel(SqlCreateProcedure node, PgToSnowContext ctx, out SqlCreateProcedure result)
         {
             if (!base.ReplaceTopLevel(node, ctx, out result))

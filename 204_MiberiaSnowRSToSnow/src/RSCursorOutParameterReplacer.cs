@@ -58,7 +58,7 @@ namespace Miberia.Snow.RSToSnow
         {
             // Only the type changes; the parameter keeps its name so the body's references still
             // resolve, now to a temp table name.
-            var tempTableType = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.SFTOTALIAS));
+            var tempTableType = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR));
             return Sql.ParameterDeclarationValue(tempTableType, name: node.Name.Value);
         }
 

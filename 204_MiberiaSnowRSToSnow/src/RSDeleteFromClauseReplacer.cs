@@ -27,8 +27,8 @@ namespace Miberia.Snow.RSToSnow
 
     protected override SqlFromClause NewNode(SqlFromClause node, RSToSnowContext ctx)
     {
-      // A copy that keeps origin code where possible leaves the clause as written in the source.
-      return node.Copy(preferOriginCodeIfPossible: true, ctx: ctx);
+      // The copy leaves the clause as written in the source.
+      return node.Copy(trackerTokenSource: ctx);
     }
   }
 }

@@ -39,9 +39,9 @@ namespace Miberia.Snow.RSToSnow
             // the base reconstruction.
             if (branch is RSStat rsStat && rsStat.Stat is SqlTruncateTableStatement)
             {
-                // fixNotPrintedNodes is passed so that nodes not printed otherwise are still
+                // forcePrettying is passed so that nodes not printed otherwise are still
                 // included.
-                return CommonUtils.PrettyPrint(branch, ctx.CurrentFileLocator, fixNotPrintedNodes: true);
+                return CommonUtils.PrettyPrint(branch, ctx.CurrentFileLocator, forcePrettying: true);
             }
 
             return base.PrettyPrintBranchForReconstruction(branch, ctx);

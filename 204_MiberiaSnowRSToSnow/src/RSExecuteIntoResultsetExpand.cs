@@ -59,7 +59,7 @@ public static class RSExecuteIntoResultsetExpand
         // targets by position.
         var args = into.Arguments.ToList();
         SqlFetchStatementInto fetchAction = Sql.FetchStatementInto(Sql.Into(args));
-        return Statement(Sql.FetchStatement(Sql.FetchName(Sql.SimpleName((SqlIdent)cursorName)), fetchAction: fetchAction));
+        return Statement(Sql.FetchStatement(Sql.FetchName(Sql.SimpleName((SqlIdent)cursorName)), action: fetchAction));
     }
 
     private static RSStat Statement(ISqlStatement statement)

@@ -51,7 +51,7 @@ public class RSExecuteIntoResultsetReplacer : SingleReplaceAstDelegate<SqlExecut
 
         // Only expression and named-variable bodies are lowered; any other body shape is left as
         // it is.
-        if (node.ExecuteBody is not (SqlExecuteBodyExpr or SqlExecuteBodyName) body)
+        if (node.ExecuteBody is not { } body || body is not (SqlExecuteBodyExpr or SqlExecuteBodyName))
         {
             return false;
         }
@@ -176,7 +176,7 @@ public class RSExecuteIntoResultsetReplacer : SingleReplaceAstDelegate<SqlExecut
     private static bool TryGetStringLiteralText(SqlExpr expression, out string text)
     {
         if (expression is SqlLiteralExpr { Literal: { } literal }
-            && (literal.Kind == Miberia.AnsiSql.AST.LiteralKind.SingleQuoted || literal.Kind == Miberia.AnsiSql.AST.LiteralKind.DollarQuoted))
+            && literal.Kind == Miberia.AnsiSql.AST.LiteralKind.String)
         {
             text = literal.Text ?? string.Empty;
             return true;

@@ -28,7 +28,7 @@ namespace Miberia.Snow.RSToSnow
         /// </summary>
         protected override bool IsApplicable(PgLikePredicate node, RSToSnowContext context) 
             => !node.Not.HasValue &&  
-                (node.LikeOperator.Kind == Miberia.AnsiSql.AST.Operator.LikeRegexOpEx || node.LikeOperator.Kind == Miberia.AnsiSql.AST.Operator.InsensitiveLikeRegexOpEx) &&     // Case insensitive only
+                (node.LikeOperator.Kind == Miberia.Pg.Sql.Ast.Operator.IlikeOp || node.LikeOperator.Kind == Miberia.Pg.Sql.Ast.Operator.NotIlikeOp) &&     // Case insensitive only
                 RSAsciiCaseFolder.KeepsEscapeMeaning(node.EscapeSpecifier.Value);
 
         protected override SqlLikeExpression NewNode(PgLikePredicate node, RSToSnowContext ctx)
@@ -43,7 +43,7 @@ namespace Miberia.Snow.RSToSnow
         /// The negated insensitive operator maps to NOT LIKE; the plain one has no NOT keyword.
         /// </summary>
         private static SqlNotKeyword? CreateNotKeyword(PgLikePredicate node)
-            => node.LikeOperator.Kind == Miberia.AnsiSql.AST.Operator.InsensitiveLikeRegexOpEx ? Sql.NotKeyword() : null;
+            => node.LikeOperator.Kind == Miberia.Pg.Sql.Ast.Operator.NotIlikeOp ? Sql.NotKeyword() : null;
 
     }
 }

@@ -28,7 +28,7 @@ namespace Miberia.Snow.RSToSnow
             var columns = new List<SqlExpr> { Sql.SingleNameExpr(column.Name) };
             var expressions = new List<SqlExpr> { Sql.SingleNameExpr("DEFAULT") };
             // Rewrites the statement into the form INSERT INTO t (col) VALUES (DEFAULT).
-            var by = Sql.InsertValuesConstructor(Sql.InsertColumnList(columns), tableValueConstructor: expressions, sourceIdentityInsert: true);
+            var by = Sql.InsertValuesConstructor(Sql.InsertColumnList(columns), tableValueConstructor: expressions);
             return node.Copy(insertBody: by);
         }
 

@@ -34,6 +34,10 @@ public class RSParenthesizedCtasProcedureReplacer : RSCreateProcedureReplacer
 {
 	public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
+	/// <summary>Only procedures holding a parenthesized CTAS; RSCreateProcedureReplacer converts the others.</summary>
+	protected override bool IsApplicable(SqlCreateProcedure node, PgToSnowContext context)
+		=> RSDecorations.IsParenthesizedCtasProcedure(node, context.ItemInstance);
+
 	protected override bool ReplaceTopLevel(SqlCreateProcedure node, PgToSnowContext ctx, out SqlCreateProcedure result)
 	{
 		if (!RSDecorations.IsParenthesizedCtasProcedure(node, ctx.ItemInstance))
@@ -58,17 +62,11 @@ public class RSParenthesizedCtasProcedureReplacer : RSCreateProcedureReplacer
 		SqlCreateProcedureStart temporaryStart = start.Copy(Sequence.Create(startOptions), ctx);
 
 		SqlRoutineBody routineBody = AddReturnStatement(result.RoutineBody, ctx);
-		// The null arguments keep the converted procedure's name, parameters and other parts; only
-		// the start and the body change.
+		// The copy keeps the converted procedure's name, parameters and other parts; only the start
+		// and the body change.
 		result = converted.Copy(
 			procedureStart: temporaryStart,
-			name: null,
-			parameters: null,
-			returns: null,
-			characteristics: null,
-			comment: null,
-			executeAs: null,
-			routineBody: routineBody, ctx);
+			routineBody: routineBody, trackerTokenSource: ctx);
 
 		return true;
 	}

@@ -25,7 +25,7 @@ namespace Miberia.Snow.RSToSnow
             var pivotUnpivotQuery = context.GetParents().FirstOfType<RSPivotUnPivotQuery>(context);
             // Flags only an alias on a literal inside an IN list, and only when the enclosing
             // query is not a PIVOT; a missing pivot/unpivot ancestor also counts as not PIVOT.
-            return columnAlias?.Expr is SqlLiteralExpr && pivotUnpivotQuery is not {PivotUnpivotkeyword.Kind: TokenKind.Pivot};
+            return columnAlias?.Expr is SqlLiteralExpr && pivotUnpivotQuery is not {PivotUnpivotkeyword.Kind: Miberia.AnsiSql.AST.Keyword.Pivot};
         }
 
         protected override IssueName IssueToApply(SqlAsClause node, RSToSnowContext ctx)

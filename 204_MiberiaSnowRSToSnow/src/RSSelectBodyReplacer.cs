@@ -71,10 +71,10 @@ public class RSSelectBodyReplacer : SingleReplaceAstDelegate<SqlSelectBody, SqlS
 
             var onCondition = group.Select(predicate => (SqlExpr)RemoveOuterJoinMarker(predicate.Predicate, ctx))
                 .Aggregate((left, right) => Sql.And(left, right));
-            var joinType = Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Left), canOmitOuter: true);
+            var joinType = Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Left));
             currentTable = Sql.JoinedTable(
                 currentTable,
-                Sql.NaturalQualifiedJoin(joinType: joinType, right: rightTable, joinSpec: Sql.OnCondition(onCondition)));
+                Sql.NaturalQualifiedJoin(type: joinType, tableReference2: rightTable, specification: Sql.OnCondition(onCondition)));
         }
 
         var residualCondition = GetResidualCondition(node.WhereClause?.Condition, ctx);
@@ -85,7 +85,7 @@ public class RSSelectBodyReplacer : SingleReplaceAstDelegate<SqlSelectBody, SqlS
             {
                 // The new FROM holds only the joined chain. Any table that is neither preserved
                 // nor optional is not carried over.
-                clauses.Add(Sql.FromClause(true, elements: Sequence.Create<SqlFromElement, SqlComma>(currentTable)));
+                clauses.Add(Sql.FromClause(true, tables: Sequence.Create<SqlFromElement, SqlComma>(currentTable)));
                 continue;
             }
 

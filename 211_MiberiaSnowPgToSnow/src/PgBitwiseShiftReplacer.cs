@@ -6,6 +6,7 @@ using Miberia.AnsiSql.SymbolTable;
 using Miberia.Common.SymbolTable;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
+using Zenletia.Common.AST;
 
 namespace Miberia.Snow.PgToSnow;
 
@@ -25,8 +26,8 @@ public class PgBitwiseShiftReplacer : SingleReplaceAstDelegate<SqlCalculationOpe
     private const string ShiftLeftUdf = "INTEGER_BITSHIFTLEFT_UDF";
     private readonly Dictionary<Operator, string> bitwiseShiftOperators = new()
     {
-        {Operator.ShiftRight, "BITSHIFTRIGHT"},
-        {Operator.ShiftLeft, "BITSHIFTLEFT"}
+        {Operator.DoubleGT, "BITSHIFTRIGHT"},
+        {Operator.DoubleLT, "BITSHIFTLEFT"}
     };
 
     /// <summary>
@@ -39,7 +40,6 @@ public class PgBitwiseShiftReplacer : SingleReplaceAstDelegate<SqlCalculationOpe
         {SqlType.Double, BigIntSize},
         {SqlType.Integer, IntSize},
         {SqlType.Int, IntSize},
-        {SqlType.MediumInt, IntSize},
         {SqlType.Smallint, SmallIntSize},
         {SqlType.Tinyint, SmallIntSize}
     };
@@ -50,9 +50,9 @@ public class PgBitwiseShiftReplacer : SingleReplaceAstDelegate<SqlCalculationOpe
     /// </summary>
     private readonly HashSet<SqlType> bitTypes =
     [
-        SqlType.BinaryBlob,
-        SqlType.VarBinaryBlob,
-        SqlType.VarBinaryBlobLegacy
+        SqlType.Blob,
+        SqlType.Varbinary,
+        SqlType.BinaryLargeObject
     ];
     
     /// <summary>
@@ -61,13 +61,13 @@ public class PgBitwiseShiftReplacer : SingleReplaceAstDelegate<SqlCalculationOpe
     /// </summary>
     private readonly HashSet<SqlType> binaryTypes =
     [
-        SqlType.UnModeledBytea,
+        SqlType.Bytea,
         SqlType.BinaryVarying,
         SqlType.Char,
-        SqlType.VarCharLegacy
+        SqlType.Varchar
     ];
 
-    public override PriorityLevel SCPriority => OperatorReplacersScPriority;
+    public override PriorityLevel SCPriority => PriorityLevel.High;
 
     protected override bool IsApplicable(SqlCalculationOperation node, PgToSnowContext context)
         => node is SqlLShift or SqlRShift;
@@ -82,14 +82,14 @@ public class PgBitwiseShiftReplacer : SingleReplaceAstDelegate<SqlCalculationOpe
         if (operandType == null)
         {
             var unknownType = GenerateBitShiftFunction(node);
-            EwiProcessor.AddEwiDecoration(unknownType, ctx, IssueName.PgBitwiseOperatorOperands,
+            EwiProcessor.AddEwiDecoration(unknownType, ctx, IssueName.PgBitwiseOperatorOperands, CommentPos.Left,
                 FunctionArgumentUtils.GetFunctionName(unknownType));
             return unknownType;
         }
 
         if (bitTypes.Contains(operandType.Value))
         {
-            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.PgBitwiseTypeNotSupported, node.GetFriendlyName());
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.PgBitwiseTypeNotSupported, CommentPos.Left, node.GetFriendlyName());
             return node;
         }
 

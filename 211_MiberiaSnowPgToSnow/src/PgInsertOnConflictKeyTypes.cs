@@ -17,25 +17,17 @@ namespace Miberia.Snow.PgToSnow
         private static readonly HashSet<SqlType> IntegerTypes = new HashSet<SqlType>
         {
             SqlType.Number,
-            SqlType.Int16,
-            SqlType.Int32,
-            SqlType.Int64,
+            SqlType.Smallint,
+            SqlType.Integer,
+            SqlType.Bigint,
             SqlType.Int,
-            SqlType.Int128,
-            SqlType.Int256,
-            SqlType.UInt8,
-            SqlType.UInt16,
-            SqlType.UInt32,
-            SqlType.UInt64,
-            SqlType.UInt128,
-            SqlType.UInt256
+            SqlType.Int8
         };
 
         private static readonly HashSet<SqlType> DecimalTypes = new HashSet<SqlType>
         {
             SqlType.Decimal,
-            SqlType.BigNumeric,
-            SqlType.BigDecimal,
+            SqlType.Dec,
             SqlType.Numeric
         };
 

@@ -43,8 +43,8 @@ public static class PgInsertOnConflictMergeBuilder
                 update,
                 null,
                 null,
-                isMatched: shape.UpdateCondition != null,
-                condition: shape.UpdateCondition));
+                and: shape.UpdateCondition != null,
+                searchCondition: shape.UpdateCondition));
         }
 
         // The inserted values read the source through the "excluded" correlation name. Both source
@@ -67,8 +67,8 @@ public static class PgInsertOnConflictMergeBuilder
             insert,
             Sql.NotKeyword(),
             null,
-            isMatched: null,
-            condition: null));
+            and: null,
+            searchCondition: null));
 
         // Without assignments the conflicts are ignored, so the source is deduplicated first. With
         // assignments every incoming row is used as it is.
@@ -84,7 +84,7 @@ public static class PgInsertOnConflictMergeBuilder
             Sql.MergeTargetName(shape.Target),
             Sql.MergeUsingTableReference(source),
             searchCondition,
-            isInto: true,
+            into: true,
             shape.Alias,
             Zenletia.Common.AST.Sequence.Create<ISqlMergeMatchOperation>(operations));
     }
@@ -139,9 +139,9 @@ public static class PgInsertOnConflictMergeBuilder
 
         if (shape.Rows == null)
         {
-            ISqlQuery? query = shape.Query;
+            ISqlQuery? sourceQuery = shape.Query;
             // A query source with no Query produces null, which makes Build return null.
-            return query == null ? null : Sql.DerivedTableFactor(Sql.SubQuery(query), factorOptions);
+            return sourceQuery == null ? null : Sql.DerivedTableFactor(Sql.SubQuery(sourceQuery), factorOptions);
         }
 
         List<List<SqlExpr>> rows = shape.Rows

@@ -18,13 +18,15 @@ public class PgPatternMatchingHelper : IPatternMatchingHelper
     /// The C# literal is two backslash characters.
     /// </summary>
     private const string DefaultEscape = "\\\\";
-    private readonly IEwiProcessor ewiProcessor;
     private readonly FrozenSet<string> collateConstraintTypeNames;
 
+    /// <summary>
+    /// The issue is added through the conversion context's EWI processor: importing IEwiProcessor here
+    /// closed an import cycle through the assessment setup in the Greenplum composition.
+    /// </summary>
     [ImportingConstructor]
-    public PgPatternMatchingHelper(IEwiProcessor ewiProcessor, [ImportMany] IEnumerable<ICollateColumnConstraint> collateColumnConstraints)
+    public PgPatternMatchingHelper([ImportMany] IEnumerable<ICollateColumnConstraint> collateColumnConstraints)
     {
-        this.ewiProcessor = ewiProcessor;
         // The SqlCollate type name is always included, and matching is case-insensitive, so
         // duplicate names in any casing collapse to one entry.
         collateConstraintTypeNames = collateColumnConstraints.Select(constraint => constraint.ConstraintTypeName)
@@ -51,7 +53,7 @@ public class PgPatternMatchingHelper : IPatternMatchingHelper
             return expression;
         }
 
-        ewiProcessor.AddEwiDecoration(expression, context, Miberia.Snow.Issues.Ewi.SNOWCNVRT260);
+        context.EwiProcessor.AddEwiDecoration(expression, context, IssueName.DisableCollateClause);
 
         return CreateCollateFunction(expression);
     }
@@ -83,7 +85,7 @@ public class PgPatternMatchingHelper : IPatternMatchingHelper
             return false;
         }
 
-        SqlSymbolKey key = SqlSymbolKeyFactory.Instance.CreateKey(name);
+        var key = SqlSymbolKeyFactory.Instance.CreateKey(name);
         var symbolResolver = ctx.SymbolResolver;
         var symbol = symbolResolver.GetSymbol(key, null!);
         // A missing constraint list counts as not collated.

@@ -1,4 +1,5 @@
 using Miberia.AnsiSql.AST;
+using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Pg.Sql.Ast;
 using Miberia.Snow.Common;
 using System.ComponentModel.Composition;
@@ -31,18 +32,17 @@ namespace Miberia.Snow.PgToSnow
 
         protected override bool IsApplicable(PgPerformQuery node, PgToSnowContext context)
         {
-            // Only a function expression that the resolver reports as a user-defined routine of
-            // type Procedure qualifies. Functions and unresolved names stay PERFORM.
-            return node.PerformValue.Value is SqlFunctionExpr sqlFunctionExpr
-                && context.TypeSolver.IsUserDefinedFunction(sqlFunctionExpr, key => context.SymbolResolver.GetSymbol(key), out var routineType)
-                && routineType == SqlType.Procedure;
+            // Only a function expression that the resolver finds as a user-defined procedure
+            // qualifies. Functions and unresolved names stay PERFORM.
+            return node.PerformValue.Value is SqlFunctionExpr { Name: ISqlName name }
+                && context.SymbolResolver.GetSymbol<IProcedureSymbol>(name, true) is not null;
         }
 
         protected override ISqlStatement NewNode(PgPerformQuery node, PgToSnowContext ctx)
         {
             var sqlFunctionExpr = (SqlFunctionExpr)node.PerformValue.Value;
             // The fully qualified name is used, so the schema prefix survives in the CALL.
-            string qualifiedName = sqlFunctionExpr.Name.GetName(NameFormat.FullyQualified);
+            string qualifiedName = ((ISqlName)sqlFunctionExpr.Name).GetName(NameFormat.FullyQualified);
             return Sql.Call(Sql.RoutineInvocation(Sql.SimpleName(qualifiedName), sqlFunctionExpr.ArgumentList));
         }
     }

@@ -58,6 +58,7 @@ public sealed class DialectConversionTests : IDisposable
         Assert.Contains("total NUMBER(12, 2)", Converted(output, "orders.sql"));
         Assert.Contains("RETURNS BOOLEAN LANGUAGE SQL", Converted(output, "bump.sql"));
         Assert.Contains("DECLARE n NUMBER(12, 2)", Converted(output, "bump.sql"));
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(Converted(output, "bump.sql"), "COMMENT = "));
     }
 
     [Fact]

@@ -43,13 +43,13 @@ namespace Miberia.Snow.BQToSnow.CreateFunction
             var finalResult = Sf.CreateFunction(
                 node.FunctionStart,
                 node.SchemaQualifiedRoutineName,
-                node.ParameterList,
+                node.ParameterList.Value,
                 CreateNewReturnsClause(node, ctx),
                 node.Specs,
                 null,
                 null,
-                node.DispathClause,
-                node.Body
+                node.DispathClause.Value,
+                node.Body.Value
             );
             result = finalResult;
             return true;
@@ -92,7 +92,7 @@ namespace Miberia.Snow.BQToSnow.CreateFunction
             var columnDefinitions = new SequenceBuilder<ISqlTableElement, SqlComma>();
             foreach (var column in columns)
             {
-                var dataType = DataTypeMapper.Transform(column.Type, ctx, false);
+                var dataType = DataTypeMapper.Transform(Miberia.Snow.AnsiToSnow.DataTypes.SqlDataTypeMapper.AstType(column.Type), ctx, false);
                 // Unnamed columns get numbered names counting only unnamed ones: columns (a, "",
                 // b, "") become a, return_column_name_1, b, return_column_name_2.
                 columnDefinitions.Add(Sql.ColumnDefinition(Sql.SimpleName(string.IsNullOrEmpty(column.Name) ? $"{DefaultReturnColumnName}_{++index}" : column.Name), dataType));

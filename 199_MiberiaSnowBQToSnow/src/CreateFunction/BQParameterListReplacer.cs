@@ -27,7 +27,7 @@ public class BQParameterListReplacer : BaseReplaceAstDelegate<SqlParameterList, 
     {
         var parameterList = new List<SqlParameterDeclaration>();
 
-        nodeParameterList.ParametersDeclarionList.ForEach((item, n, _) =>
+        nodeParameterList.ParametersDeclarionList.ForEach((item, n) =>
         {
             // Only value parameters whose type name is INTEGER, compared ignoring case, change;
             // all others are copied unchanged.
@@ -37,7 +37,7 @@ public class BQParameterListReplacer : BaseReplaceAstDelegate<SqlParameterList, 
             {
                 // The replacement keeps the name but drops anything else on the declaration,
                 // giving e.g. x INTEGER -> x DOUBLE.
-                parameterList.Add(Sql.ParameterDeclarationValue(Sf.DoubleType(), null, bqParameter.Name));
+                parameterList.Add(Sql.ParameterDeclarationValue(Sf.DoubleType(), null, bqParameter.Name.Value));
             }
             else
             {
@@ -46,6 +46,6 @@ public class BQParameterListReplacer : BaseReplaceAstDelegate<SqlParameterList, 
         });
         // The list is rebuilt with commas as separators, keeping the original parentheses.
         var sfParameterDeclarationSequenceNode = Sequence.Create<SqlParameterDeclaration, SqlComma>(parameterList, null, false);
-        return Sql.ParameterList(nodeParameterList.Lpar, sfParameterDeclarationSequenceNode, nodeParameterList.Rpar);
+        return Sql.ParameterList(nodeParameterList.Lpar.HasValue, sfParameterDeclarationSequenceNode, nodeParameterList.Rpar.HasValue);
     }
 }

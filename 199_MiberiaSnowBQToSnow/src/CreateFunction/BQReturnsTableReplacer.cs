@@ -29,7 +29,7 @@ namespace Miberia.Snow.BQToSnow.CreateFunction
 
         protected override SqlReturnsDataType NewNode(BQReturnsTable node, BQToSnowContext ctx)
         {
-            var columnDeclaration = node.ColumnDeclaration.Map(ColumnDefinitionToTableElementMapper);
+            var columnDeclaration = Sequence.Create<ISqlTableElement, SqlComma>(node.ColumnDeclaration.Select(ColumnDefinitionToTableElementMapper));
             var tableElementList = Sql.TableElementList(columnDeclaration);
             var tableTypeColumnDefinition = Sql.TableTypeColumnDefinition(tableElementList);
             var tableType = Sql.TableType(tableTypeColumnDefinition);

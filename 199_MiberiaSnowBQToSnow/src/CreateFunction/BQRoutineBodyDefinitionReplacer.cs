@@ -48,7 +48,7 @@ namespace Miberia.Snow.BQToSnow.CreateFunction
             // Falls back to the original node when no expression matches one of the three literal
             // kinds.
             SqlRoutineBody routineBody = node;
-            (node.RoutineOptions as BQRoutineBodyExpr).Expr.ForEach(expr =>
+            (node.RoutineOptions as BQRoutineBodyExpr).Expr.ForEach((expr, _) =>
             {
                 if (expr is SqlSingleNameExpr nameExpr)
                 {

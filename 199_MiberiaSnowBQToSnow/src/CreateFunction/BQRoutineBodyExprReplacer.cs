@@ -40,7 +40,7 @@ namespace Miberia.Snow.BQToSnow.CreateFunction
                     {
                         // Each inner expression of the parentheses becomes its own statement, in
                         // source order.
-                        parenthesizedExpr.Expr.ForEach((speExpr, _, _) =>
+                        parenthesizedExpr.Expr.ForEach((speExpr, _) =>
                         {
                             bodyStatements.Add(speExpr);
                         });

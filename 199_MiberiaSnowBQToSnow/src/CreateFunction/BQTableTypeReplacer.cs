@@ -24,7 +24,7 @@ namespace Miberia.Snow.BQToSnow.CreateFunction
 
         protected override SqlTableType NewNode(BQTableType node, BQToSnowContext ctx)
         {
-            var columnDefinitions = node.ColumnDeclaration.Map(ColumnDefinitionToTableElementMapper);
+            var columnDefinitions = Sequence.Create<ISqlTableElement, SqlComma>(node.ColumnDeclaration.Select(ColumnDefinitionToTableElementMapper));
             var tableElementList = Sql.TableElementList(columnDefinitions);
             var tableTypeColumnDefinition = Sql.TableTypeColumnDefinition(tableElementList);
             var tableType = Sql.TableType(tableTypeColumnDefinition);

@@ -40,7 +40,7 @@ namespace Miberia.Snow.BQToSnow.DropStatements
             {
                 var returnVoid = Sf.DropFunction(
                     ifExists,
-                    Sequence.Create(functionName),
+                    Sequence.Create<SqlName, SqlComma>(functionName),
                     null);
 
                 EwiProcessor.AddEwiDecoration(
@@ -56,15 +56,15 @@ namespace Miberia.Snow.BQToSnow.DropStatements
             // uses target types in declaration order.
             var argumentTypes = foundedMethod.Symbols
             .OfType<ParameterSymbol>()
-            .Select(parameter => dataTypeMapper.Transform(parameter.Type, ctx))
+            .Select(parameter => dataTypeMapper.Transform(Miberia.Snow.AnsiToSnow.DataTypes.SqlDataTypeMapper.AstType(parameter.Type), ctx))
             .ToList();
 
             // A function with no parameters gets a null list instead of an empty sequence.
-            Sequence<SqlDataType, SqlComma> argumentTypesSequence = argumentTypes.Count > 0 ? Sequence.Create(argumentTypes) : null;
+            Sequence<SqlDataType, SqlComma> argumentTypesSequence = argumentTypes.Count > 0 ? Sequence.Create<SqlDataType, SqlComma>(argumentTypes) : null;
 
             return Sf.DropFunction(
                 ifExists,
-                Sequence.Create(functionName),
+                Sequence.Create<SqlName, SqlComma>(functionName),
                 argumentTypesSequence);
         }
     }

@@ -46,7 +46,7 @@ namespace Miberia.Snow.BQToSnow.Operators
             // a non-null name.
             var hasFuncAlias = firstAggFunction?.Alias.Value is not null;
             // Set when any IN-list item is not an alias expression with a name.
-            var hasColumnAlias = node.In.ColumnsWithAlias.Expr.Any((SqlExpr item) => item is not SqlExprAlias ({ Alias.Value: not null }));
+            var hasColumnAlias = node.In.ColumnsWithAlias.Expr.Any((SqlExpr item) => item is not SqlExprAlias { Alias.Value: not null });
             if (hasFuncAlias || hasColumnAlias)
             {
                 EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.BQAliasForPivotExpressionWasFound);

@@ -22,7 +22,7 @@ namespace Miberia.Snow.BQToSnow.PreProcess
             var expr = ((SqlExpr)node.UnnestFunction.ArgList.Arguments.First).GetExpr();
             var type = BQTypeSolver.Instance.GetType(expr, (key) => ctx.SymbolResolver.GetSymbol(key)) as SqlArraySymbolType;
             // An array of structs is decorated as invalid and given no aliases.
-            if (type is not null && type.ContentType?.Value == SqlSymbolTypeEnum.Struct)
+            if (type is not null && type.ContentType?.Value == SqlType.Struct)
             {
                 BQDecorations.SetInvalidUnnestOfArrayOfStructs(node, ctx.ItemInstance);
                 return;

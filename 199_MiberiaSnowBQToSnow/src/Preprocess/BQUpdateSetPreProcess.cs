@@ -30,7 +30,7 @@ namespace Miberia.Snow.BQToSnow.Preprocess
                 return;
             }
 
-            structLiteralExpr.SetDecorationReferencedItem(referencedItem, ctx.ItemInstance);
+            Miberia.Snow.Common.Decorations.SetDecorationReferencedItem(structLiteralExpr, referencedItem, ctx.ItemInstance);
             // Remembered so struct values nested inside this literal can be related to the
             // assigned column.
             ctx.StructPreprocessManager.Current.ParentReferencedItem = referencedItem;

@@ -80,9 +80,9 @@ public static class RSConfigurationParameter
     private static bool? ParseRedshiftOnOffBoolean(SqlExpr expr)
     {
         // The value may arrive as an ON/OFF keyword, a name or a literal.
-        if (expr is SqlOnOffExpr { KeywordValue.Kind: SqlSyntaxKind.ON })
+        if (expr is SqlOnOffExpr { KeywordValue.Kind: Miberia.AnsiSql.AST.Keyword.On })
             return true;
-        if (expr is SqlOnOffExpr { KeywordValue.Kind: SqlSyntaxKind.OFF })
+        if (expr is SqlOnOffExpr { KeywordValue.Kind: Miberia.AnsiSql.AST.Keyword.Off })
             return false;
         // An ON/OFF node with any other keyword is not treated as a boolean.
         if (expr is SqlOnOffExpr)

@@ -43,7 +43,7 @@ public class RSSetConfigurationParameterReplacer
         string parameterName = RSConfigurationParameter.Name(node);
         string ewiComment
             = ewiFormatter.CreateEwiComment(
-                AssessmentIssues.UnrecognizedConfigurationParameters,
+                IssueName.RedshiftSessionConfigurationParameterRemoved,
                 parameterName);
         // The warning is attached to the clause itself before the host statement is commented out.
         node = NodeCommentsUtils.AddCommentInPosition(
@@ -57,11 +57,11 @@ public class RSSetConfigurationParameterReplacer
         // The issue is reported to the EWI processor and also recorded on the current code unit,
         // when there is one.
         base.EwiProcessor.ProcessEWI(
-            AssessmentIssues.UnrecognizedConfigurationParameters,
+            IssueName.RedshiftSessionConfigurationParameterRemoved,
             ctx.CurrentFileName,
             parameterName);
         ctx.CodeUnitInformationHierarchy.GetCurrentCodeUnit()
-            ?.AddEwi(AssessmentIssues.UnrecognizedConfigurationParameters);
+            ?.AddEwi(IssueName.RedshiftSessionConfigurationParameterRemoved);
 
         return node;
     }

@@ -36,7 +36,7 @@ public class RSSetDroppedSessionGucReplacer
         base.EwiProcessor.AddEwiDecoration(
             hostStatement,
             ctx,
-            AssessmentIssues.ErrorUnrecognizedRelationName,
+            IssueName.RedshiftSessionConfigurationParameterRemoved,
             CommentPos.Left,
             RSConfigurationParameter.Name(node));
         return node;

@@ -24,7 +24,7 @@ public class RSAnyElementFunctionParameterReplacer : SingleReplaceAstDelegate<Pg
     {
         // Both parent checks must hold, so an ANYELEMENT parameter outside a CREATE FUNCTION, or
         // ANYELEMENT elsewhere in a function, is left unchanged.
-        return node.Alias.Kind == PgKeywords.ANYELEMENT &&
+        return node.Alias.Kind == Miberia.Pg.Sql.Ast.Keyword.Anyelement &&
             context.GetParents()
                 .HasOfType<SqlParameterDeclarationValue>(context) &&
             context.GetParents()

@@ -175,7 +175,7 @@ public class RSConvertFunctionToCastReplacer : SingleReplaceAstDelegate<SqlFunct
     private static bool IsDigitStringTimestamp(SqlTypeAlias alias, SqlExpr operand)
     {
         // Only literal operands are well-defined at translation time.
-        if (alias != SqlTypeAlias.TIMESTAMPLIKE ||
+        if (alias != SqlTypeAlias.Timestamp ||
             operand is not SqlLiteralExpr { Literal.Kind: LiteralKind.Real or LiteralKind.Integer } literal)
         {
             return false;
