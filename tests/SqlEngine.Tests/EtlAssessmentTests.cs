@@ -23,6 +23,7 @@ public sealed class EtlAssessmentTests
         var paths = ProjectPaths.GetCurrentProjectPaths(user.WorkDir);
         var etl = Directory.CreateDirectory(Path.Combine(paths.Source, "_etl")).FullName;
         File.Copy(Path.Combine(AppContext.BaseDirectory, "Data", "Load.dtsx"), Path.Combine(etl, "Load.dtsx"));
+        File.WriteAllText(Path.Combine(etl, "m_load_customers.xml"), InformaticaConversionTests.Mapping);
         File.WriteAllText(Path.Combine(paths.Source, "customers.sql"), "CREATE TABLE dbo.Customers (Id INT, Name NVARCHAR(100));\n");
 
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
@@ -33,6 +34,8 @@ public sealed class EtlAssessmentTests
         var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(
             paths.Source, paths.EngineOutput, parameters, ExecutionMode.Conversion, paths.ConversionReports, paths.Logs));
         Assert.True(result.Ok, result.Error?.Message);
+        // The PowerCenter workflow beside it is registered too.
+        Assert.Contains("\"name\":\"SALES.wf_load_customers\"", File.ReadAllText(Path.Combine(ProjectPaths.GetEtlRegistryDir(user.WorkDir), "code-units.json")));
 
         var generate = user.Run("assessment", "etl", "generate");
         Assert.True(generate.ExitCode == 0, generate.ToString());

@@ -50,6 +50,7 @@ public sealed class InformaticaConversionTests : IDisposable
               <SESSTRANSFORMATIONINST ISREPARTITIONPOINT="NO" PIPELINE="1" SINSTANCENAME="DIM_CUSTOMER" STAGE="1" TRANSFORMATIONNAME="DIM_CUSTOMER" TRANSFORMATIONTYPE="Target Definition"/>
               <SESSIONEXTENSION NAME="Relational Writer" SINSTANCENAME="DIM_CUSTOMER" SUBTYPE="Relational Writer" TRANSFORMATIONTYPE="Target Definition" TYPE="WRITER">
                 <CONNECTIONREFERENCE CNXREFNAME="DB Connection" CONNECTIONNAME="ORA" CONNECTIONNUMBER="1" CONNECTIONSUBTYPE="Oracle" CONNECTIONTYPE="Relational" VARIABLE=""/>
+                <ATTRIBUTE NAME="Insert" VALUE="YES"/>
                 <ATTRIBUTE NAME="Truncate target table option" VALUE="YES"/>
               </SESSIONEXTENSION>
             </SESSION>
@@ -85,6 +86,8 @@ public sealed class InformaticaConversionTests : IDisposable
         Assert.Contains("- \"name\": CUSTOMERS", File.ReadAllText(Path.Combine(models, "sources.yml")));
         Assert.Contains("FROM {{ source('raw', 'CUSTOMERS') }}", File.ReadAllText(Path.Combine(models, "staging", "stg_raw__SQ_CUSTOMERS.sql")));
         Assert.Contains("FROM {{ ref('int_FIL_NOT_NULL') }}", File.ReadAllText(Path.Combine(models, "marts", "DIM_CUSTOMER.sql")));
+        // The session truncates the target before it loads it: the mart is rebuilt as a table.
+        Assert.Contains("materialized='table'", File.ReadAllText(Path.Combine(models, "marts", "DIM_CUSTOMER.sql")));
         // The workflow's session runs the mapping's dbt project.
         Assert.Contains("EXECUTE DBT PROJECT m_load_customers ARGS = 'run --target dev';", File.ReadAllText(Path.Combine(output, "Output", "SnowConvert", "ETL", "REPO", "SALES", "tasks", "wf_load_customers.sql")));
     }

@@ -277,7 +277,7 @@ public class InfPcRegistryConversion : IRegistryStrategy
             var buildContext = new CodeUnitBuildContext(
                 item,
                 resolver,
-                sourceDatabaseFormatter: null);
+                null);
             var entry = builderProvider.BuildForTarget(buildContext, targetPath, true);
 
             // Workflows convert to a folder, so artifacts are stamped as a folder path. Mappings
@@ -478,7 +478,7 @@ public class InfPcRegistryConversion : IRegistryStrategy
         }
     }
 
-    private static void StampConvertedUnit(
+    private void StampConvertedUnit(
         CodeUnit entry,
         string relativeFilePath,
         string etlFolderName,
@@ -513,7 +513,7 @@ public class InfPcRegistryConversion : IRegistryStrategy
             ConverterVersion = converterVersion
         };
 
-        RegistryOperations.StampRegistration(entry);
+        RegistryOperations.StampRegistration(entry, migrationDataService.SourceId);
     }
 
     private static void ReusePartIdsFromExistingEntries(

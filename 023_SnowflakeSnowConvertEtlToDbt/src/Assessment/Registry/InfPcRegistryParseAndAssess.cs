@@ -233,7 +233,7 @@ public class InfPcRegistryParseAndAssess : IRegistryStrategy
             unit.Files.Source.Path = RegistryOperations.BuildSourceFilePath(etlFolderName, workflow.RelativeFilePath);
             // The envelope is stamped after the path rewrite, so it describes the final, re-based
             // entry.
-            RegistryOperations.StampRegistration(unit);
+            RegistryOperations.StampRegistration(unit, migrationDataService.SourceId);
             return unit;
         }
         catch (Exception ex)
@@ -277,7 +277,7 @@ public class InfPcRegistryParseAndAssess : IRegistryStrategy
             // Same re-base as workflows, so workflow and mapping entries from one repository share
             // one path prefix.
             codeUnit.Files.Source.Path = RegistryOperations.BuildSourceFilePath(etlFolderName, mapping.RelativeFilePath);
-            RegistryOperations.StampRegistration(codeUnit);
+            RegistryOperations.StampRegistration(codeUnit, migrationDataService.SourceId);
             return codeUnit;
         }
         catch (Exception ex)

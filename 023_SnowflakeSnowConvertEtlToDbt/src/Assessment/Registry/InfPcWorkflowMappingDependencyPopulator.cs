@@ -129,7 +129,7 @@ internal static class InfPcWorkflowMappingDependencyPopulator
 
         // SESSION → MAPPING EXECUTE relations are left out: the workflow → mapping edge
         // already carries them.
-        var references = referenceCalculator.GetAllReferences(includeMissingReferences: false)
+        var references = referenceCalculator.GetObjectReferences()
             .Where(reference => !IsSessionToMappingExecute(reference))
             .ToList();
         

@@ -91,8 +91,8 @@ public abstract partial class TargetTranslatorBase : BaseGenericTransformationTr
             Projections = projections,
             IsSelfReferencingTarget = target.IsSelfReferencingTarget,
             NeedsDynamicBinding = session.NeedsDynamicBinding,
-            // A self-referencing target is rebuilt as a table; a truncated, dynamically bound one replaces its rows.
-            Materialization = target.IsSelfReferencingTarget ? DbtModelMaterialization.Table : null,
+            // A self-referencing or truncated target is rebuilt as a table; a truncated, dynamically bound one replaces its rows.
+            Materialization = target.IsSelfReferencingTarget || target.TruncateTarget ? DbtModelMaterialization.Table : null,
             DynamicBindingMaterialization = session.NeedsDynamicBinding && target.TruncateTarget ? DbtModelMaterialization.Table : null,
             PreSqlSlot = IdentifyHookSlot(target.PreSql, fileName, target.Id, ctx),
             PostSqlSlot = IdentifyHookSlot(target.PostSql, fileName, target.Id, ctx),

@@ -441,6 +441,7 @@ internal static class InfPcRecordedSessionExtractor
         return defaultValue;
     }
 
+    /// <summary>A writer inserts when its "Method" is INSERT or its "Insert" option is YES (a relational writer's).</summary>
     internal static bool IsMethodInsert(InfPcSessionExtension extension)
     {
         foreach (var attribute in extension.Attributes)
@@ -449,8 +450,10 @@ internal static class InfPcRecordedSessionExtractor
             var value = attribute.Value?.Value?.AsString();
             if (!string.IsNullOrEmpty(name)
                 && !string.IsNullOrEmpty(value)
-                && string.Equals(name, MethodAttribute, StringComparison.OrdinalIgnoreCase)
-                && string.Equals(value, InsertMethodValue, StringComparison.OrdinalIgnoreCase))
+                && ((string.Equals(name, MethodAttribute, StringComparison.OrdinalIgnoreCase)
+                        && string.Equals(value, InsertMethodValue, StringComparison.OrdinalIgnoreCase))
+                    || (string.Equals(name, InsertAttribute, StringComparison.OrdinalIgnoreCase)
+                        && string.Equals(value, YesValue, StringComparison.OrdinalIgnoreCase))))
             {
                 return true;
             }

@@ -236,7 +236,7 @@ public class InfPcPreConversionAssessmentContext : EtlPreConversionAssessmentCon
     {
         // Flat-file targets and targets with an empty name are not insert targets.
         if (component is not InfPcInstanceElement instance
-            || instance.GetMiningComponentRole() != EtlMiningComponentRole.SinkInsert
+            || instance.GetMiningComponentRole() != EtlMiningComponentRole.TargetDefinition
             || LookupService is not { } lookup
             || lookup.GetTargetDefinition(instance) is not { FlatFile.HasValue: false } target
             || target.Name.Value.AsString() is not { Length: > 0 } name)
@@ -449,7 +449,7 @@ public class InfPcPreConversionAssessmentContext : EtlPreConversionAssessmentCon
                     {
                         // Only configurable-read instances with a non-blank source query are
                         // indexed. Every other instance contributes nothing.
-                        if (instance.GetMiningComponentRole() != EtlMiningComponentRole.ConfigurableRead
+                        if (instance.GetMiningComponentRole() != EtlMiningComponentRole.SourceQualifier
                             || DefinitionOf(instance, mapping, folder, service) is not IEtlMiningSqlSource qualifier
                             || qualifier.GetMiningSourceQuery() is not { } query
                             || string.IsNullOrWhiteSpace(query))
@@ -490,7 +490,7 @@ public class InfPcPreConversionAssessmentContext : EtlPreConversionAssessmentCon
                                     mapping.Name.Value.AsString(),
                                     filePath,
                                     bare,
-                                    source.GetMiningTableName());
+                                    source.GetMiningTableName(EtlMiningTablePurpose.Source));
                                 continue;
                             }
 
@@ -503,7 +503,7 @@ public class InfPcPreConversionAssessmentContext : EtlPreConversionAssessmentCon
                                     filePath,
                                     bare,
                                     string.Join(", ", matches),
-                                    source.GetMiningTableName());
+                                    source.GetMiningTableName(EtlMiningTablePurpose.Source));
                                 continue;
                             }
 
@@ -538,7 +538,7 @@ public class InfPcPreConversionAssessmentContext : EtlPreConversionAssessmentCon
             var resolvedSources = new Dictionary<InfPcSourceElement, string>(ReferenceEqualityComparer.Instance);
             foreach (var (source, spellings) in sources)
             {
-                var declared = source.GetMiningTableName();
+                var declared = source.GetMiningTableName(EtlMiningTablePurpose.Source);
                 var resolved = Single(spellings, declared, logger, filePath);
 
                 // A spelling only becomes the override when it adds something. Its qualifier has
@@ -571,7 +571,7 @@ public class InfPcPreConversionAssessmentContext : EtlPreConversionAssessmentCon
         /// one, otherwise the declared name.
         /// </summary>
         public string TableOf(InfPcSourceElement source) =>
-            sources.TryGetValue(source, out var table) ? table : source.GetMiningTableName();
+            sources.TryGetValue(source, out var table) ? table : source.GetMiningTableName(EtlMiningTablePurpose.Source);
 
         /// <summary>
         /// The spelling a target resolves to when some Source Qualifier's override SQL names it,

@@ -62,7 +62,7 @@ public class InfPcDisabledTaskTranslator : OrchestratorTaskTranslator<InfPcDisab
         base.RegisterInitialAssessmentDetails(task, context);
         // The disabled wrapper gets its own status entry, separate from whatever the inner
         // translator registers for the inner task.
-        context.OrchestratorAssessmentBuilder.RegisterStatus(task.FullName, EtlReplatformStatus.Recommended);
+        context.OrchestratorAssessmentBuilder.RegisterStatus(task.FullName, EtlReplatformStatus.NotReplatformed);
     }
 
     protected override ISqlStatement CreateSqlStatement(InfPcDisabledOrchestratorTask task, IOrchestratorTaskTranslationContext context)
@@ -87,10 +87,10 @@ public class InfPcDisabledTaskTranslator : OrchestratorTaskTranslator<InfPcDisab
     {
         // SELECT NULL keeps the procedure body non-empty while the inner task is dropped.
         var selectBody = Sql.SelectBody(
-            startOptions: null,
-            selectExpressions: new List<SqlExpr> { Sql.LiteralExpr(Sql.Literal(LiteralValue.Null)) },
-            clauses: null);
-        var selectStatement = Sql.Select(selectBody, orderBy: null, resultOffset: null, fetchFirst: null);
+            null,
+            new List<SqlExpr> { Sql.LiteralExpr(Sql.Literal(LiteralValue.Null)) },
+            null);
+        var selectStatement = Sql.Select(selectBody);
         var withIssue = AddTaskIssue(selectStatement, IssueName.DisabledTaskNotSupported, task, context, task.FullName);
         return Sf.Stat(withIssue);
     }
