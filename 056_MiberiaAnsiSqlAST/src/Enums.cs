@@ -253,7 +253,7 @@ namespace Miberia.AnsiSql.AST
 
     /// <summary>
     /// Each trait is its own bit, so traits combine with bitwise OR. For example, Branch | Query is
-    /// 9. A new trait needs the next unused power of two, which is 64.
+    /// 9. A new trait needs the next unused power of two, which is 256.
     /// </summary>
     [System.Flags]
     public enum CoverageTraits
@@ -265,6 +265,10 @@ namespace Miberia.AnsiSql.AST
         Query = 8,
         Opaque = 16,
         ContextOnly = 32,
+        // 125's conversion mapping: a node no entry claims, and an access scan that gathers the target tables of
+        // the nodes nested in it.
+        Unclaimable = 64,
+        RecordsTargets = 128,
     }
 
     public enum CrossOuter

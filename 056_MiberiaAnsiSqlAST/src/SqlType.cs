@@ -62,6 +62,8 @@ public enum SqlType {
 	Cursor = 134, SysName = 926,
 	// MONEY and SQL_VARIANT (099 TSqlSimpleDataTypeReplacer, TSqlMoneyTypeReplacerDelegate) at the T-SQL keyword
 	// ordinals (TSqlType.Money, Sql_variant); Money (1012) and VARIANT (618) are other dialects' kinds.
-	MoneyType = 799, VariantType = 913
+	MoneyType = 799, VariantType = 913,
+	// A routine the resolver reports as a procedure (211 PgPerformQueryToCallReplacer), at Keyword.Procedure's ordinal.
+	Procedure = 437
 }
 } // namespace Miberia.AnsiSql.AST

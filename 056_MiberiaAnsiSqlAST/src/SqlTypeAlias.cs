@@ -38,6 +38,8 @@ public enum SqlTypeAlias {
 	// The ETL type mapper (023 BaseSnowflakeTypeMapper) spells TIMETZ in capitals.
 	TIMETZ = Timetz,
 	// TIMESTAMP_NTZ at its keyword ordinal (Keyword.Timestamp_NTZ): 023's SSIS casts spell it in both cases.
-	Timestamp_Ntz = 564, TIMESTAMP_NTZ = Timestamp_Ntz
+	Timestamp_Ntz = 564, TIMESTAMP_NTZ = Timestamp_Ntz,
+	// The target's decimal-float keyword (Keyword.Decfloat): 089 Db2DecfloatDataTypeReplacer keeps DECFLOAT where allowed.
+	LowerNumericLiteral = Decfloat
 }
 } // namespace Miberia.AnsiSql.AST

@@ -43,5 +43,7 @@ namespace Miberia.Snow.Common
 		Table = ToSqlTableFunction,
 		// A scalar function returning a ref cursor, planned as a table UDF (OraRefCursorTableReturnPlanner).
 		ScalarToTableUdf = 11,
+		// The T-SQL converter (099): a function whose callers' whole assignments become CALL statements.
+		TargetedByCallStatement = 12,
 	}
 }

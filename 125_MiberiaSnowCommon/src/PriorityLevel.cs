@@ -65,4 +65,16 @@ public enum PriorityLevel
     SC_HIGH = High, LevelTen = High, Priority_10 = High, TEN_PLUS = High, HighestLevel = MoreThanVeryHigh,
     VeryHighest = MoreThanVeryHigh, LowFewStatements = Low, TEN_LESS = Low, BelowNormal = Low, Verylow = VeryLow,
     LOWEST = Lowest, SeventhPriority = Medium + 7,
+    Immediate = MoreThanVeryHigh, Maximum_Level = MoreThanVeryHigh, Primary1 = MoreThanVeryHigh, AbortTraversal =
+    MoreThanVeryHigh, AssessmentLevel_10 = High, Tenth = High, TypeSpecific = High, Specialized = High, Early = High,
+    HigherPlus = High + 1, PriorityMediumHigh = Medium + 5, RunBeforeNormal = Medium + 1, PreAddNewDefinesTranslation
+    = Medium + 1, LOOP = Medium, LOCK = Medium, MERGE_STAT = Medium, MINUS = Medium, MINUS_ALL = Medium,
+    MACRO_ARGUMENT = Medium, CASE_NODE = Medium, OptionalQueryConcern = Medium, GetCompilationError = Medium, Red =
+    Medium, U = Medium, _NotSpecified = Medium, Usual = Medium, Technology = Medium, SchemaSwap = Medium, Planned =
+    Medium, Adjust = Medium, taskBTeq = Medium, WORKAROUND = Medium, ReplaceWithAdditionalElements = Medium,
+    EXTERNAL_NOT_FOUND = Medium, HandleDecorations = Medium, BaseDdlPreProcessPriority = Medium, Context = Medium,
+    SimpleRename = Medium, EmitStatements = Medium, GenericConstruct = Low, TDTTT0_Very_Low = VeryLow,
+    // The Oracle (186), Sybase (036), T-SQL (099) and ETL (023) converters' other names: the step each name says.
+    MiddlePriority = Medium, Plus3 = Medium + 3, HigherThanSC = High, InnerStructure = High, P100 = VeryHigh,
+    EtlDerivedConfigurator = High, MergeStat = High,
 }

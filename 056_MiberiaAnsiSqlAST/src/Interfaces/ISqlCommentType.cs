@@ -5,4 +5,6 @@ namespace Miberia.AnsiSql.AST;
 /// <summary>A role of ANSI SQL nodes; the node classes implement it and callers take it as a member type.</summary>
 public interface ISqlCommentType : ISqlCompound
 {
+    /// <summary>The commented object's kind as written (211 names it in its warning).</summary>
+    string GetCommentType();
 }

@@ -5,4 +5,6 @@ namespace Miberia.AnsiSql.AST;
 /// <summary>A role of ANSI SQL nodes; the node classes implement it and callers take it as a member type.</summary>
 public interface ISqlNodeWithExpressionArguments : ISqlCompound
 {
+    /// <summary>The expressions the node holds, in order (199, 099 read them).</summary>
+    System.Collections.Generic.IEnumerable<SqlExpr> GetArguments();
 }

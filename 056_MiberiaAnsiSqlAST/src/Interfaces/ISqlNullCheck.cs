@@ -7,4 +7,7 @@ public interface ISqlNullCheck : ISqlCompound
 {
     /// <summary>The operand tested for NULL (SqlNullPredicate, 123's TSqlIs).</summary>
     SqlExpr GetNullCheckOperand();
+
+    /// <summary>True for IS NOT NULL (125's TestbedNullPredicateCollector).</summary>
+    bool IsNegated();
 }

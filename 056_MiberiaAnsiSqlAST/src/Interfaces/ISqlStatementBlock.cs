@@ -5,4 +5,6 @@ namespace Miberia.AnsiSql.AST;
 /// <summary>A role of ANSI SQL nodes; the node classes implement it and callers take it as a member type.</summary>
 public interface ISqlStatementBlock : ISqlCompound
 {
+    /// <summary>The block's own statement list (099 reads it of every nested block).</summary>
+    System.Collections.Generic.IList<ISqlStatement> GetStatements();
 }

@@ -5,4 +5,10 @@ namespace Miberia.AnsiSql.AST;
 /// <summary>A role of ANSI SQL nodes; the node classes implement it and callers take it as a member type.</summary>
 public interface ISqlStringComparison : ISqlCompound
 {
+    /// <summary>The operands compared and whether the comparison is negated (199 BQCaseInsensitiveComparisonReplacer).</summary>
+    SqlExpr GetLeftPart();
+
+    SqlExpr GetRightPart();
+
+    bool IsNegativeComparison();
 }

@@ -5,4 +5,6 @@ namespace Miberia.AnsiSql.AST;
 /// <summary>A role of ANSI SQL nodes; the node classes implement it and callers take it as a member type.</summary>
 public interface ISqlTestedCondition : ISqlCompound
 {
+    /// <summary>The condition the statement tests (125's conversion mapping reads it).</summary>
+    SqlExpr GetTestedCondition();
 }

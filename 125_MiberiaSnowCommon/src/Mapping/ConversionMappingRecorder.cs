@@ -206,9 +206,9 @@ internal sealed class ConversionMappingRecorder : IConversionMappingRecorder
             newNodes = [];
         }
         bucket.Add(new RawPair(
-            OriginalNode: (ICompound)original,
-            TransformedNodes: newNodes,
-            Reason: "transformed"));
+            Source: (ICompound)original,
+            Targets: newNodes,
+            PairKind: "transformed"));
     }
 
     /// <summary>

@@ -190,7 +190,7 @@ internal sealed class TranslationMappingModelBuilder : ITranslationMappingModelB
             return;
         }
 
-        var collector = transformationVisitors.GetCollector<PassThroughContext>("CollectPassThroughPairs", Traversal.EnterAndExit);
+        var collector = transformationVisitors.GetCollector<PassThroughContext>("CollectPassThroughPairs", Traversal.PreOrder | Traversal.PostOrder);
         collector.Execute(root, ctx, null);
     }
 

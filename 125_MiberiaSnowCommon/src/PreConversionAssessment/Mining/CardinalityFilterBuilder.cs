@@ -48,7 +48,7 @@ public static class CardinalityFilterBuilder
         // A.X < 5, is listed once in the read-set but still fills each hole.
         var seen = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
-        return where.DecomposePredicate(printedWhole, resolveOperandKey: (bareName, qualifiedName) =>
+        return where.DecomposePredicate(printedWhole, resolveColumn: (bareName, qualifiedName) =>
         {
             // Bare names collide when two joined tables share a column, so qualified lookup is
             // opt-in for multi-table sources.
@@ -73,7 +73,7 @@ public static class CardinalityFilterBuilder
                     viaVariable, source, category, classified.Precision, classified.Scale));
             }
             return operand;
-        }, ctx.Mappings.LikePatternSyntax, resolveSplice: Splices.Read).Root;
+        }, ctx.Mappings.LikePatternSyntax, readSplicedLiteral: Splices.Read).Root;
     }
 
     /// <summary>

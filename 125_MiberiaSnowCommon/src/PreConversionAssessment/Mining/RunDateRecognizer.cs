@@ -123,7 +123,7 @@ public static class RunDateRecognizer
     private static bool IsClock(ILanguageMappings mappings, string name) =>
         !string.IsNullOrEmpty(name)
         && mappings.VolatileDefaultKinds.TryGetValue(name, out var kind)
-        && kind == VolatileDefaultKind.RunDate;
+        && kind == VolatileDefaultKind.Clock;
 
     /// <summary>The dialect value function for <paramref name="name"/>, so resolution stays live.</summary>
     private static int? TypeArgumentOf(ILanguageMappings mappings, string name) =>

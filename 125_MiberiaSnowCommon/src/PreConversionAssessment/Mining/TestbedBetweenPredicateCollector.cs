@@ -45,6 +45,6 @@ public class TestbedBetweenPredicateCollector : TestbedValuePredicateCollectorBa
                 MiningResolution.RenderPredicateValue(between.Expr2, ctx)
             ],
             [between.Expr, between.Expr2],
-            literalBearer: node.LeftExpr);
+            subject: node.LeftExpr);
     }
 }

@@ -19,7 +19,7 @@ public sealed class TestbedCalleeResolver : ITestbedCalleeResolver
         // Single-part names are rejected before symbol lookup, matching the collector's rule that
         // unqualified calls may be built-ins.
         if (name == null || !IsQualified(name)) return null;
-        IFunctionSymbol? symbol = ctx.SymbolResolver?.GetSymbol<IFunctionSymbol>(node);
+        IFunctionSymbol? symbol = ctx.SymbolResolver?.GetSymbol<IFunctionSymbol>(name);
         if (symbol == null) return null;
         string qualifiedName = symbol.GetQualifiedName();
         if (string.IsNullOrEmpty(qualifiedName)) return null;

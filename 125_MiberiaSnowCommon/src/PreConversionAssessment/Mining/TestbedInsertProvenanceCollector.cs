@@ -107,11 +107,11 @@ public class TestbedInsertProvenanceCollector : TestbedMiningCollectorBase<SqlSe
                     }
                     else if (grouped is not null)
                     {
-                        grouped.Defer(node, value, new InsertColumnRoleRecord(logicalName, roleTarget!, InsertColumnRole.GroupKey, i), ctx);
+                        grouped.Defer(node, value, new InsertColumnRoleRecord(logicalName, roleTarget!, InsertColumnRole.GroupBy, i), ctx);
                     }
                 }
                 // A statically-null value copies no column.
-                if (role == InsertColumnRole.Null) continue;
+                if (role == InsertColumnRole.StatementConstant) continue;
             }
 
             var sourceColumn = CopiedColumn(value, ctx);
@@ -215,7 +215,7 @@ public class TestbedInsertProvenanceCollector : TestbedMiningCollectorBase<SqlSe
     {
         SqlSymbolType? type = source.Type;
         if (type is null) return null;
-        if (type.Value != SqlSymbolType.Udt)
+        if (type.Value != SqlType.UserDefined)
             return (ctx.Mappings.StringTypes.Contains(type.Value), DeclaredWidth(type.GetSize()));
         // Sysname is handled as a 128-wide string before looking up any user type.
         if (TestbedTypeClassifier.IsSysname(type, migrationDataService.SourceLanguage))
@@ -225,7 +225,7 @@ public class TestbedInsertProvenanceCollector : TestbedMiningCollectorBase<SqlSe
         var kind = userType?.Kind as SqlSymbolType;
         // A user type that resolves only to another UDT, or not at all, gives no shape, so the
         // cast counts as not bounded.
-        return kind is null || kind.Value == SqlSymbolType.Udt
+        return kind is null || kind.Value == SqlType.UserDefined
             ? null
             : (ctx.Mappings.StringTypes.Contains(kind.Value), DeclaredWidth(kind.GetSize()));
     }
@@ -233,14 +233,14 @@ public class TestbedInsertProvenanceCollector : TestbedMiningCollectorBase<SqlSe
     private static long? DeclaredWidth(ITypeSize? size)
         => size is { HasPrecision: true, Precision: >= 0 } ? size.Precision : null;
 
-    // The role of a written value: a statement constant is Null, a GROUP BY column is a GroupKey.
+    // The role of a written value: a statement constant is StatementConstant, a GROUP BY column is GroupBy.
     // Returns null when the role is not decided here.
     private InsertColumnRole? RoleOf(SqlExpr? value, GroupedSet? grouped, PreConversionAssessmentContext ctx)
     {
         // Checked before the GROUP BY test, so a constant that also appears in GROUP BY is
-        // classified Null.
-        if (IsStatementConstant(value, ctx)) return InsertColumnRole.Null;
-        if (grouped is not null && grouped.ContainsColumn(value, ctx)) return InsertColumnRole.GroupKey;
+        // classified StatementConstant.
+        if (IsStatementConstant(value, ctx)) return InsertColumnRole.StatementConstant;
+        if (grouped is not null && grouped.ContainsColumn(value, ctx)) return InsertColumnRole.GroupBy;
         return null;
     }
 

@@ -60,7 +60,7 @@ namespace Miberia.Snow.Common.PreConversionAssessment.Mining
         // columns may come back NULL are recorded. Other join types and other join sources yield null.
         private static IReadOnlyList<TableRef>? GetNullExtendedRefs(ISqlJoinConditionSource node, string joinType)
         {
-            if (node is not SqlJoinedTable { Join: SqlNaturalQualifiedJoin natural })
+            if (node is not SqlJoinedTable { Join: SqlNaturalQualifiedJoin natural } joined)
                 return null;
 
             var preserve = string.Equals(joinType, "left", StringComparison.OrdinalIgnoreCase);
@@ -73,7 +73,7 @@ namespace Miberia.Snow.Common.PreConversionAssessment.Mining
             if ((preserve || full) && natural.TableReference2.HasValue &&
                 TryTableRef(natural.TableReference2.Value) is { } right)
                 refs.Add(right);
-            if ((preserveRight || full) && TryTableRef(node.TableReference) is { } left)
+            if ((preserveRight || full) && TryTableRef(joined.TableReference) is { } left)
                 refs.Add(left);
             return refs.Count > 0 ? refs : null;
         }

@@ -89,7 +89,7 @@ namespace Miberia.Snow.Common.PreConversionAssessment.Mining
             return pattern.GetExpr() is ISqlLiteral literal
                 && splices.ReadLiteral(pattern) == null
                 ? LikePattern.Compile(
-                    literal.GetLiteral(LiteralFormat.IgnoringParentheses),
+                    literal.GetLiteral(LiteralFormat.Unquoted),
                     ctx.Mappings.LikePatternSyntax,
                     options)
                 : null;

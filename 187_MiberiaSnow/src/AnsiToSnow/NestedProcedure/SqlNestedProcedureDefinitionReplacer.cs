@@ -283,7 +283,7 @@ public abstract class SqlNestedProcedureDefinitionReplacer
             case Ora.Sql.Ast.OraPlTypeAttributeAccess rowTypeAccess:
                 // Only a %ROWTYPE attribute becomes OBJECT; any other attribute access, such as
                 // %TYPE, falls through to VARCHAR.
-                if (rowTypeAccess.Keyword?.Kind == Ora.Sql.Ast.OraContextualKeywordKind.RowTypeType)
+                if (rowTypeAccess.Keyword?.Kind == (Ora.Sql.Ast.Keyword)Ora.Sql.Ast.RowTypeType.RowType)
                 {
                     return Sf.ObjectType();
                 }
