@@ -18,7 +18,7 @@ namespace Miberia.Snow.TSqlToSnow
         /// ERROR_PROCEDURE is also selected by the unsupported-function replacer; this one only
         /// takes over inside a procedure.
         /// </summary>
-        protected override object SelectionKey => TSqlFunctionNames.ERROR_PROCEDURE;
+        protected override object SelectionKey => TSqlFunctionNames.ErrorProcedure;
 
         /// <summary>
         /// High priority lets this replacer win over the unsupported-function marker when both
@@ -36,7 +36,7 @@ namespace Miberia.Snow.TSqlToSnow
             // The source name becomes a fixed string, so the value never depends on where the
             // error was raised.
             var result = Sql.LiteralExpr(ctx.CurrentProcedureName.GetName());
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueNames.ErrorUnsupportedFunction, "ERROR PROCEDURE NAME");
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.PartiallyUnsupportedFunction, default, "ERROR PROCEDURE NAME");
             return result;
         }
     }

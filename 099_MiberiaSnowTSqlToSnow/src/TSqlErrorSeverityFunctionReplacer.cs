@@ -14,7 +14,7 @@ namespace Miberia.Snow.TSqlToSnow
     [Export("Sy->Snow", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
     public class TSqlErrorSeverityFunctionReplacer : TSqlSingleReplaceAstDelegate<SqlFunctionExpr, SqlExpr, TSqlToSnowContext>
     {
-        protected override object SelectionKey => TSqlFunctionNames.ERROR_SEVERITY;
+        protected override object SelectionKey => TSqlFunctionNames.ErrorSeverity;
         public override PriorityLevel SCPriority => PriorityLevel.Normal;
 
         protected override bool IsApplicable(SqlFunctionExpr node, TSqlToSnowContext context)
@@ -33,7 +33,7 @@ namespace Miberia.Snow.TSqlToSnow
             var result = Sql.LiteralExpr(Sql.Literal(@"NULL", LiteralKind.Decimal));
 
             // The decoration flags the NULL so the lost severity gets reviewed.
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueNames.ErrorSeverityFunctionEmbedded);
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.ErrorSeverityHasNoSnowflakeEquivalent);
 
             return result;
         }

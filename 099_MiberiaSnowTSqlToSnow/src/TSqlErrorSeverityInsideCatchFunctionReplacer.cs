@@ -37,7 +37,7 @@ namespace Miberia.Snow.TSqlToSnow
             // Inside a catch the severity becomes the fixed number 16 rather than NULL, and the
             // decoration marks it as assumed.
             var result = Sql.LiteralExpr(Sql.Literal(CaughtErrorSeverity, LiteralKind.Number));
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueNames.ErrorSeverityCatchScopeFunctionEmbedded);
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.ErrorSeverityInsideCatchApproximated);
             return result;
         }
     }

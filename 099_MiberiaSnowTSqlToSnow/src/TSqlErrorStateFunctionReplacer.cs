@@ -14,7 +14,7 @@ namespace Miberia.Snow.TSqlToSnow
     [Export("Sy->Snow", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
     public class TSqlErrorStateFunctionReplacer : TSqlSingleReplaceAstDelegate<SqlFunctionExpr, SqlExpr, TSqlToSnowContext>
     {
-        protected override object SelectionKey => TSqlFunctionNames.ERROR_STATE;
+        protected override object SelectionKey => TSqlFunctionNames.ErrorState;
 
         protected override SqlExpr NewNode(SqlFunctionExpr node, TSqlToSnowContext ctx)
         {
@@ -26,7 +26,7 @@ namespace Miberia.Snow.TSqlToSnow
 
             var result = Sql.FunctionExpr(Sql.SingleNameExpr("TRY_TO_NUMBER"), Sql.ArgumentList(arguments));
 
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueNames.ErrorUnsupportedFunction, "ERROR STATE");
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.PartiallyUnsupportedFunction, default, TSqlErrorFunctionNorvevexText.ErrorState);
             return result;
         }
     }

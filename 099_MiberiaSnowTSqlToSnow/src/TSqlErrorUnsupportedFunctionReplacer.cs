@@ -18,7 +18,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             // ERROR_PROCEDURE is also handled by a higher-priority replacer when a procedure name
             // is known; this one covers the rest.
-            return new[] { TSqlFunctionNames.ERROR_LINE, TSqlFunctionNames.ERROR_PROCEDURE };
+            return new[] { TSqlFunctionNames.ErrorLine, TSqlFunctionNames.ErrorProcedure };
         }
 
         protected override bool IsApplicable(SqlFunctionExpr node, TSqlToSnowContext context)
@@ -35,7 +35,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             var functionName = node.GetFunctionName();
             var norvevex = $"{functionName} FUNCTION";
-            EwiProcessor.AddEwiDecoration(node, ctx, IssueNames.FunctionNotSupported, norvevex);
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.FunctionNotSupported, default, norvevex);
             return node;
         }
     }

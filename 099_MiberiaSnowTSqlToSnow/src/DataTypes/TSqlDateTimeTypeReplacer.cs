@@ -5,6 +5,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.AnsiToSnow;
 using Miberia.Snow.Common;
 using Miberia.Transact.Sql.Ast;
+using Keyword = Miberia.Transact.Sql.Ast.Keyword;
 
 namespace Miberia.Snow.TSqlToSnow.DataTypes;
 

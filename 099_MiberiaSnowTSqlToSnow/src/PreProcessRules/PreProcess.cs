@@ -5,6 +5,7 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Transact.Sql.Ast;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 using System.ComponentModel.Composition;
 using System.Linq;
 

@@ -2,6 +2,7 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.Snow.Common;
 using Miberia.Transact.Sql.Ast;
 using Miberia.AnsiSql.AST;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.TSqlToSnow.PreProcessRules;
@@ -28,7 +29,7 @@ public class TSqlVariableAssignmentPreprocess
 
         // Detect self-assignment: compound assignment (SET @x += expr) references the
         // variable being assigned on the right-hand side.
-        if (node is TSqlLocalVariableAssignExpression { Operator: { Kind: not Operator.Eql } })
+        if (node is TSqlLocalVariableAssignExpression { Operator: { Kind: not Operator.Assignment } })
         {
             // This flag is only ever set here and never cleared by this class.
             ctx.HasSelfAssignment = true;

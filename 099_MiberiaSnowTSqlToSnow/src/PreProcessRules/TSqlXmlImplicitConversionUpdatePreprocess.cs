@@ -4,6 +4,7 @@ using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Snow.TSqlToSnow.Utilities;
 using Miberia.Transact.Sql.Ast;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.PreProcessRules
 {
@@ -30,7 +31,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
                 // Compound assignment operators are skipped; only plain column = expression is
                 // examined.
                 if (setElement is not TSqlUpdateSetExprElement exprElement
-                    || exprElement.AssignmentOperator.Kind != Operator.Unknown)
+                    || exprElement.AssignmentOperator.Kind != Operator.Assignment)
                 {
                     continue;
                 }

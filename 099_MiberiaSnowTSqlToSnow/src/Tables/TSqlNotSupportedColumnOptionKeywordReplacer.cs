@@ -7,6 +7,7 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.Snow.TSqlToSnow;
 using Miberia.Transact.Sql.Ast;
+using Keyword = Miberia.Transact.Sql.Ast.Keyword;
 
 namespace Miberia.Snow.TSqlToSnow.Tables;
 
@@ -27,9 +28,9 @@ public class TSqlNotSupportedColumnOptionKeywordReplacer
     {
         return node.Keyword.Kind switch
         {
-            Keyword.ROWGUIDCOL => !TSqlDecorations.IsRemovableRowGuidCol(node, context.ItemInstance),
-            Keyword.FILESTREAM => !TSqlDecorations.IsRemovableFilestreamColumnOption(node, context.ItemInstance),
-            Keyword.SPARSE => false,
+            Keyword.Rowguidcol => !TSqlDecorations.IsRemovableRowGuidCol(node, context.ItemInstance),
+            Keyword.Filestream => !TSqlDecorations.IsRemovableFilestreamColumnOption(node, context.ItemInstance),
+            Keyword.Sparse => false,
             _ => true,
         };
     }

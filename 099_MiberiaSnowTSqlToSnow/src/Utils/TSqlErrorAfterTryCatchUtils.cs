@@ -2,6 +2,7 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Transact.Sql.Ast;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.Utils;
 
@@ -114,7 +115,7 @@ public static class TSqlErrorAfterTryCatchUtils
             // Only a plain '=' assignment of an untyped NULL literal counts; compound operators
             // such as += do not.
             var assignsNull = inner is TSqlSetLocalVariableStatement assignment
-                && (!assignment.Operator.HasValue || assignment.Operator.Value.Kind == Operator.Assign)
+                && (!assignment.Operator.HasValue || assignment.Operator.Value.Kind == Operator.Assignment)
                 && assignment.Expr.HasValue
                 && ExpressionUtils.IsUntypedNullLiteral(assignment.Expr.Value);
             // Every catch statement has to be a NULL assignment or a PRINT of a literal, or the

@@ -8,6 +8,7 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.Snow.TSqlToSnow;
 using Miberia.Transact.Sql.Ast;
+using Keyword = Miberia.AnsiSql.AST.Keyword;
 
 namespace Miberia.Snow.TSqlToSnow.Tables.TableOptions;
 
@@ -23,6 +24,6 @@ public class TSqlTableOptionMemoryOptimizedReplacer
         TSqlTableOptionMemoryOptimized node,
         TSqlToSnowContext ctx)
     {
-        return node.OnOff.Kind == Keyword.ON;
+        return node.OnOff.Kind == Keyword.On;
     }
 }

@@ -10,6 +10,7 @@ using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Transact.Script.Ast;
 using Miberia.Transact.Sql.Ast;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 namespace Miberia.Snow.TSqlToSnow.Procedure.SnowScript.Utils;
 
@@ -46,7 +47,7 @@ public static class TSqlWholeAssignmentCallShape
             && !atName.RightName.HasValue
             && setStmt.Operator.HasValue
             && setStmt.Expr.HasValue
-            && setStmt.Operator.Value.Kind == Operator.Equal
+            && setStmt.Operator.Value.Kind == Operator.Assignment
             && setStmt.Expr.Value is SqlFunctionExpr funcCall)
         {
             call = funcCall;
@@ -282,7 +283,7 @@ public static class TSqlWholeAssignmentCallShape
             body.Columns[0] is not TSqlLocalVariableAssignExpression
                 {
                     Variable: TSqlAtNameExpr,
-                    Operator: { Kind: Operator.Equal },
+                    Operator: { Kind: Operator.Assignment },
                     Expression: SqlFunctionExpr funcCall,
                 })
         {
