@@ -8,7 +8,7 @@ public static class RSSqlExpr
     /// <summary>
     /// Flattens nested ANDs left to right, so (a AND b) AND c yields a, b, c.
     /// </summary>
-    public static IEnumerable<SqlExpr> SplitConjuncts(SqlExpr expression)
+    public static IEnumerable<SqlExpr> SplitConjuncts(this SqlExpr? expression)
     {
         if (expression is SqlAnd andExpr)
         {
