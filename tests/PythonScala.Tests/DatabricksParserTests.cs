@@ -14,7 +14,8 @@ public class DatabricksParserTests
     private static JsonSource Parse(string pythonCommand) => new DatabricksParser(null).Parse("sales.dbc",
         new StringBuffer("{\"name\": \"sales\", \"language\": \"sql\", \"commands\": [\n"
             + " {\"command\": \"SELECT region, sum(amount) FROM sales GROUP BY region\"},\n"
-            + " {\"command\": \"%python\\n" + pythonCommand + "\"}\n]}\n"),
+            + " {\"command\": \"%python\\n" + pythonCommand + "\"},\n"
+            + " {\"command\": \"%md\\n# Notes\"}\n]}\n"),
         CancellationToken.None);
 
     [Fact]
@@ -24,6 +25,8 @@ public class DatabricksParserTests
 
         Assert.Single(nodes.OfType<DbxMagicPythonElement>());
         Assert.NotEmpty(nodes.OfType<DbxStringSqlElement>());
+        // A markdown cell prints back as the notebook wrote it (the notebook kept as a Databricks archive).
+        Assert.Contains("\"command\": \"%md\\n# Notes\"", DbxSource.CustomPrettyPrint((JsonDocument)Parse("df = spark.table('sales')").Root, null));
     }
 
     [Fact]

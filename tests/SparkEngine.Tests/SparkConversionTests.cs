@@ -120,7 +120,9 @@ public sealed class SparkConversionTests : IDisposable
             # MAGIC %sql
             # MAGIC SELECT region, COUNT(*) FROM sales GROUP BY region
             """);
-        var output = Convert(input);
+        // Given by a relative path, as a user types it: the source is still taken for the notebook it holds.
+        var output = Convert(Path.GetRelativePath(Environment.CurrentDirectory, input));
+        Assert.Empty(Directory.GetFiles(Path.Combine(output, "Output"), "report.py", SearchOption.AllDirectories));
 
         // The notebook's cells become a Jupyter notebook; its first cell is the implicit imports cell (030's
         // Assets.ImplicitImports.py), which 111's replacer ends with the session the other cells use.
@@ -182,6 +184,11 @@ public sealed class SparkConversionTests : IDisposable
             line => line.StartsWith("SPRKSCL1001,Parsing error,") && line.Contains(",Broken.scala,in,2,"));
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SqlStatementsInventory.csv")),
             line => line.StartsWith("org.apache.spark.sql.SparkSession.sql,"));
+        // The sql call is listed in the embedded-SQL inventory with its position, and the parquet write in the I/O inventory.
+        Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SqlEmbeddedUsageInventory.csv")),
+            line => line.Contains(",in,Job.scala,1,") && line.Contains(",org.apache.spark.sql.SparkSession.sql,True,") && line.EndsWith(",10,10"));
+        Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "IOFilesInventory.csv")),
+            line => line.StartsWith("/data/out,in,Job.scala,1,True,") && line.Contains(",Write,True,11,"));
         Assert.True(File.Exists(Path.Combine(output, "Reports", "DetailedReport.docx")));
         // A Databricks source notebook goes through the Databricks parser (046's .scala loader reads its JSON working copy)
         // and becomes a Jupyter notebook whose SQL cell keeps its magic.

@@ -32,6 +32,9 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
         [TaskParam]
         private readonly InventoryStorage<SqlStatementsInventoryItem> sqlStatementsInventoryStorage;
 
+        [TaskParam]
+        private readonly InventoryStorage<SqlEmbeddedUsageInventoryItem> sqlEmbeddedUsageInventoryStorage;
+
         [TaskParam(Required = true)]
         private readonly IDictionary<string, string> sqlRegExExtractionDictionary;
 
@@ -85,6 +88,7 @@ namespace Snowflake.SnowConvert.SparkSnow.ConversionTool.Tasks
                 ThirdPartyUsagesInventoryStorage = thirdPartyUsagesInventoryStorage,
                 IOFilesInventoryStorage = iOFilesInventoryStorage,
                 SqlStatementsInventoryStorage = sqlStatementsInventoryStorage,
+                SqlEmbeddedUsageInventoryStorage = sqlEmbeddedUsageInventoryStorage,
                 NotebookCellsInventoryStorage = notebookCellsInventoryStorage,
                 SclSymbolResolver = sclSymbolResolver,
                 AssessmentModelPath = assessmentModelPath,

@@ -49,6 +49,7 @@ public class TaskManager : TaskManagerBase
     private readonly SqlExtractionReportStorage sqlExtractionReportStorage;
     private readonly InventoryStorage<PackagesInventoryItem> packagesInventoryStorage;
     private readonly InventoryStorage<SqlStatementsInventoryItem> sqlStatementsInventoryStorage;
+    private readonly InventoryStorage<SqlEmbeddedUsageInventoryItem> sqlEmbeddedUsageInventoryStorage;
     private readonly PySclTasksContext tasksContext;
     private readonly Assessment.GenericScannerReader genericScannerReader;
 
@@ -71,6 +72,8 @@ public class TaskManager : TaskManagerBase
         sqlExtractionReportStorage = new SqlExtractionReportStorage(this.codeModelWriter, this.codeModelReader);
         packagesInventoryStorage = new InventoryStorage<PackagesInventoryItem>(PackagesInventoryItem.InventoryName, this.codeModelWriter, this.codeModelReader);
         sqlStatementsInventoryStorage = new InventoryStorage<SqlStatementsInventoryItem>(SqlStatementsInventoryItem.InventoryName, this.codeModelWriter, this.codeModelReader);
+        // The spark.sql calls that 035's call collector lists, as 069 keeps the Python engine's.
+        sqlEmbeddedUsageInventoryStorage = new InventoryStorage<SqlEmbeddedUsageInventoryItem>(SqlEmbeddedUsageInventoryItem.InventoryName, this.codeModelWriter, this.codeModelReader);
         // The SQL extraction inventory is registered here, before any task runs, so tasks that
         // receive sqlExtractionReportStorage through the context data can write to it.
         sqlExtractionReportStorage.AddInventory();
@@ -203,6 +206,7 @@ public class TaskManager : TaskManagerBase
             { "sqlRegExExtractionDictionary",              sparkSnowConfiguration.SqlRegExExtractionDictionary },
             { "packagesInventoryStorage", packagesInventoryStorage},
             { "sqlStatementsInventoryStorage", sqlStatementsInventoryStorage },
+            { "sqlEmbeddedUsageInventoryStorage", sqlEmbeddedUsageInventoryStorage },
             { "dbcOriginFilePathHelper",                   new SparkCommon.Tasks.DbcOriginFilePath.DbcOriginFilePathHelper() },
             { "dbxExportedAliasNaming",                    new SparkCommon.Tasks.DbxExportedCode.DbxExportedAliasNamingUtils() }
         };

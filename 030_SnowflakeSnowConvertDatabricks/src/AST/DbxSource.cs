@@ -82,8 +82,10 @@ namespace Snowflake.SnowConvert.Databricks.AST
                 case JsonStringElement element: result.Append(PrintNode(element.String, decorated)); break;
                 case DbxMagicOtherElement element:
                     {
-                        string other = DbxUtils.DatabricksPrint(element);
-                        result.Append(other);
+                        // Its tokens are joined as the notebook wrote them ("%md\n# Notes"); the spaced
+                        // printer put a space between each of them.
+                        result.Append(element.Quote1.Text).Append(element.Command.Percentage.Text).Append(element.Command.Name.Text)
+                            .Append(element.Command.Text.Text).Append(element.Quote2.Text);
                         break;
                     }
                 case DbxMagicScalaElement magicScalaElement:

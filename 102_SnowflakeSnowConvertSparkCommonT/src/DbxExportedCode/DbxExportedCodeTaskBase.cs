@@ -76,6 +76,9 @@ public abstract class DbxExportedCodeTaskBase : CustomTaskBase
     {
         try
         {
+            // The later tasks list the input by full paths and look the excluded sources and the notebooks'
+            // aliases up by them, so an input given as a relative path is made full here.
+            inputPath = Path.GetFullPath(inputPath);
             var files = Directory.EnumerateFiles(inputPath, "*.*", SearchOption.AllDirectories)
                 .Where(file => ExportedExtensions.Contains(Path.GetExtension(file))).ToArray();
             // This scan only runs while the flag is false, and it stops once it has set the flag

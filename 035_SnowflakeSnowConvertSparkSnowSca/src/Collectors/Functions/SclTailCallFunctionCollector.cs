@@ -9,6 +9,8 @@ using Snowflake.SnowConvert.SparkCommon.Assessment.Extensions;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Utils;
 using Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Replacer.Specifics;
+using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
+using Snowflake.SnowConvert.SparkCommon.Contracts.Enums;
 
 namespace Snowflake.SnowConvert.SparkSnow.ScalaToSnow.Collectors.Functions;
 
@@ -30,6 +32,7 @@ public class SclTailCallFunctionCollector: SclCollectorBase<SclTailCallFunction>
         var parent = ctx.Parents.OfType<SclSimpleExprBase>().FirstOrDefault();
         var symbol = ctx.SclSymbolResolver.GetSymbolWithParent(node, parent);
         PySclSqlStatementsCollectorUtils.CollectScalaSqlStatements(ctx, node, symbol);
+        AddSqlEmbeddedUsageInventoryItem(ctx, node, symbol);
 
         if (
             SclReaderWriterConstants.ReaderWriterFunctionsFull.Contains(SparkFullNameUtils.RemoveArguments(symbol?.FullName))
@@ -42,6 +45,40 @@ public class SclTailCallFunctionCollector: SclCollectorBase<SclTailCallFunction>
         AddSymbolToInventory(ctx, symbol, node, "Function Reference", cleanName);
         CollectJoins(ctx, node, symbol);
     }
+
+    /// <summary>
+    /// A session's sql call is listed in the embedded-SQL inventory as the Python collector lists
+    /// spark.sql (111 SqlEmbeddedCollector): its argument's text, and whether that holds a literal,
+    /// a function call or an interpolation.
+    /// </summary>
+    private static void AddSqlEmbeddedUsageInventoryItem(PySclCollectorContext ctx, SclTailCallFunction node, ISclSymbol symbol)
+    {
+        var fullName = SparkFullNameUtils.RemoveArguments(symbol?.FullName);
+        var argument = SclArgsResolver.GetArgInfo(node, 0);
+        if (fullName != SqlFullName || argument?.Expr == null || ctx.SqlEmbeddedUsageInventoryStorage == null)
+        {
+            return;
+        }
+
+        var descendants = argument.Expr.DescendentCompounds(includeSelf: true).ToList();
+        var hasFunction = descendants.OfType<SclCallFunctionExpr>().Any();
+        ctx.SqlEmbeddedUsageInventoryStorage.AddItem(new SqlEmbeddedUsageInventoryItem(
+            SclReplacerUtils.ToString(argument.Expr),
+            ctx.ProjectId,
+            ctx.GetCurrentFileId(),
+            ctx.ExecutionId,
+            fullName,
+            hasLiteral: descendants.OfType<SclSingleExprLiteral>().Any(),
+            hasFunction: hasFunction,
+            parsingStatus: SqlParsingStatus.Success,
+            hasInterpolation: !hasFunction && (descendants.OfType<SclInterpolationItem>().Any() || descendants.OfType<SclInterpolatedString>().Any()),
+            cellId: ctx.CurrentNotebookCellId,
+            lineNumber: ctx.GetLineNumber(node),
+            columnNumber: ctx.GetColumnNumber(node),
+            sessionId: ctx.SessionId));
+    }
+
+    private const string SqlFullName = "org.apache.spark.sql.SparkSession.sql";
 
     private void CollectJoins(PySclCollectorContext ctx, SclTailCallFunction node, ISclSymbol symbol)
     {
