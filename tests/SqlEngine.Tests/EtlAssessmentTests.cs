@@ -22,7 +22,6 @@ public sealed class EtlAssessmentTests
         Assert.Equal(0, user.Run("init", "-n", "demo", "-l", "SqlServer").ExitCode);
         var paths = ProjectPaths.GetCurrentProjectPaths(user.WorkDir);
         var etl = Directory.CreateDirectory(Path.Combine(paths.Source, "_etl")).FullName;
-        File.Copy(Path.Combine(AppContext.BaseDirectory, "Data", "Load.dtsx"), Path.Combine(etl, "Load.dtsx"));
         File.WriteAllText(Path.Combine(etl, "m_load_customers.xml"), InformaticaConversionTests.Mapping);
         File.WriteAllText(Path.Combine(paths.Source, "customers.sql"), "CREATE TABLE dbo.Customers (Id INT, Name NVARCHAR(100));\n");
 
@@ -34,8 +33,16 @@ public sealed class EtlAssessmentTests
         var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(
             paths.Source, paths.EngineOutput, parameters, ExecutionMode.Conversion, paths.ConversionReports, paths.Logs));
         Assert.True(result.Ok, result.Error?.Message);
-        // The PowerCenter workflow beside it is registered too.
-        Assert.Contains("\"name\":\"SALES.wf_load_customers\"", File.ReadAllText(Path.Combine(ProjectPaths.GetEtlRegistryDir(user.WorkDir), "code-units.json")));
+        // A PowerCenter project alone: generate assesses its workflow and mapping.
+        var informatica = user.Run("assessment", "etl", "generate");
+        Assert.Contains("\"name\": \"wf_load_customers.xml\"", File.ReadAllText(informatica.Output.Trim().Split('\n')[^1].Trim()));
+
+        File.Copy(Path.Combine(AppContext.BaseDirectory, "Data", "Load.dtsx"), Path.Combine(etl, "Load.dtsx"));
+        result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(
+            paths.Source, paths.EngineOutput, parameters, ExecutionMode.Conversion, paths.ConversionReports, paths.Logs));
+        Assert.True(result.Ok, result.Error?.Message);
+        // The PowerCenter workflow beside it is registered too, as the ETL unit the Informatica assessment reads.
+        Assert.Contains("\"kind\":\"etl\",\"source\":{\"platform\":\"informaticaPowerCenter\",\"name\":\"SALES.wf_load_customers\"", File.ReadAllText(Path.Combine(ProjectPaths.GetEtlRegistryDir(user.WorkDir), "code-units.json")));
 
         var generate = user.Run("assessment", "etl", "generate");
         Assert.True(generate.ExitCode == 0, generate.ToString());
@@ -43,7 +50,8 @@ public sealed class EtlAssessmentTests
         Assert.Contains("Load", File.ReadAllText(generate.Output.Trim().Split('\n')[^1].Trim()));
         foreach (var command in new[] { new[] { "summary" }, new[] { "scan-package", "source/_etl_Processed_SSIS/Load.dtsx" } })
         {
-            var run = user.Run(["assessment", "etl", .. command]);
+            // Both assessments are in the project now, so the user names the platform.
+            var run = user.Run(["assessment", "etl", .. command, "--platform", "ssis"]);
             Assert.True(run.ExitCode == 0, run.ToString());
             Assert.Contains("Load", run.Output);
         }

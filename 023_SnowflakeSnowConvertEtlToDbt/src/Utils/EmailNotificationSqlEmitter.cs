@@ -18,7 +18,7 @@ public static class EmailNotificationSqlEmitter
         // is executed through :variable, so the DDL is not spliced directly into the statement.
         var sqlValue = Sql.LiteralExpr(Sql.NlString(ddlSql));
         var sqlAssignment = Sql.LocalVariableAssignExpression(Sql.AssignEqual(
-            Sql.AssignOperator(AssignOperators.PL_ASSIGN)), sqlValue);
+            Sql.AssignOperator(AssignOperators.ColonAssign)), sqlValue);
         var valueDeclaration = Sql.StatementWithTermination(Sf.InlineDeclaration(
             Sql.LocalVariableDeclare(Sql.NameList(new SqlName[] { Sql.SimpleName(sqlVariableName) }),
                 Sql.DataTypeAttribute(Sf.StringType()),

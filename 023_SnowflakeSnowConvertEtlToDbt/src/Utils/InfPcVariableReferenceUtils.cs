@@ -18,7 +18,7 @@ public static class InfPcVariableReferenceUtils
     private static readonly Regex VariableReferenceRegex =
         new(@"(?<!\w)\$\$?(\w+)", RegexOptions.Compiled);
 
-    public static IEnumerable<string> ExtractVariableReferencesFromExpression(string expression)
+    public static IEnumerable<string> ExtractVariableReferencesFromExpression(this string expression)
     {
         if (string.IsNullOrWhiteSpace(expression))
             return [];
@@ -57,7 +57,7 @@ public static class InfPcVariableReferenceUtils
     /// Finds all variable tokens ($VarName or $$VarName) in a text string.
     /// Returns tokens with their positions for substitution/transformation.
     /// </summary>
-    public static IReadOnlyList<VariableTokenMatch> FindVariableTokens(string? text)
+    public static IReadOnlyList<VariableTokenMatch> FindVariableTokens(this string? text)
     {
         if (string.IsNullOrEmpty(text))
             return Array.Empty<VariableTokenMatch>();

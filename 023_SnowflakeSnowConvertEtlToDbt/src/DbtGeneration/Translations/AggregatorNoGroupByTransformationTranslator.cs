@@ -22,7 +22,7 @@ public class AggregatorNoGroupByTransformationTranslator : AggregatorNoGroupByTr
         // Built up front because both the final select and the local-variables CTE read from it.
         var sourceCte = CreateCteFromInput(aggTransformation, ctx);
 
-        var hasLocalColumns = HasLocalColumns(aggTransformation);
+        var hasLocalColumns = AggregatorTranslatorBase.HasLocalColumns(aggTransformation);
 
         var outputColumns = BuildOutputColumns(aggTransformation, ctx);
 
@@ -39,7 +39,7 @@ public class AggregatorNoGroupByTransformationTranslator : AggregatorNoGroupByTr
         // aggregates and no empty-input guard.
         if (isDistinctEmulation)
         {
-            var selectOption = Sequence.Create(Sql.SetQuantifierDistinct());
+            var selectOption = Sequence.Create<ISqlSelectBodyStartOption>(Sql.SetQuantifierDistinct());
             selectBody = Sql.SelectBody(selectOption, outputColumns.ToArray(), [fromClause]);
         }
         else
@@ -54,11 +54,11 @@ public class AggregatorNoGroupByTransformationTranslator : AggregatorNoGroupByTr
         SqlCommonTableExpression[] ctes = hasLocalColumns
             ? [sourceCte, CreateLocalVariablesCte(aggTransformation, ctx)]
             : [sourceCte];
-        SqlWithCte withCte = Sql.WithCte(innerSelect, //Inner Select
-            with: Sql.Sequence((SqlWithElement[])ctes));
+        SqlWithCte withCte = Sql.WithCte(innerSelect, null, (SqlWithElement[])ctes);
 
         var passthroughNames = GetPassthroughColumnNames(aggTransformation,
-            col => ctx.IsOutputColumnConnected(aggTransformation, col));
+            col => ctx.IsOutputColumnConnected(aggTransformation, col),
+            rowOrderProven: false);
         // Connected passthrough columns lead to a converted-with-warnings issue listing their
         // names, comma separated.
         if (passthroughNames.Count > 0)
@@ -69,11 +69,7 @@ public class AggregatorNoGroupByTransformationTranslator : AggregatorNoGroupByTr
 
         var modelName = ctx.GetModelName(aggTransformation);
         var resultMetadata = new DbtArtifactMetadata();
-        var result = new IntermediateQueryForDbt(
-            withCte,
-            modelName: modelName,
-            tran: aggTransformation,
-            metadata: resultMetadata);
+        var result = new IntermediateQueryForDbt(withCte, modelName, aggTransformation, resultMetadata);
 
         return [result];
     }
@@ -87,7 +83,7 @@ public class AggregatorNoGroupByTransformationTranslator : AggregatorNoGroupByTr
         // Decides whether connected non-aggregate columns are emitted as-is or wrapped in MAX.
         bool isDistinctEmulation = IsDistinctEmulation(aggTransformation);
 
-        foreach (var col in NonLocalOutputColumns(aggTransformation))
+        foreach (var col in AggregatorTranslatorBase.NonLocalOutputColumns(aggTransformation))
         {
             // Expression columns are translated as aggregates, whether or not their input is
             // connected.
@@ -165,9 +161,7 @@ public class AggregatorNoGroupByTransformationTranslator : AggregatorNoGroupByTr
             ctx,
             aggTransformation.OutputColumns,
             aggTransformation.VariableReferences,
-            visitorToAttachThisExpression: null,
-            visitorToAttachNamedExpression: null,
-            receivingColumn: ctx.FindReceivingColumn(aggTransformation.OutputColumns, colExpr.Name));
+            targetColumn: ctx.FindReceivingColumn(aggTransformation.OutputColumns, colExpr.Name));
 
         // Aliased to the output column name so downstream models can reference the result by that
         // name.

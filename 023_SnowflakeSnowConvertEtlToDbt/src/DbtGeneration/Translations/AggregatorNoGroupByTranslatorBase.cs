@@ -31,13 +31,13 @@ public abstract class AggregatorNoGroupByTranslatorBase : BaseGenericTransformat
     /// input yields no row.
     /// </summary>
     public static SqlHavingClause CreateNonEmptyInputGuard()
-        => Sql.HavingClause(
+        => Sql.HavingClause(Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(
             Sql.Gt(
                 Sql.FunctionExpr(
                     Sql.SingleNameExpr("COUNT"),
                     Sql.ArgumentList(
                         Sql.Argument(Sql.SingleNameExpr("*")))),
-                Sql.LiteralExpr(Sql.Literal(0))));
+                Sql.LiteralExpr(Sql.Literal(0)))));
 
     /// <summary>
     /// Names of the non-expression output columns to pass through. A column read outside

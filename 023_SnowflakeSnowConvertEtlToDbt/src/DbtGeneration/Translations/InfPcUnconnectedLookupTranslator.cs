@@ -39,10 +39,10 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
         public override string TypeNameToApplyTo => typeof(InfPcUnconnectedLookup).FullName!;
 
         public bool ShouldGenerateReusableMacro(Transformation transformation, IEtlIrToDbtContext context,
-            SnowConvert.Services.Interfaces.IInfPcReusableTransformationTracker tracker) => false;
+            EtlToDbt.Services.Interfaces.IInfPcReusableTransformationTracker tracker) => false;
 
         public bool ShouldReportReusableDuplication(Transformation transformation, IEtlIrToDbtContext context,
-            SnowConvert.Services.Interfaces.IInfPcReusableTransformationTracker tracker) => true;
+            EtlToDbt.Services.Interfaces.IInfPcReusableTransformationTracker tracker) => true;
 
         public override ITranslationResult[] Translate(SnowConvertModel.Transformation transformation, IEtlIrToDbtContext ctx)
         {
@@ -194,7 +194,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
         private static void ApplyScopedMappingKeys(
             Dictionary<string, string> placeholderJinja,
             IReadOnlyList<(string placeholderToken, string variableName)> variableTokens,
-            IReadOnlyList<SnowConvert.Variables.EtlVariableDefinition> variableDefinitions,
+            IReadOnlyList<EtlToDbt.Variables.EtlVariableDefinition> variableDefinitions,
             InfPcUnconnectedLookup lookup,
             string currentContextName)
         {
@@ -206,7 +206,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                 var varName = variableTokens[tokenIndex].variableName;
                 var definition = variableDefinitions.FirstOrDefault(definition =>
                     string.Equals(definition.Name, varName, StringComparison.OrdinalIgnoreCase) &&
-                    SnowConvert.Variables.EtlVariableDefinition.IsScopedMappingVariable(definition, currentContextName));
+                    EtlToDbt.Variables.EtlVariableDefinition.IsScopedMappingVariable(definition, currentContextName));
                 if (definition != null)
                 {
                     // Must match the placeholder naming used by SubstituteVariableTokens, where

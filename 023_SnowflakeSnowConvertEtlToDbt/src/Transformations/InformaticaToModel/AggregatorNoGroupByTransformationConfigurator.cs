@@ -58,7 +58,7 @@ public class AggregatorNoGroupByTransformationConfigurator
 
         foreach (var transformField in transformationDefinition.TransformFields)
         {
-            var column = CreateColumnWithPrecision(transformField, isComputedColumn: true);
+            var column = CreateColumnWithPrecision(transformField, includeLocalPorts: true);
             // Every field must land in at least one column list. A field with no recognised port
             // kind throws rather than being silently dropped.
             var wasAdded = false;
@@ -291,16 +291,16 @@ public class AggregatorNoGroupByTransformationConfigurator
                 {
                     Expr: Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralExpr
                     {
-                        Value.Kind: Snowflake.SnowConvert.InfExpr.AST.LiteralKind.Integer
-                            or Snowflake.SnowConvert.InfExpr.AST.LiteralKind.Float,
+                        Value.Kind: Snowflake.SnowConvert.InfExpr.AST.LiteralKind.Number
+                            or Snowflake.SnowConvert.InfExpr.AST.LiteralKind.RealNumber,
                     },
                 } => true,
                 Snowflake.SnowConvert.InfExpr.AST.InfExprPositive
                 {
                     Expr: Snowflake.SnowConvert.InfExpr.AST.InfExprLiteralExpr
                     {
-                        Value.Kind: Snowflake.SnowConvert.InfExpr.AST.LiteralKind.Integer
-                            or Snowflake.SnowConvert.InfExpr.AST.LiteralKind.Float,
+                        Value.Kind: Snowflake.SnowConvert.InfExpr.AST.LiteralKind.Number
+                            or Snowflake.SnowConvert.InfExpr.AST.LiteralKind.RealNumber,
                     },
                 } => true,
                 Snowflake.SnowConvert.InfExpr.AST.InfExprIdAccess { Id: var identifier } =>

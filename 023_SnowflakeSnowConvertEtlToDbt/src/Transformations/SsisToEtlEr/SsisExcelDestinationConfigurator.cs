@@ -35,7 +35,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr
             // The sheet name comes from OpenRowset, so a destination without that property passes
             // null to CleanExcelSheetName.
             transformation.TableName = SsisNameUtilities.CleanExcelSheetName(GetPropertyValue(source, OpenRowsetPropertyName));
-            ProcessInputColumns(source, transformation, context);
+            ProcessInputColumns(source, transformation, context, true, true);
 
             return transformation;
         }

@@ -62,7 +62,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr
                 TruncateTarget = overwrite
             };
             SetupDefaultProperties(source, transformation);
-            ProcessInputColumns(source, transformation, context);
+            ProcessInputColumns(source, transformation, context, true, true);
 
             // First() throws if the component has no connection, unlike the Excel source, which
             // tolerates that.

@@ -46,12 +46,7 @@ public class SsisMergeConfigurator : SsisUnionConfiguratorBase,
         ProcessUnionOutputColumns(outputColumns, transformation);
         ProcessUnionInputColumns(source, context, outputColumns, transformation);
 
-        ProcessOutputColumns(
-            source,
-            transformation,
-            context,
-            dataTypesIssueNeedsTargetType: true,
-            updateOutputRefIds: true);
+        ProcessOutputColumns(source, transformation, context, true, true);
 
         return transformation;
     }

@@ -43,10 +43,11 @@ namespace Snowflake.SnowConvert.Assessment.Services.Informatica
         /// </summary>
         public static bool IsMapping(CodeUnit unit) => unit.Source?.ObjectType == ObjectType.Mapping;
 
-        // Only the native Informatica source (ParserType 5 artifacts): an SSIS artifact—or an unknown
-        // platform—sharing one of these kinds has no CustomElement inventory row in this assessment.
+        // Only the native Informatica source (ParserType 5 units, of the ETL kind the registry builder
+        // writes): an SSIS unit—or an unknown platform—sharing that kind has no CustomElement inventory
+        // row in this assessment.
         private static bool IsKnownUnit(CodeUnit unit) =>
-            unit.Kind == CodeUnitKind.Artifact
+            unit.Kind == CodeUnitKind.Etl
             && unit.Source?.Platform == SourcePlatform.InformaticaPowerCenter
             && !string.IsNullOrWhiteSpace(SsisCurInventory.PackagePath(unit));
     }

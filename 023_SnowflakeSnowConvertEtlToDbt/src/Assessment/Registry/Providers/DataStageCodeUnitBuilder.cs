@@ -64,7 +64,7 @@ public sealed class DataStageCodeUnitBuilder : CodeUnitBuilderProvider<DataStage
         var job = item.Job;
         return new CodeUnit
         {
-            Kind = CodeUnitKind.Executable,
+            Kind = CodeUnitKind.Etl,
             Source = new Source
             {
                 Name = job.SourceName,

@@ -47,7 +47,7 @@ public sealed class InfPcCodeUnitBuilder : CodeUnitBuilderProvider<InfPcCodeUnit
     private static CodeUnit BuildFullEntry(InfPcCodeUnitItem item) =>
         new()
         {
-            Kind = CodeUnitKind.Executable,
+            Kind = CodeUnitKind.Etl,
             Source = new Source
             {
                 Name = item.Workflow.SourceName,
@@ -76,7 +76,7 @@ public sealed class InfPcCodeUnitBuilder : CodeUnitBuilderProvider<InfPcCodeUnit
     private static CodeUnit BuildTargetOnlyEntry() =>
         new()
         {
-            Kind = CodeUnitKind.Executable,
+            Kind = CodeUnitKind.Etl,
             Target = new Target { ObjectType = ObjectType.Workflow },
             Files = new Files(),
             CodeStatus = new CodeStatus(),
@@ -85,7 +85,7 @@ public sealed class InfPcCodeUnitBuilder : CodeUnitBuilderProvider<InfPcCodeUnit
     public static CodeUnit BuildMappingForSource(InfPcMappingCodeUnitItem item) =>
         new()
         {
-            Kind = CodeUnitKind.Executable,
+            Kind = CodeUnitKind.Etl,
             Source = new Source
             {
                 Name = item.Mapping.SourceName,

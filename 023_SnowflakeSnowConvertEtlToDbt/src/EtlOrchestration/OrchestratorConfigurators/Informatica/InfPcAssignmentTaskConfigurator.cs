@@ -105,13 +105,13 @@ public class InfPcAssignmentTaskConfigurator
     /// not itself assigned and that the workflow defines (synthetic definitions excluded) becomes
     /// an input; every assigned variable the workflow defines becomes an output.
     /// </summary>
-    private static (IReadOnlyList<Variables.EtlVariableReference> References, IReadOnlyList<Variables.EtlVariableDefinition> OutputVariables)
+    private static (IReadOnlyList<EtlToDbt.Variables.EtlVariableReference> References, IReadOnlyList<EtlToDbt.Variables.EtlVariableDefinition> OutputVariables)
         ResolveVariableReferences(
             IReadOnlyList<InfPcAssignmentTask.AssignmentEntry> assignments,
             InfPcWorkflowDagProjectionContext context)
     {
-        var references = new List<Variables.EtlVariableReference>();
-        var outputVariables = new List<Variables.EtlVariableDefinition>();
+        var references = new List<EtlToDbt.Variables.EtlVariableReference>();
+        var outputVariables = new List<EtlToDbt.Variables.EtlVariableDefinition>();
         // Assigned names are compared without case and without their variable prefix, so $$Var and
         // VAR count as the same target.
         var assignedNames = new HashSet<string>(
@@ -135,10 +135,10 @@ public class InfPcAssignmentTaskConfigurator
                 // Synthetic definitions are skipped, and each variable is listed at most once no
                 // matter how many expressions read it.
                 if (definition != null
-                    && !(definition is Variables.EtlSyntheticVariableDefinition)
+                    && !(definition is EtlToDbt.Variables.EtlSyntheticVariableDefinition)
                     && !references.Any(r => string.Equals(r.ReferencedVariable?.Name, varName, System.StringComparison.OrdinalIgnoreCase)))
                 {
-                    references.Add(new Variables.EtlVariableReference
+                    references.Add(new EtlToDbt.Variables.EtlVariableReference
                     {
                         ReferencedVariable = definition,
                         IsInput = true,

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Microsoft.Extensions.Logging;
+using Miberia.Snow.Common;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Snowflake.SnowConvert.InfPc.AST;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
+using Miberia.Snow.Common;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Snowflake.SnowConvert.InfPc.AST;
@@ -57,18 +58,18 @@ public class InfPcDecisionTaskConfigurator
     /// Resolves the variables referenced by the Decision Name expression into the condition's
     /// variable edges. Terminal: no downstream outputs.
     /// </summary>
-    private static IReadOnlyList<Variables.EtlVariableReference> ExtractConditionVariableReferences(
+    private static IReadOnlyList<EtlToDbt.Variables.EtlVariableReference> ExtractConditionVariableReferences(
         string conditionExpression,
         InfPcWorkflowDagProjectionContext context)
     {
         // A blank condition gives no edges and skips parsing.
         if (string.IsNullOrWhiteSpace(conditionExpression))
         {
-            return System.Array.Empty<Variables.EtlVariableReference>();
+            return System.Array.Empty<EtlToDbt.Variables.EtlVariableReference>();
         }
 
         var referencedNames = conditionExpression.ExtractVariableReferencesFromExpression();
-        var references = new List<Variables.EtlVariableReference>();
+        var references = new List<EtlToDbt.Variables.EtlVariableReference>();
         // References are not deduplicated here, so a variable named twice in the condition gives
         // two edges. Names without a definition, or with only a synthetic one, are dropped
         // silently.
@@ -76,9 +77,9 @@ public class InfPcDecisionTaskConfigurator
         {
             var definition = context.AllDefinitions.FirstOrDefault(v =>
                 System.StringComparer.OrdinalIgnoreCase.Equals(v.Name, varName));
-            if (definition != null && definition is not Variables.EtlSyntheticVariableDefinition)
+            if (definition != null && definition is not EtlToDbt.Variables.EtlSyntheticVariableDefinition)
             {
-                references.Add(new Variables.EtlVariableReference
+                references.Add(new EtlToDbt.Variables.EtlVariableReference
                 {
                     ReferencedVariable = definition,
                     IsInput = true,

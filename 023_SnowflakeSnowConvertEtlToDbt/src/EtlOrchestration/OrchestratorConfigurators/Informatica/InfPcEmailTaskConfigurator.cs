@@ -92,10 +92,10 @@ public class InfPcEmailTaskConfigurator
     /// any reference could not be resolved to a non-synthetic workflow definition, in which case
     /// the task must keep its unsupported warning.
     /// </summary>
-    private static (List<Variables.EtlVariableReference> References, bool HasUnresolvedVariables)
+    private static (List<EtlToDbt.Variables.EtlVariableReference> References, bool HasUnresolvedVariables)
         ResolveFieldVariableReferences(string value, InfPcWorkflowDagProjectionContext context)
     {
-        var references = new List<Variables.EtlVariableReference>();
+        var references = new List<EtlToDbt.Variables.EtlVariableReference>();
         var hasUnresolvedVariables = false;
         foreach (var token in value.FindVariableTokens())
         {
@@ -103,14 +103,14 @@ public class InfPcEmailTaskConfigurator
                 string.Equals(v.Name, token.VariableName, StringComparison.OrdinalIgnoreCase));
             // Every bad token sets the flag, but the scan goes on so all the references that can
             // be resolved are still collected.
-            if (definition == null || definition is Variables.EtlSyntheticVariableDefinition)
+            if (definition == null || definition is EtlToDbt.Variables.EtlSyntheticVariableDefinition)
             {
                 // Unknown references and synthetic placeholder definitions cannot be resolved.
                 hasUnresolvedVariables = true;
                 continue;
             }
 
-            references.Add(new Variables.EtlVariableReference
+            references.Add(new EtlToDbt.Variables.EtlVariableReference
             {
                 ReferencedVariable = definition,
                 IsInput = true,

@@ -51,7 +51,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTransl
             // No exception is raised for this Control task, so it is registered
             // as ETL ready together with its successors.
             context.OrchestratorAssessmentBuilder.RegisterSubtype(task.FullName, task.PlatformTaskType);
-            context.OrchestratorAssessmentBuilder.RegisterStatus(task.FullName, EtlReplatformStatus.EtlReady);
+            context.OrchestratorAssessmentBuilder.RegisterStatus(task.FullName, EtlReplatformStatus.Ready);
             // Successors are registered here because this path returns without calling the base
             // registration.
             InfPcOrchestratorSuccessorsHelper.RegisterSuccessors(task, context);
@@ -101,7 +101,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTransl
                 Sql.DeclarationItemList(
                     new[] { Sql.DeclarationItemWithSemiColon(exceptionDeclaration) }));
             var raise = Sql.Raise(new ISqlRaiseOption[] {
-                Sql.ReferencedName(Sql.SimpleName(ControlFailedExceptionName)) });
+                Sql.SingleNameExpr(ControlFailedExceptionName) });
             return Sf.CompoundStat(declare, new ISqlStatement[] { Sf.Stat(raise, true) });
         }
 
