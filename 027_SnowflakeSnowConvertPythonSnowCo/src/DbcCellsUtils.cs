@@ -206,6 +206,10 @@ namespace Snowflake.SnowConvert.PythonSnow.Common
                     content = DbxToJupyterHelper
                         .GetMagicExpressionText(jupyterMagicStringGeneralElement).RemoveStartAndFinalQuotes();
                     break;
+                case JupyterMagicStringSqlElement jupyterMagicStringSqlElement:
+                    element = $"{PercentageSymbol}{jupyterMagicStringSqlElement.Command.Keyword.Text}";
+                    content = JsonUtils.JsonDecode($"\"{jupyterMagicStringSqlElement.Command.Text.Text}\"");
+                    break;
                 case JupyterArrayScalaElement jupyterArrayScalaElement:
                     element = Language.Scala.ToString().ToLower();
                     content = PrettyPrintUtils.SclPrettyPrint(jupyterArrayScalaElement.StringScalaElement.Notebook.Unit);

@@ -95,6 +95,7 @@ public sealed class SparkConversionTests : IDisposable
         Assert.Contains("spark = Session.builder.app_name(\"nb\", True).getOrCreate()", Source(1));
         // 169's parser gives the %sql magic the cell's next lines, so the SELECT is the magic's SQL (111's magic collectors), converted.
         Assert.Equal("%sql SELECT region, COUNT(*) FROM sales GROUP BY region;", Source(2));
+        Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SqlElementsInventory.csv")), line => line.StartsWith("SqlSelect,") && line.Contains(",sales.ipynb,1,3,"));
         var issues = File.ReadAllLines(Path.Combine(output, "Reports", "PythonSnowConvert", "Issues.csv"));
         Assert.DoesNotContain(issues, line => line.StartsWith("SPRKPY1101,"));
         // A notebook that is not JSON gets its parse-error row (069's task reads it as a Python one) and is copied unchanged.

@@ -72,6 +72,11 @@ public interface IPySclCollectorContext : IPySclCollectorContextBase
 
     InventoryStorage<SqlStatementsInventoryItem> SqlStatementsInventoryStorage { get; }
     ExtractSqlAssessment.SqlExtractionReportStorage SqlExtractionReportStorage { get; }
+
+    // The SQL elements inventory, with the catalogue and flavor its rows are looked up in (null where a task keeps none).
+    IInventoryStorage<SqlElementsInventoryItem> SqlElementsInventoryStorage { get; }
+    SqlElementsInfo.ISqlElementsInfoData SqlElementsInfoData { get; }
+    Snowflake.SnowConvert.SparkCommon.Contracts.Enums.SqlFlavor SqlFlavor { get; }
     
     [SuppressMessage("csharpsquid", "S2376", Justification = "hides inherited member, fine by design")]
     ReaderWriterFormatInfo ReaderWriterFormatInfo { get; set; }

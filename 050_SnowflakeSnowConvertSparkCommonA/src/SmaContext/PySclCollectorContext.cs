@@ -132,6 +132,8 @@ public class PySclCollectorContext(ExceptionHandler exceptionHandler) : SearchCo
 
     public InventoryStorage<SqlStatementsInventoryItem> SqlStatementsInventoryStorage { get; set; }
     public ExtractSqlAssessment.SqlExtractionReportStorage SqlExtractionReportStorage { get; set; }
+    public IInventoryStorage<SqlElementsInventoryItem> SqlElementsInventoryStorage { get; set; }
+    public SqlElementsInfo.ISqlElementsInfoData SqlElementsInfoData { get; set; }
 
     public IInventoryStorage<NotebookCellsInventoryItem> NotebookCellsInventoryStorage { get; set; }
 

@@ -7,6 +7,7 @@ using Snowflake.SnowConvert.SparkCommon.Contracts.Contexts;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Extensions;
 using Snowflake.SnowConvert.PythonSnow.Common;
 using Snowflake.SnowConvert.SparkCommon.Tasks;
+using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Collectors;
 
@@ -23,6 +24,7 @@ public abstract class JsonCollectorBase<TNode> : CollectorBase<TNode, IPySclColl
         // The parsed source is tied to this item instance, so the same node in another item keeps
         // its own SQL.
         node.SetSqlSource(sqlSource, ctx.ItemInstance);
+        ctx.CollectSqlElements(node, sqlSource);
     }
 
     protected void AddCellInventoryItem(IPySclCollectorContext ctx, JsonElement element)

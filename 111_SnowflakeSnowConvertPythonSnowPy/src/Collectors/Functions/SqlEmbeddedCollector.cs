@@ -9,6 +9,7 @@ using Snowflake.SnowConvert.Python.SymbolTable;
 using Snowflake.SnowConvert.Python.Tools.PrettyPrinter;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Extensions;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkCommon.Contracts;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Contracts.Enums;
@@ -32,6 +33,8 @@ public class SqlEmbeddedCollector : PyCollectorBase<PyFuncCall>
         // can see the receiver of the call.
         var parent = ctx.Parents.OfType<PyPrimary>().FirstOrDefault();
         var symbol = ctx.PySymbolResolver.GetSymbolWithParent(node, parent);
+        // The call's SQL statement row, as the Scala collector gives its sql calls.
+        ctx.CollectPySparkSqlStatements(node, symbol);
         // Only calls that resolve to SparkSession.sql and have an argument list are recorded.
         // Calls with no arguments are skipped.
         if (symbol != null && symbol.FullName == SqlFunctionFullName && node.Arguments.HasValue)

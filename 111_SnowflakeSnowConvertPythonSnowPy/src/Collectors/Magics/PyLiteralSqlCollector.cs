@@ -3,6 +3,7 @@ using Snowflake.SnowConvert.Python.AST;
 using Snowflake.SnowConvert.Python.SymbolTable;
 using Snowflake.SnowConvert.PythonSnow.PythonToSnow.Utils;
 using Snowflake.SnowConvert.SparkCommon.Assessment.SmaContext;
+using Snowflake.SnowConvert.SparkCommon.Assessment.Utils;
 using Snowflake.SnowConvert.SparkSnowCommon.Utils;
 namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Collectors.Magics
 {
@@ -11,9 +12,9 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Collectors.Magics
     {
         public override void Collect(PyLiteralSql node, IPySclCollectorContext ctx)
         {
-            // Literal SQL only receives its cell id here; its text is not parsed in this
-            // collector.
+            // Literal SQL receives its cell id here; its text was parsed by the replacer that made it.
             Decorations.SetCellId(node, ctx.ItemInstance, ctx.CurrentNotebookCellId);
+            ctx.CollectSqlElements(node, Miberia.Snow.Common.Decorations.GetSqlSource(node, ctx.ItemInstance));
         }
     }
 }
