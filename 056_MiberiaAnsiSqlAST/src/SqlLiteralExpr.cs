@@ -16,7 +16,7 @@ namespace Miberia.AnsiSql.AST
     /// grammar-element counting.
     /// </summary>
     [Category("Functions & Expressions")]
-    public class SqlLiteralExpr : SqlExpr, ISqlLiteral, IDynamicGrammarElement, ILiteralOperand
+    public class SqlLiteralExpr : SqlExpr, ISqlLiteral, IDynamicGrammarElement, ILiteralOperand, ISqlExpressionWithValue
     {
         public override Snowflake.SnowConvert.Testbed.Contracts.ValueNode Accept(IValueExpressionVisitor visitor) =>
             visitor.Literal(GetLiteral(), false);

@@ -116,6 +116,20 @@ namespace Miberia.Pg.Sql.Ast
             _ = InitToken;
         }
 
+        public SqlExpr GetLeftPart() => LeftExpr;
+
+        public SqlExpr GetRightPart() => RightExpr;
+
+        /// <summary>NOT is written as its own keyword or as part of the operator (NOT LIKE, NOT ILIKE, !~~).</summary>
+        public bool IsNegativeComparison() =>
+            Not.HasValue || LikeOperator.Kind == Operator.NotLikeOp || LikeOperator.Kind == Operator.NotIlikeOp;
+
+        /// <summary>ILIKE matches case-insensitively; PostgreSQL's LIKE takes no ANY/ALL quantifier of its own.</summary>
+        public Snowflake.SnowConvert.Testbed.Contracts.LikeMatchOptions GetMatchOptions() =>
+            new(EscapeSpecifier.HasValue ? EscapeSpecifier.Value.GetEscapeCharacter() : null,
+                LikeOperator.Kind == Operator.IlikeOp || LikeOperator.Kind == Operator.NotIlikeOp,
+                Snowflake.SnowConvert.Testbed.Contracts.LikeQuantifier.None);
+
         [ExcludeFromCodeCoverage]
         protected override int AstType => PgConstants.LikePredicate;
 

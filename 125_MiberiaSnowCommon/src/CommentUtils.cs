@@ -118,6 +118,24 @@ namespace Miberia.Snow.Common
 			where T : class, IAst
 		{
 			Dictionary<CommentPos, List<IComment>> dictionary = null;
+			if (behavior == EmbeddedCommentsBehavior.LastToPrevious)
+			{
+				// A dropped token's comments follow the item before it: those above, left and right of the
+				// token print to that item's right, those below it below it.
+				var trailing = new List<IComment>();
+				foreach (var position in new[] { CommentPos.Above, CommentPos.Left, CommentPos.Right })
+				{
+					trailing.AddRange((Natives.GetCommentsAtPosition(node, position) ?? new List<IComment>()).Where(c => !trailing.Contains(c)));
+				}
+				var below = Natives.GetCommentsAtPosition(node, CommentPos.Below) ?? new List<IComment>();
+				return trailing.Count == 0 && below.Count == 0 ? null : new()
+				{
+					{ CommentPos.Above, new List<IComment>() },
+					{ CommentPos.Right, trailing },
+					{ CommentPos.Left, new List<IComment>() },
+					{ CommentPos.Below, below.Where(c => !trailing.Contains(c)).ToList() },
+				};
+			}
 			var aboveComments = Natives.GetCommentsAtPosition(node, CommentPos.Above) ?? new List<IComment>();
 			var innerComments = behavior == EmbeddedCommentsBehavior.All ? Natives.GetCommentsAtPosition(node, CommentPos.Left) : new List<IComment>();
 

@@ -25,5 +25,11 @@ public enum EmbeddedCommentsBehavior
     /// Embedded comments are left in place; only the comments above the item are cut (see
     /// CommentUtils.CutNodeComments). Added: CommentUtils uses it and the enum lacked it.
     /// </summary>
-    None
+    None,
+
+    /// <summary>
+    /// The item is a token dropped after the item before it (a list's closing separator): its comments become
+    /// trailing comments of that previous item (see CommentUtils.CopyNodeComments). Added: 199 uses it.
+    /// </summary>
+    LastToPrevious
 }

@@ -3,6 +3,7 @@ using System.Text;
 using Zenletia.Common.AST;
 using Zenletia.Common.Tools.PrettyPrinter;
 using Miberia.Snow.Assessment;
+using Miberia.Snow.Assessment.Decorations;
 using Miberia.Snow.Common.Dbt;
 using Miberia.Snow.Issues;
 
@@ -43,6 +44,13 @@ public class MissingDependenciesHelper
         // throws.
         var missingObjects = Decorations.GetMissingObjects((ICompound)(originalNode ?? ctx.OriginalNode), ctx.ItemInstance);
         if (missingObjects is not {Count: > 0})
+        {
+            return;
+        }
+
+        // Each applicable top-level replacer checks its result (CodeUnitStateHandler), and a lower-priority one is
+        // handed the result of a higher one: a result already marked is not marked again.
+        if (HasMissingDependencyMarker(result, ctx))
         {
             return;
         }
@@ -89,6 +97,9 @@ public class MissingDependenciesHelper
         // the commented-out code.
         PrettyPrinter.CommentOut(ctx.ItemInstance, result);
     }
+
+    private static bool HasMissingDependencyMarker(ICompound result, IEwiProcessorContext ctx) =>
+        AssessmentDecorations.GetDecorationEwis(result, ctx.ItemInstance).Exists(ewi => ewi.IssueName == IssueName.MissingDependency);
 
     private static StringBuilder GetMissingDependenciesString(HashSet<string> missingObjects)
     {

@@ -61,7 +61,7 @@ public static class NamingUtils
     /// </summary>
     /// <param name="node"></param>
     /// <returns></returns>
-    public static string GetNonTopLevelObjectName(IAst node)
+    public static string GetNonTopLevelObjectName(this IAst node)
     {
         switch (node)
         {

@@ -2,7 +2,16 @@
 // written from its callers.
 namespace Miberia.AnsiSql.AST;
 
+using Snowflake.SnowConvert.Testbed.Contracts;
+
 /// <summary>A role of ANSI SQL nodes; the node classes implement it and callers take it as a member type.</summary>
 public interface ISqlLikePredicate : ISqlCompound
 {
+    SqlExpr GetLeftPart();
+
+    SqlExpr GetRightPart();
+
+    bool IsNegativeComparison();
+
+    LikeMatchOptions GetMatchOptions();
 }

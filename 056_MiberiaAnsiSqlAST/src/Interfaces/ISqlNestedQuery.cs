@@ -5,4 +5,6 @@ namespace Miberia.AnsiSql.AST;
 /// <summary>A role of ANSI SQL nodes; the node classes implement it and callers take it as a member type.</summary>
 public interface ISqlNestedQuery : ISqlCompound
 {
+    /// <summary>The query inside the parentheses.</summary>
+    ISqlQuery GetInnerQuery();
 }

@@ -75,7 +75,7 @@ public abstract class CreateTableLoader : TopLevelScopeLoader<SqlCreateTable, Sq
     /// </summary>
     protected override void BeforeChildren(SqlCreateTable node, SqlSymbolLoaderContext ctx)
     {
-        if (node.TableContentsSource.Value is not SqlTableElementList tableElementList)
+        if (node.TableContentsSource.Value is not SqlTableElementList { IsError: false } tableElementList)
             return;
 
         var tableConstraints = tableElementList.GetTableConstraintsByColumn();

@@ -117,7 +117,8 @@ public partial class SqlSymbolFactory : ISqlSymbolFactory
     /// </summary>
     protected virtual ImmutableList<string> GetElementNamesList(ISqlTableContentsSource source)
     {
-        if (source is SqlTableElementList tableElements)
+        // An error node's TableElements is null (the contents did not parse): the table has no named elements.
+        if (source is SqlTableElementList { IsError: false } tableElements)
         {
             List<string> names = new();
             foreach (var element in tableElements.TableElements)

@@ -40,8 +40,9 @@ public class SqlStatWithTerminationReplacer
     protected override bool IsApplicable(IScriptStatWithTermination node, ToSnowContext context)
     {
         // Out-of-scope units are left to the script termination rule so both rules never rewrite
-        // the same node.
-        return node.GetStat() is not ISqlOutOfScopeTopLevelCodeUnit;
+        // the same node; a statement node that did not parse (no statement in it) is left to
+        // ParsingErrorHandlerReplacer, which claims error nodes.
+        return !node.IsError && node.GetStat() is not ISqlOutOfScopeTopLevelCodeUnit;
     }
 
     /// <inheritdoc/>

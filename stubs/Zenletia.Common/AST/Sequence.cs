@@ -180,12 +180,11 @@ public class Sequence<T, TSeparator> : Sequence<T>
     public IReadOnlyList<TSeparator> Separators => separators;
 
     /// <summary>
-    /// The separator at <paramref name="separatorIndex"/> (the one after that item); when the sequence holds
-    /// none there, default, or an exception when <paramref name="required"/> (001's GetLastComma).
+    /// The separator at <paramref name="separatorIndex"/> (the one after that item); default when the sequence
+    /// holds none there (001's GetLastComma and 199's closing-separator lookup expect that, whatever the flag).
     /// </summary>
-    public TSeparator this[int separatorIndex, bool required]
-        => separatorIndex >= 0 && separatorIndex < separators.Count ? separators[separatorIndex]
-            : required ? throw new ArgumentOutOfRangeException(nameof(separatorIndex)) : default;
+    public TSeparator this[int separatorIndex, bool forInternalUse]
+        => separatorIndex >= 0 && separatorIndex < separators.Count ? separators[separatorIndex] : default;
 
     /// <summary>True when a separator follows the last item.</summary>
     public bool HasClosingSeparator => separators.Count > 0 && separators.Count >= items.Count;

@@ -64,7 +64,9 @@ namespace Miberia.Snow.Common.Delegates.CountEwis
             // comments.
             foreach (var ewi in localCtx.Ewis)
             {
-                EwiProcessor.RegisterEwi(ctx, EwiProcessor.PrepareEwiArguments(ewi, ctx));
+                // ParsingErrorEwiReplacer, ahead of this one, registers the parsing error of every error node.
+                if (!(node.IsError && ewi.IssueName == Issues.IssueName.ParsingError))
+                    EwiProcessor.RegisterEwi(ctx, EwiProcessor.PrepareEwiArguments(ewi, ctx));
                 var ewiComment = EwiFormatter.CreateEwiComment(ewi.IssueName, ewi.EwiDescriptionArguments.ToArray());
                 // Warnings and errors get the breaking !!!RESOLVE EWI!!! wrapper unless the node
                 // renders EWIs as difference notes.

@@ -49,6 +49,53 @@ public static class DynamicSqlBlockMarker
         }
     }
 
+    /// <summary>
+    /// The static text of marked text: each marker, with the runtime text it stands for, becomes the model slot
+    /// character '\u0001' (the branch graft policies read the verb skeleton and its name slot from it).
+    /// </summary>
+    public static string ExtractStaticSkeleton(string text)
+    {
+        var skeleton = new StringBuilder();
+        foreach (var node in new Parser().Parse(text).Children)
+        {
+            skeleton.Append(node is DynamicSqlLiteral literal ? literal.Text : "\u0001");
+        }
+
+        return skeleton.ToString();
+    }
+
+    /// <summary>Whether a marker is glued to a name: a name character right before an opening marker or right after a closing one.</summary>
+    public static bool SplitsLexicalRun(string text)
+    {
+        text ??= string.Empty;
+        for (int i = text.IndexOf(OpenPrefix, StringComparison.Ordinal); i >= 0; i = text.IndexOf(OpenPrefix, i + 1, StringComparison.Ordinal))
+        {
+            if (i > 0 && IsNamePart(text[i - 1]))
+            {
+                return true;
+            }
+
+            // A marker with no content closes itself.
+            int end = text.IndexOf(CommentEnd, i + OpenPrefix.Length, StringComparison.Ordinal);
+            if (end >= 0 && text.AsSpan(i, end - i + CommentEnd.Length).EndsWith(EmptyMarkerEnd, StringComparison.Ordinal)
+                && end + CommentEnd.Length < text.Length && IsNamePart(text[end + CommentEnd.Length]))
+            {
+                return true;
+            }
+        }
+
+        for (int i = text.IndexOf(ClosePrefix, StringComparison.Ordinal); i >= 0; i = text.IndexOf(ClosePrefix, i + 1, StringComparison.Ordinal))
+        {
+            int end = text.IndexOf(CommentEnd, i + ClosePrefix.Length, StringComparison.Ordinal);
+            if (end >= 0 && end + CommentEnd.Length < text.Length && IsNamePart(text[end + CommentEnd.Length]))
+            {
+                return true;
+            }
+        }
+
+        return false;
+    }
+
     /// <summary>Parses marked text into a tree whose root stands for the whole text.</summary>
     internal sealed class Parser
     {

@@ -119,7 +119,7 @@ public sealed class TestbedCallArgumentCollector : TestbedMiningCollectorBase<IS
         IAnsiSymbolResolver? resolver = ctx.SymbolResolver;
 
         // Prefer the resolved symbol identity; fall back to the parsed name when the routine was not indexed.
-        IProcedureSymbol? symbol = resolver?.GetSymbol<IProcedureSymbol>(node);
+        IProcedureSymbol? symbol = node.GetName() is { } callName ? resolver?.GetSymbol<IProcedureSymbol>(callName) : null;
         // The symbol identity wins so the same routine reached through different spellings yields
         // one target.
         string? symbolTarget = symbol?.GetQualifiedName();
@@ -162,7 +162,7 @@ public sealed class TestbedCallArgumentCollector : TestbedMiningCollectorBase<IS
         }
 
         // A routine-local variable or parameter renders as opaque.
-        string? kind = classifier.Classify(new MiningParameter<SqlExpr>(value), ctx)?.Kind;
+        string? kind = classifier.Classify([value], ctx)?.Kind;
         // An argument the classifier cannot place is dropped rather than recorded as an unknown
         // kind.
         if (kind == null) return null;

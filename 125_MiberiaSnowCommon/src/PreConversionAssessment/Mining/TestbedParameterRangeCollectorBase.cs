@@ -40,7 +40,7 @@ public abstract class TestbedParameterRangeCollectorBase<TNode>
             {
                 continue;
             }
-            var operands = classifier.BuildOperands(new NonNull<SqlExpr>(value), ctx);
+            var operands = classifier.BuildOperands([value], ctx);
             // Only the first operand is used below, so an expression that yields no operands has
             // nothing to invert and is skipped.
             if (operands.Count == 0)

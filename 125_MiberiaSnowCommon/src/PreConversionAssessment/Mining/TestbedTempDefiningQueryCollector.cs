@@ -157,9 +157,9 @@ public class TestbedTempDefiningQueryCollector : TestbedMiningCollectorBase<SqlS
         // entry.
         var record = this.GetObjectRecord(ctx);
         record.TempDefiningQueries.Add(new TempDefiningQueryRecord(
-            TargetTemp: targetTemp,
+            TempTable: targetTemp,
             BaseTable: baseTable,
             Filter: filter,
-            CursorColumns: cursorColumns));
+            FilterColumns: cursorColumns));
     }
 }
