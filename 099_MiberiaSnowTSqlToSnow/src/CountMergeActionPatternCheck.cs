@@ -28,7 +28,7 @@ namespace Miberia.Snow.TSqlToSnow
         private bool IsCountingElements(
             TSqlLocalVariableAssignExpression node, out ISqlName assignedVariable)
         {
-            assignedVariable = node.Variable;
+            assignedVariable = node.Variable as ISqlName;
 
             if (node.Expression is SqlFunctionExpr functionExpr)
             {

@@ -100,7 +100,7 @@ public static class SystemCatalogDerivedColumn
     {
         var args = columns.Select(column => Sql.Argument(column)).ToList();
         args.Add(Sql.Argument(Sql.SignedNumericLiteral(0) as SqlExpr));
-        return Sql.FunctionExpr(Sql.SingleNameExpr("COALESCE"), Sql.ArgumentList(args));
+        return Sql.FunctionExpr(Sql.SingleNameExpr("COALESCE"), Sql.ArgumentList(args.ToSeq<SqlArgumentBase, SqlComma>()));
     }
 
     private static SqlExpr AllHold(Func<string, SqlExpr> column, IReadOnlyList<(string Name, string Value)> conditions)

@@ -20,7 +20,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             if (node.NotForReplication.HasValue)
             {
-                return node.Copy(newNotForReplication: Option.Empty, incrementalCopyState: ctx);
+                return node.Copy(notForReplication: Option<TSqlNotForReplicationOption>.Empty, trackerTokenSource: ctx);
             }
 
             return base.NewNode(node, ctx);

@@ -31,7 +31,7 @@ namespace Miberia.Snow.TSqlToSnow
             // Snowflake does not revalidate existing data in a table, so the constraint is marked NOVALIDATE
             var novalidate = TSql.CheckEnableNoValidate(Sql.Ident("NOVALIDATE"));
             // Only constraints added by ALTER TABLE get NOVALIDATE.
-            return node.Copy(newCheckNoValidate: Option.New(novalidate), incrementalCopyState: ctx);
+            return node.Copy(enableNoValidate: Option.New(novalidate), trackerTokenSource: ctx);
         }
     }
 }

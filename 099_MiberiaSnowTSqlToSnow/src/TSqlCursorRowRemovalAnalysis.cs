@@ -212,7 +212,7 @@ public static class TSqlCursorRowRemovalAnalysis
         }
 
         // The outermost scope holds the databases and schemas, which hold the triggers.
-        var databaseScope = ctx.SymbolResolver?.ScopeStack?.LastOrDefault().scope;
+        var databaseScope = ctx.SymbolResolver?.ScopeStack?.LastOrDefault().Scope;
         // Without a resolver or a scope stack, a trigger is assumed possible.
         var result = databaseScope is null || ScopeDefinesTrigger(databaseScope);
 

@@ -1,4 +1,5 @@
 using System;
+using CommentPos = Zenletia.Common.AST.CommentPos;
 using Miberia.Transact.Sql.Ast;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;

@@ -68,7 +68,7 @@ public class TSqlFunctionExprXmlShreddedAttributeExistReplacer :
         {
             // Falling back to the unchanged node keeps the call in the output and only flags it,
             // so an unparsable call never aborts the rule.
-            EwiProcessor.AddEwiDecoration(node, ctx, Snow.Issues.IssueName.XmlMethodNotSupported, text: "exist");
+            EwiProcessor.AddEwiDecoration(node, ctx, Snow.Issues.IssueName.XmlMethodNotSupported, args: "exist");
             return node;
         }
 

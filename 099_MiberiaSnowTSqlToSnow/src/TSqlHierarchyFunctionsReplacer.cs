@@ -88,7 +88,7 @@ public class TSqlHierarchyFunctionsReplacer
             arguments.AddRange(node.ArgumentList.Arguments);
         }
 
-        var argumentSequence = Zenletia.Common.AST.Sequence.Create(arguments);
+        var argumentSequence = Zenletia.Common.AST.Sequence.Create<SqlArgumentBase, SqlComma>(arguments);
         var argumentList = SqlEmit.Instance.ArgumentList(argumentSequence);
 
         // Names ending in _UDF go through the UDF manager. When no manager is present the result

@@ -53,7 +53,7 @@ public class TSqlIdentityColReplacer :
             // No identity column could be resolved; the renamed identifier is
             // kept and flagged.
             var renamed = nameTransformer.Transform(node);
-            EwiProcessor.AddEwiDecoration(renamed, ctx, IssueName.IdentityColUnsupported, text: IdentityColName);
+            EwiProcessor.AddEwiDecoration(renamed, ctx, IssueName.IdentityColUnsupported, args: IdentityColName);
             return renamed;
         }
 

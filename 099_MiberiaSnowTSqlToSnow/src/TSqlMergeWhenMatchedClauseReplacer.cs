@@ -28,9 +28,9 @@ public class TSqlMergeWhenMatchedClauseReplacer : TSqlSingleReplaceAstDelegate
         TSqlToSnowContext ctx) =>
         SqlEmit.Instance.MergeWhenMatchedClause(
             node.MergeQuerySpecification,
-            notKeyword: node.Not,
+            not: node.Not.GetValueOrDefault(),
             byTargetSource: null,
-            isAnd: node.And.HasValue,
-            searchCondition: node.SearchCondition
+            and: node.And.HasValue,
+            searchCondition: node.SearchCondition.GetValueOrDefault()
             );
 }

@@ -217,7 +217,7 @@ public class TSqlNotSupportedStatementReplacer : TSqlsStatHandler
     {
         // A null label name, or no claim at all, gives false through the == true comparison.
         return node.Statement is SqlGoto gotoStatement &&
-               context.GotoExitLabelClaim?.ContainsLabel(gotoStatement.Label?.GetName(LanguageContext.Transact.NameFormat)) == true;
+               context.GotoExitLabelClaim?.ContainsLabel(gotoStatement.Label?.GetName(NameFormat.Source)) == true;
     }
 
     private bool IsValidForAnonymousBlock(ICompound node)

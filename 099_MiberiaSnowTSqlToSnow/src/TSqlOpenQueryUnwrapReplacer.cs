@@ -43,7 +43,7 @@ public class TSqlOpenQueryUnwrapReplacer
             ctx,
             IssueName.TSqlOpenQueryNotSupported,
             CommentPos.None,
-            node.GetNodeTypeName().ToUpper());
+            NamingUtils.GetNodeTypeName(node).ToUpper());
         return node;
     }
 

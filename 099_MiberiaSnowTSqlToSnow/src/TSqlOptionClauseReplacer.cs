@@ -1,4 +1,5 @@
 using Zenletia.Common.Tools;
+using CommentPos = Zenletia.Common.AST.CommentPos;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
 using Zenletia.Common.Tools.PrettyPrinter;

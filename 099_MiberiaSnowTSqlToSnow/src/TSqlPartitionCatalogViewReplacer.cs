@@ -117,7 +117,7 @@ public class TSqlPartitionCatalogViewReplacer : TSqlSingleReplaceAstDelegate<Sql
         var columns = projection.Select(BuildNullColumn).ToList();
         var selectBody = Sql.SelectBody(
             null,
-            Sequence.Create(columns),
+            Sequence.Create<SqlExpr, SqlComma>(columns),
             Sql.SelectBodySequence(BuildNoRowsFilter()));
         // WHERE FALSE keeps the column shape but guarantees zero rows, so joins and filters on the
         // view still compile.

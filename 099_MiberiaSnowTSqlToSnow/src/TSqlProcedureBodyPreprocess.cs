@@ -106,7 +106,7 @@ public class TSqlProcedureBodyPreprocess : BaseSearchAstDelegate<TSqlRoutineBody
     protected override void EnterNodeLogic(TSqlRoutineBody node, TSqlPreProcessContext ctx)
     {
         // Cursor variable names are compared case-insensitively.
-        ctx.CursorVariablesUsedAsOutParameters = new(StringComparer.OrdinalIgnoreCase);
+        ctx.CursorVariablesUsedAsOutParameters = new Dictionary<string, List<TSqlExecuteBody>>(StringComparer.OrdinalIgnoreCase);
         ctx.ProcedureHasGoto = false;
         ctx.RoutineGotoJumps = new TSqlTryExitLabelJumpRecord();
         ctx.ProcedureBodyOpenedTransaction = false;

@@ -1,4 +1,5 @@
 using System.ComponentModel.Composition;
+using CommentPos = Zenletia.Common.AST.CommentPos;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;

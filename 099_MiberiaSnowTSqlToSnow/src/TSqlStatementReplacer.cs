@@ -26,6 +26,9 @@ public class TSqlStatementReplacer : TSqlsStatHandler
 
     public override bool AutoPreserveComment { get; set; }
 
+    // A statement that did not parse holds no statement to rebuild; the parsing-error replacers take it.
+    public override bool IsApplicable(TSqlsStat node, TSqlToSnowContext context) => !node.IsError;
+
     public override void BeforeChildren(TSqlsStat node, TSqlToSnowContext context)
     {
         // Flag is set for the children of this statement and reset in AfterChildren, so nested

@@ -1,4 +1,5 @@
 using System;
+using CommentPos = Zenletia.Common.AST.CommentPos;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;

@@ -37,7 +37,7 @@ public class TSqlTemporaryComputedColumnViewBatchHandler : TSqlsStatHandler
         var statement = node;
         if (!node.Termination.HasValue)
         {
-            statement = node.Copy(null, Option.New(TSqls.StatementTermination()), ctx);
+            statement = node.Copy(null, Option.New(TSqls.StatementTermination(Miberia.Transact.Script.Ast.StatementTerminationEnum.Semicolon)), ctx);
         }
 
         var nodes = new List<ITSqlsStatement> { statement };
@@ -45,7 +45,7 @@ public class TSqlTemporaryComputedColumnViewBatchHandler : TSqlsStatHandler
         // When no view was registered, only the (possibly terminated) statement is emitted.
         if (TSqlTemporaryComputedColumnView.TryTake(node.Statement, ctx, out var view) && view is not null)
         {
-            nodes.Add(TSqls.Stat(view, TSqls.StatementTermination()));
+            nodes.Add(TSqls.Stat(view, TSqls.StatementTermination(Miberia.Transact.Script.Ast.StatementTerminationEnum.Semicolon)));
         }
 
         return nodes.ToArray();

@@ -57,7 +57,7 @@ namespace Miberia.Snow.TSqlToSnow
             // removed.
             return new SqlStat[]
             {
-                TSql.Stat(captureStat, isStat: true),
+                TSql.Stat(captureStat, true),
                 node
             };
         }

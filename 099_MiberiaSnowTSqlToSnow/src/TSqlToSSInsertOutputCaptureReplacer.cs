@@ -111,7 +111,7 @@ namespace Miberia.Snow.TSqlToSnow
 
             // One insert becomes several top-level statements, each wrapped in its own statement
             // node in the order the capture returned them.
-            return statements.Select(statement => TSql.Stat(statement)).ToArray();
+            return statements.Select(statement => TSql.Stat((ISqlStatement)statement)).ToArray();
         }
     }
 }

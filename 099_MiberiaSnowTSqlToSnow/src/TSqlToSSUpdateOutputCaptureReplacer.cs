@@ -72,7 +72,7 @@ public class TSqlToSSUpdateOutputCaptureReplacer : TSqlStatHandler
         // Each generated statement is wrapped as its own statement, so one update can become
         // several top-level statements.
         return statements
-            .Select(statement => TSqlStatHandler.TSql.Stat(statement))
+            .Select(statement => TSqlStatHandler.TSql.Stat((ISqlStatement)statement))
             .ToArray();
     }
 }

@@ -39,7 +39,7 @@ namespace Miberia.Snow.TSqlToSnow
                 return [node];
             }
 
-            return [Sf.Stat(targetExpr, ewi: true)];
+            return [Sf.Stat(targetExpr, true)];
         }
     }
 }

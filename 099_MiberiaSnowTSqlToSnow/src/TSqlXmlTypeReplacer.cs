@@ -54,7 +54,7 @@ public class TSqlXmlTypeReplacer : TSqlSingleReplaceAstDelegate<TSqlXmlType, TSq
         // The node's type name is passed as the issue parameter and the comment goes at the head
         // of the node, ahead of the type in the output.
         EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.TypeNotSupportedWithParam, CommentPos.Head,
-            node.GetNodeTypeName());
+            NamingUtils.GetNodeTypeName(node));
 
         return newNode;
     }

@@ -33,6 +33,8 @@ public sealed class TSqlConversionTests : IDisposable
         var issues = File.ReadAllLines(Directory.GetFiles(output, "Issues.*.csv", SearchOption.AllDirectories).Single());
         Assert.Contains(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,") && line.Contains(",broken."));
         Assert.DoesNotContain(issues, line => line.Contains(",SSC-EWI-0001,") && !line.Contains(",broken."));
+        Assert.Single(issues, line => line.Contains(",SSC-EWI-0001,")); // the error node's row once (125 AddEwisReplacer)
+        Assert.DoesNotContain(issues, line => line.Contains(",SSC-EWI-0013,")); // no statement replacer takes the error node
         return output;
     }
 
@@ -166,6 +168,7 @@ public sealed class TSqlConversionTests : IDisposable
                 END
                 """),
             ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
+        Assert.DoesNotContain("SSC-EWI-0013", Converted(output, "broken.sql")); // 187's statement replacer leaves an error node alone
         // The procedure becomes a Snowflake Scripting procedure, not commented out (SSC-EWI-0013).
         var procedure = Converted(output, "get_customer.sql");
         Assert.Contains("CREATE OR REPLACE PROCEDURE dbo.get_customer", procedure);

@@ -61,7 +61,7 @@ public class SyFirstLastValueFunctionReplacer : SingleReplaceAstDelegate<SqlFunc
         return Sql.CompositeFunction(
             node.Name,
             Sql.ArgumentList((Sequence<SqlArgumentBase, SqlComma>)newArguments),
-            postSeq: postFunctions.ToSeq()
+            postFunctions: postFunctions.ToSeq()
         );
     }
 

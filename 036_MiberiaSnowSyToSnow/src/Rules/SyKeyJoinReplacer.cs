@@ -31,7 +31,7 @@ namespace Miberia.Snow.SyToSnow.Rules
                 return node;
             }
             // An empty join type turns the KEY join into a plain join that keeps its ON condition.
-            return node.Copy(type: Option<SqlJoinType>.Empty, copyContext: ctx);
+            return node.Copy(type: Option<SqlJoinType>.Empty, trackerTokenSource: ctx);
         }
  
     }

@@ -44,7 +44,7 @@ namespace Miberia.Snow.SyToSnow.Rules
             // Cast throws if an argument is not an SqlExpr.
             arrayExpressionBody.AddRange(node.ArgumentList.Arguments.Cast<SqlExpr>());
             // The explicit brackets make the array print as [a, b, c].
-            SqlArrayExpression arrayExpression = (SqlArrayExpression)Sql.ArrayExpression(Sql.Lb(), Sql.Rb(), content: arrayExpressionBody);
+            SqlArrayExpression arrayExpression = (SqlArrayExpression)Sql.ArrayExpression(Sql.Lb(), Sql.Rb(), arrayElements: Sequence.Create<SqlExpr, SqlComma>(arrayExpressionBody));
 
             SqlArgument arrayExpressionArgument = Sql.Argument(arrayExpression);
             // The empty separator joins the elements with nothing between them, so STRING('a',

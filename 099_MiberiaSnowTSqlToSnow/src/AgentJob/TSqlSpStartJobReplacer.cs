@@ -37,7 +37,7 @@ public class TSqlSpStartJobReplacer : TSqlAgentJobBaseStatHandler
         // A manual EXECUTE TASK runs the task once, standing in for starting the job on demand; no
         // other arguments are carried over.
         var executeTaskStatement = SfEmit.Instance.ExecuteTaskStatement(taskRef, null);
-        TSqlsStatementTermination terminator = TSqlsEmit.Instance.StatementTermination();
+        TSqlsStatementTermination terminator = TSqlsEmit.Instance.StatementTermination(Miberia.Transact.Script.Ast.StatementTerminationEnum.Semicolon);
         TSqlsStat replacementTStmt = TSqlsEmit.Instance.Stat(executeTaskStatement, terminator);
 
         // The note is attached to the new statement and names the job so the replacement can be

@@ -74,7 +74,7 @@ public class TSqlCreateExternalTableReplacer : TSqlTopLevelObjectReplaceAstDeleg
             newTableName,
             null,
             node.TableContentsSource.Value,
-            newOptions.ToSequence());
+            newOptions.ToSeq());
         // The location warning gets an empty string when LOCATION is absent or is not a name.
         EwiProcessor.AddEwiDecoration(result, ctx, IssueName.ExternalTableHasLocation, CommentPos.Above, GetLocationText(newOptions));
         EwiProcessor.AddEwiDecoration(result, ctx, IssueName.ExternalTableIncludesPolybaseOptions, CommentPos.Above);

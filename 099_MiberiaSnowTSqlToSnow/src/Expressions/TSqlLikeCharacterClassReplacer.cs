@@ -19,7 +19,7 @@ namespace Miberia.Snow.TSqlToSnow.Expressions
     public class TSqlLikeCharacterClassReplacer
         : TSqlSingleReplaceAstDelegate<SqlLikeExpression, SqlExpr, TSqlToSnowContext>
     {
-        public override PriorityLevel SCPriority => StaticPriorityLevels.High;
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         private const string DotMatchesNewlineParameter = "s";
         private const string CaseInsensitiveDotMatchesNewlineParameters = "is";

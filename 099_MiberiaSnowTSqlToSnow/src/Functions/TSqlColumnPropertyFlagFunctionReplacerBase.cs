@@ -54,7 +54,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             // = 'y').
             var condition = Conditions
                 .Select(condition => Sql.Eql(BuildSiblingColumn(nameArgument!, condition.Column), Sql.LiteralExpr(Sql.Literal($"'{condition.Value}'", LiteralKind.String))))
-                .Aggregate<SqlExpr, SqlExpr>((left, right) => Sql.And(left, right));
+                .Aggregate<SqlExpr>((left, right) => Sql.And(left, right));
             List<SqlArgumentBase> arguments =
             [
                 Sql.Argument(condition),

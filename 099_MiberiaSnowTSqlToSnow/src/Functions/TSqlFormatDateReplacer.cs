@@ -165,7 +165,7 @@ public class TSqlFormatDateReplacer : BaseFormatTypeReplacer<TSqlToSnowContext>
             if (charFormatTransformationsInformationProvider.AmbiguousFormatElementsMatchingRegex.TryGetValue(specifier, out var regexPattern) &&
                 Regex.IsMatch(originalFormat, regexPattern))
             {
-                EwiProcessor.AddEwiDecoration(result, ctx.OriginalNode, ctx, IssueName.FunctionWithoutEquivalenceDatetimeConversion, new[] { originalFormat });
+                EwiProcessor.AddEwiDecoration(result, ctx.OriginalNode, ctx, IssueName.FunctionWithoutEquivalenceDatetimeConversion, default(Zenletia.Common.AST.CommentPos), new[] { originalFormat });
                 return;
             }
         }

@@ -143,7 +143,7 @@ public class TSqlInlineTableValuedSelectBodyReplacer : TSqlScopeReplaceAstDelega
         if (isAliasExpr)
         {
             var castExpr = Sql.CastSpecification(castOperand, castTargetType);
-            return Sql.ExprAlias(castExpr, ((SqlExprAlias)node).Alias);
+            return Sql.ExprAlias(castExpr, ((SqlExprAlias)node).Alias.Value);
         }
         else
         {

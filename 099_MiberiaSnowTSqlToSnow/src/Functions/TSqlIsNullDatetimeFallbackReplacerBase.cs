@@ -56,7 +56,7 @@ public abstract class TSqlIsNullDatetimeFallbackReplacerBase
         originalNode.SetMigrationStatus(ctx.ItemInstance, status);
         var arguments = node.ArgumentList.Arguments;
         // Copying the argument keeps its surrounding details while swapping only the expression.
-        var convertedFallback = arguments[1].ToRegularArgument().Copy(expr: fallback, ctx: ctx);
+        var convertedFallback = arguments[1].ToRegularArgument().Copy(expr: fallback, trackerTokenSource: ctx);
         var argumentList = node.ArgumentList.Copy([arguments[0], convertedFallback], ctx);
         return node.Copy(Sql.SingleNameExpr("NVL"), argumentList, ctx);
     }

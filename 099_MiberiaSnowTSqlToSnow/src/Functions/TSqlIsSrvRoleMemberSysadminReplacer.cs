@@ -102,6 +102,6 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             // `master..IS_SRVROLEMEMBER('sysadmin')` — those must NOT be rewritten because
             // the user may have shadowed the builtin with a user-defined function.
             => node.Name is ISqlSingleNameExpr singleName
-                && !singleName.GetName().Contains('.');
+                && !singleName.GetName(NameFormat.Default).Contains('.');
     }
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
@@ -47,6 +48,6 @@ public abstract class TSqlJsonArrayFunctionReplacerBase : TSqlSingleReplaceAstDe
             Sql.ArgumentList(
                 arguments
                     .Select(argument => Sql.Argument(argument))
-                    .ToList()));
+                    .ToSeq<SqlArgumentBase, SqlComma>()));
     }
 }

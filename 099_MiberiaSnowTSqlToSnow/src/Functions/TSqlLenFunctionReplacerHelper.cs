@@ -61,7 +61,7 @@ public static class TSqlLenFunctionReplacerHelper
         // expression.
         var newArgument = originalArgument.Copy(
             expr: rtrimCall,
-            copyTracker: context);
+            trackerTokenSource: context);
 
         return node.Copy(
             Sql.SingleNameExpr("LENGTH"),
@@ -169,11 +169,11 @@ public static class TSqlLenFunctionReplacerHelper
         {
             // This reads the mark left by MarkReadsUserTable, so that mark must be stamped before
             // LEN conversion runs.
-            return select.GetDecoration<bool>(context.ItemInstance, UserTableDecorationKey);
+            return select.GetDecoration<bool>(context.ItemInstance, UserTableDecorationKey, false);
         }
 
         var update = context.GetParents().FirstOfType<SqlUpdateStatement>(context);
-        return update?.GetDecoration<bool>(context.ItemInstance, UserTableDecorationKey) ?? false;
+        return update?.GetDecoration<bool>(context.ItemInstance, UserTableDecorationKey, false) ?? false;
     }
 
     private static bool ReadsOnlySystemCatalog(SqlFromClause from)
@@ -245,7 +245,7 @@ public static class TSqlLenFunctionReplacerHelper
         {
             sqlFunctionExpr.SetMigrationStatus(
                 context.ItemInstance,
-                FunctionMigrationStatus.Transformation);
+                Miberia.Snow.Assessment.FunctionMigrationStatus.Transformation);
         }
     }
 }

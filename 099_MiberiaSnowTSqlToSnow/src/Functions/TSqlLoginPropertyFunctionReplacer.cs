@@ -25,7 +25,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             // The selection key alone is not enough, so the name is checked again without regard
             // to case.
             return node.Name is ISqlSingleNameExpr name &&
-                   name.GetName().Equals("LOGINPROPERTY", StringComparison.OrdinalIgnoreCase);
+                   name.GetName(NameFormat.Default).Equals("LOGINPROPERTY", StringComparison.OrdinalIgnoreCase);
         }
 
         protected override SqlFunctionExpr NewNode(SqlFunctionExpr node, TSqlToSnowContext ctx)

@@ -1,4 +1,5 @@
 using System.ComponentModel.Composition;
+using CommentPos = Zenletia.Common.AST.CommentPos;
 using System.Linq;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
@@ -29,7 +30,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             if (node.ArgumentList.Arguments.Any())
             {
                 EwiProcessor.AddEwiDecoration(fun, ctx, IssueName.SUserNameFunctionReplaced,
-                    CommentPos.AfterWithNewLine,
+                    CommentPos.Below,
                     FunctionArgumentUtils.GetFunctionName(node));
                 AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)ctx.OriginalNode,
                     ctx.ItemInstance,

@@ -1,4 +1,5 @@
 using System;
+using CommentPos = Zenletia.Common.AST.CommentPos;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
@@ -32,7 +33,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                     Assessment.FunctionMigrationStatus.Pending);
             }
             EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnrecognizedFunction,
-                CommentPos.AfterWithNewLine);
+                CommentPos.Below);
             // The node is returned as is, so the output still contains a SUSER_SID call that
             // Snowflake will not resolve.
             return node;

@@ -1,4 +1,5 @@
 using Zenletia.Common.Tools;
+using CommentPos = Zenletia.Common.AST.CommentPos;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
@@ -35,7 +36,7 @@ public abstract class TSqlTryToXmlReplacerBase : TSqlSingleReplaceAstDelegate<Sq
         // is left as written.
         if (operand is null || text is null)
         {
-            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnsupportedFunction, CommentPos.Right, node.GetNodeTypeName());
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnsupportedFunction, CommentPos.Right, NamingUtils.GetNodeTypeName(node));
             return node;
         }
 

@@ -43,7 +43,7 @@ public class TSqlGetRootFromDualPreprocess : BaseSearchAstDelegate<TSqlSelectBod
     {
         // Searches all descendants, so a GetRoot call or a geography member anywhere in the
         // selection counts.
-        foreach (Compound compound in node.DescendentCompounds(onlyDirect: false))
+        foreach (Compound compound in node.DescendentCompounds())
         {
             if (compound is SqlFunctionExpr function && IsGetRoot(function))
             {

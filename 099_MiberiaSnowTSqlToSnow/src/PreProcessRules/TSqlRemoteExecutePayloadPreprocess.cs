@@ -30,7 +30,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
             if (procedure == null) return;
 
             var payloadExpression = dynamicExecute.Branches[0];
-            var text = payloadExpression.PrettyPrint(ctx.CurrentFileLocator);
+            var text = payloadExpression.PrettyPrint(locator: ctx.CurrentFileLocator);
 
             var tree = DynamicSqlBlockAssembler.From(text);
             var variableName = tree.GetBareVarName();

@@ -43,7 +43,7 @@ public class TSqlRuntimeNameQualifierLineagePreprocess
         {
             HashSet<string> qualifiers = ReadRuntimeNameQualifiers(branch, ctx);
             if (qualifiers.Count == 0) continue;
-            var descendants = branch.DescendentCompounds(searchOnlyLeft: false).ToList();
+            var descendants = branch.DescendentCompounds().ToList();
             // Factors are hidden only in branches that also failed to parse somewhere; a branch
             // that parses fully is left alone.
             if (!descendants.Any(descendant => descendant.IsError)) continue;

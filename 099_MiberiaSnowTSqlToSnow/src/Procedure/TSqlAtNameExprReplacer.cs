@@ -38,7 +38,7 @@ public class TSqlAtNameExprReplacer : TSqlSingleReplaceAstDelegate<TSqlAtNameExp
         // statement runs.
         if (TSqlDecorations.IsReference(ctx.OriginalNode, ctx.ItemInstance))
         {
-            ctx.ReferenceVariables.Add(node.GetName(NameFormat.ToDisplay()));
+            ctx.ReferenceVariables.Add(node.GetName(NameFormat.ToDisplay));
         }
 
         string bindingName = ProcedureVariableTransformationProvider.TransformName(node, ctx);

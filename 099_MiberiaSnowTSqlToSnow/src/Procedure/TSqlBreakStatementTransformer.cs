@@ -21,7 +21,7 @@ public class TSqlBreakStatementTransformer : TSqlBaseTransformer<SqlFlowInterrup
     /// </summary>
     protected override bool IsApplicable(SqlFlowInterruptionStatement delegator, TSqlToJSContext context)
     {
-        return delegator.Action.Kind == Keyword.BREAK;
+        return delegator.Action.Kind == Miberia.AnsiSql.AST.Keyword.Break;
     }
 
     protected override void Transform(SqlFlowInterruptionStatement node, IBuilderSlot target, TSqlToJSContext ctx)

@@ -2,6 +2,7 @@ using Zenletia.Common.AST;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.JavaScript.AST;
 using Miberia.AnsiSql.AST;
+using static Miberia.Snow.Common.TargetUtils;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.TSqlToSnow.Procedure;
@@ -13,12 +14,12 @@ namespace Miberia.Snow.TSqlToSnow.Procedure;
 [Export("TSql->Javascript", typeof(IExtensibleAstDelegate))]
 public class TSqlContinueStatementTransformer : TSqlBaseTransformer<SqlFlowInterruptionStatement, TSqlToJSContext>
 {
-    protected override bool IsApplicable(SqlFlowInterruptionStatement delegator, TSqlToJSContext context) => delegator.Action.Kind == Keyword.CONTINUE_KW;
+    protected override bool IsApplicable(SqlFlowInterruptionStatement delegator, TSqlToJSContext context) => delegator.Action.Kind == Miberia.AnsiSql.AST.Keyword.Continue;
 
     protected override void Transform(SqlFlowInterruptionStatement node, IBuilderSlot target, TSqlToJSContext ctx)
     {
         JSContinue.Builder builder = new();
 
-        target.AddWithBuilder(builder);
+        target.AddWithBuilder<JSContinue, JSContinue.Builder>(builder);
     }
 }

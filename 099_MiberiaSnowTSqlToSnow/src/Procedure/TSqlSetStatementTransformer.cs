@@ -24,7 +24,7 @@ public class TSqlSetStatementTransformer : TSqlBaseTransformer<TSqlSetStatement,
         // The warning for an unsupported SET command comes first, then the original SQL text, both
         // in a block comment above an empty statement.
         comments.Add(EwiProcessor.ProcessEWI(node, ctx, IssueName.UnsupportedSetCommand, true, "SET"));
-        comments.Add(node.PrettyPrint(ctx.CurrentFileLocator));
+        comments.Add(node.PrettyPrint(locator: ctx.CurrentFileLocator));
         jsStat = NodeCommentsUtils.ApplyBlockCommentToSqlNodeAbove(comments, jsStat, "");
         target.Add(jsStat);
     }

@@ -20,7 +20,7 @@ public class TSqlColumnAliasReplacer :
     protected override SqlExprAlias NewNode(TSqlExprAlias node, TSqlToSnow.TSqlToSnowContext ctx)
     {
         // The AS keyword is always written out.
-        var alias = SqlEmit.Instance.AsClause(node.Alias, withAs: true);
+        var alias = SqlEmit.Instance.AsClause(node.Alias, aas: true);
         return SqlEmit.Instance.ExprAlias(node.Expr, alias);
     }
 }

@@ -46,7 +46,7 @@ namespace Miberia.Snow.TSqlToSnow.Select
 
             var defaultOrderingClause = Sql.WindowNameOrSpecification(
                 Sql.WindowSpecification(
-                    windowOrderingClause: orderBy
+                    orderByClause: orderBy
                 )
             );
 

@@ -38,7 +38,7 @@ public static class TSqlReroutedCatalogNameOperand
 
         string? columnName;
         IDdlSymbol? dd;
-        if (operand.TryGetName(out columnName)
+        if (operand.TryGetName(NameFormat.Default, out columnName)
             && ctx.SymbolResolver.GetSymbol<IColumnSymbol>(columnName)
                 is {} columnSymbol
             && columnSymbol.Parent is IDdlSymbol parent

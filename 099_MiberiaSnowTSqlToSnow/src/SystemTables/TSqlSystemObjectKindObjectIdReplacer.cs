@@ -194,7 +194,7 @@ public class TSqlSystemObjectKindObjectIdReplacer
             column, ctx, EwiProcessor,
             column.GetName(NameFormat.Ansi), localCtx.SourceObjectName);
         EwiProcessor
-            .AddEwiDecoration(objectIdCall, ctx, IssueName.UnrecognizedSystemFunction, argumentValues: ["OBJECT_ID"]);
+            .AddEwiDecoration(objectIdCall, ctx, IssueName.UnrecognizedSystemFunction, args: ["OBJECT_ID"]);
         return node;
     }
 }

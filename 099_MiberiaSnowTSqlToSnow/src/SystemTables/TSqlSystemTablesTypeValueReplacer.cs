@@ -1,4 +1,5 @@
 using System;
+using CommentPos = Zenletia.Common.AST.CommentPos;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;

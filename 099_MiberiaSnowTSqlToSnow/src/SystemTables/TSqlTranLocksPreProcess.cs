@@ -740,7 +740,7 @@ namespace Miberia.Snow.TSqlToSnow.SystemTables
             if (!body.DescendentCompounds(includeSelf: false).OfType<SqlGoto>().Any())
             {
                 return body.DescendentCompounds(includeSelf: false).OfType<SqlFlowInterruptionStatement>()
-                    .Any(interruption => interruption.Action.Kind != Keyword.CONTINUE);
+                    .Any(interruption => interruption.Action.Kind != Miberia.AnsiSql.AST.Keyword.Continue);
             }
 
             return true;

@@ -45,7 +45,7 @@ public class TSqlTableConstraintSeparatorReplacer
                     ctx,
                     IssueName.NotSupported_InlineConstraint,
                     CommentPos.Left,
-                    newParams: [ReturnsTableConstraint]);
+                    args: [ReturnsTableConstraint]);
             }
         }
 

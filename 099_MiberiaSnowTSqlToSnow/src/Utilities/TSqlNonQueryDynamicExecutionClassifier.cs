@@ -79,7 +79,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
             string blockSource;
             try
             {
-                blockSource = CommonUtils.PrettyPrint(block);
+                blockSource = CommonUtils.PrettyPrint(block, null);
             }
             catch (Exception)
             {

@@ -159,7 +159,7 @@ END;
             Sql.SimpleName(HelperName),
             Sql.ParameterList(true, parameters, true),
             Sql.ReturnsClause(Sql.ReturnsDataType(Sf.StringType())),
-            new ISqlRoutineCharacteristic[] { Sql.LanguageClause(Sf.SpecificLanguague(Sf.LanguagueNameKeyword(LanguageName.SQL))) },
+            new ISqlRoutineCharacteristic[] { Sql.LanguageClause(Sf.SpecificLanguague(Sf.LanguagueNameKeyword(Miberia.SnowFlake.Sql.Ast.LanguageName.SQL))) },
             null, null, null, Sf.AsStringBody(Sf.ProcedureBodyString(HelperBody)));
     }
 }

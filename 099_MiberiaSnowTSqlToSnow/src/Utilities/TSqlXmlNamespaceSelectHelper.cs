@@ -636,7 +636,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
             ISqlRoutineCharacteristic[] languageOption =
             [
                 Sql.LanguageClause(Sf.SpecificLanguague(
-                    Sf.LanguagueNameKeyword(LanguageName.Sql)))
+                    Sf.LanguagueNameKeyword(Miberia.SnowFlake.Sql.Ast.LanguageName.SQL)))
             ];
 
             // The body is passed as a string-quoted SQL script, so the DECLARE/BEGIN block is run

@@ -147,7 +147,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
 
             // The output table is converted with the same rules as other table names, so the
             // INSERT targets the name the rest of the script uses.
-            var outputTable = tableNameConverter.Convert(intoTarget.Table, ctx);
+            var outputTable = tableNameConverter.Convert(intoTarget.Table, ctx, false);
             var selectQuery = sql.Select(
                 sql.SelectBody(
                     (Sequence<ISqlSelectBodyStartOption>)null,

@@ -164,7 +164,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 secondArgument
             };
             var argumentList = Sql.ArgumentList(arguments);
-            var asClause = Sql.AsClause(Sql.SimpleName(Sql.NlString(columnDefinition.Key).Text), useAs: true);
+            var asClause = Sql.AsClause(Sql.SimpleName(Sql.NlString(columnDefinition.Key).Text), aas: true);
             return Sql.ExprAlias(Sql.FunctionExpr(Sql.SingleNameExpr("Left"), argumentList), asClause);
         }
 

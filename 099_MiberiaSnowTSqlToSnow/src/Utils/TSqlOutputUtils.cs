@@ -105,7 +105,7 @@ public static class TSqlOutputClauseReader
             // Every column must be able to receive the matching value.
             return columns.Count == valueCount &&
                    columns.All(column =>
-                       !column.ConstraintTypes.HasFlag(ColumnSqlConstraintType.IDENTITY));
+                       !column.ConstraintTypes.HasFlag(SqlConstraintType.Identity));
         }
 
         // With no column symbols, the count of a resolved multi-type collection is compared with

@@ -27,13 +27,12 @@ public class TSqlToSSBeginTransactionReplacer : TSqlSingleReplaceAstDelegate<TSq
         // Normalizes to BEGIN TRANSACTION, dropping the name, DISTRIBUTED and the mark, which have
         // no counterpart here.
         var replacement = node.Copy(
-            isTranOrWorkAbsent: null,
-            transactionOrWork: Option.New((SqlWorkTransactionKeyword)WorkTransaction.Transaction),
-            transaction: Option<SqlName>.Empty,
-            transactionDistributed: false,
+            transaction: Option.New((SqlWorkTransactionKeyword)WorkTransaction.Transaction),
+            transactionName: Option<SqlName>.Empty,
+            distributed: false,
             mark: false,
-            markText: Option<SqlExpr>.Empty,
-            ctx);
+            description: Option<SqlExpr>.Empty,
+            trackerTokenSource: ctx);
 
         // The mark is checked on the source node because the replacement has already cleared it.
         if (node.Mark.HasValue)

@@ -90,7 +90,7 @@ public class TSqlToSSEnvironmentVariableReplacer : TSqlSingleReplaceAstDelegate<
         // Both names start on the same node; only the reference read inside a SQL statement is
         // wrapped as a host parameter.
         var ssRetrneVariableReference = Sql.SingleNameExpr(Sql.Ident(equivalentVariableName));
-        var ssVariableReference = ssRetrneVariableReference;
+        SqlExpr ssVariableReference = ssRetrneVariableReference;
 
         // A read inside a SQL statement is consumed as a host parameter.
         if (TSqlRowCountReplacement.IsReadBySqlStatement(ctx))

@@ -42,7 +42,7 @@ public class TSqlToSSErrorGuardInBlockReplacer : TSqlStatHandler
         // original node.
         var replacement = compoundStat.Copy(
             Sequence.Create(rewritten.ToArray()),
-            copyTrackerSource: ctx);
+            trackerTokenSource: ctx);
         return [TSql.Stat(replacement, true)];
     }
 }

@@ -48,7 +48,7 @@ public class TSqlToSSForwardGotoSkipInBlockReplacer : TSqlStatHandler
 
         var replacement = compoundStat.Copy(
             Sequence.Create(rewritten.ToArray()),
-            copyTrackerSource: ctx);
+            trackerTokenSource: ctx);
         return [TSqlStatHandler.TSql.Stat(replacement, true)];
     }
 }

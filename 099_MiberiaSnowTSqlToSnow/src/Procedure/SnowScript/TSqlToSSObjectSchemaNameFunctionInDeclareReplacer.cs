@@ -1,6 +1,7 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
+using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.Utils;
 using IReplacerEwiProcessorContext = Miberia.Snow.Assessment.IReplacerEwiProcessorContext;
 

@@ -34,5 +34,5 @@ public class TSqlChainWalkRowsFunctionStatHandler : TSqlsStatHandler
     }
 
     private static TSqlsStatementTermination Semicolon()
-        => TSqls.StatementTermination(StatementTerminationEnum.Semicolon);
+        => TSqls.StatementTermination(Miberia.Transact.Script.Ast.StatementTerminationEnum.Semicolon);
 }

@@ -98,10 +98,9 @@ public static class SnowScriptUdfHelperInlineExpr
 
     return Sql.CaseExpr(
       sunday,
-      Sequence.Create<SqlCaseOption>([
+      Sequence.Create<SqlCaseOption>(
         Sql.CaseWhen(Sql.SignedNumericLiteral(0), Sql.SignedNumericLiteral(DaysInWeek)),
-        Sql.CaseElse(nextSunday)
-      ]));
+        Sql.CaseElse(nextSunday)));
   }
 
   public static SqlFunctionExpr DayOfWeek(SqlExpr date) =>

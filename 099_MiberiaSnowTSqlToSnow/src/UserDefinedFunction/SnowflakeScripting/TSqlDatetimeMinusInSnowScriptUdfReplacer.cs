@@ -40,6 +40,6 @@ public class TSqlDatetimeMinusInSnowScriptUdfReplacer : TSqlMinusReplacer
 
         // Both operands are placed inline by Build, which is why each must give the same value
         // when evaluated more than once.
-        return SnowScriptUdfDatetimeArithmetic.Build(node.Left, node.Right, isSubtraction: true);
+        return SnowScriptUdfDatetimeArithmetic.Build(node.Left, node.Right, subtract: true);
     }
 }

@@ -25,7 +25,7 @@ public class TSqlDatetimePlusInSnowScriptUdfReplacer : TSqlPlusReplacer
             && SnowScriptUdfInlineArgument.IsReadTwiceSafe(node.Left)
             && SnowScriptUdfInlineArgument.IsReadTwiceSafe(node.Right))
         {
-            return SnowScriptUdfDatetimeArithmetic.Build(node.Left, node.Right, isSubtraction: false);
+            return SnowScriptUdfDatetimeArithmetic.Build(node.Left, node.Right, subtract: false);
         }
 
         return base.ReplaceDatetimeSum(node, leftType, rightType, ctx);

@@ -35,10 +35,10 @@ namespace Miberia.Snow.TSqlToSnow.UserDefinedFunction.SnowflakeScripting
             // The decoration goes on the built result, not on the original node, so it appears
             // after the converted output.
             EwiProcessor.AddEwiDecoration(
-                node: result,
+                convertedNode: result,
                 context: context,
-                ewi: IssueName.TSRF001TsqlScalarUdf,
-                commentPosition: CommentPos.Right);
+                issue: IssueName.TSRF001TsqlScalarUdf,
+                position: CommentPos.Right);
             return result;
         }
 

@@ -85,7 +85,7 @@ public static class TSqlScalarUdfFoldEmitter
                     // becomes the ELSE branch.
                     guards.Add(Sql.CaseElse(result));
                     return Sql.CaseExpr(
-                        input: null,
+                        expr: null,
                         Sequence.Create<SqlCaseOption>(guards));
 
                 default:

@@ -104,14 +104,12 @@ public class TSqlScalarUdfFoldScope : ITSqlFoldScope
             : TSqlScalarUdfFoldEmitter.EmitStoredValue(elseValue, previous, context);
 
         return Sql.CaseExpr(
-            input: null,
+            expr: null,
             Sequence.Create<SqlCaseOption>(
-            [
                 Sql.CaseWhen(
                     TSqlScalarUdfFoldEmitter.EmitCondition(condition, previous, context),
                     stored),
-                Sql.CaseElse(otherwise)
-            ]));
+                Sql.CaseElse(otherwise)));
     }
 
     private TSqlScalarUdfFoldScope? Find(string name)
