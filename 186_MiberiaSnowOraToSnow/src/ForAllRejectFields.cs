@@ -1,3 +1,4 @@
+using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
 
@@ -36,14 +37,14 @@ public static class ForAllRejectFields
     public static ISqlStatement Declaration(string field)
     {
         SqlLocalVariableAssignExpression initializer = Sql.LocalVariableAssignExpression(
-            Sql.AssignEqual(Sql.AssignOperator(AssignOperators.EqualSign)),
+            Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
             Sql.MemberAccessExpr(
                 Sql.SingleNameExpr(RecordVariable),
                 Sql.SimpleName(field)));
         SqlLocalVariableDeclare declaration = Sql.LocalVariableDeclare(
-            Sql.NameList(Sql.SimpleName(VariableName(field))),
+            Sql.NameList(Sequence.Create<SqlName, SqlComma>(Sql.SimpleName(VariableName(field)))),
             Sql.DataTypeAttribute(Sf.StringType()),
             assignExpression: initializer);
-        return Sf.Stat(Sf.InlineDeclaration(declaration), emitEol: true);
+        return Sf.Stat(Sf.InlineDeclaration(declaration), semicolon: true);
     }
 }

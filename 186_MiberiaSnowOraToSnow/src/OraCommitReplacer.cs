@@ -32,7 +32,7 @@ public class OraCommitReplacer : TopLevelUnitReplaceAstDelegate<OraCommit, OraCo
     // the source is dropped, and the original comments are not carried over.
     node.MarkTransformation(ctx);
     OraEmit ora = Ora;
-    SqlWorkTransactionKeyword workTransaction = node.WorkTransaction;
+    SqlWorkTransactionKeyword workTransaction = node.WorkTransaction.Value;
     SqlAndNoChain andNoChain = null;
     OraCommitBody body = null;
     var comment = new Comments();
@@ -43,7 +43,7 @@ public class OraCommitReplacer : TopLevelUnitReplaceAstDelegate<OraCommit, OraCo
     if (node.Body.HasValue)
     {
       EwiProcessor.AddEwiDecoration(
-        node: result,
+        convertedNode: result,
         context: ctx,
         issue: IssueName.GeneralSyntaxEwi,
         position: CommentPos.Above,
@@ -55,7 +55,7 @@ public class OraCommitReplacer : TopLevelUnitReplaceAstDelegate<OraCommit, OraCo
     if (!OraAutonomousScopedTransactionHelper.IsPairableAutonomousRoutine(ctx))
     {
       EwiProcessor.AddEwiDecoration(
-        node: result,
+        convertedNode: result,
         context: ctx,
         issue: IssueName.ControlStatementOutsideAutonomousTransaction,
         position: CommentPos.Above,

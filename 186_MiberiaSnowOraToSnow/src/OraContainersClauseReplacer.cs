@@ -28,7 +28,7 @@ public class OraContainersClauseReplacer
             node.Name,
             opt);
 
-        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.ORACLE_NOT_SUPPORTED_CUSTOM_FUNCTION, "CONTAINERS");
+        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.ORACLE_NOT_SUPPORTED_CUSTOM_FUNCTION, default, "CONTAINERS");
         return result;
     }
 }

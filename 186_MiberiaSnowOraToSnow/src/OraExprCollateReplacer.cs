@@ -37,7 +37,7 @@ namespace Miberia.Snow.OraToSnow
         {
             var replacement = node.Copy(
                 collate: SqlEmit.Instance.Collate(SqlEmit.Instance.SimpleName("'" + specification + "'")),
-                ctx: ctx);
+                trackerTokenSource: ctx);
 
             // This substring test on the built specification detects the ci modifier that
             // BuildSpecification appended.

@@ -20,7 +20,7 @@ namespace Miberia.Snow.OraToSnow
                 ? node.Quantity.Value
                 : Sql.FetchFirstQuantity(Sql.LiteralExpr(1));
 
-            return Sql.FetchFirstClause(node.FirstNextKeyword.Kind, node.RowRowsKeyword.Kind, node.Only, quantity);
+            return Sql.FetchFirstClause((FirstNextKeyword)node.FirstNextKeyword.Kind, (RowRowsKeyword)node.RowRowsKeyword.Kind, node.Only, quantity);
         }
     }
 }

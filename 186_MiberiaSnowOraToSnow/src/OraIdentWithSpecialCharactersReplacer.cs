@@ -41,7 +41,7 @@ namespace Miberia.Snow.OraToSnow
                 string nodeParentType = ctx.Parent.GetType().ToString();
                 var loc = LocationService.GetLocation(ctx.Parent, ctx);
                 var itemInstance = ctx.CurrentItem.SourceBuilder.Name;
-                EwiProcessor.AddEwiDecoration(ctx.Parent, ctx, IssueName.FailedTransformation, new string[] { nodeParentType, loc.Line.ToString(), itemInstance });
+                EwiProcessor.AddEwiDecoration(ctx.Parent, ctx, IssueName.FailedTransformation, default, new string[] { nodeParentType, loc.Line.ToString(), itemInstance });
                 success = false;
             }
             return success;            

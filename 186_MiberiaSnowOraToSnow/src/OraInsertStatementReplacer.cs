@@ -93,7 +93,7 @@ namespace Miberia.Snow.OraToSnow
                     insertIntoBody.InsertionTarget,
                     insertIntoBody.Into.HasValue,
                     rewrittenValues),
-                ctx: ctx);
+                trackerTokenSource: ctx);
 
             return true;
         }
@@ -136,18 +136,18 @@ namespace Miberia.Snow.OraToSnow
             {
                 return Sql.InsertValuesConstructor(
                     columnList,
-                    valuesConstructor.OverrideClause,
-                    withBrackets: true,
-                    valuesConstructor.TableValueConstructor,
-                    hasValuesKeyword: true,
-                    (SqlUsing)valuesConstructor.UsingClause);
+                    valuesConstructor.OverrideClause.Value,
+                    lpar: true,
+                    tableValueConstructor: valuesConstructor.TableValueConstructor,
+                    rpar: true,
+                    usingClause: (SqlUsing)valuesConstructor.UsingClause);
             }
 
             // Case 2: VALUES subquery without a column list
             if (values is SqlInsertValuesSubQuery subQuery && !subQuery.ColumnList.HasValue)
             {
                 var rewrittenQuery = ExpandSelectStar(subQuery.QueryExpression, ctx);
-                return Sql.InsertValuesSubQuery(rewrittenQuery, columnList, subQuery.OverrideClause, (SqlUsing)subQuery.UsingClause);
+                return Sql.InsertValuesSubQuery(rewrittenQuery, columnList, subQuery.OverrideClause.Value, (SqlUsing)subQuery.UsingClause);
             }
 
             // Values that already carry a column list, or other value shapes, are returned as is
@@ -195,7 +195,7 @@ namespace Miberia.Snow.OraToSnow
 
             return selectStatement.Copy(
                 selectBody: newSelectBody,
-                ctx: ctx);
+                trackerTokenSource: ctx);
         }
     }
 }

@@ -47,7 +47,7 @@ public class OraIntervalExpReplacer : OraSingleReplaceAstDelegate<SqlIntervalLit
         else 
         {
             sqlExpr = node;            
-            EwiProcessor.AddEwiDecoration(sqlExpr, ctx, IssueName.NoIntervalEquivalent, string.Empty);
+            EwiProcessor.AddEwiDecoration(sqlExpr, ctx, IssueName.NoIntervalEquivalent, default, string.Empty);
         }
 
         return sqlExpr;

@@ -102,16 +102,16 @@ namespace Miberia.Snow.OraToSnow
 					newTarget,
 					searchCondition: newSearchCondition,
 					mergeOperation: mergeOperation,
-					copyTracker: ctx)
+					trackerTokenSource: ctx)
 				: node.Copy(
 					true,
 					mergeOperation: mergeOperation,
-					copyTracker: ctx);
+					trackerTokenSource: ctx);
 
 			if (needWarning)
 			{
 				// One warning is added per statement, however many branches set needWarning.
-				EwiProcessor.AddEwiDecoration(result, ctx, IssueList.NotSupportedJoinQueryCondition, filters: new string[] { $"{node.MergeOperation}" });
+				EwiProcessor.AddEwiDecoration(result, ctx, IssueName.MergeStatamentMayDoNotWorkAsExpected, default, $"{node.MergeOperation}");
 			}
 
 			return true; // Replacement done.
@@ -479,13 +479,13 @@ namespace Miberia.Snow.OraToSnow
 				newInsertSpecification = Sql.MergeInsertSpecification(
 					insertSpecification.Body,
 					OraRowIdConversionUtils.CreateInsertColumnList(targetColumns),
-					insertSpecification.OverrideClause,
+					insertSpecification.OverrideClause.Value,
 					(SqlWhereClause)insertSpecification.WhereClause);
 			}
 
 			SqlMergeWhenMatchedClause whenMatchedClause = Sql.MergeWhenMatchedClause(
 				newInsertSpecification,
-				notKeyword: Sql.NotKeyword());
+				not: Sql.NotKeyword());
 
 			// The WHERE is moved out of the insert spec and becomes the clause's AND condition.
 			// The condition is read from the original specification, which is the same WHERE that

@@ -59,7 +59,7 @@ namespace Miberia.Snow.OraToSnow
         {
             // A new declare section is built only for the top block without one and only when some
             // decoration requires generated variables.
-            if (node.DeclareSection is null && IsTopBlock(node, ctx) && NeedsVarDeclaration(node, ctx))
+            if (!node.DeclareSection.HasValue && IsTopBlock(node, ctx) && NeedsVarDeclaration(node, ctx))
                 result = CreateDeclareStatement(node, ctx);
             else
             {
@@ -67,7 +67,7 @@ namespace Miberia.Snow.OraToSnow
 
                 // Declarations are rewritten from the original node because the embedded function
                 // definitions are detected by their Oracle form before conversion.
-                result = original.DeclareSection is not null && HasFunctionEmbedded(original.DeclareSection)
+                result = original.DeclareSection.HasValue && HasFunctionEmbedded(original.DeclareSection.Value)
                     ? ModifyDeclareStatement(node, original, ctx)
                     : node;
             }
@@ -115,7 +115,7 @@ namespace Miberia.Snow.OraToSnow
 
             ys.Add(Sql.DeclarationItemWithSemiColon(
                 Sql.LocalVariableDeclare(
-                    Sql.NameList(Sequence.Create(Sql.SimpleName((SqlIdent)"FORALL"))),
+                    Sql.NameList(Sequence.Create<SqlName, SqlComma>(new List<SqlName> { Sql.SimpleName((SqlIdent)"FORALL") }, null, false)),
                     Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Variant)))),
                 default(Comments)));
 
@@ -251,7 +251,7 @@ namespace Miberia.Snow.OraToSnow
 
                 var inferredType = ResolveTypeFromExpression(assignment.Expression, ctx);
                 var declareVariable = Sql.LocalVariableDeclare(
-                    Sql.NameList(Sequence.Create(Sql.SimpleName((SqlIdent)variableName))),
+                    Sql.NameList(Sequence.Create<SqlName, SqlComma>(new List<SqlName> { Sql.SimpleName((SqlIdent)variableName) }, null, false)),
                     Sql.DataTypeAttribute(inferredType),
                     null);
 
@@ -275,8 +275,8 @@ namespace Miberia.Snow.OraToSnow
             return OraDataTypesConversionUtils.GetOraTypeCast(symbolType.Value);
         }
 
-        private static SqlDeclarationItemList? GetDeclarationItemList(SqlDeclareStatement? declareStatement)
-            => declareStatement?.Value.Value as SqlDeclarationItemList;
+        private static SqlDeclarationItemList? GetDeclarationItemList(Option<SqlDeclareStatement> declareStatement)
+            => declareStatement.HasValue ? declareStatement.Value.Value.Value as SqlDeclarationItemList : null;
 
         private static bool IsOraPlFunctionDefinition(SqlDeclarationItemWithSemiColon statement)
             => statement.Item is OraPlFunctionDefinition;
@@ -298,8 +298,8 @@ namespace Miberia.Snow.OraToSnow
                         var dropProcedure = Sf.DropProcedure(
                             Sql.DropProcedureStart(),
                             ifNotExists,
-                            Sequence.Create(sfCreateProcedure.SchemaQualifiedRoutineName),
-                            Sequence.Create(types)
+                            Sequence.Create<SqlName, SqlComma>(new List<SqlName> { sfCreateProcedure.SchemaQualifiedRoutineName }, null, false),
+                            Sequence.Create<SqlDataType, SqlComma>(types, null, false)
                             );
                         stats.Add(Sf.Stat(dropProcedure));
                         break;
@@ -310,8 +310,8 @@ namespace Miberia.Snow.OraToSnow
                         types = GetProcedureParametersType(sfCreateFunction.SchemaQualifiedRoutineName, ctx, isJsFunction);
                         var dropFunction = Sf.DropFunction(
                             ifNotExists,
-                            Sequence.Create(sfCreateFunction.SchemaQualifiedRoutineName),
-                            Sequence.Create(types)
+                            Sequence.Create<SqlName, SqlComma>(new List<SqlName> { sfCreateFunction.SchemaQualifiedRoutineName }, null, false),
+                            Sequence.Create<SqlDataType, SqlComma>(types, null, false)
                             );
                         stats.Add(Sf.Stat(dropFunction));
                         break;

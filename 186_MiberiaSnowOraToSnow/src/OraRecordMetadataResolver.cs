@@ -153,8 +153,7 @@ public static class OraRecordMetadataResolver
 	/// </summary>
 	private static bool IsScalarTypeKnown(SqlType type) => type switch
 	{
-		SqlType.UNDEFINED or SqlType.Undefined or SqlType.Refcursor
-			or SqlType.AnyType or SqlType.UnsupportedDataType or SqlType.Unknown => false,
+		SqlType.UnknownType or (SqlType)Miberia.Ora.Sql.Ast.OraTypeAlias.Sys_Refcursor or SqlType.AnyType => false,
 		_ => true,
 	};
 }

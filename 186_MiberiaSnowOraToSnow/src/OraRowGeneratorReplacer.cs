@@ -106,7 +106,7 @@ namespace Miberia.Snow.OraToSnow
             var anchor = Sql.Select(
                 Sql.SelectBody(
                     columns: new List<SqlExpr> { Sql.SignedNumericLiteral(1, null) },
-                    clauses: null));
+                    selectBodyClauses: null));
 
             // ---- recursive member: one deeper row for the kept LEVEL values ----
             // (SELECT LEVEL + 1 FROM GEN_LEVEL_n [, source] WHERE predicate)
@@ -118,7 +118,7 @@ namespace Miberia.Snow.OraToSnow
                             Sql.SingleNameExpr("LEVEL"),
                             Sql.SignedNumericLiteral(1, null)),
                     },
-                    clauses: new List<SqlSelectBodyClause>
+                    selectBodyClauses: new List<SqlSelectBodyClause>
                     {
                         GeneratorFrom(generator, generatorFrom),
                         Sql.WhereClause(predicate),
@@ -153,7 +153,7 @@ namespace Miberia.Snow.OraToSnow
             OraToSnowContext ctx)
         {
             var cteList = new List<SqlWithElement> { cte };
-            var withed = Sql.WithCte(consequence: outer, elements: cteList);
+            var withed = Sql.WithCte(outer, cTEs: cteList);
 
             // A WITH cannot prefix a direct UNION, INTERSECT or EXCEPT operand, so in that
             // position the WITH query is wrapped in a nested query.
@@ -173,16 +173,16 @@ namespace Miberia.Snow.OraToSnow
         {
             var union = Sql.SetOperation(
                 left: anchor,
-                operations: new List<ISqlQuery> { Sql.SetOperationPart(Sql.Union(Sql.SetQuantifierAll()), recursive) });
+                parts: new List<ISqlQuery> { Sql.SetOperationPart(Sql.Union(Sql.SetQuantifierAll()), recursive) });
 
             // isRecursive makes this WITH RECURSIVE. The single LEVEL column names the anchor's
             // literal 1 and the recursive member's LEVEL + 1.
             return Sql.CommonTableExpression(
-                name: Sql.SimpleName(generator),
-                definition: union,
-                isRecursive: true,
-                columns: Sql.ColumnNameList(new List<SqlName> { Sql.SimpleName("LEVEL") }),
-                isRequired: true);
+                queryName: Sql.SimpleName(generator),
+                query: union,
+                recursive: true,
+                withColumnNameList: Sql.ColumnNameList(new List<SqlName> { Sql.SimpleName("LEVEL") }),
+                aas: true);
         }
 
         /// <summary>
@@ -231,14 +231,14 @@ namespace Miberia.Snow.OraToSnow
             var anchor = Sql.Select(
                 Sql.SelectBody(
                     columns: new List<SqlExpr> { Sql.SignedNumericLiteral(1, null) },
-                    clauses: new List<SqlSelectBodyClause> { anchorFrom }));
+                    selectBodyClauses: new List<SqlSelectBodyClause> { anchorFrom }));
 
             // ---- recursive member ----
             // (SELECT LEVEL + 1 FROM GEN_LEVEL_n, <source> WHERE predicate)
             var recursive = Sql.Select(
                 Sql.SelectBody(
                     columns: new List<SqlExpr> { deeper },
-                    clauses: new List<SqlSelectBodyClause>
+                    selectBodyClauses: new List<SqlSelectBodyClause>
                     {
                         GeneratorFrom(generator, recursiveFrom),
                         Sql.WhereClause(predicate),
@@ -259,14 +259,14 @@ namespace Miberia.Snow.OraToSnow
                             Sql.AsClause(Sql.SimpleName("LEVEL"), true)),
                         sourceColumns,
                     },
-                    clauses: new List<SqlSelectBodyClause> { baseLegFrom }));
+                    selectBodyClauses: new List<SqlSelectBodyClause> { baseLegFrom }));
 
             // ---- Leg 2: the source rows at every deeper level ----
             // (SELECT LEVEL + 1, ALIAS.* FROM GEN_LEVEL_n, <source> WHERE predicate)
             var deeperLeg = Sql.Select(
                 Sql.SelectBody(
                     columns: new List<SqlExpr> { deeper, sourceColumns },
-                    clauses: new List<SqlSelectBodyClause>
+                    selectBodyClauses: new List<SqlSelectBodyClause>
                     {
                         GeneratorFrom(generator, deeperLegFrom),
                         Sql.WhereClause(predicate),
@@ -275,7 +275,7 @@ namespace Miberia.Snow.OraToSnow
             // ---- SetOp: UNION ALL of leg1 and leg2 ----
             var setOp = Sql.SetOperation(
                 left: baseLeg,
-                operations: new List<ISqlQuery>
+                parts: new List<ISqlQuery>
                 {
                     Sql.SetOperationPart(
                         Sql.Union(Sql.SetQuantifierAll()),
@@ -294,14 +294,14 @@ namespace Miberia.Snow.OraToSnow
             var outerBody = Sql.SelectBody(
                 startOptions: body.StartOptions,
                 columns: body.Columns,
-                clauses: OuterClauses(
+                selectBodyClauses: OuterClauses(
                     body,
-                    Sql.FromClause(distinct: true, tables: Sequence.Create<SqlFromElement, SqlComma>(rejoined))));
+                    Sql.FromClause(from: true, tables: Sequence.Create<SqlFromElement, SqlComma>(rejoined))));
             // The ORDER BY moves to the outer select so that it orders the final rows rather than
             // any part of the union.
             var outer = Sql.Select(
                 outerBody,
-                pureOrderBy: ((SqlSetQuery)node).OrderBy);
+                orderBy: ((SqlSetQuery)node).OrderBy.GetValueOrDefault());
 
             result = WrapWith(node, outer, GeneratorCte(generator, anchor, recursive), ctx);
             return true;
@@ -314,7 +314,7 @@ namespace Miberia.Snow.OraToSnow
         private static SqlFromClause? SourceFrom(SqlFromElement source, OraToSnowContext ctx)
         {
             var copy = CopyFromElement(source, ctx);
-            return copy == null ? null : Sql.FromClause(distinct: true, tables: Sequence.Create<SqlFromElement, SqlComma>(copy));
+            return copy == null ? null : Sql.FromClause(from: true, tables: Sequence.Create<SqlFromElement, SqlComma>(copy));
         }
 
         private static SqlFromElement? CopyFromElement(SqlFromElement? element, OraToSnowContext ctx)
@@ -383,15 +383,15 @@ namespace Miberia.Snow.OraToSnow
             var outerBody = Sql.SelectBody(
                 startOptions: body.StartOptions,
                 columns: body.Columns,
-                clauses: OuterClauses(
+                selectBodyClauses: OuterClauses(
                     body,
                     GeneratorFrom(generator, carriedSource)));
 
-            return Sql.Select(outerBody, pureOrderBy: ((SqlSetQuery)node).OrderBy);
+            return Sql.Select(outerBody, orderBy: ((SqlSetQuery)node).OrderBy.GetValueOrDefault());
         }
 
         /// <summary>
-        /// The outer SELECT clauses: the original INTO clauses, then the given
+        /// The outer SELECT selectBodyClauses: the original INTO clauses, then the given
         /// FROM, then every original clause other than INTO, FROM and the
         /// hierarchical clause.
         /// </summary>
@@ -421,13 +421,13 @@ namespace Miberia.Snow.OraToSnow
         private static SqlFromClause GeneratorFrom(string generator, SqlFromClause? carriedSource)
         {
             var generatorRef = Sql.TableOrQueryFactor(
-                name: Sql.SimpleName(generator),
-                options: null);
+                tableOrQuery: Sql.SimpleName(generator),
+                options: default);
 
             if (carriedSource == null)
             {
                 return Sql.FromClause(
-                    distinct: true,
+                    from: true,
                     tables: Sequence.Create<SqlFromElement, SqlComma>(generatorRef));
             }
 
@@ -437,7 +437,7 @@ namespace Miberia.Snow.OraToSnow
             tables.AddRange(carriedSource.Tables);
 
             return Sql.FromClause(
-                distinct: true,
+                from: true,
                 tables: tables.ToSeq<SqlFromElement, SqlComma>());
         }
 

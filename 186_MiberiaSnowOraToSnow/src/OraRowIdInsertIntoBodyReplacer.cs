@@ -98,18 +98,18 @@ namespace Miberia.Snow.OraToSnow
             {
                 return Sql.InsertValuesConstructor(
                     columnList,
-                    valuesConstructor.OverrideClause,
-                    withBrackets: true,
-                    valuesConstructor.TableValueConstructor,
-                    hasValuesKeyword: true,
-                    (SqlUsing)valuesConstructor.UsingClause);
+                    valuesConstructor.OverrideClause.Value,
+                    lpar: true,
+                    tableValueConstructor: valuesConstructor.TableValueConstructor,
+                    rpar: true,
+                    usingClause: (SqlUsing)valuesConstructor.UsingClause);
             }
 
             // Unlike the top-level replacer, a subquery's SELECT * is not expanded here; only the
             // column list is added.
             if (values is SqlInsertValuesSubQuery subQuery && !subQuery.ColumnList.HasValue)
             {
-                return Sql.InsertValuesSubQuery(subQuery.QueryExpression, columnList, subQuery.OverrideClause, (SqlUsing)subQuery.UsingClause);
+                return Sql.InsertValuesSubQuery(subQuery.QueryExpression, columnList, subQuery.OverrideClause.Value, (SqlUsing)subQuery.UsingClause);
             }
 
             // Values that already have a column list are kept so an explicit user list is never

@@ -59,14 +59,14 @@ namespace Miberia.Snow.OraToSnow
             {
                 // Outside a select list no alias can be attached, so the name is kept unchanged
                 // and only warned about.
-                EwiProcessor.AddEwiDecoration(node, ctx, (IssueName)NORVEVEX.EWI_SSC_175);
+                EwiProcessor.AddEwiDecoration(node, ctx, IssueName.RowidPseudocolumnNotSupported);
                 return node;
             }
             // Inside a select list ROWID becomes an empty string literal aliased as ROWID, so the
             // projected column keeps its name.
             var exprAlias = Sql.ExprAlias(Sql.LiteralExpr(Sql.Literal(string.Empty)),
                 Sql.AsClause(Sql.SimpleName(Sql.Ident(node.GetName(NameFormat.Emit))), true));
-            EwiProcessor.AddEwiDecoration(exprAlias, ctx, (IssueName)NORVEVEX.EWI_SRW_265);
+            EwiProcessor.AddEwiDecoration(exprAlias, ctx, IssueName.RowidPseudocolumnNotSupported);
             return exprAlias;
         }
     }

@@ -101,8 +101,8 @@ namespace Miberia.Snow.OraToSnow
             // The condition holds whenever the two-digit parse succeeds, so the equality branch
             // only matters when that parse yields null.
             SqlOr condition = Sql.Or(Sql.NullPredicate(
-                    predicate: tryTwoDigitYearDate,
-                    option: Sql.NullPredicateIsNotNull()),
+                    tryTwoDigitYearDate,
+                    Sql.NullPredicateIsNotNull(Sql.NotKeyword())),
                 Sql.Eql(
                     tryTwoDigitYearDate,
                     tryFourDigitYearDate));
@@ -206,7 +206,7 @@ namespace Miberia.Snow.OraToSnow
             Sql.FunctionExpr(
                 Sql.SingleNameExpr(name),
                 Sql.ArgumentList(
-                    arguments.Select(argument => Sql.Argument(expression: argument)).ToList()));
+                    arguments.Select(argument => (SqlArgumentBase)Sql.Argument(argument)).ToList()));
 
         private static SqlEmit Sql => SqlEmit.Instance;
     }

@@ -41,11 +41,11 @@ public class OraSequenceGeneratorOptionReplacer
         }
         else if (StartValueIsLimitValue(node))
         {
-            EwiProcessor.AddEwiDecoration(node, ctx, IssueCodes.ExceedsSnowflakeLimits);
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.SequenceStartValueCanNotBeLimitValue);
         }
         else if (StartValueExceedsSnowflakeMaxValue(node))
         {
-            EwiProcessor.AddEwiDecoration(node, ctx, IssueCodes.StartValueIsGreatherThanSnowflakeMaxValue);
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.SequenceStartValueExceedsMaxValue);
         }
 
         return result;

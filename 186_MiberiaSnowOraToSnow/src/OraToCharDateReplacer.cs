@@ -82,7 +82,7 @@ namespace Miberia.Snow.OraToSnow
             // A format that is not a string literal cannot be analysed, so the call is kept and
             // flagged with a warning.
             if (FunctionArgumentUtils.GetExpression(node.ArgumentList.Arguments.Last!) is not SqlLiteralExpr formatArg ||
-                formatArg.Literal.Kind != LiteralKind.String)
+                formatArg.Literal.Kind is not (LiteralKind.String or LiteralKind.NlString))
             {
                 return AddWarningCommentary(node, ctx);
             }
@@ -391,7 +391,7 @@ namespace Miberia.Snow.OraToSnow
                 .Take(ValueAndFormatCount)
                 .ToList();
 
-            return node.Copy(argumentList: Sql.ArgumentList(arguments), ctx: ctx);
+            return node.Copy(argumentList: Sql.ArgumentList(arguments), trackerTokenSource: ctx);
         }
 
         private static SqlFunctionExpr ReplaceFormatLiteral(SqlFunctionExpr node, string newFormat, OraToSnowContext ctx)
@@ -399,7 +399,7 @@ namespace Miberia.Snow.OraToSnow
             var arguments = node.ArgumentList.Arguments.ToList();
             arguments[1] = Sql.Argument(Sql.LiteralExpr(newFormat));
 
-            return node.Copy(argumentList: Sql.ArgumentList(arguments), ctx: ctx);
+            return node.Copy(argumentList: Sql.ArgumentList(arguments), trackerTokenSource: ctx);
         }
 
         /// <summary>

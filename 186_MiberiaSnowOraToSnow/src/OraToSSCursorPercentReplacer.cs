@@ -84,12 +84,12 @@ namespace Miberia.Snow.OraToSnow
             // cursor.
             string cursorKey = qualified
                 ? OraPackageVariablesTransformationUtils.ResolveCursorKey(node.NamedCursor,
-                    ctx.CurrentImplicitSchema, proceduralIdentifierConverter).cursorKey
+                    ctx.CurrentImplicitSchema, proceduralIdentifierConverter).Key
                 : OraPackageVariablesTransformationUtils.ResolveCursorKeyIntraPackage(node.NamedCursor,
-                    ctx.GetImplicitHierarchyName(), proceduralIdentifierConverter).cursorKey;
+                    ctx.GetImplicitHierarchyName(), proceduralIdentifierConverter).Key;
 
             return Sql.FunctionExpr(
-                Sql.SingleNameExpr(new SqlIdent("PACKAGE_CURSOR.IS_CURSOR_OPEN")),
+                Sql.SingleNameExpr(Sql.Ident("PACKAGE_CURSOR.IS_CURSOR_OPEN")),
                 Sql.ArgumentList(new SqlArgumentBase[] { Sql.Argument(Sql.LiteralExpr((SqlLiteral)cursorKey)) }));
         }
 
@@ -141,7 +141,7 @@ namespace Miberia.Snow.OraToSnow
             EwiProcessor.AddEwiDecoration(
                     sqlNullExpr,
                     ctx,
-                    Issue.ORA2SS_0275,
+                    IssueName.BooleanCursorAttributeIsNotSupported,
                     CommentPos.Inline,
                     ewiMessage);
 

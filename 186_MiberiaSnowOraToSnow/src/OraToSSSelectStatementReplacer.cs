@@ -161,7 +161,7 @@ namespace Miberia.Snow.OraToSnow
             // argument itself.
             IAst? targetAst = arg switch
             {
-                OraPlBulkCollectionItem bulkItem => bulkItem.Item.Value,
+                OraPlBulkCollectionItem bulkItem => (IAst)bulkItem.Item.Value,
                 SqlArgument sqlArg when sqlArg.Expr is not null => sqlArg.Expr,
                 _ => arg
             };

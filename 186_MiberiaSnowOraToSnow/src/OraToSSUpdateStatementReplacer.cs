@@ -31,7 +31,7 @@ namespace Miberia.Snow.OraToSnow
         protected override bool IsApplicable(SqlUpdateStatement node, OraToSnowContext context, out OraToSSUpdateStatementReplacerLocalContext localCtx)
         {
             localCtx = default(OraToSSUpdateStatementReplacerLocalContext);
-            if (!context.ProceduralContext.To(ProceduralScope.ProceduralObjectKind.None, TargetLanguages.TSQL))
+            if (!context.ProceduralContext.To(ProceduralScope.ProceduralObjectKind.None, TargetLanguages.SnowScript))
             {
                 return false;
             }
@@ -95,13 +95,13 @@ namespace Miberia.Snow.OraToSnow
 
             if (localCtx.SetRow != null && localCtx.SetRow.Disposition == OraSetRowDisposition.MissingObject)
             {
-                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.AssessmentChange_24, localCtx.SetRow.MissingObjectName);
+                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.AssessmentChange_24, default, localCtx.SetRow.MissingObjectName);
             }
             else if (localCtx.SetRow != null &&
                 localCtx.SetRow.Disposition == OraSetRowDisposition.Unsupported &&
                 !localCtx.HasCurrentOf)
             {
-                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.AssessmentChange_243, "UPDATE ROW RECORD");
+                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.AssessmentChange_243, default, "UPDATE ROW RECORD");
             }
 
             // Any statement that had a SET ROW operand but was not rewritten is commented out,
@@ -153,7 +153,7 @@ namespace Miberia.Snow.OraToSnow
             });
 
             SqlDataTypeAttribute dataType = Sql.DataTypeAttribute(Sf.ObjectType());
-            SqlAssignEqual assign = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Assign));
+            SqlAssignEqual assign = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.ColonAssign));
             SqlLocalVariableAssignExpression assignedValue = Sql.LocalVariableAssignExpression(
                 assign,
                 Sql.SingleNameExpr(quotedRecordName));

@@ -112,7 +112,7 @@ namespace Miberia.Snow.OraToSnow
             if (node.GetDecorationLabelReferencedAsQualifier(ctx.ItemInstance))
             {
                 EwiProcessor.AddEwiDecoration(result[1], ctx,
-                    IssueName.LabelReferencedAsQualifier,
+                    IssueName.LabelReferencedAsQualifier, default,
                     OraToSSLabeledStatReplacer.FormatLabels(node.Labels));
             }
 

@@ -537,7 +537,7 @@ namespace Miberia.Ora.SymbolTable
             return expr.Literal.Kind switch
             {
                 Miberia.AnsiSql.AST.LiteralKind.Number => SqlPredefinedTypes.Number,
-                Miberia.AnsiSql.AST.LiteralKind.String => SqlPredefinedTypes.String,
+                Miberia.AnsiSql.AST.LiteralKind.String or Miberia.AnsiSql.AST.LiteralKind.NlString => SqlPredefinedTypes.String,
                 Miberia.AnsiSql.AST.LiteralKind.Real => AnalizeRealType(expr),
                 _ => base.GetLiteralExprType(expr, getSymbol, recursionContext)
             };

@@ -61,7 +61,7 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
             // For a task name MY_TASK this produces ALTER TASK MY_TASK RESUME, decorated with a
             // context warning naming the task.
             var replacement = Sf.AlterTask(Sql.SimpleName(taskName), Sf.ResumeAlterAction());
-            EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.SF1384_DBMS_SCHEDULER_ENABLE_TASK_RESUME_CONTEXT, taskName);
+            EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.SF1384_DBMS_SCHEDULER_ENABLE_TASK_RESUME_CONTEXT, default, taskName);
             return replacement;
         }
     }

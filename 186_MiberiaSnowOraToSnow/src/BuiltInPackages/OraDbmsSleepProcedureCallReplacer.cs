@@ -113,7 +113,7 @@ public class OraDbmsSleepProcedureCallReplacer : SingleReplaceAstDelegate<OraPlP
             // A dynamic wait only carries the dynamic-duration warning, never the no-equivalent
             // one, because it returns before that check.
             SqlStat dynamicResult = BuildDynamicWait(seconds);
-            _ = EwiProcessor.AddEwiDecoration(dynamicResult, ctx, IssueName.OraDynamicSleepDuration);
+            EwiProcessor.AddEwiDecoration(dynamicResult, ctx, IssueName.OraDynamicSleepDuration);
             return dynamicResult;
         }
 
@@ -147,7 +147,7 @@ public class OraDbmsSleepProcedureCallReplacer : SingleReplaceAstDelegate<OraPlP
         if (!convertible)
         {
             // A value that could not be converted remains a conversion limitation.
-            _ = EwiProcessor.AddEwiDecoration(result, ctx, IssueName.OraPackageNoEquivalent);
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.OraPackageNoEquivalent);
         }
 
         return result;

@@ -1,5 +1,6 @@
 using Zenletia.Common;
 using Zenletia.Common.Tools;
+using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Ora.SymbolTable;
@@ -67,11 +68,11 @@ namespace Miberia.Snow.OraToSnow.DataTypes
 		protected override SqlColumnDefinition NewNode(SqlColumnDefinition node, OraToSnowContext ctx)
 		{
 			// DisableDateAsTimestamp selects DATE; otherwise SYSDATE columns become TIMESTAMP.
-			var targetTypeNode = this.ConversionFlagsService.DisableDateAsTimestamp ? SqlEmit.Instance.Date() : SqlEmit.Instance.Timestamp();
+			SqlDateTime targetTypeNode = this.ConversionFlagsService.DisableDateAsTimestamp ? SqlEmit.Instance.Date() : SqlEmit.Instance.Timestamp();
 			// The warning names the type from the original node, since the current node's type may
 			// already be changed by this point.
 			var originalTypeInstance = ctx.OriginalNode as SqlColumnDefinition;
-			var intance = new string[] { originalTypeInstance.ColumnType.Value.GetName().ToUpper() };
+			var intance = new string[] { originalTypeInstance.ColumnType.Value.GetName(NameFormat.Default).ToUpper() };
 			// Column options are carried over as they are, so the SYSDATE default stays on the new
 			// definition.
 			var newDefinition = SqlEmit.Instance.ColumnDefinition(node.ColumnName, SqlEmit.Instance.DateTimeType(targetTypeNode), node.ColumnOptions);

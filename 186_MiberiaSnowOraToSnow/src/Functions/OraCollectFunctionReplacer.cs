@@ -44,7 +44,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             if (HasDistinctQuantifier(firstArgumentItem) && !OrderByKeyIsAggregatedExpression(orderByArgument, firstArgumentItem))
             {
                 var unsupportedFunctionResult = node.Copy(baseFunctionName, Sql.ArgumentList(Sequence.Create(arguments)), ctx);
-                _ = EwiProcessor.AddEwiDecoration(unsupportedFunctionResult, ctx, IssueName.OraCalculatedArrayCollectAggCalculatedOrAggregated, CommentPos.Above);
+                EwiProcessor.AddEwiDecoration(unsupportedFunctionResult, ctx, IssueName.OraCalculatedArrayCollectAggCalculatedOrAggregated, CommentPos.Above);
                 AddNullSemanticsNorvevex(unsupportedFunctionResult, ctx);
                 return unsupportedFunctionResult;
             }
@@ -100,7 +100,7 @@ namespace Miberia.Snow.OraToSnow.Functions
 
         private void AddNullSemanticsNorvevex(SqlFunctionExpr node, OraToSnowContext ctx)
         {
-            _ = EwiProcessor.AddEwiDecoration(node, ctx, IssueName.OraCalculatedArrayCollectAggNulls, CommentPos.Above);
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.OraCalculatedArrayCollectAggNulls, CommentPos.Above);
         }
     }
 }

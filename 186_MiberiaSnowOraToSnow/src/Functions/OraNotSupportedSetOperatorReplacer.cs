@@ -49,7 +49,7 @@ namespace Miberia.Snow.OraToSnow.Functions
                     Sql.SetOperationPart(EmitNewOperator(node.Operator), node.Query) ?? node;
                 // The warning carries the original operator text, so the message names the ALL
                 // form that was dropped.
-                this.EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.Ora503, operatorText);
+                this.EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.Ora503, default, operatorText);
 
                 return replacement;
             }

@@ -56,10 +56,10 @@ public class OraNvlFunctionReplacer : OraSingleReplaceAstDelegate<SqlFunctionExp
     private static SqlDataType? GetTargetTypeCast(ISqlSymbolType? firstType, ISqlSymbolType? secondType) =>
         ((SqlType?)firstType?.Value, (SqlType?)secondType?.Value) switch
         {
-            (SqlType.NumericType, SqlType.NumericType) => null,
-            (SqlType.NumericType, _) => Sf.StringType(),
-            (SqlType.DateType, SqlType.TimestampType or null) => Sql.DateTimeType(Sql.Date()),
-            (SqlType.TimestampType, SqlType.DateType) => Sql.DateTimeType(Sql.Timestamp()),
+            (SqlType first, SqlType second) when first.IsNumericType() && second.IsNumericType() => null,
+            (SqlType first, _) when first.IsNumericType() => Sf.StringType(),
+            (SqlType.Date, SqlType.Timestamp or null) => Sql.DateTimeType(Sql.Date()),
+            (SqlType.Timestamp, SqlType.Date) => Sql.DateTimeType(Sql.Timestamp()),
             (_, null) => Sf.StringType(),
             _ => null
         };

@@ -61,7 +61,7 @@ public static class OraToNcharFunctionReplacer
         // The NLS parameter decoration is applied to every result, reported or not, and may swap
         // varcharExpr through the ref argument.
         OraNlsParameterUtils.AddNlsParamEwiDecoration(
-            node, ctx, ref varcharExpr, isSame: false);
+            node, ctx, ref varcharExpr, dateLanguageIsReproduced: false);
 
         return varcharExpr;
     }
@@ -454,7 +454,7 @@ public static class OraToNcharFunctionReplacer
             or SqlType.NVarChar2
             or SqlType.Varchar
             or SqlType.Varchar2
-            or SqlType.JsonText
+            or SqlType.Json
             => true,
         _ => false,
     };
@@ -465,22 +465,14 @@ public static class OraToNcharFunctionReplacer
             or SqlType.Numeric
             or SqlType.Int
             or SqlType.Int8
-            or SqlType.Int16
-            or SqlType.Int32
-            or SqlType.Int64
-            or SqlType.Int128
-            or SqlType.Uint8
-            or SqlType.Uint16
-            or SqlType.Uint32
-            or SqlType.Uint64
-            or SqlType.Uint128
+            or SqlType.Integer
             or SqlType.Float
             or SqlType.Double
-            or SqlType.BinaryFloat
-            or SqlType.BinaryDouble
-            or SqlType.AnyNumber
+            or (SqlType)Miberia.Ora.Sql.Ast.OraType.BinaryFloat
+            or (SqlType)Miberia.Ora.Sql.Ast.OraType.BinaryDouble
+            or SqlType.AproxNumeric
             or SqlType.Decimal
-            or SqlType.Fixed
+            or SqlType.Dec
             or SqlType.Real
             or SqlType.Smallint
             or SqlType.Bigint
@@ -494,10 +486,9 @@ public static class OraToNcharFunctionReplacer
             or SqlType.Datetime
             or SqlType.Time
             or SqlType.Timestamp
-            or SqlType.TimestampWithLocalTimezone
-            or SqlType.TimestampWithTimezone
-            or SqlType.IntervalDayToSecond
-            or SqlType.IntervalYearToMonth
+            or SqlType.Timestamp_LTZ
+            or SqlType.Timestamptz
+            or SqlType.Interval
             => true,
         _ => false,
     };

@@ -10,6 +10,7 @@ using Zenletia.Common.Tools;
 using Miberia.Snow.Issues;
 using Miberia.Snow.OraToSnow.Functions;
 using Miberia.SnowFlake.Sql.Ast;
+using Operator = Miberia.AnsiSql.AST.Operator;
 
 namespace Miberia.Snow.OraToSnow.Operators;
 
@@ -26,7 +27,7 @@ public class OraAdditionOrSubtractionWithNumToIntervalReplacer:OraSingleReplaceA
     {
         SqlType.Date,
         SqlType.Timestamp,
-        SqlType.TimestampWithLocalTimeZone,
+        SqlType.Timestamp_LTZ,
     };
 
     private readonly HashSet<string> numToIntervalFunctions = new()
@@ -162,7 +163,7 @@ public class OraAdditionOrSubtractionWithNumToIntervalReplacer:OraSingleReplaceA
 
             // Only the shape n * INTERVAL '1' unit is recognised. The reversed form INTERVAL '1'
             // unit * n returns false.
-            if (expr is not SqlBinaryOperation multiply || multiply.Operator?.Kind != Operator.Mul)
+            if (expr is not SqlBinaryOperation multiply || multiply.Operator?.Kind != Operator.Multiply)
             {
                 return false;
             }

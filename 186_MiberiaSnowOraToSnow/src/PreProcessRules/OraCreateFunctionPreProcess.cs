@@ -58,7 +58,7 @@ public class OraCreateFunctionPreProcess
         if (OraDecorations.IsNestedFunctionLiftOwner(node, context.ItemInstance))
         {
             context.UserDefinedFunctionTargetTransformation[UdfToProcedureHelper.NormalizeFunctionKey(functionName)] =
-                FunctionTargetTransformation.PROCEDURE;
+                FunctionTargetTransformation.ToSsProcedure;
             return;
         }
 
@@ -78,7 +78,7 @@ public class OraCreateFunctionPreProcess
             && !OraUdfTransformationService.BodyRequiresSqlFunctionLift(node, context))
         {
             context.UserDefinedFunctionTargetTransformation[UdfToProcedureHelper.NormalizeFunctionKey(functionName)] =
-                FunctionTargetTransformation.SQL_UDF;
+                FunctionTargetTransformation.SQLFunction;
             return;
         }
 

@@ -164,7 +164,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
                 // The candidate check resolves names inside the procedure, so its scope must be
                 // open. The finally closes the scope even when the check throws, keeping the
                 // resolver's scope stack balanced.
-                if (ctx.SymbolResolver.OpenScope(procedure))
+                if (ctx.SymbolResolver.OpenScope(symbolWithSignature.Key))
                 {
                     bool canReplace = false;
                     string outputParameterName = string.Empty;

@@ -93,7 +93,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
 				// A PL routine counts only when it is a package member with a single nesting level
 				// and is not built in.
 				return routine.IsBuiltInElement
-					|| (routine.ParentElementKind    is not (ElementKind.Package or ElementKind.PackageBody))
+					|| (routine.ParentElementKind    is not (ElementKind.CreatePackage or ElementKind.CreatePackageBody))
 					|| !routine.HasOnlyOneNestingLevel ? null : routine;
 			}
 

@@ -55,7 +55,7 @@ public class OraOsonCheckOutOfLineConstraintReplacer : OraSingleReplaceAstDelega
         // out on the next step.
         if (!OraDecorations.GetIsConstraintDisabled(node.Item.Constraint.TableConstraint, ctx.ItemInstance))
         {
-            this.EwiProcessor.AddEwiDecoration(node, ctx, Issues.IssueName.OraOsonCheckOutOfLineConstraint, "IS JSON FORMAT OSON");
+            this.EwiProcessor.AddEwiDecoration(node, ctx, Issues.IssueName.OraOsonCheckOutOfLineConstraint, default, "IS JSON FORMAT OSON");
         }
 
         // The node is returned unchanged apart from being commented out, so the constraint text

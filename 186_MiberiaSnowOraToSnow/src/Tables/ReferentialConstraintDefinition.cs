@@ -134,7 +134,7 @@ public class ReferentialConstraintDefinition
         {
             // Snowflake doesn't support views in a referential constraint, this can trigger later validations.
             // It is not possible to map the referential constraint as is, so it is commented out.
-            ctx.EwiProcessor.AddEwiDecoration(element!, ctx, Issues.IssueName.OraReferentialConstraintReferencesView, $"FOREIGN KEY REFERENCING VIEW {tableReference}");
+            ctx.EwiProcessor.AddEwiDecoration(element!, ctx, Issues.IssueName.OraReferentialConstraintReferencesView, default, $"FOREIGN KEY REFERENCING VIEW {tableReference}");
             PrettyPrinter.CommentOut(ctx.ItemInstance, element!);
         }
     }

@@ -5,6 +5,7 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
+using Miberia.Snow.OraToSnow.Procedure.ExceptionHandler;
 
 namespace Miberia.Snow.OraToSnow.Procedure.SqlStatements;
 
@@ -52,7 +53,7 @@ public class OraRaiseApplicationErrorReplacer : SingleReplaceAstDelegate<OraPlPr
             exceptionName,
             rawErrorMessage));
 
-        var sqlRaise = Sql.Raise([Sql.ReferencedName(Sql.SimpleName(Sql.Ident(exceptionName)))]);
+        var sqlRaise = Sql.Raise(new Miberia.AnsiSql.AST.ISqlRaiseOption[] { Sql.SingleNameExpr(Sql.Ident(exceptionName)) });
 
         // Warnings here record how the declared code was chosen.
         OraRaiseApplicationErrorUtils.AddRaiseMarkers(

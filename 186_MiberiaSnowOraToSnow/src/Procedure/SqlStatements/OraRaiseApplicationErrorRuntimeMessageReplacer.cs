@@ -5,6 +5,7 @@ using Zenletia.Common.Tools.Composition;
 using Zenletia.JavaScript.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
+using Miberia.Snow.OraToSnow.Procedure.ExceptionHandler;
 using System.ComponentModel.Composition;
 using System.Linq;
 
