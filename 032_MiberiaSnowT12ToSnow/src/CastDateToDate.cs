@@ -68,8 +68,9 @@ namespace Miberia.Snow.T12ToSnow
         static SqlExpr NewNode(SqlCastSpecification node, T12ToSnowReplacerContext ctx)
         {
             // Checked before the operand is read, so a TEXT-rendered context always takes the
-            // TO_CHAR path even when other settings would keep the value date typed.
-            if (CastTypeToFormat.WillGetConvertedToString(ctx))
+            // TO_CHAR path even when other settings would keep the value date typed; a result column
+            // of a query that stands as a statement is printed by its picture, as the TdCast form is.
+            if (CastTypeToFormat.WillGetConvertedToString(ctx) || TdFormatCastConsumer.IsStatementProjection(ctx))
             {
                 return RenderFormatPictureOrKeepCast(node, ctx);
             }
@@ -141,6 +142,10 @@ namespace Miberia.Snow.T12ToSnow
                 return node;
             }
 
+            // The Teradata picture is mapped to the Snowflake one where each of its elements maps.
+            var formatProvider = new TdDatetimeFormatInformationProvider();
+            if (!FormatTransformer.HasUnsupportedFormatElements(format, formatProvider))
+                format = FormatTransformer.TransformFormat(format, formatProvider, true);
             SqlExpr formatted = CastSpecificationUtils.CreateToStringMethodDateTimes(node, ctx, SqlEmit.Instance, operandExpr, format);
 
             // The TO_CHAR result is still registered as DATE, which keeps the node's recorded type

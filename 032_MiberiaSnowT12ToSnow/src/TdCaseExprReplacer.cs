@@ -35,7 +35,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // The CASE is always rebuilt from the original operand and options, even when no cast
             // is added.
-            var result = Sql.CaseExpr(node.Expr, node.CaseOption);
+            var result = Sql.CaseExpr(node.Expr.Value, node.CaseOption);
 
             // Casts are added only when the enclosing parents are a SELECT and a view.
             if (TdToSnowTransformationUtilities.ParentsAreSelectAndView(ctx))
@@ -51,7 +51,7 @@ namespace Miberia.Snow.T12ToSnow
             // The NULL is cast to VARCHAR(1), giving it a string type that matches the string
             // branch.
             var castingTarget = Sql.CastTargetType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar), Sql.DataTypeSize(Sql.LiteralPrecision(1))));
-            var castSpec = Sql.CastSpecification(Sql.CastOperand(Sql.SingleNameExpr(new SqlIdent(Null))), castingTarget);
+            var castSpec = Sql.CastSpecification(Sql.CastOperand(Sql.SingleNameExpr(Sql.Ident(Null))), castingTarget);
            
             // Only CASE expressions with exactly one or two options are handled; longer CASEs keep
             // their original options.
@@ -65,7 +65,7 @@ namespace Miberia.Snow.T12ToSnow
                 if (ShouldAddCastingToNullElse(option1, option2, ctx))
                 {
                     var newOptionsOfCase = new List<SqlCaseOption>() { option1, Sql.CaseElse(castSpec) };
-                    result = SqlEmit.Instance.CaseExpr(node.Expr, newOptionsOfCase);
+                    result = SqlEmit.Instance.CaseExpr(node.Expr.Value, newOptionsOfCase);
                 }
                 else if (ShouldAddCastingToNullThen(option1, option2, ctx))
                 {
@@ -73,7 +73,7 @@ namespace Miberia.Snow.T12ToSnow
                     // option1 is a SqlCaseWhen.
                     var option = (SqlCaseWhen)option1;
                     var newOptionsOfCase = new List<SqlCaseOption>() { Sql.CaseWhen(option.Condition, castSpec), option2 };
-                    result = SqlEmit.Instance.CaseExpr(node.Expr, newOptionsOfCase);
+                    result = SqlEmit.Instance.CaseExpr(node.Expr.Value, newOptionsOfCase);
                 }
             }
             else if (node.CaseOption.Count == 1 && ShouldAddElseWithNullCasting(node.CaseOption[0], ctx))
@@ -82,7 +82,7 @@ namespace Miberia.Snow.T12ToSnow
                 // replacing the implicit NULL.
                 var option = (SqlCaseWhen)node.CaseOption[0];
                 var newOptionsOfCase = new List<SqlCaseOption>() { Sql.CaseWhen(option.Condition, option.Expr), Sql.CaseElse(castSpec) };
-                result = SqlEmit.Instance.CaseExpr(node.Expr, newOptionsOfCase);
+                result = SqlEmit.Instance.CaseExpr(node.Expr.Value, newOptionsOfCase);
             }
 
             return result;

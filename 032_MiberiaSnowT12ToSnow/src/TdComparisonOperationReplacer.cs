@@ -28,7 +28,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // Left side, right side and alias are carried over unchanged. Only the operator node
             // is replaced.
-            return Sql.Different(node.Left, node.Right, node.Alias);
+            return Sql.Different(node.Left, node.Right, node.Alias.Value);
         }
     }
 
@@ -40,7 +40,7 @@ namespace Miberia.Snow.T12ToSnow
     {
         protected override SqlDifferent NewNode(TdNotEq node, T12ToSnowReplacerContext ctx)
         {
-            return Sql.Different(node.Left, node.Right, node.Alias);
+            return Sql.Different(node.Left, node.Right, node.Alias.Value);
         }
     }
 
@@ -49,7 +49,7 @@ namespace Miberia.Snow.T12ToSnow
     {
         protected override SqlLt NewNode(TdLt node, T12ToSnowReplacerContext ctx)
         {
-            return Sql.Lt(node.Left, node.Right, node.Alias);
+            return Sql.Lt(node.Left, node.Right, node.Alias.Value);
         }
     }
 
@@ -58,7 +58,7 @@ namespace Miberia.Snow.T12ToSnow
     {
         protected override SqlLtEq NewNode(TdLtEq node, T12ToSnowReplacerContext ctx)
         {
-            return Sql.LtEq(node.Left, node.Right, node.Alias);
+            return Sql.LtEq(node.Left, node.Right, node.Alias.Value);
         }
     }
 
@@ -70,7 +70,7 @@ namespace Miberia.Snow.T12ToSnow
     {
         protected override SqlDifferent NewNode(SqlLegacyDifferent node, T12ToSnowReplacerContext ctx)
         {
-            return Sql.Different(node.Left, node.Right, node.Alias);
+            return Sql.Different(node.Left, node.Right, node.Alias.Value);
         }
     }
 }

@@ -1074,7 +1074,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // The cast of -1 marks "no case sensitivity recorded". Callers must compare against
             // it, not against the enum's zero member.
-            return GetDecoration(node, instance, CaseSpecificationKey, (CaseSensitivityEnum)(-1));
+            return (CaseSensitivityEnum)GetDecoration(node, instance, CaseSpecificationKey, -1);
         }
 
         public static void SetCaseSensitivities(this ICompound node, IDecorable instance, IEnumerable<CaseSensitivityEnum> caseSpecifications)

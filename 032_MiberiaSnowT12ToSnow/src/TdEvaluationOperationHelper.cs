@@ -103,9 +103,9 @@ namespace Miberia.Snow.T12ToSnow
 			Func<SqlExpr, SqlExpr, SqlExpr> compare = node switch
 			{
 				not null when eqNode is not null =>
-					(l, r) => Sql.Eql(l, r, eqNode.Alias),
+					(l, r) => Sql.Eql(l, r, eqNode.Alias.Value),
 				not null when notEqNode is not null =>
-					(l, r) => Sql.Different(l, r, notEqNode.Alias),
+					(l, r) => Sql.Different(l, r, notEqNode.Alias.Value),
 				TdGt =>
 					(l, r) => Sql.Gt(l, r),
 				TdLt =>

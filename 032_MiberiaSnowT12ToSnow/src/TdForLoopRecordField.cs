@@ -11,6 +11,7 @@ using Miberia.T12Data.SymbolTable;
 using Miberia.T12Data.SymbolTable.Interfaces;
 using System;
 using System.Linq;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 namespace Miberia.Snow.T12ToSnow
 {
@@ -381,7 +382,7 @@ namespace Miberia.Snow.T12ToSnow
             // Numbers are compared only when the held value is a double and the other side is
             // text; the text is converted with CharacterAsFloat so a blank string reads as 0
             // instead of failing the cast.
-            SqlExpr computeBy3 = compareNumbers(CastTo(heldValue, SqlTypeAlias.DOUBLE), CharacterAsFloat(other3));
+            SqlExpr computeBy3 = compareNumbers(CastTo(heldValue, SqlTypeAlias.Double), CharacterAsFloat(other3));
             SqlExpr iffNumber = Function("IFF", both, computeBy3, compareField(field));
 
             /* IFF(IS_VARCHAR(field), COMPUTE_BY_VARCHAR, iffNumber) */
@@ -413,9 +414,9 @@ namespace Miberia.Snow.T12ToSnow
 
             // Despite its name this is the numeric literal 0 cast to DOUBLE, used as the value of
             // a blank string.
-            SqlExpr zeroVarchar = CastTo(Sql.LiteralExpr(Sql.Literal("0", LiteralKind.Number)), SqlTypeAlias.DOUBLE);
+            SqlExpr zeroVarchar = CastTo(Sql.LiteralExpr(Sql.Literal("0", LiteralKind.Number)), SqlTypeAlias.Double);
 
-            return Function("IFF", emptyComparison, zeroVarchar, CastTo(text, SqlTypeAlias.DOUBLE));
+            return Function("IFF", emptyComparison, zeroVarchar, CastTo(text, SqlTypeAlias.Double));
         }
 
 
@@ -433,8 +434,8 @@ namespace Miberia.Snow.T12ToSnow
             SqlSingleNameExpr identifier = Sql.SingleNameExpr(name);
 
             return Sql.FunctionExpr(
-                identifier: identifier,
-                arguments: Sql.ArgumentList(
+                identifier,
+                Sql.ArgumentList(
                     arguments: arguments.Select<SqlExpr, SqlArgumentBase>(argument => Sql.Argument(argument)).ToList()));
         }
 

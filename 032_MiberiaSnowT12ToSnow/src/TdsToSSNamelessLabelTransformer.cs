@@ -1,5 +1,6 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
+using Miberia.Snow.Common;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Snow.Assessment.Teradata;
 using Miberia.T12Data.Script.Ast;

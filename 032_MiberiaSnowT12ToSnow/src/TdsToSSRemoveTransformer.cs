@@ -1,5 +1,6 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
+using Miberia.Snow.Common;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;

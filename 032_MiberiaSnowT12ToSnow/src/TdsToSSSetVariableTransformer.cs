@@ -52,7 +52,7 @@ public class TdsToSSSetVariableTransformer :
             letList.DataType = GetType(node.Value);
 
             SqlLocalVariableAssignExpression.Builder assignBuilder = letList.GetAssignExpressionBuilder<SqlLocalVariableAssignExpression, SqlLocalVariableAssignExpression.Builder>(SqlLocalVariableAssignExpression.Factory);
-            assignBuilder.Assignment = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Eq));
+            assignBuilder.Assignment = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal));
 
             node.Value.SetTarget(
                 assignBuilder.GetValueSlot(),

@@ -108,7 +108,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
 
                 // Nodes below a name are not the whole operand.
                 var childExtendsOperand = extendsOperand || current is SqlExprName;
-                foreach (var child in current.Children(true))
+                foreach (var child in current.Children())
                     pending.Push((child, childExtendsOperand));
             }
 
@@ -210,7 +210,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
                     return name;
             }
 
-            return factor is ISqlSingleTableReference reference ? reference.GetName() : null;
+            return factor is ISqlSingleTableReference reference ? reference.GetBaseTableName() : null;
         }
 
         /// <summary>Records each simple declared source-column name.</summary>

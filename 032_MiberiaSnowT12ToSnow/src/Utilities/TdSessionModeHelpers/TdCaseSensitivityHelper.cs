@@ -57,7 +57,7 @@ public class TdCaseSensitivityHelper : ICaseSensitivityHelper
         {
             TdExprCaseSpecific castNode => GetCastCaseSpecification(castNode),
             SqlCastSpecification castNode => GetCastSpecificationCaseSpecification(castNode, replacerContext),
-            _ => GetConstraintCaseSpecification(expr.GetNonTopLevelObjectName(), replacerContext)
+            _ => GetConstraintCaseSpecification(NamingUtils.GetNonTopLevelObjectName(expr), replacerContext)
         };
 
         // Default is resolved here, so callers never get Default back. ANSI mode compares case

@@ -91,7 +91,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities.TdSessionModeHelpers.Collate
         }
 
         /// <summary>
-        /// Default and Not_CaseSpecificWithRTrim become collations, and every other non-NA,
+        /// Default and Not_CaseSpecificWithRTrim become collations, and every other non-NA, non-NotSpecified,
         /// non-Unspecified value becomes an RTRIM wrapper.
         /// </summary>
         public SqlExpr ApplyCaseSensitivityToExpr(SqlExpr expr, CaseSensitivityEnum caseSensitivity) =>
@@ -99,8 +99,9 @@ namespace Miberia.Snow.T12ToSnow.Utilities.TdSessionModeHelpers.Collate
             {
                 CaseSensitivityEnum.NA => expr,
                 CaseSensitivityEnum.Unspecified => expr,
-                CaseSensitivityEnum.Default => CaseSensitivityUtils.ApplyCollate(expr, isCaseSensitive: true),
-                CaseSensitivityEnum.Not_CaseSpecificWithRTrim => CaseSensitivityUtils.ApplyCollate(expr, isCaseSensitive: false),
+                CaseSensitivityEnum.NotSpecified => expr,
+                CaseSensitivityEnum.Default => CaseSensitivityUtils.ApplyCollate(expr, caseSensitive: true),
+                CaseSensitivityEnum.Not_CaseSpecificWithRTrim => CaseSensitivityUtils.ApplyCollate(expr, caseSensitive: false),
                 _ => CaseSensitivityUtils.ApplyRTrim(expr)
             };
 
