@@ -32,6 +32,11 @@ public class BQDeclareStatementReplacer : MultiReplaceAstDelegate<BQStat, SfStat
                            ? Sql.DataTypeAttribute(Sql.VariantType())
                            : variableDefinition.DataType.Value;
 
+        // A declaration without a DEFAULT starts as NULL (LET needs a value), as at script level.
+        var assignExpression = variableDefinition.AssignExpression.HasValue
+            ? variableDefinition.AssignExpression.Value
+            : Sql.LocalVariableAssignExpression(Sql.AssignDefault(), ExpressionUtils.UntypedNullLiteral());
+
         // Declare variable for each variable name
         foreach (var variableName in variableDefinition.VariablesNames.Names)
             definitions.Add(
@@ -39,7 +44,7 @@ public class BQDeclareStatementReplacer : MultiReplaceAstDelegate<BQStat, SfStat
                     Sql.LocalVariableDeclare(
                         Sql.NameList(new List<SqlName> { variableName }), // Declare one variable for each variable in variableDefinition
                         dataType,
-                        variableDefinition.AssignExpression.Value)), semicolon: true));
+                        assignExpression)), semicolon: true));
 
         return definitions.ToArray();
     }

@@ -35,7 +35,7 @@ public class RSBeginTransactionReplacer :
         // The copy keeps the source's transaction modes and keyword spelling context; it is
         // replaced below when the TRANSACTION keyword differs.
         SqlBeginTransaction result = node.Copy(
-            BeginStartKeywords.BEGIN,
+            BeginStartKeywords.Begin,
             node.TransactionModes,
             ctx);
 
@@ -44,10 +44,10 @@ public class RSBeginTransactionReplacer :
         if (!string.Equals(node.Transaction.Text, "TRANSACTION", StringComparison.OrdinalIgnoreCase))
         {
             result = Sql.BeginTransaction(
-                BeginStartKeywords.BEGIN,
+                BeginStartKeywords.Begin,
                 node.TransactionModes);
         }
-        else if (node.BeginStart.Kind == BeginStartKeywords.BEGIN)
+        else if (node.BeginStart.Kind == (Keyword)BeginStartKeywords.Begin)
         {
             // A source already written as BEGIN TRANSACTION gets a template that prints a line
             // break between its parts.
@@ -64,6 +64,6 @@ public class RSBeginTransactionReplacer :
     private static readonly CompoundTemplate BeginTransactionTemplate = Template.New(
         null, null,
         Template.NewSlot(),
-        Template.NewSlot(PrintOp.NewLine),
+        Template.NewSlot(new[] { PrintOp.NewLine }),
         Template.NewSlot());
 }

@@ -29,9 +29,9 @@ public class RSDddlInProcedureReplacer : MultiReplaceAstDelegate<RSStat, RSStat,
 
     protected override RSStat[] NewNodes(RSStat node, RSToSnowContext ctx)
     {
-        // BEGIN is emitted inside a BEGIN/END block, as the wrapInBeginEndBlock argument requests.
+        // BEGIN TRANSACTION is emitted as a statement of its own, as the TRUNCATE replacer does.
         var begin = RS.Stat(Sql.BeginTransaction(BeginStartKeywords.Begin),
-            wrapInBeginEndBlock: true);
+            semicolon: true);
 
         // The order matters: the DDL stays first and BEGIN follows it.
         var newNodes = new List<RSStat>() { node, begin };

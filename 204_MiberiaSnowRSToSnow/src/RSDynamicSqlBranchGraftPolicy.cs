@@ -1,6 +1,7 @@
 using System;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.DynamicSql.Markers;
+using Miberia.Snow.Common.DynamicSql.Tree;
 using System.ComponentModel.Composition;
 using System.Text;
 

@@ -75,7 +75,7 @@ namespace Miberia.Snow.RSToSnow
                     // leave the EXECUTE unmarked at this point.
                     if (decision.AttachOnExecute)
                     {
-                        this.EwiProcessor.AddEwiDecoration(decline, ctx, IssueName.CopyIntoUntranslated, RSCopyIntoConstants.FormatUntranslatedCopyIntoReason(decision.Reason));
+                        this.EwiProcessor.AddEwiDecoration(decline, ctx, IssueName.CopyIntoUntranslated, CommentPos.Left, RSCopyIntoConstants.FormatUntranslatedCopyIntoReason(decision.Reason));
                     }
 
                     return decline;

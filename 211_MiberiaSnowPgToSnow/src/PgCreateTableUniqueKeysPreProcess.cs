@@ -22,8 +22,8 @@ namespace Miberia.Snow.PgToSnow
         protected override void Visit(SqlCreateTable node, PgToSnowPreProcessContext ctx)
         {
             // Only element-list bodies carry constraints; other table sources, and errored
-            // statements, are skipped.
-            if (node.IsError || node.TableContentsSource.Value is not SqlTableElementList elements) return;
+            // statements or element lists, are skipped.
+            if (node.IsError || node.TableContentsSource.Value is not SqlTableElementList { IsError: false } elements) return;
 
             var table = ctx.SymbolResolver.GetSymbol<ITableSymbol>(node.TableName);
             if (table is null) return;

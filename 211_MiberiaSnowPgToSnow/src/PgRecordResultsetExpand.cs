@@ -35,7 +35,7 @@ public static class PgRecordResultsetExpand
 			Sql.SimpleName(resultsetName),
 			Snowflake.ColonAssign(),
 			Sql.NestedQuery(normalized));
-		return Snowflake.Stat(Snowflake.InlineDeclaration(declaration), addLet: true);
+		return Snowflake.Stat(Snowflake.InlineDeclaration(declaration), semicolon: true);
 	}
 
 	public static SfStat CreateResultsetLetFromQuery(
@@ -53,7 +53,7 @@ public static class PgRecordResultsetExpand
 			Sql.SimpleName(resultsetName),
 			Snowflake.ColonAssign(),
 			Sql.NestedQuery(normalized));
-		return Snowflake.Stat(Snowflake.InlineDeclaration(declaration), addLet: true);
+		return Snowflake.Stat(Snowflake.InlineDeclaration(declaration), semicolon: true);
 	}
 
 	/// <summary>
@@ -74,7 +74,7 @@ public static class PgRecordResultsetExpand
 			// unchanged subtrees are shared rather than copied.
 			return ReferenceEquals(normalized, partQuery)
 				? part
-				: part.Copy(setOp: null, query: normalized, ctx);
+				: part.Copy(query: (ISqlSetQuery)normalized, trackerTokenSource: ctx);
 		}
 
 		return query is SqlSelect select
@@ -175,7 +175,7 @@ public static class PgRecordResultsetExpand
 				normalizedBody,
 				orderBy: null,
 				resultOffset: null,
-				fetchFirst: null,
+				fetchFirstClause: null,
 				ctx);
 		}
 
@@ -195,7 +195,7 @@ public static class PgRecordResultsetExpand
 			copiedBody,
 			orderBy: null,
 			resultOffset: null,
-			fetchFirst: null,
+			fetchFirstClause: null,
 			ctx);
 	}
 
@@ -217,8 +217,8 @@ public static class PgRecordResultsetExpand
 				: column);
 		// Null arguments to Copy are taken here to mean "keep the existing value", so only the
 		// column list is replaced.
-		var normalizedBody = body.Copy(startOptions: null, Sequence.Create(columns.ToArray()), clauses: null);
-		return select.Copy(normalizedBody, orderBy: null, resultOffset: null, fetchFirst: null);
+		var normalizedBody = body.Copy(startOptions: null, Sequence.Create<SqlExpr, SqlComma>(columns.ToArray()), selectBodyClauses: null);
+		return select.Copy(normalizedBody, orderBy: null, resultOffset: null, fetchFirstClause: null);
 	}
 
 	private static ISqlQuery BindScriptingNames(
@@ -254,7 +254,7 @@ public static class PgRecordResultsetExpand
 
 		if (query is SqlSetOperationPart part && part.Query is { } partQuery)
 		{
-			return part.Copy(setOp: null, BindQuery(partQuery, names, ctx), ctx);
+			return part.Copy(query: (ISqlSetQuery)BindQuery(partQuery, names, ctx), trackerTokenSource: ctx);
 		}
 
 		if (query is not SqlSelect select)
@@ -263,7 +263,7 @@ public static class PgRecordResultsetExpand
 		}
 
 		var body = select.SelectBody;
-		var columns = Sequence.Create(body.Columns
+		var columns = Sequence.Create<SqlExpr, SqlComma>(body.Columns
 			.Select(column => BindExpr(column, names, ctx))
 			.ToArray());
 		var clauses = Sequence.Create(body.SelectBodyClauses
@@ -356,16 +356,16 @@ public static class PgRecordResultsetExpand
 			SqlWhereClause where => where.Copy(BindExpr(where.Condition, names, ctx), ctx),
 			SqlFromClause from => from.Copy(
 				default(bool?),
-				Sequence.Create(from.Tables.Select(table => BindFromElement(table, names, ctx)).ToArray()),
+				Sequence.Create<SqlFromElement, SqlComma>(from.Tables.Select(table => BindFromElement(table, names, ctx)).ToArray()),
 				ctx),
 			SqlOrderBy orderBy => orderBy.Copy(
-				Sequence.Create(orderBy.Columns.Select(column => BindOrderByValue(column, names, ctx)).ToArray()),
+				Sequence.Create<SqlOrderByValue, SqlComma>(orderBy.Columns.Select(column => BindOrderByValue(column, names, ctx)).ToArray()),
 				ctx),
 			SqlHavingClause having => having.Copy(
-				Sequence.Create(having.Conditions.Select(condition => BindExpr(condition, names, ctx)).ToArray()),
+				Sequence.Create<SqlExpr, SqlComma>(having.Conditions.Select(condition => BindExpr(condition, names, ctx)).ToArray()),
 				ctx),
 			SqlGroupBy groupBy => groupBy.Copy(
-				Sequence.Create(groupBy.Columns
+				Sequence.Create<SqlGroupingElement, SqlComma>(groupBy.Columns
 					.Select(column => BindGroupingElement(column, names, ctx))
 					.ToArray()),
 				null,
@@ -460,9 +460,9 @@ public static class PgRecordResultsetExpand
 		return column is SqlOrderDirection direction
 			? direction.Copy(
 				BindExpr(direction.Expr, names, ctx),
-				direction: null,
-				nulls: null,
-				ctx)
+				direc: null,
+				nullsDirec: null,
+				trackerTokenSource: ctx)
 			: column;
 	}
 
@@ -475,7 +475,7 @@ public static class PgRecordResultsetExpand
 		{
 			SqlGroupingExpr expr => expr.Copy(BindExpr(expr.Expr, names, ctx), ctx),
 			SqlGroupingSets groupingSets => groupingSets.Copy(
-				Sequence.Create(groupingSets.GroupingList
+				Sequence.Create<SqlGroupingElement, SqlComma>(groupingSets.GroupingList
 					.Select(groupingElement => BindGroupingElement(groupingElement, names, ctx))
 					.ToArray()),
 				ctx),
@@ -523,7 +523,7 @@ public static class PgRecordResultsetExpand
 				var inner = parenthesized.Expr
 					.Select(item => BindExpr(item, names, ctx))
 					.ToArray();
-				return parenthesized.Copy(Sequence.Create(inner), ctx);
+				return parenthesized.Copy(Sequence.Create<SqlExpr, SqlComma>(inner), ctx);
 			case SqlFunctionExpr function:
 				return BindFunction(function, names, ctx);
 			default:
@@ -541,10 +541,10 @@ public static class PgRecordResultsetExpand
 		PgToSnowContext ctx)
 	{
 		return subQuery.Copy(
-			lPar: null,
+			lpar: null,
 			BindScriptingNames(subQuery.QueryExpression, names, ctx),
-			addParenthesis: null,
-			ctx);
+			rpar: null,
+			trackerTokenSource: ctx);
 	}
 
 	private static SqlExpr BindCaseExpr(
@@ -600,9 +600,9 @@ public static class PgRecordResultsetExpand
 	{
 		return inPredicate.Copy(
 			BindExpr(inPredicate.RowValuePredicand, names, ctx),
-			notKeyword: null,
+			@not: null,
 			BindExpr(inPredicate.InPredicateValue, names, ctx),
-			ctx);
+			trackerTokenSource: ctx);
 	}
 
 	private static SqlExpr BindFunction(
@@ -624,7 +624,7 @@ public static class PgRecordResultsetExpand
 					changed = true;
 				}
 
-				arguments.Add(namedArg.Copy(namedArg: null, boundExpr, ctx));
+				arguments.Add(namedArg.Copy(colon: null, boundExpr, trackerTokenSource: ctx));
 			}
 			else
 			{
@@ -636,7 +636,7 @@ public static class PgRecordResultsetExpand
 		return changed
 			? function.Copy(
 				null,
-				Sql.ArgumentList(Sequence.Create(arguments.ToArray())),
+				Sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(arguments.ToArray())),
 				ctx)
 			: function;
 	}
@@ -659,12 +659,12 @@ public static class PgRecordResultsetExpand
 			Sequence.Create(startOptions),
 			body.Columns,
 			Sequence.Create(clauses));
-		var normalized = select.Copy(normalizedBody, orderBy: null, resultOffset: null, fetchFirst: null, ctx);
+		var normalized = select.Copy(normalizedBody, orderBy: null, resultOffset: null, fetchFirstClause: null, ctx);
 		// Emits name := (SELECT ...), with the query wrapped in parentheses as a subquery.
 		return Pg.AssignStat(
 			Sql.SingleNameExpr(resultsetName),
-			Sql.AssignOperator(AssignOperators.Assign),
-			Sql.SubQuery(normalized, lPar: true, addParenthesis: true));
+			Sql.AssignOperator(AssignOperators.ColonAssign),
+			Sql.SubQuery(normalized, lpar: true, rpar: true));
 	}
 
 	private static SqlExecute? EnsureExecuteImmediate(
@@ -700,7 +700,7 @@ public static class PgRecordResultsetExpand
 		// declaration needs that form.
 		return execute.ExecuteStart is SqlExecuteImmediate
 			? execute
-			: execute.Copy(Sql.ExecuteImmediate(), body: null, ctx);
+			: execute.Copy(Sql.ExecuteImmediate(), executeBody: null, trackerTokenSource: ctx);
 	}
 
 	// Rebuild the original argument expression from a dynamic-SQL block.
@@ -714,16 +714,14 @@ public static class PgRecordResultsetExpand
 			return null;
 		}
 
-		// The block is printed inline, with directives kept, so the assembler can parse the text
-		// back into the original argument expression.
+		// The block is printed with its markers, so the assembler can parse the text back into the
+		// original argument expression.
 		var original = CommonUtils.PrettyPrint(
 			block,
 			ctx.CurrentFileLocator,
-			isInlineMode: true,
-			hideCompilerDirectives: false,
-			instance: ctx.ItemInstance);
+			decorated: ctx.ItemInstance as Zenletia.Common.AST.IDecorated);
 		return DynamicSqlBlockAssembler
-			.From(original, collapseNewlines: null, nonSyntacticArgs: null)
+			.From(original)
 			.ComputeOriginalArg();
 	}
 

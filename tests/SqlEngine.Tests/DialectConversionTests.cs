@@ -51,6 +51,9 @@ public sealed class DialectConversionTests : IDisposable
             ("customer_orders.sql", "CREATE VIEW customer_orders AS SELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;"),
             ("raise_ids.sql", "CREATE PROCEDURE raise_ids(x INTEGER) AS $$\nBEGIN\n  UPDATE orders SET id = id + x;\nEND;\n$$ LANGUAGE plpgsql;"),
             ("bump.sql", "CREATE PROCEDURE bump(x INTEGER) LANGUAGE plpgsql AS $$\nDECLARE n NUMERIC(12,2);\nBEGIN\n  n := x;\nEND;\n$$;"),
+            ("sum_orders.sql", "CREATE PROCEDURE sum_orders(p_id INTEGER, INOUT s NUMERIC(12,2)) LANGUAGE plpgsql AS $$\nDECLARE r RECORD;\nBEGIN\n  s := 0;\n  FOR r IN SELECT total FROM orders WHERE customer_id = p_id LOOP\n    s := s + r.total;\n  END LOOP;\nEND;\n$$;"),
+            ("load.sql", "COPY orders FROM 's3://my-bucket/orders/' IAM_ROLE default IGNOREHEADER 1;"),
+            ("export.sql", "UNLOAD ('SELECT id FROM orders') TO 's3://my-bucket/out/orders_' IAM_ROLE default FORMAT AS PARQUET;"),
             ("broken.sql", "CREATE TABLE broken (id integer,, name text;"));
         Assert.Contains("\"component\": \"redshift\"", Converted(output, "customers.sql"));
         Assert.Contains("AS SELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;", Converted(output, "customer_orders.sql"));
@@ -59,6 +62,10 @@ public sealed class DialectConversionTests : IDisposable
         Assert.Contains("RETURNS BOOLEAN LANGUAGE SQL", Converted(output, "bump.sql"));
         Assert.Contains("DECLARE n NUMBER(12, 2)", Converted(output, "bump.sql"));
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(Converted(output, "bump.sql"), "COMMENT = "));
+        Assert.Contains("LET sc_rec RESULTSET := (SELECT total FROM orders WHERE customer_id = :p_id);", Converted(output, "sum_orders.sql"));
+        Assert.Contains("FOR r IN sc_rec DO s := s + r.total;", Converted(output, "sum_orders.sql"));
+        Assert.Contains("COPY INTO orders FROM 's3://my-bucket/orders/' STORAGE_INTEGRATION = my_bucket_integration FILE_FORMAT = (TYPE = CSV FIELD_DELIMITER = '|' SKIP_HEADER = 1);", Converted(output, "load.sql"));
+        Assert.Contains("COPY INTO 's3://my-bucket/out/orders_' FROM(SELECT id FROM orders) STORAGE_INTEGRATION = my_bucket_integration FILE_FORMAT = (TYPE = PARQUET);", Converted(output, "export.sql"));
     }
 
     [Fact]
@@ -99,6 +106,7 @@ public sealed class DialectConversionTests : IDisposable
             ("bump.sql", "CREATE PROCEDURE dataset1.bump(x INT64, OUT y STRING)\nBEGIN\n  DECLARE n NUMERIC;\n  SET n = x;\n  SET y = 'big';\nEND;"),
             ("unix.sql", "SELECT UNIX_SECONDS(created) AS s FROM dataset1.orders;"),
             ("struct.sql", "SELECT STRUCT(1 AS a, 'x' AS b) AS s;"),
+            ("parse.sql", "SELECT PARSE_DATE('%Y-%m-%d', '2024-01-02') AS d;"),
             ("broken.sql", "CREATE TABLE dataset1.broken (id INT64,, name STRING;"));
         Assert.StartsWith("CREATE TABLE dataset1.customers(id INTEGER, name STRING) COMMENT = '", Converted(output, "customers.sql"));
         Assert.Contains("\"component\": \"bigquery\"", Converted(output, "customers.sql"));
@@ -111,7 +119,9 @@ public sealed class DialectConversionTests : IDisposable
         var bump = Converted(output, "bump.sql");
         Assert.Contains("CREATE PROCEDURE dataset1.bump(x INTEGER, y OUT STRING)", bump);
         Assert.Contains("n := x;", bump);
+        Assert.Contains("DEFAULT NULL;", bump); // LET needs a value: the DECLARE without DEFAULT starts as NULL
         Assert.Contains("SELECT DATE_PART('epoch_seconds', created) AS s FROM dataset1.orders;", Converted(output, "unix.sql"));
         Assert.Contains("SELECT OBJECT_CONSTRUCT('a', 1, 'b', 'x') AS s;", Converted(output, "struct.sql"));
+        Assert.Contains("SELECT TO_DATE('2024-01-02', 'YYYY-MM-DD') AS d;", Converted(output, "parse.sql"));
     }
 }

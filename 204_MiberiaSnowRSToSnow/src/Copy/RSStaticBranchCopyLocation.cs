@@ -106,7 +106,7 @@ public static class RSStaticBranchCopyLocation
             newElseIf.Add(elseIf.Copy(statements: elseIfArm, trackerTokenSource: ctx));
         }
         SqlIfStatement newIf = ifStatement.Copy(statements: thenArm, elseIf: Sequence.Create<SqlElseIf>(newElseIf),
-            elsePart: (Option<SqlElse>)ifStatement.Else.Value.Copy(elseStatements, ctx), ctx: ctx);
+            @else: (Option<SqlElse>)ifStatement.Else.Value.Copy(elseStatements, ctx), trackerTokenSource: ctx);
         // The IF/ELSE is replaced before the holder is removed; removing first would shift
         // holderIndex - 1 onto another statement.
         statements[holderIndex - 1] = ((RSStat)statements[holderIndex - 1]).Copy(stat: newIf, trackerTokenSource: ctx);
@@ -248,8 +248,7 @@ public static class RSStaticBranchCopyLocation
             // overwritten before the holder runs.
             if (arm.LastOrDefault() is not PgStat { Stat: PgAssignStat assignment }
                 || assignment.Value is not SqlLiteralExpr value
-                || value.Literal.Kind is not (Miberia.AnsiSql.AST.LiteralKind.String or Miberia.AnsiSql.AST.LiteralKind.NLiteral
-                    or Miberia.AnsiSql.AST.LiteralKind.Postgres or Miberia.AnsiSql.AST.LiteralKind.PGUnknownLiteral)
+                || value.Literal.Kind is not (Miberia.AnsiSql.AST.LiteralKind.String or Miberia.AnsiSql.AST.LiteralKind.NLiteral)
                 || !AssignsOnly(assignment, variableName)
                 || !locationIds.Contains(value.GetBackPropId(instance))
                 || !seen.Add(value.GetBackPropId(instance)))
@@ -295,7 +294,7 @@ public static class RSStaticBranchCopyLocation
         // Single quotes are doubled so the COPY text stays one string literal, e.g. 'a' becomes
         // ''a''.
         SqlExpr location = SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.NlString(text.Replace("'", "''")));
-        PgStat copy = PgEmit.Instance.Stat(holder.Copy(value: location, trackerTokenSource: ctx), split: true);
+        PgStat copy = PgEmit.Instance.Stat(holder.Copy(value: location, trackerTokenSource: ctx), semicolon: true);
         List<ISqlStatement> statements = [.. arm, copy];
         appended = Sequence.Create<ISqlStatement>(statements);
         return true;

@@ -90,7 +90,7 @@ public static class RSUnloadQueryBody
         if (string.IsNullOrWhiteSpace(text)) return false;
 
         var transformer = new RSEmbeddedTransformer<RSToSnowContext>(ctx, node);
-        if (!transformer.TryTransformEmbeddedSql(text, out _, out var outNode, dynamicSqlEwiDecorator: null, false, false)) return false;
+        if (!transformer.TryTransformEmbeddedSql(text, out _, out var outNode, dynamicCollector: null, false, false)) return false;
         // Only a compound result can be searched for a query; anything else counts as a failed
         // transform.
         if (outNode is not ICompound compound) return false;
@@ -99,9 +99,8 @@ public static class RSUnloadQueryBody
         // may be the query, so inspect it alongside its descendants.
         var candidates = new List<IAst>();
         if (compound is IAst compoundAst) candidates.Add(compoundAst);
-        candidates.AddRange(compound.Descendants(traverseInDepth: false));
-        // Breadth-first order returns the shallowest query, so the outer query is picked over
-        // nested subqueries.
+        candidates.AddRange(compound.Descendants());
+        // Descendants come parent first, so the outer query is picked over nested subqueries.
         query = candidates.OfType<ISqlQuery>().FirstOrDefault();
         return query != null;
     }
@@ -191,7 +190,7 @@ public class RSUnloadReplacer : SingleReplaceAstDelegate<RSUnload, SqlStat, RSTo
         }
 
         // JSON output needs one object per row, so the query is wrapped in a single object column.
-        if (plan.FormatType == Snowflake.SFKeywordOrFunctions.JSON)
+        if (plan.FormatType == FileType.Json)
         {
             querySource = RSUnloadQueryBody.WrapAsSingleObjectColumn(querySource);
         }

@@ -78,7 +78,7 @@ public class PgForStatementReplacer : SingleReplaceAstDelegate<SqlForStatement, 
         }
 
         var referencedLabel = GetReferencedLoopLabel(node, ctx);
-        var body = Sql.ForDoLoopBody(Sequence.Create<ISqlStatement>(EmptyBranchGuard.EnsureNonEmpty(node.LoopBody.Statements, ctx.ItemInstance)), hasBegin: true, referencedLabel);
+        var body = Sql.ForDoLoopBody(Sequence.Create<ISqlStatement>(EmptyBranchGuard.EnsureNonEmpty(node.LoopBody.Statements, ctx.ItemInstance)), end_: true, referencedLabel);
 
         // The && binds tighter than the or-pattern, so the row source must be non-null for any of
         // the three kinds to be lowered.
@@ -101,11 +101,11 @@ public class PgForStatementReplacer : SingleReplaceAstDelegate<SqlForStatement, 
                 bodyStatements.Insert(0, PgEmitter.Stat(
                     PgEmitter.AssignStat(
                         SqlEmitter.SingleNameExpr(capturedName),
-                        SqlEmitter.AssignOperator(AssignOperators.Declaration),
+                        SqlEmitter.AssignOperator(AssignOperators.ColonAssign),
                         SqlEmitter.QualifiedNameExpr(SqlEmitter.SingleNameExpr(cursorName), SqlEmitter.SingleNameExpr(capturedField))),
                     true));
             }
-            var cursorBody = Sql.ForDoLoopBody(Sequence.Create<ISqlStatement>(bodyStatements), hasBegin: true, referencedLabel);
+            var cursorBody = Sql.ForDoLoopBody(Sequence.Create<ISqlStatement>(bodyStatements), end_: true, referencedLabel);
             var cursorName2 = PgRecordUsageClassifier.ResultsetNameFor();
             // An EXECUTE source always yields a resultset; a query source does so only for Elide
             // and CaptureHandlerField, so a DynamicFor over a query gets null and is declined.
@@ -125,7 +125,7 @@ public class PgForStatementReplacer : SingleReplaceAstDelegate<SqlForStatement, 
             return (ISqlStatement)Sql.CompoundStat(
                 Sequence.Create<ISqlStatement>(
                     resultsetLet,
-                    Sf.Stat(node.Copy(null, null, Sf.ForCursorBody(Sql.SimpleName(cursorName2)), cursorBody, ctx), hasSemicolon: true)));
+                    Sf.Stat(node.Copy(null, null, Sf.ForCursorBody(Sql.SimpleName(cursorName2)), cursorBody, ctx), semicolon: true)));
         }
 
         // With label preservation on, the loop is rebuilt so that its body carries only a label
@@ -190,7 +190,7 @@ public class PgForStatementReplacer : SingleReplaceAstDelegate<SqlForStatement, 
             return;
         }
         EwiProcessor.AddEwiDecoration(target, ctx, IssueName.LoopCommentedOut);
-        PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, target);
+        Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, target);
         // The marker is set after commenting out, so a later run sees it and skips a second
         // report.
         Decorations.SetHasCommentOutMarker(target, ctx.ItemInstance);
