@@ -427,7 +427,7 @@ namespace Miberia.AnsiSql.Parser
                         MatcherOps.SetLength(list, num3);
                         @cursor.LD.Save();
                         s2 = @cursor.LD.CreateFragment();
-                        sqlTableContentsSource = TableContentsSource(in s2);
+                        sqlTableContentsSource = TableContentsSource(in s2) ?? RecoverTableContents(in s2);
                         if (FailTest.AnyTypeButStructMatch.MatcherOps.MλIsFail(sqlTableContentsSource))
                         {
                             @cursor.LD.Rollback();
@@ -481,6 +481,11 @@ namespace Miberia.AnsiSql.Parser
             }
             return null;
         }
+
+        /// <summary>
+        /// Contents that fail to parse after the table's name; none by default, so the statement fails as a whole.
+        /// </summary>
+        protected virtual ISqlTableContentsSource RecoverTableContents(in Fragment<Token> s) => null;
 
         /// <summary>
         /// Table properties; none are recognized by default.

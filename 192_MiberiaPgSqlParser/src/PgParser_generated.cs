@@ -845,6 +845,21 @@ public partial class PgParser : SqlParser
 		startSet: new StartSet(),
 		followSet: DDLFollows,
 		nestingPairs: StandardNesting);
+
+	/// <summary>
+	/// A table's contents that fail to parse, up to the statement's end or the next DDL keyword, become an
+	/// error node inside the named table, so the table keeps its unit (PostgreSQL's own parser; the dialects
+	/// built on it still fail the whole statement).
+	/// </summary>
+	static readonly RecoverySetup TableContentsRecovery = new RecoverySetup(
+		code: 2,
+		exprKind: "Create Table Statement",
+		startSet: new StartSet(),
+		followSet: new FollowSet(AnsiSql.Parser.Tokens._SCOLON) + DDLFollows,
+		nestingPairs: StandardNesting);
+
+	protected override A.ISqlTableContentsSource RecoverTableContents(in Zenletia.Matchine.Runtime.Collections.Fragment<Zenletia.Parsers.Coco.Token> s)
+		=> GetType() == typeof(PgParser) ? TryRecover<A.SqlTableElementList>(in s, TableContentsRecovery, A.SqlTableElementList.Factory) : null;
 	/// <summary>
 	/// A body error is contained between its opening and closing dollar-quote delimiters. Parsing
 	/// then resumes after the body instead of skipping to the next statement.

@@ -57,13 +57,13 @@ public sealed class PostgresConversionTests : IDisposable
         Assert.Contains("SUM(o.total) AS total FROM customers c JOIN orders o ON o.customer_id = c.id GROUP BY c.name;", view);
         Assert.Contains("CREATE OR REPLACE PROCEDURE order_count(cid integer)", Converted("order_count"));
 
-        // The syntax error: behind an EWI marker in the output, and a parsing error in the issues report.
-        Assert.StartsWith("!!!RESOLVE EWI!!!", Converted("broken"));
+        // The syntax error: the table's contents behind an EWI marker in the output, and a parsing error of the table in the issues report.
+        Assert.Contains("CREATE TABLE broken !!!RESOLVE EWI!!! /*** SSC-EWI-0001 - ", Converted("broken"));
         var issues = File.ReadAllLines(Directory.GetFiles(output, "Issues.*.csv", SearchOption.AllDirectories).Single());
         var parsingError = Assert.Single(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,") && line.Contains(",broken.sql,"));
-        Assert.Contains(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,") && line.Contains(",shop_broken.sql,1,1,"));
+        Assert.Contains(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,") && line.Contains(",shop_broken.sql,1,26,") && line.Contains(",shop.broken,CREATE TABLE,"));
         Assert.Contains("CREATE TABLE shop.broken", Converted("shop_broken"));
-        Assert.Contains(",broken.sql,1,1,", parsingError);
+        Assert.Contains(",broken.sql,1,21,", parsingError);
     }
 
     [Fact]
