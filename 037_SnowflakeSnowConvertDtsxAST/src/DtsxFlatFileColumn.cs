@@ -86,18 +86,17 @@ namespace Snowflake.SnowConvert.Dtsx.AST
         /// <inheritdoc />
         public static DtsxFlatFileColumn ReadFrom(XElement element)
         {
-            // The DTSID attribute is required, so it is read without a null-conditional, unlike
-            // the optional attributes below.
-            var dtsid = element.Attribute(Utils.Dts + "DTSID").Let(a => DtsxEmit.Instance.LiteralString(a.Value));
+            // The DTSID attribute is required: a missing one reaches the check below as null.
+            var dtsid = element.Attribute(Utils.Dts + "DTSID")?.Let(a => DtsxEmit.Instance.LiteralString(a.Value));
             // A DTSID that is present but empty or whitespace-only is rejected here with an
             // ArgumentException. This is stricter than the constructor, which checks only for
             // null.
-            System.ArgumentException.ThrowIfNullOrWhiteSpace(dtsid.Value.AsString(), "dtsid");
+            System.ArgumentException.ThrowIfNullOrWhiteSpace(dtsid?.Value.AsString(), "dtsid");
 
             // ObjectName is required, and it gets the same presence and non-blank treatment as
             // DTSID.
-            var objectName = element.Attribute(Utils.Dts + "ObjectName").Let(a => DtsxEmit.Instance.LiteralString(a.Value));
-            System.ArgumentException.ThrowIfNullOrWhiteSpace(objectName.Value.AsString(), "objectName");
+            var objectName = element.Attribute(Utils.Dts + "ObjectName")?.Let(a => DtsxEmit.Instance.LiteralString(a.Value));
+            System.ArgumentException.ThrowIfNullOrWhiteSpace(objectName?.Value.AsString(), "objectName");
 
             // The optional attributes use `?.` so that a missing attribute yields null instead of
             // failing. The factory then receives an absent value for that member.
@@ -105,7 +104,7 @@ namespace Snowflake.SnowConvert.Dtsx.AST
             // CreationName is required, but unlike DTSID and ObjectName it gets no whitespace
             // check. An empty CreationName attribute therefore passes through, and only a null
             // member is refused later by MemberValidation.
-            var creationName = element.Attribute(Utils.Dts + "CreationName").Let(a => DtsxEmit.Instance.LiteralString(a.Value));
+            var creationName = element.Attribute(Utils.Dts + "CreationName")?.Let(a => DtsxEmit.Instance.LiteralString(a.Value));
             var columnType = element.Attribute(Utils.Dts + "ColumnType")?.Let(a => DtsxEmit.Instance.LiteralString(a.Value));
             var columnDelimiter = element.Attribute(Utils.Dts + "ColumnDelimiter")?.Let(a => DtsxEmit.Instance.LiteralString(a.Value));
             var columnWidth = element.Attribute(Utils.Dts + "ColumnWidth")?.Let(a => DtsxEmit.Instance.LiteralString(a.Value));

@@ -31,21 +31,21 @@ public class DtsxParser : IRepoLoader
     public bool Load(string itemName, in LoadContext context, out LoaderResult result)
     {
         CreateEmbeddedSqlParser();
-        XDocument xmlDocument;
+        DtsxSource dtsxSource;
         try
         {
-            xmlDocument = XDocument.Load(itemName);
+            dtsxSource = ParseAndProcessFromXDocument(itemName, XDocument.Load(itemName));
         }
-        catch (System.Xml.XmlException ex)
+        catch (System.Exception ex) when (ex is System.Xml.XmlException or System.ArgumentException)
         {
-            // An unreadable package stands as an empty one carrying its reason, so the runner reports it by name.
+            // An unreadable package (not XML, or an element the loader refuses) stands as an empty one carrying its
+            // reason, so the runner reports it by name.
             var empty = new DtsxSource(itemName, DtsxExecutable.ReadFrom(XElement.Parse("<DTS:Executable xmlns:DTS=\"www.microsoft.com/SqlServer/Dts\" DTS:refId=\"Package\" DTS:ExecutableType=\"Microsoft.Package\" />"), ScriptParser));
             var builder = empty.ToBuilder();
             builder.GetDecoration<string>(Snowflake.SnowConvert.Dtsx.Tools.SsisEtlDecorations.LoadFailureReasonKey).Save(empty.Root, ex.Message);
             result = new LoaderResult((DtsxSource)builder.ToSource());
             return true;
         }
-        var dtsxSource = ParseAndProcessFromXDocument(itemName, xmlDocument);
         result = new LoaderResult(dtsxSource);
         return true;
     }

@@ -36,6 +36,8 @@ public sealed class EtlAssessmentTests
         // A PowerCenter project alone: generate assesses its workflow and mapping.
         var informatica = user.Run("assessment", "etl", "generate");
         Assert.Contains("\"name\": \"wf_load_customers.xml\"", File.ReadAllText(informatica.Output.Trim().Split('\n')[^1].Trim()));
+        // The ETL.Elements rows name files under the arranged folder, as the registry does: their components count.
+        Assert.Contains("Total Components: 8", user.Run("assessment", "etl", "summary", "--platform", "informatica").Output);
 
         File.Copy(Path.Combine(AppContext.BaseDirectory, "Data", "Load.dtsx"), Path.Combine(etl, "Load.dtsx"));
         result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(

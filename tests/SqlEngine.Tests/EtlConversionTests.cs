@@ -170,6 +170,8 @@ public sealed class EtlConversionTests : IDisposable
         File.WriteAllText(Path.Combine(etl, "m_load_customers.xml"), InformaticaConversionTests.Mapping);
         File.WriteAllText(Path.Combine(etl, "Enrich.dtsx"), LookupPackage);
         File.WriteAllText(Path.Combine(etl, "Bad.dtsx"), "not a package");
+        File.WriteAllText(Path.Combine(etl, "Flat.dtsx"), File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "Load.dtsx")).Replace("</DTS:ConnectionManagers>",
+            "<DTS:ConnectionManager DTS:refId=\"Package.ConnectionManagers[Flat]\" DTS:CreationName=\"FLATFILE\" DTS:DTSID=\"{22222222-0000-0000-0000-000000000002}\" DTS:ObjectName=\"Flat\"><DTS:ObjectData><DTS:ConnectionManager DTS:ConnectionString=\"a.txt\"><DTS:FlatFileColumns><DTS:FlatFileColumn DTS:ObjectName=\"A\" /></DTS:FlatFileColumns></DTS:ConnectionManager></DTS:ObjectData></DTS:ConnectionManager></DTS:ConnectionManagers>"));
 
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -193,6 +195,8 @@ public sealed class EtlConversionTests : IDisposable
 
         // A package that is not XML is named in the ETL report.
         Assert.Contains(",Package,Package,Bad.dtsx,", File.ReadAllText(Directory.GetFiles(Path.Combine(output, "Reports", "SnowConvert"), "ETL.Elements.*.csv").Single()));
+        // So is a package whose flat file column the loader refuses (no DTSID or CreationName); the others still convert.
+        Assert.Contains(",Package,Package,Flat.dtsx,", File.ReadAllText(Directory.GetFiles(Path.Combine(output, "Reports", "SnowConvert"), "ETL.Elements.*.csv").Single()));
 
         var empty = Directory.CreateDirectory(Path.Combine(root, "empty")).FullName;
         var failed = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, Path.Combine(root, "out2"), new Dictionary<string, string>

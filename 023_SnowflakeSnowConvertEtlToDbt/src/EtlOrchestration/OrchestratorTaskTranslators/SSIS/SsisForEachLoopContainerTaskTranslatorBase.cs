@@ -6,7 +6,6 @@ using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.Services;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
-using static Miberia.AnsiSql.AST.OperatorConstantsKeywords;
 
 namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTranslators.SSIS;
 
@@ -111,7 +110,7 @@ public abstract class SsisForEachLoopContainerTaskTranslatorBase<TTask, TContext
         var forCursorBody = Sf.ForCursorBody(cursorRef);
         var namesList = Sql.NameList([rowVariableRef]);
         var forDoBody = Sql.ForDoLoopBody(bodyStatements, true);
-        var forStatement = Sql.ForStatement(IN, forCursorBody, forDoBody, namesList);
+        var forStatement = Sql.ForStatement(AsInKeyword.In, forCursorBody, forDoBody, namesList);
 
         return Sf.Stat(forStatement, true);
     }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common.AST;
 using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Sql.Ast;
 using Snowflake.SnowConvert.EtlToDbt.Context;
@@ -49,7 +50,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTransl
             // Selecting a single NULL column gives the cursor a valid query with one row, so the
             // emitted loop still parses and runs its body once.
             var selectBody = Sql.SelectBody(
-                selectList: new List<SqlExpr> { nullLiteral }
+                columns: new List<SqlExpr> { nullLiteral }.ToSeq<SqlExpr, SqlComma>()
             );
             var selectStatement = Sql.Select(selectBody);
             var cursorDeclaration = Sf.CursorDeclaration(

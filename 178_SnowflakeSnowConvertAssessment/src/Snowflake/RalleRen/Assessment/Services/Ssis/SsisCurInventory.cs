@@ -176,14 +176,16 @@ internal static class SsisCurInventory
     public static string SourceRelativePath(string path)
     {
         var displayPath = NormalizePath(path);
-        // For example "./source/_etl/Sales/Load.dtsx" becomes "Sales/Load.dtsx"; paths without the
-        // prefix are returned normalized but otherwise unchanged.
-        if (!displayPath.StartsWith("source/_etl/", StringComparison.OrdinalIgnoreCase))
+        // For example "./source/_etl/Sales/Load.dtsx", or the arranged "source/_etl_Processed_InfPc/Sales/Load.dtsx"
+        // the reports name relative to, becomes "Sales/Load.dtsx"; paths without the prefix are returned
+        // normalized but otherwise unchanged.
+        var slash = displayPath.IndexOf('/', Math.Min("source/_etl".Length, displayPath.Length));
+        if (!displayPath.StartsWith("source/_etl", StringComparison.OrdinalIgnoreCase) || slash < 0)
         {
             return displayPath;
         }
 
-        return displayPath["source/_etl/".Length..];
+        return displayPath[(slash + 1)..];
     }
 
     private static string? ResolveBySourceRelativePath(string csvFileName, IReadOnlyList<string> curPaths)
