@@ -33,7 +33,21 @@ public class SqlFileSymbolLoader : BaseScopeLoader<IScriptUnit, SqlSymbolLoaderC
         return ctx.SymbolTableLoader.AddFileSymbol(node, ctx, ref data, CreateScope);
     }
 
-    protected override bool ShouldRemoveScope(IScriptUnit node, SqlSymbolLoaderContext ctx)
+    // The loaders walk pre-order, so at Visit the file's statements are not loaded yet and its scope is always
+    // empty: an empty file scope is removed at its exit instead. Removed at Visit, every file's anonymous
+    // statements went to the root's one list, filled by files loading in parallel, and a file's query then
+    // opened (by position) another file's query scope.
+    protected override bool ShouldRemoveScope(IScriptUnit node, SqlSymbolLoaderContext ctx) => false;
+
+    protected override void ExitScope(IScriptUnit node, SqlSymbolLoaderContext ctx)
+    {
+        if (IsEmptyFileScope(ctx))
+            RemoveScopeFromSymbolTable(node, ctx);
+        else
+            base.ExitScope(node, ctx);
+    }
+
+    private static bool IsEmptyFileScope(SqlSymbolLoaderContext ctx)
     {
         IEnumerable<ScopeRef> scopeRefs = ctx.SymbolTableLoader.CurrentScope;
         var noChildScopes = !scopeRefs.Any();
