@@ -60,8 +60,8 @@ public class OraConnectByNoCycleReplacer
         var cte = Sql.CommonTableExpression(
             Sql.SimpleName(names.Cte),
             unionBody,
-            columnListDefined: true,
-            recursiveDefined: true);
+            recursive: true,
+            aas: true);
         // The outer query reuses the original column list, reading the CTE under the source
         // qualifier so qualified columns still resolve.
         var outerQuery = BuildOuterQuery(body, sourceQualifier, names);
@@ -164,7 +164,7 @@ public class OraConnectByNoCycleReplacer
         if (source is not ISqlSingleTableReference tableReference)
             return string.Empty;
 
-        var alias = tableReference.GetTableAlias() ?? tableReference.GetName();
+        var alias = tableReference.GetTableAlias() ?? tableReference.GetBaseTableName();
         return alias.GetName(NameFormat.OriginalCaseSensitive);
     }
 

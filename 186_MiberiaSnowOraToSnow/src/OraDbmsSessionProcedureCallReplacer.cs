@@ -181,7 +181,7 @@ namespace Miberia.Snow.OraToSnow
         {
             text = string.Empty;
             if (FunctionArgumentUtils.GetExpression(argument) is not SqlLiteralExpr literalExpression ||
-                literalExpression.Literal is not { Kind: LiteralKind.String or LiteralKind.NString })
+                literalExpression.Literal is not { Kind: LiteralKind.String or LiteralKind.NString or LiteralKind.NlString })
             {
                 return false;
             }

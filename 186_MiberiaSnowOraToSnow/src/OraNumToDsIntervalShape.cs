@@ -111,7 +111,7 @@ namespace Miberia.Snow.OraToSnow
                 if (arguments != null && arguments.Count == 2 &&
                     arguments.GetArgumentAt(0) is SqlArgument amountArg && amountArg.Expr != null &&
                     arguments.GetArgumentAt(1) is SqlArgument unitArg &&
-                    unitArg.Expr is SqlLiteralExpr { Literal.Kind: LiteralKind.String or LiteralKind.QuotedString } unitLiteral)
+                    unitArg.Expr is SqlLiteralExpr { Literal.Kind: LiteralKind.String or LiteralKind.QuotedString or LiteralKind.NlString } unitLiteral)
                 {
                     function = call;
                     amount = amountArg.Expr;

@@ -360,7 +360,7 @@ public static class OraPipelinedCursorBinder
 				     Literal:
 				     {
 					     Kind: LiteralKind.String or LiteralKind.NationalString or LiteralKind.UnicodeString or
-					           LiteralKind.CharacterString
+					           LiteralKind.CharacterString or LiteralKind.NlString
 				     }
 			     }:
 				return ValueCategory.CharacterLiteral;
@@ -606,7 +606,7 @@ public static class OraPipelinedCursorBinder
 		return literal.Literal.Kind switch
 		{
 			LiteralKind.String or LiteralKind.NationalString or LiteralKind.UnicodeString or
-				LiteralKind.CharacterString =>
+				LiteralKind.CharacterString or LiteralKind.NlString =>
 				text is ['\'', _, .., '\''],
 			LiteralKind.Null => true,
 			_ => IsUnsignedInteger(text?.TrimStart('+', '-'))

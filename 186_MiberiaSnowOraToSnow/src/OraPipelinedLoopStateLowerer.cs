@@ -511,7 +511,7 @@ public static class OraPipelinedLoopStateLowerer
     {
         var text = literal.Literal.Text?.Trim().TrimStart('+', '-');
         return !(literal.Literal.Kind is
-                   LiteralKind.NationalStr or LiteralKind.Str or LiteralKind.Null) &&
+                   LiteralKind.NationalStr or LiteralKind.Str or LiteralKind.NlString or LiteralKind.Null) &&
                !string.IsNullOrEmpty(text) && text.All(char.IsAsciiDigit);
     }
 
@@ -522,7 +522,7 @@ public static class OraPipelinedLoopStateLowerer
     {
         var text = literal.Literal.Text?.Trim();
         return literal.Literal.Kind is
-                   LiteralKind.NationalStr or LiteralKind.Str
+                   LiteralKind.NationalStr or LiteralKind.Str or LiteralKind.NlString
                    &&
                text is { Length: > 2 } && text[0] == '\'' && text[^1] == '\'';
     }

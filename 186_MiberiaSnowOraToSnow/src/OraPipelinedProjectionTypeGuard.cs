@@ -269,7 +269,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 LiteralKind.Null => TypeClass.Null,
 
-                LiteralKind.CharString or LiteralKind.NationalCharString
+                LiteralKind.CharString or LiteralKind.NationalCharString or LiteralKind.NlString
                 
                 => TypeClass.Character,
 

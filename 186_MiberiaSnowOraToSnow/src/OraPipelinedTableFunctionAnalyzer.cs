@@ -810,7 +810,7 @@ internal static class OraPipelinedTableFunctionAnalyzer
 				// inference fails.
 				switch (literal.Literal?.Kind)
 				{
-					case LiteralKind.String or LiteralKind.NLiteral:
+					case LiteralKind.String or LiteralKind.NLiteral or LiteralKind.NlString:
 						type = new SqlSymbolType(SqlType.NVarchar, SqlType.NVarchar.ToString());
 						return true;
 					case LiteralKind.Integer or LiteralKind.Number or LiteralKind.Decimal or LiteralKind.Real:

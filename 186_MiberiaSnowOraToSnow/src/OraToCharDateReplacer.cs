@@ -152,7 +152,8 @@ namespace Miberia.Snow.OraToSnow
             // and quoted text.
             if (IsFullyMappableFormat(format) && FunctionArgumentUtils.GetExpression(node.ArgumentList.Arguments.First!) is { } valueArg)
             {
-                return FormatTransformer.TransformFormat(format, valueArg, DateFormatInformation, ctx);
+                // Spaces are separators of the format (kept, as Oracle prints them); the elements are upper-cased as before.
+                return FormatTransformer.TransformFormat(format.ToUpperInvariant(), valueArg, DateFormatInformation, ctx, removeWhiteSpaces: false);
             }
 
             return AddWarningCommentary(node, ctx);

@@ -245,6 +245,7 @@ namespace Miberia.Snow.OraToSnow
                 case LiteralKind.Number:
                     return OraLiftedValueCategory.Numeric;
                 case LiteralKind.String:
+                case LiteralKind.NlString:
                 case LiteralKind.NString:
                 case LiteralKind.Character:
                     return OraLiftedValueCategory.Character;

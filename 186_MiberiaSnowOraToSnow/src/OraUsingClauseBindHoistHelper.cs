@@ -349,6 +349,7 @@ public static class OraUsingClauseBindHoistHelper
         {
             case LiteralKind.Blob:
             case LiteralKind.AnsiStr:
+            case LiteralKind.NlString:
             case LiteralKind.NLiteral:
                 return BindTypeFamily.Character;
             case LiteralKind.Integer:

@@ -41,6 +41,9 @@ public sealed class OracleConversionTests : IDisposable
             "SELECT id, NVL(total, 0) AS t, TO_CHAR(created, 'YYYY-MM-DD') AS d FROM orders WHERE ROWNUM <= 10;\n" +
             "MERGE INTO orders t USING (SELECT 1 id, 5 customer_id FROM dual) s ON (t.id = s.id)\nWHEN MATCHED THEN UPDATE SET t.customer_id = s.customer_id\n" +
             "WHEN NOT MATCHED THEN INSERT (id, customer_id) VALUES (s.id, s.customer_id);\n");
+        File.WriteAllText(Path.Combine(input, "formats.sql"),
+            "SELECT TO_CHAR(created, 'YYYY-MM-DD HH24:MI') AS s, INSTR(name, ',', -2, 2) AS c FROM customers;\n" +
+            "SELECT LEVEL FROM dual CONNECT BY LEVEL <= 3;\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id NUMBER,, name VARCHAR2(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -79,6 +82,10 @@ public sealed class OracleConversionTests : IDisposable
         Assert.Contains("SELECT id, NVL(total, 0) AS t, TO_CHAR(created, 'YYYY-MM-DD') AS d FROM orders WHERE seq8() + 1 <= 10;", Converted(output, "report.sql"));
         Assert.Contains("MERGE INTO orders t USING(SELECT 1 id, 5 customer_id FROM dual) s ON(t.id = s.id) WHEN MATCHED THEN UPDATE SET t.customer_id = s.customer_id WHEN NOT MATCHED THEN INSERT(id, customer_id) VALUES(s.id, s.customer_id);", Converted(output, "report.sql"));
         Assert.DoesNotContain("MissingDependency", Converted(output, "report.sql")); // DUAL is one of Oracle's built-in tables
+        // TO_CHAR keeps the format's space; INSTR from the end reads its plain string literal (the NlString kind); the LEVEL row generator becomes a recursive CTE.
+        Assert.Contains("TO_CHAR(created, 'YYYY-MM-DD HH24:MI') AS s", Converted(output, "formats.sql"));
+        Assert.Contains("ELSE REGEXP_INSTR(SUBSTR(name, 1, LENGTH(name) - 2 + LENGTH(',')), ',', 1, REGEXP_COUNT(SUBSTR(name, 1, LENGTH(name) - 2 + LENGTH(',')), ',') - 2 + 1) END AS c", Converted(output, "formats.sql"));
+        Assert.Contains("WITH RECURSIVE GEN_LEVEL_1(LEVEL) AS(SELECT 1 UNION ALL SELECT LEVEL + 1 FROM GEN_LEVEL_1 WHERE LEVEL + 1 <= 3) SELECT LEVEL FROM GEN_LEVEL_1;", Converted(output, "formats.sql"));
         // Snowflake has no triggers: the trigger is an out-of-scope unit, commented out with its issue.
         Assert.Contains("SSC-EWI-1522 - CodeUnitUnsupported: CREATE TRIGGER ***/!!! CREATE OR REPLACE TRIGGER trg_customers", Converted(output, "trg_customers.sql"));
         // The trigger's :NEW bind is a name to the dynamic SQL analysis (it failed on the trigger before).

@@ -81,7 +81,7 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
             // quote pair is stripped from the literal text.
             if (argument.GetExpr() is not SqlLiteralExpr
                 {
-                    Literal.Kind: LiteralKind.String or LiteralKind.NLiteral
+                    Literal.Kind: LiteralKind.String or LiteralKind.NLiteral or LiteralKind.NlString
                 } literal
                 || literal.Literal.Text is not { Length: >= 2 } text
                 || text[0] != '\''

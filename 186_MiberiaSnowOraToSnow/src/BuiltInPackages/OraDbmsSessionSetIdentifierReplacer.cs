@@ -54,7 +54,7 @@ public class OraDbmsSessionSetIdentifierReplacer(
         {
             result = BuildUnset();
         }
-        else if (firstArg is SqlLiteralExpr { Literal.Kind: LiteralKind.StringLiteral or LiteralKind.NationalStringLiteral })
+        else if (firstArg is SqlLiteralExpr { Literal.Kind: LiteralKind.StringLiteral or LiteralKind.NationalStringLiteral or LiteralKind.NlString })
         {
             result = BuildDirectSet(firstArg);
         }

@@ -219,7 +219,7 @@ public static class OraJsonObjectTypeApiUtils
 
     /// <summary>A key argument rendered as a quoted identifier name, when it is a string literal.</summary>
     private static SqlSimpleName? KeyName(Sequence<SqlArgumentBase, SqlComma> arguments) =>
-        OraJsonVariantEmit.FirstArgExpr(arguments) is SqlLiteralExpr { Literal.Kind: LiteralKind.STRING or LiteralKind.QUOTED_STRING } literal
+        OraJsonVariantEmit.FirstArgExpr(arguments) is SqlLiteralExpr { Literal.Kind: LiteralKind.STRING or LiteralKind.QUOTED_STRING or LiteralKind.NlString } literal
             ? Sql.SimpleName(Sql.Ident("\"" + ((Atom)literal.Literal).Text.Trim('\'') + "\""))
             : null;
 

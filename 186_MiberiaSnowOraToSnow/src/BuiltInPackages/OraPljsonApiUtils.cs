@@ -272,7 +272,7 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
         private static SqlSimpleName KeyName(Sequence<SqlArgumentBase, SqlComma> arguments)
         {
             if (OraJsonVariantEmit.FirstArgExpr(arguments) is not SqlLiteralExpr keyLiteral
-				|| keyLiteral.Literal.Kind != LiteralKind.String && keyLiteral.Literal.Kind != LiteralKind.NString)
+				|| keyLiteral.Literal.Kind != LiteralKind.String && keyLiteral.Literal.Kind != LiteralKind.NString && keyLiteral.Literal.Kind != LiteralKind.NlString)
             {
                 return null;
             }

@@ -77,7 +77,7 @@ namespace Miberia.Snow.OraToSnow.Functions
         protected static bool TryGetStringLiteralValue(SqlExpr expression, out string value)
         {
             value = string.Empty;
-            if (expression is not SqlLiteralExpr { Literal.Kind: LiteralKind.String or LiteralKind.NationalString or LiteralKind.UnicodeString } literalExpression)
+            if (expression is not SqlLiteralExpr { Literal.Kind: LiteralKind.String or LiteralKind.NationalString or LiteralKind.UnicodeString or LiteralKind.NlString } literalExpression)
             {
                 return false;
             }

@@ -110,8 +110,8 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
 
         protected override void Visit(SqlCreateProcedure node, OraPreprocessContext ctx)
         {
-            // With conversion mode None, no eligibility decoration is written for any procedure.
-            if (migrationDataService.HybridTableConversionMode == HybridTableConversionMode.None)
+            // With conversion mode Standard (no hybrid tables), no eligibility decoration is written for any procedure.
+            if (migrationDataService.HybridTableConversionMode == HybridTableConversionMode.Standard)
             {
                 return;
             }
@@ -121,7 +121,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
 
             if (OraToSnowTransformationUtils.UsesInvokerRights(node.RoutineCharacteristics))
             {
-                accumulator.AddReason(InlineProcedureIneligibilityReason.InvokerRightsExecution);
+                accumulator.AddReason(InlineProcedureIneligibilityReason.CallerRightsRequired);
             }
 
             // Object correlation runs after the signature and invoker-rights checks, so every
@@ -163,7 +163,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
                 // resolves to a view is never treated as a table.
                 if (ResolvesToView(qualifiedName, ctx))
                 {
-                    accumulator.AddReason(InlineProcedureIneligibilityReason.ViewObjectReferenced);
+                    accumulator.AddReason(InlineProcedureIneligibilityReason.UnsupportedObjectTypeReference);
                     continue;
                 }
 
@@ -187,7 +187,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
                 // absent key list is judged with false.
                 if (!hybridTableSelector.Select(candidate, migrationDataService).ShouldConvert)
                 {
-                    accumulator.AddReason(InlineProcedureIneligibilityReason.ReferencedTableNotSafe);
+                    accumulator.AddReason(InlineProcedureIneligibilityReason.NonHybridTableReference);
                 }
             }
 
@@ -195,7 +195,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
             // any letter case, count once.
             if (referencedDatabases.Count > 1)
             {
-                accumulator.AddReason(InlineProcedureIneligibilityReason.MultipleReferencedDatabases);
+                accumulator.AddReason(InlineProcedureIneligibilityReason.MultipleDatabases);
             }
         }
 

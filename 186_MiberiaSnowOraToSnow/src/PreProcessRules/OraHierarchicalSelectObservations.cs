@@ -328,9 +328,7 @@ public static class OraHierarchicalSelectObservations
     internal static void ObserveSubQuery(SqlSubQuery node, OraPreprocessContext ctx)
     {
         if (TryGetScope(node, ctx, out var buffer, out var scope) &&
-            Decorations.GetDecorationSubQueryType(node, ctx.ItemInstance) is
-                SubQueryTypes.CorrelatedScalarSubQuery or
-                SubQueryTypes.CorrelatedScalarSubQueryWithProjection)
+            Decorations.GetDecorationSubQueryType(node, ctx.ItemInstance) is SubQueryTypes.CorrelatedScalar)
         {
             buffer.HasDisqualifyingConstruct = true;
             buffer.BoundContainsCorrelatedSubquery |= scope.InBound;
@@ -530,17 +528,17 @@ public static class OraHierarchicalSelectObservations
         {
             var subQueryType = Decorations.GetDecorationSubQueryType(derivedTable, ctx.ItemInstance);
 
-            return subQueryType is SubQueryTypes.CorrelatedScalarSubQuery or SubQueryTypes.CorrelatedScalarSubQueryWithProjection;
+            return subQueryType is SubQueryTypes.CorrelatedScalar;
         }
 
         return false;
     }
 
     private static bool IsDual(ISqlSingleTableReference source) =>
-        string.Equals(source.GetName()?.GetName(NameFormat.ImplicitPart), Dual, StringComparison.OrdinalIgnoreCase);
+        string.Equals(source.GetBaseTableName()?.GetName(NameFormat.ImplicitPart), Dual, StringComparison.OrdinalIgnoreCase);
 
     private static string? QualifierOf(ISqlSingleTableReference source) =>
-        (source.GetTableAlias() ?? source.GetName())?.GetName(NameFormat.ImplicitPart);
+        (source.GetTableAlias() ?? source.GetBaseTableName())?.GetName(NameFormat.ImplicitPart);
 
     /// <summary>
     /// Names the single table factor a body reads, when that factor carries no option other
@@ -566,7 +564,7 @@ public static class OraHierarchicalSelectObservations
 
         ISqlName? name =
             tableFactor is ISqlSingleTableReference namedSource && !IsDual(namedSource)
-                ? namedSource.GetTableAlias() ?? namedSource.GetName()
+                ? namedSource.GetTableAlias() ?? namedSource.GetBaseTableName()
                 : tableFactor is SqlDerivedTableFactor { DerivedTable: SqlSubQuery } derivedSource
                     ? derivedSource.GetName()
                     : null;
@@ -611,7 +609,7 @@ public static class OraHierarchicalSelectObservations
     /// </summary>
     private static bool IsSingleRowCommonTableExpression(ISqlSingleTableReference source, OraPreprocessContext ctx)
     {
-        var sourceName = source.GetName()?.GetName(NameFormat.ImplicitPart | NameFormat.ExplicitDecorations);
+        var sourceName = source.GetBaseTableName()?.GetName(NameFormat.ImplicitPart | NameFormat.ExplicitDecorations);
 
         // Dotted names are never matched against WITH elements. Only a bare CTE name can qualify.
         if (string.IsNullOrEmpty(sourceName) || sourceName.Contains('.'))

@@ -475,7 +475,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
             // Without an IN alias, the aggregate alias is required and the IN value must be a
             // number or string literal.
             if (aggregateAlias is null || inItem.Expr is not SqlLiteralExpr literal
-                || literal.Literal?.Kind is not (LiteralKind.NumberLiteral or LiteralKind.String))
+                || literal.Literal?.Kind is not (LiteralKind.NumberLiteral or LiteralKind.String or LiteralKind.NlString))
             {
                 alias = string.Empty;
                 return false;

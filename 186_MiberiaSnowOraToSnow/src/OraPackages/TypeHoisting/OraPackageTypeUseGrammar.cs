@@ -843,7 +843,7 @@ public sealed class OraPackageTypeUseGrammar
         return literal.Literal.Kind switch
         {
             LiteralKind.NULL => OraPackageTypeValueKind.Null,
-            LiteralKind.STRING or LiteralKind.NATIONAL_STRING => OraPackageTypeValueKind.Text,
+            LiteralKind.STRING or LiteralKind.NATIONAL_STRING or LiteralKind.NlString => OraPackageTypeValueKind.Text,
             LiteralKind.INTEGER or LiteralKind.DECIMAL or LiteralKind.FLOAT => OraPackageTypeValueKind.Numeric,
             _ => OraPackageTypeValueKind.Unestablished,
         };
@@ -888,7 +888,7 @@ public sealed class OraPackageTypeUseGrammar
 
     private static bool IsNonEmptyStringLiteral(SqlExpr value)
     {
-        if (value is not SqlLiteralExpr { Literal.Kind: LiteralKind.STRING or LiteralKind.NATIONAL_STRING } literal)
+        if (value is not SqlLiteralExpr { Literal.Kind: LiteralKind.STRING or LiteralKind.NATIONAL_STRING or LiteralKind.NlString } literal)
         {
             return false;
         }

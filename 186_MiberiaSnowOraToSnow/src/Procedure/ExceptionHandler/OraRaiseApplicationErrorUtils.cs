@@ -127,7 +127,7 @@ public static class OraRaiseApplicationErrorUtils
     {
         // Only these three literal kinds count; an empty literal such as '' is treated as
         // non-literal, so it takes the runtime message path.
-        if (message is SqlLiteralExpr { Literal: { Kind: LiteralKind.String } literal })
+        if (message is SqlLiteralExpr { Literal: { Kind: LiteralKind.String or LiteralKind.NlString } literal })
             return LiteralEmitterUtils.RemoveQuotes(literal.Text).Length > 0;
 
         return false;
