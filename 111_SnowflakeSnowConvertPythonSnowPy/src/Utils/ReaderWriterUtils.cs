@@ -151,7 +151,10 @@ public static class ReaderWriterUtils
                     break;
                 default:
                     // Any other call name, such as csv or parquet, is treated as the format
-                    // itself, so a name that is not a format gives Unknown.
+                    // itself, so a name that is not a format gives Unknown; it does not overwrite a format
+                    // a later call named (mode(...) or withColumn(...) before parquet(...)).
+                    if (result.Format != ReaderWriterFormat.Undefined && GetAllReaderWriterFormat(name) == ReaderWriterFormat.Unknown)
+                        break;
                     FillFormat(ref result, name);
                     result.FormatType = ReaderWriterFormatType.Specific;
                     break;
