@@ -47,7 +47,7 @@ namespace Miberia.Snow.T12ToSnow
                 node,
                 ctx,
                 IssueName.ConnectorTransformationNotapplicable,
-                commentPos: CommentPos.Before);
+                position: CommentPos.Before);
             return node;
         }
     }

@@ -21,7 +21,7 @@ namespace Miberia.Snow.T12ToSnow
       // Inserted even when the provider's comment is whatever it returns for an untagged context.
       options.Insert(0, comment);
       result = Sql.CreateSchema(
-        ifNotExists: node.IfNotExists,
+        ifNotExists: node.IfNotExists.Value,
         name: node.Name,
         options: options.ToSeq());
       return true;

@@ -53,7 +53,7 @@ public class TdDateTimeFactorReplacer : TdSingleReplaceAstDelegate<SqlDateTimeFa
 		IssueName issue)
 	{
 		var newExpr = EmitConvertTimezoneFunction(expr, timeExpr);
-		AddEwiDecoration(newExpr, ctx, issue);
+		EwiProcessor.AddEwiDecoration(newExpr, ctx, issue);
 		return newExpr;
 	}
 

@@ -62,7 +62,7 @@ public class TdDbcRoleInfoVCursorReadReplacer : TdSingleReplaceAstDelegate<
 
         SqlTableFactor newNode = TdRoleCatalogShowRoles.BuildRoleListDerivedTable(node.Options);
 
-        AddEwiDecoration(newNode, ctx, IssueName.SubqueryExpectsSingleColumn);
+        EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.SubqueryExpectsSingleColumn);
 
         return newNode;
     }

@@ -17,7 +17,7 @@ namespace Miberia.Snow.T12ToSnow
     {
         protected override SqlEql NewNode(TdEql node, T12ToSnowReplacerContext ctx)
         {
-            return Sql.Eql(node.Left, node.Right, node.Alias);
+            return Sql.Eql(node.Left, node.Right, node.Alias.Value);
         }
     }
 }

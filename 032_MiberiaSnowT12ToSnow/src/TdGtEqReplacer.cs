@@ -15,7 +15,7 @@ namespace Miberia.Snow.T12ToSnow
     {
         protected override SqlGtEq NewNode(TdGtEq node, T12ToSnowReplacerContext ctx)
         {
-            return Sql.GtEq(node.Left, node.Right, node.Alias);
+            return Sql.GtEq(node.Left, node.Right, node.Alias.Value);
         }
     }
 }

@@ -15,7 +15,7 @@ namespace Miberia.Snow.T12ToSnow
     {
         protected override SqlGt NewNode(TdGt node, T12ToSnowReplacerContext ctx)
         {
-            return Sql.Gt(node.Left, node.Right, node.Alias);
+            return Sql.Gt(node.Left, node.Right, node.Alias.Value);
         }
     }
 }

@@ -65,7 +65,7 @@ public class TdNestedCreateTriggerReplacer
         EwiProcessor.AddEwiDecoration(result, ctx, IssueName.TriggersWereCommentedOut, CommentPos.Front, $"{friendlyName} IS");
         // The warnings are added before commenting out so they stay attached to the commented
         // node.
-        result.CommentOut(ctx.ItemInstance);
+        Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, result);
         node.MarkTransformation(ctx);
 
         // Counts the trigger's lines as out-of-scope code for assessment.

@@ -43,7 +43,7 @@ public class TdOutOfScopeCreateFunctionReplacer
         result = node;
         // Uses the same comment-out issue as the trigger rule, naming the function.
         ctx.EwiProcessor.AddEwiDecoration(result, ctx, IssueName.CommentOutTriggerAlterTrigger, CommentPos.Front, node.GetFriendlyName());
-        result.CommentOut(ctx.ItemInstance);
+        Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, result);
         node.MarkTransformation(ctx);
 
         // Counts the function's lines as out-of-scope code for assessment.

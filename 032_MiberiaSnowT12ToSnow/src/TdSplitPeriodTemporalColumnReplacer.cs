@@ -58,7 +58,7 @@ namespace Miberia.Snow.T12ToSnow
 
 			// The time-dimension keyword cannot be carried over, so it is reported on the end
 			// column together with the AS-clause warning.
-			EwiProcessor.AddEwiDecoration(fieldEnd, ctx, IssueName.AnsiColumnDefinitionOptionNotSupported, @params: node.Time.Keyword.Text);
+			EwiProcessor.AddEwiDecoration(fieldEnd, ctx, IssueName.AnsiColumnDefinitionOptionNotSupported, args: node.Time.Keyword.Text);
 			EwiProcessor.AddEwiDecoration(fieldEnd, ctx, IssueName.TimeDimensionColumnAsAsClauseNotSupported);
 
 			return new[] { 

@@ -137,8 +137,7 @@ namespace Miberia.Snow.T12ToSnow
                                         SqlTypeAlias.VARCHAR,
                                         default
                                     )
-                                ),
-                                null
+                                )
                             ),
                             null
                         ),

@@ -83,7 +83,7 @@ public class TdToSSLabeledStatReplacer: TdMultiReplaceAstDelegate<SQLAst.SqlLabe
         {
             // A labeled compound with no leave flag keeps its block, and only the label is
             // commented out.
-            PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, node.Label);
+            Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, node.Label);
             return [node];
         }
         if (node.Label is not SqlLabelNameColon colon)

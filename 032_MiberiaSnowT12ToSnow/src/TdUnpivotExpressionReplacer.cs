@@ -28,7 +28,7 @@ namespace Miberia.Snow.T12ToSnow
             // unchanged with only an issue attached.
             if ((node.UnpivotedColumns.Value2?.ColumnNames!.Count > 1) || existUnPivotInMultipleColumn)
             {
-                EwiProcessor.AddEwiDecoration(node, ctx, IssueName.AGGREGATION_PROJECT_MULTIPLE_COLUMNS, issueParams: MultipleColumn);
+                EwiProcessor.AddEwiDecoration(node, ctx, IssueName.AGGREGATION_PROJECT_MULTIPLE_COLUMNS, args: MultipleColumn);
                 return node;
             }
 

@@ -19,7 +19,7 @@ namespace Miberia.Snow.T12ToSnow
             var with = node;
             EwiProcessor.AddEwiDecoration(with, ctx, IssueName.EWI_Feature_NotSupportedBySnowflake);
 
-            ctx.ItemInstance.CommentOut(with);
+            Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, with);
 
             return with;
         }

@@ -36,7 +36,7 @@ public class TdCreateUserRecoveryTailPreProcess : BaseSearchAstDelegate<TdsState
 				TdDecorations.MarkAsCreateUserRecoveryTail(node, ctx.ItemInstance);
 				// The recovery tail arrives as an error-recovery statement; emit it
 				// as a SQL remark so the output still compiles.
-				PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, node, default);
+				Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, node, default);
 				Decorations.SetHasCommentOutMarker(node, ctx.ItemInstance);
 				TdDecorations.SetAwaitingCreateUserRecoveryTail(parentUnit, ctx.ItemInstance,
 					!node.HasTerminationToken());
