@@ -84,6 +84,8 @@ public sealed class AnsiSymbolTableTests : IDisposable
         Assert.True(select.IsScope(builder));
         var inSelect = (IAnsiSymbolResolver)table.CreateSymbolResolver();
         Assert.Null(inSelect.GetSymbol<IColumnSymbol>("name"));
+        // It stands in its file's scope (085's file loader), opened first, as the converter opens the file unit's.
+        Assert.True(source.Root.IsScope(builder) && inSelect.OpenScope(source.Root.GetScopeKey(builder)));
         Assert.True(select.GetScopeKey(builder) is { } key ? inSelect.OpenScope(key) : inSelect.OpenScope());
         var selected = inSelect.GetSymbol<IColumnSymbol>("name");
         Assert.Same(column, selected);
