@@ -1,9 +1,5 @@
 using System.Collections.Generic;
 using System.Reflection;
-using Snowflake.SnowConvert.Contracts.Settings;
-using Snowflake.SnowConvert.Contracts.Telemetry;
-using Snowflake.SnowConvert.Reports;
-using Snowflake.SnowConvert.Reports.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Assessment;
 using Snowflake.SnowConvert.SparkCommon.Assessment.Rmap;
 

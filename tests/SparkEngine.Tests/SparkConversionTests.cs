@@ -62,7 +62,7 @@ public sealed class SparkConversionTests : IDisposable
             line => line.StartsWith("pyspark.sql.session.SparkSession.read,in,job.py,") && line.Contains(",True,True,Direct,"));
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SparkUsagesInventory.csv")), line => line.StartsWith("pyspark.sql.session.SparkSession.read,in,job.py,") && line.Split(',')[6] == "7");
         // The writer's mode call names no format, so the parquet write keeps its own.
-        Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "IOFilesInventory.csv")), line => line.StartsWith("/data/out,in,job.py,1,True,PARQUET,Specific,Write,True,11,"));
+        Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "IOFilesInventory.csv")), line => line.StartsWith("/data/out,in,job.py,1,True,Parquet,Specific,Write,True,11,"));
         // The session builder's members have their status rows (162), so line 6 carries no SPRKPY1032.
         Assert.DoesNotContain(File.ReadAllLines(Path.Combine(output, "Reports", "PythonSnowConvert", "Issues.csv")), line => line.StartsWith("SPRKPY1032,") && line.Contains(",job.py,in,6,"));
         // The syntax error is an issue of its file.

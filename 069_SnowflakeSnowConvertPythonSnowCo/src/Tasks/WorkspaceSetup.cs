@@ -12,12 +12,11 @@ public static class WorkspaceSetup
     /// Workspace relation identifier for Python source files.
     /// Used to associate .py files with this workspace type in the SMA workflow.
     /// </summary>
-    public static readonly WorkspaceRelation PythonFiles = "PythonFiles";
+    public static readonly WorkspaceRelation PythonFiles = ("PythonFiles", ".py");
 
     /// <summary>
     /// Defines the Python project workspace configuration.
     /// Establishes the relationship between .py source files and Python conversion processing.
     /// </summary>
-    public static readonly Miberia.Common.Tasks.Workspace.Setup PythonWorkspace = new(
-        new[] { (PythonFiles, ".py") });
+    public static readonly Miberia.Common.Tasks.Workspace.Setup PythonWorkspace = new([PythonFiles]);
 }

@@ -73,7 +73,7 @@ internal static class ConnectorTransformationUtils
         var optionalArgs = GetOptionalParameters(options);
         if (optionalArgs is not null)
         {
-            argExprSeq = argExprSeq.Copy(kwargs: optionalArgs);
+            argExprSeq = argExprSeq.Copy(commaKwargs: optionalArgs);
         }
         var pyArguments = Py.Arguments(argExprSeq);
 
@@ -89,14 +89,14 @@ internal static class ConnectorTransformationUtils
     {
         return Py.Expr_Primary(
             Py.AtomName("pyodbc"),
-            Zenletia.Common.AST.Sequence.Create<PyTail>([
+            Zenletia.Common.AST.Sequence.Create<PyTail>(
                 Py.TailFuncCall(
                     Py.FuncCall(
                         Py.Name("connect"),
                         arguments: GetPyOdbcFuncCallArgs(format)
                     )
                 )
-            ])
+            )
         );
     }
 
@@ -106,7 +106,7 @@ internal static class ConnectorTransformationUtils
         // Any format other than "oracle" gets the SQL Server connection string.
         foreach (var value in format == "oracle" ? PyOdbcOracleArguments : PyOdbcSqlServerArguments)
         {
-            var arg = Py.LitStringOptBackSlash(Py.LitStringLiteral(LiteralValue.String(value, "\"", "f", AllLiteralKind.FString)), useBackSlash: true);
+            var arg = Py.LitStringOptBackSlash(Py.LitStringLiteral(LiteralValue.String(value, "\"", "f", AllLiteralKind.DString)), backSlash: true);
             values.Add(arg);
         }
 

@@ -9,5 +9,7 @@ public enum SqlParsingStatus
     Failed,
     Partial,
     // The SQL literal went through the SQL converters (111 SqlEmbeddedCollector: a PyLiteralSql argument).
-    Custom
+    Custom,
+    // An embedded literal whose SQL is not parsed where it is collected (022 SqlEmbeddedCodeCollector).
+    EL
 }

@@ -34,5 +34,9 @@ public enum ReaderWriterFormat
     // An ODBC connection, whose URL 111's PyFuncCallCollector records without its query string.
     ODBC,
     // An HTTP API source, whose URL 022's SclSimpleExprCollector records without its query string.
-    APIHttp
+    APIHttp,
+    // Formats 111's reader/writer replacers name: format("snowflake"), Spark's raw_orc and a HYPERTABLE writer format.
+    Snowflake,
+    Raw_orc,
+    HYPERTABLE
 }

@@ -35,5 +35,8 @@ namespace Miberia.Common.Contracts.CodeProcessor
         Full = 11,
 
         Hybrid = 12,
+
+        // A conversion in one step (111's dbutils replacer reports every dbutils call as not supported in it).
+        OneStep = 13,
     }
 }

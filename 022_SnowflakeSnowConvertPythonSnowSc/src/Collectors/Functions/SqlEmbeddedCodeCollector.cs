@@ -55,20 +55,22 @@ namespace Snowflake.SnowConvert.PythonSnow.ScalaToSnow.Collectors.Functions
                 bool isSingleLiteralStatic = status == SqlParsingStatus.EL && !hasLiteral && !hasInterpolation;
 
                 var inventoryItem = new SqlEmbeddedUsageInventoryItem(
-                    expression: expression,
+                    element: expression,
                     projectId: ctx.ProjectId,
                     fileId: ctx.GetCurrentFileId(),
                     executionId: ctx.ExecutionId,
-                    type: fullName,
+                    libraryName: fullName,
                     hasLiteral: hasLiteral,
-                    isSingleLiteralStatic: isSingleLiteralStatic,
-                    containsFunction: hasFunction,
-                    status: status,
-                    hasParameters: hasInterpolation,
-                    notebookCellId: ctx.CurrentNotebookCellId,
-                    line: ctx.GetLineNumber(node),
-                    column: ctx.GetColumnNumber(node),
-                    sessionId: ctx.SessionId);
+                    hasFunction: hasFunction,
+                    parsingStatus: status,
+                    hasInterpolation: hasInterpolation,
+                    cellId: ctx.CurrentNotebookCellId,
+                    lineNumber: ctx.GetLineNumber(node),
+                    columnNumber: ctx.GetColumnNumber(node),
+                    sessionId: ctx.SessionId)
+                {
+                    IsSingleLiteralStatic = isSingleLiteralStatic
+                };
                 
                 ctx.SqlEmbeddedUsageInventoryStorage.AddItem(inventoryItem);
             }

@@ -68,7 +68,7 @@ public class PySCImportReplacer : PyReplacerScopeBase<PyProgram, PyProgram>
     {
         return Py.SimpleStat(
             Py.ImportFromDotName(
-                Py.ImportFromAsNameSeq(Py.ImportFromAsNames(Py.ImportFromAsName(Py.Name(SnowparkConnect)))), null,
+                Py.ImportFromAsNameSeq(Py.ImportFromAsNames(Zenletia.Common.AST.Sequence.Create<PyImportFromAsName, PyComma>(Py.ImportFromAsName(Py.Name(SnowparkConnect))))), null,
                 Py.DottedName_DottedName(SnowflakePackage))
         );
     }

@@ -183,9 +183,9 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.SnowparkConnect.Replacer
             var column = ctx.GetColumnNumber(originalNode);
 
             PyReplacerUtils.GenerateEwiMessage(
-                newNode: newNode,
-                context: ctx,
-                ewi: ewiCode,
+                node: newNode,
+                ctx: ctx,
+                issue: ewiCode,
                 line: line,
                 column: column
             );

@@ -74,7 +74,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
 
                 ctx.ReadFormat = readerWriterFormatInfo.IsFormatSupported
                         ? readerWriterFormatInfo.Format
-                        : ReaderWriterFormat.NotSupportedFormat;
+                        : ReaderWriterFormat.Unknown;
 
                 ctx.OptionsToAdd = new Dictionary<string, PyArgInfo>();
             }

@@ -42,7 +42,7 @@ public class PyFuncCallEwiReplacer : EwiReplacerBase<PyFuncCall>
         // from the rewritten node.
         var optionEwiCode = GetOptionEwiCode(originalNode, ctx.ReadFormat);
         var ewiArgumentMessage = GetEwiArgumentMessage(node, ctx, originalNode, optionEwiCode);
-        PyReplacerUtils.GenerateEwiMessage(originalNode, ctx, optionEwiCode, ewiArgumentMessage);
+        PyReplacerUtils.GenerateEwiMessage(originalNode, ctx, ctx.EwiCatalog.GetIssue(optionEwiCode), ewiArgumentMessage);
         result = node;
         return true;
     }
@@ -53,7 +53,7 @@ public class PyFuncCallEwiReplacer : EwiReplacerBase<PyFuncCall>
         return ctx.PySymbolResolver.GetSymbolWithParent(node as PyFuncCall, parent);
     }
 
-    private IIssue GetOptionEwiCode(PyFuncCall node, ReaderWriterFormat format)
+    private string GetOptionEwiCode(PyFuncCall node, ReaderWriterFormat format)
     {
         PyArgInfo[] args = PyArgsResolver.Resolve(node);
 
@@ -61,7 +61,7 @@ public class PyFuncCallEwiReplacer : EwiReplacerBase<PyFuncCall>
         // args[0] is read.
         if (args.Any(x => x.Name == null && PyLiteralResolver.Resolve(x.Expr, true) == null))
         {
-            return IssueResources.SmaIssues.Python.ElementArgIsNotALiteral;
+            return IssueResources.SmaIssues.Python.ParametersInReaderNotSupported;
         }
         var element = PyLiteralResolver.Resolve(args[0].Expr, true);
         // Quotes are stripped so the lookup key matches the bare option name; an unresolved first
@@ -81,15 +81,15 @@ public class PyFuncCallEwiReplacer : EwiReplacerBase<PyFuncCall>
         return null;
     }
 
-    private string[] GetEwiArgumentMessage(PyFuncCall node, IPySclReplacerContext ctx, PyFuncCall originalNode, IIssue? ewi)
+    private string[] GetEwiArgumentMessage(PyFuncCall node, IPySclReplacerContext ctx, PyFuncCall originalNode, string ewi)
     {
         var symbol = GetSymbol(originalNode, ctx);
         // ewi is assumed non-null, which holds because ShouldTransform already required an issue.
-        if (ewi.Equals(IssueResources.SmaIssues.Python.ElementArgIsNotALiteral))
+        if (ewi.Equals(IssueResources.SmaIssues.Python.ParametersInReaderNotSupported))
         {
             var x = PyArgsResolver.Resolve(node)
                 .Where(x => x is not null)
-                .Select(x => string.Format(EwiLiteralArgumentMessage, symbol?.FullName, PyLiteralResolver.Resolve(x.Expr, evalIdentifiers: false) ?? "key")
+                .Select(x => string.Format(EwiLiteralArgumentMessage, symbol?.FullName, PyLiteralResolver.Resolve(x.Expr) ?? "key")
                     .Trim())
                 .ToArray();
             return x;
@@ -97,7 +97,7 @@ public class PyFuncCallEwiReplacer : EwiReplacerBase<PyFuncCall>
 
         var arguments = PyArgsResolver.Resolve(node)
             .Where(x => x is not null)
-            .Select(x => PyLiteralResolver.Resolve(x.Expr, evalIdentifiers: false) ?? symbol?.FullName)
+            .Select(x => PyLiteralResolver.Resolve(x.Expr) ?? symbol?.FullName)
             .ToArray();
         // The symbol name is put in front of the first argument only, e.g. "<full name> header".
         arguments[0] = symbol?.FullName + " " + arguments[0];

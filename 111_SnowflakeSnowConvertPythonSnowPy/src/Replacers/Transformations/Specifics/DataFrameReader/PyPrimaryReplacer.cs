@@ -20,6 +20,8 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
     [Export("Spark->Snowpark", typeof(IExtensibleAstDelegate))]
     public class PyPrimaryReplacer : PyReplacerBase<PyPrimary, PyPrimary>
     {
+        private static readonly PyEmit Py = PyEmit.Instance;
+
         private readonly HashSet<ReaderWriterFormat> validFormats = new()
         {
             ReaderWriterFormat.Csv,
@@ -101,7 +103,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
             {
                 // Builds option("key", expr) from each collected key and its argument expression.
                 var funcCall = Py.TailFuncCall(Py.FuncCall(Py.Name("option"),
-                    args: Py.Arguments(Py.ArgsExprs(Py.ArgExprExpr(Py.FExprIf(Py.PrimaryAtomElem(Py.AtomStrings(option.Key)))), Py.ArgExprExpr(option.Value.Expr)))));
+                    arguments: Py.Arguments(Py.ArgsExprs([Py.ArgExprExpr(Py.FExprIf(Py.PrimaryAtomElem(Py.AtomStrings(option.Key)))), Py.ArgExprExpr(option.Value.Expr)]))));
                 options.Add(funcCall);
             }
             return options;

@@ -19,6 +19,8 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
     [Export("Spark->Snowpark", typeof(IExtensibleAstDelegate))]
     public class PyPrimarySpecialReaderReplacer : PyReplacerBase<PyPrimary, PyPrimary>
     {
+        private static readonly PyEmit Py = PyEmit.Instance;
+
         /// <summary>
         /// Only an option whose first argument is this literal turns the read into a SQL call.
         /// </summary>
@@ -54,7 +56,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
             var newTail = Sequence.Create<PyTail>(Py
                 .TailFuncCall(Py.FuncCall(
                     "sql",
-                    args: Py.Arguments(Py.ArgsExprs(Py.ArgExprExpr(resultArgExpr))))));
+                    arguments: Py.Arguments(Py.ArgsExprs([Py.ArgExprExpr(resultArgExpr)])))));
 
             // All tail elements, including format, options and load, are replaced by the one sql
             // call.

@@ -103,7 +103,7 @@ public class PyPrimaryDbutilsReplacer : PyReplacerBase<PyPrimaryAtomElem, PyPrim
         PyPrimaryAtomElem resultNode = newStatusKind switch
         {
             MappingStatusKind.NotSupported => AttachEwiMessagesToNode(node, ctx, symbol, newEwi),
-            MappingStatusKind.AstTransformation => CreateRenamedNodeFromSymbol(node, ctx, symbol),
+            MappingStatusKind.Transformation => CreateRenamedNodeFromSymbol(node, ctx, symbol),
             _ => node
         };
         result = resultNode;
@@ -116,7 +116,7 @@ public class PyPrimaryDbutilsReplacer : PyReplacerBase<PyPrimaryAtomElem, PyPrim
         string[] parameters = [NamesHelper.TrimStartSpecialErrorPackage(symbol.FullName)];
         var ewiCatalogInfo = ctx.EwiCatalog.GetIssue(ewiCode);
         // Mutates and returns the same node instance rather than a copy.
-        node.GenerateEwiMessage(ctx, ewiCatalogInfo, parameters);
+        PyReplacerUtils.GenerateEwiMessage(node, ctx, ewiCatalogInfo, parameters);
         return node;
     }
 
@@ -141,7 +141,7 @@ public class PyPrimaryDbutilsReplacer : PyReplacerBase<PyPrimaryAtomElem, PyPrim
 
     private bool ContainsUriPathArgument(PyFuncCall node)
     {
-        var args = node.GetArgsLiteral();
+        var args = PyArgsResolver.GetArgsLiteral(node);
         if (!args.Any())
         {
             return false;

@@ -57,6 +57,6 @@ public class PyFuncCallReplacer : PyReplacerBase<PyFuncCall, PyFuncCall>
         var symbol = FuncCallHelper.GetFuncCallSymbol(formatNode, ctx);
         string[] ewiFormatMessage = { Python.SymbolTable.NamesHelper.TrimStartSpecialErrorPackage(symbol.FullName),
             "\"" + PyArgsResolver.GetArgLiteralValue(formatNode, 0) + "\""};
-        PyReplacerUtils.GenerateEwiMessage(formatNode, ctx, IssueResources.SmaIssues.Python.FormatArgumentNotSupported, ewiFormatMessage);
+        PyReplacerUtils.GenerateEwiMessage(formatNode, ctx, ctx.EwiCatalog.GetIssue(IssueResources.SmaIssues.Python.FormatArgumentNotSupported), ewiFormatMessage);
     }
 }

@@ -94,7 +94,7 @@ namespace Snowflake.SnowConvert.PythonSnow.PythonToSnow.Replacers.Transformation
                 }
             }
 
-            return ArgExprReplacer.ReplaceArgExpr(funcNode, index, arg).Arguments;
+            return ArgExprReplacer.ReplaceArgExpr(funcNode, index, arg).Arguments.Value;
         }
 
         private PyFExprIf GetStagedExpression(string exprName, IPySclReplacerContext ctx)

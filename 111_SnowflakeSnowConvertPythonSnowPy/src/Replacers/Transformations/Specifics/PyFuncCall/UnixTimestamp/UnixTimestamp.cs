@@ -43,7 +43,7 @@ public static class UnixTimestamp
         {
             var functionCallSymbol = FuncCallHelper.GetFuncCallSymbol(node, ctx);
             string[] EwiArgument = { functionCallSymbol.FullName};
-            PyReplacerUtils.GenerateEwiMessage(node, ctx, IssueResources.SmaIssues.Python.UnixTimestampNotSupportedArgs, EwiArgument);
+            PyReplacerUtils.GenerateEwiMessage(node, ctx, ctx.EwiCatalog.GetIssue(IssueResources.SmaIssues.Python.UnixTimestampNotSupportedArgs), EwiArgument);
             return result;
         }
         // Wrap second argument with lit function
@@ -51,7 +51,7 @@ public static class UnixTimestamp
         {
             // With exactly two arguments the second is wrapped in lit, built from node, while the
             // result keeps the rest of originalNode.
-            result = result.Copy(by: FuncCallHelper.WrapSecondParameterWithLit(node));
+            result = result.Copy(arguments: FuncCallHelper.WrapSecondParameterWithAFunction(node, "lit"));
 
         }
 

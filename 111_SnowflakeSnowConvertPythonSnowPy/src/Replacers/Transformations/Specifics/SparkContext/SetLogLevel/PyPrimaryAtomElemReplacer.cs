@@ -127,7 +127,7 @@ public class PyPrimaryAtomElemReplacer : PyReplacerBase<PyPrimaryAtomElem, PyPri
 
         // Replaces the whole chain, receiver included, so the result is a standalone logging call.
         return node.Copy(
-            atom: co.AtomName("logging"),
+            atomElem: co.AtomName("logging"),
             tail: Sequence.Create<PyTail>(tailFuncCallTail));
     }
 
@@ -162,7 +162,7 @@ public class PyPrimaryAtomElemReplacer : PyReplacerBase<PyPrimaryAtomElem, PyPri
         return co.TailFuncCall(
             co.FuncCall(
                 "basicConfig",
-                args: co.Arguments(co.ArgsKwargs(
+                arguments: co.Arguments(co.ArgsKwargs(
                     co.KwargsStar(
                         co.KwargsStarSeq(
                             firstArgument,
