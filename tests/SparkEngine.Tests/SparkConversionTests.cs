@@ -40,6 +40,8 @@ public sealed class SparkConversionTests : IDisposable
             upper = udf(lambda s: s.upper(), StringType())
             totals.withColumn("region", upper(col("region"))).write.mode("overwrite").parquet("/data/out")
             spark.sql("CREATE")
+            from pyspark.sql.functions import unix_timestamp, col
+            events = spark.read.format("csv").load("/data/events.csv").withColumn("ts", unix_timestamp(col("when")))
             """);
         File.WriteAllText(Path.Combine(input, "broken.py"), "def broken(:\n    return 1\n");
         var output = Convert(input);
@@ -54,6 +56,10 @@ public sealed class SparkConversionTests : IDisposable
         Assert.StartsWith("spark.update_query_tag(", converted[session + 1]);
         // The read resolves as pyspark.sql.readwriter's DataFrameReader, so 111's reader replacer gives its option Snowpark's name.
         Assert.Contains(converted, line => line.StartsWith("sales = spark.read.option(\"PARSE_HEADER\", \"true\").csv("));
+        // DataFrameReader.format and .load have their declarations (121) and rows (162): 111's reader replacers turn the load into csv.
+        Assert.Contains(converted, line => line.StartsWith("events = spark.read.csv(\"/data/events.csv\")"));
+        // unix_timestamp has its declaration and row, so its import is converted, not dropped.
+        Assert.Contains("from snowflake.snowpark.functions import unix_timestamp, col", converted);
         // spark.sql's literal goes through the SQL engine's Spark conversion (069's SQL-literal task, 111's LiteralSql walk).
         Assert.Contains(converted, line => line.Contains("SELECT region, COUNT(*) AS n FROM sales GROUP BY region;"));
         // The DataFrame chain resolves against PySpark's API and is renamed as python/Maps says; the read is inventoried.
@@ -187,6 +193,8 @@ public sealed class SparkConversionTests : IDisposable
             line => line.StartsWith("org.apache.spark.sql.SparkSession,in,Job.scala,"));
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "Issues.csv")),
             line => line.StartsWith("SPRKSCL1001,Parsing error,") && line.Contains(",Broken.scala,in,2,"));
+        // The builder's appName has its status row (162), which 035's session replacer comments out: no "Not defined" on its line.
+        Assert.DoesNotContain(File.ReadAllLines(Path.Combine(output, "Reports", "Issues.csv")), line => line.StartsWith("SPRKSCL1142,") && line.Contains(",Job.scala,in,6,"));
         Assert.Contains(File.ReadAllLines(Path.Combine(output, "Reports", "SqlStatementsInventory.csv")),
             line => line.StartsWith("org.apache.spark.sql.SparkSession.sql,"));
         // The sql call is listed in the embedded-SQL inventory with its position, and the parquet write in the I/O inventory.

@@ -1,6 +1,7 @@
 # PySpark's public pyspark.sql.session (SparkSession), as its API reference documents it.
 from pyspark.sql.dataframe import DataFrame
 from pyspark.sql.readwriter import DataFrameReader
+from pyspark.context import SparkContext
 
 class SparkSession:
     class Builder:
@@ -8,4 +9,5 @@ class SparkSession:
         def getOrCreate(self) -> SparkSession: ...
     builder: Builder
     read: DataFrameReader
+    sparkContext: SparkContext
     def sql(self, sqlQuery: str) -> DataFrame: ...

@@ -1,0 +1,3 @@
+# PySpark's public pyspark.context (SparkContext), as its API reference documents it.
+class SparkContext:
+    def setLogLevel(self, logLevel: str) -> None: ...
