@@ -26,6 +26,7 @@ public sealed class DataMigrationTests
         var revalidate = Validate(user);
 
         Assert.True(migrate.ExitCode == 0, migrate.ToString());
+        Assert.Matches(@"│ DEW\s+│ ⚠ Data Exchange Worker config", migrate.Output);
         Assert.Equal("3|2", Psql(postgres, "demo", "SELECT (SELECT count(*) FROM customers) || '|' || (SELECT count(*) FROM orders)"));
         Assert.True(validate.ExitCode == 0, validate.ToString());
         Assert.Matches(@"orders\s+│ Valid ", validate.Output);

@@ -305,7 +305,7 @@ public abstract class DataStartCommandBase<TSettings, TConfigDto> : SimpleComman
         var dewDoctor = dewConfig.Content is null
             ? new DewDoctorConfig(
                 null,
-                [DoctorCheck.Warning(WorkerConfigCheckLabel, $"No worker config at {dewConfig.Path} yet; it will be generated for this run.", suggestion: "DEW")])
+                [DoctorCheck.Warning(WorkerConfigCheckLabel, $"No worker config at {dewConfig.Path} yet; it will be generated for this run.", section: "DEW")])
             : await _dewService.PrepareConfigForDoctorAsync(dewConfig);
 
         List<DoctorCheck> allChecks;
