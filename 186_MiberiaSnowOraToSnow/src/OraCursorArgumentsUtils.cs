@@ -69,7 +69,7 @@ public static class OraCursorArgumentsUtils
         // An empty argument list yields null rather than an empty USING clause.
         if (usingItemList.Count > 0)
         {
-            usingStatement = Sql.Using(true, usingItemList);
+            usingStatement = Sql.Using(true, usingItemList, true);
         }
 
         return usingStatement;

@@ -20,6 +20,18 @@ namespace Miberia.Snow.OraToSnow
 		private static readonly AnsiSql.AST.SqlEmit Sql = AnsiSql.AST.SqlEmit.Instance;
 		private static readonly OraEmit Ora = OraEmit.Instance;
 
+		/// <summary>
+		/// True when the named column of the cursor being converted (ctx.ColumnSymbols) is a DATE or
+		/// TIMESTAMP column; its Snowflake type is given out (TIMESTAMP: Oracle's DATE holds the time of
+		/// day, as the table conversion maps it), null otherwise.
+		/// </summary>
+		public static bool IsColumnDateType(string columnName, OraToSnowContext ctx, out SqlType? snowflakeDatatype)
+		{
+			var type = ctx.ColumnSymbols?.FirstOrDefault(column => string.Equals(column.Name, columnName, StringComparison.OrdinalIgnoreCase))?.Type?.Value;
+			snowflakeDatatype = type is SqlType.Date or SqlType.Timestamp ? SqlType.Timestamp : null;
+			return snowflakeDatatype != null;
+		}
+
 		private static readonly HashSet<string> CharacterStringTypes = new HashSet<string>
 		{
 			"VARCHAR",

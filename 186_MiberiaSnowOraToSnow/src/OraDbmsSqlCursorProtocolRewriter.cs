@@ -152,15 +152,15 @@ public static class OraDbmsSqlCursorProtocolRewriter
         }
 
         var declareSection = Sql.DeclareStatement(
-            hasDeclare: declarations.Count > 0,
-            body: Sql.DeclarationItemList(Sequence.Create(declarations)));
+            declare: declarations.Count > 0,
+            value: Sql.DeclarationItemList(Sequence.Create(declarations)));
         var exception = RewriteException(converted.Body.ExceptionHandlerClause, ctx);
         // The DECLARE section and the statement list are replaced as a whole. The exception
         // section goes through RewriteException so that leftover DBMS_SQL calls are dropped there
         // too.
         result = converted.Copy(declareSection, converted.Body.Copy(Sequence.Create(body), exception, null, ctx), ctx);
 
-        original.MarkTransformation(ctx, AssessmentStatus.Converted);
+        original.MarkTransformation(ctx, AssessmentStatus.Migrated);
         return true;
     }
 
@@ -172,7 +172,7 @@ public static class OraDbmsSqlCursorProtocolRewriter
         // Every declared local is recorded, because later steps turn references to these names
         // into host parameters. Locals initialised to an empty string literal are also noted, for
         // the loop accumulator handling in BuildDeclarations.
-        if (block.DeclareSection.Value?.Value is SqlDeclarationItemList declarations)
+        if (block.DeclareSection.Value?.Value.Value is SqlDeclarationItemList declarations)
         {
             foreach (var declaration in declarations.List.Select(item => item.Item).OfType<SqlLocalVariableDeclare>())
             {
@@ -624,7 +624,7 @@ public static class OraDbmsSqlCursorProtocolRewriter
     {
         // Matches only an unlabelled EXIT WHEN FETCH_ROWS(cursor) = 0, where the zero is written
         // exactly as "0".
-        return OraDbmsSqlProtocolHelpers.Unwrap(statement) is SqlFlowInterruptionStatement { Action.Kind: SqlTokenType.Exit,
+        return OraDbmsSqlProtocolHelpers.Unwrap(statement) is SqlFlowInterruptionStatement { Action.Kind: Miberia.AnsiSql.AST.Keyword.Exit,
                    LabelName.HasValue: false,
                    When.HasValue: true,
                    Condition: { HasValue: true } condition } &&
@@ -637,7 +637,7 @@ public static class OraDbmsSqlCursorProtocolRewriter
                OraDbmsSqlProtocolHelpers.NamesEqual(conditionCursor, cursorName) &&
                comparison.Right is SqlLiteralExpr { } zeroLiteral &&
                zeroLiteral
-                   .GetLiteral(LiteralFormat.Original)
+                   .GetLiteral(LiteralFormat.Unquoted)
                    .Equals("0", StringComparison.Ordinal);
     }
 
@@ -739,12 +739,12 @@ public static class OraDbmsSqlCursorProtocolRewriter
         if (!plan.UsesSourceSqlVariable && !plan.IsAnalyzeNoOp)
         {
             declarations.Add(Sql.DeclarationItemWithSemiColon(Sql.LocalVariableDeclare(
-                Sql.NameList(Sql.SimpleName(plan.SqlVariableName)),
-                Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.T_NVARCHAR))),
+                Sql.NameList(Sequence.Create<SqlName, SqlComma>(Sql.SimpleName(plan.SqlVariableName))),
+                Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.NVarchar))),
                 Sql.LocalVariableAssignExpression(Sql.AssignDefault(), parseExpression))));
         }
 
-        if (converted.DeclareSection.Value?.Value is SqlDeclarationItemList declarationList)
+        if (converted.DeclareSection.Value?.Value.Value is SqlDeclarationItemList declarationList)
         {
             foreach (var item in declarationList.List)
             {
@@ -780,7 +780,7 @@ public static class OraDbmsSqlCursorProtocolRewriter
         foreach (var bind in plan.Binds)
         {
             declarations.Add(Sql.DeclarationItemWithSemiColon(Sql.LocalVariableDeclare(
-                Sql.NameList(Sql.SimpleName(bind.TempName)),
+                Sql.NameList(Sequence.Create<SqlName, SqlComma>(Sql.SimpleName(bind.TempName))),
                 GetBindDataType(bind, converted),
                 null)));
         }
@@ -797,16 +797,16 @@ public static class OraDbmsSqlCursorProtocolRewriter
     {
         if (bind.Value is SqlSignedNumericLiteral)
         {
-            return Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.T_NUMBER)));
+            return Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Number)));
         }
 
         if (bind.Value is SqlLiteralExpr or OraQStringLiteralExpr)
         {
-            return Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.T_NVARCHAR)));
+            return Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.NVarchar)));
         }
 
         if (bind.Value is ISqlName name
-            && converted.DeclareSection.Value?.Value is SqlDeclarationItemList declarationList
+            && converted.DeclareSection.Value?.Value.Value is SqlDeclarationItemList declarationList
             && declarationList.List.Select(item => item.Item).OfType<SqlLocalVariableDeclare>().FirstOrDefault(item =>
                 item.VariablesNames.Names.Any(candidate => OraDbmsSqlProtocolHelpers.NamesEqual(candidate.GetName(NameFormat.Simple), name.GetName(NameFormat.Simple)))) is { DataType.HasValue: true } declaration)
         {
@@ -954,18 +954,18 @@ public static class OraDbmsSqlCursorProtocolRewriter
                 .Select(item => Sql.Argument(Sql.SingleNameExpr(item.Destination)))
                 .Cast<SqlArgumentBase>()
                 .ToList();
-            var into = Sql.FetchStatementInto(Sql.Into(Sequence.Create(targets)));
-            yield return Sf.Stat(Sql.FetchStatement(Sql.FetchName((SqlName)Sql.SimpleName(plan.CursorName)), into: into));
+            var into = Sql.FetchStatementInto(Sql.Into(Sequence.Create<SqlArgumentBase, SqlComma>(targets)));
+            yield return Sf.Stat(Sql.FetchStatement(Sql.FetchName((SqlName)Sql.SimpleName(plan.CursorName)), action: into));
             yield return Sf.Stat(Sql.CloseStatement(Sql.CloseStatementName((SqlName)Sql.SimpleName(plan.CursorName))));
             yield break;
         }
 
         var body = BuildLoopStatements(originalFetch, convertedFetch, plan, instance);
         yield return Sf.Stat(Sql.ForStatement(
-            AsInKeyword.RuleIn,
+            AsInKeyword.In,
             Sf.ForCursorBody((SqlName)Sql.SimpleName(plan.CursorName)),
             Sql.ForDoLoopBody(Sequence.Create(body)),
-            Sql.NameList(Sql.SimpleName(RecordName))));
+            Sql.NameList(Sequence.Create<SqlName, SqlComma>(Sql.SimpleName(RecordName)))));
     }
 
     private static List<ISqlStatement> BuildLoopStatements(
@@ -1063,7 +1063,7 @@ public static class OraDbmsSqlCursorProtocolRewriter
             var values = plan.PlaceholderNames
                 .Select(name => Sql.UsingItem(Sql.SingleNameExpr(lastByName[name].TempName)))
                 .ToList();
-            options.Add(Sql.ExecuteBodyUsing(Sql.Using(true, Sequence.Create(values), true)));
+            options.Add(Sql.ExecuteBodyUsing(Sql.Using(true, Sequence.Create<ISqlUsingItem, SqlComma>(values), true)));
         }
 
         var body = Sql.ExecuteBodyExpr(Sql.HostParameterName(Sql.SingleNameExpr(plan.SqlVariableName)), Sequence.Create(options));
@@ -1142,7 +1142,7 @@ public static class OraDbmsSqlCursorProtocolRewriter
 
         // The original literal has its quotes doubled. They are undoubled here and doubled again
         // by CreateSqlStringLiteral.
-        var sql = literal.GetLiteral(LiteralFormat.Original).Replace("''", "'", StringComparison.Ordinal);
+        var sql = literal.GetLiteral(LiteralFormat.Unquoted).Replace("''", "'", StringComparison.Ordinal);
         var whereIndex = sql.IndexOf(" WHERE ", StringComparison.OrdinalIgnoreCase);
         if (whereIndex < 0)
         {
@@ -1179,7 +1179,7 @@ public static class OraDbmsSqlCursorProtocolRewriter
             } insertBody:
                 var boundValues = values.TableValueConstructor.Select(value => BindDirectLocal(value, plan)).ToList();
                 var convertedValues = values.Copy(default, default, default, Sequence.Create<SqlExpr, SqlComma>(boundValues), default, default, ctx);
-                var convertedInsert = insertBody.Copy(InsertBody: convertedValues, ctx: ctx);
+                var convertedInsert = insertBody.Copy(insertBody: convertedValues, trackerTokenSource: ctx);
                 boundCore = insert.Copy(null, convertedInsert, ctx);
                 break;
             case SqlSelect select when select.SelectBody.IntoClause is { } into:
@@ -1200,7 +1200,7 @@ public static class OraDbmsSqlCursorProtocolRewriter
                 var boundInto = into.Copy(Sequence.Create<SqlArgumentBase, SqlComma>(boundIntoArguments), ctx);
                 // Only the INTO clause is replaced, matched by reference, so every other clause
                 // keeps its position.
-                var boundBody = select.SelectBody.Copy(SelectBodyClauses: Sequence.Create<SqlSelectBodyClause>([..select.SelectBody.SelectBodyClauses.Select(clause => ReferenceEquals(clause, into) ? boundInto : clause)]), ctx: ctx);
+                var boundBody = select.SelectBody.Copy(selectBodyClauses: Sequence.Create<SqlSelectBodyClause>(select.SelectBody.SelectBodyClauses.Select(clause => ReferenceEquals(clause, into) ? boundInto : clause).ToList()), trackerTokenSource: ctx);
                 boundCore = select.Copy(boundBody, default, default, default, ctx);
                 break;
             }
@@ -1214,12 +1214,12 @@ public static class OraDbmsSqlCursorProtocolRewriter
 
         if (assignment is not null)
         {
-            return assignment.Copy(boundCore, ctx: ctx);
+            return assignment.Copy(boundCore, trackerTokenSource: ctx);
         }
 
         if (oraStatement is not null)
         {
-            return oraStatement.Copy(boundCore, ctx: ctx);
+            return oraStatement.Copy(boundCore, trackerTokenSource: ctx);
         }
 
         return boundCore;
@@ -1447,7 +1447,7 @@ public static class OraDbmsSqlCursorProtocolRewriter
     {
         if (expression is SqlLiteralExpr literal)
         {
-            text = literal.GetLiteral(LiteralFormat.Original).Replace("''", "'", StringComparison.Ordinal);
+            text = literal.GetLiteral(LiteralFormat.Unquoted).Replace("''", "'", StringComparison.Ordinal);
             return true;
         }
 
@@ -1489,7 +1489,7 @@ public static class OraDbmsSqlCursorProtocolRewriter
         value = 0;
         // Only positive integer literals pass, so 0, -1, 1.5 and expressions are rejected.
         return expression is SqlLiteralExpr literal
-               && int.TryParse(literal.GetLiteral(LiteralFormat.Original), out value)
+               && int.TryParse(literal.GetLiteral(LiteralFormat.Unquoted), out value)
                && value > 0;
     }
 

@@ -128,7 +128,7 @@ namespace Miberia.Snow.OraToSnow
             // The specification is emitted as a quoted string literal, for example 'es-ci'.
             options.Insert(0, OraEmit.Instance.Collate(
                 SqlEmit.Instance.SimpleName("'" + specification + "'")));
-            return column.Copy(columnOptions: Sequence.Create(options), ctx: ctx);
+            return column.Copy(columnOptions: Sequence.Create(options), trackerTokenSource: ctx);
         }
     }
 }

@@ -65,9 +65,9 @@ namespace Miberia.Snow.OraToSnow
 
             // Preserve the Oracle DELETE intent: TRUNCATE TABLE IF EXISTS "CUSTOMERS".
             // IF EXISTS guards against the case where DBMS_ERRLOG was never called and no error table exists.
-            result = Sql.TruncateTableStatement(
-                ifExistsOpt:   true,
-                tableNameList: Sequence.Create(targetRef));
+            result = Sf.TruncateTableStatement(
+                ifExists: Sql.IfNotExists(false),
+                names:    Sequence.Create<SqlName, SqlComma>(targetRef));
             return true;
         }
 

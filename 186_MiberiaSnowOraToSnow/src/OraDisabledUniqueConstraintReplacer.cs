@@ -46,7 +46,7 @@ namespace Miberia.Snow.OraToSnow
             // table to exist.
             var statements = new List<IScriptStatWithTermination>() { node };
 
-            var actionsSequence = Sequence.Create(actions);
+            var actionsSequence = Sequence.Create<SfAlterColumnDefinitionElement, SqlComma>(actions);
             // One ALTER action holds every DROP NOT NULL column; an empty decoration set still
             // yields an ALTER with no column elements.
             var alter = Sf.AlterColumnDefinition(Sql.AlterModifyKeyword(AlterModify.Alter), null, actionsSequence);

@@ -29,7 +29,7 @@ public class OraEmbeddedTransformer<TContext> : EmbeddedTransformer<TContext, Or
     /// </summary>
     protected override OraToSnowContext CreateContext(IDynamicSqlEwiInformation? dynamicCollector = null)
     {
-        var newCtx = new OraToSnowContext(Context.EwiManager, Context.LocationService)
+        var newCtx = new OraToSnowContext(Context.EwiManager, Context.LocationService, Context.ExceptionHandler)
         {
             AssessmentState = Context.AssessmentState,
             CustomSchemaName = Context.CustomSchemaName,

@@ -46,7 +46,7 @@ namespace Miberia.Snow.OraToSnow
                 actions.Add(columnAction);
             }
 
-            var actionsSequence = Sequence.Create(actions);
+            var actionsSequence = Sequence.Create<SfAlterColumnDefinitionElement, SqlComma>(actions);
             // All SET NOT NULL columns go into one ALTER action; an empty set still produces an
             // ALTER TABLE with no column elements.
             var alter = Sf.AlterColumnDefinition(Sql.AlterModifyKeyword(AlterModify.Alter), false, actionsSequence);

@@ -60,7 +60,7 @@ namespace Miberia.Snow.OraToSnow
 
             // The comments taken from the source node are put back on the emitted statement so
             // they survive the rewrite.
-            result = Js.ExpressionStat(query, isStatement: true).AddOriginalComments(comments);
+            result = Js.ExpressionStat(query, semicolon: true).AddOriginalComments(comments);
             return true;
         }
     }

@@ -49,7 +49,7 @@ namespace Miberia.Snow.OraToSnow
             // The && makes the assignment run only when FETCH returns a truthy value.
             var mergedExpr = Js.And(fetchExpr, assignExpr);
 
-            result = Js.ExpressionStat(mergedExpr, isStatement: true).AddOriginalComments(comments);
+            result = Js.ExpressionStat(mergedExpr, semicolon: true).AddOriginalComments(comments);
             return true;
         }
     }

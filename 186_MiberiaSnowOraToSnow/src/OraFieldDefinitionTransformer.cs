@@ -68,7 +68,7 @@ namespace Miberia.Snow.OraToSnow
             // the name's.
             var comments = CommentUtils.CopyNodeComments(node, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
 
-            result = Js.Field(sqlName, varInit: defaultValue).
+            result = Js.Field(sqlName, init: defaultValue).
                 AddOriginalComments(comments);
             context.PreserveEwisDecoration(name, result);
 

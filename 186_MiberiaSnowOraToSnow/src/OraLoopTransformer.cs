@@ -35,7 +35,7 @@ public class OraLoopTransformer : OraBaseTransformAstDelegate<SqlLoop, OraToJsCo
                 statements.Add(stat);
 
         var block  = Js.Block(statements);
-        var @true = Js.SimpleLiteralExpr(Js.SimpleLiteral(LiteralValue.True));
+        var @true = Js.SimpleLiteralExpr(Js.SimpleLiteral(Zenletia.JavaScript.AST.LiteralValue.True));
         result = Js.While(@true, block)
             .AddOriginalComments(originalComments);
         

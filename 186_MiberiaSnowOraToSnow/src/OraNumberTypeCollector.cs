@@ -38,7 +38,7 @@ namespace Miberia.Snow.OraToSnow
     protected override void Visit(SqlSimpleDataType node, OraPreConversionAssessmentContext ctx)
     {
       if (!IsApplicable(node, ctx)) return;
-      if (node.DataTypeSize.IsNone)
+      if (!node.DataTypeSize.HasValue)
       {
         SourceCalculator.Add(Key, 1);
         return;
@@ -73,7 +73,7 @@ namespace Miberia.Snow.OraToSnow
     private void SetScalesInAssessment(SqlSimpleDataType node)
     {
       // No scale, nothing to do
-      if (node.DataTypeSize.Value.Scale.IsNone || node.DataTypeSize.Value.TypeScale is null) return;
+      if (!node.DataTypeSize.Value.Scale.HasValue || node.DataTypeSize.Value.TypeScale is null) return;
 
       int currentMaxScale = SourceCalculator.GetFieldValue("NUMBERMaxScaleInTables");
       int scaleValue = GetScaleValue(node.DataTypeSize.Value.TypeScale);

@@ -78,7 +78,7 @@ namespace Miberia.Snow.OraToSnow
                         if (isTopLevelCallResultBody && i > 0)
                         {
                             var precedingTransformed = transformedStatements[i];
-                            if (precedingTransformed.GetLocation(ctx.CurrentFileLocator, ref loc))
+                            if (precedingTransformed.GetLocation(ctx.CurrentFileLocator, out loc))
                                 callerSpacing = loc.HSpacing;
                         }
                         foreach (var sc in seqCaptures)

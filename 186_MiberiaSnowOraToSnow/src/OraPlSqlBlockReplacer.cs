@@ -80,6 +80,11 @@ namespace Miberia.Snow.OraToSnow
 
             result = AddForAllCounterDeclaration(result, ctx);
 
+            // The exceptions RAISE_APPLICATION_ERROR raises (OraRaiseApplicationErrorReplacer) are declared in
+            // the top anonymous block, as a procedure's declare section processor declares them in its body.
+            if (ctx.TopBlock == ctx.OriginalNode && !ctx.IsInsideProcedure)
+                result = AddRaisedExceptionDeclarations(result, ctx);
+
             // Leaving the top block resets the shared state so the next top-level block starts
             // clean; bulk collect targets are kept while still inside a procedure.
             if (ctx.TopBlock == ctx.OriginalNode)
@@ -123,6 +128,28 @@ namespace Miberia.Snow.OraToSnow
                 new Option<SqlDeclareStatement>(Sql.DeclareStatement(true, Sql.DeclarationItemList(Sequence.Create(ys)))),
                 block.Body,
                 context);
+        }
+
+        private static OraPlSqlBlock AddRaisedExceptionDeclarations(OraPlSqlBlock block, OraToSnowContext ctx)
+        {
+            if (ctx.UserDefinedExceptionRecords.Count == 0)
+                return block;
+
+            var items = GetDeclarationItemList(block.DeclareSection)?.List.ToList() ?? new List<SqlDeclarationItemWithSemiColon>();
+            foreach (var (code, name, message) in ctx.UserDefinedExceptionRecords)
+            {
+                // The message is written as the procedure's declare section processor writes it.
+                var msg = LiteralEmitterUtils.RemoveQuotes(message.Replace("\n", " ")).ToUpper();
+                var exceptionData = Sf.ExceptionData(Sql.Literal(code), Sql.Literal(msg));
+                items.Add(Sql.DeclarationItemWithSemiColon(Sf.ExceptionDeclaration(Sql.SimpleName(Sql.Ident(name)), exceptionData)));
+            }
+            ctx.UserDefinedExceptionRecords.Clear();
+            ctx.NameExceptionCounter = 0;
+
+            return block.Copy(
+                new Option<SqlDeclareStatement>(Sql.DeclareStatement(true, Sql.DeclarationItemList(Sequence.Create(items)))),
+                block.Body,
+                ctx);
         }
 
         private bool HasFunctionEmbedded(SqlDeclareStatement declare)

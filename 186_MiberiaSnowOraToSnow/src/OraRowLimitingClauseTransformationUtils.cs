@@ -277,7 +277,7 @@ namespace Miberia.Snow.OraToSnow
                 qualify = null;
                 // A plain FETCH FIRST, with any OFFSET it carries, maps directly onto a Snowflake
                 // FETCH clause.
-                fetchLimit = sf.Fetch(node.RowLimitingClause?.FetchFirst, node.RowLimitingClause?.ResultOffset);
+                fetchLimit = sf.Fetch(node.RowLimitingClause?.FetchFirst.Value, node.RowLimitingClause?.ResultOffset.Value);
             }
         }
 
@@ -336,10 +336,10 @@ namespace Miberia.Snow.OraToSnow
             // FIRST/NEXT and ROW/ROWS keywords and the quantity.
             SqlFetchFirstClause fetchFirstWithTiesClause = node.RowLimitingClause!.FetchFirst!.Value!;
             SqlFetchFirstClause newClause = sql.FetchFirstClause(
-                nextFirst: ((SqlKeyword)fetchFirstWithTiesClause.FirstNextKeyword).Kind,
-                rowsKeyword: ((SqlKeyword)fetchFirstWithTiesClause.RowRowsKeyword).Kind,
-                onlyKeyword: sql.Keyword(Keyword.WITH_TIES),
-                quantity: (SqlFetchFirstQuantity?)fetchFirstWithTiesClause.Quantity);
+                (FirstNextKeyword)((SqlKeyword)fetchFirstWithTiesClause.FirstNextKeyword).Kind,
+                (RowRowsKeyword)((SqlKeyword)fetchFirstWithTiesClause.RowRowsKeyword).Kind,
+                sql.WithTies(),
+                quantity: fetchFirstWithTiesClause.Quantity.Value);
 
             fetchLimit = sf.Fetch(newClause, node.RowLimitingClause.ResultOffset!.Value);
         }
@@ -370,7 +370,7 @@ namespace Miberia.Snow.OraToSnow
             List<SqlExpr>? args = null,
             SqlOrderBy? orderBy = null)
         {
-            List<SqlArgumentBase>? argExpressions = args?.Select(
+            List<SqlArgumentBase>? argExpressions = args?.Select<SqlExpr, SqlArgumentBase>(
                 expression => sql.Argument(expression)).ToList();
             // A null args list produces a call with no argument list, as RANK and ROW_NUMBER need;
             // COUNT passes * instead.

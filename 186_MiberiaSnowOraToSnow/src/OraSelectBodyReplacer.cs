@@ -98,7 +98,7 @@ namespace Miberia.Snow.OraToSnow
                 return node.Copy(
                     startOptions: null,
                     columns: translatedColumns,
-                    body: translatedBodyClauses,
+                    selectBodyClauses: translatedBodyClauses,
                     ctx
                 );
             }
@@ -128,10 +128,10 @@ namespace Miberia.Snow.OraToSnow
             whereValue = ApplyTablesDictionaryFilters(originalSelect, whereValue, ctx);
             var bodyClauses = CreateSelectBodyClauses(node, ctx, fromValue, whereValue);
 
-            var result = node.Copy(
+            SqlSelectBody result = node.Copy(
                 startOptions: null,
                 columns: columns,
-                body: bodyClauses,
+                selectBodyClauses: bodyClauses,
                 ctx
             );
 
@@ -143,7 +143,7 @@ namespace Miberia.Snow.OraToSnow
 
             // CREATE TABLE AS SELECT with WITH NO DATA becomes a LIMIT 0 query, which keeps the
             // column shape and returns no rows.
-            if (node.GetDecorationCTAWithNoData(ctx.ItemInstance))
+            if (Decorations.GetDecorationCTAWithNoData(node, ctx.ItemInstance))
             {
                 result = ConvertWithNoDataToLimit0(result, ctx);
             }
@@ -413,7 +413,7 @@ namespace Miberia.Snow.OraToSnow
 
             // The old column name becomes an explicit alias, so consumers that read the projection
             // by that name still find it.
-            return Sql.ExprAlias(valueExpr, Sql.AsClause(Sql.SimpleName(rightName), isVerbose: true));
+            return Sql.ExprAlias(valueExpr, Sql.AsClause(Sql.SimpleName(rightName), aas: true));
         }
 
         private static void AddArgumentObjectConstruct(OraToSnowContext ctx, List<SqlArgumentBase> objectConstructArguments, SqlExpr originalColumn, string fieldName = null)
@@ -879,7 +879,7 @@ namespace Miberia.Snow.OraToSnow
 
             bool isTargetingRecordOrRowType = IsTargetRecordOrRowType(node.IntoClause, ctx, out ISqlSymbolType targetSymbol);
 
-            bool hasNoColumnAliases = (ctx.OriginalNode as ICompound ?? node).ShouldAnalyzeColumnsAliases(ctx.ItemInstance);
+            bool hasNoColumnAliases = OraDecorations.ShouldAnalyzeColumnsAliases(ctx.OriginalNode as ICompound ?? node, ctx.ItemInstance);
 
             // The checks have a fixed priority. The outermost cursor-loop SELECT comes first, then
             // custom-type tables, then alias analysis, then record targets. Only the first match
@@ -910,7 +910,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 // Only a single INTO target can be a record or row type. With several targets,
                 // each column keeps its own target.
-                return intoClause.Arguments[0].IsExprRecordOrRowType(ctx.SymbolResolver, out targetSymbol);
+                return OraRecordsUtils.IsExprRecordOrRowType(intoClause.Arguments[0], ctx.SymbolResolver, out targetSymbol);
             }
 
             targetSymbol = null;
@@ -1076,7 +1076,7 @@ namespace Miberia.Snow.OraToSnow
 
             // An expression without a name is keyed by its printed text with all whitespace
             // removed. For example, "a + b" gives "a+b".
-            string text = CommonUtils.PrettyPrint(sourceColumn, ctx.CurrentFileLocator, isForIdentifier: true);
+            string text = CommonUtils.PrettyPrint(sourceColumn, ctx.CurrentFileLocator);
             return WhitespaceRegex.Replace(text, string.Empty);
         }
 
@@ -1122,7 +1122,7 @@ namespace Miberia.Snow.OraToSnow
                 // output name keeps the Oracle text instead of one Snowflake would generate.
                 if (HasCalculationOperation(originalColumns[i]) && !(originalColumns[i] is SqlExprAlias))
                 {
-                    string columnText = CommonUtils.PrettyPrint(originalColumns[i], ctx.CurrentFileLocator, isForIdentifier: true);
+                    string columnText = CommonUtils.PrettyPrint(originalColumns[i], ctx.CurrentFileLocator);
                     columnText = "\"" + columnText + "\"";
                     var modifiedColumn = Sql.ExprAlias(columns[i], Sql.AsClause(Sql.SimpleName(columnText)));
                     modifiedColumns.Add(modifiedColumn);

@@ -12,6 +12,11 @@ namespace Miberia.Snow.OraToSnow
     /// </summary>
     public sealed partial class OraSystemCatalogMapper : ISystemCatalogMapper
     {
+        private const string UserIndexesView = "USER_INDEXES";
+        private static readonly HashSet<string> TablesDictionaryViews;
+        private static readonly ImmutableDictionary<string, SC.ObjectMapping> Mapping;
+        internal static readonly OraSystemCatalogMapper Instance;
+
         /// <summary>
         /// The set compares with OrdinalIgnoreCase, so "user_tables" matches "USER_TABLES".
         /// </summary>
@@ -35,21 +40,21 @@ namespace Miberia.Snow.OraToSnow
         /// case.
         /// </summary>
         static SC.ObjectMapping TablesMapping() => new(
-            SnowObject: "INFORMATION_SCHEMA.TABLES",
-            ColumnMappings: new Dictionary<string, IReadOnlyList<string>>(StringComparer.OrdinalIgnoreCase)
+            targetObject: "INFORMATION_SCHEMA.TABLES",
+            columnsMapping: new Dictionary<string, IReadOnlyList<string>>(StringComparer.OrdinalIgnoreCase)
             {
                 ["OWNER"] = Cols("TABLE_SCHEMA"),
                 ["TABLE_NAME"] = Cols("TABLE_NAME"),
             },
-            StarProjectionIssue: Issues.IssueName.Parsing);
+            issue: Issues.IssueName.Parsing);
 
         /// <summary>
         /// Each Oracle column maps to exactly one Snowflake column. For example, COLUMN_ID becomes
         /// ORDINAL_POSITION and NULLABLE becomes IS_NULLABLE.
         /// </summary>
         static SC.ObjectMapping ColumnsMapping() => new(
-            SnowObject: "INFORMATION_SCHEMA.COLUMNS",
-            ColumnMappings: new Dictionary<string, IReadOnlyList<string>>(StringComparer.OrdinalIgnoreCase)
+            targetObject: "INFORMATION_SCHEMA.COLUMNS",
+            columnsMapping: new Dictionary<string, IReadOnlyList<string>>(StringComparer.OrdinalIgnoreCase)
             {
                 ["OWNER"] = Cols("TABLE_SCHEMA"),
                 ["TABLE_NAME"] = Cols("TABLE_NAME"),
@@ -62,28 +67,28 @@ namespace Miberia.Snow.OraToSnow
                 ["COLUMN_ID"] = Cols("ORDINAL_POSITION"),
                 ["DATA_DEFAULT"] = Cols("COLUMN_DEFAULT"),
             },
-            StarProjectionIssue: Issues.IssueName.Parsing);
+            issue: Issues.IssueName.Parsing);
 
         /// <summary>
         /// Oracle VIEW_NAME maps to TABLE_NAME, because Snowflake lists views by table name.
         /// </summary>
         static SC.ObjectMapping ViewsMapping() => new(
-            SnowObject: "INFORMATION_SCHEMA.VIEWS",
-            ColumnMappings: new Dictionary<string, IReadOnlyList<string>>(StringComparer.OrdinalIgnoreCase)
+            targetObject: "INFORMATION_SCHEMA.VIEWS",
+            columnsMapping: new Dictionary<string, IReadOnlyList<string>>(StringComparer.OrdinalIgnoreCase)
             {
                 ["OWNER"] = Cols("TABLE_SCHEMA"),
                 ["VIEW_NAME"] = Cols("TABLE_NAME"),
                 ["TEXT"] = Cols("VIEW_DEFINITION"),
             },
-            StarProjectionIssue: Issues.IssueName.Parsing);
+            issue: Issues.IssueName.Parsing);
 
         /// <summary>
         /// INCREMENT is stored with its double quotes, so the target column is emitted as a quoted
         /// identifier.
         /// </summary>
         static SC.ObjectMapping SequencesMapping() => new(
-            SnowObject: "INFORMATION_SCHEMA.SEQUENCES",
-            ColumnMappings: new Dictionary<string, IReadOnlyList<string>>(StringComparer.OrdinalIgnoreCase)
+            targetObject: "INFORMATION_SCHEMA.SEQUENCES",
+            columnsMapping: new Dictionary<string, IReadOnlyList<string>>(StringComparer.OrdinalIgnoreCase)
             {
                 ["SEQUENCE_OWNER"] = Cols("SEQUENCE_SCHEMA"),
                 ["SEQUENCE_NAME"] = Cols("SEQUENCE_NAME"),
@@ -91,35 +96,35 @@ namespace Miberia.Snow.OraToSnow
                 ["MAX_VALUE"] = Cols("MAXIMUM_VALUE"),
                 ["INCREMENT_BY"] = Cols("\"INCREMENT\""),
             },
-            StarProjectionIssue: Issues.IssueName.Parsing);
+            issue: Issues.IssueName.Parsing);
 
         /// <summary>
         /// Here the owner maps to CONSTRAINT_SCHEMA, not TABLE_SCHEMA as in the other mappings.
         /// </summary>
         static SC.ObjectMapping ConstraintsMapping() => new(
-            SnowObject: "INFORMATION_SCHEMA.TABLE_CONSTRAINTS",
-            ColumnMappings: new Dictionary<string, IReadOnlyList<string>>(StringComparer.OrdinalIgnoreCase)
+            targetObject: "INFORMATION_SCHEMA.TABLE_CONSTRAINTS",
+            columnsMapping: new Dictionary<string, IReadOnlyList<string>>(StringComparer.OrdinalIgnoreCase)
             {
                 ["OWNER"] = Cols("CONSTRAINT_SCHEMA"),
                 ["CONSTRAINT_NAME"] = Cols("CONSTRAINT_NAME"),
                 ["TABLE_NAME"] = Cols("TABLE_NAME"),
             },
-            StarProjectionIssue: Issues.IssueName.Parsing);
+            issue: Issues.IssueName.Parsing);
 
         /// <summary>
         /// Both OWNER and TABLE_OWNER map to TABLE_SCHEMA. A star projection reports Native1016
         /// here, while every other mapping reports Parsing.
         /// </summary>
         static SC.ObjectMapping IndexesMapping() => new(
-            SnowObject: "INFORMATION_SCHEMA.INDEXES",
-            ColumnMappings: new Dictionary<string, IReadOnlyList<string>>(StringComparer.OrdinalIgnoreCase)
+            targetObject: "INFORMATION_SCHEMA.INDEXES",
+            columnsMapping: new Dictionary<string, IReadOnlyList<string>>(StringComparer.OrdinalIgnoreCase)
             {
                 ["OWNER"] = Cols("TABLE_SCHEMA"),
                 ["INDEX_NAME"] = Cols("NAME"),
                 ["TABLE_OWNER"] = Cols("TABLE_SCHEMA"),
                 ["TABLE_NAME"] = Cols("TABLE_NAME"),
             },
-            StarProjectionIssue: Issues.IssueName.Native1016);
+            issue: Issues.IssueName.Native1016);
 
         /// <summary>
         /// Returns the shared static dictionary, so every instance exposes the same mapping.

@@ -215,7 +215,7 @@ namespace Miberia.Snow.OraToSnow
         {
             if (Decorations.WasAnalyzedForDynamicSql(ctx))
             {
-                DynamicSqlTransformationHelper<CollectDynamicOraInfoContext>.RegisterExecuteVariableInContext(leftExprName, ctx);
+                DynamicSqlTransformationHelper<CollectDynamicOraInfoContext>.RegisterExecuteVariableInContext(leftExprName, ctx, true);
                 return rightSide;
             }
 

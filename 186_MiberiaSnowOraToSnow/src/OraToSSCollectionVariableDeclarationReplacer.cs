@@ -95,7 +95,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 assign = Sql.LocalVariableAssignExpression(
                     Sql.AssignEqual(
-                        Sql.AssignOperator(AssignOperators.ASSIGN, default)
+                        Sql.AssignOperator(AssignOperators.ColonAssign, default)
                     ),
                     Sql.FunctionExpr(Sql.SingleNameExpr((SqlIdent)"OBJECT_CONSTRUCT"), null)
                 );

@@ -23,7 +23,7 @@ namespace Miberia.Snow.OraToSnow
             // ":=" in the source keeps an assignment operator, otherwise the DEFAULT form is
             // emitted, so the original spelling survives.
             var assignOperator = node.ExpressionDefault.AssingOrDefault.HasValue2 ?
-                Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Assign)) :
+                (ISqlColumnDefinitionOption)Sql.AssignEqual(Sql.AssignOperator(AssignOperators.ColonAssign)) :
                 Sql.AssignDefault();
             // Character-typed constants may hold a dynamic query, so the default expression may
             // come back transformed.
@@ -71,7 +71,7 @@ namespace Miberia.Snow.OraToSnow
                 // expression is returned untouched, avoiding a second transformation.
                 if (Decorations.WasAnalyzedForDynamicSql(ctx))
                 {
-                    DynamicSqlTransformationHelper<CollectDynamicOraInfoContext>.RegisterExecuteVariableInContext(executeVariableName, ctx);
+                    DynamicSqlTransformationHelper<CollectDynamicOraInfoContext>.RegisterExecuteVariableInContext(executeVariableName, ctx, true);
                     return expression;
                 }
                 var embeddedTransformer = new OraEmbeddedTransformer<OraToSnowContext>(ctx);

@@ -73,10 +73,10 @@ namespace Miberia.Snow.OraToSnow
 
             var decoratedCursorModes = OraDecorations.GetDecorationCursorColumnsToObjectConstruct(node, ctx.ItemInstance);
 
-            // Use in a cursor FOR loop (its columns read as an object) alone selects FOR-loop handling; fetching
-            // into variables does so only when the cursor has parameters.
-            if ((decoratedCursorModes & CursorUsages.Loop) != CursorUsages.None ||
-                ((decoratedCursorModes & CursorUsages.FetchVariable) != CursorUsages.None && ctx.ParameterSymbols.Count > 0))
+            // A cursor with parameters that is used in a cursor FOR loop or fetched into variables reads its
+            // columns as an object (sc_cursor_record): only then does the FOR loop rebind its record from it.
+            if (((decoratedCursorModes & CursorUsages.Loop) != CursorUsages.None ||
+                 (decoratedCursorModes & CursorUsages.FetchVariable) != CursorUsages.None) && ctx.ParameterSymbols.Count > 0)
             {
                 ctx.IsInCursorForLoop = true;
             }

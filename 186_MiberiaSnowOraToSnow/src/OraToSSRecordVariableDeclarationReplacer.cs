@@ -48,7 +48,7 @@ namespace Miberia.Snow.OraToSnow
         {
             // The default is an empty OBJECT_CONSTRUCT() unless the source already supplies one.
             var snowDataType = Sf.ObjectType();
-            var defaultValue = Sql.FunctionExpr(Sql.SingleNameExpr("OBJECT_CONSTRUCT"));
+            SqlExpr defaultValue = Sql.FunctionExpr(Sql.SingleNameExpr("OBJECT_CONSTRUCT"));
 
             // An explicit OBJECT_CONSTRUCT initializer is kept as written; any other initializer
             // is replaced by the default.
@@ -67,7 +67,7 @@ namespace Miberia.Snow.OraToSnow
                 defaultValue = OraBuiltInDescribeTypeCatalog.BuildDefaultsObjectConstruct(recordFields);
             }
 
-            var assignOperator = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Eq));
+            var assignOperator = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.ColonAssign));
             var assignExpr = Sql.LocalVariableAssignExpression(assignOperator, defaultValue);
 
             ((SqlTypeAttribute)node.DataType).MarkTransformation(ctx);

@@ -174,7 +174,7 @@ namespace Miberia.Snow.OraToSnow{
         private static ISqlDeclarationItem DeclareDbmsSqlHandle(OraPlVariableDeclaration node)
         {
             // The handle is declared without an initializer, even if the source had one.
-            var numberType = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.DecimalType));
+            var numberType = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Decimal));
             return Sql.LocalVariableDeclare(
                 node.VariablesNames,
                 Sql.DataTypeAttribute(numberType),
@@ -196,7 +196,7 @@ namespace Miberia.Snow.OraToSnow{
             var originalVariableDeclaration = ctx.OriginalNode as OraPlVariableDeclaration;
             if (originalVariableDeclaration == null ||
                 !(originalVariableDeclaration.DataType.Value is OraPlDataTypeAttributeRef dataTypeReference) ||
-                dataTypeReference.DataType?.Value is not (SqlType.VarcharType or SqlType.CharType) ||
+                dataTypeReference.DataType?.Value is not (SqlType.Varchar or SqlType.Char) ||
                 originalVariableDeclaration.VariablesNames.Names.Count != 1)
             {
                 return false;

@@ -27,7 +27,7 @@ public class OraBfileTypeReplacer : OraSingleReplaceAstDelegate<SqlSimpleDataTyp
   /// </summary>
   protected override bool IsApplicable(SqlSimpleDataType node, OraToSnowContext context)
   {
-    return node.Value == (SqlTypeAlias)Miberia.Ora.Sql.Ast.OraTypeAlias.Bfile && context.Parent is SqlColumnDefinition;
+    return node.Value == (SqlType)Miberia.Ora.Sql.Ast.OraTypeAlias.Bfile && context.Parent is SqlColumnDefinition;
   }
 
   protected override SqlSimpleDataType NewNode(SqlSimpleDataType node, OraToSnowContext ctx)

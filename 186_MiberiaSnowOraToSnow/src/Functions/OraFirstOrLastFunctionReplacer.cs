@@ -64,9 +64,9 @@ namespace Miberia.Snow.OraToSnow.Functions
             var sqlOver = Sql.OverExpression(
                 Sql.WindowNameOrSpecification(
                     Sql.WindowSpecification(
-                        windowName: null,
-                        partition: partitionClause,
-                        ordering: keepDenseRank.OrderBy,
+                        existingWindowName: null,
+                        partitionClause: partitionClause,
+                        orderByClause: keepDenseRank.OrderBy,
                         frameClause: BuildFrameClause(node))));
 
             // Argument list is shared with the source node, not copied.

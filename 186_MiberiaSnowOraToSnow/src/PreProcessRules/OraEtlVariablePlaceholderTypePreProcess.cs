@@ -63,7 +63,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
                         ? null
                         : AssessmentDecorations.GetEtlVariablePlaceholderExpressionType(
                             FunctionArgumentUtils.GetExpression(firstArg), ctx.ItemInstance);
-                    if (firstArgType is SqlType.SQL_INTEGER or SqlType.SQL_NUMERIC)
+                    if (firstArgType is SqlType.Integer or SqlType.Numeric)
                         return firstArgType;
                     break;
             }

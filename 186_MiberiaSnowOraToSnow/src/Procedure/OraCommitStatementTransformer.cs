@@ -24,7 +24,7 @@ namespace Miberia.Snow.OraToSnow.Procedure
         {
             // The nearest enclosing Oracle statement is converted as a whole; the bare commit node
             // is used only when there is none.
-            var foundStatement = context.GetParents().FirstOfType<OraStat>();
+            var foundStatement = context.GetParents().FirstOfType<OraStat>(context);
             
             result = OraToSnowTransformationUtils.TransformNodeToSnowAndAddJSStat(foundStatement ??(AnsiSql.AST.SqlCompound) node, context);
             return true;

@@ -19,7 +19,7 @@ namespace Miberia.Snow.OraToSnow.Procedure
         protected override ICompound DefaultValue => JSDefaults.DefaultStatement;
         protected override bool IsApplicable(SqlFlowInterruptionStatement delegator, OraToJsContext context)
         {
-            return delegator.Action.Kind == Exit;
+            return delegator.Action.Kind == Miberia.AnsiSql.AST.Keyword.Exit;
         }
 
         protected override bool Transform(SqlFlowInterruptionStatement node, ref PostfixResult postfixResult, OraToJsContext context, out ICompound result)

@@ -31,7 +31,7 @@ public class OraExceptionNameTransformer : OraBaseTransformAstDelegate<SqlName, 
 
         // Upper-cased without quotes so that, for example, no_data_found and NO_DATA_FOUND give
         // the same "NO_DATA_FOUND" label.
-        result = Js.Literal(node.GetName(NameFormat.ShortWithoutQuotes).ToUpper(), QuoteType.DoubleQuotes)
+        result = Js.Literal(node.GetName(NameFormat.ShortWithoutQuotes).ToUpper(), QuoteType.DoubleQuote)
             .AddOriginalComments(nodeComments);
         return true;
     }
