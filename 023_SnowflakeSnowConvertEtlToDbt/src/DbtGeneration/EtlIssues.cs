@@ -6,6 +6,10 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration;
 
 public static class EtlIssues
 {
+    public const IssueName PivotDynamicNotGenerated = IssueName.PivotUnpivotNotSupportedCases;
+    public const IssueName PivotToDbtNotSupported = IssueName.PivotUnpivotNotSupportedCases;
+    public const IssueName PivotPassThroughUnmatchedKeys = IssueName.SSISPivotPassThroughUnmatched;
+    public const IssueName CharacterMapOperationNotSupported = IssueName.SSISCharacterMapOperationNotSupported;
     public const IssueName ReusableTransformationUsedMultipleTimes = IssueName.InformaticaPcReusableTransformationDuplicated;
     public const IssueName ConceptNotSupported = IssueName.InformaticaPcFunctionNotConverted;
     public const IssueName FunctionConceptNeedsToBeDefined = IssueName.InformaticaPcPowerNegativeBaseNonIntegerExponent;

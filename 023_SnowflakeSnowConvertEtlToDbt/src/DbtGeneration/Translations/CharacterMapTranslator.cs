@@ -47,12 +47,12 @@ public class CharacterMapTranslator : BaseGenericTransformationTranslator<Charac
 
         SqlSelectBody selectBody = Sql.SelectBody(
             null,
-            selectColumns.ToSeq(),
-            [Sql.FromClause(true, Sql.Seq(Sql.TableOrQueryFactor(Sql.SimpleName(SourceDataName))))]);
+            selectColumns.ToArray(),
+            [Sql.FromClause(true, [Sql.TableOrQueryFactor(Sql.SimpleName(SourceDataName))])]);
 
         // The CTE list holds only the input CTE, so the final query has the form WITH <cte> SELECT
         // ... FROM it.
-        SqlWithCte queryBody = Sql.WithCte(Sql.Select(selectBody), null, Sql.Seq([cte]), null);
+        SqlWithCte queryBody = Sql.WithCte(Sql.Select(selectBody), null, (SqlWithElement[])[cte]);
 
         // Flag mappings with no auto-generated Snowflake counterpart keep their column unmapped,
         // so the unsupported operation is reported for manual review.
@@ -66,10 +66,7 @@ public class CharacterMapTranslator : BaseGenericTransformationTranslator<Charac
         }
 
         string modelName = ctx.GetModelName(transformation);
-        DbtArtifactMetadata metadata = new(
-            Schema: null, Materialization: null, Database: null, UniqueKey: null,
-            IncrementalStrategy: null, MergeExcludeColumns: null, Alias: null,
-            ValidFrom: null, ValidTo: null, TargetDatabase: null, NamingStrategy: null);
+        DbtArtifactMetadata metadata = new();
 
         return [
             new IntermediateQueryForDbt(queryBody, modelName, transformation, metadata)
@@ -97,16 +94,16 @@ public class CharacterMapTranslator : BaseGenericTransformationTranslator<Charac
                 continue;
             }
 
-            // When no source column is named, the column reads from itself. For example, a mapping
-            // for "name" with LOWER becomes LOWER(name) AS name.
-            string sourceName = mapping.SourceColumnName ?? mapping.ColumnName;
+            // When no source column is named (the configurator leaves it empty), the column reads
+            // from itself. For example, a mapping for "name" with LOWER becomes LOWER(name) AS name.
+            string sourceName = string.IsNullOrEmpty(mapping.SourceColumnName) ? mapping.ColumnName : mapping.SourceColumnName;
             string? functionName = GetFunctionName(mapping.MapFlags);
             if (functionName != null)
             {
                 SqlCompositeFunction converted = Sql.CompositeFunction(
                     Sql.SingleNameExpr(functionName),
                     Sql.ArgumentList(Sql.Argument(Sql.SingleNameExpr(sourceName))));
-                columns.Add(Sql.ExprAlias(converted, Sql.AsClause(Sql.SimpleName(col.Name), asKeyword: true)));
+                columns.Add(Sql.ExprAlias(converted, Sql.AsClause(Sql.SimpleName(col.Name), true)));
             }
             else
             {

@@ -39,13 +39,13 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             // Materialized as a view, with the row count stored by the pre-hook rather than by the
             // model itself.
             var dbtMetadata = new DbtArtifactMetadata(
-                MaterializationType: DbtModelMaterialization.View,
+                Materialization: DbtModelMaterialization.View,
                 PreHook: GetPreHookContents(transformation, ctx)
             );
 
             return
             [
-              new IntermediateQueryForDbt(query, modelName, transformation, dbtMetadata, PostHookDebugTableName: modelName),
+              new IntermediateQueryForDbt(query, modelName, transformation, dbtMetadata),
             ];
         }
 

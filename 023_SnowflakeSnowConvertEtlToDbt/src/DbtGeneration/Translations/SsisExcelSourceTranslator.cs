@@ -127,7 +127,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             }
 
             var modelName = ctx.GetModelName(transformation);
-            var metadata = new DbtArtifactMetadata(isSourceFlatFile: true);
+            var metadata = new DbtArtifactMetadata();
             var result = new StagingQueryForDbt(selectSql, modelName, transformation, metadata);
 
             // Reported after the model is built; it only adds assessment info and does not change

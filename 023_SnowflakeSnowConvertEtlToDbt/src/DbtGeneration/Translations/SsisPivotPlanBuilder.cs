@@ -68,7 +68,7 @@ public static class SsisPivotPlanBuilder
         ctes.Add(BuildPivotInputCte(plan, pivotSourceName, pivotInputName));
         var aggregate = BuildPivotAggregate(plan, pivotInputName);
         var withStatement = Sql.WithCte(aggregate, null, [.. ctes]);
-        result = Sql.CommonTableExpression(Sql.SimpleName(cteName), withStatement, IsColumnNamesExplicitlyDefined: true);
+        result = Sql.CommonTableExpression(Sql.SimpleName(cteName), withStatement);
         issues = plan.Issues;
         return true;
     }
@@ -314,7 +314,7 @@ public static class SsisPivotPlanBuilder
         }
 
         var fromClause = Sql.FromClause(
-            Whitespace: true,
+            true,
             [Sql.TableOrQueryFactor(Sql.SimpleName(sourceName))]);
         var groupByClause = Sql.GroupBy(groupingElements);
         return Sql.Select(
@@ -460,17 +460,17 @@ public static class SsisPivotPlanBuilder
     private static SqlOrderDirection[] BuildOrderBy(IReadOnlyList<OrderSpecifier> order) =>
         [.. order.Select(specifier =>
         {
-            var ascOrDescKeyword = Direction.Ascending;
-            var nullsOrderingKeyword = NullDirection.NullsFirst;
+            var ascOrDescKeyword = Direction.Asc;
+            var nullsOrderingKeyword = NullDirection.First;
             if (specifier.Direction == OrderDirection.Descending)
             {
-                ascOrDescKeyword = Direction.Descending;
-                nullsOrderingKeyword = NullDirection.NullsLast;
+                ascOrDescKeyword = Direction.Desc;
+                nullsOrderingKeyword = NullDirection.Last;
             }
             return Sql.OrderDirection(
                 Sql.SingleNameExpr(specifier.ColumnName!),
                 Sql.AscDescDirection(ascOrDescKeyword),
-                Sql.NullsFirstLast(NullsDirection: nullsOrderingKeyword));
+                Sql.NullsFirstLast(nullsOrderingKeyword));
         })];
 
     private static List<SqlExpr> BuildInputColumnReferences(PivotScriptingPlan plan) =>
@@ -482,10 +482,10 @@ public static class SsisPivotPlanBuilder
             null,
             columns.ToArray(),
             [Sql.FromClause(
-                Whitespace: true,
+                true,
                 [Sql.TableOrQueryFactor(Sql.SimpleName(sourceName))])]);
         var selectCte = Sql.Select(cteColumns, null, null, null);
-        return Sql.CommonTableExpression(Sql.SimpleName(cteName), selectCte, IsColumnNamesExplicitlyDefined: true);
+        return Sql.CommonTableExpression(Sql.SimpleName(cteName), selectCte);
     }
 
     private static SqlExpr Alias(SqlExpr expression, string alias) =>

@@ -21,7 +21,7 @@ public class SsisPivotTranslator : BaseGenericTransformationTranslator<SsisPivot
         {
             // Reported against the model name with the "Microsoft.Pivot" component id; no model
             // file is produced for this step.
-            ctx.AssessmentReportsServiceForContainer.RegisterEwi(ctx.GetModelName(transformation), EtlIssueName.PivotDynamicNotGenerated, "Microsoft.Pivot");
+            ctx.AssessmentReportsServiceForContainer.RegisterEwi(ctx.GetModelName(transformation), EtlIssues.PivotDynamicNotGenerated, "Microsoft.Pivot");
             return Array.Empty<ITranslationResult>();
         }
 
@@ -34,11 +34,11 @@ public class SsisPivotTranslator : BaseGenericTransformationTranslator<SsisPivot
 
         // FROM "{{ ref('<input>') }}"
         var sourceTable = Sql.TableOrQueryFactor(Sql.SimpleName(SourceDataName));
-        var fromClause = Sql.FromClause(true, sourceTable);
+        var fromClause = Sql.FromClause(true, [sourceTable]);
 
         // GROUP BY the non-aggregated columns
         var groupByOrdinals = pivotColumns
-            .Where(c => c.Role is PivotColumnRole.Outer or PivotColumnRole.SetKey)
+            .Where(c => c.Role is PivotColumnRole.Passthrough or PivotColumnRole.SetKey)
             .ToList();
 
         // FROM is always present; GROUP BY is appended only when the plan has Outer or SetKey
@@ -51,22 +51,22 @@ public class SsisPivotTranslator : BaseGenericTransformationTranslator<SsisPivot
             bodyClauses.Add(SsisPivotPlanBuilder.BuildDbtGroupByClause(groupByOrdinals));
         }
 
-        var selectBody = Sql.SelectBody(selectItems: selectColumns, bodyClauses: bodyClauses.ToArray());
+        var selectBody = Sql.SelectBody(null, selectColumns, bodyClauses.ToArray());
         var select = Sql.Select(selectBody);
 
         // Attach the input CTE to CompoundSelect
-        var query = Sql.WithCte((ISqlStatement)select, cteList: inputCte);
+        var query = Sql.WithCte(select, null, (SqlWithElement[])[inputCte]);
 
         // Pass-through of unmatched keys is not reproduced by the grouped query, so it is flagged
         // separately.
         if (transformation.PassThroughUnmatchedPivotKeys)
         {
-            query = ctx.AddIssueToElement(query, EtlIssueName.PivotPassThroughUnmatchedKeys);
+            query = ctx.AddIssueToElement(query, EtlIssues.PivotPassThroughUnmatchedKeys);
         }
 
         // Always attached, so every generated pivot model carries this issue even when the plan is
         // complete.
-        query = ctx.AddIssueToElement(query, EtlIssueName.PivotToDbtNotSupported);
+        query = ctx.AddIssueToElement(query, EtlIssues.PivotToDbtNotSupported);
 
         var modelName = ctx.GetModelName(transformation);
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
+using Snowflake.SnowConvert.EtlToDbt.Dbt;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;
@@ -44,22 +45,22 @@ public class SsisRecordsetDestinationTranslator : BaseGenericTransformationTrans
         // Source name and alias come from the base class and must match the CTE name produced by
         // CreateCteFromInput.
         var selectBody = Sql.SelectBody(
-            selectItems: columnExpressions.ToArray(),
-            bodyClauses:
+            null,
+            columnExpressions.ToArray(),
             [
                 Sql.FromClause(true,
-                    Sql.TableOrQueryFactor(Sql.SimpleName(SourceDataName),
-                        Sql.AsCorrelationName(true, Sql.SimpleName(SourceDataAlias)))),
+                    [Sql.TableOrQueryFactor(Sql.SimpleName(SourceDataName),
+                        [Sql.AsCorrelationName(true, Sql.SimpleName(SourceDataAlias))])]),
             ]);
 
         var select = Sql.Select(selectBody);
-        var query = Sql.WithCte(select, cteList: cte);
+        var query = Sql.WithCte(select, null, (SqlWithElement[])[cte]);
 
         // Step 3: Materialize the marts query as a table in the destination's schema,
         // using the destination's TableName as the relation name.
         var metadata = new DbtArtifactMetadata(
-            MaterializedType: DbtModelMaterialization.Table,
-            SchemaName: destination.SchemaName);
+            Materialization: DbtModelMaterialization.Table,
+            TargetSchema: destination.SchemaName);
 
         // The model name identifies the dbt model, while TableName passed below sets the relation
         // created in SchemaName.

@@ -69,9 +69,9 @@ public class SsisScriptComponentTranslator : BaseEtlElementTranslator
         var mainSelect = Sql.Select(
             Sql.SelectBody(null,
                 projectionItems.ToArray(),
-                Sql.FromClause(true,
-                    Sql.TableOrQueryFactor(Sql.SimpleName(SourceDataName), Sql.AsCorrelationName(true, Sql.SimpleName(SourceDataAlias)))
-                )
+                [Sql.FromClause(true,
+                    [Sql.TableOrQueryFactor(Sql.SimpleName(SourceDataName), [Sql.AsCorrelationName(true, Sql.SimpleName(SourceDataAlias))])]
+                )]
             )
         );
         if (untranslatedColumns.Count > 0)

@@ -15,7 +15,7 @@ public static class SsisUnpivotPlanBuilder
         // A pivot column without an explicit key uses its own column name as the key value.
         var keyGroups = transformation.PivotColumns
             .Select(column => new SsisUnpivotKeyGroup(
-                column.PivotKey ?? column.Column.Name,
+                column.SourceField ?? column.Column.Name,
                 [
                     new SsisUnpivotColumnMapping(
                         transformation.TargetValueColumnName,
@@ -29,7 +29,7 @@ public static class SsisUnpivotPlanBuilder
             transformation.KeyValueColumnName,
             [transformation.TargetValueColumnName],
             keyGroups,
-            useNativeUnpivot: true,
+            UseNativeUnpivot: true,
             transformation.HasValidConfiguration);
     }
 
@@ -39,7 +39,7 @@ public static class SsisUnpivotPlanBuilder
             .Select(group => new SsisUnpivotKeyGroup(
                 group.Key,
                 group.Value
-                    .Select(mapping => new SsisUnpivotColumnMapping(mapping.DestinationColumnName, mapping.Column))
+                    .Select(mapping => new SsisUnpivotColumnMapping(mapping.SourceField, mapping.Column))
                     .ToList()))
             .ToList();
 
@@ -50,7 +50,7 @@ public static class SsisUnpivotPlanBuilder
             transformation.KeyValueColumnName,
             transformation.DestinationColumnNames,
             keyGroups,
-            useNativeUnpivot: false,
+            UseNativeUnpivot: false,
             transformation.HasValidConfiguration);
     }
 
@@ -167,14 +167,14 @@ public static class SsisUnpivotPlanBuilder
             .ToArray();
 
         var unpivot = Sql.UnpivotOperation(
-            keyword: Sql.PivotUnpivotKeyword(PivotUnpivotKeywords.UNPIVOT),
-            columnName: Name(destinationColumnName),
-            forClause: Sql.PivotForClause(
+            pivotUnpivot: Sql.PivotUnpivotKeyword(PivotUnpivotKeywords.Unpivot),
+            unpivotedColumns: Name(destinationColumnName),
+            @for: Sql.PivotForClause(
                 Sql.PivotSingleColumn(Name(plan.KeyValueColumnName)),
                 Sql.PivotInClause(Sql.PivotInItemSequence(inItems))));
 
         var tableReference = Sql.PivotUnpivotTableReference(
-            table: Sql.TableOrQueryFactor(Name(sourceName)),
+            tableReference: Sql.TableOrQueryFactor(Name(sourceName)),
             pivotUnpivot: unpivot);
 
         // Single is safe only after IsValidPlan confirmed the destination name appears once among

@@ -15,7 +15,7 @@ public class UnpivotWithMultipleTargetColumnsTranslator : BaseGenericTransformat
         var initialCte = CreateCteFromInput(transformation, ctx);
         // The input is wrapped in a single CTE so the unpivot query only ever refers to
         // SourceDataName.
-        var unpivotNotQuery = Sql.WithCte(SsisUnpivotPlanBuilder.BuildQuery(unpivotPlan, SourceDataName), ctes: [initialCte]);
+        var unpivotNotQuery = Sql.WithCte(SsisUnpivotPlanBuilder.BuildQuery(unpivotPlan, SourceDataName), cTEs: (SqlWithElement[])[initialCte]);
         var modelName = ctx.GetModelName(transformation);
 
         return

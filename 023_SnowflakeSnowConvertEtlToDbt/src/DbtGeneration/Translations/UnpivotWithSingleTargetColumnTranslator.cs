@@ -26,7 +26,7 @@ public class UnpivotWithSingleTargetColumnTranslator
         var unpivotQuery = SsisUnpivotPlanBuilder.BuildQuery(plan, SourceDataName);
         // The unpivot query reads from SourceDataName, so the input CTE must be attached here or
         // the name would not resolve.
-        var selectWithCte = Sql.WithCte(unpivotQuery, commonTableExpressions: new[] { cteFromInput });
+        var selectWithCte = Sql.WithCte(unpivotQuery, cTEs: new SqlWithElement[] { cteFromInput });
 
         var modelName = ctx.GetModelName(transformation);
         return new ITranslationResult[] {

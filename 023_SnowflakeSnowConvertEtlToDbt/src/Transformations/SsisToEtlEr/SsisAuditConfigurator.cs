@@ -60,7 +60,7 @@ public class SsisAuditConfigurator : BaseSsisConfigurator,
         var transformation = new ExpressionTransformation();
 
         SetupDefaultProperties(audit, transformation);
-        FillColumns(audit, transformation, context, forceCreate: true, stopForceCreateColumns: true, childrenInputColumnDependency: true);
+        FillColumns(audit, transformation, context, true, true, true);
 
         // Only items backed by a System variable produce references. Distinct keeps one reference
         // per variable even when several columns select the same item.

@@ -35,7 +35,7 @@ public class SsisCacheTransformConfigurator : BaseSsisConfigurator,
         SetupDefaultProperties(source, transformation);
 
         // Cache Transform is a passthrough — columns from external cache are preserved as-is
-        FillColumns(source, transformation, context, forceCreate: true, stopForceCreateColumns: true, childrenInputColumnDependency: true);
+        FillColumns(source, transformation, context, true, true, true);
 
         // Parse TreatDuplicateKeysAsError setting
         var dupKeysProp = source.Properties?.FirstOrDefault(p =>

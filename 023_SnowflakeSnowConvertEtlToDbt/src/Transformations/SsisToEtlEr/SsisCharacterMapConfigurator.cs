@@ -24,9 +24,9 @@ public class SsisCharacterMapConfigurator : BaseSsisConfigurator,
     private const string MapFlagsPropertyName = "MapFlags";
 
     /// <summary>
-    /// Property name for InputColumnLineageId on output columns (used for new column mappings)
+    /// Property name for InputColumnLineageID on output columns (used for new column mappings)
     /// </summary>
-    private const string InputColumnLineageIdPropertyName = "InputColumnLineageId";
+    private const string InputColumnLineageIdPropertyName = "InputColumnLineageID";
 
     public bool IsApplicable(DtsxComponent component, SsisProjectionContext context)
     {
@@ -45,7 +45,7 @@ public class SsisCharacterMapConfigurator : BaseSsisConfigurator,
         var transformation = new CharacterMapTransformation();
         SetupDefaultProperties(instance, transformation);
         // Character map typically operates on all columns
-        FillColumns(instance, transformation, context, propagateInputColumns: true, true, false);
+        FillColumns(instance, transformation, context, true, true, false);
         
         // Parse character map-specific properties from the component
         ParseInPlaceMappings(instance, transformation);
@@ -106,7 +106,7 @@ public class SsisCharacterMapConfigurator : BaseSsisConfigurator,
         {
             // Error outputs reuse column names but carry no character mapping, so they are left
             // out.
-            if (output.IsErrorOut) continue;
+            if ((bool)output.IsErrorOut) continue;
             
             if (output.OutputColumns.HasValue)
             {

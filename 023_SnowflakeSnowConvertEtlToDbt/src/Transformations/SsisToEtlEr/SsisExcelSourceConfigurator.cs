@@ -55,7 +55,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr
             transformation.PackageName = SsisNameUtilities.PackageNameFromComponentRefId(transformation.Id);
             transformation.PackagePath = context.InputFileName;
             ExtractExcelProperties(source, transformation, context);
-            ProcessOutputColumns(source, transformation, context);
+            ProcessOutputColumns(source, transformation, context, true, true);
 
             return transformation;
         }

@@ -44,7 +44,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr
             SetupDefaultProperties(instance, transformation);
 
             // Set up input/output columns first so we can use the lineage-to-name map
-            FillColumns(instance, transformation, context, fillOutputs: true, fillInputs: true, fillErrorOutputs: false);
+            FillColumns(instance, transformation, context, true, true, true);
 
             // Build lineage-to-name map from all input columns
             var lineageToName = BuildLineageToNameMap(instance);
@@ -59,7 +59,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr
             transformation.DeclaredInputOrder = ParseDeclaredInputOrder(instance, context);
 
             // Parse output columns with role detection using the lookup map
-            var (columns, pivotColumns) = ParseOutputColumns(instance, lineageToName);
+            var (columns, pivotColumns) = ParseOutputColumns(instance, lineageToName, context);
             transformation.OutputColumns = columns;
             transformation.PivotColumns = pivotColumns;
             // Defaults to false when the property is absent; only a case-insensitive "true" turns
@@ -130,14 +130,18 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr
         /// Uses the lineageToName map to resolve SourceColumn lineage IDs to actual column names.
         /// </summary>
         private static (List<Column> columns, IReadOnlyList<PivotOutputColumn> pivotColumns) ParseOutputColumns(
-            DtsxComponent component, Dictionary<string, string> lineageToName)
+            DtsxComponent component, Dictionary<string, string> lineageToName, SsisProjectionContext context)
         {
             var columns = new List<Column>();
             var pivotColumns = new List<PivotOutputColumn>();
 
             foreach (var outputColumn in GetAllOutputColumns(component))
             {
-                string name = EtlNameUtilities.SanitizeIdentifier(outputColumn.Name.Value?.Value.AsString());
+                // An output colliding with an upstream column is read downstream under its resolved
+                // name ("Pivot.Column"), as FillColumns registered it.
+                string name = context.GetResolvedColumnName(
+                    EtlNameUtilities.SanitizeIdentifier(outputColumn.Name.Value?.Value.AsString()),
+                    outputColumn.LineageId.Value?.AsString() ?? string.Empty);
                 // Missing data type falls back to "wstr"; missing or unparsable precision and
                 // scale become 0 because TryParse leaves 0 on failure.
                 string dataType = outputColumn.DataType.Value?.Value.AsString() ?? "wstr";
@@ -157,7 +161,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr
                 if (!string.IsNullOrEmpty(pivotKeyValue))
                 {
                     // Output column with a PivotKeyValue is a pivoted output column
-                    role = PivotColumnRole.PivotValue;
+                    role = PivotColumnRole.Pivoted;
                 }
                 else
                 {
@@ -240,7 +244,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr
             // The error output port also has SortKeyPosition set to 0 on all columns.
             var sortedOutput = upstreamComponents[0]
                 .Outputs
-                .FirstOrDefault(output => !output.IsErrorOut && output.IsSorted.HasValue
+                .FirstOrDefault(output => !(bool)output.IsErrorOut && output.IsSorted.HasValue
                     && bool.TryParse(output.IsSorted.Value.Value.AsString(), out var isSorted) && isSorted);
 
             // Covers both no sorted output found and a sorted output with no column list.
@@ -363,7 +367,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr
                 {
                     var pivotUsage = GetInputColumnIntProperty(inputColumn, PivotUsagePropertyName);
                     // Missing or unparsable PivotUsage is not 0, so it counts as SetKey.
-                    return pivotUsage == 0 ? PivotColumnRole.Ignored : PivotColumnRole.SetKey;
+                    return pivotUsage == 0 ? PivotColumnRole.Passthrough : PivotColumnRole.SetKey;
                 }
             }
 
@@ -465,7 +469,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr
         private static IEnumerable<DtsxOutputColumn> GetAllOutputColumns(DtsxComponent component)
         {
             return component.Outputs
-                .Where(o => !o.IsErrorOut && o.OutputColumns is { HasValue: true })
+                .Where(o => !(bool)o.IsErrorOut && o.OutputColumns is { HasValue: true })
                 .SelectMany(o => o.OutputColumns.Value.Columns);
         }
 

@@ -39,7 +39,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr
             SetupDefaultProperties(source, transformation);
             // Error outputs are included here, unlike the pivot, so error-port columns appear in
             // the model.
-            FillColumns(source, transformation, context, fillOutputs: true, fillInputs: true, fillErrorOutputs: true);
+            FillColumns(source, transformation, context, true, true, true);
 
             return transformation;
         }

@@ -53,7 +53,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr
             SetupDefaultProperties(source, transformation);
             // Columns are filled before parsing so the transformation carries its inputs and
             // outputs even when the source code yields no assignments.
-            FillColumns(source, transformation, context, fillOutputs: true, fillInputs: true, fillErrorOutputs: true);
+            FillColumns(source, transformation, context, true, true, true);
 
             var sourceCode = source.Properties
                 .FirstOrDefault(property => string.Equals(

@@ -36,9 +36,8 @@ public class SsisUnpivotMultiTargetColumnConfigurator : SsisUnpivotConfiguratorB
             source,
             result,
             context,
-            useInputColumns: true,
-            useOutputColumns: true,
-            isUnpivotWithCommaAsSeparator: true
+            fillInputColumns: true,
+            fillOutputColumns: true
         );
 
         result.OutputColumns = source.Outputs

@@ -35,9 +35,8 @@ public class SsisUnpivotOneTargetColumnConfigurator : SsisUnpivotConfiguratorBas
             source,
             result,
             context,
-            useInputColumns: true,
-            useOutputColumns: true,
-            isUnpivotWithCommaAsSeparator: true
+            fillInputColumns: true,
+            fillOutputColumns: true
         );
 
         string destinationColumnName = null;
