@@ -3,7 +3,7 @@
 // role, warehouse, database, schema), answers the session statements and functions itself (USE ..., ALTER
 // SESSION, CURRENT_xxx(), SHOW ..., DESCRIBE DATABASE/SCHEMA, CREATE DATABASE, EXPLAIN USING) from the session
 // and PostgreSQL's catalog, and hands every other statement to PostgreSQL as given, with the few Snowflake
-// forms PostgreSQL spells otherwise written its way (CREATE OR REPLACE TABLE, COMMENT = '...', CURRENT_TIMESTAMP(),
+// forms PostgreSQL spells otherwise written its way (CREATE OR REPLACE TABLE, COMMENT = '...', NUMBER, CURRENT_TIMESTAMP(),
 // ? and :n placeholders, CREATE/DROP SCHEMA named with its database). A Snowflake database is a PostgreSQL
 // database, a schema a PostgreSQL schema; names fold as in Snowflake (unquoted: upper case in the session, lower
 // case in PostgreSQL).
@@ -33,6 +33,7 @@ internal sealed class Session : IDisposable
     private static readonly Regex SessionFunction = new(
         @"\b(?<name>CURRENT_(?:ACCOUNT|ACCOUNT_NAME|ORGANIZATION_NAME|REGION|ROLE|AVAILABLE_ROLES|SECONDARY_ROLES|WAREHOUSE|DATABASE|SCHEMA|USER|VERSION|TRANSACTION|SESSION|CLIENT)|LAST_QUERY_ID)\s*\(\s*\)", Options);
     private static readonly Regex NowFunction = new(@"\b(?<name>CURRENT_TIMESTAMP|CURRENT_DATE|CURRENT_TIME|LOCALTIMESTAMP|LOCALTIME)\s*\(\s*\)", Options);
+    private static readonly Regex NumberType = new(@"\bNUMBER\b", Options);
     // Snowflake lets a select list end with a comma.
     private static readonly Regex TrailingComma = new(@",(?=\s*FROM\b)", Options);
     private static readonly Regex Placeholder = new(@"(?<!:):(?<n>\d+)\b|\?", Options);
@@ -243,6 +244,7 @@ internal sealed class Session : IDisposable
             {
                 piece = SessionFunction.Replace(piece, m => SessionValue(m.Groups["name"].Value));
                 piece = NowFunction.Replace(piece, m => m.Groups["name"].Value);
+                piece = NumberType.Replace(piece, "NUMERIC");
                 piece = TrailingComma.Replace(piece, string.Empty);
                 return Placeholder.Replace(piece, m =>
                 {

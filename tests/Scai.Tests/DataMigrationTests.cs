@@ -29,6 +29,7 @@ public sealed class DataMigrationTests
         Assert.Matches(@"│ DEW\s+│ ⚠ Data Exchange Worker config", migrate.Output);
         Assert.Equal("3|2", Psql(postgres, "demo", "SELECT (SELECT count(*) FROM customers) || '|' || (SELECT count(*) FROM orders)"));
         Assert.True(validate.ExitCode == 0, validate.ToString());
+        Assert.Matches(@"Source Platform\s+│ postgresql ", validate.Output);
         Assert.Matches(@"orders\s+│ Valid ", validate.Output);
         Assert.Contains("1 table(s) failed validation (orders: failed checks: Metrics, Rows)", revalidate.Output);
     }

@@ -82,12 +82,12 @@ def migrate_schema(conn):
 
 def table_tasks(config):
     """One task per table of a workflow configuration: the source and the target (defaults filled in)."""
-    if "source_platform" in config:  # a data validation workflow
+    if "sourcePlatform" in config:  # a data validation workflow
         for table in config.get("tables") or []:
-            database, schema, name = ([None, None] + table["fully_qualified_name"].split("."))[-3:]
-            target = {"databaseName": (config.get("database_mappings") or {}).get(database) or config.get("target_database") or database,
-                      "schemaName": (config.get("schema_mappings") or {}).get(schema) or schema,
-                      "tableName": table.get("target_name") or name}
+            database, schema, name = ([None, None] + table["fullyQualifiedName"].split("."))[-3:]
+            target = {"databaseName": (config.get("databaseMappings") or {}).get(database) or config.get("targetDatabase") or database,
+                      "schemaName": (config.get("schemaMappings") or {}).get(schema) or schema,
+                      "tableName": table.get("targetName") or name}
             yield name, {"kind": "validate", "source": {"databaseName": database, "schemaName": schema, "tableName": name},
                          "target": target}
         return
@@ -105,8 +105,8 @@ def config_errors(config):
     """What keeps a workflow configuration from running, one message per mistake."""
     if not isinstance(config, dict) or not config.get("tables"):
         return ["the configuration names no tables (tables: is missing or empty)"]
-    if "source_platform" in config:
-        return [f"tables[{i}]: fully_qualified_name is missing" for i, t in enumerate(config["tables"])
-                if not (t or {}).get("fully_qualified_name")]
+    if "sourcePlatform" in config:
+        return [f"tables[{i}]: fullyQualifiedName is missing" for i, t in enumerate(config["tables"])
+                if not (t or {}).get("fullyQualifiedName")]
     return [f"tables[{i}]: source.tableName is missing" for i, t in enumerate(config["tables"])
             if not ((t or {}).get("source") or {}).get("tableName")]
