@@ -99,7 +99,7 @@ public static class FromlessCrossApplyScalarInliner
             }
 
             projected.Add(TSqlIdentifierName.Undelimit(aliased.GetAliasName()));
-            if (subQuery.GetDecorationIsSafeCorrelatedScalarAggregate(ctx.ItemInstance))
+            if (Decorations.GetDecorationIsSafeCorrelatedScalarAggregate(subQuery, ctx.ItemInstance))
             {
                 hasCorrelatedAggregate = true;
             }
@@ -275,7 +275,7 @@ public static class FromlessCrossApplyScalarInliner
                     // position in the FROM list.
                     tables.Add(ReferenceEquals(table, joined) ? left : table);
                 }
-                clauses.Add(from.Copy(default, Zenletia.Common.AST.Sequence.Create(tables, (SqlComma?)null), ctx));
+                clauses.Add(from.Copy(default, Zenletia.Common.AST.Sequence.Create<SqlFromElement, SqlComma>(tables), ctx));
             }
             else
             {

@@ -107,7 +107,7 @@ public class TSqlCastSpecificationDateReplacer : TSqlSingleReplaceAstDelegate<Sq
     return node.Target is SqlCastTargetType target
       && target.TypeTarget is SqlDateTimeType typeTarget
       && typeTarget.DateTime is TSqlDateTimes dateTime
-      && dateTime.Alias.Kind is not (Keyword.TIMESTAMP or Keyword.DATETIMEOFFSET);
+      && dateTime.Alias.Kind is not (Miberia.Transact.Sql.Ast.Keyword.Timestamp or Miberia.Transact.Sql.Ast.Keyword.Datetimeoffset);
   }
 
   /// <inheritdoc/>
@@ -123,7 +123,7 @@ public class TSqlCastSpecificationDateReplacer : TSqlSingleReplaceAstDelegate<Sq
     if (string.IsNullOrEmpty(name)) return node;
     // GETDATE() maps to CURRENT_DATE only for a DATE target; other targets fall through to the
     // mapping.
-    if (TSqlDateCastShape.IsGetDateOperand(node) && sqlType.DateTime.Value == Keyword.DATE)
+    if (TSqlDateCastShape.IsGetDateOperand(node) && sqlType.DateTime.Value == SqlType.Date)
     {
       var currentDate = Sql.FunctionExpr(Sql.SingleNameExpr(CurrentDateFunction), null);
       EwiProcessor!.AddEwiDecoration(
@@ -132,7 +132,7 @@ public class TSqlCastSpecificationDateReplacer : TSqlSingleReplaceAstDelegate<Sq
     }
 
     // Targets other than DATE are looked up by name in equivalenceMapping.
-    return sqlType.DateTime.Value == Keyword.DATE
+    return sqlType.DateTime.Value == SqlType.Date
       ? NewDateConversion(node, ctx)
       : NewConversionCall(node, equivalenceMapping[name]);
   }
@@ -176,16 +176,16 @@ public class TSqlCastSpecificationDateReplacer : TSqlSingleReplaceAstDelegate<Sq
 
     // The same operand node is embedded in every probe, so its expression is rendered several
     // times in the output.
-    var operand = new SqlArgument(node.CastOperand.Operand, null, null);
+    var operand = Sql.Argument(node.CastOperand.Operand.Value1);
     var text = VarcharArgument(operand);
     // COALESCE keeps the first non-null probe, so the order sets precedence. Packed eight digits
     // win; each later probe yields NULL unless the text has its own shape.
     var candidates = new List<SqlArgumentBase>
     {
-      new SqlArgument(NewTryToDate(text, PackedDateFormat), null, null),
-      new SqlArgument(NewShortYearProbe(operand), null, null),
-      new SqlArgument(NewFourDigitYear(operand), null, null),
-      new SqlArgument(NewDelimitedDate(operand), null, null),
+      Sql.Argument(NewTryToDate(text, PackedDateFormat)),
+      Sql.Argument(NewShortYearProbe(operand)),
+      Sql.Argument(NewFourDigitYear(operand)),
+      Sql.Argument(NewDelimitedDate(operand)),
     };
     // The cast's own parentheses are reused, so the COALESCE keeps the source's surrounding
     // tokens.
@@ -204,7 +204,7 @@ public class TSqlCastSpecificationDateReplacer : TSqlSingleReplaceAstDelegate<Sq
   {
     var arguments = new List<SqlArgumentBase>
     {
-      new SqlArgument(node.CastOperand!.Operand, null, null),
+      Sql.Argument(node.CastOperand!.Operand.Value1),
     };
     return Sql.FunctionExpr(
       Sql.SingleNameExpr(functionName),
@@ -274,12 +274,12 @@ public class TSqlCastSpecificationDateReplacer : TSqlSingleReplaceAstDelegate<Sq
 
     var finalArguments = new List<SqlArgumentBase>
     {
-      new SqlArgument(expr, null, null),
+      Sql.Argument(expr),
     };
     // Without a packed format, TO_DATE gets a single argument and uses Snowflake's default
     // formats.
     if (packedFormat is not null)
-      finalArguments.Add(new SqlArgument(Sql.LiteralExpr(packedFormat), null, null));
+      finalArguments.Add(Sql.Argument(Sql.LiteralExpr(packedFormat)));
 
     return Sql.FunctionExpr(
       Sql.SingleNameExpr("TO_DATE"),

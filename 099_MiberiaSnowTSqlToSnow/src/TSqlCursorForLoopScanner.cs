@@ -428,7 +428,7 @@ public static class TSqlCursorForLoopScanner
       .Any(node => node switch
       {
         SqlGoto => true,
-        SqlFlowInterruptionStatement { Action.Kind: Keyword.BREAK } interruption
+        SqlFlowInterruptionStatement { Action.Kind: Miberia.AnsiSql.AST.Keyword.Break } interruption
           => !ReferenceEquals(interruption, exitGuardBreak),
         _ => false,
       });
@@ -463,7 +463,7 @@ public static class TSqlCursorForLoopScanner
       return false;
     }
 
-    if (!IsUnlabeledFlowInterruption(ifStatement.Statements[0], Keyword.BREAK))
+    if (!IsUnlabeledFlowInterruption(ifStatement.Statements[0], Miberia.AnsiSql.AST.Keyword.Break))
     {
       return false;
     }
@@ -479,7 +479,7 @@ public static class TSqlCursorForLoopScanner
       || IsLiteralText(comparison.Left, "0") && IsFetchStatusReference(comparison.Right);
   }
 
-  private static bool IsUnlabeledFlowInterruption(ISqlStatement statement, Keyword action) =>
+  private static bool IsUnlabeledFlowInterruption(ISqlStatement statement, Miberia.AnsiSql.AST.Keyword action) =>
     Unwrap(statement) is SqlFlowInterruptionStatement interruption
     && interruption.Action.Kind == action
     && !interruption.LabelName.HasValue
@@ -1200,7 +1200,7 @@ public static class TSqlCursorForLoopScanner
           // with no condition.
           if (index + 1 < statements.Count
               && IsSameCursor(GetCursorNameFromFetch(fetch), cursorName)
-              && IsUnlabeledFlowInterruption(statements[index + 1], Keyword.CONTINUE))
+              && IsUnlabeledFlowInterruption(statements[index + 1], Miberia.AnsiSql.AST.Keyword.Continue))
           {
             found.Add(fetch);
           }

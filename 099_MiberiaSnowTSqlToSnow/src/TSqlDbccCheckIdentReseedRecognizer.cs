@@ -64,7 +64,7 @@ public static class TSqlDbccCheckIdentReseedRecognizer
         }
         else if (value is ISqlLiteral literal)
         {
-            tableName = literal.GetLiteral(LiteralFormat.NoLiteralFormat);
+            tableName = literal.GetLiteral(LiteralFormat.Unquoted);
         }
 
         // Blank names are rejected so the builder never works from an empty table name.

@@ -64,12 +64,12 @@ public class TSqlDeleteReplacer : TSqlTopLevelQueryReplaceAstDelegate<TSqlDelete
     protected override bool ReplaceTopLevel(TSqlDelete node, TSqlToSnowContext ctx, ref DeleteContextStruct localCtx, out SqlCompound result)
     {
         bool bResult = deleteStatementReplacer.ReplaceScope(node, ctx, ref localCtx, out result
-            , defaultSchema: ctx.SymbolResolver?.DefaultSchema);
+            , appliedSchema: ctx.SymbolResolver?.DefaultSchema);
 
         // The target name comes from the node before replacement so diagnostics refer to the
         // source table.
         var sourceTargetName = GetSourceTargetName((ctx as Zenletia.Common.Tools.ReplaceState)?.OriginalNode as TSqlDelete);
-        result.CarryOverReferenceDiagnostic(sourceTargetName, EwiProcessor, ctx);
+        TSqlTableTypeReferenceReporting.CarryOverReferenceDiagnostic(result, sourceTargetName, EwiProcessor, ctx);
         tableTypeVariableLowering?.ReportRefusedReference(result, sourceTargetName, EwiProcessor, ctx);
 
         if (localCtx.ContainsFullJoin)
@@ -144,7 +144,7 @@ public class TSqlDeleteReplacer : TSqlTopLevelQueryReplaceAstDelegate<TSqlDelete
         {
             // The key filter replaces the WHERE clause; it is given the original condition to
             // build from.
-            result = sfDelete.Copy(where: Sql.WhereClause(filter), copyTracker: ctx);
+            result = sfDelete.Copy(where: Sql.WhereClause(filter), trackerTokenSource: ctx);
         }
     }
 

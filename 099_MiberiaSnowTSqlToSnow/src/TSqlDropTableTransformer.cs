@@ -55,9 +55,9 @@ namespace Miberia.Snow.TSqlToSnow
                     ctx);
             }
 
-            // Marked as not succeeded and without assessment even after emitting replacements, so
+            // Marked Ignored (without assessment) even after emitting replacements, so
             // reports do not count the drop as fully converted.
-            node.MarkTransformation(ctx, status: AssessmentStatus.WithoutAssessment, notSucceeded: true);
+            node.MarkTransformation(ctx, status: AssessmentStatus.Ignored);
         }
     }
 }

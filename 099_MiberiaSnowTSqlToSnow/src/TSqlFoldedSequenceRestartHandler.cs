@@ -34,7 +34,7 @@ namespace Miberia.Snow.TSqlToSnow
             if (ctx.OriginalNode is TSqlsStat originalStatement
                 && originalStatement.Statement is IScriptTopLevelElement foldedStatement)
             {
-                foldedStatement.MarkTransformation(ctx, AssessmentStatus.Unneeded, markAsManual: true);
+                foldedStatement.MarkTransformation(ctx, AssessmentStatus.NonRelevant);
             }
 
             // An empty array removes the statement from the output.

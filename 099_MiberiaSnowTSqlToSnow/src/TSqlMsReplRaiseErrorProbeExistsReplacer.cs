@@ -40,7 +40,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             // The replacement is recorded as carrying no assessment issue, so the dropped catalog
             // query raises no finding.
-            ctx.OriginalNode.MarkTransformation( ctx, AssessmentStatus.NoIssue, true, true );
+            ctx.OriginalNode.MarkTransformation( ctx, AssessmentStatus.Migrated, true, true );
             return Sql.LiteralExpr( Sql.Literal( LiteralValue.True, default ) );
         }
     }

@@ -148,7 +148,7 @@ public static class TSqlObjectIdArgument
         return expression switch
         {
             SqlLiteralExpr literal => literal.Literal.Text,
-            SqlNLiteralExpr literal => literal.GetLiteral(LiteralFormat.Original),
+            SqlNLiteralExpr literal => literal.GetLiteral(LiteralFormat.Raw),
             SqlSingleNameExpr single => single.Name.Text,
             _ => string.Empty,
         };

@@ -70,7 +70,7 @@ namespace Miberia.Snow.TSqlToSnow
                 ctx,
                 IssueName.OpenRowsetBulkSingleLob,
                 CommentPos.Right,
-                path.GetLiteral(LiteralFormat.Smart),
+                path.GetLiteral(LiteralFormat.Raw),
                 GetStageEncoding(node));
             return factor;
         }
@@ -116,7 +116,7 @@ namespace Miberia.Snow.TSqlToSnow
         private static bool TryGetFileName(SqlLiteralExpr path, out string fileName)
         {
             fileName = string.Empty;
-            var literal = path.GetLiteral(LiteralFormat.Smart);
+            var literal = path.GetLiteral(LiteralFormat.Raw);
             // The smart form must be a quoted string literal; variables and other expressions fail
             // here.
             if (literal.Length < 2 || literal[0] != '\'' || literal[^1] != '\'')

@@ -50,7 +50,7 @@ namespace Miberia.Snow.TSqlToSnow
                         Variable: ISqlName variable,
                         Operator: not null and var compound
                     } assignment ||
-                    compound.Kind != Operator.PlusEqual)
+                    compound.Kind != Miberia.Transact.Sql.Ast.Operator.AddAssignment)
                 {
                     continue;
                 }

@@ -45,7 +45,7 @@ namespace Miberia.Snow.TSqlToSnow
                 if (selectColumn is not TSqlLocalVariableAssignExpression
                     {
                         Variable: ISqlName variable,
-                        Operator: null or { Kind: Operator.Equals }
+                        Operator: null or { Kind: Miberia.Transact.Sql.Ast.Operator.Assignment }
                     } arm ||
                     variable.GetName(NameFormat.CaseInsensitive).TrimStart(new[] { '@', ':' }) is not { Length: > 0 } variableKey)
                     continue;

@@ -139,14 +139,14 @@ namespace Miberia.Snow.TSqlToSnow
                     continue;
                 }
 
-                columns.Add(ExprAlias(column, AsClause(SimpleName(aliases[index]), true)));
+                columns.Add(Sql.ExprAlias(column, Sql.AsClause(Sql.SimpleName(aliases[index]), true)));
             }
 
             return result.Copy(
                 startOptions: null,
-                columns: columns,
+                columns: (Sequence<SqlExpr, SqlComma>)columns,
                 selectBodyClauses: (Sequence<SqlSelectBodyClause>)null,
-                tokenSource: ctx);
+                trackerTokenSource: ctx);
         }
 
         /// <summary>
@@ -161,21 +161,21 @@ namespace Miberia.Snow.TSqlToSnow
             var columns = new List<SqlExpr>(result.Columns);
             for (var index = 0; index + 1 < keyColumns.Count; index += 2)
             {
-                var keyName = SingleNameExpr(keyColumns[index + 1]);
+                var keyName = Sql.SingleNameExpr(keyColumns[index + 1]);
                 if (keyColumns[index].Length == 0)
                 {
                     columns.Add(keyName);
                     continue;
                 }
 
-                columns.Add(QualifiedNameExpr(SingleNameExpr(keyColumns[index]), keyName));
+                columns.Add(Sql.QualifiedNameExpr(Sql.SingleNameExpr(keyColumns[index]), keyName));
             }
 
             return result.Copy(
                 startOptions: null,
-                columns: columns,
+                columns: (Sequence<SqlExpr, SqlComma>)columns,
                 selectBodyClauses: (Sequence<SqlSelectBodyClause>)null,
-                tokenSource: ctx);
+                trackerTokenSource: ctx);
         }
 
         private static TSqlSelectBody RewriteCursorProjection(
@@ -199,17 +199,17 @@ namespace Miberia.Snow.TSqlToSnow
             for (var index = 0; index < result.Columns.Count; index++)
             {
                 var column = result.Columns[index];
-                var alias = AsClause(SimpleName(aliases[index]), true);
+                var alias = Sql.AsClause(Sql.SimpleName(aliases[index]), true);
                 if (column is SqlExprAlias exprAlias)
                 {
                     columns.Add(exprAlias.Copy(
                         expr: null,
                         alias: Option.New(alias),
-                        tokenSource: ctx));
+                        trackerTokenSource: ctx));
                     continue;
                 }
 
-                columns.Add(ExprAlias(column, alias));
+                columns.Add(Sql.ExprAlias(column, alias));
             }
 
             var clauses = new List<SqlSelectBodyClause>(result.SelectBodyClauses.Count);
@@ -233,7 +233,7 @@ namespace Miberia.Snow.TSqlToSnow
                 startOptions: null,
                 columns: columns,
                 selectBodyClauses: clauses,
-                tokenSource: ctx);
+                trackerTokenSource: ctx);
         }
 
         /// <summary>
@@ -339,8 +339,8 @@ namespace Miberia.Snow.TSqlToSnow
                             || projectedSourceNameOrdinals.TryGetValue(name, out ordinal))
                         {
                             columns.Add(direction.Copy(
-                                expr: SingleNameExpr(aliases[ordinal]),
-                                tokenSource: ctx));
+                                expr: Sql.SingleNameExpr(aliases[ordinal]),
+                                trackerTokenSource: ctx));
                             continue;
                         }
                     }
@@ -353,17 +353,17 @@ namespace Miberia.Snow.TSqlToSnow
             // its own overload to keep them.
             if (orderBy is TSqlOrderBy tsqlOrderBy)
             {
-                return tsqlOrderBy.Copy(columns, tokenSource: ctx);
+                return tsqlOrderBy.Copy(columns, trackerTokenSource: ctx);
             }
 
             return orderBy.Copy(
                 columns: columns,
-                tokenSource: ctx);
+                trackerTokenSource: ctx);
         }
 
         private static TSqlSelectBody ConvertWithNoDataToLimit0(TSqlSelectBody node, TSqlToSnowContext ctx)
         {
-            var zeroLimit = LimitClause(LiteralExpr((SqlLiteral)0));
+            var zeroLimit = Sql.LimitClause(Sql.LiteralExpr((SqlLiteral)0));
             var selectBodyClauses = node.SelectBodyClauses.ToBuilder();
             selectBodyClauses.Add(zeroLimit);
 
@@ -371,7 +371,7 @@ namespace Miberia.Snow.TSqlToSnow
                 startOptions: null,
                 columns: null,
                 selectBodyClauses: selectBodyClauses.Build(),
-                tokenSource: ctx);
+                trackerTokenSource: ctx);
 
             return converted;
         }
@@ -418,7 +418,7 @@ namespace Miberia.Snow.TSqlToSnow
                 startOptions: startOptions,
                 columns: null,
                 selectBodyClauses: InsertBeforeOrderBy(result.SelectBodyClauses, qualify, orderBy),
-                tokenSource: ctx);
+                trackerTokenSource: ctx);
         }
 
         /// <summary>
@@ -432,16 +432,16 @@ namespace Miberia.Snow.TSqlToSnow
             SqlOrderBy orderBy,
             TSqlToSnowContext ctx)
         {
-            var innerSelectBody = SelectBody(
-                Sequence.Create<ISqlSelectBodyStartOption>(SetQuantifierDistinct()),
+            var innerSelectBody = Sql.SelectBody(
+                Sequence.Create<ISqlSelectBodyStartOption>(Sql.SetQuantifierDistinct()),
                 result.Columns,
                 Sequence.Create(result.SelectBodyClauses
                     .Where(clause => clause is SqlFromClause || clause is SqlWhereClause)
                     .ToList()));
-            var derived = DerivedTableFactor(
-                SubQuery(Select(innerSelectBody), true, true),
+            var derived = Sql.DerivedTableFactor(
+                Sql.SubQuery(Sql.Select(innerSelectBody), true, true),
                 null);
-            var fromClause = FromClause(
+            var fromClause = Sql.FromClause(
                 true,
                 Sequence.Create<SqlFromElement, SqlComma>(derived));
 
@@ -451,7 +451,7 @@ namespace Miberia.Snow.TSqlToSnow
                     (SqlSetQuantifierDistinct _) => true),
                 columns: null,
                 selectBodyClauses: new List<SqlSelectBodyClause> { fromClause, qualify, orderBy },
-                tokenSource: ctx);
+                trackerTokenSource: ctx);
         }
 
         /// <summary>
@@ -564,23 +564,23 @@ private bool TryBindRowCount(
         {
             return expr switch
             {
-                TSqlAtNameExpr atName => HostParameterName(
+                TSqlAtNameExpr atName => Sql.HostParameterName(
                     TSqlEmit.Instance.AtNameExpr(ProcedureVariableTransformationProvider.TransformAtName(atName, ctx))),
                 SqlParenthesizedExpr { Expr.Count: 1 } paren => paren.Copy(
                     Sequence.Create<SqlExpr, SqlComma>(BindStatementVariables(paren.Expr.First, ctx)),
-                    tokenSource: ctx),
+                    trackerTokenSource: ctx),
                 SqlPlus plus => plus.Copy(
                     BindStatementVariables(plus.Left, ctx),
                     BindStatementVariables(plus.Right, ctx),
-                    tokenSource: ctx),
+                    trackerTokenSource: ctx),
                 SqlMinus minus => minus.Copy(
                     BindStatementVariables(minus.Left, ctx),
                     BindStatementVariables(minus.Right, ctx),
-                    tokenSource: ctx),
+                    trackerTokenSource: ctx),
                 SqlMult multiply => multiply.Copy(
                     BindStatementVariables(multiply.Left, ctx),
                     BindStatementVariables(multiply.Right, ctx),
-                    tokenSource: ctx),
+                    trackerTokenSource: ctx),
                 _ => expr
             };
         }
@@ -629,7 +629,7 @@ private bool TryBindRowCount(
                 startOptions: null,
                 columns: null,
                 selectBodyClauses: Sequence.Create(clauses),
-                tokenSource: ctx);
+                trackerTokenSource: ctx);
         }
 
         /// <summary>

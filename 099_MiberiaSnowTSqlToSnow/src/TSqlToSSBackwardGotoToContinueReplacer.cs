@@ -47,7 +47,7 @@ namespace Miberia.Snow.TSqlToSnow
             // The assessment mark goes on the original statement from context, not on the node
             // being replaced; nothing is marked when the original is not a TSqlStat.
             var tSqlStat = ctx.OriginalNode as TSqlStat;
-            tSqlStat?.Stat.MarkTransformation(ctx, AssessmentStatus.Supported);
+            tSqlStat?.Stat.MarkTransformation(ctx, AssessmentStatus.Migrated);
 
             // A CONTINUE restarts the enclosing loop, taking the place of the jump back to the
             // label.

@@ -52,7 +52,7 @@ namespace Miberia.Snow.TSqlToSnow
             }
             // The transformation is recorded as passed on the original node only after statements
             // were successfully built.
-            ctx.OriginalNode.MarkTransformation(ctx, AssessmentStatus.Passed);
+            ctx.OriginalNode.MarkTransformation(ctx, AssessmentStatus.Migrated);
             var nodes = new List<SqlStat>();
             foreach (var statement in statements)
                 nodes.Add(TSql.Stat(statement));

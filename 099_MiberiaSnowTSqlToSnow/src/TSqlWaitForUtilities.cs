@@ -99,7 +99,7 @@ namespace Miberia.Snow.TSqlToSnow
             string.Join(":", parts);
 
         private static string[] GetTimeSpanParts(SqlLiteralExpr literalExpr) =>
-            literalExpr.GetLiteral(LiteralFormat.Native).Split(':');
+            literalExpr.GetLiteral(LiteralFormat.Unquoted).Split(':');
         #endregion 
     }
 }

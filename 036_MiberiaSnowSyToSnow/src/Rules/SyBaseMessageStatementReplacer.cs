@@ -144,10 +144,10 @@ namespace Miberia.Snow.SyToSnow.Rules
             // expression; otherwise the declaration carries no default clause.
             if (node.DefaultValue.HasValue && node.DefaultValue.Value != null)
             {
-                // The declared default is emitted through an assign-equal wrapping the
-                // compound-add operator; this pairing is what the declaration builder receives, so
-                // changing either operator changes the emitted default syntax.
-                var assignOperator = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.CompoundAdd));
+                // The declared default is emitted through an assign-equal wrapping the '='
+                // operator, as the T-SQL declaration gives it; changing either operator changes the
+                // emitted default syntax.
+                var assignOperator = Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal));
                 defaultClause = Sql.LocalVariableAssignExpression(assignOperator, node.DefaultValue.Value);
             }
             var localVariableDeclare = Sql.LocalVariableDeclare(Sql.NameList(nameList), dataType, defaultClause);
@@ -184,16 +184,16 @@ namespace Miberia.Snow.SyToSnow.Rules
             // other keyword keeps the source node and gets a warning naming it in upper case.
             switch (node.Keyword.Kind)
             {
-                case Miberia.Sybase.Sql.Ast.Keyword.DATE:
-                    return Sql.SingleNameExpr(new SqlIdent("CURRENT_DATE"));
-                case Miberia.Sybase.Sql.Ast.Keyword.DATABASE:
-                    return Sql.SingleNameExpr(new SqlIdent("CURRENT_DATABASE"));
-                case Miberia.Sybase.Sql.Ast.Keyword.TIME:
-                    return Sql.SingleNameExpr(new SqlIdent("CURRENT_TIME"));
-                case Miberia.Sybase.Sql.Ast.Keyword.USER:
-                    return Sql.SingleNameExpr(new SqlIdent("CURRENT_USER"));
+                case Miberia.Sybase.Sql.Ast.Keyword.Date:
+                    return Sql.SingleNameExpr((SqlIdent)"CURRENT_DATE");
+                case Miberia.Sybase.Sql.Ast.Keyword.Database:
+                    return Sql.SingleNameExpr((SqlIdent)"CURRENT_DATABASE");
+                case Miberia.Sybase.Sql.Ast.Keyword.Time:
+                    return Sql.SingleNameExpr((SqlIdent)"CURRENT_TIME");
+                case Miberia.Sybase.Sql.Ast.Keyword.User:
+                    return Sql.SingleNameExpr((SqlIdent)"CURRENT_USER");
                 default:
-                    EwiProcessor.AddEwiDecoration(node, ctx, IssueName.SNOW_SYBASE10501, CommentPos.Unspecified, $"CURRENT {node.Keyword.Text.ToUpper()}");
+                    EwiProcessor.AddEwiDecoration(node, ctx, IssueName.SNOW_SYBASE10501, CommentPos.Above, $"CURRENT {node.Keyword.Text.ToUpper()}");
                     return node;
             }
         }
@@ -216,7 +216,7 @@ namespace Miberia.Snow.SyToSnow.Rules
         protected override SyCurrentRemoteUser NewNode(SyCurrentRemoteUser node, SyToSnowContext ctx)
         {
             // CURRENT REMOTE USER has no mapping here; it is kept as written with a warning.
-            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.SNOW_SYBASE10501, CommentPos.Unspecified, "CURRENT REMOTE USER");
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.SNOW_SYBASE10501, CommentPos.Above, "CURRENT REMOTE USER");
             return node;
         }
     }
@@ -236,7 +236,7 @@ namespace Miberia.Snow.SyToSnow.Rules
         /// <returns>SqlExpr.</returns>
         protected override SqlExpr NewNode(SyCurrentTimestamp node, SyToSnowContext ctx)
         {
-            return Sql.SingleNameExpr(new SqlIdent("CURRENT_TIMESTAMP"));
+            return Sql.SingleNameExpr((SqlIdent)"CURRENT_TIMESTAMP");
         }
     }
     /// <summary>
@@ -325,7 +325,7 @@ namespace Miberia.Snow.SyToSnow.Rules
             return Sql.DefaultColumnConstraint(null,
                         Sql.DefaultClause(
                             Sql.DefaultOptionExpression(
-                                Sql.SingleNameExpr(new SqlIdent("CURRENT_USER")))));
+                                Sql.SingleNameExpr((SqlIdent)"CURRENT_USER"))));
         }
     }
 

@@ -151,9 +151,9 @@ public sealed class TSqlColumnPropertyIsIdentityInformationSchemaFunctionReplace
         // unquoted value against the single dot.
         return expression is SqlLiteralExpr { Literal.Kind: LiteralKind.STRING or LiteralKind.UNICODE_STRING }
                 literal
-                && literal.GetLiteral(LiteralFormat.VALUE) == NamePartSeparator
+                && literal.GetLiteral(LiteralFormat.Unquoted) == NamePartSeparator
             || expression is SqlNLiteralExpr national
-                && national.GetLiteral(LiteralFormat.VALUE) == NamePartSeparator;
+                && national.GetLiteral(LiteralFormat.Unquoted) == NamePartSeparator;
     }
 
     /// <summary>

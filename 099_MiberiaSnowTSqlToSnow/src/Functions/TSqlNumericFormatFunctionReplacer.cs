@@ -1520,7 +1520,7 @@ public class TSqlNumericFormatFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
             return false;
         }
 
-        var literal = literalExpression.GetLiteral(LiteralFormat.TSql).TrimStart('N', 'n');
+        var literal = literalExpression.GetLiteral(LiteralFormat.Raw).TrimStart('N', 'n');
         return literal.Length >= 2 && literal[0] == '\'';
     }
 

@@ -98,8 +98,8 @@ public class TSqlObjectDefinitionFunctionReplacer :
 
         objectType = typeArgumentExpr switch
         {
-            SqlLiteralExpr literal => literal.GetLiteral(LiteralFormat.Original),
-            SqlNLiteralExpr nLiteral => nLiteral.GetLiteral(LiteralFormat.Original),
+            SqlLiteralExpr literal => literal.GetLiteral(LiteralFormat.Unquoted),
+            SqlNLiteralExpr nLiteral => nLiteral.GetLiteral(LiteralFormat.Unquoted),
             _ => System.String.Empty
         };
 
@@ -118,8 +118,8 @@ public class TSqlObjectDefinitionFunctionReplacer :
 
         string name = FunctionArgumentUtils.GetArgumentAt<SqlArgument>(innerFunction, 0)?.Expr switch
         {
-            SqlLiteralExpr literal => literal.GetLiteral(LiteralFormat.Original),
-            SqlNLiteralExpr nLiteral => nLiteral.GetLiteral(LiteralFormat.Original),
+            SqlLiteralExpr literal => literal.GetLiteral(LiteralFormat.Unquoted),
+            SqlNLiteralExpr nLiteral => nLiteral.GetLiteral(LiteralFormat.Unquoted),
             _ => System.String.Empty
         };
 

@@ -73,7 +73,7 @@ public static class TSqlObjectPropertyCatalogScan
             return false;
         }
 
-        propertyName = propertyArgument.GetLiteral(LiteralFormat.Source);
+        propertyName = propertyArgument.GetLiteral(LiteralFormat.Unquoted);
         // An empty literal, such as '', counts as not read.
         return !string.IsNullOrEmpty(propertyName);
     }
@@ -156,7 +156,7 @@ public static class TSqlObjectPropertyCatalogScan
             return false;
         }
 
-        var text = literal.GetLiteral(LiteralFormat.Source);
+        var text = literal.GetLiteral(LiteralFormat.Unquoted);
         // Bracketed, quoted or dotted names are rejected so the result is always a bare
         // single-part name.
         if (string.IsNullOrWhiteSpace(text) ||

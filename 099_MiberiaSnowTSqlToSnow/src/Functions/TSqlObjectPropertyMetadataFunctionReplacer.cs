@@ -81,7 +81,7 @@ public class TSqlObjectPropertyMetadataFunctionReplacer
             return false;
         }
 
-        var propertyName = property.GetLiteral(LiteralFormat.Source);
+        var propertyName = property.GetLiteral(LiteralFormat.Unquoted);
         if (!TSqlObjectPropertyMetadataSql.Maps(propertyName) ||
             !TryReadObjectName(
                 FunctionArgumentUtils.GetExpression(arguments[0]),

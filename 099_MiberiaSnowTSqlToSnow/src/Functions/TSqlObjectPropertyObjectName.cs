@@ -74,7 +74,7 @@ public static class TSqlObjectPropertyObjectName
 
         // A national literal spells N before the opening quote and still carries the quotes in its
         // value, so a value starting with N that has no quote after it is not a string at all.
-        var spelling = literal.GetLiteral(LiteralFormat.OriginalCase).TrimStart('N', 'n');
+        var spelling = literal.GetLiteral(LiteralFormat.Raw).TrimStart('N', 'n');
         // A quote must follow any leading N, and the spelling needs at least two characters to
         // hold both quotes.
         if (spelling.Length < 2 || spelling[0] != '\'')
@@ -84,7 +84,7 @@ public static class TSqlObjectPropertyObjectName
 
         // The literal's value, without the quotes. T-SQL names are case-insensitive, so the name
         // is upcased when it is split.
-        written = literal.GetLiteral(LiteralFormat.Value);
+        written = literal.GetLiteral(LiteralFormat.Unquoted);
         return true;
     }
 

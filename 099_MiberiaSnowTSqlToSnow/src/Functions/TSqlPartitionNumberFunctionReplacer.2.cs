@@ -77,6 +77,6 @@ public sealed class TSqlPartitionNumberTruncatedArgumentReplacer : TSqlPartition
     /// Only the argument is wrapped, so $PARTITION.pf(x) is evaluated on TRUNC(x).
     /// </summary>
     protected override SqlExpr ConvertArgument(SqlExpr argument) => Sql.FunctionExpr(
-        Sql.SingleNameExpr(new SqlIdent("TRUNC")),
+        Sql.SingleNameExpr((SqlIdent)"TRUNC"),
         Sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(Sql.Argument(argument))));
 }

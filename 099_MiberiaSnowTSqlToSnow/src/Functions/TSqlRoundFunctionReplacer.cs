@@ -49,13 +49,13 @@ public class TSqlRoundFunctionReplacer : ExtendedAstDelegate
                 return node.Copy(null, rebuiltArgumentList, ctx);
             }
 
-            return node.Copy(Sql.SingleNameExpr(new SqlIdent("TRUNC")), rebuiltArgumentList, ctx);
+            return node.Copy(Sql.SingleNameExpr((SqlIdent)"TRUNC"), rebuiltArgumentList, ctx);
         }
 
         // For a non-literal flag both forms are built and chosen at runtime, as IFF(flag = 0,
         // ROUND(a, b), TRUNC(a, b)). The cast assumes the third argument is an SqlArgument.
         SqlFunctionExpr trueNode = node.Copy(null, rebuiltArgumentList, null);
-        SqlFunctionExpr falseNode = node.Copy(Sql.SingleNameExpr(new SqlIdent("TRUNC")), rebuiltArgumentList, ctx);
+        SqlFunctionExpr falseNode = node.Copy(Sql.SingleNameExpr((SqlIdent)"TRUNC"), rebuiltArgumentList, ctx);
         SqlEql newCondition = Sql.Eql(((SqlArgument)thirdArgument).Expr,
             Sql.SignedNumericLiteral(Sql.Literal(0)));
 
@@ -66,6 +66,6 @@ public class TSqlRoundFunctionReplacer : ExtendedAstDelegate
             Sql.Argument(falseNode)
         ];
 
-        return node.Copy(Sql.SingleNameExpr(new SqlIdent("IFF")), Sql.ArgumentList(iffArgumentsList), ctx);
+        return node.Copy(Sql.SingleNameExpr((SqlIdent)"IFF"), Sql.ArgumentList(iffArgumentsList), ctx);
     }
 }

@@ -468,7 +468,7 @@ public sealed class TSqlSymmetricKeyFunctionReplacer
             case SqlNLiteralExpr nliteral:
                 // Doubled quotes count as one character, so N'it''s' has length 4.
                 length = UnescapeSqlString(
-                    nliteral.GetLiteral(LiteralFormat.None)
+                    nliteral.GetLiteral(LiteralFormat.Unquoted)
                 ).Length;
                 return true;
 
@@ -479,7 +479,7 @@ public sealed class TSqlSymmetricKeyFunctionReplacer
 
             case SqlLiteralExpr { Literal.Kind: LiteralKind.String or LiteralKind.NString or LiteralKind.UnicodeString } literal:
                 length = UnescapeSqlString(
-                    literal.GetLiteral(LiteralFormat.None)
+                    literal.GetLiteral(LiteralFormat.Unquoted)
                 ).Length;
                 return true;
 
@@ -549,7 +549,7 @@ public sealed class TSqlSymmetricKeyFunctionReplacer
             || !TryGetArgumentExpression(function, 1, out var count)
             || count is not ISqlLiteral countLiteral
             || !long.TryParse(
-                countLiteral.GetLiteral(LiteralFormat.None),
+                countLiteral.GetLiteral(LiteralFormat.Unquoted),
                 NumberStyles.Integer,
                 CultureInfo.InvariantCulture,
                 out var repetitions

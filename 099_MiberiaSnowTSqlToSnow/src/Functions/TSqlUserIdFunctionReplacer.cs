@@ -170,7 +170,7 @@ public sealed class TSqlUserIdFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
             return Resolution.NotConverterLocal;
         }
 
-        var name = literal.GetLiteral(LiteralFormat.Value);
+        var name = literal.GetLiteral(LiteralFormat.Unquoted);
         // An empty literal is not treated as blank; only one or more spaces map to no principal.
         if (name.Length == 0)
         {
@@ -208,7 +208,7 @@ public sealed class TSqlUserIdFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
     /// </summary>
     private static bool IsCharacterStringLiteral(ISqlLiteral literal)
     {
-        var text = literal.GetLiteral(LiteralFormat.Original);
+        var text = literal.GetLiteral(LiteralFormat.Raw);
         // The original text is checked because the value form has lost its quotes and prefix; e.g.
         // N'dbo' passes, and a lone quote fails the length test.
         if (text.Length < 2 || text[^1] != '\'')

@@ -516,7 +516,7 @@ public class TSqlDynamicSqlInsertExecuteHandler : ITSqlsStatHandler
     {
         if (expression is ISqlLiteral literal)
         {
-            sql = literal.GetLiteral(LiteralFormat.None);
+            sql = literal.GetLiteral(LiteralFormat.Raw);
             return true;
         }
         // A non-literal expression is accepted only when its rendering is wrapped in single

@@ -64,7 +64,7 @@ public class TSqlDynamicSqlExecuteScopePreprocess : BaseSearchAstDelegate<SqlExe
         {
             TSqlDecorations.SetStaticSpExecuteSqlText(
                 execute,
-                literal.GetLiteral(LiteralFormat.Original),
+                literal.GetLiteral(LiteralFormat.Unquoted),
                 context.ItemInstance);
             return;
         }

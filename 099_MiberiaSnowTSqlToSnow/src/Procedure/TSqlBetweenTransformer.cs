@@ -22,7 +22,7 @@ public class TSqlBetweenTransformer : TSqlBaseTransformer<SqlBetweenPredicate, T
     {
         
         TSqlExprIntoSelectUtilities.Instance.PutExpressionIntoSelect(node, target, ctx);
-        node.BetweenPredicatePart2.MarkTransformation(ctx, Miberia.Assessment.AssessmentMode.Model.AssessmentStatus.Changed, recursively: true);
+        node.BetweenPredicatePart2.MarkTransformation(ctx, Miberia.Assessment.AssessmentMode.Model.AssessmentStatus.Migrated, markRecursiveChildren: true);
     }
 
     protected override void AfterChildren(SqlBetweenPredicate node, TSqlToJSContext ctx)

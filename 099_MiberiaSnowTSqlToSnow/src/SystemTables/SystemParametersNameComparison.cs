@@ -52,5 +52,5 @@ public static class SystemParametersNameComparison
 
     public static bool IsQuotedStringLiteral(SqlExpr expr) =>
         // A proper string literal keeps its delimiters when rendered with quotes.
-        expr is ISqlLiteral { } literal && literal.GetLiteral(LiteralFormat.Snow) != literal.GetLiteral(LiteralFormat.Ascii);
+        expr is ISqlLiteral { } literal && literal.GetLiteral(LiteralFormat.Raw) != literal.GetLiteral(LiteralFormat.Unquoted);
 }

@@ -32,7 +32,7 @@ public static class SystemParametersObjectIdPredicate
             return false;
         }
 
-        routineName = call.GetLiteral(LiteralFormat.Ascii);
+        routineName = call.GetLiteral(LiteralFormat.Unquoted);
         return !string.IsNullOrEmpty(routineName) &&
                TSqlSystemTablesUtilities.GenerateNewColumnDefinition(routineName, out _, out _, out string? newRoutineName) &&
                !string.IsNullOrEmpty(newRoutineName);

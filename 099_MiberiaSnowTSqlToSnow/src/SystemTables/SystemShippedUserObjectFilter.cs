@@ -185,7 +185,7 @@ namespace Miberia.Snow.TSqlToSnow.SystemTables
                 || arguments.Count != ObjectPropertyArgumentCount
                 || FunctionArgumentUtils.GetExpression(arguments[1]) is not ISqlLiteral property
                 || !SystemShippedProperty.Equals(
-                    property.GetLiteral(LiteralFormat.CachedValue),
+                    property.GetLiteral(LiteralFormat.Unquoted),
                     StringComparison.OrdinalIgnoreCase))
             {
                 return false;

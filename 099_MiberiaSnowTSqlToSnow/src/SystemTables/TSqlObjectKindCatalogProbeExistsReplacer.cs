@@ -43,7 +43,7 @@ public class TSqlObjectKindCatalogProbeExistsReplacer
         }
 
         ((ReplaceState) ctx).OriginalNode.MarkTransformation(ctx,
-            AssessmentStatus.Success, true, true, null);
+            AssessmentStatus.Migrated, true, true, null);
         return exists;
     }
 

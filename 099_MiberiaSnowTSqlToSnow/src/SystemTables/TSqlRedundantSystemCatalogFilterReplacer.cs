@@ -36,7 +36,7 @@ public class TSqlRedundantSystemCatalogFilterReplacer
     protected override SqlExpr NewNode(SqlComparisonOperation node, TSqlToSnowContext ctx)
     {
         ((ReplaceState) ctx).OriginalNode.MarkTransformation(ctx,
-            AssessmentStatus.Success, false, true, null);
+            AssessmentStatus.Migrated, false, true, null);
         return node;
     }
 

@@ -172,7 +172,7 @@ public static class TSqlSystemObjectKindObjectIdPredicate
             return false;
         }
 
-        var text = literal.GetLiteral(LiteralFormat.Original);
+        var text = literal.GetLiteral(LiteralFormat.Raw);
         // Only single-quoted literals pass; any double quote in the text fails, which keeps
         // double-quoted identifiers out.
         return text.StartsWith('\'') && !text.Contains('"');

@@ -50,7 +50,7 @@ public class TSqlSystemParametersNameValueReplacer : TSqlSingleReplaceAstDelegat
 
         // The literal is read in source form, so any quoting it carries is uppercased together
         // with the text and fed back unchanged.
-        var original = node.GetLiteral(LiteralFormat.Source);
+        var original = node.GetLiteral(LiteralFormat.Raw);
         upperCased = original.ToUpperInvariant();
 
         // A literal that is already uppercase is left alone, which keeps the rule from matching

@@ -118,7 +118,7 @@ public static class TSqlForXmlDocumentTextMatcher
             writtenName = string.Empty;
             if (opts.Name.Value is ISqlLiteral literal)
             {
-                writtenName = literal.GetLiteral(LiteralFormat.OriginalText);
+                writtenName = literal.GetLiteral(LiteralFormat.Raw);
             }
 
             // The original text keeps its quotes, for example 'item', and WrittenName strips them

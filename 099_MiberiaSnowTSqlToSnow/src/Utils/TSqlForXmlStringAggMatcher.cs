@@ -138,7 +138,7 @@ internal static class TSqlForXmlStringAggMatcher
         }
 
         // Skip the N prefix of Unicode string literals before checking for the quote.
-        var text = literal.GetLiteral(LiteralFormat.Original).TrimStart('N', 'n');
+        var text = literal.GetLiteral(LiteralFormat.Raw).TrimStart('N', 'n');
         // Numeric literals fail this check; a string literal always has at least its two quotes,
         // so the minimum length is 2.
         if (text.Length < 2 || text[0] != '\'')
@@ -148,7 +148,7 @@ internal static class TSqlForXmlStringAggMatcher
 
         // The value form is returned, so for a literal written as ', ' the result is the two
         // characters comma and space.
-        value = literal.GetLiteral(LiteralFormat.OriginalValue);
+        value = literal.GetLiteral(LiteralFormat.Unquoted);
         return true;
     }
 }

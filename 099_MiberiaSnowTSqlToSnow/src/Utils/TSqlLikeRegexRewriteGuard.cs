@@ -111,7 +111,7 @@ public static class TSqlLikeRegexRewriteGuard
             return false;
         }
 
-        var exact = literal.GetLiteral(LiteralFormat.Exact);
+        var exact = literal.GetLiteral(LiteralFormat.Raw);
         // The exact form must start with a quote, which keeps out N'...' Unicode literals.
         if (!exact.StartsWith('\''))
         {
@@ -119,7 +119,7 @@ public static class TSqlLikeRegexRewriteGuard
         }
 
         // Doubled quotes in the original text are collapsed, so 'O''Neil%' reads as O'Neil%.
-        value = literal.GetLiteral(LiteralFormat.Original).Replace("''", "'", StringComparison.Ordinal);
+        value = literal.GetLiteral(LiteralFormat.Unquoted).Replace("''", "'", StringComparison.Ordinal);
         return true;
     }
 

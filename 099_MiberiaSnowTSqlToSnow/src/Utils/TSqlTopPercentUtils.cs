@@ -73,12 +73,12 @@ namespace Miberia.Snow.TSqlToSnow.Utils
         /// </summary>
         private static readonly Dictionary<SqlType, OrderingProof> ProvenTypes = new()
         {
-            [SqlType.ApproxNumeric] = OrderingProof.Number,
+            [SqlType.AproxNumeric] = OrderingProof.Number,
             [SqlType.Bigint] = OrderingProof.Integral,
             [SqlType.Bit] = OrderingProof.Integral,
             [SqlType.Bool] = OrderingProof.Integral,
             [SqlType.Boolean] = OrderingProof.Integral,
-            [SqlType.ByteInt] = OrderingProof.Integral,
+            [SqlType.Byteint] = OrderingProof.Integral,
             [SqlType.Date] = OrderingProof.Temporal,
             [SqlType.Datetime] = OrderingProof.Temporal,
             [SqlType.Dec] = OrderingProof.Number,
@@ -92,18 +92,18 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             [SqlType.Float8] = OrderingProof.Number,
             [SqlType.Int] = OrderingProof.Integral,
             [SqlType.Integer] = OrderingProof.Integral,
-            [SqlType.Int1] = OrderingProof.Integral,
+            [SqlType.Tinyint] = OrderingProof.Integral,
             [SqlType.Number] = OrderingProof.Number,
             [SqlType.Numeric] = OrderingProof.Number,
             [SqlType.Real] = OrderingProof.Number,
             [SqlType.Smallint] = OrderingProof.Integral,
             [SqlType.Time] = OrderingProof.Temporal,
             [SqlType.Timestamp] = OrderingProof.Temporal,
-            [SqlType.TimestampTz] = OrderingProof.Temporal,
-            [SqlType.TimestampWithLocalTimeZone] = OrderingProof.Temporal,
-            [SqlType.TimestampLtz] = OrderingProof.Temporal,
-            [SqlType.TimestampNtz] = OrderingProof.Temporal,
-            [SqlType.TimestampWithTimeZone] = OrderingProof.Temporal,
+            [SqlType.Timestamptz] = OrderingProof.Temporal,
+            [SqlType.Timestamp_LTZ] = OrderingProof.Temporal,
+            [SqlType.Timestamp_LTZ] = OrderingProof.Temporal,
+            [SqlType.Timestampntz] = OrderingProof.Temporal,
+            [SqlType.Timestamptz] = OrderingProof.Temporal,
             [SqlType.Tinyint] = OrderingProof.Integral,
         };
 
@@ -297,7 +297,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 if (
                     item is not SqlOrderDirection column
                     || column.Expr is SqlSignedNumericLiteral or SqlLiteralExpr
-                    || column.Descendants(serializable: false).OfType<SqlOverExpression>().Any()
+                    || column.Descendants().OfType<SqlOverExpression>().Any()
                     || !DoOrderingNamesBindAlike(column, node, ctx)
                 )
                 {
@@ -476,7 +476,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 }
             }
 
-            foreach (var descendant in node.Descendants(serializable: false))
+            foreach (var descendant in node.Descendants())
             {
                 if (descendant is SqlExprName { Names: var descendantNames })
                 {
@@ -797,7 +797,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             // A VALUES factor needs exactly one constructor and no nested select. It also needs a
             // correlation name and a column list, since those give the names and ordinals used
             // later.
-            var descendants = factorWithValues.Descendants(serializable: false).ToList();
+            var descendants = factorWithValues.Descendants().ToList();
 
             if (
                 descendants.OfType<TSqlTableValueConstructor>().Count() != 1
@@ -843,7 +843,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 return false;
             }
 
-            var bodies = cte.Query.Descendants(serializable: false).OfType<TSqlSelectBody>().ToList();
+            var bodies = cte.Query.Descendants().OfType<TSqlSelectBody>().ToList();
 
             // A CTE with more than one select body, for example a UNION, has no single projection
             // per column and is declined.
@@ -1100,7 +1100,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                     // the indexes of both clauses must stay aligned.
                     if (TSqlUtf8BinaryCollationKey.TryBuildKeyAt(source.OrderByClause!, orderBy, index, out var collationKey))
                     {
-                        column = column.Copy(expr: collationKey, ctx: ctx);
+                        column = column.Copy(expr: collationKey, trackerTokenSource: ctx);
                     }
 
                     items.Add(EmitWindowOrderDirection(column, ctx));
@@ -1129,7 +1129,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                     && TSqlUtf8BinaryCollationKey.TryBuildKeyAt(source.OrderByClause!, orderBy, index, out var collationKey)
                 )
                 {
-                    item = EmitWindowOrderDirection(column.Copy(expr: collationKey, ctx: ctx), ctx);
+                    item = EmitWindowOrderDirection(column.Copy(expr: collationKey, trackerTokenSource: ctx), ctx);
                 }
 
                 items.Add(item);
@@ -1146,12 +1146,12 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             // An explicit NULLS direction on the key is kept as the source wrote it.
             if (column.NullsDirec.HasValue)
             {
-                return column.Copy(direc: null, nullsDirec: null, ctx: ctx);
+                return column.Copy(direc: null, nullsDirec: null, trackerTokenSource: ctx);
             }
 
             // An ascending key, explicit or by default, puts NULL first, as T-SQL sorts NULL as
             // the least value.
-            var nullsDirec = NullDirection.NullsFirst;
+            var nullsDirec = NullDirection.First;
 
             if (
                 column.Direc.HasValue
@@ -1160,13 +1160,13 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             )
             {
                 // T-SQL sorts NULL as the least value, so a descending key puts NULL rows last.
-                nullsDirec = NullDirection.NullsLast;
+                nullsDirec = NullDirection.Last;
             }
 
             return column.Copy(
                 direc: null,
                 nullsDirec: SqlEmit.Instance.NullsFirstLast(nullsDirec),
-                ctx: ctx
+                trackerTokenSource: ctx
             );
         }
 

@@ -727,9 +727,9 @@ internal static class TSqlTopWithTiesQualify
             if (kind != LiteralKind.Null)
             {
                 if (kind is not (LiteralKind.CharacterString
-                                 or LiteralKind.NationalCharacterString
-                                 or LiteralKind.UnicodeCharacterString
-                                 or LiteralKind.EscapedCharacterString))
+                                 or LiteralKind.NLiteral
+                                 or LiteralKind.NlString
+                                 or LiteralKind.Char))
                 {
                     return false;
                 }

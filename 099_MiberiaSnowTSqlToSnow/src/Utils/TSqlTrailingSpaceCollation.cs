@@ -320,7 +320,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
         }
 
         private static bool IsTextOperand(SqlExpr operand, TSqlToSnowContext ctx) =>
-            operand.IsStringLiteral() ||
+            TSqlSystemCatalogNameCaseFold.IsStringLiteral(operand) ||
             operand is SqlExprCollate ||
             TSqlUncollatedTextColumn.ResolveOperandColumn(operand, ctx) is { } textColumn && IsCharacterColumn(textColumn);
 
@@ -483,7 +483,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
         {
             if (read is ISqlName name &&
                 partner is SqlExprCollate partnerCollate &&
-                partnerCollate.Value.IsStringLiteral() &&
+                TSqlSystemCatalogNameCaseFold.IsStringLiteral(partnerCollate.Value) &&
                 IsName(name, columnKey))
             {
                 directCollates.Add(partnerCollate);

@@ -102,7 +102,7 @@ public static class TSqlUncollatedTextColumn
                 return likeExpression;
             }
 
-            return likeExpression.Copy(Rtrim(likeExpression.Left), ctx: ctx);
+            return likeExpression.Copy(Rtrim(likeExpression.Left), trackerTokenSource: ctx);
         }
 
         // Comparisons missing either operand are returned unchanged.
@@ -117,11 +117,11 @@ public static class TSqlUncollatedTextColumn
             case AnsiAST.SqlEql eql:
                 // When the left is the empty literal the right operand is trimmed; otherwise the
                 // left is, even if neither side is empty.
-                return leftIsEmpty ? eql.Copy(right2: Rtrim(right), ctx: ctx) : eql.Copy(Rtrim(left), ctx: ctx);
+                return leftIsEmpty ? eql.Copy(right: Rtrim(right), trackerTokenSource: ctx) : eql.Copy(Rtrim(left), trackerTokenSource: ctx);
             case AnsiAST.SqlNotEq notEq:
-                return leftIsEmpty ? notEq.Copy(right2: Rtrim(right), ctx: ctx) : notEq.Copy(Rtrim(left), ctx: ctx);
+                return leftIsEmpty ? notEq.Copy(right: Rtrim(right), trackerTokenSource: ctx) : notEq.Copy(Rtrim(left), trackerTokenSource: ctx);
             case AnsiAST.SqlDifferent different:
-                return leftIsEmpty ? different.Copy(right2: Rtrim(right), ctx: ctx) : different.Copy(Rtrim(left), ctx: ctx);
+                return leftIsEmpty ? different.Copy(right: Rtrim(right), trackerTokenSource: ctx) : different.Copy(Rtrim(left), trackerTokenSource: ctx);
             default:
                 return comparison;
         }
