@@ -43,8 +43,10 @@ namespace Miberia.Snow.Common
         protected override bool IsApplicable(Compound node, ToSnowContext context)
         {
             // Nodes already in the target dialect are left alone; only source-dialect compounds
-            // get the default transformation.
-            return node is not ISfCompound;
+            // get the default transformation. A statement that did not parse (an error node, or a
+            // script statement around one) is ParsingErrorHandlerReplacer's: it is no missing element.
+            return node is not ISfCompound && !node.IsError
+                && !(node is global::SnowFlake.Common.Script.Ast.IScriptStatWithTermination statement && statement.GetStat() is { IsError: true });
         }
 
         protected override void EnterNode(Compound node, ToSnowContext ctx)
@@ -80,7 +82,8 @@ namespace Miberia.Snow.Common
         {
             // Children are visited only when the node is a functional equivalent in the source
             // language; otherwise the replacement stands as a whole and its subtree is not walked.
-            if (DefaultTransformationHelper.NodeIsFunctionalEquivalent(node, ctx.SourceLanguage))
+            // A call is judged by its name (NewNode's issue); its arguments are SQL to convert.
+            if (node is SqlFunctionExpr || DefaultTransformationHelper.NodeIsFunctionalEquivalent(node, ctx.SourceLanguage))
             {
                 return;
             }

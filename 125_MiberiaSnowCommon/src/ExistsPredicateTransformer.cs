@@ -16,9 +16,9 @@ public abstract class ExistsPredicateTransformer{
     /// <summary>
     /// Takes the subquery from SqlServer and returns a new IAst to be processed in Snowflake.
     /// </summary>
-    public abstract IAst ApplyTransformToSnow(ToJsContext ctx, IAst newNode, ref bool resolved, ref IEmbeddedStatementContext embeddedContext);
+    public abstract IAst ApplyTransformToSnow(ToJsContext ctx, IAst newNode, out bool resolved, ref IEmbeddedStatementContext embeddedContext);
 
-    public abstract JSExpr ObtainCodeToExecuteInsideExec(SqlCompound node, IEmbeddedStatementContext ctx, ref List<IComment> comments);
+    public abstract JSExpr ObtainCodeToExecuteInsideExec(SqlCompound node, IEmbeddedStatementContext ctx, out List<IComment> comments);
 
     public bool Transform(SqlExistsPredicate node, IBuilderSlot target, ToJsContext ctx)
     {
@@ -34,9 +34,8 @@ public abstract class ExistsPredicateTransformer{
         if (startScope is not null && target is IBuilderSlot<JSExpr>)
         {
             IAst newNode = node.TableSubQuery;
-            var resolved = false;
             IEmbeddedStatementContext embeddedContext = null;
-            newNode = ApplyTransformToSnow(ctx, newNode, ref resolved, ref embeddedContext);
+            newNode = ApplyTransformToSnow(ctx, newNode, out var resolved, ref embeddedContext);
 
             // If the subclass cannot resolve the subquery, the node is left untouched and false
             // lets other transformers handle it.
@@ -102,7 +101,7 @@ public abstract class ExistsPredicateTransformer{
             int index = script.Count - 1;
             foreach (var stmt in sql_stmts)
             {
-                script.Insert(index++, stmt, null);
+                script.Insert(index++, stmt);
             }
         }
         else if (target is ISequenceBuilder<JSStat> statements)
@@ -110,7 +109,7 @@ public abstract class ExistsPredicateTransformer{
             int index = statements.Count - 1;
             foreach (var stmt in sql_stmts)
             {
-                statements.Insert(index++, stmt, null);
+                statements.Insert(index++, stmt);
             }
         }
         else
@@ -170,8 +169,7 @@ public abstract class ExistsPredicateTransformer{
     /// </summary>
     private List<JSStat> CreateJSStatementExecuteRes(SqlCompound node, IEmbeddedStatementContext ctx)
     {
-        List<IComment>? comments = [];
-        var expression = ObtainCodeToExecuteInsideExec(node, ctx, ref comments);
+        var expression = ObtainCodeToExecuteInsideExec(node, ctx, out var comments);
 
         var expressionStat = JSEmit.Instance.ExpressionStat(expression, true);
         expressionStat = NodeCommentsUtils.CommentAsJs(comments, expressionStat, null);

@@ -87,8 +87,7 @@ public class ParsingErrorHandlerReplacer : SingleReplaceAstDelegate<Compound, Co
 
         if (IsUnrecognizedElement(node, ctx))
         {
-            // Unrecognized elements are recorded in the overall assessment once, on entry, and get
-            // no parsing-error comment later.
+            // Unrecognized elements are recorded in the overall assessment once, on entry.
             OverallCalculator.AddUnrecognizedElement(node, ctx);
         }
 
@@ -102,22 +101,14 @@ public class ParsingErrorHandlerReplacer : SingleReplaceAstDelegate<Compound, Co
         var fixedNode = node;
         if (IsUnrecognizedElement(node, ctx))
         {
-            // Unrecognized elements are already counted in EnterNode and are returned without a
-            // comment or code unit update.
+            // Unrecognized elements are already counted in EnterNode and get no code unit update;
+            // their marker goes on the error node the parser recorded (the statement itself, or the
+            // one a script statement wraps), whose parse error holds the marker's arguments.
+            AddParsingErrorEwi(node.IsError || node is not IScriptStatWithTermination wrapper ? node : wrapper.GetStat() as Compound ?? node, ctx);
             return fixedNode;
         }
 
-        // Errors inside dynamic SQL branches get a dedicated issue instead of the general parsing
-        // error with its arguments.
-        if (ParsingErrorInformationHelper.IsDynamicSqlBranchParseError(node, ctx))
-        {
-            EwiProcessor.AddEwiDecoration(fixedNode, ctx, IssueName.DynamicPathParsingError, position: CommentPos.Above);
-        }
-        else
-        {
-            var arguments = ParsingErrorInformationHelper.GetArgumentsForParsingError(node, ctx);
-            EwiProcessor.AddEwiDecoration(fixedNode, ctx, IssueName.ParsingError, position: CommentPos.Above, arguments);
-        }
+        AddParsingErrorEwi(fixedNode, ctx);
 
         // Mirrors the branching in EnterNode so flags update the same handler the unit was added
         // to.
@@ -131,6 +122,21 @@ public class ParsingErrorHandlerReplacer : SingleReplaceAstDelegate<Compound, Co
         }
 
         return fixedNode;
+    }
+
+    private void AddParsingErrorEwi(Compound node, ToSnowContext ctx)
+    {
+        // Errors inside dynamic SQL branches get a dedicated issue instead of the general parsing
+        // error with its arguments.
+        if (ParsingErrorInformationHelper.IsDynamicSqlBranchParseError(node, ctx))
+        {
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.DynamicPathParsingError, position: CommentPos.Above);
+        }
+        else
+        {
+            var arguments = ParsingErrorInformationHelper.GetArgumentsForParsingError(node, ctx);
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.ParsingError, position: CommentPos.Above, arguments);
+        }
     }
 
     private bool IsUnrecognizedElement(Compound node, ToSnowContext ctx)

@@ -114,7 +114,7 @@ public sealed class DialectConversionTests : IDisposable
         var procedure = Converted(output, "raise_ids.sql");
         Assert.StartsWith("CREATE PROCEDURE dataset1.raise_ids(x INTEGER) RETURNS INT LANGUAGE SQL COMMENT = '", procedure);
         Assert.Contains("EXECUTE AS CALLER AS $$ BEGIN UPDATE dataset1.orders SET id = id + :x WHERE TRUE;\nEND;\n$$;", procedure);
-        Assert.StartsWith("!!!RESOLVE EWI!!!", Converted(output, "broken.sql"));
+        Assert.StartsWith("!!!RESOLVE EWI!!! /*** SSC-EWI-0001 - ", Converted(output, "broken.sql"));
         Assert.Contains("total NUMERIC(12, 2)", Converted(output, "orders.sql"));
         var bump = Converted(output, "bump.sql");
         Assert.Contains("CREATE PROCEDURE dataset1.bump(x INTEGER, y OUT STRING)", bump);

@@ -42,7 +42,7 @@ public sealed partial class ScriptDialectConversionTests : IDisposable
     /// <summary>The syntax error of <paramref name="name"/>: behind an EWI marker, and a parsing error in the issues report.</summary>
     private static void AssertParsingError(string output, string name)
     {
-        Assert.StartsWith("!!!RESOLVE EWI!!!", Converted(output, name));
+        Assert.StartsWith("!!!RESOLVE EWI!!! /*** SSC-EWI-0001 - ", Converted(output, name));
         var issues = File.ReadAllLines(Directory.GetFiles(output, "Issues.*.csv", SearchOption.AllDirectories).Single());
         Assert.Contains(issues, line => line.Contains(",SSC-EWI-0001,ParsingError,") && line.Contains("," + name + ".sql,"));
     }

@@ -158,15 +158,6 @@ public abstract class FromTableLoader<TTableFactor, TContext> : BaseScopeLoader<
         if (!TryGetScope(node, ctx, out scope, out hasCircularReference))
             return false;
 
-        // A loaded table is reached through a lazy scope (the caller's next path), which finds it by its key at
-        // lookup: files load in parallel and each close of the table's scope stores a new revision, so the
-        // instance found now may lack the columns its CREATE adds later.
-        if (scope is IDdlSymbol { IsBuiltInElement: false })
-        {
-            scope = null;
-            return false;
-        }
-
         if (!node.HasAlias())
             return true;
 

@@ -39,4 +39,15 @@ public enum ProceduralObjectKind
     /// Trigger (the Teradata converter asks whether it is inside one)
     /// </summary>
     Trigger,
+
+    /// <summary>
+    /// Package, its body and its specification, and a package's variable (the Oracle converter asks whether
+    /// it is inside one); PackageSpec and PackageDefinition name the specification as its callers spell it.
+    /// </summary>
+    Package,
+    PackageBody,
+    PackageSpecification,
+    PackageSpec = PackageSpecification,
+    PackageDefinition = PackageSpecification,
+    PackageVariable,
 }

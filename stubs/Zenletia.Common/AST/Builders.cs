@@ -128,6 +128,8 @@ public abstract class BaseBuilder : BaseBuilder.IBaseBuilder
         /// <summary>Stores a nested builder (null clears it) and marks the owner modified.</summary>
         public void SetBuilder<TNode>(IAstBuilder<TNode> builder, BaseBuilder owner) where TNode : T
         {
+            if (builder is BaseBuilder nested && owner != null)
+                nested.OwnerBuilder ??= owner;
             this.builder = builder;
             modified = true;
             owner?.SetModified();
@@ -151,6 +153,7 @@ public abstract class BaseBuilder : BaseBuilder.IBaseBuilder
                 return existing;
             var current = builder is IAstBuilder<T> b ? b.Build() : value;
             var created = factory.CreateBuilder(current is TNode node ? node : default);
+            created.OwnerBuilder ??= owner;
             builder = created;
             return created;
         }
@@ -159,6 +162,12 @@ public abstract class BaseBuilder : BaseBuilder.IBaseBuilder
     protected BaseBuilder()
     {
     }
+
+    /// <summary>
+    /// The builder this one stands in (as a member's nested builder or a list's item builder); null for a
+    /// builder made on its own. <see cref="BuilderExtensions.GetOwner{T}"/> walks this chain.
+    /// </summary>
+    public BaseBuilder OwnerBuilder { get; internal set; }
 
     /// <summary>True once a member was changed (through the builder or through the member itself).</summary>
     public bool IsModified => modified || MemberFields.AnyModified(this);
@@ -261,28 +270,28 @@ public abstract class BaseBuilder : BaseBuilder.IBaseBuilder
     protected SequenceBuilder<T> CreateSequenceBuilder<T>(Sequence<T> sequence)
     {
         SetModified();
-        return new SequenceBuilder<T>(sequence);
+        return new SequenceBuilder<T>(sequence) { OwnerBuilder = this };
     }
 
     /// <summary>A builder for a separated sequence member, starting with its items.</summary>
     protected SequenceBuilder<T, TSeparator> CreateSequenceBuilder<T, TSeparator>(Sequence<T, TSeparator> sequence)
     {
         SetModified();
-        return new SequenceBuilder<T, TSeparator>(sequence);
+        return new SequenceBuilder<T, TSeparator>(sequence) { OwnerBuilder = this };
     }
 
     /// <summary>A builder for a choice member, starting with its value.</summary>
     protected ChoiceBuilder<T1, T2> CreateChoiceBuilder<T1, T2>(Choice<T1, T2> choice)
     {
         SetModified();
-        return new ChoiceBuilder<T1, T2>(choice);
+        return new ChoiceBuilder<T1, T2>(choice) { OwnerBuilder = this };
     }
 
     /// <summary>A builder for a three-way choice member, starting with its value.</summary>
     protected ChoiceBuilder<T1, T2, T3> CreateChoiceBuilder<T1, T2, T3>(Choice<T1, T2, T3> choice)
     {
         SetModified();
-        return new ChoiceBuilder<T1, T2, T3>(choice);
+        return new ChoiceBuilder<T1, T2, T3>(choice) { OwnerBuilder = this };
     }
 }
 
@@ -360,8 +369,10 @@ public abstract class CompoundBuilder<T> : BaseBuilder<T>, IAstBuilder<T> where 
 }
 
 /// <summary>A handle on one member of a builder, to read, set or build it from outside.</summary>
-public abstract class MemberProxy<T> : IBuilderSlot<T>
+public abstract class MemberProxy<T> : IBuilderSlot<T>, IOwnedBuilderSlot
 {
+    BaseBuilder IOwnedBuilderSlot.OwnerBuilder => OwnerBuilder;
+
     private protected MemberProxy()
     {
     }
@@ -374,8 +385,13 @@ public abstract class MemberProxy<T> : IBuilderSlot<T>
         where TNode : T
         where TBuilder : BaseBuilder, IAstBuilder<TNode>;
 
+    /// <summary>The builder whose member this is.</summary>
+    internal abstract BaseBuilder OwnerBuilder { get; }
+
     internal sealed class Of<TOwner> : MemberProxy<T> where TOwner : BaseBuilder
     {
+        internal override BaseBuilder OwnerBuilder => owner;
+
         private readonly TOwner owner;
         private readonly BaseBuilder.MemberAccessor<T, TOwner> accessor;
 
@@ -469,6 +485,12 @@ internal static class MemberFields
     }
 }
 
+/// <summary>A slot that is a member of a builder (see <see cref="BuilderExtensions.GetOwner{T}"/>).</summary>
+internal interface IOwnedBuilderSlot
+{
+    BaseBuilder OwnerBuilder { get; }
+}
+
 /// <summary>The forms in which node builders hand a member's nested builder to or from a builder seen as <see cref="IAstBuilder{T}"/>.</summary>
 public static class BuilderExtensions
 {
@@ -485,6 +507,25 @@ public static class BuilderExtensions
         where TNode : TSlot
         where TBuilder : BaseBuilder, IAstBuilder<TNode>
         => member.GetBuilder(factory, owner as BaseBuilder);
+
+    /// <summary>
+    /// The nearest builder that holds <paramref name="slot"/> (the slot itself when it is a builder, as a list
+    /// builder is; else the builder whose member it is), or one holding that builder, and so on, for which
+    /// <paramref name="predicate"/> holds; null when none does (a top-level target has no owner).
+    /// </summary>
+    public static T GetOwner<T>(this IBuilderSlot slot, Func<T, bool> predicate) where T : BaseBuilder
+    {
+        var builder = slot switch
+        {
+            BaseBuilder own => own,
+            IOwnedBuilderSlot member => member.OwnerBuilder,
+            _ => null,
+        };
+        for (; builder != null; builder = builder.OwnerBuilder)
+            if (builder is T owner && predicate(owner))
+                return owner;
+        return null;
+    }
 }
 
 /// <summary>Adds comments, given as text, to the node a builder makes.</summary>

@@ -87,6 +87,8 @@ public class SequenceBuilder<T> : BaseBuilder<Sequence<T>>, ISequenceBuilder<T>,
     /// <summary>Adds an item that <paramref name="builder"/> makes when this sequence is built.</summary>
     public void AddWithBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : T
     {
+        if (builder is BaseBuilder item)
+            item.OwnerBuilder ??= this;
         entries.Add(builder);
         SetModified();
     }
@@ -97,6 +99,7 @@ public class SequenceBuilder<T> : BaseBuilder<Sequence<T>>, ISequenceBuilder<T>,
         where TBuilder : BaseBuilder, IAstBuilder<TNode>
     {
         var builder = factory.CreateBuilder(default);
+        builder.OwnerBuilder ??= this;
         entries.Add(builder);
         SetModified();
         return builder;
@@ -123,13 +126,13 @@ public class SequenceBuilder<T, TSeparator> : BaseBuilder<Sequence<T, TSeparator
 
     public SequenceBuilder()
     {
-        items = new SequenceBuilder<T>();
+        items = new SequenceBuilder<T> { OwnerBuilder = this };
     }
 
     public SequenceBuilder(Sequence<T, TSeparator> origin)
     {
         this.origin = origin;
-        items = new SequenceBuilder<T>(origin);
+        items = new SequenceBuilder<T>(origin) { OwnerBuilder = this };
     }
 
     public int Count => items.Count;
