@@ -6,7 +6,6 @@ using Miberia.Snow.Assessment;
 using Miberia.T12Data.Sql.Ast;
 using System.ComponentModel.Composition;
 using System.Linq;
-using static Snowflake.Sql.Constants.SnowFlakeFunctions;
 using static Miberia.T12Data.Sql.Ast.TdSplitToTable;
 
 namespace Miberia.Snow.T12ToSnow

@@ -1,5 +1,6 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools;
+using Zenletia.Common.Visitor;
 using Miberia.AnsiSql.AST;
 
 namespace Miberia.Snow.T12ToSnow;
@@ -46,6 +47,6 @@ public class KnownTableNamesHelper : IKnownTableNamesHelper
 				}
 			})
 		};
-		visitor.Execute(element, TdConstants.SqlTraversal, searchState);
+		visitor.Execute(element, Traversal.PreOrder, searchState);
 	}
 }

@@ -128,7 +128,7 @@ namespace Miberia.Snow.T12ToSnow
                     conditionalWindowFunction,
                     Sql.AsClause(
                         Sql.SimpleName(PreviousValueConst),
-                        isExplicitAs: true));
+                        aas: true));
             }
 
             var function = conditionalWindowFunction.Function;
@@ -146,7 +146,7 @@ namespace Miberia.Snow.T12ToSnow
                         Sql.WindowCurrentRow())));
 
             var windowSpecification = Sql.WindowNameOrSpecification(
-                rightPart.Copy(frame: frameClause));
+                rightPart.Copy(frameClause: frameClause));
 
             // The outer call reuses the original function name but with dynamic_part as its only
             // argument, replacing the original arguments.
@@ -184,7 +184,7 @@ namespace Miberia.Snow.T12ToSnow
                 Sql.AsClause(
                     Sql.SimpleName(
                         DynamicPartConst),
-                    isExplicitAs: true));
+                    aas: true));
         }
 
         private List<SqlExpr> GetColumnsWithoutWindowFunction(List<SqlExpr> columns, int windowFunctionColumnIndex)
@@ -252,7 +252,7 @@ namespace Miberia.Snow.T12ToSnow
 
             var neItem = Sql.ExprAlias(
                 outerWindowFunction,
-                Sql.AsClause(Sql.SimpleName(NewDynamicPartConst), isExplicitAs: true));
+                Sql.AsClause(Sql.SimpleName(NewDynamicPartConst), aas: true));
 
             newSectionColumns.Add(neItem);
 
@@ -261,8 +261,8 @@ namespace Miberia.Snow.T12ToSnow
                 selectBodyClauses: new List<SqlSelectBodyClause>
                 {
                     Sql.FromClause(
-                        isExplicitFrom: true,
-                        items: Sequence.Create<SqlFromElement, SqlComma>(
+                        from: true,
+                        tables: Sequence.Create<SqlFromElement, SqlComma>(
                             sqlQueryDerivedTable))
                 }.ToSeq());
 
@@ -272,8 +272,8 @@ namespace Miberia.Snow.T12ToSnow
                         selectBodyToBeShared)));
 
             outputFromClause = Sql.FromClause(
-                isExplicitFrom: true,
-                items: Sequence.Create<SqlFromElement, SqlComma>(
+                from: true,
+                tables: Sequence.Create<SqlFromElement, SqlComma>(
                     selectBodyDerivedTable));
 
             return true;

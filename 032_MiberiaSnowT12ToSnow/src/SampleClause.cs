@@ -1,4 +1,5 @@
 using System.ComponentModel.Composition;
+using System.Linq;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.T12Data.Sql.Ast;
@@ -31,8 +32,14 @@ namespace Miberia.Snow.T12ToSnow
         private bool HasSampleClause(SqlSelectBody node)
         {
             var tdSelectBody = node as TdSelectBody;
-            return tdSelectBody != null && tdSelectBody.SampleClause != null;
+            return tdSelectBody != null && GetSampleClause(tdSelectBody) != null;
         }
+
+        /// <summary>
+        /// The SAMPLE clause stands among the body's clauses.
+        /// </summary>
+        private static TdSampleClause GetSampleClause(SqlSelectBody node)
+            => node.SelectBodyClauses.OfType<TdSampleClause>().FirstOrDefault();
 
         /// <summary>
         /// Every signed numeric literal in the sample sequence is summed into one row limit, e.g.
@@ -42,7 +49,7 @@ namespace Miberia.Snow.T12ToSnow
         {
 
             var i = 0;
-            foreach (var expr in ((TdSampleSequence)node.SampleClause.SampleValue.Value).Expr)
+            foreach (var expr in ((TdSampleSequence)GetSampleClause(node).SampleValue.Value).Expr)
             {
 
                 if (expr is SqlSignedNumericLiteral sqlLiteralExpr)

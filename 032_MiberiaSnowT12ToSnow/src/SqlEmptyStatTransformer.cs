@@ -18,6 +18,6 @@ public class SqlEmptyStatTransformer : TdBaseTransformAstDelegate<SqlEmptyStat, 
     protected override void Transform(SqlEmptyStat node, IBuilderSlot target, T12ToJsTransformerContext ctx)
     {
         // No JS counterpart: nothing is emitted, the node is only marked as transformed.
-        node.MarkTransformation(ctx, AssessmentStatus.Exact);
+        node.MarkTransformation(ctx, AssessmentStatus.Migrated);
     }
 }

@@ -71,7 +71,7 @@ public class TdActivityCountReplacer : TdSingleReplaceAstDelegate<SqlSingleNameE
             // nodes just the warning is added.
             if (ctx.OriginalNode is SqlFunctionExpr originalFunction)
             {
-                AssessmentDecorations.SetMigrationStatus(originalFunction, ctx.ItemInstance, FunctionMigrationStatus.Unsupported);
+                AssessmentDecorations.SetMigrationStatus(originalFunction, ctx.ItemInstance, FunctionMigrationStatus.Pending);
             }
         }
 

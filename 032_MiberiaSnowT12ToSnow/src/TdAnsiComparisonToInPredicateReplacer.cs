@@ -50,7 +50,7 @@ namespace Miberia.Snow.T12ToSnow
             return valueListComparison.BuildInPredicate(
                 node.Left,
                 node.Right,
-                isNegated: !(node is SqlEql),
+                negated: !(node is SqlEql),
                 ctx);
         }
     }

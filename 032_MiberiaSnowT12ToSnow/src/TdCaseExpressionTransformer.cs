@@ -32,7 +32,7 @@ namespace Miberia.Snow.T12ToSnow
             {
                 if (caseop is SqlCaseWhen whenCase)
                 {
-                    CommentUtils.CutNodeComments(ref node);
+                    CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
                     // The first option either fills the target directly or opens the outer OR;
                     // later options extend its right side.
                     if (node.CaseOption.IndexOf(caseop).Equals(0))
@@ -54,7 +54,7 @@ namespace Miberia.Snow.T12ToSnow
                 }
                 else if (caseop is SqlCaseElse casElse)
                 {
-                    CommentUtils.CutNodeComments(ref node);
+                    CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
                     // Relies on the ELSE option coming last, so the current OR still has a free
                     // right slot.
                     casElse.Expr.SetTarget(currentOrBuilder.GetRightSlot(), JSDefaults.DefaultCondition, ctx);

@@ -51,7 +51,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             var document = ReadDocument(node);
             if (ctx.OriginalNode is SqlFunctionExpr originalFunction)
-                originalFunction.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Translated);
+                originalFunction.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
 
             var memberPath = localCtx.MemberPath;
             // A local function, so that each use gets its own GET_PATH node and no node is shared

@@ -125,7 +125,7 @@ namespace Miberia.Snow.T12ToSnow
             var secondArgument = FunctionArgumentUtils.GetPostArgumentAt(arg?.PostArguments, 0) is { } postArg0 ? FunctionArgumentUtils.GetExpression(postArg0) : null;
             var thirdArgument = ReplaceLengthSubstringParameter(arg, lastArgument);
 
-            return Sf.CharacterSubstringFunctionExpr(firstArgument, secondArgument, thirdArgument);
+            return Sf.CharacterSubstringFunctionExpr(firstArgument, secondArgument, thirdArgument.Value);
         }
 
         private SqlExpr GetSubstringFirstArgument(SqlCompositeArgument arg)

@@ -52,7 +52,7 @@ public class TdColumnDefinitionReplacer
       if (this.IsIntervalOrPeriod(node.ColumnType.Value, out var innerType))
       {
          // The printed source type is kept for the review note that AddIntervalComment adds later.
-         localCtx.PeriodOrIntervalValue = node.ColumnType.Value.PrettyPrint(ctx.CurrentFileLocator);
+         localCtx.PeriodOrIntervalValue = CommonUtils.PrettyPrint(node.ColumnType.Value, ctx.CurrentFileLocator);
          localCtx.PeriodOrIntervalType = innerType;
       }
 
@@ -92,7 +92,7 @@ public class TdColumnDefinitionReplacer
            node.ColumnType.Value is TdPeriodType periodColumnType &&
            TdColumnDefinitionReplacementUtils.ChangeTimestampDataType(localCtx, periodColumnType.DateTime) is SqlDateTimeType periodDateTimeType
             ? periodColumnType.Copy(periodDateTimeType, ctx) 
-            : TdColumnDefinitionReplacementUtils.ChangeTimestampDataType(localCtx, node.ColumnType);
+            : TdColumnDefinitionReplacementUtils.ChangeTimestampDataType(localCtx, node.ColumnType.Value);
 
       ctx.CurrentTableConversionResources?.RegisterInvalidDataType(originalDataType, resultType.Value);
 

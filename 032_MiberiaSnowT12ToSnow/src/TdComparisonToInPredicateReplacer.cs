@@ -51,7 +51,7 @@ namespace Miberia.Snow.T12ToSnow
             return valueListComparison.BuildInPredicate(
                 node.Left,
                 node.Right,
-                isNegated: !(node is TdEql),
+                negated: !(node is TdEql),
                 ctx);
         }
     }

@@ -42,14 +42,14 @@ namespace Miberia.Snow.T12ToSnow
                 ctx.UdfManager?.AddUDF(DayNumberOfMonthUDF, ctx);
                 newNode = node.Copy(
                     name: Sql.SingleNameExpr("PUBLIC.DAYNUMBER_OF_MONTH_UDF"),
-                    argList: Sql.ArgumentList(functionArgs));
+                    argumentList: Sql.ArgumentList(functionArgs));
             }
             else
             {
                 var snowName = Sql.SingleNameExpr("DAYOFMONTH");
                 newNode = node.Copy(
                     name: snowName,
-                    argList: Sql.ArgumentList(functionArgs));
+                    argumentList: Sql.ArgumentList(functionArgs));
             }
 
             return newNode;

@@ -40,7 +40,7 @@ public class TdDeleteStatReplacer : TdBaseTopLevelQueryAstDelegate<TdDelete, Sql
     /// </summary>
     protected override void BeforeChildren(TdDelete node, T12ToSnowReplacerContext ctx, ref DeleteContextStruct localCtx)
     {
-        KnownTableNamesHelper.AddKnownTableNamesInFromClause(node.From, ctx);
+        KnownTableNamesHelper.AddKnownTableNamesInFromClause(node.From.Value, ctx);
         // The Value access assumes the delete names a target table; the shared replacer's
         // applicability check is relied on for this.
         KnownTableNamesHelper.AddKnownTableName(node.TableName.Value, ctx);

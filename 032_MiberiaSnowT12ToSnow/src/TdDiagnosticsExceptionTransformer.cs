@@ -26,7 +26,7 @@ namespace Miberia.Snow.T12ToSnow
         protected override void Transform(SqlGetDiagnosticsStatement node, IBuilderSlot target, T12ToJsTransformerContext ctx)
         {
             var sqlGetDiagnosticsException = node.DiagnosticsInformation.First() as SqlGetDiagnosticsException;
-            var comments = CommentUtils.CutNodeComments(ref node);
+            var comments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
 
             // Produces an assignment of the form var = MESSAGE_TEXT, so MESSAGE_TEXT must exist in
             // the generated scope.

@@ -117,7 +117,7 @@ namespace Miberia.Snow.T12ToSnow
                 AssessmentDecorations.SetMigrationStatus(
                     original,
                     ctx.ItemInstance,
-                    FunctionMigrationStatus.Partial);
+                    FunctionMigrationStatus.Pending);
             }
 
             // Passing null keeps the existing argument list.

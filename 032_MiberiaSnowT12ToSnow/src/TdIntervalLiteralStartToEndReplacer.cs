@@ -40,7 +40,7 @@ namespace Miberia.Snow.T12ToSnow
             var negate = ctx.Parent is SqlNegate || (node.Sign.HasValue && node.Sign.Value.Operator.Text.Equals("-"));
 
             var str = TdIntervalLiteralGenerationUtils.FixStringRepresentation(node.Literal.Text.Trim('\''), 
-                node.IntervalQualifier, negate);
+                node.IntervalQualifier.Value, negate);
             return Sql.LiteralExpr(str);
         }
 

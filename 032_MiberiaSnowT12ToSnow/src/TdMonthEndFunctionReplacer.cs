@@ -40,7 +40,7 @@ public class TdMonthEndFunctionReplacer : TdSingleReplaceAstDelegate<SqlFunction
         {
             // Status is recorded on the original node, not the rewritten copy, so the assessment
             // reports against the source code.
-            AssessmentDecorations.SetMigrationStatus(originalNode, ctx.ItemInstance, FunctionMigrationStatus.Supported);
+            AssessmentDecorations.SetMigrationStatus(originalNode, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }
 
         // Passing a null argument list keeps the existing single argument under the new name.

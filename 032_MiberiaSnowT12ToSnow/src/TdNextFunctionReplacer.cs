@@ -50,7 +50,7 @@ public class TdNextFunctionReplacer : TdSingleReplaceAstDelegate<SqlFunctionExpr
 
         if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr originalNode)
         {
-            AssessmentDecorations.SetMigrationStatus(originalNode, ctx.ItemInstance, FunctionMigrationStatus.Supported);
+            AssessmentDecorations.SetMigrationStatus(originalNode, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }
 
         // Builds a date addition of the resolved granule, for example a value of 1 with the date

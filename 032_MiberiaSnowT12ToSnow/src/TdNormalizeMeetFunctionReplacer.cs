@@ -33,7 +33,7 @@ public class TdNormalizeMeetFunctionReplacer : TdSingleReplaceAstDelegate<SqlFun
     {
         if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr originalNode)
         {
-            AssessmentDecorations.SetMigrationStatus(originalNode, ctx.ItemInstance, FunctionMigrationStatus.Supported);
+            AssessmentDecorations.SetMigrationStatus(originalNode, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }
 
         // The node is returned unchanged; only the migration status is recorded, since the

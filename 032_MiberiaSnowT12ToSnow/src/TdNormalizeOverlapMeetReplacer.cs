@@ -256,7 +256,7 @@ namespace Miberia.Snow.T12ToSnow
             // The status is set on the original function node, not on the replaced one.
             if (((ReplaceState)ctx).OriginalNode is TdTableFunction { Function: SqlFunctionExpr resolvedFunction })
             {
-                resolvedFunction.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Functional);
+                resolvedFunction.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
             }
 
             return Sql.DerivedTableFactor(Sql.SubQuery(select, true, true),

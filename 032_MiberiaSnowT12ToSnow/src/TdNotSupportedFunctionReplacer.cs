@@ -66,7 +66,7 @@ public class TdNotSupportedFunctionReplacer : TdSingleReplaceAstDelegate<SqlFunc
 
         // The status is recorded on the original node, not the returned one, so the assessment
         // reflects the source call even though the node itself is only decorated.
-        AssessmentDecorations.SetMigrationStatus((ISqlNodeWithSignature)ctx.OriginalNode as SqlFunctionExpr, ctx.ItemInstance, FunctionMigrationStatus.NOT_MIGRATED);
+        AssessmentDecorations.SetMigrationStatus((ISqlNodeWithSignature)ctx.OriginalNode as SqlFunctionExpr, ctx.ItemInstance, FunctionMigrationStatus.Pending);
         // The node is returned unchanged; only the decoration and migration status are added.
         return sqlFunctionExpr;
     }

@@ -45,7 +45,7 @@ public abstract class TdOnOrBeforeWeekdayFunctionReplacer : TdSingleReplaceAstDe
         // the one being replaced.
         if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr functionExpr)
         {
-            AssessmentDecorations.SetMigrationStatus(functionExpr, ctx.ItemInstance, FunctionMigrationStatus.MIGRATED);
+            AssessmentDecorations.SetMigrationStatus(functionExpr, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }
 
         // PREVIOUS_DAY returns a day strictly before its input, so the date is moved forward one

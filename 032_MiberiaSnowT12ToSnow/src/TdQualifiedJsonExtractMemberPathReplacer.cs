@@ -61,7 +61,7 @@ public class TdQualifiedJsonExtractMemberPathReplacer : TdSingleReplaceAstDelega
             AssessmentDecorations.SetMigrationStatus(
                 originalFunction,
                 ctx.ItemInstance,
-                FunctionMigrationStatus.Manual);
+                FunctionMigrationStatus.Pending);
         }
 
         var args = new[]

@@ -72,7 +72,7 @@ namespace Miberia.Snow.T12ToSnow
                 AssessmentDecorations.SetMigrationStatus(
                     functionExpr,
                     ctx.ItemInstance,
-                    FunctionMigrationStatus.Transformed
+                    FunctionMigrationStatus.Transformation
                 );
             }
 

@@ -291,7 +291,7 @@ public class TdRegexpSplitToTableReplacer : TdSingleReplaceAstDelegate<TdTableFu
             { Function: SqlFunctionExpr original })
         {
             AssessmentDecorations.SetMigrationStatus(original,
-                ctx.ItemInstance, FunctionMigrationStatus.IsEmulated);
+                ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }
         var rows = BuildRows(localCtx);
         // All rows after the first are joined with UNION ALL, which keeps duplicate tokens as

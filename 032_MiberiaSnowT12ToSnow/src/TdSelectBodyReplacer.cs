@@ -20,7 +20,7 @@ namespace Miberia.Snow.T12ToSnow
     [Export("T12->SqlSnow", typeof(IExtensibleAstDelegate))]
     public class TdSelectBodyReplacer : TdSingleReplaceAstDelegate<SqlSelectBody, SqlSelectBody, T12ToSnowReplacerContext>
     {
-        readonly TdSessionModeHelpers.TdCaseSensitivityReplacerHelper caseSensitivityReplacerHelper;
+        readonly Utilities.TdSessionModeHelpers.TdCaseSensitivityReplacerHelper caseSensitivityReplacerHelper;
         readonly ErrorTableNamesRegistry errorTableRegistry;
         readonly ISampleClause sampleClause;
         readonly internal IAddInformationToSelectColumnsHelper AddInformationToSelectColumnsHelper;
@@ -32,7 +32,7 @@ namespace Miberia.Snow.T12ToSnow
 
         [ImportingConstructor]
         public TdSelectBodyReplacer(
-            TdSessionModeHelpers.TdCaseSensitivityReplacerHelper caseSensitivityReplacerHelper,
+            Utilities.TdSessionModeHelpers.TdCaseSensitivityReplacerHelper caseSensitivityReplacerHelper,
             ErrorTableNamesRegistry errorTableRegistry,
             ISampleClause sampleClause,
             [Import(AllowDefault = true)] IAddInformationToSelectColumnsHelper addInformationToSelectColumnsHelper,

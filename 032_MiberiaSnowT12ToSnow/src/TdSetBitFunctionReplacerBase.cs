@@ -59,7 +59,7 @@ public abstract class TdSetBitFunctionReplacerBase : TdSingleReplaceAstDelegate<
         AssessmentDecorations.SetMigrationStatus(
                 typing,
                 ctx.ItemInstance,
-                FunctionMigrationStatus.UnSupportedFunction);
+                FunctionMigrationStatus.Pending);
 
         // Cannot fail here because IsApplicable already required a width; the result is ignored on
         // purpose.

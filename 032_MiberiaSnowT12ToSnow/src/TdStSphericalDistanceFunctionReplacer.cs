@@ -74,7 +74,7 @@ namespace Miberia.Snow.T12ToSnow
                 var node2 = node;
                 EwiProcessor.AddEwiDecoration(node2, ctx, IssueName.SphericalDistanceWithCast, CommentPos.Start, "ST_SPHERICALDISTANCE" + WithCast);
 
-                ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.NotSupported);
+                ((SqlFunctionExpr)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Pending);
 
                 return node2;
             }

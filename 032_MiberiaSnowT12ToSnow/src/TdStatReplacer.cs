@@ -22,7 +22,7 @@ namespace Miberia.Snow.T12ToSnow
         /// </summary>
         protected override TdStat NewNode(TdStat node, T12ToSnowReplacerContext ctx)
         {
-            bool? copySemicolon = node.Semicolon;
+            bool? copySemicolon = node.Semicolon.HasValue;
 
             // Empty queries, or a wrapper around a null inner statement, are treated like a
             // missing semicolon.

@@ -37,7 +37,7 @@ public class TdTitleDataTypeAttributeReplacer : TdSingleReplaceAstDelegate<TdTit
             var unicodeQuotedString = node.QuotedString as SqlUnicodeCharacterStringLiteral;
             // Unicode literals are pretty-printed and single quotes doubled, then a trailing quote
             // is appended; plain literals only have surrounding quotes trimmed.
-            commentText = unicodeQuotedString.PrettyPrint(ctx.CurrentFileLocator).Replace("'","''") + "'";
+            commentText = CommonUtils.PrettyPrint(unicodeQuotedString, ctx.CurrentFileLocator).Replace("'","''") + "'";
         }
         else
             commentText = node.QuotedString.Literal.Text.Trim('\'');

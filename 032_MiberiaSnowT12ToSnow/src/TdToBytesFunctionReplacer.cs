@@ -24,7 +24,7 @@ public class TdToBytesFunctionReplacer : TdSingleReplaceAstDelegate<SqlFunctionE
 
     public override PriorityLevel SCPriority => PriorityLevel.PriorityMediumHigh;
 
-    protected override object SelectionKey => FunctionNameConstants.TO_BYTES;
+    protected override object SelectionKey => Utilities.TdFunctionsConstants.ToBytes;
 
     protected override SqlFunctionExpr NewNode(SqlFunctionExpr node, T12ToSnowReplacerContext ctx)
     {
@@ -62,7 +62,7 @@ public class TdToBytesFunctionReplacer : TdSingleReplaceAstDelegate<SqlFunctionE
 
             // The status is set on the original node, not on the working node, so the migration
             // report points at the source call.
-            AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)((ReplaceState)ctx).OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.NotImplemented);
+            AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)((ReplaceState)ctx).OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.Pending);
             return node;
         }
     }

@@ -22,7 +22,7 @@ public class TdToDateFunctionReplacer : TdSingleReplaceAstDelegate<SqlFunctionEx
         .Add("'YYYYDDD'", "JULIAN_TO_DATE_UDF")
         .Add("'YYYYDDDHH24MISS'", "JULIAN_TO_TIMESTAMP_UDF");
 
-    protected override object SelectionKey => FunctionNameConstants.TO_DATE;
+    protected override object SelectionKey => Utilities.TdFunctionsConstants.ToDate;
 
     /// <inheritdoc/>
     protected override bool IsApplicable(SqlFunctionExpr node, T12ToSnowReplacerContext context)

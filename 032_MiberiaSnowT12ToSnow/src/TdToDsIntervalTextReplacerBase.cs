@@ -80,7 +80,7 @@ namespace Miberia.Snow.T12ToSnow
       if (ctx.OriginalNode is SqlFunctionExpr originalNode)
       {
         originalNode.SetMigrationStatus(ctx.ItemInstance,
-          Miberia.Snow.Assessment.FunctionMigrationStatus.AddedMarker);
+          Miberia.Snow.Assessment.FunctionMigrationStatus.Pending);
       }
 
       return intervalText;

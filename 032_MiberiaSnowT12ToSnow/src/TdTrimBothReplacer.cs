@@ -29,7 +29,7 @@ namespace Miberia.Snow.T12ToSnow
       // characters from both ends.
       if (character == null) return Sf.Trim(Sql.TrimOperands(source));
 
-      return Sf.Trim(Sql.TrimOperands(source), withSpecification: true, character);
+      return Sf.Trim(Sql.TrimOperands(source), comma: true, character: character);
     }
   }
 }

@@ -94,7 +94,7 @@ namespace Miberia.Snow.T12ToSnow
             {
                 originalFunction.SetMigrationStatus(
                     ctx.ItemInstance,
-                    Assessment.FunctionMigrationStatus.Converted);
+                    Assessment.FunctionMigrationStatus.Transformation);
             }
 
             return result;

@@ -21,8 +21,8 @@ namespace Miberia.Snow.T12ToSnow
         protected override SqlExpr NewNode(TdUserValueFunction node, T12ToSnowReplacerContext ctx)
         {
             return Sql.FunctionExpr(
-                functionName: Sql.SingleNameExpr(Sql.Ident("CURRENT_USER")),
-                argList: Sql.ArgumentList()
+                name: Sql.SingleNameExpr(Sql.Ident("CURRENT_USER")),
+                argumentList: Sql.ArgumentList()
             );
         }
     }

@@ -50,7 +50,7 @@ namespace Miberia.Snow.T12ToSnow
             // The migration status goes on the node from before this rewrite, because that is the
             // node the replacer context reports as original.
             if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr original)
-                original.SetMigrationStatus(ctx.ItemInstance, Miberia.Snow.Assessment.FunctionMigrationStatus.Migrated);
+                original.SetMigrationStatus(ctx.ItemInstance, Miberia.Snow.Assessment.FunctionMigrationStatus.Transformation);
 
             var operand = FunctionArgumentUtils.GetExpression(node.ArgumentList.Arguments.First);
             // Dates before 1902 take BuildEarlyWeek and later dates take BuildCalendarWeek, so the

@@ -54,7 +54,7 @@ public class TdWhileStatementTransformer : TdBaseTransformAstDelegate<SqlWhile, 
 private void AddComments<TCompound>(SqlWhile node, CompoundBuilder<TCompound> builder, T12ToJsTransformerContext ctx) where TCompound : class, ICompound
     {
         // Comments are cut from the source node, so they are not emitted a second time.
-        System.Collections.Generic.Dictionary<CommentPos, System.Collections.Generic.List<IComment>> comDict = CommentUtils.CutNodeComments(ref node);
+        System.Collections.Generic.Dictionary<CommentPos, System.Collections.Generic.List<IComment>> comDict = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
         builder.AddOriginalComments<CompoundBuilder<TCompound>, TCompound>(comDict, JSLanguageServices.Instance);
         System.Collections.Generic.List<IComment> toACCValidate = new();
         TdToJsTransformationUtilities.Instance.AddPerformanceReviewComments(node, ctx, toACCValidate, node.Body.Statements);

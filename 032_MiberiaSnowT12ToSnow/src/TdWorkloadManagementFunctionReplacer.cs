@@ -1,4 +1,5 @@
 using Zenletia.Common.Tools.Composition;
+using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Assessment.Decorations;
@@ -44,7 +45,7 @@ public class TdWorkloadManagementFunctionReplacer
         // original is not a function call, no status is recorded.
         if (ctx.OriginalNode is SqlFunctionExpr functionExpr)
         {
-            AssessmentDecorations.SetMigrationStatus(functionExpr, ctx.ItemInstance, FunctionMigrationStatus.Unsupported);
+            AssessmentDecorations.SetMigrationStatus(functionExpr, ctx.ItemInstance, FunctionMigrationStatus.Pending);
         }
 
         // The call is returned unchanged and is only marked with an inline issue decoration.

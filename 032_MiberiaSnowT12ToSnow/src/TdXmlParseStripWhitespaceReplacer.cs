@@ -52,7 +52,7 @@ namespace Miberia.Snow.T12ToSnow
             // Mark the original function as already processed.
             if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr originalFunction)
             {
-                AssessmentDecorations.SetMigrationStatus(originalFunction, ctx.ItemInstance, FunctionMigrationStatus.AlreadyProcessed);
+                AssessmentDecorations.SetMigrationStatus(originalFunction, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
             }
 
             var argument = FunctionArgumentUtils.GetArgumentAt<SqlCompositeArgument>(node.ArgumentList.Arguments, 0).Argument.Value;

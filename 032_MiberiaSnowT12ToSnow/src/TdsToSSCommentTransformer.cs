@@ -34,7 +34,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // Recorded as needing manual effort because nothing executable replaces the MLOAD
             // begin.
-            node.MarkTransformation(ctx, AssessmentStatus.MANUAL_EFFORT, true);
+            node.MarkTransformation(ctx, AssessmentStatus.NotSupported, true);
         }
     }
 }

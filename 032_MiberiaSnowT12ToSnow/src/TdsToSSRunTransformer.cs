@@ -115,7 +115,7 @@ public class TdsToSSRunTransformer :
         }
 
         TargetUtils.Add(target, execStat);
-        node.MarkTransformation(ctx, AssessmentStatus.Completed, updateAssessmentResults: true);
+        node.MarkTransformation(ctx, AssessmentStatus.Migrated, updateAssessmentResults: true);
     }
 
     /// <summary>
@@ -137,6 +137,6 @@ public class TdsToSSRunTransformer :
         TargetUtils.Add(target, sqlStat);
         // Marked completed even though the logic is commented out, since the warning attached
         // above records what is missing.
-        node.MarkTransformation(ctx, AssessmentStatus.Completed, updateAssessmentResults: true);
+        node.MarkTransformation(ctx, AssessmentStatus.Migrated, updateAssessmentResults: true);
     }
 }

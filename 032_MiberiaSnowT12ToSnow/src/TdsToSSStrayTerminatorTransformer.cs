@@ -45,7 +45,7 @@ public class TdsToSSStrayTerminatorTransformer : TdBaseTransformAstDelegate<TdsE
 
         // The node is marked as scanned even when nothing is emitted, so assessment still counts
         // it as handled.
-        node.MarkTransformation(ctx, AssessmentStatus.ScanCompleted);
+        node.MarkTransformation(ctx, AssessmentStatus.Migrated);
     }
 
 }

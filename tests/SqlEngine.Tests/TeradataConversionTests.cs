@@ -38,6 +38,7 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "classify.sql"), "REPLACE PROCEDURE classify(IN p_id INTEGER, OUT p_label VARCHAR(20))\nBEGIN\n  DECLARE v_total DECIMAL(12,2);\n  SELECT amount INTO v_total FROM orders WHERE id = p_id;\n  IF v_total > 100 THEN\n    SET p_label = 'big';\n  ELSE\n    SET p_label = 'small';\n  END IF;\n  WHILE v_total > 0 DO\n    SET v_total = v_total - 50;\n  END WHILE;\nEND;\n");
         File.WriteAllText(Path.Combine(input, "recent_orders.sql"), "SEL TOP 10 id, created (FORMAT 'YYYYMMDD') AS d FROM orders;\n");
         File.WriteAllText(Path.Combine(input, "order_days.sql"), "SELECT id, CAST(CURRENT_DATE AS FORMAT 'MMMBDD,BYYYY') AS d FROM orders;\n");
+        File.WriteAllText(Path.Combine(input, "order_years.sql"), "SELECT id, SUBSTR(CURRENT_DATE (FORMAT 'YYYYMMDD'), 1, 4) AS y FROM orders;\n");
         File.WriteAllText(Path.Combine(input, "load.bteq"), ".LOGON tdpid/user,pwd;\nSELECT name FROM customers;\n.IF ERRORCODE <> 0 THEN .GOTO FAILED;\n.QUIT 0;\n.LABEL FAILED\n.QUIT 8;\n.LOGOFF;\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id integer,, name varchar(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
@@ -73,6 +74,8 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("SSC-EWI-1860 - FormatNotSupportedRemoved: YYYYMMDD ***/!!!\ncreated AS d FROM orders;", recent);
         // CAST(... AS FORMAT ...) of a DATE in a result column prints by its picture, mapped to Snowflake's.
         Assert.Contains("SELECT id, TO_CHAR(CURRENT_DATE(), 'Mon DD, YYYY') AS d FROM orders;", Converted(output, "order_days.sql"));
+        // A FORMAT cast inside a call's argument is converted too (the call's arguments are walked).
+        Assert.Contains("SELECT id, SUBSTR(TO_CHAR(CURRENT_DATE(), 'YYYYMMDD'), 1, 4) AS y FROM orders;", Converted(output, "order_years.sql"));
         // The BTEQ script is taken as a script file (TeradataFileDefinition) and parsed into its dot commands.
         var elements = Report(output, "Elements.*.csv");
         Assert.Contains(elements, line => line.Contains("/load.bteq,BTEQ,LOGON,") && line.Contains(",BTEQ,1,"));

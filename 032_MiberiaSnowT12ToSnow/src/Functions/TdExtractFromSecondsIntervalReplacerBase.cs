@@ -59,7 +59,7 @@ namespace Miberia.Snow.T12ToSnow.Functions
             {
                 // Status goes on the original node, not the one being replaced, and is marked
                 // partial because the result is only a partial manual equivalent.
-                AssessmentDecorations.SetMigrationStatus(originalFunctionExp, ctx.ItemInstance, FunctionMigrationStatus.ManualPartial);
+                AssessmentDecorations.SetMigrationStatus(originalFunctionExp, ctx.ItemInstance, FunctionMigrationStatus.Pending);
             }
 
             return TdSecondsIntervalEmitter.BuildExpression(Kind, node);

@@ -35,9 +35,8 @@ namespace Miberia.Snow.T12ToSnow.Functions
             {
                 // UDF "INSTR_UDF" is created which contains "REGEXP_INSTR"
                 ctx.UdfManager?.AddUDF(
-                    udfName: InstrUdfName,
-                    context: ctx,
-                    fileContent: null);
+                    functionName: InstrUdfName,
+                    context: ctx);
                 // The call uses the schema-qualified name even though the helper is registered
                 // unqualified. With no UdfManager, nothing is registered but the call is still
                 // emitted.

@@ -90,7 +90,7 @@ namespace Miberia.Snow.T12ToSnow.Functions
             // Marks the migration status of the original call.
             if (((ReplaceState)ctx).OriginalNode is SqlFunctionExpr original)
             {
-                original.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.DirectGapMark);
+                original.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Pending);
             }
 
             SqlFunctionExpr source = localCtx.Source;

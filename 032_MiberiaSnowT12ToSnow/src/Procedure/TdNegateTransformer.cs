@@ -24,7 +24,7 @@ namespace Miberia.Snow.T12ToSnow.Procedure
       // otherwise it is left unmarked.
       if (LiteralEmitterUtils.AddNegateWithFactory(node, target, ctx))
       {
-        node.MarkTransformation(ctx, status: AssessmentStatus.Solved, isinternal: false, showRemarks: false);
+        node.MarkTransformation(ctx, status: AssessmentStatus.Migrated);
       }
     }
   }

@@ -62,7 +62,7 @@ namespace Miberia.Snow.T12ToSnow.Procedure
         }
         private bool IsProcedureBodyLeave(SqlFlowInterruptionStatement source, ToSnowContext ctx)
         {
-            var labelName = GetNameFromLabel(source.LabelName);
+            var labelName = GetNameFromLabel(source.LabelName.Value);
             return !string.IsNullOrEmpty(labelName)
                 && !string.IsNullOrEmpty(ctx.ProcedureBodyCompoundLabel)
                 && labelName.Equals(ctx.ProcedureBodyCompoundLabel, StringComparison.OrdinalIgnoreCase);

@@ -250,7 +250,7 @@ public static class TdExtractFromDateArithmeticHelper
         // reporting sees the source construct as changed.
         if (ctx.OriginalNode is SqlFunctionExpr originalExtract)
         {
-            originalExtract.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.FullChanged);
+            originalExtract.SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Transformation);
         }
 
         var dateAdd = Sql.FunctionExpr(

@@ -115,6 +115,8 @@ namespace Miberia.Snow.T12ToSnow.Utilities
 
     public const string ToChar = "TO_CHAR";
 
+    public const string ToDate = "TO_DATE";
+
     public const string ToDsInterval = "TO_DSINTERVAL";
 
     /// <summary>

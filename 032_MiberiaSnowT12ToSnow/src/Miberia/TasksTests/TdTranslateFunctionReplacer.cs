@@ -42,7 +42,7 @@ namespace Miberia.TasksTests
                 expr = node;
                 EwiProcessor.AddEwiDecoration(expr, ctx, IssueName.UniqueNotSupportedFunction, CommentPos.Default, name);
                 // The status goes on the original node, not on the returned one.
-                AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)ctx.OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.MigratedWithWarning);
+                AssessmentDecorations.SetMigrationStatus((SqlFunctionExpr)ctx.OriginalNode, ctx.ItemInstance, FunctionMigrationStatus.Transformation);
             }
 
             return expr;
