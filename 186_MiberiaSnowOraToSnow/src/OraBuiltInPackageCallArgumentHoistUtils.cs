@@ -117,10 +117,10 @@ namespace Miberia.Snow.OraToSnow
                 }
 
                 var localName = GetFreeLocalName(baseNamePrefix, ctx);
-                var type = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar2), null);
+                IType type = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR), null);
                 ctx.PackageVariablesToBeDeclared.AddSafe(localName, type);
 
-                assignments.Add(Sf.Stat(Sf.AssignStat(Sql.SimpleName(localName), expression), isLocal: true));
+                assignments.Add(Sf.Stat(Sf.AssignStat(Sql.SimpleName(localName), expression)));
 
                 var hostParameter = Sql.HostParameterName(Sql.SingleNameExpr(localName));
                 // Named arguments keep their parameter name so binding by name still works after

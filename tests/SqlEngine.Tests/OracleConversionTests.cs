@@ -36,7 +36,7 @@ public sealed class OracleConversionTests : IDisposable
             "SET SERVEROUTPUT ON\nPROMPT loading customers\nINSERT INTO customers (id, name, created) VALUES (1, 'first', SYSDATE);\nCOMMIT;\nEXIT\n");
         File.WriteAllText(Path.Combine(input, "classify.sql"),
             "CREATE TABLE orders (id NUMBER(10) PRIMARY KEY, customer_id NUMBER(10), total NUMBER(12,2), created DATE DEFAULT SYSDATE);\n\n" +
-            "CREATE OR REPLACE PROCEDURE classify(p_id IN NUMBER, p_label OUT VARCHAR2) IS\n  v_total NUMBER;\n  CURSOR c IS SELECT id FROM orders;\nBEGIN\n  SELECT total INTO v_total FROM orders WHERE id = p_id;\n  IF v_total > 100 THEN\n    p_label := 'big';\n  ELSIF v_total > 10 THEN\n    p_label := 'medium';\n  ELSE\n    p_label := 'small';\n  END IF;\n  FOR r IN c LOOP\n    UPDATE orders SET total = total + 1 WHERE id = r.id;\n  END LOOP;\nEXCEPTION\n  WHEN NO_DATA_FOUND THEN\n    p_label := 'none';\nEND;\n/\n");
+            "CREATE OR REPLACE PROCEDURE classify(p_id IN NUMBER, p_label OUT VARCHAR2) IS\n  v_total NUMBER;\n  CURSOR c IS SELECT id FROM orders;\nBEGIN\n  SELECT total INTO v_total FROM orders WHERE id = p_id;\n  IF v_total > 100 THEN\n    p_label := 'big';\n  ELSIF v_total > 10 THEN\n    p_label := 'medium';\n  ELSE\n    p_label := 'small';\n    RAISE_APPLICATION_ERROR(-20001, 'Too small');\n    DBMS_OUTPUT.PUT_LINE('small');\n  END IF;\n  FOR r IN c LOOP\n    UPDATE orders SET total = total + 1 WHERE id = r.id;\n  END LOOP;\nEXCEPTION\n  WHEN NO_DATA_FOUND THEN\n    p_label := 'none';\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "report.sql"),
             "SELECT id, NVL(total, 0) AS t, TO_CHAR(created, 'YYYY-MM-DD') AS d FROM orders WHERE ROWNUM <= 10;\n" +
             "MERGE INTO orders t USING (SELECT 1 id, 5 customer_id FROM dual) s ON (t.id = s.id)\nWHEN MATCHED THEN UPDATE SET t.customer_id = s.customer_id\n" +
@@ -78,6 +78,10 @@ public sealed class OracleConversionTests : IDisposable
         Assert.Contains("FOR r IN c DO", classify);
         Assert.Contains("UPDATE orders SET total = total + 1 WHERE id = r.ID;", classify); // the record field folds to upper case, as Oracle's
         Assert.Contains("EXCEPTION WHEN NO_DATA_FOUND THEN", classify);
+        Assert.Contains("TOO_SMALL_EXCEPTION_CODE_0 EXCEPTION(-20001, ", classify); // RAISE_APPLICATION_ERROR declares its exception
+        Assert.Contains("RAISE TOO_SMALL_EXCEPTION_CODE_0;", classify);
+        Assert.Contains("DBMS_OUTPUT.PUT_LINE_UDP('small');", classify); // the built-in package call becomes a helper procedure call
+        Assert.DoesNotContain("MissingDependency", classify); // RAISE_APPLICATION_ERROR and DBMS_OUTPUT.PUT_LINE are built-in symbols
         // NVL and TO_CHAR stay, ROWNUM becomes a row number; the MERGE keeps its form.
         Assert.Contains("SELECT id, NVL(total, 0) AS t, TO_CHAR(created, 'YYYY-MM-DD') AS d FROM orders WHERE seq8() + 1 <= 10;", Converted(output, "report.sql"));
         Assert.Contains("MERGE INTO orders t USING(SELECT 1 id, 5 customer_id FROM dual) s ON(t.id = s.id) WHEN MATCHED THEN UPDATE SET t.customer_id = s.customer_id WHEN NOT MATCHED THEN INSERT(id, customer_id) VALUES(s.id, s.customer_id);", Converted(output, "report.sql"));
