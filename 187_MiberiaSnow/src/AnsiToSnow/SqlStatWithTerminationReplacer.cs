@@ -88,7 +88,7 @@ public class SqlStatWithTerminationReplacer
 
     private static bool IsNullContainedStat(IScriptStatWithTermination node)
     {
-        // Detects a nested terminated wrapper whose inner statement is absent.
-        return node.GetStat() is IScriptStatWithTermination statWithTermination && statWithTermination.GetStat() == null;
+        // Detects a nested terminated wrapper whose inner statement is absent (an error node's never is set).
+        return node.GetStat() is IScriptStatWithTermination { IsError: false } statWithTermination && statWithTermination.GetStat() == null;
     }
 }
