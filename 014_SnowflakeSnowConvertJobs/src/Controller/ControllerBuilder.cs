@@ -14,9 +14,11 @@ namespace Snowflake.SnowConvert.Jobs.Controller;
 public partial class ControllerBuilder
 {
     /// <summary>
-    /// Shared Random instance; it is not seeded, so pipe suffixes differ between runs.
+    /// Shared Random instance; it is not seeded, so pipe suffixes differ between runs. Controllers built
+    /// on several threads at once draw from it together, so it is the thread-safe one: a plain Random read
+    /// at once gave two controllers one pipe name, and one engine served both conversions.
     /// </summary>
-    private static readonly Random Rng = new();
+    private static readonly Random Rng = Random.Shared;
 
     /// <summary>
     /// Builds a string of length characters from uppercase letters and digits, for example "K7Q"
