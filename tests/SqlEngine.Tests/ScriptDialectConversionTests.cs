@@ -56,7 +56,7 @@ public sealed partial class ScriptDialectConversionTests : IDisposable
             ("customer_totals", "CREATE VIEW customer_totals AS SELECT c.name, SUM(o.total) AS total FROM customers c JOIN orders o ON o.customer_id = c.id GROUP BY c.name;\n"),
             ("raise_totals", "CREATE PROCEDURE raise_totals(x INT) LANGUAGE PLvSQL AS $$\nBEGIN\n  UPDATE orders SET total = total + x;\nEND;\n$$;\n"),
             ("born_days", "SELECT TO_CHAR(born, 'YYYY-MM-DD') AS day FROM customers;\n"),
-            ("broken", "CREATE TABLE broken (id INT,, name VARCHAR(10);\n"),
+            ("broken", "CREATE TABLE broken (id INT,, name VARCHAR(10);\nSELECT 2;\n"),
             ("garbage", "FOO BAR BAZ;\nSELECT 1;\n"));
 
         var customers = Converted(output, "customers");
@@ -69,6 +69,7 @@ public sealed partial class ScriptDialectConversionTests : IDisposable
         Assert.Contains("CREATE PROCEDURE raise_totals(x INT) LANGUAGE PLvSQL AS $$", Converted(output, "raise_totals"));
         Assert.StartsWith("!!!RESOLVE EWI!!! /*** SSC-EWI-2106 - MissingElementInTarget: CreateProcedure ***/!!!", Converted(output, "raise_totals"));
         AssertParsingError(output, "broken");
+        Assert.Matches("(?m)^SELECT 2;", Converted(output, "broken")); // an unclosed '(' in a broken statement
         Assert.Contains("FOO BAR BAZ;\nSELECT 1;", Converted(output, "garbage")); // an unparsed statement keeps its terminator
     }
 }

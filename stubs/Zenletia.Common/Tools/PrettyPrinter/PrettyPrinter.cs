@@ -171,7 +171,7 @@ public class PrettyPrinterContext
     internal int LineIndent { private get; set; }
 
     /// <summary>How many parentheses the tokens written so far left open.</summary>
-    internal int Parentheses { get; private set; }
+    internal int Parentheses { get; set; }
 
     /// <summary>Whether the next token is written right after the last one (a host parameter's name after its ':').</summary>
     internal bool Hug { private get; set; }
@@ -382,12 +382,15 @@ public abstract class PrettyPrinter : IPrettyPrinter
                     ctx.Apply(LineStart);
                 // A lone ':' before one operand is a host parameter's prefix (:name): the operand hugs it.
                 bool hostParameter = compound.ChildNodes().Count() == 2 && compound.ChildNodes().First() is Atom { Text: ":" };
+                int open = ctx.Parentheses;
                 foreach (var child in compound.ChildNodes())
                 {
                     PrintNode(child, ctx);
                     ctx.Hug = hostParameter;
                     hostParameter = false;
                 }
+                if (compound.IsError) // text that did not parse leaves no '(' open for the statements after it
+                    ctx.Parentheses = open;
                 if (start?.StartLine > 0)
                     ctx.LineIndent = Math.Max(0, start.Value.StartColumn - 1);
                 break;
