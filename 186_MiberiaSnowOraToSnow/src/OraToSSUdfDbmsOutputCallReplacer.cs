@@ -65,7 +65,7 @@ public class OraToSSUdfDbmsOutputCallReplacer : IOraToSSUdfDbmsOutputCallReplace
                 Sql.ExplicitCast(
                     Sql.ParenthesizedExpr(new SqlExpr[] { raisingArgument }),
                     Sf.StringType())),
-            issued: true);
+            semicolon: true);
 
         return [commentedOutRaiseStatement, evaluateRaisingArgument];
     }
