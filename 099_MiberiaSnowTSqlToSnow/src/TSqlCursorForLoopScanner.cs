@@ -294,7 +294,7 @@ public static class TSqlCursorForLoopScanner
     if (string.IsNullOrEmpty(cursorName)
         || Unwrap(statements[whileIndex - 1]) is not TSqlOpen open
         || !IsSameCursor(GetCursorName(((SqlOpenStatement)open).CursorName), cursorName)
-        || FetchesOfCursor(whileNode.Descendants(recursive: false), cursorName).Count() != 1
+        || FetchesOfCursor(whileNode.Descendants(), cursorName).Count() != 1
         || !visibleCursors.TryGetValue(targetName, out CursorDeclarationScope? declaration))
     {
       return null;
@@ -356,7 +356,7 @@ public static class TSqlCursorForLoopScanner
     ReadsSyscolumns(fields.SelectBody) || ReadsRewrittenCatalog(fields.SelectBody);
 
   private static bool ReadsRewrittenCatalog(SqlSelectBody selectBody) =>
-    selectBody.Descendants(recursive: false)
+    selectBody.Descendants()
       .OfType<SqlTableOrQueryFactor>()
       .Any(factor =>
       {
@@ -365,7 +365,7 @@ public static class TSqlCursorForLoopScanner
       });
 
   private static bool ReadsSyscolumns(SqlSelectBody selectBody) =>
-    selectBody.Descendants(recursive: false)
+    selectBody.Descendants()
       .OfType<SqlTableOrQueryFactor>()
       .Any(factor =>
       {
@@ -424,7 +424,7 @@ public static class TSqlCursorForLoopScanner
 
     // Only BREAK and GOTO are checked. CONTINUE re-tests the loop condition, so it does not leave
     // the loop early.
-    return !candidate.WhileNode.Body.Descendants(recursive: false)
+    return !candidate.WhileNode.Body.Descendants()
       .Any(node => node switch
       {
         SqlGoto => true,
@@ -587,7 +587,7 @@ public static class TSqlCursorForLoopScanner
     }
 
     foreach (TSqlFetchStatement fetch in FetchesOfCursor(
-      candidate.WhileNode.Descendants(recursive: false), candidate.CursorName))
+      candidate.WhileNode.Descendants(), candidate.CursorName))
     {
       yield return fetch;
     }
@@ -614,7 +614,7 @@ public static class TSqlCursorForLoopScanner
         continue;
       }
 
-      foreach (TSqlFetchStatement fetch in FetchesOfCursor(compound.Descendants(recursive: false), cursorName))
+      foreach (TSqlFetchStatement fetch in FetchesOfCursor(compound.Descendants(), cursorName))
       {
         if (visited.Add(fetch))
         {
@@ -684,7 +684,7 @@ public static class TSqlCursorForLoopScanner
   private static void MarkInLoopFetchForRemoval(SqlWhile whileNode, string cursorName, TSqlPreProcessContext ctx)
   {
     foreach (TSqlFetchStatement fetch in
-             FetchesOfCursor(whileNode.Descendants(recursive: false), cursorName))
+             FetchesOfCursor(whileNode.Descendants(), cursorName))
     {
       TSqlDecorations.MarkCursorForLoopRemove(fetch, ctx.ItemInstance);
     }
@@ -1179,7 +1179,7 @@ public static class TSqlCursorForLoopScanner
     // Every in-loop FETCH of the cursor must be either the advancing FETCH at the end of the body
     // or a FETCH NEXT into the same variables that is directly followed by CONTINUE. Any other
     // read of the cursor would observe rows in an order the FOR loop cannot reproduce.
-    return FetchesOfCursor(whileNode.Descendants(recursive: false), cursorName)
+    return FetchesOfCursor(whileNode.Descendants(), cursorName)
       .All(fetch => ReferenceEquals(fetch, advanceFetch)
         || (skipFetches.Contains(fetch)
             && fetch.IsFetchNext()

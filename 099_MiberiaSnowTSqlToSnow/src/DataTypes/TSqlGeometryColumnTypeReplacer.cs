@@ -24,7 +24,7 @@ public class TSqlGeometryColumnTypeReplacer
     protected override bool IsApplicable(SqlDataType node, TSqlToSnowContext context)
     {
         if (
-            node.Value == SqlType.GeometryType
+            node.Value == SqlType.Geometry
             && node is not TSqlUserDefinedType
             && context.Parent is SqlColumnDefinition columnDefinition
             && !IsDeclaredInFunction(context)

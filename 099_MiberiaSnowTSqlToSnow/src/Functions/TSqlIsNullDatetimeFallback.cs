@@ -132,8 +132,8 @@ public readonly record struct TSqlIsNullDatetimeFallback(
         // smalldatetime is out of scope.
         var scale = TSqlTypeSolver.Instance.GetType(type, symbolResolver)?.Value switch
         {
-            SqlType.SmalldatetimeType => SmalldatetimeScale,
-            SqlType.DatetimeType => DatetimeScale,
+            SqlType.SmallDateTime => SmalldatetimeScale,
+            SqlType.Datetime => DatetimeScale,
             _ => -1
         };
         if (scale < 0)
