@@ -21,7 +21,7 @@ namespace Miberia.Snow.T12ToSnow
         /// </summary>
         protected override bool IsApplicable(SqlFlowInterruptionStatement delegator, T12ToJsTransformerContext context)
         {
-            return delegator.Action.Kind == SqlKeywordKind.Leave;
+            return delegator.Action.Kind == Miberia.AnsiSql.AST.Keyword.Leave;
         }
 
         protected override void Transform(SqlFlowInterruptionStatement node, IBuilderSlot target, T12ToJsTransformerContext ctx)

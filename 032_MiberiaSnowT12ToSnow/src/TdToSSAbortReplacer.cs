@@ -64,7 +64,7 @@ public class TdToSSAbortReplacer : TdMultiReplaceAstDelegate<TdStat, ISqlStateme
     {
         // "ABORT" is set as the raise statement only inside a procedural object; at top level it
         // stays null.
-        var messageRaiseStatement = !ctx.ProceduralContext.Is(ProceduralScope.ProceduralObjectKind.None)
+        var messageRaiseStatement = !ctx.ProceduralContext.Is(Miberia.Snow.Common.ProceduralScope.ProceduralObjectKind.None)
             ? "ABORT"
             : null;
 
@@ -110,8 +110,8 @@ public class TdToSSAbortReplacer : TdMultiReplaceAstDelegate<TdStat, ISqlStateme
         if (firstNode is null) return rollbackStatements;
 
         var nodeToReplace = NodeCommentsUtils.ApplyBlockCommentToNodeAbove(
-            comment: comment,
-            container: firstNode
+            nodePrinted: comment,
+            node: firstNode
         );
 
         base.EwiProcessor.AddEwiDecoration(nodeToReplace, ctx, IssueName.TdTemporalAbort, CommentPos.Above);

@@ -46,7 +46,7 @@ namespace Miberia.Snow.T12ToSnow
             string messageRaiseStatement = null;
 
             //Only raise it when the statement is not inside of a trigger
-            if (!ctx.ProceduralContext.Is(ProceduralScope.ProceduralObjectKind.Trigger))
+            if (!ctx.ProceduralContext.Is(Miberia.Snow.Common.ProceduralScope.ProceduralObjectKind.Trigger))
             {
                 // Inside a trigger this stays null, so no raise statement is generated there.
                 messageRaiseStatement = "ROLLBACK";

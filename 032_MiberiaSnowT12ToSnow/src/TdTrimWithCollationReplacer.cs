@@ -10,6 +10,7 @@ using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Issues;
 using Miberia.T12Data.Sql.Ast;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 namespace Miberia.Snow.T12ToSnow
 {
