@@ -9,6 +9,7 @@ public static class EtlIssues
     public const IssueName PivotDynamicNotGenerated = IssueName.PivotUnpivotNotSupportedCases;
     public const IssueName PivotToDbtNotSupported = IssueName.PivotUnpivotNotSupportedCases;
     public const IssueName PivotPassThroughUnmatchedKeys = IssueName.SSISPivotPassThroughUnmatched;
+    public const IssueName ScriptComponentAssignmentsNotTranslated = IssueName.SSISExpressionCannotBeConverted;
     public const IssueName CharacterMapOperationNotSupported = IssueName.SSISCharacterMapOperationNotSupported;
     public const IssueName ReusableTransformationUsedMultipleTimes = IssueName.InformaticaPcReusableTransformationDuplicated;
     public const IssueName ConceptNotSupported = IssueName.InformaticaPcFunctionNotConverted;

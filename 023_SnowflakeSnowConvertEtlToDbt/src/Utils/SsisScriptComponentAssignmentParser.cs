@@ -40,7 +40,7 @@ public static class SsisScriptComponentAssignmentParser
             // column fall through to Untranslated, even when both are literals.
             if (occurrences.Count == 1 && TryClassify(occurrences[0], out SsisScriptColumnAssignmentKind kind, out string? literal, out string? sourceColumn))
             {
-                assignments.Add(new SsisScriptColumnAssignment(column, kind, literal, sourceColumn, RawText: null));
+                assignments.Add(new SsisScriptColumnAssignment(column, kind, literal, sourceColumn, UntranslatedSnippet: null!));
                 continue;
             }
 
@@ -48,9 +48,9 @@ public static class SsisScriptComponentAssignmentParser
             assignments.Add(new SsisScriptColumnAssignment(
                 column,
                 SsisScriptColumnAssignmentKind.Untranslated,
-                Literal: null,
+                LiteralValue: null,
                 SourceColumn: null,
-                RawText: string.Join("; ", occurrences)));
+                UntranslatedSnippet: string.Join("; ", occurrences)));
         }
 
         return assignments;

@@ -245,7 +245,7 @@ public class FlatFileSourceTranslator : BaseGenericTransformationTranslator<Flat
             src,
             // Land output is transient file-shape data: no source lineage, no
             // schema columns and no output path.
-            new DbtArtifactMetadata { IsEphemeral = true });
+            new DbtArtifactMetadata(Materialization: DbtModelMaterialization.Ephemeral));
 
         if (placeholderJinja is not null)
         {
@@ -376,7 +376,7 @@ public class FlatFileSourceTranslator : BaseGenericTransformationTranslator<Flat
             boundStagePath,
             formatName,
             forEachFileBinding,
-            Sql.ParenthesizedExpr(redirectPredicate),
+            Sql.ParenthesizedExpr(new[] { redirectPredicate }),
             isExpressionLocation);
 
         var errorOutputSelect = Sql.Select(Sql.SelectBody(
@@ -390,7 +390,7 @@ public class FlatFileSourceTranslator : BaseGenericTransformationTranslator<Flat
             SsisSpecificDbtGenerationContext.SanitizeModelNameForDbt(src.Name + "_error_output"),
             src,
             // Same transient staging artifact as the primary model.
-            new DbtArtifactMetadata { IsEphemeral = true }
+            new DbtArtifactMetadata(Materialization: DbtModelMaterialization.Ephemeral)
         )
         {
             SourceElementOutput = "Flat File Source Error Output",
@@ -474,7 +474,7 @@ public class FlatFileSourceTranslator : BaseGenericTransformationTranslator<Flat
             modelName,
             src,
             // The fallback is transient as well.
-            new DbtArtifactMetadata { IsEphemeral = true });
+            new DbtArtifactMetadata(Materialization: DbtModelMaterialization.Ephemeral));
 
         return new ITranslationResult[] { queryForDbt };
     }
@@ -495,7 +495,7 @@ public class FlatFileSourceTranslator : BaseGenericTransformationTranslator<Flat
         SqlExpr redirectPredicate = SsisFlatFileStageRead.BuildRedirectPredicate(src);
         if (redirectPredicate is not null)
         {
-            reverseRedirect = Sql.Not(Sql.ParenthesizedExpr(redirectPredicate));
+            reverseRedirect = Sql.Not(Sql.ParenthesizedExpr(new[] { redirectPredicate }));
         }
 
         var selectBodyClauses = SsisFlatFileStageRead.BuildStageSelectBodyClauses(

@@ -57,17 +57,19 @@ public class InfPcJavaTransformationTranslator
 
         SqlFromClause fromClause = BaseEtlElementTranslator.Sql.FromClause(
             true,
-            froms: [
+            new SqlFromElement[] {
                 BaseEtlElementTranslator.Sql.TableOrQueryFactor(
                     BaseEtlElementTranslator.Sql.SimpleName((SqlIdent)SourceDataName),
-                    options: null)
-            ]);
+                    null)
+            });
 
         var withCte = BaseEtlElementTranslator.Sql.WithCte(
             BaseEtlElementTranslator.Sql.Select(BaseEtlElementTranslator.Sql.SelectBody(
-                finalColumns: productionStatement,
-                fromClause: fromClause)),
-            ctes: [(SqlWithElement)javaTransformation]);
+                null,
+                productionStatement,
+                new SqlSelectBodyClause[] { fromClause })),
+            null,
+            new SqlWithElement[] { javaTransformation });
 
         /* Detect potential unsupported features and report issues */
         withCte = AddIssues(transformation, ctx, withCte);

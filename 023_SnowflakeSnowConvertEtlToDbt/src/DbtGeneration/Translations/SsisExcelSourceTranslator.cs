@@ -123,7 +123,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             if (!string.IsNullOrWhiteSpace(transformation.ConnectionString))
             {
                 selectSql = SqlUtils.AddCommentForEwiText(
-                    selectSql, $"Original Excel path: {transformation.ConnectionString}", reportAsError: false);
+                    selectSql, $"Original Excel path: {transformation.ConnectionString}", isBreaking: false);
             }
 
             var modelName = ctx.GetModelName(transformation);
@@ -171,18 +171,18 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
         {
             var udfCall = BuildExcelSourceUdfCall(transformation, boundStageFilePath);
 
-            var tableFunctionFactor = Sql.TableFunctionFactor(Sql.ParenthesizedExpr(udfCall));
+            var tableFunctionFactor = Sql.TableFunctionFactor(Sql.ParenthesizedExpr(new SqlExpr[] { udfCall }), null);
 
             // The single column read from the UDF is named "data"; the parsed CTE reads each field
             // out of it through BuildDataColumnAccess.
             var singleExprSeq = (SqlSingleNameExpr)Sql.SingleNameExpr("data");
-            var fromClause = Sql.FromClause(true, tableFunctionFactor);
+            var fromClause = Sql.FromClause(true, new SqlFromElement[] { tableFunctionFactor });
 
-            var selectBody = Sql.SelectBody(start: null, [singleExprSeq], fromClause);
+            var selectBody = Sql.SelectBody(null, new SqlExpr[] { singleExprSeq }, new SqlSelectBodyClause[] { fromClause });
 
             var selectStmt = Sql.Select(selectBody);
 
-            return Sql.CommonTableExpression(Sql.SimpleName(ExcelRawDataCteName), selectStmt, true);
+            return Sql.CommonTableExpression(Sql.SimpleName(ExcelRawDataCteName), selectStmt, aas: true);
         }
 
         /// <summary>
@@ -218,12 +218,12 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             var columns = BuildParsedColumns(transformation);
             var fromClause = Sql.FromClause(
                 true,
-                Sql.TableOrQueryFactor(Sql.SimpleName(ExcelRawDataCteName)));
+                new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(ExcelRawDataCteName), null) });
 
-            var selectBody = Sql.SelectBody(start: null, columns, fromClause);
+            var selectBody = Sql.SelectBody(null, columns, new SqlSelectBodyClause[] { fromClause });
             var selectStmt = Sql.Select(selectBody);
 
-            return Sql.CommonTableExpression(Sql.SimpleName(ParsedDataCteName), selectStmt, true);
+            return Sql.CommonTableExpression(Sql.SimpleName(ParsedDataCteName), selectStmt, aas: true);
         }
 
         /// <summary>
@@ -339,9 +339,9 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
         SqlSelect BuildFinalSelect()
         {
             var singleExprSeq = (SqlSingleNameExpr)Sql.SingleNameExpr("*");
-            var fromClause = Sql.FromClause(true, Sql.TableOrQueryFactor(Sql.SimpleName(ParsedDataCteName)));
+            var fromClause = Sql.FromClause(true, new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(ParsedDataCteName), null) });
 
-            var selectBody = Sql.SelectBody(start: null, [singleExprSeq], fromClause);
+            var selectBody = Sql.SelectBody(null, new SqlExpr[] { singleExprSeq }, new SqlSelectBodyClause[] { fromClause });
 
             return Sql.Select(selectBody);
         }

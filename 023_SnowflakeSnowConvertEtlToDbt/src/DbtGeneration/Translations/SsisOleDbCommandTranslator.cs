@@ -96,7 +96,7 @@ public class SsisOleDbCommandTranslator
         var statement = CreateSelectBody(target, selectColumns, setExpressions);
 
         var select = Sql.Select(statement);
-        var withCte = Sql.WithCte(select, sourceCte);
+        var withCte = Sql.WithCte(select, null, new SqlWithElement[] { sourceCte });
 
         var martName = GetModelName(target, ctx);
         var alias = GetAlias(target, martName);
@@ -125,14 +125,14 @@ public class SsisOleDbCommandTranslator
 
         var columns = GetExecuteSelectColumns(target);
         var fromClause = CreateFromClauseForSourceData();
-        var selectBody = Sql.SelectBody([.. columns], fromClause);
+        var selectBody = Sql.SelectBody(null, [.. columns], new SqlSelectBodyClause[] { fromClause });
         var select = Sql.Select(selectBody);
-        var withCte = Sql.WithCte(select, sourceCte);
+        var withCte = Sql.WithCte(select, null, new SqlWithElement[] { sourceCte });
 
         var modelName = ctx.GetModelName(target);
         var metadata = new DbtArtifactMetadata(
-            materialized: DbtModelMaterialization.View,
-            postHook: BuildExecutePostHook(target));
+            Materialization: DbtModelMaterialization.View,
+            PostHook: BuildExecutePostHook(target));
 
         return
         [
@@ -304,7 +304,7 @@ public class SsisOleDbCommandTranslator
         // Deletes and keyless updates retain one output row per input row.
         if (target.CommandType != OleDbCommandType.Update || target.UniqueKeyColumns.Count == 0)
         {
-            return Sql.SelectBody([.. columns], fromClause);
+            return Sql.SelectBody(null, [.. columns], new SqlSelectBodyClause[] { fromClause });
         }
 
         // When no assigned value reads the input, every row with the same key produces the same
@@ -314,12 +314,12 @@ public class SsisOleDbCommandTranslator
             return Sql.SelectBody(
                 Sequence.Create<ISqlSelectBodyStartOption>(Sql.SetQuantifierDistinct()),
                 [.. columns],
-                fromClause);
+                new SqlSelectBodyClause[] { fromClause });
         }
 
         // Reduce the input stream to one row per key.
         var qualify = CreateOneRowPerKeyQualify(target);
-        return Sql.SelectBody([.. columns], fromClause, qualify);
+        return Sql.SelectBody(null, [.. columns], new SqlSelectBodyClause[] { fromClause, qualify });
     }
 
     /// <summary>
@@ -348,12 +348,12 @@ public class SsisOleDbCommandTranslator
         var orderBy = Sql.OrderBy(target.UniqueKeyColumns
             .Select(key => Sql.OrderDirection(CreateInputColumnAccess(target, key))).ToArray());
 
-        var window = Sql.WindowNameOrSpecification(Sql.WindowSpecification(partitioning: partition, ordering: orderBy));
+        var window = Sql.WindowNameOrSpecification(Sql.WindowSpecification(null, partition, orderBy));
 
         var rowNumberOverKeys = Sql.CompositeFunction(
             Sql.SingleNameExpr(Sql.Ident("ROW_NUMBER")),
             Sql.ArgumentList(),
-            Sql.OverExpression(window));
+            new ISqlPostFunction[] { Sql.OverExpression(window) });
 
         return Sql.Qualify(Sql.Eql(rowNumberOverKeys, Sql.LiteralExpr(Sql.Literal(1))));
     }
@@ -586,8 +586,8 @@ public class SsisOleDbCommandTranslator
     {
         var tableOrQueryFactor = Sql.TableOrQueryFactor(
             Sql.SimpleName(SourceDataName),
-            Sql.AsCorrelationName(
-                Sql.SimpleName(SourceDataAlias)));
+            new ISqlTableFactorOption[] { Sql.AsCorrelationName(
+                true, Sql.SimpleName(SourceDataAlias)) });
 
         // The source data is read through its own alias so member accesses such as alias.column
         // resolve against the CTE.
@@ -661,12 +661,12 @@ public class SsisOleDbCommandTranslator
             : null;
 
         return new DbtArtifactMetadata(
-            tags: tags,
-            materialized: DbtModelMaterialization.Incremental,
-            incrementalStrategy: strategy,
-            uniqueKey: keyValue,
-            updateColumns: updateCols,
-            sourceSchema: target.SchemaName
+            Tags: tags,
+            Materialization: DbtModelMaterialization.Incremental,
+            IncrementalStrategy: strategy,
+            UniqueKey: keyValue,
+            MergeUpdateColumns: updateCols,
+            TargetSchema: target.SchemaName
         );
     }
 

@@ -80,23 +80,23 @@ public class SsisScriptComponentTranslator : BaseEtlElementTranslator
             // so it shows up both in the model and in the report.
             var warning = "-- ** SSC-EWI ** Script assignments not translated: " + string.Join(", ", untranslatedColumns);
             mainSelect = mainSelect.AddCommentInPosition(
-                CommentPos.Beforebody,
+                CommentPos.Before,
                 warning);
             ctx.RegisterConversionLevelIssue(EtlIssues.ScriptComponentAssignmentsNotTranslated, transformation.Name ?? "ScriptComponent",
                 string.Join(", ", untranslatedColumns));
         }
-        var sqlCte = Sql.WithCte(mainSelect, null, inputCte);
+        var sqlCte = Sql.WithCte(mainSelect, null, new SqlWithElement[] { inputCte });
         var modelName = ctx.GetModelName(transformation);
         var metadata = new DbtArtifactMetadata(null, DbtModelMaterialization.View, null, null, null, null, null, null, null,
             null, null, null, false, null, null, null, true);
         return
         [
             new IntermediateQueryForDbt(
-                query: sqlCte,
-                lastCteName: modelName,
-                sourceElement: transformation,
-                metadata: metadata,
-                fileName: modelName
+                sqlCte,
+                modelName,
+                transformation,
+                metadata,
+                modelName
             )
         ];
     }
@@ -117,7 +117,7 @@ public class SsisScriptComponentTranslator : BaseEtlElementTranslator
         {
             return Sql.QualifiedNameExpr(Sql.SingleNameExpr(Sql.Ident(SourceDataAlias)), Sql.SingleNameExpr(Sql.Ident(assignment.SourceColumn)));
         }
-        if (assignment.Kind == SsisScriptColumnAssignmentKind.Constant)
+        if (assignment.Kind == SsisScriptColumnAssignmentKind.Literal)
         {
             // The words true, false and null are matched case-insensitively and emitted as SQL
             // keywords, not as quoted strings. Any other constant is quoted as a string literal.

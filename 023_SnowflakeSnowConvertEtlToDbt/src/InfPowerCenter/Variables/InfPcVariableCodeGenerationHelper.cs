@@ -52,7 +52,7 @@ public static class InfPcVariableCodeGenerationHelper
         var concatenation = Sql.Concatenation(pScopeRef, suffixLiteral);
 
         var textType = Sql.DataTypeAttribute(
-            Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.TEXT))
+            Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar))
         );
 
         var declaration = Sql.LocalVariableDeclare(
@@ -60,7 +60,7 @@ public static class InfPcVariableCodeGenerationHelper
                 new[] { Sql.SimpleName(scopeVariableName ?? "scope") }),
             textType,
             Sql.LocalVariableAssignExpression(
-                Sql.AssignEqual(Sql.AssignOperator(AssignOperators.EQUAL)),
+                Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
                 concatenation)
         );
         // Wrapping the declaration inline emits the let form rather than a block-level declare.

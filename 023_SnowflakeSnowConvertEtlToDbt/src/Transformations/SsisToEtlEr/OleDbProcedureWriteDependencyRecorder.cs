@@ -21,7 +21,7 @@ public static class OleDbProcedureWriteDependencyRecorder
         }
 
         // 1. Get the references, we're going to copy but excluding those whose caller is not the procedure
-        var references = calculator.GetAllReferences(deduplicate: false)
+        var references = calculator.GetAllReferences()
             .Where(reference => IsWriteRelation(reference.RelationType) &&
                                 CallerMatchesProcedure(reference, procedureName)).ToList();
 

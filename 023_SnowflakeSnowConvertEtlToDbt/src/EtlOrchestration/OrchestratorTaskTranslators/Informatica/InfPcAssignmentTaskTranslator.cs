@@ -63,9 +63,7 @@ public class InfPcAssignmentTaskTranslator : InfPcTaskToSfTaskTranslator<InfPcAs
                 selfReferences,
                 workflowScope);
 
-            var selectBody = Sql.SelectBody(
-                withClause: null,
-                selectItems: [expression]);
+            var selectBody = Sql.SelectBody(null, new SqlExpr[] { expression });
             var selectExpr = Sql.SelectExpr(Sql.Select(selectBody));
 
             var targetVariable = task.OutputVariables.FirstOrDefault(v =>
@@ -78,11 +76,11 @@ public class InfPcAssignmentTaskTranslator : InfPcTaskToSfTaskTranslator<InfPcAs
                 Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
                 selectExpr);
             var setStatement = Sql.LocalVariableDeclare(
-                Sql.NameList(Sql.SimpleName(targetVarName)),
+                Sql.NameList(new[] { Sql.SimpleName(targetVarName) }),
                 letTypeAttribute,
                 letStatement);
 
-            var letExecTerm = Sql.StatementWithTermination(Sf.InlineDeclaration(setStatement));
+            var letExecTerm = Sql.StatementWithTermination(Sf.InlineDeclaration(setStatement), semicolon: true);
 
             // A risky mapping still emits the declaration; the issue only flags the target,
             // reporting VARCHAR when no target type is known.
@@ -115,7 +113,7 @@ public class InfPcAssignmentTaskTranslator : InfPcTaskToSfTaskTranslator<InfPcAs
             var updateArgs = Sql.ArgumentList(
                 Sql.Argument(jsonValue), Sql.Argument(nameValue), Sql.Argument(variantExpr));
             var callStatement = Sql.RoutineInvocation(Sql.SimpleName(procedureName), updateArgs);
-            statements.Add(Sql.StatementWithTermination(Sql.Call(callStatement)));
+            statements.Add(Sql.StatementWithTermination(Sql.Call(callStatement), semicolon: true));
         }
 
         // A task with no assignments still yields one statement, a SELECT 1, so the generated task
@@ -124,8 +122,8 @@ public class InfPcAssignmentTaskTranslator : InfPcTaskToSfTaskTranslator<InfPcAs
         {
             statements.Add(Sql.StatementWithTermination(
                 Sql.Select(
-                    Sql.SelectBody(selectItems: [Sql.LiteralExpr(Sql.Literal(1))])
-                )
+                    Sql.SelectBody(null, new SqlExpr[] { Sql.LiteralExpr(Sql.Literal(1)) })
+                ), semicolon: true
             ));
         }
 
@@ -186,17 +184,18 @@ public class InfPcAssignmentTaskTranslator : InfPcTaskToSfTaskTranslator<InfPcAs
         try
         {
             var translationContext = new InformaticaExpressionTranslator.TranslationContext(
-                FunctionMappings: Snowflake.SnowConvert.EtlToDbt.Constants.InformaticaFunctionMappings.FunctionMappings,
-                IssueReporter: new Snowflake.SnowConvert.EtlToDbt.Context.EtlIssueReporter(
+                functionRenamings: Snowflake.SnowConvert.EtlToDbt.Constants.InformaticaFunctionMappings.FunctionMappings,
+                issueReporter: new Snowflake.SnowConvert.EtlToDbt.Context.EtlIssueReporter(
                     (compound, issueName, args) => AddTaskIssue<SqlExpr>(
                         (SqlExpr)compound,
                         issueName,
                         task,
                         context,
                         args)),
-                VariableReferences: combinedReferences,
-                WorkflowScope: workflowScope,
-                FolderName: task.FolderName);
+                variableReferences: combinedReferences,
+                isControlFlowContext: true,
+                orchestratorName: workflowScope,
+                folderName: task.FolderName);
 
             sqlExpression = expressionTranslator.Translate(parsedExpression, translationContext);
         }
@@ -289,8 +288,7 @@ public class InfPcAssignmentTaskTranslator : InfPcTaskToSfTaskTranslator<InfPcAs
                 return VariableCodeGenerationHelper.CallToRetrieveVariableFromControlTable(
                     referenced,
                     InfPcToSnowflakeTypeMapper.Instance,
-                    workflowScope,
-                    wrapConvertToOutVar: true);
+                    workflowScope);
             }
             return hostParam;
         });

@@ -59,7 +59,7 @@ public class InfPcDecisionTaskTranslator(
         // IFF maps the condition onto explicit true/false literals, so a condition that evaluates
         // to NULL yields false rather than a NULL result.
         var conditionFlag = Sql.FunctionExpr(
-            Sql.SingleNameExpr(new SqlIdent("IFF")),
+            Sql.SingleNameExpr(Sql.Ident("IFF")),
             Sql.ArgumentList(new SqlArgument[]
             {
                 Sql.Argument(conditionCore),
@@ -70,10 +70,10 @@ public class InfPcDecisionTaskTranslator(
         var selectResult = Sql.SelectExpr(Sql.Select(Sql.SelectBody(null, [conditionFlag])));
 
         var resultDeclaration = Sql.LocalVariableDeclare(
-            Sql.NameList(Sql.SimpleName(new SqlIdent(ResultVariableName))),
+            Sql.NameList(new[] { Sql.SimpleName(Sql.Ident(ResultVariableName)) }),
             Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Boolean))),
             Sql.LocalVariableAssignExpression(
-                Sql.AssignEqual(Sql.AssignOperator(AssignOperators.AssignEqual)),
+                Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
                 selectResult));
 
         var declarationStatement = Sql.StatementWithTermination(
@@ -84,8 +84,8 @@ public class InfPcDecisionTaskTranslator(
         var setReturnValueStatement = Sql.StatementWithTermination(
             Sql.Call(
                 Sql.RoutineInvocation(
-                    Sql.SimpleName(new SqlIdent("SYSTEM$SET_RETURN_VALUE")),
-                    Sql.ArgumentList(Sql.Argument(Sql.HostParameterName(Sql.SingleNameExpr(new SqlIdent(ResultVariableName)))))
+                    Sql.SimpleName(Sql.Ident("SYSTEM$SET_RETURN_VALUE")),
+                    Sql.ArgumentList(Sql.Argument(Sql.HostParameterName(Sql.SingleNameExpr(Sql.Ident(ResultVariableName)))))
                 )
             ), true);
 
@@ -150,11 +150,12 @@ public class InfPcDecisionTaskTranslator(
                 expression,
                 expressionTranslator,
                 () => new InformaticaExpressionTranslator.TranslationContext(
-                    FunctionMappings: InformaticaFunctionMappings.FunctionMappings,
-                    IssueReporter: new EtlIssueReporter((compound, issueName, args) => AddTaskIssue(compound, issueName, task, context, args)),
-                    VariableReferences: variableReferences,
-                    OrchestratorName: context.OrchestratorName,
-                    FolderName: task.FolderName),
+                    functionRenamings: InformaticaFunctionMappings.FunctionMappings,
+                    issueReporter: new EtlIssueReporter((compound, issueName, args) => AddTaskIssue(compound, issueName, task, context, args)),
+                    variableReferences: variableReferences,
+                    isControlFlowContext: true,
+                    orchestratorName: context.OrchestratorName,
+                    folderName: task.FolderName),
                 false);
         }
         catch (UnsupportedTaskPropertyException)
@@ -187,15 +188,16 @@ public class InfPcDecisionTaskTranslator(
             var result = expressionTranslator.Translate(
                 leaf,
                 new InformaticaExpressionTranslator.TranslationContext(
-                    FunctionMappings: InformaticaFunctionMappings.FunctionMappings,
-                    IssueReporter: new EtlIssueReporter((compound, _, _) =>
+                    functionRenamings: InformaticaFunctionMappings.FunctionMappings,
+                    issueReporter: new EtlIssueReporter((compound, _, _) =>
                     {
                         reportedIssue = true;
                         return compound;
                     }),
-                    VariableReferences: variableReferences,
-                    OrchestratorName: context.OrchestratorName,
-                    FolderName: task.FolderName));
+                    variableReferences: variableReferences,
+                    isControlFlowContext: true,
+                    orchestratorName: context.OrchestratorName,
+                    folderName: task.FolderName));
 
             // A reported issue means the leaf was only translated into a degraded result;
             // treat it as unusable.

@@ -132,7 +132,7 @@ public class SsisFileSystemTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
         return new[]
         {
             Sf.Stat(
-                Sql.CompoundStat(unresolvedPathDeclarations.Concat(statements).ToArray())
+                Sql.CompoundStat(unresolvedPathDeclarations.Concat(statements).ToArray()), semicolon: true
             )
         };
     }
@@ -458,16 +458,16 @@ public class SsisFileSystemTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
         IOrchestratorTaskTranslationContext context)
     {
         var stmt = Sf.EmptyQuery()
-            .AddCommentInPosition(Zenletia.Common.AST.CommentPos.Before, $"-- TaskOperationType=\"{data.OperationType}\"", Sql)!;
+            .AddCommentInPosition(Zenletia.Common.AST.CommentPos.Before, $"-- TaskOperationType=\"{data.OperationType}\"", Sql, null)!;
         if (data.SourcePath is not null)
         {
-            stmt = stmt.AddCommentInPosition(Zenletia.Common.AST.CommentPos.Before, $"-- TaskSourcePath=\"{data.SourcePath}\"", Sql)!;
-            stmt = stmt.AddCommentInPosition(Zenletia.Common.AST.CommentPos.Before, $"-- TaskIsSourceVariable=\"{data.IsSourceVariable}\"", Sql)!;
+            stmt = stmt.AddCommentInPosition(Zenletia.Common.AST.CommentPos.Before, $"-- TaskSourcePath=\"{data.SourcePath}\"", Sql, null)!;
+            stmt = stmt.AddCommentInPosition(Zenletia.Common.AST.CommentPos.Before, $"-- TaskIsSourceVariable=\"{data.IsSourceVariable}\"", Sql, null)!;
         }
 
         // The statement is empty; the comments only record the original settings, and both issues
         // mark the operation as not translated.
-        ISqlStatement result = AddTaskIssue(Sf.Stat(stmt), IssueName.SsisFileSystemOperationNotSupported, task, context);
+        ISqlStatement result = AddTaskIssue(Sf.Stat(stmt, semicolon: true), IssueName.SsisFileSystemOperationNotSupported, task, context);
         yield return AddTaskIssue(result, IssueName.SsisFileSystemConnectionManagerUnresolved, task, context);
     }
 
@@ -516,7 +516,7 @@ public class SsisFileSystemTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
         }
 
         var pathExpr = GetPathExpression(path, isVariable, isLandBound, task, context, suffix);
-        return Sf.Stat(Sf.RemoveStage(pathExpr));
+        return Sf.Stat(Sf.RemoveStage(pathExpr), semicolon: true);
     }
 
     /// <summary>COPY FILES INTO destination FROM source; a variable path makes it a dynamic statement.</summary>
@@ -531,7 +531,7 @@ public class SsisFileSystemTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
         {
             var sourceExpr = GetPathExpression(data.SourcePath, isVariable: false, data.IsSourceLandBound, task, context, suffix);
             var destExpr = GetPathExpression(data.DestinationPath, isVariable: false, data.IsDestinationLandBound, task, context, destSuffix);
-            return Sf.Stat(Sf.CopyFilesInto(destExpr, sourceExpr));
+            return Sf.Stat(Sf.CopyFilesInto(destExpr, sourceExpr), semicolon: true);
         }
 
         // A variable source is used exactly as its runtime value, so the directory "/" suffix is
@@ -669,7 +669,7 @@ public class SsisFileSystemTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
                     Sql.ExecuteImmediate(),
                     Sql.ExecuteBodyExpr(destinationKey))));
 
-        guardStatements.Add(Sf.Stat(Sf.InlineDeclaration(declareResultSet)));
+        guardStatements.Add(Sf.Stat(Sf.InlineDeclaration(declareResultSet), semicolon: true));
 
         var name = Sql.SingleNameExpr($"{DestinationFileRow}.{ListedNameColumn}");
         // A listed name matches when it equals the relative key or ends with "/" plus that key,
@@ -688,15 +688,15 @@ public class SsisFileSystemTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
         var raiseStatement = Sf.Stat(Sql.Raise(
             new ISqlRaiseOption[]
             {
-                Sql.ReferencedName(Sql.SimpleName(DestinationExistsException))
-            }));
+                Sql.SingleNameExpr(DestinationExistsException)
+            }), semicolon: true);
 
         var ifExists = Sql.StatementWithTermination(Sql.IfStatement(
             Sql.ParenthesizedBooleanValueExpression(guardCondition),
             new[]
             {
                 raiseStatement
-            }));
+            }), semicolon: true);
 
         var table = Sql.ForStatement(
             AsInKeyword.In,
@@ -704,14 +704,14 @@ public class SsisFileSystemTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
             Sql.ForDoLoopBody(new ISqlStatement[]
             {
                 ifExists
-            }),
+            }, true),
             Sql.NameList(new[]
             {
                 Sql.SimpleName(DestinationFileRow)
             })
         );
 
-        guardStatements.Add(Sf.Stat(table));
+        guardStatements.Add(Sf.Stat(table, semicolon: true));
 
         // The exception is declared in the same block as the loop so RAISE can refer to it; its
         // message names the task so the failure can be traced.
@@ -733,7 +733,7 @@ public class SsisFileSystemTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
         // The guard is marked as an approximation because it runs a separate LIST before the copy
         // rather than an atomic existence check.
         return AddTaskIssue(
-            Sf.Stat(Sf.CompoundStat(varDeclaration, guardStatements.ToArray())),
+            Sf.Stat(Sf.CompoundStat(varDeclaration, guardStatements.ToArray()), semicolon: true),
             IssueName.SsisFileSystemDestinationExistsGuardApproximation,
             task,
             context);
@@ -973,7 +973,7 @@ public class SsisFileSystemTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
         // operand.
         var concatenated = args.Aggregate((left, right) => Sql.Concatenation(left, right));
         var execute = Sql.Execute(Sql.ExecuteImmediate(), Sql.ExecuteBodyExpr(concatenated));
-        return Sf.Stat(execute);
+        return Sf.Stat(execute, semicolon: true);
     }
 
     /// <summary>Emits "EXECUTE IMMEDIATE '...'" for the marker COPY INTO.</summary>
@@ -981,7 +981,7 @@ public class SsisFileSystemTaskTranslator : SsisExecutableToSfTaskTranslator<Ssi
     {
         var literal = Sql.LiteralExpr(Sql.Literal(sql));
         var execute = Sql.Execute(Sql.ExecuteImmediate(), Sql.ExecuteBodyExpr(literal));
-        return Sf.Stat(execute);
+        return Sf.Stat(execute, semicolon: true);
     }
 
     private ISqlStatement AddStageMappingEwi(

@@ -39,7 +39,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorVariableWr
 
             // With no orchestration context the scope is an empty name.
             var workflowScope = context.OrchestrationContext?.OrchestratorName ?? string.Empty;
-            return inputVars.Select(variable => variable.BuildVariableLetStatement(InfPcToSnowflakeTypeMapper.Instance, workflowScope));
+            return inputVars.Select(variable => VariableCodeGenerationHelper.BuildVariableLetStatement(variable, InfPcToSnowflakeTypeMapper.Instance, workflowScope));
         }
 
         /// <summary>

@@ -193,13 +193,12 @@ public class InfPcExecuteWorkletTaskVariableWrapper : BaseOrchestratorTaskVariab
             var ancestorsVariableName = InfPcNameUtilities.GetAncestorsVariableName(task.Name);
             var paramfileVariableName = InfPcNameUtilities.GetParamfileVariableName(task.Name);
             var statements = VariableCodeGenerationHelper.CreateLoadParameterFileCallInsideProcedure(
-                hostParamfilePathExpression: "p_paramfile_path",
-                literalParamfilePath: null,
-                callerScopesExpression: "p_ancestor_scopes",
-                childScopeName: scopeVariableName,
-                ancestorsVariableName: ancestorsVariableName,
-                paramfileVariableName: paramfileVariableName,
-                extractInstanceNameFrom: null);
+                stagePathVariable: "p_paramfile_path",
+                staticStagePathFallback: null,
+                ancestorsVariable: "p_ancestor_scopes",
+                scopeVariableName: scopeVariableName,
+                ancestorsLetName: ancestorsVariableName,
+                paramfileLetName: paramfileVariableName);
 
             // Without worklet variables, only the first generated statement is kept and the rest
             // of the load is dropped.
@@ -221,8 +220,7 @@ public class InfPcExecuteWorkletTaskVariableWrapper : BaseOrchestratorTaskVariab
         var topLevel = VariableCodeGenerationHelper.CreateLoadParameterFileCallFromHostParam(
             "paramfile_path",
             callerScopes,
-            scopeVariableName,
-            extractInstanceNameFrom: null);
+            scopeVariableName);
         return [topLevel];
     }
 
