@@ -61,9 +61,9 @@ internal static class SsisFlatFileStageRead
     internal static string BuildFileFormatName(FlatFileSourceTransformation source)
     {
         var componentName = SsisNameUtilities.GetComponentNameWithoutPackage(source.Id);
-        return source.ScopedPackageName is null
+        return EtlNameUtilities.SanitizeIdentifier(source.ScopedPackageName is null
             ? $"{source.PackageName}_{componentName}"
-            : $"{SsisNameUtilities.ObjectPackageName(source.ScopedPackageName)}_{componentName}";
+            : $"{SsisNameUtilities.ObjectPackageName(source.ScopedPackageName)}_{componentName}", forceUpperCase: true);
     }
 
     /// <summary>
