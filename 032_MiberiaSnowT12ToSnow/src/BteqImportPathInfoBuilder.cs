@@ -1,5 +1,6 @@
 namespace Miberia.Snow.T12ToSnow
 {
+    using Zenletia.Common.AST;
     using Miberia.AnsiSql.AST;
     using Miberia.Snow.Common;
     using Miberia.Snow.Issues;

@@ -218,28 +218,28 @@ public static class ConditionalFromWhere
             // With useCountInto the select list becomes COUNT(*) INTO _ROW_COUNT. Otherwise it
             // stays *, which fits the ROW_COUNT > 0 test used after execution.
             selectElement = Sql.FunctionExpr(Sql.SingleNameExpr(CountFunction), Sql.ArgumentList(Sql.Argument(selectElement)));
-            into = Sql.Into(Sql.Argument(Sql.SingleNameExpr("_ROW_COUNT")));
+            into = Sql.Into(Sequence.Create<SqlArgumentBase, SqlComma>([Sql.Argument(Sql.SingleNameExpr("_ROW_COUNT"))]));
         }
         return (selectElement, into);
     }
 
     private static void TransformStatementWithFrom(Option<SqlFromClause> fromOption, Option<SqlWhereClause> whereOption, IBuilderSlot target, T12ToJsTransformerContext ctx, JSStat thenStatements)
     {
-        CreateSelectTransformedAndAdd(fromOption, whereOption, target, ctx);
+        CreateSelectTransformedAndAdd(fromOption.Value, whereOption.Value, target, ctx);
         // The then-branch runs only when the query above returned at least one row.
         var ifBuilder = new JSIf.Builder
         {
             Condition = Js.Gt(Js.SingleAccess("ROW_COUNT"), Js.SimpleLiteralExpr(Js.SimpleLiteral(0))),
             Then = thenStatements
         };
-        target.AddWithBuilder(ifBuilder);
+        target.AddWithBuilder<JSIf, JSIf.Builder>(ifBuilder);
     }
 
     private static void TransformStatementWithTableReferences(SqlWhereClause where, IBuilderSlot target, T12ToJsTransformerContext ctx, List<string> tablesReferences, JSStat thenStatements)
     {
         // ctx.IsScript is passed as the Bteq flag. No name provider is given, so table names stay
         // as written in the WHERE.
-        var newSqlSelect = BuildSelectWithTableReferences(where, tablesReferences, ctx.IsScript).TransformNodeToSnow(ctx, out var artifacts);
+        var newSqlSelect = TdToSnowTransformationUtilities.TransformNodeToSnow(BuildSelectWithTableReferences(where, tablesReferences, ctx.IsScript), ctx, out var artifacts);
         var jsSelect = JsHelper.CreateJSStatementExecuteRes(newSqlSelect, artifacts);
         target.AddRange(jsSelect);
         var ifBuilder = new JSIf.Builder
@@ -247,7 +247,7 @@ public static class ConditionalFromWhere
             Condition = Js.Gt(Js.SingleAccess("ROW_COUNT"), Js.SimpleLiteralExpr(Js.SimpleLiteral(0))),
             Then = thenStatements
         };
-        target.AddWithBuilder(ifBuilder);
+        target.AddWithBuilder<JSIf, JSIf.Builder>(ifBuilder);
     }
 
     private static void TransformStatementWithoutFrom(ISqlStatement node, IBuilderSlot target, T12ToJsTransformerContext ctx, JSStat thenStatements)
@@ -266,13 +266,13 @@ public static class ConditionalFromWhere
                 break;
         }
         ifBuilder.Then = thenStatements;
-        target.AddWithBuilder(ifBuilder);
+        target.AddWithBuilder<JSIf, JSIf.Builder>(ifBuilder);
     }
 
     private static void CommentUnsupportedAbort(ISqlCompound node, IBuilderSlot target, T12ToJsTransformerContext ctx)
     {
         var jStat = Js.EmptyStat();
-        var sqlNodeAsComment = node.ObtainSqlNodeToComment(ctx.CurrentFileLocator);
+        var sqlNodeAsComment = NodeCommentsUtils.ObtainSqlNodeToComment(node, ctx.CurrentFileLocator);
         var issueMsg = ctx.EwiManager.ProcessEWI(node, ctx, IssueName.ETL_ABORT_STATEMENT_COMMENTED);
         jStat = NodeCommentsUtils.ApplyBlockCommentToNodeAbove(sqlNodeAsComment, jStat, issueMsg);
         target.Add(jStat);
@@ -288,20 +288,20 @@ public static class ConditionalFromWhere
         {
             // Single quotes are trimmed from the ends of the message, and it is re-quoted with
             // double quotes for JavaScript.
-            var retMessageSqlLiteral = Js.Literal(message.Value.Text.Trim('\''), QuoteType.Double);
+            var retMessageSqlLiteral = Js.Literal(message.Value.Text.Trim('\''), QuoteType.DoubleQuote);
             // Line breaks are removed so the printed message fits in a single line comment.
             var retCommented = CommonUtils.PrettyPrint(retMessageSqlLiteral, ctx.CurrentFileLocator).Replace("\r", string.Empty).Replace("\n", string.Empty);
-            var ewiComment = ctx.EwiManager.ProcessEWI(retMessageSqlLiteral, ctx, IssueName.ROLLBACK_RETURN_PROCESSED, inlineComment: true, ReturnMessage);
+            var ewiComment = ctx.EwiManager.ProcessEWI(retMessageSqlLiteral, ctx, IssueName.ROLLBACK_RETURN_PROCESSED, ReturnMessage);
             // Two leading comments are added, the warning first and then the message text. Their
             // final order depends on how ApplyToComments adds them.
-            statSqlExecute = statSqlExecute.ApplyToComments(leading: c => c.Add(Js.LineComment(ewiComment)))
-                                            .ApplyToComments(leading: c => c.Add(Js.LineComment(retCommented)));
+            statSqlExecute = CommentsManager.ApplyToComments(CommentsManager.ApplyToComments(statSqlExecute, above: c => c.Add(Js.LineComment(ewiComment))),
+                                            above: c => c.Add(Js.LineComment(retCommented)));
         }
         // The order is fixed: sql_stmt must be declared before the exec statement that runs it.
         return 
         [
             //var sql_stmt = "ROLLBACK"
-            Js.VarStat(Js.VarDeclarator("sql_stmt", Js.Literal("ROLLBACK", QuoteType.Double))),
+            Js.VarStat(Js.VarDeclarator("sql_stmt", Js.Literal("ROLLBACK", QuoteType.DoubleQuote))),
             //JS exec
             statSqlExecute
         ];
@@ -316,7 +316,7 @@ public static class ConditionalFromWhere
         // Builds a plain SELECT * over the statement's own FROM and WHERE, with no COUNT INTO; the
         // following if-test reads ROW_COUNT. Artifacts from the Snowflake transform are handed on
         // to the execute helper.
-        var newSqlSelect = BuildSelect(from, where).TransformNodeToSnow(ctx, out var artifacts);
+        var newSqlSelect = TdToSnowTransformationUtilities.TransformNodeToSnow(BuildSelect(from, where), ctx, out var artifacts);
         // When the transform yields no select, no query is emitted, but the caller still adds the
         // ROW_COUNT test after this.
         if (newSqlSelect is not null)
@@ -336,7 +336,7 @@ public static class ConditionalFromWhere
         foreach (var t in tablesReferences)
         {
             // Convert string to SqlName then check if exists a name to change.
-            var sqlNameReference = sql.SimpleName(t);
+            SqlName sqlNameReference = sql.SimpleName(t);
             if (nameProvider is not null)
             {
                 // The name provider can give a renamed table; the result is cast back to SqlName.

@@ -50,6 +50,6 @@ public class TdAlterOptionSequenceReplacer : TdSingleReplaceAstDelegate
             columns.Add(((TdAlterOptionsDropIdentity)alterOption).Name);
         }
 
-        return SfEmit.Instance.AlterTableDropColumn(Sequence.Create(columns));
+        return SfEmit.Instance.AlterTableDropColumn(Sequence.Create<SqlName, SqlComma>(columns));
     }
 }

@@ -13,8 +13,8 @@ public class TdAsSubqueryClauseReplacer : TdSingleReplaceAstDelegate<SqlAsSubque
         if (node.WithOrWithoutData is { HasValue: true, Value: SqlWithOrWithoutData { No.HasValue: true } }) {
             // Only the last top-level select body gets the no-data decoration, so for a set
             // operation it goes on the final branch.
-            GetTopLevelSelectBodies(node.TableSubquery?.QueryExpression)
-                .LastOrDefault()?.SetDecorationCTAWithNoData(ctx.ItemInstance);
+            if (GetTopLevelSelectBodies(node.TableSubquery?.QueryExpression).LastOrDefault() is { } last)
+                Decorations.SetDecorationCTAWithNoData(last, ctx.ItemInstance);
         }
         
         // Decoration is set before the children are visited, so child replacers can see it.

@@ -69,10 +69,10 @@ public static class TdColumnDefinitionReplacementUtils
         SqlDateTime newType = dateTimeType switch
         {
             SqlDate => Sql.Date(),
-            SqlTimestamp timestampType => Sql.Timestamp(_dataTypeSize: timestampType.TimePrecision,
+            SqlTimestamp timestampType => Sql.Timestamp(timestampType.TimePrecision.Value,
                                              (SqlWithWithoutTimeZone)timestampType.WithWithoutTimeZone),
-            SqlTime time => Sql.Time(time.TimePrecision, time.WithWithoutTimeZone),
-            SfTimestampTZ timestampTZ => Sf.TimestampTZ(timestampTZ.Precision),
+            SqlTime time => Sql.Time(time.TimePrecision.Value, time.WithWithoutTimeZone.Value),
+            SfTimestampTZ timestampTZ => Sf.TimestampTZ(timestampTZ.Precision.Value),
             _ => dateTimeType,
         };
 
@@ -88,7 +88,7 @@ public static class TdColumnDefinitionReplacementUtils
         if(localCtx.HasToChangeToTimestampTZ)
         {
             var timestampTypePrecision = localCtx.OriginalTimestampPrecision != null
-                                            ? Sql.DataTypeSize(_dataTypeSizeArg1: Sql.LiteralPrecision(
+                                            ? Sql.DataTypeSize(precision: Sql.LiteralPrecision(
                                                   localCtx.OriginalTimestampPrecision))
                                             : null;
             return Sql.DateTimeType(Sf.TimestampTZ(timestampTypePrecision));

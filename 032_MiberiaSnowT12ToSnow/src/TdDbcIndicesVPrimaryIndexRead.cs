@@ -8,7 +8,7 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Common.Collections;
 using Miberia.Snow.Common;
-using SnowFlake.Common.Script.Ast;
+using global::SnowFlake.Common.Script.Ast;
 
 /// <summary>
 /// Handles TERADATA queries that read the system catalog view <c>DBC.INDICESV</c> restricted to primary indices

@@ -265,10 +265,10 @@ public static class TdFixedIntervalExpander
 
     private static SqlFunctionExpr Call(string name, params SqlExpr[] arguments) => Sql.FunctionExpr(
             Sql.SingleNameExpr(name),
-            Sql.ArgumentList(arguments.Select(argument => Sql.Argument(argument)).ToList())
+            Sql.ArgumentList(arguments.Select(argument => (SqlArgumentBase)Sql.Argument(argument)).ToArray())
         );
 
     private static SqlParenthesizedExpr Parenthesized(SqlExpr expr) => Sql.ParenthesizedExpr(Sequence.Create<SqlExpr, SqlComma>(expr));
 
-    private static SqlLiteralExpr Number(long value) => Sql.LiteralExpr(Sql.Literal(value.ToString(CultureInfo.InvariantCulture), LiteralKind.Number));
+    private static SqlLiteralExpr Number(long value) => Sql.LiteralExpr(Sql.Literal(value.ToString(CultureInfo.InvariantCulture), Miberia.AnsiSql.AST.LiteralKind.Number));
 }

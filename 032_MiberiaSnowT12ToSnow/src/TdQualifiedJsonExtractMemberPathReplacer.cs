@@ -84,9 +84,9 @@ public class TdQualifiedJsonExtractMemberPathReplacer : TdSingleReplaceAstDelega
         // Snowflake's GET_PATH lowers object member misses differently than T12's JSONEXTRACT_Member_*.
         // Keep only path deciding input on the object shape; nested values still use the original get_path.
         return Sql.CaseExpr(
-            whenThens: Sequence.Create(Sql.CaseWhen(Sql.NullPredicate(
-                first: getPathCall,
-                nullPredicate: Sql.NullPredicateIsNotNull(Sql.NotKeyword())), objectProbe)));
+            caseOption: Sequence.Create<SqlCaseOption>(Sql.CaseWhen(Sql.NullPredicate(
+                rowValuePredicand: getPathCall,
+                nullPredicateOption: Sql.NullPredicateIsNotNull(Sql.NotKeyword())), objectProbe)));
     }
 
     private static bool TryGetReceiver(

@@ -10,6 +10,7 @@ using Miberia.Snow.Common;
 using Miberia.Snow.T12ToSnow.Utilities;
 using Miberia.T12Data.Sql.Ast;
 using System.Globalization;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 namespace Miberia.Snow.T12ToSnow;
 
@@ -214,7 +215,7 @@ public class TdRegexpSplitToTableReplacer : TdSingleReplaceAstDelegate<TdTableFu
                 case SqlLiteralExpr literal:
                     if (character &&
                         literal.Literal.Kind is not (LiteralKind.String or
-                            LiteralKind.NString or LiteralKind.HexNString or
+                            LiteralKind.NString or
                             LiteralKind.Null))
                     {
                         return false;
@@ -369,8 +370,7 @@ public class TdRegexpSplitToTableReplacer : TdSingleReplaceAstDelegate<TdTableFu
                     key = Null();
                 }
                 else if (arguments[0] is SqlLiteralExpr
-                        { Literal.Kind: LiteralKind.Integer or
-                            LiteralKind.Smallint } integer &&
+                        { Literal.Kind: LiteralKind.Integer } integer &&
                     int.TryParse(integer.GetLiteral(), NumberStyles.None,
                         CultureInfo.InvariantCulture, out int value))
                 {
@@ -429,7 +429,7 @@ public class TdRegexpSplitToTableReplacer : TdSingleReplaceAstDelegate<TdTableFu
     {
         size = 0;
         if (type.Value is SqlType.Char or SqlType.CharacterVarying or
-                SqlType.CharacterVaryingLegacy &&
+                SqlType.Varchar &&
             type.GetSize() is { HasPrecision: true } varcharSize
             && varcharSize.Precision is > 0 and <= MaximumVarcharSize)
         {
@@ -463,8 +463,7 @@ public class TdRegexpSplitToTableReplacer : TdSingleReplaceAstDelegate<TdTableFu
         // collapsed to one.
         if (expr is not SqlLiteralExpr
             {
-                Literal: { Kind: LiteralKind.String or LiteralKind.NString or
-                    LiteralKind.HexNString, Text: { Length: >= 2 } literal }
+                Literal: { Kind: LiteralKind.String or LiteralKind.NString, Text: { Length: >= 2 } literal }
             } value || literal[0] != '\'' ||
             literal[literal.Length - 1] != '\'')
         {
@@ -553,7 +552,7 @@ public class TdRegexpSplitToTableReplacer : TdSingleReplaceAstDelegate<TdTableFu
         {
             // Sequence numbers are 1-based. Tokens ["a", "b"] give rows (key, 1, 'a') and (key, 2,
             // 'b').
-            var ordinal = Sql.LiteralExpr(Sql.Literal(row + 1));
+            SqlExpr ordinal = Sql.LiteralExpr(Sql.Literal(row + 1));
             // A NULL source or pattern plans a single NULL token, and its sequence is NULL too
             // rather than 1.
             if (plan.NullRow)

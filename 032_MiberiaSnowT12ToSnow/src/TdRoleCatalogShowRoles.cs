@@ -47,11 +47,11 @@ namespace Miberia.Snow.T12ToSnow
             {
                 // The Snowflake column names are kept in double quotes because SHOW output columns
                 // are lowercase.
-                var target = snowColumn == null
-                    ? Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.NullKeyword))
+                SqlExpr target = snowColumn == null
+                    ? Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.Null))
                     : Sql.SingleNameExpr(snowColumn);
                 selectExprs.Add(Sql.ExprAlias(target, Sql.AsClause(
-                    Sql.SimpleName(roleAlias), hasAs: true)));
+                    Sql.SimpleName(roleAlias), aas: true)));
             }
 
             var lastQueryId = Sql.FunctionExpr(Sql.SingleNameExpr("LAST_QUERY_ID"));
@@ -61,20 +61,20 @@ namespace Miberia.Snow.T12ToSnow
                 Sql.SimpleName("TABLE"),
                 Sql.ArgumentList(new List<SqlArgumentBase> { Sql.Argument(resultScan) }));
             var fromClause = Sql.FromClause(
-                isKeyword: true,
+                from: true,
                 Sequence.Create<SqlFromElement, SqlComma>(tableFunction));
             var select = Sql.Select(Sql.SelectBody(
-                leadingClauses: null,
+                startOptions: null,
                 Sequence.Create<SqlExpr, SqlComma>(selectExprs),
                 Sequence.Create<SqlSelectBodyClause>(fromClause)));
 
             return Sql.DerivedTableFactor(
-                Sql.SubQuery(select, isParenthesized: true, hasSelectKeyword: true),
+                Sql.SubQuery(select, lpar: true, rpar: true),
                 options);
         }
 
         public static SfStat BuildShowRolesStatement() =>
-            Sf.Stat(Sf.ShowStatement(ShowObjectKind.Roles), hasSemicolon: true);
+            Sf.Stat(Sf.ShowStatement(ShowObjectKind.Roles), semicolon: true);
 
         /// <summary>
         /// Matches only a two-part name, DBC.ROLEINFOV in any case; a bare or three-part name

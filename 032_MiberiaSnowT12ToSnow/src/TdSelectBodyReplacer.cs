@@ -148,7 +148,7 @@ namespace Miberia.Snow.T12ToSnow
                 if (columnAfterComma != null)
                 {
                     SqlComma comma = columnAfterComma;
-                    commentsList = comma.ExtractAtomComments().GetFlatComments();
+                    commentsList = NodeCommentsUtils.GetFlatComments(CommentUtils.ExtractAtomComments(comma));
                 }
 
                 if (columnItem != null) {
@@ -164,7 +164,7 @@ namespace Miberia.Snow.T12ToSnow
                 }
             }
 
-            return node.Copy(startOptions: null, sqlColumns.ToSeq<SqlExpr, SqlComma>(), clauses: null, ctx);
+            return node.Copy(startOptions: null, sqlColumns.ToSeq<SqlExpr, SqlComma>(), selectBodyClauses: null, ctx);
         }
 
         private static SqlExpr ProcessCommentsList(List<IComment> commentsList, SqlExpr item, T12ToSnowReplacerContext ctx)
@@ -386,9 +386,8 @@ namespace Miberia.Snow.T12ToSnow
             SqlSelectBody tempoResult = SelectBodyEmitterHelper.EmitSfSelectBody(
                 result,
                 ctx,
-                sampleLimit: null,
-                expandOnHelper: ExpandOnHelper.AddExpandOnCteToFromClause(result),
-                sampleLimitIsPostFilterBehaviorDiff: false);
+                limit: null,
+                fromClause: ExpandOnHelper.AddExpandOnCteToFromClause(result));
             return tempoResult;
         }
 
@@ -402,9 +401,8 @@ namespace Miberia.Snow.T12ToSnow
             SqlSelectBody tempoResult = SelectBodyEmitterHelper.EmitSfSelectBody(
                 result,
                 ctx,
-                sampleLimit: null,
-                expandOnHelper: ResetWhenHelper.EmitSfFromClauseWithResetWhenFunctionality(result, resetWhenPositionIndexes!),
-                sampleLimitIsPostFilterBehaviorDiff: false);
+                limit: null,
+                fromClause: ResetWhenHelper.EmitSfFromClauseWithResetWhenFunctionality(result, resetWhenPositionIndexes!));
             return tempoResult;
         }
 
@@ -413,7 +411,7 @@ namespace Miberia.Snow.T12ToSnow
             SfLimit sampleLimit;
 
             bool sampleLimitIsPostFilterBehaviorDiff = false;
-            if (node.GetDecorationCTAWithNoData(ctx.ItemInstance))
+            if (Decorations.GetDecorationCTAWithNoData(node, ctx.ItemInstance))
             {
                 // A create-table-as with no data keeps the query shape but returns no rows,
                 // expressed as LIMIT 0.
@@ -437,15 +435,13 @@ namespace Miberia.Snow.T12ToSnow
                 return SelectBodyEmitterHelper.EmitSfSelectBody(
                     withoutTop,
                     ctx,
-                    sampleLimit: topLimit,
-                    expandOnHelper: null,
-                    sampleLimitIsPostFilterBehaviorDiff: false);
+                    limit: topLimit);
             }
 
             SfSelectBody tempoResult = SelectBodyEmitterHelper.EmitSfSelectBody(result, ctx, sampleLimit, null, sampleLimitIsPostFilterBehaviorDiff);
             if (sampleLimitIsPostFilterBehaviorDiff)
             {
-                EwiProcessor.AddEwiDecoration(tempoResult, ctx, IssueCatalog.IdQualifyLimitBestEffort);
+                EwiProcessor.AddEwiDecoration(tempoResult, ctx, IssueName.SamplingRowsBehaviorDifference);
             }
 
             return tempoResult;
@@ -472,7 +468,7 @@ namespace Miberia.Snow.T12ToSnow
 
             if (top.Value is TdTopSetValueLiteralExpr literal &&
                 literal.Value is SqlSignedNumericLiteral literalValue &&
-                literalValue.Literal.Kind == LiteralKind.Int &&
+                literalValue.Literal.Kind == Miberia.AnsiSql.AST.LiteralKind.Integer &&
                 IntegerTopIsRowLimitOfThisSelect(body, ctx) &&
                 TdOrderByNullPlacer.TryPlace(body.OrderByClause, ctx, out SqlOrderBy? placedOrderBy))
             {
@@ -550,7 +546,7 @@ namespace Miberia.Snow.T12ToSnow
             // clause is swapped for the placed one.
             if (orderBy == null)
             {
-                return body.Copy(startOptions: startOptions, columns: null, clauses: null, ctx: ctx);
+                return body.Copy(startOptions: startOptions, columns: null, selectBodyClauses: null, trackerTokenSource: ctx);
             }
 
             List<SqlSelectBodyClause> clauses = new List<SqlSelectBodyClause>();
@@ -605,7 +601,7 @@ namespace Miberia.Snow.T12ToSnow
             SqlTableValuedFunctionCall functionCall = ErrorTableSelectUtils.BuildErrorTableFunction(baseTableName, alias);
             SqlFromClause newFromClause = Sql.FromClause(
                 true,
-                table: Sequence.Create<SqlFromElement, SqlComma>(new List<SqlFromElement> { functionCall }));
+                new List<SqlFromElement> { functionCall });
 
             IEnumerable<SqlExpr> mapped = MapErrorTableColumns(node.Columns);
             result = SelectBodyEmitterHelper.EmitSqlSelectBody(node, ctx, mapped, newFromClause);
@@ -698,12 +694,12 @@ namespace Miberia.Snow.T12ToSnow
 
             SqlFromClause newFromClause = Sql.FromClause(
                 true,
-                table: Sequence.Create<SqlFromElement, SqlComma>(new List<SqlFromElement> { innerFrom }));
+                new List<SqlFromElement> { innerFrom });
 
             result = SelectBodyEmitterHelper.EmitSqlSelectBody(
                 node,
                 ctx,
-                projections: new List<SqlExpr> { innerProjection },
+                newColumns: new List<SqlExpr> { innerProjection },
                 fromClause: newFromClause);
 
             return true;

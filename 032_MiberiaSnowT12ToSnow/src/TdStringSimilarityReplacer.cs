@@ -117,7 +117,7 @@ public class TdStringSimilarityReplacer : TdSingleReplaceAstDelegate<TdTableOper
         // The original select list is replaced entirely: the select holds only the accumulate
         // column, if any, plus the similarity expression.
         var newSelectBody = query.SelectBody.Copy(null, Sequence.Create<SqlExpr, SqlComma>(selectionValues), null, ctx);
-        var newQuery = query.Copy(newSelectBody,ctx:ctx);
+        var newQuery = query.Copy(newSelectBody, trackerTokenSource: ctx);
         var newSubQuery = subQuery.Copy(null, newQuery, null, ctx);
         // The derived table keeps the operator's alias so outer references to it still resolve.
         var sqlAsClause = Sql.AsCorrelationName(null, node.AsCorrelationName.Name);
@@ -139,7 +139,7 @@ public class TdStringSimilarityReplacer : TdSingleReplaceAstDelegate<TdTableOper
         // Expects the parsed column to be an aliased function call; only the function name is
         // swapped, keeping the arguments and alias.
         var funcExpr = (SqlFunctionExpr)exprAlias.Expr;
-        return exprAlias.Copy(funcExpr.Copy(Sql.SingleNameExpr(snowFunction), ctx: null));
+        return exprAlias.Copy(funcExpr.Copy(Sql.SingleNameExpr(snowFunction), trackerTokenSource: null));
     }
 
 }

@@ -105,19 +105,19 @@ public static class TdTablesCatalogViewDefinition
         // A LEFT join keeps every row from TABLES; non-view rows get a null RequestText rather
         // than being dropped.
         var join = Sql.JoinedTable(tablesSource, Sql.NaturalQualifiedJoin(null, null,
-            Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.LEFT), false), viewsSource, null,
+            Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Left), false), viewsSource, null,
             Sql.OnCondition(clause)));
         // T.* keeps all TABLES columns available to the outer query beside the RequestText alias.
         List<SqlExpr> columns =
         [
             Sql.QualifiedAsterisk(Sql.AllFieldsReference(Sql.SingleNameExpr(TablesAlias))),
             Sql.ExprAlias(Column(ViewsAlias, "VIEW_DEFINITION"), Sql.AsClause(Sql.SimpleName(RequestTextField),
-                exprAs: true))
+                aas: true))
         ];
         List<SqlFromElement> tables = [join];
         List<SqlSelectBodyClause> clauses = [Sql.FromClause(true, tables)];
         var select = Sql.Select(Sql.SelectBody(null, columns, clauses));
-        return Sql.DerivedTableFactor(Sql.SubQuery(select, useLinefeed: true, linefeed: true),
+        return Sql.DerivedTableFactor(Sql.SubQuery(select, true, true),
             TableFactorOptionEmitter.CreateSequence(Sql.AsCorrelationName(false, Sql.SimpleName(qualifier))));
     }
 
@@ -203,7 +203,7 @@ public static class TdTablesCatalogViewDefinition
         var nameParts = name.GetName(NameFormat.FULL_UPPER).Split('.');
         if (nameParts.Length == 0 || !IsCatalogField(nameParts, scope.QualifierToObject, TableKindField)) return false;
         if (value is not SqlLiteralExpr {
-            Literal.Kind: LiteralKind.STRING or LiteralKind.UNICODE or LiteralKind.HEX
+            Literal.Kind: LiteralKind.STRING or LiteralKind.UNICODE_STRING
         } candidate) return false;
         // Quotes are stripped before comparing, so 'v' and 'V' both match; any other kind value
         // leaves the query untouched.

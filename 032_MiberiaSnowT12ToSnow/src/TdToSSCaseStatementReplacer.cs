@@ -45,7 +45,7 @@ namespace Miberia.Snow.T12ToSnow
             var newNode = node.Copy(valueToMatch: SqlEmit.Instance.ParenthesizedBooleanValueExpression(node.ValueToMatch.Value),
                                     whenCases: translatedWhenCases.ToSeq(),
                                     elseCase: translatedElseCase,
-                                    context: ctx);
+                                    trackerTokenSource: ctx);
 
             return newNode;
         }

@@ -47,7 +47,7 @@ namespace Miberia.Snow.T12ToSnow
                 // variable name; otherwise the original name is used.
                 sName = string.IsNullOrEmpty(mappedPreparedDynamicSql) ? sName : mappedPreparedDynamicSql;
                 var execImmediate = Sql.ExecuteImmediate();
-                result = Sql.Execute(execImmediate, Sql.ExecuteBodyName(Sql.SimpleName(sName)));
+                result = Sql.Execute(execImmediate, Sql.ExecuteBodyName(Sql.SingleNameExpr(sName)));
             }
             else
             {
@@ -55,7 +55,7 @@ namespace Miberia.Snow.T12ToSnow
                 EwiProcessor.AddEwiDecoration(result, ctx, IssueName.SqlTransformFail);
             }
 
-            TdDynamicSqlUsagesHelper.AddWarning(ctx.OriginalNode, result, ctx);
+            TdDynamicSqlUsagesHelper.AddWarning((ICompound)ctx.OriginalNode, result, ctx);
 
             return true;
         }

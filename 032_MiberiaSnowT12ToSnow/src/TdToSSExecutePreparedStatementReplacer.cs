@@ -68,10 +68,10 @@ namespace Miberia.Snow.T12ToSnow
         protected override bool ReplaceTopLevel(SqlExecute node, T12ToSnowReplacerContext ctx, ref TdPreparedExecuteLocalCtx localCtx, out SqlQuery result)
         {
             var execImmediate = Sql.ExecuteImmediate();
-            result = Sql.Execute(execImmediate, Sql.ExecuteBodyName(Sql.SimpleName(localCtx.Source)));
+            result = Sql.Execute(execImmediate, Sql.ExecuteBodyName(Sql.SingleNameExpr(localCtx.Source)));
 
             // The helper is optional here, hence the null check.
-            tdDynamicSqlUsagesHelper?.AddWarning(ctx.OriginalNode, result, ctx);
+            tdDynamicSqlUsagesHelper?.AddWarning((ICompound)ctx.OriginalNode, result, ctx);
 
             return true;
         }

@@ -17,7 +17,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // The copy drops the fetch orientation, so any orientation in the source fetch is not
             // carried into the result.
-            var newFetch = node.Copy(fetchOrientation: Zenletia.Common.AST.Option.Empty, copyTracker: ctx);
+            var newFetch = node.Copy(orientationFrom: Zenletia.Common.AST.Option.Empty, trackerTokenSource: ctx);
             AddWarningIfFetchInsideWhileStatement(ctx, newFetch);
             return newFetch;
         }

@@ -36,8 +36,7 @@ namespace Miberia.Snow.T12ToSnow
                     return node.Copy(
                         Sql.RepeatBody(
                             conditionExpression,
-                            node.Body.Statements.Select(s => TdCommentedStatementUtils.DropTerminator(s as SqlStat, ctx)),
-                            concatSemicolon: true));
+                            node.Body.Statements.Select(s => s is Miberia.T12Data.Sql.Ast.TdStat stat ? TdCommentedStatementUtils.DropTerminator(stat, ctx) : s).ToSeq(), end_: true));
                 }
 
                 // If the expression is not parenthesis already.
@@ -46,8 +45,7 @@ namespace Miberia.Snow.T12ToSnow
                 return node.Copy(
                     Sql.RepeatBody(
                            parenExpr,
-                           node.Body.Statements.Select(s => TdCommentedStatementUtils.DropTerminator(s as SqlStat, ctx)),
-                           concatSemicolon: true));
+                           node.Body.Statements.Select(s => s is Miberia.T12Data.Sql.Ast.TdStat stat ? TdCommentedStatementUtils.DropTerminator(stat, ctx) : s).ToSeq(), end_: true));
         }
     }
 }

@@ -68,8 +68,8 @@ public class TdsBteqImportReportTransformer
         var request = new BteqImportRequest(
             PathInfo: BteqImportPathInfoBuilder.Build(parts.File.Filename.FullOriginalPath, parts.File, ctx),
             Delimiter: ReportDelimiter,
-            HeaderLines: 0,
-            Columns: columns.Select(c => c.name).ToList(),
+            SkipHeader: 0,
+            ColumnNames: columns.Select(c => c.name).ToList(),
             ColumnWidths: columns.Select(c => c.width).ToList(),
             UsingModifier: parts.UsingModifier,
             Target: target,

@@ -49,8 +49,8 @@ public class TdsBteqImportVartextTransformer
         var request = new BteqImportRequest(
             PathInfo: BteqImportPathInfoBuilder.Build(parts.File.Filename.FullOriginalPath, parts.File, ctx),
             Delimiter: ResolveDelimiter(parts.Import),
-            HeaderLines: ResolveSkipHeader(parts.File),
-            Columns: ExtractColumnNames(parts.UsingModifier),
+            SkipHeader: ResolveSkipHeader(parts.File),
+            ColumnNames: ExtractColumnNames(parts.UsingModifier),
             ColumnWidths: null,
             UsingModifier: parts.UsingModifier,
             Target: target,
@@ -101,5 +101,5 @@ public class TdsBteqImportVartextTransformer
     }
 
     private static IReadOnlyList<string> ExtractColumnNames(TdUsingRequestModifier? usingModifier)
-        => [.. usingModifier.Columns().Select(c => c.Name.GetName(NameFormat.DisplayName))];
+        => [.. usingModifier.Columns().Select(c => c.Name.GetName(Miberia.AnsiSql.AST.NameFormat.DisplayName))];
 }

@@ -39,6 +39,7 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "recent_orders.sql"), "SEL TOP 10 id, created (FORMAT 'YYYYMMDD') AS d FROM orders;\n");
         File.WriteAllText(Path.Combine(input, "order_days.sql"), "SELECT id, CAST(CURRENT_DATE AS FORMAT 'MMMBDD,BYYYY') AS d FROM orders;\n");
         File.WriteAllText(Path.Combine(input, "order_years.sql"), "SELECT id, SUBSTR(CURRENT_DATE (FORMAT 'YYYYMMDD'), 1, 4) AS y FROM orders;\n");
+        File.WriteAllText(Path.Combine(input, "check_order.sql"), "REPLACE PROCEDURE check_order(IN p_id INTEGER)\nBEGIN\n  ABORT 'order missing' FROM orders WHERE orders.id = p_id;\nEND;\n");
         File.WriteAllText(Path.Combine(input, "load.bteq"), ".LOGON tdpid/user,pwd;\nSELECT name FROM customers;\n.IF ERRORCODE <> 0 THEN .GOTO FAILED;\n.QUIT 0;\n.LABEL FAILED\n.QUIT 8;\n.LOGOFF;\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id integer,, name varchar(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
@@ -68,10 +69,15 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.All(new[] { "PROCEDURE classify(P_ID INTEGER, P_LABEL OUT VARCHAR(20))", "DECLARE v_total DECIMAL(12, 2);", "SELECT amount INTO :v_total FROM orders WHERE id = :p_id;", "p_label := 'big';", "v_total := v_total - 50;", "END LOOP;" }, part => Assert.Contains(part, classify));
         Assert.True(classify.IndexOf("DECLARE v_total") < classify.IndexOf("BEGIN"));
         Assert.DoesNotContain("MissingElementInTarget", classify);
-        // SEL is SELECT; the cast with FORMAT over a column of unknown type carries the converter's own EWI (no exception EWI).
+        // ABORT with FROM and WHERE rolls back and raises an exception declared with its message when a row matches.
+        var abort = Converted(output, "check_order.sql");
+        Assert.Contains("DECLARE ABORT_EXCEPTION_1 EXCEPTION(-20001, 'order missing');", abort);
+        Assert.Contains("IF(EXISTS(SELECT * FROM orders WHERE orders.id = :p_id)) THEN ROLLBACK;", abort);
+        Assert.Contains("RAISE ABORT_EXCEPTION_1;", abort);
+        // SEL is SELECT and its TOP a LIMIT after the clauses; the cast with FORMAT over a column of unknown type carries the converter's own EWI (no exception EWI).
         var recent = Converted(output, "recent_orders.sql");
-        Assert.StartsWith("SELECT TOP 10 id, ", recent);
-        Assert.Contains("SSC-EWI-1860 - FormatNotSupportedRemoved: YYYYMMDD ***/!!!\ncreated AS d FROM orders;", recent);
+        Assert.StartsWith("SELECT id, ", recent);
+        Assert.Contains("SSC-EWI-1860 - FormatNotSupportedRemoved: YYYYMMDD ***/!!!\ncreated AS d FROM orders LIMIT 10;", recent);
         // CAST(... AS FORMAT ...) of a DATE in a result column prints by its picture, mapped to Snowflake's.
         Assert.Contains("SELECT id, TO_CHAR(CURRENT_DATE(), 'Mon DD, YYYY') AS d FROM orders;", Converted(output, "order_days.sql"));
         // A FORMAT cast inside a call's argument is converted too (the call's arguments are walked).

@@ -14,12 +14,12 @@ namespace Miberia.Snow.T12ToSnow.Functions
         {
             // The original arguments are passed through unchanged.
             var checkJsonFunction = Sql.FunctionExpr(
-                functionName: Sql.SingleNameExpr("CHECK_JSON"),
+                name: Sql.SingleNameExpr("CHECK_JSON"),
                 argumentList: node.ArgumentList
             );
 
             var argList = Sql.ArgumentList(
-                args: new SqlArgumentBase[]
+                arguments: new SqlArgumentBase[]
                 {
                     Sql.Argument(
                         expr: checkJsonFunction
@@ -33,7 +33,7 @@ namespace Miberia.Snow.T12ToSnow.Functions
             // CHECK_JSON gives null for valid JSON and an error text otherwise, so IFNULL makes
             // valid input return 'OK' and invalid input return the error text.
             return Sql.FunctionExpr(
-                functionName: Sql.SingleNameExpr("IFNULL"),
+                name: Sql.SingleNameExpr("IFNULL"),
                 argumentList: argList
             );
         }

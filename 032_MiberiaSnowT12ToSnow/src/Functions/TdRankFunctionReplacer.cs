@@ -28,7 +28,7 @@ namespace Miberia.Snow.T12ToSnow.Functions
             // The arguments become sort keys, descending with nulls first, e.g. RANK(sales)
             // becomes RANK() OVER (ORDER BY sales DESC NULLS FIRST).
             SqlOrderBy orderBy = Sql.OrderBy(
-                sortSpecifications: node.ArgumentList.Arguments.GetSubSequenceForSort(0, -1, Direction.Desc, NullDirection.First)
+                columns: node.ArgumentList.Arguments.GetSubSequenceForSort(0, -1, Direction.Desc, NullDirection.First)
             );
 
             // Only an ORDER BY is set, so the ranking spans the whole result with no partition.

@@ -180,7 +180,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
             }
 
             if (unwrapped is SqlFlowInterruptionStatement flowInterruption &&
-                flowInterruption.Action.Kind == SqlKeywordKind.LEAVE)
+                flowInterruption.Action.Kind == Miberia.AnsiSql.AST.Keyword.Leave)
             {
                 string leaveLabel = string.Empty;
                 if (flowInterruption.LabelName.HasValue)

@@ -151,7 +151,7 @@ public class SelectBodyEmitterHelper : ISelectBodyEmitterHelper
         }
 
         // Copy keeps the other settings of the existing clause and replaces only its table list.
-        fromClause = fromClause.Copy(s: fromElements);
+        fromClause = fromClause.Copy(tables: Sequence.Create<SqlFromElement, SqlComma>(fromElements));
     }
 
     private static void TryAddGroupByClause(SqlSelectBody selectBody,

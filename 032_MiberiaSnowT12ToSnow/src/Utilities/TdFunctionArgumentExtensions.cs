@@ -46,7 +46,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities
                     SqlNullsFirstLast? nullsFirstLast = postArg?.NullsFirstLast.Value;
                     if (direction != null)
                         elements.Add(SqlEmit.Instance.OrderDirection(arg.GetExpression()!, 
-                            SqlEmit.Instance.AscDescDirection(direction.Kind), 
+                            SqlEmit.Instance.AscDescDirection(direction), 
                             nullsFirstLast));
                     else
                         elements.Add(SqlEmit.Instance.OrderDirection(arg.GetExpression()!, null, nullsFirstLast));
@@ -61,7 +61,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities
                     elements.Add(SqlEmit.Instance.OrderDirection(sequence.GetArgumentAt(i)!.GetExpression()!, directionDefault, nullDefault));
                 }
             }
-            return elements.ToSeq();
+            return elements.ToSeq<SqlOrderByValue, SqlComma>();
         }
     }
 }

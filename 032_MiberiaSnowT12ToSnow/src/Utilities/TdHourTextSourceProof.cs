@@ -68,14 +68,14 @@ public static class TdHourTextSourceProof
         SqlType? type2 = ctx.TypeSolver
             .GetType(expression)?.Value;
 
-        if (type2 is not (SqlType.Char or SqlType.Varchar or SqlType.LONG_VARCHAR))
+        if (type2 is not (SqlType.Char or SqlType.Varchar or SqlType.LongVarchar))
         {
             return false;
         }
 
         // The NULL check comes after the type check, so a NULL cast to a non-text type still
         // fails.
-        if (literal.Literal.Kind == LiteralKind.SqlNull)
+        if (literal.Literal.Kind == Miberia.AnsiSql.AST.LiteralKind.Null)
         {
             return true;
         }
@@ -117,7 +117,7 @@ public static class TdHourTextSourceProof
         // Both a non-empty key and a text type are needed; a resolved non-text column yields false
         // even when the key is set.
         return !string.IsNullOrEmpty(sourceKey)
-            && type?.Value is SqlType.Char or SqlType.Varchar or SqlType.LONG_VARCHAR;
+            && type?.Value is SqlType.Char or SqlType.Varchar or SqlType.LongVarchar;
     }
 
     private static string GetColumnKey(

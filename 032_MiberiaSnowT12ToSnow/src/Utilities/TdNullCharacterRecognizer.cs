@@ -21,7 +21,7 @@ namespace Miberia.Snow.T12ToSnow.Utilities
             if (expression is SqlFunctionExpr { Name: SqlSingleNameExpr { Name.Text: var functionName }, ArgumentList.Arguments.Count: 1 } function
                 && functionName.Equals("CHR", StringComparison.OrdinalIgnoreCase)
                 && FunctionArgumentUtils.ToRegularArgument(function.ArgumentList.Arguments.First)?.Expr is SqlLiteralExpr literal
-                && (literal.Literal?.Kind == LiteralKind.Numeric || literal.Literal?.Kind == LiteralKind.NumberToken)
+                && (literal.Literal?.Kind == LiteralKind.Numeric || literal.Literal?.Kind == LiteralKind.Integer)
                 && literal.GetLiteral() == ZeroLiteral)
             {
                 return true;

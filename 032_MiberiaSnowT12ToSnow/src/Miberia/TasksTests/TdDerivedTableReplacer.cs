@@ -32,7 +32,7 @@ namespace Miberia.TasksTests
                 ctx,
                 orderBy,
                 operand,
-                partitionBy: null,
+                null,
                 ComputationalOperationKeyword.Sum);
         }
     }
