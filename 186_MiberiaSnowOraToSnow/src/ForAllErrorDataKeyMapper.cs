@@ -134,7 +134,7 @@ namespace Miberia.Snow.OraToSnow
                     continue;
                 }
 
-                var alias = column.GetAliasName();
+                var alias = ((SqlExprAlias)column).GetAliasName();
                 // An empty alias does not stop the search; later select columns may still match.
                 if (!string.IsNullOrEmpty(alias))
                 {

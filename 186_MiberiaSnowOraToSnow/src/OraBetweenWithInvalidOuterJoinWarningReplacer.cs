@@ -20,7 +20,7 @@ namespace Miberia.Snow.OraToSnow
 
         protected override IssueName IssueToApply(SqlBetweenPredicate node, OraToSnowContext ctx)
         {
-            return AdvisoryOraToSnow.ANSISQL0007S;
+            return IssueName.InvalidOuterJoinBetweenPredicate;
         }
     }
 }

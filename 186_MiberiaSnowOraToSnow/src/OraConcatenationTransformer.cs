@@ -50,7 +50,7 @@ public class OraConcatenationTransformer : OraBaseTransformAstDelegate<SqlConcat
 
     private bool IsInterpolatedExpression(JSExpr expr, OraToJsContext context, out string expressionKey)
     {
-        expressionKey = expr.GetDecorationInterpolatedExpression(context.ItemInstance);
+        expressionKey = Decorations.GetDecorationInterpolatedExpression(expr, context.ItemInstance);
         // A missing or empty decoration means the child is not a placeholder.
         return !string.IsNullOrEmpty(expressionKey);
     }

@@ -32,7 +32,7 @@ namespace Miberia.Snow.OraToSnow
         {
             if (ctx.NestedCursorUtils.IsNestedCursorForLoop)
             {
-                ctx.NestedCursorUtils.MainCursor.SetNestedCursor(ctx.ItemInstance);
+                Decorations.SetNestedCursor(ctx.NestedCursorUtils.MainCursor, ctx.ItemInstance);
                 SourceCalculator.Add("NestedCursors", 1);
                 ctx.AddFlagImpactingProceduralObject("NestedCursors");
             }

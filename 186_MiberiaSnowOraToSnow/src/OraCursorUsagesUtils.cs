@@ -45,13 +45,13 @@ public class OraCursorUsagesUtils : IOraCursorUsagesUtils
     /// </summary>
     private TNode AppendFechtBulkWarningComment<TNode>(TNode resultNode, OraForAllToSnowContext context) where TNode : class, Zenletia.Common.AST.ICompound
     {
-        ewiProcessor.AddEwiDecoration(resultNode, context, W5201_ONLY_COLLECT_ORACLE_LOOP_FETCH_FIRST_ROWS);
+        ewiProcessor.AddEwiDecoration(resultNode, context, Miberia.Snow.Issues.IssueName.IsCursorFetchBulkOperationsUsage);
         return resultNode;
     }
 
     private TNode AppendFetchInsideLoopWarningComment<TNode>(TNode resultNode, OraForAllToSnowContext context) where TNode : class, Zenletia.Common.AST.ICompound
     {
-        ewiProcessor.AddEwiDecoration(resultNode, context, W5201_ONLY_FETCH_FIRST_ROWS_SUPPORTED_INTERNAL);
+        ewiProcessor.AddEwiDecoration(resultNode, context, Miberia.Snow.Issues.IssueName.FetchInsideLoop);
         return resultNode;
     }
 }

@@ -741,7 +741,7 @@ public static class OraDbmsSqlPipelineClassifier
     }
 
     // A leading colon is optional, so ':x' and 'x' name the same bind.
-    string bindName = nameArgument.GetLiteral(LiteralFormat.Unscaped).TrimStart(':');
+    string bindName = nameArgument.GetLiteral(LiteralFormat.Unquoted).TrimStart(':');
     if (string.IsNullOrEmpty(bindName))
     {
       return false;
@@ -751,7 +751,7 @@ public static class OraDbmsSqlPipelineClassifier
     if (value is SqlLiteralExpr valueLiteral)
     {
       // The escaped literal form is kept because it is spliced into the statement text as written.
-      handle.Binds.Add(PipelineBind.Literal(bindName, valueLiteral.GetLiteral(LiteralFormat.Scaped)));
+      handle.Binds.Add(PipelineBind.Literal(bindName, valueLiteral.GetLiteral(LiteralFormat.Raw)));
     }
     else if (TryGetSimpleName(value, out string valueName))
     {
@@ -846,7 +846,7 @@ public static class OraDbmsSqlPipelineClassifier
 
     if (expr is SqlLiteralExpr literal)
     {
-      literalText = literal.GetLiteral(LiteralFormat.Unscaped);
+      literalText = literal.GetLiteral(LiteralFormat.Unquoted);
     }
     else if (expr is SqlDynamicSqlBlockExpr dynamicBlock
         && DynamicSqlLiteralSourceReader.TryGetLiteralSource(dynamicBlock, out string enumeratedText))
@@ -883,7 +883,7 @@ public static class OraDbmsSqlPipelineClassifier
     switch (expr)
     {
       case SqlLiteralExpr literal:
-        return literal.GetLiteral(LiteralFormat.Unscaped);
+        return literal.GetLiteral(LiteralFormat.Unquoted);
       case SqlDynamicSqlBlockExpr block:
         if (DynamicSqlLiteralSourceReader.TryGetLiteralSource(block, out string enumeratedText))
         {

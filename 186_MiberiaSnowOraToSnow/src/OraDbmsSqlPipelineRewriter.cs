@@ -251,7 +251,7 @@ public static class OraDbmsSqlPipelineRewriter
         IAst executable = operand;
         try
         {
-            OraToSnowTransformationUtils.ApplyTransformToSnow(ref executable, ctx, ewiProcessor, ctx.LocationService);
+            OraToSnowTransformationUtils.ApplyTransformToSnow(ref executable, ctx, ewiProcessor, ctx.LocationService, operand);
         }
         catch (System.Exception)
         {

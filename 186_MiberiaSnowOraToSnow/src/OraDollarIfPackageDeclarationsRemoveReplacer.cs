@@ -17,6 +17,6 @@ namespace Miberia.Snow.OraToSnow
         /// is handled by exactly one of the two.
         /// </summary>
         protected override bool IsApplicable(OraDollarIfPackageItem node, OraToSnowContext context)
-            => node.HoldsOnlySubprogramDeclarations();
+            => OraDollarIfPackageItemUtils.HoldsOnlySubprogramDeclarations(node);
     }
 }

@@ -21,7 +21,7 @@ namespace Miberia.Snow.OraToSnow
         /// Negation of the removal replacer's test, so the two never both apply to one node.
         /// </summary>
         protected override bool IsApplicable(OraDollarIfPackageItem node, OraToSnowContext context)
-            => !node.HoldsOnlySubprogramDeclarations();
+            => !OraDollarIfPackageItemUtils.HoldsOnlySubprogramDeclarations(node);
 
         protected override void BeforeChildren(OraDollarIfPackageItem node, OraToSnowContext ctx)
         {

@@ -38,7 +38,7 @@ namespace Miberia.Snow.OraToSnow
         protected override bool Transform(SqlStatementWithTermination node, ref PostfixResult postfixResult, OraToJsContext context, out ICompound result)
         {
             var errorArguments = ParsingErrorInformationHelper.GetArgumentsForParsingError(node, context);
-            result = node.GenerateEmptyStatWithEwi(IssueName.ParsingError, context, errorArguments);
+            result = ToJsCommentUtils.GenerateEmptyStatWithEwi(node, IssueName.ParsingError, context, errorArguments);
             AssessmentDecorations.GetDecorationEwis(result, context.ItemInstance);
 
             return true;

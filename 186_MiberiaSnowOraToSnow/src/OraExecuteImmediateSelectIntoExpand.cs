@@ -49,7 +49,7 @@ static class OraExecuteImmediateSelectIntoExpand
 
         ewiProcessor.AddEwiDecoration(fetchStatement,
             ctx,
-            IssueConstNames.OraToSnowVariableAssignedDynamicSql);
+            IssueName.DynamicSelectIntoCardinalityDiffers);
 
         // The optional row check sits between the resultset and the cursor so it runs after the
         // query executes but before any fetch.
@@ -169,7 +169,7 @@ static class OraExecuteImmediateSelectIntoExpand
         var type = Sql.DataTypeAttribute(Sql.SimpleDataType(
             Sql.TypeAliasKeyword(SqlTypeAlias.STRING)));
         var assignment = Sql.LocalVariableAssignExpression(
-            Sql.AssignEqual(Sql.AssignOperator(AssignOperators.AssignEx)),
+            Sql.AssignEqual(Sql.AssignOperator(AssignOperators.ColonAssign)),
             queryExpression);
         var declaration = Sql.LocalVariableDeclare(names, type, assignment);
 

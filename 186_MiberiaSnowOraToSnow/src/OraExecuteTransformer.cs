@@ -124,7 +124,7 @@ namespace Miberia.Snow.OraToSnow
             // with an empty statement that carries an issue marker.
             if (IsPendingCaseEwiNeeded(node.ExecuteBody as SqlExecuteBodyExpr))
             {
-                result = node.GenerateEmptyStatWithEwi(IssueName.GenericNotTransformedIssue, context, new[] { IssueParam });
+                result = ToJsCommentUtils.GenerateEmptyStatWithEwi(node, IssueName.GenericNotTransformedIssue, context, new[] { IssueParam });
                 return true;
             }
 
@@ -192,7 +192,7 @@ namespace Miberia.Snow.OraToSnow
 
             // A statement that could not be converted is kept as a block comment above an empty
             // statement so the output still runs.
-            var commentedStat = NodeCommentsUtils.ApplyBlockCommentToNodeAbove(expression.PrettyPrint(context.CurrentFileLocator), emptyStat);
+            var commentedStat = NodeCommentsUtils.ApplyBlockCommentToNodeAbove(CommonUtils.PrettyPrint(expression, context.CurrentFileLocator), emptyStat);
 
             if (!localContext.StmtParsed)
             {
@@ -249,7 +249,7 @@ namespace Miberia.Snow.OraToSnow
 
         private bool IsInterpolatedExpression(JSExpr expr, OraToJsContext context, out string expressionKey)
         {
-            expressionKey = expr.GetDecorationInterpolatedExpression(context.ItemInstance);
+            expressionKey = Decorations.GetDecorationInterpolatedExpression(expr, context.ItemInstance);
             return !string.IsNullOrEmpty(expressionKey);
         }
     }

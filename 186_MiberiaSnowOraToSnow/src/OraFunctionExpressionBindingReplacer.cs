@@ -36,7 +36,7 @@ public class OraFunctionExpressionBindingReplacer : SingleReplaceAstDelegate<Sql
     {
         var jsEmit = JSEmit.Instance;
         var sqlEmitter = SqlEmit.Instance;
-        var functionName = CommonUtils.EmitSqlName((node.Name as SqlExprName)?.GetName(WriteDirection.Ora));
+        var functionName = CommonUtils.EmitSqlName((node.Name as SqlExprName)?.GetName(NameFormat.Original));
         // Package-member calls are renamed to their Snowflake form; the original name is kept when
         // no rename applies.
         var sfFunctionName = OraCreatePackageTransformationUtils.RenamePackageElementCall(functionName, ctx, SourceCalculator) as SqlName ?? functionName;
@@ -44,7 +44,7 @@ public class OraFunctionExpressionBindingReplacer : SingleReplaceAstDelegate<Sql
         var call = sqlEmitter.Call(routineInvocation);
         var functionExprText = CommonUtils.PrettyPrint(call, ctx.CurrentFileLocator, true, false, ctx.ItemInstance);
 
-        var functionExpr = jsEmit.Literal(functionExprText.Trim(), QuoteType.SqlStringBased);
+        var functionExpr = jsEmit.Literal(functionExprText.Trim(), QuoteType.BackTick);
 
         var exprs = new List<JSExpr> { functionExpr };
         // The bindings array is passed only when there is something to bind.

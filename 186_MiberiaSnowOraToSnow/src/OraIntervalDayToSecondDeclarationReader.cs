@@ -71,7 +71,7 @@ public static class OraIntervalDayToSecondDeclarationReader
 
         if (declaration.AssignExpression.Value.Value is not SqlLiteralExpr
             {
-                Literal: { Kind: LiteralKind.String or LiteralKind.BoundedString } literal
+                Literal: { Kind: LiteralKind.String or LiteralKind.NlString } literal
             }
             || !TryUnquote(literal.Text, out string literalText))
         {
@@ -129,7 +129,7 @@ public static class OraIntervalDayToSecondDeclarationReader
     }
 
     private static bool IsField(SqlSingleDateTimeField field, DatetimeKeyword keyword)
-        => field.Keyword.HasValue && field.Keyword.Value.Kind == keyword;
+        => field.Keyword.HasValue && (int)field.Keyword.Value.Kind == (int)keyword;
 
     private static bool TryGetFieldPrecision(
         SqlSingleDateTimeField field,

@@ -29,7 +29,7 @@ namespace Miberia.Snow.OraToSnow
         protected override void VisitLogic(OraPlCursorDefinition node, OraPreConversionAssessmentContext ctx)
         {
             ctx.AddFlagImpactingProceduralObject("NestedCursors");
-            node.SetNestedCursor(ctx.ItemInstance);
+            Decorations.SetNestedCursor(node, ctx.ItemInstance);
         }
 
         protected override void ExitNodeLogic(OraPlCursorDefinition node, OraPreConversionAssessmentContext ctx)

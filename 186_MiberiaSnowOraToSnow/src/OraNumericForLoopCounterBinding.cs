@@ -42,10 +42,10 @@ public class OraNumericForLoopCounterBinding : BaseSearchAstDelegate<SqlSingleNa
             return;
         }
         var parents = ctx.GetParents();
-        var name = node.GetName(WriteDirection.Ora);
+        var name = node.GetName(NameFormat.Original);
         // A name counts as a loop counter when any enclosing FOR loop declares an iterator with
         // the same name, ignoring case.
-        var isForLoopCounter = parents.Any(name, (name, parent) => parent is OraPlForLoopStatement forLoopStatement && forLoopStatement.Iterator.IterandDecl.PlsIdentifier.GetName(WriteDirection.Ora).Equals(name, StringComparison.OrdinalIgnoreCase));
+        var isForLoopCounter = parents.Any(name, (name, parent) => parent is OraPlForLoopStatement forLoopStatement && forLoopStatement.Iterator.IterandDecl.PlsIdentifier.GetName(NameFormat.Original).Equals(name, StringComparison.OrdinalIgnoreCase));
 
         if (!isForLoopCounter) return;
         bool hasSqlDmlAncestor = parents.HasOfType<ISqlDml>(ctx);
@@ -81,7 +81,7 @@ public class OraNumericForLoopCounterBinding : BaseSearchAstDelegate<SqlSingleNa
         var packageName = this.oraBuiltInPackageUtils.GetPackageName(call.GetName());
         if (this.oraBuiltInPackageUtils.IsBuiltInPkg(packageName, ctx))
         {
-            var oraFunctionName = this.oraBuiltInPackageUtils.FormatBuiltInPackageName(functionName.GetName(WriteDirection.Ora));
+            var oraFunctionName = this.oraBuiltInPackageUtils.FormatBuiltInPackageName(functionName.GetName(NameFormat.Original));
             return CallThroughBuiltInPackages.Contains(oraFunctionName);
         }
 

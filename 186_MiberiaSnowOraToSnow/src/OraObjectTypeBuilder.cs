@@ -56,7 +56,7 @@ namespace Miberia.Snow.OraToSnow
             var mapped = dataTypeMapper.Transform(dataType, ctx, removeSize);
 
             // NUMBER attributes get a precision/scale EWI.
-            if (dataType.Value == SqlDataTypeKind.Number)
+            if (dataType.Value == SqlType.Number)
             {
                 ewiProcessor.AddEwiDecoration(
                     mapped,

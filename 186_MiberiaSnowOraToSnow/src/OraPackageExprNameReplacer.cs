@@ -49,7 +49,7 @@ namespace Miberia.Snow.OraToSnow
         }
 
         protected override bool IsApplicable(SqlExprName node, OraToSnowContext context)
-            => !string.IsNullOrEmpty(node.GetDecorationParentPackage(context.ItemInstance)) ||
+            => !string.IsNullOrEmpty(OraDecorations.GetDecorationParentPackage(node, context.ItemInstance)) ||
                node.IsUnresolvedPackageStateReference(context.ItemInstance);
 
         protected override SqlExpr NewNode(SqlExprName node, OraToSnowContext ctx)

@@ -34,7 +34,7 @@ namespace Miberia.Snow.OraToSnow
 
          // Default path where Keyword == Unrecognized:
          var replacedByNull = Sql.LiteralExpr(Sql.Literal(LiteralValue.Null))
-            .ApplyBlockCommentToSqlNodeRight(node.PrettyPrint(ctx.CurrentFileLocator, true, false, null), null);
+            .ApplyBlockCommentToSqlNodeRight(CommonUtils.PrettyPrint(node, ctx.CurrentFileLocator, true, false, null), null);
 
          EwiProcessor.AddEwiDecoration(
                replacedByNull,

@@ -33,7 +33,7 @@ namespace Miberia.Snow.OraToSnow
             // original text stays visible in the output.
             string originalInput = CommonUtils.PrettyPrint(node, context.CurrentFileLocator).Trim();
 
-            result = node.GetJsErrorExpression(
+            result = ToJsCommentUtils.GetJsErrorExpression(node,
                     JSDefaults.DefaultExpression,
                     IssueName.UnparsedSyntax,
                     context,

@@ -42,8 +42,8 @@ namespace Miberia.Snow.OraToSnow
             JSExpr target = (JSExpr)postfixResult[0];
             JSExpr value = (JSExpr)postfixResult[1];
 
-            var asg = Js.Assign(target, AsgOperator.Asg, value);
-            result = Js.ExpressionStat(asg, isStandaloneExpression: true);
+            var asg = Js.Assign(target, AsgOperator.Assign, value);
+            result = Js.ExpressionStat(asg, semicolon: true);
             return true;
         }
     }

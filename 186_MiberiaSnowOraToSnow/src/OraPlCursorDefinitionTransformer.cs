@@ -151,7 +151,7 @@ namespace Miberia.Snow.OraToSnow
 			}
 			SqlCompound node = OraToSnowTransformationUtils.TransformNodeToSnow(originalSubquery, context, out embeddedContext);
 			// The query is pretty-printed, trimmed and emitted as a backtick template literal.
-			resultQuery = Js.Literal(CommonUtils.PrettyPrint(node, context.CurrentFileLocator, true, false, null).Trim(), QuoteType.Tick);
+			resultQuery = Js.Literal(CommonUtils.PrettyPrint(node, context.CurrentFileLocator, true, false, null).Trim(), QuoteType.BackTick);
 			// If no embedded context was produced, the array literal is built from null.
 			bindings = Js.ArrayLiteral(embeddedContext?.Bindings, default(Comments));
 		}

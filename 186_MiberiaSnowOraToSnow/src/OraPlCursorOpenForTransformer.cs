@@ -134,7 +134,7 @@ namespace Miberia.Snow.OraToSnow
 			// Value1 is the query side of the FOR choice. This line is reached only when no FOR
 			// expression child was found.
 			SqlCompound transformedQuery = OraToSnowTransformationUtils.TransformNodeToSnow(forValue.Value1, ctx, out embeddedContext);
-			return Js.NameValuePropertyAssignment(x, Js.Literal(CommonUtils.PrettyPrint(transformedQuery, ctx.CurrentFileLocator, true, false, null).Trim(), QuoteType.Tick), default(Comments));
+			return Js.NameValuePropertyAssignment(x, Js.Literal(CommonUtils.PrettyPrint(transformedQuery, ctx.CurrentFileLocator, true, false, null).Trim(), QuoteType.BackTick), default(Comments));
 		}
 
 		private bool ShouldAddBindingArray(OraPlOpenForStatement node, List<JSExpr> bindings, JSExpr transformedBindings)

@@ -23,7 +23,7 @@ namespace Miberia.Snow.OraToSnow
             // attached to the emitted statement.
             var comments = CommentUtils.CopyNodeComments(context.Parent, EmbeddedCommentsBehavior.ApostilleWithOriginalParent);
 
-            result = Js.ExpressionStat(Js.Null(), isStandaloneExpression: true)
+            result = Js.ExpressionStat(Js.Null(), semicolon: true)
                 .AddOriginalComments(comments);
 
             return true;

@@ -68,7 +68,7 @@ namespace Miberia.Snow.OraToSnow
             JSExprMemberAccess openAccess = Js.ExprMemberAccess(cursorNameExpr, "OPEN");
 
             JSCall openCall = Js.Call(openAccess, arguments);
-            JSExpressionStat exprCall = Js.ExpressionStat(openCall, isCallStatement: true);
+            JSExpressionStat exprCall = Js.ExpressionStat(openCall, semicolon: true);
 
             result = exprCall.AddOriginalComments(originalComments);
             return true;
@@ -167,7 +167,7 @@ namespace Miberia.Snow.OraToSnow
             context.OraExceptions.InsertValueInProcedureExceptions(
                 node.ExceptionName.GetName(NameFormat.Friendly), "-6512");
 
-            result = node.GenerateEmptyStatWithEwi(IssueName.ExceptionCanOnlyBeUsedInPLSQLCode, context);
+            result = ToJsCommentUtils.GenerateEmptyStatWithEwi(node, IssueName.ExceptionCanOnlyBeUsedInPLSQLCode, context);
             return true;
         }
     }
@@ -196,7 +196,7 @@ namespace Miberia.Snow.OraToSnow
             context.OraExceptions.UpdateCodeForException(node.ExceptionName
                                                              .GetName(NameFormat.Friendly), errorCode);
 
-            result = node.GenerateEmptyStatWithEwi(IssueName.ExceptionPragmaInitIsNotSupported, context);
+            result = ToJsCommentUtils.GenerateEmptyStatWithEwi(node, IssueName.ExceptionPragmaInitIsNotSupported, context);
             return true;
         }
     }
@@ -232,11 +232,11 @@ namespace Miberia.Snow.OraToSnow
             string[] exceptionData = context.OraExceptions.GetDataForException(name);
 
             JSArgList args = JS.ArgList(Js, Js.Literal((long)int.Parse(exceptionData[0])),
-                Js.Literal(name, QuoteType.Single),
-                Js.Literal(exceptionData[1], QuoteType.Single));
+                Js.Literal(name, QuoteType.SingleQuote),
+                Js.Literal(exceptionData[1], QuoteType.SingleQuote));
             JSCall raise = Js.Call(Js.SingleAccess("RAISE"), args);
 
-            result = Js.ExpressionStat(raise, isCallStatement: true);
+            result = Js.ExpressionStat(raise, semicolon: true);
             return true;
         }
     }
@@ -292,7 +292,7 @@ namespace Miberia.Snow.OraToSnow
             AddNameParameterToRaiseCall(parameters[0], newArguments, context);
 
             JSCall raise = Js.Call(Js.SingleAccess("RAISE"), Js.ArgList(newArguments));
-            JSExpressionStat exprStat = Js.ExpressionStat(raise, isCallStatement: true);
+            JSExpressionStat exprStat = Js.ExpressionStat(raise, semicolon: true);
 
             // The third argument is flagged unless it is the literal FALSE; the comparison uses
             // the text of false.ToString() ignoring case, so "false" and "FALSE" both match.
@@ -316,7 +316,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 // The exception name goes between code and message, giving RAISE(code, 'NAME',
                 // message); with no name found the call keeps two arguments.
-                newArguments.Insert(1, js.Literal(exceptionName, QuoteType.Single));
+                newArguments.Insert(1, js.Literal(exceptionName, QuoteType.SingleQuote));
             }
         }
 

@@ -34,8 +34,8 @@ namespace Miberia.Snow.OraToSnow
         /// </summary>
         protected override IssueName IssueToApply(SqlDeclarationItemWithSemiColon node, OraToSnowContext ctx)
             => node.Item is OraPlRecordTypeDefinition
-                ? SnowConversionIssues.ORA_RECORD_TYPE
-                : SnowConversionIssues.ORA_COLLECTION_TYPE;
+                ? IssueName.RecordTypeDefinitionRemoved
+                : IssueName.CollectionTypeDefinitionRemoved;
 
         protected override string[] EwiArguments(SqlDeclarationItemWithSemiColon node, OraToSnowContext ctx)
             => [NamingUtils.GetNodeTypeName(node.Item, false)];

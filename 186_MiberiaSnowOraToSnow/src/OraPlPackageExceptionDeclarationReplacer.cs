@@ -28,7 +28,7 @@ namespace Miberia.Snow.OraToSnow
         {
         }
 
-        protected override IssueName IssueToApply(OraPlExceptionDeclaration node, OraToSnowContext ctx) => SnowConversionIssues.NOT_SUPPORTED;
+        protected override IssueName IssueToApply(OraPlExceptionDeclaration node, OraToSnowContext ctx) => IssueName.NotSupported;
 
         protected override string[] EwiArguments(OraPlExceptionDeclaration node, OraToSnowContext ctx) => [PackageException, ctx.GetImplicitHierarchyName()];
 

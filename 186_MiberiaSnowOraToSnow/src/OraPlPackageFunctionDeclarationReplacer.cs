@@ -54,7 +54,7 @@ namespace Miberia.Snow.OraToSnow
         protected override OraPlFunctionDeclaration NewNode(OraPlFunctionDeclaration node, OraToSnowContext ctx)
         {
             // Ignore this node
-            ctx.OriginalNode.MarkTransformation(ctx, AssessmentStatus.Ignored, inlineSkipped: true);
+            ctx.OriginalNode.MarkTransformation(ctx, AssessmentStatus.Ignored);
 
             // The node is returned as-is; the skipped mark on the original node is what keeps it
             // from taking effect.

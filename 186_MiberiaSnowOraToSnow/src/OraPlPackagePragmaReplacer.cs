@@ -28,7 +28,7 @@ namespace Miberia.Snow.OraToSnow
         {
         }
 
-        protected override IssueName IssueToApply(OraPlPragma node, OraToSnowContext ctx) => SnowConversionIssues.NOT_SUPPORTED;
+        protected override IssueName IssueToApply(OraPlPragma node, OraToSnowContext ctx) => IssueName.NotSupported;
 
         protected override string[] EwiArguments(OraPlPragma node, OraToSnowContext ctx) => [PackagePragma, ctx.GetImplicitHierarchyName()];
 

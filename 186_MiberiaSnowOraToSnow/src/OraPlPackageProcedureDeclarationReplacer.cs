@@ -52,7 +52,7 @@ namespace Miberia.Snow.OraToSnow
         protected override OraPlProcedureDeclaration NewNode(OraPlProcedureDeclaration node, OraToSnowContext ctx)
         {
             // Ignore this node
-            ctx.OriginalNode.MarkTransformation(ctx, AssessmentStatus.Ignored, inlineSkipped: true);
+            ctx.OriginalNode.MarkTransformation(ctx, AssessmentStatus.Ignored);
 
             // The declaration is kept unchanged; its handling rests on the inline-skipped mark.
             return node;

@@ -47,8 +47,9 @@ namespace Miberia.Snow.OraToSnow
         /// <inheritdoc />
         protected override bool IsApplicable(OraPlProcedureDefinition node, OraToSnowContext context)
         {
-            // Only apply to package procedures
-            return !string.IsNullOrEmpty(context.CurrentPackageName);
+            // Only apply to package procedures of a unit not migrated to Snowflake Scripting
+            // (OraToSSPackageProcedureDefinitionReplacer converts the others).
+            return !context.ShouldMigrateToSnowScript && !string.IsNullOrEmpty(context.CurrentPackageName);
         }
 
         /// <inheritdoc />

@@ -36,7 +36,7 @@ namespace Miberia.Snow.OraToSnow
         protected override IssueName IssueToApply(OraPlTypeDefinition node, OraToSnowContext ctx)
         {
             // FEATURE_NOT_SUPPORTED
-            return GeneratedIssuesNames.FEATURE_NOT_SUPPORTED_NAME_199;
+            return IssueName.FeatureNotSupported;
         }
 
         /// <summary>

@@ -75,7 +75,7 @@ namespace Miberia.Snow.OraToSnow
         {
             // Mark type as should skip to mark datatypes that need to be resolved
             // e.g: data tables
-            node.DataType.OnSome(type => type.SetShouldSkip(ctx.ItemInstance));
+            node.DataType.IfSome(type => type.SetShouldSkip(ctx.ItemInstance));
         }
 
         /// <summary>

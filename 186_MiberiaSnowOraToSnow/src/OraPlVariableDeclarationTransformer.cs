@@ -42,9 +42,8 @@ public class OraPlVariableDeclarationTransformer : OraBaseTransformAstDelegate<O
 
         var stat = Js.VarStat(
                         VarDeclarationKeyword.Var,
-                        Js.VarDecl(
-                            varInit),
-                        preserveSemi: true);
+                        new JSVarDecl[] { varInit },
+                        semicolon: true);
         result = stat.AddOriginalComments(leadingComments);
 
         // Moves any decoration from the name node onto the new declarator so it still appears in

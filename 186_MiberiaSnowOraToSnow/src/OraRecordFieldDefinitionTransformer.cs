@@ -22,7 +22,7 @@ namespace Miberia.Snow.OraToSnow
         /// </summary>
         public override PriorityLevel SCPriority => PriorityLevel.High;
 
-        protected override ICompound DefaultValue => Js.Field(Js.PropertyName("ERRORNAME"));
+        protected override ICompound DefaultValue => Js.Field(Zenletia.JavaScript.AST.JSEmitExt.PropertyName(Js, "ERRORNAME"));
 
         [ImportingConstructor]
         public OraRecordFieldDefinitionTransformer([Import("ProceduralIdentifierConverter")] IdentifierConverter proceduralIdentifierConverter)

@@ -220,7 +220,7 @@ internal static class OraReturningIntoRewriter
                     Sequence.Create<SqlExpr, SqlComma>(values),
                     true,
                     (SqlUsing)insertValues.UsingClause)),
-            tokenSource: ctx);
+            trackerTokenSource: ctx);
 
         var bindExpr = Sql.FunctionExpr(
             Sql.SingleNameExpr("UUID_STRING"),
@@ -259,8 +259,8 @@ internal static class OraReturningIntoRewriter
     private static ISqlStatement DropReturning(ISqlStatement stat, OraToSnowContext ctx)
         => stat switch
         {
-            OraUpdateStatement update => update.Copy(returningClause: new Option<OraReturningClause>(), tokenSource: ctx),
-            OraDeleteStatement delete => delete.Copy(returningClause: new Option<OraReturningClause>(), tokenSource: ctx),
+            OraUpdateStatement update => update.Copy(returningClause: new Option<OraReturningClause>(), trackerTokenSource: ctx),
+            OraDeleteStatement delete => delete.Copy(returningClause: new Option<OraReturningClause>(), trackerTokenSource: ctx),
             _ => stat
         };
 
@@ -303,7 +303,7 @@ internal static class OraReturningIntoRewriter
         }));
         var body = Sql.SelectBody(
             columns: columns,
-            clauses: Sql.SelectBodySequence(
+            selectBodyClauses: Sql.SelectBodySequence(
                 into,
                 BuildFromClause(transformedDml),
                 GetWhereClause(transformedDml)));
@@ -324,10 +324,10 @@ internal static class OraReturningIntoRewriter
                 var options = update.UpdateOptions.Select(option => option is SqlUpdateWhereOption
                     ? Sql.UpdateWhereOption(Sql.WhereClause(predicate))
                     : option).ToList();
-                return update.Copy(updateOptions: Sequence.Create(options), tokenSource: ctx);
+                return update.Copy(updateOptions: Sequence.Create(options), trackerTokenSource: ctx);
             }
             case OraDeleteStatement delete:
-                return delete.Copy(where: Option.New(Sql.WhereClause(predicate)), tokenSource: ctx);
+                return delete.Copy(where: Option.New(Sql.WhereClause(predicate)), trackerTokenSource: ctx);
             default:
                 return stat;
         }
@@ -338,7 +338,7 @@ internal static class OraReturningIntoRewriter
 
     private static bool IsCount(SqlExpr expr)
         => expr is SqlFunctionExpr function
-           && GetFunctionName(function).Equals("COUNT", StringComparison.OrdinalIgnoreCase);
+           && function.GetFunctionName().Equals("COUNT", StringComparison.OrdinalIgnoreCase);
 
     private static bool IsPlainScalarTarget(SqlArgumentBase argument)
         => argument is SqlArgument { Expr: SqlSingleNameExpr };
@@ -466,7 +466,7 @@ internal static class OraReturningIntoRewriter
 
         var body = Sql.SelectBody(
             columns: fromExprs,
-            clauses: Sql.SelectBodySequence(
+            selectBodyClauses: Sql.SelectBodySequence(
                 selectInto,
                 BuildFromClause(transformedDml),
                 GetWhereClause(transformedDml)));

@@ -43,7 +43,7 @@ public class OraRowTypeRecordTransformer(
         // Only the %ROWTYPE attribute qualifies. Other type attributes on a declaration are left
         // to other delegates.
         if (delegator.DataType.Value is OraPlTypeAttributeAccess typeAttributeAccess &&
-            typeAttributeAccess.Keyword.Kind == OraSqlKeywordKind.ROWTYPE)
+            typeAttributeAccess.Keyword.Kind == Miberia.Ora.Sql.Ast.Keyword.Rowtype)
         {
             return true;
         }

@@ -27,8 +27,8 @@ namespace Miberia.Snow.OraToSnow
             var invalidTableOrViewUsedFullName = node.SelectBody.GetDecorationUsedBuiltInViewOrTable(context.ItemInstance);
             if (!string.IsNullOrEmpty(invalidTableOrViewUsedFullName))
             {
-                result = node
-                    .GenerateEmptyStatWithEwi(
+                result = ToJsCommentUtils.GenerateEmptyStatWithEwi(
+                        node,
                         IssueName.NonAccesibleDatabaseObject,
                         context,
                         invalidTableOrViewUsedFullName);
@@ -57,10 +57,9 @@ namespace Miberia.Snow.OraToSnow
 
             // The select is converted with INTO still present, then a copy without INTO is built,
             // because the exec call returns rows that are assigned separately.
-            var convertedSelect = 
-                node.TransformNodeToSnow(context, 
-                    out var embeddedContext)
-                .CreateSelectWithoutInto();
+            var convertedSelect = OraProceduralTransformationUtils.CreateSelectWithoutInto(
+                (SqlSelect)OraToSnowTransformationUtils.TransformNodeToSnow(node, context, 
+                    out var embeddedContext));
 
             var jsSnowExec = OraExecHelperGenerator.Instance.GetExecWithBindingsAndIntoVariables(
                 convertedSelect,
@@ -70,7 +69,7 @@ namespace Miberia.Snow.OraToSnow
                 intoClauseComments);
             var callAssign = Js.Assign(toResult, AsgOperator.Assign, jsSnowExec);
 
-            result = Js.ExpressionStat(callAssign, noSemicolon: true)
+            result = Js.ExpressionStat(callAssign, semicolon: false)
                        .AddOriginalComments(intoClauseComments);
 
             // The generated INTO statement, when there is one, is placed as an untagged comment

@@ -32,8 +32,7 @@ public class OraSplitterReplacer :
 
     protected override bool Replace(IScriptStatWithTermination node, AfterConversionContext ctx, out IScriptStatWithTermination result)
     {
-        int type = node.GetStat()
-            .GetSplitObjectCandidateDecoration(ctx.ItemInstance);
+        int type = Decorations.GetSplitObjectCandidateDecoration((ISqlTopLevelStatement)node.GetStat(), ctx.ItemInstance);
         // The decoration value is the key under which the converted statement is stored for this
         // source file.
         packageSplitter.AddPackageItemTransformation(ctx.SourceName, type, node);

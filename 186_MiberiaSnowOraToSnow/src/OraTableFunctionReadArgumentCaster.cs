@@ -20,7 +20,7 @@ public static class OraTableFunctionReadArgumentCaster
     {
         foreach (var parent in ctx.GetParents())
         {
-            if (parent is ISequence or SqlParenthesizedExpr)
+            if (parent is ISequence<object> or SqlParenthesizedExpr)
             {
                 continue;
             }
@@ -64,7 +64,7 @@ public static class OraTableFunctionReadArgumentCaster
                 continue;
             }
 
-            var wrappedExpr = OraUdfTransformationService.WrapForCast(expr, hasSubquery: false);
+            var wrappedExpr = OraUdfTransformationService.WrapForCast(expr);
             arguments.Add(Sql.Argument(Sql.ExplicitCast(wrappedExpr, OraNumberTypeReplacer.CreateDecfloatDataType())));
             changed = true;
         }
@@ -87,6 +87,6 @@ public static class OraTableFunctionReadArgumentCaster
                    ctx.UserDefinedFunctionTargetTransformation,
                    nameText,
                    out var target) &&
-               target == FunctionTargetTransformation.SqlTableFunction;
+               target == FunctionTargetTransformation.ToSqlTableFunction;
     }
 }

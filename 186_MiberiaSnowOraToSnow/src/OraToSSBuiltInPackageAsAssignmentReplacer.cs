@@ -139,7 +139,7 @@ namespace Miberia.Snow.OraToSnow
         private static bool IsDbmsLobFunctionWithDedicatedReplacer(SqlFunctionExpr functionExpression)
         {
             return functionExpression.Name is SqlMemberAccessExpr memberAccess &&
-                DbmsLobFunctionsWithDedicatedReplacer.Contains(memberAccess.GetName());
+                DbmsLobFunctionsWithDedicatedReplacer.Contains(memberAccess.GetName().GetName());
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace Miberia.Snow.OraToSnow
         {
             if (functionExpression.ArgumentList.Arguments.Count == 0 && functionExpression.Name is SqlMemberAccessExpr memberAccess)
             {
-                return string.Equals(memberAccess.GetName(), "DBMS_UTILITY.GET_TIME", StringComparison.OrdinalIgnoreCase);
+                return string.Equals(memberAccess.GetName().GetName(), "DBMS_UTILITY.GET_TIME", StringComparison.OrdinalIgnoreCase);
             }
 
             return false;

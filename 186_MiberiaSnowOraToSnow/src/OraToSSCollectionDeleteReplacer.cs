@@ -20,7 +20,7 @@ namespace Miberia.Snow.OraToSnow
         {
             // Only the parameterless form qualifies; DELETE with arguments removes particular
             // elements and is left to other handling.
-            if ((int)node.Keyword.Kind == OraPlLexer.KW_DELETE
+            if (string.Equals(node.Keyword.Text, "DELETE", System.StringComparison.OrdinalIgnoreCase)
                 && node.ArgumentList.HasValue == false)
             {
                 // The target must resolve to a known collection, so a DELETE on anything else is

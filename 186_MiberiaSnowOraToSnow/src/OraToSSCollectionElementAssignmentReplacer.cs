@@ -183,7 +183,7 @@ public class OraToSSCollectionElementAssignmentReplacer
 		{
 			var retainedStoreDomains =
 				OraPackageTypeDomainEnforcer.TryGetStoreDomains(
-					ctx.OriginalNode,
+					ctx.OriginalNode as Zenletia.Common.AST.ICompound,
 					ctx.ItemInstance,
 					out var collectionStoreDomains);
 
@@ -217,8 +217,8 @@ public class OraToSSCollectionElementAssignmentReplacer
 				localCtx.CollectionName)
 				? OraCollectionExpressionBuilder.ZeroBasedLastIndex(collRef)
 				: rewrite is { IsDenseObjectAttributeWrite: true }
-					? OraCollectionExpressionBuilder.ToRoundedZeroBasedIndex(localCtx.OracleIndex, isNilable: false)
-					: OraCollectionExpressionBuilder.ToZeroBasedIndex(localCtx.OracleIndex, isNilable: false);
+					? OraCollectionExpressionBuilder.ToRoundedZeroBasedIndex(localCtx.OracleIndex)
+					: OraCollectionExpressionBuilder.ToZeroBasedIndex(localCtx.OracleIndex);
 
 		if (rewrite is { IsElementFieldWrite: true })
 		{

@@ -130,8 +130,7 @@ public class OraToSSCollectionExtendReplacer
 			return OraCollectionExpressionBuilder.BuildGet(
 				OraCollectionHelper.BoundCollectionVariable(name),
 				OraCollectionExpressionBuilder.ToZeroBasedIndex(
-					OraCollectionHelper.BindCollectionOperand(copyOracleIndex),
-					isNilable: false));
+					OraCollectionHelper.BindCollectionOperand(copyOracleIndex)));
 		}
 
 		return OraCollectionExpressionBuilder.NullLiteral();
@@ -151,9 +150,7 @@ public class OraToSSCollectionExtendReplacer
 		}
 
 		var collRef = OraCollectionHelper.BoundCollectionVariable(name);
-		var dynIdx = OraCollectionExpressionBuilder.ToZeroBasedIndex(
-			elementIndex,
-			isNilable: false);
+		var dynIdx = OraCollectionExpressionBuilder.ToZeroBasedIndex(elementIndex);
 
 		// The element at the index is taken as an inner array, given one NULL appended, and
 		// written back at the same slot.

@@ -376,7 +376,7 @@ namespace Miberia.Snow.OraToSnow {
 			else if (openForStatement.ForValue is { HasValue2: true })
 			{
 				var forExpression = GetNewForExpression(openForStatement.ForValue.Value2, ctx);
-				newStatements.Add(CreateResultsetAssignmentStatement(cursorResultsetVariableName, forExpression, openForStatement.UsingClause));
+				newStatements.Add(CreateResultsetAssignmentStatement(cursorResultsetVariableName, forExpression, openForStatement.UsingClause.GetValueOrDefault()));
 
 				// With an override, only the resultset assignment is emitted, for the same reason
 				// as the static-query branch above.

@@ -103,7 +103,7 @@ namespace Miberia.Snow.OraToSnow
             // Coerce each positional field value to the domain tracked for the
             // store target, when such domains are tracked.
             bool hasStoreDomains = OraPackageTypeDomainEnforcer.TryGetStoreDomains(
-                ctx.OriginalNode, ctx.ItemInstance, out var fieldDomains);
+                ctx.OriginalNode as ICompound, ctx.ItemInstance, out var fieldDomains);
 
             var objectConstructArguments = new List<SqlArgumentBase>();
             // Argument i is paired with field i, so the output keeps the record's declaration
@@ -161,7 +161,7 @@ namespace Miberia.Snow.OraToSnow
             // Coercion needs exactly one domain, because every element shares it. Zero domains, or
             // several (a field list), leave the arguments untouched.
             if (!OraPackageTypeDomainEnforcer.TryGetStoreDomains(
-                    ctx.OriginalNode, ctx.ItemInstance, out var elementDomains)
+                    ctx.OriginalNode as ICompound, ctx.ItemInstance, out var elementDomains)
                 || elementDomains.Count != 1)
                 return node.ArgumentList;
 

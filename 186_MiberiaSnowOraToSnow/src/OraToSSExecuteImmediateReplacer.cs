@@ -51,7 +51,7 @@ public class OraToSSExecuteImmediateReplacer : OraToSSSingleReplaceAstDelegate<S
 
         // Reached only when the embedded code could not be transformed, so the statement is kept
         // unchanged and flagged as invalid dynamic SQL.
-        EwiProcessor.AddEwiDecoration(execute, ctx, IssueConstNames.OraToSnowInvalidDynamicSqlStatement);
+        EwiProcessor.AddEwiDecoration(execute, ctx, IssueName.DynamicSqlNotParsed);
 
         return execute;
     }

@@ -43,7 +43,7 @@ namespace Miberia.Snow.OraToSnow
             EwiProcessor.AddEwiDecoration(
                     node,
                     ctx,
-                    Issue.ORA2SS_0243,
+                    IssueName.FeatureNotSupported,
                     CommentPos.Before,
                     UnsupportedFunctionality);
 

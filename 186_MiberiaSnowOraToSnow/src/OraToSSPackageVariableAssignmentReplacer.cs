@@ -123,7 +123,7 @@ namespace Miberia.Snow.OraToSnow
             var targetExpr = expressionTarget.Expr;
             // Only targets decorated with a parent package count, and a null or empty package name
             // means a plain local assignment.
-            var parentPackage = targetExpr.GetDecorationParentPackage(context.ItemInstance);
+            var parentPackage = OraDecorations.GetDecorationParentPackage(targetExpr, context.ItemInstance);
             if (!string.IsNullOrEmpty(parentPackage))
             {
                 localCtx.OriginalTargetExpr = targetExpr;

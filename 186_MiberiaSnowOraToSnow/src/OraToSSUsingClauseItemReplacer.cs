@@ -31,7 +31,7 @@ namespace Miberia.Snow.OraToSnow
             // without mode keywords.
             var updated = !argumentChanged && !node.In.HasValue && !node.Out.HasValue
                 ? node
-                : Ora.PlUsingClauseItem(decision.Argument, argumentModeKeyword: false, outModeKeyword: false);
+                : Ora.PlUsingClauseItem(decision.Argument, @in: false, @out: false);
 
             // Modes are only commented and flagged when OUT is present; a lone IN mode is dropped
             // silently.
@@ -110,6 +110,6 @@ namespace Miberia.Snow.OraToSnow
     public class OraToSSUsingClauseReplacer : OraToSSSingleReplaceAstDelegate<SqlUsing, SqlUsing, OraToSnowContext>
     {
         protected override SqlUsing NewNode(SqlUsing node, OraToSnowContext ctx) =>
-            Sql.Using(onNewLine: true, arguments: node.Arguments, leadingSpace: true);
+            Sql.Using(true, node.Arguments, true);
     }
 }

@@ -58,7 +58,7 @@ public class OraToSSUtlFileFGetAttrProcedureCallReplacer
         var originalCommentDictionary =
             CommentUtils.CutNodeComments(ref procedureCall, EmbeddedCommentsBehavior.AttachNode);
 
-        var udfCallStatement = Sf.Stat(udfCall, issued: true);
+        var udfCallStatement = Sf.Stat(udfCall, semicolon: true);
         udfCallStatement.AddOriginalComments(originalCommentDictionary);
 
         // The three selected fields must stay in the same order as the targets: exists, length,

@@ -98,7 +98,7 @@ public class OraToSSUtlFileFOpenWithPackageVariableReplacer : OraToSSBaseReplace
         {
             // The target counts as a package variable only when a non-empty parent package is
             // recorded on it.
-            return !string.IsNullOrEmpty(targetExpression.Expr.GetDecorationParentPackage(context.ItemInstance));
+            return !string.IsNullOrEmpty(OraDecorations.GetDecorationParentPackage(targetExpression.Expr, context.ItemInstance));
         }
 
         return false;
@@ -126,12 +126,10 @@ public class OraToSSUtlFileFOpenWithPackageVariableReplacer : OraToSSBaseReplace
     /// </summary>
     private string GetPackageVariableName(SqlExpr targetExpression, OraToSnowContext context)
     {
-        var packageName = targetExpression
-            .GetDecorationParentPackage(context.ItemInstance);
+        var packageName = OraDecorations.GetDecorationParentPackage(targetExpression, context.ItemInstance);
 
         var finalPackageName = OraPackageVariablesTransformationUtils.FixPackageName(ProceduralIdentifierConverter, packageName);
-        var variableName = CommonUtils.GetExprName(targetExpression, false)
-            .RemoveDoubleQuotesWithCaseSensitivity();
+        var variableName = NameManipulationUtils.RemoveDoubleQuotesWithCaseSensitivity(CommonUtils.GetExprName(targetExpression, false));
         return finalPackageName + "." + variableName;
     }
 }

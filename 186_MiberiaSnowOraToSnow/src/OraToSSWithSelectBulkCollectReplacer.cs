@@ -81,8 +81,8 @@ namespace Miberia.Snow.OraToSnow
          var select = Sql.Select(
              selectBody,
              selectNode.OrderBy.Value,
-             selectNode.ResultOffset,
-             selectNode.FetchFirstClause);
+             selectNode.ResultOffset.GetValueOrDefault(),
+             selectNode.FetchFirstClause.GetValueOrDefault());
 
          // The original CTE list is kept so the rewritten select still sees the same named
          // subqueries.
@@ -90,7 +90,7 @@ namespace Miberia.Snow.OraToSnow
 
          // The whole WITH query becomes a parenthesised subquery so it can stand as the right side
          // of an assignment.
-         var cteSubQuery = Sql.SubQuery(cte, needParenthesisForInsert: true, needParenthesisForCe: true);
+         var cteSubQuery = Sql.SubQuery(cte, true, true);
 
          result = Array.Empty<ISqlStatement>();
 

@@ -42,10 +42,10 @@ namespace Miberia.Snow.OraToSnow
 
         protected override bool Transform(SqlExpr node, ref PostfixResult postfixResult, OraToJsContext context, out Zenletia.Common.AST.ICompound result)
         {
-            var prettyPrint = node.PrettyPrint(context.CurrentFileLocator, true);
+            var prettyPrint = CommonUtils.PrettyPrint(node, context.CurrentFileLocator, true);
             // The pretty-printed source text goes into the warning so the user can see which
             // expression was dropped.
-            result = node.GetJsErrorExpression(Js.Null, IssueName.Unsupported, context, prettyPrint);
+            result = ToJsCommentUtils.GetJsErrorExpression(node, Js.Null(), IssueName.Unsupported, context, prettyPrint);
 
             context.SaveInterpolatedExpressionDecoration(node, result);
             return true;

@@ -47,7 +47,7 @@ namespace Miberia.Snow.OraToSnow
         protected override bool Transform(SqlDeclarationItemWithSemiColon node, ref PostfixResult postfixResult,
             OraToJsContext context, out ICompound result)
         {
-            result = node.GenerateEmptyStatWithEwi(IssueName.NotSupportedNestedProcFuncOracle, context, GetObjectType(node));
+            result = ToJsCommentUtils.GenerateEmptyStatWithEwi(node, IssueName.NotSupportedNestedProcFuncOracle, context, GetObjectType(node));
             return true;
         }
 

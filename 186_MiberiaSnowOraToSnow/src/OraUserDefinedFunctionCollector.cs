@@ -24,7 +24,7 @@ public class OraUserDefinedFunctionCollector : OraBaseAssessmentCollector<SqlFun
         // A call counts as inside a query when any ancestor is a query; otherwise it counts as
         // outside.
         var parents = ctx.GetParents();
-        if (parents.Any(ctx, (a, e) => e.IsQuery()))
+        if (parents.Any(ctx, (a, e) => CommonUtils.IsQuery(e)))
         {
             SourceCalculator.Add(Key);
             return;

@@ -60,7 +60,7 @@ public class PackageMemberCollector
         var relativePath = migrationDataService.InputPath.GetRelativePath(ctx.CurrentFileName);
 
         // Only the last name part is kept; for example a.pkg.proc gives "proc".
-        var sourceName = node.GetName().Names.Last();
+        var sourceName = ((ISqlNamedElement)node).GetName().Names.Last();
         var item = new PackageMemberItem
         {
             SQLObjectId = codeUnitId,

@@ -82,8 +82,7 @@ public class OraDbmsLobWritePipelineProcedureCallReplacer : OraToSSSingleReplace
         var isBlobLocator = OraTypeSolver.Instance.GetType(
             locExpr,
             key => ctx.SymbolResolver.GetSymbol(key),
-            recursionContext: null,
-            resolveQualifiedName: false) == SqlType.Blob;
+            recursionContext: null) == SqlType.Blob;
         // A BLOB locator is left untouched for WRITEAPPEND, since the rewrite builds a string
         // concatenation; for CREATETEMPORARY it is rewritten only when it names a variable or
         // parameter of the enclosing routine.

@@ -48,7 +48,7 @@ public class OraAqJmsMessageTypeReplacer : OraSingleReplaceAstDelegate<SqlUserDe
   protected override bool IsApplicable(SqlUserDefinedType node, OraToSnowContext context)
   {
     int? kind = node.GetDecorationCustomTypeKind(context.ItemInstance);
-    if (kind != OraDecorationCustomTypeKind.OraAqJmsMessage)
+    if (kind != (int)Miberia.Snow.OraToSnow.Utilities.OraCustomTypeUsageTransformationUtils.CustomTypeKind.AQ_JMS_MESSAGE_TYPE)
     {
       return false;
     }
@@ -89,7 +89,7 @@ public class OraAqJmsMessageTypeReplacer : OraSingleReplaceAstDelegate<SqlUserDe
         Field("APPID", Varchar(ShortTextLength)),
         Field("GROUPID", Varchar(ShortTextLength)),
         Field("GROUPSEQ", Simple(SqlTypeAlias.Float)),
-        Field("PROPERTIES", Sf.ArrayType(isNotNull: true, propertyType, isNotNullElement: true))
+        Field("PROPERTIES", Sf.ArrayType(true, propertyType, true))
       ]);
 
     SfObjectType messageType = OraObjectTypeBuilder.Build(
@@ -147,7 +147,7 @@ public class OraAqJmsMessageTypeReplacer : OraSingleReplaceAstDelegate<SqlUserDe
       Sql.TypeAliasKeyword(SqlTypeAlias.Number),
       Sql.DataTypeSize(
         precision: Sql.LiteralPrecision(FixedNumberPrecision),
-        isParentheses: true,
+        comma: true,
         scale: Sql.LiteralPrecision(FixedNumberScale)));
   }
 }

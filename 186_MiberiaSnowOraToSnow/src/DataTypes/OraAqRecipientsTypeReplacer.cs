@@ -17,7 +17,7 @@ public class OraAqRecipientsTypeReplacer : OraSingleReplaceAstDelegate<SqlUserDe
   protected override bool IsApplicable(SqlUserDefinedType node, OraToSnowContext context)
   {
     int? kind = node.GetDecorationCustomTypeKind(context.ItemInstance);
-    if (kind != OraDecorationCustomTypeKind.OraAqRecipients)
+    if (kind != (int)Miberia.Snow.OraToSnow.Utilities.OraCustomTypeUsageTransformationUtils.CustomTypeKind.AQ_RECIPIENTS_TYPE)
     {
       return false;
     }
@@ -31,6 +31,6 @@ public class OraAqRecipientsTypeReplacer : OraSingleReplaceAstDelegate<SqlUserDe
   {
     // The recipient list becomes an untyped ARRAY: nullability and element type are all left
     // unset.
-    return Sf.ArrayType(isNotNull: null, elementType: null, isNotNullElement: null);
+    return Sf.ArrayType();
   }
 }

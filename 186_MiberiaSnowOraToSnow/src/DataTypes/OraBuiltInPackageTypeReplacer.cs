@@ -22,7 +22,7 @@ public class OraBuiltInPackageTypeReplacer : OraSingleReplaceAstDelegate<SqlUser
     int? kind = node.GetDecorationCustomTypeKind(context.ItemInstance);
     // Types that carry any custom type kind, such as the queue types, are handled by their own
     // replacers.
-    if (kind != OraDecorationCustomTypeKind.NotCustomType)
+    if (kind != (int)Miberia.Snow.OraToSnow.Utilities.OraCustomTypeUsageTransformationUtils.CustomTypeKind.USERDEFINEDTYPE)
     {
       return false;
     }

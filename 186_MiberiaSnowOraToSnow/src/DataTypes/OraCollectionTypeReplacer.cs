@@ -18,7 +18,7 @@ public class OraCollectionTypeReplacer : OraSingleReplaceAstDelegate<SqlUserDefi
   protected override bool IsApplicable(SqlUserDefinedType node, OraToSnowContext context)
   {
     int? kind = node.GetDecorationCustomTypeKind(context.ItemInstance);
-    if (kind != OraDecorationCustomTypeKind.NotCustomType)
+    if (kind != (int)Miberia.Snow.OraToSnow.Utilities.OraCustomTypeUsageTransformationUtils.CustomTypeKind.USERDEFINEDTYPE)
     {
       return false;
     }
@@ -41,9 +41,9 @@ public class OraCollectionTypeReplacer : OraSingleReplaceAstDelegate<SqlUserDefi
     if (OraCollectionHelper.IsDenseCollection(ctx.SymbolResolver, typeName))
     {
       // Both shapes are left untyped; only dense versus non-dense decides the result.
-      return Sf.ArrayType(isNotNull: null, elementType: null, isNotNullElement: null);
+      return Sf.ArrayType();
     }
 
-    return Sf.ObjectType(parameterList: null);
+    return Sf.ObjectType();
   }
 }

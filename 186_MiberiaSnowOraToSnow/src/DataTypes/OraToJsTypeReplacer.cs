@@ -29,7 +29,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
         protected override bool IsApplicable(SqlSimpleDataType node, OraToSnowContext context)
         {
             // Applies only inside procedural code targeting Snowflake.
-            return datatypesNames.ContainsKey(node.GetName(NameFormat.Original)) && context.ProceduralContext.To(Constants.TargetLanguages.Snowflake);
+            return datatypesNames.ContainsKey(node.GetName(NameFormat.Original)) && context.ProceduralContext.To(Constants.TargetLanguages.JavaScript);
         }
 
         protected override SfStringType NewNode(SqlSimpleDataType node, OraToSnowContext ctx)

@@ -38,14 +38,14 @@ public class OraWindowFrameClauseReplacer : OraSingleReplaceAstDelegate<SqlWindo
         // rebuilt node.
         var origUnits = ((SqlWindowFrameClause)ctx.OriginalNode).Units;
 
-        var ewiName = IssueNames.WindowFrameClauseAdjusted;
+        var ewiName = Miberia.Snow.Issues.IssueName.WindowFrameOutputMayNotBeEquivalent;
         string extraLiteral = string.Empty;
 
         // RANGE and GROUPS change meaning when turned into ROWS, so they get the stronger warning
         // that names the source keyword.
         if (node.Units is SqlRangeUnit or SqlGroupsUnit)
         {
-            ewiName = IssueNames.FramingClauseModeNotSupportedByForm;
+            ewiName = Miberia.Snow.Issues.IssueName.WindowFrameUnitWasChangedToRows;
             // The original keyword text, such as RANGE or GROUPS, is passed to the warning
             // message.
             extraLiteral = (node.Units is SqlRangeUnit rangeUnit) ? rangeUnit.Range.Text : ((SqlGroupsUnit)node.Units).Groups.Text;

@@ -60,7 +60,8 @@ public class OraDbmsLobSubstrFunctionReplacer : OraSingleReplaceAstDelegate<SqlF
 
 		// The type is checked on the original first argument; the rewrite still happens, and the
 		// issue and the manual status only flag it.
-		if(OraTypeSolver.Instance.GetType(lobOrStringVal, key => ctx.SymbolResolver.GetSymbol(key)) == SqlType.LobSubstrReceiver)
+		var receiverType = OraTypeSolver.Instance.GetType(lobOrStringVal, key => ctx.SymbolResolver.GetSymbol(key));
+		if (receiverType == SqlType.Clob || receiverType == SqlType.NClob || receiverType == SqlType.Blob)
 		{
 			EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.SubstrReceiverContainsCharAndLob);
 			// The status is set on the original node, not on the new one, so assessment counts the

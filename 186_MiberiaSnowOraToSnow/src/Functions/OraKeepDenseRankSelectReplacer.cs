@@ -683,7 +683,7 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
         var joinedRankCteSelect = Sql.SelectBody(
             null,
             Sequence.Create(outerCorrelationKeys),
-            Sequence.Create(new List<SqlSelectBodyClause> { Sql.FromClause(true, Sequence.Create<SqlFromElement>(joinedTable)) }));
+            Sequence.Create(new List<SqlSelectBodyClause> { Sql.FromClause(true, Sequence.Create<SqlFromElement, SqlComma>(joinedTable)) }));
         // The counter on the context keeps CTE names distinct within one run, e.g. QK0__ then
         // QK1__.
         var rankCteAlias = $"QK{ctx.KeepCteCounter}{ProjectedColumnAliasSuffix}";
@@ -1026,7 +1026,7 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
         var subQuery = Sql.SubQuery(innerSelect, true, true);
         var correlationName = Sql.AsCorrelationName(false, Sql.SimpleName(SubqueryAlias));
         var derivedTable = Sql.DerivedTableFactor(subQuery, TableFactorOptionEmitter.CreateSequence(correlationName));
-        return Sql.FromClause(true, Sequence.Create<SqlFromElement>(derivedTable));
+        return Sql.FromClause(true, Sequence.Create<SqlFromElement, SqlComma>(derivedTable));
     }
 
     private static SqlExpr BuildDenseRankExpr(KeepInfo keepInfo, List<SqlExpr> partitionByExprs)

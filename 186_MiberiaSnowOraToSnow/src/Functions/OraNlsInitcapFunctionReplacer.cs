@@ -52,12 +52,7 @@ namespace Miberia.Snow.OraToSnow.Functions
 
                 // The warning goes on the new INITCAP node, so it appears next to the code that
                 // dropped the option.
-                EwiProcessor.AddEwiDecoration(
-                    node: result,
-                    ctx: ctx,
-                    issueName: OraToSnowIssueNames.UnsupportedParameter,
-                    position: CommentPos.Inline,
-                    details: literalText);
+                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.NlsParameterNotSupported, CommentPos.Inline, literalText);
             }
 
             return result;

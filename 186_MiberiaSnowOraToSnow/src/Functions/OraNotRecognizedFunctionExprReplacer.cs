@@ -78,6 +78,17 @@ namespace Miberia.Snow.OraToSnow.Functions
                 && !node.GetDecorationShouldTransformFunction(context.ItemInstance);
         }
 
+        /// <summary>
+        /// A call whose name is a user-defined type in Snowflake Scripting code is a type constructor, which the
+        /// custom type replacers convert.
+        /// </summary>
+        private static bool IsUserDefinedTypeForSS(SqlFunctionExpr node, OraToSnowContext context)
+        {
+            return context.ProceduralContext.To(Miberia.Snow.Constants.TargetLanguages.SnowScript)
+                && Miberia.Ora.SymbolTable.OraTypeSolver.Instance.IsType(node.GetFunctionName(NameFormat.Default), key => context.SymbolResolver.GetSymbol(key), out _,
+                    typeof(Miberia.AnsiSql.SymbolTable.Interfaces.ISqlCustomTypeSymbol));
+        }
+
         private static bool IsDbLinkFunction(SqlFunctionExpr node)
         {
             return node.Name is OraAtDbLinkNameExpr;

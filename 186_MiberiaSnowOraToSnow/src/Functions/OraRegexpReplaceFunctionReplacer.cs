@@ -34,7 +34,7 @@ public static class OraRegexpReplaceFunctionReplacer
             // The indexes are zero-based: 2 is the third argument and 5 is the sixth.
             if (index is (ReplaceStringIndex or MatchParamIndex))
             {
-                var isBinding = argument.ArgIsBinding();
+                var isBinding = OraToSnowFunctionUtils.ArgIsBinding(argument);
                 // Binding variables are kept as they are, because their value is not known at
                 // conversion time.
                 if (isBinding)
@@ -43,7 +43,7 @@ public static class OraRegexpReplaceFunctionReplacer
                 }
                 else
                 {
-                    arguments_.Add(argument.ProccessArgumentForRegexpFunctions(index, ReplaceStringIndex, MatchParamIndex));
+                    arguments_.Add(OraToSnowFunctionUtils.ProccessArgumentForRegexpFunctions(argument, index, ReplaceStringIndex, MatchParamIndex));
                 }
             }
             else
@@ -53,7 +53,7 @@ public static class OraRegexpReplaceFunctionReplacer
             index++;
         }
 
-        var sequence = Sequence.Create(arguments_);
+        var sequence = Zenletia.Common.AST.Sequence.Create<SqlArgumentBase, SqlComma>(arguments_);
         var emitSql = SqlEmit.Instance;
         var argList = emitSql.ArgumentList(sequence);
         return emitSql.FunctionExpr(

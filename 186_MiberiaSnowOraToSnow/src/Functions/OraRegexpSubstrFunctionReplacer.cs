@@ -41,7 +41,7 @@ public static class OraRegexpSubstrFunctionReplacer
             // fewer arguments simply never reaches the later index.
             if (index is (PatternIndex or MatchParamIndex))
             {
-                var isBinding = argument.ArgIsBinding();
+                var isBinding = OraToSnowFunctionUtils.ArgIsBinding(argument);
                 // Binding variables are passed through, because their contents cannot be rewritten
                 // statically.
                 if (isBinding)
@@ -52,7 +52,7 @@ public static class OraRegexpSubstrFunctionReplacer
                 {
                     // The helper receives both indexes, so it can tell whether the current
                     // argument is the pattern or the match parameter.
-                    arguments_.Add(argument.ProccessArgumentForRegexpFunctions(index, PatternIndex, MatchParamIndex));
+                    arguments_.Add(OraToSnowFunctionUtils.ProccessArgumentForRegexpFunctions(argument, index, PatternIndex, MatchParamIndex));
                 }
             }
             else
@@ -63,7 +63,7 @@ public static class OraRegexpSubstrFunctionReplacer
             index++;
         }
 
-        var sequence = Sequence.Create(arguments_);
+        var sequence = Zenletia.Common.AST.Sequence.Create<SqlArgumentBase, SqlComma>(arguments_);
         var emitSql = SqlEmit.Instance;
         var argList = emitSql.ArgumentList(sequence);
         return emitSql.FunctionExpr(

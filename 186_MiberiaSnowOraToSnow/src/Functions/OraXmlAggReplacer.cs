@@ -44,7 +44,7 @@ namespace Miberia.Snow.OraToSnow.Functions
 
             // The ORDER BY is a post-argument of XMLAGG's composite argument, so it moves into a
             // WITHIN GROUP clause. When it is missing, the concatenation order is unspecified.
-            var orderBy = GetArgumentAt<SqlCompositeArgument>(node.ArgumentList.Copy(null, ctx).Arguments, 0)?.GetFirstPostArgumentOfType<SqlOrderBy>();
+            var orderBy = FunctionArgumentUtils.GetArgumentAt<SqlCompositeArgument>(node.ArgumentList.Copy(null, ctx).Arguments, 0)?.GetFirstPostArgumentOfType<SqlOrderBy>();
 
             SqlFunctionExpr functionExpression;
             if (orderBy is not null)

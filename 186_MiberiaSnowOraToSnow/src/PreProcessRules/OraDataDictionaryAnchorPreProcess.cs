@@ -26,7 +26,7 @@ public class OraDataDictionaryAnchorPreProcess : BaseSearchAstDelegate<OraPlType
             parent = ancestor;
         }
 
-        if (node.Keyword.Kind == TokenKind.K_ROWTYPE &&
+        if (node.Keyword.Kind == Miberia.Ora.Sql.Ast.Keyword.Rowtype &&
             parent is not null &&
             OraPackageTypeItemIndex.AdmitsDataDictionary(ctx.ItemInstance, parent))
         {

@@ -1,3 +1,4 @@
+using Miberia.Ora.SymbolTable.Interfaces;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;

@@ -179,7 +179,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
                 // Only single-name declarations whose data type is a timestamp attribute reference
                 // qualify.
                 if (declaration.VariablesNames.Names.Count != 1 ||
-                    declaration.DataType.Value is not OraPlDataTypeAttributeRef { DataType.Value: SqlDataTypeKind.Timestamp })
+                    declaration.DataType.Value is not OraPlDataTypeAttributeRef { DataType.Value: SqlType.Timestamp })
                 {
                     continue;
                 }

@@ -25,7 +25,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
             // The optional sign is prefixed to the literal, so "- 20001" becomes -20001. int.Parse
             // throws if the combined text is not a valid 32-bit integer.
             var resolvedCode = int.Parse(
-                (node.ErrorCode.Sign.HasValue ? node.ErrorCode.Sign.Value.Operator.Text : string.Empty) +
+                (node.ErrorCode is SqlSignedNumericLiteral { Sign.HasValue: true } signedCode ? signedCode.Sign.Value.Operator.Text : string.Empty) +
                 node.ErrorCode.Literal.Text);
 
             dictionary[exceptionName] = resolvedCode;

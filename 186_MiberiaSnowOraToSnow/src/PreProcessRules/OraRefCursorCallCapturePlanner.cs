@@ -57,7 +57,7 @@ public static class OraRefCursorCallCapturePlanner
                 ? [directCapture]
                 : [];
         }
-        else if (site.Stat is ISqlBranchingStatement branching && OraReusedRefCursorPlanner.TryGetBranches(branching, requireElse: true, out var branches))
+        else if (site.Stat is ISqlBranchingStatement branching && OraReusedRefCursorPlanner.TryGetBranches(branching, allowCaseWithoutElse: false, out var branches))
         {
             captures = [.. branches.SelectMany(GetBranchAssignments).Where(capture => OraDecorations.IsRefCursorCallCapture(capture, instance))];
         }
@@ -138,7 +138,7 @@ public static class OraRefCursorCallCapturePlanner
     {
         captures = [];
         // An else branch is required, so every path through the site assigns the cursor.
-        if (!OraReusedRefCursorPlanner.TryGetBranches(branching, requireElse: true, out var branches))
+        if (!OraReusedRefCursorPlanner.TryGetBranches(branching, allowCaseWithoutElse: false, out var branches))
         {
             return false;
         }

@@ -33,7 +33,7 @@ namespace Miberia.Snow.OraToSnow.Procedure
         /// </summary>
         protected override bool IsApplicable(SqlExprName delegator, OraToJsContext context) =>
             OraConstantsAndVariablesUtils.IsPackageConstant(
-                delegator: delegator,
+                delegator,
                 context.SymbolResolver,
                 context.CurrentPackageName,
                 context.OriginalProcedureOrFunctionName);

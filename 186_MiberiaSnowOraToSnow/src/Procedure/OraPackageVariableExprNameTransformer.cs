@@ -25,7 +25,7 @@ namespace Miberia.Snow.OraToSnow.Procedure
         {
             // Applies only when the name is decorated with a parent package; an empty or null
             // package name leaves the node to other delegates.
-            return !string.IsNullOrEmpty(delegator.GetDecorationParentPackage(context.ItemInstance));
+            return !string.IsNullOrEmpty(OraDecorations.GetDecorationParentPackage(delegator, context.ItemInstance));
         }
         /// <summary>
         /// Children are skipped because the member is rebuilt from the node itself, not from child
@@ -38,12 +38,12 @@ namespace Miberia.Snow.OraToSnow.Procedure
         protected override bool Transform(SqlExprName node, ref PostfixResult postfixResult, OraToJsContext context,
             out ICompound result)
         {
-            var packageName = node.GetDecorationParentPackage(context.ItemInstance);
+            var packageName = OraDecorations.GetDecorationParentPackage(node, context.ItemInstance);
             var quotedPackageName = OraPackageVariablesTransformationUtils.FixPackageName(ProceduralIdentifierConverter,  packageName);
             // Any name shape other than a single name or member access yields a null member.
             JSIdent member = node switch
             {
-                SqlSingleNameExpr => node.GetQualifiedPackageNameWithoutQuotes(),
+                SqlSingleNameExpr => OraCreatePackageTransformationUtils.GetQualifiedPackageNameWithoutQuotes(node),
                 SqlMemberAccessExpr memberExpr => JSNameEmitterUtils.TransformNameToJSIdent(ProceduralIdentifierConverter,  memberExpr.Member, context),
                 _ => null
             };

@@ -27,7 +27,7 @@ namespace Miberia.Snow.OraToSnow.Procedure
         }
         protected override bool IsApplicable(SqlName delegator, OraToJsContext context)
         {
-            return !string.IsNullOrEmpty(delegator.GetDecorationParentPackage(context.ItemInstance));
+            return !string.IsNullOrEmpty(OraDecorations.GetDecorationParentPackage(delegator, context.ItemInstance));
         }
 
         protected override bool Transform(SqlName node, ref PostfixResult postfixResult, OraToJsContext context,
@@ -39,7 +39,7 @@ namespace Miberia.Snow.OraToSnow.Procedure
             var implictHierachyName = string.Empty;
             if (node is SqlSimpleName)
             {
-                member = node.GetQualifiedPackageNameWithoutQuotes();
+                member = OraCreatePackageTransformationUtils.GetQualifiedPackageNameWithoutQuotes(node);
                 // Only simple names take the object name from the implicit hierarchy; dotted names
                 // keep it empty before FixPackageName.
                 implictHierachyName = context.GetImplicitHierarchyName();

@@ -118,7 +118,7 @@ namespace Miberia.Snow.OraToSnow.Tables
         {
             target = null;
 
-            if (clause.EnableDisableKeyword.Kind == SqlKeywords.DISABLE &&
+            if (clause.EnableDisableKeyword.Kind == Miberia.AnsiSql.AST.Keyword.Disable &&
                 clause.Constraint.HasValue2 &&
                 !(clause.ValidateNoValidate.HasValue && clause.ValidateNoValidate.Value.Text.Equals("VALIDATE", StringComparison.OrdinalIgnoreCase)) &&
                 !clause.UsingIndex.HasValue &&

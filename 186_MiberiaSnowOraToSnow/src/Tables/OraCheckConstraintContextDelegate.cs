@@ -37,7 +37,7 @@ namespace Miberia.Snow.OraToSnow.Tables
                 // Keys are sorted ordinally so the message text is the same whichever order the
                 // labels were found in.
                 var labels = string.Join(", ", ctx.PendingConstraintStateLabels.Keys.OrderBy(k => k, System.StringComparer.Ordinal));
-                EwiProcessor.AddEwiDecoration(node, ctx, ConstraintStateRemoved, args: labels);
+                EwiProcessor.AddEwiDecoration(node, ctx, Miberia.Snow.Issues.IssueName.OracleConstraintStateClausesEwi, args: labels);
                 // Cleared after reporting so labels do not carry into the next constraint.
                 ctx.PendingConstraintStateLabels = null;
             }
@@ -83,7 +83,7 @@ namespace Miberia.Snow.OraToSnow.Tables
     {
         protected override bool IsApplicable(OraConstraintStateItem node, OraToSnowContext context) => node switch
         {
-            OraConstraintStateEnableDisable state when state.EnableDisableKeyword.Kind == Miberia.AnsiSql.AST.SqlKeywords.DISABLE
+            OraConstraintStateEnableDisable state when state.EnableDisableKeyword.Kind == Miberia.AnsiSql.AST.Keyword.Disable
                 => context.IsInsideCheckConstraint,
             OraNotDeferrable
             or OraInitially

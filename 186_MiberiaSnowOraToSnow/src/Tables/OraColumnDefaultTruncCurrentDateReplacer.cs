@@ -77,7 +77,7 @@ namespace Miberia.Snow.OraToSnow.Tables
             );
 
             // The conversion is flagged so the resulting string format gets reviewed.
-            this.EwiProcessor.AddEwiDecoration(toVarcharExpr, ctx, Issue.VARCHAR_FORMAT_CONVERSION, CommentPos.Right);
+            this.EwiProcessor.AddEwiDecoration(toVarcharExpr, ctx, Miberia.Snow.Issues.IssueName.WarningToCharDifferentBehavior, CommentPos.Right);
             return toVarcharExpr;
         }
     }

@@ -75,7 +75,7 @@ namespace Miberia.Snow.OraToSnow.Tables
         private static bool IsApplicableItem(OraConstraintStateItem item, OraToSnowContext ctx)
         {
             if (item is OraConstraintStateEnableDisable enableDisable
-                && enableDisable.EnableDisableKeyword.Kind == SqlEnableOrDisable.Disable)
+                && enableDisable.EnableDisableKeyword.Kind == Miberia.AnsiSql.AST.Keyword.Disable)
             {
                 return ctx.IsInsideCheckConstraint;
             }

@@ -93,8 +93,8 @@ public class OraErrorTableCommentOutReplacer : SqlWithTerminationReplacer<IScrip
         {
             // ctx is dereferenced below anyway, so the null check only guards the status choice.
             var status = ctx != null && ((IEwiProcessorContext)ctx).ShouldMarkWithEmbeddedStatus
-                ? AssessmentStatus.TransformationDisabled
-                : AssessmentStatus.TransformationNoStatus;
+                ? AssessmentStatus.EmbeddedNotSupported
+                : AssessmentStatus.NotSupported;
             ctx.OriginalNode.MarkTransformation(ctx as IAssessmentContext, status, true, true);
             PrettyPrinter.CommentOut(ctx.ItemInstance, node, default(ImmutableArray<string>));
         }

@@ -32,7 +32,7 @@ public static class OraOracleLoaderExternalTableRecognizer
                 organizationProperties.OrgExternalTableClause.AccessDriverKeyword;
             // A missing access driver counts as ORACLE_LOADER, the driver Oracle uses by default.
             return !accessDriver.HasValue
-                || accessDriver.Value.Kind == TokenTypes.ORACLE_LOADER;
+                || accessDriver.Value.Kind == Miberia.Ora.Sql.Ast.Keyword.Oracle_loader;
         }
 
         return false;

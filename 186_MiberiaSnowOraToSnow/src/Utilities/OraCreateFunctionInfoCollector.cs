@@ -42,7 +42,7 @@ namespace Miberia.Snow.OraToSnow.Utilities
 
         public bool IsMultiStatUdf<T>(T node) where T : ISqlFunctionDefinition
         {
-            return node is SqlCreateFunction function && CheckMultiStatUdfBody(function.Body);
+            return node is SqlCreateFunction function && CheckMultiStatUdfBody(function.Body.GetValueOrDefault());
         }
 
         public bool IsMultiStatUdtf<T>(T node) where T : ISqlFunctionDefinition
@@ -99,7 +99,7 @@ namespace Miberia.Snow.OraToSnow.Utilities
         {
             // This casts the first statement to OraStat, so it assumes the sequence holds OraStat
             // items.
-            return ((OraStat)stats.First)?.Stat is ISqlControlOfFlowStatement;
+            return ((OraStat)stats.FirstOrDefault())?.Stat is ISqlControlOfFlowStatement;
         }
     }
 }

@@ -51,7 +51,7 @@ namespace Miberia.Snow.OraToSnow.Utilities
                 return false;
             }
 
-            return CheckMultiStatUdfBody(functionDefinition.RoutineBody);
+            return CheckMultiStatUdfBody(functionDefinition.RoutineBody.GetValueOrDefault());
         }
 
         public bool IsMultiStatUdtf<T>(T node) where T : ISqlFunctionDefinition
@@ -119,7 +119,7 @@ namespace Miberia.Snow.OraToSnow.Utilities
         private bool CheckNestedStatemnts(Zenletia.Common.AST.ISequence<ISqlStatement> stats)
         {
             // A null first element makes this return false.
-            var firstStat = (OraStat)stats.First;
+            var firstStat = (OraStat)stats.FirstOrDefault();
 
             return firstStat?.Stat is ISqlControlOfFlowStatement;
         }

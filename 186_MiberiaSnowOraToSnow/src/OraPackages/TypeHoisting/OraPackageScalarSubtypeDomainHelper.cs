@@ -16,7 +16,7 @@ namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting
         /// </summary>
         public static bool TryGetVariableDomain(SqlExpr typedExpr, OraToSnowContext ctx, out OraPackageTypeDomain domain)
         {
-            domain = new OraPackageTypeDomain(OraPackageTypeDomainKind.Unsupported);
+            domain = new OraPackageTypeDomain(OraPackageTypeDomainKind.Unsupported, 0, false, 0);
 
             var type = OraTypeSolver.Instance.GetType(
                 typedExpr,

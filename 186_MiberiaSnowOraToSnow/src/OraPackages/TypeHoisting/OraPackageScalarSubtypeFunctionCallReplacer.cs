@@ -39,7 +39,7 @@ namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting
         protected override bool IsApplicable(SqlFunctionExpr node, OraToSnowContext context)
         {
             // Calls inside Snowflake Scripting output are left untouched.
-            if (context.ProceduralContext.To(TargetLanguages.Scripting))
+            if (context.ProceduralContext.To(TargetLanguages.SnowScript))
             {
                 return false;
             }
@@ -57,7 +57,7 @@ namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting
                 return node;
             }
 
-            return node.Copy(Name: null, ArgumentList: enforcedArgumentList, ctx);
+            return node.Copy(name: null, argumentList: enforcedArgumentList, ctx);
         }
 
         private bool TryBuildEnforcedArguments(
@@ -148,7 +148,7 @@ namespace Miberia.Snow.OraToSnow.OraPackages.TypeHoisting
             out OraPackageTypeDomain domain,
             [NotNullWhen(true)] out SqlDataType udtType)
         {
-            domain = new OraPackageTypeDomain(OraPackageTypeDomainKind.Unsupported);
+            domain = new OraPackageTypeDomain(OraPackageTypeDomainKind.Unsupported, 0, false, 0);
             // Set to null only to satisfy the out parameter; callers read it only when true is
             // returned.
             udtType = null!;

@@ -199,7 +199,7 @@ public static class OraPackageScalarSubtypeProcedureCallBridge
         Miberia.AnsiSql.AST.ParameterModeKind mode = parameter.GetParameterMode();
         // OUT-only parameters are excluded because there is no incoming value to copy; an
         // unspecified mode counts as IN.
-        return mode == Miberia.AnsiSql.AST.ParameterModeKind.Empty
+        return mode == Miberia.AnsiSql.AST.ParameterModeKind.DefaultMode
             || mode == Miberia.AnsiSql.AST.ParameterModeKind.In
             || mode == Miberia.AnsiSql.AST.ParameterModeKind.InOut;
     }
@@ -217,7 +217,7 @@ public static class OraPackageScalarSubtypeProcedureCallBridge
         udtType = null;
         // Domain defaults to Unsupported so every early return leaves a value that IsSupported
         // rejects.
-        domain = new OraPackageTypeDomain(OraPackageTypeDomainKind.Unsupported);
+        domain = new OraPackageTypeDomain(OraPackageTypeDomainKind.Unsupported, 0, false, 0);
 
         if (parameter.GetParameterType() is not SqlUserDefinedType userDefinedType)
         {

@@ -95,6 +95,6 @@ public static class OraPackageTypeHoistGate
                    ctx.UserDefinedFunctionTargetTransformation,
                    functionKey,
                    out FunctionTargetTransformation transformation)
-            && transformation == FunctionTargetTransformation.Script;
+            && transformation is FunctionTargetTransformation.ToSsFunction or FunctionTargetTransformation.ToSsFunctionWithoutSchema;
     }
 }

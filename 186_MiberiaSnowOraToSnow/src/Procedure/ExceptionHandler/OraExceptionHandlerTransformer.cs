@@ -22,7 +22,7 @@ public class OraExceptionHandlerTransformer : OraBaseTransformAstDelegate<SqlExc
     {
         var sectionComments = CommentUtils.CopyNodeComments(node, Miberia.Snow.Common.EmbeddedCommentsBehavior.All);
 
-        var conditionComments = node.Then.Value.ExtractAtomComments();
+        var conditionComments = CommentUtils.ExtractAtomComments(node.Then.Value);
 
         List<JSSwitchLabel> cases = [];
         List<JSStat> statements = [];
