@@ -192,7 +192,7 @@ public sealed class EtlConversionTests : IDisposable
             .Replace("name=\"OpenRowset\">[dbo].[Customers_Stage]<", "name=\"SqlCommand\">SELECT Name FROM dbo.Customers_Stage<")
             .Replace("name=\"AccessMode\">0<", "name=\"AccessMode\">2<"));
         File.WriteAllText(Path.Combine(etl, "m_load_customers.xml"), InformaticaConversionTests.Mapping);
-        File.WriteAllText(Path.Combine(etl, "Enrich.dtsx"), LookupPackage);
+        File.WriteAllText(Path.Combine(etl, "Enrich.dtsx"), LookupPackage.Replace("<DTS:Executables>", "<DTS:Executables><DTS:Executable DTS:refId=\"Package\\Done\" DTS:CreationName=\"Microsoft.ScriptTask\" DTS:DTSID=\"{33333333-0000-0000-0000-000000000039}\" DTS:ExecutableType=\"Microsoft.ScriptTask\" DTS:ObjectName=\"Done\"><DTS:ObjectData><ScriptProject Name=\"ST_Done\" Language=\"CSharp\"><ProjectItem Name=\"ScriptMain.cs\">public void Main() { File.WriteAllText(Path.Combine(Dts.Variables[\"User::Root\"].Value.ToString(), \"done.txt\"), \"Loaded \" + Dts.Variables[\"User::Count\"].Value.ToString() + Environment.NewLine + Suffix()); }</ProjectItem></ScriptProject></DTS:ObjectData></DTS:Executable>"));
         File.WriteAllText(Path.Combine(etl, "Quarters.dtsx"), QuartersPackage);
         File.WriteAllText(Path.Combine(etl, "Bad.dtsx"), "not a package");
         File.WriteAllText(Path.Combine(etl, "Flat.dtsx"), File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "Load.dtsx")).Replace("</DTS:ConnectionManagers>",
@@ -210,6 +210,10 @@ public sealed class EtlConversionTests : IDisposable
         // No run logs the readme copy as CRITICAL.
         Assert.DoesNotContain("Unable to copy readme.md", string.Concat(Directory.GetFiles(Path.Combine(output, "Logs"), "*.log", SearchOption.AllDirectories).Select(File.ReadAllText)));
         var etlOutput = Path.Combine(output, "Output", "SnowConvert", "ETL");
+        // The Script Task's File.WriteAllText stages the file's text; the term it cannot read is marked.
+        var enrichGraph = File.ReadAllText(Path.Combine(etlOutput, "Enrich", "Enrich.sql"));
+        Assert.Contains("EXECUTE IMMEDIATE 'COPY INTO @<STAGE_PLACEHOLDER>/done.txt FROM (SELECT ''Loaded ' || :User_Count || CHR(10) || ''')", enrichGraph);
+        Assert.Contains("SSC-EWI-0827 - SSISExpressionCannotBeConverted: Suffix()", enrichGraph);
         Assert.Contains("FROM {{ ref('int_FIL_NOT_NULL') }}", File.ReadAllText(Path.Combine(etlOutput, "REPO", "SALES", "pipelines", "m_load_customers", "models", "marts", "DIM_CUSTOMER.sql")));
         // The SQL command's table is read through source() by its table name, as sources.yml lists it.
         var models = Path.Combine(etlOutput, "Load", "load_Copy", "models");

@@ -60,7 +60,7 @@ public static class SsisScriptFileWriteSql
 			: pieces.Aggregate((left, right) => Sql.Concatenation(left, right));
 		return Sf.Stat(
 			Sql.Execute(Sql.ExecuteImmediate(), Sql.ExecuteBodyExpr(body)),
-			withSemicolon: true);
+			semicolon: true);
 
 		void AddExpression(SqlExpr expression)
 		{
