@@ -211,9 +211,7 @@ namespace Miberia.Snow.TSqlToSnow
                 rowLimit.Offset,
                 rowLimit.Fetch,
                 rankOrder,
-                rankPartition,
-                requireNullableBooleanPredicate: false,
-                useDeterministicTieBreaker: false));
+                rankPartition));
 
             // Append the key columns to the projection so the join condition can read them.
             var projection = new List<SqlExpr>(relocated.Columns);
@@ -322,7 +320,7 @@ namespace Miberia.Snow.TSqlToSnow
             // Comparison is case-insensitive against the enum name, so CROSS APPLY and any other
             // keyword text fail.
             return string.Equals(
-                CrossOrOuter.OuterApply.ToString(),
+                CrossOrOuter.Outer.ToString(),
                 ((Atom)apply.CrossOuter).Text,
                 StringComparison.OrdinalIgnoreCase);
         }

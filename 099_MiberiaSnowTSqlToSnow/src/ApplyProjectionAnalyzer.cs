@@ -74,18 +74,18 @@ internal static class ApplyProjectionAnalyzer
     {
         // An alias wins over the underlying expression, so "t.a AS b" is recorded as b, not a.
         if (column is SqlExprAlias { Alias: { HasValue: true, Value.Name: { } aliasName } })
-            return aliasName.GetName(NameFormat.Original).Undelimit();
+            return TSqlIdentifierName.Undelimit(aliasName.GetName(NameFormat.Original));
 
         // For a multi-part reference only the last part is the visible column name, e.g. dbo.t.col
         // gives col.
         if (column is SqlQualifiedNameExprBase qualified
             && qualified.GetRightPart() is { } rightPart)
         {
-            return rightPart.GetName(NameFormat.Original).Undelimit();
+            return TSqlIdentifierName.Undelimit(rightPart.GetName(NameFormat.Original));
         }
 
         if (column is SqlSingleNameExpr { Name: ISqlName { } singleName })
-            return singleName.GetName(NameFormat.Original).Undelimit();
+            return TSqlIdentifierName.Undelimit(singleName.GetName(NameFormat.Original));
 
         return null;
     }

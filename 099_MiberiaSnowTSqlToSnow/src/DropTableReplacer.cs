@@ -62,7 +62,7 @@ namespace Miberia.Snow.TSqlToSnow
 
                 var split = Sql.DropTableStatement(
                     ifNotExists,
-                    Sequence.Create(new List<SqlName> { targetName }, (SqlComma)null),
+                    Sequence.Create<SqlName, SqlComma>(new List<SqlName> { targetName }),
                     null);
 
                 // Only targets recorded as missing get the issue; the others are emitted
@@ -81,7 +81,7 @@ namespace Miberia.Snow.TSqlToSnow
                     );
                 }
 
-                var terminator = TSql.StatementTermination();
+                var terminator = TSql.StatementTermination(StatementTerminationEnum.Semicolon);
                 var statement = TSql.Stat(split, terminator);
                 splitStatements.Add(statement);
             }

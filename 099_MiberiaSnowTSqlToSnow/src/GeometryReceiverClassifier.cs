@@ -60,7 +60,7 @@ public sealed class TSqlGeometryReceiverClassifier
             _ => null,
         };
         // A missing or ambiguous owner type counts as not geometry.
-        return ownerType?.Value == SqlTypeEnum.Geometry;
+        return ownerType?.Value == SqlType.Geometry;
     }
 
     private static SqlSymbolType? GetFromTableColumnType(

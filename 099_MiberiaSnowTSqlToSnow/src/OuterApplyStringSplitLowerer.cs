@@ -118,7 +118,7 @@ public static class OuterApplyStringSplitLowerer
             Sql.SimpleName((SqlIdent)"FLATTEN"),
             Sql.ArgumentList(flattenArguments));
         // The call's options carry the correlation name, so the alias survives the rewrite.
-        return Sql.LateralTableFactor(flatten, isLateral: true, call.Options);
+        return Sql.LateralTableFactor(flatten, lateral: true, call.Options);
     }
 
     public static SqlExpr BuildColumnRead(string qualifier, string column, bool projectsName)

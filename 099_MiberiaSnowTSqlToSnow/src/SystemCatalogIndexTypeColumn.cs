@@ -339,7 +339,7 @@ public static class SystemCatalogIndexTypeColumn
                     Sql.ExistsPredicate(Sql.SubQuery(
                         Sql.Select(Sql.SelectBody(
                             null,
-                            new List<SqlExpr> { Sql.LiteralExpr(Sql.Literal("1", LiteralKind.SqlNumber)) },
+                            new List<SqlExpr> { Sql.LiteralExpr(Sql.Literal("1", LiteralKind.Number)) },
                             new List<SqlSelectBodyClause>
                             {
                                 Sql.FromClause(true, new List<SqlFromElement> { constraintsFactor }),

@@ -53,7 +53,7 @@ public static class SystemCatalogUserSessionColumn
         }
 
         // Every session row kept is taken as a user session, so the column answers TRUE.
-        var asBoolean = Sql.LiteralExpr(Sql.Literal(TrueText, LiteralKind.BooleanLiteral));
+        var asBoolean = Sql.LiteralExpr(Sql.Literal(TrueText, LiteralKind.Boolean));
         constant = SystemColumnProjectedName.KeepWhenProjected(asBoolean, sourceColumnName, ctx);
         return true;
     }

@@ -314,12 +314,12 @@ public class TSqlAlterTableAddStatementUtils
 
         var newCheckConstraint = checkConstraint.Copy(
             notforReplication: Option.Empty,
-            tokenSource: ctx
+            trackerTokenSource: ctx
         );
 
         var newConstraintDefinition = ((SqlTableConstraintDefinition)addElement.Element).Copy(
             tableConstraint: newCheckConstraint,
-            tokenSource: ctx
+            trackerTokenSource: ctx
         );
 
         return addElement.Copy(newConstraintDefinition, ctx);
@@ -359,7 +359,7 @@ public class TSqlAlterTableAddStatementUtils
         {
             // IF EXISTS and WITH index options on a dropped constraint are removed, because they
             // are not carried into the emitted statement.
-            var newC = c.Copy(ifExists: Option.Empty, withIndexOption: Option.Empty, tokenSource: ctx);
+            var newC = c.Copy(ifExists: Option.Empty, withIndexOption: Option.Empty, trackerTokenSource: ctx);
             dropElement = newC;
         }
 

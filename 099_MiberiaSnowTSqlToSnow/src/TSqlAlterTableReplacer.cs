@@ -57,7 +57,7 @@ namespace Miberia.Snow.TSqlToSnow
             {
                 // Rebuilds the statement as ALTER TABLE IF EXISTS with the same table name and
                 // actions.
-                result = Sf.AlterTableStatement(Sql.IfNotExists(isExists: false), node.TableName, node.AlterTableAction);
+                result = Sf.AlterTableStatement(Sql.IfNotExists(not: false), node.TableName, node.AlterTableAction);
             }
             else
             {
@@ -86,7 +86,7 @@ namespace Miberia.Snow.TSqlToSnow
             var triggerDisableEnable = node.AlterTableAction.OfType<TSqlEnableDisableTrigger>().FirstOrDefault();
             if (triggerDisableEnable is not null)
             {
-                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.UnaffectedTriggerChange, triggerDisableEnable.Actions.Text);
+                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.UnaffectedTriggerChange, default, triggerDisableEnable.Actions.Text);
                 PrettyPrinter.CommentOut(ctx.ItemInstance, result);
             }
 
@@ -109,7 +109,7 @@ namespace Miberia.Snow.TSqlToSnow
             }
 
             // Only NOCHECK qualifies; CHECK CONSTRAINT returns null.
-            if (checkAction.CheckNoCheck is not { Kind: TSqlKeyword.TSqlTokenType.No })
+            if (checkAction.CheckNoCheck is not { Kind: Miberia.Transact.Sql.Ast.Keyword.Nocheck })
             {
                 return null;
             }
@@ -134,7 +134,7 @@ namespace Miberia.Snow.TSqlToSnow
                 new SqlDropTableConstraintDefinition[] { dropTableConstraintDefinition });
 
             return Sf.AlterTableStatement(
-                Sql.IfNotExists(isExists: false),
+                Sql.IfNotExists(not: false),
                 node.TableName,
                 new SqlAlterTableAction[] { dropTableAction });
         }

@@ -17,7 +17,7 @@ namespace Miberia.Snow.TSqlToSnow
         /// A missing unit counts as not ROWS, so it is handled like a percent sample.
         /// </summary>
         protected static bool IsRowsSample(TSqlTableSampleClause node)
-            => node.Unit.HasValue && node.Unit.Value.Kind == Keyword.ROWS;
+            => node.Unit.HasValue && node.Unit.Value.Kind == Miberia.AnsiSql.AST.Keyword.Rows;
 
         /// <summary>
         /// The sequence holds exactly one element, the original sample number, and is flagged as
@@ -45,7 +45,7 @@ namespace Miberia.Snow.TSqlToSnow
             }
             else
             {
-                EwiProcessor.AddEwiDecoration(sample, ctx, IssueName.NotSupported, UnsupportedSampleSize);
+                EwiProcessor.AddEwiDecoration(sample, ctx, IssueName.NotSupported, default, UnsupportedSampleSize);
             }
             return sample;
         }

@@ -433,7 +433,7 @@ public class TSqlBatchReplacer: TopLevelUnitReplaceAstDelegate<TSqlsBatch, TSqls
         out bool delimitsBlock)
     {
         delimitsBlock = false;
-        var term = TSqls.StatementTermination(StatementTerminationEnum.None);
+        var term = (TSqlsStatementTermination)null;
         if (frame is not { HoistedDeclarationMarkers: { Count: > 0 } })
         {
             return TSqls.Stat(block, term);

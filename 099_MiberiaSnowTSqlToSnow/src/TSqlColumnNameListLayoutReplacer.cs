@@ -57,7 +57,7 @@ public class TSqlColumnNameListLayoutReplacer
         }
 
         var name = CopyWithTemplateSpacing(simpleName.Name);
-        return simpleName.Copy(name: name, ctx: ctx);
+        return simpleName.Copy(name: name, trackerTokenSource: ctx);
     }
 
     private static TAtom CopyWithTemplateSpacing<TAtom>(TAtom atom) where TAtom : Atom

@@ -123,7 +123,7 @@ namespace Miberia.Snow.TSqlToSnow
             {
                 var bufferSql = Sql;
                 var zero = bufferSql.LiteralExpr(0);
-                var nullLiteral = bufferSql.LiteralExpr(bufferSql.Literal("NULL", LiteralKind.Unknown));
+                var nullLiteral = bufferSql.LiteralExpr(bufferSql.Literal("NULL", LiteralKind.Null));
                 // COUNT(*) = 0 turns the result into NULL when the correlated subquery matches no
                 // rows; otherwise the original expression is returned unchanged.
                 var noRowsCondition = bufferSql.Eql(BuildCall("COUNT", "*".EmitSqlExprName()), zero);
@@ -154,7 +154,7 @@ namespace Miberia.Snow.TSqlToSnow
                 var hasNulls = bufferSql.Gt(
                     BuildCall("COUNT", "*".EmitSqlExprName()),
                     BuildCall("COUNT", columnName.EmitSqlExprName()));
-                var nullLiteral = bufferSql.LiteralExpr(bufferSql.Literal("NULL", LiteralKind.Unknown));
+                var nullLiteral = bufferSql.LiteralExpr(bufferSql.Literal("NULL", LiteralKind.Null));
                 var minValue = BuildCall("MIN", columnName.EmitSqlExprName());
                 return BuildIff(hasNulls, nullLiteral, minValue);
             }
@@ -170,7 +170,7 @@ namespace Miberia.Snow.TSqlToSnow
                     return Decline(node, ctx);
 
                 var bufferSql = Sql;
-                var nullLiteral = bufferSql.LiteralExpr(bufferSql.Literal("NULL", LiteralKind.Unknown));
+                var nullLiteral = bufferSql.LiteralExpr(bufferSql.Literal("NULL", LiteralKind.Null));
                 var targetType = bufferSql.CastTargetType(
                     bufferSql.SimpleDataType(bufferSql.TypeAliasKeyword(typeAlias), null));
                 return bufferSql.CastSpecification(

@@ -29,7 +29,7 @@ namespace Miberia.Snow.TSqlToSnow
         public static TSqlsStat[] Replace(IScriptTopLevelElement node, SfCommentClause commentClause, TSqlToSnowContext ctx)
         {
             var resultStats = new List<TSqlsStat>();
-            var terminator = TSql.StatementTermination(StatementTerminationEnum.AddToLine);
+            var terminator = TSql.StatementTermination(StatementTerminationEnum.Semicolon);
 
             // The cast throws if the node is not a CREATE SCHEMA; callers check this with
             // IsApplicable.

@@ -196,7 +196,7 @@ public class TSqlDatabaseMirroringCatalogViewReplacer
         // Despite the method name, the emitted type is NVARCHAR. For example, Varchar(GuidLength)
         // gives NVARCHAR(36) and Varchar(DescriptionLength) gives NVARCHAR(60). A new type node is
         // built on each invocation.
-        return () => Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.NVARCHAR), Sql.DataTypeSize(Sql.LiteralPrecision(length)));
+        return () => Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.NVarchar), Sql.DataTypeSize(Sql.LiteralPrecision(length)));
     }
 
     /// <summary>

@@ -114,7 +114,7 @@ public class TSqlDatabaseRecoveryStatusCatalogViewReplacer
     private static Func<SqlDataType> Varchar(int length)
     {
         return () => Sql.SimpleDataType(
-            Sql.TypeAliasKeyword(SqlTypeAlias.SqlVarchar),
+            Sql.TypeAliasKeyword(SqlTypeAlias.Varchar),
             Sql.DataTypeSize(Sql.LiteralPrecision(length)));
     }
 }

@@ -52,7 +52,7 @@ public static class TSqlDatetimeDayArithmetic
     /// </summary>
     public static AnsiSql.AST.SqlType? ResolveOperandType(SqlExpr operand, TSqlToSnowContext ctx)
     {
-        IValue<AnsiSql.AST.SqlType> typeSource = TSqlTypeSolver.Instance.GetType(operand,
+        var typeSource = TSqlTypeSolver.Instance.GetType(operand,
             key => ctx.SymbolResolver.GetSymbol(key),
             recursionContext: null);
         return typeSource?.Value;

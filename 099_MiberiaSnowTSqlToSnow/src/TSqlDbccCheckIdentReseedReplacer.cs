@@ -38,7 +38,7 @@ namespace Miberia.Snow.TSqlToSnow
 
             // One shared termination with NONE is reused for every emitted statement, so the
             // rewrite adds no terminator of its own.
-            var terminationStatement = TSqls.StatementTermination(StatementTerminationEnum.NONE, default);
+            var terminationStatement = (TSqlsStatementTermination)null;
             var replacement = new List<ITSqlsStatement>();
 
             foreach (var sqlStatement in statements)

@@ -141,7 +141,7 @@ namespace Miberia.Snow.TSqlToSnow
         }
 
         private static SqlType GetSourceColumnType(SqlSymbolType columnType)
-            => TSqlPlusSemantics.IsSysname(columnType) ? SqlType.SqlSysName : columnType.Value;
+            => TSqlPlusSemantics.IsSysname(columnType) ? SqlType.SysName : columnType.Value;
 
         protected override TSqlDefaultConstraintDefinition NewNode(TSqlDefaultConstraintDefinition node, TSqlToSnowContext ctx)
         {
@@ -174,7 +174,7 @@ namespace Miberia.Snow.TSqlToSnow
 
         protected override SqlAlterColumnDefinition NewNode(SqlAlterColumnDefinition node, TSqlToSnowContext ctx) =>
             Sql.AlterColumnDefinition(
-                Sql.AlterModifyKeyword(AlterModify.ALTER),
+                Sql.AlterModifyKeyword(AlterModify.Alter),
                 node.ColumnName,
                 node.AlterColumnAction,
                 true

@@ -50,7 +50,7 @@ public class TSqlDropTableReplacer : TSqlsStatHandler
     }
 
     public override bool IsApplicable(TSqlsStat node, TSqlToSnowContext context)
-        => !node.Statement.IsError && DropTableReplacer.IsApplicable(node.Statement)
+        => node.Statement is { IsError: false } && DropTableReplacer.IsApplicable(node.Statement)
            && node.Statement is SqlDropTableStatement dropTable
            && !TSqlDecorations.ShouldPreserveSwitchFlowDropSyntax(dropTable, context.ItemInstance)
            && !context.IsEmbeddedInProceduralBlock;
@@ -65,17 +65,17 @@ public class TSqlDropTableReplacer : TSqlsStatHandler
         if (statements.Length == 0)
         {
             // Nothing was replaced, we just leave the statement as is.
-            sfOriginalDrops.MarkTransformation(ctx, AssessmentStatus.ManuallyDone);
+            sfOriginalDrops.MarkTransformation(ctx, AssessmentStatus.NotSupported);
             result = new[] { node };
             return false;
         }
         else
         {
-            sfOriginalDrops.MarkTransformation(ctx, AssessmentStatus.Automatic);
+            sfOriginalDrops.MarkTransformation(ctx, AssessmentStatus.Migrated);
         }
 
         // Decorations of the source are copied to the first generated drop only.
-        ICompound firstDrop = statements[0]?.GetStat() ?? statements[0];
+        ICompound firstDrop = (ICompound)statements[0]?.GetStat() ?? statements[0];
         if (statements.Length > 0)
             ctx.CurrentItem.SourceBuilder.CopyDecorations(firstDrop, node, false);
 

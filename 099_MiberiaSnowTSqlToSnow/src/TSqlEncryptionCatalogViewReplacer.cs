@@ -120,13 +120,13 @@ namespace Miberia.Snow.TSqlToSnow
         }
 
         private static Func<SqlDataType> NVarchar(int length)
-            => () => TSqlEmptyRelation.Sized(SqlTypeAlias.NVarChar, length);
+            => () => TSqlEmptyRelation.Sized(SqlTypeAlias.NVarchar, length);
 
         private static Func<SqlDataType> Character(int length)
             => () => TSqlEmptyRelation.Sized(SqlTypeAlias.Character, length);
 
         private static Func<SqlDataType> VarBinary(int length)
-            => () => TSqlEmptyRelation.Sized(SqlTypeAlias.VarBinary, length);
+            => () => TSqlEmptyRelation.Sized(SqlTypeAlias.Varbinary, length);
 
         private static Func<SqlDataType> Bit()
             => () => TSqlEmptyRelation.Simple(SqlTypeAlias.Bit);
@@ -135,7 +135,7 @@ namespace Miberia.Snow.TSqlToSnow
         /// Without a size argument VarBinary is emitted unbounded, which public_key relies on.
         /// </summary>
         private static Func<SqlDataType> VarBinaryMax()
-            => () => TSqlEmptyRelation.Simple(SqlTypeAlias.VarBinary);
+            => () => TSqlEmptyRelation.Simple(SqlTypeAlias.Varbinary);
 
         private static Func<SqlDataType> UniqueIdentifier()
             => () => TSqlEmptyRelation.Simple(SqlTypeAlias.UniqueIdentifier);

@@ -55,7 +55,7 @@ namespace Miberia.Snow.TSqlToSnow
             {
                 // An EXECUTE whose target resolves to a known procedure symbol is a plain
                 // procedure call and is not flagged.
-                var symbol = context.SymbolResolver.GetSymbol<IProcedureSymbol>(tSqlExecuteBody);
+                var symbol = context.SymbolResolver.GetSymbol<IProcedureSymbol>(tSqlExecuteBody.ModuleName.Name);
                 if (symbol != null)
                 {
                     return false;
@@ -117,12 +117,12 @@ namespace Miberia.Snow.TSqlToSnow
             // is the only case that escapes the not-supported warning.
             if (isExecNested)
             {
-                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.ObjectNotSupported, "EXECUTE");
+                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.ObjectNotSupported, default, "EXECUTE");
                 Miberia.Snow.Common.Decorations.SetInvalidTopLevelObject(ctx.ItemInstance, result);
             }
             else if (!alreadyDynamicByShape)
             {
-                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.ObjectNotSupported, "EXECUTE");
+                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.ObjectNotSupported, default, "EXECUTE");
                 Miberia.Snow.Common.Decorations.SetInvalidTopLevelObject(ctx.ItemInstance, result);
             }
 
@@ -151,7 +151,7 @@ namespace Miberia.Snow.TSqlToSnow
             var procedureName = NameManipulationUtils.RemoveAtCharacterFromName(valueName);
             result = Sql.Execute(
                 Sql.ExecuteImmediate(),
-                Sql.ExecuteBodyName(Sql.SimpleName(procedureName)));
+                Sql.ExecuteBodyName(Sql.SingleNameExpr(Sql.Ident(procedureName))));
 
             // Decorations are copied from the original so warnings attached earlier survive the
             // new node.

@@ -36,6 +36,6 @@ public static class TSqlFormatValueDecorations
         return (TSqlTwoDecimalRoundedValueKind)call.GetDecoration(
             instance,
             TwoDecimalRoundedValueKindKey,
-            (int)TSqlTwoDecimalRoundedValueKind.None);
+            (int)TSqlTwoDecimalRoundedValueKind.Unproved);
     }
 }

@@ -65,6 +65,19 @@ public static class TSqlFunctionNames
 
     public const string DateTimeFromParts = "DATETIMEFROMPARTS";
 
+    public const string TimestampNtzFromParts = "TIMESTAMP_NTZ_FROM_PARTS";
+
+    public const string DatabasePropertyEx = "DATABASEPROPERTYEX";
+
+    /// <summary>
+    /// Date parts DATENAME names by word (the "dw" abbreviation is matched by its callers).
+    /// </summary>
+    public const string Month = "MONTH";
+
+    public const string Day = "DAY";
+
+    public const string Weekday = "WEEKDAY";
+
     public const string DateTrunc = "DATETRUNC";
 
     public const string DbId = "DB_ID";

@@ -31,7 +31,7 @@ public class TSqlGeographyInstanceMethodPendingTranslationReplacer : TSqlSingleR
     protected override SqlExpr NewNode(SqlDirectInvocation node, TSqlToSnowContext ctx)
     {
         var methodName = TSqlGeographyScope.GetNormalizedMethodName(node);
-        this.EwiProcessor.AddEwiDecoration(node, ctx, IssueName.MethodNotMigratedYet, [methodName, GeographyEwiTypeName], CommentPos.Above);
+        this.EwiProcessor.AddEwiDecoration(node, ctx, IssueName.MethodNotMigratedYet, CommentPos.Above, [methodName, GeographyEwiTypeName]);
         return node;
     }
 }

@@ -79,7 +79,7 @@ public static class TSqlGeographyScope
             original.ValueExpressionPrimary,
             key => context.SymbolResolver.GetSymbol(key));
 
-        return type?.Value == SqlSymbolType.Geography.Value;
+        return type?.Value == SqlType.Geography;
     }
 
     /// <summary>

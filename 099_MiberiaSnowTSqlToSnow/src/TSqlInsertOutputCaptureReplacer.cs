@@ -66,7 +66,7 @@ public class TSqlInsertOutputCaptureReplacer : TSqlsStatHandler
         // Each generated statement is wrapped as its own terminated script statement, so one
         // INSERT can expand into several statements.
         return statements
-            .Select(statement => (ITSqlsStatement)TSqls.Stat(statement, TSqls.StatementTermination()))
+            .Select(statement => (ITSqlsStatement)TSqls.Stat(statement, TSqls.StatementTermination(StatementTerminationEnum.Semicolon)))
             .ToArray();
     }
 }

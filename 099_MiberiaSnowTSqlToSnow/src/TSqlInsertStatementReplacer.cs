@@ -112,7 +112,7 @@ public class TSqlInsertStatementReplacer : TSqlTopLevelQueryReplaceAstDelegate<S
             if (!insertIntoBody.Into.HasValue)
             {
                 var newInto = insertIntoBody.Copy(ewi: true, ctx: ctx);
-                result = node.Copy(body: newInto, ctx: ctx);
+                result = node.Copy(body: newInto, trackerTokenSource: ctx);
             }
         }
         return true;

@@ -58,7 +58,7 @@ namespace Miberia.Snow.TSqlToSnow
                 node,
                 ctx,
                 issueName,
-                CommentPos.@default,
+                CommentPos.Default,
                 referenceName);
 
             TSqlMissingObjectNameRemover.RemoveQualifiedNameFromMissingObjects(

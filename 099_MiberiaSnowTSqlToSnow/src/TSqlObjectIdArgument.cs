@@ -166,11 +166,8 @@ public static class TSqlObjectIdArgument
         TSqlNameProvider.GetProcessedNameResultForTables(
             ctx,
             lookupName,
-            out var databaseName,
             out var schemaName,
-            processExistingQualification: false,
-            processQualificationThreshold: false,
-            allowPartialResolution: false);
+            out var databaseName);
         return TSqlNameProvider.ForContext(
             ctx,
             databaseName,

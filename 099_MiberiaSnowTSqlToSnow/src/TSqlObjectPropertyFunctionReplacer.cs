@@ -79,7 +79,7 @@ namespace Miberia.Snow.TSqlToSnow
             // expression is passed through to the UDF as it is.
             if (propertyName != null && !SupportedProperties.Contains(propertyName))
             {
-                EwiProcessor.AddEwiDecoration(node, ctx, IssueName.Tsql0702_ObjectPropertyNotSupported, propertyName);
+                EwiProcessor.AddEwiDecoration(node, ctx, IssueName.Tsql0702_ObjectPropertyNotSupported, default, propertyName);
                 return node;
             }
 

@@ -93,7 +93,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             // Only character and national character literals yield a value. Any other expression
             // returns null, which makes the callers fail the check.
-            return expression is SqlLiteralExpr { Literal.Kind: LiteralKind.Character or LiteralKind.NationalCharacter } literal
+            return expression is SqlLiteralExpr { Literal.Kind: LiteralKind.Character or LiteralKind.NLiteral } literal
                 ? TSqlStringLiteral.ReadValue(literal.GetLiteral(LiteralFormat.Raw))
                 : expression is SqlNLiteralExpr national
                     ? TSqlStringLiteral.ReadValue(national.GetLiteral(LiteralFormat.Raw))

@@ -66,13 +66,13 @@ public class TSqlOpenQueryInsertTargetReplacer : TSqlSingleReplaceAstDelegate<TS
         {
             return node.Copy(
                 into: insertionTargetName,
-                ctx: ctx);
+                trackerTokenSource: ctx);
         }
 
         return node.Copy(
             into: insertionTargetName,
             columnList: Zenletia.Common.AST.Option.New(columnList),
-            ctx: ctx);
+            trackerTokenSource: ctx);
     }
 
     private static SqlParenthesizedExpr? BuildColumnList(System.Collections.Generic.List<string> columnNames)

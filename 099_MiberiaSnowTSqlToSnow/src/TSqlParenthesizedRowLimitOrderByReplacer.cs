@@ -39,16 +39,16 @@ namespace Miberia.Snow.TSqlToSnow
                 // A FETCH NEXT NULL ROWS ONLY is added, so the OFFSET has the FETCH form Snowflake
                 // requires without capping rows.
                 var fetch = Sql.FetchFirstClause(
-                    FirstNextKeyword.NEXT,
-                    RowRowsKeyword.ROWS,
-                    Sql.Keyword(Keyword.ONLY),
+                    FirstNextKeyword.Next,
+                    RowRowsKeyword.Rows,
+                    Sql.Keyword(Miberia.AnsiSql.AST.Keyword.Only),
                     Sql.FetchFirstQuantity(Sql.SingleNameExpr("NULL")));
                 // The first two parts are cleared and the fetch is set. The rest of the node is
                 // copied.
                 return node.Copy(null, null, fetch, ctx);
             }
 
-            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.NotSupported, ComputedRowLimit);
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.NotSupported, default, ComputedRowLimit);
             return node;
         }
     }

@@ -11,7 +11,7 @@ namespace Miberia.Snow.TSqlToSnow
         /// </summary>
         public bool Handles(SourceLanguage language)
         {
-            return language == SourceLanguage.TransactSql;
+            return language == SourceLanguage.Transact;
         }
     }
 }

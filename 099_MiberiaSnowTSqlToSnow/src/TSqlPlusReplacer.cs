@@ -69,7 +69,7 @@ public class TSqlPlusReplacer
         {
             // Only DATETIME2 plus character is rewritten; other datetime types get a warning
             // naming the type and keep the original expression.
-            if (charDateType == TSqlDateTimeType.DateTime2)
+            if (charDateType == SqlType.DateTime2)
             {
                 return BuildDatetimeCharacterAddition(charDateExpr, charExpr);
             }

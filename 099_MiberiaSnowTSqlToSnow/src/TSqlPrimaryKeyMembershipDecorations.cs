@@ -76,7 +76,7 @@ public static class TSqlPrimaryKeyMembershipDecorations
 
         // A missing scope yields null, which compares as not true, so the rewrite is allowed when
         // no scope is found.
-        return TSqlIdentityColumnHelper.FindContainingScope(ctx, statement, preferStatement: false)
+        return TSqlIdentityColumnHelper.FindContainingScope(ctx, statement)
             ?.GetHasScopeIdentityUsage(ctx.ItemInstance) != true;
     }
 }

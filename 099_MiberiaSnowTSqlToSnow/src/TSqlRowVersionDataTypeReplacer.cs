@@ -81,7 +81,7 @@ public class TSqlRowVersionDataTypeReplacer : TSqlSingleReplaceAstDelegate<TSqlU
     {
         // The alias is the varying binary type with an explicit size of 8, so the column is a
         // binary type of length 8 on the target side.
-        SqlSimpleDataType dataType = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.BinaryVarying), Sql.DataTypeSize(Sql.LiteralPrecision(RowVersionLength)));
+        SqlSimpleDataType dataType = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varbinary), Sql.DataTypeSize(Sql.LiteralPrecision(RowVersionLength)));
 
         // The new type node is decorated with a RemovedBase issue, so the output flags the change
         // from the original row version type.

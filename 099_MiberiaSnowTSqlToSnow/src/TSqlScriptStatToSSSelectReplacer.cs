@@ -67,7 +67,7 @@ namespace Miberia.Snow.TSqlToSnow
 
         private void AddDeclareResultsetVariable(TSqlToSnowContext ctx, string resultSetVariableName)
         {
-            var dataType = Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.TABLE)));
+            var dataType = Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Table)));
 
             var simpleName = Sql.SimpleName(resultSetVariableName);
 

@@ -63,7 +63,7 @@ public class TSqlSelectAllSystemTableReplacer : TSqlSingleReplaceAstDelegate<TSq
             node,
             ctx,
             IssueName.SystemColumnsRemap,
-            CommentPos.NewLine,
+            CommentPos.Above,
             ownerObjectKey!);
 
         return node;

@@ -37,14 +37,14 @@ namespace Miberia.Snow.TSqlToSnow
             result = node;
             if (node is TSqlSimpleSetStatement setSimpleStatement)
             {
-                this.EwiProcessor.AddEwiDecoration(result, ctx, Miberia.Snow.Issues.IssueName.OptionNotSupportedInSnowflakeWArgument,
+                this.EwiProcessor.AddEwiDecoration(result, ctx, Miberia.Snow.Issues.IssueName.OptionNotSupportedInSnowflakeWArgument, default,
                     [TSqlSimpleSetStatementUtils.GetOptionName(setSimpleStatement),
                         TSqlSimpleSetStatementUtils.GetArgumentText(setSimpleStatement)
                     ]);
             }
             else
             {
-                this.EwiProcessor.AddEwiDecoration(result, ctx, Miberia.Snow.Issues.IssueName.NotSupportedInSnowflake, [NamingUtils.GetNodeTypeName(node)]);
+                this.EwiProcessor.AddEwiDecoration(result, ctx, Miberia.Snow.Issues.IssueName.NotSupportedInSnowflake, default, [NamingUtils.GetNodeTypeName(node)]);
             }
             return true;
         }

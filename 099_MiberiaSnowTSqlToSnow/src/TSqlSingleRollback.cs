@@ -27,7 +27,7 @@ public class TSqlSingleRollback
     public void Transform(SqlCompound node, IBuilderSlot target, TSqlToJSContext ctx)
     {
         // The comments are cut from the source node so they appear only once, on the new ROLLBACK.
-        var comments = node.CutNodeComments(EmbeddedCommentsBehavior.Move);
+        var comments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
         // The emitted ROLLBACK has no arguments, so transaction names and savepoints in the source
         // are not carried over.
         var newNode = SqlEmit.Instance.Rollback(null, null)

@@ -64,7 +64,7 @@ namespace Miberia.Snow.TSqlToSnow
             // tried.
             if (SystemCatalogMapper.TryGetUnconvertibleObjectIssue(originalSymbol, ref unconvertibleIssue))
             {
-                this.EwiProcessor.AddEwiDecoration(node, ctx, unconvertibleIssue, CommentPos.BeforeAndForce, tableName);
+                this.EwiProcessor.AddEwiDecoration(node, ctx, unconvertibleIssue, CommentPos.Above, tableName);
                 return node;
             }
             IssueName sysProcessesIssue = default;
@@ -74,7 +74,7 @@ namespace Miberia.Snow.TSqlToSnow
                 && IsSysProcessesCompatibilityName(tableName)
                 && SystemCatalogMapper.TryGetUnconvertibleObjectIssue(SysProcessesCatalogKey, ref sysProcessesIssue))
             {
-                this.EwiProcessor.AddEwiDecoration(node, ctx, sysProcessesIssue, CommentPos.BeforeAndForce, tableName);
+                this.EwiProcessor.AddEwiDecoration(node, ctx, sysProcessesIssue, CommentPos.Above, tableName);
                 return node;
             }
             string standInSource;
@@ -92,22 +92,22 @@ namespace Miberia.Snow.TSqlToSnow
                 var mappedFactor = CreateMappedFactor(node, mapping, standInSource, ctx);
                 RegisterHelperIfNeeded(mapping, ctx);
                 if (mapping.HasIssue)
-                    this.EwiProcessor.AddEwiDecoration(mappedFactor, ctx, mapping.Issue, CommentPos.BeforeAndForce, tableName, mapping.TargetObject);
+                    this.EwiProcessor.AddEwiDecoration(mappedFactor, ctx, mapping.Issue, CommentPos.Above, tableName, mapping.TargetObject);
                 var selectBody = ctx.GetParents().FirstOfType<SqlSelectBody>(ctx);
                 // Published category-zero rows have no target equivalent, so the rewritten
                 // reference carries a warning.
                 if (selectBody != null && TSqlDecorations.GetCategoryZeroIncludesPublished(selectBody, ctx.ItemInstance))
-                    this.EwiProcessor.AddEwiDecoration(mappedFactor, ctx, IssueName.SystemCatalog0033, CommentPos.BeforeAndForce);
+                    this.EwiProcessor.AddEwiDecoration(mappedFactor, ctx, IssueName.SystemCatalog0033, CommentPos.Above);
                 // The mapped view also yields check constraints unless the query filters them out,
                 // so a warning is added in that case.
                 if (SystemTables.TSqlTableConstraintsTypeRestriction.IsTableConstraintsView(originalSymbol)
                     && !SystemTables.TSqlTableConstraintsTypeRestriction.ExcludesCheckRows(selectBody, node))
-                    this.EwiProcessor.AddEwiDecoration(mappedFactor, ctx, IssueName.SystemCatalog1022, CommentPos.BeforeAndForce);
+                    this.EwiProcessor.AddEwiDecoration(mappedFactor, ctx, IssueName.SystemCatalog1022, CommentPos.Above);
                 return mappedFactor;
             }
             // The warning chosen depends on the written name, not the resolved symbol.
             var unmappedIssue = TSqlUnmappedSystemObjectIssue.SelectIssue(tableName);
-            this.EwiProcessor.AddEwiDecoration(node, ctx, unmappedIssue, CommentPos.BeforeAndForce, tableName);
+            this.EwiProcessor.AddEwiDecoration(node, ctx, unmappedIssue, CommentPos.Above, tableName);
             return node;
         }
 

@@ -520,7 +520,7 @@ public static class TSqlTableMetricsRedirectPlanner
             {
                 // Only plain = assignment of a row sum is accepted. Compound assignment operators
                 // are rejected.
-                if (assignment.Operator.Kind != Miberia.Transact.Sql.Ast.Operator.Assign
+                if (assignment.Operator.Kind != Miberia.Transact.Sql.Ast.Operator.Assignment
                     || !TryTranslateRowSum(
                         assignment.Expression, aliases, plan, out var assignedTranslation))
                     return false;

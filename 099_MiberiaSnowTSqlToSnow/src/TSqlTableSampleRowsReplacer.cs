@@ -28,7 +28,7 @@ namespace Miberia.Snow.TSqlToSnow
 
         protected override bool IsSnowflakeSampleSize(SqlLiteralExpr literal)
         {
-            if (literal.Literal.Kind != LiteralKind.NUMERICINTEGER && literal.Literal.Kind != LiteralKind.NUMERICDECIMAL)
+            if (literal.Literal.Kind != LiteralKind.Integer && literal.Literal.Kind != LiteralKind.Decimal)
             {
                 return false;
             }

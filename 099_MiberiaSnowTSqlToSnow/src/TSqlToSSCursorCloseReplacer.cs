@@ -26,7 +26,7 @@ public class TSqlToSSCursorCloseReplacer : TSqlSingleReplaceAstDelegate<TSqlClos
     // with an issue decoration.
     if (node.Global.HasValue)
     {
-      EwiProcessor.AddEwiDecoration(result, ctx, IssuesImplementedLater.UnsupportedGlobalCursor,
+      EwiProcessor.AddEwiDecoration(result, ctx, IssueName.SSCGlobalCursorStatementRemoved,
         args: "CLOSE GLOBAL CURSOR");
     }
     return TSql.Stat(result);

@@ -78,7 +78,7 @@ namespace Miberia.Snow.TSqlToSnow
             EwiProcessor.AddEwiDecoration(
                 callStatement,
                 ctx,
-                TSqlIssues.ESS0152,
+                IssueName.CallBindingNotEstablished,
                 CommentPos.Right,
                 body.ModuleName.Name.GetName(NameFormat.Plain));
         }
@@ -168,7 +168,7 @@ namespace Miberia.Snow.TSqlToSnow
             // cannot call directly, so it is flagged.
             if (TSqlLinkedServerObjectName.HasServerPart(body.ModuleName.Name))
             {
-                EwiProcessor.AddEwiDecoration(call, ctx, TSqlIssues.SSC_EWI_TSQL0001INFO, CommentPos.Above,
+                EwiProcessor.AddEwiDecoration(call, ctx, IssueName.LinkedServerReferenceUnsupported, CommentPos.Above,
                     "LINKED SERVER REFERENCE");
             }
 

@@ -189,8 +189,8 @@ public class TSqlToSSRowDependentSelectAssignReplacer : TSqlSingleReplaceAstDele
         var bodyClauses = selectBody.SelectBodyClauses.ToBuilder();
         bodyClauses.Remove(into);
         var resultSet = node.Copy(
-            selectBody: selectBody.Copy(columns: loop.Columns, selectBodyClauses: bodyClauses.Build(), tracker: ctx),
-            tracker: ctx);
+            selectBody: selectBody.Copy(columns: loop.Columns, selectBodyClauses: bodyClauses.Build(), trackerTokenSource: ctx),
+            trackerTokenSource: ctx);
         var resultSetLet = Sf.Stat(
             Sf.InlineDeclaration(
                 Sf.ResultsetDeclaration(recordTypeName, Sf.ColonAssign(), Sql.NestedQuery(resultSet))));

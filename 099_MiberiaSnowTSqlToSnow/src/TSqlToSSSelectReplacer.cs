@@ -53,7 +53,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             // The variable is declared as VARIANT and added to the block declarations, which are
             // created here if they are still missing.
-            var dataTypeAttr = Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARIANT)));
+            var dataTypeAttr = Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Variant)));
             SqlLocalVariableDeclare declare = Sql.LocalVariableDeclare(Sql.NameList(new List<SqlName>() { Sql.SimpleName(resultSetVariableName) }), dataTypeAttr);
             ctx.AnonymousBlockDeclarations ??= [];
             ctx.AnonymousBlockDeclarations.Add(Sql.DeclarationItemWithSemiColon(declare));

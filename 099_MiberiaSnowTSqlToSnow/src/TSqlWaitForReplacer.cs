@@ -109,7 +109,7 @@ namespace Miberia.Snow.TSqlToSnow
                 return CreateClockVariableWait(
                     delayReference,
                     delayReference.Copy(
-                        copyTracker: ctx),
+                        trackerTokenSource: ctx),
                     ctx);
             }
 
@@ -278,7 +278,7 @@ namespace Miberia.Snow.TSqlToSnow
                 Sql.NameList(Sql.SimpleName(
                     millisecondsVariableName)),
                 Sql.DataTypeAttribute(Sql.SimpleDataType(
-                    Sql.TypeAliasKeyword(SqlTypeAlias.BigInt))),
+                    Sql.TypeAliasKeyword(SqlTypeAlias.Bigint))),
                 milliseconds);
             var waitCall = CreateSystemWaitCall(
                 Sql.HostParameterName(
@@ -361,7 +361,7 @@ namespace Miberia.Snow.TSqlToSnow
             return CreateFunction(
                 "TRIM",
                 delayReference.Copy(
-                    copyTracker: ctx));
+                    trackerTokenSource: ctx));
         }
 
         private static SqlExpr CreatePaddedDelayPart(
@@ -420,7 +420,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             return Sql.NullPredicate(
                 delayReference.Copy(
-                    copyTracker: ctx),
+                    trackerTokenSource: ctx),
                 Sql.NullPredicateIsNotNull(
                     Sql.NotKeyword()));
         }
@@ -431,7 +431,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             var waitCall = CreateSystemWaitCall(
                 delayReference.Copy(
-                    copyTracker: ctx),
+                    trackerTokenSource: ctx),
                 ctx.ItemInstance);
             return Sf.IfStatement(
                 CreateIsNotNullCondition(delayReference, ctx),
@@ -471,7 +471,7 @@ namespace Miberia.Snow.TSqlToSnow
             }
 
             var isNonNegative = Sql.GtEq(
-                delayReference.Copy(copyTracker: ctx),
+                delayReference.Copy(trackerTokenSource: ctx),
                 Sql.LiteralExpr(0));
             var waitCall = CreateSystemWaitCall(delayReference, ctx.ItemInstance);
             var condition = Sql.And(

@@ -13,7 +13,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             // Only WAITFOR TIME is flagged; WAITFOR DELAY and other WAITFOR forms pass through
             // unmarked.
-            if (node.Item is TSqlWaitForTimeOrDelay { TimeOrDelay: TSqlKeyword { Kind: TSqlKeyword.Time } })
+            if (node.Item is TSqlWaitForTimeOrDelay { TimeOrDelay: TSqlKeyword { Kind: Miberia.Transact.Sql.Ast.Keyword.Time } })
             {
                 Decorations.SetIssueCodeForComment(node, ctx.ItemInstance, IssueName.TSqlWaitForTime);
             }

@@ -60,7 +60,7 @@ namespace Miberia.Snow.TSqlToSnow
 
         private ITSqlsStatement AsScriptStatement(ISqlTopLevelStatement statement)
         {
-            return TSqls.Stat(statement, TSqls.StatementTermination(StatementTerminationEnum.missed))!;
+            return TSqls.Stat(statement, (TSqlsStatementTermination)null)!;
         }
     }
 }

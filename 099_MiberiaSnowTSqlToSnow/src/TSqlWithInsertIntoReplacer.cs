@@ -57,7 +57,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             var with = (SqlWithCte)node.Statement;
             var resultAsList = new List<ITSqlsStatement>();
-            var termination = TSqlsEmit.Instance.StatementTermination(StatementTerminationEnum.missed, default(Zenletia.Common.AST.Comments));
+            var termination = (TSqlsStatementTermination)null;
             // Called for its effect on the context only, and the result is discarded. The flag is
             // reset once the statement has been emitted.
             withInsertIntoReplacer.IsFirstElementSelectStatement(with.CTEs[0], ctx);

@@ -35,7 +35,7 @@ namespace Miberia.Snow.TSqlToSnow
             ctx.OriginalNode.MarkTransformation(ctx);
 
             var create = withSelectIntoTransformation.Transform((SqlWithCte)node.Statement);
-            var termination = TSqlsEmit.Instance.StatementTermination(StatementTerminationEnum.missed, default(Zenletia.Common.AST.Comments));
+            var termination = (TSqlsStatementTermination)null;
             result = [TSqls.Stat(create, termination)!];
             return true;
         }

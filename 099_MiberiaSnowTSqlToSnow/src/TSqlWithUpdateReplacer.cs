@@ -52,7 +52,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             // Marks the original node only when a new statement is actually emitted.
             ctx.OriginalNode.MarkTransformation(ctx);
-            var termination = TSqls.StatementTermination(StatementTerminationEnum.missed)!;
+            var termination = (TSqlsStatementTermination)null;
             return [TSqls.Stat(statement, termination)!];
         }
     }

@@ -132,6 +132,7 @@ public sealed class TSqlConversionTests : IDisposable
     {
         Assert.Contains("\n$$;\n", Converted(output, "batch.sql"));
         Assert.Contains("\nCREATE VIEW dbo.v_totals AS SELECT", Converted(output, "batch.sql"));
+        Assert.Contains("DEFAULT !!!RESOLVE EWI!!! /*** SSC-EWI-1878 - FunctionBehaviorChange: GETDATE() ***/!!!\nCURRENT_TIMESTAMP() :: TIMESTAMP_NTZ(3))", Converted(output, "batch.sql")); // 099 TSqlGetDateFunctionReplacer
         var queries = Converted(output, "queries.sql");
         Assert.Contains("UPDATE dbo.orders o SET total = 0 FROM dbo.v_totals v WHERE v.customer_id = o.customer_id AND(v.n > 3);", queries);
         Assert.Contains("LEFT(TO_VARCHAR(created, 'yyyy-mm-dd hh:mi:ss'), 10) AS d", queries);

@@ -15,7 +15,7 @@ namespace Miberia.Snow.SyToSnow.Rules
         {
             // The escaped plain name is compared ignoring case, so "minimize_storage" is removed
             // too. Every other option is kept.
-            if (node.OptionName.GetName(NameFormat.PlainNameEscaped)
+            if (node.OptionName.GetName(NameFormat.Plain)
                 .Equals("MINIMIZE_STORAGE", StringComparison.OrdinalIgnoreCase))
             {
                 Decorations.SetShouldBeRemoved(node, ctx.ItemInstance);

@@ -21,7 +21,7 @@ namespace Miberia.Snow.SyToSnow.Rules
             => IssueName.SetTemporaryOption;
 
         protected override string[] EwiArguments(SySetTemporaryOptionStatement node, SyToSnowContext ctx)
-            => new[] { node.OptionName.GetName(NameFormat.NormalizedKeyPath) };
+            => new[] { node.OptionName.GetName(NameFormat.Normalized) };
 
     }
 }

@@ -67,7 +67,7 @@ namespace Miberia.Snow.SyToSnow.Rules
         /// found.
         /// </summary>
         private bool IsTableFunction(SqlExpr expr) 
-            => expr is SqlExprByQuery qbq && qbq.Keyword.Kind == SqlKwKind.QbTableFunction
+            => expr is SqlExprByQuery qbq && (int)qbq.Keyword.Kind == (int)ByQueryKeywordEnum.Table
             || expr is SqlArgument argument && IsTableFunction(argument.Expr);
     }
 }

@@ -6,7 +6,6 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.Sybase.Sql.Ast;
 using Miberia.Sybase.SymbolTable;
-using static Miberia.AnsiSql.AST.SqlObject;
 
 namespace Miberia.Snow.SyToSnow.Rules
 {

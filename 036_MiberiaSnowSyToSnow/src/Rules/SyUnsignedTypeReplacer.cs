@@ -1,7 +1,6 @@
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
-using static Miberia.AnsiSql.AST.SqlObject;
 
 namespace Miberia.Snow.SyToSnow.Rules
 {

@@ -75,7 +75,7 @@ internal static class AgentJobReplacerHelper
             emit.LiteralExpr(emit.Literal(query)), null);
         var executeStat = emit.Execute(emit.ExecuteImmediate(), taskAccess);
         var termination = TSqlsEmit.Instance.StatementTermination(
-            StatementTerminationEnum.SemiColumn);
+            StatementTerminationEnum.Semicolon);
         return TSqlsEmit.Instance.Stat(executeStat, termination);
     }
 
@@ -91,7 +91,7 @@ internal static class AgentJobReplacerHelper
             emit.LiteralExpr(emit.Literal(query)), null);
         var executeStat = emit.Execute(emit.ExecuteImmediate(), taskAccess);
         var termination = TSqlsEmit.Instance.StatementTermination(
-            StatementTerminationEnum.SemiColumn);
+            StatementTerminationEnum.Semicolon);
         return TSqlsEmit.Instance.Stat(executeStat, termination);
     }
 

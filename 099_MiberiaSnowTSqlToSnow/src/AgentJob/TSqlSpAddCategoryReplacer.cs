@@ -62,7 +62,7 @@ public class TSqlSpAddCategoryReplacer : TSqlAgentJobBaseStatHandler
         var execBody = execEmit.ExecuteBodyExpr(literalExpr, null);
         var ansiExec = execEmit.Execute(execEmit.ExecuteImmediate(no), execBody);
 
-        var term = TSqlsEmit.Instance.StatementTermination(StatementTerminationEnum.NoPrintStatement, no);
+        var term = (TSqlsStatementTermination)null;
 
         return TSqlsEmit.Instance.Stat(ansiExec, term);
     }

@@ -140,7 +140,7 @@ public class TSqlSpSendDbmailReplacer : TSqlAgentJobBaseStatHandler, ITSqlStatHa
         SqlCall replacementCall = BuildSendSnowflakeNotificationCall(exec, ctx);
 
         // Wrap into TSqlsStat with standard terminator
-        TSqlsStatementTermination terminator = TSqlsEmit.Instance.StatementTermination();
+        TSqlsStatementTermination terminator = TSqlsEmit.Instance.StatementTermination(StatementTerminationEnum.Semicolon);
         return
         [
             statNode,

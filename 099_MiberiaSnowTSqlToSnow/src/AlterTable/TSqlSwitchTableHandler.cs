@@ -103,7 +103,7 @@ namespace Miberia.Snow.TSqlToSnow.AlterTable
             TSqlSwitchTableRewriteBuilder.TryGetNames(node, out var sourceName, out var targetName, out _);
             var replacement = TSqls.Stat(
                 BuildReplacement(sourceName, targetName),
-                TSqls.StatementTermination());
+                TSqls.StatementTermination(StatementTerminationEnum.Semicolon));
 
             if (ctx.OriginalNode is TSqlsStat originalStat)
             {

@@ -58,7 +58,7 @@ public class TSqlPublicExternalDataSourceReplacer : TSqlsStatHandler
             ifNotExists: default,
             stageOptions: stageOptions);
 
-        return [TSqls.Stat(stage, TSqls.StatementTermination())];
+        return [TSqls.Stat(stage, TSqls.StatementTermination(StatementTerminationEnum.Semicolon))];
     }
 
     private static bool TryGetDeclarationFacts(

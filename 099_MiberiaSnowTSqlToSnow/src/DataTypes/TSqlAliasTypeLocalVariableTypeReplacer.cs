@@ -84,7 +84,7 @@ public class TSqlAliasTypeLocalVariableTypeReplacer : TSqlSingleReplaceAstDelega
         return dataTypeMapper.Transform(
             baseType,
             ctx,
-            isAliasUsed: baseType.Value == SqlType.User);
+            isAliasUsed: baseType.Value == SqlType.UserDefined);
     }
 
     private static int? GetDateTimePrecision(SqlSymbolType baseType, string keyword)

@@ -66,5 +66,5 @@ public class TSqlCharacterTypesReplacer :
             .Add(SqlType.Char, SqlTypeAlias.Char)
             .Add(SqlType.NChar, SqlTypeAlias.NChar)
             .Add(SqlType.Varchar, SqlTypeAlias.Varchar)
-            .Add(SqlType.NVarchar, SqlTypeAlias.NVarChar);
+            .Add(SqlType.NVarchar, SqlTypeAlias.NVarchar);
 }

@@ -120,7 +120,7 @@ public class TSqlDateTimeColumnDefaultCastReplacer
             EwiProcessor.AddEwiDecoration(
                 newConstraint,
                 ctx,
-                IssueName.UnsupportedTransform,
+                IssueName.UnsupportedTransform, default,
                 decision.Text
             );
         }

@@ -34,8 +34,7 @@ internal static class TSqlDateLiteralRewriter
     internal static TSqlDateOperand ResolveOperand(SqlExpr operand, TSqlToSnowContext ctx)
     {
         var resolved = CommonUtils.GetSingleInnerExpr(operand);
-        var type = TSqlTypeSolver.Instance.GetType(resolved, key => ctx.SymbolResolver.GetSymbol(key), null,
-            ignoreRecursionCheck: false);
+        var type = TSqlTypeSolver.Instance.GetType(resolved, key => ctx.SymbolResolver.GetSymbol(key), null);
         // A MAX over an argument of unknown type may still yield a type, but that type cannot be
         // trusted, so it is treated like no type at all.
         if (type is null || IsMaxOverUnresolvedArgument(resolved, key => ctx.SymbolResolver.GetSymbol(key)))
@@ -46,16 +45,16 @@ internal static class TSqlDateLiteralRewriter
         // DATETIMEOFFSET and TIMESTAMP are excluded even when listed as datetime types, so their
         // literals are never rewritten.
         if (!ctx.Mappings.DatetimeTypes.Contains(type.Value)
-            || type.Value is SqlType.BuiltIn_DATETIMEOFFSET or SqlType.BuiltIn_TIMESTAMP)
+            || type.Value is SqlType.DateTimeOffset or SqlType.Timestamp)
         {
             return TSqlDateOperand.NotDate;
         }
 
         return type.Value switch
         {
-            SqlType.BuiltIn_DATE => TSqlDateOperand.Date,
-            SqlType.BuiltIn_DATETIME or SqlType.BuiltIn_SMALLDATETIME => TSqlDateOperand.LegacyDatetime,
-            SqlType.BuiltIn_DATETIME2 or SqlType.BuiltIn_TIME => TSqlDateOperand.IsoDatetime,
+            SqlType.Date => TSqlDateOperand.Date,
+            SqlType.Datetime or SqlType.SmallDateTime => TSqlDateOperand.LegacyDatetime,
+            SqlType.DateTime2 or SqlType.Time => TSqlDateOperand.IsoDatetime,
             _ => TSqlDateOperand.OtherDatetime,
         };
     }
@@ -123,7 +122,7 @@ internal static class TSqlDateLiteralRewriter
         // Only a chain that passed through at least one MAX can make the operand unresolved; a
         // plain untyped name is left to the caller's own type check.
         return crossedMaxDefinition
-            && TSqlTypeSolver.Instance.GetType(current, getSymbol, null, ignoreRecursionCheck: false) is null;
+            && TSqlTypeSolver.Instance.GetType(current, getSymbol, null) is null;
     }
 
     internal static TSqlDateLiteralDecision Decide(SqlExpr bound, TSqlDateOperand operand, TSqlDateformatSession session)
@@ -138,7 +137,7 @@ internal static class TSqlDateLiteralRewriter
         var text = literal.GetLiteral();
         // The legacy flag lets the reader apply DATETIME and SMALLDATETIME parsing rules, which
         // differ from DATE and DATETIME2.
-        var reading = TSqlDateLiteralFormat.Read(text, session, legacy: operand == TSqlDateOperand.LegacyDatetime);
+        var reading = TSqlDateLiteralFormat.Read(text, session, keepsOrderForLeadingYear: operand == TSqlDateOperand.LegacyDatetime);
         return session switch
         {
             TSqlDateformatSession.Default => DecideUnderDefaultOrder(reading, operand, text),

@@ -397,11 +397,11 @@ public static class TSqlDatetimeDefaultLiteralFormat
         {
             SqlType.Date => Destination.Date,
 
-            SqlType.TSqlTimeType or SqlType.TSqlTimeTZType =>
+            SqlType.Time or SqlType.Timetz =>
                 Destination.Time,
 
-            SqlType.Timestamp or SqlType.TSqlDateTimeType or SqlType.TSqlSmallDateTimeType
-                or SqlType.TimestampLTZ or SqlType.TimestampNTZ or SqlType.TimestampTZ =>
+            SqlType.Timestamp or SqlType.Datetime or SqlType.SmallDateTime
+                or SqlType.Timestamp_LTZ or SqlType.Timestamp_NTZ or SqlType.Timestamptz =>
                 Destination.Timestamp,
 
             _ => Destination.None
@@ -499,7 +499,7 @@ public static class TSqlDatetimeDefaultLiteralFormat
 
             case SqlNLiteralExpr nString:
                 // An N-prefixed literal is always a character string.
-                literal = new LiteralSpelling(true, nString.GetLiteral(LiteralFormat.TSql), false);
+                literal = new LiteralSpelling(true, nString.GetLiteral(LiteralFormat.Unquoted), false);
                 return true;
 
             case SqlSignedNumericLiteral signedLiteral:
@@ -508,8 +508,8 @@ public static class TSqlDatetimeDefaultLiteralFormat
                     signedLiteral.Sign is { HasValue: true, Value: SqlMinusOperator });
                 return true;
 
-            case SqlLiteralExpr { Literal.Kind: LiteralKind.StringExact or LiteralKind.StringApproximate or LiteralKind.StringMultiLine } stringLiteral:
-                literal = new LiteralSpelling(true, stringLiteral.GetLiteral(LiteralFormat.TSql), false);
+            case SqlLiteralExpr { Literal.Kind: LiteralKind.String } stringLiteral:
+                literal = new LiteralSpelling(true, stringLiteral.GetLiteral(LiteralFormat.Unquoted), false);
                 return true;
 
             case SqlLiteralExpr numericLiteral:

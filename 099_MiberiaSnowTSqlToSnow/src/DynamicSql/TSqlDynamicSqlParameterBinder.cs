@@ -3,6 +3,7 @@ using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common.DynamicSql.Markers;
 using Miberia.Snow.TSqlToSnow.Procedure;
+using Miberia.Snow.Common.DynamicSql.Tree;
 
 namespace Miberia.Snow.TSqlToSnow.DynamicSql;
 

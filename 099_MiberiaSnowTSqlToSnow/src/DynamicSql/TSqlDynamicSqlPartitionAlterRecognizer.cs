@@ -2,6 +2,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common.DynamicSql.Markers;
+using Miberia.Snow.Common.DynamicSql.Tree;
 
 namespace Miberia.Snow.TSqlToSnow.DynamicSql;
 

@@ -53,7 +53,7 @@ namespace Miberia.Snow.TSqlToSnow.Expressions
                 key => ((ISymbolResolver)context.SymbolResolver).GetSymbol(key),
                 null);
 
-            return operandType is not null && operandType.Value == SqlSymbolType.HIERARCHYID;
+            return operandType is not null && operandType.Value == SqlType.HierarchyId;
         }
     }
 }

@@ -197,7 +197,7 @@ internal static class TSqlChecksumFunctionSupport
             innerBody.Columns is not { Count: 1 } innerColumns ||
             innerColumns[0] is not SqlExprAlias { Alias.HasValue: true } projection ||
             projection.GetExpression() is not SqlLiteralExpr { Literal.Kind: (LiteralKind)25 } ||
-            projection.GetAliasName() is not var column ||
+            projection.GetAliasName() is not { } column ||
             innerBody.SelectBodyClauses is not { Count: 1 } innerClauses ||
             innerClauses[0] is not SqlWhereClause
             {
@@ -209,9 +209,9 @@ internal static class TSqlChecksumFunctionSupport
             } ||
             FunctionArgumentUtils.GetFunctionName(
                 outer,
-                AnsiSql.AST.NameFormat.AsIs) is not var aggregate ||
-            outerValue.GetName(AnsiSql.AST.NameFormat.AsNameIdent) is not var value ||
-            innerAlias is not var subqueryAlias ||
+                AnsiSql.AST.NameFormat.AsIs) is not { } aggregate ||
+            outerValue.GetName(AnsiSql.AST.NameFormat.AsNameIdent) is not { } value ||
+            innerAlias is not { } subqueryAlias ||
             !IsTargetUnquotedIdentifier(aggregate) ||
             !IsTargetUnquotedColumnIdentifier(value) ||
             !IsTargetUnquotedTableAlias(subqueryAlias) ||

@@ -190,9 +190,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             // non-null string and always goes through wrapping.
             return literal.Literal.Kind is
                 LiteralKind.String or
-                LiteralKind.Utf8String or
-                LiteralKind.NationalString or
-                LiteralKind.NationalCharacterSetString;
+                LiteralKind.NationalString;
         }
 
         /// <summary>

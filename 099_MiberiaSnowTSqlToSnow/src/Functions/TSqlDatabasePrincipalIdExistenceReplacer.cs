@@ -78,7 +78,7 @@ public sealed class TSqlDatabasePrincipalIdExistenceReplacer
         return node.Name is ISqlSingleNameExpr name
             && name.GetName(NameFormat.Original).Equals(
                 TSqlFunctionNames.DatabasePrincipalId, System.StringComparison.OrdinalIgnoreCase)
-            && !name.GetName().Contains('.');
+            && !name.GetName(NameFormat.Original).Contains('.');
     }
 
     private static bool IsNullCheckOperand(SqlFunctionExpr node, TSqlToSnowContext context)
@@ -111,8 +111,9 @@ public sealed class TSqlDatabasePrincipalIdExistenceReplacer
             return false;
         }
 
-        var argumentExpression = FunctionArgumentUtils.GetArgumentAt(node, 0)
-            ?.Let(FunctionArgumentUtils.GetExpression);
+        var argumentExpression = FunctionArgumentUtils.GetArgumentAt(node, 0) is { } firstArgument
+            ? FunctionArgumentUtils.GetExpression(firstArgument)
+            : null;
         if (argumentExpression is null)
         {
             return false;

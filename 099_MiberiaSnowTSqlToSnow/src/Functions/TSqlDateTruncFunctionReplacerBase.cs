@@ -147,8 +147,8 @@ public abstract class TSqlDateTruncFunctionReplacerBase : TSqlSingleReplaceAstDe
     // National forms). TSQL datetime literals, which are character strings, land here;
     // numeric/binary/datetime-constructor literals stay on-dialect and are not wrapped.
     private static bool IsCharacterStringKind(LiteralKind kind)
-        => kind is LiteralKind.String or LiteralKind.VString
-            or LiteralKind.NlString or LiteralKind.NlVString or LiteralKind.UnicodeString;
+        => kind is LiteralKind.String
+            or LiteralKind.NlString or LiteralKind.UnicodeString;
 
     // Accepts text that starts with a YYYY-MM-DD date.
     private static bool IsIsoLikeDatetimeLiteral(string text)
@@ -228,7 +228,7 @@ public abstract class TSqlDateTruncFunctionReplacerBase : TSqlSingleReplaceAstDe
             // A string literal counts only when it starts with an ISO-style date, so '2024-03-05
             // 10:00' is accepted and '03/05/2024' is not.
             return IsCharacterStringKind(literal.Literal.Kind) &&
-                IsIsoLikeDatetimeLiteral(literal.GetLiteral(LiteralFormat.Text));
+                IsIsoLikeDatetimeLiteral(literal.GetLiteral(LiteralFormat.Unquoted));
         }
 
         if (value is SqlFunctionExpr function &&

@@ -28,7 +28,7 @@ public sealed class TSqlFileGroupNameFunctionReplacer : TSqlSingleReplaceAstDele
         
         // SelectionKey is a non-null string constant, so ToString gives "FILEGROUP_NAME" as the
         // warning's argument.
-        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.FunctionNotSupportedArg1, new[] { SelectionKey.ToString() });
+        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.FunctionNotSupportedArg1, default, new[] { SelectionKey.ToString() });
         return node;
     }
 }

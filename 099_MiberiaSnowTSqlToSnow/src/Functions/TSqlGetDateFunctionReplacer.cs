@@ -36,7 +36,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             var isInCast = context.GetParents().Count > 2
                 &&  context.GetParents()[1] is SqlCastSpecification castSpec
                 && castSpec.Target is SqlCastTargetType cast && cast.TypeTarget is TSqlDateTimeType date
-                && (int)date.DateTime.Value == SqlServerDataTypes.AnsiDateTime;
+                && date.DateTime.Value == SqlType.Datetime;
             
             // GETDATE with any arguments is left untouched.
             return !node.ArgumentList.Arguments.Any() && !isInCast;

@@ -49,8 +49,8 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             var (argument, input, encodingMayDiffer) = rewritten.Value;
             var result = node.Copy(
                 Sql.SingleNameExpr(functionName),
-                Sql.ArgumentList(new List<SqlArgumentBase> { argument.Copy(expr: input, copyTracker: ctx) }),
-                copyTracker: ctx);
+                Sql.ArgumentList(new List<SqlArgumentBase> { argument.Copy(expr: input, trackerTokenSource: ctx) }),
+                trackerTokenSource: ctx);
             ReportVarcharRuntimeEncoding(result, ctx, encodingMayDiffer);
             return result;
         }
@@ -64,10 +64,10 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                 Sql.SingleNameExpr("SHA2_BINARY"),
                 Sql.ArgumentList(new List<SqlArgumentBase>
                 {
-                    argument.Copy(expr: input, copyTracker: ctx),
+                    argument.Copy(expr: input, trackerTokenSource: ctx),
                     Sql.Argument(Sql.SignedNumericLiteral(bitLength, null)),
                 }),
-                copyTracker: ctx);
+                trackerTokenSource: ctx);
             ReportVarcharRuntimeEncoding(result, ctx, encodingMayDiffer);
             return result;
         }
@@ -123,7 +123,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
         {
             // The node is returned unchanged, so the source HASHBYTES call remains in the output
             // alongside the warning.
-            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.FunctionConversionEwi, "HASHBYTES");
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.FunctionConversionEwi, default, "HASHBYTES");
             return node;
         }
 
@@ -556,9 +556,9 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                             return false;
                         // Each COALESCE operand is rewritten in position, so an N literal or hex
                         // literal operand becomes TO_BINARY inside the target COALESCE.
-                        arguments.Add(targetArgument.Copy(expr: port!, copyTracker: ctx));
+                        arguments.Add(targetArgument.Copy(expr: port!, trackerTokenSource: ctx));
                     }
-                    result = targetCoalesce.Copy(argumentList: Sql.ArgumentList(arguments), copyTracker: ctx);
+                    result = targetCoalesce.Copy(argumentList: Sql.ArgumentList(arguments), trackerTokenSource: ctx);
                     return true;
                 case SqlFunctionExpr function when IsAsciiReplicate(function, ctx):
                     // REPLICATE is converted to REPEAT with the same literal count.
@@ -574,9 +574,9 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                         return false;
                     result = repeat.Copy(argumentList: Sql.ArgumentList(new List<SqlArgumentBase>
                     {
-                        repeated.Copy(expr: portedReplicated, copyTracker: ctx),
+                        repeated.Copy(expr: portedReplicated, trackerTokenSource: ctx),
                         countArgument,
-                    }), copyTracker: ctx);
+                    }), trackerTokenSource: ctx);
                     return true;
                 case SqlLiteralExpr literal when IsAsciiStringLiteral(literal)
                     && target is SqlLiteralExpr targetLiteral:

@@ -61,7 +61,7 @@ public sealed class TSqlJsonArrayFunctionReplacer : TSqlJsonArrayFunctionReplace
     }
 
     private static SqlExpr Text(string quotedLiteral) =>
-        Sql.LiteralExpr(Sql.Literal(quotedLiteral, LiteralKind.Text));
+        Sql.LiteralExpr(Sql.Literal(quotedLiteral, LiteralKind.String));
 
     private static SqlExpr Character(int code) =>
         Call("CHR", Sql.SignedNumericLiteral(code));

@@ -189,5 +189,5 @@ public static class TSqlObjectPropertyMetadataSql
         Sql.LiteralExpr(Sql.Literal("'" + value.Replace("'", "''") + "'", LiteralKind.StringLiteral));
 
     private static SqlExpr NumberLiteral(string value) =>
-        Sql.LiteralExpr(Sql.Literal(value, LiteralKind.ExactNumericLiteral));
+        Sql.LiteralExpr(Sql.Literal(value, LiteralKind.Number));
 }

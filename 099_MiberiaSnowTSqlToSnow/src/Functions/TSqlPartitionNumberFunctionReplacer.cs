@@ -129,7 +129,7 @@ public abstract class TSqlPartitionNumberFunctionReplacer
         {
             switch (partitionFunction.ParameterKind)
             {
-                case TSqlPartitionFunctionParameterKind.IntegerLiteral:
+                case TSqlPartitionFunctionParameterKind.Integer:
 
                     // Only signed invariant-culture integers are accepted. Any boundary that fails
                     // to parse, including one out of int range, makes the whole call unsupported.
@@ -150,7 +150,7 @@ public abstract class TSqlPartitionNumberFunctionReplacer
 
                     break;
                 // Date boundary text is wrapped as a DATE literal as it stands, without parsing.
-                case TSqlPartitionFunctionParameterKind.DateLiteral:
+                case TSqlPartitionFunctionParameterKind.Date:
 
                     boundaries.Add(
                         Sql.DateLiteral(

@@ -40,12 +40,12 @@ namespace Miberia.Snow.TSqlToSnow.Functions
         private const int ValueArgumentIndex = 0;
         private const int TypeArgumentIndex = 1;
 
-        protected override object SelectionKey => nameof(SqlFunctionExpr.Names.STRING_ESCAPE);
+        protected override object SelectionKey => "STRING_ESCAPE";
 
         protected override bool IsApplicable(SqlFunctionExpr node, TSqlToSnowContext context) =>
             TSqlFunctionIdentity.HasDirectAsciiName(
                     node,
-                    nameof(SqlFunctionExpr.Names.STRING_ESCAPE)) &&
+                    "STRING_ESCAPE") &&
                 node.ArgumentList.Arguments.Count == 2 &&
                 FunctionArgumentUtils.GetArgumentAt<SqlArgument>(node, ValueArgumentIndex) != null &&
                 FunctionArgumentUtils.GetArgumentAt<SqlArgument>(node, TypeArgumentIndex) is
@@ -122,7 +122,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
         }
 
         private static SqlLiteralExpr StringLiteral(string spelledLiteral) =>
-            Sql.LiteralExpr(Sql.Literal(spelledLiteral, LiteralKind.CharacterStringLiteral));
+            Sql.LiteralExpr(Sql.Literal(spelledLiteral, LiteralKind.String));
 
         /// <summary>
         /// Prefixes CHR(92), a backslash, so escape sequences are built without relying on how

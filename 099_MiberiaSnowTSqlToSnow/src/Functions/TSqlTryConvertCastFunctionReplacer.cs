@@ -166,7 +166,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             }
 
             // A sql_variant operand is cast directly rather than through TO_VARCHAR.
-            if (exprType is { Value: SqlType.SqlVariant })
+            if (exprType is { Value: SqlType.VariantType })
             {
                 return SfEmit.Instance.TryCastFunction(expr, typeTarget);
             }

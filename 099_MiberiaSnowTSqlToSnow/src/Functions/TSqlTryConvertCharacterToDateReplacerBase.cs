@@ -133,5 +133,5 @@ public abstract class TSqlTryConvertCharacterToDateReplacerBase
     /// accepted.
     /// </summary>
     private static bool IsDateType(SqlDataType dataType)
-        => dataType is SqlDateTimeType { DateTime: SqlDate or TSqlDateTimes { Value: TSqlDataType.DATE } };
+        => dataType is SqlDateTimeType { DateTime: SqlDate or TSqlDateTimes { Value: SqlType.Date } };
 }

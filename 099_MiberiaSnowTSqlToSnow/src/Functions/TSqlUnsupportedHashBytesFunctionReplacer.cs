@@ -24,7 +24,7 @@ public class TSqlUnsupportedHashBytesFunctionReplacer : TSqlSingleReplaceAstDele
     /// </summary>
     protected override SqlFunctionExpr NewNode(SqlFunctionExpr node, TSqlToSnowContext ctx)
     {
-        EwiProcessor.AddEwiDecoration(node, ctx, PublicApiIssueName.TSql_UnsupportedFunctionOccurrences,
+        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnsupportedFunctionOccurrence,
             CommentPos.Right, "HASHBYTES");
 
         return node;

@@ -16,7 +16,7 @@ public abstract class TSqlUnsupportedMetadataFunctionReplacer : TSqlSingleReplac
     /// </summary>
     protected override SqlExpr NewNode(SqlFunctionExpr node, TSqlToSnowContext ctx)
     {
-        EwiProcessor.AddEwiDecoration(node, ctx, PublicApiIssueName.TSql_UnsupportedFunctionOccurrences, CommentPos.Right,
+        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnsupportedFunctionOccurrence, CommentPos.Right,
             node.GetFunctionName(NameFormat.OriginalWithBrackets));
         return node;
     }

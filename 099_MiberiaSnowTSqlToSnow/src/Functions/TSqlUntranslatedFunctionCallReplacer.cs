@@ -73,8 +73,7 @@ public class TSqlUntranslatedFunctionCallReplacer : SingleReplaceAstDelegate<Sql
         var name = (context.OriginalNode as SqlFunctionExpr ?? node).GetName();
 
         // The schema-bound lookup is tried first; the unbound lookup is only a fallback.
-        var symbol = resolver.GetSymbol<IFunctionSymbol>(name, isSchemaBound: true)
-            ?? resolver.GetSymbol<IFunctionSymbol>(name, isSchemaBound: false);
+        var symbol = resolver.GetSymbol<IFunctionSymbol>(name);
 
         // Null and non-built-in symbols both count as not built-in, so unresolved calls are still
         // handled.

@@ -99,20 +99,20 @@ namespace Miberia.Snow.TSqlToSnow.Insert
                 starts: default,
                 columns: Sequence.Create(columns),
                 clauses: default,
-                tracker: ctx);
+                trackerTokenSource: ctx);
             var newQuery = select.Copy(
                 selectBody: newBody,
                 orderBy: default,
                 resultOffset: default,
                 fetchFirst: default,
-                tracker: ctx);
+                trackerTokenSource: ctx);
 
             return node.Copy(
                 columnList: default,
                 overrideClause: default,
                 queryExpression: newQuery,
                 usingClause: default,
-                tracker: ctx);
+                trackerTokenSource: ctx);
         }
 
         private static SqlExpr RenderAsDigit(SqlExpr column, TSqlToSnowContext ctx)
@@ -121,8 +121,8 @@ namespace Miberia.Snow.TSqlToSnow.Insert
             // as they are, because there is no way to rebuild them here.
             return column switch
             {
-                SqlExprAlias plain => plain.Copy(alias: null, expr: AstUtils.TSqlBitCharacterRendering.AsDigit(plain.Expr), tracker: ctx),
-                TSqlExprAlias t => t.Copy(alias: null, expr: AstUtils.TSqlBitCharacterRendering.AsDigit(t.Expr), tracker: ctx),
+                SqlExprAlias plain => plain.Copy(alias: null, expr: AstUtils.TSqlBitCharacterRendering.AsDigit(plain.Expr), trackerTokenSource: ctx),
+                TSqlExprAlias t => t.Copy(alias: null, expr: AstUtils.TSqlBitCharacterRendering.AsDigit(t.Expr), trackerTokenSource: ctx),
                 ISqlColumnAlias => column,
                 _ => AstUtils.TSqlBitCharacterRendering.AsDigit(column),
             };

@@ -58,7 +58,7 @@ namespace Miberia.Snow.TSqlToSnow.Insert
                     composable.All(statement => statement is IScriptTopLevelElement))
                 {
                     result = [.. composable.OfType<IScriptTopLevelElement>()
-                        .Select(statement => TSqls.Stat(statement, TSqls.StatementTermination(StatementTerminationEnum.None, default)))];
+                        .Select(statement => TSqls.Stat(statement, (TSqlsStatementTermination)null))];
                     return true;
                 }
 
@@ -66,7 +66,7 @@ namespace Miberia.Snow.TSqlToSnow.Insert
             }
 
             var rewrite = mergeOutput.RewriteInsertFromMergeOutput(insert, merge, ctx);
-            var termination = TSqls.StatementTermination(StatementTerminationEnum.None, default);
+            var termination = (TSqlsStatementTermination)null;
 
             // Order matters: the temporary table must exist before the merge writes its output
             // into it, and the final insert then reads from that table.
@@ -105,7 +105,7 @@ namespace Miberia.Snow.TSqlToSnow.Insert
             var merge = (TSqlMergeStatement)node.Statement;
             var rewrite = mergeOutput.RewriteMergeOutputInto(merge, ctx);
 
-            var termination = TSqls.StatementTermination(StatementTerminationEnum.None, default);
+            var termination = (TSqlsStatementTermination)null;
             // The same three-step order applies: create the temporary table, run the merge, then
             // insert the captured rows.
             return

@@ -310,9 +310,9 @@ public static class TSqlForJsonAutoSubquery
     private static readonly HashSet<SqlType> RenderableTypes = new()
     {
         SqlType.UNIQUEIDENTIFIER,
-        SqlType.Short,
+        SqlType.Smallint,
         SqlType.Integer,
-        SqlType.LongInteger,
+        SqlType.Bigint,
         SqlType.Float,
         SqlType.Real,
         SqlType.Decimal,

@@ -92,9 +92,6 @@ namespace Miberia.Snow.TSqlToSnow.Json
             {
                 case LiteralKind.String:
                 case LiteralKind.NationalString:
-                case LiteralKind.UnicodeString:
-                case LiteralKind.EscapedString:
-                case LiteralKind.DollarQuotedString:
                     // String literals may be empty. Keys, checked in TryBuild, may not.
                     return TSqlForJsonRenderableText.IsRenderableOrEmpty(((Atom)literal.Literal).Text);
                 case LiteralKind.Null:

@@ -101,7 +101,7 @@ public class TSqlMaskingPolicyHandler : ILineageCheckpointState
     public void Store(Repository repository) => repository.Store(ItemName, signatureHash.Keys.ToList());
     public void Restore(Repository repository) => repository.RestoreKeys(ItemName, signatureHash);
 
-    private static ITSqlsStatement ToTSqlsBaseStat(IScriptTopLevelElement maskingPolicy) => TSql.Stat(maskingPolicy, TSql.StatementTermination());
+    private static ITSqlsStatement ToTSqlsBaseStat(IScriptTopLevelElement maskingPolicy) => TSql.Stat(maskingPolicy, TSql.StatementTermination(StatementTerminationEnum.Semicolon));
 
     // current_role() IN ('UNMASK_ROLE') THEN val
     private static SqlCaseWhen WhenPart()

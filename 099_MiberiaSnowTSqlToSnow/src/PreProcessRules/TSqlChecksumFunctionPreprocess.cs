@@ -117,7 +117,7 @@ internal static class TSqlChecksumFunctionAnalyzer
         }
 
         // Any scalar-aggregate case other than TargetIdentical has no plan and stays Unsupported.
-        if (scalarKind != TSqlChecksumScalarAggregateKind.None)
+        if (scalarKind != TSqlChecksumScalarAggregateKind.NoSubqueryArgument)
             return;
 
         if (retained.Count == arguments.Count)

@@ -40,7 +40,6 @@ public static class TSqlForXmlPreprocessHelper
         return expr => ctx.TypeSolver.GetType(
             expr,
             key => ctx.SymbolResolver.GetSymbol(key),
-            recursionContext: null,
-            continueWithSelect: true)?.Value;
+            recursionContext: null)?.Value;
     }
 }

@@ -24,7 +24,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
             {
                 TSqlTwoDecimalRoundedValueKind kind = TSqlNumericFormatFunctionReplacer.ClassifyTwoDecimalRoundedValue(
                     node, ctx.SymbolResolver, out string? floatTypeName);
-                if (kind != TSqlTwoDecimalRoundedValueKind.None)
+                if (kind != TSqlTwoDecimalRoundedValueKind.Unproved)
                 {
                     TSqlFormatValueDecorations.SetTwoDecimalRoundedValueKind(node, ctx.ItemInstance, kind, floatTypeName);
                 }

@@ -39,17 +39,17 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
             // recognised catalog.
             Decorations.SetLegacyCatalogRerouteKey(shape.ColumnFactor, "SYS.COLUMNS", ctx.ItemInstance);
 
-            Decorations.SetLegacyCatalogJoinPredicateKind(shape.IdJoin, LegacyCatalogJoinPredicateKind.IdPairing, ctx.ItemInstance);
+            Decorations.SetLegacyCatalogJoinPredicateKind(shape.IdJoin, LegacyCatalogJoinPredicateKind.IdJoin, ctx.ItemInstance);
             // Both sides are marked as well as the predicate, since the column reference pass
             // skips them and leaves them to this kind.
-            Decorations.SetLegacyCatalogJoinPredicateKind(shape.IdJoin.Left, LegacyCatalogJoinPredicateKind.IdPairing, ctx.ItemInstance);
-            Decorations.SetLegacyCatalogJoinPredicateKind(shape.IdJoin.Right, LegacyCatalogJoinPredicateKind.IdPairing, ctx.ItemInstance);
+            Decorations.SetLegacyCatalogJoinPredicateKind(shape.IdJoin.Left, LegacyCatalogJoinPredicateKind.IdJoin, ctx.ItemInstance);
+            Decorations.SetLegacyCatalogJoinPredicateKind(shape.IdJoin.Right, LegacyCatalogJoinPredicateKind.IdJoin, ctx.ItemInstance);
 
             // A kind predicate that does not narrow to table types carries no meaning once
             // rerouted, so it is removed instead of kept.
             if (shape.NarrowsByTableType)
             {
-                Decorations.SetLegacyCatalogJoinPredicateKind(shape.KindPredicate, LegacyCatalogJoinPredicateKind.TableTypeFilter, ctx.ItemInstance);
+                Decorations.SetLegacyCatalogJoinPredicateKind(shape.KindPredicate, LegacyCatalogJoinPredicateKind.ObjectKind, ctx.ItemInstance);
             }
             else
             {
@@ -58,12 +58,12 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
 
             foreach (var equality in shape.NameEqualities)
             {
-                Decorations.SetLegacyCatalogJoinPredicateKind(equality, LegacyCatalogJoinPredicateKind.NameMatching, ctx.ItemInstance);
+                Decorations.SetLegacyCatalogJoinPredicateKind(equality, LegacyCatalogJoinPredicateKind.NameFold, ctx.ItemInstance);
             }
 
             foreach (var reference in shape.ProjectedNameReferences)
             {
-                Decorations.SetLegacyCatalogJoinPredicateKind(reference, LegacyCatalogJoinPredicateKind.NameProjection, ctx.ItemInstance);
+                Decorations.SetLegacyCatalogJoinPredicateKind(reference, LegacyCatalogJoinPredicateKind.ProjectedName, ctx.ItemInstance);
             }
 
             DecorateColumnReferences(node, shape, ctx);

@@ -38,9 +38,9 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
             if (!shape.DropsObjectCatalog)
             {
                 // The object catalog join is kept as an id pairing
-                Decorations.SetLegacyCatalogJoinPredicateKind(shape.IdJoin, LegacyCatalogJoinPredicateKind.IdPairing, ctx.ItemInstance);
-                Decorations.SetLegacyCatalogJoinPredicateKind(shape.IdJoin.Left, LegacyCatalogJoinPredicateKind.IdPairing, ctx.ItemInstance);
-                Decorations.SetLegacyCatalogJoinPredicateKind(shape.IdJoin.Right, LegacyCatalogJoinPredicateKind.IdPairing, ctx.ItemInstance);
+                Decorations.SetLegacyCatalogJoinPredicateKind(shape.IdJoin, LegacyCatalogJoinPredicateKind.IdJoin, ctx.ItemInstance);
+                Decorations.SetLegacyCatalogJoinPredicateKind(shape.IdJoin.Left, LegacyCatalogJoinPredicateKind.IdJoin, ctx.ItemInstance);
+                Decorations.SetLegacyCatalogJoinPredicateKind(shape.IdJoin.Right, LegacyCatalogJoinPredicateKind.IdJoin, ctx.ItemInstance);
 
                 // The name lookup records the column name it compares, and its column read is replaced
                 if (shape.NameLookup is { } nameLookupOnSurvivingCatalog

@@ -21,7 +21,7 @@ public class TSqlLiteralVariableInitializerAssignmentPreprocess : BaseSearchAstD
         // Only a literal right-hand side keeps a value; any other expression passes null.
         if (node.Expr.HasValue && node.Expr.Value is ISqlLiteral sqlLiteral)
         {
-            literal = sqlLiteral.GetLiteral(LiteralFormat.NONE);
+            literal = sqlLiteral.GetLiteral(LiteralFormat.Unquoted);
         }
 
         // Called on every SET, so a later non-literal assignment replaces an earlier literal.

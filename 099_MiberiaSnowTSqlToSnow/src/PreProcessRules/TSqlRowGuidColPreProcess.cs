@@ -33,7 +33,7 @@ public class TSqlRowGuidColPreProcess : BaseSearchAstDelegate<SqlTableElementLis
         // incomplete.
         bool hasMalformedDescendant = node.IsError;
 
-        foreach (IAst descendant in node.Descendants(searchOnlyLeft: false))
+        foreach (IAst descendant in node.Descendants())
         {
             if (descendant is ICompound { IsError: true })
             {
@@ -87,7 +87,7 @@ public class TSqlRowGuidColPreProcess : BaseSearchAstDelegate<SqlTableElementLis
 
     private static bool IsRowGuidCol(TSqlColumnOptionKeyword keyword)
     {
-        return keyword.Keyword.Kind == TSqlKeywordKind.ROWGUIDCOL;
+        return keyword.Keyword.Kind == Miberia.Transact.Sql.Ast.Keyword.Rowguidcol;
     }
 
     // Contract for removal: the column's data type is <c>UNIQUEIDENTIFIER</c>, whether it parses
@@ -99,7 +99,7 @@ public class TSqlRowGuidColPreProcess : BaseSearchAstDelegate<SqlTableElementLis
 
         return column.ColumnType.Value switch
         {
-            SqlSimpleDataType simple => simple.Value == TSqlDataTypeKind.UNIQUEIDENTIFIER,
+            SqlSimpleDataType simple => simple.Value == SqlType.UNIQUEIDENTIFIER,
             SqlUserDefinedType userDefined =>
                 IsUniqueIdentifierTypeName(userDefined.TypeName.GetName(NameFormat.WithoutQuotes)),
             _ => false

@@ -170,7 +170,7 @@ public class TSqlSetAnsiNullsOffPreprocess : BaseSearchAstDelegate<TSqlSimpleSet
     {
         expr = TSqlSessionOptionRewriteAdmission.Unparenthesize(expr);
 
-        if (expr is SqlLiteralExpr { Literal.Kind: LiteralKind.SqlNull })
+        if (expr is SqlLiteralExpr { Literal.Kind: LiteralKind.Null })
         {
             return OptionReach.InReach;
         }

@@ -220,7 +220,7 @@ public class TSqlSubqueryTypePreProcess : BaseSubqueryTypePreProcess<TSqlPreProc
             node, projection, isAggregateProjection, context, out var emptyResultType);
 
         // Only the empty-set rewrite records its result type on the enclosing subquery.
-        if (rowLimit == CorrelatedScalarRowLimitRewrite.EmptySet)
+        if (rowLimit == CorrelatedScalarRowLimitRewrite.EmptyResult)
             TSqlDecorations.SetCorrelatedScalarEmptyResultType(parentSubQuery, emptyResultType, context.ItemInstance);
 
         return rowLimit;

@@ -50,7 +50,7 @@ public class TSqlTableValueConstructorParseErrorPreProcess :
         {
             // Tests the node kind flag rather than its text, so an identifier or literal that
             // reads ERROR does not count.
-            if ((descendant.Kind & AstNodeKind.ParseError) != 0)
+            if (descendant is ICompound { IsError: true })
                 return true;
         }
 

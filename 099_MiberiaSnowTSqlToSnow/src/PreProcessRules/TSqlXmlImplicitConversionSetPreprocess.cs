@@ -14,7 +14,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
             // considered.
             if (!node.Expr.HasValue
                 || !node.Operator.HasValue
-                || node.Operator.Value.Kind != Operator.Unknown)
+                || node.Operator.Value.Kind != Operator.Assignment)
             {
                 return;
             }

@@ -195,7 +195,7 @@ public class TSqlXmlNodesShredPreprocess(TSqlXmlNodesShredEmitter emitter)
     {
         // Keys come from the symbol key factory so the name compare follows T-SQL identifier rules
         // rather than raw string equality.
-        return type.Value == SqlType.UDT
+        return type.Value == SqlType.UserDefined
             && TSqlSymbolKeyFactory.Instance.CreateKey(type.Name)
                 .Equals(TSqlSymbolKeyFactory.Instance
                     .CreateKey(TSqlPredefinedTypes.Sysname.Name));

@@ -39,7 +39,7 @@ public static class TSqlXmlShredReferenceScanner
     /// True when the type name is the uniqueidentifier type.
     /// </summary>
     public static bool IsUniqueIdentifierType(string typeName) =>
-        typeName.Equals(TSqlType.Uniqueidentifier.ToString(), StringComparison.OrdinalIgnoreCase);
+        typeName.Equals("UNIQUEIDENTIFIER", StringComparison.OrdinalIgnoreCase);
 
     /// <summary>
     /// True when <paramref name="scope"/> contains a name outside

@@ -39,7 +39,7 @@ public class TSqlXmlShreddedValueReadTyper(
         SqlType.NVarchar,
         SqlType.Text,
         SqlType.NText,
-        SqlType.TimeStamp,
+        SqlType.Timestamp,
         SqlType.Date,
         SqlType.Time,
         SqlType.SmallDateTime,

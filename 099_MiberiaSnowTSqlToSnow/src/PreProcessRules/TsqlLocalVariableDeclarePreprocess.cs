@@ -47,7 +47,7 @@ public class TsqlLocalVariableDeclarePreprocess : BaseSearchAstDelegate<TSqlLoca
         ctx.ResetLiteralVariableInitializer(variableName);
         if (node.AssignExpression.HasValue && node.AssignExpression.Value.Value is ISqlLiteral sqlLiteral)
         {
-            ctx.LiteralVariableInitializers[variableName] = sqlLiteral.GetLiteral(LiteralFormat.NONE);
+            ctx.LiteralVariableInitializers[variableName] = sqlLiteral.GetLiteral(LiteralFormat.Unquoted);
         }
         // A direct cast, so a declare whose data type is not a SqlDataTypeAttribute throws here.
         var dataTypeAttribute = (SqlDataTypeAttribute)node.DataType;
@@ -88,7 +88,7 @@ public class TsqlLocalVariableDeclarePreprocess : BaseSearchAstDelegate<TSqlLoca
             ctx.UserDefinedTypeVariableMissingTypeNames[userDefinedVariableName] = missingTypeName ?? string.Empty;
             TSqlDecorations.MarkAsUserDefinedTypeVariableReference(node.VariablesNames.Names.First, ctx);
         }
-        else if (dataTypeAttribute.DataType.Value == SqlDataTypeKind.XML)
+        else if (dataTypeAttribute.DataType.Value == SqlType.Xml)
         {
             foreach (var name in node.VariablesNames.Names)
             {
@@ -126,7 +126,7 @@ public class TsqlLocalVariableDeclarePreprocess : BaseSearchAstDelegate<TSqlLoca
 
         // Computed once from the shared data type and applied to every declared name.
         var declaresEncryptedPlaintextWidth = TSqlEncryptedPlaintextWidth.PreservesEncryptedPlaintext(
-            dataTypeAttribute.DataType, stripDefaultableWidth: true);
+            dataTypeAttribute.DataType, keepsAnExplicitWidth: false);
         foreach (var declaredName in node.VariablesNames.Names)
         {
             ctx.RegisterEncryptedPlaintextWidth(declaredName, declaresEncryptedPlaintextWidth);

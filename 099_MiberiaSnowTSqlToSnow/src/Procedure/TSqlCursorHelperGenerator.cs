@@ -114,7 +114,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
         }
         protected override JSParamList CreateCursorParameterList()
         {
-            return Js.ParamList(Js.Param(new JSIdent("stmt")), Js.Param(new JSIdent("binds")));
+            return Js.ParamList(Js.Param(Js.Ident("stmt")), Js.Param(Js.Ident("binds")));
         }
 
         protected override List<JSStat> CreateCursorHelperBody()
@@ -164,7 +164,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
             var tryStatement = Js.Try(
                     Js.Block(bodyStatements),
                     Js.Catch(
-                        new JSIdent("error"),
+                        Js.Ident("error"),
                         Js.Block(raiseErrorStatement)
                     )
                 );
@@ -174,7 +174,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
 
         protected override JSParamList CreateOpenParameters()
         {
-            return Js.ParamList(Js.Param(new JSIdent("usingParams")));
+            return Js.ParamList(Js.Param(Js.Ident("usingParams")));
         }
 
         protected JSStat CreateCursorFetchStatus()
@@ -355,7 +355,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
 
         public void TransformSqlCursorFetch(SqlFetchStatement node, IBuilderSlot target, ToJsContext ctx)
         {
-            var leftComments = CommentUtils.CutNodeComments(ref node);
+            var leftComments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
 
             // Into variable list
             List<JSExpr> jsIdentArguments = [];
@@ -375,7 +375,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
                     if (intoArg.Expr is SqlSingleNameExpr singleNameExpr)
                     {
                         // mark the variable as visited
-                        _ = singleNameExpr.MarkTransformation(ctx);
+                        singleNameExpr.MarkTransformation(ctx);
                         // Locals and parameters are referenced in upper case in the generated
                         // code. Any other name is kept exactly as written.
                         jsIdentArguments.Add(Js.SingleAccess(SymbolUtils.IsLocalOrParameterSymbol(singleNameExpr, ctx.SymbolResolver) ? singleNameExpr.Name.Text.ToUpper(): singleNameExpr.Name.Text));

@@ -23,7 +23,7 @@ public static class DefinitionCatalogSignature
         .Add(SqlType.Decimal, "DECIMAL")
         .Add(SqlType.Numeric, "NUMERIC")
         .Add(SqlType.Number, "NUMBER")
-        .Add(SqlType.Number2, "NUMBER")
+        .Add(SqlType.Number, "NUMBER")
         .Add(SqlType.Float, "FLOAT")
         .Add(SqlType.Real, "REAL")
         .Add(SqlType.Boolean, "BOOLEAN")
@@ -37,7 +37,7 @@ public static class DefinitionCatalogSignature
         .Add(SqlType.Time, "TIME")
         .Add(SqlType.Datetime, "DATETIME")
         .Add(SqlType.DateTime2, "DATETIME")
-        .Add(SqlType.DateTime3, "DATETIME");
+        .Add(SqlType.Datetime, "DATETIME");
 
     /// <summary>
     /// Gets the signature of the routine <paramref name="routine"/>, in declaration order; or <c>false</c> when a parameter has no signature element.

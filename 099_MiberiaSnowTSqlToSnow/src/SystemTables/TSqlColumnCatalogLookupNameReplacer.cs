@@ -4,6 +4,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.Utils;
 using Miberia.Snow.Constants;
+using Miberia.Snow.TSqlToSnow.PreProcessRules;
 
 namespace Miberia.Snow.TSqlToSnow.SystemTables
 {

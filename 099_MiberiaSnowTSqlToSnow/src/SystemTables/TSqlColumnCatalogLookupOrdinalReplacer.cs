@@ -4,6 +4,7 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
+using Miberia.Snow.TSqlToSnow.PreProcessRules;
 using Miberia.Transact.Sql.Ast;
 
 namespace Miberia.Snow.TSqlToSnow.SystemTables

@@ -38,7 +38,7 @@ public static class TSqlInlineUdfObjectIdExistence
             {
                 FunctionPattern:
                 {
-                    Pattern: FunctionTargetTransformation.InlineUdfAsSubQuery,
+                    Pattern: FunctionTargetTransformation.ToSqlInlineFunction,
                     IsInlineScalarFunction: true,
                 },
             } inline && inline.EmitsReturnedExpressionAlone)

@@ -34,7 +34,7 @@ public class TSqlLegacyCatalogIdJoinReplacer : TSqlSingleReplaceAstDelegate<SqlE
     {
         // Both sides must be qualified names, as NewNode casts them without checking.
         return (Decorations.GetLegacyCatalogJoinPredicateKind(node, ctx.ItemInstance)
-                is Common.LegacyCatalogJoinPredicateKind.LegacyReference
+                is Common.LegacyCatalogJoinPredicateKind.IdJoin
             || TSqlDecorations.IsDefaultConstraintKeyJoin(node, ctx.ItemInstance))
             && node.Left is TSqlQualifiedNameExpr && node.Right is TSqlQualifiedNameExpr;
     }

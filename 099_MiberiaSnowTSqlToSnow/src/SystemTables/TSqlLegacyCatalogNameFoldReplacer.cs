@@ -29,7 +29,7 @@ public class TSqlLegacyCatalogNameFoldReplacer : TSqlSingleReplaceAstDelegate<Sq
     /// </summary>
     protected override bool IsApplicable(SqlEql node, TSqlToSnowContext ctx)
         => Decorations.GetLegacyCatalogJoinPredicateKind(node, ctx.ItemInstance)
-            is Common.LegacyCatalogJoinPredicateKind.CaseInsensitivelyEqualNames;
+            is Common.LegacyCatalogJoinPredicateKind.NameFold;
 
     protected override SqlExpr NewNode(SqlEql node, TSqlToSnowContext ctx)
     {

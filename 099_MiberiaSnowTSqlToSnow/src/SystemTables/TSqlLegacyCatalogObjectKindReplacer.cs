@@ -22,7 +22,7 @@ public class TSqlLegacyCatalogObjectKindReplacer : TSqlSingleReplaceAstDelegate<
 
     protected override bool IsApplicable(SqlEql node, TSqlToSnowContext ctx)
         => node.GetLegacyCatalogJoinPredicateKind(ctx.ItemInstance)
-            == LegacyCatalogJoinPredicateKind.TableVsBuiltinViewKind;
+            == LegacyCatalogJoinPredicateKind.ObjectKind;
 
     protected override SqlExpr NewNode(SqlEql node, TSqlToSnowContext ctx)
     {

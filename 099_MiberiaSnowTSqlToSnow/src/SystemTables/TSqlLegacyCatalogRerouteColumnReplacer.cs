@@ -50,7 +50,7 @@ public class TSqlLegacyCatalogRerouteColumnReplacer
             // The column was renamed, but in this filter kind the view's meaning differs in
             // Snowflake, so a follow-up issue is attached to the new node.
             if (node.GetLegacyCatalogJoinPredicateKind(ctx.ItemInstance)
-                == LegacyCatalogJoinPredicateKind.SpareViewInTableBaseTableFilterKind)
+                == LegacyCatalogJoinPredicateKind.ObjectKind)
             {
                 this.EwiProcessor.AddEwiDecoration(replaced, ctx,
                     IssueName.SysSchemaViewHasChangedInSnowflakeFollowUp,

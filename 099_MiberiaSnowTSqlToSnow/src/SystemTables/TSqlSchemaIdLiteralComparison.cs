@@ -570,7 +570,7 @@ namespace Miberia.Snow.TSqlToSnow.SystemTables
         private static bool IsLiteral(SqlExpr expr)
         {
             return TSqlSystemCatalogNameCaseFold.IsStringLiteral(expr) ||
-                expr is SqlLiteralExpr { Literal.Kind: not LiteralKind.Unknown };
+                expr is SqlLiteralExpr { Literal.Kind: not LiteralKind.Any };
         }
 
         /// <summary>

@@ -27,8 +27,8 @@ public static class TSqlSystemDatabasesUnusedFlagColumn
     /// </summary>
     public static bool IsDatabasesCatalog(IDdlSymbol? symbol)
         => symbol is not null
-           && "sys".Equals(StripIdentifierDelimiters(symbol.SchemaName), StringComparison.OrdinalIgnoreCase)
-           && DatabasesObjectName.Equals(StripIdentifierDelimiters(symbol.ObjectName), StringComparison.OrdinalIgnoreCase);
+           && "sys".Equals(TSqlIdentifierName.Undelimit(symbol.SchemaName), StringComparison.OrdinalIgnoreCase)
+           && DatabasesObjectName.Equals(TSqlIdentifierName.Undelimit(symbol.ObjectName), StringComparison.OrdinalIgnoreCase);
 
     public static bool IsSubscribedColumn(IDdlSymbol? owner, string columnName)
         => IsDatabasesCatalog(owner) && IsSubscribedName(columnName);
@@ -145,7 +145,7 @@ public static class TSqlSystemDatabasesUnusedFlagColumn
     }
 
     private static bool IsSubscribedName(string columnName)
-        => StripIdentifierDelimiters(columnName).Equals(SubscribedColumn, StringComparison.OrdinalIgnoreCase);
+        => TSqlIdentifierName.Undelimit(columnName).Equals(SubscribedColumn, StringComparison.OrdinalIgnoreCase);
 
     /// <summary>
     /// Whether the cast targets <c>BIT</c>, either by its keyword or by the analyzed type.
@@ -157,7 +157,7 @@ public static class TSqlSystemDatabasesUnusedFlagColumn
             return false;
         }
         // The keyword check avoids running the type analyzer for the common spelling.
-        if (dataType is SqlSimpleDataType { TypeAlias: SqlTypeAliasKeyword { Kind: Keyword.BIT } })
+        if (dataType is SqlSimpleDataType { TypeAlias: SqlTypeAliasKeyword { Kind: Miberia.AnsiSql.AST.Keyword.Bit } })
         {
             return true;
         }

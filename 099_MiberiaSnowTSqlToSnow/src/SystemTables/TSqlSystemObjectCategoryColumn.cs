@@ -27,7 +27,7 @@ public static class TSqlSystemObjectCategoryColumn
     // Delimited and word names are plain-text spellings of the same column, so the decision keys off the stripped
     // form — `SELECT [category]` and `CONVERT(INT, [category])` read it as well as `SELECT category`.
     public static bool IsCategoryColumn(string? columnName)
-        => StripIdentifierDelimiters(columnName ?? string.Empty).Equals(CategoryColumn, StringComparison.OrdinalIgnoreCase);
+        => TSqlIdentifierName.Undelimit(columnName ?? string.Empty).Equals(CategoryColumn, StringComparison.OrdinalIgnoreCase);
 
     // -------------------------------------------------------------------
     // Predicates
@@ -173,12 +173,12 @@ public static class TSqlSystemObjectCategoryColumn
             return false;
         }
 
-        SqlExpr constant = Sql.LiteralExpr(Sql.Literal(Zero, LiteralKind.Int32));
+        SqlExpr constant = Sql.LiteralExpr(Sql.Literal(Zero, LiteralKind.Integer));
         if (directItem)
         {
             // A bare item gets AS category, so the result column keeps its name; an aliased item
             // already has a name.
-            constant = Sql.ExprAlias(constant, Sql.AsClause(Sql.SimpleName(StripIdentifierDelimiters(columnName)), true));
+            constant = Sql.ExprAlias(constant, Sql.AsClause(Sql.SimpleName(TSqlIdentifierName.Undelimit(columnName)), true));
         }
         projection = constant;
         // Records on the select body that the zero projection includes published rows, for use
@@ -192,14 +192,14 @@ public static class TSqlSystemObjectCategoryColumn
         var alias = TSqlDecorations.GetSystemCatalogRerouteSourceAlias(selectBody, ctx.ItemInstance);
         // A reroute with no recorded alias rejects every qualified reference.
         return !string.IsNullOrEmpty(alias)
-               && StripIdentifierDelimiters(qualifier).Equals(alias, StringComparison.OrdinalIgnoreCase);
+               && TSqlIdentifierName.Undelimit(qualifier).Equals(alias, StringComparison.OrdinalIgnoreCase);
     }
 
     private static bool IsCategoryReference(SqlExpr expr)
         => IsCategoryColumn(TSqlSystemObjectKindPredicate.GetSimpleColumnName(expr));
 
     private static bool IsZeroLiteral(SqlExpr expr)
-        => expr is SqlLiteralExpr { Literal.Kind: LiteralKind.Number or LiteralKind.Int32 or LiteralKind.SqlNumber } literal
+        => expr is SqlLiteralExpr { Literal.Kind: LiteralKind.Number or LiteralKind.Integer or LiteralKind.Int } literal
            && long.TryParse(literal.Literal.Text, System.Globalization.NumberStyles.None,
                System.Globalization.CultureInfo.InvariantCulture, out var value)
            && value == 0;

@@ -166,10 +166,8 @@ public static class TSqlSystemObjectKindIdentityOperand
         // The copy keeps the qualifier and takes the schema column as its leaf; the name stays the
         // converted expression itself.
         schema = qualified.Copy(
-            newQuote: null,
-            newTwoDots: null,
-            newLeft: TSqlEmit.Instance.SingleNameExpr(SqlEmit.Instance.Ident(qualifiedSchemaColumn)),
-            ctx);
+            right: TSqlEmit.Instance.SingleNameExpr(SqlEmit.Instance.Ident(qualifiedSchemaColumn)),
+            trackerTokenSource: ctx);
         name = qualified;
         return true;
     }

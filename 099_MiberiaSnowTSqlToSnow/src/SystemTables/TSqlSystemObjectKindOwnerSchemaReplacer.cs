@@ -97,7 +97,7 @@ public class TSqlSystemObjectKindOwnerSchemaReplacer
         // that fails to parse simply does not match.
         return operand is SqlLiteralExpr
         {
-            Literal.Kind: LiteralKind.Int_Sql,
+            Literal.Kind: LiteralKind.Int,
         } literal
             && int.TryParse(
                 literal.Literal!.Text,

@@ -91,7 +91,7 @@ public static class TSqlTranLocksBranchSplitter
             chosenArm.ConditionalExpression,
             [.. chosenArm.Statements],
             [.. originalArms.Skip(armIndex)],
-            node.Else);
+            node.Else.HasValue ? node.Else.Value : null);
 
         // The "head" over the arms before our pick, with the command-carrying tail in ELSE.
         return Sf.IfStatement(
@@ -152,10 +152,10 @@ public static class TSqlTranLocksBranchSplitter
         TSqlSetLocalVariableStatement node,
         SqlCaseExpr caseExpr,
         TSqlToSnowContext ctx,
-        out Option<SqlElse> elseArm)
+        out SqlElse elseArm)
     {
         // The leading at sign is stripped so the assignment target uses the plain variable name.
-        var variableName = Sql.SimpleName(node.VariableName.RemoveAtCharacterFromName());
+        var variableName = Sql.SimpleName(NameManipulationUtils.RemoveAtCharacterFromName(node.VariableName));
 
         var arms = BuildAssignmentArms(caseExpr, variableName, ctx, out var elseStatements);
         // With no ELSE in the CASE, the missing arm assigns NULL, matching the value a CASE
@@ -176,7 +176,7 @@ public static class TSqlTranLocksBranchSplitter
         return caseExpr.CaseOption.OfType<SqlCaseWhen>().Count();
     }
 
-    private static Option<SqlElse> BuildCommandCarryingElse(SqlStat nestedChain)
+    private static SqlElse BuildCommandCarryingElse(SqlStat nestedChain)
     {
         // SHOW LOCKS must come before the nested chain so its result is available when the chosen
         // arm's body runs.

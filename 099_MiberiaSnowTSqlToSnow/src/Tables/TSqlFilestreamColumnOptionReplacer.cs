@@ -18,7 +18,7 @@ public class TSqlFilestreamColumnOptionReplacer
         TSqlColumnOptionKeyword node,
         TSqlToSnowContext context)
     {
-        return node.Keyword.Kind == Keyword.FILESTREAM
+        return node.Keyword.Kind == Miberia.Transact.Sql.Ast.Keyword.Filestream
                && TSqlDecorations.IsRemovableFilestreamColumnOption(node, context.ItemInstance);
     }
 }

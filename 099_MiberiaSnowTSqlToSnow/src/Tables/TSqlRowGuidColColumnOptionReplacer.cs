@@ -19,7 +19,7 @@ public class TSqlRowGuidColColumnOptionReplacer
         TSqlColumnOptionKeyword node,
         TSqlToSnowContext context)
     {
-        return node.Keyword.Kind == Keyword.ROWGUIDCOL
+        return node.Keyword.Kind == Miberia.Transact.Sql.Ast.Keyword.Rowguidcol
                && TSqlDecorations.IsRemovableRowGuidCol(node, context.ItemInstance);
     }
 }

@@ -18,6 +18,6 @@ public class TSqlSparseColumnOptionReplacer
         TSqlColumnOptionKeyword node,
         TSqlToSnowContext context)
     {
-        return node.Keyword.Kind == Keyword.SPARSE;
+        return node.Keyword.Kind == Miberia.Transact.Sql.Ast.Keyword.Sparse;
     }
 }

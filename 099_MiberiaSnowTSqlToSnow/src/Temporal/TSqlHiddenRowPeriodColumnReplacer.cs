@@ -31,5 +31,5 @@ public class TSqlHiddenRowPeriodColumnReplacer
     /// </summary>
     protected override IssueName IssueToApply(
         SqlColumnDefinition node, TSqlToSnowContext ctx)
-        => (IssueName)TSqlIssues.TSQLSV0001;
+        => IssueName.SystemVersioningNotSupported;
 }

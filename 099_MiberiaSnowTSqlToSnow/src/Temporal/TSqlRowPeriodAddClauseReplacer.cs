@@ -41,7 +41,7 @@ public class TSqlRowPeriodAddClauseReplacer
         // The EWI is attached to the new column because the original clause no longer appears in
         // the output.
         EwiProcessor.AddEwiDecoration(column, ctx,
-            (IssueName)TSqlIssues.TSQLSV0001, CommentPos.Undefined);
+            IssueName.SystemVersioningNotSupported, CommentPos.Undefined);
         return column;
     }
 }

@@ -45,7 +45,7 @@ public class TSqlRowPeriodGeneratedClauseReplacer
         // The EWI goes on the enclosing column, not on the returned constraint, so the warning
         // shows beside the column.
         EwiProcessor.AddEwiDecoration(column, ctx,
-            (IssueName)TSqlIssues.TSQLSV0001, CommentPos.Undefined);
+            IssueName.SystemVersioningNotSupported, CommentPos.Undefined);
         // The constraint is unnamed; the generated clause is replaced in place by this DEFAULT
         // option.
         return Sql.DefaultColumnConstraint(null,  Sql.DefaultClause(Sql.DefaultOptionExpression(defaultExpr)));

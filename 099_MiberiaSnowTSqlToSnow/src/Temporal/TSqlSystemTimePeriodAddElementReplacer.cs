@@ -35,5 +35,5 @@ public class TSqlSystemTimePeriodAddElementReplacer
 
     protected override IssueName IssueToApply(
         SqlAddColumnTableElement node, TSqlToSnowContext ctx)
-        => (IssueName)TSqlIssues.TSQLSV0001;
+        => IssueName.SystemVersioningNotSupported;
 }

@@ -27,5 +27,5 @@ public class TSqlSystemTimePeriodDefinitionReplacer
 
     protected override IssueName IssueToApply(
         SqlTablePeriodDefinition node, TSqlToSnowContext ctx)
-        => (IssueName)TSqlIssues.TSQLSV0001;
+        => IssueName.SystemVersioningNotSupported;
 }

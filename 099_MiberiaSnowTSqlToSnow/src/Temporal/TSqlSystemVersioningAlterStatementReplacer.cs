@@ -38,10 +38,10 @@ public class TSqlSystemVersioningAlterStatementReplacer
     protected override SqlAlterTableStatement NewNode(SqlAlterTableStatement node, TSqlToSnowContext ctx)
     {
         EwiProcessor.AddEwiDecoration(node, ctx,
-            (IssueName)TSqlIssues.TSQLSV0001, CommentPos.Undefined);
+            IssueName.SystemVersioningNotSupported, CommentPos.Undefined);
         // The node is commented out and marked, then returned unchanged, so the statement text
         // stays in the output as a comment.
-        PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, node);
+        Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, node);
         Decorations.SetHasCommentOutMarker(node, ctx.ItemInstance);
         return node;
     }

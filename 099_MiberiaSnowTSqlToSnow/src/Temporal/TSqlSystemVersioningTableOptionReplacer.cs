@@ -20,5 +20,5 @@ public class TSqlSystemVersioningTableOptionReplacer
     /// </summary>
     protected override IssueName IssueToApply(
         Miberia.Transact.Sql.Ast.TSqlTableOptionSystemVersioning node, TSqlToSnowContext ctx)
-        => (IssueName)TSqlIssues.TSQLSV0001;
+        => IssueName.SystemVersioningNotSupported;
 }

@@ -70,7 +70,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
 
             var outputContext = TSqlToSnowTransformationUtilities.CreateTSqlEmbeddedContextFromJsContext(ctx);
             // We always contain at least a CALL helper
-            outputContext.ContainingHelpers |= ContainingHelpers.CALL;
+            outputContext.ContainingHelpers |= ContainingHelpers.Call;
 
             TSqlToSnowTransformationUtilities.ApplyTransformToSnowGivenContext(
                 ref outputResult,

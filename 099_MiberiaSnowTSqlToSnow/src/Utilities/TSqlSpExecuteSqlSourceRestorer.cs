@@ -29,7 +29,7 @@ public static class TSqlSpExecuteSqlSourceRestorer
     public static SqlExecute RestoreStatementArgument(SqlExecute execute, TSqlToSnowContext context)
     {
         return TryBuildRestoredBody(execute, context, out var body)
-            ? execute.Copy(body: body, tracker: context)
+            ? execute.Copy(body: body, trackerTokenSource: context)
             : execute;
     }
 
@@ -68,11 +68,11 @@ public static class TSqlSpExecuteSqlSourceRestorer
             return false;
         }
 
-        var restoredExecuteNode = insertIntoExecute.Copy(body: restoredBody, tracker: context);
+        var restoredExecuteNode = insertIntoExecute.Copy(body: restoredBody, trackerTokenSource: context);
         restoredExecute = restoredExecuteNode.Execute;
-        var restoredIntoBody = intoBody.Copy(insertBody: restoredExecuteNode, tracker: context);
-        var restoredInsertBody = insertBody.Copy(intoBody: restoredIntoBody, tracker: context);
-        restored = insert.Copy(body: restoredInsertBody, tracker: context);
+        var restoredIntoBody = intoBody.Copy(insertBody: restoredExecuteNode, trackerTokenSource: context);
+        var restoredInsertBody = insertBody.Copy(intoBody: restoredIntoBody, trackerTokenSource: context);
+        restored = insert.Copy(body: restoredInsertBody, trackerTokenSource: context);
         return true;
     }
 
@@ -147,18 +147,18 @@ public static class TSqlSpExecuteSqlSourceRestorer
             var singleLineBranchSql = WhitespaceRuns.Replace(branchSql, " ").Trim();
             // Single quotes are doubled and the text wrapped as N'...', e.g. it's becomes
             // N'it''s'.
-            literal = Sql.LiteralExpr(Sql.Literal($"N'{singleLineBranchSql.Replace("'", "''")}'", LiteralKind.Unknown));
+            literal = Sql.LiteralExpr(Sql.Literal($"N'{singleLineBranchSql.Replace("'", "''")}'", LiteralKind.NLiteral));
         }
 
         var parameters = new List<TSqlExecuteArg>(sourceBody.Parameters.Count);
-        parameters.Add(argument.Copy(value: literal, tracker: context));
+        parameters.Add(argument.Copy(value: literal, trackerTokenSource: context));
         // Arguments after the statement keep their converted form; only the first is replaced.
         for (var index = 1; index < sourceBody.Parameters.Count; index++)
         {
             parameters.Add(sourceBody.Parameters[index]);
         }
 
-        body = sourceBody.Copy(parameters: Zenletia.Common.AST.Sequence.Create(parameters), tracker: context);
+        body = sourceBody.Copy(parameters: Zenletia.Common.AST.Sequence.Create(parameters), trackerTokenSource: context);
         return true;
     }
 }

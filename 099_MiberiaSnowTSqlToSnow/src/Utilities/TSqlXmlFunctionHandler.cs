@@ -292,7 +292,7 @@ public class TSqlXmlFunctionHandler
         SqlExpr attributes)
     {
         SqlExpr expr = Sql.ExplicitCast(
-            TSqlXmlNamespaceSelectHelper.AttributeRead(attributes, uri, localName), Sql.SimpleDataType(SqlType.Varchar));
+            TSqlXmlNamespaceSelectHelper.AttributeRead(attributes, uri, localName), Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar)));
         // Without an explicit length, the VARCHAR attribute value is returned whole.
         if (!TryGetStringDeclaredLength(typeArgument, out var length, out _))
             return expr;
@@ -593,7 +593,7 @@ public class TSqlXmlFunctionHandler
         // NULLIF turns an empty or missing text node into NULL before the declared cast or the
         // length is applied.
         var nonEmpty = TSqlXmlNodeEmit.Function("NULLIF",
-            Sql.ExplicitCast(textValue, Sql.SimpleDataType(SqlType.Varchar)),
+            Sql.ExplicitCast(textValue, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar))),
             Sql.LiteralExpr(string.Empty));
         // An empty text node reads as NULL.
         if (!hasStringLength)
@@ -924,8 +924,8 @@ public class TSqlXmlFunctionHandler
         return Sf.CreateFunction(
             Sql.CreateFunctionStart([ Sql.OrReplace() ]), Sql.SimpleName(DescendantExistHelperName),
             Sql.ParameterList(true, parameters, true),
-            Sql.ReturnsClause(Sql.ReturnsDataType(Sql.SimpleDataType(SqlType.Bit))),
-            [ Sql.LanguageClause(Sf.SpecificLanguague(Sf.LanguagueNameKeyword(LanguageName.JavaScript))) ],
+            Sql.ReturnsClause(Sql.ReturnsDataType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Bit)))),
+            [ Sql.LanguageClause(Sf.SpecificLanguague(Sf.LanguagueNameKeyword(Miberia.SnowFlake.Sql.Ast.LanguageName.Javascript))) ],
             null, null, null, Sf.AsStringBody(Sf.ProcedureBodyString(DescendantExistHelperBody)));
     }
 
@@ -1473,7 +1473,7 @@ public class TSqlXmlFunctionHandler
     private SqlExpr ApplyStringDeclaredLength(
         SqlExpr expr, int length, bool isFixedChar, bool truncateWithLeft)
     {
-        var varcharExpr = Sql.ExplicitCast(expr, Sql.SimpleDataType(SqlType.Varchar));
+        var varcharExpr = Sql.ExplicitCast(expr, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar)));
         // Fixed-width outputs are always truncated and then padded with RPAD, whatever
         // truncateWithLeft says. Example: char(5) over 'ab' gives 'ab   '.
         if (isFixedChar)
@@ -1486,7 +1486,7 @@ public class TSqlXmlFunctionHandler
         }
         // The VARCHAR(n) cast is applied to the original expression, not to the VARCHAR-cast copy
         // built above.
-        return Sql.ExplicitCast(expr, Sql.SimpleDataType(SqlType.Varchar, Sql.DataTypeSize(Sql.LiteralPrecision(length))));
+        return Sql.ExplicitCast(expr, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar), Sql.DataTypeSize(Sql.LiteralPrecision(length))));
     }
 
     private SqlExpr ApplyDeclaredLengthToVarchar(SqlExpr varcharExpr, int length, bool isFixedChar)

@@ -36,7 +36,7 @@ public class UnsupportedElementsPatternCheck
     public bool IsUnsupportedColumnOptionKeyword(TSqlColumnOptionKeyword optionKeyword)
     {
         // Only the ON keyword counts as unsupported; any other column option keyword passes.
-        return optionKeyword.Keyword.Kind == TSqlTokenType.ON ? true : false;
+        return optionKeyword.Keyword.Kind == Miberia.Transact.Sql.Ast.Keyword.On ? true : false;
     }
 
     /// <summary>

@@ -95,7 +95,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                                     newBatch.Add(
                                         TSqls.Stat(
                                             GetTransformedNode(node, defaultConstraintOfTable, ctx),
-                                            TSqls.StatementTermination()));
+                                            TSqls.StatementTermination(StatementTerminationEnum.Semicolon)));
                                     replaced = true;
                                 }
                             }
@@ -182,7 +182,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                     tableNames: tableAlterationConstraint,
                     tableAlterations: tableAlterations
                 );
-                var alterTableStatementTSqlStat = TSqls.Stat(alterTableStatement, TSqls.StatementTermination());
+                var alterTableStatementTSqlStat = TSqls.Stat(alterTableStatement, TSqls.StatementTermination(StatementTerminationEnum.Semicolon));
                 newBatch.Add(alterTableStatementTSqlStat);
             }
         }

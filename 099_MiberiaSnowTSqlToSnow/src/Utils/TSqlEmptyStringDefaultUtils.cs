@@ -150,7 +150,7 @@ public static class TSqlEmptyStringDefaultUtils
         switch (literal.Kind)
         {
             case LiteralKind.CharString:
-            case LiteralKind.NationalCharacterString:
+            case LiteralKind.NLiteral:
                 // The literal text still carries its quotes and any N prefix: N'' and n'' drop the
                 // first character and then match ''.
                 var text = literal.Text.AsSpan();

@@ -45,5 +45,5 @@ public static class TSqlEncryptedPlaintextWidth
         type is SqlType.Varchar or SqlType.NVarchar;
 
     private static bool IsLargeObjectCharacterType(SqlType type) =>
-        type is SqlType.Text or SqlType.Ntext;
+        type is SqlType.Text or SqlType.NText;
 }

@@ -12,7 +12,7 @@ public static class TSqlForXmlLiteral
     {
         // Non-literal expressions read as empty, which every caller here treats as a decline.
         return expression is ISqlLiteral literal
-            ? literal.GetLiteral(LiteralFormat.AsIs)
+            ? literal.GetLiteral(LiteralFormat.Unquoted)
             : string.Empty;
     }
 }

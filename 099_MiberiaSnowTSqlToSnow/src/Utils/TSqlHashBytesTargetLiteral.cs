@@ -70,21 +70,21 @@ public static class TSqlHashBytesTargetLiteral
                 result = cast.Copy(
                     castOperand: Sql.CastOperand(newOperand),
                     target: null,
-                    tracker: ctx);
+                    trackerTokenSource: ctx);
                 return true;
 
             case SqlExplicitCast cast when TryRewrite(cast.Expr, ctx, out var newOperand):
                 result = cast.Copy(
                     expr: newOperand,
                     dataType: null,
-                    tracker: ctx);
+                    trackerTokenSource: ctx);
                 return true;
 
             // Both sides must rewrite; if either fails, the operation falls to the default, which
             // fails when a backslash remains.
             case SqlBinaryOperation operation
                 when TryRewrite(operation.Left, ctx, out var left) && TryRewrite(operation.Right, ctx, out var right):
-                result = operation.Copy(left, right, tracker: ctx);
+                result = operation.Copy(left, right, trackerTokenSource: ctx);
                 return true;
 
             case SqlFunctionExpr function:
@@ -125,13 +125,13 @@ public static class TSqlHashBytesTargetLiteral
 
             // Every argument is copied, even one without a backslash, so the new argument list
             // keeps its order and length.
-            arguments.Add(argument.Copy(isNamed: null, expression, tracker: ctx));
+            arguments.Add(argument.Copy(isNamed: null, expression, trackerTokenSource: ctx));
         }
 
         result = function.Copy(
             name: null,
             argumentList: Sql.ArgumentList(arguments),
-            tracker: ctx);
+            trackerTokenSource: ctx);
         return true;
     }
 

@@ -40,7 +40,7 @@ public static class TSqlOrderDirectionExtensions
         return node.Copy(
             null,
             direc: null,
-            nullsFirstLast: SqlEmit.Instance.NullsFirstLast(placement, default),
+            nullsDirec: SqlEmit.Instance.NullsFirstLast(placement, default),
             ctx);
     }
 }

@@ -73,7 +73,7 @@ public class TSqlDirectInvocationXmlBase64Replacer
             return IsStaticallyNonNullXmlReceiver(paren.Expr[0]);
 
         if (receiver is SqlCastSpecification cast &&
-            cast.Target is SqlCastTargetType {TypeTarget.Value: SqlType.XML} &&
+            cast.Target is SqlCastTargetType {TypeTarget.Value: SqlType.Xml} &&
             cast.CastOperand.Operand.HasValue1 &&
             IsNonNullLiteral(cast.CastOperand.Operand.Value1))
             return true;

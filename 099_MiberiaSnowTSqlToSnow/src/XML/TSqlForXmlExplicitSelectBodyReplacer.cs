@@ -52,7 +52,7 @@ public class TSqlForXmlExplicitSelectBodyReplacer : TSqlSingleReplaceAstDelegate
         {
             // With no ORDER BY to drop, only the select list changes and the other clauses stay as
             // they are.
-            return node.Copy(columns: columns, tokenSource: ctx);
+            return node.Copy(columns: columns, trackerTokenSource: ctx);
         }
 
         // Clause order allows WHERE between FROM and ORDER BY. Preserve it while removing only
@@ -60,6 +60,6 @@ public class TSqlForXmlExplicitSelectBodyReplacer : TSqlSingleReplaceAstDelegate
         var clauses = CommonUtils.RemoveElementsFromSequence<AnsiSqlAst.SqlSelectBodyClause, AnsiSqlAst.SqlOrderBy>(
             node.SelectBodyClauses, null);
         // The order is removed here because the serialization carries the row order itself.
-        return node.Copy(columns: columns, clauses: clauses, tokenSource: ctx);
+        return node.Copy(columns: columns, clauses: clauses, trackerTokenSource: ctx);
     }
 }

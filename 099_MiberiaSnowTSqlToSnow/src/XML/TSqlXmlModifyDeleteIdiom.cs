@@ -195,7 +195,7 @@ public static class TSqlXmlModifyDeleteIdiom
         SqlTableValuedFunctionCall flatten = Sql.TableValuedFunctionCall(
             Sql.SimpleName("TABLE"),
             arguments,
-            [Sql.AsCorrelationName(name: Sql.SimpleName(ChildAlias))]);
+            [Sql.AsCorrelationName(correlationName: Sql.SimpleName(ChildAlias))]);
 
         // A child is dropped only when its name equals the leaf and it has no namespace. Text
         // nodes have no "@" key, so EQUAL_NULL is false for them and they are always kept.
@@ -212,7 +212,7 @@ public static class TSqlXmlModifyDeleteIdiom
         SqlWithinGroup arrayAgg = Sql.WithinGroup(
             true,
             true,
-            Sql.OrderBy([Sql.OrderDirection(ChildColumn("INDEX"), direction: null, nullsPosition: null)]));
+            Sql.OrderBy([Sql.OrderDirection(ChildColumn("INDEX"), direc: null, nullsDirec: null)]));
 
         SqlCompositeFunction aggregate = Sql.CompositeFunction(
             Sql.SingleNameExpr("ARRAY_AGG"),
@@ -378,7 +378,7 @@ public static class TSqlXmlModifyDeleteIdiom
 
             // A compound assignment such as += combines with the prior value, so it is rejected
             // rather than collected.
-            if (assignment.Operator.Kind != Operator.Assign)
+            if (assignment.Operator.Kind != Miberia.Transact.Sql.Ast.Operator.Assignment)
             {
                 return false;
             }

@@ -158,7 +158,7 @@ public class TSqlXmlNodesShredFromClauseReplacer : TSqlMultiReplaceAstDelegate<S
                 Sql.QualifiedNameExpr(
                     Sql.SingleNameExpr("f"),
                     Sql.SingleNameExpr("value")),
-                Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.SqlVARCHAR))),
+                Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar))),
             Sql.LiteralExpr(instanceIndex));
         return filter;
     }

@@ -42,7 +42,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions.UDF
             // untouched.
             result = node;
             // The warning goes before the function so it precedes the kept declaration.
-            ctx.EwiProcessor.AddEwiDecoration(result, ctx, SchemaConverterIssues.ClrChangeToJavaScript, CommentPos.Above);
+            ctx.EwiProcessor.AddEwiDecoration(result, ctx, IssueName.SqlServerClrExternalNameNotSupported, CommentPos.Above);
 
             return true;
         }

@@ -205,7 +205,7 @@ public class TSqlReturnsClauseReplacer : TSqlSingleReplaceAstDelegate<SqlReturns
         // With no type at the given index, or no type table at all, the column falls back to a
         // string type and carries a warning naming the column.
         var result = Sf.StringType();
-        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.VarcharMaxMigrationWarning, CommentPos.AfterDecorated, [columnName]);
+        EwiProcessor.AddEwiDecoration(result, ctx, IssueName.VarcharMaxMigrationWarning, CommentPos.Right, [columnName]);
         return result;
     }
 }

@@ -21,7 +21,7 @@ public class TSqlHybridAlterTableConstraintPreprocess(IMigrationDataService migr
     protected override void Visit(SqlAlterTableStatement node, TSqlPreProcessContext ctx)
     {
         // In the non-hybrid mode no constraint census is taken.
-        if (migrationDataService.HybridTableConversionMode == HybridTableConversionMode.NotHybrid)
+        if (migrationDataService.HybridTableConversionMode == HybridTableConversionMode.Standard)
         {
             return;
         }

@@ -115,7 +115,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules.AlterStatementsPreprocess
                 // lost on the staging table.
                 if (column is null ||
                     column is ILazyColumnExpressionSymbol ||
-                    (column.ConstraintTypes & SqlConstraintType.DEFAULT) != 0)
+                    (column.ConstraintTypes & SqlConstraintType.Default) != 0)
                 {
                     return false;
                 }

@@ -191,8 +191,8 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules.AlterStatementsPreprocess
                 // otherwise no rewrite is chosen.
                 if (!NameComparer.Equals(source.Names[index], target.Names[index]) ||
                     !sourceColumn.Type!.Equals(targetColumn.Type!) ||
-                    (sourceColumn.ConstraintTypes & ~SqlConstraintType.NOT_NULL) !=
-                    (targetColumn.ConstraintTypes & ~SqlConstraintType.NOT_NULL))
+                    (sourceColumn.ConstraintTypes & ~SqlConstraintType.NotNull) !=
+                    (targetColumn.ConstraintTypes & ~SqlConstraintType.NotNull))
                 {
                     return false;
                 }

@@ -63,7 +63,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules.EmptyLiteralPreprocess
             return dataType.Value switch
             {
                 SqlType.Char or SqlType.NVarchar => false,
-                SqlType.VarBinaryMax => true,
+                SqlType.Varbinary => true,
                 _ => dataType.Value.IsIsNumeric()
             };
         }

@@ -48,16 +48,16 @@ public class TSqlToSSGotoInProcedureReplacer : TSqlSingleReplaceAstDelegate<TSql
         var callSelect = Sql.Call(routineInvocation);
         // Marked so later steps can tell this call was produced by the conversion.
         TSqlDecorations.MarkAsConversionSynthesisedCall(callSelect, context.ItemInstance);
-        SfStat selectStat = Sf.Stat(callSelect, terminateStat: true);
+        SfStat selectStat = Sf.Stat(callSelect, semicolon: true);
 
         // Build: RETURN 'PROCESS FINISHED';
         SfStat returnStat = Sf.Stat(
             Sql.ReturnStatement(Sql.LiteralExpr("PROCESS FINISHED")),
-            terminateStat: true);
+            semicolon: true);
 
         // Wrap the call and the return in a compound statement
         SfCompoundStat replacement = Sf.CompoundStat(null, new ISqlStatement[] { selectStat, returnStat });
 
-        return Sf.Stat(replacement, terminateStat: true);
+        return Sf.Stat(replacement, semicolon: true);
     }
 }

@@ -37,7 +37,7 @@ public class TSqlConstantTableExistsInSnowScriptUdfReplacer : TSqlSingleReplaceA
 
         var membership = TSqlConstantTableLookupEmitter.Membership(compared, lookup);
         // The warning goes on the new membership test so it stays with the rewritten code.
-        EwiProcessor.AddEwiDecoration(membership, ctx, ProductEwis.SSC_EWI_TSQL_1316);
+        EwiProcessor.AddEwiDecoration(membership, ctx, IssueName.TSqlConstantTableVariableColumnRead);
         return membership;
     }
 }

@@ -35,7 +35,7 @@ public class TSqlConstantTableSubQueryInSnowScriptUdfReplacer : TSqlSingleReplac
             return TSqlConstantTableLookupEmitter.KeepReported(node, ctx, EwiProcessor);
 
         // The warning is placed on the compared value, which is reused inside the produced lookup.
-        EwiProcessor.AddEwiDecoration(compared, ctx, ProductEwis.SSC_EWI_TSQL_1316);
+        EwiProcessor.AddEwiDecoration(compared, ctx, IssueName.TSqlConstantTableVariableColumnRead);
         return TSqlConstantTableLookupEmitter.Lookup(compared, lookup);
     }
 }

@@ -163,7 +163,7 @@ public class TSqlIsNumericBitInScalarUdfReplacer : TSqlIsNumericInScalarUdfBaseR
         // is checked as text.
         var cast = Sql.CastSpecification(
             Sql.CastOperand(source),
-            Sql.CastTargetType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.varchar))));
+            Sql.CastTargetType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar))));
 
         return BuildStringResult(Sql.Argument(cast), context);
     }

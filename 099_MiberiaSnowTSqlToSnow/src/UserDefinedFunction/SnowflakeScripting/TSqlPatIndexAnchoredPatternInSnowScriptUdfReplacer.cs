@@ -156,8 +156,7 @@ namespace Miberia.Snow.TSqlToSnow.UserDefinedFunction.SnowflakeScripting
             SqlSymbolType searchType = TSqlTypeSolver.Instance.GetType(
                 searchExpr,
                 key => context.SymbolResolver.GetSymbol(key),
-                recursionContext: null,
-                innerCall: true);
+                recursionContext: null);
             if (searchType == null)
             {
                 return false;
@@ -237,8 +236,7 @@ namespace Miberia.Snow.TSqlToSnow.UserDefinedFunction.SnowflakeScripting
                 TSqlAtNameExpr parameter => TSqlTypeSolver.Instance.GetType(
                         parameter,
                         key => context.SymbolResolver.GetSymbol(key),
-                        recursionContext: null,
-                        innerCall: true) is { Value: var type }
+                        recursionContext: null) is { Value: var type }
                         && TSqlPatIndexInliner.VaryingCharacterTypes.Contains(type),
                 _ => false,
             };

@@ -81,8 +81,7 @@ namespace Miberia.Snow.TSqlToSnow.UserDefinedFunction.SnowflakeScripting
                     && TSqlTypeSolver.Instance.GetType(
                             variable,
                             key => context.SymbolResolver.GetSymbol(key),
-                            recursionContext: null,
-                            innerCall: true) is { Value: var type }
+                            recursionContext: null) is { Value: var type }
                     && TSqlPatIndexInliner.VaryingCharacterTypes.Contains(type))
                 {
                     continue;

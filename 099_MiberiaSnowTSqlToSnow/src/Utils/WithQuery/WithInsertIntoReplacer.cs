@@ -46,7 +46,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.WithQuery
             return SqlEmit.Instance.WithCte(selectStatement, hasLpar, withClause.CTEs, hasLpar);
         }
         public ITSqlsStatement GetNewWithInsertQuery(SqlWithCte withQuery) =>
-            TSqlsEmit.Instance.Stat(GetNewInsertStatement(withQuery), TSqlsEmit.Instance.StatementTermination());
+            TSqlsEmit.Instance.Stat(GetNewInsertStatement(withQuery), TSqlsEmit.Instance.StatementTermination(StatementTerminationEnum.Semicolon));
         public SqlInsertStatement GetNewInsertStatement(SqlWithCte withQuery)
         {
             var insertStatment = withQuery.Statement as SqlInsertStatement;
