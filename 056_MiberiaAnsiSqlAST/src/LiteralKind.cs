@@ -28,6 +28,8 @@ public enum LiteralKind {
 	// The T-SQL converter (099) names money, unsigned integer and escaped character literals so.
 	Money = Decimal, UnsignedIntegerNumericLiteral = UnsignedInteger, EscapedChar = Char,
 	// The Spark SQL parser (221) makes a {{ ... }} query-parameter block a literal of this kind; its text is kept as written.
-	ShowCase = String
+	ShowCase = String,
+	// The Teradata converter (032) names a hexadecimal character-string literal (X'..') so: a kind of its own, after 'last'.
+	XString = last + 1
 }
 } // namespace Miberia.AnsiSql.AST

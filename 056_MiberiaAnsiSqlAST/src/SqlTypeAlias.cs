@@ -40,6 +40,9 @@ public enum SqlTypeAlias {
 	// TIMESTAMP_NTZ at its keyword ordinal (Keyword.Timestamp_NTZ): 023's SSIS casts spell it in both cases.
 	Timestamp_Ntz = 564, TIMESTAMP_NTZ = Timestamp_Ntz,
 	// The target's decimal-float keyword (Keyword.Decfloat): 089 Db2DecfloatDataTypeReplacer keeps DECFLOAT where allowed.
-	LowerNumericLiteral = Decfloat
+	LowerNumericLiteral = Decfloat,
+	// TEXT and XML at their keyword ordinals (Keyword.Text, Keyword.Xml), printed so: the T-SQL converter (099) maps
+	// NTEXT/TEXT to TEXT and keeps XML.
+	Text = 556, Xml = 637
 }
 } // namespace Miberia.AnsiSql.AST

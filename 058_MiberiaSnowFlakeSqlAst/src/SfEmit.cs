@@ -560,7 +560,7 @@ public partial class SfEmit : Emit
     }
 
     /// <summary>
-    /// This uses the dialect's own Arrow punctuator, not "=", which separates this stage option
+    /// This uses the => punctuator, not "=", which separates this stage option
     /// from FileFormatClause.
     /// </summary>
     [ExcludeFromCodeCoverage]
@@ -568,7 +568,7 @@ public partial class SfEmit : Emit
     {
         return CreateStageFileFormatOption(
             Instance.Keyword(Ast.Keyword.FileFormat, comments),
-            Instance.Punctuator(Ast.Punctuator.Arrow, comments),
+            Instance.Punctuator(Ast.Punctuator.LambdaArrow, comments),
             expression);
     }
 

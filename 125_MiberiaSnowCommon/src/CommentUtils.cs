@@ -137,7 +137,31 @@ namespace Miberia.Snow.Common
 				};
 			}
 			var aboveComments = Natives.GetCommentsAtPosition(node, CommentPos.Above) ?? new List<IComment>();
-			var innerComments = behavior == EmbeddedCommentsBehavior.All ? Natives.GetCommentsAtPosition(node, CommentPos.Left) : new List<IComment>();
+			// These modes copy the inner comments as All does; the others copy the Above comments only.
+			var copiesInner = behavior is EmbeddedCommentsBehavior.All or EmbeddedCommentsBehavior.SafeLeft
+				or EmbeddedCommentsBehavior.PreserveAndEmitAllComments or EmbeddedCommentsBehavior.BlockCommentStyle
+				or EmbeddedCommentsBehavior.AddToFirstTokenChild or EmbeddedCommentsBehavior.SearchOnChildren;
+			var innerComments = copiesInner ? Natives.GetCommentsAtPosition(node, CommentPos.Left) : new List<IComment>();
+			if (behavior == EmbeddedCommentsBehavior.AddToFirstTokenChild && node is ICompound compound && compound.Children().FirstOrDefault() is IAst firstChild)
+			{
+				// The first token's own comments (a function's name, a record type's TYPE keyword) go above too.
+				foreach (var position in new[] { CommentPos.Above, CommentPos.Left })
+				{
+					aboveComments.AddRange((Natives.GetCommentsAtPosition(firstChild, position) ?? new List<IComment>()).Where(c => !aboveComments.Contains(c)));
+				}
+			}
+
+			if (behavior == EmbeddedCommentsBehavior.SearchOnChildren && node is ICompound rebuilt)
+			{
+				// The statement is rebuilt whole from its parts: its keywords' comments go with its inner ones.
+				foreach (var child in rebuilt.Children().OfType<IAst>())
+				{
+					foreach (var position in new[] { CommentPos.Above, CommentPos.Left })
+					{
+						innerComments.AddRange((Natives.GetCommentsAtPosition(child, position) ?? new List<IComment>()).Where(c => !innerComments.Contains(c) && !aboveComments.Contains(c)));
+					}
+				}
+			}
 
 			// Comments that the native lookup returns both above and inside the node would be
 			// emitted twice. The overlap is kept in the Above list and dropped from the Inner
@@ -162,7 +186,16 @@ namespace Miberia.Snow.Common
 				outsideComments.RemoveAll(MarkerCommentFilter.IsAnalyzerMarker);
 			}
 
-			if (aboveComments.Any() || innerComments.Any() || outsideComments.Any())
+			var rightComments = new List<IComment>();
+			var belowComments = new List<IComment>();
+			if (behavior == EmbeddedCommentsBehavior.PreserveAndEmitAllComments)
+			{
+				rightComments.AddRange((Natives.GetCommentsAtPosition(node, CommentPos.Right) ?? new List<IComment>()).Where(c => !aboveComments.Contains(c) && !innerComments.Contains(c)));
+				belowComments.AddRange((Natives.GetCommentsAtPosition(node, CommentPos.Below) ?? new List<IComment>()).Where(c => !aboveComments.Contains(c) && !innerComments.Contains(c) && !rightComments.Contains(c)));
+			}
+
+			if (aboveComments.Any() || innerComments.Any() || outsideComments.Any() || rightComments.Any() || belowComments.Any()
+				|| behavior == EmbeddedCommentsBehavior.SafeLeft)
 			{
 				// All four positions are always present once any comment exists, so
 				// ToCommentsStruct can index every key without a lookup check. When there are no
@@ -170,9 +203,9 @@ namespace Miberia.Snow.Common
 				dictionary = new()
 				{
 					{ CommentPos.Above, aboveComments },
-					{ CommentPos.Right, new List<IComment>() },
+					{ CommentPos.Right, rightComments },
 					{ CommentPos.Left, innerComments },
-					{ CommentPos.Below, new List<IComment>() },
+					{ CommentPos.Below, belowComments },
 				};
 
 				if (customPositionForInner is not null)
@@ -212,7 +245,7 @@ namespace Miberia.Snow.Common
 		}
 
 		/// <summary>
-		/// With any behavior other than All or None, all four lists stay empty and the node is left
+		/// With any behavior other than All (or AttachNode, which cuts as All does) or None, all four lists stay empty and the node is left
 		/// untouched. The copy tracker is forwarded only on the None path without pruning.
 		/// </summary>
 		public static Dictionary<CommentPos, List<IComment>> CutNodeComments<T>(ref T node, EmbeddedCommentsBehavior behavior, bool usePrune = false, ICopyTrackerTokenSource copyTracker = null) where T : Compound
@@ -224,7 +257,7 @@ namespace Miberia.Snow.Common
 					{ CommentPos.Left, new List<IComment>() },
 					{ CommentPos.Below, new List<IComment>() },
 				};
-			if (behavior == EmbeddedCommentsBehavior.All)
+			if (behavior is EmbeddedCommentsBehavior.All or EmbeddedCommentsBehavior.AttachNode)
 			{
 				dictionary[CommentPos.Above] = usePrune
 					? Natives.CutCommentsAtPositionWithPrune(ref node, CommentPos.Above)

@@ -31,5 +31,23 @@ public enum EmbeddedCommentsBehavior
     /// The item is a token dropped after the item before it (a list's closing separator): its comments become
     /// trailing comments of that previous item (see CommentUtils.CopyNodeComments). Added: 199 uses it.
     /// </summary>
-    LastToPrevious
+    LastToPrevious,
+
+    // The modes the Oracle converter's transformers (186) copy comments with (see CommentUtils.CopyNodeComments):
+    /// <summary>As All, but the copy is never null (four empty lists when the node has no comments).</summary>
+    SafeLeft,
+    /// <summary>As All; the caller prints the comments in block style (inside an interpolated SQL string).</summary>
+    BlockCommentStyle,
+    /// <summary>As All, with the Above and Left comments of the node's first child added above.</summary>
+    AddToFirstTokenChild,
+    /// <summary>As All, with the node's Right and Below comments kept in their places too.</summary>
+    PreserveAndEmitAllComments,
+    /// <summary>The Above comments of the node given (the original parent); its inner comments go with its children.</summary>
+    ApostilleWithOriginalParent,
+    /// <summary>The Above comments only; the inner comments stay where they are.</summary>
+    LeaveInOriginal,
+    /// <summary>Cut as All (CommentUtils.CutNodeComments), to attach to the node that replaces it.</summary>
+    AttachNode,
+    /// <summary>As All, with the Above and Left comments of the node's direct children added to the inner (Left) list.</summary>
+    SearchOnChildren
 }

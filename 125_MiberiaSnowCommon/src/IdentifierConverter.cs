@@ -47,7 +47,9 @@ public class IdentifierConverter
         Remove = 4,
         Preserve = 8,
         AddDoubleQuotes = 16,
-        ChangeToUpperCase = 32
+        ChangeToUpperCase = 32,
+        // A "$" becomes "_"; other invalid characters stay as they are.
+        ReplaceDollarSign = 64
     }
 
     [Flags()]
@@ -57,7 +59,11 @@ public class IdentifierConverter
         AddUnderscore = 2,
         ChangeToLowerCase = 4,
         ChangeToUpperCase = 8,
-        AddDoubleQuotes = 16
+        AddDoubleQuotes = 16,
+        // A reserved keyword gets "_" appended (FULL becomes FULL_).
+        AddSuffixToFix = 32,
+        // The name is taken as reserved whatever the statement around it (this converter sees no statement).
+        IgnoreKeywordContext = 64
     }
 
     public IdentifierConverter(IEwiProcessor ewiProcessor, TargetLanguages pLTargetLanguage, SourceLanguage language)
@@ -213,6 +219,8 @@ public class IdentifierConverter
         // "\"_name\"", and if both case flags are set the upper-case one wins.
         if ((ReservedKeywordConversion & ReservedKeywordConversionBehaviors.AddUnderscore) != 0)
             nameText = "_" + nameText;
+        if ((ReservedKeywordConversion & ReservedKeywordConversionBehaviors.AddSuffixToFix) != 0)
+            nameText += "_";
         if ((ReservedKeywordConversion & ReservedKeywordConversionBehaviors.ChangeToLowerCase) != 0)
             nameText = nameText.ToLower();
         if ((ReservedKeywordConversion & ReservedKeywordConversionBehaviors.ChangeToUpperCase) != 0)
@@ -262,6 +270,7 @@ public class IdentifierConverter
         {
             InvalidCharactersConversionBehaviors.RenameWithUtfCode => GetUtf8Code(match),
             InvalidCharactersConversionBehaviors.Remove => string.Empty,
+            InvalidCharactersConversionBehaviors.ReplaceDollarSign when match.Value == "$" => "_",
             _ => match.Value
         };
         return replacement;

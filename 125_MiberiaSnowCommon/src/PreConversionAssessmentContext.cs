@@ -417,6 +417,17 @@ public class PreConversionAssessmentContext : ScopeAwareContext
     public bool IsNegatedExists(object existsNode) =>
         negatedExistsNodes.Contains(existsNode);
 
+    /// <summary>The literals of each IN value list met in a mineable object, one list per IN value list.</summary>
+    public List<List<string>> InPredicateValueScopes { get; } = new();
+
+    public void BeginInPredicateValueScope() => InPredicateValueScopes.Add(new List<string>());
+
+    /// <summary>Adds a literal to the IN value list last opened; with none open, the literal is not an IN value.</summary>
+    public void CollectInPredicateValue(string value)
+    {
+        if (InPredicateValueScopes.Count > 0) InPredicateValueScopes[^1].Add(value);
+    }
+
     protected override void SetupVisitor(IDelegatorVisitor<IAst> visitor)
     {
         // The cast throws InvalidCastException if the visitor does not raise start and end visit

@@ -72,7 +72,7 @@ namespace Miberia.Snow.Common.Utils
 
 
         #region Properties
-        public SfTableType TargetType => SfTableType.ICEBERG;
+        public SfTableType TargetType => SfTableType.SnowflakeIceberg;
         /// <summary>
         /// True once more than one distinct database or schema has been recorded; the TryAdd that
         /// sets this up runs before the check, so the setup comment is written only for the first
@@ -87,9 +87,9 @@ namespace Miberia.Snow.Common.Utils
 
         public SqlCreateTable Convert(SqlCreateTable table, ToSnowContext context)
         {
-            // Keeps the OR REPLACE and IF NOT EXISTS flags of the source table; the second
-            // argument is passed as null.
-            var createTableStart = Sf.CreateIcebergTableStart(table.TableStart.GetOrReplace(), null, table.TableStart.GetIfNotExists());
+            // Keeps the OR REPLACE and IF NOT EXISTS flags of the source table (the start nodes that hold
+            // one derive from SqlCreateTableStartBase); the second argument is passed as null.
+            var createTableStart = Sf.CreateIcebergTableStart(table.TableStart.GetOrReplace(), null, (table.TableStart as SqlCreateTableStartBase)?.GetIfNotExists());
             var icebergTable = AddIcebergOptions(createTableStart, table, context);
             // Unsupported column types were gathered while this table's columns were converted, so
             // this warning must run after that step.

@@ -61,6 +61,6 @@ public sealed class FindSliceMiner : ISliceIdiomMiner
             return null;
         }
 
-        return (column, new TestbedStringLayout(minimumLength: position, requiredLiterals: new[] { new TestbedRequiredLiteral(needle, position) }));
+        return (column, new TestbedStringLayout(MinLength: position, RequiredLiterals: new[] { new TestbedRequiredLiteral(needle, position) }));
     }
 }

@@ -15,7 +15,8 @@ namespace Miberia.Snow.Common.PreConversionAssessment.Mining;
 public sealed class HeadOverTailSliceMiner : ISliceIdiomMiner
 {
     /// <inheritdoc />
-    public SliceIdiom Idiom => SliceIdiom.HeadOverTail;
+    // The outer call is a head extraction (HeadOverTailSegment reads the node as the head over a tail).
+    public SliceIdiom Idiom => SliceIdiom.Head;
 
     /// <inheritdoc />
     public (IColumnSymbol Column, TestbedStringLayout Layout)? Extract(
@@ -31,8 +32,8 @@ public sealed class HeadOverTailSliceMiner : ISliceIdiomMiner
             return null;
         }
 
-        // Only the segment's start and length are carried; the literal text is not constrained.
-        TestbedStringSegment head = new(segment.Start, segment.Length);
-        return (segment.Column, new TestbedStringLayout(segments: new[] { head }));
+        // Only the segment's offset from the end and its length are carried; the literal text is not constrained.
+        TestbedStringSegment head = new(segment.Offset, segment.Length);
+        return (segment.Column, new TestbedStringLayout(Segments: new[] { head }));
     }
 }

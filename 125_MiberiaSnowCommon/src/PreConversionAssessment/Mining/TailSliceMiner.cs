@@ -23,10 +23,10 @@ public sealed class TailSliceMiner : ISliceIdiomMiner
             return null;
         }
 
-        // The tail width is recorded as the layout length; a missing or non-positive width yields
-        // no layout.
+        // The tail width is recorded as the layout's minimum length; a missing or non-positive width
+        // yields no layout.
         return StringSliceDetection.PositiveConstantInt(StringSliceDetection.ArgumentAt(arguments, descriptor.WidthArgument)) is { } offset
-            ? (column, new TestbedStringLayout(length: offset))
+            ? (column, new TestbedStringLayout(MinLength: offset))
             : null;
     }
 }

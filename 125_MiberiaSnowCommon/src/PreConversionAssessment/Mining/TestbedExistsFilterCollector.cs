@@ -34,15 +34,14 @@ public class TestbedExistsFilterCollector : TestbedMiningCollectorBase<SqlSelect
         string tableName = MiningResolution.GetQualifiedName(table);
         if (string.IsNullOrEmpty(tableName)) return;
 
-        // Conditions the builder cannot express come back as residuals and are stored with the
-        // gate, not lost.
+        // The base-table columns the predicate reads are stored with the gate.
         var predicate = CardinalityFilterBuilder.BuildFilter(
-            node.WhereClause?.Condition, ctx, null, null, out var residuals, joinWith: false);
+            node.WhereClause?.Condition, ctx, null, null, out var columns);
         // The whole EXISTS is printed, not just this body, so the record shows the gate as
         // written.
         string statement = NodePrinter.PrettyPrint(exists, locator: ctx.CurrentFileLocator);
         GetObjectRecord(ctx).ExistsGates.Add(
-            new ExistsGateRecord(statement, tableName, predicate, residuals));
+            new ExistsGateRecord(statement, tableName, predicate, columns));
     }
 
     // A nested SELECT body between this body and the EXISTS owns its own WHERE, so this body is not the gate's.

@@ -36,7 +36,7 @@ public class TestbedStringSliceCastCollector(
         {
             // Only the head segment is recorded; the tail's layout is not proven by the cast.
             AddStringLayout(ctx, concatenated.Column, new TestbedStringLayout(
-                Segments: [new TestbedStringSegment(concatenated.Index, concatenated.Length, domain)]));
+                Segments: [new TestbedStringSegment(concatenated.Offset, concatenated.Length, domain)]));
         }
     }
 }

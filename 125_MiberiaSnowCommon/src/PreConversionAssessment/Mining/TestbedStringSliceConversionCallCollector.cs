@@ -47,7 +47,7 @@ public class TestbedStringSliceConversionCallCollector(
             if (StringSliceDetection.HeadOverTailSegment(operand, ctx.Mappings.SliceFunctions, ctx.SymbolResolver) is { } concatenated)
             {
                 AddStringLayout(ctx, concatenated.Column, new TestbedStringLayout(
-                    Segments: [new TestbedStringSegment(concatenated.Index, concatenated.Length, domain)]));
+                    Segments: [new TestbedStringSegment(concatenated.Offset, concatenated.Length, domain)]));
             }
         }
     }

@@ -78,13 +78,13 @@ public class TestbedStringSliceEqualityCollector(
     {
         switch (descriptor.Idiom)
         {
-            case SliceIdiom.Prefix:
+            case SliceIdiom.Head:
                 return new TestbedStringLayout(Prefixes: [value]);
 
-            case SliceIdiom.TrailingWindow:
+            case SliceIdiom.Tail:
                 return new TestbedStringLayout(Suffixes: [value]);
 
-            case SliceIdiom.MiddleWindow:
+            case SliceIdiom.Middle:
                 return MiddleValueLayout(descriptor, arguments, value);
 
             default:
