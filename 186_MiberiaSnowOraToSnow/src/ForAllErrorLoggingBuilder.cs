@@ -151,15 +151,15 @@ namespace Miberia.Snow.OraToSnow
                 {
                     yield return Sf.Stat(
                         Sf.IfStatement(rejectAppendCondition!,
-                            Sequence.Create<ISqlStatement>(Sf.Stat(auditInsert, bullet: true)),
+                            Sequence.Create<ISqlStatement>(Sf.Stat(auditInsert, semicolon: true)),
                             null, null),
-                        bullet: true);
+                        semicolon: true);
                 }
                 else
                 {
                     // The prefix holds only row-count assignments, and it is emitted after the
                     // insert so that SQLROWCOUNT reflects the insert's row count.
-                    yield return Sf.Stat(auditInsert, bullet: true);
+                    yield return Sf.Stat(auditInsert, semicolon: true);
                     foreach (var statement in mappedPrefix)
                     {
                         yield return statement;
@@ -198,7 +198,7 @@ namespace Miberia.Snow.OraToSnow
             // The hook runs before the loop is wrapped in a statement or an IF, so whatever it
             // adds applies to the loop itself.
             decorateRejectLoop?.Invoke(rejectLoop);
-            var rejectLoopStatement = Sf.Stat(rejectLoop, bullet: true);
+            var rejectLoopStatement = Sf.Stat(rejectLoop, semicolon: true);
 
             if (rejectCondition == null)
             {
@@ -208,7 +208,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 yield return Sf.Stat(
                     Sf.IfStatement(rejectCondition, Sequence.Create<ISqlStatement>(rejectLoopStatement), null, null),
-                    bullet: true);
+                    semicolon: true);
             }
 
             foreach (var statement in mappedSuffix)
@@ -277,8 +277,8 @@ namespace Miberia.Snow.OraToSnow
             // The condition is wrapped in a dummy IF with a NULL body so that statement-level
             // mapping can be reused. A mapping result that is no longer an IF yields null.
             var root = Ora.Stat(
-                Sql.IfStatement(guard.ConditionalExpression, Sequence.Create<ISqlStatement>(Ora.Stat(Sql.NullStatement(), bullet: true)), null, null),
-                bullet: true);
+                Sql.IfStatement(guard.ConditionalExpression, Sequence.Create<ISqlStatement>(Ora.Stat(Sql.NullStatement(), semicolon: true)), null, null),
+                semicolon: true);
             return ForAllRejectLoopFlattener.Unwrap(map(root)) is SqlBaseIf { } mapped
                 ? mapped.ConditionalExpression.GetExpr()
                 : null;
@@ -289,10 +289,10 @@ namespace Miberia.Snow.OraToSnow
         /// </summary>
         private static ISqlStatement BuildQueryIdDeclaration()
         {
-            var rightValue = Sql.LocalVariableAssignExpression(Sql.AssignEqual(Sql.AssignOperator(AssignOperators.AssignEqual)), Sql.SingleNameExpr("SQLID"));
+            var rightValue = Sql.LocalVariableAssignExpression(Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)), Sql.SingleNameExpr("SQLID"));
             // The variable is typed as a string, the type given to the value read from SQLID.
-            var declareQuery = Sql.LocalVariableDeclare(Sql.NameList(Sql.SimpleName(QueryIdVariable)), Sql.DataTypeAttribute(Sf.StringType()), rightValue);
-            return Sf.Stat(Sf.InlineDeclaration(declareQuery), bullet: true);
+            var declareQuery = Sql.LocalVariableDeclare(Sql.NameList(Sequence.Create<SqlName, SqlComma>(new List<SqlName> { Sql.SimpleName(QueryIdVariable) }, null, false)), Sql.DataTypeAttribute(Sf.StringType()), rightValue);
+            return Sf.Stat(Sf.InlineDeclaration(declareQuery), semicolon: true);
         }
 
         private static ISqlStatement BuildRejectsDeclaration(string targetTable, IList<RejectColumn> projection)
@@ -303,14 +303,14 @@ namespace Miberia.Snow.OraToSnow
             var decl = Sf.ResultsetDeclaration(
                 Sql.SimpleName(RejectsVariable),
                 Sf.ColonAssign(),
-                Sql.NestedQuery(query: reject));
-            return Sf.Stat(Sf.InlineDeclaration(decl), bullet: true);
+                Sql.NestedQuery(select: reject));
+            return Sf.Stat(Sf.InlineDeclaration(decl), semicolon: true);
         }
 
         private static SqlSelect BuildRejectSelect(string targetTable, IList<SqlExpr> columns)
         {
             var errorAlias = Sql.SimpleName(ErrorAlias);
-            var errorCorrelation = Sql.AsCorrelationName(alias: errorAlias);
+            var errorCorrelation = Sql.AsCorrelationName(correlationName: errorAlias);
             var errorTable = ErrorTableSelectUtils.BuildErrorTableFunction(targetTable, errorCorrelation);
 
             var filter = Sql.WhereClause(

@@ -42,7 +42,7 @@ public sealed class OracleConversionTests : IDisposable
             "MERGE INTO orders t USING (SELECT 1 id, 5 customer_id FROM dual) s ON (t.id = s.id)\nWHEN MATCHED THEN UPDATE SET t.customer_id = s.customer_id\n" +
             "WHEN NOT MATCHED THEN INSERT (id, customer_id) VALUES (s.id, s.customer_id);\n");
         File.WriteAllText(Path.Combine(input, "formats.sql"),
-            "SELECT TO_CHAR(created, 'YYYY-MM-DD HH24:MI') AS s, INSTR(name, ',', -2, 2) AS c FROM customers;\n" +
+            "SELECT TO_CHAR(created, 'YYYY-MM-DD HH24:MI') AS s, INSTR(name, ',', -2, 2) AS c, INSTR(name, ',', 1, 2) AS p FROM customers;\n" +
             "SELECT LEVEL FROM dual CONNECT BY LEVEL <= 3;\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id NUMBER,, name VARCHAR2(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
@@ -89,6 +89,7 @@ public sealed class OracleConversionTests : IDisposable
         // TO_CHAR keeps the format's space; INSTR from the end reads its plain string literal (the NlString kind); the LEVEL row generator becomes a recursive CTE.
         Assert.Contains("TO_CHAR(created, 'YYYY-MM-DD HH24:MI') AS s", Converted(output, "formats.sql"));
         Assert.Contains("ELSE REGEXP_INSTR(SUBSTR(name, 1, LENGTH(name) - 2 + LENGTH(',')), ',', 1, REGEXP_COUNT(SUBSTR(name, 1, LENGTH(name) - 2 + LENGTH(',')), ',') - 2 + 1) END AS c", Converted(output, "formats.sql"));
+        Assert.Contains("REGEXP_INSTR(name, ',', 1, 2) AS p", Converted(output, "formats.sql")); // INSTR with an occurrence, through the function-call replacer
         Assert.Contains("WITH RECURSIVE GEN_LEVEL_1(LEVEL) AS(SELECT 1 UNION ALL SELECT LEVEL + 1 FROM GEN_LEVEL_1 WHERE LEVEL + 1 <= 3) SELECT LEVEL FROM GEN_LEVEL_1;", Converted(output, "formats.sql"));
         // Snowflake has no triggers: the trigger is an out-of-scope unit, commented out with its issue.
         Assert.Contains("SSC-EWI-1522 - CodeUnitUnsupported: CREATE TRIGGER ***/!!! CREATE OR REPLACE TRIGGER trg_customers", Converted(output, "trg_customers.sql"));

@@ -17,7 +17,8 @@ namespace Miberia.Snow.OraToSnow.Functions
         private const int PositionArgumentIndex = 2;
         private const string InstrFunctionName = "INSTR";
 
-        public override PriorityLevel SCPriority => PriorityLevel.Medium;
+        // Before OraFunctionExprReplacer, whose INSTR rule would otherwise rename the call first.
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
         protected override object[] GetSelectionKeys()
         {
