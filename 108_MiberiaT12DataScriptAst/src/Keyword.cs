@@ -373,6 +373,7 @@ namespace Miberia.T12Data.Script.Ast
         With,
         WorkTables,
         Yes,
+        Auto,
         /// <summary>
         /// LAST must stay the final member. Its value equals the number of real keywords, so it can
         /// size lookup tables or bound a range check such as value &lt; LAST.

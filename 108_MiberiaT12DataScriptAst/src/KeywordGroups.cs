@@ -108,6 +108,7 @@ namespace Miberia.T12Data.Script.Ast
         Text = (int)Keyword.Text,
         Unformat = (int)Keyword.Unformat,
         Vartext = (int)Keyword.Vartext,
+        Auto = (int)Keyword.Auto,
     }
 
     public enum FreeHold

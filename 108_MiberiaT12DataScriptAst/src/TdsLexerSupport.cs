@@ -411,6 +411,7 @@ namespace Miberia.T12Data.Script.Ast
             ,"With"
             ,"WorkTables"
             ,"Yes"
+            ,"Auto"
         };
 
         /// <summary>
@@ -421,7 +422,7 @@ namespace Miberia.T12Data.Script.Ast
         {
             // The count counts array entries, not lines. Several lines hold more than one entry,
             // such as the four Char forms, so count the strings when you edit the table.
-            if (Values.Length != 348)
+            if (Values.Length != 349)
                 throw new InvalidOperationException("Keyword enumeration is out of sync.");
         }
 

@@ -24,7 +24,7 @@ namespace Miberia.Snow.T12ToPython
         protected override void Transform(TdsNull node, IBuilderSlot target, T12ToPythonContext ctx)
         {
             //Get the literal of the parameter.
-            LiteralValue literalValue = Utilities.GetLiteralValue(node.Argument, LiteralValue.String(" "));
+            LiteralValue literalValue = Utilities.GetLiteralValue(node.Argument, LiteralValue.String(" ", "\""));
 
             PyExpr[] arguments =
             {
@@ -34,7 +34,7 @@ namespace Miberia.Snow.T12ToPython
             // The helper function name is the command keyword in lower case, whatever its original
             // casing.
             var functionName = node.Null.Text.ToLower();
-            Utilities.CreateFunctionCallWithEWI(node, target, ctx, IssueName.NullFunctionEWI, functionName, argList: null, paraList: arguments);
+            Utilities.CreateFunctionCallWithEWI(node, target, ctx, IssueName.NullFunctionEWI, functionName, arguments: arguments);
         }
     }
 
@@ -84,7 +84,7 @@ namespace Miberia.Snow.T12ToPython
             };
 
             //New function with EWI
-            Utilities.CreateFunctionCallWithEWI(node, target, ctx, IssueName.RecordModeCommandEWI, "record_mode", argList: null, paraList: arguments);
+            Utilities.CreateFunctionCallWithEWI(node, target, ctx, IssueName.RecordModeCommandEWI, "record_mode", arguments: arguments);
         }
     }
 
@@ -156,7 +156,7 @@ namespace Miberia.Snow.T12ToPython
                 // the call has no arguments and the helper's default applies. A count that is not
                 // an integer makes int.Parse throw.
                 arguments.Add(Py.SimpleArgument(Py.SingleAccess("n"),
-                    Py.AssignExpr(value: Py.SimpleLiteralExpr(int.Parse(node.Times.Value.Text)))));
+                    Py.AssignExpr(Py.SimpleLiteralExpr(int.Parse(node.Times.Value.Text)))));
             }
 
             (target as ISequenceBuilder<PyStat>).Add(
@@ -198,8 +198,8 @@ namespace Miberia.Snow.T12ToPython
                 Utilities.CreateFunctionCallExpr(
                     null,
                     "range",
-                    Py.SingleAccess("0"),
-                    Py.SingleAccess("ssc_max_iterations"));
+                    new PyExpr[] { Py.SingleAccess("0"),
+                    Py.SingleAccess("ssc_max_iterations") });
 
             var loopExpressions = Py.ExprSequence(rangeExpression);
             var iteratorVariable = Py.Name("ssc_repeat_position");
@@ -292,7 +292,7 @@ namespace Miberia.Snow.T12ToPython
             if (node.Ignore.HasValue)
             {
                 var ewiMessage = EwiProcessor.ProcessEWI(node, ctx, IssueName.RunWithIgnore, GetEwiMessage(node.Ignore.Value));
-                var comment = Utilities.GetComments(node, ewiIdentificator: ewiMessage);
+                var comment = Utilities.GetComments(node, ewiMessage, CommentPos.Above);
                 forStmt = forStmt.AddOriginalComments(comment);
             }
 
@@ -350,10 +350,10 @@ namespace Miberia.Snow.T12ToPython
             // Integer separators map to a width function and all others to a string function. For
             // example, "SEPARATOR" with 3 becomes separator_width. A missing separator falls to
             // the string form.
-            var exportFunctionName = $"{seperatorName}_" + ((node.ColumSeparator.Value?.Kind) == LiteralKind.Integer ? "width" : "string");
+            var exportFunctionName = $"{seperatorName}_" + ((node.ColumSeparator.Value?.Kind) == T12Data.Script.Ast.LiteralKind.Number ? "width" : "string");
 
             // When no separator is given, a single space is used.
-            LiteralValue literalValue = Utilities.GetLiteralValue(node.ColumSeparator, LiteralValue.String(" "));
+            LiteralValue literalValue = Utilities.GetLiteralValue(node.ColumSeparator, LiteralValue.String(" ", "\""));
             //Create the PythonExpr arguments list
             PyExpr[] arguments =
             {

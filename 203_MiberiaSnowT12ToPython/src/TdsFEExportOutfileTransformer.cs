@@ -6,6 +6,7 @@ using Miberia.Snow.Common;
 using Miberia.Snow.T12ToSnow;
 using Miberia.T12Data.Script.Ast;
 using Issues = Miberia.Snow.Issues;
+using KeywordKind = Miberia.T12Data.Script.Ast.Keyword;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.T12ToPython

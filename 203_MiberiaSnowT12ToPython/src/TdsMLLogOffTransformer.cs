@@ -15,7 +15,7 @@ namespace Miberia.Snow.T12ToPython
         protected override void Transform(TdsMLLogOff node, IBuilderSlot target, T12ToPythonContext ctx)
         {
             // Emits: if con is not None: con.close(); con = None.
-            var emit = Py.Emit();
+            var emit = PyEmit.Instance;
 
             var closeConn = Utilities.CreateFunctionCall("con", "close");
             // Resetting con to None keeps a later logoff from closing the same connection again.

@@ -48,7 +48,7 @@ public class TdsTptDefineJobTransformer :
         // An absent description yields an empty string, and then no statement is emitted for it.
         if (!string.Equals(description, string.Empty))
         {
-            classBodyStatements.Add(emit.EmptyStat( description, string.Empty), null);
+            classBodyStatements.Add(emit.EmptyStat( description, string.Empty));
         }
 
         // Every class gets a jobname attribute holding the job name as a literal, after any
@@ -60,7 +60,7 @@ public class TdsTptDefineJobTransformer :
         // Child statements are targeted into the class body before the class is inserted into the
         // script.
         SetTargetForStatements(node, ctx, pyClassBuilder);
-        var classDef = pyClassBuilder.AddOriginalComments(classComments, PyLanguageServices.Instance);
+        var classDef = pyClassBuilder.AddOriginalComments<PyClass.Builder, PyClass>(classComments, PyLanguageServices.Instance);
         // All three inserts use the same index, so each later insert lands before the earlier one:
         // the script ends up with the argparse import, then "args = None", then the class, in that
         // order.
@@ -75,8 +75,8 @@ public class TdsTptDefineJobTransformer :
         scriptStats.Insert(PositionInScript, argsAssigment);
 
         //Add argparse import
-        var argParacceName = emit.DottedAsName(emit.DottedName(emit.Name(ArgParse)));
-        var importStatement = emit.ImportName(argParacceName);
+        var argParacceName = emit.DottedAsName(emit.DottedName(Sequence.Create<PyName, PyDot>(emit.Name(ArgParse))));
+        var importStatement = emit.ImportName(Sequence.Create<PyDottedAsName, PyComma>(argParacceName));
         // Inserted last at the shared position, so the import comes first of the three statements.
         scriptStats.Insert(PositionInScript, importStatement);
     }

@@ -88,7 +88,7 @@ namespace Miberia.Snow.T12ToPython
                         dmlExpression = expressionItem.DmlExpression;
                         foreach (var dmlSpec in dmlExpression.Value2.DmlSpecification)
                         {
-                            ValidateDmlExpression(dmlSpec, body, ctx, applyStatement?.ApplyQuerySpecification, item, isConsumerOperator);
+                            ValidateDmlExpression(dmlSpec, body, ctx, applyStatement?.ApplyQuerySpecification.GetValueOrDefault(), item, isConsumerOperator);
                         }
                     }
                 }
@@ -125,7 +125,7 @@ namespace Miberia.Snow.T12ToPython
             if (wasTransformed & isConsumerOperator) {
                 if (ast is SqlCompilationUnit {Statements.First: SqlInsertStatement })
                 {
-                    TransformDmlWithConsumerOperator(body, ctx, querySpec, (TdsTptConsumerOperatorSpec)item.OperatorSpec, literal, newCode);
+                    TransformDmlWithConsumerOperator(body, ctx, querySpec, item.OperatorSpec.Value2, literal, newCode);
                     return;
                 }
             }
@@ -173,7 +173,7 @@ namespace Miberia.Snow.T12ToPython
         private void AddEmptyStatWithWarning(List<PyStat> body, T12ToPythonContext ctx, TdsLiteralExpr literal, string text)
         {
             var newItem = Emit.EmptyStat(text, "");
-            ewiProcessor.AddEwiDecoration(newItem, literal, ctx);
+            ewiProcessor.AddEwiDecoration(newItem, literal, ctx, IssueName.SqlTransformFail);
             body.Add(newItem);
         }
 

@@ -119,7 +119,7 @@ public sealed class TeradataConversionTests : IDisposable
     {
         var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
         var output = Path.Combine(root, "out");
-        File.WriteAllText(Path.Combine(input, "load.bteq"), "SELECT name FROM customers;\n.IF ERRORCODE <> 0 THEN .GOTO FAILED;\n.QUIT 0;\n.LABEL FAILED\n.QUIT 8;\n");
+        File.WriteAllText(Path.Combine(input, "load.bteq"), "SELECT name FROM customers;\n.IF ERRORCODE <> 0 THEN .GOTO FAILED;\n.QUIT 0;\n.LABEL FAILED\n.QUIT 8;\n.REMARK 'done';\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         Assert.True(engine.ActivateCodeProcessor(SourceDialect.Teradata).Ok);
@@ -133,5 +133,7 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("def main() : snowconvert.helpers.configure_log() con = snowconvert.helpers.log_on() exec(\"\"\"", script);
         Assert.Contains("SELECT name FROM customers \"\"\") if snowconvert.helpers.error_code != 0 : FAILED() return snowconvert.helpers.quit_application(0) FAILED()", script);
         Assert.Contains("def FAILED() : snowconvert.helpers.quit_application(8)", script);
+        // .REMARK prints its text through the helpers' remark, as a raw long string.
+        Assert.Contains("snowconvert.helpers.remark(r\"\"\"done\"\"\")", script);
     }
 }
