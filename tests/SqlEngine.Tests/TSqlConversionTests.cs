@@ -102,7 +102,11 @@ public sealed class TSqlConversionTests : IDisposable
                 END
                 """),
             Batch, Queries,
+            ("digest.sql", "SELECT HASHBYTES('SHA2_256', 'abc') AS h, HASHBYTES('MD5', 'abc') AS m;"),
             ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
+        // HASHBYTES over ASCII text becomes the digest function of its algorithm (099 TSqlHashBytesFunctionReplacer).
+        Assert.Contains("SHA2_BINARY('abc', 256) AS h", Converted(output, "digest.sql"));
+        Assert.Contains("MD5_BINARY('abc') AS m", Converted(output, "digest.sql"));
         // MONEY becomes NUMBER(38, 4) (099's data type replacer); the #temp table becomes a temporary table, its references too; the view's literal converts.
         Assert.Contains("total NUMBER(38, 4)", Converted(output, "orders.sql"));
         Assert.Contains("CREATE OR REPLACE TEMPORARY TABLE T_recent(id INT);\nINSERT INTO T_recent SELECT TOP(:LIMIT) id", Converted(output, "load_orders.sql"));

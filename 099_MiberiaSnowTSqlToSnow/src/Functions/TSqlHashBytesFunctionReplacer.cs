@@ -271,7 +271,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                     return true;
                 case SqlCastSpecification cast:
                     return TryClassifyCast(cast, ctx, out family);
-                case SqlExplicitCast { DataType: { Value: SqlType.CharType } } explicitCast
+                case SqlExplicitCast { DataType: { Value: SqlType.Char } } explicitCast
                     when UnwrapArgument(explicitCast.Expr) is { } inner
                     && TryClassifyByteInput(inner, ctx, out family):
                     return true;
@@ -385,7 +385,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             }
             // Only a NULL literal cast to BINARY or VARBINARY is accepted as binary. Other binary
             // casts are refused.
-            if (targetDataType is SqlType.BinaryType or SqlType.VarbinaryType
+            if (targetDataType is SqlType.BinaryType or SqlType.Varbinary
                 && IsNullLiteral(operand))
             {
                 family = HashBytesInputFamily.Binary;
@@ -519,12 +519,12 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                 case SqlCastSpecification cast
                     when cast.CastOperand.Operand.Value1 is { } castOperand
                     && cast.Target is SqlCastTargetType { TypeTarget: SqlSimpleDataType binaryTarget }
-                    && binaryTarget.Value is SqlType.BinaryType or SqlType.VarbinaryType
+                    && binaryTarget.Value is SqlType.BinaryType or SqlType.Varbinary
                     && IsNullLiteral(castOperand)
                     && target is SqlCastSpecification typedNull:
                     result = Sql.CastSpecification(
                         typedNull.CastOperand,
-                        Sql.CastTargetType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VarbinaryType), binaryTarget.DataTypeSize)));
+                        Sql.CastTargetType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varbinary), binaryTarget.DataTypeSize.Value)));
                     return true;
                 case SqlCastSpecification cast
                     when TryClassifyCast(cast, ctx, out var castFamily)

@@ -29,7 +29,7 @@ public static class TSqlHashBytesOperandProof
     /// </summary>
     public static bool RendersProvenText(SqlCastSpecification cast, TSqlToSnowContext ctx)
     {
-        if (cast.Target is not SqlCastTargetType { TypeTarget: SqlSimpleDataType targetType } || targetType.Value != SqlType.VarCharType ||
+        if (cast.Target is not SqlCastTargetType { TypeTarget: SqlSimpleDataType targetType } || targetType.Value != SqlType.Varchar ||
             !cast.CastOperand.Operand.HasValue1)
         {
             return false;
@@ -143,7 +143,7 @@ public static class TSqlHashBytesOperandProof
         => declaredType.Value switch
         {
             SqlType.IntType or SqlType.Integer or SqlType.Bigint or SqlType.Smallint or SqlType.Tinyint => GetIntegerShape(declaredType.Value),
-            SqlType.DecType or SqlType.DecimalType or SqlType.NumberType or SqlType.NumericType => GetDeclaredExactNumericShape(declaredType.Size),
+            SqlType.Dec or SqlType.Decimal or SqlType.Number or SqlType.Numeric => GetDeclaredExactNumericShape(declaredType.Size),
             _ => null
         };
 
@@ -187,7 +187,7 @@ public static class TSqlHashBytesOperandProof
         => targetType.Value switch
         {
             SqlType.Tinyint or SqlType.Smallint or SqlType.IntType or SqlType.Integer or SqlType.Bigint => GetIntegerShape(targetType.Value),
-            SqlType.DecType or SqlType.DecimalType or SqlType.NumberType or SqlType.NumericType => GetWrittenExactNumericShape(targetType),
+            SqlType.Dec or SqlType.Decimal or SqlType.Number or SqlType.Numeric => GetWrittenExactNumericShape(targetType),
             _ => null
         };
 

@@ -46,6 +46,10 @@ public static class TSqlHashBytesSourceWidth
     /// </summary>
     private const long Unbounded = long.MaxValue;
 
+    /// <summary>Whether <paramref name="expression"/>'s value is bounded within <see cref="SizedTypeCap"/>.</summary>
+    public static bool RendersWithinSourceCap(SqlExpr expression, TSqlToSnowContext ctx) =>
+        GetWidth(expression, ctx) is { } width && width <= SizedTypeCap;
+
     /// <summary>
     /// How wide <paramref name="expression"/>'s value can be.
     /// </summary>
@@ -78,7 +82,7 @@ public static class TSqlHashBytesSourceWidth
 
             // A cast to NStringType is measured by the expression it wraps, not by its target; the
             // SqlSimpleDataType case below would otherwise report it as Unbounded.
-            case SqlExplicitCast { DataType.Value: SqlType.NStringType } stringCast:
+            case SqlExplicitCast { DataType.Value: SqlType.NString } stringCast:
                 return GetStringCastWidth(stringCast, ctx);
 
             case SqlExplicitCast { DataType: SqlSimpleDataType declared }:
@@ -173,14 +177,14 @@ public static class TSqlHashBytesSourceWidth
     {
         switch (declaredType.Value)
         {
-            case SqlType.NStringType:
+            case SqlType.NString:
                 return Unbounded;
 
-            case SqlType.BinaryType or SqlType.CHARACTER or SqlType.CharacterType or SqlType.CharacterVarying
-                or SqlType.VarBinaryType or SqlType.Varchar
-                or SqlType.NationalCharacter or SqlType.NATIONAL_CHARACTER_VARYING or SqlType.NCharType or SqlType.NVarcharType:
+            case SqlType.BinaryType or SqlType.Character or SqlType.CharacterVarying
+                or SqlType.Varbinary or SqlType.Varchar
+                or SqlType.NationalCharacter or SqlType.NationalCharacterVarying or SqlType.NChar or SqlType.NVarchar:
                 var bytesPerCharacter = declaredType.Value is
-                        SqlType.NationalCharacter or SqlType.NATIONAL_CHARACTER_VARYING or SqlType.NCharType or SqlType.NVarcharType
+                        SqlType.NationalCharacter or SqlType.NationalCharacterVarying or SqlType.NChar or SqlType.NVarchar
                     ? NationalBytesPerCharacter
                     : 1L;
 
@@ -213,29 +217,29 @@ public static class TSqlHashBytesSourceWidth
     /// <summary>The width of <paramref name="function"/>'s result, or <c>null</c> when it reports none.</summary>
     private static long? GetFunctionWidth(SqlFunctionExpr function, TSqlToSnowContext ctx)
     {
-        if (function.HasDirectConvertedName("HASHBYTES")
-            || function.HasDirectConvertedName("MD5_BINARY")
-            || function.HasDirectConvertedName("SHA1_BINARY")
-            || function.HasDirectConvertedName("SHA2_BINARY")
-            || function.HasDirectConvertedName("TO_BINARY"))
+        if (TSqlFunctionIdentity.HasDirectConvertedName(function, "HASHBYTES")
+            || TSqlFunctionIdentity.HasDirectConvertedName(function, "MD5_BINARY")
+            || TSqlFunctionIdentity.HasDirectConvertedName(function, "SHA1_BINARY")
+            || TSqlFunctionIdentity.HasDirectConvertedName(function, "SHA2_BINARY")
+            || TSqlFunctionIdentity.HasDirectConvertedName(function, "TO_BINARY"))
         {
             // A digest or binary result is bounded by the widest digest, whatever the algorithm.
             return MaxDigestBytes;
         }
 
-        if (function.HasDirectConvertedName("CONCAT"))
+        if (TSqlFunctionIdentity.HasDirectConvertedName(function, "CONCAT"))
         {
             return Combine(function, ctx, Add);
         }
 
-        if (function.HasDirectConvertedName("COALESCE")
-            || function.HasDirectConvertedName("NVL"))
+        if (TSqlFunctionIdentity.HasDirectConvertedName(function, "COALESCE")
+            || TSqlFunctionIdentity.HasDirectConvertedName(function, "NVL"))
         {
             return Combine(function, ctx, Widest);
         }
 
-        if (function.HasDirectConvertedName("REPLICATE")
-            || function.HasDirectConvertedName("REPEAT"))
+        if (TSqlFunctionIdentity.HasDirectConvertedName(function, "REPLICATE")
+            || TSqlFunctionIdentity.HasDirectConvertedName(function, "REPEAT"))
         {
             return GetRepetitionWidth(function, ctx);
         }

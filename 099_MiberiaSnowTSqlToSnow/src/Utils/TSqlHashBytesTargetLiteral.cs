@@ -125,7 +125,7 @@ public static class TSqlHashBytesTargetLiteral
 
             // Every argument is copied, even one without a backslash, so the new argument list
             // keeps its order and length.
-            arguments.Add(argument.Copy(isNamed: null, expression, trackerTokenSource: ctx));
+            arguments.Add(argument.Copy(colon: null, expression, trackerTokenSource: ctx));
         }
 
         result = function.Copy(
