@@ -47,7 +47,7 @@ public class T12ToSnowReplacerContext :
     /// Starting value for generated custom exception numbers; ResetCustomExceptionsConsecutive
     /// restores it.
     /// </summary>
-    const int DefaultCustomExceptionsConsecutive = -20001;
+    internal const int DefaultCustomExceptionsConsecutive = -20001;
     #endregion
 
     #region Properties

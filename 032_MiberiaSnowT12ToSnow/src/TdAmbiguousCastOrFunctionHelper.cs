@@ -1,6 +1,4 @@
 using static Miberia.Snow.Common.FunctionArgumentUtils;
-using static Miberia.Snow.Issues.IssueEnum;
-using static Miberia.Snow.Assessment.Report.IssueNameUtils;
 using static Miberia.T12Data.SymbolTable.TdTypeSolver;
 
 namespace Miberia.Snow.T12ToSnow;
@@ -31,11 +29,11 @@ public static class TdAmbiguousCastOrFunctionHelper
         var tdCastTransformationHelper = new TdCastTransformationHelper(ctx.EwiProcessor);
         var newNode = tdCastTransformationHelper.TransformTdCast(generatedCast, ctx);
 
-        // When the name resolves to no type, the output is flagged with issue 388 naming the
-        // called function.
+        // When the name resolves to no type, the output is flagged as a missing dependency naming
+        // the called function.
         if (isMissingDependencies)
         {
-            ctx.EwiProcessor.AddEwiDecoration(newNode, ctx, UnknownFunctionOrCast_388, operands: $"'{node.GetFunctionName()}'");
+            ctx.EwiProcessor.AddEwiDecoration(newNode, ctx, Miberia.Snow.Issues.IssueName.MissingDependency, CommentPos.Above, $"'{node.GetFunctionName()}'");
         }
 
         return newNode;
@@ -68,7 +66,7 @@ public static class TdAmbiguousCastOrFunctionHelper
     {
         var dateDataType = GetDataType(ctx);
 
-        var castArgument = Td.CastArgument(Td.CastArgumentByType(type: dateDataType, isFormat: null));
+        var castArgument = Td.CastArgument(Td.CastArgumentByType(dateDataType));
         var generatedCast = Td.Cast(functionExpr.Name, castArgument);
         return generatedCast;
     }
@@ -83,7 +81,7 @@ public static class TdAmbiguousCastOrFunctionHelper
 
         // A null type means the name is not known to the symbol table, so it may refer to an
         // undefined function.
-        var type = TdTypeSolver.Instance.GetType(node.Name, keyResolver: key => context.SymbolResolver.GetSymbol(key));
+        var type = TdTypeSolver.Instance.GetType(node.Name, getSymbol: key => context.SymbolResolver.GetSymbol(key));
         if (type == null)
         {
             return true;

@@ -27,7 +27,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             get
             {
-                yield return SqlType.Byte
+                yield return (SqlType)Miberia.T12Data.Sql.Ast.TdType.Byte
                     ;
                 yield return SqlType.Varbyte;
             }

@@ -27,7 +27,7 @@ namespace Miberia.Snow.T12ToSnow
         /// <inheritdoc/>
         protected override bool IsApplicable(TdsStatementSColon node, T12ToSnowReplacerContext context)
         {
-            return node.Statement is AnsiSql.SqlCommit;
+            return node.Statement is AnsiSql.AST.SqlCommit;
         }
 
         /// <inheritdoc/>

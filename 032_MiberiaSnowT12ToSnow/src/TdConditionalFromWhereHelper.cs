@@ -26,7 +26,7 @@ namespace Miberia.Snow.T12ToSnow
             if (info.MessageRaiseStatement != null && !ctx.ProceduralContext.Is(ProceduralObjectKind.None))
             {
                 // Each raise gets its own exception, numbered as the procedure's other custom exceptions.
-                var name = Sql.SimpleName(Sql.Ident($"{info.MessageRaiseStatement}_EXCEPTION_{-20000 - ctx.CustomExceptionConsecutive}"));
+                var name = Sql.SimpleName(Sql.Ident($"{info.MessageRaiseStatement}_EXCEPTION_{T12ToSnowReplacerContext.DefaultCustomExceptionsConsecutive - ctx.CustomExceptionConsecutive + 1}"));
                 ctx.AddDeclarationItem(Sf.ExceptionDeclaration(name, TdCustomExceptionData.Next(ctx, info.OptionalMessage ?? Sql.Literal(info.MessageRaiseStatement))));
                 statements.Add(Sf.Stat(Sf.Raise(name), true));
             }

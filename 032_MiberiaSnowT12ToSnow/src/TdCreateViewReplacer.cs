@@ -7,6 +7,7 @@ using Miberia.Snow.Common;
 using System;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.AnsiSql.SymbolTable.Extensions;
+using Microsoft.Extensions.Logging;
 
 namespace Miberia.Snow.T12ToSnow
 {
@@ -75,7 +76,7 @@ namespace Miberia.Snow.T12ToSnow
           viewName: node.ViewName,
           viewSpecification: viewDefinitionOptions,
           aas: true,
-          query: viewQuery,
+          queryExpression: viewQuery,
           viewOptions: node.ViewOptions);
 
         // Comments on AS are added back to the rebuilt view.
@@ -91,7 +92,7 @@ namespace Miberia.Snow.T12ToSnow
         // On any failure the view becomes null and a warning with the exception text is recorded;
         // the method still reports success.
         result = null;
-        ctx.SourceMissingWarning($"({node.ViewName.GetName()}) Error occurred in View: " + ex.ToString(), node);
+        ctx.Logger?.LogWarning(ex, "({View}) Error occurred in View", node.ViewName.GetName());
       }
       AddQueryLevelCollationWarning(result, ctx);
       return true;

@@ -40,7 +40,7 @@ public static class TdDecfloatLiteral
 	/// </summary>
 	public static bool IsBareNumber(SqlSymbolType type)
 	{
-		if (type.Value != SqlSymbolTypeValue.TD_NUMBER)
+		if (type.Value != SqlType.Number)
 			return false;
 
 		// Both checks must fail for a bare type: a size with only a precision or only a scale is
@@ -56,7 +56,7 @@ public static class TdDecfloatLiteral
 	/// <c>TD_NUMBER</c>.
 	/// </summary>
 	public static bool IsDecfloatImage(SqlSymbolType type) =>
-		type.Value == SqlSymbolTypeValue.TD_FLOAT
+		type.Value == SqlType.Float
 		|| IsBareNumber(type);
 
 	/// <summary>
@@ -71,10 +71,10 @@ public static class TdDecfloatLiteral
 		if (context.CurrentTableConversionResources?.ColumnTypeConverter is not null)
 			return false;
 
-		if (columnType.Value == SqlDataTypeV.TD_FLOAT)
+		if (columnType.Value == SqlType.Float)
 			return true;
 
-		if (columnType.Value != SqlDataTypeV.TD_NUMBER)
+		if (columnType.Value != SqlType.Number)
 			return false;
 
 		return IsBareNumber(columnType);
@@ -125,7 +125,7 @@ public static class TdDecfloatLiteral
 
 		// The original spelling is kept so the DECFLOAT literal reproduces the source digits
 		// exactly.
-		var rawText = literal.GetLiteral(LiteralFormat.Original);
+		var rawText = literal.GetLiteral(LiteralFormat.Raw);
 		if (string.IsNullOrEmpty(rawText))
 			return false;
 

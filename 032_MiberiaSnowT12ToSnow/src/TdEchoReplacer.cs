@@ -33,7 +33,7 @@ public class TdEchoReplacer : TdSingleReplaceAstDelegate<TdEcho, SqlFunctionExpr
         );
         // The call is marked with an issue because logging cannot reproduce the swallowing of the
         // print result that ECHO performs.
-        EwiProcessor.AddEwiDecoration(functionExpr, ctx, T12Issues.T12_0096_ECHO_CANNOT_SWALLOW_PRINT_OPERATION_RESULT);
+        EwiProcessor.AddEwiDecoration(functionExpr, ctx, IssueName.EchoTransformedToSystemLog);
         return functionExpr;
     }
 }

@@ -11,7 +11,7 @@ using Miberia.Snow.T12ToSnow.Utilities.TdSessionModeHelpers;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
-using static Miberia.Snow.Common.BaseReplaceAstDelegate<Miberia.AnsiSql.AST.SqlInPredicate, Miberia.AnsiSql.AST.SqlExpr, T12ToSnowReplacerContext>;
+using static Miberia.Snow.Common.BaseReplaceAstDelegate<Miberia.AnsiSql.AST.SqlInPredicate, Miberia.AnsiSql.AST.SqlExpr, Miberia.Snow.T12ToSnow.T12ToSnowReplacerContext>;
 using ReplacePriority = Miberia.Snow.Common.PriorityLevel;
 
 namespace Miberia.Snow.T12ToSnow
@@ -103,7 +103,7 @@ namespace Miberia.Snow.T12ToSnow
                 // unchanged with an ALL-not-supported issue attached.
                 if (exprs.Count > 1 && !node.Not.HasValue && qualifier.Equals(All))
                 {
-                    EwiProcessor.AddEwiDecoration(node, ctx, IssueName.QuantifierAllNotSupported, arguments: All);
+                    EwiProcessor.AddEwiDecoration(node, ctx, IssueName.QuantifierAllNotSupported, default, All);
                     return node;
                 }
 
@@ -127,7 +127,7 @@ namespace Miberia.Snow.T12ToSnow
             var inPred = Sql.InPredicate(
                     node.RowValuePredicand,
                     inPredicateValue,
-                    node.Not);
+                    node.Not.HasValue ? node.Not.Value : null);
 
             return ReplaceSimpleNode(inPred, ctx);
         }

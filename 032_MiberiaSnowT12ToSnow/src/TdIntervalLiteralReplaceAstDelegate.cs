@@ -60,8 +60,8 @@ namespace Miberia.Snow.T12ToSnow
             {
                 // Qualifiers are compared after dropping the INTERVAL keyword and any precision in
                 // parentheses, so DAY(2) and DAY(4) count as the same unit.
-                var leftAsString = RemoveIntervalAndParentheses(CommonUtils.PrettyPrint(leftInterval.IntervalQualifier.Value));
-                var rightAsString = RemoveIntervalAndParentheses(CommonUtils.PrettyPrint(rightInterval.IntervalQualifier.Value));
+                var leftAsString = RemoveIntervalAndParentheses(CommonUtils.PrettyPrint(leftInterval.IntervalQualifier.Value, null));
+                var rightAsString = RemoveIntervalAndParentheses(CommonUtils.PrettyPrint(rightInterval.IntervalQualifier.Value, null));
                 if (leftAsString.Equals(rightAsString))
                 {
                     var leftSign = leftInterval.Sign.HasValue ? leftInterval.Sign.Value.Operator.Text : String.Empty;

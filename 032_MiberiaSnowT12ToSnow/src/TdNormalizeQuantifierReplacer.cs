@@ -28,7 +28,7 @@ public class TdNormalizeQuantifierReplacer : TdSingleReplaceAstDelegate<TdNormal
         // checks, so at most one warning is added.
         if (ctx.PeriodDataTypeShouldBeSplitted || node.OnOverlaps.HasValue)
         {
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.QuantifierPeriodConversion, CommentPos.Front, node.GetNodeTypeName());
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.QuantifierPeriodConversion, CommentPos.Front, NamingUtils.GetNodeTypeName(node));
         }
         else if (SelectHasExpandOnClause(ctx) || SelectHasResetWhenClause(ctx))
         {

@@ -23,7 +23,7 @@ public class TdNotSupportedStatReplacer : BaseCommentOutEwiReplacer<TdsStat, T12
 
     protected override string[] EwiArguments(TdsStat node, T12ToSnowReplacerContext ctx)
     {
-        return [node.GetNodeTypeName()];
+        return [NamingUtils.GetNodeTypeName(node)];
     }
 
     protected override IssueName IssueToApply(TdsStat node, T12ToSnowReplacerContext ctx)

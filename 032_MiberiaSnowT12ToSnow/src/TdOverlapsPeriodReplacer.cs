@@ -27,7 +27,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // The error message names the case that the helper cannot convert, and that case is
             // reported through EwiProcessor.
-            return TdPeriodOperatorsHelper.ReplaceNode(node, node.Left, node.Right, ctx, FunctionName, ErrorMessage, EwiProcessor);
+            return TdPeriodOperatorsHelper.ReplaceNode<SqlOverlapsExpression>(node, node.Left, node.Right, ctx, FunctionName, ErrorMessage, EwiProcessor);
         }
     }
 }

@@ -27,7 +27,7 @@ public class TdPIntersectReplacer
 
         // In split-period mode the helper uses the UDF name and passes the message as the EWI
         // argument for when it cannot rewrite the node.
-        return TdPeriodOperatorsHelper.ReplaceNode(
+        return TdPeriodOperatorsHelper.ReplaceNode<TdPIntersectExpr>(
             node,
             node.Left,
             node.Right,

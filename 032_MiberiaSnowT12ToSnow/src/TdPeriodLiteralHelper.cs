@@ -39,7 +39,7 @@ namespace Miberia.Snow.T12ToSnow
 
         internal static bool IsPeriodColumn(IColumnSymbol column)
         {
-            return column?.Type?.Value == SqlType.PERIOD;
+            return column?.Type?.Value == (SqlType)Miberia.T12Data.Sql.Ast.TdType.Period;
         }
 
         internal static int? GetPeriodElementPrecision(IColumnSymbol column)
@@ -111,7 +111,7 @@ namespace Miberia.Snow.T12ToSnow
                 return node.Copy(null, ctx);
             }
 
-            var payload = literal.GetLiteral(LiteralFormat.None);
+            var payload = literal.GetLiteral(LiteralFormat.Unquoted);
             if (string.IsNullOrEmpty(payload))
             {
                 return node.Copy(null, ctx);
@@ -126,7 +126,7 @@ namespace Miberia.Snow.T12ToSnow
             T12ToSnowReplacerContext ctx,
             IEwiProcessor ewiProcessor)
         {
-            var payload = node.GetLiteral(LiteralFormat.None);
+            var payload = node.GetLiteral(LiteralFormat.Unquoted);
             if (!IsPeriodParenthesisPayload(payload))
             {
                 return node;

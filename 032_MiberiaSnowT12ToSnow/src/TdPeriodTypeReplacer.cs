@@ -16,7 +16,7 @@ namespace Miberia.Snow.T12ToSnow
     {
         public override IEnumerable<SqlType> TypesToReplace
         {
-            get { yield return SqlType.Period; }
+            get { yield return (SqlType)TdType.Period; }
         }
 
         protected override SqlType GetReturnType(IType type, ToSnowContext context)
@@ -30,7 +30,7 @@ namespace Miberia.Snow.T12ToSnow
                 && (t12ToSnowContext.Parent is not TdTemporalColumn) && (t12ToSnowContext.Parent is not TdCastTargetType))
                 return SqlType.Varchar;
 
-            return SqlType.Period;
+            return (SqlType)TdType.Period;
         }
 
         protected override SqlDataTypeSize CreateTypeSize(IType type, ToSnowContext context)
@@ -59,7 +59,7 @@ namespace Miberia.Snow.T12ToSnow
 
             var vcharT = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR), size);
             
-            AddEwi(vcharT, ctx, Issue.PERIOD_DATA_TYPE_NOT_SUPPORTED);
+            AddEwi(vcharT, ctx, IssueName.WarningPeriodsHandledAsVarchar);
 
             return vcharT;
         }

@@ -52,7 +52,7 @@ namespace Miberia.Snow.T12ToSnow
         protected override SqlFunctionExpr NewNode(SqlFunctionExpr node, T12ToSnowReplacerContext ctx)
         {
             var ret = node;
-            EwiProcessor.AddEwiDecoration(ret, ctx, IssueName.SCC_23784_PERIOD_FUNCTION, CommentPos.Replace, Argument);
+            EwiProcessor.AddEwiDecoration(ret, ctx, IssueName.SCC_23784_PERIOD_FUNCTION, CommentPos.Above, Argument);
             return ret;
         }
     }

@@ -44,7 +44,7 @@ namespace Miberia.Snow.T12ToSnow
         protected override TdPeriodDiffFunctionExpr NewNode(TdPeriodDiffFunctionExpr node, T12ToSnowReplacerContext ctx)
         {
             var ret = node;
-            EwiProcessor.AddEwiDecoration(ret, ctx, IssueName.SCC_23784_PERIOD_FUNCTION, CommentPos.Replace, Argument);
+            EwiProcessor.AddEwiDecoration(ret, ctx, IssueName.SCC_23784_PERIOD_FUNCTION, CommentPos.Above, Argument);
             return ret;
         }
     }

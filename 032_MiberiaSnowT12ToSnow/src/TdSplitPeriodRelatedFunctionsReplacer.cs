@@ -41,7 +41,7 @@ namespace Miberia.Snow.T12ToSnow
             var ewiArgument = "PERIOD " + functionName + " FUNCTION";
 
             var newNode = node;
-            EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.SCC_23784_PERIOD_FUNCTION, CommentPos.Replace,
+            EwiProcessor.AddEwiDecoration(newNode, ctx, IssueName.SCC_23784_PERIOD_FUNCTION, CommentPos.Above,
                 ewiArgument);
             return newNode;
         }

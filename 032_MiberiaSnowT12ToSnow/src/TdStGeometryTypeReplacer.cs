@@ -20,7 +20,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             get
             {
-                yield return SqlType.TdStGeometry;
+                yield return (SqlType)Miberia.T12Data.Sql.Ast.TdType.STGeometry;
             }
         }
 

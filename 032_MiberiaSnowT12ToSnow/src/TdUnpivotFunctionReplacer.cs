@@ -114,13 +114,13 @@ namespace Miberia.Snow.T12ToSnow
                 if (((SqlLiteralExpr)usingNameValues.Value.UsingSpecs.First(x => x.Name.GetName() == "INCLUDE_NULLS").ExpressionList.First.GetExpr()).Literal
                     .Text.Trim('\'').Equals(YES_VALUE, StringComparison.OrdinalIgnoreCase))
                 {
-                    EwiProcessor.AddEwiDecoration(result, context, IssueName.TdUnpivotWithNullsNotSupported, CommentPos.Block, INCLUDE_NULLS);
+                    EwiProcessor.AddEwiDecoration(result, context, IssueName.TdUnpivotWithNullsNotSupported, CommentPos.Above, INCLUDE_NULLS);
                 }
             }
 
             if (semanticInformationNotFound)
             {
-                EwiProcessor.AddEwiDecoration(result, context, IssueName.AssessmentMissingSkdDependency, CommentPos.Block);
+                EwiProcessor.AddEwiDecoration(result, context, IssueName.AssessmentMissingSkdDependency, CommentPos.Above);
             }
         }
 
@@ -479,7 +479,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             SqlFromElement result = node;
 
-            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.UnsupportedFunction, CommentPos.Block,
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.UnsupportedFunction, CommentPos.Above,
                 UNPIVOT_FUNCTION);
 
             return result;

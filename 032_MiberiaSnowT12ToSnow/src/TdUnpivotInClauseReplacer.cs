@@ -58,15 +58,13 @@ namespace Miberia.Snow.T12ToSnow
                 {
                     string identifierName = LiteralEmitterUtils.RemoveQuotes(tdUnPivotInItem.AsLiteral.Value.Literal.Text);
                     var columnIdentifier = TdPivotUnpivotHelper.QuotedIdentifier(identifierName);
-                    sqlNameNodes.Add(Sql.PivotInItem(
-                        columnIdentifier.ToNameExpr(),
-                        asClause: null));
+                    sqlNameNodes.Add(Sql.PivotInItem(columnIdentifier.ToNameExpr()));
                     continue;
                 }
 
                 // Without an AS literal only the first column is kept, and any further columns in
                 // the list are discarded.
-                sqlNameNodes.Add(Td.UnpivotInItem(unpivoted, tdUnPivotInAsLiteral: null));
+                sqlNameNodes.Add(Td.UnpivotInItem(unpivoted));
             }
 
             var itemsSequence = Sequence.Create<ISqlPivotInItem, SqlComma>(sqlNameNodes);

@@ -77,7 +77,6 @@ public class TdUnpivotTableReferenceReplacer : TdSingleReplaceAstDelegate<SqlPiv
         SqlType.Decimal,
         SqlType.Number,
         SqlType.Numeric,
-        SqlType.Fixed,
     };
 
     /// <summary>
@@ -92,7 +91,6 @@ public class TdUnpivotTableReferenceReplacer : TdSingleReplaceAstDelegate<SqlPiv
         SqlType.Real,
         SqlType.Double,
         SqlType.DoublePrecision,
-        SqlType.BinaryDouble,
     };
 
     private static readonly HashSet<SqlType> CharacterTypes = new HashSet<SqlType>
@@ -105,7 +103,6 @@ public class TdUnpivotTableReferenceReplacer : TdSingleReplaceAstDelegate<SqlPiv
         SqlType.NChar,
         SqlType.NVarchar,
         SqlType.NCharVarying,
-        SqlType.NationalChar,
         SqlType.NationalCharacter,
         SqlType.String,
         SqlType.LongVarchar,
@@ -115,13 +112,12 @@ public class TdUnpivotTableReferenceReplacer : TdSingleReplaceAstDelegate<SqlPiv
     {
         SqlType.Timestamp,
         SqlType.Timestampntz,
-        SqlType.TimestampWithoutTimeZone,
+        SqlType.Timestamp_NTZ,
     };
 
     private static readonly HashSet<SqlType> TimestampTzTypes = new HashSet<SqlType>
     {
         SqlType.Timestamptz,
-        SqlType.TimestampWithTimeZone,
     };
 
     /// <summary>Integral digits of the integer types; their scale is always zero.</summary>

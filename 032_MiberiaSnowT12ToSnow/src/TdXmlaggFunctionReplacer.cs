@@ -79,27 +79,16 @@ namespace Miberia.Snow.T12ToSnow
             // other post-argument leaves LISTAGG unordered.
             if (postArguments?.First is SqlOrderBy orderBy)
             {
-                var listaggOrderWithinGroup = Sql.WithinGroup(
-                    hasOrderByClause: true,
-                    hasDescending: true,
-                    orderByClause: orderBy);
+                var listaggOrderWithinGroup = Sql.WithinGroup(within: true, group: true, orderBy: orderBy);
 
                 return Sql.ListaggFunction(
-                    column: columnExpr,
-                    distinct: null,
-                    hasAllOption: true,
-                    delimiter: separatorExpr,
-                    overflowClause: null,
-                    withinGroup: listaggOrderWithinGroup);
+                    columnExpr,
+                    comma: true,
+                    listaggSeparator: separatorExpr,
+                    withinGroupSpecification: listaggOrderWithinGroup);
             }
 
-            return Sql.ListaggFunction(
-                 column: columnExpr,
-                 distinct: null,
-                 hasAllOption: true,
-                 delimiter: separatorExpr,
-                 overflowClause: null,
-                 withinGroup: null);
+            return Sql.ListaggFunction(columnExpr, comma: true, listaggSeparator: separatorExpr);
         }
 
         private SqlExpr ExtractConcatExpression(SqlConcatenation concat)

@@ -19,10 +19,11 @@ namespace Miberia.Snow.T12ToPython
     {
         /// <summary>
         /// A Python None literal stands in for the default value, carrying over the comments that
-        /// were on the replaced node.
+        /// were on the replaced node (a literal of its own: comments put on the shared PyLiteral.None
+        /// would print before every None of the run).
         /// </summary>
         protected override ICompound CreateDefaultPlaceholderNode(Dictionary<CommentPos, List<IComment>> comments)
-            => PyEmit.Instance.SimpleLiteralExpr(PyLiteral.None).AddOriginalComments(comments);
+            => PyEmit.Instance.SimpleLiteralExpr(PyEmit.Instance.Literal(LiteralValue.None)).AddOriginalComments(comments);
 
         /// <summary>
         /// The check is made against the functional-equivalent table kept for Python conversion.

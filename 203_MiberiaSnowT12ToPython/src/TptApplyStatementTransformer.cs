@@ -296,6 +296,7 @@ namespace Miberia.Snow.T12ToPython
             t2snowCtx.CustomDatabaseName = ctx.T12ToSnowReplacerContext.CustomDatabaseName;
             t2snowCtx.CustomSchemaName = ctx.T12ToSnowReplacerContext.CustomSchemaName;
             t2snowCtx.ItemInstance = ctx.ItemInstance;
+            t2snowCtx.CurrentItem = ctx.CurrentItem;
             t2snowCtx.ParentFileName = ctx.ParentFileName;
             t2snowCtx.SymbolResolver = ctx.T12ToSnowReplacerContext.SymbolResolver;
             t2snowCtx.TransformationVisitors = ctx.T12ToSnowReplacerContext.TransformationVisitors;

@@ -102,9 +102,6 @@ namespace Miberia.Snow.T12ToPython
             // The names are stored on the context for the whole unit before children run, so
             // drop-table handling in children can consult them; duplicates are kept, not removed.
             ctx.DropTablesNamesToComment = GetTablesNamesToComment(node);
-            // For TPT, statements target the program slot itself, so job definitions sit at module
-            // level while main only instantiates jobs and runs their steps.
-            SetTargetForTpt(node, ctx, programSlot, mainBodyStats);
 
             // On build starting, it appends quit_application after the last statement unless it is already there
             funcMain.OnBuildStarted = (BaseBuilder build) =>
@@ -133,6 +130,10 @@ namespace Miberia.Snow.T12ToPython
                 }
             };
             InsertSourceStatements(programSlot, funcMain, builderFuncList);
+            // For TPT, statements target the program slot itself, so job definitions sit at module
+            // level while main only instantiates jobs and runs their steps. They are handed on after
+            // the imports and con are in the slot: a job class is inserted at its place among them.
+            SetTargetForTpt(node, ctx, programSlot, mainBodyStats);
             CollectInformation(node, ctx, programSlot);
         }
 
@@ -310,8 +311,8 @@ namespace Miberia.Snow.T12ToPython
         {
             var comments = CreateCommentsForHelpersVersion();
             // The version comment goes to index 0 so it stays above anything already placed in the
-            // program slot, such as TPT statements targeted there earlier; everything after it is
-            // appended in order: imports, con, main, label functions, then the __main__ guard.
+            // program slot; everything after it is appended in order: imports, con, main, label
+            // functions, then the __main__ guard.
             sourceStatements.Insert(0, comments);
             var modules = CreateModules();
             var con = CreateCon();

@@ -39,6 +39,7 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "recent_orders.sql"), "SEL TOP 10 id, created (FORMAT 'YYYYMMDD') AS d FROM orders;\n");
         File.WriteAllText(Path.Combine(input, "order_days.sql"), "SELECT id, CAST(CURRENT_DATE AS FORMAT 'MMMBDD,BYYYY') AS d FROM orders;\n");
         File.WriteAllText(Path.Combine(input, "order_years.sql"), "SELECT id, SUBSTR(CURRENT_DATE (FORMAT 'YYYYMMDD'), 1, 4) AS y FROM orders;\n");
+        File.WriteAllText(Path.Combine(input, "name_list.sql"), "SELECT XMLAGG(TRIM(name) || ',') (VARCHAR(1000)) FROM customers;\n");
         File.WriteAllText(Path.Combine(input, "check_order.sql"), "REPLACE PROCEDURE check_order(IN p_id INTEGER)\nBEGIN\n  ABORT 'order missing' FROM orders WHERE orders.id = p_id;\nEND;\n");
         File.WriteAllText(Path.Combine(input, "load.bteq"), ".LOGON tdpid/user,pwd;\nSELECT name FROM customers;\n.IF ERRORCODE <> 0 THEN .GOTO FAILED;\n.QUIT 0;\n.LABEL FAILED\n.QUIT 8;\n.LOGOFF;\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id integer,, name varchar(10);\n");
@@ -52,7 +53,8 @@ public sealed class TeradataConversionTests : IDisposable
 
         // Tables become CREATE OR REPLACE with the converter's tag; the non-unique PRIMARY INDEX and MULTISET are dropped.
         Assert.Contains("CREATE OR REPLACE TABLE customers(id INTEGER, name VARCHAR(100)) COMMENT = '{ \"origin\": \"sf_sc\"", Converted(output, "customers.sql"));
-        Assert.Contains("CREATE VIEW customer_names AS SELECT c.name FROM customers c WHERE c.id > 1;", Converted(output, "customer_names.sql"));
+        Assert.Contains("CREATE OR REPLACE VIEW customer_names COMMENT = '{ \"origin\": \"sf_sc\"", Converted(output, "customer_names.sql"));
+        Assert.Contains("}}' AS SELECT c.name FROM customers c WHERE c.id > 1;", Converted(output, "customer_names.sql"));
         // The macro becomes a Snowflake Scripting procedure that returns its SELECT as a table.
         var macro = Converted(output, "names_macro.sql");
         Assert.StartsWith("CREATE OR REPLACE PROCEDURE names_macro() RETURNS TABLE() LANGUAGE SQL COMMENT = ", macro);
@@ -82,6 +84,8 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("SELECT id, TO_CHAR(CURRENT_DATE(), 'Mon DD, YYYY') AS d FROM orders;", Converted(output, "order_days.sql"));
         // A FORMAT cast inside a call's argument is converted too (the call's arguments are walked).
         Assert.Contains("SELECT id, SUBSTR(TO_CHAR(CURRENT_DATE(), 'YYYYMMDD'), 1, 4) AS y FROM orders;", Converted(output, "order_years.sql"));
+        // XMLAGG becomes LISTAGG with its concatenation's last operand as the separator (an empty result is NULL).
+        Assert.Contains("NULLIF(LISTAGG(TRIM(name), ','), '')", Converted(output, "name_list.sql"));
         // The BTEQ script is taken as a script file (TeradataFileDefinition) and parsed into its dot commands.
         var elements = Report(output, "Elements.*.csv");
         Assert.Contains(elements, line => line.Contains("/load.bteq,BTEQ,LOGON,") && line.Contains(",BTEQ,1,"));
@@ -120,6 +124,7 @@ public sealed class TeradataConversionTests : IDisposable
         var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
         var output = Path.Combine(root, "out");
         File.WriteAllText(Path.Combine(input, "load.bteq"), "SELECT name FROM customers;\n.IF ERRORCODE <> 0 THEN .GOTO FAILED;\n.QUIT 0;\n.LABEL FAILED\n.QUIT 8;\n.REMARK 'done';\n");
+        File.WriteAllText(Path.Combine(input, "load_orders.tpt"), "DEFINE JOB load_orders\n(\n  DEFINE OPERATOR load_op TYPE LOAD SCHEMA * ATTRIBUTES (VARCHAR TargetTable = 'orders');\n  STEP s1\n  (\n    APPLY ('INSERT INTO orders (id) VALUES (:id);') TO OPERATOR (load_op);\n  );\n);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         Assert.True(engine.ActivateCodeProcessor(SourceDialect.Teradata).Ok);
@@ -135,5 +140,8 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("def FAILED() : snowconvert.helpers.quit_application(8)", script);
         // .REMARK prints its text through the helpers' remark, as a raw long string.
         Assert.Contains("snowconvert.helpers.remark(r\"\"\"done\"\"\")", script);
+        // A TPT job becomes a class beside main, its step a method that runs the APPLY's SQL; main instantiates it and calls the step.
+        var job = string.Join(" ", Converted(output, "load_orders_TPT.py").Split((char[]?)null, StringSplitOptions.RemoveEmptyEntries));
+        Assert.All(new[] { "class load_orders :", "def s1(self) :", "exec(f \"\"\"INSERT INTO orders(id) VALUES(:id)\"\"\")", "_load_orders = load_orders()", "_load_orders.s1()" }, part => Assert.Contains(part, job));
     }
 }

@@ -14,7 +14,7 @@ public class TdEncodingArtifactPreProcess : BaseSearchAstDelegate<TdsStat, T12Pr
 {
     private static readonly CommentPos[] AllPositions =
     {
-        CommentPos.BeforeLine, CommentPos.InsideLine, CommentPos.AfterLine, CommentPos.Block
+        CommentPos.BeforeLine, CommentPos.InsideLine, CommentPos.AfterLine, CommentPos.Above
     };
 
     /// <summary>
