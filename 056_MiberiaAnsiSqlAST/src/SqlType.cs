@@ -64,6 +64,13 @@ public enum SqlType {
 	// ordinals (TSqlType.Money, Sql_variant); Money (1012) and VARIANT (618) are other dialects' kinds.
 	MoneyType = 799, VariantType = 913,
 	// A routine the resolver reports as a procedure (211 PgPerformQueryToCallReplacer), at Keyword.Procedure's ordinal.
-	Procedure = 437
+	Procedure = 437,
+	// The kinds the Iceberg column converter (125 SfIcebergColumnTypeConverter) sizes or rejects: no keyword ordinal,
+	// numbered on from 1032; the same-named SqlTypeAlias members have the same numbers.
+	N_NATIONAL_TEXT_MAX = 1032, DATETIMEOFFSET_TYPENM = 1033, DATETIME2NTZ = 1034, DATETIME2NTZ9 = 1035,
+	DATETIMENTZ = 1036, DATETIMENTZ9 = 1037, DATETIME2NTZ_TYPENM = 1038, DATETIME2NTZ9_TYPENM = 1039,
+	DATETIMENTZ_TYPENM = 1040, DATETIMENTZ9_TYPENM = 1041, TIMEWTZ = 1042, TIMEWTZ_TYPENM = 1043, TIME9NTZ = 1044,
+	TIME9NTZ_TYPENM = 1045, TIME7NTZ = 1046, TIME7NTZ_TYPENM = 1047, NUMBER_TYPENM = 1048,
+	TIMESTAMP_LTZ_TYPENM = 1049, TIMESTAMP_NTZ_TYPENM = 1050
 }
 } // namespace Miberia.AnsiSql.AST

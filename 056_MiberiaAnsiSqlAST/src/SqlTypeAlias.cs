@@ -43,6 +43,14 @@ public enum SqlTypeAlias {
 	LowerNumericLiteral = Decfloat,
 	// TEXT and XML at their keyword ordinals (Keyword.Text, Keyword.Xml), printed so: the T-SQL converter (099) maps
 	// NTEXT/TEXT to TEXT and keeps XML.
-	Text = 556, Xml = 637
+	Text = 556, Xml = 637,
+	// The Iceberg column converter's alias substitutions (125 SfIcebergColumnTypeConverter): its sources at the numbers
+	// of the same-named SqlType members (DATETIME2NTZ6, DATETIMENTZ6, TIMEWTZ9 and TIMEWTZ6 have none), its targets
+	// at the keyword of the Snowflake type they name (TIMESTAMP_NTZ, precision 9 by default; no keyword spells
+	// TIMESTAMP_TZ(6), so TIMESTAMP_TZ6 prints TIMESTAMPTZ). No member is named as a type is spelled (DATETIME2 ...):
+	// 144 reads a bracketed T-SQL type as an ANSI alias when one of that name stands here.
+	DATETIME2NTZ = 1034, DATETIME2NTZ9 = 1035, DATETIMENTZ = 1036, DATETIMENTZ9 = 1037, TIMEWTZ = 1042,
+	DATETIME2NTZ6 = 1051, DATETIMENTZ6 = 1052, TIMEWTZ9 = 1053, TIMEWTZ6 = 1054,
+	TIMESTAMP_NTZ9 = Timestamp_Ntz, TIMESTAMP_TZ6 = Timestamptz
 }
 } // namespace Miberia.AnsiSql.AST

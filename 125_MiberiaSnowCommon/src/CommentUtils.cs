@@ -117,6 +117,10 @@ namespace Miberia.Snow.Common
 			IDecorable decorationInstance = null)
 			where T : class, IAst
 		{
+			// The comments at a position of a node (none when it has none) that no list given holds yet.
+			static IEnumerable<IComment> NewCommentsAt(IAst at, CommentPos position, params List<IComment>[] held)
+				=> (Natives.GetCommentsAtPosition(at, position) ?? new List<IComment>()).Where(c => !held.Any(list => list.Contains(c)));
+
 			Dictionary<CommentPos, List<IComment>> dictionary = null;
 			if (behavior == EmbeddedCommentsBehavior.LastToPrevious)
 			{
@@ -125,7 +129,7 @@ namespace Miberia.Snow.Common
 				var trailing = new List<IComment>();
 				foreach (var position in new[] { CommentPos.Above, CommentPos.Left, CommentPos.Right })
 				{
-					trailing.AddRange((Natives.GetCommentsAtPosition(node, position) ?? new List<IComment>()).Where(c => !trailing.Contains(c)));
+					trailing.AddRange(NewCommentsAt(node, position, trailing));
 				}
 				var below = Natives.GetCommentsAtPosition(node, CommentPos.Below) ?? new List<IComment>();
 				return trailing.Count == 0 && below.Count == 0 ? null : new()
@@ -147,7 +151,7 @@ namespace Miberia.Snow.Common
 				// The first token's own comments (a function's name, a record type's TYPE keyword) go above too.
 				foreach (var position in new[] { CommentPos.Above, CommentPos.Left })
 				{
-					aboveComments.AddRange((Natives.GetCommentsAtPosition(firstChild, position) ?? new List<IComment>()).Where(c => !aboveComments.Contains(c)));
+					aboveComments.AddRange(NewCommentsAt(firstChild, position, aboveComments));
 				}
 			}
 
@@ -158,7 +162,7 @@ namespace Miberia.Snow.Common
 				{
 					foreach (var position in new[] { CommentPos.Above, CommentPos.Left })
 					{
-						innerComments.AddRange((Natives.GetCommentsAtPosition(child, position) ?? new List<IComment>()).Where(c => !innerComments.Contains(c) && !aboveComments.Contains(c)));
+						innerComments.AddRange(NewCommentsAt(child, position, innerComments, aboveComments));
 					}
 				}
 			}
@@ -190,8 +194,8 @@ namespace Miberia.Snow.Common
 			var belowComments = new List<IComment>();
 			if (behavior == EmbeddedCommentsBehavior.PreserveAndEmitAllComments)
 			{
-				rightComments.AddRange((Natives.GetCommentsAtPosition(node, CommentPos.Right) ?? new List<IComment>()).Where(c => !aboveComments.Contains(c) && !innerComments.Contains(c)));
-				belowComments.AddRange((Natives.GetCommentsAtPosition(node, CommentPos.Below) ?? new List<IComment>()).Where(c => !aboveComments.Contains(c) && !innerComments.Contains(c) && !rightComments.Contains(c)));
+				rightComments.AddRange(NewCommentsAt(node, CommentPos.Right, aboveComments, innerComments));
+				belowComments.AddRange(NewCommentsAt(node, CommentPos.Below, aboveComments, innerComments, rightComments));
 			}
 
 			if (aboveComments.Any() || innerComments.Any() || outsideComments.Any() || rightComments.Any() || belowComments.Any()

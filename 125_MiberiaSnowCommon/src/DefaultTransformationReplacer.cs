@@ -4,6 +4,7 @@ using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.SnowFlake.Sql.Ast;
+using Miberia.Snow.Common.Utils;
 
 namespace Miberia.Snow.Common
 {
@@ -45,8 +46,7 @@ namespace Miberia.Snow.Common
             // Nodes already in the target dialect are left alone; only source-dialect compounds
             // get the default transformation. A statement that did not parse (an error node, or a
             // script statement around one) is ParsingErrorHandlerReplacer's: it is no missing element.
-            return node is not ISfCompound && !node.IsError
-                && !(node is global::SnowFlake.Common.Script.Ast.IScriptStatWithTermination statement && statement.GetStat() is { IsError: true });
+            return node is not ISfCompound && !node.DidNotParse();
         }
 
         protected override void EnterNode(Compound node, ToSnowContext ctx)

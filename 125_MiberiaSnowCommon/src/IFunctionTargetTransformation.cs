@@ -45,5 +45,10 @@ namespace Miberia.Snow.Common
 		ScalarToTableUdf = 11,
 		// The T-SQL converter (099): a function whose callers' whole assignments become CALL statements.
 		TargetedByCallStatement = 12,
+		// The Oracle converter (186 OraCreateFunctionReplacer): an inline tabular scalar function, a lifted scalar SQL
+		// function, a UDF wrapped by a Snowflake Scripting procedure (no producer in the tree sets them yet).
+		InlineTabularScalar = 13,
+		LiftScalar = 14,
+		SpWrapUdf = 15,
 	}
 }

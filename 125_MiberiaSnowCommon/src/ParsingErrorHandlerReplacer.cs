@@ -143,11 +143,8 @@ public class ParsingErrorHandlerReplacer : SingleReplaceAstDelegate<Compound, Co
     {
         // Only elements directly under a script unit count as unrecognized; a failed statement
         // that is itself a top-level object is instead handled as a code unit.
-        if (ctx.Parent is IScriptUnit &&
-            (node.IsError ||
-            (node is IScriptStatWithTermination statement &&
-              statement.GetStat().IsError &&
-              statement.GetStat() is not ISqlTopLevelObject)))
+        if (ctx.Parent is IScriptUnit && node.DidNotParse() &&
+            (node.IsError || ((IScriptStatWithTermination)node).GetStat() is not ISqlTopLevelObject))
         {
             return true;
         }

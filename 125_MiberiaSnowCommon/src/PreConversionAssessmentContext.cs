@@ -138,6 +138,11 @@ public class PreConversionAssessmentContext : ScopeAwareContext
     /// objects.</summary>
     public bool IsMineableObjectScope { get; set; }
 
+    /// <summary>The mined object is an always-bound helper (its predicates are the shape of its invocation, not
+    /// selectivity about a data table): the constant-predicate collector records none of them. No visitor in the
+    /// tree recognizes such helpers yet, so it stays false.</summary>
+    public bool IsAlwaysBoundInvocationShape { get; set; }
+
     public bool IsStatefulPackage { get; set; }
     public bool HasBuiltInPackages { get; set; }
 

@@ -35,7 +35,7 @@ public sealed class TestbedMiningTests : IDisposable
             "CREATE TABLE orders (id integer PRIMARY KEY, customer_id integer, total numeric(10,2));\n");
         File.WriteAllText(Path.Combine(input, "set_tier.sql"),
             "CREATE OR REPLACE PROCEDURE set_tier(p_limit integer) LANGUAGE plpgsql AS $$\nBEGIN\n" +
-            "  IF p_limit > 100 THEN\n    UPDATE customers SET tier = 2;\n  ELSE\n    UPDATE customers SET tier = 1;\n  END IF;\nEND;\n$$;\n");
+            "  IF p_limit > 100 THEN\n    UPDATE customers SET tier = 2 WHERE name = 'M';\n  ELSE\n    UPDATE customers SET tier = 1 WHERE COALESCE(name, 'none') = 'none';\n  END IF;\nEND;\n$$;\n");
 
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -47,6 +47,12 @@ public sealed class TestbedMiningTests : IDisposable
         var customers = File.ReadAllText(Directory.GetFiles(artifacts, "customers.testbed.json", SearchOption.AllDirectories).Single());
         Assert.Contains("\"object_type\": \"TABLE\"", customers);
         Assert.Contains("\"primary_key\": true", customers);
+        var setTier = File.ReadAllText(Directory.GetFiles(artifacts, "set_tier.testbed.json", SearchOption.AllDirectories).Single());
+        var predicates = System.Text.Json.JsonDocument.Parse(setTier).RootElement.GetProperty("predicates").EnumerateArray()
+            .Select(p => $"{p.GetProperty("column")} {p.GetProperty("operator")} {string.Join(", ", p.GetProperty("values").EnumerateArray())}");
+        // A column compared with a literal is a constant predicate; compared through COALESCE with its default, a NULL test.
+        Assert.Contains("name = 'M'", predicates);
+        Assert.Contains("name IS NULL ", predicates);
 
         // What `scai testbed init` and `scai testbed inspect-branches` run, on the registry the conversion wrote.
         var services = new ServiceCollection().AddSingleton<ITestbedArtifactReader, TestbedArtifactReader>()
@@ -60,8 +66,8 @@ public sealed class TestbedMiningTests : IDisposable
         var branches = await services.GetRequiredService<BranchInspector>().InspectWorkloadAsync(workspace);
         Assert.True(branches.Ok, branches.Error?.Message);
         var procedure = Assert.Single(branches.Data.Objects);
-        // Both arms of the IF on the parameter, each with its satisfying and negating view.
-        Assert.Equal(["ELSE", "IF"], procedure.Branches.Select(branch => branch.ConstructKind).Distinct().Order());
+        // Both arms of the IF on the parameter, each with its satisfying and negating view, and the UPDATEs' WHERE filters.
+        Assert.Equal(["ELSE", "IF", "WHERE_FILTER"], procedure.Branches.Select(branch => branch.ConstructKind).Distinct().Order());
         Assert.Contains(procedure.Branches, branch => branch.ConstructKind == "IF" && branch.PredicateText == "p_limit > 100");
     }
 }

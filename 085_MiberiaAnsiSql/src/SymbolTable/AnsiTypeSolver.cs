@@ -333,13 +333,13 @@ public class AnsiTypeSolver
 
     protected virtual SqlSymbolType GetLiteralExprType(SqlLiteralExpr expr, Func<ISymbolKey, ISymbol> getSymbol, LazySymbolSolverRecursionContext recursionContext)
     {
-        // DATETIME literals are typed as String, the same as quoted strings.
+        // DATETIME literals are typed as String, the same as quoted strings (the ANSI parser's are NlString).
         return expr.Literal.Kind switch
         {
             LiteralKind.Bool or LiteralKind.Boolean => SqlPredefinedTypes.Boolean,
             LiteralKind.character => SqlPredefinedTypes.String,
             LiteralKind.Decimal => SqlPredefinedTypes.ExactNumeric,
-            LiteralKind.String or LiteralKind.DateTime => SqlPredefinedTypes.String,
+            LiteralKind.String or LiteralKind.NlString or LiteralKind.DateTime => SqlPredefinedTypes.String,
             LiteralKind.Real => SqlPredefinedTypes.AproxNumeric,
             _ => null,
         };

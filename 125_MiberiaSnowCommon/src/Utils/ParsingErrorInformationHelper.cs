@@ -21,6 +21,13 @@ public static class ParsingErrorInformationHelper
         RegexOptions.Compiled);
     public const string UnavailableInformationPlaceholder = "/*unavailable info*/";
 
+    /// <summary>
+    /// Whether a statement did not parse: the node is an error node, or a script statement around one.
+    /// </summary>
+    public static bool DidNotParse(this IAst node)
+        => node.IsError || node is global::SnowFlake.Common.Script.Ast.IScriptStatWithTermination statement
+            && statement.GetStat() is { IsError: true };
+
     public static bool IsDynamicSqlBranchParseError(ICompound errorNode, ToSnowContext context)
     {
         // True only when the context was analysed for dynamic SQL and no error recorded on the

@@ -12,7 +12,7 @@ namespace Miberia.Snow.Common.Utils;
 [Export(typeof(ISfColumnTypeConverter))]
 public class SfIcebergColumnTypeConverter : ISfColumnTypeConverter
 {
-    public SfTableType TargetTableType => SfTableType.Iceberg;
+    public SfTableType TargetTableType => SfTableType.SnowflakeIceberg;
     /// <summary>
     /// Order matters: a restricted size replaces any given size, then sizes are dropped for types
     /// that allow none, and a default is filled in only when no size was given. A type in none of
@@ -36,19 +36,16 @@ public class SfIcebergColumnTypeConverter : ISfColumnTypeConverter
     public HashSet<SqlType> UnsupportedTypes { get; } = [
         SqlType.UNIQUEIDENTIFIER,
         SqlType.N_NATIONAL_TEXT_MAX,
-        SqlType.SYSNAME,
+        SqlType.SysName,
     ];
 
     /// <summary>
     /// Maps datetime aliases to timestamp aliases. Time-with-zone aliases become TIMESTAMP_TZ6 and
-    /// all others become precision 9.
+    /// all others become precision 9. (SMALLDATETIME, DATETIME2, DATETIME and DATETIMEOFFSET are not keys: no alias
+    /// of theirs stands in 056, where such a name would be how a bracketed T-SQL type is read.)
     /// </summary>
     public Dictionary<SqlTypeAlias, SqlTypeAlias> TypeAliasMappings { get; } = new Dictionary<SqlTypeAlias, SqlTypeAlias>
         {
-            { SqlTypeAlias.SMALLDATETIME, SqlTypeAlias.DATETIME_NTZ9 },
-            { SqlTypeAlias.DATETIME2, SqlTypeAlias.DATETIME_NTZ9 },
-            { SqlTypeAlias.DATETIME, SqlTypeAlias.DATETIME_NTZ9 },
-            { SqlTypeAlias.DATETIMEOFFSET, SqlTypeAlias.TIMESTAMP_TZ9 },
             { SqlTypeAlias.DATETIME2NTZ, SqlTypeAlias.TIMESTAMP_NTZ9 },
             { SqlTypeAlias.DATETIME2NTZ9, SqlTypeAlias.TIMESTAMP_NTZ9 },
             { SqlTypeAlias.DATETIMENTZ, SqlTypeAlias.TIMESTAMP_NTZ9 },
@@ -95,7 +92,7 @@ public class SfIcebergColumnTypeConverter : ISfColumnTypeConverter
         { SqlType.TIME9NTZ_TYPENM, TimeSize },
         { SqlType.TIME7NTZ, TimeSize },
         { SqlType.TIME7NTZ_TYPENM, TimeSize },
-        { SqlType.TIME, TimeSize },
+        { SqlType.Time, TimeSize },
     };
 
     /// <summary>
@@ -104,14 +101,14 @@ public class SfIcebergColumnTypeConverter : ISfColumnTypeConverter
     /// </summary>
     private static readonly Dictionary<SqlType, SqlDataTypeSize> TypesWithSizeRequired = new()
     {
-        { SqlType.NUMERIC, DefaultNumberSize },
-        { SqlType.DECIMAL, DefaultNumberSize },
-        { SqlType.NCHAR, DefaultNumberSize },
-        { SqlType.NVARCHAR, DefaultNumberSize },
-        { SqlType.NUMBER, DefaultNumberSize },
+        { SqlType.Numeric, DefaultNumberSize },
+        { SqlType.Decimal, DefaultNumberSize },
+        { SqlType.NChar, DefaultNumberSize },
+        { SqlType.NVarchar, DefaultNumberSize },
+        { SqlType.Number, DefaultNumberSize },
         { SqlType.NUMBER_TYPENM, DefaultNumberSize },
-        { SqlType.TIMESTAMP_NTZ, DefaultNumberSize },
-        { SqlType.TIMESTAMP_LTZ, DefaultNumberSize },
+        { SqlType.Timestamp_NTZ, DefaultNumberSize },
+        { SqlType.Timestamp_LTZ, DefaultNumberSize },
         { SqlType.TIMESTAMP_LTZ_TYPENM, DefaultNumberSize },
         { SqlType.TIMESTAMP_NTZ_TYPENM, DefaultNumberSize },
     };

@@ -4,6 +4,7 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Assessment.AssessmentMode;
 using Miberia.Snow.Common;
+using Miberia.Snow.Common.Utils;
 using Miberia.SnowFlake.Sql.Ast;
 using SnowFlake.Common.Script.Ast;
 
@@ -40,9 +41,9 @@ public class SqlStatWithTerminationReplacer
     protected override bool IsApplicable(IScriptStatWithTermination node, ToSnowContext context)
     {
         // Out-of-scope units are left to the script termination rule so both rules never rewrite
-        // the same node; a statement node that did not parse (no statement in it) is left to
-        // ParsingErrorHandlerReplacer, which claims error nodes.
-        return !node.IsError && node.GetStat() is not ISqlOutOfScopeTopLevelCodeUnit;
+        // the same node; a statement that did not parse (an error node, or one around an error node) is
+        // left to ParsingErrorHandlerReplacer, which claims error nodes.
+        return !node.DidNotParse() && node.GetStat() is not ISqlOutOfScopeTopLevelCodeUnit;
     }
 
     /// <inheritdoc/>

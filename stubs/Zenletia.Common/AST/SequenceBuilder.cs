@@ -13,6 +13,7 @@ public interface ISequenceBuilder<T> : IBuilderSlot
     void RemoveAt(int index);
     void AddRange(IEnumerable<T> items);
     void AddWithBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : T;
+    void InsertWithBuilder<TNode>(int index, IAstBuilder<TNode> builder) where TNode : T;
     TBuilder AddWithFactory<TNode, TBuilder>(IBuilderFactory<TNode, TBuilder> factory)
         where TNode : T
         where TBuilder : BaseBuilder, IAstBuilder<TNode>;
@@ -90,6 +91,15 @@ public class SequenceBuilder<T> : BaseBuilder<Sequence<T>>, ISequenceBuilder<T>,
         if (builder is BaseBuilder item)
             item.OwnerBuilder ??= this;
         entries.Add(builder);
+        SetModified();
+    }
+
+    /// <summary>Inserts at <paramref name="index"/> an item that <paramref name="builder"/> makes when this sequence is built.</summary>
+    public void InsertWithBuilder<TNode>(int index, IAstBuilder<TNode> builder) where TNode : T
+    {
+        if (builder is BaseBuilder item)
+            item.OwnerBuilder ??= this;
+        entries.Insert(index, builder);
         SetModified();
     }
 
@@ -182,6 +192,12 @@ public class SequenceBuilder<T, TSeparator> : BaseBuilder<Sequence<T, TSeparator
     public void AddWithBuilder<TNode>(IAstBuilder<TNode> builder) where TNode : T
     {
         items.AddWithBuilder(builder);
+        SetModified();
+    }
+
+    public void InsertWithBuilder<TNode>(int index, IAstBuilder<TNode> builder) where TNode : T
+    {
+        items.InsertWithBuilder(index, builder);
         SetModified();
     }
 

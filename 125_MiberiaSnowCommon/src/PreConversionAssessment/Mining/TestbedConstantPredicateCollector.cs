@@ -1,4 +1,5 @@
 using System.ComponentModel.Composition;
+using System.Linq;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
@@ -134,7 +135,37 @@ public class TestbedConstantPredicateCollector : TestbedValuePredicateCollectorB
 
         AddClassifiedConstantPredicate(
             ctx, column, operatorText,
-            new MiningParameter<string>(MiningResolution.RenderPredicateValue(value, ctx)),
-            new MiningParameter<SqlExpr>(value), subject);
+            [MiningResolution.RenderPredicateValue(value, ctx)],
+            [value], subject);
+    }
+
+    /// <summary>
+    /// <c>COALESCE(col, 'X') = 'X'</c>: the value is the coalescing call's own literal default, the field's stand-in
+    /// for NULL, so the comparison tests the column for NULL, not for a data value: recorded as <c>col IS NULL</c>
+    /// (<c>IS NOT NULL</c> for a not-equal comparison). False for any other comparison.
+    /// </summary>
+    private bool TryEmitDefaultNullRelation(PreConversionAssessmentContext ctx, SqlComparisonOperation node)
+    {
+        string? family = CardinalityComparison.Normalize(node.Operator);
+        if (family is not (CardinalityComparison.Equal or CardinalityComparison.NotEqual)) return false;
+
+        foreach (var (defaulted, value) in new[] { (node.Left, node.Right), (node.Right, node.Left) })
+        {
+            if ((defaulted as IPredicateOperand)?.GetInnerOperand() is not IArgumentListOperand { IsNullCoalescing: true } call
+                || value == null || !LiteralReduction.ReducesToLiteral(value))
+                continue;
+            IColumnSymbol? column = MiningResolution.ResolveDefaultedColumnOperand(defaulted, ctx.SymbolResolver);
+            if (column == null) continue;
+
+            string printed = MiningResolution.RenderPredicateValue(value, ctx);
+            bool isDefault = call.GetListArguments().Skip(1).OfType<SqlExpr>()
+                .Any(fallback => MiningResolution.RenderPredicateValue(fallback, ctx) == printed);
+            if (!isDefault) continue;
+
+            AddClassifiedConstantPredicate(
+                ctx, column, family == CardinalityComparison.Equal ? "IS NULL" : "IS NOT NULL", [], [], defaulted);
+            return true;
+        }
+        return false;
     }
 }
