@@ -71,7 +71,7 @@ public class TdDbcIndicesVPrimaryIndexForReplacer : TdSingleReplaceAstDelegate<S
         }
 
         var statement = node.CommentOutSqlNodeWithEwiAsQuery(node, ctx, IssueName.DbcIndicesVPrimaryIndexTable, string.Empty);
-        var result = Sf.Stat(statement, isFreeSql: false);
+        var result = Sf.Stat(statement);
         // The commented-out statement can raise nothing, so continue-handler analysis treats it as
         // inert and already accounted for.
         TdDecorations.SetContinueHandlerCoverageKind(result, ctx.ItemInstance, ContinueHandlerCoverageKind.Inert);
@@ -137,16 +137,16 @@ public class TdDbcIndicesVPrimaryIndexForReplacer : TdSingleReplaceAstDelegate<S
     {
         foreach (var compound in assignment.DescendentCompounds())
         {
-            if (compound is not SqlLiteralExpr { Literal: { Kind: LiteralKind.StringLiteral
-                                                                       or LiteralKind.QuotedStringLiteral
-                                                                       or LiteralKind.NCharLiteral } } literal)
+            if (compound is not SqlLiteralExpr { Literal: { Kind: Miberia.AnsiSql.AST.LiteralKind.String
+                                                                       or Miberia.AnsiSql.AST.LiteralKind.NlString
+                                                                       or Miberia.AnsiSql.AST.LiteralKind.NLiteral } } literal)
             {
                 continue;
             }
 
             // Compared against the literal's source text, case-insensitively. For example,
             // 'primary index (' matches.
-            if (literal.GetLiteral(LiteralFormat.Source).Contains(
+            if (literal.GetLiteral(LiteralFormat.Raw).Contains(
                     PrimaryIndexText,
                     StringComparison.OrdinalIgnoreCase))
             {

@@ -78,18 +78,18 @@ public static class TdDbcIndicesVPrimaryIndexRead
         {
             ("DatabaseName", Varchar(NameLength)),
             ("TableName", Varchar(NameLength)),
-            ("IndexNumber", Simple(SqlTypeAlias.SmallintType)),
+            ("IndexNumber", Simple(SqlTypeAlias.Smallint)),
             (IndexTypeField, Character(FlagLength)),
             (UniqueFlagField, Character(FlagLength)),
             ("IndexName", Varchar(NameLength)),
             ("ColumnName", Varchar(NameLength)),
-            ("ColumnPosition", Simple(SqlTypeAlias.SmallintType)),
+            ("ColumnPosition", Simple(SqlTypeAlias.Smallint)),
             ("CreatorName", Varchar(NameLength)),
             ("CreateTimeStamp", Timestamp()),
             ("LastAlterName", Varchar(NameLength)),
             ("LastAlterTimeStamp", Timestamp()),
             ("IndexMode", Character(FlagLength)),
-            ("AccessCount", Simple(SqlTypeAlias.IntegerType)),
+            ("AccessCount", Simple(SqlTypeAlias.Integer)),
             ("LastAccessTimeStamp", Timestamp()),
             ("UniqueOrPK", Character(FlagLength)),
             ("VTConstraintType", Character(FlagLength)),
@@ -98,10 +98,10 @@ public static class TdDbcIndicesVPrimaryIndexRead
             ("IndexDatabaseName", Varchar(NameLength)),
             ("LDIType", Character(FlagLength)),
             ("RowSizeFormat", Varchar(FlagLength)),
-            ("TimeZero", Simple(SqlTypeAlias.DecimalType)),
-            ("TimeBucketUnit", Simple(SqlTypeAlias.CharacterType)),
-            ("TimeBucketValue", Simple(SqlTypeAlias.SmallintType)),
-            ("TSFlags", Sized(SqlTypeAlias.ByteType, 1)),
+            ("TimeZero", Simple(SqlTypeAlias.Decimal)),
+            ("TimeBucketUnit", Simple(SqlTypeAlias.Character)),
+            ("TimeBucketValue", Simple(SqlTypeAlias.Smallint)),
+            ("TSFlags", Sized(SqlTypeAlias.Binary, 1)),
         }.ToImmutableArray();
 
     /// <summary>
@@ -260,14 +260,14 @@ public static class TdDbcIndicesVPrimaryIndexRead
     /// </summary>
     /// <param name="length">The column length.</param>
     /// <returns>A function building the column's <c>SqlDataType</c> on demand.</returns>
-    private static Func<SqlDataType> Varchar(int length) => Sized(SqlTypeAlias.VarCharType, length);
+    private static Func<SqlDataType> Varchar(int length) => Sized(SqlTypeAlias.Varchar, length);
 
     /// <summary>
     /// The <c>CHAR(n)</c> columns of the emulated relation.
     /// </summary>
     /// <param name="length">The column length.</param>
     /// <returns>A function building the column's <c>SqlDataType</c> on demand.</returns>
-    private static Func<SqlDataType> Character(int length) => Sized(SqlTypeAlias.CharType, length);
+    private static Func<SqlDataType> Character(int length) => Sized(SqlTypeAlias.Char, length);
 
     /// <summary>
     /// A parameterised-length type-alias column of the emulated relation.
@@ -378,7 +378,7 @@ public static class TdDbcIndicesVPrimaryIndexRead
     private static bool ExposesRenamedColumn(SqlExpr column) =>
         column is not SqlExprAliasBase
         && (column is ISqlSelectAllColumns { HasAsterisk: true }
-            || column.DescendentCompounds(proper: false).OfType<SqlSingleNameExpr>().Any(IsRenamedColumn));
+            || column.DescendentCompounds(includeSelf: true).OfType<SqlSingleNameExpr>().Any(IsRenamedColumn));
 
     /// <summary>
     /// Determines whether a table factor reads the TERADATA <c>DBC.INDICESV</c> view.
@@ -414,7 +414,7 @@ public static class TdDbcIndicesVPrimaryIndexRead
     {
         nestedQualifiers = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
-        foreach (var nested in node.DescendentCompounds(proper: false))
+        foreach (var nested in node.DescendentCompounds(includeSelf: true))
         {
             switch (nested)
             {
@@ -428,14 +428,14 @@ public static class TdDbcIndicesVPrimaryIndexRead
                 case SqlSelectBody nestedBody
                 when !ReferenceEquals(nestedBody, node):
                     var qualifiedParts = new HashSet<SqlExprName>(ReferenceEqualityComparer.Instance);
-                    foreach (var qualified in nestedBody.DescendentCompounds(proper: false).OfType<SqlQualifiedNameExpr>())
+                    foreach (var qualified in nestedBody.DescendentCompounds(includeSelf: true).OfType<SqlQualifiedNameExpr>())
                     {
-                        nestedQualifiers.Add(CommonUtils.StripIdentifierDelimiters(qualified.Left.GetName(NameFormat.NatureReflected)));
+                        nestedQualifiers.Add(CommonUtils.StripIdentifierDelimiters(qualified.Left.GetName(NameFormat.SimpleQualified)));
                         qualifiedParts.Add(qualified.Left);
                         qualifiedParts.Add(qualified.Right);
                     }
 
-                    if (nestedBody.DescendentCompounds(proper: false).OfType<SqlSingleNameExpr>()
+                    if (nestedBody.DescendentCompounds(includeSelf: true).OfType<SqlSingleNameExpr>()
                         .Any(single => !qualifiedParts.Contains(single) && IsRenamedColumn(single)))
                     {
                         return false;
@@ -465,7 +465,7 @@ public static class TdDbcIndicesVPrimaryIndexRead
 
             // Only the direct children of the body are seeded. The body itself is never pushed, so
             // it cannot re-enter through the nested-body case.
-            var pending = new Stack<Compound>(bodies.Pop().Children(proper: false));
+            var pending = new Stack<Compound>(bodies.Pop().Children());
             while (pending.Count > 0)
             {
                 var current = pending.Pop();
@@ -508,7 +508,7 @@ public static class TdDbcIndicesVPrimaryIndexRead
                         return true;
                 }
 
-                foreach (var child in current.Children(proper: false))
+                foreach (var child in current.Children())
                 {
                     pending.Push(child);
                 }
@@ -578,14 +578,14 @@ public static class TdDbcIndicesVPrimaryIndexRead
         factor.HasOptionType<SqlAsCorrelationName>()
             ? CorrelationName(factor)
             : CommonUtils.StripIdentifierDelimiters(
-                factor.TableOrQuery.GetName(NameFormat.NatureReflected));
+                factor.TableOrQuery.GetName(NameFormat.SimpleQualified));
 
     /// <summary>
     /// Extracts the correlation name from a factor carrying an <c>AS name</c> alias.
     /// </summary>
     private static string CorrelationName(SqlTableFactor factor) =>
         CommonUtils.StripIdentifierDelimiters(
-            factor.GetOption<SqlAsCorrelationName>().CorrelationName.Value.GetName(NameFormat.NatureReflected));
+            factor.GetOption<SqlAsCorrelationName>().CorrelationName.Value.GetName(NameFormat.SimpleQualified));
 
     /// <summary>
     /// Determines whether a conjunct pins the relation to primary indices by comparing its <c>IndexType</c> against a
@@ -639,8 +639,9 @@ public static class TdDbcIndicesVPrimaryIndexRead
         Unwrap(expr) is SqlLiteralExpr
             {
                 Literal.Kind: LiteralKind.String
+                    or LiteralKind.NlString
                     or LiteralKind.UnicodeString
-                    or LiteralKind.HexString,
+                    or LiteralKind.XString,
             } literal
         && PrimaryIndexTypes.Contains(LiteralEmitterUtils.RemoveQuotes(literal.Literal.Text).TrimEnd());
 

@@ -31,7 +31,7 @@ public class TdDbcIndicesVPrimaryIndexReadReplacer : TdSingleReplaceAstDelegate<
         // The catalog read is replaced by an empty relation, so queries still parse but return no
         // rows; the warning is attached to the derived table.
         var newNode = TdDbcIndicesVPrimaryIndexRead.BuildEmptyRelation(node);
-        AddEwiDecoration(newNode.DerivedTable, ctx, IssueName.PrimaryIndicesNotSupported);
+        EwiProcessor.AddEwiDecoration(newNode.DerivedTable, ctx, IssueName.PrimaryIndicesNotSupported);
         return newNode;
     }
 }

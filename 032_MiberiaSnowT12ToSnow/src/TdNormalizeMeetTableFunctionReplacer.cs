@@ -57,7 +57,7 @@ namespace Miberia.Snow.T12ToSnow
                 new List<ISqlTableFactorOption>
                 {
                     Sql.AsCorrelationName(true, Sql.SimpleName(call.TableAlias)),
-                    Sql.ColumnNameList(call.OutputNames.Select(name => Sql.SimpleName(name)).ToList())
+                    Sql.ColumnNameList(Sequence.Create<SqlName, SqlComma>(call.OutputNames.Select(name => (SqlName)Sql.SimpleName(name)).ToList()))
                 });
         }
 
@@ -180,7 +180,7 @@ namespace Miberia.Snow.T12ToSnow
             List<SqlGroupingElement> groupingElements =
                 BuildKeyColumns(call)
                     .Append(Sql.SingleNameExpr("GroupID"))
-                    .Select(column => Sql.GroupingExpr(column))
+                    .Select(column => (SqlGroupingElement)Sql.GroupingExpr(column))
                     .ToList();
 
             List<SqlFromElement> fromElements =
@@ -230,7 +230,7 @@ namespace Miberia.Snow.T12ToSnow
 
         private static SqlFunctionExpr BuildFunction(string functionName, params SqlExpr[] arguments)
         {
-            SqlArgumentList argumentList = Sql.ArgumentList(arguments.Select(argument => Sql.Argument(argument)).ToList());
+            SqlArgumentList argumentList = Sql.ArgumentList(arguments.Select(argument => (SqlArgumentBase)Sql.Argument(argument)).ToArray());
 
             return Sql.FunctionExpr(Sql.SingleNameExpr(functionName), argumentList);
         }
@@ -246,12 +246,12 @@ namespace Miberia.Snow.T12ToSnow
             List<SqlExpr> orderBy,
             SqlWindowFrameClause? frame = null)
         {
-            SqlWindowPartitionClause partitionClause = Sql.WindowPartitionClause(partitionings: BuildKeyColumns(call));
+            SqlWindowPartitionClause partitionClause = Sql.WindowPartitionClause(partitionReference: Sequence.Create<SqlExpr, SqlComma>(BuildKeyColumns(call)));
             List<SqlOrderByValue> values = [.. orderBy.Select(expr => Sql.OrderDirection(expr))];
             SqlOrderBy ordering = Sql.OrderBy(values);
             SqlWindowSpecification windowSpecification = Sql.WindowSpecification(null, partitionClause, ordering, frame);
 
-            SqlArgumentList argumentList = Sql.ArgumentList(arguments.Select(argument => Sql.Argument(argument)).ToList());
+            SqlArgumentList argumentList = Sql.ArgumentList(arguments.Select(argument => (SqlArgumentBase)Sql.Argument(argument)).ToArray());
 
             return Sql.CompositeFunction(Sql.SingleNameExpr(functionName), argumentList, new List<ISqlPostFunction> { Sql.OverExpression(windowSpecification) });
         }

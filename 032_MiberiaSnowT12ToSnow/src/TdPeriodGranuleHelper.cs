@@ -93,13 +93,11 @@ public static class TdPeriodGranuleHelper
     {
         switch (type)
         {
+            // The type analyzer gives TIMESTAMP(n) as Timestamp with its precision in the size,
+            // and WITH / WITHOUT TIME ZONE as Timestamptz / Timestampntz.
             case SqlType.Timestamp:
-            case SqlType.Timestamp0:
-            case SqlType.Timestamp1:
-            case SqlType.Timestamp2:
-            case SqlType.TimestampWTZn:
-            case SqlType.TimestampWTZn1:
-            case SqlType.TimestampWTZn2:
+            case SqlType.Timestamptz:
+            case SqlType.Timestampntz:
                 return true;
             default:
                 return false;

@@ -41,6 +41,8 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "order_years.sql"), "SELECT id, SUBSTR(CURRENT_DATE (FORMAT 'YYYYMMDD'), 1, 4) AS y FROM orders;\n");
         File.WriteAllText(Path.Combine(input, "name_list.sql"), "SELECT XMLAGG(TRIM(name) || ',') (VARCHAR(1000)) FROM customers;\n");
         File.WriteAllText(Path.Combine(input, "check_order.sql"), "REPLACE PROCEDURE check_order(IN p_id INTEGER)\nBEGIN\n  ABORT 'order missing' FROM orders WHERE orders.id = p_id;\nEND;\n");
+        File.WriteAllText(Path.Combine(input, "stays.sql"), "CREATE TABLE stays (id INTEGER, arrived DATE, dur PERIOD(DATE));\nSELECT BEGIN(dur), NEXT(arrived) FROM stays;\nSELECT CAST('2020-01-01' AS DATE) FROM stays;\n");
+        File.WriteAllText(Path.Combine(input, "run_sql.sql"), "REPLACE PROCEDURE run_sql()\nBEGIN\n  DECLARE sql_text VARCHAR(200);\n  SET sql_text = 'SEL id FROM orders';\n  CALL DBC.SysExecSQL(sql_text);\nEND;\n");
         File.WriteAllText(Path.Combine(input, "load.bteq"), ".LOGON tdpid/user,pwd;\nSELECT name FROM customers;\n.IF ERRORCODE <> 0 THEN .GOTO FAILED;\n.QUIT 0;\n.LABEL FAILED\n.QUIT 8;\n.LOGOFF;\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id integer,, name varchar(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
@@ -86,6 +88,9 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("SELECT id, SUBSTR(TO_CHAR(CURRENT_DATE(), 'YYYYMMDD'), 1, 4) AS y FROM orders;", Converted(output, "order_years.sql"));
         // XMLAGG becomes LISTAGG with its concatenation's last operand as the separator (an empty result is NULL).
         Assert.Contains("NULLIF(LISTAGG(TRIM(name), ','), '')", Converted(output, "name_list.sql"));
+        Assert.Contains("SELECT PERIOD_BEGIN(dur), DATEADD(DAY, 1, arrived) FROM stays;", Converted(output, "stays.sql"));
+        Assert.Contains("SELECT CAST('2020-01-01' AS DATE) FROM stays;", Converted(output, "stays.sql"));
+        Assert.Contains("sql_text := 'SELECT id FROM orders';", Converted(output, "run_sql.sql"));
         // The BTEQ script is taken as a script file (TeradataFileDefinition) and parsed into its dot commands.
         var elements = Report(output, "Elements.*.csv");
         Assert.Contains(elements, line => line.Contains("/load.bteq,BTEQ,LOGON,") && line.Contains(",BTEQ,1,"));

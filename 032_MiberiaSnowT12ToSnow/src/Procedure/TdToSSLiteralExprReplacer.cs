@@ -33,16 +33,16 @@ namespace Miberia.Snow.T12ToSnow.Procedure
                 return false;
             }
             var literalKind = node.Literal.Kind;
-            // Only expression literals carry SQL text; any other kind returns true with the node
-            // unchanged.
-            if (literalKind.Equals(LiteralKind.Expression))
+            // Only quoted string literals (the parser's NlString constants) carry SQL text; any
+            // other kind returns true with the node unchanged.
+            if (literalKind.Equals(Miberia.AnsiSql.AST.LiteralKind.NlString))
             {
                 var literalText = LiteralEmitterUtils.GetFirstStatement(node);
                 string newLiteralText;
                 IAst ast;
                 // The result is used only when the transform succeeds and also yields an AST;
                 // otherwise the original literal is kept.
-                if (new TdEmbeddedTransformer<T12ToSnowReplacerContext>(ctx, node).TryTransformEmbeddedSql(literalText, out newLiteralText, out ast, ctx.DynamicCollector, parens: true, ignoreSetOnVariable: true) && ast != null)
+                if (new TdEmbeddedTransformer<T12ToSnowReplacerContext>(ctx, node).TryTransformEmbeddedSql(literalText, out newLiteralText, out ast, ctx.DynamicCollector, isSnowScriptTarget: false) && ast != null)
                 {
                     // The emitted text drops its surrounding quotes and doubles each inner quote,
                     // so it:s becomes it''s in the new national string literal.
