@@ -56,7 +56,7 @@ public class NotSupportedTypeExpressionManager
     public bool Replace(SqlExpr node, OraToSnowContext ctx, out SqlExpr result)
     {
         SqlExpr transformed;
-        if (OraCollectionSizeMethodUtils.TryTranslate(node, ctx, ewiProcessor, isReplacerStage: true, out transformed))
+        if (OraCollectionSizeMethodUtils.TryTranslate(node, ctx, ewiProcessor, guardEmpty: true, out transformed))
         {
             result = transformed;
             return true;
@@ -90,7 +90,7 @@ public class NotSupportedTypeExpressionManager
         }
         // The original expression is kept as a block comment beside the placeholder so the output
         // still shows what was replaced.
-        result = NodeCommentsUtils.ApplyBlockCommentToSqlNodeRight(result, CommonUtils.PrettyPrint((ICompound)node, ctx.CurrentFileLocator, renderSpaces: true));
+        result = NodeCommentsUtils.ApplyBlockCommentToSqlNodeRight(result, CommonUtils.PrettyPrint((ICompound)node, ctx.CurrentFileLocator, withSpaces: true));
         // The warning names the custom type category when the node is a member access with a known
         // category, otherwise the node's friendly name.
         ewiProcessor.AddEwiDecoration(result, ctx, IssueName.OraTypeNotSupported4X, CommentPos.Right, GetNodeName(node, ctx));

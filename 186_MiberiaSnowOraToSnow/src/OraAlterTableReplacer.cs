@@ -119,12 +119,12 @@ namespace Miberia.Snow.OraToSnow
                 var actions = Sequence.Create(new List<SqlAlterTableAction> { dropAction });
                 var emptyPost = Sequence<OraPostAlterTableActionItem>.Empty;
                 result = origAlter.Copy(
-                    name: null,
+                    tableName: null,
                     readClause: Option<OraTableMemoptimize>.Empty,
                     writeClause: Option<OraTableMemoptimize>.Empty,
                     alterTableAction: actions,
                     items: emptyPost,
-                    ctx);
+                    trackerTokenSource: ctx);
                 EwiProcessor.AddEwiDecoration(result, ctx, IssueName.DisabledConstraintNotSupported);
                 return true;
             }
@@ -137,24 +137,24 @@ namespace Miberia.Snow.OraToSnow
                 var actions = Sequence.Create(nativeActions);
                 var emptyPost = Sequence<OraPostAlterTableActionItem>.Empty;
                 result = origAlter.Copy(
-                    name: null,
+                    tableName: null,
                     readClause: Option<OraTableMemoptimize>.Empty,
                     writeClause: Option<OraTableMemoptimize>.Empty,
                     alterTableAction: actions,
                     items: emptyPost,
-                    ctx);
+                    trackerTokenSource: ctx);
             }
             else
             {
                 // Null arguments keep the existing values, so this copy holds every part and is
                 // commented out below.
                 result = node.Copy(
-                    name: null,
+                    tableName: null,
                     readClause: null,
                     writeClause: null,
                     alterTableAction: null,
                     items: null,
-                    ctx);
+                    trackerTokenSource: ctx);
             }
 
             foreach (var issueName in ReportedIssues(kinds))
@@ -205,16 +205,16 @@ namespace Miberia.Snow.OraToSnow
         {
             var element = Sf.AlterColumnDefinitionElement(column, Sql.DropColumnNotNullClause());
             var elements = Sequence.Create<SfAlterColumnDefinitionElement, SqlComma>(new List<SfAlterColumnDefinitionElement> { element }, null, false);
-            var alterColumn = Sf.AlterColumnDefinition(Sql.AlterModifyKeyword(AlterModify.AlterColumn), columns: elements);
+            var alterColumn = Sf.AlterColumnDefinition(Sql.AlterModifyKeyword(AlterModify.Alter), columnDefinitionElements: elements);
             var actions = Sequence.Create(new List<SqlAlterTableAction> { alterColumn });
             var emptyPost = Sequence<OraPostAlterTableActionItem>.Empty;
             return node.Copy(
-                name: null,
+                tableName: null,
                 readClause: Option<OraTableMemoptimize>.Empty,
                 writeClause: Option<OraTableMemoptimize>.Empty,
                 alterTableAction: actions,
                 items: emptyPost,
-                ctx);
+                trackerTokenSource: ctx);
         }
 
         private static bool DropsSourceColumnDefaultModifier(OraToSnowContext ctx)
@@ -271,12 +271,12 @@ namespace Miberia.Snow.OraToSnow
         private SqlDataDefinitionLanguage EmitNative(OraAlterTableStatement node, OraToSnowContext ctx)
         {
             var copied = node.Copy(
-                name: null,
+                tableName: null,
                 readClause: null,
                 writeClause: null,
                 alterTableAction: null,
                 items: null,
-                ctx);
+                trackerTokenSource: ctx);
             var original = ctx.OriginalNode as OraAlterTableStatement;
             // A collation clause in the origin has been stripped, so the copy is flagged as having
             // lost a keyword without effect.

@@ -28,7 +28,7 @@ public class OraAlterTypeAttributeTranslationReplacer
     /// delegates.
     /// </summary>
     protected override bool IsApplicable(SqlAlterTypeStatement node, OraToSnowContext context) =>
-        GetAlterTypeAttributeSnapshot(node, context.ItemInstance) != null;
+        node.GetAlterTypeAttributeSnapshot(context.ItemInstance) != null;
 
     /// <summary>
     /// Every applicable statement becomes an empty query, so the attribute change produces no

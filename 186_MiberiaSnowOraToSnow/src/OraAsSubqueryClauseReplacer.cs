@@ -12,7 +12,7 @@ namespace Miberia.Snow.OraToSnow;
 public class OraAsSubqueryClauseReplacer : OraSingleReplaceAstDelegate<OraAsSubqueryClause, OraAsSubqueryClause, OraToSnowContext>
 {
     /// <summary>
-    /// Keeps the CTAS column list but strips Oracle-only table options and forces WITH DATA.
+    /// Keeps the CTAS column list but strips Oracle-only table options and the WITH [NO] DATA option, keeping AS.
     /// </summary>
     protected override OraAsSubqueryClause NewNode(OraAsSubqueryClause node, OraToSnowContext ctx)
     {
@@ -40,15 +40,15 @@ public class OraAsSubqueryClauseReplacer : OraSingleReplaceAstDelegate<OraAsSubq
         }
         return node.Copy(
             columnNameList: newColumnList,
-            blockchainTableClause: Option.Empty,
-            relationalTableDefaultCollation: Option.Empty,
-            tableOnCommitDefinition: Option.Empty,
-            tableOnCommitRows: Option.Empty,
+            blockchainClause: Option.Empty,
+            defaultCollation: Option.Empty,
+            onCommitDefinition: Option.Empty,
+            onCommitRows: Option.Empty,
             usageQueue: Option.Empty,
-            physicalAndTableProperties: Option.Empty,
-            withData: true,
+            properties: Option.Empty,
+            aas: true,
             tableSubquery: node.TableSubquery,
-            dataFillingOption: Option.Empty,
-            ctx);
+            withOrWithoutData: Option.Empty,
+            trackerTokenSource: ctx);
     }
 }

@@ -80,26 +80,26 @@ public class OraCastMultisetFunctionReplacer : OraSingleReplaceAstDelegate<OraCa
         // aggregated row.
         SqlSelect updatedSelect = innerSelect.Copy(
             selectBody: selectBody,
-            orderByClause: default,
-            resultOffsetClause: default,
-            fetchFirstClause: default,
-            ctx
+            orderBy: Option<SqlOrderBy>.Empty,
+            resultOffset: Option<SqlResultOffsetClause>.Empty,
+            fetchFirstClause: Option<SqlFetchFirstClause>.Empty,
+            trackerTokenSource: ctx
         );
 
         ISqlQuery subQuerySelect;
         // A WITH clause is kept by copying the CTE around the rewritten select, so the CTE names
         // stay in scope.
         if (innerOraSelect.Select is SqlWithCte subWithSelect)
-            subQuerySelect = subWithSelect.Copy(statement: updatedSelect, copyControl: ctx);
+            subQuerySelect = subWithSelect.Copy(statement: updatedSelect, trackerTokenSource: ctx);
         else
             subQuerySelect = updatedSelect;
 
         OraNestedQuery multisetSubqueryOraSql = innerOraSelect.Copy(
             select: subQuerySelect,
-            orderByClause: default,
-            resultOffsetClause: default,
-            fetchFirstClause: default,
-            ctx);
+            orderBy: Option<SqlOrderBy>.Empty,
+            resultOffset: Option<SqlResultOffsetClause>.Empty,
+            fetchFirstClause: Option<SqlFetchFirstClause>.Empty,
+            trackerTokenSource: ctx);
 
         // The result is a scalar subquery around the aggregate; if the operand is not a nested
         // query over a plain or CTE select, the original cast is returned.

@@ -22,6 +22,8 @@ namespace Miberia.Snow.OraToSnow
         /// Only names that define a column are touched; column references elsewhere keep their
         /// original spelling.
         /// </summary>
+        private const string DoubleQuote = "\"";
+
         protected override bool IsApplicable(SqlSimpleName node, OraToSnowContext context) => context.Parent is SqlColumnDefinition;
 
         protected override SqlSimpleName NewNode(SqlSimpleName node, OraToSnowContext ctx)
@@ -29,7 +31,7 @@ namespace Miberia.Snow.OraToSnow
             var newName = node;
             // Quotes are stripped before the keyword lookup so that a quoted source name is
             // checked by its bare text and is not double quoted twice.
-            var columnName = node.Name.Text.Replace(QueryConstants.DOUBLE_QUOTE, string.Empty);
+            var columnName = node.Name.Text.Replace(DoubleQuote, string.Empty);
             if (SnowflakeReservedKeywords.Instance.IsASnowflakeReservedColumnName(columnName))
             {
                 // Counts one invalid identifier per flagged column definition for the assessment
@@ -40,7 +42,7 @@ namespace Miberia.Snow.OraToSnow
                 // And https://docs.snowflake.com/en/sql-reference/identifiers-syntax.html#keywords-as-reserved-and-non-reserved-identifiers,
                 // The following keywords are reserved in Snowflake for column names, so the
                 // name is double quoted and flagged with an EWI
-                newName = Sql.SimpleName(Sql.Ident(QueryConstants.DOUBLE_QUOTE + columnName + QueryConstants.DOUBLE_QUOTE));
+                newName = Sql.SimpleName(Sql.Ident(DoubleQuote + columnName + DoubleQuote));
                 // Decorations are copied before the EWI is added, so existing comments and
                 // positions survive on the new node.
                 ctx.CurrentItem.SourceBuilder.CopyDecorations(newName, node);
@@ -52,7 +54,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 // The name is an ANSI or Snowflake reserved keyword not used for columns
                 // this is why we double quote it to keep the original behavior.
-                newName = Sql.SimpleName(Sql.Ident(QueryConstants.DOUBLE_QUOTE + columnName + QueryConstants.DOUBLE_QUOTE));
+                newName = Sql.SimpleName(Sql.Ident(DoubleQuote + columnName + DoubleQuote));
             }
             // When neither keyword check matches, the same node is returned unchanged.
             return newName;

@@ -67,13 +67,13 @@ namespace Miberia.Snow.OraToSnow
             {
                 newTableOptions.Add(Sf.SimpleDdlConfigurationElement(
                     Sf.DdlConfigurationKeyword(DdlConfigurationOption.Refresh_Mode),
-                    Sf.RefreshModeConfigurationValue(RefreshModeType.MATERIALIZED_VIEW_AUTO)));
+                    Sf.RefreshModeConfigurationValue(RefreshModeType.Auto)));
             }
 
             // The final argument is passed as true to the dynamic table replacer.
             result = this.dynamicTableReplacer.Replace(
                 node.ViewName,
-                node.QueryExpression,
+                node.QueryExpression.Value,
                 ctx,
                 newTableOptions,
                 true);

@@ -93,9 +93,10 @@ public class OraCreateTypeCollectionReplacer
 
         // Both VARRAY and nested TABLE collections become a varying array of the resolved element
         // type.
-        var arrayType = Sf.ArrayType().Copy<SfArrayType>(
-            isVarying: true,
-            dataType: snowElementType);
+        var arrayType = Sf.ArrayType(
+            lpar: snowElementType != null,
+            innerType: snowElementType,
+            rpar: snowElementType != null);
 
         var snowBody = Sql.CreateTypeBody(
             null,
@@ -104,12 +105,12 @@ public class OraCreateTypeCollectionReplacer
 
         // The type name is cleared and OR REPLACE is added, so the whole Oracle body is replaced
         // by the array definition.
-        result = node.Copy<SqlCreateType>(
-            createTypeStart: Sql.CreateTypeStart(
+        result = node.Copy(
+            typeStart: Sql.CreateTypeStart(
                 Sequence.Create<SqlStartOption>(
                     Sql.OrReplace())),
             typeName: null,
-            createTypeBody: snowBody);
+            createTypeBody: (Option<SqlCreateTypeBaseBody>)snowBody);
 
         // A VARRAY size limit has no counterpart in the array type, so it is dropped and reported
         // with its original text.

@@ -79,12 +79,12 @@ public class OraCreateTypeObjectWithMembersReplacer
 
         // As with collections, the name is cleared and OR REPLACE added, so only the built object
         // type remains.
-        result = node.Copy<SqlCreateType>(
-            createTypeStart: Sql.CreateTypeStart(
+        result = node.Copy(
+            typeStart: Sql.CreateTypeStart(
                 Sequence.Create<SqlStartOption>(
                     Sql.OrReplace())),
             typeName: null,
-            createTypeBody: snowBody);
+            createTypeBody: (Option<SqlCreateTypeBaseBody>)snowBody);
 
         // Each warning is added only when the resolver reported a name, so a fully resolved type
         // gets no notes.

@@ -44,7 +44,7 @@ public class OraCreateTypeReplacer : OraTopLevelObjectReplaceAstDelegate<SqlCrea
 
         // Any snapshot means attributes were taken from ALTER TYPE rather than from a CREATE
         // baseline, so the result is flagged, whichever fold path ran.
-        if (GetAlterTypeAttributeSnapshot(originalNode, ctx.ItemInstance) != null)
+        if (originalNode.GetAlterTypeAttributeSnapshot(ctx.ItemInstance) != null)
         {
             EwiProcessor.AddEwiDecoration(result, ctx, IssueName.OracleAlterTypeAttributeNoBaseline);
         }
@@ -68,14 +68,14 @@ public class OraCreateTypeReplacer : OraTopLevelObjectReplaceAstDelegate<SqlCrea
     /// </summary>
     private SqlCreateType FoldEvolvedAttributes(SqlCreateType node, OraToSnowContext ctx)
     {
-        if (GetAlterTypeAttributeSnapshot(node, ctx.ItemInstance) is not { } attributes)
+        if (node.GetAlterTypeAttributeSnapshot(ctx.ItemInstance) is not { } attributes)
         {
             return null;
         }
 
         // Without inline members, no Ora body survives. The parameters are built only from the
         // snapshot, and the type start is reset to a plain CreateTypeStart.
-        if (!GetAlterTypeAttributeHasMembers(node, ctx.ItemInstance))
+        if (!node.GetAlterTypeAttributeHasMembers(ctx.ItemInstance))
         {
             var parameters = attributes
                 .Select(a => Sql.ParameterDeclarationValue(MapAttributeType(a.ColumnType!.Value, ctx), null, a.ColumnName))
@@ -142,7 +142,7 @@ public class OraCreateTypeReplacer : OraTopLevelObjectReplaceAstDelegate<SqlCrea
 
         // ROWID gets its own warning after the mapped type, because its mapping changes the
         // representation. The check reads the source type, not the mapped one.
-        if (dataType.Value == OraDataType.SQLTYPE_ROWID)
+        if (dataType.Value == SqlType.RowId)
         {
             EwiProcessor.AddEwiDecoration(mapped, ctx, IssueName.OracleRowidTypeConvertedAsVarcharWithMaxLength, CommentPos.After);
         }

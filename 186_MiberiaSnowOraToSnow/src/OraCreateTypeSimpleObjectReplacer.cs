@@ -33,11 +33,11 @@ public class OraCreateTypeSimpleObjectReplacer : OraTopLevelObjectReplaceAstDele
     protected override bool IsApplicable(SqlCreateType node, OraToSnowContext context)
     {
         // An attribute snapshot without inline members applies regardless of the original body; the body is replaced entirely.
-        if (GetAlterTypeAttributeSnapshot(node, context.ItemInstance) != null)
+        if (node.GetAlterTypeAttributeSnapshot(context.ItemInstance) != null)
         {
             // With a snapshot, only the no-members case is taken here. Snapshots with members are
             // left to the folding replacer.
-            return !GetAlterTypeAttributeHasMembers(node, context.ItemInstance);
+            return !node.GetAlterTypeAttributeHasMembers(context.ItemInstance);
         }
 
         // Otherwise it applies only when every element is a column with an explicit type, meaning
@@ -55,7 +55,7 @@ public class OraCreateTypeSimpleObjectReplacer : OraTopLevelObjectReplaceAstDele
             return false;
         }
 
-        var snapshot = GetAlterTypeAttributeSnapshot(originalNode, ctx.ItemInstance);
+        var snapshot = originalNode.GetAlterTypeAttributeSnapshot(ctx.ItemInstance);
 
         List<SqlColumnDefinition> columns;
         List<SqlColumnDefinition> baselineColumns;

@@ -50,8 +50,8 @@ namespace Miberia.Snow.OraToSnow
                 sfCreateViewStart,
                 node.ViewName,
                 tableOptions.ToSeq(),
-                withCheckSpecification: true,
-                node.QueryExpression);
+                aas: true,
+                queryExpression: node.QueryExpression.Value);
 
             // Collation is reported against the new view because the default collation clause is
             // not carried into the output.
@@ -70,9 +70,9 @@ namespace Miberia.Snow.OraToSnow
                 return;
             }
 
-            // Collations classified as informational get a removal note; any other class names the
+            // Collations that are only stripped get a removal note; any other class names the
             // collation in a not-applied issue.
-            if (OraCollationMapper.Classify(collation, out _) == OraCollationSeverity.Information)
+            if (OraCollationMapper.Classify(collation, out _) == OraCollationKind.Strip)
             {
                 this.EwiProcessor.AddEwiDecoration(
                     result,

@@ -36,7 +36,7 @@ namespace Miberia.Snow.OraToSnow
          {
             // Decorations are copied before diagnostics are emitted so they land on the lowered
             // node.
-            ctx.CurrentItem.SourceBuilder.CopyDecorations(loweredNode, executeNode, recursive: true);
+            ctx.CurrentItem.SourceBuilder.CopyDecorations(loweredNode, executeNode);
             // Passed by ref because emitting diagnostics may replace the lowered node.
             EmitResolvedDynamicSqlDiagnostics(node, ref loweredNode, ctx);
             result = loweredNode;

@@ -24,10 +24,8 @@ namespace Miberia.Snow.OraToSnow
         protected override void BeforeChildren(OraErrorLoggingClause node, OraToSnowContext ctx)
         {
             base.BeforeChildren(node, ctx);
-            // Children are visited here and then skipped, so they are processed once before the
-            // clause is commented out.
-            node.UnsafeVisitChildren(ctx.Visitor);
-            ctx.Visitor.SkipChildren();
+            // The children are visited as usual, so they are processed once before the clause is
+            // commented out.
         }
 
         protected override OraErrorLoggingClause NewNode(OraErrorLoggingClause node, OraToSnowContext ctx)
@@ -53,14 +51,14 @@ namespace Miberia.Snow.OraToSnow
         private string[] GetEwiArguments(OraErrorLoggingClause node, OraToSnowContext ctx, IssueName issue)
         {
             if (issue == IssueName.IsaNotSupportedLogErrorsDeleteSf)
-                return [node.GetNodeTypeName().ToUpper()];
+                return [NamingUtils.GetNodeTypeName(node).ToUpper()];
 
             // IsaCommentLogErrors expects 1 argument - the table name
             var tableName = Decorations.GetErrorLoggingClauseTargetTableName(node, ctx.ItemInstance);
 
             // Falls back to the node type name when no target table name was recorded, so the
             // issue always gets one argument.
-            return [!string.IsNullOrEmpty(tableName) ? tableName : node.GetNodeTypeName().ToUpper()];
+            return [!string.IsNullOrEmpty(tableName) ? tableName : NamingUtils.GetNodeTypeName(node).ToUpper()];
         }
     }
 }

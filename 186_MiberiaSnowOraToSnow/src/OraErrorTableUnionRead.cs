@@ -59,16 +59,16 @@ namespace Miberia.Snow.OraToSnow
             {
                 return Sql.TableOrQueryFactor(node.Name, node.Options);
             }
-            var selectList = columns.Select(column => Sql.SingleNameExpr(projectionBuilder.RenderColumnName(column))).ToList();
+            var selectList = columns.Select(column => (SqlExpr)Sql.SingleNameExpr(projectionBuilder.RenderColumnName(column))).ToList();
             var fromClause = Sql.FromClause(true, new[] { Sql.TableOrQueryFactor(node.Name) });
-            var writerSource = Sql.Select(Sql.SelectBody(selectList: selectList, clauses: new[] { fromClause }));
+            var writerSource = Sql.Select(Sql.SelectBody(null, selectList, new SqlSelectBodyClause[] { fromClause }));
             // The writer's columns are read first and the error projections appended; the union is
             // corresponding, so branches align by column name rather than position.
             var projections = projectionBuilder.BuildProjections(columns, errorNames, ctx, ((Zenletia.Common.Tools.ReplaceState)ctx).OriginalNode);
             var subQuery = Sql.SubQuery(
                 OraErrorTableProjectionBuilder.UnionAll(writerSource, projections),
-                queryOnly: true,
-                corresponding: true);
+                lpar: true,
+                rpar: true);
             // An existing alias is reused; without one the last name part is used, so outer
             // references to the bare table name still resolve.
             var correlationName = node.GetOption<SqlAsCorrelationName>() ?? Sql.AsCorrelationName(

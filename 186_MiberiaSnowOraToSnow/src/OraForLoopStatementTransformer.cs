@@ -74,8 +74,8 @@ namespace Miberia.Snow.OraToSnow
             };
             // Bounds are inclusive: 1..3 runs i = 1, 2, 3; with REVERSE it starts at 3 and runs
             // while i >= 1.
-            var condition = !isReverse ? Js.LtEq(iterator, end) : Js.GtEq(iterator, start);
-            var action = !isReverse ? Js.Inc(iterator): Js.Dec(iterator);
+            JSBinaryOperation condition = !isReverse ? Js.LtEq(iterator, end) : Js.GtEq(iterator, start);
+            JSOperatorUnaryExpr action = !isReverse ? Js.Inc(iterator): Js.Dec(iterator);
 
             JSBlock block = Js.Block(statementList);
 

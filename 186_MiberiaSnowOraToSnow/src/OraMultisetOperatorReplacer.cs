@@ -125,7 +125,7 @@ namespace Miberia.Snow.OraToSnow
             // Unregistered user-defined types and records are rejected; only scalar element types
             // remain.
             if (elementType is Miberia.AnsiSql.SymbolTable.SqlUserDefinedSymbolType ||
-                elementType.Value == Miberia.Snow.OraToSnow.Constants.TokenType.RECORD)
+                elementType.Value == SqlType.Record)
             {
                 return false;
             }
@@ -146,7 +146,7 @@ namespace Miberia.Snow.OraToSnow
         private static bool IsDistinct(Option<SqlAllOrDistinctAlias> allOrDistinct)
         {
             return allOrDistinct.HasValue &&
-                   ((SqlKeyword)allOrDistinct.Value).Kind == Constants.TokenType.DISTINCT;
+                   ((SqlKeyword)allOrDistinct.Value).Kind == Miberia.AnsiSql.AST.Keyword.Distinct;
         }
     }
 }

@@ -291,7 +291,7 @@ namespace Miberia.Snow.OraToSnow
         private static string DescribeType(SqlDataType dataType)
         {
             // Falls back to the node text when the type yields no name.
-            string printed = dataType.GetName(NameFormat.VisualProlog7);
+            string printed = dataType.GetName(NameFormat.Fullname);
             return string.IsNullOrEmpty(printed) ? dataType.ToString() : printed;
         }
 

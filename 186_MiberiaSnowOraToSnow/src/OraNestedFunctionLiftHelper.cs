@@ -31,7 +31,7 @@ public static class OraNestedFunctionLiftHelper
     // Every declaration item below the node that is a DDL statement is treated as a lifted
     // function.
     foreach (SqlDataDefinitionLanguage liftedFunction in node
-      .DescendentCompounds(includeOwnerNode: false)
+      .DescendentCompounds(includeSelf: false)
       .OfType<SqlDeclarationItemWithSemiColon>()
       .Select(item => item.Item)
       .OfType<SqlDataDefinitionLanguage>())
@@ -76,15 +76,15 @@ public static class OraNestedFunctionLiftHelper
       parameters.Add(Sf.ParameterDeclaration(
         dataType,
         Sql.SimpleName(name),
-        defaultValue: Sql.DefaultClause(Sql.DefaultOptionExpression(initializer), new()))
+        defaultClause: Sql.DefaultClause(Sql.DefaultOptionExpression(initializer), new()))
       );
     }
 
     // The parameter list is replaced as a whole: the existing parameters first, then the captured
     // ones, in captured order.
     return sf.Copy(
-      parameterList: Sql.ParameterList(true, parameters, true, new()).ToOption(),
-      treatAs: ctx);
+      parameterList: Option.New(Sql.ParameterList(true, parameters, true, new())),
+      trackerTokenSource: ctx);
   }
 
   private static Dictionary<string, List<string>> CapturedLocalsByFunctionName(
@@ -93,7 +93,7 @@ public static class OraNestedFunctionLiftHelper
   {
     Dictionary<string, List<string>> result = new(StringComparer.OrdinalIgnoreCase);
     foreach (OraPlFunctionDefinition element in node
-      .DescendentCompounds(includeOwnerNode: false)
+      .DescendentCompounds(includeSelf: false)
       .OfType<OraPlFunctionDefinition>())
     {
       List<string> capturedLocals =
@@ -113,7 +113,7 @@ public static class OraNestedFunctionLiftHelper
     Dictionary<string, SqlDataType> result = new(StringComparer.OrdinalIgnoreCase);
 
     foreach (SqlLocalVariableDeclare declare in node
-      .DescendentCompounds(includeOwnerNode: false)
+      .DescendentCompounds(includeSelf: false)
       .OfType<SqlLocalVariableDeclare>())
     {
       // Only the first name of a multi-variable declaration is recorded; when a name repeats, the
@@ -137,7 +137,7 @@ public static class OraNestedFunctionLiftHelper
     Dictionary<string, SqlExpr> result = new(StringComparer.OrdinalIgnoreCase);
 
     foreach (SqlLocalVariableDeclare declare in node
-      .DescendentCompounds(includeOwnerNode: false)
+      .DescendentCompounds(includeSelf: false)
       .OfType<SqlLocalVariableDeclare>())
     {
       // Declarations without an initializer are skipped, which makes WithCapturedParameters leave

@@ -48,7 +48,7 @@ public class OraNestedProceduresParameterDescriptionReplacer : OraSingleReplaceA
     protected override OraPlParameterDescription NewNode(OraPlParameterDescription node, OraToSnowContext ctx)
     {
         var replace = Ora.PlParameterDescription(
-            type: GetType(node.DataType, ctx));
+            dataType: GetType(node.DataType, ctx));
 
         // Any NOCOPY hint adds a "not necessary keyword" warning to the left of the new parameter;
         // the type is still rewritten.
@@ -77,7 +77,7 @@ public class OraNestedProceduresParameterDescriptionReplacer : OraSingleReplaceA
         // other types pass through unchanged.
         if (type is OraPlTypeAttributeAccess access &&
             access.Keyword is { } keyword &&
-            keyword.Kind == OraTokenChain.Create.KeyWordREFERENCE)
+            keyword.Kind == Miberia.Ora.Sql.Ast.Keyword.Reference)
         {
             return Sql.DataTypeAttribute(Sf.ObjectType());
         }

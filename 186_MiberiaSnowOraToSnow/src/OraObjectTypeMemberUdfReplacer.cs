@@ -195,8 +195,8 @@ namespace Miberia.Snow.OraToSnow
             // value.
             var selectBody = Sql.Select(
                 Sql.SelectBody(
-                    selectBodyStart: null,
-                    expressions:
+                    startOptions: null,
+                    columns:
                     new SqlExpr[]
                     {
                         Sql.ExplicitCast(Sql.LiteralExpr(SqlLiteral.Null), returnTypeFactory())
@@ -204,16 +204,16 @@ namespace Miberia.Snow.OraToSnow
                     Array.Empty<SqlSelectBodyClause>()));
 
             var statement = Sf.CreateFunction(
-                functionDefinitionStart: Sql.CreateFunctionStart(new[] { Sql.OrReplace() }),
-                functionName: functionName,
-                parameterList: Sql.ParameterList(quoted: true, parametersDeclarionList: parameters, add: true),
-                sqlReturnsClause: Sql.ReturnsClause(Sql.ReturnsDataType(returnTypeFactory(), null)),
-                routineCharacteristics:
+                functionStart: Sql.CreateFunctionStart(new[] { Sql.OrReplace() }),
+                schemaQualifiedRoutineName: functionName,
+                parameterList: Sql.ParameterList(lpar: true, parametersDeclarionList: parameters, rpar: true),
+                returnsClause: Sql.ReturnsClause(Sql.ReturnsDataType(returnTypeFactory(), null)),
+                specs:
                 new[]
                 {
                     Sql.LanguageClause(Sf.SpecificLanguague(Sf.LanguagueNameKeyword(LanguageName.SQL)))
                 },
-                bodyBlock:
+                body:
                     Sf.RoutineBody(Sf.DoubleDollarSignBody(new[] { Sf.QuerySyntax(selectBody, null, null, null, null) })));
             // Every generated UDF carries this warning because typed members are not preserved.
             EwiProcessor.AddEwiDecoration(statement, ctx, IssueName.EWI_II106_AlterTypeMemberUdfTypedMembersLost, CommentPos.Before);

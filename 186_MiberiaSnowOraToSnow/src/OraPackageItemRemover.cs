@@ -41,7 +41,7 @@ namespace Miberia.Snow.OraToSnow
             var sqlProcedure = (ISqlNodeWithSignatureDefinition)node.Item;
             var item = new PackageItemInformation
             {
-                Source = packageSplitter.RenderForSplit(SfsEmit.Instance.StatWithTermination(sqlProcedure, true)),
+                Source = packageSplitter.RenderForSplit(node), // the definition with its semicolon
                 ItemName = sqlProcedure.GetName().GetName(NameFormat.Qualified).ToLower(),
                 ItemType = sqlProcedure is OraPlFunctionDefinition ? "Function" : "Procedure"
             };

@@ -106,7 +106,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 newStatements.Add(BaseReplaceAstDelegate<OraPlBody, OraPlBody, OraToSnowContext>.Sf.Stat(
                     BaseReplaceAstDelegate<OraPlBody, OraPlBody, OraToSnowContext>.Sql.ReturnStatement(
-                        BaseReplaceAstDelegate<OraPlBody, OraPlBody, OraToSnowContext>.Sql.SingleNameExpr("call_results"))));
+                        BaseReplaceAstDelegate<OraPlBody, OraPlBody, OraToSnowContext>.Sql.SingleNameExpr("call_results")), true));
             }
 
             // Commit and rollback pairing runs before the empty guard, so the guard checks the

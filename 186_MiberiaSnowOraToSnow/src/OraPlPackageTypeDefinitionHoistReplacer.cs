@@ -90,7 +90,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 // The target type has no NOT NULL constraint, so the dropped constraint is
                 // reported.
-                AddEwiDecoration(result, ctx, SnowConversionIssues.ORA_SUBTYPE_NOT_NULL);
+                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.PlSqlNotNullFunctionalEquivalence);
             }
 
             //  A varray is flagged for review together with its size limit.
@@ -99,7 +99,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 // The size limit text is passed as the EWI argument because the array type built
                 // here carries no size limit.
-                AddEwiDecoration(result, ctx, SnowConversionIssues.ORA_TYPE_VARRAY, varrayStart.SizeLimit.Text);
+                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.VarrayLimitIgnored, CommentPos.Below, varrayStart.SizeLimit.Text);
             }
 
             return true;

@@ -31,9 +31,9 @@ namespace Miberia.Snow.OraToSnow
       protected override SqlExpr NewNode(OraPlPlaceHolderExpr node, OraToSnowContext ctx)
 		{
          var dynParam = Sql.DynamicParameterSpecification();
-         // Deep-copies decorations so issue markers and other metadata on the placeholder survive
+         // Copies decorations so issue markers and other metadata on the placeholder survive
          // on the new parameter.
-         ctx.CurrentItem.SourceBuilder.CopyDecorations(dynParam, node, isDeep: true);
+         ctx.CurrentItem.SourceBuilder.CopyDecorations(dynParam, node);
          return dynParam;
 		}
 	}

@@ -447,7 +447,7 @@ namespace Miberia.Snow.OraToSnow
             }
             
             var customTypeSymbol = ctx.SymbolResolver.GetSymbol<IEmbeddedCustomTypeSymbol>(recordOwnerType.Name);
-            if (customTypeSymbol == null || customTypeSymbol.Kind is not IOraRecordCustomTypeSymbol)
+            if (customTypeSymbol == null || customTypeSymbol.Kind is not Miberia.Ora.SymbolTable.Interfaces.IOraRecordCustomTypeSymbol)
             {
                 return false;
             }
@@ -488,7 +488,7 @@ namespace Miberia.Snow.OraToSnow
             var resultAst = (Zenletia.Common.AST.IAst)defaultExpr;
             // Default expressions come from the source dialect declaration, so they go through the
             // same transformation as the rest of the code.
-            OraToSnowTransformationUtils.ApplyTransformToSnow(ref resultAst, ctx, ewiProcessor, locationService, procedureCall);
+            OraToSnowTransformationUtils.ApplyTransformToSnow(ref resultAst, ctx, ewiProcessor, locationService, procedureCall as ICompound);
 
             // If the transformation yields something other than an expression, the untransformed
             // default is kept.

@@ -130,8 +130,8 @@ public class OraProcedureTransformedFunctionCallBinder : IOraProcedureTransforme
 
 	private static SnowflakeParameterKind ParameterKind(IParameterSymbol parameter) =>
 		SnowflakeParameterOrder.Classify(
-			hasOutputDirection: parameter.Mode is ParameterModeKind.Out or ParameterModeKind.InOut,
-			hasDefault: parameter.DefaultValue != null);
+			emitsOutMode: parameter.Mode is ParameterModeKind.Out or ParameterModeKind.InOut,
+			emitsDefault: parameter.DefaultValue != null);
 
 	private static SqlArgumentList NamedArguments(
 		List<(int ParameterIndex, SqlExpr Expr)> bindings,
@@ -142,11 +142,10 @@ public class OraProcedureTransformedFunctionCallBinder : IOraProcedureTransforme
 			binding.Expr)).ToList());
 
 	/// <summary>
-	/// Falls back to a lookup by call name when the call expression itself has no resolved symbol.
+	/// Looks the called function up by its name (any overload).
 	/// </summary>
 	private static ScalarFunction ResolveCalledFunction(
 		SqlFunctionExpr sourceCall,
 		OraToSnowContext ctx) =>
-		ctx.SymbolResolver.GetSymbol<ScalarFunction>(sourceCall)
-			?? ctx.SymbolResolver.GetSymbol<ScalarFunction>(sourceCall.GetName(), true);
+		ctx.SymbolResolver.GetSymbol<ScalarFunction>(sourceCall.GetName(), true);
 }

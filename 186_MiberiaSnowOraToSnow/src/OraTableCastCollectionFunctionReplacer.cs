@@ -208,7 +208,7 @@ namespace Miberia.Snow.OraToSnow
         private static bool IsCorrelatedByPreProcess(SqlSubQuery subQuery, OraToSnowContext ctx)
         {
             var subQueryType = Decorations.GetDecorationSubQueryType(subQuery, ctx.ItemInstance);
-            return subQueryType == SubQueryTypes.Correlated || subQueryType == SubQueryTypes.CorrelatedScalar;
+            return subQueryType == SubQueryTypes.CorrelatedNonScalar || subQueryType == SubQueryTypes.CorrelatedScalar;
         }
 
         private static bool ContainsSubQuery(SqlExpr expr)
@@ -276,7 +276,7 @@ namespace Miberia.Snow.OraToSnow
             var multisetOfCollectionSource = (tableArgumentsExpr as SqlCastSpecification)
                 ?.Target as SqlCastTargetType;
             if (multisetOfCollectionSource != null
-                && multisetOfCollectionSource.TypeTarget.Value == SqlType.SYS_REFCURSOR)
+                && multisetOfCollectionSource.TypeTarget.Value == SqlType.Cursor)
             {
                 return true;
             }

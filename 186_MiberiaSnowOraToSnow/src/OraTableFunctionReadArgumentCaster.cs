@@ -36,13 +36,15 @@ public static class OraTableFunctionReadArgumentCaster
     /// to a SQL table function; otherwise the input list is returned unchanged.
     /// </summary>
     public static SqlArgumentList? CastDecfloatArguments(
-        ISqlNamedElement sourceCall,
+        ISqlNodeWithSignatureCall sourceCall,
         object? calleeName,
         SqlArgumentList? argumentList,
         OraToSnowContext ctx)
     {
         if (argumentList is null || !IsLoweredToSqlTableFunction(calleeName, ctx) ||
-            ctx.SymbolResolver.GetSymbol<ScalarFunction>(sourceCall) is not { } function)
+            (sourceCall is ISqlNamedElement named
+                ? ctx.SymbolResolver.GetSymbol<ScalarFunction>(named)
+                : ctx.SymbolResolver.GetSymbol<ScalarFunction>(sourceCall.GetName(), true)) is not { } function)
         {
             return argumentList;
         }

@@ -57,18 +57,18 @@ namespace Miberia.Snow.OraToSnow
             // DAYOFWEEKISO gives 1 (Monday) to 7 (Sunday); MOD 7 then +1 shifts that to 2 to 7 for
             // Monday to Saturday and 1 for Sunday. Example: Sunday 7 becomes 0 + 1 = 1, Monday 1
             // becomes 1 + 1 = 2.
-            var replacementExpr = Sql.ParenthesizedExpr(
+            var replacementExpr = Sql.ParenthesizedExpr(new List<SqlExpr> {
                             Sql.Plus(
                                 Sql.Mod(
                                     snowDayOfWeekFunctionExpr,
                                     Sql.SignedNumericLiteral(DaysInWeek)),
-                                Sql.SignedNumericLiteral(1)));
+                                Sql.SignedNumericLiteral(1)) });
 
             // The result is cast to a small integer type so the rewritten expression yields a
             // number.
             return Sql.ExplicitCast(
                 replacementExpr,
-                Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.INT_16)));
+                Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Smallint)));
         }
 
         /// <summary>

@@ -126,7 +126,7 @@ namespace Miberia.Snow.OraToSnow
             {
                 // Each item is copied without its mode keywords, so the emitted USING list holds
                 // plain names only.
-                targets.Add((ISqlUsingItem)item.Copy(false, false, argument: item.Argument, copyTokenSource: ctx));
+                targets.Add((ISqlUsingItem)item.Copy(false, false, argument: item.Argument, trackerTokenSource: ctx));
             }
 
             return CreateExecute(execute, body, sql, targets, ctx);
@@ -144,7 +144,7 @@ namespace Miberia.Snow.OraToSnow
             foreach (var position in assignment.InputPositions)
             {
                 var item = items[position];
-                innerUsingItems.Add((ISqlUsingItem)item.Copy(false, false, argument: item.Argument, copyTokenSource: ctx));
+                innerUsingItems.Add((ISqlUsingItem)item.Copy(false, false, argument: item.Argument, trackerTokenSource: ctx));
             }
 
             SqlExecuteBodyUsing? innerUsing = null;
@@ -155,7 +155,7 @@ namespace Miberia.Snow.OraToSnow
                 innerUsing = Sql.ExecuteBodyUsing(
                     Sql.Using(
                         true,
-                        new List<ISqlUsingItem>(innerUsingItems).ToSeq<SqlComma>(),
+                        new List<ISqlUsingItem>(innerUsingItems).ToSeq<ISqlUsingItem, SqlComma>(),
                         true));
             }
 
@@ -167,7 +167,7 @@ namespace Miberia.Snow.OraToSnow
                 intoClause,
                 ctx,
                 ewiProcessor,
-                predicate: null);
+                commentSource: null);
             return Sql.CompoundStat(new List<ISqlStatement>(stats));
         }
 
@@ -180,7 +180,7 @@ namespace Miberia.Snow.OraToSnow
         {
             var useClause = Sql.Using(
                 true,
-                new List<ISqlUsingItem>(items).ToSeq<SqlComma>(),
+                new List<ISqlUsingItem>(items).ToSeq<ISqlUsingItem, SqlComma>(),
                 true);
             var options = new List<SqlExecuteBodyOption>();
             foreach (var option in body.ExecuteOptions)
@@ -203,8 +203,8 @@ namespace Miberia.Snow.OraToSnow
             var newBody = body.Copy(
                 expr: Sql.LiteralExpr(Sql.NlString(sqlText)),
                 executeOptions: Sequence.Create(options),
-                copyTokenSource: ctx);
-            return source.Copy(executeBody: newBody, copyTokenSource: ctx);
+                trackerTokenSource: ctx);
+            return source.Copy(executeBody: newBody, trackerTokenSource: ctx);
         }
 
         private static bool TryGetParts(
@@ -240,7 +240,7 @@ namespace Miberia.Snow.OraToSnow
             }
 
             bindPositions = ((ICompound)executeBody.Expr).GetDynamicSqlBindPositions(ctx.ItemInstance);
-            var printed = CommonUtils.PrettyPrint(analyzedBranch);
+            var printed = CommonUtils.PrettyPrint(analyzedBranch, ctx.CurrentFileLocator);
             // A printed branch that still holds a bare marker cannot be turned into literal SQL
             // text, so the whole lowering is abandoned.
             if (printed.Contains("/*<<BARE:", StringComparison.Ordinal))
@@ -253,7 +253,7 @@ namespace Miberia.Snow.OraToSnow
             // Parameter modes are read from the origin counterpart because the item replacer drops
             // IN/OUT on the current node; a differing argument count means positions cannot be
             // matched.
-            if (execute.FindOriginCounterpart(ctx) is SqlExecute origin &&
+            if (OriginNodeLocator.FindOriginCounterpart(execute, ctx) is SqlExecute origin &&
                 origin.ExecuteBody is SqlExecuteBodyExpr originBodyExpr &&
                 originBodyExpr.UsingClause?.UsingClause is { } originUsing &&
                 originUsing.Arguments.Count == executeBody.UsingClause.UsingClause.Arguments.Count)
@@ -294,7 +294,7 @@ namespace Miberia.Snow.OraToSnow
 
         private static SqlExpr CreateLoweringArgument(SqlExpr argument) =>
             argument is SqlExprName name
-                ? Sql.SingleNameExpr((SqlIdent)name.GetName(SqlIdent.Format))
+                ? Sql.SingleNameExpr((SqlIdent)name.GetName(NameFormat.Fullname))
                 : argument;
 
         private static bool TryGetAssignment(

@@ -126,7 +126,7 @@ namespace Miberia.Snow.OraToSnow
                     Sql.SingleNameExpr(name.GetName(NameFormat.UpperInvariant)));
 
                 var resultColumnFieldName = Sql.SimpleName("RESULT");
-                var semiStructExpr = Sf.SemiStructuredAccessExpression(cursor, resultColumnFieldName);
+                SqlExpr semiStructExpr = Sf.SemiStructuredAccessExpression(cursor, resultColumnFieldName);
 
                 // With several collections RESULT is an array, one entry per collection; for three
                 // targets, the second reads RESULT[1].

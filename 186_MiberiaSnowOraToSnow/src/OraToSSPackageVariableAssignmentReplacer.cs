@@ -90,7 +90,7 @@ namespace Miberia.Snow.OraToSnow
             SqlFunctionExpr originalFunctionExpr,
             OraToSnowContext ctx)
         {
-            var symbol = ctx.SymbolResolver.GetSymbol<AnsiSql.SymbolTable.ScalarFunction>(originalFunctionExpr);
+            var symbol = ctx.SymbolResolver.GetSymbol<AnsiSql.SymbolTable.ScalarFunction>(originalFunctionExpr.GetName(), true);
             // Arguments are bound by parameter name using the original call's signature together
             // with the already transformed argument list.
             var arguments = CallBinder.BindByParameterName(originalFunctionExpr, functionExpr.ArgumentList, ctx);

@@ -234,7 +234,8 @@ public partial class OraToSSPlProcedureCallReplacer
             // into call_results afterward. Other calls pass out arguments directly.
             if (isNestedCall && outCount > 0)
             {
-                ctx.PackageVariablesToBeDeclared.AddSafe(CallResults, GetSymbolType(outCount, ctx, localCtx));
+                // call_results is a VARIANT, as the anonymous block declares it (OraAnonymousBlockUtils).
+                ctx.PackageVariablesToBeDeclared.AddSafe(CallResults, (IType)Sql.VariantType());
                 newProcedureCall = OutParameterHelper.BuildCall(newProcedureCallName, argumentList);
                 statList.Add(newProcedureCall);
                 statList.AddRange(OutParameterHelper.HandleOutParameters(ctx, localCtx.ParameterSymbols, argumentList, outCount));
@@ -293,13 +294,13 @@ public partial class OraToSSPlProcedureCallReplacer
 
         // Only procedures whose owning package runs with invoker rights get the extra in-out input
         // argument; every other case yields -1.
-        if (ctx.SymbolResolver is not Miberia.Ora.SymbolTable.IOraSymbolResolver oraSymbolResolver ||
+        if (ctx.SymbolResolver is not Miberia.Ora.SymbolTable.Interfaces.IOraSymbolResolver oraSymbolResolver ||
             !oraSymbolResolver.TryGetPackageOwnerLookupInOutParameter(
                 procedureSymbol,
                 out var ownerPackageName,
                 out var parameterName) ||
-            !oraSymbolResolver.TryGetPackageExecutionRights(ownerPackageName, out var executesWithInvokerRights) ||
-            !executesWithInvokerRights)
+            !oraSymbolResolver.TryGetPackageExecutionRights(ownerPackageName, out var hasDefinerRights) ||
+            hasDefinerRights)
         {
             return -1;
         }
@@ -381,15 +382,15 @@ public partial class OraToSSPlProcedureCallReplacer
     }
 
     private static bool IsWithinProcedure(PlProcedureSymbol symbol)
-        => symbol.ParentElementKind == ElementKind.Procedure;
+        => symbol.ParentElementKind == ElementKind.CreateProcedure;
 
     private static bool IsWithinPackageBody(PlProcedureSymbol symbol)
-        => symbol.ParentElementKind == ElementKind.PackageBody && !symbol.HasOnlyOneNestingLevel;
+        => symbol.ParentElementKind == ElementKind.CreatePackageBody && !symbol.HasOnlyOneNestingLevel;
 
     private SqlStat CreateOutputRecordStatement(IQualifiedSymbolKey key, string variableName)
     {
         var symbolKey = (ISymbolKey)key;
-        var assignmentValue = Sql.HostParameterName(Sql.SingleNameExpr(variableName));
+        SqlExpr assignmentValue = Sql.HostParameterName(Sql.SingleNameExpr(variableName));
 
         // Walks from the innermost field outward. Each level wraps the value built so far in
         // OBJECT_INSERT on its parent, and COALESCE with an empty OBJECT_CONSTRUCT covers a parent
@@ -464,7 +465,7 @@ public partial class OraToSSPlProcedureCallReplacer
             // argument in a unit gets a new suffix. Example: with 3 pending variables the next one
             // is SQLERRM_ARG_4.
             var variableName = $"SQLERRM_ARG_{ctx.PackageVariablesToBeDeclared.Count + 1}";
-            var dataType = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar));
+            IType dataType = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar));
             ctx.PackageVariablesToBeDeclared.AddSafe(variableName, dataType);
 
             // The assignment is added to the statement list before the call is appended, so the
@@ -513,7 +514,7 @@ public partial class OraToSSPlProcedureCallReplacer
     {
         if (index != -1 && arguments is not null)
         {
-            arguments[index].SetOutputArgumentDecoration(ctx.ItemInstance, true);
+            OraDecorations.SetOutputArgumentDecoration(arguments[index], ctx.ItemInstance, true);
         }
     }
 

@@ -86,7 +86,7 @@ namespace Miberia.Snow.OraToSnow
             // Domain enforcement wins over the describe cast; both are never applied to the same
             // value.
             if (OraPackageTypeDomainEnforcer.TryGetStoreDomains(
-                    ctx.OriginalNode,
+                    ctx.OriginalNode as ICompound,
                     ctx.ItemInstance,
                     out List<OraPackageTypeDomain> storeDomains)
                 && storeDomains.Count == 1)
@@ -107,7 +107,7 @@ namespace Miberia.Snow.OraToSnow
             SqlExpr insertedObjValue = HandleRightSide(rightSide, leftExprName, accessElementName);
 
             var assignStat = Sf.AssignStat(
-                Sql.SimpleName(SqlIdent.Create(leftExprName)),
+                Sql.SimpleName((SqlIdent)leftExprName),
                 insertedObjValue);
             // Keeps decorations from the field target on the new whole-record assignment.
             ctx.CurrentItem.SourceBuilder.CopyDecorations(assignStat, leftSide);
@@ -144,7 +144,7 @@ namespace Miberia.Snow.OraToSnow
                 return rightSide;
 
             return OraCollectionExpressionBuilder.BuildObjectInsert(
-                Sql.SingleNameExpr(SqlIdent.Create(leftExprName)),
+                Sql.SingleNameExpr((SqlIdent)leftExprName),
                 Sql.LiteralExpr(Sql.Literal(accessElementName)),
                 rightSide);
         }

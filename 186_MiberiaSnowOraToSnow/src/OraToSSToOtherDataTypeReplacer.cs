@@ -29,7 +29,7 @@ namespace Miberia.Snow.OraToSnow
         {
             // Every mapped name gets the same target type, so the dictionary values are not read
             // here; only its keys decide applicability.
-            return Sql.SimpleDataType(Ora.TypeAliasKeyword(OraTypeAlias._379));
+            return Sql.SimpleDataType(Ora.TypeAliasKeyword(OraTypeAlias.Number));
         }
 
         /// <summary>
@@ -38,9 +38,9 @@ namespace Miberia.Snow.OraToSnow
         /// </summary>
         private static Dictionary<string, SqlDataType> DataTypesMapping = new Dictionary<string, SqlDataType>(StringComparer.OrdinalIgnoreCase)
         {
-            {"BINARY_INTEGER", Sql.SimpleDataType(Ora.TypeAliasKeyword(OraTypeAlias._379))},
-            {"PLS_INTEGER", Sql.SimpleDataType(Ora.TypeAliasKeyword(OraTypeAlias._379))},
-            {"NATURAL", Sql.SimpleDataType(Ora.TypeAliasKeyword(OraTypeAlias._379))},
+            {"BINARY_INTEGER", Sql.SimpleDataType(Ora.TypeAliasKeyword(OraTypeAlias.Number))},
+            {"PLS_INTEGER", Sql.SimpleDataType(Ora.TypeAliasKeyword(OraTypeAlias.Number))},
+            {"NATURAL", Sql.SimpleDataType(Ora.TypeAliasKeyword(OraTypeAlias.Number))},
         };
     }
 

@@ -38,7 +38,7 @@ public class OraUnpivotInClauseReplacer() : OraSingleReplaceAstDelegate<SqlPivot
             {
                 // An unsupported item stops the loop and the original node is kept; the rename
                 // flag is set only when that item has an alias.
-                pivotIssueBehavior = item.ContainsAs() ? RenameColumn : pivotIssueBehavior;
+                pivotIssueBehavior = ContainsAs(item) ? RenameColumn : pivotIssueBehavior;
                 isCompatible = false;
                 break;
             }
@@ -88,6 +88,9 @@ public class OraUnpivotInClauseReplacer() : OraSingleReplaceAstDelegate<SqlPivot
     /// </summary>
     private static readonly Regex NumericLabelReturnedAsWritten = new("^(0|[1-9][0-9]{0,9})$", RegexOptions.Compiled);
 
+    // Whether an IN item other than a column name carries an alias (AS ...).
+    private static bool ContainsAs(ISqlPivotInItem item) => item is SqlPivotInItem { Aas.HasValue: true };
+
     private static SqlName? RenderLabelAsIdentifier(OraUnPivotInAsLiteral? asLiteral)
     {
         var label = SingleLabelLiteral(asLiteral);
@@ -100,7 +103,7 @@ public class OraUnpivotInClauseReplacer() : OraSingleReplaceAstDelegate<SqlPivot
         {
             LiteralKind.CharString or LiteralKind.NationalCharString
                 => Miberia.Snow.Common.LiteralEmitterUtils.RemoveQuotes(label.Text) is { Length: > 0 } quoted ? quoted : null,
-            LiteralKind.ExactNumber
+            LiteralKind.Integer or LiteralKind.Decimal or LiteralKind.Number
                 when NumericLabelReturnedAsWritten.IsMatch(label.Text)
                 => label.Text,
             _ => null

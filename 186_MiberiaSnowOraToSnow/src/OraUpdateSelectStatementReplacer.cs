@@ -250,12 +250,12 @@ namespace Miberia.Snow.OraToSnow
         private string GetAliasOrTableFromTag(SqlUpdateStatement update)
         {
             string aliasOrTable = string.Empty;
-            if (update.UpdateStart?.Instance is not SqlUpdateKeywordStart updKeywordStart)
+            if (update.UpdateStart is not SqlUpdateKeywordStart updKeywordStart)
             {
                 return aliasOrTable;
             }
 
-            List<IComment> nodeHintComments = updKeywordStart.Update.ExtractAtomComments<SqlKeyword>()[CommentPos.After];
+            List<IComment> nodeHintComments = CommentUtils.ExtractAtomComments(updKeywordStart.Update)[CommentPos.After];
 
             // Only the first line of the first block comment after the UPDATE keyword is searched
             // for the hint.

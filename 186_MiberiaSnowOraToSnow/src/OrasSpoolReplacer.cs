@@ -81,7 +81,7 @@ namespace Miberia.Snow.OraToSnow
             // Each new statement is wrapped with a null termination.
             result = newStatements.ConvertAll(statement => Ora.Script.Ast.OrasEmit.Instance.StatWithTermination(statement, null))
                 .ToArray();
-            ctx.OriginalNode.MarkTransformation(ctx, AssessmentStatus.Replaced, false);
+            ctx.OriginalNode.MarkTransformation(ctx, AssessmentStatus.Migrated, false);
             return true;
         }
 
@@ -116,14 +116,13 @@ namespace Miberia.Snow.OraToSnow
         /// </summary>
         private static bool IsReplaceOption(OrasSpoolKeyword spoolOption)
         {
-            return (spoolOption as OrasKeyword)?.Kind == Ora.Script.Ast.Keyword.RepSpool
-                || (spoolOption as OrasKeyword)?.Kind == Ora.Script.Ast.Keyword.AppendSpool;
+            return (spoolOption as OrasKeyword)?.Kind is Ora.Script.Ast.Keyword.Rep or Ora.Script.Ast.Keyword.Replace
+                or Ora.Script.Ast.Keyword.App or Ora.Script.Ast.Keyword.Append;
         }
 
         private static bool IsOffOrOutOption(OrasSpoolKeyword spoolOption)
         {
-            return (spoolOption as OrasKeyword)?.Kind == Ora.Script.Ast.Keyword.OffSpool
-                || (spoolOption as OrasKeyword)?.Kind == Ora.Script.Ast.Keyword.OutSpool;
+            return (spoolOption as OrasKeyword)?.Kind is Ora.Script.Ast.Keyword.Off or Ora.Script.Ast.Keyword.Out;
         }
 
         private static SfsSystem CreateSystemCommand(string fileName)

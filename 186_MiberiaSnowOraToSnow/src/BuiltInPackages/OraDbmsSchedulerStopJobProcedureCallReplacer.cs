@@ -92,7 +92,7 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
             PrettyPrinter.SetTemplate(ctx.ItemInstance, selectBody, SingleLineSelectBodyTemplate);
 
             var replacement = Sql.Select(selectBody);
-            EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.SF1372_DBMS_SCHEDULER_STOP_JOB_ABORT, jobName);
+            EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.SF1372_DBMS_SCHEDULER_STOP_JOB_ABORT, default, jobName);
             return replacement;
         }
 
@@ -135,7 +135,7 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
 
             // The literal text includes its quotes. For 'MY_SCHEMA.MY_JOB' the inner text
             // MY_SCHEMA.MY_JOB is checked and returned. Embedded quotes fail the plain-name check.
-            if (argument.GetExpr() is SqlLiteralExpr { Literal.Kind: LiteralKind.VARCHAR or LiteralKind.NVARCHAR } literalExpr
+            if (argument.GetExpr() is SqlLiteralExpr { Literal.Kind: LiteralKind.String or LiteralKind.NLiteral or LiteralKind.NlString } literalExpr
                 && literalExpr.Literal.Text is { Length: >= 2 } text
                 && text[0] == '\''
                 && text[text.Length - 1] == '\''

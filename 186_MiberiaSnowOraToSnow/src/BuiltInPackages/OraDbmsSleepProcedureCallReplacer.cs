@@ -58,7 +58,7 @@ public class OraDbmsSleepProcedureCallReplacer : SingleReplaceAstDelegate<OraPlP
 
     protected override bool IsApplicable(OraPlProcedureCall node, OraToSnowContext ctx)
     {
-        if (!node.Name.GetName().Equals(Member, System.StringComparison.OrdinalIgnoreCase))
+        if (!node.Name.GetName(NameFormat.Simple).Equals(Member, System.StringComparison.OrdinalIgnoreCase))
         {
             return false;
         }
@@ -330,7 +330,7 @@ public class OraDbmsSleepProcedureCallReplacer : SingleReplaceAstDelegate<OraPlP
                 return literal.Text;
             // The quotes are stripped before parsing; the returned text has no quotes, so a string
             // like '0.5' feeds the fractional path.
-            case SqlLiteralExpr { Literal.Kind: LiteralKind.StringLit } literal
+            case SqlLiteralExpr { Literal.Kind: LiteralKind.StringLit or LiteralKind.NlString } literal
                 when decimal.TryParse(literal.Literal.Text.Trim('\''), NumberStyles.Float, CultureInfo.InvariantCulture, out decimal nested):
                 return literal.Literal.Text.Trim('\'');
             default:
@@ -339,8 +339,8 @@ public class OraDbmsSleepProcedureCallReplacer : SingleReplaceAstDelegate<OraPlP
     }
 
     private static bool IsNumericKind(LiteralKind kind) =>
-        kind is LiteralKind.IntegerLit or LiteralKind.DecimalLit or LiteralKind.BinaryFloatingPointLit
-            or LiteralKind.ZeroDecimalLit or LiteralKind.InfinityLit or LiteralKind.NanLit;
+        kind is LiteralKind.IntegerLit or LiteralKind.DecimalLit or LiteralKind.Number
+            or LiteralKind.Real or LiteralKind.Double; // Real/Double: the binary floating-point literals, with their infinity and NaN
 
     private static bool IsFractional(string text) =>
         text.Contains('.') || text.Contains('e') || text.Contains('E');

@@ -39,10 +39,15 @@ namespace Miberia.Snow.OraToSnow.DataTypes
 
         protected override SqlSimpleDataType NewNode(SqlSimpleDataType node, OraToSnowContext ctx)
         {
-            // Bare NUMBER, NUMBER(*) and NUMBER(*, 38..127) become DECFLOAT with no size, and
-            // nothing further is done.
+            // Bare NUMBER, NUMBER(*) and NUMBER(*, 38..127) become DECFLOAT with no size; in
+            // CREATE TABLE the DECFLOAT column gets the stored-DDL warning.
             if (TryCreateDecfloat(node, ctx, out var decfloatResult))
             {
+                if (ctx.IsInCreateTable)
+                {
+                    AddEwisDecoration(ctx, decfloatResult, new List<IssueName> { IssueName.DecfloatInStoredDDL });
+                }
+
                 return decfloatResult;
             }
 
@@ -77,12 +82,6 @@ namespace Miberia.Snow.OraToSnow.DataTypes
             var result = isIntegerDataType
                 ? Sql.SimpleDataType(Ora.TypeAliasKeyword(OraTypeAlias.Number), dataTypeSize)
                 : node.Copy(dataTypeSize: dataTypeSize, trackerTokenSource: ctx);
-
-            // NUMBER that reaches this point in CREATE TABLE gets the stored-DDL warning.
-            if (isIntegerDataType && ctx.IsInCreateTable)
-            {
-                issueNames.Add(IssueName.DecfloatInStoredDDL);
-            }
 
             AddEwisDecoration(ctx, result, issueNames);
             // Size text that could not be resolved is reported as a warning, while the emitted

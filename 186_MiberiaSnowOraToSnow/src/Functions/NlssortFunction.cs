@@ -20,7 +20,7 @@ public class NlssortFunction : OraSingleReplaceAstDelegate<SqlFunctionExpr, SqlF
 
     protected override bool IsApplicable(SqlFunctionExpr node, OraToSnowContext context)
     {
-        return (node.Name is SqlExprName sqlName) && sqlName.GetName(NameFormat.Sql92Like).Equals("nlssort", StringComparison.OrdinalIgnoreCase);
+        return (node.Name is SqlExprName sqlName) && sqlName.GetName(NameFormat.Simple).Equals("nlssort", StringComparison.OrdinalIgnoreCase);
     }
 
     protected override SqlFunctionExpr NewNode(SqlFunctionExpr node, OraToSnowContext ctx)
@@ -38,7 +38,7 @@ public class NlssortFunction : OraSingleReplaceAstDelegate<SqlFunctionExpr, SqlF
             buildNode = node;
             // The call is left untouched and only flagged, so the output still holds the Oracle
             // form.
-            _ = EwiProcessor.AddEwiDecoration(buildNode, ctx, IssueName.OraSqlNlssortParamNotConverted);
+            EwiProcessor.AddEwiDecoration(buildNode, ctx, IssueName.OraSqlNlssortParamNotConverted);
         }
 
         return buildNode;

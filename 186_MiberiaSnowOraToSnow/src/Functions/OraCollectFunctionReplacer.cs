@@ -43,7 +43,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             // column itself. Otherwise the order is dropped and a note is added.
             if (HasDistinctQuantifier(firstArgumentItem) && !OrderByKeyIsAggregatedExpression(orderByArgument, firstArgumentItem))
             {
-                var unsupportedFunctionResult = node.Copy(baseFunctionName, Sql.ArgumentList(Sequence.Create(arguments)), ctx);
+                var unsupportedFunctionResult = node.Copy(baseFunctionName, Sql.ArgumentList(arguments.ToSeq<SqlArgumentBase, SqlComma>()), ctx);
                 EwiProcessor.AddEwiDecoration(unsupportedFunctionResult, ctx, IssueName.OraCalculatedArrayCollectAggCalculatedOrAggregated, CommentPos.Above);
                 AddNullSemanticsNorvevex(unsupportedFunctionResult, ctx);
                 return unsupportedFunctionResult;
@@ -51,7 +51,7 @@ namespace Miberia.Snow.OraToSnow.Functions
 
             var withinGroupFunctionInvocation = Sql.CompositeFunction(
                 baseFunctionName,
-                Sql.ArgumentList(Sequence.Create(arguments)),
+                Sql.ArgumentList(arguments.ToSeq<SqlArgumentBase, SqlComma>()),
                 Sequence.Create<ISqlPostFunction>(
                     Sql.WithinGroup(true, true, orderByArgument)));
             AddNullSemanticsNorvevex(withinGroupFunctionInvocation, ctx);
@@ -80,7 +80,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             if (directions.Count == orderBy.Columns.Count && directions.Count == 1
                 && directions[0].Expr is SqlExprName orderName)
             {
-                return orderName.GetName(NameFormat.Sql92Like).Equals(argumentName.GetName(NameFormat.Sql92Like), StringComparison.OrdinalIgnoreCase);
+                return orderName.GetName(NameFormat.Simple).Equals(argumentName.GetName(NameFormat.Simple), StringComparison.OrdinalIgnoreCase);
             }
 
             return false;

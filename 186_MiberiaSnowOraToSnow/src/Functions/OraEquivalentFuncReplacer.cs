@@ -80,7 +80,7 @@ new Dictionary<string, string>() {
 				userExpr,
 				key => context.SymbolResolver.GetSymbol(key),
 				out SqlSymbolType _) &&
-			context.SymbolResolver.GetSymbol<ScalarFunction>(userExpr) is { ReferencedElementKind: ElementKind.ScalarFunction } scalarFunction &&
+			context.SymbolResolver.GetSymbol<ScalarFunction>(userExpr.GetName(), true) is { ReferencedElementKind: ElementKind.CreateFunction } scalarFunction &&
 			scalarFunction.SchemaName is { Length: > 0 } schemaName &&
 			scalarFunction is not Miberia.AnsiSql.SymbolTable.Interfaces.IEmbeddedObjectSymbol)
 		{

@@ -32,7 +32,7 @@ namespace Miberia.Snow.OraToSnow.Functions
         /// casing of the part name matches.
         /// </summary>
         private static HashSet<string> ExtractPartsToConvert { get; } = new HashSet<string>(StringComparer.InvariantCultureIgnoreCase) {
-            Keyword.Day.ToText(), Keyword.DAYOFWEEK.ToText(),
+            Keyword.Day.ToText(), "DAYOFWEEK",
             Keyword.Timezone_Hour.ToText(), Keyword.Timezone_Minute.ToText()
         };
         /// <summary>
@@ -46,7 +46,7 @@ namespace Miberia.Snow.OraToSnow.Functions
         /// and NewNode returns it untouched.
         /// </summary>
         private static HashSet<string> ExtractPartsFunctionallyEquivalent { get; } = new HashSet<string>(StringComparer.InvariantCultureIgnoreCase) {
-            Keyword.DIV.ToText(),
+            "DIV",
             Keyword.Year.ToText(), Keyword.Hour.ToText(), Keyword.Minute.ToText()
         };
 
@@ -105,7 +105,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             {
                 return TransformExtractSourceToTimestampTZ(node, fieldName);
             }
-            else if (fieldName.Equals(Keyword.DAYOFWEEK.ToText(), StringComparison.OrdinalIgnoreCase))
+            else if (fieldName.Equals("DAYOFWEEK", StringComparison.OrdinalIgnoreCase))
             {
                 // DAYOFWEEK becomes EXTRACT(DAYOFWEEK ...) + ABS(EXTRACT(TIMEZONE_HOUR FROM
                 // TO_TIMESTAMP_TZ(source))); the original node is reused as the left operand.
@@ -153,7 +153,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             // An empty part name keeps the original field argument; otherwise the field is
             // replaced, which lets DAYOFWEEK reuse this for TIMEZONE_HOUR.
             var fieldArgument = String.IsNullOrEmpty(extractPart) 
-                ? argument.Argument 
+                ? argument.Argument.Value
                 : Sql.Argument(Sql.SingleNameExpr(extractPart));
 
             var timestampTZExtractedPartArgumentList = new List<SqlArgumentBase>

@@ -43,8 +43,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             {
                 case LiteralKind.Number:
                 case LiteralKind.NumericWithDecimal:
-                case LiteralKind.NumericWithExponent:
-                case LiteralKind.NumericWithLeadingPoint:
+                case LiteralKind.Real: // with an exponent (a leading point is a Decimal)
                     break;
                 default:
                     return false;
@@ -66,7 +65,7 @@ namespace Miberia.Snow.OraToSnow.Functions
             }
 
             // Only the function name changes; the literal argument is carried over as it stands.
-            return node.Copy( Sql.SingleNameExpr( new SqlIdent( "TO_DECFLOAT" ) ), null, ctx );
+            return node.Copy( Sql.SingleNameExpr( (SqlIdent)"TO_DECFLOAT" ), null, ctx );
         }
 
         /// <summary>

@@ -181,7 +181,7 @@ public class OraUdfCallReplacer : OraSingleReplaceAstDelegate<SourceContext, Tar
         SqlFunctionExpr functionExpr,
         SqlArgumentList argumentList)
     {
-        ScalarFunction? sourceFunction = ctx.SymbolResolver.GetSymbol<ScalarFunction>(functionExpr);
+        ScalarFunction? sourceFunction = ctx.SymbolResolver.GetSymbol<ScalarFunction>(functionExpr.GetName(), true);
         return OraUdfTransformationService.CaptureProcedureCallIntoTemp(functionExpr, argumentList, sourceFunction, ctx);
     }
 
@@ -297,7 +297,7 @@ public class OraUdfCallReplacer : OraSingleReplaceAstDelegate<SourceContext, Tar
         if (OraProcedureCallCaptureHelper.IsCapturablePosition(ctx.OriginalNode ?? functionExpr, ctx))
         {
             return TransformStatementCall(ctx, functionExpr, bound,
-                functionExpr, ctx.SymbolResolver.GetSymbol<ScalarFunction>(functionExpr));
+                functionExpr, ctx.SymbolResolver.GetSymbol<ScalarFunction>(functionExpr.GetName(), true));
         }
 
         // A single-row SELECT INTO is excluded from query capture and falls through to the

@@ -184,7 +184,7 @@ namespace Miberia.Snow.OraToSnow.Operators
                     Sequence.Create<SqlExpr, SqlComma>(adjustedRight));
             }
 
-            return DateOperationUtils.EmitDateAddSeconds(node.Left, adjustedRight, subtractNumber: true, node, ctx);
+            return DateOperationUtils.EmitDateAddSeconds(node.Left, adjustedRight, true, node, ctx);
         }
 
         /// <summary>
@@ -204,7 +204,7 @@ namespace Miberia.Snow.OraToSnow.Operators
             var argumentList = Sql.ArgumentList(datesArgs);
             var datediffFunction = Sql.FunctionExpr(Sql.SingleNameExpr(Sql.Ident("DATEDIFF")), argumentList);
             var castedDatediff = Sql.ExplicitCast(datediffFunction, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Float)));
-            var divided = Sql.Div(castedDatediff, Sql.SignedNumericLiteral(Sql.Literal((LiteralValue)SecondsPerDay)));
+            var divided = Sql.Div(castedDatediff, Sql.SignedNumericLiteral(Sql.Literal((Miberia.AnsiSql.AST.LiteralValue)SecondsPerDay)));
 
             // Decorations from the source node are kept on the replacement expression.
             ctx.CurrentItem.SourceBuilder.CopyDecorations(divided, node, true);
@@ -295,13 +295,11 @@ namespace Miberia.Snow.OraToSnow.Operators
             var leftType = OraTypeSolver.Instance.GetType(
                 binaryOp.Left,
                 getSymbol,
-                recursionContext: null,
-                tryStrongest: false);
+                recursionContext: null);
             var rightType = OraTypeSolver.Instance.GetType(
                 binaryOp.Right,
                 getSymbol,
-                recursionContext: null,
-                tryStrongest: false);
+                recursionContext: null);
 
             return leftType?.Value == SqlType.Date &&
                    rightType?.Value == SqlType.Date;
@@ -330,8 +328,7 @@ namespace Miberia.Snow.OraToSnow.Operators
             return OraTypeSolver.Instance.GetType(
                 firstArgument,
                 key => ctx.SymbolResolver.GetSymbol(key),
-                recursionContext: null,
-                tryStrongest: false);
+                recursionContext: null);
         }
 
         /// <summary>

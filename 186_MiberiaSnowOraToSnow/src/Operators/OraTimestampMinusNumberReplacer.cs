@@ -121,11 +121,12 @@ namespace Miberia.Snow.OraToSnow.Operators
             return kind switch
             {
                 Operator.Equal
-                    or Operator.NotEqual
+                    or Operator.NotEq
+                    or Operator.Different
                     or Operator.LessThan
                     or Operator.GreaterThan
-                    or Operator.LessThanOrEqual
-                    or Operator.GreaterThanOrEqual => true,
+                    or Operator.LtEquals
+                    or Operator.GtEquals => true,
                 _ => false,
             };
         }
@@ -180,7 +181,7 @@ namespace Miberia.Snow.OraToSnow.Operators
             }
 
             var type = ResolveType(expr, context)?.Value;
-            return type is SqlType.Date or SqlType.Time or SqlType.USqlDateTime;
+            return type is SqlType.Date or SqlType.Time or SqlType.Datetime;
         }
 
         private static SqlSymbolType ResolveType(SqlExpr expr, OraToSnowContext context)
@@ -328,8 +329,8 @@ namespace Miberia.Snow.OraToSnow.Operators
             {
                 Operator.Plus => left.TryAdd(right, out days),
                 Operator.Minus => left.TrySub(right, out days),
-                Operator.Asterisk => left.TryMul(right, out days),
-                Operator.Slash => left.TryDiv(right, out days),
+                Operator.Multiply => left.TryMul(right, out days),
+                Operator.Divide => left.TryDiv(right, out days),
                 _ => false,
             };
         }

@@ -33,7 +33,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
                 return;
             }
 
-            var argumentIndexes = arguments.GetArgumentIndexes(parameterSymbols);
+            var argumentIndexes = SymbolUtils.GetArgumentIndexes(arguments, parameterSymbols);
             foreach (var parameterSymbol in parameterSymbols)
             {
                 if (GetOutCursorArgumentName(parameterSymbol, arguments, argumentIndexes, ctx) is not { } cursorName)
@@ -47,7 +47,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
                     // The argument name itself stands in as the open node, since no OPEN statement
                     // exists.
                     scopeUsage.RecordOpen(entityKey, cursorName, cursorName,
-                        isConditional: false, statementOrdinal: statementOrdinal);
+                        isOpenFor: false, statementIndex: statementOrdinal);
                 }
             }
         }
@@ -84,7 +84,7 @@ namespace Miberia.Snow.OraToSnow.PreProcessRules
         {
             // Only OUT and IN OUT cursor parameters can hand back an opened cursor; IN parameters
             // never change its state.
-            if (parameterSymbol.Mode is not (ParameterModeKind.PARAM_OUT or ParameterModeKind.PARAM_INOUT)
+            if (parameterSymbol.Mode is not (ParameterModeKind.Out or ParameterModeKind.InOut)
                 || !parameterSymbol.IsCursor(ctx.SymbolResolver))
             {
                 return null;

@@ -224,13 +224,13 @@ namespace Miberia.Snow.OraToSnow.Tables
                 LiteralKind.String or
                 LiteralKind.NString or
                 LiteralKind.DateTime or
-                LiteralKind.Binary;
+                LiteralKind.Double; // a binary floating-point literal (1.5d)
 
         private static bool IsBareNumber(SqlExpr expression) =>
             GetBareLiteralKind(expression) is LiteralKind.Integer or
                 LiteralKind.Decimal or
                 LiteralKind.Float or
-                LiteralKind.Binary;
+                LiteralKind.Double; // a binary floating-point literal (1.5d)
 
         private static LiteralKind? GetBareLiteralKind(SqlExpr expression)
         {

@@ -50,6 +50,9 @@ namespace Miberia.Snow.OraToSnow.Tables
             this.migrationDataService = migrationDataService;
         }
 
+        // A statement that failed to parse is left to the parsing-error handler (its parts may be missing).
+        protected override bool IsApplicable(SqlCreateTable node, OraToSnowContext ctx) => !Miberia.Snow.Common.Utils.ParsingErrorInformationHelper.DidNotParse(node);
+
         protected override void BeforeChildren(SqlCreateTable node, OraToSnowContext ctx)
         {
             ctx.IsInCreateTable = true;
@@ -231,8 +234,8 @@ namespace Miberia.Snow.OraToSnow.Tables
                     transformed.Add(columnDefinition.Copy(
                         columnName: null,
                         columnType: widenedType,
-                        columnDefinitionOptions: null,
-                        tracker: ctx));
+                        columnOptions: null,
+                        trackerTokenSource: ctx));
                     widened = true;
                     continue;
                 }
@@ -249,20 +252,20 @@ namespace Miberia.Snow.OraToSnow.Tables
 
         private void ReportRemovedCollations(SqlCreateTable originalNode, SqlCreateTable result, OraToSnowContext ctx)
         {
-            // A default collation that maps to a ranked benchmark is reported like column-level
+            // A default collation that is only stripped is reported like column-level
             // collations, with one generic issue. Other defaults get a named issue only when they
             // are not distributed to columns.
             var declaredCollationColumns = OraCollationClauses.DeclaresStrippedCollationColumn(originalNode);
 
             if (OraCollationClauses.TryGetDefaultCollationName(originalNode, out var defaultCollationName))
             {
-                if (OraCollationMapper.Classify(defaultCollationName, out _) == OraCollationMapper.CollationClass.MappedBenchmarkRanked)
+                if (OraCollationMapper.Classify(defaultCollationName, out _) == OraCollationKind.Strip)
                 {
                     declaredCollationColumns = true;
                 }
                 else if (!OraDefaultCollationDistribution.IsDistributed(originalNode, defaultCollationName))
                 {
-                    EwiProcessor.AddEwiDecoration(result, ctx, IssueName.CollationIgnoredSupplementalModeFormat, defaultCollationName);
+                    EwiProcessor.AddEwiDecoration(result, ctx, IssueName.CollationIgnoredSupplementalModeFormat, default, defaultCollationName);
                 }
             }
 

@@ -53,12 +53,12 @@ public class OraRelationalTableReplacer : OraSingleReplaceAstDelegate<OraRelatio
         // properties are kept as they are.
         return node.Copy(
             tableElements: tableElementResult,
-            blockchain_table_option: Option.Empty,
-            table_default_collation: Option.Empty,
-            on_commit: Option.Empty,
-            on_commit_rows: Option.Empty,
-            using_usage_queue: Option.Empty,
-            portion_and_table_properties: node.Properties,
-            ctx);
+            blockchainClause: Option.Empty,
+            defaultCollation: Option.Empty,
+            onCommitDefinition: Option.Empty,
+            onCommitRows: Option.Empty,
+            usageQueue: Option.Empty,
+            properties: node.Properties,
+            trackerTokenSource: ctx);
     }
 }

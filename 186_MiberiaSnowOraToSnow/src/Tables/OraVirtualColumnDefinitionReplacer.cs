@@ -85,8 +85,8 @@ public class OraVirtualColumnDefinitionReplacer
         if (!originalNode.IsUnsupportedComputedColumn(ctx.ItemInstance) &&
             expressionNode.ContainsUdfHelperInvocation(ctx.ItemInstance))
         {
-            originalNode.SetUnsupportedComputedColumn(UnsupportedComputedColumnReason.UdfHelperInvocation, ctx.ItemInstance);
-            originalNode.AddToParentTableAsUnsupported(UnsupportedComputedColumnReason.UdfHelperInvocation, ctx.GetParents(), ctx.ItemInstance);
+            originalNode.SetUnsupportedComputedColumn(UnsupportedComputedColumnReason.UdfHelperFunction, ctx.ItemInstance);
+            originalNode.AddToParentTableAsUnsupported(UnsupportedComputedColumnReason.UdfHelperFunction, ctx.GetParents(), ctx.ItemInstance);
         }
 
         // The warning is added only when the type had to fall back to VARIANT, and only for
@@ -129,7 +129,7 @@ public class OraVirtualColumnDefinitionReplacer
             var oraType = OraTypeSolver.Instance.GetType(columnExpr.ColumnExpression);
             if (oraType is not null)
             {
-                return (dataTypeMapper.Transform(oraType, ctx), false);
+                return (dataTypeMapper.Transform(Miberia.Snow.AnsiToSnow.DataTypes.SqlDataTypeMapper.AstType(oraType), ctx), false);
             }
 
             oraType = OraTypeSolver.Instance.GetType(
@@ -138,7 +138,7 @@ public class OraVirtualColumnDefinitionReplacer
 
             if (oraType is not null)
             {
-                return (dataTypeMapper.Transform(oraType, ctx), false);
+                return (dataTypeMapper.Transform(Miberia.Snow.AnsiToSnow.DataTypes.SqlDataTypeMapper.AstType(oraType), ctx), false);
             }
         }
 
@@ -147,7 +147,7 @@ public class OraVirtualColumnDefinitionReplacer
         var type2 = ctx.SymbolResolver.GetSymbol<IColumnSymbol>(columnName) as ISqlTypeSymbol;
         if (type2 is not null && type2.Type is not null)
         {
-            return (dataTypeMapper.Transform(type2.Type, ctx), false);
+            return (dataTypeMapper.Transform(Miberia.Snow.AnsiToSnow.DataTypes.SqlDataTypeMapper.AstType(type2.Type), ctx), false);
         }
 
         // When no type can be found, VARIANT is used and the caller is told to flag the column.
