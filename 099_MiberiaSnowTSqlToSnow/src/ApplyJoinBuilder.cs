@@ -52,7 +52,7 @@ internal static class ApplyJoinBuilder
             ? Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Left), true)
             : Sql.Inner();
         return Sql.NaturalQualifiedJoin(
-            joinType: joinType,
+            type: joinType,
             tableReference2: rewrittenDerivedTable,
             specification: Sql.OnCondition(onCondition));
     }

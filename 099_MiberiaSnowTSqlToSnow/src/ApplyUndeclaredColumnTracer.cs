@@ -46,9 +46,9 @@ public sealed class ApplyUndeclaredColumnTracer(TSqlToSnowContext ctx)
         {
             // Only the join being transformed is searched; its left side supplies the candidate
             // factors. If no parent matches, the list stays empty and every lookup returns false.
-            if (parent is SqlJoinedTable { Join: var join } && ReferenceEquals(join, ctx.OriginalNode))
+            if (parent is SqlJoinedTable { Join: var join } joinedTable && ReferenceEquals(join, ctx.OriginalNode))
             {
-                CollectFactors(join.TableReference, factors);
+                CollectFactors(joinedTable.TableReference, factors);
                 break;
             }
         }
@@ -123,9 +123,9 @@ public sealed class ApplyUndeclaredColumnTracer(TSqlToSnowContext ctx)
             return false;
         }
 
-        // Only the reference itself is looked up, without deep resolution, and a null symbol means
+        // Only the reference itself is looked up, and a null symbol means
         // no known definition exists.
-        return ctx.SymbolResolver.GetSymbol<IDdlSymbol>(tableName, deep: false) == null;
+        return ctx.SymbolResolver.GetSymbol<IDdlSymbol>(tableName) == null;
     }
 
     // The projected expression is the complete contract: SELECT * or any expression

@@ -244,7 +244,7 @@ namespace Miberia.Snow.TSqlToSnow
     private static string ClassifyCell(SqlExpr expression)
     {
       // A value replacement node never classifies.
-      if (expression is null || expression.Kind.HasFlag(NodeKind.ValueReplacementNode))
+      if (expression is null || ((IAst)expression).Kind.HasFlag(NodeKind.ValueReplacementNode))
       {
         return null;
       }
@@ -267,7 +267,7 @@ namespace Miberia.Snow.TSqlToSnow
 
     private static bool IsAdmittedLateralCell(SqlExpr expression, LateralCellScope scope)
     {
-      if (expression is null || expression.Kind.HasFlag(NodeKind.ValueReplacementNode))
+      if (expression is null || ((IAst)expression).Kind.HasFlag(NodeKind.ValueReplacementNode))
       {
         return false;
       }
@@ -512,9 +512,9 @@ namespace Miberia.Snow.TSqlToSnow
       SqlExpr operand = TSqlSessionOptionRewriteAdmission.Unparenthesize(argument);
       if (operand is SqlLiteralExpr literal)
       {
-        string type = ClassifyLiteral(literal.Literal);
+        string literalType = ClassifyLiteral(literal.Literal);
         // Only character and integer literals may feed CONCAT; decimal and NULL literals decline.
-        return type is StringCellClass or IntegerCellClass;
+        return literalType is StringCellClass or IntegerCellClass;
       }
       // Beyond literals, CONCAT takes only column references and variables, and these must also
       // pass the general cell admission.
@@ -550,7 +550,7 @@ namespace Miberia.Snow.TSqlToSnow
     private static bool IsVaryingCharacterType(SqlType type)
     {
       return type is SqlType.CharacterVarying or SqlType.CharVarying
-        or SqlType.NationalCharacterVarying or SqlType.NationalCharVarying
+        or SqlType.NationalCharacterVarying or SqlType.NCharVarying
         or SqlType.NVarchar or SqlType.Varchar;
     }
 

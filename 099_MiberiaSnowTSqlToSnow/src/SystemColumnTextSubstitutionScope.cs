@@ -383,14 +383,12 @@ public static class SystemColumnTextSubstitutionScope
 
     private static bool IsTextOrNullLiteral(SqlLiteralExpr literal)
     {
-        // COLLATE-qualified literals count as text, so "x" COLLATE ... compares as text.
+        // String and national string literals count as text (the literal kinds the parser gives).
         return literal.Literal.Kind switch
         {
             LiteralKind.Null
                 or LiteralKind.CharString
-                or LiteralKind.NChar
-                or LiteralKind.UnicodeString
-                or LiteralKind.Collate => true,
+                or LiteralKind.UnicodeString => true,
             _ => false,
         };
     }

@@ -88,8 +88,8 @@ public class TSqlAvailabilityGroupsCatalogViewReplacer : TSqlSingleReplaceAstDel
     private static Func<SqlDataType> Number(int precision)
         => () => Sf.NumberType(Sql.DataTypeSize(
             Sql.LiteralPrecision(precision),
-            stripPrecisionWhenZeroScale: true,
-            Sql.LiteralPrecision(0)));
+            comma: true,
+            scale: Sql.LiteralPrecision(0)));
 
     private static Func<SqlDataType> Boolean()
         => () => TSqlEmptyRelation.Simple(SqlTypeAlias.Boolean);

@@ -17,7 +17,7 @@ namespace Miberia.Snow.TSqlToSnow
         /// A missing unit counts as not ROWS, so it is handled like a percent sample.
         /// </summary>
         protected static bool IsRowsSample(TSqlTableSampleClause node)
-            => node.Unit.HasValue && node.Unit.Value.Kind == Miberia.AnsiSql.AST.Keyword.Rows;
+            => node.Unit.HasValue && node.Unit.Value.Kind == Miberia.Transact.Sql.Ast.Keyword.Rows;
 
         /// <summary>
         /// The sequence holds exactly one element, the original sample number, and is flagged as

@@ -42,7 +42,7 @@ namespace Miberia.Snow.TSqlToSnow
             // leading warning that the database collation was converted.
             var snowDefaultCollation =
                 Sf.SimpleDdlConfigurationElement(
-                    Sf.DdlConfigurationKeyword(DdlConfigurationOption.DefaultDDLCollationOpt),
+                    Sf.DdlConfigurationKeyword(DdlConfigurationOption.DefaultDdlCollation),
                     Sf.DdlLiteralConfigurationValue(snowCollation));
 
             EwiProcessor.AddEwiDecoration(snowDefaultCollation, ctx, IssueName.ConvertedDatabaseCollation,

@@ -124,13 +124,13 @@ namespace Miberia.Snow.TSqlToSnow
             // is not reached.
             if (resultTSqlsStats.Length == 0)
             {
-                currentScriptNode.MarkTransformation(ctx, AssessmentStatus.NotTransformed);
+                currentScriptNode.MarkTransformation(ctx, AssessmentStatus.NotSupported);
                 result = new ITSqlsStatement[] { node };
                 return false;
             }
             else
             {
-                currentScriptNode.MarkTransformation(ctx, AssessmentStatus.Transformed);
+                currentScriptNode.MarkTransformation(ctx, AssessmentStatus.Migrated);
             }
 
             // Decorations are copied onto the inner statement of the first result, not its

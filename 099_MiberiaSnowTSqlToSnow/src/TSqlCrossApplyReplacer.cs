@@ -55,10 +55,10 @@ namespace Miberia.Snow.TSqlToSnow
                 // the same item can find it.
                 TSqlUdfApplyDecorations.RememberInlinedLateral(enclosingSelect, ctx.ItemInstance, inlinedSource);
                 return Sql.NaturalQualifiedJoin(
-                    source1: null,
-                    isNatural: null,
-                    joinType: Sql.Inner(),
-                    source2: inlinedSource);
+                    partitionBy: null,
+                    natural: null,
+                    type: Sql.Inner(),
+                    tableReference2: inlinedSource);
             }
 
             // The right-hand side is read from the original apply node, not from the node being
@@ -95,19 +95,19 @@ namespace Miberia.Snow.TSqlToSnow
                     // ON TRUE supplies the join condition that a LEFT JOIN requires without
                     // filtering any rows.
                     return Sql.NaturalQualifiedJoin(
-                        source1: null,
-                        isNatural: null,
-                        joinType: rewriteJoinType,
-                        source2: lateral,
+                        partitionBy: null,
+                        natural: null,
+                        type: rewriteJoinType,
+                        tableReference2: lateral,
                         source3: null,
                         joinSpecification: Sql.OnCondition(Sql.LiteralExpr(SqlLiteral.True)));
                 }
 
                 return Sql.NaturalQualifiedJoin(
-                    source1: null,
-                    isNatural: null,
-                    joinType: Sql.Inner(),
-                    source2: lateral);
+                    partitionBy: null,
+                    natural: null,
+                    type: Sql.Inner(),
+                    tableReference2: lateral);
             }
 
             // A derived table that is not safe for LATERAL may still be rewritten into a
@@ -138,10 +138,10 @@ namespace Miberia.Snow.TSqlToSnow
             if (lateralRowSource != null)
             {
                 return Sql.NaturalQualifiedJoin(
-                    source1: null,
-                    isNatural: null,
-                    joinType: Sql.Inner(),
-                    source2: lateralRowSource);
+                    partitionBy: null,
+                    natural: null,
+                    type: Sql.Inner(),
+                    tableReference2: lateralRowSource);
             }
 
             // A table function that can be evaluated once per outer row keeps CROSS APPLY
@@ -156,10 +156,10 @@ namespace Miberia.Snow.TSqlToSnow
             // The LEFT OUTER JOIN has no join specification, so it is flagged and returned as is
             // rather than as a converted result.
             var fallbackJoin = Sql.NaturalQualifiedJoin(
-                source1: null,
-                isNatural: null,
-                joinType: fallbackJoinType,
-                source2: tableReference);
+                partitionBy: null,
+                natural: null,
+                type: fallbackJoinType,
+                tableReference2: tableReference);
 
             // The issue decoration flags the emitted join for review, because it is not known to
             // keep CROSS APPLY semantics.

@@ -50,7 +50,7 @@ public class TSqlDropTableReplacer : TSqlsStatHandler
     }
 
     public override bool IsApplicable(TSqlsStat node, TSqlToSnowContext context)
-        => node.Statement is { IsError: false } && DropTableReplacer.IsApplicable(node.Statement)
+        => !Miberia.Snow.Common.Utils.ParsingErrorInformationHelper.DidNotParse(node) && DropTableReplacer.IsApplicable(node.Statement)
            && node.Statement is SqlDropTableStatement dropTable
            && !TSqlDecorations.ShouldPreserveSwitchFlowDropSyntax(dropTable, context.ItemInstance)
            && !context.IsEmbeddedInProceduralBlock;

@@ -23,7 +23,7 @@ public class TSqlEmptyStringAsVariantReplacer : TSqlSingleReplaceAstDelegate<Sql
         var literalDatatype = TSqlDecorations.IsMarkedAsDataTypeEmptyString(node, context.ItemInstance);
         var literalType = literalDatatype?.Value;
         return literalType is not null
-               && (literalType == SqlType.JSON || literalType == SqlType.Variant);
+               && (literalType == SqlType.Json || literalType == SqlType.VariantType);
     }
 
     /// <summary>

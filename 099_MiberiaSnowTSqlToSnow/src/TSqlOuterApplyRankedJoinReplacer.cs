@@ -49,10 +49,10 @@ namespace Miberia.Snow.TSqlToSnow
 
             // No ranked join could be built: emit a LEFT OUTER JOIN over the apply source.
             var primaryFallback = Sql.NaturalQualifiedJoin(
-                source1: null,
-                isNatural: null,
-                joinType: Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Left), true),
-                source2: apply.TableReference2.Value);
+                partitionBy: null,
+                natural: null,
+                type: Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Left), true),
+                tableReference2: apply.TableReference2.Value);
 
             // When the original node is an apply clause, the issue is attached with reference to
             // that clause so it points at the source construct.

@@ -30,7 +30,7 @@ public class TSqlPrintReplacer : BaseTopLevelReplaceAstDelegate<TSqlPrint, SqlCa
         // PRINT becomes a call to the LOG_INFO_UDP procedure with the printed expression as its
         // only argument.
         return ctx.UdfManager.GetUdpInvocation(
-            udpName: "LOG_INFO_UDP",
+            functionName: "LOG_INFO_UDP",
             argumentList: listOfParams,
             ctx
         );

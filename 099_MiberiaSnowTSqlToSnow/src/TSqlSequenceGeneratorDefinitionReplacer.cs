@@ -38,10 +38,10 @@ namespace Miberia.Snow.TSqlToSnow
                 ApplyFoldedRestart(original, ctx, options);
             }
 
-            var newNode = this.Sf.CreateSequence(
+            var newNode = Sf.CreateSequence(
                 node.SequenceGeneratorName,
-                node.StartOption,
-                node.IfNotExists,
+                node.StartOption.Value,
+                node.IfNotExists.Value,
                 default,
                 options,
                 tagComment);

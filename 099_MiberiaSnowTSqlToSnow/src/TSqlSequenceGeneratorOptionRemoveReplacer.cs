@@ -8,6 +8,7 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
 using Miberia.Snow.TSqlToSnow.Utils;
+using Miberia.Transact.Sql.Ast;
 
 namespace Miberia.Snow.TSqlToSnow
 {

@@ -84,7 +84,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             if (digits.Length == 0)
             {
-                return Sql.LiteralExpr(Sql.Literal(NullLiteralText, LiteralKind.UndeterminedText));
+                return Sql.LiteralExpr(Sql.Literal(NullLiteralText, LiteralKind.Null));
             }
 
             return Sql.LiteralExpr(digits);

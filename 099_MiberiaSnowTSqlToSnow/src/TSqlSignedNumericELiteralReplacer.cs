@@ -36,7 +36,7 @@ namespace Miberia.Snow.TSqlToSnow
             // Only the signed mantissa is kept and cast to the any-precision decimal type.
             SqlSignedNumericLiteral signedMantissa = Sql.SignedNumericLiteral(mantissa, node.Sign.Value);
 
-            SqlDataType targetType = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.AnyPrecisionDecimalSqlAlias));
+            SqlDataType targetType = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Decimal));
             SqlCastTarget castTarget = Sql.CastTargetType(targetType);
             return Sql.CastSpecification(Sql.CastOperand(signedMantissa), castTarget);
         }

@@ -25,7 +25,7 @@ namespace Miberia.Snow.TSqlToSnow
         protected override ISqlTableFactorOption NewNode(TSqlTableSampleClause node, TSqlToSnowContext ctx) =>
             WithSampleIssue(Sf.SampleClause(
                 BernoulliSystemKeyword.BERNOULLI,
-                sampleSize: SampleSize(node, false),
+                sampleValue: SampleSize(node, false),
                 rowCountSeed: SnowflakeSeed(node)), node, ctx);
 
         protected override bool IsSnowflakeSampleSize(SqlLiteralExpr literal)

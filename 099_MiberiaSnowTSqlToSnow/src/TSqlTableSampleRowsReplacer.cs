@@ -24,7 +24,7 @@ namespace Miberia.Snow.TSqlToSnow
 
         protected override ISqlTableFactorOption NewNode(TSqlTableSampleClause node, TSqlToSnowContext ctx) =>
             WithSampleIssue(Sf.SampleClause(
-                sampleSize: SampleSize(node, true)), node, ctx);
+                sampleValue: SampleSize(node, true)), node, ctx);
 
         protected override bool IsSnowflakeSampleSize(SqlLiteralExpr literal)
         {

@@ -141,7 +141,7 @@ namespace Miberia.Snow.TSqlToSnow
             var declaration = Sql.LocalVariableDeclare(
                 Sql.NameList(new[] { Sql.SimpleName(textName) }),
                 Sql.DataTypeAttribute(Sql.SimpleDataType(
-                    Sql.TypeAliasKeyword(SqlTypeAlias.TEXT),
+                    Sql.TypeAliasKeyword(SqlTypeAlias.Text),
                     null)),
                 null);
 

@@ -30,7 +30,7 @@ namespace Miberia.Snow.TSqlToSnow
     /// <summary>
     /// Class for TSql
     /// </summary>
-    public class TSqlToSnowContext : ToSnowContext, ITSqlFunctionPatternContext, ITSqlToSnowContext
+    public class TSqlToSnowContext : ToSnowContext, ITSqlFunctionPatternContext, ITSqlToSnowContext, IWithQueryElements
     {
         /// <summary>
         /// Every context instance gets its own mapping object, created once and never replaced,

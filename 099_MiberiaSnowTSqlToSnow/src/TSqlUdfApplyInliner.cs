@@ -111,7 +111,7 @@ namespace Miberia.Snow.TSqlToSnow
         public static bool IsInSqlFunctionBody(TSqlToSnowContext context)
         {
             return context.IsInsideFunction || context.IsInTableValuedFunction || context.ShouldEmitInlineSqlUdfBody
-                || (context is TSqlEmbeddedInFunctionContext && context.FunctionPattern?.Pattern == FunctionTargetTransformation.InlineSqlFunction);
+                || (context is TSqlEmbeddedInFunctionContext && context.FunctionPattern?.Pattern == FunctionTargetTransformation.ToSqlInlineFunction);
         }
 
         /// <summary>
@@ -417,7 +417,7 @@ namespace Miberia.Snow.TSqlToSnow
                     return false;
                 // Any bare name in a subquery that matches an apply column rejects the body, even
                 // inside the cells.
-                if (node is SqlSubQuery innerSubQuery && innerSubQuery.DescendentCompounds().OfType<ISqlSingleNameExpr>().Any(name => applyColumns.Contains(Name(name))))
+                if (node is SqlSubQuery innerSubQuery && innerSubQuery.DescendentCompounds().OfType<ISqlSingleNameExpr>().Any(name => applyColumns.Contains(name.GetName(NameFormat.GetPrintedName))))
                     return false;
             }
             return true;
@@ -433,7 +433,6 @@ namespace Miberia.Snow.TSqlToSnow
             return expression switch
             {
                 null => false,
-                _ when expression.Kind.HasFlag(AstKind.ImplicitlyTypedValueSpecification) => false,
                 SqlLiteralExpr => true,
                 SqlExprName name => (!insideDivision && admitted.Reads(name)) || IsTyped(name, context),
                 SqlFunctionExpr function => IsAdmittedCall(function, admitted, context, insideDivision),
@@ -500,7 +499,7 @@ namespace Miberia.Snow.TSqlToSnow
                 typeArgument = mapped.TypeArgument;
                 // Aggregates count only when allowed: FindCellSubQueryReads allows them inside
                 // subqueries, while cells themselves never do.
-                return mapped.Class == ValueFunctionClass.NonAggregate || allowAggregate && mapped.Class == ValueFunctionClass.Aggregate;
+                return mapped.Class == ValueFunctionClass.DeterministicScalar || allowAggregate && mapped.Class == ValueFunctionClass.Aggregate;
             }
             // Unmapped names count only when they are in the math list; any other unmapped
             // function is not deterministic.

@@ -6,6 +6,7 @@ using SnowFlake.Common.Script.Ast;
 using Zenletia.Common.AST;
 using System.Linq;
 using Miberia.Snow.TSqlToSnow.Utils.WithQuery;
+using Miberia.Assessment.AssessmentMode;
 
 namespace Miberia.Snow.TSqlToSnow
 {

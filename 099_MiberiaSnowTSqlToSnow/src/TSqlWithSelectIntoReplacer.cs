@@ -5,6 +5,7 @@ using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.Utils.WithQuery;
 using Miberia.Transact.Script.Ast;
 using SnowFlake.Common.Script.Ast;
+using Miberia.Assessment.AssessmentMode;
 
 namespace Miberia.Snow.TSqlToSnow
 {

@@ -4,6 +4,7 @@ using Miberia.Transact.Script.Ast;
 using Miberia.AnsiSql.AST;
 using SnowFlake.Common.Script.Ast;
 using Miberia.Snow.TSqlToSnow.Utils.WithQuery;
+using Miberia.Assessment.AssessmentMode;
 
 namespace Miberia.Snow.TSqlToSnow
 {

@@ -103,10 +103,16 @@ public sealed class TSqlConversionTests : IDisposable
                 """),
             Batch, Queries,
             ("digest.sql", "SELECT HASHBYTES('SHA2_256', 'abc') AS h, HASHBYTES('MD5', 'abc') AS m;"),
+            ("checksum.sql", "SELECT CHECKSUM(id, total) AS c FROM dbo.orders;"),
+            ("merge.sql", "WITH src AS (SELECT id, total FROM dbo.orders) MERGE dbo.orders AS t USING src AS s ON t.id = s.id WHEN MATCHED THEN UPDATE SET t.total = s.total;"),
             ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
         // HASHBYTES over ASCII text becomes the digest function of its algorithm (099 TSqlHashBytesFunctionReplacer).
         Assert.Contains("SHA2_BINARY('abc', 256) AS h", Converted(output, "digest.sql"));
         Assert.Contains("MD5_BINARY('abc') AS m", Converted(output, "digest.sql"));
+        // CHECKSUM becomes HASH with its note (099 TSqlChecksumArgumentsReplacer), not marked unrecognized after it.
+        Assert.StartsWith("SELECT HASH(id, total) !!!RESOLVE EWI!!! /*** SSC-EWI-1615 - DEFF: CHECKSUM ***/!!! AS c", Converted(output, "checksum.sql"));
+        // A WITH ... MERGE takes the CTE as its USING subquery (099 TSqlWithMergeReplacer).
+        Assert.Contains("USING(SELECT id, total FROM dbo.orders) AS s ON t.id = s.id", Converted(output, "merge.sql"));
         // MONEY becomes NUMBER(38, 4) (099's data type replacer); the #temp table becomes a temporary table, its references too; the view's literal converts.
         Assert.Contains("total NUMBER(38, 4)", Converted(output, "orders.sql"));
         Assert.Contains("CREATE OR REPLACE TEMPORARY TABLE T_recent(id INT);\nINSERT INTO T_recent SELECT TOP(:LIMIT) id", Converted(output, "load_orders.sql"));
@@ -172,8 +178,10 @@ public sealed class TSqlConversionTests : IDisposable
                     WHILE @t > 0 BEGIN SELECT @t = @t - 50 END
                 END
                 """),
+            ("list.sql", "SELECT LIST(name) AS names FROM dbo.customers;"),
             ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
         Assert.DoesNotContain("SSC-EWI-0013", Converted(output, "broken.sql")); // 187's statement replacer leaves an error node alone
+        Assert.Contains("NULLIF(LISTAGG(name, ','), '') AS names", Converted(output, "list.sql")); // 036 SyListFunctionReplacer
         // The procedure becomes a Snowflake Scripting procedure, not commented out (SSC-EWI-0013).
         var procedure = Converted(output, "get_customer.sql");
         Assert.Contains("CREATE OR REPLACE PROCEDURE dbo.get_customer", procedure);

@@ -57,7 +57,7 @@ namespace Miberia.Snow.SyToSnow.Rules
                     arguments.Add(Sql.Argument(Sql.LiteralExpr(DefaultSeparator)));
                 }
 
-                return NullIf ( node.Copy(Sql.SingleNameExpr((SqlIdent)Listagg), Sql.ArgumentList(arguments), ctx));
+                return NullIf ( node.Copy(Sql.SingleNameExpr((SqlIdent)Listagg), Sql.ArgumentList(arguments.Build()), ctx));
             }
 
             // Only the first ORDER BY among the post-arguments is kept; when none is found,
@@ -77,13 +77,13 @@ namespace Miberia.Snow.SyToSnow.Rules
           
             // The ORDER BY travels in the WITHIN GROUP clause that follows the call, not inside
             // the argument list.
-            var withInGroup = Sql.WithinGroup(respectNulls: true, distinct: true, orderBy: orderingBy);
+            var withInGroup = Sql.WithinGroup(within: true, group: true, orderBy: orderingBy);
 
             var ppostFunctions = new List<ISqlPostFunction>(){ withInGroup };
 
             // Both paths end wrapped in NULLIF(..., ''), so an empty aggregated string becomes
             // NULL.
-            return NullIf ( Sql.CompositeFunction(Sql.SingleNameExpr((SqlIdent)Listagg), Sql.ArgumentList(arguments), ppostFunctions));
+            return NullIf ( Sql.CompositeFunction(Sql.SingleNameExpr((SqlIdent)Listagg), Sql.ArgumentList(arguments.Build()), ppostFunctions));
         }
 
         /// <summary>

@@ -54,8 +54,8 @@ namespace Miberia.Snow.SyToSnow.Rules
             body.Add(newTopClause);
 
             return newNode.Copy(
-                selectBodyClauses: body,
-                copyContext: ctx);
+                selectBodyClauses: body.Build(),
+                trackerTokenSource: ctx);
         }
 
         private SfLimit TransformTop(SyTopClause topClause) 

@@ -45,7 +45,7 @@ public class TSqlCharacterTypesReplacer :
         // The type is rebuilt from its keyword alias, so any other arguments on the source node
         // are not carried over.
         return TSql.SimpleDataType(Sql.TypeAliasKeyword(
-             CharacterTypes[node.Value]), dataTypeArgument: newDataTypeArgument
+             CharacterTypes[node.Value]), dataTypeSize: newDataTypeArgument
         );
     }
 

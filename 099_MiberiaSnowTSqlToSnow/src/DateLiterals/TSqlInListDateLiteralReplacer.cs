@@ -68,7 +68,7 @@ public class TSqlInListDateLiteralReplacer
         // original order and length.
         foreach (var (element, decision) in parenthesized.Expr.Zip(decisions))
         {
-            builder.Add(TSqlDateLiteralRewriter.Apply(element, decision), null);
+            builder.Add(TSqlDateLiteralRewriter.Apply(element, decision));
         }
 
         var copiedValue = parenthesized.Copy(builder.Build(), ctx);

@@ -39,10 +39,10 @@ namespace Miberia.Snow.TSqlToSnow.Functions
     public sealed class TSqlChecksumUnsupportedReplacer : TSqlChecksumFamilyReplacerBase
     {
         /// <summary>
-        /// Lowest priority makes this the catch-all for CHECKSUM calls that no other replacer in
-        /// the family accepted.
+        /// Below the lowest priority (PriorityLevel.Last, which TSqlChecksumArgumentsReplacer takes, is Lowest here), so
+        /// this is the catch-all for CHECKSUM calls that no other replacer in the family accepted.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.Lowest;
+        public override PriorityLevel SCPriority => PriorityLevel.Lowest - 1;
 
         protected override bool IsApplicable(
             SqlFunctionExpr node,
@@ -55,6 +55,12 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             SqlFunctionExpr node,
             TSqlToSnowContext ctx)
         {
+            // A call another replacer of the family already renamed (to HASH) is not marked.
+            if (!TSqlChecksumFunctionSupport.IsChecksumFunction(node))
+            {
+                return node;
+            }
+
             // The call is left unchanged and only marked with a warning placed above it, naming
             // the function as originally written.
             EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnrecognizedFunction, CommentPos.Above,

@@ -42,7 +42,7 @@ namespace Miberia.Snow.TSqlToSnow.Insert
             var query = TSqlXpLogingInfoUtility.Replace(node.Execute, ctx, EwiProcessor);
 
             return Sql.InsertValuesSubQuery(
-                query: query,
+                queryExpression: query,
                 columnList: default,
                 overrideClause: default,
                 usingClause: default);

@@ -21,7 +21,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
             // True only when this node is the whole expression of a WAITFOR DELAY, not a WAITFOR
             // TIME or part of a larger expression.
             var waitForDelayAtom = ctx.Parent is TSqlWaitForTimeOrDelay waitForDelay
-                && waitForDelay.TimeOrDelay.Kind == TSqlKeyword.TokenKind.Delay
+                && waitForDelay.TimeOrDelay.Kind == Miberia.Transact.Sql.Ast.Keyword.Delay
                 && ReferenceEquals(waitForDelay.Expression, node);
             ctx.WaitForDelayAnalysis?.RecordReference(node, waitForDelayAtom);
 

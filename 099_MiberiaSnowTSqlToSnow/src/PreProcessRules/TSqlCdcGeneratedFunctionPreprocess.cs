@@ -212,12 +212,9 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
         case SqlNLiteralExpr nLiteralExpr:
           return NonEmpty(nLiteralExpr.GetLiteral());
 
-        // Token and date string literals are accepted as well, since the parser may classify a
-        // quoted instance name under those kinds.
+        // The parser gives a quoted instance name the string kind (it has no token or date string kinds).
         case SqlLiteralExpr literalExpr when literalExpr.Literal is { } lit
-                                          && (lit.Kind == LiteralKind.StringLiteral
-                                              || lit.Kind == LiteralKind.TokenStringLiteral
-                                              || lit.Kind == LiteralKind.DateStringLiteral):
+                                          && lit.Kind == LiteralKind.StringLiteral:
           return NonEmpty(literalExpr.GetLiteral());
 
         default:

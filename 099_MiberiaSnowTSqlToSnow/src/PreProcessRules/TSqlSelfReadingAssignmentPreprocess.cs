@@ -19,7 +19,7 @@ public class TSqlSelfReadingAssignmentPreprocess : BaseSearchAstDelegate<TSqlSet
 
     protected override void Visit(TSqlSetLocalVariableStatement node, TSqlPreProcessContext ctx)
     {
-        if (node.Expr is { } expression)
+        if (node.Expr.Value is { } expression)
         {
             var assignedName = node.VariableName.GetName();
             var compounds = expression.DescendentCompounds().ToList();

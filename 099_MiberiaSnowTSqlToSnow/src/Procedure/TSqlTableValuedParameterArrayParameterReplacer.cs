@@ -82,8 +82,8 @@ public class TSqlTableValuedParameterArrayParameterReplacer : TSqlSingleReplaceA
 
         // Both qualified and unqualified spellings are removed, since a reference may use either,
         // e.g. "dbo.MyType" and "MyType".
-        var fullName = userDefinedType.TypeName.GetName(NameFormat.ToDisplay());
-        var shortName = userDefinedType.TypeName.GetName(NameFormat.ToDisplay() & ~NameFormat.Qualified);
+        var fullName = userDefinedType.TypeName.GetName(NameFormat.ToDisplay);
+        var shortName = userDefinedType.TypeName.GetName(NameFormat.ToDisplay & ~NameFormat.Qualified);
 
         ResolveConvertedTypeReferences(originalParameter);
         // Missing objects may be recorded on any enclosing node, so every parent is cleaned, not

@@ -47,7 +47,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
             var originalNode = (TSqlAtName)ctx.OriginalNode;
             // The display name is taken before renaming so the report can show the variable as
             // written in the source.
-            var originalName = originalNode.GetName(NameFormat.ToDisplay());
+            var originalName = originalNode.GetName(NameFormat.ToDisplay);
 
             string transformedName = procedureVariableTransformationProvider.TransformAtName(node, ctx);
             var target = node.Copy(

@@ -112,12 +112,12 @@ public class TSqlSystemTablesForeignKeyReferencedIdReplacer
         });
         // A null join type leaves the join keyword unqualified, which SQL reads as an inner join.
         var joinElement = Sql.NaturalQualifiedJoin(
-            joinTable: null,
-            naturalOption: null,
-            joinType: null, 
-            targetTable: tableConstraintsView, 
-            partitionedJoinTable: null, 
-            joinSpecification: Sql.OnCondition(joinPredicate));
+            partitionBy: null,
+            natural: null,
+            type: null,
+            tableReference2: tableConstraintsView,
+            partitionBy2: null,
+            specification: Sql.OnCondition(joinPredicate));
         var joinedTable = Sql.JoinedTable(referentialConstraintsView, joinElement);
         return Sql.FromClause(true, Sequence.Create<SqlFromElement, SqlComma>(joinedTable));
     }

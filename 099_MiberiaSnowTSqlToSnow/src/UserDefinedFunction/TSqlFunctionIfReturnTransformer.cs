@@ -23,8 +23,8 @@ public class TSqlFunctionIfReturnTransformer : TSqlBaseTransformer<SqlBaseIf, TS
         // from this transformer.
         if (node.Else.HasValue && ctx.FunctionPattern.ReturnsCteCollection.ContainsValue(node))
         {
-            node.CommentOutFunctionNodeAsCte(target, IssueName.NotConvertedIfStatement , ctx,
-                comment: "IF STATEMENT");
+            node.CommentOutFunctionNodeAsCte(target, IssueName.NotConvertedIfStatement , ctx, false,
+                "IF STATEMENT");
             // Skips the children so the commented-out branches are not converted on their own.
             ctx.Visitor.SkipChildren();
         }

@@ -19,8 +19,8 @@ public class TSqlFunctionIfStatementNotSupportedTransformer : TSqlBaseTransforme
 
     protected override void Transform(SqlBaseIf node, IBuilderSlot target, TSqlFunctionToSqlContext ctx)
     {
-        node.CommentOutFunctionNodeAsCte(target, IssueName.NotConvertedIfStatement , ctx, 
-                            comment : "IF STATEMENT");
+        node.CommentOutFunctionNodeAsCte(target, IssueName.NotConvertedIfStatement , ctx, false,
+                            "IF STATEMENT");
         ctx.Visitor.SkipChildren();
     }
 }

@@ -21,7 +21,7 @@ public class TSqlLabelStatFunctionTransformer : TSqlBaseTransformer<TSqlLabeledM
     protected override void Transform(TSqlLabeledMultiStat node, IBuilderSlot target, TSqlFunctionToSqlContext ctx)
     {
         // Records the issue under NotConvertedIfStatement, with "LABEL STATEMENT" as the comment.
-        node.CommentOutFunctionNodeAsCte(target, IssueName.NotConvertedIfStatement , ctx, comment : name);
+        node.CommentOutFunctionNodeAsCte(target, IssueName.NotConvertedIfStatement , ctx, false, name);
         ctx.Visitor.SkipChildren();
     }
 }

@@ -105,7 +105,7 @@ public class TSqlKeyConstraintsPreprocess : TSqlSysTableSelectBodyPreprocessBase
         return holder switch
         {
             SqlInPredicate { Not.HasValue: true } inPredicate => inPredicate.InPredicateValue == subquery,
-            SqlComparisonOperation { Alias: { HasValue: true, Value.Kind: Keyword.ALL } } comparison => comparison.Right == subquery,
+            SqlComparisonOperation { Alias: { HasValue: true, Value.Kind: Keyword.All } } comparison => comparison.Right == subquery,
             _ => false
         };
     }

@@ -67,7 +67,7 @@ public static class MergeTargetCteJoinAnalyzer
     {
         // The symbol lookup is case-insensitive. A null symbol later blocks the absence proof at
         // 501.
-        return resolver?.GetSymbol<ITableSymbol>(factor.TableOrQuery, forceCaseSensitive: false);
+        return resolver?.GetSymbol<ITableSymbol>(factor.TableOrQuery);
     }
 
     public static string GetTargetAliasName(TSqlMergeStatement merge, SqlCommonTableExpression cte)
@@ -282,9 +282,8 @@ public static class MergeTargetCteJoinAnalyzer
             !merge.WithMergeHint.HasValue &&
             merge.MergeOperation.All(operation =>
                 operation is SqlMergeWhenMatchedClause { } matched &&
-                (matched.GetBranchKind() == SqlBranchKind.Delete ||
-                (matched.GetBranchKind() == SqlBranchKind.Update &&
-                matched.MergeQuerySpecification is SqlMergeInsertSpecification)));
+                matched.GetBranchKind() == SqlBranchKind.MERGE_WHEN_MATCHED &&
+                matched.MergeQuerySpecification is SqlMergeDeleteSpecification or SqlMergeUpdateSpecification);
     }
 
     private static bool TryFlattenInnerJoins(

@@ -31,7 +31,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.WithQuery
         public SqlQuery GetNewSelectQuery(SqlWithCte withQuery, SqlWithCte withClause)
         {
             // Parentheses are kept only when both the left and the right one are present.
-            var hasLpar = withQuery.Lpar && withQuery.Rpar;
+            var hasLpar = withQuery.Lpar.HasValue && withQuery.Rpar.HasValue;
             var sqlEmit = SqlEmit.Instance;
             var tsqlEmit = TSqlEmit.Instance;
             // Throws when CTEs is empty or its last element is not a SqlCommonTableExpression.
@@ -96,10 +96,10 @@ namespace Miberia.Snow.TSqlToSnow.Utils.WithQuery
                     insertIntoBody.OutputClause,
                     insertIntoBody.DefaultValues,
                     SqlEmit.Instance.InsertValuesSubQuery(
-                            lpar: withQuery,
-                            columns: insertValuesSubQuery.ColumnList,
-                            overrideClause: insertValuesSubQuery.OverrideClause,
-                            usings: insertValuesSubQuery.UsingClause
+                            queryExpression: withQuery,
+                            columnList: insertValuesSubQuery.ColumnList.Value,
+                            overrideClause: insertValuesSubQuery.OverrideClause.Value,
+                            usingClause: insertValuesSubQuery.UsingClause.Value
                             ));
 
     }

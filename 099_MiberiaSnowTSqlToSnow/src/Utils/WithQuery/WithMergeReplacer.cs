@@ -123,8 +123,7 @@ public class WithMergeReplacer
             mergeUsing,
             mergeStatement.SearchCondition,
             mergeOperation: mergeStatement.MergeOperation,
-            asCorrelationName: mergeStatement.AsCorrelationName,
-            merge: true);
+            asCorrelationName: mergeStatement.AsCorrelationName.Value);
     }
 
     private SqlMergeStatement CreateMergeFromTargetCte(
@@ -137,12 +136,12 @@ public class WithMergeReplacer
         // A new name node is created for the base table rather than reusing the factor's, so the
         // target does not share a node with the CTE body.
         var target = TSqlNameProvider.ForContext(ctx)
-            .GetNewName(body.BaseFactor.TableOrQuery, reuse: false);
+            .GetNewName(body.BaseFactor.TableOrQuery);
         // An explicit MERGE alias is kept; otherwise the CTE name becomes the alias so existing
         // references to the CTE still resolve against the real table.
         var correlationName = mergeStatement.AsCorrelationName.HasValue
             ? mergeStatement.AsCorrelationName.Value
-            : sql.AsCorrelationName(merge: true, targetCte.QueryName);
+            : sql.AsCorrelationName(true, targetCte.QueryName);
 
         SqlExpr searchCondition;
         // A joined body needs the EXISTS form; a single table body only adds its WHERE to ON.
@@ -162,8 +161,7 @@ public class WithMergeReplacer
             mergeUsing,
             searchCondition,
             mergeOperation: mergeStatement.MergeOperation,
-            asCorrelationName: correlationName,
-            merge: true);
+            asCorrelationName: correlationName);
     }
 
     private SqlMergeUsing CreateUsingForTargetCtePath(
@@ -182,7 +180,7 @@ public class WithMergeReplacer
         var usingToDelete = mergeStatement.MergeUsing;
         // Comments on the replaced USING are cut first and reattached to the new USING so they are
         // not lost with the old node.
-        var comments = CommentUtils.CutNodeComments(ref usingToDelete);
+        var comments = CommentUtils.CutNodeComments(ref usingToDelete, EmbeddedCommentsBehavior.All);
         var inner = usingCte.Query;
         // Only when CTEs other than the USING and target ones remain must they be carried along;
         // the target CTE is dropped because it has been folded into the target table.
@@ -191,8 +189,7 @@ public class WithMergeReplacer
             var newCtes = GetCtesExcept(withQuery, targetCte);
             inner = sql.WithCte(
                 CreateNewSelect(usingCte.QueryName),
-                recursive: null,
-                newCtes);
+                cTEs: newCtes);
             ewiProcessor.AddEwiDecoration(inner, ctx, IssueName.MarkerUsageUnsupportedReplacerIssue);
         }
 
@@ -201,7 +198,7 @@ public class WithMergeReplacer
             throw new InvalidOperationException("CTE body for MERGE USING must be a query.");
         }
 
-        return SfEmit.Instance.MergeUsing(sql.SubQuery(innerQuery), asName)
+        return SfEmit.Instance.MergeUsing(sql.SubQuery(innerQuery, true, true), asName ?? sql.AsCorrelationName(true, usingCte.QueryName))
             .AddOriginalComments(comments);
     }
 
@@ -214,7 +211,7 @@ public class WithMergeReplacer
         // Without a folded target, the last CTE is taken as the USING source.
         var usingCte = (SqlCommonTableExpression)withQuery.CTEs.Last;
         var usingToDelete = originalUsing;
-        var comments = CommentUtils.CutNodeComments(ref usingToDelete);
+        var comments = CommentUtils.CutNodeComments(ref usingToDelete, EmbeddedCommentsBehavior.All);
         ISqlDml target;
         // With several CTEs the whole WITH is kept as a subquery selecting from the last CTE,
         // since that CTE may reference the earlier ones.
@@ -222,8 +219,7 @@ public class WithMergeReplacer
         {
             target = sql.WithCte(
                 CreateNewSelect(usingCte.QueryName),
-                recursive: null,
-                withQuery.CTEs);
+                cTEs: withQuery.CTEs);
             ewiProcessor.AddEwiDecoration(target, ctx, IssueName.MarkerUsageUnsupportedReplacerIssue);
         }
         else
@@ -236,7 +232,8 @@ public class WithMergeReplacer
             throw new InvalidOperationException("CTE body for MERGE USING must be a query.");
         }
 
-        return SfEmit.Instance.MergeUsing(sql.SubQuery(targetQuery), correlationName)
+        // A USING that names the CTE without an alias keeps the CTE's name as the alias, which ON and the clauses read.
+        return SfEmit.Instance.MergeUsing(sql.SubQuery(targetQuery, true, true), correlationName ?? sql.AsCorrelationName(true, usingCte.QueryName))
             .AddOriginalComments(comments);
     }
 
@@ -266,7 +263,7 @@ public class WithMergeReplacer
     {
         if (mergeStatement.MergeUsing is SfMergeUsing sfMergeUsing)
         {
-            return sfMergeUsing.AsName;
+            return sfMergeUsing.AsName.Value;
         }
 
         return (mergeStatement.MergeUsing as SqlMergeUsingTableReference)
