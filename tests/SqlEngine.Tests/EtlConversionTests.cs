@@ -51,6 +51,15 @@ public sealed class EtlConversionTests : IDisposable
         Assert.Contains("AS BEGIN -- Start block 'Package\\Truncate'\nTRUNCATE TABLE Sales.dbo.Customers;", taskGraph);
         // The statement is written there only, not also as a file of its own.
         Assert.Empty(Directory.GetFiles(output, "*.dtsx.sql", SearchOption.AllDirectories));
+
+        // `--ssis-to-snowflake-scripting`: the data flow becomes a procedure that inserts its converted SQL.
+        var scripting = Path.Combine(root, "out-sc");
+        result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, scripting, new Dictionary<string, string>
+        {
+            ["SourceLanguage"] = "SqlServer", ["EtlReplatformSourcesPath"] = etl, ["EtlArrange"] = "true", ["SsisToSnowflakeScripting"] = "true",
+        }));
+        Assert.True(result.Ok, result.Error?.Message);
+        Assert.Contains("SELECT UpperName FROM cte_Upper", File.ReadAllText(Path.Combine(scripting, "Output", "SnowConvert", "ETL", "Load", "load_Copy.sql")));
     }
 
     // A data flow reading orders with an SQL command, looking up each order's customer name and writing both.

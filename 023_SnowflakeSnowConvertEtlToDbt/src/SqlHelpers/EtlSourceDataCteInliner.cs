@@ -32,7 +32,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.SqlHelpers
                 body.CTEs[0] is SqlCommonTableExpression passThroughCte &&
             // The consumer: a plain SELECT.
             body.Statement is SqlSelect consumer &&
-                passThroughCte.QueryName.GetName(NameFormat.Variable) == "source_data" &&
+                passThroughCte.QueryName.GetName(NameFormat.Simple) == "source_data" &&
                 TryInline(passThroughCte, consumer, out var inlined))
             {
                 return inlined;
@@ -142,7 +142,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.SqlHelpers
                     case SqlExprAlias { Expr: SqlSingleNameExpr star_name } when IsSelectAll(star_name):
                         return false;
                     case SqlExprAlias { Expr: SqlSingleNameExpr source_name } alias:
-                        var alias_name = alias.Alias.Value?.Name.GetName(NameFormat.Variable);
+                        var alias_name = alias.Alias.Value?.Name.GetName(NameFormat.Simple);
                         if (string.IsNullOrEmpty(alias_name))
                         {
                             return false;
@@ -184,8 +184,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.SqlHelpers
             }
 
             return string.Equals(
-                source.TableOrQuery?.GetName(NameFormat.Variable),
-                cte.QueryName.GetName(NameFormat.Variable),
+                source.TableOrQuery?.GetName(NameFormat.Simple),
+                cte.QueryName.GetName(NameFormat.Simple),
                 StringComparison.OrdinalIgnoreCase);
         }
 
@@ -261,7 +261,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.SqlHelpers
             {
                 if (column is SqlExprAlias alias)
                 {
-                    var name = alias.Alias.Value?.Name.GetName(NameFormat.Variable);
+                    var name = alias.Alias.Value?.Name.GetName(NameFormat.Simple);
                     if (!string.IsNullOrEmpty(name))
                     {
                         output_names.Add(name);
@@ -324,7 +324,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.SqlHelpers
         /// </summary>
         private static SqlExpr DropRedundantIdentityAlias(SqlExpr column)
             => column is SqlExprAlias { Expr: SqlSingleNameExpr source } alias &&
-               alias.Alias.Value?.Name.GetName(NameFormat.Variable) is { } name &&
+               alias.Alias.Value?.Name.GetName(NameFormat.Simple) is { } name &&
                string.Equals(name, source.Name.Text, StringComparison.Ordinal)
                 ? source
                 : column;

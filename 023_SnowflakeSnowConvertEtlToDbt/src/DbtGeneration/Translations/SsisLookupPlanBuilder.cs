@@ -358,7 +358,7 @@ public sealed class SsisLookupPlanBuilder
             new ISqlTableFactorOption[]
             {
                 Sql.AsCorrelationName(
-                    asK_present: true,
+                    true,
                     Sql.SimpleName(InputAlias))
             });
 
@@ -367,7 +367,7 @@ public sealed class SsisLookupPlanBuilder
             new ISqlTableFactorOption[]
             {
                 Sql.AsCorrelationName(
-                    asK_present: true,
+                    true,
                     Sql.SimpleName(ReferenceAlias))
             });
 
@@ -390,7 +390,7 @@ public sealed class SsisLookupPlanBuilder
                 Sql.OnCondition(joinCondition)));
 
         var fromClause = Sql.FromClause(
-            asK_present: true,
+            true,
             new SqlFromElement[] { joinedTable });
 
         return Sql.Select(Sql.SelectBody(null, projectionExprs, new SqlSelectBodyClause[] { fromClause }));
@@ -438,7 +438,7 @@ public sealed class SsisLookupPlanBuilder
         // Match outputs take rows whose marker IS NOT NULL. The no-match output takes rows whose
         // marker IS NULL.
         var predicate = routedTarget.IsMatchOutput
-            ? Sql.NullPredicate(markerExpr, Sql.NullPredicateIsNotNull(not_present: Sql.NotKeyword()))
+            ? Sql.NullPredicate(markerExpr, Sql.NullPredicateIsNotNull(Sql.NotKeyword()))
             : Sql.NullPredicate(markerExpr, Sql.NullPredicateIsNotNull());
 
         return TargetTranslatorBase.BuildInsert(
@@ -446,7 +446,7 @@ public sealed class SsisLookupPlanBuilder
             valuesColumnNames,
             projectionExprs,
             tempTableName,
-            predicate: predicate);
+            whereClause: predicate);
     }
 
     /// <summary>

@@ -8,15 +8,15 @@ public static class InfPcKnownLobColumnTypes
 {
     private static readonly Dictionary<string, SqlType> TeradataDataTypes = new(StringComparer.OrdinalIgnoreCase)
     {
-        ["date"] = SqlType.DATE,
-        ["time"] = SqlType.TIME,
-        ["timestamp"] = SqlType.TIMESTAMP,
-        ["byteint"] = SqlType.BYTEINT,
-        ["smallint"] = SqlType.SMALLINT,
-        ["integer"] = SqlType.INTEGER,
-        ["bigint"] = SqlType.BIGINT,
-        ["decimal"] = SqlType.DECIMAL,
-        ["float"] = SqlType.FLOAT
+        ["date"] = SqlType.Date,
+        ["time"] = SqlType.Time,
+        ["timestamp"] = SqlType.Timestamp,
+        ["byteint"] = SqlType.Byteint,
+        ["smallint"] = SqlType.Smallint,
+        ["integer"] = SqlType.Integer,
+        ["bigint"] = SqlType.Bigint,
+        ["decimal"] = SqlType.Decimal,
+        ["float"] = SqlType.Float
     };
 
     /// <summary>
@@ -236,13 +236,13 @@ public static class InfPcKnownLobColumnTypes
         switch (dataType?.Trim().ToLowerInvariant())
         {
             case "clob":
-                sqlType = SqlType.CLOB;
+                sqlType = SqlType.Clob;
                 return true;
             case "nclob":
-                sqlType = SqlType.NCLOB;
+                sqlType = SqlType.NClob;
                 return true;
             case "blob":
-                sqlType = SqlType.BLOB;
+                sqlType = SqlType.Blob;
                 return true;
             default:
                 sqlType = default;

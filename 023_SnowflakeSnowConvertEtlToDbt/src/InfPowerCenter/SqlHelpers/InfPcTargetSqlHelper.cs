@@ -49,7 +49,7 @@ public static class InfPcTargetSqlHelper
         {
             // The CTEs go inside the subquery, so the statement still starts with INSERT and its
             // target and column list are kept.
-            var queryWithCtes = Sql.WithCte(valuesSubQuery.QueryExpression, ctes: [.. ctes]);
+            var queryWithCtes = Sql.WithCte(valuesSubQuery.QueryExpression, cTEs: ctes.ToArray<SqlWithElement>());
 
             var insertBody = Sql.InsertIntoBody(
                 intoBody.InsertionTarget,
@@ -75,7 +75,7 @@ public static class InfPcTargetSqlHelper
         }
 
         // Fallback for shapes not handled above: the whole statement is prefixed with WITH.
-        return Sql.WithCte(insertStatement, ctes: [.. ctes]);
+        return Sql.WithCte(insertStatement, cTEs: ctes.ToArray<SqlWithElement>());
     }
 
     /// <summary>
@@ -99,10 +99,10 @@ public static class InfPcTargetSqlHelper
                 createTable.TableName,
                 tableContentsSource: Sql.AsSubqueryClause(
                     Sql.SubQuery(queryWithCtes),
-                    hasAsKeyword: true));
+                    aas: true));
         }
 
-        return Sql.WithCte(createTable, ctes: [.. ctes]);
+        return Sql.WithCte(createTable, cTEs: ctes.ToArray<SqlWithElement>());
     }
 
     /// <summary>
@@ -128,7 +128,7 @@ public static class InfPcTargetSqlHelper
             return delete.Copy(null, default, (Option<SqlWhereClause>)deleteWhere.Copy(newInPredicate));
         }
 
-        return Sql.WithCte(delete, ctes: [.. ctes]);
+        return Sql.WithCte(delete, cTEs: ctes.ToArray<SqlWithElement>());
     }
 
     /// <summary>
@@ -141,7 +141,7 @@ public static class InfPcTargetSqlHelper
     {
         if (merge.MergeUsing is not SfMergeUsing sfMergeUsing)
         {
-            return Sql.WithCte(merge, ctes: [.. ctes]);
+            return Sql.WithCte(merge, cTEs: ctes.ToArray<SqlWithElement>());
         }
 
         // A subquery source is used as is. A bare table name becomes SELECT * FROM name so it can
@@ -153,7 +153,7 @@ public static class InfPcTargetSqlHelper
 
         if (source is null)
         {
-            return Sql.WithCte(merge, ctes: [.. ctes]);
+            return Sql.WithCte(merge, cTEs: ctes.ToArray<SqlWithElement>());
         }
 
         var sourceWithCtes = InfPcSourceQualifierSqlHelper.WrapCtesFlatteningNestedWith(source, ctes);
@@ -161,7 +161,7 @@ public static class InfPcTargetSqlHelper
         // The USING source is parenthesised again because a WITH query cannot stand bare in USING.
         var subQuery = Sql.SubQuery(sourceWithCtes, true, true);
 
-        var newMergeUsing = SfEmit.Instance.MergeUsing(subQuery, sfMergeUsing.AsName);
+        var newMergeUsing = SfEmit.Instance.MergeUsing(subQuery, sfMergeUsing.AsName.HasValue ? sfMergeUsing.AsName.Value : null);
 
         var mergeWithCtes =
             Sql.MergeStatement(
@@ -169,14 +169,14 @@ public static class InfPcTargetSqlHelper
                 newMergeUsing,
                 merge.SearchCondition,
                 true,
-                merge.AsCorrelationName,
+                merge.AsCorrelationName.HasValue ? merge.AsCorrelationName.Value : null,
                 merge.MergeOperation);
 
         // Comments are cut from the old node and put on the rebuilt one so they are not lost when
         // it is replaced.
         var comments = CommentUtils.CutNodeComments(
             ref merge,
-            EmbeddedCommentsBehavior.LeaveInPlace);
+            EmbeddedCommentsBehavior.None);
 
 
         return mergeWithCtes.AddOriginalComments(comments);

@@ -183,8 +183,8 @@ public static class EtlPipelineProcedureBuilder
     private static SqlParameterDeclaration BuildScopeParameter()
     {
         var scopeName = Sql.SimpleName("scope");
-        // UNKNOWN leaves the scope parameter's type to the procedure emitter's alias mapping.
-        var scopeType = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Unknown));
+        // VARCHAR, as the calling task declares the scope it passes (LET scope VARCHAR = ...).
+        var scopeType = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar));
         return Sf.ParameterDeclaration(scopeType, scopeName, null);
     }
 }

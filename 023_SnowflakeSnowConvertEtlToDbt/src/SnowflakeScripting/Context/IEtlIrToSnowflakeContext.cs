@@ -45,7 +45,7 @@ public interface IEtlIrToSnowflakeContext : IEtlIrContext
         string expression,
         System.Collections.Generic.IEnumerable<Column> columns,
         System.Collections.Generic.IEnumerable<EtlVariableReference> variableReferences,
-        EtlIssueReporter issueReporter);
+        EtlIssueReporter issueReporter = null);
 
     /// <summary>File format scripts registered during translation.</summary>
     IReadOnlyList<string> FileFormatScripts { get; }

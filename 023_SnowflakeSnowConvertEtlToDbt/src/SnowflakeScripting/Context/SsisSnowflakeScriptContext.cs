@@ -224,9 +224,8 @@ public class SsisSnowflakeScriptContext : ISsisSnowflakeScriptContext
             // null result.
             var columnsLookup = columns.ToDictionary(c => c.Name);
             var expressionContext = new SsisExpressionTranslationContext(
-                StackingTypeManager: null,
-                FunctionRenamings: SsisFunctionRenamings.RenamingMap,
-                Columns: columnsLookup);
+                functionRenamings: SsisFunctionRenamings.RenamingMap,
+                columnTypes: columnsLookup);
 
             // Any failure while building or translating the expression is logged and returns null
             // instead of throwing.

@@ -116,8 +116,8 @@ public abstract class BaseSnowflakeElementTranslator
             Sql.SimpleName(cteName),
             selectStatement,
             recursive: null,
-            columnNameList: null,
-            separator: true
+            withColumnNameList: null,
+            aas: true
         );
     }
 

@@ -84,8 +84,8 @@ public class DataConvertToSnowflakeTranslator : SsisBaseSnowflakeElementTranslat
             foreach (var disposition in DataConvertDispositionRules.GetUntranslatedDispositions(conv))
             {
                 expr = context.AddIssueToElementForId(expr, dcTransformation.Id,
-                    IssueNames.EtlDataConvertFastParseUnsupported,
-                    disposition.Kind.ToString().ToUpperInvariant(), disposition.Why, aliasName);
+                    IssueName.SSISDataConversionUntranslated,
+                    disposition.Kind.ToString().ToUpperInvariant(), disposition.Disposition, aliasName);
             }
 
             columnExpressions.Add(expr);

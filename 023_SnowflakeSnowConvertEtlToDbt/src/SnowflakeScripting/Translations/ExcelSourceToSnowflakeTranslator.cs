@@ -47,9 +47,9 @@ namespace Snowflake.SnowConvert.EtlToDbt.SnowflakeScripting.Translations
             if (transformation is not SsisExcelSourceTransformation excel)
                 return UnsupportedStub(transformation, context);
 
-            // Only OpenRowset (sheet by name) is translated; every other access mode becomes a
-            // stub and registers no asset.
-            if (excel.AccessMode != SsisExcelAccessMode.OpenRowset)
+            // Only OpenRowset (sheet by name, access mode 0) is translated; every other access mode
+            // becomes a stub and registers no asset.
+            if (excel.AccessMode != 0)
             {
                 context.Logger.LogInformation(
                     "Excel source {Name} uses non-OpenRowset access mode {Mode}; emitting unsupported stub",

@@ -38,7 +38,7 @@ public class SnowflakeScriptTranslator<TContext> : IEtlIrToSnowflakeTranslator<T
         }
     }
 
-    public (ISqlStatement? Statements, IReadOnlyCollection<ISnowflakeEtlOrchestrationUnit> Units)
+    public (ISqlStatement? Sql, IReadOnlyCollection<ISnowflakeEtlOrchestrationUnit> OrchestratorUnit)
         TranslateDataFlow(IEnumerable<Transformation> transformations, TContext context)
     {
         var extraUnits = new List<ISnowflakeEtlOrchestrationUnit>();
@@ -206,7 +206,7 @@ public class SnowflakeScriptTranslator<TContext> : IEtlIrToSnowflakeTranslator<T
             outDegree = count;
         }
 
-        if (!CtePromotion.ShouldPromote(result, outDegree, preferTempTable: false))
+        if (!CtePromotion.ShouldPromote(result, outDegree, feedsConsumerNeedingPersistedRelation: false))
         {
             return result;
         }

@@ -61,7 +61,7 @@ public class SourceToSnowflakeTranslator : SsisBaseSnowflakeElementTranslator
         // With no output columns known, the CTE selects every column with "*".
         IEnumerable<SqlExpr> columnList = source.OutputColumns.Count > 0
             ? CreateColumnExpressions(source.OutputColumns)
-            : [Sql.SingleNameExpr(new SqlIdent("*"))];
+            : [Sql.SingleNameExpr("*")];
 
         var tableReference = CreateTableReference(fullTableName);
         var selectStatement = CreateSimpleSelect(columnList, tableReference);

@@ -81,7 +81,7 @@ public class SsisMergeJoinToSnowflakeTranslator : SsisBaseSnowflakeElementTransl
     {
         var factor = Sql.TableOrQueryFactor(
             Sql.SimpleName(cteName),
-            Sql.AsCorrelationName(true, Sql.SimpleName(alias)));
+            new ISqlTableFactorOption[] { Sql.AsCorrelationName(true, Sql.SimpleName(alias)) });
 
         return factor;
     }

@@ -391,7 +391,7 @@ public class SsisRouterToSnowflakeTranslator
         // literal.
         var escaped = value.Replace("'", "''", System.StringComparison.Ordinal);
         return Sql.LiteralExpr(
-            Sql.Literal("'" + escaped + "'", LiteralKind.SqlLiteralString)
+            Sql.Literal("'" + escaped + "'", LiteralKind.String)
         );
     }
 

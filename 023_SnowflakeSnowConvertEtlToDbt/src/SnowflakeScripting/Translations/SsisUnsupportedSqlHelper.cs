@@ -48,7 +48,7 @@ public static class SsisUnsupportedSqlHelper
     {
         var cteName = context.GenerateCteName(transformation);
         var selectBody = Sql.SelectBody(
-            selectItems: BuildPlaceholderColumns(transformation));
+            columns: BuildPlaceholderColumns(transformation));
         var selectStmt = Sql.Select(selectBody);
         // Embed the original SSIS script in the CTE so migrators see the legacy source next to the placeholder.
         selectStmt = Snowflake.SnowConvert.EtlToDbt.Utils.UnsupportedTransformationComments.WithSourceText(
@@ -57,7 +57,7 @@ public static class SsisUnsupportedSqlHelper
         var placeholderCte = Sql.CommonTableExpression(
             Sql.SimpleName(cteName),
             selectStmt,
-            allowEmptyColumns: true);
+            aas: true);
 
         // Precedence: an explicit override, then the classified transformation's own code and
         // arguments, then the generic unsupported code with no arguments.
@@ -105,7 +105,7 @@ public static class SsisUnsupportedSqlHelper
                     Sql.AsClause(
                         Sql.SimpleName(
                             Sql.IdentMultipleLines(name)),
-                        colAlias: true)));
+                        aas: true)));
         }
 
         return columns.ToArray();

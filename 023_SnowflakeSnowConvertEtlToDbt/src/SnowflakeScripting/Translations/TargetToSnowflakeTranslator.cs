@@ -36,7 +36,7 @@ public class TargetToSnowflakeTranslator : SsisBaseSnowflakeElementTranslator
         {
             // A result with neither a CTE nor a final statement adds nothing to the script for
             // this branch.
-            return new SnowflakeTranslationResult(cte: null);
+            return new SnowflakeTranslationResult(null, null);
         }
 
         // The table name may come back schema-qualified, for example "dbo.Orders" when SchemaName
@@ -59,7 +59,7 @@ public class TargetToSnowflakeTranslator : SsisBaseSnowflakeElementTranslator
 
         // A target produces the script's final statement rather than a CTE, so nothing downstream
         // can select from it.
-        var insert = CreateInsertStatement(target, tableName, upstreamCteName);
+        var insert = CreateInsertStatement(target, tableName, upstreamCteName, context);
         return SnowflakeTranslationResult.FromFinalStatement(insert);
     }
 
@@ -88,16 +88,20 @@ public class TargetToSnowflakeTranslator : SsisBaseSnowflakeElementTranslator
     private Miberia.AnsiSql.AST.ISqlStatement CreateInsertStatement(
         TargetTransformation target,
         string tableName,
-        string upstreamCteName)
+        string upstreamCteName,
+        ISsisSnowflakeScriptContext context)
     {
         // Columns come from the input layout when present; the output columns are the
         // fallback, since building the SELECT list off an empty output layout would emit
         // an empty SELECT.
         var columns = target.InputColumns.Count > 0 ? target.InputColumns : target.Columns;
 
-        // SELECT columns FROM upstream CTE
+        // SELECT columns FROM upstream CTE: each input column is read under the upstream column it
+        // maps (a destination column fed by UpperName reads UpperName), as the dbt target does.
+        var incoming = DagPipelineQueries.GetIncomingEntity(context.DagPipeline, target);
         var selectItems = columns.Count > 0
-            ? CreateColumnExpressions(columns)
+            ? columns.Select(col => (Miberia.AnsiSql.AST.SqlExpr)Sql.SingleNameExpr(EtlNameUtilities.SanitizeIdentifier(
+                Snowflake.SnowConvert.EtlToDbt.SqlHelpers.EtlSourceDataCteBuilder.ResolveSourceColumnName(context, target, col, incoming)))).ToArray()
             : [Sql.SingleNameExpr("*")];
 
         // The SELECT reads from the upstream CTE by name, so that CTE must be emitted earlier in

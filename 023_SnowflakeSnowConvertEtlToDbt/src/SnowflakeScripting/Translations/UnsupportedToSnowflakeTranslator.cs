@@ -35,7 +35,7 @@ public class UnsupportedToSnowflakeTranslator : SsisBaseSnowflakeElementTranslat
         // column named unsupported_placeholder.
         if (nullColumns.Length == 0)
         {
-            nullColumns = new SqlExpr[] { Sql.ExprAlias(Sql.LiteralExpr(Sql.Literal(LiteralValue.Null)), Sql.AsClause(Sql.SimpleName("unsupported_placeholder"), implicitAs: true)) };
+            nullColumns = new SqlExpr[] { Sql.ExprAlias(Sql.LiteralExpr(Sql.Literal(LiteralValue.Null)), Sql.AsClause(Sql.SimpleName("unsupported_placeholder"), aas: true)) };
         }
 
         var upstreamCteName = context.GetUpstreamCteName(transformation);
@@ -76,7 +76,7 @@ public class UnsupportedToSnowflakeTranslator : SsisBaseSnowflakeElementTranslat
                 Sql.LiteralExpr(Sql.Literal(LiteralValue.Null)),
                 Sql.AsClause(
                     Sql.SimpleName(EtlNameUtilities.SanitizeIdentifier(col.Name)),
-                    implicitAs: true)))
+                    aas: true)))
             .ToArray();
     }
 }

@@ -48,7 +48,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTransl
                 [
                     AddTaskIssue(
                         emptyStatement,
-                        EwiCatalog.AssignmentExpressionParsedAsEmpty,
+                        IssueName.SSISExpressionCannotBeConverted,
                         task,
                         context,
                         task.Expression),
@@ -126,7 +126,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTransl
             return Sql.StatementWithTermination(
                 Sql.Select(
                     Sql.SelectBody(
-                        selectItems: new List<SqlExpr> { sqlExpression })),
+                        columns: new SqlExpr[] { sqlExpression })),
                 true);
         }
 

@@ -37,7 +37,7 @@ public class SsisEventHandlerTaskTranslator : SsisExecutableToSfTaskTranslator<S
     {
         // Handlers are processed for their side effects. The empty result keeps the caller from
         // adding anything to the task's own statement sequence.
-        ProcessEventHandlerTasks(new[] { task }, context);
+        ProcessEventHandlerTasks(new[] { task }, context, null);
         return [];
     }
 
@@ -47,6 +47,6 @@ public class SsisEventHandlerTaskTranslator : SsisExecutableToSfTaskTranslator<S
         base.RegisterInitialAssessmentDetails(task, context);
         // Unlike the data flow translator, this passes no owning task, because the handler itself
         // is the entry being recorded.
-        RegisterEventHandlersInAssessment([task], context);
+        RegisterEventHandlersInAssessment([task], context, null);
     }
 }

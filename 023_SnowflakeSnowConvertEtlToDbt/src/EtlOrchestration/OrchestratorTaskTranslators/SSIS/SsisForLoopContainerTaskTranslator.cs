@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel.Composition;
 using Miberia.AnsiSql.AST;
+using Zenletia.Common.AST;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.Services;
 using Snowflake.SnowConvert.EtlToDbt.Services.Interfaces;
@@ -115,7 +116,7 @@ public class SsisForLoopContainerTaskTranslator : SsisExecutableToSfTaskTranslat
         var blockWithIssues = Sql.StatementWithTermination(blockStatement);
         return
         [
-            AddTaskIssue(blockWithIssues, IssueCodes.NestedContainerEmbeddedInExecuteSqlTask, task, context,
+            AddTaskIssue(blockWithIssues, IssueName.ContainerWithPriority, task, context,
                 "FORLOOP", task.Name)
         ];
     }
@@ -130,7 +131,7 @@ public class SsisForLoopContainerTaskTranslator : SsisExecutableToSfTaskTranslat
         var blockWithIssues = Sql.StatementWithTermination(blockStatement);
         // The fallback always carries the missing-iteration-logic issue. Nested containers get a
         // second issue on top of it.
-        var blockWithMissingSupportIssue = AddTaskIssue(blockWithIssues, IssueCodes.MissingDependencyTaskTranslator,
+        var blockWithMissingSupportIssue = AddTaskIssue(blockWithIssues, IssueName.MissingDependency,
             task, context, "'FORLOOP CONTAINER ITERATION LOGIC'");
             
         if (isTopLevel)
@@ -140,7 +141,7 @@ public class SsisForLoopContainerTaskTranslator : SsisExecutableToSfTaskTranslat
             
         return
         [
-            AddTaskIssue(blockWithMissingSupportIssue, IssueCodes.NestedContainerEmbeddedInExecuteSqlTask, task,
+            AddTaskIssue(blockWithMissingSupportIssue, IssueName.ContainerWithPriority, task,
                 context,
                 "FORLOOP", task.Name)
         ];

@@ -86,36 +86,36 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTransl
             var emailData = task.EmailData;
             
             // Parse From
-            if (!string.IsNullOrWhiteSpace(emailData.From))
+            if (!string.IsNullOrWhiteSpace(emailData.FromLine))
             {
                 // The sender is added to the allowed list too, so the integration permits every
                 // address that appears anywhere on the task.
                 allRecipients.AddRange(
-                    emailData.From.Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries)
+                    emailData.FromLine.Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries)
                         .Select(e => e.Trim()));
             }
             
             // Parse To
-            if (!string.IsNullOrWhiteSpace(emailData.To))
+            if (!string.IsNullOrWhiteSpace(emailData.ToLine))
             {
                 allRecipients.AddRange(
-                    emailData.To.Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries)
+                    emailData.ToLine.Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries)
                         .Select(e => e.Trim()));
             }
             
             // Parse Cc
-            if (!string.IsNullOrWhiteSpace(emailData.Cc))
+            if (!string.IsNullOrWhiteSpace(emailData.CcLine))
             {
                 allRecipients.AddRange(
-                    emailData.Cc.Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries)
+                    emailData.CcLine.Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries)
                         .Select(e => e.Trim()));
             }
             
             // Parse Bcc
-            if (!string.IsNullOrWhiteSpace(emailData.Bcc))
+            if (!string.IsNullOrWhiteSpace(emailData.BccLine))
             {
                 allRecipients.AddRange(
-                    emailData.Bcc.Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries)
+                    emailData.BccLine.Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries)
                         .Select(e => e.Trim()));
             }
             
@@ -129,11 +129,11 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTransl
             var emailData = task.EmailData;
             
             // Add sender info if specified
-            if (!string.IsNullOrWhiteSpace(emailData.From))
+            if (!string.IsNullOrWhiteSpace(emailData.FromLine))
             {
                 // The sender cannot be set on the call, so it is prefixed to the body text
                 // instead, followed by a blank line.
-                bodyBuilder.AppendLine($"Email sent by: {emailData.From}");
+                bodyBuilder.AppendLine($"Email sent by: {emailData.FromLine}");
                 bodyBuilder.AppendLine();
             }
             
@@ -187,24 +187,24 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTransl
             }
 
             // EWI for From (sender email)
-            if (!string.IsNullOrWhiteSpace(emailData.From))
+            if (!string.IsNullOrWhiteSpace(emailData.FromLine))
             {
                 result = this.AddTaskIssue(result, IssueName.SSISMail_From, task, context,
-                    emailData.From);
+                    emailData.FromLine);
             }
 
             // EWI for Cc
-            if (!string.IsNullOrWhiteSpace(emailData.Cc))
+            if (!string.IsNullOrWhiteSpace(emailData.CcLine))
             {
                 result = this.AddTaskIssue(result, IssueName.SSISMail_Cc, task, context,
-                    emailData.Cc);
+                    emailData.CcLine);
             }
 
             // EWI for Bcc
-            if (!string.IsNullOrWhiteSpace(emailData.Bcc))
+            if (!string.IsNullOrWhiteSpace(emailData.BccLine))
             {
                 result = this.AddTaskIssue(result, IssueName.SSISMail_Bcc, task, context,
-                    emailData.Bcc);
+                    emailData.BccLine);
             }
 
             return result;

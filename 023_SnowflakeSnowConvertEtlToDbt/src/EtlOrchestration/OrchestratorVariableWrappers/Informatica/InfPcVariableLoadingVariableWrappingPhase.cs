@@ -271,13 +271,13 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorVariableWr
                 }
 
                 var preSqlStatements = VariableCodeGenerationHelper.CreateLoadParameterFileCallInsideProcedure(
-                    paramFileLocationVar: "p_paramfile_path",
-                    paramFileLocation: workletParamFileStageLocation,
-                    ancestorScopesVar: "p_ancestor_scopes",
-                    mappingScopeName: context.ScopeVariableName,
-                    taskSelectorArgument: InfPcNameUtilities.GetAncestorsVariableName(context.Task.Name),
-                    paramFileArgument: InfPcNameUtilities.GetParamfileVariableName(context.Task.Name),
-                    preAssignedVariablePrefix: MappingVariableNamePrefix(context));
+                    stagePathVariable: "p_paramfile_path",
+                    staticStagePathFallback: workletParamFileStageLocation,
+                    ancestorsVariable: "p_ancestor_scopes",
+                    scopeVariableName: context.ScopeVariableName,
+                    ancestorsLetName: InfPcNameUtilities.GetAncestorsVariableName(context.Task.Name),
+                    paramfileLetName: InfPcNameUtilities.GetParamfileVariableName(context.Task.Name),
+                    variableNamePrefix: MappingVariableNamePrefix(context));
 
                 // With no stage location the load reads p_paramfile_path at run time and no issue
                 // is raised.

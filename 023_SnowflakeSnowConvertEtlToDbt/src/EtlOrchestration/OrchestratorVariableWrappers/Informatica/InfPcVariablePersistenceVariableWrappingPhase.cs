@@ -77,28 +77,24 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorVariableWr
                     // attached as a comment on the generated statement.
                     context.TranslationContext.OrchestratorAssessmentBuilder.RegisterEwi(
                         context.Task.FullName,
-                        Miberia.Snow.Issues.Informatica.EwiCatalog
-                            .VariableComparisonExpressionFromSetVariableNotSupported);
+                        Miberia.Snow.Issues.IssueName.InformaticaPcSetVariablePersistenceDifference);
 
                     statement = issueCommentGenerator.AddIssueCommentToSqlNode(
                         statement,
                         (
-                            Miberia.Snow.Issues.Informatica.EwiCatalog
-                                .VariableComparisonExpressionFromSetVariableNotSupported,
+                            Miberia.Snow.Issues.IssueName.InformaticaPcSetVariablePersistenceDifference,
                             Array.Empty<object>()));
                 }
                 else if (usage.AggregationType == "COUNT")
                 {
                     context.TranslationContext.OrchestratorAssessmentBuilder.RegisterEwi(
                         context.Task.FullName,
-                        Miberia.Snow.Issues.Informatica.EwiCatalog
-                            .VariableCountAggregationMayDifferFromSource);
+                        Miberia.Snow.Issues.IssueName.InformaticaPcSetVariableCountAggFunction);
 
                     statement = issueCommentGenerator.AddIssueCommentToSqlNode(
                         statement,
                         (
-                            Miberia.Snow.Issues.Informatica.EwiCatalog
-                                .VariableCountAggregationMayDifferFromSource,
+                            Miberia.Snow.Issues.IssueName.InformaticaPcSetVariableCountAggFunction,
                             Array.Empty<object>()));
                 }
 
@@ -123,8 +119,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorVariableWr
                 {
                     context.TranslationContext.OrchestratorAssessmentBuilder.RegisterEwi(
                         context.Task.FullName,
-                        Miberia.Snow.Issues.Informatica.EwiCatalog
-                            .PostSessionVariableAssignmentUnresolved);
+                        Miberia.Snow.Issues.IssueName.InformaticaPcVariableAssignmentSourceUnresolved);
 
                     continue;
                 }

@@ -50,7 +50,7 @@ public class InfPcScriptingCompositor : IInfPcScriptingCompositor
         DataFlowTopologyAnalyzer.Analyze(transformations, edges);
     }
 
-    public (ISqlStatement? SqlStatement, IReadOnlyCollection<ISnowflakeEtlOrchestrationUnit> ExtraPipelineUnits) Compose(IReadOnlyList<Transformation> transformations,IEtlIrToSnowflakeContext context)
+    public (ISqlStatement? Statement, IReadOnlyCollection<ISnowflakeEtlOrchestrationUnit> OrchestrationUnits) Compose(IReadOnlyList<Transformation> transformations,IEtlIrToSnowflakeContext context)
     {
         var extraUnits = new List<ISnowflakeEtlOrchestrationUnit>();
         var composeTransformations = transformations;

@@ -3,7 +3,6 @@ using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;
 using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Context;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
-using static Zenletia.Common.AST.CommonMetadataExtensions;
 
 namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Composition;
 

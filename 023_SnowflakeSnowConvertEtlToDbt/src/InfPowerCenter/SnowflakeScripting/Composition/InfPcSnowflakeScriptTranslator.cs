@@ -34,7 +34,7 @@ public class InfPcSnowflakeScriptTranslator : IEtlIrToSnowflakeTranslator
         this.compositor = compositor;
     }
 
-    public (ISqlStatement Script, IReadOnlyCollection<ISnowflakeEtlOrchestrationUnit> ExtraUnits) TranslateDataFlow(
+    public (ISqlStatement Sql, IReadOnlyCollection<ISnowflakeEtlOrchestrationUnit> OrchestratorUnit) TranslateDataFlow(
         IEnumerable<Transformation> transformations,
         IEtlIrToSnowflakeContext context)
     {

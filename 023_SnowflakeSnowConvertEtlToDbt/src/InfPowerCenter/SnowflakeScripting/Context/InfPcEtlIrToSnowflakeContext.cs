@@ -241,7 +241,7 @@ public class InfPcEtlIrToSnowflakeContext : IInfPcEtlIrToSnowflakeContext
         where T : class, Zenletia.Common.AST.ICompound
         => compound.AddIssueToElement(issueName, EwiService, AssessmentReportsServiceForContainer, elementId, args);
 
-    public T AddStackedIssuesToElementForId<T>(T compound, string elementId, IReadOnlyList<(IssueName issueName, object[] args)> issues)
+    public T AddStackedIssuesToElementForId<T>(T compound, string elementId, IReadOnlyList<(IssueName IssueName, object[] Args)> issues)
         where T : class, Zenletia.Common.AST.ICompound
         => compound.AddStackedIssuesToElement(issues, EwiService, AssessmentReportsServiceForContainer, elementId);
 

@@ -63,7 +63,7 @@ public class InfPcFlatFileTargetToSnowflakeTranslator(
     /// Collects target-specific EWIs: the flat file diagnostics for the target, plus the delete-scope
     /// issue when an unloading target is configured to truncate.
     /// </summary>
-    protected override IReadOnlyList<(IssueName Name, object[] Params)> CollectTargetSpecificEwis(
+    protected override IReadOnlyList<(IssueName, object[])> CollectTargetSpecificEwis(
         TargetTransformation target,
         IInfPcEtlIrToSnowflakeContext context)
     {

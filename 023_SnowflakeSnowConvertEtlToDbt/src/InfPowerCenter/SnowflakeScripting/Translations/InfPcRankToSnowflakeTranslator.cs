@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using Miberia.AnsiSql.AST;
+using Miberia.Snow.Issues;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration;
 using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;
 using Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Context;
@@ -11,7 +12,6 @@ using Snowflake.SnowConvert.EtlToDbt.SnowflakeScripting.Context;
 using Snowflake.SnowConvert.EtlToDbt.SnowflakeScripting.Translations;
 using Snowflake.SnowConvert.EtlToDbt.SqlHelpers;
 using RankTransformationModel = Snowflake.SnowConvert.EtlToDbt.Models.RankTransformation;
-using SsisIssueNames = Snowflake.SnowConvert.EtlToDbt.Constants.IssueNames;
 
 namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Translations;
 
@@ -112,7 +112,8 @@ public class InfPcRankToSnowflakeTranslator : RankTranslatorBase,
         var cteWithIssue = ctx.AddIssueToElementForId(
             cte,
             rank.Id,
-            SsisIssueNames.RankTransformationNotSupported);
+            IssueName.InformaticaPcTransformationNotSupported,
+            "Rank");
 
         return SnowflakeTranslationResult.FromCte(cteWithIssue);
     }

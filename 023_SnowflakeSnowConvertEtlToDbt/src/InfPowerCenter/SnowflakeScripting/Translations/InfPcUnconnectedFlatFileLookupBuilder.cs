@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Miberia.AnsiSql.AST;
 using Models.InformaticaSpecific;
-using Services.SqlProcessing;
+using Snowflake.SnowConvert.EtlToDbt.Services.SqlProcessing;
 using SnowflakeScripting.Context;
 using Utils;
 using InfPowerCenter.Translations;
