@@ -137,9 +137,9 @@ internal static class ApplyJoinBuilder
         var partitionExprs = correlations.Select(c => c.InnerColExpr).ToList();
 
         var partitionByClause = Sql.WindowPartitionClause(
-            all: false,
-            exprs: Sequence.Create<SqlExpr, SqlComma>(partitionExprs),
-            noHideOption: false);
+            lpar: false,
+            partitionReference: Sequence.Create<SqlExpr, SqlComma>(partitionExprs),
+            rpar: false);
 
         // For TOP 3 with no offset, this keeps rows numbered 1 to 3 within each partition.
         return TSqlRowLimitQualifyBuilder.BuildQualify(
@@ -197,7 +197,7 @@ internal static class ApplyJoinBuilder
             resultOffset: null,
             fetchFirstClause: null);
 
-        var subQuery = Sql.SubQuery(selectQuery, lParenOptional: true, rParenOptional: true);
+        var subQuery = Sql.SubQuery(selectQuery, lpar: true, rpar: true);
 
         var alias = originalDerivedTable.GetOption<SqlAsCorrelationName>();
 

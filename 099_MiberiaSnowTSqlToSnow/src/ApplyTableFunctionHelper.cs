@@ -61,7 +61,7 @@ public static class ApplyTableFunctionHelper
 
         // OPENJSON shreds and admitted built-ins are accepted only for CROSS APPLY; OUTER APPLY
         // must resolve as an inline TVF.
-        if (applyKind == CrossOrOuter.Apply)
+        if (applyKind == CrossOrOuter.Cross)
         {
             // These shreds are accepted before the table-hint check, so a hint on them does not
             // cause rejection.
@@ -80,7 +80,7 @@ public static class ApplyTableFunctionHelper
         }
 
         // Checked after the table-hint test, so a hinted built-in call is still rejected.
-        if (applyKind == CrossOrOuter.Apply
+        if (applyKind == CrossOrOuter.Cross
             && IsRenamedOntoAdmittedBuiltIn(sourceCall))
         {
             return true;

@@ -80,7 +80,7 @@ namespace Miberia.Snow.TSqlToSnow
                 var alias = lateralSafeFactor.GetOption<SqlAsCorrelationName>();
                 var lateral = Sql.LateralTableFactor(
                     lateralSafeFactor.DerivedTable,
-                    isLateral: true,
+                    lateral: true,
                     options: TableFactorOptionEmitter.CreateSequence(alias));
 
                 // A single-row correlated aggregate source is emitted as LEFT JOIN ON TRUE.
@@ -99,8 +99,8 @@ namespace Miberia.Snow.TSqlToSnow
                         natural: null,
                         type: rewriteJoinType,
                         tableReference2: lateral,
-                        source3: null,
-                        joinSpecification: Sql.OnCondition(Sql.LiteralExpr(SqlLiteral.True)));
+                        partitionBy2: null,
+                        specification: Sql.OnCondition(Sql.LiteralExpr(SqlLiteral.True)));
                 }
 
                 return Sql.NaturalQualifiedJoin(
