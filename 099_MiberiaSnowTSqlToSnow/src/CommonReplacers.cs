@@ -26,14 +26,14 @@ namespace Miberia.Snow.TSqlToSnow
         {
             var newNode = node;
             if (node.WorkOrTransaction is { HasValue: true } wordOrTransaction
-                && wordOrTransaction.Value.Kind is Keyword.TRANSACTION or Keyword.TRAN)
+                && wordOrTransaction.Value.Kind is Keyword.Transaction or Keyword.Tran)
             {
                 // The TRANSACTION/TRAN keyword and its options are dropped, leaving a bare
                 // ROLLBACK.
                 newNode = node
                     .Copy(
                         workOrTransaction: Option.Empty,
-                        sequenceGeneratorOption: default(Sequence<ISqlRollbackOption>),
+                        options: default(Sequence<ISqlRollbackOption>),
                         ctx);
             }
 

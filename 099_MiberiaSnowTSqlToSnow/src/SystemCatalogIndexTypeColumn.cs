@@ -72,17 +72,17 @@ public static class SystemCatalogIndexTypeColumn
         rowQualifier = string.Empty;
 
         var matching = SystemColumnSourceScope.DirectFromDdlFactors(QualifierBlock(qualifier, owningBlock, ctx), ctx.SymbolResolver)
-            .Where(source => MayBindReference(source.Factor, source.Symbol, qualifier, sourceObjectName))
+            .Where(source => MayBindReference(source.Reference, source.Object, qualifier, sourceObjectName))
             .ToList();
         // Zero matches means nothing binds the reference here, and two or more means it is
         // ambiguous; either way, and also when the one match is not the catalog, no predicate is
         // built.
-        if (matching.Count != 1 || !IsCatalog(matching[0].Symbol, sourceObjectName))
+        if (matching.Count != 1 || !IsCatalog(matching[0].Object, sourceObjectName))
         {
             return false;
         }
 
-        var nameParts = CommonUtils.SplitQualifiedName(matching[0].Factor.GetName()?.GetName(NameFormat.SqlServer) ?? string.Empty);
+        var nameParts = CommonUtils.SplitQualifiedName(matching[0].Reference.GetName()?.GetName(NameFormat.SqlServer) ?? string.Empty);
         // A one- or two-part name passes, such as sys.indexes or indexes; a three-part name like
         // db.sys.indexes is rejected.
         if (nameParts.Count > CurrentDatabaseNameParts)
@@ -95,7 +95,7 @@ public static class SystemCatalogIndexTypeColumn
         {
             // An unqualified reference takes the factor's alias, or else the last part of its
             // written name.
-            rowQualifier = ExposedName(matching[0].Factor);
+            rowQualifier = ExposedName(matching[0].Reference);
         }
 
         // A qualifier that still starts with a bracket cannot be written into the generated

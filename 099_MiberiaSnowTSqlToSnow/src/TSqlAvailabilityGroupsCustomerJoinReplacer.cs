@@ -62,12 +62,12 @@ public class TSqlAvailabilityGroupsCustomerJoinReplacer : TSqlSingleReplaceAstDe
                 Sql.DataTypeSize(Sql.LiteralPrecision(NameLength)))));
         var currentAvailabilityGroupProjection = Sql.ExprAlias(
             nullName,
-            Sql.AsClause(Sql.SimpleName(CurrentAvailabilityGroupAlias), useAsKeyword: true));
+            Sql.AsClause(Sql.SimpleName(CurrentAvailabilityGroupAlias), true));
 
         // The select list becomes the single CurrentAvailabilityGroup column and the no-rows
         // filter is attached, so the query yields no rows whatever the joined tables hold.
         return (SqlSelectBody)node.Copy(
-            startOption: null,
+            startOptions: null,
             columns: Sequence.Create<SqlExpr, SqlComma>(currentAvailabilityGroupProjection),
             Sql.SelectBodySequence(TSqlEmptyRelation.BuildNoRowsFilter()),
             ctx);

@@ -47,7 +47,7 @@ namespace Miberia.Snow.TSqlToSnow
         protected override SqlLiteralExpr NewNode(SqlDollarExpression node, TSqlToSnowContext ctx)
         {
             // The literal text is just the sign, and its kind is Dollar rather than a string.
-            var lit = SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.Literal("$", LiteralKind.Dollar));
+            var lit = SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.Literal("$", LiteralKind.Money));
             // The EWI goes on the new literal and not on the old node, so it survives the
             // replacement.
             base.EwiProcessor.AddEwiDecoration(lit, ctx, IssueName.DOLLAR_SIGN, default(CommentPos), new string[] { "$" });

@@ -116,8 +116,7 @@ namespace Miberia.Snow.TSqlToSnow
             // false.
             if (dataType is SqlSimpleDataType simpleType)
             {
-                var kind = simpleType.TypeAlias.Kind;
-                return context.Mappings.NumericTypes.Contains(kind);
+                return context.Mappings.NumericTypes.Contains(simpleType.Value);
             }
 
             // For other data types, assume they're not numeric for this fix

@@ -35,7 +35,7 @@ public class TSqlColumnStoreDictionariesCatalogViewReplacer
     /// <summary>
     /// Reports sys.column_store_dictionaries references without converted equivalents.
     /// </summary>
-    protected override IssueName Issue => HelperIssues.ObjectWithoutConvertedEquivalent;
+    protected override IssueName Issue => IssueName.SystemColumnStoreCatalogReplacedWithEmptyResultSet;
 
     /// <summary>
     /// Names the fixed sys.column_store_dictionaries compatibility issue instead of an echoed reference.

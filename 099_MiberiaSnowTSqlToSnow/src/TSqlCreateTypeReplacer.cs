@@ -46,8 +46,8 @@ public class TSqlCreateTypeReplacer : SqlCreateTypeReplacer
                 // keywords survive the rebuild and the original size is kept.
                 var simpleDataType = sdt.TypeAlias switch
                 {
-                    SqlTypeAliasKeyword alias => SqlEmit.Instance.TypeAliasKeyword(alias.Kind),
-                    TSqlTypeAliasKeyword alias => TSqlEmit.Instance.TypeAliasKeyword(alias.Kind),
+                    SqlTypeAliasKeyword alias => SqlEmit.Instance.TypeAliasKeyword((SqlTypeAlias)alias.Kind),
+                    TSqlTypeAliasKeyword alias => TSqlEmit.Instance.TypeAliasKeyword((TSqlTypeAlias)alias.Kind),
                     _ => sdt.TypeAlias
                 };
                 type = SqlEmit.Instance.SimpleDataType(simpleDataType, size);

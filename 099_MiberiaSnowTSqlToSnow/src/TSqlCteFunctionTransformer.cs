@@ -29,7 +29,7 @@ namespace Miberia.Snow.TSqlToSnow
             if (cteNode is not null)
             {
                 var cteBuilder = new SqlCommonTableExpression.Builder(cteNode);
-                target.AddCommonTableExpr(cteBuilder);
+                target.AddCommonTableExpr<SqlCommonTableExpression, SqlCommonTableExpression.Builder>(cteBuilder);
             }
         }
     }

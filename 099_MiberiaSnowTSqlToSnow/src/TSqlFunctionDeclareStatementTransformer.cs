@@ -34,7 +34,7 @@ public class TSqlFunctionDeclareStatementTransformer : TSqlBaseTransformer<SqlDe
 
         // Each declaration writes its own aliased column into the same select list, so a
         // multi-variable DECLARE yields a single CTE.
-        foreach(var declaration in node.Value.Value.List)
+        foreach(var declaration in ((SqlDeclarationItemCommaList)node.Value.Value).List)
         {
             declaration.SetTarget(selectBodyBuilder.ColumnsBuilder, ctx);
         }
@@ -45,7 +45,7 @@ public class TSqlFunctionDeclareStatementTransformer : TSqlBaseTransformer<SqlDe
             withBuilder.QueryName = Sql.SimpleName(ProcedureVariableTransformationProvider.TransformName(Sql.SimpleName(functionObject.Name), ctx));
 
             // Add the CTE expression
-            target.AddCommonTableExpr(withBuilder);
+            target.AddCommonTableExpr<SqlCommonTableExpression, SqlCommonTableExpression.Builder>(withBuilder);
         }
     }
 }

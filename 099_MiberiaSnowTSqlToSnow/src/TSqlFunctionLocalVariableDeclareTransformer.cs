@@ -44,6 +44,6 @@ public class TSqlFunctionLocalVariableDeclareTransformer : TSqlBaseTransformer<T
                     defaultValue: DefaultExpression,
                     ctx);
 
-        target.AddExprWithBuilder(aliasBuilder);
+        target.AddExprWithBuilder<SqlExprAlias, SqlExprAlias.Builder>(aliasBuilder);
     }
 }

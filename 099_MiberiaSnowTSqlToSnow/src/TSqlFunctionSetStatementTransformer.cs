@@ -126,12 +126,12 @@ public class TSqlFunctionSetStatementTransformer : TSqlBaseTransformer<TSqlSetLo
             .SetConvertedValue(node, expression, aliasBuilder.GetExprSlot(), ctx);
 
         // Add the column to the select body
-        selectBodyBuilder.ColumnsBuilder.AddExprWithBuilder(aliasBuilder);
+        selectBodyBuilder.ColumnsBuilder.AddExprWithBuilder<SqlExprAlias, SqlExprAlias.Builder>(aliasBuilder);
 
         // The CTE name is now the mangle of the variable name
         withBuilder.QueryName = Sql.SimpleName(ctx.CteNameManager.FunctionObjectNames[node].Name);
 
         // Add the CTE expression
-        target.AddCommonTableExpr(withBuilder);
+        target.AddCommonTableExpr<SqlCommonTableExpression, SqlCommonTableExpression.Builder>(withBuilder);
     }
 }

@@ -288,7 +288,7 @@ public class TSqlHadrDatabaseReplicaStatesSelectMatcher : ITSqlHadrDatabaseRepli
 
     private static bool HasAggregateFunctionName(SqlFunctionExpr function)
     {
-        return function.TryGetDirectAsciiName(out var functionName) &&
+        return TSqlFunctionIdentity.TryGetDirectAsciiName(function, out var functionName) &&
                TSqlAggregateFunctionNames.All.Contains(functionName);
     }
 

@@ -18,7 +18,7 @@ namespace Miberia.Snow.TSqlToSnow
             // target gets nothing.
             if (target is not IBuilderSlot<JSExpr> && target is not ISequenceBuilder<JSExpr>)
                 return;
-            var not = target.AddWithFactory(JSNot.Factory);
+            var not = TargetUtils.AddWithFactory(target, JSNot.Factory);
             // The operand is built as a condition, so it is evaluated for truth under the NOT.
             node.Expr.SetTarget(not.GetExprSlot(), JSDefaults.DefaultCondition, ctx);
         }

@@ -26,10 +26,10 @@ public class TSqlPrintTransformer : TSqlBaseTransformer<TSqlPrint, TSqlToJSConte
         var messages = new List<string>();
         // The warning comes first and the pretty-printed original second, so the warning sits
         // above the original source.
-        messages.Add(EwiProcessor.ProcessEWI(node, ctx, IssueName.PrintStatementApplied, true, [node.GetNodeTypeName()]));
-        messages.Add(node.PrettyPrint(ctx.CurrentFileLocator));
+        messages.Add(EwiProcessor.ProcessEWI(node, ctx, IssueName.PrintStatementApplied, true, [NamingUtils.GetNodeTypeName(node)]));
+        messages.Add(CommonUtils.PrettyPrint(node, ctx.CurrentFileLocator));
 
-        block = messages.ApplyBlockCommentToSqlNodeAbove(block);
+        block = NodeCommentsUtils.ApplyBlockCommentToSqlNodeAbove(messages, block);
 
         target.Add(block);
     }

@@ -24,12 +24,12 @@ public class TSqlRevertStatementTransformer : TSqlBaseTransformer<TSqlRevertStat
         var messages = new List<string>();
         // This reuses the PrintStatementApplied issue; the node type name passed as an argument
         // tells REVERT apart in the message.
-        messages.Add(EwiProcessor.ProcessEWI(node, ctx, IssueName.PrintStatementApplied, true, [node.GetNodeTypeName()]));
-        messages.Add(node.PrettyPrint(ctx.CurrentFileLocator));
+        messages.Add(EwiProcessor.ProcessEWI(node, ctx, IssueName.PrintStatementApplied, true, [NamingUtils.GetNodeTypeName(node)]));
+        messages.Add(CommonUtils.PrettyPrint(node, ctx.CurrentFileLocator));
 
         // The rendered REVERT text is kept only as a comment, so it does not execute in the JS
         // output.
-        block = messages.ApplyBlockCommentToSqlNodeAbove(block);
+        block = NodeCommentsUtils.ApplyBlockCommentToSqlNodeAbove(messages, block);
 
         target.Add(block);
     }

@@ -25,7 +25,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             // Anything other than ON, including an argument that yields no name, gets the OFF
             // wording.
-            var reason = node.Argument.TryGetName(out var argument)
+            var reason = node.Argument.TryGetName(AST.NameFormat.Default, out var argument)
                 && argument.Equals("ON", StringComparison.OrdinalIgnoreCase)
                 ? OnReason
                 : OffReason;

@@ -66,7 +66,7 @@ namespace Miberia.Snow.TSqlToSnow
             bool recursive,
             params string[] formatForOutputParams)
         {
-            var comments = CommentUtils.CopyNodeComments(node, EmbeddedCommentsBehavior.KeepIf);
+            var comments = CommentUtils.CopyNodeComments(node, EmbeddedCommentsBehavior.All);
             var selectSnippet = SfEmit.Instance.SelectBody(null, new List<SqlExpr>
             {
                 SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.Literal(LiteralValue.Null)),
@@ -79,7 +79,7 @@ namespace Miberia.Snow.TSqlToSnow
                 SqlEmit.Instance.SimpleName(ctx.CteNameManager.GetObjectInfoName(node)),
                 selectExpression, null, null, true);
 
-            ctx.EwiProcessor.AddEwiDecoration(sqlCommonTableExpression, node, ctx, issueName, formatForOutputParams: formatForOutputParams);
+            ctx.EwiProcessor.AddEwiDecoration(sqlCommonTableExpression, node, ctx, issueName, args: formatForOutputParams);
             // Comments copied from the source node are put back on the placeholder so they are not
             // lost when the node is replaced.
             target.AddNode(sqlCommonTableExpression.AddOriginalComments(comments));
@@ -99,7 +99,7 @@ namespace Miberia.Snow.TSqlToSnow
             var litNull = SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.Literal(LiteralValue.Null));
 
             SqlExpr expression = NodeCommentsUtils.ApplyBlockCommentToSqlNodeAbove(
-                [ctx.EwiManager.ProcessEWI(node, ctx, issueName, recursive, formatForOutputParams), CommonUtils.PrettyPrint(node)],
+                [ctx.EwiManager.ProcessEWI(node, ctx, issueName, recursive, formatForOutputParams), CommonUtils.PrettyPrint(node, ctx.CurrentFileLocator)],
                 litNull
             );
             return expression;

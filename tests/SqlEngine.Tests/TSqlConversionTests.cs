@@ -104,7 +104,7 @@ public sealed class TSqlConversionTests : IDisposable
             Batch, Queries,
             ("digest.sql", "SELECT HASHBYTES('SHA2_256', 'abc') AS h, HASHBYTES('MD5', 'abc') AS m;"),
             ("checksum.sql", "SELECT CHECKSUM(id, total) AS c FROM dbo.orders;"),
-            ("apply.sql", "SELECT o.id, x.n FROM dbo.orders o CROSS APPLY (SELECT COUNT(*) n FROM dbo.items i WHERE i.order_id = o.id) x;"),
+            ("apply.sql", "SELECT o.id, x.n FROM dbo.orders o CROSS APPLY (SELECT COUNT(*) n FROM dbo.items i WHERE i.order_id = o.id) x;\nSELECT o.id, y.m FROM dbo.orders o OUTER APPLY (SELECT MAX(i.qty) m FROM dbo.items i WHERE i.order_id = o.id) y;"),
             ("merge.sql", "WITH src AS (SELECT id, total FROM dbo.orders) MERGE dbo.orders AS t USING src AS s ON t.id = s.id WHEN MATCHED THEN UPDATE SET t.total = s.total;"),
             ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
         // HASHBYTES over ASCII text becomes the digest function of its algorithm (099 TSqlHashBytesFunctionReplacer).
@@ -118,6 +118,7 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("total NUMBER(38, 4)", Converted(output, "orders.sql"));
         // CROSS APPLY over a correlated derived table becomes a LATERAL join (099 TSqlCrossApplyReplacer).
         Assert.Contains("FROM dbo.orders o INNER JOIN LATERAL(SELECT COUNT(*) n FROM dbo.items i WHERE i.order_id = o.id) x;", Converted(output, "apply.sql"));
+        Assert.Contains("FROM dbo.orders o LEFT OUTER JOIN LATERAL(SELECT MAX(i.qty) m FROM dbo.items i WHERE i.order_id = o.id) y ON true;", Converted(output, "apply.sql")); // 099 TSqlOuterApplyReplacer
         Assert.Contains("CREATE OR REPLACE TEMPORARY TABLE T_recent(id INT);\nINSERT INTO T_recent SELECT TOP(:LIMIT) id", Converted(output, "load_orders.sql"));
         Assert.EndsWith("WHERE c.id > 1;", Converted(output, "customer_names.sql").Trim());
         // The scalar function becomes a Snowflake SQL UDF whose body is the returned expression, its parameter without @.

@@ -30,6 +30,6 @@ public class TSqlTryCatchTransformer : TSqlBaseTransformer<TSqlTryCatchStatement
         var catchBuilderBodyBuilder = catchBuilder.GetBodyBuilder().StatsBuilder;
         node.CatchStatement.SetTarget(catchBuilderBodyBuilder, ctx);
 
-        TargetUtils.AddWithBuilder(target, builder);
+        TargetUtils.AddWithBuilder<JSTry, JSTry.Builder>(target, builder);
     }
 }

@@ -56,7 +56,7 @@ namespace Miberia.Snow.TSqlToSnow.Procedure
             // Reporting uses the renamed target together with the original node so the issue
             // points at the source text.
             TSqlTableTypeReferenceReporting.ReportUserDefinedTypeVariable(
-                target, originalNode, originalName, EwiProcessor, ctx);
+                target, originalNode, originalName, EwiProcessor, ctx, default);
 
             return target;
         }

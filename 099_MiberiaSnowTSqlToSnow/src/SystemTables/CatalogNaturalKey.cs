@@ -51,8 +51,8 @@ public static class CatalogNaturalKey
         string keyColumn,
         TSqlToSnowContext ctx)
         => operand.Copy(
-            tSqlServerColumn: null,
-            doubleDot: null,
-            columnNameExpr: TSql.SingleNameExpr(Sql.Ident(keyColumn)),
+            left: null,
+            dot: null,
+            right: TSql.SingleNameExpr(Sql.Ident(keyColumn)),
             ctx);
 }

@@ -76,12 +76,12 @@ public static class DefaultConstraintFilter
     {
         // The view name is emitted as a simple name with no schema qualifier and no table options.
         SqlFromClause fromClause = Sql.FromClause(
-            asNewWord: true,
+            from: true,
             Zenletia.Common.AST.Sequence.Create<SqlFromElement, SqlComma>(
                 Sql.TableOrQueryFactor(Sql.SimpleName(targetView), options: null)));
 
         SqlSelect target = Sql.Select(Sql.SelectBody(
-            selectBody: null,
+            startOptions: null,
             Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(Sql.SingleNameExpr("*")),
             Zenletia.Common.AST.Sequence.Create<SqlSelectBodyClause>(
                 fromClause,
@@ -90,7 +90,7 @@ public static class DefaultConstraintFilter
         // The given options, such as an alias, go on the derived table, not on the inner view
         // reference.
         return Sql.DerivedTableFactor(
-            Sql.SubQuery(target, parethensized: true, dqn: true),
+            Sql.SubQuery(target, lpar: true, rpar: true),
             options);
     }
 }

@@ -52,7 +52,7 @@ public static class DefinitionCatalogSignature
         foreach (var parameter in DefinitionCatalogRead.RoutineParameters(routine, ctx))
         {
             // A parameter that is not an input, or whose type has no signature element, leaves the signature unknown.
-            if (parameter.Mode is not (ParameterModeKind.None or ParameterModeKind.In)
+            if (parameter.Mode is not (ParameterModeKind.DefaultMode or ParameterModeKind.In)
                 || parameter.Type?.Value is not { } type
                 || !SignatureElements.TryGetValue(type, out var element))
             {

@@ -124,6 +124,6 @@ public static class SystemDatabasesCurrentIdFilter
         const string name = "DB_ID";
         // DB_ID with an argument looks up another database, so only the zero-argument form counts
         // as the current database.
-        return call is { ArgumentList.Arguments.Count: 0 } && call.HasDirectAsciiName(name);
+        return call is { ArgumentList.Arguments.Count: 0 } && TSqlFunctionIdentity.HasDirectAsciiName(call, name);
     }
 }

@@ -20,7 +20,7 @@ public class TSqlSqlBinaryOperationReplacer : TSqlSingleReplaceAstDelegate<SqlBi
         // been replaced and lost its removal mark. If both operands are marked, the left one is
         // the one kept.
         if (node.Right.GetShouldNodeBeRemoved(ctx.ItemInstance)
-            || (((ReplaceState)ctx).OriginalNode is SqlBinaryOperation origin && origin.Right.GetShouldNodeBeRemoved(ctx.ItemInstance)))
+            || (ctx.OriginalNode is SqlBinaryOperation origin && origin.Right.GetShouldNodeBeRemoved(ctx.ItemInstance)))
         {
             return node.Left;
         }

@@ -72,7 +72,7 @@ public class TSqlSystemObjectKindOwnerSchemaReplacer
         // rather than on an unqualified name.
         if (columnOperand is TSqlQualifiedNameExpr qualified) {
             schemaReference = qualified.Copy(
-                null, null, Sql.SingleNameExpr(Sql.Ident(ownerSchemaColumn)), ctx);
+                null, null, TSqlEmit.Instance.SingleNameExpr(Sql.Ident(ownerSchemaColumn)), ctx);
         }
 
         // The column is upper-cased and compared with 'DBO', so schema names in any case still
@@ -80,7 +80,7 @@ public class TSqlSystemObjectKindOwnerSchemaReplacer
         return node.Copy(
             CaseSensitivityUtils.ApplyUpper(schemaReference),
             null,
-            Sql.LiteralExpr(Sql.Literal(Sql.LiteralValue(DboSchemaName))),
+            Sql.LiteralExpr(Sql.Literal($"'{DboSchemaName}'", LiteralKind.String)),
             ctx);
     }
 

@@ -48,6 +48,6 @@ public class TSqlSystemTablesForeignKeyColumnReplacer(
 
         // Passing default for left and quantifier leaves those parts as they were; only the right
         // side changes.
-        return node.Copy(left: default, quantifier: default, right: rightExpr, ctx);
+        return node.Copy(left: default, alias: default, right: rightExpr, ctx);
     }
 }

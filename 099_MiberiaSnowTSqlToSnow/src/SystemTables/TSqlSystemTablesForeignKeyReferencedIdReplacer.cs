@@ -88,7 +88,7 @@ public class TSqlSystemTablesForeignKeyReferencedIdReplacer
         var projectionColumn = SystemCatalogCompositeColumn.Build(ConstraintKeyColumns, alias: ReferentialConstraintsAlias);
         var selectBody = Sql.SelectBody(
             columns: Sequence.Create<SqlExpr, SqlComma>(projectionColumn),
-            clauses: Sequence.Create<SqlSelectBodyClause>(new List<SqlSelectBodyClause>
+            selectBodyClauses: Sequence.Create<SqlSelectBodyClause>(new List<SqlSelectBodyClause>
             {
                 BuildFromClause(),
                 Sql.WhereClause(referencedTablePredicate)
@@ -144,10 +144,10 @@ public class TSqlSystemTablesForeignKeyReferencedIdReplacer
     static SqlTableOrQueryFactor AliasedView(string viewName, string alias)
     {
         var asCorrelationName = Sql.AsCorrelationName(
-            asKeyword: false,
-            name: Sql.SimpleName(alias));
+            aas: false,
+            correlationName: Sql.SimpleName(alias));
         return Sql.TableOrQueryFactor(
-            tableName: Sql.SimpleName(viewName),
+            tableOrQuery: Sql.SimpleName(viewName),
             options: TableFactorOptionEmitter.CreateSequence(asCorrelationName));
     }
 

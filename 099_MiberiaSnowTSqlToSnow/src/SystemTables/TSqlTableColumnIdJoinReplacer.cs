@@ -4,6 +4,7 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Transact.Sql.Ast;
+using Miberia.Snow.TSqlToSnow.PreProcessRules;
 
 namespace Miberia.Snow.TSqlToSnow.SystemTables;
 

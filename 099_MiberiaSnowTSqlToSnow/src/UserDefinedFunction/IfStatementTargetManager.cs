@@ -110,8 +110,8 @@ public abstract class IfStatementTargetManager : IIfStatementTargetManager
         ReportDroppedValueUnlessCarried(
             hasOwner, coveredForward, ctx, simpleVariableName, node, simpleName, functionObject);
 
-        option.GetExprSlot().AddExprWithBuilder(caseBuilder);
-        body.ColumnsBuilder.AddExprWithBuilder(option);
+        option.GetExprSlot().AddExprWithBuilder<SqlCaseExpr, SqlCaseExpr.Builder>(caseBuilder);
+        body.ColumnsBuilder.AddExprWithBuilder<SqlExprAlias, SqlExprAlias.Builder>(option);
 
         cte.QueryName = sql.SimpleName(
             ProcedureVariableTransformationProvider.TransformName(
@@ -119,7 +119,7 @@ public abstract class IfStatementTargetManager : IIfStatementTargetManager
 
 
         // The CTE is added to the target only once its column and name are complete.
-        target.AddCommonTableExpr(cte);
+        target.AddCommonTableExpr<SqlCommonTableExpression, SqlCommonTableExpression.Builder>(cte);
     }
 
     /// <summary>

@@ -74,6 +74,6 @@ public abstract class NestedStatementTransformer<TDelegator, TResult> : INestedS
         IssueName issueName = IssueName.SSC_EWI_TSQL0001NotTransformedStatement;
         var functionContext = context.FunctionToSqlContext;
 
-        return delegator.CommentNodeAsExpression(issueName, functionContext);
+        return delegator.CommentNodeAsExpression(issueName, functionContext, false);
     }
 }

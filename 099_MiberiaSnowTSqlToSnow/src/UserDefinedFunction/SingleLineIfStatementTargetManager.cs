@@ -38,7 +38,7 @@ public class SingleLineIfStatementTargetManager : IfStatementTargetManager
         var caseWhenBuilder = new SqlCaseWhen.Builder();
         node.ConditionalExpression.SetTarget(caseWhenBuilder.GetConditionSlot(), SqlDefaults.DefaultCondition, ctx);
         node.Statements.SetTarget(caseWhenBuilder.GetExprSlot(), ctx);
-        target.AddCaseOptionWithBuilder(caseWhenBuilder);
+        target.AddCaseOptionWithBuilder<SqlCaseWhen, SqlCaseWhen.Builder>(caseWhenBuilder);
     }
 
     public override void AddElseIf(SqlBaseIf node, IBuilderSlot target, TSqlFunctionToSqlContext ctx)
@@ -50,7 +50,7 @@ public class SingleLineIfStatementTargetManager : IfStatementTargetManager
             var caseWhenBuilder = new SqlCaseWhen.Builder();
             elseIf.ConditionalExpression.SetTarget(caseWhenBuilder.GetConditionSlot(), SqlDefaults.DefaultCondition, ctx);
             elseIf.Statements.SetTarget(caseWhenBuilder.GetExprSlot(), ctx);
-            target.AddCaseOptionWithBuilder(caseWhenBuilder);
+            target.AddCaseOptionWithBuilder<SqlCaseWhen, SqlCaseWhen.Builder>(caseWhenBuilder);
         }
     }
 
@@ -60,7 +60,7 @@ public class SingleLineIfStatementTargetManager : IfStatementTargetManager
         if (!node.Else.HasValue) return;
         var caseElseBuilder = new SqlCaseElse.Builder();
         node.Else.Value.Statements.SetTarget(caseElseBuilder.GetExprSlot(), ctx);
-        target.AddCaseOptionWithBuilder(caseElseBuilder);
+        target.AddCaseOptionWithBuilder<SqlCaseElse, SqlCaseElse.Builder>(caseElseBuilder);
     }
 
     protected override void RecordEntryReads(SqlBaseIf node, string variable, string? previousOwner,

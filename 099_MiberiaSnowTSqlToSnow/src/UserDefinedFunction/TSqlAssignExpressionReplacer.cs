@@ -69,7 +69,7 @@ public class TSqlAssignExpressionReplacer
 
         // The cast keeps the rounding of assigning to a fixed-precision variable; for example,
         // 1.005 assigned to DECIMAL(5,2) is stored as 1.01.
-        var snowType = TypeMapper.Transform(declaredType, ctx, isRecursiveCall: false);
+        var snowType = TypeMapper.Transform(declaredType, ctx);
         return Sql.CastSpecification(
             Sql.CastOperand(node.Expression),
             Sql.CastTargetType(snowType));

@@ -35,7 +35,7 @@ public class TSqlNestedDeclareTransformer : NestedStatementTransformer<SqlDeclar
                 // valid column name.
                 if (localVariableDeclare.VariablesNames.Names.First is TSqlAtName tSqlAtName)
                 {
-                    name = tSqlAtName.GetTransformedSimpleName(context.FunctionToSqlContext);
+                    name = TSqlToSnowTransformationUtilities.GetTransformedSimpleName(tSqlAtName, context.FunctionToSqlContext);
                 }
                 
                 IAst snowValue = localVariableDeclare.AssignExpression.Value.Value;

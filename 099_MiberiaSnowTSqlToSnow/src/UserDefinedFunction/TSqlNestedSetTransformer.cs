@@ -35,7 +35,7 @@ public class TSqlNestedSetTransformer : NestedStatementTransformer<TSqlSetLocalV
         var name = source.VariableName;
         if (source.VariableName is TSqlAtName tSqlAtName)
         {
-            name = tSqlAtName.GetTransformedSimpleName(context.FunctionToSqlContext);
+            name = TSqlToSnowTransformationUtilities.GetTransformedSimpleName(tSqlAtName, context.FunctionToSqlContext);
         }
         
         var expression = (IAst)expressionToTransform;

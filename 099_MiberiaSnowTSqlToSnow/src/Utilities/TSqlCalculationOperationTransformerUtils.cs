@@ -34,7 +34,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
             if (operatorKind == Miberia.Transact.Sql.Ast.Operator.Modulus)
             {
                 // The operands are written into the left and right slots of the JSMod node.
-                var mod = target.AddWithFactory(JSMod.Factory);
+                var mod = TargetUtils.AddWithFactory(target, JSMod.Factory);
                 leftJsSlot = mod.GetLeftSlot();
                 rightJsSlot = mod.GetRightSlot();
             }

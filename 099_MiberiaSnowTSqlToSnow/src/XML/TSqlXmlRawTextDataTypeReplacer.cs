@@ -26,7 +26,7 @@ public class TSqlXmlRawTextDataTypeReplacer : TSqlSingleReplaceAstDelegate<SqlDa
         // anywhere under a raw-text declaration is replaced, while parameter and column types are
         // left alone.
         return context.ShouldMigrateToSnowScript
-            && node.Value == SqlTypeAlias.Xml
+            && node.Value == SqlType.Xml
             && context.GetParents().FirstOfType<TSqlLocalVariableDeclare>( context ) is { } declaration
             && TSqlDecorations.IsXmlVariableRawText( declaration, context.ItemInstance );
     }
