@@ -81,8 +81,8 @@ public class ConcatenationUtils
             && EmitsLimitWithoutSample(rewritten);
         if (keeps)
         {
-            Decorations.SetBackPropId(original,
-                ((ReplaceContext)ctx).CurrentItem.SourceBuilder);
+            var sourceBuilder = ((ReplaceContext)ctx).CurrentItem.SourceBuilder;
+            Decorations.SetBackPropId(original, sourceBuilder, sourceBuilder.NextBackPropId(original));
         }
 
         // Only assignment targets are tracked; other parents return after the back-propagation

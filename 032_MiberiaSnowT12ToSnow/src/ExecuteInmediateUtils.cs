@@ -52,7 +52,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // Comments are cut from the node first so they are passed to the generated statement
             // rather than lost.
-            var commentsRemoved = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.NoEmbeeddesInAssessment, false, null);
+            var commentsRemoved = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.None, false, null);
 
             TdToJsTransformationUtilities.Instance.CreateJSStatementAndExecute(node, target, ctx, emit, sqlableQueryStat, commentsRemoved);
         }
@@ -87,7 +87,7 @@ namespace Miberia.Snow.T12ToSnow
                 JSCall exec = TdExecHelperGenerator.Instance.CreateExecStatementExpression(string.Empty, false);
                 List<string> strings = Miberia.Snow.Common.CommentUtils.FromCommentsToStrings(commentAbove);
                 CommentUtils.AddCommentsAboveWithSpace(varStatBuilder, JSLanguageServices.Instance, [.. strings]);
-                target.AddWithBuilder(varStatBuilder);
+                target.AddWithBuilder<JSVarStat, JSVarStat.Builder>(varStatBuilder);
                 target.Add(JSEmit.Instance.ExpressionStat(exec, true));
             }
         }

@@ -14,7 +14,7 @@ namespace Miberia.Snow.T12ToSnow
         /// </summary>
         public (SqlName, SqlName) SplitPeriodDataFieldName(SqlName name)
         {
-            string originalColumnName = name.GetName(NameFormat.ExistingOrParent);
+            string originalColumnName = name.GetName(NameFormat.Simple);
             const string endSulfix = "_end";
             const string beginSulfix = "_begin";
             return (Sql.SimpleName(originalColumnName + beginSulfix), Sql.SimpleName(originalColumnName + endSulfix));

@@ -304,7 +304,7 @@ namespace Miberia.Snow.T12ToSnow
 			}
 
 			// The element names of an altered table are not used.
-			if (!alteredTables.IsAltered(tableSymbol.Name))
+			if (!alteredTables.IsAltered(((ISqlSymbol)tableSymbol).Name))
 			{
 				var typeElementNames = tableSymbol.TypeElementNameList;
 				if (typeElementNames != null && typeElementNames.Count > 0)

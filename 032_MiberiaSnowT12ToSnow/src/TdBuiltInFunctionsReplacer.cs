@@ -34,7 +34,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // Emits a call with no arguments, e.g. ACCOUNT becomes CURRENT_ACCOUNT().
             var result = SqlEmit.Instance.FunctionExpr(
-                SqlEmit.Instance.SingleNameExpr(new SqlIdent(values[node.Name.Text])),
+                SqlEmit.Instance.SingleNameExpr((SqlIdent)values[node.Name.Text]),
                 null);
 
             // Only PROFILE is flagged; the other mappings are emitted without a warning.

@@ -29,7 +29,7 @@ namespace Miberia.Snow.T12ToSnow
 
             this.SetIfTarget(node, ctx, ifBuild);
 
-            target.AddWithBuilder(ifBuild);
+            target.AddWithBuilder<JSIf, JSIf.Builder>(ifBuild);
 
         }
 
@@ -58,8 +58,8 @@ namespace Miberia.Snow.T12ToSnow
 
                     // The comments of the CASE node go on the if being built, and those of the
                     // WHEN go on its then block, so the source comments survive the rewrite.
-                    var comm = CommentUtils.CutNodeComments(ref node);
-                    var commw = CommentUtils.CutNodeComments(ref whenCaseStatement);
+                    var comm = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
+                    var commw = CommentUtils.CutNodeComments(ref whenCaseStatement, EmbeddedCommentsBehavior.All);
                     CommentUtils.AddOriginalComments<JSBlock.Builder, JSBlock>(thenblockBulder, commw, JSLanguageServices.Instance);
                     CommentUtils.AddOriginalComments<JSIf.Builder, JSIf>(currentIf, comm, JSLanguageServices.Instance);
 
@@ -76,7 +76,7 @@ namespace Miberia.Snow.T12ToSnow
 
                 node.ElseCase.Value.Stats.SetTarget(elseBuilder.StatsBuilder, ctx);
 
-                var comm = CommentUtils.CutNodeComments(ref node);
+                var comm = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
                 CommentUtils.AddOriginalComments<JSBlock.Builder, JSBlock>(elseBuilder, comm, JSLanguageServices.Instance);
 
             }

@@ -38,7 +38,7 @@ namespace Miberia.Snow.T12ToSnow
 
 
             // The switch is attached only after all of its sections have been filled in.
-            target.AddWithBuilder(switchBuild);
+            target.AddWithBuilder<JSSwitch, JSSwitch.Builder>(switchBuild);
 
         }
     }

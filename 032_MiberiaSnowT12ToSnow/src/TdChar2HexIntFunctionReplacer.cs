@@ -34,7 +34,7 @@ namespace Miberia.Snow.T12ToSnow
             // The copy gets a null argument list, so the original arguments are not passed to the
             // helper.
             var newFunction = node.Copy(
-                name: CommonUtils.EmitSqlExprName(udfNameExpr.GetName(NameFormat.PublicPascal)),
+                name: CommonUtils.EmitSqlExprName(udfNameExpr.GetName(NameFormat.SimpleQualified)),
                 argumentList: null);
             return newFunction;
         }

@@ -15,7 +15,7 @@ namespace Miberia.Snow.T12ToSnow
         protected override bool IsApplicable(SqlSimpleDataType node, TdPreConversionAssessmentContext ctx)
         {
             // The direct cast throws if TypeAlias is not a SqlKeyword.
-            return ((SqlKeyword)node.TypeAlias).Kind == Keyword.CLOB;
+            return ((SqlKeyword)node.TypeAlias).Kind == Miberia.AnsiSql.AST.Keyword.Clob;
         }
     }
 }

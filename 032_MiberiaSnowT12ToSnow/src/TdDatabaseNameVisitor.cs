@@ -24,7 +24,7 @@ namespace Miberia.Snow.T12ToSnow
         /// </summary>
         protected override bool IsApplicable(SqlDotName node, TdPreConversionAssessmentContext ctx)
         {
-            if (node.GetName(NameFormat.SCKeywordMapped).Split('.').Length == 2 &&
+            if (node.GetName(NameFormat.SimpleQualified).Split('.').Length == 2 &&
                 (ctx.Parent is TdDelete ||
                 ctx.Parent is TdCreateJoinIndex ||
                 ctx.Parent is SqlCreateTable ||
@@ -53,7 +53,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // The part before the dot is the database; "sales.orders" gives "sales". Repeats pass
             // the same name again to the calculator.
-            var databaseName = node.GetName(NameFormat.SCKeywordMapped).Split('.')[0];
+            var databaseName = node.GetName(NameFormat.SimpleQualified).Split('.')[0];
             SourceCalculator.Add("NumberOfDatabasesThatContainObjects", databaseName);
         }
 

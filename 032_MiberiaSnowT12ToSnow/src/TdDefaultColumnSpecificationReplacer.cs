@@ -43,7 +43,7 @@ public class TdDefaultColumnSpecificationReplacer : TdSingleReplaceAstDelegate<T
 
         var typeName = ((SqlColumnDefinition)ctx.Parent).ColumnType.Value;
         // The type keyword is looked up case-sensitively against the uppercase names in the set.
-        if (binaryTypes.Contains(typeName.GetName(NameFormat.Keyword)))
+        if (binaryTypes.Contains(typeName.GetName(NameFormat.Simple)))
         {
             // Binary-like defaults are kept as written but flagged, since their hex literal form
             // is not converted.

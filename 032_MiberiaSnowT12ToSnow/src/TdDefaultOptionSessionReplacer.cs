@@ -9,7 +9,7 @@ using Miberia.T12Data.Sql.Ast;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Miberia.Snow.Common;
-using SqlEmit = Miberia.T12Data.Sql.Ast.SqlEmit;
+using SqlEmit = Miberia.AnsiSql.AST.SqlEmit;
 
 namespace Miberia.Snow.T12ToSnow;
 

@@ -22,7 +22,7 @@ public class TdDirectionPostArgumentReplacer : TdSingleReplaceAstDelegate<TdDire
         return
             node != null &&
             node.Direction.Text.Equals("DESC", StringComparison.OrdinalIgnoreCase) &&
-            node.NullsFirstLast.HasNoValue;
+            !node.NullsFirstLast.HasValue;
     }
 
     protected override TdDirectionPostArgument NewNode(TdDirectionPostArgument node, T12ToSnowReplacerContext ctx)
@@ -30,7 +30,7 @@ public class TdDirectionPostArgumentReplacer : TdSingleReplaceAstDelegate<TdDire
         // Rebuilt with an explicit NULLS FIRST; nodes that already specify null ordering are left
         // alone.
         return TdEmit.Instance.DirectionPostArgument(
-                        Direction.Descending,
+                        Direction.Desc,
                         SqlEmit.Instance.NullsFirstLast(NullDirection.First));
     }
 

@@ -186,7 +186,7 @@ public class TdDynamicSqlExecuteReplacer : DynamicSqlExecuteReplacer
             {
                 if (argument is SqlArgument sqlArgument && sqlArgument.Expr is ISqlName sqlName)
                 {
-                    return sqlName.GetName(NameFormat.FigaroIdent);
+                    return sqlName.GetName(NameFormat.Identifier);
                 }
             }
         }
@@ -195,7 +195,7 @@ public class TdDynamicSqlExecuteReplacer : DynamicSqlExecuteReplacer
         {
             // Gives an empty string when the body has no name, and callers treat empty as "no
             // target".
-            return executeBodyName.GetName()?.GetName(NameFormat.FigaroIdent) ?? string.Empty;
+            return executeBodyName.GetName()?.GetName(NameFormat.Identifier) ?? string.Empty;
         }
 
         return string.Empty;
@@ -248,7 +248,7 @@ public class TdDynamicSqlExecuteReplacer : DynamicSqlExecuteReplacer
         foreach (var argument in arguments.Arguments)
         {
             if (argument is SqlArgument { Expr: ISqlName sqlName } &&
-                ctx.RewrittenDynamicSqlTargets.Contains(sqlName.GetName(NameFormat.FigaroIdent)))
+                ctx.RewrittenDynamicSqlTargets.Contains(sqlName.GetName(NameFormat.Identifier)))
             {
                 return true;
             }

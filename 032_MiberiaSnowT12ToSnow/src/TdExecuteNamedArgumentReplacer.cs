@@ -27,8 +27,8 @@ namespace Miberia.Snow.T12ToSnow
         protected override SqlNamedArgument NewNode(SqlEql node, T12ToSnowReplacerContext ctx)
         {
             return Sql.NamedArgument(
-                name: Sql.SimpleName(NameManipulationUtils.GetExpressionName(node.Left, NameFormat.AllButOuterExceptBaseLang)),
-                argument: node.Right);
+                parameterName: Sql.SimpleName(NameManipulationUtils.GetExpressionName(node.Left, NameFormat.Simple)),
+                expr: node.Right);
         }
     }
 }

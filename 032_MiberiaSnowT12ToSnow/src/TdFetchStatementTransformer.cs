@@ -18,7 +18,7 @@ public class TdFetchStatementTransformer : TdBaseTransformAstDelegate<SqlFetchSt
     {
         // Comments are cut from the source node first so they can be reattached to the generated
         // statement rather than lost.
-        var comments = CommentUtils.CutNodeComments(ref node);
+        var comments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
 
         var variables = new List<JSExpr>();
         var js = JSEmit.Instance;
@@ -46,7 +46,7 @@ public class TdFetchStatementTransformer : TdBaseTransformAstDelegate<SqlFetchSt
                         js.And(
                             js.Call(js.ExprMemberAccess(js.SingleAccess(cursorName), js.Ident("FETCH"))),
                             js.Assign(
-                                js.ArrayLiteral(Sequence.Create(variables)),
+                                js.ArrayLiteral(Sequence.Create<JSExpr, JSComma>(variables)),
                                 js.Call(js.ExprMemberAccess(js.SingleAccess(cursorName), js.Ident("INTO")))
                             )
                         )

@@ -174,7 +174,7 @@ namespace Miberia.Snow.T12ToSnow
                     var expr = GenerateDateToIntUDF(originalArgument.GetExpression(), context);
                     return SqlEmit.Argument(expr);
 
-                case SqlType.Str:
+                case SqlType.String:
                     return ConvertStringArgument(originalArgument, context);
 
                 default:
@@ -265,7 +265,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // If the core is not a string, this returns false. The argument then goes through
             // normal type solving with its signs still attached.
-            if (argType is null || argType.Value != SqlType.Str)
+            if (argType is null || argType.Value != SqlType.String)
             {
                 return false;
             }

@@ -69,7 +69,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // Comments are detached from the argument before it is reused, and then reattached
             // once to the final TIMESTAMPDIFF call.
-            var comments = argument == null ? null : CommentUtils.CutNodeComments(ref argument);
+            var comments = argument == null ? null : CommentUtils.CutNodeComments(ref argument, EmbeddedCommentsBehavior.All);
             var arguments = new List<SqlArgumentBase>
             {
                 Sql.Argument(argument)
@@ -91,7 +91,7 @@ namespace Miberia.Snow.T12ToSnow
 
             var targetAppOperatorExpr =
                 Sql.FunctionExpr(
-                        Sql.SingleNameExpr(new Miberia.AnsiSql.AST.SqlIdent(TimeStampDiff)),
+                        Sql.SingleNameExpr((Miberia.AnsiSql.AST.SqlIdent)TimeStampDiff),
                         Sql.ArgumentList(myArguments)
                     );
 

@@ -26,7 +26,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // The labeled statement is added to the target first, and the labeled statement is
             // then emitted into its block body rather than the outer target.
-            TargetUtils.AddWithBuilder(target, builder);
+            TargetUtils.AddWithBuilder<JSLabeledStat, JSLabeledStat.Builder>(target, builder);
             target = builder.GetStatBuilder<JSBlock, JSBlock.Builder>(JSBlock.Factory).StatsBuilder;
             TargetUtils.SetTarget(node.Statement, target, ctx);
         }
@@ -35,8 +35,8 @@ namespace Miberia.Snow.T12ToSnow
         {
             // Comments are cut from the node so they are not emitted a second time when the inner
             // statement is transformed.
-            Dictionary<CommentPos, List<IComment>> comments = CommentUtils.CutNodeComments(ref node);
-            builder.AddOriginalComments(comments, JSLanguageServices.Instance);
+            Dictionary<CommentPos, List<IComment>> comments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
+            CommentUtils.AddOriginalComments<CompoundBuilder<TCompound>, TCompound>(builder, comments, JSLanguageServices.Instance);
 
             List<IComment> commentList = new List<IComment>();
             // An empty comment list is assigned to the builder after the original comments have

@@ -50,7 +50,7 @@ namespace Miberia.Snow.T12ToSnow
             }
 
             // Types outside this list that are not date/time types are copied across unchanged.
-            if (SupportedTypes.Contains(node.ColumnType.GetName()) || node.ColumnType is SqlDateTimeType)
+            if (SupportedTypes.Contains(node.ColumnType.GetName(NameFormat.Simple)) || node.ColumnType is SqlDateTimeType)
             {
                 builder.ColumnType = TdToSnowTransformationUtilities.TransformType(builder.ColumnType!);
             }

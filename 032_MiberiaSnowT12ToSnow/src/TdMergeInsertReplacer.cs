@@ -33,13 +33,13 @@ public class TdMergeInsertReplacer : TdSingleReplaceAstDelegate<TdMergeInsertSta
             // gives columns (a, b) and values (1, x).
             var mergeIntoArguments = GetNewColumnsAndArguments(node.Body.Arguments);
             var newColumns = Sql.InsertColumnList(mergeIntoArguments.Columns);
-            result = Td.MergeInsertStatement(InsInsertKeyword.INSERT, newColumns, Sql.MergeInsertValuesBody(true, Sequence.Create<SqlExpr, SqlComma>((IList<SqlExpr>)mergeIntoArguments.Arguments, null, false)));
+            result = Td.MergeInsertStatement(InsInsertKeyword.Insert, newColumns, Sql.MergeInsertValuesBody(true, Sequence.Create<SqlExpr, SqlComma>((IList<SqlExpr>)mergeIntoArguments.Arguments, null, false)));
         }
         else
         {
             // Otherwise the existing column list and argument expressions are kept, and only the
             // INSERT keyword and VALUES body are rebuilt.
-            result = Td.MergeInsertStatement(InsInsertKeyword.INSERT, (SqlInsertColumnList)node.Columns, Sql.MergeInsertValuesBody(true, node.Body.Arguments));
+            result = Td.MergeInsertStatement(InsInsertKeyword.Insert, (SqlInsertColumnList)node.Columns, Sql.MergeInsertValuesBody(true, node.Body.Arguments));
         }
 
         return result;

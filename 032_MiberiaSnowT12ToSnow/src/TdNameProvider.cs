@@ -58,11 +58,11 @@ public class TdNameProvider : SqlNameProvider
         {
             // UseExistingNameQualification decides precedence: the tag schema comes before the
             // parameter, otherwise the parameter comes first; PublicSchema is the last fallback.
-            var correctSchema = this.UseExistingNameQualification ? CoalesceSchemasAndDatabases(this.SchemaFromTag, this.SchemaParameter, PublicSchema) :
-                                                               CoalesceSchemasAndDatabases(this.SchemaParameter, this.SchemaFromTag, PublicSchema);
+            var correctSchema = this.UseExistingNameQualification ? CoalesceSchemasAndDatabases(new[] { this.SchemaFromTag, this.SchemaParameter, PublicSchema }) :
+                                                               CoalesceSchemasAndDatabases(new[] { this.SchemaParameter, this.SchemaFromTag, PublicSchema });
             // With displacement, the source database name becomes the target database, ahead of or
             // behind the database parameter depending on the same flag.
-            var correctDb = this.UseExistingNameQualification? CoalesceSchemasAndDatabases(this.DatabaseParameter, schemaName) : CoalesceSchemasAndDatabases(schemaName, this.DatabaseParameter);
+            var correctDb = this.UseExistingNameQualification? CoalesceSchemasAndDatabases(new[] { this.DatabaseParameter, schemaName }) : CoalesceSchemasAndDatabases(new[] { schemaName, this.DatabaseParameter });
             return $"{correctDb}.{correctSchema}.{objectName}";
         }
 

@@ -1,4 +1,6 @@
 using Miberia.AnsiSql.AST;
+using Zenletia.Common.AST;
+using Zenletia.Common.Tools.PrettyPrinter;
 using Miberia.Assessment.AssessmentMode;
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
@@ -59,7 +61,7 @@ public class TdNotCaseSpecificColumnConstraintReplacer :
         if (columnType is TdJsonType or TdXmlType)
         {
             EwiProcessor.AddEwiDecoration(node, ctx, IssueName.NotCaseSpecificOptionIgnored, CommentPos.NewLineAfter);
-            CommonUtils.CommentOut(ctx.ItemInstance, node);
+            PrettyPrinter.CommentOut(ctx.ItemInstance, node);
             return node;
         }
 

@@ -1,5 +1,6 @@
 using System.ComponentModel.Composition;
 using Zenletia.Common.Tools.Composition;
+using Zenletia.Common.Tools.PrettyPrinter;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.T12Data.Script.Ast;
@@ -29,6 +30,14 @@ public class TdNotSupportedStatReplacer : BaseCommentOutEwiReplacer<TdsStat, T12
     protected override IssueName IssueToApply(TdsStat node, T12ToSnowReplacerContext ctx)
     {
         return IssueName.StatementCommentedOut;
+    }
+
+    protected override void BeforeNodeReplaced(ref TdsStat result, T12ToSnowReplacerContext ctx)
+    {
+        // The base comments out only informational issues; StatementCommentedOut is an EWI, which it
+        // keeps active, so the statement is commented out here, as its issue says.
+        PrettyPrinter.CommentOut(ctx.ItemInstance, result);
+        Decorations.SetHasCommentOutMarker(result, ctx.ItemInstance);
     }
 
     private static bool IsErrorTableConvertedToView(TdsStat node, T12ToSnowReplacerContext context)

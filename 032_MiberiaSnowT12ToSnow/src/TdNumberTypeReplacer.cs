@@ -50,7 +50,7 @@ namespace Miberia.Snow.T12ToSnow
             if (sourceTypeSize.Precision.Value is TdPrecisionIntegerUndefined)
             {
                 return Sql.DataTypeSize(
-                    Sql.LiteralPrecision(DefaultPrecisionValue), hasColumn: true,
+                    Sql.LiteralPrecision(DefaultPrecisionValue), comma: true,
                     Sql.LiteralPrecision(DefaultScaleValue));
             }
 
@@ -58,7 +58,7 @@ namespace Miberia.Snow.T12ToSnow
             if (sourceTypeSize.TypeScale is TdPrecisionIntegerUndefined)
             {
                 return Sql.DataTypeSize(
-                    sourceTypeSize.Precision, hasColumn: true,
+                    sourceTypeSize.Precision.Value, comma: true,
                     Sql.LiteralPrecision(DefaultScaleValue));
             }
 
@@ -86,7 +86,7 @@ namespace Miberia.Snow.T12ToSnow
         private static SqlDataTypeSize FixedDefaultSizeOrNone(ToSnowContext context)
             => UsesAlternateColumnType(context)
                 ? Sql.DataTypeSize(
-                    Sql.LiteralPrecision(DefaultPrecisionValue), hasColumn: true,
+                    Sql.LiteralPrecision(DefaultPrecisionValue), comma: true,
                     Sql.LiteralPrecision(DefaultScaleValue))
                 : null; // Snowflake generic NUMBER.
     }

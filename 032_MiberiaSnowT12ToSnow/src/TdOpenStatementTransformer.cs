@@ -40,7 +40,7 @@ public class TdOpenStatementTransformer : TdBaseTransformAstDelegate<SqlOpenStat
                     arguments.Add(u.SingleAccess(argName));
                 }
             }
-            argumentsSequence = Sequence.Create(arguments);
+            argumentsSequence = Sequence.Create<JSExpr, JSComma>(arguments);
         }
 
         // Without USING the call has no arguments; with USING it always gets one array argument,

@@ -21,6 +21,6 @@ public class TdOrderDirectionReplacer : TdSingleReplaceAstDelegate<SqlOrderDirec
     /// </summary>
     protected override SqlOrderDirection NewNode(SqlOrderDirection node, T12ToSnowReplacerContext ctx) =>
         ((SqlAscDescDirection)node.Direc!.Value).Direction.Text.ToLower() == "desc"
-            ? Sql.OrderDirection(node.Expr, Sql.AscDescDirection(Direction.Descending), Sql.NullsFirstLast(NullDirection.Last))
-            : Sql.OrderDirection(node.Expr, Sql.AscDescDirection(Direction.Ascending), Sql.NullsFirstLast(NullDirection.First));
+            ? Sql.OrderDirection(node.Expr, Sql.AscDescDirection(Direction.Desc), Sql.NullsFirstLast(NullDirection.Last))
+            : Sql.OrderDirection(node.Expr, Sql.AscDescDirection(Direction.Asc), Sql.NullsFirstLast(NullDirection.First));
 }

@@ -18,7 +18,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // Only OUT and INOUT modes count; IN parameters never reach the report key.
             var parameterMode = node.Keyword.Kind;
-            return base.IsApplicable(node, ctx) && (parameterMode == Keyword.OUT || parameterMode == Keyword.INOUT);
+            return base.IsApplicable(node, ctx) && (parameterMode == Miberia.AnsiSql.AST.Keyword.Out || parameterMode == Miberia.AnsiSql.AST.Keyword.InOut);
         }
 
         protected override string Key => "ProceduresWithOutOrInOutParameters";

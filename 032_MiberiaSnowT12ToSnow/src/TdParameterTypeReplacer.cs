@@ -47,6 +47,6 @@ public class TdParameterTypeReplacer : TdSingleReplaceAstDelegate<SqlDataType, S
 
     protected override SqlDataType NewNode(SqlDataType node, T12ToSnowReplacerContext ctx)
     {
-        return node.TransformType();
+        return TdToSnowTransformationUtilities.TransformType(node);
     }
 }

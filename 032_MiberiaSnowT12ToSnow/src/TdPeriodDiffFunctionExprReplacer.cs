@@ -38,7 +38,7 @@ public class TdPeriodDiffFunctionExprReplacer : TdSingleReplaceAstDelegate<TdPer
         // Comments are cut from the right operand before it is reused as an argument and
         // reattached to the new call, so they are not emitted inside the argument list.
         Dictionary<CommentPos, List<IComment>> savedComments =
-            CommentUtils.CutNodeComments(ref right, EmbeddedCommentsBehavior.Remove);
+            CommentUtils.CutNodeComments(ref right, EmbeddedCommentsBehavior.All);
 
         var args = new List<SqlArgumentBase>
         {

@@ -163,8 +163,8 @@ namespace Miberia.Snow.T12ToSnow
                 key => context.SymbolResolver.GetSymbol(key)
             );
 
-            return argumentType == SqlType.TIMESTAMP_WITH_TIMEZONE
-                || argumentType == SqlType.TIME_WITH_TIMEZONE;
+            return argumentType == SqlType.Timestamptz
+                || argumentType == SqlType.Timetz;
         }
 
         /// <summary>

@@ -96,7 +96,7 @@ public abstract class TdSetBitFunctionReplacerBase : TdSingleReplaceAstDelegate<
     {
         // Values other than 1 or 0 match no branch, so the CASE yields NULL.
         return Sql.CaseExpr(value,
-            Sequence.Create(Sql.CaseWhen(Sql.LiteralExpr(Sql.Literal(1)),
+            Sequence.Create<SqlCaseOption>(Sql.CaseWhen(Sql.LiteralExpr(Sql.Literal(1)),
                     SetBitExpression(target, mask)),
                 Sql.CaseWhen(Sql.LiteralExpr(Sql.Literal(0)),
                     ClearBitExpression(target, mask))));
@@ -225,7 +225,7 @@ public abstract class TdSetBitFunctionReplacerBase : TdSingleReplaceAstDelegate<
         // 128 and mask 255, so 200 becomes ((200 + 128) & 255) - 128 = -56.
         var signThreshold = BigInteger.One << (width - 1);
         var mask = (BigInteger.One << width) - BigInteger.One;
-        return Sql.ParenthesizedExpr(Sequence.Create((SqlExpr)Sql.Minus(
+        return Sql.ParenthesizedExpr(Sequence.Create<SqlExpr, SqlComma>((SqlExpr)Sql.Minus(
             Function("BITAND",
                 Sql.Plus(result, NumberLiteral(signThreshold)),
                 NumberLiteral(mask)),

@@ -29,7 +29,7 @@ public class TdSignalConditionInformationItemTransformer : TdBaseTransformAstDel
             JSAssign.Builder>(JSAssign.Factory);
         // The left side is used by its raw text, with no renaming or binding.
         assignStat.Left = jse.SingleAccess(node.Left.Text);
-        assignStat.Operator = AsgOperator.Equal;
+        assignStat.Operator = AsgOperator.Assign;
         // The right side is transformed into the assignment's right slot using the default
         // condition.
         node.Right.SetTarget(assignStat.GetRightSlot(), JSDefaults.DefaultCondition, ctx);

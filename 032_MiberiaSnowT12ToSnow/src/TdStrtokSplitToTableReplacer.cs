@@ -42,7 +42,7 @@ public class TdStrtokSplitToTableReplacer : TdSingleReplaceAstDelegate<TdSplitTo
             if (item is ISqlName name && NameManipulationUtils.IsQualifiedName(name))
             {
 
-                var leftPart = ((SqlExprName)NameManipulationUtils.GetLeftPart(name))?.GetName(NameFormat.TableQualifier) ?? string.Empty;
+                var leftPart = ((SqlExprName)NameManipulationUtils.GetLeftPart(name))?.GetName(NameFormat.SimpleQualified) ?? string.Empty;
                 var symbol = ctx.GetSymbol<ITableSymbol>(leftPart);
 
                 if (symbol is not null)
@@ -126,14 +126,14 @@ public class TdStrtokSplitToTableReplacer : TdSingleReplaceAstDelegate<TdSplitTo
         string tableReference = string.Empty;
 
         SqlExprName leftPart = (SqlExprName)NameManipulationUtils.GetLeftPart(name);
-        var leftName = leftPart.GetName(NameFormat.TableQualifier);
+        var leftName = leftPart.GetName(NameFormat.SimpleQualified);
         if (leftName != string.Empty)
         {
             var nameProvider = new TdNameProvider(ctx.CustomSchemaName, ctx.CustomDatabaseName, ctx.CustomSchemaNameFromTag,
                 ctx.UseExistingNameQualification, ctx.DisplaceDatabaseAsSchema);
             // Table symbols keep their qualifier as written; anything else is renamed through the
             // configured schema and database settings.
-            leftName = isTableReference ? leftName: nameProvider.GetNewName(leftPart, false).GetName(NameFormat.TableQualifier);
+            leftName = isTableReference ? leftName: nameProvider.GetNewName(leftPart, false).GetName(NameFormat.SimpleQualified);
 
             tableReference = leftName;
         }

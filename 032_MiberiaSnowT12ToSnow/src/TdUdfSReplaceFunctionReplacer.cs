@@ -228,7 +228,7 @@ namespace Miberia.Snow.T12ToSnow
                 return false;
             }
 
-            flags = flagsExpression.GetLiteral(LiteralFormat.Unicode);
+            flags = flagsExpression.GetLiteral(LiteralFormat.Unquoted);
             return flags.Equals(GlobalFlag, StringComparison.Ordinal) ||
                 flags.Equals(GlobalIgnoreCaseFlag, StringComparison.Ordinal);
         }
@@ -245,7 +245,7 @@ namespace Miberia.Snow.T12ToSnow
                 return true;
             }
 
-            string replacementText = replacementLiteral.GetLiteral(LiteralFormat.Unicode);
+            string replacementText = replacementLiteral.GetLiteral(LiteralFormat.Unquoted);
             return replacementText.Contains('\\') || replacementText.Contains('$');
         }
 
@@ -259,7 +259,7 @@ namespace Miberia.Snow.T12ToSnow
                 return false;
             }
 
-            string patternText = patternLiteral.GetLiteral(LiteralFormat.Unicode);
+            string patternText = patternLiteral.GetLiteral(LiteralFormat.Unquoted);
             // Any regex metacharacter makes the pattern a real regular expression, so
             // REGEXP_REPLACE is needed.
             if (patternText.IndexOfAny(RegexMetacharacters) >= 0)

@@ -28,8 +28,8 @@ namespace Miberia.Snow.T12ToSnow
         protected override SfUseStatement NewNode(TdDataBaseName node, T12ToSnowReplacerContext ctx)
         {
             var storageKind = conversionService.DisableUseDatabaseGeneration || !string.IsNullOrEmpty(ctx.CustomDatabaseName)
-                ? StorageKind.SCHEMA
-                : StorageKind.DATABASE;
+                ? StorageKind.Schema
+                : StorageKind.Database;
             var schemaKeyword = SfEmit.Instance.StorageKindKeyword(storageKind);
             // Surrounding double quotes are stripped so the name is re-emitted as a simple name.
             var databaseOrSchemaName = node.Name.GetName().Trim('"');

@@ -13,13 +13,13 @@ namespace Miberia.Snow.T12ToSnow
         /// Only in scripts, and only names with a layout field column expression, are replaced.
         /// </summary>
         protected override bool IsApplicable(SqlHostParameterName node, T12ToSnowReplacerContext context) 
-            => context.IsScript && context.LayoutFieldColumnExpressions.ContainsKey(node.GetName());
+            => context.IsScript && context.LayoutFieldColumnExpressions.ContainsKey(node.GetName(NameFormat.Simple));
 
         /// <summary>
         /// Replaced by the column expression mapped to the name; IsApplicable has already ensured
         /// the key exists.
         /// </summary>
         protected override SqlExpr NewNode(SqlHostParameterName node, T12ToSnowReplacerContext ctx) 
-            => ctx.LayoutFieldColumnExpressions.GetValueOrDefault(node.GetName());
+            => ctx.LayoutFieldColumnExpressions.GetValueOrDefault(node.GetName(NameFormat.Simple));
     }
 }

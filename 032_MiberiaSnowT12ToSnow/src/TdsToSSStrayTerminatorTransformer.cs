@@ -30,7 +30,7 @@ public class TdsToSSStrayTerminatorTransformer : TdBaseTransformAstDelegate<TdsE
     protected override void Transform(TdsEmptyStat node, IBuilderSlot target, T12ScriptsToSnowTransformerContext ctx)
     {
         TdsEmptyStat node_copy = node;
-        var comments = CommentUtils.CutNodeComments(ref node_copy, EmbeddedCommentsBehavior.Keep);
+        var comments = CommentUtils.CutNodeComments(ref node_copy, EmbeddedCommentsBehavior.All);
 
         // A comment reported both inline and after the terminator would otherwise be emitted
         // twice, so inline entries are removed from the after list.

@@ -134,7 +134,7 @@ namespace Miberia.Snow.T12ToSnow
                 SqlType.Byteint => 1,
                 SqlType.Smallint => 2,
                 SqlType.Date or SqlType.Int or SqlType.Integer => 4,
-                SqlType.Bigint or SqlType.Double or SqlType.DOUBLE_PRECISION or SqlType.Float or SqlType.FLOAT8 or SqlType.INT8 or SqlType.Real => 8,
+                SqlType.Bigint or SqlType.Double or SqlType.DoublePrecision or SqlType.Float or SqlType.Float8 or SqlType.Int8 or SqlType.Real => 8,
                 _ => 0
             };
 

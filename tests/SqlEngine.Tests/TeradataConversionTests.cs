@@ -62,7 +62,8 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.StartsWith("CREATE OR REPLACE PROCEDURE names_macro() RETURNS TABLE() LANGUAGE SQL COMMENT = ", macro);
         Assert.EndsWith("EXECUTE AS CALLER AS $$ BEGIN LET res RESULTSET := (SELECT name FROM customers);\nRETURN TABLE(res);\nEND $$;", macro.TrimEnd());
         Assert.Contains("CREATE OR REPLACE TABLE orders(id INTEGER, amount DECIMAL(10, 2)) COMMENT = '{ \"origin\": \"sf_sc\"", Converted(output, "orders.sql"));
-        Assert.Contains("QUALIFY ROW_NUMBER() OVER(ORDER BY amount DESC) <= 10;", Converted(output, "top_orders.sql"));
+        // Teradata sorts NULLs lowest: a DESC key gets NULLS LAST (TdOrderDirectionReplacer).
+        Assert.Contains("QUALIFY ROW_NUMBER() OVER(ORDER BY amount DESC NULLS LAST) <= 10;", Converted(output, "top_orders.sql"));
         // The procedure becomes Snowflake Scripting; its EXIT handler becomes an EXCEPTION section after the body.
         var procedure = Converted(output, "add_order.sql");
         Assert.StartsWith("CREATE OR REPLACE PROCEDURE add_order(P_ID INTEGER) RETURNS VARIANT LANGUAGE SQL COMMENT = ", procedure);

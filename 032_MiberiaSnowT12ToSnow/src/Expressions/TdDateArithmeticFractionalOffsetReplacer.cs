@@ -130,7 +130,7 @@ namespace Miberia.Snow.T12ToSnow.Expressions
                 // functions are not inspected.
                 if (parent is SqlFunctionExpr fn)
                 {
-                    var fnName = fn.GetName()?.GetName(NameFormat.Azure);
+                    var fnName = fn.GetName()?.GetName(NameFormat.Simple);
                     return "EXTRACT".Equals(fnName, StringComparison.OrdinalIgnoreCase);
                 }
             }

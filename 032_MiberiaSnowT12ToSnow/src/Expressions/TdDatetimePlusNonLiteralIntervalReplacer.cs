@@ -60,7 +60,7 @@ namespace Miberia.Snow.T12ToSnow.Expressions
             {
                 localCtx.IntervalIsLeftOperand = true;
                 localCtx.IntervalInformation = leftType2;
-                localCtx.OtherOperandType = rightType != null ? rightType.Value : SqlType.Unknown;
+                localCtx.OtherOperandType = rightType != null ? rightType.Value : SqlType.UnknownType;
                 // An unresolved type becomes Unknown, which is not in applicableTypes, so the rule
                 // does not fire.
                 return applicableTypes.Contains(localCtx.OtherOperandType) && !IntervalExprWillProduceLiteral(((SqlBinaryOperation)node).Left);
@@ -69,7 +69,7 @@ namespace Miberia.Snow.T12ToSnow.Expressions
             if (rightType is SqlIntervalSymbolType rightType2)
             {
                 localCtx.IntervalInformation = rightType2;
-                localCtx.OtherOperandType = leftType != null ? leftType.Value : SqlType.Unknown;
+                localCtx.OtherOperandType = leftType != null ? leftType.Value : SqlType.UnknownType;
                 return applicableTypes.Contains(localCtx.OtherOperandType) && !IntervalExprWillProduceLiteral(((SqlBinaryOperation)node).Right);
             }
             return false;

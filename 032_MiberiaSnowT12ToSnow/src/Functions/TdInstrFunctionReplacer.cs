@@ -41,7 +41,7 @@ namespace Miberia.Snow.T12ToSnow.Functions
                 // unqualified. With no UdfManager, nothing is registered but the call is still
                 // emitted.
                 SqlName name = CommonUtils.EmitSqlName(InstrUdfNameWithSchema);
-                functionName = CommonUtils.EmitSqlExprName(name.GetName(NameFormat.SupportLevel | NameFormat.OnlyUppercase));
+                functionName = CommonUtils.EmitSqlExprName(name.GetName(NameFormat.OnlyUppercase));
                 // Only the function name changes; the original arguments are kept as they are.
                 newNode = node.Copy(functionName, null);
             }

@@ -28,7 +28,7 @@ public class TdStGeometryReplacer : TdSingleReplaceAstDelegate<SqlNewExpr, SqlEx
         }
 
         return ((SqlArgument)arguments[0]).Expr is SqlLiteralExpr literal
-            && literal.Literal.Text.Trim('\'').Equals(StPoint, StringComparison.OrdinalIgnoreCase) && node.Name.GetName(NameFormat.FQNofO | NameFormat.Unqualified).Equals(StGeometry, StringComparison.OrdinalIgnoreCase);
+            && literal.Literal.Text.Trim('\'').Equals(StPoint, StringComparison.OrdinalIgnoreCase) && node.Name.GetName(NameFormat.Unqualified).Equals(StGeometry, StringComparison.OrdinalIgnoreCase);
     }
 
     /// <summary>

@@ -39,7 +39,7 @@ public class ScriptBindingExtractor : BaseSearchAstDelegate<ITdShellVariableBear
             return;
         }
 
-        IReadOnlyList<ShellVariableSite> sites = node.ExtractBindings();
+        IReadOnlyList<ShellVariableSite> sites = node.ExtractBindings().ToList();
 
         foreach (ShellVariableSite site in sites)
         {

@@ -230,7 +230,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
 
             foreach (IAst node in statement.Descendants())
             {
-                if (node is ErrorAtom || node is Compound compound && compound.IsError)
+                if (node is Compound compound && compound.IsError)
                 {
                     return false;
                 }

@@ -34,7 +34,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
             if (formatInfo.HasValue)
             {
                 TdDecorations.SetDateColumnFormat(node, ctx.ItemInstance,
-                    (formatInfo.Value.Format, formatInfo.Value.SqlType));
+                    (formatInfo.Value.FormatValue, formatInfo.Value.TypeValue));
             }
         }
 

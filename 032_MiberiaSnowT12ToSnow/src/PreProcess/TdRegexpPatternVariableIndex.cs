@@ -129,7 +129,7 @@ public static class TdRegexpPatternVariableIndex
     {
         // Only CHAR(N) with a bare positive size qualifies; a length unit or any other type yields
         // null and the variable is never indexed.
-        if (declare.DataType.HasValue && declare.DataType.Value is SqlDataTypeAttribute { DataType: SqlSimpleDataType typeDecl } && typeDecl.Value == SqlDataType.Char
+        if (declare.DataType.HasValue && declare.DataType.Value is SqlDataTypeAttribute { DataType: SqlSimpleDataType typeDecl } && typeDecl.Value == SqlType.Char
             && typeDecl.DataTypeSize.HasValue && typeDecl.DataTypeSize.Value is ITypeSize size && size.Precision > 0
             && !typeDecl.DataTypeSize.Value.LengthUnit.HasValue
             && declare.AssignExpression.HasValue && declare.AssignExpression.Value.Value is SqlLiteralExpr literal

@@ -42,12 +42,12 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
 
         public static bool IsAnsiDate(TdSetSessionDateform node)
         {
-            return node.DateformValue.Kind == Miberia.T12Data.Sql.Ast.TokenKind.KW_ANSIDATE;
+            return node.DateformValue.Text.Equals("ANSIDATE", StringComparison.OrdinalIgnoreCase);
         }
 
         public static bool IsIntegerDate(TdSetSessionDateform node)
         {
-            return node.DateformValue.Kind == Miberia.T12Data.Sql.Ast.TokenKind.KW_INTEGERDATE;
+            return node.DateformValue.Text.Equals("INTEGERDATE", StringComparison.OrdinalIgnoreCase);
         }
     }
 }

@@ -122,7 +122,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
 
             // Only text, Unicode and national string literals are read; numbers and expressions
             // give no state.
-            if (stateCode is not SqlLiteralExpr { Literal.Kind: LiteralKind.TextLiteral or LiteralKind.UnicodeString or LiteralKind.NationalString } sqlLiteralExpr)
+            if (stateCode is not SqlLiteralExpr { Literal.Kind: LiteralKind.String or LiteralKind.UnicodeString or LiteralKind.NationalString } sqlLiteralExpr)
             {
                 return false;
             }

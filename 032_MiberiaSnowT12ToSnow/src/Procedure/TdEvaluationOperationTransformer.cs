@@ -39,8 +39,8 @@ namespace Miberia.Snow.T12ToSnow.Procedure
         /// </summary>
         protected override bool IsApplicable(SqlEql delegator, T12ToJsTransformerContext context)
         {
-            return TdTypeSolver.Instance.GetType(delegator.Left, key =>  context.SymbolResolver.GetSymbol(key)) == SqlSymbolType.Date && 
-                TdTypeSolver.Instance.GetType(delegator.Right, key => context.SymbolResolver.GetSymbol(key)) == SqlSymbolType.Date;
+            return TdTypeSolver.Instance.GetType(delegator.Left, key =>  context.SymbolResolver.GetSymbol(key)) == SqlType.Date && 
+                TdTypeSolver.Instance.GetType(delegator.Right, key => context.SymbolResolver.GetSymbol(key)) == SqlType.Date;
         }
 
         protected override void Transform(SqlEql node, IBuilderSlot target, T12ToJsTransformerContext ctx)

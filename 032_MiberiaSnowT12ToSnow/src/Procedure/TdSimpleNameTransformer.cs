@@ -24,7 +24,7 @@ namespace Miberia.Snow.T12ToSnow.Procedure
       if (slot != null)
       {
         // The name is written in template format as a plain JavaScript identifier access.
-        slot.Value = JSEmit.Instance.SingleAccess(node.GetName(NameFormat.Template));
+        slot.Value = JSEmit.Instance.SingleAccess(node.GetName(NameFormat.JavaScriptIdentifier));
       }
       else
       {

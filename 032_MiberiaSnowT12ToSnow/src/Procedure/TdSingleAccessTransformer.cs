@@ -16,7 +16,7 @@ namespace Miberia.Snow.T12ToSnow.Procedure
     protected override void Transform(SqlSingleNameExpr node, IBuilderSlot target, T12ToJsTransformerContext ctx)
     {
       //take all the comments and preserve them
-      System.Collections.Generic.Dictionary<CommentPos, System.Collections.Generic.List<IComment>> nodeComments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.MoveToParent, false);
+      System.Collections.Generic.Dictionary<CommentPos, System.Collections.Generic.List<IComment>> nodeComments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All, false);
       // The predicate tells which names count as procedure result-code variables, locals or
       // parameters, so the casing rule is applied to them.
       string formattedIdentifierName = BindingTransformer.Instance.GetUppercaseSingleAccessText(node, a => T12ProcedureResultCodeVariablesUtils.IsProcedureResultCodeVariable(a) || SymbolUtils.IsLocalOrParameterSymbol(a, ctx.SymbolResolver));

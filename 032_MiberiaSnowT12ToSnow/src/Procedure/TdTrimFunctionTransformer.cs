@@ -24,7 +24,7 @@ namespace Miberia.Snow.T12ToSnow.Procedure
       {
         var trimCall = Js.ExprMemberAccess(
                           Js.SingleAccess(variableReceiver.Name.Text),
-                          property: "trim");
+                          Js.Ident("trim"));
         var execCall = Js.Call(trimCall, []);
         target.Add(execCall);
       }

@@ -24,7 +24,7 @@ public static class ColumnDefinitionUtils
             && sqlDateTimeType.DateTime.GetType() == type;
     }
 
-    public static bool IsFloatType(SqlDataType columnType)
+    public static bool IsFloatType(this SqlDataType columnType)
     {
         // True only for FLOAT, REAL and DOUBLE PRECISION.
         bool notFloatType = columnType.Value switch
@@ -72,6 +72,14 @@ public static class ColumnDefinitionUtils
         return currentFunctionNames.Any(x => x.Equals(functionName, StringComparison.OrdinalIgnoreCase));
     }
 
+    /// <summary>Whether a date/time function default is CURRENT_TIME.</summary>
+    public static bool DefaultIsCurrentTime(SqlDefaultOptionDateTimeValueFunction defaultOption)
+        => DefaultOptionIsCurrentFunction(defaultOption, out var name) && name.Equals("CURRENT_TIME", StringComparison.OrdinalIgnoreCase);
+
+    /// <summary>Whether a date/time function default is CURRENT_TIMESTAMP.</summary>
+    public static bool DefaultIsCurrentTimestamp(SqlDefaultOptionDateTimeValueFunction defaultOption)
+        => DefaultOptionIsCurrentFunction(defaultOption, out var name) && name.Equals("CURRENT_TIMESTAMP", StringComparison.OrdinalIgnoreCase);
+
     public static bool HasTripleDoubleQuotes(string ident)
     {
         return ident.StartsWith("\"\"\"");
@@ -107,7 +115,7 @@ public static class ColumnDefinitionUtils
     /// <param name="ctx"></param>
     /// <param name="result"></param>
     /// <returns>True if it gets the column's type, False if the node doesn't contain any Column Definition as parent.</returns>
-    public static bool TryGetColumnDataTypeFromContext(T12ToSnowReplacerContext ctx, out SqlDataType result)
+    public static bool TryGetColumnDataTypeFromContext(this T12ToSnowReplacerContext ctx, out SqlDataType result)
     {
         var colDefinition = ctx.GetParents()
             .FirstOrDefault(ctx, (_, x) => x is SqlColumnDefinition)

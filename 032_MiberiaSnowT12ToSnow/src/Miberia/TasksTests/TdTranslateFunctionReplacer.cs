@@ -29,7 +29,7 @@ namespace Miberia.TasksTests
             // Assumes the first argument is a composite whose first post-argument is a USING
             // clause with a single name. Any other shape throws.
             var firstArgument = (SqlCompositeArgument)node.ArgumentList.Arguments.First;
-            var name = ((SqlSingleNameExpr)((SqlUsingExpression)firstArgument.PostArguments.First).Expr).GetName(NameFormat.UndefinedDoubleQuotes).ToUpper();
+            var name = ((SqlSingleNameExpr)((SqlUsingExpression)firstArgument.PostArguments.First).Expr).GetName(NameFormat.Simple).ToUpper();
             // The suffix match covers names with a prefix, such as LATIN_TO_UNICODE.
             if (firstArgument.Argument.HasValue && (name.EndsWith(ToUnicode, StringComparison.OrdinalIgnoreCase) || name.EndsWith(ToLatin, StringComparison.OrdinalIgnoreCase)))
             {
