@@ -73,6 +73,13 @@ public class OraCreateFunctionReplacer
       replacementKind,
       useSnowScriptTargetLanguages);
 
+    // A function kept as a SQL UDF has no Snowflake Scripting body: its body converts as plain SQL,
+    // as a package function's does (OraPlPackageFunctionDefinitionReplacer).
+    if (ctx.ShouldMigrateToSnowScript && transformation == FunctionTargetTransformation.UDF)
+    {
+      ctx.ProceduralContext.Update(ProceduralObjectKind.Function, replacementKind, Constants.TargetLanguages.SQL);
+    }
+
     ctx.IsInsideFunctionConvertedToProcedure =
       replacementKind == ProceduralObjectKind.Procedure;
 
@@ -118,6 +125,7 @@ public class OraCreateFunctionReplacer
     if (originalNode.IsNestedFunctionLiftOwner(ctx.ItemInstance))
     {
       OraNestedFunctionLiftHelper.TakeLiftedFunctions(node, originalNode, ctx);
+      node = OraNestedFunctionLiftHelper.WithoutLiftedFunctions(node, ctx);
     }
 
     SqlName originalNodeName = originalNode.SchemaQualifiedRoutineName;

@@ -46,6 +46,38 @@ public static class OraNestedFunctionLiftHelper
   }
 
   /// <summary>
+  /// The owner without the lifted functions' declarations, which TakeLiftedFunctions has taken to emit before
+  /// it; a DECLARE section left empty is dropped.
+  /// </summary>
+  public static SqlCreateFunction WithoutLiftedFunctions(SqlCreateFunction node, OraToSnowContext ctx)
+  {
+    if (!node.Body.HasValue || node.Body.Value is not SfRoutineBody { RoutineBody.Value2: { } dollarBody } routineBody)
+    {
+      return node;
+    }
+
+    List<ISqlStatement> stats = [];
+    foreach (ISqlStatement stat in dollarBody.Stats)
+    {
+      if (stat is SfStat { Stat: SfCompoundStat { DeclareSection: { HasValue: true } declare } compound } sfStat &&
+          declare.Value.Value is { HasValue: true } declareBody &&
+          declareBody.Value is SqlDeclarationItemList list)
+      {
+        List<SqlDeclarationItemWithSemiColon> kept = list.List.Where(item => item.Item is not SqlDataDefinitionLanguage).ToList();
+        Option<SqlDeclareStatement> section = kept.Count == 0
+          ? Option.Empty
+          : new Option<SqlDeclareStatement>(declare.Value.Copy(value: new Option<SqlDeclareStatementBody>(list.Copy(Sequence.Create(kept), ctx)), trackerTokenSource: ctx));
+        stats.Add(sfStat.Copy(compound.Copy(declareSection: section, trackerTokenSource: ctx), trackerTokenSource: ctx));
+        continue;
+      }
+
+      stats.Add(stat);
+    }
+
+    return node.Copy(body: new Option<SqlRoutineBody>(routineBody.Copy(dollarBody.Copy(Sequence.Create(stats), ctx), ctx)), trackerTokenSource: ctx);
+  }
+
+  /// <summary>
   /// Adds each captured local as an extra parameter whose default is the local's initializer, so
   /// calls without the argument see the same value. If any captured local lacks a type or
   /// initializer, the function is returned unchanged, with no partial set of parameters.

@@ -126,13 +126,13 @@ namespace Miberia.Snow.OraToSnow
                     if (ctx.OriginalNode is OraPlAssignmentStatement refCursorCapture
                         && refCursorCapture.Expression is SqlFunctionExpr refCursorCaptureCallsDefaultResultset
                         && refCursorCapture.IsRefCursorCallCapture(ctx.ItemInstance)
-                        && refCursorCaptureCallsDefaultResultset.IsCallToProcedureTransformedFunction(ctx))
+                        && OraUdfTransformationService.IsCallToProcedureTransformedFunction(refCursorCaptureCallsDefaultResultset, ctx))
                     {
                         // A captured ref-cursor result goes to the resultset-suffixed variable,
                         // not the declared name, and the call is rebuilt as a subquery with
                         // arguments bound by parameter name.
-                        return Sf.AssignStat(Sql.SimpleName(CursorVariableUtils.AddResultsetSuffix(leftSideNode.GetNodeName())),
-                                             rightSideFunctionDefaultToResultset.BuildProcedureCallSubQuery(
+                        return Sf.AssignStat(Sql.SimpleName(CursorVariableUtils.AddResultsetSuffix(NameManipulationUtils.GetNodeName(leftSideNode))),
+                                             OraUdfTransformationService.BuildProcedureCallSubQuery(rightSideFunctionDefaultToResultset, 
                                                 CallBinder.BindByParameterName(refCursorCaptureCallsDefaultResultset, rightSideFunctionDefaultToResultset.ArgumentList, ctx)));
                     }
                 }
@@ -142,7 +142,7 @@ namespace Miberia.Snow.OraToSnow
                 if (ctx.OriginalNode is OraPlAssignmentStatement declinedRefCapture
                     && declinedRefCapture.Expression is SqlFunctionExpr declinedRefCallsDefaultResultset
                     && declinedRefCapture.IsRefCursorCallCaptureDeclined(ctx.ItemInstance)
-                    && declinedRefCallsDefaultResultset.IsCallToProcedureTransformedFunction(ctx))
+                    && OraUdfTransformationService.IsCallToProcedureTransformedFunction(declinedRefCallsDefaultResultset, ctx))
                 {
                     EwiProcessor.AddEwiDecoration(node, ctx, ReplaceAssigmentWithAmbiguousFunctionScalarRecordMember);
                     return node;
@@ -153,17 +153,17 @@ namespace Miberia.Snow.OraToSnow
                 if (leftSide is SqlExprName leftSideName and not SqlMemberAccessExpr
                     && !ShouldAssignmentBeCommented(leftSide, ctx))
                 {
-                    string leftSideString = leftSideName.GetNodeName();
+                    string leftSideString = NameManipulationUtils.GetNodeName(leftSideName);
 
                     // Same procedure-turned-function rewrite as above, but assigning to the
                     // declared variable name.
                     if (rightSide is SqlFunctionExpr rightSideFunction
                         && ctx.OriginalNode is OraPlAssignmentStatement callAssignment
                         && callAssignment.Expression is SqlFunctionExpr callTargetFn
-                        && callTargetFn.IsCallToProcedureTransformedFunction(ctx))
+                        && OraUdfTransformationService.IsCallToProcedureTransformedFunction(callTargetFn, ctx))
                     {
                         return Sf.AssignStat(Sql.SimpleName(leftSideString),
-                                         rightSideFunction.BuildProcedureCallSubQuery(
+                                         OraUdfTransformationService.BuildProcedureCallSubQuery(rightSideFunction, 
                                              CallBinder.BindByParameterName(callTargetFn, rightSideFunction.ArgumentList, ctx)
                                          ));
                     }
@@ -174,10 +174,10 @@ namespace Miberia.Snow.OraToSnow
                     if (rightSide is SqlFunctionExpr namelessReceiver
                         && ctx.OriginalNode is OraPlAssignmentStatement namelessAssignment
                         && namelessAssignment.Expression is SqlExprName namelessName
-                        && namelessName.IsRunnableBareCallToProcedureTransformedFunction(ctx))
+                        && OraUdfTransformationService.IsRunnableBareCallToProcedureTransformedFunction(namelessName, ctx))
                     {
                         return Sf.AssignStat(Sql.SimpleName(leftSideString),
-                                             namelessReceiver.BuildProcedureCallSubQuery(namelessReceiver.ArgumentList));
+                                             OraUdfTransformationService.BuildProcedureCallSubQuery(namelessReceiver, namelessReceiver.ArgumentList));
                     }
 
                     return Sf.AssignStat(Sql.SimpleName(leftSideString), HandleRightSide(rightSide, leftSideString, ctx));

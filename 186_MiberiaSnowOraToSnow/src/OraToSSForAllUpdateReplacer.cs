@@ -46,7 +46,7 @@ public class OraToSSForAllUpdateReplacer : OraToSSSingleReplaceAstDelegate<SqlUp
         SqlAsCorrelationName? asCorrelationName = alias != string.Empty ? Sql.AsCorrelationName(true, Sql.SimpleName(alias)) : null;
 
         var fromOption = Sql.UpdateFromOption(
-            Sql.FromClause(true, Sequence.Create<SqlFromElement, SqlComma>(Ora.LateralSubquery(derivedTable, tableFactorOption: TableFactorOptionEmitter.CreateSequence(asCorrelationName!)))));
+            Sql.FromClause(true, Sequence.Create<SqlFromElement, SqlComma>(Ora.LateralSubquery(derivedTable, options: TableFactorOptionEmitter.CreateSequence(asCorrelationName!)))));
 
         // The FROM option is put first, ahead of the WHERE and any other existing options, so it
         // comes right after the SET clause.

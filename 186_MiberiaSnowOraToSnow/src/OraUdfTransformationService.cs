@@ -219,10 +219,10 @@ namespace Miberia.Snow.OraToSnow
                     language = TargetLanguages.Python;
                     break;
                 // Any transformation not listed, including the callable procedure, maps to a
-                // Python procedure.
+                // Snowflake Scripting procedure.
                 default:
                     target = ProceduralScope.ProceduralObjectKind.Procedure;
-                    language = TargetLanguages.Python;
+                    language = TargetLanguages.SnowScript;
                     break;
             }
         }

@@ -8,7 +8,7 @@ using Snowflake.SnowConvert.Jobs.Services.Etl;
 namespace SqlEngine.Tests;
 
 /// <summary>
-/// An Oracle folder (tables, a view with NVL and DECODE, a package spec and body, a standalone procedure, a SELECT with ROWNUM and a MERGE,
+/// An Oracle folder (tables, a view with NVL and DECODE, a package spec and body, a standalone procedure and function, a SELECT with ROWNUM and a MERGE,
 /// a trigger, a SQL*Plus script, a
 /// syntax error) through
 /// controller, engine process, TaskManager and the Oracle converter (186), as DialectConversionTests does.
@@ -44,6 +44,10 @@ public sealed class OracleConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "formats.sql"),
             "SELECT TO_CHAR(created, 'YYYY-MM-DD HH24:MI') AS s, INSTR(name, ',', -2, 2) AS c, INSTR(name, ',', 1, 2) AS p FROM customers;\n" +
             "SELECT LEVEL FROM dual CONNECT BY LEVEL <= 3;\n");
+        File.WriteAllText(Path.Combine(input, "f_double.sql"), "CREATE OR REPLACE FUNCTION f_double(p NUMBER) RETURN NUMBER IS\nBEGIN\n  RETURN p * 2;\nEND;\n/\n");
+        File.WriteAllText(Path.Combine(input, "f_log.sql"), "CREATE OR REPLACE FUNCTION f_log(p NUMBER) RETURN NUMBER IS\nBEGIN\n  INSERT INTO orders (id) VALUES (p);\n  RETURN p;\nEND;\n/\n" +
+            "CREATE OR REPLACE PROCEDURE p_log(p IN NUMBER) IS\n  w NUMBER;\nBEGIN\n  w := f_log(p);\nEND;\n/\n");
+        File.WriteAllText(Path.Combine(input, "keep.sql"), "SELECT customer_id, MAX(total) KEEP (DENSE_RANK FIRST ORDER BY created DESC) AS last_total FROM orders GROUP BY customer_id;\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id NUMBER,, name VARCHAR2(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -84,6 +88,13 @@ public sealed class OracleConversionTests : IDisposable
         Assert.Contains("RAISE TOO_SMALL_EXCEPTION_CODE_0;", classify);
         Assert.Contains("DBMS_OUTPUT.PUT_LINE_UDP('small');", classify); // the built-in package call becomes a helper procedure call
         Assert.DoesNotContain("MissingDependency", classify); // RAISE_APPLICATION_ERROR and DBMS_OUTPUT.PUT_LINE are built-in symbols
+        // A standalone function becomes a SQL UDF (its target chosen by the CREATE FUNCTION preprocess).
+        Assert.Contains("CREATE OR REPLACE FUNCTION f_double(p DECFLOAT) RETURNS DECFLOAT", Converted(output, "f_double.sql"));
+        Assert.Contains("AS $$ SELECT p * 2 $$;", Converted(output, "f_double.sql"));
+        // One with DML becomes a Snowflake Scripting procedure that returns its value, and an assignment from it a CALL.
+        Assert.Contains("PROCEDURE f_log(p DECFLOAT) RETURNS DECFLOAT LANGUAGE SQL", Converted(output, "f_log.sql"));
+        Assert.Contains("RETURN :p;", Converted(output, "f_log.sql"));
+        Assert.Contains("w := (CALL f_log(:p));", Converted(output, "f_log.sql"));
         // NVL and TO_CHAR stay, ROWNUM becomes a row number; the MERGE keeps its form.
         Assert.Contains("SELECT id, NVL(total, 0) AS t, TO_CHAR(created, 'YYYY-MM-DD') AS d FROM orders WHERE seq8() + 1 <= 10;", Converted(output, "report.sql"));
         Assert.Contains("MERGE INTO orders t USING(SELECT 1 id, 5 customer_id FROM dual) s ON(t.id = s.id) WHEN MATCHED THEN UPDATE SET t.customer_id = s.customer_id WHEN NOT MATCHED THEN INSERT(id, customer_id) VALUES(s.id, s.customer_id);", Converted(output, "report.sql"));
@@ -93,6 +104,8 @@ public sealed class OracleConversionTests : IDisposable
         Assert.Contains("ELSE REGEXP_INSTR(SUBSTR(name, 1, LENGTH(name) - 2 + LENGTH(',')), ',', 1, REGEXP_COUNT(SUBSTR(name, 1, LENGTH(name) - 2 + LENGTH(',')), ',') - 2 + 1) END AS c", Converted(output, "formats.sql"));
         Assert.Contains("REGEXP_INSTR(name, ',', 1, 2) AS p", Converted(output, "formats.sql")); // INSTR with an occurrence, through the function-call replacer
         Assert.Contains("WITH RECURSIVE GEN_LEVEL_1(LEVEL) AS(SELECT 1 UNION ALL SELECT LEVEL + 1 FROM GEN_LEVEL_1 WHERE LEVEL + 1 <= 3) SELECT LEVEL FROM GEN_LEVEL_1;", Converted(output, "formats.sql"));
+        // MAX ... KEEP (DENSE_RANK FIRST ...) reads the rank-1 rows of a derived table.
+        Assert.Contains("SELECT customer_id, MAX(total) AS last_total FROM(SELECT customer_id, total, DENSE_RANK() OVER(PARTITION BY customer_id ORDER BY created DESC NULLS FIRST) AS DR__ FROM orders) Q__ WHERE DR__ = 1 GROUP BY customer_id;", Converted(output, "keep.sql"));
         // Snowflake has no triggers: the trigger is an out-of-scope unit, commented out with its issue.
         Assert.Contains("SSC-EWI-1522 - CodeUnitUnsupported: CREATE TRIGGER ***/!!! CREATE OR REPLACE TRIGGER trg_customers", Converted(output, "trg_customers.sql"));
         // The trigger's :NEW bind is a name to the dynamic SQL analysis (it failed on the trigger before).

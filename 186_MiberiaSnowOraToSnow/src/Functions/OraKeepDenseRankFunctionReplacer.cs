@@ -30,10 +30,10 @@ namespace Miberia.Snow.OraToSnow.Functions
             var keepDenseRankNode = FunctionArgumentUtils.GetFirstPostFunctionOfType<OraKeepDenseRank>(node);
 
             // The decoration goes on the KEEP node itself, not on the aggregate around it.
-            EwiProcessor.AddEwiDecoration(keepDenseRankNode, ctx, IssuesName.QRY27);
+            EwiProcessor.AddEwiDecoration(keepDenseRankNode, ctx, IssueName.UnsupportedFunctionKeep);
             // Status is set on the original node, not the returned one, so assessment counts it as
             // needing manual migration.
-            _ = ((SqlFunctionExpr)(object)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Pending);
+            ((SqlFunctionExpr)(object)ctx.OriginalNode).SetMigrationStatus(ctx.ItemInstance, FunctionMigrationStatus.Pending);
 
             // The node is returned unchanged; only the issue and status are recorded.
             return node;

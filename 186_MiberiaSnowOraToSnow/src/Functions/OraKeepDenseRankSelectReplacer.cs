@@ -147,7 +147,7 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
 
         var derivedInnerSelectBody = Sql.SelectBody(
             null,
-            Sequence.Create(projectedColumns),
+            Sequence.Create<SqlExpr, SqlComma>(projectedColumns),
             Sequence.Create(derivedInnerChildren));
 
         var children = new List<SqlSelectBodyClause>();
@@ -190,7 +190,7 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
 
         return Sql.SelectBody(
             node.StartOptions,
-            Sequence.Create(plan.OuterColumns),
+            Sequence.Create<SqlExpr, SqlComma>(plan.OuterColumns),
             Sequence.Create(children));
     }
 
@@ -451,7 +451,7 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
                 return expr;
             }
 
-            return paren.Copy(Sequence.Create(inner), ctx);
+            return paren.Copy(Sequence.Create<SqlExpr, SqlComma>(inner), ctx);
         }
 
         if (expr is SqlBinaryOperation binary)
@@ -501,7 +501,7 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
 
         if (changed)
         {
-            var newArgList = Sql.ArgumentList(Sequence.Create(args));
+            var newArgList = Sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(args));
             return Sql.FunctionExpr(funcExpr.Name, newArgList);
         }
 
@@ -529,7 +529,7 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
             var aggExpr = keepInfo.AggArgument ?? Sql.LiteralExpr(1);
             var caseWhen = Sql.CaseWhen(rankRef, aggExpr);
             var caseExpr = Sql.CaseExpr(null, Sequence.Create(new List<SqlCaseOption> { caseWhen }));
-            var argList = Sql.ArgumentList(Sequence.Create(new List<SqlArgumentBase> { Sql.Argument(caseExpr) }));
+            var argList = Sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(new List<SqlArgumentBase> { Sql.Argument(caseExpr) }));
             var nameExpr = composite.Name;
             var windowSpec = Sql.WindowSpecification(null, keepInfo.OverPartition, null, null);
             var windowNameOrSpec = Sql.WindowNameOrSpecification(windowSpec);
@@ -631,11 +631,11 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
         // ranks every key's group at once instead of once per outer row.
         var innerAggregateSelect = Sql.SelectBody(
             null,
-            Sequence.Create(correlationKeys),
+            Sequence.Create<SqlExpr, SqlComma>(correlationKeys),
             Sequence.Create(new List<SqlSelectBodyClause>
             {
                 parent.FromClause.Copy(default, null, ctx),
-                Sql.GroupBy(Sequence.Create(parentGroupingElements))
+                Sql.GroupBy(Sequence.Create<SqlGroupingElement, SqlComma>(parentGroupingElements))
             }));
         // The derived table reuses the parent qualifier as its alias, so the copied WHERE
         // condition still resolves its outer references against it.
@@ -682,7 +682,7 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
 
         var joinedRankCteSelect = Sql.SelectBody(
             null,
-            Sequence.Create(outerCorrelationKeys),
+            Sequence.Create<SqlExpr, SqlComma>(outerCorrelationKeys),
             Sequence.Create(new List<SqlSelectBodyClause> { Sql.FromClause(true, Sequence.Create<SqlFromElement, SqlComma>(joinedTable)) }));
         // The counter on the context keeps CTE names distinct within one run, e.g. QK0__ then
         // QK1__.
@@ -708,7 +708,7 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
             var equalNullArgs = new List<SqlArgumentBase>();
             equalNullArgs.Add(Sql.Argument(Sql.MemberAccessExpr(Sql.SingleNameExpr(SubqueryAlias), Sql.SimpleName(keyRef.ColumnName))));
             equalNullArgs.Add(Sql.Argument(outerKey));
-            var equalNullFunc = Sql.FunctionExpr(equalNull, Sql.ArgumentList(Sequence.Create(equalNullArgs)));
+            var equalNullFunc = Sql.FunctionExpr(equalNull, Sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(equalNullArgs)));
             rankCondition = Sql.And(rankCondition, equalNullFunc);
         }
 
@@ -775,7 +775,7 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
                     return null;
                 }
 
-                return parenthesized.Copy(Sequence.Create(liftedParenthesized), ctx);
+                return parenthesized.Copy(Sequence.Create<SqlExpr, SqlComma>(liftedParenthesized), ctx);
             case SqlExprAlias alias:
                 var liftedInner = LiftOuterExpression(alias.Expr, keepInfos, qualifier, cteName, lookup, ctx);
                 if (liftedInner is null)
@@ -817,7 +817,7 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
             arguments.Add(Sql.Argument(argumentValue));
         }
 
-        return function.Copy(copiedName, Sql.ArgumentList(Sequence.Create(arguments)), ctx);
+        return function.Copy(copiedName, Sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(arguments)), ctx);
     }
 
     /// <summary>
@@ -895,10 +895,10 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
             });
         var selectBody = Sql.SelectBody(
             null,
-            Sequence.Create(new SqlExpr[] { aggregate }),
+            Sequence.Create<SqlExpr, SqlComma>(new SqlExpr[] { aggregate }),
             Sequence.Create(new SqlSelectBodyClause[]
             {
-                Sql.FromClause(true, Sequence.Create(new SqlFromElement[] { lookupTable })),
+                Sql.FromClause(true, Sequence.Create<SqlFromElement, SqlComma>(new SqlFromElement[] { lookupTable })),
                 Sql.WhereClause(lookup)
             }));
         return Sql.SubQuery(Sql.Select(selectBody), true, true);
@@ -942,7 +942,7 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
             children.Add(copy);
         }
 
-        return parenthesized.Copy(Sequence.Create(children), ctx);
+        return parenthesized.Copy(Sequence.Create<SqlExpr, SqlComma>(children), ctx);
     }
 
     private static SqlExpr CopyFunction(SqlFunctionExpr function, OraToSnowContext ctx)
@@ -975,7 +975,7 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
             arguments.Add(Sql.Argument(argumentValue));
         }
 
-        return function.Copy(copiedName, Sql.ArgumentList(Sequence.Create(arguments)), ctx);
+        return function.Copy(copiedName, Sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(arguments)), ctx);
     }
 
     private static SqlExprName CopyName(SqlExprName name, OraToSnowContext ctx)
@@ -1032,18 +1032,18 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
     private static SqlExpr BuildDenseRankExpr(KeepInfo keepInfo, List<SqlExpr> partitionByExprs)
     {
         var functionName = Sql.SingleNameExpr(Sql.Ident("DENSE_RANK"));
-        var argList = Sql.ArgumentList(Sequence.Create(new List<SqlArgumentBase>()));
+        var argList = Sql.ArgumentList(Sequence.Create<SqlArgumentBase, SqlComma>(new List<SqlArgumentBase>()));
 
         var orderByItems = BuildDenseRankOrderBy(keepInfo);
 
         SqlWindowPartitionClause windowPartition = null;
         if (partitionByExprs.Count > 0)
         {
-            var partitionSeq = Sequence.Create(partitionByExprs);
+            var partitionSeq = Sequence.Create<SqlExpr, SqlComma>(partitionByExprs);
             windowPartition = Sql.WindowPartitionClause(null, partitionSeq, null);
         }
 
-        var orderBy = Sql.OrderBy(Sequence.Create(orderByItems));
+        var orderBy = Sql.OrderBy(Sequence.Create<SqlOrderByValue, SqlComma>(orderByItems));
         var windowSpec = Sql.WindowSpecification(null, windowPartition, orderBy, null);
         var windowNameOrSpec = Sql.WindowNameOrSpecification(windowSpec);
         var overExpr = Sql.OverExpression(windowNameOrSpec);
@@ -1063,7 +1063,7 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
                 var isDesc = false;
                 if (orderDirection.Direc is { HasValue: true } dir && dir.Value is SqlAscDescDirection asc)
                 {
-                    isDesc = asc.Direction.Kind == SqlKeyword.Keywords.DESC;
+                    isDesc = asc.Direction.Kind == Miberia.AnsiSql.AST.Keyword.Desc;
                 }
 
                 // LAST is rewritten as FIRST of the reversed order, so both direction and nulls
@@ -1073,7 +1073,7 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
                 bool nullsFirst;
                 if (orderDirection.NullsDirec is { HasValue: true } nullsVal)
                 {
-                    nullsFirst = nullsVal.Value.NullDirec.Kind == SqlKeyword.Keywords.FIRST;
+                    nullsFirst = nullsVal.Value.NullDirec.Kind == Miberia.AnsiSql.AST.Keyword.First;
                     if (reverse)
                     {
                         nullsFirst = !nullsFirst;
@@ -1229,7 +1229,7 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
         SqlWindowPartitionClause overPartition = null;
         if (keep.OverPartitionClause is { HasValue: true } overClause)
         {
-            overPartition = overClause.Value.WindowPartitionClause;
+            overPartition = overClause.Value.WindowPartitionClause.Value;
         }
 
         return new KeepInfo
@@ -1810,7 +1810,7 @@ public class OraKeepDenseRankSelectReplacer : OraSingleReplaceAstDelegate<OraSel
         {
             if (node is Compound compound)
             {
-                set.UnionWith(compound.DescendentCompounds(false));
+                set.UnionWith(compound.DescendentCompounds(true));
             }
         }
 

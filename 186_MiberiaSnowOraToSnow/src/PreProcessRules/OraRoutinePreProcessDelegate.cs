@@ -40,10 +40,10 @@ public abstract class OraRoutinePreProcessDelegate<TDelegator> : Common.BaseSear
     protected virtual void ExtendedBeforeChildren(TDelegator node, OraPreprocessContext context) { }
 
     /// <summary>
-    /// Runs after the children, so the tracker already reflects every nested routine found in the
-    /// body.
+    /// Runs after the children (the pre-processing walk visits a node before its children), so the
+    /// tracker already reflects every nested routine found in the body.
     /// </summary>
-    protected sealed override void Visit(TDelegator node, OraPreprocessContext ctx)
+    protected sealed override void AfterChildren(TDelegator node, OraPreprocessContext ctx)
     {
         if (ctx.OraNestedRoutineTracker.HasNestedRoutines)
         {
