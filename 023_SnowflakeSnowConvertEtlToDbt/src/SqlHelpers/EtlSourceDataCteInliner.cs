@@ -211,7 +211,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.SqlHelpers
             {
                 // Literals are searched as substrings, so 'my_source_data_x' also blocks inlining;
                 // this only costs a missed simplification.
-                var text = literal.GetLiteral(LiteralFormat.Ansi);
+                var text = literal.GetLiteral(LiteralFormat.Raw);
                 if (text is not null &&
                     text.IndexOf("source_data", StringComparison.OrdinalIgnoreCase) >= 0)
                 {

@@ -85,8 +85,8 @@ public static class InfPcLetDeclarationDeduplicator
             declaration.AssignExpression.Value);
 
         var replacement = Sql.StatementWithTermination(
-            Sf.Stat(reassignment, expectTermination: false),
-            termination: true);
+            Sf.Stat(reassignment, false),
+            true);
 
         return CopyComments(statement, replacement);
     }

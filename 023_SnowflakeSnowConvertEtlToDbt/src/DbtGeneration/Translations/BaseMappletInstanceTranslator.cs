@@ -27,18 +27,7 @@ public abstract class BaseMappletInstanceTranslator : BaseEtlElementTranslator
         string modelName = ctx.GetModelName(mappletInstance);
         // Every metadata field is left null, so the call carries no schema, materialization or
         // naming settings of its own.
-        DbtArtifactMetadata metadata = new(
-            Schema: null,
-            Materialization: null,
-            Database: null,
-            UniqueKey: null,
-            IncrementalStrategy: null,
-            MergeExcludeColumns: null,
-            Alias: null,
-            ValidFrom: null,
-            ValidTo: null,
-            TargetDatabase: null,
-            NamingStrategy: null);
+        DbtArtifactMetadata metadata = new();
 
         // Arguments start out empty; inboundSources may be null when no input-port mapping is
         // supplied.

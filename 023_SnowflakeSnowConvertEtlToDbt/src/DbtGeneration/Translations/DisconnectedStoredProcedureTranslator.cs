@@ -4,6 +4,7 @@ using Miberia.AnsiSql.AST.Enums;
 using Miberia.AnsiSql.Parser;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
+using Miberia.Snow.Issues;
 using Microsoft.Extensions.Logging;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.Dbt;
@@ -102,7 +103,7 @@ public class DisconnectedStoredProcedureTranslator
             // unsupported connection therefore never suppresses the call.
             callStatement = ctx.AddIssueToElement(
                 callStatement,
-                Issues.InformaticaIssues.DISC_SP_INVALID_CONNECTION,
+                IssueName.InformaticaPcStoredProcedureNamedConnection,
                 sp.Name,
                 sp.ConnectionInformation);
         }
@@ -117,7 +118,7 @@ public class DisconnectedStoredProcedureTranslator
             // makes the comparison false, so no issue is added.
             callStatement = ctx.AddIssueToElement(
                 callStatement,
-                Issues.InformaticaIssues.DISC_SP_MULTIPLE_TARGETS);
+                IssueName.InformaticaPcStoredProcedureFolderHookGranularity);
         }
 
         // Rendering goes through the issue-decorated statement, so any issue added above travels
@@ -178,8 +179,11 @@ public class DisconnectedStoredProcedureTranslator
     /// <summary>
     /// Extracts the database, schema, procedure name and call signature from the Call Text.
     /// </summary>
-    internal static (string DatabaseName, string SchemaName, string StoredProcedureName, string CallSignature) ExtractProcedureNameParts(string callText)
-        => InfPcStoredProcedureNameUtils.ExtractProcedureNameParts(callText);
+    internal static (string? DatabaseName, string? SchemaName, string? StoredProcedureName, string? CallSignature) ExtractProcedureNameParts(string callText)
+    {
+        var (schema, procedure, fullName, database) = InfPcStoredProcedureNameUtils.ExtractProcedureNameParts(callText);
+        return (database, schema, procedure, fullName);
+    }
 
     /// <summary>
     /// Parses the Call Text using the SQL parser and transforms it for dbt compatibility.

@@ -132,7 +132,7 @@ public class InfPcConnectedNormalSpTranslator : BaseGenericTransformationTransla
         withCte = ReportIssues(transformation, ctx, withCte);
         // Lineage and the dependency graph use the resolved name, so they still get an entry when
         // the procedure name falls back to the transformation name.
-        var (db, schema, proc, qualifiedName) = InfPcStoredProcedureNameUtils.ExtractProcedureNameParts(spName);
+        var (schema, proc, qualifiedName, db) = InfPcStoredProcedureNameUtils.ExtractProcedureNameParts(spName);
         var ewiLineageId = ctx.GetLineageIdForTransformation(transformation);
         InfPcStoredProcedureNameUtils.RegisterCallLineage(referenceCalculator, migrationData, logger,
             ewiLineageId, ctx.CurrentFileName, db, schema, proc, qualifiedName, transformation.Name);
@@ -250,7 +250,7 @@ public class InfPcConnectedNormalSpTranslator : BaseGenericTransformationTransla
     {
         // This issue is always attached to the model. Connection and default-value findings go to
         // the assessment report instead.
-        withCte = ctx.AddIssueToElement(withCte, Issues.EtlPcssPrj_SPTransformationWillBeConvertedToDbt,
+        withCte = ctx.AddIssueToElement(withCte, IssueName.InformaticaPcConnectedSpEmittedAsPerRowCall,
             transformation.Name);
 
         // $Source, $Target and $DBConnectionName are resolved at runtime by the Informatica Integration Service.
@@ -258,7 +258,7 @@ public class InfPcConnectedNormalSpTranslator : BaseGenericTransformationTransla
             && !BuiltInConnections.Contains(transformation.ConnectionInformation))
         {
             ctx.AssessmentReportsServiceForContainer
-                .RegisterEwi(transformation.Id, Issues.EtlPcssPrj_SPReferencesConnectionName,
+                .RegisterEwi(transformation.Id, IssueName.InformaticaPcStoredProcedureNamedConnection,
                     transformation.Name, transformation.ConnectionInformation);
         }
         InfPcStoredProcedureTranslationPlanning.ReportDefaultValueErrors(transformation, ctx.AssessmentReportsServiceForContainer);

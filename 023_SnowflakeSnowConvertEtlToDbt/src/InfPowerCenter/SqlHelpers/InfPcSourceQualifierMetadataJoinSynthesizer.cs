@@ -73,9 +73,9 @@ public static class InfPcSourceQualifierMetadataJoinSynthesizer
             current = Sql.JoinedTable(
                 current,
                 Sql.NaturalQualifiedJoin(
-                    joinOperator: Sql.Inner(),
-                    joinSpecification: Sql.OnCondition(onCondition),
-                    right: buildTableFactor(step.Detail)));
+                    type: Sql.Inner(),
+                    tableReference2: buildTableFactor(step.Detail),
+                    specification: Sql.OnCondition(onCondition)));
         }
 
         return Sql.FromClause(true, new SqlFromElement[] { current });

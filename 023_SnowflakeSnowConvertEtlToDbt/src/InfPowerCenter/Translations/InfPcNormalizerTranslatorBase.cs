@@ -104,7 +104,7 @@ public abstract class InfPcNormalizerTranslatorBase : BaseGenericTransformationT
         var selectBody = Sql.SelectBody(null, selectItems.ToArray(), new SqlSelectBodyClause[] { fromClause });
         var select = Sql.Select(selectBody);
 
-        return Sql.CommonTableExpression(Sql.SimpleName(OccurrenceCteName(occurrenceIndex)), select);
+        return Sql.CommonTableExpression(Sql.SimpleName(OccurrenceCteName(occurrenceIndex)), select, aas: true);
     }
 
     private static string OccurrenceCteName(int occurrenceIndex) => $"{OccurrencePrefix}{occurrenceIndex}";
@@ -117,7 +117,7 @@ public abstract class InfPcNormalizerTranslatorBase : BaseGenericTransformationT
         // occurrence_1.
         if (occurrenceCtes.Count == 1)
         {
-            return Sql.CommonTableExpression(Sql.SimpleName(cteName), firstSelect);
+            return Sql.CommonTableExpression(Sql.SimpleName(cteName), firstSelect, aas: true);
         }
 
         var setOperationParts = new List<SqlSetOperationPart>();
@@ -131,7 +131,7 @@ public abstract class InfPcNormalizerTranslatorBase : BaseGenericTransformationT
         }
 
         var union = Sql.SetOperation(firstSelect, setOperationParts.ToArray());
-        return Sql.CommonTableExpression(Sql.SimpleName(cteName), union);
+        return Sql.CommonTableExpression(Sql.SimpleName(cteName), union, aas: true);
     }
 
     private static SqlCommonTableExpression BuildWithGkCte(NormalizerTransformation transformation, string unionCteName)
@@ -180,7 +180,7 @@ public abstract class InfPcNormalizerTranslatorBase : BaseGenericTransformationT
         var selectBody = Sql.SelectBody(null, selectItems.ToArray(), new SqlSelectBodyClause[] { fromClause });
         var select = Sql.Select(selectBody);
 
-        return Sql.CommonTableExpression(Sql.SimpleName(WithGkCte), select);
+        return Sql.CommonTableExpression(Sql.SimpleName(WithGkCte), select, aas: true);
     }
 
     private static SqlSelect BuildFinalSelectFromWithGk()

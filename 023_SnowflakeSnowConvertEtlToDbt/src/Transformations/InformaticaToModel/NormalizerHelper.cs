@@ -19,7 +19,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel;
 /// </summary>
 [Export(typeof(ITransformationConfigurator<InfPcInstanceElement, InformaticaProjectionContext>))]
 [ExportMetadata(
-    SnowflakeScriptingApiMetadata.SupportsSnowflakeScripting,
+    nameof(IConfiguratorTargetMetadata.SupportsSnowflakeScripting),
     true /* Supports snowflake scripting */)]
 public class NormalizerTransformationConfigurator : BaseInformaticaPowerCenterConfigurator, ITransformationConfigurator<InfPcInstanceElement, InformaticaProjectionContext>
 {

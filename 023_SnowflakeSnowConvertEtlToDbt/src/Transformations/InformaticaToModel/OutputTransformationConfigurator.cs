@@ -18,7 +18,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel;
 /// </summary>
 [Export(typeof(ITransformationConfigurator<InfPcInstanceElement, InformaticaProjectionContext>))]
 [ExportMetadata(
-    SnowflakeScriptingApiMetadata.SupportsSnowflakeScripting,
+    nameof(IConfiguratorTargetMetadata.SupportsSnowflakeScripting),
     true /* Supports snowflake scripting */)]
 public class OutputTransformationConfigurator : BaseInformaticaPowerCenterConfigurator, ITransformationConfigurator<InfPcInstanceElement, InformaticaProjectionContext>
 {

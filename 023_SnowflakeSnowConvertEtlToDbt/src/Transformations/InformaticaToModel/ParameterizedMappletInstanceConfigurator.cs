@@ -158,7 +158,7 @@ public class ParameterizedMappletInstanceConfigurator : BaseMappletInstanceConfi
                     // name.
                     context.EtlAssessmentBuilderForPipelineContainer.RegisterEwi(
                         nodeName,
-                        ConversionIssueNames.InfaPmGenericProjectionOutputPortNotConnected,
+                        IssueName.EtlUnconnectedOutputMappedToNull,
                         inputPortName);
                     // Keep the mapping with null to preserve parameter order
                     columnMappings[inputPortName.ToLowerInvariant()] = null;

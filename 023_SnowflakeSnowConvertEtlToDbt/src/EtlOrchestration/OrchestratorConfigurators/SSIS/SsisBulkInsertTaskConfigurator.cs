@@ -44,27 +44,27 @@ public class SsisBulkInsertTaskConfigurator : IOrchestratorTaskConfigurator<Dtsx
         // record whether a terminator was set explicitly, since the default alone cannot show
         // that.
         var bulkInsertTaskData = new SsisBulkInsertTaskData(
-            DestinationTableName: bulkInsertData.DestinationTableName.Value.AsString(),
-            SourceConnection: bulkInsertData.SourceConnection.HasValue ? bulkInsertData.SourceConnection.Value.Value.AsString() : null,
-            DestinationConnection: bulkInsertData.DestinationConnection.HasValue ? bulkInsertData.DestinationConnection.Value.Value.AsString() : null,
-            DataFileType: (bulkInsertData.DataFileType.HasValue ? bulkInsertData.DataFileType.Value.Value.AsString() : null) ?? 
+            destinationTableName: bulkInsertData.DestinationTableName.Value.AsString(),
+            sourceConnection: bulkInsertData.SourceConnection.HasValue ? bulkInsertData.SourceConnection.Value.Value.AsString() : null,
+            destinationConnection: bulkInsertData.DestinationConnection.HasValue ? bulkInsertData.DestinationConnection.Value.Value.AsString() : null,
+            dataFileType: (bulkInsertData.DataFileType.HasValue ? bulkInsertData.DataFileType.Value.Value.AsString() : null) ?? 
                           "DTSBulkInsert_DataFileType_Char",
-            FieldTerminator: SsisStringExpressionUtils.ParseSsisTerminator(bulkInsertData.FieldTerminator, ","),
-            FieldTerminatorProvided: bulkInsertData.FieldTerminator.HasValue,
-            RowTerminator: SsisStringExpressionUtils.ParseSsisTerminator(bulkInsertData.RowTerminator, "\\r\\n"),
-            RowTerminatorProvided: bulkInsertData.RowTerminator.HasValue,
-            FirstRow: SsisLiteralParsingUtils.ParseInt(bulkInsertData.FirstRow, 1),
-            LastRow: SsisLiteralParsingUtils.ParseNullableInt(bulkInsertData.LastRow),
-            MaximumErrors: SsisLiteralParsingUtils.ParseInt(bulkInsertData.MaximumErrors, 10),
-            BatchSize: SsisLiteralParsingUtils.ParseNullableInt(bulkInsertData.BatchSize),
-            CheckConstraints: SsisLiteralParsingUtils.ParseBool(bulkInsertData.CheckConstraints),
-            KeepNulls: SsisLiteralParsingUtils.ParseBool(bulkInsertData.KeepNulls),
-            KeepIdentity: SsisLiteralParsingUtils.ParseBool(bulkInsertData.KeepIdentity),
-            TableLock: SsisLiteralParsingUtils.ParseBool(bulkInsertData.TableLock),
-            FireTriggers: SsisLiteralParsingUtils.ParseBool(bulkInsertData.FireTriggers),
-            SortedData: bulkInsertData.SortedData.HasValue ? bulkInsertData.SortedData.Value.Value.AsString() : null,
-            FormatFile: bulkInsertData.FormatFile.HasValue ? bulkInsertData.FormatFile.Value.Value.AsString() : null,
-            CodePage: bulkInsertData.CodePage.HasValue ? bulkInsertData.CodePage.Value.Value.AsString() : null
+            fieldTerminator: SsisStringExpressionUtils.ParseSsisTerminator(bulkInsertData.FieldTerminator, ","),
+            fieldTerminatorSpecified: bulkInsertData.FieldTerminator.HasValue,
+            rowTerminator: SsisStringExpressionUtils.ParseSsisTerminator(bulkInsertData.RowTerminator, "\\r\\n"),
+            rowTerminatorSpecified: bulkInsertData.RowTerminator.HasValue,
+            firstRow: SsisLiteralParsingUtils.ParseInt(bulkInsertData.FirstRow, 1),
+            lastRow: SsisLiteralParsingUtils.ParseNullableInt(bulkInsertData.LastRow),
+            maximumErrors: SsisLiteralParsingUtils.ParseInt(bulkInsertData.MaximumErrors, 10),
+            batchSize: SsisLiteralParsingUtils.ParseNullableInt(bulkInsertData.BatchSize),
+            checkConstraints: SsisLiteralParsingUtils.ParseBool(bulkInsertData.CheckConstraints),
+            keepNulls: SsisLiteralParsingUtils.ParseBool(bulkInsertData.KeepNulls),
+            keepIdentity: SsisLiteralParsingUtils.ParseBool(bulkInsertData.KeepIdentity),
+            tableLock: SsisLiteralParsingUtils.ParseBool(bulkInsertData.TableLock),
+            fireTriggers: SsisLiteralParsingUtils.ParseBool(bulkInsertData.FireTriggers),
+            sortedData: bulkInsertData.SortedData.HasValue ? bulkInsertData.SortedData.Value.Value.AsString() : null,
+            formatFile: bulkInsertData.FormatFile.HasValue ? bulkInsertData.FormatFile.Value.Value.AsString() : null,
+            codePage: bulkInsertData.CodePage.HasValue ? bulkInsertData.CodePage.Value.Value.AsString() : null
         );
 
         return new SsisBulkInsertTask(

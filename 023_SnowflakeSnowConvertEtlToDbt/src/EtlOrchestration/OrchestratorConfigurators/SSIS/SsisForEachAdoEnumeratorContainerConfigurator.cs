@@ -45,7 +45,7 @@ public class SsisForEachAdoEnumeratorContainerConfigurator : SsisForEachLoopCont
         var (sourceVar, enumType) = ExtractAdoEnumeratorProperties(containerAst);
 
         string sourceQuery = null;
-        IReadOnlyList<Variables.EtlParameterBindingReference> parameterBindings = null;
+        IReadOnlyList<EtlToDbt.Variables.EtlParameterBindingReference> parameterBindings = null;
         bool sourceIsSnowflakeSql = false;
         // The query is carried only when an earlier step recorded a rowset source for the same
         // variable; otherwise the query and bindings stay null and the SQL flag stays false.

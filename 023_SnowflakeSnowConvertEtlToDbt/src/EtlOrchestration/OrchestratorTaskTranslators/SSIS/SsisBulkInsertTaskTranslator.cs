@@ -84,8 +84,7 @@ public class SsisBulkInsertTaskTranslator(
             sqlProcessor.TransformSqlQuery(
                 $"INSERT INTO {destinationTable} DEFAULT VALUES",
                 context.FileName,
-                stagePath: null,
-                lineageIdOverride: context.GetLineageIdForTask(task));
+                implicitLineageContext: context.GetLineageIdForTask(task));
         }
         catch (System.Exception ex)
         {
@@ -230,7 +229,7 @@ public class SsisBulkInsertTaskTranslator(
         // it matches; for C:\in\a.csv the match is on a.csv anywhere in the file name.
         var patternOption = Sf.NameExprValue(
             Sql.SimpleName("PATTERN"),
-            isFunction: true,
+            true,
             Sql.LiteralExpr(Sql.Literal($".*{fileName}.*"))
         );
         copyIntoOptions.Add(patternOption);
@@ -240,7 +239,7 @@ public class SsisBulkInsertTaskTranslator(
         var fileFormatExpr = Sql.ParenthesizedExpr(fileFormatOptions);
         var fileFormatOption = Sf.NameExprValue(
             Sql.SimpleName("FILE_FORMAT"),
-            isFunction: true,
+            true,
             fileFormatExpr
         );
         copyIntoOptions.Add(fileFormatOption);
@@ -251,7 +250,7 @@ public class SsisBulkInsertTaskTranslator(
         var onErrorValue = MapMaximumErrorsToOnError(data.MaximumErrors);
         var onErrorOption = Sf.NameExprValue(
             Sql.SimpleName("ON_ERROR"),
-            isFunction: true,
+            true,
             Sql.SingleNameExpr(onErrorValue)
         );
         copyIntoOptions.Add(onErrorOption);

@@ -5,6 +5,7 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
+using Miberia.Snow.Issues;
 using Miberia.Snow.Common.AgentJob;
 using Snowflake.SnowConvert.EtlToDbt.Context;
 using Snowflake.SnowConvert.EtlToDbt.Services;
@@ -86,7 +87,7 @@ public abstract class SsisExecuteOrchestratorTaskTranslatorBase<TExecuteOrchestr
             {
                 // Execute Task By takes no arguments, so parent assignments cannot reach the child
                 // this way and are reported instead.
-                routineStatement = AddTaskIssue(routineStatement, IssuesTask.ExecuteTaskInheritedVariablesNotPassed,
+                routineStatement = AddTaskIssue(routineStatement, IssueName.SSISExecutePackageTaskContainsVariableBindings,
                     task, context);
             }
         }
@@ -95,7 +96,7 @@ public abstract class SsisExecuteOrchestratorTaskTranslatorBase<TExecuteOrchestr
         if (task.HasUnappliedPropertyExpressions)
         {
             // Appended independently of the inherited-variable issue, so a task can carry both.
-            routineStatement = AddTaskIssue(routineStatement, IssuesTask.SsisPropertyExpressionOnTaskNotApplied,
+            routineStatement = AddTaskIssue(routineStatement, IssueName.SSISExecutableContainsPropertyExpressions,
                 task, context);
         }
 
@@ -106,12 +107,12 @@ public abstract class SsisExecuteOrchestratorTaskTranslatorBase<TExecuteOrchestr
         //    When the child package is reusable, CALL procedure is the execution.
         var finalRoutineStatement = isReusable
             ? routineStatement
-            : AddTaskIssue(routineStatement, IssuesTask.ExecuteTaskDelegationIssue,
+            : AddTaskIssue(routineStatement, IssueName.SSISExecutePackageTaskRunsAsync,
                 task, context);
         // The routine statement is terminated here; the declaration, if any, was already added
         // ahead of it.
         tasksToAdd.Add(
-            Sf.Stat(finalRoutineStatement, isWSemicolon: true));
+            Sf.Stat((ISqlStatement)finalRoutineStatement, true));
 
         // 8. Prepend the block-scoped parent→child hand-off. Every Execute Package task — reusable
         //    (inherited_vars CALL) or not (Execute Task By) — needs the child's variables seeded
@@ -268,9 +269,7 @@ public abstract class SsisExecuteOrchestratorTaskTranslatorBase<TExecuteOrchestr
             Sql.ArgumentList(valueExpressions.Select(arg => Sql.Argument(arg)).ToArray()));
 
         // Cast to OBJECT to avoid type inference issues with NULL values
-        var objectTypeName = Sql.SimpleDataType(
-            Sql.TypeAliasKeyword(SqlTypeAlias.OBJECT)
-        );
+        var objectTypeName = Sf.ObjectType();
         // OBJECT_CONSTRUCT drops keys whose value is NULL, and the explicit OBJECT cast keeps the
         // declared type stable when some values are NULL.
         var castedObject = Sql.ExplicitCast(inheritedFunctionExpression, objectTypeName);
@@ -282,14 +281,14 @@ public abstract class SsisExecuteOrchestratorTaskTranslatorBase<TExecuteOrchestr
             declarationStatement = Sql.StatementWithTermination(
                 Sf.InlineDeclaration(
                     Sql.LocalVariableDeclare(
-                        Sql.NameList(Sql.SimpleName("inherited_vars")),
-                        Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.OBJECT))),
+                        Sql.NameList(new SqlName[] { Sql.SimpleName("inherited_vars") }),
+                        Sql.DataTypeAttribute(Sf.ObjectType()),
                         Sql.LocalVariableAssignExpression(
-                            Sql.AssignEqual(Sql.AssignOperator()),
+                            Sql.AssignEqual(Sql.AssignOperator(AssignOperators.ColonAssign)),
                             castedObject
                         )
                     )
-                ), isWSemicolon: true);
+                ), true);
         }
         else
         {
@@ -297,7 +296,7 @@ public abstract class SsisExecuteOrchestratorTaskTranslatorBase<TExecuteOrchestr
             // again.
             declarationStatement = Sql.StatementWithTermination(
                 Sf.Stat(Sf.AssignStat(Sql.SimpleName("inherited_vars"), castedObject),
-                    isWSemicolon: false), isWSemicolon: true);
+                    false), true);
         }
 
         // CALL procedure_name(:inherited_vars);
@@ -394,7 +393,7 @@ public abstract class SsisExecuteOrchestratorTaskTranslatorBase<TExecuteOrchestr
         var invocation = Sql.RoutineInvocation(Sql.SimpleName(procedureName), arguments);
         // Emitted as a complete terminated statement, unlike routine statements, which are wrapped
         // by the caller.
-        return Sql.StatementWithTermination(Sql.Call(invocation), isWSemicolon: true);
+        return Sql.StatementWithTermination(Sql.Call(invocation), true);
     }
 
     /// <summary>

@@ -76,7 +76,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTransl
             {
                 SfCursorDeclaration cursorDeclaration = Sf.CursorDeclaration(
                     Sql.SimpleName(cursorName),
-                    Sql.CursorSetQueryOrName(currentResolution.CursorQuery));
+                    Sql.CursorSetQueryOrName(new Choice<ISqlQuery, SqlName>(currentResolution.CursorQuery)));
                 return Sf.Stat(Sf.InlineDeclaration(cursorDeclaration), true);
             }
 
@@ -247,10 +247,9 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTransl
 
                 // SSIS source — run through the transformation pipeline
                 var transformResult = this.sqlProcessor.TransformSqlQuery(
-                    task.SourceQuery, context.FileName, ruleId: null, lineageId: context.GetLineageIdForTask(task),
-                    variableValues: null);
+                    task.SourceQuery, context.FileName, implicitLineageContext: context.GetLineageIdForTask(task));
 
-                if (transformResult.Query?.Root == null)
+                if (transformResult.output?.Root == null)
                     return new CursorResolutionResult(Resolved: false, null, null, CursorQuery: null);
 
                 // Dynamic parameter substitution: use the already-extracted SourceParameterBindings.
@@ -258,7 +257,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTransl
                 {
                     // Substitution works on printed text, so the rewritten SQL must be parsed
                     // again below before it can become the cursor query.
-                    var convertedSqlForParams = transformResult.Query.Root.PrettyPrint().Trim();
+                    var convertedSqlForParams = transformResult.output.Root.PrettyPrint().Trim();
                     // Replace SSIS parameter markers with dbt variable references
                     // so the transformed SQL still contains the original dynamic value
                     foreach (var binding in task.SourceParameterBindings)
@@ -291,7 +290,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTransl
                 }
 
                 // Plain SQL — find first ISqlQuery (SqlSelect, SqlSet, etc.)
-                var firstPlainQuery = transformResult.Query.Root.DescendentCompounds()?.OfType<ISqlQuery>().FirstOrDefault();
+                var firstPlainQuery = transformResult.output.Root.DescendentCompounds()?.OfType<ISqlQuery>().FirstOrDefault();
                 if (firstPlainQuery != null)
                 {
                     return new CursorResolutionResult(Resolved: true, ExtractColumnNames(firstPlainQuery), null,
@@ -299,7 +298,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.EtlOrchestration.OrchestratorTaskTransl
                 }
                 // The transformed root has no query node; its printed text is kept only so the FOR
                 // loop issue can show it.
-                var convertedSql = transformResult.Query.Root.PrettyPrint().Trim();
+                var convertedSql = transformResult.output.Root.PrettyPrint().Trim();
                 return new CursorResolutionResult(Resolved: false, null, convertedSql, CursorQuery: null);
             }
             catch (Exception)

@@ -43,10 +43,8 @@ public static class InfPcScriptingPipelineSupport
     {
         if (!statements.Any()) return null;
 
-        // Empty-query placeholders are wrapped without analysis; every other statement is
-        // analyzed.
         var statementArray = statements
-            .Select(s => Sf.Stat(s, analyze: s is not SfEmptyQuery))
+            .Select(s => Sf.Stat(s))
             .ToArray();
 
         // A lone statement is returned unwrapped, so a BEGIN … END block only appears when a node
@@ -120,7 +118,8 @@ public static class InfPcScriptingPipelineSupport
         var fullName = InfPcNameUtilities.FormatTransformationId(
             context.FolderName,
             context.MappingName,
-            localName);
+            localName,
+            string.Empty);
 
         return InfPcNameUtilities.RemoveTransformationSuffixIfRequired(fullName);
     }

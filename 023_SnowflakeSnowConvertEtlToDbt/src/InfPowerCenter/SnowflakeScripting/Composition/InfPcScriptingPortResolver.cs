@@ -28,7 +28,7 @@ public static class InfPcScriptingPortResolver
         string columnName)
         => context.DagPipeline.Edges.FirstOrDefault(edge =>
             ReferenceEquals(edge.To?.Element, node) &&
-            edge.TryGetMetadata<string>("TARGETFIELD", out var targetField)
+            edge.TryGetMetadata("TARGETFIELD", out var targetField)
             && string.Equals(targetField, columnName, StringComparison.OrdinalIgnoreCase));
 
     /// <summary>
@@ -41,7 +41,7 @@ public static class InfPcScriptingPortResolver
     {
         // The return value of TryGetMetadata is ignored because a missing key and an empty value
         // both fall back to defaultName.
-        edge.TryGetMetadata<string>("SOURCEFIELD", out var elementInstanceName);
+        edge.TryGetMetadata("SOURCEFIELD", out var elementInstanceName);
         return string.IsNullOrEmpty(elementInstanceName)
             ? defaultName
             : elementInstanceName;

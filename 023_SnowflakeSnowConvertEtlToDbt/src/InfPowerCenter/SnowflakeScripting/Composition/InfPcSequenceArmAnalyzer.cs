@@ -102,7 +102,7 @@ public static class InfPcSequenceArmAnalyzer
         {
             // Any variable assignment, local column or lagged column carries row-to-row state, so
             // the arm cannot be rendered simply.
-            if (column.SetVariableKind != EtlSetVariableKind.None) return false;
+            if (column.SetVariableKind != SetVariableKind.None) return false;
             if (column.IsLocal || column.IsLagged) return false;
         }
 

@@ -61,7 +61,7 @@ public static class InfPcUnsupportedSqlHelper
         var selectBody = Sql.SelectBody(
             columns: BuildPlaceholderColumns(transformation));
 
-        var select = Sql.Select(body: selectBody)
+        var select = Sql.Select(selectBody)
             .ApplyToComments(c => c.Add(lineComment));
         // For transformations that are not UnsupportedTransformation, a null source text is
         // passed.
@@ -103,7 +103,7 @@ public static class InfPcUnsupportedSqlHelper
             var name = column.Name;
             // A name that is already quoted is left alone, so it is never quoted twice.
             if (!CommonUtils.StartsAndEndsWithDoubleQuotes(name)
-                && CommonUtils.ShouldAddDoubleQuote(name, isFunctionName: false, useIdentChecker: true))
+                && CommonUtils.ShouldAddDoubleQuote(name, false, true, null))
             {
                 name = $"\"{name}\"";
             }

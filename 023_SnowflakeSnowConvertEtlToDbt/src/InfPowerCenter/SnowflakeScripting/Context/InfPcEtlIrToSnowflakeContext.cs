@@ -239,11 +239,11 @@ public class InfPcEtlIrToSnowflakeContext : IInfPcEtlIrToSnowflakeContext
 
     public T AddIssueToElementForId<T>(T compound, string elementId, IssueName issueName, params object[] args)
         where T : class, Zenletia.Common.AST.ICompound
-        => compound.AddIssueToElement(issueName, EwiService, AssessmentReportsServiceForContainer, elementId, args);
+        => SqlUtils.AddIssueToElement(compound, issueName, EwiService, AssessmentReportsServiceForContainer, elementId, args);
 
     public T AddStackedIssuesToElementForId<T>(T compound, string elementId, IReadOnlyList<(IssueName IssueName, object[] Args)> issues)
         where T : class, Zenletia.Common.AST.ICompound
-        => compound.AddStackedIssuesToElement(issues, EwiService, AssessmentReportsServiceForContainer, elementId);
+        => SqlUtils.AddStackedIssuesToElement(compound, issues, EwiService, AssessmentReportsServiceForContainer, elementId);
 
     /// <summary>
     /// HashSet.Add returns false on a duplicate, so only the first caller reserving a name, in this

@@ -347,9 +347,9 @@ public class InfPcSnowflakeScriptContext : IEtlIrToSnowflakeContext
                 expression,
                 expressionTranslator,
                 () => new DbtGeneration.ExpressionProcessing.InformaticaExpressionTranslator.TranslationContext(
-                    functionMappings: Constants.InformaticaFunctionMappings.FunctionMappings,
-                    columns: columns,
-                    reporter: issueReporter,
+                    functionRenamings: EtlToDbt.Constants.InformaticaFunctionMappings.FunctionMappings,
+                    currentColumns: columns,
+                    issueReporter: issueReporter,
                     variableReferences: variableReferences,
                     mappingName: MappingName,
                     instanceTableNames: InstanceTableNames,

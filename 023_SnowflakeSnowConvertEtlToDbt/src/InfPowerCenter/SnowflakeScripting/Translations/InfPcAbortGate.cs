@@ -150,7 +150,7 @@ public static class InfPcAbortGate
                     continue;
                 }
 
-                var relationName = element.QueryName.GetName(NameFormat.CTEOrTableName);
+                var relationName = element.QueryName.GetName(NameFormat.Simple);
                 // The whole WITH list is reattached to the EXISTS query because the marked CTE is
                 // only visible inside that list; the CTE name also serves as the name in the
                 // message.
@@ -188,7 +188,7 @@ public static class InfPcAbortGate
         var condition = Sql.ParenthesizedExpr(new SqlExpr[] { exists });
 
         var raise = Sf.Stat(
-            Sql.Raise(new ISqlRaiseOption[] { Sql.ReferencedName(Sql.SimpleName(AbortExceptionName)) }),
+            Sql.Raise(new ISqlRaiseOption[] { Sql.SingleNameExpr(AbortExceptionName) }),
             true);
 
         var abortExceptionDeclaration = Sf.ExceptionDeclaration(

@@ -41,6 +41,7 @@ internal static class InfPcMergeStatementBuilder
             .Select(column => Sql.Eql(
                 InfPcUpdateStrategyTranslatorBase.QualifiedName("tgt", column),
                 InfPcUpdateStrategyTranslatorBase.QualifiedName("src", resolveSource(column))))
+            .Cast<SqlExpr>()
             .ToList();
 
         // If no non-key columns exist, this UPDATE SET list is empty.
@@ -51,8 +52,8 @@ internal static class InfPcMergeStatementBuilder
             usingSource,
             on,
             true,
-            alias: Sql.AsCorrelationName(new System.Nullable<bool>(true), Sql.SimpleName((SqlIdent)"tgt")),
-            mergeMatchOperations: Zenletia.Common.AST.Sequence.Create<ISqlMergeMatchOperation>(
+            Sql.AsCorrelationName(new System.Nullable<bool>(true), Sql.SimpleName((SqlIdent)"tgt")),
+            Zenletia.Common.AST.Sequence.Create<ISqlMergeMatchOperation>(
                 new List<ISqlMergeMatchOperation> { whenMatched }));
     }
 
