@@ -3306,6 +3306,10 @@ InformaticaPcSelfReferentialAccumulatorUnrecognized, // <%transformation_name%>,
     ReorderedNamedParameterList,
     UnknownNodeReached,
     IssueDB2XmlTableFunction,
+    // Issues 186's Oracle assignment replacer reports (a target ambiguous between function, scalar and record
+    // member, left as it is; a record field whose record type is not found, with the type's name).
+    ReplaceAssigmentWithAmbiguousFunctionScalarRecordMember,
+    ObjectContainingMemberNotFound,
     BTEQFootingNotWrittenToExport = BteqFootingNotWrittenToExport,
     BTEQOmitNotAppliedToExport = BteqOmitNotAppliedToExport,
     Default = DEFAULT,
