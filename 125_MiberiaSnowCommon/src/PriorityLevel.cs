@@ -55,7 +55,9 @@ public enum PriorityLevel
     QuotedIdentifierPreprocess = Medium, Commented = Medium, AlreadyCorrect = Medium, NoSchema = Medium,
     PandoraLevel = Medium, DuringBooster = Medium, UDFRefactorPriority = Medium, C = Medium,
     LOW = Low, LowPriority = Low, LevelMinus10 = Low, SemiFinal = Low,
-    Last = Lowest, Minimum = Lowest, Post = Lowest, PostProcess = Lowest, FinalActions = Lowest, Obsolete =
+    // Last is the last ordinary step, just above Lowest, so a "last" replacer still runs before a dialect's
+    // catch-all at Lowest for the same node.
+    Last = Lowest + 1, Minimum = Lowest, Post = Lowest, PostProcess = Lowest, FinalActions = Lowest, Obsolete =
     Lowest,
     Level1 = Medium + 1, Level2 = Medium + 2, Medium2 = Medium + 2, P3 = Medium + 3, L3 = Medium + 3, ELevel3
     = Medium + 3, Level_3 = Medium + 3, P5 = Medium + 5, Level6 = Medium + 6, Priority_6 = Medium + 6, Level8

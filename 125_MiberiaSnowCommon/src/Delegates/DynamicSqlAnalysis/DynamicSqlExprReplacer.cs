@@ -172,7 +172,7 @@ namespace Miberia.Snow.Common.Delegates.DynamicSqlAnalysis
             printed.Contains("<MISSING>", StringComparison.Ordinal);
 
         private static bool HasErrorRecoveredIf(ICompound root) =>
-            root.Instance.DescendentCompounds().Any(compound => compound is SqlBaseIf && compound.IsError);
+            root.DescendentCompounds().Any(compound => compound is SqlBaseIf && compound.IsError);
 
         private static bool PrintedBranchHasBareWrap(string printed, string bareVarName)
         {

@@ -173,6 +173,9 @@ public class PrettyPrinterContext
     /// <summary>How many parentheses the tokens written so far left open.</summary>
     internal int Parentheses { get; set; }
 
+    /// <summary>Whether the last token written ended its line (the line break waits for the next token).</summary>
+    internal bool PendingNewLine => pendingNewLine;
+
     /// <summary>Whether the next token is written right after the last one (a host parameter's name after its ':').</summary>
     internal bool Hug { private get; set; }
 
@@ -460,10 +463,16 @@ public abstract class PrettyPrinter : IPrettyPrinter
         foreach (var child in node.ChildNodes())
             PrintNode(child, inner);
         writer.Flush();
+        var text = writer.ToString().Replace("\r\n", "\n");
         var lines = (why.IsDefault ? Enumerable.Empty<string>() : why)
-            .Concat(writer.ToString().Replace("\r\n", "\n").TrimEnd('\n').Split('\n'));
+            .Concat(text.TrimEnd('\n').Split('\n'));
         ctx.WriteComment(BlockComment.Emit(node.Services, lines));
+        // The line break the node's own print ended with follows the comment, so what comes after keeps its line.
+        if (inner.PendingNewLine || text.EndsWith('\n'))
+            ctx.Apply(LineBreak);
     }
+
+    private static readonly PrintOp[] LineBreak = { PrintOp.NewLine };
 
     /// <summary>Marks <paramref name="node"/> to be printed as a comment (commented-out code) in the source <paramref name="decorable"/> belongs to.</summary>
     public static void CommentOut(IDecorable decorable, ICompound node)
