@@ -61,7 +61,7 @@ namespace Miberia.Snow.OraToSnow
                 Sf.ForCursorBody(Sql.SimpleName(tmpCursorName)),
                 Sql.ForDoLoopBody(OraProcedureCallCaptureHelper.WithHoistedBindsAndCaptures(
                     loopStatements, ctx.ItemInstance)),
-                Sql.NameList(varName));
+                Sql.NameList(Sequence.Create<SqlName, SqlComma>(varName)));
 
             // Always flagged, because the FOR cursor loop is rewritten over an explicit temporary
             // cursor.
@@ -164,7 +164,7 @@ namespace Miberia.Snow.OraToSnow
 
             return isApplicable &&
                    // Qualified cursor references are skipped from the dynamic-open path.
-                   !openedCursorName.IsQualifiedName() &&
+                   !NameManipulationUtils.IsQualifiedName(openedCursorName) &&
                    // Cursors known as intra-package cursors are skipped as well.
                    !OraPackageVariablesTransformationUtils.IsKnownIntraPackageCursor(openedCursorName, context, proceduralIdentifierConverter);
 

@@ -26,6 +26,9 @@ namespace Miberia.Snow.OraToSnow
         TopLevelUnitMultiReplaceAstDelegate<OrasStatWithTermination, OrasStatWithTermination, OraToSnowContext>
     {
         private const string SystemDeleteOption = "del";
+        // Ahead of the Medium replacers of the terminated statement: one of them replaces the wrapper first, and this
+        // replacer was then never asked to replace it (its issue was lost with it).
+        public override PriorityLevel SCPriority => PriorityLevel.High;
 
 
         [ImportingConstructor]

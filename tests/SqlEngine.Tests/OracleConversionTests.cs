@@ -33,7 +33,7 @@ public sealed class OracleConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "trg_customers.sql"),
             "CREATE OR REPLACE TRIGGER trg_customers BEFORE INSERT ON customers FOR EACH ROW\nBEGIN\n  :NEW.created := SYSDATE;\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "load.sql"),
-            "SET SERVEROUTPUT ON\nPROMPT loading customers\nINSERT INTO customers (id, name, created) VALUES (1, 'first', SYSDATE);\nBEGIN\n  pkg.touch(1);\nEND;\n/\nCOMMIT;\nEXIT\n");
+            "SET SERVEROUTPUT ON\nSPOOL out.txt\nPROMPT loading customers\nINSERT INTO customers (id, name, created) VALUES (1, 'first', SYSDATE);\nBEGIN\n  pkg.touch(1);\nEND;\n/\nCOMMIT;\nEXIT\n");
         File.WriteAllText(Path.Combine(input, "classify.sql"),
             "CREATE TABLE orders (id NUMBER(10) PRIMARY KEY, customer_id NUMBER(10), total NUMBER(12,2), created DATE DEFAULT SYSDATE);\n\n" +
             "CREATE OR REPLACE PROCEDURE classify(p_id IN NUMBER, p_label OUT VARCHAR2) IS\n  v_total NUMBER;\n  CURSOR c IS SELECT id FROM orders;\nBEGIN\n  SELECT total INTO v_total FROM orders WHERE id = p_id;\n  IF v_total > 100 THEN\n    p_label := 'big';\n  ELSIF v_total > 10 THEN\n    p_label := 'medium';\n  ELSE\n    p_label := 'small';\n    RAISE_APPLICATION_ERROR(-20001, 'Too small');\n    DBMS_OUTPUT.PUT_LINE('small');\n  END IF;\n  FOR r IN c LOOP\n    UPDATE orders SET total = total + 1 WHERE id = r.id;\n  END LOOP;\nEXCEPTION\n  WHEN NO_DATA_FOUND THEN\n    p_label := 'none';\nEND;\n/\n");
@@ -113,6 +113,7 @@ public sealed class OracleConversionTests : IDisposable
         // The script's INSERT converts (SYSDATE); its SQL*Plus commands are flagged, as Snowflake has none.
         Assert.Contains("VALUES(1, 'first', CURRENT_TIMESTAMP())", Converted(output, "load.sql"));
         Assert.Contains("SSC-EWI-2689 - SqlPlusStatementSpoil: SET STATEMENT", Converted(output, "load.sql"));
+        Assert.Contains("SSC-EWI-2689 - SqlPlusStatementSpoil: SPOOL STATEMENT ***/!!!\n! SPOOL out.txt;", Converted(output, "load.sql"));
         Assert.DoesNotContain("MissingElementInTarget: StatWithTermination", Converted(output, "load.sql"));
         Assert.Contains("BEGIN CALL pkg.touch(1);", Converted(output, "load.sql")); // the procedure call replacer
         Assert.Contains("RETURN call_results;", Converted(output, "load.sql"));

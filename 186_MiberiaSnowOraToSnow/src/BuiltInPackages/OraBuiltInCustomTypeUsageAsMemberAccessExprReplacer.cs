@@ -56,7 +56,7 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
             if (!ctx.IsSnowScriptTarget())
                 return base.NewNode(node, ctx);
 
-            var originalMember = ctx.ReplaceState.OriginalNode as SqlMemberAccessExpr ?? node;
+            var originalMember = ctx.OriginalNode as SqlMemberAccessExpr ?? node;
             // Collection size methods such as COUNT are translated first, so they are not turned
             // into a semi-structured field access.
             if (OraCollectionSizeMethodUtils.IsCollectionSizeMethodName(originalMember.Member.GetName(NameFormat.Default))
@@ -82,7 +82,7 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
         {
             // Uses the replace state's original node when it is a member access, and the
             // owner call's name when the owner is a call.
-            var originalMember = ctx.ReplaceState.OriginalNode as SqlMemberAccessExpr ?? node;
+            var originalMember = ctx.OriginalNode as SqlMemberAccessExpr ?? node;
             // For c(i).member the owner is a call, so the type is looked up on the call's name,
             // not on the indexed result.
             return OraCookieTableUsageUtils.IsCookieTableTyped(
