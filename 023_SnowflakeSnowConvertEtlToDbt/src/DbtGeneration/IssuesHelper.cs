@@ -6,6 +6,13 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration;
 
 public static class IssuesHelper
 {
+    public const IssueName EtlLaggerFunctionCannotDeriveSortOrderName = IssueName.LaggerRowOrderMayBeNondeterministic;
+    public const IssueName EtlSectionCounterCumulativeIfName = IssueName.LaggerSectionCounterOrderMayBeNondeterministic;
+    public const IssueName EtlOrderInferredFromSourceName = IssueName.LaggerRowOrderInferredFromSource;
+    public const IssueName EtlMultiRowAggregationName = IssueName.LaggerAccumulatorStateNotPersisted;
+    public const IssueName EtlLocalVariableForwardReferenceName = IssueName.LaggerNonLaggedPortReference;
+    public const IssueName GenericChangedOrAddedSimilarBehaviourName = IssueName.LaggerUnsupportedLocalVariable;
+
     public static class IssueCodes
     {
         public const IssueName DerivedColumnErrorOutput = IssueName.SSISDerivedColumnErrorOutputSplit;

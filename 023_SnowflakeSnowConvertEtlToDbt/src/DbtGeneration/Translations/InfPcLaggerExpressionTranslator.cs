@@ -28,7 +28,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
         /// </summary>
         protected override ITranslationResult[] Translate(InfPcLaggerExpressionTransformation exprTransformation, IEtlIrToDbtContext ctx)
         {
-            var fromSelect = CreateCteFromInput(exprTransformation, ctx, findReferencedOutputColumns: true);
+            var fromSelect = CreateCteFromInput(exprTransformation, ctx);
 
             var columns = new List<SqlExpr>();
             var hasSetVariableLocalPort = false;
@@ -90,7 +90,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                             || sectionCounterColumns.ContainsKey(expressionText))
                         {
                             var inheritedColumn = Sql.SingleNameExpr(Sql.IdentMultipleLines(expressionText));
-                            var inheritedAlias = Sql.ExprAlias(inheritedColumn, Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(outputColEx.Name))));
+                            var inheritedAlias = Sql.ExprAlias(inheritedColumn, Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(outputColEx.Name)), aas: true));
                             columns.Add(inheritedAlias);
                             continue;
                         }
@@ -131,7 +131,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                 columns
                     .Select(c => EtlExpressionSqlHelper.QualifyLookupArgSentinel(c, LagValuesCte))
                     .ToList(),
-                from: LagValuesCte);
+                LagValuesCte);
 
             // Matching ignores case. This set lists every local already produced by lag_values, so
             // the extra locals CTE can be skipped when it covers all non-SetVariable locals.
@@ -160,10 +160,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             var modelName = ctx.GetModelName(exprTransformation);
             // A null materialization leaves the model's default setting in place.
             DbtModelMaterialization? materialization = hasSetVariableLocalPort ? DbtModelMaterialization.Table : null;
-            var metadata = new DbtArtifactMetadata
-            {
-                Materialized = materialization,
-            };
+            var metadata = new DbtArtifactMetadata(Materialization: materialization);
             return [new IntermediateQueryForDbt(selectWithCTE, modelName, exprTransformation, metadata)];
         }
 
@@ -194,7 +191,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                     : Sql.SingleNameExpr(Sql.IdentMultipleLines(outputCol.Name));
             }
 
-            var aliasedColumn = Sql.ExprAlias(columnValue, Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(outputCol.Name))));
+            var aliasedColumn = Sql.ExprAlias(columnValue, Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(outputCol.Name)), aas: true));
             columns.Add(aliasedColumn);
         }
 
@@ -228,7 +225,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             foreach (var (name, (expression, offset)) in laggedColumns)
             {
                 var lagExpr = BuildLagExpression(expression, offset, orderSpecifiers);
-                var aliasedLag = Sql.ExprAlias(lagExpr, Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(name))));
+                SqlExpr aliasedLag = Sql.ExprAlias(lagExpr, Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(name)), aas: true));
 
                 aliasedLag = AttachOrderIssue(aliasedLag, hasSortOrder, orderSource, ctx,
                     IssuesHelper.EtlLaggerFunctionCannotDeriveSortOrderName);
@@ -252,7 +249,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                 {
                     innerSum = BuildAccumulatorSumExpression(spec, orderSpecifiers, ctx);
                 }
-                var aliasedSum = Sql.ExprAlias(innerSum, Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(name))));
+                SqlExpr aliasedSum = Sql.ExprAlias(innerSum, Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(name)), aas: true));
 
                 aliasedSum = AttachOrderIssue(aliasedSum, hasSortOrder, orderSource, ctx,
                     IssuesHelper.EtlLaggerFunctionCannotDeriveSortOrderName);
@@ -270,7 +267,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             foreach (var (varName, spec) in sectionCounterColumns)
             {
                 var innerExpr = BuildSectionCounterExpression(varName, spec, orderSpecifiers, variableReferences, ctx, sectionRuns);
-                var aliasedCounter = Sql.ExprAlias(innerExpr, Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(varName))));
+                SqlExpr aliasedCounter = Sql.ExprAlias(innerExpr, Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(varName)), aas: true));
 
                 aliasedCounter = AttachOrderIssue(aliasedCounter, hasSortOrder, orderSource, ctx,
                     IssuesHelper.EtlSectionCounterCumulativeIfName);
@@ -306,8 +303,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                 }
                 columns[0] = Sql.LiteralExpr(Sql.Literal("* EXCLUDE (" + string.Join(", ", stickyExcludes) + ")", default(LiteralKind)));
 
-                var selectStatement = ExpressionTransformationTranslator.CreateSelectStatementFrom(columns, from: "sticky_first");
-                return Sql.CommonTableExpression(Sql.SimpleName(LagValuesCte), Sql.WithCte(
+                var selectStatement = ExpressionTransformationTranslator.CreateSelectStatementFrom(columns, "sticky_first");
+                return Sql.CommonTableExpression(Sql.SimpleName(LagValuesCte), aas: true, query: Sql.WithCte(
                     selectStatement,
                     null,
                     new SqlCommonTableExpression[]
@@ -320,13 +317,13 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                     }));
             }
 
-            var selectStatement2 = ExpressionTransformationTranslator.CreateSelectStatementFrom(columns, from: innerFromSource);
-            return Sql.CommonTableExpression(Sql.SimpleName(LagValuesCte), selectStatement2);
+            var selectStatement2 = ExpressionTransformationTranslator.CreateSelectStatementFrom(columns, innerFromSource);
+            return Sql.CommonTableExpression(Sql.SimpleName(LagValuesCte), selectStatement2, aas: true);
         }
 
         private static SqlExpr AliasStickyColumn(SqlExpr expr, string name)
         {
-            return Sql.ExprAlias(expr, Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(name))));
+            return Sql.ExprAlias(expr, Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(name)), aas: true));
         }
 
         // Shared empty-ORDER-BY tail for Lagger window outputs.
@@ -368,10 +365,10 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             {
                 var spec = orderSpecifiers[i];
                 // Any direction other than Descending is emitted as ASC.
-                var direction = Sql.AscDescDirection(Miberia.AnsiSql.AST.Direction.ASC);
+                var direction = Sql.AscDescDirection(Miberia.AnsiSql.AST.Direction.Asc);
                 if (spec.Direction == OrderDirection.Descending)
                 {
-                    direction = Sql.AscDescDirection(Miberia.AnsiSql.AST.Direction.DESC);
+                    direction = Sql.AscDescDirection(Miberia.AnsiSql.AST.Direction.Desc);
                 }
                 orderByColumns[i] = Sql.OrderDirection(
                     Sql.SingleNameExpr(spec.ColumnName),
@@ -538,7 +535,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
 
                 var anotherCte = Sql.CommonTableExpression(
                     Sql.SimpleName("results_with_locals"),
-                    selectStatement);
+                    selectStatement, aas: true);
 
                 cteList.Add(anotherCte);
 
