@@ -16,4 +16,6 @@ public enum SecondsIntervalRewriteKind
     ExtractSecond = 8,
     TimestampPlus = 9,
     TimestampMinus = 10,
+    BinaryDatetime = 11,
+    IntervalDivider = 12,
 }

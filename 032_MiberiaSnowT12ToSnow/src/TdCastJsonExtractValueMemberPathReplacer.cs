@@ -91,11 +91,11 @@ namespace Miberia.Snow.T12ToSnow
             // The CASE has no operand, so the WHEN branch is a plain condition, and ELSE gives the
             // converted value.
             return Sql.CaseExpr(
-                operand: null,
-                options: Sequence.Create<SqlCaseOption>(
+                expr: null,
+                caseOption: Sequence.Create<SqlCaseOption>(
                     Sql.CaseWhen(
                         hasMultipleResults,
-                        Sql.LiteralExpr(SqlLiteral.Create(MultiResultText))),
+                        Sql.LiteralExpr(MultiResultText)),
                     Sql.CaseElse(convert)));
         }
 

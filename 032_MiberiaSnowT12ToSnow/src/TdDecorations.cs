@@ -6,6 +6,7 @@ using Miberia.Snow.Common.Utils;
 using Miberia.AnsiSql.SymbolTable;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.Snow.Common.Enums;
+using Miberia.Snow.T12ToSnow.PreProcess;
 using Miberia.Snow.T12ToSnow.Procedure.SnowScript;
 using Miberia.Snow.T12ToSnow.Utilities;
 using Miberia.T12Data.Script.Ast;

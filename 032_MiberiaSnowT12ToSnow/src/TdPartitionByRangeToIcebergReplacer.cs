@@ -2,9 +2,9 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.T12Data.Sql.Ast;
+using Miberia.Snow.T12ToSnow.PreProcess;
 using Zenletia.Common.Tools.Composition;
 using System.ComponentModel.Composition;
-using static Miberia.T12Data.Sql.Ast.ExprFactory;
 
 namespace Miberia.Snow.T12ToSnow;
 

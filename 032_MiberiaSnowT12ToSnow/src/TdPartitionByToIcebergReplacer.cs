@@ -4,7 +4,6 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.Snow.Issues;
-using static Miberia.T12Data.Sql.Ast.ExprFactory;
 using Zenletia.Common.Tools.Composition;
 using System.ComponentModel.Composition;
 
@@ -22,7 +21,7 @@ public class TdPartitionByToIcebergReplacer : SingleReplaceAstDelegate<TdIndexDe
     /// </summary>
     public override PriorityLevel SCPriority => PriorityLevel.Minimum;
     protected override bool IsApplicable(TdIndexDefinitionOrPartitionOption node, T12ToSnowReplacerContext context)
-        => node.Value is TdPartitionBy && context.CurrentTableConversionResources?.TableTypeConverter?.TargetType == SfTableType.Iceberg;
+        => node.Value is TdPartitionBy && context.CurrentTableConversionResources?.TableTypeConverter?.TargetType == SfTableType.SnowflakeIceberg;
     protected override ISqlCreateTableOption NewNode(TdIndexDefinitionOrPartitionOption node, T12ToSnowReplacerContext ctx)
     {
         List<ISqlPartitionByElement> partitionList = new List<ISqlPartitionByElement>();

@@ -62,7 +62,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // Not the first entity reference in the access chain, in contrast to the qualified
             // asterisk replacer.
-            var jsonAccessList = localCtx.IdentLinkedList.CreateJsonAccessList(isFirstEntityReference: false);
+            var jsonAccessList = localCtx.IdentLinkedList.CreateJsonAccessList();
             return JsonRegexAccess.CreateJsonExtractDotNotation(jsonAccessList, ref localCtx, ctx);
         }
     }

@@ -41,7 +41,7 @@ namespace Miberia.Snow.T12ToSnow
         /// </summary>
         protected override bool IsApplicable(TdsUnit node, T12ToSnowReplacerContext context)
         {
-            return context.CurrentFileLanguage != FileExtensions.SQL;
+            return context.CurrentFileLanguage != FileExtensions.Sql;
         }
 
         protected override bool ReplaceTopLevel(TdsUnit node, T12ToSnowReplacerContext ctx, out TdsUnit result)

@@ -28,7 +28,7 @@ public class TdUnsupportedPartitionByToIcebergReplacer :
         IssueName.UnsupportedPartitionBy;
     protected override bool IsApplicable(TdIndexDefinitionOrPartitionOption node, T12ToSnowReplacerContext context)
         => node.Value is TdPartitionBy partition &&
-            context.CurrentTableConversionResources?.TableTypeConverter?.TargetType == SfTableType.Iceberg &&
+            context.CurrentTableConversionResources?.TableTypeConverter?.TargetType == SfTableType.SnowflakeIceberg &&
             HasInvalidPartitionExpressions(partition, context);
 
     /// <summary>

@@ -114,7 +114,7 @@ namespace Miberia.Snow.T12ToSnow;
                 // takes it.
                 if (i == ctes.Count - 1 && comma != null)
                 {
-                    cte = cte.AddOriginalComments(comma.CopyNodeComments(EmbeddedCommentsBehavior.Begin));
+                    cte = cte.AddOriginalComments(comma.CopyNodeComments(EmbeddedCommentsBehavior.Starting));
                 }
                 if (previousComa == null)
                 {
@@ -134,7 +134,7 @@ namespace Miberia.Snow.T12ToSnow;
 
         private static SqlCommonTableExpression BuildCTE(SqlCommonTableExpression cte, bool recursive) =>
             Sql.CommonTableExpression(cte.QueryName, cte.Query, recursive, 
-                (SqlColumnNameList) cte.WithColumnNameList, true, cte.Search, cte.Cycle);
+                (SqlColumnNameList) cte.WithColumnNameList, true, cte.Search.HasValue ? cte.Search.Value : null, cte.Cycle.HasValue ? cte.Cycle.Value : null);
 
         private static int GetTopologicalLevel(DirectedGraph graph, SqlWithElement element)
         {

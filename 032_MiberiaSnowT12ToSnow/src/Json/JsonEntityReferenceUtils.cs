@@ -15,7 +15,7 @@ static class JsonEntityReferenceUtils
     /// double-dot wildcard is added at the end. A null list gives an empty result.
     /// </summary>
     public static List<TdJsonAccess> CreateJsonAccessList(
-        LinkedList<SqlIdent> identLinkedList,
+        this LinkedList<SqlIdent> identLinkedList,
         bool hasWildCardAccess = false)
     {
         List<TdJsonAccess> jsonAccessList = new List<TdJsonAccess>();
@@ -89,7 +89,7 @@ static class JsonEntityReferenceUtils
     }
 
     public static LinkedList<SqlIdent> GetQualifiedNameExprIdentList(
-            SqlQualifiedNameExpr qualifiedName)
+            this SqlQualifiedNameExpr qualifiedName)
     {
         SqlExpr currentElement = qualifiedName;
         var identNamesLinkedList = new LinkedList<SqlIdent>();

@@ -22,7 +22,7 @@ public class TdPartitionByExprNameToIcebergPreprocess : BaseSearchAstDelegate<Td
 	/// When no migration data service is given, the comparison fails and the rule does not apply.
 	/// </summary>
 	protected override bool IsApplicable(TdPartitionByExpr node, T12PreProcessContext ctx) => 
-		migrationDataService?.TargetTableType == SfTableType.Iceberg && node.Expr is SqlSingleNameExpr;
+		migrationDataService?.TargetTableType == SfTableType.SnowflakeIceberg && node.Expr is SqlSingleNameExpr;
 
 	protected override void EnterNodeLogic(TdPartitionByExpr node, T12PreProcessContext ctx)
 	{

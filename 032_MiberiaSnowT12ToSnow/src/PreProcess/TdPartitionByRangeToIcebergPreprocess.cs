@@ -31,7 +31,7 @@ public class TdPartitionByRangeToIcebergPreprocess : BaseSearchAstDelegate<TdRan
 		if (migrationDataService is null)
 			return false;
 
-		return migrationDataService.TargetTableType == SfTableType.Iceberg;
+		return migrationDataService.TargetTableType == SfTableType.SnowflakeIceberg;
 	}
 
 	protected override void EnterNodeLogic(TdRangeN node, T12PreProcessContext ctx)
@@ -85,10 +85,10 @@ public class TdPartitionByRangeToIcebergPreprocess : BaseSearchAstDelegate<TdRan
 		// Looks at the EACH size; a non-interval size or an interval without a qualifier is
 		// rejected.
 		var interval = rangeExpression.EachRangeSize.Value.RangeSize as SqlIntervalLiteral;
-		if (interval is not { IntervalQualifier: not null })
+		if (interval is not { IntervalQualifier.HasValue: true })
 			return false;
 
-		keyword = interval.IntervalQualifier.Value.Start.Keyword.Value.Kind;
+		keyword = (DatetimeKeyword)interval.IntervalQualifier.Value.Start.Keyword.Value.Kind;
 		// Only the leading unit of the qualifier is checked, against YEAR, MONTH, DAY or HOUR.
 		return SupportedIntervalRanges.Contains(keyword);
 	}

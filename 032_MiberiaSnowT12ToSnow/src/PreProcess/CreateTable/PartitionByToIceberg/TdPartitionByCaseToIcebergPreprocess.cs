@@ -30,7 +30,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess.CreateTable.PartitionByToIceberg
         protected override bool IsApplicable(TdCaseN node, T12PreProcessContext ctx)
         {
             return migrationDataService is not null
-                   && migrationDataService.TargetTableType == SfTableType.Iceberg
+                   && migrationDataService.TargetTableType == SfTableType.SnowflakeIceberg
                    && IsSupportedPattern(node, ctx);
         }
 
