@@ -65,7 +65,7 @@ namespace Miberia.Snow.TSqlToSnow
 
             var viewSpecificationList = viewSpecification.ToList();
             ObjectTaggingProvider.AddObjectTagCommentAsDdlOption(viewSpecificationList, ctx);
-            result = Sql.CreateView(currentStart, viewName, viewSpecificationList.ToSeq(), true, node.QueryExpression, node.ViewOptions);
+            result = Sql.CreateView(currentStart, viewName, viewSpecificationList.ToSeq(), true, node.QueryExpression.Value, node.ViewOptions);
             // This runs on the rebuilt view, so the issue and the invalid mark land on the output
             // node.
             CommentInvalidCte(result, ctx);
@@ -80,7 +80,7 @@ namespace Miberia.Snow.TSqlToSnow
             {
                 return;
             }
-            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.SnowConvertAddedTODO, formatForOutputParams: [CTEWARNING]);
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.SnowConvertAddedTODO, args: [CTEWARNING]);
             // Marks the whole top-level object invalid, not just the CTE.
             Decorations.SetInvalidTopLevelObject(ctx.ItemInstance, node);
         }

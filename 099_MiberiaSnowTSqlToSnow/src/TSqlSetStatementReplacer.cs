@@ -18,6 +18,16 @@ namespace Miberia.Snow.TSqlToSnow
     public class TSqlSetStatementReplacer : TopLevelUnitReplaceAstDelegate<TSqlSetStatement, TSqlSetStatement, TSqlToSnowContext>
     {
         /// <summary>
+        /// The catch-all for the SET statements no other replacer took.
+        /// </summary>
+        public override PriorityLevel SCPriority => PriorityLevel.Lowest;
+
+        /// <summary>
+        /// SET @x = e is TSqlToSSAssignReplacer's (X := e, its operands converted as children).
+        /// </summary>
+        protected override bool IsApplicable(TSqlSetStatement node, TSqlToSnowContext ctx) => node is not TSqlSetLocalVariableStatement;
+
+        /// <summary>
         /// Children are never visited, so a SET statement is converted and flagged only as a whole,
         /// and nested parts get no separate decoration.
         /// </summary>

@@ -145,7 +145,7 @@ public sealed class TSqlConversionTests : IDisposable
     private static void AssertBatchAndQueries(string output)
     {
         Assert.Contains("\n$$;\n", Converted(output, "batch.sql"));
-        Assert.Contains("\nCREATE VIEW dbo.v_totals AS SELECT", Converted(output, "batch.sql"));
+        Assert.Contains("\nCREATE OR REPLACE VIEW dbo.v_totals COMMENT = '{ \"origin\": \"sf_sc\"", Converted(output, "batch.sql")); // 099 TSqlCreateViewReplacer
         Assert.Contains("DEFAULT !!!RESOLVE EWI!!! /*** SSC-EWI-1878 - FunctionBehaviorChange: GETDATE() ***/!!!\nCURRENT_TIMESTAMP() :: TIMESTAMP_NTZ(3))", Converted(output, "batch.sql")); // 099 TSqlGetDateFunctionReplacer
         var queries = Converted(output, "queries.sql");
         Assert.Contains("UPDATE dbo.orders o SET total = 0 FROM dbo.v_totals v WHERE v.customer_id = o.customer_id AND(v.n > 3);", queries);

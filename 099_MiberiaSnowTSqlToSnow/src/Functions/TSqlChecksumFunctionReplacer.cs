@@ -39,10 +39,10 @@ namespace Miberia.Snow.TSqlToSnow.Functions
     public sealed class TSqlChecksumUnsupportedReplacer : TSqlChecksumFamilyReplacerBase
     {
         /// <summary>
-        /// Below the lowest priority (PriorityLevel.Last, which TSqlChecksumArgumentsReplacer takes, is Lowest here), so
-        /// this is the catch-all for CHECKSUM calls that no other replacer in the family accepted.
+        /// Lowest priority makes this the catch-all for CHECKSUM calls that no other replacer in
+        /// the family accepted.
         /// </summary>
-        public override PriorityLevel SCPriority => PriorityLevel.Lowest - 1;
+        public override PriorityLevel SCPriority => PriorityLevel.Lowest;
 
         protected override bool IsApplicable(
             SqlFunctionExpr node,

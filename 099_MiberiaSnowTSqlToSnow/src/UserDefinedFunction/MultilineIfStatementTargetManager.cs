@@ -39,7 +39,7 @@ public class MultilineIfStatementTargetManager : IfStatementTargetManager
 
         when.Expr = CreateSqlSelectExpression(node, statements, ctx);
 
-        target.AddCaseOptionWithBuilder(when);
+        target.AddCaseOptionWithBuilder<SqlCaseWhen, SqlCaseWhen.Builder>(when);
     }
 
     /// <inheritdoc />
@@ -58,7 +58,7 @@ public class MultilineIfStatementTargetManager : IfStatementTargetManager
             var statements = GetStatementsFromCompoundStat(elseIfStatement.Statements);
 
             when.Expr = CreateSqlSelectExpression(node, statements, ctx);
-            target.AddCaseOptionWithBuilder(when);
+            target.AddCaseOptionWithBuilder<SqlCaseWhen, SqlCaseWhen.Builder>(when);
         }
     }
 
@@ -75,7 +75,7 @@ public class MultilineIfStatementTargetManager : IfStatementTargetManager
 
         elseBuilder.Expr = CreateSqlSelectExpression(node, statements, ctx);
 
-        target.AddCaseOptionWithBuilder(elseBuilder);
+        target.AddCaseOptionWithBuilder<SqlCaseElse, SqlCaseElse.Builder>(elseBuilder);
     }
 
     /// <summary>

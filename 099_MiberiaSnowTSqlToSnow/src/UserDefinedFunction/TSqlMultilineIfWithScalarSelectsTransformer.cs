@@ -111,13 +111,13 @@ public class TSqlMultilineIfWithScalarSelectsTransformer : TSqlBaseTransformer<S
 
             whenBuilder.Expr = selectExpr;
 
-            caseExpresssionBuilder.CaseOptionBuilder.AddCaseOptionWithBuilder(whenBuilder);
+            caseExpresssionBuilder.CaseOptionBuilder.AddCaseOptionWithBuilder<SqlCaseWhen, SqlCaseWhen.Builder>(whenBuilder);
             // The ELSE fallback is only attempted for a first assignment; an overwrite keeps no
             // ELSE.
             AddParameterFallbackElse(caseExpresssionBuilder, sourceVariableName, overwritesEarlierValue, ctx);
 
-            builder.GetExprSlot().AddExprWithBuilder(caseExpresssionBuilder);
-            queryBuilder.AddExprWithBuilder(builder);
+            builder.GetExprSlot().AddExprWithBuilder<SqlCaseExpr, SqlCaseExpr.Builder>(caseExpresssionBuilder);
+            queryBuilder.AddExprWithBuilder<SqlExprAlias, SqlExprAlias.Builder>(builder);
         }
 
         // The CTE is named after the name registered for this IF node, passed through the
@@ -125,7 +125,7 @@ public class TSqlMultilineIfWithScalarSelectsTransformer : TSqlBaseTransformer<S
         cteBuilder.QueryName = (SqlName)SqlEmit.Instance.SimpleName((SqlIdent)ProcedureVariableTransformationProvider.TransformName(
             SqlEmit.Instance.SimpleName((SqlIdent)ctx.CteNameManager.FunctionObjectNames[node].Name), ctx));
 
-        target.AddCommonTableExpr(cteBuilder);
+        target.AddCommonTableExpr<SqlCommonTableExpression, SqlCommonTableExpression.Builder>(cteBuilder);
     }
 
     /// <summary>

@@ -80,6 +80,13 @@ public partial class TSqlNestedTransformationProvider
         return selectQuery ?? NotTransformedQuery(statements);
     }
     
+    /// <summary>
+    /// The query of a block whose statements gave no expression: SELECT NULL, the value a statement left
+    /// untransformed stands for (CommentNodeAsExpression).
+    /// </summary>
+    private SqlSetQuery NotTransformedQuery(Zenletia.Common.AST.Sequence<ISqlStatement> statements) =>
+        Sql.Select(BuildSelectBody(Sql.LiteralExpr(Sql.Literal(LiteralValue.Null)), null));
+
     private void TransformStatements(
         Zenletia.Common.AST.Sequence<ISqlStatement> statements,
         NestedStatementContext context)
@@ -101,7 +108,7 @@ public partial class TSqlNestedTransformationProvider
                 var functionToSqlContext = context.FunctionToSqlContext;
                 // Statements with no transformer are kept as a commented-out expression and
                 // recorded as a NotTransformedStatement issue.
-                transformedExpressions.Enqueue(((TSqlStat)statement).Stat.CommentNodeAsExpression(issueName, functionToSqlContext));
+                transformedExpressions.Enqueue(((TSqlStat)statement).Stat.CommentNodeAsExpression(issueName, functionToSqlContext, false));
             }
         }
     }
