@@ -30,6 +30,8 @@ public enum LiteralKind {
 	// The Spark SQL parser (221) makes a {{ ... }} query-parameter block a literal of this kind; its text is kept as written.
 	ShowCase = String,
 	// The Teradata converter (032) names a hexadecimal character-string literal (X'..') so: a kind of its own, after 'last'.
-	XString = last + 1
+	XString = last + 1,
+	// The Oracle converter (186) reads a literal whose text is a name, not a value, as this kind: one of its own, after XString.
+	Identifier = last + 2
 }
 } // namespace Miberia.AnsiSql.AST
