@@ -3310,6 +3310,11 @@ InformaticaPcSelfReferentialAccumulatorUnrecognized, // <%transformation_name%>,
     // member, left as it is; a record field whose record type is not found, with the type's name).
     ReplaceAssigmentWithAmbiguousFunctionScalarRecordMember,
     ObjectContainingMemberNotFound,
+    // Issues of 186's BULK COLLECT and synonym replacers (the ARRAY_AGG of a BULK COLLECT into an object/record
+    // array whose target is not confirmed marker-free; a synonym not found in its own schema, replaced by the one
+    // object of that name in another schema).
+    BulkCollectObjectTargetAggregateMarkerUnverified,
+    SynonymLeftUnresolved, // <%synonym_name%> <%referenced_object%>
     BTEQFootingNotWrittenToExport = BteqFootingNotWrittenToExport,
     BTEQOmitNotAppliedToExport = BteqOmitNotAppliedToExport,
     Default = DEFAULT,

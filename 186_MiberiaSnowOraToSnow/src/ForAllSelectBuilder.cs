@@ -62,9 +62,9 @@ internal class ForAllSelectBuilder : IForAllSelectBuilder
         // The result has the shape "SELECT columns FROM (generator query)", so the given columns
         // can refer to the generated index alias.
         ISqlQuery tableIndexGenerator = GetTableIndexGenerator(ctx);
-        var subQuery = Sql.DerivedTableFactor(Sql.SubQuery(query: tableIndexGenerator));
-        var fromClause = Sql.FromClause(elements: Sequence.Create<SqlFromElement, SqlComma>(subQuery));
-        var selectBody = Sql.SelectBody(columns: columns, clauses: Sequence.Create<SqlSelectBodyClause>(fromClause));
+        var subQuery = Sql.DerivedTableFactor(Sql.SubQuery(tableIndexGenerator, true, true));
+        var fromClause = Sql.FromClause(true, Sequence.Create<SqlFromElement, SqlComma>(subQuery));
+        var selectBody = Sql.SelectBody(columns: columns, selectBodyClauses: Sequence.Create<SqlSelectBodyClause>(fromClause));
         return Sql.Select(selectBody);
     }
 
@@ -92,9 +92,9 @@ internal class ForAllSelectBuilder : IForAllSelectBuilder
 
         var tableFunction = Sql.TableValuedFunctionCall(tableName, Sql.ArgumentList(generatorArg));
 
-        var fromClause = Sql.FromClause(elements: Sequence.Create<SqlFromElement, SqlComma>(tableFunction));
+        var fromClause = Sql.FromClause(true, Sequence.Create<SqlFromElement, SqlComma>(tableFunction));
         var selectBody = Sql.SelectBody(columns: Sequence.Create<SqlExpr, SqlComma>(forallIndex),
-                                        clauses: Sequence.Create<SqlSelectBodyClause>(fromClause)
+                                        selectBodyClauses: Sequence.Create<SqlSelectBodyClause>(fromClause)
                                         );
 
         return Sql.Select(selectBody);
@@ -108,9 +108,9 @@ internal class ForAllSelectBuilder : IForAllSelectBuilder
 
         var columns = Sequence.Create<SqlExpr, SqlComma>(Sql.SingleNameExpr("*"));
         var fromElements = Sequence.Create<SqlFromElement, SqlComma>(Ora.NameObjectReference(Sql.SimpleName(tableName)));
-        var clauses = Sequence.Create<SqlSelectBodyClause>(Sql.FromClause(elements: fromElements));
+        var clauses = Sequence.Create<SqlSelectBodyClause>(Sql.FromClause(true, fromElements));
 
-        var selectBody = Sql.SelectBody(columns: columns, clauses: clauses);
+        var selectBody = Sql.SelectBody(columns: columns, selectBodyClauses: clauses);
         return Sql.Select(selectBody);
     }
 

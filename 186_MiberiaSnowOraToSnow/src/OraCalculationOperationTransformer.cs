@@ -5,6 +5,7 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using System.ComponentModel.Composition;
+using Operator = Miberia.AnsiSql.AST.Operator;
 
 namespace Miberia.Snow.OraToSnow;
 [Export("Ora->Js", typeof(IExtensibleAstDelegate))]
@@ -15,7 +16,7 @@ public class OraCalculationOperationTransformer : OraBaseTransformAstDelegate<Sq
     {
         // CONCAT is skipped when its parent is a SqlConcatenation, because the concatenation
         // transformer rebuilds the whole chain itself.
-        return delegator.Operator.Kind != Operator.CONCAT || context.Parent is not SqlConcatenation;
+        return delegator.Operator.Kind != Operator.Concatenation || context.Parent is not SqlConcatenation;
     }
     protected override bool Transform(SqlCalculationOperation node, ref PostfixResult postfixResult, OraToJsContext context, out ICompound result)
     {
@@ -33,18 +34,18 @@ public class OraCalculationOperationTransformer : OraBaseTransformAstDelegate<Sq
     {
         switch (node.Operator.Kind)
         {
-            case Operator.PLUS:
+            case Operator.Plus:
                 return Js.Plus(left, right);
-            case Operator.MINUS:
+            case Operator.Minus:
                 return Js.Minus(left, right);
-            case Operator.DIVIDE:
+            case Operator.Divide:
                 return Js.Div(left, right);
-            case Operator.MULTIPLY:
+            case Operator.Multiply:
                 return Js.Mult(left, right);
             default:
                 // Fallback: CONCAT normally transformed to SfEmit.Nvl/NullIf and then to plus at the Snow->Js Stage.
                 // This special handling is needed because we do not support generating Js Concatenation expression at the moment.
-                if (node.Operator.Kind == Operator.CONCAT)
+                if (node.Operator.Kind == Operator.Concatenation)
                 {
                     return Js.Plus(left, right);
                 }

@@ -10,7 +10,6 @@ using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Ora.SymbolTable;
 using static Zenletia.Matchine.Runtime.Matcher.AllocOps;
-using static Zenletia.Matchine.Runtime.FailTest.AnyTypeButStructMatch.MatcherOps;
 
 namespace Miberia.Snow.OraToSnow;
 
@@ -419,7 +418,7 @@ public class OraForAllPatternAnalyzer : IOraForAllPatternAnalyzer
             SqlHostParameterName param => GetOpenName(param.Identifier),
             ISqlName name => name.GetName(NameFormat.IgnoreCase),
             OraPlOpenStatement open => GetOpenName(open.CursorName),
-            OraPlOpenForStatement openFor => GetOpenName(openFor.CursorVariable.Value),
+            OraPlOpenForStatement openFor => GetOpenName((ICompound)openFor.CursorVariable.Value),
             _ => string.Empty
         };
     }
@@ -2196,5 +2195,17 @@ public class OraForAllPatternAnalyzer : IOraForAllPatternAnalyzer
         // Without a member access upper bound, the collection name is used as the limit. For
         // example, "indices of c" gives c.
         return node.Collection; // use the collection as the upper bound generic name
+    }
+}
+
+/// <summary>The cursor moves of the analyzer that the matcher runtime's cursor does not have.</summary>
+internal static class OraForAllPatternCursorExtensions
+{
+    /// <summary>Moves the cursor to the last item of its fragment (a MoveNext then fails).</summary>
+    internal static void MoveEnd<T>(ref this Cursor<T> cursor)
+    {
+        while (cursor.MoveNext())
+        {
+        }
     }
 }

@@ -71,8 +71,8 @@ namespace Miberia.Snow.OraToSnow
         {
             return OraHierarchicalPseudocolumns.IsLevel(node.GetName(NameFormat.Identifiers))
                 && OraDecorations.IsLevelInsidePriorlessRowGenerator(node, ctx.ItemInstance)
-                ? RowGeneratorLevelPseudocolumnCommented
-                : BaseCommentOutUnsupportedReplacer;
+                ? HierarchicalRowGeneratorNotSupported
+                : NodeNotSupported;
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace Miberia.Snow.OraToSnow
         /// </summary>
         protected override string[] EwiArguments(SqlSingleNameExpr node, OraToSnowContext ctx)
         {
-            return IssueToApply(node, ctx) == RowGeneratorLevelPseudocolumnCommented
+            return IssueToApply(node, ctx) == HierarchicalRowGeneratorNotSupported
                 ? new[] { node.GetName(NameFormat.Identifiers) }
                 : new[] { node.GetName(NameFormat.Identifiers) + " " + HierarchicalPseudocolumn };
         }

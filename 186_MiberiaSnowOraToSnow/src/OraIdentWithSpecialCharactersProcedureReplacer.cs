@@ -40,7 +40,7 @@ namespace Miberia.Snow.OraToSnow
                 // the enclosing construct.
                 if (shouldAddEwi)
                 {
-                    EwiProcessor.AddEwiDecoration(ctx.Parent, ctx, IssueName.AnsiSpecialCharactersIdentifier, new string[] { node.Text });
+                    EwiProcessor.AddEwiDecoration(ctx.Parent, ctx, IssueName.AnsiSpecialCharactersIdentifier, args: new string[] { node.Text });
                 }
                 return true;
             }
@@ -53,7 +53,7 @@ namespace Miberia.Snow.OraToSnow
                 string nodeParentType = ctx.Parent.GetType().ToString();
                 var loc = LocationService.GetLocation(ctx.Parent, ctx);
                 var itemInstance = ctx.CurrentItem.SourceBuilder.Name;
-                EwiProcessor.AddEwiDecoration(ctx.Parent, ctx, IssueName.FailedTransformation, new string[] { nodeParentType, loc.Line.ToString(), itemInstance });
+                EwiProcessor.AddEwiDecoration(ctx.Parent, ctx, IssueName.FailedTransformation, args: new string[] { nodeParentType, loc.Line.ToString(), itemInstance });
                 return false;
             }
         }

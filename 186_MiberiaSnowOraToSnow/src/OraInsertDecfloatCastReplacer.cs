@@ -26,19 +26,20 @@ namespace Miberia.Snow.OraToSnow
 
         protected override bool IsApplicable(SqlLiteralExpr node, OraToSnowContext context)
         {
-            return IsNumericLiteral(node) && node.ShouldCastToDecfloat(context);
+            return IsNumericLiteral(node) && OraInsertValuesHelper.ShouldCastToDecfloat(node, context);
         }
 
         protected override SqlExpr NewNode(SqlLiteralExpr node, OraToSnowContext ctx)
         {
-            return node.CreateDecfloatCast();
+            return OraInsertValuesHelper.CreateDecfloatCast(node);
         }
 
         private static bool IsNumericLiteral(SqlLiteralExpr literal)
         {
-            // String and bind variable literal kinds are also accepted here; ShouldCastToDecfloat
-            // decides the rest.
-            return literal.Literal.Kind is LiteralKind.NUMERIC_LITERAL or LiteralKind.UNICODE_STRING_LITERAL or LiteralKind.DOUBLE_QUOTED_STRING_LITERAL or LiteralKind.BindVariable;
+            // String literal kinds (national, and the Oracle quoted string NlString) are also
+            // accepted here; ShouldCastToDecfloat decides the rest. A bind variable is a host
+            // parameter, not a literal, in this parser.
+            return literal.Literal.Kind is LiteralKind.NUMERIC_LITERAL or LiteralKind.UNICODE_STRING or LiteralKind.NlString;
         }
     }
 }

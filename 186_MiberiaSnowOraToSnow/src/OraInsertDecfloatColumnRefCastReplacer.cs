@@ -28,12 +28,12 @@ namespace Miberia.Snow.OraToSnow
         {
             // The decision for each name rests entirely on ShouldCastToDecfloat in the insert
             // context.
-            return node.ShouldCastToDecfloat(context);
+            return OraInsertValuesHelper.ShouldCastToDecfloat(node, context);
         }
 
         protected override SqlExpr NewNode(SqlExprName node, OraToSnowContext ctx)
         {
-            return node.CreateDecfloatCast();
+            return OraInsertValuesHelper.CreateDecfloatCast(node);
         }
     }
 }

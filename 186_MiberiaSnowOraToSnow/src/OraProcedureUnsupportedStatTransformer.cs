@@ -51,7 +51,7 @@ namespace Miberia.Snow.OraToSnow
             var nodeComments = CommentUtils.CopyNodeComments(node, EmbeddedCommentsBehavior.BlockCommentStyle);
             // The pretty-printed source goes into a block comment above the empty statement, so
             // the untranslated code stays readable in the output.
-            var jsEmptyStat = CommonUtils.PrettyPrint(node, context.CurrentFileLocator).ApplyBlockCommentToNodeAbove(Js.EmptyStat());
+            var jsEmptyStat = NodeCommentsUtils.ApplyBlockCommentToNodeAbove(CommonUtils.PrettyPrint(node, context.CurrentFileLocator), Js.EmptyStat());
             result = jsEmptyStat.AddOriginalComments(nodeComments);
 
             // The issue is added only when an issue processor is present; the transform still
@@ -104,7 +104,7 @@ namespace Miberia.Snow.OraToSnow
                 SqlDeleteStatement or
                 SqlExecute or
                 SqlFetchStatement or
-                SqlFlowInterruptionStatement { Action.Kind: SqlToken.KindEnum.BREAK } or
+                SqlFlowInterruptionStatement { Action.Kind: Miberia.AnsiSql.AST.Keyword.Break } or
                 SqlIfStatement or
                 SqlInsertStatement or
                 SqlLoop or

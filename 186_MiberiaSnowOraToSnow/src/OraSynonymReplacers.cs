@@ -50,7 +50,7 @@ public class OraSynonymNamesReplacer :
         // Only cross-schema fallbacks are decorated.
         if (result.IsCrossSchemaFallback && emitted is not null)
         {
-            EwiProcessor.AddEwiDecoration(emitted, ctx, IssueCodes.SynonymLeftUnresolved, 0, fullName, result.ReferencedObject);
+            EwiProcessor.AddEwiDecoration(emitted, ctx, IssueName.SynonymLeftUnresolved, 0, fullName, result.ReferencedObject);
         }
 
         return emitted;
@@ -79,7 +79,7 @@ public class OraSynonymQualifiedNameExprReplacer :
     /// </summary>
     protected override void BeforeChildren(SqlMemberAccessExpr node, OraToSnowContext ctx)
     {
-        if (SynonymTransformer.IsApplicable(node.GetName(), ctx))
+        if (SynonymTransformer.IsApplicable(node.GetName(NameFormat.FirstNamePartAsIdentifierWithoutBrakets), ctx))
         {
             ctx.Visitor.SkipChildren();
         }
@@ -131,7 +131,7 @@ public class OraSynonymSingleNameExprReplacer :
         // Names that are part of a member access are not decorated here.
         if (result.IsCrossSchemaFallback && emitted is not null && ctx.Parent is not SqlMemberAccessExpr)
         {
-            EwiProcessor.AddEwiDecoration(emitted, ctx, IssueCodes.SynonymLeftUnresolved, 0, fullName, result.ReferencedObject);
+            EwiProcessor.AddEwiDecoration(emitted, ctx, IssueName.SynonymLeftUnresolved, 0, fullName, result.ReferencedObject);
         }
 
         return emitted;

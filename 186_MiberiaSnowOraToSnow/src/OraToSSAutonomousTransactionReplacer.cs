@@ -25,16 +25,16 @@ namespace Miberia.Snow.OraToSnow
         {
             if (OraAutonomousScopedTransactionHelper.IsPairableAutonomousRoutine(ctx))
             {
-                return AutonomousScopedTransactionProcessed;
+                return PragmaAutonomousTransactionCommentedOut;
             }
 
-            return AutonomousScopedTransactionNotProcessed;
+            return PragmaAutonomousTransactionCommentedOutUnpaired;
         }
 
         protected override string[] EwiArguments(SqlDeclarationItemWithSemiColon node, OraToSnowContext ctx)
         {
-            // Both issues take no arguments.
-            return [];
+            // Both issues name the package and the subprogram (<%package%>.<%subprogram%>).
+            return [ctx.CurrentPackageName, ctx.ProcedureOrFunctionName];
         }
     }
 }

@@ -8,7 +8,7 @@ using Miberia.Snow.Common;
 
 namespace Miberia.Snow.OraToSnow;
 
-[Export(TargetLanguages.OraToSFCode, typeof(IExtensibleAstDelegate))]
+[Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
 public class OraToSSForAllCollectionAccessReplacer : OraToSSSingleReplaceAstDelegate<SqlFunctionExpr, SqlExpr, OraForAllToSnowContext>
 {
     public override PriorityLevel SCPriority => PriorityLevel.High;

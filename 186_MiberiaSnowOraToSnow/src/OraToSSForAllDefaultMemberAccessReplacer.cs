@@ -9,7 +9,7 @@ using Miberia.Snow.OraToSnow.Utilities;
 
 namespace Miberia.Snow.OraToSnow
 {
-    [Export(TargetLanguages.OraToSFCode, typeof(IExtensibleAstDelegate))]
+    [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
     public class OraToSSForAllDefaultMemberAccessReplacer : OraToSSSingleReplaceAstDelegate<SqlMemberAccessExpr, SqlExpr, OraToSnowContext>
     {
         public override PriorityLevel SCPriority => PriorityLevel.High;

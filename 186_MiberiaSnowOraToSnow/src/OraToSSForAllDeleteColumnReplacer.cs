@@ -7,7 +7,7 @@ using Miberia.Snow.Issues;
 
 namespace Miberia.Snow.OraToSnow
 {
-    [Export(TargetLanguages.OraToSFCode, typeof(IExtensibleAstDelegate))]
+    [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
     public class OraToSSForAllDeleteColumnReplacer : OraToSSSingleReplaceAstDelegate<SqlSingleNameExpr, SqlExpr, OraForAllToSnowContext>
     {
         public override PriorityLevel SCPriority => PriorityLevel.High;

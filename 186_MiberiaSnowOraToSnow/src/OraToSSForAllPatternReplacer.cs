@@ -227,10 +227,10 @@ public class OraToSSForAllPatternReplacer : OraToSSProcedureBodyReplacer<OraPlPr
     private readonly IForAllErrorLoggingBuilder ErrorLoggingBuilder;
 
     /// <summary>
-    /// Ten times the standard priority, so this replacer is ordered apart from standard-priority
-    /// delegates that also match procedure bodies.
+    /// Above the procedure body replacer (High), which also matches procedure bodies, so a body with
+    /// identified FORALL patterns comes here first.
     /// </summary>
-    public override PriorityLevel SCPriority => PriorityLevel.Medium * 10;
+    public override PriorityLevel SCPriority => PriorityLevel.VeryHigh;
 
     [ImportingConstructor]
     public OraToSSForAllPatternReplacer(
@@ -275,7 +275,7 @@ public class OraToSSForAllPatternReplacer : OraToSSProcedureBodyReplacer<OraPlPr
         // The DECLARE keyword is emitted only when the summary holds declaration items, so an
         // empty list gives a bare declaration section.
         var newDeclareBlock = Sql.DeclareStatement(
-            includeDeclareKeyword: forAllPatternSummary.DeclarationItems.Any(),
+            declare: forAllPatternSummary.DeclarationItems.Any(),
             Sql.DeclarationItemList(Sequence.Create(forAllPatternSummary.DeclarationItems.ToList())));
 
         // Null when no handler mentions bulk exceptions; the overlay builder then gets null and
@@ -355,15 +355,15 @@ public class OraToSSForAllPatternReplacer : OraToSSProcedureBodyReplacer<OraPlPr
             // replaced.
             return sfCompound.Copy(
                 statements: expandedStatements,
-                copy: ctx);
+                trackerTokenSource: ctx);
         }
 
         // Fallback rebuild with no declare block; a declaration on a compound that is not an
         // SfCompoundStat does not carry over.
         return Sf.CompoundStat(
-            declareStatement: null!,
-            statements: expandedStatements,
-            exceptionHandlerSection: compound.Exception.HasValue ? compound.Exception!.Value : null!);
+            null!,
+            expandedStatements,
+            compound.Exception.HasValue ? compound.Exception!.Value : null!);
     }
 
     /// <summary>
@@ -418,7 +418,7 @@ public class OraToSSForAllPatternReplacer : OraToSSProcedureBodyReplacer<OraPlPr
         {
             bodyNl.AddRange(pattern.StatementsAbove);
 
-            var resultStatement = Ora.Stat(pattern.Dml);
+            var resultStatement = Ora.Stat(pattern.Dml, semicolon: true);
             // The pattern is attached to the statement so the later ForAll transform can rebuild
             // the set-based form from it.
             OraDecorations.SetForAllPattern(resultStatement, ctx.ItemInstance, pattern);
@@ -427,7 +427,7 @@ public class OraToSSForAllPatternReplacer : OraToSSProcedureBodyReplacer<OraPlPr
 
             // Add the EWI directly when we know the Core AST will output RETURNING before sf_for
             if (pattern.Dml.HasReturningClause())
-                EwiProcessor.AddEwiDecoration(resultStatement, ctx, IssueName.ReturningClauseInForall, "RETURNING CLAUSE IN FORALL");
+                EwiProcessor.AddEwiDecoration(resultStatement, ctx, IssueName.ReturningClauseInForall, args: "RETURNING CLAUSE IN FORALL");
 
             // INSERT ... LOG ERRORS inside FORALL (ORA-24381 detection + per-row error table).
             // Non-fatal: unsupported targets skip overlay emission and keep the original pattern replacement path.
@@ -437,7 +437,7 @@ public class OraToSSForAllPatternReplacer : OraToSSProcedureBodyReplacer<OraPlPr
             {
                 // The EWI carries the resolved error table name, which is never empty at this
                 // point.
-                EwiProcessor.AddEwiDecoration(resultStatement, ctx, IssueName.ForAllErrorLoggingDetected, errorTableName);
+                EwiProcessor.AddEwiDecoration(resultStatement, ctx, IssueName.ForAllErrorLoggingDetected, args: errorTableName);
 
                 // Handler rows are transformed with Oracle semantics; only the guard and loop shape come from IBE.
                 var handlerStatements = ErrorLoggingBuilder
@@ -450,7 +450,7 @@ public class OraToSSForAllPatternReplacer : OraToSSProcedureBodyReplacer<OraPlPr
                         ctx.ItemInstance,
                         transformHandlerStatement: statement => TransformErrorLoggingHandlerStatement(
                             statement, ctx, pattern),
-                        onNestedCursorForLoop: loop => EwiProcessor.AddEwiDecoration(loop!, ctx, IssueName.OracleForLoopConversion))
+                        decorateRejectLoop: loop => EwiProcessor.AddEwiDecoration(loop!, ctx, IssueName.OracleForLoopConversion))
                     .ToList();
 
                 // Add the overlay before the placeholder: its index is the list count after the

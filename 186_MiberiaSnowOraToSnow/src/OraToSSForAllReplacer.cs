@@ -22,7 +22,7 @@ using static Miberia.Snow.Common.BaseReplaceAstDelegate<
 	Miberia.Ora.Sql.Ast.OraStat,
 	Miberia.Snow.OraToSnow.OraToSnowContext>;
 using static Miberia.Snow.Common.Decorations;
-using ScaiState = Zenletia.Common.Tools.ReplaceState<Miberia.Ora.Sql.Ast.OraStat, Miberia.Ora.Sql.Ast.OraStat, Miberia.Snow.OraToSnow.OraToSnowContext>;
+using ScaiState = Zenletia.Common.Tools.ReplaceState;
 
 namespace Miberia.Snow.OraToSnow;
 
@@ -135,7 +135,7 @@ public class OraToSSForAllReplacer(
 					args: "FORALL BOUNDS OTHER THAN 1 .. COLLECTION.COUNT");
 
 				CommentOut(ctx.ItemInstance, node);
-				SetHasCommentOutMarker(node, ctx.ItemInstance);
+				node.SetHasCommentOutMarker(ctx.ItemInstance);
 
 				return [node];
 			}
@@ -192,8 +192,8 @@ public class OraToSSForAllReplacer(
 
 		var finalTransformationNodes = new List<OraStat>()
 		{
-			Ora.Stat(controlLoopSet, withSemi: true),
-			Ora.Stat((SqlStat)insert, withSemi: true),
+			Ora.Stat(controlLoopSet, semicolon: true),
+			Ora.Stat((SqlStat)insert, semicolon: true),
 		};
 		#endregion
 
@@ -235,15 +235,15 @@ public class OraToSSForAllReplacer(
 				finalTransformationNodes.Add(statement switch
 				{
 					OraStat oraStat => oraStat,
-					SfStat sfStat => Ora.Stat(sfStat.Stat, withSemi: true),
-					_ => Ora.Stat(statement, withSemi: true)
+					SfStat sfStat => Ora.Stat(sfStat.Stat, semicolon: true),
+					_ => Ora.Stat(statement, semicolon: true)
 				});
 			}
 		}
 		
 		var result = finalTransformationNodes.ToArray();
 
-		ctx.OriginalNode.MarkTransformation(ctx, AssessmentStatus.Transformed, false, true, null);
+		ctx.OriginalNode.MarkTransformation(ctx, AssessmentStatus.Migrated, false, true, null);
 
 		return result;
 	}
@@ -309,16 +309,16 @@ public class OraToSSForAllReplacer(
 
 		// The index generator is wrapped without parentheses because it already forms the derived
 		// table's own query text.
-		var tableIndexSource = Sql.DerivedTableFactor(Sql.SubQuery(queryIndexGenerator, skipOpenParen: true, skipClosedParen: true));
-		var fromClause = Sql.FromClause(skipWord: true, Sequence.Create<SqlFromElement, SqlComma>(tableIndexSource));
+		var tableIndexSource = Sql.DerivedTableFactor(Sql.SubQuery(queryIndexGenerator, lpar: false, rpar: false));
+		var fromClause = Sql.FromClause(from: false, Sequence.Create<SqlFromElement, SqlComma>(tableIndexSource));
 		// Only the select list of the source query is kept; its FROM is replaced by the index
 		// table, so rows come from the index source rather than the original tables.
 		var selectQuery = Sql.Select(Sql.SelectBody(columns: selectExpression.SelectBody.Columns, selectBodyClauses: Sequence.Create<SqlSelectBodyClause>(fromClause)));
 
-		var newInsertValuesSubQuery = Sql.InsertValuesSubQuery(Sql.NestedQuery(selectQuery), columns: (SqlInsertColumnList)insertValuesSubQuery.ColumnList);
+		var newInsertValuesSubQuery = Sql.InsertValuesSubQuery(Sql.NestedQuery(selectQuery), columnList: (SqlInsertColumnList)insertValuesSubQuery.ColumnList);
 		var newInsertIntoBody = Sql.InsertIntoBody(insertIntoBody.InsertionTarget, insertIntoBody.Into.HasValue, newInsertValuesSubQuery);
 
-		insert = insertStatement.Copy(body: newInsertIntoBody, tracker: context);
+		insert = insertStatement.Copy(body: newInsertIntoBody, trackerTokenSource: context);
 
 		return true;
 	}

@@ -164,8 +164,8 @@ public partial class OraToSSSelectBulkCollectReplacer(
         var result = Sql.Select(
             body,
             null,
-            ((SqlSetQuery)node).ResultOffset,
-            ((SqlSetQuery)node).FetchFirstClause);
+            ((SqlSetQuery)node).ResultOffset.HasValue ? ((SqlSetQuery)node).ResultOffset.Value : null,
+            ((SqlSetQuery)node).FetchFirstClause.HasValue ? ((SqlSetQuery)node).FetchFirstClause.Value : null);
         ctx.CurrentItem.SourceBuilder.CopyDecorations(result, node);
         // A scalar ARRAY_AGG may coerce values as it aggregates them, so it is always flagged. The
         // record object path takes this flag only when the next check fails.
@@ -1007,6 +1007,40 @@ public partial class OraToSSSelectBulkCollectReplacer(
             projectedExpressionPosition++;
         }
         return true;
+    }
+
+    /// <summary>
+    /// Two column names refer to the same column when their last parts match as Snowflake
+    /// identifiers and, where both are qualified, their qualifiers match as well.
+    /// </summary>
+    private static bool NamesReferToSameColumn(SqlExprName first, SqlExprName second)
+    {
+        var firstNames = first.Names.ToList();
+        var secondNames = second.Names.ToList();
+        if (firstNames.Count == 0 || secondNames.Count == 0)
+        {
+            return false;
+        }
+        var comparer = Miberia.Snow.Common.Utils.SnowflakeIdentifierComparer.Instance;
+        var qualifierCount = Math.Min(firstNames.Count, secondNames.Count) - 1;
+        for (var i = 0; i <= qualifierCount; i++)
+        {
+            if (!comparer.Equals(firstNames[firstNames.Count - 1 - i], secondNames[secondNames.Count - 1 - i]))
+            {
+                return false;
+            }
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// A call is the element type's constructor when its unqualified name is the element type's.
+    /// </summary>
+    private static bool IsElementTypeConstructor(string functionName, string elementTypeSimpleName, OraTypeEvolutionRegistry typeRegistry)
+    {
+        var functionSimpleName = CommonUtils.SplitQualifiedName(functionName).LastOrDefault() ?? string.Empty;
+        return !string.IsNullOrEmpty(functionSimpleName)
+            && Miberia.Snow.Common.Utils.SnowflakeIdentifierComparer.Instance.Equals(functionSimpleName, elementTypeSimpleName);
     }
 
     private static SqlExpr GetProjectionValue(SqlExpr projection)

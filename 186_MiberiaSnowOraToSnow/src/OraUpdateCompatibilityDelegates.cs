@@ -16,7 +16,7 @@ public class OraRowIdCursorLocatorUpdateReplacer : OraTopLevelQueryReplaceAstDel
 
     protected override bool IsApplicable(SqlUpdateStatement node, OraToSnowContext context)
     {
-        return OraRowIdCursorLocatorBind.ReadAlias(node, originalUpdate: null, context.ItemInstance) is not null;
+        return OraRowIdCursorLocatorBind.ReadAlias(node, originalNode: null, context.ItemInstance) is not null;
     }
 
     protected override bool ReplaceTopLevel(SqlUpdateStatement node, OraToSnowContext ctx, out SqlUpdateStatement result)
@@ -43,11 +43,8 @@ public class OraRowIdCursorLocatorUpdateReplacer : OraTopLevelQueryReplaceAstDel
             .ToList();
 
         result = node.Copy(
-            mVerb: null,
-            mTarget: null,
-            mSetClause: null,
-            mDetails: Sequence.Create(updateOptions),
-            ctx: ctx);
+            updateOptions: Sequence.Create(updateOptions),
+            trackerTokenSource: ctx);
 
         return true;
     }
@@ -106,11 +103,8 @@ public class OraRowIdToPrimaryKeyUpdateReplacer : OraTopLevelQueryReplaceAstDele
             .ToList();
 
         result = node.Copy(
-            mVerb: null,
-            mTarget: null,
-            mSetClause: null,
-            mDetails: Sequence.Create(updateOptions),
-            ctx: ctx);
+            updateOptions: Sequence.Create(updateOptions),
+            trackerTokenSource: ctx);
 
         return true;
     }

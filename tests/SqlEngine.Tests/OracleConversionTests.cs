@@ -9,7 +9,7 @@ namespace SqlEngine.Tests;
 
 /// <summary>
 /// An Oracle folder (tables, a view with NVL and DECODE, a package spec and body, a standalone procedure and function, a SELECT with ROWNUM and a MERGE,
-/// a trigger, a SQL*Plus script, a
+/// a trigger, a SQL*Plus script, a FORALL cursor loop, a
 /// syntax error) through
 /// controller, engine process, TaskManager and the Oracle converter (186), as DialectConversionTests does.
 /// </summary>
@@ -47,6 +47,8 @@ public sealed class OracleConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "f_double.sql"), "CREATE OR REPLACE FUNCTION f_double(p NUMBER) RETURN NUMBER IS\nBEGIN\n  RETURN p * 2;\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "f_log.sql"), "CREATE OR REPLACE FUNCTION f_log(p NUMBER) RETURN NUMBER IS\nBEGIN\n  INSERT INTO orders (id) VALUES (p);\n  RETURN p;\nEND;\n/\n" +
             "CREATE OR REPLACE PROCEDURE p_log(p IN NUMBER) IS\n  w NUMBER;\nBEGIN\n  w := f_log(p);\nEND;\n/\n");
+        File.WriteAllText(Path.Combine(input, "forall.sql"), "CREATE OR REPLACE PROCEDURE copy_orders IS\n  CURSOR c IS SELECT id, total FROM orders;\n  TYPE t_rows IS TABLE OF c%ROWTYPE;\n  t t_rows;\nBEGIN\n  OPEN c;\n  LOOP\n" +
+            "    FETCH c BULK COLLECT INTO t LIMIT 100;\n    FORALL i IN 1..t.COUNT INSERT INTO orders_copy VALUES t(i);\n    EXIT WHEN c%NOTFOUND;\n  END LOOP;\n  CLOSE c;\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "keep.sql"), "SELECT customer_id, MAX(total) KEEP (DENSE_RANK FIRST ORDER BY created DESC) AS last_total FROM orders GROUP BY customer_id;\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id NUMBER,, name VARCHAR2(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
@@ -95,6 +97,8 @@ public sealed class OracleConversionTests : IDisposable
         Assert.Contains("PROCEDURE f_log(p DECFLOAT) RETURNS DECFLOAT LANGUAGE SQL", Converted(output, "f_log.sql"));
         Assert.Contains("RETURN :p;", Converted(output, "f_log.sql"));
         Assert.Contains("w := (CALL f_log(:p));", Converted(output, "f_log.sql"));
+        // A cursor loop of FETCH ... BULK COLLECT and FORALL INSERT becomes one INSERT ... SELECT of the cursor's query (the FORALL pattern).
+        Assert.Contains("INSERT INTO orders_copy(SELECT id, total FROM orders);", Converted(output, "forall.sql"));
         // NVL and TO_CHAR stay, ROWNUM becomes a row number; the MERGE keeps its form.
         Assert.Contains("SELECT id, NVL(total, 0) AS t, TO_CHAR(created, 'YYYY-MM-DD') AS d FROM orders WHERE seq8() + 1 <= 10;", Converted(output, "report.sql"));
         Assert.Contains("MERGE INTO orders t USING(SELECT 1 id, 5 customer_id FROM dual) s ON(t.id = s.id) WHEN MATCHED THEN UPDATE SET t.customer_id = s.customer_id WHEN NOT MATCHED THEN INSERT(id, customer_id) VALUES(s.id, s.customer_id);", Converted(output, "report.sql"));

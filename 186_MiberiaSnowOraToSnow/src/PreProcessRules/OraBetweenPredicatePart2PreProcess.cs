@@ -16,8 +16,8 @@ public class OraBetweenPredicatePart2PreProcess : Common.BaseSearchAstDelegate<S
     protected override void Visit(SqlBetweenPredicatePart2 node, OraPreprocessContext ctx)
     {
         // Either set may be null, so an empty set stands in before the union.
-        var parentTableHashSet = ctx.Parent.GetTableNamesUsed(ctx.ItemInstance);
-        var currentTableHashSet = node.GetTableNamesUsed(ctx.ItemInstance);
+        var parentTableHashSet = OraDecorations.GetTableNamesUsed(ctx.Parent, ctx.ItemInstance);
+        var currentTableHashSet = OraDecorations.GetTableNamesUsed(node, ctx.ItemInstance);
 
         parentTableHashSet = parentTableHashSet ?? new HashSet<string>();
         currentTableHashSet = currentTableHashSet ?? new HashSet<string>();
@@ -25,17 +25,17 @@ public class OraBetweenPredicatePart2PreProcess : Common.BaseSearchAstDelegate<S
 
         // The merged set replaces the parent's, so the parent sees the tables from both bounds of
         // the BETWEEN.
-        ctx.Parent.SetTableNamesUsed(ctx.ItemInstance, parentTableHashSet);
+        OraDecorations.SetTableNamesUsed(ctx.Parent, ctx.ItemInstance, parentTableHashSet);
 
         // Outer-join and unknown-column flags are only ever raised on the parent, never cleared.
-        if (node.GetIsOuterJoin(ctx.ItemInstance))
+        if (OraDecorations.GetIsOuterJoin(node, ctx.ItemInstance))
         {
-            ctx.Parent.SetIsOuterJoin(ctx.ItemInstance);
+            OraDecorations.SetIsOuterJoin(ctx.Parent, ctx.ItemInstance);
         }
 
-        if (node.GetHasColumnUnknownExpressionColumn(ctx.ItemInstance))
+        if (OraDecorations.GetHasColumnUnknownExpressionColumn(node, ctx.ItemInstance))
         {
-            ctx.Parent.SetHasColumnUnknownExpressionColumn(ctx.ItemInstance);
+            OraDecorations.SetHasColumnUnknownExpressionColumn(ctx.Parent, ctx.ItemInstance);
         }
 
         base.Visit(node, ctx);

@@ -24,12 +24,12 @@ namespace Miberia.Snow.OraToSnow.Tables
         /// </summary>
         private static readonly (string Column, OraTypeAlias Alias, int Size, bool ParenthesizeName)[] Attributes =
         {
-            ("SIGNATURE", RAW, 2000, true),
-            ("CANALGO", VARCHAR2, 2000, false),
-            ("DIGALGO", VARCHAR2, 2000, false),
-            ("SIGALGO", VARCHAR2, 2000, false),
-            ("CERTIFICATE", VARCHAR2, 2000, false),
-            ("DIGVAL", RAW, 2000, true)
+            ("SIGNATURE", Raw, 2000, true),
+            ("CANALGO", Varchar2, 2000, false),
+            ("DIGALGO", Varchar2, 2000, false),
+            ("SIGALGO", Varchar2, 2000, false),
+            ("CERTIFICATE", Varchar2, 2000, false),
+            ("DIGVAL", Raw, 2000, true)
         };
 
         private readonly ISqlDataTypeMapper dataTypeMapper;
@@ -41,8 +41,8 @@ namespace Miberia.Snow.OraToSnow.Tables
         }
 
         /// <summary>
-        /// Applies to any column whose user-defined type is decorated as an object type, whatever
-        /// the type's name.
+        /// Applies to a column whose user-defined type is decorated as the AQ signature-property
+        /// type (SYS.AQ$_SIG_PROP), the kind the built-in custom-type column replacer leaves to it.
         /// </summary>
         protected override bool IsApplicable(SqlColumnDefinition node, OraToSnowContext context)
         {
@@ -53,7 +53,7 @@ namespace Miberia.Snow.OraToSnow.Tables
 
             // The decoration is read for the current item instance, so the same type node can
             // classify differently per item.
-            return udt.GetDecorationCustomTypeKind(context.ItemInstance) == CustomTypeKind.ObjectType;
+            return udt.GetDecorationCustomTypeKind(context.ItemInstance) == (int)Utilities.OraCustomTypeUsageTransformationUtils.CustomTypeKind.AQ_SIG_PROP_TYPE;
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace Miberia.Snow.OraToSnow.Tables
             return node.Copy(
                 null,
                 OraObjectTypeBuilder.Build(objColAttrs),
-                copyTrackerTokenSource: ctx);
+                trackerTokenSource: ctx);
         }
     }
 }
