@@ -35,7 +35,7 @@ public class TdAlterTableRenameColumnReplacer : TdSingleReplaceAstDelegate
         ref AlterTableRenameColumnContext localCtx) {
         // The rename target is wrapped in a one-item list because AlterRename takes a list of new
         // names.
-        var alter = Sql.AlterRename(AlterRenameElement.ColumnKeyword, localCtx.Rename.OldName,
+        var alter = Sql.AlterRename(AlterRenameElement.Column, localCtx.Rename.OldName,
             new System.Collections.Generic.List<SqlName> { localCtx.Rename.NewName });
         
         return Sql.AlterTableRename(alter);

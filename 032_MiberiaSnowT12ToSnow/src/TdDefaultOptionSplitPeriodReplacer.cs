@@ -29,9 +29,9 @@ public class TdDefaultOptionSplitPeriodReplacer : TdSingleReplaceAstDelegate<TdD
         // shape is returned unchanged but still marked as transformed.
         if (node.PeriodExpr is SqlFunctionExpr functionExpr && functionExpr.ArgumentList.Arguments.Count == 2)
         {
-            if (functionExpr.ArgumentList.Arguments.Last.Value.Expr is SqlSingleNameExpr periodEndArg)
+            if (functionExpr.ArgumentList.Arguments.Last is SqlArgument { Expr: SqlSingleNameExpr periodEndArg })
             {
-                var periodStartArg = functionExpr.ArgumentList.Arguments.First.Value;
+                var periodStartArg = (SqlArgument)functionExpr.ArgumentList.Arguments.First;
                 // The end name is replaced by a date literal holding the maximum bound derived
                 // from the start argument and that name.
                 var argumentList = Sql.ArgumentList(

@@ -27,7 +27,7 @@ public class TdDeleteReplacer : TdBaseTopLevelQueryAstDelegate<TdDelete, ISqlSta
         {
             var tableNames = new List<SqlName>();
             tableNames.Add((SqlName)node.TableName);
-            result = Sql.TruncateTableStatement(true, tableNames.ToSeq());
+            result = Sql.TruncateTableStatement(true, Sequence.Create<SqlName, SqlComma>(tableNames));
             // Both paths report any dropped modifier, so the warning does not depend on the output
             // form chosen.
             TdIsolatedLoadingDiagnostics.ReportDroppedModifier(EwiProcessor, node, result, ctx);
@@ -38,10 +38,10 @@ public class TdDeleteReplacer : TdBaseTopLevelQueryAstDelegate<TdDelete, ISqlSta
             var args = new ArrayList<SqlFromElement>();
             if (node.TableName.HasValue)
             {
-                args.Add(Sql.TableOrQueryFactor(node.TableName));
+                args.Add(Sql.TableOrQueryFactor(node.TableName.Value));
             }
 
-            result = TdEmit.Instance.Delete(null, from: Sql.FromClause(true, args.ToSeq()));
+            result = TdEmit.Instance.Delete(null, from: Sql.FromClause(true, Sequence.Create<SqlFromElement, SqlComma>(args)));
 
             TdIsolatedLoadingDiagnostics.ReportDroppedModifier(EwiProcessor, node, result, ctx);
             return true;

@@ -53,8 +53,8 @@ namespace Miberia.Snow.T12ToSnow
             return operand switch
             {
                 SqlTimestampLiteral timestamp => TimestampLiteral.IsMatch(
-                    timestamp.GetLiteral(LiteralFormat.Original)),
-                SqlTimeLiteral time => TimeLiteral.IsMatch(time.GetLiteral(LiteralFormat.Original)),
+                    timestamp.GetLiteral(LiteralFormat.Unquoted)),
+                SqlTimeLiteral time => TimeLiteral.IsMatch(time.GetLiteral(LiteralFormat.Unquoted)),
                 SqlCastSpecification
                 {
                     // A cast to TIMESTAMP qualifies only with no time zone clause, no data
@@ -73,7 +73,7 @@ namespace Miberia.Snow.T12ToSnow
                 {
                     // A cast to TIME is accepted only when the operand is itself a timestamp
                     // literal.
-                    CastOperand.Operand: { HasValue1: true, Value1: SqlLiteralExpr { Literal.Kind: LiteralKind.Timestamp } },
+                    CastOperand.Operand: { HasValue1: true, Value1: SqlLiteralExpr { Literal.Kind: Miberia.AnsiSql.AST.LiteralKind.Timestamp } },
                     Target: TdDateCastTarget
                     {
                         Timezone.HasValue: false,
@@ -99,7 +99,7 @@ namespace Miberia.Snow.T12ToSnow
                 SqlSingleNameExpr => TdDecorations.IsVerifiedHourTextCall(call, context.ItemInstance),
                 SqlLiteralExpr
                 {
-                    Literal.Kind: LiteralKind.Timestamp
+                    Literal.Kind: Miberia.AnsiSql.AST.LiteralKind.Timestamp
                 } => true,
                 SqlLiteralExpr { Literal: SqlNlString literal } =>
                     TdHourTextSourceProof.IsCanonicalTimestampText(

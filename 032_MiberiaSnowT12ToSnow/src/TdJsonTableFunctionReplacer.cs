@@ -72,10 +72,10 @@ namespace Miberia.Snow.T12ToSnow
             // is returned unchanged with only its annotations.
             if (!CreateSelectStatement(node, result, ref correlateNameList, ctx, out SqlSelect selectStatement, ref localCtx))
             {
-                var subQuerySfSelectJsonTable = Sql.SubQuery(selectStatement);
+                var subQuerySfSelectJsonTable = Sql.SubQuery(selectStatement, true, true);
                 var alias = new List<ISqlTableFactorOption>()
                 {
-                    Sql.AsCorrelationName(asClause.Name)
+                    Sql.AsCorrelationName(null, asClause.Name)
                 };
                 if (correlateNameList.Count > 0)
                 {
@@ -135,7 +135,7 @@ namespace Miberia.Snow.T12ToSnow
                 selectClause.Insert(selectIndexPosition, fromClause);
             }
 
-            var selectBody = inputSelectBody.Copy(selectColumns: convertedSelectColumnSecuence, selectBodyClauses: selectClause.Build());
+            var selectBody = inputSelectBody.Copy(columns: convertedSelectColumnSecuence, selectBodyClauses: selectClause.Build());
             return inputSelect.Copy(selectBody: selectBody);
         }
 
@@ -145,14 +145,14 @@ namespace Miberia.Snow.T12ToSnow
 
             if (!JsonTableFunctionUtils.ValidateJsonPath(jsonPath, true))
             {
-                this.EwiProcessor.AddEwiDecoration(result, ctx, NewIssuesToSnow.AstGeneralMessage125, jsonPath);
+                this.EwiProcessor.AddEwiDecoration(result, ctx, IssueName.UnrecognizedJsonPath, default, jsonPath);
                 hasIssues = true;
             }
 
             // Both the path and column checks run, so one node can carry both warnings.
             if (jsonColumn == null || !localCtx.IsValidSecondColumn || localCtx.MissingSemanticInformation)
             {
-                this.EwiProcessor.AddEwiDecoration(result, ctx, NewIssuesToSnow.AstSqlName162);
+                this.EwiProcessor.AddEwiDecoration(result, ctx, IssueName.JsonTableMissingSemanticInformation);
                 hasIssues = true;
             }
 
@@ -187,7 +187,7 @@ namespace Miberia.Snow.T12ToSnow
 
         private SqlFromElement CreateTableFunction(string jsonRoot, SqlExpr jsonColumn, string asName)
         {
-            var asCorrelationExpr = Sql.AsCorrelationName(Sql.SimpleName(Sql.Ident(asName)));
+            var asCorrelationExpr = Sql.AsCorrelationName(null, Sql.SimpleName(Sql.Ident(asName)));
             var input = jsonColumn;
             if (!string.IsNullOrEmpty(jsonRoot))
             {
@@ -200,7 +200,7 @@ namespace Miberia.Snow.T12ToSnow
             {
                 Sql.FunctionExpr(Sql.SingleNameExpr(Sql.Ident(FLATTEN)), argumentList),
             };
-            SqlExpr flatenTable = Sql.ParenthesizedExpr(Sequence.Create<SqlExpr, SqlComma>(listExpre));
+            var flatenTable = Sql.ParenthesizedExpr(Sequence.Create<SqlExpr, SqlComma>(listExpre));
             return Sql.TableFunctionFactor(flatenTable, TableFactorOptionEmitter.CreateSequence(asCorrelationExpr));
         }
         
@@ -227,7 +227,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // Null entries stand for colexpr columns that could not be transformed. They are kept
             // until here so index-based aliasing stays aligned.
-            return Sequence.Create<SqlExpr, SqlComma>(mergedColumnsList.RemoveNullValues());
+            return Sequence.Create<SqlExpr, SqlComma>(TdToSnowTransformationUtilities.RemoveNullValues(mergedColumnsList));
         }
 
         private bool CheckIfColumnsListContainsAsteriskColumn(List<SqlExpr> selectColumnList)

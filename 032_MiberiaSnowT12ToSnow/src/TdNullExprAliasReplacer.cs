@@ -3,7 +3,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 using Sql = Miberia.AnsiSql.AST.SqlEmit;
-using SqlConstants = Miberia.Snow.Constants.SqlConstants;
 
 namespace Miberia.Snow.T12ToSnow;
 
@@ -28,6 +27,6 @@ public class TdNullExprAliasReplacer : TdSingleReplaceAstDelegate<SqlExprAlias, 
     protected override SqlExprAlias NewNode(SqlExprAlias node, T12ToSnowReplacerContext ctx)
     {
         var exprAlias = node;
-        return Sql.ExprAlias(Sql.CastSpecification(Sql.CastOperand(exprAlias.Expr), Sql.CastTargetType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlConstants.VarcharKeyword), Sql.DataTypeSize(Sql.LiteralPrecision(1))))), exprAlias.Alias);
+        return Sql.ExprAlias(Sql.CastSpecification(Sql.CastOperand(exprAlias.Expr), Sql.CastTargetType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar), Sql.DataTypeSize(Sql.LiteralPrecision(1))))), exprAlias.Alias.Value);
     }
 }

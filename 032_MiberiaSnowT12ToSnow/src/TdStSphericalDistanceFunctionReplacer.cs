@@ -111,10 +111,10 @@ namespace Miberia.Snow.T12ToSnow
             // The target type is read before the null checks below, so GetTargetDataType receives
             // the cast even when it is null.
             var isLeftSetToStGeometryType = CastSpecificationUtils.GetTargetDataType(leftArgCast)
-                .GetName().Equals(StGeometry, StringComparison.OrdinalIgnoreCase);
+                .GetName(NameFormat.UpperCase | NameFormat.BracketsIfNeed).Equals(StGeometry, StringComparison.OrdinalIgnoreCase);
             
             var isRightSetToStGeometryType = CastSpecificationUtils.GetTargetDataType(rightArgCast)
-                .GetName().Equals(StGeometry, StringComparison.OrdinalIgnoreCase);
+                .GetName(NameFormat.UpperCase | NameFormat.BracketsIfNeed).Equals(StGeometry, StringComparison.OrdinalIgnoreCase);
             
             SqlExpr haversineExpression = null;
             
@@ -176,8 +176,8 @@ namespace Miberia.Snow.T12ToSnow
         /// </summary>
         private SqlArgumentList TransformArguments(SqlCastSpecification leftCast, SqlCastSpecification rightCast)
         {
-            IAst leftPointExpression = leftCast.CastOperand.Operand.Value;
-            IAst rightPointExpression = rightCast.CastOperand.Operand.Value;
+            IAst leftPointExpression = leftCast.CastOperand.Operand.Value1;
+            IAst rightPointExpression = rightCast.CastOperand.Operand.Value1;
 
             List<IAst> firstPointTokens = ExtractPoints(leftPointExpression);
             List<IAst> secondPointTokens = ExtractPoints(rightPointExpression);

@@ -59,7 +59,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             if (TdUnicodeTransformationHelper.HasUnsupportedUnicode(newUnicodeStringLiteral.Literal.Text))
             {
-                this.EwiProcessor.AddEwiDecoration(newUnicodeStringLiteral, context, UnicodeCharacterStringLiteralIssueName.TdUnicodeNotConvertible);
+                this.EwiProcessor.AddEwiDecoration(newUnicodeStringLiteral, context, IssueName.UNICODE_UESCAPE_UNSUPPORTED_CHAR);
             }
         }
 

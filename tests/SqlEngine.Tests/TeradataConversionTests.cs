@@ -41,8 +41,9 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "order_years.sql"), "SELECT id, SUBSTR(CURRENT_DATE (FORMAT 'YYYYMMDD'), 1, 4) AS y FROM orders;\n");
         File.WriteAllText(Path.Combine(input, "name_list.sql"), "SELECT XMLAGG(TRIM(name) || ',') (VARCHAR(1000)) FROM customers;\n");
         File.WriteAllText(Path.Combine(input, "check_order.sql"), "REPLACE PROCEDURE check_order(IN p_id INTEGER)\nBEGIN\n  ABORT 'order missing' FROM orders WHERE orders.id = p_id;\nEND;\n");
-        File.WriteAllText(Path.Combine(input, "stays.sql"), "CREATE TABLE stays (id INTEGER, arrived DATE, dur PERIOD(DATE));\nSELECT BEGIN(dur), NEXT(arrived) FROM stays;\nSELECT CAST('2020-01-01' AS DATE) FROM stays;\n");
+        File.WriteAllText(Path.Combine(input, "stays.sql"), "CREATE TABLE stays (id INTEGER, arrived DATE, dur PERIOD(DATE));\nSELECT BEGIN(dur), NEXT(arrived) FROM stays;\nSELECT CAST('2020-01-01' AS DATE) FROM stays;\nSELECT EXTRACT(MONTH FROM DATE '2020-01-31' + 5) FROM stays;\n");
         File.WriteAllText(Path.Combine(input, "run_sql.sql"), "REPLACE PROCEDURE run_sql()\nBEGIN\n  DECLARE sql_text VARCHAR(200);\n  SET sql_text = 'SEL id FROM orders';\n  CALL DBC.SysExecSQL(sql_text);\nEND;\n");
+        File.WriteAllText(Path.Combine(input, "patterns.sql"), "SELECT REGEXP_SUBSTR(name, 'a+b', 1, 1, 'i') AS s, REGEXP_REPLACE(name, '\\d+', 'x') AS r FROM customers WHERE REGEXP_SIMILAR(name, 'A.*', 'c') = 1;\n");
         File.WriteAllText(Path.Combine(input, "load.bteq"), ".LOGON tdpid/user,pwd;\nSELECT name FROM customers;\n.IF ERRORCODE <> 0 THEN .GOTO FAILED;\n.QUIT 0;\n.LABEL FAILED\n.QUIT 8;\n.LOGOFF;\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id integer,, name varchar(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
@@ -91,7 +92,11 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("NULLIF(LISTAGG(TRIM(name), ','), '')", Converted(output, "name_list.sql"));
         Assert.Contains("SELECT PERIOD_BEGIN(dur), DATEADD(DAY, 1, arrived) FROM stays;", Converted(output, "stays.sql"));
         Assert.Contains("SELECT CAST('2020-01-01' AS DATE) FROM stays;", Converted(output, "stays.sql"));
+        // EXTRACT over date + integer days extracts from a DATEADD.
+        Assert.Contains("SELECT EXTRACT(MONTH FROM DATEADD(DAY, 5, DATE '2020-01-31')) FROM stays;", Converted(output, "stays.sql"));
         Assert.Contains("sql_text := 'SELECT id FROM orders';", Converted(output, "run_sql.sql"));
+        // REGEXP_SIMILAR becomes REGEXP_LIKE (its 0/1 result as a number); a pattern's backslash is doubled for Snowflake's string literal.
+        Assert.Contains("SELECT REGEXP_SUBSTR(name, 'a+b', 1, 1, 'i') AS s, REGEXP_REPLACE(name, '\\\\d+', 'x') AS r FROM customers WHERE TO_NUMBER(REGEXP_LIKE(name, 'A.*', 'c')) = 1;", Converted(output, "patterns.sql"));
         // The BTEQ script is taken as a script file (TeradataFileDefinition) and parsed into its dot commands.
         var elements = Report(output, "Elements.*.csv");
         Assert.Contains(elements, line => line.Contains("/load.bteq,BTEQ,LOGON,") && line.Contains(",BTEQ,1,"));

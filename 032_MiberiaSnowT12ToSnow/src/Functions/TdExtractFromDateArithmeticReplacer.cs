@@ -52,7 +52,7 @@ namespace Miberia.Snow.T12ToSnow.Functions
             {
                 // The resolved offset replaces the matched one before emitting, since the emitter
                 // reads OffsetExpr from the match.
-                localCtx.OffsetExpr = numericOffset;
+                localCtx = localCtx with { OffsetExpr = numericOffset };
                 return TdExtractFromDateArithmeticHelper.EmitDateAddExtract(node, localCtx, ctx);
             }
             return TdExtractFromDateArithmeticHelper.AddPendingReviewComment(node, ctx, EwiProcessor, localCtx.ExtractType);

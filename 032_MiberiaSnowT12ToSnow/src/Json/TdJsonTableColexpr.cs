@@ -46,7 +46,7 @@ internal class TdJsonTableColexpr
         if (deserializedColexpr == null)
         {
             colexprArgument = Regex.Replace(colexprArgument, @"\s+", " ");
-            ewisToApply.Add(new Tuple<IssueName, string>(SnowIssueCode.TABLE_COLEXPR_MISSING_NEEDED_OPTIONS, colexprArgument));
+            ewisToApply.Add(new Tuple<IssueName, string>(IssueName.JsonTableUnsupportedColumns_165, colexprArgument));
             return columnsExpressionList;
         }
 
@@ -90,7 +90,7 @@ internal class TdJsonTableColexpr
         }
         else
         {
-            ewis.Add(new Tuple<IssueName, string>(SnowIssueCode.TABLE_COLEXPR_MISSING_NEEDED_OPTIONS, TdToSnowTransformationUtilities.SerializeDictionary(columnExpression)));
+            ewis.Add(new Tuple<IssueName, string>(IssueName.JsonTableUnsupportedColumns_165, TdToSnowTransformationUtilities.SerializeDictionary(columnExpression)));
         }
 
         return snowNode;
@@ -114,7 +114,7 @@ internal class TdJsonTableColexpr
 
     private SqlExpr? CreateRowexprColumn(string jsonPath, SqlDataType columnType, SqlExpr nodePath)
     {
-        if(!JsonTableFunctionUtils.ValidateJsonPath(jsonPath))
+        if(!JsonTableFunctionUtils.ValidateJsonPath(jsonPath, false))
         {
             return null;
         }
@@ -140,7 +140,7 @@ internal class TdJsonTableColexpr
 
         var orderBy = Td.WindowOrderBy(new List<SqlOrderByValue> { Sql.OrderDirection(ordinalExpression, null!, null!) });
 
-        var windowSpecification = Sql.WindowSpecification(null!, Sql.WindowPartitionClause(partitionByExpressions: new List<SqlExpr> { ordinalExpression }), windowOrdering: orderBy);
+        var windowSpecification = Sql.WindowSpecification(null!, Sql.WindowPartitionClause(partitionReference: new Sequence<SqlExpr, SqlComma>(new List<SqlExpr> { ordinalExpression })), orderByClause: orderBy);
 
         SqlExpr windowFunction = Td.WindowUDF(functionExpr, Sql.WindowNameOrSpecification(windowSpecification));
 

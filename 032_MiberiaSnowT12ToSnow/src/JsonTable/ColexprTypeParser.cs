@@ -186,7 +186,7 @@ namespace Miberia.Snow.T12ToSnow.JsonTable
                     rs = CreateSimpleDataTypePrecision(precisionIntList, sqlEmit.TypeAliasKeyword(SqlTypeAlias.VARCHAR));
                     break;
                 case "BYTE":
-                    rs = CreateSimpleDataTypePrecision(precisionIntList, tdEmit.TypeAliasKeyword(TdTypeAlias.BYTE));
+                    rs = CreateSimpleDataTypePrecision(precisionIntList, tdEmit.TypeAliasKeyword(TdTypeAlias.Byte));
                     break;
                 case "VARBYTE":
                     rs = CreateVarByte(precisionIntList);
@@ -204,7 +204,7 @@ namespace Miberia.Snow.T12ToSnow.JsonTable
             switch (typeWithOutPrecision)
             {
                 case "BYTEINT":
-                    rs = CreateSimpleDataTypeNoPrecision(precisionIntList, sqlEmit.TypeAliasKeyword(SqlTypeAlias.BYTEINT));
+                    rs = CreateSimpleDataTypeNoPrecision(precisionIntList, sqlEmit.TypeAliasKeyword(SqlTypeAlias.Byteint));
                     break;
                 case "REAL":
                     rs = CreateSimpleDataTypeNoPrecision(precisionIntList, sqlEmit.TypeAliasKeyword(SqlTypeAlias.REAL));
@@ -213,7 +213,7 @@ namespace Miberia.Snow.T12ToSnow.JsonTable
                     rs = CreateSimpleDataTypeNoPrecision(precisionIntList, sqlEmit.TypeAliasKeyword(SqlTypeAlias.FLOAT));
                     break;
                 case "NUMBER":
-                    rs = CreateSimpleDataTypeNoPrecision(precisionIntList, tdEmit.TypeAliasKeyword(TdTypeAlias.NUMBERAlias));
+                    rs = CreateSimpleDataTypeNoPrecision(precisionIntList, tdEmit.TypeAliasKeyword(TdTypeAlias.Number));
                     break;
                 case "SMALLINT":
                     rs = CreateExactNumeric(precisionIntList, SqlTypeAlias.SMALLINT, 0);
@@ -276,31 +276,31 @@ namespace Miberia.Snow.T12ToSnow.JsonTable
             switch (typeWithOutPrecision)
             {
                 case "INTERVAL YEAR":
-                    rs = CreateInterval(precisionDigit, DatetimeKeyword.YEAR);
+                    rs = CreateInterval(precisionDigit, DatetimeKeyword.Year);
                     break;
                 case "INTERVAL MONTH":
-                    rs = CreateInterval(precisionDigit, DatetimeKeyword.MONTH);
+                    rs = CreateInterval(precisionDigit, DatetimeKeyword.Month);
                     break;
                 case "INTERVAL DAY":
-                    rs = CreateInterval(precisionDigit, DatetimeKeyword.DAY);
+                    rs = CreateInterval(precisionDigit, DatetimeKeyword.Day);
                     break;
                 case "INTERVAL HOUR":
-                    rs = CreateInterval(precisionDigit, DatetimeKeyword.HOUR);
+                    rs = CreateInterval(precisionDigit, DatetimeKeyword.Hour);
                     break;
                 case "INTERVAL MINUTE":
-                    rs = CreateInterval(precisionDigit, DatetimeKeyword.MINUTE);
+                    rs = CreateInterval(precisionDigit, DatetimeKeyword.Minute);
                     break;
                 case "INTERVAL YEAR TO MONTH":
-                    rs = CreateInterval(precisionDigit, DatetimeKeyword.YEAR, DatetimeKeyword.MONTH);
+                    rs = CreateInterval(precisionDigit, DatetimeKeyword.Year, DatetimeKeyword.Month);
                     break;
                 case "INTERVAL DAY TO HOUR":
-                    rs = CreateInterval(precisionDigit, DatetimeKeyword.DAY, DatetimeKeyword.HOUR);
+                    rs = CreateInterval(precisionDigit, DatetimeKeyword.Day, DatetimeKeyword.Hour);
                     break;
                 case "INTERVAL DAY TO MINUTE":
-                    rs = CreateInterval(precisionDigit, DatetimeKeyword.DAY, DatetimeKeyword.MINUTE);
+                    rs = CreateInterval(precisionDigit, DatetimeKeyword.Day, DatetimeKeyword.Minute);
                     break;
                 case "INTERVAL HOUR TO MINUTE":
-                    rs = CreateInterval(precisionDigit, DatetimeKeyword.HOUR, DatetimeKeyword.MINUTE);
+                    rs = CreateInterval(precisionDigit, DatetimeKeyword.Hour, DatetimeKeyword.Minute);
                     break;
                 default:
                     rs = null;
@@ -328,13 +328,13 @@ namespace Miberia.Snow.T12ToSnow.JsonTable
                     rs = CreateIntervalSecondDateField(precisionDigit,  fractionalPrecision);
                     break;
                 case "INTERVAL DAY TO SECOND":
-                    rs = CreateInterval(precisionDigit, DatetimeKeyword.DAY, DatetimeKeyword.SECOND);
+                    rs = CreateInterval(precisionDigit, DatetimeKeyword.Day, DatetimeKeyword.Second);
                     break;
                 case "INTERVAL HOUR TO SECOND":
-                    rs = CreateInterval(precisionDigit, DatetimeKeyword.HOUR, DatetimeKeyword.SECOND);
+                    rs = CreateInterval(precisionDigit, DatetimeKeyword.Hour, DatetimeKeyword.Second);
                     break;
                 case "INTERVAL MINUTE TO SECOND":
-                    rs = CreateInterval(precisionDigit, DatetimeKeyword.MINUTE, DatetimeKeyword.SECOND);
+                    rs = CreateInterval(precisionDigit, DatetimeKeyword.Minute, DatetimeKeyword.Second);
                     break;
                 default:
                     rs = null;
@@ -348,9 +348,9 @@ namespace Miberia.Snow.T12ToSnow.JsonTable
             // The leading precision attaches to the start field only; the end field is always
             // emitted without size.
             var typeSize = precisionDigit == null ? null : sqlEmit.DataTypeSize(sqlEmit.LiteralPrecision(precisionDigit));
-            var endDateTimeField = endKeyword == null ? null : sqlEmit.SingleDateTimeField(sqlEmit.DateTimeKeyword(endKeyword.Value), dataTypeSize: null);
+            var endDateTimeField = endKeyword == null ? null : sqlEmit.SingleDateTimeField(sqlEmit.DateTimeKeyword(endKeyword.Value), intervalPrecision: null);
             var startDateTimeField = sqlEmit.SingleDateTimeField(sqlEmit.DateTimeKeyword(startKeyword), typeSize);
-            var intQualifier =  endDateTimeField != null ? sqlEmit.IntervalQualifier(startDateTimeField, hasTo:true, endDateTimeField):sqlEmit.IntervalQualifier(startDateTimeField);
+            var intQualifier =  endDateTimeField != null ? sqlEmit.IntervalQualifier(startDateTimeField, to: true, endDateTimeField):sqlEmit.IntervalQualifier(startDateTimeField);
             return sqlEmit.IntervalType(intQualifier);
         }
         private static SqlDataType CreateIntervalSecondDateField(SqlLiteral precisionDigit,SqlLiteral fractionalPrecision)
@@ -362,7 +362,7 @@ namespace Miberia.Snow.T12ToSnow.JsonTable
                 sqlEmit.DataTypeSize(sqlEmit.LiteralPrecision(precisionDigit),true, sqlEmit.LiteralPrecision(fractionalPrecision));
             // With no leading precision there is no SECOND field, so the qualifier is built from
             // null.
-            var startDateTimeField =precisionDigit==null?null: sqlEmit.SingleDateTimeField(sqlEmit.DateTimeKeyword(DatetimeKeyword.SECOND), typeSize);
+            var startDateTimeField =precisionDigit==null?null: sqlEmit.SingleDateTimeField(sqlEmit.DateTimeKeyword(DatetimeKeyword.Second), typeSize);
             var intQualifier = sqlEmit.IntervalQualifier(startDateTimeField);
             return sqlEmit.IntervalType(intQualifier);
         }
@@ -371,14 +371,14 @@ namespace Miberia.Snow.T12ToSnow.JsonTable
         {
             var typeSize = precisionDigit == null ? null : sqlEmit.DataTypeSize(sqlEmit.LiteralPrecision(precisionDigit));
             var timeZone = !hasTimeZone ? null : sqlEmit.WithWithoutTimeZone(
-                (SqlWithOrWithoutKeyword)WithOrWithout.WITH, sqlEmit.TimeZone());
+                (SqlWithOrWithoutKeyword)WithOrWithout.With, sqlEmit.TimeZone());
             return sqlEmit.DateTimeType(sqlEmit.Timestamp(typeSize, timeZone));
         }
         private static SqlDataType CreateTime(SqlLiteral precisionDigit, bool hasTimeZone)
         {
             var typeSize = precisionDigit == null ? null : sqlEmit.DataTypeSize(sqlEmit.LiteralPrecision(precisionDigit));
             var timeZone = !hasTimeZone ? null : sqlEmit.WithWithoutTimeZone(
-                (SqlWithOrWithoutKeyword)WithOrWithout.WITH, sqlEmit.TimeZone());
+                (SqlWithOrWithoutKeyword)WithOrWithout.With, sqlEmit.TimeZone());
             return sqlEmit.DateTimeType(sqlEmit.Time(typeSize, timeZone));
         }
 

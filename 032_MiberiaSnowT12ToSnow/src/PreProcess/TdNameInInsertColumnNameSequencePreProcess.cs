@@ -17,7 +17,7 @@ public class TdNameInInsertColumnNameSequencePreProcess : BaseSearchAstDelegate<
         // bound as expressions.
         if (parent is Miberia.T12Data.Sql.Ast.TdColumnNamesSequence)
         {
-            node.SetDecorationDontBind(ctx.ItemInstance);
+            Miberia.Snow.Common.Decorations.SetDecorationDontBind(node, ctx.ItemInstance);
         }
     }
 }

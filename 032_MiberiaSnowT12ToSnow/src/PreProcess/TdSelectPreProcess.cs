@@ -21,7 +21,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
         {
             if (patternCheck.ValidQuery(node, out var collector))
             {
-                node.SetTopPercentageDecoration(ctx.ItemInstance, collector);
+                Miberia.Snow.Common.Decorations.SetTopPercentageDecoration(node, ctx.ItemInstance, collector);
             }
         }
     }

@@ -1,11 +1,10 @@
 using System.ComponentModel.Composition;
-using AnsiSql = Miberia.AnsiSql.AST;
 
 namespace Miberia.Snow.T12ToSnow.PreProcess
 {
     [Export("PreProcessContract", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
     public class TdSetLocalVariablesBindingPreprocess
-        : Miberia.Snow.Common.BaseSearchAstDelegate<AnsiSql.SqlSingleNameExpr, T12PreProcessContext>
+        : Miberia.Snow.Common.BaseSearchAstDelegate<Miberia.AnsiSql.AST.SqlSingleNameExpr, T12PreProcessContext>
     {
         private readonly ITdsLocalVariableHelper LocalVariableHelper;
 
@@ -20,11 +19,11 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
             LocalVariableHelper = localVariableHelper;
         }
 
-        protected override void Visit(AnsiSql.SqlSingleNameExpr node, T12PreProcessContext ctx)
+        protected override void Visit(Miberia.AnsiSql.AST.SqlSingleNameExpr node, T12PreProcessContext ctx)
         {
             // Only names that are not concatenated are marked, and only while the context asks for
             // colon binding from either source.
-            if (LocalVariableHelper.IsNotConcatenated(node.GetName(AnsiSql.NameFormat.FullName)))
+            if (LocalVariableHelper.IsNotConcatenated(node.GetName(Miberia.AnsiSql.AST.NameFormat.FullName)))
             {
                 if (ctx.ExpressionRequiresColonBinding || ctx.ShouldBindLocalSetVariablesWithColon)
                 {

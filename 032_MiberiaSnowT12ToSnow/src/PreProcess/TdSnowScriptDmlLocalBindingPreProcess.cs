@@ -1,20 +1,19 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Zenletia.Common.AST;
-using AnsiSql = Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 
 namespace Miberia.Snow.T12ToSnow.PreProcess
 {
     [Export("PreProcessContract", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
     public class TdSnowScriptDmlLocalBindingPreProcess
-        : BaseSearchAstDelegate<AnsiSql.SqlCreateProcedure, T12PreProcessContext>
+        : BaseSearchAstDelegate<Miberia.AnsiSql.AST.SqlCreateProcedure, T12PreProcessContext>
     {
         /// <summary>
         /// Names are gathered across the whole procedure first, so a variable is found in DML even
         /// when it is declared in a nested block or after the DML.
         /// </summary>
-        protected override void BeforeChildren(AnsiSql.SqlCreateProcedure node, T12PreProcessContext ctx)
+        protected override void BeforeChildren(Miberia.AnsiSql.AST.SqlCreateProcedure node, T12PreProcessContext ctx)
         {
             // All three sets ignore case, and one set is shared by every scope, so equal names in
             // different blocks merge into one entry.
@@ -31,14 +30,14 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
             HashSet<string> parameterNames,
             HashSet<string> characterNames)
         {
-            if (node is AnsiSql.SqlLocalVariableDeclare declare)
+            if (node is Miberia.AnsiSql.AST.SqlLocalVariableDeclare declare)
             {
                 // A DECLARE with no data type adds its names as bindings but never as character
                 // names.
                 var isCharacter = declare.DataType.HasValue && IsCharacterType(declare.DataType.Value);
-                foreach (AnsiSql.SqlName name in declare.VariablesNames.Names)
+                foreach (Miberia.AnsiSql.AST.SqlName name in declare.VariablesNames.Names)
                 {
-                    var normalizedName = name.GetName(AnsiSql.NameFormat.FullName);
+                    var normalizedName = name.GetName(Miberia.AnsiSql.AST.NameFormat.FullName);
                     bindingNames.Add(normalizedName);
                     if (isCharacter)
                     {
@@ -46,7 +45,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
                     }
                 }
             }
-            else if (node is AnsiSql.SqlParameterDeclaration parameter)
+            else if (node is Miberia.AnsiSql.AST.SqlParameterDeclaration parameter)
             {
                 var normalizedName = parameter.GetParameterName();
                 bindingNames.Add(normalizedName);
@@ -75,13 +74,13 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
             // Once a DML statement touches a DBC columns-catalog object, every name beneath it
             // inherits that context, and any known local or parameter there is marked.
             var containsColumnsCatalogDml = insideColumnsCatalogDml ||
-                (node is AnsiSql.ISqlDml && ContainsColumnsCatalogObject(node));
+                (node is Miberia.AnsiSql.AST.ISqlDml && ContainsColumnsCatalogObject(node));
             // Outside catalog DML, only parameters get marked, and only inside an INSERT.
-            var isInsertScope = insideInsert || node is AnsiSql.SqlInsertStatement;
+            var isInsertScope = insideInsert || node is Miberia.AnsiSql.AST.SqlInsertStatement;
 
-            if (node is AnsiSql.SqlSingleNameExpr singleName)
+            if (node is Miberia.AnsiSql.AST.SqlSingleNameExpr singleName)
             {
-                var normalizedName = singleName.GetName(AnsiSql.NameFormat.FullName);
+                var normalizedName = singleName.GetName(Miberia.AnsiSql.AST.NameFormat.FullName);
                 var isDmlBinding = containsColumnsCatalogDml && bindingNames.Contains(normalizedName);
                 var isParameterBinding = isInsertScope && parameterNames.Contains(normalizedName);
                 if (isDmlBinding || isParameterBinding)
@@ -112,37 +111,37 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
         /// Two overloads because declarations and parameters expose their types through different
         /// node kinds; both must list the same character types.
         /// </summary>
-        private static bool IsCharacterType(AnsiSql.SqlTypeAttribute typeAttribute)
+        private static bool IsCharacterType(Miberia.AnsiSql.AST.SqlTypeAttribute typeAttribute)
         {
-            return typeAttribute is AnsiSql.SqlDataTypeAttribute dataType &&
-                dataType.DataType.Value is AnsiSql.SqlType.Char
-                or AnsiSql.SqlType.Character
-                or AnsiSql.SqlType.Clob
-                or AnsiSql.SqlType.Varchar
-                or AnsiSql.SqlType.Text
-                or AnsiSql.SqlType.NChar
-                or AnsiSql.SqlType.NVarchar;
+            return typeAttribute is Miberia.AnsiSql.AST.SqlDataTypeAttribute dataType &&
+                dataType.DataType.Value is Miberia.AnsiSql.AST.SqlType.Char
+                or Miberia.AnsiSql.AST.SqlType.Character
+                or Miberia.AnsiSql.AST.SqlType.Clob
+                or Miberia.AnsiSql.AST.SqlType.Varchar
+                or Miberia.AnsiSql.AST.SqlType.Text
+                or Miberia.AnsiSql.AST.SqlType.NChar
+                or Miberia.AnsiSql.AST.SqlType.NVarchar;
         }
 
-        private static bool IsCharacterType(AnsiSql.ISqlDataType dataType)
+        private static bool IsCharacterType(Miberia.AnsiSql.AST.ISqlDataType dataType)
         {
-            return dataType is AnsiSql.SqlDataType columnDataType &&
-                columnDataType.Value is AnsiSql.SqlType.Char
-                or AnsiSql.SqlType.Character
-                or AnsiSql.SqlType.Clob
-                or AnsiSql.SqlType.Varchar
-                or AnsiSql.SqlType.Text
-                or AnsiSql.SqlType.NChar
-                or AnsiSql.SqlType.NVarchar;
+            return dataType is Miberia.AnsiSql.AST.SqlDataType columnDataType &&
+                columnDataType.Value is Miberia.AnsiSql.AST.SqlType.Char
+                or Miberia.AnsiSql.AST.SqlType.Character
+                or Miberia.AnsiSql.AST.SqlType.Clob
+                or Miberia.AnsiSql.AST.SqlType.Varchar
+                or Miberia.AnsiSql.AST.SqlType.Text
+                or Miberia.AnsiSql.AST.SqlType.NChar
+                or Miberia.AnsiSql.AST.SqlType.NVarchar;
         }
 
         private static bool ContainsColumnsCatalogObject(Compound node)
         {
-            if (node is AnsiSql.ISqlName name)
+            if (node is Miberia.AnsiSql.AST.ISqlName name)
             {
                 // Matches only two-part names whose first part is DBC in any case. For example,
                 // DBC.X matches when X is a catalog object, but a three-part name does not.
-                var parts = name.GetName(AnsiSql.NameFormat.FullName).Split('.');
+                var parts = name.GetName(Miberia.AnsiSql.AST.NameFormat.FullName).Split('.');
                 if (parts.Length == 2 &&
                     parts[0].Equals("DBC", System.StringComparison.OrdinalIgnoreCase) &&
                     TdColumnsCatalogFieldMapping.IsColumnsCatalogObject(parts[1]))

@@ -60,7 +60,7 @@ public static class TdExtractFromDateArithmeticHelper
         T12ToSnowReplacerContext context,
         out TdExtractFromDateArithmeticMatch match)
     {
-        match = null!;
+        match = default;
         if (!TryGetExtractArithmetic(extract, out var extractType, out var compositeArgument, out var arithmetic))
         {
             return false;
@@ -142,7 +142,7 @@ public static class TdExtractFromDateArithmeticHelper
         SqlFunctionExpr extract,
         out TdExtractFromDateArithmeticMatch match)
     {
-        match = null!;
+        match = default;
         if (!TryGetExtractArithmetic(extract, out var extractType, out var compositeArgument, out var arithmetic))
         {
             return false;
@@ -190,7 +190,7 @@ public static class TdExtractFromDateArithmeticHelper
         SqlFunctionExpr extract,
         out TdExtractFromDateArithmeticMatch match)
     {
-        match = null!;
+        match = default;
         if (!TryGetExtractArithmetic(extract, out var extractType, out var compositeArgument, out var arithmetic))
         {
             return false;
@@ -299,7 +299,7 @@ public static class TdExtractFromDateArithmeticHelper
         var comment = ewiProcessor.ProcessEWI(
             node,
             ctx,
-            T12ToSnowIssue.T12ToSnowManualInputDataTypeConversion,
+            Miberia.Snow.Issues.IssueName.PendingFunctionalEquivalenceReview,
             FormatPendingReviewMessage(extractType));
 
         return NodeCommentsUtils.AddCommentInPosition(
@@ -552,7 +552,7 @@ public static class TdExtractFromDateArithmeticHelper
     private static bool IsUnprefixedIsoDateLiteral(SqlExpr operand)
     {
         if (operand is not SqlLiteralExpr { Literal: { } literal } literalExpr || literal.Kind is
-            not (LiteralKind.Character or LiteralKind.NCharacter or LiteralKind.UnicodeCharacter))
+            not (Miberia.AnsiSql.AST.LiteralKind.String or Miberia.AnsiSql.AST.LiteralKind.NlString or Miberia.AnsiSql.AST.LiteralKind.NLiteral))
         {
             return false;
         }
@@ -646,7 +646,7 @@ public static class TdExtractFromDateArithmeticHelper
         return offset switch
         {
             SqlSignedNumericLiteral signed => !signed.Sign.HasValue,
-            SqlLiteralExpr literal => literal.Literal?.Kind == LiteralKind.HostParameter,
+            SqlHostParameterName => true,
             SqlSingleNameExpr => true,
             SqlParenthesizedExpr => true,
             SqlFunctionExpr => true,
@@ -666,7 +666,6 @@ public static class TdExtractFromDateArithmeticHelper
         return TdTypeSolver.Instance
             .GetType(
                 expr,
-                key => context.SymbolResolver.GetSymbol(key),
-                useArithmeticSolver: true)?.Value;
+                key => context.SymbolResolver.GetSymbol(key))?.Value;
     }
 }

@@ -121,8 +121,8 @@ namespace Miberia.TasksTests
             // An unresolved symbol or missing type gives null, which matches none of the integer
             // types.
             var type = ctx.GetSymbol<IParameterSymbol>(name.GetName())?.Type?.Value;
-            return type is SqlType.Integer or SqlType.Int64 or
-                SqlType.TdByteInt or SqlType.TdSmallInt or SqlType.TdBigInt;
+            return type is SqlType.Integer or SqlType.Bigint or
+                SqlType.Byteint or SqlType.Smallint;
         }
 
         /// <summary>

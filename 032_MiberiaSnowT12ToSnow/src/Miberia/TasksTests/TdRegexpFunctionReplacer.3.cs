@@ -98,7 +98,7 @@ namespace Miberia.TasksTests
                     var rebuiltInner = RewrittenOrSame(inner, rewritten);
                     if (ReferenceEquals(rebuiltInner, inner))
                         return node;
-                    var rebuiltParenthesized = parenthesized.Copy(Sequence.Create(rebuiltInner), ctx);
+                    var rebuiltParenthesized = parenthesized.Copy(Sequence.Create<SqlExpr, SqlComma>(rebuiltInner), ctx);
                     ctx.CurrentItem.SourceBuilder.CopyDecorations(rebuiltParenthesized, parenthesized);
                     return rebuiltParenthesized;
                 }

@@ -17,7 +17,6 @@ using Miberia.T12Data.Sql.Ast;
 
 namespace Miberia.TasksTests
 {
-    [Export("T12->SqlSnow", typeof(IExtensibleAstDelegate))]
     public partial class TdRegexpFunctionReplacer
         : TdSingleReplaceAstDelegate<SqlFunctionExpr, SqlFunctionExpr, T12ToSnowReplacerContext>
     {

@@ -92,7 +92,7 @@ namespace Miberia.TasksTests
             {
                 // With no FROM clause, every name can only be an alias of another projection in
                 // the same select.
-                foreach (PatternColumnReference reference in PatternColumnReferences(expr, walk, qualified: true))
+                foreach (PatternColumnReference reference in PatternColumnReferences(expr, walk))
                 {
                     FollowEnclosingAlias(select, current, reference, walk, pending, active, sameSelectItems);
                 }
@@ -111,7 +111,7 @@ namespace Miberia.TasksTests
                 CollectBaseColumnSources(from, baseSources, resolver);
             }
 
-            foreach (PatternColumnReference reference in PatternColumnReferences(expr, walk, qualified: true))
+            foreach (PatternColumnReference reference in PatternColumnReferences(expr, walk))
             {
                 // Qualified names point into a FROM item rather than at a projection alias, so
                 // they are not followed here.
@@ -293,7 +293,7 @@ namespace Miberia.TasksTests
                 }
 
                 pending.Push((frame.Value, true));
-                foreach (PatternColumnReference reference in PatternColumnReferences(frame.Value, walk, qualified: true))
+                foreach (PatternColumnReference reference in PatternColumnReferences(frame.Value, walk))
                 {
                     if (string.IsNullOrEmpty(reference.Name) || !string.IsNullOrEmpty(reference.Qualifier))
                     {
@@ -391,7 +391,7 @@ namespace Miberia.TasksTests
             // Marked queued before its frame is pushed, so a second reference met before it is
             // popped does not push it again.
             active[projection] = SameSelectWalk.Queued;
-            PushOperand(projection, current, walk, rewritable: true);
+            PushOperand(projection, current, walk, doubles: true);
             // The followed projection is recorded so RememberEnclosingRewrites can keep any
             // rewrite made to it.
             sameSelectItems?.Add(projection);
@@ -480,7 +480,7 @@ namespace Miberia.TasksTests
                 return;
             }
 
-            foreach (PatternColumnReference reference in PatternColumnReferences(expr, walk, qualified: false))
+            foreach (PatternColumnReference reference in PatternColumnReferences(expr, walk))
             {
                 if (!TryBindDerivedColumn(reference, sources, hasOpaqueItem, out SqlSubQuery boundQuery, out SqlExpr boundExpr, out bool refused))
                 {
@@ -502,11 +502,11 @@ namespace Miberia.TasksTests
                     continue;
                 }
 
-                PushOperand(boundExpr, query, walk, rewritable: true);
+                PushOperand(boundExpr, query, walk, doubles: true);
                 SameSelectWalk boundState = SameSelectState(aliasState, boundQuery, boundExpr);
                 // Only idle expressions are pushed, so ones already on the stack or finished are
                 // not walked again.
-                if (boundState == SameSelectWalk.Idle)
+                if (boundState == SameSelectWalk.None)
                 {
                     pending.Push((boundQuery, boundExpr, false));
                 }
@@ -521,12 +521,12 @@ namespace Miberia.TasksTests
             // example "t" and "col" give "t\ncol". Pairs seen in the unqualified pass are skipped
             // in the qualified pass.
             HashSet<string> complete = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-            foreach (PatternColumnReference reference in PatternColumnReferences(expr, walk, qualified: false))
+            foreach (PatternColumnReference reference in PatternColumnReferences(expr, walk))
             {
                 complete.Add(reference.Qualifier + "\n" + reference.Name);
             }
 
-            foreach (PatternColumnReference reference in PatternColumnReferences(expr, walk, qualified: true))
+            foreach (PatternColumnReference reference in PatternColumnReferences(expr, walk))
             {
                 string key = reference.Qualifier + "\n" + reference.Name;
                 if (!complete.Add(key))
@@ -574,8 +574,8 @@ namespace Miberia.TasksTests
                     }
                 }
 
-                PushOperand(boundExpr, query, walk, rewritable: true);
-                if (boundQuery != null && SameSelectState(aliasState, boundQuery, boundExpr) == SameSelectWalk.Idle)
+                PushOperand(boundExpr, query, walk, doubles: true);
+                if (boundQuery != null && SameSelectState(aliasState, boundQuery, boundExpr) == SameSelectWalk.None)
                 {
                     pending.Push((boundQuery, boundExpr, false));
                 }

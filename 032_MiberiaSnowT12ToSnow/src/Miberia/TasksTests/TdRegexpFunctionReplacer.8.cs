@@ -16,8 +16,8 @@ public partial class TdRegexpFunctionReplacer : TdSingleReplaceAstDelegate<SqlFu
 {
     private readonly List<string> doesntRequireCollateFunction =
     [
-        nameof(SnowConstants.SupportedRegexpElements.REGEXP_INSTR),
-        nameof(SnowConstants.SupportedRegexpElements.REGEXP_SIMILAR)
+        "REGEXP_INSTR",
+        "REGEXP_SIMILAR"
     ];
 
     /// <summary>
@@ -328,10 +328,10 @@ public partial class TdRegexpFunctionReplacer : TdSingleReplaceAstDelegate<SqlFu
 
     private static readonly object[] SupportedRegexpFunctions =
     {
-        nameof(SnowConstants.SupportedSnowflakeFunctions.REGEXP_REPLACE),
-        nameof(SnowConstants.SupportedSnowflakeFunctions.REGEXP_SUBSTR),
-        nameof(SnowConstants.SupportedSnowflakeFunctions.REGEXP_INSTR),
-        nameof(SnowConstants.SupportedSnowflakeFunctions.REGEXP_SIMILAR),
+        "REGEXP_REPLACE",
+        "REGEXP_SUBSTR",
+        "REGEXP_INSTR",
+        "REGEXP_SIMILAR",
     };
 
     private readonly struct PatternColumnReference

@@ -110,7 +110,7 @@ namespace Miberia.TasksTests
                 // || '}'` when it can be non-literal at runtime. That wrap is
                 // still a pattern the documented warning catalog does not cover.
                 base.EwiProcessor.AddEwiDecoration(result, ctx,
-                    SqlIssues.SnowConversionException_TdRegexFeatureThatRequiresManualCorrection_TZUX45001,
+                    IssueName.ManualReviewRequired, default,
                     newFunctionName);
                 AddFixedCharLengthEwi(result, ctx, originalFunctionName);
             }
@@ -169,7 +169,7 @@ namespace Miberia.TasksTests
         private void AddEwis(SqlFunctionExpr result, T12ToSnowReplacerContext ctx, string functionName)
         {
             base.EwiProcessor.AddEwiDecoration(result, ctx,
-                SqlIssues.SnowConversionWarning_NoEquivalentSnowFlakeFunction_TZWX0001,
+                IssueName.WarningPosixRegex, default,
                 functionName);
             AddFixedCharLengthEwi(result, ctx, functionName);
         }
@@ -188,7 +188,7 @@ namespace Miberia.TasksTests
                 && objectType == SqlType.Char)
             {
                 base.EwiProcessor.AddEwiDecoration(result, ctx,
-                    SqlIssues.SnowConversionWarning_TdRegexFunctionsFixedLengthStringProducesDifferentResult_TZWX0157,
+                    IssueName.FixedCharLength, default,
                     functionName);
             }
         }
@@ -243,7 +243,7 @@ namespace Miberia.TasksTests
             newResultArgs.Insert(0, Sql.Argument(Sql.ExplicitCast(prevFromFirstArgument, Sf.StringType())));
             // Comments are moved off the old node before it is replaced so they are not lost or
             // duplicated, and its decorations are copied onto the new one.
-            var resultComments = CommentUtils.CutNodeComments(ref result, EmbeddedCommentsBehavior.Attach);
+            var resultComments = CommentUtils.CutNodeComments(ref result, EmbeddedCommentsBehavior.AttachNode);
             var newResult = Sql.FunctionExpr(Sql.SingleNameExpr(newFunctionName), Sql.ArgumentList(new Sequence<SqlArgumentBase,SqlComma>(newResultArgs.ToList()))).AddOriginalComments(resultComments);
             ctx.CurrentItem.SourceBuilder.CopyDecorations(newResult, result, true);
             // Functions not on the exempt list get a case-insensitive collation wrapper around the
@@ -298,7 +298,7 @@ namespace Miberia.TasksTests
             if (ignoredValuesAddEwi)
             {
                 base.EwiProcessor.AddEwiDecoration(result, ctx,
-                    SqlIssues.SnowConversionWarning_TdRegexMatchArgIgnoredValues_TZWX0216);
+                    IssueName.WarningRegexMatchArg);
             }
             return result;
         }

@@ -20,8 +20,8 @@ namespace Miberia.TasksTests
 
         readonly Dictionary<string, ComputationalOperationKeyword> functionApplied = new()
         {
-            [SnowConstants.SupportedSnowflakeFunctions.MSUM.ToString()] = ComputationalOperationKeyword.Sum,
-            [SnowConstants.SupportedSnowflakeFunctions.MAVG.ToString()] = ComputationalOperationKeyword.AVG
+            ["MSUM"] = ComputationalOperationKeyword.Sum,
+            ["MAVG"] = ComputationalOperationKeyword.Avg
         };
 
         protected override object[] GetSelectionKeys() => new object[] { "MSUM", "MAVG", };
