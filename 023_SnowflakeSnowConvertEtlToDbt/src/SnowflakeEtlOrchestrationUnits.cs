@@ -1,6 +1,7 @@
 // Written for this build from their callers (the PowerCenter repository converter and mapping processor,
 // the SSIS and DataStage runners, the orchestrator converters, the worklet converter), which the first commit does not hold:
 // the Snowflake files of an ETL conversion, as ISnowflakeEtlOrchestrationUnit writes them.
+using Miberia.AnsiSql.AST;
 using Snowflake.SnowConvert.EtlToDbt.OutputSerialization.Constants;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 
@@ -34,4 +35,13 @@ public record ReusableSnowflakeOrchestrationUnit(string ProcedureName, string So
 {
     public string FileName => ProcedureName + ".sql";
     public IEnumerable<string> PathParts => ["reusable_orchestrators"];
+}
+
+/// <summary>A shared object given as statements (a reusable filter UDF, a router or aggregator definition procedure),
+/// printed as InfPcSharedObjectEmitter prints its own and written once under shared_objects.</summary>
+public record SnowflakeAstStatUnit(string SharedObjectName, string SourceFileName, IReadOnlyList<ISqlStatement> Statements) : ISnowflakeEtlOrchestrationUnit
+{
+    public string FileName => SharedObjectName + ".sql";
+    public IEnumerable<string> PathParts => [EtlOutputDirectoryNames.SharedObjects];
+    public string Content => string.Join(Environment.NewLine, Statements.Select(InfPcSharedObjectEmitter.Print));
 }

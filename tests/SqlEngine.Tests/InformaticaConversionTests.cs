@@ -90,5 +90,14 @@ public sealed class InformaticaConversionTests : IDisposable
         Assert.Contains("materialized='table'", File.ReadAllText(Path.Combine(models, "marts", "DIM_CUSTOMER.sql")));
         // The workflow's session runs the mapping's dbt project.
         Assert.Contains("EXECUTE DBT PROJECT m_load_customers ARGS = 'run --target dev';", File.ReadAllText(Path.Combine(output, "Output", "SnowConvert", "ETL", "REPO", "SALES", "tasks", "wf_load_customers.sql")));
+
+        // `--informatica-to-snowflake-scripting`: the mapping becomes a procedure (the Source Qualifier a temporary table, the Filter a CTE of the target INSERT).
+        var scripting = Path.Combine(root, "out-sc");
+        result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, scripting, new Dictionary<string, string>
+        {
+            ["SourceLanguage"] = "SqlServer", ["EtlReplatformSourcesPath"] = etl, ["EtlArrange"] = "true", ["InformaticaToSnowflakeScripting"] = "true",
+        }));
+        Assert.True(result.Ok, result.Error?.Message);
+        Assert.Contains("INSERT INTO DIM_CUSTOMER(NAME) WITH cte_fil_not_null AS(WITH source_data AS(SELECT NAME FROM tmp_sq_customers) SELECT NAME FROM source_data WHERE NOT(NAME IS NULL)) SELECT NAME FROM cte_fil_not_null AS sd", File.ReadAllText(Path.Combine(scripting, "Output", "SnowConvert", "ETL", "REPO", "SALES", "pipelines", "m_load_customers.sql")));
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using Snowflake.SnowConvert.EtlToDbt.DataStage;
+using Snowflake.SnowConvert.EtlToDbt.DataStage.Connectors;
 using Snowflake.SnowConvert.EtlToDbt.Models;
 
 namespace Snowflake.SnowConvert.EtlToDbt.Models

@@ -31,7 +31,7 @@ public class DataStageConversionOutputRecorder : IDataStageConversionOutputRecor
     public void RecordSequenceJob(
         string relativeFilePath,
         string taskGraphFilePath,
-        IReadOnlyDictionary<string, IReadOnlyList<(IssueName issueName, object[] parameters)>> issuesByElement)
+        IReadOnlyDictionary<string, IReadOnlyList<(IssueName Name, object[] Args)>> issuesByElement)
     {
         RecordJob(
             relativeFilePath,
@@ -46,7 +46,7 @@ public class DataStageConversionOutputRecorder : IDataStageConversionOutputRecor
         string relativeFilePath,
         string projectFolderPath,
         IReadOnlyDictionary<string, string> modelNamesByStageId,
-        IReadOnlyDictionary<string, IReadOnlyList<(IssueName issueName, object[] parameters)>> issuesByElement)
+        IReadOnlyDictionary<string, IReadOnlyList<(IssueName Name, object[] Args)>> issuesByElement)
     {
         // Dataflow stage records point at the project folder with a trailing slash, while the job
         // record keeps the path as passed.
@@ -67,7 +67,7 @@ public class DataStageConversionOutputRecorder : IDataStageConversionOutputRecor
     public void RecordParallelJobProcedure(
         string relativeFilePath,
         string procedureFilePath,
-        IReadOnlyDictionary<string, IReadOnlyList<(IssueName issueName, object[] parameters)>> issuesByElement)
+        IReadOnlyDictionary<string, IReadOnlyList<(IssueName Name, object[] Args)>> issuesByElement)
     {
         RecordJob(
             relativeFilePath,
@@ -90,7 +90,7 @@ public class DataStageConversionOutputRecorder : IDataStageConversionOutputRecor
 
     private void RecordJob(
         string relativeFilePath,
-        IReadOnlyDictionary<string, IReadOnlyList<(IssueName issueName, object[] parameters)>> issuesByElement,
+        IReadOnlyDictionary<string, IReadOnlyList<(IssueName Name, object[] Args)>> issuesByElement,
         TargetFormat jobFormat,
         string targetPath,
         Func<DataStageCodeUnitPart, List<DataStageIssue>, DataStageStageConversionRecord?> stageRecordFactory)
@@ -136,7 +136,7 @@ public class DataStageConversionOutputRecorder : IDataStageConversionOutputRecor
         Dictionary<string, List<(IssueName, object[])>> byStage,
         List<(IssueName, object[])> jobLevel) SplitByStage(
             DataStageJobMetadata job,
-            IReadOnlyDictionary<string, IReadOnlyList<(IssueName issueName, object[] parameters)>> issuesByElement)
+            IReadOnlyDictionary<string, IReadOnlyList<(IssueName Name, object[] Args)>> issuesByElement)
     {
         var knownStageIds = job.Stages.Select(stage => stage.StageId).ToHashSet(StringComparer.Ordinal);
         var byStage = new Dictionary<string, List<(IssueName, object[])>>(StringComparer.Ordinal);
@@ -166,7 +166,7 @@ public class DataStageConversionOutputRecorder : IDataStageConversionOutputRecor
         return (byStage, jobLevel);
     }
 
-    private List<DataStageIssue> ToIssues(IEnumerable<(IssueName issueName, object[] parameters)>? raw)
+    private List<DataStageIssue> ToIssues(IEnumerable<(IssueName Name, object[] Args)>? raw)
     {
         if (raw is null)
         {
@@ -176,11 +176,11 @@ public class DataStageConversionOutputRecorder : IDataStageConversionOutputRecor
         // Issues sharing a code collapse into one entry; severity comes from the first issue in
         // the group.
         return raw
-            .GroupBy(issue => _ewiInformationService.GetCode(issue.issueName))
+            .GroupBy(issue => _ewiInformationService.GetCode(issue.Name))
             .Where(group => !string.IsNullOrEmpty(group.Key))
             .Select(group => new DataStageIssue(
                 group.Key!,
-                _ewiInformationService.GetSeverity(group.First().issueName),
+                _ewiInformationService.GetSeverity(group.First().Name),
                 group.Count()))
             .ToList();
     }

@@ -84,9 +84,7 @@ public static class InfPcLetDeclarationDeduplicator
             null,
             declaration.AssignExpression.Value);
 
-        var replacement = Sql.StatementWithTermination(
-            Sf.Stat(reassignment, false),
-            true);
+        var replacement = Sql.StatementWithTermination(reassignment, true);
 
         return CopyComments(statement, replacement);
     }

@@ -45,7 +45,7 @@ public static class InfPcSharedObjectEmitter
     /// <summary>
     /// Renders a statement to SQL using the shared SQL printer.
     /// </summary>
-    private static string Print(ISqlStatement statement)
+    internal static string Print(ISqlStatement statement)
     {
         using var builder = new StringWriter();
         // Throws InvalidCastException when the statement does not also implement ICompound.

@@ -1,4 +1,5 @@
 using Miberia.Snow.Issues;
+using Snowflake.SnowConvert.EtlToDbt.Models;
 using Snowflake.SnowConvert.EtlToDbt.Transformations.Common;
 using Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel;
 using System.ComponentModel.Composition;

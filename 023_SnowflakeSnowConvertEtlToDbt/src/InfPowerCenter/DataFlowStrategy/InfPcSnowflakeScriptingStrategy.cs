@@ -246,7 +246,7 @@ public class InfPcSnowflakeScriptingStrategy : IInfPcDataFlowStrategy
                 transformation.Id,
                 IssueName.P0_INFPC_CONVERSION_MAPPING_TRANSLATION_FAILED,
                 transformation.Name);
-            context.ReportsBuilder.RegisterStatus(transformation.Id, EtlReplatformStatus.Failure);
+            context.ReportsBuilder.RegisterStatus(transformation.Id, EtlReplatformStatus.Error);
         }
         // Flushes the failure entries so they are not lost when an empty result is returned.
         context.ReportsBuilder.RegisterPendingEntries();
@@ -333,8 +333,8 @@ public class InfPcSnowflakeScriptingStrategy : IInfPcDataFlowStrategy
             .ToDictionary(
                 static kv => kv.Key,
                 static kv => (IReadOnlyList<string>)SqlPlaceholderUtils.SubstituteVariableTokens(kv.Value.SqlOverride!)
-                    .Substitutions
-                    .Select(static t => t.Placeholder)
+                    .VariableTokens
+                    .Select(static t => t.VarName)
                     .Distinct(StringComparer.OrdinalIgnoreCase)
                     .ToList(),
                 StringComparer.OrdinalIgnoreCase);

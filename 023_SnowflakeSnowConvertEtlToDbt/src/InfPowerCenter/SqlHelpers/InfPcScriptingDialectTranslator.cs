@@ -45,8 +45,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SqlHelpers
             // Variable tokens are replaced first so the parser only sees plain identifiers; the
             // mapping keeps their order.
             var substitution = SqlPlaceholderUtils.SubstituteVariableTokens(rawSql!);
-            var substitutedSql = substitution.SubstitutedSql;
-            var placeholderMapping = substitution.Placeholders;
+            var substitutedSql = substitution.Sql;
+            var placeholderMapping = substitution.VariableTokens;
             var placeholderLookup = SqlPlaceholderUtils.BuildPlaceholderMapping(
                 placeholderMapping, context.VariableDefinitions, context.MappingName);
             var pendingEwis = new List<PendingEwi>();
@@ -55,7 +55,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SqlHelpers
                 AstSourceBuilder? script;
                 // Snowflake and generic SQL are only parsed as Snowflake, so no transform issues
                 // are gathered on this branch.
-                if (dialect == SourceLanguage.Snowflake || dialect == SourceLanguage.Sql)
+                if (dialect == SourceLanguage.Snowflake || dialect == SourceLanguage.NONE)
                 {
                     script = context.SqlProcessor
                         .ParseSqlQuery(substitutedSql!, context.CurrentFileName, SourceLanguage.Snowflake)
@@ -111,14 +111,14 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SqlHelpers
 
             // Already in the target dialect, so the raw text is returned untouched and
             // placeholders are never introduced.
-            if (dialect == SourceLanguage.Snowflake || dialect == SourceLanguage.Sql)
+            if (dialect == SourceLanguage.Snowflake || dialect == SourceLanguage.NONE)
             {
                 return (rawSql!, Array.Empty<PendingEwi>());
             }
 
             var substitution = SqlPlaceholderUtils.SubstituteVariableTokens(rawSql!);
-            var substitutedSql = substitution.SubstitutedSql;
-            var placeholderMapping = substitution.Placeholders;
+            var substitutedSql = substitution.Sql;
+            var placeholderMapping = substitution.VariableTokens;
 
             var placeholderLookup = SqlPlaceholderUtils.BuildPlaceholderMapping(
                 placeholderMapping, context.VariableDefinitions, context.MappingName);

@@ -36,8 +36,8 @@ public static class SnowflakeScriptingSqlHelper
             Sql.OrReplace(),
             Sql.TemporaryScope(TempOrTemporaryKeyword.Temporary));
         var subQ = Sql.SubQuery(query);
-        // withData: true makes the temp table hold the query's rows, not just its column layout.
-        var subClause = Sql.AsSubqueryClause(subQ);
+        // AS is printed: Snowflake reads CREATE TABLE t AS SELECT ..., so the temp table holds the query's rows.
+        var subClause = Sql.AsSubqueryClause(subQ, null, true);
         return Sql.CreateTable(
             createStart,
             Sql.SimpleName(tempTableName),

@@ -133,19 +133,19 @@ public class InfPcMappletScriptingConverter : IInfPcMappletScriptingConverter
         }
 
         var scriptContext = new InfPcEtlIrToSnowflakeContext(
-            value: new InfPcSnowflakeScriptContext(pipeline, logger)
+            inner: new InfPcSnowflakeScriptContext(pipeline, logger)
             {
                 MappingName = mappletName,
                 UnconnectedLookups = unconnectedLookupsParameter
             },
-            executionAssessmentBuilder: assessmentBuilder,
+            assessmentReportsServiceForContainer: assessmentBuilder,
             ewiService: ewiService,
             sqlProcessor: sqlProcessor,
-            filePath: context.SourceFileName,
+            currentFileName: context.SourceFileName,
             mappingName: mappletName,
             folderName: context.Folder.Name.GetName(),
-            inputPortNames: Array.Empty<string>(),
-            allDefinitions: context.AllDefinitions)
+            orderedTargetInstanceNames: Array.Empty<string>(),
+            variableDefinitions: context.AllDefinitions)
         {
             // This marks the translation as running inside a mapplet body rather than a top-level
             // mapping.
@@ -481,7 +481,7 @@ public class InfPcMappletScriptingConverter : IInfPcMappletScriptingConverter
     private static SqlParameterDeclaration BuildInTableParameter()
     {
         // The input table parameter is typed VARIANT and named in_table.
-        var inTableVariant = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARIANT));
+        var inTableVariant = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Variant));
         return Sf.ParameterDeclaration(inTableVariant, Sql.SimpleName("in_table"));
     }
 }

@@ -207,7 +207,7 @@ public class InfPcReusableLookupDefProcedureBuilder : IInfPcReusableLookupDefPro
         SqlNaturalQualifiedJoin joinElement = Sql.NaturalQualifiedJoin(
             null,
             null,
-            Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.LEFT)),
+            Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Left)),
             joinRhs,
             null,
             Sql.OnCondition(joinCondition));
@@ -357,7 +357,7 @@ public class InfPcReusableLookupDefProcedureBuilder : IInfPcReusableLookupDefPro
             "IFF(:source_filter IS NULL OR TRIM(:source_filter) = '', 'TRUE', :source_filter)");
 
         SqlLocalVariableAssignExpression whereClauseLvar = Sql.LocalVariableAssignExpression(
-            Sql.AssignEqual(Sql.AssignOperator(AssignOperators.COLON_EQUAL)),
+            Sql.AssignEqual(Sql.AssignOperator(AssignOperators.ColonAssign)),
             whereClauseFallback);
 
         var declarations = new List<SqlDeclarationItemWithSemiColon>

@@ -243,11 +243,11 @@ public class InfPcReusableLookupScriptingPipeline : IInfPcScriptingPipeline
         }
 
         var body = Sql.SelectBody(
-            selectClause: null,
-            cols: statements.ToArray(),
-            remainingStatements: new SqlSelectBodyClause[]
+            startOptions: null,
+            columns: statements.ToArray(),
+            selectBodyClauses: new SqlSelectBodyClause[]
             {
-                Sql.FromClause(Sql.TableOrQueryFactor(Sql.SimpleName(sqTableName)))
+                Sql.FromClause(true, new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(sqTableName)) })
             });
         return InfPcSourceQualifierSqlHelper.BuildTempTableFromSelect(inputTableName, Sql.Select(body));
     }
@@ -346,16 +346,14 @@ public class InfPcReusableLookupScriptingPipeline : IInfPcScriptingPipeline
             joinSpecification: Sql.OnCondition(joinCondition)));
 
         var selectStatement = Sql.Select(Sql.SelectBody(
-            selectClause: null!,
-            cols: targetColExprs.ToArray(),
-            remainingStatements: new SqlSelectBodyClause[]
+            startOptions: null!,
+            columns: targetColExprs.ToArray(),
+            selectBodyClauses: new SqlSelectBodyClause[]
             {
-                Sql.FromClause(joinedTable),
+                Sql.FromClause(true, new SqlFromElement[] { joinedTable }),
             }));
 
-        SqlName targetName = TargetTranslatorBase.BuildQualifiedTargetName(
-            target,
-            target.Database,
+        SqlName targetName = TargetTranslatorBase.BuildQualifiedTargetName(target.Database,
             target.SchemaName,
             target.TableName ?? target.Name);
         SqlInsertionTargetName insertionTarget = Sql.InsertionTargetName(targetName);

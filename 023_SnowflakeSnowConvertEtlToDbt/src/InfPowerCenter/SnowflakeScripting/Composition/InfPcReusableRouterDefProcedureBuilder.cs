@@ -52,7 +52,7 @@ public class InfPcReusableRouterDefProcedureBuilder : IInfPcReusableRouterDefPro
                 Sf.AssignStat(
                     Sql.SimpleName("res"),
                     Sql.SelectExpr(bodyQuery)),
-                requiredSemiColon: true),
+                semicolon: true),
             InfPcReusableDefProcSqlHelper.BuildReturnTableResStatement()
         };
 
@@ -166,7 +166,7 @@ public class InfPcReusableRouterDefProcedureBuilder : IInfPcReusableRouterDefPro
                 Sql.ExplicitCast(
                     Sql.DollarExpression(Sql.Literal(position)),
                     BuildRouterPortType(column)),
-                Sql.AsClause(Sql.SimpleName(column.Name), useAs: true)));
+                Sql.AsClause(Sql.SimpleName(column.Name), aas: true)));
             position++;
         }
 
@@ -177,9 +177,9 @@ public class InfPcReusableRouterDefProcedureBuilder : IInfPcReusableRouterDefPro
                 new SqlSelectBodyClause[] { Sql.FromClause(true, new SqlFromElement[] { function }) }));
 
         return Sql.CommonTableExpression(
-            name: Sql.SimpleName(RouterInputPortsCteName),
-            body: select,
-            useAs: true);
+            queryName: Sql.SimpleName(RouterInputPortsCteName),
+            query: select,
+            aas: true);
     }
 
     /// <summary>
@@ -194,7 +194,7 @@ public class InfPcReusableRouterDefProcedureBuilder : IInfPcReusableRouterDefPro
                 Sql.ExplicitCast(
                     Sql.LiteralExpr(Sql.Literal(group.Name)),
                     Sql.SimpleDataType(Sql.TypeAliasKeyword(Miberia.AnsiSql.AST.SqlTypeAlias.VARCHAR))),
-                Sql.AsClause(Sql.SimpleName(RouterGroupNameColumn), useAs: true))
+                Sql.AsClause(Sql.SimpleName(RouterGroupNameColumn), aas: true))
         };
 
         // Each output port is projected from the input port it references, which must be one of
@@ -203,7 +203,7 @@ public class InfPcReusableRouterDefProcedureBuilder : IInfPcReusableRouterDefPro
         {
             projection.Add(Sql.ExprAlias(
                 Sql.SingleNameExpr(InfPcReusableRouterGroupResolver.RefFieldOf(routerOutputPort)),
-                Sql.AsClause(Sql.SimpleName(routerOutputPort.Name), useAs: true)));
+                Sql.AsClause(Sql.SimpleName(routerOutputPort.Name), aas: true)));
         }
 
         SqlSelectBody body = Sql.SelectBody(

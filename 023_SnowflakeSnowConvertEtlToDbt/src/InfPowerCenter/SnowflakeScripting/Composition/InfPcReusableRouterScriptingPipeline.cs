@@ -98,7 +98,7 @@ public class InfPcReusableRouterScriptingPipeline : IInfPcScriptingPipeline
         {
             defProcedureBuilder.Build(router, context)
         };
-        InfPcScriptingPipelineSupport.WrapNodeStatementsWithMarkers(router, context, defStmts);
+        InfPcScriptingPipelineSupport.WrapNodeStatementsWithMarkers(router, context, defStmts, 0);
 
         // Dots are replaced so the qualified declaration name can serve as a unit marker. For
         // example, "a.b" becomes "a__b". The declaration name is used when present, otherwise the
@@ -160,13 +160,13 @@ public class InfPcReusableRouterScriptingPipeline : IInfPcScriptingPipeline
 
         var selectBody = Sql.SelectBody(
             startOptions: null,
-            items: columnProjections.ToArray(),
-            clauses: new SqlSelectBodyClause[]
+            columns: columnProjections.ToArray(),
+            selectBodyClauses: new SqlSelectBodyClause[]
             {
                 Sql.FromClause(true, new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(sqTableName), null) }),
             });
 
-        var selectStmt = Sql.Select(selectBody, orderBy: null, offset: null, fetch: null);
+        var selectStmt = Sql.Select(selectBody, orderBy: null, resultOffset: null, fetchFirstClause: null);
         return InfPcSourceQualifierSqlHelper.BuildTempTableFromSelect(inputTableName, selectStmt);
     }
 
@@ -285,8 +285,8 @@ public class InfPcReusableRouterScriptingPipeline : IInfPcScriptingPipeline
 
             var selectBody = Sql.SelectBody(
                 startOptions: null,
-                items: projections.ToArray(),
-                clauses: new SqlSelectBodyClause[]
+                columns: projections.ToArray(),
+                selectBodyClauses: new SqlSelectBodyClause[]
                 {
                     Sql.FromClause(
                         true,
@@ -294,21 +294,18 @@ public class InfPcReusableRouterScriptingPipeline : IInfPcScriptingPipeline
                     Sql.WhereClause(whereCondition),
                 });
 
-            var targetName = TargetTranslatorBase.BuildQualifiedTargetName(
-                target,
-                target.Database,
+            var targetName = TargetTranslatorBase.BuildQualifiedTargetName(target.Database,
                 target.SchemaName,
                 target.TableName ?? target.Name);
 
             var insertTarget = Sql.InsertionTargetName(targetName);
             var columnList = Sql.InsertColumnList(
-                Sequence.Create<SqlExpr, SqlComma>(
                     targetColumnNames
                         .Select(col => (SqlExpr)Sql.SingleNameExpr(col.SanitizeIdentifier(true)))
-                        .ToArray()));
+                        .ToArray());
 
             var insertValues = Sql.InsertValuesSubQuery(
-                Sql.Select(selectBody, orderBy: null, offset: null, fetch: null),
+                Sql.Select(selectBody, orderBy: null, resultOffset: null, fetchFirstClause: null),
                 columnList);
 
             var insertBody = Sql.InsertIntoBody(insertTarget, true, insertValues);

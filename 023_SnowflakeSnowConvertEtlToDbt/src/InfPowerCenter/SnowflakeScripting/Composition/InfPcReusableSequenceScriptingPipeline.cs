@@ -164,7 +164,7 @@ public class InfPcReusableSequenceScriptingPipeline : IInfPcScriptingPipeline
             if (!issuesAlreadyEmitted)
             {
                 var issues = InfPcSequenceGeneratorToSnowflakeTranslator
-                    .ComputeNativeSequenceIssues(seqGen, context, useCounterTraceback: true);
+                    .ComputeNativeSequenceIssues(seqGen, context, currValReproduced: true);
                 insert = context.AddStackedIssuesToElementForId(insert, seqGen.Id, issues);
                 issuesAlreadyEmitted = true;
             }
@@ -311,10 +311,9 @@ public class InfPcReusableSequenceScriptingPipeline : IInfPcScriptingPipeline
         // instead of the temp table directly.
         return InfPcTargetSqlHelper.InjectCtesIntoInsertSource(
             TargetTranslatorBase.BuildInsert(
-                TargetTranslatorBase.BuildQualifiedTargetName(
-                    target, target.Database, target.SchemaName,
+                TargetTranslatorBase.BuildQualifiedTargetName(target.Database, target.SchemaName,
                     target.TableName ?? target.Name),
                 targetColumns, selectItems, cteName),
-            cte);
+            new[] { cte });
     }
 }

@@ -91,7 +91,7 @@ public class InfPcScriptingCompositor : IInfPcScriptingCompositor
                 {
                     // Shared fan-out sequence: declared once per reserved sequence name.
                     statements.Add(InfPcSequenceGeneratorToSnowflakeTranslator.BuildFanOutSequenceDdl(
-                        baseName, seq.CurrentValue, seq.IncrementBy, withReplace: true));
+                        baseName, seq.CurrentValue, seq.IncrementBy, orReplace: true));
                 }
             }
         }
@@ -689,7 +689,7 @@ public class InfPcScriptingCompositor : IInfPcScriptingCompositor
         // consumer carries them.
         var withSelect = Sql.Select(
             Sql.SelectBody(null, new SqlExpr[] { Sql.LiteralExpr(1) }));
-        statements.Add(Sql.WithCte(withSelect, with: pendingCtes.ToArray()));
+        statements.Add(Sql.WithCte(withSelect, cTEs: pendingCtes.ToArray()));
         pendingCtes.Clear();
         pendingCteProducers.Clear();
     }

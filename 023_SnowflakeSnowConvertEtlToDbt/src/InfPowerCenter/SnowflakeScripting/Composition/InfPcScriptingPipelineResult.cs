@@ -44,7 +44,7 @@ public static class InfPcScriptingPipelineSupport
         if (!statements.Any()) return null;
 
         var statementArray = statements
-            .Select(s => Sf.Stat(s))
+            .Select(s => Sf.Stat(s, true))
             .ToArray();
 
         // A lone statement is returned unwrapped, so a BEGIN … END block only appears when a node

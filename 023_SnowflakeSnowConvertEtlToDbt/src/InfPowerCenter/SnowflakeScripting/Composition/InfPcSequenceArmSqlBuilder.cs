@@ -30,7 +30,7 @@ public static class InfPcSequenceArmSqlBuilder
                 Sql.SingleNameExpr(
                     Sql.Ident(
                         EtlNameUtilities.SanitizeIdentifier(sourceField, true)))),
-            Sql.AsClause(Sql.SimpleName(Sql.Ident(targetColumn)), isImplicit: true));
+            Sql.AsClause(Sql.SimpleName(Sql.Ident(targetColumn)), aas: true));
 
     /// <summary>
     /// Builds the fan-out arm insert: projects the target's incoming SQ columns and substitutes
@@ -52,9 +52,7 @@ public static class InfPcSequenceArmSqlBuilder
         }
 
         // When the target has no TableName, its instance name is used as the table name.
-        var targetTableName = TargetTranslatorBase.BuildQualifiedTargetName(
-            target,
-            target.Database,
+        var targetTableName = TargetTranslatorBase.BuildQualifiedTargetName(target.Database,
             target.SchemaName,
             target.TableName ?? target.Name);
 
@@ -123,7 +121,7 @@ public static class InfPcSequenceArmSqlBuilder
                     Sql.QualifiedNameExpr(
                         Sql.SingleNameExpr(Sql.Ident(sequenceName)),
                         Sql.SingleNameExpr(Sql.Ident(nextValPortName))),
-                    Sql.AsClause(Sql.SimpleName(Sql.Ident(column.Name)), isImplicit: true)));
+                    Sql.AsClause(Sql.SimpleName(Sql.Ident(column.Name)), aas: true)));
                 continue;
             }
 
@@ -131,7 +129,7 @@ public static class InfPcSequenceArmSqlBuilder
             var sourceField = trace.ExpressionExpansion ?? resolvedSourceField;
             projectionExpressions.Add(Sql.ExprAlias(
                 Sql.SingleNameExpr(Sql.Ident(EtlNameUtilities.SanitizeIdentifier(sourceField, true))),
-                Sql.AsClause(Sql.SimpleName(Sql.Ident(column.Name)), isImplicit: true)));
+                Sql.AsClause(Sql.SimpleName(Sql.Ident(column.Name)), aas: true)));
         }
 
         // An arm that maps no column returns null. An INSERT with an empty column list would be

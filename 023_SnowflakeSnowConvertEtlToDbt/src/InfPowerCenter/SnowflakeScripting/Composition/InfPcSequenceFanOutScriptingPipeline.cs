@@ -135,7 +135,7 @@ public class InfPcSequenceFanOutScriptingPipeline : IInfPcScriptingPipeline
             sequenceName,
             baseSeqGen.CurrentValue,
             baseSeqGen.IncrementBy,
-            declareOnce: true));
+            orReplace: true));
         InfPcScriptingPipelineSupport.WrapNodeStatementsWithMarkers(
             baseSeqGen,
             context,
@@ -333,9 +333,7 @@ public class InfPcSequenceFanOutScriptingPipeline : IInfPcScriptingPipeline
             return null;
         }
 
-        var targetTableName = TargetTranslatorBase.BuildQualifiedTargetName(
-            target,
-            target.Database,
+        var targetTableName = TargetTranslatorBase.BuildQualifiedTargetName(target.Database,
             target.SchemaName,
             target.TableName ?? target.Name);
         // The Expression CTE is injected into the INSERT's source, so the select reads it under

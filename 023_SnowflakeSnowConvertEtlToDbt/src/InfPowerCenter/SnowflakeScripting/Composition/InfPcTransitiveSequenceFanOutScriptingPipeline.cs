@@ -357,7 +357,7 @@ public class InfPcTransitiveSequenceFanOutScriptingPipeline : IInfPcScriptingPip
             return null;
         }
 
-        var qualifiedTarget = TargetTranslatorBase.BuildQualifiedTargetName(target, target.Database, target.SchemaName,
+        var qualifiedTarget = TargetTranslatorBase.BuildQualifiedTargetName(target.Database, target.SchemaName,
             target.TableName ?? target.Name);
         return TargetTranslatorBase.BuildInsert(qualifiedTarget, columnNames, projections, tempTableName);
     }

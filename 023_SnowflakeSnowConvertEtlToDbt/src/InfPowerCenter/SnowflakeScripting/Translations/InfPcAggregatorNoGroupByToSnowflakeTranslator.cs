@@ -138,7 +138,7 @@ public class InfPcAggregatorNoGroupByToSnowflakeTranslator : InfPcAggregatorToSn
             body = Sql.SelectBody(
                 Zenletia.Common.AST.Sequence.Create<ISqlSelectBodyStartOption>(Sql.SetQuantifierDistinct()),
                 projections.ToArray(),
-                fromClause);
+                new SqlSelectBodyClause[] { fromClause });
         }
         else
         {

@@ -9,6 +9,7 @@ using Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations;
 using Snowflake.SnowConvert.EtlToDbt.Models.InformaticaSpecific;
 using Snowflake.SnowConvert.EtlToDbt.Utils;
 using Snowflake.SnowConvert.InfExpr.AST;
+using LiteralKind = Miberia.AnsiSql.AST.LiteralKind;
 
 namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Translations;
 
@@ -59,8 +60,8 @@ public class InfPcExprToScriptingExprTranslator : InformaticaExpressionTranslato
             if (InfPcSessionUserSqlOverride.Matches(unconnectedLookup.SqlOverride))
             {
                 var fnExpr = SqlEmit.Instance.FunctionExpr(
-                    SqlEmit.Instance.SingleNameExpr(new SqlIdent("CURRENT_USER")),
-                    SqlEmit.Instance.ArgumentList(argList: null));
+                    SqlEmit.Instance.SingleNameExpr(SqlEmit.Instance.Ident("CURRENT_USER")),
+                    SqlEmit.Instance.ArgumentList(arguments: null));
                 var lookupOutName = unconnectedLookup.ReturnColumn?.Name ?? infExprLookupCall.Name.Text;
                 return ctx.AddEwiToExpression(
                     fnExpr,
@@ -119,8 +120,7 @@ public class InfPcExprToScriptingExprTranslator : InformaticaExpressionTranslato
                 if (!unconnectedLookup.FlatFileSource.IsDelimited)
                 {
                     var personality = InfPcFlatFileDiagnostics.ForSource(
-                        unconnectedLookup.FlatFileSource,
-                        isScripting: false);
+                        unconnectedLookup.FlatFileSource);
                     foreach (var (issueName, parameters) in personality)
                     {
                         nullPlaceholder = ctx.AddEwiToExpression(nullPlaceholder, issueName, parameters);
@@ -147,12 +147,12 @@ public class InfPcExprToScriptingExprTranslator : InformaticaExpressionTranslato
                 {
                     argsList.Add(SqlEmit.Instance.Argument(
                         SqlEmit.Instance.HostParameterName(
-                            SqlEmit.Instance.SingleNameExpr(new SqlIdent("v__" + promotedName)))));
+                            SqlEmit.Instance.SingleNameExpr(SqlEmit.Instance.Ident("v__" + promotedName)))));
                 }
             }
 
             return SqlEmit.Instance.FunctionExpr(
-                SqlEmit.Instance.SingleNameExpr(new SqlIdent(udfName)),
+                SqlEmit.Instance.SingleNameExpr(SqlEmit.Instance.Ident(udfName)),
                 SqlEmit.Instance.ArgumentList(argsList.ToArray()));
         }
 
@@ -208,8 +208,8 @@ public class InfPcExprToScriptingExprTranslator : InformaticaExpressionTranslato
         // The CASE has no ELSE, so a parameter value other than RPAD or LPAD yields NULL; the
         // warning carries the parameter name.
         var searchedCase = SqlEmit.Instance.CaseExpr(
-            operand: null,
-            cases: new SqlCaseOption[] { rpadWhen, lpadWhen });
+            null,
+            new SqlCaseOption[] { rpadWhen, lpadWhen });
 
         return ctx.AddEwiToExpression(
             searchedCase,
@@ -229,7 +229,7 @@ public class InfPcExprToScriptingExprTranslator : InformaticaExpressionTranslato
         var hostParameterName = ResolveHostParameterName(varRef.VarRef.Text, ctx);
 
         return SqlEmit.Instance.HostParameterName(
-            SqlEmit.Instance.SingleNameExpr(new SqlIdent(hostParameterName)));
+            SqlEmit.Instance.SingleNameExpr(SqlEmit.Instance.Ident(hostParameterName)));
     }
 
     /// <summary>
@@ -247,10 +247,10 @@ public class InfPcExprToScriptingExprTranslator : InformaticaExpressionTranslato
     private SqlExpr BuildUpperHostParam(string hostParameterName)
     {
         var hostParameter = SqlEmit.Instance.HostParameterName(
-            SqlEmit.Instance.SingleNameExpr(new SqlIdent(hostParameterName)));
+            SqlEmit.Instance.SingleNameExpr(SqlEmit.Instance.Ident(hostParameterName)));
 
         return SqlEmit.Instance.FunctionExpr(
-            SqlEmit.Instance.SingleNameExpr(new SqlIdent("UPPER")),
+            SqlEmit.Instance.SingleNameExpr(SqlEmit.Instance.Ident("UPPER")),
             SqlEmit.Instance.ArgumentList(new SqlArgumentBase[] { SqlEmit.Instance.Argument(hostParameter) }));
     }
 
@@ -261,7 +261,7 @@ public class InfPcExprToScriptingExprTranslator : InformaticaExpressionTranslato
         var args = e.Args.Select(arg => SqlEmit.Instance.Argument(Translate(arg, ctx))).ToArray();
 
         return SqlEmit.Instance.FunctionExpr(
-            SqlEmit.Instance.SingleNameExpr(new SqlIdent(padFunctionName)),
+            SqlEmit.Instance.SingleNameExpr(SqlEmit.Instance.Ident(padFunctionName)),
             SqlEmit.Instance.ArgumentList(args));
     }
 

@@ -128,7 +128,7 @@ public class InfPcExpressionToSnowflakeTranslator : ExpressionTranslatorBase, IE
             ? [Sql.SingleNameExpr(Sql.IdentMultipleLines("__row_id"))]
             : null;
 
-        var (renderPlans, hasContinuityOnlyPort) = BuildColumnPlans(exprTransformation, infPcContext, requireEvaluatedPort: false);
+        var (renderPlans, hasContinuityOnlyPort) = BuildColumnPlans(exprTransformation, infPcContext, pruneUnconnectedOutputs: false);
 
         // The abort gate is folded into per-row error filtering only for a plain inline
         // Expression; SET*VARIABLE ports, passive mapplets, mapplet bodies and local splits keep
@@ -205,10 +205,10 @@ public class InfPcExpressionToSnowflakeTranslator : ExpressionTranslatorBase, IE
             infPcContext,
             exprTransformation,
             sourceCteName,
-            usesFromIdentifier: true,
-            appendedPassThroughColumns: appendedPassThroughColumns,
-            injectedFilterPredicate: injectedRowErrorFilter,
-            extraPassThroughColumns: sequenceBypassCarryExpressions);
+            aliasWithInputColumnNames: true,
+            additionalCols: appendedPassThroughColumns,
+            whereCondition: injectedRowErrorFilter,
+            prependCols: sequenceBypassCarryExpressions);
 
         // Added after the source CTE is built; if a row lift ran, this overwrites the lift's row
         // argument names with __row_id alone.
@@ -419,7 +419,7 @@ public class InfPcExpressionToSnowflakeTranslator : ExpressionTranslatorBase, IE
         if (translated is null)
         {
             pendingEwis.Add(new PendingEwi(InfPcIssues.TransformationStatementConversionError,
-                defaultValue));
+                new object[] { defaultValue }));
             // NULL keeps the column in the projection so downstream column positions and names
             // stay stable.
             translated = Sql.LiteralExpr(Sql.Literal(LiteralValue.Null));
@@ -494,7 +494,7 @@ public class InfPcExpressionToSnowflakeTranslator : ExpressionTranslatorBase, IE
                 if (translated is null)
                 {
                     pendingEwis.Add(new PendingEwi(InfPcIssues.TransformationStatementConversionError,
-                        plan.ExpressionToTranslate));
+                        new object[] { plan.ExpressionToTranslate }));
                     translated = Sql.LiteralExpr(Sql.Literal(LiteralValue.Null));
                 }
                 // For example a port with default 0 and a captured divide-by-zero condition
@@ -737,7 +737,7 @@ public class InfPcExpressionToSnowflakeTranslator : ExpressionTranslatorBase, IE
         SqlExpr? abortReached,
         IReadOnlySet<string> evaluatedPorts)
     {
-        var (plans, hasContinuityOnlyPort) = BuildColumnPlans(exprTransformation, infPcContext, requireEvaluatedPort: false);
+        var (plans, hasContinuityOnlyPort) = BuildColumnPlans(exprTransformation, infPcContext, pruneUnconnectedOutputs: false);
         var pendingEwis = new List<PendingEwi>();
         var (udtfBodySelectExpressions, renderedColumnsByAlias) = BuildRenderedColumns(
             plans,
@@ -1078,7 +1078,7 @@ public class InfPcExpressionToSnowflakeTranslator : ExpressionTranslatorBase, IE
             infPcContext.TranslateExpression(expression, exprTransformation.OutputColumns,
                 exprTransformation.VariableReferences, infPcContext.IssueReporterFor(exprTransformation.Id));
 
-        var (plans, _) = BuildColumnPlans(exprTransformation, infPcContext, requireEvaluatedPort: false);
+        var (plans, _) = BuildColumnPlans(exprTransformation, infPcContext, pruneUnconnectedOutputs: false);
         // Unconnected ports are dropped here, unlike the inline path, which projects every planned
         // port.
         var plansKept = plans.Where(p => infPcContext.IsOutputColumnConnected(exprTransformation, p.OutputColumn)).ToList();
@@ -1149,7 +1149,7 @@ public class InfPcExpressionToSnowflakeTranslator : ExpressionTranslatorBase, IE
         IReadOnlyList<string> prependCarryColumns,
         string cteName)
     {
-        var (plans, hasContinuityOnlyPort) = BuildColumnPlans(exprTransformation, infPcContext, requireEvaluatedPort: false);
+        var (plans, hasContinuityOnlyPort) = BuildColumnPlans(exprTransformation, infPcContext, pruneUnconnectedOutputs: false);
         if (hasContinuityOnlyPort)
         {
             // This builder has no temp-table promotion, so SET*VARIABLE ports are rejected rather

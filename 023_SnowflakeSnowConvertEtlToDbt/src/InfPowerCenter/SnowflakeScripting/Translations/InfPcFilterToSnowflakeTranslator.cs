@@ -75,16 +75,16 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Trans
             var sourceDataCte = EtlSourceDataCteBuilder.BuildSourceDataCte(
                 context: infPcContext,
                 transformation: filter,
-                upstreamCteName: upstreamCteName,
-                splitAttachedInputByTable: true,
-                conditionExpr: sqlFilter);
+                upstreamName: upstreamCteName,
+                aliasWithInputColumnNames: true,
+                whereCondition: sqlFilter);
 
             // The plan is built once and shared by both paths: the UDF path templates its
             // condition text, the inline path translates it directly.
             var plan = BuildFilterPlan(filter, logger);
 
             var outputColumnExprs = plan.OutputColumns
-                .Select(column => Sql.SingleNameExpr(Sql.IdentMultipleLines(column.Name)))
+                .Select(column => (SqlExpr)Sql.SingleNameExpr(Sql.IdentMultipleLines(column.Name)))
                 .ToArray();
 
             SqlExpr combinedPredicate;
@@ -134,7 +134,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Trans
                 var baseCondition = InfPcAbortGate.TranslateGated(
                     infPcContext,
                     abortEmitted,
-                    () => BuildFilterPredicate(plan, expr => infPcContext.TranslateExpression(expr, filter.OutputColumns, filter.VariableReferences, infPcContext.IssueReporterFor(filter.Id)), logger, emitSqlFilterAlways: true));
+                    () => BuildFilterPredicate(plan, expr => infPcContext.TranslateExpression(expr, filter.OutputColumns, filter.VariableReferences, infPcContext.IssueReporterFor(filter.Id)), logger, wrapNonBooleanAsTruthy: true));
 
                 // Rows that reached the abort are kept even when they fail the filter, so the
                 // raise hook can still see them. Both sides are parenthesised to keep OR
@@ -156,7 +156,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Trans
                         whereClause,
                     }));
 
-            var withCte = Sql.WithCte(select, ctes: new[] { sourceDataCte });
+            var withCte = Sql.WithCte(select, cTEs: new[] { sourceDataCte });
             string cteName = infPcContext.GenerateCteName(filter);
 
             var result = SnowflakeTranslationResult.FromCte(Sql.CommonTableExpression(Sql.SimpleName(cteName), withCte, null, null, true));
@@ -223,7 +223,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Trans
                 plan with { FilterConditions = templated },
                 expr => infPcContext.TranslateExpression(expr, filter.OutputColumns, filter.VariableReferences, infPcContext.IssueReporterFor(filter.Id)),
                 logger,
-                emitSqlFilterAlways: true);
+                wrapNonBooleanAsTruthy: true);
 
             // A body that reduces to the literal TRUE filters nothing, so no function is created
             // and the inline path handles it.
@@ -287,7 +287,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Trans
 
             // With no variable tokens the condition needs no extra parameters, and success is
             // returned with an empty list.
-            var tokens = SqlPlaceholderUtils.SubstituteVariableTokens(plan.FilterConditions).Replacements;
+            var tokens = SqlPlaceholderUtils.SubstituteVariableTokens(plan.FilterConditions).VariableTokens;
             if (tokens.Count == 0)
             {
                 return true;
@@ -361,9 +361,9 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Trans
             SfEmit.Instance.CreateFunction(
                 Sql.CreateFunctionStart(new SqlStartOption[] { Sql.OrReplace() }),
                 Sql.SimpleName(funcName),
-                Sql.ParameterList(isParenthesized: true, parameters.ToArray(), hasTrailingComma: true),
+                Sql.ParameterList(true, parameters.ToArray(), true),
                 Sql.ReturnsClause(Sql.ReturnsDataType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Boolean)))),
-                routineBody: SfEmit.Instance.RoutineBody(SfEmit.Instance.DoubleDollarSignBody(new ISqlStatement[] { body })));
+                body: SfEmit.Instance.RoutineBody(SfEmit.Instance.DoubleDollarSignBody(new ISqlStatement[] { body })));
 
         private sealed record HoistedVariable(
             string Token,

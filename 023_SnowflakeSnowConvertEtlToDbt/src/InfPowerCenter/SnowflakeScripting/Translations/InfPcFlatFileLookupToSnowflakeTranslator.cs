@@ -157,7 +157,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Trans
             {
                 new Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SqlHelpers.PendingEwi(
                     Miberia.Snow.Issues.IssueName.LookupFlatFileSourceMapped,
-                    externalPath, formatRef),
+                    new object[] { externalPath, formatRef }),
             };
         }
 
@@ -205,7 +205,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Trans
                     var cast = Sql.ExplicitCast(positionalExpr, dataType);
                     var alias = Sql.AsClause(
                         Sql.SimpleName(EtlNameUtilities.SanitizeIdentifier(column.Name)),
-                        optionalSeparator: true);
+                        aas: true);
                     return Sql.ExprAlias(cast, alias);
                 })
                 .Cast<SqlExpr>()
@@ -225,7 +225,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Trans
                     Sql.TypeAliasKeyword(SqlTypeAlias.NUMBER),
                     Sql.DataTypeSize(
                         Sql.LiteralPrecision(safePrecision),
-                        optionalCommaSeparator: true,
+                        comma: true,
                         Sql.LiteralPrecision(scale)));
             }
 

@@ -191,7 +191,7 @@ public class InfPcFlatFileTargetToSnowflakeTranslator(
                 // else through its pass-through input; a computed output has neither, so the trace
                 // stops.
                 var inputPort = reader.InputColumns.FirstOrDefault(c => string.Equals(c.Name, field, StringComparison.OrdinalIgnoreCase)) ??
-                                InfPcScriptingPortResolver.ClassifyExpressionOutput(reader, field).PassThroughInput;
+                                InfPcScriptingPortResolver.ClassifyExpressionOutput(reader, field).InputColumn;
                 return inputPort is not null &&
                        IsAtLeast(inputPort, width) &&
                        CarriesString(reader, inputPort.Name, width, context);

@@ -167,7 +167,7 @@ public class InfPcJavaTransformationToSnowflakeTranslator
     /// </summary>
     private static string QuoteIfNeeded(string portName)
         => portName.StartsAndEndsWithDoubleQuotes()
-            || !portName.ShouldAddDoubleQuote(false, true, null)
+            || !CommonUtils.ShouldAddDoubleQuote(portName, false, true, null)
                 ? portName
                 : $"\"{portName}\"";
 

@@ -109,7 +109,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Trans
             var commonTableExpression = Sql.CommonTableExpression(
                 Sql.SimpleName(joinerCteName),
                 selectStmt,
-                isRecursive: null, columnsList: null, materialized: true, searchClause: null, cycleClause: null);
+                recursive: null, withColumnNameList: null, aas: true, search: null, cycle: null);
 
             return SnowflakeTranslationResult.FromCte(commonTableExpression);
         }
@@ -199,7 +199,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Trans
                     qualifiedColumnReference,
                     Sql.AsClause(
                         Sql.SimpleName(EtlNameUtilities.SanitizeIdentifier(port.Name, caseInsensitive: true)),
-                        useAs: true));
+                        aas: true));
             }
 
             return qualifiedColumnReference;
@@ -216,14 +216,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Trans
             => InformaticaPowerCenterExpressionHelper.TranslateExpressionFromString(
                 joinCondition,
                 idsToQualify,
-                prefixesInIdentifiers: null,
-                identifierAliases: null,
-                packageDependenciesNames: null,
-                mappingName: null,
-                includingTypeCast: null,
-                identifiersResolutions: idResolutions,
-                stringReplacementInIds: null,
-                dependencies: null);
+                idResolutions: idResolutions);
 
         /// <summary>
         /// <c>"tableName" AS alias</c> — the plain aliased side of a Joiner.
@@ -234,7 +227,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Trans
             // its alias.
             return Sql.TableOrQueryFactor(
                 Sql.SimpleName(tableName),
-                new[] { (ISqlTableFactorOption)Sql.AsCorrelationName(useAs: true, Sql.SimpleName(alias)) });
+                new[] { (ISqlTableFactorOption)Sql.AsCorrelationName(aas: true, Sql.SimpleName(alias)) });
         }
 
         /// <summary>
@@ -263,25 +256,25 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Trans
             // that group reach the join; applying it in the ON clause instead would change
             // outer-join results by keeping unmatched rows.
             var leftSideSelectBody = Sql.SelectBody(
-                startOption: null,
-                exprs: new SqlExpr[] { Sql.SingleNameExpr("*") },
+                startOptions: null,
+                columns: new SqlExpr[] { Sql.SingleNameExpr("*") },
                 selectBodyClauses: new SqlSelectBodyClause[]
                 {
                     Sql.FromClause(
-                        clauseStartsWithFrom: true,
-                        exprs: new SqlFromElement[]
+                        from: true,
+                        tables: new SqlFromElement[]
                         {
                             Sql.TableOrQueryFactor(Sql.SimpleName(tableName))
                         }),
                     Sql.WhereClause(routerGroupCondition)
                 });
 
-            var leftSideSubquery = Sql.Select(leftSideSelectBody, orderBy: null, offset: null, fetch: null, Comments: default);
+            var leftSideSubquery = Sql.Select(leftSideSelectBody, orderBy: null, resultOffset: null, fetchFirstClause: null, comments: default);
             // The filtered subquery keeps the same alias as a plain table would, so the ON
             // condition and projection work unchanged on either form.
             return Sql.DerivedTableFactor(
-                Sql.SubQuery(leftSideSubquery, isLateral: true, condition: true),
-                new[] { (ISqlTableFactorOption)Sql.AsCorrelationName(useAs: true, Sql.SimpleName(alias)) });
+                Sql.SubQuery(leftSideSubquery, true, true),
+                new[] { (ISqlTableFactorOption)Sql.AsCorrelationName(aas: true, Sql.SimpleName(alias)) });
         }
     }
 }

@@ -533,9 +533,9 @@ public class InfPcLookupToSnowflakeTranslator
                     // reference and no COALESCE is applied.
                     if (translatedDefault is not null)
                     {
-                        var substître = Sql.ArgumentList(Sequence.Create(
+                        var substître = Sql.ArgumentList(
                             (SqlArgumentBase)Sql.Argument(qualifiedOriginColumn),
-                            (SqlArgumentBase)Sql.Argument(translatedDefault)));
+                            (SqlArgumentBase)Sql.Argument(translatedDefault));
                         var coalesce = Sql.FunctionExpr(Sql.SingleNameExpr(Sql.Ident("COALESCE")), substître);
                         // The COALESCE is aliased to the origin name, not to the output column
                         // name.

@@ -212,7 +212,7 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
         bool includeScope)
     {
         var tableFunctionFactor = BuildMappletTableFunctionFactor(qualifiedMappletName, upstreamTableName, includeScope: includeScope);
-        var fromClause = Sql.FromClause(isPresentKeyWord: true, tableFunctionFactor);
+        var fromClause = Sql.FromClause(from: true, new SqlFromElement[] { tableFunctionFactor });
         var cte = Sql.CommonTableExpression(
             Sql.SimpleName(cteName),
             dml: BuildSelectStar(fromClause),
@@ -233,14 +233,14 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
     {
         // CALL public."<mapplet>"('<upstream>'[, scope]) — scope omitted when the procedure has no scope parameter.
         var procedureName = Sql.DotName(
-            Sql.SimpleName(new SqlIdent("public")),
+            Sql.SimpleName(SqlEmit.Instance.Ident("public")),
             Sql.SimpleName(qualifiedMappletName));
         // The upstream table is passed as a string literal naming the table, not as a row set. The
         // procedure reads the table by that name.
         var callArguments = new List<SqlArgumentBase> { Sql.Argument(Sql.LiteralExpr(Sql.Literal(upstreamTableName))) };
         if (includeScope)
         {
-            callArguments.Add(Sql.Argument(Sql.HostParameterName(Sql.SingleNameExpr(new SqlIdent("scope")))));
+            callArguments.Add(Sql.Argument(Sql.HostParameterName(Sql.SingleNameExpr(SqlEmit.Instance.Ident("scope")))));
         }
         var argumentList = Sql.ArgumentList(callArguments);
         var callStatement = Sql.Call(Sql.RoutineInvocation(procedureName, argumentList));
@@ -249,7 +249,7 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
         var resultScanTf = BuildResultScanTableFunctionFactor();
 
         // WITH "<cteName>" AS (SELECT * FROM TABLE(RESULT_SCAN(LAST_QUERY_ID())))
-        var fromClause = Sql.FromClause(isPresentKeyWord: true, resultScanTf);
+        var fromClause = Sql.FromClause(from: true, new SqlFromElement[] { resultScanTf });
         var cte = Sql.CommonTableExpression(
             Sql.SimpleName(cteName),
             dml: BuildSelectStar(fromClause),
@@ -275,7 +275,7 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
         bool includeScope = false)
     {
         var procedureName = Sql.MemberAccessExpr(
-            Sql.SingleNameExpr(new SqlIdent("public")),
+            Sql.SingleNameExpr(SqlEmit.Instance.Ident("public")),
             Sql.SimpleName(qualifiedMappletName));
 
         var callArguments = new List<SqlArgumentBase> { Sql.Argument(Sql.LiteralExpr(Sql.Literal(upstreamTableName))) };
@@ -283,7 +283,7 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
         {
             // scope is emitted as a host variable, so it must be in scope wherever the generated
             // SQL runs.
-            callArguments.Add(Sql.Argument(Sql.HostParameterName(Sql.SingleNameExpr(new SqlIdent("scope")))));
+            callArguments.Add(Sql.Argument(Sql.HostParameterName(Sql.SingleNameExpr(SqlEmit.Instance.Ident("scope")))));
         }
         var argumentList = Sql.ArgumentList(callArguments);
 
@@ -294,7 +294,7 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
         // * without an alias.
         return alias is null
             ? Sql.TableFunctionFactor(parenthesizedExpr, sequence: null)
-            : Sql.TableFunctionFactor(parenthesizedExpr, Sql.AsCorrelationName(make: true, Sql.SimpleName(alias)));
+            : Sql.TableFunctionFactor(parenthesizedExpr, new ISqlTableFactorOption[] { Sql.AsCorrelationName(aas: true, Sql.SimpleName(alias)) });
     }
 
     /// <summary>
@@ -317,7 +317,7 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
         var inputSnapshotTable = BuildMappletInputTable(inputTableName, upstreamTableName, inboundColumns, carryColumns, includeRowId: true);
         var inputFactor = Sql.TableOrQueryFactor(
             Sql.SimpleName(inputTableName),
-            Sql.AsCorrelationName(make: true, Sql.SimpleName("i")));
+            new ISqlTableFactorOption[] { Sql.AsCorrelationName(aas: true, Sql.SimpleName("i")) });
         var mappletFactor = BuildMappletTableFunctionFactor(qualifiedMappletName, inputTableName, alias: "m", includeScope: includeScope);
 
         // Row identity is the only join key, so each mapplet output row is matched to the snapshot
@@ -335,7 +335,7 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
             joinSpecification: Sql.OnCondition(rowIdCondition));
         var joinedTable = Sql.JoinedTable(inputFactor, leftJoinSpec);
 
-        var fromClause = Sql.FromClause(isPresentKeyWord: true, joinedTable);
+        var fromClause = Sql.FromClause(from: true, new SqlFromElement[] { joinedTable });
         var selectList = BuildPassiveSelectColumns(mappletOutputs, carryColumns);
         var selectBody = Sql.Select(Sql.SelectBody(
             [],
@@ -384,12 +384,12 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
         // CALL the procedure on the TEMP input table (with scope forwarding when the procedure declares that
         // parameter).
         var procedureName = Sql.DotName(
-            Sql.SimpleName(new SqlIdent("public")),
+            Sql.SimpleName(SqlEmit.Instance.Ident("public")),
             Sql.SimpleName(qualifiedMappletName));
         var callArguments = new List<SqlArgumentBase> { Sql.Argument(Sql.LiteralExpr(Sql.Literal(inputTableName))) };
         if (includeScope)
         {
-            callArguments.Add(Sql.Argument(Sql.HostParameterName(Sql.SingleNameExpr(new SqlIdent("scope")))));
+            callArguments.Add(Sql.Argument(Sql.HostParameterName(Sql.SingleNameExpr(SqlEmit.Instance.Ident("scope")))));
         }
         var argumentList = Sql.ArgumentList(callArguments);
         var callStatement = Sql.Call(Sql.RoutineInvocation(procedureName, argumentList));
@@ -400,9 +400,9 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
 
         // Persist SELECT * FROM TABLE(RESULT_SCAN(LAST_QUERY_ID())) into the TEMP output table.
         var resultScanTf = BuildResultScanTableFunctionFactor();
-        var resultScanFromClause = Sql.FromClause(isPresentKeyWord: true, resultScanTf);
+        var resultScanFromClause = Sql.FromClause(from: true, new SqlFromElement[] { resultScanTf });
         var procedureOutputSelectBody = Sql.SelectBody(
-            selectList: [Sql.SingleNameExpr(new SqlIdent("*"))],
+            selectList: [Sql.SingleNameExpr(SqlEmit.Instance.Ident("*"))],
             fromClause: resultScanFromClause);
         var procedureOutputSelect = Sql.Select(procedureOutputSelectBody);
         // The CALL result is copied into a TEMP table because LAST_QUERY_ID() only points at the
@@ -413,10 +413,10 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
         // Final SELECT: outputs and carried columns, joined on row identity.
         var inputFactor = Sql.TableOrQueryFactor(
             Sql.SimpleName(inputTableName),
-            Sql.AsCorrelationName(make: true, Sql.SimpleName("i")));
+            new ISqlTableFactorOption[] { Sql.AsCorrelationName(aas: true, Sql.SimpleName("i")) });
         var outputFactor = Sql.TableOrQueryFactor(
             Sql.SimpleName(outputTableName),
-            Sql.AsCorrelationName(make: true, Sql.SimpleName("m")));
+            new ISqlTableFactorOption[] { Sql.AsCorrelationName(aas: true, Sql.SimpleName("m")) });
         var rowIdCondition = BuildRowIdJoinCondition();
         var joinType = Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Left));
         var leftJoinSpec = Sql.NaturalQualifiedJoin(
@@ -428,7 +428,7 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
             joinSpecification: Sql.OnCondition(rowIdCondition));
         var joinedTable = Sql.JoinedTable(inputFactor, leftJoinSpec);
 
-        var fromClause = Sql.FromClause(isPresentKeyWord: true, joinedTable);
+        var fromClause = Sql.FromClause(from: true, new SqlFromElement[] { joinedTable });
         var selectList = BuildPassiveSelectColumns(mappletOutputs, carryColumns);
         var selectBody = Sql.Select(Sql.SelectBody(
             [],
@@ -453,8 +453,8 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
     private static SqlEql BuildRowIdJoinCondition()
     {
         return Sql.Eql(
-            Sql.MemberAccessExpr(Sql.SingleNameExpr(new SqlIdent("m")), Sql.SimpleName("__row_id")),
-            Sql.MemberAccessExpr(Sql.SingleNameExpr(new SqlIdent("i")), Sql.SimpleName("__row_id")));
+            Sql.MemberAccessExpr(Sql.SingleNameExpr(SqlEmit.Instance.Ident("m")), Sql.SimpleName("__row_id")),
+            Sql.MemberAccessExpr(Sql.SingleNameExpr(SqlEmit.Instance.Ident("i")), Sql.SimpleName("__row_id")));
     }
 
     private static ISqlStatement BuildMappletInputTable(
@@ -475,7 +475,7 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
             // unchanged for the join to match.
             selectItems.Add(Sql.ExprAlias(
                 Sql.CompositeFunction(
-                    Sql.SingleNameExpr(new SqlIdent("ROW_NUMBER")),
+                    Sql.SingleNameExpr(SqlEmit.Instance.Ident("ROW_NUMBER")),
                     Sql.ArgumentList(null),
                     new ISqlPostFunction[]
                     {
@@ -485,7 +485,7 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
                             Sql.OrderBy(new SqlOrderByValue[] { Sql.OrderDirection(Sql.LiteralExpr(Sql.Literal(LiteralValue.Null))) }),
                             null)))
                     }),
-                Sql.AsClause(Sql.SimpleName("__row_id"), make: true)));
+                Sql.AsClause(Sql.SimpleName("__row_id"), aas: true)));
         }
 
         selectItems.AddRange(inboundColumns);
@@ -494,13 +494,13 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
         // alias i.
         foreach (var mapping in carryColumns)
         {
-            selectItems.Add(Sql.SingleNameExpr(new SqlIdent(mapping.SourceColumnName)));
+            selectItems.Add(Sql.SingleNameExpr(SqlEmit.Instance.Ident(mapping.SourceColumnName)));
         }
 
         var selectBody = Sql.SelectBody(
             null,
             selectItems.ToArray(),
-            [Sql.FromClause(isPresentKeyWord: true, Sql.TableOrQueryFactor(Sql.SimpleName(upstreamTableName), null))]);
+            [Sql.FromClause(from: true, new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(upstreamTableName), null) })]);
 
         return InfPcSourceQualifierSqlHelper.BuildTempTableFromSelect(
             inputTableName,
@@ -520,15 +520,15 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
         foreach (var column in mappletOutputs)
         {
             output.Add(Sql.ExprAlias(
-                Sql.MemberAccessExpr(Sql.SingleNameExpr(new SqlIdent("m")), Sql.SimpleName(column.Name)),
-                Sql.AsClause(Sql.SimpleName(column.Name), make: true)));
+                Sql.MemberAccessExpr(Sql.SingleNameExpr(SqlEmit.Instance.Ident("m")), Sql.SimpleName(column.Name)),
+                Sql.AsClause(Sql.SimpleName(column.Name), aas: true)));
         }
 
         foreach (var mapping in carryColumns)
         {
             output.Add(Sql.ExprAlias(
-                Sql.MemberAccessExpr(Sql.SingleNameExpr(new SqlIdent("i")), Sql.SimpleName(mapping.AliasName)),
-                Sql.AsClause(Sql.SimpleName(mapping.AliasName), make: true)));
+                Sql.MemberAccessExpr(Sql.SingleNameExpr(SqlEmit.Instance.Ident("i")), Sql.SimpleName(mapping.AliasName)),
+                Sql.AsClause(Sql.SimpleName(mapping.AliasName), aas: true)));
         }
 
         return output.ToArray();

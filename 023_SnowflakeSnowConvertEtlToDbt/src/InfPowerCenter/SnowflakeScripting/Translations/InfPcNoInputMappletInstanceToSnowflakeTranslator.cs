@@ -102,7 +102,8 @@ public class InfPcNoInputMappletInstanceToSnowflakeTranslator : BaseGenericInsta
         var cteStatement = BuildCteFromTableFunctionFactor(tableFunctionFactor, cteName);
         return new SnowflakeTranslationResult(
             cteStatement,
-            supportingDdlStatements: [call]);
+            null,
+            PreHookStatements: [call]);
     }
 
     // Builds public.<mapplet>() as a table function factor.

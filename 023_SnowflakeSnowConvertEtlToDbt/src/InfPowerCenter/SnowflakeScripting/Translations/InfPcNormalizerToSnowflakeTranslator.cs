@@ -89,8 +89,8 @@ public class InfPcNormalizerToSnowflakeTranslator : InfPcNormalizerTranslatorBas
         var groupCondition = InfPcRouterGroupConditionResolver.ResolveFor(normalizer, infPcContext);
 
         var sourceDataCte = EtlSourceDataCteBuilder.BuildSourceDataCte(
-            infPcContext, normalizer, upstreamCteName, knowsPassthroughColumns: false, shapingColumns: null,
-            groupCondition: groupCondition);
+            infPcContext, normalizer, upstreamCteName, aliasWithInputColumnNames: false, additionalCols: null,
+            whereCondition: groupCondition);
         var body = BuildNormalizerWithBody(normalizer, sourceDataCte);
 
         var cteName = infPcContext.GenerateCteName(normalizer);
@@ -99,7 +99,7 @@ public class InfPcNormalizerToSnowflakeTranslator : InfPcNormalizerTranslatorBas
         var outerCte = Sql.CommonTableExpression(
              Sql.SimpleName(cteName),
              body,
-             explicitRecursive: true);
+             aas: true);
 
         // Unsupported options are reported on the CTE itself rather than failing, so the inline
         // SQL is still produced for review.
@@ -163,12 +163,12 @@ public class InfPcNormalizerToSnowflakeTranslator : InfPcNormalizerTranslatorBas
                 sourceDataCte = ReportFdms(normalizer, context, sourceDataCte);
                 var body = BuildNormalizerWithBody(normalizer, sourceDataCte);
 
-                IList<SqlDeclarationItemWithSemiColon> declarations =
+                List<SqlDeclarationItemWithSemiColon> declarations =
                 [
                     InfPcReusableDefProcSqlHelper.BuildResDeclarationItem()
                 ];
 
-                IList<ISqlStatement> bodyStatements =
+                List<ISqlStatement> bodyStatements =
                 [
                     Sf.Stat(Sf.AssignStat((ISqlSetTarget)Sql.SimpleName("res"), Sql.SelectExpr(body)), true),
                     InfPcReusableDefProcSqlHelper.BuildReturnTableResStatement()
@@ -237,7 +237,7 @@ public class InfPcNormalizerToSnowflakeTranslator : InfPcNormalizerTranslatorBas
             items.Add(Sql.ExprAlias(
                 Sql.DollarExpression(Sql.Literal(i + 1)),
                 Sql.AsClause(Sql.SimpleName(EtlNameUtilities.SanitizeIdentifier(orderedCols[i], uppercase: true)),
-                    useAsKeyword: true)));
+                    aas: true)));
         }
 
         var select = Sql.Select(Sql.SelectBody(
@@ -251,7 +251,7 @@ public class InfPcNormalizerToSnowflakeTranslator : InfPcNormalizerTranslatorBas
         return Sql.CommonTableExpression(
             Sql.SimpleName(SourceDataName),
             select,
-            explicitRecursive: true);
+            aas: true);
     }
 
     /// <summary>

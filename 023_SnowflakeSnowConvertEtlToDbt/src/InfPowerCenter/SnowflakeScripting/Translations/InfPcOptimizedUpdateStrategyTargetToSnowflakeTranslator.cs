@@ -81,7 +81,7 @@ public class InfPcOptimizedUpdateStrategyTargetToSnowflakeTranslator : TargetTra
             throw new InvalidOperationException(NoIncomingEntityMessage);
 
         var plan = BuildTargetPlan(target, infPcContext, infPcContext.CurrentFileName);
-        var qualifiedName = BuildQualifiedTargetName(target, plan.Database, plan.SchemaName, plan.ResolvedTableName);
+        var qualifiedName = BuildQualifiedTargetName(plan.Database, plan.SchemaName, plan.ResolvedTableName);
         Func<string, string> sourceColumnName = InfPcTargetSourceColumnResolver.Create(target, infPcContext);
 
         // A router-group fold writes a single operation: Update for update-only write mode, otherwise Insert.
@@ -183,7 +183,7 @@ public class InfPcOptimizedUpdateStrategyTargetToSnowflakeTranslator : TargetTra
         }
 
         var plan = BuildTargetPlan(target, context, context.CurrentFileName);
-        var qualifiedName = BuildQualifiedTargetName(target, plan.Database, plan.SchemaName, plan.ResolvedTableName);
+        var qualifiedName = BuildQualifiedTargetName(plan.Database, plan.SchemaName, plan.ResolvedTableName);
         return UpdateStrategyNotDirectlyConnectedDispatch.Build(
             target,
             updateStrategy,
@@ -464,7 +464,7 @@ public class InfPcOptimizedUpdateStrategyTargetToSnowflakeTranslator : TargetTra
             .Distinct(StringComparer.OrdinalIgnoreCase)
             .ToList();
         var selectBody = BaseEtlElementTranslator.Sql.SelectBody(
-            topClause: null,
+            startOptions: null,
             columns: [.. connectedColumns.Select(c => (SqlExpr)BaseEtlElementTranslator.Sql.SingleNameExpr(c))],
             clauses:
             [
@@ -522,7 +522,7 @@ public class InfPcOptimizedUpdateStrategyTargetToSnowflakeTranslator : TargetTra
                 BaseEtlElementTranslator.Sql.SubQuery(
                     BaseEtlElementTranslator.Sql.Select(
                         BaseEtlElementTranslator.Sql.SelectBody(
-                            topClause: null,
+                            startOptions: null,
                             columns: [BaseEtlElementTranslator.Sql.LiteralExpr(BaseEtlElementTranslator.Sql.Literal(1))],
                             clauses:
                             [
@@ -590,9 +590,9 @@ public class InfPcOptimizedUpdateStrategyTargetToSnowflakeTranslator : TargetTra
         }
 
         var innerSelectBody = BaseEtlElementTranslator.Sql.SelectBody(
-            topClause: null,
+            startOptions: null,
             columns: [.. keyColumns.Select(pk => (SqlExpr)BaseEtlElementTranslator.Sql.SingleNameExpr(sourceColumnName(pk)))],
-            clauses: innerClauses.ToArray());
+            selectBodyClauses: innerClauses.ToArray());
 
         var innerSelect = BaseEtlElementTranslator.Sql.Select(innerSelectBody);
         // The tuple of target key names is matched against the resolved source key names that the
@@ -625,7 +625,7 @@ public class InfPcOptimizedUpdateStrategyTargetToSnowflakeTranslator : TargetTra
         if (operations.HasFlag(UpdateStrategyExpressionAnalyzer.UpdateStrategyOperations.Insert) || target.ForwardRejectedRows)
         {
             var usingSelectBody = BaseEtlElementTranslator.Sql.SelectBody(
-                topClause: null,
+                startOptions: null,
                 columns: [.. plan.InsertColumns.Select(sourceColumnName).Distinct(StringComparer.OrdinalIgnoreCase).Select(c => (SqlExpr)BaseEtlElementTranslator.Sql.SingleNameExpr(c))],
                 clauses:
                 [

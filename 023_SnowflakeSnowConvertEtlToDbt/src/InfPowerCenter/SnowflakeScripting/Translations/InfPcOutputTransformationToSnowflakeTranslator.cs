@@ -64,7 +64,7 @@ public class InfPcOutputTransformationToSnowflakeTranslator : IEtlIrElementToSno
                 Sql.CastTargetType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.INTEGER))));
             selectItems.Add(Sql.ExprAlias(
                 rowIdCast,
-                Sql.AsClause(Sql.SimpleName("__row_id"), usesExplicitAs: true)));
+                Sql.AsClause(Sql.SimpleName("__row_id"), aas: true)));
         }
 
         // Each column reads its TableColumnReference when set, else its own name, but is always
@@ -74,7 +74,7 @@ public class InfPcOutputTransformationToSnowflakeTranslator : IEtlIrElementToSno
             .Select(col => Sql.ExprAlias(
                 InfPcMappletPortCast.Apply(
                     Sql.SingleNameExpr(Sql.IdentMultipleLines(col.TableColumnReference ?? col.Name)), col),
-                Sql.AsClause(Sql.SimpleName(col.Name), usesExplicitAs: true))));
+                Sql.AsClause(Sql.SimpleName(col.Name), aas: true))));
 
         // The "sd" correlation name is only attached for a passive mapplet, because only then does
         // the select list qualify a column with it (sd.__row_id); the active case selects bare
@@ -82,7 +82,7 @@ public class InfPcOutputTransformationToSnowflakeTranslator : IEtlIrElementToSno
         var fromClause = isPassiveMapplet
             ? Sql.TableOrQueryFactor(
                 Sql.SimpleName(upstreamCte),
-                Sql.AsCorrelationName(usesExplicitAs: true, Sql.SimpleName("sd")))
+                new ISqlTableFactorOption[] { Sql.AsCorrelationName(aas: true, Sql.SimpleName("sd")) })
             : Sql.TableOrQueryFactor(
                 Sql.SimpleName(upstreamCte),
                 null);
@@ -90,7 +90,7 @@ public class InfPcOutputTransformationToSnowflakeTranslator : IEtlIrElementToSno
         var selectStatement = Sql.Select(Sql.SelectBody(
             null,
             selectItems.ToArray(),
-            Sql.FromClause(usesFromKeyword: true, fromClause)));
+            new SqlSelectBodyClause[] { Sql.FromClause(from: true, new SqlFromElement[] { fromClause }) }));
 
         // The projection is returned as the final statement, not wrapped in a CTE, since it
         // terminates the mapplet.

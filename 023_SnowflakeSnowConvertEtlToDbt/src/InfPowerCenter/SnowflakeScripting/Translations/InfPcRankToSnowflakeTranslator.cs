@@ -154,14 +154,13 @@ public class InfPcRankToSnowflakeTranslator : RankTranslatorBase,
         projectionItems.Add(Alias(BuildRowNumberWindow(rank), rank.RankIndexColumnName));
 
         var fromCte = Sql.TableOrQueryFactor(Sql.SimpleName(fromCteName), null);
-        var fromClause = Sql.FromClause(true, fromCte);
+        var fromClause = Sql.FromClause(true, new SqlFromElement[] { fromCte });
         var qualifyClause = BuildRankQualify(rank);
 
         var body = Sql.SelectBody(
             null,
             projectionItems.ToArray(),
-            fromClause,
-            qualifyClause);
+            new SqlSelectBodyClause[] { fromClause, qualifyClause });
 
         return Sql.Select(body, null, null, null);
     }
@@ -204,9 +203,9 @@ public class InfPcRankToSnowflakeTranslator : RankTranslatorBase,
         }
 
         var sourceDataFrom = Sql.TableOrQueryFactor(Sql.SimpleName(SourceDataName), null);
-        var fromClause = Sql.FromClause(true, sourceDataFrom);
+        var fromClause = Sql.FromClause(true, new SqlFromElement[] { sourceDataFrom });
 
-        var body = Sql.SelectBody(null, items.ToArray(), fromClause);
+        var body = Sql.SelectBody(null, items.ToArray(), new SqlSelectBodyClause[] { fromClause });
         var innerSelect = Sql.Select(body, null, null, null);
 
         return Sql.CommonTableExpression(
@@ -232,8 +231,8 @@ public class InfPcRankToSnowflakeTranslator : RankTranslatorBase,
     /// Wrapping raw SQL as a text literal makes it print as written, bypassing AST formatting.
     /// </summary>
     private static SqlExpr Verbatim(string rawSql) =>
-        Sql.LiteralExpr(Sql.Literal(rawSql, LiteralKind.Text));
+        Sql.LiteralExpr(Sql.Literal(rawSql, LiteralKind.String));
 
     private static SqlExpr Alias(SqlExpr expr, string aliasName) =>
-        Sql.ExprAlias(expr, Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(aliasName)), usesExplicitAs: true));
+        Sql.ExprAlias(expr, Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(aliasName)), aas: true));
 }

@@ -492,7 +492,7 @@ public class InfPcRouterToSnowflakeTranslator : InfPcRouterTranslatorBase, IEtlI
         var target_name = !string.IsNullOrEmpty(target.TableName) ? target.TableName : target.Name;
 
         return TargetTranslatorBase.BuildInsert(
-            TargetTranslatorBase.BuildQualifiedTargetName(target, target.Database, target.SchemaName,
+            TargetTranslatorBase.BuildQualifiedTargetName(target.Database, target.SchemaName,
                 target_name),
             insertColumnNames,
             selectExprs,

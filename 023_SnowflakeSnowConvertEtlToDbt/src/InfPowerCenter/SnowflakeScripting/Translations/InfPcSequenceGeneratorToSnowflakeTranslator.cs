@@ -119,7 +119,8 @@ public class InfPcSequenceGeneratorToSnowflakeTranslator : InfPcSequenceGenerato
         nextValueCte = infPcContext.AddStackedIssuesToElementForId(nextValueCte, seqGen.Id, issues);
         return new SnowflakeTranslationResult(
             nextValueCte,
-            additionalPreStatements: new[] { initializationStatement });
+            null,
+            PreHookStatements: new[] { initializationStatement });
     }
 
     /// <summary>
@@ -146,8 +147,8 @@ public class InfPcSequenceGeneratorToSnowflakeTranslator : InfPcSequenceGenerato
         var projectionStar = Sql.SingleNameExpr("*");
 
         var innerSelectBody = Sql.SelectBody(
-            columnsToSelect: new Sequence<SqlExpr, SqlComma>(projectionStar, selectColumnsExpr),
-            clauses: new[]
+            columns: new Sequence<SqlExpr, SqlComma>(projectionStar, selectColumnsExpr),
+            selectBodyClauses: new SqlSelectBodyClause[]
             {
                 Sql.FromClause(
                     true,
@@ -316,7 +317,7 @@ public class InfPcSequenceGeneratorToSnowflakeTranslator : InfPcSequenceGenerato
             // A key without a direction is treated as the enum default, and the nulls placement is
             // derived from that same direction.
             OrderDirection direction = key.Direction.GetValueOrDefault();
-            Direction keyword = direction == OrderDirection.Descending ? Direction.DESC : Direction.ASC;
+            Direction keyword = direction == OrderDirection.Descending ? Direction.Desc : Direction.Asc;
             SqlExpr columnExpr = Sql.SingleNameExpr(EtlNameUtilities.SanitizeIdentifier(key.ColumnName, true));
             if (key.CaseInsensitive)
             {
@@ -350,10 +351,10 @@ public class InfPcSequenceGeneratorToSnowflakeTranslator : InfPcSequenceGenerato
         // Both values are emitted as LONG literals from their invariant-free ToString, so the
         // arithmetic runs in the warehouse, not in C#.
         var sequenceValue = Sql.Plus(
-            Sql.LiteralExpr(Sql.Literal(seqGen.CurrentValue.ToString(), LiteralKind.LONG)),
+            Sql.LiteralExpr(Sql.Literal(seqGen.CurrentValue.ToString(), LiteralKind.Long)),
             Sql.Mult(
                 Sql.ParenthesizedExpr(zeroBasedRowNumber),
-                Sql.LiteralExpr(Sql.Literal(seqGen.IncrementBy.ToString(), LiteralKind.LONG))));
+                Sql.LiteralExpr(Sql.Literal(seqGen.IncrementBy.ToString(), LiteralKind.Long))));
 
         var issues = orderKeys
             .Where(key => key.CaseInsensitive)
@@ -390,8 +391,9 @@ public class InfPcSequenceGeneratorToSnowflakeTranslator : InfPcSequenceGenerato
         {
             RegisterFanOutBaseInstanceAssessment(seqGen, infPcContext, currValReproduced: false);
             return new SnowflakeTranslationResult(
-                sqlCommonTableExpressionToParticipate: null,
-                additionalPreStatements: initializationStatement is null
+                Cte: null,
+                FinalStatement: null,
+                PreHookStatements: initializationStatement is null
                     ? null
                     : new ISqlStatement[] { initializationStatement });
         }
@@ -404,8 +406,9 @@ public class InfPcSequenceGeneratorToSnowflakeTranslator : InfPcSequenceGenerato
             currValReproduced: false);
 
         return new SnowflakeTranslationResult(
-            sqlCommonTableExpressionToParticipate: nextValueCte,
-            additionalPreStatements: initializationStatement is null
+            Cte: nextValueCte,
+            FinalStatement: null,
+            PreHookStatements: initializationStatement is null
                 ? null
                 : new ISqlStatement[] { initializationStatement });
     }
@@ -523,12 +526,12 @@ public class InfPcSequenceGeneratorToSnowflakeTranslator : InfPcSequenceGenerato
         var startOption = Sql.SequenceGeneratorStartWithOption(
             Sql.SequenceGeneratorStartValue(
                 Sql.SignedNumericLiteral(
-                    Sql.Literal(currentValue.ToString(), LiteralKind.LONG))),
+                    Sql.Literal(currentValue.ToString(), LiteralKind.Long))),
             true);
         var incrementOption = Sql.SequenceGeneratorIncrementByOption(
             Sql.SequenceGeneratorIncrement(
                 Sql.SignedNumericLiteral(
-                    Sql.Literal(incrementBy.ToString(), LiteralKind.LONG))),
+                    Sql.Literal(incrementBy.ToString(), LiteralKind.Long))),
             true);
         var options = new System.Collections.Generic.List<ISqlCommonSequenceGeneratorOption>
         {
@@ -542,14 +545,14 @@ public class InfPcSequenceGeneratorToSnowflakeTranslator : InfPcSequenceGenerato
         {
             return Sf.CreateSequence(dots,
                 startOption: null,
-                ifNotExists: Sql.IfNotExists(true), isTemporary: null,
-                sequenceGeneratorOptions: options,
-                sequenceCommentClause: null);
+                ifNotExists: Sql.IfNotExists(true),
+                options: options.ToArray(),
+                commentClause: null);
         }
         return Sf.CreateSequence(dots,
-            startOption: Sql.OrReplace(), ifNotExists: null, isTemporary: null,
-            sequenceGeneratorOptions: options,
-            sequenceCommentClause: null);
+            startOption: Sql.OrReplace(), ifNotExists: null,
+            options: options.ToArray(),
+            commentClause: null);
     }
 
     /// <summary>

@@ -82,7 +82,7 @@ public static class InfPcSessionUserSqlOverride
             }
         });
 
-        searcher.Execute(select, Traversal.All, state);
+        searcher.Execute(select, Traversal.Children, state);
         return found;
     }
 

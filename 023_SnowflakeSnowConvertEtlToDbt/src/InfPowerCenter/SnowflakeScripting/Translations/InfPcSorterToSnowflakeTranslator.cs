@@ -67,8 +67,8 @@ public class InfPcSorterToSnowflakeTranslator : InfPcSorterTranslatorBase, IEtlI
             pcCtx,
             pcSorter,
             upstreamCteName,
-            overrideUseUpstreamNaming: true,
-            precomputedGroupCondition: groupCondition);
+            aliasWithInputColumnNames: true,
+            whereCondition: groupCondition);
 
         // Each output column is selected under its own sanitized name, wrapped if it is a keyword,
         // so the temp table keeps the sorter's column names.

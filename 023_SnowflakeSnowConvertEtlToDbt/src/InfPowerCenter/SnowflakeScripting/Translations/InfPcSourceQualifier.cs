@@ -131,11 +131,12 @@ public class
             controlColumnPlan.HasControlColumnDispatch, context);
 
         return new SnowflakeTranslationResult(
-            updateBody: null,
-            tempTableStatement: statement,
-            tempTableName: tempTablePlan.Name,
-            preHooks: hookPlan.PreHooks,
-            postHooks: hookPlan.PostHooks);
+            Cte: null,
+            FinalStatement: null,
+            TempTableStatement: statement,
+            TempTableName: tempTablePlan.Name,
+            PreHookStatements: hookPlan.PreHooks,
+            PostHookStatements: hookPlan.PostHooks);
     }
 
     /// <summary>Validates the node and plans the projected columns. No CTE is built here.</summary>
@@ -165,7 +166,7 @@ public class
         if (context.ColumnProjectionDagPipeline is { } dagPipeline &&
             IsMultiConsumerSourceQualifier(sq, dagPipeline))
         {
-            connectedColumns = GetConnectedOutputColumns(sq, dagPipeline).ToList();
+            connectedColumns = GetConnectedOutputColumns(sq, dagPipeline, isGeneratingMacro: false).ToList();
         }
         // The bare-port carrier pruning takes precedence over both column sets when it applies.
         var columns = TryPruneForBarePortCarrier(sq, plan, context)
@@ -182,7 +183,7 @@ public class
         {
             selectListColumns =
             [
-                Sql.SingleNameExpr(new SqlIdent("*"))
+                Sql.SingleNameExpr(SqlEmit.Instance.Ident("*"))
             ];
         }
 
@@ -199,7 +200,7 @@ public class
                 withFileRowNumber[index] = selectListColumn;
                 index++;
             }
-            withFileRowNumber[index] = Sql.SingleNameExpr(new SqlIdent("__file_row_number"));
+            withFileRowNumber[index] = Sql.SingleNameExpr(SqlEmit.Instance.Ident("__file_row_number"));
             selectListColumns = withFileRowNumber;
         }
 
@@ -231,7 +232,7 @@ public class
 
         // Only a Static plan with a non-empty override goes through the token-preserving AST;
         // other modes reach the select builder without a converted AST.
-        if (plan.Mode == SourceQualifierMode.Static && !string.IsNullOrEmpty(rawOverride))
+        if (plan.Mode == SourceQualifierMode.SqlQueryOverride && !string.IsNullOrEmpty(rawOverride))
         {
             // Token-preserving translation of the SQL override.
             var (ast, tokens, ewis) = InfPcScriptingDialectTranslator.TranslateToPlaceholderAst(
@@ -240,7 +241,6 @@ public class
                 sq.Id,
                 $"SourceQualifier '{sq.Name}' SqlQuery",
                 context,
-                includeTokenReplacementEwi: true,
                 knownLobColumnTypes: inputs.KnownLobColumnTypes);
             convertedOverrideAst = ast;
             overrideTokens = tokens;
@@ -264,9 +264,9 @@ public class
 
         var cteName = InfPcInlineNamingConventions.CteName(sq.Name);
         var cteStatement = Sql.CommonTableExpression(
-            name: Sql.SimpleName(new SqlIdent(cteName)),
-            statement: selectQuery,
-            useKw: true);
+            queryName: Sql.SimpleName(SqlEmit.Instance.Ident(cteName)),
+            query: selectQuery,
+            aas: true);
         // EWIs are attached one at a time, each on the statement returned by the previous call.
         // Using the original statement would lose the issues already attached.
         foreach (var ewi in mappletPendingDialectEwis)
@@ -315,7 +315,7 @@ public class
             // downstream target sees an actual column name instead of an inert literal.
             var controlColumnExpr = TranslateControlColumn(context.IssueReporterFor(sq.Id));
             columns = columns
-                .Append(Sql.ExprAlias(controlColumnExpr, Sql.AsClause(Sql.SimpleName(new SqlIdent("etl_dml_operation__")))))
+                .Append(Sql.ExprAlias(controlColumnExpr, Sql.AsClause(Sql.SimpleName(SqlEmit.Instance.Ident("etl_dml_operation__")))))
                 .ToArray();
             if (rejectRowsDroppedAtBoundary)
             {
@@ -381,7 +381,7 @@ public class
             var runtimeBindOverride = !string.IsNullOrEmpty(rawOverride)
                                       && plan.SqlQueryHasScriptingVariableTokens;
 
-            if (plan.Mode == SourceQualifierMode.Static)
+            if (plan.Mode == SourceQualifierMode.SqlQueryOverride)
             {
                 // The override travels as an AST, never as rendered text spliced into a
                 // partial SELECT.
@@ -391,7 +391,6 @@ public class
                     sq.Id,
                     $"SourceQualifier '{sq.Name}' SqlQuery",
                     context,
-                    includeTokenReplacementEwi: true,
                     knownLobColumnTypes: inputs.KnownLobColumnTypes);
                 convertedOverrideAst = ast;
                 overrideTokens = tokens;
@@ -626,7 +625,6 @@ public class
                 sq.Id,
                 $"SourceQualifier '{sq.Name}' {slotName}",
                 context,
-                includeTokenReplacementEwi: false,
                 knownLobColumnTypes: knownLobColumnTypes);
             if (ast == null)
                 return (null, ewis);
@@ -813,7 +811,7 @@ public class
         Zenletia.Common.AST.AstSourceBuilder? convertedOverrideAst = null;
         IReadOnlyList<(string Token, string Value)> overrideTokens = System.Array.Empty<(string, string)>();
         var pendingEwis = new List<PendingEwi>();
-        if (plan.Mode == SourceQualifierMode.Static)
+        if (plan.Mode == SourceQualifierMode.SqlQueryOverride)
         {
             // An override that references workflow variables is translated as text and
             // returned as it is; a token-clean override rides AstSourceBuilder.
@@ -837,7 +835,6 @@ public class
                     sq.Id,
                     $"SourceQualifier '{sq.Name}' SqlQuery",
                     context,
-                    includeTokenReplacementEwi: true,
                     knownLobColumnTypes: knownLobColumnTypes);
                 convertedOverrideAst = ast;
                 overrideTokens = tokens;
@@ -996,7 +993,7 @@ public class
                 RelationalLandingSqlNames.BuildQualifiedName(landing),
                 new ISqlTableFactorOption[]
                 {
-                    Sql.AsCorrelationName(true, Sql.SimpleName(new SqlIdent(ReadIdentifierName(source))))
+                    Sql.AsCorrelationName(true, Sql.SimpleName(SqlEmit.Instance.Ident(ReadIdentifierName(source))))
                 });
         }
 
@@ -1007,8 +1004,8 @@ public class
         var schema = EtlNameUtilities.SanitizeIdentifier(
             string.IsNullOrEmpty(source.Schema) ? FallbackSchema : source.Schema, true);
         var qualifiedName = Sql.DotName(
-            Sql.DotName(Sql.SimpleName(new SqlIdent(database)), Sql.SimpleName(new SqlIdent(schema))),
-            Sql.SimpleName(new SqlIdent(ReadIdentifierName(source))));
+            Sql.DotName(Sql.SimpleName(SqlEmit.Instance.Ident(database)), Sql.SimpleName(SqlEmit.Instance.Ident(schema))),
+            Sql.SimpleName(SqlEmit.Instance.Ident(ReadIdentifierName(source))));
         return Sql.TableOrQueryFactor(qualifiedName, null);
     }
 
@@ -1016,7 +1013,7 @@ public class
         SourceQualifier sq, SourceQualifierPlan plan, IInfPcEtlIrToSnowflakeContext context)
     {
         // Static mode never builds a flat-file read, and so never registers a file-format script.
-        if (plan.Mode == SourceQualifierMode.Static)
+        if (plan.Mode == SourceQualifierMode.SqlQueryOverride)
         {
             return null;
         }
@@ -1080,15 +1077,15 @@ public class
 
         var originName = context.GetOriginColumnName(owner, sq, col.Name) ?? col.Name;
         var qualifiedColumn = Sql.QualifiedNameExpr(
-            Sql.SingleNameExpr(new SqlIdent(ReadIdentifierName(owner))),
-            Sql.SingleNameExpr(new SqlIdent(EtlNameUtilities.SanitizeIdentifier(originName, true))));
+            Sql.SingleNameExpr(SqlEmit.Instance.Ident(ReadIdentifierName(owner))),
+            Sql.SingleNameExpr(SqlEmit.Instance.Ident(EtlNameUtilities.SanitizeIdentifier(originName, true))));
         // The alias is added only when the origin name differs from the port name, ignoring case.
         // An identical name would make the alias redundant.
         if (!originName.Equals(col.Name, StringComparison.OrdinalIgnoreCase))
         {
             return Sql.ExprAlias(
                 qualifiedColumn,
-                Sql.AsClause(Sql.SimpleName(new SqlIdent(EtlNameUtilities.SanitizeIdentifier(col.Name, true))), true));
+                Sql.AsClause(Sql.SimpleName(SqlEmit.Instance.Ident(EtlNameUtilities.SanitizeIdentifier(col.Name, true))), true));
         }
         return qualifiedColumn;
     }
@@ -1132,7 +1129,7 @@ public class
             subQuery,
             new ISqlTableFactorOption[]
             {
-                Sql.AsCorrelationName(null, Sql.SimpleName(new SqlIdent(correlationName)))
+                Sql.AsCorrelationName(null, Sql.SimpleName(SqlEmit.Instance.Ident(correlationName)))
             });
         return Sql.FromClause(true, new SqlFromElement[] { derivedTable });
     }

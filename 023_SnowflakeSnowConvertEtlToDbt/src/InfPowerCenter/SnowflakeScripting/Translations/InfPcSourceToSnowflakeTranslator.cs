@@ -39,6 +39,6 @@ public class InfPcSourceToSnowflakeTranslator : InfPcBaseSnowflakeElementTransla
 
         // The result is empty on purpose, so the Source Qualifier translation is the only thing
         // emitted for this source.
-        return new SnowflakeTranslationResult();
+        return new SnowflakeTranslationResult(null, null);
     }
 }

@@ -76,8 +76,9 @@ public class InfPcSqlTransformToSnowflakeTranslator
             // Downstream elements still expect a relation from this node, so the pass-through CTE
             // is emitted next to the statements.
             return new SnowflakeTranslationResult(
-                tempTable: BuildPassThroughCte(transformation, infPcContext),
-                sideEffectStatements: sideEffectStatements);
+                Cte: BuildPassThroughCte(transformation, infPcContext),
+                FinalStatement: null,
+                PreHookStatements: sideEffectStatements);
         }
 
         // This path needs both a statement and a name; a partial result falls through to the CTE
@@ -206,7 +207,7 @@ public class InfPcSqlTransformToSnowflakeTranslator
         }
 
         var body = BuildBoundDmlLoop(upstreamCteName, transformation, convertedParts);
-        statements.Add(InfPcTranslationHelpers.BuildExecuteImmediate(body, inLoop: true));
+        statements.Add(InfPcTranslationHelpers.BuildExecuteImmediate(body, isMultiStatement: true));
         return true;
     }
 
@@ -343,7 +344,7 @@ public class InfPcSqlTransformToSnowflakeTranslator
     private static bool StaysMarked(InfPcSqlTransformation transformation)
     {
         // Only Script mode is lowered. Other modes and blank SQL fall back.
-        if (transformation.SqlMode != SqlMode.Script || string.IsNullOrWhiteSpace(transformation.SqlQuery))
+        if (transformation.SqlMode != SqlTransformMode.Script || string.IsNullOrWhiteSpace(transformation.SqlQuery))
         {
             return true;
         }

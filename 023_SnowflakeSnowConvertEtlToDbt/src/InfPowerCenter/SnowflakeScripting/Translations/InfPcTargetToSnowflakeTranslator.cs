@@ -125,9 +125,7 @@ public class InfPcTargetToSnowflakeTranslator
             target,
             infPcContext,
             infPcContext.CurrentFileName);
-        SqlName qualifiedName = BuildQualifiedTargetName(
-            target,
-            buildPlan.Database,
+        SqlName qualifiedName = BuildQualifiedTargetName(buildPlan.Database,
             buildPlan.SchemaName,
             buildPlan.ResolvedTableName);
 

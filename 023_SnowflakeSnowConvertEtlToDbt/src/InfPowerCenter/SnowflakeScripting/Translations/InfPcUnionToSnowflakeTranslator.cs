@@ -89,7 +89,7 @@ public class InfPcUnionToSnowflakeTranslator : InfPcUnionTranslatorBase, IEtlIrE
                 .Select(column => BuildArmColumn(column, needsAliasing))
                 .ToArray();
 
-            var fromClause = Sql.FromClause(Sql.TableOrQueryFactor(Sql.SimpleName(incomingCteName)));
+            var fromClause = Sql.FromClause(true, new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(incomingCteName)) });
             return (
                 Sql.Select(Sql.SelectBody(null, columnProjections, [fromClause])),
                 SupportingCte: null);
@@ -120,12 +120,12 @@ public class InfPcUnionToSnowflakeTranslator : InfPcUnionTranslatorBase, IEtlIrE
         // The union arm only selects from the placeholder CTE, so it stays a plain SELECT like the
         // arms that read a real input.
         var emptyArmReference = Sql.Select(Sql.SelectBody(
-                selectList: [Sql.SingleNameExpr("*")],
-                clauses:
+                columns: new SqlExpr[] { Sql.SingleNameExpr("*") },
+                selectBodyClauses:
                 [
                     Sql.FromClause(
-                        Sql.TableOrQueryFactor(
-                            Sql.SimpleName(emptyArmCteName)))
+                        true, new SqlFromElement[] { Sql.TableOrQueryFactor(
+                            Sql.SimpleName(emptyArmCteName)) })
                 ]
             )
         );
@@ -172,7 +172,7 @@ public class InfPcUnionToSnowflakeTranslator : InfPcUnionTranslatorBase, IEtlIrE
             null,
             selectList,
             [
-                Sql.FromClause(Sql.TableOrQueryFactor(Sql.SimpleName(SourceDataName)))
+                Sql.FromClause(true, new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(SourceDataName)) })
             ]));
     }
 
@@ -201,7 +201,7 @@ public class InfPcUnionToSnowflakeTranslator : InfPcUnionTranslatorBase, IEtlIrE
     }
 
     private static SqlExpr Alias(SqlExpr expr, string aliasName)
-        => Sql.ExprAlias(expr, Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(aliasName)), truncate: true));
+        => Sql.ExprAlias(expr, Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(aliasName)), aas: true));
 
     private const string EmptyArmCtePrefix = "empty_arm_";
 }

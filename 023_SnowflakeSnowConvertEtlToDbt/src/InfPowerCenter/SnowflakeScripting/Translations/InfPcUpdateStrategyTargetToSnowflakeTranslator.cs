@@ -137,11 +137,9 @@ public class InfPcUpdateStrategyTargetToSnowflakeTranslator : TargetTranslatorBa
         // The plan supplies both the qualified table name and the column lists, so the MERGE
         // source, the DELETE and the INSERT all target the same table.
         var plan = BuildTargetPlan(updateStrategyTarget, infPcContext, infPcContext.CurrentFileName);
-        var qualifiedName = BuildQualifiedTargetName(
-            updateStrategyTarget,
-            database: plan.Database,
+        var qualifiedName = BuildQualifiedTargetName(database: plan.Database,
             schema: plan.SchemaName,
-            target: plan.ResolvedTableName);
+            table: plan.ResolvedTableName);
         return BuildControlColumnDispatch(
             updateStrategyTarget, plan, qualifiedName, upstreamCteName, dispatchOperations);
     }
@@ -176,7 +174,7 @@ public class InfPcUpdateStrategyTargetToSnowflakeTranslator : TargetTranslatorBa
                         selectItems: selectColumns)),
                 isParenthesized: true,
                 hasAs: true),
-            correlationName: sql.AsCorrelationName(hasAs: true, name: sql.SimpleName(SourceAlias)));
+            correlationName: sql.AsCorrelationName(aas: true, correlationName: sql.SimpleName(SourceAlias)));
         var mergeDml = BuildMerge(target, qualifiedName, usingSource);
         var trailingStatements = new List<ISqlStatement>();
 
@@ -241,8 +239,7 @@ public class InfPcUpdateStrategyTargetToSnowflakeTranslator : TargetTranslatorBa
         }
 
         var plan = BuildTargetPlan(target, infPcContext, infPcContext.CurrentFileName);
-        var qualifiedName = BuildQualifiedTargetName(
-            target, database: plan.Database, schema: plan.SchemaName, target: plan.ResolvedTableName);
+        var qualifiedName = BuildQualifiedTargetName(database: plan.Database, schema: plan.SchemaName, table: plan.ResolvedTableName);
 
         return UpdateStrategyNotDirectlyConnectedDispatch.Build(
             target, updateStrategy, qualifiedName, upstreamCteName, infPcContext);

@@ -75,7 +75,7 @@ internal static class UpdateStrategyNotDirectlyConnectedDispatch
 
         var mergeUsing = SfEmit.Instance.MergeUsing(
             Sql.SubQuery(updateSourceSelect),
-            Sql.AsCorrelationName(asKeyword: true, Sql.SimpleName(SourceAlias)));
+            Sql.AsCorrelationName(aas: true, Sql.SimpleName(SourceAlias)));
 
         var mergeStatement = BuildMerge(target, qualifiedName, mergeUsing);
 
@@ -144,7 +144,7 @@ internal static class UpdateStrategyNotDirectlyConnectedDispatch
                 columnMappings, upstreamCteName, UpdateStrategyScriptingPlanner.UpdateBuiltin(), aliasToTarget: true);
             var mergeUsing = SfEmit.Instance.MergeUsing(
                 Sql.SubQuery(updateSourceSelect),
-                Sql.AsCorrelationName(asKeyword: true, Sql.SimpleName(SourceAlias)));
+                Sql.AsCorrelationName(aas: true, Sql.SimpleName(SourceAlias)));
             statement = BuildMerge(target, qualifiedName, mergeUsing);
         }
         else if (staticOperations.HasFlag(UpdateStrategyOperations.Insert))
@@ -216,7 +216,7 @@ internal static class UpdateStrategyNotDirectlyConnectedDispatch
             selectMap,
             Sql.FromClause(
                 true,
-                Sql.TableOrQueryFactor(Sql.SimpleName(upstreamCteName))),
+                new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(upstreamCteName)) }),
             Sql.WhereClause(
                 Sql.Eql(
                     Sql.SingleNameExpr("etl_dml_operation__"),
@@ -359,7 +359,7 @@ internal static class UpdateStrategyNotDirectlyConnectedDispatch
                 .ToArray(),
             Sql.FromClause(
                 true,
-                Sql.TableOrQueryFactor(Sql.SimpleName(upstreamCteName))),
+                new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(upstreamCteName)) }),
             Sql.WhereClause(controlColumnPredicate)));
 
         var inPredicate = Sql.InPredicate(
@@ -371,7 +371,7 @@ internal static class UpdateStrategyNotDirectlyConnectedDispatch
 
         var deletingFrom = Sql.FromClause(
             true,
-            Sql.TableOrQueryFactor(qualifiedName));
+            new SqlFromElement[] { Sql.TableOrQueryFactor(qualifiedName) });
 
         return SfEmit.Instance.Delete(
             deletingFrom,
