@@ -50,7 +50,7 @@ namespace Miberia.Snow.TSqlToSnow
             // either SQL list. A type that matches no list falls back to the base check.
             var supported = target == TargetLanguages.JavaScript ? TSqlFunctionalEquivalentNodes.TSqlToJs.Contains(nodeType) : TSqlsFunctionalEquivalentNodes.TSqlsToSql.Contains(nodeType) || TSqlFunctionalEquivalentNodes.TSqlToSql.Contains(nodeType);
 
-            return supported || base.IsNodeSupported(node, target);
+            return supported || base.IsNodeSupported(node, target) || IsReplacedByTranslationRule(node);
         }
     }
 }

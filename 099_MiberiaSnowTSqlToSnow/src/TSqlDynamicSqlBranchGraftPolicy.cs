@@ -5,6 +5,7 @@ using System.Text;
 using Zenletia.Common.AST;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.DynamicSql.Markers;
+using Miberia.Snow.Common.DynamicSql.Tree;
 using Miberia.Snow.TSqlToSnow.DynamicSql;
 
 namespace Miberia.Snow.TSqlToSnow
@@ -40,8 +41,8 @@ namespace Miberia.Snow.TSqlToSnow
 
         public bool Handles(SourceLanguage language)
         {
-            return language == SourceLanguage.TSql
-                || language == SourceLanguage.TransactSql;
+            return language == SourceLanguage.Transact
+                || language == SourceLanguage.SqlServer;
         }
 
         /// <summary>

@@ -60,7 +60,7 @@ namespace Miberia.Snow.TSqlToSnow
         /// matching `:Loop_N`, the converter injects wrapped EXECUTE IMMEDIATE prologue
         /// + epilogue so the graft edge can read a label-scoped runtime name.
         /// </summary>
-        public Stack<(string Label, TSqlExecutedStringParameters ParameterEntries, TSqlExecutedStringParameters OutputParameterAssignments)> GraftedStatementParameters { get; } = new();
+        public Stack<(string StatementVariable, TSqlExecutedStringParameters BoundParameters, TSqlExecutedStringParameters OuterParameters)> GraftedStatementParameters { get; } = new();
         /// <summary>
         /// Default name of the variable that carries the return value on GOTO-based exits; the
         /// setter lets a run use another name.

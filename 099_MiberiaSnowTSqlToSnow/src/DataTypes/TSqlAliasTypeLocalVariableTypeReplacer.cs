@@ -79,12 +79,7 @@ public class TSqlAliasTypeLocalVariableTypeReplacer : TSqlSingleReplaceAstDelega
             return result ?? node;
         }
 
-        // isAliasUsed is set when the base type is itself a user type, so the mapper knows an
-        // alias chain is still present.
-        return dataTypeMapper.Transform(
-            baseType,
-            ctx,
-            isAliasUsed: baseType.Value == SqlType.UserDefined);
+        return dataTypeMapper.Transform(Utils.TSqlTableValuedParameterFlattenBuilder.AstType(baseType), ctx);
     }
 
     private static int? GetDateTimePrecision(SqlSymbolType baseType, string keyword)

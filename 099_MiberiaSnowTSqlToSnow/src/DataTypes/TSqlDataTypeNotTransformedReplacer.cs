@@ -21,11 +21,11 @@ public class TSqlDataTypeNotTransformedReplacer
 
     private static HashSet<SqlType> UnsupportedDataTypes { get; } =
         [
-            SqlType.DatetimeoffsetType,
-            SqlType.SmalldatetimeType,
-            SqlType.GeometryType,
-            SqlType.TimestampType,
-            SqlType.CursorType
+            SqlType.DateTimeOffset,
+            SqlType.SmallDateTime,
+            SqlType.Geometry,
+            SqlType.Timestamp,
+            SqlType.Cursor
         ];
 
     protected override bool IsApplicable(SqlDataType node, TSqlToSnowContext context)
@@ -42,7 +42,7 @@ public class TSqlDataTypeNotTransformedReplacer
         // The upper-cased source type name is what the warning text shows.
         var typeName = node.GetName().ToUpper();
         var variantType = Sql.VariantType();
-        EwiProcessor.AddEwiDecoration(variantType, ctx, IssueName.UnsupportedDataType, typeName);
+        EwiProcessor.AddEwiDecoration(variantType, ctx, IssueName.UnsupportedDataType, args: typeName);
         return variantType;
     }
 }

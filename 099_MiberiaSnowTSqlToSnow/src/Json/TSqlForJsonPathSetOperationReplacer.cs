@@ -49,13 +49,13 @@ namespace Miberia.Snow.TSqlToSnow.Json
 
             // Only the last part holds the FOR clause. All earlier parts are returned as they are.
             int lastIndex = node.Parts.Count - 1;
-            var parts = node.Parts.Copy((part, index) =>
+            var parts = new Sequence<ISqlQuery>(node.Parts.Select((part, index) =>
             {
                 if (index != lastIndex)
                     return part;
                 var lastPart = (SqlSetOperationPart)part;
                 return lastPart.Copy(null, TSqlForClauseRemover.WithoutForClause((SqlSelect)lastPart.Query, ctx), ctx);
-            });
+            }));
             // The trailing null arguments leave the rebuilt set operation with no set-level
             // clauses, which IsApplicable required to be absent.
             var query = node.Copy(null, parts, null, null, null, ctx);

@@ -16,7 +16,7 @@ namespace Miberia.Snow.TSqlToSnow.Json
         public static bool IsIntact(Atom atom, AstLocatorToken locator)
         {
             FullLocation location = default;
-            if (atom == null || !atom.GetLocation(locator, ref location) || !location.IsValid)
+            if (atom == null || !Zenletia.Common.AST.NodeLocationExtensions.GetLocation(atom, locator, out location) || !location.IsValid)
             {
                 return false;
             }

@@ -129,7 +129,7 @@ public static class TSqlForXmlFlatVariantMatcher
     /// </summary>
     internal static List<KeyValuePair<string, SqlExpr>>? TryReadKeyedColumns(
         TSqlSelectBody body,
-        Func<SqlExpr, SqlType?>? typeOf)
+        Func<SqlExpr, SqlType?>? typeOf = null)
     {
         // An empty projection declines instead of producing a document with no columns.
         if (body.Columns.Count == 0)

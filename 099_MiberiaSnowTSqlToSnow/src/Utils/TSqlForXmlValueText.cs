@@ -37,18 +37,18 @@ public static class TSqlForXmlValueText
     private static readonly Dictionary<SqlType, TSqlForXmlValueRendering> Renderings = new()
     {
         [SqlType.String] = TSqlForXmlValueRendering.Plain,
-        [SqlType.StringAnsi] = TSqlForXmlValueRendering.Plain,
+        [SqlType.Varchar] = TSqlForXmlValueRendering.Plain,
         [SqlType.Character] = TSqlForXmlValueRendering.Plain,
         [SqlType.NChar] = TSqlForXmlValueRendering.Plain,
-        [SqlType.EnumerationValue] = TSqlForXmlValueRendering.Plain,
+        [SqlType.ENUM] = TSqlForXmlValueRendering.Plain,
         [SqlType.Boolean] = TSqlForXmlValueRendering.Plain,
         [SqlType.Integer] = TSqlForXmlValueRendering.Plain,
         [SqlType.Float] = TSqlForXmlValueRendering.Plain,
         [SqlType.Numeric] = TSqlForXmlValueRendering.Plain,
         [SqlType.DateTimeOffset] = TSqlForXmlValueRendering.Plain,
-        [SqlType.Guid] = TSqlForXmlValueRendering.Plain,
+        [SqlType.UNIQUEIDENTIFIER] = TSqlForXmlValueRendering.Plain,
         [SqlType.Blob] = TSqlForXmlValueRendering.Plain,
-        [SqlType.RawData] = TSqlForXmlValueRendering.Plain,
+        [SqlType.Varbinary] = TSqlForXmlValueRendering.Plain,
         [SqlType.Date] = TSqlForXmlValueRendering.IsoDate,
         [SqlType.Datetime] = TSqlForXmlValueRendering.IsoDateTime
     };

@@ -14,6 +14,7 @@ namespace Miberia.Snow.Assessment
         public static ISet<string> TSqlsToSql = new HashSet<string>
         {
             "TSqlsBatch",
+            "TSqlsUnit",
             "TSqlExecuteAsBody",
             "TSqlsEmptyStat"
         };
