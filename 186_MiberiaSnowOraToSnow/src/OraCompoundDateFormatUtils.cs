@@ -298,6 +298,17 @@ public static class OraCompoundDateFormatUtils
     }
 
     /// <summary>
+    /// The type of a plain value (a name or a literal) as the Oracle type solver reads it through
+    /// the context's symbols; false when it cannot be told.
+    /// </summary>
+    public static bool TryResolvePlainValueType(SqlExpr value, OraToSnowContext context, out SqlType? type)
+    {
+        type = context.SymbolResolver == null ? null : ((Miberia.AnsiSql.SymbolTable.AnsiTypeSolver)Miberia.Ora.SymbolTable.OraTypeSolver.Instance)
+            .GetType(value, key => ((Miberia.Common.SymbolTable.Interfaces.ISymbolResolver)context.SymbolResolver).GetSymbol(key))?.Value;
+        return type.HasValue;
+    }
+
+    /// <summary>
     /// Whether the mask is Oracle's default date rendering: the day (<c>DD</c>), abbreviated
     /// month name (<c>MON</c>) and literal-input year (<c>RR</c>), in that order, optionally
     /// followed by time elements.

@@ -307,10 +307,9 @@ public class OraToSSForAllReplacer(
 		}
 		var queryIndexGenerator = ForAllSelectBuilder.GetTableIndexGenerator(context);
 
-		// The index generator is wrapped without parentheses because it already forms the derived
-		// table's own query text.
-		var tableIndexSource = Sql.DerivedTableFactor(Sql.SubQuery(queryIndexGenerator, lpar: false, rpar: false));
-		var fromClause = Sql.FromClause(from: false, Sequence.Create<SqlFromElement, SqlComma>(tableIndexSource));
+		// The index generator is read as a derived table: FROM(SELECT seq4() i FROM TABLE(GENERATOR(...))).
+		var tableIndexSource = Sql.DerivedTableFactor(Sql.SubQuery(queryIndexGenerator, lpar: true, rpar: true));
+		var fromClause = Sql.FromClause(from: true, Sequence.Create<SqlFromElement, SqlComma>(tableIndexSource));
 		// Only the select list of the source query is kept; its FROM is replaced by the index
 		// table, so rows come from the index source rather than the original tables.
 		var selectQuery = Sql.Select(Sql.SelectBody(columns: selectExpression.SelectBody.Columns, selectBodyClauses: Sequence.Create<SqlSelectBodyClause>(fromClause)));

@@ -26,8 +26,8 @@ namespace Miberia.Snow.OraToSnow
         TopLevelUnitMultiReplaceAstDelegate<OrasStatWithTermination, OrasStatWithTermination, OraToSnowContext>
     {
         private const string SystemDeleteOption = "del";
-        // Ahead of the Medium replacers of the terminated statement: one of them replaces the wrapper first, and this
-        // replacer was then never asked to replace it (its issue was lost with it).
+        // Ahead of 187's SqlStatWithTerminationReplacer (Medium, every terminated statement, exported first): it rewraps
+        // a SPOOL without ';' as a Snowflake terminated statement, which this replacer's node type no longer matches.
         public override PriorityLevel SCPriority => PriorityLevel.High;
 
 

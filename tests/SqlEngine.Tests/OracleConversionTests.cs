@@ -9,7 +9,7 @@ namespace SqlEngine.Tests;
 
 /// <summary>
 /// An Oracle folder (tables, a view with NVL and DECODE, a package spec and body, a standalone procedure and function, a SELECT with ROWNUM and a MERGE,
-/// a trigger, a SQL*Plus script, a FORALL cursor loop, a
+/// a trigger, a SQL*Plus script, a FORALL cursor loop and block, a
 /// syntax error) through
 /// controller, engine process, TaskManager and the Oracle converter (186), as DialectConversionTests does.
 /// </summary>
@@ -43,12 +43,15 @@ public sealed class OracleConversionTests : IDisposable
             "WHEN NOT MATCHED THEN INSERT (id, customer_id) VALUES (s.id, s.customer_id);\n");
         File.WriteAllText(Path.Combine(input, "formats.sql"),
             "SELECT TO_CHAR(created, 'YYYY-MM-DD HH24:MI') AS s, INSTR(name, ',', -2, 2) AS c, INSTR(name, ',', 1, 2) AS p FROM customers;\n" +
-            "SELECT LEVEL FROM dual CONNECT BY LEVEL <= 3;\n");
+            "SELECT LEVEL FROM dual CONNECT BY LEVEL <= 3;\nSELECT TO_TIMESTAMP('01-JAN-24', 'DD-MON-RR') AS r FROM dual;\n");
         File.WriteAllText(Path.Combine(input, "f_double.sql"), "CREATE OR REPLACE FUNCTION f_double(p NUMBER) RETURN NUMBER IS\nBEGIN\n  RETURN p * 2;\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "f_log.sql"), "CREATE OR REPLACE FUNCTION f_log(p NUMBER) RETURN NUMBER IS\nBEGIN\n  INSERT INTO orders (id) VALUES (p);\n  RETURN p;\nEND;\n/\n" +
             "CREATE OR REPLACE PROCEDURE p_log(p IN NUMBER) IS\n  w NUMBER;\nBEGIN\n  w := f_log(p);\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "forall.sql"), "CREATE OR REPLACE PROCEDURE copy_orders IS\n  CURSOR c IS SELECT id, total FROM orders;\n  TYPE t_rows IS TABLE OF c%ROWTYPE;\n  t t_rows;\nBEGIN\n  OPEN c;\n  LOOP\n" +
             "    FETCH c BULK COLLECT INTO t LIMIT 100;\n    FORALL i IN 1..t.COUNT INSERT INTO orders_copy VALUES t(i);\n    EXIT WHEN c%NOTFOUND;\n  END LOOP;\n  CLOSE c;\nEND;\n/\n");
+        File.WriteAllText(Path.Combine(input, "forall_block.sql"), "DECLARE\n  TYPE t_rows IS TABLE OF customers%ROWTYPE;\n  t t_rows;\nBEGIN\n  SELECT id, name, created BULK COLLECT INTO t FROM customers;\n" +
+            "  FORALL i IN 1..t.COUNT INSERT INTO customers SELECT t(i).id, t(i).name, t(i).created FROM dual;\nEND;\n/\n");
+        File.WriteAllText(Path.Combine(input, "p_anchor.sql"), "CREATE OR REPLACE PROCEDURE p_anchor(p_id IN orders.id%TYPE) IS\n  v_name customers.name%TYPE;\nBEGIN\n  SELECT name INTO v_name FROM customers WHERE id = p_id;\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "keep.sql"), "SELECT customer_id, MAX(total) KEEP (DENSE_RANK FIRST ORDER BY created DESC) AS last_total FROM orders GROUP BY customer_id;\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id NUMBER,, name VARCHAR2(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
@@ -99,6 +102,11 @@ public sealed class OracleConversionTests : IDisposable
         Assert.Contains("w := (CALL f_log(:p));", Converted(output, "f_log.sql"));
         // A cursor loop of FETCH ... BULK COLLECT and FORALL INSERT becomes one INSERT ... SELECT of the cursor's query (the FORALL pattern).
         Assert.Contains("INSERT INTO orders_copy(SELECT id, total FROM orders);", Converted(output, "forall.sql"));
+        // A %TYPE anchor takes the type of the column it names.
+        Assert.Contains("PROCEDURE p_anchor(p_id IN DECFLOAT)", Converted(output, "p_anchor.sql"));
+        Assert.Contains("DECLARE v_name VARCHAR;", Converted(output, "p_anchor.sql"));
+        // In an anonymous block, FORALL INSERT ... SELECT over a BULK COLLECT target reads each element from a generated index table.
+        Assert.Contains("INSERT INTO customers(SELECT :t [i] : ID, :t [i] : NAME, :t [i] : CREATED FROM(SELECT seq4() i FROM TABLE(GENERATOR(ROWCOUNT => :FORALL))));", Converted(output, "forall_block.sql"));
         // NVL and TO_CHAR stay, ROWNUM becomes a row number; the MERGE keeps its form.
         Assert.Contains("SELECT id, NVL(total, 0) AS t, TO_CHAR(created, 'YYYY-MM-DD') AS d FROM orders WHERE seq8() + 1 <= 10;", Converted(output, "report.sql"));
         Assert.Contains("MERGE INTO orders t USING(SELECT 1 id, 5 customer_id FROM dual) s ON(t.id = s.id) WHEN MATCHED THEN UPDATE SET t.customer_id = s.customer_id WHEN NOT MATCHED THEN INSERT(id, customer_id) VALUES(s.id, s.customer_id);", Converted(output, "report.sql"));
@@ -107,6 +115,8 @@ public sealed class OracleConversionTests : IDisposable
         Assert.Contains("TO_CHAR(created, 'YYYY-MM-DD HH24:MI') AS s", Converted(output, "formats.sql"));
         Assert.Contains("ELSE REGEXP_INSTR(SUBSTR(name, 1, LENGTH(name) - 2 + LENGTH(',')), ',', 1, REGEXP_COUNT(SUBSTR(name, 1, LENGTH(name) - 2 + LENGTH(',')), ',') - 2 + 1) END AS c", Converted(output, "formats.sql"));
         Assert.Contains("REGEXP_INSTR(name, ',', 1, 2) AS p", Converted(output, "formats.sql")); // INSTR with an occurrence, through the function-call replacer
+        // TO_TIMESTAMP of a string with an RR year moves the two-digit year into the century Oracle's RR rule picks.
+        Assert.Contains("ROUND(YEAR(CURRENT_DATE()), -2) - 50 + MOD(YEAR(TO_TIMESTAMP(REGEXP_REPLACE(TRIM('01-JAN-24'), '[^[:alnum:]]', '-'), 'DD-MON-YY')) + 50, 100)", Converted(output, "formats.sql"));
         Assert.Contains("WITH RECURSIVE GEN_LEVEL_1(LEVEL) AS(SELECT 1 UNION ALL SELECT LEVEL + 1 FROM GEN_LEVEL_1 WHERE LEVEL + 1 <= 3) SELECT LEVEL FROM GEN_LEVEL_1;", Converted(output, "formats.sql"));
         // MAX ... KEEP (DENSE_RANK FIRST ...) reads the rank-1 rows of a derived table.
         Assert.Contains("SELECT customer_id, MAX(total) AS last_total FROM(SELECT customer_id, total, DENSE_RANK() OVER(PARTITION BY customer_id ORDER BY created DESC NULLS FIRST) AS DR__ FROM orders) Q__ WHERE DR__ = 1 GROUP BY customer_id;", Converted(output, "keep.sql"));

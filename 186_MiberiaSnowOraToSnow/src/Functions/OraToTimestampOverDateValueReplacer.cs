@@ -64,9 +64,9 @@ namespace Miberia.Snow.OraToSnow.Functions
             if ( sourceType.HasValue && sourceType.Value == SqlType.Date )
                 return true;
 
-            // A Custom type may still be a column whose declared type is DATE, so the symbol table
+            // A user-defined type may still be a column whose declared type is DATE, so the symbol table
             // is checked next.
-            if ( !( sourceType.HasValue && sourceType.Value == SqlType.Custom ) )
+            if ( !( sourceType.HasValue && sourceType.Value == SqlType.UserDefined ) )
                 return false;
 
             // Without a symbol resolver the lookup yields null and the call is not rewritten.

@@ -82,7 +82,6 @@ namespace Miberia.Snow.OraToSnow.Functions
                 case SqlType.Character:
                 case SqlType.CharacterVarying:
                 case SqlType.CharVarying:
-                case SqlType.NationalChar:
                 case SqlType.NationalCharacter:
                 case SqlType.NationalCharacterVarying:
                 case SqlType.NChar:

@@ -38,7 +38,7 @@ public class OraPlTypeAttributeReplacer :
     protected override bool IsApplicable(
     OraPlTypeAttributeAccess node,
     OraToSnowContext context)
-        => node.Keyword.Kind == OraSyntaxKind.PercentTypeToken;
+        => node.Keyword.Kind == Miberia.Ora.Sql.Ast.Keyword.Type;
 
     protected override OraPlDataTypeAttributeRef NewNode(
         OraPlTypeAttributeAccess node,
@@ -57,14 +57,14 @@ public class OraPlTypeAttributeReplacer :
         // Falls through to a variant when the anchor is unresolved, no mapper was imported, or the
         // mapper returns null.
         if (resolved is not null
-         && TypeMapper?.Transform(resolved, ctx, hoistable) is { } concrete)
+         && TypeMapper?.Transform(Miberia.Snow.AnsiToSnow.DataTypes.SqlDataTypeMapper.AstType(resolved), ctx, hoistable) is { } concrete)
             return Ora.PlDataTypeAttributeRef(concrete);
 
         var variant = Sql.VariantType();
         // Record and row anchors still become a variant but get no issue; any other unresolved
         // anchor reports UndeclaredTypeAnchor with its name.
-        if (!node.Name.IsExprRecordOrRowType(ctx.SymbolResolver, out var _))
-            EwiProcessor.AddEwiDecoration(variant, ctx, IssueName.UndeclaredTypeAnchor, node.Name.GetName());
+        if (!OraRecordsUtils.IsExprRecordOrRowType(node.Name, ctx.SymbolResolver, out var _))
+            EwiProcessor.AddEwiDecoration(variant, ctx, IssueName.UndeclaredTypeAnchor, args: node.Name.GetName());
 
         return Ora.PlDataTypeAttributeRef(variant);
     }
