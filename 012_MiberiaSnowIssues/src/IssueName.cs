@@ -3315,6 +3315,10 @@ InformaticaPcSelfReferentialAccumulatorUnrecognized, // <%transformation_name%>,
     // object of that name in another schema).
     BulkCollectObjectTargetAggregateMarkerUnverified,
     SynonymLeftUnresolved, // <%synonym_name%> <%referenced_object%>
+    // Issues of 032's BTEQ EXECUTE transformer (a "don't execute" procedure's EXECUTE, commented out as not
+    // recoverable) and SET-variable name replacer (a %VAR% placeholder name where IDENTIFIER() cannot stand, kept).
+    T12_SR003_BTEQ_NOT_RECOVERABLE_STATEMENT,
+    UnhandledPercentEwi, // <%name%>
     BTEQFootingNotWrittenToExport = BteqFootingNotWrittenToExport,
     BTEQOmitNotAppliedToExport = BteqOmitNotAppliedToExport,
     Default = DEFAULT,
