@@ -36,7 +36,7 @@ namespace Miberia.Snow.TSqlToSnow
             // owns the rewrite and this replacer stands down.
             if (node.ExecuteBody is TSqlExecuteStringBody or TSqlExecuteAtBody &&
                 DynamicSqlAnalyzerCoverage.DidAnalyzerRun(context) &&
-                node?.GetDynamicSqlExpression() is not null)
+                ((ISqlDynamicSqlExecution)node).GetDynamicSqlExpression() is not null)
             {
                 return false;
             }
@@ -148,7 +148,7 @@ namespace Miberia.Snow.TSqlToSnow
         private bool CreateExecuteBodyFromVariableName(ISqlName variableName, TSqlToSnowContext context, out SqlExecuteBody resultBody)
         {
             var atSignMissingName = NameManipulationUtils.RemoveAtCharacterFromName(variableName);
-            var executionBody = Sql.ExecuteBodyName(Sql.SimpleName(atSignMissingName));
+            var executionBody = Sql.ExecuteBodyName(Sql.SingleNameExpr(Sql.Ident(atSignMissingName)));
 
             resultBody = executionBody;
 

@@ -106,6 +106,7 @@ public sealed class TSqlConversionTests : IDisposable
             ("checksum.sql", "SELECT CHECKSUM(id, total) AS c FROM dbo.orders;"),
             ("apply.sql", "SELECT o.id, x.n FROM dbo.orders o CROSS APPLY (SELECT COUNT(*) n FROM dbo.items i WHERE i.order_id = o.id) x;\nSELECT o.id, y.m FROM dbo.orders o OUTER APPLY (SELECT MAX(i.qty) m FROM dbo.items i WHERE i.order_id = o.id) y;"),
             ("merge.sql", "WITH src AS (SELECT id, total FROM dbo.orders) MERGE dbo.orders AS t USING src AS s ON t.id = s.id WHEN MATCHED THEN UPDATE SET t.total = s.total;"),
+            ("dynamic.sql", "CREATE TYPE dbo.Amount FROM DECIMAL(10,2);\nGO\nCREATE PROCEDURE dbo.purge @tbl VARCHAR(50) AS\nBEGIN\n  DECLARE @a dbo.Amount;\n  DECLARE @sql NVARCHAR(200);\n  SET @sql = 'DELETE FROM ' + @tbl;\n  EXEC(@sql);\nEND\nGO"),
             ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
         // HASHBYTES over ASCII text becomes the digest function of its algorithm (099 TSqlHashBytesFunctionReplacer).
         Assert.Contains("SHA2_BINARY('abc', 256) AS h", Converted(output, "digest.sql"));
@@ -138,6 +139,9 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("LABEL := 'medium';", classify);
         Assert.Contains("ELSEIF(:T > 10) THEN", classify);
         Assert.Contains("WHILE(:T > 0) LOOP", classify);
+        // EXEC of a string variable becomes EXECUTE IMMEDIATE (099 TSqlDynamicSqlExecuteReplacer); an alias type's variable takes its base type.
+        Assert.Contains("\nEXECUTE IMMEDIATE :SQL;\n", Converted(output, "dynamic.sql"));
+        Assert.Contains("DECLARE A DECIMAL(10, 2);", Converted(output, "dynamic.sql"));
         AssertBatchAndQueries(output);
     }
 

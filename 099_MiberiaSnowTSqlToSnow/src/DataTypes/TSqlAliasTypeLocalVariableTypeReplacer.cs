@@ -79,7 +79,9 @@ public class TSqlAliasTypeLocalVariableTypeReplacer : TSqlSingleReplaceAstDelega
             return result ?? node;
         }
 
-        return dataTypeMapper.Transform(Utils.TSqlTableValuedParameterFlattenBuilder.AstType(baseType), ctx);
+        // As on the column path (TSqlSimpleDataTypeReplacer), a base type the mapper holds no mapping for stays as written.
+        var astType = Utils.TSqlTableValuedParameterFlattenBuilder.AstType(baseType);
+        return dataTypeMapper.ShouldBeTransformed(astType) ? dataTypeMapper.Transform(astType, ctx) : (SqlDataType)astType;
     }
 
     private static int? GetDateTimePrecision(SqlSymbolType baseType, string keyword)

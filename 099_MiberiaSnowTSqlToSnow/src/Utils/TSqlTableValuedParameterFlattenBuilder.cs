@@ -44,7 +44,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
         /// <summary>The mapper takes an AST type: a field's symbol type as the simple data type of its kind (the alias
         /// and the type enums share the keyword ordinals).</summary>
         internal static IType AstType(SqlSymbolType type) => type == null ? null : Sql.SimpleDataType(Sql.TypeAliasKeyword((SqlTypeAlias)type.Value),
-            type.Size is { HasPrecision: true } s ? Sql.DataTypeSize(Sql.LiteralPrecision(s.Precision), s.HasScale, s.HasScale ? Sql.LiteralPrecision(s.Scale) : null) : null);
+            type.Size is { HasPrecision: true } s ? Sql.DataTypeSize(Sql.LiteralPrecision((int)s.Precision), s.HasScale, s.HasScale ? Sql.LiteralPrecision((int)s.Scale) : null) : null);
 
         /// <summary>
         /// Runs the same three checks as TryBuildRowSource, so a true result here means that method
