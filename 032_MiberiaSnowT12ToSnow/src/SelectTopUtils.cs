@@ -14,9 +14,9 @@ namespace Miberia.Snow.T12ToSnow
 
         public void Replace(SqlSelect node,T12ToSnowReplacerContext ctx,out SqlQuery result)
         {
-            // Depends on ValidQuery having already attached a SelectTopCollector decoration; a
-            // different decoration type would fail this cast.
-            var collector = (SelectTopCollector)Decorations.GetTopPercentageDecoration(node, ctx.ItemInstance);
+            // Depends on ValidQuery having already attached a SelectTopCollector decoration to the
+            // original select (the pre-process saw that node); a different decoration type would fail this cast.
+            var collector = (SelectTopCollector)Decorations.GetTopPercentageDecoration(ctx.OriginalNode as SqlSelect ?? node, ctx.ItemInstance);
             var columns = node.SelectBody.Columns;
             var qualify = EmitQualify(node.SelectBody.OrderByClause, node.SelectBody.FromClause, collector);
             // The list order follows SQL clause order, with QUALIFY after WINDOW and before ORDER

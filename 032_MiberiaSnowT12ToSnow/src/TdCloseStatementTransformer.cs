@@ -33,15 +33,12 @@ namespace Miberia.Snow.T12ToSnow
             JSEmit e = emit;
             JSEmit loop = e;
             var resultQuery = emit.ExpressionStat(e.Call(
-                e.ExprMemberAccess(
-                    expr: loop.SingleAccess(cursorName),
-                    ident: "CLOSE"),
-                args: [])
-            , isNaked: true);
+                e.ExprMemberAccess(loop.SingleAccess(cursorName), e.Ident("CLOSE")),
+                e.ArgList()));
 
             // Comments pruned from the node are carried onto the emitted call so they stay in the
             // output.
-            resultQuery = resultQuery.CommentAsJs(comments);
+            resultQuery = NodeCommentsUtils.CommentAsJs(comments, resultQuery);
             target.Add(resultQuery);
             // The call already covers the whole statement, so the children are not visited again.
             ctx.Visitor.SkipChildren();

@@ -21,10 +21,10 @@ namespace Miberia.Snow.T12ToSnow
             // GetName is called before the null check below, so a missing column name throws here.
             var columnNameText = node.ColumnName.GetName(NameFormat.NoDelimiters | NameFormat.Mixed | NameFormat.Upper | NameFormat.Lower);
 
-            // By calling this function with the second parameter with a value "false"/"null", only the special characters condition is validated
-            // In the other hands the reservedKeyword condition is validated elsewhere and this way the logic is not duplicated
+            // With checkReservedWords false only the special characters condition is validated;
+            // the reservedKeyword condition is validated elsewhere and this way the logic is not duplicated
             return base.IsApplicable(node, ctx) && node.ColumnName != null
-                && (CommonUtils.ShouldAddDoubleQuote(columnNameText, toUpperCase: false, replaceSlash: true) || ColumnDefinitionUtils.HasTripleDoubleQuotes(columnNameText));
+                && (CommonUtils.ShouldAddDoubleQuote(columnNameText, checkReservedWords: false) || ColumnDefinitionUtils.HasTripleDoubleQuotes(columnNameText));
         }
     }
 }

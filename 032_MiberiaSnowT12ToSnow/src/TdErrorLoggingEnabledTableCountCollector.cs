@@ -24,7 +24,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // Adds the registry's total under a unique key rather than one per clause, and skips
             // IsApplicable.
-            SourceCalculator.Add(Key, registry.FlaggedBaseTableCount, isUniqueKey: true);
+            SourceCalculator.Add(Key, registry.FlaggedBaseTableCount, overrideValue: true);
         }       
     }
 }

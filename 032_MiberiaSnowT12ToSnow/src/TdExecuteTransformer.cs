@@ -98,7 +98,7 @@ public class TdExecuteTransformer : TdBaseTransformAstDelegate<SqlExecute, T12To
             ToJsCommentUtils.CommentOutJsNodeWithEwi(
                 node,
                 target,
-                CommonIssues.T12_SR003_BTEQ_NOT_RECOVERABLE_STATEMENT,
+                IssueName.T12_SR003_BTEQ_NOT_RECOVERABLE_STATEMENT,
                 ctx
             );
         }

@@ -32,18 +32,18 @@ namespace Miberia.Snow.T12ToSnow
 
         private void TransformLoop(JSEmit js, SqlLoop node, IBuilderSlot target, T12ToJsTransformerContext ctx, List<IComment> commentsNeeded)
         {
-            new JSWhile.Builder(null).As(out var jsWhile);
+            var jsWhile = new JSWhile.Builder(null);
             {
-                jsWhile.GetBodyBuilder<JSBlock, JSBlock.Builder>(JSBlock.Factory).As(out var bodyBlock);
+                var bodyBlock = jsWhile.GetBodyBuilder<JSBlock, JSBlock.Builder>(JSBlock.Factory);
                 {
                     node.Body.Statements.SetTarget(bodyBlock.StatsBuilder, ctx);
                 }
 
                 // The loop only ends through exits inside the converted body.
-                jsWhile.Expr = js.SimpleLiteralExpr(js.SimpleLiteral(LiteralValue.True));
+                jsWhile.Expr = js.SimpleLiteralExpr(js.SimpleLiteral(Zenletia.JavaScript.AST.LiteralValue.True));
             }
 
-            target.AddWithBuilder(jsWhile);
+            target.AddWithBuilder<JSWhile, JSWhile.Builder>(jsWhile);
             // The comments are set after the while has been added to the target.
             jsWhile.Comments = js.Comments(commentsNeeded.ToSeq());
         }

@@ -109,7 +109,7 @@ namespace Miberia.Snow.T12ToSnow
 			// Each dropped option, such as an AS clause name, gets its own warning.
 			foreach (var option in unsupportedOptions)
             {
-				EwiProcessor.AddEwiDecoration(columnDefinition, ctx, IssueName.AnsiColumnDefinitionOptionNotSupported, @params: option);
+				EwiProcessor.AddEwiDecoration(columnDefinition, ctx, IssueName.AnsiColumnDefinitionOptionNotSupported, default, option);
             }
 		}
 
@@ -127,7 +127,7 @@ namespace Miberia.Snow.T12ToSnow
 				if (item is SqlAsClause asClause)
                 {
                     isNotUnsupportedOption = false;
-                    unsupportedOptions.Add(asClause.Name.GetName(Ansi.Instance.NameFormat));
+                    unsupportedOptions.Add(asClause.Name.GetName(NameFormat.Default));
                 } else if (item is TdDefaultClauseAttribute defaultAttr)
                 {
                     (itemStartValue, itemEndValue) = SplitDefaultColumnSpecification(defaultAttr);

@@ -517,7 +517,7 @@ namespace Miberia.Snow.T12ToSnow
             // every match.
             state.EnableParentTracking();
 
-            searcher.Execute(where.Condition, Traversal.NodeOnly, state);
+            searcher.Execute(where.Condition, Traversal.PreOrder, state);
             return result;
         }
 

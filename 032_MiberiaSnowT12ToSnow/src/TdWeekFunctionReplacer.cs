@@ -157,7 +157,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // A name is accepted when its type is not resolved, or resolves only to unknown or any.
             return ctx.TypeSolver.GetType(operand, key => ctx.SymbolResolver.GetSymbol(key), null, true)
-                is not { Value: not (SqlType.unknown or SqlType.any) };
+                is not { Value: not (SqlType.UnknownType or SqlType.AnyType) };
         }
 
         // A name that resolves, through its column aliases, to a parameter, a local variable or a
@@ -265,7 +265,7 @@ namespace Miberia.Snow.T12ToSnow
                 // symbol.
                 var shadows = declared is not null && !ReferenceEquals(declared, alias);
                 if (profile.MayReadColumnListRename(
-                        alias.ColumnReference.SplitQualifiedName(), shadows))
+                        CommonUtils.SplitQualifiedName(alias.ColumnReference), shadows))
                     return true;
 
                 alias = declared as ILazyColumnNameSymbol;
@@ -275,11 +275,11 @@ namespace Miberia.Snow.T12ToSnow
         }
 
         private static SqlParenthesizedExpr Parenthesize(SqlExpr expr)
-            => Sql.ParenthesizedExpr(Sequence.Create(expr));
+            => Sql.ParenthesizedExpr(Sequence.Create<SqlExpr, SqlComma>(expr));
 
         private static SqlFunctionExpr Function(string name, params SqlExpr[] arguments)
             => Sql.FunctionExpr(Sql.SingleNameExpr(name),
-                Sql.ArgumentList(arguments.Select((argument) => Sql.Argument(argument)).ToList()));
+                Sql.ArgumentList(new Sequence<SqlArgumentBase, SqlComma>(arguments.Select((argument) => (SqlArgumentBase)Sql.Argument(argument)).ToList())));
 
         // The read profile and the inputs to resolve it, gathered once per WEEK call.
         private sealed class WeekStatement(

@@ -47,7 +47,7 @@ public class TdsToSSSetVariablesDoubleDotName :
         // is kept unchanged with an unhandled-percent warning.
         if (!ShouldApplyIdentifierFunction(ctx.Parent))
         {
-            ctx.EwiProcessor.AddEwiDecoration(node, ctx, IssueNames.UnhandledPercentEwi, CommentPos.After, node.GetFriendlyName());
+            ctx.EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnhandledPercentEwi, CommentPos.After, node.GetFriendlyName());
             return node;
         }
 

@@ -37,6 +37,7 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "add_order.sql"), "REPLACE PROCEDURE add_order (IN p_id INTEGER)\nBEGIN\n  DECLARE EXIT HANDLER FOR SQLEXCEPTION\n  BEGIN\n    INSERT INTO order_errors (id) VALUES (:p_id);\n  END;\n  INSERT INTO orders (id) VALUES (:p_id);\nEND;\n");
         File.WriteAllText(Path.Combine(input, "classify.sql"), "REPLACE PROCEDURE classify(IN p_id INTEGER, OUT p_label VARCHAR(20))\nBEGIN\n  DECLARE v_total DECIMAL(12,2);\n  SELECT amount INTO v_total FROM orders WHERE id = p_id;\n  IF v_total > 100 THEN\n    SET p_label = 'big';\n  ELSE\n    SET p_label = 'small';\n  END IF;\n  WHILE v_total > 0 DO\n    SET v_total = v_total - 50;\n  END WHILE;\nEND;\n");
         File.WriteAllText(Path.Combine(input, "recent_orders.sql"), "SEL TOP 10 id, created (FORMAT 'YYYYMMDD') AS d FROM orders;\n");
+        File.WriteAllText(Path.Combine(input, "top_share.sql"), "SELECT TOP 10 PERCENT id FROM orders ORDER BY id;\n");
         File.WriteAllText(Path.Combine(input, "order_days.sql"), "SELECT id, CAST(CURRENT_DATE AS FORMAT 'MMMBDD,BYYYY') AS d FROM orders;\n");
         File.WriteAllText(Path.Combine(input, "order_years.sql"), "SELECT id, SUBSTR(CURRENT_DATE (FORMAT 'YYYYMMDD'), 1, 4) AS y FROM orders;\n");
         File.WriteAllText(Path.Combine(input, "name_list.sql"), "SELECT XMLAGG(TRIM(name) || ',') (VARCHAR(1000)) FROM customers;\n");
@@ -84,6 +85,8 @@ public sealed class TeradataConversionTests : IDisposable
         var recent = Converted(output, "recent_orders.sql");
         Assert.StartsWith("SELECT id, ", recent);
         Assert.Contains("SSC-EWI-1860 - FormatNotSupportedRemoved: YYYYMMDD ***/!!!\ncreated AS d FROM orders LIMIT 10;", recent);
+        // TOP n PERCENT (with ORDER BY) keeps the first rows up to that share of the row count.
+        Assert.Contains("SELECT id FROM orders QUALIFY ROW_NUMBER() OVER(ORDER BY id) <= (SELECT ROUND(COUNT(*) * 10 / 100) FROM orders) ORDER BY id;", Converted(output, "top_share.sql"));
         // CAST(... AS FORMAT ...) of a DATE in a result column prints by its picture, mapped to Snowflake's.
         Assert.Contains("SELECT id, TO_CHAR(CURRENT_DATE(), 'Mon DD, YYYY') AS d FROM orders;", Converted(output, "order_days.sql"));
         // A FORMAT cast inside a call's argument is converted too (the call's arguments are walked).

@@ -70,7 +70,7 @@ public class TdSelectStatementReplacer : TdBaseTopLevelQueryAstDelegate<SqlSelec
         {
             result = TdTriggersVEnabledProbePattern.CreateLiteralNoRowSelect(node, ctx);
         }
-        else if (Decorations.IsSelectWithTop(node, ctx.ItemInstance))
+        else if (Decorations.IsSelectWithTop(sourceNode, ctx.ItemInstance))
         {
             selectTopUtils.Replace(node, ctx, out result);
         }
