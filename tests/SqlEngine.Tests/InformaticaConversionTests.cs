@@ -92,6 +92,7 @@ public sealed class InformaticaConversionTests : IDisposable
         Assert.Contains("EXECUTE DBT PROJECT m_load_customers ARGS = 'run --target dev';", File.ReadAllText(Path.Combine(output, "Output", "SnowConvert", "ETL", "REPO", "SALES", "tasks", "wf_load_customers.sql")));
 
         // `--informatica-to-snowflake-scripting`: the mapping becomes a procedure (the Source Qualifier a temporary table, the Filter a CTE of the target INSERT).
+        File.WriteAllText(Path.Combine(etl, "m_order_totals.xml"), AggregatorMapping);
         var scripting = Path.Combine(root, "out-sc");
         result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, scripting, new Dictionary<string, string>
         {
@@ -99,5 +100,49 @@ public sealed class InformaticaConversionTests : IDisposable
         }));
         Assert.True(result.Ok, result.Error?.Message);
         Assert.Contains("INSERT INTO DIM_CUSTOMER(NAME) WITH cte_fil_not_null AS(WITH source_data AS(SELECT NAME FROM tmp_sq_customers) SELECT NAME FROM source_data WHERE NOT(NAME IS NULL)) SELECT NAME FROM cte_fil_not_null AS sd", File.ReadAllText(Path.Combine(scripting, "Output", "SnowConvert", "ETL", "REPO", "SALES", "pipelines", "m_load_customers.sql")));
+        // An Aggregator with a GROUP BY port becomes a CTE that sums per group.
+        Assert.Contains("CAST(SUM(AMOUNT) AS NUMBER(10,2)) TOTAL FROM source_data GROUP BY CUST", File.ReadAllText(Path.Combine(scripting, "Output", "SnowConvert", "ETL", "REPO", "SALES", "pipelines", "m_order_totals.sql")));
     }
+
+    // A mapping Source -> Source Qualifier -> Aggregator (grouped by CUST, TOTAL = SUM(AMOUNT)) -> Target.
+    private const string AggregatorMapping = """
+        <?xml version="1.0" encoding="UTF-8"?>
+        <POWERMART CREATION_DATE="01/15/2024 10:00:00" REPOSITORY_VERSION="188.97">
+        <REPOSITORY NAME="REPO" VERSION="188" CODEPAGE="UTF-8" DATABASETYPE="Oracle">
+        <FOLDER NAME="SALES" GROUP="" OWNER="admin" SHARED="NOTSHARED" DESCRIPTION="" PERMISSIONS="rwx---r--" UUID="0f0f">
+          <SOURCE DATABASETYPE="Oracle" DBDNAME="ORA" NAME="ORDERS" OWNERNAME="APP">
+            <SOURCEFIELD DATATYPE="varchar2" FIELDNUMBER="1" KEYTYPE="NOT A KEY" NAME="CUST" NULLABLE="NULL" PRECISION="50" SCALE="0"/>
+            <SOURCEFIELD DATATYPE="number" FIELDNUMBER="2" KEYTYPE="NOT A KEY" NAME="AMOUNT" NULLABLE="NULL" PRECISION="10" SCALE="2"/>
+          </SOURCE>
+          <TARGET DATABASETYPE="Oracle" NAME="CUST_TOTALS">
+            <TARGETFIELD DATATYPE="varchar2" FIELDNUMBER="1" KEYTYPE="NOT A KEY" NAME="CUST" NULLABLE="NULL" PRECISION="50" SCALE="0"/>
+            <TARGETFIELD DATATYPE="number" FIELDNUMBER="2" KEYTYPE="NOT A KEY" NAME="TOTAL" NULLABLE="NULL" PRECISION="10" SCALE="2"/>
+          </TARGET>
+          <MAPPING ISVALID="YES" NAME="m_order_totals">
+            <TRANSFORMATION NAME="SQ_ORDERS" REUSABLE="NO" TYPE="Source Qualifier">
+              <TRANSFORMFIELD DATATYPE="string" NAME="CUST" PORTTYPE="INPUT/OUTPUT" PRECISION="50" SCALE="0"/>
+              <TRANSFORMFIELD DATATYPE="decimal" NAME="AMOUNT" PORTTYPE="INPUT/OUTPUT" PRECISION="10" SCALE="2"/>
+            </TRANSFORMATION>
+            <TRANSFORMATION NAME="AGG_TOTALS" REUSABLE="NO" TYPE="Aggregator">
+              <TRANSFORMFIELD DATATYPE="string" EXPRESSION="CUST" EXPRESSIONTYPE="GROUPBY" NAME="CUST" PORTTYPE="INPUT/OUTPUT" PRECISION="50" SCALE="0"/>
+              <TRANSFORMFIELD DATATYPE="decimal" NAME="AMOUNT" PORTTYPE="INPUT" PRECISION="10" SCALE="2"/>
+              <TRANSFORMFIELD DATATYPE="decimal" EXPRESSION="SUM(AMOUNT)" EXPRESSIONTYPE="GENERAL" NAME="TOTAL" PORTTYPE="OUTPUT" PRECISION="10" SCALE="2"/>
+            </TRANSFORMATION>
+            <INSTANCE NAME="ORDERS" TRANSFORMATION_NAME="ORDERS" TRANSFORMATION_TYPE="Source Definition" TYPE="SOURCE" DBDNAME="ORA"/>
+            <INSTANCE NAME="SQ_ORDERS" REUSABLE="NO" TRANSFORMATION_NAME="SQ_ORDERS" TRANSFORMATION_TYPE="Source Qualifier" TYPE="TRANSFORMATION">
+              <ASSOCIATED_SOURCE_INSTANCE NAME="ORDERS"/>
+            </INSTANCE>
+            <INSTANCE NAME="AGG_TOTALS" REUSABLE="NO" TRANSFORMATION_NAME="AGG_TOTALS" TRANSFORMATION_TYPE="Aggregator" TYPE="TRANSFORMATION"/>
+            <INSTANCE NAME="CUST_TOTALS" TRANSFORMATION_NAME="CUST_TOTALS" TRANSFORMATION_TYPE="Target Definition" TYPE="TARGET"/>
+            <CONNECTOR FROMFIELD="CUST" FROMINSTANCE="ORDERS" FROMINSTANCETYPE="Source Definition" TOFIELD="CUST" TOINSTANCE="SQ_ORDERS" TOINSTANCETYPE="Source Qualifier"/>
+            <CONNECTOR FROMFIELD="AMOUNT" FROMINSTANCE="ORDERS" FROMINSTANCETYPE="Source Definition" TOFIELD="AMOUNT" TOINSTANCE="SQ_ORDERS" TOINSTANCETYPE="Source Qualifier"/>
+            <CONNECTOR FROMFIELD="CUST" FROMINSTANCE="SQ_ORDERS" FROMINSTANCETYPE="Source Qualifier" TOFIELD="CUST" TOINSTANCE="AGG_TOTALS" TOINSTANCETYPE="Aggregator"/>
+            <CONNECTOR FROMFIELD="AMOUNT" FROMINSTANCE="SQ_ORDERS" FROMINSTANCETYPE="Source Qualifier" TOFIELD="AMOUNT" TOINSTANCE="AGG_TOTALS" TOINSTANCETYPE="Aggregator"/>
+            <CONNECTOR FROMFIELD="CUST" FROMINSTANCE="AGG_TOTALS" FROMINSTANCETYPE="Aggregator" TOFIELD="CUST" TOINSTANCE="CUST_TOTALS" TOINSTANCETYPE="Target Definition"/>
+            <CONNECTOR FROMFIELD="TOTAL" FROMINSTANCE="AGG_TOTALS" FROMINSTANCETYPE="Aggregator" TOFIELD="TOTAL" TOINSTANCE="CUST_TOTALS" TOINSTANCETYPE="Target Definition"/>
+          </MAPPING>
+        </FOLDER>
+        </REPOSITORY>
+        </POWERMART>
+        """;
 }

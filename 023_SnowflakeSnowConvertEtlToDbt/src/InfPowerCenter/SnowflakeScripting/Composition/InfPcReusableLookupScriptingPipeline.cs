@@ -339,11 +339,7 @@ public class InfPcReusableLookupScriptingPipeline : IInfPcScriptingPipeline
             Sql.MemberAccessExpr(Sql.SingleNameExpr("t"), Sql.SimpleName("__row_id")),
             Sql.MemberAccessExpr(Sql.SingleNameExpr("src"), Sql.SimpleName("__row_id")));
         var joinedTable = Sql.JoinedTable(output, Sql.NaturalQualifiedJoin(
-            joinedTable: src,
-            joinType: null!,
-            partitionedJoinTableStart: null!,
-            partitionedJoinTableEnd: null!,
-            joinSpecification: Sql.OnCondition(joinCondition)));
+            null, null, null, src, null, Sql.OnCondition(joinCondition)));
 
         var selectStatement = Sql.Select(Sql.SelectBody(
             startOptions: null!,
@@ -359,18 +355,9 @@ public class InfPcReusableLookupScriptingPipeline : IInfPcScriptingPipeline
         SqlInsertionTargetName insertionTarget = Sql.InsertionTargetName(targetName);
         SqlInsertColumnList insertColumnList = Sql.InsertColumnList(Sequence.Create<SqlExpr, SqlComma>(
             outputColumns.Select(col => (SqlExpr)Sql.SingleNameExpr(EtlNameUtilities.SanitizeIdentifier(col))).ToArray()));
-        SqlInsertValuesSubQuery insertValues = Sql.InsertValuesSubQuery(
-            query: selectStatement,
-            insertColumnList: insertColumnList,
-            overrideClause: null!,
-            usingClause: null!);
-        SqlInsertIntoBody insertBody = Sql.InsertIntoBody(
-            insertionTarget: insertionTarget,
-            isInto: true,
-            insertValues: insertValues);
-        return Sql.InsertStatement(
-            insertStart: Sql.InsertStartKeyword(),
-            insertBody: insertBody);
+        SqlInsertValuesSubQuery insertValues = Sql.InsertValuesSubQuery(selectStatement, insertColumnList, null, null);
+        SqlInsertIntoBody insertBody = Sql.InsertIntoBody(insertionTarget, true, insertValues);
+        return Sql.InsertStatement(Sql.InsertStartKeyword(), insertBody);
     }
 
     /// <summary>

@@ -63,7 +63,7 @@ public static class InfPcSequenceArmSqlBuilder
             targetColumns,
             projectionExpressions,
             tempTableName,
-            predicate: BuildFanOutFilterPredicate(target, context));
+            whereClause: BuildFanOutFilterPredicate(target, context));
     }
 
     /// <summary>
@@ -97,13 +97,13 @@ public static class InfPcSequenceArmSqlBuilder
             var resolvedSourceField = InfPcScriptingPortResolver.ResolveIncomingSourceField(incomingEdge, column.Name);
             // A fresh visited set is passed for each column, so a transformation seen while
             // tracing one column does not stop the trace of the next.
-            var trace = InfPcSequenceArmAnalyzer.TraceFanOutField(
+            var (isNextVal, expressionExpansion, unsupported) = InfPcSequenceArmAnalyzer.TraceFanOutField(
                 incomingEdge.From?.Element,
                 resolvedSourceField,
                 nextValPortName,
                 context,
                 new HashSet<Transformation>());
-            if (trace.Unsupported)
+            if (unsupported)
             {
                 // A member of this selection path has no known SQL production; skipping the column
                 // would emit a wrong INSERT. Bail out of the whole arm.
@@ -111,7 +111,7 @@ public static class InfPcSequenceArmSqlBuilder
             }
 
             targetColumns.Add(column.Name);
-            if (trace.IsNextVal)
+            if (isNextVal)
             {
                 // The value of a column surfacing the expanded sequence's NEXTVAL port is the
                 // sequence reference itself, whether it arrived through a pass-through chain
@@ -126,7 +126,7 @@ public static class InfPcSequenceArmSqlBuilder
             }
 
             // A traced Expression expansion takes precedence over the raw linked field name.
-            var sourceField = trace.ExpressionExpansion ?? resolvedSourceField;
+            var sourceField = expressionExpansion ?? resolvedSourceField;
             projectionExpressions.Add(Sql.ExprAlias(
                 Sql.SingleNameExpr(Sql.Ident(EtlNameUtilities.SanitizeIdentifier(sourceField, true))),
                 Sql.AsClause(Sql.SimpleName(Sql.Ident(column.Name)), aas: true)));
@@ -157,7 +157,7 @@ public static class InfPcSequenceArmSqlBuilder
         SqlExpr? combined = null;
         foreach (var filter in filters)
         {
-            var filterPlan = InfPowerCenter.Translations.InfPcFilterTranslatorBase.BuildFilterPlan(filter);
+            var filterPlan = InfPowerCenter.Translations.InfPcFilterTranslatorBase.BuildFilterPlan(filter, null);
             // A filter with no condition passes every row, so it adds nothing to the predicate.
             if (!filterPlan.HasCondition)
             {

@@ -147,7 +147,7 @@ public class InfPcSequenceFanOutScriptingPipeline : IInfPcScriptingPipeline
         var sequenceAssessmentAvailable = InfPcSequenceGeneratorToSnowflakeTranslator.TryRegisterFanOutBaseInstanceAssessment(
             baseSeqGen,
             context,
-            asReusable: false,
+            currValReproduced: false,
             out var sequenceUnitId,
             out var sequenceAssessments);
 
@@ -312,9 +312,8 @@ public class InfPcSequenceFanOutScriptingPipeline : IInfPcScriptingPipeline
             context,
             expr,
             tempTableName,
-            isFromTempDb: true,
-            requiredSourceFields: requiredSqInputs,
-            projectionOverride: column => BuildNextValProjectionOverride(
+            additionalCols: requiredSqInputs,
+            inputColumnProjectionOverride: column => BuildNextValProjectionOverride(
                 column,
                 expr,
                 sequenceName,
@@ -345,8 +344,8 @@ public class InfPcSequenceFanOutScriptingPipeline : IInfPcScriptingPipeline
                 projectionExpressions,
                 expressionCteName,
                 InfPcSequenceArmSqlBuilder.SourceDataAlias,
-                predicate: null),
-            expressionCte);
+                whereClause: null),
+            new[] { expressionCte });
     }
 
     /// <summary>

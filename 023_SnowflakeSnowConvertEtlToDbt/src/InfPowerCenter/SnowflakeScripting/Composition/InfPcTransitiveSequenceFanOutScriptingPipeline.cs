@@ -129,7 +129,7 @@ public class InfPcTransitiveSequenceFanOutScriptingPipeline : IInfPcScriptingPip
             var sourceField = InfPcScriptingPortResolver.ResolveIncomingSourceField(edge, targetColumn.Name);
             // The visited set starts empty for each column, so one column's trace does not hide
             // paths for another.
-            var (hasFanOut, _) = InfPcSequenceArmAnalyzer.TraceFanOutField(
+            var (hasFanOut, _, _) = InfPcSequenceArmAnalyzer.TraceFanOutField(
                 edge.From?.Element,
                 sourceField,
                 seqGen.NextValPortName,
@@ -249,7 +249,7 @@ public class InfPcTransitiveSequenceFanOutScriptingPipeline : IInfPcScriptingPip
         var metricsRegistered = InfPcSequenceGeneratorToSnowflakeTranslator.TryRegisterFanOutBaseInstanceAssessment(
             seqGen,
             context,
-            materializeMultiTarget: false,
+            currValReproduced: false,
             out var issueId,
             out var issueInfo);
 
@@ -366,6 +366,6 @@ public class InfPcTransitiveSequenceFanOutScriptingPipeline : IInfPcScriptingPip
     {
         var factor = Sql.TableOrQueryFactor(Sql.SimpleName(tableName));
         var fromClause = Sql.FromClause(true, new SqlFromElement[] { factor });
-        return InfPcSourceQualifierTranslatorBase.Build(projections, fromClause, isDistinct: false);
+        return InfPcSourceQualifierTranslatorBase.Build(projections, fromClause, selectDistinct: false);
     }
 }

@@ -89,20 +89,17 @@ public class InfPcAggregatorNoGroupByToSnowflakeTranslator : InfPcAggregatorToSn
         // the columns this SELECT actually references — orphans only contribute their
         // NULL literal in the SELECT below, so they're not pulled here.
         var whereExpr = InfPcRouterGroupConditionResolver.ResolveFor(noGroupBy, spCtx);
-        // The source CTE is narrowed to the columns the final SELECT actually reads.
-        var selectClause = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(
-            AggregatorNoGroupByTranslatorBase.GetSourceColumnNames(noGroupBy),
-            name => SqlEmit.SingleNameExpr(name)));
+        // The source CTE projects the connected inputs, the columns the final SELECT reads.
         var sourceCte = EtlSourceDataCteBuilder.BuildSourceDataCte(
             spCtx,
             noGroupBy,
-            Sql.FromClause(upstreamCteName),
-            overrideSelect: selectClause,
-            whereExpr: whereExpr);
+            upstreamCteName,
+            aliasWithInputColumnNames: true,
+            whereCondition: whereExpr);
 
         var isDistinct = AggregatorNoGroupByTranslatorBase.IsDistinctEmulation(noGroupBy);
         var projections = new System.Collections.Generic.List<SqlExpr>();
-        foreach (var col in AggregatorNoGroupByTranslatorBase.NonLocalOutputColumns(noGroupBy))
+        foreach (var col in NonLocalOutputColumns(noGroupBy))
         {
             if (col is Snowflake.SnowConvert.EtlToDbt.Models.Columns.ColumnExpression)
             {
@@ -112,7 +109,7 @@ public class InfPcAggregatorNoGroupByToSnowflakeTranslator : InfPcAggregatorToSn
 
             // Orphaned passthroughs project only a NULL literal carrying an unsupported-feature
             // issue, which is why the source CTE does not select them.
-            if (AggregatorNoGroupByTranslatorBase.IsOrphanedPassthrough(noGroupBy, col, spCtx))
+            if (IsOrphanedPassthrough(noGroupBy, col, spCtx))
             {
                 var nullExpr = Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.Translations.InfPcTranslationHelpers.BuildNullColumnProjection(col);
                 projections.Add(spCtx.AddIssueToElementForId(nullExpr, noGroupBy.Id, IssueName.Infa4200UnsupportedFeature, col.Name));
@@ -123,15 +120,15 @@ public class InfPcAggregatorNoGroupByToSnowflakeTranslator : InfPcAggregatorToSn
             // MAX collapses it into the single output row, so every non-expression column must be
             // wrapped or the query would need a GROUP BY.
             projections.Add(isDistinct
-                ? Alias(SqlEmit.SingleNameExpr(col.Name), col.Name)
-                : Alias(CustomCall("MAX", SqlEmit.SingleNameExpr(col.Name)), col.Name));
+                ? Alias(Sql.SingleNameExpr(col.Name), col.Name)
+                : Alias(CustomCall("MAX", Sql.SingleNameExpr(col.Name)), col.Name));
         }
 
         // Local ports, if any, add CTEs between the source CTE and the final SELECT; the FROM uses
         // whichever CTE name is returned here.
         var (selectCteSql, ctes) = BuildCtesWithOptionalLocals(noGroupBy, spCtx, sourceCte);
 
-        var fromClause = Sql.FromClause(selectCteSql);
+        var fromClause = Sql.FromClause(true, new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(selectCteSql)) });
         SqlSelectBody body;
         if (isDistinct)
         {
@@ -148,20 +145,20 @@ public class InfPcAggregatorNoGroupByToSnowflakeTranslator : InfPcAggregatorToSn
             body = Sql.SelectBody(
                 null,
                 projections.ToArray(),
-                fromClause,
-                AggregatorNoGroupByTranslatorBase.CreateNonEmptyInputGuard());
+                new SqlSelectBodyClause[] { fromClause, AggregatorNoGroupByTranslatorBase.CreateNonEmptyInputGuard() });
         }
 
         var innerSelect = Sql.Select(body);
 
         // The source and local CTEs are nested inside one named wrapper CTE so the caller receives
         // a single CTE for this transformation.
-        var rootWithCte = Sql.WithCte((ISqlStatement)innerSelect, recursive: default, withElements: ctes, withIndependent: default);
+        var rootWithCte = Sql.WithCte((ISqlStatement)innerSelect, null, ctes);
         var wrapperCte = Sql.CommonTableExpression(
             Sql.SimpleName(spCtx.GenerateCteName(noGroupBy)),
             rootWithCte,
-            columnNameList: null,
-            implicitSourceDataColumnNames: true);
+            null,
+            null,
+            true);
 
         if (orphanedPassthroughs.Count > 0)
         {

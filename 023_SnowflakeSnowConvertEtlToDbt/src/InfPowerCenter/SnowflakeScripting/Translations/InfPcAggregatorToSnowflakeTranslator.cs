@@ -133,21 +133,21 @@ public class InfPcAggregatorToSnowflakeTranslator
             infPcContext,
             agg,
             fromClauseNode,
-            isFinalSelect: true,
+            aliasWithInputColumnNames: true,
             pickNames.Select(name => Sql.SingleNameExpr(name)),
-            sourceNode: null,
-            routerGroupCondition: routerGroupCondition);
+            incomingEntity: null,
+            whereCondition: routerGroupCondition);
 
         var (fromCteName, ctes) = BuildCtesWithOptionalLocals(agg, infPcContext, sourceCte);
         var sel = BuildAggregatingSelect(agg, infPcContext, fromCteName, orderKeys);
         var withCte = Sql.WithCte(
             sel,
-            elements: ctes);
+            cTEs: ctes);
         var selectCte = infPcContext.GenerateCteName(agg);
         var result = Sql.CommonTableExpression(
             Sql.SimpleName(selectCte),
             withCte,
-            optionKeyword: true);
+            aas: true);
 
         // Without an order, only FIRST/LAST and passthrough picks are nondeterministic; plain
         // aggregates are not flagged.
@@ -226,10 +226,10 @@ public class InfPcAggregatorToSnowflakeTranslator
                 [
                     Sql.TableOrQueryFactor(Sql.SimpleName(upstreamCteName))
                 ]),
-            isFinalSelect: true,
-            columnExprFactory: null,
-            sourceNode: null,
-            routerGroupCondition: InfPcRouterGroupConditionResolver.ResolveFor(
+            aliasWithInputColumnNames: true,
+            additionalCols: null,
+            incomingEntity: null,
+            whereCondition: InfPcRouterGroupConditionResolver.ResolveFor(
                 agg,
                 infPcContext));
         var populateTable = InfPcSourceQualifierSqlHelper.BuildTempTableFromSelect(
@@ -345,7 +345,7 @@ public class InfPcAggregatorToSnowflakeTranslator
         // depends on a single consuming mapping's downstream target and the procedure is shared
         // across mappings.
         var sel = BuildAggregatingSelect(agg, ctx, fromCteName, orderKeys, false);
-        var inner = Sql.WithCte(sel, elements: ctes);
+        var inner = Sql.WithCte(sel, cTEs: ctes);
         var body = InfPcReusableDefProcSqlHelper.BuildResultsetReturnCompound(inner);
         return procedureEmitter.EmitReusablePackageProcedureStatement(
             defName,
@@ -368,7 +368,7 @@ public class InfPcAggregatorToSnowflakeTranslator
                     [Sql.FromClause(true, [Sql.TableValuedFunctionCall(
                         Sql.SimpleName("IDENTIFIER"),
                         Sql.ArgumentList([Sql.Argument(Sql.HostParameterName(Sql.SingleNameExpr("source_table")))]))])])),
-            optionKeyword: true);
+            aas: true);
 
     /// <summary>
     /// The input table name is passed as a string literal. The procedure resolves it at run time
@@ -453,10 +453,10 @@ public class InfPcAggregatorToSnowflakeTranslator
             ctx,
             agg,
             innerFromNode,
-            isFinalSelect: true,
-            columnExprFactory: null,
-            sourceNode: null,
-            routerGroupCondition: routerGroupCondition);
+            aliasWithInputColumnNames: true,
+            additionalCols: null,
+            incomingEntity: null,
+            whereCondition: routerGroupCondition);
 
         var innerSelect = Sql.Select(Sql.SelectBody(
             null,
@@ -467,7 +467,7 @@ public class InfPcAggregatorToSnowflakeTranslator
         var innerCte = Sql.CommonTableExpression(
             Sql.SimpleName(AggregationInnerCteName),
             innerSelect,
-            optionKeyword: true);
+            aas: true);
 
         var outerColumns = projectableColumns.Select(col => Sql.SingleNameExpr(col.Name)).ToArray();
         var outerSelect = Sql.Select(Sql.SelectBody(
@@ -481,13 +481,13 @@ public class InfPcAggregatorToSnowflakeTranslator
 
         var withCte = Sql.WithCte(
             outerSelect,
-            elements: [sourceCte, innerCte]);
+            cTEs: [sourceCte, innerCte]);
 
         var selectCte = ctx.GenerateCteName(agg);
         return Sql.CommonTableExpression(
             Sql.SimpleName(selectCte),
             withCte,
-            optionKeyword: true);
+            aas: true);
     }
 
     /// <summary>
@@ -556,11 +556,11 @@ public class InfPcAggregatorToSnowflakeTranslator
             var orderArgs = orderKeys
                 .Select(key =>
                 {
-                    var direction = key.Direction == OrderDirection.Descending ? Direction.Descending : Direction.Ascending;
+                    var direction = key.Direction == OrderDirection.Descending ? Direction.Desc : Direction.Asc;
                     // Unlike the ROW_NUMBER pick, this keeps the original direction, so nulls go
                     // first exactly when "low" and "ascending" agree. For example, ascending with
                     // nulls low gives NULLS FIRST, and descending with nulls low gives NULLS LAST.
-                    var nulls = key.NullTreatedLow == (direction == Direction.Ascending)
+                    var nulls = key.NullTreatedLow == (direction == Direction.Asc)
                         ? NullDirection.First
                         : NullDirection.Last;
                     return Sql.OrderDirection(
@@ -580,15 +580,15 @@ public class InfPcAggregatorToSnowflakeTranslator
                         Sql.UnboundedFollowing())));
 
             var overClause = Sql.OverExpression(Sql.WindowNameOrSpecification(
-                windowSpecification: Sql.WindowSpecification(null, partitioning, Sql.OrderBy(orderArgs), frame)));
+                Sql.WindowSpecification(null, partitioning, Sql.OrderBy(orderArgs), frame)));
 
             // IGNORE NULLS and the OVER clause are post-functions of the pick call.
             return Sql.CompositeFunction(Sql.SingleNameExpr(pickName),
-                postFunctions: [Sql.IgnoreNulls(), overClause], args: Sql.ArgumentList(Sql.Argument(TranslateInner(colExpr.Expression, agg, ctx))));
+                postFunctions: [Sql.IgnoreNulls(), overClause], argumentList: Sql.ArgumentList(Sql.Argument(TranslateInner(colExpr.Expression, agg, ctx))));
         }
 
         var windowSpec = Sql.WindowNameOrSpecification(
-            windowSpecification: Sql.WindowSpecification(null, partitioning, null, null));
+            Sql.WindowSpecification(null, partitioning, null, null));
 
         var wholeExpr = TranslateWhole(colExpr.Expression, agg, ctx);
         var windowReplacer = new ReplaceSearcher();
@@ -998,7 +998,7 @@ public class InfPcAggregatorToSnowflakeTranslator
         return Sql.CommonTableExpression(
             Sql.SimpleName(ResultsWithLocalsName),
             select,
-            optionKeyword: true);
+            aas: true);
     }
 
     private SqlExpr TranslateWhole(string expression, AggregatorTransformation agg,
@@ -1045,7 +1045,7 @@ public class InfPcAggregatorToSnowflakeTranslator
     }
 
     private static SqlExpr Verbatim(string rawSql) =>
-        Sql.LiteralExpr(Sql.Literal(rawSql, default(LiteralKind)));
+        Sql.LiteralExpr(Sql.Literal(rawSql, default(Miberia.AnsiSql.AST.LiteralKind)));
 
     protected static SqlExpr CustomCall(string functionName, params SqlExpr[] args) =>
         Sql.CompositeFunction(

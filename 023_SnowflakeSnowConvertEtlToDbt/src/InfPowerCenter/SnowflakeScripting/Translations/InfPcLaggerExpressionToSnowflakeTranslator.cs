@@ -99,13 +99,13 @@ public class InfPcLaggerExpressionToSnowflakeTranslator : BaseSnowflakeElementTr
             localUnstagedNames = staged.UnstagedNames;
             if (!hasOrderSpecifiers)
             {
-                pendingEwis.Add(new PendingEwi(IssueName.LaggerRowOrderMayBeNondeterministic));
+                pendingEwis.Add(new PendingEwi(IssueName.LaggerRowOrderMayBeNondeterministic, Array.Empty<object>()));
             }
         }
         else if (hasUnresolvedLocalRead)
         {
             // Locals were read but could not be staged.
-            pendingEwis.Add(new PendingEwi(IssueName.LaggerNonLaggedPortReference));
+            pendingEwis.Add(new PendingEwi(IssueName.LaggerNonLaggedPortReference, Array.Empty<object>()));
         }
 
         var laggedColumns = lagger.LaggedColumns;
@@ -162,7 +162,7 @@ public class InfPcLaggerExpressionToSnowflakeTranslator : BaseSnowflakeElementTr
 
                     if (!hasOrderSpecifiers)
                     {
-                        pendingEwis.Add(new PendingEwi(IssueName.LaggerRowOrderMayBeNondeterministic));
+                        pendingEwis.Add(new PendingEwi(IssueName.LaggerRowOrderMayBeNondeterministic, Array.Empty<object>()));
                     }
 
                     continue;
@@ -194,14 +194,14 @@ public class InfPcLaggerExpressionToSnowflakeTranslator : BaseSnowflakeElementTr
                     // even without keys and needs no warning.
                     if (!hasOrderSpecifiers && !(accumulatorSpec.StickyLookupCache && isPassiveMapplet))
                     {
-                        pendingEwis.Add(new PendingEwi(IssueName.LaggerRowOrderMayBeNondeterministic));
+                        pendingEwis.Add(new PendingEwi(IssueName.LaggerRowOrderMayBeNondeterministic, Array.Empty<object>()));
                     }
 
                     if (!accumulatorSpec.StickyLookupCache)
                     {
                         // A running SUM starts from zero on each run, so any state carried between
                         // runs in the legacy step is lost.
-                        pendingEwis.Add(new PendingEwi(IssueName.LaggerAccumulatorStateNotPersisted));
+                        pendingEwis.Add(new PendingEwi(IssueName.LaggerAccumulatorStateNotPersisted, Array.Empty<object>()));
                     }
 
                     continue;
@@ -235,7 +235,7 @@ public class InfPcLaggerExpressionToSnowflakeTranslator : BaseSnowflakeElementTr
                     (unrecognizedSelfRefVarNames.Contains(columnExpression.Name) ||
                      lagger.CarryForwardColumns.ContainsKey(columnExpression.Name)))
                 {
-                    pendingEwis.Add(new PendingEwi(IssueName.LaggerUnsupportedLocalVariable));
+                    pendingEwis.Add(new PendingEwi(IssueName.LaggerUnsupportedLocalVariable, Array.Empty<object>()));
                 }
 
                 var translatedExpression = infPcContext.TranslateExpression(
@@ -688,7 +688,7 @@ public class InfPcLaggerExpressionToSnowflakeTranslator : BaseSnowflakeElementTr
     }
 
     /// <summary>Emits the given SQL text as is.</summary>
-    private static SqlExpr Verbatim(string rawSql) => Sql.LiteralExpr(Sql.Literal(rawSql, LiteralKind.Verbatim));
+    private static SqlExpr Verbatim(string rawSql) => Sql.LiteralExpr(Sql.Literal(rawSql, LiteralKind.Any));
 
     /// <summary>
     /// Resolves a sticky-lookup register's parts: the translated increment expression and the row order for
@@ -860,7 +860,7 @@ public class InfPcLaggerExpressionToSnowflakeTranslator : BaseSnowflakeElementTr
     {
         if (!hasSortOrder)
         {
-            pendingEwis.Add(new PendingEwi(IssueName.LaggerSectionCounterOrderMayBeNondeterministic));
+            pendingEwis.Add(new PendingEwi(IssueName.LaggerSectionCounterOrderMayBeNondeterministic, Array.Empty<object>()));
             return;
         }
 
@@ -871,7 +871,7 @@ public class InfPcLaggerExpressionToSnowflakeTranslator : BaseSnowflakeElementTr
         // order came from.
         if (inferredOrderDescription != null)
         {
-            pendingEwis.Add(new PendingEwi(IssueName.LaggerRowOrderInferredFromSource, inferredOrderDescription));
+            pendingEwis.Add(new PendingEwi(IssueName.LaggerRowOrderInferredFromSource, new object[] { inferredOrderDescription }));
         }
     }
 
@@ -893,8 +893,8 @@ public class InfPcLaggerExpressionToSnowflakeTranslator : BaseSnowflakeElementTr
                 // applies.
                 SqlAscDescDirection? direction = orderSpec.Direction switch
                 {
-                    OrderDirection.Ascending => Sql.AscDescDirection(SqlDirectionKeyword.Asc),
-                    OrderDirection.Descending => Sql.AscDescDirection(SqlDirectionKeyword.Desc),
+                    OrderDirection.Ascending => Sql.AscDescDirection(Direction.Asc),
+                    OrderDirection.Descending => Sql.AscDescDirection(Direction.Desc),
                     _ => null
                 };
 

@@ -161,20 +161,21 @@ public class InfPcUpdateStrategyTargetToSnowflakeTranslator : TargetTranslatorBa
         // insert- and delete-marked rows never reach the MERGE and are handled by the trailing
         // statements instead.
         var usingSource = SfEmit.Instance.MergeUsing(
-            subQuery: sql.SubQuery(
-                query: sql.Select(
-                    body: sql.SelectBody(
-                        selectClauses: new SqlSelectBodyClause[]
+            sql.SubQuery(
+                sql.Select(
+                    sql.SelectBody(
+                        null,
+                        selectColumns,
+                        new SqlSelectBodyClause[]
                         {
                             sql.FromClause(true, new[] { sql.TableOrQueryFactor((SqlName)sql.SimpleName(upstreamCteName)) }),
                             sql.WhereClause(sql.Eql(
                                 left: sql.SingleNameExpr((SqlIdent)"etl_dml_operation__"),
                                 right: UpdateStrategyScriptingPlanner.UpdateBuiltin())),
-                        },
-                        selectItems: selectColumns)),
-                isParenthesized: true,
-                hasAs: true),
-            correlationName: sql.AsCorrelationName(aas: true, correlationName: sql.SimpleName(SourceAlias)));
+                        })),
+                true,
+                true),
+            sql.AsCorrelationName(aas: true, correlationName: sql.SimpleName(SourceAlias)));
         var mergeDml = BuildMerge(target, qualifiedName, usingSource);
         var trailingStatements = new List<ISqlStatement>();
 
@@ -197,8 +198,8 @@ public class InfPcUpdateStrategyTargetToSnowflakeTranslator : TargetTranslatorBa
             qualifiedName,
             plan.InsertColumns.ToList(),
             plan.InsertColumns.Select(c => (SqlExpr)sql.SingleNameExpr((SqlIdent)c)).ToList(),
-            fromSourceCteName: upstreamCteName,
-            condition: insertMarkerCondition);
+            upstreamCteName,
+            whereClause: insertMarkerCondition);
         // Order is fixed: MERGE first, then DELETE (if any), then INSERT, since the trailing list
         // is executed after the main DML.
         trailingStatements.Add(insertDml);
@@ -206,16 +207,9 @@ public class InfPcUpdateStrategyTargetToSnowflakeTranslator : TargetTranslatorBa
         // The MERGE is the primary DML; the DELETE and INSERT ride as extra statements, which are
         // marked as not reusable.
         return new SnowflakeTranslationResult(
-            commonTableExpr: null,
-            dml: mergeDml,
-            isDdlDml: false,
-            ewis: null,
-            extraDmlStatement: null,
-            extraCteName: null,
-            warningStatements: null,
-            extraDmlStatements: trailingStatements,
-            isReusableExtraStatements: false,
-            orchestrationUnits: null);
+            Cte: null,
+            FinalStatement: mergeDml,
+            PostHookStatements: trailingStatements);
     }
 
     /// <summary>
@@ -269,18 +263,19 @@ public class InfPcUpdateStrategyTargetToSnowflakeTranslator : TargetTranslatorBa
         var keySearchClause = sql.FromClause(
             true,
             new[] { sql.TableOrQueryFactor((SqlName)sql.SimpleName(upstreamCteName)) });
-        var whereClause = sql.WhereClause(predicate: controlColumnPredicate);
+        var whereClause = sql.WhereClause(controlColumnPredicate);
         var body = sql.SelectBody(
-            selectClauses: new SqlSelectBodyClause[] { keySearchClause, whereClause },
-            selectItems: primaryKeys.Select(pk => (SqlExpr)sql.SingleNameExpr((SqlIdent)pk)).ToArray());
-        var keysQuery = sql.Select(body: body);
+            null,
+            primaryKeys.Select(pk => (SqlExpr)sql.SingleNameExpr((SqlIdent)pk)).ToArray(),
+            new SqlSelectBodyClause[] { keySearchClause, whereClause });
+        var keysQuery = sql.Select(body);
         var inPredicate = sql.InPredicate(
-            left: sql.ParenthesizedExpr(primaryKeys.Select(pk => (SqlExpr)sql.SingleNameExpr((SqlIdent)pk)).ToList()),
-            right: sql.SubQuery(keysQuery, isParenthesized: true, hasAs: true));
+            sql.ParenthesizedExpr(primaryKeys.Select(pk => (SqlExpr)sql.SingleNameExpr((SqlIdent)pk)).ToList()),
+            sql.SubQuery(keysQuery, true, true));
         var targetFrom = sql.FromClause(true, new[] { sql.TableOrQueryFactor(qualifiedName) });
         return SfEmit.Instance.Delete(
-            from: targetFrom,
-            wh: sql.WhereClause(predicate: inPredicate));
+            targetFrom,
+            where: sql.WhereClause(inPredicate));
     }
 
     private static List<string> PrimaryKeyColumnNames(UpdateStrategyTargetTransformation target)

@@ -109,15 +109,9 @@ internal static class UpdateStrategyNotDirectlyConnectedDispatch
         // alsoPerformStatements; isDynamicDispatch stays false because gating is done by the WHERE
         // filters, not at runtime.
         return new SnowflakeTranslationResult(
-            with: null,
-            statement: mergeStatement,
-            hasDMLResult: false,
-            ewis: null,
-            assignment: null,
-            ctasTableName: null,
-            combinedStatements: null,
-            alsoPerformStatements: statements,
-            isDynamicDispatch: false);
+            Cte: null,
+            FinalStatement: mergeStatement,
+            PostHookStatements: statements);
     }
 
     /// <summary>
@@ -133,9 +127,9 @@ internal static class UpdateStrategyNotDirectlyConnectedDispatch
         UpdateStrategyOperations operations,
         IInfPcEtlIrToSnowflakeContext infPcContext)
     {
-        // The Dynamic flag is masked off so only the fixed operations decide the branch; if more
-        // than one is set, Update wins over Insert, and Insert over Delete.
-        var staticOperations = operations & ~UpdateStrategyOperations.Dynamic;
+        // Only the fixed operations decide the branch; if more than one is set, Update wins over
+        // Insert, and Insert over Delete.
+        var staticOperations = operations;
         ISqlStatement statement;
 
         if (staticOperations.HasFlag(UpdateStrategyOperations.Update))
@@ -182,15 +176,8 @@ internal static class UpdateStrategyNotDirectlyConnectedDispatch
             statement, target.Id, IssueName.InfPC_UnconnectedColumnScdMergeFiltering);
 
         return new SnowflakeTranslationResult(
-            with: null,
-            statement: statement,
-            hasDMLResult: false,
-            ewis: null,
-            assignment: null,
-            ctasTableName: null,
-            combinedStatements: null,
-            alsoPerformStatements: null,
-            isDynamicDispatch: false);
+            Cte: null,
+            FinalStatement: statement);
     }
 
     /// <summary>
@@ -214,13 +201,16 @@ internal static class UpdateStrategyNotDirectlyConnectedDispatch
         return Sql.Select(Sql.SelectBody(
             null,
             selectMap,
-            Sql.FromClause(
-                true,
-                new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(upstreamCteName)) }),
-            Sql.WhereClause(
-                Sql.Eql(
-                    Sql.SingleNameExpr("etl_dml_operation__"),
-                    controlValue))));
+            new SqlSelectBodyClause[]
+            {
+                Sql.FromClause(
+                    true,
+                    new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(upstreamCteName)) }),
+                Sql.WhereClause(
+                    Sql.Eql(
+                        Sql.SingleNameExpr("etl_dml_operation__"),
+                        controlValue)),
+            }));
     }
 
     /// <summary>
@@ -357,16 +347,19 @@ internal static class UpdateStrategyNotDirectlyConnectedDispatch
             primaryKeyColumnNames
                 .Select(pk => Sql.SingleNameExpr(pk))
                 .ToArray(),
-            Sql.FromClause(
-                true,
-                new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(upstreamCteName)) }),
-            Sql.WhereClause(controlColumnPredicate)));
+            new SqlSelectBodyClause[]
+            {
+                Sql.FromClause(
+                    true,
+                    new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(upstreamCteName)) }),
+                Sql.WhereClause(controlColumnPredicate),
+            }));
 
         var inPredicate = Sql.InPredicate(
             Sql.ParenthesizedExpr(
                 primaryKeyColumnNames
-                    .Select(pk => Sql.SingleNameExpr(pk))
-                    .ToList()),
+                    .Select(pk => (SqlExpr)Sql.SingleNameExpr(pk))
+                    .ToArray()),
             Sql.SubQuery(selectAllPkCteName));
 
         var deletingFrom = Sql.FromClause(
@@ -375,8 +368,7 @@ internal static class UpdateStrategyNotDirectlyConnectedDispatch
 
         return SfEmit.Instance.Delete(
             deletingFrom,
-            appendedFromClauses: null,
-            Sql.WhereClause(inPredicate));
+            where: Sql.WhereClause(inPredicate));
     }
 
     /// <summary>
