@@ -43,6 +43,7 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "name_list.sql"), "SELECT XMLAGG(TRIM(name) || ',') (VARCHAR(1000)) FROM customers;\n");
         File.WriteAllText(Path.Combine(input, "check_order.sql"), "REPLACE PROCEDURE check_order(IN p_id INTEGER)\nBEGIN\n  ABORT 'order missing' FROM orders WHERE orders.id = p_id;\nEND;\n");
         File.WriteAllText(Path.Combine(input, "stays.sql"), "CREATE TABLE stays (id INTEGER, arrived DATE, dur PERIOD(DATE));\nSELECT BEGIN(dur), NEXT(arrived) FROM stays;\nSELECT CAST('2020-01-01' AS DATE) FROM stays;\nSELECT EXTRACT(MONTH FROM DATE '2020-01-31' + 5) FROM stays;\n");
+        File.WriteAllText(Path.Combine(input, "upd.sql"), "UPDATE o FROM orders o, customers c SET total = c.total WHERE o.customer_id = c.id;\n");
         File.WriteAllText(Path.Combine(input, "run_sql.sql"), "REPLACE PROCEDURE run_sql()\nBEGIN\n  DECLARE sql_text VARCHAR(200);\n  SET sql_text = 'SEL id FROM orders';\n  CALL DBC.SysExecSQL(sql_text);\nEND;\n");
         File.WriteAllText(Path.Combine(input, "patterns.sql"), "SELECT REGEXP_SUBSTR(name, 'a+b', 1, 1, 'i') AS s, REGEXP_REPLACE(name, '\\d+', 'x') AS r FROM customers WHERE REGEXP_SIMILAR(name, 'A.*', 'c') = 1;\n");
         File.WriteAllText(Path.Combine(input, "load.bteq"), ".LOGON tdpid/user,pwd;\nSELECT name FROM customers;\n.IF ERRORCODE <> 0 THEN .GOTO FAILED;\n.QUIT 0;\n.LABEL FAILED\n.QUIT 8;\n.LOGOFF;\n");
@@ -98,6 +99,8 @@ public sealed class TeradataConversionTests : IDisposable
         // EXTRACT over date + integer days extracts from a DATEADD.
         Assert.Contains("SELECT EXTRACT(MONTH FROM DATEADD(DAY, 5, DATE '2020-01-31')) FROM stays;", Converted(output, "stays.sql"));
         Assert.Contains("sql_text := 'SELECT id FROM orders';", Converted(output, "run_sql.sql"));
+        // UPDATE over an implicit join: the target's alias names the updated table, the other table moves to FROM (032 TdUpdateReplacer).
+        Assert.Contains("UPDATE orders AS o SET o.total = c.total FROM customers c WHERE o.customer_id = c.id;", Converted(output, "upd.sql"));
         // REGEXP_SIMILAR becomes REGEXP_LIKE (its 0/1 result as a number); a pattern's backslash is doubled for Snowflake's string literal.
         Assert.Contains("SELECT REGEXP_SUBSTR(name, 'a+b', 1, 1, 'i') AS s, REGEXP_REPLACE(name, '\\\\d+', 'x') AS r FROM customers WHERE TO_NUMBER(REGEXP_LIKE(name, 'A.*', 'c')) = 1;", Converted(output, "patterns.sql"));
         // The BTEQ script is taken as a script file (TeradataFileDefinition) and parsed into its dot commands.

@@ -1,6 +1,6 @@
 // Replaces IDecorable, Decoration<T> and WritableDecoration<T> of the maker's framework
 // Zenletia.Common.AST (not in the first commit): values attached to the nodes of a source while it is
-// processed (assessment status, warnings ...), one table per decoration key.
+// processed (assessment status, warnings ...), one table per decoration key and value type.
 namespace Zenletia.Common.AST;
 
 /// <summary>Something that holds decorations (a source builder).</summary>
@@ -82,10 +82,10 @@ public class WritableDecoration<T> : Decoration<T>, ICopyableDecoration
     }
 }
 
-/// <summary>The decorations of one decorable object, by key.</summary>
+/// <summary>The decorations of one decorable object, by key and value type (one key may hold values of several types).</summary>
 internal sealed class DecorationTable
 {
-    private readonly Dictionary<long, object> decorations = new();
+    private readonly Dictionary<(long, Type), object> decorations = new();
 
     /// <summary>Copies every decoration value of <paramref name="from"/> to <paramref name="to"/> (keeping values <paramref name="to"/> has unless <paramref name="overwrite"/>).</summary>
     public void CopyAll(ICompound from, ICompound to, bool overwrite)
@@ -101,11 +101,10 @@ internal sealed class DecorationTable
     {
         lock (decorations)
         {
-            if (decorations.TryGetValue(key, out var d))
-                return d as WritableDecoration<T>
-                    ?? throw new InvalidOperationException($"Decoration {key} holds values of another type than {typeof(T).Name}.");
+            if (decorations.TryGetValue((key, typeof(T)), out var d))
+                return (WritableDecoration<T>)d;
             var created = new WritableDecoration<T>(key);
-            decorations[key] = created;
+            decorations[(key, typeof(T))] = created;
             return created;
         }
     }
