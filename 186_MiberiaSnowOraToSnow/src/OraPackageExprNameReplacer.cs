@@ -89,10 +89,10 @@ namespace Miberia.Snow.OraToSnow
                 return node;
             }
             var finalPackageName = OraPackageVariablesTransformationUtils.FixPackageName(ProceduralIdentifierConverter, packageNode.GetName(NameFormat.FriendlyName));
-            var finalVariableName = innerNode.RemoveDoubleQuotesWithCaseSensitivity();
+            var finalVariableName = NameManipulationUtils.RemoveDoubleQuotesWithCaseSensitivity(innerNode);
             OraPackageVariablesTransformationUtils.TryGetPackageVariableSymbol(
                 innerNode, packageNode, ctx.SymbolResolver, out var packageVariableSymbol);
-            bool isOutputArgument = ctx.Parent.GetOutputArgumentDecoration(ctx.ItemInstance);
+            bool isOutputArgument = OraDecorations.GetOutputArgumentDecoration(ctx.Parent, ctx.ItemInstance);
             // For example, package PKG and variable V give key "PKG.V", used for lookups,
             // GETVARIABLE and output updates.
             var fixedVariableName = finalPackageName + "." + finalVariableName;
@@ -136,7 +136,7 @@ namespace Miberia.Snow.OraToSnow
                 && !node.IsUnresolvedPackageStateSelectIntoTarget(ctx.ItemInstance)
                 && ctx.Parent is not OraPlExpressionTarget
                 && !ctx.GetParents().HasOfType<SqlInto>(ctx)
-                && !ctx.Parent.GetOutputArgumentDecoration(ctx.ItemInstance);
+                && !OraDecorations.GetOutputArgumentDecoration(ctx.Parent, ctx.ItemInstance);
         }
 
         private SqlExpr EmitGetVariableFunction(string finalName, ISymbol symbol, OraToSnowContext ctx)
@@ -164,7 +164,7 @@ namespace Miberia.Snow.OraToSnow
             // value.
             return emit.ExplicitCast(
                         expr: funcGetVariable,
-                        targetType: GetPackageVariableType(symbol, ctx));
+                        dataType: GetPackageVariableType(symbol, ctx));
         }
 
         private bool UsesPrefixedPackageVariableStorage(ISymbol symbol, OraToSnowContext ctx)
@@ -190,11 +190,11 @@ namespace Miberia.Snow.OraToSnow
             else if (symbol is IOraReferenceTypeSymbol refTypeSymbol)
             {
                 var refElement = refTypeSymbol.AccessKind.ReferenceElement;
-                var typeDecl = Ora.PlTypeAttributeAccess(Sql.SimpleName(refElement), Ora.RowTypeTypeKeyword());
+                var typeDecl = Ora.PlTypeAttributeAccess(Sql.SimpleName(refElement), Ora.RowTypeTypeKeyword(RowTypeType.RowType));
                 IAst plAttributeRef = typeDecl;
                 // The %ROWTYPE reference goes through the normal conversion; its type is used only
                 // if the conversion yields a data-type attribute.
-                OraToSnowTransformationUtils.ApplyTransformToSnow(ref plAttributeRef, ctx, EwiProcessor, LocationService, ctx.OriginalNode);
+                OraToSnowTransformationUtils.ApplyTransformToSnow(ref plAttributeRef, ctx, EwiProcessor, LocationService, (ICompound)ctx.OriginalNode);
                 if (plAttributeRef is OraPlDataTypeAttributeRef plAttribute)
                 {
                     finalType = plAttribute.DataType;
@@ -244,8 +244,8 @@ namespace Miberia.Snow.OraToSnow
             // The variable is registered for declaration and for later write-back under the
             // qualified key; AddSafe is used for both, so repeated references to one variable
             // share them.
-            ctx.PackageVariablesToBeDeclared.AddSafe(newVariableName, variableType);
-            ctx.PackageVariablesToBeUpdatedAsOutputArgument.AddSafe(fixedVariableName, newVariableName);
+            Miberia.Common.SymbolTable.ThreadSafeExt.AddSafe(ctx.PackageVariablesToBeDeclared, newVariableName, Miberia.Snow.AnsiToSnow.DataTypes.SqlDataTypeMapper.AstType(variableType));
+            Miberia.Common.SymbolTable.ThreadSafeExt.AddSafe(ctx.PackageVariablesToBeUpdatedAsOutputArgument, fixedVariableName, newVariableName);
             return Sql.HostParameterName(Sql.SingleNameExpr(newVariableName));
         }
     }

@@ -52,7 +52,7 @@ namespace Miberia.Snow.OraToSnow
             var newStatements = new List<ISqlStatement>();
             foreach (var stat in prependedStatements)
             {
-                newStatements.Add(BaseReplaceAstDelegate<OraPlBody, OraPlBody, OraToSnowContext>.Sf.Stat(stat));
+                newStatements.Add(BaseReplaceAstDelegate<OraPlBody, OraPlBody, OraToSnowContext>.Sf.Stat(stat, true));
             }
 
             var transformedStatements = (ctx.OriginalNode as OraPlBody)?.Stats.ToList();

@@ -6,7 +6,7 @@ using Miberia.Snow.OraToSnow.BuiltInPackages;
 
 namespace Miberia.Snow.OraToSnow
 {
-    [Export(TargetLanguages.OraToSFCode, typeof(IExtensibleAstDelegate))]
+    [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
     public class OraToSSJsonObjectTypeFunctionReplacer : OraToSSSingleReplaceAstDelegate<SqlFunctionExpr, SqlExpr, OraToSnowContext>
     {
         protected override object[] GetSelectionKeys() => OraJsonObjectTypeApiUtils.FunctionSelectionKeys;

@@ -15,7 +15,7 @@ namespace Miberia.Snow.OraToSnow
     /// <br/> OraPlConditionalPredicate
     /// </para>
     /// </summary>
-    [Export(TargetLanguages.OraToSFCode, typeof(IExtensibleAstDelegate))]
+    [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
     public class OraToSSNotSupportedExprReplacer : OraToSSSingleReplaceAstDelegate<SqlExpr, SqlExpr, OraToSnowContext>
     {
         /// <summary>

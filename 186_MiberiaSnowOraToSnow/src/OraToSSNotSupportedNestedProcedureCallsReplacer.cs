@@ -8,7 +8,7 @@ using Miberia.Snow.Issues;
 
 namespace Miberia.Snow.OraToSnow
 {
-    [Export(TargetLanguages.OraToSFCode, typeof(IExtensibleAstDelegate))]
+    [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
     public class OraToSsNotSupportedNestedProcedureCallsReplacer : BaseCommentOutEwiReplacer<OraPlNestedCall, OraToSnowContext>
     {
         protected override IssueName IssueToApply(OraPlNestedCall node, OraToSnowContext ctx)

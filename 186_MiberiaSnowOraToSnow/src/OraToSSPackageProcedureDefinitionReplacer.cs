@@ -64,6 +64,7 @@ namespace Miberia.Snow.OraToSnow
         {
             ctx.ExecuteImmediateSelectIntoCounter = 0;
             ctx.PackageCursorState.ResetCounters();
+            ctx.PackageVariableSelectIntoScratchVariables.Clear();
             ctx.IncreaseEmbeddedLevel();
             //The context needs to clear previously held procedures or functions
             // Its target is a Snowflake Scripting procedure: IsSnowScriptTarget, which the OraToSS body replacers check, reads that.

@@ -133,8 +133,8 @@ namespace Miberia.Snow.OraToSnow
             }
             else if (localCtx.Kind == Utilities.OraSelectIntoTargetKind.PackageVariable
                      && (ctx.IsAnonymousBlock()
-                         || ctx.ProceduralContext.To(ProceduralObjectKind.PackageDefinition, TargetLanguages.Standard)
-                         || (ctx.ProceduralContext.To(ProceduralObjectKind.Procedure, TargetLanguages.Standard)
+                         || ctx.ProceduralContext.To(ProceduralObjectKind.PackageDefinition, TargetLanguages.SnowScript)
+                         || (ctx.ProceduralContext.To(ProceduralObjectKind.Procedure, TargetLanguages.SnowScript)
                              && IsDirectBodyMember(ctx, enclosingStat))))
             {
                 writeBack = TryBuildPackageVariableWriteBack(
@@ -146,7 +146,7 @@ namespace Miberia.Snow.OraToSnow
 
             var declaration = Sf.InlineDeclaration(
                 Sql.LocalVariableDeclare(
-                    Sql.NameList(Sql.SimpleName(tempName)),
+                    Sql.NameList(Sequence.Create<SqlName, SqlComma>(Sql.SimpleName(tempName))),
                     Sql.DataTypeAttribute(Sql.VariantType()),
                     Sql.LocalVariableAssignExpression(
                         Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Equal)),
@@ -174,7 +174,7 @@ namespace Miberia.Snow.OraToSnow
                 if (fixedVariableName != null
                     && ctx.ProceduralContext.To(
                         ProceduralObjectKind.Procedure,
-                        TargetLanguages.Standard)
+                        TargetLanguages.SnowScript)
                     && IsDirectBodyMember(ctx, enclosingStat))
                 {
                     // Records which scratch variable holds the value of the fixed package
@@ -377,9 +377,9 @@ namespace Miberia.Snow.OraToSnow
                     null,
                     select.SelectBody.Columns,
                     replacementClauses.Build()),
-                select.OrderBy,
-                select.ResultOffset,
-                select.FetchFirstClause);
+                select.OrderBy.GetValueOrDefault(),
+                select.ResultOffset.GetValueOrDefault(),
+                select.FetchFirstClause.GetValueOrDefault());
         }
     }
 }

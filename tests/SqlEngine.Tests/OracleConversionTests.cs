@@ -52,6 +52,13 @@ public sealed class OracleConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "forall_block.sql"), "DECLARE\n  TYPE t_rows IS TABLE OF customers%ROWTYPE;\n  t t_rows;\nBEGIN\n  SELECT id, name, created BULK COLLECT INTO t FROM customers;\n" +
             "  FORALL i IN 1..t.COUNT INSERT INTO customers SELECT t(i).id, t(i).name, t(i).created FROM dual;\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "p_anchor.sql"), "CREATE OR REPLACE PROCEDURE p_anchor(p_id IN orders.id%TYPE) IS\n  v_name customers.name%TYPE;\nBEGIN\n  SELECT name INTO v_name FROM customers WHERE id = p_id;\nEND;\n/\n");
+        File.WriteAllText(Path.Combine(input, "p_map.sql"), "CREATE OR REPLACE PROCEDURE p_map IS\n  TYPE t_map IS TABLE OF NUMBER INDEX BY PLS_INTEGER;\n  m t_map;\nBEGIN\n  SELECT total INTO m(1) FROM orders WHERE id = 1;\nEND;\n/\n");
+        File.WriteAllText(Path.Combine(input, "p_cnt.sql"), "CREATE OR REPLACE PROCEDURE p_cnt IS\n  CURSOR c IS SELECT id FROM orders;\n  v NUMBER;\nBEGIN\n  OPEN c;\n  v := c%ROWCOUNT;\n  CLOSE c;\nEND;\n/\n");
+        File.WriteAllText(Path.Combine(input, "docs.sql"), "CREATE TABLE docs (id NUMBER(10), doc XMLTYPE);\nINSERT INTO docs (id, doc) VALUES (1, XMLTYPE('<a>1</a>'));\n");
+        File.WriteAllText(Path.Combine(input, "pk_spec.sql"), "CREATE OR REPLACE PACKAGE pk AS\n  g_total NUMBER;\n  PROCEDURE load_total;\n  PROCEDURE show_total;\nEND pk;\n/\n");
+        File.WriteAllText(Path.Combine(input, "pk_body.sql"), "CREATE OR REPLACE PACKAGE BODY pk AS\n  PROCEDURE load_total IS\n  BEGIN\n    SELECT total INTO g_total FROM orders WHERE id = 1;\n  END load_total;\n" +
+            "  PROCEDURE show_total IS\n    v NUMBER;\n  BEGIN\n    v := g_total + 1;\n  END show_total;\nEND pk;\n/\n");
+        File.WriteAllText(Path.Combine(input, "ages.sql"), "CREATE TABLE ages (a NUMBER(10,4) DEFAULT SYSDATE - TO_DATE('2020-01-01', 'YYYY-MM-DD'), b INTEGER DEFAULT SYSDATE - TO_DATE('2020-01-01', 'YYYY-MM-DD'));\n");
         File.WriteAllText(Path.Combine(input, "keep.sql"), "SELECT customer_id, MAX(total) KEEP (DENSE_RANK FIRST ORDER BY created DESC) AS last_total FROM orders GROUP BY customer_id;\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id NUMBER,, name VARCHAR2(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
@@ -118,6 +125,18 @@ public sealed class OracleConversionTests : IDisposable
         // TO_TIMESTAMP of a string with an RR year moves the two-digit year into the century Oracle's RR rule picks.
         Assert.Contains("ROUND(YEAR(CURRENT_DATE()), -2) - 50 + MOD(YEAR(TO_TIMESTAMP(REGEXP_REPLACE(TRIM('01-JAN-24'), '[^[:alnum:]]', '-'), 'DD-MON-YY')) + 50, 100)", Converted(output, "formats.sql"));
         Assert.Contains("WITH RECURSIVE GEN_LEVEL_1(LEVEL) AS(SELECT 1 UNION ALL SELECT LEVEL + 1 FROM GEN_LEVEL_1 WHERE LEVEL + 1 <= 3) SELECT LEVEL FROM GEN_LEVEL_1;", Converted(output, "formats.sql"));
+        // SELECT INTO a collection element selects into a declared temporary, then writes it into the collection.
+        Assert.Contains("BEGIN LET SELECT_INTO_TEMP_1 VARIANT = null;\nSELECT total INTO :SELECT_INTO_TEMP_1 FROM orders WHERE id = 1;\nm := OBJECT_INSERT(COALESCE(m, OBJECT_CONSTRUCT()), '1', SELECT_INTO_TEMP_1, true);", Converted(output, "p_map.sql"));
+        // A named cursor's %ROWCOUNT has no Snowflake Scripting form: NULL with the expression and its issue beside it.
+        Assert.Contains("v := null /*c % ROWCOUNT*/ !!!RESOLVE EWI!!! /*** SSC-EWI-2287 - OraTypeNotSupported4X: PL NAMED CURSOR PERCENT NUMERIC ***/!!! ;", Converted(output, "p_cnt.sql"));
+        // VALUES with a converted XMLTYPE becomes a SELECT (PARSE_XML is not allowed in VALUES).
+        Assert.Contains("INSERT INTO docs(id, doc) SELECT 1, ", Converted(output, "docs.sql"));
+        // SELECT INTO a package variable writes the package state from a temporary; another procedure reads the state back.
+        Assert.Contains("SELECT total INTO :SELECT_INTO_TEMP_1 FROM orders WHERE id = 1;\nCALL AIM_DB.PUBLIC.UPDATE_PACKAGE_VARIABLE_STATE_UDP('PK.G_TOTAL', TO_VARCHAR(:SELECT_INTO_TEMP_1));", Converted(output, "pk_body.sql"));
+        Assert.Contains("v := GETVARIABLE('PK.G_TOTAL') :: NUMBER + 1;", Converted(output, "pk_body.sql"));
+        // A date difference as a column default is cast to the column's NUMBER type; an INTEGER column cannot hold the day fraction.
+        Assert.Contains("a NUMBER(10, 4) DEFAULT(DATEDIFF(second, TO_DATE('2020-01-01', 'YYYY-MM-DD'), CURRENT_TIMESTAMP()) :: FLOAT / 86400) :: NUMBER(10, 4)", Converted(output, "ages.sql"));
+        Assert.Contains("b INTEGER !!!RESOLVE EWI!!! /*** SSC-EWI-2663 - SnowflakeIntegerTypeCannotHoldDayFractionsSupported:", Converted(output, "ages.sql"));
         // MAX ... KEEP (DENSE_RANK FIRST ...) reads the rank-1 rows of a derived table.
         Assert.Contains("SELECT customer_id, MAX(total) AS last_total FROM(SELECT customer_id, total, DENSE_RANK() OVER(PARTITION BY customer_id ORDER BY created DESC NULLS FIRST) AS DR__ FROM orders) Q__ WHERE DR__ = 1 GROUP BY customer_id;", Converted(output, "keep.sql"));
         // Snowflake has no triggers: the trigger is an out-of-scope unit, commented out with its issue.

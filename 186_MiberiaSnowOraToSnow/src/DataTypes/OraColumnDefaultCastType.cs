@@ -57,7 +57,7 @@ public static class OraColumnDefaultCastType
 
     // DECIMAL and NUMBER forms that the number replacer sends to DECFLOAT are cast to DECFLOAT, so
     // the default matches the converted column.
-    if (simple.Value == SqlTypeAlias.Decimal || OraNumberTypeReplacer.IsDecfloatSourceNumber(simple))
+    if (simple.Value == SqlType.Decimal || OraNumberTypeReplacer.IsDecfloatSourceNumber(simple))
     {
       // Cast to DECFLOAT.
       return new FractionalDayDefaultDecision(
@@ -65,7 +65,7 @@ public static class OraColumnDefaultCastType
         OraNumberTypeReplacer.CreateDecfloatDataType());
     }
 
-    if (simple.Value == SqlTypeAlias.Number)
+    if (simple.Value == SqlType.Number)
     {
       // Cast to the column's own declared NUMBER precision and scale.
       return new FractionalDayDefaultDecision(
@@ -95,15 +95,14 @@ public static class OraColumnDefaultCastType
   private static bool IsAlreadyFloat(SqlSimpleDataType simple)
   {
     SqlType type = simple.Value;
-    bool isFloatFamily = type == SqlTypeAlias.Float
-      || type == SqlTypeAlias.Double
-      || type == SqlTypeAlias.DoublePrecision
+    bool isFloatFamily = type == SqlType.Float
+      || type == SqlType.Double
+      || type == SqlType.DoublePrecision
       || type == ((SqlType)OraTypeAlias.Binary_Float)
       || type == ((SqlType)OraTypeAlias.Binary_Double);
-    // Generic, Oracle binary and Snowflake float aliases all count as floating point.
-    return isFloatFamily
-      || type == ((SqlType)SnowTypeAlias.FloatSnow)
-      || type == ((SqlType)SnowTypeAlias.DoubleSnow);
+    // Generic and Oracle binary float aliases count as floating point (Snowflake's float types are written with the
+    // generic aliases here).
+    return isFloatFamily;
   }
 
   /// <summary>
@@ -143,7 +142,7 @@ public static class OraColumnDefaultCastType
       OraEmit.Instance.TypeAliasKeyword(OraTypeAlias.Number),
       SqlEmit.Instance.DataTypeSize(
         OraNumberTypeReplacer.EmitPrecisionInteger(precision),
-        isParentheses: scaleArg != null ? true : null,
+        comma: scaleArg != null ? true : null,
         scale: scaleArg));
   }
 }

@@ -33,9 +33,9 @@ namespace Miberia.Snow.OraToSnow.Insert
         private static readonly CompoundTemplate InsertSelectBodyTemplate = Template.New(
             onBefore: null,
             onAfter: null,
-            Template.NewSlot(printOpBefore: null, printOpAfter: null, printOpSepBefore: null, printOpSepAfter: null, printOpSeparator: null, printOpOptionalMarkerBefore: null, printOpOptionalMarkerAfter: null),
-            Template.NewSlot(printOpBefore: [DisableNewLines], printOpAfter: [EnableNewLines], printOpSepBefore: null, printOpSepAfter: null, printOpSeparator: null, printOpOptionalMarkerBefore: null, printOpOptionalMarkerAfter: [EnableNewLines,NewLine]),
-            Template.NewSlot(printOpBefore: null, printOpAfter: null, printOpSepBefore: null, printOpSepAfter: null, printOpSeparator: null, printOpOptionalMarkerBefore: null, printOpOptionalMarkerAfter: null)
+            Template.NewSlot(),
+            Template.NewSlot(before: [DisableNewLines], after: [EnableNewLines], ifEmpty: [EnableNewLines,NewLine]),
+            Template.NewSlot()
         );
 
 
@@ -56,7 +56,7 @@ namespace Miberia.Snow.OraToSnow.Insert
             var select = Sql.Select(body);
             // Column list, override and using clauses carry over so that only the source of the
             // rows changes.
-            return Sql.InsertValuesSubQuery(select, node.ColumnList, node.OverrideClause, node.UsingClause)
+            return Sql.InsertValuesSubQuery(select, node.ColumnList.GetValueOrDefault(), node.OverrideClause.GetValueOrDefault(), node.UsingClause.GetValueOrDefault())
                       .Copy(null, null, null, null, ctx);
         }
     }

@@ -24,7 +24,7 @@ public class OraColumnDefaultFractionalDayCastReplacer
 {
     /// <summary>
     /// Shares its priority with the EWI replacer; both run the same classification, and since a
-    /// decision is either Holdable or Unholdable, at most one of them applies to a given default.
+    /// decision is either Cast or Unholdable, at most one of them applies to a given default.
     /// </summary>
     public override PriorityLevel SCPriority => (PriorityLevel)(-1000);
 
@@ -67,11 +67,11 @@ public class OraColumnDefaultFractionalDayCastReplacer
 
         var decision = TryClassifyFractionalDayDefault(node, context);
 
-        // Requires both a Holdable kind and a non-null cast type; a Holdable decision without a
+        // Requires both a Cast kind and a non-null cast type; a Cast decision without a
         // type is not rewritten.
         if (decision is not
         {
-            Kind: OraColumnDefaultCastType.FractionalDayDefaultKind.Holdable,
+            Kind: OraColumnDefaultCastType.FractionalDayDefaultKind.Cast,
             CastType: { } castType
         })
         {
@@ -97,12 +97,12 @@ public class OraColumnDefaultFractionalDayCastReplacer
         // The parentheses keep the cast applied to the whole expression, e.g. SYSDATE + 1/24
         // becomes (SYSDATE + 1/24)::type instead of casting only the last operand.
         var castExpression = Sql.ExplicitCast(
-            expression: ParenthesizeUnlessGrouped(valueExpression),
+            expr: ParenthesizeUnlessGrouped(valueExpression),
             dataType: localCtx.CastType);
 
         return node.Copy(
             defaultOption: Sql.DefaultOptionExpression(castExpression), 
-            source: ctx);
+            trackerTokenSource: ctx);
     }
 
     /// <summary>
@@ -111,5 +111,5 @@ public class OraColumnDefaultFractionalDayCastReplacer
     private static SqlExpr ParenthesizeUnlessGrouped(SqlExpr expression) =>
         expression is SqlParenthesizedExpr
             ? expression
-            : Sql.ParenthesizedExpr(Sequence.Create(expression));
+            : Sql.ParenthesizedExpr(new List<SqlExpr> { expression });
 }
