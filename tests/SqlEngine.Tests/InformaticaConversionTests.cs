@@ -71,6 +71,7 @@ public sealed class InformaticaConversionTests : IDisposable
         var output = Path.Combine(root, "out");
         File.WriteAllText(Path.Combine(input, "customers.sql"), "CREATE TABLE dbo.Customers (Id INT, Name NVARCHAR(100));\n");
         File.WriteAllText(Path.Combine(etl, "m_load_customers.xml"), Mapping);
+        File.WriteAllText(Path.Combine(etl, "m_customer_regions.xml"), UnconnectedLookupMapping);
 
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -90,6 +91,10 @@ public sealed class InformaticaConversionTests : IDisposable
         Assert.Contains("materialized='table'", File.ReadAllText(Path.Combine(models, "marts", "DIM_CUSTOMER.sql")));
         // The workflow's session runs the mapping's dbt project.
         Assert.Contains("EXECUTE DBT PROJECT m_load_customers ARGS = 'run --target dev';", File.ReadAllText(Path.Combine(output, "Output", "SnowConvert", "ETL", "REPO", "SALES", "tasks", "wf_load_customers.sql")));
+        // An unconnected lookup becomes a macro over its table, which the expression calling :LKP calls.
+        var lookupProject = Path.Combine(output, "Output", "SnowConvert", "ETL", "REPO", "SALES", "pipelines", "m_customer_regions");
+        Assert.Contains("FROM {{ source('raw', 'REGIONS') }} AS lkp\n    WHERE lkp.ID = {{ in_id }}", File.ReadAllText(Path.Combine(lookupProject, "macros", "lkp_region.sql")).ReplaceLineEndings("\n"));
+        Assert.Contains("SELECT {{ lkp_region('REGION_ID') }} AS REGION FROM source_data", File.ReadAllText(Path.Combine(lookupProject, "models", "intermediate", "int_EXP_REGION.sql")));
 
         // `--informatica-to-snowflake-scripting`: the mapping becomes a procedure (the Source Qualifier a temporary table, the Filter a CTE of the target INSERT).
         File.WriteAllText(Path.Combine(etl, "m_order_totals.xml"), AggregatorMapping);
@@ -103,6 +108,50 @@ public sealed class InformaticaConversionTests : IDisposable
         // An Aggregator with a GROUP BY port becomes a CTE that sums per group.
         Assert.Contains("CAST(SUM(AMOUNT) AS NUMBER(10,2)) TOTAL FROM source_data GROUP BY CUST", File.ReadAllText(Path.Combine(scripting, "Output", "SnowConvert", "ETL", "REPO", "SALES", "pipelines", "m_order_totals.sql")));
     }
+
+    // A mapping Source -> Source Qualifier -> Expression (REGION = :LKP.LKP_REGION(REGION_ID), an unconnected lookup of REGIONS) -> Target.
+    private const string UnconnectedLookupMapping = """
+        <?xml version="1.0" encoding="UTF-8"?>
+        <POWERMART CREATION_DATE="01/15/2024 10:00:00" REPOSITORY_VERSION="188.97">
+        <REPOSITORY NAME="REPO" VERSION="188" CODEPAGE="UTF-8" DATABASETYPE="Oracle">
+        <FOLDER NAME="SALES" GROUP="" OWNER="admin" SHARED="NOTSHARED" DESCRIPTION="" PERMISSIONS="rwx---r--" UUID="0f10">
+          <SOURCE DATABASETYPE="Oracle" DBDNAME="ORA" NAME="CUSTS" OWNERNAME="APP">
+            <SOURCEFIELD DATATYPE="number" FIELDNUMBER="1" KEYTYPE="NOT A KEY" NAME="REGION_ID" NULLABLE="NULL" PRECISION="10" SCALE="0"/>
+          </SOURCE>
+          <TARGET DATABASETYPE="Oracle" NAME="CUST_REGIONS">
+            <TARGETFIELD DATATYPE="varchar2" FIELDNUMBER="1" KEYTYPE="NOT A KEY" NAME="REGION" NULLABLE="NULL" PRECISION="50" SCALE="0"/>
+          </TARGET>
+          <MAPPING ISVALID="YES" NAME="m_customer_regions">
+            <TRANSFORMATION NAME="SQ_CUSTS" REUSABLE="NO" TYPE="Source Qualifier">
+              <TRANSFORMFIELD DATATYPE="decimal" NAME="REGION_ID" PORTTYPE="INPUT/OUTPUT" PRECISION="10" SCALE="0"/>
+            </TRANSFORMATION>
+            <TRANSFORMATION NAME="LKP_REGION" REUSABLE="NO" TYPE="Lookup Procedure">
+              <TRANSFORMFIELD DATATYPE="decimal" NAME="IN_ID" PORTTYPE="INPUT" PRECISION="10" SCALE="0"/>
+              <TRANSFORMFIELD DATATYPE="decimal" NAME="ID" PORTTYPE="LOOKUP/OUTPUT" PRECISION="10" SCALE="0"/>
+              <TRANSFORMFIELD DATATYPE="string" NAME="NAME" PORTTYPE="LOOKUP/RETURN/OUTPUT" PRECISION="50" SCALE="0"/>
+              <TABLEATTRIBUTE NAME="Lookup table name" VALUE="REGIONS"/>
+              <TABLEATTRIBUTE NAME="Lookup condition" VALUE="ID = IN_ID"/>
+              <TABLEATTRIBUTE NAME="Lookup policy on multiple match" VALUE="Use Any Value"/>
+            </TRANSFORMATION>
+            <TRANSFORMATION NAME="EXP_REGION" REUSABLE="NO" TYPE="Expression">
+              <TRANSFORMFIELD DATATYPE="decimal" NAME="REGION_ID" PORTTYPE="INPUT" PRECISION="10" SCALE="0"/>
+              <TRANSFORMFIELD DATATYPE="string" EXPRESSION=":LKP.LKP_REGION(REGION_ID)" NAME="REGION" PORTTYPE="OUTPUT" PRECISION="50" SCALE="0"/>
+            </TRANSFORMATION>
+            <INSTANCE NAME="CUSTS" TRANSFORMATION_NAME="CUSTS" TRANSFORMATION_TYPE="Source Definition" TYPE="SOURCE" DBDNAME="ORA"/>
+            <INSTANCE NAME="SQ_CUSTS" REUSABLE="NO" TRANSFORMATION_NAME="SQ_CUSTS" TRANSFORMATION_TYPE="Source Qualifier" TYPE="TRANSFORMATION">
+              <ASSOCIATED_SOURCE_INSTANCE NAME="CUSTS"/>
+            </INSTANCE>
+            <INSTANCE NAME="LKP_REGION" REUSABLE="NO" TRANSFORMATION_NAME="LKP_REGION" TRANSFORMATION_TYPE="Lookup Procedure" TYPE="TRANSFORMATION"/>
+            <INSTANCE NAME="EXP_REGION" REUSABLE="NO" TRANSFORMATION_NAME="EXP_REGION" TRANSFORMATION_TYPE="Expression" TYPE="TRANSFORMATION"/>
+            <INSTANCE NAME="CUST_REGIONS" TRANSFORMATION_NAME="CUST_REGIONS" TRANSFORMATION_TYPE="Target Definition" TYPE="TARGET"/>
+            <CONNECTOR FROMFIELD="REGION_ID" FROMINSTANCE="CUSTS" FROMINSTANCETYPE="Source Definition" TOFIELD="REGION_ID" TOINSTANCE="SQ_CUSTS" TOINSTANCETYPE="Source Qualifier"/>
+            <CONNECTOR FROMFIELD="REGION_ID" FROMINSTANCE="SQ_CUSTS" FROMINSTANCETYPE="Source Qualifier" TOFIELD="REGION_ID" TOINSTANCE="EXP_REGION" TOINSTANCETYPE="Expression"/>
+            <CONNECTOR FROMFIELD="REGION" FROMINSTANCE="EXP_REGION" FROMINSTANCETYPE="Expression" TOFIELD="REGION" TOINSTANCE="CUST_REGIONS" TOINSTANCETYPE="Target Definition"/>
+          </MAPPING>
+        </FOLDER>
+        </REPOSITORY>
+        </POWERMART>
+        """;
 
     // A mapping Source -> Source Qualifier -> Aggregator (grouped by CUST, TOTAL = SUM(AMOUNT)) -> Target.
     private const string AggregatorMapping = """

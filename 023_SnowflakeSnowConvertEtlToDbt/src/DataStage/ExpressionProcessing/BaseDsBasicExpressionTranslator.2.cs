@@ -30,8 +30,8 @@ public abstract partial class BaseDsBasicExpressionTranslator
             return null;
         }
         if (expr is not DsBasicExprLiteralExpr literalExpr || literalExpr.Value is not { } atom ||
-            (atom.Kind != Snowflake.Ds.DsBasicExpr.AST.LiteralKind.INTEGER &&
-             atom.Kind != Snowflake.Ds.DsBasicExpr.AST.LiteralKind.DECIMAL))
+            (atom.Kind != Snowflake.Ds.DsBasicExpr.AST.LiteralKind.Integer &&
+             atom.Kind != Snowflake.Ds.DsBasicExpr.AST.LiteralKind.RealNumber))
         {
             return null;
         }
@@ -55,7 +55,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
         }
         // The trimmed digits are emitted as the number text itself, so an arbitrarily long
         // fraction never goes through a C# numeric type.
-        SqlExpr result = Sql.LiteralExpr(Sql.Literal(trimmed, Miberia.AnsiSql.AST.LiteralKind.T_NUMBER_LITERAL));
+        SqlExpr result = Sql.LiteralExpr(Sql.Literal(trimmed, Miberia.AnsiSql.AST.LiteralKind.Number));
         return negate ? Sql.Negate(result) : result;
     }
 
@@ -348,7 +348,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
     /// </summary>
     private static SqlExpr EmitOconvMd0P(SqlExpr x)
     {
-        var numeric = Sql.ExplicitCast(x, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.IsDecimal)));
+        var numeric = Sql.ExplicitCast(x, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Decimal)));
         var rounded = BuildScaleFn("ROUND", numeric, Sql.LiteralExpr(Sql.Literal(0)));
         var unsigned = CallFn("TO_VARCHAR", rounded);
         // The sign test uses the unrounded value, so -0.4 renders as "(0)" even though it rounds

@@ -2,7 +2,9 @@ using System;
 using System.Linq;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
+using Miberia.Snow.Issues;
 using Snowflake.Ds.DsBasicExpr.AST;
+using Operator = Snowflake.Ds.DsBasicExpr.AST.Operator;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DataStage.ExpressionProcessing;
 
@@ -40,20 +42,20 @@ public abstract partial class BaseDsBasicExpressionTranslator
 
         // POSITION returns 0 when the dot is absent, which picks the integer-only form and leaves
         // trailing zeros in place.
-        var decStr = Sql.CaseExpr(null,
+        var decStr = Sql.CaseExpr(null, new SqlCaseOption[] {
             Sql.CaseWhen(Sql.Eql(CallFn("POSITION", dot, abs), Sql.LiteralExpr(Sql.Literal(0))), decStrFull),
-            Sql.CaseElse(decStrVoided));
+            Sql.CaseElse(decStrVoided) });
 
         var nonZeroFormatted = CallFn("CONCAT",
-            Sql.CaseExpr(null, Sql.CaseWhen(Sql.Lt(d, Sql.LiteralExpr(Sql.Literal(0))), dash), Sql.CaseElse(empty)),
+            Sql.CaseExpr(null, new SqlCaseOption[] { Sql.CaseWhen(Sql.Lt(d, Sql.LiteralExpr(Sql.Literal(0))), dash), Sql.CaseElse(empty) }),
             decStr);
 
         // Branch order matters: the null test comes first, and zero is answered directly as "0" so
         // that it never reaches the sign and trimming logic.
-        return Sql.CaseExpr(null,
+        return Sql.CaseExpr(null, new SqlCaseOption[] {
             Sql.CaseWhen(Sql.NullPredicate(d, Sql.NullPredicateIsNotNull()), Sql.LiteralExpr(Sql.Literal("NULL", Miberia.AnsiSql.AST.LiteralKind.Null))),
             Sql.CaseWhen(Sql.Eql(d, Sql.LiteralExpr(Sql.Literal(0))), zero),
-            Sql.CaseElse(nonZeroFormatted));
+            Sql.CaseElse(nonZeroFormatted) });
     }
 
     private static SqlExpr CallFn(string name, params SqlExpr[] args)
@@ -68,7 +70,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
             return expr;
         }
 
-        return Sql.ParenthesizedExpr(expr);
+        return Sql.ParenthesizedExpr(new[] { expr });
     }
 
     private static SqlExpr CastToVarchar(SqlExpr expr)
@@ -95,7 +97,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
     /// </summary>
     private static string TryReadStringLiteralValue(DsBasicExprExpression arg)
     {
-        if (arg is not DsBasicExprLiteralExpr { Value: { Kind: Snowflake.Ds.DsBasicExpr.AST.LiteralKind.String or Snowflake.Ds.DsBasicExpr.AST.LiteralKind.WideString } literal })
+        if (arg is not DsBasicExprLiteralExpr { Value: { Kind: Snowflake.Ds.DsBasicExpr.AST.LiteralKind.SingleQuoteString or Snowflake.Ds.DsBasicExpr.AST.LiteralKind.DoubleQuoteString or Snowflake.Ds.DsBasicExpr.AST.LiteralKind.BackslashString } literal })
         {
             return null;
         }
@@ -118,7 +120,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
     {
         // Only a source with no parse errors whose root program holds exactly one expression is
         // translated; zero or several expressions count as unsupported.
-        if (exprSource is { Errors.Length: 0, Root: DsBasicExprProg { Exprs.Count: 1 } prog })
+        if (exprSource is { Errors.Count: 0, Root: DsBasicExprProg { Exprs.Count: 1 } prog })
         {
             return TranslateOutcome(prog.Exprs[0], ctx);
         }
@@ -184,7 +186,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
         {
             Operator.Plus => Translate(unaryExpr.Expr, ctx),
             Operator.Minus => Sql.Negate(Translate(unaryExpr.Expr, ctx)),
-            Operator.Not => Sql.Not(Translate(unaryExpr.Expr, ctx)),
+            Operator.Exclamation => Sql.Not(Translate(unaryExpr.Expr, ctx)),
             _ => Unsupported(ctx, unaryExpr.Operator.GetType().Name)
         };
 
@@ -192,7 +194,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
         => Sql.Not(Translate(notExpr.Expr, ctx));
 
     private SqlExpr TranslateNestedExpr(DsBasicExprNestedExpr nestedExpr, DsxBasicExpressionTranslationContext ctx)
-        => Sql.ParenthesizedExpr(Translate(nestedExpr.Expr, ctx));
+        => Sql.ParenthesizedExpr(new[] { Translate(nestedExpr.Expr, ctx) });
 
     /// <summary>
     /// All three branches are translated up front, so any unsupported part in either branch marks
@@ -237,7 +239,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
             3 => TranslateFieldExtraction(substringAccess.Str, indices[0], indices[1], indices[2], ctx),
             _ => ctx.AddEwiToExpression(
                 Translate(substringAccess.Str, ctx),
-                Issues.SnowConvert.EtlToDbt.Issues.Category.NotSupported.expressionToPythonNotSupported,
+                IssueName.TranslationErrorDsx,
                 $"Substring access with {indices.Count} indices")
         };
     }

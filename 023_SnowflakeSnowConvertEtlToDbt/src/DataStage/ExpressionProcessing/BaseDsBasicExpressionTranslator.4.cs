@@ -2,13 +2,14 @@ using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Issues;
 using Snowflake.Ds.DsBasicExpr.AST;
+using Operator = Snowflake.Ds.DsBasicExpr.AST.Operator;
+using Keyword = Snowflake.Ds.DsBasicExpr.AST.Keyword;
 using Snowflake.Ds.DsBasicExpr.Parser;
 using Snowflake.SnowConvert.EtlToDbt.DataStage.Connectors;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using static Miberia.AnsiSql.AST.SqlEmitExt;
-using static Miberia.AnsiSql.AST.SqlStatic;
 
 
 namespace Snowflake.SnowConvert.EtlToDbt.DataStage.ExpressionProcessing;
@@ -27,7 +28,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
     {
         // SUBSTR(str, GREATEST(LENGTH(str) - len + 1, 1), len)
         var lengthCall = Sql.FunctionExpr(
-            Sql.SingleNameExpr(new SqlIdent("LENGTH")),
+            Sql.SingleNameExpr(Sql.Ident("LENGTH")),
             Sql.ArgumentList([Sql.Argument(Translate(str, ctx))])
         );
 
@@ -41,7 +42,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
 
         // str and len are translated again for each use, so the emitted SQL evaluates them twice.
         return Sql.FunctionExpr(
-            Sql.SingleNameExpr(new SqlIdent("SUBSTR")),
+            Sql.SingleNameExpr(Sql.Ident("SUBSTR")),
             Sql.ArgumentList([
                 Sql.Argument(Translate(str, ctx)),
                 Sql.Argument(startExpr),
@@ -69,7 +70,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
         }
 
         return Sql.FunctionExpr(
-            Sql.SingleNameExpr(new SqlIdent("SUBSTR")),
+            Sql.SingleNameExpr(Sql.Ident("SUBSTR")),
             Sql.ArgumentList([
                 Sql.Argument(Translate(str, ctx)),
                 Sql.Argument(startExpr),
@@ -84,7 +85,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
     private SqlExpr ClampStartToOne(SqlExpr start)
     {
         return Sql.FunctionExpr(
-            Sql.SingleNameExpr(new SqlIdent("GREATEST")),
+            Sql.SingleNameExpr(Sql.Ident("GREATEST")),
             Sql.ArgumentList([
                 Sql.Argument(start),
                 Sql.Argument(Sql.LiteralExpr(Sql.Literal(1)))
@@ -101,7 +102,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
         // Text that does not parse as an int gives false. This includes decimals and values beyond
         // the int range, so those starts are clamped.
         if (expr is Snowflake.Ds.DsBasicExpr.AST.DsBasicExprLiteralExpr literal &&
-            literal.Value is { Kind: Snowflake.Ds.DsBasicExpr.AST.LiteralKind.Numeric } numeric &&
+            literal.Value is { Kind: Snowflake.Ds.DsBasicExpr.AST.LiteralKind.Integer } numeric &&
             int.TryParse(numeric.Text, NumberStyles.Integer, CultureInfo.InvariantCulture, out var value))
         {
             return value > 0;
@@ -124,7 +125,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
         if (IsSingleFieldExtraction(fields))
         {
             return Sql.FunctionExpr(
-                Sql.SingleNameExpr(new SqlIdent("SPLIT_PART")),
+                Sql.SingleNameExpr(Sql.Ident("SPLIT_PART")),
                 Sql.ArgumentList([
                     Sql.Argument(Translate(str, ctx)),
                     Sql.Argument(Translate(delim, ctx)),
@@ -134,7 +135,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
         }
 
         var splitCall = Sql.FunctionExpr(
-            Sql.SingleNameExpr(new SqlIdent("SPLIT")),
+            Sql.SingleNameExpr(Sql.Ident("SPLIT")),
             Sql.ArgumentList([
                 Sql.Argument(Translate(str, ctx)),
                 Sql.Argument(Translate(delim, ctx))
@@ -148,7 +149,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
         var endExpr = Sql.Minus(Sql.Plus(Translate(occurrence, ctx), Translate(fields, ctx)), Sql.LiteralExpr(Sql.Literal(1)));
 
         var arrayCall = Sql.FunctionExpr(
-            Sql.SingleNameExpr(new SqlIdent("ARRAY_SLICE")),
+            Sql.SingleNameExpr(Sql.Ident("ARRAY_SLICE")),
             Sql.ArgumentList([
                 Sql.Argument(splitCall),
                 Sql.Argument(startExpr),
@@ -159,7 +160,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
         // The sliced fields are joined back with the same delimiter, so several extracted fields
         // keep their original separators.
         return Sql.FunctionExpr(
-            Sql.SingleNameExpr(new SqlIdent("ARRAY_TO_STRING")),
+            Sql.SingleNameExpr(Sql.Ident("ARRAY_TO_STRING")),
             Sql.ArgumentList([
                 Sql.Argument(arrayCall),
                 Sql.Argument(Translate(delim, ctx))
@@ -172,7 +173,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
         // Only a literal numeric 1 counts as a single field. An expression, a missing value or any
         // other number takes the array path, even if it evaluates to 1 at run time.
         if (fields is Snowflake.Ds.DsBasicExpr.AST.DsBasicExprLiteralExpr literal &&
-            literal.Value is { Kind: Snowflake.Ds.DsBasicExpr.AST.LiteralKind.Numeric } numeric &&
+            literal.Value is { Kind: Snowflake.Ds.DsBasicExpr.AST.LiteralKind.Integer } numeric &&
             int.TryParse(numeric.Text, NumberStyles.Integer, CultureInfo.InvariantCulture, out var value))
         {
             return value == 1;
@@ -186,8 +187,9 @@ public abstract partial class BaseDsBasicExpressionTranslator
     {
         switch (literalValue.Kind)
         {
-            case Snowflake.Ds.DsBasicExpr.AST.LiteralKind.RawString:
-            case Snowflake.Ds.DsBasicExpr.AST.LiteralKind.String:
+            case Snowflake.Ds.DsBasicExpr.AST.LiteralKind.SingleQuoteString:
+            case Snowflake.Ds.DsBasicExpr.AST.LiteralKind.DoubleQuoteString:
+            case Snowflake.Ds.DsBasicExpr.AST.LiteralKind.BackslashString:
                 // Single and double quoted forms are both reduced to their inner text, then
                 // decoded using the job's character set.
                 var stringLiteral = PreProcessString(literalValue.Text, ctx.CharacterSet);
@@ -197,7 +199,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
                     stringLiteral.Contains('\n') || stringLiteral.Contains('\r')
                         ? Sql.NlString(stringLiteral)
                         : Sql.Literal(stringLiteral));
-            case Snowflake.Ds.DsBasicExpr.AST.LiteralKind.Numeric:
+            case Snowflake.Ds.DsBasicExpr.AST.LiteralKind.Integer:
                 // A numeric literal with more than 38 digits (sign excluded) exceeds the
                 // maximum supported precision and is flagged.
                 var numericText = literalValue.Text;
@@ -216,9 +218,10 @@ public abstract partial class BaseDsBasicExpressionTranslator
                         numericText);
                 }
 
-                return Sql.LiteralExpr(Sql.Literal(numericText, Miberia.AnsiSql.AST.LiteralKind.BigInt));
-            case Snowflake.Ds.DsBasicExpr.AST.LiteralKind.Float:
-                return Sql.LiteralExpr(Sql.Literal(literalValue.Text, Miberia.AnsiSql.AST.LiteralKind.Float));
+                return Sql.LiteralExpr(Sql.Literal(numericText, Miberia.AnsiSql.AST.LiteralKind.Integer));
+            case Snowflake.Ds.DsBasicExpr.AST.LiteralKind.RealNumber:
+            case Snowflake.Ds.DsBasicExpr.AST.LiteralKind.ScientificNumber:
+                return Sql.LiteralExpr(Sql.Literal(literalValue.Text, Miberia.AnsiSql.AST.LiteralKind.Real));
             default:
                 return Unsupported(ctx, "Unsupported literal kind: " + literalValue.Kind);
         }
@@ -226,8 +229,8 @@ public abstract partial class BaseDsBasicExpressionTranslator
 
     private SqlExpr TranslateAtVariable(DsBasicExprAtVariable atVariable) => atVariable.Name.Text.ToUpperInvariant() switch
     {
-        "TRUE" => Sql.LiteralExpr(Sql.Literal("TRUE", Miberia.AnsiSql.AST.LiteralKind.BooleanLiteral)),
-        "FALSE" => Sql.LiteralExpr(Sql.Literal("FALSE", Miberia.AnsiSql.AST.LiteralKind.BooleanLiteral)),
+        "TRUE" => Sql.LiteralExpr(Sql.Literal("TRUE", Miberia.AnsiSql.AST.LiteralKind.Boolean)),
+        "FALSE" => Sql.LiteralExpr(Sql.Literal("FALSE", Miberia.AnsiSql.AST.LiteralKind.Boolean)),
         _ => throw new NotSupportedException(atVariable.GetType().Name)
     };
 
@@ -290,7 +293,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
         }
         else
         {
-            result = Sql.SingleNameExpr(new SqlIdent(idRefText));
+            result = Sql.SingleNameExpr(Sql.Ident(idRefText));
         }
 
         // References whose type cannot be resolved are still emitted, but with an issue attached.
@@ -331,21 +334,21 @@ public abstract partial class BaseDsBasicExpressionTranslator
                 return TranslateConcatenation(left, right, translatedLeft, translatedRight, ctx);
             case Operator.Plus:
             case Operator.Minus:
-            case Operator.Multiplies:
-            case Operator.Divides:
+            case Operator.Multiply:
+            case Operator.Divide:
                 return TranslateArithmetic(translatedLeft, op.Kind, translatedRight, ctx);
             // Only the left operand is checked. A right-hand OR is not wrapped here.
-            case Operator.And:
+            case Operator.Ampersand:
                 // Wrap OR in parentheses to maintain operator precedence in AND expressions
                 // DataStage Expression: (A = '' or B = '') and C = 'X'
                 // CORRECT: (A = '' OR B = '') AND C = 'X'
                 // INCORRECT: A = '' OR (B = '' AND C = 'X')
                 if (IsOrExpression(left))
                 {
-                    translatedLeft = Sql.ParenthesizedExpr(translatedLeft);
+                    translatedLeft = Sql.ParenthesizedExpr(new[] { translatedLeft });
                 }
                 return Sql.And(translatedLeft, translatedRight);
-            case Operator.Or:
+            case Operator.Exclamation:
                 return Sql.Or(translatedLeft, translatedRight);
             default:
                 return Unsupported(ctx, op.Text);
@@ -369,17 +372,17 @@ public abstract partial class BaseDsBasicExpressionTranslator
         {
             // The BitAnd, BitOr and Cat keywords are emitted as logical AND, logical OR and
             // concatenation.
-            case Keyword.BitAnd:
+            case Keyword.And:
                 // Wrap OR in parentheses to maintain operator precedence in AND expressions
                 // KeywordExpression format: <OR expression> <AND expression>
                 // For example: True or True and False translates to: True or (True and False)
                 // Whereas the correct translation is: (True or True) and False
                 if (IsOrExpression(left))
                 {
-                    translatedLeft = Sql.ParenthesizedExpr(translatedLeft);
+                    translatedLeft = Sql.ParenthesizedExpr(new[] { translatedLeft });
                 }
                 return Sql.And(translatedLeft, translatedRight);
-            case Keyword.BitOr:
+            case Keyword.Or:
                 return Sql.Or(translatedLeft, translatedRight);
             case Keyword.Cat:
                 return TranslateConcatenation(left, right, translatedLeft, translatedRight, ctx);
@@ -477,12 +480,12 @@ public abstract partial class BaseDsBasicExpressionTranslator
     private static ComparisonKind? ComparisonKindFor(Snowflake.Ds.DsBasicExpr.AST.Operator op) => op switch
     {
         Snowflake.Ds.DsBasicExpr.AST.Operator.Eq => ComparisonKind.Equal,
-        Snowflake.Ds.DsBasicExpr.AST.Operator.Ne or Snowflake.Ds.DsBasicExpr.AST.Operator.NotEq or
-            Snowflake.Ds.DsBasicExpr.AST.Operator.NotEqualToAlter or Snowflake.Ds.DsBasicExpr.AST.Operator.NotEqualToAlter2 => ComparisonKind.NotEqual,
+        Snowflake.Ds.DsBasicExpr.AST.Operator.Hash or Snowflake.Ds.DsBasicExpr.AST.Operator.NotEq or
+            Snowflake.Ds.DsBasicExpr.AST.Operator.LtGt or Snowflake.Ds.DsBasicExpr.AST.Operator.GtLt => ComparisonKind.NotEqual,
         Snowflake.Ds.DsBasicExpr.AST.Operator.Lt => ComparisonKind.Less,
         Snowflake.Ds.DsBasicExpr.AST.Operator.Gt => ComparisonKind.Greater,
-        Snowflake.Ds.DsBasicExpr.AST.Operator.Le or Snowflake.Ds.DsBasicExpr.AST.Operator.ArrowEq => ComparisonKind.LessOrEqual,
-        Snowflake.Ds.DsBasicExpr.AST.Operator.Ge or Snowflake.Ds.DsBasicExpr.AST.Operator.GreaterEq => ComparisonKind.GreaterOrEqual,
+        Snowflake.Ds.DsBasicExpr.AST.Operator.Le or Snowflake.Ds.DsBasicExpr.AST.Operator.EqLt => ComparisonKind.LessOrEqual,
+        Snowflake.Ds.DsBasicExpr.AST.Operator.Ge or Snowflake.Ds.DsBasicExpr.AST.Operator.GtEq => ComparisonKind.GreaterOrEqual,
         _ => null,
     };
 

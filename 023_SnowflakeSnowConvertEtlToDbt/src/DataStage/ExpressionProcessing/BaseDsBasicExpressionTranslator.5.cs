@@ -5,13 +5,13 @@ using System.Globalization;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Snowflake.Ds.DsBasicExpr.AST;
+using Operator = Snowflake.Ds.DsBasicExpr.AST.Operator;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DataStage.ExpressionProcessing
 {
     public abstract partial class BaseDsBasicExpressionTranslator
     {
-        private readonly Dictionary<string, Func<DsBasicExprCall, DsxBasicExpressionTranslationContext, SqlExpr>> translators;
-        protected static readonly SqlEmit Sql = new();
+        protected static readonly SqlEmit Sql = SqlEmit.Instance;
 
         /// <summary>
         /// Returns null for comparison kinds without a SQL mapping, so callers must check for null
@@ -50,7 +50,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.ExpressionProcessing
             // Only integer and float literals are checked. They are parsed with the invariant
             // culture so that the decimal point does not depend on the machine's locale, and forms
             // such as "0.0" also count as zero.
-            if (expr is not DsBasicExprLiteralExpr { Value: { Kind: LiteralKind.Integer or LiteralKind.Float } literal })
+            if (expr is not DsBasicExprLiteralExpr { Value: { Kind: Snowflake.Ds.DsBasicExpr.AST.LiteralKind.Integer or Snowflake.Ds.DsBasicExpr.AST.LiteralKind.RealNumber or Snowflake.Ds.DsBasicExpr.AST.LiteralKind.ScientificNumber } literal })
             {
                 return false;
             }
@@ -66,7 +66,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.ExpressionProcessing
             {
                 Operator.Plus => Sql.Plus(leftTranslated, rightTranslated),
                 Operator.Minus => Sql.Minus(leftTranslated, rightTranslated),
-                Operator.Mult => Sql.Mult(leftTranslated, rightTranslated),
+                Operator.Multiply => Sql.Mult(leftTranslated, rightTranslated),
                 Operator.Divide => Sql.Div(leftTranslated, rightTranslated),
                 _ => Unsupported(ctx, op.ToString())
             };
@@ -94,8 +94,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.ExpressionProcessing
 
         private bool IsOrExpression(DsBasicExprExpression expr) => expr switch
         {
-            DsBasicExprBinaryExpr { Operator.Kind: Operator.Or } => true,
-            DsBasicExprKeywordBinaryExpr { Operator.Kind: Keyword.Or } => true,
+            DsBasicExprBinaryExpr { Operator.Kind: Operator.Exclamation } => true,
+            DsBasicExprKeywordBinaryExpr { Operator.Kind: Snowflake.Ds.DsBasicExpr.AST.Keyword.Or } => true,
             _ => false
         };
 
@@ -252,7 +252,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.ExpressionProcessing
 
             // Parenthesized so the sum keeps its grouping when the caller puts it inside a larger
             // arithmetic expression.
-            return Sql.ParenthesizedExpr(julianOffset);
+            return Sql.ParenthesizedExpr(new SqlExpr[] { julianOffset });
         }
 
         private SqlExpr TranslateDateFromJulianDay(DsBasicExprCall call, DsxBasicExpressionTranslationContext ctx)

@@ -103,7 +103,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.ExpressionProcessing
                 Sql.CastOperand(expression),
                 Sql.CastTargetType(
                     Sql.SimpleDataType(
-                        Sql.TypeAliasKeyword(SqlTypeAlias.KEYWORD_DATE)
+                        Sql.TypeAliasKeyword(SqlTypeAlias.Date)
                     )
                 )
             );
@@ -146,7 +146,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.ExpressionProcessing
                 Sql.CastOperand(expression),
                 Sql.CastTargetType(
                     Sql.SimpleDataType(
-                        Sql.TypeAliasKeyword(SqlTypeAlias.KEYWORD_NUMBER)
+                        Sql.TypeAliasKeyword(SqlTypeAlias.Number)
                     )
                 )
             );

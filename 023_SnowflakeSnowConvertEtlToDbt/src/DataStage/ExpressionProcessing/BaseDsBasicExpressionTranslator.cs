@@ -4,7 +4,6 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Snowflake.Ds.DsBasicExpr.AST;
 using Snowflake.SnowConvert.EtlToDbt.Models.Columns;
-using static Snowflake.SnowConvert.EtlToDbt.DataStage.ExpressionProcessing.DsxExpressionHelpers;
 
 namespace Snowflake.SnowConvert.EtlToDbt.DataStage.ExpressionProcessing;
 
@@ -131,7 +130,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
     /// The argument list is ignored. The result is always a NULL literal.
     /// </summary>
     private SqlExpr TranslateSetNull(DsBasicExprCall call, DsxBasicExpressionTranslationContext ctx)
-        => Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.Null));
+        => Sql.LiteralExpr(Sql.Literal("NULL", Miberia.AnsiSql.AST.LiteralKind.Null));
 
     /// <summary>
     /// Translates DataStage Trim(expr) → REGEXP_REPLACE(TRIM(expr), '[[:space:]]+', ' '),
@@ -298,7 +297,7 @@ public abstract partial class BaseDsBasicExpressionTranslator
         // A NULL argument must give NULL, not 0, so the null check wraps the numeric test.
         return BuildIff(
             Sql.NullPredicate(argument, Sql.NullPredicateIsNotNull()),
-            Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.Null)),
+            Sql.LiteralExpr(Sql.Literal("NULL", Miberia.AnsiSql.AST.LiteralKind.Null)),
             validNumFlag
         );
     }

@@ -104,7 +104,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                 : BuildBoundStagedSelect(plan, transformation, ctx);
 
             // Pending disclosures from the plan are attached to the select.
-            foreach (var pending in plan?.Disclosures ?? Array.Empty<SqlHelpers.PendingEwi>())
+            foreach (var pending in plan?.Disclosures ?? Array.Empty<InfPowerCenter.SqlHelpers.PendingEwi>())
             {
                 // AddIssueToElement returns the element to use from then on, so each pending issue
                 // is chained onto the result of the previous one. With no plan, no issues are
@@ -114,7 +114,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
 
             FlatFileStagingQueryForDbt staging = new(
                 select, transformation.Source, transformation,
-                new DbtArtifactMetadata(includeInDatasetSources: true));
+                new DbtArtifactMetadata());
 
             // For a runtime stage path, the placeholders in the formatted SQL
             // are replaced with their Jinja form.
@@ -173,10 +173,10 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                     // Both branches alias with the same sanitized upper-case name, so the staging
                     // model keeps the same column names whether or not the file is staged.
                     var aliasName = Sql.SimpleName(EtlNameUtilities.SanitizeIdentifier(column.Name, upperCase: true));
-                    var alias = Sql.AsClause(aliasName, useAsKeyword: true);
+                    var alias = Sql.AsClause(aliasName, aas: true);
                     return Sql.ExprAlias(cast, alias);
                 })
-                .ToList();
+                .ToArray();
 
             // The bound land stage call is the only FROM source, so every column comes from the
             // staged file.
@@ -184,8 +184,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                 stageLandPath, fileFormatName);
 
             var fromClause = Sql.FromClause(
-                isIncludingFromKeyword: true,
-                tableReferences: new SqlFromElement[] { stageFactor });
+                from: true,
+                tables: new SqlFromElement[] { stageFactor });
 
             var selectBody = Sql.SelectBody(
                 null,
@@ -207,7 +207,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                 {
                     SqlExpr nullLiteral = Sql.LiteralExpr(Sql.Literal(LiteralValue.Null));
                     var aliasName = Sql.SimpleName(EtlNameUtilities.SanitizeIdentifier(col.Name, upperCase: true));
-                    var alias = Sql.AsClause(aliasName, useAsKeyword: true);
+                    var alias = Sql.AsClause(aliasName, aas: true);
                     return Sql.ExprAlias(nullLiteral, alias);
                 })
                 .ToArray();

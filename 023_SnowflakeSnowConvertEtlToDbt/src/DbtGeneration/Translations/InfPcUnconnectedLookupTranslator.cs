@@ -83,7 +83,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             // cannot read them; they are restored later by RestoreVariableTokens.
             var (strippedOverride, variableTokens) = SqlPlaceholderUtils.SubstituteVariableTokens(lookup.SqlOverride);
             var placeholderMapping = SqlPlaceholderUtils.BuildPlaceholderMapping(variableTokens);
-            var (transformedOverride, _) = sqlProcessor.TransformSqlQuery(strippedOverride, ctx.CurrentFileName, promotedConstant: null, lookupLineageId, placeholderMapping);
+            var (transformedOverride, _) = sqlProcessor.TransformSqlQuery(strippedOverride, ctx.CurrentFileName, implicitLineageContext: lookupLineageId, etlVariablePlaceholderMapping: placeholderMapping);
             return (transformedOverride, variableTokens);
         }
 
@@ -212,7 +212,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                     // Must match the placeholder naming used by SubstituteVariableTokens, where
                     // the index is the token's position in the list.
                     var placeholderToken = $"SCPLACEHOLDER{tokenIndex}VAR";
-                    placeholderJinja[placeholderToken] = SqlPlaceholderUtils.RenderVariableToken(definition.Name);
+                    placeholderJinja[placeholderToken] = SqlPlaceholderUtils.RenderVariableToken(definition.Name, variableDefinitions, currentContextName);
                 }
             }
         }
@@ -297,7 +297,7 @@ $@"(
             ctx.Logger.LogError(
                 "Unconnected lookup {LookupName} has an unrestored variable placeholder in its SQL",
                 transformation.Name);
-            var warning = ctx.CreateEwiCommentString(IssueName.UnresolvedVariablePlaceholder, flagAsUserIssue: true, transformation.Name);
+            var warning = ctx.CreateEwiCommentString(IssueName.UnresolvedVariablePlaceholder, args: new object[] { transformation.Name });
             ctx.AssessmentReportsServiceForContainer.RegisterEwi(
                 transformation.Id,
                 IssueName.UnresolvedVariablePlaceholder,
@@ -430,7 +430,7 @@ $@"(
             IEnumerable<(IssueName issueCode, object[] args)> issues;
             try
             {
-                (filterQuery, issues) = sqlProcessor.TransformSqlQuery(query, ctx.CurrentFileName, promotedConstant: null, ctx.GetLineageIdForTransformation(transformation), placeholderMapping: null);
+                (filterQuery, issues) = sqlProcessor.TransformSqlQuery(query, ctx.CurrentFileName, implicitLineageContext: ctx.GetLineageIdForTransformation(transformation));
             }
             catch (NotSupportedException)
             {
@@ -471,7 +471,7 @@ $@"(
                 // Only single names, binary operations and parentheses are walked; names inside
                 // function calls or other shapes are left unqualified.
                 case ISqlSingleNameExpr nameExpr:
-                    return Sql.QualifiedNameExpr(Sql.SingleNameExpr(alias), Sql.SingleNameExpr(nameExpr.GetName()));
+                    return Sql.QualifiedNameExpr(Sql.SingleNameExpr(alias), Sql.SingleNameExpr(nameExpr.GetName(NameFormat.Simple)));
                 case SqlBinaryOperation binaryExpr:
                     return binaryExpr.Copy(QualifyColumns(binaryExpr.Left, alias), QualifyColumns(binaryExpr.Right, alias));
                 case SqlParenthesizedExpr parenExpr:

@@ -106,8 +106,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.InfPc
                 yield return new InfPcLookupOverrideIssue(
                     IssueName.LookupOverrideUnresolvedVariable,
                     componentFullName,
-                    instanceName,
-                    unresolvedVariable);
+                    new object[] { instanceName, unresolvedVariable });
             }
 
             // Only the session SQL override is checked for parseability, using the caller-supplied
@@ -117,7 +116,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.InfPc
                 yield return new InfPcLookupOverrideIssue(
                     IssueName.LookupOverrideUnparseable,
                     componentFullName,
-                    languageName);
+                    new object[] { languageName });
             }
         }
 

@@ -48,7 +48,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel;
         {
             // Type is checked first because it is cheap; the definition lookup runs only for
             // Custom Transformation instances.
-            if (instance.TransformationType.Value?.Value.AsString() != Transformations.InfPcTransformationTypes.CustomTransformation)
+            if (instance.TransformationType.Value?.Value.AsString() != InfPcTransformationTypes.CustomTransformation)
                 return false;
 
             if (!powrmartLookupServiceFactory.Create(context).TryGetTransformationDefinition(instance, out var transformationDef, out var _))
@@ -57,7 +57,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel;
             // Many transformations share the Custom Transformation type, so the template name
             // decides; an exact, case-sensitive match is required.
             return transformationDef.TemplateName.Value?.Value.AsString()
-                == Transformations.InfPcTransformationTypes.SqlTransform;
+                == InfPcTransformationTypes.SqlTransform;
         }
 
         public Transformation CreateAndConfigure(
@@ -162,7 +162,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel;
             {
                 // One column object is shared by OutputColumns, InputColumns and Columns, so a
                 // change through one list shows in the others.
-                var column = CreateColumnWithPrecision(field);
+                var column = CreateColumnWithPrecision(field, includeLocalPorts: false);
                 // An input/output field lands in both directional lists. Every field goes into
                 // Columns, whatever its direction.
                 if (IsOutputField(field) || IsInputOutputField(field))

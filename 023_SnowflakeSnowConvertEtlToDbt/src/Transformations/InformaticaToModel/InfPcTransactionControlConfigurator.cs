@@ -44,7 +44,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel;
 
         public bool IsApplicable(InfPcInstanceElement instance, InformaticaProjectionContext context)
         {
-            if (instance.TransformationType.Value?.Value.AsString() != Transformations.InfPcTransformationTypes.TransactionControl)
+            if (instance.TransformationType.Value?.Value.AsString() != InfPcTransformationTypes.TransactionControl)
                 return false;
 
             var powrmartLookupService = powrmartLookupServiceFactory.Create(context);
@@ -121,7 +121,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel;
                     continue;
 
                 var type = current.TransformationType.Value?.Value.AsString();
-                if (type == Transformations.InfPcTransformationTypes.Target)
+                if (type == InfPcTransformationTypes.Target)
                 {
                     if (HasConnectedFileNamePort(current, powrmartLookupService))
                         return true;
@@ -129,7 +129,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.InformaticaToModel;
                     continue;
                 }
                 // A mapplet's contents are not examined, so it is treated as commit-sensitive.
-                if (type == Transformations.InfPcTransformationTypes.Mapplet)
+                if (type == InfPcTransformationTypes.Mapplet)
                     return true;
 
                 // An instance with no definition cannot be transaction-scoped, but the walk still
