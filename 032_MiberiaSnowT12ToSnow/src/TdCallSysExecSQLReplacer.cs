@@ -110,20 +110,15 @@ public class TdCallSysExecSqlReplacer : TdSingleReplaceAstDelegate<SqlCall, SqlQ
 
         if (bypassHarvesting)
         {
-            EwiProcessor.AddEwiDecoration(result, ctx, KnownEwis.Snow0111);
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.SqlNonQueryStatExecute);
         }
 
 
         // Non-optional import: if no helper is exported it is null and this call throws.
-        TdDynamicSqlUsagesHelper.AddWarning(ctx.OriginalNode, result, ctx);
+        TdDynamicSqlUsagesHelper.AddWarning((ICompound)ctx.OriginalNode, result, ctx);
         
         MissingDependenciesHelper?.CheckForMissingDependencies(result, ctx);
 
         return true;
     }
-}
-
-public struct CallContextStruct
-{
-    public SqlLiteralExpr ArgumentText { get; set; }
 }

@@ -13,7 +13,6 @@ namespace Miberia.Snow.T12ToSnow
     using TdConcatenationNodeUsing = ExternalTeradata.TdConcatenation;
     using sb = Zenletia.Common.AST.IBuilderSlot<Zenletia.JavaScript.AST.JSBinaryOperation>;
     using TargetNode = Zenletia.JavaScript.AST.JSExpr;
-    using TargetNodeBuilder = Zenletia.JavaScript.AST.JSBinaryOperation.Builder;
 
     /// <summary>
     /// Concatenation in the extended dialect form; it shares conversion with the ANSI form.

@@ -13,7 +13,6 @@ namespace Miberia.Snow.T12ToSnow
     using TdConcatenationNodeUsing = ExternalAnsiSql.SqlConcatenation;
     using sb = Zenletia.Common.AST.IBuilderSlot<Zenletia.JavaScript.AST.JSBinaryOperation>;
     using TargetNode = Zenletia.JavaScript.AST.JSExpr;
-    using TargetNodeBuilder = Zenletia.JavaScript.AST.JSBinaryOperation.Builder;
 
     /// <summary>
     /// ANSI concatenation; it uses the same shared conversion as the extended form.

@@ -39,7 +39,7 @@ namespace Miberia.Snow.T12ToSnow
 
     protected override bool ReplaceTopLevel(TdCreateMacro node, T12ToSnowReplacerContext ctx, out SfCreateProcedure result)
     {
-      string macroName = node.MacroName.GetName(NamingUtils.DefaultNameFormat);
+      string macroName = node.MacroName.GetName();
       // Stays null if building the body throws; the procedure is still emitted, with whatever body
       // a null program yields.
       JSProgram jsbody = null;
@@ -51,20 +51,20 @@ namespace Miberia.Snow.T12ToSnow
       {
       }
       var characteristics = new List<ISqlRoutineCharacteristic>() {
-        Sql.LanguageClause(Sf.SpecificLanguague(Sf.LanguagueNameKeyword(LanguageName.Javascript))),
+        Sql.LanguageClause(Sf.SpecificLanguague(Sf.LanguagueNameKeyword(Miberia.SnowFlake.Sql.Ast.LanguageName.Javascript))),
       };
       // The tag comment goes after the language clause and before EXECUTE AS, so the option order
       // in the output is language, tag, caller.
       ObjectTaggingProvider.AddObjectTagCommentAsDdlOption(characteristics, ctx);
       characteristics.Add(Sf.ExecuteAsClause(Sf.Caller()));
       result = Sf.CreateProcedure(
-        Sql.CreateProcedureStart(Sql.OrReplace()),
+        Sql.CreateProcedureStart(new SqlStartOption[] { Sql.OrReplace() }),
         node.MacroName,
         Sql.ReturnsClause(Sql.ReturnsDataType(Sf.StringType())),
         Sf.ProcedureJsBody(jsbody),
         TransformMacroColumnsIntoParameters(node),
         Sequence.Create(characteristics),
-        comment: null, null);
+        commentClause: null, null);
       AddQueryLevelCollationWarning(result, ctx);
       return true;
     }

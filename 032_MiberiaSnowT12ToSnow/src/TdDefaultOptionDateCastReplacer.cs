@@ -22,8 +22,8 @@ public class TdDefaultOptionDateCastReplacer : TdSingleReplaceAstDelegate<TdDefa
       // Removes every single quote from the literal text, not only the outer ones, and then casts
       // the bare text to DATE.
       return Sql.DefaultOptionExpression(
-         Emit.ExplicitCast(
-                     Emit.LiteralExpr(((SqlLiteralExpr)node.Date.Value2).Literal.Text.Replace("'", null)),
-                     Emit.DateTimeType(Emit.Date())));
+         Sql.ExplicitCast(
+                     Sql.LiteralExpr(((SqlLiteralExpr)node.Date.Value2).Literal.Text.Replace("'", null)),
+                     Sql.DateTimeType(Sql.Date())));
    }
 }

@@ -36,7 +36,7 @@ namespace Miberia.Snow.T12ToSnow
     [Export("PreConversionAssessmentContract ", typeof(IExtensibleAstDelegate))]
     public class TdCLanguageFunctionCollector : TdUnsupportedLanguageFunctionCollector
     {
-        protected override Miberia.T12Data.Sql.Ast.Keyword FunctionLanguage => KeywordClone.C;
+        protected override Miberia.T12Data.Sql.Ast.Keyword FunctionLanguage => Keyword.C;
 
         /// <summary>
         /// Same key for every C function, so all add to one total.
@@ -56,7 +56,7 @@ namespace Miberia.Snow.T12ToSnow
     [Export("PreConversionAssessmentContract ", typeof(IExtensibleAstDelegate))]
     public class TdCPlusPlusLanguageFunctionCollector : TdUnsupportedLanguageFunctionCollector
     {
-        protected override Miberia.T12Data.Sql.Ast.Keyword FunctionLanguage => KeywordClone.CPLUSPLUS;
+        protected override Miberia.T12Data.Sql.Ast.Keyword FunctionLanguage => Keyword.CPP;
 
         protected override string GetNumberOfCodeUnitsKey(SqlCreateFunction node,
             TdPreConversionAssessmentContext context)
@@ -73,7 +73,7 @@ namespace Miberia.Snow.T12ToSnow
     [Export("PreConversionAssessmentContract ", typeof(IExtensibleAstDelegate))]
     public class TdJavaLanguageFunctionCollector : TdUnsupportedLanguageFunctionCollector
     {
-        protected override Miberia.T12Data.Sql.Ast.Keyword FunctionLanguage => KeywordClone.JAVA;
+        protected override Miberia.T12Data.Sql.Ast.Keyword FunctionLanguage => Keyword.Java;
 
         protected override string GetNumberOfCodeUnitsKey(SqlCreateFunction node,
             TdPreConversionAssessmentContext context)

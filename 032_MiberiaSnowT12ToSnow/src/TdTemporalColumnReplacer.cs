@@ -25,7 +25,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // With period types enabled the original period type is kept; otherwise it becomes a
             // sized VARCHAR.
-            var varcharType = ctx.UsePeriodDatatype
+            SqlDataType varcharType = ctx.UsePeriodDatatype
                 ? node.PeriodType
                 : ReplaceType(node.PeriodType, ctx);
 
@@ -45,7 +45,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // The period warning is added only when the column was turned into VARCHAR.
             if (!ctx.UsePeriodDatatype)
-                this.EwiProcessor.AddEwiDecoration(result, ctx, Issue.PERIOD_DATA_TYPE_NOT_SUPPORTED);
+                this.EwiProcessor.AddEwiDecoration(result, ctx, IssueName.WarningPeriodsHandledAsVarchar);
 
             return result;
         }
@@ -53,7 +53,7 @@ namespace Miberia.Snow.T12ToSnow
         private void ProcessBuildInTimeDimensionsOptionNotSupportedEwi(TdTemporalColumn node, T12ToSnowReplacerContext ctx, ref SqlColumnDefinition result)
         {
             var messageParameters = new[] { node.Time.Keyword.Text };
-            EwiProcessor.AddEwiDecoration(result, ctx, Issue.BUILD_IN_TIME_DIMENSIONS_NOT_SUPPORTED, parameters: messageParameters);
+            EwiProcessor.AddEwiDecoration(result, ctx, IssueName.WarningTeradataBuildInTimeDimensionsOptionNotSupported, args: messageParameters);
         }
 
         private static SqlSimpleDataType ReplaceType(TdPeriodType periodType, T12ToSnowReplacerContext ctx)

@@ -100,8 +100,7 @@ namespace Miberia.Snow.T12ToSnow
 
     protected static bool TryGetCharacterLiteral(SqlExpr expression, [NotNullWhen(true)] out string text)
     {
-      if (expression is SqlLiteralExpr { Literal: { Kind: LiteralKind.CharacterString or
-        LiteralKind.DelimitedCharacterString or LiteralKind.UnicodeCharacterString } } literal)
+      if (expression is SqlLiteralExpr { Literal: { Kind: LiteralKind.CharacterString or LiteralKind.UnicodeString } } literal)
       {
         text = literal.GetLiteral();
         return true;
@@ -153,9 +152,9 @@ namespace Miberia.Snow.T12ToSnow
 
       var cast = parents.FirstOfType<SqlCastSpecification>(ctx);
       // The CAST found must own that same operand. A CAST with FORMAT is excluded.
-      if (cast == null || cast.CastOperand != castOperand || cast.GetFormatAttribute() != null) return false;
+      if (cast == null || cast.CastOperand != castOperand || CastSpecificationUtils.GetFormatAttribute(cast) != null) return false;
 
-      var targetType = cast.GetTargetDataType()?.GetName();
+      var targetType = cast.GetTargetDataType()?.GetName(NameFormat.Simple);
       if (!VarcharTypeName.Equals(targetType, System.StringComparison.OrdinalIgnoreCase)) return false;
 
       var typeWidth = cast.GetStringTargetWidth();

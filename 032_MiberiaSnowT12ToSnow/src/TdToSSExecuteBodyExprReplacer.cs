@@ -44,9 +44,7 @@ namespace Miberia.Snow.T12ToSnow
             }
 
             var execBody = (SqlExecuteBodyExpr)node.ExecuteBody;
-            // Rehydration lets unparsed text still be printed, so a string can be recovered for
-            // re-parsing.
-            string sOriginalStatement = CommonUtils.PrettyPrint(execBody.Expr, ctx.CurrentFileLocator, rehydrateIfUnparsed: true);
+            string sOriginalStatement = CommonUtils.PrettyPrint(execBody.Expr, ctx.CurrentFileLocator);
             bool isAnalyzed = false;
             result = node;
             var transformer = new TdEmbeddedTransformer<T12ToSnowReplacerContext>(ctx, execBody.Expr);
@@ -70,7 +68,7 @@ namespace Miberia.Snow.T12ToSnow
                 // dynamic SQL analysis.
                 if (Decorations.WasAnalyzedForDynamicSql(ctx))
                 {
-                    EmbeddedSqlEwiHarvester.HarvestAndStamp(parsedAst as ICompound, execBodyExpr, ctx.ItemInstance, refresh: false);
+                    EmbeddedSqlEwiHarvester.HarvestAndStamp(parsedAst as ICompound, execBodyExpr, ctx.ItemInstance);
                 }
 
                 result = Sql.Execute(execImmediate, Sql.ExecuteBodyExpr(execBodyExpr));
@@ -86,7 +84,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // This helper is imported with AllowDefault but called without a null check, unlike
             // MissingDependenciesHelper on the next line.
-            TdDynamicSqlUsagesHelper.AddWarning(ctx.OriginalNode, result, ctx);
+            TdDynamicSqlUsagesHelper.AddWarning((ICompound)ctx.OriginalNode, result, ctx);
             MissingDependenciesHelper?.CheckForMissingDependencies(result, ctx);
             // Children are skipped because the embedded SQL has already been converted as a whole.
             ctx.Visitor.SkipChildren();

@@ -98,7 +98,7 @@ namespace Miberia.Snow.T12ToSnow
                 var variable = ((SqlForQueryBody)((SqlForStatement)ctx.OriginalNode).ForBody).CursorSpecification;
 
                 EwiProcessor.AddEwiDecoration(decl, variable, ctx, Issues.IssueName.SCConvertOpenForCursor,
-                    elements: InvalidCursorSpec);
+                    default, InvalidCursorSpec);
                 declareCursor = Sf.Stat(decl);
             }
 
@@ -111,8 +111,9 @@ namespace Miberia.Snow.T12ToSnow
             newStatements = EmptyBranchGuard.EnsureNonEmpty(newStatements, ctx.ItemInstance);
 
             var newFor = Sql.ForStatement(
-                    cursorForBody: Sf.ForCursorBody(Sql.SimpleName(cursorName)),
-                    forLoopBody: Sql.ForDoLoopBody(newStatements, onlySemiColon: true),
+                    asIn: AsInKeyword.In,
+                    forBody: Sf.ForCursorBody(Sql.SimpleName(cursorName)),
+                    loopBody: Sql.ForDoLoopBody(newStatements, end_: true),
                     nameList: Sql.NameList(new SqlName[] { Sql.SimpleName(forVariableName) })
                 )
                 .AddOriginalComments(CommentUtils.CopyNodeComments(node));
@@ -166,8 +167,8 @@ namespace Miberia.Snow.T12ToSnow
                     var originalColumn = Sql.QualifiedNameExpr(Sql.SingleNameExpr(forVariableName), Sql.SingleNameExpr(localVarName.Substring(candidateVarPrefix.Length)));
                     forStatements.Add(Sf.Stat(
                         Sf.AssignStat(
-                            setTarget: Sql.SimpleName(localVarName),
-                            value: originalColumn), true));
+                            name: Sql.SimpleName(localVarName),
+                            expr: originalColumn), true));
                 }
             }
         }
@@ -191,7 +192,7 @@ namespace Miberia.Snow.T12ToSnow
                 if (ctx.WasDeclarationDynamicallyCreated(Sql.LocalVariableDeclare(Sql.NameList(varList))))
                 {
                     var originalColumn = Sql.QualifiedNameExpr(Sql.SingleNameExpr(forVariableName), Sql.SingleNameExpr(colName));
-                    forStatements.Add(Sf.Stat(Sf.AssignStat(setTarget: colAdapterName, value: originalColumn), true));
+                    forStatements.Add(Sf.Stat(Sf.AssignStat(name: colAdapterName, expr: originalColumn), true));
                 }
             }
         }

@@ -49,8 +49,8 @@ public class TdToSSLocalConditionReplacer : TdMultiReplaceAstDelegate<SqlDeclare
                 signalEmulationState));
             return [];
         }
-        SfDeclarationItemWithSemiColon sfExceptionDeclarationItem =
-            Sf.ExceptionDeclaration(conditionHandler?.ConditionName, null, []);
+        var sfExceptionDeclarationItem =
+            Sf.ExceptionDeclaration(conditionHandler?.ConditionName, null);
         var result = new List<SqlStat>();
 
         // A FOR value is kept as an inline declare carrying the warning, unless the declaration
@@ -58,7 +58,7 @@ public class TdToSSLocalConditionReplacer : TdMultiReplaceAstDelegate<SqlDeclare
         if (conditionDeclaration.ForValue.HasValue && !TdDecorations.KeepsExceptionOnly(conditionDeclaration, ctx.ItemInstance))
         {
             var chainedAssignment = Sql.DeclareStatement(null, exceptionStatement);
-            EwiProcessor.AddEwiDecorationWithComments(chainedAssignment, ctx, IssueName.DeclarationConditionalHandler,  SetDetails);
+            EwiProcessor.AddEwiDecoration(chainedAssignment, ctx, IssueName.DeclarationConditionalHandler, default, SetDetails);
             result.Add(chainedAssignment);
         }
 

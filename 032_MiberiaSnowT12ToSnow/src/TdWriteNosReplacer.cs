@@ -139,7 +139,7 @@ public class TdWriteNosReplacer
             statement = AttachDifferenceNote(statement, ctx, IssueName.CompressionChanged);
         }
         // The partition-null note is attached only for CSV output.
-        if (unload.Format == FileType.CSV)
+        if (unload.Format == FileType.Csv)
         {
             statement = AttachDifferenceNote(statement, ctx, IssueName.PartitionNullSkipped);
         }
@@ -546,9 +546,9 @@ public class TdWriteNosReplacer
         }
         switch (literal.Kind)
         {
-            case LiteralKind.AMPSTRING:
-            case LiteralKind.HEXSTRING:
-            case LiteralKind.STRING:
+            case Miberia.AnsiSql.AST.LiteralKind.NLiteral:
+            case Miberia.AnsiSql.AST.LiteralKind.XString:
+            case Miberia.AnsiSql.AST.LiteralKind.String:
                 // Ampersand, hex and plain string literals all go through the same quote removal,
                 // so the value is the raw text between the quotes.
                 value = LiteralEmitterUtils.RemoveQuotes(literal.Text);
@@ -686,7 +686,7 @@ public class TdWriteNosReplacer
 
     private static bool TryMapFormat(string storedAs, string compression, out FileType format, out string compressionText, out bool compressionChanged)
     {
-        format = FileType.CSV;
+        format = FileType.Csv;
         compressionText = string.Empty;
         compressionChanged = false;
         if (storedAs.Equals(ParquetFormat, StringComparison.OrdinalIgnoreCase)
@@ -694,7 +694,7 @@ public class TdWriteNosReplacer
         {
             // Parquet with GZIP is emitted as SNAPPY. CompressionChanged makes EmitCopyInto attach
             // a note about the changed compression.
-            format = FileType.PARQUET;
+            format = FileType.Parquet;
             compressionText = SnappyCompression;
             compressionChanged = true;
             return true;
@@ -702,7 +702,7 @@ public class TdWriteNosReplacer
         if (storedAs.Equals("CSV", StringComparison.OrdinalIgnoreCase)
             && compression.Equals("GZIP", StringComparison.OrdinalIgnoreCase))
         {
-            format = FileType.CSV;
+            format = FileType.Csv;
             compressionText = "GZIP";
             return true;
         }

@@ -46,6 +46,11 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "upd.sql"), "UPDATE o FROM orders o, customers c SET total = c.total WHERE o.customer_id = c.id;\n");
         File.WriteAllText(Path.Combine(input, "run_sql.sql"), "REPLACE PROCEDURE run_sql()\nBEGIN\n  DECLARE sql_text VARCHAR(200);\n  SET sql_text = 'SEL id FROM orders';\n  CALL DBC.SysExecSQL(sql_text);\nEND;\n");
         File.WriteAllText(Path.Combine(input, "patterns.sql"), "SELECT REGEXP_SUBSTR(name, 'a+b', 1, 1, 'i') AS s, REGEXP_REPLACE(name, '\\d+', 'x') AS r FROM customers WHERE REGEXP_SIMILAR(name, 'A.*', 'c') = 1;\n");
+        File.WriteAllText(Path.Combine(input, "shred.sql"), "SELECT * FROM TD_JSONSHRED(ON (SELECT id, payload FROM docs) USING ROWEXPR('') COLEXPR('name') RETURNTYPES('VARCHAR(20)')) AS t;\n");
+        File.WriteAllText(Path.Combine(input, "visits.sql"), "CREATE TABLE visits (id INTEGER, seen DATE DEFAULT DATE '2020-01-01');\n");
+        File.WriteAllText(Path.Combine(input, "policy.sql"), "CREATE MULTISET TABLE policy (id INTEGER, vt PERIOD(DATE) NOT NULL AS VALIDTIME) PRIMARY INDEX (id);\n");
+        File.WriteAllText(Path.Combine(input, "no_rows.sql"), "REPLACE PROCEDURE no_rows()\nBEGIN\n  DECLARE nothing_found CONDITION;\n  DELETE FROM orders WHERE id = 0;\nEND;\n");
+        File.WriteAllText(Path.Combine(input, "copy_ids.sql"), "REPLACE PROCEDURE copy_ids()\nBEGIN\n  FOR r AS c CURSOR FOR SELECT id FROM orders DO\n    INSERT INTO order_ids (id) VALUES (r.id);\n  END FOR;\nEND;\n");
         File.WriteAllText(Path.Combine(input, "load.bteq"), ".LOGON tdpid/user,pwd;\nSELECT name FROM customers;\n.IF ERRORCODE <> 0 THEN .GOTO FAILED;\n.QUIT 0;\n.LABEL FAILED\n.QUIT 8;\n.LOGOFF;\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id integer,, name varchar(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
@@ -103,6 +108,16 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("UPDATE orders AS o SET o.total = c.total FROM customers c WHERE o.customer_id = c.id;", Converted(output, "upd.sql"));
         // REGEXP_SIMILAR becomes REGEXP_LIKE (its 0/1 result as a number); a pattern's backslash is doubled for Snowflake's string literal.
         Assert.Contains("SELECT REGEXP_SUBSTR(name, 'a+b', 1, 1, 'i') AS s, REGEXP_REPLACE(name, '\\\\d+', 'x') AS r FROM customers WHERE TO_NUMBER(REGEXP_LIKE(name, 'A.*', 'c')) = 1;", Converted(output, "patterns.sql"));
+        // TD_JSONSHRED, which no rewrite takes, is marked as an unsupported table function (032 TdUnsupportedJsonShredReplacer).
+        Assert.Contains("UNSUPPORTED_TABLE_FUNCTION: TD_JSONSHRED ***/!!!\nTD_JSONSHRED(ON(SELECT id, payload FROM docs)", Converted(output, "shred.sql"));
+        // A column's DEFAULT DATE literal becomes a cast of its text to DATE (032 TdDefaultOptionDateCastReplacer).
+        Assert.Contains("seen DATE DEFAULT '2020-01-01' :: DATE)", Converted(output, "visits.sql"));
+        // A VALIDTIME column keeps its PERIOD type and NOT NULL; its time dimension is dropped with the converter's EWI (032 TdTemporalColumnReplacer).
+        Assert.Contains("WarningTeradataBuildInTimeDimensionsOptionNotSupported: VALIDTIME ***/!!!\nvt PERIOD(DATE) NOT NULL)", Converted(output, "policy.sql"));
+        // A procedure's CONDITION becomes an EXCEPTION in the DECLARE section (032 TdToSSLocalConditionReplacer).
+        Assert.Contains("AS $$ DECLARE nothing_found EXCEPTION;\nBEGIN DELETE FROM orders WHERE id = 0;", Converted(output, "no_rows.sql"));
+        // A FOR loop over a cursor declares the cursor with LET and loops FOR ... IN ... DO ... END FOR (032 TdToSSForStatementReplacer).
+        Assert.All(new[] { "BEGIN LET c CURSOR FOR SELECT id FROM orders;", "FOR r IN c DO INSERT INTO order_ids(id) VALUES(r.id);\nEND FOR;" }, part => Assert.Contains(part, Converted(output, "copy_ids.sql")));
         // The BTEQ script is taken as a script file (TeradataFileDefinition) and parsed into its dot commands.
         var elements = Report(output, "Elements.*.csv");
         Assert.Contains(elements, line => line.Contains("/load.bteq,BTEQ,LOGON,") && line.Contains(",BTEQ,1,"));

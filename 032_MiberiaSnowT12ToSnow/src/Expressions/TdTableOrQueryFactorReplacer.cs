@@ -18,7 +18,7 @@ public class TdTableOrQueryFactorReplacer : TdSingleReplaceAstDelegate<SqlTableO
     {
         // The name is taken with its database qualifier, so the first dotted part is checked
         // against the system databases. For example, "db1.t" is checked as "db1".
-        var tableOrQueryName = node.TableOrQuery.GetName(NameFormat.Database);
+        var tableOrQueryName = node.TableOrQuery.GetName(NameFormat.SimpleQualified);
         var nameParts = tableOrQueryName.Split('.');
         var isSystemTable = !context.SystemDatabases.Contains(nameParts[0]);
 
@@ -44,7 +44,7 @@ public class TdTableOrQueryFactorReplacer : TdSingleReplaceAstDelegate<SqlTableO
 
         var result = nodeReplacement.Build();
         if (IsResolvedFromOtherDatabases(node, ctx))
-            EwiProcessor.AddEwiDecoration(result, ctx, Issues.IssueName.UnqalificatedTableAnotherDbInst, node.TableOrQuery.GetName(NameFormat.Database));
+            EwiProcessor.AddEwiDecoration(result, ctx, Issues.IssueName.UnqalificatedTableAnotherDbInst, default, node.TableOrQuery.GetName(NameFormat.SimpleQualified));
         return result;
     }
 
@@ -66,6 +66,6 @@ public class TdTableOrQueryFactorReplacer : TdSingleReplaceAstDelegate<SqlTableO
         }
 
         return ctx.SymbolResolver
-            .ResolveUnboundTableAcrossDatabases(node.TableOrQuery.GetName(NameFormat.Database)) != null;
+            .ResolveUnboundTableAcrossDatabases(node.TableOrQuery.GetName(NameFormat.SimpleQualified)) != null;
     }
 }

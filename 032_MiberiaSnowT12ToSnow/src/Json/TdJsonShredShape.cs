@@ -101,7 +101,7 @@ public static class TdJsonShredShape
             SqlSimpleDataType returnType;
             if (type.Trim().Equals("INTEGER", System.StringComparison.OrdinalIgnoreCase))
             {
-                returnType = Sql.SimpleDataType(Sql.TypeAliasKeyword(T12DataTypeAliases.Integer));
+                returnType = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Integer));
             }
             else
             {
@@ -111,7 +111,7 @@ public static class TdJsonShredShape
                 // VARCHAR(64001) are refused.
                 if (!match.Success || !int.TryParse(match.Groups[1].Value, NumberStyles.None, CultureInfo.InvariantCulture, out var width) ||
                     width <= 0 || width > MaxVarcharWidth) return false;
-                returnType = Sql.SimpleDataType(Sql.TypeAliasKeyword(T12DataTypeAliases.Varchar), Sql.DataTypeSize(Sql.LiteralPrecision(width)));
+                returnType = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar), Sql.DataTypeSize(Sql.LiteralPrecision(width)));
             }
             fields.Add(field);
             returnTypes.Add(returnType);
@@ -128,7 +128,7 @@ public static class TdJsonShredShape
         text = string.Empty;
         if (expression is not SqlLiteralExpr
             {
-                Literal.Kind: LiteralKind.Lt_string32 or LiteralKind.Lt_unicode_string32 or LiteralKind.Lt_bysyte_stirng32
+                Literal.Kind: Miberia.AnsiSql.AST.LiteralKind.String or Miberia.AnsiSql.AST.LiteralKind.NLiteral or Miberia.AnsiSql.AST.LiteralKind.XString
             } literalExpr)
             return false;
         var raw = literalExpr.Literal.Text;

@@ -19,7 +19,7 @@ public class TdUnsupportedJsonShredReplacer : TdSingleReplaceAstDelegate<TdTable
     protected override SqlFromElement NewNode(TdTableOperator node, T12ToSnowReplacerContext ctx)
     {
         // Leaves the operator unchanged and only attaches a leading issue naming it.
-        EwiProcessor.AddEwiDecoration(node, ctx, Miberia.Snow.Issues.SnowIssueCode.UNSUPPORTED_BUILT_IN_TABLE_OPERATOR, CommentPos.Leading, TdJsonShredShape.OperatorName);
+        EwiProcessor.AddEwiDecoration(node, ctx, Miberia.Snow.Issues.IssueName.UNSUPPORTED_TABLE_FUNCTION, CommentPos.Leading, TdJsonShredShape.OperatorName);
         return node;
     }
 }

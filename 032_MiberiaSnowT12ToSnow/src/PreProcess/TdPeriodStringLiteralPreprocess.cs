@@ -23,7 +23,7 @@ public class TdPeriodStringLiteralPreprocess : BaseSearchAstDelegate<SqlLiteralE
     /// </summary>
     protected override bool IsApplicable(SqlLiteralExpr node, T12PreProcessContext ctx)
     {
-        return node.IsStringLiteral() && TdPeriodLiteralHelper.IsPeriodParenthesisPayload(node.GetLiteral());
+        return TdColumnFormatHelper.IsStringLiteral(node) && TdPeriodLiteralHelper.IsPeriodParenthesisPayload(node.GetLiteral());
     }
 
     protected override void Visit(SqlLiteralExpr node, T12PreProcessContext ctx)
@@ -158,7 +158,7 @@ public class TdPeriodStringLiteralPreprocess : BaseSearchAstDelegate<SqlLiteralE
         // comparison; otherwise the ancestor just below the comparison is that child.
         Compound prefix = evalIndex > 0 ? parents[evalIndex - 1] : node;
         bool literalOnLeft = ReferenceEquals(prefix, eval.Left);
-        Compound columnSide = literalOnLeft ? eval.Right : eval.Left;
+        SqlExpr columnSide = literalOnLeft ? eval.Right : eval.Left;
 
         if (TdPeriodLiteralHelper.TryResolvePeriodColumnFromColumnExpression(columnSide, ctx, out column))
         {

@@ -56,7 +56,7 @@ public class TdCursorHelperGenerator : CursorHelperGenerator<T12ToJsTransformerC
     {
         // Upper-cased so it matches the name under which the statement variable is declared in the
         // generated code.
-        string stmt = statementVariable.GetName(NameFormat.SourceCodeAmbientNameToTargetCodeAmbientName).ToUpper();
+        string stmt = statementVariable.GetName(NameFormat.Javascript).ToUpper();
         return Js.ArrowFunction(Js.ArgList(), Js.SingleAccess(stmt));
     }
 
@@ -88,14 +88,14 @@ public class TdCursorHelperGenerator : CursorHelperGenerator<T12ToJsTransformerC
                 if (embeddedContext.Bindings.Count > 0)
                 {
                     // Parameterized, generate bindings arrow definition
-                    bindings = Js.ArrowFunction(Js.ArgList(), Js.ArrayLiteral(Zenletia.Common.AST.Sequence.Create(embeddedContext.Bindings)));
+                    bindings = Js.ArrowFunction(Js.ArgList(), Js.ArrayLiteral(Zenletia.Common.AST.Sequence.Create<JSExpr, JSComma>(embeddedContext.Bindings)));
                 }
 
                 // Replace the statement arrow definition using from database statements
                 var sqlCompound = convertedSelectOrSetOperation as SqlCompound;
                 // The whole compound is printed, not only the select used for mapping, so set
                 // operations keep every branch.
-                statement = Js.Literal(CommonUtils.PrettyPrint(sqlCompound, embeddedContext.CurrentFileLocator, true), QuoteType.Backtick);
+                statement = Js.Literal(CommonUtils.PrettyPrint(sqlCompound, embeddedContext.CurrentFileLocator, true), QuoteType.BackTick);
                 return true;
             }
         }
@@ -250,7 +250,7 @@ public class TdCursorHelperGenerator : CursorHelperGenerator<T12ToJsTransformerC
         // interpolate at run time, so the follow-up query reads the result set just stored under
         // that name instead of a fixed string.
         string resultScanQuery = "SELECT * FROM TABLE(RESULT_SCAN('${resultsetTable}'))";
-        JSSimpleLiteralExpr resultScanQueryExpr = Js.Literal(resultScanQuery, QuoteType.Backtick);
+        JSSimpleLiteralExpr resultScanQueryExpr = Js.Literal(resultScanQuery, QuoteType.BackTick);
         JSExpressionStat assignResultQueryToStatement = Js.ExpressionStat(Js.Assign(finalStmt, resultScanQueryExpr), true);
         // The RESULT_SCAN query has no placeholders, so the binds are emptied to match it.
         JSExpressionStat assignEmptyBindings = Js.ExpressionStat(Js.Assign(finalBinds, Js.ArrayLiteral()), true);
