@@ -274,7 +274,7 @@ namespace Miberia.Snow.TSqlToSnow
             }
             var listagg = Sql.ListaggFunction(BuildRowElement(elements, renderings, rowElement), null, true, Sql.LiteralExpr(string.Empty), null, withinGroup);
             //  An empty aggregate becomes NULL.
-            var rows = TSqlForXmlValueText.Call("NULLIF", listagg, Sql.LiteralExpr(string.Empty));
+            SqlExpr rows = TSqlForXmlValueText.Call("NULLIF", listagg, Sql.LiteralExpr(string.Empty));
             if (!string.IsNullOrEmpty(rootElement))
             {
                 //  The root name wraps the row elements.

@@ -23,7 +23,7 @@ namespace Miberia.Snow.TSqlToSnow
             // prologue was already consumed go to other handlers.
             return node.Statement is SqlSelect &&
                 !WithSelectIntoTransformation.IsAppplicable(node.Statement) &&
-                !node.GetForXmlNamespacePrologueConsumed(context.ItemInstance);
+                !TSqlDecorations.GetForXmlNamespacePrologueConsumed(node, context.ItemInstance);
         }
 
         protected override bool ReplaceTopLevel(SqlWithCte node, TSqlToSnowContext ctx, [NotNullWhen(true)] out SqlQuery? result)

@@ -107,6 +107,11 @@ public sealed class TSqlConversionTests : IDisposable
             ("apply.sql", "SELECT o.id, x.n FROM dbo.orders o CROSS APPLY (SELECT COUNT(*) n FROM dbo.items i WHERE i.order_id = o.id) x;\nSELECT o.id, y.m FROM dbo.orders o OUTER APPLY (SELECT MAX(i.qty) m FROM dbo.items i WHERE i.order_id = o.id) y;"),
             ("merge.sql", "WITH src AS (SELECT id, total FROM dbo.orders) MERGE dbo.orders AS t USING src AS s ON t.id = s.id WHEN MATCHED THEN UPDATE SET t.total = s.total;"),
             ("dynamic.sql", "CREATE TYPE dbo.Amount FROM DECIMAL(10,2);\nGO\nCREATE PROCEDURE dbo.purge @tbl VARCHAR(50) AS\nBEGIN\n  DECLARE @a dbo.Amount;\n  DECLARE @sql NVARCHAR(200);\n  SET @sql = 'DELETE FROM ' + @tbl;\n  EXEC(@sql);\nEND\nGO"),
+            ("json.sql", "SELECT id, name FROM t FOR JSON PATH;"),
+            ("xml.sql", "SELECT id, name FROM dbo.customers FOR XML PATH('row'), ROOT('rows');\nSELECT 1 AS Tag, NULL AS Parent, id AS [c!1!id] FROM dbo.customers FOR XML EXPLICIT;"),
+            ("backslash.sql", "SELECT 'C:\\temp\\x' AS p FROM dbo.customers;"),
+            ("patindex.sql", "SELECT PATINDEX('%[0-9]%', name) AS p, CAST('abc' AS VARBINARY(10)) AS b FROM dbo.customers;"),
+            ("xml_methods.sql", "CREATE TABLE dbo.docs (id INT, doc XML);\nGO\nSELECT d.doc.exist('/a/b') AS e FROM dbo.docs d;"),
             ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
         // HASHBYTES over ASCII text becomes the digest function of its algorithm (099 TSqlHashBytesFunctionReplacer).
         Assert.Contains("SHA2_BINARY('abc', 256) AS h", Converted(output, "digest.sql"));
@@ -142,6 +147,15 @@ public sealed class TSqlConversionTests : IDisposable
         // EXEC of a string variable becomes EXECUTE IMMEDIATE (099 TSqlDynamicSqlExecuteReplacer); an alias type's variable takes its base type.
         Assert.Contains("\nEXECUTE IMMEDIATE :SQL;\n", Converted(output, "dynamic.sql"));
         Assert.Contains("DECLARE A DECIMAL(10, 2);", Converted(output, "dynamic.sql"));
+        // FOR JSON PATH becomes one JSON array built from the rows (099 TSqlForJsonPathSelectReplacer).
+        Assert.Contains("SELECT TO_JSON(ARRAY_AGG(OBJECT_CONSTRUCT('id', c1, 'name', c2))) FROM(SELECT id, name FROM dbo.t) AS json_src(c1, c2) HAVING COUNT(*) > 0;", Converted(output, "json.sql"));
+        // FOR XML PATH and a flat FOR XML EXPLICIT become calls of their helper UDFs (099 TSqlSelectBodyToXmlFunctionReplacer, TSqlForXmlExplicitSelectBodyReplacer).
+        Assert.Contains("SELECT AIM_DB.PUBLIC.FOR_XML_UDF(OBJECT_CONSTRUCT('id', id, 'name', name), 'row', 'rows') FROM dbo.customers;", Converted(output, "xml.sql"));
+        Assert.Contains("SELECT AIM_DB.PUBLIC.FOR_XML_EXPLICIT_UDF(ARRAY_AGG(OBJECT_CONSTRUCT('tag', 1, 'parent', NULL, 'element', 'c', 'attrs', ARRAY_CONSTRUCT(OBJECT_CONSTRUCT('k', 'id', 'v', TO_VARCHAR(id))), 'elements', ARRAY_CONSTRUCT())) WITHIN GROUP(ORDER BY 1)) FROM dbo.customers;", Converted(output, "xml.sql"));
+        Assert.Contains("SELECT IFF(d.doc IS NULL, null, IFF(XMLGET(PARSE_XML(TO_VARCHAR(d.doc)), 'b', 0) IS NOT NULL, 1, 0)) AS e FROM dbo.docs d;", Converted(output, "xml_methods.sql")); // an XML column's exist() converts (099 TSqlFunctionExprXmlReplacer)
+        // PATINDEX becomes REGEXP_INSTR (099 TSqlPatIndexReplacer); a string cast to VARBINARY becomes TO_BINARY (099 TSqlCastCharacterToBinaryReplacer).
+        Assert.Contains("SELECT REGEXP_INSTR(name, '[0-9]', 1, 1, 0, 'i') AS p, SUBSTRING(TO_BINARY('abc', 'UTF-8'), 1, 10) AS b FROM dbo.customers;", Converted(output, "patindex.sql"));
+        Assert.Contains("SELECT 'C:\\\\temp\\\\x' AS p FROM dbo.customers;", Converted(output, "backslash.sql")); // a backslash in a string literal is doubled (099 TSqlBackslashCharacterLiteralReplacer)
         AssertBatchAndQueries(output);
     }
 

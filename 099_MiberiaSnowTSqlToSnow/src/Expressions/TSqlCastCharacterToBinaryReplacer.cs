@@ -34,8 +34,8 @@ namespace Miberia.Snow.TSqlToSnow.Expressions
             SqlType.Char,
             SqlType.Varchar,
             SqlType.Text,
-            SqlType.Nchar,
-            SqlType.NvarChar,
+            SqlType.NChar,
+            SqlType.NVarchar,
             SqlType.NText
         };
 
@@ -44,7 +44,7 @@ namespace Miberia.Snow.TSqlToSnow.Expressions
         private static readonly HashSet<SqlType> FixedLengthOperandTypes = new HashSet<SqlType>
         {
             SqlType.Char,
-            SqlType.Nchar
+            SqlType.NChar
         };
 
         // Binary targets whose byte length is honored: an explicit precision is used
@@ -126,7 +126,7 @@ namespace Miberia.Snow.TSqlToSnow.Expressions
             {
                 // A sized unbounded target is rejected rather than truncated, since its size has
                 // no byte-length meaning here.
-                return rawLength.HasNoValue;
+                return !rawLength.HasValue;
             }
 
             if (!LengthBearingBinaryTargets.Contains(simpleTarget.Value))
@@ -136,14 +136,14 @@ namespace Miberia.Snow.TSqlToSnow.Expressions
 
             // A bare BINARY or VARBINARY defaults to 30 bytes, so CAST(x AS VARBINARY) keeps at
             // most the first 30 encoded bytes.
-            if (rawLength.HasNoValue)
+            if (!rawLength.HasValue)
             {
                 effectiveLength = BareVarbinaryDefaultLength;
                 return true;
             }
 
             var precision = rawLength.Value.Precision;
-            if (precision.HasNoValue)
+            if (!precision.HasValue)
             {
                 return false;
             }
@@ -171,7 +171,7 @@ namespace Miberia.Snow.TSqlToSnow.Expressions
             switch (operand)
             {
                 // Literal operand: string and national string literals convert as is.
-                case SqlLiteralExpr { Literal.Kind: LiteralKind.String or LiteralKind.Nstring }:
+                case SqlLiteralExpr { Literal.Kind: LiteralKind.String or LiteralKind.NlString }:
                     // Literals carry no declared width, so they are never padded.
                     return true;
                 // Expression operand: resolve its type through the symbol table.

@@ -37,11 +37,11 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             // CHOOSE call, a classification whose index conversion matches this subclass, only
             // regular arguments, and the same argument count as the source. Otherwise the call is
             // left to the lower-priority marker replacers.
-            if (!context.LocatorToken.HasValue
+            if (context.LocatorToken is not { } locatorToken
                 || !TSqlDecorations.TryGetChooseFunctionSource(
                     node,
                     context.ItemInstance,
-                    context.LocatorToken.Value,
+                    locatorToken,
                     out var sourceNode)
                 || sourceNode == null
                 || !TSqlDecorations.TryGetChooseFunctionClassification(
@@ -90,21 +90,21 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                 // The WHEN keyword takes its location from the source argument just before the
                 // arm's value, so each WHEN lands where the preceding comma-separated argument
                 // began.
-                var originalArgument = sourceNode.ArgumentList.Arguments[i - 1, includeSeparator: true];
+                var originalArgument = sourceNode.ArgumentList.Arguments[i - 1, forInternalUse: true];
                 var sourceArgument = sourceArguments[i - 1];
                 // For the first arm the preceding argument is the index, which may have been
                 // wrapped in TRUNC or CAST, so the converted index is compared for spacing instead
                 // of the raw translated argument.
                 var caseTarget = i == 1 ? index : translatedArguments[i - 1];
                 var whenKeyword = CopyWithLocationFrom(
-                    Sql.Keyword(Keyword.WHEN),
+                    Sql.Keyword(Keyword.When),
                     originalArgument,
                     preferSourceSpacing: PreservesInlineBoundary(sourceArgument, caseTarget),
                     forceFollowingNewLine: false);
                 options.Add(Sql.CaseWhen(
                     whenKeyword,
                     index1,
-                    Sql.Keyword(Keyword.THEN),
+                    Sql.Keyword(Keyword.Then),
                     translatedArguments[i]));
             }
 
@@ -116,12 +116,12 @@ namespace Miberia.Snow.TSqlToSnow.Functions
                     index,
                     localCtx.IsInsideHavingClause);
             var caseKeyword = CopyWithLocationFrom(
-                Sql.Keyword(Keyword.CASE),
+                Sql.Keyword(Keyword.Case),
                 sourceNode.Name.GetStart(),
                 preferSourceSpacing: true,
                 forceFollowingNewLine: startsWithPreservedCallableSelector);
             var closingKeyword = CopyWithLocationFrom(
-                Sql.Keyword(Keyword.END),
+                Sql.Keyword(Keyword.End_),
                 sourceNode.ArgumentList.Rpar,
                 preferSourceSpacing: localCtx.ArmFamily is not TSqlChooseArmFamily.Temporal
                     && PreservesInlineBoundary(sourceArguments[^1], translatedArguments[^1]));
@@ -161,7 +161,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             // Otherwise the search walks into the target's children, at most 32 levels deep, so a
             // source expression wrapped by the rewrite is still found.
             return remainingDepth > 0
-                && targetExpression.Children(includeSeparator: false)
+                && targetExpression.Children()
                     .Any(child => PreservesInlineBoundary(
                         sourceExpression,
                         child,
@@ -188,7 +188,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
         {
             if (expression is SqlGeneralSetFunctionAnsi
                 {
-                    ComputationalOperation.Kind: Keyword.COUNT
+                    ComputationalOperation.Kind: Keyword.Count
                 })
             {
                 return true;

@@ -35,7 +35,7 @@ internal static class TSqlPatIndexInliner
     public static IReadOnlySet<SqlType> VaryingCharacterTypes { get; }
         = new HashSet<SqlType>
         {
-            SqlType.Varchar, SqlType.Char, SqlType.NChar, SqlType.NVARCHAR, SqlType.VARCHAR2, SqlType.NVARCHAR2
+            SqlType.Varchar, SqlType.Char, SqlType.NChar, SqlType.NVarchar, SqlType.Varchar2, SqlType.NVarChar2
         };
 
     /// <summary>
@@ -153,7 +153,7 @@ internal static class TSqlPatIndexInliner
         ];
 
         return Sql.FunctionExpr(
-            Sql.SingleNameExpr(new SqlIdent("REGEXP_INSTR")),
+            Sql.SingleNameExpr("REGEXP_INSTR"),
             Sql.ArgumentList(regexpArgs));
     }
 

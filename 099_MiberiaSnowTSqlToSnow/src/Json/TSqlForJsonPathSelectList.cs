@@ -2,13 +2,14 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
+using Miberia.Transact.Sql.Ast;
 
 namespace Miberia.Snow.TSqlToSnow.Json
 {
     /// <summary>
-    /// Reads the FOR JSON PATH keys from the column aliases of a SELECT list and checks that every
-    /// column value is a literal whose source spelling can be rendered as JSON: strings, NULL and
-    /// unsigned integers of at most 18 digits.
+    /// Reads the FOR JSON PATH keys from the column aliases (or, unaliased, the column names) of a
+    /// SELECT list and checks that every column value is a direct column reference or a literal whose
+    /// source spelling can be rendered as JSON: strings, NULL and unsigned integers of at most 18 digits.
     /// </summary>
     public static class TSqlForJsonPathSelectList
     {
@@ -58,12 +59,24 @@ namespace Miberia.Snow.TSqlToSnow.Json
         private static bool TryGetKey(SqlExpr column, AstLocatorToken locator, out string key)
         {
             key = string.Empty;
-            // A key requires an alias whose source spelling is intact and whose quoted text reads
+            // An unaliased column reference is keyed by its column name, as SQL Server names the property.
+            var columnName = ColumnNameAtom(column);
+            if (columnName != null)
+                return TSqlForJsonSourceSpelling.IsIntact(columnName, locator) &&
+                    TSqlForJsonQuotedText.TryRead(columnName.Text, out key) && key.Length > 0;
+            // Otherwise a key requires an alias whose source spelling is intact and whose quoted text reads
             // to a non-empty string.
             return column is SqlExprAlias aliased && aliased.Alias.HasValue &&
                 TSqlForJsonSourceSpelling.IsNameIntact(aliased.Alias.Value.Name, locator) &&
                 TSqlForJsonQuotedText.TryRead(aliased.Alias.Value.Name.GetName(NameFormat.Original), out key) && key.Length > 0;
         }
+
+        private static Atom ColumnNameAtom(SqlExpr column) => column switch
+        {
+            TSqlSingleNameExpr singleName => singleName.Name,
+            TSqlQualifiedNameExpr { Right: not null } qualifiedName => qualifiedName.Right.Name,
+            _ => null,
+        };
 
         private static bool IsIntegerText(string text)
         {
@@ -83,6 +96,9 @@ namespace Miberia.Snow.TSqlToSnow.Json
             var value = column;
             if (column is SqlExprAliasBase aliased)
                 value = aliased.Expr;
+            // A column's value reaches the object through the positional source column as it is.
+            if (ColumnNameAtom(value) != null)
+                return true;
             if (!(value is SqlLiteralExpr literal) || !TSqlForJsonSourceSpelling.IsIntact(literal.Literal, locator))
                 return false;
             // A sign in front of a number rejects it, so -1 and +1 are not rendered.
@@ -91,6 +107,7 @@ namespace Miberia.Snow.TSqlToSnow.Json
             switch (literal.Literal.Kind)
             {
                 case LiteralKind.String:
+                case LiteralKind.NlString:
                 case LiteralKind.NationalString:
                     // String literals may be empty. Keys, checked in TryBuild, may not.
                     return TSqlForJsonRenderableText.IsRenderableOrEmpty(((Atom)literal.Literal).Text);

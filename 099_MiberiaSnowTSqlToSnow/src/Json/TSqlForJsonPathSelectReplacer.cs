@@ -54,7 +54,7 @@ namespace Miberia.Snow.TSqlToSnow.Json
             {
                 return false;
             }
-            // The key tree also checks that every column is an aliased renderable literal.
+            // The key tree also checks that every column is a column reference or an aliased renderable literal.
             return TryGetKeyTree(node, context.CurrentFileLocator, out _);
         }
 

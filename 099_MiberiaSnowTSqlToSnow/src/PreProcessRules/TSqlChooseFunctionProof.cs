@@ -247,7 +247,7 @@ internal static class TSqlChooseFunctionProof
         }
 
         // FLOAT and REAL selectors need a static value within int range, and are then cast to int.
-        if (type.Value is SqlType.FLOAT || type.Value is SqlType.REAL)
+        if (type.Value is SqlType.Float || type.Value is SqlType.Real)
         {
             conversion = TSqlChooseIndexConversion.CastToInt;
             return TryGetStaticNumericValue(expression, ctx, out var floatValue)
@@ -258,7 +258,7 @@ internal static class TSqlChooseFunctionProof
         {
             // BIGINT and NUMERIC selectors can exceed int range, so they pass only when a static
             // value is known and fits; every other integer type converts with no change.
-            return type.Value is not SqlType.BIGINT and not SqlType.NUMERIC
+            return type.Value is not SqlType.Bigint and not SqlType.Numeric
                 || (TryGetStaticNumericValue(expression, ctx, out var integerValue)
                     && IsWithinIntRange(integerValue));
         }
@@ -578,7 +578,7 @@ internal static class TSqlChooseFunctionProof
     private static bool IsCountFunction(SqlExpr expression, TSqlPreProcessContext ctx)
         => expression switch
         {
-            SqlGeneralSetFunctionAnsi { ComputationalOperation.Kind: Keyword.COUNT } => true,
+            SqlGeneralSetFunctionAnsi { ComputationalOperation.Kind: Miberia.AnsiSql.AST.Keyword.Count } => true,
             SqlFunctionExpr function
                 when TSqlFunctionIdentity.HasDirectAsciiName(function, "COUNT")
                     && !ctx.TypeSolver.IsUserDefinedFunction(
@@ -608,8 +608,8 @@ internal static class TSqlChooseFunctionProof
         };
 
     private static bool RequiresTruncation(SqlSymbolType type)
-        => type.Value is SqlType.DECIMAL or SqlType.NUMERIC or SqlType.Money or SqlType.SMALLMONEY
-            || (type.Value is SqlType.INTERVAL
+        => type.Value is SqlType.Decimal or SqlType.Numeric or SqlType.Money or SqlType.SmallMoney
+            || (type.Value is SqlType.Interval
                 && type.Size is { HasScale: true, Scale: > 0 });
 
     private static bool IsTypeBoundedToInt(SqlSymbolType type)
@@ -648,7 +648,7 @@ internal static class TSqlChooseFunctionProof
     private static string? ResolveStaticString(SqlExpr expression)
         => expression switch
         {
-            SqlLiteralExpr { Literal.Kind: LiteralKind.String or LiteralKind.SingleQuotationString } literal
+            SqlLiteralExpr { Literal.Kind: LiteralKind.String or LiteralKind.NlString } literal
                 => literal.GetLiteral(),
             SqlNLiteralExpr nLiteral => nLiteral.GetLiteral(),
             SqlParenthesizedExpr { Expr.Count: 1 } parenthesized

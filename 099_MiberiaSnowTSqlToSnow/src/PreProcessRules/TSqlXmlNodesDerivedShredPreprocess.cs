@@ -126,8 +126,8 @@ public class TSqlXmlNodesDerivedShredPreprocess
     {
         // Both the path and the SQL type must be literals; dynamic arguments cannot be checked.
         if (call.ArgumentList.Arguments.Count != 2
-            || call.ArgumentList.Arguments.TryGetLiteralArgument(0) is not { } valueLiteral
-            || call.ArgumentList.Arguments.TryGetLiteralArgument(1) is null)
+            || TSqlXmlFunctionHandler.TryGetLiteralArgument(call.ArgumentList.Arguments, 0) is not { } valueLiteral
+            || TSqlXmlFunctionHandler.TryGetLiteralArgument(call.ArgumentList.Arguments, 1) is null)
         {
             return false;
         }
@@ -155,7 +155,7 @@ public class TSqlXmlNodesDerivedShredPreprocess
         // The type argument is unquoted before the check, so a literal such as 'uniqueidentifier'
         // matches.
         var guidReaders = readers
-            .Where(reader => reader.ArgumentList.Arguments.TryGetLiteralArgument(1) is { } type
+            .Where(reader => TSqlXmlFunctionHandler.TryGetLiteralArgument(reader.ArgumentList.Arguments, 1) is { } type
                 && TSqlXmlShredReferenceScanner.IsUniqueIdentifierType(
                     TSqlXmlPathParser.UnquotePath(type.Literal.Text)))
             .ToHashSet();

@@ -27,7 +27,7 @@ public class TSqlColumnMaskedOptionReplacer : TSqlSingleReplaceAstDelegate<TSqlC
             SqlType.Integer, SqlType.Int, SqlType.Number,
             SqlType.Decimal, SqlType.Real, SqlType.Numeric,
             SqlType.Smallint, SqlType.Bigint, SqlType.Tinyint,
-            SqlType.Smallmoney, SqlType.Money
+            SqlType.SmallMoney, SqlType.Money
         };
 
     /// <summary>

@@ -62,9 +62,9 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 ctx);
 
             var fromClause = Sql.FromClause(
-                hasFrom: true,
-                Sequence.Create<SqlFromElement>(BuildSource(fused, columnCount)));
-            query = Sql.Select(Sql.SelectBody(null, Sequence.Create(serialized), Sequence.Create<SqlSelectBodyClause>(fromClause)));
+                true,
+                Sequence.Create<SqlFromElement, SqlComma>(new List<SqlFromElement> { BuildSource(fused, columnCount) }));
+            query = Sql.Select(Sql.SelectBody(null, new List<SqlExpr> { serialized }, Sequence.Create<SqlSelectBodyClause>(fromClause)));
             return true;
         }
 
@@ -226,7 +226,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
 
             // Null ordering is adjusted so nulls sort the way T-SQL sorts them, which differs from
             // the warehouse default.
-            return TSqlRowLimitQualifyBuilder.WithTSqlNullOrdering(Sql.OrderBy(Sequence.Create(values)));
+            return TSqlRowLimitQualifyBuilder.WithTSqlNullOrdering(Sql.OrderBy(Sequence.Create<SqlOrderByValue, SqlComma>(values)));
         }
 
         /// <summary>
@@ -278,7 +278,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             // happen in the outer query.
             var clauses = armBody.SelectBodyClauses.RemoveElementsFromSequence<SqlSelectBodyClause, SqlOrderBy>();
             clauses = clauses.RemoveElementsFromSequence<SqlSelectBodyClause, TSqlForClause>();
-            var body = armBody.Copy(null, Sequence.Create(columns), clauses, ctx) as TSqlSelectBody;
+            var body = armBody.Copy(null, Sequence.Create<SqlExpr, SqlComma>(columns), clauses, ctx) as TSqlSelectBody;
             return arm.Copy(body, null, null, null, ctx);
         }
 
@@ -299,7 +299,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 Sql.SubQuery(inner, true, true),
                 Sequence.Create<ISqlTableFactorOption>(
                     Sql.AsCorrelationName(true, Sql.SimpleName(SourceAlias)),
-                    Sql.ColumnNameList(Sequence.Create(names))));
+                    Sql.ColumnNameList(Sequence.Create<SqlName, SqlComma>(names))));
         }
 
         /// <summary>

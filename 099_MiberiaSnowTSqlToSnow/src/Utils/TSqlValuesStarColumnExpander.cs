@@ -531,7 +531,7 @@ public static class TSqlValuesStarColumnExpander
         return rightSize.Precision > leftSize.Precision ? right : left;
     }
 
-    private static string ExposedName(SqlTableReference factor)
+    internal static string ExposedName(SqlTableReference factor)
     {
         if (ApplyValuesRowSourceHelper.TryReadAliasedConstructor(factor, out ISqlName alias, out IReadOnlyList<SqlName> _, out TSqlTableValueConstructor _))
         {

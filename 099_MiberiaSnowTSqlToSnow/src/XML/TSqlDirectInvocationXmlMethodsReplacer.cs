@@ -43,7 +43,7 @@ namespace Miberia.Snow.TSqlToSnow.XML
             if (sqlTypeSymbol is null)
                 return false;
 
-            if (sqlTypeSymbol.Type is not SqlType.XML ||
+            if (sqlTypeSymbol.Type != SqlType.Xml ||
                 !SupportedXMLFunctions.Contains(node.MethodName.GetStart().Text))
                 return false;
 
@@ -58,7 +58,7 @@ namespace Miberia.Snow.TSqlToSnow.XML
             // the invocation are discarded.
             var originalNode = (SqlDirectInvocation)ctx.OriginalNode;
 
-            EwiProcessor.AddEwiDecoration(originalNode, ctx, Issue_Identifier.XMLDATATYPESUNSUPPORTED, CommentPos.Front, calledName);
+            EwiProcessor.AddEwiDecoration(originalNode, ctx, IssueName.XMLMethodNotSupported, CommentPos.Front, calledName);
 
             return originalNode;
         }

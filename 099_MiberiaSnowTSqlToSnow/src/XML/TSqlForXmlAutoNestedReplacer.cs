@@ -94,8 +94,8 @@ public class TSqlForXmlAutoNestedReplacer : TSqlSingleReplaceAstDelegate<SqlSele
         // The whole document comes back as a single column named Result, read from the outermost
         // grouping aliased t1.
         return node.Copy(
-            selectBodyStartOptions: null,
-            dmlSelectList: [Sql.ExprAlias(constructed, Sql.AsClause(Sql.SimpleName("Result"), true))],
+            startOptions: null,
+            columns: [Sql.ExprAlias(constructed, Sql.AsClause(Sql.SimpleName("Result"), true))],
             selectBodyClauses: [BuildGroupsFromClause(grouped, 1)],
             ctx);
     }

@@ -42,7 +42,8 @@ public class TSqlForXmlDocumentTextReplacer : TSqlSingleReplaceAstDelegate<
         var shape = new TSqlForXmlDocumentShape(
             TSqlDecorations.GetForXmlDocumentTextElement(decorated, ctx.ItemInstance),
             TSqlDecorations.GetForXmlDocumentTextNamespaces(decorated, ctx.ItemInstance),
-            TSqlDecorations.GetForXmlDocumentTextChildElements(decorated, ctx.ItemInstance));
+            TSqlDecorations.GetForXmlDocumentTextChildElements(decorated, ctx.ItemInstance),
+            prologue: null);
         var renderings = TSqlDecorations.GetForXmlValueRenderings(decorated, ctx.ItemInstance);
 
         var distinct = TSqlForXmlDocumentTextMatcher.GetDistinctQuantifier(node);
@@ -50,11 +51,11 @@ public class TSqlForXmlDocumentTextReplacer : TSqlSingleReplaceAstDelegate<
         // The DISTINCT quantifier moves into LISTAGG, and ORDER BY moves into WITHIN GROUP, so
         // both are removed from the outer query together with the FOR clause.
         return node.Copy(
-            CommonUtils.RemoveElementsFromSequence<AnsiSql.ISqlSelectBodyStartOption, AnsiSql.AST.SqlSetQuantifierDistinct>(
+            CommonUtils.RemoveElementsFromSequence<AnsiSql.AST.ISqlSelectBodyStartOption, AnsiSql.AST.SqlSetQuantifierDistinct>(
                 node.StartOptions, null),
             new List<AnsiSql.AST.SqlExpr> { document },
-            CommonUtils.RemoveElementsFromSequence<AnsiSql.SqlSelectBodyClause, AnsiSql.AST.SqlOrderBy>(
-                CommonUtils.RemoveElementsFromSequence<AnsiSql.SqlSelectBodyClause, TSqlAst.TSqlForClause>(
+            CommonUtils.RemoveElementsFromSequence<AnsiSql.AST.SqlSelectBodyClause, AnsiSql.AST.SqlOrderBy>(
+                CommonUtils.RemoveElementsFromSequence<AnsiSql.AST.SqlSelectBodyClause, TSqlAst.TSqlForClause>(
                     node.SelectBodyClauses,
                     null),
                 null),
@@ -78,8 +79,8 @@ public class TSqlForXmlDocumentTextReplacer : TSqlSingleReplaceAstDelegate<
             Sql.LiteralExpr(string.Empty),
             null,
             Sql.WithinGroup(
-                newLine: true,
-                closeParenthesisNewLine: true,
+                true,
+                true,
                 BuildElementOrder(node, shape, renderings, distinct)));
         // NULLIF turns an empty aggregate into NULL, so a query with no rows yields NULL rather
         // than an empty string.
@@ -103,7 +104,7 @@ public class TSqlForXmlDocumentTextReplacer : TSqlSingleReplaceAstDelegate<
             return TSqlForXmlElementOrder.AsSourceOrders(node.OrderByClause);
         }
 
-        return Sql.OrderBy(new AnsiSql.SqlOrderByValue[]
+        return Sql.OrderBy(new AnsiSql.AST.SqlOrderByValue[]
         {
             Sql.OrderDirection(
                 BuildRowElement(node, shape, renderings),
@@ -160,7 +161,7 @@ public class TSqlForXmlDocumentTextReplacer : TSqlSingleReplaceAstDelegate<
 
     private static AnsiSql.AST.SqlExpr BuildChildElement(string name, AnsiSql.AST.SqlExpr value)
     {
-        AnsiSql.SqlConcatenation childContent = Sql.Concatenation(
+        AnsiSql.AST.SqlConcatenation childContent = Sql.Concatenation(
             Sql.Concatenation(
                 Sql.LiteralExpr("<" + name + ">"),
                 TSqlForXmlEscapedText.AsElementText(value)),
@@ -177,7 +178,7 @@ public class TSqlForXmlDocumentTextReplacer : TSqlSingleReplaceAstDelegate<
         string name,
         AnsiSql.AST.SqlExpr value)
     {
-        AnsiSql.SqlConcatenation attribute = Sql.Concatenation(
+        AnsiSql.AST.SqlConcatenation attribute = Sql.Concatenation(
             Sql.Concatenation(
                 Sql.LiteralExpr(" " + name + "=\""),
                 TSqlForXmlEscapedText.AsAttributeText(value)),

@@ -178,7 +178,7 @@ namespace Miberia.Snow.TSqlToSnow.XML
         private static SqlExpr BuildSortedValue(TSqlForXmlExplicitFlatSortKey key, SqlExpr column)
         {
             var value = Unaliased(column);
-            if (key.Kind is not TSqlForXmlExplicitSortKeyKind.Text)
+            if (key.Kind is not TSqlForXmlExplicitAttributeKind.Text)
             {
                 return value;
             }

@@ -34,7 +34,7 @@ namespace Miberia.Snow.TSqlToSnow.XML
         private const int AttributeNamePart = 2;
         private const int FirstAttributeColumn = 2;
         private static readonly char[] NameDelimiters = ['"', '\'', '[', ']'];
-        private static readonly string CollateOptionTypeName = typeof(IColumnOptionCollateSymbol).Name;
+        private static readonly string CollateOptionTypeName = typeof(AnsiSqlAst.SqlCollate).ToString();
 
         private static readonly FrozenSet<AnsiSqlAst.SqlType> TextTypes = new[]
         {

@@ -26,9 +26,9 @@ public class TSqlForXmlExplicitSelectBodyReplacer : TSqlSingleReplaceAstDelegate
     /// current item instance.
     /// </summary>
     protected override bool IsApplicable(AnsiSqlAst.SqlSelectBody node, TSqlToSnowContext ctx) =>
-        TSqlDecorations
-            .GetDecoratedOriginal(node, ctx, TSqlDecorations.GetForXmlExplicitUniversalTable)
-            .GetForXmlExplicitUniversalTable(ctx.ItemInstance);
+        TSqlDecorations.GetForXmlExplicitUniversalTable(
+            TSqlDecorations.GetDecoratedOriginal(node, ctx, TSqlDecorations.GetForXmlExplicitUniversalTable),
+            ctx.ItemInstance);
 
     protected override AnsiSqlAst.SqlSelectBody NewNode(AnsiSqlAst.SqlSelectBody node, TSqlToSnowContext ctx)
     {
@@ -60,6 +60,6 @@ public class TSqlForXmlExplicitSelectBodyReplacer : TSqlSingleReplaceAstDelegate
         var clauses = CommonUtils.RemoveElementsFromSequence<AnsiSqlAst.SqlSelectBodyClause, AnsiSqlAst.SqlOrderBy>(
             node.SelectBodyClauses, null);
         // The order is removed here because the serialization carries the row order itself.
-        return node.Copy(columns: columns, clauses: clauses, trackerTokenSource: ctx);
+        return node.Copy(columns: columns, selectBodyClauses: clauses, trackerTokenSource: ctx);
     }
 }

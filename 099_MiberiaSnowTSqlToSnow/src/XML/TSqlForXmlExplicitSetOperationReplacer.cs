@@ -21,8 +21,9 @@ public class TSqlForXmlExplicitSetOperationReplacer : TSqlSingleReplaceAstDelega
     public override PriorityLevel SCPriority => PriorityLevel.Medium;
 
     protected override bool IsApplicable(AnsiSqlAst.SqlSetOperation node, TSqlToSnowContext ctx) =>
-        TSqlDecorations.GetDecoratedOriginal(node, ctx, TSqlDecorations.GetForXmlExplicitSetOperation)
-            .GetForXmlExplicitSetOperation(ctx.ItemInstance);
+        TSqlDecorations.GetForXmlExplicitSetOperation(
+            TSqlDecorations.GetDecoratedOriginal(node, ctx, TSqlDecorations.GetForXmlExplicitSetOperation),
+            ctx.ItemInstance);
 
     protected override AnsiSqlAst.SqlSelect NewNode(AnsiSqlAst.SqlSetOperation node, TSqlToSnowContext ctx)
     {

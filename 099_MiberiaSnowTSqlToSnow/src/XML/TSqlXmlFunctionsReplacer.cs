@@ -60,7 +60,7 @@ public class TSqlXmlFunctionsReplacer : TSqlSingleReplaceAstDelegate<SqlFunction
         // For a.b.value(...) the receiver is b, the part just before the method, not the whole
         // qualifier.
         SqlExprName receiver = qualifiedName.Left is TSqlQualifiedNameExpr leftQualified ? leftQualified.Right : qualifiedName.Left;
-        SqlType receiverType = TSqlTypeSolver.Instance.GetType(
+        var receiverType = TSqlTypeSolver.Instance.GetType(
             receiver,
             key => ((ISymbolResolver)context.SymbolResolver).GetSymbol(key, null, default),
             null,

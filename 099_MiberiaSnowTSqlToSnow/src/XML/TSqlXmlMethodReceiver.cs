@@ -58,7 +58,7 @@ public static class TSqlXmlMethodReceiver
             : receiver;
 
         var resolvedType = TSqlTypeSolver.Instance.GetType(receiverType, key => lookup.Resolver.GetSymbol(key));
-        if (resolvedType is not null && resolvedType == SqlType.Sql_xml)
+        if (resolvedType is not null && resolvedType == SqlType.Xml)
         {
             // A marker accepts any receiver typed xml. Otherwise the column must also come from a
             // declared table that a CTE does not shadow.
@@ -71,7 +71,7 @@ public static class TSqlXmlMethodReceiver
         }
 
         var fromTableType = GetFromTableColumnType(receiver, forMarker, lookup);
-        return fromTableType is not null && fromTableType == SqlType.Sql_xml;
+        return fromTableType is not null && fromTableType == SqlType.Xml;
     }
 
     public static void WithdrawFromMissingObjects(ICompound replacement, TSqlToSnowContext ctx)
@@ -91,7 +91,7 @@ public static class TSqlXmlMethodReceiver
         {
             return !IsShadowedTable(tableQualifier, lookup)
                 && symbol is IColumnSymbol { Type: { } columnType }
-                && columnType == SqlType.Sql_xml;
+                && columnType == SqlType.Xml;
         }
 
         // For an unqualified name, the column must belong to a real table that no CTE hides, or to
@@ -246,7 +246,7 @@ public static class TSqlXmlMethodReceiver
         {
             resolved = type;
             matches++;
-            if (type == SqlType.Sql_xml)
+            if (type == SqlType.Xml)
             {
                 xmlType = type;
             }

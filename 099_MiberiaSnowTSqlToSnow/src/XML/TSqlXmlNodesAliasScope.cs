@@ -216,6 +216,33 @@ public static class TSqlXmlNodesAliasScope
         return factors;
     }
 
+    /// <summary>
+    /// The names a scope's FROM clauses expose (a factor's correlation name, else its table's last name part);
+    /// nested select bodies expose theirs in their own scope.
+    /// </summary>
+    private static HashSet<string> GetExposedNames(this Compound scope, IdentifierNameComparer comparer)
+    {
+        var names = new HashSet<string>(comparer);
+        var stack = new Stack<ICompound>(GetFromClauses(scope));
+        while (stack.TryPop(out var current))
+        {
+            if (current is SqlTableReference factor && Utils.TSqlValuesStarColumnExpander.ExposedName(factor) is { } name)
+            {
+                names.Add(name);
+            }
+
+            foreach (var child in current.Children())
+            {
+                if (child is not null && child is not SqlSelectBody)
+                {
+                    stack.Push(child);
+                }
+            }
+        }
+
+        return names;
+    }
+
     private static IEnumerable<ICompound> GetFromClauses(Compound scope)
     {
         IEnumerable<SqlFromClause?> clauses = scope switch
