@@ -3319,6 +3319,8 @@ InformaticaPcSelfReferentialAccumulatorUnrecognized, // <%transformation_name%>,
     // recoverable) and SET-variable name replacer (a %VAR% placeholder name where IDENTIFIER() cannot stand, kept).
     T12_SR003_BTEQ_NOT_RECOVERABLE_STATEMENT,
     UnhandledPercentEwi, // <%name%>
+    // Issue of 186's TABLE(collection) replacer: a collection in table position lowered to FLATTEN.
+    CollectionExpressionFlattened,
     BTEQFootingNotWrittenToExport = BteqFootingNotWrittenToExport,
     BTEQOmitNotAppliedToExport = BteqOmitNotAppliedToExport,
     Default = DEFAULT,

@@ -509,8 +509,8 @@ namespace Miberia.Snow.OraToSnow
         {
             SqlEmit emit = SqlEmit.Instance;
             SqlDerivedTableFactor derivedTable = emit
-                .DerivedTableFactor(emit.SubQuery(inner));
-            SqlFromClause fromDerivedTable = emit.FromClause(tables: Sequence.Create<SqlFromElement, SqlComma>(derivedTable));
+                .DerivedTableFactor(emit.SubQuery(inner, true, true));
+            SqlFromClause fromDerivedTable = emit.FromClause(true, tables: Sequence.Create<SqlFromElement, SqlComma>(derivedTable));
             SqlSelectBody newBody = emit.SelectBody(columns: columns,
                 selectBodyClauses: Sequence.Create<SqlSelectBodyClause>(fromDerivedTable));
             return emit.Select(newBody);

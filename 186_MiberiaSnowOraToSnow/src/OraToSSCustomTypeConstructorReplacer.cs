@@ -129,7 +129,7 @@ namespace Miberia.Snow.OraToSnow
 
             var newArgs = Sequence.Create<SqlArgumentBase, SqlComma>(objectConstructArguments);
             var newArgumentList = SqlEmit.Instance.ArgumentList(newArgs);
-            return Sql.FunctionExpr(Sql.SingleNameExpr(new SqlIdent("OBJECT_CONSTRUCT")), newArgumentList);
+            return Sql.FunctionExpr(Sql.SingleNameExpr(Sql.Ident("OBJECT_CONSTRUCT")), newArgumentList);
         }
 
         /// <summary>
@@ -143,10 +143,10 @@ namespace Miberia.Snow.OraToSnow
             if (typeName != null && !OraCollectionHelper.IsDenseCollection(ctx.SymbolResolver, typeName))
             {
                 // A null argument list is passed here, so the call carries no arguments.
-                return Sql.FunctionExpr(Sql.SingleNameExpr(new SqlIdent("OBJECT_CONSTRUCT")), null);
+                return Sql.FunctionExpr(Sql.SingleNameExpr(Sql.Ident("OBJECT_CONSTRUCT")), null);
             }
             return Sql.FunctionExpr(
-                Sql.SingleNameExpr(new SqlIdent("ARRAY_CONSTRUCT")),
+                Sql.SingleNameExpr(Sql.Ident("ARRAY_CONSTRUCT")),
                 // Constructor arguments are coerced to the tracked element domain, when any.
                 EnforceElementDomain(node, ctx));
         }
@@ -215,7 +215,7 @@ namespace Miberia.Snow.OraToSnow
                     SqlExpr legacyValue = subfieldName == null
                         ? Sql.HostParameterName(OraCollectionHelper.UnwrapHostName(node.Name))
                         : OraCollectionHelper.BuildRecordFieldMapAccess(collectionMemberPath, subfieldName);
-                    SqlExpr tableGetCall = OraCollectionExpressionBuilder.BuildGet(
+                    SqlExpr mapGetCall = OraCollectionExpressionBuilder.BuildGet(
                         legacyValue,
                         transformedIndexArg);
                     // A JSON null element value decodes to SQL NULL when the
@@ -223,17 +223,17 @@ namespace Miberia.Snow.OraToSnow
                     if (subfieldName == null
                         && !OraCollectionHelper.TryGetRecordCollectionFieldNames(
                             ctx.SymbolResolver, collectionMemberPath, out _))
-                        tableGetCall = OraCollectionExpressionBuilder.DecodeJsonNullToSqlNull(tableGetCall);
+                        mapGetCall = OraCollectionExpressionBuilder.DecodeJsonNullToSqlNull(mapGetCall);
                     // A field read from a record element has no declared result type, so it is
                     // flagged.
                     if (subfieldName != null)
-                        EwiProcessor.AddEwiDecoration(tableGetCall, ctx,
+                        EwiProcessor.AddEwiDecoration(mapGetCall, ctx,
                             IssueName.VALUE_LEVEL_FUNCTION_RESULT_TYPE_UNDECLARED);
                     // A store-tracked element access reads as the coerced slot value.
                     if (ctx.OriginalNode is ICompound originalAssoc)
-                        tableGetCall = OraPackageTypeDomainEnforcer.TypedSlotRead(
-                            tableGetCall, originalAssoc, ctx.ItemInstance);
-                    return tableGetCall;
+                        mapGetCall = OraPackageTypeDomainEnforcer.TypedSlotRead(
+                            mapGetCall, originalAssoc, ctx.ItemInstance);
+                    return mapGetCall;
                 }
 
                 return MarkUnsupportedElementAccess(
@@ -285,7 +285,7 @@ namespace Miberia.Snow.OraToSnow
             var indexExpr = (argumentList[0] as SqlArgument).Expr;
             // Oracle indexes start at 1 and Snowflake arrays start at 0, so for example coll(3)
             // reads element [2].
-            var zeroBased = OraCollectionExpressionBuilder.ToZeroBasedIndex(indexExpr, rematerialize: true);
+            var zeroBased = OraCollectionExpressionBuilder.ToZeroBasedIndex(indexExpr, bindBareIdentifier: true);
 
             if (isAttributeReadOwner)
             {
@@ -295,10 +295,10 @@ namespace Miberia.Snow.OraToSnow
                     && OraCollectionSizeMethodUtils.IsCollectionSizeMethodName(
                         ((SqlName)methodAccess.Member).GetName(NameFormat.SIMPLE_NAME))
                     && OraCollectionSizeMethodUtils.TryTranslateDenseCollectionMethod(
-                        methodAccess, ctx, EwiProcessor, isInAggregate: true,
+                        methodAccess, ctx, EwiProcessor, guardEmpty: true,
                         out var methodAsAggregate))
                 {
-                    zeroBased = OraCollectionExpressionBuilder.ToZeroBasedIndex(methodAsAggregate, rematerialize: false);
+                    zeroBased = OraCollectionExpressionBuilder.ToZeroBasedIndex(methodAsAggregate, bindBareIdentifier: false);
                 }
                 else
                 {
@@ -365,7 +365,7 @@ namespace Miberia.Snow.OraToSnow
             SqlExpr errorPlaceholder = Sql.LiteralExpr(Sql.Literal(LiteralValue.Null));
             errorPlaceholder = errorPlaceholder.ApplyBlockCommentToSqlNodeRight(
                                         CommonUtils.PrettyPrint(node,
-                                        astLocatorToken: ctx.CurrentFileLocator));
+                                        locator: ctx.CurrentFileLocator));
             EwiProcessor.AddEwiDecoration(errorPlaceholder, ctx, issue, CommentPos.After, args);
             return errorPlaceholder;
         }

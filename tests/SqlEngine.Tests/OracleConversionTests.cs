@@ -9,7 +9,7 @@ namespace SqlEngine.Tests;
 
 /// <summary>
 /// An Oracle folder (tables, a view with NVL and DECODE, a package spec and body, a standalone procedure and function, a SELECT with ROWNUM and a MERGE,
-/// a trigger, a SQL*Plus script, a FORALL cursor loop and block, a
+/// a trigger, a SQL*Plus script, a FORALL cursor loop and block, collections and a materialized view refresh, a
 /// syntax error) through
 /// controller, engine process, TaskManager and the Oracle converter (186), as DialectConversionTests does.
 /// </summary>
@@ -60,6 +60,9 @@ public sealed class OracleConversionTests : IDisposable
             "  PROCEDURE show_total IS\n    v NUMBER;\n  BEGIN\n    v := g_total + 1;\n  END show_total;\nEND pk;\n/\n");
         File.WriteAllText(Path.Combine(input, "ages.sql"), "CREATE TABLE ages (a NUMBER(10,4) DEFAULT SYSDATE - TO_DATE('2020-01-01', 'YYYY-MM-DD'), b INTEGER DEFAULT SYSDATE - TO_DATE('2020-01-01', 'YYYY-MM-DD'));\n");
         File.WriteAllText(Path.Combine(input, "keep.sql"), "SELECT customer_id, MAX(total) KEEP (DENSE_RANK FIRST ORDER BY created DESC) AS last_total FROM orders GROUP BY customer_id;\n");
+        File.WriteAllText(Path.Combine(input, "p_coll.sql"), "CREATE OR REPLACE PROCEDURE p_coll IS\n  TYPE t_nums IS TABLE OF NUMBER;\n  TYPE t_days IS TABLE OF DATE;\n  v t_nums := t_nums(1, 2, 3);\n  d t_days;\n  n NUMBER;\n" +
+            "BEGIN\n  n := v(2);\n  SELECT COUNT(*) INTO n FROM TABLE(d);\n  DBMS_MVIEW.REFRESH('mv_orders');\nEND;\n/\n");
+        File.WriteAllText(Path.Combine(input, "f_sign.sql"), "CREATE OR REPLACE FUNCTION f_sign(p NUMBER) RETURN VARCHAR2 IS\n  v VARCHAR2(10);\nBEGIN\n  IF p > 0 THEN\n    v := 'pos';\n  ELSE\n    v := 'neg';\n  END IF;\n  RETURN v;\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id NUMBER,, name VARCHAR2(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -124,6 +127,7 @@ public sealed class OracleConversionTests : IDisposable
         Assert.Contains("REGEXP_INSTR(name, ',', 1, 2) AS p", Converted(output, "formats.sql")); // INSTR with an occurrence, through the function-call replacer
         // TO_TIMESTAMP of a string with an RR year moves the two-digit year into the century Oracle's RR rule picks.
         Assert.Contains("ROUND(YEAR(CURRENT_DATE()), -2) - 50 + MOD(YEAR(TO_TIMESTAMP(REGEXP_REPLACE(TRIM('01-JAN-24'), '[^[:alnum:]]', '-'), 'DD-MON-YY')) + 50, 100)", Converted(output, "formats.sql"));
+        Assert.DoesNotContain("FUNCTION_NOT_SUPPORTED: IFF", Converted(output, "formats.sql"));
         Assert.Contains("WITH RECURSIVE GEN_LEVEL_1(LEVEL) AS(SELECT 1 UNION ALL SELECT LEVEL + 1 FROM GEN_LEVEL_1 WHERE LEVEL + 1 <= 3) SELECT LEVEL FROM GEN_LEVEL_1;", Converted(output, "formats.sql"));
         // SELECT INTO a collection element selects into a declared temporary, then writes it into the collection.
         Assert.Contains("BEGIN LET SELECT_INTO_TEMP_1 VARIANT = null;\nSELECT total INTO :SELECT_INTO_TEMP_1 FROM orders WHERE id = 1;\nm := OBJECT_INSERT(COALESCE(m, OBJECT_CONSTRUCT()), '1', SELECT_INTO_TEMP_1, true);", Converted(output, "p_map.sql"));
@@ -131,6 +135,14 @@ public sealed class OracleConversionTests : IDisposable
         Assert.Contains("v := null /*c % ROWCOUNT*/ !!!RESOLVE EWI!!! /*** SSC-EWI-2287 - OraTypeNotSupported4X: PL NAMED CURSOR PERCENT NUMERIC ***/!!! ;", Converted(output, "p_cnt.sql"));
         // VALUES with a converted XMLTYPE becomes a SELECT (PARSE_XML is not allowed in VALUES).
         Assert.Contains("INSERT INTO docs(id, doc) SELECT 1, ", Converted(output, "docs.sql"));
+        Assert.DoesNotContain("FUNCTION_NOT_SUPPORTED: PARSE_XML", Converted(output, "docs.sql"));
+        // A collection's constructor and element read become an array and its zero-based subscript; TABLE(collection) reads it through FLATTEN; DBMS_MVIEW.REFRESH refreshes a dynamic table.
+        Assert.Contains(":= ARRAY_CONSTRUCT(1, 2, 3);", Converted(output, "p_coll.sql"));
+        Assert.Contains("BEGIN n := :v [1];", Converted(output, "p_coll.sql"));
+        Assert.Contains("CollectionExpressionFlattened:  ***/!!!\n(SELECT VALUE :: DATETIME AS COLUMN_VALUE FROM TABLE(FLATTEN(INPUT => :d)));", Converted(output, "p_coll.sql"));
+        Assert.Contains("NotSupportedMissingRefreshTask:  ***/!!!\nALTER DYNAMIC TABLE \"MV_ORDERS\" REFRESH;", Converted(output, "p_coll.sql"));
+        // A function of assignments folds into a SQL UDF: each step a derived table the next selects FROM.
+        Assert.Contains("AS $$ SELECT v FROM(SELECT CASE WHEN(p > 0) THEN 'pos' ELSE 'neg' END AS v) $$;", Converted(output, "f_sign.sql"));
         // SELECT INTO a package variable writes the package state from a temporary; another procedure reads the state back.
         Assert.Contains("SELECT total INTO :SELECT_INTO_TEMP_1 FROM orders WHERE id = 1;\nCALL AIM_DB.PUBLIC.UPDATE_PACKAGE_VARIABLE_STATE_UDP('PK.G_TOTAL', TO_VARCHAR(:SELECT_INTO_TEMP_1));", Converted(output, "pk_body.sql"));
         Assert.Contains("v := GETVARIABLE('PK.G_TOTAL') :: NUMBER + 1;", Converted(output, "pk_body.sql"));

@@ -229,17 +229,16 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
                 return false;
             }
 
-            // Oracle CLOB and NCLOB are not in the shared SqlType set and are checked as OraType
-            // values.
+            // Oracle CLOB and NCLOB are checked apart from the other character types.
             return type.Value switch
             {
                 SqlType.Char or SqlType.NChar or SqlType.Varchar or SqlType.NVarchar or SqlType.LongVarchar
                     or SqlType.Varchar2 or SqlType.NVarChar2
-                    or SqlType.String or SqlType.AlphaNumeric or SqlType.CharVarying or SqlType.CharVarying2
-                    or SqlType.NChar2 or SqlType.NVarChar3
-                    or SqlType.MaxChar or SqlType.MaxVarChar or SqlType.MaxVarChar2
+                    or SqlType.String or SqlType.NString or SqlType.CharVarying or SqlType.CharacterVarying
+                    or SqlType.Character or SqlType.NCharVarying
+                    or SqlType.NationalCharacter or SqlType.NationalCharacterVarying
                     or SqlType.Json or SqlType.Xml => true,
-                _ => type.Value is OraType.Clob or OraType.NClob,
+                _ => type.Value is SqlType.Clob or SqlType.NClob,
             };
         }
 
@@ -249,8 +248,8 @@ namespace Miberia.Snow.OraToSnow.BuiltInPackages
             switch (literal.Literal.Kind)
             {
                 // Only the plain and N-prefixed quoted string kinds are parsed.
-                case LiteralKind.String2:
-                case LiteralKind.Nstring2:
+                case LiteralKind.String:
+                case LiteralKind.NlString:
                     break;
                 default:
                     return false;

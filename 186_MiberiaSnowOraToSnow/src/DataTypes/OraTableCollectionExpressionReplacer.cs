@@ -216,13 +216,13 @@ public class OraTableCollectionExpressionReplacer : OraSingleReplaceAstDelegate<
     {
         // The element type is mapped so COLUMN_VALUE gets the Snowflake type, for example VARCHAR2
         // to VARCHAR, rather than staying a variant.
-        var snowType = dataTypeMapper.Transform(elementType, ctx);
+        var snowType = dataTypeMapper.Transform(Miberia.Snow.AnsiToSnow.DataTypes.SqlDataTypeMapper.AstType(elementType), ctx);
 
-        var colValueRef = Sql.SingleNameExpr(new SqlIdent("VALUE"));
+        var colValueRef = Sql.SingleNameExpr(Sql.Ident("VALUE"));
         var castExpr = Sql.ExplicitCast(colValueRef, snowType);
         var aliasExpr = Sql.ExprAlias(
             castExpr,
-            Sql.AsClause(Sql.SimpleName(new SqlIdent("COLUMN_VALUE")), true));
+            Sql.AsClause(Sql.SimpleName(Sql.Ident("COLUMN_VALUE")), true));
 
         return Sequence.Create<SqlExpr, SqlComma>(aliasExpr);
     }
@@ -240,13 +240,13 @@ public class OraTableCollectionExpressionReplacer : OraSingleReplaceAstDelegate<
             // as t.col1 resolve to COL1.
             var sfFieldName = fieldName.ToUpperInvariant();
             var semiAccess = Sf.SemiStructuredAccessExpression(
-                Sql.SingleNameExpr(new SqlIdent("VALUE")),
-                Sql.SimpleName(new SqlIdent(sfFieldName)));
+                Sql.SingleNameExpr(Sql.Ident("VALUE")),
+                Sql.SimpleName(Sql.Ident(sfFieldName)));
 
             // No cast: semi-structured access already returns a variant.
             var alias = Sql.ExprAlias(
                 semiAccess,
-                Sql.AsClause(Sql.SimpleName(new SqlIdent(sfFieldName)), true));
+                Sql.AsClause(Sql.SimpleName(Sql.Ident(sfFieldName)), true));
             columns.Add(alias);
         }
 
@@ -273,14 +273,14 @@ public class OraTableCollectionExpressionReplacer : OraSingleReplaceAstDelegate<
 
         // TABLE(FLATTEN(INPUT => <collection>))
         var flattenCall = Sql.FunctionExpr(
-            Sql.SingleNameExpr(new SqlIdent("FLATTEN")),
+            Sql.SingleNameExpr(Sql.Ident("FLATTEN")),
             Sql.ArgumentList(new List<SqlArgumentBase>
             {
-                Sql.NamedArgument(Sql.SimpleName(new SqlIdent("INPUT")), collectionArg)
+                Sql.NamedArgument(Sql.SimpleName(Sql.Ident("INPUT")), collectionArg)
             }));
 
         var flattenTable = Sql.TableValuedFunctionCall(
-            Sql.SimpleName(new SqlIdent("TABLE")),
+            Sql.SimpleName(Sql.Ident("TABLE")),
             Sql.ArgumentList(new List<SqlArgumentBase>
             {
                 Sql.Argument(flattenCall)
