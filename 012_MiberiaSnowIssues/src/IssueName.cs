@@ -3321,6 +3321,9 @@ InformaticaPcSelfReferentialAccumulatorUnrecognized, // <%transformation_name%>,
     UnhandledPercentEwi, // <%name%>
     // Issue of 186's TABLE(collection) replacer: a collection in table position lowered to FLATTEN.
     CollectionExpressionFlattened,
+    // Issues of 032's type replacers: a CLOB turned into VARCHAR, an IMAGE/VARBINARY turned into BINARY.
+    ClobTypeNotSupported,
+    TeradataVarbinaryTypeNotSupported,
     BTEQFootingNotWrittenToExport = BteqFootingNotWrittenToExport,
     BTEQOmitNotAppliedToExport = BteqOmitNotAppliedToExport,
     Default = DEFAULT,

@@ -147,7 +147,8 @@ public class DefaultTransformationHelper : IDefaultTransformationHelper
     /// <summary>
     /// A node that a translation rule of higher priority already replaced is that rule's conversion, whatever
     /// node type the rule is declared over: the assessment marks the original node migrated on the rule's
-    /// NodeReplaced, before this helper runs. A statement that did not parse is no conversion.
+    /// NodeReplaced, before this helper runs; a rule that keeps a node out on purpose (an out-of-scope unit's
+    /// terminated statement, a removed node) marks it Ignored. A statement that did not parse is no conversion.
     /// </summary>
     internal static bool IsConvertedByRule(ToSnowContext ctx) =>
         ctx.OriginalNode is ICompound original && !original.IsError
@@ -156,7 +157,8 @@ public class DefaultTransformationHelper : IDefaultTransformationHelper
         && builder.GetDecoration<Miberia.Assessment.AssessmentMode.Model.AssessmentStatus>(
             Miberia.Assessment.AssessmentMode.AssessmentStatusDecoration.DecorationKey).TryGetValue(original, out var status)
         && status is Miberia.Assessment.AssessmentMode.Model.AssessmentStatus.Migrated
-            or Miberia.Assessment.AssessmentMode.Model.AssessmentStatus.EmbeddedMigrated;
+            or Miberia.Assessment.AssessmentMode.Model.AssessmentStatus.EmbeddedMigrated
+            or Miberia.Assessment.AssessmentMode.Model.AssessmentStatus.Ignored;
 
     /// <summary>
     /// Handles node entry events to register code units and supply renaming data before the node is processed.

@@ -460,13 +460,24 @@ internal abstract class VisitorCore : IDelegatorVisitor<IAst>
         return rebuild.RebuildChildren(node, (IReadOnlyDictionary<IAst, IAst>)replaced ?? new Dictionary<IAst, IAst>(), expanded);
     }
 
-    /// <summary>Hands <paramref name="current"/> to the replace delegates among <paramref name="ps"/>, highest priority first.</summary>
+    /// <summary>The priority (Low in the converters' levels) at and below which a delegate without selection keys is a catch-all.</summary>
+    private const int CatchAllPriority = -10;
+
+    /// <summary>
+    /// Hands <paramref name="current"/> to the replace delegates among <paramref name="ps"/>, highest priority first.
+    /// Keys and applicability were judged on the original node: once a delegate selected by the node's key (a rule
+    /// for that function name) has put another node in its place, the keyless catch-alls of low priority do not get
+    /// that rule's result (Oracle's NANVL becomes IFF, which the not-recognized-function catch-all would mark).
+    /// </summary>
     private WalkResult Replace(List<Participant> ps, IAst original, IAst current)
     {
+        bool replacedByKeyedRule = false;
         foreach (var p in ps)
         {
             var d = p.Delegate;
             if (d.Kind != DelegateKind.Replace || current == null || !d.NodeType.IsInstanceOfType(current))
+                continue;
+            if (replacedByKeyedRule && d.Priority <= CatchAllPriority && d.GetKeys() == null)
                 continue;
             SetOriginal(original);
             IAst[] results;
@@ -489,7 +500,10 @@ internal abstract class VisitorCore : IDelegatorVisitor<IAst>
                 return WalkResult.Of(results);
             }
             if (!ReferenceEquals(single, current))
+            {
                 changed = true;
+                replacedByKeyedRule |= single != null && d.GetKeys() != null;
+            }
             current = single;
         }
         return WalkResult.Of(current);
