@@ -248,4 +248,130 @@ public sealed class EtlConversionTests : IDisposable
         }));
         Assert.Contains("contains no recognized ETL sources", failed.Error?.Context["error"]?.ToString());
     }
+
+    // A DataStage export (`-e` folder holding a .dsx; 120 asks for the IBM_DATASTAGE runner): the job's DataSet source,
+    // Copy and DataSet target become a dbt project.
+    [Fact]
+    public async Task Controller_ConvertsADataStageJob()
+    {
+        var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
+        var etl = Directory.CreateDirectory(Path.Combine(root, "etl")).FullName;
+        var output = Path.Combine(root, "out");
+        File.WriteAllText(Path.Combine(input, "customers.sql"), "CREATE TABLE dbo.Customers (Id INT, Name NVARCHAR(100));\n");
+        File.WriteAllText(Path.Combine(etl, "CopyOrders.dsx"), DataStageJob);
+
+        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
+        Assert.True(engine.ActivateCodeProcessor(SourceDialect.SqlServer).Ok);
+        var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output, new Dictionary<string, string>
+        {
+            ["SourceLanguage"] = "SqlServer", ["EtlReplatformSourcesPath"] = etl, ["EtlArrange"] = "true",
+        }));
+        Assert.True(result.Ok, result.Error?.Message);
+        var models = Path.Combine(output, "Output", "SnowConvert", "ETL", "Shop", "jobs", "parallel", "CopyOrders", "models", "intermediate");
+        Assert.Contains("FROM {{ source('dsx_dataset', 'orders') }}", File.ReadAllText(Path.Combine(models, "int_Orders_In.sql")));
+        // The Copy passes the link's columns on, and the target dataset's model reads the source's.
+        Assert.Contains("SELECT lnk_out.ORDER_ID ORDER_ID, lnk_out.AMOUNT AMOUNT FROM {{ ref('int_Orders_In') }} AS lnk_out", File.ReadAllText(Path.Combine(models, "int_Orders_Out.sql")));
+    }
+
+    private const string DataStageJob = """
+        BEGIN HEADER
+           CharacterSet "CP1252"
+           ExportingTool "IBM InfoSphere DataStage Export"
+           ToolVersion "8"
+           ServerName "HOST"
+           ToolInstanceID "Shop"
+           MDISVersion "1.0"
+           Date "2024-01-01"
+           Time "10.00.00"
+           ServerVersion "11.7"
+        END HEADER
+        BEGIN DSJOB
+           Identifier "CopyOrders"
+           BEGIN DSRECORD
+              Identifier "ROOT"
+              OLEType "CJobDefn"
+              Name "CopyOrders"
+              JobType "3"
+           END DSRECORD
+           BEGIN DSRECORD
+              Identifier "V0S0"
+              OLEType "CCustomStage"
+              Name "Orders_In"
+              OutputPins "V0S0P1"
+              StageType "PxDataSet"
+           END DSRECORD
+           BEGIN DSRECORD
+              Identifier "V0S0P1"
+              OLEType "CCustomOutput"
+              Name "lnk_in"
+              Partner "V0S1|V0S1P1"
+              BEGIN DSSUBRECORD
+                 Name "dataset"
+                 Value "/data/orders.ds"
+              END DSSUBRECORD
+              BEGIN DSSUBRECORD
+                 Name "ORDER_ID"
+                 SqlType "4"
+                 Precision "10"
+                 Nullable "0"
+              END DSSUBRECORD
+              BEGIN DSSUBRECORD
+                 Name "AMOUNT"
+                 SqlType "3"
+                 Precision "10"
+                 Scale "2"
+              END DSSUBRECORD
+           END DSRECORD
+           BEGIN DSRECORD
+              Identifier "V0S1"
+              OLEType "CCustomStage"
+              Name "Copy_Orders"
+              InputPins "V0S1P1"
+              OutputPins "V0S1P2"
+              StageType "PxCopy"
+           END DSRECORD
+           BEGIN DSRECORD
+              Identifier "V0S1P1"
+              OLEType "CCustomInput"
+              Name "lnk_in"
+              Partner "V0S0|V0S0P1"
+           END DSRECORD
+           BEGIN DSRECORD
+              Identifier "V0S1P2"
+              OLEType "CCustomOutput"
+              Name "lnk_out"
+              Partner "V0S2|V0S2P1"
+              BEGIN DSSUBRECORD
+                 Name "ORDER_ID"
+                 SqlType "4"
+                 Precision "10"
+                 Nullable "0"
+              END DSSUBRECORD
+              BEGIN DSSUBRECORD
+                 Name "AMOUNT"
+                 SqlType "3"
+                 Precision "10"
+                 Scale "2"
+              END DSSUBRECORD
+           END DSRECORD
+           BEGIN DSRECORD
+              Identifier "V0S2"
+              OLEType "CCustomStage"
+              Name "Orders_Out"
+              InputPins "V0S2P1"
+              StageType "PxDataSet"
+           END DSRECORD
+           BEGIN DSRECORD
+              Identifier "V0S2P1"
+              OLEType "CCustomInput"
+              Name "lnk_out"
+              Partner "V0S1|V0S1P2"
+              BEGIN DSSUBRECORD
+                 Name "dataset"
+                 Value "/data/orders_copy.ds"
+              END DSSUBRECORD
+           END DSRECORD
+        END DSJOB
+        """;
 }

@@ -143,6 +143,6 @@ public class DataStageDagBuilder : IDagBuilder<DsxJob, StageInfo>
     public ExecutionOrderResult<StageInfo> GetExecutionOrderResult(DsxJob source)
     {
         // Builds a new graph on each call and orders it with Kahn's algorithm.
-        return BuildDag(source).ApplyKahnAlgorithm();
+        return DagUtils.ApplyKahnAlgorithm(BuildDag(source));
     }
 }

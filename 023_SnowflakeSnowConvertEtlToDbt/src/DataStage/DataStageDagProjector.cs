@@ -62,7 +62,7 @@ public class DataStageDagProjector :
         // reported as replatformed.
         var status = transformation is UnsupportedTransformation
             ? EtlReplatformStatus.NotReplatformed
-            : EtlReplatformStatus.Replatformed;
+            : EtlReplatformStatus.Full;
         context.EtlAssessmentBuilderForPipelineContainer.RegisterStatus(transformation.Id, status);
         RegisterCalledSharedContainer(inputNode, context, transformation.Id);
     }

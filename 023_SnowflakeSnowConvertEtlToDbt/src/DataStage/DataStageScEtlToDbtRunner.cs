@@ -105,7 +105,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage
         {
             var dsxSource = (DsxSource)source;
             var jobs = dsxSource.Unit.TopLevelElements.OfType<DsxJob>().ToList();
-            var paths = new MigrationPathInfo(InputDirectory, outputDir, null, _toSnowflakeScripting);
+            var paths = new MigrationPathInfo(EtlReplatformPath, outputDir, null, _toSnowflakeScripting);
             var reportsBuilderForFile = _replatformReports.CreateForFile(source.GetItemName(), EtlTechnology.DataStage);
 
             var projectId = DsxProjectIdResolver.Resolve(dsxSource);
@@ -184,12 +184,12 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage
                 allFileFormatScripts,
                 null,
                 jobVariableDefinitions,
-                technology: Miberia.Snow.Common.EtlTechnology.DataStage,
-                primaryProjectName: primaryDbtProjectName)
+                Technology: EtlTechnology.DataStage,
+                DbtProjectName: primaryDbtProjectName)
                 { DbtProjectParentFolder = dbtProjectParentFolder };
 
             var conversionSettings = new EtlConversionOutputSettings(
-                outputDir, source.GetItemName(), InputDirectory, _toSnowflakeScripting);
+                outputDir, source.GetItemName(), EtlReplatformPath, _toSnowflakeScripting);
 
             // A partial write is turned into an exception so the caller never takes an incomplete
             // output for a finished conversion.
@@ -344,7 +344,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage
                     // sends that job to the catch block.
                     jobVariableDefinitions[jobName] = variableDefinitions;
 
-                    var jobPathInfo = new MigrationPathInfo(InputDirectory, outputDir, source.GetItemName(), false);
+                    var jobPathInfo = new MigrationPathInfo(EtlReplatformPath, outputDir, source.GetItemName(), false);
                     var processingContext = new DsxDbtJobProcessingContext(
                         job,
                         jobName,
@@ -444,7 +444,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage
 
         private string GetRelativeFilePath(AstSource source)
         {
-            return Path.GetRelativePath(InputDirectory, source.GetItemName());
+            return Path.GetRelativePath(EtlReplatformPath, source.GetItemName());
         }
 
         /// <summary>

@@ -1,4 +1,4 @@
-// Written from its caller (no file of the first commit holds it): ReusableMacroTranslationProcessor's and InformaticaExpressionTranslator's issue names, the
+// Written from its callers (no file of the first commit holds it): ReusableMacroTranslationProcessor's, InformaticaExpressionTranslator's and DsxPxPivotVerticalTranslator's issue names, the
 // 012 IssueName entry of the same meaning.
 using Miberia.Snow.Issues;
 
@@ -25,4 +25,5 @@ public static class EtlIssues
     public const IssueName LookupSqlOverrideNotImplemented = IssueName.LookupOverrideUnparseable;
     public const IssueName LookupSqlFilterNotImplemented = IssueName.InformaticaPcLookupSourceFilterNotConverted;
     public const IssueName LookupTableOverrideUnresolvedVariable = IssueName.InformaticaPcLookupTableOverrideUsesUnresolvedVariable;
+    public const IssueName PxPivotStageOrderingFallbackApplied = IssueName.DataStagePivotVerticalOrderNotDeterministic;
 }

@@ -49,7 +49,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Assessment.Registry
                 var deps = new List<Dependency>(job.CalledJobs.Count + job.CalledContainers.Count);
                 // Only a Job kind records EXECUTE-JOB edges; called jobs listed on a shared
                 // container are dropped, while its container uses are kept.
-                if (job.Kind == DataStageJobKind.Job)
+                if (job.Kind != DataStageJobKind.SharedContainer)
                 {
                     deps.AddRange(job.CalledJobs.Select(calledJob => ToDependency(jobIdByName, job.ProjectId, calledJob, ExecuteJobRelation)));
                 }

@@ -51,7 +51,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Assessment.Registry
         public int Order => 200;
 
         public bool IsApplicable()
-            => migrationDataService.EngineWorkFlow == EngineWorkFlow.Ansi
+            => migrationDataService.EngineWorkFlow == EngineWorkFlow.ParseAndAssess
                && inventory.GetAllJobs().Count > 0;
 
         public void Execute()
@@ -110,8 +110,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Assessment.Registry
                 var tracked = registry.TrackAndRemoveUnchanged(freshEntries, projectPath);
                 registry.UpsertBatchAndTrack(
                     tracked,
-                    RegistryWriteOptions.ChecksumSourceOptions,
-                    throwOnMissingKey: false);
+                    RegistryWriteOptions.ChecksumSourceOptions);
 
                 // Step 3: Inter-job dependency edges + SQL lineage from the in-memory metadata.
                 logger.LogInformation("[CUR-DATASTAGE] Step 3: Populating job-to-job edges and SQL lineage");
@@ -158,8 +157,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Assessment.Registry
                 }
 
                 entry.Files.Source.Path = RegistryOperations.BuildSourceFilePath(etlFolderName, job.RelativeFilePath);
-                // Passing no version leaves the registration stamp without one.
-                RegistryOperations.StampRegistration(entry, version: null);
+                RegistryOperations.StampRegistration(entry, migrationDataService.SourceId);
                 return entry;
             }
             catch (Exception ex)

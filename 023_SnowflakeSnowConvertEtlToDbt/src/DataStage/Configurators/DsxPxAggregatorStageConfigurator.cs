@@ -188,8 +188,7 @@ public class DsxPxAggregatorStageConfigurator : BaseDataStageConfigurator, ITran
                 string.Empty,
                 null,
                 PreserveType: false,
-                DecimalType: null,
-                SourceColumnIsNumeric: true));
+                SourceIsNumeric: true));
         }
         else
         {
@@ -315,8 +314,7 @@ public class DsxPxAggregatorStageConfigurator : BaseDataStageConfigurator, ITran
                     currentSource,
                     string.IsNullOrEmpty(stageWideDecimal) ? null : stageWideDecimal,
                     PreserveType: false,
-                    DecimalType: null,
-                    SourceColumnIsNumeric: IsNumericColumn(inputColumns, currentSource)));
+                    SourceIsNumeric: IsNumericColumn(inputColumns, currentSource)));
                 continue;
             }
 
@@ -499,8 +497,7 @@ public class DsxPxAggregatorStageConfigurator : BaseDataStageConfigurator, ITran
                 string.Empty,
                 null,
                 PreserveType: false,
-                DecimalType: null,
-                SourceColumnIsNumeric: true);
+                SourceIsNumeric: true);
         }
         var open = derivation.IndexOf('(');
         // open <= 0 rejects both a missing parenthesis and one in first position, so the function
@@ -524,8 +521,7 @@ public class DsxPxAggregatorStageConfigurator : BaseDataStageConfigurator, ITran
             source,
             null,
             PreserveType: false,
-            DecimalType: null,
-            SourceColumnIsNumeric: IsNumericColumn(inputColumns, source));
+            SourceIsNumeric: IsNumericColumn(inputColumns, source));
     }
 
     /// <summary>

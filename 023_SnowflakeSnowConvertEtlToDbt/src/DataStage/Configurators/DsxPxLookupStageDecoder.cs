@@ -216,12 +216,12 @@ public static class DsxPxLookupStageDecoder
             var parsed = BaseDataStageConfigurator.SplitQualifiedName(sourceName);
             // A single column that is not a plain link.column reference from a known link rejects
             // the whole projection.
-            if (parsed is null || !knownLinks.Contains(parsed.Value.Link))
+            if (parsed is null || !knownLinks.Contains(parsed.Value.Container))
             {
                 return null;
             }
 
-            projection.Add(new DsxLookupProjectedColumn(column, parsed.Value.Link, parsed.Value.Column));
+            projection.Add(new DsxLookupProjectedColumn(column, parsed.Value.Container, parsed.Value.Name));
         }
 
         // An output pin with no typed columns counts as a failed projection.

@@ -178,7 +178,8 @@ public static class DsxPxPivotVerticalOshParser
                     raw.Name,
                     true,
                     highPositionMatch.Groups["base"].Value,
-                    pivotPosition));
+                    pivotPosition,
+                    null));
                 continue;
             }
 
@@ -189,7 +190,7 @@ public static class DsxPxPivotVerticalOshParser
                 return null;
             }
 
-            mappedColumns.Add(new DsxPxPivotVerticalOutputColumn(raw.Name, true, derivationName, 1));
+            mappedColumns.Add(new DsxPxPivotVerticalOutputColumn(raw.Name, true, derivationName, 1, null));
         }
 
         return mappedColumns;

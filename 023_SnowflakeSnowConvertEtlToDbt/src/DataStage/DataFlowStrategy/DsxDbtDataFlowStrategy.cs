@@ -81,7 +81,7 @@ public class DsxDbtDataFlowStrategy : IDsxDataFlowStrategy
                 stagingModelNames,
                 expressionTranslation,
                 dbtContext.ConsolidatedModelNames),
-            postprocess: (_, result, conversionContext) => ResolveOverrideModelNames(result, conversionContext));
+            mapResults: (_, result, conversionContext) => ResolveOverrideModelNames(result, conversionContext));
 
         DbtCompilationResult result = compilationPipeline.ShrinkDedupAndRender(
             collected,
@@ -97,7 +97,7 @@ public class DsxDbtDataFlowStrategy : IDsxDataFlowStrategy
         return DsxJobProcessingResult.FromDbt(
             new EtlDbtProjectContents(
                 result.Artifacts,
-                Context: "## dbt project for datastage job"),
+                ProjectHeaderComment: "## dbt project for datastage job"),
             result.FileFormatScripts,
             result.StageModels);
     }

@@ -44,9 +44,8 @@ public class DsxSfCreateTaskEmitter : SfCreateTaskEmitter
         {
             // Emits AFTER with the root task's name, so the handler depends on the root rather
             // than on any sibling step.
-            return SfEmit.Instance.SimpleDdlConfigurationElement(
-                SfEmit.Instance.DdlConfigurationKeyword(DdlConfigurationOption.After),
-                SfEmit.Instance.DdlIdentConfigurationValue(GetRootTaskName(translationContext)));
+            return SfEmit.Instance.AfterClause(Zenletia.Common.AST.Sequence.Create<ISqlName, SqlComma>(
+                new ISqlName[] { GetRootTaskName(translationContext) }, null, false));
         }
 
         // Every task other than the exception handler keeps the shared predecessor rules.

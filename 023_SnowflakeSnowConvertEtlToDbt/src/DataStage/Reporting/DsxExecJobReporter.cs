@@ -22,11 +22,11 @@ public class DsxExecJobReporter : DsxBlockLevelReporter<DsxExecJob>
 
         reportsBuilder.RegisterReplatformEntry(
             categoryName: "Job",
-            fullName: fullName,
-            subtype: subType,
-            status: EtlReplatformStatus.PartiallyReplatformed,
+            name: fullName,
+            subType: subType,
+            status: EtlReplatformStatus.Partial,
             issues: [IssueName.ExecJobComponentReplatformed],
-            element: "N/A",
+            kind: "N/A",
             additionalInfo: "");
 
         // The full name is also the only message argument for the EWI, so the issue text names the

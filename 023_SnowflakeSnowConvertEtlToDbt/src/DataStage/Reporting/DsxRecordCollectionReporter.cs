@@ -49,11 +49,11 @@ public abstract class DsxRecordCollectionReporter<TElement> : IDsxTopLevelElemen
 
             reportsBuilder.RegisterReplatformEntry(
                 categoryName: CategoryName,
-                fullName: fullName,
-                subtype: subtype,
-                status: EtlReplatformStatus.PartiallyReplatformed,
+                name: fullName,
+                subType: subtype,
+                status: EtlReplatformStatus.Partial,
                 issues: [Issue],
-                element: "N/A",
+                kind: "N/A",
                 additionalInfo: additionalInfoSerialized);
 
             // Exactly one EWI is raised per reported record, keyed by the same full name as its

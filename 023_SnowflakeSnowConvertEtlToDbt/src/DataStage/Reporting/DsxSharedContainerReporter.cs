@@ -30,11 +30,11 @@ public class DsxSharedContainerReporter : DsxBlockLevelReporter<DsxSharedContain
 
         reportsBuilder.RegisterReplatformEntry(
             categoryName: "SharedContainer",
-            fullName: fullName,
-            subtype: subType,
-            status: EtlReplatformStatus.ConvertedNoTests,
+            name: fullName,
+            subType: subType,
+            status: EtlReplatformStatus.Success,
             issues: [],
-            element: "Declaration",
+            kind: "Declaration",
             additionalInfo: EtlAdditionalInfoSerializer.Serialize(additionalInfo));
     }
 

@@ -42,8 +42,8 @@ public class DsxUnsupportedSqlHelper : IDsxUnsupportedSqlHelper
         IEtlAssessmentBuilderForPipelineContainer reportsBuilder)
     {
         var body = Sql.Select(
-            body: Sql.SelectBody(
-                select_expr_1: BuildPlaceholderColumns(transformation)));
+            Sql.SelectBody(
+                columns: BuildPlaceholderColumns(transformation)));
 
         body = body.ApplyToComments(above =>
         {
@@ -63,7 +63,8 @@ public class DsxUnsupportedSqlHelper : IDsxUnsupportedSqlHelper
 
         // The EWI is keyed by the transformation Id so the issue lines up with the status that is
         // registered for the same Id below.
-        body = body.AddIssueToElement(
+        body = SqlUtils.AddIssueToElement(
+            body,
             IssueName.CancellationLevelStageNoSQLAvailable,
             ewiService,
             reportsBuilder,
@@ -73,7 +74,7 @@ public class DsxUnsupportedSqlHelper : IDsxUnsupportedSqlHelper
         // stub is emitted in its place.
         reportsBuilder.RegisterStatus(
             transformation.Id,
-            Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting.EtlReplatformStatus.PartiallyReplatformed);
+            Miberia.Snow.Assessment.AssessmentMode.ETLAndReporting.EtlReplatformStatus.Partial);
 
         return Sf.Stat(body, true);
     }
@@ -94,7 +95,7 @@ public class DsxUnsupportedSqlHelper : IDsxUnsupportedSqlHelper
         {
             // SELECT 1 keeps the statement valid when neither output nor input columns exist,
             // since an empty select list would not parse.
-            return new SqlExpr[] { Sql.LiteralExpr(value: 1) };
+            return new SqlExpr[] { Sql.LiteralExpr(1) };
         }
 
         var expressions = new List<SqlExpr>();
@@ -118,7 +119,7 @@ public class DsxUnsupportedSqlHelper : IDsxUnsupportedSqlHelper
         }
 
         return Sql.ExprAlias(
-            expr: Sql.LiteralExpr(value: Sql.Literal(LiteralValue.Null)),
-            mandatory_as_opt: Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(name)), forceIdent: true));
+            Sql.LiteralExpr(Sql.Literal(LiteralValue.Null)),
+            Sql.AsClause(Sql.SimpleName(Sql.IdentMultipleLines(name)), aas: true));
     }
 }

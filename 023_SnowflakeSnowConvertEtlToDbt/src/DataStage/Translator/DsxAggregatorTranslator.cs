@@ -38,11 +38,11 @@ public class DsxAggregatorTranslator : BaseGenericTransformationTranslator<DsxAg
         }
 
         var modelBody = Sql.SelectBody(
-            starts: null,
-            columnsAndExpressions: BuildProjection(transformation),
-            clauses: finalClauses.ToArray());
+            startOptions: null,
+            columns: BuildProjection(transformation),
+            selectBodyClauses: finalClauses.ToArray());
 
-        var modelQuery = Sql.Select(body: modelBody);
+        var modelQuery = Sql.Select(modelBody);
         // Stage notes attach above the whole SELECT, while measure notes attach above each
         // measure.
         modelQuery = ApplyStageNotes(modelQuery, transformation);
@@ -50,10 +50,10 @@ public class DsxAggregatorTranslator : BaseGenericTransformationTranslator<DsxAg
         return
         [
             new IntermediateQueryForDbt(
-                finalQueryAst: modelQuery,
-                modelName: ctx.GetModelName(transformation),
-                originalTransformation: transformation,
-                new DbtArtifactMetadata(
+                SqlQueryAst: modelQuery,
+                TransformationName: ctx.GetModelName(transformation),
+                Transformation: transformation,
+                Metadata: new DbtArtifactMetadata(
                     null, null, null, null, null, null, null, null, null, null, null, null,
                     false, null, null, null, true))
         ];
@@ -124,7 +124,7 @@ public class DsxAggregatorTranslator : BaseGenericTransformationTranslator<DsxAg
             return Call("COUNT", Sql.SingleNameExpr("*"));
         }
 
-        var source = Sql.SingleNameExpr(QuoteIfNeeded(reduction.SourceColumnName));
+        SqlExpr source = Sql.SingleNameExpr(QuoteIfNeeded(reduction.SourceColumnName));
 
         if (reduction.MissingValue is not null)
         {

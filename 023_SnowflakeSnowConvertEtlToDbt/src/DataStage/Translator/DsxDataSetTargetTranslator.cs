@@ -44,8 +44,9 @@ public class DsxDataSetTargetTranslator
         }
 
         var selectBody = Sql.SelectBody(
-            selectExprList: CreateColumns(transformation, isPassthrough),
-            selectBodyClauses: selectBodyClauses.ToArray()
+            null,
+            CreateColumns(transformation, isPassthrough),
+            selectBodyClauses.ToArray()
         );
 
         var selectAst = Sql.Select(selectBody);
@@ -61,7 +62,7 @@ public class DsxDataSetTargetTranslator
         selectAst = ApplyHeaderComments(transformation, isPassthrough, selectAst);
 
         var modelName = ctx.GetModelName(transformation);
-        var metadata = new DbtArtifactMetadata(materialized: ResolveMaterialization(transformation));
+        var metadata = new DbtArtifactMetadata(Materialization: ResolveMaterialization(transformation));
 
         return new ITranslationResult[]
         {
@@ -156,7 +157,7 @@ public class DsxDataSetTargetTranslator
         var rowNumber = Sql.CompositeFunction(
             Sql.SingleNameExpr("ROW_NUMBER"),
             Sql.ArgumentList(null),
-            [Sql.OverExpression(Sql.WindowNameOrSpecification(Sql.WindowSpecification(partitionBy: Sql.WindowPartitionClause(partitionBy: partitionBy), orderBy: Sql.OrderBy(orderBy))))]
+            [Sql.OverExpression(Sql.WindowNameOrSpecification(Sql.WindowSpecification(partitionClause: Sql.WindowPartitionClause(partitionReference: partitionBy), orderByClause: Sql.OrderBy(orderBy))))]
         );
 
         // Keeping rank 1 leaves exactly one row per distinct key combination.

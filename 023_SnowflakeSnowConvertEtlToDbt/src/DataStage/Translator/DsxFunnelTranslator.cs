@@ -85,7 +85,7 @@ public class DsxFunnelTranslator : BaseGenericTransformationTranslator<DsxFunnel
             elements.Add(Sql.CommonTableExpression(
                 Sql.SimpleName(cteName),
                 BuildArmCteQuery(transformation, cteSuffix, partnerKind, ctx, arm.PinName),
-                @explicit: true));
+                aas: true));
 
             // The CTE and its select are added together, so both lists stay the same length and in
             // arm order.
@@ -96,7 +96,7 @@ public class DsxFunnelTranslator : BaseGenericTransformationTranslator<DsxFunnel
 
         var sql = Sql.WithCte(
             unionQuery,
-            commonTableExpressions: [.. elements]);
+            cTEs: elements.ToArray());
 
         // Sequence and sortfunnel depend on row order, which UNION ALL does not keep, so the model
         // is flagged instead of left silently reordered.
@@ -158,10 +158,11 @@ public class DsxFunnelTranslator : BaseGenericTransformationTranslator<DsxFunnel
 
         return Sql.Select(
             Sql.SelectBody(
-                selectItems: columns,
-                fromClause: Sql.FromClause(
-                    @explicit: true,
-                    CreateTableRef(convertedPartnerSuffix, kind, ctx))));
+                null,
+                columns,
+                new SqlSelectBodyClause[] { Sql.FromClause(
+                    true,
+                    new SqlFromElement[] { CreateTableRef(convertedPartnerSuffix, kind, ctx) }) }));
     }
 
     /// <summary>
@@ -179,10 +180,11 @@ public class DsxFunnelTranslator : BaseGenericTransformationTranslator<DsxFunnel
 
         return Sql.Select(
             Sql.SelectBody(
-                selectItems: columns,
-                fromClause: Sql.FromClause(
-                    @explicit: true,
-                    Sql.TableOrQueryFactor(Sql.SimpleName(cteAlias)))));
+                null,
+                columns,
+                new SqlSelectBodyClause[] { Sql.FromClause(
+                    true,
+                    new SqlFromElement[] { Sql.TableOrQueryFactor(Sql.SimpleName(cteAlias)) }) }));
     }
 
     private static SqlSetOperation BuildMultipleUnionQuery(List<SqlSelect> unionQueries)

@@ -90,10 +90,10 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.Translator
             return new ITranslationResult[]
             {
                 new IntermediateQueryForDbt(
-                    rootStatement: body,
-                    modelName: ctx.GetModelName(transformation),
-                    transformation: transformation,
-                    metadata: new DbtArtifactMetadata(
+                    SqlQueryAst: body,
+                    TransformationName: ctx.GetModelName(transformation),
+                    Transformation: transformation,
+                    Metadata: new DbtArtifactMetadata(
                         null, DbtModelMaterialization.Table, null, null, null, null, null, null, null, null,
                         null, null, false, null, null, null, true))
             };
@@ -209,9 +209,9 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.Translator
             // Any join type that is not left, right or full falls back to an inner join.
             return joinType switch
             {
-                JoinType.LeftJoin => Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.LEFT), false),
-                JoinType.RightJoin => Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.RIGHT), false),
-                JoinType.FullJoin => Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.FULL), false),
+                JoinType.LeftJoin => Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Left), false),
+                JoinType.RightJoin => Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Right), false),
+                JoinType.FullJoin => Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Full), false),
                 _ => Sql.Inner()
             };
         }
@@ -276,7 +276,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.Translator
                     Sql.WindowSpecification(
                         null,
                         Sql.WindowPartitionClause(null, partitionAndOrder, null),
-                        Sql.OrderBy(partitionAndOrder.Select(column => Sql.OrderDirection(column, null, null)).ToList()),
+                        Sql.OrderBy(partitionAndOrder.Select(column => Sql.OrderDirection(column, null, null)).ToArray<SqlOrderByValue>()),
                         null)));
             SqlSelect query = Sql.Select(
                 Sql.SelectBody(

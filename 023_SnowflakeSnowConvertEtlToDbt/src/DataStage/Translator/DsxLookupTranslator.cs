@@ -87,16 +87,16 @@ public class DsxLookupTranslator : BaseGenericTransformationTranslator<DsxLookup
             // Joins nest left-deep, so two references give ((stream JOIN r1) JOIN r2). A later ON
             // predicate can therefore refer to any earlier link.
             from = Sql.JoinedTable(from, Sql.NaturalQualifiedJoin(
-                prefixPartitionedTableReference: null,
-                isNatural: null, joinType: MapJoinType(reference.JoinType),
-                joinedTableReference: table,
-                postfixPartitionedTableReference: null,
-                joinSpecification: Sql.OnCondition(keyCondition)));
+                null,
+                null, MapJoinType(reference.JoinType),
+                table,
+                null,
+                Sql.OnCondition(keyCondition)));
         }
 
         var clauses = new List<SqlSelectBodyClause>
         {
-            Sql.FromClause(derived: true, new SqlFromElement[] { from })
+            Sql.FromClause(true, new SqlFromElement[] { from })
         };
 
         // A WHERE clause is emitted only when at least one link drops rows on a failed condition.
@@ -116,14 +116,14 @@ public class DsxLookupTranslator : BaseGenericTransformationTranslator<DsxLookup
         }
 
         var select = Sql
-            .Select(Sql.SelectBody(selectExpressions: BuildProjection(transformation), selectClauses: clauses.ToArray()));
+            .Select(Sql.SelectBody(columns: BuildProjection(transformation), selectBodyClauses: clauses.ToArray()));
 
         ICompound statement = select;
         // A WITH clause is emitted only when some reference link deduplicates. Otherwise the plain
         // SELECT is the statement.
         if (ctes.Count > 0)
         {
-            statement = Sql.WithCte(select, passive: null, elements: ctes);
+            statement = Sql.WithCte(select, null, ctes.ToArray());
         }
 
         // The model is materialized as a table.
@@ -134,7 +134,7 @@ public class DsxLookupTranslator : BaseGenericTransformationTranslator<DsxLookup
                 ctx.GetModelName(transformation),
                 transformation,
                 new DbtArtifactMetadata(
-                    materialization: DbtModelMaterialization.Table))
+                    Materialization: DbtModelMaterialization.Table))
         ];
     }
 
@@ -153,7 +153,7 @@ public class DsxLookupTranslator : BaseGenericTransformationTranslator<DsxLookup
                 Sql.QualifiedNameExpr(
                     Sql.SingleNameExpr(QuoteIfNeeded(column.SourceLinkName)),
                     Sql.SingleNameExpr(QuoteIfNeeded(column.SourceColumnName))),
-                Sql.AsClause(Sql.SimpleName(QuoteIfNeeded(column.Name)), asKeyword: true)));
+                Sql.AsClause(Sql.SimpleName(QuoteIfNeeded(column.Name)), aas: true)));
         }
 
         return expressions.ToArray();
@@ -169,11 +169,11 @@ public class DsxLookupTranslator : BaseGenericTransformationTranslator<DsxLookup
         SqlExpr? condition = null;
         foreach (var key in reference.Keys)
         {
-            var referenceOperand =
+            SqlExpr referenceOperand =
                 Sql.QualifiedNameExpr(
                     Sql.SingleNameExpr(QuoteIfNeeded(reference.LinkName)),
                     Sql.SingleNameExpr(QuoteIfNeeded(key.ReferenceColumn)));
-            var streamOperand =
+            SqlExpr streamOperand =
                 Sql.QualifiedNameExpr(
                     Sql.SingleNameExpr(QuoteIfNeeded(key.StreamLinkName)),
                     Sql.SingleNameExpr(QuoteIfNeeded(key.StreamColumn)));
@@ -348,7 +348,7 @@ public class DsxLookupTranslator : BaseGenericTransformationTranslator<DsxLookup
         deduplicatingCtes.Add(BuildDeduplicatingCte(reductionName, reference, upstream));
         return Sql.TableOrQueryFactor(
             Sql.SimpleName(reductionName),
-            Sql.AsCorrelationName(asKeyword: true, correlationName: Sql.SimpleName(QuoteIfNeeded(reference.LinkName))));
+            new ISqlTableFactorOption[] { Sql.AsCorrelationName(true, Sql.SimpleName(QuoteIfNeeded(reference.LinkName))) });
     }
 
     /// <summary>
@@ -377,23 +377,22 @@ public class DsxLookupTranslator : BaseGenericTransformationTranslator<DsxLookup
             Sql.FunctionExpr(Sql.SingleNameExpr("ROW_NUMBER")),
             Sql.WindowNameOrSpecification(
                 Sql.WindowSpecification(
-                    windowPartitioning: Sql.WindowPartitionClause(
-                        expressions: orderColumns,
-                        distributeNullsAcrossPartitions: null),
-                    windowOrdering: Sql.OrderBy(
-                        orderColumns.Select(column => Sql.OrderDirection(expression: column)).ToList()))));
+                    partitionClause: Sql.WindowPartitionClause(
+                        partitionReference: orderColumns.ToArray()),
+                    orderByClause: Sql.OrderBy(
+                        orderColumns.Select(column => Sql.OrderDirection(column)).ToArray<SqlOrderByValue>()))));
         // Only the first row of each key partition survives, so the join sees at most one
         // reference row per distinct key combination.
         var qualify = Sql.Qualify(Sql.Eql(rowNumber, Sql.LiteralExpr(Sql.Literal((LiteralValue)1))));
         var query = Sql.Select(Sql.SelectBody(
-            selectExpressions: new SqlExpr[] { Sql.SingleNameExpr("*") },
-            selectClauses: new SqlSelectBodyClause[]
+            columns: new SqlExpr[] { Sql.SingleNameExpr("*") },
+            selectBodyClauses: new SqlSelectBodyClause[]
             {
-                Sql.FromClause(derived: true, new SqlFromElement[] { upstream }),
+                Sql.FromClause(true, new SqlFromElement[] { upstream }),
                 qualify
             }));
         return Sql.CommonTableExpression(
-            Sql.SimpleName(cteName), query, addColumnNamesExplicitly: true);
+            Sql.SimpleName(cteName), query, aas: true);
     }
 
     /// <summary>

@@ -33,9 +33,9 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.Translator
 
             var sqlBody = Sql.SelectBody(
                 columns: CreatePassthroughColumns(transformation),
-                clauses: clauses.ToArray());
+                selectBodyClauses: clauses.ToArray());
 
-            var sqlSelect = Sql.Select(body: sqlBody);
+            var sqlSelect = Sql.Select(sqlBody);
 
             string modelName = ctx.GetModelName(transformation);
 
@@ -61,16 +61,16 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.Translator
                 .ToArray();
 
             var window = Sql.WindowNameOrSpecification(
-                node: Sql.WindowSpecification(
-                    windowPartitioning: Sql.WindowPartitionClause(partitionByExpressions: dedupExprs),
-                    windowOrdering: BuildWindowOrderBy(transformation)));
+                Sql.WindowSpecification(
+                    partitionClause: Sql.WindowPartitionClause(partitionReference: dedupExprs),
+                    orderByClause: BuildWindowOrderBy(transformation)));
 
             // ROW_NUMBER numbers rows within each key partition, and QUALIFY keeps the one
             // numbered 1, giving exactly one row per key even when several rows tie on the
             // ordering.
             SqlExpr rankCall = Sql.CompositeFunction(
                 name: Sql.SingleNameExpr("ROW_NUMBER"),
-                argsClause: Sql.ArgumentList(argumentSequence: null),
+                argumentList: Sql.ArgumentList(),
                 postFunctions: new ISqlPostFunction[] { Sql.OverExpression(window) });
 
             // When the ordering could not be resolved, the issue is attached to the ranking call
@@ -81,7 +81,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.Translator
             }
 
             return Sql.Qualify(
-                condition: Sql.Eql(
+                Sql.Eql(
                     rankCall,
                     Sql.LiteralExpr(Sql.Literal(1))));
         }
@@ -100,7 +100,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.Translator
                 .Select(key => BuildOrderItem(key, transformation.KeepLast))
                 .ToArray();
 
-            return Sql.OrderBy(orderBy: orderItems);
+            return Sql.OrderBy(orderItems);
         }
 
         private static SqlOrderByValue BuildOrderItem(DsxRemDupOrderKey key, bool invert)
@@ -109,8 +109,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.Translator
             // the last row of the original order; for example an ascending key becomes descending.
             var descending = invert ? !key.Descending : key.Descending;
             var direction = Sql.AscDescDirection(descending
-                ? Miberia.AnsiSql.AST.Direction.DESC
-                : Miberia.AnsiSql.AST.Direction.ASC);
+                ? Miberia.AnsiSql.AST.Direction.Desc
+                : Miberia.AnsiSql.AST.Direction.Asc);
 
             var expression = GroupingExpression(key.ColumnName, key.CaseInsensitive);
             // Null placement is reversed together with direction so nulls keep their relative
@@ -120,15 +120,15 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.Translator
 
             return nulls == DsxRemDupNullPlacement.Unspecified
                 ? Sql.OrderDirection(
-                    node: expression,
-                    direction: direction,
-                    nulls: null)
+                    expression,
+                    direction,
+                    null)
                 : Sql.OrderDirection(
-                    node: expression,
-                    direction: direction,
-                    nulls: Sql.NullsFirstLast(nulls == DsxRemDupNullPlacement.First
-                        ? NullDirection.FIRST
-                        : NullDirection.LAST));
+                    expression,
+                    direction,
+                    Sql.NullsFirstLast(nulls == DsxRemDupNullPlacement.First
+                        ? NullDirection.First
+                        : NullDirection.Last));
         }
 
         private static DsxRemDupNullPlacement Invert(DsxRemDupNullPlacement placement)
@@ -149,8 +149,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.Translator
             if (caseInsensitive)
             {
                 expr = Sql.FunctionExpr(
-                    functionName: Sql.SingleNameExpr("UPPER"),
-                    Sql.ArgumentList(argumentSequence: new List<SqlArgumentBase> { Sql.Argument(expr) }));
+                    Sql.SingleNameExpr("UPPER"),
+                    Sql.ArgumentList(Sql.Argument(expr)));
             }
             return expr;
         }

@@ -134,11 +134,11 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.Translator
                     Sql.LiteralExpr(Sql.Literal(LiteralValue.Null)),
                     Sql.AsClause(
                         Sql.SimpleName(EtlNameUtilities.SanitizeIdentifier(col.Name)),
-                        asKeyword: true)
+                        aas: true)
                 )).ToArray();
 
             // No FROM clause, so the placeholder returns exactly one row of NULLs.
-            SqlSelectBody selectBody = Sql.SelectBody(distinct: null, nullColumns, clauses: null);
+            SqlSelectBody selectBody = Sql.SelectBody(null, nullColumns, null);
             ICompound selectStatement = Sql.Select(selectBody);
             selectStatement = ctx.AddIssueToElement(
                 selectStatement,
@@ -165,9 +165,9 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.Translator
                 .Select((col, index) =>
                 {
                     // Positions are 1-based; index 0 becomes $1.
-                    var exprName = Sql.SingleNameExpr(new SqlIdent($"${index + 1}"));
+                    var exprName = Sql.SingleNameExpr((SqlIdent)$"${index + 1}");
                     string acqRef = DsxSqlIdentifiers.QuoteIfNeeded(col.Name);
-                    SqlAsClause asClause = Sql.AsClause(Sql.SimpleName(new SqlIdent(acqRef)), asKeyword: true);
+                    SqlAsClause asClause = Sql.AsClause(Sql.SimpleName((SqlIdent)acqRef), aas: true);
                     return (SqlExpr)Sql.ExprAlias(exprName, asClause);
                 })
                 .ToArray();
@@ -183,12 +183,12 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.Translator
             // The FROM clause is built with distinct set to true, so the emitter receives that
             // flag along with the stage call.
             SqlFromClause fromClause = Sql.FromClause(
-                distinct: true,
+                true,
                 new SqlFromElement[] { landStageCall });
             SqlSelectBody selectBody = Sql.SelectBody(
-                distinct: null,
-                exprs: BuildPositionalColumns(source),
-                clauses: new SqlSelectBodyClause[] { fromClause });
+                null,
+                BuildPositionalColumns(source),
+                new SqlSelectBodyClause[] { fromClause });
 
             return Sql.Select(selectBody);
         }
@@ -206,22 +206,22 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.Translator
             var nameValues = new List<SqlNameExprValue>();
 
             nameValues.Add(Sf.NameExprValue(
-                Sql.SimpleName(new SqlIdent(FileFormatTypeOption)),
-                assign: true,
+                Sql.SimpleName((SqlIdent)FileFormatTypeOption),
+                equal: true,
                 Sql.LiteralExpr(Sql.Literal(CsvFormatType))));
             if (fieldDelimiter != null)
             {
                 nameValues.Add(Sf.NameExprValue(
-                    Sql.SimpleName(new SqlIdent(FieldDelimiterOption)),
-                    assign: true,
+                    Sql.SimpleName((SqlIdent)FieldDelimiterOption),
+                    equal: true,
                     Sql.LiteralExpr(Sql.Literal(fieldDelimiter))));
             }
 
             if (fieldOptionallyEnclosedBy != null)
             {
                 nameValues.Add(Sf.NameExprValue(
-                    Sql.SimpleName(new SqlIdent(FieldEnclosedByOption)),
-                    assign: true,
+                    Sql.SimpleName((SqlIdent)FieldEnclosedByOption),
+                    equal: true,
                     Sql.LiteralExpr(Sql.Literal(fieldOptionallyEnclosedBy))));
             }
 
@@ -231,31 +231,31 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.Translator
                 // The value is emitted as a bare name, not a quoted literal, so the DDL reads
                 // SKIP_HEADER = 1.
                 nameValues.Add(Sf.NameExprValue(
-                    Sql.SimpleName(new SqlIdent(SkipHeaderOption)),
-                    assign: true,
-                    Sql.SingleNameExpr(new SqlIdent(SkipOneHeaderRow))));
+                    Sql.SimpleName((SqlIdent)SkipHeaderOption),
+                    equal: true,
+                    Sql.SingleNameExpr((SqlIdent)SkipOneHeaderRow)));
             }
 
             // Always set, so empty fields load as NULL rather than as empty strings.
             nameValues.Add(Sf.NameExprValue(
-                Sql.SimpleName(new SqlIdent(EmptyFieldAsNullOption)),
-                assign: true,
-                Sql.SingleNameExpr(new SqlIdent(TrueLiteral))));
+                Sql.SimpleName((SqlIdent)EmptyFieldAsNullOption),
+                equal: true,
+                Sql.SingleNameExpr((SqlIdent)TrueLiteral)));
 
             // IF NOT EXISTS keeps a format that already exists under this name. A changed
             // delimiter therefore does not replace it.
             var stmt = Sf.CreateFileFormat(
-                name: Sql.SimpleName(new SqlIdent(fileFormatName)),
+                name: Sql.SimpleName((SqlIdent)fileFormatName),
                 orReplace: null,
                 temporary: null,
-                ifNotExistsClause: Sql.IfNotExists(),
-                nameValues);
+                ifNotExist: Sql.IfNotExists(),
+                options: nameValues.ToArray());
 
-            // Comments are stripped and trailing whitespace trimmed, so the script text stays
-            // stable across runs.
+            // The statement is built here and holds no comments; trailing whitespace is trimmed, so
+            // the script text stays stable across runs.
             return Miberia.Snow.Common.CommonUtils.PrettyPrint(
                 Sf.Stat(stmt),
-                removeComments: true).TrimEnd();
+                null).TrimEnd();
         }
     }
 }

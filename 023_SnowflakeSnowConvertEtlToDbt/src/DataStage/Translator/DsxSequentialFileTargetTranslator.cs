@@ -49,9 +49,9 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.Translator
                 ? Array.Empty<SqlSelectBodyClause>()
                 : new SqlSelectBodyClause[] { fromClause };
             SqlSelectBody selectBody = Sql.SelectBody(
-                distinct: null,
+                null,
                 exprs,
-                clauses: selectBodyClauses);
+                selectBodyClauses);
             ICompound selectStatement = Sql.Select(selectBody);
 
             // 2) Resolve delimiter/qualifier values and attach issues for non-default configurations.
@@ -93,9 +93,9 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.Translator
             // Table materialization gives the post-SQL copy a persisted table to unload after the
             // model builds.
             DbtArtifactMetadata metadata = new DbtArtifactMetadata(
-                materializedAs: DbtModelMaterialization.Table,
-                postSql: postHookMacroCall,
-                preHook: null);
+                Materialization: DbtModelMaterialization.Table,
+                PostHook: postHookMacroCall,
+                PreHook: null);
             var mart = new MartQueryForDbt(selectStatement, modelName, target, metadata);
 
             // The macro definition ships with each delimited target model so the post-hook call
@@ -113,10 +113,10 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.Translator
                     Sql.LiteralExpr(Sql.Literal(LiteralValue.Null)),
                     Sql.AsClause(
                         Sql.SimpleName(EtlNameUtilities.SanitizeIdentifier(col.Name)),
-                        asKeyword: true)
+                        aas: true)
                 )).ToArray();
 
-            SqlSelectBody selectBody = Sql.SelectBody(distinct: null, nullColumns, clauses: null);
+            SqlSelectBody selectBody = Sql.SelectBody(null, nullColumns, null);
             SqlSelect selectStatement = Sql.Select(selectBody);
             selectStatement = ctx.AddIssueToElement(
                 selectStatement,
@@ -125,7 +125,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.Translator
 
             string modelName = ctx.GetModelName(target);
             DbtArtifactMetadata metadata = new DbtArtifactMetadata(
-                materializedAs: DbtModelMaterialization.Table);
+                Materialization: DbtModelMaterialization.Table);
             var mart = new MartQueryForDbt(selectStatement, modelName, target, metadata);
 
             // Only the placeholder table is returned, with no macro and no post-hook.
@@ -140,7 +140,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DataStage.Translator
             foreach (var col in target.InputColumns)
             {
                 exprs.Add(
-                    Sql.SingleNameExpr(new SqlIdent(DsxSqlIdentifiers.QuoteIfNeeded(col.Name))));
+                    Sql.SingleNameExpr((SqlIdent)DsxSqlIdentifiers.QuoteIfNeeded(col.Name)));
             }
             return exprs.ToArray();
         }

@@ -58,7 +58,7 @@ public class DsxSortTranslator : BaseGenericTransformationTranslator<DsxSortTran
         var selectStatement = BaseEtlElementTranslator.Sql.Select(selectBody, (SqlOrderBy)null);
 
         string modelName = ctx.GetModelName(transformation);
-        var metadata = new DbtArtifactMetadata(materialization: null);
+        var metadata = new DbtArtifactMetadata(Materialization: null);
         return [new IntermediateQueryForDbt(selectStatement, modelName, transformation, metadata)];
     }
 

@@ -11,7 +11,7 @@ internal static class DsxSqlIdentifiers
 	/// </summary>
 	public static string QuoteIfNeeded(string name)
 	{
-		if (name.StartsAndEndsWithDoubleQuotes() || !name.ShouldAddDoubleQuote(false))
+		if (name.StartsAndEndsWithDoubleQuotes() || !CommonUtils.ShouldAddDoubleQuote(name, false))
 		{
 			return name;
 		}

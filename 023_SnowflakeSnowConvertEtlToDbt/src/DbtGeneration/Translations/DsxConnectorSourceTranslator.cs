@@ -93,9 +93,9 @@ public class DsxConnectorSourceTranslator : BaseEtlElementTranslator
         ctx.RegisterConversionLevelIssue(IssueName.EtlConnectorReadUnspecified, connector.FullName, cause);
         ctx.AssessmentReportsServiceForContainer.RegisterStatus(
             connector.Id,
-            EtlReplatformStatus.NotReproduced);
+            EtlReplatformStatus.NotSupported);
 
-        // An empty result is the signal for no artifact; the issue and the NotReproduced status
+        // An empty result is the signal for no artifact; the issue and the NotSupported status
         // are the only output.
         return System.Array.Empty<ITranslationResult>();
     }
@@ -223,7 +223,7 @@ public class DsxConnectorSourceTranslator : BaseEtlElementTranslator
         var sourceCall = CreateSourceCall(sourcePartKey, sourcePartKey, origin);
         var fromClause = Sql.FromClause(true, new SqlFromElement[] { sourceCall });
         var selectBody = Sql.SelectBody(null, outputExprs, new SqlSelectBodyClause[] { fromClause });
-        var select = Sql.Select(body: selectBody, orderBy: null, resultOffset: null, fetchFirst: null);
+        var select = Sql.Select(selectBody);
         if (!hasOutputColumns)
         {
             // A `*` projection may not match the declared output columns, so the model carries an
@@ -359,10 +359,7 @@ public class DsxConnectorSourceTranslator : BaseEtlElementTranslator
                 processedQuery,
                 ctx.CurrentFileName,
                 (Miberia.Snow.Common.SourceLanguage)dialect.Value,
-                transformHandlerName: null,
-                metadataKeyName: null,
-                constantPlaceholders: constants,
-                forceSourceLanguage: false);
+                etlVariablePlaceholderMapping: constants);
         }
         catch (System.NotSupportedException)
         {

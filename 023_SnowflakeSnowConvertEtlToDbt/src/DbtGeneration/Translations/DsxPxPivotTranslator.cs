@@ -166,7 +166,7 @@ public class DsxPxPivotTranslator : BaseGenericTransformationTranslator<DsxPxPiv
         return BaseEtlElementTranslator.Sql.LateralTableFactor(
             tableCall,
             true,
-            BaseEtlElementTranslator.Sql.AsCorrelationName(true, BaseEtlElementTranslator.Sql.SimpleName(FlattenAlias)));
+            new ISqlTableFactorOption[] { BaseEtlElementTranslator.Sql.AsCorrelationName(true, BaseEtlElementTranslator.Sql.SimpleName(FlattenAlias)) });
     }
 
     private static SqlFunctionExpr ArrayConstruct(IEnumerable<SqlExpr> arguments)

@@ -37,7 +37,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             if (sortKeys.Count == 0)
             {
                 rowNumberOver = ctx.AddIssueToElement(rowNumberOver,
-                    Miberia.Snow.Issues.EtlIssues.PxPivotStageOrderingFallbackApplied);
+                    EtlIssues.PxPivotStageOrderingFallbackApplied);
             }
             // The inner query keeps every upstream column and adds the row number under the alias
             // that the outer pivot conditions reference, so the two uses of RowNumberAlias must

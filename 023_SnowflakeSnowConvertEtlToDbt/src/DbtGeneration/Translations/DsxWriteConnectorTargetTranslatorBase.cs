@@ -42,8 +42,9 @@ public abstract class DsxWriteConnectorTargetTranslatorBase<T>
         var selectColumns = transformation.InputColumns.Select(col => Sql.SingleNameExpr(col.Name)).ToArray();
         var fromClause = CreateFromClause(transformation, ctx);
         var selectBody = Sql.SelectBody(
-            selectBodyExpressions: selectColumns,
-            clauses: fromClause is not null ? new SqlSelectBodyClause[] { fromClause } : null);
+            null,
+            selectColumns,
+            fromClause is not null ? new SqlSelectBodyClause[] { fromClause } : null);
         var selectAst = Sql.Select(selectBody);
 
         selectAst = ReportFunctionalDifferences(transformation, ctx, selectAst);
@@ -112,18 +113,17 @@ public abstract class DsxWriteConnectorTargetTranslatorBase<T>
             : transformation.TableName;
 
         var configMetadata = new DbtArtifactMetadata(
-            materialization: materialization,
-            incrementalStrategy: incrementalStrategy,
-            uniqueKeyColumnNames: uniqueKeyColumnNames.Length > 0 ? uniqueKeyColumnNames : null,
-            updateColumns: updateColumns,
-            schemaName: transformation.SchemaIsParameterDriven ? transformation.SchemaRawToken : transformation.SchemaName,
-            resolvedTableName: transformation.IsTableNameParameterized ? sidecar.TableNameVarKey : null,
-            resolvedSchemaName: transformation.SchemaIsParameterDriven ? sidecar.SchemaVarKey : null,
-            resolvedDatabaseName: transformation.DatabaseIsParameterDriven ? sidecar.DatabaseVarKey : null,
-            databaseName: transformation.DatabaseIsParameterDriven ? transformation.DatabaseRawToken : transformation.Database,
-            propagateDatabaseOverride: true);
+            Materialization: materialization,
+            IncrementalStrategy: incrementalStrategy,
+            UniqueKey: uniqueKeyColumnNames.Length > 0 ? uniqueKeyColumnNames : null,
+            MergeUpdateColumns: updateColumns,
+            TargetSchema: transformation.SchemaIsParameterDriven ? transformation.SchemaRawToken : transformation.SchemaName,
+            AliasVar: transformation.IsTableNameParameterized ? sidecar.TableNameVarKey : null,
+            SchemaVar: transformation.SchemaIsParameterDriven ? sidecar.SchemaVarKey : null,
+            DatabaseVar: transformation.DatabaseIsParameterDriven ? sidecar.DatabaseVarKey : null,
+            TargetDatabase: transformation.DatabaseIsParameterDriven ? transformation.DatabaseRawToken : transformation.Database);
 
-        var martResult = new MartQueryForDbt(selectAst, modelName, transformation, configMetadata, physicalTableName: rawTableName);
+        var martResult = new MartQueryForDbt(selectAst, modelName, transformation, configMetadata, Alias: rawTableName);
 
         // This matches the insert_only branch above. The generated model depends on the macro
         // returned next to it.

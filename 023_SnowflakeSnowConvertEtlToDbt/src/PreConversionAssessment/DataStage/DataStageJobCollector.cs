@@ -55,9 +55,9 @@ public class DataStageJobCollector : EtlPreConversionAssessmentDelegate<DsxJob, 
 
         var jobActivities = new List<string>();
 
-        // Job activities are gathered only for Server jobs; every other kind registers an empty
+        // Job activities are gathered only for Sequence jobs; every other kind registers an empty
         // list.
-        if (jobKind is DataStageJobKind.Server)
+        if (jobKind is DataStageJobKind.Sequence)
         {
             foreach (var activityRecord in realStageRecords.Where(IsJobActivity))
             {

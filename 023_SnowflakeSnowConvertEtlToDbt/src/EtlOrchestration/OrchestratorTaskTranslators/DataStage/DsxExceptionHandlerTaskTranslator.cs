@@ -138,7 +138,7 @@ public class DsxExceptionHandlerTaskTranslator(
                             Sequence.Create<SqlOrderByValue, SqlComma>(
                                 Sql.OrderDirection(
                                     Sql.SingleNameExpr(AttemptNumberColumn),
-                                    Sql.AscDescDirection(Direction.Descending),
+                                    Sql.AscDescDirection(Direction.Desc),
                                     null
                                 )
                             )

@@ -105,13 +105,10 @@ public class DsxJobActivityTaskTranslator : OrchestratorTaskToSfTaskTranslator<
             context,
             executingSequenceHasParameterSet,
             dedicatedScope,
-            secondArgument: "dev",
-            wrapInvocationReceivedToZero: false,
-            conversionContext: null,
-            extraSelectClauses,
-            stat: false);
-        // The generator is asked for a bare statement, and the terminated form is applied here.
-        call = Sf.Stat(call, stat: true);
+            target: "dev",
+            selectClauses: extraSelectClauses);
+        // The generator gives a bare statement, and the terminated form is applied here.
+        call = Sf.Stat(call, semicolon: true);
 
         statements.Add(AddActivityIssues(call, activityPlan, task, context));
 

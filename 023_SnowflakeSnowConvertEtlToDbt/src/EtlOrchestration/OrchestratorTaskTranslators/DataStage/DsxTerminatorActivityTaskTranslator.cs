@@ -47,9 +47,7 @@ public class DsxTerminatorActivityTaskTranslator : OrchestratorTaskToSfTaskTrans
 
         // The raise goes last, so every cancel runs before the block fails.
         cancelStatements.Add(Sf.Stat(Sql.Raise(
-            [
-                Sql.ReferencedName(Sql.SimpleName(SequenceAbortedExceptionName))
-            ]), stat: true));
+            new ISqlRaiseOption[] { Sql.SingleNameExpr(SequenceAbortedExceptionName) }), semicolon: true));
 
         var exceptionDeclaration = Sf.ExceptionDeclaration(
             Sql.SimpleName(SequenceAbortedExceptionName),
@@ -57,16 +55,18 @@ public class DsxTerminatorActivityTaskTranslator : OrchestratorTaskToSfTaskTrans
                 SequenceAbortedExceptionCode,
                 Sql.Literal(BuildMessage(task))));
         var declarations = Sql.DeclareStatement(
-            stat: true,
-            Sql.DeclarationItemList(
-                Sql.DeclarationItemWithSemiColon(exceptionDeclaration)));
+            true,
+            Sql.DeclarationItemList(new SqlDeclarationItemWithSemiColon[]
+            {
+                Sql.DeclarationItemWithSemiColon(exceptionDeclaration)
+            }));
         var compound = AddTaskIssue(
             Sf.CompoundStat(declarations, cancelStatements),
             Issues.SSC_EWI_ETFx0004,
             task,
             context);
 
-        return [Sf.Stat(compound, stat: true)];
+        return [Sf.Stat(compound, semicolon: true)];
     }
 
     private static string BuildMessage(DsxTerminatorActivityTask task)
@@ -87,7 +87,7 @@ public class DsxTerminatorActivityTaskTranslator : OrchestratorTaskToSfTaskTrans
         return Sql.StatementWithTermination(
             Sql.Select(
                 Sql.SelectBody(
-                    selectList:
+                    null,
                     [
                         Sql.FunctionExpr(
                             Sql.SingleNameExpr("SYSTEM$USER_TASK_CANCEL_ONGOING_EXECUTIONS"),
