@@ -1104,7 +1104,7 @@ namespace Miberia.Snow.OraToSnow
 
         public static void SetDecorationCustomTypeKindWithinExpression(this ICompound node, IDecorable instance, int customTypeKind)
         {
-            instance.GetDecoration<int>(CustomTypeUsageKindWithinExpression).Save(node, customTypeKind);
+            instance.GetDecoration<int?>(CustomTypeUsageKindWithinExpression).Save(node, customTypeKind);
         }
 
         public static int? GetDecorationCustomTypeKindWithinExpression(this ICompound node, IDecorable instance)

@@ -416,8 +416,8 @@ namespace Miberia.Snow.OraToSnow
             // The constants are added as one more FROM element, a comma cross join; since that
             // derived table has no FROM it holds exactly one row, so the row count of the original
             // query is unchanged.
-            elements.Add(sql.DerivedTableFactor(sql.SubQuery(crossJoined)));
-            SqlFromClause from = sql.FromClause(tables: Zenletia.Common.AST.Sequence.Create<SqlFromElement, SqlComma>(elements.ToArray()));
+            elements.Add(sql.DerivedTableFactor(sql.SubQuery(crossJoined, true, true)));
+            SqlFromClause from = sql.FromClause(true, tables: Zenletia.Common.AST.Sequence.Create<SqlFromElement, SqlComma>(elements.ToArray()));
             // Same rule as the single-query path: aggregated columns always give one row, so
             // COUNT(*) > 0 keeps a source with no rows from yielding a row of nulls.
             SqlHavingClause having = aggregateColumns ? BuildNonEmptyRowsClause() : body.HavingClause;

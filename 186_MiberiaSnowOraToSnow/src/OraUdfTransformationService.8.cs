@@ -392,7 +392,7 @@ namespace Miberia.Snow.OraToSnow
         /// All outputs are assigned first, so a false return leaves empty lists and a null
         /// projection apart from what a failed path has already added.
         /// </summary>
-        private static bool TryFoldSelectIntoBody(
+        internal static bool TryFoldSelectIntoBody(
             ICompound node,
             out List<SqlSelect> rootQueries,
             out List<OraLiftedBodyStep> rootInits,

@@ -63,6 +63,9 @@ public sealed class OracleConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "p_coll.sql"), "CREATE OR REPLACE PROCEDURE p_coll IS\n  TYPE t_nums IS TABLE OF NUMBER;\n  TYPE t_days IS TABLE OF DATE;\n  v t_nums := t_nums(1, 2, 3);\n  d t_days;\n  n NUMBER;\n" +
             "BEGIN\n  n := v(2);\n  SELECT COUNT(*) INTO n FROM TABLE(d);\n  DBMS_MVIEW.REFRESH('mv_orders');\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "f_sign.sql"), "CREATE OR REPLACE FUNCTION f_sign(p NUMBER) RETURN VARCHAR2 IS\n  v VARCHAR2(10);\nBEGIN\n  IF p > 0 THEN\n    v := 'pos';\n  ELSE\n    v := 'neg';\n  END IF;\n  RETURN v;\nEND;\n/\n");
+        File.WriteAllText(Path.Combine(input, "f_count.sql"), "CREATE OR REPLACE FUNCTION f_count(p NUMBER) RETURN NUMBER IS\n  n NUMBER := 0;\nBEGIN\n  WHILE n < p LOOP\n    n := n + 1;\n  END LOOP;\n  RETURN n;\nEND;\n/\n");
+        File.WriteAllText(Path.Combine(input, "p_last.sql"), "CREATE OR REPLACE PROCEDURE p_last IS\n  TYPE t_nums IS TABLE OF NUMBER;\n  v t_nums := t_nums(1, 2, 3);\n  n NUMBER;\nBEGIN\n  n := v(v.COUNT);\nEND;\n/\n");
+        File.WriteAllText(Path.Combine(input, "f_scaled.sql"), "CREATE OR REPLACE FUNCTION f_scaled(p NUMBER) RETURN NUMBER IS\n  k NUMBER;\n  v NUMBER;\nBEGIN\n  k := 2;\n  SELECT total * k INTO v FROM orders WHERE id = p;\n  RETURN v;\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id NUMBER,, name VARCHAR2(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -139,10 +142,16 @@ public sealed class OracleConversionTests : IDisposable
         // A collection's constructor and element read become an array and its zero-based subscript; TABLE(collection) reads it through FLATTEN; DBMS_MVIEW.REFRESH refreshes a dynamic table.
         Assert.Contains(":= ARRAY_CONSTRUCT(1, 2, 3);", Converted(output, "p_coll.sql"));
         Assert.Contains("BEGIN n := :v [1];", Converted(output, "p_coll.sql"));
+        Assert.Contains("BEGIN n := :v [ARRAY_SIZE(:v) - 1];", Converted(output, "p_last.sql")); // the size method in a subscript converts too
         Assert.Contains("CollectionExpressionFlattened:  ***/!!!\n(SELECT VALUE :: DATETIME AS COLUMN_VALUE FROM TABLE(FLATTEN(INPUT => :d)));", Converted(output, "p_coll.sql"));
         Assert.Contains("NotSupportedMissingRefreshTask:  ***/!!!\nALTER DYNAMIC TABLE \"MV_ORDERS\" REFRESH;", Converted(output, "p_coll.sql"));
         // A function of assignments folds into a SQL UDF: each step a derived table the next selects FROM.
         Assert.Contains("AS $$ SELECT v FROM(SELECT CASE WHEN(p > 0) THEN 'pos' ELSE 'neg' END AS v) $$;", Converted(output, "f_sign.sql"));
+        // Leading assignments before the SELECT INTO fold into a derived table cross joined in its FROM.
+        Assert.Contains("AS $$ SELECT v FROM(SELECT ANY_VALUE(total * k) AS v FROM orders, (SELECT 2 AS k) WHERE id = p HAVING COUNT(*) > 0) $$;", Converted(output, "f_scaled.sql"));
+        // A body that does not fold (a WHILE loop) becomes a Snowflake Scripting UDF, its body converted as a procedure's.
+        Assert.Contains("FUNCTION f_count(p DECFLOAT) RETURNS DECFLOAT LANGUAGE SQL", Converted(output, "f_count.sql"));
+        Assert.Contains("AS $$ DECLARE n DECFLOAT := 0;\nBEGIN WHILE(:n < :p) LOOP n := :n + 1;", Converted(output, "f_count.sql"));
         // SELECT INTO a package variable writes the package state from a temporary; another procedure reads the state back.
         Assert.Contains("SELECT total INTO :SELECT_INTO_TEMP_1 FROM orders WHERE id = 1;\nCALL AIM_DB.PUBLIC.UPDATE_PACKAGE_VARIABLE_STATE_UDP('PK.G_TOTAL', TO_VARCHAR(:SELECT_INTO_TEMP_1));", Converted(output, "pk_body.sql"));
         Assert.Contains("v := GETVARIABLE('PK.G_TOTAL') :: NUMBER + 1;", Converted(output, "pk_body.sql"));

@@ -69,7 +69,8 @@ public class OraCreateFunctionPreProcess
         }
 
         // ToSnowScriptUdf may be cleared by child visitors; a SQL UDF is chosen only when it
-        // survived and no SQL function lift is required.
+        // survived, no SQL function lift is required and the body folds into one query; a body
+        // that does not fold becomes a Snowflake Scripting UDF, as a package function's does.
         if (context is
             {
                 ToSnowScriptUdf: true,
@@ -78,7 +79,9 @@ public class OraCreateFunctionPreProcess
             && !OraUdfTransformationService.BodyRequiresSqlFunctionLift(node, context))
         {
             context.UserDefinedFunctionTargetTransformation[UdfToProcedureHelper.NormalizeFunctionKey(functionName)] =
-                FunctionTargetTransformation.SQLFunction;
+                OraUdfTransformationService.TryFoldSelectIntoBody(node, out _, out _, out _, out _)
+                    ? FunctionTargetTransformation.SQLFunction
+                    : FunctionTargetTransformation.SnowScript;
             return;
         }
 
