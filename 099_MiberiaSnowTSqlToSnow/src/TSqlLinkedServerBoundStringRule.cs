@@ -24,8 +24,8 @@ namespace Miberia.Snow.TSqlToSnow
                 return TSqlLinkedServerMigrationRuleResult.Continue;
             }
 
-            // Uses the local variant of the bound-string procedure.
-            return TSqlLinkedServerMigrationRuleResult.Terminal(SqlFactory.BuildBoundStringProcedure(context.Source, local: true));
+            // Uses the local variant of the bound-string procedure (no remote-connection marker).
+            return TSqlLinkedServerMigrationRuleResult.Terminal(SqlFactory.BuildBoundStringProcedure(context.Source, includeMarker: false));
         }
     }
 }

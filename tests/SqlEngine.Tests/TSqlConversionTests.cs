@@ -112,6 +112,7 @@ public sealed class TSqlConversionTests : IDisposable
             ("backslash.sql", "SELECT 'C:\\temp\\x' AS p FROM dbo.customers;"),
             ("patindex.sql", "SELECT PATINDEX('%[0-9]%', name) AS p, CAST('abc' AS VARBINARY(10)) AS b FROM dbo.customers;"),
             ("xml_methods.sql", "CREATE TABLE dbo.docs (id INT, doc XML);\nGO\nSELECT d.doc.exist('/a/b') AS e FROM dbo.docs d;"),
+            ("weekday.sql", "CREATE FUNCTION dbo.wd (@d DATE) RETURNS INT AS\nBEGIN\n  DECLARE @r INT;\n  SET @r = DATEPART(WEEKDAY, @d);\n  IF @r > 5 SET @r = 0;\n  RETURN @r;\nEND"),
             ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
         // HASHBYTES over ASCII text becomes the digest function of its algorithm (099 TSqlHashBytesFunctionReplacer).
         Assert.Contains("SHA2_BINARY('abc', 256) AS h", Converted(output, "digest.sql"));
@@ -156,6 +157,7 @@ public sealed class TSqlConversionTests : IDisposable
         // PATINDEX becomes REGEXP_INSTR (099 TSqlPatIndexReplacer); a string cast to VARBINARY becomes TO_BINARY (099 TSqlCastCharacterToBinaryReplacer).
         Assert.Contains("SELECT REGEXP_INSTR(name, '[0-9]', 1, 1, 0, 'i') AS p, SUBSTRING(TO_BINARY('abc', 'UTF-8'), 1, 10) AS b FROM dbo.customers;", Converted(output, "patindex.sql"));
         Assert.Contains("SELECT 'C:\\\\temp\\\\x' AS p FROM dbo.customers;", Converted(output, "backslash.sql")); // a backslash in a string literal is doubled (099 TSqlBackslashCharacterLiteralReplacer)
+        Assert.Contains("WHEN 0 THEN R := DATE_PART(dayofweek, CAST(:D AS DATE)) + 1;", Converted(output, "weekday.sql")); // WEEKDAY in a scripting UDF is inlined (099 TSqlWeekdayInSnowScriptUdfReplacer), no helper UDF
         AssertBatchAndQueries(output);
     }
 
@@ -201,8 +203,10 @@ public sealed class TSqlConversionTests : IDisposable
                 END
                 """),
             ("list.sql", "SELECT LIST(name) AS names FROM dbo.customers;"),
-            ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
+            ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"),
+            ("trigger.sql", "CREATE TRIGGER dbo.tr1 ON dbo.customers FOR INSERT AS\nBEGIN\n  UPDATE dbo.customers SET name = 'y' WHERE id IN (SELECT id FROM inserted)\nEND"));
         Assert.DoesNotContain("SSC-EWI-0013", Converted(output, "broken.sql")); // 187's statement replacer leaves an error node alone
+        Assert.DoesNotContain("MissingElementInTarget", Converted(output, "trigger.sql")); // a statement 187 marked Ignored counts as converted
         Assert.Contains("NULLIF(LISTAGG(name, ','), '') AS names", Converted(output, "list.sql")); // 036 SyListFunctionReplacer
         // The procedure becomes a Snowflake Scripting procedure, not commented out (SSC-EWI-0013).
         var procedure = Converted(output, "get_customer.sql");

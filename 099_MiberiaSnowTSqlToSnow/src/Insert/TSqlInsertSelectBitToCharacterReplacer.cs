@@ -34,7 +34,7 @@ namespace Miberia.Snow.TSqlToSnow.Insert
 
             // The target column types come from the enclosing INSERT statement, which is found by
             // walking up from this node.
-            var insert = context.GetParents().FirstOfType<TSqlInsertIntoBodyStatement>(searchingNode: context);
+            var insert = context.GetParents().FirstOfType<TSqlInsertIntoBodyStatement>(context);
             if (insert is null ||
                 !AstUtils.TSqlBitCharacterRendering.TryResolveInsertTargetTypes(insert, context, out var targetTypes))
             {
@@ -96,15 +96,15 @@ namespace Miberia.Snow.TSqlToSnow.Insert
             // Only the projection list is replaced; the other parts of the body and query are
             // copied with default arguments.
             var newBody = body.Copy(
-                starts: default,
-                columns: Sequence.Create(columns),
-                clauses: default,
+                startOptions: default,
+                columns: Sequence.Create<SqlExpr, SqlComma>(columns),
+                selectBodyClauses: default,
                 trackerTokenSource: ctx);
             var newQuery = select.Copy(
                 selectBody: newBody,
                 orderBy: default,
                 resultOffset: default,
-                fetchFirst: default,
+                fetchFirstClause: default,
                 trackerTokenSource: ctx);
 
             return node.Copy(

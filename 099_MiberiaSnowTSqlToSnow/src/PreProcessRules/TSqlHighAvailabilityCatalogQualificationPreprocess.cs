@@ -114,7 +114,7 @@ public class TSqlHighAvailabilityCatalogQualificationPreprocess : BaseSearchAstD
         if (factor.GetOption<SqlAsCorrelationName>() is not null || owningScope is null)
         {
             TSqlHighAvailabilityCatalogDecorations.SetHaCatalogSchemaQualifiedReference(
-                factor, ctx.ItemInstance, schemaSpelled: false);
+                factor, ctx.ItemInstance, value: false);
             return;
         }
 
@@ -143,7 +143,7 @@ public class TSqlHighAvailabilityCatalogQualificationPreprocess : BaseSearchAstD
                 TSqlHighAvailabilityCatalogDecorations.SetHaCatalogSchemaQualifiedReference(
                     factor,
                     ctx.ItemInstance,
-                    schemaSpelled: (current.QualifiedViews & view) != 0);
+                    value: (current.QualifiedViews & view) != 0);
             }
 
             var parent = current.Parent;

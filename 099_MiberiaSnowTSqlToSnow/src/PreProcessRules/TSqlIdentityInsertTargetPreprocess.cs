@@ -68,7 +68,7 @@ public class TSqlIdentityInsertTargetPreprocess : BaseSearchAstDelegate<TSqlStat
     {
         // Without a containing scope that is an emission target, nothing is decorated, not even
         // the statement itself.
-        if (TSqlIdentityColumnHelper.FindContainingScope(ctx, requireEmissionTarget: true) == null)
+        if (TSqlIdentityColumnHelper.FindContainingScope(ctx) == null)
         {
             return;
         }
@@ -82,7 +82,7 @@ public class TSqlIdentityInsertTargetPreprocess : BaseSearchAstDelegate<TSqlStat
 
     private static void RecordOnEnclosingStatements(string tableName, TSqlPreProcessContext ctx)
     {
-        if (TSqlIdentityColumnHelper.FindContainingScope(ctx, requireEmissionTarget: true) == null)
+        if (TSqlIdentityColumnHelper.FindContainingScope(ctx) == null)
         {
             return;
         }

@@ -70,7 +70,7 @@ public class TSqlOpenJsonArrayShredPreprocess
                 qualified,
                 ctx.ItemInstance,
                 TSqlOpenJsonShred.Normalize(((SqlExprName)qualified.Right).GetName(NameFormat.Default)),
-                outputNameAbsent: TSqlSelectOwnScope.ProjectsItsOwnName(node, qualified));
+                projectsName: TSqlSelectOwnScope.ProjectsItsOwnName(node, qualified));
         }
     }
 

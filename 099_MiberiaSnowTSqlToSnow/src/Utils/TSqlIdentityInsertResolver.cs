@@ -260,7 +260,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                     return TSqlIdentityRetrievalHelper.IdentityInsertResolution.Success(new TSqlIdentityRetrievalHelper.IdentityInsertInfo(
                         tableName: undefinedTarget,
                         identityColumn: null,
-                        generatedInsideOpenTransaction: TSqlIdentityRetrievalHelper.RunsInsideOpenTransaction(statements, index)));
+                        generatedInsideTransaction: TSqlIdentityRetrievalHelper.RunsInsideOpenTransaction(statements, index)));
                 }
 
                 // Once any insert attempt or identity-generating statement is passed, a later

@@ -56,8 +56,8 @@ public class TSqlWeekdayInSnowScriptUdfReplacer : TSqlWeekdayFunctionReplacer
         var sundayPart = SnowScriptUdfHelperInlineExpr.SundayPart();
         // Two separate helper nodes are built from the same argument, since a tree node is not
         // shared between branches.
-        var shiftedDay = SnowScriptUdfHelperInlineExpr.DayOfWeek(SnowScriptUdfHelperInlineExpr.AsParameter(dateExpression));
-        var plainDay = SnowScriptUdfHelperInlineExpr.DayOfWeek(SnowScriptUdfHelperInlineExpr.AsParameter(dateExpression));
+        var shiftedDay = SnowScriptUdfHelperInlineExpr.DayOfWeek(SnowScriptUdfHelperInlineExpr.AsParameter(dateExpression, SqlTypeAlias.DATE));
+        var plainDay = SnowScriptUdfHelperInlineExpr.DayOfWeek(SnowScriptUdfHelperInlineExpr.AsParameter(dateExpression, SqlTypeAlias.DATE));
         // For example, a day of week of 3 yields 4 when the Sunday part is 0 and stays 3
         // otherwise.
         List<SqlCaseOption> options =
