@@ -41,7 +41,7 @@ namespace Miberia.Snow.T12ToSnow
         public void TransformSingleConditionalHandlerNode(SqlExceptionHandlerSection node, IBuilderSlot target, T12ToJsTransformerContext ctx, ref CompoundStatementContextStruct localCtx)
         {
             var jsVarStat = new JSVarStat.Builder();
-            jsVarStat.VarDeclarationKeyword = VarDeclarationKeyword.VAR;
+            jsVarStat.VarDeclarationKeyword = VarDeclarationKeyword.Var;
             var jsVarDeclarator = jsVarStat.DeclaratorsBuilder.AddWithFactory(
                 JSVarDeclarator.Factory);
 
@@ -64,7 +64,7 @@ namespace Miberia.Snow.T12ToSnow
             var body = SqlStatementUtils.GetStatement(node.ExceptionHandlers.First.Statements.First);
             body.SetTarget(funcExprBlock.StatsBuilder, ctx);
 
-            TargetUtils.AddWithBuilder(target, jsVarStat);
+            TargetUtils.AddWithBuilder<JSVarStat, JSVarStat.Builder>(target, jsVarStat);
         }
 
         /// <summary>
@@ -92,8 +92,8 @@ namespace Miberia.Snow.T12ToSnow
         {
             foreach (var declaration in localDeclarations)
             {
-                TransformDeclareStatementBody(declaration.Value, ref localCtx);
-                TransformDeclarationItemList(declaration.Value, ref localCtx);
+                TransformDeclareStatementBody(declaration.Value.Value, ref localCtx);
+                TransformDeclarationItemList(declaration.Value.Value, ref localCtx);
             }
         }
 
@@ -135,7 +135,7 @@ namespace Miberia.Snow.T12ToSnow
                 // Overwrites error.message, losing the original text, and rethrows the error when
                 // no default handler exists.
                 var commentThrow = Js.Nested(Js.Assign(Js.ExprMemberAccess(Js.SingleAccess("error"), Js.Ident("message"))
-                    , AsgOperator.Equal, Js.Literal(" and Handler for state not found", QuoteType.DoubleQuote)));
+                    , AsgOperator.Assign, Js.Literal(" and Handler for state not found", QuoteType.DoubleQuote)));
                 var throwtSt = Js.Throw(commentThrow);
 
                 var def = Js.SwitchSection([Js.DefaultCase()], [throwtSt]);
@@ -282,7 +282,7 @@ namespace Miberia.Snow.T12ToSnow
         private void AddConditionHandler(TdLocalConditionDeclaration conditionDeclaration, ref CompoundStatementContextStruct localCtx)
         {
             // The cast to TdConditionHandler throws if the condition name has another node type.
-            var name = ((TdConditionHandler)conditionDeclaration.ConditionName).ConditionName.GetName(Miberia.AnsiSql.AST.NameFormat.HandlersToken);
+            var name = ((TdConditionHandler)conditionDeclaration.ConditionName).ConditionName.GetName(Miberia.AnsiSql.AST.NameFormat.Simple);
             // Without a FOR clause the condition name itself stands in as the state code; a FOR
             // value that is not SQLSTATE gives an empty code.
             var stateCode = conditionDeclaration.ForValue.HasValue ? LiteralEmitterUtils.RemoveQuotes(GetStateCode((SqlExceptionOrSequence)conditionDeclaration.ForValue.Value)) : name;

@@ -136,7 +136,7 @@ namespace Miberia.Snow.T12ToSnow
 
         protected override bool IsApplicable(SqlSingleNameExpr node, ToSnowContext context)
         {
-            // TEMPORAL_TIMESTAMP becomes CURRENT_TIMESTAMP(<integer literal>) only where it stands
+            // TEMPORAL_TIMESTAMP becomes CURRENT_TIMESTAMP(6) (its TIMESTAMP(6) precision) only where it stands
             // alone. It is left as is when it is the name of a function call, part of a dotted
             // name, or a column in an INSERT list.
             if (node.Name.Text.Equals("TEMPORAL_TIMESTAMP", StringComparison.OrdinalIgnoreCase))
@@ -153,7 +153,7 @@ namespace Miberia.Snow.T12ToSnow
             var args = emit.ArgumentList(
                     new List<SqlArgumentBase>
                     {
-                        Sql.Argument(Sql.SignedNumericLiteral(SqlLiteral.Integer, null))
+                        Sql.Argument(Sql.SignedNumericLiteral(6, null))
                     }
                 );
             return Sql.FunctionExpr(node.Copy((SqlIdent)"CURRENT_TIMESTAMP", null), args);

@@ -23,18 +23,18 @@ public class TdAssignmentTransformer : TdBaseTransformAstDelegate<TdAssignmentSt
         // Comments are cut from the source node first so they can be re-attached to the generated
         // assignment instead of being lost or emitted twice.
         Dictionary<CommentPos, List<IComment>> originalNodeComments = 
-            CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.CutEmbeddedComments);
+            CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
         var result =  new JSExpressionStat.Builder(null){Semicolon = true};
-        var left = CommentUtils.AddOriginalComments(result.GetExprBuilder<JSAssign, JSAssign.Builder>(JSAssign.Factory), originalNodeComments, JSLanguageServices.Instance);;
+        var left = CommentUtils.AddOriginalComments<JSAssign.Builder, JSAssign>(result.GetExprBuilder<JSAssign, JSAssign.Builder>(JSAssign.Factory), originalNodeComments, JSLanguageServices.Instance);;
         var jsBuilder = JSEmit.Instance;
-        left.Operator = AsgOperator.Eq;
+        left.Operator = AsgOperator.Assign;
         var dest = left.GetLeftSlot();
         var varName = T12Utils.GetVarName(node, ctx.SymbolResolver);
         TargetUtils.Add(dest, jsBuilder.SingleAccess(jsBuilder.Ident(varName)));
         // An untranslatable right-hand side falls back to JSDefaults.DefaultExpression, so the
         // assignment always has a right operand.
         node.Right.SetTarget(left.GetRightSlot(), JSDefaults.DefaultExpression, ctx);
-        TargetUtils.AddWithBuilder(target, result);
+        TargetUtils.AddWithBuilder<JSExpressionStat, JSExpressionStat.Builder>(target, result);
         
         // checks if the assigned var points to a valid query or dynamic query
         T12Utils.CheckAssignedVariableValidQuery(node, ctx);

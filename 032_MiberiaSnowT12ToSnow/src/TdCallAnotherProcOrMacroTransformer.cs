@@ -35,7 +35,7 @@ public class TdCallAnotherProcOrMacroTransformer : TdBaseTransformAstDelegate<Sq
             bool shouldBeCommentedOut = ctx.DontExecuteVariable.ContainsKey(expressionName) && ctx.DontExecuteVariable[expressionName];
             if (shouldBeCommentedOut)
             {
-                ToJsCommentUtils.CommentOutJsNodeWithEwi(node, target, KnownEwis.Snow0111, ctx);
+                ToJsCommentUtils.CommentOutJsNodeWithEwi(node, target, IssueName.T12_SR003_BTEQ_NOT_RECOVERABLE_STATEMENT, ctx);
                 return;
             }
 
@@ -56,7 +56,7 @@ public class TdCallAnotherProcOrMacroTransformer : TdBaseTransformAstDelegate<Sq
                 // handling sees zero arguments rather than null.
                 var arguments = node.RoutineInvocation.ArgumentList.Value?.Arguments ?? Sequence.Create<SqlArgumentBase, SqlComma>();
 
-                var comments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.RemoveEmbeddedComments);
+                var comments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
                 jsHelper.AddJsStatementCheckingParameters(call, target, embeddedCtx, comments);
 
                 // Output arguments of the called routine are copied back into the procedure

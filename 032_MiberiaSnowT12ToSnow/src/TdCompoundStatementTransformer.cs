@@ -49,14 +49,14 @@ namespace Miberia.Snow.T12ToSnow
         protected override void Transform(TdNodeUsing node, IBuilderSlot target, DefaultContext ctx, ref CompoundStatementContextStruct localCtx)
         {
             var isParentProcedure = node.GetDecorationIsParentProcedureBody(ctx.ItemInstance);
-            var comments = CommentUtils.CutNodeComments(ref node);
-            var clientCodeTarget = CommentUtils.AddOriginalComments(new JSBlock.Builder(), comments, JSLanguageServices.Instance);
+            var comments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
+            var clientCodeTarget = CommentUtils.AddOriginalComments<JSBlock.Builder, JSBlock>(new JSBlock.Builder(), comments, JSLanguageServices.Instance);
 
             // A procedure body writes straight into the parent sequence; any other block collects
             // into its own builder, which is added at the end.
             var slotBlock = isParentProcedure ? target as SequenceBuilder<JSStat> : clientCodeTarget.StatsBuilder;
 
-            if (target.TargetIsSequenceBuilder())
+            if (TargetUtils.TargetIsSequenceBuilder(target))
             {
                 // Here we want to go over each of the different statements independently
                 FilterItems(node.Statements, out var declarations, out var conditionalHandlers, out var cursors, out var otherNodes);
@@ -91,9 +91,9 @@ namespace Miberia.Snow.T12ToSnow
                 otherNodes.ToSeq().SetTarget(slotBlock, ctx);
 
                 // if it is not parent of a procedure body we should create a block expression
-                if (!(isParentProcedure || target.AddStatWithBuilder(clientCodeTarget)))
+                if (!(isParentProcedure || TargetUtils.AddStatWithBuilder<JSBlock, JSBlock.Builder>(target, clientCodeTarget)))
                 {
-                    target.AddProgramElementWithBuilder(clientCodeTarget);
+                    TargetUtils.AddProgramElementWithBuilder<JSBlock, JSBlock.Builder>(target, clientCodeTarget);
                 }
             }
             else

@@ -55,7 +55,7 @@ namespace Miberia.Snow.T12ToSnow
                 localCtx.OperandType = TdTypeSolver
                     .Instance
                     .GetType(localCtx.CastOperand, x => context.SymbolResolver.GetSymbol(x));
-                localCtx.IntervalQualifier = interval.IntervalQualifier;
+                localCtx.IntervalQualifier = interval.IntervalQualifier.Value;
                 // Decided here, because the answer depends on context.Parent, which NewNode does
                 // not receive.
                 localCtx.ShouldTransformToSnowflakeInterval = ShouldTransformToSnowflakeInterval(context);
@@ -77,7 +77,7 @@ namespace Miberia.Snow.T12ToSnow
                 localCtx.CastOperand = negate.Expr;
             }
 
-            if (localCtx.OperandType is { Value: SqlTypes.Interval })
+            if (localCtx.OperandType is { Value: SqlType.Interval })
             {
                 // Interval literals and interval-typed symbols know their own start and end
                 // fields, so they can be converted field to field by the UDF.
@@ -94,7 +94,7 @@ namespace Miberia.Snow.T12ToSnow
                 var newTarget = Sql.CastTargetType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR), size));
 
                 return
-                    node.Copy(castTarget: newTarget);
+                    node.Copy(target: newTarget);
             }
 
             // Plain literals, such as a string or a number, are rewritten statically; any other
@@ -112,7 +112,7 @@ namespace Miberia.Snow.T12ToSnow
                 Sql.CastTargetType(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.VARCHAR), newSize));
 
             return
-                node.Copy(castTarget: newCastTarget);
+                node.Copy(target: newCastTarget);
         }
 
         private SqlExpr TransformLiteral(SqlLiteralExpr literalExpr, IntervalCastSpecificationContextStruct localCtx,
@@ -145,7 +145,7 @@ namespace Miberia.Snow.T12ToSnow
                 (sourceStart, sourceEnd) = GetStartAndEndFields(literalInterval.IntervalQualifier.Value);
                 localCtx.CastOperand = CreateFixedIntervalString(
                     ((SqlLiteralExpr)literalInterval).Literal.Text,
-                    literalInterval.IntervalQualifier,
+                    literalInterval.IntervalQualifier.Value,
                     isNegativeValue);
             }
             else
@@ -220,8 +220,8 @@ namespace Miberia.Snow.T12ToSnow
             var parent = (SqlCalculationOperation)context.Parent;
             var leftType = TdTypeSolver.Instance.GetType(parent.Left, x => context.SymbolResolver.GetSymbol(x));
             var rightType = TdTypeSolver.Instance.GetType(parent.Right, x => context.SymbolResolver.GetSymbol(x));
-            var typeLeftIsInterval = leftType is { Value: SqlTypes.Interval };
-            var typeRightIsInterval = rightType is { Value: SqlTypes.Interval };
+            var typeLeftIsInterval = leftType is { Value: SqlType.Interval };
+            var typeRightIsInterval = rightType is { Value: SqlType.Interval };
             // False only when both sides are intervals, where interval plus interval has no
             // Snowflake interval literal form.
             return !typeLeftIsInterval || !typeRightIsInterval;

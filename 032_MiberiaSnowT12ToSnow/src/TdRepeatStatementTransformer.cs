@@ -28,8 +28,8 @@ public class TdRepeatStatementTransformer : TdBaseTransformAstDelegate<SqlRepeat
 
         var notConditionBuilder = repeat.GetExprBuilder<JSNot, JSNot.Builder>(JSNot.Factory);
         // Falls back to the default condition when the source condition cannot be converted.
-        node.Body.Condition.SetTargetSlot(notConditionBuilder.GetExprSlot(), JSDefaults.DefaultCondition, ctx);
+        node.Body.Condition.SetTarget(notConditionBuilder.GetExprSlot(), JSDefaults.DefaultCondition, ctx);
 
-        TargetUtils.AddWithBuilder(target, repeat);
+        TargetUtils.AddWithBuilder<JSDo, JSDo.Builder>(target, repeat);
     }
 }

@@ -36,11 +36,26 @@ public partial class UnsupportedSubqueryValidator
         var subqueryType = Decorations.GetDecorationSubQueryType(subquery, itemInstance);
         switch (subqueryType)
         {
-            case SubQueryTypes.UncorrelatedSubQuery:
-            case SubQueryTypes.ScalarSubquery:
+            case SubQueryTypes.UncorrelatedNonScalar:
+            case SubQueryTypes.UncorrelatedScalar:
                 // Uncorrelated or scalar subqueries still count as correlated when their scope was
                 // left unresolved.
                 return !Decorations.GetDecorationSubqueryScopeUnresolved(subquery, itemInstance);
+        }
+        return false;
+    }
+
+    private bool IsUnderOrOfOuterJoinOnPredicate()
+    {
+        // Parents run from the nearest outward: an ON condition whose join is an outer join.
+        var underOnCondition = false;
+        foreach (var parent in parents)
+        {
+            if (underOnCondition && parent is SqlNaturalQualifiedJoin join)
+            {
+                return IsOuterJoin(join);
+            }
+            underOnCondition = parent is SqlOnCondition;
         }
         return false;
     }

@@ -14,4 +14,6 @@ public enum SubQueryTypes
     UncorrelatedScalar = 2,
     CorrelatedNonScalar = 3,
     UncorrelatedNonScalar = 4,
+    JsonShredObject = 5,
+    JsonShredArray = 6,
 }

@@ -51,6 +51,8 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "policy.sql"), "CREATE MULTISET TABLE policy (id INTEGER, vt PERIOD(DATE) NOT NULL AS VALIDTIME) PRIMARY INDEX (id);\n");
         File.WriteAllText(Path.Combine(input, "no_rows.sql"), "REPLACE PROCEDURE no_rows()\nBEGIN\n  DECLARE nothing_found CONDITION;\n  DELETE FROM orders WHERE id = 0;\nEND;\n");
         File.WriteAllText(Path.Combine(input, "copy_ids.sql"), "REPLACE PROCEDURE copy_ids()\nBEGIN\n  FOR r AS c CURSOR FOR SELECT id FROM orders DO\n    INSERT INTO order_ids (id) VALUES (r.id);\n  END FOR;\nEND;\n");
+        File.WriteAllText(Path.Combine(input, "temporal.sql"), "SELECT TEMPORAL_TIMESTAMP FROM orders;\nSELECT o.id FROM orders o LEFT JOIN customers c ON c.id = (SELECT MAX(id) FROM customers WHERE customers.id = o.customer_id);\nSELECT o.id FROM orders o LEFT JOIN customers c ON c.id = (SELECT MAX(id) FROM customers);\n");
+        File.WriteAllText(Path.Combine(input, "lobs.sql"), "CREATE TABLE docs2 (id INTEGER, body CLOB, pic BLOB);\n");
         File.WriteAllText(Path.Combine(input, "load.bteq"), ".LOGON tdpid/user,pwd;\nSELECT name FROM customers;\n.IF ERRORCODE <> 0 THEN .GOTO FAILED;\n.QUIT 0;\n.LABEL FAILED\n.QUIT 8;\n.LOGOFF;\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id integer,, name varchar(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
@@ -108,8 +110,8 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("UPDATE orders AS o SET o.total = c.total FROM customers c WHERE o.customer_id = c.id;", Converted(output, "upd.sql"));
         // REGEXP_SIMILAR becomes REGEXP_LIKE (its 0/1 result as a number); a pattern's backslash is doubled for Snowflake's string literal.
         Assert.Contains("SELECT REGEXP_SUBSTR(name, 'a+b', 1, 1, 'i') AS s, REGEXP_REPLACE(name, '\\\\d+', 'x') AS r FROM customers WHERE TO_NUMBER(REGEXP_LIKE(name, 'A.*', 'c')) = 1;", Converted(output, "patterns.sql"));
-        // TD_JSONSHRED, which no rewrite takes, is marked as an unsupported table function (032 TdUnsupportedJsonShredReplacer).
-        Assert.Contains("UNSUPPORTED_TABLE_FUNCTION: TD_JSONSHRED ***/!!!\nTD_JSONSHRED(ON(SELECT id, payload FROM docs)", Converted(output, "shred.sql"));
+        // TD_JSONSHRED, which no rewrite takes, is marked as an unsupported table function (032 TdUnsupportedJsonShredReplacer); its ON subquery, which no file marks a JSON shred kind, is flagged by the subquery check.
+        Assert.Contains("UNSUPPORTED_TABLE_FUNCTION: TD_JSONSHRED ***/!!!\nTD_JSONSHRED(ON !!!RESOLVE EWI!!! /*** SSC-EWI-1907 - GeneralInvalidSubquery:  ***/!!!\n(SELECT id, payload FROM docs)", Converted(output, "shred.sql"));
         // A column's DEFAULT DATE literal becomes a cast of its text to DATE (032 TdDefaultOptionDateCastReplacer).
         Assert.Contains("seen DATE DEFAULT '2020-01-01' :: DATE)", Converted(output, "visits.sql"));
         // A VALIDTIME column keeps its PERIOD type and NOT NULL; its time dimension is dropped with the converter's EWI (032 TdTemporalColumnReplacer).
@@ -118,6 +120,9 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("AS $$ DECLARE nothing_found EXCEPTION;\nBEGIN DELETE FROM orders WHERE id = 0;", Converted(output, "no_rows.sql"));
         // A FOR loop over a cursor declares the cursor with LET and loops FOR ... IN ... DO ... END FOR (032 TdToSSForStatementReplacer).
         Assert.All(new[] { "BEGIN LET c CURSOR FOR SELECT id FROM orders;", "FOR r IN c DO INSERT INTO order_ids(id) VALUES(r.id);\nEND FOR;" }, part => Assert.Contains(part, Converted(output, "copy_ids.sql")));
+        Assert.All(new[] { "SELECT CURRENT_TIMESTAMP(6) FROM orders;", "SubqueryInjoinNotSupported:  ***/!!!\n(SELECT MAX(id) FROM customers WHERE", "LEFT JOIN customers c ON c.id = (SELECT MAX(id) FROM customers);" }, part => Assert.Contains(part, Converted(output, "temporal.sql")));
+        // CLOB becomes VARCHAR with the type replacer's EWI; BLOB becomes BINARY.
+        Assert.Contains("ClobTypeNotSupported:  ***/!!!\nVARCHAR, pic BINARY)", Converted(output, "lobs.sql"));
         // The BTEQ script is taken as a script file (TeradataFileDefinition) and parsed into its dot commands.
         var elements = Report(output, "Elements.*.csv");
         Assert.Contains(elements, line => line.Contains("/load.bteq,BTEQ,LOGON,") && line.Contains(",BTEQ,1,"));

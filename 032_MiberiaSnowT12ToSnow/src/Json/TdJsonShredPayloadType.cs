@@ -45,7 +45,7 @@ public static class TdJsonShredPayloadType
                 var dataType = castTarget.TypeTarget;
                 // A cast decides the answer at once; a cast with no type target counts as not
                 // VARCHAR.
-                return dataType is not null && dataType.Value == SqlDataTypes.Varchar;
+                return dataType is not null && dataType.Value == SqlType.Varchar;
             }
 
             // Bare alias
@@ -115,7 +115,7 @@ public static class TdJsonShredPayloadType
             if (node is ISqlTypeSymbol typeSymbol)
             {
                 var sqlType = typeSymbol.Type;
-                return sqlType is not null && sqlType.Value == SqlDataTypes.Varchar;
+                return sqlType is not null && sqlType.Value == SqlType.Varchar;
             }
 
             // Anything else — not an accepted shape

@@ -31,7 +31,7 @@ namespace Miberia.Snow.T12ToSnow.PreProcess
                 is { TableOperatorOnClauseSequence.First.OnExpression.Expression:
                     SqlSubQuery { QueryExpression: var subQueryNode } subQuery }
                 && subQueryNode == node
-                && subQuery.GetDecorationSubQueryType(ctx.ItemInstance)
+                && Decorations.GetDecorationSubQueryType(subQuery, ctx.ItemInstance)
                     is SubQueryTypes.JsonShredObject or SubQueryTypes.JsonShredArray
                 && TdJsonShredShape.TryRead(
                     tableOperator,

@@ -32,10 +32,10 @@ namespace Miberia.Snow.T12ToSnow.Procedure
             var tryStatBuilder = GetTryCatchStatement(ctx);
             var warning = EwiProcessor.ProcessEWI(node, ctx, IssueName.TDBeginRequestAndEndRequestCheck);
             // Receive ALL the comments of node
-            var nodeComments = CommentUtils.CutNodeComments<TdBeginEndRequest>(ref node);
+            var nodeComments = CommentUtils.CutNodeComments<TdBeginEndRequest>(ref node, EmbeddedCommentsBehavior.All);
 
             var bodyStats = tryStatBuilder.GetBodyBuilder().StatsBuilder;
-            var begin = js.Literal(BeginKeyword, QuoteType.SingleQuoted);
+            var begin = js.Literal(BeginKeyword, QuoteType.SingleQuote);
             var beginExpr = TdExecHelperGenerator.Instance.CreateJSStatementExecCallJs(begin, nodeComments, ctx.IsErrorHandler, ctx.ItemInstance);
 
             // BEGIN has to be the first statement in the try body, before the converted request
@@ -48,7 +48,7 @@ namespace Miberia.Snow.T12ToSnow.Procedure
             tryStatBuilder.OnBuildStarted = builder =>
             {
                 var tryBuilder = (JSTry.Builder)builder;
-                var commit = js.Literal(CommitKeyword, QuoteType.SingleQuoted);
+                var commit = js.Literal(CommitKeyword, QuoteType.SingleQuote);
                 var commitExpr = TdExecHelperGenerator.Instance.CreateJSStatementExecCallJs(commit, null, ctx.IsErrorHandler, ctx.ItemInstance);
                 var bodyBuilder = tryBuilder.GetBodyBuilder();
                 bodyBuilder.StatsBuilder.Add(js.ExpressionStat(commitExpr, true));
@@ -57,13 +57,13 @@ namespace Miberia.Snow.T12ToSnow.Procedure
                     new List<IComment> { js.LineComment(CommentUtils.CheckAsteriskComment(warning)) }, null, null, null);
             };
 
-            TargetUtils.AddWithBuilder(target, tryStatBuilder);
+            TargetUtils.AddWithBuilder<JSTry, JSTry.Builder>(target, tryStatBuilder);
         }
 
         private JSTry.Builder GetTryCatchStatement(T12ToJsTransformerContext ctx)
         {
             var js = JSEmit.Instance;
-            var rollback = js.Literal(RollbackKeyword, QuoteType.SingleQuoted);
+            var rollback = js.Literal(RollbackKeyword, QuoteType.SingleQuote);
             var rollbackExpr = TdExecHelperGenerator.Instance.CreateJSStatementExecCallJs(rollback, null, ctx.IsErrorHandler, ctx.ItemInstance);
             // On any error, the catch block runs ROLLBACK.
             var catchBlock = js.Block(js.ExpressionStat(rollbackExpr, true));
@@ -90,7 +90,7 @@ namespace Miberia.Snow.T12ToSnow.Procedure
                 if (tdStat is not null)
                 {
                     TdToJsTransformationUtilities.Instance.AddJsStatementCheckingParameters(tdStat.Stat, target, embeddedStatementContext,
-                        errorHandlerMethod: Handler);
+                        catchExecFunction: Handler);
                 }
             }
         }
