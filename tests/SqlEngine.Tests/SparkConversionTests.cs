@@ -62,6 +62,7 @@ public sealed class SparkConversionTests : IDisposable
             ("orders_load.sql", "MERGE INTO orders t USING (SELECT 1 AS id, 5 AS customer_id) s ON t.id = s.id\nWHEN MATCHED THEN UPDATE SET customer_id = s.customer_id\nWHEN NOT MATCHED THEN INSERT (id, customer_id) VALUES (s.id, s.customer_id);\nSELECT id, nvl(total, 0) AS t, date_format(created, 'yyyy-MM-dd') AS d FROM orders LIMIT 10;"),
             ("upsert.sql", "MERGE INTO customers t USING updates s ON t.id = s.id WHEN MATCHED THEN UPDATE SET t.name = s.name WHEN NOT MATCHED THEN INSERT (id, name) VALUES (s.id, s.name);"),
             ("notebook.sql", "-- Databricks notebook source\nCREATE TABLE orders (id BIGINT, customer_id BIGINT);\n\n-- COMMAND ----------\n\nSELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;"),
+            ("purge.sql", "DELETE FROM orders WHERE id = 1;"),
             ("broken.sql", "CREATE TABLE broken (id int,, name string;"));
         Assert.Contains("\"component\": \"databricks\"", Converted(output, "customers.sql"));
         Assert.Contains("MERGE INTO customers t USING updates s ON t.id = s.id", Converted(output, "upsert.sql"));
@@ -76,5 +77,7 @@ public sealed class SparkConversionTests : IDisposable
         var load = Converted(output, "orders_load.sql");
         Assert.DoesNotContain("MissingElementInTarget", load);
         Assert.Contains("SELECT id, NVL(total, 0) AS t, TO_VARCHAR(created, 'YYYY-MM-DD') AS d FROM orders LIMIT 10;", load);
+        // A DELETE reads in Snowflake as written.
+        Assert.DoesNotContain("MissingElementInTarget", Converted(output, "purge.sql"));
     }
 }

@@ -11,7 +11,10 @@ public class SparkFunctionalEquivalentNodes
     public static ISet<string> SparkToSql = new HashSet<string>()
     {
         "SparkTableContentsSourceOption",
-        "SparkInsertIntoBody"
+        "SparkInsertIntoBody",
+        // DELETE FROM t [WHERE ...] reads in Snowflake as written (the ANSI SqlDeleteStatement it derives
+        // from is listed); its trailing concat is a node of its own, judged by itself.
+        "SparkDeleteStatement"
     };
 
     public SparkFunctionalEquivalentNodes()
