@@ -270,6 +270,7 @@ public sealed class EtlConversionTests : IDisposable
         Assert.True(result.Ok, result.Error?.Message);
         var models = Path.Combine(output, "Output", "SnowConvert", "ETL", "Shop", "jobs", "parallel", "CopyOrders", "models", "intermediate");
         Assert.Contains("FROM {{ source('dsx_dataset', 'orders') }}", File.ReadAllText(Path.Combine(models, "int_Orders_In.sql")));
+        Assert.Contains("- \"name\": orders", File.ReadAllText(Path.Combine(models, "..", "sources.yml")));
         // The Copy passes the link's columns on, and the target dataset's model reads the source's.
         Assert.Contains("SELECT lnk_out.ORDER_ID ORDER_ID, lnk_out.AMOUNT AMOUNT FROM {{ ref('int_Orders_In') }} AS lnk_out", File.ReadAllText(Path.Combine(models, "int_Orders_Out.sql")));
     }

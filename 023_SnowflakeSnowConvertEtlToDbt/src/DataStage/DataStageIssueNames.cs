@@ -9,6 +9,13 @@ namespace Snowflake.SnowConvert.EtlToDbt
         public const IssueName DSF_PXFILTER_WHERE_CLAUSE_REFERENCES_UNRESOLVED_JOB_PARAMETER = IssueName.DataStageJobParameterDefaultUnresolved;
     }
 
+    public static class ToDo
+    {
+        public const IssueName DsxTransformerPinPropertyUnmodeled = IssueName.DataStageTransformerPinPropertiesNotSupported;
+        public const IssueName DsxTransformerOutputLinkLiveLoopCondition = IssueName.DataStageTransformerLoopNotSupported;
+        public const IssueName DsxTransformerInputLinkDependency = IssueName.DataStageTransformerPinPropertiesNotSupported;
+    }
+
     public static class DataStageIssuesList
     {
         public const IssueName ParameterizedDatasetNeedsDeriving = IssueName.DataStageTargetLocationParameterDriven;

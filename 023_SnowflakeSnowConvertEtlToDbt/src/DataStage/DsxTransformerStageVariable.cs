@@ -17,6 +17,15 @@ public enum DsxTransformerStageVariableKind
     /// Row-level variable evaluated once per row.
     /// </summary>
     Inline,
+
+    // The cross-row kinds the Transformer configurator classifies (as the other version's copy,
+    // src/DataStage/DsxTransformerStageVariableKind.cs, lists them), and Input, which the
+    // Transformer translator reads for a variable standing for an input column.
+    CurrentRow,
+    Lagger,
+    Accumulator,
+    Unclassifiable,
+    Input,
 }
 
 /// <summary>

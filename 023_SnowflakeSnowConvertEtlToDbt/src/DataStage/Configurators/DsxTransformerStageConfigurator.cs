@@ -132,7 +132,7 @@ public class DsxTransformerStageConfigurator : BaseDataStageConfigurator,
                 var nullable = !"0".Equals(column.Property("Nullable")?.Trim(), StringComparison.Ordinal);
                 // Output columns are never keys; this dataset column exists only to render the SQL
                 // type.
-                var grounding = new DsxDataSetColumn(columnName, sqlType.Trim(), precision, scale, nullable, IsKey: false);
+                var grounding = new DsxDataSetColumn(columnName, sqlType.Trim(), precision, scale, nullable, IsPrimaryKey: false);
                 var expression = column.Property("Derivation") ?? string.Empty;
                 var projectedColumn = new ColumnExpression
                 {

@@ -98,7 +98,7 @@ internal static class DsxTransformerAccumulatorPatterns
     {
         term = null;
         if (Unwrap(expression) is not DsBasicExprBinaryExpr binary
-            || binary.Operator is not { Kind: Operator.OperatorAddition })
+            || binary.Operator is not { Kind: Operator.Plus })
         {
             return false;
         }
@@ -137,7 +137,7 @@ internal static class DsxTransformerAccumulatorPatterns
     private static bool IsInrownumEqualsOne(DsBasicExprExpression condition)
     {
         if (Unwrap(condition) is not DsBasicExprBinaryExpr comparison
-            || comparison.Operator is not { Kind: Operator.OperatorEqual })
+            || comparison.Operator is not { Kind: Operator.Eq })
         {
             return false;
         }
@@ -149,10 +149,10 @@ internal static class DsxTransformerAccumulatorPatterns
         {
             return false;
         }
-        // The "1" is matched only as a string-kind literal with the exact text "1", so forms such
+        // The "1" is matched only as an integer literal with the exact text "1", so forms such
         // as "01" do not match.
         return Unwrap(comparison.Right) is DsBasicExprLiteralExpr literal
-            && literal.Value.Kind == LiteralKind.LiteralKindString
+            && literal.Value.Kind == LiteralKind.Integer
             && string.Equals(literal.Value.Text, FirstRowNumber, StringComparison.Ordinal);
     }
 

@@ -376,7 +376,7 @@ public class DsxTransformerTranslator : DsxTransformerTranslatorBase
         // to NULL so that LAST_VALUE IGNORE NULLS skips it.
         if (DsxTransformerAccumulatorPatterns.IsBareSelf(unwrapped, selfName))
         {
-            return Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.Null));
+            return Sql.LiteralExpr(Sql.Literal("NULL", Miberia.AnsiSql.AST.LiteralKind.Null));
         }
 
         // Only the else branch recurses. The condition and the then branch are translated as plain
@@ -433,29 +433,23 @@ public class DsxTransformerTranslator : DsxTransformerTranslatorBase
 
     private static SqlExpr CreateUnrecognizedLaggerStub(string name, string expression, IEtlIrToDbtContext ctx)
     {
-        var placeholder = Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.Null));
+        var placeholder = Sql.LiteralExpr(Sql.Literal("NULL", Miberia.AnsiSql.AST.LiteralKind.Null));
 
         var stub = ctx.AddIssueToElement(placeholder, IssueName.ExpressionConversionFailed);
         // The authored expression is written as a comment above the NULL placeholder so the
         // original logic stays visible in the generated model.
         stub = stub.ApplyToComments(
-            above: builder => builder.Add(Sql.LineComment(" " + name + " Expression:")),
-            after: null,
-            inline: null,
-            below: null).AddAbove(expression);
+            above: builder => builder.Add(Sql.LineComment(" " + name + " Expression:"))).AddAbove(expression);
         return Aliased(stub, QuoteNameIfNeeded(name));
     }
 
     private static SqlExpr CreateUnrecognizedSelfRefStub(string name, string expression, IEtlIrToDbtContext ctx)
     {
-        var placeholder = Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.Null));
+        var placeholder = Sql.LiteralExpr(Sql.Literal("NULL", Miberia.AnsiSql.AST.LiteralKind.Null));
 
         var stub = ctx.AddIssueToElement(placeholder, IssueName.AccumulatorShapeUnrecognized);
         stub = stub.ApplyToComments(
-            above: builder => builder.Add(Sql.LineComment(" " + name + " Expression:")),
-            after: null,
-            inline: null,
-            below: null).AddAbove(expression);
+            above: builder => builder.Add(Sql.LineComment(" " + name + " Expression:"))).AddAbove(expression);
         return Aliased(stub, QuoteNameIfNeeded(name));
     }
 
@@ -486,7 +480,7 @@ public class DsxTransformerTranslator : DsxTransformerTranslatorBase
 
     private static SqlExpr CreateConstructStub(string name, string expression, IEtlIrToDbtContext ctx)
     {
-        var placeholder = Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.Null));
+        var placeholder = Sql.LiteralExpr(Sql.Literal("NULL", Miberia.AnsiSql.AST.LiteralKind.Null));
         var expanded = ctx.GetDefaultExpressionForNonConvertedExpression(expression, placeholder);
         return Aliased(expanded, QuoteNameIfNeeded(name));
     }
