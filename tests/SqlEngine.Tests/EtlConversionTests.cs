@@ -250,7 +250,7 @@ public sealed class EtlConversionTests : IDisposable
     }
 
     // A DataStage export (`-e` folder holding a .dsx; 120 asks for the IBM_DATASTAGE runner): the job's DataSet source,
-    // Copy and DataSet target become a dbt project.
+    // Copy (to a DataSet target and to a Transformer with a stage variable, feeding a second target) become a dbt project.
     [Fact]
     public async Task Controller_ConvertsADataStageJob()
     {
@@ -273,6 +273,8 @@ public sealed class EtlConversionTests : IDisposable
         Assert.Contains("- \"name\": orders", File.ReadAllText(Path.Combine(models, "..", "sources.yml")));
         // The Copy passes the link's columns on, and the target dataset's model reads the source's.
         Assert.Contains("SELECT lnk_out.ORDER_ID ORDER_ID, lnk_out.AMOUNT AMOUNT FROM {{ ref('int_Orders_In') }} AS lnk_out", File.ReadAllText(Path.Combine(models, "int_Orders_Out.sql")));
+        // The Transformer's stage variable and derivations become locals of one SELECT over its input link.
+        Assert.Contains("results_with_locals AS(SELECT lnk_xf.ORDER_ID + 1 svNextId, svNextId NEXT_ID, lnk_xf.AMOUNT * 2 AMOUNT2 FROM source_data AS lnk_xf) SELECT NEXT_ID, AMOUNT2 FROM results_with_locals", File.ReadAllText(Path.Combine(models, "int_Double_Amount.sql")));
     }
 
     private const string DataStageJob = """
@@ -329,7 +331,7 @@ public sealed class EtlConversionTests : IDisposable
               OLEType "CCustomStage"
               Name "Copy_Orders"
               InputPins "V0S1P1"
-              OutputPins "V0S1P2"
+              OutputPins "V0S1P2|V0S1P3"
               StageType "PxCopy"
            END DSRECORD
            BEGIN DSRECORD
@@ -354,6 +356,79 @@ public sealed class EtlConversionTests : IDisposable
                  SqlType "3"
                  Precision "10"
                  Scale "2"
+              END DSSUBRECORD
+           END DSRECORD
+           BEGIN DSRECORD
+              Identifier "V0S1P3"
+              OLEType "CCustomOutput"
+              Name "lnk_xf"
+              Partner "V0S3|V0S3P1"
+              BEGIN DSSUBRECORD
+                 Name "ORDER_ID"
+                 SqlType "4"
+                 Precision "10"
+                 Nullable "0"
+              END DSSUBRECORD
+              BEGIN DSSUBRECORD
+                 Name "AMOUNT"
+                 SqlType "3"
+                 Precision "10"
+                 Scale "2"
+              END DSSUBRECORD
+           END DSRECORD
+           BEGIN DSRECORD
+              Identifier "V0S3"
+              OLEType "CTransformerStage"
+              Name "Double_Amount"
+              InputPins "V0S3P1"
+              OutputPins "V0S3P2"
+              StageType "CTransformerStage"
+              BEGIN DSSUBRECORD
+                 Name "svNextId"
+                 Expression "lnk_xf.ORDER_ID + 1"
+                 SqlType "4"
+              END DSSUBRECORD
+           END DSRECORD
+           BEGIN DSRECORD
+              Identifier "V0S3P1"
+              OLEType "CTrxInput"
+              Name "lnk_xf"
+              Partner "V0S1|V0S1P3"
+           END DSRECORD
+           BEGIN DSRECORD
+              Identifier "V0S3P2"
+              OLEType "CTrxOutput"
+              Name "lnk_dbl"
+              Partner "V0S4|V0S4P1"
+              BEGIN DSSUBRECORD
+                 Name "NEXT_ID"
+                 SqlType "4"
+                 Precision "10"
+                 Derivation "svNextId"
+              END DSSUBRECORD
+              BEGIN DSSUBRECORD
+                 Name "AMOUNT2"
+                 SqlType "3"
+                 Precision "12"
+                 Scale "2"
+                 Derivation "lnk_xf.AMOUNT * 2"
+              END DSSUBRECORD
+           END DSRECORD
+           BEGIN DSRECORD
+              Identifier "V0S4"
+              OLEType "CCustomStage"
+              Name "Orders_Doubled"
+              InputPins "V0S4P1"
+              StageType "PxDataSet"
+           END DSRECORD
+           BEGIN DSRECORD
+              Identifier "V0S4P1"
+              OLEType "CCustomInput"
+              Name "lnk_dbl"
+              Partner "V0S3|V0S3P2"
+              BEGIN DSSUBRECORD
+                 Name "dataset"
+                 Value "/data/orders_doubled.ds"
               END DSSUBRECORD
            END DSRECORD
            BEGIN DSRECORD

@@ -19,13 +19,11 @@ public enum DsxTransformerStageVariableKind
     Inline,
 
     // The cross-row kinds the Transformer configurator classifies (as the other version's copy,
-    // src/DataStage/DsxTransformerStageVariableKind.cs, lists them), and Input, which the
-    // Transformer translator reads for a variable standing for an input column.
+    // src/DataStage/DsxTransformerStageVariableKind.cs, lists them) and the Transformer translator reads.
     CurrentRow,
     Lagger,
     Accumulator,
     Unclassifiable,
-    Input,
 }
 
 /// <summary>

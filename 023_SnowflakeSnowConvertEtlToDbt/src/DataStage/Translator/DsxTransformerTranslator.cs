@@ -176,7 +176,7 @@ public class DsxTransformerTranslator : DsxTransformerTranslatorBase
     {
         // With anchors present, input variables go into the current-row layer so the LAG slots can
         // read them. Without anchors, they are ordinary result locals.
-        if (variable.Kind == DsxTransformerStageVariableKind.Input)
+        if (variable.Kind == DsxTransformerStageVariableKind.CurrentRow)
         {
             var currentRowLocal = CreateTranslatedLocal(
                 variable.Name,

@@ -154,9 +154,8 @@ public abstract class DsxTransformerTranslatorBase : BaseGenericTransformationTr
                     selectBodyClauses: CreateFinalSelectBodyClauses(fromSourceData, constraintCondition)
                 ));
             return Sql.WithCte(
-                with: AttachPinPropertyIssue(finalSelect, ctx, link),
-                recursive: null,
-                commonTableExpressions: [sourceCte]
+                statement: AttachPinPropertyIssue(finalSelect, ctx, link),
+                cTEs: [sourceCte]
             );
         }
 
@@ -168,16 +167,16 @@ public abstract class DsxTransformerTranslatorBase : BaseGenericTransformationTr
                 columns: allColumns,
                 selectBodyClauses: new SqlSelectBodyClause[]
                 {
-                    Sql.FromClause(fromSourceData),
+                    Sql.FromClause(from: true, tables: new SqlFromElement[] { fromSourceData }),
                 }
             )
         );
         var resultsWithLocalsCte = Sql.CommonTableExpression(
-            name: Sql.SimpleName("results_with_locals"),
-            sqlDml: resultsWithLocalsSelect,
+            queryName: Sql.SimpleName("results_with_locals"),
+            query: resultsWithLocalsSelect,
             recursive: null,
-            columns: null,
-            formatUsingAs: true
+            withColumnNameList: null,
+            aas: true
         );
         // The outer SELECT projects only the output link's declared columns. Result locals and
         // columns appended for the constraint stay inside the CTE and never reach the model.
@@ -188,9 +187,8 @@ public abstract class DsxTransformerTranslatorBase : BaseGenericTransformationTr
                     CreateCteTableFactor("results_with_locals", aliasName: null),
                     constraintCondition)));
         return Sql.WithCte(
-            with: AttachPinPropertyIssue(outerSelect, ctx, link),
-            recursive: null,
-            commonTableExpressions: [
+            statement: AttachPinPropertyIssue(outerSelect, ctx, link),
+            cTEs: [
                 sourceCte,
                 resultsWithLocalsCte,
             ]
@@ -214,16 +212,16 @@ public abstract class DsxTransformerTranslatorBase : BaseGenericTransformationTr
                 columns: sourceDataColumns.Concat(localPlan.CurrentRowLocals).ToArray(),
                 selectBodyClauses: new SqlSelectBodyClause[]
                 {
-                    Sql.FromClause(fromSourceData),
+                    Sql.FromClause(from: true, tables: new SqlFromElement[] { fromSourceData }),
                 }
             )
         );
         var currentRowLocalsCte = Sql.CommonTableExpression(
-            name: Sql.SimpleName(CurrentRowLocalsCte),
-            sqlDml: currentRowLocalsSelect,
+            queryName: Sql.SimpleName(CurrentRowLocalsCte),
+            query: currentRowLocalsSelect,
             recursive: null,
-            columns: null,
-            formatUsingAs: true
+            withColumnNameList: null,
+            aas: true
         );
 
         // lag_values repeats every source column and every current-row local by bare name so the
@@ -241,17 +239,17 @@ public abstract class DsxTransformerTranslatorBase : BaseGenericTransformationTr
                 selectBodyClauses: new SqlSelectBodyClause[]
                 {
                     Sql.FromClause(
-                        CreateCteTableFactor(CurrentRowLocalsCte, aliasName: null)
+                        from: true, tables: new SqlFromElement[] { CreateCteTableFactor(CurrentRowLocalsCte, aliasName: null) }
                     ),
                 }
             )
         );
         var lagValuesCte = Sql.CommonTableExpression(
-            name: Sql.SimpleName(LagValuesCte),
-            sqlDml: lagValuesSelect,
+            queryName: Sql.SimpleName(LagValuesCte),
+            query: lagValuesSelect,
             recursive: null,
-            columns: null,
-            formatUsingAs: true
+            withColumnNameList: null,
+            aas: true
         );
 
         // Pin properties the model does not yet support ride as a COMMENT
@@ -262,16 +260,16 @@ public abstract class DsxTransformerTranslatorBase : BaseGenericTransformationTr
                     localPlan.ResultLocals.Concat(outputExpressions).ToArray(), transformation, link),
                 selectBodyClauses: new SqlSelectBodyClause[]
                 {
-                    Sql.FromClause(CreateCteTableFactor(LagValuesCte, aliasName: null)),
+                    Sql.FromClause(from: true, tables: new SqlFromElement[] { CreateCteTableFactor(LagValuesCte, aliasName: null) }),
                 }
             )
         );
         var resultsWithLocalsCte = Sql.CommonTableExpression(
-            name: Sql.SimpleName("results_with_locals"),
-            sqlDml: resultLocalsSelect,
+            queryName: Sql.SimpleName("results_with_locals"),
+            query: resultLocalsSelect,
             recursive: null,
-            columns: null,
-            formatUsingAs: true
+            withColumnNameList: null,
+            aas: true
         );
 
         var finalSelect = Sql.Select(
@@ -281,9 +279,8 @@ public abstract class DsxTransformerTranslatorBase : BaseGenericTransformationTr
                     CreateCteTableFactor("results_with_locals", aliasName: null),
                     constraintCondition)));
         return Sql.WithCte(
-            with: AttachPinPropertyIssue(finalSelect, ctx, link),
-            recursive: null,
-            commonTableExpressions: [
+            statement: AttachPinPropertyIssue(finalSelect, ctx, link),
+            cTEs: [
                 sourceCte,
                 currentRowLocalsCte,
                 lagValuesCte,
@@ -299,7 +296,7 @@ public abstract class DsxTransformerTranslatorBase : BaseGenericTransformationTr
         List<SqlSelectBodyClause> statements =
         [
             Sql.FromClause(
-                fromTable
+                from: true, tables: new SqlFromElement[] { fromTable }
             ),
         ];
 
@@ -370,11 +367,11 @@ public abstract class DsxTransformerTranslatorBase : BaseGenericTransformationTr
         );
 
         return Sql.CommonTableExpression(
-            name: Sql.SimpleName(SourceDataName),
-            sqlDml: sourceDataSelect,
+            queryName: Sql.SimpleName(SourceDataName),
+            query: sourceDataSelect,
             recursive: null,
-            columns: null,
-            formatUsingAs: true
+            withColumnNameList: null,
+            aas: true
         );
     }
 
@@ -422,19 +419,19 @@ public abstract class DsxTransformerTranslatorBase : BaseGenericTransformationTr
         {
             return new IntermediateQueryForDbt(
                 query,
-                modelName: transformation.Name,
-                relatedTransformation: transformation,
-                metadata: new DbtArtifactMetadata(),
-                modelNameOverride: transformation.ModelNameForOutputLink(link.LinkName),
-                outputLinkName: link.LinkName
+                TransformationName: transformation.Name,
+                Transformation: transformation,
+                Metadata: new DbtArtifactMetadata(),
+                OverrideName: transformation.ModelNameForOutputLink(link.LinkName),
+                sourceElementOutput: link.LinkName
             );
         }
 
         return new IntermediateQueryForDbt(
             query,
-            modelName: ctx.GetModelName(transformation),
-            relatedTransformation: transformation,
-            metadata: new DbtArtifactMetadata()
+            TransformationName: ctx.GetModelName(transformation),
+            Transformation: transformation,
+            Metadata: new DbtArtifactMetadata()
         );
     }
 
@@ -609,7 +606,7 @@ public abstract class DsxTransformerTranslatorBase : BaseGenericTransformationTr
                 ctx,
                 correlationName);
 
-        return Sql.FromClause(streamFromElement);
+        return Sql.FromClause(from: true, tables: new SqlFromElement[] { streamFromElement });
     }
 
     /// <summary>
@@ -656,10 +653,10 @@ public abstract class DsxTransformerTranslatorBase : BaseGenericTransformationTr
                     Sql.WindowCurrentRow())));
 
         var window = Sql.WindowSpecification(
-            windowName: null,
-            windowPartitioningClause: null,
-            windowOrderingClause: orderByClause,
-            windowFrame: frame);
+            existingWindowName: null,
+            partitionClause: null,
+            orderByClause: orderByClause,
+            frameClause: frame);
 
         return Sql.OverExpression(
             Sql.WindowNameOrSpecification(window));
@@ -678,10 +675,10 @@ public abstract class DsxTransformerTranslatorBase : BaseGenericTransformationTr
         // No frame is set, because LAG reads a fixed offset and ignores the frame. No partition is
         // set either, so the prior row spans the whole input.
         var window = Sql.WindowSpecification(
-            windowName: null,
-            windowPartitioningClause: null,
-            windowOrderingClause: orderByClause,
-            windowFrame: null);
+            existingWindowName: null,
+            partitionClause: null,
+            orderByClause: orderByClause,
+            frameClause: null);
         return Sql.OverExpression(
             Sql.WindowNameOrSpecification(window));
     }
@@ -711,8 +708,8 @@ public abstract class DsxTransformerTranslatorBase : BaseGenericTransformationTr
     private static SqlDirection? ToSqlDirection(OrderDirection? direction)
         => direction switch
         {
-            OrderDirection.Ascending => Sql.AscDescDirection(Direction.Ascending),
-            OrderDirection.Descending => Sql.AscDescDirection(Direction.Descending),
+            OrderDirection.Ascending => Sql.AscDescDirection(Direction.Asc),
+            OrderDirection.Descending => Sql.AscDescDirection(Direction.Desc),
             _ => null,
         };
 
@@ -747,7 +744,7 @@ public abstract class DsxTransformerTranslatorBase : BaseGenericTransformationTr
         // An empty or null alias yields a bare CTE reference. Otherwise an AS alias is emitted,
         // which is how source_data is exposed under the stream link name.
         return string.IsNullOrEmpty(aliasName)
-            ? Sql.TableOrQueryFactor(sqlName: Sql.SimpleName(cteName))
+            ? Sql.TableOrQueryFactor(tableOrQuery: Sql.SimpleName(cteName))
             : Sql.TableOrQueryFactor(
                 Sql.SimpleName(cteName),
                 new ISqlTableFactorOption[]
