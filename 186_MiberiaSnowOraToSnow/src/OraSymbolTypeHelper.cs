@@ -37,7 +37,7 @@ public class OraSymbolTypeHelper : IOraSymbolTypeHelper
         SqlType.Int,
         SqlType.Money,
         SqlType.Numeric,
-        SqlType.NVarchar,
+        SqlType.Number,
         SqlType.Real,
         SqlType.Smallint,
         SqlType.SmallMoney,

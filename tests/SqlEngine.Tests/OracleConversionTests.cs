@@ -66,6 +66,8 @@ public sealed class OracleConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "f_count.sql"), "CREATE OR REPLACE FUNCTION f_count(p NUMBER) RETURN NUMBER IS\n  n NUMBER := 0;\nBEGIN\n  WHILE n < p LOOP\n    n := n + 1;\n  END LOOP;\n  RETURN n;\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "p_last.sql"), "CREATE OR REPLACE PROCEDURE p_last IS\n  TYPE t_nums IS TABLE OF NUMBER;\n  v t_nums := t_nums(1, 2, 3);\n  n NUMBER;\nBEGIN\n  n := v(v.COUNT);\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "f_scaled.sql"), "CREATE OR REPLACE FUNCTION f_scaled(p NUMBER) RETURN NUMBER IS\n  k NUMBER;\n  v NUMBER;\nBEGIN\n  k := 2;\n  SELECT total * k INTO v FROM orders WHERE id = p;\n  RETURN v;\nEND;\n/\n");
+        File.WriteAllText(Path.Combine(input, "p_nl.sql"), "CREATE TYPE num_list AS TABLE OF NUMBER;\n/\nCREATE OR REPLACE PROCEDURE p_nl IS\n  v num_list := num_list(1, 2, 3);\n  n NUMBER;\nBEGIN\n  n := v.COUNT;\nEND;\n/\n");
+        File.WriteAllText(Path.Combine(input, "p_tn.sql"), "CREATE OR REPLACE PROCEDURE p_tn IS\n  TYPE t_nums IS TABLE OF NUMBER;\n  v t_nums := t_nums(1, 2);\n  n NUMBER;\nBEGIN\n  SELECT COUNT(*) INTO n FROM TABLE(v);\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id NUMBER,, name VARCHAR2(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -144,6 +146,8 @@ public sealed class OracleConversionTests : IDisposable
         Assert.Contains("BEGIN n := :v [1];", Converted(output, "p_coll.sql"));
         Assert.Contains("BEGIN n := :v [ARRAY_SIZE(:v) - 1];", Converted(output, "p_last.sql")); // the size method in a subscript converts too
         Assert.Contains("CollectionExpressionFlattened:  ***/!!!\n(SELECT VALUE :: DATETIME AS COLUMN_VALUE FROM TABLE(FLATTEN(INPUT => :d)));", Converted(output, "p_coll.sql"));
+        Assert.Contains("BEGIN SELECT COUNT(*) INTO :n FROM !!!RESOLVE EWI!!! /*** SSC-EWI-3237 - CollectionExpressionFlattened:  ***/!!!\n(SELECT VALUE :: DECFLOAT AS COLUMN_VALUE FROM TABLE(FLATTEN(INPUT => :v)));", Converted(output, "p_tn.sql")); // a NUMBER collection is flattened too
+        Assert.Contains(":= ARRAY_CONSTRUCT(1, 2, 3);\nn DECFLOAT;\nBEGIN n := ARRAY_SIZE(:v);", Converted(output, "p_nl.sql")); // a schema-level collection type converts as a local one
         Assert.Contains("NotSupportedMissingRefreshTask:  ***/!!!\nALTER DYNAMIC TABLE \"MV_ORDERS\" REFRESH;", Converted(output, "p_coll.sql"));
         // A function of assignments folds into a SQL UDF: each step a derived table the next selects FROM.
         Assert.Contains("AS $$ SELECT v FROM(SELECT CASE WHEN(p > 0) THEN 'pos' ELSE 'neg' END AS v) $$;", Converted(output, "f_sign.sql"));

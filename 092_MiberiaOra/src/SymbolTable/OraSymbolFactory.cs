@@ -47,6 +47,17 @@ namespace Miberia.Ora.SymbolTable
             return symbol;
         }
 
+        protected override ISqlSymbolType GetCustomTypeKind(SqlCreateType node)
+        {
+            // CREATE TYPE ... AS TABLE OF / VARRAY (an Oracle type body) gives a collection kind.
+            if (node.CreateTypeBody.GetValueOrDefault() is OraCreateTypeBody body
+                && body.TypeDefinition.GetValueOrDefault()?.DefinitionBody is OraCreateTypeArrayOrTableDefinition collection)
+            {
+                return CreateCollectionCustomType(collection);
+            }
+            return base.GetCustomTypeKind(node);
+        }
+
         private SqlCollectionCustomSymbolType CreatePlCollectionCustomType(OraPlCollectionTypeDefinition node)
         {
             var tp = ((OraTypeAnalyzer)TypeAnalyzer).CreateType(node.DefinitionValue.DefinitionDatatype);
