@@ -43,7 +43,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
             // Lookup is case-sensitive on the name as written, since the set uses the default
             // string comparer.
             return NumericTypes.Contains(node.GetName(NameFormat.Original))
-                && (context.ProceduralContext.To(Constants.TargetLanguages.Snowflake) || IsFunctionTargetJs(context));
+                && (context.ProceduralContext.To(Constants.TargetLanguages.JavaScript) || IsFunctionTargetJs(context));
         }
 
         /// <summary>
@@ -51,7 +51,7 @@ namespace Miberia.Snow.OraToSnow.DataTypes
         /// </summary>
         protected override SqlSimpleDataType NewNode(SqlDataType node, OraToSnowContext ctx)
         {
-            return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias._FLOAT));
+            return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Float));
         }
 
         private bool IsFunctionTargetJs(OraToSnowContext ctx)
