@@ -72,12 +72,12 @@ public class TdCreateJoinIndexReplacer : TdBaseTopLevelReplaceAstDelegate<TdCrea
 
         // The temporal qualifier is folded into the select, so the dynamic table keeps the time
         // semantics of the join index.
-        var queryForEwi = Sql.ViewQueryExpression(TdEmit.Instance.TemporalSelect(node.TemporalQualifier, node.SelectQuery, null, null, null));
+        var queryForEwi = Sql.ViewQueryExpression(TdEmit.Instance.TemporalSelect(node.TemporalQualifier.Value, node.SelectQuery, null, null, null));
 
         var intervalCheckPass = Sql.ViewQueryExpression(node.SelectQuery);
         // The SELECT * check runs only on non-temporal queries. The warning is attached to the
         // query that is actually emitted.
-        if (!node.TemporalQualifier.HasValue && intervalCheckPass.IsSelectValidFormat())
+        if (!node.TemporalQualifier.HasValue && ViewWithSelectAsteriskUtils.IsSelectValidFormat(intervalCheckPass))
         {
             EwiProcessor.AddEwiDecoration(queryForEwi, ctx, IssueName.ViewContainsSelectAsterisk);
         }

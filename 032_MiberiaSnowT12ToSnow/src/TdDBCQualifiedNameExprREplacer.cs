@@ -110,7 +110,7 @@ public class TdDbcQualifiedNameExprReplacer : TdSingleReplaceAstDelegate<SqlQual
         {
             // Comments are cut from the source node first and then attached to the new name, so
             // they are neither lost nor duplicated.
-            var copyComments = CommentUtils.CutNodeComments(ref node);
+            var copyComments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
             SqlExprName sqlExprNames = null;
 
             foreach (var name in resultName)
@@ -131,7 +131,7 @@ public class TdDbcQualifiedNameExprReplacer : TdSingleReplaceAstDelegate<SqlQual
                 /*Tables from DBC are tranalted to appropiate columns on information schema tables with
                  qualified names that are of diferent structure thnat DBC naming schema.
                  */
-                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.of(ExecutionIssueNameEnum.DBC_003), CommentPos.Leading);
+                EwiProcessor.AddEwiDecoration(result, ctx, IssueName.WarningDBCColumnsV, CommentPos.Leading);
                 result = TdColumnsCatalogSelectItemName.KeepSourceSpelling(result, tableName, node, ctx);
             }
         }
@@ -139,7 +139,7 @@ public class TdDbcQualifiedNameExprReplacer : TdSingleReplaceAstDelegate<SqlQual
         {
             // The warning names the built-in reference when one was found; otherwise it names the
             // full source name.
-            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.of(DbcSourceCodeEwi.References),  CommentPos.Leading, [dbcRefName]);
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.BuiltInDbcReferenceIsNotSupported,  CommentPos.Leading, [dbcRefName]);
             result = node;
         }
         else

@@ -11,7 +11,7 @@ public class TdDefaultOptionAdvancedFunctionReplacer : TdSingleReplaceAstDelegat
    {
       // Only a CURRENT_ROLE default is rewritten. Other advanced-function defaults pass through
       // unchanged.
-      return node.Alias is SqlAdvancedFunctionValueOption o && o.Alias.Kind is SqlKeyword.CURRENT_ROLE;
+      return node.Alias is SqlAdvancedFunctionValueOption o && o.Alias.Kind is Keyword.Current_Role;
    }
 
    /// <summary>
@@ -19,7 +19,7 @@ public class TdDefaultOptionAdvancedFunctionReplacer : TdSingleReplaceAstDelegat
    /// </summary>
    protected override SqlDefaultAdvancedFunction NewNode(SqlDefaultAdvancedFunction node, T12ToSnowReplacerContext ctx)
    {
-      var currentUserKeyword = Sql.DefaultOptionAdvancedFunctionKeyword(AdvancedFunctionKeyword.CURRENT_USER);
+      var currentUserKeyword = Sql.DefaultOptionAdvancedFunctionKeyword(AdvancedFunctionKeyword.Current_User);
       return SqlEmit.Instance.DefaultAdvancedFunction(Sql.AdvancedFunctionValueOption(currentUserKeyword));
    }
 }

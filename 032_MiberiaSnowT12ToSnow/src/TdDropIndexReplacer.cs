@@ -48,8 +48,8 @@ public class TdDropIndexReplacer :   TdSingleReplaceAstDelegate<TdDropIndex, TdD
     protected override TdDropIndex NewNode(TdDropIndex node, T12ToSnowReplacerContext ctx)
     {
         // The warning is added before commenting out, so it appears above the commented statement.
-        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.of(UnprocessedCodeEwi.UnsupportedT12Feature), CommentPos.Leading);
-        ctx.ItemInstance.CommentOut(node);
+        EwiProcessor.AddEwiDecoration(node, ctx, IssueName.UnsupportedFeature, CommentPos.Leading);
+        PrettyPrinter.CommentOut(ctx.ItemInstance, node);
         node.SetHasCommentOutMarker(ctx.ItemInstance);
 
         // Flags are updated after commenting out, so the code unit records the final state of the

@@ -20,7 +20,7 @@ namespace Miberia.Snow.T12ToSnow
         public override PriorityLevel SCPriority => PriorityLevel.MERGE_STAT;
         protected override void Transform(TdMergeStatement node, IBuilderSlot target, T12ToJsTransformerContext ctx)
         {
-            node.TransformNodeToSnowAndAddJSStat(target, ctx);
+            TdToSnowTransformationUtilities.TransformNodeToSnowAndAddJSStat(node, target, ctx);
         }
     }
 }

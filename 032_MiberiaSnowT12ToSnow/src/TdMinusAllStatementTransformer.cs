@@ -21,7 +21,7 @@ namespace Miberia.Snow.T12ToSnow
 
         protected override void Transform(SqlMinusSet node, IBuilderSlot target, T12ToJsTransformerContext ctx)
         {
-            node.TransformNodeToSnowAndAddJSStat(target, ctx);
+            TdToSnowTransformationUtilities.TransformNodeToSnowAndAddJSStat(node, target, ctx);
         }
 
     }

@@ -20,7 +20,7 @@ namespace Miberia.Snow.T12ToSnow
 
         protected override void Transform(SqlSetOperation node, IBuilderSlot target, T12ToJsTransformerContext ctx)
         {
-            node.TransformNodeToSnowAndAddJSStat(target, ctx);
+            TdToSnowTransformationUtilities.TransformNodeToSnowAndAddJSStat(node, target, ctx);
         }
     }
 }

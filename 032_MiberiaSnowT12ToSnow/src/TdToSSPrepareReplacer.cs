@@ -70,9 +70,8 @@ namespace Miberia.Snow.T12ToSnow
                 var body = Sql.ExecuteBodyExpr(value);
                 var execute = Sql.Execute(Sql.ExecuteImmediate(), body);
                 var assign = Sf.AssignStat(tdSqlPrepareStatement.StatementName, Sql.SubQuery(execute));
-                sqlStatements.Add(Sf.Stat(target: assign));
-                sqlStatements.Add(Sf.Stat(
-                    target: ctx.CursorsWithReturnInformation.GetCursorDeclaration(statName)));
+                sqlStatements.Add(Sf.Stat(assign, semicolon: true));
+                sqlStatements.Add(Sf.Stat(ctx.CursorsWithReturnInformation.GetCursorDeclaration(statName), semicolon: true));
                 return sqlStatements.ToArray();
             }
 
@@ -97,8 +96,7 @@ namespace Miberia.Snow.T12ToSnow
                     AddPreparedMappedDynamicSql(ctx, tdSqlPrepareStatement);
                     ctx.ConvertedPreparedStatementNames.Add(statName);
                     var prepareQuerySqlExpr = Sql.SimpleName(PrepareQuerySql);
-                    sqlStatements.Add(Sf.Stat(
-                        target: Sf.AssignStat(prepareQuerySqlExpr, ValueSpecificationToExpr(valueSpecificationExpr))));
+                    sqlStatements.Add(Sf.Stat(Sf.AssignStat(prepareQuerySqlExpr, ValueSpecificationToExpr(valueSpecificationExpr)), semicolon: true));
 
                     SqlExecuteBodyOption[]? usingClauses = null;
                     var hasUsing = ctx.PreparePatternUsingItems.TryGetValue(statName, out var usingItems);
@@ -115,7 +113,7 @@ namespace Miberia.Snow.T12ToSnow
                         usingApplied = true;
                         usingClauses = new SqlExecuteBodyOption[]
                         {
-                            Sql.ExecuteBodyUsing(Sql.Using(usings: usingItems))
+                            Sql.ExecuteBodyUsing(Sql.Using(arguments: usingItems))
                         };
                         // Records that USING was applied for this name so later handling of the
                         // same prepared name can tell it was carried over.
@@ -125,10 +123,10 @@ namespace Miberia.Snow.T12ToSnow
                     // Executes the auxiliary variable rather than the source text directly, so the
                     // USING options attach to the same query text assigned just above.
                     var execute = Sql.Execute(Sql.ExecuteImmediate(),
-                        Sql.ExecuteBodyExpr((SqlExpr)prepareQuerySqlExpr.NameToExprName(), usingClauses));
+                        Sql.ExecuteBodyExpr((SqlExpr)CommonUtils.NameToExprName(prepareQuerySqlExpr), usingClauses));
                     var assign =
                         Sf.AssignStat(tdSqlPrepareStatement.StatementName, Sql.SubQuery(execute));
-                    var prepareSnowflakeStat = Sf.Stat(target: assign);
+                    var prepareSnowflakeStat = Sf.Stat(assign, semicolon: true);
                     if (hasUsing)
                     {
                         if (usingApplied)
@@ -152,7 +150,7 @@ namespace Miberia.Snow.T12ToSnow
                     var cursorName = Sql.SimpleName(ctx.CurrentPrepareCursorNameScoped);
                     var cursorDeclaration = Sf.CursorDeclaration(cursorName,
                         Sql.CursorSetQueryOrName(Sql.SimpleName(statName)));
-                    sqlStatements.Add(Sf.Stat(target: Sf.InlineDeclaration(cursorDeclaration)));
+                    sqlStatements.Add(Sf.Stat(Sf.InlineDeclaration(cursorDeclaration), semicolon: true));
                     return sqlStatements.ToArray();
                 }
             }
@@ -168,8 +166,8 @@ namespace Miberia.Snow.T12ToSnow
             {
                 AddPreparedMappedDynamicSql(ctx, tdSqlPrepareStatement);
                 EwiProcessor.AddEwiDecoration(tdSqlPrepareStatement, ctx, IssueName.PreparedStatement,
-                    arguments: tdSqlPrepareStatement.GetFriendlyName());
-                sqlStatements.Add(Sf.Stat(target: tdSqlPrepareStatement));
+                    args: tdSqlPrepareStatement.GetFriendlyName());
+                sqlStatements.Add(Sf.Stat(tdSqlPrepareStatement, semicolon: true));
             }
 
             return sqlStatements.ToArray();
@@ -239,9 +237,8 @@ namespace Miberia.Snow.T12ToSnow
             ctx.AddOutermostDeclarationItem(preparedStatVariable);
             AddPreparedStatementMapping(ctx, statName, preparedStatementName);
             ctx.ConvertedPreparedStatementNames.Add(statName);
-            return Sf.Stat(target:
-                Sf.AssignStat(Sql.SimpleName(preparedStatementName),
-                    ValueSpecificationToExpr(sqlPrepare.StatementVariable.Value.ValueSpecification)));
+            return Sf.Stat(Sf.AssignStat(Sql.SimpleName(preparedStatementName),
+                    ValueSpecificationToExpr(sqlPrepare.StatementVariable.Value.ValueSpecification)), semicolon: true);
         }
 
         /// <summary>
@@ -294,7 +291,7 @@ namespace Miberia.Snow.T12ToSnow
             return node switch
             {
                 SqlSimpleValueSpecificationName sqlSimpleValueSpecificationName =>
-                    sqlSimpleValueSpecificationName.ParameterReference.NameToExprName(),
+                    CommonUtils.NameToExprName(sqlSimpleValueSpecificationName.ParameterReference),
                 SqlSimpleValueSpecificationHostParameterName
                     sqlSimpleValueSpecificationHostParameterName => sqlSimpleValueSpecificationHostParameterName
                         .HostParameterName,

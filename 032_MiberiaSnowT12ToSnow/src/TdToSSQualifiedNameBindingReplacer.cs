@@ -53,17 +53,17 @@ namespace Miberia.Snow.T12ToSnow
             var bindingName = $"temp_{node.Left.GetNonTopLevelObjectName()}_{node.Right.GetNonTopLevelObjectName()}";
             var nameOfProperty = Sql.HostParameterName(Sql.SingleNameExpr(bindingName));
             var sqlSymbolType = TdTypeSolver.Instance.GetType(node, key => ctx.SymbolResolver.GetSymbol(key), null);
-            var newSnowDataType = TypeMapper?.Transform(sqlSymbolType, ctx, checkExists: false);
+            var newSnowDataType = TypeMapper?.Transform(Miberia.Snow.AnsiToSnow.DataTypes.SqlDataTypeMapper.AstType(sqlSymbolType), ctx);
             var nameList = new List<SqlName>() { Sql.SimpleName(bindingName) };
             // When the field type cannot be resolved on a record, the enclosing VALUES insert is
             // flagged so that it can be handled as a whole.
-            var shouldFallBackToVariant = sqlSymbolType is null && node.Left.GetName().IsRecord(ctx.SymbolResolver);
+            var shouldFallBackToVariant = sqlSymbolType is null && TdForLoopRecordField.IsRecord(node.Left.GetName(), ctx.SymbolResolver);
             if (shouldFallBackToVariant) {
-                ctx.GetParents().MarkEnclosingValuesInsert(ctx.ItemInstance);
+                TdForLoopRecordField.MarkEnclosingValuesInsert(ctx.GetParents(), ctx.ItemInstance);
             }
             // A plain value use of an untyped field can hold anything, so it is declared as
             // VARIANT instead of being left untyped.
-            var shouldUseVariant = sqlSymbolType is null && node.IsPlainValueUse(ctx.GetParents());
+            var shouldUseVariant = sqlSymbolType is null && TdForLoopRecordField.IsPlainValueUse(node, ctx.GetParents());
             SqlLocalVariableDeclare declaration;
             if (shouldUseVariant) {
                 declaration = Sql.LocalVariableDeclare(Sql.NameList(nameList), Sql.DataTypeAttribute(Sql.VariantType()));

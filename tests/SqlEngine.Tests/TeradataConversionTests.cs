@@ -44,7 +44,7 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "check_order.sql"), "REPLACE PROCEDURE check_order(IN p_id INTEGER)\nBEGIN\n  ABORT 'order missing' FROM orders WHERE orders.id = p_id;\nEND;\n");
         File.WriteAllText(Path.Combine(input, "stays.sql"), "CREATE TABLE stays (id INTEGER, arrived DATE, dur PERIOD(DATE));\nSELECT BEGIN(dur), NEXT(arrived) FROM stays;\nSELECT CAST('2020-01-01' AS DATE) FROM stays;\nSELECT EXTRACT(MONTH FROM DATE '2020-01-31' + 5) FROM stays;\n");
         File.WriteAllText(Path.Combine(input, "upd.sql"), "UPDATE o FROM orders o, customers c SET total = c.total WHERE o.customer_id = c.id;\n");
-        File.WriteAllText(Path.Combine(input, "run_sql.sql"), "REPLACE PROCEDURE run_sql()\nBEGIN\n  DECLARE sql_text VARCHAR(200);\n  SET sql_text = 'SEL id FROM orders';\n  CALL DBC.SysExecSQL(sql_text);\nEND;\n");
+        File.WriteAllText(Path.Combine(input, "run_sql.sql"), "REPLACE PROCEDURE run_sql()\nBEGIN\n  DECLARE sql_text VARCHAR(200);\n  SET sql_text = 'SEL id FROM orders';\n  CALL DBC.SysExecSQL(sql_text);\n  CALL DBC.SysExecSQL('DEL FROM orders WHERE id = 0');\nEND;\n");
         File.WriteAllText(Path.Combine(input, "patterns.sql"), "SELECT REGEXP_SUBSTR(name, 'a+b', 1, 1, 'i') AS s, REGEXP_REPLACE(name, '\\d+', 'x') AS r FROM customers WHERE REGEXP_SIMILAR(name, 'A.*', 'c') = 1;\n");
         File.WriteAllText(Path.Combine(input, "shred.sql"), "SELECT * FROM TD_JSONSHRED(ON (SELECT id, payload FROM docs) USING ROWEXPR('') COLEXPR('name') RETURNTYPES('VARCHAR(20)')) AS t;\n");
         File.WriteAllText(Path.Combine(input, "visits.sql"), "CREATE TABLE visits (id INTEGER, seen DATE DEFAULT DATE '2020-01-01');\n");
@@ -54,6 +54,11 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "temporal.sql"), "SELECT TEMPORAL_TIMESTAMP FROM orders;\nSELECT o.id FROM orders o LEFT JOIN customers c ON c.id = (SELECT MAX(id) FROM customers WHERE customers.id = o.customer_id);\nSELECT o.id FROM orders o LEFT JOIN customers c ON c.id = (SELECT MAX(id) FROM customers);\n");
         File.WriteAllText(Path.Combine(input, "lobs.sql"), "CREATE TABLE docs2 (id INTEGER, body CLOB, pic BLOB);\n");
         File.WriteAllText(Path.Combine(input, "load.bteq"), ".LOGON tdpid/user,pwd;\nSELECT name FROM customers;\n.IF ERRORCODE <> 0 THEN .GOTO FAILED;\n.QUIT 0;\n.LABEL FAILED\n.QUIT 8;\n.LOGOFF;\n");
+        File.WriteAllText(Path.Combine(input, "dbc_columns.sql"), "SELECT DBC.ColumnsV.ColumnName FROM DBC.ColumnsV;\n");
+        File.WriteAllText(Path.Combine(input, "drop_index.sql"), "DROP INDEX idx_a ON orders;\n");
+        File.WriteAllText(Path.Combine(input, "roles.sql"), "CREATE TABLE roles (id INTEGER, r VARCHAR(30) DEFAULT CURRENT_ROLE);\n");
+        File.WriteAllText(Path.Combine(input, "prepare.sql"), "REPLACE PROCEDURE prep()\nBEGIN\n  DECLARE sql_text VARCHAR(200);\n  SET sql_text = 'SELECT id FROM orders';\n  PREPARE s2 FROM sql_text;\nEND;\n");
+        File.WriteAllText(Path.Combine(input, "join_index.sql"), "CREATE JOIN INDEX ji AS SELECT o.id, c.name FROM orders o, customers c WHERE o.customer_id = c.id;\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id integer,, name varchar(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -106,6 +111,8 @@ public sealed class TeradataConversionTests : IDisposable
         // EXTRACT over date + integer days extracts from a DATEADD.
         Assert.Contains("SELECT EXTRACT(MONTH FROM DATEADD(DAY, 5, DATE '2020-01-31')) FROM stays;", Converted(output, "stays.sql"));
         Assert.Contains("sql_text := 'SELECT id FROM orders';", Converted(output, "run_sql.sql"));
+        // SysExecSQL's SQL text written as a literal is converted as the SQL it holds: DEL is DELETE (032 TdToSSLiteralExprReplacer).
+        Assert.Contains("EXECUTE IMMEDIATE 'DELETE FROM orders WHERE id = 0';", Converted(output, "run_sql.sql"));
         // UPDATE over an implicit join: the target's alias names the updated table, the other table moves to FROM (032 TdUpdateReplacer).
         Assert.Contains("UPDATE orders AS o SET o.total = c.total FROM customers c WHERE o.customer_id = c.id;", Converted(output, "upd.sql"));
         // REGEXP_SIMILAR becomes REGEXP_LIKE (its 0/1 result as a number); a pattern's backslash is doubled for Snowflake's string literal.
@@ -118,9 +125,20 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("WarningTeradataBuildInTimeDimensionsOptionNotSupported: VALIDTIME ***/!!!\nvt PERIOD(DATE) NOT NULL)", Converted(output, "policy.sql"));
         // A procedure's CONDITION becomes an EXCEPTION in the DECLARE section (032 TdToSSLocalConditionReplacer).
         Assert.Contains("AS $$ DECLARE nothing_found EXCEPTION;\nBEGIN DELETE FROM orders WHERE id = 0;", Converted(output, "no_rows.sql"));
-        // A FOR loop over a cursor declares the cursor with LET and loops FOR ... IN ... DO ... END FOR (032 TdToSSForStatementReplacer).
-        Assert.All(new[] { "BEGIN LET c CURSOR FOR SELECT id FROM orders;", "FOR r IN c DO INSERT INTO order_ids(id) VALUES(r.id);\nEND FOR;" }, part => Assert.Contains(part, Converted(output, "copy_ids.sql")));
+        // A FOR loop over a cursor declares the cursor with LET and loops FOR ... IN ... DO ... END FOR (032 TdToSSForStatementReplacer);
+        // a record field read in its SQL is bound through a declared variable assigned at the top of the loop (032 TdToSSQualifiedNameBindingReplacer).
+        Assert.All(new[] { "DECLARE temp_r_id INTEGER;", "BEGIN LET c CURSOR FOR SELECT id FROM orders;", "FOR r IN c DO temp_r_id := r.id;\nINSERT INTO order_ids(id) VALUES(:temp_r_id);\nEND FOR;" }, part => Assert.Contains(part, Converted(output, "copy_ids.sql")));
         Assert.All(new[] { "SELECT CURRENT_TIMESTAMP(6) FROM orders;", "SubqueryInjoinNotSupported:  ***/!!!\n(SELECT MAX(id) FROM customers WHERE", "LEFT JOIN customers c ON c.id = (SELECT MAX(id) FROM customers);" }, part => Assert.Contains(part, Converted(output, "temporal.sql")));
+        // A qualified DBC catalog column maps onto its INFORMATION_SCHEMA column (032 TdDbcQualifiedNameExprReplacer).
+        Assert.Contains("SELECT INFORMATION_SCHEMA.COLUMNS.COLUMN_NAME FROM", Converted(output, "dbc_columns.sql"));
+        // DROP INDEX has no Snowflake equivalent: it is commented out with an EWI (032 TdDropIndexReplacer).
+        Assert.Contains("UnsupportedFeature:  ***/!!!\nDROP INDEX idx_a ON orders*/", Converted(output, "drop_index.sql"));
+        // A column DEFAULT CURRENT_ROLE becomes DEFAULT CURRENT_USER (032 TdDefaultOptionAdvancedFunctionReplacer).
+        Assert.Contains("r VARCHAR(30) DEFAULT CURRENT_USER)", Converted(output, "roles.sql"));
+        // PREPARE of a statement that no cursor uses keeps its text in a declared variable (032 TdToSSPrepareReplacer).
+        Assert.All(new[] { "s2_prepared_sql VARCHAR;", "s2_prepared_sql := sql_text;" }, part => Assert.Contains(part, Converted(output, "prepare.sql")));
+        // A join index becomes a dynamic table over its query (032 TdCreateJoinIndexReplacer).
+        Assert.All(new[] { "CREATE OR REPLACE DYNAMIC TABLE ji ", "}}' AS SELECT o.id, c.name FROM orders o, customers c WHERE o.customer_id = c.id;" }, part => Assert.Contains(part, Converted(output, "join_index.sql")));
         // CLOB becomes VARCHAR with the type replacer's EWI; BLOB becomes BINARY.
         Assert.Contains("ClobTypeNotSupported:  ***/!!!\nVARCHAR, pic BINARY)", Converted(output, "lobs.sql"));
         // The BTEQ script is taken as a script file (TeradataFileDefinition) and parsed into its dot commands.

@@ -19,9 +19,10 @@ namespace Miberia.Snow.T12ToSnow.Procedure
         public override PriorityLevel SCPriority => PriorityLevel.Primary1;
         protected override Boolean IsApplicable(SqlLiteralExpr node, T12ToSnowReplacerContext context)
         {
-            // Interval literals, literals passed to routines qualified by DBC, and literals
-            // outside an assignment or EXECUTE body are left untouched.
-            return context.IsProcedure && IsNotEmbeddedSqlLiteralExpr(node) && HasNoDbcFunctionParent(context) && HasEmbeddedSqlAncestor(context);
+            // Interval literals, literals passed to routines qualified by DBC (except the SQL text
+            // of SysExecSQL), and literals outside an assignment or EXECUTE body are left untouched.
+            return context.IsProcedure && IsNotEmbeddedSqlLiteralExpr(node)
+                && (node.GetDecorationIsInsideCallSysExecSql(context.ItemInstance) || HasNoDbcFunctionParent(context) && HasEmbeddedSqlAncestor(context));
         }
         protected override Boolean ReplaceNode(SqlLiteralExpr node, T12ToSnowReplacerContext ctx, out SqlLiteralExpr result)
         {
