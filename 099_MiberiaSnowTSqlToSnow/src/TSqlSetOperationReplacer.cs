@@ -65,9 +65,9 @@ namespace Miberia.Snow.TSqlToSnow
             }
 
             var fetchFirstClause = Sql.FetchFirstClause(
-                FirstNextKeyword.FIRST,
-                RowRowsKeyword.ROW,
-                Sql.Keyword(Keyword.ONLY),
+                FirstNextKeyword.First,
+                RowRowsKeyword.Row,
+                Sql.Keyword(Miberia.AnsiSql.AST.Keyword.Only),
                 Sql.FetchFirstQuantity(fetchExpression));
 
             // The null ordering is made explicit so the rows kept by FETCH match the ones the

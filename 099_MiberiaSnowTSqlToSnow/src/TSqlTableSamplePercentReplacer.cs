@@ -24,15 +24,15 @@ namespace Miberia.Snow.TSqlToSnow
 
         protected override ISqlTableFactorOption NewNode(TSqlTableSampleClause node, TSqlToSnowContext ctx) =>
             WithSampleIssue(Sf.SampleClause(
-                BernoulliSystemKeyword.BERNOULLI,
+                BernoulliSystemKeyword.Bernoulli,
                 sampleValue: SampleSize(node, false),
-                rowCountSeed: SnowflakeSeed(node)), node, ctx);
+                seed: SnowflakeSeed(node)), node, ctx);
 
         protected override bool IsSnowflakeSampleSize(SqlLiteralExpr literal)
         {
             // Only plain numeric literals count; the parse allows a decimal point and an exponent
             // but no sign, so a value such as 1.5E1 is accepted as 15.
-            return (literal.Literal.Kind == LiteralKind.NUMERICINTEGER || literal.Literal.Kind == LiteralKind.NUMERICDECIMAL)
+            return (literal.Literal.Kind == LiteralKind.Integer || literal.Literal.Kind == LiteralKind.Decimal)
                 && decimal.TryParse(literal.Literal.Text, System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.CultureInfo.InvariantCulture, out var sampleSize)
                 && sampleSize <= MaxSnowflakeSamplePercent;
         }
@@ -44,7 +44,7 @@ namespace Miberia.Snow.TSqlToSnow
         private static SfSampleSeed? SnowflakeSeed(TSqlTableSampleClause node)
         {
             if (node.RepeatableClause.HasValue
-                && node.RepeatableClause.Value.Argument is SqlLiteralExpr { Literal: { Kind: LiteralKind.BIGINTEGER or LiteralKind.NUMERICINTEGER or LiteralKind.UNSIGNEDINTEGER, Text: var seedValue } } literal
+                && node.RepeatableClause.Value.Argument is SqlLiteralExpr { Literal: { Kind: LiteralKind.LongLong or LiteralKind.Integer or LiteralKind.UnsignedInteger, Text: var seedValue } } literal
                 && literal is not SqlSignedNumericLiteral { Sign: { HasValue: true } }
                 && int.TryParse(seedValue, System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out _))
             {

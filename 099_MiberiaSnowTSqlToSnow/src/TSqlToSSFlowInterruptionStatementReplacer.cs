@@ -20,7 +20,7 @@ namespace Miberia.Snow.TSqlToSnow
             {
                 // Only RETURN and EXIT are rebuilt; other interruption keywords such as BREAK are
                 // left to other handlers.
-                return node.Action.Kind is Keyword.RETURN or Keyword.EXIT;
+                return node.Action.Kind is Keyword.Return or Keyword.Exit;
             }
 
             return false;
@@ -29,7 +29,7 @@ namespace Miberia.Snow.TSqlToSnow
         protected override SqlStat NewNode(SqlFlowInterruptionStatement node, TSqlToSnowContext ctx)
         {
             // Any return value on the source statement is not copied; only the keyword survives.
-            return Sql.FlowInterruptionStatement(node.Action.Kind);
+            return Sql.FlowInterruptionStatement((FlowInterruptionAction)node.Action.Kind);
         }
     }
 }

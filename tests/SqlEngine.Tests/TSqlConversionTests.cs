@@ -102,6 +102,8 @@ public sealed class TSqlConversionTests : IDisposable
                 END
                 """),
             Batch, Queries,
+            ("loopbreak.sql", "CREATE PROCEDURE dbo.lb @n INT AS\nBEGIN\n  DECLARE @i INT = 0;\n  WHILE 1 = 1\n  BEGIN\n    SET @i = @i + 1;\n    IF @i > @n BREAK;\n    IF @i = 2 CONTINUE;\n  END\nEND"),
+            ("tablesample.sql", "SELECT id FROM dbo.orders TABLESAMPLE (10 PERCENT) REPEATABLE (42);"),
             ("digest.sql", "SELECT HASHBYTES('SHA2_256', 'abc') AS h, HASHBYTES('MD5', 'abc') AS m;"),
             ("checksum.sql", "SELECT CHECKSUM(id, total) AS c FROM dbo.orders;"),
             ("apply.sql", "SELECT o.id, x.n FROM dbo.orders o CROSS APPLY (SELECT COUNT(*) n FROM dbo.items i WHERE i.order_id = o.id) x;\nSELECT o.id, y.m FROM dbo.orders o OUTER APPLY (SELECT MAX(i.qty) m FROM dbo.items i WHERE i.order_id = o.id) y;"),
@@ -158,6 +160,8 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("SELECT REGEXP_INSTR(name, '[0-9]', 1, 1, 0, 'i') AS p, SUBSTRING(TO_BINARY('abc', 'UTF-8'), 1, 10) AS b FROM dbo.customers;", Converted(output, "patindex.sql"));
         Assert.Contains("SELECT 'C:\\\\temp\\\\x' AS p FROM dbo.customers;", Converted(output, "backslash.sql")); // a backslash in a string literal is doubled (099 TSqlBackslashCharacterLiteralReplacer)
         Assert.Contains("WHEN 0 THEN R := DATE_PART(dayofweek, CAST(:D AS DATE)) + 1;", Converted(output, "weekday.sql")); // WEEKDAY in a scripting UDF is inlined (099 TSqlWeekdayInSnowScriptUdfReplacer), no helper UDF
+        Assert.Contains("SELECT id FROM dbo.orders !!!RESOLVE EWI!!! /*** SSC-EWI-2585 - SampleSizeWithoutPercent:  ***/!!!\nSAMPLE BERNOULLI(10) SEED(42);", Converted(output, "tablesample.sql")); // TABLESAMPLE (n PERCENT) becomes SAMPLE BERNOULLI (099 TSqlTableSamplePercentReplacer)
+        Assert.Contains("IF(:I > :N) THEN BREAK;\nEND IF;\nIF(:I = 2) THEN CONTINUE;", Converted(output, "loopbreak.sql")); // BREAK/CONTINUE are not marked missing (099 TSqlToSSFlowInterruptionStatementReplacer takes the node)
         AssertBatchAndQueries(output);
     }
 

@@ -56,7 +56,7 @@ namespace Miberia.Snow.TSqlToSnow.FromElements
         {
             // Only table-valued parameters that are NOT followed by an argument list
             // (which would make them a table-valued function call) belong here.
-            return node.ArgumentList.HasNoValue
+            return !node.ArgumentList.HasValue
                 && node.Variable is TSqlAtName variable
                 && TSqlDecorations.IsTableValuedParameterReference(variable, context.ItemInstance);
         }

@@ -104,7 +104,7 @@ public class TSqlIfStatementPreprocess : BaseSearchAstDelegate<SqlBaseIf, TSqlPr
     private static bool AppendsToItself(TSqlSetLocalVariableStatement assignment, string target)
     {
         if (assignment.Operator is { HasValue: true } &&
-            assignment.Operator.Value.Kind == Miberia.Transact.Sql.Ast.Operator.EqPlus)
+            assignment.Operator.Value.Kind == Miberia.Transact.Sql.Ast.Operator.AddAssignment)
         {
             return true;
         }

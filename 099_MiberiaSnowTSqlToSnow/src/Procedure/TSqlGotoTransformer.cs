@@ -19,10 +19,10 @@ public class TSqlGotoTransformer : TSqlBaseTransformer<SqlGoto, TSqlToJSContext>
     {
         // GOTO becomes a returned call to the label's function, so no statements after it run in
         // the current function.
-        var jsExpr = JSEmit.Instance.Return(ctx.LabelManager.GetLabelCall(node.Label, out string functionName), useSemicolon: true);
+        var jsExpr = JSEmit.Instance.Return(ctx.LabelManager.GetLabelCall(node.Label, out string functionName), semicolon: true);
         TargetUtils.Add(target, jsExpr);
         
         // The label is recorded as converted for assessment once the jump has been emitted.
-        node.Label.MarkTransformation(ctx, assessmentStatus: AssessmentStatus.Converted);
+        node.Label.MarkTransformation(ctx, status: AssessmentStatus.Migrated);
     }
 }

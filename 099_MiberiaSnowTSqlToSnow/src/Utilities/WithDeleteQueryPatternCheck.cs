@@ -69,7 +69,7 @@ namespace Miberia.Snow.TSqlToSnow.Utilities
         {
             // CheckFrom runs first, so fromName is set even if no column then qualifies.
             if (select.SelectBody is TSqlSelectBody selectBody 
-                && !CheckFrom(selectBody, ref fromName).MλIsFail()
+                && CheckFrom(selectBody, ref fromName)
                 && InspectColumns(selectBody.Columns,ref overPostFunction))
             {
                 return true;

@@ -82,7 +82,7 @@ public static class WithUpdateTransformerUtils
         if (expr is TSqlQualifiedNameExpr qualifiedName && qualifiedName.Left.GetName(NameFormat.PlainUnquoted).Equals(cteName))
         {
             hasChanged = true;
-            return Tsql.QualifiedNameExpr(Tsql.SingleNameExpr(tableName), (TSqlDotDoubleDotPunctuator)DotDoubleDotOperator.DotDoubleDot, qualifiedName.Right);
+            return Tsql.QualifiedNameExpr(Tsql.SingleNameExpr(tableName), (TSqlDotDoubleDotPunctuator)DotDoubleDotOperator.Dot, qualifiedName.Right);
         }
 
         return expr;
