@@ -3324,6 +3324,13 @@ InformaticaPcSelfReferentialAccumulatorUnrecognized, // <%transformation_name%>,
     // Issues of 032's type replacers: a CLOB turned into VARCHAR, an IMAGE/VARBINARY turned into BINARY.
     ClobTypeNotSupported,
     TeradataVarbinaryTypeNotSupported,
+    // Issues of 032's BTEQ .RUN FILE transformer (TdsToSSRunTransformer), one per kind of .RUN it resolves.
+    RunSkipClause,
+    LogonNotRequired,
+    RunRestartCheckpoint,
+    RunDynamicDispatch,
+    ExecuteScriptFileProcessed,
+    RunChainedScript,
     BTEQFootingNotWrittenToExport = BteqFootingNotWrittenToExport,
     BTEQOmitNotAppliedToExport = BteqOmitNotAppliedToExport,
     Default = DEFAULT,

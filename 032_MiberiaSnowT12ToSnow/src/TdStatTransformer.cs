@@ -15,6 +15,6 @@ public class TdStatTransformer
        T12ToJsTransformerContext ctx)
     {
        // Unwraps the statement and transforms the inner statement into the same target.
-       node.Stat.SetTarget(target, ctx);
+       TargetUtils.SetTarget(node.Stat, target, ctx);
     }
 }

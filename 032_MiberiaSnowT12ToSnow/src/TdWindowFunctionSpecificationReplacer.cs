@@ -61,11 +61,12 @@ namespace Miberia.Snow.T12ToSnow
                 }
                 else
                 {
-                    // The warning goes on the ordering and refers back to the original node.
-                    this.EwiProcessor.AddEwiDecoration((ICompound)orderByClause, ctx.OriginalNode, (IEwiProcessorContext)ctx, IssueName.ResetWhenUnsupported);
                     // The unsupported ordering is kept, but its reset expression is replaced by an
                     // empty expression.
-                    sqlWindowSpecification = sqlWindowSpecification.Copy(orderByClause: new Option<ISqlWindowOrdering>((ISqlWindowOrdering)orderByClause.Copy((Sequence<SqlOrderByValue, SqlComma>)null, new bool?(false), new bool?(false), new Option<SqlExpr>((SqlExpr)Td.EmptyExpr()), (ICopyTrackerTokenSource)ctx)));
+                    var orderByCopy = orderByClause.Copy((Sequence<SqlOrderByValue, SqlComma>)null, new bool?(false), new bool?(false), new Option<SqlExpr>((SqlExpr)Td.EmptyExpr()), (ICopyTrackerTokenSource)ctx);
+                    // The warning goes on the kept ordering and refers back to the original node.
+                    this.EwiProcessor.AddEwiDecoration((ICompound)orderByCopy, ctx.OriginalNode, (IEwiProcessorContext)ctx, IssueName.ResetWhenUnsupported);
+                    sqlWindowSpecification = sqlWindowSpecification.Copy(orderByClause: new Option<ISqlWindowOrdering>((ISqlWindowOrdering)orderByCopy));
                 }
             }
             return sqlWindowSpecification;

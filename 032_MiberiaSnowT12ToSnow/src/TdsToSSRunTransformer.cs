@@ -27,12 +27,12 @@ public class TdsToSSRunTransformer :
     private static readonly System.Collections.Generic.IReadOnlyDictionary<TdsRunResolutionKind, IssueName> CommentOutIssues =
         new Dictionary<TdsRunResolutionKind, IssueName>
         {
-            [TdsRunResolutionKind.SkipClause] = IssueNames.RunSkipClause,
-            [TdsRunResolutionKind.LogonNotRequired] = IssueNames.LogonNotRequired,
-            [TdsRunResolutionKind.Checkpoint] = IssueNames.RunRestartCheckpoint,
-            [TdsRunResolutionKind.MissingFile] = IssueNames.RunDynamicDispatch,
-            [TdsRunResolutionKind.UnresolvableVariable] = IssueNames.RunDynamicDispatch,
-            [TdsRunResolutionKind.Empty] = IssueNames.RunDynamicDispatch,
+            [TdsRunResolutionKind.SkipClause] = IssueName.RunSkipClause,
+            [TdsRunResolutionKind.LogonNotRequired] = IssueName.LogonNotRequired,
+            [TdsRunResolutionKind.Checkpoint] = IssueName.RunRestartCheckpoint,
+            [TdsRunResolutionKind.MissingFile] = IssueName.RunDynamicDispatch,
+            [TdsRunResolutionKind.UnresolvableVariable] = IssueName.RunDynamicDispatch,
+            [TdsRunResolutionKind.Empty] = IssueName.RunDynamicDispatch,
         };
 
     public override Miberia.Snow.Common.PriorityLevel SCPriority => Miberia.Snow.Common.PriorityLevel.Medium;
@@ -62,7 +62,7 @@ public class TdsToSSRunTransformer :
         switch (resolution.Kind)
         {
             // Only this kind produces executable output; every other kind ends up commented out.
-            case TdsRunResolutionKind.ExecuteImmediateFrom:
+            case TdsRunResolutionKind.Resolved:
                 EmitExecuteImmediateFrom(node, resolution, target, ctx);
                 break;
             default:
@@ -106,16 +106,16 @@ public class TdsToSSRunTransformer :
         // Wrapped as a warehouse statement so the issue decorations below can attach to it.
         SfStat execStat = Sf.Stat(execute, true);
 
-        EwiProcessor.AddEwiDecoration(execStat, node, ctx, IssueNames.ExecuteScriptFileProcessed);
+        EwiProcessor.AddEwiDecoration(execStat, node, ctx, IssueName.ExecuteScriptFileProcessed);
         // A chained script gets a second issue on top of the executed-script one; both stay on the
         // same statement.
         if (resolution.IsChained)
         {
-            EwiProcessor.AddEwiDecoration(execStat, node, ctx, IssueNames.RunChainedScript);
+            EwiProcessor.AddEwiDecoration(execStat, node, ctx, IssueName.RunChainedScript);
         }
 
         TargetUtils.Add(target, execStat);
-        node.MarkTransformation(ctx, AssessmentStatus.Migrated, updateAssessmentResults: true);
+        node.MarkTransformation(ctx, AssessmentStatus.Migrated, overrideDecoration: true);
     }
 
     /// <summary>
@@ -137,6 +137,6 @@ public class TdsToSSRunTransformer :
         TargetUtils.Add(target, sqlStat);
         // Marked completed even though the logic is commented out, since the warning attached
         // above records what is missing.
-        node.MarkTransformation(ctx, AssessmentStatus.Migrated, updateAssessmentResults: true);
+        node.MarkTransformation(ctx, AssessmentStatus.Migrated, overrideDecoration: true);
     }
 }
