@@ -55,8 +55,8 @@ public class TSqlPublicExternalDataSourceReplacer : TSqlsStatHandler
         var stage = Sf.CreateStage(
             Sql.SimpleName(CommonUtils.StripIdentifierDelimiters(dataSource.Name.GetName(NameFormat.Normalized))),
             orReplace: Sql.OrReplace(),
-            ifNotExists: default,
-            stageOptions: stageOptions);
+            ifNotExist: default,
+            options: stageOptions);
 
         return [TSqls.Stat(stage, TSqls.StatementTermination(StatementTerminationEnum.Semicolon))];
     }
@@ -83,7 +83,7 @@ public class TSqlPublicExternalDataSourceReplacer : TSqlsStatHandler
                     break;
                 case TSqlExternalDataSourceLocation locationOption:
                     // A non-literal location becomes empty, which the URL normalizer then rejects.
-                    location = (locationOption.Value as ISqlLiteral)?.GetLiteral(LiteralFormat.Normalized) ?? string.Empty;
+                    location = (locationOption.Value as ISqlLiteral)?.GetLiteral(LiteralFormat.Unquoted) ?? string.Empty;
                     break;
                 case TSqlExternalDataSourceCredential:
                     hasCredential = true;

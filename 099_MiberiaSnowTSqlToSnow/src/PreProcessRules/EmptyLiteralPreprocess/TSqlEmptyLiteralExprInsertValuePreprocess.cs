@@ -84,7 +84,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules.EmptyLiteralPreprocess
             foreach (var column in columns.Expr)
             {
                 // Extract column name
-                var columnName = column.GetExprName(false);
+                var columnName = CommonUtils.GetExprName(column, false);
                 var sqlDotName = SqlEmit.Instance.DotName(
                     tableName,
                     SqlEmit.Instance.SimpleName(TSqlEmit.Instance.Ident(columnName)));

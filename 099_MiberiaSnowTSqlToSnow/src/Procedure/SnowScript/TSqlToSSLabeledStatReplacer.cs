@@ -28,7 +28,7 @@ public class TSqlToSSLabeledStatReplacer : TSqlSingleReplaceAstDelegate<
 
   private static bool IsRetryLoopLabel(TSqlLabeledMultiStat node, TSqlToSnowContext context)
   {
-    var cleanName = node.Label?.LabelName?.GetName(NameFormat.Clean);
+    var cleanName = node.Label?.LabelName?.GetName();
     return cleanName is not null &&
            (context.GotoBackwardLoopLabels?.ContainsKey(cleanName) ?? false);
   }
@@ -38,12 +38,12 @@ public class TSqlToSSLabeledStatReplacer : TSqlSingleReplaceAstDelegate<
     // The check looks at the label as first parsed, since earlier rewrites may have renamed or
     // altered the label on this node.
     var original = TSqlLabeledStatSource.Original(node, context);
-    var cleanName = original.Label?.LabelName?.GetName(NameFormat.Clean);
+    var cleanName = original.Label?.LabelName?.GetName();
     return (context.GotoForwardSkipClaim?.ContainsLabel(cleanName) ?? false) ||
            context.IsExitLabel(cleanName);
   }
 
-  protected override SqlLabeledMultiStat NewNode(
+  protected override TSqlLabeledMultiStat NewNode(
     TSqlLabeledMultiStat node, TSqlToSnowContext ctx)
   {
     var unchanged = TSql.LabeledMultiStat(node.Label, node.Statements);

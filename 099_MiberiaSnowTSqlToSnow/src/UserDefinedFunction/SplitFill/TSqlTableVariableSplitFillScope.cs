@@ -70,6 +70,12 @@ public sealed class TSqlTableVariableSplitFillScope
         return new TSqlTableVariableSplitFillScope(fills, context);
     }
 
+    public bool ReadsMembers(SqlExistsPredicate exists)
+        => TSqlTableVariableSplitFill.FindMembersRead(exists, fills) is not null;
+
+    public bool ReadsAggregate(SqlSubQuery subQuery)
+        => TSqlTableVariableSplitFill.FindAggregateRead(subQuery, fills) is not null;
+
     /// <summary>
     /// Returns null when the EXISTS does not read a split-filled variable, so the caller keeps the
     /// original predicate.
