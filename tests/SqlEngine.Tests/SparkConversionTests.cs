@@ -47,11 +47,14 @@ public sealed class SparkConversionTests : IDisposable
             ("event_tags.sql", "CREATE VIEW event_tags AS SELECT e.id, t.tag FROM events e LATERAL VIEW explode(split(e.payload, ',')) t AS tag;"),
             ("reload.sql", "INSERT OVERWRITE TABLE orders PARTITION (dt='2024-01-01') SELECT id, customer_id, total, created FROM orders WHERE dt = '2023-12-31';"),
             ("daily.sql", "CREATE TABLE daily AS SELECT day, COUNT(*) AS n FROM events GROUP BY day;"),
+            ("raise.sql", "UPDATE orders SET id = 1 WHERE id = 2;"),
             ("broken.sql", "CREATE TABLE broken (id int,, name string;"));
         Assert.Contains("\"component\": \"spark\"", Converted(output, "events.sql"));
         Assert.StartsWith("CREATE VIEW event_tags COMMENT = '", Converted(output, "event_tags.sql"));
         Assert.StartsWith("CREATE TABLE daily COMMENT = '", Converted(output, "daily.sql"));
         Assert.StartsWith("INSERT OVERWRITE INTO orders ", Converted(output, "reload.sql"));
+        // SET after UPDATE's target is no alias: the UPDATE parses and reads in Snowflake as written.
+        Assert.Equal("UPDATE orders SET id = 1 WHERE id = 2;", Converted(output, "raise.sql").Trim());
     }
 
     [Fact]
@@ -63,6 +66,7 @@ public sealed class SparkConversionTests : IDisposable
             ("upsert.sql", "MERGE INTO customers t USING updates s ON t.id = s.id WHEN MATCHED THEN UPDATE SET t.name = s.name WHEN NOT MATCHED THEN INSERT (id, name) VALUES (s.id, s.name);"),
             ("notebook.sql", "-- Databricks notebook source\nCREATE TABLE orders (id BIGINT, customer_id BIGINT);\n\n-- COMMAND ----------\n\nSELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;"),
             ("purge.sql", "DELETE FROM orders WHERE id = 1;"),
+            ("empty.sql", "TRUNCATE TABLE orders;"),
             ("broken.sql", "CREATE TABLE broken (id int,, name string;"));
         Assert.Contains("\"component\": \"databricks\"", Converted(output, "customers.sql"));
         Assert.Contains("MERGE INTO customers t USING updates s ON t.id = s.id", Converted(output, "upsert.sql"));
@@ -79,5 +83,7 @@ public sealed class SparkConversionTests : IDisposable
         Assert.Contains("SELECT id, NVL(total, 0) AS t, TO_VARCHAR(created, 'YYYY-MM-DD') AS d FROM orders LIMIT 10;", load);
         // A DELETE reads in Snowflake as written.
         Assert.DoesNotContain("MissingElementInTarget", Converted(output, "purge.sql"));
+        // A TRUNCATE reads in Snowflake as written.
+        Assert.Equal("TRUNCATE TABLE orders;", Converted(output, "empty.sql").Trim());
     }
 }

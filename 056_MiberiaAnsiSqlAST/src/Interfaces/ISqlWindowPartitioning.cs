@@ -5,4 +5,6 @@ namespace Miberia.AnsiSql.AST;
 /// <summary>A role of ANSI SQL nodes; the node classes implement it and callers take it as a member type.</summary>
 public interface ISqlWindowPartitioning : ISqlCompound
 {
+    /// <summary>The partition expressions, without the commas (032's RESET WHEN rewrite reads them).</summary>
+    System.Collections.Generic.IEnumerable<SqlExpr> GetPartitionElements();
 }

@@ -68,6 +68,9 @@ namespace Miberia.Snow.Assessment
 
             // MERGE INTO ... USING ... ON ... WHEN [NOT] MATCHED THEN ... reads in Snowflake as written.
             nameof(SqlMergeStatement),
+
+            // TRUNCATE TABLE t reads in Snowflake as written (Hive, Spark and Databricks alike).
+            nameof(SqlTruncateTableStatement),
         };
     }
 
