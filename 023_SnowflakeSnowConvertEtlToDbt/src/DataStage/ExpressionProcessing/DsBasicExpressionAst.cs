@@ -33,9 +33,9 @@ internal static class DsBasicExpressionAst
 
     /// <summary>The text of every identifier reference in the expression, in tree order.</summary>
     public static IEnumerable<string> CollectIdentifierTexts(DsBasicExprExpression expression)
-        => new[] { expression }.Concat(expression.Descendants()).OfType<DsBasicExprIdentRef>().Select(identRef => identRef.Id.Text);
+        => expression.Descendants(includeSelf: true).OfType<DsBasicExprIdentRef>().Select(identRef => identRef.Id.Text);
 
     /// <summary>Whether the expression reads an @-variable (such as @INROWNUM).</summary>
     public static bool ContainsAtVariable(DsBasicExprExpression expression)
-        => new[] { expression }.Concat(expression.Descendants()).OfType<DsBasicExprAtVariable>().Any();
+        => expression.Descendants(includeSelf: true).OfType<DsBasicExprAtVariable>().Any();
 }

@@ -137,8 +137,8 @@ public abstract partial class BaseDsBasicExpressionTranslator
     /// <summary>ICONV date conversions (D, separator, field order, widths) and the TRY_TO_DATE format each reads.</summary>
     private static readonly IReadOnlyDictionary<string, string> IconvDateFormats = BuildDateFormats();
 
-    /// <summary>OCONV date conversions and the TO_CHAR format each writes.</summary>
-    private static readonly IReadOnlyDictionary<string, string> OconvDateFormats = BuildDateFormats();
+    /// <summary>OCONV date conversions and the TO_CHAR format each writes: the same table as ICONV's.</summary>
+    private static readonly IReadOnlyDictionary<string, string> OconvDateFormats = IconvDateFormats;
 
     private static Dictionary<string, string> BuildDateFormats()
     {
