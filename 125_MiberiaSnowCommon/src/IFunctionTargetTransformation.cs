@@ -50,5 +50,7 @@ namespace Miberia.Snow.Common
 		InlineTabularScalar = 13,
 		LiftScalar = 14,
 		SpWrapUdf = 15,
+		// The Oracle converter (186 OraCreateSynonymReplacer): a package function kept under a new name (no producer sets it yet).
+		RenameFunction = 16,
 	}
 }

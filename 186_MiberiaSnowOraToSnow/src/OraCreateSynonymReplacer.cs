@@ -50,8 +50,8 @@ public class OraCreateSynonymReplacer : OraTopLevelObjectReplaceAstDelegate<OraC
         result = node;
         // The node is kept but commented out rather than removed, so the source text stays visible
         // in the output.
-        this.EwiProcessor.AddEwiDecoration(result, ctx, IssueCodes.NotSupported);
-        result.CommentOut(ctx.ItemInstance);
+        this.EwiProcessor.AddEwiDecoration(result, ctx, IssueName.NotSupported);
+        PrettyPrinter.CommentOut(ctx.ItemInstance, result);
         return true;
     }
 

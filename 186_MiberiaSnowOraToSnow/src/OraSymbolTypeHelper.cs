@@ -67,6 +67,8 @@ public class OraSymbolTypeHelper : IOraSymbolTypeHelper
     ];
 
     private HashSet<OraType> OracleScalarTypes { get; } = [
+        OraType.Varchar2,
+        OraType.NVarchar2,
         OraType.Xmltype
     ];
 

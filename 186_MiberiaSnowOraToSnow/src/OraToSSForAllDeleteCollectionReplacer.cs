@@ -7,7 +7,7 @@ using Miberia.Snow.Constants;
 
 namespace Miberia.Snow.OraToSnow
 {
-    [Export(TargetLanguages.OraToSFCode, typeof(IExtensibleAstDelegate))]
+    [Export("Ora->Snow", typeof(IExtensibleAstDelegate))]
     public class OraToSSForAllDeleteCollectionReplacer : OraToSSSingleReplaceAstDelegate<OraPlProcedureCall, SqlStat, OraToSnowContext>
     {
         /// <summary>
@@ -25,7 +25,7 @@ namespace Miberia.Snow.OraToSnow
             var forallPattern = context.ForAllPattern;
             // This applies only when the procedural context is converted at file level to the
             // Snowflake target and the pattern identifies the call as a collection property.
-            return context.ProceduralContext.To(ProceduralScope.ProceduralObjectKind.None, TargetLanguages.OraToSFCode) &&
+            return context.ProceduralContext.To(ProceduralScope.ProceduralObjectKind.None, TargetLanguages.SnowScript) &&
                 forallPattern != null && forallPattern.IsCallingCollectionProperty(collectionName, methodName);
         }
 

@@ -9,8 +9,8 @@ namespace SqlEngine.Tests;
 
 /// <summary>
 /// An Oracle folder (tables, a view with NVL and DECODE, a package spec and body, a standalone procedure and function, a SELECT with ROWNUM and a MERGE,
-/// a trigger, a SQL*Plus script, a FORALL cursor loop and block, collections and a materialized view refresh, a
-/// syntax error) through
+/// a trigger, a SQL*Plus script, a FORALL cursor loop and block, collections and a materialized view refresh, MULTISET casts,
+/// a synonym, a syntax error) through
 /// controller, engine process, TaskManager and the Oracle converter (186), as DialectConversionTests does.
 /// </summary>
 public sealed class OracleConversionTests : IDisposable
@@ -68,6 +68,9 @@ public sealed class OracleConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "f_scaled.sql"), "CREATE OR REPLACE FUNCTION f_scaled(p NUMBER) RETURN NUMBER IS\n  k NUMBER;\n  v NUMBER;\nBEGIN\n  k := 2;\n  SELECT total * k INTO v FROM orders WHERE id = p;\n  RETURN v;\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "p_nl.sql"), "CREATE TYPE num_list AS TABLE OF NUMBER;\n/\nCREATE OR REPLACE PROCEDURE p_nl IS\n  v num_list := num_list(1, 2, 3);\n  n NUMBER;\nBEGIN\n  n := v.COUNT;\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "p_tn.sql"), "CREATE OR REPLACE PROCEDURE p_tn IS\n  TYPE t_nums IS TABLE OF NUMBER;\n  v t_nums := t_nums(1, 2);\n  n NUMBER;\nBEGIN\n  SELECT COUNT(*) INTO n FROM TABLE(v);\nEND;\n/\n");
+        File.WriteAllText(Path.Combine(input, "syn.sql"), "CREATE SYNONYM s_orders FOR orders;\n");
+        File.WriteAllText(Path.Combine(input, "ms.sql"), "SELECT * FROM TABLE(CAST(MULTISET(SELECT id FROM orders) AS num_list));\nSELECT CAST(MULTISET(SELECT id FROM orders) AS num_list) FROM dual;\n");
+        File.WriteAllText(Path.Combine(input, "p_vs.sql"), "CREATE OR REPLACE PROCEDURE p_vs IS\n  TYPE t_strs IS TABLE OF VARCHAR2(10);\n  v t_strs := t_strs('a', 'b');\n  n NUMBER;\nBEGIN\n  SELECT COUNT(*) INTO n FROM TABLE(v);\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id NUMBER,, name VARCHAR2(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -149,6 +152,12 @@ public sealed class OracleConversionTests : IDisposable
         Assert.Contains("BEGIN SELECT COUNT(*) INTO :n FROM !!!RESOLVE EWI!!! /*** SSC-EWI-3237 - CollectionExpressionFlattened:  ***/!!!\n(SELECT VALUE :: DECFLOAT AS COLUMN_VALUE FROM TABLE(FLATTEN(INPUT => :v)));", Converted(output, "p_tn.sql")); // a NUMBER collection is flattened too
         Assert.Contains(":= ARRAY_CONSTRUCT(1, 2, 3);\nn DECFLOAT;\nBEGIN n := ARRAY_SIZE(:v);", Converted(output, "p_nl.sql")); // a schema-level collection type converts as a local one
         Assert.Contains("NotSupportedMissingRefreshTask:  ***/!!!\nALTER DYNAMIC TABLE \"MV_ORDERS\" REFRESH;", Converted(output, "p_coll.sql"));
+        Assert.Contains("(SELECT VALUE :: VARCHAR AS COLUMN_VALUE FROM TABLE(FLATTEN(INPUT => :v)));", Converted(output, "p_vs.sql")); // a VARCHAR2 collection is flattened too
+        // TABLE(CAST(MULTISET(query) AS type)) flattens the query's aggregated array; a CAST(MULTISET(...)) elsewhere aggregates it through the helper UDF.
+        Assert.Contains("SELECT * FROM(SELECT VALUE AS COLUMN_VALUE FROM TABLE(FLATTEN(INPUT => ((SELECT ARRAY_AGG(id) FROM orders)))));", Converted(output, "ms.sql"));
+        Assert.Contains("SELECT(SELECT AIM_DB.PUBLIC.CAST_MULTISET_UDF(ARRAY_AGG(id)) FROM orders) FROM dual;", Converted(output, "ms.sql"));
+        // Snowflake has no synonyms: CREATE SYNONYM is commented out with its issue.
+        Assert.StartsWith("/*!!!RESOLVE EWI!!! /*** SSC-EWI-2174 - NotSupported:  ***/!!!\nCREATE SYNONYM s_orders FOR orders*/", Converted(output, "syn.sql"));
         // A function of assignments folds into a SQL UDF: each step a derived table the next selects FROM.
         Assert.Contains("AS $$ SELECT v FROM(SELECT CASE WHEN(p > 0) THEN 'pos' ELSE 'neg' END AS v) $$;", Converted(output, "f_sign.sql"));
         // Leading assignments before the SELECT INTO fold into a derived table cross joined in its FROM.
