@@ -208,6 +208,7 @@ public sealed class EtlConversionTests : IDisposable
         File.WriteAllText(Path.Combine(etl, "m_load_customers.xml"), InformaticaConversionTests.Mapping);
         File.WriteAllText(Path.Combine(etl, "Enrich.dtsx"), LookupPackage.Replace("<DTS:Executables>", "<DTS:Executables><DTS:Executable DTS:refId=\"Package\\Done\" DTS:CreationName=\"Microsoft.ScriptTask\" DTS:DTSID=\"{33333333-0000-0000-0000-000000000039}\" DTS:ExecutableType=\"Microsoft.ScriptTask\" DTS:ObjectName=\"Done\"><DTS:ObjectData><ScriptProject Name=\"ST_Done\" Language=\"CSharp\"><ProjectItem Name=\"ScriptMain.cs\">public void Main() { File.WriteAllText(Path.Combine(Dts.Variables[\"User::Root\"].Value.ToString(), \"done.txt\"), \"Loaded \" + Dts.Variables[\"User::Count\"].Value.ToString() + Environment.NewLine + Suffix()); }</ProjectItem></ScriptProject></DTS:ObjectData></DTS:Executable>"));
         File.WriteAllText(Path.Combine(etl, "Quarters.dtsx"), QuartersPackage);
+        File.WriteAllText(Path.Combine(etl, "Fuzzy.dtsx"), LookupPackage.Replace("DTS:ObjectName=\"Enrich\"", "DTS:ObjectName=\"Fuzzy\"").Replace("componentClassID=\"Microsoft.Lookup\"", "componentClassID=\"Microsoft.FuzzyLookup\"").Replace("[Lookup Input]", "[Fuzzy Lookup Input]").Replace("name=\"Lookup Input\"", "name=\"Fuzzy Lookup Input\"").Replace("<property dataType=\"System.Int32\" name=\"CacheType\">0</property>", "<property dataType=\"System.String\" name=\"ReferenceTableName\">[dbo].[Customers]</property><property dataType=\"System.Double\" name=\"MinSimilarity\">0.8</property><property dataType=\"System.Int32\" name=\"MaxOutputMatchesPerInput\">1</property>").Replace("<property dataType=\"System.String\" name=\"JoinToReferenceColumn\">CustomerId</property>", "<property dataType=\"System.String\" name=\"JoinToReferenceColumn\">CustomerId</property><property dataType=\"System.Int32\" name=\"JoinType\">2</property>").Replace("<property dataType=\"System.String\" name=\"CopyFromReferenceColumn\">CustomerName</property>", "<property dataType=\"System.String\" name=\"CopyFromReferenceColumn\">CustomerName</property><property dataType=\"System.Int32\" name=\"ColumnType\">0</property>"));
         File.WriteAllText(Path.Combine(etl, "Bad.dtsx"), "not a package");
         File.WriteAllText(Path.Combine(etl, "Flat.dtsx"), File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "Load.dtsx")).Replace("</DTS:ConnectionManagers>",
             "<DTS:ConnectionManager DTS:refId=\"Package.ConnectionManagers[Flat]\" DTS:CreationName=\"FLATFILE\" DTS:DTSID=\"{22222222-0000-0000-0000-000000000002}\" DTS:ObjectName=\"Flat\"><DTS:ObjectData><DTS:ConnectionManager DTS:ConnectionString=\"a.txt\"><DTS:FlatFileColumns><DTS:FlatFileColumn DTS:ObjectName=\"A\" /></DTS:FlatFileColumns></DTS:ConnectionManager></DTS:ObjectData></DTS:ConnectionManager></DTS:ConnectionManagers>"));
@@ -244,6 +245,8 @@ public sealed class EtlConversionTests : IDisposable
         Assert.Contains("SELECT Id, Q1, Q2, Name FROM {{ ref('stg_raw__Src') }}", File.ReadAllText(Path.Combine(quarters, "int_Copy.sql")));
         Assert.Contains("WITH source_data AS(SELECT Id, Q1 FROM {{ ref('int_Copy') }}) SELECT Id, Q1 FROM source_data QUALIFY ROW_NUMBER() OVER(PARTITION BY(Q1) ORDER BY Q1 DESC) = 1", File.ReadAllText(Path.Combine(quarters, "int_Sort_By_Q1.sql")));
 
+        // The Fuzzy Lookup pairs each input row with its best reference row by Jaro-Winkler similarity above the threshold.
+        Assert.Contains("FROM input_data CROSS JOIN lookup_reference WHERE JAROWINKLER_SIMILARITY(input_data.CustomerId, lookup_reference.CustomerId) / 100.0 >= 0.8 QUALIFY ROW_NUMBER()", File.ReadAllText(Path.Combine(etlOutput, "Fuzzy", "fuzzy_Orders", "models", "intermediate", "int_Lookup_Customer.sql")));
         // A package that is not XML is named in the ETL report.
         Assert.Contains(",Package,Package,Bad.dtsx,", File.ReadAllText(Directory.GetFiles(Path.Combine(output, "Reports", "SnowConvert"), "ETL.Elements.*.csv").Single()));
         // So is a package whose flat file column the loader refuses (no DTSID or CreationName); the others still convert.
@@ -273,7 +276,7 @@ public sealed class EtlConversionTests : IDisposable
         Assert.True(engine.ActivateCodeProcessor(SourceDialect.SqlServer).Ok);
         var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output, new Dictionary<string, string>
         {
-            ["SourceLanguage"] = "SqlServer", ["EtlReplatformSourcesPath"] = etl, ["EtlArrange"] = "true",
+            ["SourceLanguage"] = "SqlServer", ["EtlReplatformSourcesPath"] = etl, ["EtlArrange"] = "true", ["ProjectPath"] = root,
         }));
         Assert.True(result.Ok, result.Error?.Message);
         var models = Path.Combine(output, "Output", "SnowConvert", "ETL", "Shop", "jobs", "parallel", "CopyOrders", "models", "intermediate");
@@ -283,6 +286,8 @@ public sealed class EtlConversionTests : IDisposable
         Assert.Contains("SELECT lnk_out.ORDER_ID ORDER_ID, lnk_out.AMOUNT AMOUNT FROM {{ ref('int_Orders_In') }} AS lnk_out", File.ReadAllText(Path.Combine(models, "int_Orders_Out.sql")));
         // The Transformer's stage variable and derivations become locals of one SELECT over its input link.
         Assert.Contains("results_with_locals AS(SELECT lnk_xf.ORDER_ID + 1 svNextId, svNextId NEXT_ID, lnk_xf.AMOUNT * 2 AMOUNT2 FROM source_data AS lnk_xf) SELECT NEXT_ID, AMOUNT2 FROM results_with_locals", File.ReadAllText(Path.Combine(models, "int_Double_Amount.sql")));
+        // The converted job is registered in the project's code unit registry as an ETL unit, as a PowerCenter workflow is.
+        Assert.Contains("\"kind\":\"etl\",\"source\":{\"platform\":\"dataStage\",\"name\":\"Shop.CopyOrders\"", File.ReadAllText(Path.Combine(root, ".scai", "registry", "code-units.json")));
     }
 
     private const string DataStageJob = """

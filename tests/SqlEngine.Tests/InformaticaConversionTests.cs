@@ -98,6 +98,7 @@ public sealed class InformaticaConversionTests : IDisposable
 
         // `--informatica-to-snowflake-scripting`: the mapping becomes a procedure (the Source Qualifier a temporary table, the Filter a CTE of the target INSERT).
         File.WriteAllText(Path.Combine(etl, "m_order_totals.xml"), AggregatorMapping);
+        File.WriteAllText(Path.Combine(etl, "m_upd_customers.xml"), Mapping.Replace("load_customers", "upd_customers").Replace("<TARGETFIELD DATATYPE=\"varchar2\" FIELDNUMBER=\"1\" KEYTYPE=\"NOT A KEY\"", "<TARGETFIELD DATATYPE=\"varchar2\" FIELDNUMBER=\"1\" KEYTYPE=\"PRIMARY KEY\"").Replace("</SESSION>", "<ATTRIBUTE NAME=\"Treat source rows as\" VALUE=\"Delete\"/></SESSION>"));
         var scripting = Path.Combine(root, "out-sc");
         result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, scripting, new Dictionary<string, string>
         {
@@ -107,6 +108,8 @@ public sealed class InformaticaConversionTests : IDisposable
         Assert.Contains("INSERT INTO DIM_CUSTOMER(NAME) WITH cte_fil_not_null AS(WITH source_data AS(SELECT NAME FROM tmp_sq_customers) SELECT NAME FROM source_data WHERE NOT(NAME IS NULL)) SELECT NAME FROM cte_fil_not_null AS sd", File.ReadAllText(Path.Combine(scripting, "Output", "SnowConvert", "ETL", "REPO", "SALES", "pipelines", "m_load_customers.sql")));
         // An Aggregator with a GROUP BY port becomes a CTE that sums per group.
         Assert.Contains("CAST(SUM(AMOUNT) AS NUMBER(10,2)) TOTAL FROM source_data GROUP BY CUST", File.ReadAllText(Path.Combine(scripting, "Output", "SnowConvert", "ETL", "REPO", "SALES", "pipelines", "m_order_totals.sql")));
+        // A session that treats its source rows as deletes deletes the target's rows by their key.
+        Assert.Contains("DELETE FROM DIM_CUSTOMER WHERE(NAME) IN(SELECT NAME FROM tmp_sq_customers WHERE NOT(NAME IS NULL))", File.ReadAllText(Path.Combine(scripting, "Output", "SnowConvert", "ETL", "REPO", "SALES", "pipelines", "m_upd_customers.sql")));
     }
 
     // A mapping Source -> Source Qualifier -> Expression (REGION = :LKP.LKP_REGION(REGION_ID), an unconnected lookup of REGIONS) -> Target.

@@ -59,9 +59,9 @@ namespace Snowflake.SnowConvert.EtlToDbt.Assessment.Registry
         public bool IsApplicable()
         {
             var workflow = migrationDataService.EngineWorkFlow;
-            // Runs only for dbt or Snowpark targets and only when the inventory holds at least one
-            // job.
-            return (workflow == EngineWorkFlow.DBT || workflow == EngineWorkFlow.SNOWPARK) && inventory.GetAllJobs().Count > 0;
+            // Runs only for a conversion (as the SSIS and PowerCenter strategies) and only when the
+            // inventory holds at least one job.
+            return (workflow == EngineWorkFlow.RegularConversion || workflow == EngineWorkFlow.OverrideConversion) && inventory.GetAllJobs().Count > 0;
         }
 
         public void Execute()
@@ -104,7 +104,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Assessment.Registry
                 }
                 var converterVersion = migrationDataService.AppVersion;
 
-                var provider = builderResolver.Resolve(CodeUnitBuilderProviderKind.Etl);
+                var provider = builderResolver.Resolve(CodeUnitBuilderProviderKind.DataStage);
                 var jobs = inventory.GetAllJobs();
                 var entries = new List<(string RelativeFilePath, CodeUnit CodeUnit)>();
                 foreach (var job in jobs.Values)
@@ -125,7 +125,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Assessment.Registry
                 // Order matters: units are upserted first, then placeholder entries for missing
                 // references, then dependencies, so every referenced id exists when dependencies
                 // are written.
-                registryOperations.UpsertBatchAndTrack(entries, RegistryWriteOptions.NoChecksumOptions, checksumSource: false);
+                registryOperations.UpsertBatchAndTrack(entries, RegistryWriteOptions.NoChecksumOptions, false);
                 registryOperations.CreateBatchMissingEntries(registryOperations.GetDeduplicatedMissingReferences());
                 registryOperations.UpdateDependenciesBatch(RegistryWriteOptions.NoChecksumOptions);
 
@@ -157,8 +157,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.Assessment.Registry
                 }
 
                 var item = new DataStageCodeUnitItem(job, convertedJob, etlTargetFolderName);
-                var context = new CodeUnitBuildContext(item, resolver);
-                var codeUnit = provider.BuildForTarget(context, convertedFilePath, includeArtifacts: true);
+                var context = new CodeUnitBuildContext(item, resolver, null);
+                var codeUnit = provider.BuildForTarget(context, convertedFilePath, includeSource: true);
 
                 // The provider may return a unit without Files or CodeStatus; these are created
                 // instead of failing.
@@ -180,7 +180,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Assessment.Registry
                     ConverterVersion = converterVersion
                 };
 
-                RegistryOperations.StampRegistration(codeUnit);
+                RegistryOperations.StampRegistration(codeUnit, migrationDataService.SourceId);
                 return codeUnit;
             }
             catch (Exception ex)

@@ -95,11 +95,11 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
 
             // 11. Build basic select body
             var basicSelectBody = Sql.SelectBody(
-                selectColumns: finalSelectColumns,
-                bodyClauses:
+                columns: finalSelectColumns,
+                selectBodyClauses:
                 [
-                    Sql.FromClause(components: [ctesJoinedTables]),
-                    Sql.WhereClause(expression: whereClause),
+                    Sql.FromClause(true, [ctesJoinedTables]),
+                    Sql.WhereClause(whereClause),
                     qualifyClause,
                 ]
             );
@@ -110,21 +110,23 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             // The name lookup_reference is repeated as a literal in the join, the similarity call
             // and the copied-column expressions, so all of them must change together.
             var lookupReferenceCte = Sql.CommonTableExpression(
-                cteName: Sql.SimpleName("lookup_reference"),
-                query: lookupCteQuery
+                queryName: Sql.SimpleName("lookup_reference"),
+                query: lookupCteQuery,
+                aas: true
             );
 
             // Every input_data reference elsewhere uses InputCteAliasName, so renaming the
             // constant renames them all consistently.
             var inputDataCte = Sql.CommonTableExpression(
-                cteName: Sql.SimpleName(InputCteAliasName),
-                query: inputCteQuery
+                queryName: Sql.SimpleName(InputCteAliasName),
+                query: inputCteQuery,
+                aas: true
             );
 
             // 13. Combine everything in a WITH clause
             var ctesQuery = Sql.WithCte(
-                mainQuery: finalSelectQuery,
-                expressions: [lookupReferenceCte, inputDataCte]
+                statement: finalSelectQuery,
+                cTEs: [lookupReferenceCte, inputDataCte]
             );
 
             // 14. Add diagnostic issues
@@ -166,7 +168,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                 // Direct source entry for raw database table
                 new DbtSourceEntry(
                     ExtractTableName(transformation.ReferenceTableName),
-                    sourceOrigin: RawSourceOrigin
+                    RawSourceOrigin
                 ),
             ];
         }
@@ -220,7 +222,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             var selectBodyClauses = new SqlSelectBodyClause[]
             {
                 Sql.FromClause(
-                    components:
+                    true,
                     [
                         CreateTableRef(incomingModelName, incomingModelKind, ctx),
                     ]
@@ -229,8 +231,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
 
             return Sql.Select(
                 Sql.SelectBody(
-                    selectColumns: columns.ToList(),
-                    bodyClauses: selectBodyClauses
+                    columns: columns.ToList(),
+                    selectBodyClauses: selectBodyClauses
                 )
             );
         }
@@ -249,7 +251,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             var selectBodyClauses = new SqlSelectBodyClause[]
             {
                 Sql.FromClause(
-                    components:
+                    true,
                     [
                         CreateTableRef(stagingModelName, ReferencedModelKind.Staging, ctx),
                     ]
@@ -258,8 +260,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
 
             return Sql.Select(
                 Sql.SelectBody(
-                    selectColumns: columns.ToList(),
-                    bodyClauses: selectBodyClauses
+                    columns: columns.ToList(),
+                    selectBodyClauses: selectBodyClauses
                 )
             );
         }
@@ -278,7 +280,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             {
                 // Look up the output name from FuzzyOutputColumns
                 var outputCol = transformation.FuzzyOutputColumns.FirstOrDefault(oc =>
-                    oc.ColumnType == FuzzyColumnType.Passthrough &&
+                    oc.ColumnType == FuzzyColumnType.PassThrough &&
                     oc.SourceInputColumnName == inputCol.Name);
 
                 var columnExpr = Sql.QualifiedNameExpr(
@@ -299,7 +301,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
 
             // Copied reference columns
             foreach (var outputCol in transformation.FuzzyOutputColumns.Where(oc =>
-                oc.ColumnType == FuzzyColumnType.Passthrough &&
+                oc.ColumnType == FuzzyColumnType.PassThrough &&
                 !string.IsNullOrWhiteSpace(oc.CopyFromReferenceColumn) &&
                 oc.SourceInputColumnName == null))
             {
@@ -430,7 +432,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                 Sql.QualifiedNameExpr(Sql.SingleNameExpr(InputCteAliasName), Sql.SingleNameExpr(c.Name))).ToList<SqlExpr>();
 
             var windowPartition = Sql.WindowPartitionClause(
-                partitionExpressions: inputColumns);
+                partitionReference: inputColumns);
 
             // Ordering by the raw call ranks rows the same way as the divided score, because
             // dividing by a positive constant keeps the order. With no Fuzzy join column the
@@ -441,11 +443,11 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
 
             var orderByColumn = Sql.OrderDirection(
                 jaroWinklerExpr,
-                Sql.AscDescDirection(Miberia.AnsiSql.AST.Direction.DESC));
+                Sql.AscDescDirection(Miberia.AnsiSql.AST.Direction.Desc));
 
             var windowSpec = Sql.WindowSpecification(
-                partitioning: windowPartition,
-                ordering: Sql.OrderBy(new List<SqlOrderByValue> { orderByColumn }));
+                partitionClause: windowPartition,
+                orderByClause: Sql.OrderBy(new List<SqlOrderByValue> { orderByColumn }));
 
             var rowNumberFunc = Sql.FunctionExpr(Sql.SingleNameExpr("ROW_NUMBER"), null);
             var windowFunc = Sql.WindowFunctionExpr(rowNumberFunc, Sql.WindowNameOrSpecification(windowSpec));
@@ -464,7 +466,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
         private static List<Models.Columns.Column> GetPassthroughInputColumns(SsisFuzzyLookupTransformation transformation)
         {
             var passthroughSourceNames = transformation.FuzzyOutputColumns
-                .Where(oc => oc.ColumnType == FuzzyColumnType.Passthrough && oc.SourceInputColumnName != null)
+                .Where(oc => oc.ColumnType == FuzzyColumnType.PassThrough && oc.SourceInputColumnName != null)
                 .Select(oc => oc.SourceInputColumnName!)
                 .ToHashSet(StringComparer.OrdinalIgnoreCase);
 
@@ -510,7 +512,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             ).ToList<SqlExpr>();
 
             var fromClause = Sql.FromClause(
-                components:
+                true,
                 [
                     Sql.TableFunctionFactor(
                         Sql.ParenthesizedExpr(new[] { sourceFunc })
@@ -519,8 +521,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
             );
 
             var selectBody = Sql.SelectBody(
-                selectColumns: selectColumns,
-                bodyClauses: [fromClause]
+                columns: selectColumns,
+                selectBodyClauses: [fromClause]
             );
 
             return Sql.Select(selectBody);

@@ -29,6 +29,9 @@ public abstract partial class TargetTranslatorBase : BaseGenericTransformationTr
         this.logger = logger ?? NullLogger.Instance;
     }
 
+    /// <summary>The logger given to the constructor (a null logger when none).</summary>
+    protected ILogger Logger => logger;
+
     protected IInfPcSqlValueMigrator SqlValueMigrator { get; }
     protected IEtlSqlProcessor SqlProcessor { get; }
 

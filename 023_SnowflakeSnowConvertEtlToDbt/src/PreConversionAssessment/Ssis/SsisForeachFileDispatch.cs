@@ -485,7 +485,7 @@ public sealed class SsisForeachFileDispatch
         try
         {
             // A fresh parser is built on each call.
-            return new SsisExprParser().ParseExpr(text);
+            return new SsisExprParser().ParseExpr(text, System.Threading.CancellationToken.None);
         }
         catch (Exception)
         {

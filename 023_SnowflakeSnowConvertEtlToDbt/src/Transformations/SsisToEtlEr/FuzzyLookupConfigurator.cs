@@ -297,7 +297,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.Transformations.SsisToEtlEr
             // Copy-through columns (ColumnType==0 with SourceInputColumnName) are
             // excluded from the collision Source side.
             var passthroughSourceNames = fuzzyTransformation.FuzzyOutputColumns
-                .Where(oc => oc.ColumnType == FuzzyColumnType.CopyThrough && oc.SourceInputColumnName != null)
+                .Where(oc => oc.ColumnType == FuzzyColumnType.PassThrough && oc.SourceInputColumnName != null)
                 .Select(oc => oc.SourceInputColumnName!)
                 .ToHashSet(StringComparer.OrdinalIgnoreCase);
 

@@ -104,7 +104,7 @@ public class InfPcOptimizedUpdateStrategyTargetToSnowflakeTranslator : TargetTra
             // the emitted DML is the same as the unflagged static form.
             var stranded = BuildStaticDml(target, plan, qualifiedName, upstreamCteName, operations, sourceColumnName);
             var stranded2 = infPcContext.AddIssueToElementForId(stranded, target.Id, IssueName.InfPcDeleteEmitsUnconditionalMerge);
-            return new SnowflakeTranslationResult(cte: null, statement: stranded2, skipStep: false);
+            return new SnowflakeTranslationResult(Cte: null, FinalStatement: stranded2);
         }
 
         if (UpdateStrategyScriptingPlanner.IsControlColumnDispatch(operations) || UpdateStrategyScriptingPlanner.IsRejectControlColumnDispatch(operations))
@@ -116,7 +116,7 @@ public class InfPcOptimizedUpdateStrategyTargetToSnowflakeTranslator : TargetTra
         if (operations == UpdateStrategyExpressionAnalyzer.UpdateStrategyOperations.Reject && !target.ForwardRejectedRows)
         {
             var emptyStub = infPcContext.AddIssueToElementForId(SfEmit.Instance.EmptyQuery(), target.Id, IssueName.InfPcUpdateStrategyRejectNotForwardedTargetSkipped);
-            return new SnowflakeTranslationResult(cte: null, statement: emptyStub, skipStep: false);
+            return new SnowflakeTranslationResult(Cte: null, FinalStatement: emptyStub);
         }
 
         // Table-defaulted columns connected only on another instance of the same table are projected as NULL.
@@ -324,7 +324,7 @@ public class InfPcOptimizedUpdateStrategyTargetToSnowflakeTranslator : TargetTra
         {
             // Reject still builds an INSERT, but under a literal FALSE condition, so it writes no
             // rows.
-            insertCondition = BaseEtlElementTranslator.Sql.LiteralExpr(BaseEtlElementTranslator.Sql.Literal("FALSE", LiteralKind.False));
+            insertCondition = BaseEtlElementTranslator.Sql.LiteralExpr(BaseEtlElementTranslator.Sql.Literal("FALSE", LiteralKind.Boolean));
         }
 
         ISqlStatement insert = TargetTranslatorBase.BuildInsert(qualifiedName, [.. plan.InsertColumns], [.. plan.Projections], upstreamCteName, SourceDataAlias, insertCondition);
@@ -466,9 +466,9 @@ public class InfPcOptimizedUpdateStrategyTargetToSnowflakeTranslator : TargetTra
         var selectBody = BaseEtlElementTranslator.Sql.SelectBody(
             startOptions: null,
             columns: [.. connectedColumns.Select(c => (SqlExpr)BaseEtlElementTranslator.Sql.SingleNameExpr(c))],
-            clauses:
+            selectBodyClauses:
             [
-                BaseEtlElementTranslator.Sql.FromClause([
+                BaseEtlElementTranslator.Sql.FromClause(true, [
                     BaseEtlElementTranslator.Sql.TableOrQueryFactor(
                         BaseEtlElementTranslator.Sql.SimpleName(upstreamCteName))
                 ]),
@@ -477,8 +477,8 @@ public class InfPcOptimizedUpdateStrategyTargetToSnowflakeTranslator : TargetTra
 
         return SfEmit.Instance.MergeUsing(
             BaseEtlElementTranslator.Sql.SubQuery(
-                BaseEtlElementTranslator.Sql.Select(selectBody)),
-            BaseEtlElementTranslator.Sql.AsCorrelationName(
+                BaseEtlElementTranslator.Sql.Select(selectBody), true, true),
+            BaseEtlElementTranslator.Sql.AsCorrelationName(true,
                 BaseEtlElementTranslator.Sql.SimpleName(SourceAlias)));
     }
 
@@ -524,16 +524,16 @@ public class InfPcOptimizedUpdateStrategyTargetToSnowflakeTranslator : TargetTra
                         BaseEtlElementTranslator.Sql.SelectBody(
                             startOptions: null,
                             columns: [BaseEtlElementTranslator.Sql.LiteralExpr(BaseEtlElementTranslator.Sql.Literal(1))],
-                            clauses:
+                            selectBodyClauses:
                             [
-                                BaseEtlElementTranslator.Sql.FromClause([
+                                BaseEtlElementTranslator.Sql.FromClause(true, [
                                     BaseEtlElementTranslator.Sql.TableOrQueryFactor(
                                         qualifiedName,
-                                        BaseEtlElementTranslator.Sql.AsCorrelationName(
-                                            BaseEtlElementTranslator.Sql.SimpleName(TargetAlias)))
+                                        [BaseEtlElementTranslator.Sql.AsCorrelationName(true,
+                                            BaseEtlElementTranslator.Sql.SimpleName(TargetAlias))])
                                 ]),
                                 BaseEtlElementTranslator.Sql.WhereClause(keyMatch)
-                            ])))));
+                            ])), true, true)));
     }
 
     // Qualifies every bare column reference of the predicate with the given alias.
@@ -554,7 +554,7 @@ public class InfPcOptimizedUpdateStrategyTargetToSnowflakeTranslator : TargetTra
         // so both must stay in step for each issue.
         var ewi = infPcContext.EwiService.EwiFormatter.CreateEwiComment(issueName);
         infPcContext.AssessmentReportsServiceForContainer.RegisterEwi(elementId, issueName);
-        return statement.AddCommentForEwiText(ewi);
+        return SqlUtils.AddCommentForEwiText(statement, ewi);
     }
 
     private static List<string> ConnectedColumnNames(OptimizedUpdateStrategyTargetTransformation target) =>
@@ -579,7 +579,7 @@ public class InfPcOptimizedUpdateStrategyTargetToSnowflakeTranslator : TargetTra
         var keyColumns = PrimaryKeyColumnNames(target);
         var innerClauses = new List<SqlSelectBodyClause>
         {
-            BaseEtlElementTranslator.Sql.FromClause([BaseEtlElementTranslator.Sql.TableOrQueryFactor(BaseEtlElementTranslator.Sql.SimpleName(upstreamCteName))])
+            BaseEtlElementTranslator.Sql.FromClause(true, [BaseEtlElementTranslator.Sql.TableOrQueryFactor(BaseEtlElementTranslator.Sql.SimpleName(upstreamCteName))])
         };
 
         if (controlColumnPredicate != null)
@@ -598,9 +598,9 @@ public class InfPcOptimizedUpdateStrategyTargetToSnowflakeTranslator : TargetTra
         // The tuple of target key names is matched against the resolved source key names that the
         // subquery selects, in the same order.
         var keyTuple = BaseEtlElementTranslator.Sql.ParenthesizedExpr([.. keyColumns.Select(pk => (SqlExpr)BaseEtlElementTranslator.Sql.SingleNameExpr(pk))]);
-        var inPredicate = BaseEtlElementTranslator.Sql.InPredicate(keyTuple, BaseEtlElementTranslator.Sql.SubQuery(innerSelect));
+        var inPredicate = BaseEtlElementTranslator.Sql.InPredicate(keyTuple, BaseEtlElementTranslator.Sql.SubQuery(innerSelect, true, true));
 
-        var usingClause = BaseEtlElementTranslator.Sql.FromClause([BaseEtlElementTranslator.Sql.TableOrQueryFactor(qualifiedName)]);
+        var usingClause = BaseEtlElementTranslator.Sql.FromClause(true, [BaseEtlElementTranslator.Sql.TableOrQueryFactor(qualifiedName)]);
 
         return SfEmit.Instance.Delete(
             usingClause,
@@ -627,17 +627,17 @@ public class InfPcOptimizedUpdateStrategyTargetToSnowflakeTranslator : TargetTra
             var usingSelectBody = BaseEtlElementTranslator.Sql.SelectBody(
                 startOptions: null,
                 columns: [.. plan.InsertColumns.Select(sourceColumnName).Distinct(StringComparer.OrdinalIgnoreCase).Select(c => (SqlExpr)BaseEtlElementTranslator.Sql.SingleNameExpr(c))],
-                clauses:
+                selectBodyClauses:
                 [
-                    BaseEtlElementTranslator.Sql.FromClause([BaseEtlElementTranslator.Sql.TableOrQueryFactor(BaseEtlElementTranslator.Sql.SimpleName(upstreamCteName))]),
+                    BaseEtlElementTranslator.Sql.FromClause(true, [BaseEtlElementTranslator.Sql.TableOrQueryFactor(BaseEtlElementTranslator.Sql.SimpleName(upstreamCteName))]),
                     BaseEtlElementTranslator.Sql.WhereClause(BaseEtlElementTranslator.Sql
                         .Eql(BaseEtlElementTranslator.Sql.SingleNameExpr("etl_dml_operation__"),
                             UpdateStrategyScriptingPlanner.UpdateBuiltin()))
                 ]);
 
             mergeSource = SfEmit.Instance.MergeUsing(
-                BaseEtlElementTranslator.Sql.SubQuery(BaseEtlElementTranslator.Sql.Select(usingSelectBody)),
-                BaseEtlElementTranslator.Sql.AsCorrelationName(BaseEtlElementTranslator.Sql.SimpleName(SourceAlias)));
+                BaseEtlElementTranslator.Sql.SubQuery(BaseEtlElementTranslator.Sql.Select(usingSelectBody), true, true),
+                BaseEtlElementTranslator.Sql.AsCorrelationName(true, BaseEtlElementTranslator.Sql.SimpleName(SourceAlias)));
         }
         else
         {
@@ -690,7 +690,7 @@ public class InfPcOptimizedUpdateStrategyTargetToSnowflakeTranslator : TargetTra
     {
         return SfEmit.Instance.MergeUsing(
             BaseEtlElementTranslator.Sql.SingleNameExpr(upstreamCteName),
-            BaseEtlElementTranslator.Sql.AsCorrelationName(BaseEtlElementTranslator.Sql.SimpleName(SourceAlias)));
+            BaseEtlElementTranslator.Sql.AsCorrelationName(true, BaseEtlElementTranslator.Sql.SimpleName(SourceAlias)));
     }
 
     private static List<string> PrimaryKeyColumnNames(OptimizedUpdateStrategyTargetTransformation target) =>

@@ -1,3 +1,5 @@
+using Microsoft.CodeAnalysis;
+using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
 using Miberia.Snow.Assessment.Testbed.Models;
 using Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Ssis.Http;
@@ -26,8 +28,8 @@ public static class SsisScriptNameConditionReader
         // literals the left is taken as the name.
         if (condition is BinaryExpressionSyntax equals && equals.IsKind(Microsoft.CodeAnalysis.CSharp.SyntaxKind.EqualsExpression))
         {
-            if (SsisCSharpSyntax.StringValue(equals.Right) is { } right) { name = equals.Left; value = right; op = TestbedScriptNameOperator.Equals; }
-            else if (SsisCSharpSyntax.StringValue(equals.Left) is { } left) { name = equals.Right; value = left; op = TestbedScriptNameOperator.Equals; }
+            if (SsisCSharpSyntax.StringValue(equals.Right) is { } right) { name = equals.Left; value = right; op = TestbedScriptNameOperator.EqualTo; }
+            else if (SsisCSharpSyntax.StringValue(equals.Left) is { } left) { name = equals.Right; value = left; op = TestbedScriptNameOperator.EqualTo; }
             else
             {
                 return null;
@@ -64,7 +66,7 @@ public static class SsisScriptNameConditionReader
         // The file variable is checked first, so if both names are the same string the condition
         // is tagged as a file test.
         return variable == fileVariable
-            ? new TestbedScriptNameCondition(TestbedScriptNameSubject.File, op, value)
+            ? new TestbedScriptNameCondition(TestbedScriptNameSubject.FileName, op, value)
             : variable == subfolderVariable
                 ? new TestbedScriptNameCondition(TestbedScriptNameSubject.Subfolder, op, value)
                 : null;
@@ -105,7 +107,7 @@ public static class SsisScriptNameConditionReader
     /// </summary>
     private static TestbedScriptNameOperator? Operator(string method) => method switch
     {
-        "Equals" => TestbedScriptNameOperator.Equals,
+        "Equals" => TestbedScriptNameOperator.EqualTo,
         "Contains" => TestbedScriptNameOperator.Contains,
         "StartsWith" => TestbedScriptNameOperator.StartsWith,
         "EndsWith" => TestbedScriptNameOperator.EndsWith,
