@@ -28,5 +28,5 @@ public class TSqlDefaultTransformationFunctionTransformer : BaseDefaultTransform
     /// Support is looked up against the T-SQL source language, not the target.
     /// </summary>
     protected override bool NodeIsFunctionalEquivalent(Zenletia.Common.AST.Compound node, TSqlFunctionToSqlContext ctx)
-        => ConfigurationProvider.Configuration.IsNodeSupported(node, Constants.TargetLanguages.TSql);
+        => ConfigurationProvider.Configuration.IsNodeSupported(node, Constants.TargetLanguages.SQL);
 }

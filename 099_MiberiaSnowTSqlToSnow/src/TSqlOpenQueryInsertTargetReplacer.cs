@@ -65,12 +65,12 @@ public class TSqlOpenQueryInsertTargetReplacer : TSqlSingleReplaceAstDelegate<TS
         if (columnList is null)
         {
             return node.Copy(
-                into: insertionTargetName,
+                insertionTarget: insertionTargetName,
                 trackerTokenSource: ctx);
         }
 
         return node.Copy(
-            into: insertionTargetName,
+            insertionTarget: insertionTargetName,
             columnList: Zenletia.Common.AST.Option.New(columnList),
             trackerTokenSource: ctx);
     }

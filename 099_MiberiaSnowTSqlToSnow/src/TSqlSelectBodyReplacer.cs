@@ -76,8 +76,9 @@ namespace Miberia.Snow.TSqlToSnow
             }
 
             // Runs after the TOP rewrites, so AlreadyBoundsRows can see any LIMIT or FETCH they
-            // produced and report an issue instead of stacking a second limit.
-            if (TSqlDecorations.GetRowcountLimit(node, ctx.ItemInstance) is { } rowcountLimit)
+            // produced and report an issue instead of stacking a second limit. The preprocess
+            // decorated the source node, which an earlier replacement may have copied.
+            if (TSqlDecorations.GetRowcountLimit(ctx.OriginalNode as TSqlSelectBody ?? node, ctx.ItemInstance) is { } rowcountLimit)
             {
                 result = TransformRowcountToLimit(result, rowcountLimit, ctx);
             }

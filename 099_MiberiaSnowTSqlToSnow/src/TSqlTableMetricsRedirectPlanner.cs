@@ -228,7 +228,7 @@ public static class TSqlTableMetricsRedirectPlanner
         // The counts are cached on the scope for this instance. Later calls reuse them, so the
         // scope must not change between calls.
         if (DecorationUtils.GetDecoration<Dictionary<string, int>>(
-                scope, instance, ScopeVariableWriteCountsKey) is { } counts)
+                scope, instance, ScopeVariableWriteCountsKey, null) is { } counts)
             return counts;
 
         counts = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
@@ -430,7 +430,7 @@ public static class TSqlTableMetricsRedirectPlanner
         if (joinType.Value is SqlInner)
             return true;
         return joinType.Value is SqlJoinTypeOuter outer
-            && outer.Type.Kind == SqlKeywordId.FULL;
+            && outer.Type.Kind == Miberia.AnsiSql.AST.Keyword.Full;
     }
 
     private static bool TryAddFactor(
@@ -927,7 +927,7 @@ public static class TSqlTableMetricsRedirectPlanner
         // Example: the literal 'dbo' becomes 'DBO'. Only the literal is uppercased; the column is
         // compared as it stands.
         var caseInsensitiveText = Sql.LiteralExpr(
-            Sql.Literal(literal.GetLiteral(LiteralFormat.Default).ToUpperInvariant()));
+            Sql.Literal(literal.GetLiteral(LiteralFormat.Unquoted).ToUpperInvariant()));
         var comparedColumn = Sql.SingleNameExpr(snowColumn);
         // The LIKE pattern keeps its wildcards. Only an escape clause or NOT is rejected above.
         translated = conjunct is SqlEql
@@ -1178,7 +1178,7 @@ public static class TSqlTableMetricsRedirectPlanner
             case SqlGeneralSetFunctionAnsi set
                 when functionName.Equals("SUM", StringComparison.OrdinalIgnoreCase)
                     && set.SetQuantifier is not { HasValue: true }
-                    && set.ComputationalOperation.Kind is SqlKeywordId.SUM:
+                    && set.ComputationalOperation.Kind is Miberia.AnsiSql.AST.Keyword.Sum:
                 arguments = [set.ValueExpression];
                 return true;
             case SqlFunctionExpr call when call.Name is ISqlName name

@@ -18,7 +18,7 @@ public class TSqlToSSStatNotReplaced : TSqlSingleReplaceAstDelegate<SqlCompound,
     {
         // Children are always visited, so statements nested inside this compound are still checked
         // and can be flagged on their own.
-        visitor.SkipChildren(false);
+        ctx.Visitor.SkipChildren(false);
         base.BeforeChildren(node, ctx);
     }
 
@@ -146,7 +146,7 @@ public class TSqlToSSStatNotReplaced : TSqlSingleReplaceAstDelegate<SqlCompound,
             TSqlCloseSymmetricKey => false,
             TSqlSetCursor _ => false,
             SqlDeclareStatement _ => false,
-            SqlFlowInterruptionStatement f when f.Action.Kind is Keyword.BREAK or Keyword.CONTINUE => false,
+            SqlFlowInterruptionStatement f when f.Action.Kind is Miberia.AnsiSql.AST.Keyword.Break or Miberia.AnsiSql.AST.Keyword.Continue => false,
             SqlBaseIf _ => false,
             SqlReturnStatement _ => false,
             SqlWhile _ => false,

@@ -115,7 +115,9 @@ public sealed class TSqlConversionTests : IDisposable
             ("patindex.sql", "SELECT PATINDEX('%[0-9]%', name) AS p, CAST('abc' AS VARBINARY(10)) AS b FROM dbo.customers;"),
             ("xml_methods.sql", "CREATE TABLE dbo.docs (id INT, doc XML);\nGO\nSELECT d.doc.exist('/a/b') AS e FROM dbo.docs d;"),
             ("weekday.sql", "CREATE FUNCTION dbo.wd (@d DATE) RETURNS INT AS\nBEGIN\n  DECLARE @r INT;\n  SET @r = DATEPART(WEEKDAY, @d);\n  IF @r > 5 SET @r = 0;\n  RETURN @r;\nEND"),
-            ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"));
+            ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"),
+            ("tablevar.sql", "CREATE FUNCTION dbo.cnt (@n INT) RETURNS INT AS\nBEGIN\n  DECLARE @t TABLE (id INT);\n  DECLARE @c INT;\n  INSERT INTO @t VALUES (@n);\n  SELECT @c = COUNT(*) FROM @t;\n  RETURN @c;\nEND"),
+            ("rowcount.sql", "CREATE PROCEDURE dbo.top5 AS\nBEGIN\n  SET ROWCOUNT 5;\n  SELECT id FROM dbo.orders;\nEND"));
         // HASHBYTES over ASCII text becomes the digest function of its algorithm (099 TSqlHashBytesFunctionReplacer).
         Assert.Contains("SHA2_BINARY('abc', 256) AS h", Converted(output, "digest.sql"));
         Assert.Contains("MD5_BINARY('abc') AS m", Converted(output, "digest.sql"));
@@ -162,6 +164,8 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("WHEN 0 THEN R := DATE_PART(dayofweek, CAST(:D AS DATE)) + 1;", Converted(output, "weekday.sql")); // WEEKDAY in a scripting UDF is inlined (099 TSqlWeekdayInSnowScriptUdfReplacer), no helper UDF
         Assert.Contains("SELECT id FROM dbo.orders !!!RESOLVE EWI!!! /*** SSC-EWI-2585 - SampleSizeWithoutPercent:  ***/!!!\nSAMPLE BERNOULLI(10) SEED(42);", Converted(output, "tablesample.sql")); // TABLESAMPLE (n PERCENT) becomes SAMPLE BERNOULLI (099 TSqlTableSamplePercentReplacer)
         Assert.Contains("IF(:I > :N) THEN BREAK;\nEND IF;\nIF(:I = 2) THEN CONTINUE;", Converted(output, "loopbreak.sql")); // BREAK/CONTINUE are not marked missing (099 TSqlToSSFlowInterruptionStatementReplacer takes the node)
+        Assert.Contains("AS $$ BEGIN SELECT id FROM dbo.orders LIMIT 5;\nEND;", Converted(output, "rowcount.sql")); // SET ROWCOUNT n becomes the next SELECT's LIMIT and is dropped with its ';' (099 TSqlSelectBodyReplacer, TSqlStatementTermination)
+        Assert.Contains("BEGIN CREATE OR REPLACE TEMPORARY TABLE T_T(id INT);", Converted(output, "tablevar.sql")); // a table variable's table is named as its references (FROM @t reads T_t) (099 TSqlToSSDeclareStatementHandler)
         AssertBatchAndQueries(output);
     }
 

@@ -115,7 +115,7 @@ public class TSqlSpSendDbmailReplacer : TSqlAgentJobBaseStatHandler, ITSqlStatHa
         SqlCall replacementCall = BuildSendSnowflakeNotificationCall(exec, ctx);
         // The original node is kept, commented out, ahead of the synthesized call so the source
         // stays visible next to its replacement.
-        result = [node, TSqlEmit.Instance.Stat(replacementCall, isSynthetized: true)];
+        result = [node, TSqlEmit.Instance.Stat(replacementCall, true)];
         return true;
     }
 
@@ -284,7 +284,7 @@ public class TSqlSpSendDbmailReplacer : TSqlAgentJobBaseStatHandler, ITSqlStatHa
         // neither is given both are omitted.
         if (integrationCc != null || integrationBcc != null)
         {
-            SqlLiteralExpr nullLiteral = Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.SqlNull));
+            SqlLiteralExpr nullLiteral = Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.Null));
             integrationArgs.Add(integrationCc ?? nullLiteral);
             integrationArgs.Add(integrationBcc ?? nullLiteral);
         }
@@ -342,7 +342,7 @@ public class TSqlSpSendDbmailReplacer : TSqlAgentJobBaseStatHandler, ITSqlStatHa
 
         // Only variables that the conversion has already translated can be referenced; any other
         // expression is dropped and reported.
-        if (value is not TSqlAtNameExpr atName || !atName.IsConverted(ctx))
+        if (value is not TSqlAtNameExpr atName || !TSqlAtNameReferenceBuilder.IsConverted(atName, ctx))
             return null;
 
         SqlExpr reference = TSqlAtNameReferenceBuilder.Build(atName, ctx, variableTransformationProvider);

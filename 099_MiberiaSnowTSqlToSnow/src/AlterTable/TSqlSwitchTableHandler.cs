@@ -56,9 +56,9 @@ namespace Miberia.Snow.TSqlToSnow.AlterTable
             // holding the source's data.
             var swapAction = Sf.AlterTableSwapAction(sourceName);
             return Sf.AlterTableStatement(
-                ifNotExists: null,
-                tableNames: Zenletia.Common.AST.Sequence.Create<SqlName, SqlComma>(targetName),
-                alterTableActions: Zenletia.Common.AST.Sequence.Create<SqlAlterTableAction>(swapAction));
+                ifExists: null,
+                tableName: Zenletia.Common.AST.Sequence.Create<SqlName, SqlComma>(targetName),
+                alterTableAction: Zenletia.Common.AST.Sequence.Create<SqlAlterTableAction>(swapAction));
         }
 
         /// <summary>
@@ -71,16 +71,16 @@ namespace Miberia.Snow.TSqlToSnow.AlterTable
         {
             var sourceFactor = Sql.TableOrQueryFactor(sourceName);
             var fromClause = Sql.FromClause(
-                isNatural: true,
-                tableReferences: Zenletia.Common.AST.Sequence.Create<SqlFromElement, SqlComma>(sourceFactor));
+                from: true,
+                tables: Zenletia.Common.AST.Sequence.Create<SqlFromElement, SqlComma>(sourceFactor));
             var selectBody = Sql.SelectBody(
-                selectList: Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(Sql.SingleNameExpr("*")),
-                selectBodyClauseList: Zenletia.Common.AST.Sequence.Create<SqlSelectBodyClause>(fromClause));
+                columns: Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(Sql.SingleNameExpr("*")),
+                selectBodyClauses: Zenletia.Common.AST.Sequence.Create<SqlSelectBodyClause>(fromClause));
             var select = Sql.Select(selectBody);
             var insertBody = Sql.InsertIntoBody(
                 Sql.InsertionTargetName(targetName),
-                isInto: true,
-                Sql.InsertValuesSubQuery(select));
+                into: true,
+                insertBody: Sql.InsertValuesSubQuery(select));
 
             return Sql.InsertStatement(
                 Sql.InsertStartKeyword(),
@@ -109,7 +109,7 @@ namespace Miberia.Snow.TSqlToSnow.AlterTable
             {
                 // The warning goes on the original statement so assessment reports the source
                 // line, not the generated one.
-                originalStat.Statement.MarkTransformation(ctx, AssessmentStatus.Warning);
+                originalStat.Statement.MarkTransformation(ctx, AssessmentStatus.MigratedWithWarnings);
             }
 
             return [replacement];

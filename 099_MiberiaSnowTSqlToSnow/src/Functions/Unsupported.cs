@@ -10,6 +10,7 @@ using Miberia.AnsiSql.Parser;
 using Miberia.Snow.Constants;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Transact.Sql.Ast;
+using Zenletia.JavaScript.AST;
 
 namespace Miberia.Snow.TSqlToSnow.Functions;
 
@@ -75,8 +76,8 @@ public class TSqlIdentityFunctionReplacer : TSqlSingleReplaceAstDelegate<SqlFunc
 
         var helperCall = Js.Call(
             Js.SingleAccess("IdentityHelper"),
-            Js.Literal((long)seed),
-            Js.Literal((long)increment)
+            Js.Literal(Js.Int(seed)),
+            Js.Literal(Js.Int(increment))
         );
 
         // Overwrites any earlier helper call, so with several IDENTITY calls in one statement only

@@ -48,7 +48,7 @@ namespace Miberia.Snow.TSqlToSnow.Insert
 
             return
             [
-                TSql.Stat(pipeStatement, incompletePreviousStat: true),
+                TSql.Stat(pipeStatement, semicolon: true),
             ];
         }
     }

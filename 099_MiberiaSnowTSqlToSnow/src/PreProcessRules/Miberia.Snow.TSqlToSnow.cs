@@ -1,3 +1,4 @@
+using System.Linq;
 namespace Miberia.Snow.TSqlToSnow.PreProcessRules {
     /// <summary>
     /// Works out the numeric SQL type of an argument expression; every lookup returns null whenever
@@ -123,7 +124,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules {
         /// Both currency types count, so a check against MONEY alone would miss SMALLMONEY.
         /// </summary>
         public static bool IsMoney(Miberia.AnsiSql.AST.SqlType type) {
-            return type == Miberia.AnsiSql.AST.SqlType.Money || type == Miberia.AnsiSql.AST.SqlType.SMALLMONEY;
+            return type == Miberia.AnsiSql.AST.SqlType.Money || type == Miberia.AnsiSql.AST.SqlType.SmallMoney;
         }
 
         /// <summary>
@@ -177,7 +178,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules {
                 }
                 return symbol;
             }, (Miberia.AnsiSql.SymbolTable.LazySymbolSolverRecursionContext)null, true)?.Value;
-            if (readsUnprovedColumn || !type.HasValue || type.GetValueOrDefault() == Miberia.AnsiSql.AST.SqlType.ANY) {
+            if (readsUnprovedColumn || !type.HasValue || type.GetValueOrDefault() == Miberia.AnsiSql.AST.SqlType.AnyType) {
                 return null;
             }
             return type;
@@ -186,7 +187,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules {
         private static System.Nullable<Miberia.AnsiSql.AST.SqlType> GetVariableType(Miberia.Transact.Sql.Ast.TSqlAtNameExpr variable, TSqlPreProcessContext ctx) {
             if (Miberia.Snow.TSqlToSnow.Utils.TSqlScopedVariableDeclarations.TryGetDeclaredType(ctx.GetParents(), variable.GetName(Miberia.AnsiSql.AST.NameFormat.Normalized), out Miberia.AnsiSql.SymbolTable.SqlSymbolType declared)) {
                 System.Nullable<Miberia.AnsiSql.AST.SqlType> type = declared?.Value;
-                if (type.HasValue && type.GetValueOrDefault() != Miberia.AnsiSql.AST.SqlType.ANY) {
+                if (type.HasValue && type.GetValueOrDefault() != Miberia.AnsiSql.AST.SqlType.AnyType) {
                     return type.GetValueOrDefault();
                 }
             }
@@ -200,7 +201,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules {
         /// </summary>
         private static System.Collections.Generic.IReadOnlyList<Miberia.AnsiSql.AST.SqlExpr> GetResults(Miberia.AnsiSql.AST.SqlExpr expr) {
             if (expr is Miberia.AnsiSql.AST.SqlCaseExpr caseExpr) {
-                return System.Linq.Enumerable.ToList(caseExpr.CaseOption.Select<Miberia.AnsiSql.AST.SqlExpr>((Miberia.AnsiSql.AST.SqlCaseOption option) => {
+                return System.Linq.Enumerable.ToList(caseExpr.CaseOption.Select<Miberia.AnsiSql.AST.SqlCaseOption, Miberia.AnsiSql.AST.SqlExpr>((Miberia.AnsiSql.AST.SqlCaseOption option) => {
                     switch (option) {
                         case Miberia.AnsiSql.AST.SqlCaseWhen @when:
                             return @when.Expr;
@@ -233,7 +234,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules {
             }
             // Named arguments, those with a colon, map to null, which later makes the whole result
             // list unusable.
-            return System.Linq.Enumerable.ToList(argumentList.Arguments.Select<Miberia.AnsiSql.AST.SqlExpr>((Miberia.AnsiSql.AST.SqlArgumentBase argument) => {
+            return System.Linq.Enumerable.ToList(argumentList.Arguments.Select<Miberia.AnsiSql.AST.SqlArgumentBase, Miberia.AnsiSql.AST.SqlExpr>((Miberia.AnsiSql.AST.SqlArgumentBase argument) => {
                 if (argument is Miberia.AnsiSql.AST.SqlArgument plainArgument && !plainArgument.Colon.HasValue) {
                     return plainArgument.Expr;
                 }
@@ -407,7 +408,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules {
             if (Mappings.IntegerTypes.Contains(leftValue) && Mappings.IntegerTypes.Contains(rightValue)) {
                 return Miberia.AnsiSql.AST.SqlType.Int;
             }
-            return Miberia.AnsiSql.AST.SqlType.DECIMAL;
+            return Miberia.AnsiSql.AST.SqlType.Decimal;
         }
 
         /// <summary>

@@ -38,5 +38,5 @@ public class TSqlDifferenceArgumentDataTypePreprocess : BaseSearchAstDelegate<Sq
     /// Other types, such as text or binary types, are never marked by this pass.
     /// </summary>
     private static bool IsTargetEquivalentCharacterType(SqlDataType node)
-        => node.Value is SqlType.SQLCHAR or SqlType.SQLNCHAR or SqlType.SQLNVARCHAR or SqlType.SQLVARCHAR;
+        => node.Value is SqlType.Char or SqlType.NChar or SqlType.NVarchar or SqlType.Varchar;
 }

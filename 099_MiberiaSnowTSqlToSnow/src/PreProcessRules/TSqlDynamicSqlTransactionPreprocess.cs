@@ -56,7 +56,7 @@ public class TSqlDynamicSqlTransactionPreprocess
             branch => MarkerCommentFilter.HasUnresolvedMarker(branch)
                 || branch.DescendentAtoms().Any(OpensUnresolvedMarker)
                 || branch.DescendentCompounds().Any(
-                    statement => statement.GetErrorText()?.Any(OpensUnresolvedMarker) == true));
+                    statement => statement.ErrorText.Any(OpensUnresolvedMarker)));
     }
 
     private static bool OpensUnresolvedMarker(Atom atom)
@@ -71,8 +71,7 @@ public class TSqlDynamicSqlTransactionPreprocess
 
         // Block comment lines are matched without the comment start, and only at the start of a
         // trimmed line.
-        List<IComment> comments = [];
-        CommentsManager.ExtractComments(atom, ref comments);
+        CommentsManager.ExtractComments(atom, out List<IComment> comments);
         return comments.Any(
             comment => comment is BlockComment block &&
                 block.Lines?.Any(

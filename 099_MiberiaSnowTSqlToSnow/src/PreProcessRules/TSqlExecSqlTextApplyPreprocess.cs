@@ -401,4 +401,11 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
             }
         }
     }
+
+    internal static class TSqlSelectBodyWildcardExtensions
+    {
+        /// <summary>True when the select list holds a * or a qualified t.* column.</summary>
+        public static bool HasWildcardProjection(this TSqlSelectBody selectBody) =>
+            selectBody.Columns.Any(column => column is ISqlSelectAllColumns { HasAsterisk: true });
+    }
 }

@@ -254,14 +254,14 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
                 Matches(leftQualifier, propertiesAlias) && equality.Right is ISqlLiteral rightLiteral)
             {
                 column = leftColumn;
-                literal = rightLiteral.GetLiteral(LiteralFormat.Unformatted);
+                literal = rightLiteral.GetLiteral(LiteralFormat.Unquoted);
                 return true;
             }
             if (TryReadQualifiedColumn(equality.Right, out string rightQualifier, out string rightColumn) &&
                 Matches(rightQualifier, propertiesAlias) && equality.Left is ISqlLiteral leftLiteral)
             {
                 column = rightColumn;
-                literal = leftLiteral.GetLiteral(LiteralFormat.Unformatted);
+                literal = leftLiteral.GetLiteral(LiteralFormat.Unquoted);
                 return true;
             }
             return false;
@@ -278,7 +278,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
             SqlExpr condition,
             string propertiesAlias)
         {
-            List<IAst> descendants = selectBody.Descendants(includingThis: false).ToList();
+            List<IAst> descendants = selectBody.Descendants(includeSelf: false).ToList();
             return !HasUnaccountedPropertyReference(descendants, propertiesFactor, condition, propertiesAlias)
                    && !HasUnqualifiedPropertyColumn(descendants);
         }
@@ -319,7 +319,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
         private static void CollectSubtree(Compound root, HashSet<IAst> collected)
         {
             collected.Add(root);
-            foreach (IAst descendant in root.Descendants(includingThis: false))
+            foreach (IAst descendant in root.Descendants(includeSelf: false))
             {
                 collected.Add(descendant);
             }

@@ -176,7 +176,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
         {
             // Only the two-argument CONVERT form counts, with the literal as the value argument at
             // index 1; a style argument makes it three and is not matched.
-            return function.HasDirectAsciiName("CONVERT")
+            return TSqlFunctionIdentity.HasDirectAsciiName(function, "CONVERT")
                 && function.ArgumentList.Arguments.Count == ConvertArgumentCount
                 && function.ArgumentList.Arguments[ConvertValueArgumentIndex] is SqlArgument { Expr: var expr }
                 && expr == literal;
@@ -191,7 +191,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
             return set.Expr is { HasValue: true } expr
                 && expr.Value == literal
                 && set.Operator is { HasValue: true } op
-                && op.Value.Kind == Operator.None;
+                && op.Value.Kind == Miberia.Transact.Sql.Ast.Operator.Assignment;
         }
     }
 }

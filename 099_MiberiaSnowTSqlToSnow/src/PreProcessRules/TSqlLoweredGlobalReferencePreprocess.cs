@@ -114,7 +114,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
                     {
                         SetQueryOrName: { HasValue: true }
                     } cursorDeclare when IsVersion(node) &&
-                        cursorDeclare.getExpr() is Choice<SqlSetQuery,SqlName> { HasValue1: true, Value1: { } cursorQuery } &&
+                        cursorDeclare.getExpr() is Choice<ISqlQuery,SqlName> { HasValue1: true, Value1: { } cursorQuery } &&
                         CursorQueryDeliversValue(cursorQuery, node, ancestors, inSelectList):
                         return true;
                     case TSqlSetCursor { Expr: Choice<SqlSetQuery,SqlName>
@@ -317,7 +317,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
             }
 
             return IsNarrowNamedColumn(target.InsertionTarget.GetName(NameFormat.Tsql),
-                columns[position].GetExprName(), ctx, minimumWidth);
+                Miberia.Snow.Common.CommonUtils.GetExprName(columns[position]), ctx, minimumWidth);
         }
 
         /// <summary>

@@ -85,7 +85,7 @@ public class TSqlOpenJsonWithSchemaShredPreprocess
                 column.Name,
                 column.Path,
                 column.DeclaredType,
-                outputNameAbsent: TSqlSelectOwnScope.ProjectsItsOwnName(node, qualified));
+                projectsName: TSqlSelectOwnScope.ProjectsItsOwnName(node, qualified));
         }
     }
 

@@ -40,7 +40,7 @@ public class TSqlTableValuedParameterPreprocess :
         {
             ctx.RegisterEncryptedPlaintextWidth(
                 node.Name.Value,
-                node.DataType.PreservesEncryptedPlaintext());
+                Miberia.Snow.TSqlToSnow.Utils.TSqlEncryptedPlaintextWidth.PreservesEncryptedPlaintext(node.DataType, keepsAnExplicitWidth: false));
             ctx.RegisterDeclaredVariable(node.Name.Value);
         }
 

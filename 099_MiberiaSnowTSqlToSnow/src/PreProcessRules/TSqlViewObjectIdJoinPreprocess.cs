@@ -129,7 +129,7 @@ public class TSqlViewObjectIdJoinPreprocess : BaseSearchAstDelegate<SqlSelectBod
         // Sources that are not builtin catalogs, or that the mapper reports as unconvertible, are
         // excluded before the rerouting checks.
         if (!TSqlFromClauseReader.TryGetBuiltinCatalog(factor, ctx, systemCatalogMapper, out var source)
-            || systemCatalogMapper.TryGetUnconvertibleObjectIssue(source, ref issue))
+            || systemCatalogMapper.TryGetUnconvertibleObjectIssue(source, out issue))
         {
             return IdCatalog.None;
         }

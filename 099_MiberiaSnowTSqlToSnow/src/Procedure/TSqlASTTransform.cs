@@ -79,7 +79,7 @@ public static class TSqlNullStatementExecuteGuard
         return SfEmit.Instance.IfStatement(
             targetIsNotNull,
             Sequence.Create<ISqlStatement>(
-                SfEmit.Instance.Stat(execute, includeSemiColonAndComments: true)
+                SfEmit.Instance.Stat(execute, semicolon: true)
             )
         );
     }
@@ -143,7 +143,7 @@ public class TSqlParsingErrorHandlerTransformer : BaseTransformAstDelegate<SqlCo
         var nodes = new List<string>()
         {
             this.EwiProcessor.ProcessEWI(node, ctx, Issues.IssueName.ParsingError, true, parsingErrorArguments),
-            node.PrettyPrint(ctx.CurrentFileLocator)
+            Miberia.Snow.Common.CommonUtils.PrettyPrint(node, ctx.CurrentFileLocator)
         };
         jSStat = NodeCommentsUtils.ApplyBlockCommentToSqlNodeAbove(nodes, jSStat) ?? JSEmit.Instance.EmptyStat();
         TargetUtils.Add(target, jSStat);

@@ -41,7 +41,7 @@ public class TSqlAtNameExprTransformer : TSqlBaseTransformer<TSqlAtNameExpr, TSq
             // maps to the SELECT call without registering the SELECT helper.
             if(variableName.Equals(TRANCOUNTTOKEN))
             {
-                ctx.HelpersManager.AddHelperAdderMethod("SELECT", TSqlExecHelperGenerator.Instance.EmitSelectHelper);
+                ctx.HelpersManager.AddHelperAdderMethod<TSqlToJSContext>("SELECT", TSqlExecHelperGenerator.Instance.EmitSelectHelper);
             }
 
             var jsident = Js.Ident(mappedNames[variableName]);

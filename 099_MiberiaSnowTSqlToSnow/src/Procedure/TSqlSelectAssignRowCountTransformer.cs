@@ -25,17 +25,17 @@ public class TSqlSelectAssignRowCountTransformer: TSqlBaseTransformer<SqlSelect,
     {
         // The cast is safe because HasRowCount already proved the first column is a
         // TSqlLocalVariableAssignExpression.
-        var name = ((TSqlLocalVariableAssignExpression)node.SelectBody.Columns.First).Variable.GetName(NameFormat.FullyQualified);
+        var name = Miberia.Snow.Common.CommonUtils.GetExprName(((TSqlLocalVariableAssignExpression)node.SelectBody.Columns.First).Variable);
         // Strips the @ and upper-cases the name, so @myCount becomes MYCOUNT in the emitted
         // JavaScript.
         name = name.Replace("@", string.Empty).ToUpper();
         var jsStat = Js.ExpressionStat(
             Js.Assign(
                 Js.SingleAccess(name),
-                AsgOperator.Equal,
+                AsgOperator.Assign,
                 Js.SingleAccess("ROW_COUNT")));
         target.Add(jsStat);
-        node.MarkTransformation(ctx, AssessmentStatus.Ok);
+        node.MarkTransformation(ctx, AssessmentStatus.Migrated);
     }
 
     private bool HasRowCount(SqlSelect delegator)

@@ -62,11 +62,11 @@ public class TSqlSelectMergeActionCountTransformer : TSqlBaseTransformer<SqlSele
         var expression = Js.Call(Js.ExprMemberAccess(rows, "getColumnValue"),
             Js.ArgList(new List<JSExpr> { Js.Literal((long)localCtx.Pattern.MergeActionIndex) }));
         var builder = new JSExpressionStat.Builder()
-            .AddOriginalComments(comments, JSLanguageServices.Instance);
+            .AddOriginalComments<JSExpressionStat.Builder, JSExpressionStat>(comments, JSLanguageServices.Instance);
         builder.Semicolon = true;
         builder.Expr = Js.Assign(Js.SingleAccess(assignedVariable), expression);
-        target.AddWithBuilder(builder);
-        node.MarkTransformation(ctx, AssessmentStatus.Ok);    
+        target.AddWithBuilder<JSExpressionStat, JSExpressionStat.Builder>(builder);
+        node.MarkTransformation(ctx, AssessmentStatus.Migrated);    
     }
 
 }

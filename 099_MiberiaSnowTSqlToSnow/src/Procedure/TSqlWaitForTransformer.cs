@@ -22,7 +22,7 @@ public class TSqlWaitForTransformer : TSqlBaseTransformer<TSqlWaitFor, TSqlToJSC
     protected override void Transform(TSqlWaitFor node, IBuilderSlot target, TSqlToJSContext ctx)
     {
         if (node.Item is not TSqlWaitForTimeOrDelay timeItem ||
-            timeItem.TimeOrDelay.Kind != TSqlKeyword.Kinds.Delay ||
+            timeItem.TimeOrDelay.Kind != Miberia.Transact.Sql.Ast.Keyword.Delay ||
             timeItem.Expression is not SqlLiteralExpr literalExpr ||
             !TSqlWaitForUtilities.TryGetExactSystemWaitDuration(literalExpr, out var timeSpan) ||
             timeSpan.Ticks % TimeSpan.TicksPerSecond != 0)

@@ -14,4 +14,5 @@ public interface ITSqlSelectIntoTransformer
 {
     SqlSetQuery Replace( ISqlStatement node, TSqlToSnowContext ctx, out ISqlName tableName, bool usesTargetNameQualification = false );
     SqlTableValuedFunctionCall EmitTableFunctionCall( SqlAsCorrelationName? asReference = null );
+    bool IsApplicable( SqlSelect node );
 }

@@ -17,6 +17,7 @@ namespace Miberia.Snow.TSqlToSnow.Synonyms;
 /// <summary>The contract of <see cref="TSqlSynonymTransformerManager"/>, as its callers use it.</summary>
 public interface ITSqlSynonymTransformerManager
 {
+    bool IsApplicable(string name, TSqlToSnowContext ctx);
     IProcedureSymbol? ResolveProcedureThroughSynonym(string name, IAnsiSymbolResolver resolver);
     IProcedureSymbol? ResolveExecutedProcedure(TSqlExecuteBody body, IAnsiSymbolResolver resolver);
     string GetOriginalObjectName(string synonymName, TSqlToSnowContext ctx);

@@ -28,7 +28,7 @@ public static class KeyConstraintNameCaseFold
     {
         // The simple column name must be name before symbol resolution is attempted; a column that
         // does not resolve to a DDL symbol's child is rejected.
-        if (!IdentifierComparer.Equals(TSqlSystemObjectKindPredicate.GetSimpleColumnName(operand), NameColumn)
+        if (!TSqlSystemTablesUtilities.IdentifierComparer.Equals(TSqlSystemObjectKindPredicate.GetSimpleColumnName(operand), NameColumn)
             || !operand.TryGetName(NameFormat.RemoveAll, out var name)
             || resolver.GetSymbol<IColumnSymbol>(name) is not { Parent: { } parent }
             || parent is not IDdlSymbol DdlSymbol)
@@ -38,7 +38,7 @@ public static class KeyConstraintNameCaseFold
         // All three checks are required: a built-in catalog object, specifically the
         // key-constraints object, and a mapping for its name column.
         return mapper.IsBuiltinViewOrTable(DdlSymbol)
-            && DdlSymbol.IsKeyConstraintsObject()
+            && TSqlSystemTablesUtilities.IsKeyConstraintsObject(DdlSymbol)
             && mapper.TryToMapColumn(DdlSymbol, NameColumn, out _, out _);
     }
 
@@ -123,7 +123,7 @@ public static class KeyConstraintNameCaseFold
     /// </summary>
     public static SqlExpr FoldComparedProjection(SqlExpr mapped, TSqlToSnowContext ctx)
         => (ctx.OriginalNode as ICompound)?.IsKeyConstraintNameProjection(ctx.ItemInstance) == true
-            ? mapped.ApplyUpper()
+            ? Miberia.Snow.Common.Utils.CaseSensitivityUtils.ApplyUpper(mapped)
             : mapped;
 
     /// <summary>

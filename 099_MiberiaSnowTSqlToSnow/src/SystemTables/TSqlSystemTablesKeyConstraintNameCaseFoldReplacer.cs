@@ -33,7 +33,7 @@ public class TSqlSystemTablesKeyConstraintNameCaseFoldReplacer
     protected override bool IsApplicable(SqlComparisonOperation node, TSqlToSnowContext ctx)
     {
         //Fast path for key constraint name projection comparisons
-        if (TSqlDecorations.IsKeyConstraintNameProjectionComparison<SqlComparisonOperation>(node, ctx.ItemInstance))
+        if (TSqlDecorations.IsKeyConstraintNameProjectionComparison(node, ctx.ItemInstance))
             return true;
 
         //Only applies to plain equality/inequality comparisons without a quantifier
@@ -47,16 +47,16 @@ public class TSqlSystemTablesKeyConstraintNameCaseFoldReplacer
 
     protected override SqlExpr NewNode(SqlComparisonOperation node, TSqlToSnowContext ctx)
     {
-        if (TSqlDecorations.IsKeyConstraintNameProjectionComparison<SqlComparisonOperation>(node, ctx.ItemInstance))
+        if (TSqlDecorations.IsKeyConstraintNameProjectionComparison(node, ctx.ItemInstance))
         {
             // Only the literal is upper-cased here, so the other side is compared exactly as
             // written.
             if (TSqlSystemCatalogNameCaseFold.IsStringLiteral(node.Left))
-                return node.Copy(left: node.Left.ApplyUpper(), copyTracker: ctx);
-            return node.Copy(right: node.Right.ApplyUpper(), copyTracker: ctx);
+                return node.Copy(left: Miberia.Snow.Common.Utils.CaseSensitivityUtils.ApplyUpper(node.Left), trackerTokenSource: ctx);
+            return node.Copy(right: Miberia.Snow.Common.Utils.CaseSensitivityUtils.ApplyUpper(node.Right), trackerTokenSource: ctx);
         }
         
         // Both sides are upper-cased so case differences on either side cannot cause a mismatch.
-        return node.Copy(left: node.Left.ApplyUpper(), right: node.Right.ApplyUpper(), copyTracker: ctx);
+        return node.Copy(left: Miberia.Snow.Common.Utils.CaseSensitivityUtils.ApplyUpper(node.Left), right: Miberia.Snow.Common.Utils.CaseSensitivityUtils.ApplyUpper(node.Right), trackerTokenSource: ctx);
     }
 }

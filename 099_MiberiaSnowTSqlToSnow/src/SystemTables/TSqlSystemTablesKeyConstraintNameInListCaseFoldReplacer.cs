@@ -45,10 +45,10 @@ public class TSqlSystemTablesKeyConstraintNameInListCaseFoldReplacer
     protected override SqlExpr NewNode(SqlInPredicate node, TSqlToSnowContext ctx)
     {
         if (TSqlDecorations.IsKeyConstraintNameProjectionComparison(node, ctx.ItemInstance))
-            return node.Copy( left: node.RowValuePredicand.ApplyUpper(), copyTracker: ctx);
+            return node.Copy( rowValuePredicand: Miberia.Snow.Common.Utils.CaseSensitivityUtils.ApplyUpper(node.RowValuePredicand), trackerTokenSource: ctx);
         return node.Copy(
-            left: node.RowValuePredicand.ApplyUpper(),
-            right: TSqlSystemCatalogNameCaseFold.FoldValueList(node.InPredicateValue),
-            copyTracker: ctx);
+            rowValuePredicand: Miberia.Snow.Common.Utils.CaseSensitivityUtils.ApplyUpper(node.RowValuePredicand),
+            inPredicateValue: TSqlSystemCatalogNameCaseFold.FoldValueList(node.InPredicateValue),
+            trackerTokenSource: ctx);
     }
 }

@@ -21,15 +21,15 @@ public class TSqlUniqueConstraintDefinitionReplacer
         TSqlUniqueConstraintDefinition node,
         TSqlToSnowContext ctx)
     {
-        ctx.OriginalNode.As<SqlUniqueConstraintDefinition>().Unique.MarkTransformation(ctx, AssessmentStatus.Applied, true);
+        (ctx.OriginalNode as SqlUniqueConstraintDefinition ?? node).Unique.MarkTransformation(ctx, AssessmentStatus.Migrated, true);
         return TSqlEmit.Instance.UniqueConstraintDefinition(
             node.Unique,
-            node.Keyword,
+            node.Keyword.HasValue ? node.Keyword.Value : null,
             node.Lpar.HasValue,
             node.ColumnList,
-            node.OverlapsSpecification,
+            node.OverlapsSpecification.HasValue ? node.OverlapsSpecification.Value : null,
             node.Rpar.HasValue,
-            node.UniqueColumnConstraintWith,
-            node.OnPartitionOrExpr);
+            node.UniqueColumnConstraintWith.HasValue ? node.UniqueColumnConstraintWith.Value : null,
+            node.OnPartitionOrExpr.HasValue ? node.OnPartitionOrExpr.Value : null);
     }
 }

@@ -492,7 +492,8 @@ public class TSqlToSSDeclareStatementHandler
         var createTableStart = Sql.CreateTableStart(Sql.OrReplace(),
             Sf.TableScope(null), null);
 
-        var variableName = NameManipulationUtils.RemoveAtCharacterFromName(tableDeclare.VariablesNames.Names.First);
+        // Named as its references are (@t becomes T_t), so the table created and dropped is the one they read.
+        var variableName = "T_" + NameManipulationUtils.RemoveAtCharacterFromName(tableDeclare.VariablesNames.Names.First);
         var simpleTableName = Sql.SimpleName(variableName);
 
         var createTableStatement = Sql.CreateTable(createTableStart, simpleTableName, tableContentsSource: elements.ColumnDefintionList);

@@ -249,7 +249,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             }
 
             var capturedRows = Sql.Select(Sql.SelectBody(
-                selectClauseList: Sequence.Create<SqlExpr, SqlComma>(actionColumns),
+                columns: Sequence.Create<SqlExpr, SqlComma>(actionColumns),
                 selectBodyClauses: Sequence.Create<SqlSelectBodyClause>(clauses)));
 
             return BuildCapture(capturedRows);
@@ -265,7 +265,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             }
 
             var rows = Sql.Select(Sql.SelectBody(
-                selectClauseList: Sequence.Create<SqlExpr, SqlComma>(Sql.SingleNameExpr(AllColumns)),
+                columns: Sequence.Create<SqlExpr, SqlComma>(Sql.SingleNameExpr(AllColumns)),
                 selectBodyClauses: Sequence.Create<SqlSelectBodyClause>(
                     Sql.FromClause(true, Sequence.Create<SqlFromElement, SqlComma>(
                         Sql.TableOrQueryFactor(Sql.SimpleName(MergeOut))))))
@@ -355,7 +355,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             // OUTER JOIN from the source, the flag is NULL exactly when a source row found no
             // target row. This lets each WHEN branch be told apart without re-evaluating the join.
             var rawRows = Sql.Select(Sql.SelectBody(
-                selectClauseList: Sequence.Create<SqlExpr, SqlComma>(
+                columns: Sequence.Create<SqlExpr, SqlComma>(
                     Sql.ExprAlias(Sql.SingleNameExpr(TrueLiteral), Sql.AsClause(Sql.SimpleName(MatchedFlag), true)),
                     Sql.SingleNameExpr(AllColumns)),
                 selectBodyClauses: Sequence.Create<SqlSelectBodyClause>(
@@ -366,7 +366,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 Sequence.Create<ISqlTableFactorOption>(Sql.AsCorrelationName(null, Sql.SimpleName(alias))));
             var leftOuterJoin = Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Left));
             var capture = Sql.Select(Sql.SelectBody(
-                selectClauseList: Sequence.Create<SqlExpr, SqlComma>(capturedColumns),
+                columns: Sequence.Create<SqlExpr, SqlComma>(capturedColumns),
                 selectBodyClauses: Sequence.Create<SqlSelectBodyClause>(
                     Sql.FromClause(true, Sequence.Create<SqlFromElement, SqlComma>(Sql.JoinedTable(
                         sourceFactor,
@@ -374,7 +374,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             // Rows whose action is NULL fit no MERGE clause and so were not changed. Filtering on
             // the action alias keeps only the rows MERGE would have output.
             var changedRows = Sql.Select(Sql.SelectBody(
-                selectClauseList: Sequence.Create<SqlExpr, SqlComma>(Sql.SingleNameExpr(AllColumns)),
+                columns: Sequence.Create<SqlExpr, SqlComma>(Sql.SingleNameExpr(AllColumns)),
                 selectBodyClauses: Sequence.Create<SqlSelectBodyClause>(
                     Sql.FromClause(true, Sequence.Create<SqlFromElement, SqlComma>(
                         Sql.DerivedTableFactor(Sql.SubQuery(capture, true, true), null))),
@@ -457,10 +457,10 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             string countColumn;
             switch (action)
             {
-                case MergeAction.Insert:
+                case MergeAction.INSERT:
                     countColumn = RowsInsertedColumn;
                     break;
-                case MergeAction.Update:
+                case MergeAction.UPDATE:
                     countColumn = RowsUpdatedColumn;
                     break;
                 default:
@@ -469,24 +469,24 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             }
 
             var lastQueryId = Sql.FunctionExpr(
-                functionName: Sql.SingleNameExpr("LAST_QUERY_ID")
+                name: Sql.SingleNameExpr("LAST_QUERY_ID")
             );
             // RESULT_SCAN(LAST_QUERY_ID()) reads the count columns of the immediately preceding
             // MERGE. This SELECT must run right after it, with no statement in between.
             var resultScan = Sql.FunctionExpr(
-                functionName: Sql.SingleNameExpr("RESULT_SCAN"),
+                name: Sql.SingleNameExpr("RESULT_SCAN"),
                 argumentList: Sql.ArgumentList(new List<SqlArgumentBase>
                 {
                     Sql.Argument(expr: lastQueryId)
                 })
             );
             var tableCall = Sql.TableValuedFunctionCall(
-                functionName: Sql.SimpleName("TABLE"),
+                name: Sql.SimpleName("TABLE"),
                 argumentList: Sql.ArgumentList(new List<SqlArgumentBase>
                 {
                     Sql.Argument(expr: resultScan)
                 }),
-                optionList: Sequence.Create<ISqlTableFactorOption>(
+                options: Sequence.Create<ISqlTableFactorOption>(
                     Sql.AsCorrelationName(null, Sql.SimpleName(ResultAlias))
                 )
             );
@@ -498,7 +498,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             // Each action therefore emits one literal row per affected row. For example, 3 updated
             // rows give three 'Update' rows.
             var array = Sql.FunctionExpr(
-                functionName: Sql.SingleNameExpr("ARRAY_GENERATE_RANGE"),
+                name: Sql.SingleNameExpr("ARRAY_GENERATE_RANGE"),
                 argumentList: Sql.ArgumentList(new List<SqlArgumentBase>
                 {
                     Sql.Argument(expr: Sql.LiteralExpr(0)),
@@ -506,14 +506,14 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 })
             );
             var flatten = Sql.FunctionExpr(
-                functionName: Sql.SingleNameExpr("FLATTEN"),
+                name: Sql.SingleNameExpr("FLATTEN"),
                 argumentList: Sql.ArgumentList(new List<SqlArgumentBase>
                 {
                     Sql.Argument(expr: array)
                 })
             );
             var actionRows = Sql.TableValuedFunctionCall(
-                functionName: Sql.SimpleName("TABLE"),
+                name: Sql.SimpleName("TABLE"),
                 argumentList: Sql.ArgumentList(new List<SqlArgumentBase>
                 {
                     Sql.Argument(expr: flatten)
@@ -521,7 +521,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             );
 
             return Sql.Select(Sql.SelectBody(
-                selectClauseList: Sequence.Create<SqlExpr, SqlComma>(
+                columns: Sequence.Create<SqlExpr, SqlComma>(
                     Sql.LiteralExpr(action.ToString())
                 ),
                 selectBodyClauses: Sequence.Create<SqlSelectBodyClause>(
@@ -545,11 +545,11 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             }
 
             return Sql.InsertStatement(
-                insertStartKeyword: Sql.InsertStartKeyword(),
-                insertStatementBody: Sql.InsertIntoBody(
+                insertStart: Sql.InsertStartKeyword(),
+                body: Sql.InsertIntoBody(
                     Sql.InsertionTargetName(target),
-                    intoKeywordOption: true,
-                    insertValues: Sql.InsertValuesSubQuery(query, columnList)
+                    into: true,
+                    insertBody: Sql.InsertValuesSubQuery(query, columnList)
                 )
             );
         }
@@ -563,8 +563,8 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 Sf.TableScope()
             );
             return Sql.CreateTable(
-                createTableStart: start,
-                name: Sql.SimpleName(MergeOut),
+                tableStart: start,
+                tableName: Sql.SimpleName(MergeOut),
                 tableContentsSource: Sql.AsSubqueryClause(Sql.SubQuery(select), null, true)
             );
         }

@@ -157,7 +157,9 @@ public static class TSqlTableValuedParameterRowColumns
             columns[key] = new ColumnSymbol(
                 SqlSymbolKeyFactory.Instance.CreateKey(field.ItemName),
                 field.ItemName,
-                field.SymbolType);
+                field.SymbolType,
+                [],
+                field.ItemName);
         }
     }
 }

@@ -19,7 +19,7 @@ public static class TSqlScalarUdfFlatLookupShape
 
   private const NameFormat scriptDomLocalVariableFormat = (NameFormat)15;
 
-  private const Operator PlainAssignmentOperator = (Operator)10;
+  private const Miberia.Transact.Sql.Ast.Operator PlainAssignmentOperator = Miberia.Transact.Sql.Ast.Operator.Assignment;
 
   /// <param name="body">The T-SQL routine body to classify.</param>
   /// <returns>

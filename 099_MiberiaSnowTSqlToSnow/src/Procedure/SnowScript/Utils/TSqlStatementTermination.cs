@@ -43,8 +43,9 @@ public static class TSqlStatementTermination
     }
 
     /// <summary>
-    /// Rebuilds the statements that print a lone terminator without their semicolon, up to
-    /// the first statement that runs code; the rest stay as they are.
+    /// Drops the statements marked removed and rebuilds the statements that print a lone
+    /// terminator without their semicolon, up to the first statement that runs code; the rest
+    /// stay as they are.
     /// </summary>
     public static List<ISqlStatement> WithoutLeadingLoneTerminators(IEnumerable<ISqlStatement> statements, IDecorable instance, out bool changed)
     {
@@ -55,6 +56,13 @@ public static class TSqlStatementTermination
         var empty = false;
         foreach (var child in statements)
         {
+            // A statement marked removed (or whose terminated body is) is dropped with its terminator.
+            if (Decorations.GetShouldNodeBeRemoved(child, instance)
+                || child is ISqlStatementWithTermination terminated && Decorations.GetShouldNodeBeRemoved(terminated.GetStatement(), instance))
+            {
+                changed = true;
+                continue;
+            }
             if (!empty && PrintsLoneTerminator(child, instance))
             {
                 refreshed.Add(RemoveLoneTerminator(child));
