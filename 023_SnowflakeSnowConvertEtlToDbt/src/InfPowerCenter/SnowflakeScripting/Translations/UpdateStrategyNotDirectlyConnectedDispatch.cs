@@ -74,7 +74,7 @@ internal static class UpdateStrategyNotDirectlyConnectedDispatch
             columnMappings, upstreamCteName, UpdateStrategyScriptingPlanner.UpdateBuiltin(), aliasToTarget: true);
 
         var mergeUsing = SfEmit.Instance.MergeUsing(
-            Sql.SubQuery(updateSourceSelect),
+            Sql.SubQuery(updateSourceSelect, true, true),
             Sql.AsCorrelationName(aas: true, Sql.SimpleName(SourceAlias)));
 
         var mergeStatement = BuildMerge(target, qualifiedName, mergeUsing);
@@ -137,7 +137,7 @@ internal static class UpdateStrategyNotDirectlyConnectedDispatch
             var updateSourceSelect = BuildControlFilteredSelect(
                 columnMappings, upstreamCteName, UpdateStrategyScriptingPlanner.UpdateBuiltin(), aliasToTarget: true);
             var mergeUsing = SfEmit.Instance.MergeUsing(
-                Sql.SubQuery(updateSourceSelect),
+                Sql.SubQuery(updateSourceSelect, true, true),
                 Sql.AsCorrelationName(aas: true, Sql.SimpleName(SourceAlias)));
             statement = BuildMerge(target, qualifiedName, mergeUsing);
         }
@@ -360,7 +360,7 @@ internal static class UpdateStrategyNotDirectlyConnectedDispatch
                 primaryKeyColumnNames
                     .Select(pk => (SqlExpr)Sql.SingleNameExpr(pk))
                     .ToArray()),
-            Sql.SubQuery(selectAllPkCteName));
+            Sql.SubQuery(selectAllPkCteName, true, true));
 
         var deletingFrom = Sql.FromClause(
             true,
