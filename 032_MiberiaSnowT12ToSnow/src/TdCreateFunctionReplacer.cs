@@ -52,7 +52,7 @@ namespace Miberia.Snow.T12ToSnow
             ctx.ProceduralContext.Update(
                 ProceduralObjectKind.Function,
                 ProceduralObjectKind.Function,
-                TargetLanguages.Javascript);
+                TargetLanguages.JavaScript);
         }
 
         protected override bool ReplaceTopLevel(SqlCreateFunction node, T12ToSnowReplacerContext ctx, out SqlCreateFunction result)
@@ -81,13 +81,13 @@ namespace Miberia.Snow.T12ToSnow
             // Always emitted as CREATE OR REPLACE, whatever start options the source statement
             // had. Name, parameters and RETURNS clause are reused as they are.
             var result = Sql.CreateFunction(
-                    startPart: Sql.CreateFunctionStart(
-                        startOptions: [Sql.OrReplace()]),
+                    functionStart: Sql.CreateFunctionStart(
+                        options: Sequence.Create<SqlStartOption>(Sql.OrReplace())),
                     schemaQualifiedRoutineName: node.SchemaQualifiedRoutineName,
-                    @params: node.ParameterList,
-                    returnsClause: node.ReturnsClause,
+                    parameterList: node.ParameterList.GetValueOrDefault(),
+                    returnsClause: node.ReturnsClause.GetValueOrDefault(),
                     specs: specs,
-                    dispatchClause: null,
+                    dispathClause: null,
                     body: body);
 
             // The warning goes on the RETURNS clause, so it appears next to the output type.
@@ -185,11 +185,11 @@ namespace Miberia.Snow.T12ToSnow
                 (left, right) => Sql.Or(left, right));
 
             return Sql.CaseExpr(
-                casesWhen:
+                caseOption:
                 [
                     Sql.CaseWhen(
                         condition,
-                        Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.UnknownType))),
+                        Sql.LiteralExpr(Sql.Literal("NULL", Miberia.AnsiSql.AST.LiteralKind.Null))),
 
                     Sql.CaseElse(
                         Sql.ParenthesizedExpr([bodyExpr]))
@@ -198,7 +198,7 @@ namespace Miberia.Snow.T12ToSnow
 
         private static string EmitStringRoutineBody(SqlRoutineBody body, T12ToSnowReplacerContext context)
         {
-            var emitResult = body.PrettyPrint(context.CurrentFileLocator, true, itemInstance: context.ItemInstance);
+            var emitResult = CommonUtils.PrettyPrint(body, context.CurrentFileLocator, true, decorated: context.ItemInstance);
             // Indents each line after the first by one tab, so the printed body lines up inside
             // the string body. Only Environment.NewLine is matched. Other line endings are left as
             // they are.

@@ -46,7 +46,7 @@ namespace Miberia.Snow.T12ToSnow
             // A trim-character argument that is empty or whitespace is not handled here.
             return numOfArguments == 2
                 && !TrimWithCollationGenerationHelper.CharactersArgumentIsEmptyOrWhiteSpace((functionArgumentList.Last as SqlArgument)?.Expr)
-                && firstFunctionArg.IsCollateColumn(context);
+                && CollationUtils.IsCollateColumn(firstFunctionArg, context);
         }
 
         protected override SqlFunctionExpr NewNode(SqlFunctionExpr node, T12ToSnowReplacerContext ctx)
@@ -56,7 +56,7 @@ namespace Miberia.Snow.T12ToSnow
             var funcName = node.GetFunctionName(NameFormat.Plain).ToUpper();
             var funcNode = TrimWithCollationGenerationHelper.CreateTrimWithCollate(functionArgumentList.First, functionArgumentList.Last, funcName);
             // The warning is attached to the replacement node, placed to its left.
-            EwiProcessor.AddEwiDecoration(funcNode, ctx, IssueName.T12ToSfEwi_StringFunction.EwiWarning(), CommentPos.Left);
+            EwiProcessor.AddEwiDecoration(funcNode, ctx, IssueName.T12ToSfEwi_StringFunction, CommentPos.Left);
 
             return funcNode;
         }

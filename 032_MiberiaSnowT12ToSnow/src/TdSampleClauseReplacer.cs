@@ -51,10 +51,10 @@ public class TdSampleClauseReplacer : TdSingleReplaceAstDelegate<
                 : Sf.SampleSequence(sampleSequence.Expr, isFloatValue is false, null);
             result = Sf.SampleClause(
                 null,
-                node.With,
-                node.Replacement,
-                node.Randomized,
-                node.Allocation,
+                node.With.HasValue,
+                node.Replacement.HasValue,
+                node.Randomized.HasValue,
+                node.Allocation.HasValue,
                 changedSampleSequence,
                 null,
                 null);
@@ -86,7 +86,7 @@ public class TdSampleClauseReplacer : TdSingleReplaceAstDelegate<
         var hasMultipleSampleExpression = node.SampleValue.Value is TdSampleSequence { Expr.Count: not 1 };
         // Any of these Teradata options has no direct Snowflake form, so a warning replaces the
         // "same function" note.
-        if (node.Allocation || node.Randomized || node.Replacement || node.With || node.SampleValue.HasValue2 || hasMultipleSampleExpression)
+        if (node.Allocation.HasValue || node.Randomized.HasValue || node.Replacement.HasValue || node.With.HasValue || node.SampleValue.HasValue2 || hasMultipleSampleExpression)
         {
             EwiProcessor.AddEwiDecoration(
                 result,
@@ -117,7 +117,7 @@ public class TdSampleClauseReplacer : TdSingleReplaceAstDelegate<
             double percentageSample = percentage * 100;
             var expr = new SequenceBuilder<SqlExpr, SqlComma>();
             // Math.Round uses banker's rounding, so 0.125 (12.5) yields 12, not 13.
-            expr.Add(Sql.SignedNumericLiteral((SqlLiteral)(int)(Math.Round(percentageSample))), null);
+            expr.Add(Sql.SignedNumericLiteral((SqlLiteral)(int)(Math.Round(percentageSample))));
             result = Sf.SampleSequence(expr.Build(), null);
             return result;
         }

@@ -62,10 +62,10 @@ namespace Miberia.Snow.T12ToSnow
             var arguments = new List<SqlArgumentBase>(2)
             {
                 argument,
-                Sql.Argument(Sql.LiteralExpr(Emit.Literal(this.Sql, TrueKeyword, LiteralKind.Keyword)))
+                Sql.Argument(Sql.LiteralExpr(Sql.Literal(TrueKeyword, Miberia.AnsiSql.AST.LiteralKind.Boolean)))
             };
 
-            var concatWs = node.Copy<SqlFunctionExpr>(
+            var concatWs = node.Copy(
                 Sql.SingleNameExpr((SqlIdent)"PARSE_XML"),
                 Sql.ArgumentList(arguments),
                 ctx);
@@ -94,8 +94,8 @@ namespace Miberia.Snow.T12ToSnow
 
             switch (preArgument.Kind)
             {
-                case DocumentContentSequenceKeyword.Content:
-                case DocumentContentSequenceKeyword.Document:
+                case (Miberia.T12Data.Sql.Ast.Keyword)DocumentContentSequenceKeyword.Content:
+                case (Miberia.T12Data.Sql.Ast.Keyword)DocumentContentSequenceKeyword.Document:
                     return
                         argument.PostArguments.GetPostArgumentAt(0) is TdStripKeyword
                         && argument.PostArguments.GetPostArgumentAt(1) is TdWhitespacePostArgument;

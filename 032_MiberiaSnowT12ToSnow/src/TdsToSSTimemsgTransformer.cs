@@ -22,16 +22,16 @@ public class TdsToSSTimemsgTransformer : TdBaseTransformAstDelegate<TdsTimemsg, 
         string ewi = EwiProcessor.ProcessEWI(node, (IEwiProcessorContext)ctx, IssueName.ApiNotSupported, NorvevexArgument);
         string statement = CommonUtils.PrettyPrintBlockCommentAware(node, ctx.CurrentFileLocator);
 
-        // Sequence targets take a statement wrapped without reparsing; other targets take the bare
-        // null statement.
+        // Sequence targets take the null statement wrapped as a statement; other targets take the
+        // bare null statement.
         if (target is ISequenceBuilder<ISqlStatement>)
         {
             // The issue marker and original source text are attached as a block comment above the
             // no-op statement, so the dropped setting stays visible.
-            TargetUtils.Add(target, (new List<string> { ewi, statement }).ApplyBlockCommentToSqlNodeAbove(Sf.Stat(Sql.NullStatement(), skipParsing: true)));
+            TargetUtils.Add(target, NodeCommentsUtils.ApplyBlockCommentToSqlNodeAbove(new List<string> { ewi, statement }, Sf.Stat(Sql.NullStatement())));
             return;
         }
 
-        TargetUtils.Add(target, (new List<string> { ewi, statement }).ApplyBlockCommentToSqlNodeAbove(Sql.NullStatement()));
+        TargetUtils.Add(target, NodeCommentsUtils.ApplyBlockCommentToSqlNodeAbove(new List<string> { ewi, statement }, Sql.NullStatement()));
     }
 }

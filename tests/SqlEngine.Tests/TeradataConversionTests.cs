@@ -60,6 +60,9 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "prepare.sql"), "REPLACE PROCEDURE prep()\nBEGIN\n  DECLARE sql_text VARCHAR(200);\n  SET sql_text = 'SELECT id FROM orders';\n  PREPARE s2 FROM sql_text;\nEND;\n");
         File.WriteAllText(Path.Combine(input, "join_index.sql"), "CREATE JOIN INDEX ji AS SELECT o.id, c.name FROM orders o, customers c WHERE o.customer_id = c.id;\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id integer,, name varchar(10);\n");
+        File.WriteAllText(Path.Combine(input, "add2.sql"), "REPLACE FUNCTION add2(x INTEGER) RETURNS INTEGER LANGUAGE SQL CONTAINS SQL RETURNS NULL ON NULL INPUT DETERMINISTIC SQL SECURITY DEFINER COLLATION INVOKER INLINE TYPE 1 RETURN x + 2;\n");
+        File.WriteAllText(Path.Combine(input, "sampled.sql"), "SELECT id FROM orders SAMPLE .25;\n");
+        File.WriteAllText(Path.Combine(input, "xml_parse.sql"), "SELECT XMLPARSE(CONTENT payload STRIP WHITESPACE) FROM docs;\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         var activated = engine.ActivateCodeProcessor(SourceDialect.Teradata);
@@ -141,6 +144,12 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.All(new[] { "CREATE OR REPLACE DYNAMIC TABLE ji ", "}}' AS SELECT o.id, c.name FROM orders o, customers c WHERE o.customer_id = c.id;" }, part => Assert.Contains(part, Converted(output, "join_index.sql")));
         // CLOB becomes VARCHAR with the type replacer's EWI; BLOB becomes BINARY.
         Assert.Contains("ClobTypeNotSupported:  ***/!!!\nVARCHAR, pic BINARY)", Converted(output, "lobs.sql"));
+        // A SQL function becomes CREATE OR REPLACE FUNCTION over its RETURN expression as body; RETURNS NULL ON NULL INPUT becomes a CASE over its parameters (032 TdCreateFunctionReplacer).
+        Assert.All(new[] { "CREATE OR REPLACE FUNCTION add2(X INTEGER) RETURNS INTEGER LANGUAGE SQL IMMUTABLE COMMENT = ", "}}' AS $$ CASE WHEN X IS NULL THEN NULL ELSE(x + 2) END $$;" }, part => Assert.Contains(part, Converted(output, "add2.sql")));
+        // SAMPLE with a fraction keeps the sample as Snowflake's percentage (032 TdSampleClauseReplacer; it was dropped).
+        Assert.Contains("SELECT id FROM orders SAMPLE(25)", Converted(output, "sampled.sql"));
+        // XMLPARSE with STRIP WHITESPACE becomes PARSE_XML with the retained-option EWI (032 TdXmlParseStripWhitespaceReplacer; it was an unsupported function).
+        Assert.Contains("SELECT PARSE_XML(payload, TRUE) !!!RESOLVE EWI!!! /*** SSC-EWI-2475 - RetainedOption: XML ***/!!!", Converted(output, "xml_parse.sql"));
         // The BTEQ script is taken as a script file (TeradataFileDefinition) and parsed into its dot commands.
         var elements = Report(output, "Elements.*.csv");
         Assert.Contains(elements, line => line.Contains("/load.bteq,BTEQ,LOGON,") && line.Contains(",BTEQ,1,"));
@@ -158,6 +167,8 @@ public sealed class TeradataConversionTests : IDisposable
         var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
         var output = Path.Combine(root, "out");
         File.WriteAllText(Path.Combine(input, "load.bteq"), "SELECT name FROM customers;\n.IF ERRORCODE <> 0 THEN .GOTO FAILED;\n.QUIT 0;\n.LABEL FAILED\n.QUIT 8;\n");
+        File.WriteAllText(Path.Combine(input, "run_load.bteq"), ".RUN FILE = load.bteq;\nDELETE FROM orders WHERE id = 0;\n");
+        File.WriteAllText(Path.Combine(input, "timemsg.bteq"), ".SET TIMEMSG DEFAULT;\nSELECT 1;\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         Assert.True(engine.ActivateCodeProcessor(SourceDialect.Teradata).Ok);
@@ -171,6 +182,12 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.StartsWith("EXECUTE IMMEDIATE $$ DECLARE STATUS_OBJECT OBJECT = OBJECT_CONSTRUCT('SQLCODE', 0);\nSC_LABEL VARCHAR = 'SC_PROCESS';\nBEGIN LOOP IF(SC_LABEL = 'SC_PROCESS') THEN STATUS_OBJECT := OBJECT_CONSTRUCT('SQLCODE', 0);", script);
         Assert.Contains("SELECT name FROM customers;\nIF(STATUS_OBJECT ['SQLCODE'] != 0) THEN SC_LABEL := 'FAILED';\nCONTINUE;\nEND IF;\nRETURN 0;\nSC_LABEL := 'FAILED';\nCONTINUE;\nEND IF;\nIF(SC_LABEL = 'FAILED') THEN RETURN 8;\nEND IF;", script);
         Assert.EndsWith("LEAVE;\nEND LOOP;\nRETURN 0;\nEXCEPTION WHEN OTHER CONTINUE THEN STATUS_OBJECT := OBJECT_CONSTRUCT('SQLCODE', SQLCODE, 'SQLERRM', SQLERRM, 'SQLSTATE', SQLSTATE);\nEND $$;", script.TrimEnd());
+        // .RUN FILE with an unquoted path is parsed (005 FilePathPart reads the token before the path) and runs the called script's converted file from the run stage.
+        Assert.Contains("EXECUTE IMMEDIATE FROM @sc_run_stage/load_BTEQ.sql;", Converted(output, "run_load_BTEQ.sql"));
+        // A DELETE the rules convert carries no MissingElementInTarget EWI (the unit's code-unit registration no longer fails and marks the script Failed).
+        Assert.Contains("STATUS_OBJECT := OBJECT_CONSTRUCT('SQLCODE', 0);\nDELETE FROM orders WHERE id = 0;", Converted(output, "run_load_BTEQ.sql"));
+        // .SET TIMEMSG, a display setting, is commented out with its EWI above a NULL statement (032 TdsToSSTimemsgTransformer; the file was not generated).
+        Assert.Contains("ApiNotSupported: TIMEMSG IS A BTEQ-ONLY DISPLAY SETTING. ***/\n/*.SET TIMEMSG DEFAULT*/\nNULL;", Converted(output, "timemsg_BTEQ.sql"));
     }
 
     [Fact]

@@ -271,18 +271,19 @@ public struct Cursor<T>
     /// <summary>The item at the current position (the generated code's short name).</summary>
     public readonly T I => Value;
 
-    /// <summary>The item <paramref name="offset"/> places after the current one (default outside the fragment).</summary>
+    /// <summary>The item <paramref name="offset"/> places after the current one (default past the fragment's end;
+    /// a negative offset may reach the items before the fragment, e.g. -1 at its first item).</summary>
     public readonly T GetRelativeItem(int offset)
     {
         int i = index + offset;
-        return fragment != null && i > fragment.root && i < fragment.limit ? fragment.items[i] : default;
+        return fragment != null && i >= 0 && i < fragment.limit ? fragment.items[i] : default;
     }
 
     /// <summary>Puts the item <paramref name="offset"/> places after the current one into <paramref name="item"/>; true when there is one.</summary>
     public readonly bool GetRelativeItem(int offset, ref T item)
     {
         int i = index + offset;
-        if (fragment == null || i <= fragment.root || i >= fragment.limit)
+        if (fragment == null || i < 0 || i >= fragment.limit)
             return false;
         item = fragment.items[i];
         return true;
