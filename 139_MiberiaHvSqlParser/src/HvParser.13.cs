@@ -691,6 +691,17 @@ namespace Miberia.Hv.Sql.Parser
             return true        ;
         // Nothing dialect-specific was recognised, so defer to the base rules for reserved words.
         L12:
+            // SET opens the SET clause after UPDATE's target ("UPDATE t SET c = 1"), so it is no alias.
+            if (s.MλAlloc(ref cursor))
+            {
+                start = cursor.c.RootIndex;
+                if (cursor.c.MoveNext() && cursor.c.Value is { } token && token.kind == Miberia.AnsiSql.Parser.Tokens._SET)
+                {
+                    cursor.c.SyncParent();
+                    return true;
+                }
+                cursor.c.Reset(start);
+            }
             return base.IsInvalidIdentForAlias(in s     );
         }
         

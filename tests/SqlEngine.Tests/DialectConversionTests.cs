@@ -77,11 +77,14 @@ public sealed class DialectConversionTests : IDisposable
             ("orders.sql", "CREATE TABLE orders (id INT, customer_id INT);"),
             ("reload.hql", "INSERT OVERWRITE TABLE orders PARTITION (dt='2024-01-01') SELECT id, customer_id, total, created FROM orders WHERE dt = '2023-12-31';"),
             ("customer_orders.hql", "CREATE VIEW customer_orders AS SELECT c.name, o.id FROM customers c JOIN orders o ON o.customer_id = c.id;"),
+            ("raise.hql", "UPDATE orders SET id = 1 WHERE id = 2;"),
             ("broken.hql", "CREATE TABLE broken (id int,, name string;"));
         Assert.StartsWith("CREATE TABLE customers(id INT, name STRING) COMMENT = '", Converted(output, "customers.sql"));
         Assert.Contains("\"component\": \"hive\"", Converted(output, "orders.sql"));
         Assert.Contains("CREATE VIEW customer_orders COMMENT = '", Converted(output, "customer_orders.sql"));
         Assert.Contains("INSERT OVERWRITE INTO orders SELECT id, customer_id, total, created FROM orders WHERE dt = '2023-12-31';", Converted(output, "reload.sql"));
+        // SET after UPDATE's target is no alias: the UPDATE parses and reads in Snowflake as written.
+        Assert.Equal("UPDATE orders SET id = 1 WHERE id = 2;", Converted(output, "raise.sql").Trim());
     }
 
     [Fact]
