@@ -99,13 +99,13 @@ namespace Miberia.Snow.T12ToSnow
                 Sf.NameExprPutOption(Sql.NameExprValue(Sql.SimpleName((SqlIdent)PutOverwriteOption), true, Sql.SingleNameExpr((SqlIdent)PutBooleanTrue), default))
             };
 
-            SfPut put = Sf.Put(Sf.File((SqlIdent)fileName, default), Sf.AtName((SqlIdent)"@sc_run_stage"), options, default);
+            SfPut put = Sf.Put(Sf.FileUri((SqlIdent)("file://" + fileName)), Sf.AtName((SqlIdent)"@sc_run_stage"), options, default);
 
             // The PUT is emitted commented out with a not-supported issue attached, so it is not
-            // run as written.
-            NodeCommentsUtils.CommentOutSqlNodeWithEwi(put, originalNode, ctx, IssueName.NotSupportedFunctionOrNaming, ["PUT"]);
+            // run as written; the issue stands above the comment, not inside it.
+            ISqlStatement commentedPut = NodeCommentsUtils.CommentOutSqlNodeWithEwiAsQuery(put, originalNode, ctx, IssueName.NotSupportedFunctionOrNaming, "PUT");
 
-            var stat = Sfs.StatWithTermination(put, true, default);
+            var stat = Sfs.StatWithTermination(Sf.Stat(commentedPut, true), false, default);
             statsBuilder.Add(stat);
         }
     }

@@ -184,6 +184,8 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.EndsWith("LEAVE;\nEND LOOP;\nRETURN 0;\nEXCEPTION WHEN OTHER CONTINUE THEN STATUS_OBJECT := OBJECT_CONSTRUCT('SQLCODE', SQLCODE, 'SQLERRM', SQLERRM, 'SQLSTATE', SQLSTATE);\nEND $$;", script.TrimEnd());
         // .RUN FILE with an unquoted path is parsed (005 FilePathPart reads the token before the path) and runs the called script's converted file from the run stage.
         Assert.Contains("EXECUTE IMMEDIATE FROM @sc_run_stage/load_BTEQ.sql;", Converted(output, "run_load_BTEQ.sql"));
+        // The run stage's PUT reads file://<converted file> and is commented out below its EWI (032 TdsRunInformationCollector).
+        Assert.Contains("NotSupportedFunctionOrNaming: PUT ***/!!!\n  /*PUT file://load_BTEQ.sql @sc_run_stage AUTO_COMPRESS = FALSE OVERWRITE = TRUE*/", Converted(output, "run_load_BTEQ.sql"));
         // A DELETE the rules convert carries no MissingElementInTarget EWI (the unit's code-unit registration no longer fails and marks the script Failed).
         Assert.Contains("STATUS_OBJECT := OBJECT_CONSTRUCT('SQLCODE', 0);\nDELETE FROM orders WHERE id = 0;", Converted(output, "run_load_BTEQ.sql"));
         // .SET TIMEMSG, a display setting, is commented out with its EWI above a NULL statement (032 TdsToSSTimemsgTransformer; the file was not generated).
