@@ -90,7 +90,7 @@ namespace Miberia.Snow.Common
             );
             // The table name is bound at run time from the variable, so the name assignment must
             // be emitted before this statement.
-            return Sf.Stat(createStatement);
+            return Sf.Stat(createStatement, true);
         }
 
         /// <summary>
@@ -118,7 +118,7 @@ namespace Miberia.Snow.Common
             // return_arr is reassigned with the appended result, so each call adds one table name
             // in emission order.
             var tempStatement = Sf.AssignStat(Sql.SimpleName(Sql.Ident(ReturnArrayVariable)), argumentFunction);
-            return Sf.Stat(tempStatement);
+            return Sf.Stat(tempStatement, true);
         }
 
         /// <summary>
@@ -152,7 +152,7 @@ namespace Miberia.Snow.Common
             // Result is RESULTSET_ followed by the uppercase UUID with underscores, so every run
             // gets a distinct table name that is a valid unquoted identifier.
             var tempTblName = Sf.AssignStat(Sql.SimpleName(Sql.Ident(variableName)), nameExpr);
-            return Sf.Stat(tempTblName);
+            return Sf.Stat(tempTblName, true);
         }
     }
 }

@@ -12,7 +12,7 @@ public static class TableContentsReplacer
     {
         // Anything other than an element list with a trailing comma is returned unchanged.
         if (nodeTableContentsSource is not SqlTableElementList tableElementList
-            || !tableElementList.TableElements.HasClosingSeparator)
+            || tableElementList.TableElements?.HasClosingSeparator != true)
         {
             return nodeTableContentsSource;
         }

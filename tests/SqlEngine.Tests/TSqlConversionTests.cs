@@ -117,7 +117,8 @@ public sealed class TSqlConversionTests : IDisposable
             ("weekday.sql", "CREATE FUNCTION dbo.wd (@d DATE) RETURNS INT AS\nBEGIN\n  DECLARE @r INT;\n  SET @r = DATEPART(WEEKDAY, @d);\n  IF @r > 5 SET @r = 0;\n  RETURN @r;\nEND"),
             ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"),
             ("tablevar.sql", "CREATE FUNCTION dbo.cnt (@n INT) RETURNS INT AS\nBEGIN\n  DECLARE @t TABLE (id INT);\n  DECLARE @c INT;\n  INSERT INTO @t VALUES (@n);\n  SELECT @c = COUNT(*) FROM @t;\n  RETURN @c;\nEND"),
-            ("rowcount.sql", "CREATE PROCEDURE dbo.top5 AS\nBEGIN\n  SET ROWCOUNT 5;\n  SELECT id FROM dbo.orders;\nEND"));
+            ("rowcount.sql", "CREATE PROCEDURE dbo.top5 AS\nBEGIN\n  SET ROWCOUNT 5;\n  SELECT id FROM dbo.orders;\nEND"),
+            ("two_sets.sql", "CREATE PROCEDURE dbo.two AS BEGIN SELECT id FROM dbo.orders; SELECT customer_id FROM dbo.orders; END"));
         // HASHBYTES over ASCII text becomes the digest function of its algorithm (099 TSqlHashBytesFunctionReplacer).
         Assert.Contains("SHA2_BINARY('abc', 256) AS h", Converted(output, "digest.sql"));
         Assert.Contains("MD5_BINARY('abc') AS m", Converted(output, "digest.sql"));
@@ -130,7 +131,7 @@ public sealed class TSqlConversionTests : IDisposable
         // CROSS APPLY over a correlated derived table becomes a LATERAL join (099 TSqlCrossApplyReplacer).
         Assert.Contains("FROM dbo.orders o INNER JOIN LATERAL(SELECT COUNT(*) n FROM dbo.items i WHERE i.order_id = o.id) x;", Converted(output, "apply.sql"));
         Assert.Contains("FROM dbo.orders o LEFT OUTER JOIN LATERAL(SELECT MAX(i.qty) m FROM dbo.items i WHERE i.order_id = o.id) y ON true;", Converted(output, "apply.sql")); // 099 TSqlOuterApplyReplacer
-        Assert.Contains("CREATE OR REPLACE TEMPORARY TABLE T_recent(id INT);\nINSERT INTO T_recent SELECT TOP(:LIMIT) id", Converted(output, "load_orders.sql"));
+        Assert.Contains("CREATE OR REPLACE TEMPORARY TABLE T_recent(id INT);\nINSERT INTO T_recent SELECT id FROM dbo.orders LIMIT :LIMIT;", Converted(output, "load_orders.sql"));
         Assert.EndsWith("WHERE c.id > 1;", Converted(output, "customer_names.sql").Trim());
         // The scalar function becomes a Snowflake SQL UDF whose body is the returned expression, its parameter without @.
         Assert.StartsWith("CREATE OR REPLACE FUNCTION dbo.order_total(ID INT) RETURNS NUMBER(38, 4)", Converted(output, "order_total.sql"));
@@ -164,7 +165,8 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("WHEN 0 THEN R := DATE_PART(dayofweek, CAST(:D AS DATE)) + 1;", Converted(output, "weekday.sql")); // WEEKDAY in a scripting UDF is inlined (099 TSqlWeekdayInSnowScriptUdfReplacer), no helper UDF
         Assert.Contains("SELECT id FROM dbo.orders !!!RESOLVE EWI!!! /*** SSC-EWI-2585 - SampleSizeWithoutPercent:  ***/!!!\nSAMPLE BERNOULLI(10) SEED(42);", Converted(output, "tablesample.sql")); // TABLESAMPLE (n PERCENT) becomes SAMPLE BERNOULLI (099 TSqlTableSamplePercentReplacer)
         Assert.Contains("IF(:I > :N) THEN BREAK;\nEND IF;\nIF(:I = 2) THEN CONTINUE;", Converted(output, "loopbreak.sql")); // BREAK/CONTINUE are not marked missing (099 TSqlToSSFlowInterruptionStatementReplacer takes the node)
-        Assert.Contains("AS $$ BEGIN SELECT id FROM dbo.orders LIMIT 5;\nEND;", Converted(output, "rowcount.sql")); // SET ROWCOUNT n becomes the next SELECT's LIMIT and is dropped with its ';' (099 TSqlSelectBodyReplacer, TSqlStatementTermination)
+        Assert.Contains("BEGIN ProcedureResultSet := (SELECT id FROM dbo.orders LIMIT 5);", Converted(output, "rowcount.sql")); // SET ROWCOUNT n becomes the next SELECT's LIMIT and is dropped with its ';' (099 TSqlSelectBodyReplacer, TSqlStatementTermination)
+        Assert.Contains("CREATE OR REPLACE TEMPORARY TABLE IDENTIFIER(:ProcedureResultSet1) SELECT id FROM dbo.orders;\nreturn_arr := array_append(return_arr, :ProcedureResultSet1);", Converted(output, "two_sets.sql")); // each result set goes to its own table, every statement terminated (125 SqlReturnResultsetsEmitter)
         Assert.Contains("BEGIN CREATE OR REPLACE TEMPORARY TABLE T_T(id INT);", Converted(output, "tablevar.sql")); // a table variable's table is named as its references (FROM @t reads T_t) (099 TSqlToSSDeclareStatementHandler)
         AssertBatchAndQueries(output);
     }
@@ -219,8 +221,8 @@ public sealed class TSqlConversionTests : IDisposable
         // The procedure becomes a Snowflake Scripting procedure, not commented out (SSC-EWI-0013).
         var procedure = Converted(output, "get_customer.sql");
         Assert.Contains("CREATE OR REPLACE PROCEDURE dbo.get_customer", procedure);
-        Assert.Contains("RETURNS STRING LANGUAGE SQL", procedure);
-        Assert.Contains("AS $$ BEGIN SELECT name FROM dbo.customers", procedure);
+        Assert.Contains("RETURNS TABLE() LANGUAGE SQL", procedure); // one result set: the procedure returns it as a table
+        Assert.Contains("BEGIN ProcedureResultSet := (SELECT name FROM dbo.customers WHERE id = :ID);\nRETURN TABLE(ProcedureResultSet);", procedure);
         Assert.DoesNotContain("SSC-EWI-0013", procedure);
         // Its assignment SELECTs become SELECT ... INTO, ELSE IF becomes ELSEIF and WHILE a loop.
         var classify = Converted(output, "classify.sql");

@@ -279,11 +279,11 @@ public static class TSqlRoutineEmitter
             language = LanguageName.SQL;
             if (ctx.ResultSetToReturnDeclaration?.Count > 0)
             {
-                // Scripting procedures that return result sets return a variant when there is
-                // exactly one set and an array when there are several; example: 1 gives variant, 3
+                // Scripting procedures that return result sets return a table when there is
+                // exactly one set and an array when there are several; example: 1 gives TABLE(), 3
                 // gives array.
                 dataType = ctx.ResultSetToReturnDeclaration.Count == 1
-                    ? SqlEmit.SimpleDataType(TSqlEmit.TypeAliasKeyword(TSqlTypeAlias.Sql_variant),
+                    ? SqlEmit.SimpleDataType(TSqlEmit.TypeAliasKeyword(TSqlTypeAlias.Table),
                         SqlEmit.DataTypeSize())
                     : Sf.ArrayType();
             }

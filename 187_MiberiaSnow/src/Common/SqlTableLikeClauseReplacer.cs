@@ -79,7 +79,7 @@ namespace Miberia.Snow.Common
         protected override bool IsApplicable(SqlCreateTable node, ToSnowContext context)
         {
             // There's not much value in trying to run this node if it doesn't have a LIKE clause
-            var isLikeFound = (node.TableContentsSource.Value as SqlTableElementList)?.TableElements.FirstOrDefault(c => c is SqlTableLikeClause) != null;
+            var isLikeFound = (node.TableContentsSource.Value as SqlTableElementList)?.TableElements?.FirstOrDefault(c => c is SqlTableLikeClause) != null;
             return isLikeFound;
         }
 

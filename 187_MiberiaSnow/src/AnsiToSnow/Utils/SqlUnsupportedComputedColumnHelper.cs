@@ -125,7 +125,7 @@ public class SqlUnsupportedComputedColumnHelper : IUnsupportedComputedColumnHelp
     private static bool TryGetTableElementList(SqlCreateTable table, [NotNullWhen(true)] out SqlTableElementList? tableElementList)
     {
         // Only tables defined by an element list qualify; any other contents source returns false.
-        if (table.TableContentsSource is { HasValue: true, Value: SqlTableElementList tel })
+        if (table.TableContentsSource is { HasValue: true, Value: SqlTableElementList { IsError: false } tel })
         {
             tableElementList = tel;
             return true;

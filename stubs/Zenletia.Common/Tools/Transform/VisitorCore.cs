@@ -456,7 +456,7 @@ internal abstract class VisitorCore : IDelegatorVisitor<IAst>
         if (replaced == null && expanded == null)
             return node;
         changed = true;
-        var rebuild = new RebuildContext((state as ReplaceState)?.CopyTracker);
+        var rebuild = new RebuildContext((state as ReplaceState)?.CopyTracker, state?.CurrentItem?.SourceBuilder);
         return rebuild.RebuildChildren(node, (IReadOnlyDictionary<IAst, IAst>)replaced ?? new Dictionary<IAst, IAst>(), expanded);
     }
 
@@ -771,16 +771,20 @@ internal sealed class DelegatorVisitor<TContext> : VisitorCore, IDelegatorVisito
 internal sealed class RebuildContext : ReplacerContext
 {
     private readonly ICopyTrackerTokenSource tracker;
+    private readonly AstSourceBuilder source;
 
-    public RebuildContext(ICopyTrackerTokenSource tracker)
+    public RebuildContext(ICopyTrackerTokenSource tracker, AstSourceBuilder source)
         : base(static _ => null)
     {
         this.tracker = tracker;
+        this.source = source;
     }
 
     public override void OnCopy(Compound original, Compound copy)
     {
         base.OnCopy(original, copy);
+        // The copy carries the original's decorations (a preprocess's marks), unless it holds its own.
+        source?.CopyDecorations(copy, original, overwrite: false);
         tracker?.OnCopy(original, copy);
     }
 }
