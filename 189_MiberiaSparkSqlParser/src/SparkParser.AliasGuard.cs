@@ -20,8 +20,6 @@ namespace Miberia.Spark.Sql.Parser
             Tokens._WHERE, Tokens._HAVING, Tokens._WINDOW, Tokens._LATERAL, Tokens._UNION, Tokens._INTERSECT,
             Tokens._EXCEPT, Tokens._MINUS, Tokens._PIVOT, Tokens._UNPIVOT, Tokens._NATURAL, Tokens._CROSS,
             Tokens._INNER, Tokens._FULL, Tokens._LEFT, Tokens._RIGHT,
-            // SET opens the SET clause after UPDATE's target ("UPDATE t SET c = 1").
-            Tokens._SET,
         };
 
         /// <summary>

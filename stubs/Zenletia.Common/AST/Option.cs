@@ -36,6 +36,13 @@ public readonly struct Option<T> : IEquatable<Option<T>>
     /// <summary>The node, or default when empty.</summary>
     public T GetValueOrDefault() => value;
 
+    /// <summary>Whether there is a node; <paramref name="node"/> is it, or default when empty.</summary>
+    public bool TryGetValue(out T node)
+    {
+        node = value;
+        return hasValue;
+    }
+
     /// <summary>Runs <paramref name="action"/> on the node when there is one.</summary>
     public void IfSome(Action<T> action)
     {
