@@ -114,6 +114,8 @@ public sealed class InformaticaConversionTests : IDisposable
         Assert.Contains("DELETE FROM DIM_CUSTOMER WHERE(NAME) IN(SELECT NAME FROM tmp_exp_pass WHERE etl_dml_operation__ = 2 /*DELETE*/ )", File.ReadAllText(Path.Combine(scripting, "Output", "SnowConvert", "ETL", "REPO", "SALES", "pipelines", "m_upx_customers.sql")));
         // A session that treats its source rows as deletes deletes the target's rows by their key.
         Assert.Contains("DELETE FROM DIM_CUSTOMER WHERE(NAME) IN(SELECT NAME FROM tmp_sq_customers WHERE NOT(NAME IS NULL))", File.ReadAllText(Path.Combine(scripting, "Output", "SnowConvert", "ETL", "REPO", "SALES", "pipelines", "m_upd_customers.sql")));
+        // An unconnected Lookup becomes the UDF its calling expression calls: MAX of the return port over the rows meeting the condition.
+        Assert.Contains("CREATE OR REPLACE FUNCTION public.SALES_LKP_REGION_12e508e5(IN_ID NUMBER(10, 0)) RETURNS VARCHAR(50) AS $$ SELECT MAX(lkp.NAME) FROM REGIONS AS lkp WHERE lkp.ID = IN_ID $$", File.ReadAllText(Path.Combine(scripting, "Output", "SnowConvert", "ETL", "REPO", "SALES", "pipelines", "shared_objects", "public.SALES_LKP_REGION_12e508e5.sql")));
     }
 
     // A mapping Source -> Source Qualifier -> Expression (REGION = :LKP.LKP_REGION(REGION_ID), an unconnected lookup of REGIONS) -> Target.

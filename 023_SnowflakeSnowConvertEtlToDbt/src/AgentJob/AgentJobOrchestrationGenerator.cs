@@ -132,7 +132,7 @@ public class AgentJobOrchestrationGenerator : IAgentJobOrchestrationGenerator
                 AssessmentCategory,
                 job.JobName,
                 AssessmentSubtype,
-                EtlReplatformStatus.NotConverted,
+                EtlReplatformStatus.Error,
                 new[] { IssueName.UnableToGenerateOrchestration },
                 "N/A",
                 "",

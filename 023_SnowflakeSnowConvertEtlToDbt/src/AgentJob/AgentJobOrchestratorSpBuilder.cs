@@ -4,7 +4,6 @@ using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common.AgentJob;
 using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Sql.Ast;
-using static Miberia.AnsiSql.AST.SqlTrivia;
 
 namespace Snowflake.SnowConvert.EtlToDbt.AgentJob;
 
@@ -140,15 +139,17 @@ public class AgentJobOrchestratorSpBuilder
     exceptionStatements.Add(CreateReturnConcatStatement("FAILURE: ", "err"));
 
     var exceptionHandler = Sql.ExceptionHandler(
-      keepScope: true,
-      conditions: Sequence.Create<SqlExceptionCondition, SqlComma>(Sf.ExceptionOther()),
-      true,
-      body: exceptionStatements.ToArray()
+      when: true,
+      condition: Sequence.Create<SqlExceptionCondition, SqlComma>(Sf.ExceptionOther()),
+      then: true,
+      statements: exceptionStatements.ToArray()
     );
 
     var exceptionSection = Sql.ExceptionHandlerSection(
-      declareOrExceptionKeyword: DeclareOrExceptionKeyword.Exception,
-      handlers: exceptionHandler
+      declareOrException: DeclareOrExceptionKeyword.Exception,
+      exceptionActionHandler: null,
+      @for: false,
+      exceptionHandlers: new[] { exceptionHandler }
     );
 
     var bodyStat = Sf.Stat(Sf.CompoundStat(null, tryStatements.ToArray(), exceptionSection));
@@ -217,17 +218,17 @@ public class AgentJobOrchestratorSpBuilder
     var incrementRetry = CreateAssignmentStatement(
       retryVarName,
       Sql.Plus(
-        Sql.HostParameterName(Sql.SingleNameExpr(new SqlIdent(retryVarName))),
+        Sql.HostParameterName(Sql.SingleNameExpr(Sql.Ident(retryVarName))),
         Sql.LiteralExpr(1)));
 
     // Once the retries are exhausted, re-raise the error
-    var reRaiseError = Sql.StatementWithTermination(Sql.Raise(new SqlReferencedName[] { }));
+    var reRaiseError = Sql.StatementWithTermination(Sql.Raise());
 
     // The loop allows RetryAttempts + 1 calls in total: with RetryAttempts = 3 the counter reaches
     // 4 on the fourth failure, 4 > 3 is true, and the error is re-raised out of the loop.
     var throwOnExceeded = Sql.StatementWithTermination(Sql.IfStatement(
-      Sql.Gt(Sql.HostParameterName(Sql.SingleNameExpr(new SqlIdent(retryVarName))), Sql.LiteralExpr(step.RetryAttempts)),
-      reRaiseError));
+      Sql.Gt(Sql.HostParameterName(Sql.SingleNameExpr(Sql.Ident(retryVarName))), Sql.LiteralExpr(step.RetryAttempts)),
+      new ISqlStatement[] { reRaiseError }));
 
     // The increment must come before the check; reversed, one extra failed call would be swallowed
     // before the error is raised.
@@ -241,7 +242,7 @@ public class AgentJobOrchestratorSpBuilder
     if (step.RetryInterval > 0)
     {
       var waitStat = Sql.FunctionExpr(
-        Sql.SingleNameExpr(new SqlIdent("SYSTEM$WAIT")),
+        Sql.SingleNameExpr(Sql.Ident("SYSTEM$WAIT")),
         Sql.ArgumentList(
           Sql.Argument(Sql.LiteralExpr(step.RetryInterval * 60)),
           Sql.Argument(Sql.LiteralExpr("SECONDS"))
@@ -251,15 +252,17 @@ public class AgentJobOrchestratorSpBuilder
     }
 
     var exceptionHandler = Sql.ExceptionHandler(
-      keepScope: true,
-      conditions: Sequence.Create<SqlExceptionCondition, SqlComma>(Sf.ExceptionOther()),
-      true,
-      body: retryHandlerStatements.ToArray()
+      when: true,
+      condition: Sequence.Create<SqlExceptionCondition, SqlComma>(Sf.ExceptionOther()),
+      then: true,
+      statements: retryHandlerStatements.ToArray()
     );
 
     var exceptionSection = Sql.ExceptionHandlerSection(
-      declareOrExceptionKeyword: DeclareOrExceptionKeyword.Exception,
-      handlers: exceptionHandler
+      declareOrException: DeclareOrExceptionKeyword.Exception,
+      exceptionActionHandler: null,
+      @for: false,
+      exceptionHandlers: new[] { exceptionHandler }
     );
 
     var loopBody = Sf.Stat(
@@ -275,16 +278,16 @@ public class AgentJobOrchestratorSpBuilder
     var condition = Sql.ParenthesizedBooleanValueExpression(
       Sql.And(
         Sql.LtEq(
-          Sql.HostParameterName(Sql.SingleNameExpr(new SqlIdent(retryVarName))),
+          Sql.HostParameterName(Sql.SingleNameExpr(Sql.Ident(retryVarName))),
           Sql.LiteralExpr(step.RetryAttempts)),
         Sql.Not(
-          Sql.HostParameterName(Sql.SingleNameExpr(new SqlIdent(doneVarName))))
+          Sql.HostParameterName(Sql.SingleNameExpr(Sql.Ident(doneVarName))))
       )
     );
 
     var whileLoop = Sql.While(
       condition,
-      Sql.LoopBody(loopBody)
+      Sql.LoopBody(new ISqlStatement[] { loopBody })
     );
 
     return new ISqlStatement[]
@@ -303,8 +306,8 @@ public class AgentJobOrchestratorSpBuilder
     // Every call target is qualified with the public schema; the target name is used as one
     // identifier.
     var qualifiedName = Sql.DotName(
-      Sql.SimpleName(new SqlIdent("public")),
-      Sql.SimpleName(new SqlIdent(procedureName)));
+      Sql.SimpleName(Sql.Ident("public")),
+      Sql.SimpleName(Sql.Ident(procedureName)));
 
     var routineInvocation = Sql.RoutineInvocation(
       qualifiedName,
@@ -330,7 +333,7 @@ public class AgentJobOrchestratorSpBuilder
   {
     var concatExpr = Sql.Concatenation(
       Sql.LiteralExpr(prefix),
-      Sql.HostParameterName(Sql.SingleNameExpr(new SqlIdent(variableName)))
+      Sql.HostParameterName(Sql.SingleNameExpr(Sql.Ident(variableName)))
     );
 
     return Sql.StatementWithTermination(Sql.ReturnStatement(concatExpr));
@@ -342,10 +345,10 @@ public class AgentJobOrchestratorSpBuilder
   private static ISqlStatement CreateLetIntStatement(string name, int initialValue)
   {
     var declaration = Sql.LocalVariableDeclare(
-      Sql.NameList(Sql.SimpleName(new SqlIdent(name))),
-      Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(new SqlTypeAlias(SfTokenType.I__INT), default))),
+      Sql.NameList(new SqlName[] { Sql.SimpleName(Sql.Ident(name)) }),
+      Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.INT, default))),
       Sql.LocalVariableAssignExpression(
-        Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Set, default)),
+        Sql.AssignEqual(Sql.AssignOperator(AssignOperators.ColonAssign, default)),
         Sql.LiteralExpr(initialValue)
       )
     );
@@ -359,10 +362,10 @@ public class AgentJobOrchestratorSpBuilder
   private static ISqlStatement CreateLetBooleanStatement(string name, bool initialValue)
   {
     var declaration = Sql.LocalVariableDeclare(
-      Sql.NameList(Sql.SimpleName(new SqlIdent(name))),
-      Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(new SqlTypeAlias(SfTokenType.I__BOOLEAN), default))),
+      Sql.NameList(new SqlName[] { Sql.SimpleName(Sql.Ident(name)) }),
+      Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.BOOLEAN, default))),
       Sql.LocalVariableAssignExpression(
-        Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Set, default)),
+        Sql.AssignEqual(Sql.AssignOperator(AssignOperators.ColonAssign, default)),
         Sql.LiteralExpr(initialValue ? "TRUE" : "FALSE")
       )
     );
@@ -376,7 +379,7 @@ public class AgentJobOrchestratorSpBuilder
   private static ISqlStatement CreateAssignmentStatement(string variableName, SqlExpr value)
   {
     var assignStat = Sf.AssignStat(
-      Sql.SimpleName(new SqlIdent(variableName)),
+      Sql.SimpleName(Sql.Ident(variableName)),
       value
     );
 
@@ -441,19 +444,19 @@ public class AgentJobOrchestratorSpBuilder
 
     // The recipient array holds one entry, the operator name or placeholder, as given.
     var buildArr = Sql.FunctionExpr(
-      Sql.SingleNameExpr(new SqlIdent("ARRAY_CONSTRUCT")),
+      Sql.SingleNameExpr(Sql.Ident("ARRAY_CONSTRUCT")),
       Sql.ArgumentList(Sql.Argument(Sql.LiteralExpr(operatorEmailAddress)))
     );
 
     var pipeToCall = Sql.RoutineInvocation(
-      Sql.SimpleName(new SqlIdent("SYSTEM$SEND_SNOWFLAKE_NOTIFICATION")),
+      Sql.SimpleName(Sql.Ident("SYSTEM$SEND_SNOWFLAKE_NOTIFICATION")),
       Sql.ArgumentList(
         Sql.Argument(Sql.FunctionExpr(
-          Sql.SingleNameExpr(new SqlIdent("SNOWFLAKE.NOTIFICATION.TEXT_PLAIN")),
+          Sql.SingleNameExpr(Sql.Ident("SNOWFLAKE.NOTIFICATION.TEXT_PLAIN")),
           Sql.ArgumentList(Sql.Argument(Sql.LiteralExpr(notificationMessage)))
         )),
         Sql.Argument(Sql.FunctionExpr(
-          Sql.SingleNameExpr(new SqlIdent("SNOWFLAKE.NOTIFICATION.EMAIL_INTEGRATION_CONFIG")),
+          Sql.SingleNameExpr(Sql.Ident("SNOWFLAKE.NOTIFICATION.EMAIL_INTEGRATION_CONFIG")),
           Sql.ArgumentList(
             Sql.Argument(Sql.LiteralExpr("etl_notification_integration")),
             Sql.Argument(Sql.LiteralExpr(notificationMessage)),

@@ -21,6 +21,8 @@ public abstract class BaseEtlVariableReferenceExtractor<TComponent> : IEtlVariab
 
     protected ILogger Logger { get; }
 
+    protected IEtlVariableReferenceSyntax VariableReferenceSyntax => syntax;
+
     public abstract bool IsApplicable(TComponent component);
 
     public abstract IEnumerable<EtlVariableReference> FindVariableReferences(

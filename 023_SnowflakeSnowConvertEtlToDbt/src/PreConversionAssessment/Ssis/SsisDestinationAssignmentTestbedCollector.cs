@@ -67,9 +67,9 @@ namespace Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Ssis
                     }
 
                     records.Add(new AssignmentRecord(
-                        table: table,
-                        column: OleDbCommandSqlAnalyzer.CleanIdentifier(cachedName),
-                        valueText: destinationColumn)
+                        Table: table,
+                        Column: OleDbCommandSqlAnalyzer.CleanIdentifier(cachedName),
+                        Value: destinationColumn)
                     {
                         ValueKind = "column_expression"
                     });

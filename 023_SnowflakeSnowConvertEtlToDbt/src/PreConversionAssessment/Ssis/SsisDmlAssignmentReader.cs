@@ -74,7 +74,7 @@ public sealed class SsisDmlAssignmentReader
     }
 
     static string TableOf(ISqlName name)
-        => name?.GetName(NameFormat.TextAndUnquotedIdentifier);
+        => name?.GetName(NameFormat.Text);
 
     static string TableKey(string table, string database, SqlSymbolKeyFactory keyFactory)
     {

@@ -152,7 +152,7 @@ public sealed class SsisExecuteSqlSourceFilterTestbedCollector
         SsisPreConversionAssessmentContext ctx)
     {
         var filters = EtlEmbeddedSqlReader.SourceFiltersFromSqlCommand(statement, ctx.EmbeddedSql, ctx.EmbeddedSqlKeyFactory)
-            .Select(filter => (filter.Table, filter.Condition)).ToList();
+            .Select(filter => (filter.ReferenceTable, filter.Condition)).ToList();
         // The IS NOT NULL guarantee is added only when there are bound columns and at most one
         // filter; with several filters it is not clear which one it belongs to.
         if (setColumns.Count == 0 || filters.Count > 1)

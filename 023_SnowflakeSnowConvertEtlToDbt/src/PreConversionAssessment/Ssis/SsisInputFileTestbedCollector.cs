@@ -252,11 +252,11 @@ public sealed class SsisInputFileTestbedCollector : EtlPreConversionAssessmentDe
         }
 
         return new TestbedInputFile(VariableKind, SsisFlatFileIdentity.PackageScopePath(ctx.PackageKey),
-            taskRefId, operation, Source: null, SourceId: null, IsProjectLevel: false, FileUsageType: null,
-            SourcePath: designResolved, RuntimeSourcePath: resolved, FileSpec: null, Recurse: false,
+            taskRefId, operation, ConnectionManagerName: null, ConnectionManagerDtsId: null, IsProjectLevelConnection: false, FileUsageType: null,
+            DesignTimePath: designResolved, SourcePath: resolved, FileSpec: null, Recurse: false,
             FileName: fileName, StagePath: PlaceholderStagePath(resolved, fileInFolder, issues),
             Expression: SsisVariableReferenceUtils.AddVariableMarkers(variable),
-            Variables: [new TestbedFlatFileVariable(SsisVariableReferenceUtils.StripVariableMarkers(variable), runtimeResolved)],
+            ExpressionVariables: [new TestbedFlatFileVariable(SsisVariableReferenceUtils.StripVariableMarkers(variable), runtimeResolved)],
             FlatFileObject: null,
             Issues: Issues(issues));
     }
@@ -338,7 +338,7 @@ public sealed class SsisInputFileTestbedCollector : EtlPreConversionAssessmentDe
             EtlTestbedPaths.Absent(manager?.DTSID.Value?.AsString()),
             connection?.IsProjectLevel ?? false, fileUsageType,
             designTimePath, resolved, FileSpec: null, Recurse: false, FileName: fileName, StagePath: stagePath,
-            Expression: runtimeSourcePath, Variables: variables, FlatFileObject: FlatFileIdentityOf(boundSource, ctx),
+            Expression: runtimeSourcePath, ExpressionVariables: variables, FlatFileObject: FlatFileIdentityOf(boundSource, ctx),
             Issues: Issues(issues));
     }
 
@@ -461,11 +461,11 @@ public sealed class SsisInputFileTestbedCollector : EtlPreConversionAssessmentDe
         }
 
         return new TestbedInputFile(FileEnumeratorKind, SsisFlatFileIdentity.PackageScopePath(ctx.PackageKey),
-            node.RefId.Value.AsString() ?? string.Empty, Operation: null, Source: null,
-            SourceId: null, IsProjectLevel: false, FileUsageType: null,
-            SourcePath: folder.DesignTimePath, RuntimeSourcePath: folder.SourcePath, FileName: fileName,
+            node.RefId.Value.AsString() ?? string.Empty, Operation: null, ConnectionManagerName: null,
+            ConnectionManagerDtsId: null, IsProjectLevelConnection: false, FileUsageType: null,
+            DesignTimePath: folder.DesignTimePath, SourcePath: folder.SourcePath, FileName: fileName,
             Recurse: folder.Recurse, FileSpec: folder.FileSpec, StagePath: stagePath,
-            Expression: folder.Expression, Variables: folder.Variables, FlatFileObject: flatFileObject,
+            Expression: folder.Expression, ExpressionVariables: folder.Variables, FlatFileObject: flatFileObject,
             Issues: Issues(issues)) { FileSpecExpression = folder.FileSpecExpression };
     }
 

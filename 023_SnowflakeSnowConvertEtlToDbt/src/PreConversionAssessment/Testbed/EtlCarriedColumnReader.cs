@@ -44,7 +44,7 @@ public static class EtlCarriedColumnReader
             var nodes = new ValueExpressions.EtlValueNodeVisitor();
             // Only columns carried by value count, with the context's null-replacement functions
             // treated as pass-through.
-            var carried = expression.Accept(nodes).ColumnsCarried(mining.NullReplacementFunctions);
+            var carried = EtlValuePassThrough.ColumnsCarried(expression.Accept(nodes), mining.NullReplacementFunctions);
             foreach (var column in carried)
             {
                 if (BoundRead(graph, consumer, column, consumerType, mining) is { } read)

@@ -102,15 +102,15 @@ public sealed class EtlCastIntentCollector : EtlPreConversionAssessmentDelegate<
             return null;
 
         var usedType = new TestbedColumnUsedType(
-            dataType: mining.MapToSnowflakeType(cast.CastType),
-            sourceType: cast.CastType,
-            expression: expression.Trim(),
-            isInteger: category.IsInteger,
-            isNumber: category.IsNumber,
-            isString: category.IsString,
-            isDate: category.IsDate,
-            isBoolean: category.IsBoolean,
-            isBinary: category.IsBinary);
+            Type: mining.MapToSnowflakeType(cast.CastType),
+            CastType: cast.CastType,
+            Expression: expression.Trim(),
+            IsInteger: category.IsInteger,
+            IsNumber: category.IsNumber,
+            IsString: category.IsString,
+            IsDate: category.IsDate,
+            IsBoolean: category.IsBoolean,
+            IsBinary: category.IsBinary);
         // The source port's own name is preferred; the name the cast uses stands only when the
         // port has none.
         string? port = sourceColumn.Port.GetMiningPortName();

@@ -110,11 +110,11 @@ public static class EtlColumnLineage
         return ResolvedColumnRef.FromCategory(
             column: column,
             table: table,
-            snowDataType: context.MapToSnowflakeType(rawType ?? string.Empty),
-            rawDataType: null,
-            cast: null,
+            type: context.MapToSnowflakeType(rawType ?? string.Empty),
+            source: null,
+            viaVariable: null,
             category: category,
-            length: EtlTestbedPaths.ParseInt(source.Port.GetMiningDeclaredSize()),
+            precision: EtlTestbedPaths.ParseInt(source.Port.GetMiningDeclaredSize()),
             scale: EtlTestbedPaths.ParseInt(source.Port.GetMiningScale()));
     }
 
@@ -150,11 +150,11 @@ public static class EtlColumnLineage
         return ResolvedColumnRef.FromCategory(
             column: column,
             table: context.ResolveMinedTableName(source.Table),
-            snowDataType: context.MapToSnowflakeType(rawType ?? string.Empty),
-            rawDataType: null,
-            cast: null,
+            type: context.MapToSnowflakeType(rawType ?? string.Empty),
+            source: null,
+            viaVariable: null,
             category: category,
-            length: EtlTestbedPaths.ParseInt(source.Port.GetMiningDeclaredSize()),
+            precision: EtlTestbedPaths.ParseInt(source.Port.GetMiningDeclaredSize()),
             scale: EtlTestbedPaths.ParseInt(source.Port.GetMiningScale()));
     }
 }

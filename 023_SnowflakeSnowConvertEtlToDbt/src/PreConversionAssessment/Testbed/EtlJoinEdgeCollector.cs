@@ -110,16 +110,16 @@ public sealed class EtlJoinEdgeCollector(
             var evidence = CreateEvidence(ctx, lineage, mining);
             switch (join.Kind)
             {
-                case EtlMiningJoinKind.CrossReference:
+                case EtlMiningJoinKind.Lookup:
                     MineLookupJoin(lineage, node, join, record, evidence, ctx, mining);
                     break;
-                case EtlMiningJoinKind.IncomingFlow:
+                case EtlMiningJoinKind.Flows:
                     MineFlowsJoin(lineage, node, join, record, evidence, mining);
                     break;
                 case EtlMiningJoinKind.Query:
                     MineQueryJoin(lineage, node, join, record, evidence, mining);
                     break;
-                case EtlMiningJoinKind.UserDefinedFragment:
+                case EtlMiningJoinKind.Fragment:
                     MineFragmentJoin(lineage, node, join, record, evidence, mining);
                     break;
             }
@@ -295,9 +295,9 @@ public sealed class EtlJoinEdgeCollector(
             {
                 // Inside a SubFlow only LOOKUP and incoming-flow joins are mined; query and
                 // user-defined fragment joins are ignored.
-                if (join.Kind == EtlMiningJoinKind.CrossReference)
+                if (join.Kind == EtlMiningJoinKind.Lookup)
                     MineLookupJoin(subFlow, component, join, record, evidence, ctx, mining);
-                else if (join.Kind == EtlMiningJoinKind.IncomingFlow)
+                else if (join.Kind == EtlMiningJoinKind.Flows)
                     MineFlowsJoin(subFlow, component, join, record, evidence, mining);
             }
         }
@@ -403,7 +403,7 @@ public sealed class EtlJoinEdgeCollector(
             || component is not IEtlMiningLineageComponent pinHost
             || pinHost.GetMiningFeedKey(probe.Port) is not { } key
             || !graph.TryGetLink(key, out var feed)
-            || (feed.SourceKind & EtlLinkSourceKind.Source) == 0
+            || (feed.SourceKind & EtlMiningSourceKind.Source) == 0
             || mining.ResolveSourceColumn(feed) is not { Table: IEtlMiningSchemaSource table })
             return false;
 

@@ -127,9 +127,7 @@ public class InfPcConnectedNormalSpToSnowflakeTranslator
         var sourceDataCteName = "tmp_" + cteName + "_sp_rows";
         var liftSession = new InfPcConstantSpCallLiftSession(
             infPcContext,
-            rowPredicate: null,
-            isInline: false,
-            readerTabName: null
+            infPcContext.UnconnectedNormalSpCatalog
         );
         // Lifting must happen before the source-data CTE is built, because the session's
         // row-source column names are only known after it and are prepended to that CTE's select
@@ -140,11 +138,10 @@ public class InfPcConnectedNormalSpToSnowflakeTranslator
             infPcContext,
             sp,
             sourceDataCteName,
-            includeNonRowSideInputs: true,
-            prependExprs: liftSession.RowSourceColumnNames
+            prependCols: liftSession.RowSourceColumnNames
                 .Select(name => Sql.SingleNameExpr(name))
                 .ToArray(),
-            whereExpr: routerGroupCondition
+            whereCondition: routerGroupCondition
         );
 
         // Connected input/output ports are excluded from "source_data.*" because the same names
@@ -156,7 +153,7 @@ public class InfPcConnectedNormalSpToSnowflakeTranslator
                 Sql.ExprAlias(
                     Sql.QualifiedNameExpr(
                         Sql.SingleNameExpr(SourceDataName),
-                        Sql.SingleNameExpr(result.VariableName)
+                        Sql.SingleNameExpr(result.ColumnName)
                     ),
                     Sql.AsClause(Sql.SimpleName(result.Port.Name))
                 )
@@ -173,8 +170,7 @@ public class InfPcConnectedNormalSpToSnowflakeTranslator
             $"sp_lift_{cteName}_rows",
             Sql.WithCte(
                 BuildSelectAll(SourceDataName),
-                commentedOutWith: null,
-                commonTableExpressions: new Sequence<SqlWithElement, SqlComma> { sourceDataCte }
+                cTEs: new Sequence<SqlWithElement, SqlComma> { sourceDataCte }
             )
         );
 
@@ -199,11 +195,7 @@ public class InfPcConnectedNormalSpToSnowflakeTranslator
             infPcContext,
             sp,
             upstreamCteName,
-            includeNonRowSideInputs: true,
-            executeCaseExprs: null,
-            whereExpr: routerGroupCondition,
-            prependExprs: null,
-            columnOverrideResolver: null
+            whereCondition: routerGroupCondition
         );
 
         // Argument order is all input parameters first, then input/output parameters; the
@@ -252,25 +244,24 @@ public class InfPcConnectedNormalSpToSnowflakeTranslator
             Sql.SimpleName(cteName),
             Sql.WithCte(
                 BuildSelectAll(SpResultCte),
-                commentedOutWith: null,
-                commonTableExpressions: new Sequence<SqlWithElement, SqlComma>
+                cTEs: new Sequence<SqlWithElement, SqlComma>
                 {
                     sourceCte,
                     spResultCte,
                 }
             ),
-            recursiveExprAppend: true
+            aas: true
         );
 
     private static SqlSelect BuildSelectAll(string relationName) =>
         Sql.Select(
             Sql.SelectBody(
-                initialModifiers: null,
-                selectExpressions: new[] { Sql.SingleNameExpr("*") },
-                clauses: new[]
+                startOptions: null,
+                columns: new[] { Sql.SingleNameExpr("*") },
+                selectBodyClauses: new[]
                 {
                     Sql.FromClause(
-                        isKeyword: true,
+                        from: true,
                         tables: new[] { Sql.TableOrQueryFactor(Sql.SimpleName(relationName)) }
                     ),
                 }
@@ -354,12 +345,12 @@ public class InfPcConnectedNormalSpToSnowflakeTranslator
             Sql.SimpleName(SpResultCte),
             Sql.Select(
                 Sql.SelectBody(
-                    initialModifiers: null,
-                    selectExpressions: selectExprs.ToArray(),
-                    clauses: new[]
+                    startOptions: null,
+                    columns: selectExprs.ToArray(),
+                    selectBodyClauses: new[]
                     {
                         Sql.FromClause(
-                            isKeyword: true,
+                            from: true,
                             tables: new[]
                             {
                                 Sql.TableOrQueryFactor(Sql.SimpleName(SourceDataName)),
@@ -368,7 +359,7 @@ public class InfPcConnectedNormalSpToSnowflakeTranslator
                     }
                 )
             ),
-            recursiveExprAppend: true
+            aas: true
         );
     }
 
@@ -434,6 +425,6 @@ public class InfPcConnectedNormalSpToSnowflakeTranslator
         string spName
     ) =>
         transformation.ConnectionMapping is { } mapping
-            ? $"{mapping.Database}.{mapping.Schema}.{spName.Split('.')[^1]}"
+            ? $"{mapping.StoredProcedureDatabase}.{mapping.StoredProcedureSchema}.{spName.Split('.')[^1]}"
             : spName;
 }

@@ -215,8 +215,8 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
         var fromClause = Sql.FromClause(from: true, new SqlFromElement[] { tableFunctionFactor });
         var cte = Sql.CommonTableExpression(
             Sql.SimpleName(cteName),
-            dml: BuildSelectStar(fromClause),
-            isRecursive: true);
+            query: BuildSelectStar(fromClause),
+            aas: true);
         return SnowflakeTranslationResult.FromCte(cte);
     }
 
@@ -252,12 +252,12 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
         var fromClause = Sql.FromClause(from: true, new SqlFromElement[] { resultScanTf });
         var cte = Sql.CommonTableExpression(
             Sql.SimpleName(cteName),
-            dml: BuildSelectStar(fromClause),
-            isRecursive: true);
+            query: BuildSelectStar(fromClause),
+            aas: true);
 
         return new SnowflakeTranslationResult(
-            CommonTableExpression: cte,
-            IsRecursiveDependency: false,
+            Cte: cte,
+            FinalStatement: null,
             Ewis: null,
             PreHookStatements: [callStatement]);
     }
@@ -288,12 +288,12 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
         var argumentList = Sql.ArgumentList(callArguments);
 
         var functionExpr = Sql.FunctionExpr(procedureName, argumentList);
-        var parenthesizedExpr = Sql.ParenthesizedExpr(Sql.SequenceOfExpression(functionExpr));
+        var parenthesizedExpr = Sql.ParenthesizedExpr(new List<SqlExpr> { functionExpr });
 
         // The alias is needed only when the factor is joined; the standalone pure form uses SELECT
         // * without an alias.
         return alias is null
-            ? Sql.TableFunctionFactor(parenthesizedExpr, sequence: null)
+            ? Sql.TableFunctionFactor(parenthesizedExpr, null)
             : Sql.TableFunctionFactor(parenthesizedExpr, new ISqlTableFactorOption[] { Sql.AsCorrelationName(aas: true, Sql.SimpleName(alias)) });
     }
 
@@ -327,12 +327,9 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
         // no row for that __row_id; the mapplet outputs are then NULL.
         var joinType = Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Left));
         var leftJoinSpec = Sql.NaturalQualifiedJoin(
-            preLeftParen: null,
-            leftTable: false,
-            joinType: joinType,
-            table: mappletFactor,
-            postRightParen: null,
-            joinSpecification: Sql.OnCondition(rowIdCondition));
+            type: joinType,
+            tableReference2: mappletFactor,
+            specification: Sql.OnCondition(rowIdCondition));
         var joinedTable = Sql.JoinedTable(inputFactor, leftJoinSpec);
 
         var fromClause = Sql.FromClause(from: true, new SqlFromElement[] { joinedTable });
@@ -344,12 +341,12 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
 
         var cte = Sql.CommonTableExpression(
             Sql.SimpleName(cteName),
-            dml: selectBody,
-            isRecursive: true);
+            query: selectBody,
+            aas: true);
 
         return new SnowflakeTranslationResult(
-            CommonTableExpression: cte,
-            IsRecursiveDependency: false,
+            Cte: cte,
+            FinalStatement: null,
             Ewis: [],
             PreHookStatements: [inputSnapshotTable]);
     }
@@ -402,8 +399,8 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
         var resultScanTf = BuildResultScanTableFunctionFactor();
         var resultScanFromClause = Sql.FromClause(from: true, new SqlFromElement[] { resultScanTf });
         var procedureOutputSelectBody = Sql.SelectBody(
-            selectList: [Sql.SingleNameExpr(SqlEmit.Instance.Ident("*"))],
-            fromClause: resultScanFromClause);
+            columns: [Sql.SingleNameExpr(SqlEmit.Instance.Ident("*"))],
+            selectBodyClauses: [resultScanFromClause]);
         var procedureOutputSelect = Sql.Select(procedureOutputSelectBody);
         // The CALL result is copied into a TEMP table because LAST_QUERY_ID() only points at the
         // CALL until the next query runs. The CTE can then read the rows later, by name.
@@ -420,12 +417,9 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
         var rowIdCondition = BuildRowIdJoinCondition();
         var joinType = Sql.JoinTypeOuter(Sql.OuterJoinTypeKeyword(OuterJoinType.Left));
         var leftJoinSpec = Sql.NaturalQualifiedJoin(
-            preLeftParen: null,
-            leftTable: false,
-            joinType: joinType,
-            table: outputFactor,
-            postRightParen: null,
-            joinSpecification: Sql.OnCondition(rowIdCondition));
+            type: joinType,
+            tableReference2: outputFactor,
+            specification: Sql.OnCondition(rowIdCondition));
         var joinedTable = Sql.JoinedTable(inputFactor, leftJoinSpec);
 
         var fromClause = Sql.FromClause(from: true, new SqlFromElement[] { joinedTable });
@@ -437,12 +431,12 @@ public class InfPcMappletInstanceToSnowflakeTranslator : BaseGenericInstanceScri
 
         var cte = Sql.CommonTableExpression(
             Sql.SimpleName(cteName),
-            dml: selectBody,
-            isRecursive: true);
+            query: selectBody,
+            aas: true);
 
         return new SnowflakeTranslationResult(
-            CommonTableExpression: cte,
-            IsRecursiveDependency: false,
+            Cte: cte,
+            FinalStatement: null,
             Ewis: [],
             PreHookStatements: preHookStatements.ToArray());
     }

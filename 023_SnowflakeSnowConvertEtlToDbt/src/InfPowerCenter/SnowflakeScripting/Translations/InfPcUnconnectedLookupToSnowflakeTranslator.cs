@@ -37,7 +37,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Trans
         {
             if (!(transformation is InfPcUnconnectedLookup lookup))
             {
-                return new();
+                return new(null, null);
             }
 
             // The cast throws if the context is not the PowerCenter-specific kind.
@@ -49,7 +49,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Trans
             if (lookup.FlatFileSource != null && string.IsNullOrWhiteSpace(lookup.SqlOverride))
             {
                 // Flat-file lookups are translated inline as a staged table scan; no UDF is emitted.
-                return new();
+                return new(null, null);
             }
 
             var qualifiedUdfName = InfPcUnconnectedLookupUdfBuilder.BuildQualifiedName(lookup, infPcContext.MappingName);
@@ -63,7 +63,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.InfPowerCenter.SnowflakeScripting.Trans
             // either way nothing is emitted.
             if (udfUnit == null)
             {
-                return new();
+                return new(null, null);
             }
 
             // UDF emitted alone.

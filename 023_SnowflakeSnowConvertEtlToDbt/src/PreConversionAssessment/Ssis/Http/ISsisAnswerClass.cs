@@ -34,9 +34,9 @@ public sealed record SsisAnswerClass(string Name, IReadOnlyDictionary<string, st
         // flagged rather than typed from either.
         if (matched.Count > 1)
         {
-            return field with { ClrIssue = TestbedHttpClrIssue.AmbiguousMember };
+            return field with { ClrIssue = TestbedHttpClrIssue.PropertyAmbiguous };
         }
-        return matched.Count == 0 ? field with { ClrIssue = TestbedHttpClrIssue.MissingMember } : field with { ClrType = matched[0].Value };
+        return matched.Count == 0 ? field with { ClrIssue = TestbedHttpClrIssue.PropertyNotFound } : field with { ClrType = matched[0].Value };
     }
 }
 
@@ -66,12 +66,12 @@ public sealed class SsisAnswerClassReader : ISsisAnswerClassReader
         // untraced class is reported.
         if (copy == null)
         {
-            return new(null, new Dictionary<string, string>(), TestbedHttpClrIssue.NoClass);
+            return new(null, new Dictionary<string, string>(), TestbedHttpClrIssue.ClassUnresolved);
         }
         var rowClass = rowsTrace.RowClass(trees, copy);
         if (rowClass is null)
         {
-            return new(null, new Dictionary<string, string>(), TestbedHttpClrIssue.NoClass);
+            return new(null, new Dictionary<string, string>(), TestbedHttpClrIssue.ClassUnresolved);
         }
         var name = catalog.SimpleName(rowClass);
         var declarations = catalog.Declarations(trees, rowClass);
@@ -79,9 +79,9 @@ public sealed class SsisAnswerClassReader : ISsisAnswerClassReader
         // Typed returns fields unchanged under the record's issue.
         return declarations.Count switch
         {
-            0 => new(name, new Dictionary<string, string>(), TestbedHttpClrIssue.AnswerClassNotFound),
+            0 => new(name, new Dictionary<string, string>(), TestbedHttpClrIssue.ClassNotFound),
             1 => new(name, catalog.Members(declarations[0]), null),
-            _ => new(name, new Dictionary<string, string>(), TestbedHttpClrIssue.AmbiguousAnswerClass),
+            _ => new(name, new Dictionary<string, string>(), TestbedHttpClrIssue.ClassAmbiguous),
         };
     }
 }

@@ -46,7 +46,7 @@ public sealed class SsisBulkCopySinkBuilder : ISsisBulkCopySinkBuilder
         // carries only the ambiguity issue with no table, database or fields.
         if (script.BulkCopies.Count > 1 || calls > 1)
         {
-            return new TestbedHttpSink(null, null, null, Array.Empty<TestbedHttpSinkField>(), new[] { TestbedHttpSinkIssue.AmbiguousBulkCopy });
+            return new TestbedHttpSink(null, null, null, Array.Empty<TestbedHttpSinkField>(), new[] { TestbedHttpSinkIssue.Ambiguous });
         }
         var bulkCopy = script.BulkCopies[0];
         var rows = answerClasses.Read(trees, bulkCopy.Variable);
@@ -58,7 +58,7 @@ public sealed class SsisBulkCopySinkBuilder : ISsisBulkCopySinkBuilder
         string? resolved = null;
         if (table == null)
         {
-            issues.Add(TestbedHttpSinkIssue.NoDestinationTable);
+            issues.Add(TestbedHttpSinkIssue.TableUnresolved);
         }
         else
         {
@@ -67,18 +67,18 @@ public sealed class SsisBulkCopySinkBuilder : ISsisBulkCopySinkBuilder
             resolved = registry.ResolveDdlTable(Qualified(table, database), database)?.GetQualifiedName();
             if (resolved == null)
             {
-                issues.Add(TestbedHttpSinkIssue.DestinationNotInDdl);
+                issues.Add(TestbedHttpSinkIssue.TableNotInRegistry);
             }
         }
         // An empty mapping list differs from an absent one: empty is its own issue, while absent
         // or any unreadable entry counts as unrecognized columns.
         if (bulkCopy.Mappings != null && bulkCopy.Mappings.Count == 0)
         {
-            issues.Add(TestbedHttpSinkIssue.EmptyMapping);
+            issues.Add(TestbedHttpSinkIssue.MappingOrdinal);
         }
         else if (bulkCopy.Mappings == null || !bulkCopy.Mappings.All(IsRead))
         {
-            issues.Add(TestbedHttpSinkIssue.UnrecognizedColumns);
+            issues.Add(TestbedHttpSinkIssue.MappingUnresolved);
         }
         // Unreadable mappings are dropped from the fields, so the field list can be shorter than
         // the mapping list.

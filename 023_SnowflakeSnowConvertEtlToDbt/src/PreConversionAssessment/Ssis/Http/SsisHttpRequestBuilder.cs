@@ -149,7 +149,7 @@ public sealed class SsisHttpRequestBuilder : ISsisHttpRequestBuilder
             [
                 new TestbedHttpRequest(packagePath, taskRefId, DefaultMethod, null, null, null, null, null, null,
                     auth, response.File, response.Encoding, combine?.Path, combine?.Encoding,
-                    [TestbedHttpIssue.UrlNotFound])
+                    [TestbedHttpIssue.UrlUnresolved])
             ];
         }
 
@@ -184,7 +184,7 @@ public sealed class SsisHttpRequestBuilder : ISsisHttpRequestBuilder
         string? runTimeValue = null;
         if (urlVariable is null)
         {
-            issues.Add(TestbedHttpIssue.UnresolvedUrl);
+            issues.Add(TestbedHttpIssue.UrlUnresolved);
         }
         else
         {
@@ -195,7 +195,7 @@ public sealed class SsisHttpRequestBuilder : ISsisHttpRequestBuilder
         var responseLoops = Enumerable.Empty<string>();
         if (response.File is null)
         {
-            issues.Add(TestbedHttpIssue.SavedResponseNotFound);
+            issues.Add(TestbedHttpIssue.ResponseFileUnresolved);
         }
         else
         {
@@ -260,17 +260,17 @@ public sealed class SsisHttpRequestBuilder : ISsisHttpRequestBuilder
         if (first?.Kind == SsisScriptTermKind.Variable)
         {
             return new TestbedHttpAuth(
-                TestbedHttpAuthKind.Bearer,
+                TestbedHttpAuthKind.Token,
                 TokenMethod,
-                TokenUrlVariable: first.Text,
-                TokenUrlValue: expressions.OverriddenParameter(first.Text, ctx),
-                TokenUrlTemplate: Template(token!.Terms, [], NoVariables, ctx).Text,
+                UrlVariable: first.Text,
+                UrlParameter: expressions.OverriddenParameter(first.Text, ctx),
+                Url: Template(token!.Terms, [], NoVariables, ctx).Text,
                 GrantType: script.GrantType);
         }
 
         if (script.GrantType is not null)
         {
-            return new TestbedHttpAuth(TestbedHttpAuthKind.Bearer, TokenMethod, null, null, null, script.GrantType);
+            return new TestbedHttpAuth(TestbedHttpAuthKind.Token, TokenMethod, null, null, null, script.GrantType);
         }
 
         if (script.UsesBasicAuth)
@@ -560,7 +560,7 @@ public sealed class SsisHttpRequestBuilder : ISsisHttpRequestBuilder
         // range as unresolved instead.
         if (low is null || high is null || loop.Step is not { } step)
         {
-            return new TestbedHttpParameter(variable, null, [TestbedHttpIssue.UnresolvedLoopBounds]);
+            return new TestbedHttpParameter(variable, null, [TestbedHttpIssue.ParameterValuesUnresolved]);
         }
 
         return new TestbedHttpParameter(variable, new TestbedHttpParameterRange(low, high, step), null);

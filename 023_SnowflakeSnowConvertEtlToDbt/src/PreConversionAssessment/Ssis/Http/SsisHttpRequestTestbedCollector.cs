@@ -77,7 +77,7 @@ public sealed class SsisHttpRequestTestbedCollector : EtlPreConversionAssessment
         IReadOnlyList<TestbedHttpIssue>? issues = request.Issues;
         if (request.ResponseFile is null)
         {
-            issues = request.Issues?.Where(issue => issue != TestbedHttpIssue.ResponseFileMissing).ToList();
+            issues = request.Issues?.Where(issue => issue != TestbedHttpIssue.ResponseFileUnresolved).ToList();
         }
 
         // An empty issue list is normalized to null, so no issues is always represented the same

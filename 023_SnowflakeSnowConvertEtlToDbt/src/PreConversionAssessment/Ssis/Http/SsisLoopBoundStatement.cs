@@ -63,7 +63,8 @@ public sealed class SsisLoopBoundStatement : ISsisLoopBoundStatement
                         row.Groups["column"].Value,
                         row.Groups["filter"].Value,
                         TestbedHttpBoundFilter.RunDate,
-                        offset)
+                        offset,
+                        null)
                     : null;
             }
 
@@ -77,7 +78,7 @@ public sealed class SsisLoopBoundStatement : ISsisLoopBoundStatement
                     value = -value;
                 }
 
-                return new(variable, statement, value: value + offset);
+                return new(variable, statement, null, null, null, null, 0, Value: value + offset);
             }
 
             // The last assignment to the variable in the statement wins.

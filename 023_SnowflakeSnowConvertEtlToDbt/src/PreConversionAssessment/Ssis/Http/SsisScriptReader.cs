@@ -541,8 +541,8 @@ public sealed class SsisScriptReader : ISsisScriptReader
                     .Skip(1)
                     .Any(argument => argument.ToString().Contains("Encoding.Unicode", StringComparison.Ordinal) ||
                                      argument.ToString().Contains("UnicodeEncoding", StringComparison.Ordinal))
-                ? TestbedHttpEncoding.Unicode
-                : TestbedHttpEncoding.Default;
+                ? TestbedHttpEncoding.Utf16
+                : TestbedHttpEncoding.Utf8;
         }
 
         private void Declare(

@@ -64,14 +64,14 @@ public sealed class SsisJsonDocumentReader : ISsisJsonDocumentReader
         if (SsisDeserializedRowsTrace.ElementOf(type) is { } element)
         {
             // A list of rows is a table with a row per entry; the script sees one entry.
-            return new SsisJsonDocument(new TestbedScriptJsonRoot(TestbedScriptJsonRootKind.List, null, name), Members(trees, element)!, variable);
+            return new SsisJsonDocument(new TestbedScriptJsonRoot(TestbedScriptJsonRootKind.Array, null, name), Members(trees, element)!, variable);
         }
         // The value type is unwrapped first and then its element, so only a dictionary whose
         // values are lists reaches this branch.
         if (SsisDeserializedRowsTrace.ElementOf(SsisDeserializedRowsTrace.ValueOf(type)) is { } value)
         {
             // A dictionary of lists is read through its key; the list's element gives the members.
-            return new SsisJsonDocument(new TestbedScriptJsonRoot(TestbedScriptJsonRootKind.Dictionary, Key(indexes, variable), name), Members(trees, value)!, variable);
+            return new SsisJsonDocument(new TestbedScriptJsonRoot(TestbedScriptJsonRootKind.KeyedArray, Key(indexes, variable), name), Members(trees, value)!, variable);
         }
         return new SsisJsonDocument(new TestbedScriptJsonRoot(TestbedScriptJsonRootKind.Object, null, name), Members(trees, type)!, variable);
     }

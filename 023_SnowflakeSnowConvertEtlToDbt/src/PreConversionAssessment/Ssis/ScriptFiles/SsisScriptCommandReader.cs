@@ -32,8 +32,8 @@ public sealed class SsisScriptCommandReader : ISsisScriptCommandReader
         var index = SsisSyntaxIndex.Of(method ?? within);
 
         var commands = index.Creations
-            .Where(each => within.Span.Contains(each.Creation.Span) && SsisCSharpSyntax.Named(each.Creation, CommandType))
-            .Select(each => each.Creation)
+            .Where(each => within.Span.Contains(each.Node.Span) && SsisCSharpSyntax.Named(each.Node, CommandType))
+            .Select(each => each.Node)
             .ToList();
         // A null result means the node builds no command at all. This differs from an unreadable
         // one.
@@ -48,7 +48,7 @@ public sealed class SsisScriptCommandReader : ISsisScriptCommandReader
             || Text(queryArguments.Arguments[0].Expression, script) is not { } text
             || Parsed(text) is not var (kind, target, columns, arguments))
         {
-            return new SsisScriptCommandReadResult(null, [TestbedScriptInputFileIssue.UnreadableCommand]);
+            return new SsisScriptCommandReadResult(null, [TestbedScriptInputFileIssue.CommandUnresolved]);
         }
 
         // Only the method's own parameter mappings: a later method may re-declare a connection or
@@ -69,7 +69,7 @@ public sealed class SsisScriptCommandReader : ISsisScriptCommandReader
             // a number or quoted string, so its text is the value.
             if (!name.StartsWith(ParameterPrefix, StringComparison.Ordinal))
             {
-                source = new TestbedScriptValueSource(TestbedScriptValueSourceKind.Constant) { Value = name };
+                source = new TestbedScriptValueSource(TestbedScriptValueSourceKind.Literal) { Value = name };
             }
             else if (values.TryGetValue(name, out var expression))
             {
@@ -98,7 +98,7 @@ public sealed class SsisScriptCommandReader : ISsisScriptCommandReader
         // still returned.
         if (parameters.Any(parameter => parameter.Source.Kind == TestbedScriptValueSourceKind.Unresolved))
         {
-            issues.Add(TestbedScriptInputFileIssue.UnresolvedValueSource);
+            issues.Add(TestbedScriptInputFileIssue.ParameterUnresolved);
         }
         return new SsisScriptCommandReadResult(
             new TestbedScriptCommand(kind, text, target, expectedColumns, database, parameters),
@@ -158,7 +158,7 @@ public sealed class SsisScriptCommandReader : ISsisScriptCommandReader
             var arguments = Split(execute.Groups["values"].Value).Select(ArgumentValue).ToList();
             // A procedure call has no column list, so Columns is null and mapped names stay null
             // in Read.
-            return (TestbedScriptCommandKind.Procedure, execute.Groups["target"].Value, null, arguments);
+            return (TestbedScriptCommandKind.Exec, execute.Groups["target"].Value, null, arguments);
         }
         return null;
     }
@@ -212,8 +212,8 @@ public sealed class SsisScriptCommandReader : ISsisScriptCommandReader
             return null;
         }
         var created = index.Creations
-            .Where(each => SsisCSharpSyntax.Named(each.Creation, ConnectionType) && SsisCSharpSyntax.AssignedTo(each.Creation) == variable.Identifier.ValueText)
-            .Select(each => each.Creation.ArgumentList?.Arguments.FirstOrDefault()?.Expression)
+            .Where(each => SsisCSharpSyntax.Named(each.Node, ConnectionType) && SsisCSharpSyntax.AssignedTo(each.Node) == variable.Identifier.ValueText)
+            .Select(each => each.Node.ArgumentList?.Arguments.FirstOrDefault()?.Expression)
             .ToList();
         // The database is given only when exactly one SqlConnection is created for that variable.
         // Zero or several creations leave it unknown.
@@ -238,7 +238,7 @@ public sealed class SsisScriptCommandReader : ISsisScriptCommandReader
         var expression = Converted(value);
         if (SsisCSharpSyntax.StringValue(expression) is { } constant)
         {
-            return new TestbedScriptValueSource(TestbedScriptValueSourceKind.Constant) { Value = constant };
+            return new TestbedScriptValueSource(TestbedScriptValueSourceKind.Literal) { Value = constant };
         }
         if (SsisScriptNameConditionReader.NamedVariable(expression) is { } path)
         {
@@ -250,7 +250,7 @@ public sealed class SsisScriptCommandReader : ISsisScriptCommandReader
             }
             if (path == scope.SubfolderVariable)
             {
-                return new TestbedScriptValueSource(TestbedScriptValueSourceKind.Subfolder);
+                return new TestbedScriptValueSource(TestbedScriptValueSourceKind.SubfolderName);
             }
         }
         if (Group(expression, scope.MatchVariable) is { } group)
@@ -267,11 +267,11 @@ public sealed class SsisScriptCommandReader : ISsisScriptCommandReader
             {
                 name = ColumnAfter(first, column);
             }
-            return new TestbedScriptValueSource(TestbedScriptValueSourceKind.WorkbookValue) { Column = name, Index = column };
+            return new TestbedScriptValueSource(TestbedScriptValueSourceKind.Cell) { Column = name, Index = column };
         }
         if (scope.JsonVariable is { } content && MemberPath(expression, content) is { } member)
         {
-            return new TestbedScriptValueSource(TestbedScriptValueSourceKind.JsonValue)
+            return new TestbedScriptValueSource(TestbedScriptValueSourceKind.Json)
             {
                 Path = member,
                 ClrType = scope.JsonMembers?.FirstOrDefault(each => each.Path == member)?.ClrType,

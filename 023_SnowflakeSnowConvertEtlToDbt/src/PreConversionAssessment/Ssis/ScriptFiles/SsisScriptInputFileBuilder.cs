@@ -99,7 +99,7 @@ public sealed class SsisScriptInputFileBuilder : ISsisScriptInputFileBuilder
             // conditions of the form name == literal are kept, so a branch testing Contains or
             // StartsWith stays in the general entry.
             var cleaned = SsisScriptNameConditionReader.Read(test.Condition, variable, null);
-            if (cleaned != null && cleaned.Subject == TestbedScriptNameSubject.Name && cleaned.Operator == TestbedScriptNameOperator.Equal)
+            if (cleaned != null && cleaned.Subject == TestbedScriptNameSubject.FileName && cleaned.Operator == TestbedScriptNameOperator.EqualTo)
             {
                 apart.Add((cleaned.Value, test.Statement));
             }
@@ -148,7 +148,7 @@ public sealed class SsisScriptInputFileBuilder : ISsisScriptInputFileBuilder
         }
 
         var file = index.Locals
-            .Where(local => local.Declarator is VariableDeclaratorSyntax && local.Initializer is InvocationExpressionSyntax { Expression: MemberAccessExpressionSyntax { Name.Identifier.Text: "Match" } })
+            .Where(local => local.Node is VariableDeclaratorSyntax && local.Value is InvocationExpressionSyntax { Expression: MemberAccessExpressionSyntax { Name.Identifier.Text: "Match" } })
             .Select(local => local.Name)
             .FirstOrDefault();
         return (suffix, file);
@@ -197,7 +197,8 @@ public sealed class SsisScriptInputFileBuilder : ISsisScriptInputFileBuilder
                 listing.Loop?.Identifier.ValueText,
                 null,
                 null,
-                UsesFileInfo: true,
+                // No row variable: the header-row flag is not read (the scope has no file-info member).
+                HeaderRow: false,
                 null,
                 regex,
                 cleaned?.Variable,
@@ -234,7 +235,7 @@ public sealed class SsisScriptInputFileBuilder : ISsisScriptInputFileBuilder
         // come first, then this, then command issues.
         if (document?.Root == null)
         {
-            issues.Add(TestbedScriptInputFileIssue.InvalidJson);
+            issues.Add(TestbedScriptInputFileIssue.JsonRootUnresolved);
         }
 
         issues.AddRange(command?.Issues ?? []);

@@ -106,7 +106,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Ssis.ScriptFile
         /// Only a variable as the first term counts; a path that starts with a literal yields no
         /// variable and no overridden parameter.
         /// </summary>
-        public (string Variable, string Overridden) Overridable(
+        public (string LocationExpression, string Value) Overridable(
             IReadOnlyList<SsisScriptTerm> terms,
             SsisPreConversionAssessmentContext ctx)
         {
@@ -119,7 +119,7 @@ namespace Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Ssis.ScriptFile
             return (term.Text, expressions.OverriddenParameter(term.Text, ctx));
         }
 
-        public IReadOnlyList<(SsisScriptListing Listing, string Folder)> Candidates(
+        public IReadOnlyList<(SsisScriptListing Listing, string Location)> Candidates(
             IEnumerable<SsisScriptListing> listings,
             DtsxControlFlowExecutable task,
             SsisPreConversionAssessmentContext ctx)
@@ -134,8 +134,8 @@ namespace Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Ssis.ScriptFile
         }
 
         public (List<TestbedScriptInputFileIssue> Issues,
-                string Variable,
-                string Overridable) LocationIssues(
+                string Folder,
+                string Location) LocationIssues(
             SsisScriptListing listing,
             string folder,
             TestbedHttpSink sink,
@@ -145,20 +145,20 @@ namespace Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Ssis.ScriptFile
             var issues = new List<TestbedScriptInputFileIssue>();
             if (folder is null)
             {
-                issues.Add(TestbedScriptInputFileIssue.UnresolvedFolder);
+                issues.Add(TestbedScriptInputFileIssue.FolderUnresolved);
             }
 
             var (variable, overridable) = Overridable(listing.Folder, ctx);
             if (variable is null)
             {
-                issues.Add(TestbedScriptInputFileIssue.NoVariable);
+                issues.Add(TestbedScriptInputFileIssue.FolderNotOverridable);
             }
 
             // A command counts as readable when either an HTTP sink or a read command is present.
             bool recorded = sink is not null || command?.Command is not null;
             if (!recorded)
             {
-                issues.Add(TestbedScriptInputFileIssue.UnreadableCommand);
+                issues.Add(TestbedScriptInputFileIssue.CommandUnresolved);
             }
 
             return (issues, variable, overridable);

@@ -56,7 +56,7 @@ public sealed class SsisScriptWorkbookInputFileBuilder : ISsisScriptWorkbookInpu
         var file = new SsisScriptInputFileHeader(
             SsisFlatFileIdentity.PackageScopePath(ctx.PackageKey),
             task.RefId.Value.AsString() ?? string.Empty,
-            TestbedScriptFileFormat.Excel);
+            TestbedScriptFileFormat.Xlsx);
 
         var entries = new List<TestbedScriptInputFile>();
         foreach (var (listing, folder) in loops)
