@@ -3331,6 +3331,8 @@ InformaticaPcSelfReferentialAccumulatorUnrecognized, // <%transformation_name%>,
     RunDynamicDispatch,
     ExecuteScriptFileProcessed,
     RunChainedScript,
+    // Issue of 099's geometry STCentroid().ToString() replacer (TSqlGeometryCentroid.REPLACER.cs): the text built as WKT.
+    GeometryConversion, // <%format%>
     BTEQFootingNotWrittenToExport = BteqFootingNotWrittenToExport,
     BTEQOmitNotAppliedToExport = BteqOmitNotAppliedToExport,
     Default = DEFAULT,

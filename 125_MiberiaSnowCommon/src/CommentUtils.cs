@@ -142,7 +142,8 @@ namespace Miberia.Snow.Common
 			}
 			var aboveComments = Natives.GetCommentsAtPosition(node, CommentPos.Above) ?? new List<IComment>();
 			// These modes copy the inner comments as All does; the others copy the Above comments only.
-			var copiesInner = behavior is EmbeddedCommentsBehavior.All or EmbeddedCommentsBehavior.SafeLeft
+			var copiesInner = behavior is EmbeddedCommentsBehavior.All or EmbeddedCommentsBehavior.Move or EmbeddedCommentsBehavior.SafeLeft
+				or EmbeddedCommentsBehavior.IgnoreTreeCommentPosition or EmbeddedCommentsBehavior.LeaveFirstCommentAbove
 				or EmbeddedCommentsBehavior.PreserveAndEmitAllComments or EmbeddedCommentsBehavior.BlockCommentStyle
 				or EmbeddedCommentsBehavior.AddToFirstTokenChild or EmbeddedCommentsBehavior.SearchOnChildren;
 			var innerComments = copiesInner ? Natives.GetCommentsAtPosition(node, CommentPos.Left) : new List<IComment>();

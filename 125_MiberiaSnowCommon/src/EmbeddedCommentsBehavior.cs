@@ -49,5 +49,11 @@ public enum EmbeddedCommentsBehavior
     /// <summary>Cut as All (CommentUtils.CutNodeComments), to attach to the node that replaces it.</summary>
     AttachNode,
     /// <summary>As All, with the Above and Left comments of the node's direct children added to the inner (Left) list.</summary>
-    SearchOnChildren
+    SearchOnChildren,
+    /// <summary>As All: the comments go to the node that replaces the one they are read from (099 TSqlLinkedServerMigrationUnitReplacer).</summary>
+    Move,
+    /// <summary>As All: the node's comments whatever their place in the tree (099 TSqlExpressionTransformer).</summary>
+    IgnoreTreeCommentPosition,
+    /// <summary>As All: the first comment stays above the node, with the Above list (099 TSqlProcedureASTTransform).</summary>
+    LeaveFirstCommentAbove
 }

@@ -52,5 +52,9 @@ namespace Miberia.Snow.Common
 		SpWrapUdf = 15,
 		// The Oracle converter (186 OraCreateSynonymReplacer): a package function kept under a new name (no producer sets it yet).
 		RenameFunction = 16,
+		// The T-SQL converter (099): a scalar function reading the top row by id (TSqlScalarUdfCorrelatedSubQueryAggregateReplacer),
+		// a Snow Script UDF called as a procedure, its calls unqualified (TSqlUnqualifiedSnowScriptUdfCallReplacer); no producer sets them yet.
+		TopById = 17,
+		CalledAsProcedure = 18,
 	}
 }

@@ -512,9 +512,8 @@ namespace Miberia.Snow.Common
             IssueName issueName,
             params string[] ewiArgs)
         {
-            var commentsStore = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All, false, null);
-            var commentedNode = CommentedNode.Create(node);
-            commentsStore[CommentPos.Below].Add(commentedNode);
+            // The node itself is printed as a comment (its type kept for the callers), the EWI above it.
+            Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, node);
 
             ctx.EwiManager.AddEwiDecoration(node, originalNode, ctx,
                 issueName, CommentPos.Above, ewiArgs);

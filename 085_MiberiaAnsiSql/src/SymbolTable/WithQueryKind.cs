@@ -12,5 +12,7 @@ public enum WithQueryKind
   Delete,
   Update,
   Insert,
-  Default
+  Default,
+  // SELECT ... INTO (099 TSqlTableOrQueryFactorReplacer tells it from a plain SELECT); no loader of this version sets it.
+  SelectInto
 }

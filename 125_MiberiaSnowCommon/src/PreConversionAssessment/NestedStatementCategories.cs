@@ -9,5 +9,7 @@ public enum NestedStatementCategories
     /// Statement categories counted inside procedural bodies during assessment.
     /// </summary>
     DML,
-    DDL
+    DDL,
+    // A SELECT (099 TSqlSelectPreConversionAssessment): statements nested in it are neither inside DML nor DDL.
+    Select
 }

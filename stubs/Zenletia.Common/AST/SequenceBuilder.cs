@@ -209,6 +209,18 @@ public class SequenceBuilder<T, TSeparator> : BaseBuilder<Sequence<T, TSeparator
         return items.AddWithFactory(factory);
     }
 
+    /// <summary>Replaces each item, in place, by <paramref name="map"/> of the item and its index (an item given back unchanged stays as it was).</summary>
+    public void Apply(Func<T, int, T> map)
+    {
+        for (int i = 0; i < Count; i++)
+        {
+            var item = this[i];
+            var mapped = map(item, i);
+            if (!EqualityComparer<T>.Default.Equals(mapped, item))
+                this[i] = mapped;
+        }
+    }
+
     public IEnumerator<T> GetEnumerator() => items.GetEnumerator();
 
     System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();

@@ -179,6 +179,9 @@ public class PrettyPrinterContext
     /// <summary>Whether the next token is written right after the last one (a host parameter's name after its ':').</summary>
     internal bool Hug { private get; set; }
 
+    /// <summary>The token whose comments above and left were already written before the comment its node is printed in.</summary>
+    internal Atom AboveWritten { get; init; }
+
     public AstTemplate AboveCommentsTemplate { get; set; }
     public AstTemplate LeftCommentsTemplate { get; set; }
     public AstTemplate RightCommentsTemplate { get; set; }
@@ -450,8 +453,18 @@ public abstract class PrettyPrinter : IPrettyPrinter
     private static void PrintCommentedOut(Compound node, System.Collections.Immutable.ImmutableArray<string> why, PrettyPrinterContext ctx)
     {
         using var writer = new StringWriter();
+        // The comments above and left of the node's first token (its EWI) stand before the block comment, not inside it.
+        var first = FirstAtom(node);
+        if (first is { HasComments: true })
+        {
+            if (first.Comments.Above.Count > 0 && first.Comments.Above[0].Location.StartLine == 0)
+                ctx.GoToLineOf(first.Location);
+            PrintComments(first.Comments.Above, ctx.AboveCommentsTemplate, ctx);
+            PrintComments(first.Comments.Left, ctx.LeftCommentsTemplate, ctx);
+        }
         var inner = new PrettyPrinterContext(writer, ctx.Options)
         {
+            AboveWritten = first,
             Locator = ctx.Locator,
             AsWritten = ctx.AsWritten,
             LineStarter = ctx.LineStarter,
@@ -473,6 +486,8 @@ public abstract class PrettyPrinter : IPrettyPrinter
     }
 
     private static readonly PrintOp[] LineBreak = { PrintOp.NewLine };
+
+    private static Atom FirstAtom(IAst node) => node as Atom ?? (node as Compound)?.ChildNodes().Select(FirstAtom).FirstOrDefault(a => a != null);
 
     /// <summary>Marks <paramref name="node"/> to be printed as a comment (commented-out code) in the source <paramref name="decorable"/> belongs to.</summary>
     public static void CommentOut(IDecorable decorable, ICompound node)
@@ -498,11 +513,15 @@ public abstract class PrettyPrinter : IPrettyPrinter
         var comments = atom.HasComments ? atom.Comments : null;
         if (comments != null)
         {
-            // A converter's comment above a token read from the source (an EWI) stands on that token's line.
-            if (comments.Above.Count > 0 && comments.Above[0].Location.StartLine == 0)
-                ctx.GoToLineOf(atom.Location);
-            PrintComments(comments.Above, ctx.AboveCommentsTemplate, ctx);
-            PrintComments(comments.Left, ctx.LeftCommentsTemplate, ctx);
+            // (Above and left of a commented-out node's first token they were written before its comment.)
+            if (!ReferenceEquals(atom, ctx.AboveWritten))
+            {
+                // A converter's comment above a token read from the source (an EWI) stands on that token's line.
+                if (comments.Above.Count > 0 && comments.Above[0].Location.StartLine == 0)
+                    ctx.GoToLineOf(atom.Location);
+                PrintComments(comments.Above, ctx.AboveCommentsTemplate, ctx);
+                PrintComments(comments.Left, ctx.LeftCommentsTemplate, ctx);
+            }
         }
         ctx.WriteToken(atom.Text, atom.Location);
         if (comments != null)
