@@ -5,6 +5,8 @@ using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Common;
 using Miberia.Snow.Constants;
 using Miberia.Snow.AnsiToSnow;
+using Miberia.Snow.OraToSnow.Utilities;
+using Zenletia.Common.AST;
 
 
 
@@ -35,10 +37,31 @@ public class OraToSSDefaultForAllInsertIntoReplacer(
     {
         // The VALUES row is rebuilt as a select over generated index rows, so one INSERT covers
         // every FORALL iteration.
-        var dualTable = ForAllSelectBuilder.Build(ctx, node.TableValueConstructor);
+        var dualTable = ForAllSelectBuilder.Build(ctx, RecordElementFields(ctx) ?? node.TableValueConstructor);
 
         return Sql.InsertValuesSubQuery(
             Sql.NestedQuery(dualTable),
             node.ColumnList.HasValue ? node.ColumnList.Value : null);
+    }
+
+    /// <summary>
+    /// VALUES coll(i) with a record element inserts the record's fields, :coll[i]:FIELD each (as the
+    /// FORALL member access replacer reads coll(i).field); null for any other VALUES row.
+    /// </summary>
+    private static Sequence<SqlExpr, SqlComma>? RecordElementFields(OraToSnowContext ctx)
+    {
+        var pattern = ctx.ForAllPattern!;
+        if (ctx.OriginalNode is not SqlInsertValuesConstructor { TableValueConstructor: { Count: 1 } values } ||
+            values[0] is not SqlFunctionExpr element ||
+            !pattern.CollectionName.Equals(element.GetFunctionName(), StringComparison.OrdinalIgnoreCase) ||
+            element.ArgumentList.Arguments.Count != 1 ||
+            FunctionArgumentUtils.GetExpression(element.ArgumentList.Arguments.First) is not ISqlName index ||
+            !pattern.IndexName.Equals(index.GetName(NameFormat.SimpleNameCaseInSensitive), StringComparison.OrdinalIgnoreCase) ||
+            !OraCollectionHelper.TryGetRecordCollectionFieldNames(ctx.SymbolResolver, pattern.CollectionName, out var fieldNames))
+            return null;
+
+        return fieldNames.Select(field => (SqlExpr)Sf.SemiStructuredAccessExpression(
+            Sql.HostParameterName(Sql.ArrayAccess(Sql.SingleNameExpr(pattern.CollectionName), Sql.DimsExpr(Sql.SingleNameExpr(pattern.IndexName)))),
+            Sql.SimpleName(OraCollectionHelper.RecordObjectAccessor(field)))).ToSeq<SqlExpr, SqlComma>();
     }
 }

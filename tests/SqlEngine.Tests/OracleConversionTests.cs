@@ -51,6 +51,8 @@ public sealed class OracleConversionTests : IDisposable
             "    FETCH c BULK COLLECT INTO t LIMIT 100;\n    FORALL i IN 1..t.COUNT INSERT INTO orders_copy VALUES t(i);\n    EXIT WHEN c%NOTFOUND;\n  END LOOP;\n  CLOSE c;\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "forall_block.sql"), "DECLARE\n  TYPE t_rows IS TABLE OF customers%ROWTYPE;\n  t t_rows;\nBEGIN\n  SELECT id, name, created BULK COLLECT INTO t FROM customers;\n" +
             "  FORALL i IN 1..t.COUNT INSERT INTO customers SELECT t(i).id, t(i).name, t(i).created FROM dual;\nEND;\n/\n");
+        File.WriteAllText(Path.Combine(input, "forall_rec.sql"), "CREATE OR REPLACE PROCEDURE copy_customers IS\n  TYPE t_rows IS TABLE OF customers%ROWTYPE;\n  t t_rows;\nBEGIN\n  SELECT id, name, created BULK COLLECT INTO t FROM customers;\n" +
+            "  FORALL i IN 1..t.COUNT INSERT INTO customers VALUES t(i);\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "p_anchor.sql"), "CREATE OR REPLACE PROCEDURE p_anchor(p_id IN orders.id%TYPE) IS\n  v_name customers.name%TYPE;\nBEGIN\n  SELECT name INTO v_name FROM customers WHERE id = p_id;\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "p_map.sql"), "CREATE OR REPLACE PROCEDURE p_map IS\n  TYPE t_map IS TABLE OF NUMBER INDEX BY PLS_INTEGER;\n  m t_map;\nBEGIN\n  SELECT total INTO m(1) FROM orders WHERE id = 1;\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "p_cnt.sql"), "CREATE OR REPLACE PROCEDURE p_cnt IS\n  CURSOR c IS SELECT id FROM orders;\n  v NUMBER;\nBEGIN\n  OPEN c;\n  v := c%ROWCOUNT;\n  CLOSE c;\nEND;\n/\n");
@@ -120,6 +122,8 @@ public sealed class OracleConversionTests : IDisposable
         Assert.Contains("w := (CALL f_log(:p));", Converted(output, "f_log.sql"));
         // A cursor loop of FETCH ... BULK COLLECT and FORALL INSERT becomes one INSERT ... SELECT of the cursor's query (the FORALL pattern).
         Assert.Contains("INSERT INTO orders_copy(SELECT id, total FROM orders);", Converted(output, "forall.sql"));
+        // FORALL INSERT ... VALUES of a record element inserts each field of the record, read from the element.
+        Assert.Contains("INSERT INTO customers(SELECT :t [i] : ID, :t [i] : NAME, :t [i] : CREATED FROM(SELECT seq4() i FROM TABLE(GENERATOR(ROWCOUNT => :FORALL))));", Converted(output, "forall_rec.sql"));
         // A %TYPE anchor takes the type of the column it names.
         Assert.Contains("PROCEDURE p_anchor(p_id IN DECFLOAT)", Converted(output, "p_anchor.sql"));
         Assert.Contains("DECLARE v_name VARCHAR;", Converted(output, "p_anchor.sql"));
@@ -156,8 +160,8 @@ public sealed class OracleConversionTests : IDisposable
         // TABLE(CAST(MULTISET(query) AS type)) flattens the query's aggregated array; a CAST(MULTISET(...)) elsewhere aggregates it through the helper UDF.
         Assert.Contains("SELECT * FROM(SELECT VALUE AS COLUMN_VALUE FROM TABLE(FLATTEN(INPUT => ((SELECT ARRAY_AGG(id) FROM orders)))));", Converted(output, "ms.sql"));
         Assert.Contains("SELECT(SELECT AIM_DB.PUBLIC.CAST_MULTISET_UDF(ARRAY_AGG(id)) FROM orders) FROM dual;", Converted(output, "ms.sql"));
-        // Snowflake has no synonyms: CREATE SYNONYM is commented out with its issue.
-        Assert.StartsWith("/*!!!RESOLVE EWI!!! /*** SSC-EWI-2174 - NotSupported:  ***/!!!\nCREATE SYNONYM s_orders FOR orders*/", Converted(output, "syn.sql"));
+        // Snowflake has no synonyms: CREATE SYNONYM is commented out, its issue above the comment.
+        Assert.StartsWith("!!!RESOLVE EWI!!! /*** SSC-EWI-2174 - NotSupported:  ***/!!!\n/*CREATE SYNONYM s_orders FOR orders*/", Converted(output, "syn.sql"));
         // A function of assignments folds into a SQL UDF: each step a derived table the next selects FROM.
         Assert.Contains("AS $$ SELECT v FROM(SELECT CASE WHEN(p > 0) THEN 'pos' ELSE 'neg' END AS v) $$;", Converted(output, "f_sign.sql"));
         // Leading assignments before the SELECT INTO fold into a derived table cross joined in its FROM.
@@ -174,7 +178,7 @@ public sealed class OracleConversionTests : IDisposable
         // MAX ... KEEP (DENSE_RANK FIRST ...) reads the rank-1 rows of a derived table.
         Assert.Contains("SELECT customer_id, MAX(total) AS last_total FROM(SELECT customer_id, total, DENSE_RANK() OVER(PARTITION BY customer_id ORDER BY created DESC NULLS FIRST) AS DR__ FROM orders) Q__ WHERE DR__ = 1 GROUP BY customer_id;", Converted(output, "keep.sql"));
         // Snowflake has no triggers: the trigger is an out-of-scope unit, commented out with its issue.
-        Assert.Contains("SSC-EWI-1522 - CodeUnitUnsupported: CREATE TRIGGER ***/!!! CREATE OR REPLACE TRIGGER trg_customers", Converted(output, "trg_customers.sql"));
+        Assert.Contains("SSC-EWI-1522 - CodeUnitUnsupported: CREATE TRIGGER ***/!!! /*CREATE OR REPLACE TRIGGER trg_customers", Converted(output, "trg_customers.sql"));
         // The trigger's :NEW bind is a name to the dynamic SQL analysis (it failed on the trigger before).
         Assert.DoesNotContain("Dynamic SQL analysis failed", File.ReadAllText(Directory.GetFiles(output, "ConversionLog.*.log", SearchOption.AllDirectories).Single()));
         // The script's INSERT converts (SYSDATE); its SQL*Plus commands are flagged, as Snowflake has none.
