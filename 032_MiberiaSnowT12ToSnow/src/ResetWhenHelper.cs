@@ -248,7 +248,7 @@ namespace Miberia.Snow.T12ToSnow
             var sqlQueryDerivedTable = Sql.DerivedTableFactor(
                 Sql.SubQuery(
                     Sql.Select(
-                        selectBodyInternal)));
+                        selectBodyInternal), true, true));
 
             var neItem = Sql.ExprAlias(
                 outerWindowFunction,
@@ -269,7 +269,7 @@ namespace Miberia.Snow.T12ToSnow
             var selectBodyDerivedTable = Sql.DerivedTableFactor(
                 Sql.SubQuery(
                     Sql.Select(
-                        selectBodyToBeShared)));
+                        selectBodyToBeShared), true, true));
 
             outputFromClause = Sql.FromClause(
                 from: true,

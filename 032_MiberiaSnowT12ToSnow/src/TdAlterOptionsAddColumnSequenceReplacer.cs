@@ -52,7 +52,7 @@ public class TdAlterOptionsAddColumnSequenceReplacer : TdSingleReplaceAstDelegat
         return Sql.AddTableElement(
             true,
             default,
-            Sequence.Create(addColumns));
+            Sequence.Create<SqlAddColumnElement, SqlComma>(addColumns));
     }
 
     private static bool IsAddColumnWithTypedColumns(TdAlterTableAlterOptions option) {
@@ -98,7 +98,7 @@ public class TdAlterOptionsAddColumnSequenceReplacer : TdSingleReplaceAstDelegat
         if (dataType is not SqlSimpleDataType simpleDataType
             || (simpleDataType.Value != SqlType.Decimal
                 && simpleDataType.Value != SqlType.Numeric
-                && simpleDataType.Value != SqlType.FloatingPoint)) {
+                && simpleDataType.Value != SqlType.Float)) {
             // Types other than DECIMAL, NUMERIC and the floating-point type pass unchanged; only
             // these carry a size that must be checked.
             return true;
@@ -125,7 +125,7 @@ public class TdAlterOptionsAddColumnSequenceReplacer : TdSingleReplaceAstDelegat
         return columnOption is ISqlNotNullColumnOption
             or SqlNullColumnConstraint
             or TdCompressColumnConstraint
-            || (columnOption is ISqlDefaultValueColumnOption defaultOption
+            || (columnOption is TdDefaultClauseAttribute defaultOption
                 && defaultOption.GetDefaultValueExpression() is SqlLiteralExpr)
             || (columnOption is SqlDefaultColumnConstraint defaultConstraint
                 && defaultConstraint.DefaultClause.GetExpressionValue() is SqlLiteralExpr);
@@ -165,7 +165,7 @@ public class TdAlterOptionsAddColumnSequenceReplacer : TdSingleReplaceAstDelegat
             Sequence.Create(
                 columnOptions
                     .Where(option => option is not TdCompressColumnConstraint)
-                    .OrderBy(option => option.GetOutputPriority())
+                    .OrderBy(option => ((ISqlOrderSensitiveOption)option).GetOutputPriority())
                     .ToList()));
     }
 

@@ -86,7 +86,7 @@ namespace Miberia.Snow.T12ToSnow
             // Without an explicit error table name, the name is derived from the data table name.
             var viewName = node.ErrorTableName.Value ?? TdErrorTableNames.BuildDefaultName(node.DataTableName);
             // OR REPLACE lets the script run again over an existing view.
-            return Sql.CreateView(Sql.CreateViewStart(Sql.OrReplace()), viewName, viewSpecs, true, query);
+            return Sql.CreateView(Sql.CreateViewStart(Sequence.Create<SqlStartOption>(Sql.OrReplace())), viewName, viewSpecs, true, query);
         }
         
         private static SqlAsClause BuildAlias(string columnName) =>

@@ -42,7 +42,7 @@ public class TdDerivedPictureColumnReaderReplacer
 		return TdNumericPictureEmitter.Build(
 			replacedReference ?? reference,
 			numericPicture,
-			includeLayoutCast: true);
+			keepFixedWidth: true);
 	}
 
 	/// <summary>

@@ -24,7 +24,7 @@ public static class TdErrorTableViewPayload
         SqlType.Byteint,
         SqlType.Int,
         SqlType.Integer,
-        SqlType.Int64,
+        SqlType.Bigint,
         SqlType.Smallint,
         SqlType.Tinyint
     };
@@ -42,25 +42,24 @@ public static class TdErrorTableViewPayload
         SqlType.Float,
         SqlType.Real,
         SqlType.DoublePrecision,
-        SqlType.FloatingPoint,
-        SqlType.FloatingPoint_2
+        SqlType.Float,
+        SqlType.Float8
     };
 
     private static readonly HashSet<SqlType> CharacterTypes = new()
     {
-        SqlType.CharacterLarge,
-        SqlType.CharacterVaryingLarge,
-        SqlType.ClobLarge,
-        SqlType.NCharacterLarge,
+        SqlType.CharacterLargeObject,
+        SqlType.CharacterVarying,
+        SqlType.Clob,
+        SqlType.NationalCharacterLargeObject,
         SqlType.Varchar,
         SqlType.Character,
         SqlType.Char,
         SqlType.Clob,
-        SqlType.Graphic,
         SqlType.Long,
         SqlType.NChar,
         SqlType.NVarchar,
-        SqlType.VarcharVarying
+        SqlType.CharVarying
     };
 
     public static SqlExpr Build(TdErrorTableViewColumn column)
@@ -118,7 +117,7 @@ public static class TdErrorTableViewPayload
             // rather than a fixed-point type.
             if (column.Precision == -1L && column.Scale == -1L)
             {
-                return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.DoublePrecision));
+                return Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Double));
             }
 
             return NumberType(column);
@@ -147,7 +146,7 @@ public static class TdErrorTableViewPayload
             return Sql.DateTimeType(Sql.Timestamp(timeSize));
         }
 
-        if (column.Type == SqlType.TimestampWithTimeZone)
+        if (column.Type == SqlType.Timestamptz)
         {
             return Sql.DateTimeType(Sf.TimestampTZ(timeSize));
         }

@@ -8,7 +8,6 @@ namespace Miberia.Snow.T12ToSnow
     using Miberia.AnsiSql.SymbolTable;
     using Miberia.Common.SymbolTable;
     using Miberia.Common.SymbolTable.Interfaces;
-    using Miberia.Python.AST;
     using Miberia.Snow.Assessment;
     using Miberia.Snow.Common;
     using Miberia.Snow.T12ToSnow.Functions;
@@ -20,7 +19,7 @@ namespace Miberia.Snow.T12ToSnow
     using Miberia.T12Data.Sql.Parser;
     using Miberia.T12Data.SymbolTable;
     using Miberia.TasksTests;
-    using SnowFlake.Common.Script.Ast;
+    using global::SnowFlake.Common.Script.Ast;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel.Composition;
@@ -62,7 +61,7 @@ namespace Miberia.Snow.T12ToSnow
                 double transformedValue = double.Parse(node.Literal.Text + node.E.Text + node.Exponent.Literal.Text, NumberStyles.Float, CultureInfo.InvariantCulture);
                 // A value with no fractional part is emitted as an integer literal, so 1.5E2
                 // becomes 150 rather than a float; 1.25E0 stays a float.
-                LiteralKind literalKind = (transformedValue == Math.Truncate(transformedValue)) ? LiteralKind.Integer : LiteralKind.Float;
+                AnsiSql.AST.LiteralKind literalKind = (transformedValue == Math.Truncate(transformedValue)) ? AnsiSql.AST.LiteralKind.Integer : AnsiSql.AST.LiteralKind.Float;
                 newNode = SqlEmit.Instance.LiteralExpr(SqlEmit.Instance.Literal(transformedValue.ToString(CultureInfo.InvariantCulture), literalKind));
             }
             catch (Exception)
@@ -138,7 +137,7 @@ namespace Miberia.Snow.T12ToSnow
 
             // A span length differing from the token text means the literal no longer matches what
             // was written in the source, so it is skipped.
-            if (!literal.GetLocation(context.CurrentFileLocator, out var location) ||
+            if (!literal.GetLocation(context.CurrentFileLocator, out FullLocation location) ||
                 !location.IsValid ||
                 location.Offset2 - location.Offset1 != raw.Length)
             {
@@ -227,7 +226,8 @@ namespace Miberia.Snow.T12ToSnow
     [Export("T12->SqlSnow", typeof(IExtensibleAstDelegate))]
     public class TdCharsetSuffixedCharacterLiteralReplacer : TdSingleReplaceAstDelegate<TdCharsetSuffixedCharacterLiteral, SqlLiteralExpr, T12ToSnowReplacerContext>
     {
-        private const char Quote = '\"';
+        // This tree's scanner gives the token as _CHARSET'body' (045 Scanner: the set name, then a single-quoted string).
+        private const char Quote = '\'';
         
         protected override SqlLiteralExpr NewNode(TdCharsetSuffixedCharacterLiteral node, T12ToSnowReplacerContext ctx)
         {
@@ -236,18 +236,17 @@ namespace Miberia.Snow.T12ToSnow
         
         private static string GetValue(string tokenText)
         {
-            // An end quote at index 0 or none at all means no quoted body, so the token text is
-            // returned unchanged.
+            // No quoted body (a single quote or none at all): the token text is returned unchanged.
+            var start = tokenText.IndexOf(Quote);
             var end = tokenText.LastIndexOf(Quote);
-            if (end < 1)
+            if (end <= start)
             {
                 return tokenText;
             }
 
-            // The body between the first character and the last double quote is taken, doubled
-            // quotes collapse to one, trailing spaces are dropped, then it is escaped for a string
-            // literal.
-            return tokenText.Substring(1, end - 1).Replace("\"\"", "\"").TrimEnd(' ').EscapeForSnowflakeStringLiteral();
+            // The body between the first and the last quote is taken, doubled quotes collapse to
+            // one, trailing spaces are dropped, then it is escaped for a string literal.
+            return tokenText.Substring(start + 1, end - start - 1).Replace("''", "'").TrimEnd(' ').EscapeForSnowflakeStringLiteral();
         }
     }
 
@@ -265,7 +264,7 @@ namespace Miberia.Snow.T12ToSnow
             if (ctx.ShouldAddToBinary)
             {
                 var args = new List<SqlArgumentBase>{
-                    sql.Argument(hexLiteral, argumentName: null)};
+                    sql.Argument(hexLiteral)};
             
                 expr = sql.FunctionExpr(sql.SingleNameExpr("TO_BINARY"), sql.ArgumentList(args));
             }
@@ -358,7 +357,7 @@ namespace Miberia.Snow.T12ToSnow
 
                     // When both operands are already intervals the literal is left alone;
                     // AreBothInterval also fills localCtx for the replacement.
-                    return !this.AreBothInterval(calOperation, context, out localCtx);
+                    return !this.AreBothInterval(calOperation, context, ref localCtx);
                 }
             }
             return false;
@@ -377,7 +376,7 @@ namespace Miberia.Snow.T12ToSnow
             // sign keeps it positive.
             var isNegative = node.Sign.HasValue && node.Sign.Value.Operator.Text.Equals("-");
 
-            var transformedNode = TdIntervalLiteralGenerationUtils.GenerateSnowflakeIntervalLiteral(node.Literal, node.IntervalQualifier, isNegative);
+            var transformedNode = TdIntervalLiteralGenerationUtils.GenerateSnowflakeIntervalLiteral(node.Literal, node.IntervalQualifier.Value, isNegative);
             result = transformedNode;
             // A null from the generator reports failure so the original node stays.
             return transformedNode != null;

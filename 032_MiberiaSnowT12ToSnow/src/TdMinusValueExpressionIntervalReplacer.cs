@@ -10,7 +10,6 @@ using Miberia.Snow.Constants;
 using Miberia.Snow.Issues;
 using Miberia.Snow.Common;
 using Miberia.T12Data.Sql.Ast;
-using SnowflakeConstants = Snowflake.Sql.Constants.SnowflakeConstants;
 
 namespace Miberia.Snow.T12ToSnow;
 

@@ -4,7 +4,6 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.Snow.Common;
-using static Miberia.AnsiSql.SymbolTable.Scope.AnsiSqlSymbolTableWalker;
 using static Miberia.AnsiSql.AST.SqlEmit;
 
 namespace Miberia.Snow.T12ToSnow

@@ -10,7 +10,7 @@ namespace Miberia.Snow.T12ToSnow;
 
 [Export(T12ToSnowChain.TdTransformations, typeof(IExtensibleAstDelegate))]
 public class TdRenameTableReplacer
-	: TopLevelUnitReplaceAstDelegate<TdRenameTable, SfAlterTableRename> {
+	: TopLevelUnitReplaceAstDelegate<TdRenameTable, SfAlterTableRename, T12ToSnowReplacerContext> {
 	/// <summary>
 	/// The whole RENAME TABLE statement becomes ALTER TABLE old RENAME TO new, with no IF EXISTS
 	/// guard, and the replacement always succeeds.
@@ -20,9 +20,9 @@ public class TdRenameTableReplacer
 		T12ToSnowReplacerContext ctx,
 		out SfAlterTableRename? result) {
 		var replaceTo = Sf.AlterTableRename(
-			newName: node.NewName,
-			ifNotExists: null,
-			oldName: new List<SqlName> { node.OldName },
+			newTableName: node.NewName,
+			ifExists: null,
+			tableName: new List<SqlName> { node.OldName },
 			null);
 
 		result = replaceTo;

@@ -426,7 +426,8 @@ namespace Miberia.Snow.T12ToSnow
             }
             else
             {
-                sampleLimit = sampleClause.GetSfLimit(result);
+                // Read off the original body: the rebuilt one no longer holds the Teradata SAMPLE clause.
+                sampleLimit = sampleClause.GetSfLimit(node);
             }
             // TOP becomes LIMIT only when no SAMPLE or no-data limit was chosen, so the two limits
             // never both apply.

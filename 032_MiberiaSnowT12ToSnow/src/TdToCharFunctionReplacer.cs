@@ -21,16 +21,16 @@ public class TdToCharFunctionReplacer : TdSingleReplaceAstDelegate<SqlFunctionEx
     private static readonly HashSet<SqlType> datetimeTypes = [
         SqlType.Date,
         SqlType.Timestamp,
-        SqlType.Tstz
+        SqlType.Timestamptz
     ];
     private static readonly HashSet<SqlType> numericTypes = [
         SqlType.Number,
         SqlType.Integer,
-        SqlType.Int4,
+        SqlType.Integer,
         SqlType.Int,
         SqlType.Int,
         SqlType.Int8,
-        SqlType.Int16,
+        SqlType.Smallint,
         SqlType.Smallint,
         SqlType.Tinyint,
     ];
@@ -45,7 +45,7 @@ public class TdToCharFunctionReplacer : TdSingleReplaceAstDelegate<SqlFunctionEx
             RegexOptions.Compiled | RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
 
     /// <inheritdoc />
-    protected override object SelectionKey => FunctionNameConstants.TO_CHAR;
+    protected override object SelectionKey => SnowflakeFunctionNames.ToChar;
 
     /// <inheritdoc />
     protected override SqlExpr NewNode(SqlFunctionExpr node, T12ToSnowReplacerContext ctx)
@@ -117,11 +117,13 @@ public class TdToCharFunctionReplacer : TdSingleReplaceAstDelegate<SqlFunctionEx
         if (arguments.Last.GetExpression() is SqlLiteralExpr formatArg)
         {
             // Only a literal format can be rewritten; a computed format leaves the call as it is.
+            // A TO_CHAR format's blanks are separators and are kept (only a FORMAT phrase's are dropped).
             returnNode = FormatTransformer.TransformFormat(
-                formatArg.Literal.Text.Trim('\''),
+                formatArg.Literal.Text.Trim('\'').ToUpperInvariant(),
                 arguments.First,
                 new TdToCharDatetimeFormatInformationProvider(),
-                context);
+                context,
+                removeWhiteSpaces: false);
         }
         return returnNode;
     }

@@ -8,8 +8,6 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.Snow.T12ToSnow;
-using ItemGroup = Zenletia.Common.AST.Sequence<object, Miberia.AnsiSql.AST.SqlCommaNewLine>;
-using AnsiSqlParameter = Miberia.AnsiSql.AST.SqlParameter;
 
 namespace Miberia.Snow.T12ToSnow
 {

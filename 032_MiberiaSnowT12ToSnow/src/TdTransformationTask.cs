@@ -145,6 +145,9 @@ namespace Miberia.Snow.T12ToSnow
         {
             var ctx = base.InitializeContext(source, ref builder);
             ctx.IsScript = true;
+            // The replacer context gets the script's item here, for both targets (its replacers set it only when
+            // they run): the script unit's code-unit registration reads it, and without it the whole script is marked Failed.
+            ctx.CurrentItem ??= new ContextItem(builder.Origin, builder);
 
             // Script files (BTEQ, MLOAD ...) follow BteqTargetLanguage; the Snowflake scripting path
             // flags the kinds other than BTEQ as not supported (IsSupportedScriptToSnow).

@@ -7,7 +7,6 @@ using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
 using Miberia.T12Data.Sql.Ast;
 using Miberia.T12Data.SymbolTable;
-using static Miberia.T12Data.Sql.Ast.ExprFactory;
 using Zenletia.Common.Tools.Composition;
 using System.ComponentModel.Composition;
 
@@ -119,8 +118,7 @@ public class TdWithDefaultAttributeReplacer : TdSingleReplaceAstDelegate<TdWithD
                 return Sql.LiteralExpr(0);
             case SqlType.Varchar:
             case SqlType.Char:
-            case SqlType.Vector:
-                // Character and vector columns default to an empty string literal.
+                // Character columns default to an empty string literal.
                 return Sql.LiteralExpr(string.Empty);
             case SqlType.Date:
                 return Sql.SingleNameExpr("CURRENT_DATE");

@@ -567,7 +567,7 @@ public sealed class TdsImportInformationCollector : ITdsImportInformationCollect
         }
 
         var name = Sql.SimpleName(Sql.Ident("sc_export_stage"));
-        var createStage = Sf.CreateStage(name, ifNotExist: Sql.IfNotExists());
+        var createStage = Sf.CreateStage(name, ifNotExist: Sql.IfNotExists(true));
         statsBuilder.Add(CreateStatWithTermination(createStage));
         ctx.ContainsExportStage = true;
     }
@@ -857,7 +857,7 @@ public sealed class TdsImportInformationCollector : ITdsImportInformationCollect
         }
 
         var name = Sql.SimpleName(Sql.Ident(StageName));
-        var createStage = Sf.CreateStage(name, ifNotExist: Sql.IfNotExists());
+        var createStage = Sf.CreateStage(name, ifNotExist: Sql.IfNotExists(true));
         var statWithTermination = CreateStatWithTermination(createStage);
 
         statsBuilder.Add(statWithTermination);
@@ -903,7 +903,7 @@ public sealed class TdsImportInformationCollector : ITdsImportInformationCollect
     }
 
     private IScriptStat CreateStatWithTermination(IScriptTopLevelElement statement) =>
-        Sfs.StatWithTermination(statement);
+        Sfs.StatWithTermination(statement, true);
 
     /// <summary>
     /// A file export prepared at its <c>EXPORT</c> statement, decorated once

@@ -279,7 +279,8 @@ namespace Miberia.Snow.T12ToSnow
                 return SfEmit.FileLiteral($"{FileUriPrefix}{LiteralEmitterUtils.RemoveMultipleQuotes(path)}");
             }
 
-            return SfEmit.File(path);
+            // The file-URI node prints file://<path> as one token (SfEmit.File spaces its parts).
+            return SfEmit.FileUri((SqlIdent)(FileUriPrefix + path));
         }
         #endregion
 

@@ -61,9 +61,6 @@ namespace Miberia.Snow.T12ToSnow
         {
             // Registers the unit before its scope is opened and before any parsing-error markers
             // are added.
-            // The replacer context gets the script's item here (its replacers set it only when they run): the code-unit
-            // handler reads it, and without it the unit's registration throws and the whole script is marked Failed.
-            ctx.T12ToSnowReplacerContext.CurrentItem ??= ctx.CurrentItem;
             CodeUnitStateHandler.AddCodeUnit<TdsUnit, T12ToSnowReplacerContext>(node, ctx.T12ToSnowReplacerContext);
 
             // Open a catalog scope for this unit. Closed in <see cref="AfterChildren"/>.

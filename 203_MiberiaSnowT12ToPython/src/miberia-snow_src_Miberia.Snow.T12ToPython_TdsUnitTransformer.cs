@@ -55,9 +55,6 @@ namespace Miberia.Snow.T12ToPython
         {
             // The unit is registered before its scope is opened, so children visited next can
             // resolve it.
-            // The replacer context gets the script's item here (its replacers set it only when they run): the code-unit
-            // handler reads it, and without it the unit's registration throws and the whole script is marked Failed.
-            ctx.T12ToSnowReplacerContext.CurrentItem ??= ctx.CurrentItem;
             CodeUnitStateHandler.AddCodeUnit(node, ctx.T12ToSnowReplacerContext);
             ctx.T12ToSnowReplacerContext.TryOpenScope(node);
         }

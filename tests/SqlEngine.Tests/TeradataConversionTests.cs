@@ -63,6 +63,14 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "add2.sql"), "REPLACE FUNCTION add2(x INTEGER) RETURNS INTEGER LANGUAGE SQL CONTAINS SQL RETURNS NULL ON NULL INPUT DETERMINISTIC SQL SECURITY DEFINER COLLATION INVOKER INLINE TYPE 1 RETURN x + 2;\n");
         File.WriteAllText(Path.Combine(input, "sampled.sql"), "SELECT id FROM orders SAMPLE .25;\n");
         File.WriteAllText(Path.Combine(input, "xml_parse.sql"), "SELECT XMLPARSE(CONTENT payload STRIP WHITESPACE) FROM docs;\n");
+        File.WriteAllText(Path.Combine(input, "balance_increases.sql"), "SELECT account_id, month_id, balance, ROW_NUMBER() OVER (PARTITION BY account_id ORDER BY month_id RESET WHEN balance <= SUM(balance) OVER (PARTITION BY account_id ORDER BY month_id ROWS BETWEEN 1 PRECEDING AND 1 PRECEDING)) - 1 AS balance_increases FROM account_balance;\n");
+        File.WriteAllText(Path.Combine(input, "to_char.sql"), "CREATE TABLE tc (created TIMESTAMP(0));\nSELECT TO_CHAR(created, 'YYYY-MM-DD HH24:MI:SS') FROM tc;\nSELECT TO_CHAR(name, 'x', 'y') FROM customers;\n");
+        File.WriteAllText(Path.Combine(input, "rename.sql"), "RENAME TABLE orders TO orders2;\n");
+        File.WriteAllText(Path.Combine(input, "err_loads.sql"), "CREATE TABLE loads (id INTEGER, amount DECIMAL(10,2));\nCREATE ERROR TABLE err_loads FOR loads;\n");
+        File.WriteAllText(Path.Combine(input, "literals.sql"), "SELECT created + INTERVAL '1' DAY, _LATIN'abc' FROM orders;\n");
+        File.WriteAllText(Path.Combine(input, "picture.sql"), "SELECT d.amt || 'x' FROM (SELECT amount (FORMAT '999.99') AS amt FROM orders) d;\n");
+        File.WriteAllText(Path.Combine(input, "sampled_twice.sql"), "SELECT id FROM orders SAMPLE 10, 20;\n");
+        File.WriteAllText(Path.Combine(input, "add_columns.sql"), "ALTER TABLE orders ADD c1 INTEGER, ADD c2 VARCHAR(10) DEFAULT 'a';\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         var activated = engine.ActivateCodeProcessor(SourceDialect.Teradata);
@@ -134,8 +142,8 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.All(new[] { "SELECT CURRENT_TIMESTAMP(6) FROM orders;", "SubqueryInjoinNotSupported:  ***/!!!\n(SELECT MAX(id) FROM customers WHERE", "LEFT JOIN customers c ON c.id = (SELECT MAX(id) FROM customers);" }, part => Assert.Contains(part, Converted(output, "temporal.sql")));
         // A qualified DBC catalog column maps onto its INFORMATION_SCHEMA column (032 TdDbcQualifiedNameExprReplacer).
         Assert.Contains("SELECT INFORMATION_SCHEMA.COLUMNS.COLUMN_NAME FROM", Converted(output, "dbc_columns.sql"));
-        // DROP INDEX has no Snowflake equivalent: it is commented out with an EWI (032 TdDropIndexReplacer).
-        Assert.Contains("UnsupportedFeature:  ***/!!!\nDROP INDEX idx_a ON orders*/", Converted(output, "drop_index.sql"));
+        // DROP INDEX has no Snowflake equivalent: it is commented out below its EWI (032 TdDropIndexReplacer).
+        Assert.Contains("UnsupportedFeature:  ***/!!!\n/*DROP INDEX idx_a ON orders*/", Converted(output, "drop_index.sql"));
         // A column DEFAULT CURRENT_ROLE becomes DEFAULT CURRENT_USER (032 TdDefaultOptionAdvancedFunctionReplacer).
         Assert.Contains("r VARCHAR(30) DEFAULT CURRENT_USER)", Converted(output, "roles.sql"));
         // PREPARE of a statement that no cursor uses keeps its text in a declared variable (032 TdToSSPrepareReplacer).
@@ -150,6 +158,22 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("SELECT id FROM orders SAMPLE(25)", Converted(output, "sampled.sql"));
         // XMLPARSE with STRIP WHITESPACE becomes PARSE_XML with the retained-option EWI (032 TdXmlParseStripWhitespaceReplacer; it was an unsupported function).
         Assert.Contains("SELECT PARSE_XML(payload, TRUE) !!!RESOLVE EWI!!! /*** SSC-EWI-2475 - RetainedOption: XML ***/!!!", Converted(output, "xml_parse.sql"));
+        // RESET WHEN with a window over the condition becomes a running reset count added to the partition, computed in two derived tables (032 TdWindowFunctionSpecificationReplacer; the helper's derived tables had no parentheses).
+        Assert.Contains("ROW_NUMBER() OVER(PARTITION BY account_id, new_dynamic_part ORDER BY month_id) - 1 AS balance_increases FROM(SELECT account_id, month_id, balance, previous_value, SUM(dynamic_part) OVER(", Converted(output, "balance_increases.sql"));
+        // TO_CHAR keeps the blanks of its format and drops a third argument (032 TdToCharFunctionReplacer; the blanks were removed as a FORMAT phrase's).
+        Assert.All(new[] { "SELECT TO_CHAR(created, 'YYYY-MM-DD HH24:MI:SS') FROM tc;", "SELECT TO_CHAR(name, 'x')" }, part => Assert.Contains(part, Converted(output, "to_char.sql")));
+        // RENAME TABLE becomes ALTER TABLE ... RENAME TO (032 TdRenameTableReplacer; it was left with MissingElementInTarget).
+        Assert.Contains("ALTER TABLE orders RENAME TO orders2;", Converted(output, "rename.sql"));
+        // CREATE ERROR TABLE becomes a view over the data table's ERROR_TABLE (032 TdCreateErrorTableToViewReplacer; the statement was left as written).
+        Assert.All(new[] { "CREATE OR REPLACE VIEW err_loads COMMENT = ", "TRY_CAST(IFF(IS_ARRAY(ERROR_DATA : ID), GET(ERROR_DATA : ID, 0), ERROR_DATA : ID) :: VARCHAR AS INTEGER) id", "FROM ERROR_TABLE(loads);" }, part => Assert.Contains(part, Converted(output, "err_loads.sql")));
+        // An interval literal takes Snowflake's one-string form; a character-set prefixed string is a plain string (032 TdLiteralReplacers).
+        Assert.Contains("SELECT created + INTERVAL '1 DAY', 'abc' FROM orders;", Converted(output, "literals.sql"));
+        // A derived column's numeric FORMAT is rendered where the outer query reads it as text (032 TdDerivedPictureColumnReaderReplacer; the format was dropped).
+        Assert.Contains("SELECT LPAD(REGEXP_REPLACE(LTRIM(TO_VARCHAR(ROUND(ABS(d.amt), 2, 'HALF_TO_EVEN'), '000.00')), '^.*#.*$', REPEAT('*', 6)), 6, ' ') || 'x' FROM(SELECT amount AS amt FROM orders) d;", Converted(output, "picture.sql"));
+        // SAMPLE with several counts limits the rows to their sum (032 SampleClause read off the original select; the clause was dropped).
+        Assert.Contains("SELECT id FROM orders LIMIT 30;", Converted(output, "sampled_twice.sql"));
+        // Several ADDs of typed columns become one ADD COLUMN list (032 TdAlterOptionsAddColumnSequenceReplacer; each ADD carried MissingElementInTarget).
+        Assert.Contains("ALTER TABLE orders ADD COLUMN c1 INTEGER, c2 VARCHAR(10) DEFAULT 'a';", Converted(output, "add_columns.sql"));
         // The BTEQ script is taken as a script file (TeradataFileDefinition) and parsed into its dot commands.
         var elements = Report(output, "Elements.*.csv");
         Assert.Contains(elements, line => line.Contains("/load.bteq,BTEQ,LOGON,") && line.Contains(",BTEQ,1,"));
@@ -169,6 +193,7 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "load.bteq"), "SELECT name FROM customers;\n.IF ERRORCODE <> 0 THEN .GOTO FAILED;\n.QUIT 0;\n.LABEL FAILED\n.QUIT 8;\n");
         File.WriteAllText(Path.Combine(input, "run_load.bteq"), ".RUN FILE = load.bteq;\nDELETE FROM orders WHERE id = 0;\n");
         File.WriteAllText(Path.Combine(input, "timemsg.bteq"), ".SET TIMEMSG DEFAULT;\nSELECT 1;\n");
+        File.WriteAllText(Path.Combine(input, "import.bteq"), ".IMPORT VARTEXT ',' FILE = data.csv;\n.REPEAT *\nUSING (id VARCHAR(10)) INSERT INTO orders (id) VALUES (:id);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         Assert.True(engine.ActivateCodeProcessor(SourceDialect.Teradata).Ok);
@@ -190,6 +215,8 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("STATUS_OBJECT := OBJECT_CONSTRUCT('SQLCODE', 0);\nDELETE FROM orders WHERE id = 0;", Converted(output, "run_load_BTEQ.sql"));
         // .SET TIMEMSG, a display setting, is commented out with its EWI above a NULL statement (032 TdsToSSTimemsgTransformer; the file was not generated).
         Assert.Contains("ApiNotSupported: TIMEMSG IS A BTEQ-ONLY DISPLAY SETTING. ***/\n/*.SET TIMEMSG DEFAULT*/\nNULL;", Converted(output, "timemsg_BTEQ.sql"));
+        // .IMPORT stages its file: CREATE STAGE IF NOT EXISTS, terminated, and a PUT of file://<path> (032 TdsImportInformationCollector; it printed IF EXISTS, no terminators and file : / / data.csv).
+        Assert.All(new[] { "CREATE STAGE IF NOT EXISTS sc_import_stage;", "PUT file://data.csv @sc_import_stage" }, part => Assert.Contains(part, Converted(output, "import_BTEQ.sql")));
     }
 
     [Fact]

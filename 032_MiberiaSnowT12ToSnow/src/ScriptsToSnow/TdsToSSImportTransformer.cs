@@ -122,7 +122,7 @@ namespace Miberia.Snow.T12ToSnow.ScriptsToSnow
             // is commented out with an issue marker.
             if (pathInfo.IsOnlyBashVariable)
             {
-                copyFromStageReference = copyFromStageReference.CommentOutSqlNodeWithEwi(
+                copyFromStageReference = (SqlTableOrQueryFactor)copyFromStageReference.CommentOutSqlNodeWithEwi(
                     inFileNode,
                     ctx,
                     IssueName.UnknownVariablePath);
@@ -132,7 +132,7 @@ namespace Miberia.Snow.T12ToSnow.ScriptsToSnow
             // again.
             if (pathInfo.ContainsLocalVariables)
             {
-                copyFromStageReference = copyFromStageReference.CommentOutSqlNodeWithEwi(
+                copyFromStageReference = (SqlTableOrQueryFactor)copyFromStageReference.CommentOutSqlNodeWithEwi(
                     inFileNode,
                     ctx,
                     IssueName.UnsupportedTranspilationCommand,
@@ -380,7 +380,7 @@ namespace Miberia.Snow.T12ToSnow.ScriptsToSnow
         {
             // TEMP with OR REPLACE lets the script run again, and the same staging name can be
             // reused within a session without a prior drop.
-            var temporaryScope = Sql.TemporaryScope(TempOrTemporaryKeyword.TEMP);
+            var temporaryScope = Sql.TemporaryScope(TempOrTemporaryKeyword.Temp);
 
             var createTableStart = Sql.CreateTableStart(
                 Sql.OrReplace(),
@@ -390,7 +390,7 @@ namespace Miberia.Snow.T12ToSnow.ScriptsToSnow
             var createTable = Sql.CreateTable(
                 createTableStart,
                 stagingTableName,
-                contentsSource: tableLikeClause);
+                tableContentsSource: tableLikeClause);
 
             sequenceBuilder.Add(Sql.StatementWithTermination(createTable, true));
         }
@@ -464,7 +464,7 @@ namespace Miberia.Snow.T12ToSnow.ScriptsToSnow
         private void AddDropStagingTable(SqlName stagingTableName, SequenceBuilder<ISqlStatement> sequenceBuilder)
         {
             var dropTableStatement = Sql.DropTableStatement(
-                tables: new List<SqlName> { stagingTableName });
+                tableNames: Sequence.Create<SqlName, SqlComma>(new List<SqlName> { stagingTableName }));
 
             sequenceBuilder.Add(Sql.StatementWithTermination(dropTableStatement, true));
         }
