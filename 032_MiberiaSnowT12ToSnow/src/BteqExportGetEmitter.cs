@@ -45,8 +45,8 @@ internal static class BteqExportGetEmitter
         // the GET fetches a file that was never written.
         var stageTarget = Sf.AtName(Sql.Ident($"@{BteqExportCopyIntoBuilder.ExportStageName}/{exportInfo.SnowflakeFileName}"));
         // A trailing separator is appended so the destination reads as a directory;
-        // ResolveLocalDirectory returns it without one.
-        var fileTarget = Sf.File(Sql.Ident($"{ResolveLocalDirectory(exportInfo.PathInfo)}{PathSeparator}"));
+        // ResolveLocalDirectory returns it without one. The file-URI node prints file://<dir>/ as one token (Sf.File spaces its parts).
+        var fileTarget = Sf.FileUri(Sql.Ident($"{FileUriPrefix}{ResolveLocalDirectory(exportInfo.PathInfo)}{PathSeparator}"));
         SqlCompound getStatement = Sf.Get(
             stageTarget,
             fileTarget,
@@ -73,11 +73,12 @@ internal static class BteqExportGetEmitter
     /// </summary>
     private static string ResolveLocalDirectory(TdsPathInformation pathInfo)
     {
-        // Only SfFile and SfFileLiteral paths are read; any other shape, or a null pathInfo, falls
+        // Only SfFile, SfFileUri and SfFileLiteral paths are read; any other shape, or a null pathInfo, falls
         // back to the current directory.
         var local = pathInfo?.PutPathExpression switch
         {
             SfFile sfFile => sfFile.FilePath?.Text,
+            SfFileUri fileUri => StripFileUriPrefix(fileUri.Uri?.Text),
             SfFileLiteral fileLiteral => StripFileUriPrefix(fileLiteral.LiteralFilePath?.Text?.Trim('\'')),
             _ => null,
         };

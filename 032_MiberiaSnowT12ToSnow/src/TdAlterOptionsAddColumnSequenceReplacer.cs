@@ -165,7 +165,8 @@ public class TdAlterOptionsAddColumnSequenceReplacer : TdSingleReplaceAstDelegat
             Sequence.Create(
                 columnOptions
                     .Where(option => option is not TdCompressColumnConstraint)
-                    .OrderBy(option => ((ISqlOrderSensitiveOption)option).GetOutputPriority())
+                    // A DEFAULT attribute is no order-sensitive option: it takes the interface's own Medium (the cast threw beside NOT NULL).
+                    .OrderBy(option => (option as ISqlOrderSensitiveOption)?.GetOutputPriority() ?? OptionPriority.Medium)
                     .ToList()));
     }
 

@@ -19,7 +19,7 @@ namespace Miberia.Snow.T12ToSnow;
 
 /// <summary>
 /// Unwraps labeled statements: labeled compounds are flattened into their body statements, or kept
-/// with the label commented out, and other labels become end labels.
+/// with the label commented out, and loop labels become end labels (other labels are commented out).
 /// </summary>
 [Export("T12->SqlSnow", typeof(IExtensibleAstDelegate))]
 public class TdToSSLabeledStatReplacer: TdMultiReplaceAstDelegate<SQLAst.SqlLabeledStat, SQLAst.SqlStat, T12ToSnowReplacerContext>
@@ -79,10 +79,10 @@ public class TdToSSLabeledStatReplacer: TdMultiReplaceAstDelegate<SQLAst.SqlLabe
 
             return ToSqlStats(rewrittenStatements);
         }
-        if (replacedStatement is SqlCompoundStat)
+        if (replacedStatement is SqlCompoundStat or not ISqlLoopStatement)
         {
             // A labeled compound with no leave flag keeps its block, and only the label is
-            // commented out.
+            // commented out; so does a statement that is no loop (an end label follows only a loop's END).
             Zenletia.Common.Tools.PrettyPrinter.PrettyPrinter.CommentOut(ctx.ItemInstance, node.Label);
             return [node];
         }

@@ -266,7 +266,8 @@ public partial class TdParser
 				cursor.c.Save();
 				var fragment = cursor.c.CreateFragment();
 				SqlExpr foo16 = this.PredicateValues(l, ref fragment);
-				if (!AnyTypeButStructMatch.MatcherOps.MλIsFail(foo16))
+				// PredicateValues gives l back when no predicate follows the NOT (as in DEFAULT 'a' NOT NULL): no NOT node then.
+				if (!AnyTypeButStructMatch.MatcherOps.MλIsFail(foo16) && !ReferenceEquals(foo16, l))
 				{
 					cursor.c.Sync();
 					cursor.c.Commit();

@@ -71,6 +71,8 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "picture.sql"), "SELECT d.amt || 'x' FROM (SELECT amount (FORMAT '999.99') AS amt FROM orders) d;\n");
         File.WriteAllText(Path.Combine(input, "sampled_twice.sql"), "SELECT id FROM orders SAMPLE 10, 20;\n");
         File.WriteAllText(Path.Combine(input, "add_columns.sql"), "ALTER TABLE orders ADD c1 INTEGER, ADD c2 VARCHAR(10) DEFAULT 'a';\n");
+        File.WriteAllText(Path.Combine(input, "add_not_null.sql"), "ALTER TABLE orders ADD c2 VARCHAR(10) DEFAULT 'a' NOT NULL;\n");
+        File.WriteAllText(Path.Combine(input, "labeled.sql"), "REPLACE PROCEDURE labeled()\nBEGIN\n  L1: INSERT INTO t1 VALUES(1);\nEND;\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         var activated = engine.ActivateCodeProcessor(SourceDialect.Teradata);
@@ -174,6 +176,10 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("SELECT id FROM orders LIMIT 30;", Converted(output, "sampled_twice.sql"));
         // Several ADDs of typed columns become one ADD COLUMN list (032 TdAlterOptionsAddColumnSequenceReplacer; each ADD carried MissingElementInTarget).
         Assert.Contains("ALTER TABLE orders ADD COLUMN c1 INTEGER, c2 VARCHAR(10) DEFAULT 'a';", Converted(output, "add_columns.sql"));
+        // DEFAULT 'a' NOT NULL: the NOT is the column's NOT NULL, not a NOT over 'a' (045 NotExpression took a NOT with no predicate after it and printed DEFAULT NOT 'a' NULL); the DEFAULT beside it is ordered, not cast (032 TdAlterOptionsAddColumnSequenceReplacer threw).
+        Assert.Contains("ALTER TABLE orders ADD COLUMN c2 VARCHAR(10) NOT NULL DEFAULT 'a';", Converted(output, "add_not_null.sql"));
+        // A label on a procedure statement that is no loop is commented out (032 TdToSSLabeledStatReplacer made it an end label: INSERT INTO t1 VALUES(1) L1;).
+        Assert.Contains("BEGIN /*L1 :*/ INSERT INTO t1 VALUES(1);\nEND $$;", Converted(output, "labeled.sql"));
         // The BTEQ script is taken as a script file (TeradataFileDefinition) and parsed into its dot commands.
         var elements = Report(output, "Elements.*.csv");
         Assert.Contains(elements, line => line.Contains("/load.bteq,BTEQ,LOGON,") && line.Contains(",BTEQ,1,"));
@@ -194,6 +200,8 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "run_load.bteq"), ".RUN FILE = load.bteq;\nDELETE FROM orders WHERE id = 0;\n");
         File.WriteAllText(Path.Combine(input, "timemsg.bteq"), ".SET TIMEMSG DEFAULT;\nSELECT 1;\n");
         File.WriteAllText(Path.Combine(input, "import.bteq"), ".IMPORT VARTEXT ',' FILE = data.csv;\n.REPEAT *\nUSING (id VARCHAR(10)) INSERT INTO orders (id) VALUES (:id);\n");
+        File.WriteAllText(Path.Combine(input, "export.bteq"), ".EXPORT DATA FILE = /data/out.txt;\nSELECT id FROM orders;\n.EXPORT RESET;\n");
+        File.WriteAllText(Path.Combine(input, "export_q.bteq"), ".EXPORT REPORT FILE = '/data/out.txt';\nSELECT id FROM orders;\n.EXPORT RESET;\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         Assert.True(engine.ActivateCodeProcessor(SourceDialect.Teradata).Ok);
@@ -217,6 +225,8 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("ApiNotSupported: TIMEMSG IS A BTEQ-ONLY DISPLAY SETTING. ***/\n/*.SET TIMEMSG DEFAULT*/\nNULL;", Converted(output, "timemsg_BTEQ.sql"));
         // .IMPORT stages its file: CREATE STAGE IF NOT EXISTS, terminated, and a PUT of file://<path> (032 TdsImportInformationCollector; it printed IF EXISTS, no terminators and file : / / data.csv).
         Assert.All(new[] { "CREATE STAGE IF NOT EXISTS sc_import_stage;", "PUT file://data.csv @sc_import_stage" }, part => Assert.Contains(part, Converted(output, "import_BTEQ.sql")));
+        // .EXPORT's GET copies to the path's directory as file://<dir>/, one token (032 BteqExportGetEmitter; it printed file : / / /data/, and file : / /./ for an unquoted path, whose file-URI node it did not read).
+        Assert.All(new[] { "export_BTEQ.sql", "export_q_BTEQ.sql" }, name => Assert.Contains("/*GET @sc_export_stage/out.txt file:///data/*/;", Converted(output, name)));
     }
 
     [Fact]
