@@ -25,7 +25,7 @@ public class TSqlBatchCursorBindAdmissionPreprocess : BaseSearchAstDelegate<TSql
         // compound statements.
         var statements = node.Statements
             .OfType<TSqlsStat>()
-            .Where(statement => !statement.Descendants(includeFirstLevel: false).OfType<TSqlRoutineBody>().Any())
+            .Where(statement => !statement.Descendants(includeSelf: false).OfType<TSqlRoutineBody>().Any())
             .Select(statement => statement.Statement)
             .OfType<ICompound>()
             .ToList();
@@ -86,8 +86,7 @@ public class TSqlBatchCursorBindAdmissionPreprocess : BaseSearchAstDelegate<TSql
                     cursorKey,
                     openCount,
                     adjacentlyOpened,
-                    true),
-                allowSupportedNonSelectForward: false))
+                    true)))
             {
                 // The snapshot is configured before the statements are admitted, and only for
                 // declarations Admit accepted.
@@ -133,7 +132,7 @@ public class TSqlBatchCursorBindAdmissionPreprocess : BaseSearchAstDelegate<TSql
             .ToHashSet(StringComparer.OrdinalIgnoreCase);
         // Only variables the cursor query reads and that may be changed before OPEN need a
         // snapshot.
-        var referencedVariableNames = declaration.Descendants(includeFirstLevel: false)
+        var referencedVariableNames = declaration.Descendants(includeSelf: false)
             .OfType<TSqlAtNameExpr>()
             .Select(variable => variable.GetName(NameFormat.Normalized))
             .Where(name => !string.IsNullOrEmpty(name) && assignedNames.Contains(name))
@@ -145,7 +144,7 @@ public class TSqlBatchCursorBindAdmissionPreprocess : BaseSearchAstDelegate<TSql
         }
         // Every variable name in the batch is reserved so generated snapshot names do not collide
         // with existing ones.
-        var reservedNames = batch.Descendants(includeFirstLevel: false)
+        var reservedNames = batch.Descendants(includeSelf: false)
             .OfType<TSqlAtNameExpr>()
             .Select(variable => variable.GetName(NameFormat.Normalized))
             .ToHashSet(StringComparer.OrdinalIgnoreCase);
@@ -163,7 +162,7 @@ public class TSqlBatchCursorBindAdmissionPreprocess : BaseSearchAstDelegate<TSql
     private static IEnumerable<ICompound> SelfAndDescendants(ICompound statement)
     {
         yield return statement;
-        foreach (var descendant in statement.Descendants(includeFirstLevel: false).OfType<ICompound>())
+        foreach (var descendant in statement.Descendants(includeSelf: false).OfType<ICompound>())
         {
             yield return descendant;
         }

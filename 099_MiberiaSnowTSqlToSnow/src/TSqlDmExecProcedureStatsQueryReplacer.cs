@@ -402,7 +402,7 @@ namespace Miberia.Snow.TSqlToSnow
                 QueryHistoryFrom(),
                 CallHistoryWhere(),
                 GroupByColumns(QueryTypeColumn),
-                Sql.OrderBy(Sql.OrderDirection(Sql.SingleNameExpr(QueryTypeColumn), null, null))
+                Sql.OrderBy(Sequence.Create<SqlOrderByValue, SqlComma>(Sql.OrderDirection(Sql.SingleNameExpr(QueryTypeColumn), null, null)))
             ];
 
             return Select(columns, clauses);
@@ -429,10 +429,10 @@ namespace Miberia.Snow.TSqlToSnow
                 QueryHistoryFrom(),
                 CallHistoryWhere(),
                 GroupByColumns(ProcedureNameColumn, QueryTypeColumn),
-                Sql.OrderBy(
-                               Sql.OrderDirection(Sql.SingleNameExpr(ExecutionCountColumn), Sql.AscDescDirection(Sql.DirectionKeyword(Direction.DESC))),
+                Sql.OrderBy(Sequence.Create<SqlOrderByValue, SqlComma>(
+                               Sql.OrderDirection(Sql.SingleNameExpr(ExecutionCountColumn), Sql.AscDescDirection(Sql.DirectionKeyword(Direction.Desc))),
                                Sql.OrderDirection(Sql.SingleNameExpr(ProcedureNameColumn))
-                           )
+                           ))
             ];
 
             // LIMIT is appended after ORDER BY, so it applies to the sorted rows.

@@ -6,6 +6,7 @@ using Miberia.Common.SymbolTable.Interfaces;
 using Miberia.Snow.AnsiToSnow.Interfaces;
 using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.Procedure;
+using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.SnowFlake.Sql.Ast;
 using System;
 using System.Collections.Generic;
@@ -80,7 +81,7 @@ namespace Miberia.Snow.TSqlToSnow
             foreach (var index in SnowflakeParameterOrder.EmissionOrder(kinds))
             {
                 var column = parameters[index];
-                result.Add(ResolveDropDataType(column.Type, column.Type, ctx));
+                result.Add(ResolveDropDataType(column.Type, TSqlTableValuedParameterFlattenBuilder.AstType(column.Type), ctx));
             }
 
             return result;
@@ -99,7 +100,7 @@ namespace Miberia.Snow.TSqlToSnow
             {
                 if (parameterSymbol is ParameterSymbol col)
                 {
-                    result.Add(ResolveDropDataType(col.Type, col.Type, ctx));
+                    result.Add(ResolveDropDataType(col.Type, TSqlTableValuedParameterFlattenBuilder.AstType(col.Type), ctx));
                 }
             }
             return result;
@@ -135,8 +136,8 @@ namespace Miberia.Snow.TSqlToSnow
                 SqlType.Varchar or
                 SqlType.NVarchar or
                 SqlType.String or
-                SqlType.TEXT or
-                SqlType.NTEXT => true,
+                SqlType.Text or
+                SqlType.NText => true,
                 _ => false,
             };
         }

@@ -5,6 +5,7 @@ using Zenletia.Common.Tools;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.DynamicSql.Markers;
 using Miberia.Transact.Script.Ast;
+using Miberia.Transact.Sql.Ast;
 using Zenletia.Common.Tools.Composition;
 using System.ComponentModel.Composition;
 

@@ -14,7 +14,7 @@ using Miberia.Snow.Issues;
 using Miberia.SnowFlake.Sql.Ast;
 using Miberia.Transact.Sql.Ast;
 using Miberia.Transact.SymbolTable;
-using C9 = Miberia.Snow.Constants.Issues.TSqlToSnow.Issue;
+using C9 = Miberia.Snow.Issues.IssueName;
 
 namespace Miberia.Snow.TSqlToSnow;
 
@@ -57,7 +57,7 @@ public static class TSqlGeometryCentroid
                 receiver,
                 key => context.SymbolResolver.GetSymbol(key),
                 null!
-            ) is { Value: SqlType.TSqlGeography };
+            ) is { Value: SqlType.Geography };
     }
 
     public static bool TryGetCentroidReceiver(
@@ -76,7 +76,7 @@ public static class TSqlGeometryCentroid
             return false;
         }
 
-        var methodName = name.GetRightPart().GetName(NameFormat.FullQuoted);
+        var methodName = name.GetRightPart().GetName(NameFormat.FullyQualified);
         CommonUtils.RemoveBrackets(ref methodName);
         if (!methodName.Equals("STCENTROID", StringComparison.OrdinalIgnoreCase))
         {

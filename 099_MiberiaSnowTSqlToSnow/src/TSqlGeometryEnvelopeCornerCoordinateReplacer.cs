@@ -55,8 +55,7 @@ public static class TSqlGeometryEnvelopeCorner
             && context.TypeSolver.GetType(
                 receiver,
                 key => context.SymbolResolver.GetSymbol(key),
-                recursionContext: null,
-                ignoreSideEffects: false) is { Value: SqlTypeEnum.Geometry };
+                recursionContext: null) is { Value: SqlType.Geometry };
     }
 
     /// <summary>

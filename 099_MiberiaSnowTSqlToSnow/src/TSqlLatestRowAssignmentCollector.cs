@@ -306,7 +306,7 @@ public class TSqlLatestRowAssignmentCollector : TestbedMiningCollectorBase<SqlSe
     {
         if (operand?.GetExpr() is ISqlQualifiedName qualified &&
             qualified.GetLeftPart()?.GetName(NameFormat.RawName) is { Length: > 0 } qualifier &&
-            qualified.GetName(NameFormat.RawName) is { Length: > 0 } name)
+            qualified.GetRightPart()?.GetName(NameFormat.RawName) is { Length: > 0 } name)
         {
             return (qualifier, name);
         }
@@ -399,8 +399,8 @@ public class TSqlLatestRowAssignmentCollector : TestbedMiningCollectorBase<SqlSe
     /// </summary>
     private static bool SameTable(SqlName row, SqlName max, string latest, PreConversionAssessmentContext ctx)
     {
-        string[] rowParts = row.GetName(NameFormat.RawNamesWithDot)?.Split('.') ?? System.Array.Empty<string>();
-        string[] maxParts = max.GetName(NameFormat.RawNamesWithDot)?.Split('.') ?? System.Array.Empty<string>();
+        string[] rowParts = row.GetName(NameFormat.DotSeparatedIdentifiers)?.Split('.') ?? System.Array.Empty<string>();
+        string[] maxParts = max.GetName(NameFormat.DotSeparatedIdentifiers)?.Split('.') ?? System.Array.Empty<string>();
         // Both sides must resolve to the maxed column's declaring table, so a null declaring table
         // always fails here; when they do resolve, the dotted parts must also match pairwise under
         // the key factory, so "dbo.T" and "T" differ by part count.

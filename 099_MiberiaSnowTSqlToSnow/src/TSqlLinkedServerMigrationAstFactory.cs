@@ -21,9 +21,9 @@ namespace Miberia.Snow.TSqlToSnow
 
             try
             {
-                // throwException false makes parse errors show up as a null or failed result
-                // instead of an exception.
-                var parser = new SfsParser(errorMessagerCustomizer: null, throwException: false);
+                // Parse errors show up as a null or failed result (the parser records them in the
+                // tree); anything it throws is caught below.
+                var parser = new SfsParser(parsingErrorMessageCustomizer: null);
                 var parsed = parser.ParseEmbedded(plan.TargetSql) as SfsUnit;
                 if (parsed == null)
                 {

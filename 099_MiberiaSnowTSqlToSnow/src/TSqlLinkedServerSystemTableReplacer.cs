@@ -49,7 +49,7 @@ namespace Miberia.Snow.TSqlToSnow
             // has none.
             if (!systemCatalogMapper.TryGetUnconvertibleObjectIssue(
                 GetRemoteSymbol(node, ctx),
-                ref issueName))
+                out issueName))
             {
                 issueName = TSqlUnmappedSystemObjectIssue.SelectIssue(referenceName);
             }

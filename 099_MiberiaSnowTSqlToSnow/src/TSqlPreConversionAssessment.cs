@@ -248,7 +248,7 @@ namespace Miberia.Snow.TSqlToSnow
                 return;
 
             // Names use the search format so later lookups of the same variable match this record.
-            RecordVariableWrite(ctx, target.GetName(NameFormat.ForSearch));
+            RecordVariableWrite(ctx, target.GetName(NameFormat.Exact));
         }
     }
 
@@ -273,7 +273,7 @@ namespace Miberia.Snow.TSqlToSnow
             if (!ctx.IsMineableObjectScope || !node.ReturnStatusName.HasValue)
                 return;
 
-            RecordVariableWrite(ctx, node.ReturnStatusName.Value.GetName(NameFormat.ForSearch));
+            RecordVariableWrite(ctx, node.ReturnStatusName.Value.GetName(NameFormat.Exact));
         }
     }
 

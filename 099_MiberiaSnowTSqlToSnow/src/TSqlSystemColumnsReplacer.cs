@@ -226,7 +226,7 @@ namespace Miberia.Snow.TSqlToSnow
             // checks below keep them out of the generic mappings.
             var isKindReroute = TSqlSystemObjectKindColumns.IsKindReroute(targetCatalogKey);
             if (isKindReroute
-                && TSqlSystemObjectCategoryColumn.TryBuildProjection(columnName, relationQualifier: null, ctx,
+                && TSqlSystemObjectCategoryColumn.TryBuildProjection(columnName, qualifier: null, ctx,
                                                                       out var projectedCategory) && projectedCategory is not null)
             {
                 return projectedCategory;
@@ -384,7 +384,7 @@ namespace Miberia.Snow.TSqlToSnow
             }
             AnsiSql.AST.SqlExpr mappedColumn = targetColumns.Count == 1
                 ? TSql.SingleNameExpr(Sql.Ident(targetColumns[0]))
-                : SystemCatalogCompositeColumn.Build(targetColumns);
+                : SystemCatalogCompositeColumn.Build(targetColumns, alias: null);
             // Decorated before the numeric and case-fold wrapping, so the mark sits on the inner
             // mapped column.
             TSqlSystemCatalogMappedColumnDecorations.SetSystemCatalogMappedColumn(mappedColumn, ctx.ItemInstance);

@@ -6,6 +6,7 @@ using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
 using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.Common;
+using Miberia.Snow.TSqlToSnow.PreProcessRules;
 using Miberia.Snow.TSqlToSnow.SystemTables;
 using Miberia.Transact.Sql.Ast;
 
@@ -205,7 +206,7 @@ public class TSqlSystemQualifiedColumnsReplacer
 			rerouteScope, localCtx.SelectBody, mappedObject, ctx.ItemInstance);
 		// A binding supplied by a correlated subquery is used only when it
 		// resolves here.
-		if (rerouteScope == RerouteScope.Unclassified &&
+		if (rerouteScope == RerouteScope.NoReroute &&
 			SystemColumnRerouteScope.ClassifyCorrelated(qualifierName, node.GetName(), ctx, out var correlatedScheme) == RerouteScope.ResolvesHere)
 		{
 			mappingObjectKey = correlatedScheme;

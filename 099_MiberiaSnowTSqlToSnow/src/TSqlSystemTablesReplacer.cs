@@ -62,7 +62,7 @@ namespace Miberia.Snow.TSqlToSnow
             IssueName unconvertibleIssue = default;
             // Objects known to be unconvertible are flagged and kept as written; no mapping is
             // tried.
-            if (SystemCatalogMapper.TryGetUnconvertibleObjectIssue(originalSymbol, ref unconvertibleIssue))
+            if (SystemCatalogMapper.TryGetUnconvertibleObjectIssue(originalSymbol, out unconvertibleIssue))
             {
                 this.EwiProcessor.AddEwiDecoration(node, ctx, unconvertibleIssue, CommentPos.Above, tableName);
                 return node;
@@ -72,7 +72,7 @@ namespace Miberia.Snow.TSqlToSnow
             // under the catalog key for that view.
             if (originalSymbol is ITableSymbol
                 && IsSysProcessesCompatibilityName(tableName)
-                && SystemCatalogMapper.TryGetUnconvertibleObjectIssue(SysProcessesCatalogKey, ref sysProcessesIssue))
+                && SystemCatalogMapper.TryGetUnconvertibleObjectIssue(SysProcessesCatalogKey, out sysProcessesIssue))
             {
                 this.EwiProcessor.AddEwiDecoration(node, ctx, sysProcessesIssue, CommentPos.Above, tableName);
                 return node;

@@ -1,4 +1,5 @@
 using System.ComponentModel.Composition;
+using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
@@ -51,8 +52,8 @@ namespace Miberia.Snow.TSqlToSnow
             }
 
             var fromClause = Sql.FromClause(
-                useFromKeyword: true,
-                Sql.TableOrQueryFactor(Sql.SimpleName(plan.TargetObject())));
+                from: true,
+                Sequence.Create<SqlFromElement, SqlComma>(Sql.TableOrQueryFactor(Sql.SimpleName(plan.TargetObject()))));
 
             SqlOrderBy orderBy = null;
             if (plan.OrderByValues.Count > 0)
@@ -98,7 +99,7 @@ namespace Miberia.Snow.TSqlToSnow
         private static SqlHavingClause NonEmptyRowsetGuard()
         {
             var rowCount = TSqlFunctionCallBuilder.Call("COUNT", Sql.SingleNameExpr("*"));
-            return Sql.HavingClause(Sql.Sequence.Create<SqlExpr, SqlComma>(Sql.Gt(rowCount, Sql.LiteralExpr(Sql.Literal(0)))));
+            return Sql.HavingClause(Sequence.Create<SqlExpr, SqlComma>(Sql.Gt(rowCount, Sql.LiteralExpr(Sql.Literal(0)))));
         }
 
         /// <summary>

@@ -208,7 +208,7 @@ public class TSqlToSSRowDependentSelectAssignReplacer : TSqlSingleReplaceAstDele
         var loopHeader = Sql.ForStatement(
             AsInKeyword.In,
             Sf.ForCursorBody(recordTypeName),
-            Sql.ForDoLoopBody(body.ToArray()),
+            Sql.ForDoLoopBody(body.ToArray(), end_: true),
             Sql.NameList(Sequence.Create<SqlName, SqlComma>(recordName)));
         var replacement = Sf.Stat(Sf.ForWithDeclarationStat(resultSetLet, loopHeader), false);
         // The marker is added when an ADD assignment could not be re-expressed as an accumulation,
@@ -216,7 +216,7 @@ public class TSqlToSSRowDependentSelectAssignReplacer : TSqlSingleReplaceAstDele
         // may give a different result from the source.
         if (loop.UnaccumulatedAddAssignment || readsTarget)
         {
-            EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.ASTElementNotConfigured, parameters: "SELECT");
+            EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.ASTElementNotConfigured, args: "SELECT");
         }
         return replacement;
     }
@@ -330,7 +330,7 @@ public class TSqlToSSRowDependentSelectAssignReplacer : TSqlSingleReplaceAstDele
         // keeps one row per source row.
         if (selects.Count == 0)
         {
-            selects.Add(Sql.ExprAlias(Sql.LiteralExpr(Literal(Sql, "1", LiteralKind.Integer)), Sql.AsClause(Sql.SimpleName(RowPlaceholderAlias))));
+            selects.Add(Sql.ExprAlias(Sql.LiteralExpr(Sql.Literal("1", LiteralKind.Integer)), Sql.AsClause(Sql.SimpleName(RowPlaceholderAlias))));
         }
 
         return new LoopColumns(selects.Build(), assignments, unaccumulatedAddAssignment);
@@ -508,7 +508,7 @@ public class TSqlToSSRowDependentSelectAssignReplacer : TSqlSingleReplaceAstDele
         return originalColumns != null
                && index < originalColumns.Count
                && originalColumns[index] is TSqlLocalVariableAssignExpression assignExpression
-               && ((TSqlOperator)assignExpression.Operator).Kind == Operator.Add;
+               && ((TSqlOperator)assignExpression.Operator).Kind == Miberia.Transact.Sql.Ast.Operator.AddAssignment;
     }
 
     /// <summary>

@@ -43,17 +43,13 @@ namespace Miberia.Snow.TSqlToSnow
                 // The WITH moves inside the AS subquery, giving CREATE TABLE t AS (WITH cte AS
                 // (...) SELECT ...). Its comments are cut from it and reattached to the CREATE
                 // TABLE so they are kept.
-                SqlWithCte cteStatement = node.Copy(null, null, null, asSelect.TableSubquery.QueryExpression, copyNotes: ctx)!;
-                var cutComments = CommentUtils.CutNodeComments(ref cteStatement, EmbeddedCommentsBehavior.Remove);
+                SqlWithCte cteStatement = node.Copy(null, null, null, asSelect.TableSubquery.QueryExpression, trackerTokenSource: ctx)!;
+                var cutComments = CommentUtils.CutNodeComments(ref cteStatement, EmbeddedCommentsBehavior.AttachNode);
 
-                SqlSubQuery subQueryWith = asSelect.TableSubquery.Copy(tableSubQuery: null, queryExpression: cteStatement, closeParen: null, copyNotes: ctx)!;
+                SqlSubQuery subQueryWith = asSelect.TableSubquery.Copy(queryExpression: cteStatement, trackerTokenSource: ctx)!;
                 result = create.Copy(
-                    createTableStart: null,
-                    name: null,
-                    tableElements: null,
-                    tableContentsSource: asSelect.Copy(columnNameList: null, with: null, tableSubQuery: subQueryWith, dataFillingOption: null, copyNotes: ctx)!,
-                    createTableOptions: null,
-                    copyNotes: ctx)?.AddOriginalComments(cutComments, copyNotes: ctx);
+                    tableContentsSource: asSelect.Copy(tableSubquery: subQueryWith, trackerTokenSource: ctx)!,
+                    trackerTokenSource: ctx)?.AddOriginalComments(cutComments, ctx);
 
                 // Flagged for post-conversion review.
                 EwiProcessor.AddEwiDecoration(result, ctx, IssueName.REQUIRES_POST_CHANGES);

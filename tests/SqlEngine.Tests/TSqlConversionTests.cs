@@ -118,7 +118,11 @@ public sealed class TSqlConversionTests : IDisposable
             ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"),
             ("tablevar.sql", "CREATE FUNCTION dbo.cnt (@n INT) RETURNS INT AS\nBEGIN\n  DECLARE @t TABLE (id INT);\n  DECLARE @c INT;\n  INSERT INTO @t VALUES (@n);\n  SELECT @c = COUNT(*) FROM @t;\n  RETURN @c;\nEND"),
             ("rowcount.sql", "CREATE PROCEDURE dbo.top5 AS\nBEGIN\n  SET ROWCOUNT 5;\n  SELECT id FROM dbo.orders;\nEND"),
-            ("two_sets.sql", "CREATE PROCEDURE dbo.two AS BEGIN SELECT id FROM dbo.orders; SELECT customer_id FROM dbo.orders; END"));
+            ("userid.sql", "SELECT USER_ID('dbo') AS u;"),
+            ("two_sets.sql", "CREATE PROCEDURE dbo.two AS BEGIN SELECT id FROM dbo.orders; SELECT customer_id FROM dbo.orders; END"),
+            ("drop.sql", "DROP PROCEDURE dbo.classify;"),
+            ("tablevar_proc.sql", "CREATE PROCEDURE dbo.tv @n INT AS\nBEGIN\n  SET NOCOUNT ON;\n  DECLARE @t TABLE (id INT);\n  INSERT INTO @t VALUES (@n);\n  SELECT id FROM @t;\nEND"),
+            ("with_into.sql", "WITH c AS (SELECT id, total FROM dbo.orders) SELECT id, total INTO dbo.o2 FROM c;"));
         // HASHBYTES over ASCII text becomes the digest function of its algorithm (099 TSqlHashBytesFunctionReplacer).
         Assert.Contains("SHA2_BINARY('abc', 256) AS h", Converted(output, "digest.sql"));
         Assert.Contains("MD5_BINARY('abc') AS m", Converted(output, "digest.sql"));
@@ -167,7 +171,12 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("IF(:I > :N) THEN BREAK;\nEND IF;\nIF(:I = 2) THEN CONTINUE;", Converted(output, "loopbreak.sql")); // BREAK/CONTINUE are not marked missing (099 TSqlToSSFlowInterruptionStatementReplacer takes the node)
         Assert.Contains("BEGIN ProcedureResultSet := (SELECT id FROM dbo.orders LIMIT 5);", Converted(output, "rowcount.sql")); // SET ROWCOUNT n becomes the next SELECT's LIMIT and is dropped with its ';' (099 TSqlSelectBodyReplacer, TSqlStatementTermination)
         Assert.Contains("CREATE OR REPLACE TEMPORARY TABLE IDENTIFIER(:ProcedureResultSet1) SELECT id FROM dbo.orders;\nreturn_arr := array_append(return_arr, :ProcedureResultSet1);", Converted(output, "two_sets.sql")); // each result set goes to its own table, every statement terminated (125 SqlReturnResultsetsEmitter)
+        Assert.Contains("DROP PROCEDURE IF EXISTS dbo.classify(INT, STRING);", Converted(output, "drop.sql")); // a dropped procedure names its parameter types, as Snowflake needs (099 TSqlDropSignatureResolver)
         Assert.Contains("BEGIN CREATE OR REPLACE TEMPORARY TABLE T_T(id INT);", Converted(output, "tablevar.sql")); // a table variable's table is named as its references (FROM @t reads T_t) (099 TSqlToSSDeclareStatementHandler)
+        Assert.Contains("SELECT 1 AS u;", Converted(output, "userid.sql")); // USER_ID of a fixed principal becomes its id (099 TSqlUserIdFunctionReplacer)
+        Assert.Contains("INSERT INTO T_T VALUES(:N);", Converted(output, "tablevar_proc.sql")); // a table variable as INSERT target is its table, not a bound scalar (099 TsqlLocalVariableDeclarePreprocess fills TableVariableNames)
+        Assert.DoesNotContain("NOCOUNT", Converted(output, "tablevar_proc.sql")); // SET NOCOUNT in a procedure is dropped as a removed SET XACT_ABORT is (099 TSqlSetNotCountPreprocess, TSqlStatementTermination)
+        Assert.Contains("CREATE OR REPLACE TABLE dbo.o2 AS WITH c AS(SELECT id, total FROM dbo.orders) SELECT id, total FROM c;", Converted(output, "with_into.sql")); // WITH ... SELECT INTO becomes CREATE TABLE AS with the WITH inside, not an SSC-EWI-0013 (099 TSqlWithSelectIntoCreateTableReplacer)
         AssertBatchAndQueries(output);
     }
 

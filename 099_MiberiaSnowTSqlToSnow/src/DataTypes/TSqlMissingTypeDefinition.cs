@@ -39,11 +39,11 @@ namespace Miberia.Snow.TSqlToSnow.DataTypes
                 return false;
             }
 
-            // Only names classified as UnknownUddt or TableType are reported. A name that resolves
+            // Only user-defined type names (unknown UDDTs and table types, SqlType.UserDefined here) are reported. A name that resolves
             // to a CREATE TYPE, looked up under the routine's database key, is treated as present.
             if (dataType is not TSqlUserDefinedType udt
                 || !TSqlTranslatedUserDefinedTypeNames.IsUntranslated(udt)
-                || (udt.TypeName?.SqlValue != SqlType.UnknownUddt && udt.TypeName?.SqlValue != SqlType.TableType)
+                || udt.Value != SqlType.UserDefined
                 || udt.TypeName == null
                 || TSqlUseDatabaseTypeResolver.ResolveCustomType(
                     symbolResolver, udt.TypeName, TSqlUseDatabaseTypeResolver.GetDatabaseKey(declaringRoutine, instance), out _) != null)

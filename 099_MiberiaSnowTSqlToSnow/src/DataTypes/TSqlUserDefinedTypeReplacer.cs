@@ -20,9 +20,9 @@ public class TSqlUserDefinedTypeReplacer : TSqlSingleReplaceAstDelegate<TSqlUser
         var typeName = node.TypeName.GetName(NameFormat.Normal).StripIdentifierDelimiters().ToUpperInvariant();
         return typeName switch
         {
-            "UNIQUEIDENTIFIER" => Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlSimpleTypeAlias.VarcharType)),
+            "UNIQUEIDENTIFIER" => Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar)),
             "XML" => Sf.TextType(),
-            "SYSNAME" => Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlSimpleTypeAlias.VarcharType), Sql.DataTypeSize(Sql.LiteralPrecision(Sql.Number(128)))),
+            "SYSNAME" => Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Varchar), Sql.DataTypeSize(Sql.LiteralPrecision(128))),
             "TIMESTAMP" or "NUMBER" => node,
 
             _ => node,

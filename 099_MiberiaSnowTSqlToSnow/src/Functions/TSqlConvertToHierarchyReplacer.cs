@@ -27,7 +27,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             var dataType0 = ((SqlExpr)node.ArgumentList.Arguments.First).GetExpr() as TSqlDataTypeArgument;
             // A missing first argument or one that is not a data type leaves dataType0 null, which
             // gives false here.
-            var isHierarchyIdDataType = dataType0 != null && dataType0.DataType.Value == Transact.SymbolTable.TSqlType.HierarchyId;
+            var isHierarchyIdDataType = dataType0 != null && dataType0.DataType.Value == SqlType.HierarchyId;
             // Get the 2nd argument: SqlType
             var operand = ((SqlExpr)node.ArgumentList.Arguments[1]).GetExpr();
             localCtx.OperandType = TSqlTypeSolver.Instance.GetType(operand, key => context.SymbolResolver.GetSymbol(key));

@@ -117,7 +117,7 @@ public sealed class TSqlUserIdFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
                nullCheck.GetNullCheckOperand() is SqlFunctionExpr;
     }
 
-    private static bool TryMoveToNextParent(ref Miberia.Common.Collections.ArrayList<Compound>.Array.Enumerator parents, out Compound? parent)
+    private static bool TryMoveToNextParent(ref System.Collections.Generic.IEnumerator<Compound> parents, out Compound? parent)
     {
         if (parents.MoveNext())
         {
@@ -135,7 +135,7 @@ public sealed class TSqlUserIdFunctionReplacer : TSqlSingleReplaceAstDelegate<Sq
                 Value: SqlType.Char or SqlType.NChar or SqlType.Varchar or SqlType.NVarchar,
                 DataTypeSize: { HasValue: true, Value.HasPrecision: true } dataTypeSize
             } }
-        && dataTypeSize.Value.Precision >= renderedLength;
+        && ((ITypeSize)dataTypeSize.Value).Precision >= renderedLength;
 
     private static Resolution Resolve(SqlFunctionExpr node, out int principalId)
     {

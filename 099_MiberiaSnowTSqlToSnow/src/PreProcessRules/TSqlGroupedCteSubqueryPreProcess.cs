@@ -54,8 +54,8 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
             {
                 foreach (var subquery in subqueries)
                 {
-                    subquery.SetDecorationIsSafeCorrelatedScalarAggregate(ctx.ItemInstance);
-                    subquery.SetDecorationSuppressCorrelatedSubqueryNorvevex(ctx.ItemInstance);
+                    Decorations.SetDecorationIsSafeCorrelatedScalarAggregate(subquery, ctx.ItemInstance);
+                    Decorations.SetDecorationSuppressCorrelatedSubqueryNorvevex(subquery, ctx.ItemInstance);
                 }
 
                 // The rewrite flag goes on the select itself, after its subqueries carry the
@@ -66,7 +66,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
             {
                 foreach (var subquery in subqueries)
                 {
-                    subquery.SetDecorationInvalidSubquery(ctx.ItemInstance);
+                    Decorations.SetDecorationInvalidSubquery(subquery, ctx.ItemInstance);
                 }
             }
         }
@@ -84,9 +84,10 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
 
         private static bool IsCorrelated(SqlSubQuery subquery, TSqlPreProcessContext ctx)
         {
-            var type = subquery.GetDecorationSubQueryType(ctx.ItemInstance);
-            // Both plain correlated and WHERE-correlated subqueries count as correlated here.
-            return type is SubQueryTypes.Correlated or SubQueryTypes.WhereCorrelated;
+            var type = Decorations.GetDecorationSubQueryType(subquery, ctx.ItemInstance);
+            // Both plain correlated and WHERE-correlated subqueries count as correlated here (the tree's two
+            // correlated kinds).
+            return type is SubQueryTypes.CorrelatedScalar or SubQueryTypes.CorrelatedNonScalar;
         }
 
         private static IEnumerable<Zenletia.Common.AST.Compound> GetGroupedClauseNodes(SqlSelect select)

@@ -12,6 +12,7 @@ using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Common.InlineProcedures;
 using Miberia.Snow.Common.Utils;
+using Miberia.Snow.Constants;
 
 namespace Miberia.Snow.TSqlToSnow.PreProcessRules;
 
@@ -35,7 +36,7 @@ public class TSqlInlineProcedureEligibilityPreProcess
     protected override bool IsApplicable(SqlCreateProcedure node, TSqlPreProcessContext ctx)
     {
         // The rule runs only when some hybrid table conversion mode is active.
-        return migrationDataService.HybridTableConversionMode != HybridTableConversionMode.None;
+        return migrationDataService.HybridTableConversionMode != HybridTableConversionMode.Standard;
     }
 
     protected override void EnterNodeLogic(SqlCreateProcedure node, TSqlPreProcessContext ctx)
@@ -80,7 +81,7 @@ public class TSqlInlineProcedureEligibilityPreProcess
             {
                 // Each EXECUTE AS option other than OWNER or SELF adds one reason, so CALLER or a
                 // named user disqualifies the procedure.
-                accumulator.AddReason(InlineProcedureIneligibilityReason.ExecuteAsContext);
+                accumulator.AddReason(InlineProcedureIneligibilityReason.CallerRightsRequired);
             }
         }
     }
@@ -119,7 +120,7 @@ public class TSqlInlineProcedureEligibilityPreProcess
                 || diagnosticName?.StartsWith("[#", StringComparison.Ordinal) == true;
             if (isTemporaryObject)
             {
-                accumulator.AddReason(InlineProcedureIneligibilityReason.OutOfScopeDependency);
+                accumulator.AddReason(InlineProcedureIneligibilityReason.NonHybridTableReference);
                 continue;
             }
 
@@ -136,7 +137,7 @@ public class TSqlInlineProcedureEligibilityPreProcess
             var viewDdl = ctx.SymbolResolver.GetSymbol<IViewSymbol>(qualifiedName);
             if (viewDdl is not null)
             {
-                accumulator.AddReason(InlineProcedureIneligibilityReason.UnsafeViewPredicate);
+                accumulator.AddReason(InlineProcedureIneligibilityReason.UnsupportedObjectTypeReference);
                 continue;
             }
 
@@ -156,7 +157,7 @@ public class TSqlInlineProcedureEligibilityPreProcess
             var selection = hybridTableSelector.Select(candidate, migrationDataService);
             if (!selection.ShouldConvert)
             {
-                accumulator.AddReason(InlineProcedureIneligibilityReason.OutOfScopeDependency);
+                accumulator.AddReason(InlineProcedureIneligibilityReason.NonHybridTableReference);
             }
         }
 
@@ -164,7 +165,7 @@ public class TSqlInlineProcedureEligibilityPreProcess
         // the procedure.
         if (databaseQualifiers.Count > 1)
         {
-            accumulator.AddReason(InlineProcedureIneligibilityReason.CrossDatabaseDependency);
+            accumulator.AddReason(InlineProcedureIneligibilityReason.MultipleDatabases);
         }
     }
 

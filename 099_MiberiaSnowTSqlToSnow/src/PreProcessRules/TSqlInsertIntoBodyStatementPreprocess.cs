@@ -58,7 +58,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
 					{
 						if (columnSymbols[i] is IColumnSymbol columnSymbol
 							&& columnSymbol.Type is { } type
-							&& type.Name == nameof(Data.Types.TransactDataTypes.Xml)
+							&& type.Name == "Xml"
 							&& select.SelectBody.Columns[i] is SqlLiteralExpr)
 						{
 							select.SelectBody.Columns[i].SetXmlValue(ctx.ItemInstance);
@@ -79,7 +79,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
 				if (symbol is IColumnSymbol columnSymbol
 					&& columnSymbol.Type is { } type)
 				{
-					return type.Name == nameof(Data.Types.TransactDataTypes.Xml);
+					return type.Name == "Xml";
 				}
 			}
 			return false;

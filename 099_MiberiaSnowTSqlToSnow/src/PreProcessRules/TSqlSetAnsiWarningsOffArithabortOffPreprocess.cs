@@ -22,22 +22,17 @@ public class TSqlSetAnsiWarningsOffArithabortOffPreprocess : BaseSearchAstDelega
 {
     private const int MaximumProvableDigits = 9;
 
+    // The tree's numeric literal kinds: tiny, small and big integers are Integer, money and SQL decimals Decimal,
+    // SQL real and float Real.
     private static readonly HashSet<LiteralKind> NumericLiteralKinds =
     [
         LiteralKind.Decimal,
         LiteralKind.Float,
         LiteralKind.Int,
-        LiteralKind.TinyInt,
-        LiteralKind.BigInt,
-        LiteralKind.SqlMoney,
-        LiteralKind.SmallInt,
-        LiteralKind.SqlReal,
+        LiteralKind.Integer,
         LiteralKind.Numeric,
         LiteralKind.Real,
-        LiteralKind.Double,
-        LiteralKind.SmallMoney,
-        LiteralKind.SqlDecimal,
-        LiteralKind.SqlFloat
+        LiteralKind.Double
     ];
 
     /// <summary>

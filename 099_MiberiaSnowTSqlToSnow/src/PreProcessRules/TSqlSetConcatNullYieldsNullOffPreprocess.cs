@@ -14,6 +14,7 @@ using Miberia.Transact.SymbolTable.Extensions;
 
 using static Miberia.Snow.Common.Decorations;
 using static Miberia.Snow.TSqlToSnow.TSqlDecorations;
+using static Miberia.Snow.TSqlToSnow.TSqlSessionOptionRewriteAdmission;
 
 namespace Miberia.Snow.TSqlToSnow.PreProcessRules
 {
@@ -109,19 +110,19 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
                     return false;
                 }
 
-                if (compound.HidesAnUnconvertedEffect())
+                if (HidesAnUnconvertedEffect(compound))
                 {
                     return false;
                 }
 
-                if (compound.JumpsOverStatements())
+                if (JumpsOverStatements(compound))
                 {
                     return false;
                 }
 
                 // The same option set again inside the region
                 if (compound is TSqlSimpleSetStatement currentSimpleSetStatement
-                    && currentSimpleSetStatement.ChangesTheOptionAgain("CONCAT_NULL_YIELDS_NULL"))
+                    && ChangesTheOptionAgain(currentSimpleSetStatement, "CONCAT_NULL_YIELDS_NULL"))
                 {
                     return false;
                 }
@@ -195,20 +196,17 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
             {
                 return literal.Literal.Kind switch
                 {
+                    // The tree has no extended or unpacked string kinds, nor scientific, hex or maximum numeric ones
+                    // (a scientific number reads as Real, a money or decimal one as Money, the same as Decimal).
                     LiteralKind.String
-                        or LiteralKind.NationalString
-                        or LiteralKind.ExtendedString
-                        or LiteralKind.UnpackedString => OperandKind.String,
+                        or LiteralKind.NationalString => OperandKind.String,
 
                     LiteralKind.Null => OperandKind.Null,
 
                     LiteralKind.Numeric
-                        or LiteralKind.ScientificNumeric
-                        or LiteralKind.MoneyNumeric
+                        or LiteralKind.Money
                         or LiteralKind.Boolean
                         or LiteralKind.Real
-                        or LiteralKind.HexNumeric
-                        or LiteralKind.MaximumNumeric
                         or LiteralKind.Integer => OperandKind.Numeric,
 
                     _ => OperandKind.Unknown,

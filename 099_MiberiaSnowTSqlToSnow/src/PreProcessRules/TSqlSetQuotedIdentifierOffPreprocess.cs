@@ -12,6 +12,7 @@ using Miberia.Transact.Script.Ast;
 
 using static Miberia.Snow.Common.Decorations;
 using static Miberia.Snow.TSqlToSnow.TSqlDecorations;
+using static Miberia.Snow.TSqlToSnow.TSqlSessionOptionRewriteAdmission;
 
 namespace Miberia.Snow.TSqlToSnow.PreProcessRules
 {
@@ -64,7 +65,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
             foreach (var child in root.Descendants(false))
             {
                 // A double-quoted identifier must belong to a collected name expression
-                if (child is SqlIdent identifier && identifier.IsDoubleQuotedIdent())
+                if (child is SqlIdent identifier && IsDoubleQuotedIdent(identifier))
                 {
                     // A double-quoted identifier outside a collected name expression, or one
                     // before the SET, would keep the wrong meaning, so the region is rejected.
@@ -92,19 +93,19 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
                     return false;
                 }
 
-                if (compound.HidesAnUnconvertedEffect())
+                if (HidesAnUnconvertedEffect(compound))
                 {
                     return false;
                 }
 
-                if (compound.JumpsOverStatements())
+                if (JumpsOverStatements(compound))
                 {
                     return false;
                 }
 
                 // The same option set again inside the region
                 if (compound is TSqlSimpleSetStatement innerSet
-                    && innerSet.ChangesTheOptionAgain("QUOTED_IDENTIFIER"))
+                    && ChangesTheOptionAgain(innerSet, "QUOTED_IDENTIFIER"))
                 {
                     return false;
                 }
@@ -120,7 +121,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
                 }
 
                 if (compound is TSqlSingleNameExpr singleName
-                    && singleName.Name.IsDoubleQuotedIdent())
+                    && IsDoubleQuotedIdent(singleName.Name))
                 {
                     if (!seenNode)
                     {

@@ -233,14 +233,14 @@ public class TsqlAtNamePreprocess : BaseSearchAstDelegate<TSqlAtName, TSqlPrePro
     {
         if (ctx.IsTableVariableReference(node))
         {
-            node.MarkAsTableVariableReference(ctx);
+            TSqlDecorations.MarkAsTableVariableReference(node, ctx);
         }
         else if (ctx.IsTableValuedParameterReference(node))
         {
-            node.MarkAsTableValuedParameterReference(ctx.ItemInstance);
+            TSqlDecorations.MarkAsTableValuedParameterReference(node, ctx.ItemInstance);
             if (ctx.TryGetTableValuedParameterDeclaredType(node, out var typeName))
             {
-                node.SetTableValuedParameterDeclaredTypeName(ctx.ItemInstance, typeName);
+                TSqlDecorations.SetTableValuedParameterDeclaredTypeName(node, ctx.ItemInstance, typeName);
             }
             // This runs after the reference is marked, so the declared type name is already
             // recorded when columns are inferred.
@@ -248,7 +248,7 @@ public class TsqlAtNamePreprocess : BaseSearchAstDelegate<TSqlAtName, TSqlPrePro
         }
         else if (ctx.IsUserDefinedTypeVariableReference(node))
         {
-            node.MarkAsUserDefinedTypeVariableReference(ctx);
+            TSqlDecorations.MarkAsUserDefinedTypeVariableReference(node, ctx);
         }
         base.Visit(node, ctx);
     }
@@ -342,7 +342,7 @@ public class TsqlAtNamePreprocess : BaseSearchAstDelegate<TSqlAtName, TSqlPrePro
         Deduplicate(names);
         // The same list is stored on the reference. The parameter gets a copy or a merge, so later
         // merges on the parameter do not change this reference's list.
-        node.SetTableValuedParameterInferredColumnNames(ctx.ItemInstance, names);
+        TSqlDecorations.SetTableValuedParameterInferredColumnNames(node, ctx.ItemInstance, names);
         var parameter = FindParameter(node, ctx);
         if (parameter is not null)
         {
@@ -480,10 +480,10 @@ public class TsqlAtNamePreprocess : BaseSearchAstDelegate<TSqlAtName, TSqlPrePro
     {
         // Several reads of the same parameter accumulate a union of their column lists, with
         // case-insensitive duplicates skipped.
-        var existing = parameter.GetTableValuedParameterInferredColumnNames(instance);
+        var existing = TSqlDecorations.GetTableValuedParameterInferredColumnNames(parameter, instance);
         if (existing is null)
         {
-            parameter.SetTableValuedParameterInferredColumnNames(instance, names.ToList());
+            TSqlDecorations.SetTableValuedParameterInferredColumnNames(parameter, instance, names.ToList());
             return;
         }
         foreach (var name in names)

@@ -84,12 +84,12 @@ public class TSqlInsertIntoExecTransformer : TSqlBaseTransformer<SqlInsertStatem
         // original; only the value source is replaced.
         var bodyStatements = TSql.InsertIntoBodyStatement(bodyStatement.InsertionTarget,
             bodyStatement.Into.HasValue,
-            ((TSqlInsertIntoBodyStatement) bodyStatement).WithTableHint,
-            bodyStatement.ColumnList, bodyStatement.OutputClause,
+            ((TSqlInsertIntoBodyStatement) bodyStatement).WithTableHint.GetValueOrDefault(),
+            bodyStatement.ColumnList.GetValueOrDefault(), bodyStatement.OutputClause.GetValueOrDefault(),
             null,
             insertValues);
         var insert = Sql.InsertStatement(Sql.InsertStartKeyword(), bodyStatements);
-        insert.TransformNodeToSnowAndAddJSStat(target, ctx);
+        TSqlToSnowTransformationUtilities.TransformNodeToSnowAndAddJSStat(insert, target, ctx);
     }
 
     private void CreateExecCall(string callName, JSExpr argument, IBuilderSlot target)
@@ -114,9 +114,9 @@ public class TSqlInsertIntoExecTransformer : TSqlBaseTransformer<SqlInsertStatem
         var call = stat.GetExprBuilder<JSCall, JSCall.Builder>(JSCall.Factory);
         call.Method = jsEmit.SingleAccess(callName);
         call.GetArgumentsBuilder<JSArgList, JSArgList.Builder>(JSArgList.Factory).ArgumentsBuilder
-            .AddWithBuilder(argument);
+            .AddWithBuilder<TNode>(argument);
 
-        target.AddWithBuilder(stat);
+        target.AddWithBuilder<JSExpressionStat, JSExpressionStat.Builder>(stat);
     }
 
     /// <summary>

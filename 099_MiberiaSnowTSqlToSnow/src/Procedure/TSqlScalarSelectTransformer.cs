@@ -28,6 +28,6 @@ public class TSqlScalarSelectTransformer : TSqlBaseTransformer<SqlSelect, TSqlTo
         ctx.HelpersManager.AddHelperAdderMethod<TSqlToJSContext>(
             "SELECT",
             TSqlExecHelperGenerator.Instance.EmitSelectHelper);
-        node.SelectBody!.TransformNodeToSnowAndAddJSStat(target, ctx);
+        TSqlToSnowTransformationUtilities.TransformNodeToSnowAndAddJSStat(node.SelectBody!, target, ctx);
     }
 }

@@ -32,7 +32,7 @@ public class TSqlSelectVariableTransformer: TSqlBaseTransformer<SqlSelect, TSqlT
         ctx.HelpersManager.AddHelperAdderMethod<TSqlToJSContext>(
             "SELECT",
             TSqlExecHelperGenerator.Instance.EmitSelectHelper);
-        node.SelectBody!.TransformNodeToSnowAndAddJSStat(target, ctx);
+        TSqlToSnowTransformationUtilities.TransformNodeToSnowAndAddJSStat(node.SelectBody!, target, ctx);
     }
 
     protected override void AfterChildren(SqlSelect node, TSqlToJSContext ctx)

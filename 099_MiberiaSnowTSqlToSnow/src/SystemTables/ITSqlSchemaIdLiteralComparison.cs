@@ -21,4 +21,5 @@ public interface ITSqlSchemaIdLiteralComparison
     bool TryReadSchemaName(SqlFunctionExpr call, out string literalBody);
     bool ConvertsOwnWhereComparisons(TSqlToSnowContext ctx);
     SqlExpr BuildSchemaNameLookup(string literalBody);
+    bool TryGetNegatedSchemaColumn(SqlExpr node, TSqlToSnowContext ctx, [NotNullWhen(true)] out SqlExpr? schemaColumn);
 }

@@ -1,4 +1,5 @@
 using System.ComponentModel.Composition;
+using Zenletia.Common.Tools;
 using Miberia.AnsiSql.AST;
 using Miberia.Snow.Common;
 

@@ -29,7 +29,7 @@ public static class TSqlSpExecuteSqlSourceRestorer
     public static SqlExecute RestoreStatementArgument(SqlExecute execute, TSqlToSnowContext context)
     {
         return TryBuildRestoredBody(execute, context, out var body)
-            ? execute.Copy(body: body, trackerTokenSource: context)
+            ? execute.Copy(executeBody: body, trackerTokenSource: context)
             : execute;
     }
 
@@ -68,7 +68,7 @@ public static class TSqlSpExecuteSqlSourceRestorer
             return false;
         }
 
-        var restoredExecuteNode = insertIntoExecute.Copy(body: restoredBody, trackerTokenSource: context);
+        var restoredExecuteNode = insertIntoExecute.Copy(executeBody: restoredBody, trackerTokenSource: context);
         restoredExecute = restoredExecuteNode.Execute;
         var restoredIntoBody = intoBody.Copy(insertBody: restoredExecuteNode, trackerTokenSource: context);
         var restoredInsertBody = insertBody.Copy(intoBody: restoredIntoBody, trackerTokenSource: context);

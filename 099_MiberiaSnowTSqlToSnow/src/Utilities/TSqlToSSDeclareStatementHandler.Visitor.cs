@@ -492,8 +492,7 @@ public class TSqlToSSDeclareStatementHandler
         var createTableStart = Sql.CreateTableStart(Sql.OrReplace(),
             Sf.TableScope(null), null);
 
-        // Named as its references are (@t becomes T_t), so the table created and dropped is the one they read.
-        var variableName = "T_" + NameManipulationUtils.RemoveAtCharacterFromName(tableDeclare.VariablesNames.Names.First);
+        var variableName = NameManipulationUtils.RemoveAtCharacterFromName(tableDeclare.VariablesNames.Names.First);
         var simpleTableName = Sql.SimpleName(variableName);
 
         var createTableStatement = Sql.CreateTable(createTableStart, simpleTableName, tableContentsSource: elements.ColumnDefintionList);

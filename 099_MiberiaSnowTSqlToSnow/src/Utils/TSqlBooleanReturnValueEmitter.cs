@@ -72,10 +72,9 @@ public static class TSqlBooleanReturnValueEmitter
             {
                 Literal:
                 {
-                    Kind: LiteralKind.NumericLit
-                    or LiteralKind.HexLit
-                    or LiteralKind.HexIntLit
-                    or LiteralKind.MoneyLit
+                    // The parser gives numbers (money included) Integer or Decimal; a hex text would not parse below.
+                    Kind: LiteralKind.Integer
+                    or LiteralKind.Decimal
                 }
             } numeric
             && decimal.TryParse(
@@ -125,6 +124,6 @@ public static class TSqlBooleanReturnValueEmitter
     public static bool ReturnsBoolean(TSqlFunctionToSqlContext ctx)
     {
         var returns = ctx.FunctionPattern?.ReturnType;
-        return returns is not null && returns.Value == SqlType.BooleanType;
+        return returns is not null && returns.Value == SqlType.Boolean;
     }
 }

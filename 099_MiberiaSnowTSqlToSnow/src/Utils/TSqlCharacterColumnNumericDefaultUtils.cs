@@ -69,7 +69,7 @@ public static class TSqlCharacterColumnNumericDefaultUtils
         // take the digit path below.
         if (current is SqlLiteralExpr moneyLiteral
             && current is not SqlSignedNumericLiteral
-            && moneyLiteral.Literal.Kind == LiteralKind.MoneyLit)
+            && moneyLiteral.Literal.Kind == LiteralKind.Money)
         {
             isFloatOrMoney = true;
             return true;
@@ -354,11 +354,11 @@ public static class TSqlCharacterColumnNumericDefaultUtils
     public static bool IsNonUnicodeSourceKind(SqlType kind)
     {
         return kind
-            is SqlType.CharacterType
-            or SqlType.CharacterVaryingType
+            is SqlType.Character
+            or SqlType.CharacterVarying
             or SqlType.Varchar
-            or SqlType.StringType
-            or SqlType.TextType;
+            or SqlType.String
+            or SqlType.Text;
     }
     #endregion
 

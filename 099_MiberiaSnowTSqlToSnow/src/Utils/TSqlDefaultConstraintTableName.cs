@@ -17,20 +17,20 @@ public static class TSqlDefaultConstraintTableName
     /// </summary>
     public static string GetColumnLookupName(SqlName tableName, TSqlToSnowContext ctx)
     {
-        var symbol = ctx.SymbolResolver?.GetSymbol<ITableSymbol>(tableName, useFallback: false);
+        var symbol = ctx.SymbolResolver?.GetSymbol<ITableSymbol>(tableName, tryGetSymbolWithSignature: false);
         if (symbol is not null)
         {
-            return tableName.GetName(NameFormatter.Quoted);
+            return tableName.GetName(NameFormat.Quoted);
         }
 
         return TryGetCurrentDatabaseName(tableName, ctx, out var currentDatabaseName)
             ? currentDatabaseName
-            : tableName.GetName(NameFormatter.Quoted);
+            : tableName.GetName(NameFormat.Quoted);
     }
 
     public static string GetDefaultsKey(SqlName tableName, TSqlToSnowContext ctx)
     {
-        var originalName = tableName.GetName(NameFormatter.Quoted);
+        var originalName = tableName.GetName(NameFormat.Quoted);
 
         // Falls back to the shortened schema.table key only when no defaults are filed under the
         // full name and the last CREATE TABLE stored under the short key ran under the same USE
@@ -65,10 +65,10 @@ public static class TSqlDefaultConstraintTableName
                 Left: SqlDotName { Left: { } databaseNameNode and not SqlDotName, Right: { } schemaNameNode },
                 Right: { } tableNameNode
             }
-            && IsCurrentDatabase(databaseNameNode.GetName(NameFormatter.Quoted), ctx))
+            && IsCurrentDatabase(databaseNameNode.GetName(NameFormat.Quoted), ctx))
         {
             // Example: [Db].[dbo].[T] in the current database yields [dbo].[T].
-            currentDatabaseName = $"{schemaNameNode.GetName(NameFormatter.Quoted)}.{tableNameNode.GetName(NameFormatter.Quoted)}";
+            currentDatabaseName = $"{schemaNameNode.GetName(NameFormat.Quoted)}.{tableNameNode.GetName(NameFormat.Quoted)}";
             return true;
         }
 

@@ -124,10 +124,10 @@ public class TSqlIdentityReadQueryBuilder : ITSqlIdentityReadQueryBuilder
 
         List<SqlFromElement> fromElements = [Sql.TableOrQueryFactor(informationSchemaColumns)];
         List<SqlExpr> selectList = [maxValue];
-        List<SqlSelectBodyClause> clauses = [Sql.FromClause(from: fromElements), Sql.WhereClause(whereCondition)];
+        List<SqlSelectBodyClause> clauses = [Sql.FromClause(true, fromElements), Sql.WhereClause(whereCondition)];
         var selectBody = Sql.SelectBody(null, selectList, clauses);
 
-        return Sql.SubQuery(Sql.Select(selectBody), withParen: true, ignoreParen: true);
+        return Sql.SubQuery(Sql.Select(selectBody), true, true);
     }
 
     /// <summary>
@@ -216,12 +216,12 @@ public class TSqlIdentityReadQueryBuilder : ITSqlIdentityReadQueryBuilder
 
         var tableFactor = IdentityTableRef(convertedTableName, timeTravel);
         List<SqlFromElement> fromElements = [tableFactor];
-        var from = Sql.FromClause(from: fromElements);
+        var from = Sql.FromClause(true, fromElements);
         List<SqlExpr> selectList = [maxExpr];
         List<SqlSelectBodyClause> clauses = [from];
         var body = Sql.SelectBody(null, selectList, clauses);
         var select = Sql.Select(body);
-        var subQuery = Sql.SubQuery(select, withParen: true, ignoreParen: true);
+        var subQuery = Sql.SubQuery(select, true, true);
 
         // The result is typed NUMERIC so later steps treat this subquery like the numeric captured
         // value.

@@ -93,7 +93,7 @@ public static class TSqlXmlModifyInsertAttributeIdiom
             || arguments.Value.Arguments.First is not SqlArgument { Expr: SqlLiteralExpr literal })
             return false;
 
-        var text = literal.GetLiteral(LiteralFormat.OriginalText);
+        var text = literal.GetLiteral();
 
         var prefixed = PrefixedRootInsert.Match(text);
         if (prefixed.Success)
@@ -149,8 +149,7 @@ public static class TSqlXmlModifyInsertAttributeIdiom
 
         var declaration = Sql.DeclareStatement(
             declare: true,
-            Sql.DeclarationItemList(
-                Sql.DeclarationItemWithSemiColon(exceptionDeclaration)));
+            Sql.DeclarationItemList(new[] { Sql.DeclarationItemWithSemiColon(exceptionDeclaration) }));
 
         // Tests the variable for NULL, so the raise below fires only on a null document and the
         // assignment is never reached then.
@@ -160,13 +159,13 @@ public static class TSqlXmlModifyInsertAttributeIdiom
 
         var raise = Sf.Stat(
             Sql.Raise(
-                Sql.ReferencedName(Sql.SimpleName(exceptionName))));
+                new ISqlRaiseOption[] { Sql.SingleNameExpr(exceptionName) }));
 
         var throwIfNull = Sf.Stat(
             Sql.IfStatement(
                 Sql.ParenthesizedExpr(
-                    Sql.Sequence(nullPredicate)),
-                Sql.Sequence<ISqlStatement>(raise)));
+                    Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(new SqlExpr[] { nullPredicate })),
+                Zenletia.Common.AST.Sequence.Create<ISqlStatement>(raise)));
 
         var assignment = Sf.Stat(
             Sf.AssignStat(
@@ -175,7 +174,7 @@ public static class TSqlXmlModifyInsertAttributeIdiom
 
         return Sf.CompoundStat(
             declaration,
-            Sql.Sequence<ISqlStatement>(throwIfNull, assignment));
+            Zenletia.Common.AST.Sequence.Create<ISqlStatement>(throwIfNull, assignment));
     }
 
     /// <summary>
@@ -193,7 +192,7 @@ public static class TSqlXmlModifyInsertAttributeIdiom
                         Sql.HostParameterName(TSql.AtNameExpr(mutation.VariableName))),
                     Sql.AsClause(
                         Sql.SimpleName(DocumentColumn),
-                        useAlias: true)),
+                        aas: true)),
             },
             null));
 
@@ -222,12 +221,12 @@ public static class TSqlXmlModifyInsertAttributeIdiom
                         TSqlXmlExpressionBuilder.ScalarSubQuery(BoundXsiPrefix()),
                         Sql.AsClause(
                             Sql.SimpleName(XsiPrefixColumn),
-                            useAlias: true)),
+                            aas: true)),
                     Sql.ExprAlias(
                         TSqlXmlExpressionBuilder.ScalarSubQuery(UnusedGeneratedPrefix()),
                         Sql.AsClause(
                             Sql.SimpleName(GeneratedPrefixColumn),
-                            useAlias: true)),
+                            aas: true)),
                 },
                 new List<SqlSelectBodyClause> { From(parsedDocument) }));
         }
@@ -351,7 +350,7 @@ public static class TSqlXmlModifyInsertAttributeIdiom
         var prefixes = TSqlFunctionCallBuilder.Call("MIN", Iff(
             hasSchemaLocation,
             Prefix(),
-            Sql.LiteralExpr(Sql.Literal(NullText, kind: LiteralKind.NullLiteral))));
+            Sql.LiteralExpr(Sql.Literal(NullText, literalKind: LiteralKind.NullLiteral))));
 
         var singlePrefix = TSqlFunctionCallBuilder.Call("COALESCE", prefixes,
             TSqlFunctionCallBuilder.Call("MIN", Prefix()));

@@ -118,7 +118,7 @@ public static class TSqlXmlRawTextStoreAdmission
         operand = null;
         if( value is SqlCastSpecification cast )
         {
-            if( cast is { CastOperand.Operand: { HasValue1: true } castOperand, Target: SqlCastTargetType { TypeTarget: { Value: SqlTypeAlias.Xml } } } )
+            if( cast is { CastOperand.Operand: { HasValue1: true } castOperand, Target: SqlCastTargetType { TypeTarget: { Value: SqlType.Xml } } } )
             {
                 operand = castOperand.Value1;
             }
@@ -154,10 +154,10 @@ public static class TSqlXmlRawTextStoreAdmission
         var tableName = table.GetName().GetName( Full );
 
         // For a qualified name only the right part names the column, so "t.c" looks up "c".
-        var columnName = column.GetName( As );
+        var columnName = column.GetName( NameOnly );
         if( column is SqlQualifiedNameExprBase qualified && qualified.GetRightPart() is { } rightPart )
         {
-            columnName = rightPart.GetName( As );
+            columnName = rightPart.GetName( NameOnly );
         }
 
         type = TSqlXmlImplicitConversion.ResolveColumnType( tableName, columnName, ctx );
@@ -212,7 +212,7 @@ public static class TSqlXmlRawTextStoreAdmission
         // Both the full spelling and the short form are tried so that "dbo.T" and "T" each match a
         // qualifier.
         return nameComparer.Equals( qualifierName, spelledName )
-            || nameComparer.Equals( qualifierName, tableName.GetName( As ) );
+            || nameComparer.Equals( qualifierName, tableName.GetName( NameOnly ) );
     }
 
     private static bool TryCollectNamedTables( SqlSelectBody query, out List<SqlTableOrQueryFactor> tables )
@@ -225,7 +225,7 @@ public static class TSqlXmlRawTextStoreAdmission
         }
 
         Stack<SqlFromElement> pending = new();
-        from.Tables.Each( pending.Push );
+        foreach( var table in from.Tables ) pending.Push( table );
         while( pending.Count > 0 )
         {
             switch( pending.Pop() )
@@ -269,7 +269,7 @@ public static class TSqlXmlRawTextStoreAdmission
                     scan.Push( function.ArgumentList );
                     break;
                 case var children:
-                    children.Children( false ).Each( scan.Push );
+                    foreach( var child in children.Children( false ) ) scan.Push( child );
                     break;
             }
         }

@@ -64,7 +64,7 @@ public static class TSqlXmlShredReceiverDeclarationScanner
 
     private static bool IsXmlTyped( TSqlLocalVariableDeclare declaration ) =>
         declaration.DataType.HasValue
-        && declaration.DataType.Value is SqlDataTypeAttribute { DataType: { Value: SqlTypeAlias.Xml } };
+        && declaration.DataType.Value is SqlDataTypeAttribute { DataType: { Value: SqlType.Xml } };
 
     private static bool OnlyShredAndInitializerReferences(
         BodyIndex index,
@@ -117,7 +117,7 @@ public static class TSqlXmlShredReceiverDeclarationScanner
                     // other variable factor is skipped on purpose so its name is not also counted
                     // as a plain reference.
                     case TSqlVariableFactor { Variable: TSqlAtName { RightName.HasValue: true } name }:
-                        if( name.RightName.Value.GetName( As ).Equals( "nodes", StringComparison.OrdinalIgnoreCase ) )
+                        if( name.RightName.Value.GetName( NameOnly ).Equals( "nodes", StringComparison.OrdinalIgnoreCase ) )
                         {
                             Add( index.shredReceivers, name.Name.Text, name );
                         }

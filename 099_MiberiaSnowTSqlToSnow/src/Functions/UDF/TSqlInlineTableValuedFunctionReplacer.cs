@@ -77,32 +77,32 @@ public class TSqlInlineTableValuedFunctionReplacer : TSqlTopLevelObjectReplaceAs
         }
 
         var sfRoutineBody = Sf.RoutineBody(
-            Sf.DoubleDollarSignBody(Sequence.Create(bodyStatements)));
+            Sf.DoubleDollarSignBody(Sequence.Create<ISqlStatement>(bodyStatements)));
 
         // Compose standard SQL
         var baseResult = Sql.CreateFunction(
             Sql.CreateFunctionStart(
-                Sequence.Create<SqlStartOption>([Sql.OrReplace()]),
+                Sequence.Create<SqlStartOption>(Sql.OrReplace()),
                 null
                 ),
             node.SchemaQualifiedRoutineName,
-            node.ParameterList,
-            node.ReturnsClause,
+            node.ParameterList.GetValueOrDefault(),
+            node.ReturnsClause.GetValueOrDefault(),
             node.Specs,
-            node.DispathClause,
+            node.DispathClause.GetValueOrDefault(),
             sfRoutineBody);
 
         // Create Snowflake-specific result
         result = Sf.CreateFunction(
             baseResult.FunctionStart,
             baseResult.SchemaQualifiedRoutineName,
-            baseResult.ParameterList,
-            baseResult.ReturnsClause,
+            baseResult.ParameterList.GetValueOrDefault(),
+            baseResult.ReturnsClause.GetValueOrDefault(),
             baseResult.Specs,
             ObjectTaggingProvider.GetObjectTagComment(ctx),
             null,
-            baseResult.DispathClause,
-            baseResult.Body);
+            baseResult.DispathClause.GetValueOrDefault(),
+            baseResult.Body.GetValueOrDefault());
 
         // The flag is cleared here as well as in AfterChildren, so it is already off once the
         // replacement is built.

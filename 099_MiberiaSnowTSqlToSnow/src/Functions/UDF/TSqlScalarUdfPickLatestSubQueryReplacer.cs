@@ -1,3 +1,4 @@
+using Zenletia.Common.AST;
 using Zenletia.Common.Tools;
 using Zenletia.Common.Tools.Composition;
 using Miberia.AnsiSql.AST;
@@ -33,7 +34,7 @@ public class TSqlScalarUdfPickLatestSubQueryReplacer : TSqlSingleReplaceAstDeleg
         var functionPattern = context.FunctionPattern;
 
         return functionPattern is not null
-            && functionPattern.Pattern == FunctionTargetTransformation.FunctionToFunction
+            && functionPattern.Pattern == FunctionTargetTransformation.ToSqlFunction
             && functionPattern.HasCorrelatedQueryRead
             && context.EmitsReturnedExpressionAlone
             && TSqlScalarUdfDecorrelation.ReadsRoutineVariable(node)
@@ -94,15 +95,15 @@ public class TSqlScalarUdfPickLatestSubQueryReplacer : TSqlSingleReplaceAstDeleg
         TSqlEmbeddedInFunctionContext ctx)
     {
         var body = ranked.SelectBody.Copy(
-            selectList: [projection],
-            tokenSource: ctx);
+            columns: new List<SqlExpr> { projection },
+            trackerTokenSource: ctx);
         return node.Copy(
-            query: ranked.Copy(
+            queryExpression: ranked.Copy(
                 selectBody: body,
-                orderBy: null,
-                resultOffsetClause: null,
-                fetchFirstClause: null,
-                tokenSource: ctx),
-            tokenSource: ctx);
+                orderBy: Option<SqlOrderBy>.Empty,
+                resultOffset: Option<SqlResultOffsetClause>.Empty,
+                fetchFirstClause: Option<SqlFetchFirstClause>.Empty,
+                trackerTokenSource: ctx),
+            trackerTokenSource: ctx);
     }
 }

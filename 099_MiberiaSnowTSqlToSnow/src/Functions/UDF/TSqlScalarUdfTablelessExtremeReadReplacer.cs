@@ -26,7 +26,7 @@ public class TSqlScalarUdfTablelessExtremeReadReplacer
         // Unlike the pick-latest rewrite, this needs no correlated read, only a tableless extreme
         // read of a routine variable.
         return functionPattern is not null
-            && functionPattern.Pattern == FunctionTargetTransformation.FunctionToFunction
+            && functionPattern.Pattern == FunctionTargetTransformation.ToSqlFunction
             && TSqlScalarUdfDecorrelation.IsTablelessExtremeRead(node, out _, out _)
             && TSqlScalarUdfDecorrelation.ReadsRoutineVariable(node);
     }

@@ -31,7 +31,7 @@ public abstract class TSqlIsNumericInScalarUdfBaseReplacer
         // UDF body, or a scalar UDF pattern. Any other argument count is left to the other
         // replacers.
         if ((context.IsUdfUseInSnowScriptUDF || context.ShouldEmitInlineSqlUdfBody ||
-             context.FunctionPattern?.Pattern == FunctionTargetTransformation.ScalarUDF)
+             context.FunctionPattern?.Pattern == FunctionTargetTransformation.ToSqlFunction)
             && node.ArgumentList.Arguments.Count == 1)
         {
             return FunctionArgumentUtils.GetArgumentAt(node, 0)?.GetExpression() is not null;
@@ -47,10 +47,10 @@ public abstract class TSqlIsNumericInScalarUdfBaseReplacer
         GetSourceType(node, context) is { } source && !source.Value.IsString();
 
     protected static bool IsSourceBit(SqlFunctionExpr node, TSqlToSnowContext context) =>
-        GetSourceType(node, context) is { Value: SqlType.DataTypeBoolean or SqlType.DataTypeBit };
+        GetSourceType(node, context) is { Value: SqlType.Boolean or SqlType.Bit };
 
     protected static bool IsSourceApproximateNumeric(SqlFunctionExpr node, TSqlToSnowContext context) =>
-        GetSourceType(node, context) is { Value: SqlType.DataTypeFloat or SqlType.DataTypeReal };
+        GetSourceType(node, context) is { Value: SqlType.Float or SqlType.Real };
 
     /// <summary>
     /// A null literal has no resolved type, so this returns true only when type resolution fails
@@ -82,7 +82,7 @@ public abstract class TSqlIsNumericInScalarUdfBaseReplacer
         // yields NULL, which maps to 0.
         var condition = Sql.NullPredicate(tryToNumeric, Sql.NullPredicateIsNotNull());
         return Sql.CaseExpr(
-            caseBaseExpr: null,
+            expr: null,
             Sequence.Create(new List<SqlCaseOption>
             {
                 Sql.CaseWhen(condition, Sql.SignedNumericLiteral(1)),
@@ -103,7 +103,7 @@ public abstract class TSqlIsNumericInScalarUdfBaseReplacer
 
         var condition = Sql.NullPredicate(argument, Sql.NullPredicateIsNotNull());
         return Sql.CaseExpr(
-            caseBaseExpr: null,
+            expr: null,
             Sequence.Create(new List<SqlCaseOption>
             {
                 Sql.CaseWhen(condition, Sql.SignedNumericLiteral(1)),

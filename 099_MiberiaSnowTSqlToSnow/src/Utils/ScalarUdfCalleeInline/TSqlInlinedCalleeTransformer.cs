@@ -107,7 +107,7 @@ public static class TSqlInlinedCalleeTransformer
 
             // The transformed body wraps the block, so only descendants are searched and the first
             // Snowflake compound found is taken; none found means failure.
-            block = compound.DescendentCompounds(includeItself: false).OfType<SfCompoundStat>().FirstOrDefault();
+            block = compound.DescendentCompounds(includeSelf: false).OfType<SfCompoundStat>().FirstOrDefault();
             return block is not null;
         }
         finally
@@ -135,7 +135,7 @@ public static class TSqlInlinedCalleeTransformer
 
         // Ordinals index literals in the order DescendentCompounds yields them, so this traversal
         // must match the one that recorded the ordinals.
-        var nodes = ((Compound)callee.Function).DescendentCompounds(includeItself: false)
+        var nodes = ((Compound)callee.Function).DescendentCompounds(includeSelf: false)
             .OfType<SqlLiteralExpr>().ToList();
         foreach (TSqlInlinedCalleeLiteral entry in callee.Literals)
         {
@@ -172,7 +172,7 @@ public static class TSqlInlinedCalleeTransformer
     {
         // CopyTracker is the enclosing context itself, and the inside-function flags are forced on
         // regardless of the caller's values.
-        return new TSqlToSnowContext(ctx.EwiManager, ctx.LocationService)
+        return new TSqlToSnowContext(ctx.EwiManager, ctx.LocationService, null)
         {
             AssessmentState = ctx.AssessmentState,
             AssessmentSetup = ctx.AssessmentSetup,

@@ -32,13 +32,13 @@ public class WithSelectIntoTransformation
         SqlSimpleName tableName = sql.SimpleName(GetTemporaryTableName(node));
         SqlWithCte newWithQuery = GetNewWithQuery(node);
         return sql.CreateTable(
-                       createTableStart:sql.CreateTableStart(
+                       tableStart:sql.CreateTableStart(
                                               orReplace:sql.OrReplace(),
                                               tableScope:sf.TableScope(null),
                                               ifNotExists:null),
-                       name:tableName,
-                       sequence:Sequence<ISqlCreateTableProperty>.Empty,
-                       source:sql.AsSubqueryClause(sql.SubQuery(newWithQuery), sqlForgotTheDataOption:true));
+                       tableName:tableName,
+                       propertiesOptions:Sequence<ISqlCreateTableProperty>.Empty,
+                       tableContentsSource:sql.AsSubqueryClause(sql.SubQuery(newWithQuery)));
     }
 
     private static bool CheckIfQueryIsSelectInto(ISqlStatement query)
@@ -92,21 +92,18 @@ public class WithSelectIntoTransformation
     private SqlWithCte GetNewWithQuery(SqlWithCte withQuery) {
         // Comments are cut from the WITH node alone, not its children, and reattached to the
         // rebuilt WITH so they are not lost.
-        var cutComments = withQuery.CutNodeComments(
-                            embeddedCommentsBehavior:EmbeddedCommentsBehavior.TakeAll,
-                            processChildren:false,
-                            tracker:null);
+        var cutComments = CommentUtils.CutNodeComments(ref withQuery, EmbeddedCommentsBehavior.All);
 
         SqlWithCte newWithQuery = withQuery.Statement switch
         {
             SqlCreateTable createTable => sql
-                                          .WithCte(GetSelectCteFromCreateTable(createTable), ctEs:withQuery.CTEs)
+                                          .WithCte(GetSelectCteFromCreateTable(createTable), cTEs:withQuery.CTEs)
                                           .AddOriginalComments(cutComments, null),
             SqlSetOperation setOperation => sql
-                                            .WithCte(GetSelectFromSetOperation(setOperation), ctEs:withQuery.CTEs)
+                                            .WithCte(GetSelectFromSetOperation(setOperation), cTEs:withQuery.CTEs)
                                             .AddOriginalComments(cutComments, null),
             _ => sql
-                 .WithCte(GetSelectCteFromSelect(withQuery), ctEs:withQuery.CTEs)
+                 .WithCte(GetSelectCteFromSelect(withQuery), cTEs:withQuery.CTEs)
                  .AddOriginalComments(cutComments, null)
         };
         return newWithQuery;
@@ -120,8 +117,8 @@ public class WithSelectIntoTransformation
         // unchanged as tail parts.
         SqlFromClause fromClause = ((SqlSelect)setOperation.Left).SelectBody.FromClause;
         return sql.SetOperation(
-                       query:GetNewSelect(fromClause),
-                       tailParts:setOperation.Parts);
+                       left:GetNewSelect(fromClause),
+                       parts:setOperation.Parts);
     }
 
     private ISqlQuery GetSelectCteFromSelect(SqlWithCte withQuery) {
@@ -129,7 +126,7 @@ public class WithSelectIntoTransformation
         SqlName tableName = ((SqlCommonTableExpression)withQuery.CTEs.Last).QueryName;
 
         SqlFromClause fromClause = sql.FromClause(
-                                           parenthesized:true,
+                                           from:true,
                                            tables:new List<SqlFromElement> { sql.TableOrQueryFactor(tableName) });
 
         // The original WHERE filter is carried over so the new table keeps the same rows.
@@ -150,6 +147,6 @@ public class WithSelectIntoTransformation
             bodyClauses.Add(whereClause);
         }
 
-        return sql.Select(sql.SelectBody(expressions:selectElement, bodyClauses:bodyClauses));
+        return sql.Select(sql.SelectBody(columns:selectElement, selectBodyClauses:bodyClauses));
     }
 }

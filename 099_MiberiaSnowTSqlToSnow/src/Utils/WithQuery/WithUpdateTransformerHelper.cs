@@ -177,7 +177,7 @@ public abstract class WithUpdateTransformerHelper : IWithUpdateHelper
 
     private SqlWithCte? GetNewWithQuery(SqlWithCte withQuery, out SqlAsCorrelationName? asCorrelationNameInFrom)
     {
-        var embeddedCommentsBehavior = EmbeddedCommentsBehavior.MovingToOriginalClass;
+        var embeddedCommentsBehavior = EmbeddedCommentsBehavior.AttachNode;
         var cutComments = CommentUtils.CutNodeComments(ref withQuery, embeddedCommentsBehavior);
         asCorrelationNameInFrom = null;
         if (withQuery.Statement is SqlUpdateStatement)
