@@ -28,7 +28,7 @@ namespace Miberia.Snow.TSqlToSnow
 
         protected override bool IsApplicable(SqlWithCte node, TSqlToSnowContext context)
         {
-            return context.ShouldMigrateToSnowScript && WithUpdateHelper.IsAppplicable(node.Statement);
+            return context.ShouldMigrateToSnowScript && WithUpdateHelper?.IsAppplicable(node.Statement) == true;
         }
 
         protected override bool ReplaceTopLevel(SqlWithCte node, TSqlToSnowContext ctx, out SqlCompound result)

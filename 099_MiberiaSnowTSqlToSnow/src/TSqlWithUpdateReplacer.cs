@@ -29,7 +29,7 @@ namespace Miberia.Snow.TSqlToSnow
         {
             return !context.ShouldMigrateToSnowScript &&
                 node.Statement is SqlWithCte with &&
-                WithUpdateHelper.IsAppplicable(with.Statement);
+                WithUpdateHelper?.IsAppplicable(with.Statement) == true;
         }
 
         protected override ITSqlsStatement[] NewNodes(TSqlsStat node, TSqlToSnowContext ctx)

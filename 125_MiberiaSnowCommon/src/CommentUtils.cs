@@ -143,7 +143,7 @@ namespace Miberia.Snow.Common
 			var aboveComments = Natives.GetCommentsAtPosition(node, CommentPos.Above) ?? new List<IComment>();
 			// These modes copy the inner comments as All does; the others copy the Above comments only.
 			var copiesInner = behavior is EmbeddedCommentsBehavior.All or EmbeddedCommentsBehavior.Move or EmbeddedCommentsBehavior.SafeLeft
-				or EmbeddedCommentsBehavior.IgnoreTreeCommentPosition or EmbeddedCommentsBehavior.LeaveFirstCommentAbove
+				or EmbeddedCommentsBehavior.IgnoreTreeCommentPosition or EmbeddedCommentsBehavior.LeaveFirstCommentAbove or EmbeddedCommentsBehavior.ADD
 				or EmbeddedCommentsBehavior.PreserveAndEmitAllComments or EmbeddedCommentsBehavior.BlockCommentStyle
 				or EmbeddedCommentsBehavior.AddToFirstTokenChild or EmbeddedCommentsBehavior.SearchOnChildren;
 			var innerComments = copiesInner ? Natives.GetCommentsAtPosition(node, CommentPos.Left) : new List<IComment>();
@@ -250,7 +250,7 @@ namespace Miberia.Snow.Common
 		}
 
 		/// <summary>
-		/// With any behavior other than All (or AttachNode, which cuts as All does) or None, all four lists stay empty and the node is left
+		/// With any behavior other than All (or AttachNode, AlwaysCut, SwapTrivia, which cut as All does) or None, all four lists stay empty and the node is left
 		/// untouched. The copy tracker is forwarded only on the None path without pruning.
 		/// </summary>
 		public static Dictionary<CommentPos, List<IComment>> CutNodeComments<T>(ref T node, EmbeddedCommentsBehavior behavior, bool usePrune = false, ICopyTrackerTokenSource copyTracker = null) where T : Compound
@@ -262,7 +262,7 @@ namespace Miberia.Snow.Common
 					{ CommentPos.Left, new List<IComment>() },
 					{ CommentPos.Below, new List<IComment>() },
 				};
-			if (behavior is EmbeddedCommentsBehavior.All or EmbeddedCommentsBehavior.AttachNode)
+			if (behavior is EmbeddedCommentsBehavior.All or EmbeddedCommentsBehavior.AttachNode or EmbeddedCommentsBehavior.AlwaysCut or EmbeddedCommentsBehavior.SwapTrivia)
 			{
 				dictionary[CommentPos.Above] = usePrune
 					? Natives.CutCommentsAtPositionWithPrune(ref node, CommentPos.Above)

@@ -55,5 +55,13 @@ public enum EmbeddedCommentsBehavior
     /// <summary>As All: the node's comments whatever their place in the tree (099 TSqlExpressionTransformer).</summary>
     IgnoreTreeCommentPosition,
     /// <summary>As All: the first comment stays above the node, with the Above list (099 TSqlProcedureASTTransform).</summary>
-    LeaveFirstCommentAbove
+    LeaveFirstCommentAbove,
+    /// <summary>Cut as All (CommentUtils.CutNodeComments): the comments go to the emitted statement (099 TSqlSetLockTimeoutReplacer).</summary>
+    AlwaysCut,
+    /// <summary>As All: the comments are added to the node built in its place (099 TSqlCreateProcedureTransformer, TSqlCompoundStatementTransformer).</summary>
+    ADD,
+    /// <summary>The Above comments only (099 TSqlExecuteTransformer).</summary>
+    Above,
+    /// <summary>Cut as All: the comments are swapped onto the node that replaces it (099 WithUpdateReplacer).</summary>
+    SwapTrivia
 }

@@ -56,5 +56,13 @@ namespace Miberia.Snow.Common
 		// a Snow Script UDF called as a procedure, its calls unqualified (TSqlUnqualifiedSnowScriptUdfCallReplacer); no producer sets them yet.
 		TopById = 17,
 		CalledAsProcedure = 18,
+		// The T-SQL converter (099), none set by a producer in the tree yet: a call kept on its target (TSqlFunctionCallTransformer),
+		// a function converted to a procedure, its calls going through a helper call (TSqlFunctionToCallHelperReplacer), a function whose
+		// calls get the schema prefixed with CTEs, their arguments not reordered (TSqlUdfCallerReplacer), a body that is the main
+		// command, left to other steps (TSqlFunctionBodyReplacer).
+		KeepTarget = 19,
+		ConvertedToProcedure = 20,
+		PrefixSchemaWithCTEs = 21,
+		MainCommand = 22,
 	}
 }

@@ -122,7 +122,8 @@ public sealed class TSqlConversionTests : IDisposable
             ("two_sets.sql", "CREATE PROCEDURE dbo.two AS BEGIN SELECT id FROM dbo.orders; SELECT customer_id FROM dbo.orders; END"),
             ("drop.sql", "DROP PROCEDURE dbo.classify;"),
             ("tablevar_proc.sql", "CREATE PROCEDURE dbo.tv @n INT AS\nBEGIN\n  SET NOCOUNT ON;\n  DECLARE @t TABLE (id INT);\n  INSERT INTO @t VALUES (@n);\n  SELECT id FROM @t;\nEND"),
-            ("with_into.sql", "WITH c AS (SELECT id, total FROM dbo.orders) SELECT id, total INTO dbo.o2 FROM c;"));
+            ("with_into.sql", "WITH c AS (SELECT id, total FROM dbo.orders) SELECT id, total INTO dbo.o2 FROM c;"),
+            ("with_sel.sql", "WITH c AS (SELECT id, total FROM dbo.orders) SELECT id FROM c;"));
         // HASHBYTES over ASCII text becomes the digest function of its algorithm (099 TSqlHashBytesFunctionReplacer).
         Assert.Contains("SHA2_BINARY('abc', 256) AS h", Converted(output, "digest.sql"));
         Assert.Contains("MD5_BINARY('abc') AS m", Converted(output, "digest.sql"));
@@ -177,6 +178,7 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("INSERT INTO T_T VALUES(:N);", Converted(output, "tablevar_proc.sql")); // a table variable as INSERT target is its table, not a bound scalar (099 TsqlLocalVariableDeclarePreprocess fills TableVariableNames)
         Assert.DoesNotContain("NOCOUNT", Converted(output, "tablevar_proc.sql")); // SET NOCOUNT in a procedure is dropped as a removed SET XACT_ABORT is (099 TSqlSetNotCountPreprocess, TSqlStatementTermination)
         Assert.Contains("CREATE OR REPLACE TABLE dbo.o2 AS WITH c AS(SELECT id, total FROM dbo.orders) SELECT id, total FROM c;", Converted(output, "with_into.sql")); // WITH ... SELECT INTO becomes CREATE TABLE AS with the WITH inside, not an SSC-EWI-0013 (099 TSqlWithSelectIntoCreateTableReplacer)
+        Assert.Contains("WITH c AS(SELECT id, total FROM dbo.orders) SELECT id FROM c;", Converted(output, "with_sel.sql")); // a plain WITH ... SELECT stays as is, not an SSC-EWI-0013 (099 TSqlToSSWithUpdateReplacer skips it while no "Replacer" IWithUpdateHelper is exported)
         AssertBatchAndQueries(output);
     }
 
