@@ -52,16 +52,11 @@ public class OraToSSDefaultForAllInsertIntoReplacer(
     {
         var pattern = ctx.ForAllPattern!;
         if (ctx.OriginalNode is not SqlInsertValuesConstructor { TableValueConstructor: { Count: 1 } values } ||
-            values[0] is not SqlFunctionExpr element ||
-            !pattern.CollectionName.Equals(element.GetFunctionName(), StringComparison.OrdinalIgnoreCase) ||
-            element.ArgumentList.Arguments.Count != 1 ||
-            FunctionArgumentUtils.GetExpression(element.ArgumentList.Arguments.First) is not ISqlName index ||
-            !pattern.IndexName.Equals(index.GetName(NameFormat.SimpleNameCaseInSensitive), StringComparison.OrdinalIgnoreCase) ||
+            !OraToSSForAllDefaultMemberAccessReplacer.IsIndexedElement(values[0], pattern) ||
             !OraCollectionHelper.TryGetRecordCollectionFieldNames(ctx.SymbolResolver, pattern.CollectionName, out var fieldNames))
             return null;
 
-        return fieldNames.Select(field => (SqlExpr)Sf.SemiStructuredAccessExpression(
-            Sql.HostParameterName(Sql.ArrayAccess(Sql.SingleNameExpr(pattern.CollectionName), Sql.DimsExpr(Sql.SingleNameExpr(pattern.IndexName)))),
-            Sql.SimpleName(OraCollectionHelper.RecordObjectAccessor(field)))).ToSeq<SqlExpr, SqlComma>();
+        return fieldNames.Select(field => OraToSSForAllDefaultMemberAccessReplacer.ElementField(pattern.CollectionName, pattern.IndexName, field))
+            .ToSeq<SqlExpr, SqlComma>();
     }
 }

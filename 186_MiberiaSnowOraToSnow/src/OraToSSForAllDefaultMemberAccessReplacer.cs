@@ -46,13 +46,7 @@ namespace Miberia.Snow.OraToSnow
             // earlier rewrites may already have changed the owner.
             if (memberNode != null && TryGetMarkerFreeRowTypeForAllField(memberNode, ctx, out var collectionName, out var indexName))
             {
-                var collectionAccess = Sql.HostParameterName(
-                    Sql.ArrayAccess(
-                        Sql.SingleNameExpr(collectionName),
-                        Sql.DimsExpr(Sql.SingleNameExpr(indexName))));
-                var fieldName = Sql.SimpleName(OraCollectionHelper.RecordObjectAccessor(
-                    memberNode.Member.GetName(NameFormat.SimpleNameCaseInSensitive)));
-                return Sf.SemiStructuredAccessExpression(collectionAccess, fieldName);
+                return ElementField(collectionName, indexName, memberNode.Member.GetName(NameFormat.SimpleNameCaseInSensitive));
             }
 
             var withinLimits = ctx.ForAllPattern?.ForAllLimits;
@@ -85,15 +79,7 @@ namespace Miberia.Snow.OraToSnow
                 context.ForAllPattern is not { ForAllTransformation: ForAllTransformation.Default } pattern ||
                 string.IsNullOrEmpty(pattern.CollectionName) ||
                 context.BulkCollectIntoTargets?.IsMarkerFreeObjectArrayTarget(pattern.CollectionName) != true ||
-                node.Owner is not SqlFunctionExpr collectionFunction ||
-                !pattern.CollectionName.Equals(
-                    collectionFunction.GetFunctionName(),
-                    StringComparison.OrdinalIgnoreCase) ||
-                collectionFunction.ArgumentList.Arguments.Count != 1 ||
-                FunctionArgumentUtils.GetExpression(collectionFunction.ArgumentList.Arguments.First) is not ISqlName indexExpression ||
-                !pattern.IndexName.Equals(
-                    indexExpression.GetName(NameFormat.SimpleNameCaseInSensitive),
-                    StringComparison.OrdinalIgnoreCase) ||
+                !IsIndexedElement(node.Owner, pattern) ||
                 !OraCollectionHelper.TryGetRecordCollectionFieldNames(context.SymbolResolver, pattern.CollectionName, out var recordFieldNames))
             {
                 return false;
@@ -113,6 +99,20 @@ namespace Miberia.Snow.OraToSnow
             indexName = pattern.IndexName;
             return true;
         }
+
+        /// <summary>Whether <paramref name="expr"/> is coll(index): the FORALL's collection with exactly one argument, the FORALL index.</summary>
+        internal static bool IsIndexedElement(SqlExpr expr, ForAllPattern pattern) =>
+            expr is SqlFunctionExpr collectionFunction &&
+            pattern.CollectionName.Equals(collectionFunction.GetFunctionName(), StringComparison.OrdinalIgnoreCase) &&
+            collectionFunction.ArgumentList.Arguments.Count == 1 &&
+            FunctionArgumentUtils.GetExpression(collectionFunction.ArgumentList.Arguments.First) is ISqlName indexExpression &&
+            pattern.IndexName.Equals(indexExpression.GetName(NameFormat.SimpleNameCaseInSensitive), StringComparison.OrdinalIgnoreCase);
+
+        /// <summary>A record field of the FORALL's current element, :coll[index]:FIELD.</summary>
+        internal static SqlExpr ElementField(string collectionName, string indexName, string field) =>
+            Sf.SemiStructuredAccessExpression(
+                Sql.HostParameterName(Sql.ArrayAccess(Sql.SingleNameExpr(collectionName), Sql.DimsExpr(Sql.SingleNameExpr(indexName)))),
+                Sql.SimpleName(OraCollectionHelper.RecordObjectAccessor(field)));
 
         private static SqlExpr? CollectionCount(IAst originalNode, ISet<string>? limits)
         {
