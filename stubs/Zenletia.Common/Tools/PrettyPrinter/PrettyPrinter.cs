@@ -454,14 +454,9 @@ public abstract class PrettyPrinter : IPrettyPrinter
     {
         using var writer = new StringWriter();
         // The comments above and left of the node's first token (its EWI) stand before the block comment, not inside it.
-        var first = FirstAtom(node);
+        var first = node.GetStart();
         if (first is { HasComments: true })
-        {
-            if (first.Comments.Above.Count > 0 && first.Comments.Above[0].Location.StartLine == 0)
-                ctx.GoToLineOf(first.Location);
-            PrintComments(first.Comments.Above, ctx.AboveCommentsTemplate, ctx);
-            PrintComments(first.Comments.Left, ctx.LeftCommentsTemplate, ctx);
-        }
+            PrintLeadingComments(first, ctx);
         var inner = new PrettyPrinterContext(writer, ctx.Options)
         {
             AboveWritten = first,
@@ -487,7 +482,14 @@ public abstract class PrettyPrinter : IPrettyPrinter
 
     private static readonly PrintOp[] LineBreak = { PrintOp.NewLine };
 
-    private static Atom FirstAtom(IAst node) => node as Atom ?? (node as Compound)?.ChildNodes().Select(FirstAtom).FirstOrDefault(a => a != null);
+    /// <summary>The comments above and left of <paramref name="atom"/>; a converter's comment above a token read from the source (an EWI) stands on that token's line.</summary>
+    private static void PrintLeadingComments(Atom atom, PrettyPrinterContext ctx)
+    {
+        if (atom.Comments.Above.Count > 0 && atom.Comments.Above[0].Location.StartLine == 0)
+            ctx.GoToLineOf(atom.Location);
+        PrintComments(atom.Comments.Above, ctx.AboveCommentsTemplate, ctx);
+        PrintComments(atom.Comments.Left, ctx.LeftCommentsTemplate, ctx);
+    }
 
     /// <summary>Marks <paramref name="node"/> to be printed as a comment (commented-out code) in the source <paramref name="decorable"/> belongs to.</summary>
     public static void CommentOut(IDecorable decorable, ICompound node)
@@ -515,13 +517,7 @@ public abstract class PrettyPrinter : IPrettyPrinter
         {
             // (Above and left of a commented-out node's first token they were written before its comment.)
             if (!ReferenceEquals(atom, ctx.AboveWritten))
-            {
-                // A converter's comment above a token read from the source (an EWI) stands on that token's line.
-                if (comments.Above.Count > 0 && comments.Above[0].Location.StartLine == 0)
-                    ctx.GoToLineOf(atom.Location);
-                PrintComments(comments.Above, ctx.AboveCommentsTemplate, ctx);
-                PrintComments(comments.Left, ctx.LeftCommentsTemplate, ctx);
-            }
+                PrintLeadingComments(atom, ctx);
         }
         ctx.WriteToken(atom.Text, atom.Location);
         if (comments != null)
