@@ -506,9 +506,9 @@ namespace Miberia.T12Data.Sql.Ast
 
         public OptionPriority GetOutputPriority()
         {
-            // Always returns the default priority, so this option gets no special ordering when
-            // output.
-            return default(OptionPriority);
+            // Always returns the interface's default priority, so this option gets no special ordering when
+            // output (default(OptionPriority) is Highest, which put NOT NULL before a DEFAULT).
+            return OptionPriority.Medium;
         }
 
         [ExcludeFromCodeCoverage]

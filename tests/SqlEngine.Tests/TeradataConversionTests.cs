@@ -176,8 +176,9 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("SELECT id FROM orders LIMIT 30;", Converted(output, "sampled_twice.sql"));
         // Several ADDs of typed columns become one ADD COLUMN list (032 TdAlterOptionsAddColumnSequenceReplacer; each ADD carried MissingElementInTarget).
         Assert.Contains("ALTER TABLE orders ADD COLUMN c1 INTEGER, c2 VARCHAR(10) DEFAULT 'a';", Converted(output, "add_columns.sql"));
-        // DEFAULT 'a' NOT NULL: the NOT is the column's NOT NULL, not a NOT over 'a' (045 NotExpression took a NOT with no predicate after it and printed DEFAULT NOT 'a' NULL); the DEFAULT beside it is ordered, not cast (032 TdAlterOptionsAddColumnSequenceReplacer threw).
-        Assert.Contains("ALTER TABLE orders ADD COLUMN c2 VARCHAR(10) NOT NULL DEFAULT 'a';", Converted(output, "add_not_null.sql"));
+        // DEFAULT 'a' NOT NULL: the NOT is the column's NOT NULL, not a NOT over 'a' (045 NotExpression took a NOT with no predicate after it and printed DEFAULT NOT 'a' NULL); the DEFAULT beside it is ordered, not cast (032 TdAlterOptionsAddColumnSequenceReplacer threw),
+        // and stays before NOT NULL as Snowflake's column definition writes them (117 TdNotNullAttribute's priority was default(OptionPriority), Highest).
+        Assert.Contains("ALTER TABLE orders ADD COLUMN c2 VARCHAR(10) DEFAULT 'a' NOT NULL;", Converted(output, "add_not_null.sql"));
         // A label on a procedure statement that is no loop is commented out (032 TdToSSLabeledStatReplacer made it an end label: INSERT INTO t1 VALUES(1) L1;).
         Assert.Contains("BEGIN /*L1 :*/ INSERT INTO t1 VALUES(1);\nEND $$;", Converted(output, "labeled.sql"));
         // The BTEQ script is taken as a script file (TeradataFileDefinition) and parsed into its dot commands.
