@@ -59,8 +59,13 @@ public static class InfPcUnconnectedLookupUdfBuilder
         SqlExpr where = null;
         foreach (var condition in lookup.Conditions)
         {
-            var left = BuildOperand(condition.Left, inputPortNames, lookupColumnNames);
-            var right = BuildOperand(condition.Right, inputPortNames, lookupColumnNames);
+            var leftIsInput = IsParameter(condition.Left, inputPortNames, lookupColumnNames);
+            // As the dbt macro reads `lkp_col = in_port` where in_port is also a lookup column: the right side is the
+            // parameter when the left is not one.
+            var rightIsInput = IsParameter(condition.Right, inputPortNames, lookupColumnNames)
+                || (!leftIsInput && inputPortNames.Contains(condition.Right));
+            var left = BuildOperand(condition.Left, leftIsInput);
+            var right = BuildOperand(condition.Right, rightIsInput);
             SqlExpr comparison = condition.Operator switch
             {
                 "=" => Sql.Eql(left, right),
@@ -116,10 +121,13 @@ public static class InfPcUnconnectedLookupUdfBuilder
                 SfEmit.Instance.DoubleDollarSignBody(new ISqlStatement[] { SfEmit.Instance.QuerySyntax(body) })));
     }
 
-    // An input port that is not also a lookup column is the parameter of that name; anything else is the lookup
-    // table's column (as the dbt macro reads conditions).
-    private static SqlExpr BuildOperand(string name, HashSet<string> inputPortNames, HashSet<string> lookupColumnNames)
-        => inputPortNames.Contains(name) && !lookupColumnNames.Contains(name)
+    // An input port that is not also a lookup column is the parameter of that name (and, above, a right side naming an
+    // input port when the left is no parameter); anything else is the lookup table's column, as the dbt macro reads it.
+    private static bool IsParameter(string name, HashSet<string> inputPortNames, HashSet<string> lookupColumnNames)
+        => inputPortNames.Contains(name) && !lookupColumnNames.Contains(name);
+
+    private static SqlExpr BuildOperand(string name, bool isParameter)
+        => isParameter
             ? Sql.SingleNameExpr(name)
             : Sql.QualifiedNameExpr(Sql.SingleNameExpr(LookupTableAlias), Sql.SingleNameExpr(name));
 }
