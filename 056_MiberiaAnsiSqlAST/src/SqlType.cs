@@ -73,6 +73,9 @@ public enum SqlType {
 	TIME9NTZ_TYPENM = 1045, TIME7NTZ = 1046, TIME7NTZ_TYPENM = 1047, NUMBER_TYPENM = 1048,
 	TIMESTAMP_LTZ_TYPENM = 1049, TIMESTAMP_NTZ_TYPENM = 1050,
 	// Teradata LONG VARBYTE, which 032's blob type replacer turns into BINARY: no keyword ordinal, numbered on.
-	LongVarByte = 1051
+	LongVarByte = 1051,
+	// A SQL Server CLR user-defined type, which has no Snowflake equivalent (099 TSqlReturnsClauseReplacer emits TEXT
+	// for it): no keyword ordinal, numbered on.
+	CLR_TYPE = 1052
 }
 } // namespace Miberia.AnsiSql.AST

@@ -138,7 +138,7 @@ namespace Miberia.Snow.TSqlToSnow
             => () => TSqlEmptyRelation.Simple(SqlTypeAlias.Varbinary);
 
         private static Func<SqlDataType> UniqueIdentifier()
-            => () => TSqlEmptyRelation.Simple(SqlTypeAlias.UniqueIdentifier);
+            => () => Sql.SimpleDataType(Miberia.Transact.Sql.Ast.TSqlEmit.Instance.TypeAliasKeyword(Miberia.Transact.Sql.Ast.TSqlTypeAlias.Uniqueidentifier));
 
         private static Func<SqlDataType> Datetime()
             => () => Sql.DateTimeType(

@@ -17,14 +17,15 @@ namespace Miberia.Snow.TSqlToSnow
         /// </summary>
         public override Common.PriorityLevel SCPriority => Common.PriorityLevel.Highest;
 
-        protected override void BeforeChildren(SqlSelect node, TSqlPreConversionAssessmentContext ctx)
+        protected override void EnterNodeLogic(SqlSelect node, TSqlPreConversionAssessmentContext ctx)
         {
-            // Push and Pop must stay balanced around the children so that nested statements see
-            // SELECT as their enclosing category.
+            // Push and Pop must stay balanced around the children. A SELECT is an ISqlDml too, and
+            // TSqlDmlPreConversionAssessment pushes DML around the same children, so SELECT is pushed
+            // on entering the node and popped on leaving it, outside that DML frame.
             ctx.Push(NestedStatementCategories.Select);
         }
 
-        protected override void AfterChildren(SqlSelect node, TSqlPreConversionAssessmentContext ctx)
+        protected override void ExitNodeLogic(SqlSelect node, TSqlPreConversionAssessmentContext ctx)
         {
             ctx.Pop(NestedStatementCategories.Select);
         }

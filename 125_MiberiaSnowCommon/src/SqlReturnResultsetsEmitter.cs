@@ -81,7 +81,7 @@ namespace Miberia.Snow.Common
             // we rename the resultset with the :tbl_nm binded variable.
             var identifierName = Sf.IdentifierName(Sql.SingleNameExpr(Sql.Ident(":" + template)));
             //The name is used as a select subquery to retrieve the source table,
-            var fromAsClause = Sql.AsSubqueryClause(Sql.SubQuery(query));
+            var fromAsClause = Sql.AsSubqueryClause(Sql.SubQuery(query), aas: true);
             //The temporal table is declared with an unique identifier, and the source table attributes that matches the query.
             var createStatement = Sql.CreateTable(
             Sql.CreateTableStart(Sql.OrReplace(), Sf.TableScope()),

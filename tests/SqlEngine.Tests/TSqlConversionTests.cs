@@ -123,7 +123,9 @@ public sealed class TSqlConversionTests : IDisposable
             ("drop.sql", "DROP PROCEDURE dbo.classify;"),
             ("tablevar_proc.sql", "CREATE PROCEDURE dbo.tv @n INT AS\nBEGIN\n  SET NOCOUNT ON;\n  DECLARE @t TABLE (id INT);\n  INSERT INTO @t VALUES (@n);\n  SELECT id FROM @t;\nEND"),
             ("with_into.sql", "WITH c AS (SELECT id, total FROM dbo.orders) SELECT id, total INTO dbo.o2 FROM c;"),
-            ("with_sel.sql", "WITH c AS (SELECT id, total FROM dbo.orders) SELECT id FROM c;"));
+            ("with_sel.sql", "WITH c AS (SELECT id, total FROM dbo.orders) SELECT id FROM c;"),
+            ("f_orders.sql", "CREATE FUNCTION dbo.f_orders (@c INT) RETURNS TABLE AS RETURN (SELECT id, total FROM dbo.orders WHERE customer_id = @c);"));
+        Assert.Matches(@"^CREATE OR REPLACE FUNCTION dbo\.f_orders\(C INT\) RETURNS TABLE\(id INT, total NUMBER\(38, 4\)\) COMMENT = '.*' AS \$\$ SELECT id, total FROM dbo\.orders WHERE customer_id = C \$\$;$", Converted(output, "f_orders.sql").Trim()); // an inline TVF keeps its RETURN query as its body, no SSC-EWI-2884 (099 TSqlInlineTableValuedFunctionReplacer; TSqlMultiStatementTableFunctionReplacer and TSqlCreateFunctionReplacer leave it); its RETURNS TABLE lists the returned columns with their mapped types, MONEY as NUMBER(38, 4) (099 TSqlReturnsClauseReplacer)
         // HASHBYTES over ASCII text becomes the digest function of its algorithm (099 TSqlHashBytesFunctionReplacer).
         Assert.Contains("SHA2_BINARY('abc', 256) AS h", Converted(output, "digest.sql"));
         Assert.Contains("MD5_BINARY('abc') AS m", Converted(output, "digest.sql"));
@@ -171,7 +173,7 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("SELECT id FROM dbo.orders !!!RESOLVE EWI!!! /*** SSC-EWI-2585 - SampleSizeWithoutPercent:  ***/!!!\nSAMPLE BERNOULLI(10) SEED(42);", Converted(output, "tablesample.sql")); // TABLESAMPLE (n PERCENT) becomes SAMPLE BERNOULLI (099 TSqlTableSamplePercentReplacer)
         Assert.Contains("IF(:I > :N) THEN BREAK;\nEND IF;\nIF(:I = 2) THEN CONTINUE;", Converted(output, "loopbreak.sql")); // BREAK/CONTINUE are not marked missing (099 TSqlToSSFlowInterruptionStatementReplacer takes the node)
         Assert.Contains("BEGIN ProcedureResultSet := (SELECT id FROM dbo.orders LIMIT 5);", Converted(output, "rowcount.sql")); // SET ROWCOUNT n becomes the next SELECT's LIMIT and is dropped with its ';' (099 TSqlSelectBodyReplacer, TSqlStatementTermination)
-        Assert.Contains("CREATE OR REPLACE TEMPORARY TABLE IDENTIFIER(:ProcedureResultSet1) SELECT id FROM dbo.orders;\nreturn_arr := array_append(return_arr, :ProcedureResultSet1);", Converted(output, "two_sets.sql")); // each result set goes to its own table, every statement terminated (125 SqlReturnResultsetsEmitter)
+        Assert.Contains("CREATE OR REPLACE TEMPORARY TABLE IDENTIFIER(:ProcedureResultSet1) AS SELECT id FROM dbo.orders;\nreturn_arr := array_append(return_arr, :ProcedureResultSet1);", Converted(output, "two_sets.sql")); // each result set goes to its own table, every statement terminated (125 SqlReturnResultsetsEmitter)
         Assert.Contains("DROP PROCEDURE IF EXISTS dbo.classify(INT, STRING);", Converted(output, "drop.sql")); // a dropped procedure names its parameter types, as Snowflake needs (099 TSqlDropSignatureResolver)
         Assert.Contains("BEGIN CREATE OR REPLACE TEMPORARY TABLE T_T(id INT);", Converted(output, "tablevar.sql")); // a table variable's table is named as its references (FROM @t reads T_t) (099 TSqlToSSDeclareStatementHandler)
         Assert.Contains("SELECT 1 AS u;", Converted(output, "userid.sql")); // USER_ID of a fixed principal becomes its id (099 TSqlUserIdFunctionReplacer)

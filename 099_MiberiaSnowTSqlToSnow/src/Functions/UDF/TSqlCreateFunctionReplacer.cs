@@ -103,9 +103,13 @@ namespace Miberia.Snow.TSqlToSnow.Functions.UDF
                 SqlReturnsClause copiedClause = node.ReturnsClause.Value.Copy(copiedSource, ctx);
                 string declineReason = ctx.TableFunctionBodyDeclineReason;
 
+                if (node is SfCreateFunction)
+                {
+                    // Already built as a Snowflake table function by TSqlInlineTableValuedFunctionReplacer (High, before this one).
+                }
                 // A declined multi-statement table function is still created, with only its
                 // declared columns and a blank body, plus an EWI carrying the reason.
-                if (declineReason != null)
+                else if (declineReason != null)
                 {
                     // Only the declared columns are kept; the body is emitted empty.
                     result = Sf.CreateFunction(

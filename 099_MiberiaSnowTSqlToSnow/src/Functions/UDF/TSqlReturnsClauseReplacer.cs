@@ -39,13 +39,13 @@ public class TSqlReturnsClauseReplacer : TSqlSingleReplaceAstDelegate<SqlReturns
     {
         // Only functions the resolver knows as inline table-valued functions are rewritten; other
         // RETURNS clauses are left alone.
-        return context.Parent is ISqlNodeWithSignatureDefinition parentNode
+        return context.Parent is ISqlNodeWithSignatureDefinition and ISqlNamedElement parentNode
             && context.SymbolResolver.GetSymbol<IInlineTableValuedFunction>(parentNode) is not null;
     }
     protected override SqlReturnsClause NewNode(SqlReturnsClause node, TSqlToSnowContext ctx)
     {
         var function = (ISqlNodeWithSignatureDefinition)ctx.Parent!;
-        var symbol = ctx.SymbolResolver.GetSymbol<IInlineTableValuedFunction>(function);
+        var symbol = ctx.SymbolResolver.GetSymbol<IInlineTableValuedFunction>((ISqlNamedElement)function);
         var columnDefinitions = new List<ISqlTableElement>();
         // Prefer the expanded column names and types of the body's returned SELECT, so each
         // column definition in the RETURNS TABLE header carries the source column's type.
@@ -82,7 +82,7 @@ public class TSqlReturnsClauseReplacer : TSqlSingleReplaceAstDelegate<SqlReturns
             }
         }
         var returnTypeValue = Sql.TableElementList(columnDefinitions);
-        var newReturnsTypeValue = TSql.ReturnsTableType(name: null, value: returnTypeValue);
+        var newReturnsTypeValue = TSql.ReturnsTableType(variableName: null, tableElementList: returnTypeValue);
         // Flag the definition when no column list could be built, or when the column list
         // comes from the symbol while the returned SELECT still holds a star.
         if (!columnDefinitions.Any()
@@ -152,7 +152,7 @@ public class TSqlReturnsClauseReplacer : TSqlSingleReplaceAstDelegate<SqlReturns
         {
             return null;
         }
-        var expression = subQuery.QueryExpression;
+        ISqlStatement expression = subQuery.QueryExpression;
         // Descends through CTE wrappers, parentheses, nested queries and the left operand of set
         // operations, because the first SELECT of a set operation fixes the column names; any
         // other shape yields null.
@@ -198,9 +198,9 @@ public class TSqlReturnsClauseReplacer : TSqlSingleReplaceAstDelegate<SqlReturns
         {
             // CLR types have no mapped equivalent and become TEXT; every other known type goes
             // through the type mapper.
-            return dataType.Value == SqlGenericTypeSpecificType.CLR_TYPE
+            return dataType.Value == SqlType.CLR_TYPE
                 ? Sf.TextType()
-                : TypeMapper?.Transform(dataType, ctx, false)!;
+                : TypeMapper?.Transform(Utils.TSqlTableValuedParameterFlattenBuilder.AstType(dataType), ctx, false)!;
         }
         // With no type at the given index, or no type table at all, the column falls back to a
         // string type and carries a warning naming the column.

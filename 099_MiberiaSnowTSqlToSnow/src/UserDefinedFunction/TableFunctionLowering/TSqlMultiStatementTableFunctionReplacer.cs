@@ -43,9 +43,9 @@ public class TSqlMultiStatementTableFunctionReplacer
 
     protected override SqlDataDefinitionLanguage NewNode(SqlCreateFunction node, TSqlToSnowContext ctx)
     {
-        // Only functions returning a table type are rebuilt; any other function is returned
-        // unchanged.
-        if (node.ReturnsClause.Value.ReturnsType is not TSqlReturnsTableType table) return node;
+        // Only functions returning a table type whose body the children lowered to one query are
+        // rebuilt; any other function is returned unchanged.
+        if (node.ReturnsClause.Value.ReturnsType is not TSqlReturnsTableType table || ctx.LoweredTableFunctionQuery is null) return node;
 
         var columns = TSqlTableFunctionBodyShape.DeclaredColumnsOnly(node.ReturnsClause.Value, table, ctx);
         // The body is the single query lowered from the children, wrapped in a double-dollar body.
