@@ -11,7 +11,7 @@ using Microsoft.CodeAnalysis.CSharp.Syntax;
 using Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Context;
 using Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Ssis.Http;
 using Miberia.Snow.Assessment.Testbed.Models;
-using static Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Ssis.Http.SsisCSharpSyntax;
+using static Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Ssis.SsisCSharpSyntax;
 using static Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Ssis.Http.SsisSyntaxIndex;
 using static Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Ssis.Http.SsisScriptReader;
 namespace Snowflake.SnowConvert.EtlToDbt.PreConversionAssessment.Ssis.ScriptFiles;
@@ -60,7 +60,7 @@ public sealed class SsisWorkbookReader : ISsisWorkbookReader
         var index = SsisSyntaxIndex.Of(syntax);
         var connections = index.Locals.ToLookup(local => local.Name, StringComparer.Ordinal);
         var commands = index.Locals.Where(local =>
-                local.Initializer is ObjectCreationExpressionSyntax creation && Named(creation, CommandType))
+                local.Value is ObjectCreationExpressionSyntax creation && Named(creation, CommandType))
             .Select(local => local.Name).ToHashSet(StringComparer.Ordinal);
         var readers = index.Creations.Where(each =>
         {
@@ -85,10 +85,10 @@ public sealed class SsisWorkbookReader : ISsisWorkbookReader
             sheets = Sheets(arguments[0].Expression, scope, files, connections, subfolderVariable, ctx, unknowns);
             if (arguments.Count > 1) connection = Connection(arguments[1].Expression, connections, script);
         }
-        else unknowns.Add(TestbedScriptInputFileIssue.SourceWorkbook);
+        else unknowns.Add(TestbedScriptInputFileIssue.QueryUnresolved);
         // Every reader that survived may still yield no worksheet, so an empty list is reported as
         // an unresolved source workbook, but only once even if Sheets already added the issue.
-        if (sheets.Count == 0 && !unknowns.Contains(TestbedScriptInputFileIssue.SourceWorkbook)) unknowns.Add(TestbedScriptInputFileIssue.SourceWorkbook);
+        if (sheets.Count == 0 && !unknowns.Contains(TestbedScriptInputFileIssue.QueryUnresolved)) unknowns.Add(TestbedScriptInputFileIssue.QueryUnresolved);
 
         var properties = Value(ExtendedProperties, connection);
         // The header row is assumed unless HDR=NO is spelled; a missing or unreadable Extended
@@ -148,7 +148,7 @@ public sealed class SsisWorkbookReader : ISsisWorkbookReader
 
         var text = new StringBuilder();
         foreach (var part in Concatenated(argument))
-            text.Append(part.StringValue() ?? NotLiteral.ToString());
+            text.Append(StringValue(part) ?? NotLiteral.ToString());
         return text.ToString();
     }
 
@@ -234,12 +234,12 @@ public sealed class SsisWorkbookReader : ISsisWorkbookReader
         // make the row's fate depend on more than the one cell.
         foreach (var test in block.Statements.OfType<IfStatementSyntax>().Where(test => test.Else == null))
         {
-            // A continue skips the row and so maps to Stop, a break ends reading and maps to
-            // Finish; any other body is not a label check.
+            // A continue skips the row and so maps to Skip, a break ends reading and maps to
+            // Stop; any other body is not a label check.
             var action = Only(test.Statement) switch
             {
-                ContinueStatementSyntax => TestbedScriptRowAction.Stop,
-                BreakStatementSyntax => TestbedScriptRowAction.Finish,
+                ContinueStatementSyntax => TestbedScriptRowAction.Skip,
+                BreakStatementSyntax => TestbedScriptRowAction.Stop,
                 _ => (TestbedScriptRowAction?)null,
             };
             if (action is not { } decided) continue;
@@ -274,17 +274,17 @@ public sealed class SsisWorkbookReader : ISsisWorkbookReader
         {
             // The literal may stand on either side; the right side is tried first, so where both
             // are literals the left becomes the value.
-            case BinaryExpressionSyntax { RawKind: (int)SyntaxKind.EqualsExpression } binary when binary.Right.StringValue() is { } right:
+            case BinaryExpressionSyntax { RawKind: (int)SyntaxKind.EqualsExpression } binary when StringValue(binary.Right) is { } right:
                 (value, wanted) = (binary.Left, right);
                 break;
-            case BinaryExpressionSyntax { RawKind: (int)SyntaxKind.EqualsExpression } binary when binary.Left.StringValue() is { } left:
+            case BinaryExpressionSyntax { RawKind: (int)SyntaxKind.EqualsExpression } binary when StringValue(binary.Left) is { } left:
                 (value, wanted) = (binary.Right, left);
                 break;
             case InvocationExpressionSyntax
             {
                 Expression: MemberAccessExpressionSyntax { Name.Identifier.Text: "Equals", Expression: { } target },
                 ArgumentList.Arguments: [{ } argument, ..],
-            } when argument.StringValue() is { } text:
+            } when StringValue(argument) is { } text:
                 value = target;
                 wanted = text;
                 break;
@@ -370,14 +370,14 @@ public sealed class SsisWorkbookReader : ISsisWorkbookReader
         var sheets = new List<TestbedScriptWorkbookSheet>();
         foreach (var (command, at, scope) in commands)
         {
-            var text = command.StringValue();
+            var text = StringValue(command);
             var variable = VariableRead(command);
             // A value read from a package variable replaces any literal text, and where the
             // evaluator gives no value the worksheet is counted as unresolved.
             if (variable != null) text = expressions.RunTimeValue(variable, ctx);
             if (text == null || Sheet.Match(text) is not { Success: true } match)
             {
-                issues.Add(TestbedScriptInputFileIssue.SourceWorkbook);
+                issues.Add(TestbedScriptInputFileIssue.QueryUnresolved);
                 continue;
             }
 
@@ -391,7 +391,7 @@ public sealed class SsisWorkbookReader : ISsisWorkbookReader
             }
             if (Range.Match(range) is not { Success: true } cells)
             {
-                issues.Add(TestbedScriptInputFileIssue.SourceWorkbook);
+                issues.Add(TestbedScriptInputFileIssue.QueryUnresolved);
                 continue;
             }
 
@@ -425,7 +425,7 @@ public sealed class SsisWorkbookReader : ISsisWorkbookReader
             containing.Condition, files.Identifier.ValueText, subfolderVariable);
         // An if whose condition cannot be read is reported, but the worksheet is still kept
         // without a condition.
-        if (condition == null) issues.Add(TestbedScriptInputFileIssue.SourceWorkbook);
+        if (condition == null) issues.Add(TestbedScriptInputFileIssue.QueryUnresolved);
         return condition;
     }
 }
