@@ -14,7 +14,7 @@ namespace Miberia.Snow.OraToSnow;
 /// (<c>OraPlParameterDescription</c>):
 ///
 ///  • keeps the OUT modifier only inside an executable procedural object
-///    targeting PL/SQL;
+///    targeting Snowflake Scripting (which takes IN or OUT, not IN OUT or NOCOPY);
 ///  • replaces a parameter type that names a built-in package collection
 ///    with an array type marked with an EWI.
 /// </summary>
@@ -24,13 +24,17 @@ public class OraParameterDescriptionReplacer
         OraPlParameterDescription, OraPlParameterDescription,
         OraToSnowContext>
 {
+    // A nested routine's parameters are OraNestedProceduresParameterDescriptionReplacer's (it flags NOCOPY); rebuilding them again drops its issue.
+    protected override bool IsApplicable(OraPlParameterDescription node, OraToSnowContext context)
+        => !context.IsNestedProcedure;
+
     protected override OraPlParameterDescription NewNode(
         OraPlParameterDescription node, OraToSnowContext ctx)
     {
         // A non-short-circuit '&' is used, so both checks are always evaluated. OUT is kept only
         // when both are true.
         var isOut = ctx.ProceduralContext.Is(ProceduralScope.ProceduralObjectKind.None) &
-            ctx.ProceduralContext.To(TargetLanguages.PlSql);
+            ctx.ProceduralContext.To(TargetLanguages.SnowScript);
 
         // An empty modifier drops OUT from the rebuilt declaration. The cast below turns the
         // Option into a presence flag.

@@ -73,6 +73,8 @@ public sealed class OracleConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "syn.sql"), "CREATE SYNONYM s_orders FOR orders;\n");
         File.WriteAllText(Path.Combine(input, "ms.sql"), "SELECT * FROM TABLE(CAST(MULTISET(SELECT id FROM orders) AS num_list));\nSELECT CAST(MULTISET(SELECT id FROM orders) AS num_list) FROM dual;\n");
         File.WriteAllText(Path.Combine(input, "p_vs.sql"), "CREATE OR REPLACE PROCEDURE p_vs IS\n  TYPE t_strs IS TABLE OF VARCHAR2(10);\n  v t_strs := t_strs('a', 'b');\n  n NUMBER;\nBEGIN\n  SELECT COUNT(*) INTO n FROM TABLE(v);\nEND;\n/\n");
+        File.WriteAllText(Path.Combine(input, "p_nocopy.sql"), "CREATE OR REPLACE PROCEDURE p_nocopy(a IN OUT NOCOPY NUMBER) IS BEGIN a := a + 1; END;\n/\n");
+        File.WriteAllText(Path.Combine(input, "p_nest.sql"), "CREATE OR REPLACE PROCEDURE p_nest IS\n  v NUMBER := 1;\n  PROCEDURE p_in(a IN OUT NOCOPY NUMBER) IS BEGIN a := a + 1; END;\nBEGIN\n  p_in(v);\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id NUMBER,, name VARCHAR2(10);\n");
         var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -101,7 +103,7 @@ public sealed class OracleConversionTests : IDisposable
         // A standalone procedure becomes a Snowflake Scripting procedure: DECLARE with the cursor, IF/ELSEIF, the cursor
         // FOR loop (its UPDATE converted, `total + 1` no longer thrown on) and the EXCEPTION section.
         var classify = Converted(output, "classify.sql");
-        Assert.Contains("PROCEDURE classify(p_id IN DECFLOAT, p_label OUT VARCHAR) RETURNS VARCHAR LANGUAGE SQL", classify);
+        Assert.Contains("PROCEDURE classify(p_id DECFLOAT, p_label OUT VARCHAR) RETURNS VARCHAR LANGUAGE SQL", classify);
         Assert.Contains("c CURSOR FOR SELECT id FROM orders;", classify);
         Assert.Contains("SELECT total INTO :v_total FROM orders WHERE id = :p_id;", classify); // variables and parameters are bound
         Assert.Contains("IF(:v_total > 100) THEN", classify); // parenthesized once
@@ -125,7 +127,10 @@ public sealed class OracleConversionTests : IDisposable
         // FORALL INSERT ... VALUES of a record element inserts each field of the record, read from the element.
         Assert.Contains("INSERT INTO customers(SELECT :t [i] : ID, :t [i] : NAME, :t [i] : CREATED FROM(SELECT seq4() i FROM TABLE(GENERATOR(ROWCOUNT => :FORALL))));", Converted(output, "forall_rec.sql"));
         // A %TYPE anchor takes the type of the column it names.
-        Assert.Contains("PROCEDURE p_anchor(p_id IN DECFLOAT)", Converted(output, "p_anchor.sql"));
+        Assert.Contains("PROCEDURE p_anchor(p_id DECFLOAT)", Converted(output, "p_anchor.sql"));
+        // Snowflake Scripting takes IN or OUT only: IN OUT becomes OUT and the NOCOPY hint is dropped; a nested routine's NOCOPY is still flagged.
+        Assert.Contains("PROCEDURE p_nocopy(a OUT DECFLOAT) RETURNS VARCHAR", Converted(output, "p_nocopy.sql"));
+        Assert.Contains("p_in PROCEDURE(a !!!RESOLVE EWI!!! /*** SSC-EWI-2170 - NotNeccesaryKeyword:  ***/!!! DECFLOAT)", Converted(output, "p_nest.sql"));
         Assert.Contains("DECLARE v_name VARCHAR;", Converted(output, "p_anchor.sql"));
         // In an anonymous block, FORALL INSERT ... SELECT over a BULK COLLECT target reads each element from a generated index table.
         Assert.Contains("INSERT INTO customers(SELECT :t [i] : ID, :t [i] : NAME, :t [i] : CREATED FROM(SELECT seq4() i FROM TABLE(GENERATOR(ROWCOUNT => :FORALL))));", Converted(output, "forall_block.sql"));
