@@ -13,10 +13,11 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules;
 public class TSqlDeclaredTypeReader : TSqlTypeAnalyzer, ITSqlDeclaredTypeReader
 {
     /// <summary>
-    /// The parser is shared per instance, so calls are serialised by the lock.
+    /// The parser is shared per instance, so calls are serialised by the lock. It is made on the
+    /// first Read: a parser's constructor sets the process-wide keyword table (EnumValues.enumValues),
+    /// and this part is composed in every dialect's run.
     /// </summary>
-    private readonly Miberia.Transact.Parser.TSqlParser parser =
-        new((ISqlParsingErrorMessageCustomizer?)null, false);
+    private Miberia.Transact.Parser.TSqlParser? parser;
     private readonly Lock parserLock = new();
 
     [ImportingConstructor]
@@ -30,6 +31,7 @@ public class TSqlDeclaredTypeReader : TSqlTypeAnalyzer, ITSqlDeclaredTypeReader
         SqlDataType? dataType;
         using (parserLock.EnterScope())
         {
+            parser ??= new((ISqlParsingErrorMessageCustomizer?)null, false);
             dataType = parser.ParseDataType(typeName);
         }
 
