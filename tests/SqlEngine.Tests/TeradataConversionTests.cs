@@ -247,6 +247,8 @@ public sealed class TeradataConversionTests : IDisposable
         // The script becomes main() over the helpers module: the SELECT runs through exec, ERRORCODE is the helpers' error_code,
         // the GOTO calls the label's function and returns, .QUIT quits with its code and the LABEL is a function main falls into.
         var script = string.Join(" ", Converted(output, "load_BTEQ.py").Split((char[]?)null, StringSplitOptions.RemoveEmptyEntries));
+        // Each statement starts a line and a block is indented under its header, so the file is Python (it printed on one line: 125 printed it with the BTEQ source's printer).
+        Assert.Contains("\ndef main() :\n  snowconvert.helpers.configure_log()\n  con = snowconvert.helpers.log_on()\n", Converted(output, "load_BTEQ.py"));
         Assert.Contains("def main() : snowconvert.helpers.configure_log() con = snowconvert.helpers.log_on() exec(\"\"\"", script);
         Assert.Contains("SELECT name FROM customers \"\"\") if snowconvert.helpers.error_code != 0 : FAILED() return snowconvert.helpers.quit_application(0) FAILED()", script);
         Assert.Contains("def FAILED() : snowconvert.helpers.quit_application(8)", script);
@@ -254,6 +256,6 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("snowconvert.helpers.remark(r\"\"\"done\"\"\")", script);
         // A TPT job becomes a class beside main, its step a method that runs the APPLY's SQL; main instantiates it and calls the step.
         var job = string.Join(" ", Converted(output, "load_orders_TPT.py").Split((char[]?)null, StringSplitOptions.RemoveEmptyEntries));
-        Assert.All(new[] { "class load_orders :", "def s1(self) :", "exec(f \"\"\"INSERT INTO orders(id) VALUES(:id)\"\"\")", "_load_orders = load_orders()", "_load_orders.s1()" }, part => Assert.Contains(part, job));
+        Assert.All(new[] { "class load_orders :", "def s1(self) :", "exec(f\"\"\"INSERT INTO orders(id) VALUES(:id)\"\"\")", "_load_orders = load_orders()", "_load_orders.s1()" }, part => Assert.Contains(part, job));
     }
 }

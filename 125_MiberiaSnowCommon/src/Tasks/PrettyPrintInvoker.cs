@@ -100,7 +100,8 @@ namespace Miberia.Snow.Common.Tasks
             // A null output path means printing is skipped silently rather than failing.
             if (fileName is null)
                 return;
-            source.Services.PrettyPrinter.Print(source, fileName, options);
+            // A source converted to another language (a BTEQ script to Python) prints with its root's printer.
+            (source.Root.Services ?? source.Services).PrettyPrinter.Print(source, fileName, options);
         }
 
         private static void Print(ICompound source, string fileName, PrettyPrinterOptions options)

@@ -167,6 +167,9 @@ public class PrettyPrinterContext
     /// <summary>When <see cref="AsWritten"/>: whether a node starts a line (see <see cref="PrettyPrinter.StartsLine"/>).</summary>
     internal Func<ICompound, bool> LineStarter { get; init; }
 
+    /// <summary>When <see cref="AsWritten"/>: whether a node's children are indented a level (see <see cref="PrettyPrinter.IndentsChildren"/>).</summary>
+    internal Func<ICompound, bool> Indenter { get; init; }
+
     /// <summary>The indentation of the last line-starting node read from the source: a converter's node that starts a line takes it.</summary>
     internal int LineIndent { private get; set; }
 
@@ -326,6 +329,9 @@ public abstract class PrettyPrinter : IPrettyPrinter
     /// <summary>When the layout is kept: whether a node a converter made (no source place) starts a line of its own, at the indentation of the line before (Python's statements).</summary>
     protected virtual bool StartsLine(ICompound node) => false;
 
+    /// <summary>When the layout is kept: whether a node a converter made indents its children a level (Python's blocks).</summary>
+    protected virtual bool IndentsChildren(ICompound node) => false;
+
     /// <summary>Forgets the setup, so the next printing sets it up again.</summary>
     protected void ResetSetup()
     {
@@ -336,7 +342,7 @@ public abstract class PrettyPrinter : IPrettyPrinter
     /// <summary>Prints <paramref name="node"/> to <paramref name="writer"/>.</summary>
     public void Print(IAst node, TextWriter writer, PrettyPrinterOptions options = null, IDecorated decorations = null, AstLocatorToken locator = default)
     {
-        var ctx = new PrettyPrinterContext(writer, options) { Decorations = decorations, Locator = locator, AsWritten = KeepsLayout, LineStarter = KeepsLayout ? StartsLine : null };
+        var ctx = new PrettyPrinterContext(writer, options) { Decorations = decorations, Locator = locator, AsWritten = KeepsLayout, LineStarter = KeepsLayout ? StartsLine : null, Indenter = KeepsLayout ? IndentsChildren : null };
         lock (setupLock)
         {
             if (!setupDone)
@@ -367,6 +373,7 @@ public abstract class PrettyPrinter : IPrettyPrinter
     }
 
     private static readonly PrintOp[] LineStart = { PrintOp.OptNewLine };
+    private static readonly PrintOp[] IncIndentOp = { PrintOp.IncIndent }, DecIndentOp = { PrintOp.DecIndent };
 
     private static void PrintNode(IAst node, PrettyPrinterContext ctx)
     {
@@ -386,8 +393,12 @@ public abstract class PrettyPrinter : IPrettyPrinter
                 var start = ctx.LineStarter?.Invoke(compound) == true ? compound.GetStart()?.Location : null;
                 if (start?.StartLine == 0)
                     ctx.Apply(LineStart);
-                // A lone ':' before one operand is a host parameter's prefix (:name): the operand hugs it.
-                bool hostParameter = compound.ChildNodes().Count() == 2 && compound.ChildNodes().First() is Atom { Text: ":" };
+                // A lone ':' before one operand is a host parameter's prefix (:name), or a string prefix before its literal (Python f/r/u/b): the operand hugs it.
+                bool hostParameter = compound.ChildNodes().Count() == 2 && compound.ChildNodes().First() is Atom { Text: ":" or "f" or "r" or "u" or "b" }
+                    && (compound.ChildNodes().First() is Atom { Text: ":" } || compound.ChildNodes().Last() is Atom { Text: ['"' or '\'', ..] });
+                bool indents = ctx.Indenter?.Invoke(compound) == true && compound.GetStart()?.Location.StartLine == 0;
+                if (indents)
+                    ctx.Apply(IncIndentOp);
                 int open = ctx.Parentheses;
                 foreach (var child in compound.ChildNodes())
                 {
@@ -395,6 +406,8 @@ public abstract class PrettyPrinter : IPrettyPrinter
                     ctx.Hug = hostParameter;
                     hostParameter = false;
                 }
+                if (indents)
+                    ctx.Apply(DecIndentOp);
                 if (compound.IsError) // text that did not parse leaves no '(' open for the statements after it
                     ctx.Parentheses = open;
                 if (start?.StartLine > 0)
@@ -463,6 +476,7 @@ public abstract class PrettyPrinter : IPrettyPrinter
             Locator = ctx.Locator,
             AsWritten = ctx.AsWritten,
             LineStarter = ctx.LineStarter,
+            Indenter = ctx.Indenter,
             AboveCommentsTemplate = ctx.AboveCommentsTemplate,
             LeftCommentsTemplate = ctx.LeftCommentsTemplate,
             RightCommentsTemplate = ctx.RightCommentsTemplate,

@@ -21,6 +21,12 @@ namespace Miberia.Python.Tools.PrettyPrinter
 			get { return "Py"; }
 		}
 
+		protected override bool KeepsLayout => true;
+
+		protected override bool StartsLine(Zenletia.Common.AST.ICompound node) => node is PyStat;
+
+		protected override bool IndentsChildren(Zenletia.Common.AST.ICompound node) => node is PyBlock or PyClassBody;
+
 		/// <summary>
 		/// Returns a pretty string representation of the specified expression with the default pretty printer's options
 		/// </summary>
