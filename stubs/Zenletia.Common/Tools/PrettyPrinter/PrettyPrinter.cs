@@ -394,13 +394,14 @@ public abstract class PrettyPrinter : IPrettyPrinter
                 if (start?.StartLine == 0)
                     ctx.Apply(LineStart);
                 // A lone ':' before one operand is a host parameter's prefix (:name), or a string prefix before its literal (Python f/r/u/b): the operand hugs it.
-                bool hostParameter = compound.ChildNodes().Count() == 2 && compound.ChildNodes().First() is Atom { Text: ":" or "f" or "r" or "u" or "b" }
-                    && (compound.ChildNodes().First() is Atom { Text: ":" } || compound.ChildNodes().Last() is Atom { Text: ['"' or '\'', ..] });
+                var children = compound.ChildNodes().ToList();
+                bool hostParameter = children.Count == 2 && children[0] is Atom { Text: var prefix }
+                    && (prefix == ":" || prefix is "f" or "r" or "u" or "b" && children[1] is Atom { Text: ['"' or '\'', ..] });
                 bool indents = ctx.Indenter?.Invoke(compound) == true && compound.GetStart()?.Location.StartLine == 0;
                 if (indents)
                     ctx.Apply(IncIndentOp);
                 int open = ctx.Parentheses;
-                foreach (var child in compound.ChildNodes())
+                foreach (var child in children)
                 {
                     PrintNode(child, ctx);
                     ctx.Hug = hostParameter;
