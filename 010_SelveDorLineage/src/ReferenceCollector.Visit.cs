@@ -2,6 +2,8 @@
 // the CTE and trigger-table checks, the DDL lookup, AddReference) but not the Visit that runs them;
 // written from those steps and their comments.
 using Miberia.AnsiSql.AST;
+using Miberia.AnsiSql.SymbolTable.Interfaces;
+using Miberia.Common.SymbolTable.Interfaces;
 
 namespace SelveDor.Lineage
 {
@@ -10,7 +12,7 @@ namespace SelveDor.Lineage
         /// <summary>
         /// Records the object the node names as a reference of the current caller: a name that is a
         /// replacement placeholder, a CTE of an enclosing WITH (only a MERGE target is redirected to the
-        /// CTE's base table) or a trigger's conceptual table is no object; otherwise the DDL symbol found
+        /// CTE's base table), a trigger's conceptual table or a routine-local declaration is no object; otherwise the DDL symbol found
         /// for it is the reference, or, when none is found, the name is recorded as a missing object.
         /// </summary>
         protected override void Visit(TNode node, LineageContext ctx)
@@ -38,7 +40,15 @@ namespace SelveDor.Lineage
                 return;
             }
 
-            AddReference(GetDdl(node, nodeName, nodeNameStr, ctx), node, nodeName, nodeNameStr, ctx);
+            // A name no DDL symbol answers but that resolves to a declaration local to the open routine
+            // (a variable, cursor or local type) is no object either.
+            var ddl = GetDdl(node, nodeName, nodeNameStr, ctx);
+            if (ddl is null && Get<ISymbol>(nodeName, nodeNameStr, ctx) is ILocalScopeSymbol or ISqlCursorDeclareSymbol or IEmbeddedCustomTypeSymbol)
+            {
+                return;
+            }
+
+            AddReference(ddl, node, nodeName, nodeNameStr, ctx);
         }
     }
 }

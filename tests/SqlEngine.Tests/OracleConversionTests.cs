@@ -124,6 +124,7 @@ public sealed class OracleConversionTests : IDisposable
         Assert.Contains("w := (CALL f_log(:p));", Converted(output, "f_log.sql"));
         // A cursor loop of FETCH ... BULK COLLECT and FORALL INSERT becomes one INSERT ... SELECT of the cursor's query (the FORALL pattern).
         Assert.Contains("INSERT INTO orders_copy(SELECT id, total FROM orders);", Converted(output, "forall.sql"));
+        Assert.StartsWith("--** SSC-NORVEVEX-0007 - MissingDependency:  \"orders_copy\" **", Converted(output, "forall.sql")); // the procedure's own cursor, type and collection are not missing objects
         // FORALL INSERT ... VALUES of a record element inserts each field of the record, read from the element.
         Assert.Contains("INSERT INTO customers(SELECT :t [i] : ID, :t [i] : NAME, :t [i] : CREATED FROM(SELECT seq4() i FROM TABLE(GENERATOR(ROWCOUNT => :FORALL))));", Converted(output, "forall_rec.sql"));
         // A %TYPE anchor takes the type of the column it names.
@@ -177,6 +178,7 @@ public sealed class OracleConversionTests : IDisposable
         // SELECT INTO a package variable writes the package state from a temporary; another procedure reads the state back.
         Assert.Contains("SELECT total INTO :SELECT_INTO_TEMP_1 FROM orders WHERE id = 1;\nCALL AIM_DB.PUBLIC.UPDATE_PACKAGE_VARIABLE_STATE_UDP('PK.G_TOTAL', TO_VARCHAR(:SELECT_INTO_TEMP_1));", Converted(output, "pk_body.sql"));
         Assert.Contains("v := GETVARIABLE('PK.G_TOTAL') :: NUMBER + 1;", Converted(output, "pk_body.sql"));
+        Assert.Contains("SET \"PK.G_TOTAL\" = '~';", Converted(output, "pk_spec.sql")); // the spec's variable is that package state (no value: the null marker)
         // A date difference as a column default is cast to the column's NUMBER type; an INTEGER column cannot hold the day fraction.
         Assert.Contains("a NUMBER(10, 4) DEFAULT(DATEDIFF(second, TO_DATE('2020-01-01', 'YYYY-MM-DD'), CURRENT_TIMESTAMP()) :: FLOAT / 86400) :: NUMBER(10, 4)", Converted(output, "ages.sql"));
         Assert.Contains("b INTEGER !!!RESOLVE EWI!!! /*** SSC-EWI-2663 - SnowflakeIntegerTypeCannotHoldDayFractionsSupported:", Converted(output, "ages.sql"));
