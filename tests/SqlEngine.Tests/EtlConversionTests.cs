@@ -236,6 +236,8 @@ public sealed class EtlConversionTests : IDisposable
         Assert.Contains("- \"name\": Customers_Stage", File.ReadAllText(Path.Combine(models, "sources.yml")));
         // The Lookup joins the staging model's columns to the reference query's and passes both on.
         Assert.Contains("input_data AS(SELECT OrderId, CustomerId, Amount FROM {{ ref('stg_raw__Orders_Src') }}) SELECT input_data.OrderId, input_data.CustomerId, input_data.Amount, lookup_reference.CustomerName FROM input_data", File.ReadAllText(Path.Combine(etlOutput, "Enrich", "enrich_Orders", "models", "intermediate", "int_Lookup_Customer.sql")));
+        // Its reference query's table is read through source() by its table name, as the SQL-command source's is.
+        Assert.Contains("SELECT CustomerId, CustomerName FROM {{ source('raw', 'Customers') }}", File.ReadAllText(Path.Combine(etlOutput, "Enrich", "enrich_Orders", "models", "intermediate", "int_Lookup_Customer.sql")));
         // The Character Map upper-cases into its output column, the Unpivot turns the quarter columns to rows and the Pivot back.
         var quarters = Path.Combine(etlOutput, "Quarters", "quarters_Q", "models", "intermediate");
         Assert.Contains("UPPER(Name) AS NameUp", File.ReadAllText(Path.Combine(quarters, "int_Upper.sql")));

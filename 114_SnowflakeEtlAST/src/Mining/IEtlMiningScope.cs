@@ -5,6 +5,6 @@ namespace Snowflake.Etl.AST.Mining;
 /// the scope before visiting the node's children and leaves it after them; IEtlMiningDefinitionScope
 /// is the kind that declares definitions.
 /// </summary>
-public interface IEtlMiningScope
+public interface IEtlMiningScope : IEtlCompound
 {
 }

@@ -346,9 +346,11 @@ namespace Snowflake.SnowConvert.EtlToDbt.DbtGeneration.Translations
                 // This throws inside the try block on purpose. A failed conversion, which arrives
                 // here as null, takes the same placeholder path as a failed replacement.
                 ArgumentNullException.ThrowIfNull(sourceBuilder);
+                // Each table keeps its last name part (the conversion prefixed the Initial Catalog), as the
+                // OLE DB source's SQL command does, so sources.yml lists the table dbt reads.
                 var (newCompound, fullyQualifiedIdentifiedSources) = ReplaceTableReferences(
                     sourceBuilder,
-                    SsisSpecificDbtGenerationContext.SanitizeModelNameForDbt
+                    name => SsisNameUtilities.CleanIdentifierDelimiters(SsisNameUtilities.SplitQualifiedName(name)[^1])
                 );
 
                 return (newCompound, fullyQualifiedIdentifiedSources);
