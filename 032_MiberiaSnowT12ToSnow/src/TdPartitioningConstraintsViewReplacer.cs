@@ -47,8 +47,8 @@ public class TdPartitioningConstraintsViewReplacer
             ("SessionMode",                   Char()),
             ("ResolvedCurrent_Date",          Date()),
             ("ResolvedCurrent_TimeStamp",     TimestampTz(6)),
-            ("DefinedCombinedPartitions",     Simple(SqlTypeAlias.CharacterVarying)),
-            ("MaxCombinedPartitions",         Simple(SqlTypeAlias.CharacterVarying)),
+            ("DefinedCombinedPartitions",     Simple(SqlTypeAlias.Varchar)),
+            ("MaxCombinedPartitions",         Simple(SqlTypeAlias.Varchar)),
             ("PartitioningLevels",            Simple(SqlTypeAlias.Int)),
             ("ColumnPartitioningLevel",       Simple(SqlTypeAlias.Int))
         ]);
@@ -72,12 +72,13 @@ public class TdPartitioningConstraintsViewReplacer
             .ToList();
         // WHERE FALSE keeps the derived table empty while the typed projection stays in place.
         var selectBody = Sql.SelectBody(
+            null,
             columns,
             Sql.SelectBodySequence(
                 Sql.WhereClause(Sql.LiteralExpr(Sql.Literal(LiteralValue.False)))));
         // The subquery becomes the body of a derived table factor, which replaces the original
         // view reference in the FROM position.
-        var subQuery   = Sql.SubQuery(Sql.Select(selectBody), wrapped: true, parensOmitted: true);
+        var subQuery   = Sql.SubQuery(Sql.Select(selectBody), true, true);
         var derived    = Sql.DerivedTableFactor(
             subQuery,
             TableFactorOptionEmitter.CreateSequence(
@@ -89,7 +90,7 @@ public class TdPartitioningConstraintsViewReplacer
             derived,
             ctx,
             IssueName.TechSpecificSysFunctionUndocumented,
-            Zenletia.Common.AST.CommentPos.CG_LeftTop);
+            Zenletia.Common.AST.CommentPos.Above);
 
         return derived;
     }
@@ -126,7 +127,7 @@ public class TdPartitioningConstraintsViewReplacer
     private static Func<SqlDataType> Varchar(int length) =>
         () => Sql.SimpleDataType(
             Sql.TypeAliasKeyword(SqlTypeAlias.Varchar),
-            typeSize: Sql.DataTypeSize(Sql.LiteralPrecision(Sql.Literal(length))));
+            dataTypeSize: Sql.DataTypeSize(Sql.LiteralPrecision(Sql.Literal(length))));
 
     /// <summary>
     /// Single-character CHAR(1), used for the one-letter code columns.
@@ -134,7 +135,7 @@ public class TdPartitioningConstraintsViewReplacer
     private static Func<SqlDataType> Char() =>
         () => Sql.SimpleDataType(
             Sql.TypeAliasKeyword(SqlTypeAlias.Char),
-            typeSize: Sql.DataTypeSize(Sql.LiteralPrecision(Sql.Literal(1))));
+            dataTypeSize: Sql.DataTypeSize(Sql.LiteralPrecision(Sql.Literal(1))));
 
     private static Func<SqlDataType> Date() => () => Sql.DateTimeType(Sql.Date());
 

@@ -129,7 +129,7 @@ namespace Miberia.T12Data.Script.Ast
             {
                 case 0: return slot.Fill(Attribute);
                 case 1: return slot.Fill(Lpar);
-                case 2: return slot.Fill(AttributesList);
+                case 2: return AttributesList.Fill(ref slot);
                 case 3: return slot.Fill(Rpar);
                 // Any index outside 0 to 3 is rejected.
                 default: throw new ArgumentException("Index out of bounds");

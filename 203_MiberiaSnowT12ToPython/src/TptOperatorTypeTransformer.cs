@@ -186,7 +186,7 @@ namespace Miberia.Snow.T12ToPython
 			PySimpleArgument passwordArg = emitter.SimpleArgument(
 				emitter.SingleAccess(emitter.Name("password")),
 				emitter.AssignExpr(passwordExpression));
-			var logonStat = Utilities.CreateFunctionCall(null, "log_on", emitter.ArgumentList(userArg, passwordArg));
+			var logonStat = Utilities.CreateFunctionCall(ToPythonConstants.SnowConvertHelpers, "log_on", emitter.ArgumentList(userArg, passwordArg));
 			// The connection returned by log_on is kept on self.con for later steps.
 			var logonFlagAssignment = emitter.Assignment2(
 					emitter.ExprAtomExpr(

@@ -58,6 +58,7 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "drop_index.sql"), "DROP INDEX idx_a ON orders;\n");
         File.WriteAllText(Path.Combine(input, "roles.sql"), "CREATE TABLE roles (id INTEGER, r VARCHAR(30) DEFAULT CURRENT_ROLE);\n");
         File.WriteAllText(Path.Combine(input, "prepare.sql"), "REPLACE PROCEDURE prep()\nBEGIN\n  DECLARE sql_text VARCHAR(200);\n  SET sql_text = 'SELECT id FROM orders';\n  PREPARE s2 FROM sql_text;\nEND;\n");
+        File.WriteAllText(Path.Combine(input, "pconstraints.sql"), "SELECT IndexName FROM DBC.PartitioningConstraintsV;\n");
         File.WriteAllText(Path.Combine(input, "join_index.sql"), "CREATE JOIN INDEX ji AS SELECT o.id, c.name FROM orders o, customers c WHERE o.customer_id = c.id;\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id integer,, name varchar(10);\n");
         File.WriteAllText(Path.Combine(input, "add2.sql"), "REPLACE FUNCTION add2(x INTEGER) RETURNS INTEGER LANGUAGE SQL CONTAINS SQL RETURNS NULL ON NULL INPUT DETERMINISTIC SQL SECURITY DEFINER COLLATION INVOKER INLINE TYPE 1 RETURN x + 2;\n");
@@ -73,7 +74,7 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "add_columns.sql"), "ALTER TABLE orders ADD c1 INTEGER, ADD c2 VARCHAR(10) DEFAULT 'a';\n");
         File.WriteAllText(Path.Combine(input, "add_not_null.sql"), "ALTER TABLE orders ADD c2 VARCHAR(10) DEFAULT 'a' NOT NULL;\n");
         File.WriteAllText(Path.Combine(input, "labeled.sql"), "REPLACE PROCEDURE labeled()\nBEGIN\n  L1: INSERT INTO t1 VALUES(1);\nEND;\n");
-        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         var activated = engine.ActivateCodeProcessor(SourceDialect.Teradata);
         Assert.True(activated.Ok, activated.Error?.Message);
@@ -148,6 +149,8 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("UnsupportedFeature:  ***/!!!\n/*DROP INDEX idx_a ON orders*/", Converted(output, "drop_index.sql"));
         // A column DEFAULT CURRENT_ROLE becomes DEFAULT CURRENT_USER (032 TdDefaultOptionAdvancedFunctionReplacer).
         Assert.Contains("r VARCHAR(30) DEFAULT CURRENT_USER)", Converted(output, "roles.sql"));
+        // DBC.PartitioningConstraintsV reads as an empty derived table of its typed columns under its EWI (032 TdPartitioningConstraintsViewReplacer, its CHARACTER VARYING columns as VARCHAR; it was left naming the DBC view).
+        Assert.All(new[] { "SELECT IndexName FROM !!!RESOLVE EWI!!! /*** SSC-EWI-2905", "(SELECT CAST(null AS VARCHAR(128)) AS DatabaseName,", "CAST(null AS VARCHAR) AS DefinedCombinedPartitions,", "WHERE false) PartitioningConstraintsV;" }, part => Assert.Contains(part, Converted(output, "pconstraints.sql")));
         // PREPARE of a statement that no cursor uses keeps its text in a declared variable (032 TdToSSPrepareReplacer).
         Assert.All(new[] { "s2_prepared_sql VARCHAR;", "s2_prepared_sql := sql_text;" }, part => Assert.Contains(part, Converted(output, "prepare.sql")));
         // A join index becomes a dynamic table over its query (032 TdCreateJoinIndexReplacer).
@@ -203,7 +206,7 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "import.bteq"), ".IMPORT VARTEXT ',' FILE = data.csv;\n.REPEAT *\nUSING (id VARCHAR(10)) INSERT INTO orders (id) VALUES (:id);\n");
         File.WriteAllText(Path.Combine(input, "export.bteq"), ".EXPORT DATA FILE = /data/out.txt;\nSELECT id FROM orders;\n.EXPORT RESET;\n");
         File.WriteAllText(Path.Combine(input, "export_q.bteq"), ".EXPORT REPORT FILE = '/data/out.txt';\nSELECT id FROM orders;\n.EXPORT RESET;\n");
-        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         Assert.True(engine.ActivateCodeProcessor(SourceDialect.Teradata).Ok);
         var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output,
@@ -237,7 +240,8 @@ public sealed class TeradataConversionTests : IDisposable
         var output = Path.Combine(root, "out");
         File.WriteAllText(Path.Combine(input, "load.bteq"), "SELECT name FROM customers;\n.IF ERRORCODE <> 0 THEN .GOTO FAILED;\n.QUIT 0;\n.LABEL FAILED\n.QUIT 8;\n.REMARK 'done';\n");
         File.WriteAllText(Path.Combine(input, "load_orders.tpt"), "DEFINE JOB load_orders\n(\n  DEFINE OPERATOR load_op TYPE LOAD SCHEMA * ATTRIBUTES (VARCHAR TargetTable = 'orders');\n  STEP s1\n  (\n    APPLY ('INSERT INTO orders (id) VALUES (:id);') TO OPERATOR (load_op);\n  );\n);\n");
-        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        File.WriteAllText(Path.Combine(input, "ddl_job.tpt"), "DEFINE JOB ddl_job\n(\n  DEFINE OPERATOR ddl_op TYPE DDL ATTRIBUTES (VARCHAR UserName = 'u', VARCHAR UserPassword = 'p');\n  STEP s1\n  (\n    APPLY ('DELETE FROM orders;') TO OPERATOR (ddl_op);\n  );\n);\n");
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         Assert.True(engine.ActivateCodeProcessor(SourceDialect.Teradata).Ok);
         var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output,
@@ -256,6 +260,10 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("snowconvert.helpers.remark(r\"\"\"done\"\"\")", script);
         // A TPT job becomes a class beside main, its step a method that runs the APPLY's SQL; main instantiates it and calls the step.
         var job = string.Join(" ", Converted(output, "load_orders_TPT.py").Split((char[]?)null, StringSplitOptions.RemoveEmptyEntries));
+        // An operator this converter has no method for (TYPE LOAD) is kept as a comment with its attribute list (108's attribute-list node handed out no children, so it printed ATTRIBUTES()).
+        Assert.Contains("'''DEFINE OPERATOR load_op TYPE LOAD SCHEMA * ATTRIBUTES(VARCHAR TargetTable = 'orders');'''", job);
         Assert.All(new[] { "class load_orders :", "def s1(self) :", "exec(f\"\"\"INSERT INTO orders(id) VALUES(:id)\"\"\")", "_load_orders = load_orders()", "_load_orders.s1()" }, part => Assert.Contains(part, job));
+        // A DDL operator becomes a method that logs on through the helpers module, which the step calls before its SQL (TptOperatorTypeTransformer; it called a bare log_on, which nothing imports).
+        Assert.Contains("  def s1(self) :\n    self.ddl_op()\n    exec(f\"\"\"DELETE FROM orders\"\"\")\n  def ddl_op(self) :\n    global args\n    self.con = snowconvert.helpers.log_on(user = 'u', password = 'p')\n", Converted(output, "ddl_job_TPT.py"));
     }
 }
