@@ -25,7 +25,7 @@ public sealed class EtlAssessmentTests
         File.WriteAllText(Path.Combine(etl, "m_load_customers.xml"), InformaticaConversionTests.Mapping);
         File.WriteAllText(Path.Combine(paths.Source, "customers.sql"), "CREATE TABLE dbo.Customers (Id INT, Name NVARCHAR(100));\n");
 
-        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         Assert.True(engine.ActivateCodeProcessor(SourceDialect.SqlServer).Ok);
         var parameters = new Dictionary<string, string> { ["SourceLanguage"] = "SqlServer", ["EtlReplatformSourcesPath"] = etl, ["EtlArrange"] = "true" };
@@ -33,6 +33,8 @@ public sealed class EtlAssessmentTests
         var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(
             paths.Source, paths.EngineOutput, parameters, ExecutionMode.Conversion, paths.ConversionReports, paths.Logs));
         Assert.True(result.Ok, result.Error?.Message);
+        // The mapping's testbed mining records where the target column is copied from (the Source Definition's column through the Filter).
+        Assert.Contains("\"source_table\": \"APP.CUSTOMERS\"", File.ReadAllText(Directory.GetFiles(paths.Artifacts, "m_load_customers.testbed.json", SearchOption.AllDirectories).Single()));
         // A PowerCenter project alone: generate assesses its workflow and mapping.
         var informatica = user.Run("assessment", "etl", "generate");
         Assert.Contains("\"name\": \"wf_load_customers.xml\"", File.ReadAllText(informatica.Output.Trim().Split('\n')[^1].Trim()));

@@ -62,7 +62,7 @@ public sealed class EtlSourceFilterCollector : EtlPreConversionAssessmentDelegat
         var filterFragment = definition.GetMiningFilterFragment();
         if (filterFragment is not null)
         {
-            var relations = mining.ResolveFilterRelations(node);
+            var relations = mining.ResolveFilterRelations(node, filteredTable: null);
             // Unresolved relations mean no operand could be placed, so the fragment is skipped
             // instead of recording a filter with no table context.
             if (relations is null)
@@ -90,7 +90,7 @@ public sealed class EtlSourceFilterCollector : EtlPreConversionAssessmentDelegat
             if (joined is not null)
             {
                 var projections = EtlEmbeddedSqlReader.SelectItemOriginsFromSqlCommand(
-                    query, mining.EmbeddedSql, mining.EmbeddedSqlKeyFactory, trustQualifiedItems: true);
+                    query, mining.EmbeddedSql, mining.EmbeddedSqlKeyFactory);
                 AddJoined(filters, joinedCondition, joined, relations, projections,
                     mining.ResolveConnection(node)?.Database, mining);
             }
@@ -126,12 +126,12 @@ public sealed class EtlSourceFilterCollector : EtlPreConversionAssessmentDelegat
             return;
         // The join condition compares both port tables directly — there is no bridging
         // source to overlap with, so it resolves tables on its own relations alone.
-        var relations = mining.ResolveFilterRelations(node);
+        var relations = mining.ResolveFilterRelations(node, filteredTable: null);
         if (relations is null)
             return;
 
         var projections = EtlEmbeddedSqlReader.SelectItemOriginsFromSqlCommand(
-            query, mining.EmbeddedSql, mining.EmbeddedSqlKeyFactory, trustQualifiedItems: true);
+            query, mining.EmbeddedSql, mining.EmbeddedSqlKeyFactory);
         var database = mining.ResolveConnection(node)?.Database;
         foreach (var condition in conditions)
             AddJoined(filters, condition, joined, relations, projections, database, mining);
@@ -333,7 +333,7 @@ public sealed class EtlSourceFilterCollector : EtlPreConversionAssessmentDelegat
             // The DDL lookup runs without a connection, so it relies only on the fallback
             // resolver's own knowledge.
             spelling = EtlTableIdentity.PreferDdlCasing(
-                relation.Table, _fallbackResolver.ResolveDdlName(relation.Table, connection: null));
+                relation.Table, _fallbackResolver.ResolveDdlName(relation.Table, sourceDatabase: null));
             ddlSpellings[relation.Table] = spelling;
         }
         return spelling;

@@ -27,6 +27,13 @@ public static class EtlTableIdentity
         FlatFileObjectName(scope, connectionManagerName) is { Length: > 0 } file && !string.IsNullOrEmpty(worksheet)
             ? $"{file}/{worksheet}" : string.Empty;
 
+    /// <summary>
+    /// The table name in the casing its DDL gives it: the DDL name when it is the same name in another
+    /// casing, otherwise the name as given (also when no DDL names it).
+    /// </summary>
+    public static string PreferDdlCasing(string table, string? ddlName) =>
+        ddlName is not null && string.Equals(ddlName, table, StringComparison.OrdinalIgnoreCase) ? ddlName : table;
+
     /// <summary>The table a source reads, qualified with its connection's database; null when it declares none.</summary>
     public static string? MinedSourceName(IEtlMiningSchemaSource source, IEtlMiningContext mining) =>
         source.GetMiningDeclaredTable() is { Length: > 0 } table
