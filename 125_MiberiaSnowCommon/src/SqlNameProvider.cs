@@ -94,6 +94,8 @@ public class SqlNameProvider : ISqlNameProvider
   public static T CarryLeafTrivia<T>(IAst source, T target) where T : class, IAst
   {
     if (source == null) return target;
+    // Each comment keeps its place (a trailing one stays after the name; CopyNodeComments files it on the left).
+    if (source is Compound leaf && target is ICompound receiving) return (T)(object)CommentsManager.SetComments(receiving, leaf, default, ExtractOptions.All);
     var comments = CommentUtils.CopyNodeComments(source, EmbeddedCommentsBehavior.All);
     if (comments == null || comments.Count == 0) return target;
     return NodeCommentsUtils.AddOriginalComments(target, comments);

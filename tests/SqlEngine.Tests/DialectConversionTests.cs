@@ -24,7 +24,7 @@ public sealed class DialectConversionTests : IDisposable
         var output = Path.Combine(root, "out");
         foreach (var (file, sql) in files)
             File.WriteAllText(Path.Combine(input, file), sql + "\n");
-        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         var activated = engine.ActivateCodeProcessor(dialect);
         Assert.True(activated.Ok, activated.Error?.Message);

@@ -24,7 +24,7 @@ public sealed class EtlConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "customers.sql"), "CREATE TABLE dbo.Customers (Id INT, Name NVARCHAR(100));\n");
         File.Copy(Path.Combine(AppContext.BaseDirectory, "Data", "Load.dtsx"), Path.Combine(etl, "Load.dtsx"));
 
-        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         Assert.True(engine.ActivateCodeProcessor(SourceDialect.SqlServer).Ok);
         var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output, new Dictionary<string, string>
@@ -213,7 +213,7 @@ public sealed class EtlConversionTests : IDisposable
         File.WriteAllText(Path.Combine(etl, "Flat.dtsx"), File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "Load.dtsx")).Replace("</DTS:ConnectionManagers>",
             "<DTS:ConnectionManager DTS:refId=\"Package.ConnectionManagers[Flat]\" DTS:CreationName=\"FLATFILE\" DTS:DTSID=\"{22222222-0000-0000-0000-000000000002}\" DTS:ObjectName=\"Flat\"><DTS:ObjectData><DTS:ConnectionManager DTS:ConnectionString=\"a.txt\"><DTS:FlatFileColumns><DTS:FlatFileColumn DTS:ObjectName=\"A\" /></DTS:FlatFileColumns></DTS:ConnectionManager></DTS:ObjectData></DTS:ConnectionManager></DTS:ConnectionManagers>"));
 
-        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         Assert.True(engine.ActivateCodeProcessor(SourceDialect.SqlServer).Ok);
         var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output, new Dictionary<string, string>
@@ -273,7 +273,7 @@ public sealed class EtlConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "customers.sql"), "CREATE TABLE dbo.Customers (Id INT, Name NVARCHAR(100));\n");
         File.WriteAllText(Path.Combine(etl, "CopyOrders.dsx"), DataStageJob);
 
-        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         Assert.True(engine.ActivateCodeProcessor(SourceDialect.SqlServer).Ok);
         var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output, new Dictionary<string, string>

@@ -73,7 +73,7 @@ public sealed class InformaticaConversionTests : IDisposable
         File.WriteAllText(Path.Combine(etl, "m_load_customers.xml"), Mapping);
         File.WriteAllText(Path.Combine(etl, "m_customer_regions.xml"), UnconnectedLookupMapping);
 
-        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         Assert.True(engine.ActivateCodeProcessor(SourceDialect.SqlServer).Ok);
         var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output, new Dictionary<string, string>

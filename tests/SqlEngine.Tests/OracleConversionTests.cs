@@ -76,7 +76,7 @@ public sealed class OracleConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "p_nocopy.sql"), "CREATE OR REPLACE PROCEDURE p_nocopy(a IN OUT NOCOPY NUMBER) IS BEGIN a := a + 1; END;\n/\n");
         File.WriteAllText(Path.Combine(input, "p_nest.sql"), "CREATE OR REPLACE PROCEDURE p_nest IS\n  v NUMBER := 1;\n  PROCEDURE p_in(a IN OUT NOCOPY NUMBER) IS BEGIN a := a + 1; END;\nBEGIN\n  p_in(v);\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id NUMBER,, name VARCHAR2(10);\n");
-        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         var activated = engine.ActivateCodeProcessor(SourceDialect.Oracle);
         Assert.True(activated.Ok, activated.Error?.Message);

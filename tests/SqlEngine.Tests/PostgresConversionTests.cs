@@ -32,7 +32,7 @@ public sealed class PostgresConversionTests : IDisposable
         // A syntax error that leaves no matching token to report: the file still comes out, with its parsing error.
         File.WriteAllText(Path.Combine(input, "shop_broken.sql"), "CREATE TABLE shop.broken (id integer,, name text\n");
 
-        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
 
         var activated = engine.ActivateCodeProcessor(SourceDialect.Postgresql);
@@ -74,7 +74,7 @@ public sealed class PostgresConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "v.sql"),
             "CREATE VIEW v AS SELECT name, sum(total) AS total FROM orders GROUP BY name;\n");
 
-        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         Assert.True(engine.ActivateCodeProcessor(SourceDialect.Postgresql).Ok);
         var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output,
@@ -97,7 +97,7 @@ public sealed class PostgresConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "fill_orders.sql"),
             "CREATE OR REPLACE PROCEDURE fill_orders(cnt integer) LANGUAGE plpgsql AS $$\nDECLARE i integer;\nBEGIN\n  FOR i IN 1..cnt LOOP\n    INSERT INTO orders (customer_id, total) VALUES (i, 0);\n  END LOOP;\nEXCEPTION WHEN others THEN\n  RAISE NOTICE 'failed';\nEND;\n$$;\n");
 
-        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         Assert.True(engine.ActivateCodeProcessor(SourceDialect.Postgresql).Ok);
         var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output,

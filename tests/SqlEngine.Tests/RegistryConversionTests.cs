@@ -27,7 +27,7 @@ public sealed class RegistryConversionTests
         File.WriteAllText(Path.Combine(paths.Source, "order_items.sql"), "CREATE TABLE sales.order_items (id integer, qty integer);\n");
         File.WriteAllText(Path.Combine(paths.Source, "customer_count.sql"), "CREATE OR REPLACE FUNCTION customer_count() RETURNS integer AS $$\nDECLARE n integer;\nBEGIN\n  SELECT count(*) INTO n FROM customers;\n  RETURN n;\nEND;\n$$ LANGUAGE plpgsql;\n");
 
-        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         Assert.True(engine.ActivateCodeProcessor(SourceDialect.Postgresql).Ok);
         var parameters = new Dictionary<string, string> { ["SourceLanguage"] = "Postgresql" };
@@ -66,7 +66,7 @@ public sealed class RegistryConversionTests
         {
             var input = Directory.CreateDirectory(Path.Combine(root, name)).FullName;
             File.WriteAllText(Path.Combine(input, name + ".sql"), $"CREATE TABLE {name} (id integer);\n");
-            var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+            using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
             var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
             Assert.True(engine.ActivateCodeProcessor(SourceDialect.Postgresql).Ok);
             var output = Path.Combine(root, name + "_out");

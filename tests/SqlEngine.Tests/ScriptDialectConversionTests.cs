@@ -25,7 +25,7 @@ public sealed partial class ScriptDialectConversionTests : IDisposable
         foreach (var (name, code) in files)
             File.WriteAllText(Path.Combine(input, name + ".sql"), code);
 
-        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         var activated = engine.ActivateCodeProcessor(dialect);
         Assert.True(activated.Ok, activated.Error?.Message);

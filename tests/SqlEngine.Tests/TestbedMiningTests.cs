@@ -37,7 +37,7 @@ public sealed class TestbedMiningTests : IDisposable
             "CREATE OR REPLACE PROCEDURE set_tier(p_limit integer) LANGUAGE plpgsql AS $$\nBEGIN\n" +
             "  IF p_limit > 100 THEN\n    UPDATE customers SET tier = 2 WHERE name = 'M';\n  ELSE\n    UPDATE customers SET tier = 1 WHERE COALESCE(name, 'none') = 'none';\n  END IF;\nEND;\n$$;\n");
 
-        var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
+        using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         Assert.True(engine.ActivateCodeProcessor(SourceDialect.Postgresql).Ok);
         var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, Path.Combine(root, "snowflake"),

@@ -90,8 +90,8 @@ public class BlockComment : Comment
     public override string Text { get; }
     public override LocationInfo Location { get; }
 
-    /// <summary>The lines of the comment as written (the first with the opening mark, the last with the closing one).</summary>
-    public IReadOnlyList<string> Lines => (Text ?? string.Empty).Split('\n').Select(l => l.TrimEnd('\r')).ToList();
+    /// <summary>The lines of the comment between its marks (its readers test them for "<<" and hand them to <see cref="Emit(LanguageServices, IEnumerable{string})"/>, which puts the marks back).</summary>
+    public IReadOnlyList<string> Lines => (Text is { Length: >= 4 } t && t.StartsWith("/*") && t.EndsWith("*/") ? t[2..^2] : Text ?? string.Empty).Split('\n').Select(l => l.TrimEnd('\r')).ToList();
 
     /// <summary>The number of lines the comment spans.</summary>
     public int LineCount => Lines.Count;

@@ -23,7 +23,8 @@ namespace Miberia.Python.Tools.PrettyPrinter
 
 		protected override bool KeepsLayout => true;
 
-		protected override bool StartsLine(Zenletia.Common.AST.ICompound node) => node is PyStat;
+		// A return's value list (PyStarExprs, a small statement by kind) stays on the return's line.
+		protected override bool StartsLine(Zenletia.Common.AST.ICompound node) => node is PyStat and not PyStarExprs;
 
 		protected override bool IndentsChildren(Zenletia.Common.AST.ICompound node) => node is PyBlock or PyClassBody;
 
