@@ -21,10 +21,10 @@ namespace Miberia.Snow.TSqlToSnow
         /// Only AND and OR have entries; an operator kind without an entry would make the lookup in
         /// NewNode throw KeyNotFoundException.
         /// </summary>
-        private readonly Dictionary<Operator, string> bitwiseOperators = new()
+        private readonly Dictionary<Miberia.AnsiSql.AST.Operator, string> bitwiseOperators = new()
         {
-            { Operator.BitAnd, "BITAND" },
-            { Operator.BitOr, "BITOR" }
+            { Miberia.AnsiSql.AST.Operator.LogicalAnd, "BITAND" },
+            { Miberia.AnsiSql.AST.Operator.LogicalOr, "BITOR" }
         };
 
         /// <summary>

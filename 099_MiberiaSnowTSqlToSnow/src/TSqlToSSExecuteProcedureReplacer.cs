@@ -149,7 +149,13 @@ namespace Miberia.Snow.TSqlToSnow
         protected override bool ReplaceTopLevel(SqlExecute node, TSqlToSnowContext ctx,
             out SqlQuery result)
         {
-            TSqlExecuteBody body = (TSqlExecuteBody)node.ExecuteBody;
+            // IsApplicable saw the original node; the one handed here is rebuilt around its replaced
+            // children, and a body already replaced (sp_executesql as EXECUTE IMMEDIATE) is kept.
+            if (node.ExecuteBody is not TSqlExecuteBody body)
+            {
+                result = node;
+                return true;
+            }
 
             var sequenceBuilder = new SequenceBuilder<SqlArgumentBase, SqlComma>();
             // Only procedure arguments become call arguments; other argument kinds are dropped,

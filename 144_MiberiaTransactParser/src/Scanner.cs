@@ -464,6 +464,12 @@ namespace Miberia.Transact.Parser {
 					AddCh();
 					t.kind = AnsiSql.Parser.Tokens._LOGICALAND;
 				}
+				// A single '|' is T-SQL's bitwise OR, as '&' above ("||" stays the base scanner's concatenation).
+				else if (ch == '|' && buffer.Peek() != '=' && buffer.Peek() != '|')
+				{
+					AddCh();
+					t.kind = AnsiSql.Parser.Tokens._LOGICALOR;
+				}
 				// Check for outer double quoting
 				else if (IsTripleDoubleQuoted())
 				{

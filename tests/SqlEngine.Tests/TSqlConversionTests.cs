@@ -124,7 +124,9 @@ public sealed class TSqlConversionTests : IDisposable
             ("tablevar_proc.sql", "CREATE PROCEDURE dbo.tv @n INT AS\nBEGIN\n  SET NOCOUNT ON;\n  DECLARE @t TABLE (id INT);\n  INSERT INTO @t VALUES (@n);\n  SELECT id FROM @t;\nEND"),
             ("with_into.sql", "WITH c AS (SELECT id, total FROM dbo.orders) SELECT id, total INTO dbo.o2 FROM c;"),
             ("with_sel.sql", "WITH c AS (SELECT id, total FROM dbo.orders) SELECT id FROM c;"),
-            ("f_orders.sql", "CREATE FUNCTION dbo.f_orders (@c INT) RETURNS TABLE AS RETURN (SELECT id, total FROM dbo.orders WHERE customer_id = @c);"));
+            ("f_orders.sql", "CREATE FUNCTION dbo.f_orders (@c INT) RETURNS TABLE AS RETURN (SELECT id, total FROM dbo.orders WHERE customer_id = @c);"),
+            ("bitwise.sql", "SELECT id & 3 AS a, id | 3 AS b FROM dbo.orders;"),
+            ("spexec.sql", "CREATE PROCEDURE dbo.p AS BEGIN INSERT INTO dbo.t2 (id) EXEC sp_executesql N'SELECT id FROM dbo.orders'; END"));
         Assert.Matches(@"^CREATE OR REPLACE FUNCTION dbo\.f_orders\(C INT\) RETURNS TABLE\(id INT, total NUMBER\(38, 4\)\) COMMENT = '.*' AS \$\$ SELECT id, total FROM dbo\.orders WHERE customer_id = C \$\$;$", Converted(output, "f_orders.sql").Trim()); // an inline TVF keeps its RETURN query as its body, no SSC-EWI-2884 (099 TSqlInlineTableValuedFunctionReplacer; TSqlMultiStatementTableFunctionReplacer and TSqlCreateFunctionReplacer leave it); its RETURNS TABLE lists the returned columns with their mapped types, MONEY as NUMBER(38, 4) (099 TSqlReturnsClauseReplacer)
         // HASHBYTES over ASCII text becomes the digest function of its algorithm (099 TSqlHashBytesFunctionReplacer).
         Assert.Contains("SHA2_BINARY('abc', 256) AS h", Converted(output, "digest.sql"));
@@ -181,6 +183,9 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.DoesNotContain("NOCOUNT", Converted(output, "tablevar_proc.sql")); // SET NOCOUNT in a procedure is dropped as a removed SET XACT_ABORT is (099 TSqlSetNotCountPreprocess, TSqlStatementTermination)
         Assert.Contains("CREATE OR REPLACE TABLE dbo.o2 AS WITH c AS(SELECT id, total FROM dbo.orders) SELECT id, total FROM c;", Converted(output, "with_into.sql")); // WITH ... SELECT INTO becomes CREATE TABLE AS with the WITH inside, not an SSC-EWI-0013 (099 TSqlWithSelectIntoCreateTableReplacer)
         Assert.Contains("WITH c AS(SELECT id, total FROM dbo.orders) SELECT id FROM c;", Converted(output, "with_sel.sql")); // a plain WITH ... SELECT stays as is, not an SSC-EWI-0013 (099 TSqlToSSWithUpdateReplacer skips it while no "Replacer" IWithUpdateHelper is exported)
+        Assert.Contains("SELECT BITAND(id, 3) AS a, BITOR(id, 3) AS b FROM dbo.orders;", Converted(output, "bitwise.sql")); // & and | become BITAND and BITOR (099 TSqlBitwiseReplacer; & was MissingElementInTarget: LogicalAnd, | did not parse: 144's scanner reads it as bitwise OR as it reads &)
+        Assert.Contains("EXECUTE IMMEDIATE '\nSELECT id FROM dbo.orders", Converted(output, "spexec.sql")); // the sp_executesql payload is whole (a renamed name kept its trailing marker comment on its left: 125 SqlNameProvider.CarryLeafTrivia; 099 TSqlToSSExecuteProcedureReplacer no longer casts the replaced body)
+        Assert.DoesNotContain("<<BRANCH", Converted(output, "spexec.sql")); // the dynamic-SQL markers are dropped, not printed above CREATE PROCEDURE (stubs BlockComment.Lines read without the comment marks)
         AssertBatchAndQueries(output);
     }
 
