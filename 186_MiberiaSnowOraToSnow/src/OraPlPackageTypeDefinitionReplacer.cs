@@ -58,7 +58,7 @@ namespace Miberia.Snow.OraToSnow
         /// </summary>
         protected override bool IsApplicable(OraPlTypeDefinition node, OraToSnowContext context)
         {
-            return context.ProceduralContext.Is(ProceduralObjectKind.Package)
+            return (context.ProceduralContext.Is(ProceduralObjectKind.Package) || context.ProceduralContext.Is(ProceduralObjectKind.PackageSpecification))
                 && !OraPackageTypeHoistGate.IsHoisted(node, context);
         }
 

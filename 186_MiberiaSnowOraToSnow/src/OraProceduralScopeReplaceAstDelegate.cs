@@ -64,7 +64,10 @@ namespace Miberia.Snow.OraToSnow
             {
                 // Clears the procedure name, argument symbols and cursor bind lists. This stops a
                 // later routine from resolving against this routine's parameters or cursors.
-                ctx.ProceduralContext.Clean();
+                // A package specification's own declarations (a hoisted type) keep its context for
+                // the declarations after them.
+                if (!ctx.ProceduralContext.Is(Miberia.Snow.Common.ProceduralScope.ProceduralObjectKind.PackageSpecification))
+                    ctx.ProceduralContext.Clean();
                 ctx.ProcedureOrFunctionName = string.Empty;
                 ctx.ArgumentSymbols = Array.Empty<IParameterSymbol>();
                 ctx.CursorBindLists.Clear();

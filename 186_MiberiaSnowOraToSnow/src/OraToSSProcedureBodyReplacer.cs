@@ -63,6 +63,7 @@ namespace Miberia.Snow.OraToSnow
             // Reset per routine so package variables gathered for one body never leak into the
             // next; keys ignore case like Oracle identifiers.
             ctx.PackageVariablesToBeDeclared = new Dictionary<string, IType>(System.StringComparer.OrdinalIgnoreCase);
+            ctx.RecordVariablesToBeDeclared = new Dictionary<string, Miberia.AnsiSql.SymbolTable.SqlSymbolType>(System.StringComparer.OrdinalIgnoreCase);
             SetForallPattern(node, ctx);
 
             // Runs after SetForallPattern and overwrites it with the first identified pattern, or

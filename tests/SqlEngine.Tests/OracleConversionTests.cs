@@ -75,6 +75,9 @@ public sealed class OracleConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "p_vs.sql"), "CREATE OR REPLACE PROCEDURE p_vs IS\n  TYPE t_strs IS TABLE OF VARCHAR2(10);\n  v t_strs := t_strs('a', 'b');\n  n NUMBER;\nBEGIN\n  SELECT COUNT(*) INTO n FROM TABLE(v);\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "p_nocopy.sql"), "CREATE OR REPLACE PROCEDURE p_nocopy(a IN OUT NOCOPY NUMBER) IS BEGIN a := a + 1; END;\n/\n");
         File.WriteAllText(Path.Combine(input, "p_nest.sql"), "CREATE OR REPLACE PROCEDURE p_nest IS\n  v NUMBER := 1;\n  PROCEDURE p_in(a IN OUT NOCOPY NUMBER) IS BEGIN a := a + 1; END;\nBEGIN\n  p_in(v);\nEND;\n/\n");
+        File.WriteAllText(Path.Combine(input, "pk2_spec.sql"), "CREATE OR REPLACE PACKAGE pk2 AS\n  TYPE t_ids IS TABLE OF NUMBER;\n  SUBTYPE t_amt IS NUMBER(10,2);\n  g_y NUMBER;\nEND pk2;\n/\n");
+        File.WriteAllText(Path.Combine(input, "p_rec.sql"), "CREATE OR REPLACE PROCEDURE set_n(n OUT NUMBER) IS\nBEGIN\n  n := 1;\nEND;\n/\nCREATE OR REPLACE PROCEDURE p_r3 IS\n  TYPE rt IS RECORD (a NUMBER);\n  r rt;\nBEGIN\n  set_n(r.a);\nEND;\n/\n" +
+            "CREATE OR REPLACE PROCEDURE p_r2 IS\n  n NUMBER;\nBEGIN\n  n := 1;\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id NUMBER,, name VARCHAR2(10);\n");
         using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -179,6 +182,9 @@ public sealed class OracleConversionTests : IDisposable
         Assert.Contains("SELECT total INTO :SELECT_INTO_TEMP_1 FROM orders WHERE id = 1;\nCALL AIM_DB.PUBLIC.UPDATE_PACKAGE_VARIABLE_STATE_UDP('PK.G_TOTAL', TO_VARCHAR(:SELECT_INTO_TEMP_1));", Converted(output, "pk_body.sql"));
         Assert.Contains("v := GETVARIABLE('PK.G_TOTAL') :: NUMBER + 1;", Converted(output, "pk_body.sql"));
         Assert.Contains("SET \"PK.G_TOTAL\" = '~';", Converted(output, "pk_spec.sql")); // the spec's variable is that package state (no value: the null marker)
+        Assert.Contains("CREATE OR REPLACE TYPE PK2.t_amt AS NUMBER(10, 2);\nSET \"PK2.G_Y\" = '~';", Converted(output, "pk2_spec.sql")); // a hoisted subtype keeps the spec's context for the variable after it
+        Assert.Contains("SSC-EWI-1842 - FeatureNotSupported: PACKAGE TYPE DEFINITIONS, pk2 ***/!!!", Converted(output, "pk2_spec.sql")); // a spec's type that is not hoisted gets the package type replacer's issue
+        Assert.Contains("AS $$ DECLARE n DECFLOAT;\nBEGIN n := 1;", Converted(output, "p_rec.sql")); // the record field p_r3 declared for its OUT argument (r_a) is not declared again in the next procedure
         // A date difference as a column default is cast to the column's NUMBER type; an INTEGER column cannot hold the day fraction.
         Assert.Contains("a NUMBER(10, 4) DEFAULT(DATEDIFF(second, TO_DATE('2020-01-01', 'YYYY-MM-DD'), CURRENT_TIMESTAMP()) :: FLOAT / 86400) :: NUMBER(10, 4)", Converted(output, "ages.sql"));
         Assert.Contains("b INTEGER !!!RESOLVE EWI!!! /*** SSC-EWI-2663 - SnowflakeIntegerTypeCannotHoldDayFractionsSupported:", Converted(output, "ages.sql"));
