@@ -104,12 +104,12 @@ namespace Miberia.T12Data.Sql.Ast
     [ExcludeFromCodeCoverage]
     protected override int GetSlot(int index, ref Slot slot) {
       switch (index) {
-        case 0: return slot.Fill(System);
-        case 1: return slot.Fill(No);
+        case 0: return System.Fill(ref slot);
+        case 1: return No.Fill(ref slot);
         case 2: return slot.Fill(Sample);
-        case 3: return slot.Fill(Number);
-        case 4: return slot.Fill(Percent);
-        case 5: return slot.Fill(ForCurrent);
+        case 3: return Number.Fill(ref slot);
+        case 4: return Percent.Fill(ref slot);
+        case 5: return ForCurrent.Fill(ref slot);
         default: throw new ArgumentException("Index out of bounds");}}
 
     [ExcludeFromCodeCoverage]

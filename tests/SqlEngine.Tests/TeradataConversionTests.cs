@@ -30,6 +30,7 @@ public sealed class TeradataConversionTests : IDisposable
         var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
         var output = Path.Combine(root, "out");
         File.WriteAllText(Path.Combine(input, "customers.sql"), "CREATE TABLE customers (id INTEGER, name VARCHAR(100));\n");
+        File.WriteAllText(Path.Combine(input, "stats.sql"), "COLLECT STATISTICS USING SAMPLE 10 PERCENT COLUMN (id) ON orders;\nCOLLECT STATISTICS USING NO SAMPLE COLUMN (id) ON orders;\nCOLLECT STATISTICS USING SYSTEM SAMPLE FOR CURRENT COLUMN (id) ON orders;\n");
         File.WriteAllText(Path.Combine(input, "customer_names.sql"), "CREATE VIEW customer_names AS SELECT c.name FROM customers c WHERE c.id > 1;\n");
         File.WriteAllText(Path.Combine(input, "names_macro.sql"), "CREATE MACRO names_macro AS (SELECT name FROM customers;);\n");
         File.WriteAllText(Path.Combine(input, "orders.sql"), "CREATE MULTISET TABLE orders (id INTEGER, amount DECIMAL(10,2)) PRIMARY INDEX (id);\n");
@@ -169,6 +170,8 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.All(new[] { "SELECT TO_CHAR(created, 'YYYY-MM-DD HH24:MI:SS') FROM tc;", "SELECT TO_CHAR(name, 'x')" }, part => Assert.Contains(part, Converted(output, "to_char.sql")));
         // RENAME TABLE becomes ALTER TABLE ... RENAME TO (032 TdRenameTableReplacer; it was left with MissingElementInTarget).
         Assert.Contains("ALTER TABLE orders RENAME TO orders2;", Converted(output, "rename.sql"));
+        // A COLLECT STATISTICS sample option keeps its SYSTEM, NO, percentage and FOR CURRENT (117 handed its optional members out with slot.Fill, which drops an Option, so each printed USING SAMPLE).
+        Assert.All(new[] { "COLLECT STATISTICS USING SAMPLE 10 PERCENT COLUMN(id) ON orders;", "COLLECT STATISTICS USING NO SAMPLE COLUMN(id) ON orders;", "COLLECT STATISTICS USING SYSTEM SAMPLE FOR CURRENT COLUMN(id) ON orders;" }, part => Assert.Contains(part, Converted(output, "stats.sql")));
         // CREATE ERROR TABLE becomes a view over the data table's ERROR_TABLE (032 TdCreateErrorTableToViewReplacer; the statement was left as written).
         Assert.All(new[] { "CREATE OR REPLACE VIEW err_loads COMMENT = ", "TRY_CAST(IFF(IS_ARRAY(ERROR_DATA : ID), GET(ERROR_DATA : ID, 0), ERROR_DATA : ID) :: VARCHAR AS INTEGER) id", "FROM ERROR_TABLE(loads);" }, part => Assert.Contains(part, Converted(output, "err_loads.sql")));
         // An interval literal takes Snowflake's one-string form; a character-set prefixed string is a plain string (032 TdLiteralReplacers).
