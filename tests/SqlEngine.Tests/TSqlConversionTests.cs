@@ -186,6 +186,7 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("SELECT BITAND(id, 3) AS a, BITOR(id, 3) AS b FROM dbo.orders;", Converted(output, "bitwise.sql")); // & and | become BITAND and BITOR (099 TSqlBitwiseReplacer; & was MissingElementInTarget: LogicalAnd, | did not parse: 144's scanner reads it as bitwise OR as it reads &)
         Assert.Contains("EXECUTE IMMEDIATE '\nSELECT id FROM dbo.orders", Converted(output, "spexec.sql")); // the sp_executesql payload is whole (a renamed name kept its trailing marker comment on its left: 125 SqlNameProvider.CarryLeafTrivia; 099 TSqlToSSExecuteProcedureReplacer no longer casts the replaced body)
         Assert.DoesNotContain("<<BRANCH", Converted(output, "spexec.sql")); // the dynamic-SQL markers are dropped, not printed above CREATE PROCEDURE (stubs BlockComment.Lines read without the comment marks)
+        Assert.Contains("INSERT INTO dbo.t2(id) EXECUTE IMMEDIATE", Converted(output, "spexec.sql")); // no stray close marker before EXECUTE IMMEDIATE (125 DynamicSqlExprReplacer writes each close with its open marker's head, so MarkerCommentFilter prunes it)
         AssertBatchAndQueries(output);
     }
 

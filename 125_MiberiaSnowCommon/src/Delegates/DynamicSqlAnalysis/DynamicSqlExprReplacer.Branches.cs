@@ -39,9 +39,8 @@ namespace Miberia.Snow.Common.Delegates.DynamicSqlAnalysis
                 RenderSegments(value.Segments, text);
                 if (string.IsNullOrWhiteSpace(text.ToString()))
                     continue;
-                var marked = bareVarName != null
-                    ? DynamicSqlBlockMarker.OpenPrefix + DynamicSqlBlockMarker.BareFlag + bareVarName + DynamicSqlBlockMarker.CommentEnd + text + DynamicSqlBlockMarker.ClosePrefix + DynamicSqlBlockMarker.CommentEnd
-                    : DynamicSqlBlockMarker.OpenPrefix + DynamicSqlBlockMarker.BranchFlag + DynamicSqlBlockMarker.CommentEnd + text + DynamicSqlBlockMarker.ClosePrefix + DynamicSqlBlockMarker.CommentEnd;
+                var head = bareVarName != null ? DynamicSqlBlockMarker.BareFlag + bareVarName : DynamicSqlBlockMarker.BranchFlag;
+                var marked = DynamicSqlBlockMarker.OpenPrefix + head + DynamicSqlBlockMarker.CommentEnd + text + DynamicSqlBlockMarker.ClosePrefix + head + DynamicSqlBlockMarker.CommentEnd;
 
                 var root = TryParse(marked + Environment.NewLine, ctx, branches.Count);
                 string? printed = null;
@@ -116,12 +115,12 @@ namespace Miberia.Snow.Common.Delegates.DynamicSqlAnalysis
                         }
                         text.Append(DynamicSqlBlockMarker.OpenPrefix).Append(varRef.OriginAssignmentId).Append(':').Append(varRef.VariableName).Append(DynamicSqlBlockMarker.CommentEnd);
                         RenderSegments(varRef.State.Segments, text);
-                        text.Append(DynamicSqlBlockMarker.ClosePrefix).Append(DynamicSqlBlockMarker.CommentEnd);
+                        text.Append(DynamicSqlBlockMarker.ClosePrefix).Append(varRef.OriginAssignmentId).Append(':').Append(varRef.VariableName).Append(DynamicSqlBlockMarker.CommentEnd);
                         break;
                     case VariableRefSegment varRef:
                         text.Append(DynamicSqlBlockMarker.OpenPrefix).Append(DynamicSqlBlockMarker.UnresolvedFlag).Append(varRef.VariableName).Append(DynamicSqlBlockMarker.CommentEnd)
                             .Append(varRef.VariableName)
-                            .Append(DynamicSqlBlockMarker.ClosePrefix).Append(DynamicSqlBlockMarker.CommentEnd);
+                            .Append(DynamicSqlBlockMarker.ClosePrefix).Append(DynamicSqlBlockMarker.UnresolvedFlag).Append(varRef.VariableName).Append(DynamicSqlBlockMarker.CommentEnd);
                         break;
                 }
             }
