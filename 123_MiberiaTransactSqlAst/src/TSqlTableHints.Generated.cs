@@ -85,7 +85,7 @@ namespace Miberia.Transact.Sql.Ast
         {
             switch (index)
             {
-                case 0: return slot.Fill(TableHints);
+                case 0: return TableHints.Fill(ref slot);
             }
             throw new ArgumentException("Index out of bounds");
         }
