@@ -21,9 +21,12 @@ public class OraCreatePackageReplacer : OraTopLevelObjectReplaceAstDelegate<OraC
         var currentPackageName = node.PackageStart.GetPackageName();
         ctx.CurrentPackageName = currentPackageName.GetName(NameFormat.FullQualifiedName);
         OraExtensions.SetCurrentImplicitSchemaName(ctx, currentPackageName);
-        // The spec's own replacers (variables, types, exceptions, pragmas) apply only in its procedural context.
+        // The spec's own replacers (variables, types, exceptions, pragmas) apply only in its procedural context,
+        // the body's (its cursors) in the body's.
         if (node.PackageStart is not OraCreatePackageBodyStart)
             ctx.ProceduralContext.Update(Miberia.Snow.Common.ProceduralScope.ProceduralObjectKind.PackageSpecification, Miberia.Snow.Common.ProceduralScope.ProceduralObjectKind.None, TargetLanguages.SnowScript);
+        else
+            ctx.ProceduralContext.Update(Miberia.Snow.Common.ProceduralScope.ProceduralObjectKind.PackageBody, Miberia.Snow.Common.ProceduralScope.ProceduralObjectKind.None, TargetLanguages.SnowScript);
     }
 
     protected override void AfterChildren(OraCreatePackage node, OraToSnowContext ctx)
@@ -39,8 +42,7 @@ public class OraCreatePackageReplacer : OraTopLevelObjectReplaceAstDelegate<OraC
         // The implicit schema stays set until exit and is reset here so it does not leak into
         // later top-level objects.
         ctx.CurrentImplicitSchema = String.Empty;
-        if (node.PackageStart is not OraCreatePackageBodyStart)
-            ctx.ProceduralContext.Clean();
+        ctx.ProceduralContext.Clean();
         base.ExitNode(node, ctx);
     }
 

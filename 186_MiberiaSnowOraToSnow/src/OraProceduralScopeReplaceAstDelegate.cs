@@ -64,9 +64,10 @@ namespace Miberia.Snow.OraToSnow
             {
                 // Clears the procedure name, argument symbols and cursor bind lists. This stops a
                 // later routine from resolving against this routine's parameters or cursors.
-                // A package specification's own declarations (a hoisted type) keep its context for
-                // the declarations after them.
-                if (!ctx.ProceduralContext.Is(Miberia.Snow.Common.ProceduralScope.ProceduralObjectKind.PackageSpecification))
+                // A package specification's or body's own declarations (a hoisted type, a package
+                // cursor) keep its context for the declarations after them.
+                if (!ctx.ProceduralContext.Is(Miberia.Snow.Common.ProceduralScope.ProceduralObjectKind.PackageSpecification)
+                    && !ctx.ProceduralContext.Is(Miberia.Snow.Common.ProceduralScope.ProceduralObjectKind.PackageBody))
                     ctx.ProceduralContext.Clean();
                 ctx.ProcedureOrFunctionName = string.Empty;
                 ctx.ArgumentSymbols = Array.Empty<IParameterSymbol>();

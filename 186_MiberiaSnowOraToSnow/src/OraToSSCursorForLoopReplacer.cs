@@ -184,7 +184,7 @@ namespace Miberia.Snow.OraToSnow
                         @else: Option<SqlElse>.Empty,
                         trackerTokenSource: ctx);
 
-                    result = new[] { Sf.Stat(dropLoop, semicolon: true) };
+                    result = new SqlStat[] { Sf.Stat(dropLoop, semicolon: true) };
                     return true;
                 }
 
@@ -293,7 +293,7 @@ namespace Miberia.Snow.OraToSnow
                 EwiProcessor.AddEwiDecoration(replacement, ctx, IssueName.PackageLevelCursorParametersNotFound, CommentPos.Leading, cursorQualifiedName);
             }
 
-            result = new[] { replacement };
+            result = new SqlStat[] { replacement };
             return true;
         }
 
@@ -385,7 +385,7 @@ namespace Miberia.Snow.OraToSnow
             // The order matters here. The resultset is declared, then filled from FETCH_CURSOR,
             // then wrapped in a cursor that is opened, fetched with the original action and
             // closed. Each step uses the name created by the step before it.
-            result = new[]
+            result = new SqlStat[]
             {
                 declareResultsetStat, selectMaterializedResult, declareOracleResultsetStat,
                 materializeToOracleCursorStat, fetchStatement, closeStatement
@@ -476,7 +476,7 @@ namespace Miberia.Snow.OraToSnow
                 EwiProcessor.AddEwiDecoration(forStatement, ctx, IssueName.PackageLevelCursorParametersNotFound, CommentPos.Leading, cursorQualifiedName);
             }
 
-            result = new[] { declareCursorStat, assignQueryStat, Sf.Stat(forStatement, semicolon: true) };
+            result = new SqlStat[] { declareCursorStat, assignQueryStat, Sf.Stat(forStatement, semicolon: true) };
             return true;
         }
 

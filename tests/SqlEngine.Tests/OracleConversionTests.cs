@@ -8,7 +8,7 @@ using Snowflake.SnowConvert.Jobs.Services.Etl;
 namespace SqlEngine.Tests;
 
 /// <summary>
-/// An Oracle folder (tables, a view with NVL and DECODE, a package spec and body, a standalone procedure and function, a SELECT with ROWNUM and a MERGE,
+/// An Oracle folder (tables, a view with NVL and DECODE, a package spec and body, a package body with cursors, a standalone procedure and function, a SELECT with ROWNUM and a MERGE,
 /// a trigger, a SQL*Plus script, a FORALL cursor loop and block, collections and a materialized view refresh, MULTISET casts,
 /// a synonym, a syntax error) through
 /// controller, engine process, TaskManager and the Oracle converter (186), as DialectConversionTests does.
@@ -78,6 +78,7 @@ public sealed class OracleConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "pk2_spec.sql"), "CREATE OR REPLACE PACKAGE pk2 AS\n  TYPE t_ids IS TABLE OF NUMBER;\n  SUBTYPE t_amt IS NUMBER(10,2);\n  g_y NUMBER;\nEND pk2;\n/\n");
         File.WriteAllText(Path.Combine(input, "p_rec.sql"), "CREATE OR REPLACE PROCEDURE set_n(n OUT NUMBER) IS\nBEGIN\n  n := 1;\nEND;\n/\nCREATE OR REPLACE PROCEDURE p_r3 IS\n  TYPE rt IS RECORD (a NUMBER);\n  r rt;\nBEGIN\n  set_n(r.a);\nEND;\n/\n" +
             "CREATE OR REPLACE PROCEDURE p_r2 IS\n  n NUMBER;\nBEGIN\n  n := 1;\nEND;\n/\n");
+        File.WriteAllText(Path.Combine(input, "pkc_body.sql"), "CREATE OR REPLACE PACKAGE BODY pkc AS\n  g_n NUMBER;\n  CURSOR c_all IS SELECT id FROM orders;\n  CURSOR c_one(p_id NUMBER) IS SELECT id FROM orders WHERE id = p_id ORDER BY id;\n  PROCEDURE touch IS\n    CURSOR c_loc IS SELECT id FROM orders;\n    v NUMBER;\n  BEGIN\n    OPEN c_all;\n    FETCH c_all INTO v;\n    CLOSE c_all;\n    FOR r IN c_one(1) LOOP\n      v := r.id;\n    END LOOP;\n    OPEN c_loc;\n    CLOSE c_loc;\n  END;\nEND pkc;\n/\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id NUMBER,, name VARCHAR2(10);\n");
         using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -185,6 +186,9 @@ public sealed class OracleConversionTests : IDisposable
         Assert.Contains("CREATE OR REPLACE TYPE PK2.t_amt AS NUMBER(10, 2);\nSET \"PK2.G_Y\" = '~';", Converted(output, "pk2_spec.sql")); // a hoisted subtype keeps the spec's context for the variable after it
         Assert.Contains("SSC-EWI-1842 - FeatureNotSupported: PACKAGE TYPE DEFINITIONS, pk2 ***/!!!", Converted(output, "pk2_spec.sql")); // a spec's type that is not hoisted gets the package type replacer's issue
         Assert.Contains("AS $$ DECLARE n DECFLOAT;\nBEGIN n := 1;", Converted(output, "p_rec.sql")); // the record field p_r3 declared for its OUT argument (r_a) is not declared again in the next procedure
+        // A package body's cursors register through PACKAGE_CURSOR (each of them: a cursor kept the body's context for the next), and an OPEN of one opens it there.
+        Assert.Contains("CALL PACKAGE_CURSOR.CREATE_CURSOR('\"PKC.C_ONE\"', 'SELECT id FROM orders WHERE id = @@p_id@@ ORDER BY id', 'SELECT id, ROW_NUMBER() OVER (ORDER BY id) AS _row_num FROM orders WHERE id = @@p_id@@');", Converted(output, "pkc_body.sql"));
+        Assert.Contains("PackageLevelCursorOpenCursor:  ***/!!!\nCALL PACKAGE_CURSOR.OPEN_CURSOR('\"PKC.C_ALL\"');", Converted(output, "pkc_body.sql")); // the replacer's one statement is a SqlStat[] (an SfStat[] threw when the comments were carried over)
         // A date difference as a column default is cast to the column's NUMBER type; an INTEGER column cannot hold the day fraction.
         Assert.Contains("a NUMBER(10, 4) DEFAULT(DATEDIFF(second, TO_DATE('2020-01-01', 'YYYY-MM-DD'), CURRENT_TIMESTAMP()) :: FLOAT / 86400) :: NUMBER(10, 4)", Converted(output, "ages.sql"));
         Assert.Contains("b INTEGER !!!RESOLVE EWI!!! /*** SSC-EWI-2663 - SnowflakeIntegerTypeCannotHoldDayFractionsSupported:", Converted(output, "ages.sql"));
