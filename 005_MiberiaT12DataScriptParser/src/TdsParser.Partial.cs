@@ -325,14 +325,14 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
     {
         try
         {
-            // Same nesting as SqlStat but parses only an SQL data type; a failure or a result of
-            // another type gives null.
+            // Same nesting as SqlStat but parses only an SQL data type, without its sentence-start
+            // check (no data type opens a statement); a failure or a result of another type gives null.
             return Nest(
                 ref cursor, this, string.Empty,
                 static (in Fragment<Token> tokens, TdsParser p, out Sql.Parser.TdParser nested) =>
                 {
                     nested = p.nested ??= new Sql.Parser.TdParser(p.parsingErrorMessageCustomizer, p.isDynamicSqlContext);
-                    return InitializeNestedParser(tokens, nested, validateStart: true);
+                    return InitializeNestedParser(tokens, nested);
                 },
                 static (Sql.Parser.TdParser p, in Fragment<Token> tokens, string _ ) => p.ParseSqlDataType(in tokens, p.CancellationToken)) as SqlDataType;
         }
