@@ -23,6 +23,14 @@ public class TSqlDefaultTransformationReplacer : DefaultTransformationReplacer
         DefaultTransformationHelper defaultTransformationHelper)
         : base(missingDependenciesHelper, defaultTransformationHelper) { }
 
+    // &, | and ^ are not functional equivalents, yet their operands are SQL to convert: TSqlBitwiseReplacer and
+    // TSqlBitwiseXorReplacer build BITAND/BITOR/BITXOR from the converted operands (SET @f = @f & 4 gives BITAND(:F, 4)).
+    protected override void BeforeChildren(Compound node, ToSnowContext ctx)
+    {
+        if (node is not (SqlLogicalAnd or SqlLogicalOr or Transact.Sql.Ast.TSqlBitwiseExclusiveOr))
+            base.BeforeChildren(node, ctx);
+    }
+
     protected override Compound NewNode(Compound node, ToSnowContext ctx)
     {
         // Base replacement runs first; the T-SQL rules below only decorate or wrap its result.
