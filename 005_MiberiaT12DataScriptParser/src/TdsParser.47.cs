@@ -364,6 +364,8 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
     protected virtual TdsExpr SchemaColumnSpecificationName(in Fragment<Token> s)
     {
         // Ordered choice: a single access is preferred, and a literal is tried only if it fails.
+        // A column may be named by a word the script scanner keeps as a keyword (NAME, DATA, FILE ...),
+        // so identifier acceptance is on for the single access only.
         var cur = new CursorForFragment<Token>();
         int ruleRoot = 0;
         if (s.MλAlloc(ref cur))
@@ -371,7 +373,9 @@ public partial class TdsParser : BaseParser<TdsSource>, IScriptParser
             ruleRoot = cur.c.RootIndex;
             cur.c.Save();
             Fragment<Token> fragment = cur.c.CreateFragment();
+            SetIsIdentValid(true);
             TdsSingleAccess singleAccess = this.SingleAccess(fragment);
+            SetIsIdentValid(false);
             if (FailOps.MλIsFail(singleAccess))
                 cur.c.Rollback();
             else

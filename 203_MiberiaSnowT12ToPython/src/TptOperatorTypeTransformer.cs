@@ -73,9 +73,9 @@ namespace Miberia.Snow.T12ToPython
 			// gives LOAD_READER_STAGE.
 			string stageName = $"{{self.jobname}}_{{{OperatorName}}}_STAGE";
 			string formatName = $"{{self.jobname}}_{{{OperatorName}}}_FILEFORMAT";
-			var textDelimiterValue = attributes.ContainsKey(TextDelimiter) ? attributes[TextDelimiter] : "|";
+			var textDelimiterValue = attributes.ContainsKey(TextDelimiter) ? attributes[TextDelimiter] : "'|'";
 			// The delimiter is inserted exactly as captured, so a quoted literal keeps its quotes
-			// in the SQL; "|" is the default when the attribute is absent.
+			// in the SQL; '|' (quoted as a captured one is) is the default when the attribute is absent.
 			string createFileFormatStatement = $"CREATE OR REPLACE FILE FORMAT {{{FormatName}}} TYPE = 'CSV' FIELD_DELIMITER = {textDelimiterValue} TRIM_SPACE = TRUE SKIP_HEADER = 0";
 			string createStageStatement = $"CREATE STAGE IF NOT EXISTS {{{StageName}}}";
 			// FileName must be present here, because it is read without a key check. The directory

@@ -244,7 +244,7 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "load.bteq"), "SELECT name FROM customers;\n.IF ERRORCODE <> 0 THEN .GOTO FAILED;\n.QUIT 0;\n.LABEL FAILED\n.QUIT 8;\n.REMARK 'done';\n");
         File.WriteAllText(Path.Combine(input, "load_orders.tpt"), "DEFINE JOB load_orders\n(\n  DEFINE OPERATOR load_op TYPE LOAD SCHEMA * ATTRIBUTES (VARCHAR TargetTable = 'orders');\n  STEP s1\n  (\n    APPLY ('INSERT INTO orders (id) VALUES (:id);') TO OPERATOR (load_op);\n  );\n);\n");
         File.WriteAllText(Path.Combine(input, "ddl_job.tpt"), "DEFINE JOB ddl_job\n(\n  DEFINE OPERATOR ddl_op TYPE DDL ATTRIBUTES (VARCHAR UserName = 'u', VARCHAR UserPassword = 'p');\n  STEP s1\n  (\n    APPLY ('DELETE FROM orders;') TO OPERATOR (ddl_op);\n  );\n);\n");
-        File.WriteAllText(Path.Combine(input, "schema_job.tpt"), "DEFINE JOB schema_job\n(\n  DEFINE SCHEMA s (id VARCHAR(10), qty INTEGER);\n  DEFINE OPERATOR reader TYPE DATACONNECTOR PRODUCER SCHEMA s ATTRIBUTES (VARCHAR FileName = 'in.txt');\n  STEP s1\n  (\n    APPLY ('DELETE FROM orders;') TO OPERATOR (reader);\n  );\n);\n");
+        File.WriteAllText(Path.Combine(input, "schema_job.tpt"), "DEFINE JOB schema_job\n(\n  DEFINE SCHEMA s (id VARCHAR(10), qty INTEGER, name VARCHAR(20));\n  DEFINE OPERATOR reader TYPE DATACONNECTOR PRODUCER SCHEMA s ATTRIBUTES (VARCHAR FileName = 'in.txt');\n  STEP s1\n  (\n    APPLY ('DELETE FROM orders;') TO OPERATOR (reader);\n  );\n);\n");
         using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         Assert.True(engine.ActivateCodeProcessor(SourceDialect.Teradata).Ok);
@@ -268,7 +268,10 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("'''DEFINE OPERATOR load_op TYPE LOAD SCHEMA * ATTRIBUTES(VARCHAR TargetTable = 'orders');'''", job);
         Assert.All(new[] { "class load_orders :", "def s1(self) :", "exec(f\"\"\"INSERT INTO orders(id) VALUES(:id)\"\"\")", "_load_orders = load_orders()", "_load_orders.s1()" }, part => Assert.Contains(part, job));
         // A schema's columns print one a line in its string (005's data type read refused any type not opening an SQL statement, so every column was an error node and it printed "(\n);").
-        Assert.Contains("  s = \"\"\"(\nid VARCHAR(10),\nqty INTEGER\n);\"\"\"\n", Converted(output, "schema_job_TPT.py"));
+        // A column named by a word the script scanner keeps as a keyword (NAME) is a column too (005 read its name as an identifier only, so the job failed with SSC-EWI-0001 at 'name').
+        Assert.Contains("  s = \"\"\"(\nid VARCHAR(10),\nqty INTEGER,\nname VARCHAR(20)\n);\"\"\"\n", Converted(output, "schema_job_TPT.py"));
+        // Without a TextDelimiter attribute the file format takes TPT's default delimiter as a quoted string (203 TptOperatorTypeTransformer printed FIELD_DELIMITER = |).
+        Assert.Contains("TYPE = 'CSV' FIELD_DELIMITER = '|' TRIM_SPACE = TRUE", Converted(output, "schema_job_TPT.py"));
         // A DDL operator becomes a method that logs on through the helpers module, which the step calls before its SQL (TptOperatorTypeTransformer; it called a bare log_on, which nothing imports).
         Assert.Contains("  def s1(self) :\n    self.ddl_op()\n    exec(f\"\"\"DELETE FROM orders\"\"\")\n  def ddl_op(self) :\n    global args\n    self.con = snowconvert.helpers.log_on(user = 'u', password = 'p')\n", Converted(output, "ddl_job_TPT.py"));
     }
