@@ -8,7 +8,7 @@ using Miberia.Snow.Common;
 namespace Miberia.Snow.OraToSnow
 {
     /// <summary>
-    /// Turns package-body variable declarations inside subprograms into Snowflake SET statements.
+    /// Turns package-body variable declarations (the body's own, outside its subprograms) into Snowflake SET statements.
     /// </summary>
     [Export("Ora->Snow", typeof(Zenletia.Common.Tools.Composition.IExtensibleAstDelegate))]
     public class OraPlPackageBodyVariableDeclarationReplacer: OraSingleReplaceAstDelegate<OraPlVariableDeclaration, SfSet, OraToSnowContext>
@@ -35,10 +35,10 @@ namespace Miberia.Snow.OraToSnow
 
         protected override bool IsApplicable(OraPlVariableDeclaration node, OraToSnowContext context)
         {
-            // Anonymous blocks are excluded; only declarations inside a subprogram of a package
-            // body are converted.
+            // Anonymous blocks are excluded; only declarations in the procedural context of a package
+            // body (the package replacer's, which a subprogram of the body replaces) are converted.
             return !context.IsAnonymousBlock()
-                && context.ProceduralContext.Is(ProceduralScope.ProceduralObjectKind.Procedure)
+                && context.ProceduralContext.Is(ProceduralScope.ProceduralObjectKind.PackageBody)
                 && context.IsPackageBody;
         }
 

@@ -79,6 +79,7 @@ public sealed class OracleConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "p_rec.sql"), "CREATE OR REPLACE PROCEDURE set_n(n OUT NUMBER) IS\nBEGIN\n  n := 1;\nEND;\n/\nCREATE OR REPLACE PROCEDURE p_r3 IS\n  TYPE rt IS RECORD (a NUMBER);\n  r rt;\nBEGIN\n  set_n(r.a);\nEND;\n/\n" +
             "CREATE OR REPLACE PROCEDURE p_r2 IS\n  n NUMBER;\nBEGIN\n  n := 1;\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "pkc_body.sql"), "CREATE OR REPLACE PACKAGE BODY pkc AS\n  g_n NUMBER;\n  CURSOR c_all IS SELECT id FROM orders;\n  CURSOR c_one(p_id NUMBER) IS SELECT id FROM orders WHERE id = p_id ORDER BY id;\n  PROCEDURE touch IS\n    CURSOR c_loc IS SELECT id FROM orders;\n    v NUMBER;\n  BEGIN\n    OPEN c_all;\n    FETCH c_all INTO v;\n    CLOSE c_all;\n    FOR r IN c_one(1) LOOP\n      v := r.id;\n    END LOOP;\n    OPEN c_loc;\n    CLOSE c_loc;\n  END;\nEND pkc;\n/\n");
+        File.WriteAllText(Path.Combine(input, "p_row.sql"), "CREATE OR REPLACE PROCEDURE get_c(r OUT customers%ROWTYPE, n OUT VARCHAR2) IS\nBEGIN\n  SELECT * INTO r FROM customers WHERE id = 1;\n  n := r.name;\nEND;\n/\n");
         File.WriteAllText(Path.Combine(input, "broken.sql"), "CREATE TABLE broken (id NUMBER,, name VARCHAR2(10);\n");
         using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -189,6 +190,9 @@ public sealed class OracleConversionTests : IDisposable
         // A package body's cursors register through PACKAGE_CURSOR (each of them: a cursor kept the body's context for the next), and an OPEN of one opens it there.
         Assert.Contains("CALL PACKAGE_CURSOR.CREATE_CURSOR('\"PKC.C_ONE\"', 'SELECT id FROM orders WHERE id = @@p_id@@ ORDER BY id', 'SELECT id, ROW_NUMBER() OVER (ORDER BY id) AS _row_num FROM orders WHERE id = @@p_id@@');", Converted(output, "pkc_body.sql"));
         Assert.Contains("PackageLevelCursorOpenCursor:  ***/!!!\nCALL PACKAGE_CURSOR.OPEN_CURSOR('\"PKC.C_ALL\"');", Converted(output, "pkc_body.sql")); // the replacer's one statement is a SqlStat[] (an SfStat[] threw when the comments were carried over)
+        Assert.Contains("SET \"PKC.G_N\" = '~';", Converted(output, "pkc_body.sql")); // a body's own variable is package state as a spec's (it was commented out)
+        // A %ROWTYPE parameter is a record as a %ROWTYPE variable is: SELECT * INTO it builds the object, a field reads from it.
+        Assert.Contains("BEGIN SELECT OBJECT_CONSTRUCT(*) INTO :r FROM customers WHERE id = 1;\nn := :r : NAME;", Converted(output, "p_row.sql"));
         // A date difference as a column default is cast to the column's NUMBER type; an INTEGER column cannot hold the day fraction.
         Assert.Contains("a NUMBER(10, 4) DEFAULT(DATEDIFF(second, TO_DATE('2020-01-01', 'YYYY-MM-DD'), CURRENT_TIMESTAMP()) :: FLOAT / 86400) :: NUMBER(10, 4)", Converted(output, "ages.sql"));
         Assert.Contains("b INTEGER !!!RESOLVE EWI!!! /*** SSC-EWI-2663 - SnowflakeIntegerTypeCannotHoldDayFractionsSupported:", Converted(output, "ages.sql"));

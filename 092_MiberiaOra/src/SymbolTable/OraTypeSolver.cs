@@ -134,6 +134,16 @@ namespace Miberia.Ora.SymbolTable
                 symbol = getSymbol?.Invoke(SqlSymbolKeyFactory.Instance.CreateKey(userDefinedType.CustomType));
             }
 
+            // A parameter declared table%ROWTYPE has the table's name for its type (OraTypeAnalyzer names a
+            // type attribute after what it accesses): it is that table's row-type access, as a %ROWTYPE variable's.
+            if (symbol is IParameterSymbol { Type: { Value: SqlType.Datetime, Name: var rowOf } }
+                && getSymbol?.Invoke(KeyFactory.CreateKey(rowOf)) is ITableSymbol
+                && Array.Exists(types, type => type.IsAssignableFrom(typeof(OraRowTypeAccessSymbol))))
+            {
+                matchingSymbol = new OraRowTypeAccessSymbol(KeyFactory.CreateKey($"{rowOf}%ROWTYPE"), $"{rowOf}%ROWTYPE", rowOf);
+                return true;
+            }
+
             // Whatever symbol the chains ended on is tested directly against the requested types
             // before falling back to the last reference element.
             matchingSymbol = symbol as ISqlSymbolType;
