@@ -1,0 +1,19 @@
+-- The project's helper definition of PACKAGE_CURSOR.CREATE_CURSOR, written from its callers (186 OraPlPackageCursorDefinitionReplacer: a package body's CURSOR c IS query becomes CALL PACKAGE_CURSOR.CREATE_CURSOR('"PKG.C"', 'query', 'query with a _row_num column')).
+-- It registers (or replaces) the cursor's definition; a cursor the current session had open under that name starts closed again, as Oracle resets package state when the package is recreated.
+CREATE OR REPLACE PROCEDURE PACKAGE_CURSOR.CREATE_CURSOR(NAME VARCHAR, QUERY VARCHAR, NUMBERED_QUERY VARCHAR)
+RETURNS VARCHAR
+LANGUAGE SQL
+<SnowConvertVersionComment>
+EXECUTE AS CALLER
+AS
+$$
+BEGIN
+    MERGE INTO PACKAGE_CURSOR.CURSOR_DEFINITION d
+    USING (SELECT :NAME AS CURSOR_NAME, :QUERY AS QUERY, :NUMBERED_QUERY AS NUMBERED_QUERY) s
+    ON d.CURSOR_NAME = s.CURSOR_NAME
+    WHEN MATCHED THEN UPDATE SET QUERY = s.QUERY, NUMBERED_QUERY = s.NUMBERED_QUERY
+    WHEN NOT MATCHED THEN INSERT (CURSOR_NAME, QUERY, NUMBERED_QUERY) VALUES (s.CURSOR_NAME, s.QUERY, s.NUMBERED_QUERY);
+    DELETE FROM PACKAGE_CURSOR.CURSOR_INSTANCE WHERE SESSION_ID = CURRENT_SESSION() AND CURSOR_NAME = :NAME;
+    RETURN NAME;
+END;
+$$;
