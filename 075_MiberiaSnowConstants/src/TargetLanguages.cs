@@ -15,5 +15,7 @@ public enum TargetLanguages
     StoredProcedure,
     Spark,
     SparkSql,
-    Pandas
+    Pandas,
+    // The Java runtime of a package that 186's FORALL collection-method replacer names (another version); no setting selects it.
+    snowflake_java
 }

@@ -120,7 +120,7 @@ public class OraBuiltInPackageTransformationUtils : IOraBuiltInPackageTransforma
                 : Sql.ArgumentList(null);
             var formattedBuiltInPackageNameToUse = GetFormattedBuiltInPackageName(formattedBuiltInPackageName);
 
-            var udfInvocation = ctx.UdfManager.GetUdfInvocation(formattedBuiltInPackageNameToUse, argumentList!, ctx);
+            var udfInvocation = ctx.UdfManager.GetUdfInvocation(formattedBuiltInPackageNameToUse, argumentList!, ctx, customSchema: true);
             // Comments are cut from the original node and reattached to the replacement so they
             // survive the rewrite; EmbeddedCommentsBehavior.CopyToBeCut also keeps comments
             // embedded inside the node.
@@ -149,7 +149,7 @@ public class OraBuiltInPackageTransformationUtils : IOraBuiltInPackageTransforma
             SqlArgumentList argumentList = node.ParameterList.HasValue
                 ? node.ParameterList.Value
                 : Sql.ArgumentList(null);
-            var udfInvocation = ctx.UdfManager?.GetUdpInvocation(udpFormattedName, argumentList, ctx);
+            var udfInvocation = ctx.UdfManager?.GetUdpInvocation(udpFormattedName, argumentList, ctx, customSchema: true);
             // Comments are moved before the anonymous-block check, so the replacement built there
             // comes from node after its comments were cut.
             var originalComments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
@@ -197,7 +197,7 @@ public class OraBuiltInPackageTransformationUtils : IOraBuiltInPackageTransforma
             SqlArgumentList argumentList = node.ParameterList.HasValue
                 ? node.ParameterList.Value
                 : Sql.ArgumentList(null);
-            var invocation = ctx.UdfManager?.GetUdpInvocation(procedureNameFormat, argumentList, ctx);
+            var invocation = ctx.UdfManager?.GetUdpInvocation(procedureNameFormat, argumentList, ctx, customSchema: true);
 
             var newNode = invocation.AddOriginalComments(originalComments);
             this.OraBuiltInPackageUtils.AddWarnings(formattedBuiltInPackageName, ctx, originalNode, newNode);
@@ -232,7 +232,7 @@ public class OraBuiltInPackageTransformationUtils : IOraBuiltInPackageTransforma
 
             var udpFormattedName = AddUdpFormatToBuiltInPackage(formattedBuiltInPackageName);
             var originalComments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
-            var udfInvocation = ctx.UdfManager?.GetUdpInvocation(udpFormattedName, hasListArguments ? Sql.ArgumentList(listArguments) : functionExpr.ArgumentList, ctx);
+            var udfInvocation = ctx.UdfManager?.GetUdpInvocation(udpFormattedName, hasListArguments ? Sql.ArgumentList(listArguments) : functionExpr.ArgumentList, ctx, customSchema: true);
             var call = Sf.Stat(udfInvocation!, true)!.AddOriginalComments(originalComments);
             this.OraBuiltInPackageUtils.AddWarnings(formattedBuiltInPackageName, ctx, ctx.OriginalNode, call);
             // The assignment target must be an OraPlExpressionTarget; the cast throws for any

@@ -53,7 +53,7 @@ namespace Miberia.Snow.OraToSnow
         {
             // Context updates run before the base call so child visitors see the new procedural
             // context, parameter symbols and the inside-procedure flag.
-            ctx.ProceduralContext.Update();
+            ctx.ProceduralContext.Update(ProceduralScope.ProceduralObjectKind.None, ProceduralScope.ProceduralObjectKind.None, Constants.TargetLanguages.SnowScript);
             ctx.ArgumentSymbols = SymbolUtils.GetProcedureParameterSymbols(ctx, node, out _);
             ctx.IsInsideProcedure = true;
             base.BeforeChildren(node, ctx);
@@ -75,22 +75,21 @@ namespace Miberia.Snow.OraToSnow
             var routineName = node.SchemaQualifiedRoutineName;
             // The original node's name is passed alongside the current one, since the two may
             // differ once renaming has run.
-            var oldRoutineName = ctx.OriginalNode.SchemaQualifiedRoutineName.GetName();
+            var oldRoutineName = ((SqlCreateProcedure)ctx.OriginalNode).SchemaQualifiedRoutineName.GetName();
 
             var body = OraProceduralTransformationUtils.GetProceduralBody(
                 node,
                 routineName.GetName(),
                 oldRoutineName,
                 ctx,
-                out _,
-                handleUnusedBlockDeclarations: true);
+                out _);
 
             var commentClause = this.ObjectTaggingProvider.GetObjectTagComment(ctx);
 
             // Every procedure is emitted as returning a string, whatever the source declared.
             result = OraProceduralTransformationUtils.EmitSfProcedure(
                 routineName,
-                node.ParameterList,
+                node.ParameterList.HasValue ? node.ParameterList.Value : null,
                 Sql.ReturnsDataType(Sf.StringType()),
                 body,
                 ctx,

@@ -35,11 +35,11 @@ namespace Miberia.Snow.OraToSnow
             // declaration and are not emitted a second time.
             var nodeCommentsCopy = CommentUtils.ExtractAndPruneComments(ref node);
 
-            context.HelpersManager.AddHelperGenerator(OraCursorHelperGenerator.CURSOR_HELPER_TOKEN,
+            context.HelpersManager.AddHelperGenerator<OraToJsContext>(ProcedureConstants.CursorConst,
                 OraCursorHelperGenerator.Instance.GetCursorHelper);
             // The first transformed child is expected to be the cursor name.
             var cursorName = (JSSingleAccess)postfixResult[0];
-            result = OraCursorHelperGenerator.Instance.GetCursorInit(cursorName.Name, JSLangEmit.Js_VarDeclarationKeyword, nodeCommentsCopy);
+            result = OraCursorHelperGenerator.Instance.GetCursorInit(cursorName.Name, VarDeclarationKeyword.Var, nodeCommentsCopy);
             context.PreserveEwisDecoration(cursorName, result);
             return true;
         }

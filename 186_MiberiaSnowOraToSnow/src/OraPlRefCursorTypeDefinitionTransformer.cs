@@ -33,7 +33,7 @@ public class OraPlRefCursorTypeDefinitionTransformer : OraBaseTransformAstDelega
 
         // Registers the shared CURSOR base class so the emitted class has a parent to extend in
         // the output.
-        context.HelpersManager.AddHelperGenerator("CURSOR", OraCursorHelperGenerator.Instance.GetCursorHelper);
+        context.HelpersManager.AddHelperGenerator<OraToJsContext>("CURSOR", OraCursorHelperGenerator.Instance.GetCursorHelper);
 
         var className = JSNameEmitterUtils.TransformNameToJSIdent(ProceduralIdentifierConverter, node.TypeName, context);
 
@@ -41,8 +41,8 @@ public class OraPlRefCursorTypeDefinitionTransformer : OraBaseTransformAstDelega
         // every instance of this type is built that way.
         var methodRes = Js
             .Method((JSIdent)"constructor",
-            body: Js.Block(Js.ExpressionStat(Js.Call(Js.Super(), undefinedExpression, undefinedExpression, Js.Literal(true)), returns: true)),
-            returns: true);
+            body: Js.Block(Js.ExpressionStat(Js.Call(Js.Super(), undefinedExpression, undefinedExpression, Js.Literal(true)), semicolon: true)),
+            semicolon: true);
 
         var classRes = Js
             .Class(className, Js.Extends(Js.SingleAccess("CURSOR")), Js.ClassBody(methodRes));

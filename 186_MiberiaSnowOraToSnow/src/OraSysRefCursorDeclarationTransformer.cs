@@ -33,7 +33,7 @@ namespace Miberia.Snow.OraToSnow
         {
             // Applies only when the declared type is an attribute reference that wraps a simple
             // REFCURSOR type; any other shape yields null, so the rule does not apply.
-            return ((delegator.DataType.Value as OraPlDataTypeAttributeRef)?.DataType as SqlSimpleDataType)?.TypeAlias.Kind == SqlKeyword.SqlKeywordKind.REFCURSOR;
+            return ((delegator.DataType.Value as OraPlDataTypeAttributeRef)?.DataType as SqlSimpleDataType)?.TypeAlias.Kind == (Miberia.AnsiSql.AST.Keyword)OraTypeAlias.Sys_Refcursor;
         }
 
         protected override void BeforeChildren(OraPlVariableDeclaration node, OraToJsContext ctx)
@@ -46,14 +46,14 @@ namespace Miberia.Snow.OraToSnow
         {
             var comments = CommentUtils.ExtractAndPruneComments(ref node);
             // Registers the cursor helper so the generated procedure contains its definition.
-            context.HelpersManager.AddHelperGenerator("CURSOR", OraCursorHelperGenerator.Instance.GetCursorHelper);
+            context.HelpersManager.AddHelperGenerator<OraToJsContext>("CURSOR", OraCursorHelperGenerator.Instance.GetCursorHelper);
 
             // Only the first declared name is used.
             JSIdent ident = this.ProceduralIdentifierConverter.TransformNameToJSIdent(node.VariablesNames.Names.First(), context);
             JSSingleAccess Undefined = Js.SingleAccess("undefined");
             // The two undefined arguments and the true flag are passed to the cursor helper
             // constructor.
-            result = OraCursorHelperGenerator.Instance.GetCursorInit(ident, VarDeclarationKeyword.Var, comments, new[] {
+            result = OraCursorHelperGenerator.Instance.GetCursorInit(ident, VarDeclarationKeyword.Var, comments, new JSExpr[] {
                 Undefined,
                 Undefined,
                 Js.Literal(true)

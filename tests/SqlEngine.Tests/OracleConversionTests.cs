@@ -118,7 +118,7 @@ public sealed class OracleConversionTests : IDisposable
         Assert.Contains("EXCEPTION WHEN NO_DATA_FOUND THEN", classify);
         Assert.Contains("TOO_SMALL_EXCEPTION_CODE_0 EXCEPTION(-20001, ", classify); // RAISE_APPLICATION_ERROR declares its exception
         Assert.Contains("RAISE TOO_SMALL_EXCEPTION_CODE_0;", classify);
-        Assert.Contains("DBMS_OUTPUT.PUT_LINE_UDP('small');", classify); // the built-in package call becomes a helper procedure call
+        Assert.Contains("CALL AIM_DB.DBMS_OUTPUT.PUT_LINE_UDP('small');", classify); // the built-in package call becomes a call of the helper procedure in its package's schema (it was AIM_DB.PUBLIC.DBMS_OUTPUT..., four parts)
         Assert.DoesNotContain("MissingDependency", classify); // RAISE_APPLICATION_ERROR and DBMS_OUTPUT.PUT_LINE are built-in symbols
         // A standalone function becomes a SQL UDF (its target chosen by the CREATE FUNCTION preprocess).
         Assert.Contains("CREATE OR REPLACE FUNCTION f_double(p DECFLOAT) RETURNS DECFLOAT", Converted(output, "f_double.sql"));
