@@ -41,7 +41,10 @@ namespace Miberia.Snow.SyToSnow
             return SyFunctionalEquivalentNodes.SyToSql.Contains(nodeName)
                 || SysFunctionalEquivalentNodes.SysToSql.Contains(nodeName)
                 || base.IsNodeSupported(node, target)
-                || IsReplacedByTranslationRule(node);
+                || IsReplacedByTranslationRule(node)
+                // & and | are converted by TSqlBitwiseReplacer (Sy->Snow), declared over the abstract calculation
+                // node, which IsReplacedByTranslationRule does not count: so their operands convert (BITAND(:F, 4)).
+                || node is Miberia.AnsiSql.AST.SqlLogicalAnd or Miberia.AnsiSql.AST.SqlLogicalOr;
         }
     }
 

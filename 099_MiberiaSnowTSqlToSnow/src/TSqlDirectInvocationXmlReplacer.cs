@@ -159,7 +159,7 @@ public class TSqlDirectInvocationXmlReplacer : TSqlSingleReplaceAstDelegate<
             return node;
         }
         // Otherwise the original call is kept in the output, with an EWI that names the method.
-        this.EwiProcessor.AddEwiDecoration(original, ctx, Issues.EWI.SSC_EWI_TSQLFND0013, CommentPos.Right, node.MethodName.GetName(NameFormat.Default));
+        this.EwiProcessor.AddEwiDecoration(original, ctx, Issues.IssueName.XMLMethodNotSupported, CommentPos.Right, node.MethodName.GetName(NameFormat.Default));
         return original;
     }
 

@@ -64,11 +64,6 @@ namespace Miberia.Sybase.Parser {
             literalKinds.Add("WARNING", Tokens._WARNING);
         }
 
-		/// <summary>
-		/// No extra scanning is needed here, since this dialect only adds keywords.
-		/// </summary>
-		protected override void ExtendedScan(ref int tstart) { }
-
 		public Scanner(Zenletia.Parsers.Coco.Buffer buffer) : base(buffer) {
 		}
 

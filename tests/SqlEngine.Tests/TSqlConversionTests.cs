@@ -127,7 +127,8 @@ public sealed class TSqlConversionTests : IDisposable
             ("f_orders.sql", "CREATE FUNCTION dbo.f_orders (@c INT) RETURNS TABLE AS RETURN (SELECT id, total FROM dbo.orders WHERE customer_id = @c);"),
             ("bitwise.sql", "SELECT id & 3 AS a, id | 3 AS b FROM dbo.orders;"),
             ("bitwise_proc.sql", "CREATE PROCEDURE dbo.pb @n INT AS BEGIN DECLARE @f INT = 1; SET @f = @f & 4; SET @f = @f ^ @n; END"),
-            ("spexec.sql", "CREATE PROCEDURE dbo.p AS BEGIN INSERT INTO dbo.t2 (id) EXEC sp_executesql N'SELECT id FROM dbo.orders'; END"));
+            ("spexec.sql", "CREATE PROCEDURE dbo.p AS BEGIN INSERT INTO dbo.t2 (id) EXEC sp_executesql N'SELECT id FROM dbo.orders'; END"),
+            ("xml_var.sql", "CREATE PROCEDURE dbo.px AS\nBEGIN\n  DECLARE @x XML = '<a><b>1</b></a>';\n  DECLARE @v INT;\n  SET @v = @x.value('(/a/b)[1]', 'INT');\nEND"));
         Assert.Matches(@"^CREATE OR REPLACE FUNCTION dbo\.f_orders\(C INT\) RETURNS TABLE\(id INT, total NUMBER\(38, 4\)\) COMMENT = '.*' AS \$\$ SELECT id, total FROM dbo\.orders WHERE customer_id = C \$\$;$", Converted(output, "f_orders.sql").Trim()); // an inline TVF keeps its RETURN query as its body, no SSC-EWI-2884 (099 TSqlInlineTableValuedFunctionReplacer; TSqlMultiStatementTableFunctionReplacer and TSqlCreateFunctionReplacer leave it); its RETURNS TABLE lists the returned columns with their mapped types, MONEY as NUMBER(38, 4) (099 TSqlReturnsClauseReplacer)
         // HASHBYTES over ASCII text becomes the digest function of its algorithm (099 TSqlHashBytesFunctionReplacer).
         Assert.Contains("SHA2_BINARY('abc', 256) AS h", Converted(output, "digest.sql"));
@@ -189,6 +190,7 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("EXECUTE IMMEDIATE '\nSELECT id FROM dbo.orders", Converted(output, "spexec.sql")); // the sp_executesql payload is whole (a renamed name kept its trailing marker comment on its left: 125 SqlNameProvider.CarryLeafTrivia; 099 TSqlToSSExecuteProcedureReplacer no longer casts the replaced body)
         Assert.DoesNotContain("<<BRANCH", Converted(output, "spexec.sql")); // the dynamic-SQL markers are dropped, not printed above CREATE PROCEDURE (stubs BlockComment.Lines read without the comment marks)
         Assert.Contains("INSERT INTO dbo.t2(id) EXECUTE IMMEDIATE", Converted(output, "spexec.sql")); // no stray close marker before EXECUTE IMMEDIATE (125 DynamicSqlExprReplacer writes each close with its open marker's head, so MarkerCommentFilter prunes it)
+        Assert.Contains("V := REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REGEXP_REPLACE(TO_VARCHAR(XMLGET(IFF(GET(:X, '@') :: STRING = 'a', :X, null), 'b', 0)), '<[^>]+>', '')", Converted(output, "xml_var.sql")); // an XML variable's value() converts, not printed as :X.value(...) (099 TSqlDirectInvocationXmlReplacer)
         AssertBatchAndQueries(output);
     }
 
@@ -235,7 +237,9 @@ public sealed class TSqlConversionTests : IDisposable
                 """),
             ("list.sql", "SELECT LIST(name) AS names FROM dbo.customers;"),
             ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"),
-            ("trigger.sql", "CREATE TRIGGER dbo.tr1 ON dbo.customers FOR INSERT AS\nBEGIN\n  UPDATE dbo.customers SET name = 'y' WHERE id IN (SELECT id FROM inserted)\nEND"));
+            ("trigger.sql", "CREATE TRIGGER dbo.tr1 ON dbo.customers FOR INSERT AS\nBEGIN\n  UPDATE dbo.customers SET name = 'y' WHERE id IN (SELECT id FROM inserted)\nEND"),
+            ("bitwise_proc.sql", "CREATE PROCEDURE dbo.pb @n INT AS BEGIN DECLARE @f INT SELECT @f = 1 SET @f = @f & 4 SET @f = @f | 2 END"));
+        Assert.Contains("F := BITAND(:F, 4);\nF := BITOR(:F, 2);", Converted(output, "bitwise_proc.sql")); // & and | are tokens (200's scanner had emptied T-SQL's extended scan) and their operands convert (036 SyAssessmentConfig)
         Assert.DoesNotContain("SSC-EWI-0013", Converted(output, "broken.sql")); // 187's statement replacer leaves an error node alone
         Assert.DoesNotContain("MissingElementInTarget", Converted(output, "trigger.sql")); // a statement 187 marked Ignored counts as converted
         Assert.Contains("NULLIF(LISTAGG(name, ','), '') AS names", Converted(output, "list.sql")); // 036 SyListFunctionReplacer
