@@ -39,7 +39,7 @@ namespace Miberia.Snow.T12ToSnow
         }
 
         /// <summary>
-        /// Builds CAST(CAST(year AS 4) || '-' || CAST(month AS 2) || '-' || CAST(day AS 2) AS
+        /// Builds CAST(CAST(year AS VARCHAR(4)) || '-' || CAST(month AS VARCHAR(2)) || '-' || CAST(day AS VARCHAR(2)) AS
         /// original target), reusing the original date target so the outer type is unchanged.
         /// </summary>
         protected override SqlCastSpecification NewNode(SqlCastSpecification node, T12ToSnowReplacerContext ctx, ref CastDateFunctionContextStruct localCtx)
@@ -53,7 +53,7 @@ namespace Miberia.Snow.T12ToSnow
             // gives the text 2024.
             var year = emit.CastSpecification(emit.CastOperand(localCtx.year!), emit.CastTargetType(
               emit.SimpleDataType(
-                  emit.TypeAliasKeyword(SqlTypeAlias.Unspecified),
+                  emit.TypeAliasKeyword(SqlTypeAlias.Varchar),
                   emit.DataTypeSize(
                       yearPrecision
                   )
@@ -61,7 +61,7 @@ namespace Miberia.Snow.T12ToSnow
             ));
             var month = emit.CastSpecification(emit.CastOperand(localCtx.month!), emit.CastTargetType(
               emit.SimpleDataType(
-                  emit.TypeAliasKeyword(SqlTypeAlias.Unspecified),
+                  emit.TypeAliasKeyword(SqlTypeAlias.Varchar),
                   emit.DataTypeSize(
                       monthDayPrecision
                   )
@@ -69,7 +69,7 @@ namespace Miberia.Snow.T12ToSnow
             ));
             var day = emit.CastSpecification(emit.CastOperand(localCtx.day!), emit.CastTargetType(
               emit.SimpleDataType(
-                  emit.TypeAliasKeyword(SqlTypeAlias.Unspecified),
+                  emit.TypeAliasKeyword(SqlTypeAlias.Varchar),
                   emit.DataTypeSize(
                       monthDayPrecision
                   )
@@ -90,7 +90,7 @@ namespace Miberia.Snow.T12ToSnow
         private bool Preprocess(SqlCastSpecification date, ref CastDateFunctionContextStruct localCtx)
         {
             var enableFlag = false;
-            var operand = date.CastOperand.Operand.As1()!;
+            var operand = date.CastOperand.Operand.Value1;
             var calc = (SqlCalculationOperation)operand;
             switch (calc.Left)
             {
@@ -134,7 +134,7 @@ namespace Miberia.Snow.T12ToSnow
         /// </summary>
         public bool IsValidDateExpr(SqlCastSpecification dateCast)
         {
-            IAst sql = dateCast.CastOperand.Operand.Value;
+            IAst sql = dateCast.CastOperand.Operand.Value1;
             if (sql is SqlPlus)
             {
                 SqlExpr? left = ((SqlPlus)sql).Left;

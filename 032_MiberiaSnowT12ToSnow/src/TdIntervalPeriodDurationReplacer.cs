@@ -76,7 +76,7 @@ namespace Miberia.Snow.T12ToSnow
 
             var startUnit = qualifier.Start.Keyword.Value.Text.ToUpperInvariant();
             var startKind = qualifier.Start.Keyword.Value.Kind;
-            DatetimeKeyword? endKind = qualifier.To.HasValue ? qualifier.End.Value.Keyword.Value.Kind : null;
+            Keyword? endKind = qualifier.To.HasValue ? qualifier.End.Value.Keyword.Value.Kind : null;
 
             // Arm order matters: single-unit arms require no end unit, so any qualifier with a TO
             // part that does not start with YEAR falls to the two composite builders. A HOUR or
@@ -84,12 +84,12 @@ namespace Miberia.Snow.T12ToSnow
             // takes plain subtraction.
             return startKind switch
             {
-                DatetimeKeyword.YEAR or DatetimeKeyword.YEARS => BuildYearMonthDuration(qualifier, periodBegin, periodEnd, endKind.HasValue),
-                DatetimeKeyword.MONTH or DatetimeKeyword.MONTHS when !endKind.HasValue => BuildIntervalCast(BuildTimestampDiff(MonthUnit, periodBegin, periodEnd), qualifier),
-                DatetimeKeyword.DAY or DatetimeKeyword.DAYS when !endKind.HasValue => BuildDayDuration(qualifier, periodBegin, periodEnd, elementType),
-                DatetimeKeyword.HOUR or DatetimeKeyword.HOURS or DatetimeKeyword.MINUTE or DatetimeKeyword.MINUTES when !endKind.HasValue => BuildIntervalCast(BuildTimestampDiff(startUnit, periodBegin, periodEnd), qualifier),
-                DatetimeKeyword.SECOND or DatetimeKeyword.SECONDS when !endKind.HasValue => BuildSecondDuration(qualifier, periodBegin, periodEnd),
-                _ when endKind is DatetimeKeyword.HOUR or DatetimeKeyword.HOURS or DatetimeKeyword.MINUTE or DatetimeKeyword.MINUTES => BuildBoundaryCompositeDuration(qualifier, periodBegin, periodEnd, elementType, qualifier.End.Value),
+                Keyword.Year or Keyword.Years => BuildYearMonthDuration(qualifier, periodBegin, periodEnd, endKind.HasValue),
+                Keyword.Month or Keyword.Months when !endKind.HasValue => BuildIntervalCast(BuildTimestampDiff(MonthUnit, periodBegin, periodEnd), qualifier),
+                Keyword.Day or Keyword.Days when !endKind.HasValue => BuildDayDuration(qualifier, periodBegin, periodEnd, elementType),
+                Keyword.Hour or Keyword.Hours or Keyword.Minute or Keyword.Minutes when !endKind.HasValue => BuildIntervalCast(BuildTimestampDiff(startUnit, periodBegin, periodEnd), qualifier),
+                Keyword.Second or Keyword.Seconds when !endKind.HasValue => BuildSecondDuration(qualifier, periodBegin, periodEnd),
+                _ when endKind is Keyword.Hour or Keyword.Hours or Keyword.Minute or Keyword.Minutes => BuildBoundaryCompositeDuration(qualifier, periodBegin, periodEnd, elementType, qualifier.End.Value),
                 _ => BuildCompositeDuration(qualifier, periodBegin, periodEnd, elementType),
             };
         }
@@ -123,7 +123,7 @@ namespace Miberia.Snow.T12ToSnow
 
         private static SqlSignedNumericLiteral BuildRealLiteral(string value)
         {
-            return Sql.SignedNumericLiteral(Sql.Literal(value, LiteralKind.RealLiteral));
+            return Sql.SignedNumericLiteral(Sql.Literal(value, LiteralKind.Real));
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace Miberia.Snow.T12ToSnow
             // months becomes 1 year 2 months instead of being truncated to whole years.
             var totalMonths = BuildIntervalCast(
                 BuildTimestampDiff(MonthUnit, periodBegin, periodEnd),
-                Sql.IntervalQualifier(Sql.SingleDateTimeField(Sql.DateTimeKeyword(DatetimeKeyword.MONTH))));
+                Sql.IntervalQualifier(Sql.SingleDateTimeField(Sql.DateTimeKeyword(DatetimeKeyword.Month))));
 
             return BuildIntervalCast(totalMonths, qualifier);
         }
@@ -174,7 +174,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // DATE bounds are lifted to midnight timestamps and subtracted, so the cast receives a
             // timestamp difference, not a bare day count.
-            if (elementType.Value == SqlDataTypeId.DATE)
+            if (elementType.Value == SqlType.Date)
             {
                 return BuildIntervalCast(
                     Sql.Minus(WrapDateBoundAtMidnight(periodEnd), WrapDateBoundAtMidnight(periodBegin)),
@@ -203,14 +203,14 @@ namespace Miberia.Snow.T12ToSnow
         {
             // TIME bounds carry no date or zone and are left as they are; dates and timestamps are
             // normalized to UTC.
-            if (elementType.Value != SqlDataTypeId.TIME)
+            if (elementType.Value != SqlType.Time)
             {
                 periodBegin = NormalizeToUtc(periodBegin);
                 periodEnd = NormalizeToUtc(periodEnd);
             }
 
             var endKind = endField.Keyword.Value.Kind;
-            var transientQualifier = Sql.IntervalQualifier(Sql.SingleDateTimeField(Sql.DateTimeKeyword(endKind)));
+            var transientQualifier = Sql.IntervalQualifier(Sql.SingleDateTimeField(Sql.DateTimeKeyword((DatetimeKeyword)endKind)));
             // The difference is taken in the end unit, then cast to an interval of that single
             // unit, then to the full qualifier. For DAY TO HOUR, 26 hours becomes 1 day 2 hours.
             var difference = BuildDateDiff(endField.Keyword.Value.Text.ToUpperInvariant(), periodBegin, periodEnd);
@@ -221,7 +221,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // Only DATE bounds are widened to midnight; time and timestamp bounds are subtracted
             // directly.
-            if (elementType.Value == SqlDataTypeId.DATE)
+            if (elementType.Value == SqlType.Date)
             {
                 periodBegin = WrapDateBoundAtMidnight(periodBegin);
                 periodEnd = WrapDateBoundAtMidnight(periodEnd);

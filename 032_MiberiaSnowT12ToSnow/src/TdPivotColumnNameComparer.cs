@@ -1,4 +1,5 @@
 using Miberia.Snow.Common;
+using Utils = Miberia.Snow.Common.Utils;
 using System;
 using System.Collections.Generic;
 

@@ -51,7 +51,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // The asterisk form is treated as the first entity reference in the access chain,
             // unlike the qualified name replacer.
-            var jsonAccessList = localCtx.IdentLinkedList.CreateJsonAccessList(isFirstEntityReference: true);
+            var jsonAccessList = localCtx.IdentLinkedList.CreateJsonAccessList(hasWildCardAccess: true);
             if (node is SqlQualifiedAsterisk qualifiedAsterisk)
             {
                 if (qualifiedAsterisk.QualifiedAsterisk is Choice<SqlIdentifierPeriodAsterisk, SqlAllFieldsReference> nodeAllFields && nodeAllFields.HasValue2)
@@ -69,7 +69,7 @@ namespace Miberia.Snow.T12ToSnow
         {
             // An all-fields reference yields an empty list, leaving the type check in
             // VerifySqlAllFieldsReferenceType to decide.
-            if (qualifiedAsterisk.QualifiedAsterisk is not Choice<SqlIdentifierPeriodAsterisk, SqlAllFieldsReference> nodeIdentifierPeriodAsterisk || !nodeIdentifierPeriodAsterisk.HasValue1)
+            if (qualifiedAsterisk.QualifiedAsterisk is not { HasValue1: true } nodeIdentifierPeriodAsterisk)
                 return new LinkedList<SqlIdent>();
             
             var leftIdent = nodeIdentifierPeriodAsterisk.Value1.AsteriskedIdent.AsteristkedIdentifier.Ident;

@@ -22,7 +22,7 @@ public class TdTimestampPlusIntervalReplacer : SingleReplaceAstDelegate<SqlPlus,
 	{
 		var solver = TdTypeSolver.Instance;
 		return solver.GetType(node.Left) == SqlType.Timestamp
-			   && solver.GetType(node.Right) == SqlType.IntervalDayToSecond;
+			   && solver.GetType(node.Right) is SqlIntervalSymbolType { Start.Value: SqlType.Day, End.Value: SqlType.Second };
 	}
 
 	protected override SqlExpr NewNode(SqlPlus node, T12ToSnowReplacerContext ctx)

@@ -4,6 +4,7 @@ using System.Linq;
 using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.AST;
 using Miberia.AnsiSql.AST;
+using Miberia.AnsiSql.SymbolTable.Interfaces;
 using Miberia.Snow.Assessment;
 using Miberia.Snow.Common;
 using Miberia.Snow.Issues;
@@ -91,9 +92,11 @@ namespace Miberia.Snow.T12ToSnow
         {
             // isKnown reports whether the procedure's parameters could be resolved. When they
             // could not, the symbols may be incomplete.
-            var parameterSymbols = SymbolUtils.GetProcedureParameterSymbols(ctx, callProcedure.RoutineInvocation, out var isKnown);
-            localCtx.ParameterSymbols = parameterSymbols;
-            localCtx.IsProcedureKnown = isKnown;
+            // The call's routine name is looked up as TdToJsTransformationUtilities does (the resolver's
+            // name lookup, any overload); SymbolUtils.GetProcedureParameterSymbols takes a named element.
+            var procedure = ctx.SymbolResolver.GetSymbol<IProcedureSymbol>(callProcedure.RoutineInvocation.RoutineName, true);
+            localCtx.ParameterSymbols = procedure?.GetParameters(ctx.SymbolResolver.KeyFactory) ?? new List<IParameterSymbol>();
+            localCtx.IsProcedureKnown = procedure is not null;
         }
     }
 }

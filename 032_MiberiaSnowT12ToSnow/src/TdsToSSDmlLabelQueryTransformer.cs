@@ -54,8 +54,7 @@ public sealed class TdsToSSDmlLabelQueryTransformer : ITdsToSSDmlLabelTransforme
 
     private static (string targetTable, SqlInsertColumnList? insertColumns, Sequence<SqlExpr, SqlComma> solitaryColumnValues) ExtractInsertComponents(SqlInsertStatement insertStatement)
     {
-        var insertBody = insertStatement.Body.InsertBody;
-        var columnsAndValues = insertBody.Value as ISqlInsertColumnsAndValues;
+        var columnsAndValues = (insertStatement.Body as SqlInsertIntoBody)?.InsertBody.Value as ISqlInsertColumnsAndValues;
         string targetTable = insertStatement.GetNonTopLevelObjectName();
         // Inserts without a columns-and-values body yield no column list and an empty select list.
         if (columnsAndValues == null)
@@ -96,10 +95,10 @@ public sealed class TdsToSSDmlLabelQueryTransformer : ITdsToSSDmlLabelTransforme
 
         // The file format is always CSV, and the clause is always emitted even when no delimiter
         // or header options were added.
-        var fileFormatClause = Sf.FileFormatClause(fileFormat, Friendly: true, Replace: true);
+        var fileFormatClause = Sf.FileFormatClause(fileFormat, lpar: true, rpar: true);
         // ON_ERROR = CONTINUE is always added, so bad rows are skipped rather than aborting the
         // load.
-        var onErrorOption = Sf.NameExprValue(Sql.SimpleName(OnErrorOption), Equal: true, Sql.LiteralExpr(OnErrorContinue));
+        var onErrorOption = Sf.NameExprValue(Sql.SimpleName(OnErrorOption), equal: true, Sql.LiteralExpr(OnErrorContinue));
         var optionsList = new List<ISfCopyIntoOption> { fileFormatClause, onErrorOption };
         // A FILES clause is appended only when the path info carries one, and it always comes
         // after the format and error options.
@@ -118,7 +117,7 @@ public sealed class TdsToSSDmlLabelQueryTransformer : ITdsToSSDmlLabelTransforme
         // delimiter applies.
         if (!string.IsNullOrEmpty(delimiter))
         {
-            formatOptions.Add(Sf.NameExprValue(Sql.SimpleName(FieldDelimiterOption), Equal: true, Sql.LiteralExpr(delimiter)));
+            formatOptions.Add(Sf.NameExprValue(Sql.SimpleName(FieldDelimiterOption), equal: true, Sql.LiteralExpr(delimiter)));
         }
 
         // The FROM value is 1-based, so 1 means start at the first record and needs no skip.
@@ -129,7 +128,7 @@ public sealed class TdsToSSDmlLabelQueryTransformer : ITdsToSSDmlLabelTransforme
             var skipHeader = (fromValue - 1).ToString();
             // The count is emitted as a bare identifier rather than a string literal, so it
             // renders unquoted.
-            formatOptions.Add(Sf.NameExprValue(Sql.SimpleName(SkipHeaderOption), Equal: true, Sql.SingleNameExpr(Sql.Ident(skipHeader))));
+            formatOptions.Add(Sf.NameExprValue(Sql.SimpleName(SkipHeaderOption), equal: true, Sql.SingleNameExpr(Sql.Ident(skipHeader))));
         }
 
         return formatOptions;
@@ -148,7 +147,7 @@ public sealed class TdsToSSDmlLabelQueryTransformer : ITdsToSSDmlLabelTransforme
             .GetSelectBodyBuilder<SqlSelectBody, SqlSelectBody.Builder>(SqlSelectBody.Factory);
         // The FROM elements are joined with commas, and the insert's value expressions become the
         // select list that shapes each file row.
-        selectBodyBuilder.SelectBodyClausesBuilder.Add(Sql.FromClause(Comma: true, copyIntoInfo.SourceFromElements));
+        selectBodyBuilder.SelectBodyClausesBuilder.Add(Sql.FromClause(from: true, copyIntoInfo.SourceFromElements));
         selectBodyBuilder.Columns = columnValues;
         // When the label carries an ignore-mark clause, the select becomes DISTINCT so duplicate
         // source rows load only once.
@@ -168,7 +167,7 @@ public sealed class TdsToSSDmlLabelQueryTransformer : ITdsToSSDmlLabelTransforme
     /// <returns>The transformed T12 statement with T12-ToSnow replacers applied.</returns>
     private static ISqlStatement ApplyT12ToSnowReplacers(ISqlTopLevelStatement query, T12ScriptsToSnowTransformerContext ctx)
     {
-        return T12ScriptReplacersApplier.Apply(query, ctx);
+        return (ISqlStatement)T12ScriptReplacersApplier.Apply(query, ctx);
     }
 
     /// <summary>
@@ -218,17 +217,17 @@ public sealed class TdsToSSDmlLabelQueryTransformer : ITdsToSSDmlLabelTransforme
         var whenMatchedThenUpdate = BuildUpdateClauseForUpsert(updateStatement);
         // The insert must use the columns-values-sequence form; any other body throws an
         // InvalidCastException.
-        var insertBodyValue = (TdInsertColumnsValuesSequence)insertStatement.Body.InsertBody.Value;
+        var insertBodyValue = (TdInsertColumnsValuesSequence)((SqlInsertIntoBody)insertStatement.Body).InsertBody.Value;
         var whenNotMatchedThenInsert = BuildInsertClauseForUpsert(insertBodyValue);
         mergeUsingBuilder.SetDerivedTableBuilder(selectSubQueryBuilder);
         mergeUsingBuilder.Options = TableFactorOptionEmitter.CreateSequence(new ISqlTableFactorOption[]
         {
-            Sql.AsCorrelationName(name: Sql.SimpleName(TempTableAlias))
+            Sql.AsCorrelationName(correlationName: Sql.SimpleName(TempTableAlias))
         });
         mergeStatementBuilder.Target = Sql.MergeTargetName(existingUpdateTargetName.NameTarget);
         mergeStatementBuilder.SearchCondition = mergeOn;
         mergeStatementBuilder.Into = true;
-        mergeStatementBuilder.AsCorrelationName = Sql.AsCorrelationName(name: Sql.SimpleName(MergeTableAlias));
+        mergeStatementBuilder.AsCorrelationName = Sql.AsCorrelationName(correlationName: Sql.SimpleName(MergeTableAlias));
         // The matched update comes before the not-matched insert, giving upsert semantics:
         // existing keys are updated and new ones inserted.
         mergeStatementBuilder.MergeOperation = Sequence.Create(new List<ISqlMergeMatchOperation> { whenMatchedThenUpdate, whenNotMatchedThenInsert });
@@ -246,7 +245,7 @@ public sealed class TdsToSSDmlLabelQueryTransformer : ITdsToSSDmlLabelTransforme
         return Sql.MergeWhenMatchedClause(
             Sql.MergeInsertSpecification(
             Sql.MergeInsertValuesBody(true, insertValuesSequence),
-              columnList: Sql.InsertColumnList(insertBodyValue.ColumnNamesSequence.ColumnNames)
+              columns: Sql.InsertColumnList(insertBodyValue.ColumnNamesSequence.ColumnNames)
             ),
             Sql.NotKeyword()
           );

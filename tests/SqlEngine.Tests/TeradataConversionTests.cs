@@ -75,6 +75,7 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "add_columns.sql"), "ALTER TABLE orders ADD c1 INTEGER, ADD c2 VARCHAR(10) DEFAULT 'a';\n");
         File.WriteAllText(Path.Combine(input, "add_not_null.sql"), "ALTER TABLE orders ADD c2 VARCHAR(10) DEFAULT 'a' NOT NULL;\n");
         File.WriteAllText(Path.Combine(input, "labeled.sql"), "REPLACE PROCEDURE labeled()\nBEGIN\n  L1: INSERT INTO t1 VALUES(1);\nEND;\n");
+        File.WriteAllText(Path.Combine(input, "json_star.sql"), "CREATE TABLE jt (id INTEGER, j JSON(1000));\nSELECT j.a.* FROM jt;\n");
         using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         var activated = engine.ActivateCodeProcessor(SourceDialect.Teradata);
@@ -187,6 +188,8 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("ALTER TABLE orders ADD COLUMN c2 VARCHAR(10) DEFAULT 'a' NOT NULL;", Converted(output, "add_not_null.sql"));
         // A label on a procedure statement that is no loop is commented out (032 TdToSSLabeledStatReplacer made it an end label: INSERT INTO t1 VALUES(1) L1;).
         Assert.Contains("BEGIN /*L1 :*/ INSERT INTO t1 VALUES(1);\nEND $$;", Converted(output, "labeled.sql"));
+        // A qualified asterisk over a JSON column reads its members through the dot-notation UDF, with a wildcard access (032 TdQualifiedAsteriskDisambiguationReplacer; it was left as j.a.*).
+        Assert.Contains("SELECT AIM_DB.PUBLIC.JSON_EXTRACT_DOT_NOTATION_UDF(j, '$.a.*') FROM jt;", Converted(output, "json_star.sql"));
         // The BTEQ script is taken as a script file (TeradataFileDefinition) and parsed into its dot commands.
         var elements = Report(output, "Elements.*.csv");
         Assert.Contains(elements, line => line.Contains("/load.bteq,BTEQ,LOGON,") && line.Contains(",BTEQ,1,"));
