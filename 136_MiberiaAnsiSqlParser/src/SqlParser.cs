@@ -257,15 +257,16 @@ namespace Miberia.AnsiSql.Parser
 
 
         /// <summary>
-        /// The enum values are stored in a static field, so constructing any parser replaces them
-        /// for every parser in the process. Passing null restores the shared
-        /// EnumValuesUtils.Instance.
+        /// The enum values are stored in a static field that a dialect parser's table replaces. A
+        /// parser with no table of its own (null: the ANSI words, which every dialect's table holds)
+        /// leaves it as it is, so a parser built during another dialect's conversion keeps that
+        /// dialect's keywords.
         /// </summary>
         public SqlParser(ISqlParsingErrorMessageCustomizer parsingErrorCustomizer = null, Miberia.AnsiSql.AST.Enums.EnumValuesUtils enumValues = null, bool isDynamicSqlContext = false)
             : base(Tokens._IDENT)
         {
             this.parsingErrorCustomizer = parsingErrorCustomizer;
-            Miberia.AnsiSql.AST.EnumValues.enumValues = enumValues ?? EnumValuesUtils.Instance;
+            if (enumValues != null) Miberia.AnsiSql.AST.EnumValues.enumValues = enumValues;
             IsDynamicSqlContext = isDynamicSqlContext;
         }
 
