@@ -190,6 +190,8 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("BEGIN /*L1 :*/ INSERT INTO t1 VALUES(1);\nEND $$;", Converted(output, "labeled.sql"));
         // A qualified asterisk over a JSON column reads its members through the dot-notation UDF, with a wildcard access (032 TdQualifiedAsteriskDisambiguationReplacer; it was left as j.a.*).
         Assert.Contains("SELECT AIM_DB.PUBLIC.JSON_EXTRACT_DOT_NOTATION_UDF(j, '$.a.*') FROM jt;", Converted(output, "json_star.sql"));
+        // The helper it calls is written beside the output, from the script 125 ships (no script stood in the tree: the copy failed with "Error copying the file dependencies").
+        Assert.Contains("CREATE OR REPLACE FUNCTION AIM_DB.PUBLIC.JSON_EXTRACT_DOT_NOTATION_UDF(INPUT VARIANT, PATH VARCHAR)", Converted(output, "JSON_EXTRACT_DOT_NOTATION_UDF.sql"));
         // The BTEQ script is taken as a script file (TeradataFileDefinition) and parsed into its dot commands.
         var elements = Report(output, "Elements.*.csv");
         Assert.Contains(elements, line => line.Contains("/load.bteq,BTEQ,LOGON,") && line.Contains(",BTEQ,1,"));
