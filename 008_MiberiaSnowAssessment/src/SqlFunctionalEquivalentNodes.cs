@@ -64,7 +64,7 @@ public class SqlFunctionalEquivalentNodes
         "SqlLocalVariableAssignExpression", "SqlLocalVariableDeclare", "SqlLockUpdate", "SqlLoop", "SqlLoopBody",
         "SqlLt", "SqlLtEq", "SqlMatchMatchType", "SqlMaterializedOption",
         "SqlMaxArgument", "SqlMaxValueSequence", "SqlMemberAccessExpr", "SqlMergeDeleteSpecification",
-        "SqlMergeInsertSpecification", "SqlMergeInsertValuesBody", "SqlMergeTargetName", "SqlMergeUpdateSpecification",
+        "SqlMergeInsertSpecification", "SqlMergeStatement", "SqlMergeInsertValuesBody", "SqlMergeTargetName", "SqlMergeUpdateSpecification",
         "SqlMergeUsingTableReference", "SqlMergeWhenMatchedClause", "SqlMinValueSequence", "SqlMinus", "SqlMinusOperator",
         "SqlMinusSet", "SqlModifiesOrReadsSQL", "SqlMult", "SqlNLiteralExpr", "SqlNameExprValue", "SqlNameList",
         "SqlNamedArgument", "SqlNamedColumnsJoin", "SqlNationalCharCharacterType", "SqlNaturalQualifiedJoin", "SqlNegate",

@@ -12,11 +12,13 @@ public sealed partial class ScriptDialectConversionTests
             ("customers", "CREATE TABLE customers (id INTEGER NOT NULL, name VARCHAR(100), born TIMESTAMP) DISTRIBUTE ON (id);\n"),
             ("orders", "CREATE TABLE orders (id INTEGER, total NUMERIC(12,2)) DISTRIBUTE ON (id);\n"),
             ("customer_names", "CREATE VIEW customer_names AS SELECT name FROM customers;\n"),
+            ("merge_orders", "MERGE INTO orders o USING customers c ON o.id = c.id WHEN MATCHED THEN UPDATE SET total = 0;\n"),
             ("broken", "CREATE TABLE broken (id INTEGER,, name VARCHAR(10);\n"));
 
         var customers = Converted(output, "customers");
         Assert.Contains("CREATE TABLE customers(id INTEGER NOT NULL, name VARCHAR(100), born TIMESTAMP) COMMENT", customers);
         Assert.Contains("\"component\": \"netezza\"", customers);
+        Assert.DoesNotContain("MissingElementInTarget", Converted(output, "merge_orders")); // a MERGE is Snowflake's as written (008 listed its clauses, not the statement)
         Assert.Contains("total NUMBER(12, 2)", Converted(output, "orders"));
         Assert.Contains("AS SELECT name FROM customers;", Converted(output, "customer_names"));
         AssertParsingError(output, "broken");
