@@ -73,7 +73,7 @@ public class TSqlFunctionExprXmlDescendantAttributeExistReplacer
         // kept and flagged as not supported.
         if (node.Name is not TSqlQualifiedNameExpr q)
         {
-            this.EwiProcessor.AddEwiDecoration(node, ctx, Issues.EWI.SSC_EWI_TSQLFND0013, CommentPos.Right, "exist");
+            this.EwiProcessor.AddEwiDecoration(node, ctx, Snow.Issues.IssueName.XmlMethodNotSupported, CommentPos.Right, "exist");
             return node;
         }
 
@@ -89,7 +89,7 @@ public class TSqlFunctionExprXmlDescendantAttributeExistReplacer
         TSqlXmlMethodReceiver.WithdrawFromMissingObjects(result, ctx);
 
         // This EWI is added to every rewritten result, not only when something goes wrong.
-        this.EwiProcessor.AddEwiDecoration(result, ctx, global::Miberia.Snow.Issues.Issues.EWI.SSC_EWI_TSQLPRS0197);
+        this.EwiProcessor.AddEwiDecoration(result, ctx, Snow.Issues.IssueName.DontAnalyzeXmlByteOrder);
         // The migration status is recorded on the original call only when the context holds a
         // function expression.
         if (ctx.OriginalNode is SqlFunctionExpr original)
@@ -126,7 +126,7 @@ public class TSqlFunctionExprXmlDescendantAttributeExistReplacer
             || TSqlXmlShredDecorations.TryGetXmlShreddedReceiver(source, ctx.ItemInstance, out _, out _)
             || !this.IsInNoNamespaceDefault(ctx)
             || TSqlXmlMethodCallee.IsFunctionInAnotherDatabase(q, source, ctx.GetParents(), ctx.SymbolResolver.KeyFactory)
-            || !TSqlXmlMethodReceiver.IsXmlColumn(q, ctx, allowQualifiedExpression: false))
+            || !TSqlXmlMethodReceiver.IsXmlColumn(q, ctx, forMarker: false))
         {
             return null;
         }

@@ -75,10 +75,10 @@ public class TSqlHadrDatabaseReplicaStatesSelectReplacer :
                 Sql.SelectBody(
                     startOptions: null,
                     Sequence.Create<SqlExpr, SqlComma>(aggregateColumns)),
-                orderBy: null,
-                resultOffsetClause: null,
-                fetchFirstClause: null,
-                copyTracker: ctx);
+                orderBy: Option<SqlOrderBy>.Empty,
+                resultOffset: Option<SqlResultOffsetClause>.Empty,
+                fetchFirstClause: Option<SqlFetchFirstClause>.Empty,
+                trackerTokenSource: ctx);
         }
 
         var replacementColumns = new List<SqlExpr>();
@@ -91,7 +91,6 @@ public class TSqlHadrDatabaseReplicaStatesSelectReplacer :
         // Reads from DUAL so the FROM clause holds a single constant table instead of the HADR
         // views.
         var fromClause = Sql.FromClause(
-            isCommaJoin: true,
             tables: Sequence.Create<SqlFromElement, SqlComma>(
                 Sql.TableOrQueryFactor(Sql.SimpleName("DUAL"))));
 
@@ -103,10 +102,10 @@ public class TSqlHadrDatabaseReplicaStatesSelectReplacer :
                 startOptions: null,
                 Sequence.Create<SqlExpr, SqlComma>(replacementColumns),
                 Sql.SelectBodySequence(fromClause, whereClause)),
-            orderBy: null,
-            resultOffsetClause: null,
-            fetchFirstClause: null,
-            copyTracker: ctx);
+            orderBy: Option<SqlOrderBy>.Empty,
+            resultOffset: Option<SqlResultOffsetClause>.Empty,
+            fetchFirstClause: Option<SqlFetchFirstClause>.Empty,
+            trackerTokenSource: ctx);
     }
 
     /// <summary>
@@ -117,7 +116,7 @@ public class TSqlHadrDatabaseReplicaStatesSelectReplacer :
     {
         if (expression is SqlGeneralSetFunctionAnsi generalSetFunction &&
             generalSetFunction.ComputationalOperation is {} operation &&
-            operation.Kind == Keyword.CountKeyword)
+            operation.Kind == Keyword.Count)
         {
             return true;
         }
@@ -127,7 +126,7 @@ public class TSqlHadrDatabaseReplicaStatesSelectReplacer :
 
     private static bool IsCountFunction(SqlFunctionExpr function)
     {
-        return function.HasDirectAsciiName("COUNT") || function.HasDirectAsciiName("COUNT_BIG");
+        return TSqlFunctionIdentity.HasDirectAsciiName(function, "COUNT") || TSqlFunctionIdentity.HasDirectAsciiName(function, "COUNT_BIG");
     }
 
     private static SqlExpr BuildZeroColumn(SqlExpr column)
