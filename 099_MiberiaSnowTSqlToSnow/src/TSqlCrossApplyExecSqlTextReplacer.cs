@@ -87,7 +87,7 @@ namespace Miberia.Snow.TSqlToSnow
             EwiProcessor.AddEwiDecoration(
                 lookupFactor,
                 ctx,
-                Issues.UndefinedExternalTable.Id,
+                IssueName.ExecSqlTextReadsQueryHistoryText,
                 CommentPos.BeforeWrap,
                 queryHistoryView
             );
@@ -128,7 +128,7 @@ namespace Miberia.Snow.TSqlToSnow
                         Sql.AsClause(Sql.SimpleName(TextColumn), true)
                     )
                 ]),
-                Sequence.Create<SqlSelectBodyClause>([
+                Sequence.Create<SqlSelectBodyClause>(
                     Sql.FromClause(true, Sequence.Create<SqlFromElement, SqlComma>(
                         Sql.TableOrQueryFactor(
                             Sql.SimpleName(queryHistoryView)
@@ -144,7 +144,7 @@ namespace Miberia.Snow.TSqlToSnow
                     Sql.GroupBy(Sequence.Create<SqlGroupingElement, SqlComma>([
                         Sql.GroupingExpr(Sql.SingleNameExpr(QueryIdColumn))
                     ]))
-                ])
+                )
             );
         }
 

@@ -68,7 +68,7 @@ public class
             {
                 case TSqlColumnDefinitionTableHint columnDefinitionTableHint:
                     extractedColumns.Add(BuildColumnExprFromInformation(
-                        columnDefinitionTableHint.ColumnName.GetName(WithOptions.Transact2Snow),
+                        columnDefinitionTableHint.ColumnName.GetName(NameFormat.Original),
                         sourceColumnName,
                         columnDefinitionTableHint.DataType,
                         ref schemas));
@@ -76,7 +76,7 @@ public class
                 case TSqlColumnJsonPathHint columnHint:
                     {
                         extractedColumns.Add(BuildColumnExprFromInformation(
-                            ((ISqlName)columnHint.ColumnName).GetName(WithOptions.Transact2Snow),
+                            ((ISqlName)columnHint.ColumnName).GetName(NameFormat.Original),
                             sourceColumnName,
                             columnHint.ColumnType,
                             ref schemas,
@@ -131,8 +131,8 @@ public class
         {
             var output = openJsonHint switch
             {
-                TSqlColumnDefinitionTableHint co => co.ColumnName.GetName(WithOptions.Transact2Snow),
-                TSqlColumnJsonPathHint h when h.ColumnName is ISqlName name => name.GetName(WithOptions.Transact2Snow),
+                TSqlColumnDefinitionTableHint co => co.ColumnName.GetName(NameFormat.Original),
+                TSqlColumnJsonPathHint h when h.ColumnName is ISqlName name => name.GetName(NameFormat.Original),
                 _ => null
             };
             // Brackets and double quotes are stripped so the name reads the same way whichever
@@ -172,7 +172,7 @@ public class
 
         AddColumnSchemaJson(columnName, jsonSelectorPath, ref schemas);
 
-        return Sql.ExprAlias(castedExpr, Sql.AsClause(Sql.SimpleName(columnName),useAs: true));
+        return Sql.ExprAlias(castedExpr, Sql.AsClause(Sql.SimpleName(columnName), true));
     }
 
     /// <summary>

@@ -10,6 +10,7 @@ using Miberia.Snow.Common;
 using Miberia.Snow.TSqlToSnow.Update;
 using Miberia.Snow.TSqlToSnow.Utils;
 using Miberia.Transact.Sql.Ast;
+using Operator = Miberia.Transact.Sql.Ast.Operator;
 
 
 namespace Miberia.Snow.TSqlToSnow;
@@ -29,7 +30,7 @@ public class TSqlUpdateSetExprElementReplacer : TSqlSingleReplaceAstDelegate<TSq
     {
         // Plain assignments never reach the compound switch below; they return from this block in
         // every case.
-        if (node.AssignmentOperator.Kind == StandardEqlOperator.Kind)
+        if (node.AssignmentOperator.Kind == Operator.Assignment)
         {
             // A target written with a bare table alias needs the assignment qualified with it.
             var bareTargetAlias = TSqlDecorations.GetDecorationForBareTargetAlias(node, ctx.ItemInstance);
@@ -65,13 +66,13 @@ public class TSqlUpdateSetExprElementReplacer : TSqlSingleReplaceAstDelegate<TSq
 
         return node.AssignmentOperator.Kind switch
         {
-            CompoundPlusAssignmentOperator.Kind => Sql.UpdateSetExprElement(Sql.Eql(
+            Operator.AddAssignment => Sql.UpdateSetExprElement(Sql.Eql(
                 leftHand,
                 TSqlPlusSemantics.BuildAddAssignment(target?.Name.ToNameExpr(), leftHand, target?.Expr, node.Expr, ctx, EwiProcessor))),
-            CompoundMinusAssignmentOperator.Kind => Sql.UpdateSetExprElement(Sql.Eql(leftHand, Sql.Minus(leftHand, node.Expr))),
-            CompoundMultAssignmentOperator.Kind => Sql.UpdateSetExprElement(Sql.Eql(leftHand, Sql.Mult(leftHand, node.Expr))),
-            CompoundDivAssignmentOperator.Kind  => Sql.UpdateSetExprElement(Sql.Eql(leftHand, Sql.Div(leftHand, node.Expr))),
-            CompoundModAssignmentOperator.Kind  => Sql.UpdateSetExprElement(Sql.Eql(leftHand, Sql.Mod(leftHand, node.Expr))),
+            Operator.SubtractAssignment => Sql.UpdateSetExprElement(Sql.Eql(leftHand, Sql.Minus(leftHand, node.Expr))),
+            Operator.MultiplyAssignment => Sql.UpdateSetExprElement(Sql.Eql(leftHand, Sql.Mult(leftHand, node.Expr))),
+            Operator.DivideAssignment => Sql.UpdateSetExprElement(Sql.Eql(leftHand, Sql.Div(leftHand, node.Expr))),
+            Operator.ModulusAssignment => Sql.UpdateSetExprElement(Sql.Eql(leftHand, Sql.Mod(leftHand, node.Expr))),
             _ => node
         };
     }

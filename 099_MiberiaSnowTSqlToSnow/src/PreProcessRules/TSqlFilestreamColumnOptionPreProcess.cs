@@ -32,7 +32,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
 
             var options = sibling
                 .OfType<TSqlColumnOptionKeyword>()
-                .Where(option => option.Keyword.Kind == TSqlTokenClass.FILESTREAM)
+                .Where(option => option.Keyword.Kind == Miberia.Transact.Sql.Ast.Keyword.Filestream)
                 .ToList();
             // Every FILESTREAM keyword on the column is marked, but only when the column is
             // varbinary(max) and all its other options are on the allowed list. The report mark
@@ -58,7 +58,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
         private static bool IsVarbinaryMax(SqlDataType type)
         {
             // The size must be the MAX argument; varbinary(n) with a number does not qualify.
-            return type.Value == SqlDataTypeOption.VARBINARY
+            return type.Value == SqlType.Varbinary
                 && type.GetSize() is SqlDataTypeSize size
                 && size.Precision is { HasValue: true } precision
                 && precision.Value is SqlMaxArgument;
@@ -69,7 +69,7 @@ namespace Miberia.Snow.TSqlToSnow.PreProcessRules
         {
             return option switch
             {
-                TSqlColumnOptionKeyword { Keyword.Kind: TSqlTokenClass.FILESTREAM } => true,
+                TSqlColumnOptionKeyword { Keyword.Kind: Miberia.Transact.Sql.Ast.Keyword.Filestream } => true,
                 SqlNullColumnConstraint => true,
                 SqlDefaultColumnConstraint => true,
                 SqlUniqueColumnConstraint => true,
