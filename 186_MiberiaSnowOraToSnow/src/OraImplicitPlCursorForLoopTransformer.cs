@@ -69,7 +69,7 @@ namespace Miberia.Snow.OraToSnow
             // e.g. REC becomes REC_CURSOR.
             var newCursorName = cursorName.Name.Text + CursorSuffix;
             var forVar = CreateForVarNode(node, context, cursorName, newCursorName, loopStats, queryExec).AddOriginalComments(comments);
-            var closeStatement = Js.ExpressionStat(Js.Call(Js.ExprMemberAccess(Js.SingleAccess(newCursorName), ("CLOSE"))), isStatement: true);
+            var closeStatement = Js.ExpressionStat(Js.Call(Js.ExprMemberAccess(Js.SingleAccess(newCursorName), ("CLOSE"))), semicolon: true);
             context.PreserveEwisDecoration(cursorName, forVar);
             // CLOSE is emitted after the loop, not inside it, so it runs once when iteration ends.
             result = new ICompound[] { forVar, closeStatement };
@@ -118,7 +118,7 @@ namespace Miberia.Snow.OraToSnow
         private JSArgumentList TransformQuery(SqlSetQuery query, OraToJsContext context, out bool addMissingDependenciesEwi)
         {
             var transformedQuery = OraToSnowTransformationUtils.TransformNodeToSnow(query, context, out var ctx);
-            var sqlText = Js.Literal(transformedQuery.PrettyPrint(context.CurrentFileLocator, true, false, context.ItemInstance).Trim());
+            var sqlText = Js.Literal(CommonUtils.PrettyPrint(transformedQuery, context.CurrentFileLocator, true, false, context.ItemInstance).Trim());
             var values = Js.ArrayLiteral((ctx?.Bindings));
             // Null bindings or an empty list compare false, so no warning is raised in those
             // cases.

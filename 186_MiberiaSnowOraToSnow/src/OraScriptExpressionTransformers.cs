@@ -139,10 +139,10 @@ namespace Miberia.Snow.OraToSnow
 
             // Registers the shared cursor helper so it is emitted once alongside the converted
             // procedure.
-            context.HelpersManager.AddHelperGenerator(OraCursorHelperGenerator.CURSOR_HELPER_TOKEN,
+            context.HelpersManager.AddHelperGenerator<OraToJsContext>(ProcedureConstants.CursorConst,
                 OraCursorHelperGenerator.Instance.GetCursorHelper);
 
-            var whileStat = node.AddOriginalComments(CreateJsWhile(node, context, recordVariableName.Name, cursorName, loopStatements), declarationComments);
+            var whileStat = CreateJsWhile(node, context, recordVariableName.Name, cursorName, loopStatements).AddOriginalComments(declarationComments);
             var cursorClose = Js.ExprMemberAccess(cursorName, (JSIdent)"CLOSE");
             var cursorCloseCall = Js.ExpressionStat((JSExpr)Js.Call(cursorClose));
 

@@ -126,10 +126,10 @@ public abstract class ExtensibleAstDelegate : IExtensibleAstDelegate
     {
     }
 
-    /// <summary>Bottom-up transform delegates: the transformation of <paramref name="node"/> given its children's.</summary>
-    internal virtual bool TransformFrom(IAst node, ref PostfixResult children, object ctx, object local, out ICompound result)
+    /// <summary>Bottom-up transform delegates: the transformations of <paramref name="node"/> given its children's.</summary>
+    internal virtual bool TransformFrom(IAst node, ref PostfixResult children, object ctx, object local, out ICompound[] results)
     {
-        result = null;
+        results = null;
         return false;
     }
 

@@ -4,7 +4,7 @@
 // Top-down (TransformationVisitors.GetTopDownTransformer): the delegate of a node writes the node's
 // translation into a builder slot (Transform(node, target, ctx)) and hands the children it needs to
 // SetTarget. Bottom-up (GetBottomUpTransformer): the delegate of a node builds its translation from the
-// translations of its children (Transform(node, ref PostfixResult, ctx, out result)).
+// translations of its children (Transform(node, ref PostfixResult, ctx, out result); out ICompound[] result for several).
 using System.Collections;
 using System.Runtime.CompilerServices;
 using Zenletia.Common.AST;
@@ -168,8 +168,23 @@ public abstract class PostfixTransformAstDelegate<TNode, TContext> : ExtensibleA
 
     protected virtual bool IsApplicable(TNode node, TContext ctx) => true;
 
-    /// <summary>The translation of <paramref name="node"/> from those of its children: false when it failed.</summary>
-    protected abstract bool Transform(TNode node, ref PostfixResult children, TContext ctx, out ICompound result);
+    /// <summary>The translation of <paramref name="node"/> from those of its children: false when it failed (a null result adds none).</summary>
+    protected virtual bool Transform(TNode node, ref PostfixResult children, TContext ctx, out ICompound result)
+    {
+        result = null;
+        return false;
+    }
+
+    /// <summary>
+    /// The translations of <paramref name="node"/>, spliced in its place among its parent's children: false when
+    /// it failed. By default the single translation of <see cref="Transform(TNode, ref PostfixResult, TContext, out ICompound)"/>.
+    /// </summary>
+    protected virtual bool Transform(TNode node, ref PostfixResult children, TContext ctx, out ICompound[] result)
+    {
+        var ok = Transform(node, ref children, ctx, out ICompound single);
+        result = single == null ? Array.Empty<ICompound>() : new[] { single };
+        return ok;
+    }
 
     protected virtual void EnterNode(TNode node, TContext ctx)
     {
@@ -210,8 +225,8 @@ public abstract class PostfixTransformAstDelegate<TNode, TContext> : ExtensibleA
         }
     }
 
-    internal override bool TransformFrom(IAst node, ref PostfixResult children, object ctx, object local, out ICompound result)
-        => Transform(Node(node), ref children, (TContext)ctx, out result);
+    internal override bool TransformFrom(IAst node, ref PostfixResult children, object ctx, object local, out ICompound[] results)
+        => Transform(Node(node), ref children, (TContext)ctx, out results);
 }
 
 /// <summary>A bottom-up transform delegate with a local context per node, made by <see cref="IsApplicable"/>.</summary>
@@ -231,6 +246,14 @@ public abstract class PostfixTransformAstDelegate<TNode, TContext, TLocalContext
     }
 
     protected abstract bool Transform(TNode node, ref PostfixResult children, TContext ctx, ref TLocalContext localCtx, out ICompound result);
+
+    /// <summary>The translations of <paramref name="node"/>, spliced in its place among its parent's children; by default the single translation.</summary>
+    protected virtual bool Transform(TNode node, ref PostfixResult children, TContext ctx, ref TLocalContext localCtx, out ICompound[] result)
+    {
+        var ok = Transform(node, ref children, ctx, ref localCtx, out ICompound single);
+        result = single == null ? Array.Empty<ICompound>() : new[] { single };
+        return ok;
+    }
 
     protected virtual void EnterNode(TNode node, TContext ctx, ref TLocalContext localCtx)
     {
@@ -273,6 +296,6 @@ public abstract class PostfixTransformAstDelegate<TNode, TContext, TLocalContext
         }
     }
 
-    internal override bool TransformFrom(IAst node, ref PostfixResult children, object ctx, object local, out ICompound result)
-        => Transform(Node(node), ref children, (TContext)ctx, ref ((StrongBox<TLocalContext>)local).Value, out result);
+    internal override bool TransformFrom(IAst node, ref PostfixResult children, object ctx, object local, out ICompound[] results)
+        => Transform(Node(node), ref children, (TContext)ctx, ref ((StrongBox<TLocalContext>)local).Value, out results);
 }

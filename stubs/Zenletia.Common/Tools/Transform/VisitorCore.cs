@@ -687,12 +687,12 @@ internal abstract class VisitorCore : IDelegatorVisitor<IAst>
             {
                 var d = chosen.Delegate;
                 var pr = new PostfixResult(children);
-                ICompound r = null;
+                ICompound[] rs = null;
                 bool ok;
                 Exception failure = null;
                 try
                 {
-                    ok = d.TransformFrom(node, ref pr, ctx, chosen.Local, out r);
+                    ok = d.TransformFrom(node, ref pr, ctx, chosen.Local, out rs);
                 }
                 catch (Exception ex) when (Handle(d, node, "Transform", ex))
                 {
@@ -708,10 +708,10 @@ internal abstract class VisitorCore : IDelegatorVisitor<IAst>
                     if (failure == null)
                         events.Raise<NodeTransformFailed>(d.GetType(), h => h(d, node, ctx as ISearchContext));
                     Failed(node, failure);
-                    r = d.Default;
+                    rs = new[] { d.Default };
                 }
-                if (r != null)
-                    results.Add(r);
+                if (rs != null)
+                    results.AddRange(rs.Where(r => r != null));
             }
             else
             {
