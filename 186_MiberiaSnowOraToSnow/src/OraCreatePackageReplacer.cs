@@ -6,6 +6,7 @@ using Zenletia.Common.Tools.Composition;
 using Zenletia.Common.Tools.Transform;
 using Miberia.Ora.Sql.Ast;
 using Miberia.Snow.Constants;
+using ProceduralObjectKind = Miberia.Snow.Common.ProceduralScope.ProceduralObjectKind;
 
 namespace Miberia.Snow.OraToSnow;
 
@@ -22,11 +23,11 @@ public class OraCreatePackageReplacer : OraTopLevelObjectReplaceAstDelegate<OraC
         ctx.CurrentPackageName = currentPackageName.GetName(NameFormat.FullQualifiedName);
         OraExtensions.SetCurrentImplicitSchemaName(ctx, currentPackageName);
         // The spec's own replacers (variables, types, exceptions, pragmas) apply only in its procedural context,
-        // the body's (its cursors) in the body's.
-        if (node.PackageStart is not OraCreatePackageBodyStart)
-            ctx.ProceduralContext.Update(Miberia.Snow.Common.ProceduralScope.ProceduralObjectKind.PackageSpecification, Miberia.Snow.Common.ProceduralScope.ProceduralObjectKind.None, TargetLanguages.SnowScript);
-        else
-            ctx.ProceduralContext.Update(Miberia.Snow.Common.ProceduralScope.ProceduralObjectKind.PackageBody, Miberia.Snow.Common.ProceduralScope.ProceduralObjectKind.None, TargetLanguages.SnowScript);
+        // the body's (its cursors, its own variables) in the body's.
+        ctx.ProceduralContext.Update(
+            node.PackageStart is OraCreatePackageBodyStart ? ProceduralObjectKind.PackageBody : ProceduralObjectKind.PackageSpecification,
+            ProceduralObjectKind.None,
+            TargetLanguages.SnowScript);
     }
 
     protected override void AfterChildren(OraCreatePackage node, OraToSnowContext ctx)
