@@ -396,9 +396,10 @@ namespace Miberia.T12Data.Script.Parser
                 var LastPosNoWhiteSpace = last.pos2; 
 
                 // For the first token of a path the previous token need not touch it; the path may
-                // follow "=" or any token kind accepted by ValidePathTokenKind.
+                // follow "=" or any token kind accepted by ValidePathTokenKind, or start with such a
+                // token after the keyword that introduces it (.IMPORT INFILE orders.csv).
                 if (IsPathFirstToken)
-                    return last.val == "=" || ValidePathTokenKind(last.kind);
+                    return last.val == "=" || ValidePathTokenKind(last.kind) || ValidePathTokenKind(actual.kind);
 
                 else
                     return ActualPosNoWhiteSpace - LastPosNoWhiteSpace == 0;

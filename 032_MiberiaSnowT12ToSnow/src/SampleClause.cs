@@ -54,8 +54,9 @@ namespace Miberia.Snow.T12ToSnow
 
                 if (expr is SqlSignedNumericLiteral sqlLiteralExpr)
                 {
-                    // int.Parse throws on text that is not an integer or that overflows Int32.
-                    i += int.Parse(sqlLiteralExpr.Literal.Text);
+                    // A fraction (SAMPLE .25, .5) is a share of the rows, not a count: no row limit is made.
+                    if (!int.TryParse(sqlLiteralExpr.Literal.Text, out var count)) return null;
+                    i += count;
                 }
             }
 

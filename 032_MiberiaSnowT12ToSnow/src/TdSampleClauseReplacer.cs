@@ -47,7 +47,7 @@ public class TdSampleClauseReplacer : TdSingleReplaceAstDelegate<
             // A dot in the literal marks a fraction; integer counts pass through as row counts.
             bool isFloatValue = literal.GetValue().Contains(".");
             SfSampleSequence changedSampleSequence = isFloatValue
-                ? ChangeRangeSequenceExpression(sampleSequence, literal)
+                ? ChangeRangeSequenceExpression(sampleSequence, new[] { literal })
                 : Sf.SampleSequence(sampleSequence.Expr, isFloatValue is false, null);
             result = Sf.SampleClause(
                 null,
@@ -58,6 +58,13 @@ public class TdSampleClauseReplacer : TdSingleReplaceAstDelegate<
                 changedSampleSequence,
                 null,
                 null);
+        }
+        // Several fractions (SAMPLE .25, .5) are disjoint shares of the rows: one sample of their sum.
+        else if (node.SampleValue.Value is TdSampleSequence fractions
+            && fractions.Expr.All(expr => expr is SqlLiteralExpr fraction && fraction.GetValue().Contains(".")))
+        {
+            result = Sf.SampleClause(null, node.With.HasValue, node.Replacement.HasValue, node.Randomized.HasValue, node.Allocation.HasValue,
+                ChangeRangeSequenceExpression(fractions, fractions.Expr.Cast<SqlLiteralExpr>()), null, null);
         }
 
         // A fractional count beside QUALIFY gets its own warning instead of the general
@@ -105,23 +112,29 @@ public class TdSampleClauseReplacer : TdSingleReplaceAstDelegate<
         }
     }
 
-    private SfSampleSequence ChangeRangeSequenceExpression(TdSampleSequence sampleSequence, SqlLiteralExpr literal)
+    private SfSampleSequence ChangeRangeSequenceExpression(TdSampleSequence sampleSequence, IEnumerable<SqlLiteralExpr> literals)
     {
         var result = Sf.SampleSequence(sampleSequence.Expr, null);
 
         // A leading-dot literal like ".5" is padded to "0.5" before parsing; an unparsable text
-        // keeps the original sequence.
-        if (double.TryParse(GetVerifiedValueWithZero(literal.Literal.Text), NumberStyles.Float, CultureInfo.InvariantCulture, out double percentage))
+        // keeps the original sequence. Several fractions are summed.
+        double percentage = 0;
+        foreach (var literal in literals)
         {
-            // Teradata fractions are shares of one, so 0.25 becomes 25 and 0.333 rounds to 33.
-            double percentageSample = percentage * 100;
-            var expr = new SequenceBuilder<SqlExpr, SqlComma>();
-            // Math.Round uses banker's rounding, so 0.125 (12.5) yields 12, not 13.
-            expr.Add(Sql.SignedNumericLiteral((SqlLiteral)(int)(Math.Round(percentageSample))));
-            result = Sf.SampleSequence(expr.Build(), null);
-            return result;
+            if (!double.TryParse(GetVerifiedValueWithZero(literal.Literal.Text), NumberStyles.Float, CultureInfo.InvariantCulture, out double share))
+            {
+                return result;
+            }
+
+            percentage += share;
         }
 
+        // Teradata fractions are shares of one, so 0.25 becomes 25 and 0.333 rounds to 33.
+        double percentageSample = percentage * 100;
+        var expr = new SequenceBuilder<SqlExpr, SqlComma>();
+        // Math.Round uses banker's rounding, so 0.125 (12.5) yields 12, not 13.
+        expr.Add(Sql.SignedNumericLiteral((SqlLiteral)(int)(Math.Round(percentageSample))));
+        result = Sf.SampleSequence(expr.Build(), null);
         return result;
     }
 

@@ -6,6 +6,7 @@ using Miberia.Snow.Common;
 using Miberia.Snow.T12ToSnow;
 using Miberia.T12Data.Script.Ast;
 using System;
+using System.Linq;
 using System.ComponentModel.Composition;
 
 namespace Miberia.Snow.T12ToPython;
@@ -53,11 +54,23 @@ public class TdsTptDefineOperatorTransformer  :
     }
 
     /// <summary>
+    /// True when the job defines the named operator as a kind this transformer turns into a method.
+    /// </summary>
+    internal static bool HasMethod(TdsTptDefineJob job, string operatorName)
+    {
+        var localCtx = new OperatorStruct();
+        return job is null || job.SchemaOperatorSeq.Any(item => item.SchemaOrOperator.HasValue2
+            && item.SchemaOrOperator.Value2.OperatorName.ProducerOperatorName.Name.Text.Equals(operatorName, StringComparison.OrdinalIgnoreCase)
+            && item.SchemaOrOperator.Value2.OperatorType.HasValue1 && item.SchemaOrOperator.Value2.OperatorType.Value1?.OperatorType is { } operatorType
+            && IdentifyValidOperatorType(operatorType, ref localCtx));
+    }
+
+    /// <summary>
     /// Recognises DDL, a standard "update" type, or a data connector marked "producer". Both text
     /// comparisons ignore case, so "UPDATE" and "Producer" also match. localCtx is set only when a
     /// match is found.
     /// </summary>
-    private bool IdentifyValidOperatorType(TdsTptOperatorTypeOption operatorType, ref OperatorStruct localCtx)
+    private static bool IdentifyValidOperatorType(TdsTptOperatorTypeOption operatorType, ref OperatorStruct localCtx)
     {
         var isValid = false;
 

@@ -68,7 +68,9 @@ namespace Miberia.Snow.T12ToPython
                     // follows it in the body.
                     var instruction = (TdsAtom)producerOperatorName.Literal.ProducerOperatorName.Name;
                     var producerSelfDef = Utilities.CreateFunctionCall("self", instruction.Text);
-                    body.Add(producerSelfDef);
+                    // Only an operator the job turns into a method is called (TYPE LOAD is kept as a comment).
+                    if (TdsTptDefineOperatorTransformer.HasMethod(ctx.GetParents().FirstOfType<TdsTptDefineJob>(ctx), instruction.Text))
+                        body.Add(producerSelfDef);
                     ProcessDlExprSequence(item, body, ctx, null);
                 }
             }

@@ -75,6 +75,7 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "add_columns.sql"), "ALTER TABLE orders ADD c1 INTEGER, ADD c2 VARCHAR(10) DEFAULT 'a';\n");
         File.WriteAllText(Path.Combine(input, "add_not_null.sql"), "ALTER TABLE orders ADD c2 VARCHAR(10) DEFAULT 'a' NOT NULL;\n");
         File.WriteAllText(Path.Combine(input, "labeled.sql"), "REPLACE PROCEDURE labeled()\nBEGIN\n  L1: INSERT INTO t1 VALUES(1);\nEND;\n");
+        File.WriteAllText(Path.Combine(input, "sampled_fractions.sql"), "SELECT id FROM orders SAMPLE .25, .5;\n");
         File.WriteAllText(Path.Combine(input, "json_star.sql"), "CREATE TABLE jt (id INTEGER, j JSON(1000));\nSELECT j.a.* FROM jt;\n");
         using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
@@ -163,6 +164,8 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.All(new[] { "CREATE OR REPLACE FUNCTION add2(X INTEGER) RETURNS INTEGER LANGUAGE SQL IMMUTABLE COMMENT = ", "}}' AS $$ CASE WHEN X IS NULL THEN NULL ELSE(x + 2) END $$;" }, part => Assert.Contains(part, Converted(output, "add2.sql")));
         // SAMPLE with a fraction keeps the sample as Snowflake's percentage (032 TdSampleClauseReplacer; it was dropped).
         Assert.Contains("SELECT id FROM orders SAMPLE(25)", Converted(output, "sampled.sql"));
+        // Several fractions sample their summed share (032 TdSampleClauseReplacer; SampleClause's row count threw on .25).
+        Assert.Contains("SELECT id FROM orders SAMPLE(75) !!!RESOLVE EWI!!!", Converted(output, "sampled_fractions.sql"));
         // XMLPARSE with STRIP WHITESPACE becomes PARSE_XML with the retained-option EWI (032 TdXmlParseStripWhitespaceReplacer; it was an unsupported function).
         Assert.Contains("SELECT PARSE_XML(payload, TRUE) !!!RESOLVE EWI!!! /*** SSC-EWI-2475 - RetainedOption: XML ***/!!!", Converted(output, "xml_parse.sql"));
         // RESET WHEN with a window over the condition becomes a running reset count added to the partition, computed in two derived tables (032 TdWindowFunctionSpecificationReplacer; the helper's derived tables had no parentheses).
@@ -247,6 +250,7 @@ public sealed class TeradataConversionTests : IDisposable
         var input = Directory.CreateDirectory(Path.Combine(root, "in")).FullName;
         var output = Path.Combine(root, "out");
         File.WriteAllText(Path.Combine(input, "load.bteq"), "SELECT name FROM customers;\n.IF ERRORCODE <> 0 THEN .GOTO FAILED;\n.QUIT 0;\n.LABEL FAILED\n.QUIT 8;\n.REMARK 'done';\n");
+        File.WriteAllText(Path.Combine(input, "orders.mload"), ".LOGTABLE work.orders_log;\n.LOGON tdpid/user,pwd;\n.BEGIN IMPORT MLOAD TABLES orders;\n.LAYOUT order_layout;\n.FIELD id * VARCHAR(10);\n.DML LABEL ins_order;\nINSERT INTO orders (id) VALUES (:id);\n.IMPORT INFILE orders.csv LAYOUT order_layout FORMAT VARTEXT ',' APPLY ins_order;\n.END MLOAD;\n.LOGOFF;\n");
         File.WriteAllText(Path.Combine(input, "load_orders.tpt"), "DEFINE JOB load_orders\n(\n  DEFINE OPERATOR load_op TYPE LOAD SCHEMA * ATTRIBUTES (VARCHAR TargetTable = 'orders');\n  STEP s1\n  (\n    APPLY ('INSERT INTO orders (id) VALUES (:id);') TO OPERATOR (load_op);\n  );\n);\n");
         File.WriteAllText(Path.Combine(input, "ddl_job.tpt"), "DEFINE JOB ddl_job\n(\n  DEFINE OPERATOR ddl_op TYPE DDL ATTRIBUTES (VARCHAR UserName = 'u', VARCHAR UserPassword = 'p');\n  STEP s1\n  (\n    APPLY ('DELETE FROM orders;') TO OPERATOR (ddl_op);\n  );\n);\n");
         File.WriteAllText(Path.Combine(input, "schema_job.tpt"), "DEFINE JOB schema_job\n(\n  DEFINE SCHEMA s (id VARCHAR(10), qty INTEGER, name VARCHAR(20));\n  DEFINE OPERATOR reader TYPE DATACONNECTOR PRODUCER SCHEMA s ATTRIBUTES (VARCHAR FileName = 'in.txt');\n  STEP s1\n  (\n    APPLY ('DELETE FROM orders;') TO OPERATOR (reader);\n  );\n);\n");
@@ -271,6 +275,10 @@ public sealed class TeradataConversionTests : IDisposable
         var job = string.Join(" ", Converted(output, "load_orders_TPT.py").Split((char[]?)null, StringSplitOptions.RemoveEmptyEntries));
         // An operator this converter has no method for (TYPE LOAD) is kept as a comment with its attribute list (108's attribute-list node handed out no children, so it printed ATTRIBUTES()).
         Assert.Contains("'''DEFINE OPERATOR load_op TYPE LOAD SCHEMA * ATTRIBUTES(VARCHAR TargetTable = 'orders');'''", job);
+        // The step calls no method for the LOAD operator (203 TptApplyStatementTransformer printed self.load_op(), defined nowhere).
+        Assert.DoesNotContain("self.load_op()", job);
+        // A MultiLoad .IMPORT INFILE with an unquoted path parses and imports the file (005 PathCheckSpace refused the path's first token after INFILE).
+        Assert.Contains("snowconvert.helpers.import_file_to_temptable(fr\"orders.csv\", order_layout_TableName, order_layout_Columns, order_layout_Conditions, ',')", Converted(output, "orders_MultiLoad.py"));
         Assert.All(new[] { "class load_orders :", "def s1(self) :", "exec(f\"\"\"INSERT INTO orders(id) VALUES(:id)\"\"\")", "_load_orders = load_orders()", "_load_orders.s1()" }, part => Assert.Contains(part, job));
         // A schema's columns print one a line in its string (005's data type read refused any type not opening an SQL statement, so every column was an error node and it printed "(\n);").
         // A column named by a word the script scanner keeps as a keyword (NAME) is a column too (005 read its name as an identifier only, so the job failed with SSC-EWI-0001 at 'name').
