@@ -145,7 +145,7 @@ public static class TSqlCheckIdentReseedRewriteBuilder
         SqlType? type = TSqlTypeSolver.Instance.GetType(seed, symbolResolver)?.Value;
         // Bit is accepted along with the integer types, so a seed typed as bit still yields a
         // numeric start.
-        return type is SqlType.Bit or SqlType.Int or SqlType.Bigint or SqlType.NoTypeInteger or SqlType.NoTypeBigInteger;
+        return type is SqlType.Bit or SqlType.Int or SqlType.Bigint or SqlType.ExactNumeric;
     }
 
     /// <summary>
@@ -168,11 +168,11 @@ public static class TSqlCheckIdentReseedRewriteBuilder
         return Sql.CreateTable(
             Sql.CreateTableStart(Sql.OrReplace()),
             Sql.SimpleName(Sql.Ident(tableName)),
-            contentsSource: Sql.TableElementList(definitions),
-            options:
+            tableContentsSource: Sql.TableElementList(definitions),
+            createTableOptions:
             [
-                Sql.AsSubqueryClause(Sql.SubQuery(Sql.Select(Sql.SelectBody(expressions: selectExpressions,
-                    selectBodyClauses: [Sql.FromClause([Sql.TableOrQueryFactor(Sql.SimpleName(Sql.Ident(tableName)))])]))))
+                Sql.AsSubqueryClause(Sql.SubQuery(Sql.Select(Sql.SelectBody(columns: Zenletia.Common.AST.Sequence.Create<SqlExpr, SqlComma>(selectExpressions.ToArray()),
+                    selectBodyClauses: [Sql.FromClause(tables: Zenletia.Common.AST.Sequence.Create<SqlFromElement, SqlComma>(Sql.TableOrQueryFactor(Sql.SimpleName(Sql.Ident(tableName)))))]))))
             ]);
     }
 
@@ -231,7 +231,7 @@ public static class TSqlCheckIdentReseedRewriteBuilder
             // table, since a partial recreate would drop it.
             if (table.GetSymbol(SqlSymbolKeyFactory.Instance.CreateKey(name)) is not IColumnSymbol column ||
                 !IsReproducible(column) ||
-                dataTypeMapper.Transform(column.Type, ctx, false) is not SqlDataType dataType)
+                dataTypeMapper.Transform(Utils.TSqlTableValuedParameterFlattenBuilder.AstType(column.Type), ctx, false) is not SqlDataType dataType)
             {
                 return false;
             }

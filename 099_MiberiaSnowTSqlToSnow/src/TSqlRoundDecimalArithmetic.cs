@@ -402,9 +402,9 @@ public static class TSqlRoundDecimalArithmetic
             var literal = literalExpr.Literal;
             return literal is not null
                 && literal.Kind is LiteralKind.Integer
-                    or LiteralKind.NumberFixed
-                    or LiteralKind.NumberFloat
-                    or LiteralKind.NumberHex
+                    or LiteralKind.Decimal
+                    or LiteralKind.Real
+                    or LiteralKind.Long
                 ? GetNumericLiteralFacets(literal.Text)
                 : null;
         }
@@ -485,7 +485,7 @@ public static class TSqlRoundDecimalArithmetic
             SqlType.Bigint => new NumericFacets(NumericKind.Integer, BigintPrecision, 0),
             SqlType.Smallint => new NumericFacets(NumericKind.Integer, SmallintPrecision, 0),
             SqlType.Tinyint => new NumericFacets(NumericKind.Integer, TinyintPrecision, 0),
-            SqlType.ApproximateNumeric or SqlType.Double or SqlType.DoublePrecision
+            SqlType.AproxNumeric or SqlType.Double or SqlType.DoublePrecision
                 or SqlType.Float or SqlType.Float4 or SqlType.Float8 or SqlType.Real
                 => new NumericFacets(NumericKind.Approximate, 0, 0),
             _ => null
@@ -612,7 +612,7 @@ public static class TSqlRoundDecimalArithmetic
     private static SqlExpr Unit(int scale) =>
         scale == 0
             ? Sql.SignedNumericLiteral(1)
-            : Sql.LiteralExpr(Sql.Literal("0." + new string('0', scale - 1) + "1", LiteralKind.NumberFixed));
+            : Sql.LiteralExpr(Sql.Literal("0." + new string('0', scale - 1) + "1", LiteralKind.Decimal));
 
     private static SqlExpr Function(string name, params SqlExpr[] arguments)
     {

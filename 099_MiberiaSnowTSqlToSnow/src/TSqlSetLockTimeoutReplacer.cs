@@ -176,9 +176,9 @@ namespace Miberia.Snow.TSqlToSnow
 
             switch (literal.Kind)
             {
-                case LiteralKind.HexInteger:
+                case LiteralKind.Long:
                 case LiteralKind.Integer:
-                case LiteralKind.Binary:
+                case LiteralKind.Blob:
                     // NumberStyles.None allows digits only, with no sign or hex prefix, and
                     // rejects values above int.MaxValue; a hex or binary literal whose text
                     // contains a prefix therefore fails here.

@@ -61,8 +61,8 @@ public class TSqlToSSSetRowcountVariableReplacer : BaseTopLevelReplaceAstDelegat
             Sql.ArgumentList((List<SqlArgumentBase>)[
                 Sql.Argument(previous),
                 Sql.Argument(Sql.LiteralExpr(0)),
-                Sql.Argument(Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.Keyword))),
-                Sql.Argument(Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.Keyword))),
+                Sql.Argument(Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.Null))),
+                Sql.Argument(Sql.LiteralExpr(Sql.Literal("NULL", LiteralKind.Null))),
                 Sql.Argument(Sql.SignedNumericLiteral(-1, null)),
                 Sql.Argument(current)]));
         // The name comes from the snapshot variable, which IsApplicable required to exist.
@@ -72,11 +72,11 @@ public class TSqlToSSSetRowcountVariableReplacer : BaseTopLevelReplaceAstDelegat
     private static SqlStat Declare(string name, SqlExpr value)
     {
         var declare = Sql.LocalVariableDeclare(
-            Sql.NameList(Zenletia.Common.AST.Sequence.Create(Sql.SimpleName(name))),
+            Sql.NameList(Zenletia.Common.AST.Sequence.Create<SqlName, SqlComma>(Sql.SimpleName(name))),
             Sql.DataTypeAttribute(Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Int))),
-            Sql.LocalVariableAssignExpression(Sql.AssignEqual(Sql.AssignOperator(AssignOperators.Assign)), value));
+            Sql.LocalVariableAssignExpression(Sql.AssignEqual(Sql.AssignOperator(AssignOperators.ColonAssign)), value));
         // Comments are not preserved automatically on the generated declaration.
-        return Sf.Stat(Sf.InlineDeclaration(declare), autoPreserveComment: false);
+        return Sf.Stat(Sf.InlineDeclaration(declare));
     }
 
     /// <summary>

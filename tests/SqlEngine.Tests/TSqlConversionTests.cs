@@ -118,6 +118,8 @@ public sealed class TSqlConversionTests : IDisposable
             ("broken.sql", "CREATE TABLE broken (id int,, name varchar(10);"),
             ("tablevar.sql", "CREATE FUNCTION dbo.cnt (@n INT) RETURNS INT AS\nBEGIN\n  DECLARE @t TABLE (id INT);\n  DECLARE @c INT;\n  INSERT INTO @t VALUES (@n);\n  SELECT @c = COUNT(*) FROM @t;\n  RETURN @c;\nEND"),
             ("rowcount.sql", "CREATE PROCEDURE dbo.top5 AS\nBEGIN\n  SET ROWCOUNT 5;\n  SELECT id FROM dbo.orders;\nEND"),
+            ("varbinary.sql", "CREATE TABLE dbo.vb (a VARBINARY(10), b BINARY(4));"),
+            ("rowcount_var.sql", "CREATE PROCEDURE dbo.rc @n INT AS BEGIN SET ROWCOUNT @n; SELECT id FROM dbo.orders; END"),
             ("userid.sql", "SELECT USER_ID('dbo') AS u;"),
             ("two_sets.sql", "CREATE PROCEDURE dbo.two AS BEGIN SELECT id FROM dbo.orders; SELECT customer_id FROM dbo.orders; END"),
             ("drop.sql", "DROP PROCEDURE dbo.classify;"),
@@ -180,6 +182,8 @@ public sealed class TSqlConversionTests : IDisposable
         Assert.Contains("CREATE OR REPLACE TEMPORARY TABLE IDENTIFIER(:ProcedureResultSet1) AS SELECT id FROM dbo.orders;\nreturn_arr := array_append(return_arr, :ProcedureResultSet1);", Converted(output, "two_sets.sql")); // each result set goes to its own table, every statement terminated (125 SqlReturnResultsetsEmitter)
         Assert.Contains("DROP PROCEDURE IF EXISTS dbo.classify(INT, STRING);", Converted(output, "drop.sql")); // a dropped procedure names its parameter types, as Snowflake needs (099 TSqlDropSignatureResolver)
         Assert.Contains("BEGIN CREATE OR REPLACE TEMPORARY TABLE T_T(id INT);", Converted(output, "tablevar.sql")); // a table variable's table is named as its references (FROM @t reads T_t) (099 TSqlToSSDeclareStatementHandler)
+        Assert.Contains("BEGIN LET ROWCOUNT_LIMIT_1 INT := DECODE(:N, 0, NULL, NULL, -1, :N);\nProcedureResultSet := (SELECT id FROM dbo.orders LIMIT :ROWCOUNT_LIMIT_1);", Converted(output, "rowcount_var.sql")); // SET ROWCOUNT @n declares the LIMIT's variable (099 TSqlToSSSetRowcountVariableReplacer)
+        Assert.Contains("CREATE OR REPLACE TABLE dbo.vb(a VARBINARY(10), b BINARY(4))", Converted(output, "varbinary.sql")); // VARBINARY stays binary, not VARCHAR VARYING (099 TSqlSimpleDataTypeReplacerDelegate)
         Assert.Contains("SELECT 1 AS u;", Converted(output, "userid.sql")); // USER_ID of a fixed principal becomes its id (099 TSqlUserIdFunctionReplacer)
         Assert.Contains("INSERT INTO T_T VALUES(:N);", Converted(output, "tablevar_proc.sql")); // a table variable as INSERT target is its table, not a bound scalar (099 TsqlLocalVariableDeclarePreprocess fills TableVariableNames)
         Assert.DoesNotContain("NOCOUNT", Converted(output, "tablevar_proc.sql")); // SET NOCOUNT in a procedure is dropped as a removed SET XACT_ABORT is (099 TSqlSetNotCountPreprocess, TSqlStatementTermination)

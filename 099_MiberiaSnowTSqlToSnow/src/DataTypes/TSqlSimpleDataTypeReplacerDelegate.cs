@@ -30,7 +30,8 @@ namespace Miberia.Snow.TSqlToSnow.DataTypes
 
         /// <summary>
         /// These are the target aliases for the replaced types. ROWVERSION and TIMESTAMP map to
-        /// BINARY, which pairs with the length 8 set above.
+        /// BINARY, which pairs with the length 8 set above. VARBINARY stays VARBINARY (the shared varying-type
+        /// delegate of 187 would make it the character type VARCHAR VARYING).
         /// </summary>
         protected override IDictionary<SqlType, SqlTypeAlias> Mappings { get; } =
             ImmutableDictionary.Create<SqlType, SqlTypeAlias>()
@@ -40,6 +41,7 @@ namespace Miberia.Snow.TSqlToSnow.DataTypes
             .Add(SqlType.Text, SqlTypeAlias.Text)
             .Add(SqlType.UNIQUEIDENTIFIER, SqlTypeAlias.Varchar)
             .Add(SqlType.Numeric, SqlTypeAlias.Numeric)
-            .Add(SqlType.Timestamp, SqlTypeAlias.Binary);
+            .Add(SqlType.Timestamp, SqlTypeAlias.Binary)
+            .Add(SqlType.Varbinary, SqlTypeAlias.Varbinary);
     }
 }

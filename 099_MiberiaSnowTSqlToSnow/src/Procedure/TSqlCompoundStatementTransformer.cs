@@ -24,13 +24,13 @@ public class TSqlCompoundStatementTransformer : TSqlBaseTransformer<SqlCompoundS
 
 		// Initialize array builder to hold all the statements generated.
 		// Keep comments that belong to this node.
-		var arrBuilder = new JSBlock.Builder().AddOriginalComments(comments, JSLanguageServices.Instance);
+		var arrBuilder = new JSBlock.Builder().AddOriginalComments<JSBlock.Builder, JSBlock>(comments, JSLanguageServices.Instance);
 		var stmtBuilder = arrBuilder.StatsBuilder;
         // Child statements are emitted into the block's statement list rather than straight into
         // the outer target.
         node.Statements.SetTarget(stmtBuilder, ctx);
 
         // Add the built array to the target.
-        target.AddWithBuilder(arrBuilder);
+        target.AddWithBuilder<JSBlock, JSBlock.Builder>(arrBuilder);
     }
 }

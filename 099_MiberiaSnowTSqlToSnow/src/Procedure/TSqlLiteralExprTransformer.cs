@@ -17,7 +17,7 @@ public class TSqlLiteralExprTransformer : TSqlBaseTransformer<SqlLiteralExpr, TS
         JSExpr jsLiteralExpr;
         // Real and binary literals are emitted as lowercased bare text, so 1.5E3 becomes 1.5e3,
         // not a quoted value.
-        if (node.Literal.Kind is LiteralKind.Real or LiteralKind.Binary)
+        if (node.Literal.Kind is LiteralKind.Real or LiteralKind.Blob)
         {
             jsLiteralExpr = Js.SingleAccess(node.Literal.Text.ToLower());
         }
@@ -28,7 +28,7 @@ public class TSqlLiteralExprTransformer : TSqlBaseTransformer<SqlLiteralExpr, TS
         else
         {
             var embeddedTransformer = new TSqlEmbeddedTransformer<TSqlToJSContext>(ctx, null);
-            jsLiteralExpr = node.EmitSimpleLiteralExpr(embeddedTransformer);
+            jsLiteralExpr = LiteralEmitterUtils.EmitSimpleLiteralExpr(node, embeddedTransformer);
         }
         
         target.Add(jsLiteralExpr);
