@@ -79,7 +79,7 @@ public class TdForStatementTransformer : TdScopeTransformAstDelegate<SqlForState
         }
         else
         {
-            ProcedureLoggingUtils.LogNotConvertedProcedureStatement(node, target, ctx, T12Issues.T12_0025_UNKNOWN_FOR_LOOP_N0_CONVERTED, "FOR LOOP");
+            ProcedureLoggingUtils.LogNotConvertedProcedureStatement(node, target, ctx, IssueName.ElementNotConverted, "FOR LOOP");
         }
     }
 
@@ -113,7 +113,7 @@ public class TdForStatementTransformer : TdScopeTransformAstDelegate<SqlForState
         SqlForDoLoopBody loopBody = (SqlForDoLoopBody)node.LoopBody;
         JSEmit js = JSEmit.Instance;
 
-        Dictionary<CommentPos, List<IComment>> comments = CommentUtils.CutNodeComments(ref node);
+        Dictionary<CommentPos, List<IComment>> comments = CommentUtils.CutNodeComments(ref node, EmbeddedCommentsBehavior.All);
 
         JSExpr cursorStatement;
         JSExpr bindExpressions;
@@ -133,7 +133,7 @@ public class TdForStatementTransformer : TdScopeTransformAstDelegate<SqlForState
         // Let scopes the cursor to the loop. This relies on AddClose still seeing the same
         // identifier when it emits CLOSE.
         forStatement.VarDeclarationKeyword = VarDeclarationKeyword.Let;
-        forStatement.InitDeclarators = Sequence.Create(new List<JSVarDecl> { cursorDeclarator });
+        forStatement.InitDeclarators = Sequence.Create<JSVarDecl, JSComma>(new List<JSVarDecl> { cursorDeclarator });
         // The loop continues while CURSOR.NEXT() returns a truthy value.
         forStatement.Condition = js.Call(js.ExprMemberAccess(js.SingleAccess(forCursorName), "next".ToUpper()));
 

@@ -32,14 +32,15 @@ namespace Miberia.Snow.T12ToSnow
             var localCondition = tdDeclareStamentBody.Body;
 
             // build node comments
-            var comments = CommentUtils.CopyNodeComments(ctx.Parent, behavior: EmbeddedCommentsBehavior.MoveToFirst);
+            var comments = CommentUtils.CopyNodeComments(ctx.Parent, behavior: EmbeddedCommentsBehavior.Move);
 
             // The casts assume the condition name is a TdConditionHandler and that any FOR value
-            // is an SqlErrorStateCondition; any other shape throws InvalidCastException.
+            // is an SqlExceptionOrSequence whose exception is an SqlErrorStateCondition; any other
+            // shape throws InvalidCastException.
             var conditionName = ((TdConditionHandler)localCondition.ConditionName).ConditionName.GetName(NameFormat.AsTSqlSource);
             // With no FOR clause the value is null, and the sqlstate property falls back to the
             // condition name itself.
-            SqlExpr varExpr = localCondition.ForValue.HasValue ? ((SqlErrorStateCondition)localCondition.ForValue.Value.Exception).StateCode : null;
+            SqlExpr varExpr = localCondition.ForValue.HasValue ? ((SqlErrorStateCondition)((SqlExceptionOrSequence)localCondition.ForValue.Value).Exception).StateCode : null;
             var varDeclaration = VarDeclarationWithObject(conditionName, varExpr, ctx);
 
             // A declaration with comments is appended at the current position; one without
@@ -72,7 +73,7 @@ namespace Miberia.Snow.T12ToSnow
             // '1234' gives { sqlstate: '1234' }, and no value for condition C gives { sqlstate:
             // 'C' }.
             JSSimpleLiteralExpr literalExpression = value != null
-                                                  ? ((SqlLiteralExpr)value).EmitSimpleLiteralExpr(transformer)
+                                                  ? LiteralEmitterUtils.EmitSimpleLiteralExpr((SqlLiteralExpr)value, transformer)
                                                   : js.Literal(varName);
 
             // The property name is emitted in lower case, "sqlstate".

@@ -117,7 +117,7 @@ namespace Miberia.Snow.T12ToSnow.Procedure.SnowScript
                 Sql.SingleNameExpr(Sql.Ident(flag)),
                 thenBody,
                 Sequence.Create(new List<SqlElseIf>()));
-            return Sf.Stat(guard, terminated: true);
+            return Sf.Stat(guard, semicolon: true);
         }
 
         /// <summary>
@@ -130,7 +130,7 @@ namespace Miberia.Snow.T12ToSnow.Procedure.SnowScript
             return new List<ISqlStatement>
             {
                 Assign(flag, false),
-                Sf.Stat(Sql.Raise(), terminated: true)
+                Sf.Stat(Sql.Raise(), semicolon: true)
             };
         }
 
@@ -138,7 +138,7 @@ namespace Miberia.Snow.T12ToSnow.Procedure.SnowScript
         {
             return Sf.Stat(
                 Sf.AssignStat(Sql.SimpleName(flag), BooleanLiteral(value)),
-                terminated: true);
+                semicolon: true);
         }
 
         private static SqlLiteralExpr BooleanLiteral(bool value)
@@ -147,7 +147,7 @@ namespace Miberia.Snow.T12ToSnow.Procedure.SnowScript
             string text = value ? "TRUE" : "FALSE";
             return Sql.LiteralExpr(Sql.Literal(
                 text,
-                LiteralKind.UserDefinedType));
+                LiteralKind.Boolean));
         }
     }
 }
