@@ -59,7 +59,7 @@ public class TSqlDataSpacesCatalogViewReplacer : TSqlSysCatalogViewRelationRepla
             Sequence.Create<SqlExpr, SqlComma>(projection));
 
         // This query has no FROM or WHERE clause, so it always returns exactly one row.
-        return Sql.SubQuery(Sql.Select(body), noPars: true, union: true);
+        return Sql.SubQuery(Sql.Select(body), true, true);
     }
 
     private static SqlExpr BuildColumn((string Column, LiteralValue Value) column)
@@ -68,6 +68,6 @@ public class TSqlDataSpacesCatalogViewReplacer : TSqlSysCatalogViewRelationRepla
         // resolve.
         return Sql.ExprAlias(
             Sql.LiteralExpr(Sql.Literal(column.Value)),
-            Sql.AsClause(Sql.SimpleName(column.Column), explicitAsKeyword: true));
+            Sql.AsClause(Sql.SimpleName(column.Column), aas: true));
     }
 }

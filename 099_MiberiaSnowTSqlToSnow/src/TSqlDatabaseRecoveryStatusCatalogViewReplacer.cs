@@ -88,7 +88,7 @@ public class TSqlDatabaseRecoveryStatusCatalogViewReplacer
             Sql.SelectBodySequence(BuildNoRowsFilter()));
         // The WHERE FALSE filter guarantees zero rows while the projection still fixes the column
         // types.
-        var query = Sql.SubQuery(Sql.Select(body), noPars: true, union: true);
+        var query = Sql.SubQuery(Sql.Select(body), true, true);
         // The original correlation name is kept so column references elsewhere in the query still
         // resolve.
         return Sql.DerivedTableFactor(query, CreateSequence(TSqlEmptyRelation.ResolveCorrelationName(node)));
@@ -104,7 +104,7 @@ public class TSqlDatabaseRecoveryStatusCatalogViewReplacer
         // NUMBER(38,0), with precision 38 and scale 0, holds any integer identifier.
         return () => Sf.NumberType(Sql.DataTypeSize(
             Sql.LiteralPrecision(NumberPrecision),
-            ns: true,
+            comma: true,
             Sql.LiteralPrecision(NumberScale)));
     }
 

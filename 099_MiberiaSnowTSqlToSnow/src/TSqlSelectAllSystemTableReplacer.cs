@@ -92,7 +92,8 @@ public class TSqlSelectAllSystemTableReplacer : TSqlSingleReplaceAstDelegate<TSq
         // keeps row counts when its filter is emitted and must be limited to foreign-key
         // constraint rows.
         if (!enclosingSelect.IsForeignKeyIdentityJoinScope(ctx.ItemInstance)
-            && (!enclosingSelect.TryGetSoleMappedBuiltinSource(
+            && (!SystemColumnSourceScope.TryGetSoleMappedBuiltinSource(
+                    enclosingSelect,
                     ctx,
                     mapper,
                     out var soleSourceMapping)
@@ -105,7 +106,7 @@ public class TSqlSelectAllSystemTableReplacer : TSqlSingleReplaceAstDelegate<TSq
         // Only COUNT and COUNT_BIG are exempt, because they depend on row count and not on which
         // columns are exposed.
         var function = ctx.GetParents().FirstOfType<SqlFunctionExpr>(ctx);
-        return function is not null && function.IsCountOrCountBigFunction();
+        return function is not null && TSqlFunctionIdentity.IsCountOrCountBigFunction(function);
     }
 
     private static bool IsExistsProbeOverKindReroute(TSqlToSnowContext ctx, ISystemCatalogMapper mapper)
@@ -122,7 +123,8 @@ public class TSqlSelectAllSystemTableReplacer : TSqlSingleReplaceAstDelegate<TSq
         // The rerouted select may join only schema catalogs whose schema.object name matches the
         // reroute origin, case-insensitively. Any other join could change which rows exist.
         var originObjectKey = selectBody.GetSystemCatalogRerouteOrigin(ctx.ItemInstance);
-        return selectBody.JoinsOnlySchemaCatalog(
+        return SystemColumnSourceScope.JoinsOnlySchemaCatalog(
+            selectBody,
             ctx.SymbolResolver,
             mapper,
             source => $"{source.SchemaName}.{source.ObjectName}".Equals(originObjectKey, StringComparison.OrdinalIgnoreCase));
@@ -134,7 +136,8 @@ public class TSqlSelectAllSystemTableReplacer : TSqlSingleReplaceAstDelegate<TSq
     {
         if (ctx.Parent is not SqlSelectBody selectBody
             || !selectBody.RestrictsToKeyConstraintRows(ctx.ItemInstance)
-            || !selectBody.TryGetSoleMappedBuiltinSource(
+            || !SystemColumnSourceScope.TryGetSoleMappedBuiltinSource(
+                selectBody,
                 ctx,
                 mapper,
                 out _))
@@ -211,7 +214,7 @@ public abstract class TSqlSysCatalogViewRelationReplacer : TSqlSingleReplaceAstD
 
         // Only unqualified references are replaced; a schema-qualified reference or a missing
         // stamp leaves the node as is.
-        return node.TableOrQuery.IsBuiltinSysObject(ViewName, systemCatalogMapper, ctx.SymbolResolver)
+        return TSqlSystemCatalogObject.IsBuiltinSysObject(node.TableOrQuery, ViewName, systemCatalogMapper, ctx.SymbolResolver)
             && node.TryGetHaCatalogSchemaQualifiedReference(ctx.ItemInstance, out var isSchemaQualified)
             && !isSchemaQualified;
     }

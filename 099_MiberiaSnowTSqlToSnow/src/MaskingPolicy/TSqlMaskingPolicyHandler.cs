@@ -85,8 +85,8 @@ public class TSqlMaskingPolicyHandler : ILineageCheckpointState
             PolicyDefault => ToTSqlsBaseStat(EmitDefaultPolicy(safeName)),
             PolicyDefaultNumber => ToTSqlsBaseStat(EmitTypedPolicy(safeName, Sf.NumberType(), Sql.SignedNumericLiteral(0))),
             PolicyDefaultDatetime => ToTSqlsBaseStat(EmitTypedPolicy(safeName, Sql.DateTimeType(Sql.TimestampNTZ()), ToTimestampExpr("1900-01-01 00:00:00"))),
-            PolicyDefaultBoolean => ToTSqlsBaseStat(EmitTypedPolicy(safeName, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.BooleanAlias)), Sql.LiteralExpr(Sql.Literal(false)))),
-            PolicyDefaultFloat => ToTSqlsBaseStat(EmitTypedPolicy(safeName, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.DoubleAlias)), Sql.SignedNumericLiteral(0))),
+            PolicyDefaultBoolean => ToTSqlsBaseStat(EmitTypedPolicy(safeName, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Boolean)), Sql.LiteralExpr(Sql.Literal(false)))),
+            PolicyDefaultFloat => ToTSqlsBaseStat(EmitTypedPolicy(safeName, Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Double)), Sql.SignedNumericLiteral(0))),
             PolicyDefaultDate => ToTSqlsBaseStat(EmitTypedPolicy(safeName, Sql.DateTimeType(Sql.Date()), ToDateExpr("1900-01-01"))),
             PolicyDefaultTime => ToTSqlsBaseStat(EmitTypedPolicy(safeName, Sql.DateTimeType(Sql.Time()), ToTimeExpr("00:00:00"))),
             PolicyDefaultTimestampTz => ToTSqlsBaseStat(EmitTypedPolicy(safeName, Sql.DateTimeType(Sf.TimestampTZ()), ToTimestampTzExpr("1900-01-01 00:00:00 +00:00"))),
@@ -99,7 +99,7 @@ public class TSqlMaskingPolicyHandler : ILineageCheckpointState
     /// recorded in earlier runs are kept.
     /// </summary>
     public void Store(Repository repository) => repository.Store(ItemName, signatureHash.Keys.ToList());
-    public void Restore(Repository repository) => repository.RestoreKeys(ItemName, signatureHash);
+    public void Restore(Repository repository) => LineageCheckpoint.RestoreKeys(repository, ItemName, signatureHash);
 
     private static ITSqlsStatement ToTSqlsBaseStat(IScriptTopLevelElement maskingPolicy) => TSql.Stat(maskingPolicy, TSql.StatementTermination(StatementTerminationEnum.Semicolon));
 
@@ -151,7 +151,7 @@ public class TSqlMaskingPolicyHandler : ILineageCheckpointState
         };
         return Sql.FunctionExpr(
             Sql.SingleNameExpr("TO_TIMESTAMP"),
-            args: Sql.ArgumentList(args)
+            argumentList: Sql.ArgumentList(args)
         );
     }
 
@@ -163,7 +163,7 @@ public class TSqlMaskingPolicyHandler : ILineageCheckpointState
         };
         return Sql.FunctionExpr(
             Sql.SingleNameExpr("TO_DATE"),
-            args: Sql.ArgumentList(args)
+            argumentList: Sql.ArgumentList(args)
         );
     }
 
@@ -175,7 +175,7 @@ public class TSqlMaskingPolicyHandler : ILineageCheckpointState
         };
         return Sql.FunctionExpr(
             Sql.SingleNameExpr("TO_TIME"),
-            args: Sql.ArgumentList(args)
+            argumentList: Sql.ArgumentList(args)
         );
     }
 
@@ -187,7 +187,7 @@ public class TSqlMaskingPolicyHandler : ILineageCheckpointState
         };
         return Sql.FunctionExpr(
             Sql.SingleNameExpr("TO_TIMESTAMP_TZ"),
-            args: Sql.ArgumentList(args)
+            argumentList: Sql.ArgumentList(args)
         );
     }
 
@@ -218,12 +218,12 @@ public class TSqlMaskingPolicyHandler : ILineageCheckpointState
             Sf.NameDataType(Sql.SimpleName("val"), Sf.StringType())
         };
 
-        var leftPolicy = Sql.FunctionExpr(Sql.SingleNameExpr("LEFT"), args: Sql.ArgumentList(new ArrayList<SqlArgumentBase>
+        var leftPolicy = Sql.FunctionExpr(Sql.SingleNameExpr("LEFT"), argumentList: Sql.ArgumentList(new ArrayList<SqlArgumentBase>
         {
             Sql.Argument(Sql.SingleNameExpr("val")),
             Sql.Argument(Sql.SignedNumericLiteral(literal1))
         }));
-        var rightPolicy = Sql.FunctionExpr(Sql.SingleNameExpr("RIGHT"), args: Sql.ArgumentList(new ArrayList<SqlArgumentBase>
+        var rightPolicy = Sql.FunctionExpr(Sql.SingleNameExpr("RIGHT"), argumentList: Sql.ArgumentList(new ArrayList<SqlArgumentBase>
         {
             Sql.Argument(Sql.SingleNameExpr("val")),
             Sql.Argument(Sql.SignedNumericLiteral(literal3))
@@ -263,13 +263,13 @@ public class TSqlMaskingPolicyHandler : ILineageCheckpointState
         int.TryParse(cnum[0], out int item1);
         int.TryParse(cnum[1], out int item2);
 
-        var integerType = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.IntegerAlias));
+        var integerType = Sql.SimpleDataType(Sql.TypeAliasKeyword(SqlTypeAlias.Integer));
         ArrayList<SfNameDataType> parameters = new()
         {
             Sf.NameDataType(Sql.SimpleName("val"), integerType)
         };
 
-        var leftPolicy = Sql.FunctionExpr(Sql.SingleNameExpr("UNIFORM"), args: Sql.ArgumentList(new ArrayList<SqlArgumentBase>
+        var leftPolicy = Sql.FunctionExpr(Sql.SingleNameExpr("UNIFORM"), argumentList: Sql.ArgumentList(new ArrayList<SqlArgumentBase>
         {
             Sql.Argument(Sql.LiteralExpr(item1)),
             Sql.Argument(Sql.LiteralExpr(item2)),
@@ -331,7 +331,7 @@ public class TSqlMaskingPolicyHandler : ILineageCheckpointState
         {
             Sf.NameDataType(Sql.SimpleName("val"), Sf.StringType())
         };
-        var leftPolicy = Sql.FunctionExpr(Sql.SingleNameExpr("LEFT"), args: Sql.ArgumentList(new ArrayList<SqlArgumentBase>
+        var leftPolicy = Sql.FunctionExpr(Sql.SingleNameExpr("LEFT"), argumentList: Sql.ArgumentList(new ArrayList<SqlArgumentBase>
         {
             Sql.Argument(Sql.SingleNameExpr("val")),
             Sql.Argument(Sql.SignedNumericLiteral(1))

@@ -33,7 +33,7 @@ public static class SystemProceduresQuery
         if (symbolResolver is null
             || !TryGetProceduresSource(selectBody, symbolResolver, out _, out alias)
             || string.IsNullOrEmpty(alias)
-            || (selectBody.FromClause?.Factors().OfType<SqlTableOrQueryFactor>().Take(2).Count()
+            || (selectBody.FromClause?.Descendants(false).OfType<SqlTableOrQueryFactor>().Take(2).Count()
                 ?? 0) >= 2
             || selectBody.Descendants(false).OfType<SqlSelectBody>()
                 .Any(nested => nested != selectBody))
@@ -144,9 +144,9 @@ public static class SystemProceduresQuery
         // Take(2) is enough to tell a single sys.procedures source from a self-join that names it
         // twice.
         var sources = SystemColumnSourceScope.DirectFromDdlFactors(selectBody, symbolResolver)
-            .Where(candidate => (candidate.Symbol.SchemaName + "." + candidate.Symbol.ObjectName)
+            .Where(candidate => (candidate.Object.SchemaName + "." + candidate.Object.ObjectName)
                 .Equals(ProceduresCatalogKey, StringComparison.OrdinalIgnoreCase))
-            .Select(candidate => candidate.Factor)
+            .Select(candidate => candidate.Reference)
             .Take(2).ToList();
         source = null!;
         if (sources.Count != 1)

@@ -94,18 +94,18 @@ namespace Miberia.Snow.TSqlToSnow.SystemTables
             // one output row.
             var splitTable = Sql.LateralTableFactor(
                 Sql.TableValuedFunctionCall(Sql.SimpleName((SqlIdent)"SPLIT_TO_TABLE"), Sql.ArgumentList(splitArguments)),
-                aliased: true,
-                TableFactorOptionEmitter.CreateSequence(Sql.AsCorrelationName(correlationName: false, Sql.SimpleName((SqlIdent)SplitAlias))));
+                lateral: true,
+                TableFactorOptionEmitter.CreateSequence(Sql.AsCorrelationName(aas: false, Sql.SimpleName((SqlIdent)SplitAlias))));
 
             var relation = BuildFkRelation(childTableName);
-            var fromClause = Sql.FromClause(asSyntax: true, Sequence.Create<SqlFromElement, SqlComma>(relation, splitTable));
+            var fromClause = Sql.FromClause(from: true, Sequence.Create<SqlFromElement, SqlComma>(relation, splitTable));
 
             var body = Sql.SelectBody(
-                selectStart: null,
-                selectList: Sequence.Create<SqlExpr, SqlComma>(selectList),
-                selectBodyEnd: Sql.SelectBodySequence(fromClause));
+                startOptions: null,
+                columns: Sequence.Create<SqlExpr, SqlComma>(selectList),
+                selectBodyClauses: Sql.SelectBodySequence(fromClause));
             
-            var query = Sql.SubQuery(Sql.Select(body), brackets: true, startInAFrom: true);
+            var query = Sql.SubQuery(Sql.Select(body), true, true);
             return Sql.DerivedTableFactor(query, TableFactorOptionEmitter.CreateSequence(correlationName));
         }
 
@@ -124,23 +124,23 @@ namespace Miberia.Snow.TSqlToSnow.SystemTables
             var tableConstraints = AliasedView("INFORMATION_SCHEMA.TABLE_CONSTRAINTS", TableConstraintsAlias);
             // Match on catalog, schema and name, since a constraint name alone can repeat across
             // schemas. The CONSTRAINT_TYPE test keeps only foreign keys.
-            var joinCondition = ApplyJoinBuilder.AndChain(
+            var joinCondition = ApplyJoinBuilder.AndChain([
                 ColumnsEqual("CONSTRAINT_CATALOG"),
                 ColumnsEqual("CONSTRAINT_SCHEMA"),
                 ColumnsEqual("CONSTRAINT_NAME"),
-                Sql.Eql(Qualified(TableConstraintsAlias, "CONSTRAINT_TYPE"), Literal("FOREIGN KEY")));
+                Sql.Eql(Qualified(TableConstraintsAlias, "CONSTRAINT_TYPE"), Literal("FOREIGN KEY"))]);
             var joined = Sql.JoinedTable(referentialConstraints, Sql.NaturalQualifiedJoin(null, null, null, tableConstraints, null, Sql.OnCondition(joinCondition)));
-            var fromClause = Sql.FromClause(asSyntax: true, Sequence.Create<SqlFromElement, SqlComma>(joined));
+            var fromClause = Sql.FromClause(from: true, Sequence.Create<SqlFromElement, SqlComma>(joined));
             var whereClause = Sql.WhereClause(Sql.Eql(Qualified(TableConstraintsAlias, "TABLE_NAME"), Literal(childTableName)));
             var body = Sql.SelectBody(null, Sequence.Create<SqlExpr, SqlComma>(relationSelectList), Sql.SelectBodySequence(fromClause, whereClause));
 
-            return Sql.DerivedTableFactor(Sql.SubQuery(Sql.Select(body), brackets: true, startInAFrom: true),
-                TableFactorOptionEmitter.CreateSequence(Sql.AsCorrelationName(correlationName: true, Sql.SimpleName((SqlIdent)FkAlias))));
+            return Sql.DerivedTableFactor(Sql.SubQuery(Sql.Select(body), true, true),
+                TableFactorOptionEmitter.CreateSequence(Sql.AsCorrelationName(aas: true, Sql.SimpleName((SqlIdent)FkAlias))));
         }
 
         private static SqlTableOrQueryFactor AliasedView(string viewName, string alias)
         {
-            var correlationName = Sql.AsCorrelationName(correlationName: false, Sql.SimpleName((SqlIdent)alias));
+            var correlationName = Sql.AsCorrelationName(aas: false, Sql.SimpleName((SqlIdent)alias));
             return Sql.TableOrQueryFactor(Sql.SimpleName((SqlIdent)viewName), TableFactorOptionEmitter.CreateSequence(correlationName));
         }
 
@@ -151,7 +151,7 @@ namespace Miberia.Snow.TSqlToSnow.SystemTables
             => Sql.QualifiedNameExpr(Sql.SingleNameExpr((SqlIdent)alias), Sql.SingleNameExpr((SqlIdent)columnName));
 
         private static SqlExpr Aliased(SqlExpr expression, string alias)
-            => Sql.ExprAlias(expression, Sql.AsClause(Sql.SimpleName((SqlIdent)alias), asSyntax: true));
+            => Sql.ExprAlias(expression, Sql.AsClause(Sql.SimpleName((SqlIdent)alias), aas: true));
 
         private static SqlExpr Lower(SqlExpr expression) => Call("LOWER", expression);
 

@@ -65,7 +65,7 @@ public class TSqlColumnMaskedOptionReplacer : TSqlSingleReplaceAstDelegate<TSqlC
             // matches the data type.
             var metadataSignature =
                 signature == "default"
-                    ? GetDefaultSignatureForColumnType((ctx.Parent as SqlColumnDefinition)?.ColumnType)
+                    ? GetDefaultSignatureForColumnType((ctx.Parent as SqlColumnDefinition)?.ColumnType.GetValueOrDefault())
                     : signature;
 
             if (!string.IsNullOrEmpty(transformedMaskingPolicyColumnName))
@@ -107,9 +107,9 @@ public class TSqlColumnMaskedOptionReplacer : TSqlSingleReplaceAstDelegate<TSqlC
             case TSqlDateTimeType { DateTime: TSqlDateTimes dateTimes }:
                 return dateTimes.Alias.Kind switch
                 {
-                    Keyword.Date => "default_date",
-                    Keyword.Time => "default_time",
-                    Keyword.TimestampTZ => "default_timestamptz",
+                    Miberia.Transact.Sql.Ast.Keyword.Date => "default_date",
+                    Miberia.Transact.Sql.Ast.Keyword.Time => "default_time",
+                    Miberia.Transact.Sql.Ast.Keyword.Datetimeoffset => "default_timestamptz",
                     _ => "default_datetime",
                 };
             case SqlDateTimeType dateTimeType:

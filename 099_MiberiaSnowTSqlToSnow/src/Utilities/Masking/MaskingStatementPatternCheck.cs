@@ -1,7 +1,7 @@
 using System.Text;
 using System.Text.RegularExpressions;
 using Zenletia.Common.AST;
-using Zenletia.Matchine.Runtime.FailTest;
+using Zenletia.Matchine.Runtime.Collections;
 using Miberia.AnsiSql.AST;
 using Miberia.Transact.Sql.Ast;
 
