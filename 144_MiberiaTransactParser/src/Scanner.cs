@@ -476,6 +476,19 @@ namespace Miberia.Transact.Parser {
 					ScanTripleDoubleQuote(AnsiSql.Parser.Tokens._IDENT);
 				}
 
+				// A binary constant: 0x and the hexadecimal digits after it (none for an empty one) are one
+				// token, a number the parser reads as a Blob literal.
+				// Ref: https://learn.microsoft.com/en-us/sql/t-sql/data-types/constants-transact-sql
+				else if (ch == '0' && (buffer.Peek() == 'x' || buffer.Peek() == 'X'))
+				{
+					AddChNTimes(2);
+					while (char.IsAsciiHexDigit((char)ch))
+					{
+						AddCh();
+					}
+					t.kind = AnsiSql.Parser.Tokens._INTCON;
+				}
+
 				else if (TryGetDigitRunFollowedBySuffixLetter(out int digitLength))
 				{
 					AddChNTimes(digitLength);

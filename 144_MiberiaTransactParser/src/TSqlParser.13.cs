@@ -185,6 +185,11 @@ namespace Miberia.Transact.Parser
             {
                 return LiteralKind.String;
             }
+            // A binary constant (0x1A2B) comes from the scanner as a number token.
+            if (tk.kind == Tokens._INTCON && tk.val.StartsWith("0x", System.StringComparison.OrdinalIgnoreCase))
+            {
+                return LiteralKind.Blob;
+            }
             return base.ToLiteral(tk);
         }
 

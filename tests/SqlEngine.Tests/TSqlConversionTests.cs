@@ -130,7 +130,9 @@ public sealed class TSqlConversionTests : IDisposable
             ("bitwise.sql", "SELECT id & 3 AS a, id | 3 AS b FROM dbo.orders;"),
             ("bitwise_proc.sql", "CREATE PROCEDURE dbo.pb @n INT AS BEGIN DECLARE @f INT = 1; SET @f = @f & 4; SET @f = @f ^ @n; END"),
             ("spexec.sql", "CREATE PROCEDURE dbo.p AS BEGIN INSERT INTO dbo.t2 (id) EXEC sp_executesql N'SELECT id FROM dbo.orders'; END"),
-            ("xml_var.sql", "CREATE PROCEDURE dbo.px AS\nBEGIN\n  DECLARE @x XML = '<a><b>1</b></a>';\n  DECLARE @v INT;\n  SET @v = @x.value('(/a/b)[1]', 'INT');\nEND"));
+            ("xml_var.sql", "CREATE PROCEDURE dbo.px AS\nBEGIN\n  DECLARE @x XML = '<a><b>1</b></a>';\n  DECLARE @v INT;\n  SET @v = @x.value('(/a/b)[1]', 'INT');\nEND"),
+            ("hexlit.sql", "CREATE PROCEDURE dbo.hx AS\nBEGIN\n  DECLARE @b VARBINARY(4) = 0x1A2B;\n  SELECT @b AS b;\nEND"));
+        Assert.Contains("B VARBINARY(4) = TO_BINARY('1A2B', 'HEX');", Converted(output, "hexlit.sql")); // a binary constant parses (144's scanner reads 0x and its hex digits as one Blob literal; it was SSC-EWI-0001) and initializes a VARBINARY variable as TO_BINARY (099 TSqlBinaryLiteralInitializer)
         Assert.Matches(@"^CREATE OR REPLACE FUNCTION dbo\.f_orders\(C INT\) RETURNS TABLE\(id INT, total NUMBER\(38, 4\)\) COMMENT = '.*' AS \$\$ SELECT id, total FROM dbo\.orders WHERE customer_id = C \$\$;$", Converted(output, "f_orders.sql").Trim()); // an inline TVF keeps its RETURN query as its body, no SSC-EWI-2884 (099 TSqlInlineTableValuedFunctionReplacer; TSqlMultiStatementTableFunctionReplacer and TSqlCreateFunctionReplacer leave it); its RETURNS TABLE lists the returned columns with their mapped types, MONEY as NUMBER(38, 4) (099 TSqlReturnsClauseReplacer)
         // HASHBYTES over ASCII text becomes the digest function of its algorithm (099 TSqlHashBytesFunctionReplacer).
         Assert.Contains("SHA2_BINARY('abc', 256) AS h", Converted(output, "digest.sql"));
