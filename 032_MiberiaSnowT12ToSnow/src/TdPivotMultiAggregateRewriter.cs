@@ -174,8 +174,8 @@ namespace Miberia.Snow.T12ToSnow
             var innerQuery = Sql.Select(
                 Sql.SelectBody(
                     null,
-                    outputColumns.ToSequenceWithoutCommas(),
-                    bodyClauses.ToSequence()));
+                    outputColumns.ToSeq<SqlExpr, SqlComma>(),
+                    bodyClauses.ToSeq()));
 
             result = Sql.DerivedTableFactor(
                 Sql.SubQuery(innerQuery, true, true),
@@ -497,7 +497,7 @@ namespace Miberia.Snow.T12ToSnow
                 var wrappers = new List<SqlArgumentBase> { newArgument };
                 return original.Copy(
                     null,
-                    Sql.ArgumentList(wrappers.ToSequenceWithoutCommas()),
+                    Sql.ArgumentList(wrappers.ToSeq<SqlArgumentBase, SqlComma>()),
                     ctx);
             }
 
@@ -690,7 +690,7 @@ namespace Miberia.Snow.T12ToSnow
 
         private static SqlExpr NullLiteral()
         {
-            return Sql.LiteralExpr(Sql.Literal(NullToken, LiteralKind.Null));
+            return Sql.LiteralExpr(Sql.Literal(NullToken, Miberia.AnsiSql.AST.LiteralKind.Null));
         }
     }
 }

@@ -133,7 +133,7 @@ public class TdPivotReplacer
             pivotOperation.PivotUnpivot,
             Sql.PivotForClause(pivotColumnDefinition, inClause),
             Sequence.Create<SqlAggregateExpressionAs, SqlComma>(convertedAggregate),
-            pivotOperation.WithAggregateFunctionList,
+            (SqlWithAggregateFunctionList)pivotOperation.WithAggregateFunctionList,
             (SqlAsClause)outputAlias);
         return
             node.Copy(
@@ -146,7 +146,7 @@ public class TdPivotReplacer
     {
         if (node.AggregateFunctionList.Count > 1)
         {
-            EwiProcessor.AddEwiDecoration(node, ctx, Ewis.PivotUnsupportedSyntax, CommentPos.Prefix, MultipleFunctions);
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.PivotUnpivotNotSupportedCases, CommentPos.Prefix, MultipleFunctions);
         }
 
         if (node.For.InClause.ItemsOrSubquery.HasValue2)
@@ -154,7 +154,7 @@ public class TdPivotReplacer
             EwiProcessor.AddEwiDecoration(
                 node.For.InClause,
                 ctx,
-                Ewis.PivotUnsupportedSyntax,
+                IssueName.PivotUnpivotNotSupportedCases,
                 CommentPos.Prefix,
                 InClauseSubquery);
         }
@@ -164,7 +164,7 @@ public class TdPivotReplacer
                      item is TdPivotInItem && ((TdPivotInItem)item).Exprs.Expressions.Count > 1)
             )
         {
-            EwiProcessor.AddEwiDecoration(node, ctx, Ewis.PivotUnsupportedSyntax, CommentPos.Prefix, MultipleColumn);
+            EwiProcessor.AddEwiDecoration(node, ctx, IssueName.PivotUnpivotNotSupportedCases, CommentPos.Prefix, MultipleColumn);
         }
 
         // Any decoration already on the node counts as unsupported, including ones added above; a
@@ -196,8 +196,7 @@ public class TdPivotReplacer
             // The alias text is unquoted and then quoted again, so an alias given quoted or bare
             // comes out as a single quoted identifier.
             aas = Sql.AsClause(
-                TdPivotUnpivotHelper.QuotedIdentifier(TdPivotUnpivotHelper.UnquotedNameText(aas.Name)),
-                isQuoteNeeded: true);
+                TdPivotUnpivotHelper.QuotedIdentifier(TdPivotUnpivotHelper.UnquotedNameText(aas.Name)));
         }
 
         return aggregate.Copy(function, aas, ctx);
@@ -277,7 +276,7 @@ public class TdPivotReplacer
 
         SqlColumnNameList aliasColumns = Sql.ColumnNameList((Sequence<SqlName, SqlComma>)columnNames);
 
-        return Td.AsClause(aliasName, columnNames: aliasColumns);
+        return Td.AsClause(aliasName, columnNameList: aliasColumns);
     }
 
     // Aliased item -> its alias (or "col"), suffixed with the aggregate alias if any.

@@ -77,6 +77,7 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "labeled.sql"), "REPLACE PROCEDURE labeled()\nBEGIN\n  L1: INSERT INTO t1 VALUES(1);\nEND;\n");
         File.WriteAllText(Path.Combine(input, "sampled_fractions.sql"), "SELECT id FROM orders SAMPLE .25, .5;\n");
         File.WriteAllText(Path.Combine(input, "json_star.sql"), "CREATE TABLE jt (id INTEGER, j JSON(1000));\nSELECT j.a.* FROM jt;\n");
+        File.WriteAllText(Path.Combine(input, "pivoted.sql"), "CREATE TABLE sales (id INTEGER, qtr VARCHAR(2), amount DECIMAL(10,2));\nSELECT * FROM sales PIVOT (SUM(amount) AS s, COUNT(amount) AS c FOR qtr IN ('Q1' AS q1, 'Q2' AS q2)) AS p;\n");
         using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         var activated = engine.ActivateCodeProcessor(SourceDialect.Teradata);
@@ -195,6 +196,8 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("SELECT AIM_DB.PUBLIC.JSON_EXTRACT_DOT_NOTATION_UDF(j, '$.a.*') FROM jt;", Converted(output, "json_star.sql"));
         // The helper it calls is written beside the output, from the script 125 ships (no script stood in the tree: the copy failed with "Error copying the file dependencies").
         Assert.Contains("CREATE OR REPLACE FUNCTION AIM_DB.PUBLIC.JSON_EXTRACT_DOT_NOTATION_UDF(INPUT VARIANT, PATH VARCHAR)", Converted(output, "JSON_EXTRACT_DOT_NOTATION_UDF.sql"));
+        // A PIVOT with two aggregates becomes conditional aggregates grouped by the other columns (032 TdPivotReplacer with TdPivotMultiAggregateRewriter; the Teradata form passed through).
+        Assert.Contains("SELECT * FROM(SELECT id, SUM(IFF(qtr = 'Q1', amount, NULL)) AS q1_s, COUNT(IFF(qtr = 'Q1', amount, NULL)) AS q1_c, SUM(IFF(qtr = 'Q2', amount, NULL)) AS q2_s, COUNT(IFF(qtr = 'Q2', amount, NULL)) AS q2_c FROM sales GROUP BY id) AS p;", Converted(output, "pivoted.sql"));
         // The BTEQ script is taken as a script file (TeradataFileDefinition) and parsed into its dot commands.
         var elements = Report(output, "Elements.*.csv");
         Assert.Contains(elements, line => line.Contains("/load.bteq,BTEQ,LOGON,") && line.Contains(",BTEQ,1,"));
