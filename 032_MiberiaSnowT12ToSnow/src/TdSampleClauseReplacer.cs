@@ -40,14 +40,17 @@ public class TdSampleClauseReplacer : TdSingleReplaceAstDelegate<
     protected override SqlSelectBodyClause NewNode(TdSampleClause node, T12ToSnowReplacerContext ctx)
     {
         var result = (SqlSelectBodyClause)node;
+        // A dot in a literal marks a fraction; an integer count passes through as a row count. Several
+        // fractions (SAMPLE .25, .5) are disjoint shares of the rows: one sample of their sum.
         if (node.SampleValue.Value is TdSampleSequence sampleSequence
-            && sampleSequence.Expr.Count == 1
-            && sampleSequence.Expr.First is SqlLiteralExpr literal)
+            && sampleSequence.Expr.Count > 0
+            && sampleSequence.Expr.All(expr => expr is SqlLiteralExpr)
+            && (sampleSequence.Expr.Count == 1 || sampleSequence.Expr.All(expr => ((SqlLiteralExpr)expr).GetValue().Contains("."))))
         {
-            // A dot in the literal marks a fraction; integer counts pass through as row counts.
-            bool isFloatValue = literal.GetValue().Contains(".");
+            var literals = sampleSequence.Expr.Cast<SqlLiteralExpr>().ToList();
+            bool isFloatValue = literals.All(literal => literal.GetValue().Contains("."));
             SfSampleSequence changedSampleSequence = isFloatValue
-                ? ChangeRangeSequenceExpression(sampleSequence, new[] { literal })
+                ? ChangeRangeSequenceExpression(sampleSequence, literals)
                 : Sf.SampleSequence(sampleSequence.Expr, isFloatValue is false, null);
             result = Sf.SampleClause(
                 null,
@@ -58,13 +61,6 @@ public class TdSampleClauseReplacer : TdSingleReplaceAstDelegate<
                 changedSampleSequence,
                 null,
                 null);
-        }
-        // Several fractions (SAMPLE .25, .5) are disjoint shares of the rows: one sample of their sum.
-        else if (node.SampleValue.Value is TdSampleSequence fractions
-            && fractions.Expr.All(expr => expr is SqlLiteralExpr fraction && fraction.GetValue().Contains(".")))
-        {
-            result = Sf.SampleClause(null, node.With.HasValue, node.Replacement.HasValue, node.Randomized.HasValue, node.Allocation.HasValue,
-                ChangeRangeSequenceExpression(fractions, fractions.Expr.Cast<SqlLiteralExpr>()), null, null);
         }
 
         // A fractional count beside QUALIFY gets its own warning instead of the general
