@@ -138,11 +138,11 @@ public class TdForStatementTransformer : TdScopeTransformAstDelegate<SqlForState
         forStatement.Condition = js.Call(js.ExprMemberAccess(js.SingleAccess(forCursorName), "next".ToUpper()));
 
         JSBlock.Builder blockBuilder = forStatement.GetBodyBuilder(JSBlock.Factory);
-        // The translated body statements go first. The update of the loop variable from the
-        // current row is appended after them, at the end of each iteration.
-        loopBody.Statements.SetTarget(blockBuilder.StatsBuilder, ctx);
-
+        // The update of the loop variable from the current row goes first, so the translated
+        // body statements after it read the row of this iteration.
         blockBuilder.StatsBuilder.Add(tdCursorHelperGenerator.CreateUpdateCurrentStatement(forVariableName, forCursorName));
+
+        loopBody.Statements.SetTarget(blockBuilder.StatsBuilder, ctx);
 
         List<IComment> generatedComments = new List<IComment>();
         // Performance review comments are collected for the loop body and attached to the

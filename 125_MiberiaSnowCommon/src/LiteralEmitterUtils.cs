@@ -75,7 +75,7 @@ public static class LiteralEmitterUtils
     {
         // Only quoted string literals are treated as embedded SQL and can produce an ast; every
         // other kind leaves ast null.
-        if (literal.Literal.Kind.Equals(LiteralKind.String))
+        if (literal.Literal.Kind is LiteralKind.String or LiteralKind.NlString)
         {
             string code = literal.GetFirstStatement();
             return EmitCleanLiteral(literal, out ast, code, embeddedTransformer);
@@ -97,6 +97,7 @@ public static class LiteralEmitterUtils
         switch (node.Literal.Kind)
         {
             case LiteralKind.String:
+            case LiteralKind.NlString:
                 return CreateSimpleLiteral(node, embeddedTransformer);
             case LiteralKind.Long:
                 // Hexadecimal numbers (0x...) are converted to an INT

@@ -256,12 +256,13 @@ public sealed class TeradataConversionTests : IDisposable
         File.WriteAllText(Path.Combine(input, "orders.mload"), ".LOGTABLE work.orders_log;\n.LOGON tdpid/user,pwd;\n.BEGIN IMPORT MLOAD TABLES orders;\n.LAYOUT order_layout;\n.FIELD id * VARCHAR(10);\n.DML LABEL ins_order;\nINSERT INTO orders (id) VALUES (:id);\n.IMPORT INFILE orders.csv LAYOUT order_layout FORMAT VARTEXT ',' APPLY ins_order;\n.END MLOAD;\n.LOGOFF;\n");
         File.WriteAllText(Path.Combine(input, "load_orders.tpt"), "DEFINE JOB load_orders\n(\n  DEFINE OPERATOR load_op TYPE LOAD SCHEMA * ATTRIBUTES (VARCHAR TargetTable = 'orders');\n  STEP s1\n  (\n    APPLY ('INSERT INTO orders (id) VALUES (:id);') TO OPERATOR (load_op);\n  );\n);\n");
         File.WriteAllText(Path.Combine(input, "ddl_job.tpt"), "DEFINE JOB ddl_job\n(\n  DEFINE OPERATOR ddl_op TYPE DDL ATTRIBUTES (VARCHAR UserName = 'u', VARCHAR UserPassword = 'p');\n  STEP s1\n  (\n    APPLY ('DELETE FROM orders;') TO OPERATOR (ddl_op);\n  );\n);\n");
+        File.WriteAllText(Path.Combine(input, "js_loops.sql"), "REPLACE PROCEDURE js_loops()\nBEGIN\n  DECLARE c2 CONDITION FOR SQLSTATE '22012';\n  FOR r AS c CURSOR FOR SELECT id FROM orders DO\n    INSERT INTO order_ids (id) VALUES (r.id);\n  END FOR;\n  L1: LOOP\n    LEAVE L1;\n  END LOOP L1;\nEND;\n");
         File.WriteAllText(Path.Combine(input, "schema_job.tpt"), "DEFINE JOB schema_job\n(\n  DEFINE SCHEMA s (id VARCHAR(10), qty INTEGER, name VARCHAR(20));\n  DEFINE OPERATOR reader TYPE DATACONNECTOR PRODUCER SCHEMA s ATTRIBUTES (VARCHAR FileName = 'in.txt');\n  STEP s1\n  (\n    APPLY ('DELETE FROM orders;') TO OPERATOR (reader);\n  );\n);\n");
         using var controller = ControllerBuilder.BuildController("dev", new StartupOptions(), throwCodeProcessorExceptions: true, skipLicenseValidation: true);
         var engine = new ConversionEngineService(controller, NullLogger<ConversionEngineService>.Instance, new EtlFileClassifier());
         Assert.True(engine.ActivateCodeProcessor(SourceDialect.Teradata).Ok);
         var result = await engine.ValidateAndExecuteAsync(engine.CreateExecutionParameters(input, output,
-            new Dictionary<string, string> { ["SourceLanguage"] = "Teradata", ["BteqTargetLanguage"] = "Python" }));
+            new Dictionary<string, string> { ["SourceLanguage"] = "Teradata", ["BteqTargetLanguage"] = "Python", ["PLTargetLanguage"] = "JavaScript" }));
         Assert.True(result.Ok, result.Error?.Message);
 
         // The script becomes main() over the helpers module: the SELECT runs through exec, ERRORCODE is the helpers' error_code,
@@ -290,5 +291,7 @@ public sealed class TeradataConversionTests : IDisposable
         Assert.Contains("TYPE = 'CSV' FIELD_DELIMITER = '|' TRIM_SPACE = TRUE", Converted(output, "schema_job_TPT.py"));
         // A DDL operator becomes a method that logs on through the helpers module, which the step calls before its SQL (TptOperatorTypeTransformer; it called a bare log_on, which nothing imports).
         Assert.Contains("  def s1(self) :\n    self.ddl_op()\n    exec(f\"\"\"DELETE FROM orders\"\"\")\n  def ddl_op(self) :\n    global args\n    self.con = snowconvert.helpers.log_on(user = 'u', password = 'p')\n", Converted(output, "ddl_job_TPT.py"));
+        // A procedure converted to JavaScript (PLTargetLanguage) keeps its CONDITION FOR SQLSTATE, cursor FOR loop and LOOP (032 TdLocalConditionDeclarationTransformer with 125's literal emitter mapping NlString, TdForStatementTransformer, TdLoopTransformer: JSEmit.Comments threw on its default Comments).
+        Assert.All(new[] { "var c2 = { sqlstate : \"22012\" };", "for(let C = new CURSOR(`SELECT id FROM orders`, [], false).OPEN(); C.NEXT();) {", "} C.CLOSE() L1 : { while(true) { break L1;" }, part => Assert.Contains(part, Converted(output, "js_loops.sql")));
     }
 }

@@ -118,6 +118,12 @@ public class BlockComment : Comment
 /// The comments attached to one token, by position. Emitters take a <see cref="Comments"/> (null = none)
 /// and put it on the first token they create.
 /// </summary>
+/// <remarks>
+/// A class, for the emitters' parameters default to null (Comments comments = null); but the emitters'
+/// Comments factories start from the default and add to it (Comments c = default; return c.Add(...)),
+/// so the Add methods are extensions (<see cref="CommentsExtensions"/>) that start a new set on a null one
+/// and return the set added to.
+/// </remarks>
 public class Comments
 {
     private static readonly IReadOnlyList<IComment> none = Array.Empty<IComment>();
@@ -155,28 +161,17 @@ public class Comments
         _ => Below,
     };
 
-    /// <summary>Adds a comment at a position (Above by default) and returns this.</summary>
-    public Comments Add(IComment comment, CommentPos pos = CommentPos.Above)
+    internal Comments Append(IComment comment, CommentPos pos)
     {
         List(pos).Add(comment);
         return this;
     }
 
-    /// <summary>Adds a comment text above; a text without comment markers is wrapped as a block comment.</summary>
-    public Comments Add(string text) => Add(AsComment(text), CommentPos.Above);
-
     /// <summary>
     /// The text of the token these comments belong to, when an emitter that makes several tokens must put
     /// them on that one (null: on the first token made).
     /// </summary>
-    public string AtomText { get; private set; }
-
-    /// <summary>Adds comments at the four positions, for the token whose text is <paramref name="atomText"/>.</summary>
-    public Comments Add(string atomText, IEnumerable<IComment> above, IEnumerable<IComment> left, IEnumerable<IComment> right, IEnumerable<IComment> below)
-    {
-        AtomText = atomText;
-        return Add(above, left, right, below);
-    }
+    public string AtomText { get; internal set; }
 
     private bool claimed;
 
@@ -193,8 +188,7 @@ public class Comments
         return this;
     }
 
-    /// <summary>Adds comments at the four positions.</summary>
-    public Comments Add(IEnumerable<IComment> above, IEnumerable<IComment> left, IEnumerable<IComment> right, IEnumerable<IComment> below)
+    internal Comments Append(IEnumerable<IComment> above, IEnumerable<IComment> left, IEnumerable<IComment> right, IEnumerable<IComment> below)
     {
         if (above != null) List(CommentPos.Above).AddRange(above);
         if (left != null) List(CommentPos.Left).AddRange(left);
@@ -226,4 +220,31 @@ public class Comments
 
     internal Comments Clone()
         => new Comments(above?.ToList(), left?.ToList(), right?.ToList(), below?.ToList());
+}
+
+/// <summary>
+/// Adding to a <see cref="Comments"/>: a null set (the default) gets a new one. Each returns the set added to,
+/// which callers starting from the default keep.
+/// </summary>
+public static class CommentsExtensions
+{
+    /// <summary>Adds a comment at a position (Above by default).</summary>
+    public static Comments Add(this Comments comments, IComment comment, CommentPos pos = CommentPos.Above)
+        => (comments ?? new Comments()).Append(comment, pos);
+
+    /// <summary>Adds a comment text above; a text without comment markers is wrapped as a block comment.</summary>
+    public static Comments Add(this Comments comments, string text)
+        => comments.Add(Comments.AsComment(text), CommentPos.Above);
+
+    /// <summary>Adds comments at the four positions.</summary>
+    public static Comments Add(this Comments comments, IEnumerable<IComment> above, IEnumerable<IComment> left, IEnumerable<IComment> right, IEnumerable<IComment> below)
+        => (comments ?? new Comments()).Append(above, left, right, below);
+
+    /// <summary>Adds comments at the four positions, for the token whose text is <paramref name="atomText"/>.</summary>
+    public static Comments Add(this Comments comments, string atomText, IEnumerable<IComment> above, IEnumerable<IComment> left, IEnumerable<IComment> right, IEnumerable<IComment> below)
+    {
+        var c = comments ?? new Comments();
+        c.AtomText = atomText;
+        return c.Append(above, left, right, below);
+    }
 }
