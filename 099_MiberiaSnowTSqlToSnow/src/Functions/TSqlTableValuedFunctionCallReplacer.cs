@@ -47,8 +47,7 @@ public class TSqlTableValuedFunctionCallReplacer : TSqlSingleReplaceAstDelegate<
                 reorderedIndexes,
                 [.. originalCall.ArgumentList.Arguments],
                 [.. node.ArgumentList.Arguments],
-                NameTransformer,
-                isFunctionInvocation: false);
+                NameTransformer);
         }
 
         // Known mappings win over symbol lookups.

@@ -54,7 +54,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
         {
             // An inlined callee wins over every other outcome, including the warnings and the
             // database qualification below.
-            if (ScalarUdfCalleeInline.TSqlInlinedCalleeCall.TryReplace(node, ctx) is { } inlined)
+            if (Utils.ScalarUdfCalleeInline.TSqlInlinedCalleeCall.TryReplace(node, ctx) is { } inlined)
             {
                 return inlined;
             }
@@ -62,7 +62,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             // The pattern is looked up under the pruned key, so a database-qualified call finds
             // the same pattern as an unqualified one.
             var transformation = ctx.GetFunctionPattern(GetDefinitionPatternKey(node));
-            if (transformation is FunctionTargetTransformation.FunctionExpression or FunctionTargetTransformation.QueryReaderFunction)
+            if (transformation is FunctionTargetTransformation.ToSsProcedure or FunctionTargetTransformation.ToJsProcedure)
             {
                 // Status and named arguments are set only when the staged original node is a
                 // function call; otherwise only the warning is added.
@@ -131,7 +131,7 @@ namespace Miberia.Snow.TSqlToSnow.Functions
             // A null name, a function-expression or query-reader pattern, or an unknown database
             // all leave the node unchanged.
             if (node.GetName() is not { } name ||
-                ctx.GetFunctionPattern(GetDefinitionPatternKey(node)) is FunctionTargetTransformation.FunctionExpression or FunctionTargetTransformation.QueryReaderFunction ||
+                ctx.GetFunctionPattern(GetDefinitionPatternKey(node)) is FunctionTargetTransformation.ToSsProcedure or FunctionTargetTransformation.ToJsProcedure ||
                 !TSqlNameProvider.TryQualifyCalledRoutineName(ctx, name, out var qualified))
             {
                 return node;
@@ -180,6 +180,6 @@ namespace Miberia.Snow.TSqlToSnow.Functions
         /// </summary>
         private static bool IsEnclosedInFunction(TSqlToSnowContext ctx)
             => ctx.FunctionPattern?.Pattern is { } transformation &&
-               transformation is not (FunctionTargetTransformation.FunctionExpression or FunctionTargetTransformation.QueryReaderFunction);
+               transformation is not (FunctionTargetTransformation.ToSsProcedure or FunctionTargetTransformation.ToJsProcedure);
     }
 }

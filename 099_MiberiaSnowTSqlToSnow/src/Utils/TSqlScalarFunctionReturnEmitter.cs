@@ -58,17 +58,17 @@ namespace Miberia.Snow.TSqlToSnow.Utils
 
             // Ensamblado
             selectBodyBuilder.ColumnsBuilder
-                .AddExprWithBuilder(caseExpr);
+                .AddExprWithBuilder<SqlCaseExpr, SqlCaseExpr.Builder>(caseExpr);
 
             // The WHEN option is added before the ELSE option because CASE options are emitted in
             // the order they are added, and ELSE must come last.
             caseExpr.CaseOptionBuilder
-                .AddCaseOptionWithBuilder(caseWhen);
+                .AddCaseOptionWithBuilder<SqlCaseWhen, SqlCaseWhen.Builder>(caseWhen);
 
             caseExpr.CaseOptionBuilder
-                .AddCaseOptionWithBuilder(caseElse);
+                .AddCaseOptionWithBuilder<SqlCaseElse, SqlCaseElse.Builder>(caseElse);
 
-            target.AddWithBuilder(sqlSelect);
+            target.AddWithBuilder<SqlSelect, SqlSelect.Builder>(sqlSelect);
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 var caseExpr = new Miberia.AnsiSql.AST.SqlCaseExpr.Builder(null);
                 CreateBaseIf(caseExpr.CaseOptionBuilder, ctx);
 
-                selectBodyBuilder.ColumnsBuilder.AddExprWithBuilder(caseExpr);
+                selectBodyBuilder.ColumnsBuilder.AddExprWithBuilder<SqlCaseExpr, SqlCaseExpr.Builder>(caseExpr);
             }
             else
             {
@@ -94,7 +94,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
 
         private static bool ReturnsDateType(TSqlFunctionToSqlContext ctx) =>
             ctx.FunctionPattern.ReturnType is not null
-            && ctx.FunctionPattern.ReturnType.Value == SqlSymbolType.Date;
+            && ctx.FunctionPattern.ReturnType.Value == SqlType.Date;
 
         private static void AddReturnValue(
             TSqlFunctionToSqlContext ctx,
@@ -181,7 +181,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
             var returnType = ctx.FunctionPattern?.ReturnDataType;
             // DataFloat passes this check too, so a float return type that reports both precision
             // and scale is cast like a decimal, not only DECIMAL and NUMERIC.
-            var exactDecimal = returnType?.Value is SqlType.DataDecimal or SqlType.DataNumeric or SqlType.DataFloat;
+            var exactDecimal = returnType?.Value is SqlType.Decimal or SqlType.Numeric or SqlType.Float;
             return exactDecimal && returnType.GetSize() is { HasPrecision: true, HasScale: true }
                 ? returnType
                 : null;
@@ -315,7 +315,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 caseWheBuilder.SetExprBuilder(selectExprBuilder);
             }
 
-            caseBuilder.AddCaseOptionWithBuilder(caseWheBuilder);
+            caseBuilder.AddCaseOptionWithBuilder<SqlCaseWhen, SqlCaseWhen.Builder>(caseWheBuilder);
         }
 
         private static void CreateMainReturn(
@@ -338,7 +338,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils
                 caseElseBuilder.SetExprBuilder(selectExprBuilder);
             }
 
-            caseBuilder.AddCaseOptionWithBuilder(caseElseBuilder);
+            caseBuilder.AddCaseOptionWithBuilder<SqlCaseElse, SqlCaseElse.Builder>(caseElseBuilder);
         }
 
         private static void CreateReturnSelect(

@@ -27,12 +27,12 @@ public static class SnowScriptUdfHelperInlineExpr
     }
   }
 
-  public static SqlExpr AsParameter(SqlExpr argument, SqlTypeAlias parameterType) =>
+  public static SqlExpr AsParameter(this SqlExpr argument, SqlTypeAlias parameterType) =>
     Sql.CastSpecification(
       Sql.CastOperand(argument),
       Sql.CastTargetType(Sql.SimpleDataType(Sql.TypeAliasKeyword(parameterType))));
 
-  public static SqlExpr AsNumber(SqlExpr argument, int precision, int scale)
+  public static SqlExpr AsNumber(this SqlExpr argument, int precision, int scale)
   {
     var target = Sql.DataTypeSize(Sql.LiteralPrecision(precision), true, Sql.LiteralPrecision(scale));
 
@@ -45,7 +45,7 @@ public static class SnowScriptUdfHelperInlineExpr
   /// Parentheses are added only around operators and predicates, so the operand binds as one unit
   /// in the enclosing expression.
   /// </summary>
-  public static SqlExpr Group(SqlExpr operand)
+  public static SqlExpr Group(this SqlExpr operand)
   {
     return operand is SqlBinaryOperation or SqlUnaryExpr or SqlPredicate
       ? Sql.ParenthesizedExpr((Sequence<SqlExpr, SqlComma>)new List<SqlExpr> { operand })

@@ -41,33 +41,33 @@ public class TSqlStrInSnowScriptUdfReplacer : TSqlStrFunctionReplacer
       => context.IsUdfUseInSnowScriptUDF
          && base.IsApplicable(node, context)
          && node.ArgumentList.Arguments.Count <= MaxArgumentCount
-         && node.AreArgumentsReadTwiceSafe()
-         && node.IsReadAsText(context);
+         && SnowScriptUdfInlineArgument.AreArgumentsReadTwiceSafe(node)
+         && SnowScriptUdfStrTextConsumer.IsReadAsText(node, context);
 
    protected override SqlExpr NewNode(SqlFunctionExpr node, TSqlToSnowContext ctx)
    {
       // The expression below reads each argument many times, so arguments that are unsafe to
       // evaluate twice fall back to the base rewrite, even though IsApplicable already filters
       // them.
-      if (!node.AreArgumentsReadTwiceSafe())
+      if (!SnowScriptUdfInlineArgument.AreArgumentsReadTwiceSafe(node))
       {
          return base.NewNode(node, ctx);
       }
 
       ctx.MarkTransformed();
       // STR works on a float, so every later step uses the float form of the first argument.
-      var number = AsFloat(node.GetArgumentAt(0)!.Expr, ctx);
-      var length = (node.GetArgumentAt(1)?.Expr
+      var number = AsFloat(node.GetArgumentAt<SqlArgument>(0)!.Expr, ctx);
+      var length = (node.GetArgumentAt<SqlArgument>(1)?.Expr
          ?? Sql.SignedNumericLiteral(DefaultLength))
          .Group();
-      var decimals = (node.GetArgumentAt(2)?.Expr
+      var decimals = (node.GetArgumentAt<SqlArgument>(2)?.Expr
          ?? Sql.SignedNumericLiteral(0))
          .Group();
       var absolute = TSqlFunctionCallBuilder.Call("ABS", number);
       var isNegative = Sql.Lt(number, Sql.SignedNumericLiteral(0));
       var isLarge = Sql.GtEq(
          absolute,
-         Sql.SignedNumericLiteral(SqlEmitExt.Literal(Sql, LargeValue)));
+         Sql.SignedNumericLiteral(SqlEmitExt.Literal(Sql, LargeValue, LiteralKind.Real)));
       // Counts integer digits. Values below 1 count as one digit. Values below 1E14 are counted
       // from the truncated text. Larger values use FLOOR(LOG10) of the exact binary value plus
       // one, e.g. 1E15 gives 16.
@@ -79,7 +79,7 @@ public class TSqlStrInSnowScriptUdfReplacer : TSqlStrFunctionReplacer
             "IFF",
             Sql.Lt(
                absolute,
-               Sql.SignedNumericLiteral(SqlEmitExt.Literal(Sql, LogCountedValue))),
+               Sql.SignedNumericLiteral(SqlEmitExt.Literal(Sql, LogCountedValue, LiteralKind.Real))),
             DigitCount(absolute),
             Sql.Plus(
                TSqlFunctionCallBuilder.Call("FLOOR", Log10(absolute))
@@ -196,8 +196,8 @@ public class TSqlStrInSnowScriptUdfReplacer : TSqlStrFunctionReplacer
    private static SqlExpr AsFloat(SqlExpr value, TSqlToSnowContext ctx)
    {
       if (ctx.OriginalNode is SqlFunctionExpr function
-         && function.GetArgumentAt(0)?.Expr is { } source
-         && source.GetSourceType(ctx) == SqlType.Float)
+         && function.GetArgumentAt<SqlArgument>(0)?.Expr is { } source
+         && ctx.TypeSolver.GetType(source, key => ctx.SymbolResolver.GetSymbol(key), null, true)?.Value == SqlType.Float)
       {
          return value;
       }

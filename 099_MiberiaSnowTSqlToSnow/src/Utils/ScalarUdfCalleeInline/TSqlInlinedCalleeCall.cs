@@ -205,7 +205,6 @@ namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfCalleeInline
                     endLabelName: Sql.SimpleName(exit.LoopLabel))), true);
             var result = Sf.CompoundStat(
                 Sql.DeclareStatement(true, Sql.DeclarationItemList(childDeclarations)),
-                stateTerminated: null,
                 Sequence.Create<ISqlStatement>(loop));
 
             ctx.PendingInlinedCalleeStatements.Add(Sf.Stat(result, true));
@@ -217,7 +216,6 @@ namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfCalleeInline
         /// </summary>
         public static SfCompoundStat BuildReturn(SqlExpr returned, TSqlInlinedCalleeExit exit) => Sf.CompoundStat(
             null,
-            stateTerminated: null,
             Sequence.Create<ISqlStatement>(
                 Sf.Stat(Sf.AssignStat(Sql.SimpleName(exit.ResultVariable), returned), true),
                 Break(exit.LoopLabel)));
@@ -235,7 +233,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfCalleeInline
             // A nested inline (InlinedCalleeExit already set) is refused, so an inlined body is
             // never expanded again.
             if (context is not { ShouldMigrateToSnowScript: true, InlinedCalleeExit: null, FunctionPattern: { } pattern } ||
-                pattern.Pattern is not (FunctionTargetTransformation.SnowScriptScalarUdf or FunctionTargetTransformation.SnowScriptScalarUdfWithQuery) ||
+                pattern.Pattern is not (FunctionTargetTransformation.ToSsFunction or FunctionTargetTransformation.ToSsFunctionWithoutSchema) ||
                 context.FunctionFoldAdmissions is not { } admissions)
             {
                 return false;
@@ -272,7 +270,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfCalleeInline
                 names.Add(name);
             }
 
-            foreach (var declaration in block.DescendentCompounds(includeRoot: false)
+            foreach (var declaration in block.DescendentCompounds(includeSelf: false)
                          .OfType<SqlLocalVariableDeclare>())
             {
                 foreach (var name in declaration.VariablesNames.Names)
@@ -281,7 +279,7 @@ namespace Miberia.Snow.TSqlToSnow.Utils.ScalarUdfCalleeInline
                 }
             }
 
-            foreach (var loop in block.DescendentCompounds(includeRoot: false)
+            foreach (var loop in block.DescendentCompounds(includeSelf: false)
                          .OfType<SqlBaseLoopBody>()
                          .Where(loop => loop.EndLabelName.HasValue))
             {

@@ -101,19 +101,19 @@ public static partial class TSqlScalarUdfFlatLookupStoreChecker
                 return IsInteger(value, rank);
             }
 
-            if (type is SqlType.TypeNumeric or SqlType.TypeDecimal or SqlType.TypeMoney)
+            if (type is SqlType.Numeric or SqlType.Decimal or SqlType.Money)
             {
                 // Declined unless the declaration carries both precision and scale.
                 return declaredType.GetSize() is { HasPrecision: true, HasScale: true } and var size
                        && IsExactNumeric(value);
             }
 
-            if (type is SqlType.TypeChar or SqlType.TypeNChar)
+            if (type is SqlType.Char or SqlType.NChar)
             {
                 // A fixed-length target accepts only a bounded value no longer than its length.
                 // For example, CHAR(5) accepts 'abc' (3) but declines 'abcdef' (6).
                 return Length(declaredType.GetSize()) is { } length
-                       && StringLength(value, type == SqlType.TypeNChar) is { } delivered
+                       && StringLength(value, type == SqlType.NChar) is { } delivered
                        && delivered != Unbounded
                        && delivered <= length;
             }
@@ -124,10 +124,10 @@ public static partial class TSqlScalarUdfFlatLookupStoreChecker
 
         private static int? IntegerRank(SqlType type) => type switch
         {
-            SqlType.TypeInt or SqlType.TypeInteger => IntRank,
-            SqlType.TypeSmallint => SmallintRank,
-            SqlType.TypeTinyint => TinyintRank,
-            SqlType.TypeBigint => BigintRank,
+            SqlType.Int or SqlType.Integer => IntRank,
+            SqlType.Smallint => SmallintRank,
+            SqlType.Tinyint => TinyintRank,
+            SqlType.Bigint => BigintRank,
             _ => null
         };
 
@@ -137,8 +137,8 @@ public static partial class TSqlScalarUdfFlatLookupStoreChecker
         private static bool IsAdmittedStringType(SqlType type, bool allowsNational)
             => type switch
             {
-                SqlType.TypeChar => true,
-                SqlType.TypeNChar => allowsNational,
+                SqlType.Char => true,
+                SqlType.NChar => allowsNational,
                 _ => false
             };
 
@@ -263,7 +263,7 @@ public static partial class TSqlScalarUdfFlatLookupStoreChecker
 
             return value switch
             {
-                SqlLiteralExpr { Literal.Kind: LiteralKind.NumericConstant } literal
+                SqlLiteralExpr { Literal.Kind: LiteralKind.Integer or LiteralKind.Decimal } literal
                     => LiteralRank(literal),
                 SqlParenthesizedExpr { Expr.Count: 1 } parenthesized
                     => IntegerRankOf(parenthesized.Expr[0]),
@@ -276,6 +276,15 @@ public static partial class TSqlScalarUdfFlatLookupStoreChecker
                 _ => LeafIntegerRank(value)
             };
         }
+
+        /// <summary>
+        /// Whether the value delivers an exact number: an integer the typer can rank, a decimal
+        /// literal, or a leaf typed NUMERIC, DECIMAL or MONEY (written from its caller in Keeps).
+        /// </summary>
+        private bool IsExactNumeric(SqlExpr value)
+            => IntegerRankOf(value) is not null
+               || value is SqlLiteralExpr { Literal.Kind: LiteralKind.Decimal }
+               || LeafType(value) is { Value: SqlType.Numeric or SqlType.Decimal or SqlType.Money };
 
         private int? LeafIntegerRank(SqlExpr value)
             => LeafType(value) is { } leaf ? IntegerRank(leaf.Value) : null;
@@ -348,9 +357,6 @@ public static partial class TSqlScalarUdfFlatLookupStoreChecker
                     Literal.Kind:
                         LiteralKind.QuotedString
                         or LiteralKind.NationalString
-                        or LiteralKind.AnsiDoubleQuotedString
-                        or LiteralKind.NQuotedStringOrIdentifierInAnsiDoubleQuotes
-                        or LiteralKind.AdQuotedString
                 } literal)
             {
                 // A national literal is counted only when the target is NCHAR; for CHAR it
@@ -415,7 +421,7 @@ public static partial class TSqlScalarUdfFlatLookupStoreChecker
             var size = declaredType.GetSize();
             // SQL_VARIANT targets are never accepted. Length and scale compare as null when
             // absent, so both sides must agree on whether they declare them.
-            return declaredType.Value != SqlType.TypeVariant
+            return declaredType.Value != (SqlType)TSqlType.Sql_variant
                    && leaf.Value == declaredType.Value
                    && Length(leaf.Size) == Length(size)
                    && Scale(leaf.Size) == Scale(size);
